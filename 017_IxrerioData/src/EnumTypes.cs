@@ -980,6 +980,35 @@ namespace Ixrerio.Data
 		XactContact,
 		[EnumMember]
 		XmlDecisionListFile,
+		// Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+		[EnumMember]
+		ACTIVITY,
+		[EnumMember]
+		All,
+		[EnumMember]
+		COMPANY_REF_CONTR_AGENCY,
+		[EnumMember]
+		Contact31,
+		[EnumMember]
+		DETAIL,
+		[EnumMember]
+		ESTIMATE,
+		[EnumMember]
+		PROJECT,
+		[EnumMember]
+		SCOPE_OF_WORK,
+		[EnumMember]
+		locf,
+		[EnumMember]
+		ltadf,
+		[EnumMember]
+		ltbcf,
+		[EnumMember]
+		ltffo,
+		[EnumMember]
+		ltpff,
+		[EnumMember]
+		lttef,
 	};
 
 	#endregion (XfrDataType)

@@ -6,6 +6,8 @@ namespace Ixrerio.Interface.ITables
     /// <summary>The user has chosen to sort Companies by the Name.</summary>
     Name,
     /// <summary>The user has chosen to sort Companies by the Company Code.</summary>
-    Code
+    Code,
+    // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+    EmailAscending,
   }
 }

@@ -14,7 +14,10 @@ namespace Ixrerio.Interface.ITables
     /// <summary>The user has chosen to sort Contacts by Company Code</summary>
     Company,
     /// <summary>The user has chosen to sort Contacts by Position</summary>
-    Position
+    Position,
+    // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+    NameOrLocation,
+    TypeAndFileName,
   }
 
   /// <summary>Indicated the type of the contact. NOTE: Entries should only be added to the end of the enum and types should never change.</summary>
@@ -39,6 +42,17 @@ namespace Ixrerio.Interface.ITables
     Home = 10,
     Ra = 11,
     Xfr = 12,
-    Referral = 13
+    Referral = 13,
+    // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+    All = 14,
+    CLAIMS = 15,
+    COMPANY = 16,
+    Claim = 17,
+    Client = 18,
+    Estimate = 19,
+    Other = 20,
+    REAL = 21,
+    REFERENCE = 22,
+    St0 = 23,
   }
 }

@@ -29,6 +29,13 @@ namespace Core.Busi
             TriggerUpdate = 11,
             TriggerManual = 12,
             TriggerRebindOnly = 13,
+            // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+            IMPORT = 14,
+            Predictive = 15,
+            SortOrderChanged = 16,
+            SwitchTableUpdated = 17,
+            THREAD = 18,
+            UserInterfaceRequested = 19,
         }
 
         public RefreshPagedDataEventArgs(RefreshReason reason, IEnumerable<IPagedSmartListRow> rowCollection)

@@ -109,5 +109,7 @@ namespace Core.Data
         Assessment = 63,
         // Named by 055's Database.GetDefaultDatabaseName (joined for 129 and 155), which no version of the enum held; added at the end, no number moved.
         XM = 64,
+        // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+        Val = 65,
     }
 }

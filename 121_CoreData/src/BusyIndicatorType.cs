@@ -18,5 +18,8 @@ namespace Core.Data
         None = Empty,
         // Named by 014 (Core.UI.WPF) for a member this enum holds under another name (the busy indicator's default, loading text); added at the end as the same number, no number moved.
         Standard = Loading,
+        // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+        CONFIRM_DELETE = 9,
+        SMARTLIST = 10,
     }
 }

@@ -57,6 +57,8 @@ namespace Core.Data
     private static bool _ShowVendorTestOptions     = false;
     private static bool _EditFeatureFlags          = false;
     private static bool _ECSTest                   = false;
+    // Named by 221 (Ixrerio.Busi.Windows: the report sync), read like the flags beside it; no version of the class held it.
+    private static bool _ForceSyncAllReports       = false;
     private static bool _GCCollect                 = false;
     private static bool _GenerateRoughDraftXML     = false;
     private static bool _HideControlCenterUser     = false;
@@ -170,6 +172,7 @@ namespace Core.Data
        _DumpReports              = false;
        _DumpSmartObjects         = false;
        _ECSTest                  = false;
+       _ForceSyncAllReports      = false;
        _EditVendorExclusions     = false;
        _ShowVendorExclusions     = false;
        _EditFeatureFlags         = false;
@@ -246,6 +249,7 @@ namespace Core.Data
 
     public static bool  EditFeatureFlags           { get { return _EditFeatureFlags; } }
     public static bool  ECSTest                    { get { return _ECSTest; } }
+    public static bool  ForceSyncAllReports        { get { return _ForceSyncAllReports; } }
     public static string ForceProfileOnDataTransfer{ get { return _ForceProfileOnDataTransfer; } }
     public static bool  GCCollect                  { get { return _GCCollect; } }
     public static bool  GenerateRoughDraftXML      { get { return _GenerateRoughDraftXML; } }
@@ -449,6 +453,7 @@ namespace Core.Data
       GetRegValue(ref _ShowVendorTestOptions,         "ShowVendorTestOptions");
       GetRegValue(ref _EditFeatureFlags,              "EditFeatureFlags");
       GetRegValue(ref _ECSTest,                       "ECSTest");
+      GetRegValue(ref _ForceSyncAllReports,           "ForceSyncAllReports");
       GetRegValue(ref _ForceProfileOnDataTransfer,    "ForceProfileOnDataTransfer");
       GetRegValue(ref _GCCollect,                     "GCCollect");
       GetRegValue(ref _GenerateRoughDraftXML,         "GenerateRoughDraftXML");

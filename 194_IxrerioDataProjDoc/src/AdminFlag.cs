@@ -32,6 +32,8 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
 		External = 2,
 		Project = 3,
-		XACTNET = 4
+		XACTNET = 4,
+		// Named by 221 (Ixrerio.Busi.Windows: the ECS import), which no version of the enum held; added at the end, no number moved.
+		Exact = 5,
 	}
 }

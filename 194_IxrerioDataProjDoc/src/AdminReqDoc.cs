@@ -129,5 +129,18 @@ namespace Ixrerio.Data.ProjDoc
                 return this.ReqBody.Count;
             }
         }
+
+        /// <summary>
+        /// The claim number of the request's first claim, or null when it holds none. Written from its callers in
+        /// Ixrerio.Busi.Windows (221: the ECS client choice and its log line); no version of the class held it.
+        /// </summary>
+        public string FirstClaimNumber
+        {
+            get
+            {
+                AdminReqClaimNumDoc doc;
+                return GetFirst(out doc) ? doc.ClaimNumber : null;
+            }
+        }
     }
 }

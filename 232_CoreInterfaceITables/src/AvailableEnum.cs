@@ -714,6 +714,22 @@ XA_to_XMP = 672,
 RepriceCheckDetails = 673,
 // Named by 175 (Ixrerio.MP.Low: the save-as dialog), which no version of the enum held; added at the end, no number moved.
 ValSaveCheckbox = 674,
-TownCode = 675
+TownCode = 675,
+// Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+ADDR_ALT_FORMAT_INTL = 676,
+ADDR_PHONE_ASSIGNABLE = 677,
+ASGN_VECTOR_SKETCHPAD_DIRECTIVE = 678,
+ASSIGNMENT_CITY_STATE_LOCATION = 679,
+ASSIGNMENT_POSTCODE_LOCATION = 680,
+COMPANY_DELETE = 681,
+CONTACT_INS = 682,
+CONTACT_LAST_FIRST_NAME = 683,
+DIRECT_DIAL_HOT_KEYS = 684,
+GLOBAL = 685,
+PHONE_FORMAT_INTL = 686,
+SKETCHPAD_AVAILABLE_FLAG = 687,
+SettingsEstimate = 688,
+UK_ADDRESS_NEEDED = 689,
+UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 	}
 }

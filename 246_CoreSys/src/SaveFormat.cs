@@ -16,6 +16,8 @@ namespace Core.Sys {
         LongWithMilliSeconds = 6,
         PathAndProfileOnly = 7,
         Utc = 8,
-        Xm8Interface = 9
+        Xm8Interface = 9,
+        // Named by 221 (Ixrerio.Busi.Windows: the ECS import), which no version of the enum held; added at the end, no number moved.
+        OXML = 10,
     }
 }

@@ -39,7 +39,7 @@ namespace Sketch.Busi
 					--i;
 				}
 			}
-			ASV2Edge unknown = other_edges.FirstOrDefault(e => e != null && e.LineType == RoofWireLineType.Unknown);
+			ASV2Edge unknown = other_edges.FirstOrDefault(e => e != null && e.LineType == RoofWireLineType.None);
 			if (unknown != null)
 			{
 				other_edges.Remove(unknown);
@@ -66,16 +66,16 @@ namespace Sketch.Busi
 				}
 			}
 			if (edges.Count == 0)
-				return RoofWireLineType.Unknown;
-			if (edges.Any(edge => edge != null && edge.LineType == RoofWireLineType.Unknown))
+				return RoofWireLineType.None;
+			if (edges.Any(edge => edge != null && edge.LineType == RoofWireLineType.None))
 				return GetLineType_Unknown(edges, unknown);
 			// Only the first edge picks the branch. The rest are passed on as a GetRange copy, so
 			// later steps that add to or shrink that sub-list never change edges.
 			switch (edges[0].LineType)
 			{
-			case RoofWireLineType.Perimeter:
+			case RoofWireLineType.Edge:
 				return GetLineType_Perimeter(edges[0], edges.GetRange(1, edges.Count - 1), unknown);
-			case RoofWireLineType.FlatRidge:
+			case RoofWireLineType.Ridge:
 				return GetLineType_FlatRidge(edges[0], edges.GetRange(1, edges.Count - 1), unknown);
 			case RoofWireLineType.HipRidge:
 				return GetLineType_HipRidge(edges[0], edges.GetRange(1, edges.Count - 1), unknown);
@@ -83,8 +83,8 @@ namespace Sketch.Busi
 				return GetLineType_Valley(edges[0], edges.GetRange(1, edges.Count - 1), unknown);
 			// This branch is reached only if the Any check above missed an Unknown. It keeps the
 			// result at Unknown instead of Invalid.
-			case RoofWireLineType.Unknown:
-				return RoofWireLineType.Unknown;
+			case RoofWireLineType.None:
+				return RoofWireLineType.None;
 			default:
 				return RoofWireLineType.Invalid;
 			}
@@ -101,39 +101,39 @@ namespace Sketch.Busi
 			if (edges == null || unknown == null)
 				return RoofWireLineType.Invalid;
 			RoofWireLineType type = GetLineType(edges, unknown);
-			if (type != RoofWireLineType.Unknown && type != RoofWireLineType.Invalid)
+			if (type != RoofWireLineType.None && type != RoofWireLineType.Invalid)
 				return type;
 			// Lists with a null entry are not expected from here on, since the LineType reads
 			// below do not check for null.
 			int num_perims = 0;
 			foreach (ASV2Edge edge in edges)
-				if (edge.LineType == RoofWireLineType.Perimeter)
+				if (edge.LineType == RoofWireLineType.Edge)
 					++num_perims;
 			// With fewer than two perimeters, pruning would return the list unchanged, so it is
 			// skipped.
 			if (num_perims >= 2)
 			{
 				type = GetLineType(PrunePerimeterEdges(edges, unknown), unknown);
-				if (type != RoofWireLineType.Unknown && type != RoofWireLineType.Invalid)
+				if (type != RoofWireLineType.None && type != RoofWireLineType.Invalid)
 					return type;
 			}
 			// If the first edge is a perimeter or of any other type, the loose tables have no
 			// branch for it. That case ends as Unknown, not Invalid, so callers can tell
 			// "undecided" apart from "contradictory".
 			if (edges.Count == 0)
-				return RoofWireLineType.Unknown;
+				return RoofWireLineType.None;
 			switch (edges[0].LineType)
 			{
-			case RoofWireLineType.FlatRidge:
+			case RoofWireLineType.Ridge:
 				return GetLineType_UseAllLineTypes_FlatRidge(edges[0], edges.GetRange(1, edges.Count - 1), unknown);
 			case RoofWireLineType.HipRidge:
 				return GetLineType_UseAllLineTypes_HipRidge(edges[0], edges.GetRange(1, edges.Count - 1), unknown);
 			case RoofWireLineType.Valley:
 				return GetLineType_UseAllLineTypes_Valley(edges[0], edges.GetRange(1, edges.Count - 1), unknown);
-			case RoofWireLineType.Unknown:
-				return RoofWireLineType.Unknown;
+			case RoofWireLineType.None:
+				return RoofWireLineType.None;
 			default:
-				return RoofWireLineType.Unknown;
+				return RoofWireLineType.None;
 			}
 		}
 
@@ -153,9 +153,9 @@ namespace Sketch.Busi
 				// expect Perimeter, then FlatRidge, then HipRidge, then Valley.
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.Perimeter:
+				case RoofWireLineType.Edge:
 					return GetLineType_Perimeter_Perimeter(perimeter, others[0], others.GetRange(1, others.Count - 1), unknown);
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					return GetLineType_Perimeter_FlatRidge(perimeter, others[0], others.GetRange(1, others.Count - 1), unknown);
 				case RoofWireLineType.HipRidge:
 					return GetLineType_Perimeter_HipRidge(perimeter, others[0], others.GetRange(1, others.Count - 1), unknown);
@@ -169,13 +169,13 @@ namespace Sketch.Busi
 			{
 				ASV2Angle angle = perimeter.AngleBetween(unknown);
 				if (angle == ASV2Angle.OneEighty)
-					return RoofWireLineType.Perimeter;
+					return RoofWireLineType.Edge;
 				else if (angle == ASV2Angle.FortyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.Ninety)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.OneThirtyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -192,7 +192,7 @@ namespace Sketch.Busi
 			{
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.Perimeter:
+				case RoofWireLineType.Edge:
 					// The arguments are swapped so the perimeter comes first, matching the pair
 					// method's parameter order.
 					return GetLineType_Perimeter_FlatRidge(others[0], flatRidge, others.GetRange(1, others.Count - 1), unknown);
@@ -210,7 +210,7 @@ namespace Sketch.Busi
 				if (angle == ASV2Angle.FortyFive)
 					return RoofWireLineType.Valley;
 				else if (angle == ASV2Angle.Ninety)
-					return RoofWireLineType.Perimeter;
+					return RoofWireLineType.Edge;
 				else if (angle == ASV2Angle.OneThirtyFive)
 					return RoofWireLineType.HipRidge;
 			}
@@ -228,9 +228,9 @@ namespace Sketch.Busi
 			{
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.Perimeter:
+				case RoofWireLineType.Edge:
 					return GetLineType_Perimeter_HipRidge(others[0], hipRidge, others.GetRange(1, others.Count - 1), unknown);
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					return GetLineType_FlatRidge_HipRidge(others[0], hipRidge, others.GetRange(1, others.Count - 1), unknown);
 				case RoofWireLineType.HipRidge:
 					return GetLineType_HipRidge_HipRidge(hipRidge, others[0], others.GetRange(1, others.Count - 1), unknown);
@@ -244,11 +244,11 @@ namespace Sketch.Busi
 			{
 				ASV2Angle angle = hipRidge.AngleBetween(unknown);
 				if (angle == ASV2Angle.FortyFive)
-					return RoofWireLineType.Perimeter;
+					return RoofWireLineType.Edge;
 				else if (angle == ASV2Angle.Ninety)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.OneThirtyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -264,9 +264,9 @@ namespace Sketch.Busi
 			{
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.Perimeter:
+				case RoofWireLineType.Edge:
 					return GetLineType_Perimeter_Valley(others[0], valley, others.GetRange(1, others.Count - 1), unknown);
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					return GetLineType_FlatRidge_Valley(others[0], valley, others.GetRange(1, others.Count - 1), unknown);
 				case RoofWireLineType.HipRidge:
 					return GetLineType_HipRidge_Valley(others[0], valley, others.GetRange(1, others.Count - 1), unknown);
@@ -280,11 +280,11 @@ namespace Sketch.Busi
 			{
 				ASV2Angle angle = valley.AngleBetween(unknown);
 				if (angle == ASV2Angle.FortyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.Ninety)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.OneThirtyFive)
-					return RoofWireLineType.Perimeter;
+					return RoofWireLineType.Edge;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -308,18 +308,18 @@ namespace Sketch.Busi
 			// to the other do not fix its type. This is checked first so that no later rule turns
 			// it into a decided answer.
 			if ((angle0 == ASV2Angle.OneEighty && angle1 == ASV2Angle.FortyFive && angle2 == ASV2Angle.OneThirtyFive) || (angle0 == ASV2Angle.OneEighty && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.FortyFive))
-				return RoofWireLineType.Unknown;
+				return RoofWireLineType.None;
 			// Example: the eave runs straight through the corner and the unknown edge leaves at
 			// 90° to both sides, so the unknown edge is a FlatRidge.
 			if (angle0 == ASV2Angle.OneEighty && angle1 == ASV2Angle.Ninety && angle2 == ASV2Angle.Ninety)
-				return RoofWireLineType.FlatRidge;
+				return RoofWireLineType.Ridge;
 			// A square outside corner, with the unknown edge bisecting it at 45° to each
 			// perimeter, gives HipRidge.
 			if (angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.FortyFive && angle2 == ASV2Angle.FortyFive)
 				return RoofWireLineType.HipRidge;
 			if ((angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.Ninety && angle2 == ASV2Angle.OneEighty) ||
 				(angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.OneEighty && angle2 == ASV2Angle.Ninety))
-				return RoofWireLineType.Perimeter;
+				return RoofWireLineType.Edge;
 			// A square corner with the unknown edge at 135° to both perimeters points away from
 			// the inside of the corner, and is classed as Valley.
 			if (angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.OneThirtyFive)
@@ -327,7 +327,7 @@ namespace Sketch.Busi
 			if ((angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.OneEighty && angle2 == ASV2Angle.FortyFive) ||
 				(angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.FortyFive && angle2 == ASV2Angle.OneEighty) ||
 				(angle0 == ASV2Angle.FortyFive && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.OneEighty) || (angle0 == ASV2Angle.FortyFive && angle1 == ASV2Angle.OneEighty && angle2 == ASV2Angle.OneThirtyFive))
-				return RoofWireLineType.Perimeter;
+				return RoofWireLineType.Edge;
 			if ((angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.Ninety && angle2 == ASV2Angle.FortyFive) || (angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.FortyFive && angle2 == ASV2Angle.Ninety)
 				)
 				return RoofWireLineType.HipRidge;
@@ -347,7 +347,7 @@ namespace Sketch.Busi
 			ASV2Angle angle1 = perimeter.AngleBetween(unknown);
 			ASV2Angle angle2 = flatRidge.AngleBetween(unknown);
 			if (angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.OneEighty && angle2 == ASV2Angle.Ninety)
-				return RoofWireLineType.Perimeter;
+				return RoofWireLineType.Edge;
 			return RoofWireLineType.Invalid;
 		}
 		/// <summary>
@@ -364,11 +364,11 @@ namespace Sketch.Busi
 			ASV2Angle angle1 = perimeter.AngleBetween(unknown);
 			ASV2Angle angle2 = hipRidge.AngleBetween(unknown);
 			if (angle0 == ASV2Angle.FortyFive && angle1 == ASV2Angle.Ninety && angle2 == ASV2Angle.FortyFive)
-				return RoofWireLineType.Perimeter;
+				return RoofWireLineType.Edge;
 			if ((angle0 == ASV2Angle.FortyFive && angle1 == ASV2Angle.OneEighty && angle2 == ASV2Angle.OneThirtyFive) || (angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.OneEighty && angle2 == ASV2Angle.FortyFive))
-				return RoofWireLineType.Perimeter;
+				return RoofWireLineType.Edge;
 			if ((angle0 == ASV2Angle.FortyFive && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.Ninety) || (angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.FortyFive))
-				return RoofWireLineType.Perimeter;
+				return RoofWireLineType.Edge;
 			return RoofWireLineType.Invalid;
 		}
 		private static RoofWireLineType GetLineType_Perimeter_Valley(ASV2Edge perimeter, ASV2Edge valley, List<ASV2Edge> others, ASV2Edge unknown)
@@ -381,9 +381,9 @@ namespace Sketch.Busi
 			ASV2Angle angle1 = perimeter.AngleBetween(unknown);
 			ASV2Angle angle2 = valley.AngleBetween(unknown);
 			if ((angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.OneEighty && angle2 == ASV2Angle.FortyFive) || (angle0 == ASV2Angle.FortyFive && angle1 == ASV2Angle.OneEighty && angle2 == ASV2Angle.OneThirtyFive))
-				return RoofWireLineType.Perimeter;
+				return RoofWireLineType.Edge;
 			if (angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.Ninety && angle2 == ASV2Angle.OneThirtyFive)
-				return RoofWireLineType.Perimeter;
+				return RoofWireLineType.Edge;
 			return RoofWireLineType.Invalid;
 		}
 		/// <summary>
@@ -434,7 +434,7 @@ namespace Sketch.Busi
 			ASV2Angle angle1 = hipRidge1.AngleBetween(unknown);
 			ASV2Angle angle2 = hipRidge2.AngleBetween(unknown);
 			if (angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.OneThirtyFive)
-				return RoofWireLineType.FlatRidge;
+				return RoofWireLineType.Ridge;
 			return RoofWireLineType.Invalid;
 		}
 		private static RoofWireLineType GetLineType_HipRidge_Valley(ASV2Edge hipRidge, ASV2Edge valley, List<ASV2Edge> others, ASV2Edge unknown)
@@ -447,7 +447,7 @@ namespace Sketch.Busi
 			ASV2Angle angle1 = hipRidge.AngleBetween(unknown);
 			ASV2Angle angle2 = valley.AngleBetween(unknown);
 			if (angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.FortyFive)
-				return RoofWireLineType.FlatRidge;
+				return RoofWireLineType.Ridge;
 			return RoofWireLineType.Invalid;
 		}
 		private static RoofWireLineType GetLineType_Valley_Valley(ASV2Edge valley1, ASV2Edge valley2, List<ASV2Edge> others, ASV2Edge unknown)
@@ -460,7 +460,7 @@ namespace Sketch.Busi
 			ASV2Angle angle1 = valley1.AngleBetween(unknown);
 			ASV2Angle angle2 = valley2.AngleBetween(unknown);
 			if (angle0 == ASV2Angle.Ninety && angle1 == ASV2Angle.FortyFive && angle2 == ASV2Angle.FortyFive)
-				return RoofWireLineType.FlatRidge;
+				return RoofWireLineType.Ridge;
 			return RoofWireLineType.Invalid;
 		}
 		/// <summary>
@@ -474,7 +474,7 @@ namespace Sketch.Busi
 			List<ASV2Edge> new_edges = new List<ASV2Edge>(edges);
 			int num_perims = 0;
 			foreach (ASV2Edge edge in edges)
-				if (edge.LineType == RoofWireLineType.Perimeter)
+				if (edge.LineType == RoofWireLineType.Edge)
 					++num_perims;
 			if (num_perims < 2)
 				return new_edges;
@@ -504,7 +504,7 @@ namespace Sketch.Busi
 				if (new_index >= new_edges.Count)
 					new_index = 0;
 				selected_edges.Add(new_edges[new_index]);
-				if (new_edges[new_index].LineType == RoofWireLineType.Perimeter)
+				if (new_edges[new_index].LineType == RoofWireLineType.Edge)
 					break;
 			}
 			// The same walk in the other direction, wrapping from 0 back to the last slot. If only
@@ -514,7 +514,7 @@ namespace Sketch.Busi
 				if (new_index < 0)
 					new_index = new_edges.Count - 1;
 				selected_edges.Add(new_edges[new_index]);
-				if (new_edges[new_index].LineType == RoofWireLineType.Perimeter)
+				if (new_edges[new_index].LineType == RoofWireLineType.Edge)
 					break;
 			}
 			return selected_edges;
@@ -534,7 +534,7 @@ namespace Sketch.Busi
 			{
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					return GetLineType_UseAllLineTypes_FlatRidge_FlatRidge(flatRidge, others[0], others.GetRange(1, others.Count - 1), unknown);
 				case RoofWireLineType.HipRidge:
 					return GetLineType_UseAllLineTypes_FlatRidge_HipRidge(flatRidge, others[0], others.GetRange(1, others.Count - 1), unknown);
@@ -549,13 +549,13 @@ namespace Sketch.Busi
 				ASV2Angle angle = flatRidge.AngleBetween(unknown);
 				// A ridge running straight through the corner continues as a FlatRidge.
 				if (angle == ASV2Angle.OneEighty)
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 				else if (angle == ASV2Angle.FortyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.Ninety)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.OneThirtyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -567,7 +567,7 @@ namespace Sketch.Busi
 			{
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					return GetLineType_UseAllLineTypes_FlatRidge_HipRidge(others[0], hipRidge, others.GetRange(1, others.Count - 1), unknown);
 				case RoofWireLineType.HipRidge:
 					return GetLineType_UseAllLineTypes_HipRidge_HipRidge(hipRidge, others[0], others.GetRange(1, others.Count - 1), unknown);
@@ -584,9 +584,9 @@ namespace Sketch.Busi
 				if (angle == ASV2Angle.OneEighty)
 					return RoofWireLineType.Valley;
 				else if (angle == ASV2Angle.Ninety)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.OneThirtyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -600,7 +600,7 @@ namespace Sketch.Busi
 				{
 				case RoofWireLineType.HipRidge:
 					return GetLineType_UseAllLineTypes_HipRidge_Valley(others[0], valley, others.GetRange(1, others.Count - 1), unknown);
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					return GetLineType_UseAllLineTypes_FlatRidge_Valley(others[0], valley, others.GetRange(1, others.Count - 1), unknown);
 				case RoofWireLineType.Valley:
 					return GetLineType_UseAllLineTypes_Valley_Valley(valley, others[0], others.GetRange(1, others.Count - 1), unknown);
@@ -614,11 +614,11 @@ namespace Sketch.Busi
 				if (angle == ASV2Angle.OneEighty)
 					return RoofWireLineType.Valley;
 				else if (angle == ASV2Angle.FortyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.Ninety)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 				else if (angle == ASV2Angle.OneThirtyFive)
-					return RoofWireLineType.Unknown;
+					return RoofWireLineType.None;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -642,7 +642,7 @@ namespace Sketch.Busi
 					others.Add(flatRidge1);
 					others.Add(flatRidge2);
 					return GetLineType_UseAllLineTypes_ValleyHipTop(others, unknown);
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					others.Add(flatRidge1);
 					others.Add(flatRidge2);
 					return GetLineType_UseAllLineTypes_OneAndAHalfGables_TwoGables(others, unknown);
@@ -668,7 +668,7 @@ namespace Sketch.Busi
 				if ((angle0 == ASV2Angle.Ninety || angle0 == ASV2Angle.OneEighty) &&
 					(angle1 == ASV2Angle.Ninety || angle1 == ASV2Angle.OneEighty) &&
 					(angle2 == ASV2Angle.Ninety || angle2 == ASV2Angle.OneEighty))
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 				// The two ridges are square or straight to each other, but the unknown edge is
 				// diagonal to both, so it is a Valley.
 				if ((angle0 == ASV2Angle.Ninety || angle0 == ASV2Angle.OneEighty) &&
@@ -686,7 +686,7 @@ namespace Sketch.Busi
 			{
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 				case RoofWireLineType.Valley:
 					others.Add(flatRidge);
 					others.Add(hipRidge);
@@ -703,7 +703,7 @@ namespace Sketch.Busi
 				if (angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.FortyFive && angle2 == ASV2Angle.OneEighty)
 					return RoofWireLineType.Valley;
 				if (angle0 == ASV2Angle.OneThirtyFive && angle1 == ASV2Angle.Ninety && angle2 == ASV2Angle.OneThirtyFive)
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -719,7 +719,7 @@ namespace Sketch.Busi
 					others.Add(flatRidge);
 					others.Add(valley);
 					return GetLineType_UseAllLineTypes_ValleyHipTop(others, unknown);
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					return GetLineType_UseAllLineTypes_FlatRidge_FlatRidge_Valley(flatRidge, others[0], valley, others.GetRange(1, others.Count - 1), unknown);
 				case RoofWireLineType.Valley:
 					others.Add(flatRidge);
@@ -735,7 +735,7 @@ namespace Sketch.Busi
 				ASV2Angle angle1 = flatRidge.AngleBetween(unknown);
 				ASV2Angle angle2 = valley.AngleBetween(unknown);
 				if (angle0 == ASV2Angle.FortyFive && angle1 == ASV2Angle.Ninety && angle2 == ASV2Angle.FortyFive)
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 				if (angle0 == ASV2Angle.FortyFive && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.OneEighty)
 					return RoofWireLineType.HipRidge;
 				// This is the broad fallback after the two exact layouts above. An unknown edge
@@ -784,7 +784,7 @@ namespace Sketch.Busi
 			{
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 				case RoofWireLineType.HipRidge:
 					others.Add(hipRidge);
 					others.Add(valley);
@@ -799,7 +799,7 @@ namespace Sketch.Busi
 				ASV2Angle angle1 = hipRidge.AngleBetween(unknown);
 				ASV2Angle angle2 = valley.AngleBetween(unknown);
 				if (angle0 == ASV2Angle.OneEighty && angle1 == ASV2Angle.OneThirtyFive && angle2 == ASV2Angle.FortyFive)
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -809,7 +809,7 @@ namespace Sketch.Busi
 				return RoofWireLineType.Invalid;
 			if (others.Count > 0)
 			{
-				if (others[0].LineType == RoofWireLineType.FlatRidge)
+				if (others[0].LineType == RoofWireLineType.Ridge)
 				{
 					others.Add(valley1);
 					others.Add(valley2);
@@ -828,7 +828,7 @@ namespace Sketch.Busi
 				if ((angle0 == ASV2Angle.OneEighty || angle0 == ASV2Angle.Ninety) &&
 					(angle1 == ASV2Angle.FortyFive || angle1 == ASV2Angle.OneThirtyFive) &&
 					(angle2 == ASV2Angle.FortyFive || angle2 == ASV2Angle.OneThirtyFive))
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -848,7 +848,7 @@ namespace Sketch.Busi
 			{
 				switch (others[0].LineType)
 				{
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 				case RoofWireLineType.Valley:
 					others.Add(flatRidge1);
 					others.Add(flatRidge2);
@@ -899,7 +899,7 @@ namespace Sketch.Busi
 			{
 				switch (edge.LineType)
 				{
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					if (flatRidge1 == null)
 						flatRidge1 = edge;
 					else if (flatRidge2 == null)
@@ -937,7 +937,7 @@ namespace Sketch.Busi
 				ASV2Angle angleVU = valley.AngleBetween(unknown);
 				if (angleFHV == ASV2Angle.OneThirtyFive && angleFVV == ASV2Angle.FortyFive && angleFU == ASV2Angle.Ninety &&
 					angleHVV == ASV2Angle.OneEighty && angleHU == ASV2Angle.OneThirtyFive && angleVU == ASV2Angle.FortyFive)
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 				else
 					return RoofWireLineType.Invalid;
 			}
@@ -1020,7 +1020,7 @@ namespace Sketch.Busi
 			{
 				switch (edge.LineType)
 				{
-				case RoofWireLineType.FlatRidge:
+				case RoofWireLineType.Ridge:
 					flat.Add(edge);
 					break;
 				case RoofWireLineType.Valley:
@@ -1090,7 +1090,7 @@ namespace Sketch.Busi
 			{
 				ASV2Angle angle = flat[0].AngleBetween(unknown);
 				if (angle == ASV2Angle.Ninety || angle == ASV2Angle.OneEighty)
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 				else
 					return RoofWireLineType.Valley;
 			}
@@ -1100,7 +1100,7 @@ namespace Sketch.Busi
 				if (angle == ASV2Angle.Ninety || angle == ASV2Angle.OneEighty)
 					return RoofWireLineType.Valley;
 				else
-					return RoofWireLineType.FlatRidge;
+					return RoofWireLineType.Ridge;
 			}
 			return RoofWireLineType.Invalid;
 		}
@@ -1120,11 +1120,11 @@ namespace Sketch.Busi
 		{
 			// This is safe to call because the caller has already found an Unknown edge. The first
 			// one is taken, and any others recurse through this same path.
-			ASV2Edge undetermined = edges.First(e => e != null && e.LineType == RoofWireLineType.Unknown);
+			ASV2Edge undetermined = edges.First(e => e != null && e.LineType == RoofWireLineType.None);
 			RoofWireLineType[] estimates = new RoofWireLineType[4];
 			ASV2VertexType[] types = new ASV2VertexType[4];
 			List<ASV2VertexType>[] lists = new List<ASV2VertexType>[4];
-			undetermined.LineType = RoofWireLineType.FlatRidge;
+			undetermined.LineType = RoofWireLineType.Ridge;
 			// The estimate is stored on the unknown edge before the vertex check, so that
 			// GetVertexType sees the corner as it would be with this answer.
 			estimates[0] = unknown.LineType = GetLineType(edges, unknown);
@@ -1133,26 +1133,26 @@ namespace Sketch.Busi
 			// Removing the last item takes out exactly the unknown edge just appended, so edges is
 			// back to its former length before the next trial.
 			edges.RemoveAt(edges.Count - 1);
-			unknown.LineType = RoofWireLineType.Unknown;
+			unknown.LineType = RoofWireLineType.None;
 			undetermined.LineType = RoofWireLineType.HipRidge;
 			estimates[1] = unknown.LineType = GetLineType(edges, unknown);
 			edges.Add(unknown);
 			types[1] = ASV2VertexTypeTree.GetVertexType(edges, out lists[1]);
 			edges.RemoveAt(edges.Count - 1);
-			unknown.LineType = RoofWireLineType.Unknown;
-			undetermined.LineType = RoofWireLineType.Perimeter;
+			unknown.LineType = RoofWireLineType.None;
+			undetermined.LineType = RoofWireLineType.Edge;
 			estimates[2] = unknown.LineType = GetLineType(edges, unknown);
 			edges.Add(unknown);
 			types[2] = ASV2VertexTypeTree.GetVertexType(edges, out lists[2]);
 			edges.RemoveAt(edges.Count - 1);
-			unknown.LineType = RoofWireLineType.Unknown;
+			unknown.LineType = RoofWireLineType.None;
 			undetermined.LineType = RoofWireLineType.Valley;
 			estimates[3] = unknown.LineType = GetLineType(edges, unknown);
 			edges.Add(unknown);
 			types[3] = ASV2VertexTypeTree.GetVertexType(edges, out lists[3]);
 			edges.RemoveAt(edges.Count - 1);
-			unknown.LineType = RoofWireLineType.Unknown;
-			undetermined.LineType = RoofWireLineType.Unknown;
+			unknown.LineType = RoofWireLineType.None;
+			undetermined.LineType = RoofWireLineType.None;
 			HashSet<RoofWireLineType> estimate_set = new HashSet<RoofWireLineType>();
 			for (int i = 0; i < 4; ++i)
 			{
@@ -1165,7 +1165,7 @@ namespace Sketch.Busi
 				return RoofWireLineType.Invalid;
 			else if (estimate_set.Count == 1)
 				return estimate_set.First();
-			return RoofWireLineType.Unknown;
+			return RoofWireLineType.None;
 		}
 		#endregion
 

@@ -143,10 +143,10 @@ namespace Sketch.Busi
         {
             // The line type is previewed without adding the edge to any stored vertex. If the
             // neighbour rules give Invalid or Unknown, all line types are tried as well.
-            var edge = new ASV2Edge(new Sys.LineSeg(mouseDownPt, currentMousePt), RoofWireLineType.Unknown);
+            var edge = new ASV2Edge(new Sys.LineSeg(mouseDownPt, currentMousePt), RoofWireLineType.None);
             InitializeEdgeVerticesAndEdgeType(edge);
 
-            if (edge.LineType == RoofWireLineType.Invalid || edge.LineType == RoofWireLineType.Unknown)
+            if (edge.LineType == RoofWireLineType.Invalid || edge.LineType == RoofWireLineType.None)
                 InitializeEdgeTypeUseAllLines(edge);
 
             return edge.LineType;
@@ -266,14 +266,14 @@ namespace Sketch.Busi
                     if (startEdge is null)
                         continue;
 
-                    if (startEdge.LineType == RoofWireLineType.Unknown || startEdge.LineType == RoofWireLineType.Invalid)
+                    if (startEdge.LineType == RoofWireLineType.None || startEdge.LineType == RoofWireLineType.Invalid)
                     {
                         if (startEdge.LineType == RoofWireLineType.Invalid)
                         {
                             // Invalid is reset to Unknown before retyping. Otherwise PickLineType
                             // would return Invalid for both ends and the edge could never be
                             // fixed.
-                            startEdge.LineType = RoofWireLineType.Unknown;
+                            startEdge.LineType = RoofWireLineType.None;
                         }
 
                         RoofWireLineType startLineType = startEdge.LineType;
@@ -301,7 +301,7 @@ namespace Sketch.Busi
 
                         startEdge.LineType = PickLineType(startLineType, endLineType, startVertex, endVertex);
 
-                        if (startEdge.LineType != RoofWireLineType.Unknown && startEdge.LineType != RoofWireLineType.Invalid)
+                        if (startEdge.LineType != RoofWireLineType.None && startEdge.LineType != RoofWireLineType.Invalid)
                         {
                             checkAgain = true;
                             fixedEdges.Add(startEdge);
@@ -378,7 +378,7 @@ namespace Sketch.Busi
             {
                 foreach (ASV2Edge edge in edgeSet)
                 {
-                    if (edge.LineType == RoofWireLineType.Hip && edge.GetLongestBlackLength(null) != -1)
+                    if (edge.LineType == RoofWireLineType.HipRidge && edge.GetLongestBlackLength(null) != -1)
                     {
                         hips.Add(edge);
                     }
@@ -570,7 +570,7 @@ namespace Sketch.Busi
             bool filterIsWall = false;
             foreach (AerialSnapLine snapLine in snapLines)
             {
-                if (snapLine.SnapLineType == Interface.SnapLineType.RidgeOrWallLeft || snapLine.SnapLineType == Interface.SnapLineType.WallRightOrRidge)
+                if (snapLine.SnapLineType == Interface.SnapLineType.RidgeAndEdge || snapLine.SnapLineType == Interface.SnapLineType.RidgeAndEdge)
                 {
                     filterIsWall = true;
                     break;
@@ -662,7 +662,7 @@ namespace Sketch.Busi
             foreach (ASV2Vertex v in Vertices.Values)
             {
                 Sys.PointD pt = v.Point;
-                var line = new ASV2Edge(new Sys.LineSeg(vertex.Point, pt), RoofWireLineType.Unknown);
+                var line = new ASV2Edge(new Sys.LineSeg(vertex.Point, pt), RoofWireLineType.None);
                 if (line.AngleBetween(a) == ASV2Angle.FortyFive && line.AngleBetween(b) == ASV2Angle.FortyFive)
                 {
                     InitializeEdgeVerticesAndEdgeType(line);
@@ -687,7 +687,7 @@ namespace Sketch.Busi
                     // A unit offset is enough here, because only the angle of the test line
                     // matters.
                     Sys.PointD off = center + searchUnitDirs[i];
-                    var line = new ASV2Edge(new Sys.LineSeg(center, off), RoofWireLineType.Unknown);
+                    var line = new ASV2Edge(new Sys.LineSeg(center, off), RoofWireLineType.None);
                     if (line.AngleBetween(a) == ASV2Angle.FortyFive && line.AngleBetween(b) == ASV2Angle.FortyFive)
                     {
                         ASV2Edge e;
@@ -887,7 +887,7 @@ namespace Sketch.Busi
 
                 if (UseAllLineTypes)
                 {
-                    if (e.LineType == RoofWireLineType.Unknown || e.LineType == RoofWireLineType.Invalid)
+                    if (e.LineType == RoofWireLineType.None || e.LineType == RoofWireLineType.Invalid)
                         InitializeEdgeTypeUseAllLines(e);
                 }
             }
@@ -999,7 +999,7 @@ namespace Sketch.Busi
                     edges.RemoveAt(i);
                     i--;
                 }
-                else if (RemoveUnknowns && !UseAllLineTypes && type == RoofWireLineType.Unknown)
+                else if (RemoveUnknowns && !UseAllLineTypes && type == RoofWireLineType.None)
                 {
                     edges.RemoveAt(i);
                     i--;
@@ -1092,10 +1092,10 @@ namespace Sketch.Busi
             if (startLineType == RoofWireLineType.Invalid || endLineType == RoofWireLineType.Invalid)
                 return RoofWireLineType.Invalid;
 
-            if (startLineType == RoofWireLineType.Unknown || startLineType == RoofWireLineType.Invalid)
+            if (startLineType == RoofWireLineType.None || startLineType == RoofWireLineType.Invalid)
                 return endLineType;
 
-            if (endLineType == RoofWireLineType.Unknown || endLineType == RoofWireLineType.Invalid)
+            if (endLineType == RoofWireLineType.None || endLineType == RoofWireLineType.Invalid)
                 return startLineType;
 
             // This point is reached only with two different, known types. A null vertex cannot
@@ -1109,10 +1109,10 @@ namespace Sketch.Busi
             // Both vertices are null here, so there is no evidence to choose between the two
             // types.
             if (startVertex is null)
-                return RoofWireLineType.Unknown;
+                return RoofWireLineType.None;
 
             RoofWireLineType lineType = PickLineTypeExceptions(startLineType, endLineType, startVertex, endVertex);
-            if (lineType != RoofWireLineType.Unknown)
+            if (lineType != RoofWireLineType.None)
                 return lineType;
 
             if (startVertex.Edges.Count > endVertex.Edges.Count)
@@ -1143,7 +1143,7 @@ namespace Sketch.Busi
             if (endRidges < startRidges)
                 return endLineType;
 
-            return RoofWireLineType.Unknown;
+            return RoofWireLineType.None;
         }
 
         /// <summary>
@@ -1168,9 +1168,9 @@ namespace Sketch.Busi
             // bay hip
             if ((startVertex.PossibleVertexTypes.Contains(ASV2VertexType.BayHip) && startVertex.Edges.Count == 2 && startVertex.Edges[0].LineType == RoofWireLineType.Wall && startVertex.Edges[1].LineType == RoofWireLineType.Wall) ||
                 endVertex.PossibleVertexTypes.Contains(ASV2VertexType.BayHip) && endVertex.Edges.Count == 2 && endVertex.Edges[0].LineType == RoofWireLineType.Wall && endVertex.Edges[1].LineType == RoofWireLineType.Wall)
-                return RoofWireLineType.Hip;
+                return RoofWireLineType.HipRidge;
 
-            return RoofWireLineType.Unknown;
+            return RoofWireLineType.None;
         }
 
         /// <summary>
@@ -1277,7 +1277,7 @@ namespace Sketch.Busi
 
                 if (possible)
                 {
-                    var el = new ASV2Edge(edge, RoofWireLineType.Unknown);
+                    var el = new ASV2Edge(edge, RoofWireLineType.None);
                     edges.Add(el);
                 }
             }
@@ -1309,7 +1309,7 @@ namespace Sketch.Busi
                 {
                     Sys.PointD end = pt.Value;
 
-                    var el = new ASV2Edge(new Sys.LineSeg(mousePt, end), RoofWireLineType.Unknown);
+                    var el = new ASV2Edge(new Sys.LineSeg(mousePt, end), RoofWireLineType.None);
 
                     rslt.Add(el);
                 }
@@ -1592,10 +1592,10 @@ namespace Sketch.Busi
                     return rslt;
 
                 // Unknown sorts after any known type, so typed lines are offered first.
-                if (e0.LineType == RoofWireLineType.Unknown && e1.LineType != RoofWireLineType.Unknown)
+                if (e0.LineType == RoofWireLineType.None && e1.LineType != RoofWireLineType.None)
                     return 1;
 
-                if (e0.LineType != RoofWireLineType.Unknown && e1.LineType == RoofWireLineType.Unknown)
+                if (e0.LineType != RoofWireLineType.None && e1.LineType == RoofWireLineType.None)
                     return -1;
 
                 if (!(_snapGrid is null))

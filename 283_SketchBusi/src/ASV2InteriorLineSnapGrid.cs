@@ -50,11 +50,11 @@ public class ASV2InteriorLineSnapGrid {
       LineSegs eaveLines = new LineSegs();
       foreach (ASV2Edge edge in edges) {
          LineSeg edgeSeg = edge.LineSeg;
-         if (edge.LineType == RoofWireLineType.Eave) {
+         if (edge.LineType == RoofWireLineType.Edge) {
             eaveLines.Add(edgeSeg);
-            this.AddSnapLine(edgeSeg, SnapLineType.Red_Horizontal);
+            this.AddSnapLine(edgeSeg, SnapLineType.Edge);
          } else {
-            this.AddSnapLine(edgeSeg, SnapLineType.Yellow_Ortho);
+            this.AddSnapLine(edgeSeg, SnapLineType.Ortho);
          }
 
          this._roofLines.Add(edgeSeg);
@@ -113,7 +113,7 @@ public class ASV2InteriorLineSnapGrid {
       ASV2InteriorLineSnapGrid tempGrid = new ASV2InteriorLineSnapGrid(this._annoRect);
       tempGrid.Reset(this._lineFinder);
       foreach (LineSeg directionLine in snapLinesAtDirections) {
-         tempGrid.AddSnapLine(directionLine, SnapLineType.Default_None);
+         tempGrid.AddSnapLine(directionLine, SnapLineType.SnapLine);
       }
 
       return tempGrid.SnapToGrid(dp, clickPt, out snapPt, out snapLines, true);
@@ -171,7 +171,7 @@ public class ASV2InteriorLineSnapGrid {
          AerialSnapLine candidate = this._snapLines[i];
          // Without includeOrthoLines, the Default_None and Green_Normal lines are skipped, which
          // leaves only the eave and roof edge lines and the Cyan lines produced by merging.
-         if (includeOrthoLines || candidate.SnapLineType != SnapLineType.Default_None && candidate.SnapLineType != SnapLineType.Green_Normal) {
+         if (includeOrthoLines || candidate.SnapLineType != SnapLineType.SnapLine && candidate.SnapLineType != SnapLineType.Ridge) {
             double param = candidate.Seg.SnapPointXY(clickPt, out PointD projected, 1e-06);
             // Only projections that land on the segment itself, with a parameter from 0 to 1,
             // count. Points beyond either end are ignored.
@@ -275,7 +275,7 @@ public class ASV2InteriorLineSnapGrid {
                   // The extension equals half the gap between the eaves, so each ridge end reaches
                   // out as far as a 45 degree hip from the eave corner would.
                   double forcedExtensionLength = startMid.Distance2D(start);
-                  AerialSnapLine ridgeLine = new AerialSnapLine(LineSeg.CreateExtended(startMid, endMid, forcedExtensionLength), SnapLineType.Green_Normal);
+                  AerialSnapLine ridgeLine = new AerialSnapLine(LineSeg.CreateExtended(startMid, endMid, forcedExtensionLength), SnapLineType.Ridge);
                   result.Add(ridgeLine);
                }
             }
@@ -302,12 +302,12 @@ public class ASV2InteriorLineSnapGrid {
       List<ASV2Edge> eaves = new List<ASV2Edge>();
       ASV2Edge hip = null;
       foreach (ASV2Edge edge in edges) {
-         if (edge.LineType == RoofWireLineType.Hip) {
+         if (edge.LineType == RoofWireLineType.HipRidge) {
             hip = edge;
             continue;
          }
 
-         if (edge.LineType == RoofWireLineType.Eave) {
+         if (edge.LineType == RoofWireLineType.Edge) {
             eaves.Add(edge);
             continue;
          }
@@ -320,8 +320,8 @@ public class ASV2InteriorLineSnapGrid {
       }
 
       foreach (ASV2Edge eave in eaves) {
-         List<ASV2Edge> hipAngleEdges = ASV2PossibleVertexTypeTree.GetEdgesAtAngle(hip, vertex.Point, ASV2Angle.FortyFive);
-         List<ASV2Edge> eaveAngleEdges = ASV2PossibleVertexTypeTree.GetEdgesAtAngle(eave, vertex.Point, ASV2Angle.Ninety);
+         List<ASV2Edge> hipAngleEdges = ASV2PossibleVertexTypeTree.GetEdgesAtAngle(hip, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.None);
+         List<ASV2Edge> eaveAngleEdges = ASV2PossibleVertexTypeTree.GetEdgesAtAngle(eave, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.None);
          List<ASV2Edge> mergedEdges = ASV2PossibleVertexTypeTree.GetMergedEdges(hipAngleEdges, eaveAngleEdges);
          // The loop stops for all remaining eaves, not just this one, unless exactly one edge lies
          // at 45 degrees to the hip and at 90 degrees to the eave.
@@ -355,7 +355,7 @@ public class ASV2InteriorLineSnapGrid {
          snapSeg = snapSeg.ExtendLarge(LineSeg.ExtendDirection.Both);
          PointD? closestRoofLineIntersection = this.GetClosestRoofLineIntersection(SegsOverlapPoint, diagonal.GetVectorXY());
          if (!closestRoofLineIntersection.HasValue) {
-            this.AddSnapLine(snapSeg, SnapLineType.Default_None);
+            this.AddSnapLine(snapSeg, SnapLineType.SnapLine);
             continue;
          }
 
@@ -363,13 +363,13 @@ public class ASV2InteriorLineSnapGrid {
          // The segment is cut at the nearest roof line only when that line is no farther than the
          // segment's length. Otherwise the extended segment is kept as it is.
          if (snapSeg.GetLengthXY() < distance) {
-            this.AddSnapLine(snapSeg, SnapLineType.Default_None);
+            this.AddSnapLine(snapSeg, SnapLineType.SnapLine);
             continue;
          }
 
          PointD end = closestRoofLineIntersection.Value;
          snapSeg = new LineSeg(SegsOverlapPoint, end);
-         this.AddSnapLine(snapSeg, SnapLineType.Default_None);
+         this.AddSnapLine(snapSeg, SnapLineType.SnapLine);
       }
    }
 
@@ -392,7 +392,7 @@ public class ASV2InteriorLineSnapGrid {
          PointD? closestRoofLineIntersection = this.GetClosestRoofLineIntersection(point, direction);
          if (closestRoofLineIntersection.HasValue) {
             PointD end = closestRoofLineIntersection.Value;
-            this.AddSnapLine(new LineSeg(point, end), SnapLineType.Default_None);
+            this.AddSnapLine(new LineSeg(point, end), SnapLineType.SnapLine);
          }
       }
    }
@@ -458,24 +458,24 @@ public class ASV2InteriorLineSnapGrid {
          merged = mergedSeg;
          replaced.Add(snapLine);
          SnapLineType snapLineType = snapLine.SnapLineType;
-         if (snapLineType == SnapLineType.Cyan_Default || lineSegType == SnapLineType.Cyan_Default || (snapLineType == SnapLineType.Green_Normal && lineSegType == SnapLineType.Red_Horizontal) || (snapLineType == SnapLineType.Red_Horizontal && lineSegType == SnapLineType.Green_Normal) || (snapLineType == SnapLineType.Green_Normal && lineSegType == SnapLineType.Yellow_Ortho) || (snapLineType == SnapLineType.Yellow_Ortho && lineSegType == SnapLineType.Green_Normal)) {
-            lineSegType = SnapLineType.Cyan_Default;
-         } else if (snapLineType == SnapLineType.Green_Normal && lineSegType == SnapLineType.Default_None) {
-            lineSegType = SnapLineType.Green_Normal;
-         } else if (snapLineType == SnapLineType.Default_None && lineSegType == SnapLineType.Green_Normal) {
-            lineSegType = SnapLineType.Green_Normal;
-         } else if (snapLineType == SnapLineType.Red_Horizontal && lineSegType == SnapLineType.Yellow_Ortho) {
-            lineSegType = SnapLineType.Red_Horizontal;
-         } else if (snapLineType == SnapLineType.Yellow_Ortho && lineSegType == SnapLineType.Red_Horizontal) {
-            lineSegType = SnapLineType.Red_Horizontal;
-         } else if (snapLineType == SnapLineType.Red_Horizontal && lineSegType == SnapLineType.Default_None) {
-            lineSegType = SnapLineType.Red_Horizontal;
-         } else if (snapLineType == SnapLineType.Default_None && lineSegType == SnapLineType.Red_Horizontal) {
-            lineSegType = SnapLineType.Red_Horizontal;
-         } else if (snapLineType == SnapLineType.Yellow_Ortho && lineSegType == SnapLineType.Default_None) {
-            lineSegType = SnapLineType.Yellow_Ortho;
-         } else if (snapLineType == SnapLineType.Default_None && lineSegType == SnapLineType.Yellow_Ortho) {
-            lineSegType = SnapLineType.Yellow_Ortho;
+         if (snapLineType == SnapLineType.RidgeAndEdge || lineSegType == SnapLineType.RidgeAndEdge || (snapLineType == SnapLineType.Ridge && lineSegType == SnapLineType.Edge) || (snapLineType == SnapLineType.Edge && lineSegType == SnapLineType.Ridge) || (snapLineType == SnapLineType.Ridge && lineSegType == SnapLineType.Ortho) || (snapLineType == SnapLineType.Ortho && lineSegType == SnapLineType.Ridge)) {
+            lineSegType = SnapLineType.RidgeAndEdge;
+         } else if (snapLineType == SnapLineType.Ridge && lineSegType == SnapLineType.SnapLine) {
+            lineSegType = SnapLineType.Ridge;
+         } else if (snapLineType == SnapLineType.SnapLine && lineSegType == SnapLineType.Ridge) {
+            lineSegType = SnapLineType.Ridge;
+         } else if (snapLineType == SnapLineType.Edge && lineSegType == SnapLineType.Ortho) {
+            lineSegType = SnapLineType.Edge;
+         } else if (snapLineType == SnapLineType.Ortho && lineSegType == SnapLineType.Edge) {
+            lineSegType = SnapLineType.Edge;
+         } else if (snapLineType == SnapLineType.Edge && lineSegType == SnapLineType.SnapLine) {
+            lineSegType = SnapLineType.Edge;
+         } else if (snapLineType == SnapLineType.SnapLine && lineSegType == SnapLineType.Edge) {
+            lineSegType = SnapLineType.Edge;
+         } else if (snapLineType == SnapLineType.Ortho && lineSegType == SnapLineType.SnapLine) {
+            lineSegType = SnapLineType.Ortho;
+         } else if (snapLineType == SnapLineType.SnapLine && lineSegType == SnapLineType.Ortho) {
+            lineSegType = SnapLineType.Ortho;
          }
       }
 

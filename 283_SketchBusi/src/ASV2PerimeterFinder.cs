@@ -205,7 +205,7 @@ namespace Sketch.Busi
             // reduce the number of edges in the perimeter
             LineSeg l = approximatePerimeter[approximatePerimeter.Count - 2];
             // Only the end is extended, so the start still meets the line before it.
-            l = l.Extend(DefaultApproximationExtendDist, LineSeg.ExtendDirection.End);
+            l = l.Extend(DefaultApproximationExtendDist, LineSeg.ExtendDirection.End1);
             approximatePerimeter[approximatePerimeter.Count - 2] = l;
             if (!l.IntersectsXY(first, out rs, out onLine, out intersection) || !l.IntersectsXY(first, out rs, out onLine, out intersection))
                 return;
@@ -217,7 +217,7 @@ namespace Sketch.Busi
             // Each line is seeded 10 units long from the anchor point. It is then stretched 500
             // units backwards so that it crosses the previous line when the two are perpendicular.
             LineSeg primary = new LineSeg(new PointD(primaryX, primaryY), primaryDirection, 10);
-            primary = primary.Extend(DefaultApproximationExtendDist, LineSeg.ExtendDirection.Start);
+            primary = primary.Extend(DefaultApproximationExtendDist, LineSeg.ExtendDirection.End0);
             // The first line of the perimeter has nothing to meet yet, so it is added as it is.
             if (approximatePerimeter.Count == 0)
             {
@@ -239,7 +239,7 @@ namespace Sketch.Busi
             else
             {
                 LineSeg secondary = new LineSeg(new PointD(secondaryPerpendicularX, secondaryPerpendicularY), secondaryDirection, 10);
-                secondary = secondary.Extend(DefaultApproximationExtendDist, LineSeg.ExtendDirection.Start);
+                secondary = secondary.Extend(DefaultApproximationExtendDist, LineSeg.ExtendDirection.End0);
                 approximatePerimeter.Add(secondary);
                 approximatePerimeter.Add(primary);
             }
@@ -286,7 +286,7 @@ namespace Sketch.Busi
                 else
                 {
                     LineSeg primary = new LineSeg(primaryPoint, primaryDirection, 10);
-                    primary = primary.Extend(DefaultApproximationExtendDist, LineSeg.ExtendDirection.Start);
+                    primary = primary.Extend(DefaultApproximationExtendDist, LineSeg.ExtendDirection.End0);
                     LineSeg last = approximatePerimeter[approximatePerimeter.Count - 1];
                     PointD primaryV = primary.GetVectorXY();
                     PointD lastV = last.GetVectorXY();
@@ -595,7 +595,7 @@ namespace Sketch.Busi
             double pixelMergeDistance = PixelMergeDistance * underLayImageSkuPerPixelX;
             double pixelSelectDistance = PixelSelectDistance * underLayImageSkuPerPixelX;
 
-            List<ASV2Edge> edges = polyOldPerimeter.Select(ls => new ASV2Edge(ls)).ToList();
+            List<ASV2Edge> edges = polyOldPerimeter.Select(ls => new ASV2Edge(ls, RoofWireLineType.Edge)).ToList();
 
             HashSet<int>[] closeEdgesHashSet = CleanupPerimeter_GetCloseEdges(edges, pixelMergeDistance);
 
@@ -637,8 +637,8 @@ namespace Sketch.Busi
                     bool onLine;
                     if (perimeter[i].IntersectsXY(perimeter[j], out rs, out onLine, out intersectPt))
                     {
-                        if ((rs & (uint)SegmentIntersectionResult.Coincident) == 0
-                            && (rs & (uint)SegmentIntersectionResult.Colinear) == 0)
+                        if ((rs & 4u) == 0 // rs holds IntersectsXY's end-point bits: 4/8 are j's ends, 1/2 are i's
+                            && (rs & 8u) == 0)
                         {
                             PointD prevPJ = perimeter[j].P0;
                             PointD nextPJ = perimeter[j].P1;
@@ -651,8 +651,8 @@ namespace Sketch.Busi
                             // piece against i again.
                             j--;
                         }
-                        if ((rs & (uint)SegmentIntersectionResult.Parallel) == 0
-                            && (rs & (uint)SegmentIntersectionResult.NoIntersection) == 0)
+                        if ((rs & 1u) == 0
+                            && (rs & 2u) == 0)
                         {
                             PointD prevPI = perimeter[i].P0;
                             PointD nextPI = perimeter[i].P1;
@@ -802,7 +802,7 @@ namespace Sketch.Busi
 			if (otherPoint1 == null)
 				return null;
 			PointD otherPoint1Value = otherPoint1.Value;
-            var merge = new ASV2Edge(otherPoint0Value, otherPoint1Value);
+            var merge = new ASV2Edge(otherPoint0Value, otherPoint1Value, RoofWireLineType.Edge);
             return merge;
         }
 
@@ -973,25 +973,25 @@ namespace Sketch.Busi
 	            {
 	                moveOldPreviousEdgeStart =
 	                    new PointD(startMoveOldPreviousEdgeStart.X + amount, startMoveOldPreviousEdgeStart.Y);
-	                results[0] = new ASV2Edge(moveOldPreviousEdgeStart, startMoveOldPreviousEdgeEnd);
+	                results[0] = new ASV2Edge(moveOldPreviousEdgeStart, startMoveOldPreviousEdgeEnd, RoofWireLineType.Edge);
 	            }
 	            else
 	            {
 	                moveOldPreviousEdgeStart =
 	                    new PointD(startMoveOldPreviousEdgeEnd.X + amount, startMoveOldPreviousEdgeEnd.Y);
-	                results[0] = new ASV2Edge(startMoveOldPreviousEdgeStart, moveOldPreviousEdgeStart);
+	                results[0] = new ASV2Edge(startMoveOldPreviousEdgeStart, moveOldPreviousEdgeStart, RoofWireLineType.Edge);
 	            }
 	            if (startMoveNextEdgeStartEqMovingPoint)
 	            {
 	                moveOldNextEdgeStart =
 	                    new PointD(startMoveOldNextEdgeStart.X + amount, startMoveOldNextEdgeStart.Y);
-	                results[2] = new ASV2Edge(moveOldNextEdgeStart, startMoveOldNextEdgeEnd);
+	                results[2] = new ASV2Edge(moveOldNextEdgeStart, startMoveOldNextEdgeEnd, RoofWireLineType.Edge);
 	            }
 	            else
 	            {
 	                moveOldNextEdgeStart =
                         new PointD(startMoveOldNextEdgeEnd.X + amount, startMoveOldNextEdgeEnd.Y);
-	                results[2] = new ASV2Edge(startMoveOldNextEdgeStart, moveOldNextEdgeStart);
+	                results[2] = new ASV2Edge(startMoveOldNextEdgeStart, moveOldNextEdgeStart, RoofWireLineType.Edge);
 	            }
 	        }
 	        else
@@ -1000,31 +1000,31 @@ namespace Sketch.Busi
                 {
                     moveOldPreviousEdgeStart =
                         new PointD(startMoveOldPreviousEdgeStart.X, startMoveOldPreviousEdgeStart.Y + amount);
-                    results[0] = new ASV2Edge(moveOldPreviousEdgeStart, startMoveOldPreviousEdgeEnd);
+                    results[0] = new ASV2Edge(moveOldPreviousEdgeStart, startMoveOldPreviousEdgeEnd, RoofWireLineType.Edge);
                 }
                 else
                 {
                     moveOldPreviousEdgeStart =
                         new PointD(startMoveOldPreviousEdgeEnd.X, startMoveOldPreviousEdgeEnd.Y + amount);
-                    results[0] = new ASV2Edge(startMoveOldPreviousEdgeStart, moveOldPreviousEdgeStart);
+                    results[0] = new ASV2Edge(startMoveOldPreviousEdgeStart, moveOldPreviousEdgeStart, RoofWireLineType.Edge);
                 }
                 if (startMoveNextEdgeStartEqMovingPoint)
                 {
                     moveOldNextEdgeStart =
                         new PointD(startMoveOldNextEdgeStart.X, startMoveOldNextEdgeStart.Y + amount);
-                    results[2] = new ASV2Edge(moveOldNextEdgeStart, startMoveOldNextEdgeEnd);
+                    results[2] = new ASV2Edge(moveOldNextEdgeStart, startMoveOldNextEdgeEnd, RoofWireLineType.Edge);
                 }
                 else
                 {
                     moveOldNextEdgeStart =
                         new PointD(startMoveOldNextEdgeEnd.X, startMoveOldNextEdgeEnd.Y + amount);
-                    results[2] = new ASV2Edge(startMoveOldNextEdgeStart, moveOldNextEdgeStart);
+                    results[2] = new ASV2Edge(startMoveOldNextEdgeStart, moveOldNextEdgeStart, RoofWireLineType.Edge);
                 }
 	        }
 
 	        // The centre edge is rebuilt from the two moved neighbour endpoints, not from its own
 	        // points.
-	        results[1] = new ASV2Edge(moveOldPreviousEdgeStart, moveOldNextEdgeStart);
+	        results[1] = new ASV2Edge(moveOldPreviousEdgeStart, moveOldNextEdgeStart, RoofWireLineType.Edge);
 	        return results;
 	    }
 
@@ -1084,7 +1084,7 @@ namespace Sketch.Busi
 	    private static double CleanupPerimeter_GetDistanceBetweenEdges(ASV2Edge edge0, ASV2Edge edge1)
 	    {
 	        bool oneIsNS = edge0.Slope == ASV2Slope.N_S && edge1.Slope == ASV2Slope.N_S;
-	        bool oneIsWE = edge0.Slope == ASV2Slope.W_E && edge1.Slope == ASV2Slope.W_E;
+	        bool oneIsWE = edge0.Slope == ASV2Slope.E_W && edge1.Slope == ASV2Slope.E_W;
 	        if (!oneIsNS && !oneIsWE)
 	        {
 	            return double.PositiveInfinity;

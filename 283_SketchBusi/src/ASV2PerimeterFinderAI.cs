@@ -703,7 +703,7 @@ namespace Sketch.Busi
                 int tempIndex = indx1;
                 indx1 = indx2;
                 indx2 = tempIndex;
-                points = points.Reverse().ToArray();
+                points = Enumerable.Reverse(points).ToArray();
             }
 
             // poly1 goes around the outside of the two indices, joined by the chain; poly2 covers

@@ -61,7 +61,7 @@ namespace Sketch.Busi {
             for (var i = 0; i < 8; i++) {
                 testSegs[i] = new LineSeg(sourcePt, testPts[i], stretch);
                 // Each direction segment gets a further extension by stretch.
-                testSegs[i] = testSegs[i].Extend(stretch, LineSeg.ExtendDirection.P0To1);
+                testSegs[i] = testSegs[i].Extend(stretch, LineSeg.ExtendDirection.End1);
             }
             // The temporary direction lines are added to and merged into the real collections.
             // Copies are taken first so the grid can be put back after the snap.
@@ -167,7 +167,7 @@ namespace Sketch.Busi {
             if (newSnapLine == null) {
                 return;
             }
-            var newSnapLineAerial = new AerialSnapLine(newSnapLine, SnapLineType.PlotDescription);
+            var newSnapLineAerial = new AerialSnapLine(newSnapLine, SnapLineType.Edge);
             var testSegs = new List<LineSeg>() { newSnapLine };
             var testSegs1 = new List<LineSeg>();
             var overlappingSegments = new List<LineSeg>();
@@ -177,7 +177,7 @@ namespace Sketch.Busi {
                 overlappingSegments.Clear();
                 testSegs1.Clear();
                 testSegs1.Add(snapLine.Seg);
-                LineSeg.GetOverlappingSegments(testSegs, testSegs1, overlappingSegments);
+                LineSeg.GetOverlappingSegments(testSegs, testSegs1, overlappingSegments, 0.001);
                 if (overlappingSegments.Count > 0) {
                     // The new line and this line overlap. Calculate the joined line.
                     var pt00 = snapLine.Seg.P0;
@@ -195,7 +195,7 @@ namespace Sketch.Busi {
                     var ptA = new PointD(minX, descending ? maxY : minY, 0);
                     var ptB = new PointD(maxX, descending ? minY : maxY, 0);
 
-                    joinedLineSeg = new AerialSnapLine(new LineSeg(ptA, ptB), SnapLineType.PlotDescription);
+                    joinedLineSeg = new AerialSnapLine(new LineSeg(ptA, ptB), SnapLineType.Edge);
                     linesToRemove.Add(snapLine);
                 } else {
                     // The new line and this line do not overlap. Search for intersection points.

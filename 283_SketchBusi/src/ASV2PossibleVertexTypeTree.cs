@@ -60,17 +60,17 @@ namespace Sketch.Busi
                 // This is a throwaway rightward reference segment. With no real edge to measure
                 // against, the angle filters below compare against +X.
                 PointD edgeEnd = new PointD(vertex.Point.X + 1, vertex.Point.Y, 0);
-                ASV2Edge tempEdge = new ASV2Edge(new LineSeg(edgeStart, edgeEnd), RoofWireLineType.Unknown);
+                ASV2Edge tempEdge = new ASV2Edge(new LineSeg(edgeStart, edgeEnd), RoofWireLineType.None);
                 
                 // Add possible neighbor edges for an edge at 0, 45, 90, 135, and 180 degrees.
-                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.Zero, RoofWireLineType.Unknown));
+                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.Zero, RoofWireLineType.None));
                 // The five angle classes against the rightward reference are meant to offer steps
                 // in all directions from an isolated point. How the diagonals fall into them
                 // depends on how ASV2Edge.AngleBetween classifies angles.
-                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.FortyFive, RoofWireLineType.Unknown));
-                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.Ninety, RoofWireLineType.Unknown));
-                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.OneThirtyFive, RoofWireLineType.Unknown));
-                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.OneEighty, RoofWireLineType.Unknown));
+                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.FortyFive, RoofWireLineType.None));
+                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.Ninety, RoofWireLineType.None));
+                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.OneThirtyFive, RoofWireLineType.None));
+                masterPossibleEdges.AddRange(GetEdgesAtAngle(tempEdge, edgeStart, ASV2Angle.OneEighty, RoofWireLineType.None));
             }
 
             // This runs after the endpoint branch on purpose. With zero edges the loop is empty,
@@ -82,7 +82,7 @@ namespace Sketch.Busi
                 // rules below are skipped. The counter goes up before the call and down after it,
                 // so the depth is correct again when control returns to a caller that is itself
                 // inside GetPossibleEdges_Unknown.
-                if (edge.LineType == RoofWireLineType.Unknown)
+                if (edge.LineType == RoofWireLineType.None)
                 {
                     _recursionLevel++;
                     List<ASV2Edge> unknownEdges = GetPossibleEdges_Unknown(vertex);
@@ -186,7 +186,7 @@ namespace Sketch.Busi
                         {
                             // Only the kept edge is changed. Once it is Unknown, any later
                             // duplicate also differs from it, so it stays Unknown.
-                            possibleEdges[i].LineType = RoofWireLineType.Unknown;
+                            possibleEdges[i].LineType = RoofWireLineType.None;
                         }
 
                         possibleEdges.RemoveAt(j);
@@ -292,14 +292,14 @@ namespace Sketch.Busi
 
             // A Perimeter edge proposes a Hip at 135°, and a Hip edge proposes a Perimeter at
             // 135°. Other line types fall through to the empty result.
-            if (vertex.Edges[0].LineType == RoofWireLineType.Perimeter)
+            if (vertex.Edges[0].LineType == RoofWireLineType.Edge)
             {
-                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip);
+                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge);
             }
 
-            if (vertex.Edges[0].LineType == RoofWireLineType.Hip)
+            if (vertex.Edges[0].LineType == RoofWireLineType.HipRidge)
             {
-                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter);
+                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge);
             }
 
             // We shouldn't get down here.
@@ -318,9 +318,9 @@ namespace Sketch.Busi
                 return new List<ASV2Edge>();
             }
 
-            if (vertex.Edges[0].LineType == RoofWireLineType.Perimeter)
+            if (vertex.Edges[0].LineType == RoofWireLineType.Edge)
             {
-                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter);
+                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge);
             }
 
             return new List<ASV2Edge>();
@@ -338,14 +338,14 @@ namespace Sketch.Busi
                 return new List<ASV2Edge>();
             }
 
-            if (vertex.Edges[0].LineType == RoofWireLineType.Perimeter)
+            if (vertex.Edges[0].LineType == RoofWireLineType.Edge)
             {
                 return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Valley);
             }
 
             if (vertex.Edges[0].LineType == RoofWireLineType.Valley)
             {
-                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter);
+                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge);
             }
 
             // We shouldn't get down here.
@@ -364,14 +364,14 @@ namespace Sketch.Busi
                 return new List<ASV2Edge>();
             }
 
-            if (vertex.Edges[0].LineType == RoofWireLineType.Perimeter)
+            if (vertex.Edges[0].LineType == RoofWireLineType.Edge)
             {
                 return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Ridge);
             }
 
             if (vertex.Edges[0].LineType == RoofWireLineType.Ridge)
             {
-                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter);
+                return GetEdgesAtAngle(vertex.Edges[0], vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge);
             }
 
             return new List<ASV2Edge>();
@@ -410,18 +410,18 @@ namespace Sketch.Busi
 
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter)
+            if (edge0.LineType == RoofWireLineType.Edge)
             {
                 // A Perimeter edge may carry straight on, at 180°, or turn 90° into a Ridge. A
                 // Ridge edge only offers the Perimeter at 90°.
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Ridge));
                 return possibleEdges;
             }
 
             if (edge0.LineType == RoofWireLineType.Ridge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -438,7 +438,7 @@ namespace Sketch.Busi
             ASV2Edge edge0 = vertex.Edges[0];
             ASV2Edge edge1 = vertex.Edges[1];
 
-            if (edge0.LineType == RoofWireLineType.Perimeter && edge1.LineType == RoofWireLineType.Perimeter &&
+            if (edge0.LineType == RoofWireLineType.Edge && edge1.LineType == RoofWireLineType.Edge &&
                 edge0.AngleBetween(edge1) == ASV2Angle.OneEighty)
             {
                 // Both 90° directions from edge0 are offered. For a straight pair they are also
@@ -446,19 +446,19 @@ namespace Sketch.Busi
                 return GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Ridge);
             }
 
-            if (((edge0.LineType == RoofWireLineType.Perimeter &&
+            if (((edge0.LineType == RoofWireLineType.Edge &&
                     edge1.LineType == RoofWireLineType.Ridge) ||
                 (edge0.LineType == RoofWireLineType.Ridge &&
-                    edge1.LineType == RoofWireLineType.Perimeter)) &&
+                    edge1.LineType == RoofWireLineType.Edge)) &&
                     edge0.AngleBetween(edge1) == ASV2Angle.Ninety)
             {
                 if (edge0.AngleBetween(edge1) == ASV2Angle.Ninety)
                 {
                     // The continuation is measured from the Perimeter, whichever of the two slots
                     // holds it.
-                    ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Perimeter ? edge0 : edge1);
+                    ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Edge ? edge0 : edge1);
 
-                    return GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter);
+                    return GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge);
                 }
             }
 
@@ -498,9 +498,9 @@ namespace Sketch.Busi
 
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter)
+            if (edge0.LineType == RoofWireLineType.Edge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Valley));
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Valley));
                 return possibleEdges;
@@ -508,8 +508,8 @@ namespace Sketch.Busi
 
             if (edge0.LineType == RoofWireLineType.Valley)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -540,8 +540,8 @@ namespace Sketch.Busi
             ASV2Angle betweenAngle = edge0.AngleBetween(edge1);
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter &&
-                edge1.LineType == RoofWireLineType.Perimeter &&
+            if (edge0.LineType == RoofWireLineType.Edge &&
+                edge1.LineType == RoofWireLineType.Edge &&
                 betweenAngle == ASV2Angle.OneEighty)
             {
                 // For two collinear Perimeters, either one is a valid reference, and the 45° and
@@ -552,18 +552,18 @@ namespace Sketch.Busi
                 return possibleEdges;
             }
 
-            if (((edge0.LineType == RoofWireLineType.Perimeter &&
+            if (((edge0.LineType == RoofWireLineType.Edge &&
                     edge1.LineType == RoofWireLineType.Valley) ||
                 (edge0.LineType == RoofWireLineType.Valley &&
-                    edge1.LineType == RoofWireLineType.Perimeter)) &&
+                    edge1.LineType == RoofWireLineType.Edge)) &&
                 (betweenAngle == ASV2Angle.FortyFive ||
                 betweenAngle == ASV2Angle.OneThirtyFive))
             {
                 // A Perimeter with a Valley at 45° or 135° gets only the straight continuation of
                 // the Perimeter.
-                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Perimeter ? edge0 : edge1);
+                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Edge ? edge0 : edge1);
 
-                possibleEdges.AddRange(GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
 
                 return possibleEdges;
             }
@@ -604,16 +604,16 @@ namespace Sketch.Busi
 
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter)
+            if (edge0.LineType == RoofWireLineType.Edge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.HipRidge));
                 return possibleEdges;
             }
 
-            if (edge0.LineType == RoofWireLineType.Hip)
+            if (edge0.LineType == RoofWireLineType.HipRidge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -643,33 +643,33 @@ namespace Sketch.Busi
 
             ASV2Angle betweenAngle = edge0.AngleBetween(edge1);
 
-            if (edge0.LineType == RoofWireLineType.Perimeter &&
-                edge1.LineType == RoofWireLineType.Perimeter &&
+            if (edge0.LineType == RoofWireLineType.Edge &&
+                edge1.LineType == RoofWireLineType.Edge &&
                 betweenAngle == ASV2Angle.Ninety)
             {
                 // The Hip must sit at 45° to both Perimeters. Merging the two candidate lists
                 // keeps only the direction that is 45° from each, which is the diagonal between
                 // them.
-                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Hip);
-                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Hip);
+                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.HipRidge);
+                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.HipRidge);
 
                 return GetMergedEdges(edge0Poss, edge1Poss);
             }
 
-            if (((edge0.LineType == RoofWireLineType.Perimeter &&
-                    edge1.LineType == RoofWireLineType.Hip) ||
-                (edge0.LineType == RoofWireLineType.Hip &&
-                    edge1.LineType == RoofWireLineType.Perimeter)) &&
+            if (((edge0.LineType == RoofWireLineType.Edge &&
+                    edge1.LineType == RoofWireLineType.HipRidge) ||
+                (edge0.LineType == RoofWireLineType.HipRidge &&
+                    edge1.LineType == RoofWireLineType.Edge)) &&
                 (betweenAngle == ASV2Angle.FortyFive))
             {
                 // With a Perimeter and a Hip at 45°, the new Perimeter must be 90° from the
                 // existing Perimeter and 45° from the Hip. The merge keeps the direction that
                 // meets both.
-                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Perimeter ? edge0 : edge1);
-                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.Perimeter ? edge1 : edge0);
+                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Edge ? edge0 : edge1);
+                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.Edge ? edge1 : edge0);
 
-                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter);
-                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(hipEdge, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Perimeter);
+                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge);
+                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(hipEdge, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Edge);
 
                 return GetMergedEdges(edge0Poss, edge1Poss);
             }
@@ -712,14 +712,14 @@ namespace Sketch.Busi
 
             if (edge0.LineType == RoofWireLineType.Ridge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge));
                 return possibleEdges;
             }
 
-            if (edge0.LineType == RoofWireLineType.Hip)
+            if (edge0.LineType == RoofWireLineType.HipRidge)
             {
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Ridge));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.HipRidge));
                 return possibleEdges;
             }
 
@@ -749,8 +749,8 @@ namespace Sketch.Busi
 
             ASV2Angle betweenAngle = edge0.AngleBetween(edge1);
 
-            if (edge0.LineType == RoofWireLineType.Hip &&
-                edge1.LineType == RoofWireLineType.Hip &&
+            if (edge0.LineType == RoofWireLineType.HipRidge &&
+                edge1.LineType == RoofWireLineType.HipRidge &&
                 betweenAngle == ASV2Angle.Ninety)
             {
                 // Two Hips at 90° share one Ridge, 135° from each. The merge keeps only that
@@ -762,8 +762,8 @@ namespace Sketch.Busi
             }
 
             if (((edge0.LineType == RoofWireLineType.Ridge &&
-                    edge1.LineType == RoofWireLineType.Hip) ||
-                (edge0.LineType == RoofWireLineType.Hip &&
+                    edge1.LineType == RoofWireLineType.HipRidge) ||
+                (edge0.LineType == RoofWireLineType.HipRidge &&
                     edge1.LineType == RoofWireLineType.Ridge)) &&
                 (betweenAngle == ASV2Angle.OneThirtyFive))
             {
@@ -772,8 +772,8 @@ namespace Sketch.Busi
                 ASV2Edge ridgeEdge = (edge0.LineType == RoofWireLineType.Ridge ? edge0 : edge1);
                 ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.Ridge ? edge1 : edge0);
 
-                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(ridgeEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip);
-                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(hipEdge, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Hip);
+                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(ridgeEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge);
+                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(hipEdge, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.HipRidge);
 
                 return GetMergedEdges(edge0Poss, edge1Poss);
             }
@@ -814,10 +814,10 @@ namespace Sketch.Busi
 
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter)
+            if (edge0.LineType == RoofWireLineType.Edge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -848,25 +848,25 @@ namespace Sketch.Busi
             ASV2Angle betweenAngle = edge0.AngleBetween(edge1);
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter &&
-                edge1.LineType == RoofWireLineType.Perimeter &&
+            if (edge0.LineType == RoofWireLineType.Edge &&
+                edge1.LineType == RoofWireLineType.Edge &&
                 betweenAngle == ASV2Angle.Ninety)
             {
                 // At a right-angle Perimeter corner, each edge may be extended straight through
                 // the vertex. These two proposals are not merged; both are returned.
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
 
                 return possibleEdges;
             }
 
-            if (edge0.LineType == RoofWireLineType.Perimeter &&
-                edge1.LineType == RoofWireLineType.Perimeter &&
+            if (edge0.LineType == RoofWireLineType.Edge &&
+                edge1.LineType == RoofWireLineType.Edge &&
                 betweenAngle == ASV2Angle.OneEighty)
             {
                 // For two collinear Perimeters, a perpendicular Perimeter is offered on either
                 // side.
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -906,16 +906,16 @@ namespace Sketch.Busi
 
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter)
+            if (edge0.LineType == RoofWireLineType.Edge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge));
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Valley));
                 return possibleEdges;
             }
 
             if (edge0.LineType == RoofWireLineType.Valley)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -945,8 +945,8 @@ namespace Sketch.Busi
 
             ASV2Angle betweenAngle = edge0.AngleBetween(edge1);
 
-            if (edge0.LineType == RoofWireLineType.Perimeter &&
-                edge1.LineType == RoofWireLineType.Perimeter &&
+            if (edge0.LineType == RoofWireLineType.Edge &&
+                edge1.LineType == RoofWireLineType.Edge &&
                 betweenAngle == ASV2Angle.Ninety)
             {
                 // Two Perimeters at 90° get a Valley that is 135° from each. The merge keeps only
@@ -957,19 +957,19 @@ namespace Sketch.Busi
                 return GetMergedEdges(edge0Poss, edge1Poss);
             }
 
-            if (((edge0.LineType == RoofWireLineType.Perimeter &&
+            if (((edge0.LineType == RoofWireLineType.Edge &&
                     edge1.LineType == RoofWireLineType.Valley) ||
                 (edge0.LineType == RoofWireLineType.Valley &&
-                    edge1.LineType == RoofWireLineType.Perimeter)) &&
+                    edge1.LineType == RoofWireLineType.Edge)) &&
                 (betweenAngle == ASV2Angle.OneThirtyFive))
             {
                 // A Perimeter with a Valley at 135° gets a Perimeter that is 90° from the existing
                 // Perimeter and 135° from the Valley.
-                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Perimeter ? edge0 : edge1);
-                ASV2Edge valleyEdge = (edge0.LineType == RoofWireLineType.Perimeter ? edge1 : edge0);
+                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Edge ? edge0 : edge1);
+                ASV2Edge valleyEdge = (edge0.LineType == RoofWireLineType.Edge ? edge1 : edge0);
 
-                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter);
-                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(valleyEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter);
+                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge);
+                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(valleyEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge);
 
                 return GetMergedEdges(edge0Poss, edge1Poss);
             }
@@ -1116,12 +1116,12 @@ namespace Sketch.Busi
 
             if (edge0.LineType == RoofWireLineType.Ridge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge));
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Valley));
                 return possibleEdges;
             }
 
-            if (edge0.LineType == RoofWireLineType.Hip)
+            if (edge0.LineType == RoofWireLineType.HipRidge)
             {
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Ridge));
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Valley));
@@ -1131,7 +1131,7 @@ namespace Sketch.Busi
             if (edge0.LineType == RoofWireLineType.Valley)
             {
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Ridge));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.HipRidge));
                 return possibleEdges;
             }
 
@@ -1164,8 +1164,8 @@ namespace Sketch.Busi
             // Each branch takes two of the three line types at their expected angle and merges
             // constraints from both to place the missing third.
             if (((edge0.LineType == RoofWireLineType.Ridge &&
-                    edge1.LineType == RoofWireLineType.Hip) ||
-                (edge0.LineType == RoofWireLineType.Hip &&
+                    edge1.LineType == RoofWireLineType.HipRidge) ||
+                (edge0.LineType == RoofWireLineType.HipRidge &&
                     edge1.LineType == RoofWireLineType.Ridge)) &&
                 betweenAngle == ASV2Angle.OneThirtyFive)
             {
@@ -1190,21 +1190,21 @@ namespace Sketch.Busi
                 ASV2Edge valleyEdge = (edge0.LineType == RoofWireLineType.Ridge ? edge1 : edge0);
 
                 // The missing Hip must be 135° from the Ridge and 90° from the Valley.
-                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(ridgeEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip);
-                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(valleyEdge, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Hip);
+                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(ridgeEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge);
+                List<ASV2Edge> edge1Poss = GetEdgesAtAngle(valleyEdge, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.HipRidge);
 
                 return GetMergedEdges(edge0Poss, edge1Poss);
             }
 
-            if (((edge0.LineType == RoofWireLineType.Hip &&
+            if (((edge0.LineType == RoofWireLineType.HipRidge &&
                     edge1.LineType == RoofWireLineType.Valley) ||
                 (edge0.LineType == RoofWireLineType.Valley &&
-                    edge1.LineType == RoofWireLineType.Hip)) &&
+                    edge1.LineType == RoofWireLineType.HipRidge)) &&
                     betweenAngle == ASV2Angle.Ninety)
 
             {
-                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.Hip ? edge0 : edge1);
-                ASV2Edge valleyEdge = (edge0.LineType == RoofWireLineType.Hip ? edge1 : edge0);
+                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.HipRidge ? edge0 : edge1);
+                ASV2Edge valleyEdge = (edge0.LineType == RoofWireLineType.HipRidge ? edge1 : edge0);
 
                 // The missing Ridge must be 135° from the Hip and 45° from the Valley.
                 List<ASV2Edge> edge0Poss = GetEdgesAtAngle(hipEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Ridge);
@@ -1249,18 +1249,18 @@ namespace Sketch.Busi
 
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter)
+            if (edge0.LineType == RoofWireLineType.Edge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Hip));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.HipRidge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge));
                 return possibleEdges;
             }
 
-            if (edge0.LineType == RoofWireLineType.Hip)
+            if (edge0.LineType == RoofWireLineType.HipRidge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -1291,28 +1291,28 @@ namespace Sketch.Busi
             ASV2Angle betweenAngle = edge0.AngleBetween(edge1);
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter &&
-                edge1.LineType == RoofWireLineType.Perimeter &&
+            if (edge0.LineType == RoofWireLineType.Edge &&
+                edge1.LineType == RoofWireLineType.Edge &&
                 betweenAngle == ASV2Angle.OneEighty)
             {
                 // For two collinear Perimeters, either edge serves as the reference, and the Hip
                 // may leave at 45° or 135° on either side.
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Hip));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.HipRidge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge));
                 return possibleEdges;
             }
 
-            if (((edge0.LineType == RoofWireLineType.Perimeter &&
-                    edge1.LineType == RoofWireLineType.Hip) ||
-                (edge0.LineType == RoofWireLineType.Hip &&
-                    edge1.LineType == RoofWireLineType.Perimeter)) &&
+            if (((edge0.LineType == RoofWireLineType.Edge &&
+                    edge1.LineType == RoofWireLineType.HipRidge) ||
+                (edge0.LineType == RoofWireLineType.HipRidge &&
+                    edge1.LineType == RoofWireLineType.Edge)) &&
                 ((betweenAngle == ASV2Angle.FortyFive ||
                     betweenAngle == ASV2Angle.OneThirtyFive)))
             {
                 // A Perimeter with a Hip at 45° or 135° gets only the straight continuation of the
                 // Perimeter.
-                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Perimeter ? edge0 : edge1);
-                possibleEdges.AddRange(GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
+                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Edge ? edge0 : edge1);
+                possibleEdges.AddRange(GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -1352,11 +1352,11 @@ namespace Sketch.Busi
 
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter)
+            if (edge0.LineType == RoofWireLineType.Edge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -1388,8 +1388,8 @@ namespace Sketch.Busi
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
             // A bay corner here is made of Perimeters only. Any other line type ends the search.
-            if (edge0.LineType != RoofWireLineType.Perimeter ||
-                edge1.LineType != RoofWireLineType.Perimeter)
+            if (edge0.LineType != RoofWireLineType.Edge ||
+                edge1.LineType != RoofWireLineType.Edge)
             {
                 return possibleEdges;
             }
@@ -1397,16 +1397,16 @@ namespace Sketch.Busi
             if (betweenAngle == ASV2Angle.OneEighty)
             {
                 // For a straight pair, the bay bends off at 45° or 135°.
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge));
                 return possibleEdges;
             }
             else if (betweenAngle == ASV2Angle.OneThirtyFive)
             {
                 // For a pair already bent at 135°, each edge may be extended straight through the
                 // vertex. These proposals are not merged.
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Edge));
                 return possibleEdges;
             }
             return possibleEdges;
@@ -1445,18 +1445,18 @@ namespace Sketch.Busi
 
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter)
+            if (edge0.LineType == RoofWireLineType.Edge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Hip));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.HipRidge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.HipRidge));
                 return possibleEdges;
             }
 
-            if (edge0.LineType == RoofWireLineType.Hip)
+            if (edge0.LineType == RoofWireLineType.HipRidge)
             {
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Perimeter));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Perimeter));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Edge));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Edge));
                 return possibleEdges;
             }
 
@@ -1487,14 +1487,14 @@ namespace Sketch.Busi
             ASV2Angle betweenAngle = edge0.AngleBetween(edge1);
             List<ASV2Edge> possibleEdges = new List<ASV2Edge>();
 
-            if (edge0.LineType == RoofWireLineType.Perimeter &&
-                edge1.LineType == RoofWireLineType.Perimeter &&
+            if (edge0.LineType == RoofWireLineType.Edge &&
+                edge1.LineType == RoofWireLineType.Edge &&
                 betweenAngle == ASV2Angle.OneThirtyFive)
             {
                 // Candidates are taken from edge0 and then filtered against edge1. This has the
                 // same effect as a merge, but each surviving candidate keeps its own Hip type.
-                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Hip);
-                edge0Poss.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Hip));
+                List<ASV2Edge> edge0Poss = GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.HipRidge);
+                edge0Poss.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.HipRidge));
                 foreach (ASV2Edge edge in edge0Poss)
                 {
                     // AngleBetween is evaluated twice per candidate. The result must be 45° or 90°
@@ -1508,21 +1508,21 @@ namespace Sketch.Busi
                 return possibleEdges;
             }
 
-            if (((edge0.LineType == RoofWireLineType.Perimeter &&
-                    edge1.LineType == RoofWireLineType.Hip) ||
-                (edge0.LineType == RoofWireLineType.Hip &&
-                    edge1.LineType == RoofWireLineType.Perimeter)) &&
+            if (((edge0.LineType == RoofWireLineType.Edge &&
+                    edge1.LineType == RoofWireLineType.HipRidge) ||
+                (edge0.LineType == RoofWireLineType.HipRidge &&
+                    edge1.LineType == RoofWireLineType.Edge)) &&
                  (betweenAngle == ASV2Angle.FortyFive ||
                     betweenAngle == ASV2Angle.Ninety))
             {
-                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Perimeter ? edge0 : edge1);
+                ASV2Edge perimeterEdge = (edge0.LineType == RoofWireLineType.Edge ? edge0 : edge1);
                 // This is chosen by the Hip test, not as the complement of the Perimeter choice.
                 // For a Perimeter–Hip pair, both tests pick the other edge.
-                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.Hip ? edge0 : edge1);
+                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.HipRidge ? edge0 : edge1);
 
                 // The new Perimeter must be 135° from the existing Perimeter and either 45° or 90°
                 // from the Hip.
-                foreach (ASV2Edge edge in GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Perimeter))
+                foreach (ASV2Edge edge in GetEdgesAtAngle(perimeterEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Edge))
                 {
                     if (edge.AngleBetween(hipEdge) == ASV2Angle.FortyFive ||
                         edge.AngleBetween(hipEdge) == ASV2Angle.Ninety)
@@ -1581,12 +1581,12 @@ namespace Sketch.Busi
                 // A Ridge proposes a Valley at 45°, another Ridge at 90° and a Hip at 135°.
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Valley));
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.Ninety, RoofWireLineType.Ridge));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge));
                 RemoveDuplicates(possibleEdges);
                 return possibleEdges;
             }
 
-            if (edge0.LineType == RoofWireLineType.Hip)
+            if (edge0.LineType == RoofWireLineType.HipRidge)
             {
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Ridge));
                 // Hip and Valley meet in a straight line through this vertex, at 180°, so each
@@ -1599,7 +1599,7 @@ namespace Sketch.Busi
             if (edge0.LineType == RoofWireLineType.Valley)
             {
                 possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Ridge));
-                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.HipRidge));
                 RemoveDuplicates(possibleEdges);
                 return possibleEdges;
             }
@@ -1641,23 +1641,23 @@ namespace Sketch.Busi
                 List<ASV2Edge> edge1Poss = GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.FortyFive, RoofWireLineType.Valley);
                 possibleEdges.AddRange(GetMergedEdges(edge0Poss, edge1Poss));
 
-                edge0Poss = GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip);
-                edge1Poss = GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Hip);
+                edge0Poss = GetEdgesAtAngle(edge0, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge);
+                edge1Poss = GetEdgesAtAngle(edge1, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.HipRidge);
                 possibleEdges.AddRange(GetMergedEdges(edge0Poss, edge1Poss));
 
                 return possibleEdges;
             }
 
             if (((edge0.LineType == RoofWireLineType.Ridge &&
-                    edge1.LineType == RoofWireLineType.Hip) ||
-                (edge0.LineType == RoofWireLineType.Hip &&
+                    edge1.LineType == RoofWireLineType.HipRidge) ||
+                (edge0.LineType == RoofWireLineType.HipRidge &&
                     edge1.LineType == RoofWireLineType.Ridge)) &&
                     betweenAngle == ASV2Angle.OneThirtyFive)
             {
                 // This is chosen by the Hip test. For a Ridge–Hip pair it is always the edge not
                 // chosen as the Ridge.
                 ASV2Edge ridgeEdge = (edge0.LineType == RoofWireLineType.Ridge ? edge0 : edge1);
-                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.Hip ? edge0 : edge1);
+                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.HipRidge ? edge0 : edge1);
                 // The Valley continues the Hip straight through the vertex.
                 foreach (ASV2Edge edge in GetEdgesAtAngle(hipEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Valley))
                 {
@@ -1682,7 +1682,7 @@ namespace Sketch.Busi
                 ASV2Edge valleyEdge = (edge0.LineType == RoofWireLineType.Ridge ? edge1 : edge0);
 
                 // The Hip continues the Valley straight through the vertex.
-                foreach (ASV2Edge edge in GetEdgesAtAngle(valleyEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Hip))
+                foreach (ASV2Edge edge in GetEdgesAtAngle(valleyEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.HipRidge))
                 {
                     possibleEdges.Add(edge);
                 }
@@ -1695,14 +1695,14 @@ namespace Sketch.Busi
                 return possibleEdges;
             }
 
-            if (((edge0.LineType == RoofWireLineType.Hip &&
+            if (((edge0.LineType == RoofWireLineType.HipRidge &&
                     edge1.LineType == RoofWireLineType.Valley) ||
                 (edge0.LineType == RoofWireLineType.Valley &&
-                    edge1.LineType == RoofWireLineType.Hip)) &&
+                    edge1.LineType == RoofWireLineType.HipRidge)) &&
                     betweenAngle == ASV2Angle.OneEighty)
             {
                 // For a collinear Hip and Valley, only Ridges at 135° from the Hip are offered.
-                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.Hip ? edge0 : edge1);
+                ASV2Edge hipEdge = (edge0.LineType == RoofWireLineType.HipRidge ? edge0 : edge1);
 
                 possibleEdges.AddRange(GetEdgesAtAngle(hipEdge, vertex.Point, ASV2Angle.OneThirtyFive, RoofWireLineType.Ridge));
 
@@ -1748,7 +1748,7 @@ namespace Sketch.Busi
                             ridgeEdge1 = edge;
                     }
                 }
-                else if (edge.LineType == RoofWireLineType.Hip)
+                else if (edge.LineType == RoofWireLineType.HipRidge)
                 {
                     if (hipEdge != null)
                     {
@@ -1828,7 +1828,7 @@ namespace Sketch.Busi
                 }
 
                 // The missing piece is a Hip straight through from the Valley.
-                possibleEdges.AddRange(GetEdgesAtAngle(valleyEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.Hip));
+                possibleEdges.AddRange(GetEdgesAtAngle(valleyEdge, vertex.Point, ASV2Angle.OneEighty, RoofWireLineType.HipRidge));
                 return possibleEdges;
             }
 
@@ -1878,15 +1878,15 @@ namespace Sketch.Busi
 
             // First throws if no Unknown edge exists. GetPossibleEdges only calls this after
             // finding one in the same list.
-            ASV2Edge unknownEdge = edges.First(e => e != null && e.LineType == RoofWireLineType.Unknown);
+            ASV2Edge unknownEdge = edges.First(e => e != null && e.LineType == RoofWireLineType.None);
             
             List<ASV2Edge> edgePossibilities = new List<ASV2Edge>();
 
             // Each guess is written into the edge itself so that the recursive call sees it. Any
             // further Unknown edge sends that call back here one level deeper.
-            unknownEdge.LineType = RoofWireLineType.Perimeter;
+            unknownEdge.LineType = RoofWireLineType.Edge;
             edgePossibilities.AddRange(GetPossibleEdges(vertex));
-            unknownEdge.LineType = RoofWireLineType.Hip;
+            unknownEdge.LineType = RoofWireLineType.HipRidge;
             edgePossibilities.AddRange(GetPossibleEdges(vertex));
             unknownEdge.LineType = RoofWireLineType.Ridge;
             edgePossibilities.AddRange(GetPossibleEdges(vertex));
@@ -1895,7 +1895,7 @@ namespace Sketch.Busi
          
             // Restores the edge so the vertex ends with the same line types it started with. A
             // null entry removed during the recursive calls stays removed.
-            unknownEdge.LineType = RoofWireLineType.Unknown; 
+            unknownEdge.LineType = RoofWireLineType.None; 
 
             // Results from different guesses often repeat a step. Merging them turns type
             // conflicts into Unknown.

@@ -41,9 +41,9 @@ namespace Sketch.Busi
         {
             Cropped = new Bitmap(_width, _height);
             byte r = 0, g = 0, b = 0, a = 0;
-            for (int i = _rect.X; i < _rect.Right; i++)
+            for (int i = _rect.Left; i < _rect.Right; i++)
             {
-                for (int j = _rect.Y; j < _rect.Bottom; j++)
+                for (int j = _rect.Top; j < _rect.Bottom; j++)
                 {
                     _threshold.GetPixel(i, j, out r, out g, out b, out a);
                     Cropped.SetPixel(i, j, r, g, b, a);
@@ -58,12 +58,12 @@ namespace Sketch.Busi
             // rect.Y) in the source.
             Cropped = new Bitmap(_rect.Width, _rect.Height);
             byte r = 0, g = 0, b = 0, a = 0;
-            for (int i = _rect.Y; i < _rect.Bottom; i++)
+            for (int i = _rect.Top; i < _rect.Bottom; i++)
             {
-                for (int j = _rect.X; j < _rect.Right; j++)
+                for (int j = _rect.Left; j < _rect.Right; j++)
                 {
                     _threshold.GetPixel(j, i, out r, out g, out b, out a);
-                    Cropped.SetPixel(j - _rect.X, i - _rect.Y, r, g, b, a);
+                    Cropped.SetPixel(j - _rect.Left, i - _rect.Top, r, g, b, a);
                 }
             }
             _improvedThreshold = new Bitmap(Cropped);
@@ -196,7 +196,7 @@ namespace Sketch.Busi
                 for (int x = 0; x < croppedImage.Width; x++)
                 {
                     FloatColor color = croppedImage.GetFloatColor(x, y);
-                    result.SetFloatColor(x + cropRectangle.X, y + cropRectangle.Y, color);
+                    result.SetFloatColor(x + cropRectangle.Left, y + cropRectangle.Top, color);
                 }
             }
             return result;

@@ -108,9 +108,9 @@ namespace Sketch.Busi
             switch (edgeType)
             {
                 case ASV2EdgeType.Perimeter:
-                    return RoofWireLineType.Perimeter;
+                    return RoofWireLineType.Edge;
                 case ASV2EdgeType.FlatRidge:
-                    return RoofWireLineType.FlatRidge;
+                    return RoofWireLineType.Ridge;
                 case ASV2EdgeType.HipRidge:
                     return RoofWireLineType.HipRidge;
                 case ASV2EdgeType.Valley:
@@ -129,11 +129,11 @@ namespace Sketch.Busi
         {
             switch (lineType)
             {
-                case RoofWireLineType.FlatRidge:
+                case RoofWireLineType.Ridge:
                     return ASV2EdgeType.FlatRidge;
                 case RoofWireLineType.HipRidge:
                     return ASV2EdgeType.HipRidge;
-                case RoofWireLineType.Perimeter:
+                case RoofWireLineType.Edge:
                     return ASV2EdgeType.Perimeter;
                 case RoofWireLineType.Valley:
                     return ASV2EdgeType.Valley;

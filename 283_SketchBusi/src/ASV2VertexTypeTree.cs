@@ -39,7 +39,7 @@ namespace Sketch.Busi
             // Unknown edges are resolved before any dispatch on line kinds. The typed branches
             // below never handle Unknown and would treat it as Invalid through their default
             // cases.
-            bool anyUnknowns = edges.Any(e => e != null && e.LineType == RoofWireLineType.Unknown);
+            bool anyUnknowns = edges.Any(e => e != null && e.LineType == RoofWireLineType.None);
             if (anyUnknowns)
             {
                 _recursionLevel++;
@@ -52,9 +52,9 @@ namespace Sketch.Busi
             // so nothing below shortens the caller's list.
             switch (edges[0].LineType)
             {
-                case RoofWireLineType.Perimeter:
+                case RoofWireLineType.Edge:
                     return GetVertexType_Perimeter(edges[0], edges.GetRange(1, edges.Count - 1), out possibleVertexTypes);
-                case RoofWireLineType.FlatRidge:
+                case RoofWireLineType.Ridge:
                     return GetVertexType_FlatRidge(edges[0], edges.GetRange(1, edges.Count - 1), out possibleVertexTypes);
                 case RoofWireLineType.HipRidge:
                     return GetVertexType_HipRidge(edges[0], edges.GetRange(1, edges.Count - 1), out possibleVertexTypes);
@@ -77,9 +77,9 @@ namespace Sketch.Busi
             {
                 switch (others[0].LineType)
                 {
-                    case RoofWireLineType.Perimeter:
+                    case RoofWireLineType.Edge:
                         return GetVertexType_Perimeter_Perimeter(perim, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
-                    case RoofWireLineType.FlatRidge:
+                    case RoofWireLineType.Ridge:
                         return GetVertexType_Perimeter_FlatRidge(perim, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                     case RoofWireLineType.HipRidge:
                         return GetVertexType_Perimeter_HipRidge(perim, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
@@ -106,9 +106,9 @@ namespace Sketch.Busi
             {
                 switch (others[0].LineType)
                 {
-                    case RoofWireLineType.Perimeter:
+                    case RoofWireLineType.Edge:
                         return GetVertexType_Perimeter_FlatRidge(others[0], flatRidge, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
-                    case RoofWireLineType.FlatRidge:
+                    case RoofWireLineType.Ridge:
                         return GetVertexType_FlatRidge_FlatRidge(flatRidge, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                     case RoofWireLineType.HipRidge:
                         return GetVertexType_FlatRidge_HipRidge(flatRidge, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
@@ -135,9 +135,9 @@ namespace Sketch.Busi
             {
                 switch (others[0].LineType)
                 {
-                    case RoofWireLineType.Perimeter:
+                    case RoofWireLineType.Edge:
                         return GetVertexType_Perimeter_HipRidge(others[0], hipRidge, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
-                    case RoofWireLineType.FlatRidge:
+                    case RoofWireLineType.Ridge:
                         return GetVertexType_FlatRidge_HipRidge(others[0], hipRidge, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                     case RoofWireLineType.HipRidge:
                         return GetVertexType_HipRidge_HipRidge(hipRidge, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
@@ -164,9 +164,9 @@ namespace Sketch.Busi
             {
                 switch (others[0].LineType)
                 {
-                    case RoofWireLineType.Perimeter:
+                    case RoofWireLineType.Edge:
                         return GetVertexType_Perimeter_Valley(others[0], valley, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
-                    case RoofWireLineType.FlatRidge:
+                    case RoofWireLineType.Ridge:
                         return GetVertexType_FlatRidge_Valley(others[0], valley, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                     case RoofWireLineType.HipRidge:
                         return GetVertexType_HipRidge_Valley(others[0], valley, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
@@ -197,11 +197,11 @@ namespace Sketch.Busi
             {
                 switch (others[0].LineType)
                 {
-                    case RoofWireLineType.FlatRidge:
+                    case RoofWireLineType.Ridge:
                         return GetVertexType_Perimeter_Perimeter_FlatRidge(perim1, perim2, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                     case RoofWireLineType.HipRidge:
                         return GetVertexType_Perimeter_Perimeter_HipRidge(perim1, perim2, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
-                    case RoofWireLineType.Perimeter:
+                    case RoofWireLineType.Edge:
                         return GetVertexType_Perimeter_Perimeter_Perimeter(perim1, perim2, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                     case RoofWireLineType.Valley:
                         return GetVertexType_Perimeter_Perimeter_Valley(perim1, perim2, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
@@ -254,7 +254,7 @@ namespace Sketch.Busi
             }
             if (others.Count > 0)
             {
-                if (others[0].LineType == RoofWireLineType.Perimeter)
+                if (others[0].LineType == RoofWireLineType.Edge)
                 {
                     // The perimeter from others takes the second perimeter slot, so the ridge
                     // stays last.
@@ -287,7 +287,7 @@ namespace Sketch.Busi
             }
             if (others.Count > 0)
             {
-                if (others[0].LineType == RoofWireLineType.Perimeter)
+                if (others[0].LineType == RoofWireLineType.Edge)
                 {
                     return GetVertexType_Perimeter_Perimeter_HipRidge(perim, others[0], hipRidge, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                 }
@@ -328,7 +328,7 @@ namespace Sketch.Busi
             }
             if (others.Count > 0)
             {
-                if (others[0].LineType == RoofWireLineType.Perimeter)
+                if (others[0].LineType == RoofWireLineType.Edge)
                 {
                     return GetVertexType_Perimeter_Perimeter_Valley(perim, others[0], valley, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                 }
@@ -402,7 +402,7 @@ namespace Sketch.Busi
             {
                 switch (others[0].LineType)
                 {
-                    case RoofWireLineType.FlatRidge:
+                    case RoofWireLineType.Ridge:
                         return GetVertexType_FlatRidge_FlatRidge_HipRidge(flatRidge, others[0], hipRidge, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                     case RoofWireLineType.HipRidge:
                         return GetVertexType_FlatRidge_HipRidge_HipRidge(flatRidge, hipRidge, others[0], others.GetRange(1, others.Count - 1), out possibleVertexTypes);
@@ -439,7 +439,7 @@ namespace Sketch.Busi
             {
                 switch (others[0].LineType)
                 {
-                    case RoofWireLineType.FlatRidge:
+                    case RoofWireLineType.Ridge:
                         return GetVertexType_FlatRidge_FlatRidge_Valley(flatRidge, others[0], valley, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                     case RoofWireLineType.HipRidge:
                         return GetVertexType_FlatRidge_HipRidge_Valley(flatRidge, others[0], valley, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
@@ -473,7 +473,7 @@ namespace Sketch.Busi
             }
             if (others.Count > 0)
             {
-                if (others[0].LineType == RoofWireLineType.FlatRidge)
+                if (others[0].LineType == RoofWireLineType.Ridge)
                 {
                     return GetVertexType_FlatRidge_HipRidge_HipRidge(others[0], hipRidge1, hipRidge2, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                 }
@@ -502,7 +502,7 @@ namespace Sketch.Busi
             }
             if (others.Count > 0)
             {
-                if (others[0].LineType == RoofWireLineType.FlatRidge)
+                if (others[0].LineType == RoofWireLineType.Ridge)
                 {
                     return GetVertexType_FlatRidge_HipRidge_Valley(others[0], hipRidge, valley, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                 }
@@ -538,7 +538,7 @@ namespace Sketch.Busi
             }
             if (others.Count > 0)
             {
-                if (others[0].LineType == RoofWireLineType.FlatRidge)
+                if (others[0].LineType == RoofWireLineType.Ridge)
                 {
                     return GetVertexType_FlatRidge_Valley_Valley(others[0], valley1, valley2, others.GetRange(1, others.Count - 1), out possibleVertexTypes);
                 }
@@ -835,7 +835,7 @@ namespace Sketch.Busi
             }
             if (others.Count > 0)
             {
-                if (others[0].LineType == RoofWireLineType.FlatRidge)
+                if (others[0].LineType == RoofWireLineType.Ridge)
                 {
                     others.Add(flatRidge);
                     others.Add(hipRidge);
@@ -914,7 +914,7 @@ namespace Sketch.Busi
             {
                 switch (edge.LineType)
                 {
-                    case RoofWireLineType.FlatRidge:
+                    case RoofWireLineType.Ridge:
                         // The first flat ridge seen fills the first slot. Which ridge is "1"
                         // depends only on list order, and the angle test below treats the two the
                         // same way.
@@ -998,22 +998,22 @@ namespace Sketch.Busi
             {
                 return ASV2VertexType.Unknown;
             }
-            ASV2Edge unknownEdge = edges.First(e => e != null && e.LineType == RoofWireLineType.Unknown);
+            ASV2Edge unknownEdge = edges.First(e => e != null && e.LineType == RoofWireLineType.None);
             ASV2VertexType[] vertexTypes = new ASV2VertexType[4];
             var possibleVertexTypes2D = new List<ASV2VertexType>[4];
             // The unknown edge is retyped in place and the same edges list is classified again for
             // each kind. Every trial sees the other edges exactly as the caller passed them.
-            unknownEdge.LineType = RoofWireLineType.FlatRidge;
+            unknownEdge.LineType = RoofWireLineType.Ridge;
             vertexTypes[0] = GetVertexType(edges, out possibleVertexTypes2D[0]);
             unknownEdge.LineType = RoofWireLineType.HipRidge;
             vertexTypes[1] = GetVertexType(edges, out possibleVertexTypes2D[1]);
-            unknownEdge.LineType = RoofWireLineType.Perimeter;
+            unknownEdge.LineType = RoofWireLineType.Edge;
             vertexTypes[2] = GetVertexType(edges, out possibleVertexTypes2D[2]);
             unknownEdge.LineType = RoofWireLineType.Valley;
             vertexTypes[3] = GetVertexType(edges, out possibleVertexTypes2D[3]);
             // Puts the edge back to Unknown so the caller's edge object ends with the LineType it
             // came in with.
-            unknownEdge.LineType = RoofWireLineType.Unknown;
+            unknownEdge.LineType = RoofWireLineType.None;
             var possibleVertexTypesSet = new HashSet<ASV2VertexType>();
             var vertexTypesSet = new HashSet<ASV2VertexType>();
             // Trials that come back Invalid add nothing. A trial that returns Unknown still adds

@@ -379,10 +379,10 @@ namespace Sketch.Busi
             xs = ver;
             // The line finder works on the cropped image, so the CropRect offset is added to turn
             // crop positions back into source-image positions.
-            if (xs != null) for (int i = 0; i < xs.Count; i++) xs[i] += CropRect.X;
+            if (xs != null) for (int i = 0; i < xs.Count; i++) xs[i] += CropRect.Left;
 
             ys = hor;
-            if (ys != null) for (int i = 0; i < ys.Count; i++) ys[i] += CropRect.Y;
+            if (ys != null) for (int i = 0; i < ys.Count; i++) ys[i] += CropRect.Top;
         }
 
         #region Roof Segments and Image

@@ -25,13 +25,13 @@ namespace Sketch.Busi
             // AreaType at its default value.
             switch (type)
             {
-            case SKT_EP_TYPE.EP_AFFECTED_AREA_3D_CEILING:
+            case SKT_EP_TYPE.SKT_EPT_AFFECTED_CEILING_AREA_3D:
                 this.AreaType = AffectedAreaType.Ceiling;
                 break;
-            case SKT_EP_TYPE.EP_AFFECTED_AREA_3D_WALL:
+            case SKT_EP_TYPE.SKT_EPT_AFFECTED_WALL_AREA_3D:
                 this.AreaType = AffectedAreaType.Wall;
                 break;
-            case SKT_EP_TYPE.EP_AFFECTED_AREA_3D_FLOOR:
+            case SKT_EP_TYPE.SKT_EPT_AFFECTED_FLOOR_AREA_3D:
                 this.AreaType = AffectedAreaType.Floor;
                 break;
             default:
@@ -55,7 +55,7 @@ namespace Sketch.Busi
         {
             // Wall areas may only be applied to wall surfaces; floor and ceiling areas accept any
             // Base and rely on GetContainerPolygons to filter out non-rooms.
-            if (GetEPType() == Sketch.CoreEnumerations.SKT_EP_TYPE.EP_AFFECTED_AREA_3D_WALL)
+            if (GetEPType() == SKT_EP_TYPE.SKT_EPT_AFFECTED_WALL_AREA_3D)
             {
                 return new TypeIDs(TypeID.WallSurface);
             }

@@ -127,12 +127,12 @@ namespace Sketch.Busi
                 // face, for example three groups for an attic ceiling.
                 switch (c.CeilingType)
                 {
-                case CeilingTypeID.Flat:
+                case CeilingTypeID.FLAT_CEILING:
                     {
                         polys.Add(c.GetFlatCeilingPolygon());
                         break;
                     }
-                case CeilingTypeID.Peaked:
+                case CeilingTypeID.PEAKED_CEILING:
                     {
                         Polygons poly1, poly2;
                         c.GetPeakedCeilingPolygons(out poly1, out poly2);
@@ -140,7 +140,7 @@ namespace Sketch.Busi
                         polys.AddRange(poly2);
                         break;
                     }
-                case CeilingTypeID.Attic:
+                case CeilingTypeID.ATTIC_CEILING:
                     {
                         Polygons poly1, poly2, poly3;
                         c.GetAtticCeilingPolygons(out poly1, out poly2, out poly3);
@@ -149,12 +149,12 @@ namespace Sketch.Busi
                         polys.AddRange(poly3);
                         break;
                     }
-                case CeilingTypeID.Sloped:
+                case CeilingTypeID.SLOPED_CEILING:
                     {
                         polys.Add(c.GetSlopedCeilingPolygon());
                         break;
                     }
-                case CeilingTypeID.Tray:
+                case CeilingTypeID.TRAY_CEILING:
                     {
                         Polygons p0, p2;
                         Polygon p1;

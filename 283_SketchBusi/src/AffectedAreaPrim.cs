@@ -87,13 +87,13 @@ namespace Sketch.Busi
 
                 // The drawn shape lies within this room, so the whole shape becomes the room's
                 // area.
-                if (flag == PolyIntFlag.Polygon0MostlyInPolygon1 ||
-                    flag == PolyIntFlag.PolygonsAreIdentical)
+                if (flag == PolyIntFlag.PIF_A_INSIDE_B ||
+                    flag == PolyIntFlag.PIF_A_INSIDE_B_PT_ON_SIDE)
                 {
                     ints.Add(_poly);
                 }
-                else if (flag == PolyIntFlag.Polygon1MostlyInPolygon0 ||
-                        flag == PolyIntFlag.PolygonsHaveNoCommonArea)
+                else if (flag == PolyIntFlag.PIF_B_INSIDE_A ||
+                        flag == PolyIntFlag.PIF_NO_INTERSECT)
                 {
                     // The room lies within the shape, or the two share no area, so the full room
                     // polygon is used.
@@ -246,8 +246,8 @@ namespace Sketch.Busi
             // point to the cursor.
             if (_isRectangleMode)
             {
-                mmts.Add(new LinearMeasurement(this, MSR_TYPE.LINEAR_PICK_LINE_0, is3D, _doc));
-                mmts.Add(new LinearMeasurement(this, MSR_TYPE.LINEAR_PICK_LINE_1, is3D, _doc));
+                mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_BREAK, is3D, _doc));
+                mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_A_IN, is3D, _doc));
             }
             else
             {
@@ -394,7 +394,7 @@ namespace Sketch.Busi
         {
             // Tray ceilings are skipped, so no ceiling areas are created for them and the shapes
             // list stays empty.
-            if (room.CeilingType == CeilingTypeID.Tray)
+            if (room.CeilingType == CeilingTypeID.TRAY_CEILING)
                 return;
 
             // The outline and each ceiling face are flattened to Z=0, so they are compared purely
@@ -408,14 +408,14 @@ namespace Sketch.Busi
                 // The plane comes from the unflattened face, so the clipped pieces can later be
                 // lifted back onto the sloped ceiling.
                 PlaneEq plane = ceilingPoly.CalcPlaneEquation();
-                BoundingCube bcFloor = new BoundingCube(trans);
-                BoundingCube bcCeiling = new BoundingCube(trans2);
+                BoundingCube bcFloor = trans.GetBoundingCube();
+                BoundingCube bcCeiling = trans2.GetBoundingCube();
                 // The cheap bounding-box test skips the polygon intersection for faces that cannot
                 // overlap.
                 bool valInts = bcFloor.OverlapsXY(ref bcCeiling, 0.0, true);
                 if (valInts)
                 {
-                    Polygons intPolys = PolygonsEpsilon.IntersectAllPolysXY(trans, trans2, t_Constants.MathEpsilon);
+                    Polygons intPolys = PolygonsEpsilon.IntersectAllPolysXY(trans, trans2, Sketch.Interface.Extras.SktMath.DBL_EPSILON);
                     foreach (Polygon newPoly in intPolys)
                     {
                         // The piece is projected onto its face's plane and then stored without

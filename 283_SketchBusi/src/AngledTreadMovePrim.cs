@@ -76,7 +76,7 @@ namespace Sketch.Busi
 
                 // The plan view projects the point to XY and rebuilds walls and level surfaces,
                 // while other views only rebuild the stairs.
-                if (view.Type == View.ViewType.eDrawing)
+                if (view.Type == View.ViewType.Plan)
                 {
                     _staircase.SetAngleTreadCenterPT(point.ProjectXY());
                     _staircase.SetInteriorPolygon(flop);
@@ -86,7 +86,7 @@ namespace Sketch.Busi
                     Level level = _doc.GetByID<Level>(view.LevelID);
                     if (level != null)
                     {
-                        bool changed = level.UpdateSurfaces(true);
+                        level.UpdateSurfaces(true);
                     }
                 }
                 else
@@ -145,7 +145,7 @@ namespace Sketch.Busi
             // Must be called before dragging, since DragTo relies on the room polygon and snap
             // points set here; a handle that is not a staircase fails on the next line.
             _staircase = edHandle.ObjPtr as Staircase;
-            _roomPoly = _staircase.GetRoomPolygon();
+            _roomPoly = _staircase.GetRoomPolygon(false, false);
             _snapPoints = GetSnapPoints(_staircase, _roomPoly);
         }
 
@@ -175,9 +175,9 @@ namespace Sketch.Busi
                     {
                         side = side.Other();
                     }
-                    else if (wall.IsA(TypeID.Partition))
+                    else if (wall.IsA(TypeID.StaircaseWall))
                     {
-                        if (((Partition)wall).WallType == StaircaseWallType.DesignerRail)
+                        if (((StaircaseWall)wall).WallType == StaircaseWallType.MISSING_ABOVE_STAIRS)
                         {
                             side = side.Other();
                         }

@@ -61,7 +61,7 @@ public class AppDocument : IDocument, IDocumentObject {
 		switch (type) {
 		case FramerType.Wall:
 			return new FrameWall(host, isMetric);
-		case FramerType.FT_FOUNDATION:
+		case FramerType.FoundationMason:
 			return new FoundationMason(host, isMetric);
 		case FramerType.Floor:
 			return new FrameFloor(host, isMetric);
@@ -69,9 +69,9 @@ public class AppDocument : IDocument, IDocumentObject {
 			return new FrameStaircase(host, isMetric);
 		case FramerType.Railing:
 			return new FrameRailing(host, isMetric);
-		case FramerType.FT_ROOF:
+		case FramerType.StickRoof:
 			return new FrameRoof(host, isMetric);
-		case FramerType.FT_TRUSS:
+		case FramerType.TrussRoof:
 			return new TrussRoof(host, isMetric);
 		case FramerType.Fence:
 			return new FrameFence(host, isMetric);
@@ -99,7 +99,7 @@ public class AppDocument : IDocument, IDocumentObject {
 		WallOpening opening, bool isMetric) {
 		// Any opening type not listed yields null rather than a default drawer.
 		switch(type) {
-		case DrawOpeningType.DOT_OPENING:
+		case DrawOpeningType.Standard:
 			return new DrawWallOpening(opening, isMetric);
 		case DrawOpeningType.Door:
 			return new DrawDoor(opening, isMetric);
@@ -265,13 +265,13 @@ public class AppDocument : IDocument, IDocumentObject {
 	public static void WallGrow(WallGrowAlgorithmType type, Room room) {
 		// A wall grow type that is not listed does nothing to the room.
 		switch (type) {
-		case WallGrowAlgorithmType.SlopedCeiling:
+		case WallGrowAlgorithmType.Sloped:
 			SlopedCeilingWallGrowAlgo.GrowWalls(room);
 			break;
-		case WallGrowAlgorithmType.PeakedCeiling:
+		case WallGrowAlgorithmType.Peaked:
 			PeakedCeilingWallGrowAlgo.GrowWalls(room);
 			break;
-		case WallGrowAlgorithmType.AtticCeiling:
+		case WallGrowAlgorithmType.Attic:
 			AtticCeilingWallGrowAlgo.GrowWalls(room);
 			break;
 		}
@@ -653,9 +653,9 @@ public class AppDocument : IDocument, IDocumentObject {
 				// Algorithms are refreshed only for docs that were actually converted just now.
 				UpdateAlgorithmsAfterDDConversion(doc);
 			}
-			if (doc.FromPrevLoss == PrevLossState.PLS_POLO) {
+			if (doc.FromPrevLoss == PrevLossState.UnconvertedPrevLoss) {
 				doc.ConvertFromPrevLoss();
-				doc.FromPrevLoss = PrevLossState.PLS_POLO_CONVERTED;
+				doc.FromPrevLoss = PrevLossState.ConvertedPrevLoss;
 			}
 		}
 	}
@@ -1246,7 +1246,7 @@ public class AppDocument : IDocument, IDocumentObject {
 	public Status RenameGroupingElement(GroupingElement newElement) {
 		// A group that no doc holds counts as renamed, giving STATUS_OK. Delete, below, reports
 		// STATUS_FAILED in the same case.
-		var retVal = Status.STATUS_OK;
+		var retVal = Status.OK;
 		// Like every group lookup here, this goes to the first doc that holds the group id.
 		var index = GetDocIndexForGrp(newElement.ID);
 		if (index >= 0) {
@@ -1257,7 +1257,7 @@ public class AppDocument : IDocument, IDocumentObject {
 
 	/// <summary>Deletes a grouping element in the doc that holds it.</summary>
 	public Status DeleteGroupingElement(GroupingElement element) {
-		var retVal = Status.STATUS_FAILED;
+		var retVal = Status.ErrorUnknown;
 		var index = GetDocIndexForGrp(element.ID);
 		if (index >= 0) {
 			retVal = _docs[index].DeleteGroupingElement(element);
@@ -1360,7 +1360,7 @@ public class AppDocument : IDocument, IDocumentObject {
 
 	/// <summary>Notifies the doc that holds the item that it was deleted.</summary>
 	public Status LineItemDeleted(ISketchTransferItemDoc item) {
-		var retVal = Status.STATUS_FAILED;
+		var retVal = Status.ErrorUnknown;
 		var index = GetDocIndexForGrp(item.RefGrpID);
 		if (index >= 0) {
 			retVal = _docs[index].LineItemDeleted(item);
@@ -1403,7 +1403,7 @@ public class AppDocument : IDocument, IDocumentObject {
 	/// <summary>Gets the value of a variable of a group.</summary>
 	public Status GetVariable(uint groupID, ISketchTransferItemDoc item, string name,
 		ref double value) {
-		var retVal = Status.STATUS_FAILED;
+		var retVal = Status.ErrorUnknown;
 		var index = GetDocIndexForGrp((int)groupID);
 		if (index >= 0) {
 			retVal = _docs[index].GetVariable(groupID, item, name, out value);
@@ -2116,7 +2116,7 @@ public class AppDocument : IDocument, IDocumentObject {
 		var structure = structures[0];
 		// Only the first structure is looked at, and only when it is ST_MAIN. Levels with no name
 		// are skipped.
-		if (structure.StructureType == StructureType.ST_MAIN) {
+		if (structure.StructureType == StructureType.Proposed) {
 			foreach (ILevel level in structure.GetLevels()) {
 				if (level.Name != null) {
 					// Dictionary.Add throws if the same level id shows up twice, or if the caller
@@ -2507,7 +2507,7 @@ public class AppDocument : IDocument, IDocumentObject {
 			if (wrapDoc.Import(destDoc, vendorName, -1, useDefaultMinVer,
 				out auditVal, out map, out errMsg, out warnMsg)) {
 				// Only validate sketch doc if created new
-				if (auditVal == SketchAuditType.SAT_MAKENEW)
+				if (auditVal == SketchAuditType.ImportThirdPartyFloorPlan)
 					ValidatbrimeRelDoc(errorMsg, wrapDoc, wrapDoc.SktDoc);
 			} else {
 				// One failed import makes the whole result false, but the remaining docs are still
@@ -2549,22 +2549,22 @@ public class AppDocument : IDocument, IDocumentObject {
 		var destLevelID = destView.LevelID;
 		var sourceLevelID = destLevelID;
 		// these are the flags we want to check after a paste is done
-		var flags = EditPrimitive.ValidationFlags.VF_WALL_WALL_INTERSECTIONS |
-			EditPrimitive.ValidationFlags.VF_ROOM_ROOM_INTERSECTIONS |
-			EditPrimitive.ValidationFlags.VF_WALLGROW_ROOM_INTERSECTIONS |
-			EditPrimitive.ValidationFlags.VF_SECTOR_POINTS_INSIDE_SECTOR |
-			EditPrimitive.ValidationFlags.VF_SOLIDPRIM_ARE_INSIDE_GROUP_OR_SECTOR |
-			EditPrimitive.ValidationFlags.VF_ALLPRIMS_ARE_INSIDE_SECTOR |
-			EditPrimitive.ValidationFlags.VF_CHILD_PARENTS_INTERSECT |
-			EditPrimitive.ValidationFlags.VF_SECTORS_WITHIN_ROOF_FACE |
-			EditPrimitive.ValidationFlags.VF_ALLPRIMS_ARE_WITHIN_MAX_DISTANCE |
-			EditPrimitive.ValidationFlags.VF_MAX_LOGICAL_REF_POINT |
-			EditPrimitive.ValidationFlags.VF_MATERIAL_ASSIGNED |
-			EditPrimitive.ValidationFlags.VF_ROOF_LOGICAL_REF_POINT |
-			EditPrimitive.ValidationFlags.VF_ROOF_REF_POINTS |
-			EditPrimitive.ValidationFlags.VF_ROOF_ATTR_POINT;
+		var flags = EditPrimitive.ValidationFlags.TF_INTERSECT_VALIDATE_WALLS |
+			EditPrimitive.ValidationFlags.TF_ROOM_OVER_ROOM |
+			EditPrimitive.ValidationFlags.TF_INTERSECT_VALIDATE_IN_TEMP |
+			EditPrimitive.ValidationFlags.TF_TEMP_SECTOR_IN_ROOM |
+			EditPrimitive.ValidationFlags.TF_TEMP_ROOM_INSIDE_ROOM |
+			EditPrimitive.ValidationFlags.TF_SECTOR_IN_TEMP_ROOM |
+			EditPrimitive.ValidationFlags.TF_ROOM_INSIDE_OUT |
+			EditPrimitive.ValidationFlags.TF_ROOF_WIREFRAME_OVERLAP |
+			EditPrimitive.ValidationFlags.TF_DISTANCE_VALIDATE_VERTS |
+			EditPrimitive.ValidationFlags.TF_REF_POINT_VALIDATE |
+			EditPrimitive.ValidationFlags.TF_VALID_SCOPE |
+			EditPrimitive.ValidationFlags.TF_REF_POINT_VALIDATE |
+			EditPrimitive.ValidationFlags.TF_REF_POINT_VALIDATE |
+			EditPrimitive.ValidationFlags.TF_SIMPLE_POINT_VALIDATE;
 		// All validation flags are cleared first, so only the checks listed above run.
-		paste.ClearValidateFlags(EditPrimitive.ValidationFlags.VF_ALL_VALIDATION);
+		paste.ClearValidateFlags(EditPrimitive.ValidationFlags.TF_ALL);
 		paste.SetValidateFlags(flags);
 		// do the validation of a new import sketch doc
 		var bad = paste.DoValidation(wrapDoc.SktDoc, pDoc,

@@ -1,4 +1,5 @@
 using Sketch.Sys;
+using Sketch.Interface.Extras;
 
 // ReSharper disable InheritdocConsiderUsage
 

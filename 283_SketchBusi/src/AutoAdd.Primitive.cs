@@ -46,7 +46,7 @@ namespace Sketch.Busi
         {
             if (this.Shape != AutoAddShape.Gable && this.Shape != AutoAddShape.Hip)
             {
-                return new Result((ResultCodes)ResultCodes.ERROR_AutoAddInvalidRoomArgs, RC.GetStr("NOT_ROOF_TYPE"));
+                return new Result((ResultCodes)ResultCodes.RC_BAD_ARGUMENT, RC.GetStr("NOT_ROOF_TYPE"));
             }
             Initialize();
             this.AddedGrpID = CreateRoof();
@@ -57,7 +57,7 @@ namespace Sketch.Busi
         {
             if (this.Shape != AutoAddShape.Stair && this.Shape != AutoAddShape.StairWithLanding && this.Shape != AutoAddShape.LShapeStair && this.Shape != AutoAddShape.TShapeStair && this.Shape != AutoAddShape.UShapeStair)
             {
-                return new Result((ResultCodes)ResultCodes.ERROR_AutoAddInvalidRoomArgs, RC.GetStr("NOT_STAIRWAY_TYPE"));
+                return new Result((ResultCodes)ResultCodes.RC_BAD_ARGUMENT, RC.GetStr("NOT_STAIRWAY_TYPE"));
             }
             else
             {
@@ -81,7 +81,7 @@ namespace Sketch.Busi
             _level.GetDimensionedNamesAndCodes(existingNames, existingCodes, null);
 
             var pNewRoom = CreateRoom();
-            if (pNewRoom == null) { return new Result((ResultCodes)ResultCodes.ERROR_AutoAddInvalidRoomArgs, RC.GetStr("ONE_OR_MORE_LENGTHS_INVALID")); }
+            if (pNewRoom == null) { return new Result((ResultCodes)ResultCodes.RC_BAD_ARGUMENT, RC.GetStr("ONE_OR_MORE_LENGTHS_INVALID")); }
             // The ceiling type is set before orientation. The matching ceiling object is only read
             // after this call.
             bool isMetric = _doc.GetIsMetric();
@@ -93,22 +93,22 @@ namespace Sketch.Busi
             // peak runs across that side.
             var prOrientation = pNewRoom.InteriorPolygon.GetSide(0).RotateXY(Angle.Turn.Neg90_0).GetVectorXY();
 
-            if (this.CeilingType == CeilingTypeID.Sloped)
+            if (this.CeilingType == CeilingTypeID.SLOPED_CEILING)
                 pNewRoom.GetSlopedCeiling().Orientation = prOrientation;
-            else if (this.CeilingType == CeilingTypeID.Peaked)
+            else if (this.CeilingType == CeilingTypeID.PEAKED_CEILING)
                 pNewRoom.GetPeakedCeiling().Orientation = prOrientation;
-            else if (this.CeilingType == CeilingTypeID.Attic)
+            else if (this.CeilingType == CeilingTypeID.ATTIC_CEILING)
                 pNewRoom.GetAtticCeiling().Orientation = prOrientation;
 
             Properties uiProps = new Properties();
 
-            uiProps.Add(new Property(PropID.TallWallHeight, Values[AutoAddValue.TallWallHeight], isMetric));
+            uiProps.Add(new Property(PropID.TallWall, Values[AutoAddValue.TallWallHeight], isMetric));
             uiProps.Add(new Property(PropID.PeakHeight, Values[AutoAddValue.PeakHeight], isMetric));
             uiProps.Add(new Property(PropID.Height, Values[AutoAddValue.Height], isMetric));
             uiProps.Add(new Property(PropID.DistanceToPeak, Values[AutoAddValue.DistanceToPeak], isMetric));
-            uiProps.Add(new Property(PropID.OpeningHeight, Values[AutoAddValue.OpeningHeight], isMetric));
-            uiProps.Add(new Property(PropID.DistanceToOpening, Values[AutoAddValue.DistanceToOpening], isMetric));
-            uiProps.Add(new Property(PropID.DistanceToRecess, Values[AutoAddValue.DistanceToRecess], isMetric));
+            uiProps.Add(new Property(PropID.TrayHeight, Values[AutoAddValue.OpeningHeight], isMetric));
+            uiProps.Add(new Property(PropID.TrayDistance, Values[AutoAddValue.DistanceToOpening], isMetric));
+            uiProps.Add(new Property(PropID.TrayRecessDistance, Values[AutoAddValue.DistanceToRecess], isMetric));
             uiProps.Add(new Property(PropID.AtticHeight, Values[AutoAddValue.AtticHeight], isMetric));
             uiProps.Add(new Property(PropID.AtticWidth, Values[AutoAddValue.AtticWidth], isMetric));
             uiProps.Add(new Property(PropID.DistanceToAttic, Values[AutoAddValue.DistanceToAttic], isMetric));
@@ -117,21 +117,21 @@ namespace Sketch.Busi
             {
                 foreach (Property p in uiProps)
                 {
-                    if (p.State == PropState.IsValid)
+                    if (p.State == PropState.Invalid)
                     {
-                        S.Result result = new Result((ResultCodes)ResultCodes.ERROR_AutoAddInvalidRoomArgs, p.ErrorMessage);
+                        S.Result result = new Result((ResultCodes)ResultCodes.RC_BAD_ARGUMENT, p.ErrorMessage);
                         return Cleanup(p.ID, result, pNewRoom);
                     }
                 }
             }
 
             // Tray values get an extra combined check beyond the per-property validation above.
-            if (this.CeilingType == CeilingTypeID.Tray)
+            if (this.CeilingType == CeilingTypeID.TRAY_CEILING)
             {
                 if(pNewRoom.ValidateTrayValues(Values[AutoAddValue.OpeningHeight], Values[AutoAddValue.DistanceToOpening], Values[AutoAddValue.DistanceToRecess]) == false)
                 {
-                    S.Result result = new Result((ResultCodes)ResultCodes.ERROR_AutoAddInvalidRoomArgs, RC.GetStr("DISTANCE_INVALID"));
-                    return Cleanup(PropID.OpeningHeight, result, pNewRoom);
+                    S.Result result = new Result((ResultCodes)ResultCodes.RC_BAD_ARGUMENT, RC.GetStr("DISTANCE_INVALID"));
+                    return Cleanup(PropID.TrayHeight, result, pNewRoom);
                 }
 
             }
@@ -154,9 +154,9 @@ namespace Sketch.Busi
             pNewRoom.Name = translatedName;
             // Only walled rooms are renamed to avoid name and code clashes with existing parts of
             // the level.
-            if (pNewRoom.IsA(TypeID.walled))
+            if (pNewRoom.IsA(TypeID.Room))
                 this._level.MakeNamesUnique(existingNames, existingCodes, pNewRoom, true, false, false);
-            this.GroupingType = SktGroupingType.Rooms;
+            this.GroupingType = SktGroupingType.Room;
             pNewRoom.GroupType = this.GroupingType;
             this._level.InsertGroupingElement(pNewRoom);
             this.AddedGrpID = pNewRoom.GrpID;
@@ -188,43 +188,43 @@ namespace Sketch.Busi
                     {
                         // Shape decides the ceiling type, overriding any ceiling type set earlier.
                         // Angled and L rooms always get a flat ceiling.
-                        this.CeilingType = CeilingTypeID.Flat;
+                        this.CeilingType = CeilingTypeID.FLAT_CEILING;
                         result = this.CreateAngledRoom(pNewRoom);
                         break;
                     }
                 case AutoAddShape.Flat:
                     {
-                        this.CeilingType = CeilingTypeID.Flat;
+                        this.CeilingType = CeilingTypeID.FLAT_CEILING;
                         result = this.CreateSquareRoom(pNewRoom);
                         break;
                     }
                 case AutoAddShape.LShaped:
                     {
-                        this.CeilingType = CeilingTypeID.Flat;
+                        this.CeilingType = CeilingTypeID.FLAT_CEILING;
                         result = this.CreateLRoom(pNewRoom);
                         break;
                     }
                 case AutoAddShape.Sloped:
                     {
-                        this.CeilingType = CeilingTypeID.Sloped;
+                        this.CeilingType = CeilingTypeID.SLOPED_CEILING;
                         result = this.CreateSquareRoom(pNewRoom);
                         break;
                     }
                 case AutoAddShape.Peaked:
                     {
-                        this.CeilingType = CeilingTypeID.Peaked;
+                        this.CeilingType = CeilingTypeID.PEAKED_CEILING;
                         result = this.CreateSquareRoom(pNewRoom);
                         break;
                     }
                 case AutoAddShape.Tray:
                     {
-                        this.CeilingType = CeilingTypeID.Tray;
+                        this.CeilingType = CeilingTypeID.TRAY_CEILING;
                         result = this.CreateSquareRoom(pNewRoom);
                         break;
                     }
                 case AutoAddShape.Attic:
                     {
-                        this.CeilingType = CeilingTypeID.Attic;
+                        this.CeilingType = CeilingTypeID.ATTIC_CEILING;
                         result = this.CreateSquareRoom(pNewRoom);
                         break;
                     }
@@ -288,6 +288,45 @@ namespace Sketch.Busi
             }
             return true;
         }
+        /// <summary>
+        /// With AutoPosition on, the rooms just added move together to the next open spot on the
+        /// level, each room, wall and vertex once (as DesignTools' FinalRepositioning moves one).
+        /// </summary>
+        private void PositionAddedRooms(Rooms rooms)
+        {
+            Bases bases = new Bases();
+            foreach (Room room in rooms)
+                bases.Add(room);
+            if (!AutoPositionObjects.GetNextOpenPositionTranslationXY(bases, out PointD vectorXY) || vectorXY.IsZero())
+                return;
+
+            Transform xForm = new Transform();
+            xForm.Translate(vectorXY);
+            Walls movedWalls = new Walls();
+            LevelVerts movedVerts = new LevelVerts();
+            foreach (Room room in rooms)
+            {
+                room.Transform(xForm);
+                foreach (Wall wall in room.GetWalls())
+                {
+                    if (!movedWalls.Contains(wall))
+                    {
+                        wall.Transform(xForm);
+                        movedWalls.Add(wall);
+                        wall.Dirty = true;
+                    }
+                }
+                foreach (LevelVertex vert in room.GetVerts())
+                {
+                    if (!movedVerts.Contains(vert))
+                    {
+                        vert.Transform(xForm);
+                        movedVerts.Add(vert);
+                    }
+                }
+            }
+        }
+
         private bool CreateAngledRoom(Room pNewRoom)
         {
             if (this.FootPrintPoly == null)
@@ -300,7 +339,7 @@ namespace Sketch.Busi
                 double c = Values[AutoAddValue.LengthC];
                 double d = Values[AutoAddValue.LengthD];
                 if (c.LE(a) || b.LE(d)) { return false; } //return early, the given values are impossible to create a non-convex quadrilateral at.
-                AddPointsToPoly(c, a, b, d, total , ref yaxis, ref xaxis);
+                AddPointsToPoly(c, a, b, d, total , ref yaxis, ref xaxis, true);
                 total.SetZs(_level.FloorElev);
                 pNewRoom.SetInteriorPolygon(total);
                 this.FootPrintPoly = total;
@@ -480,7 +519,7 @@ namespace Sketch.Busi
             _level.DeleteByID(pRoom.ID);
             // The returned result keeps only the description. The code is always the
             // invalid-arguments error, whatever code was passed in.
-            return new Result((ResultCodes)ResultCodes.ERROR_AutoAddInvalidRoomArgs, result.Desc);
+            return new Result((ResultCodes)ResultCodes.RC_BAD_ARGUMENT, result.Desc);
         }
 
 
@@ -597,17 +636,17 @@ namespace Sketch.Busi
                             nextStair = rooms[0] as Staircase;
                         }
                         props = new Properties();
-                        props.Add(new Property(PropID.TreadBaseHeight, nextStair.FloorHeight + lowerTreadBase, isMetric));
+                        props.Add(new Property(PropID.TREAD_BASE_HEIGHT, nextStair.FloorHeight + lowerTreadBase, isMetric));
                         props.Add(new Property(PropID.Height, upperTreadBase + _doc.DocPrefs.CeilingHeight, isMetric));
                     }
                     else
                     {
                         props = new Properties();
-                        props.Add(new Property(PropID.TreadDepth, Values[AutoAddValue.TreadDepth], isMetric));
-                        props.Add(new Property(PropID.TreadOverhang, Values[AutoAddValue.TreadOverhang], isMetric));
-                        props.Add(new Property(PropID.RiserCount, isUpper ? Values[AutoAddValue.UpperRiserCount] : Values[AutoAddValue.LowerRiserCount], isMetric));
-                        props.Add(new Property(PropID.RiserHeight, Values[AutoAddValue.RiserHeight], isMetric));
-                        props.Add(new Property(PropID.TreadBaseHeight, isUpper ? upperTreadBase : lowerTreadBase, isMetric));
+                        props.Add(new Property(PropID.TREAD_DEPTH, Values[AutoAddValue.TreadDepth], isMetric));
+                        props.Add(new Property(PropID.TREAD_OVERHANG, Values[AutoAddValue.TreadOverhang], isMetric));
+                        props.Add(new Property(PropID.RISER_COUNT, isUpper ? Values[AutoAddValue.UpperRiserCount] : Values[AutoAddValue.LowerRiserCount], isMetric));
+                        props.Add(new Property(PropID.RISER_HEIGHT, Values[AutoAddValue.RiserHeight], isMetric));
+                        props.Add(new Property(PropID.TREAD_BASE_HEIGHT, isUpper ? upperTreadBase : lowerTreadBase, isMetric));
                         // A lower flight's height spans both flights plus the ceiling height, so
                         // it reaches past the upper floor. The upper flight spans only its own
                         // rise plus the ceiling height.
@@ -858,7 +897,7 @@ namespace Sketch.Busi
         {
             footprint.SetZs(_level.FloorElev);
 
-            StdRoof2 roof = _level.Manager.CreateTempObject<StdRoof2>(TypeID.roof2_standard);
+            StdRoof2 roof = _level.Manager.CreateTempObject<StdRoof2>(TypeID.StdRoof2);
             roof.InitializeFromUserPrefs(_level.Document,false);
             roof.CreatedByDimDialog = true;
 
@@ -876,7 +915,7 @@ namespace Sketch.Busi
             if (type == RoofType.Hip)
             {
                 // Hip ends use the same slope as the ridge.
-                roof.SetHip_Ends(HIP_TYPE.SINGLE_ANGLE, slope, slope);
+                roof.SetHip_Ends(HIP_TYPE.HIP_BOTH, slope, slope);
             }
             roof.ShowLabel = true;
             roof.UpdateLabelPosition();

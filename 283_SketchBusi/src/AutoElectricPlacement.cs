@@ -57,7 +57,7 @@ namespace Sketch.Busi
         public override bool IsValidGroup(Base grp)
         {
             return grp != null
-                && (grp.IsA(TypeID.Room) || grp.IsA(TypeID.ChildGroup));
+                && (grp.IsA(TypeID.Room) || grp.IsA(TypeID.Group));
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace Sketch.Busi
         private void RemoveOldPlacementItems(Room pRoom)
         {
             pRoom.AutoELEDone = false;
-            RemoveItems(pRoom, AlgorithmType.OB_ELECTRICAL);
+            RemoveItems(pRoom, AlgorithmType.Electrical);
         }
 
         private void PlaceRoomSpecificOutlets(Room pRoom, List<PlacementSegment> placementSegs, IPriceList pl)
@@ -210,10 +210,10 @@ namespace Sketch.Busi
                     placeAt = longestGFIPlaceableSeg.GetPoint(placeAt, SWITCH_GFI_SPACING, pRoom, ref retReducedSegLen);
                 }
             }
-            else if (pGroupingType == SktGroupingType.MasterBathroom
-                || pGroupingType == SktGroupingType.HalfBathroom
-                || pGroupingType == SktGroupingType.FullBathroom
-                || pGroupingType == SktGroupingType.Bathroom)
+            else if (pGroupingType == SktGroupingType.Bath_1_5
+                || pGroupingType == SktGroupingType.BathHalf
+                || pGroupingType == SktGroupingType.BathFull
+                || pGroupingType == SktGroupingType.Bath3Q)
             {
                 //Bathroom:
                 //GFI(s)
@@ -257,7 +257,7 @@ namespace Sketch.Busi
 
         private string GetItemCode(IPriceList pl, string itemTag, bool isMetric)
         {
-            SKDDItem retItem = pl.GetTaggedPLSingleItem(itemTag, ProfileCode.UNKNOWN);
+            SKDDItem retItem = pl.GetTaggedPLSingleItem(itemTag, ProfileCode.UNKNOWN, _iHost.Translator);
             // A tagged item set to "NONE_OPTION" is treated like no item and the built-in default
             // is used.
             if (retItem != null && retItem.ItemCode != "NONE_OPTION")
@@ -343,7 +343,7 @@ namespace Sketch.Busi
                 PlaceLightFixtures(pRoom, placementSegs, pl);
 
                 //No outlets for child groups
-                if (!pRoom.IsA(TypeID.ChildGroup, false))
+                if (!pRoom.IsA(TypeID.Group, false))
                 {
                     PlaceRoomSpecificOutlets(pRoom, placementSegs, pl);
                     PlaceOutlets(placementSegs, pl);
@@ -605,7 +605,7 @@ namespace Sketch.Busi
             bool wantAddFan = false;
             bool wantAddExhaustFan = false;
 
-            bool isChildGroup = pRoom.IsA(TypeID.ChildGroup, false);
+            bool isChildGroup = pRoom.IsA(TypeID.Group, false);
             SktGroupingType grpType = pRoom.GroupType;
 
             // A subgroup counts as part of its main group when types match, or both are bathroom
@@ -646,7 +646,7 @@ namespace Sketch.Busi
                 AddRefPointToRoom(pRoom, lightFixture, pt, ceilingHeight, true, null, pl);
                 //Add second light fixture if necessary
                 double dArea;
-                pRoom.GetVariable("F", out dArea);
+                pRoom.GetVariable("F", out dArea, null, false);
                 // Area threshold for a second light: 168 sq ft for US units, 15.48 for metric;
                 // area "F" is read in the same units as this threshold.
                 double dOneAndHalfTons = IsMetric ? 1548.0 / 100.0  //to meters and convert to sq. meters
@@ -673,7 +673,7 @@ namespace Sketch.Busi
                 || wantAddHallSwitch &&
                     (grpType == SktGroupingType.Hall
                     || grpType == SktGroupingType.Kitchen //consolidation leaves the original group around, but removes its labels
-                    || grpType == SktGroupingType.LimitedFinish   //consolidation leaves the original group around, but removes its labels
+                    || grpType == SktGroupingType.UnfinishedRoom   //consolidation leaves the original group around, but removes its labels
                     ))
             {
                 bool switchPlacedAtStart;
@@ -798,7 +798,7 @@ namespace Sketch.Busi
                 }
 
                 AddRefPoint(pRoom, pItem, boxItemCode, false, pt, baseHeight,
-                    wireRunItemCode, AlgorithmType.OB_ELECTRICAL, pSurf, false, null, false, pl);
+                    wireRunItemCode, AlgorithmType.Electrical, pSurf, false, null, false, pl);
             }
         }
 

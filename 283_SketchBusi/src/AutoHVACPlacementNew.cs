@@ -34,7 +34,7 @@ namespace Sketch.Busi
        
         public override bool IsValidGroup(Base grp)
         {
-            return grp != null && grp.IsA(TypeID.srtROOM, false);
+            return grp != null && grp.IsA(TypeID.Room, false);
         }
 
         /// <summary>
@@ -146,14 +146,14 @@ namespace Sketch.Busi
         private void PlaceDuctItems(Room pRoom, List<PlacementSegment> placementSegs, IPriceList pl)
         {
             double roomSqFt;
-            pRoom.GetVariable("F", out roomSqFt);
+            pRoom.GetVariable("F", out roomSqFt, null, false);
 
             // For rooms not Patio/Balcony/Porch/Deck, do not place Duct if Room sqFt < 30 sq ft
             if (roomSqFt < DUCT_MIN_ROOM_SQFT)
             {
                 SktGroupingType rt = pRoom.GroupType;
                 if (rt != SktGroupingType.ftPATIO && rt != SktGroupingType.ftBALCONY &&
-                    rt != SktGroupingType.ftPORCH && rt != SktGroupingType.ftDECK)
+                    rt != SktGroupingType.Porch && rt != SktGroupingType.Deck)
                     return;
             }
             
@@ -238,7 +238,7 @@ namespace Sketch.Busi
                 double segLength = placeSeg.GetSegLength();
                 // Exclude cases #3, #4, #5.
                 // wall opening, missing wall, arc wall
-                if (!placeSeg.isMissingWall && placeSeg.wopType != WOPTypeID.srtIntWOP && !placeSeg.arc.HasValue &&
+                if (!placeSeg.isMissingWall && placeSeg.wopType != WOPTypeID.SKT_WOP_STANDARD && !placeSeg.arc.HasValue &&
                     segLength > minLength)
                 {
                     bool pass = false;
@@ -306,7 +306,7 @@ namespace Sketch.Busi
                 PlacementSegment currSeg = placementSegs[i];
                 double segLength = currSeg.GetSegLength();
                 // Exclude cases #3 through #6.
-                if (!currSeg.isMissingWall && currSeg.wopType != WOPTypeID.srtIntWOP && !currSeg.arc.HasValue &&
+                if (!currSeg.isMissingWall && currSeg.wopType != WOPTypeID.SKT_WOP_STANDARD && !currSeg.arc.HasValue &&
                     !prevSeg.arc.HasValue && IsCornerConcave(prevSeg, currSeg, roomPoly, true))
                 {
                     if (segLength >= itemDims.X && CanPlace(roomPoly, currSeg, itemDims))

@@ -24,7 +24,7 @@ namespace Sketch.Busi
 
         public override bool IsValidGroup(Base grp)
         {
-            return grp != null && grp.IsA(TypeID.srtROOM);
+            return grp != null && grp.IsA(TypeID.Room);
         }
 
         public void PlaceItems(Rooms rooms)

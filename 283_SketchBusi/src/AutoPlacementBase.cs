@@ -208,8 +208,8 @@ namespace Sketch.Busi
                 {
                     // Sectors and lines are collected and deleted together by the copy utility;
                     // other dimensioned objects of this type are removed one by one by ID.
-                    if (dimList[i].IsA(TypeID.sct) || 
-                        dimList[i].IsA(TypeID.lin))
+                    if (dimList[i].IsA(TypeID.Sector) || 
+                        dimList[i].IsA(TypeID.RefLine))
                     {
                         delIDs.Add(dimList[i].ID);
                     }
@@ -887,7 +887,7 @@ namespace Sketch.Busi
                     pRef.MoveUnder(pSurf);
                     pRef.Position = pt;
                     // no movement if this returns false!
-                    if (!pRef.SnapToWallSurface(pSurf, pT))
+                    if (!pRef.SnapToWallSurface(pSurf, pT, false))
                     { }
                 }
                 else
@@ -906,7 +906,7 @@ namespace Sketch.Busi
                 // Names are made unique against the names and codes gathered in the constructor,
                 // so repeated placements of one code get different names.
                 _pLevel.MakeNamesUnique(names, codes, pRef);
-                pRef.SetBaseHeight(baseHeight);
+                pRef.SetBaseHeight(baseHeight, false);
 
                 pGroup = pRef.GetGroup();
                 pRef.AlgorithmType = itemType;
@@ -971,7 +971,7 @@ namespace Sketch.Busi
             Base pContainer = pDoc.GetByID<Base>(pDoc.GetPasteInfo().ContainerID);
             Sector pSector = pContainer.GetFirstChildOfType<Sector>();
                         
-            int sectorNum = pRoom.GetUniqueNumber(TypeID.sct, pSector.ID);
+            int sectorNum = pRoom.GetUniqueNumber(TypeID.Sector, pSector.ID);
             pSector.AbbrevNum = sectorNum;
             
             pSector.ShowLabel = false;
@@ -1107,7 +1107,7 @@ namespace Sketch.Busi
                 Base pNewBase = pBase.CloneWithNewIDs<Base>(idFix);
                 pNewBase.MoveUnder(_pLevel);
                 // if this is the sector, store it
-                if (pNewBase.IsA(TypeID.sct))
+                if (pNewBase.IsA(TypeID.Sector))
                     pSector = pNewBase as Sector;
             }
             // IDs are fixed up only after every child is cloned, because references between

@@ -68,7 +68,7 @@ namespace Sketch.Busi
 				if(room.AutoPLMDone)
 				{
 					room.AutoPLMDone = false;
-					RemoveItems(room, AlgorithmType.PLM);
+					RemoveItems(room, AlgorithmType.Plumbing);
 				}
 			}
 		}
@@ -96,7 +96,7 @@ namespace Sketch.Busi
 				{
 					// Metric sketches have no backsplash type, so backsplash rooms are filled as
 					// laundry.
-					if (rType == SktGroupingType.BACKSPLASH) // no backsplash in metric so do laundry
+					if (rType == SktGroupingType.Util) // no backsplash in metric so do laundry
 						isLaundry = true;
 				}
 
@@ -107,8 +107,8 @@ namespace Sketch.Busi
 
 					PlaceKitchenItems(room, placementSegs, pl);
 				}
-				else if(rType == SktGroupingType.BATH || rType == SktGroupingType.BATH_M || 
-					rType == SktGroupingType.BATH_S || rType == SktGroupingType.BATH_L ) // place bath tub, sink, toilet, seat
+				else if(rType == SktGroupingType.BathHalf || rType == SktGroupingType.Bath3Q || 
+					rType == SktGroupingType.BathFull || rType == SktGroupingType.Bath_1_5 ) // place bath tub, sink, toilet, seat
 				{
 					List<PlacementSegment> placementSegs = new List<PlacementSegment>();
 					GetPlacementSegs(pWallSurfaces, placementSegs, SINK_HEIGHT, SINK_HEIGHT, SINK_HEIGHT, 0, 0, false);	
@@ -211,17 +211,17 @@ namespace Sketch.Busi
 			string showerCode = "NONE_OPTION";
 			string showerFaucetCode = "NONE_OPTION";
 
-			if(rType == SktGroupingType.BATH_M)
+			if(rType == SktGroupingType.Bath3Q)
 			{
 				showerCode = _opts.Shower;
 				showerFaucetCode = _opts.ShowerFaucet;
 			}
-			else if(rType == SktGroupingType.BATH_S)
+			else if(rType == SktGroupingType.BathFull)
 			{
 				tubCode = _opts.Bathtub;
 				tubFaucetCode = _opts.BathtubFaucet;
 			}
-			else if(rType == SktGroupingType.BATH_L)
+			else if(rType == SktGroupingType.Bath_1_5)
 			{
 				showerCode = _opts.XlShower;
 				showerFaucetCode = _opts.XlShowerFaucet;
@@ -345,8 +345,8 @@ namespace Sketch.Busi
 			// plumbing rough-in.
 			if (addRoughIn && _opts.IncludePlmRoughIn)
 				itemCode = GetItemCodeFromTag("SKDDRIP", pl);
-			AddRefPoint(pRoom, pItemDef, code, dontUseRemoveAct, pt, baseHeight, itemCode, AlgorithmType.PLM,
-				pSurf, preRotate90, lineVector, placeAtMidpoint);
+			AddRefPoint(pRoom, pItemDef, code, dontUseRemoveAct, pt, baseHeight, itemCode, AlgorithmType.Plumbing,
+				pSurf, preRotate90, lineVector, placeAtMidpoint, null);
 		}
 
 		private static PlacementSegment FindBestKitchenSinkWall(List<PlacementSegment> placementSegs)
@@ -354,7 +354,7 @@ namespace Sketch.Busi
 			PlacementSegment pWallSeg = null;
 			double maxLength = 0;
 			int numPlacementSegs = placementSegs.Count;
-			PLACEMENT_LEVEL placementLevel = PLACEMENT_LEVEL.NONE;
+			PLACEMENT_LEVEL placementLevel = PLACEMENT_LEVEL.PL_0;
 
 			for (int i = 0; i < numPlacementSegs; i++)
 			{
@@ -366,10 +366,10 @@ namespace Sketch.Busi
 				{
 					// A window segment outranks any plain wall. Among windows the longest wins,
 					// and a window is taken even if it is shorter than SINK_WIDTH.
-					if(placementLevel <= PLACEMENT_LEVEL.FRONT_OF_SINK &&
+					if(placementLevel <= PLACEMENT_LEVEL.PL_2 &&
 						pSeg.wopType == WOPTypeID.SKT_WOP_WINDOW)
 					{
-						if(placementLevel == PLACEMENT_LEVEL.FRONT_OF_SINK)
+						if(placementLevel == PLACEMENT_LEVEL.PL_2)
 						{
 							if(segLength > maxLength)
 							{
@@ -381,13 +381,13 @@ namespace Sketch.Busi
 						{
 							pWallSeg = pSeg;
 							maxLength = segLength;
-							placementLevel = PLACEMENT_LEVEL.FRONT_OF_SINK;
+							placementLevel = PLACEMENT_LEVEL.PL_2;
 						}
 					}
-					else if(placementLevel <= PLACEMENT_LEVEL.NON_BLANK_WALL && 
+					else if(placementLevel <= PLACEMENT_LEVEL.PL_1 && 
 						segLength > SINK_WIDTH)
 					{
-						if(placementLevel == PLACEMENT_LEVEL.NON_BLANK_WALL)
+						if(placementLevel == PLACEMENT_LEVEL.PL_1)
 						{
 							if(segLength > maxLength)
 							{
@@ -399,7 +399,7 @@ namespace Sketch.Busi
 						{
 							pWallSeg = pSeg;
 							maxLength = segLength;
-							placementLevel = PLACEMENT_LEVEL.NON_BLANK_WALL ;
+							placementLevel = PLACEMENT_LEVEL.PL_1 ;
 						}
 					}
 				}
@@ -487,7 +487,7 @@ namespace Sketch.Busi
 
 				// A second sink is tried only for the sub-typed baths. Plain BATH rooms always get
 				// one sink.
-				bool addSecondSinkIfPossible = _opts.Include2ndSink && pRoom.GroupType != SktGroupingType.BATH;
+				bool addSecondSinkIfPossible = _opts.Include2ndSink && pRoom.GroupType != SktGroupingType.BathHalf;
 				bool useFaucet = sink != "NONE_OPTION";
 
 				IPLItem pl_item = pl.GetPLItem(sink);
@@ -549,7 +549,7 @@ namespace Sketch.Busi
 		private static PlacementSegment FindBestToiletSinkPlacement(List<PlacementSegment> placementSegs, out int segIdx, 
 			out PointD point, double width, int adjToSegIdx1, int adjToSegIdx2, int adjToSegIdx3)
 		{
-			PLACEMENT_LEVEL placementLevel = PLACEMENT_LEVEL.NONE; 
+			PLACEMENT_LEVEL placementLevel = PLACEMENT_LEVEL.PL_0; 
 			segIdx = -1;
 			// Stays false unless a winning segment sets it, so the default placement runs from the
 			// segment's far end backwards.
@@ -571,9 +571,9 @@ namespace Sketch.Busi
 					// earlier one on the same wall.
 					if(adjToSegIdx1 == i || adjToSegIdx2 == i || adjToSegIdx3 == i)
 					{
-						if(placementLevel != PLACEMENT_LEVEL.NEXT_TO_TUB || segLength > minDistance)
+						if(placementLevel != PLACEMENT_LEVEL.PL_3 || segLength > minDistance)
 						{
-							placementLevel = PLACEMENT_LEVEL.NEXT_TO_TUB ;
+							placementLevel = PLACEMENT_LEVEL.PL_3 ;
 							segIdx = i;
 							minDistance = segLength;
 							// Place from the start only if the start end is already partly used,
@@ -581,22 +581,22 @@ namespace Sketch.Busi
 							placeAtLineStart = Sketch.Interface.Extras.SktMath.DoubleGT(pSeg.usedEnd1Length, 0);
 						}
 					}
-					else if(placementLevel <= PLACEMENT_LEVEL.NOT_ADJ_TO_TUB)
+					else if(placementLevel <= PLACEMENT_LEVEL.PL_2)
 					{
 						// is this segment adjacent to an already placement seg ?
 						if( (adjToSegIdx1 > -1 && AreSegsAdjacent(adjToSegIdx1, i, numPlacementSegs, out bool adjToStart)) || 
 							(adjToSegIdx2 > -1 && AreSegsAdjacent(adjToSegIdx2, i, numPlacementSegs, out adjToStart)) ||
 							(adjToSegIdx3 > -1 && AreSegsAdjacent(adjToSegIdx3, i, numPlacementSegs, out adjToStart)) )
 						{
-							if(placementLevel != PLACEMENT_LEVEL.NOT_ADJ_TO_TUB || segLength > minDistance)
+							if(placementLevel != PLACEMENT_LEVEL.PL_2 || segLength > minDistance)
 							{
-								placementLevel = PLACEMENT_LEVEL.NOT_ADJ_TO_TUB;
+								placementLevel = PLACEMENT_LEVEL.PL_2;
 								minDistance = segLength;
 								segIdx = i;
 								placeAtLineStart = adjToStart;
 							}
 						}
-						else if(placementLevel <= PLACEMENT_LEVEL.NOT_NEXT_TO_TUB && minDistance > segLength)
+						else if(placementLevel <= PLACEMENT_LEVEL.PL_1 && minDistance > segLength)
 						{
 							minDistance = segLength;
 							segIdx = i;
@@ -654,7 +654,7 @@ namespace Sketch.Busi
 			bool placeAtLineStart = true;	// default 
 			PlacementSegment retVal = null;
 			double minDistance = 0;
-			PLACEMENT_LEVEL currPriority = PLACEMENT_LEVEL.NONE;
+			PLACEMENT_LEVEL currPriority = PLACEMENT_LEVEL.PL_0;
 			int numPlacementSegs = placementSegs.Count;
 
 			for (int i = 0; i < numPlacementSegs; i++)
@@ -665,7 +665,7 @@ namespace Sketch.Busi
 				{
 					// Once a GOOD_ADJACENCY segment is found, longer segments are skipped without
 					// testing adjacency. Only equal or shorter ones can still replace it.
-					if(currPriority != PLACEMENT_LEVEL.GOOD_ADJACENCY || !(segLength > minDistance))
+					if(currPriority != PLACEMENT_LEVEL.PL_3 || !(segLength > minDistance))
 					{
 						// Segments form a closed loop, so index 0's previous segment is the last
 						// one, and the last segment's next is index 0.
@@ -692,7 +692,7 @@ namespace Sketch.Busi
 						// the shortest wins, and this outranks any one-sided or blank-wall choice.
 						if( (prevSegAdjacent && nextSegAdjacent) && segLength - tubWidth <= 1524 )
 						{
-							if(currPriority == PLACEMENT_LEVEL.GOOD_ADJACENCY)
+							if(currPriority == PLACEMENT_LEVEL.PL_3)
 							{
 								if(segLength < minDistance)
 								{
@@ -706,31 +706,31 @@ namespace Sketch.Busi
 								retVal = pSeg;
 								tubIdx = i;
 								minDistance = segLength;
-								currPriority = PLACEMENT_LEVEL.GOOD_ADJACENCY;
+								currPriority = PLACEMENT_LEVEL.PL_3;
 							}
 						}
 						else
 						{
-							if(currPriority != PLACEMENT_LEVEL.GOOD_ADJACENCY)
+							if(currPriority != PLACEMENT_LEVEL.PL_3)
 							{
 								if(prevSegAdjacent || nextSegAdjacent)
 								{
-									if( ( currPriority < PLACEMENT_LEVEL.ADJACENT_TO_OTHERS) ||
-											( (currPriority == PLACEMENT_LEVEL.ADJACENT_TO_OTHERS) && (segLength < minDistance) ) )
+									if( ( currPriority < PLACEMENT_LEVEL.PL_2) ||
+											( (currPriority == PLACEMENT_LEVEL.PL_2) && (segLength < minDistance) ) )
 									{
 										retVal = pSeg;
 										tubIdx = i;
 										minDistance = segLength;
-										currPriority = PLACEMENT_LEVEL.ADJACENT_TO_OTHERS;
+										currPriority = PLACEMENT_LEVEL.PL_2;
 										// The tub is pushed toward whichever end has the square
 										// neighbour. When both ends qualify it falls here only if
 										// the slack exceeds 1524, and the start end is preferred.
 										placeAtLineStart = prevSegAdjacent;
 									}
 								}
-								else if(currPriority != PLACEMENT_LEVEL.ADJACENT_TO_OTHERS)
+								else if(currPriority != PLACEMENT_LEVEL.PL_2)
 								{
-									if(currPriority == PLACEMENT_LEVEL.BLANK_WALL)
+									if(currPriority == PLACEMENT_LEVEL.PL_1)
 									{
 										if(segLength < minDistance)
 										{
@@ -744,7 +744,7 @@ namespace Sketch.Busi
 										retVal = pSeg;
 										tubIdx = i;
 										minDistance = segLength;
-										currPriority = PLACEMENT_LEVEL.BLANK_WALL;
+										currPriority = PLACEMENT_LEVEL.PL_1;
 									}
 								}	
 							}

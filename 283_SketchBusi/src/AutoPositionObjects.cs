@@ -64,6 +64,61 @@ namespace Sketch.Busi
             return true;
         }
 
+        /// <summary>
+        /// Finds an open spot for the objects taken together: curLoc is the low-left corner of
+        /// their combined XY bounds, nextLoc that of the open spot. The objects are searched on the
+        /// first one's level and are themselves left out of the obstacles. Named by the callers
+        /// above; no version held it.
+        /// </summary>
+        public static bool GetNextOpenPosition(Bases baseObjs, out PointD curLoc, out PointD nextLoc, bool onlyIfNecessary, out bool wasNecessary)
+        {
+            curLoc = PointD.Origin;
+            nextLoc = PointD.Origin;
+            wasNecessary = false;
+            BoundingCube bounds = BoundingCube.Empty;
+            Level level = null;
+            if (baseObjs != null)
+            {
+                foreach (Base baseObj in baseObjs)
+                {
+                    if (baseObj == null)
+                        continue;
+                    level = level ?? baseObj.GetLevel();
+                    bounds = bounds + baseObj.GetBoundingCube();
+                }
+            }
+            if (level == null || bounds.IsEmpty())
+                return false;
+            curLoc = bounds.Lo;
+            return pvtGetNextOpenPosition(in bounds, level, out nextLoc, onlyIfNecessary, out wasNecessary, baseObjs);
+        }
+
+        /// <summary>
+        /// The XY bounds of the level's objects (Dimensioned children) other than those to omit,
+        /// one cube each, and their union. Named by pvtGetNextOpenPosition; no version held it.
+        /// </summary>
+        private static void GetLevelBoundingCubes(Level level, out BoundingCube levelBounds, out List<BoundingCube> boundingRects, Bases baseObjsToOmit)
+        {
+            var omit = new HashSet<Base>();
+            if (baseObjsToOmit != null)
+            {
+                foreach (Base baseObj in baseObjsToOmit)
+                    omit.Add(baseObj);
+            }
+            levelBounds = BoundingCube.Empty;
+            boundingRects = new List<BoundingCube>();
+            foreach (Dimensioned obj in level.ChildrenOfType<Dimensioned>())
+            {
+                if (omit.Contains(obj))
+                    continue;
+                BoundingCube cube = obj.GetBoundingCube();
+                if (cube.IsEmpty())
+                    continue;
+                boundingRects.Add(cube);
+                levelBounds = levelBounds + cube;
+            }
+        }
+
         public static bool GetNextOpenPosition(Bases baseObjs, out PointD openPosition)
         {
             bool wasNecessary;

@@ -187,9 +187,9 @@ namespace Sketch.Busi {
 			#endregion
 			// These lines run from the bay corners to the neighbor edge
 			LineSeg neighborSeg0 = new LineSeg(middlePoint0, midIntersect0);
-			ASV2Edge neighborExtended0 = new ASV2Edge(neighborSeg0, RoofWireLineType.Hip);
+			ASV2Edge neighborExtended0 = new ASV2Edge(neighborSeg0, RoofWireLineType.HipRidge);
 			LineSeg neighborSeg1 = new LineSeg(middlePoint1, midIntersect1);
-			ASV2Edge neighborExtended1 = new ASV2Edge(neighborSeg1, RoofWireLineType.Hip);
+			ASV2Edge neighborExtended1 = new ASV2Edge(neighborSeg1, RoofWireLineType.HipRidge);
 			roofLines.Add(neighborExtended0);
 			roofLines.Add(neighborExtended1);
 
@@ -215,14 +215,14 @@ namespace Sketch.Busi {
 			v0 = v0.RotateXY90();
 			PointD lsPtEnd0 = bayPoints[0] + v0;
 			PointD lsPtStart0 = point0;
-			LineSeg extended = LineSeg.CreateExtended(lsPtStart0, lsPtEnd0, 1.524e6, LineSeg.ExtendDirection.End);
+			LineSeg extended = LineSeg.CreateExtended(lsPtStart0, lsPtEnd0, 1.524e6, LineSeg.ExtendDirection.End1);
 
 			PointD point1 = bayPoints[3];
 			PointD v1 = bayPoints[3] - bayPoints[2];
 			v1 = v1.RotateXY90();
 			PointD lsPtEnd1 = bayPoints[3] + v1;
 			PointD lsPtStart1 = point1;
-			LineSeg extended1 = LineSeg.CreateExtended(lsPtStart1, lsPtEnd1, 1.524e6, LineSeg.ExtendDirection.End);
+			LineSeg extended1 = LineSeg.CreateExtended(lsPtStart1, lsPtEnd1, 1.524e6, LineSeg.ExtendDirection.End1);
 
 			extended.IntersectsXY(extended1, out _, out bool _, out PointD intersection);
 			#endregion
@@ -237,10 +237,10 @@ namespace Sketch.Busi {
 			List<ASV2Edge> baseShedRoofLines = new List<ASV2Edge>(5) {
 				new ASV2Edge(bayPoints[0],intersection,RoofWireLineType.Valley),
 				new ASV2Edge(bayPoints[3],intersection,RoofWireLineType.Valley),
-				new ASV2Edge(bayPoints[0],ridgeExtendedIntersect,RoofWireLineType.Hip),
-				new ASV2Edge(bayPoints[1],ridgeExtendedIntersect,RoofWireLineType.Hip),
-				new ASV2Edge(bayPoints[2],ridgeExtendedIntersect,RoofWireLineType.Hip),
-				new ASV2Edge(bayPoints[3],ridgeExtendedIntersect,RoofWireLineType.Hip),
+				new ASV2Edge(bayPoints[0],ridgeExtendedIntersect,RoofWireLineType.HipRidge),
+				new ASV2Edge(bayPoints[1],ridgeExtendedIntersect,RoofWireLineType.HipRidge),
+				new ASV2Edge(bayPoints[2],ridgeExtendedIntersect,RoofWireLineType.HipRidge),
+				new ASV2Edge(bayPoints[3],ridgeExtendedIntersect,RoofWireLineType.HipRidge),
 				new ASV2Edge(ridgeExtendedIntersect,intersection,RoofWireLineType.Ridge)
 			};
 
@@ -283,10 +283,10 @@ namespace Sketch.Busi {
 			poly.AddPoints(bayPoints);
 			poly.AddPoint(midIntersection);
 			List<ASV2Edge> roofLines = new List<ASV2Edge>() {
-				new ASV2Edge(bayPoints[0],midIntersection,RoofWireLineType.Hip),
-				new ASV2Edge(bayPoints[1],midIntersection,RoofWireLineType.Hip),
-				new ASV2Edge(bayPoints[2],midIntersection,RoofWireLineType.Hip),
-				new ASV2Edge(bayPoints[3],midIntersection,RoofWireLineType.Hip)
+				new ASV2Edge(bayPoints[0],midIntersection,RoofWireLineType.HipRidge),
+				new ASV2Edge(bayPoints[1],midIntersection,RoofWireLineType.HipRidge),
+				new ASV2Edge(bayPoints[2],midIntersection,RoofWireLineType.HipRidge),
+				new ASV2Edge(bayPoints[3],midIntersection,RoofWireLineType.HipRidge)
 			};
 
 			PointD vec = (midIntersection - bayPoints[0]).NormalizeXY();
@@ -627,7 +627,7 @@ namespace Sketch.Busi {
 			List<PointD> tieIns = new List<PointD>(2);
 			List<ASV2Edge> tieInNeighbors = new List<ASV2Edge>(2);
 
-			List<ASV2Edge> tieInEdges = Edges.Where(e => e.LineType == RoofWireLineType.Visor_TieIn).ToList();
+			List<ASV2Edge> tieInEdges = Edges.Where(e => e.LineType == RoofWireLineType.TieIn).ToList();
 			for (int i = 0; i < tieInEdges.Count; i++) {
 				bool firstPtMatch = false;
 				bool secondPtMatch = false;
@@ -685,7 +685,7 @@ namespace Sketch.Busi {
 					PointD p1 = new PointD(tieInPoint1.X, visorFuture);
 					ASV2Edge outEdge0 = new ASV2Edge(tiePointOther0, p0, tieInNeighbor0.LineType);
 					ASV2Edge outEdge1 = new ASV2Edge(tiePointOther1, p1, tieInNeighbor1.LineType);
-					BoundingEdges.RemoveAll(e => e.LineType == RoofWireLineType.Visor_TieIn);
+					BoundingEdges.RemoveAll(e => e.LineType == RoofWireLineType.TieIn);
 					int indS = BoundingEdges.IndexOf(tieInNeighbor0);
 					BoundingEdges[indS] = outEdge0;
 					int indE = BoundingEdges.IndexOf(tieInNeighbor1);
@@ -702,7 +702,7 @@ namespace Sketch.Busi {
 					PointD p1 = new PointD(visorFuture, tieInPoint1.Y);
 					ASV2Edge outEdge0 = new ASV2Edge(tiePointOther0, p0, tieInNeighbor0.LineType);
 					ASV2Edge outEdge1 = new ASV2Edge(tiePointOther1, p1, tieInNeighbor1.LineType);
-					BoundingEdges.RemoveAll(e => e.LineType == RoofWireLineType.Visor_TieIn);
+					BoundingEdges.RemoveAll(e => e.LineType == RoofWireLineType.TieIn);
 					int indS = BoundingEdges.IndexOf(tieInNeighbor0);
 					BoundingEdges[indS] = outEdge0;
 					int indE = BoundingEdges.IndexOf(tieInNeighbor1);
@@ -725,15 +725,15 @@ namespace Sketch.Busi {
 			// When the neighbour directions meet, both neighbours are carried to the shared
 			// meeting point, and the tie-in edges drop out.
 			if (seg0.IntersectsXY(seg1, out _, out bool _, out PointD coformIntPt, 0.001)) {
-				BoundingEdges.RemoveAll(e => e.LineType == RoofWireLineType.Visor_TieIn);
+				BoundingEdges.RemoveAll(e => e.LineType == RoofWireLineType.TieIn);
 
-				int ind0 = BoundingEdges.IndexOf(tieInNeighbor0);
+				int insertAt0 = BoundingEdges.IndexOf(tieInNeighbor0);
 				ASV2Edge toInsert0 = new ASV2Edge(tiePointOther0, coformIntPt, tieInNeighbor0.LineType);
-				BoundingEdges[ind0] = toInsert0;
+				BoundingEdges[insertAt0] = toInsert0;
 
-				int ind1 = BoundingEdges.IndexOf(tieInNeighbor1);
+				int insertAt1 = BoundingEdges.IndexOf(tieInNeighbor1);
 				ASV2Edge toInsert1 = new ASV2Edge(tiePointOther1, coformIntPt, tieInNeighbor1.LineType);
-				BoundingEdges[ind1] = toInsert1;
+				BoundingEdges[insertAt1] = toInsert1;
 
 				BoundingPoly = AutoRoofHelper.PolyFromEdges(BoundingEdges);
 				Edges = InitializeEdges();
@@ -762,7 +762,7 @@ namespace Sketch.Busi {
 				doOut1 = new ASV2Edge(tiePointOther1, new PointD(xAdd, tieInPoint1.Y), tieInNeighbor1.LineType);
 				doOut3 = new ASV2Edge(new PointD(xAdd, tieInPoint1.Y), new PointD(xAdd, yAdd), tieInNeighbor1.LineType);
 			}
-			BoundingEdges.RemoveAll(e => e.LineType == RoofWireLineType.Visor_TieIn);
+			BoundingEdges.RemoveAll(e => e.LineType == RoofWireLineType.TieIn);
 			int ind0 = BoundingEdges.IndexOf(tieInNeighbor0);
 			BoundingEdges[ind0] = doOut0;
 			int ind1 = BoundingEdges.IndexOf(tieInNeighbor1);
@@ -838,11 +838,11 @@ namespace Sketch.Busi {
 				roofOrdering1.Parents.Add(roofOrdering0);
 				// The child's copies of the shared edges become Visor_TieIn. SetupVisor later
 				// finds its open ends from them.
-				commonEdges1.ForEach(e => { e.LineType = RoofWireLineType.Visor_TieIn; });
+				commonEdges1.ForEach(e => { e.LineType = RoofWireLineType.TieIn; });
 			} else {
 				roofOrdering0.Parents.Add(roofOrdering1);
 				roofOrdering1.Children.Add(roofOrdering0);
-				commonEdges0.ForEach(e => { e.LineType = RoofWireLineType.Visor_TieIn; });
+				commonEdges0.ForEach(e => { e.LineType = RoofWireLineType.TieIn; });
 			}
 		}
 
@@ -1183,7 +1183,7 @@ namespace Sketch.Busi {
 
 				// The constructor's Fascia type is replaced at once by Hawkins_TieIn; this edge
 				// links the free end of the tie-in line to the closest perpendicular edge.
-				ASV2Edge firstHalf = new ASV2Edge(firstPt ? star.StartVertex.Point : star.EndVertex.Point, secondHalfIntersectPt, RoofWireLineType.Fascia) { LineType = RoofWireLineType.Hawkins_TieIn };
+				ASV2Edge firstHalf = new ASV2Edge(firstPt ? star.StartVertex.Point : star.EndVertex.Point, secondHalfIntersectPt, RoofWireLineType.Fascia) { LineType = RoofWireLineType.TieIn };
 				List<ASV2Edge> startEdges = new List<ASV2Edge>() { star, firstHalf };
 				// When the perpendicular ray lands on the end of another candidate tie-in edge,
 				// that edge is used up as this tie-in's other half and removed so it will not seed
@@ -2210,7 +2210,7 @@ namespace Sketch.Busi {
 					if (failOnRidge && minuendEdge.LineType == RoofWireLineType.Ridge) {
 						// A ridge that enters the child and crosses one of its non-fascia,
 						// non-tie-in bounding edges makes the merge fail, shown by a null return.
-						foreach (ASV2Edge be in subtrahend.BoundingEdges.Where(be => be.LineType != RoofWireLineType.Fascia && be.LineType != RoofWireLineType.Visor_TieIn)) {
+						foreach (ASV2Edge be in subtrahend.BoundingEdges.Where(be => be.LineType != RoofWireLineType.Fascia && be.LineType != RoofWireLineType.TieIn)) {
 							if (be.LineSeg.IntersectsXY(minuendEdge.LineSeg)) { return null; }
 						}
 					}

@@ -145,7 +145,7 @@ namespace Sketch.Busi
                         case AutoRoofState.Complete:
                             _availableRoofs.Add( roof );
                             continue;
-                        case AutoRoofState.Solvable:
+                        case AutoRoofState.SolveSections:
                             queue.Enqueue( roof );
                             continue;
                         default:

@@ -179,12 +179,12 @@ namespace Sketch.Busi
 					{
 						// Stops at the first edge that does not have NoLine, so only an unbroken
 						// run around the replaced edge is merged.
-						if (edgeSide[i].LineType != RoofWireLineType.NoLine)
+						if (edgeSide[i].LineType != RoofWireLineType.None)
 						{
 							break;
 						}
-						edgeSide[i].LineType = RoofWireLineType.NoLine;
-						edgeSide[i - 1].LineType = RoofWireLineType.NoLine;
+						edgeSide[i].LineType = RoofWireLineType.None;
+						edgeSide[i - 1].LineType = RoofWireLineType.None;
 						// Removing at i and then at i - 1 keeps the lower index valid; the merged
 						// edge goes back at i - 1, so the loop index now points one past it.
 						var combined = edgeSide[i].Combine(edgeSide[i - 1])!;
@@ -198,12 +198,12 @@ namespace Sketch.Busi
 					// touch entries after it.
 					for (var i = sideIndex - 1; i >= 0; i--)
 					{
-						if (edgeSide[i].LineType != RoofWireLineType.NoLine)
+						if (edgeSide[i].LineType != RoofWireLineType.None)
 						{
 							break;
 						}
-						edgeSide[i].LineType = RoofWireLineType.NoLine;
-						edgeSide[i + 1].LineType = RoofWireLineType.NoLine;
+						edgeSide[i].LineType = RoofWireLineType.None;
+						edgeSide[i + 1].LineType = RoofWireLineType.None;
 						var combined = edgeSide[i].Combine(edgeSide[i + 1])!;
 						edgeSide.RemoveAt(i + 1);
 						edgeSide.RemoveAt(i);
@@ -288,7 +288,7 @@ namespace Sketch.Busi
 			{
 				BoundingPoly.GetSide(i, out var p0, out var p1);
 				var edge = AutoRoofHelper.EdgeAtPoints(Parent.BoundingEdges, p0, p1);
-				edge ??= new ASV2Edge(new LineSeg(p0, p1), RoofWireLineType.AdjacentSectionEdge);
+				edge ??= new ASV2Edge(new LineSeg(p0, p1), RoofWireLineType.Section);
 
 				edges.Add(edge);
 			}
@@ -443,7 +443,7 @@ namespace Sketch.Busi
 			{
 				foreach (var edge in side)
 				{
-					if (edge.LineType != RoofWireLineType.AdjacentSectionEdge)
+					if (edge.LineType != RoofWireLineType.Section)
 					{
 						continue;
 					}
@@ -516,7 +516,7 @@ namespace Sketch.Busi
 				}
 				if (!convex.Value)
 				{
-					var peakEdges = vertex.Edges.WherbrimeRel(e => e.LineType == RoofWireLineType.NoLine);
+					var peakEdges = vertex.Edges.WherbrimeRel(e => e.LineType == RoofWireLineType.None);
 					var centerPt = PointD.Origin;
 					foreach (var peakEdge in peakEdges)
 					{
@@ -549,7 +549,7 @@ namespace Sketch.Busi
 		{
 			// Keeps the parent's visor edges that equal one of this section's bounding edges; each
 			// visor edge is added at most once.
-			var parentVisorEdges = Parent.Edges.Where(e => e.LineType == RoofWireLineType.VisorEdge).ToList();
+			var parentVisorEdges = Parent.Edges.Where(e => e.LineType == RoofWireLineType.Visor).ToList();
 			var adjVisorEdges = new List<ASV2Edge>();
 			for (int i = 0, count = parentVisorEdges.Count; i < count; i++)
 			{
@@ -901,7 +901,7 @@ namespace Sketch.Busi
 			var oppSide = GetOppositeSide(side);
 			var midPt0 = GetSideMidPoint(side);
 			var midPt1 = GetSideMidPoint(oppSide);
-			var ridgeEdge = new ASV2Edge(midPt0, midPt1, RoofWireLineType.Peak);
+			var ridgeEdge = new ASV2Edge(midPt0, midPt1, RoofWireLineType.Ridge);
 			return ridgeEdge;
 		}
 
@@ -1045,7 +1045,7 @@ namespace Sketch.Busi
 			// create edges based on info
 			var hip0 = new ASV2Edge(commonPtVal, intersectPt, RoofWireLineType.ValleyOrHip);
 			var hip1 = new ASV2Edge(otherPtVal, intersectPt, RoofWireLineType.ValleyOrHip);
-			var newRidge = new ASV2Edge(cornerMidPt, intersectPt, RoofWireLineType.Peak);
+			var newRidge = new ASV2Edge(cornerMidPt, intersectPt, RoofWireLineType.Ridge);
 			return new List<ASV2Edge> { hip0, hip1, newRidge };
 		}
 
@@ -1082,11 +1082,11 @@ namespace Sketch.Busi
 			// edge.
 			if (neighborEdge.Slope.Equals(ridge.Slope))
 			{
-				newEdgeType = RoofWireLineType.Peak;
+				newEdgeType = RoofWireLineType.Ridge;
 			}
 			else
 			{
-				newEdgeType = RoofWireLineType.NoLine;
+				newEdgeType = RoofWireLineType.None;
 			}
 
 			var tieInEdge = new ASV2Edge(neighborEdge.StartPoint, neighborEdge.EndPoint, newEdgeType);
@@ -1108,7 +1108,7 @@ namespace Sketch.Busi
 			// this is assuming that the linked section is a hip
 			// if it's not a hip there's a problem...
 
-			if (unfinishedEdges.Count == 1 && unfinishedEdges[0].LineType == RoofWireLineType.Peak)
+			if (unfinishedEdges.Count == 1 && unfinishedEdges[0].LineType == RoofWireLineType.Ridge)
 			{
 				// in case we have a child edge that separates ridges in some way
 				// 3 edges - child ridge and 2 valley edges
@@ -1144,7 +1144,7 @@ namespace Sketch.Busi
 					valley1 = new LineSeg(neighborPt1, endPt);
 				}
 
-				var ridgeEdge = new ASV2Edge(newRidgeLineSeg, RoofWireLineType.Peak);
+				var ridgeEdge = new ASV2Edge(newRidgeLineSeg, RoofWireLineType.Ridge);
 				var valleyEdge0 = new ASV2Edge(valley0, RoofWireLineType.ValleyOrHip);
 				var valleyEdge1 = new ASV2Edge(valley1, RoofWireLineType.ValleyOrHip);
 
@@ -1168,7 +1168,7 @@ namespace Sketch.Busi
 		{
 			// solve neighbor hip's missing edge:
 			// defining solved edges is based on the length of the opposite side we have to fill and its slope
-			var edgesToAdd = new List<ASV2Edge> { new ASV2Edge(neighborEdge.LineSeg, RoofWireLineType.NoLine) };
+			var edgesToAdd = new List<ASV2Edge> { new ASV2Edge(neighborEdge.LineSeg, RoofWireLineType.None) };
 			if (neighborUnfinishedEdges == null || neighborUnfinishedEdges.Count < 2)
 			{
 				return edgesToAdd;
@@ -1213,7 +1213,7 @@ namespace Sketch.Busi
 				return null;
 			}
 
-			var edgesToAdd = new List<ASV2Edge> { new ASV2Edge(neighborEdge.LineSeg, RoofWireLineType.NoLine) };
+			var edgesToAdd = new List<ASV2Edge> { new ASV2Edge(neighborEdge.LineSeg, RoofWireLineType.None) };
 			edgesToAdd.AddRange(unfinishedEdges);
 			// in case neighborEdge and closest section edge are the same
 			// and there are hips that lead to a spot, but do not end with a PixelEdge
@@ -1230,7 +1230,7 @@ namespace Sketch.Busi
 			}
 			// if the ridge is not connected to a hip,
 			// then that means there are no other edges a PixelEdge would fit to
-			if (unfinishedEdges.Count != 1 || unfinishedEdges[0].LineType != RoofWireLineType.Peak)
+			if (unfinishedEdges.Count != 1 || unfinishedEdges[0].LineType != RoofWireLineType.Ridge)
 			{
 				return edgesToAdd;
 			}
@@ -1241,8 +1241,8 @@ namespace Sketch.Busi
 			return new List<ASV2Edge>(unfinishedEdges)
 			{
 				startInMap
-					? new ASV2Edge(start, mid, RoofWireLineType.NoLine)
-					: new ASV2Edge(mid, end, RoofWireLineType.NoLine)
+					? new ASV2Edge(start, mid, RoofWireLineType.None)
+					: new ASV2Edge(mid, end, RoofWireLineType.None)
 			};
 		}
 
@@ -1330,7 +1330,7 @@ namespace Sketch.Busi
 						{
 							continue;
 						}
-						var peakEdge = new ASV2Edge(commonEdges[i].StartPoint, commonEdges[i].EndPoint, RoofWireLineType.Peak);
+						var peakEdge = new ASV2Edge(commonEdges[i].StartPoint, commonEdges[i].EndPoint, RoofWireLineType.Ridge);
 						newEdges.Add(peakEdge);
 					}
 					AddUniqueEdges(definedEdges, newEdges);
@@ -1588,7 +1588,7 @@ namespace Sketch.Busi
 				end = ridge1Intersection;
 			}
 
-			var newRidge = new ASV2Edge(start, end, RoofWireLineType.Peak);
+			var newRidge = new ASV2Edge(start, end, RoofWireLineType.Ridge);
 			newHip = new ASV2Edge(newHip.StartPoint, end, RoofWireLineType.ValleyOrHip);
 			return new List<ASV2Edge>{newRidge, newHip};
 		}
@@ -1606,7 +1606,7 @@ namespace Sketch.Busi
 			// an end of an edge shared with a shed neighbour, are skipped.
 			foreach (var vertex in Vertices.Values)
 			{
-				if (vertex.VertexType != ASV2VertexType.Disconnected && vertex.VertexType != ASV2VertexType.GableCorner)
+				if (vertex.VertexType != ASV2VertexType.Unknown && vertex.VertexType != ASV2VertexType.GableCorner)
 				{
 					continue;
 				}
@@ -1756,7 +1756,7 @@ namespace Sketch.Busi
 				var lineLength = edge.LineSeg.GetLengthXY();
 				var direction = PointD.NormalizedVectorXY(point, otherPointNullable.Value);
 				var newEdge = new ASV2Edge(new LineSeg(point, -direction, lineLength),
-					RoofWireLineType.NoLine);
+					RoofWireLineType.None);
 				vertex.Add(newEdge);
 			}
 
@@ -1943,7 +1943,7 @@ namespace Sketch.Busi
 
 			foreach (var edge in vertex.Edges)
 			{
-				if (edge.LineType == RoofWireLineType.Peak)
+				if (edge.LineType == RoofWireLineType.Ridge)
 				{
 					hipBottomEdge = edge;
 				}
@@ -2019,7 +2019,7 @@ namespace Sketch.Busi
 
 			foreach (var edge in vertex.Edges)
 			{
-				if (edge.LineType == RoofWireLineType.Peak)
+				if (edge.LineType == RoofWireLineType.Ridge)
 				{
 					hipEdge = edge;
 				}
@@ -2180,7 +2180,7 @@ namespace Sketch.Busi
 					{
 						// On a hip top only peaks are extended. Other edges are dropped in quality
 						// mode and extended freely otherwise.
-						modifiedEdge = edge.LineType == RoofWireLineType.Peak
+						modifiedEdge = edge.LineType == RoofWireLineType.Ridge
 							? ExtendEdge_HipTop(edge)
 							: quality
 								// if the fast option isn't chosen, then there's no point creating these stand alone hips as they
@@ -2916,7 +2916,7 @@ namespace Sketch.Busi
 			var directEdges = new List<ASV2Edge>();
 			foreach (var side in source)
 			{
-				directEdges.AddRange(side.Where(edge => edge.LineType == RoofWireLineType.AdjacentSectionEdge));
+				directEdges.AddRange(side.Where(edge => edge.LineType == RoofWireLineType.Section));
 			}
 			return directEdges;
 		}
@@ -2957,7 +2957,7 @@ namespace Sketch.Busi
 			{
 				foreach (var edge in side)
 				{
-					if (edge.LineType != RoofWireLineType.AdjacentSectionEdge)
+					if (edge.LineType != RoofWireLineType.Section)
 					{
 						continue;
 					}

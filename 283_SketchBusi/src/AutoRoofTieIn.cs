@@ -46,9 +46,9 @@ namespace Sketch.Busi
       // Adding two unit vectors points along the bisector of the angle between them. At cp0 this
       // is the angle between neighbor0 and the diagonal. tp0 is one unit along that bisector.
       PointD d0 = (opp0 - cp0).NormalizeXY() + ((cp1 - cp0).NormalizeXY()), tp0 = d0.NormalizeXY() + cp0;
-      LineSeg tp0Extd = LineSeg.CreateExtended(cp0, tp0);
+      LineSeg tp0Extd = LineSeg.CreateExtended(cp0, tp0, parent.BoundingPoly.Perimeter());
       PointD d1 = (opp1 - cp1).NormalizeXY() + ((cp0 - cp1).NormalizeXY()), tp1 = d1.NormalizeXY() + cp1;
-      LineSeg tp1Extd = LineSeg.CreateExtended(cp1, tp1);
+      LineSeg tp1Extd = LineSeg.CreateExtended(cp1, tp1, parent.BoundingPoly.Perimeter());
 
 
       // The meeting point of the two corner bisectors is the apex of the tie-in. The bool result
@@ -63,8 +63,8 @@ namespace Sketch.Busi
       // and cp1, and no ridge is left unfinished.
       if (convex.HasValue && convex.Value)
       {
-        ASV2Edge n0 = new ASV2Edge(cp0, pointOfIntersection, RoofWireLineType.Lower);
-        ASV2Edge n1 = new ASV2Edge(cp1, pointOfIntersection, RoofWireLineType.Lower);
+        ASV2Edge n0 = new ASV2Edge(cp0, pointOfIntersection, RoofWireLineType.Edge);
+        ASV2Edge n1 = new ASV2Edge(cp1, pointOfIntersection, RoofWireLineType.Edge);
         edgesToAdd.Add(n0);
         edgesToAdd.Add(n1);
         p.AddPoint(pointOfIntersection);

@@ -235,7 +235,7 @@ namespace Sketch.Busi
 			var concaveConvexList = new List<BoundaryCell>();
 			foreach (var bndryCell in cellularComplex)
 			{
-				if (bndryCell.Type != CellCornerType.Straight) { concaveConvexList.Add(bndryCell);}
+				if (bndryCell.Type != CellCornerType.NotACorner) { concaveConvexList.Add(bndryCell);}
 			}
 			return concaveConvexList;
 		}
@@ -426,7 +426,7 @@ namespace Sketch.Busi
 				var startPoint = boundaryPoints[SktMathExt.Circ(startIndex, boundaryCount)];
 				var stopPoint = boundaryPoints[SktMathExt.Circ(stopIndex, boundaryCount)];
 				var splitOpposite = LineSeg.CreateExtended(startPoint, stopPoint,
-					startPoint.DistanceSquared2D(stopPoint), LineSeg.ExtendDirection.ExtendBoth);
+					startPoint.DistanceSquared2D(stopPoint), LineSeg.ExtendDirection.Both);
 				GetGreatestKinkDistanceSquared(boundaryPoints, stopIndex, boundaryCount, splitOpposite, startIndex,
 					out var maxDistance, out var maxDistanceIndex);
 				if (maxDistance.GT(kinkDistance))
@@ -553,7 +553,7 @@ namespace Sketch.Busi
 					PointD stopPoint = boundaryPoints[SktMathExt.Circ(stopIndex, boundaryCount1)];
 					LineSeg splitOpposite = LineSeg.CreateExtended(startPoint, stopPoint,
 						startPoint.DistanceSquared2D(stopPoint),
-						LineSeg.ExtendDirection.ExtendBoth);
+						LineSeg.ExtendDirection.Both);
 					GetGreatestKinkDistanceSquared(boundaryPoints, stopIndex, boundaryCount1,
 						splitOpposite, startIndex, out var maxDistance, out var maxDistanceIndex);
 					if (maxDistance.GT(kinkDistance))

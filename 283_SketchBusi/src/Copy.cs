@@ -19,7 +19,7 @@ namespace Sketch.Busi
       _pView      = pView;
       _pWallID    = wallID;
       _anchorPt   = PointD.Origin;
-      _anchorID   = SktID.Zero;
+      _anchorID   = SktID.None;
       _pLevel     = doc.GetByID<Level>(levID);
       _pExtLevel  = doc.GetExteriorLevel();
       _objects    = new Bases();
@@ -32,7 +32,7 @@ namespace Sketch.Busi
       _copyType       = obj.SketchType;
       _isCut          = false;
       _anchorPt       = PointD.Origin;
-      _anchorID       = SktID.Zero;
+      _anchorID       = SktID.None;
       _pLevel         = obj.GetLevel();
       Document doc    = obj.Document;
       _pExtLevel      = doc.GetExteriorLevel();
@@ -142,15 +142,15 @@ namespace Sketch.Busi
 
         switch(obj.SketchType)
         {
-          case TypeID.Label:
+          case TypeID.Lbl:
           {
             offset = (obj as Lbl).Position;
             pManyPts.AddPoint(offset);
             break;
           }
-          case TypeID.ArcDoodad:
+          case TypeID.Doodad:
           case TypeID.TextDoodad:
-          case TypeID.RectDoodad:
+          case TypeID.EditableDoodad:
           case TypeID.EditableText:
           case TypeID.Polygon:
             pManyPts = (obj as EditableDoodad).GetControlPointsAsPoly();
@@ -172,12 +172,12 @@ namespace Sketch.Busi
             pManyPts = (obj as RefLine).GetControlPointsAsPoly();
             break;
           }
-          case TypeID.Roof:
+          case TypeID.Roof2:
             pManyPts = (obj as Roof2).GetFPPoly();
             break;
           case TypeID.WallOpening:
           {
-            if (_pView != null && _pView.Type == View.ViewType.eElevation )
+            if (_pView != null && _pView.Type == View.ViewType.Elevation )
             {
               // In an elevation view the opening is anchored on vertex 3 of its centre polygon. In
               // other views it anchors on the midpoint of its centre line, matching how the
@@ -287,13 +287,13 @@ namespace Sketch.Busi
       case TypeID.Wall:
       case TypeID.RailingModeWall:
       case TypeID.RailingWall:
-      case TypeID.FenceWall:
+      case TypeID.Fence:
         pasteDoc = WallCopy();
         break;
       case TypeID.WallOpening:
         // An opening copied in elevation is cloned under a copy of its host wall, identified by
         // _pWallID. In plan it goes under the level like any simple object.
-        if( _pView != null && _pView.Type == View.ViewType.eElevation )
+        if( _pView != null && _pView.Type == View.ViewType.Elevation )
            pasteDoc = WallOpeningCopy();
         else
            pasteDoc = SimpleCopy();
@@ -302,10 +302,10 @@ namespace Sketch.Busi
         pasteDoc = RefLineCopy();
         break;
       case TypeID.ExteriorSurface:
-      case TypeID.Label:
-      case TypeID.ArcDoodad:
+      case TypeID.Lbl:
+      case TypeID.Doodad:
       case TypeID.TextDoodad:
-      case TypeID.RectDoodad:
+      case TypeID.EditableDoodad:
       case TypeID.EditableText:
       case TypeID.Polygon:
       case TypeID.Photo:
@@ -313,10 +313,10 @@ namespace Sketch.Busi
       case TypeID.Document:
         pasteDoc = SimpleCopy();
         break;
-      case TypeID.Roof:
+      case TypeID.Roof2:
         pasteDoc = CopyGroupsAndSectors(out ok);
         break;
-      case TypeID.RoofWireGroup:
+      case TypeID.RoofWireFrameGroup:
         pasteDoc = CopyRoofWireFaceGroup(out ok);
         break;
       default:
@@ -409,7 +409,7 @@ namespace Sketch.Busi
            break;
         case TypeID.Wall:
         case TypeID.RailingWall:
-        case TypeID.FenceWall:
+        case TypeID.Fence:
            ok = DeleteWalls();
            requiresRecalcFP = true;
            requiresRecalcExt = true;
@@ -431,7 +431,7 @@ namespace Sketch.Busi
            requiresWallRedraw = true;
            requiresRecalcWall = true;
            break;
-        case TypeID.Roof:
+        case TypeID.Roof2:
            ok = DeleteGroupsAndSectors(ref updateFlags);
            requiresRecalcFP = true;
            requiresRecalcExt = true;
@@ -470,10 +470,10 @@ namespace Sketch.Busi
         case TypeID.LayoutDescriptor:
            ok = DeleteObjects();
            break;
-        case TypeID.Label:
-        case TypeID.ArcDoodad:
+        case TypeID.Lbl:
+        case TypeID.Doodad:
         case TypeID.TextDoodad:
-        case TypeID.RectDoodad:
+        case TypeID.EditableDoodad:
         case TypeID.EditableText:
         case TypeID.Polygon:
         case TypeID.Photo:
@@ -486,7 +486,7 @@ namespace Sketch.Busi
            requiresRecalcFP = true;
            requiresWallRedraw = true;
            break;
-        case TypeID.RoofWireGroup:
+        case TypeID.RoofWireFrameGroup:
         case TypeID.RoofWireFace:
            ok = DeleteRoofWireFace(ref updateFlags);
            requiresRecalcFP = true;
@@ -543,8 +543,8 @@ namespace Sketch.Busi
           else
           {
             // Toggle the deck railing flag and set the wall the same way the controller does.
-            railWall.DeckRailingConstruction = railWall.DeckRailingConstruction == WallConstructionID.Stud ? WallConstructionID.Solid : WallConstructionID.Stud;
-            if (railWall.DeckRailingConstruction == WallConstructionID.Stud)
+            railWall.DeckRailingConstruction = railWall.DeckRailingConstruction == WallConstructionID.WC_FRAMED ? WallConstructionID.WC_CONCRETE : WallConstructionID.WC_FRAMED;
+            if (railWall.DeckRailingConstruction == WallConstructionID.WC_FRAMED)
             {
               railWall.SetIsMissing(false);
               railWall.SetThickness(0.0, false);
@@ -571,7 +571,7 @@ namespace Sketch.Busi
           {
             // This cast assumes every selected Sector or Group is a Room. Any other type gives
             // null and throws here.
-            if ((_objects[i] as Room).CeilingType == CeilingTypeID.ShedCeiling)
+            if ((_objects[i] as Room).CeilingType == CeilingTypeID.SLOPED_CEILING)
               return true;
           }
           return false;
@@ -640,8 +640,8 @@ namespace Sketch.Busi
           clone.MoveUnder(pasteDoc);
           // Both wall links are cleared on the copy so a pasted reference line is not tied to
           // walls of the source level.
-          clone.SetWall(0, SktID.Zero);
-          clone.SetWall(1, SktID.Zero);
+          clone.SetWall(0, SktID.None);
+          clone.SetWall(1, SktID.None);
         }
       }
 
@@ -734,7 +734,7 @@ namespace Sketch.Busi
       {
         Base obj = _objects[i];
         
-        if (obj.IsA(TypeID.Label))
+        if (obj.IsA(TypeID.Lbl))
         {
           Lbl lbl = (Lbl)_objects[i];
           // An object label only affects view filters, which are rebuilt all the time, so it needs
@@ -767,7 +767,7 @@ namespace Sketch.Busi
       
         // An imported underlay image is removed along with the rectangle, except during a move,
         // where the rectangle survives at its new place.
-        if (!_isMove && obj.IsA(TypeID.RectDoodad))
+        if (!_isMove && obj.IsA(TypeID.EditableDoodad))
         {
           AnnoRectNew annoRect = (AnnoRectNew)obj;//Remove any UnderlayImage that may have been imported as java might not refresh in time to calculate surface area
           
@@ -1028,10 +1028,10 @@ namespace Sketch.Busi
       }
       // Non-solid walls carry framing, so the level's wall framing items are dropped. A fence with
       // non-solid construction does the same for fence framing.
-      if (pWall.WallConstruction != WallConstructionID.Solid)
-        ((IFramer)_pLevel.WallFramer).DeleteFramingItems(_pLevel, AlgorithmType.Wall);
-			if (pWall.IsA(TypeID.FenceWall) && ((Fence)pWall).FenceConstruction != FenceConstructionID.Solid)
-				((IFramer)_pLevel.FenceFramer).DeleteFramingItems(_pLevel, AlgorithmType.Fence);
+      if (pWall.WallConstruction != WallConstructionID.WC_CONCRETE)
+        ((IFramer)_pLevel.WallFramer).DeleteFramingItems(_pLevel, AlgorithmType.WallFraming);
+			if (pWall.IsA(TypeID.Fence) && ((Fence)pWall).FenceConstruction != FenceConstructionID.WC_FRAMED)
+				((IFramer)_pLevel.FenceFramer).DeleteFramingItems(_pLevel, AlgorithmType.FenceFraming);
 			    LineItemPasteInfo.RemoveItems(pWall, -1);
       LineItemPasteInfo.RemoveItems(pWall.GetSurface(0), -1);
       LineItemPasteInfo.RemoveItems(pWall.GetSurface(1), -1);
@@ -1292,13 +1292,13 @@ namespace Sketch.Busi
       case TypeID.Group:
       case TypeID.Sector:
       case TypeID.Sectors:
-      case TypeID.Roof:
+      case TypeID.Roof2:
       case TypeID.LockedArea:
-      case TypeID.RoofWireGroup:
+      case TypeID.RoofWireFrameGroup:
       {
         // Group-type copies clone every line item of the group as it is. Nothing is collected for
         // a move, a sub-group, or a RoofWireGroup face that is not in group mode.
-        if (type == TypeID.RoofWireGroup && !((WireArea)(RoofWireFace)dim).IsWireFaceGroupMode || move || dim.IsSubGroup())
+        if (type == TypeID.RoofWireFrameGroup && !((WireArea)(RoofWireFace)dim).IsWireFaceGroupMode || move || dim.IsSubGroup())
           break;
 
         dim.Host.GetLinItems(dim.GetGroup().GrpID, items, true);
@@ -1363,10 +1363,10 @@ namespace Sketch.Busi
         Tokenizer tok = new Tokenizer(item.Calc.ToUpper());
         Tokenizer.TOKEN type = tok.GetNext();
 
-        while (type != Tokenizer.TOKEN.END_OF_INPUT)
+        while (type != Tokenizer.TOKEN.TK_END)
         {
           string varname = tok.TokenAsStr;
-          if (type == Tokenizer.TOKEN.VARIABLE)
+          if (type == Tokenizer.TOKEN.TK_IDENTIFIER)
           {
             int index = varname.IndexOf('.');
             if (index > 0)

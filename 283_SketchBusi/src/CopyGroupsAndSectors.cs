@@ -167,6 +167,17 @@ namespace Sketch.Busi
         }
 
         /// <summary>
+        /// The preparation of a group selection: with prepSubGroups (a delete that is not a move,
+        /// or the delete callback) the unselected sub-groups are separated first; a copy or a
+        /// move needs none.
+        /// </summary>
+        private void GroupPrep(bool prepSubGroups)
+        {
+            if (prepSubGroups)
+                SeparateSubGroups();
+        }
+
+        /// <summary>
         /// Collects sub-groups of the selected groups that are not selected themselves, and
         /// separates them before their main group goes away. grps is reused across iterations, so
         /// GetSubGroups is expected to refill it.
@@ -477,18 +488,18 @@ namespace Sketch.Busi
                     }
                 }
             }
-            if (pObj.IsA(TypeID.ROOF_PLANE) && mode == DELETE_MODE.DM_DELETE)
+            if (pObj.IsA(TypeID.StdRoof2) && mode == DELETE_MODE.DM_DELETE)
             {
                 //3.8.4 Remove Snap Records for the standard roof's walls
                 foreach (var re in ((StdRoof2)pObj).GetWalls())
                     re.ClearSharedSnapRecordIDs();
             }
 
-            if (pObj.IsA(TypeID.DIM_ITEM, true) && mode != DELETE_MODE.DM_MOVE)
+            if (pObj.IsA(TypeID.Dimensioned, true) && mode != DELETE_MODE.DM_MOVE)
                 LineItemPasteInfo.RemoveItems((Dimensioned)pObj, -1); // attachments
             // In wire-face group mode, a wire face is removed through its wireframe parent. If it
             // has no such parent, nothing is deleted.
-            if (_level.IsWireFaceGroupMode && pObj.IsA(TypeID.WIRE_FACE))
+            if (_level.IsWireFaceGroupMode && pObj.IsA(TypeID.RoofWireFace))
             {
                 if (pObj.Parent is RoofWireFrame2 pWF)
                 {
@@ -664,7 +675,7 @@ namespace Sketch.Busi
                 host.DeleteFromSketch = false;
                 return status;
             }
-            return Status.NO_ERROR;
+            return Status.OK;
         }
         #endregion
         #endregion

@@ -217,7 +217,7 @@ namespace Sketch.Busi
             cut.SetOnRollPoly(pIRoomPoly.PolyInRoom());
             cut.SetInRoomPoly(pIRoomPoly.PolyInRoom());
             cut.SetRoomID(pRoom.ID);
-            pMatGroup.AddCut(cut, CoveringCut.CutType.Room);
+            pMatGroup.AddCut(cut, CoveringCut.CutType.Roll);
         }
 
         private bool CalculateSheetGoods(MaterialGroup pMatGroup)
@@ -258,10 +258,10 @@ namespace Sketch.Busi
                 var labelID = 0;
                 var fLabelPos = new FindLabelPosition();
                 {
-                    var numCuts = pMatGroup.GetNumCuts(CoveringCut.CutType.Room);
+                    var numCuts = pMatGroup.GetNumCuts(CoveringCut.CutType.Roll);
                     for (var j = 0; j < numCuts; j++)
                     {
-                        var pCut = pMatGroup.GetCut(j, CoveringCut.CutType.Room);
+                        var pCut = pMatGroup.GetCut(j, CoveringCut.CutType.Roll);
                         var pInRoom = new Polygon(pCut.PolyInRoom());
                         var pOnRoll = new Polygon(pCut.PolyOnRoll());
                         pCut.SetLabelID(labelID);
@@ -273,10 +273,10 @@ namespace Sketch.Busi
                     }
                 }
                 {
-                    var numCuts = pMatGroup.GetNumCuts(CoveringCut.CutType.Needed);
+                    var numCuts = pMatGroup.GetNumCuts(CoveringCut.CutType.Fill);
                     for (var j = 0; j < numCuts; j++)
                     {
-                        var pCut = pMatGroup.GetCut(j, CoveringCut.CutType.Needed);
+                        var pCut = pMatGroup.GetCut(j, CoveringCut.CutType.Fill);
                         var pInRoom = new Polygon(pCut.PolyInRoom());
                         var pOnRoll = new Polygon(pCut.PolyOnRoll());
                         pCut.SetLabelID(labelID);
@@ -412,7 +412,7 @@ namespace Sketch.Busi
                 {
                     cut.SetIsStairPiece(true);
                     cut.LandingPiece = pStair.RiserCount == 0;
-                    pMatGroup.AddNeededCut(cut, CoveringCut.CutType.Needed);
+                    pMatGroup.AddNeededCut(cut, CoveringCut.CutType.Fill);
                 }
             }
         }
@@ -542,7 +542,7 @@ namespace Sketch.Busi
                             {
                                 pCut.SetMultipleRoomCuts(true);
                             }
-                            pMatGroup.AddNeededCut(pCut, CoveringCut.CutType.Room);
+                            pMatGroup.AddNeededCut(pCut, CoveringCut.CutType.Roll);
                         }
                         else
                         {
@@ -560,19 +560,19 @@ namespace Sketch.Busi
                             {
                                 pCut.SetMultipleRoomCuts(true);
                             }
-                            pMatGroup.AddNeededCut(pCut, CoveringCut.CutType.Needed);
+                            pMatGroup.AddNeededCut(pCut, CoveringCut.CutType.Fill);
                         }
                     }
                     else
                     {
                         if (boundsAreOk)
                         {
-                            AddPossibleCuts(pFloorPoly, CoveringCut.CutType.Needed, false, polys, roomName,
+                            AddPossibleCuts(pFloorPoly, CoveringCut.CutType.Fill, false, polys, roomName,
                                 bMultipleCuts, pMatGroup);
                         }
                         else
                         {
-                            AddPossibleCuts(pFloorPoly, CoveringCut.CutType.Room, false, polys, roomName,
+                            AddPossibleCuts(pFloorPoly, CoveringCut.CutType.Roll, false, polys, roomName,
                                 bMultipleCuts, pMatGroup);
                         }
                     }
@@ -631,22 +631,22 @@ namespace Sketch.Busi
 
         private void CreateRollCuts(MaterialGroup pMatGroup)
         {
-            var index = pMatGroup.GetNumNeededCuts(CoveringCut.CutType.Room);
+            var index = pMatGroup.GetNumNeededCuts(CoveringCut.CutType.Roll);
             for (var i = 0; i < index; i++)
             {
-                pMatGroup.GetNeededCut(i, CoveringCut.CutType.Room).RollDirection = pMatGroup.StartPoint.Vec;
+                pMatGroup.GetNeededCut(i, CoveringCut.CutType.Roll).RollDirection = pMatGroup.StartPoint.Vec;
             }
             if (pMatGroup.SortLargest)
             {
-                pMatGroup.SortNeededCuts(LargestComparePolys, CoveringCut.CutType.Room);
+                pMatGroup.SortNeededCuts(LargestComparePolys, CoveringCut.CutType.Roll);
             }
             else
             {
-                pMatGroup.SortNeededCuts(LongestComparePolys, CoveringCut.CutType.Room);
+                pMatGroup.SortNeededCuts(LongestComparePolys, CoveringCut.CutType.Roll);
             }
             for (var i = 0; i < index; i++)
             {
-                var pNCut = pMatGroup.GetNeededCut(i, CoveringCut.CutType.Room);
+                var pNCut = pMatGroup.GetNeededCut(i, CoveringCut.CutType.Roll);
                 CutFromRoll(pNCut, pMatGroup);
             }
         }
@@ -703,27 +703,27 @@ namespace Sketch.Busi
         private void CreateFillCuts(MaterialGroup pMatGroup)
         {
             var big = new Polygon();
-            var index = pMatGroup.GetNumNeededCuts(CoveringCut.CutType.Needed);
+            var index = pMatGroup.GetNumNeededCuts(CoveringCut.CutType.Fill);
             for (var i = 0; i < index; i++)
             {
-                pMatGroup.GetNeededCut(i, CoveringCut.CutType.Needed).RollDirection = pMatGroup.StartPoint.Vec;
+                pMatGroup.GetNeededCut(i, CoveringCut.CutType.Fill).RollDirection = pMatGroup.StartPoint.Vec;
             }
             if (pMatGroup.SortLargest)
             {
-                pMatGroup.SortNeededCuts(LargestComparePolys, CoveringCut.CutType.Needed);
+                pMatGroup.SortNeededCuts(LargestComparePolys, CoveringCut.CutType.Fill);
             }
             else
             {
-                pMatGroup.SortNeededCuts(LongestComparePolys, CoveringCut.CutType.Needed);
+                pMatGroup.SortNeededCuts(LongestComparePolys, CoveringCut.CutType.Fill);
             }
-            index = pMatGroup.GetNumNeededCuts(CoveringCut.CutType.Needed);
+            index = pMatGroup.GetNumNeededCuts(CoveringCut.CutType.Fill);
             if (index == 0)
             {
                 return;
             }
             // After sorting, the last needed cut is the smallest. Scraps smaller than it are
             // marked unusable up front.
-            var pSmallNeeded = pMatGroup.GetNeededCut(index - 1, CoveringCut.CutType.Needed);
+            var pSmallNeeded = pMatGroup.GetNeededCut(index - 1, CoveringCut.CutType.Fill);
             var nRects = pMatGroup.GetNumCuts(CoveringCut.CutType.Scrap);
             if (pSmallNeeded != null)
             {
@@ -739,7 +739,7 @@ namespace Sketch.Busi
 
             for (var i = 0; i < index; i++)
             {
-                var pNCut = pMatGroup.GetNeededCut(i, CoveringCut.CutType.Needed);
+                var pNCut = pMatGroup.GetNeededCut(i, CoveringCut.CutType.Fill);
                 big.Set(pNCut.PolyInRoom());
                 big.RotateXY(Angle.ToTurnDegrees(-pNCut.Angle()));
                 // From version 113 on, needed pieces that fall below 3 points after removing
@@ -750,7 +750,7 @@ namespace Sketch.Busi
                     big.RemoveDuplicatePointsXY(CARPET_EPSILON);
                     if (big.Count < 3)
                     {
-                        pMatGroup.RemoveNeededCut(i, CoveringCut.CutType.Needed);
+                        pMatGroup.RemoveNeededCut(i, CoveringCut.CutType.Fill);
                         i--;
                         index--;
                         continue;
@@ -836,11 +836,11 @@ namespace Sketch.Busi
             {
                 numCuts = 1;
             }
-            var numNeeded = pMatGroup.GetNumNeededCuts(CoveringCut.CutType.Needed);
+            var numNeeded = pMatGroup.GetNumNeededCuts(CoveringCut.CutType.Fill);
             CoveringCut pSmallNeeded = null;
             if (numNeeded > 0)
             {
-                pSmallNeeded = pMatGroup.GetNeededCut(numNeeded - 1, CoveringCut.CutType.Needed);
+                pSmallNeeded = pMatGroup.GetNeededCut(numNeeded - 1, CoveringCut.CutType.Fill);
             }
             var aandBs = new Polygons();
             var temporary = new Polygon();
@@ -1393,7 +1393,7 @@ namespace Sketch.Busi
                     pCut.Angle(),
                     pMatGroup);
                 newCut.SetIsStairPiece(pCut.IsStairPiece());
-                pMatGroup.AddCut(newCut, CoveringCut.CutType.Needed);
+                pMatGroup.AddCut(newCut, CoveringCut.CutType.Fill);
             }
             return true;
         }
@@ -1411,10 +1411,10 @@ namespace Sketch.Busi
 
             var data = new List<FlooringGroup>();
 
-            if (layerLines.Any() && host.ContainsAlgorithmItems(groupID, (int)InWallAlgorithm.Flooring))
+            if (layerLines.Any() && host.ContainsAlgorithmItems(groupID, (int)AlgorithmType.Flooring))
             {
                 var objects = new List<ISketchTransferItemDoc>();
-                host.GetAlgorithmItems(groupID, (int)InWallAlgorithm.Flooring, objects);
+                host.GetAlgorithmItems(groupID, (int)AlgorithmType.Flooring, objects);
                 data.AddRange(pFloor.GetLevel().GetFlooringGroups(objects));
             }
 
@@ -1588,7 +1588,7 @@ namespace Sketch.Busi
                 // builds drop the piece. Newer builds place the whole piece uncut with no scrap.
                 if (!MultiTryIntersectPoly(clip1Poly, pPoly, clips, copies, newClips))
                 {
-                    if (_pDoc.BuildNumber < SketchBuildNumberEnum.BuildNumber_11900)
+                    if (_pDoc.BuildNumber < SketchBuildNumberEnum.BUILD_2019_NOV_XO)
                     {
                         return;
                     }
@@ -1611,7 +1611,7 @@ namespace Sketch.Busi
             HandleHolePolys(pCut.RoomID(), pCut.Angle(), fromClip, newCut, pMatGroup);
             newCut.SetIsStairPiece(pCut.IsStairPiece());
             newCut.LandingPiece = pCut.LandingPiece;
-            pMatGroup.AddCut(newCut, CoveringCut.CutType.Room);
+            pMatGroup.AddCut(newCut, CoveringCut.CutType.Roll);
             var nScraps = clips.Count;
             for (var i = 0; i < nScraps; i++)
             {
@@ -1634,7 +1634,7 @@ namespace Sketch.Busi
         {
             var sint = new SktUnitConvert(false)
             {
-                Rounding = SktInchRoundingEnum.ROUND_TEMP,
+                Rounding = SktInchRoundingEnum.Foot,
             };
             var str = sint.MakeEnglishString(area * 1524d, sint.Format);
             sint.MakeUnit(str, ref area);
@@ -1660,9 +1660,9 @@ namespace Sketch.Busi
             // Documents older than build 11900 and 11901 use the older layout routines, so
             // existing estimates keep their original cuts.
             var version = _pDoc.BuildNumber;
-            if (version < SketchBuildNumberEnum.BuildNumber_11901)
+            if (version < SketchBuildNumberEnum.BUILD_2020_JAN_XO)
             {
-                if (version < SketchBuildNumberEnum.BuildNumber_11900)
+                if (version < SketchBuildNumberEnum.BUILD_2019_NOV_XO)
                 {
                     CutFromRoll_obsolete(pCut, numCuts, pMatGroup);
                 }
@@ -1813,7 +1813,7 @@ namespace Sketch.Busi
                             pCut.Angle(),
                             pMatGroup);
                         newCut.SetIsStairPiece(pCut.IsStairPiece());
-                        pMatGroup.AddCut(newCut, CoveringCut.CutType.Needed);
+                        pMatGroup.AddCut(newCut, CoveringCut.CutType.Fill);
                         // Holes
                         var toDiff = new PointD(i * pCut.GetSeamOverCut() + patternLength, 0, 0) + fromClip;
                         HandleHolePolys(pCut.RoomID(), pCut.Angle(), toDiff, newCut, pMatGroup);
@@ -2015,7 +2015,7 @@ namespace Sketch.Busi
                             pCut.Angle(),
                             pMatGroup);
                         newCut.SetIsStairPiece(pCut.IsStairPiece());
-                        pMatGroup.AddCut(newCut, CoveringCut.CutType.Needed);
+                        pMatGroup.AddCut(newCut, CoveringCut.CutType.Fill);
                         // Holes
                         var toDiff = new PointD(i * pCut.GetSeamOverCut() + pLengthPlus, 0, 0) + vFromClip;
                         HandleHolePolys(pCut.RoomID(), pCut.Angle(), toDiff, newCut, pMatGroup);
@@ -2201,7 +2201,7 @@ namespace Sketch.Busi
                     pCut.Angle(),
                     pMatGroup);
                 newCut.SetIsStairPiece(pCut.IsStairPiece());
-                pMatGroup.AddCut(newCut, CoveringCut.CutType.Needed);
+                pMatGroup.AddCut(newCut, CoveringCut.CutType.Fill);
                 // Holes
                 var toDiff = new PointD((i * pCut.GetSeamOverCut()) + pLengthPlus, 0, 0) + vFromClip;
                 HandleHolePolys(pCut.RoomID(), pCut.Angle(), toDiff, newCut, pMatGroup);
@@ -2438,7 +2438,7 @@ namespace Sketch.Busi
                         var tOffItem = new TakeOffItem(_isMetric);
                         tOffItem.Desc = componentDoc.Desc;
                         tOffItem.Qty = componentDoc.Qty;
-                        tOffItem.Unit = TakeOffItemUnit.LinearFeet;
+                        tOffItem.Unit = TakeOffItemUnit.LF;
                         tOffItem.LinIDs = "";
                         tOffItem.Code = componentDoc.Code;
                         tOffItem.Act = componentDoc.Act;
@@ -2494,7 +2494,7 @@ namespace Sketch.Busi
             var pos = startPt.Y;
             var increment = width;
             var buildNumber = _pDoc.BuildNumber;
-            if (buildNumber < SketchBuildNumberEnum.BuildNumber_11300)
+            if (buildNumber < SketchBuildNumberEnum.BUILD_2018_OCT_XO)
             {
                 if (!roomPtr.FloorUserLayDirection && forward)
                 {
@@ -2543,7 +2543,7 @@ namespace Sketch.Busi
                     num = 0.0;
                 }
 
-                if (buildNumber < SketchBuildNumberEnum.BuildNumber_11500)
+                if (buildNumber < SketchBuildNumberEnum.BUILD_2019_FEB_XO)
                 {
                     pos += num;
                     if (pos < pDueDateInRoomBoundingCube.Hi.Y && pos > pDueDateInRoomBoundingCube.Lo.Y)
@@ -2630,8 +2630,8 @@ namespace Sketch.Busi
             // last.
             AddValuesToRooms(pAdjacentGroups, pMatGroup, true, 0);
 
-            AddCutsTotalToRoom(pMatGroup, CoveringCut.CutType.Room, out var areaOfCuts);
-            AddCutsTotalToRoom(pMatGroup, CoveringCut.CutType.Needed, out var areaOfNeeds);
+            AddCutsTotalToRoom(pMatGroup, CoveringCut.CutType.Roll, out var areaOfCuts);
+            AddCutsTotalToRoom(pMatGroup, CoveringCut.CutType.Fill, out var areaOfNeeds);
 
             pMatGroup.SetTotRoomArea(areaOfCuts + areaOfNeeds);
 

@@ -42,7 +42,7 @@ namespace Sketch.Busi
          if (cover.GetStopPaint())
             return;
 
-         bool displayNormal = dp.view.IsDisplayFlagOn((uint)eDisplayFlag.BOUNDING);
+         bool displayNormal = dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET);
          dp.engine.SetFillAlpha(128);
          // Loop through all the cuts on each material
 
@@ -69,19 +69,19 @@ namespace Sketch.Busi
                cuyOffset = GetCarpetCutOffset(group, matGroup.GetMaterialWidth());
             }
             // if toggle is not off draw green cut lines
-            if (carpetDisplay != eFlooringDisplay.DISPLAY_OFF)
+            if (carpetDisplay != eFlooringDisplay.CALCULATE_FLOORING_CUTS_ONLY)
             {
                dp.engine.SetPenColor(SysCore.STDCOLOR_DARKGREEN);
             }
 
-            if (carpetDisplay != eFlooringDisplay.DISPLAY_OFF)
+            if (carpetDisplay != eFlooringDisplay.CALCULATE_FLOORING_CUTS_ONLY)
             {
                dp.engine.SetPenColor(SysCore.STDCOLOR_DARKGREEN);
             }
 
-            for (int index = 0; index < matGroup.GetNumCuts(CoveringCut.CutType.AREARUG); index++)
+            for (int index = 0; index < matGroup.GetNumCuts(CoveringCut.CutType.Hole); index++)
             {
-               CoveringCut pAreaCut = matGroup.GetCut(index, CoveringCut.CutType.AREARUG);
+               CoveringCut pAreaCut = matGroup.GetCut(index, CoveringCut.CutType.Hole);
 
                // Only paint the cuts on the level we're painting on
                Base rID = pLevel.GetByID<Base>(pAreaCut.RoomID());
@@ -116,16 +116,16 @@ namespace Sketch.Busi
                      continue;// we will display these differenlty for performance.
                   }
                }
-               if (carpetDisplay == eFlooringDisplay.DISPLAY_WITH_SIZES)
+               if (carpetDisplay == eFlooringDisplay.FLOORING_CUTS_ONLY)
                {
                   GetDisplayPixelWidthAndHeightCarpetCut(pAreaCut.PolyInRoom(), cuyOffset, ref lo,
                                                        ref hi);
                }
-               if (carpetDisplay == eFlooringDisplay.DISPLAY_ON || carpetDisplay == eFlooringDisplay.DISPLAY_ALL_WITH_LABELS_NO_SIZES)
+               if (carpetDisplay == eFlooringDisplay.FLOORING_ROOM_AND_CUTS || carpetDisplay == eFlooringDisplay.FLOORING_ROOM_ONLY)
                {
                   dp.engine.SetPenColor(SysCore.STDCOLOR_DARKGREEN);
                   dp.engine.SetLineWidth(2);
-                  dp.engine.SetFillStyle(RenderFillStyle.HOLLOW);
+                  dp.engine.SetFillStyle(RenderFillStyle.RFS_NONE);
                   dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.RFT_FILL);
                   dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
                   dp.engine.SetLineWidth(1);
@@ -136,9 +136,9 @@ namespace Sketch.Busi
                   stringOut += s + "=" + pAreaCut.GetAssociatedRoom() + "=";
                }
             } // rug or area cuts
-            for (int index = 0; index < matGroup.GetNumCuts(CoveringCut.CutType.STARTERSTRIP); index++)
+            for (int index = 0; index < matGroup.GetNumCuts(CoveringCut.CutType.Scrap); index++)
             {
-               CoveringCut pAreaCut = matGroup.GetCut(index, CoveringCut.CutType.STARTERSTRIP);
+               CoveringCut pAreaCut = matGroup.GetCut(index, CoveringCut.CutType.Scrap);
 
                var roomId = pAreaCut.RoomID();
                Room room = pLevel.GetByID<Room>(roomId);
@@ -169,7 +169,7 @@ namespace Sketch.Busi
                         continue;
                   }
 
-                  if (carpetDisplay == eFlooringDisplay.DISPLAY_WITH_SIZES)
+                  if (carpetDisplay == eFlooringDisplay.FLOORING_CUTS_ONLY)
                   {
                      GetDisplayPixelWidthAndHeightCarpetCut(pAreaCut.PolyInRoom(), cuyOffset, ref lo,
                                                           ref hi);
@@ -180,16 +180,16 @@ namespace Sketch.Busi
                   // stairs hatched, and any other non-sheet piece keeps the current fill style.
                   if (itemDef != null && itemDef.IsNonSheetMaterial(ref stairPiece, ref landingPiece))
                   {
-                     if (carpetDisplay == eFlooringDisplay.DISPLAY_ON ||
-                         carpetDisplay == eFlooringDisplay.DISPLAY_WITH_SIZES)
+                     if (carpetDisplay == eFlooringDisplay.FLOORING_ROOM_AND_CUTS ||
+                         carpetDisplay == eFlooringDisplay.FLOORING_CUTS_ONLY)
                      {
                         if (landingPiece)
                         {
-                           dp.engine.SetFillStyle(RenderFillStyle.HOLLOW);
+                           dp.engine.SetFillStyle(RenderFillStyle.RFS_NONE);
                         }
                         else if (stairPiece)
                         {
-                           dp.engine.SetFillStyle(RenderFillStyle.HORZHATCH);
+                           dp.engine.SetFillStyle(RenderFillStyle.RFS_HORIZONTAL);
                         }
 
                         dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.RFT_FILL);
@@ -197,7 +197,7 @@ namespace Sketch.Busi
                   }
 
                   {
-                     if (carpetDisplay == eFlooringDisplay.DISPLAY_ON || carpetDisplay == eFlooringDisplay.DISPLAY_ALL_WITH_LABELS_NO_SIZES)
+                     if (carpetDisplay == eFlooringDisplay.FLOORING_ROOM_AND_CUTS || carpetDisplay == eFlooringDisplay.FLOORING_ROOM_ONLY)
                      {
                         if (itemDef == null)
                         {
@@ -209,7 +209,7 @@ namespace Sketch.Busi
                               dp.engine.SetPenColor(SysCore.STDCOLOR_DARKGREEN);
                         }
                         dp.engine.SetLineWidth(2);
-                        dp.engine.SetFillStyle(RenderFillStyle.HOLLOW);
+                        dp.engine.SetFillStyle(RenderFillStyle.RFS_NONE);
                         dp.engine.Polygon(pAreaCut.PolyInRoom(), RenderFillType.RFT_FILL);
                         dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
                         dp.engine.SetLineWidth(1);
@@ -233,14 +233,14 @@ namespace Sketch.Busi
                }
             } // room cuts
 
-            if (carpetDisplay == eFlooringDisplay.DISPLAY_ON || carpetDisplay == eFlooringDisplay.DISPLAY_WITH_SIZES)
+            if (carpetDisplay == eFlooringDisplay.FLOORING_ROOM_AND_CUTS || carpetDisplay == eFlooringDisplay.FLOORING_CUTS_ONLY)
             {
                dp.engine.SetZOrder(drawingLevel + 1);
                DisplayLayDirectionArrows(matGroup, matItem, dp, pLevel);
                dp.engine.SetZOrder(drawingLevel);
             }
 
-            List<Staircase> tempBase = pLevel.ChildrenOfType<Staircase>();
+            List<Staircase> tempBase = pLevel.ChildrenOfType<Staircase>().ToList();
             foreach (var staircase in tempBase)
             {
                bool stairPiece;
@@ -253,8 +253,8 @@ namespace Sketch.Busi
                   // materials.
                   if (displayNormal == false)
                   {
-                     if (carpetDisplay == eFlooringDisplay.DISPLAY_ON ||
-                         carpetDisplay == eFlooringDisplay.DISPLAY_ALL_WITH_LABELS_NO_SIZES)
+                     if (carpetDisplay == eFlooringDisplay.FLOORING_ROOM_AND_CUTS ||
+                         carpetDisplay == eFlooringDisplay.FLOORING_ROOM_ONLY)
                      {
                         if (itemDef == null || itemDef.IsNonSheetMaterial() == false)
                         {
@@ -410,7 +410,7 @@ namespace Sketch.Busi
          if (level == null)
             return;
 
-         bool displayNormal = dp.view.IsDisplayFlagOn((uint)eDisplayFlag.BOUNDING);
+         bool displayNormal = dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET);
          groups = cf.MaterialGroups();
          foreach (MaterialGroup mg in groups)
          {
@@ -419,11 +419,11 @@ namespace Sketch.Busi
                IItemDef2 iDef = mg.MaterialItem.ItemDef;
                if (iDef != null)
                {
-                  int numCutsDefault = mg.GetNumCuts(CoveringCut.CutType.STARTERSTRIP);
+                  int numCutsDefault = mg.GetNumCuts(CoveringCut.CutType.Scrap);
 
                   for (int index = 0; index < numCutsDefault; index++)
                   {
-                     CoveringCut pAreaCut = mg.GetCut(index, CoveringCut.CutType.STARTERSTRIP);
+                     CoveringCut pAreaCut = mg.GetCut(index, CoveringCut.CutType.Scrap);
                      SktID roomID = pAreaCut.RoomID();
                      if (isSpecific == true && (roomID != specificChild))
                      {
@@ -489,11 +489,11 @@ namespace Sketch.Busi
                      }
                   }
 
-                  int numCutsArea = mg.GetNumCuts(CoveringCut.CutType.AREARUG);
+                  int numCutsArea = mg.GetNumCuts(CoveringCut.CutType.Hole);
 
                   for (int index = 0; index < numCutsArea; index++)
                   {
-                     CoveringCut pAreaCut = mg.GetCut(index, CoveringCut.CutType.AREARUG);
+                     CoveringCut pAreaCut = mg.GetCut(index, CoveringCut.CutType.Hole);
 
                      SktID roomID = pAreaCut.RoomID();
                      if (isSpecific == true && (roomID != specificChild))
@@ -705,7 +705,7 @@ namespace Sketch.Busi
          PointD transPt;
          RenderFillType fillType = RenderFillType.RFT_FILL;
          if (color == SysCore.STDCOLOR_RED)
-            fillType = RenderFillType.FILLHOLLOW;
+            fillType = RenderFillType.RFT_OUTLINE;
          if (vec.X == 1.0)
          {
             transPt = new PointD(0, -1250, 0);
@@ -790,10 +790,10 @@ namespace Sketch.Busi
          SktUnitConvert sktConverter = new SktUnitConvert(isMetric);
 
          sktConverter.Rounding = SktInchRoundingEnum.Sixteenth;
-         SktConvertFormat sktConvertFormat = SktConvertFormat.FRACTIONAL_EIGHTHS;
+         SktConvertFormat sktConvertFormat = SktConvertFormat.FtInch;
          if (isMetric == true)
          {
-            sktConvertFormat = SktConvertFormat.MILLIMETERS;
+            sktConvertFormat = SktConvertFormat.Meters;
          }
          string SLengthString = sktConverter.MakeEnglishString(xLength, sktConvertFormat);
          string SWidthString = sktConverter.MakeEnglishString(yWidth, sktConvertFormat);
@@ -805,13 +805,13 @@ namespace Sketch.Busi
          double textWidth;
          double textHeight;
          string fontText = "Arial";
-         SKT_FONT_SIZE fontSize = SKT_FONT_SIZE.LABEL_TEXT_SMALL;
+         SKT_FONT_SIZE fontSize = SKT_FONT_SIZE.SKT_SMALL_FONT;
          /*draw the grid location first*/
          string font = fontText;
          // Polygons less than 1524 tall get the smaller label font.
          if ((int)yWidth < 1524) // 5 feet
          {
-            fontSize = SKT_FONT_SIZE.FRAC_SCALE_TEXT;
+            fontSize = SKT_FONT_SIZE.SKT_TINY_FONT;
          }
 
          dp.engine.SetFont(font, dp.view.GetFontPoints(fontSize, false), RenderFontStyle.BOLD, 0);

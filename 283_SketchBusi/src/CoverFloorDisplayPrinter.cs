@@ -113,7 +113,7 @@ namespace Sketch.Busi
             bool isInFullView = forReport && dp.view != null && dp.view.IsExtDisplayFlagOn(SKU.VIEW_MFG_LAYOUT);
 
             int SCRAP_COLOR = SysCore.STDCOLOR_GREEN;
-            const RenderFillType SCRAP_STYLE = RenderFillType.HORIZONTAL;
+            const RenderFillType SCRAP_STYLE = RenderFillType.RFT_BOTH;
 
             dp.engine.SetPenColor(SCRAP_COLOR);
             dp.engine.SetFillColor(SysCore.STDCOLOR_LIGHTGRAY);
@@ -138,11 +138,11 @@ namespace Sketch.Busi
                 // Holes are drawn before the cuts, so a cut inside a hole is moved to its own
                 // higher layer by PrintCuts.
                 Polygon holePoly = new Polygon(pOuterHoleCut.PolyOnRoll());
-                dp.engine.Polygon(holePoly, RenderFillType.HORIZONTAL);
+                dp.engine.Polygon(holePoly, RenderFillType.RFT_BOTH);
             }
 
-            PrintCuts(pDoc, dp, CoveringCut.CutType.FIELD_CUT, pMatGroup, isInFullView);
-            PrintCuts(pDoc, dp, CoveringCut.CutType.OUTER_EXTERIOR, pMatGroup, isInFullView);
+            PrintCuts(pDoc, dp, CoveringCut.CutType.Fill, pMatGroup, isInFullView);
+            PrintCuts(pDoc, dp, CoveringCut.CutType.Roll, pMatGroup, isInFullView);
 
             // Restores the alpha saved above, so the engine's fill alpha is unchanged by the
             // drawing of the roll.
@@ -153,7 +153,7 @@ namespace Sketch.Busi
                 Measurements measurements = new Measurements();
                 foreach (CoveringCutSketchObject pCCSO in pMGCO.ChildrenOfType<CoveringCutSketchObject>())
                 {
-                    if (pCCSO.Cut.Type != CoveringCut.CutType.INNER_EXTERIOR)
+                    if (pCCSO.Cut.Type != CoveringCut.CutType.Hole)
                     {
                         // The flag is turned on only while measurements are gathered and is
                         // cleared again below, so the cuts return to their normal editing state.
@@ -197,11 +197,11 @@ namespace Sketch.Busi
             // Metric widths are rounded to centimetres; imperial widths are rounded to whole
             // inches.
             if (isMetric)
-                convert.MetricRounding = SktMetricRounding.Cm;
+                convert.MetricRounding = SktMetricRounding.Hundredths;
             else
-                convert.Rounding = SktInchRoundingEnum.Integer;
+                convert.Rounding = SktInchRoundingEnum.Whole;
 
-            string pStr = convert.MakeString(width, isMetric ? SktConvertFormat.Unitless : SktConvertFormat.Inches);
+            string pStr = convert.MakeString(width, isMetric ? SktConvertFormat.None : SktConvertFormat.Inches);
 
             double h, v;
             string pFaceName = "Arial";
@@ -245,8 +245,8 @@ namespace Sketch.Busi
                 IItemDef2 itemDef = childMat.Group.MaterialItem?.ItemDef;
                 if (itemDef != null)
                 {
-                    if (itemDef.FlooringType == FlooringType.ROLL_STOCK ||
-                        itemDef.FlooringType == FlooringType.PREFAB)
+                    if (itemDef.FlooringType == FlooringType.Carpet ||
+                        itemDef.FlooringType == FlooringType.Vinyl)
                     {
                         materials.Add(childMat);
                     }
@@ -274,14 +274,14 @@ namespace Sketch.Busi
 
             pConvert.Rounding = SktUnitConvert.GetRoundingFromSKU(dp.view.MsrRounding);
             if (isMetric)
-                pStr = pConvert.MakeMetricString(edgePt.X, SktConvertFormat.Unitless);
+                pStr = pConvert.MakeMetricString(edgePt.X, SktConvertFormat.None);
             else
                 pStr = pConvert.MakeEnglishString(edgePt.X, SktConvertFormat.Inches);
 
             double w, h;
             string pFaceName = "Arial";
 
-            SKT_FONT_SIZE FONT_SIZE = SKT_FONT_SIZE.FONT_SIZE3;
+            SKT_FONT_SIZE FONT_SIZE = SKT_FONT_SIZE.SKT_LARGE_FONT;
             dp.engine.SetFont(pFaceName, dp.view.GetMsrFontPoints(FONT_SIZE, false), RenderFontStyle.ITALIC, 0);
             dp.engine.GetTextSize(pStr, out w, out h);
 
@@ -342,7 +342,7 @@ namespace Sketch.Busi
             if (roll == null || cut == null)
                 return false;
 
-            Polygon cutPolyOnRoll = cut.GetPolyOnRoll();
+            Polygon cutPolyOnRoll = cut.PolyOnRoll();
             BoundingCube cutPolyCube = cutPolyOnRoll.GetBoundingCube();
 
             int numCuts = roll.GetNumCuts(CoveringCut.CutType.Hole);
@@ -350,7 +350,7 @@ namespace Sketch.Busi
             {
                 CoveringCut holeCut = roll.GetCut(i, CoveringCut.CutType.Hole);
 
-                Polygon holePolyOnRoll = holeCut.GetPolyOnRoll();
+                Polygon holePolyOnRoll = holeCut.PolyOnRoll();
                 BoundingCube holePolyCube = holePolyOnRoll.GetBoundingCube();
 
                 if (BoundingCube.IsAInsideBXY(cutPolyCube, holePolyCube, /*dEps*/ 1.0e-6) &&
@@ -368,7 +368,7 @@ namespace Sketch.Busi
         {
             // Only field and outer exterior cuts are drawn; any other type does nothing.
             if (dp == null || pMatGroup == null ||
-                ((type != CoveringCut.CutType.FIELD_CUT) && (type != CoveringCut.CutType.OUTER_EXTERIOR)))
+                ((type != CoveringCut.CutType.Fill) && (type != CoveringCut.CutType.Roll)))
                 return;
 
             dp.engine.SetZOrder(CUT_LAYER);
@@ -393,13 +393,13 @@ namespace Sketch.Busi
                 {
                     dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
                     Polygon polyInRoom = new Polygon(cut.PolyInRoom());
-                    dp.engine.Polygon(polyInRoom, RenderFillType.HORIZONTAL);
+                    dp.engine.Polygon(polyInRoom, RenderFillType.RFT_BOTH);
                 }
 
                 Polygon polyOnRoll = new Polygon(cut.PolyOnRoll());
 
                 dp.engine.SetPenColor(SysCore.STDCOLOR_BLUE);
-                dp.engine.Polygon(polyOnRoll, RenderFillType.HORIZONTAL);
+                dp.engine.Polygon(polyOnRoll, RenderFillType.RFT_BOTH);
 
                 dp.engine.SetZOrder(CUT_LABEL_LAYER);
                 var offsetPt = PointD.Origin;

@@ -60,7 +60,7 @@ namespace Sketch.Busi
         public Bases MoveToCandidates { get; set; }
 
         public CustomShapePrim(ICustomShapePrimHelper primHelper, Sketch.Busi.Document doc, EditHandle editHandle, TypeID typeOfShape, bool isMultiMove)
-            : base( SKT_EP_TYPE.CUSTOM_SHAPE, doc)
+            : base( SKT_EP_TYPE.SKT_EPT_MATERIAL_SHAPE, doc)
         {
             _primHelper = primHelper;
             _shape = null;
@@ -84,7 +84,7 @@ namespace Sketch.Busi
         }
 
         public CustomShapePrim(ICustomShapePrimHelper primHelper, Document doc, DamageTypes damageType, TypeID typeOfShape) 
-            : base( SKT_EP_TYPE.CUSTOM_SHAPE, doc)
+            : base( SKT_EP_TYPE.SKT_EPT_MATERIAL_SHAPE, doc)
         {
             _primHelper = primHelper;
             _shape = null;
@@ -99,7 +99,7 @@ namespace Sketch.Busi
         private PointD ScreenToModel(PointD screenPt, View view)
         {
             if (view != null && 
-                (_shape.IsA(TypeID.OBJ_OBJECT_DAMAGE_AREA)) &&
+                (_shape.IsA(TypeID.DamagedAreaShape)) &&
                 view.IsExtDisplayFlagOn(EXT_DISPLAY_RASTER))
             {
                 RoofWireFace face;
@@ -182,7 +182,7 @@ namespace Sketch.Busi
         {
             if (Shape is MaterialShape currShape)
             {
-                if (_editHandle.HandleType == SKT_EH_TYPE_ID.POINT)
+                if (_editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE)
                 {
                     // Must run before the polygon changes, while the handle vertex still matches
                     // the neighbours' points.
@@ -191,7 +191,7 @@ namespace Sketch.Busi
 
                     foreach (var siblingId in _siblingShapesWithTheirAdjacentPoint)
                     {
-                        var obj = GetObjectByID(siblingId.Key);
+                        var obj = GetObjectByID<Base>(siblingId.Key);
                         if (obj != null)
                         {
                             if (obj is MaterialShape mShape) { sharePointShapes.Add(mShape); }
@@ -204,7 +204,7 @@ namespace Sketch.Busi
                         _siblingShapesWithTheirAdjacentPoint.Add(new KeyValuePair<SktID, int>(item.ID, -1));
                     }
                 }
-                else if (_editHandle.HandleType == SKT_EH_TYPE_ID.EDGE)
+                else if (_editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE)
                 {
                     var edge = currShape.Poly.GetSide(_editHandle.ID);
                     _siblingShapesWithTheirAdjacentPoint.AddRange(currShape.FindEquivalentAdjacentShapePoints(edge.P0));
@@ -212,7 +212,7 @@ namespace Sketch.Busi
                     var sharePointShapes = new List<MaterialShape>();
                     foreach (var siblingId in _siblingShapesWithTheirAdjacentPoint)
                     {
-                        var obj = GetObjectByID(siblingId.Key);
+                        var obj = GetObjectByID<Base>(siblingId.Key);
                         if (obj != null)
                         {
                             if (obj is MaterialShape mShape) { sharePointShapes.Add(mShape); }
@@ -245,7 +245,7 @@ namespace Sketch.Busi
 
             this.StartDragLocation = location;
 
-            if (view.Type == View.ViewType.PLAN3D)
+            if (view.Type == View.ViewType.Camera)
             {
                 Get3DMeasurements();
             }
@@ -320,7 +320,7 @@ namespace Sketch.Busi
             // Clears the cached screen polygon so GetDestScreenPoly projects the new target.
             _projDestPoly = null;
 
-            if (obj.IsA(TypeID.OBJ_LEVEL))
+            if (obj.IsA(TypeID.Level))
             {
                 Level level = (Level)obj;
                 _destPoly = null;
@@ -353,10 +353,10 @@ namespace Sketch.Busi
                 case SKT_EH_TYPE_ID.SKT_EHT_MOVE:
                     return MoveEditHandleMove(poly, from, to, editHandle);
 
-                case SKT_EH_TYPE_ID.POINT:
+                case SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE:
                     return MoveEditHandlePoint(poly, from, to, editHandle.ID, snap);
 
-                case SKT_EH_TYPE_ID.EDGE:
+                case SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE:
                     return MoveEditHandleEdge(poly, from, to, editHandle.ID, snap);
             }
 
@@ -485,10 +485,10 @@ namespace Sketch.Busi
             var srcLevel = _shape.GetLevel(); var destLevel = destination.GetLevel();
             if(srcLevel != null && destLevel != null && srcLevel.ID != destLevel.ID)
             {
-                _shape.ReplaceParent(destLevel);
+                _shape.MoveUnder(destLevel);
             }
 
-            ((Shape)_shape).SetFieldsFromObject(destination);
+            ((Shape)_shape).SetContainObject(destination);
 
             // Since we're destinationing it on the same object.
             _destObj = null;
@@ -577,7 +577,7 @@ namespace Sketch.Busi
         {
             foreach (KeyValuePair<SktID, int> item in shapePoints)
             {
-                MaterialShape shape = this.GetObjectByID(item.Key) as MaterialShape;
+                MaterialShape shape = this.GetObjectByID<MaterialShape>(item.Key);
 
                 if (shape != null)
                 {
@@ -739,7 +739,7 @@ namespace Sketch.Busi
                 LineSegs lines = CreateLineSegsForSnappingHorizontallyAndVertically(neighborPoints, mShape.Poly.GetSurfaceNormal());
 
                 SktID parentId = mShape.SurfaceID;
-                Base parent = Shape.Parent?.GetByID(parentId);
+                Base parent = Shape.Parent?.GetByID<Base>(parentId);
 
                 if (parent != null && parent is ICanHostShape host)
                 {
@@ -774,7 +774,7 @@ namespace Sketch.Busi
             if (Shape is MaterialShape mShape)
             {
                 SktID parentId = mShape.SurfaceID;
-                Base parent = Shape.Parent?.GetByID(parentId);
+                Base parent = Shape.Parent?.GetByID<Base>(parentId);
                 var neighborPoints = mShape.FindConnectingShapePoints(_editHandle.ID);
                 LineSegs lines = CreateLineSegsForSnappingHorizontallyAndVertically(neighborPoints, mShape.Poly.GetSurfaceNormal());
 
@@ -805,7 +805,7 @@ namespace Sketch.Busi
             if (Shape is Shape mShape)
             {
                 SktID parentId = mShape.SurfaceID;
-                Base parent = Shape.Parent?.GetByID(parentId);
+                Base parent = Shape.Parent?.GetByID<Base>(parentId);
 
                 if (parent != null && parent is ICanHostShape host)
                 {
@@ -829,7 +829,7 @@ namespace Sketch.Busi
             if (Shape is Shape mShape)
             {
                 SktID parentId = mShape.SurfaceID;
-                Base parent = Shape.Parent?.GetByID(parentId);
+                Base parent = Shape.Parent?.GetByID<Base>(parentId);
 
                 if (parent != null && parent is ICanHostShape host)
                 {
@@ -853,7 +853,7 @@ namespace Sketch.Busi
             if (Shape is Shape mShape)
             {
                 SktID parentId = mShape.SurfaceID;
-                Base parent = Shape.Parent.GetByID(parentId);
+                Base parent = Shape.Parent.GetByID<Base>(parentId);
 
                 if (parent != null)
                 {
@@ -1018,14 +1018,14 @@ namespace Sketch.Busi
 
             // Fails when the moved edge cannot meet the previous edge's line (e.g. parallel), and
             // the polygon is returned unchanged.
-            if (!LineSeg.ClosestLineSeg(point2_1, point3_1, out point1_0, out point2_0, out closestOnMovedEdge, out newCorner1))
+            if (!LineSeg.ClosestLineSeg(point2_1, point3_1, point1_0, point2_0, out closestOnMovedEdge, out newCorner1))
             {
                 return poly;
             }
 
             // Same test against the following edge; either failure leaves the shape untouched
             // rather than producing a broken corner.
-            if (!LineSeg.ClosestLineSeg(point2_1, point3_1, out point4_0, out point3_0, out closestOnMovedEdge, out newCorner2))
+            if (!LineSeg.ClosestLineSeg(point2_1, point3_1, point4_0, point3_0, out closestOnMovedEdge, out newCorner2))
             {
                 return poly;
             }
@@ -1148,7 +1148,8 @@ namespace Sketch.Busi
             }
 
             // The setter also sets _polyManager, which ShapeOpData needs next.
-            this.Shape = Base.CreateDerivedObject(_typeOfShape, _isMetric) as Dimensioned;
+            // Objects are made by the document's container now; metric comes from its manager.
+            this.Shape = _doc.Container.CreateObject<Dimensioned>(_typeOfShape);
             _shapeOpData = new ShapeOpData(_polyManager, _planeEq);
 
             _polyManager.DisplayVertices = true;
@@ -1158,7 +1159,7 @@ namespace Sketch.Busi
                 return false;
             }
 
-            if (_shape.IsA(TypeID.OBJ_OBJECT_MATERIAL))
+            if (_shape.IsA(TypeID.MaterialShape))
             {
                 // get the level and add surface as a child
                 Level level = _destObj.GetLevel();
@@ -1170,12 +1171,12 @@ namespace Sketch.Busi
                 // get the info about the surface we've selected
                 var uiShape = (Shape)_shape;
 
-                if (_destObj.IsA(TypeID.OBJ_OBJECT_WALL))
+                if (_destObj.IsA(TypeID.WallBase))
                 {
                     WallBase wallBase = (WallBase)_destObj;
                     uiShape.ContainGroupID = wallBase.GetRoomID(uiShape.ContainWallSurface);
                 }
-                else if (_destObj.IsA(TypeID.OBJ_GROUP))
+                else if (_destObj.IsA(TypeID.Group))
                 {
                     Group group = (Group)_destObj;
                     uiShape.ContainGroupID = group.ID;
@@ -1232,7 +1233,7 @@ namespace Sketch.Busi
                 return false;
             }
 
-            if (_shape.IsA(TypeID.OBJ_OBJECT_MATERIAL))
+            if (_shape.IsA(TypeID.MaterialShape))
             {
                 if (_destObj is ICanHostShape host)
                 {
@@ -1243,11 +1244,11 @@ namespace Sketch.Busi
                         PlaceCustomShape3D.GetSurfaceNormal(host, myShape, view));
                     myShape.SetInteriorPolygon(polygon);
 
-                    Group group = myShape.GetLevel().GetByID(
+                    Group group = myShape.GetLevel().GetByID<Group>(
                         myShape.ContainGroupID) as Group;
 
                     // Wall groups without a wall ID use their main group for wall code.
-                    if (group.IsA(TypeID.OBJ_GROUP_WALL, true) &&
+                    if (group.IsA(TypeID.Room, true) &&
                         myShape.ContainWallID.IsNone())
                     {
                         if (group.IsSubGroup())
@@ -1256,7 +1257,7 @@ namespace Sketch.Busi
                         }
                     }
 
-                    if (group.IsA(TypeID.OBJ_GROUP_DAMAGE))
+                    if (group.IsA(TypeID.DamagedAreaShape))
                     {
                         // force a damage area to turn off autostretch
                         // since it was drawn precisely and we don't want
@@ -1264,7 +1265,7 @@ namespace Sketch.Busi
                         myShape.AutoStretch = false;
                     }
 
-                    myShape.SetWallCodeAndAbbrev(TypeID.OBJ_OBJECT_MATERIAL,
+                    myShape.SetWallCodeAndAbbrev(TypeID.MaterialShape,
                                                  myShape.ContainWallID,
                                                  group, myShape.GetLevel());
                 }
@@ -1314,7 +1315,7 @@ namespace Sketch.Busi
                 }
             }
 
-            if (!_destObj.IsA(TypeID.OBJ_LEVEL))
+            if (!_destObj.IsA(TypeID.Level))
             {
                 if (_destPoly == null || _destPoly.Count < 3)
                 {
@@ -1336,7 +1337,7 @@ namespace Sketch.Busi
                     }
                     else
                     {
-                        var e = myPoly.GetPointList();
+                        var e = myPoly;
                         foreach (var pt in e)
                         {
                             if (!_destPoly.IsPtInside(pt))
@@ -1366,12 +1367,12 @@ namespace Sketch.Busi
                 return null;
             }
 
-            if (_shape.IsA(TypeID.OBJ_OBJECT_DAMAGE_AREA))
+            if (_shape.IsA(TypeID.DamagedAreaShape))
             {
                 DamagedAreaShape asDamage = Shape as DamagedAreaShape;
                 RoofWireFace roofWireFace = _destObj as RoofWireFace;
 
-                Polygon polyScreen = asDamage.GetPolyAndProjectIfNeeded(dp, roofWireFace);
+                Polygon polyScreen = asDamage.GetPolyAndProjectIfNeeded(dp);
                 polyScreen.SetZs(0);
 
                 return polyScreen;
@@ -1408,7 +1409,7 @@ namespace Sketch.Busi
             _projDestPoly = new Polygon(_destPoly.Count);
 
             // if object is damage and it has roofwire face info, it supports image inspection
-            if (_shape.IsA(TypeID.OBJ_OBJECT_DAMAGE_AREA) && dp.view.IsExtDisplayFlagOn(EXT_DISPLAY_RASTER))
+            if (_shape.IsA(TypeID.DamagedAreaShape) && dp.view.IsExtDisplayFlagOn(EXT_DISPLAY_RASTER))
             {
                 DamagedAreaShape damageAreaShape = (DamagedAreaShape)_shape;
                 RoofWireFace roofWireFace = damageAreaShape.GetFace();
@@ -1484,7 +1485,7 @@ namespace Sketch.Busi
                 _editHandle.ID = iEdge + 1;
                 
 
-                if (_shape.IsA(TypeID.OBJ_OBJECT_MATERIAL_SHAPE))
+                if (_shape.IsA(TypeID.MaterialShape))
                 {
                     (_shape as MaterialShape).AddVertexToAdjacentShape(edge, ptStart);
                 }
@@ -1508,7 +1509,7 @@ namespace Sketch.Busi
                 {
                     PointD ptStart = edge.GetPointByT(tStart);
 
-                    if (_shape.IsA(TypeID.OBJ_OBJECT_MATERIAL_SHAPE))
+                    if (_shape.IsA(TypeID.MaterialShape))
                     {
                         var pair = (_shape as MaterialShape).AddVertexToAdjacentShape(edge, ptStart);
                         ModifyConnectedShapesByPoint(edge.P0, vecOff, pair);
@@ -1539,7 +1540,7 @@ namespace Sketch.Busi
                 {
                     PointD ptEnd = edge.GetPointByT(tEnd);
 
-                    if (_shape.IsA(TypeID.OBJ_OBJECT_MATERIAL_SHAPE))
+                    if (_shape.IsA(TypeID.MaterialShape))
                     {
                         var pair = (_shape as MaterialShape).AddVertexToAdjacentShape(edge, ptEnd);
                         ModifyConnectedShapesByPoint(edge.P1, vecOff, pair);
@@ -1568,7 +1569,7 @@ namespace Sketch.Busi
                 {
                     PointD ptStart = edge.GetPointByT(tStart);
                     PointD ptEnd = edge.GetPointByT(tEnd);
-                    if (_shape.IsA(TypeID.OBJ_OBJECT_MATERIAL_SHAPE))
+                    if (_shape.IsA(TypeID.MaterialShape))
                     {
                         var pair = (_shape as MaterialShape).AddVertexToAdjacentShape(edge, ptStart);
                         if (pair.Key != null)
@@ -1610,7 +1611,7 @@ namespace Sketch.Busi
                 // edits its polygon itself.
                 if (kvp.Key != shapeVertex.Key.ID)
                 {
-                    if (_shape.GetByID(kvp.Key) is MaterialShape mShape)
+                    if (_shape.GetByID<Base>(kvp.Key) is MaterialShape mShape)
                     {
                         Polygon polygon = mShape.Poly;
                         polygon.AddVectToPoint(kvp.Value, offset);
@@ -1647,7 +1648,7 @@ namespace Sketch.Busi
             switch (_editHandle.HandleType)
             {
                 case SKT_EH_TYPE_ID.SKT_EHT_MOVE:
-                case SKT_EH_TYPE_ID.EDGE:
+                case SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE:
                     {
                         var polyCount = poly.Count;
                         // Two measurements per side: indices below Count are edge lengths, the
@@ -1655,13 +1656,13 @@ namespace Sketch.Busi
                         var lineCount = polyCount * 2;
                         for (int i = 0; i < lineCount; i++)
                         {
-                            mmts.Add(new LinearMeasurement(this, (MSR_TYPE)i, true, doc));
+                            mmts.Add(new LinearMeasurement(this, (MSR_TYPE)i, true, _doc));
                         }
 
                         return true;
                     }
 
-                case SKT_EH_TYPE_ID.POINT:
+                case SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE:
                     {
                         return false;
                     }
@@ -1685,7 +1686,7 @@ namespace Sketch.Busi
                 return false;
             }
 
-            if (_editHandle.HandleType != SKT_EH_TYPE_ID.EDGE &&
+            if (_editHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE &&
                 _editHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_MOVE)
             {
                 return false;
@@ -1806,12 +1807,12 @@ namespace Sketch.Busi
                 return;
             }
 
-            if (wallBase.IsA(TypeID.OBJ_OBJECT_WALL))
+            if (wallBase.IsA(TypeID.WallBase))
             {
                 var wallB = (WallBase)wallBase;
-                wallB.GetSurfacePolys(side, wallPolys);
+                wallPolys.AddRange(wallB.GetSurfacePolys(side));
             }
-            else if (wallBase.IsA(TypeID.OBJ_GROUP_ROOF))
+            else if (wallBase.IsA(TypeID.Roof2))
             {
                 var roof2 = (Roof2)wallBase;
                 wallPolys.Add(

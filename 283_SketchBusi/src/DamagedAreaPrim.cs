@@ -44,7 +44,7 @@ namespace Sketch.Busi
 
         public DamagedAreaPrim(IDamagedAreaPrimHelper primHelper, Document doc, EditHandle editHandle,
                                TypeID typeOfShape)
-            : base(SKT_EP_TYPE.DAMAGED_AREA_PRIM, doc)
+            : base(SKT_EP_TYPE.SKT_EPT_DAMAGED_AREA, doc)
         {
             _primHelper = primHelper;
             _shape = null;
@@ -56,7 +56,7 @@ namespace Sketch.Busi
                 if (editHandle.ObjType != typeOfShape)
                     typeOfShape = editHandle.ObjPtr?.SketchType ?? typeOfShape;
             }
-            _damageType = DamageTypes.UNDEFINED;
+            _damageType = DamageTypes.NONE;
             _typeOfShape = typeOfShape;
             _destObj = null;
             _vertexBeingMoved = -1;
@@ -64,7 +64,7 @@ namespace Sketch.Busi
 
         public DamagedAreaPrim(IDamagedAreaPrimHelper primHelper, Document doc, DamageTypes damageType,
                                TypeID typeOfShape)
-            : base(SKT_EP_TYPE.DAMAGED_AREA_PRIM, doc)
+            : base(SKT_EP_TYPE.SKT_EPT_DAMAGED_AREA, doc)
         {
             _primHelper = primHelper;
             _shape = null;
@@ -344,7 +344,7 @@ namespace Sketch.Busi
             }
 
             // No need to check destinations that are surfaces. Only check wires.
-            if (!_destObj.IsA(TypeID.SURFACE))
+            if (!_destObj.IsA(TypeID.ExteriorSurface))
             {
                 // The shape is invalid if the destination poly is empty or less than 3 points
                 if (Polygon.NullOrEmpty(_destPoly, 3))
@@ -403,7 +403,7 @@ namespace Sketch.Busi
             if (_shape?.Poly == null)
                 return null;
 
-            if (_shape.IsA(TypeID.EXTERIOR_SURFACE_SHAPE))
+            if (_shape.IsA(TypeID.DamagedAreaShape))
             {
                 // An exterior surface requiring projecting to screen.
                 Polygon projPoly = _shape.GetPolyAndProjectIfNeeded(dp);

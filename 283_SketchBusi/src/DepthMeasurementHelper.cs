@@ -109,10 +109,10 @@ namespace Sketch.Busi
 		public override bool GetMeasurements(Measurements mmts, uint sets, bool is3D)
 		{
 			if (!_hideMeasurement0)
-				mmts.Add(new LinearMeasurement(this, MSR_TYPE.Depth0, false, _doc));
+				mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_BREAK, false, _doc));
 
 			if (!_hideMeasurement1)
-				mmts.Add(new LinearMeasurement(this, MSR_TYPE.Depth1, false, _doc));
+				mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_A_IN, false, _doc));
 
 			return true;
 		}
@@ -123,7 +123,7 @@ namespace Sketch.Busi
 
 			switch (ID)
 			{
-				case (uint)MSR_TYPE.Depth0:
+				case (uint)MSR_TYPE.MSR_BREAK:
 					if (_isAcuteAngle0)
 					{
 						pt0 = _otherPt0;
@@ -136,7 +136,7 @@ namespace Sketch.Busi
 					}
 					return true;
 
-				case (uint)MSR_TYPE.Depth1:
+				case (uint)MSR_TYPE.MSR_A_IN:
 					if (_isAcuteAngle1)
 					{
 						pt0 = _otherPt1;
@@ -168,11 +168,11 @@ namespace Sketch.Busi
 			PointD dir;
 			switch ((MSR_TYPE)pMsr.GetID())
 			{
-				case MSR_TYPE.Depth0:
+				case MSR_TYPE.MSR_BREAK:
 					oldLength = _otherPt0.Distance2D(_perpendicularPt0);
 					dir = PointD.NormalizedVectorXY(_otherPt0, _perpendicularPt0);
 					break;
-				case MSR_TYPE.Depth1:
+				case MSR_TYPE.MSR_A_IN:
 					oldLength = _otherPt1.Distance2D(_perpendicularPt1);
 					dir = PointD.NormalizedVectorXY(_otherPt1, _perpendicularPt1);
 					break;

@@ -25,7 +25,7 @@ namespace Sketch.Busi
 				TurnOffFlag(obj as Wall);
 				return;
 			}
-			if (obj.IsA(TypeID.LVL_VERT))
+			if (obj.IsA(TypeID.LevelVertex))
 			{
 				TurnOffFlag(obj as LevelVertex);
 				return;
@@ -45,7 +45,7 @@ namespace Sketch.Busi
 
 		private static void TurnOffFlag(LevelVertex vert)
 		{
-			Walls walls = vert.GetWalls();
+			var walls = vert.GetWalls();
 			foreach (var wall in walls)
 				TurnOffFlag(wall);
 		}
@@ -55,7 +55,7 @@ namespace Sketch.Busi
 			if (null == room)
 				return false;
 
-			Walls walls = room.GetWalls();
+			var walls = room.GetWalls();
 			foreach (var wall in walls)
 			{
 				var room0ID = wall.Room0;
@@ -177,7 +177,7 @@ namespace Sketch.Busi
 			this._shape = AutoAddShape.Unknown;
 
 			// return false if any of these are true
-			if (room.IsA(TypeID.CURVED_ROOM) || true == room.IsA(TypeID.STAIR) || true == room.IsA(TypeID.STEPPED_SHELF_INFO))
+			if (room.IsA(TypeID.CURVED_ROOM) || true == room.IsA(TypeID.Staircase) || true == room.IsA(TypeID.STEPPED_SHELF_INFO))
 				return false;
 
 			// figure out what shape the interiorPoly represents
@@ -450,11 +450,11 @@ namespace Sketch.Busi
 			case 4: // flat, sloped, tray or peaked
 				switch (ceilingType)
 				{
-				case CeilingTypeID.FLAT:
+				case CeilingTypeID.FLAT_CEILING:
 					return AutoAddShape.Flat;
-				case CeilingTypeID.SLOPED:
+				case CeilingTypeID.SLOPED_CEILING:
 					return AutoAddShape.Sloped;
-				case CeilingTypeID.PEAKED:
+				case CeilingTypeID.PEAKED_CEILING:
 					return AutoAddShape.Peaked;
 				case CeilingTypeID.BLADE_WALLS_0:
 					return AutoAddShape.Tray;
@@ -484,7 +484,7 @@ namespace Sketch.Busi
 
 		private bool AddFromProperty(Base baseObj, AutoAddValue autoID, PropID propID)
 		{
-			if (null == baseObj || PropID.BAD == propID)
+			if (null == baseObj || PropID.NONE == propID)
 				return false;
 
 			// A missing or non-double property still adds an entry with 0, which the constructor
@@ -504,7 +504,7 @@ namespace Sketch.Busi
 			switch (autoID)
 			{
 			case AutoAddValue.TallWallHeight:
-				return PropID.ROOM_TALL_HEIGHT;
+				return PropID.TallWall;
 			case AutoAddValue.PeakHeight:
 				return PropID.PeakHeight;
 			case AutoAddValue.Height:
@@ -512,19 +512,19 @@ namespace Sketch.Busi
 			case AutoAddValue.DistanceToPeak:
 				return PropID.DistanceToPeak;
 			case AutoAddValue.OpeningHeight:
-				return PropID.TRAY_OPENING_HEIGHT;
+				return PropID.TrayHeight;
 			case AutoAddValue.DistanceToOpening:
-				return PropID.TRAY_DIST_TO_OPENING;
+				return PropID.TrayDistance;
 			case AutoAddValue.DistanceToRecess:
-				return PropID.TRAY_DIST_TO_RECESS;
+				return PropID.TrayRecessDistance;
 			case AutoAddValue.AtticHeight:
 				return PropID.AtticHeight;
 			case AutoAddValue.AtticWidth:
 				return PropID.AtticWidth;
 			case AutoAddValue.DistanceToAttic:
-				return PropID.ATTIC_DISTANCE_TO;
+				return PropID.DistanceToAttic;
 			default:
-				return PropID.BAD;
+				return PropID.NONE;
 			}
 		}
 
@@ -754,16 +754,16 @@ namespace Sketch.Busi
 			// the constructor fills every AutoAddValue.
 			var props = new Properties(10)
 				{
-					new Property(PropID.ROOM_TALL_HEIGHT, Values[AutoAddValue.TallWallHeight], isMetric),
+					new Property(PropID.TallWall, Values[AutoAddValue.TallWallHeight], isMetric),
 					new Property(PropID.PeakHeight, Values[AutoAddValue.PeakHeight], isMetric),
 					new Property(PropID.Height, Values[AutoAddValue.Height], isMetric),
 					new Property(PropID.DistanceToPeak, Values[AutoAddValue.DistanceToPeak], isMetric),
-					new Property(PropID.TRAY_OPENING_HEIGHT, Values[AutoAddValue.OpeningHeight], isMetric),
-					new Property(PropID.TRAY_DIST_TO_OPENING, Values[AutoAddValue.DistanceToOpening], isMetric),
-					new Property(PropID.TRAY_DIST_TO_RECESS, Values[AutoAddValue.DistanceToRecess], isMetric),
+					new Property(PropID.TrayHeight, Values[AutoAddValue.OpeningHeight], isMetric),
+					new Property(PropID.TrayDistance, Values[AutoAddValue.DistanceToOpening], isMetric),
+					new Property(PropID.TrayRecessDistance, Values[AutoAddValue.DistanceToRecess], isMetric),
 					new Property(PropID.AtticHeight, Values[AutoAddValue.AtticHeight], isMetric),
 					new Property(PropID.AtticWidth, Values[AutoAddValue.AtticWidth], isMetric),
-					new Property(PropID.ATTIC_DISTANCE_TO, Values[AutoAddValue.DistanceToAttic], isMetric)
+					new Property(PropID.DistanceToAttic, Values[AutoAddValue.DistanceToAttic], isMetric)
 				};
 			PropID propID = DimensionedDialogEvaluator.GetRoomPropID(addVal);
 			UpdateType retUpType = UpdateType.CHANGED;
@@ -866,7 +866,7 @@ namespace Sketch.Busi
 					return retResult;
 
 				if (Shape == AutoAddShape.Hip)
-					roof.SetHip_Ends(HIP_TYPE.SHELF_DOOR_SIDE, slopeRatio, slopeRatio);
+					roof.SetHip_Ends(HIP_TYPE.HIP_BOTH, slopeRatio, slopeRatio);
 			}
 
 			switch (this.Shape)

@@ -42,7 +42,7 @@ namespace Sketch.Busi
             string id;
             switch ((MESSAGE_ID)msg)
             {
-                case MESSAGE_ID.CMD_RECT0:
+                case MESSAGE_ID.SKE_ROOM:
                     // Metric documents use the UK variant of the template, and imperial documents
                     // use the plain one.
                     if (pOrigDoc.GetIsMetric())
@@ -54,7 +54,7 @@ namespace Sketch.Busi
                         id = "xml.rect0.xml";
                     }
                     break;
-                case MESSAGE_ID.CMD_STAIR_REG:
+                case MESSAGE_ID.SKE_STAIRS:
                     if (pOrigDoc.GetIsMetric())
                     {
                         // Index 0, along with any index not listed, gives the regular stair, the
@@ -112,13 +112,13 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case MESSAGE_ID.CMD_PHOTO_POV:
+                case MESSAGE_ID.SKE_PHOTO:
                     id = "xml.photopov.xml";
                     break;
                 case MESSAGE_ID.SKE_DECK:
                     id = "xml.deck.xml";
                     break;
-                case MESSAGE_ID.CMD_RECTSECTION:
+                case MESSAGE_ID.SKE_SECTOR:
                 case MESSAGE_ID.CMD_NOTCH:
                 case MESSAGE_ID.CMD_SUN_ROOM:
                 case MESSAGE_ID.CMD_OMU:
@@ -126,7 +126,7 @@ namespace Sketch.Busi
                 case MESSAGE_ID.CMD_UPPER:
                     id = "xml.rectsect.xml";
                     break;
-                case MESSAGE_ID.CMD_ROOF2:
+                case MESSAGE_ID.SKE_ROOF:
                     // Any roof index that has no case of its own falls back to the plain roof2
                     // template.
                     switch (extraIndex)
@@ -171,11 +171,11 @@ namespace Sketch.Busi
                             break;
                     }
                     break;
-                case MESSAGE_ID.CMD_REAL_TEXT:
-                case MESSAGE_ID.CMD_SYMBOL_TEXT:
+                case MESSAGE_ID.SKE_TEXT:
+                case MESSAGE_ID.SKE_SYMBOL:
                     id = "xml.text.xml";
                     break;
-                case MESSAGE_ID.CMD_REFPT:
+                case MESSAGE_ID.SKE_REF_POINT:
                 case MESSAGE_ID.CMD_REFPT_DOT_OPEN:
                 case MESSAGE_ID.CMD_REFPT_DOT_FILLED:
                 case MESSAGE_ID.CMD_REFPT_HOLLOW:
@@ -242,7 +242,7 @@ namespace Sketch.Busi
 
             // Documents whose build number is below 2100 keep the cloned resource's own build
             // number; at 2100 or above the clone takes the original document's.
-            if (pOrigDoc.BuildNumber >= 2100)
+            if ((int)pOrigDoc.BuildNumber >= 2100)
             {
                 clonedDoc.CopyBuildNumber(pOrigDoc);
             }
@@ -305,7 +305,7 @@ namespace Sketch.Busi
             MESSAGE_ID id1 = (MESSAGE_ID)msg;
             // A photo is linked to a symbol only when symbolID is positive and equal to
             // extraIndex; otherwise the template photo is left as loaded.
-            if (id1 == MESSAGE_ID.CMD_PHOTO_POV && symbolID > 0 && symbolID == extraIndex)
+            if (id1 == MESSAGE_ID.SKE_PHOTO && symbolID > 0 && symbolID == extraIndex)
             {
                 //Mark photo with the object
                 int cnt = 0;
@@ -328,26 +328,26 @@ namespace Sketch.Busi
             pResDoc.ResetCodes();
             switch (id1)
             {
-                case MESSAGE_ID.CMD_RECT0:
+                case MESSAGE_ID.SKE_ROOM:
                     InitRooms(pResDoc, true);
                     break;
-                case MESSAGE_ID.CMD_STAIR_REG:
+                case MESSAGE_ID.SKE_STAIRS:
                     InitStairs(pResDoc);
                     break;
                 case MESSAGE_ID.SKE_DECK:
                     InitDeck(pResDoc, true);
                     break;
-                case MESSAGE_ID.CMD_PHOTO_POV:
+                case MESSAGE_ID.SKE_PHOTO:
                     InitRefObjs(pResDoc, msg, pOrigDoc, symbolID);
                     break;
-                case MESSAGE_ID.CMD_RECTSECTION:
+                case MESSAGE_ID.SKE_SECTOR:
                 case MESSAGE_ID.CMD_NOTCH:
                 case MESSAGE_ID.CMD_SUN_ROOM:
                 case MESSAGE_ID.CMD_OMU:
                 case MESSAGE_ID.CMD_REFPT_RESULT:
                     InitRefObjs(pResDoc, msg, symbolID);
                     break;
-                case MESSAGE_ID.CMD_ROOF2:
+                case MESSAGE_ID.SKE_ROOF:
                     switch (extraIndex)
                     {
                         case 7:
@@ -374,14 +374,14 @@ namespace Sketch.Busi
                     foreach (WallOpening wo in pResDoc.GetAllWallOpenings())
                     {
                         WOPTypeID type = wo.OpeningType;
-                        if (type == WOPTypeID.DOOR_OPENING)
+                        if (type == WOPTypeID.SKT_WOP_DOOR)
                         {
                             // The door and window preference flags are negated for DeductOpening,
                             // since those preferences say whether the opening is ignored.
                             wo.DeductOpening = !docPrefs.DoorIgnoreOpening;
                             wo.DeductOpeningArea = docPrefs.DoorDeductOpening;
                         }
-                        else if (type == WOPTypeID.WINDOW_OPENING)
+                        else if (type == WOPTypeID.SKT_WOP_WINDOW)
                         {
                             wo.DeductOpening = !docPrefs.WindowIgnoreOpening;
                             wo.DeductOpeningArea = docPrefs.WindowDeductOpening;
@@ -494,6 +494,22 @@ namespace Sketch.Busi
         {
             InitRefObjs(doc, refType, null, symbolID);
         }
+
+        /// <summary>
+        /// Initialize the reference objects of a loaded template (photo, sector, notch, sun room,
+        /// OMU, reference point) from the user preferences, as the other Init methods do for
+        /// theirs: the sectors, the objects that take reference-object preferences (the
+        /// remove-behind settings in Sector.InitializeFromUserPrefs). Assumed, as no version holds
+        /// this overload: refType, pOrigDoc and symbolID only name the template, and the photo link
+        /// to symbolID is already made in LoadResource, so nothing more is done with them.
+        /// </summary>
+        public static void InitRefObjs(Document doc, uint refType, Document pOrigDoc, int symbolID)
+        {
+            foreach (Sector sector in doc.GetAllSectors().ToList())
+            {
+                sector.InitializeFromUserPrefs(doc, false);
+            }
+        }
         public static void InitRoofs(Document doc, bool isDormer)
         {
             InitRoofs(doc, isDormer, false, 0);
@@ -517,7 +533,7 @@ namespace Sketch.Busi
                     pStdRoof.IsDormer = isDormer;
                     if (setRoofType)
                     {
-                        pStdRoof.SetRoofType((RoofType)roofTypeIDNew);
+                        pStdRoof.SetRoofType((RoofType)roofTypeIDNew, true, false);
                     }
                 }
                 // Roof surfaces are rebuilt once per level, after all of that level's roofs have

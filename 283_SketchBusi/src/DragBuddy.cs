@@ -64,7 +64,7 @@ namespace Sketch.Busi
             OppositeSideIndex = followIndex;
 
             Polygon poly = surface.GetSurfacePolyCopy();
-            poly.CalcPlaneEquation(SurfacePlaneEq);
+            SurfacePlaneEq = poly.CalcPlaneEquation();
             // An invalid plane means the surface polygon is degenerate. A plane is rebuilt by
             // offsetting two of its points along the neighbour's normal, which gives the polygon
             // some extent so CalcPlaneEquation can succeed.
@@ -72,7 +72,7 @@ namespace Sketch.Busi
             {
                 Polygon followPoly = followThis.GetSurfacePolyCopy();
                 PointD surfaceNormal = new PointD();
-                followPoly.GetSurfaceNormal(surfaceNormal);
+                surfaceNormal = followPoly.GetSurfaceNormal();
                 // move the follow-side by the normal, then any other point by the normal.
                 PointD target = poly.GetPoint(OppositeSideIndex);
                 target = target.Add(surfaceNormal);
@@ -85,7 +85,7 @@ namespace Sketch.Busi
                 target = target.Add(surfaceNormal);
                 poly.SetPoint(ixZ, target);
 
-                poly.CalcPlaneEquation(SurfacePlaneEq);
+                SurfacePlaneEq = poly.CalcPlaneEquation();
             }
         }
 
@@ -105,7 +105,7 @@ namespace Sketch.Busi
             {
                 // let it slid up and down the vertical wall,keeping the slope, sliding.  Rare, but could happen
                 // this is SPOT ON for the case where we don't know the neighboring surface will be projected already.
-                PSurface.SetSide(SideIndex, follow.GetPoint(OppositeSideIndex));
+                PSurface.SetSide(SideIndex, follow.GetPoint(OppositeSideIndex), false, PSurface.GetCurrentEditPolygon());
             }
             else
             {
@@ -121,8 +121,8 @@ namespace Sketch.Busi
                 SurfacePlaneEq.CalcIntersection(followThisPlaneEq, out p1, out p2);
 
                 // keep the children consistent, keep the parents in sync.
-                followThis.SetSide(OppositeSideIndex, p2);
-                PSurface.SetSide(SideIndex, p2);
+                followThis.SetSide(OppositeSideIndex, p2, false, followThis.GetCurrentEditPolygon());
+                PSurface.SetSide(SideIndex, p2, false, PSurface.GetCurrentEditPolygon());
             }
             // The cached render list would otherwise still draw the old geometry.
             PSurface.ClearRenderList();

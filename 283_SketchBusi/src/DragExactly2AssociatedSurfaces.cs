@@ -56,19 +56,19 @@ namespace Sketch.Busi
 			if(!isZero_lenSqr_line0)
 			{
 				var oldLineVector0 = line0.GetVector();
-				if (v.IsParallelXY(oldLineVector0))
+				if (v.IsParallelXY(oldLineVector0, Angle.Turn.Deg1_0))
 					return false;
 			}
 			if(!isZero_lenSqr_line1)
 			{
 				var oldLineVector1 = line1.GetVector();
-				if (v.IsParallelXY(oldLineVector1))
+				if (v.IsParallelXY(oldLineVector1, Angle.Turn.Deg1_0))
 					return false;
 			}
 
 			if (!isZero_lenSqr_line0 && !isZero_lenSqr_line1)
 			{
-				if(!line0.Intersects(line1, out Intersection2D))
+				if(!line0.Intersects(line1, out Intersection2D, false))
 				{
 					return false;
 				}
@@ -84,7 +84,7 @@ namespace Sketch.Busi
 				PointD p1 = p0 + (v_xyperp * 1524);
 				LineSeg l = new LineSeg(p0, p1);
 				LineSeg l_0 = !isZero_lenSqr_line0 ? line0 : line1;
-				if (!l.Intersects(l_0, out Intersection2D))
+				if (!l.Intersects(l_0, out Intersection2D, false))
 				{
 					return false;
 				}
@@ -168,8 +168,8 @@ namespace Sketch.Busi
 				toThisLine = OriginalMoverLine;
 			}
 
-			var i0 = toThisLine.Intersects(this.LineSegT0, out intersectionPt0);
-			var i1 = toThisLine.Intersects(this.LineSegT1, out intersectionPt1);
+			var i0 = toThisLine.Intersects(this.LineSegT0, out intersectionPt0, false);
+			var i1 = toThisLine.Intersects(this.LineSegT1, out intersectionPt1, false);
 			if (!i0 || !i1)
 				return false;
 

@@ -22,7 +22,7 @@ namespace Sketch.Busi
     {
       switch (_opening.DoorType)
       {
-        case DoorTypeID.PANEL: return DrawPlanStd(true);
+        case DoorTypeID.SKT_DT_STANDARD: return DrawPlanStd(true);
         case DoorTypeID.SKT_DT_GATE: return DrawPlanGate(true);
         case DoorTypeID.SKT_DT_BIFOLD: return DrawPlanBifold(true);
         case DoorTypeID.SKT_DT_SLIDING: return DrawPlanSliding(true);
@@ -37,14 +37,14 @@ namespace Sketch.Busi
       SetDrawProps((int)GeomDoorFlags.SURFACE);
       InitFootprints();
       // Elevation views draw the elevation and skip the plan symbol and the containment barrier.
-      if (_pView.Type == View.ViewType.ELEVATION)
+      if (_pView.Type == View.ViewType.Elevation)
       {
         DrawElevation();
         return;
       }
       switch (_opening.DoorType)
       {
-        case DoorTypeID.PANEL: DrawPlanStd(false); break;
+        case DoorTypeID.SKT_DT_STANDARD: DrawPlanStd(false); break;
         case DoorTypeID.SKT_DT_GATE: DrawPlanGate(false); break;
         case DoorTypeID.SKT_DT_BIFOLD: DrawPlanBifold(false); break;
         case DoorTypeID.SKT_DT_SLIDING: DrawPlanSliding(false); break;
@@ -67,13 +67,13 @@ namespace Sketch.Busi
       // the surface, frame and edges are drawn.
       if ((_pView.IsDisplayFlagOn((uint)DisplayFlag.BISONLY)
         || _pView.IsDisplayFlagOn((uint)DisplayFlag.DOOR_3DONLY))
-        && _rft != RenderFillType.Empty)
+        && _rft != RenderFillType.RFT_NONE)
       {
         DrawGeomSet(GeomDoorFlags.SURFACE);
         DrawGeomSet(GeomDoorFlags.GSID_DOOR_PANEL);
         DrawGeomSet(GeomDoorFlags.CROSSBAR);
         DrawGeomSet(GeomDoorFlags.GRID);
-        DrawGeomSet(GeomDoorFlags.LOUVER);
+        DrawGeomSet(GeomDoorFlags.GSID_DOOR_LOUVERS);
       }
       else
       {
@@ -87,7 +87,7 @@ namespace Sketch.Busi
     {
       switch (_opening.DoorType)
       {
-        case DoorTypeID.PANEL: Get3DStd(polySet); break;
+        case DoorTypeID.SKT_DT_STANDARD: Get3DStd(polySet); break;
         // Gates use the same solid geometry as panel doors.
         case DoorTypeID.SKT_DT_GATE: Get3DStd(polySet); break;
         case DoorTypeID.SKT_DT_BIFOLD: Get3DBifold(polySet); break;
@@ -105,10 +105,10 @@ namespace Sketch.Busi
     void SetDrawProps(int setID)
     {
       SetEngineZOrder();
-      if (_pView.Type == View.ViewType.PARAMETRIC)
+      if (_pView.Type == View.ViewType.Camera)
       {
         int color = STDCOLOR_BEIGE;
-        var ddp = DrawProps.GetDrawProp(DrawingProps.DOOR_BACK);
+        var ddp = DrawProps.GetDrawProp(DrawingProps.DOOR_OPENING);
         if (_pView.IsDisplayFlagOn((uint)DisplayFlag.BISONLY)
           || _pView.IsDisplayFlagOn((uint)DisplayFlag.DOOR_3DONLY))
         {
@@ -153,6 +153,145 @@ namespace Sketch.Busi
         _pEngine.SetFillColor(MakeArgb(255, 0, 0));
       }
     }
+    #region Plan symbols
+    // Each plan symbol is drawn from the opening's centre line, as its 3D counterpart builds the
+    // leaves from the centre polygon. With boundsOnly nothing is drawn and only the extent of the
+    // leaves (open and closed) is returned.
+    void PlanLine(LineSeg line, bool boundsOnly, ref BoundingCube bc)
+    {
+      if (!boundsOnly)
+        _pEngine.Line(line.P0, line.P1);
+      bc = bc + line.P0;
+      bc = bc + line.P1;
+    }
+    void SplitAtMiddle(LineSeg line, double overlap, out LineSeg door0, out LineSeg door1)
+    {
+      // A positive overlap makes the two halves lap over each other by that length.
+      PointD along = PointD.Vector(line.P0, line.P1).Normalize() * (overlap / 2);
+      PointD mid = line.GetMidPoint();
+      door0 = new LineSeg(line.P0, mid + along);
+      door1 = new LineSeg(mid - along, line.P1);
+    }
+    // Hinged leaves (standard, gate and dutch doors): the leaf or leaves stand open at the door
+    // angle on the swing side, with the swing arc back to the closed position.
+    BoundingCube DrawPlanHinged(bool boundsOnly)
+    {
+      var bc = BoundingCube.Empty;
+      LineSeg line = _opening.GetCenterLine();
+      line = line.Translate(_normal * GetHingedDoorOffset());
+      PlanLine(line, true, ref bc);
+      PointD normal0 = _normal, normal1 = _normal;
+      if (_opening.DoubleDoor)
+      {
+        SplitAtMiddle(line, 0, out LineSeg door0, out LineSeg door1);
+        int angle = RotateDoors(ref door0, ref door1, ref normal0, ref normal1, true, 0, boundsOnly, _opening.DoorAngle);
+        PlanLine(door0, boundsOnly, ref bc);
+        PlanLine(door1, boundsOnly, ref bc);
+        if (!boundsOnly)
+        {
+          DrawPlanArc(door0, 0, -angle);
+          DrawPlanArc(door1, 1, angle);
+        }
+      }
+      else
+      {
+        LineSeg door0 = line, door1 = line;
+        int angle = RotateDoors(ref door0, ref door1, ref normal0, ref normal1, false, 0, boundsOnly, _opening.DoorAngle);
+        PlanLine(door0, boundsOnly, ref bc);
+        if (!boundsOnly)
+          DrawPlanArc(door0, _opening.HingeEnd, -angle);
+      }
+      return bc;
+    }
+    BoundingCube DrawPlanStd(bool boundsOnly) => DrawPlanHinged(boundsOnly);
+    BoundingCube DrawPlanGate(bool boundsOnly) => DrawPlanHinged(boundsOnly);
+    BoundingCube DrawPlanDutch(bool boundsOnly) => DrawPlanHinged(boundsOnly);
+    // Bifold: each door's two leaves fold open at the door angle and sit side by side.
+    BoundingCube DrawPlanBifold(bool boundsOnly)
+    {
+      var bc = BoundingCube.Empty;
+      LineSeg line = _opening.GetCenterLine();
+      if (_opening.DoubleDoor)
+      {
+        SplitAtMiddle(line, 0, out LineSeg half0, out LineSeg half1);
+        DrawPlanBifoldDoor(half0, 0, boundsOnly, ref bc);
+        DrawPlanBifoldDoor(half1, 1, boundsOnly, ref bc);
+      }
+      else
+      {
+        DrawPlanBifoldDoor(line, _opening.HingeEnd, boundsOnly, ref bc);
+      }
+      return bc;
+    }
+    void DrawPlanBifoldDoor(LineSeg line, int hingeEnd, bool boundsOnly, ref BoundingCube bc)
+    {
+      double offset = GetHingedDoorOffset();
+      line = line.Translate(_normal * offset);
+      PlanLine(line, true, ref bc);
+      SplitAtMiddle(line, 0, out LineSeg door0, out LineSeg door1);
+      PointD normal0 = _normal, normal1 = _normal;
+      RotateDoors(ref door0, ref door1, ref normal0, ref normal1, true, 0, boundsOnly, _opening.DoorAngle);
+      MoveBifoldDoors(ref door0, ref door1, normal0, normal1, offset, hingeEnd);
+      PlanLine(door0, boundsOnly, ref bc);
+      PlanLine(door1, boundsOnly, ref bc);
+    }
+    // Sliding: two panels lapping by twice the door thickness, half a thickness either side of
+    // the centre line.
+    BoundingCube DrawPlanSliding(bool boundsOnly)
+    {
+      var bc = BoundingCube.Empty;
+      LineSeg line = _opening.GetCenterLine();
+      SplitAtMiddle(line, DimDefs.DoorThickness * 2, out LineSeg door0, out LineSeg door1);
+      PointD shift = _normal * (DimDefs.DoorThickness / 2);
+      if (_opening.DoorRotatesCW)
+        shift = -shift;
+      PlanLine(door0.Translate(shift), boundsOnly, ref bc);
+      PlanLine(door1.Translate(-shift), boundsOnly, ref bc);
+      return bc;
+    }
+    // Pocket: the door (or each half) slid into the wall by the pocket slide.
+    BoundingCube DrawPlanPocket(bool boundsOnly)
+    {
+      var bc = BoundingCube.Empty;
+      LineSeg line = _opening.GetCenterLine();
+      if (WallOpening.HelperIsArcedWall(_opening.GetOwner()))
+      {
+        PlanLine(line, true, ref bc);
+        if (!boundsOnly)
+        {
+          if (_opening.DoubleDoor)
+          {
+            DrawPlanPocketDoor(line.P0, line.GetMidPoint());
+            DrawPlanPocketDoor(line.P1, line.GetMidPoint());
+          }
+          else
+            DrawPlanPocketDoor(line.P0, line.P1);
+        }
+        return bc;
+      }
+      PointD slide = _normal.RotateXYMinus90() * DimDefs.PocketDoorSlide;
+      if (_opening.DoubleDoor)
+      {
+        SplitAtMiddle(line, 0, out LineSeg door0, out LineSeg door1);
+        PlanLine(door0.Translate(slide), boundsOnly, ref bc);
+        PlanLine(door1.Translate(-slide), boundsOnly, ref bc);
+      }
+      else
+      {
+        if (_opening.HingeEnd == 1)
+          slide = -slide;
+        PlanLine(line.Translate(slide), boundsOnly, ref bc);
+      }
+      return bc;
+    }
+    // Overhead: the door line just past the wall face, wider than the opening by the overlap.
+    BoundingCube DrawPlanOverhead(bool boundsOnly)
+    {
+      var bc = BoundingCube.Empty;
+      PlanLine(GetOverheadDoor(), boundsOnly, ref bc);
+      return bc;
+    }
+    #endregion
     void DrawPlanPocketDoor(PointD startPt, PointD midPt)
     {
       Dimensioned owner = _opening.GetOwner();
@@ -163,10 +302,10 @@ namespace Sketch.Busi
       // Draws the two faces of the pocket door at half a door thickness either side of the wall
       // arc, then closes each end with a radial line.
       Arc drawArc = rightArc.GetArcWithDiffRadius(radius - span);
-      _pEngine.Arc(drawArc.Center, drawArc.Radius, RenderFillType.Empty,
+      _pEngine.Arc(drawArc.Center, drawArc.Radius, RenderFillType.RFT_NONE,
         drawArc.StartAngle, drawArc.EndAngle);
       drawArc = rightArc.GetArcWithDiffRadius(radius + span);
-      _pEngine.Arc(drawArc.Center, drawArc.Radius, RenderFillType.Empty,
+      _pEngine.Arc(drawArc.Center, drawArc.Radius, RenderFillType.RFT_NONE,
         drawArc.StartAngle, drawArc.EndAngle);
       PointD p0 = arc.GetPointWithRadius(startPt, radius - span);
       PointD p1 = arc.GetPointWithRadius(startPt, radius + span);
@@ -832,13 +971,13 @@ namespace Sketch.Busi
         {
           PointD org = poly.P0;
           PointD U = poly.GetSideNonNormalizedVector(1);
-          polySet.Add(poly, normal, org, U, texId, (int)GeomDoorFlags.LOUVER);
+          polySet.Add(poly, normal, org, U, texId, (int)GeomDoorFlags.GSID_DOOR_LOUVERS);
         }
         Polygon polyB = new Polygon(poly.P1, poly.P0, poly.P3, poly.P2);
         {
           PointD org = poly.P0;
           PointD U = poly.GetSideNonNormalizedVector(1);
-          polySet.Add(polyB, -normal, org, U, texId, (int)GeomDoorFlags.LOUVER);
+          polySet.Add(polyB, -normal, org, U, texId, (int)GeomDoorFlags.GSID_DOOR_LOUVERS);
         }
         return;
       }
@@ -899,7 +1038,7 @@ namespace Sketch.Busi
     void DrawGeomSet(GeomDoorFlags setID)
     {
       SetDrawProps((int)setID);
-      _pList.Render((long)setID, _pEngine, _pView.DisplayFlags, _rft);
+      _pList.Render((long)setID, _pEngine, _pView.DisplayFlagsValue, _rft);
     }
     #endregion
   }

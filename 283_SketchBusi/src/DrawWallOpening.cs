@@ -46,7 +46,7 @@ namespace Sketch.Busi
 			_wallFootprints		= new Polygons();
 			_extSurfFootprints	= new Polygons();
 
-			_rft				= RenderFillType.Wireframe;
+			_rft				= RenderFillType.RFT_OUTLINE;
 			_doLouver			= false;
 
 			_normal				= _opening.GetNormal();
@@ -76,12 +76,12 @@ namespace Sketch.Busi
 				// ROOF WALLS
 				LineSeg intSeg = intSurf.GetSide( 0 );
 				LineSeg extSeg = extSurf.GetSide( 0 );
-				if (dim.IsA( ProjectTypes.tidRoofWall ))
+				if (dim.IsA( TypeID.RoofWall ))
 				{
 					RoofWall roofWall = (RoofWall)dim;
 					// A roof wall uses its roof's upper-surface side for both faces, so its
 					// footprint collapses onto that line.
-					if (roofWall.Parent!=null && roofWall.Parent.IsA( ProjectTypes.tidRoof ))
+					if (roofWall.Parent!=null && roofWall.Parent.IsA( TypeID.Roof2 ))
 					{
 						Polygon usPoly = ((Roof2)roofWall.Parent).GetUSPoly();
 						if (usPoly!=null)
@@ -101,11 +101,11 @@ namespace Sketch.Busi
 				PointD pd = GetSnappedPointForceInsideLine( intSeg, outerP[1] );
 
 				Polygon footPoly = new Polygon( pa, pb, pc, pd );
-				if (dim.IsA( ProjectTypes.tidWallStandard ))
+				if (dim.IsA( TypeID.Wall ))
 				{
 					_wallFootprints.Add( footPoly );
 				}
-				else if (dim.IsA( ProjectTypes.tidExtendedSurface ))
+				else if (dim.IsA( TypeID.ExteriorSurface ))
 				{
 					_extSurfFootprints.Add( footPoly );
 				}
@@ -137,12 +137,12 @@ namespace Sketch.Busi
 		{
 			SetEngineZOrder();
 
-			if (_pView.Type == View.ViewType.CAMERA_3D)
+			if (_pView.Type == View.ViewType.Camera)
 			{
 				int color = SysCore.STDCOLOR_BEIGE;
 				DrawProps dp = DrawProps.GetDrawProp( DrawingProps.WALL_OPENING );
-				if (_pView.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.CLICK_N_DUMP )
-					|| _pView.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.TREE_INDICATORS ))
+				if (_pView.IsDisplayFlagOn( DisplayFlags.VIEW_UNSET )
+					|| _pView.IsDisplayFlagOn( DisplayFlags.VIEW_UNSET ))
 				{
 					color = _opening.Color;
 				}
@@ -186,13 +186,13 @@ namespace Sketch.Busi
 
 		protected void SetDrawPropsContainmentBarrier( out RenderFillType fillType )
 		{
-			bool selected = SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.SELECTED )
-				|| SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.MOUSEHIT )
-				|| SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.TREE_HIT )
-				|| SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.TREE_SEL )
-				|| _pView.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.UNCONDENSED );
+			bool selected = SktMath.IsFlagOn( _dispFlags, DisplayFlags.SELECTED )
+				|| SktMath.IsFlagOn( _dispFlags, DisplayFlags.HILITE )
+				|| SktMath.IsFlagOn( _dispFlags, DisplayFlags.DRAW_UNSET )
+				|| SktMath.IsFlagOn( _dispFlags, DisplayFlags.DRAW_UNSET )
+				|| _pView.IsDisplayFlagOn( DisplayFlags.VIEW_UNSET );
 
-			fillType = selected ? RenderFillType.Normal : RenderFillType.Wireframe;
+			fillType = selected ? RenderFillType.RFT_OUTLINE : RenderFillType.RFT_OUTLINE;
 			_pEngine.SetPenColor( SysCore.STDCOLOR_BRIGHTORANGE );
 			_pEngine.SetLineWidth( 5 );
 			_pEngine.SetFillColor( SysCore.STDCOLOR_BRIGHTORANGE, 128 );
@@ -206,8 +206,8 @@ namespace Sketch.Busi
 				return;
 			}
 
-			if (SktMath.IsFlagOn( dp.dispFlags, CoreEnumerations.DisplayFlagsID.SUPPRESSED )
-				|| dp.view.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.POINTDIMS ))
+			if (SktMath.IsFlagOn( dp.dispFlags, DisplayFlags.DRAW_UNSET )
+				|| dp.view.IsDisplayFlagOn( DisplayFlags.VIEW_UNSET ))
 			{
 				return;
 			}
@@ -228,8 +228,8 @@ namespace Sketch.Busi
 				return;
 			}
 
-			if (SktMath.IsFlagOn( dp.dispFlags, CoreEnumerations.DisplayFlagsID.SUPPRESSED )
-				|| dp.view.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.POINTDIMS ))
+			if (SktMath.IsFlagOn( dp.dispFlags, DisplayFlags.DRAW_UNSET )
+				|| dp.view.IsDisplayFlagOn( DisplayFlags.VIEW_UNSET ))
 			{
 				return;
 			}
@@ -238,7 +238,7 @@ namespace Sketch.Busi
 			SetDrawPropsContainmentBarrier( out fillType );
 
 			Polygon shapePoly = _opening.GetShapePoly();
-			if (_opening.DoorType == DoorTypeID.SLIDING_DOOR)
+			if (_opening.DoorType == DoorTypeID.SKT_DT_SLIDING)
 			{
 				// A sliding door's barrier is shifted back 254 units along its surface normal,
 				// which the constant marks as 10 inches.
@@ -249,7 +249,7 @@ namespace Sketch.Busi
 
 		public void Display( DisplayParams dp, RenderList renderList3D )
 		{
-			if (dp.view.Type != View.ViewType.PLAN_TRUE_3D)
+			if (dp.view.Type != View.ViewType.Camera)
 			{
 				_dispFlags = dp.dispFlags;
 				_pView = dp.view;
@@ -261,15 +261,15 @@ namespace Sketch.Busi
 
 				// A wire display flag, suppressed, selected, mouse-hit, point-dims or a
 				// semi-transparent view forces a filled draw instead of wireframe.
-				if (dp.view.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.WINDOW_WIRE )
-					|| SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.SUPPRESSED | CoreEnumerations.DisplayFlagsID.SELECTED | CoreEnumerations.DisplayFlagsID.MOUSEHIT )
-					|| dp.view.IsDisplayFlagOn( CoreEnumerations.DisplayFlagsID.POINTDIMS )
-					|| selectiveViewMode == SelectiveViewMode.Semitransparent)
+				if (dp.view.IsDisplayFlagOn( ViewDisplayFlags.WIRE )
+					|| SktMath.IsFlagOn( _dispFlags, DisplayFlags.DRAW_UNSET | DisplayFlags.SELECTED | DisplayFlags.HILITE )
+					|| dp.view.IsDisplayFlagOn( DisplayFlags.VIEW_UNSET )
+					|| selectiveViewMode == SelectiveViewMode.OUTLINE)
 				{
-					_rft = RenderFillType.Normal;
+					_rft = RenderFillType.RFT_OUTLINE;
 				}
 
-				if (dp.view.Type != View.ViewType.CAMERA_3D)
+				if (dp.view.Type != View.ViewType.Camera)
 				{
 					_pList = null;
 					DrawPlan( dp );
@@ -281,9 +281,9 @@ namespace Sketch.Busi
 					// opening to draw fills it and later calls only render it.
 					_fillList = renderList3D.IsEmpty();
 					// Any fill type other than Normal is drawn textured in camera view.
-					if (_rft != RenderFillType.Normal)
+					if (_rft != RenderFillType.RFT_OUTLINE)
 					{
-						_rft = RenderFillType.Textured;
+						_rft = RenderFillType.RFT_FILL;
 					}
 					Draw3D( dp );
 				}
@@ -300,7 +300,7 @@ namespace Sketch.Busi
 			SetDrawProps();
 			InitFootprints();
 
-			if (_pView.Type != View.ViewType.ELEVATION)
+			if (_pView.Type != View.ViewType.Elevation)
 			{
 				Dimensioned owner = _opening.GetOwner();
 				bool isArc = WallOpening.HelperIsArcedWall( owner );
@@ -316,8 +316,8 @@ namespace Sketch.Busi
 					Arc arc2 = arc.GetArcWithDiffRadius( r+w );
 
 					//	draw the arc footprint
-					_pEngine.Arc( arc1.Center, arc1.Radius, RenderFillType.Normal, arc1.StartAngle, arc1.EndAngle );
-					_pEngine.Arc( arc2.Center, arc2.Radius, RenderFillType.Normal, arc2.StartAngle, arc2.EndAngle );
+					_pEngine.Arc( arc1.Center, arc1.Radius, RenderFillType.RFT_OUTLINE, arc1.StartAngle, arc1.EndAngle );
+					_pEngine.Arc( arc2.Center, arc2.Radius, RenderFillType.RFT_OUTLINE, arc2.StartAngle, arc2.EndAngle );
 
 					DrawArcTicks( arc, arc.StartPt, arc.EndPt );
 				}
@@ -328,11 +328,11 @@ namespace Sketch.Busi
 
 					// Extended-surface cuts use a pale green pen unless the opening is
 					// highlighted. The previous pen colour is restored afterwards.
-					if (owner != null && owner.IsA( ProjectTypes.tidExtendedSurface )
-						&& !SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.SELECTED )
-						&& !SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.MOUSEHIT )
-						&& !SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.TREE_HIT )
-						&& !SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.TREE_SEL ))
+					if (owner != null && owner.IsA( TypeID.ExteriorSurface )
+						&& !SktMath.IsFlagOn( _dispFlags, DisplayFlags.SELECTED )
+						&& !SktMath.IsFlagOn( _dispFlags, DisplayFlags.HILITE )
+						&& !SktMath.IsFlagOn( _dispFlags, DisplayFlags.DRAW_UNSET )
+						&& !SktMath.IsFlagOn( _dispFlags, DisplayFlags.DRAW_UNSET ))
 					{
 						_pEngine.SetPenColor( SysCore.MakeArgb(100, 255, 100 ) );
 					}
@@ -365,11 +365,11 @@ namespace Sketch.Busi
 			if (!_opening.IsValidNoRedo())
 			{
 				Polygon shapePoly = _opening.GetShapePoly();
-				_pEngine.Polygon( shapePoly, RenderFillType.Wireframe );
+				_pEngine.Polygon( shapePoly, RenderFillType.RFT_OUTLINE );
 			}
 			else
 			{
-				_pList.Render( 0, _pEngine, _pView.DisplayFlags, _rft );
+				_pList.Render( 0, _pEngine, _pView.DisplayFlagsValue, _rft );
 				Draw3DContainmentBarrier( dp );
 			}
 		}
@@ -379,10 +379,10 @@ namespace Sketch.Busi
 			Polygon poly;
 			// Unhighlighted elevation: either the centred shape outline is drawn or each
 			// overlapping wall's visible surface cut is drawn.
-			if (!SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.SELECTED | CoreEnumerations.DisplayFlagsID.MOUSEHIT
-				| CoreEnumerations.DisplayFlagsID.TREE_HIT ))
+			if (!SktMath.IsFlagOn( _dispFlags, DisplayFlags.SELECTED | DisplayFlags.HILITE
+				| DisplayFlags.DRAW_UNSET ))
 			{
-				if (_opening.OpeningPos == Sketch.Sys.SketchConst.WOP_POS_SHAPE_CENTERED_IN_YZ)
+				if (_opening.OpeningPos == WOPPosID.WOP_POS_SHAPE_CENTERED_IN_YZ)
 				{
 					if (!_opening.GoesToTopOfWall)
 					{
@@ -395,7 +395,7 @@ namespace Sketch.Busi
 					}
 					_pEngine.SetPenColor( SysCore.STDCOLOR_BLACK );
 					_pEngine.SetFillColor( SysCore.STDCOLOR_WHITE );
-					_pEngine.Polygon( poly, RenderFillType.Wireframe );
+					_pEngine.Polygon( poly, RenderFillType.RFT_OUTLINE );
 				}
 				else
 				{
@@ -408,14 +408,14 @@ namespace Sketch.Busi
 						Polygons polys = _opening.GetSurfacePolys( dim, view );
 						foreach (Polygon p in polys)
 						{
-							_pEngine.Polygon( p, RenderFillType.Wireframe );
+							_pEngine.Polygon( p, RenderFillType.RFT_OUTLINE );
 						}
 					}
 				}
 			}
 			else
 			{
-				if (SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.SELECTED | CoreEnumerations.DisplayFlagsID.MOUSEHIT ))
+				if (SktMath.IsFlagOn( _dispFlags, DisplayFlags.SELECTED | DisplayFlags.HILITE ))
 				{
 					if (!_opening.GoesToTopOfWall)
 					{
@@ -425,11 +425,11 @@ namespace Sketch.Busi
 					{
 						poly = _opening.GetSurfacePoly2( _opening.GetOwner() );
 					}
-					_pEngine.Polygon( poly, RenderFillType.Normal );
+					_pEngine.Polygon( poly, RenderFillType.RFT_OUTLINE );
 				}
-				else if (SktMath.IsFlagOn( _dispFlags, CoreEnumerations.DisplayFlagsID.TREE_HIT ))
+				else if (SktMath.IsFlagOn( _dispFlags, DisplayFlags.DRAW_UNSET ))
 				{
-					DrawProps.GetDrawProp( DrawingProps.LinkLine ).SetProps( _pEngine );
+					DrawProps.GetDrawProp( DrawingProps.HIGHLIGHT ).SetProps( _pEngine );
 					_pEngine.SetPenColor( _pEngine.GetFillColor() );
 
 					if (!_opening.GoesToTopOfWall)
@@ -440,7 +440,7 @@ namespace Sketch.Busi
 					{
 						poly = _opening.GetSurfacePoly2( _opening.GetOwner() );
 					}
-					_pEngine.Polygon( poly, RenderFillType.Normal );
+					_pEngine.Polygon( poly, RenderFillType.RFT_OUTLINE );
 
 					if (!_opening.GoesToTopOfWall)
 					{
@@ -463,7 +463,7 @@ namespace Sketch.Busi
 						SetDrawProps();
 					}
 					_pEngine.SetFillColor( SysCore.STDCOLOR_WHITE );
-					_pEngine.Polygon( poly, RenderFillType.Wireframe );
+					_pEngine.Polygon( poly, RenderFillType.RFT_OUTLINE );
 				}
 			}
 		}
@@ -591,7 +591,7 @@ namespace Sketch.Busi
 			// side and top widths also accept trapezoids for the rectangular inner-frame path.
 			bool makeNewFrame = _opening.Document.CreatedVersion >= 117;
 			if ((info.frameWidth[1] > 0.0 && info.frameWidth[2] > 0.0 && info.frameWidth[3] > 0.0 && makeNewFrame)
-				? info.poly.IsRectangleOrTrapazoidOldDeadFunction() : info.poly.IsRectangle())
+				? info.poly.IsRectangleOrTrapazoidOldDeadFunction() : info.poly.IsRectangle(false))
 			{
 				GetInnerFrameRect( info );
 			}
@@ -915,8 +915,8 @@ namespace Sketch.Busi
 			double ht = _opening.Height;
 			double lowestZ = _opening.GetLowestZ();
 
-			if (_opening.Shape == WOPShapeID.ARC_TOP
-				|| _opening.Shape == WOPShapeID.ROMAN_ARCH)
+			if (_opening.Shape == WOPShapeID.SKT_WSH_ROUND_ARCH
+				|| _opening.Shape == WOPShapeID.SKT_WSH_ROUND_ARCH)
 			{
 				archRadius = _opening.GetArcRadius( arc.Length );
 			}
@@ -1307,6 +1307,19 @@ namespace Sketch.Busi
 			_pEngine.Line( street, etreet );
 		}
 
+		// The straight-wall counterpart of DrawArcTicks (DrawPlan, DrawWindow): the two end lines
+		// across the wall, sides 0 and 2 of each footprint (pa-pb and pc-pd in InitFootprints).
+		// extSurfaces takes the extended-surface footprints instead of the wall ones.
+		protected void DrawPlanEnds( bool extSurfaces )
+		{
+			foreach (Polygon p in extSurfaces ? _extSurfFootprints : _wallFootprints)
+			{
+				GeomD pp = p;
+				_pEngine.Line( pp.GetSide( 0 ) );
+				_pEngine.Line( pp.GetSide( 2 ) );
+			}
+		}
+
 		protected void AddToRenderList( PolygonDisplaySet polySet )
 		{
 			foreach (PolygonDisplayInfo polyInfo in polySet.AllValues())
@@ -1359,7 +1372,7 @@ namespace Sketch.Busi
 
 		protected void SetEngineZOrder()
 		{
-			_pEngine.SetZOrder( (int)RenderDisplayList.Windows );
+			_pEngine.SetZOrder( 4 ); // the wall openings' z-order, as WallOpening.2 draws them
 		}
 
 		/// <summary>

@@ -13,18 +13,18 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
 {
     protected override void DrawPlan(DisplayParams dp)
     {
-        SetDrawProps(GeomWindowFlags.GEOM_WINDOW_NONE);
+        SetDrawProps(GeomWindowFlags.GSID_WINDOW_EDGES);
         InitFootprints();
 
         // Structural elevation views get the elevation drawing instead of plan symbols. Every
         // other view type draws the style symbol and then the per-wall ends and barrier.
-        if (_pView.Type != View.ViewType.cVIEW_STRCT_ELEV)
+        if (_pView.Type != View.ViewType.Elevation)
         {
             switch (_opening.WindowType)
             {
                 case WindowStyleID.SKT_WT_FIXED: DrawPlanFixed(); break;
                 case WindowStyleID.SKT_WT_HUNG: DrawPlanHung(); break;
-                case WindowStyleID.cWINS_HORIZ_SLIDER: DrawPlanHorizSliding(); break;
+                case WindowStyleID.SKT_WT_HORIZ_SLIDING: DrawPlanHorizSliding(); break;
                 case WindowStyleID.SKT_WT_CASEMENT: DrawPlanCasement(); break;
             }
 
@@ -60,15 +60,15 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
         // to GEOM_WINDOW_NONE.
         if (_pView.IsDisplayFlagOn(2048) || _pView.IsDisplayFlagOn(67108864))
         {
-            SetDrawProps(GeomWindowFlags.GEOM_WINDOW_FRAME);
-            _pList.Render(1, _pEngine, _pView.DisplayFlags, _rft);
-            SetDrawProps(GeomWindowFlags.GEOM_WINDOW_GLASS);
-            _pList.Render(2, _pEngine, _pView.DisplayFlags, _rft);
+            SetDrawProps(GeomWindowFlags.GSID_WINDOW_FRAME);
+            _pList.Render(1, _pEngine, _pView.DisplayFlagsValue, _rft);
+            SetDrawProps(GeomWindowFlags.GSID_WINDOW_GRID);
+            _pList.Render(2, _pEngine, _pView.DisplayFlagsValue, _rft);
         }
 
         // Reset to NONE so set 0 does not inherit the glass or frame colour applied just above.
-        SetDrawProps(GeomWindowFlags.GEOM_WINDOW_NONE);
-        _pList.Render(0, _pEngine, _pView.DisplayFlags, _rft);
+        SetDrawProps(GeomWindowFlags.GSID_WINDOW_EDGES);
+        _pList.Render(0, _pEngine, _pView.DisplayFlagsValue, _rft);
         Draw3DContainmentBarrier(dp);
     }
 
@@ -78,7 +78,7 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
         {
             case WindowStyleID.SKT_WT_FIXED: Get3DFixed(polySet); break;
             case WindowStyleID.SKT_WT_HUNG: Get3DHung(polySet); break;
-            case WindowStyleID.cWINS_HORIZ_SLIDER: Get3DHorizSliding(polySet); break;
+            case WindowStyleID.SKT_WT_HORIZ_SLIDING: Get3DHorizSliding(polySet); break;
             case WindowStyleID.SKT_WT_CASEMENT: Get3DCasement(polySet); break;
         }
 
@@ -94,18 +94,18 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
 
         int color;
 
-        if (_pView.Type == View.ViewType.cVIEW_STRCT_PLAN)
+        if (_pView.Type == View.ViewType.Plan)
         {
             color = STDCOLOR_BEIGE;
 
-            DrawProps p = DrawProps.GetDrawProp(DrawingProps.PROP_GLASS_DOOR);
+            DrawProps p = DrawProps.GetDrawProp(DrawingProps.DOOR_OPENING);
             p.SetProps(_pEngine);
 
             // In these modes the NONE set keeps the glass-door fill colour, while the frame and
             // glass sets take the opening's own colour. Otherwise the fill stays beige.
             if (_pView.IsDisplayFlagOn(2048) || _pView.IsDisplayFlagOn(67108864))
             {
-                if (setID == GeomWindowFlags.GEOM_WINDOW_NONE)
+                if (setID == GeomWindowFlags.GSID_WINDOW_EDGES)
                     color = p.FillColor;
                 else
                     color = _opening.Color;
@@ -139,7 +139,7 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
 
         // Arced walls get a light green pen and straight walls a black pen. For each wall type, a
         // selective-view flag on the opening suppresses the recolouring, again including the red.
-        if (pWall.IsA(TypeID.ID_DEF_WALL_W_ARC))
+        if (WallOpening.HelperIsArcedWall(pWall))
         {
             if (_opening.IsSelectiveViewFlagOn(16, _pView)) return;
 
@@ -172,11 +172,11 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
                 // The arc is taken from the owner wall rather than from pO, even though this
                 // branch runs for each overlapped arced wall.
                 Arc opArc = _opening.GetOpeningArc(_opening.GetOwner());
-                _pEngine.Arc(opArc.Center, opArc.Radius, RenderFillType.RENDERFILL_STROKE, opArc.StartAngle, opArc.EndAngle);
+                _pEngine.Arc(opArc.Center, opArc.Radius, RenderFillType.RFT_OUTLINE, opArc.StartAngle, opArc.EndAngle);
 
                 DrawArcTicks(opArc, opArc.StartPt, opArc.EndPt);
             }
-            else if (pO.IsA(TypeID.ID_DEF_WALL) || pO.IsA(TypeID.ID_DEF_WALL_W_ARC))
+            else if (pO.IsA(TypeID.Wall))
             {
                 _pEngine.Line(startPt, endPt);
             }
@@ -208,8 +208,8 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
                 Arc openingAxisArc = opArc.GetArcWithDiffRadius(radius - solidAmt);
                 Arc openingAxisArcInv = opArc.GetArcWithDiffRadius(radius + solidAmt);
 
-                _pEngine.Arc(openingAxisArc.Center, openingAxisArc.Radius, RenderFillType.RENDERFILL_STROKE, openingAxisArc.StartAngle, openingAxisArc.EndAngle);
-                _pEngine.Arc(openingAxisArcInv.Center, openingAxisArcInv.Radius, RenderFillType.RENDERFILL_STROKE, openingAxisArcInv.StartAngle, openingAxisArcInv.EndAngle);
+                _pEngine.Arc(openingAxisArc.Center, openingAxisArc.Radius, RenderFillType.RFT_OUTLINE, openingAxisArc.StartAngle, openingAxisArc.EndAngle);
+                _pEngine.Arc(openingAxisArcInv.Center, openingAxisArcInv.Radius, RenderFillType.RFT_OUTLINE, openingAxisArcInv.StartAngle, openingAxisArcInv.EndAngle);
 
                 DrawArcTicks(opArc, opArc.StartPt, opArc.EndPt);
             }
@@ -262,8 +262,8 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
                 tmpArc = opArc.GetArcSplitOnPoints(outsdIArcPt, opArc.EndPt);
                 Arc outsideOpArcOut = tmpArc.GetArcWithDiffRadius(tmpArc.Radius + solidAmt);
 
-                _pEngine.Arc(insideOpArcIn.Center, insideOpArcIn.Radius, RenderFillType.RENDERFILL_STROKE, insideOpArcIn.StartAngle, insideOpArcIn.EndAngle);
-                _pEngine.Arc(outsideOpArcOut.Center, outsideOpArcOut.Radius, RenderFillType.RENDERFILL_STROKE, outsideOpArcOut.StartAngle, outsideOpArcOut.EndAngle);
+                _pEngine.Arc(insideOpArcIn.Center, insideOpArcIn.Radius, RenderFillType.RFT_OUTLINE, insideOpArcIn.StartAngle, insideOpArcIn.EndAngle);
+                _pEngine.Arc(outsideOpArcOut.Center, outsideOpArcOut.Radius, RenderFillType.RFT_OUTLINE, outsideOpArcOut.StartAngle, outsideOpArcOut.EndAngle);
 
                 DrawArcTicks(opArc, opArc.StartPt, opArc.EndPt);
             }
@@ -343,7 +343,7 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
                     opArc = new Arc(rotEndPt, keepPt, opArc.EndPt, opArc.Flat);
                 }
 
-                _pEngine.Arc(opArc.Center, opArc.Radius, RenderFillType.RENDERFILL_STROKE, opArc.StartAngle, opArc.EndAngle);
+                _pEngine.Arc(opArc.Center, opArc.Radius, RenderFillType.RFT_OUTLINE, opArc.StartAngle, opArc.EndAngle);
             }
             else
             {
@@ -589,7 +589,7 @@ internal class DrawWindow(WallOpening opening, bool isMetric) : DrawWallOpening(
     private void Get3DArcFrame(PolygonDisplaySet polySet)
     {
         // Triangular shapes get no arc frame, but the grid below is still drawn for them.
-        if (_opening.Shape != WOPShapeID.SKT_WSH_TRIANGLE && _opening.Shape != WOPShapeID.cWOPS_EQUILATERAL)
+        if (_opening.Shape != WOPShapeID.SKT_WSH_TRIANGLE && _opening.Shape != WOPShapeID.SKT_WSH_TRIANGLE)
         {
             Arc fLine = _opening.GetOpeningArc(_opening.GetOwner());
 

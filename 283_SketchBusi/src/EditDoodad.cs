@@ -64,7 +64,7 @@ namespace Sketch.Busi
         #endregion
         #region Constructors
 
-        public EditDoodad(Document doc) : base(SKT_EP_TYPE.SKT_EP_DOODAD, doc)
+        public EditDoodad(Document doc) : base(SKT_EP_TYPE.SKT_EPT_EDIT_DOODAD, doc)
         {
             _snapLines = new LineSegs();
             _editMode = EDIT_MODE.EM_INVALID;
@@ -96,7 +96,7 @@ namespace Sketch.Busi
             View view = RealDoc.GetView("--Internal Working View--");
             view?.CloneWithNewIDs<View>(null).MoveUnder(_tempObj.Document);
 
-            if (_origObj.Parent.IsA(REF_LINE) && _origObj.Parent.Parent.IsA(ROOF2) || _origObj.Parent.IsA(BULK_HEAD) && _origObj.Parent.Parent.IsA(GROUPED_WALL))
+            if (_origObj.Parent.IsA(TypeID.RefLine) && _origObj.Parent.Parent.IsA(TypeID.Roof2) || _origObj.Parent.IsA(BULK_HEAD) && _origObj.Parent.Parent.IsA(GROUPED_WALL))
             {
                 _tempObj.Parent.Parent.CopyFromKeepIDs(_origObj.Parent.Parent);
                 // Copying over the grandparent replaces its children, so the earlier reference to
@@ -105,7 +105,7 @@ namespace Sketch.Busi
                 if (_tempObj == null)
                     return;
             }
-            if (_origObj.IsA(ROOF2FP))
+            if (_origObj.IsA(TypeID.Roof2FP))
             {
                 var roof = (StdRoof2)_origObj.Parent;
                 SktIDs adjRoofs = roof.GetAdjRoofIDs();
@@ -121,7 +121,7 @@ namespace Sketch.Busi
                     }
                 }
                 Base myRoof = _tempObj.Parent;
-                if (myRoof.IsA(ROOF2))
+                if (myRoof.IsA(TypeID.Roof2))
                 {
                     var myRoof2 = (StdRoof2)myRoof;
                     foreach (RoofWall wall in roof.GetWalls())
@@ -134,7 +134,7 @@ namespace Sketch.Busi
                 _intialRoofWidth = roof.CalcWidth();
                 // Turret footprints are regular polygons. Vertex drags rescale the whole turret
                 // instead of moving one corner.
-                _cornerMove = (roof.RoofType == RoofType.Turret);
+                _cornerMove = (roof.RoofType == Sketch.CoreEnumerations.RoofType.Turret);
             }
         }
         #endregion
@@ -152,7 +152,7 @@ namespace Sketch.Busi
             if (!GetOrigObj(objID))
                 return false;
 
-            _editMode = (ehType == SKT_EH_TYPE_ID.SKT_EH_TYPE_EDGE) ? EDIT_MODE.EM_EDGE : EDIT_MODE.EM_POINT;
+            _editMode = (ehType == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE) ? EDIT_MODE.EM_EDGE : EDIT_MODE.EM_POINT;
             _editIndex = ehID;
             SetupTempObj();
             PointD point = _origObj.GetControlPoint(0);
@@ -172,7 +172,7 @@ namespace Sketch.Busi
                 _beginPt = lineSeg.GetMidPoint();
                 GetEdgeMoveLines();
             }
-            if (_editMode == EDIT_MODE.EM_POINT && _tempObj.IsA(DOODAD))
+            if (_editMode == EDIT_MODE.EM_POINT && _tempObj.IsA(TypeID.Doodad))
                 SetupSnapPoints();
 
             // The initial drag runs before break measurements are built, because the temporary
@@ -198,7 +198,7 @@ namespace Sketch.Busi
 
             PointD tmp = point;
 
-            bool isRoof = _tempObj.IsA(ROOF2FP);
+            bool isRoof = _tempObj.IsA(TypeID.Roof2FP);
 
             // snapping
             if (!SkipSnapping)
@@ -210,7 +210,7 @@ namespace Sketch.Busi
                     PointD vector = _tempObj.GetEdge(_editIndex).GetVectorXY();
                     SnapToLevelSnapLine(view, vector, ref tmp);
                     bool? move = IsArrowKeyMove();
-                    if (_tempObj.IsA(ROOF2FP))
+                    if (_tempObj.IsA(TypeID.Roof2FP))
                     {
                         // Wall snapping is skipped for arrow-key nudges, so small steps are not
                         // pulled onto a wall.
@@ -223,7 +223,7 @@ namespace Sketch.Busi
 
             // Children of a reference line are projected onto its face plane. Everything else
             // stays flat at the stored elevation.
-            if (_origObj.Parent != null && _origObj.Parent.IsA(REF_LINE))
+            if (_origObj.Parent != null && _origObj.Parent.IsA(TypeID.RefLine))
                 ((RefLine)_origObj.Parent).ProjectPtToFacePlane(ref tmp);
 
             else
@@ -248,8 +248,8 @@ namespace Sketch.Busi
                     newWidth = testRoof.CalcWidth();
                     if (!SktMathExt.EQ(oldWidth, newWidth))
                     {
-                        if (theRoof.IsPropertyLocked(ROOF_SPAN) || (theRoof.RoofType == RoofType.Turret && theRoof.IsPropertyLocked(BLDG_TWO_SIDED_SPAN_TURRET))
-                            || testRoof.SetPropsForNewWidth(_intialRoofWidth, side, true).Code != Success)
+                        if (theRoof.IsPropertyLocked(RoofSpan) || (theRoof.RoofType == Sketch.CoreEnumerations.RoofType.Turret && theRoof.IsPropertyLocked(Radius))
+                            || testRoof.SetPropsForNewWidth(_intialRoofWidth, side, true).Code != RC_OK)
                         {
                             ShowToolTip(RC.GetStr("ROOF_SPAN_CANNOT_BE_MODIFIED"), 5000);
                             return;
@@ -286,7 +286,7 @@ namespace Sketch.Busi
                 {
                     // Any point lying on the same spot as a roof or wire-frame face stops the
                     // drag.
-                    if (tabCode[i] == PointsInPoly.Same)
+                    if (tabCode[i] == PointsInPoly.ALL_IN_POLY)
                     {
                         inFaceArea = true;
                         break;
@@ -296,22 +296,22 @@ namespace Sketch.Busi
                     return;
 
                 // fix for 49335: we can't allow an area measurements to cross wall surfaces
-                if (_origObj.Parent.IsA(REF_LINE))
+                if (_origObj.Parent.IsA(TypeID.RefLine))
                 {
                     Base parent = ((RefLine)_origObj.Parent).Parent;
                     // only applies to wall surfaces
-                    if (parent.IsA(WALL_SURFACE) && !((WallSurface)parent).ArePtsInside(pts, false))
+                    if (parent.IsA(TypeID.WallSurface) && !((WallSurface)parent).ArePtsInside(pts, false))
                         return;
                 }
             }
 
             // A copy counts as valid even when validation fails, because the zero-width starting
             // strip would otherwise never get past the first drag.
-            if (_tempObj.Validate().Code == Success || _isCopy)
+            if (_tempObj.Validate().Code == RC_OK || _isCopy)
             {
                 _lastDragValid = true;
                 _editObjValid = true;
-                if (_tempObj.IsA(ROOF2FP))
+                if (_tempObj.IsA(TypeID.Roof2FP))
                 {
                     if (_editMode == EDIT_MODE.EM_EDGE && !_isBreak)
                     {
@@ -354,7 +354,7 @@ namespace Sketch.Busi
 
                     if (_tempObj.Parent is StdRoof2 tempRoof)
                     {
-                        if (tempRoof.RoofType == RoofType.ShedUSDA)
+                        if (tempRoof.RoofType == Sketch.CoreEnumerations.RoofType.Shed)
                             tempRoof.Dirty = true; //see PrSetSlopeUSDA()
                         if (!_isCopy)
                             tempRoof.SetPropsForNewWidth(oldWidth, tempRoof.GetRidgeSide(tmp), false);
@@ -397,7 +397,7 @@ namespace Sketch.Busi
             if (origRoof2FP == null)
                 return false;
 
-            if (origRoof2FP.IsA(ROOF2FP))
+            if (origRoof2FP.IsA(TypeID.Roof2FP))
             {
                 if (IsMultiOp)
                 {
@@ -411,15 +411,15 @@ namespace Sketch.Busi
 
                 switch (roof2.RoofType)
                 {
-                    case RoofType.Gable:
-                    case RoofType.Hip:
-                    case RoofType.DutchHip:
-                    case RoofType.Mansard:
+                    case Sketch.CoreEnumerations.RoofType.Gable:
+                    case Sketch.CoreEnumerations.RoofType.Hip:
+                    case Sketch.CoreEnumerations.RoofType.DutchHip:
+                    case Sketch.CoreEnumerations.RoofType.Mansard:
                         if (_isCopy)
                             targetSlope = roof2.CalcSlope(roof2.GetRidgeSide(point));
                         break;
-                    case RoofType.Shed:
-                    case RoofType.Flat:
+                    case Sketch.CoreEnumerations.RoofType.Shed:
+                    case Sketch.CoreEnumerations.RoofType.Flat:
                         if (_isCopy)
                             targetSlope = roof2.CalcSlope(0);
                         break;
@@ -434,21 +434,21 @@ namespace Sketch.Busi
                 if (eObj == null)
                     return false;
 
-                if (_origObj.IsA(ROOF2FP))
+                if (_origObj.IsA(TypeID.Roof2FP))
                 {
                     modGroupId = ((Dimensioned)((StdRoof2)origRoof2FP.Parent).GetGroup()).ID; //copy of CopyDoodad::PrDuplicatePrimaryRoof2() + oldGrpId
                 }
                 pBase.MoveUnder(level);
                 origRoof2FP = eObj;
 
-                if (origRoof2FP.IsA(ROOF2FP))
+                if (origRoof2FP.IsA(TypeID.Roof2FP))
                 {
                     roof2 = (StdRoof2)origRoof2FP.Parent;
                     _nextDoodadID = eObj.ID;
                 }
             }
 
-            if (_origObj.IsA(ANNO_RECT_NEW))
+            if (_origObj.IsA(TypeID.AnnoRectNew))
             {
                 var recOrig = (AnnoRectNew)_origObj;
                 // When an underlay image rectangle is resized, the image gets new bounds, and its
@@ -458,7 +458,7 @@ namespace Sketch.Busi
                     recOrig.GetImageResizeRect(_tempObj.GetControlPointsAsPoly(),
                    out Rect imgRectNew, _tempObj))
                 {
-                    SendBusiToUINotification(BusiNotifyImageResize, new List<object>
+                    SendBusiToUINotification(RESIZE_IMPORTED_UNDERLAY_IMAGE, new List<object>
                        {(object) recOrig.UnderLayImageID, imgRectNew});
 
                     recOrig.ClearImageCache();
@@ -514,7 +514,7 @@ namespace Sketch.Busi
 
             int cnt = origRoof2FP.GetNumControlPoints();
             Result result;
-            if (origRoof2FP.IsA(ROOF2FP))
+            if (origRoof2FP.IsA(TypeID.Roof2FP))
             {
                 result = ((Roof2FP)origRoof2FP).ShapeChanged(false);
                 // Roof footprints are kept clockwise in plan.
@@ -530,8 +530,8 @@ namespace Sketch.Busi
                     {
                         // Eave heights are stored relative to the level's floor, while _eaveHeight
                         // is absolute.
-                        roof2.SetEaveHeight(Roof2.Side.Top, _eaveHeight - level.FloorElev);
-                        roof2.SetEaveHeight(Roof2.Side.Bottom, _eaveHeight - level.FloorElev);
+                        roof2.SetEaveHeight(Roof2.Side.A, _eaveHeight - level.FloorElev);
+                        roof2.SetEaveHeight(Roof2.Side.B, _eaveHeight - level.FloorElev);
                     }
                     origRoof2FP = roof2.GetFP();
                     if (!IsMultiOp)
@@ -559,9 +559,9 @@ namespace Sketch.Busi
                     roof2.ClearRoofPropLocks();
                     switch (roof2.RoofType)
                     {
-                        case RoofType.Hip:
-                        case RoofType.DutchHip:
-                        case RoofType.Mansard:
+                        case Sketch.CoreEnumerations.RoofType.Hip:
+                        case Sketch.CoreEnumerations.RoofType.DutchHip:
+                        case Sketch.CoreEnumerations.RoofType.Mansard:
                             // The copy starts with its hip slope reset before the source slope is
                             // applied to it.
                             roof2.SetHipSlope(1, 0);
@@ -578,7 +578,7 @@ namespace Sketch.Busi
                     roof2.SetMainGroupID(0);
                     grpIDs.Add(roof2.ID);
                     subGroup.Combine(grpIDs, modGroupId, 0u, true, false, IsMultiOp);
-                    if (roof2.RoofType != RoofType.Shed && roof2.RoofType != RoofType.Flat)
+                    if (roof2.RoofType != Sketch.CoreEnumerations.RoofType.Shed && roof2.RoofType != Sketch.CoreEnumerations.RoofType.Flat)
                     {
                         LineSeg seg = _tempObj.GetEdge(_editIndex);
                         if (seg != null)
@@ -613,10 +613,10 @@ namespace Sketch.Busi
             // When reshaping removed points, the description holds the index of the edge to keep
             // editing, and the session restarts on it. Any other change in point count ends the
             // session, because the stored index would no longer match.
-            if (result.Code == ShapeChangedPointsRemoved)
+            if (result.Code == RC_RET_FPIND)
             {
                 int index = Convert.ToInt32(result.Desc);
-                SetupMove(_origObj.ID, SKT_EH_TYPE_EDGE, index);
+                SetupMove(_origObj.ID, SKT_EHT_EDGE_MOVE, index);
             }
             else if (origRoof2FP.GetNumControlPoints() != cnt)
                 Cleanup();
@@ -642,9 +642,9 @@ namespace Sketch.Busi
         /// </summary>
         public override bool IsOrthoConstrain()
         {
-            TypeID tid = (_tempObj != null) ? _tempObj.SketchType : NONE;
-            if (tid == ANNO_RECT || tid == ANNO_RECT_NEW
-                || tid == ANNO_ELLIPSE || tid == ANNO_LINE)
+            TypeID tid = (_tempObj != null) ? _tempObj.SketchType : TypeID.None;
+            if (tid == TypeID.AnnoRectNew || tid == TypeID.AnnoRectNew
+                || tid == TypeID.AnnoEllipse || tid == TypeID.AnnoLineNew)
                 return false;
             return base.IsOrthoConstrain();
         }
@@ -668,7 +668,7 @@ namespace Sketch.Busi
                 if (level == null)
                     return false;
 
-                if (_origObj.IsA(ROOF2FP))
+                if (_origObj.IsA(TypeID.Roof2FP))
                 {
                     if (IsMultiOp)
                     {
@@ -682,21 +682,21 @@ namespace Sketch.Busi
                         return false;
                 }
 
-                if (roof2 != null && pMsr.GetObj().IsA(ROOF2))
+                if (roof2 != null && pMsr.GetObj() is Base msrObj && msrObj.IsA(TypeID.Roof2))
                 {
                     Result res = roof2.MeasurementEdit((LinearMeasurement)pMsr, newValue, is3D);
                     // This code means the roof would not take the typed dimension. The user is
                     // told and nothing changes.
-                    if (res.Code == ShapeChangedRoof2DimsNotChanged)
+                    if (res.Code == RC_VALIDATION_FAILED)
                     {
                         ShowToolTip(RC.GetStr("ROOF_DIM_CANNOT_BE_MODIFIED"), 5000);
                         return false;
                     }
-                    if (res.Code == Success)
+                    if (res.Code == RC_OK)
                     {
                         // A roof change rebuilds the footprint, so the session restarts on the
                         // same handle.
-                        SetupMove(_origObj.ID, ((_editMode == EDIT_MODE.EM_EDGE) ? SKT_EH_TYPE_EDGE : SKT_EH_TYPE_POINT), _editIndex);
+                        SetupMove(_origObj.ID, ((_editMode == EDIT_MODE.EM_EDGE) ? SKT_EHT_EDGE_MOVE : SKT_EHT_POINT_MOVE), _editIndex);
                         UIExchangeFromSketch();
                         return true;
                     }
@@ -761,7 +761,7 @@ namespace Sketch.Busi
         {
             _origObj = null;
             Base obj = RealDoc.GetByID<Base>(id);
-            if (obj.IsA(EDITABLE_DOODAD))
+            if (obj.IsA(TypeID.EditableDoodad))
                 _origObj = obj as EditableDoodad;
             else if (obj.HasChildren())
                 _origObj = obj.GetFirstChildOfType<EditableDoodad>();
@@ -777,7 +777,7 @@ namespace Sketch.Busi
         /// </summary>
         private void DoEdgeCopy(Break pBreak, int ehID)
         {
-            LineSeg seg = _origObj.IsA(ROOF2FP) ? _roofSegs : _tempObj.GetEdge(_editIndex);
+            LineSeg seg = _origObj.IsA(TypeID.Roof2FP) ? _roofSegs : _tempObj.GetEdge(_editIndex);
 
             PointD p0, p1;
             if (pBreak != null)
@@ -819,7 +819,7 @@ namespace Sketch.Busi
             _tempObj.AddControlPoint(p0);
             _editIndex = 0;
 
-            if (_origObj.IsA(ROOF2FP))
+            if (_origObj.IsA(TypeID.Roof2FP))
             {
                 Roof2 roof = ((Roof2FP)_origObj).Roof;
                 if (IsMultiOp)
@@ -827,17 +827,17 @@ namespace Sketch.Busi
                 if (roof == null)
                     return;
 
-                if (roof.IsA(ROOF2))
+                if (roof.IsA(TypeID.Roof2))
                 {
                     var stdRoof = (StdRoof2)roof;
                     switch (stdRoof.RoofType)
                     {
-                        case RoofType.Hip:
-                        case RoofType.Mansard:
-                        case RoofType.DutchHip:
-                        case RoofType.Shed:
-                        case RoofType.Flat:
-                        case RoofType.HalfHip:
+                        case Sketch.CoreEnumerations.RoofType.Hip:
+                        case Sketch.CoreEnumerations.RoofType.Mansard:
+                        case Sketch.CoreEnumerations.RoofType.DutchHip:
+                        case Sketch.CoreEnumerations.RoofType.Shed:
+                        case Sketch.CoreEnumerations.RoofType.Flat:
+                        case Sketch.CoreEnumerations.RoofType.HalfHip:
                             // On these roof types the lower end of the copied edge gives the eave
                             // height. Other types look up the lowest point on the source roof's
                             // faces.
@@ -853,7 +853,7 @@ namespace Sketch.Busi
                     // If the edge is not square to the roof orientation, the copy runs from the
                     // edge back toward the ridge line, stopping 127 units short of it. Otherwise
                     // its depth comes from where perpendiculars meet the footprint's mid-lines.
-                    if (!segVec.IsRightAngleTo(orient) && stdRoof.RoofType != RoofType.Shed && stdRoof.RoofType != RoofType.Flat)
+                    if (!segVec.IsRightAngleTo(orient) && stdRoof.RoofType != Sketch.CoreEnumerations.RoofType.Shed && stdRoof.RoofType != Sketch.CoreEnumerations.RoofType.Flat)
                     {
                         Polygon fpPoly = roof.GetFPPoly();
                         GeomD outerRect = stdRoof.CalcOuterRect(fpPoly);
@@ -861,9 +861,9 @@ namespace Sketch.Busi
                         int ridgeIdx = 0;
                         // Gambrel and half-hip roofs keep their main ridge position at a different
                         // index than other roof types.
-                        if (stdRoof.RoofType == RoofType.Gambrel)
+                        if (stdRoof.RoofType == Sketch.CoreEnumerations.RoofType.Gambrel)
                             ridgeIdx = 1;
-                        else if (stdRoof.RoofType == RoofType.HalfHip)
+                        else if (stdRoof.RoofType == Sketch.CoreEnumerations.RoofType.HalfHip)
                             ridgeIdx = 7;
                         double ridgeDist = side.GetLength() * stdRoof.GetRidgePosition(ridgeIdx);
                         LineSeg ridgeLine = new LineSeg(side.P0 + side.GetVectorXY() * ridgeDist, orient, 1524.0);
@@ -947,7 +947,7 @@ namespace Sketch.Busi
         {
             double startT = brk.GetStartT();
             double endT = brk.GetEndT();
-            bool isRoof = _origObj.IsA(ROOF2FP);
+            bool isRoof = _origObj.IsA(TypeID.Roof2FP);
             LineSeg seg = isRoof ? _roofSegs : _tempObj.GetEdge(_editIndex);
 
             PointD p0 = seg.GetPointByT(Math.Min(startT, endT));
@@ -1001,12 +1001,12 @@ namespace Sketch.Busi
         private void SetupMeasurements()
         {
             _measurements.Clear();
-            if (_tempObj.IsA(ANNO_LINE))
+            if (_tempObj.IsA(TypeID.AnnoLineNew))
                 return;
 
             int prevIdx = _tempObj.CircIndex(_editIndex - 1);
             int nextIdx = _tempObj.CircIndex(_editIndex + 1);
-            if (_tempObj.IsA(ROOF2FP) && _tempObj.Parent != null)
+            if (_tempObj.IsA(TypeID.Roof2FP) && _tempObj.Parent != null)
             {
                 var roofFP = (Roof2FP)_tempObj;
                 if (!_isBreak)
@@ -1019,14 +1019,14 @@ namespace Sketch.Busi
                 }
 
                 Roof2 roof = roofFP.Roof;
-                if (_editMode == EDIT_MODE.EM_EDGE || roof.RoofType == RoofType.Turret)
+                if (_editMode == EDIT_MODE.EM_EDGE || roof.RoofType == Sketch.CoreEnumerations.RoofType.Turret)
                 {
                     Roof2 parentRoof = (Roof2)_tempObj.Parent;
                     roof.SetDirty();
                     roofFP.ShapeChanged(_isBreak);
                     _tempObj.GetLevel().UpdateSurfaces();
 
-                    if (roof.RoofType != RoofType.Turret)
+                    if (roof.RoofType != Sketch.CoreEnumerations.RoofType.Turret)
                     {
                         _measurements.SetEditable(true);
                         GeomD segList = roofFP.GetPhysicalSegList(prevIdx);
@@ -1104,14 +1104,14 @@ namespace Sketch.Busi
             }
 
             _measurements.StandardInit(false);
-            if (_editMode == EDIT_MODE.EM_POINT && _tempObj.IsA(DOODAD))
+            if (_editMode == EDIT_MODE.EM_POINT && _tempObj.IsA(TypeID.Doodad))
                 SetupAngleMeasurements();
         }
 
         private void SetupAngleMeasurements()
         {
             AngularMeasurement angMsr;
-            if (!_tempObj.IsA(ANNO_LINE) && !_tempObj.IsA(AREA_DIM))
+            if (!_tempObj.IsA(TypeID.AnnoLineNew) && !_tempObj.IsA(AREA_DIM))
             {
                 // Two angle readouts at the edited vertex, each with one side reversed, give the
                 // inner and outer angle.
@@ -1150,7 +1150,7 @@ namespace Sketch.Busi
                     adjIdx = 0;
                 }
 
-                if (!_tempObj.IsA(ANNO_LINE) && !_tempObj.IsA(AREA_DIM))
+                if (!_tempObj.IsA(TypeID.AnnoLineNew) && !_tempObj.IsA(AREA_DIM))
                 {
                     angMsr = new AngularMeasurement(_tempObj, _tempObj, (MSR_TYPE)adjIdx, (MSR_TYPE)_tempObj.CircIndex(adjIdx - 1));
                     angMsr.NegateVector(1u);
@@ -1215,7 +1215,7 @@ namespace Sketch.Busi
             PointD pt, vec;
             int prevIdx, nextIdx;
             GeomD pts = _tempObj.GetControlPoints();
-            if (_tempObj.IsA(DOODAD) && ((DoodadLines)_tempObj).IsLoop)
+            if (_tempObj.IsA(TypeID.Doodad) && ((DoodadLines)_tempObj).IsLoop)
             {
                 prevIdx = pts.CircIndex(_editIndex - 1);
                 nextIdx = pts.CircIndex(_editIndex + 1);
@@ -1445,7 +1445,7 @@ namespace Sketch.Busi
             PointD p0, p1;
             _origObj.GetLinearMeasurement(msr, out p0, out p1);
             msr.SetDisplayFlags(displayFlags);
-            bool isRoof = _tempObj.IsA(ROOF2FP);
+            bool isRoof = _tempObj.IsA(TypeID.Roof2FP);
             if (isRoof && !is3D)
                 p1 = p1.SetZ(p0.Z);
 
@@ -1475,7 +1475,7 @@ namespace Sketch.Busi
         private bool UpdatePointMoveLinear(View view, LinearMeasurement msr, double newValue)
         {
             PointD pt = _tempObj.GetControlPoint(_editIndex);
-            if (_origObj.IsA(ROOF2FP) && ((Roof2FP)_origObj).Roof.RoofType == RoofType.Turret)
+            if (_origObj.IsA(TypeID.Roof2FP) && ((Roof2FP)_origObj).Roof.RoofType == Sketch.CoreEnumerations.RoofType.Turret)
             {
                 PointD center = _tempObj.GetControlPoints().GetCenterPoint();
                 // A regular turret of n segments has chord = 2·r·sin(π/n), so r = chord /
@@ -1699,7 +1699,7 @@ namespace Sketch.Busi
 
         public bool CanCopy(TypeID objType)
         {
-            if (objType == ROOF2FP)
+            if (objType == TypeID.Roof2FP)
                 return true;
 
             return false;
@@ -1724,7 +1724,7 @@ namespace Sketch.Busi
                 return false;
 
             SetupTempObj();
-            _editMode = (ehType == SKT_EH_TYPE_EDGE) ? EDIT_MODE.EM_EDGE : EDIT_MODE.EM_POINT;
+            _editMode = (ehType == SKT_EHT_EDGE_MOVE) ? EDIT_MODE.EM_EDGE : EDIT_MODE.EM_POINT;
             _editIndex = pBreak.GetEdgeIndex();
             _roofSegs = pBreak.GetBreakSeg();
             // Only roof footprints can be copied, and only by dragging an edge. Other requests
@@ -1759,7 +1759,7 @@ namespace Sketch.Busi
             if (_editMode == EDIT_MODE.EM_EDGE)
             {
                 EditableDoodad temp = _origObj;
-                if (IsMultiOp && _origObj.IsA(ROOF2FP))
+                if (IsMultiOp && _origObj.IsA(TypeID.Roof2FP))
                 {
                     if (IDMethods.IsValid(_nextDoodadID))
                     {
@@ -1773,18 +1773,18 @@ namespace Sketch.Busi
                     return null;
 
                 point = temp.GetEdge(_editIndex).GetMidPoint();
-                if (is3D && OrigObj.IsA(ROOF2FP) && OrigObj.Parent is StdRoof2 roof)
-                    Roof2.GenerateRoofEditHandleHeight(ref point, SKT_EH_TYPE_EDGE, roof.EdgeLines);
+                if (is3D && OrigObj.IsA(TypeID.Roof2FP) && OrigObj.Parent is StdRoof2 roof)
+                    Roof2.GenerateRoofEditHandleHeight(ref point, SKT_EHT_EDGE_MOVE, roof.EdgeLines);
 
-                return new EditHandleInfo(temp, SKT_EH_TYPE_EDGE, _editIndex, point);
+                return new EditHandleInfo(temp, SKT_EHT_EDGE_MOVE, _editIndex, point);
             }
             else if (_editMode == EDIT_MODE.EM_POINT)
             {
                 point = _origObj.GetControlPoint(_editIndex);
-                if (is3D && OrigObj.IsA(ROOF2FP) && OrigObj.Parent is StdRoof2 roof)
-                    Roof2.GenerateRoofEditHandleHeight(ref point, SKT_EH_TYPE_VERTEX, roof.EdgeLines);
+                if (is3D && OrigObj.IsA(TypeID.Roof2FP) && OrigObj.Parent is StdRoof2 roof)
+                    Roof2.GenerateRoofEditHandleHeight(ref point, SKT_EHT_POINT_MOVE, roof.EdgeLines);
 
-                return new EditHandleInfo(_origObj, SKT_EH_TYPE_VERTEX, _editIndex, point);
+                return new EditHandleInfo(_origObj, SKT_EHT_POINT_MOVE, _editIndex, point);
             }
             return null;
         }
@@ -1845,7 +1845,7 @@ namespace Sketch.Busi
             {
                 EditableDoodad clone = _tempObj.CloneKeepIDs<EditableDoodad>();
                 clone.RemoveControlPoint(_editIndex);
-                if (clone.Validate().Code == Success)
+                if (clone.Validate().Code == RC_OK)
                 {
                     _editObjValid = true;
                     _tempObj.SetControlPoints(clone.GetControlPoints());

@@ -162,7 +162,7 @@ namespace Sketch.Busi
     /// per op, and -1 means no handle.
     /// </summary>
     public ExteriorSurfacePrim(Document pDoc, Base obj, int handleIndex, object optionalDataRef, ExteriorSurface.ExtSurfEditOpType editype)
-      : base(SKT_EP_TYPE.EP_SURFACE, pDoc)
+      : base(SKT_EP_TYPE.SKT_EPT_EXTERIOR_SURFACE_MOVE, pDoc)
     {
 
       var tView = _doc.GetView("--Internal Working View--");
@@ -171,7 +171,7 @@ namespace Sketch.Busi
         tView = View.CreateView(_doc);
       }
       SnappableLevels = new Levels(View.GetVisibleLevels(tView));
-      ViewIs3D = tView.Type == View.ViewType.eView3D;
+      ViewIs3D = tView.Type == View.ViewType.Camera;
       NewBreakExtSurfs = new ExteriorSurfaces();
       _startedWithMaterialShape = false;
       _materialShapeNormal = default(PointD);
@@ -199,16 +199,16 @@ namespace Sketch.Busi
 
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           HandleIndex = 1;
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
+        case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
         case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
           HandleIndex = handleIndex;
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eChangeBaseHeight:
+        case ExteriorSurface.ExtSurfEditOpType.BaseHeightChange:
           // The current base-height offset is captured here so later drags move relative to it.
           HandleIndex = -1;
           if (ExtSurface != null)
@@ -217,16 +217,16 @@ namespace Sketch.Busi
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
           SetEditHandleDataObjectToManualEditBreak(optionalDataRef);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           SetEditHandleDataObjectToManualEditVertex(optionalDataRef);
           ManualEditingSnapHelperSetup();
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
           // Any data reference marks the edit as prebreak, and it then ignores drags.
           Prebreak = optionalDataRef != null;
           if (Prebreak)
@@ -261,8 +261,8 @@ namespace Sketch.Busi
       dp.engine.BeginImmediateModeCapture();
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
-          if ((dp.view.Type == View.ViewType.eView3D) && (ExtSurface == null) &&
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
+          if ((dp.view.Type == View.ViewType.Camera) && (ExtSurface == null) &&
               (InitalSurfaceLine != null))
           {
             if (_placeVisualFeedback)
@@ -273,17 +273,17 @@ namespace Sketch.Busi
             {
               dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
             }
-            dp.engine.SetLineStyle(RenderLineStyle.eLSNormal);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.Line(InitalSurfaceLine);
           }
           AngleArcs.DisplayAnglarMeasurements(dp, AngleArcs);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
           AngleArcs.DisplayAnglarMeasurements(dp, AngleArcs);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           // do not display angular measurements
           if (ManualEditingSnapHelper != null)
           {
@@ -293,7 +293,7 @@ namespace Sketch.Busi
 
         case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
         case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
-        case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
+        case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
           break;
       }
@@ -301,8 +301,8 @@ namespace Sketch.Busi
       // some features need rendering
       SnappingRendering(dp);
 
-      if (EditOpType == ExteriorSurface.ExtSurfEditOpType.eManualEditVertex ||
-          EditOpType == ExteriorSurface.ExtSurfEditOpType.eManualEditBreak)
+      if (EditOpType == ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex ||
+          EditOpType == ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak)
       {
         if (ManualEditingSwitchWarnUser)
         {
@@ -325,7 +325,7 @@ namespace Sketch.Busi
       if (FeedbackLines != null)
       {
         var numFbLines = FeedbackLines.Count;
-        dp.engine.SetLineStyle(RenderLineStyle.eLSCentered);
+        dp.engine.SetLineStyle(RenderLineStyle.RLS_DASHDOT);
         dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
         for (var n = 0; n < numFbLines; n++)
         {
@@ -355,7 +355,7 @@ namespace Sketch.Busi
     public override bool UpdateMeasurement(View view, Measurement pMsr, double newValue, bool is3D, bool trial)
     {
       // Only editable, non-static linear measurements that belong to an object can be typed in.
-      if (pMsr.GetMsrType() != SKT_MSR_TYPE.SM_TYPE_LINEAR ||
+      if (pMsr.GetMsrType() != SKT_MSR_TYPE.MMT_LINEAR ||
           pMsr.IsStatic() || !pMsr.IsEditable() ||
           pMsr.GetObj() == null)
       {
@@ -404,7 +404,7 @@ namespace Sketch.Busi
 
         BeginDrag(ref StartDragPt);
 
-        var initialMeasureValue = lengthMsr.GetValue();
+        var initialMeasureValue = lengthMsr.GetValue(lengthMsr.Is3D);
         // Worked example: the current length is 10 and the typed value is 12, so the drag moves 2
         // units along the surface direction.
         var delta = normalMeasure * (newValue - initialMeasureValue);
@@ -417,9 +417,9 @@ namespace Sketch.Busi
         // Snapping, clipping and attached surfaces can stop a single drag from reaching the typed
         // value, so the drag is repeated on the remaining difference. It stops at 10 passes, and
         // the result reports whether the value was actually reached.
-        while (iterationCount < 10 && !SktMathExt.EQ(lengthMsr.GetValue(), newValue))
+        while (iterationCount < 10 && !SktMathExt.EQ(lengthMsr.GetValue(lengthMsr.Is3D), newValue))
         {
-          delta = normalMeasure * (newValue - lengthMsr.GetValue());
+          delta = normalMeasure * (newValue - lengthMsr.GetValue(lengthMsr.Is3D));
           moveTarget += delta;
           // Every correction pass keeps the drag at the starting Z, so a typed length never
           // changes height.
@@ -430,7 +430,7 @@ namespace Sketch.Busi
         }
 
         EndDrag(ref moveTarget);
-        return SktMathExt.EQ(lengthMsr.GetValue(), newValue);
+        return SktMathExt.EQ(lengthMsr.GetValue(lengthMsr.Is3D), newValue);
       }
       else
       {
@@ -459,7 +459,7 @@ namespace Sketch.Busi
       // declare and evaluate opeation type
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           {
             InitalSurfaceLine = null;
             if (ExtSurface != null)
@@ -495,7 +495,7 @@ namespace Sketch.Busi
           break;
 
         case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
         case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
         case ExteriorSurface.ExtSurfEditOpType.eRegroup:
           ClearAssociatedSurfaceRecords();
@@ -529,7 +529,7 @@ namespace Sketch.Busi
               }
             }
           }
-          else if(EditOpType == ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo)
+          else if(EditOpType == ExteriorSurface.ExtSurfEditOpType.Break)
           {
             var levelShapes = ExtSurface.GetMaterialShapesOnMe();
             var firstShape = levelShapes.FirstOrDefault();
@@ -589,8 +589,8 @@ namespace Sketch.Busi
 
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
-          _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.SM_PLACE_SURFACE, _doc));
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
+          _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.MSR_BREAK, _doc));
           break;
 
         case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
@@ -606,7 +606,7 @@ namespace Sketch.Busi
             var segT1 = ExactlyTwo.ExtSurfT1.Get2DSegment();
 
             var ceilingHtContext = ExtSurface.GetMaxHeight();
-            _depthMeasurementHelper = new DepthMeasurementHelper(tLine, segT0, segT1, _doc, ceilingHtContext);
+            _depthMeasurementHelper = new DepthMeasurementHelper(tLine, segT0, segT1, _doc, ceilingHtContext, ExteriorSurface.EpsilonSamePoint);
           }
 
           if (_depthMeasurementHelper != null)
@@ -622,21 +622,21 @@ namespace Sketch.Busi
             // Roof edges are searched within 25 feet. The result is created once and reused for
             // the rest of the op.
             RoofEdgeMeasurements = EdgeMeasurements.GetAllRoofTypeEdgeMeasurements(ExtSurface.Document,
-              SnapToObjects.Roofs, SnapToObjects.RoofWireFrame2List, 25 * SysCore.ONE_FOOT);
+              SnapToObjects.Roofs, SnapToObjects.RoofWireFrame2List, 25 * Length.FOOT);
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
-          _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.SM_LENGTH, true, _doc));
-          _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.SM_HEIGHT, true, _doc));
+        case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
+          _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.MSR_BREAK, true, _doc));
+          _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.MSR_A_IN, true, _doc));
           break;
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
-          _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.SM_PLACE_SURFACE, _doc));
+        case ExteriorSurface.ExtSurfEditOpType.Break:
+          _measurements.Add(new LinearMeasurement(ExtSurface, MSR_TYPE.MSR_BREAK, _doc));
           GetAssoicatedSurfaceMeasurements();
           _measurements.SetEditable(true);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
           if (ManualEditingSegmentSnapHelper != null)
           {
             ManualEditingSegmentSnapHelper.GetMeasurements(_measurements, 0, true);
@@ -647,14 +647,14 @@ namespace Sketch.Busi
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           if (ManualEditingSnapHelper != null)
           {
             ManualEditingSnapHelper.GetMeasurements(_measurements, 0, true);
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eChangeBaseHeight:
+        case ExteriorSurface.ExtSurfEditOpType.BaseHeightChange:
           if (HeightChangeMeasurements == null)
           {
             HeightChangeMeasurements = new HeightChangeMeasurementsHelper(ExtSurface);
@@ -683,7 +683,7 @@ namespace Sketch.Busi
       // declare and evaluate opeation type
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           {
             DoNotReselect = false;
             if (ExtSurface == null)
@@ -730,10 +730,10 @@ namespace Sketch.Busi
           break;
 
         case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
           var editedSurfaces = GetEditedSurfaces();
           UpdateMaterialShapes(editedSurfaces);
-          if (EditOpType == ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo && _startedWithMaterialShape)
+          if (EditOpType == ExteriorSurface.ExtSurfEditOpType.Break && _startedWithMaterialShape)
           {
             // The first edited surface is ExtSurface itself and already has its shape. Only the
             // attached surfaces that are left without any material shape get a new one.
@@ -748,21 +748,21 @@ namespace Sketch.Busi
           }
 
           break;
-        case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
+        case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
           refreshMaterialShapes = true;
           UpdateMaterialShapes(GetEditedSurfaces());
           break;
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
           // guarantee a coalese of colinear surface edges, we wish
           // if the final end result split has been undone
           ExtSurface.ManualEditingCoalesceColinearSides(out DoNotReselect);
           UpdateMaterialShapes(GetEditedSurfaces());
           break;
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           ExtSurface.ManualEditingCoalesceColinearSides(out DoNotReselect);
           UpdateMaterialShapes(GetEditedSurfaces());
           break;
-        case ExteriorSurface.ExtSurfEditOpType.eChangeBaseHeight:
+        case ExteriorSurface.ExtSurfEditOpType.BaseHeightChange:
           UpdateMaterialShapes(GetEditedSurfaces());
           break;
       } // end switch
@@ -1039,7 +1039,7 @@ namespace Sketch.Busi
 
     /// <summary>
     /// To allow more seemless switching from one clicked exterior surface to the next, such that the
-    /// edit operation will actually switch gracefully through such operations as <see cref="ExteriorSurface.ExtSurfEditOpType.eManualEditBreak"/>,
+    /// edit operation will actually switch gracefully through such operations as <see cref="ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak"/>,
     /// where we want the internal state to move from the "near by surface" internal manage edit of one to another.
     /// </summary>
     /// <param name="newExteriorSurf"></param>
@@ -1059,13 +1059,13 @@ namespace Sketch.Busi
     {
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
           if (ManualEditRecord == null)
           {
             return false;
           }
           break;
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           if (ManualVertexEditRecord == null)
           {
             return false;
@@ -1074,7 +1074,7 @@ namespace Sketch.Busi
       }
 
       // Only placement may start without a surface; it builds one in BeginDrag.
-      if (ExtSurface == null && EditOpType != ExteriorSurface.ExtSurfEditOpType.ePlaceNew)
+      if (ExtSurface == null && EditOpType != ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch)
       {
         return false;
       }
@@ -1086,10 +1086,10 @@ namespace Sketch.Busi
     {
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
           SetEditHandleDataObjectToManualEditBreak(dataReference);
           break;
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           SetEditHandleDataObjectToManualEditVertex(dataReference);
           break;
       }
@@ -1163,7 +1163,7 @@ namespace Sketch.Busi
 
         switch (EditOpType)
         {
-          case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+          case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
             if (ManualEditRecord == null)
             {
               return false;
@@ -1174,7 +1174,7 @@ namespace Sketch.Busi
                     ManualEditingCurrentPoly, _doc);
             break;
 
-          case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+          case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
             if (ManualVertexEditRecord == null)
             {
               return false;
@@ -1200,7 +1200,7 @@ namespace Sketch.Busi
       FeedbackUpdateBasedOnOp(point, isSnapped);
 
       // allow inital level heights to be adjusted
-      if (EditOpType == ExteriorSurface.ExtSurfEditOpType.ePlaceNew)
+      if (EditOpType == ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch)
       {
         // Snapping may have moved Z; the input Z is restored so the preview line starts at the
         // height the user is at.
@@ -1228,11 +1228,11 @@ namespace Sketch.Busi
       var snapOriginalPolys = false;
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
+        case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
           snapOriginalPolys = true;
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
         case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
           snapOriginalPolys = true;
           // Handle 3 is the start side and handle 1 the end side. Only the dragged end collects
@@ -1379,7 +1379,7 @@ namespace Sketch.Busi
       // so callers fall back to the plain records.
       if (!ExactlyTwo.DeriveAnswerSet(StartDragPt, ExtSurface.Get2DSegment(),
           attachedSurfaceT0.Get2DSegment(),
-          attachedSurfaceT1.Get2DSegment()))
+          attachedSurfaceT1.Get2DSegment(), ExteriorSurface.EpsilonSamePoint))
       {
         ExactlyTwo = null;
         return false;
@@ -1416,7 +1416,7 @@ namespace Sketch.Busi
         switch (EditOpType)
         {
           case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
-          case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+          case ExteriorSurface.ExtSurfEditOpType.Break:
           case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
           case ExteriorSurface.ExtSurfEditOpType.eRegroup:
             // The check runs before the assignment, so UseStandardMode still holds the old value.
@@ -1463,12 +1463,12 @@ namespace Sketch.Busi
         var resetRoofEdgeMeasurements = false;
         switch (EditOpType)
         {
-          case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+          case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           case ExteriorSurface.ExtSurfEditOpType.MoveFullSurface:
           case ExteriorSurface.ExtSurfEditOpType.eRegroup:
             resetRoofEdgeMeasurements = true;
             break;
-          case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+          case ExteriorSurface.ExtSurfEditOpType.Break:
             resetRoofEdgeMeasurements = true;
             break;
         }
@@ -1496,14 +1496,14 @@ namespace Sketch.Busi
 
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           // During placement the arcs pivot on the fixed end; for the two-surface move they center
           // on the dragged handle.
           hasCenter = AngleArcMeasurementsFromPivotPoint(out measurementCenter, out var pointsCenter2);
           iterationPts.AddRange(pointsCenter2);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
           if (!AngleArcMeasurementsFromHandleSide(out measurementCenter, out var otherPt, out var hubPts))
           {
             hasCenter = false;
@@ -1764,13 +1764,13 @@ namespace Sketch.Busi
         var exSurface = MultiOpExtSurfaces[i];
         switch (EditOpType)
         {
-          case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
+          case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
             var savedState = GetPreservedManualEditState(exSurface.ID);
             // Each surface is rebuilt from its own saved edit state.
             exSurface.SetSide(HandleIndex, point, false, savedState);
             break;
 
-          case ExteriorSurface.ExtSurfEditOpType.eChangeBaseHeight:
+          case ExteriorSurface.ExtSurfEditOpType.BaseHeightChange:
             exSurface.SetBaseHeightOffset(point.Z);
             break;
         }
@@ -1794,7 +1794,7 @@ namespace Sketch.Busi
       foreach (var associatedSurface in associatedSurfs)
       {
         // Shared snap IDs are rebuilt with a 5 inch tolerance once the geometry is final.
-        associatedSurface.BuildSharedSnapRecordIDs(SysCore.ONE_INCH * 5);
+        associatedSurface.BuildSharedSnapRecordIDs(Length.INCH * 5);
       }
     }
 
@@ -1830,9 +1830,9 @@ namespace Sketch.Busi
             var exteriorSurface = owner as ExteriorSurface;
             // An opening that fails position checks is deleted only when it is not fully inside
             // its wall within 5 inches. Otherwise it is only marked dirty.
-            if (exteriorSurface != null && !exteriorSurface.IsOpeningCompletelyInside(wallOpening, SysCore.ONE_INCH * 5))
+            if (exteriorSurface != null && !exteriorSurface.IsOpeningCompletelyInside(wallOpening, Length.INCH * 5))
             {
-              wallOpening.ForceRedraw();
+              wallOpening.ForceRedraw(null);
               LineItemPasteInfo.RemoveItems(wallOpening, -1);
               owner.DeleteChild(wallOpening);
             }
@@ -1879,7 +1879,7 @@ namespace Sketch.Busi
           AdjustPointMoveFullSurface(ref point);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eChangeBaseHeight:
+        case ExteriorSurface.ExtSurfEditOpType.BaseHeightChange:
           AdjustPointChangeBaseHeight(ref point);
           break;
       }
@@ -1894,7 +1894,7 @@ namespace Sketch.Busi
 
       // When the point has not moved far enough from the last snap query (40 inches), the cached
       // options are kept and the drag counts as snapped without rebuilding snap data.
-      if (!Snapping.SnapOptions.RequiresUpdate(ref _snapCurrentOptions, ref point, SysCore.ONE_INCH * 40))
+      if (!Snapping.SnapOptions.RequiresUpdate(ref _snapCurrentOptions, ref point, Length.INCH * 40))
       {
         return true;
       }
@@ -1904,7 +1904,7 @@ namespace Sketch.Busi
       var isSnapped = true;
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           isSnapped = SnapToPlaceOntoSketch(ref point);
           break;
 
@@ -1913,23 +1913,23 @@ namespace Sketch.Busi
           isSnapped = SnapToMoveFullSurface(ref point);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
           isSnapped = SnapToVertex2DMove(ref point);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
+        case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
           isSnapped = SnapToMoveSingleEdge(ref point);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
           isSnapped = SnapToManualEditEdge(ref point);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           isSnapped = SnapToManualEditVertex(ref point);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eChangeBaseHeight:
+        case ExteriorSurface.ExtSurfEditOpType.BaseHeightChange:
           isSnapped = SnapToChangeBaseHeight(ref point);
           break;
       }
@@ -1946,7 +1946,7 @@ namespace Sketch.Busi
 
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           DragToPlaceOntoSketch(point, out clipRequired);
           AngleArcMeasurementsUpdate();
           break;
@@ -1961,17 +1961,17 @@ namespace Sketch.Busi
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
         case ExteriorSurface.ExtSurfEditOpType.eMultiMoveSingleSide:
           DragToVertex2DMove(point, out clipRequired);
           AngleArcMeasurementsUpdate();
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
+        case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
           DragToMoveSingleEdge(point, out clipRequired);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
           DragToManualEditEdge(point, out clipRequired);
           if (ManualEditingSegmentSnapHelper != null)
           {
@@ -1981,7 +1981,7 @@ namespace Sketch.Busi
           ManualEditBreakMeasurementsHelper?.Update(ExtSurface.ManualEditPoly.EditedPoly);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           DragToManualEditVertex(point, out clipRequired);
           if (ManualEditingSnapHelper != null)
           {
@@ -1989,7 +1989,7 @@ namespace Sketch.Busi
           }
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eChangeBaseHeight:
+        case ExteriorSurface.ExtSurfEditOpType.BaseHeightChange:
           DragToChangeBaseHeight(point, out clipRequired);
           break;
       }
@@ -1999,11 +1999,11 @@ namespace Sketch.Busi
     {
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           FeedbackUpdatePlaceOntoSketch(point, isSnapped);
           break;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
           FeedbackUpdateVertex2DMove(point, isSnapped);
           break;
       }
@@ -2037,7 +2037,7 @@ namespace Sketch.Busi
       clipRequired = true;
       if (ExtSurface != null)
       {
-        ExtSurface.SetSideChangesXy(1, point, false);
+        ExtSurface.SetSideChangesXy(1, point, false, null);
       }
       else
       {
@@ -2354,7 +2354,7 @@ namespace Sketch.Busi
 
     public void ManualEditBreakOpFlag()
     {
-      if (EditOpType == ExteriorSurface.ExtSurfEditOpType.eManualEditBreak)
+      if (EditOpType == ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak)
       {
         ManualEditBreakOp = true;
         ManualEditBreakOpInitPt = ManualEditingCurrentPoly.GetSideMidPoint(HandleIndex);
@@ -2422,7 +2422,7 @@ namespace Sketch.Busi
         DoNotReselect = true;
       }
 
-      if (ManualEditBreakMeasurementsHelper == null && EditOpType == ExteriorSurface.ExtSurfEditOpType.eManualEditBreak)
+      if (ManualEditBreakMeasurementsHelper == null && EditOpType == ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak)
       {
         ManualEditBreakMeasurementsHelper = new ManualEditSegmentMeasurementsHelper(ManualEditRecord.EhSegmentId, ManualEditingCurrentPoly, _doc);
       }
@@ -2438,7 +2438,7 @@ namespace Sketch.Busi
       {
         // Only when no snap is found are the symmetric slope snaps tried, within 20 inches of the
         // point.
-        ManualEditingSnapHelper?.SnapBasedOnOp(ref point, 0.001, SysCore.ONE_INCH * 20);
+        ManualEditingSnapHelper?.SnapBasedOnOp(ref point, 0.001, Length.INCH * 20);
       }
 
       return isSnapped;
@@ -2539,7 +2539,7 @@ namespace Sketch.Busi
       // distance.
       _snapData.EpsilonSamePoint = 0.001;
       _snapData.EpsilonParallelAngleInDegrees = 1.0;
-      _snapData.EpsilonSnappingDistance = SysCore.ONE_INCH * 40;
+      _snapData.EpsilonSnappingDistance = Length.INCH * 40;
 
       _snapData.GetLines = true;
       _snapData.GetPlanes = false;
@@ -2554,7 +2554,7 @@ namespace Sketch.Busi
 
       switch (EditOpType)
       {
-        case ExteriorSurface.ExtSurfEditOpType.ePlaceNew:
+        case ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch:
           _snapData.FilterOutZData = true;
           _snapData.SnapToAngle2D = false;
           _snapData.FilterHeightFlag = ViewIs3D;
@@ -2578,7 +2578,7 @@ namespace Sketch.Busi
           useSnapToGrid = IsVectorOrthoRectified2D(ExtSurfaceFaceNormal, Angle.DegToRad(0.5));
           goto default;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveExactlyTwo:
+        case ExteriorSurface.ExtSurfEditOpType.Break:
           _snapData.FilterOutZData = true;
           _snapData.SnapToAngle2D = !AnyNearSurfaces();
           _snapData.FilterHeightFlag = ViewIs3D;
@@ -2591,7 +2591,7 @@ namespace Sketch.Busi
           useSnapToGrid = true;
           goto default;
 
-        case ExteriorSurface.ExtSurfEditOpType.eMoveSingleSide:
+        case ExteriorSurface.ExtSurfEditOpType.MoveVertex:
           _snapData.SnapToAerialSketchProjectedLines = false;
           _snapData.InitLevelHeightSnapping(SnappableLevels);
           _snapData.FilterOutZData = false;
@@ -2604,7 +2604,7 @@ namespace Sketch.Busi
           _snapData.FilterLinesNearThese.Add(ExtSurface.GetSide(3));
           goto default;
 
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditBreak:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingBreak:
           _snapData.GetPlanes = true;
           _snapData.SnapToAerialSketchProjectedLines = false;
           _snapData.FeedbackDisplayHeightOffset = ExtSurface.GetMinHeight();
@@ -2626,21 +2626,21 @@ namespace Sketch.Busi
             var prevVector = ManualEditingCurrentPoly.GetSideVector(prevSideIndex);
             // Five-foot stubs along the neighboring sides filter out lines lying along the sides
             // next to the edited segment.
-            var pointArbitrary = p0Side + (prevVector * SysCore.ONE_FOOT * 5);
+            var pointArbitrary = p0Side + (prevVector * Length.FOOT * 5);
             var arbitraryLine = new LineSeg(p0Side, pointArbitrary);
 
             _snapData.FilterLinesNearThese.Add(arbitraryLine);
 
             int nextSideIndex = ManualEditingCurrentPoly.CircIndex(HandleIndex + 1);
             var nextVector = ManualEditingCurrentPoly.GetSideVector(nextSideIndex);
-            var pointArbitrary2 = p1Side + (nextVector * SysCore.ONE_FOOT * 5);
+            var pointArbitrary2 = p1Side + (nextVector * Length.FOOT * 5);
             var arbitraryLine2 = new LineSeg(p1Side, pointArbitrary2);
 
             _snapData.FilterLinesNearThese.Add(arbitraryLine2);
           }
 
           goto default;
-        case ExteriorSurface.ExtSurfEditOpType.eManualEditVertex:
+        case ExteriorSurface.ExtSurfEditOpType.ManualEditingVertex:
           _snapData.GetPlanes = true;
           _snapData.SnapToAerialSketchProjectedLines = false;
           _snapData.FeedbackDisplayHeightOffset = ExtSurface.GetMinHeight();
@@ -2657,7 +2657,7 @@ namespace Sketch.Busi
           ManualEditingSnapHelperSetup();
           _snapData.InitLevelHeightSnapping(SnappableLevels);
           goto default;
-        case ExteriorSurface.ExtSurfEditOpType.eChangeBaseHeight:
+        case ExteriorSurface.ExtSurfEditOpType.BaseHeightChange:
           _snapData.SnapToAerialSketchProjectedLines = false;
           _snapData.InitLevelHeightSnapping(SnappableLevels);
           _snapData.FilterOutZData = false;
@@ -2769,7 +2769,7 @@ namespace Sketch.Busi
         orientation = -1;
       }
 
-      msr = new LinearMeasurement(addExSurf, MSR_TYPE.SM_PLACE_SURFACE, tDoc);
+      msr = new LinearMeasurement(addExSurf, MSR_TYPE.MSR_BREAK, tDoc);
       msr.SetOrientation(orientation);
       return true;
     }
@@ -2777,7 +2777,7 @@ namespace Sketch.Busi
     private void ExactlyTwoAssoicatedSurfacesDragTo()
     {
       var currLines = ExtSurface.Get2DSegment();
-      if (!ExactlyTwo.Drag(currLines, out var newStartPt, out var newEndPt))
+      if (!ExactlyTwo.Drag(currLines, out var newStartPt, out var newEndPt, ExteriorSurface.EpsilonSamePoint))
       {
         return;
       }
@@ -2812,7 +2812,7 @@ namespace Sketch.Busi
     private bool DeleteZeroLengthSurfaces()
     {
       // Every associated surface is checked, including the selected one.
-      return ExteriorSurface.DeleteIfInvalidSize(new ExteriorSurfaces(GetAllAssociatedSurfaces(true)));
+      return ExteriorSurface.DeleteIfInvalidSize(new ExteriorSurfaces(GetAllAssociatedSurfaces(true)), null);
     }
 
     /// <summary>
@@ -2848,7 +2848,7 @@ namespace Sketch.Busi
       }
       else
       {
-        ManualEditingSnapHelper.FindSnapsByRiseOverRun(SysCore.ONE_INCH * 5, SysCore.ONE_FOOT * 10);
+        ManualEditingSnapHelper.FindSnapsByRiseOverRun(Length.INCH * 5, Length.FOOT * 10);
       }
     }
 

@@ -59,7 +59,7 @@ namespace Sketch.Busi {
 						UsePlDesc = false,
 						Code = skddItem.ItemCode,
 						Qty = results.Concrete,
-						Unit = TakeOffItemUnit.PerCuYd,
+						Unit = TakeOffItemUnit.CY,
 						Ext = {["location"] = RC.GetStr("FOOTINGS")},
 						LinIDs = ""
 					};
@@ -109,7 +109,7 @@ namespace Sketch.Busi {
 					} else {
 						toi.Qty = kvp.Value / 5000;
 					}
-					toi.Unit = TakeOffItemUnit.PerLnFt;
+					toi.Unit = TakeOffItemUnit.LF;
 					toi.Ext["location"] = RC.GetStr("FOOTINGS");
 					toi.LinIDs = string.Empty;
 					_materials.Add(toi);
@@ -134,7 +134,7 @@ namespace Sketch.Busi {
 						UsePlDesc = false,
 						Code = skddItem.ItemCode,
 						Qty = results.Concrete,
-						Unit = TakeOffItemUnit.PerCuYd,
+						Unit = TakeOffItemUnit.CY,
 						Ext = {["location"] = RC.GetStr("SKFM_FOUNDATION_WALLS")},
 						LinIDs = string.Empty
 					};
@@ -154,7 +154,7 @@ namespace Sketch.Busi {
 						UsePlDesc = false,
 						Code = block,
 						Qty = kvp.Value,
-						Unit = TakeOffItemUnit.SqFt,
+						Unit = TakeOffItemUnit.SF,
 						Ext = {["location"] = RC.GetStr("SKFM_FOUNDATION_WALLS")},
 						LinIDs = string.Empty
 					};
@@ -172,7 +172,7 @@ namespace Sketch.Busi {
 						UsePlDesc = false,
 						Code = masonryFinish,
 						Qty = kvp.Value,
-						Unit = TakeOffItemUnit.SqFt,
+						Unit = TakeOffItemUnit.SF,
 						Ext = {["location"] = RC.GetStr("SKFM_FOUNDATION_WALLS")},
 						LinIDs = string.Empty
 					};
@@ -194,7 +194,7 @@ namespace Sketch.Busi {
 					} else {
 						toi.Qty = kvp.Value / 5000;
 					}
-					toi.Unit = TakeOffItemUnit.PerLnFt;
+					toi.Unit = TakeOffItemUnit.LF;
 					toi.Ext["location"] = RC.GetStr("SKFM_FOUNDATION_WALLS");
 					toi.LinIDs = string.Empty;
 					_materials.Add(toi);
@@ -219,7 +219,7 @@ namespace Sketch.Busi {
 					toi.Desc = skddItem.DisplayName;
 					toi.UsePlDesc = false;
 					toi.Qty = results.Concrete;
-					toi.Unit = TakeOffItemUnit.PerCuYd;
+					toi.Unit = TakeOffItemUnit.CY;
 					toi.Ext["location"] = RC.GetStr("SKFM_SLAB");
 					toi.LinIDs = string.Empty;
 					_materials.Add(toi);
@@ -238,7 +238,7 @@ namespace Sketch.Busi {
 					} else {
 						toi.Qty = kvp.Value / 5000;
 					}
-					toi.Unit = TakeOffItemUnit.PerLnFt;
+					toi.Unit = TakeOffItemUnit.LF;
 					toi.Ext["location"] = RC.GetStr("SKFM_SLAB");
 					toi.LinIDs = string.Empty;
 					_materials.Add(toi);
@@ -258,7 +258,7 @@ namespace Sketch.Busi {
 			if (generateItems) {
 				// Items reach the estimate only when asked for. Otherwise the quantities are just
 				// left in the material list.
-				AddItemsToEstimate(AlgorithmType.FoundationMason, _pLevel.GrpID);
+				AddItemsToEstimate(AlgorithmType.Masonry, _pLevel.GrpID);
 			}
 			return true;
 		}
@@ -395,12 +395,12 @@ namespace Sketch.Busi {
 				// sides have rooms, the larger of the two sides is used, so the wall is counted
 				// once.
 				if (IDMethods.IsNone(wall.Room0)) {
-					wall.GetVariable(funcCode, wall.Room0, out qty);
+					wall.GetVariable(funcCode, wall.Room0, out qty, false);
 				} else if (IDMethods.IsNone(wall.Room1)) {
-					wall.GetVariable(funcCode, wall.Room1, out qty);
+					wall.GetVariable(funcCode, wall.Room1, out qty, false);
 				} else {
-					wall.GetVariable(funcCode, wall.Room0, out double r1qty);
-					wall.GetVariable(funcCode, wall.Room1, out double r2qty);
+					wall.GetVariable(funcCode, wall.Room0, out double r1qty, false);
+					wall.GetVariable(funcCode, wall.Room1, out double r2qty, false);
 					qty = Math.Max(r1qty, r2qty);
 				}
 				string block = wall.BlockSize;
@@ -409,12 +409,12 @@ namespace Sketch.Busi {
 				}
 				results.Blocks[block] += qty;
 				if (IDMethods.IsNone(wall.Room0)) {
-					wall.GetVariable("EW", wall.Room0, out qty);
+					wall.GetVariable("EW", wall.Room0, out qty, false);
 				} else if (IDMethods.IsNone(wall.Room1)) {
-					wall.GetVariable("EW", wall.Room1, out qty);
+					wall.GetVariable("EW", wall.Room1, out qty, false);
 				} else {
-					wall.GetVariable("EW", wall.Room0, out double r1qty);
-					wall.GetVariable("EW", wall.Room1, out double r2qty);
+					wall.GetVariable("EW", wall.Room0, out double r1qty, false);
+					wall.GetVariable("EW", wall.Room1, out double r2qty, false);
 					qty = Math.Max(r1qty, r2qty);
 				}
 				
@@ -441,7 +441,7 @@ namespace Sketch.Busi {
 
 				// A slab whose area variable cannot be read adds no concrete but can still add
 				// rebar.
-				if (slab.GetVariable(varName, out double area)) {
+				if (slab.GetVariable(varName, out double area, null, false)) {
 					if (!_isMetric) {
 						double slabThickness = slab.SlabThickness / 1524;
 						// Area times thickness in feet gives cubic feet, and dividing by 27 gives

@@ -442,7 +442,7 @@ namespace Sketch.Busi
                     LaborDesc = sheathingLabor,
                     Code = kvp.Key,
                     Qty = area,
-                    Unit = TakeOffItemUnit.SQ_FT,
+                    Unit = TakeOffItemUnit.SF,
                     LinIDs = string.Empty
                 };
                 item.Ext.Add("sheets", sheets.ToString());

@@ -69,7 +69,7 @@ namespace Sketch.Busi
 
             if (addItems)
             {
-                AddItemsToEstimate(AlgorithmType.CB_BEAM_BLOCKS, _pLevel.GrpID);
+                AddItemsToEstimate(AlgorithmType.BeamBlock, _pLevel.GrpID);
             }
 
             // Queued sections are consumed; rooms must be added again before the next run.
@@ -90,7 +90,7 @@ namespace Sketch.Busi
             double area;
             // The room's floor area is credited in full to each material code, so a code shared by
             // two of a room's materials gets the area twice.
-            section.pRoom.GetVariable("F", out area);
+            section.pRoom.GetVariable("F", out area, null, false);
 
             string str1 = section.pRoom.GetCastBeamBeamBlock();
             if (!_floorArea.ContainsKey(str1))

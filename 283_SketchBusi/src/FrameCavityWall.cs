@@ -115,7 +115,7 @@ namespace Sketch.Busi
                         {
                             if (!isPerimWall0)
                             {
-                                surface0.GetVariable("SF", out surfaceArea);
+                                surface0.GetVariable("SF", out surfaceArea, null, false);
                                 if (!SheathedArea.ContainsKey(_pWall.CavityLwBlock))
                                 {
                                     SheathedArea.Add(_pWall.CavityLwBlock, 0);
@@ -127,7 +127,7 @@ namespace Sketch.Busi
                             }
                             if (!isPerimWall1)
                             {
-                                surface1.GetVariable("SF", out surfaceArea);
+                                surface1.GetVariable("SF", out surfaceArea, null, false);
                                 if (!SheathedArea.ContainsKey(_pWall.CavityLwBlock))
                                 {
                                     SheathedArea.Add(_pWall.CavityLwBlock, 0);
@@ -141,7 +141,7 @@ namespace Sketch.Busi
                         {
                             // Insulation takes the wall's "W" variable once per wall, not per
                             // side.
-                            _pWall.GetVariable("W", out surfaceArea);
+                            _pWall.GetVariable("W", out surfaceArea, null, false);
                             if (!SheathedArea.ContainsKey(_pWall.CavityInsulation))
                             {
                                 SheathedArea.Add(_pWall.CavityInsulation, 0);
@@ -154,7 +154,7 @@ namespace Sketch.Busi
                         {
                             if (isPerimWall0)
                             {
-                                surface0.GetVariable("SF", out surfaceArea);
+                                surface0.GetVariable("SF", out surfaceArea, null, false);
                                 if (!SheathedArea.ContainsKey(_pWall.CavityBrickFacing))
                                 {
                                     SheathedArea.Add(_pWall.CavityBrickFacing, 0);
@@ -164,7 +164,7 @@ namespace Sketch.Busi
                             }
                             if (isPerimWall1)
                             {
-                                surface1.GetVariable("SF", out surfaceArea);
+                                surface1.GetVariable("SF", out surfaceArea, null, false);
                                 if (!SheathedArea.ContainsKey(_pWall.CavityBrickFacing))
                                 {
                                     SheathedArea.Add(_pWall.CavityBrickFacing, 0);
@@ -184,7 +184,7 @@ namespace Sketch.Busi
                         for (int p = 0; p < polys.Count; p++)
                         {
                             double surfaceArea;
-                            _pWall.GetVariable("SF", out surfaceArea);
+                            _pWall.GetVariable("SF", out surfaceArea, null, false);
                             // Converts the roof wall's area to the estimate unit: 2322576 is 144 ×
                             // 16129, the square of 25.4 mm × 12 across a square foot.
                             surfaceArea /= isMetric ? 25000000 : 2322576;
@@ -208,7 +208,7 @@ namespace Sketch.Busi
 
             if (generateItems)
             {
-                AddItemsToEstimate(AlgorithmType.FW_CAVITY_WALL, _pLevel.GrpID);
+                AddItemsToEstimate(AlgorithmType.CavityWall, _pLevel.GrpID);
             }
 
             /********  clean up    **********/
@@ -254,7 +254,7 @@ namespace Sketch.Busi
                     item.LaborDesc = sheathingLabor;
                     item.Code = kvp.Key;
                     item.Qty = area;
-                    item.Unit = TakeOffItemUnit.SQ_FT;
+                    item.Unit = TakeOffItemUnit.SF;
                     item.LinIDs = string.Empty;
                     _materials.Add(item);
                 }
@@ -273,7 +273,7 @@ namespace Sketch.Busi
             IEnumerable<StaircaseWall> staircaseWalls = _pLevel.GetStaircaseWalls();
             foreach (Wall pWall in walls.Concat(staircaseWalls))
             {
-                if (pWall.WallConstruction == WallConstructionID.CAVITY_WALL)
+                if (pWall.WallConstruction == WallConstructionID.WC_CAVITY)
                 {
                     LevelVertex pV0 = pWall.GetVertex(0);
                     LevelVertex pV1 = pWall.GetVertex(1);
@@ -284,10 +284,10 @@ namespace Sketch.Busi
                 }
             }
 
-            RoofWalls roofWalls = _pLevel.GetRoofWalls();
+            RoofWalls roofWalls = new RoofWalls(_pLevel.GetRoofWalls());
             foreach (var roofWall in roofWalls)
             {
-                if (roofWall.WallConstruction == WallConstructionID.CAVITY_WALL)
+                if (roofWall.WallConstruction == WallConstructionID.WC_CAVITY)
                 {
                     _walls.Add(roofWall);
                 }

@@ -78,7 +78,7 @@ namespace Sketch.Busi
 				string roomName = section.deck.Name;
 
 				this._plankItem = this._iHost.LoadDDItemFromPersistName("SKDDDP", section.PlankType,
-					roomID, roomName);
+					(long)roomID, roomName);
 				if (this._plankItem != null)
 				{
 					// Zero or negative plank sizes are replaced so that plank spacing and
@@ -93,13 +93,13 @@ namespace Sketch.Busi
 					}
 				}
 				this._beamItem = this._iHost.LoadDDItemFromPersistName("SKDDDB", section.BeamType,
-					roomID, roomName);
+					(long)roomID, roomName);
 				this._postItem = this._iHost.LoadDDItemFromPersistName("SKDDDFP", section.PostType,
-					roomID, roomName);
+					(long)roomID, roomName);
 				this._joistItem = this._iHost.LoadDDItemFromPersistName("SKDDDJ", section.JoistType,
-					roomID, roomName);
+					(long)roomID, roomName);
 				this._facingBoardItem = this._iHost.LoadDDItemFromPersistName("SKDDFB", section.FacingBoard,
-					roomID, roomName);
+					(long)roomID, roomName);
 
 				if (this.Execute(section))
 				{
@@ -113,7 +113,7 @@ namespace Sketch.Busi
 
 		public void GenerateItems(int grpID, bool removeOnly)
 		{
-			this.AddItemsToEstimate(AlgorithmType.PRODUCE_DECKS_MATERIALS, grpID, removeOnly);
+			this.AddItemsToEstimate(AlgorithmType.DeckFraming, grpID, removeOnly);
 		}
 
 		//===================================================================
@@ -146,7 +146,7 @@ namespace Sketch.Busi
 
 		private void ProducePostsAndFootings(DeckFloorSection section)
 		{
-			if (section.deck.DeckFootingConstruction != FootingConstructionID.POSTS_ON_CONCRETE ||
+			if (section.deck.DeckFootingConstruction != FootingConstructionID.FC_CONCRETE ||
 				section.deck.FootingCountMethod == false)
 			{
 				return;
@@ -184,7 +184,7 @@ namespace Sketch.Busi
 
 			bc = section.Poly.GetBoundingCube();
 			double lenIsectLine = bc.DiagonalLengthXY;
-			isectLine = isectLine.Extend(lenIsectLine, LineSeg.ExtendDirection.BOTH_ENDS);
+			isectLine = isectLine.Extend(lenIsectLine, LineSeg.ExtendDirection.Both);
 
 			// The diagonal length is returned as the span used to work out how many sticks to lay.
 			return lenIsectLine;
@@ -215,7 +215,7 @@ namespace Sketch.Busi
 
 			// Joists stop at beams only with ledger hangers. In that mode each joist piece is cut
 			// at the beams and gets a hanger at both ends.
-			bool isectBeams = (type == LUMBER.JOIST && section.deck.BeamFraming == DeckBeamFraming.LEDGER_HANGERS);
+			bool isectBeams = (type == LUMBER.JOIST && section.deck.BeamFraming == DeckBeamFraming.InJoists);
 			HashSet<int> intersectedHoles;
 			if (this.GetIntersectionPoints(section, isectLine, isectBeams, isectPoints, out intersectedHoles))
 			{
@@ -225,7 +225,7 @@ namespace Sketch.Busi
 				bool doubleUp = false;
 				// The hole set is only non-null while FrameJoists is running, so doubling and
 				// cross beams apply to joists and never to planks, beams or facing boards.
-				if (this._pHolesSinceFullJoist != null && section.HoleFraming == DeckHoleFraming.DOUBLE_JOIST)
+				if (this._pHolesSinceFullJoist != null && section.HoleFraming == DeckHoleFraming.JoistFraming)
 				{
 					if (intersectedHoles.Count > 0)
 					{
@@ -298,7 +298,7 @@ namespace Sketch.Busi
 								// the outline. The angle is never 0 here because of the check
 								// above.
 								double tanLen = Math.Abs(plankWidth / Math.Tan(Angle.DegToRad(plankingAngle)));
-								line = line.Extend(tanLen, LineSeg.ExtendDirection.BOTH_ENDS);
+								line = line.Extend(tanLen, LineSeg.ExtendDirection.Both);
 							}
 							this.AddPlank(section, line);
 						}
@@ -348,15 +348,15 @@ namespace Sketch.Busi
 					LineSeg line = GetEndBoardLine(section, wall);
 					FramingItem itm = this.AddJoist(section, line);
 					this.AddLedgerBolts(section, itm);
-					if (section.deck.BeamFraming != DeckBeamFraming.LEDGER_HANGERS &&
-						section.deck.BeamFraming != DeckBeamFraming.LEDGER_ONLY)
+					if (section.deck.BeamFraming != DeckBeamFraming.InJoists &&
+						section.deck.BeamFraming != DeckBeamFraming.None)
 					{
 						this.AddLedgerJoistHangers(section, itm);
 					}
 
 				}
-				else if (wall.EndBoardFraming == DeckEndBoardFraming.FACING_BOARD ||
-					wall.EndBoardFraming == DeckEndBoardFraming.CANTILEVERED_BEAMS)
+				else if (wall.EndBoardFraming == DeckEndBoardFraming.Fascia ||
+					wall.EndBoardFraming == DeckEndBoardFraming.Beam)
 				{
 					LineSeg line = GetEndBoardLine(section, wall);
 					this.AddJoist(section, line);
@@ -523,7 +523,7 @@ namespace Sketch.Busi
 		/// <param name="section"></param>
 		private void FrameFacingBoardsInHole(DeckFloorSection section)
 		{
-			if (section.HoleFraming == DeckHoleFraming.NO_FRAMING)
+			if (section.HoleFraming == DeckHoleFraming.None)
 			{
 				return;
 			}
@@ -636,7 +636,7 @@ namespace Sketch.Busi
 				FramingItems addedBeams = new FramingItems();
 				this.IntersectAddStick(section, workingStick, LUMBER.BEAM, addedBeams);
 				this._addPost = false;
-				if (section.deck.BeamFraming == DeckBeamFraming.BLOCKING)
+				if (section.deck.BeamFraming == DeckBeamFraming.UnderJoistsWithBlocking)
 				{
 					this.AddJoistBlocking(section, addedBeams);
 				}
@@ -711,7 +711,7 @@ namespace Sketch.Busi
 
 		private void FramePosts(DeckFloorSection section, LineSeg stick, bool oneEndOnly)
 		{
-			if (section.deck.DeckFootingConstruction != FootingConstructionID.POSTS_ON_CONCRETE ||
+			if (section.deck.DeckFootingConstruction != FootingConstructionID.FC_CONCRETE ||
 				section.deck.FootingCountMethod == true)
 			{
 				return;
@@ -822,7 +822,7 @@ namespace Sketch.Busi
 				// for each member beyond the first.
 				PointD translateDir = wall.GetNormal() * fi.GetActualDepth();
 				
-				if (wall.EndBoardFraming == DeckEndBoardFraming.CANTILEVERED_BEAMS)
+				if (wall.EndBoardFraming == DeckEndBoardFraming.Beam)
 				{
 					line = GetEndBoardLine(section, wall);
 					line = line.Transform(ts);
@@ -847,7 +847,7 @@ namespace Sketch.Busi
 
 			int numPolys = section.HolePolys.Count;
 
-			if (numPolys > 0 && section.HoleFraming == DeckHoleFraming.BEAMS)
+			if (numPolys > 0 && section.HoleFraming == DeckHoleFraming.CrossBeams)
 			{
 				for (int holeNum = 0; holeNum < numPolys; holeNum++)
 				{
@@ -1014,7 +1014,7 @@ namespace Sketch.Busi
 			}
 			//===========================================================
 			// Find hole intersections
-			if (!isectBeams || section.HoleFraming != DeckHoleFraming.BEAMS)
+			if (!isectBeams || section.HoleFraming != DeckHoleFraming.CrossBeams)
 			{
 				int numHolePolys = section.HolePolys.Count;
 				for (int holeNum = 0; holeNum < numHolePolys; holeNum++)
@@ -1260,8 +1260,8 @@ namespace Sketch.Busi
 			this._beams.Add(fbBeam);
 			// Find the necessary z level to place the beam...
 			double joistWidth = 0.0;
-			if (section.deck.BeamFraming == DeckBeamFraming.JOIST_RUN_OVER_BEAMS ||
-				section.deck.BeamFraming == DeckBeamFraming.BLOCKING)
+			if (section.deck.BeamFraming == DeckBeamFraming.UnderJoists ||
+				section.deck.BeamFraming == DeckBeamFraming.UnderJoistsWithBlocking)
 			{
 				FramingItem fsJoist = new FramingItem();
 				fsJoist.Material = this._joistItem;
@@ -1404,7 +1404,7 @@ namespace Sketch.Busi
 					toi.LinIDs = "";
 					toi.ObjectID = fi.ObjectID;
 					toi.Qty = 1;
-					toi.Unit = TakeOffItemUnit.EACH;
+					toi.Unit = TakeOffItemUnit.EA;
 					this._materials.Add(toi);
 				}
 			}
@@ -1441,7 +1441,7 @@ namespace Sketch.Busi
 						toic.Qty = len / 5000;
 					}
 
-					toic.Unit = TakeOffItemUnit.LIN_FOOT;
+					toic.Unit = TakeOffItemUnit.LF;
 					toic.IsLabor = true;
 					toic.LaborDesc = swItem.DisplayName;
 					this._materials.Add(toic);
@@ -1473,7 +1473,7 @@ namespace Sketch.Busi
 		    double sfarea = 0.0d;
 		    // Plank labor uses the deck's SF variable for its area and falls back to zero when
 		    // that variable is missing.
-		    if (section.deck.GetVariable(sfarearchtag, out sfarea) == true)
+		    if (section.deck.GetVariable(sfarearchtag, out sfarea, null, false) == true)
 		    {
                 toic.Qty = sfarea;
 		    }
@@ -1481,14 +1481,14 @@ namespace Sketch.Busi
 		    {
                 toic.Qty = 0.0d;
 		    }
-			toic.Unit = TakeOffItemUnit.SQUAR_FEET;
+			toic.Unit = TakeOffItemUnit.SF;
 			this._materials.Add(toic);
 		}
 
 		//==================================================================================
 		private void ProduceFootings(DeckFloorSection section)
 		{
-			if (section.deck.DeckFootingConstruction != FootingConstructionID.POSTS_ON_CONCRETE ||
+			if (section.deck.DeckFootingConstruction != FootingConstructionID.FC_CONCRETE ||
 				section.deck.FootingCountMethod == true)
 			{
 				return;
@@ -1533,8 +1533,8 @@ namespace Sketch.Busi
 
 			double jWidth = 0.0;
 
-			if (section.deck.BeamFraming == DeckBeamFraming.JOIST_RUN_OVER_BEAMS ||
-				section.deck.BeamFraming == DeckBeamFraming.BLOCKING)
+			if (section.deck.BeamFraming == DeckBeamFraming.UnderJoists ||
+				section.deck.BeamFraming == DeckBeamFraming.UnderJoistsWithBlocking)
 			{
 				temp.Material = this._joistItem;
 				jWidth = 0.5 * 1016.0;
@@ -1629,7 +1629,7 @@ namespace Sketch.Busi
 				toic.LinIDs = "";
 				toic.ObjectID = section.deck.ID;
 				toic.Qty = numCaps;
-				toic.Unit = TakeOffItemUnit.EACH;
+				toic.Unit = TakeOffItemUnit.EA;
 
 				if (section.addFooting)
 				{
@@ -1676,7 +1676,7 @@ namespace Sketch.Busi
 				toic.Qty = footingTotalCubic;
 			}
 
-			toic.Unit = TakeOffItemUnit.CUBIC_FEET;
+			toic.Unit = TakeOffItemUnit.CF;
 
 			if (section.addFooting)
 			{

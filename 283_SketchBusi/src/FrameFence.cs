@@ -51,14 +51,14 @@ namespace Sketch.Busi
                             fenceMat = pl.GetDefaultPersistName("SKDDFNC", this.ProfileCode, Translator);
                         }
 
-                        SKDDItem fenceitem = this._iHost.LoadDDItemFromPersistName("SKDDFNC", fenceMat, f.ID, f.Name);
+                        SKDDItem fenceitem = this._iHost.LoadDDItemFromPersistName("SKDDFNC", fenceMat, (long)f.ID, f.Name);
                         this.FrameSection(f, fenceitem);
                     }
                 }
             }
             this.ProduceTakeOffItems();
             if (generateItems)
-                AddItemsToEstimate(AlgorithmType.Fence, this._pLevel.GrpID);
+                AddItemsToEstimate(AlgorithmType.FenceFraming, this._pLevel.GrpID);
 
             _fences.Clear();
 

@@ -88,9 +88,9 @@ namespace Sketch.Busi
 				// cross beam types.
 				SktID ID = floor.pRoom.ID;
 				string name = floor.pRoom.Name;
-				_joistItem = _iHost.LoadDDItemFromPersistName("SKDDJST", floor.JoistType, ID, name);
-				_rimBoardItem = _iHost.LoadDDItemFromPersistName("SKDDRB", floor.RimBoardType, ID, name);
-				_crossBeamItem = _iHost.LoadDDItemFromPersistName("SKDDFAH", floor.CrossBeamType, ID, name);
+				_joistItem = _iHost.LoadDDItemFromPersistName("SKDDJST", floor.JoistType, (long)ID, name);
+				_rimBoardItem = _iHost.LoadDDItemFromPersistName("SKDDRB", floor.RimBoardType, (long)ID, name);
+				_crossBeamItem = _iHost.LoadDDItemFromPersistName("SKDDFAH", floor.CrossBeamType, (long)ID, name);
 
 				Execute(floor);
 			}
@@ -336,10 +336,10 @@ namespace Sketch.Busi
 
 				// Newer build numbers ask each wall side whether it is exterior. Older sketches
 				// fall back to whether the room on that side is none.
-				if ( buildNum >= SketchBuildNumberEnum.v70_10 )
+				if ( buildNum >= SketchBuildNumberEnum.BUILD_2017_MAY_SU26 )
 				{
-					isOuterSideExterior = wall.IsSideExterior( Side.Left );
-					isInnerSideExterior = wall.IsSideExterior( Side.Right );
+					isOuterSideExterior = wall.IsSideExterior( 0 );
+					isInnerSideExterior = wall.IsSideExterior( 1 );
 				}
 				else
 				{
@@ -356,12 +356,12 @@ namespace Sketch.Busi
 					{
 						// The rim board follows the exterior face. The left side is used when it
 						// is exterior, otherwise the right side.
-						LineSeg pExtWallLine = wall.GetSurfaceLine( isOuterSideExterior ? Side.Left : Side.Right ); // queried
+						LineSeg pExtWallLine = wall.GetSurfaceLine( isOuterSideExterior ? 0 : 1 ); // queried
 						pExtLines.Add( pExtWallLine );
 					}
 					else
 					{
-						Polygons pExtWallPolys = wall.GetSurface( isOuterSideExterior ? Side.Left : Side.Right ).GetArcedSurfacePolys();
+						Polygons pExtWallPolys = wall.GetSurface( isOuterSideExterior ? 0 : 1 ).GetArcedSurfacePolys();
 						foreach ( Polygon pWallPoly in pExtWallPolys )
 						{
 							pExtLines.Add( pWallPoly.GetSide( 0 ) );
@@ -474,10 +474,10 @@ namespace Sketch.Busi
 				bool isOuterSideExterior;
 				bool isInnerSideExterior;
 
-				if ( buildNum >= SketchBuildNumberEnum.v70_10 )
+				if ( buildNum >= SketchBuildNumberEnum.BUILD_2017_MAY_SU26 )
 				{
-					isOuterSideExterior = wall.IsSideExterior( Side.Left );
-					isInnerSideExterior = wall.IsSideExterior( Side.Right );
+					isOuterSideExterior = wall.IsSideExterior( 0 );
+					isInnerSideExterior = wall.IsSideExterior( 1 );
 				}
 				else
 				{
@@ -510,19 +510,19 @@ namespace Sketch.Busi
 						}
 					}
 
-					var sillPlateItem = _iHost.LoadDDItemFromPersistName( "SKDDFSP", sillType, section.pRoom.ID, section.pRoom.Name );
+					var sillPlateItem = _iHost.LoadDDItemFromPersistName( "SKDDFSP", sillType, (long)section.pRoom.ID, section.pRoom.Name );
 
 					// A sill goes under walls whose left side is exterior, or whose right side is
 					// exterior with the Outer sill state. Other walls get a sill only with the
 					// Inner state.
-					if ( isOuterSideExterior || (isInnerSideExterior && wall.FoundationSillState == FoundationSillID.Outer) )
+					if ( isOuterSideExterior || (isInnerSideExterior && wall.FoundationSillState == FoundationSillID.AUTO_SILL) )
 					{
 						foreach ( var line in sillLines )
 						{
 							AddSillPlate( section, line, sillPlateItem, wall );
 						}
 					}
-					else if ( wall.FoundationSillState == FoundationSillID.Inner )
+					else if ( wall.FoundationSillState == FoundationSillID.ADD_SILL )
 					{
 						foreach ( var line in sillLines )
 						{
@@ -797,7 +797,7 @@ namespace Sketch.Busi
 						{
 							sheathing.Qty = (sheathPair.Value * 32);
 						}
-						sheathing.Unit = TakeOffItemUnit.Sheet;
+						sheathing.Unit = TakeOffItemUnit.Sheets;
 						sheathing.Ext["sheets"] = sheathPair.Value.ToString();
 						sheathing.LinIDs = "";
 						_materials.Add( sheathing );

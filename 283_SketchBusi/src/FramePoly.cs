@@ -97,11 +97,30 @@ namespace Sketch.Busi
 
             return ret;
         }
+        /// <summary>
+        /// Moves the wall polygons into elevation space (_trans), where GenerateWallPlates reads
+        /// them, puts the same polygons in wallPolys and returns their bounds. The caller's
+        /// polygons are left as they are: the moved ones are copies.
+        /// </summary>
+        BoundingCube TransformPolys(Polygons wallPolys)
+        {
+            BoundingCube bc = BoundingCube.Empty;
+            for (int i = 0; i < _polys.Count; i++)
+            {
+                var poly = new Polygon(_polys[i]);
+                poly.Transform(_trans);
+                _polys[i] = poly;
+                wallPolys.Add(poly);
+                bc = bc + poly.GetBoundingCube();
+            }
+            return bc;
+        }
         protected virtual void GatherPossibleStuds(in BoundingCube bc, LineSegs pStuds, PlatePos pos)
         {
             pStuds.Clear();
 
-            double studSize = _pWall.GetStudSize();
+            // Stud spacing on centres, as FrameWall reads it for the wall's construction.
+            double studSize = FramingItem.FRMC_GetInSKU(_pWall.WallConstruction == WallConstructionID.WC_METAL_STUD ? _pWall.MetalStudCenter : _pWall.StudCenter, _pWall.GetIsMetric());
             double wallWidth = bc.DeltaX;
 
             // The grid starts half a stud depth in, and x moves before each stud is placed. The

@@ -222,7 +222,7 @@ namespace Sketch.Busi
                     // A region sensitive wall with a valid room ID whose room cannot be found
                     // stops the whole loop, not just this wall. Walls already framed keep their
                     // items, and the take-off is still produced.
-                    if (_pWall.IsA(TypeID.REGION_SENSITIVE) && _pWall.GetRoomID(k).IsValid() && _pWall.GetRoom(k) == null)
+                    if (_pWall.IsA(TypeID.RailingWall) && _pWall.GetRoomID(k).IsValid() && _pWall.GetRoom(k) == null)
 
                     {
 
@@ -412,7 +412,7 @@ namespace Sketch.Busi
 
         {
 
-            AddItemsToEstimate(AlgorithmType.AIT_FRAME_RAIL, grpID);
+            AddItemsToEstimate(AlgorithmType.DeckRailingFraming, grpID);
 
         }
 
@@ -484,15 +484,15 @@ namespace Sketch.Busi
 
 
 
-                    GenerateStick(surfP, possiblePosts, pOpenings, tLF, tFL, RAILING_PART.RPRT_POST);
+                    GenerateStick(surfP, possiblePosts, pOpenings, tLF, tFL, RAILING_PART.NEWEL_POST);
 
-                    GenerateStick(surfP, possibleSticks, pOpenings, tLF, tFL, RAILING_PART.RPRT_BALUSTER);
+                    GenerateStick(surfP, possibleSticks, pOpenings, tLF, tFL, RAILING_PART.BALUSTER);
 
-                    GenerateStick(surfP, possibleCaps, pOpenings, tLF, tFL, RAILING_PART.RPRT_CAP);
+                    GenerateStick(surfP, possibleCaps, pOpenings, tLF, tFL, RAILING_PART.CAP);
 
-                    GenerateStick(surfP, possibleShoes, pOpenings, tLF, tFL, RAILING_PART.RPRT_SHOE);
+                    GenerateStick(surfP, possibleShoes, pOpenings, tLF, tFL, RAILING_PART.SHOE);
 
-                    GenerateStick(surfP, possibleRails, pOpenings, tLF, tFL, RAILING_PART.RPRT_H);
+                    GenerateStick(surfP, possibleRails, pOpenings, tLF, tFL, RAILING_PART.RAIL);
 
                 }
 
@@ -536,15 +536,15 @@ namespace Sketch.Busi
 
                 // Generate Items
 
-                GenerateStick(pWallPoly, possiblePosts, pOpenings, tLF, tFL, RAILING_PART.RPRT_POST);
+                GenerateStick(pWallPoly, possiblePosts, pOpenings, tLF, tFL, RAILING_PART.NEWEL_POST);
 
-                GenerateStick(pWallPoly, possibleSticks, pOpenings, tLF, tFL, RAILING_PART.RPRT_BALUSTER);
+                GenerateStick(pWallPoly, possibleSticks, pOpenings, tLF, tFL, RAILING_PART.BALUSTER);
 
-                GenerateStick(pWallPoly, possibleCaps, pOpenings, tLF, tFL, RAILING_PART.RPRT_CAP);
+                GenerateStick(pWallPoly, possibleCaps, pOpenings, tLF, tFL, RAILING_PART.CAP);
 
-                GenerateStick(pWallPoly, possibleShoes, pOpenings, tLF, tFL, RAILING_PART.RPRT_SHOE);
+                GenerateStick(pWallPoly, possibleShoes, pOpenings, tLF, tFL, RAILING_PART.SHOE);
 
-                GenerateStick(pWallPoly, possibleRails, pOpenings, tLF, tFL, RAILING_PART.RPRT_H);
+                GenerateStick(pWallPoly, possibleRails, pOpenings, tLF, tFL, RAILING_PART.RAIL);
 
             }
 
@@ -653,7 +653,7 @@ namespace Sketch.Busi
 
                         {
 
-                            case RAILING_PART.RPRT_BALUSTER:
+                            case RAILING_PART.BALUSTER:
 
                                 {
 
@@ -715,7 +715,7 @@ namespace Sketch.Busi
 
                                 }
 
-                            case RAILING_PART.RPRT_CAP:
+                            case RAILING_PART.CAP:
 
                                 {
 
@@ -747,7 +747,7 @@ namespace Sketch.Busi
                                     // total length grows by one full cap width.
                                     pInWallTestLine = pInWallTestLine.Extend(testCap.GetActualWidth() / 2,
 
-                                        LineSeg.ExtendDirection.EXTEND_EACH);
+                                        LineSeg.ExtendDirection.Both);
 
                                     AddCap(pInWallTestLine);
 
@@ -755,7 +755,7 @@ namespace Sketch.Busi
 
                                 }
 
-                            case RAILING_PART.RPRT_SHOE:
+                            case RAILING_PART.SHOE:
 
                                 {
 
@@ -781,14 +781,14 @@ namespace Sketch.Busi
 
                                 }
 
-                            case RAILING_PART.RPRT_POST:
+                            case RAILING_PART.NEWEL_POST:
 
                                 {
 
                                     // A post piece whose midpoint lies on the start end of the
                                     // wall beside an opening is dropped. The opening's own
                                     // PostBuilder posts cover that spot.
-                                    if (!IsPtInsidePoly(pWallPoly, pOpenings, pInWallMid, trans) ||
+                                    if (!IsPtInsidePoly(pWallPoly, pOpenings, pInWallMid, trans, false) ||
 
                                         IsPtAtEndOfWallWithOpening(pWallPoly, pOpenings, pInWallMid, trans))
 
@@ -826,11 +826,11 @@ namespace Sketch.Busi
 
                                 }
 
-                            case RAILING_PART.RPRT_H:
+                            case RAILING_PART.RAIL:
 
                                 {
 
-                                    if (IsPtInsidePoly(pWallPoly, pOpenings, pInWallMid, trans))
+                                    if (IsPtInsidePoly(pWallPoly, pOpenings, pInWallMid, trans, false))
 
                                     {
 
@@ -1233,7 +1233,7 @@ namespace Sketch.Busi
 
             var ptNormal = _pWall.GetNormal() * dOffset;
 
-            var pNewCenterLine = pStick.Extend(-dOffset, LineSeg.ExtendDirection.EXTEND_EACH);
+            var pNewCenterLine = pStick.Extend(-dOffset, LineSeg.ExtendDirection.Both);
 
             pNewCenterLine = pNewCenterLine.Translate(ptNormal);
 
@@ -1547,7 +1547,7 @@ namespace Sketch.Busi
 
                 }
 
-                pNewItem.Unit = TakeOffItemUnit.UNIT_TakeOffItemLinearFt;
+                pNewItem.Unit = TakeOffItemUnit.LF;
 
                 pNewItem.IsLabor = true;
 

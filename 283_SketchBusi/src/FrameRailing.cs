@@ -41,7 +41,7 @@ namespace Sketch.Busi
 			if (!walls.Any())
 			{
 				if (generateItems)
-					AddItemsToEstimate(AlgorithmType.FrameRailing, pLevel.GrpID);
+					AddItemsToEstimate(AlgorithmType.DeckRailingFraming, pLevel.GrpID);
 				return false;
 			}
 
@@ -60,7 +60,7 @@ namespace Sketch.Busi
 			// Collating merges duplicate takeoff lines before they reach the estimate.
 			_materials.Collate();
 			if (generateItems)
-				AddItemsToEstimate(AlgorithmType.FrameRailing, _pLevel.GrpID);
+				AddItemsToEstimate(AlgorithmType.DeckRailingFraming, _pLevel.GrpID);
 			return true;
 		}
 
@@ -74,7 +74,7 @@ namespace Sketch.Busi
 			FrameHandrail(index, railProps, objID);
 
 			bool exterior = false;
-			if (_currentWall != null && _currentWall.IsA(tid.StaircaseWall))
+			if (_currentWall != null && _currentWall.IsA(TypeID.StaircaseWall))
 			{
 				// Side 0's staircase decides exterior, with side 1 used only when side 0 has none.
 				Staircase staircase = ((StaircaseWall)_currentWall).GetStaircase(0, false) ??
@@ -94,7 +94,7 @@ namespace Sketch.Busi
 				// exterior windows.
 				string ddWindow = exterior ? "SKDDESB" : "SKDDSB";
 				SKDDItem ddItem = _iHost.LoadDDItemFromPersistName(
-					ddWindow, b.BalusterType, _currentWall.ID, _currentWall.Name);
+					ddWindow, b.BalusterType, (long)_currentWall.ID, _currentWall.Name);
 				// Entries whose persist name does not resolve are dropped without a takeoff line.
 				if (ddItem == null)
 					continue;
@@ -102,7 +102,7 @@ namespace Sketch.Busi
 				double numBalusters = 0;
 				switch (b.NumBalustersOptions)
 				{
-					case SktBalusterOptions.PerLin:
+					case SktBalusterOptions.Percent:
 						{
 							// Count is ceil(length / spacing × percent / 100) + 1, so NumBalusters
 							// is a percentage here. Example: 3000 mm at 100 mm spacing and 50
@@ -111,7 +111,7 @@ namespace Sketch.Busi
 								(railProps.GetRailLength(index, true) / b.BalusterSpacing) * (b.NumBalusters / 100d)) + 1;
 						}
 						break;
-					case SktBalusterOptions.Quantity:
+					case SktBalusterOptions.Count:
 						{
 							numBalusters = b.NumBalusters;
 						}
@@ -148,7 +148,7 @@ namespace Sketch.Busi
 					item.Code = ddItem.ItemCode;
 					item.Desc = ddItem.DisplayName;
 					item.Qty = numBalusters;
-					item.Unit = TakeOffItemUnit.Each;
+					item.Unit = TakeOffItemUnit.EA;
 					item.LinIDs = string.Empty;
 					item.ObjectID = objID;
 					_materials.Add(item);
@@ -173,7 +173,7 @@ namespace Sketch.Busi
 				framingItem.ObjectID = objID;
 				string ddWindow = exterior ? "SKDDESN" : "SKDDSN";
 				framingItem.Material = _iHost.LoadDDItemFromPersistName(
-					ddWindow, railProps.Newels, _currentWall.ID, _currentWall.Name);
+					ddWindow, railProps.Newels, (long)_currentWall.ID, _currentWall.Name);
 				if (framingItem.Material != null)
 				{
 					// Newels are cut to handrail height plus 1524 in the same length units as
@@ -192,14 +192,14 @@ namespace Sketch.Busi
 					TakeOffItem item = new TakeOffItem(_isMetric);
 					string ddWindow = exterior ? "SKDDESF" : "SKDDSF";
 					SKDDItem ddItem = _iHost.LoadDDItemFromPersistName(
-						ddWindow, f.FittingType, _currentWall.ID, _currentWall.Name);
+						ddWindow, f.FittingType, (long)_currentWall.ID, _currentWall.Name);
 					if (ddItem == null)
 						continue;
 
 					item.Code = ddItem.ItemCode;
 					item.Desc = ddItem.DisplayName;
 					item.Qty = f.NumFittings;
-					item.Unit = TakeOffItemUnit.Each;
+					item.Unit = TakeOffItemUnit.EA;
 					item.LinIDs = string.Empty;
 					item.ObjectID = objID;
 					_materials.Add(item);
@@ -211,7 +211,7 @@ namespace Sketch.Busi
 		{
 			double railLength = railProps.GetRailLength(index, false);
 			bool exterior = false;
-			if (_currentWall != null && _currentWall.IsA(tid.StaircaseWall))
+			if (_currentWall != null && _currentWall.IsA(TypeID.StaircaseWall))
 			{
 				Staircase staircase = ((StaircaseWall)_currentWall).GetStaircase(0, false) ??
 					((StaircaseWall)_currentWall).GetStaircase(1, false);
@@ -234,7 +234,7 @@ namespace Sketch.Busi
 				framingItem.ObjectID = objID;
 				string ddWindow = exterior ? "SKDDESH" : "SKDDSH";
 				framingItem.Material = _iHost.LoadDDItemFromPersistName(
-					ddWindow, railProps.Handrail, wallid, wallname);
+					ddWindow, railProps.Handrail, (long)wallid, wallname);
 
 				if (framingItem.Material != null)
 				{
@@ -267,12 +267,12 @@ namespace Sketch.Busi
 				}
 			}
 
-			if (_currentWall != null && _currentWall.IsA(tid.StaircaseWall) &&
+			if (_currentWall != null && _currentWall.IsA(TypeID.StaircaseWall) &&
 				railProps.FalseCapTreads != "NONE_OPTION")
 			{
 				TakeOffItem item = new TakeOffItem(_isMetric);
 				SKDDItem ddItem = _iHost.LoadDDItemFromPersistName(
-					"SKDDFCT", railProps.FalseCapTreads, wallid, wallname);
+					"SKDDFCT", railProps.FalseCapTreads, (long)wallid, wallname);
 
 				if (ddItem != null)
 				{
@@ -280,7 +280,7 @@ namespace Sketch.Busi
 					item.Desc = ddItem.DisplayName;
 					// Tread count is truncated; 10.5 treads gives 10 false cap treads.
 					item.Qty = (int)NumberOfTreadsOnWall(railProps, index);
-					item.Unit = TakeOffItemUnit.Each;
+					item.Unit = TakeOffItemUnit.EA;
 					item.LinIDs = string.Empty;
 					item.ObjectID = objID;
 					_materials.Add(item);
@@ -303,7 +303,7 @@ namespace Sketch.Busi
 				else
 					item.Qty = railProps.GetRailLength(index, false) / 5000; //IN METERS - 5 METERS IN MM
 				SKDDItem ddItem = _iHost.LoadDDItemFromPersistName(
-					"SKDDSRS", railProps.RailingShoe, _currentWall.ID, _currentWall.Name);
+					"SKDDSRS", railProps.RailingShoe, (long)_currentWall.ID, _currentWall.Name);
 
 				if (ddItem != null)
 				{
@@ -322,7 +322,7 @@ namespace Sketch.Busi
 				FramingItem framingItem = new FramingItem();
 				framingItem.ObjectID = objID;
 				framingItem.Material = _iHost.LoadDDItemFromPersistName(
-					"SKDDWC", railProps.WallCap, _currentWall.ID, _currentWall.Name);
+					"SKDDWC", railProps.WallCap, (long)_currentWall.ID, _currentWall.Name);
 				if (framingItem.Material != null)
 				{
 					framingItem.UserSpecifiedLength = railProps.GetRailLength(index, false);
@@ -334,13 +334,13 @@ namespace Sketch.Busi
 			{
 				TakeOffItem item = new TakeOffItem(_isMetric);
 				SKDDItem ddItem = _iHost.LoadDDItemFromPersistName(
-					"SKDDRV", railProps.Volute, _currentWall.ID, _currentWall.Name);
+					"SKDDRV", railProps.Volute, (long)_currentWall.ID, _currentWall.Name);
 				if (ddItem != null)
 				{
 					item.Code = ddItem.ItemCode;
 					item.Desc = ddItem.DisplayName;
 					item.Qty = 1;
-					item.Unit = TakeOffItemUnit.Each;
+					item.Unit = TakeOffItemUnit.EA;
 					item.LinIDs = string.Empty;
 					item.ObjectID = objID;
 					_materials.Add(item);
@@ -363,7 +363,7 @@ namespace Sketch.Busi
 
 				SharedBalusterProps railProp = wo.RailProps;
 				// Only precut rails are taken off; other construction types are skipped.
-				if (railProp.RailConstruction == RailFramingConstructionType.Precut)
+				if (railProp.RailConstruction == RailFramingConstructionType.Framed)
 					railPropList.Add(railProp);
 			}
 
@@ -376,7 +376,7 @@ namespace Sketch.Busi
 					continue;
 
 				SharedBalusterProps railProp = surface.RailProps;
-				if (railProp.RailConstruction == RailFramingConstructionType.Precut)
+				if (railProp.RailConstruction == RailFramingConstructionType.Framed)
 					railPropList.Add(railProp);
 			}
 
@@ -425,10 +425,10 @@ namespace Sketch.Busi
 			Base parent = railProps.Parent;
 			// Walks up until a wall is found; a props object with no wall ancestor reaches a null
 			// parent and throws.
-			while (!parent.IsA(tid.Wall))
+			while (!parent.IsA(TypeID.Wall))
 				parent = parent.Parent;
 
-			if (parent.IsA(tid.StaircaseWall))
+			if (parent.IsA(TypeID.StaircaseWall))
 			{
 				Staircase staircase = ((StaircaseWall)parent).GetStaircase(index, false);
 				if (staircase != null)

@@ -293,7 +293,7 @@ namespace Sketch.Busi
 
             if (generateItems)
             {
-                AddItemsToEstimate(AlgorithmType.STDROOF, _pLevel.GrpID);
+                AddItemsToEstimate(AlgorithmType.RoofStickFraming, _pLevel.GrpID);
             }
         }
 
@@ -321,10 +321,10 @@ namespace Sketch.Busi
                 SktID roofId = pRoof.ID;
                 string roofName = pRoof.Name;
 
-                _roughFacialItem = _iHost.LoadDDItemFromPersistName("SKDDRF", pRoof.SubfasciaMatID, roofId, roofName);
-                _ridgeBeamItem = _iHost.LoadDDItemFromPersistName("SKDDRR", pRoof.RidgeBeamMatID, roofId, roofName);
-                _hipRafterItem = _iHost.LoadDDItemFromPersistName("SKDDHR", pRoof.HipRafterMatID, roofId, roofName);
-                _commonRafterItem = _iHost.LoadDDItemFromPersistName("SKDDCR", pRoof.CommonRafterMatID, roofId, roofName);
+                _roughFacialItem = _iHost.LoadDDItemFromPersistName("SKDDRF", pRoof.SubfasciaMatID, (long)roofId, roofName);
+                _ridgeBeamItem = _iHost.LoadDDItemFromPersistName("SKDDRR", pRoof.RidgeBeamMatID, (long)roofId, roofName);
+                _hipRafterItem = _iHost.LoadDDItemFromPersistName("SKDDHR", pRoof.HipRafterMatID, (long)roofId, roofName);
+                _commonRafterItem = _iHost.LoadDDItemFromPersistName("SKDDCR", pRoof.CommonRafterMatID, (long)roofId, roofName);
 
                 int faceCount = faceList.Count;
                 for ( int j = 0; j < faceCount; j++ )
@@ -373,7 +373,7 @@ namespace Sketch.Busi
                 StdRoof2 pRoof = (StdRoof2)input[i];
 
                 // no need to build roofs that do not require stick framing
-                if ( pRoof.RoofFramingType != RoofConstruction.STICKFRAMING )
+                if ( pRoof.RoofFramingType != RoofConstruction.RFT_STICK_FRAME )
                     continue;
 
                 // Initializes the temporary document's copy of the level.
@@ -572,6 +572,38 @@ namespace Sketch.Busi
             PointD pt = intersectLine.GetPoint(alignRafterStart ? 0 : 1);
             intersectLine = intersectLine.RotateXYCosSin(Angle.COS_NEG_90_DEGREES, Angle.SIN_NEG_90_DEGREES, pt);
             intersectLine = intersectLine.ExtendLarge();
+        }
+
+        /// <summary>
+        /// The plan rectangle that bounds every point of the shared subfaces, with its sides along
+        /// the orientation and at right angles to it. No points give an empty polygon.
+        /// </summary>
+        static Polygon GetSharedSubfacesBoundingPoly(List<Roof2.SubFace> sharedSubfaces, PointD orientation)
+        {
+            PointD u = orientation.NormalizeXY();
+            PointD v = u.RotateXY90();
+            double minU = double.MaxValue, maxU = double.MinValue, minV = double.MaxValue, maxV = double.MinValue;
+            foreach ( Roof2.SubFace subface in sharedSubfaces )
+            {
+                foreach ( PointD pt in subface.poly )
+                {
+                    double a = PointD.DotProductXY(pt, u);
+                    double b = PointD.DotProductXY(pt, v);
+                    minU = Math.Min(minU, a);
+                    maxU = Math.Max(maxU, a);
+                    minV = Math.Min(minV, b);
+                    maxV = Math.Max(maxV, b);
+                }
+            }
+
+            Polygon polygon = new Polygon();
+            if ( minU > maxU )
+                return polygon;
+            polygon.AddPoint(u * minU + v * minV);
+            polygon.AddPoint(u * maxU + v * minV);
+            polygon.AddPoint(u * maxU + v * maxV);
+            polygon.AddPoint(u * minU + v * maxV);
+            return polygon;
         }
 
         static LineSeg GetIntersectSide(List<Roof2.SubFace> sharedSubfaces, int hipEnd, PointD orientation)
@@ -790,7 +822,7 @@ namespace Sketch.Busi
                 _pRoof.GetProperty(PropID.WallHeight, height);
 
                 double floorElevation = _pRoof.GetLevel().FloorElev + (double)height.Value;
-                double gableHeight = _pRoof.GetHipEndGableHeight(Roof2.Side.BACK);
+                double gableHeight = _pRoof.GetHipEndGableHeight(Roof2.Side.HipD);
 
                 double cutOffHeight = floorElevation - gableHeight;
 
@@ -841,7 +873,7 @@ namespace Sketch.Busi
             {
                 Roof2 pAdjRoof = parentLevel.GetByID<Roof2>(adjRoofIDs[i]);
 
-                List<RoofWall> permeterList = pAdjRoof.GetWalls();
+                List<RoofWall> permeterList = pAdjRoof.GetWalls().ToList();
                 int perimeterListCount = permeterList.Count;
                 for ( int j = 0; j < perimeterListCount; j++ )
                 {
@@ -963,7 +995,7 @@ namespace Sketch.Busi
             {
                 FramingItem lineInfo = framingitems[i];
 
-                string readTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.READ);
+                string readTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_LE4);
                 SKDDItem readItem = lineInfo.Material.GetAdditionalItem(readTag);
                 SKDDItem bevelItem = null;
 
@@ -975,13 +1007,13 @@ namespace Sketch.Busi
                     // Metric lengths are divided by 5000 and the slope is converted to degrees.
                     // Imperial lengths are divided by 1524, and the slope is divided by 127.
                     linearFeet = lineInfo.CenterLine.GetLength() / 5000.0;
-                    slope = pLevel.GetByID<StdRoof2>( lineInfo.ObjectID ).CalcSlope();
+                    slope = pLevel.GetByID<StdRoof2>( lineInfo.ObjectID ).CalcSlope(0);
                     slope = SysCore.SlopeToDegree(slope);
                 }
                 else
                 {
                     linearFeet = lineInfo.CenterLine.GetLength() / 1524.0;
-                    slope = pLevel.GetByID<StdRoof2>( lineInfo.ObjectID ).CalcSlope() / FRAMING_DUPLICATE_TOLERANCE;
+                    slope = pLevel.GetByID<StdRoof2>( lineInfo.ObjectID ).CalcSlope(0) / FRAMING_DUPLICATE_TOLERANCE;
                 }
 
                 if ( additSlopeLbr )
@@ -992,12 +1024,12 @@ namespace Sketch.Busi
                         // up adds plumb-cut labour. Metric uses 22.4 and 36 degrees.
                         if ( slope.GT(4.0, 0.1) && ( slope.LT(9.0, 0.1) ) )
                         {
-                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.BEVEL);
+                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_GT4);
                             bevelItem = lineInfo.Material.GetAdditionalItem(bevelTag);
                         }
                         else if ( slope.GE(9.0, 0.1) )
                         {
-                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.PLUMCUT);
+                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_GT9);
                             bevelItem = lineInfo.Material.GetAdditionalItem(bevelTag);
                         }
                     }
@@ -1005,12 +1037,12 @@ namespace Sketch.Busi
                     {
                         if ( slope.GT(22.4, 0.1) && ( slope.LT(36.0, 0.1) ) )
                         {
-                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.BEVEL);
+                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_GT4);
                             bevelItem = lineInfo.Material.GetAdditionalItem(bevelTag);
                         }
                         else if ( slope.GE(36.0, 0.1) )
                         {
-                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.PLUMCUT);
+                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_GT9);
                             bevelItem = lineInfo.Material.GetAdditionalItem(bevelTag);
                         }
                     }
@@ -1266,7 +1298,7 @@ namespace Sketch.Busi
             {
                 StdRoof2 pRoof = (StdRoof2)roofs[i];
 
-                if ( pRoof.RoofFramingType != RoofConstruction.STICKFRAMING )
+                if ( pRoof.RoofFramingType != RoofConstruction.RFT_STICK_FRAME )
                     continue;
 
                 if ( (pRoof.GetLevel().ID != pLevel.ID) || String.IsNullOrEmpty(pRoof.Sheathing) || pRoof.Sheathing == "NONE_OPTION" )
@@ -1359,7 +1391,7 @@ namespace Sketch.Busi
                 // skipped.
                 value = SketchMath.RoundDoubleToZeroth(value * 100.0) / 100.0;
                 labor.Qty = value;
-                labor.Unit = TakeOffItemUnit.EACH;
+                labor.Unit = TakeOffItemUnit.EA;
                 labor.IsLabor = true;
                 labor.LinIDs = "";
                 labor.ObjectID = pLevel.ID;
@@ -1438,7 +1470,7 @@ namespace Sketch.Busi
                 sheath.LaborDesc = laborDesc;
                 sheath.Code = item.Key;
                 sheath.Qty = sheathQty;
-                sheath.Unit = TakeOffItemUnit.FOUR_BY_EIGHT_SHEET;
+                sheath.Unit = TakeOffItemUnit.Sheets;
                 sheath.Ext["sheets"] = numberOfSheath.ToString();
                 sheath.LinIDs = string.Empty;
 
@@ -1452,7 +1484,7 @@ namespace Sketch.Busi
             SktID curRoofID = _pRoof.ID;
 
             double area;
-            _pRoof.GetVariable("SF", out area);
+            _pRoof.GetVariable("SF", out area, null, false);
 
             Rect curRoof = _pRoof.GetFPPoly().GetBoundingCube().GetRectXY();
             int overbuildRoofCount = _overbuildRoofs.Count;
@@ -1538,7 +1570,7 @@ namespace Sketch.Busi
                 StdRoof2 pRoof = (StdRoof2)roofList[i];
 
                 // Only roofs that are not stick framed act as overbuild clippers.
-                if ( pRoof.RoofFramingType == RoofConstruction.STICKFRAMING )
+                if ( pRoof.RoofFramingType == RoofConstruction.RFT_STICK_FRAME )
                     continue;
 
                 OverBuildRoof tempOverBuildRoof = new OverBuildRoof();
@@ -1553,7 +1585,7 @@ namespace Sketch.Busi
                 CSG.GetRoofSolidGeometry(pRoof,  (int)(pRoof.GetLevel().FloorElev + pRoof.GetMinHeight()), interPoly, false);
                 tempOverBuildRoof.pBrush = _frameClipper.GetBrush(interPoly, false);
 
-                pRoof.GetVariable("SF", out tempOverBuildRoof.area);
+                pRoof.GetVariable("SF", out tempOverBuildRoof.area, null, false);
 
                 _overbuildRoofs.Add(tempOverBuildRoof);
             }
@@ -1569,7 +1601,7 @@ namespace Sketch.Busi
             FramingItems commonRafterList = new FramingItems();
             GetCommonRafterFramingItems(roofID, commonRafterList);
 
-            Interface.SKDDItem item = _iHost.LoadDDItemFromPersistName("SKDDCT", roofCollarTieMatID, roofID, roofName);
+            Interface.SKDDItem item = _iHost.LoadDDItemFromPersistName("SKDDCT", roofCollarTieMatID, (long)roofID, roofName);
             int commonRafterListCount = commonRafterList.Count;
             // Starting rafters step by two, pairing each rafter with the first later one that
             // meets it. This assumes pairs lie next to each other in the list.
@@ -1922,7 +1954,7 @@ namespace Sketch.Busi
                 RoofWireFrameGroup roomGroup = rwFrame.Parent as RoofWireFrameGroup;
                 // Groups that are missing, joist-framed or unframed are skipped. Any other framing
                 // type goes on.
-                if ( (roomGroup == null) || (roomGroup.RoofFramingType == RoofConstruction.JOIST) || (roomGroup.RoofFramingType == RoofConstruction.RFT_NONE) )
+                if ( (roomGroup == null) || (roomGroup.RoofFramingType == RoofConstruction.RFT_TRUSS) || (roomGroup.RoofFramingType == RoofConstruction.RFT_NONE) )
                     continue;
 
                 RoofTopo_RoofWireFrame roofTopo = new RoofTopo_RoofWireFrame( rwFrame );
@@ -1962,7 +1994,7 @@ namespace Sketch.Busi
             _materials.Collate();
 
             if ( generateItems )
-                AddItemsToEstimate( AlgorithmType.RFT_ROOFWIREFRAME, _pLevel.GrpID );
+                AddItemsToEstimate( AlgorithmType.RoofTopoStickFraming, _pLevel.GrpID );
 
             // After the loop the fields hold the union of all frames, so the level-filtered
             // getters see every frame.
@@ -2064,10 +2096,10 @@ namespace Sketch.Busi
             _centers = stickOpts.CenterSpacing;
 
             // Needs to be sepparate from data loaded from library as it cannot be modified.
-            _roughFacialItem = _iHost.LoadDDItemFromPersistName("SKDDRF", stickOpts.MatIdSubfacia, stickOpts.RoofId, stickOpts.RoofName);
-            _ridgeBeamItem = _iHost.LoadDDItemFromPersistName("SKDDRR", stickOpts.MatIdRidgeBeam, stickOpts.RoofId, stickOpts.RoofName);
-            _hipRafterItem = _iHost.LoadDDItemFromPersistName("SKDDHR", stickOpts.MatIdHipRafter, stickOpts.RoofId, stickOpts.RoofName);
-            _commonRafterItem = _iHost.LoadDDItemFromPersistName("SKDDCR", stickOpts.MatIdCommonRafter, stickOpts.RoofId, stickOpts.RoofName);
+            _roughFacialItem = _iHost.LoadDDItemFromPersistName("SKDDRF", stickOpts.MatIdSubfacia, (long)stickOpts.RoofId, stickOpts.RoofName);
+            _ridgeBeamItem = _iHost.LoadDDItemFromPersistName("SKDDRR", stickOpts.MatIdRidgeBeam, (long)stickOpts.RoofId, stickOpts.RoofName);
+            _hipRafterItem = _iHost.LoadDDItemFromPersistName("SKDDHR", stickOpts.MatIdHipRafter, (long)stickOpts.RoofId, stickOpts.RoofName);
+            _commonRafterItem = _iHost.LoadDDItemFromPersistName("SKDDCR", stickOpts.MatIdCommonRafter, (long)stickOpts.RoofId, stickOpts.RoofName);
         }
 
         protected void InitFaceFrameInfo(RoofTopo roofTopo)
@@ -2343,7 +2375,7 @@ namespace Sketch.Busi
 
                     // Test joist end points against ridges and hips usign non-bounded check to ensure joist doesn't "miss" a line by being slight short.
                     roofTopo.CategorizePointIntersections( rtFace, joistLine, out RoofTopoLine.LineTypeFlags e0Flags, out RoofTopoLine.LineTypeFlags e1Flags );
-                    const RoofTopoLine.LineTypeFlags endFlagsCheck = RoofTopoLine.LineTypeFlags.Ridge | RoofTopoLine.LineTypeFlags.HipRidge | RoofTopoLine.LineTypeFlags.Hip | RoofTopoLine.LineTypeFlags.Rake | RoofTopoLine.LineTypeFlags.Valley | RoofTopoLine.LineTypeFlags.Eave | RoofTopoLine.LineTypeFlags.Gutter;
+                    const RoofTopoLine.LineTypeFlags endFlagsCheck = RoofTopoLine.LineTypeFlags.Ridge | RoofTopoLine.LineTypeFlags.HipRidge | RoofTopoLine.LineTypeFlags.HipRidge | RoofTopoLine.LineTypeFlags.Rake | RoofTopoLine.LineTypeFlags.Valley | RoofTopoLine.LineTypeFlags.Eave | RoofTopoLine.LineTypeFlags.Eave;
                     if ( SktMath.IsFlagOn( (uint)e0Flags, (uint)endFlagsCheck ) && SktMath.IsFlagOn( (uint)e1Flags, (uint)endFlagsCheck ) )
                         joistType = RoofFramingEnums.ROOF_JOISTTYPEFLAG_COMMON;
 
@@ -2600,7 +2632,7 @@ namespace Sketch.Busi
                 double value = keyvalue.Value;
                 value = SketchMath.RoundDoubleToZeroth(value * 100.0) / 100.0;
                 labor.Qty = value;
-                labor.Unit = TakeOffItemUnit.EACH;
+                labor.Unit = TakeOffItemUnit.EA;
                 labor.IsLabor = true;
                 labor.LinIDs = "";
                 labor.ObjectID = level.ID;
@@ -2642,7 +2674,7 @@ namespace Sketch.Busi
             {
                 FramingItem lineInfo = framingitems[i];
 
-                string readTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.READ);
+                string readTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_LE4);
                 SKDDItem readItem = lineInfo.Material.GetAdditionalItem(readTag);
                 SKDDItem bevelItem = null;
 
@@ -2655,12 +2687,12 @@ namespace Sketch.Busi
                     {
                         if ( slope.GT(4.0, 0.1) && ( slope.LT(9.0, 0.1) ) )
                         {
-                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.BEVEL);
+                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_GT4);
                             bevelItem = lineInfo.Material.GetAdditionalItem(bevelTag);
                         }
                         else if ( slope.GE(9.0, 0.1) )
                         {
-                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.PLUMCUT);
+                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_GT9);
                             bevelItem = lineInfo.Material.GetAdditionalItem(bevelTag);
                         }
                     }
@@ -2668,12 +2700,12 @@ namespace Sketch.Busi
                     {
                         if ( slope.GT(22.4, 0.1) && ( slope.LT(36.0, 0.1) ) )
                         {
-                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.BEVEL);
+                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_GT4);
                             bevelItem = lineInfo.Material.GetAdditionalItem(bevelTag);
                         }
                         else if ( slope.GE(36.0, 0.1) )
                         {
-                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.PLUMCUT);
+                            string bevelTag = SKDDTags.GetRoofLaborTag(lineInfo.Material.TagName, SKDDTags.RoofLaborType.SLOPE_GT9);
                             bevelItem = lineInfo.Material.GetAdditionalItem(bevelTag);
                         }
                     }
@@ -2813,7 +2845,7 @@ namespace Sketch.Busi
                 sheath.LaborDesc = laborDesc;
                 sheath.Code = item.Key;
                 sheath.Qty = sheathQty;
-                sheath.Unit = TakeOffItemUnit.FOUR_BY_EIGHT_SHEET;
+                sheath.Unit = TakeOffItemUnit.Sheets;
                 sheath.Ext["sheets"] = numberOfSheath.ToString();
                 sheath.LinIDs = string.Empty;
 

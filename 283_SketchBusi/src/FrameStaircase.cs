@@ -64,7 +64,7 @@ namespace Sketch.Busi
          {
             if (generateItems)
             {
-               AddItemsToEstimate(AlgorithmType.Staircase, pLevel.GrpID);
+               AddItemsToEstimate(AlgorithmType.StaircaseFraming, pLevel.GrpID);
             }
             return false;
          }
@@ -74,12 +74,12 @@ namespace Sketch.Busi
          {
             // Only enclosed framed stairs with at least one riser are framed; other staircases add
             // nothing.
-            if (pStair.StaircaseConstruction == StaircaseFramingConstructionType.EnclosedFramed && pStair.RiserCount > 0)
+            if (pStair.StaircaseConstruction == StaircaseFramingConstructionType.Framed && pStair.RiserCount > 0)
             {
                _currentStair = pStair;
                _currentStair.ClearFramingCache();
 
-               _riserItem = _iHost.LoadDDItemFromPersistName("SKDDSR", _currentStair.Risers, _currentStair.ID, _currentStair.Name);
+               _riserItem = _iHost.LoadDDItemFromPersistName("SKDDSR", _currentStair.Risers, (long)_currentStair.ID, _currentStair.Name);
 
                // The riser and tread depths carry over from the previous staircase when the option
                // is NONE_OPTION, because they are reset only when a material option is chosen.
@@ -105,7 +105,7 @@ namespace Sketch.Busi
                   _currentRiserDepth = 127;
                }
 
-               _treadItem = _iHost.LoadDDItemFromPersistName(_currentStair.IsExterior ? "SKDDRET" : "SKDDRT", _currentStair.Treads, _currentStair.ID, _currentStair.Name);
+               _treadItem = _iHost.LoadDDItemFromPersistName(_currentStair.IsExterior ? "SKDDRET" : "SKDDRT", _currentStair.Treads, (long)_currentStair.ID, _currentStair.Name);
 
                if (_currentStair.Treads != "NONE_OPTION")
                {
@@ -147,7 +147,7 @@ namespace Sketch.Busi
 
          if (generateItems)
          {
-            AddItemsToEstimate(AlgorithmType.Staircase, _pLevel.GrpID);
+            AddItemsToEstimate(AlgorithmType.StaircaseFraming, _pLevel.GrpID);
          }
          return true;
       }
@@ -239,7 +239,7 @@ namespace Sketch.Busi
          // "SKDDSS" tag.
          FramingItem stringeritem = new FramingItem()
          {
-            Material = _stringerItem = _iHost.LoadDDItemFromPersistName("SKDDSS", _currentStair.RoughStringers, _currentStair.ID, _currentStair.Name)
+            Material = _stringerItem = _iHost.LoadDDItemFromPersistName("SKDDSS", _currentStair.RoughStringers, (long)_currentStair.ID, _currentStair.Name)
          };
          if (stringeritem.Material == null)
          {

@@ -26,8 +26,8 @@ namespace Sketch.Busi
             _isRoofWall = false;
 
             _ends = new List<END_TYPE>(2);
-            _ends.Add(END_TYPE.STRAIGHT);
-            _ends.Add(END_TYPE.STRAIGHT);
+            _ends.Add(END_TYPE.EDGE_TO_COLINEAR_WALLS);
+            _ends.Add(END_TYPE.EDGE_TO_COLINEAR_WALLS);
             _labor = new Dictionary<string, double>();
             _laborDesc = new Dictionary<string, string>();
             _sheathing = new Dictionary<SktID, Dictionary<string, double>>();
@@ -60,7 +60,7 @@ namespace Sketch.Busi
             if (pLevel == null || !FramedWallsExist(pLevel))
             {
                 if (pLevel != null && generateItems)
-                    AddItemsToEstimate(AlgorithmType.FRAME_WALL, pLevel.GrpID);
+                    AddItemsToEstimate(AlgorithmType.WallFraming, pLevel.GrpID);
 
                 return false;//Just exit if we don't have any framed walls.
             }
@@ -259,7 +259,7 @@ namespace Sketch.Busi
                     FrameRoofWalls(studDepth);
                     FrameOpenings(studDepth);
                 }
-                else if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED)
+                else if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.FULL)
                 {
                     if (_pWall.IsArcedWall)
                     {
@@ -273,7 +273,7 @@ namespace Sketch.Busi
                         FrameOpenings(studDepth);
                     }
                 }
-                else if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.PARTIALLY_MISSING)
+                else if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.PARTIAL_MISSING_ABOVE_STAIRS)
                 {
                     FrameStaircasePartialMissingWalls(studDepth);
                     FrameOpenings(studDepth);
@@ -388,7 +388,7 @@ namespace Sketch.Busi
             ProduceTakeOffItems();
 
             if (generateItems)
-                AddItemsToEstimate(AlgorithmType.FRAME_WALL, _pLevel.GrpID);
+                AddItemsToEstimate(AlgorithmType.WallFraming, _pLevel.GrpID);
 
             // _pWall is cleared and the wall list emptied so the next Execute starts fresh. The
             // framing item lists stay filled and can still be read through the Get accessors.
@@ -407,7 +407,7 @@ namespace Sketch.Busi
             get
             {
                 var od = _pWall as Wall;
-                 return od != null && od.TopPlates == TopPlateID.Double && od.WallConstruction != WallConstructionID.WC_METAL_STUD;
+                 return od != null && od.TopPlates == TopPlateID.TWO && od.WallConstruction != WallConstructionID.WC_METAL_STUD;
             }
         }
 
@@ -495,8 +495,8 @@ namespace Sketch.Busi
 
             // With one-stud trimmers, the sill is lengthened at the end by half a stud width so
             // that it bears on the trimmer.
-            if (_pWall.TrimmerStyle == FrameWallTrimmerStyleID.OneStud)
-                winLineSKU = winLineSKU.Extend(0.5 * GetStudWidthInSKU(), LineSeg.ExtendDirection.END);
+            if (_pWall.TrimmerStyle == FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER)
+                winLineSKU = winLineSKU.Extend(0.5 * GetStudWidthInSKU(), LineSeg.ExtendDirection.End1);
 
             //take window line on wall out by the trimmer amount
             winLineSKU = winLineSKU.Translate(vecOut);
@@ -512,7 +512,7 @@ namespace Sketch.Busi
 
             // Two-stud trimmers get their own lower trimmers, cut from below the sill down to the
             // wall bottom plate on each side of the window.
-            if (_pWall.TrimmerStyle == FrameWallTrimmerStyleID.TwoStuds)
+            if (_pWall.TrimmerStyle == FrameWallTrimmerStyleID.FWTS_DOUBLE_TRIMMER)
             {
                 LineSegs trimmerSegs = new LineSegs();
                 PointD vecOutTrimmerOut = new PointD(0, 0, -studDepth / 2);
@@ -528,7 +528,7 @@ namespace Sketch.Busi
                     double zVal = GetZVal(ptSide, planeNorm, true, studDepth);
                     planeNorm = planeNorm.SetZ(zVal);
                 }
-                CutOutOpenings(window, ptSide, planeNorm, trimmerSegs, CUT_TYPE.OPENING, studDepth);
+                CutOutOpenings(window, ptSide, planeNorm, trimmerSegs, CUT_TYPE.STUD, studDepth);
 
                 //draw opposite side
                 ptSide = ptWinOrigEnd;
@@ -539,7 +539,7 @@ namespace Sketch.Busi
                     double zVal = GetZVal(ptSide, planeNorm, true, studDepth);
                     planeNorm = planeNorm.SetZ(zVal);
                 }
-                CutOutOpenings(window, ptSide, planeNorm, trimmerSegs, CUT_TYPE.OPENING, studDepth);
+                CutOutOpenings(window, ptSide, planeNorm, trimmerSegs, CUT_TYPE.STUD, studDepth);
 
                 for (int i = 0; i < trimmerSegs.Count; i++)
                 {
@@ -579,7 +579,7 @@ namespace Sketch.Busi
                         double zVal = GetZVal(ptSide, ptMarked, true, studDepth);
                         ptMarked = ptMarked.SetZ(zVal);
                     }
-                    CutOutOpenings(window, ptSide, ptMarked, cripples, CUT_TYPE.CRIPPLES, studDepth);
+                    CutOutOpenings(window, ptSide, ptMarked, cripples, CUT_TYPE.LOWER_CRIPPLE, studDepth);
                 }
             }
 
@@ -625,7 +625,7 @@ namespace Sketch.Busi
                     // A stick lying wholly inside another opening's box, between that box's lowest
                     // and highest Z, adds nothing, because framing would run through the opening.
                     if (poly.IsPtInside(top) && poly.IsPtInside(bottom) 
-                        && cutType != CUT_TYPE.DROP_CRIP)
+                        && cutType != CUT_TYPE.UPPER_CRIPPLE)
                     {
                         double planeMinZ = poly.GetMinZ();
                         double planeMaxZ = poly.GetMaxZ();
@@ -637,16 +637,16 @@ namespace Sketch.Busi
                     }
                     if (cutLine.Intersects(side, out intersect, true))
                     {
-                        if (cutType == CUT_TYPE.DROP_CRIP)
+                        if (cutType == CUT_TYPE.UPPER_CRIPPLE)
                         {
                             return;
                         }
-                        else if (cutType == CUT_TYPE.CRIPPLES)
+                        else if (cutType == CUT_TYPE.LOWER_CRIPPLE)
                         {
                             double t = cutLine.SnapT(intersect);
                             intersections.Add(t);
                         }
-                        else if (cutType == CUT_TYPE.OPENING)
+                        else if (cutType == CUT_TYPE.STUD)
                         {
                             double t = cutLine.SnapT(intersect);
                             intersections.Add(t);
@@ -780,7 +780,7 @@ namespace Sketch.Busi
                     planeNorm = planeNorm.SetZ(zVal2);
                 }
 
-                CutOutOpenings(pOpening, ptKing, planeNorm, trimmers, CUT_TYPE.OPENING, studDepth);
+                CutOutOpenings(pOpening, ptKing, planeNorm, trimmers, CUT_TYPE.STUD, studDepth);
 
                 //draw trimmer on right
                 ptKing = ptOrigin;
@@ -810,7 +810,7 @@ namespace Sketch.Busi
                     planeNorm = planeNorm.SetZ(zVal2);
                 }
 
-                CutOutOpenings(pOpening, ptKing, planeNorm, trimmers, CUT_TYPE.OPENING, studDepth);
+                CutOutOpenings(pOpening, ptKing, planeNorm, trimmers, CUT_TYPE.STUD, studDepth);
 
                 for (int i = 0; i < trimmers.Count; i++)
                 {
@@ -833,16 +833,16 @@ namespace Sketch.Busi
 
                 //We need to extend beyond windows in case they overlap to draw trimmers
 
-                if (pOpening.OpeningType == WOPTypeID.SKT_WOP_WINDOW && _pWall.TrimmerStyle == FrameWallTrimmerStyleID.OneStud)
+                if (pOpening.OpeningType == WOPTypeID.SKT_WOP_WINDOW && _pWall.TrimmerStyle == FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER)
                 {
                     // The header is lengthened beyond the opening so that it bears on the
                     // trimmers. One-stud windows add one stud depth and all other openings add
                     // two.
-                    headerLine = headerLine.Extend(studDepth, LineSeg.ExtendDirection.END);
+                    headerLine = headerLine.Extend(studDepth, LineSeg.ExtendDirection.End1);
                 }
                 else
                 {
-                    headerLine = headerLine.Extend(2 * studDepth, LineSeg.ExtendDirection.END);
+                    headerLine = headerLine.Extend(2 * studDepth, LineSeg.ExtendDirection.End1);
                 }
 
                 headerLine = headerLine.Translate(backupVec);
@@ -889,13 +889,13 @@ namespace Sketch.Busi
                 LineSeg orgh1 = doorLine.SetZs(wopBC.Hi.Z);
                 LineSeg sillPlateLine = orgh1.Translate(vec);
 
-                if (pOpening.OpeningType == WOPTypeID.SKT_WOP_WINDOW && _pWall.TrimmerStyle == FrameWallTrimmerStyleID.OneStud)
+                if (pOpening.OpeningType == WOPTypeID.SKT_WOP_WINDOW && _pWall.TrimmerStyle == FrameWallTrimmerStyleID.FWTS_SINGLE_TRIMMER)
                 {
-                    sillPlateLine = sillPlateLine.Extend(studDepth, LineSeg.ExtendDirection.END);
+                    sillPlateLine = sillPlateLine.Extend(studDepth, LineSeg.ExtendDirection.End1);
                 }
                 else
                 {
-                    sillPlateLine = sillPlateLine.Extend(2 * studDepth, LineSeg.ExtendDirection.END);
+                    sillPlateLine = sillPlateLine.Extend(2 * studDepth, LineSeg.ExtendDirection.End1);
                 }
 
                 if (!pOpening.GetGoesToTopOfWall(_pWall, true) || _isRoofWall)
@@ -1022,7 +1022,7 @@ namespace Sketch.Busi
                     //we want to see it
                     ptMarked = ptMarked.SetZ(hiZ);
                     CutOutOpenings(pOpening, ptCripOut, ptMarked,
-                         extended, CUT_TYPE.DROP_CRIP, studDepth);
+                         extended, CUT_TYPE.UPPER_CRIPPLE, studDepth);
                 }
             }
 
@@ -1043,7 +1043,7 @@ namespace Sketch.Busi
         {
             // Overhead doors and two-stud trimmers shift the king stud out by one stud position to
             // make room for the extra trimmer.
-            if (pOpening.OpeningType == WOPTypeID.OverheadDoor || _pWall.TrimmerStyle == FrameWallTrimmerStyleID.TwoStuds)
+            if (pOpening.DoorType == DoorTypeID.SKT_DT_OVERHEAD || _pWall.TrimmerStyle == FrameWallTrimmerStyleID.FWTS_DOUBLE_TRIMMER)
                 ptTop = ptTop + vec;
             // Openings at least 12192 wide get a second trimmer on each side when they do not
             // reach the top of a non-bearing wall.
@@ -1064,7 +1064,7 @@ namespace Sketch.Busi
                  !pOpening.GetGoesToTopOfWall(_pWall, true) && !bearing)
             {
                 LineSegs tlines = new LineSegs();
-                CutOutOpenings(pOpening, ptTop, ptBottom, tlines, CUT_TYPE.OPENING, studDepth);
+                CutOutOpenings(pOpening, ptTop, ptBottom, tlines, CUT_TYPE.STUD, studDepth);
                 for (int i = 0; i < tlines.Count; i++)
                 {
                     LineSeg iseg = tlines[i];
@@ -1075,7 +1075,7 @@ namespace Sketch.Busi
             if (openingGET8 && (!(pOpening.GetGoesToTopOfWall(_pWall, true))) && !bearing)
             {
                 LineSegs lines2 = new LineSegs();
-                CutOutOpenings(pOpening, ptTop, ptBottom, lines2, CUT_TYPE.OPENING, studDepth);
+                CutOutOpenings(pOpening, ptTop, ptBottom, lines2, CUT_TYPE.STUD, studDepth);
                 for (int i = 0; i < lines2.Count; i++)
                 {
                     LineSeg iseg = lines2[i];
@@ -1114,7 +1114,7 @@ namespace Sketch.Busi
                     !pOpening.GetGoesToTopOfWall(_pWall, true) && !bearing)
                 {
                     LineSegs tlines1 = new LineSegs();
-                    CutOutOpenings(pOpening, ptTop, ptBottom, tlines1, CUT_TYPE.OPENING, studDepth);
+                    CutOutOpenings(pOpening, ptTop, ptBottom, tlines1, CUT_TYPE.STUD, studDepth);
                     for (int i = 0; i < tlines1.Count; i++)
                     {
                         LineSeg iseg = tlines1[i];
@@ -1128,7 +1128,7 @@ namespace Sketch.Busi
                         !pOpening.GetGoesToTopOfWall(_pWall, !bearing))
                     {
                         LineSegs tlines1 = new LineSegs();
-                        CutOutOpenings(pOpening, ptTop, ptBottom, tlines1, CUT_TYPE.OPENING, studDepth);
+                        CutOutOpenings(pOpening, ptTop, ptBottom, tlines1, CUT_TYPE.STUD, studDepth);
                         for (int i = 0; i < tlines1.Count; i++)
                         {
                             LineSeg iseg = tlines1[i];
@@ -1279,7 +1279,7 @@ namespace Sketch.Busi
                                     if (wo.GetGoesToTopOfWall(_pWall, true))
                                     {
                                         double horseToBackup = GetStudWidthInSKU();
-                                        backUpTop = backUpTop.Extend(horseToBackup, LineSeg.ExtendDirection.END);
+                                        backUpTop = backUpTop.Extend(horseToBackup, LineSeg.ExtendDirection.End1);
                                     }
                                     openingSides.Add(backUpTop);
                                 }
@@ -1359,7 +1359,7 @@ namespace Sketch.Busi
                 {
                     // Overhead doors narrower than DimDefs.OverheadDoorWidth keep the bottom plate
                     // under them. Every other opening that reaches the floor cuts it.
-                    if (getsToBottom.OpeningType != WOPTypeID.OverheadDoor || !(getsToBottom.Width < DimDefs.OverheadDoorWidth))
+                    if (getsToBottom.DoorType != DoorTypeID.SKT_DT_OVERHEAD || !(getsToBottom.Width < DimDefs.OverheadDoorWidth))
                     {
                         LineSeg center = getsToBottom.GetCenterLine();
                         if (center.IsSegOnSegXY(top))
@@ -1368,7 +1368,7 @@ namespace Sketch.Busi
                             if (getsToBottom.GetGoesToTopOfWall(_pWall, true) && !_pWall.Bearing && getsToBottom.GetGoesToBottomOfWall(_pWall, true))
                             {
                                 double horseToBackup = GetStudWidthInSKU();
-                                backUp = backUp.Extend(horseToBackup, LineSeg.ExtendDirection.END);
+                                backUp = backUp.Extend(horseToBackup, LineSeg.ExtendDirection.End1);
                             }
                             interiorSegs.Add(backUp);
                         }
@@ -1480,7 +1480,7 @@ namespace Sketch.Busi
             if (!strict)
             {
                 //if not strict, then we extend a little bit to catch cripples that get close also
-                bc = bc.Extend(studDepth * 1.5 + 127, LineSeg.ExtendDirection.END);
+                bc = bc.Extend(studDepth * 1.5 + 127, LineSeg.ExtendDirection.End1);
             }
             double t2 = bc.SnapTXY(ptToCheck, 8);
             return t2.Range0_1();
@@ -1520,7 +1520,7 @@ namespace Sketch.Busi
             for (int i = 0; i < refCount; i++)
             {
                 RefLine rf = _lines[i];
-                if (rf.BeamPosition == BEAM_POSITION.UNDER)
+                if (rf.BeamPosition == BEAM_POSITION.DROPPED)
                 {
                     GeomD cp = rf.GetControlPoints();
                     int index = _pWall.ID == rf.GetWall(0) ? 0 : 1;
@@ -1650,7 +1650,7 @@ namespace Sketch.Busi
                     }
                     break;
 
-                case END_TYPE.STRAIGHT:
+                case END_TYPE.EDGE_TO_COLINEAR_WALLS:
 
                     // A straight joint adds no end studs. The run starts half a stud depth in, so
                     // studs line up with the next wall.
@@ -2161,7 +2161,7 @@ namespace Sketch.Busi
                     {
                         Code = keyValuePair.Key,
                         Qty = keyValuePair.Value,
-                        Unit = TakeOffItemUnit.EACH,
+                        Unit = TakeOffItemUnit.EA,
                         IsLabor = true
                     };
                     if (_laborDesc.TryGetValue(keyValuePair.Key, out string name))
@@ -2229,7 +2229,7 @@ namespace Sketch.Busi
 
             var sidePoly = _pWall.GetSurfacePoly(0);
             var otherSidePoly = _pWall.GetSurfacePoly(1);
-            bool scwall = _pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED;
+            bool scwall = _pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.FULL;
             if (scwall)
             {
                 sidePoly = (_pWall as StaircaseWall).GetOpenWallFramingPoly();
@@ -2246,7 +2246,7 @@ namespace Sketch.Busi
             // the two outlines are compared at matching heights.
             if (leftRoom != null && rightRoom == null)
             {
-                if (leftRoom.FloorConstruction == FloorConstructionID.SlabOnGrade)
+                if (leftRoom.FloorConstruction == FloorConstructionID.FLC_CONCRETE)
                 {
                     otherSidePoly.AddZToPoint(0, 1524);
                     otherSidePoly.AddZToPoint(1, 1524);
@@ -2254,7 +2254,7 @@ namespace Sketch.Busi
             }
             else if (rightRoom != null && leftRoom == null)
             {
-                if (rightRoom.FloorConstruction == FloorConstructionID.SlabOnGrade)
+                if (rightRoom.FloorConstruction == FloorConstructionID.FLC_CONCRETE)
                 {
                     sidePoly.AddZToPoint(0, 1524);
                     sidePoly.AddZToPoint(1, 1524);
@@ -2321,9 +2321,9 @@ namespace Sketch.Busi
                 // union reports containment.
                 if ((int)_pWall.Document.BuildNumber >= 2000)
                 {
-                    if (pir == PolygonIntersect.PolyIntFlag.SecondInFirst)
+                    if (pir == PolygonIntersect.PolyIntFlag.PIF_B_INSIDE_A)
                         _wallPoly = otherSidePoly;
-                    else if (pir == PolygonIntersect.PolyIntFlag.FirstInSecond)
+                    else if (pir == PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B)
                         _wallPoly = sidePoly;
                 }
 
@@ -2459,7 +2459,7 @@ namespace Sketch.Busi
 
         void FrameOpenStaircaseWall(double studDepth)
         {
-            if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.CLOSED)
+            if (_pWall.IsA(TypeID.StaircaseWall) && (_pWall as StaircaseWall).WallType == StaircaseWallType.FULL)
             {
                 StaircaseWall pSCWall = _pWall as StaircaseWall;
                 for (int i = 0; i < 2; i++)
@@ -2503,7 +2503,7 @@ namespace Sketch.Busi
 
             // Projects each stair's line onto the wall arc. A result of 1 means the two meet, and
             // a stud goes up there from the wall bottom to the tread height.
-            int streamerResult = wallArc.IntersectLine(stairInterLineP1, pt1P1, out PointD streamerPt1, out _, Arc.IntersectFlag.TARGET);
+            int streamerResult = wallArc.IntersectLine(stairInterLineP1, pt1P1, out PointD streamerPt1, out _, Arc.IntersectFlag.ONARC);
             PointD ptStrPt1 = streamerPt1;
             if (shiftStart && backstair != null)
             {
@@ -2535,7 +2535,7 @@ namespace Sketch.Busi
                 LineSeg backStairInterLine = backstair.IntersectLine;
                 PointD pt0 = backStairInterLine.P0;
                 PointD pt1 = backStairInterLine.P1;
-                int streamerResult2 = wallArc.IntersectLine(pt0, pt1, out PointD streamerPt2, out _, Arc.IntersectFlag.TARGET);
+                int streamerResult2 = wallArc.IntersectLine(pt0, pt1, out PointD streamerPt2, out _, Arc.IntersectFlag.ONARC);
                 PointD ptStrPt2 = streamerPt2;
 
                 if (streamerResult2 == 1)
@@ -2668,7 +2668,7 @@ namespace Sketch.Busi
             Room pRm = _pWall.GetRoom(side);
             if (pRm != null)
             {
-                if (pRm.CeilingType == CeilingTypeID.PEAKED || pRm.CeilingType == CeilingTypeID.FLAT || pRm.CeilingType == CeilingTypeID.PEAKED_FOUR_PLANE_PYRAMID)
+                if (pRm.CeilingType == CeilingTypeID.PEAKED_CEILING || pRm.CeilingType == CeilingTypeID.FLAT_CEILING || pRm.CeilingType == CeilingTypeID.PEAKED_CEILING)
                 {
                     return true;
                 }
@@ -2854,8 +2854,8 @@ namespace Sketch.Busi
 
                 PointD c = new PointD(a1.X, a1.Y + 100, a1.Z);
                 PointD d = new PointD(a2.X, a2.Y + 100, a2.Z);
-                LineSeg ret = LineSeg.CreateExtended(a1, c, DimDefs.MaxCeilingHeight, LineSeg.ExtendDirection.END);
-                LineSeg ret2 = LineSeg.CreateExtended(a2, d, DimDefs.MaxCeilingHeight, LineSeg.ExtendDirection.END);
+                LineSeg ret = LineSeg.CreateExtended(a1, c, DimDefs.MaxCeilingHeight, LineSeg.ExtendDirection.End1);
+                LineSeg ret2 = LineSeg.CreateExtended(a2, d, DimDefs.MaxCeilingHeight, LineSeg.ExtendDirection.End1);
 
                 bool retbool1, retbool2;
 
@@ -2912,12 +2912,12 @@ namespace Sketch.Busi
         {
             foreach (Wall wall in pLevel.GetWalls(true))
             {
-                if (wall.WallConstruction == WallConstructionID.Wood || wall.WallConstruction == WallConstructionID.WC_METAL_STUD)
+                if (wall.WallConstruction == WallConstructionID.WC_FRAMED || wall.WallConstruction == WallConstructionID.WC_METAL_STUD)
                     return true;
             }
             foreach (RoofWall roofWall in pLevel.GetRoofWalls())
             {
-                if (roofWall.WallConstruction == WallConstructionID.Wood || roofWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
+                if (roofWall.WallConstruction == WallConstructionID.WC_FRAMED || roofWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
                     return true;
             }
             return false;
@@ -2938,7 +2938,7 @@ namespace Sketch.Busi
                 {
                     continue;
                 }
-                if (!(pWall.WallConstruction == WallConstructionID.Wood || pWall.WallConstruction == WallConstructionID.WC_METAL_STUD))
+                if (!(pWall.WallConstruction == WallConstructionID.WC_FRAMED || pWall.WallConstruction == WallConstructionID.WC_METAL_STUD))
                 {
                     continue;
                 }
@@ -2950,8 +2950,8 @@ namespace Sketch.Busi
                 }
                 // Ends are reset to UNSET so that only the first wall at a vertex to claim an end
                 // sets its type.
-                pWall.SetFrameEnd(0, END_TYPE.UNSET);
-                pWall.SetFrameEnd(1, END_TYPE.UNSET);
+                pWall.SetFrameEnd(0, END_TYPE.INVALID_END);
+                pWall.SetFrameEnd(1, END_TYPE.INVALID_END);
 
                 if (!pVertexContainer.Contains(v1))
                 {
@@ -2965,7 +2965,7 @@ namespace Sketch.Busi
             }
             foreach (RoofWall roofWall in pLevel.GetRoofWalls())
             {
-                if (roofWall.WallConstruction == WallConstructionID.Wood || roofWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
+                if (roofWall.WallConstruction == WallConstructionID.WC_FRAMED || roofWall.WallConstruction == WallConstructionID.WC_METAL_STUD)
                 {
                     _walls.Add(roofWall);
                 }
@@ -2987,7 +2987,7 @@ namespace Sketch.Busi
                     // Walls that are missing, missing at this end, or not framed do not count
                     // toward the corner type.
                     bool anyClipWall = pWall.IsMissing() || pWall.IsMissingAtEnd(index0or1) ||
-                                       !(pWall.WallConstruction == WallConstructionID.Wood ||
+                                       !(pWall.WallConstruction == WallConstructionID.WC_FRAMED ||
                                          pWall.WallConstruction == WallConstructionID.WC_METAL_STUD);
                     if (anyClipWall)
                     {
@@ -3009,16 +3009,16 @@ namespace Sketch.Busi
                     // the second becomes SIDE at a right angle or END at any other angle.
                     if (pVec.IsEqualOrOpposite(pWall2Vec))
                     {
-                        if (pWall.GetFrameEnd(in0or1) == END_TYPE.UNSET)
-                            pWall.SetFrameEnd(in0or1, END_TYPE.STRAIGHT);
-                        if (pWall2.GetFrameEnd(second0or1) == END_TYPE.UNSET)
-                            pWall2.SetFrameEnd(second0or1, END_TYPE.STRAIGHT);
+                        if (pWall.GetFrameEnd(in0or1) == END_TYPE.INVALID_END)
+                            pWall.SetFrameEnd(in0or1, END_TYPE.EDGE_TO_COLINEAR_WALLS);
+                        if (pWall2.GetFrameEnd(second0or1) == END_TYPE.INVALID_END)
+                            pWall2.SetFrameEnd(second0or1, END_TYPE.EDGE_TO_COLINEAR_WALLS);
                     }
                     else
                     {
-                        if (pWall.GetFrameEnd(in0or1) == END_TYPE.UNSET)
+                        if (pWall.GetFrameEnd(in0or1) == END_TYPE.INVALID_END)
                             pWall.SetFrameEnd(in0or1, END_TYPE.END);
-                        if (pWall2.GetFrameEnd(second0or1) == END_TYPE.UNSET)
+                        if (pWall2.GetFrameEnd(second0or1) == END_TYPE.INVALID_END)
                         {
                             if (pVec.IsRightAngleTo(pWall2Vec))
                                 pWall2.SetFrameEnd(second0or1, END_TYPE.SIDE);

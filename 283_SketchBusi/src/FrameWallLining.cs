@@ -67,14 +67,14 @@ namespace Sketch.Busi
 
 						// Sides whose surface has no group are skipped and add no entry.
 						if (pGrp == null) continue;
-						if (pSurface.LiningConstID != LiningConstructionID.Null)
+						if (pSurface.LiningConstID != LiningConstructionID.None)
 						{
-							if (pSurface.GetVariable("SF", out var faceArea))
+							if (pSurface.GetVariable("SF", out var faceArea, null, false))
 							{
 								var grpId = pGrp.GrpID;
 
-								var ddItem = _iHost.LoadDDItemFromPersistName("SKDDWLB", pSurface.LiningBoard, pWall.ID, pWall.Name);
-								var ddItem1 = _iHost.LoadDDItemFromPersistName("SKDDWLF", pSurface.LiningFinish, pWall.ID, pWall.Name);
+								var ddItem = _iHost.LoadDDItemFromPersistName("SKDDWLB", pSurface.LiningBoard, (long)pWall.ID, pWall.Name);
+								var ddItem1 = _iHost.LoadDDItemFromPersistName("SKDDWLF", pSurface.LiningFinish, (long)pWall.ID, pWall.Name);
 								// Any layer setting other than Single counts as two layers, e.g. a
 								// face area of 12.5 with a double layer gives a quantity of 25 for
 								// both board and finish.
@@ -85,7 +85,7 @@ namespace Sketch.Busi
 									pTakeOffItem.Desc = ddItem.DisplayName;
 									pTakeOffItem.Code = ddItem.ItemCode;
 									pTakeOffItem.Qty = (faceArea * layerCnt);
-									pTakeOffItem.Unit = TakeOffItemUnit.AREA;
+									pTakeOffItem.Unit = TakeOffItemUnit.SF;
 
 									if (!dimItems.ContainsKey(grpId))
 									{
@@ -101,7 +101,7 @@ namespace Sketch.Busi
 									pTakeOffItem.Desc = ddItem1.DisplayName;
 									pTakeOffItem.Code = ddItem1.ItemCode;
 									pTakeOffItem.Qty = (faceArea * layerCnt);
-									pTakeOffItem.Unit = TakeOffItemUnit.AREA;
+									pTakeOffItem.Unit = TakeOffItemUnit.SF;
 
 									if (!dimItems.ContainsKey(grpId))
 									{

@@ -77,7 +77,7 @@ namespace Sketch.Busi
          } }
       }
 
-      public FreeWallPrim(Document pDoc, SktID levelID, bool isFence, Action undo) : base(SKT_EP_TYPE.FreeWall, pDoc)
+      public FreeWallPrim(Document pDoc, SktID levelID, bool isFence, Action undo) : base(SKT_EP_TYPE.SKT_EPT_WALL_MOVE, pDoc)
       {
          _pLevel = _doc.GetByID<Level>(levelID);
          _isFence = isFence;
@@ -102,8 +102,8 @@ namespace Sketch.Busi
 
          // create temporary walls for testing
          var cont = _pLevel.Manager.CreateTempContainer();
-         _startWall = cont.CreateObject<Wall>(_isFence ? TypeID.BarrierWall : TypeID.Wall);
-         _endWall = cont.CreateObject<Wall>(_isFence ? TypeID.BarrierWall : TypeID.Wall);
+         _startWall = cont.CreateObject<Wall>(_isFence ? TypeID.Fence : TypeID.Wall);
+         _endWall = cont.CreateObject<Wall>(_isFence ? TypeID.Fence : TypeID.Wall);
 
          InitializeSnappables();
       }
@@ -135,7 +135,7 @@ namespace Sketch.Busi
       public void SetStartWall(Wall pWall)
       {
          // Barrier walls are not copied into the start wall.
-         if (!pWall.IsA(TypeID.BarrierWall)) { _startWall.CopyFromKeepIDs(pWall); }
+         if (!pWall.IsA(TypeID.Fence)) { _startWall.CopyFromKeepIDs(pWall); }
          // The flag is set even for a barrier wall, whose data is not copied.
          _startWallset = true;
       }
@@ -321,14 +321,14 @@ namespace Sketch.Busi
          LineSeg baseSeg = new LineSeg(partnerPt, boundaryPt1);
          double seglen = partnerPt.Distance2D(boundaryPt1);
          // Compare the current point with all other walls on this level
-         foreach (var aWall in _pLevel.GetWalls(doSnap: true))
+         foreach (var aWall in _pLevel.GetWalls(true))
          {
             if (aWall.ID != wallid)
             {
                // A point snaps onto a straight wall when it is within FREE_VERT_SNAP, or the
                // wall's thickness if that is larger.
                var minDist = Math.Max(FREE_VERT_SNAP, aWall.Thickness);
-               bool isArcedWall = aWall.IsA(TypeID.ArcedWall);
+               bool isArcedWall = WallOpening.HelperIsArcedWall(aWall);
                // Skip snapping to arc walls because they are not simple lines anymore.
                if (!isArcedWall)
                {
@@ -639,7 +639,7 @@ namespace Sketch.Busi
             // If you snapped to a vertex, union the two
             LevelVertex v = _pLevel.GetByID<LevelVertex>(_endVertID);
 
-            if (pBase != null && pBase.IsA(TypeID.Vertex))
+            if (pBase != null && pBase.IsA(TypeID.LevelVertex))
             {
                 v = (LevelVertex)pBase;
                 _pLevel.DeleteByID(_endVertID);
@@ -656,7 +656,7 @@ namespace Sketch.Busi
                    return false;
                 }
             }
-            else if (pBase != null && (pBase.IsA(TypeID.Wall) || pBase.IsA(TypeID.BarrierWall)))
+            else if (pBase != null && (pBase.IsA(TypeID.Wall) || pBase.IsA(TypeID.Fence)))
             {
                 _endVertID = default(SktID);
                 SetEndWall((Wall)pBase);
@@ -676,7 +676,7 @@ namespace Sketch.Busi
             _pLevel.InsertLevelIntoGrouping();
 
             // Assume failure
-            ResultCodes result = ResultCodes.Invalid;
+            ResultCodes result = ResultCodes.RC_ERROR;
             if (_pWall.IsA(TypeID.Wall, false) && SetupCreateRooms(_pWall) == ResultCodes.RC_OK)
             {
                SktID breakID = RoomBreakNeeded(_pWall);
@@ -719,7 +719,7 @@ namespace Sketch.Busi
                return false;
             }
 
-            else if (result == ResultCodes.Invalid)
+            else if (result == ResultCodes.RC_ERROR)
             {
                UpdateWall(_pWall);
             }
@@ -736,7 +736,7 @@ namespace Sketch.Busi
          if (_pWall != null)
          {
             var save = dp.dispFlags;
-            SktMath.SetFlag(ref dp.dispFlags, (uint)DrawFlags.EmbellishForeground);
+            SktMath.SetFlag(ref dp.dispFlags, (uint)DisplayFlags.CREATING);
             _pWall.PlanDisplay(dp);
             _measurements.Display(dp);
             dp.dispFlags = save;
@@ -754,7 +754,7 @@ namespace Sketch.Busi
          if (_pWall != null)
          {
             _measurements.Clear();
-            _measurements.Add(new LinearMeasurement(_pWall, MSR_TYPE.WallLength0, _pWall.Document));
+            _measurements.Add(new LinearMeasurement(_pWall, MSR_TYPE.MSR_SURFACE_0, _pWall.Document));
             Polygon poly0 = _pWall.GetSurfacePolyNoCopy(0);
             Polygon poly1 = _pWall.GetSurfacePolyNoCopy(1);
 
@@ -766,7 +766,7 @@ namespace Sketch.Busi
             // A second length is shown only when the two faces differ in bounding-box size.
             if (bb0 != bb1)
             {
-               _measurements.Add(new LinearMeasurement(_pWall, MSR_TYPE.WallLength1, _pWall.Document));
+               _measurements.Add(new LinearMeasurement(_pWall, MSR_TYPE.MSR_SURFACE_1, _pWall.Document));
             }
 
             _measurements.Update();
@@ -926,8 +926,8 @@ namespace Sketch.Busi
       {
          UpdateSurfaces(pNewWall);
          // A wall with a free end cannot close a room.
-         if (pNewWall.GetVertex(0).Count == 1 || pNewWall.GetVertex(1).Count == 1) return ResultCodes.Invalid;
-         if (pNewWall.IsA(TypeID.BarrierWall)) return ResultCodes.Invalid;
+         if (pNewWall.GetVertex(0).Count == 1 || pNewWall.GetVertex(1).Count == 1) return ResultCodes.RC_ERROR;
+         if (pNewWall.IsA(TypeID.Fence)) return ResultCodes.RC_ERROR;
          return ResultCodes.RC_OK;
       }
 
@@ -951,7 +951,7 @@ namespace Sketch.Busi
          _pWall.SetVertexIDs(pVert.ID, pVert1.ID);
          _pWall.SetEnd(pVert.ID, initPoint);
          _pWall.SetEnd(pVert1.ID, endPoint);
-         if (!_pWall.IsA(TypeID.BarrierWall)) { _pWall.SetThickness(thickness, true); }
+         if (!_pWall.IsA(TypeID.Fence)) { _pWall.SetThickness(thickness, true); }
          _pWall.InitializeFromUserPrefs(_doc, false); // no height or thickness
 
          // See if it's in a room
@@ -971,7 +971,7 @@ namespace Sketch.Busi
 
          // Update the surfaces of the wall
          UpdateSurfaces(_pWall);
-         _pWall.WallTypeEnum = WALL_TYPE.JustWall;
+         _pWall.WallTypeEnum = WALL_TYPE.STANDARD;
       }
 
       public void UpdateWall(Wall pWall)
@@ -1076,7 +1076,7 @@ namespace Sketch.Busi
          // Lengths at or below the 762 minimum drag length are refused.
          if (newValue <= MIN_FREE_DRAG) { return false; }
          WallSurface ws = _pWall.GetSurface(0);
-         if (pMsr.GetID() == (uint)MSR_TYPE.WallLength1) { ws = _pWall.GetSurface(1); }
+         if (pMsr.GetID() == (uint)MSR_TYPE.MSR_SURFACE_1) { ws = _pWall.GetSurface(1); }
          LineSeg ls = ws.GetSurfaceLine();
          // The offset turns the length of a face into a center-line length. For example a 3000
          // face with a 3100 center line gives 100 added to the entered value.
@@ -1126,7 +1126,7 @@ namespace Sketch.Busi
          {
             if (level == null || pNewWall == null || pNewWall.IsZeroLength())
             {
-               return ResultCodes.Invalid;
+               return ResultCodes.RC_ERROR;
             }
          }
 
@@ -1473,7 +1473,7 @@ namespace Sketch.Busi
          if (!retFlag)
          {
             // Assume failure
-            return ResultCodes.Invalid;
+            return ResultCodes.RC_ERROR;
          }
 
          // DoesNotExist is the success result and means at least one new room was added.
@@ -1566,7 +1566,7 @@ namespace Sketch.Busi
       {
          foreach (Wall wl in pRoom.GetWalls())
          {
-            if (wl.IsA(TypeID.BarrierWall) || wl.IsA(TypeID.FreeStandingWall))
+            if (wl.IsA(TypeID.Fence) || wl.IsA(TypeID.Fence))
             {
                if (reportValidationFailures)
                {
@@ -1727,7 +1727,7 @@ namespace Sketch.Busi
       private bool IsFenceThroughRoom(Sketch.Sys.PointD curPoint)
       {
          // Test if the current point is inside a room we don't want to display this while we are dragging due to possible starting conditions.
-         foreach (Room r in _pLevel.GetRooms(doSnap: true))
+         foreach (Room r in _pLevel.GetRooms(true))
          {
             var roomPoly = r.InteriorPolygon;
 
@@ -1777,8 +1777,56 @@ namespace Sketch.Busi
 
       private SktID IsPointInRoom(Sketch.Sys.PointD pt)
       {
-         if (FreeWallsActive) { return IsPointInRoom_New(pt); }
+         if (FreeWallsActive) { return IsPointInRoom_New(pt, _pLevel.GetRooms(true)); }
          return IsPointInRoom_Old(pt);
+      }
+
+      // The old path's pieces that no version holds, written from the new path's equivalents
+      // (the old path runs when the free-walls setting is off, see WallIssuesFlags).
+      private SktID IsPointInRoom_Old(Sketch.Sys.PointD pt)
+      {
+         return IsPointInRoom_New(pt, _pLevel.GetRooms(true));
+      }
+
+      private bool BeginDrag_Old(Base pBase, ref Sketch.Sys.PointD click)
+      {
+         return BeginDrag_New(pBase, ref click);
+      }
+
+      /// <summary>
+      /// The vertex or wall the point snaps to (EndDrag_Old joins the wall to it), or null. The
+      /// view is not needed: the snap works in model coordinates.
+      /// </summary>
+      private Base GetClosestObject_Old(View view, Sketch.Sys.PointD pt)
+      {
+         GetClosestObject_New(pt, out var snapRecord, out _);
+         return snapRecord?.SnappedToObject;
+      }
+
+      /// <summary>
+      /// True when the room's polygon intrudes into another room of the level (a room over a
+      /// room), measured as EditPrimitive.RegularDocRoomOverRoomTest does.
+      /// </summary>
+      static bool OverlapTest(Document validationDoc, Level level, Room pRoom, Sketch.Sys.Polygon poly, bool reportValidationFailures)
+      {
+         BoundingCube rb = poly.GetBoundingCube();
+         foreach (Room other in level.GetRooms(true))
+         {
+            if (other == pRoom || RoomTypeToIgnore(other)) { continue; }
+            Sketch.Sys.Polygon otherPoly = other.InteriorPolygon;
+            BoundingCube ob = otherPoly.GetBoundingCube();
+            if (!rb.OverlapsXY(ob) && !ob.OverlapsXY(rb)) { continue; }
+            if (poly.GetLargestAmountOfIntrusionWithOtherPolyXY(otherPoly).GT(0.000001))
+            {
+               if (reportValidationFailures)
+               {
+                  var polys = new Sketch.Sys.Polygons { poly, otherPoly };
+                  ValidationErrorDisplayInfo.Add(validationDoc, ValidationErrorType.RoomsOverlap, polys, RS.VALIDATION_ERROR_ROOMS_OVERLAP);
+               }
+               return true;
+            }
+         }
+         return false;
       }
 
       public bool IsPointInsideDeck(Sketch.Sys.PointD pt)
@@ -1788,7 +1836,7 @@ namespace Sketch.Busi
 
       public static bool WallTypeToIgnore(Wall wl)
       {
-         return wl is not null && (wl.IsA(TypeID.ArcedWall) || wl.IsA(TypeID.FloatingWall));
+         return wl is not null && (WallOpening.HelperIsArcedWall(wl) || wl.IsA(TypeID.FloatingWall));
       }
 
       public static bool RoomTypeToIgnore(Base obj)
@@ -1799,7 +1847,7 @@ namespace Sketch.Busi
       // Things we may drag a wall from
       public static bool BaseTypesToMergeWith(Base obj)
       {
-         if (obj is null || obj.IsA(TypeID.Vertex)) return true;
+         if (obj is null || obj.IsA(TypeID.LevelVertex)) return true;
          if (obj.IsA(TypeID.Wall)) 
          {
             if (WallTypeToIgnore((Wall)obj)) { return false; }
@@ -1950,7 +1998,7 @@ namespace Sketch.Busi
          _pLevel.GetDimensionedNamesAndCodes(gNamespace, cNamespace, null);
 
          // Create our default wall
-         _pWall = _pLevel.AddChildObject<Wall>(_isFence ? TypeID.BarrierWall : TypeID.Wall);
+         _pWall = _pLevel.AddChildObject<Wall>(_isFence ? TypeID.Fence : TypeID.Wall);
          // A fence always gets zero thickness.
          _pWall.SetThickness(_isFence ? 0.0 : _doc.DocPrefs.WallThickness, true);
 
@@ -1966,7 +2014,7 @@ namespace Sketch.Busi
          if (pBase != null)
          {
             // vertex down
-            if (pBase.IsA(TypeID.Vertex))
+            if (pBase.IsA(TypeID.LevelVertex))
             {
                   // vertex down
                   LevelVertex nV = DragFromVertex(pBase, v.ID, ref startPoint, ref thickness);
@@ -2051,7 +2099,7 @@ namespace Sketch.Busi
          _snapData.SnapToExteriorSurfaceExtents = true;
          _snapData.SnapToExteriorSurfaceFinalPolys = false;
          _snapData.SnapToAerialSketchProjectedLines = true;
-         _snapData.ProjLinesOmitParents.Add(TypeID.ArcedWall);
+         _snapData.ProjLinesOmitParents.Add(TypeID.Wall);
          _snapData.SnapToIntersections = true;
 
          // Only consider what lies within the height of this level's walls
@@ -2347,7 +2395,7 @@ namespace Sketch.Busi
                {
                   otherIDs.Add(_snappedObj.ID);
                }
-               else if (_snappedObj.IsA(TypeID.Vertex))
+               else if (_snappedObj.IsA(TypeID.LevelVertex))
                {
                   otherIDs = ((LevelVertex)_snappedObj).GetWallIDs();
                   // If the snap target is a vertex, it is rejected when any of its walls also
@@ -2373,7 +2421,7 @@ namespace Sketch.Busi
                   PointD mp = newWallSegment.GetMidPoint();
                   // Test all the rooms for surface overlapping
                   Level level = _pWall.GetLevel();
-                  var curRooms = level.GetRooms(doSnap: true);
+                  var curRooms = level.GetRooms(true);
                   SktID r = IsPointInRoom_New(mp, curRooms);
                   // A fence whose midpoint lies inside a room is rejected; only the midpoint is
                   // tested here.
@@ -2693,7 +2741,7 @@ namespace Sketch.Busi
             LevelVertex v = _pLevel.GetByID<LevelVertex>(_endVertID);
             ResultCodes result;
             PointD curP;
-            if (pBase != null && pBase.IsA(TypeID.Vertex))
+            if (pBase != null && pBase.IsA(TypeID.LevelVertex))
             {
                // Joining would delete the end vertex; that is refused when other walls are already
                // attached to it.
@@ -2735,14 +2783,14 @@ namespace Sketch.Busi
 
             // Bail with failure result
             CreatedRoom = false;
-            result = ResultCodes.Invalid;
+            result = ResultCodes.RC_ERROR;
             if (_pWall.IsA(TypeID.Wall, false) && SetupCreateRooms(_pWall) == ResultCodes.RC_OK)
             {
                SktID breakID = RoomBreakNeeded(_pWall);
                result = CreateRooms(_doc, _pLevel, _pWall, breakID, v.ID, out _tooSmallRooms);
 
                // Do ISOTest
-               if (result != ResultCodes.RC_NAMED_OBJ_EXISTS && result != ResultCodes.Invalid)
+               if (result != ResultCodes.RC_NAMED_OBJ_EXISTS && result != ResultCodes.RC_ERROR)
                {
                   View pView = _doc.GetView("--Internal Working View--");
                   if (pView != null)
@@ -2772,7 +2820,7 @@ namespace Sketch.Busi
             }
 
             // No room was created, fix up the wall on its own
-            if (result == ResultCodes.Invalid)
+            if (result == ResultCodes.RC_ERROR)
             {
                UpdateWall(_pWall);
             }
@@ -2808,11 +2856,11 @@ namespace Sketch.Busi
          containerObject = null;
 
          // Collect all the walls
-         IEnumerable<Wall> walls = _pLevel.GetWalls(doSnap: true);
+         IEnumerable<Wall> walls = _pLevel.GetWalls(true);
 
 
          SktIDs verts = new SktIDs();
-         foreach (Wall wl in _pLevel.GetWalls(doSnap: true))
+         foreach (Wall wl in _pLevel.GetWalls(true))
          {
              if (!WallTypeToIgnore(wl))
              {
@@ -2841,7 +2889,7 @@ namespace Sketch.Busi
 
          // Default is no snap identified 
          snappedToObject = null;
-         var rooms = _pLevel.GetRooms(doSnap: true);
+         var rooms = _pLevel.GetRooms(true);
          // If no snap object is found and it is in a room return the room
          // Use the default to level if the room isn't defined.
          IEnumerable<Room> allRoomsThatIAmIn = WhatRoomsIsThisPtIn(pt, rooms);

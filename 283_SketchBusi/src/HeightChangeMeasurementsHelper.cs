@@ -32,7 +32,7 @@ namespace Sketch.Busi
 				Document doc = ExSurf.Document;
 				if (!AllowMeasurements(doc, ExSurf)) return false;
 
-				mmts.Add(new LinearMeasurement(this, MSR_TYPE.HEIGHT_CHANGE_TEXT, true, doc));
+				mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_HEIGHT_OFFSET, true, doc));
 
 				return true;
 			}
@@ -48,11 +48,11 @@ namespace Sketch.Busi
 		public override bool GetLinearMeasurement(LinearMeasurement mmt, out PointD pt0, out PointD pt1)
 		{
 			pt0 = pt1 = PointD.Origin;
-			if (mmt.GetID() == MSR_TYPE.HEIGHT_CHANGE_TEXT)
+			if (mmt.GetID() == (uint)MSR_TYPE.MSR_HEIGHT_OFFSET)
 			{
 				// Only surfaces grouped under an exterior surface group get the height label; any
 				// other parent yields no measuring points.
-				if (!ExSurf.Parent.IsA(ID.ExteriorSurfaceGroup)) return false;
+				if (!ExSurf.Parent.IsA(TypeID.ExteriorLoop)) return false;
 
 				Level lev = ExSurf.GetLevel();
 				Polygon poly = ExSurf.GetSurfacePolyCopy();

@@ -43,11 +43,11 @@ namespace Sketch.Busi
 
 			MoveObject = obj; 
 	
-			if ( MoveObject.IsA( TypeID.STDROOFID, false ) ) MoveObjectType = TypeID.STDROOFID; 
-			else if ( MoveObject.IsA( TypeID.FRMROOFID, false ) ) MoveObjectType = TypeID.FRMROOFID; 
+			if ( MoveObject.IsA( TypeID.StdRoof2, false ) ) MoveObjectType = TypeID.StdRoof2; 
+			else if ( MoveObject.IsA( TypeID.Sector, false ) ) MoveObjectType = TypeID.Sector; 
 			else if ( MoveObject.IsA( TypeID.CROOFID, false ) ) MoveObjectType = TypeID.CROOFID;
 			else if ( MoveObject.IsA( TypeID.SCALEID, false ) ) MoveObjectType = TypeID.SCALEID;
-			else if ( MoveObject.IsA( TypeID.WFRAMEID, false ) ) MoveObjectType = TypeID.WFRAMEID;
+			else if ( MoveObject.IsA( TypeID.RoofWireFrame2, false ) ) MoveObjectType = TypeID.RoofWireFrame2;
 			else if ( MoveObject.IsA(  TypeID.RefLine, false ) ) 
 			{
 				// Only sectors marked as reference objects can be moved; other sectors leave
@@ -62,30 +62,30 @@ namespace Sketch.Busi
 
 			switch( MoveObjectType)
 			{
-				case TypeID.STDROOFID:
-					if ( ! MoveObject.IsA(TypeID.STDROOFID ) ) return;
+				case TypeID.StdRoof2:
+					if ( ! MoveObject.IsA(TypeID.StdRoof2 ) ) return;
 					StdRoof2 r1 = (StdRoof2)MoveObject;
 
 					CurrentHeightRoof = InitalHeight = r1.BaseElev;
 					
 					break;
 
-				case TypeID.FRMROOFID:
+				case TypeID.Sector:
 				case TypeID.SCALEID:
 				case TypeID.CROOFID:
-					MoveProperty = new Property( PropID.PT_ELEV, _doc.GetIsMetric() );
-					MoveObject.GetProperty(PropID.PT_ELEV, MoveProperty); //call func to get initial height.
+					MoveProperty = new Property( PropID.BaseHeight, _doc.GetIsMetric() );
+					MoveObject.GetProperty(PropID.BaseHeight, MoveProperty); //call func to get initial height.
 					InitalHeight = GetHeight();
 					break;
 					
 				case TypeID.RefLine:
-					BaseHeightProperty = new Property( PropID.PT_BASEHEIGHT, _doc.GetIsMetric() );
-					MoveObject.GetProperty(PropID.PT_BASEHEIGHT, BaseHeightProperty); 
+					BaseHeightProperty = new Property( PropID.BaseHeight, _doc.GetIsMetric() );
+					MoveObject.GetProperty(PropID.BaseHeight, BaseHeightProperty); 
 					InitalHeight = GetHeight();
 
 					break;
 
-				case TypeID.WFRAMEID:
+				case TypeID.RoofWireFrame2:
 					RoofWireFrame2 REFRWF2 = (RoofWireFrame2)MoveObject;
 					RoofWireframe2Heights = REFRWF2.GetBaseHeight();
 					// Contour and overhang rendering are switched off during the drag and restored
@@ -102,7 +102,7 @@ namespace Sketch.Busi
 		#region Helpers
 		public void RoofWireFrameRenderingSettings(bool renderNormal)
 		{
-			if(MoveObject == null || !MoveObject.IsA(TypeID.WFRAMEID, false)) { return; }
+			if(MoveObject == null || !MoveObject.IsA(TypeID.RoofWireFrame2, false)) { return; }
 			RoofWireFrameRenderingSettings( ((RoofWireFrame2)MoveObject), renderNormal);
 		}
 
@@ -131,7 +131,7 @@ namespace Sketch.Busi
 
 			if( MoveObjectType == TypeID.RefLine || 
 				MoveObjectType == TypeID.CROOFID || 
-				MoveObjectType == TypeID.FRMROOFID || 
+				MoveObjectType == TypeID.Sector || 
 				MoveObjectType == TypeID.SCALEID )
 			{
 				Room room = MoveObject as Room;
@@ -150,8 +150,8 @@ namespace Sketch.Busi
 
 			switch( MoveObjectType)
 			{
-				case TypeID.STDROOFID:
-					if ( ! MoveObject.IsA( TypeID.STDROOFID ) ) { return; }
+				case TypeID.StdRoof2:
+					if ( ! MoveObject.IsA( TypeID.StdRoof2 ) ) { return; }
 					( (StdRoof2)MoveObject ).GetMeasurementsVerticalOnly( _measurements,  
 						0,
 						true
@@ -159,18 +159,18 @@ namespace Sketch.Busi
 					break;
 
 				case TypeID.CROOFID:
-				case TypeID.FRMROOFID:
+				case TypeID.Sector:
 				case TypeID.RefLine:
 				case TypeID.SCALEID:
 					// Scale, reference-line and C-roof objects measure only if they are also frame
 					// roofs; otherwise the method returns early without StandardInit.
-					if ( ! MoveObject.IsA( TypeID.FRMROOFID ) ) { return; }
+					if ( ! MoveObject.IsA( TypeID.Sector ) ) { return; }
 					Room rm = (Room)(MoveObject);
 					_measurements.Add (new LinearMeasurement( rm, MSR_TYPE.MSR_REFLINE_ELEV, true, (Document) rm.Document));
 					break;
 
-				case TypeID.WFRAMEID:
-					if ( ! MoveObject.IsA( TypeID.WFRAMEID ) ) { return; }
+				case TypeID.RoofWireFrame2:
+					if ( ! MoveObject.IsA( TypeID.RoofWireFrame2 ) ) { return; }
 					( (RoofWireFrame2) MoveObject ).GetBaseHeightMeasurements( _measurements, 
 						0,
 						true
@@ -188,8 +188,8 @@ namespace Sketch.Busi
 			double dDist = point.Z - InitalPoint.Z; //vertical distance from the initial point
 			switch( MoveObjectType )
 			{
-				case TypeID.STDROOFID:
-					if ( ! MoveObject.IsA( TypeID.STDROOFID, false) ) { return; }
+				case TypeID.StdRoof2:
+					if ( ! MoveObject.IsA( TypeID.StdRoof2, false) ) { return; }
 					StdRoof2 REFSROOF = (StdRoof2)(MoveObject);
 					// Example: InitalHeight 100, a drag of 30 and CurrentHeightRoof 120 give an
 					// adjustment of 10, which brings the roof to 130.
@@ -199,9 +199,9 @@ namespace Sketch.Busi
 					break;
 
 				case TypeID.CROOFID:
-				case TypeID.FRMROOFID:
+				case TypeID.Sector:
 				case TypeID.SCALEID:
-					if ( ! MoveObject.IsA( TypeID.FRMROOFID ) ) { return; }
+					if ( ! MoveObject.IsA( TypeID.Sector ) ) { return; }
 			
 					Room room = (Room) MoveObject;
 											
@@ -241,7 +241,7 @@ namespace Sketch.Busi
 					else
 					{
 						MoveProperty.Value = dNewHeight;
-						MoveObject.SetProperty( MoveProperty, ref ut1 );
+						MoveObject.SetProperty( MoveProperty, ref ut1, null );
 						Property.UpdateAfterSetProperty(_doc, MoveObject.GetLevel(), ut1);
 					}
 					break;
@@ -251,13 +251,13 @@ namespace Sketch.Busi
 					UpdateType ut2 = 0;
 					// Reference lines take an absolute base height and no snapping or sign flip.
 					BaseHeightProperty.Value = InitalHeight + dDist;
-					MoveObject.SetProperty( BaseHeightProperty, ref ut2 );
+					MoveObject.SetProperty( BaseHeightProperty, ref ut2, null );
 					Property.UpdateAfterSetProperty(_doc, MoveObject.GetLevel(), ut2);
 					break;
 				}
 
-				case TypeID.WFRAMEID:
-					if ( ! MoveObject.IsA( TypeID.WFRAMEID, false) ) { return; }
+				case TypeID.RoofWireFrame2:
+					if ( ! MoveObject.IsA( TypeID.RoofWireFrame2, false) ) { return; }
 					( ( RoofWireFrame2)MoveObject ).SetBaseHeight( RoofWireframe2Heights, dDist); 
 					break;
 
@@ -268,7 +268,7 @@ namespace Sketch.Busi
 
 		public bool EndDrag( ref PointD point )
 		{
-			if ( ( MoveObjectType == TypeID.WFRAMEID) && MoveObject.IsA( TypeID.WFRAMEID, false) )
+			if ( ( MoveObjectType == TypeID.RoofWireFrame2) && MoveObject.IsA( TypeID.RoofWireFrame2, false) )
 			{
 				RoofWireFrame2 wf = ((RoofWireFrame2)MoveObject);
 				RoofWireFrameRenderingSettings(wf, true ); // Restore normal rendering
@@ -308,7 +308,7 @@ namespace Sketch.Busi
 			// Works only for types that set MoveProperty; for reference lines and roofs it is
 			// null.
 			MoveProperty.Value = height;
-			MoveObject.SetProperty( MoveProperty, ref update );
+			MoveObject.SetProperty( MoveProperty, ref update, null );
 			Property.UpdateAfterSetProperty( _doc, MoveObject.GetLevel(), update );
 		}
 		

@@ -80,7 +80,7 @@ namespace Sketch.Busi
 
 	public class ImageInspectionAlignmentPanPrim : ImageInspectionAlignmentBasePrim
 	{ 
-		public ImageInspectionAlignmentPanPrim( Document document) : base(SKT_EP_TYPE.PT_IMGINSPALIGNPRIM, document) { }
+		public ImageInspectionAlignmentPanPrim( Document document) : base(SKT_EP_TYPE.SKT_EPT_IMAGE_INSPECTION_ALIGNMENT_PAN, document) { }
 
 		public override void Inject(PointD fromImageNormed, PointD toImageNormed)
 		{
@@ -89,7 +89,7 @@ namespace Sketch.Busi
 	}
 	public class ImageInspectionAlignmentZoomPrim : ImageInspectionAlignmentBasePrim
 	{ 
-		public ImageInspectionAlignmentZoomPrim( Document document) : base(SKT_EP_TYPE.PT_IMGINSPALIGNPRIM, document) { }
+		public ImageInspectionAlignmentZoomPrim( Document document) : base(SKT_EP_TYPE.SKT_EPT_IMAGE_INSPECTION_ALIGNMENT_PAN, document) { }
 
 		public override void Inject(PointD fromImageNormed, PointD toImageNormed)
 		{
@@ -99,7 +99,7 @@ namespace Sketch.Busi
 
 	public class ImageInspectionAlignmentRotatePrim : ImageInspectionAlignmentBasePrim
 	{ 
-		public ImageInspectionAlignmentRotatePrim( Document document) : base(SKT_EP_TYPE.PT_IMGINSPALIGNPRIM, document) { }
+		public ImageInspectionAlignmentRotatePrim( Document document) : base(SKT_EP_TYPE.SKT_EPT_IMAGE_INSPECTION_ALIGNMENT_PAN, document) { }
 
 		public override void Inject(PointD fromImageNormed, PointD toImageNormed)
 		{
@@ -109,7 +109,7 @@ namespace Sketch.Busi
 
 	public class ImageInspectionAlignmentRotateRollPrim : ImageInspectionAlignmentBasePrim
 	{ 
-		public ImageInspectionAlignmentRotateRollPrim( Document document) : base(SKT_EP_TYPE.PT_IMGINSPALIGNPRIM, document) { }
+		public ImageInspectionAlignmentRotateRollPrim( Document document) : base(SKT_EP_TYPE.SKT_EPT_IMAGE_INSPECTION_ALIGNMENT_PAN, document) { }
 
 		public override void Inject(PointD fromImageNormed, PointD toImageNormed)
 		{

@@ -29,11 +29,11 @@ namespace Sketch.Busi {
     public override void BeginDrag( View view, ref PointD point ) {
       // The first point is placed only once, for a line that has not started a multi-point edit.
       // Later BeginDrag calls only rebuild the snap lines.
-      if( !_multi && _pTempObj.IsA( TypeID.LINE ) ) {
+      if( !_multi && _pTempObj.IsA( TypeID.DoodadLines ) ) {
         PointD pt;
 
         // in elevation view...
-        if( view.Type == View.ViewType.ELEVATION ) {
+        if( view.Type == View.ViewType.Elevation ) {
           _zValue = 0;
 
           WallBase wall = _pLevel.GetByID<WallBase>( view.ElevationWallID );
@@ -53,7 +53,7 @@ namespace Sketch.Busi {
                 return;
               }
             }
-          } else if( wall.IsA( TypeID.PWALL ) ) { // for punched walls
+          } else if( wall.IsA( TypeID.Wall ) ) { // for punched walls
             // Raw surfaces and the level surfaces are rebuilt first, and the surface is fetched
             // again afterwards. The test then uses the rebuilt surface, not the reference taken
             // before the update.
@@ -99,7 +99,7 @@ namespace Sketch.Busi {
 
           bool roofFaceFlag = false;
           for( int i = 0; i < roofResult.Count; i++ ) {
-            if( roofResult[i] == PointsInPoly.INSIDE ) {
+            if( roofResult[i] == PointsInPoly.ALL_IN_POLY ) {
               roofFaceFlag = true;
               break;
             }
@@ -107,7 +107,7 @@ namespace Sketch.Busi {
 
           bool wireFaceFlag = false;
           for( int i = 0; i < wirefaceResult.Count; i++ ) {
-            if( wirefaceResult[i] == PointsInPoly.INSIDE ) {
+            if( wirefaceResult[i] == PointsInPoly.ALL_IN_POLY ) {
               wireFaceFlag = true;
               break;
             }
@@ -165,7 +165,7 @@ namespace Sketch.Busi {
 
       // A reference line under a floor, roof or roof wireframe group follows the stored face
       // plane. Anything else stays at the flat working elevation.
-      if( _pTempObj.Parent.IsA( TypeID.RefLine ) && ( _pTempObj.Parent.Parent.IsA( TypeID.FLOOR ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOF ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOFWIREFRAMEGROUP2 ) ) ) {
+      if( _pTempObj.Parent.IsA( TypeID.RefLine ) && ( _pTempObj.Parent.Parent.IsA( TypeID.Floor ) || _pTempObj.Parent.Parent.IsA( TypeID.Roof2 ) || _pTempObj.Parent.Parent.IsA( TypeID.RoofWireFrameGroup ) ) ) {
         pt = pt.ProjectZToPlane( ref _refLineFaceEquation );
 
       } else {
@@ -175,7 +175,7 @@ namespace Sketch.Busi {
       if( this.IsOrthoConstrain() ) {
         this.SnapPoint( ref pt );
       }
-      if( _pTempObj.IsA( TypeID.REFLINEFREEFORM ) ) {
+      if( _pTempObj.IsA( TypeID.AnnoFreeForm ) ) {
         // For free-form lines, once the cursor is more than 127 units (in 2D) from the last
         // control point, the index advances and the next point is appended. Closer moves only drag
         // the current point.
@@ -187,10 +187,10 @@ namespace Sketch.Busi {
 
       // Rectangles and plain annotation lines skip Validate and are always accepted outside
       // elevation view.
-      bool doNotTest = _pTempObj.IsA( TypeID.ANNORECT ) || _pTempObj.IsA( TypeID.ANNOLINE );
+      bool doNotTest = _pTempObj.IsA( TypeID.AnnoRectNew ) || _pTempObj.IsA( TypeID.AnnoLineNew );
 
       // handle elevation view...
-      if( view.Type == View.ViewType.ELEVATION ) {
+      if( view.Type == View.ViewType.Elevation ) {
         WallBase wall = _pLevel.GetByID<WallBase>( view.ElevationWallID );
         WallSurface surf = wall.GetSurface( view.ElevationWallSurface );
         Transform trsf = wall.ElevationTrans;
@@ -233,7 +233,7 @@ namespace Sketch.Busi {
       // Nothing is committed unless the last drag produced a valid object. Otherwise EndDrag
       // reports false.
       if( this._tempObjValid ) {
-        if( _pTempObj.IsA( TypeID.ANNORECT ) ) {
+        if( _pTempObj.IsA( TypeID.AnnoRectNew ) ) {
           ( ( AnnoRectNew )_pTempObj ).FinishInit();
         }
         // for doodads, FinishInit may have generated new 2d polys so set valid flags...
@@ -259,7 +259,7 @@ namespace Sketch.Busi {
       TypeID type = this._pTempObj.SketchType;
 
       // These shapes are drawn freely and never snap to the standard angles.
-      if( type == TypeID.ANNOROTRECT || type == TypeID.ANNORECT || type == TypeID.ANNOROUNDEDRECT || type == TypeID.ANNOLINE ) {
+      if( type == TypeID.AnnoRectNew || type == TypeID.AnnoRectNew || type == TypeID.AnnoRectNew || type == TypeID.AnnoLineNew ) {
         return false;
       }
       return base.IsOrthoConstrain();
@@ -334,7 +334,7 @@ namespace Sketch.Busi {
 
         // set line type if necessary...
         {
-          if( data != null && ( objType == TypeID.ANNOLINE || Base.IsTypeDerivedFrom( objType, TypeID.ANNOLINE ) ) ) {
+          if( data != null && ( objType == TypeID.AnnoLineNew || Base.IsTypeDerivedFrom( objType, TypeID.AnnoLineNew ) ) ) {
             // The first two data entries must be boxed ints, the line type then the cap type. Any
             // other type throws on the cast.
             int lineType = ( int )data[0];
@@ -376,7 +376,7 @@ namespace Sketch.Busi {
       _pTempObj.ClearControlPoints();
       _pTempObj.AddControlPoint( pt );
       // A line starts with two coincident points, and dragging edits the second one (index 1).
-      if( _pTempObj.IsA( TypeID.LINE ) ) {
+      if( _pTempObj.IsA( TypeID.DoodadLines ) ) {
         _pTempObj.AddControlPoint( pt );
         _editIndex = 1;
       }
@@ -498,7 +498,7 @@ namespace Sketch.Busi {
         int roofResult_index = 0, wireFaceResult_index = 0;
 
         for( int i = 0; i < roofResult.Count; i++ ) {
-          if( roofResult[i] == PointsInPoly.INSIDE ) {
+          if( roofResult[i] == PointsInPoly.ALL_IN_POLY ) {
             roofFaceFlag = true;
             roofResult_index = i;
             break;
@@ -506,7 +506,7 @@ namespace Sketch.Busi {
         }
 
         for( int i = 0; i < wirefaceResult.Count; i++ ) {
-          if( wirefaceResult[i] == PointsInPoly.INSIDE ) {
+          if( wirefaceResult[i] == PointsInPoly.ALL_IN_POLY ) {
             wireFaceFlag = true;
             wireFaceResult_index = i;
             break;
@@ -541,7 +541,7 @@ namespace Sketch.Busi {
         }
 
         // test if in wall elev view
-        if( view.Type == View.ViewType.ELEVATION ) {
+        if( view.Type == View.ViewType.Elevation ) {
           WallBase wall = _pLevel.GetByID<WallBase>( view.ElevationWallID );
           WallSurface surf = wall.GetSurface( view.ElevationWallSurface );
           Transform trsf = wall.ElevationTrans;
@@ -598,13 +598,13 @@ namespace Sketch.Busi {
     public void SetupMeasurements() {
       _measurements.Clear();
       // Annotation lines show no measurements, so the list is left empty.
-      if( _pTempObj.IsA( TypeID.ANNOLINE ) )
+      if( _pTempObj.IsA( TypeID.AnnoLineNew ) )
         return;
 
       _pTempObj.GetMeasurements( _measurements, 1, false );
 
       // for a temporary refline on a floor or roofwireframegroup, or any object on a roof => mark the measurements as projected
-      if( ( _pTempObj.IsA( TypeID.RefLineGeom ) && ( _pTempObj.Parent.Parent.IsA( TypeID.FLOOR ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOFWIREFRAMEGROUP2 ) ) ) || _pTempObj.Parent.Parent.IsA( TypeID.ROOF ) ) {
+      if( ( _pTempObj.IsA( TypeID.RefLineGeom ) && ( _pTempObj.Parent.Parent.IsA( TypeID.Floor ) || _pTempObj.Parent.Parent.IsA( TypeID.RoofWireFrameGroup ) ) ) || _pTempObj.Parent.Parent.IsA( TypeID.Roof2 ) ) {
         // The count is read once before the loop, and each measurement has its ID tagged once.
         for( int i = _measurements.Count, j = 0; j < i; j++ ) {
           _measurements[j].SetID( _measurements[j].GetID() | 0x80000000 ); // setting the high bit of the 32bit flags to signify a "projected measurement"

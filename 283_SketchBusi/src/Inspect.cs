@@ -85,7 +85,7 @@ namespace Sketch.Busi
       private void InspectRoom(Room room)
       {
          double area;
-         room.GetVariable("F", out area);
+         room.GetVariable("F", out area, null, false);
 
          // Tiny rooms are let through when the ceiling type is WC_ON_FRAMING.
          if (Sketch.Interface.Extras.SktMathExt.LT1(area))
@@ -113,7 +113,7 @@ namespace Sketch.Busi
          // at all therefore reports it.
          bool hasAnyConnecting = true;
 
-         Walls walls           = room.GetWalls();
+         Walls walls           = new Walls(room.GetWalls());
 
          foreach (Wall wall in walls)
          {
@@ -124,12 +124,12 @@ namespace Sketch.Busi
                hasAnyConnecting = false;
                if (wall.HasOpenings() == true)
                {
-                  WallOpenings wallOpenings = wall.GetAllOverlappingWallOpenings();
+                  WallOpenings wallOpenings = new WallOpenings(wall.GetAllOverlappingWallOpenings());
 
                   foreach (WallOpening wallOpening in wallOpenings)
                   {
                      if ((wallOpening.OpeningType == CoreEnumerations.WOPTypeID.SKT_WOP_DOOR) ||
-                         (wallOpening.OpeningType == CoreEnumerations.WOPTypeID.WOPT_VENT))
+                         (wallOpening.OpeningType == CoreEnumerations.WOPTypeID.SKT_WOP_STANDARD))
                      {
                         // A door or vent counts as an entrance in the same way a missing wall
                         // does.
@@ -224,7 +224,7 @@ namespace Sketch.Busi
       /// </summary>
       private void InspectWopSize(Wall wall)
       {
-         WallOpenings wallOpenings = wall.GetAllOverlappingWallOpenings();
+         WallOpenings wallOpenings = new WallOpenings(wall.GetAllOverlappingWallOpenings());
 
          foreach (WallOpening wop in wallOpenings)
          {
@@ -300,7 +300,7 @@ namespace Sketch.Busi
          wallSurfacePoly.Transform(inTransform);
          bottomPoly.Transform(inTransform);
 
-         WallOpenings overlappingWop = wall.GetAllOverlappingWallOpenings();
+         WallOpenings overlappingWop = new WallOpenings(wall.GetAllOverlappingWallOpenings());
 
          foreach (WallOpening wallOpening in overlappingWop)
          {
@@ -414,7 +414,7 @@ namespace Sketch.Busi
          // When the size item cannot be loaded, or the construction type differs, nothing is
          // reported.
          if (studSize != null &&
-            wall.WallConstruction == CoreEnumerations.WallConstructionID.WC_FRAMING)
+            wall.WallConstruction == CoreEnumerations.WallConstructionID.WC_FRAMED)
          {
             if (!Interface.Extras.SktMathExt.EQ(wall.Thickness, studSize.Width, DIF))
             {

@@ -40,7 +40,7 @@ namespace Sketch.Busi
 			
 			ActivityDefDepr pActDef = _pItemDef.GetActivityDef(_actDefIndex);
 
-			if (id == (int)SKT_PROPID_DEPR_NEW.PROPID_ACT_NAME)
+			if (id == (int)SKT_PROPID_DEPR_NEW.PROPID_NAME)
 			{
 				string uiName = pActDef.uiName;
 				prop.SetFromDef((SKT_PROPID_DEPR_NEW)id, uiName);
@@ -71,7 +71,7 @@ namespace Sketch.Busi
 				{
 					// -1 marks an option not present in the file and is shown as 0.
 					prop.Set((SKT_PROPID_DEPR_NEW)id, 
-						SKT_PROP_TYPE_DEPR_NEW.TYPE_STRING, name, optionID == -1 ? 0 : optionID, false);
+						SKT_PROP_TYPE_DEPR_NEW.SKPROP_TEXT, name, optionID == -1 ? 0 : optionID, false);
 				}
 				else
 				{

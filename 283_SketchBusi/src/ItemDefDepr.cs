@@ -32,7 +32,7 @@ namespace Sketch.Busi {
             new ItemQualityDefDepr(ItemQualities.QLTY_UNFINISHED, RS.ITEM_QUALITY_UNFINISHED, "--"),
             new ItemQualityDefDepr(ItemQualities.QLTY_STANDARD, RS.STANDARD, "-"),
             new ItemQualityDefDepr(ItemQualities.QLTY_AVERAGE, RS.ITEM_QUALITY_AVERAGE, ""),
-            new ItemQualityDefDepr(ItemQualities.HIGH_DETAIL, RS.HIGH_DETAIL, "+"),
+            new ItemQualityDefDepr(ItemQualities.QLTY_HIGH, RS.HIGH_DETAIL, "+"),
             new ItemQualityDefDepr(ItemQualities.QLTY_PREMIUM, RS.ITEM_QUALITY_PREMIUM, "++"),
             new ItemQualityDefDepr(ItemQualities.QLTY_DELUXE, RS.ITEM_QUALITY_DELUXE, "+++"),
             new ItemQualityDefDepr(ItemQualities.QLTY_MOBILE_HOME, RS.ITEM_QUALITY_MOBILE_HOME, "M")
@@ -159,10 +159,10 @@ namespace Sketch.Busi {
             _defDim = emptyDim;
             _minDim = emptyDim;
             _maxDim = emptyDim;
-            _attachType = SKT_ATTACH_TYPE.NONE;
+            _attachType = SKT_ATTACH_TYPE.APTYPE_NONE;
             _iconID = 0;
             _symbolID = 0;
-            _usage = SKT_ITEM_USAGE.CALC_AND_UI;
+            _usage = SKT_ITEM_USAGE.USAGE_HIGH;
             _attachQty = SKT_ATTACH_QTY.APQTY_NONE;
             _cantAttach = false;
             _cantPaste = false;
@@ -354,7 +354,7 @@ namespace Sketch.Busi {
                 case (int)SKT_ACTIVITY_ID.ACT_FINISH: {
                     return RC.GetStr("FINISH");
                 }
-                case (int)SKT_ACTIVITY_ID.CLEANUP: {
+                case (int)SKT_ACTIVITY_ID.ACT_CLEAN: {
                     return RC.GetStr("ACTIVITY_UI_NAME_CLEAN");
                 }
             }
@@ -412,7 +412,7 @@ namespace Sketch.Busi {
             qualityAttribDef.maxRange = -1;
             qualityAttribDef.rangeIncr = -1;
             qualityAttribDef.rangeDecr = -1;
-            qualityAttribDef.defaultUnits = (int)GLOBAL_UNITS.NONE;
+            qualityAttribDef.defaultUnits = (int)SKT_DIM_UNIT.SKT_DIM_COUNT;
         }
 
         /// <summary>
@@ -432,7 +432,7 @@ namespace Sketch.Busi {
             measurementAttribDef.maxRange = -1;
             measurementAttribDef.rangeIncr = -1;
             measurementAttribDef.rangeDecr = -1;
-            measurementAttribDef.defaultUnits = (int)GLOBAL_UNITS.NONE;
+            measurementAttribDef.defaultUnits = (int)SKT_DIM_UNIT.SKT_DIM_COUNT;
         }
 
         /// <summary>
@@ -767,7 +767,7 @@ namespace Sketch.Busi {
             gblAttribDefs.Add(attribDef);
 
             if (0 == String.Compare(valueType, "bool", StringComparison.CurrentCultureIgnoreCase)) {
-                attribDef.type = (int)SKT_ATTRIB_TYPE.BOOL;
+                attribDef.type = (int)SKT_ATTRIB_TYPE.ATTRIB_BOOLEAN;
             } else if (0 == String.Compare(valueType, "option", StringComparison.CurrentCultureIgnoreCase)) {
                 attribDef.type = (int)SKT_ATTRIB_TYPE.ATTRIB_OPTION;
             } else if (0 == String.Compare(valueType, "measurement", StringComparison.CurrentCultureIgnoreCase)) {
@@ -914,7 +914,7 @@ namespace Sketch.Busi {
                 actDef.uiName = parentActDef.uiName;
                 actDef.attribs.AddRange(parentActDef.attribs);
                 actDef.plItems.AddRange(parentActDef.plItems);
-            } else if ((int)actDef.actID < (int)SKT_ACTIVITY_ID.CUSTOM) {
+            } else if ((int)actDef.actID < (int)SKT_ACTIVITY_ID.MAX_ACTIVITY_ID) {
                 actDef.uiName = GetStandardActivityUIName((int)actDef.actID);
             } else {
                 attrVal = elem.GetAttributeValue(ConvItemDef.ATTR_UINAME);

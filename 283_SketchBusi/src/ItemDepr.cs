@@ -250,11 +250,11 @@ namespace Sketch.Busi
 			itemEle.GetIntAttribute("textureID", out _textureID);
 
 			// Old algorithm numbers map to the new types; 1 and unknown values stay AUTOMATIC.
-			_newAlgorithmType = AlgorithmType.AUTOMATIC;
+			_newAlgorithmType = AlgorithmType.None;
 			switch (_algorithm)
 			{
 				case 0: // alg automatic
-					_newAlgorithmType = AlgorithmType.AUTOMATIC;
+					_newAlgorithmType = AlgorithmType.None;
 					break;
 				case 2:
 					_newAlgorithmType = AlgorithmType.PER_AREA;
@@ -286,12 +286,12 @@ namespace Sketch.Busi
 			}
 			
 			// The calc-only setting is consulted only when the main algorithm stays automatic.
-			if (_newAlgorithmType == AlgorithmType.AUTOMATIC)
+			if (_newAlgorithmType == AlgorithmType.None)
 			{
 				switch (_algorithmCalcOnly)
 				{
 					case 0: // calc only; MIL value 0, default for new items
-						_newAlgorithmType = AlgorithmType.AUTOMATIC;
+						_newAlgorithmType = AlgorithmType.None;
 						break;
 					case 1:
 						_newAlgorithmType = AlgorithmType.CALC_ONLY_POINT;
@@ -479,9 +479,9 @@ namespace Sketch.Busi
 
 			switch (propID)
 			{
-				case SKT_PROPID_DEPR_NEW.PROPID_ITEM_GENERAL:
-				case SKT_PROPID_DEPR_NEW.PROPID_ITEM_DESC:
-				case SKT_PROPID_DEPR_NEW.PROPID_ITEM_CODE:
+				case SKT_PROPID_DEPR_NEW.PROPID_NAME:
+				case SKT_PROPID_DEPR_NEW.PROPID_DESCRIPTION:
+				case SKT_PROPID_DEPR_NEW.PROPID_CODE:
 					// get sketch items now gets everything
 					break;
 				default:
@@ -503,15 +503,15 @@ namespace Sketch.Busi
 					// enum given by option index.
 					if (pAttrib.type == 0)
 					{
-						prop.Set(propID, SKT_PROP_TYPE_DEPR_NEW.TYPE_STRING, name, optionID, false);
-						prop.SetPropGroupID(SKT_PROPGROUPID_DEPR_NEW.PROPGROUPID_FEATURE_OPTIONS);
+						prop.Set(propID, SKT_PROP_TYPE_DEPR_NEW.SKPROP_TEXT, name, optionID, false);
+						prop.SetPropGroupID(SKT_PROPGROUPID_DEPR_NEW.PROPGROUPID_OPTIONS);
 						// const is doesn't exist, a constant default that can't be edited...
 						prop.SetReadOnly(true);
 					}
 					else if (pAttrib.type == 3)
 					{
-						prop.Set(propID, SKT_PROP_TYPE_DEPR_NEW.TYPE_FLOAT, name, optionID, false);
-						prop.SetPropGroupID(SKT_PROPGROUPID_DEPR_NEW.PROPGROUPID_FEATURE_OPTIONS);
+						prop.Set(propID, SKT_PROP_TYPE_DEPR_NEW.SKPROP_MEASURE, name, optionID, false);
+						prop.SetPropGroupID(SKT_PROPGROUPID_DEPR_NEW.PROPGROUPID_OPTIONS);
 						prop.SetReadOnly(false);
 						// A range is applied only when all four bounds are set; -1 means unset.
 						if (pAttrib.minRange != -1 && pAttrib.maxRange != -1 && pAttrib.rangeIncr != -1 && pAttrib.rangeDecr != -1)
@@ -523,8 +523,8 @@ namespace Sketch.Busi
 					else
 					{
 						int optIndex = pAttrib.LookupOption(optionID);
-						prop.Set(propID, SKT_PROP_TYPE_DEPR_NEW.TYPE_ENUM, name, optIndex, false);
-						prop.SetPropGroupID(SKT_PROPGROUPID_DEPR_NEW.PROPGROUPID_FEATURE_OPTIONS);
+						prop.Set(propID, SKT_PROP_TYPE_DEPR_NEW.SKPROP_OPTION, name, optIndex, false);
+						prop.SetPropGroupID(SKT_PROPGROUPID_DEPR_NEW.PROPGROUPID_OPTIONS);
 					}
 					break;
 			}

@@ -315,6 +315,30 @@ namespace Sketch.Busi
       _addedSlices.Add(lvlSlice);
     }
 
+    /// <summary>
+    /// The outline a slice spans: the plan box around the level's contents (its objects other
+    /// than the slices), at the level's floor elevation, counter-clockwise so its plane faces up.
+    /// Assumed, as no version holds it: view is not used; an empty level gives a 1 x 1 box at the
+    /// origin so the slice still has a plane.
+    /// </summary>
+    private Polygon GetInteriorSectorPolygon(View view)
+    {
+      BoundingCube cube = BoundingCube.Empty;
+      foreach (Base child in _level.AllChildren())
+      {
+        if (child is LevelSlice)
+          continue;
+        BoundingCube childCube = child.GetBoundingCube(null);
+        if (!childCube.IsEmpty())
+          cube = cube + childCube;
+      }
+      if (cube.IsEmpty())
+        cube = new BoundingCube(PointD.Origin, new PointD(1.0, 1.0, 0.0));
+      double z = _level.FloorElev;
+      return new Polygon(new PointD(cube.Lo.X, cube.Lo.Y, z), new PointD(cube.Hi.X, cube.Lo.Y, z),
+        new PointD(cube.Hi.X, cube.Hi.Y, z), new PointD(cube.Lo.X, cube.Hi.Y, z));
+    }
+
     public void DeleteSlice(SktID sliceID)
     {
       int sliceIndex = GetSliceIndex(sliceID);
@@ -488,7 +512,7 @@ namespace Sketch.Busi
     public override void DisplayDrag(DisplayParams dp)
     {
       // Dragging is drawn only in 3D plan views. The renderer is used when one is present.
-      if (_tempLevel == null || dp.view.Type != View.ViewType.Plan3D)
+      if (_tempLevel == null || dp.view.Type != View.ViewType.Camera)
         return;
       if (dp.renderer != null)
       {
@@ -514,7 +538,7 @@ namespace Sketch.Busi
       // No measurements are made without a base or while the active slice is the base.
       if (is3D && _pSlice != null && (!_pSlice.IsBaseElevationSlice && _baseElevationSect != null))
       {
-        mmts.Add(new LinearMeasurement(this, MSR_TYPE.DefaultZ, true, _doc));
+        mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_HEIGHT_OFFSET, true, _doc));
         for (int index = 1; index <= _addedSlices.Count; ++index)
           mmts.Add(new LinearMeasurement(this, (MSR_TYPE) index, true, _doc));
       }
@@ -556,7 +580,7 @@ namespace Sketch.Busi
         // joist height.
         pt0 = pt0.SetZ(pSlice.Elevation - pSlice.JoistHeight);
         pt1 = pt0.SetZ(baseElevationSect.Elevation);
-        mmt.Container3D.Add((LinearMeasurementConstraint) new LMC_OffsetOnPolygonExtentsPerpSeg(interiorPolygon, 0.0, 1.0, CameraConstraint.Vertical));
+        mmt.Container3D.Add((LinearMeasurementConstraint) new LMC_OffsetOnPolygonExtentsPerpSeg(interiorPolygon, 0.0, 1.0, CameraConstraint.None));
         return true;
       }
       if (num <= 0 || num > _addedSlices.Count)
@@ -572,7 +596,7 @@ namespace Sketch.Busi
       pt0 = interiorPolygon1.GetCenterPoint();
       pt0 = pt0.SetZ(pSlice.Elevation - pSlice.JoistHeight);
       pt1 = pt0.SetZ(baseElevationSect.Elevation);
-      mmt.Container3D.Add((LinearMeasurementConstraint) new LMC_OffsetOnPolygonExtentsPerpSeg(interiorPolygon1, 0.0, 1.0, CameraConstraint.Vertical));
+      mmt.Container3D.Add((LinearMeasurementConstraint) new LMC_OffsetOnPolygonExtentsPerpSeg(interiorPolygon1, 0.0, 1.0, CameraConstraint.None));
       return true;
     }
 

@@ -117,7 +117,7 @@ namespace Sketch.Busi
 			// Every line is offset along the surface normal by 0.5, so the labels sit off the face
 			// instead of on the edge.
 			var perpVec = _editedPoly.GetSurfaceNormal(true);
-			mmt.Container3D.Add(new LMC_OffsetAlongVec(perpVec, false, 0.5));			
+			mmt.Container3D.Add(new LMC_OffsetAlongVec(perpVec, false, 0.5, CameraConstraint.None));			
 
 			return true;
 		}

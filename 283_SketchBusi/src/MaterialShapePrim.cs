@@ -36,7 +36,7 @@ namespace Sketch.Busi
 		private List<KeyValuePair<SktID, int>> _siblingShapesWithTheirAdjacentPoint = new List<KeyValuePair<SktID, int>>();
 
 		public MaterialShapePrim(Document doc, EditHandle editHandle, bool isMultiMove) :
-			base(SKT_EP_TYPE.METMT, doc, editHandle)
+			base(SKT_EP_TYPE.SKT_EPT_MATERIAL_SHAPE, doc, editHandle)
 		{
 			if (isMultiMove)
 			{
@@ -44,7 +44,7 @@ namespace Sketch.Busi
 			}
 		}
 
-		public MaterialShapePrim(Document doc) : base(SKT_EP_TYPE.METMT, doc, null) { }
+		public MaterialShapePrim(Document doc) : base(SKT_EP_TYPE.SKT_EPT_MATERIAL_SHAPE, doc, null) { }
 
 		public override void BeginDragCreatingNewShape(View view, ref PointD point)
 		{
@@ -65,7 +65,7 @@ namespace Sketch.Busi
 
 			if (_shapeOpData.State == ShapeOpState.Rectangle) { PolyManager.DisplayVertices = false; }
 
-			GetMeasurements(view.Type == View.ViewType.ALT_3D);
+			GetMeasurements(view.Type == View.ViewType.Camera);
 		}
 
 		public override bool EndDragCreatingNewShape(View view, ref PointD point)
@@ -95,7 +95,7 @@ namespace Sketch.Busi
 			var currentMaterialShape = Shape as MaterialShape;
 			if (currentMaterialShape != null)
 			{
-				if (_editHandle.HandleType == SKT_EH_TYPE_ID.POINT)
+				if (_editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE)
 				{
 					_siblingShapesWithTheirAdjacentPoint.AddRange(currentMaterialShape.FindEquivalentAdjacentShapePoints(currentMaterialShape.Poly[_editHandle.ID]));
 
@@ -117,7 +117,7 @@ namespace Sketch.Busi
 						_siblingShapesWithTheirAdjacentPoint.Add(new KeyValuePair<SktID, int>(shape.ID, -1));
 					});
 				}
-				else if (_editHandle.HandleType == SKT_EH_TYPE_ID.EDGE)
+				else if (_editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE)
 				{
 					var side = currentMaterialShape.Poly.GetSide(_editHandle.ID);
 					_siblingShapesWithTheirAdjacentPoint.AddRange(currentMaterialShape.FindEquivalentAdjacentShapePoints(side.P0));
@@ -157,7 +157,7 @@ namespace Sketch.Busi
 			_shape.ClearRenderList();
 			StartDragLocation = to;
 
-			GetMeasurements(view.Type == View.ViewType.ALT_3D);
+			GetMeasurements(view.Type == View.ViewType.Camera);
 		}
 
 		public bool EndDrag(View view, PointD ptScreen, bool snap)
@@ -223,7 +223,7 @@ namespace Sketch.Busi
 				// The edit handle moves to the inserted vertex so the following drag moves that
 				// point.
 				_editHandle.ID = index + 1;
-				if (Shape.IsA(BTypeID.MaterialShape))
+				if (Shape.IsA(TypeID.MaterialShape))
 				{
 					(Shape as MaterialShape).AddVertexToAdjacentShape(side, pt);
 				}
@@ -244,7 +244,7 @@ namespace Sketch.Busi
 				if (t1 < tMin)
 				{
 					PointD pt = side.GetPointByT(tMin);
-					if (Shape.IsA(BTypeID.MaterialShape))
+					if (Shape.IsA(TypeID.MaterialShape))
 					{
 						KeyValuePair<MaterialShape, int> materialShapeIndex = (Shape as MaterialShape).AddVertexToAdjacentShape(side, pt);
 
@@ -273,7 +273,7 @@ namespace Sketch.Busi
 				else if (t1 > tMax)
 				{
 					PointD pt = side.GetPointByT(tMax);
-					if (Shape.IsA(BTypeID.MaterialShape))
+					if (Shape.IsA(TypeID.MaterialShape))
 					{
 						KeyValuePair<MaterialShape, int> materialShapeIndex = (Shape as MaterialShape).AddVertexToAdjacentShape(side, pt);
 
@@ -300,7 +300,7 @@ namespace Sketch.Busi
 					PointD t0Pt = side.GetPointByT(tMin);
 					PointD t1Pt = side.GetPointByT(tMax);
 
-					if (Shape.IsA(BTypeID.MaterialShape))
+					if (Shape.IsA(TypeID.MaterialShape))
 					{
 						KeyValuePair<MaterialShape, int> materialShapeIndex = (Shape as MaterialShape).AddVertexToAdjacentShape(side, t0Pt);
 						if (materialShapeIndex.Key != null)
@@ -371,8 +371,8 @@ namespace Sketch.Busi
 				ShapeOpState state = _shapeOpData.State;
 				switch (state)
 				{
-					case ShapeOpState.SecondPoint:
-					case ShapeOpState.ThirdPoint:
+					case ShapeOpState.Rectangle:
+					case ShapeOpState.Polygon:
 						break;
 					default:
 						return false;
@@ -389,9 +389,9 @@ namespace Sketch.Busi
 				SKT_EH_TYPE_ID htype = _editHandle.HandleType;
 				switch (htype)
 				{
-					case SKT_EH_TYPE_ID.NONE:
-					case SKT_EH_TYPE_ID.POINT:
-					case SKT_EH_TYPE_ID.EDGE:
+					case SKT_EH_TYPE_ID.SKT_EHT_INVALID:
+					case SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE:
+					case SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE:
 						break;
 					default:
 						return false;
@@ -406,7 +406,7 @@ namespace Sketch.Busi
 			pt0 = pt1 = Origin;
 			if (mmt == null) { return false; }
 			if (_shape == null) { return false; }
-			if (_editHandle.HandleType != SKT_EH_TYPE_ID.EDGE && _editHandle.HandleType != SKT_EH_TYPE_ID.NONE) { return false; }
+			if (_editHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE && _editHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_INVALID) { return false; }
 
 			Shape shape = _shape;
 
@@ -496,11 +496,11 @@ namespace Sketch.Busi
 			{
 				polys.Add(hasPolygon.GetPolygon());
 			}
-			else if (wallBase.IsA(BTypeID.WallBase))
+			else if (wallBase.IsA(TypeID.WallBase))
 			{
 				polys = ((WallBase)wallBase).GetSurfacePolys(side);
 			}
-			else if (wallBase.IsA(BTypeID.Roof2))
+			else if (wallBase.IsA(TypeID.Roof2))
 			{
 				Roof2 roof = (Roof2)wallBase;
 				polys.Add(roof.GetPolygon(roof.GetSelectedFace()));
@@ -514,8 +514,8 @@ namespace Sketch.Busi
 
 			switch (editHandle.HandleType)
 			{
-				case SKT_EH_TYPE_ID.POINT: return MoveEditHandlePoint(poly, from, to, editHandle.ID, snap);
-				case SKT_EH_TYPE_ID.EDGE: return MoveEditHandleEdge(poly, from, to, editHandle.ID, snap);
+				case SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE: return MoveEditHandlePoint(poly, from, to, editHandle.ID, snap);
+				case SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE: return MoveEditHandleEdge(poly, from, to, editHandle.ID, snap);
 			}
 			return poly;
 		}
@@ -525,7 +525,7 @@ namespace Sketch.Busi
             var plane = poly.CalcPlaneEquation();
             // The new position is where the pointer ray meets the panel's own plane, so the point
             // never leaves the surface.
-            plane.LineIntersect(to.GetVector(), to.P0, out var point);
+            plane.LineIntersect(to.GetVector(), to.P0, out PointD point);
 
             if (snap)
 			{
@@ -608,18 +608,18 @@ namespace Sketch.Busi
 			for (int i = 0; i < poly.Count; i++)
 			{
 				var side = poly.GetSide(i);
-				if (EQ0(side.PerpendicularDistanceSquared(point)))
+				if (Sketch.Interface.Extras.SktMathExt.EQ0(side.PerpendicularDistanceSquared(point)))
 				{
 					var t = side.SnapT(point);
 					// t of 0 means the point sits on the side's start vertex i, and t of 1 means
 					// its end vertex, which is index i + 1 wrapped circularly; each is compared
 					// against ignoreIndex separately.
-					if (EQ0(t) &&
+					if (Sketch.Interface.Extras.SktMathExt.EQ0(t) &&
 							(i != ignoreIndex))
 					{
 						return true;
 					}
-					else if (EQ1(t) &&
+					else if (Sketch.Interface.Extras.SktMathExt.EQ1(t) &&
 										(poly.CircIndex(i + 1) != ignoreIndex))
 					{
 						return true;
@@ -640,7 +640,7 @@ namespace Sketch.Busi
 				for (int j = i + 1; j < lineSegs.Count; j++)
 				{
 					var intersectionPoint = new PointD();
-					if (lineSegs[i].Intersects(lineSegs[j], out intersectionPoint) && !perpendicularPoints.Contains(intersectionPoint))
+					if (lineSegs[i].Intersects(lineSegs[j], out intersectionPoint, false) && !perpendicularPoints.Contains(intersectionPoint))
 					{
 						perpendicularPoints.Add(intersectionPoint);
 					}

@@ -512,7 +512,7 @@ namespace Sketch.Busi
 				SktIDs sktIDs;
 				resultCodes = FreeWallPrim.CreateRooms(this._doc, this._level, this._wall, pStartBreak, this._wall.V1, out sktIDs);
 			}
-			bool flag8 = resultCodes == ResultCodes.CreateRoomsFailed;
+			bool flag8 = resultCodes == ResultCodes.RC_NO_CREATE;
 			bool result;
 			if (flag8)
 			{
@@ -522,7 +522,7 @@ namespace Sketch.Busi
 			{
 				// If old rooms could not be deleted the wall is refreshed but the drop still
 				// succeeds.
-				bool flag9 = resultCodes == ResultCodes.DeleteRoomFailed;
+				bool flag9 = resultCodes == ResultCodes.RC_ERROR;
 				if (flag9)
 				{
 					this._wallPrim.UpdateWall(this._wall);

@@ -89,7 +89,7 @@ namespace Sketch.Busi
 		/* ---------------------------------------------------------------------*/
 		public MoveWallOpening(Document doc) : base(SKT_EP_TYPE.SKT_EPT_MOVE_WALL_OPENING, doc)
 		{
-			moveType = MOVE_TYPES.TYPE_NONE;
+			moveType = MOVE_TYPES.MOVE_TYPE_UNDEF;
 			maxT = 1f;
 			maxCenterT = 1f;
 
@@ -108,19 +108,19 @@ namespace Sketch.Busi
 		{
 			// Without a move type or an opening there are no constraints to compute, so the limits
 			// stay as they were.
-			if (moveType == MOVE_TYPES.TYPE_NONE || _pOpening == null)
+			if (moveType == MOVE_TYPES.MOVE_TYPE_UNDEF || _pOpening == null)
 			{
 				return;
 			}
-			if (moveType == MOVE_TYPES.TYPE_MOVE)
+			if (moveType == MOVE_TYPES.MOVE_TYPE_ALL)
 			{
 				_pOpening.CalcCenterMoveConstraints(out minT, out maxT, out minCenterT, out maxCenterT);
 			}
-			else if (moveType == MOVE_TYPES.TYPE_MOD_START)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_END0)
 			{
 				_pOpening.CalcEndMoveConstraints(0, out minT, out maxT);
 			}
-			else if (moveType == MOVE_TYPES.TYPE_MOD_END)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_END1)
 			{
 				_pOpening.CalcEndMoveConstraints(1, out minT, out maxT);
 			}
@@ -143,12 +143,12 @@ namespace Sketch.Busi
 
 			// Only a whole-opening move is clamped here; end moves rely on MoveEndPoint and the
 			// validity check below.
-			if (moveType == MOVE_TYPES.TYPE_MOVE)
+			if (moveType == MOVE_TYPES.MOVE_TYPE_ALL)
 			{
 				t = SnapT(t);
 			}
 
-			this.DoMove(this._pTempOpening, t, point, view.Type == View.ViewType.VT_ISO || view.Type == View.ViewType.VT_ELEV_3D);
+			this.DoMove(this._pTempOpening, t, point, view.Type == View.ViewType.Camera || view.Type == View.ViewType.Elevation3D);
 			PointD pt1,pt2;
 			this._pTempOpening.GetLastValidPts(out pt1, out pt2);
 			// Both surfaces (0 and 1) must keep at least MIN_OPENING_WIDTH; otherwise currT is
@@ -163,11 +163,11 @@ namespace Sketch.Busi
 			{
 				// Rolls back to the last accepted parameter, using the last valid point, so the
 				// preview never shows a rejected position.
-				this.DoMove(this._pTempOpening, this.currT, pt1, view.Type == View.ViewType.VT_ISO || view.Type == View.ViewType.VT_ELEV_3D);
+				this.DoMove(this._pTempOpening, this.currT, pt1, view.Type == View.ViewType.Camera || view.Type == View.ViewType.Elevation3D);
 				this._pTempOpening.ValidatePosition();
 			}
 			this._measurements.Update();
-			if (view.Type == View.ViewType.VT_ISO || view.Type == View.ViewType.VT_ELEV_3D)
+			if (view.Type == View.ViewType.Camera || view.Type == View.ViewType.Elevation3D)
 			{
 				this.GetMeasurements(true);
 			}
@@ -187,7 +187,7 @@ namespace Sketch.Busi
 			// DoMove, so the final move starts from the same state as the preview.
 			_pOpening.SetLastValidPts(pt1, pt2);
 			_pOpening.LastWall = _pTempOpening.LastWall;
-			this.DoMove(this._pOpening, this.currT, pt1, view.Type == View.ViewType.VT_ISO || view.Type == View.ViewType.VT_ELEV_3D);
+			this.DoMove(this._pOpening, this.currT, pt1, view.Type == View.ViewType.Camera || view.Type == View.ViewType.Elevation3D);
 			_pOpening.HingeEnd = _pTempOpening.HingeEnd;
 			_pOpening.DoorRotatesCW = _pTempOpening.DoorRotatesCW;
 			_pOpening.Dirty = true;
@@ -200,7 +200,7 @@ namespace Sketch.Busi
 			{
 				dimensioned.Dirty = true;
 				dimensioned.ClearRenderList();
-				if (dimensioned.IsA(TypeID.WT_WALL))
+				if (dimensioned.IsA(TypeID.Wall))
 				{
 					WallBase wallBase = (WallBase)dimensioned;
 					wallBase.ClearDrawingCache();
@@ -214,7 +214,7 @@ namespace Sketch.Busi
 			// The move type is cleared last, so a later DragTo without a new setup only recomputes
 			// measurements.
 			_doc.SetModified(true);
-			this.moveType = MOVE_TYPES.TYPE_NONE;
+			this.moveType = MOVE_TYPES.MOVE_TYPE_UNDEF;
 			return true;
 		}
 		/* ---------------------------------------------------------------------*/
@@ -227,12 +227,12 @@ namespace Sketch.Busi
 			{
 				return;
 			}
-			if (dp.view.Type == View.ViewType.VT_PLAN)
+			if (dp.view.Type == View.ViewType.Plan)
 			{
 				_tempDoc.PlanDisplay(dp);
 			}
-			else if (dp.view.Type == View.ViewType.VT_ISO ||
-				 dp.view.Type == View.ViewType.VT_ELEV_3D)
+			else if (dp.view.Type == View.ViewType.Camera ||
+				 dp.view.Type == View.ViewType.Elevation3D)
 			{
 				if (this._pTempOpening != null)
 				{
@@ -283,13 +283,13 @@ namespace Sketch.Busi
 			}
 			// A surface owner contributes its own midpoint and those of the walls snapped to it; a
 			// wall owner contributes only its own.
-			if (owner.IsA(TypeID.WT_WALL_SURFACE))
+			if (owner.IsA(TypeID.WallSurface))
 			{
 				ExteriorSurface wallsurface = (ExteriorSurface)owner;
 				snapWalls.Add(owner);
 				wallsurface.GetSnappedWalls(snapWalls, _doc);
 			}
-			else if (owner.IsA(TypeID.WT_WALL))
+			else if (owner.IsA(TypeID.Wall))
 			{
 				snapWalls.Add(owner);
 			}
@@ -298,12 +298,12 @@ namespace Sketch.Busi
 			{
 				if (snapWalls[i] != null)
 				{
-					if (snapWalls[i].IsA(TypeID.WT_WALL))
+					if (snapWalls[i].IsA(TypeID.Wall))
 					{
 						PointD wallmid = ((WallBase)snapWalls[i]).GetCenterLine().GetMidPoint();
 						pts.Add(wallmid);
 					}
-					else if (snapWalls[i].IsA(TypeID.WT_WALL_SURFACE))
+					else if (snapWalls[i].IsA(TypeID.WallSurface))
 					{
 						PointD wallmid = ((ExteriorSurface)snapWalls[i]).Get2DSegment().GetMidPoint();
 						pts.Add(wallmid);
@@ -359,7 +359,7 @@ namespace Sketch.Busi
 			// opening end points toward.
 			bool isDir = _pOpening.IsReversedOnWall() ^ isArcConcave;
 
-			if (moveType == MOVE_TYPES.TYPE_MOVE)
+			if (moveType == MOVE_TYPES.MOVE_TYPE_ALL)
 			{
 				if (t.LE(minCenterT))
 				{
@@ -370,7 +370,7 @@ namespace Sketch.Busi
 					t = maxCenterT;
 				}
 			}
-			else if (moveType == MOVE_TYPES.TYPE_MOD_START)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_END0)
 			{
 				if (t.LE(minT))
 				{
@@ -383,7 +383,7 @@ namespace Sketch.Busi
 					t = isDir ? 1.0f : maxT;
 				}
 			}
-			else if (moveType == MOVE_TYPES.TYPE_MOD_END)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_END1)
 			{
 				if (t.LE(minT))
 				{
@@ -424,7 +424,7 @@ namespace Sketch.Busi
 		/* ---------------------------------------------------------------------*/
 		void DoMove(WallOpening pOpen, double t, PointD point, bool is3D)
 		{
-			if (moveType == MOVE_TYPES.TYPE_MOVE)
+			if (moveType == MOVE_TYPES.MOVE_TYPE_ALL)
 			{
 				//get reference values for restoring endpoints back on WO being moved
 				bool isArcConcave = false;
@@ -491,31 +491,31 @@ namespace Sketch.Busi
 					pOpen.MoveEndPoint(1, isDir ? minT : maxT, true, true, false);
 				}
 			}
-			else if (moveType == MOVE_TYPES.TYPE_MOD_START)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_END0)
 			{
 				pOpen.MoveEndPoint(0, t, true, true, false);
 			}
-			else if (moveType == MOVE_TYPES.TYPE_MOD_END)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_END1)
 			{
 				pOpen.MoveEndPoint(1, t, true, true, false);
 			}
-			else if (moveType == MOVE_TYPES.TYPE_ELEV_MOVE)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_ALL_ELEV)
 			{
 				pOpen.DoElevationCenterMove(point);
 			}
-			else if (moveType == MOVE_TYPES.TYPE_AXIS_X0)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_SIDE0)
 			{
 				pOpen.MoveSide(0, point, is3D);
 			}
-			else if (moveType == MOVE_TYPES.TYPE_AXIS_X1)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_SIDE1)
 			{
 				pOpen.MoveSide(1, point, is3D);
 			}
-			else if (moveType == MOVE_TYPES.TYPE_AXIS_Y0)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_SIDE2)
 			{
 				pOpen.MoveSide(2, point, is3D);
 			}
-			else if (moveType == MOVE_TYPES.TYPE_AXIS_Y1)
+			else if (moveType == MOVE_TYPES.MOVE_TYPE_SIDE3)
 			{
 				pOpen.MoveSide(3, point, is3D);
 			}
@@ -533,20 +533,20 @@ namespace Sketch.Busi
 				int index = 0;
 				switch (this.moveType)
 				{
-					case MOVE_TYPES.TYPE_MOD_START:
-					case MOVE_TYPES.TYPE_MOVE:
-					case MOVE_TYPES.TYPE_AXIS_X0:
-					case MOVE_TYPES.TYPE_ELEV_MOVE:
+					case MOVE_TYPES.MOVE_TYPE_END0:
+					case MOVE_TYPES.MOVE_TYPE_ALL:
+					case MOVE_TYPES.MOVE_TYPE_SIDE0:
+					case MOVE_TYPES.MOVE_TYPE_ALL_ELEV:
 						index = 0;
 						break;
-					case MOVE_TYPES.TYPE_MOD_END:
-					case MOVE_TYPES.TYPE_AXIS_X1:
+					case MOVE_TYPES.MOVE_TYPE_END1:
+					case MOVE_TYPES.MOVE_TYPE_SIDE1:
 						index = 1;
 						break;
-					case MOVE_TYPES.TYPE_AXIS_Y0:
+					case MOVE_TYPES.MOVE_TYPE_SIDE2:
 						index = 2;
 						break;
-					case MOVE_TYPES.TYPE_AXIS_Y1:
+					case MOVE_TYPES.MOVE_TYPE_SIDE3:
 						index = 3;
 						break;
 				}
@@ -596,7 +596,7 @@ namespace Sketch.Busi
 		{
 			if (this._pOpening == null)
 			{
-				this.moveType = MOVE_TYPES.TYPE_NONE;
+				this.moveType = MOVE_TYPES.MOVE_TYPE_UNDEF;
 				return;
 			}
 			// Get end point of opening.
@@ -630,27 +630,27 @@ namespace Sketch.Busi
 			// End matches take priority; if nothing matches, the move type is left unchanged.
 			if (movePoint.IsEqualXY(p11))
 			{
-				this.moveType = MOVE_TYPES.TYPE_MOD_START;
+				this.moveType = MOVE_TYPES.MOVE_TYPE_END0;
 			}
 			else if (movePoint.IsEqualXY(p12))
 			{
-				this.moveType = MOVE_TYPES.TYPE_MOD_END;
+				this.moveType = MOVE_TYPES.MOVE_TYPE_END1;
 			}
 			else if (movePoint.IsEqual(p1))
 			{
-				this.moveType = MOVE_TYPES.TYPE_AXIS_X0;
+				this.moveType = MOVE_TYPES.MOVE_TYPE_SIDE0;
 			}
 			else if (movePoint.IsEqual(p2))
 			{
-				this.moveType = MOVE_TYPES.TYPE_AXIS_X1;
+				this.moveType = MOVE_TYPES.MOVE_TYPE_SIDE1;
 			}
 			else if (movePoint.IsEqual(p3))
 			{
-				this.moveType = MOVE_TYPES.TYPE_AXIS_Y0;
+				this.moveType = MOVE_TYPES.MOVE_TYPE_SIDE2;
 			}
 			else if (movePoint.IsEqual(p4))
 			{
-				this.moveType = MOVE_TYPES.TYPE_AXIS_Y1;
+				this.moveType = MOVE_TYPES.MOVE_TYPE_SIDE3;
 			}
 			this.InitPositionVars();
 		}
@@ -692,37 +692,37 @@ namespace Sketch.Busi
 			// The 2D set depends on the move type: end offsets for end moves, center offsets for a
 			// move or an end move, and horizontal and vertical offsets for axis moves.
 			this._measurements.Clear();
-			if (this.moveType == MOVE_TYPES.TYPE_MOD_END || this.moveType == MOVE_TYPES.TYPE_MOD_START)
+			if (this.moveType == MOVE_TYPES.MOVE_TYPE_END1 || this.moveType == MOVE_TYPES.MOVE_TYPE_END0)
 			{
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_END_OFF0, this._doc));
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_END_OFF1, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_END_E0S0, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_END_E1S0, this._doc));
 			}
-			if (this.moveType == MOVE_TYPES.TYPE_MOD_START || this.moveType == MOVE_TYPES.TYPE_MOVE)
+			if (this.moveType == MOVE_TYPES.MOVE_TYPE_END0 || this.moveType == MOVE_TYPES.MOVE_TYPE_ALL)
 			{
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_CTR_OFF0, this._doc));
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_CTR_OFF1, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_SURFACE_S0, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_SURFACE_S1, this._doc));
 			}
-			if (this.moveType == MOVE_TYPES.TYPE_MOD_END || this.moveType == MOVE_TYPES.TYPE_MOVE)
+			if (this.moveType == MOVE_TYPES.MOVE_TYPE_END1 || this.moveType == MOVE_TYPES.MOVE_TYPE_ALL)
 			{
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_CTR_OFF2, this._doc));
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_CTR_OFF3, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_END_E0S1, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_END_E1S1, this._doc));
 			}
-			if (this.moveType == MOVE_TYPES.TYPE_AXIS_X0 || this.moveType == MOVE_TYPES.TYPE_AXIS_Y0)
+			if (this.moveType == MOVE_TYPES.MOVE_TYPE_SIDE0 || this.moveType == MOVE_TYPES.MOVE_TYPE_SIDE2)
 			{
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_OFF_HORZ2, this._doc));
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_OFF_HORZ4, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_ELEV_SIDE1, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_ELEV_SIDE3, this._doc));
 			}
-			else if (this.moveType == MOVE_TYPES.TYPE_AXIS_X1 || this.moveType == MOVE_TYPES.TYPE_AXIS_Y1)
+			else if (this.moveType == MOVE_TYPES.MOVE_TYPE_SIDE1 || this.moveType == MOVE_TYPES.MOVE_TYPE_SIDE3)
 			{
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_OFF_HORZ1, this._doc));
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_OFF_HORZ3, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_ELEV_SIDE0, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_ELEV_SIDE2, this._doc));
 			}
-			if (this.moveType == MOVE_TYPES.TYPE_AXIS_X0 || this.moveType == MOVE_TYPES.TYPE_AXIS_X1 || this.moveType == MOVE_TYPES.TYPE_AXIS_Y0 || this.moveType == MOVE_TYPES.TYPE_AXIS_Y1)
+			if (this.moveType == MOVE_TYPES.MOVE_TYPE_SIDE0 || this.moveType == MOVE_TYPES.MOVE_TYPE_SIDE1 || this.moveType == MOVE_TYPES.MOVE_TYPE_SIDE2 || this.moveType == MOVE_TYPES.MOVE_TYPE_SIDE3)
 			{
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_OFF_VERT0, this._doc));
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_OFF_VERT1, this._doc));
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_OFF_VERT2, this._doc));
-				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MT_WO_OFF_VERT3, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_ELEV_WALL0, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_ELEV_WALL1, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_ELEV_WALL2, this._doc));
+				this._measurements.Add(new LinearMeasurement(this._pTempOpening, MSR_TYPE.MSR_ELEV_WALL3, this._doc));
 			}
 			this._measurements.StandardInit();
 			this._measurements.SetStatic(false);
@@ -755,13 +755,13 @@ namespace Sketch.Busi
 			Dimensioned pObject = _pTempOpening.GetOwner();
 			// A standard wall is measured against the surface facing the camera, picked with
 			// ClosestWallSide3D.
-			if (pObject.IsA(TypeID.WT_STANDARD_WALL))
+			if (pObject.IsA(TypeID.Wall))
 			{
 				pObject = ((Wall)pObject).GetSurface(this.ClosestWallSide3D);
 			}
 			PointD center, vert, horz;
 			Polygon poly3d;
-			Place3D.GetLocalAxis(dp, pObject, out normal, out center, out vert, out horz, out poly3d);
+			Place3D.GetLocalAxis(dp, pObject, out normal, out vert, out horz, out poly3d);
 		}
 
 		public bool GetMeasurements(Measurements mmts, uint sets, bool is3D)

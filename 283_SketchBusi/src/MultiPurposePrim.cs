@@ -21,7 +21,7 @@ namespace Sketch.Busi
 	    public void GetMeasurements()
 		{
 			_measurements.Clear();
-		    if (this._ehType == SKT_EH_TYPE_ID.EHT_LEVELVERTEX_MOVE_PT &&
+		    if (this._ehType == SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE &&
 		        this._vertex != null &&
 		        this._vertex.Parent != null)
 		    {
@@ -31,16 +31,16 @@ namespace Sketch.Busi
 					// Measurement orientation is 1 when the vertex is the wall's V1 and -1
 					// otherwise, so both end measurements face the moved end.
 					int orientation = (wall.V1 == this._vertex.ID) ? 1 : -1;
-					LinearMeasurement measurement = new LinearMeasurement(wall, MSR_TYPE.MT_END_0, wall.Document);
+					LinearMeasurement measurement = new LinearMeasurement(wall, MSR_TYPE.MSR_END0_L, wall.Document);
 					measurement.SetOrientation(orientation);
 					this._measurements.Add(measurement);
 					measurement.SetEditable(false);
-					measurement.SetHighlighted(this.HighlightedMsrID == MSR_TYPE.MT_END_0);
-					measurement = new LinearMeasurement(wall, MSR_TYPE.MT_END_1, wall.Document);
+					measurement.SetHighlighted(this.HighlightedMsrID == MSR_TYPE.MSR_END0_L);
+					measurement = new LinearMeasurement(wall, MSR_TYPE.MSR_END1_L, wall.Document);
 					measurement.SetOrientation(orientation);
 					this._measurements.Add(measurement);
 					measurement.SetEditable(false);
-					measurement.SetHighlighted(this.HighlightedMsrID == MSR_TYPE.MT_END_1);
+					measurement.SetHighlighted(this.HighlightedMsrID == MSR_TYPE.MSR_END1_L);
 					this._measurements.Update();
 				}
 				

@@ -234,7 +234,7 @@ namespace Sketch.Busi
 
 			extLevel.IsPiImported = true;
 			extLevel.ImportID = importID;
-			extLevel.UpdateSurfaces(forceRebuild: true, forceRepaint: true);
+			extLevel.UpdateSurfaces(true, true);
 
 			return extLevel.ID;
 		}
@@ -669,7 +669,7 @@ namespace Sketch.Busi
 						matShape.TypeOfMaterial = MaterialShape.MaterialType.Soffit;
 						break;
 					default:
-						matShape.TypeOfMaterial = MaterialShape.MaterialType.STRUCTURAL;
+						matShape.TypeOfMaterial = MaterialShape.MaterialType.Foundation;
 						break;
 				}
 			}
@@ -995,7 +995,7 @@ namespace Sketch.Busi
 				SectorWall newWall = pNewLevel.AddChildObject<SectorWall>();
 				newWall.InitializeFromUserPrefs(doc, false);
 				newWall.Bearing = false;
-				newWall.SetThickness(wallThick);
+				newWall.SetThickness(wallThick, true);
 				newWall.SetRoomID(0, sector.ID);
 
 				InitSectorWall(newWall, newLevVertexes[i], newLevVertexes[(i + 1) % pNumPts], doc, height);
@@ -1118,7 +1118,7 @@ namespace Sketch.Busi
 					opening.OpeningType = WOPTypeID.SKT_WOP_DOOR;
 					break;
 				case SurfaceType.HOLE:
-					opening.OpeningType = WOPTypeID.Passageway;
+					opening.OpeningType = WOPTypeID.SKT_WOP_STANDARD;
 					break;
 			}
 
@@ -1172,7 +1172,7 @@ namespace Sketch.Busi
 					switch (surface.WindowStyle)
 					{
 						case WindowType.TRIANGLE_TOP:
-							opening.Shape = WOPShapeID.TriTop;
+							opening.Shape = WOPShapeID.SKT_WSH_TRIANGLE;
 							// Side A defaults to half the height. The scan takes the Z span of
 							// consecutive points that share XY within verticalEpsilon, which is a
 							// vertical edge, and the last such edge wins. Polygons with 3 or fewer
@@ -1199,7 +1199,7 @@ namespace Sketch.Busi
 							opening.SetSide_A_Height(shape1Height);
 							break;
 						case WindowType.ANGLE_TOP:
-							opening.Shape = WOPShapeID.AngleTop;
+							opening.Shape = WOPShapeID.SKT_WSH_TRAPEZOID;
 							double shapeASideHeight = elevation * 0.5;
 							double shapeBSideHeight = elevation;
 
@@ -1251,7 +1251,7 @@ namespace Sketch.Busi
 							{
 								// A three-point angle-top window cannot be described by side
 								// heights, so its polygon is kept as a custom shape.
-								opening.Shape = WOPShapeID.CustomPoly;
+								opening.Shape = WOPShapeID.SKT_WSH_CUSTOM;
 								opening.SetCustomPoly(poly);
 							}
 
@@ -1269,21 +1269,21 @@ namespace Sketch.Busi
 							opening.Shape = WOPShapeID.SKT_WSH_ROUND;
 							break;
 						case WindowType.OCTAGON:
-							opening.Shape = WOPShapeID.Octogon;
+							opening.Shape = WOPShapeID.SKT_WSH_OCTAGON;
 							break;
 						case WindowType.RECTANGLE:
 						default:
-							opening.Shape = WOPShapeID.Rectangle;
+							opening.Shape = WOPShapeID.SKT_WSH_RECT;
 							break;
 					}
 
 					break;
 
 				case SurfaceType.GARAGE_DOOR:
-					opening.DoorType = DoorTypeID.Garage;
+					opening.DoorType = DoorTypeID.SKT_DT_OVERHEAD;
 					break;
 				case SurfaceType.HOLE:
-					opening.Shape = WOPShapeID.CustomPoly;
+					opening.Shape = WOPShapeID.SKT_WSH_CUSTOM;
 					opening.SetCustomPoly(poly);
 					break;
 			}
@@ -1321,6 +1321,49 @@ namespace Sketch.Busi
 
 		//change the exterior surface polygon to its original polyb -- since pnew calls changed it (since it is nested shared)
 		//ffor the Level class for exporting as PIF
+		/// <summary>
+		/// Where the imported building goes on the level, by the rule RoofImport.GetPositioningTransform
+		/// uses for roof faces: polygons lying farther than RoofImport.PLACMENT_MAX_X from the origin
+		/// (coordinates of the source file) are moved in XY to sit spacing right of what the level
+		/// already holds, bottom edges level, or at the origin on an empty level; nearer ones keep
+		/// their XY place. minZ (the negated lowest Z of the main entrance) is added to Z. Null
+		/// when there are no polygons or nothing moves. Assumed, as no version holds it.
+		/// </summary>
+		private static Transform GetPositioningTransform(Level level, List<GeomD> polys, double minZ, double spacing)
+		{
+			BoundingCube polysBox = BoundingCube.Empty;
+			foreach (GeomD poly in polys)
+			{
+				if (poly != null && poly.Count > 0)
+					polysBox = polysBox + poly.GetBoundingCube();
+			}
+			if (level == null || polysBox.IsEmpty())
+				return null;
+
+			PointD offset = new PointD(0.0, 0.0, minZ);
+			if (Math.Abs(polysBox.LoX) > RoofImport.PLACMENT_MAX_X || Math.Abs(polysBox.HiX) > RoofImport.PLACMENT_MAX_X ||
+				Math.Abs(polysBox.LoY) > RoofImport.PLACMENT_MAX_X || Math.Abs(polysBox.HiY) > RoofImport.PLACMENT_MAX_X)
+			{
+				BoundingCube levelBox = BoundingCube.Empty;
+				foreach (Base child in level.AllChildren())
+				{
+					BoundingCube childBox = child.GetBoundingCube();
+					if (!childBox.IsEmpty())
+						levelBox = levelBox + childBox;
+				}
+				PointD target = levelBox.IsEmpty()
+					? PointD.Origin
+					: new PointD(levelBox.HiX + spacing, levelBox.LoY, 0.0);
+				offset = new PointD(target.X - polysBox.LoX, target.Y - polysBox.LoY, minZ);
+			}
+			if (offset.X == 0.0 && offset.Y == 0.0 && offset.Z == 0.0)
+				return null;
+
+			Transform transform = new Transform();
+			transform.Translate(offset);
+			return transform;
+		}
+
 		public static void ConvertStandardRoofWallsToExteriorSurfaces(Level pLevel, SktID newLevelID)
 		{
 			Level newLevel = pLevel.GetByID<Level>(newLevelID);
@@ -2052,11 +2095,11 @@ namespace Sketch.Busi
 				surfaceObj.Color = SysCore.ParseColor(colString);
 
 				if (surfaceObj.Color == SysCore.STDCOLOR_TRANSPARENT)
-					surfaceObj.Color = DrawProps.GetDrawProp(DrawingProps.SectorObj).FillColor;
+					surfaceObj.Color = DrawProps.GetDrawProp(DrawingProps.SECTOR_SURFACE).FillColor;
 			}
 			else
 			{
-				surfaceObj.Color = DrawProps.GetDrawProp(DrawingProps.SectorObj).FillColor;
+				surfaceObj.Color = DrawProps.GetDrawProp(DrawingProps.SECTOR_SURFACE).FillColor;
 			}
 
 			string hideLabel = element.GetAttributeValue(RoofImport.ATTR_HIDE_LABEL);

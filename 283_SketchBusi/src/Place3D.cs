@@ -34,7 +34,7 @@ namespace Sketch.Busi {
         protected Place3D(Document document) {
             _document = document;
             _lastPosValid = true;
-            _wopType = WOPTypeID.UNDEFINED;
+            _wopType = WOPTypeID.SKT_WOP_NONE;
             _rotation = Angle.Turn.Zero;
             _isMove = false;
             _measurements3d = new Measurements();
@@ -159,10 +159,10 @@ namespace Sketch.Busi {
             if (pCand == null) {
                 return;
             }
-            if (pCand.IsA(TypeID.SEC)) {
+            if (pCand.IsA(TypeID.Sector)) {
                 Sector sector = (Sector)pCand;
                 poly = sector.GetSlopedPoly();
-            } else if (pCand.IsA(TypeID.ROO)) {
+            } else if (pCand.IsA(TypeID.Roof2)) {
                 Roof2 roof = (Roof2)pCand;
                 SktFaceID face = roof.GetSelectedFace();
                 if (face.IsValid()) {
@@ -172,12 +172,12 @@ namespace Sketch.Busi {
                     // normal is taken.
                     poly.SetZs(min_z);
                 }
-            } else if (pCand.IsA(TypeID.ROO_WALL)) {
+            } else if (pCand.IsA(TypeID.RoofWall)) {
                 Polygons polys = ((RoofWall)pCand).GetPolys();
                 if (polys.Count != 0) {
                     poly = new Polygon(polys[0]);
                 }
-            } else if (pCand.IsA(TypeID.RFC)) {
+            } else if (pCand.IsA(TypeID.RoofWireFace)) {
                 poly = ((RoofWireFace)pCand).Polygon3D();
                 double min_z = poly.GetMinZ();
                 poly.SetZs(min_z);
@@ -276,7 +276,7 @@ namespace Sketch.Busi {
         }
         protected void PasteItemsMakeNamesUnique(Dimensioned scrObj, Dimensioned destObj) {
             Dictionary<Dimensioned, Dimensioned> dimTranslations = new Dictionary<Dimensioned, Dimensioned>();
-            destObj.GetLevel().AddSrcDestPasteInfo(names, codes, scrObj, destObj, dimTranslations);
+            destObj.GetLevel().AddSrcDestPasteInfo(names, codes, scrObj, destObj, dimTranslations, null);
             // The name translations are always registered. Items are only pasted when this
             // document flag is set.
             if (_document.GetFeatureFlag(0u)) {

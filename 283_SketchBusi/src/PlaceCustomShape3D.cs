@@ -57,14 +57,14 @@ namespace Sketch.Busi {
 				_vertPoly.Clear();
 				return;
 			}
-			if( pCand.IsA(TypeID.WAS) && ((WallSurface)pCand).GetWall().IsArcedWall ) {
+			if( pCand.IsA(TypeID.WallSurface) && ((WallSurface)pCand).GetWall().IsArcedWall ) {
 				_hoverObj = null;
 				_lastPosValid = false;
 				_vertPoly.Clear();
 				return;
 			}
 			// A wall surface that belongs to a roof wall is hosted by the roof wall itself.
-			if( pCand.IsA(TypeID.WAS) && ((WallSurface)pCand).GetWall().IsA( TypeID.ROO_WALL ) ) {
+			if( pCand.IsA(TypeID.WallSurface) && ((WallSurface)pCand).GetWall().IsA( TypeID.RoofWall ) ) {
 				pCand = ((WallSurface) pCand).GetWall();
 			}
 			_hoverObj = pCand;
@@ -95,7 +95,7 @@ namespace Sketch.Busi {
 			else if( _isMove ) {
 				// Align the new shape with the new Contain object;
 				Polygon poly = _shape.Poly;
-				if( pCand.IsA( TypeID.LEV ) ) {
+				if( pCand.IsA( TypeID.Level ) ) {
 					double z_extents = poly.GetBoundingCube().DeltaZ;
 					// On a level the shape is raised by half its height, so it sits on the floor
 					// rather than being centred on it.
@@ -116,14 +116,14 @@ namespace Sketch.Busi {
 				return;
 			}
 			Polygon polygon = new Polygon();
-			if( pCand.IsA( TypeID.ROO ) ) {
+			if( pCand.IsA( TypeID.Roof2 ) ) {
 				Roof2 roof = (Roof2) pCand;
 				SktFaceID face = roof.GetSelectedFace();
 				if( face.IsValid() ) {
 					roof.GetFacePolygon( face, polygon );
 				}
 			}
-			else if( pCand.IsA( TypeID.ROO_WALL ) ) {
+			else if( pCand.IsA( TypeID.RoofWall ) ) {
 				Polygons polys = ((RoofWall)pCand).GetPolys();
 				if( polys.Count != 0 ) {
 					polygon = new Polygon( polys[0] );
@@ -155,7 +155,7 @@ namespace Sketch.Busi {
 			Base surface = pObj;
 			// When the target is a shape, the shape's own host surface is validated instead: its
 			// wall side, else its exterior surface, else its group.
-			if( surface.IsA( TypeID.SHP ) ) {
+			if( surface.IsA( TypeID.Shape ) ) {
 				Shape shape = (Shape)surface;
 				WallBase wall = shape.GetContainWall();
 				if( wall != null ) {
@@ -168,13 +168,13 @@ namespace Sketch.Busi {
 					surface = ext_surface;
 				}
 			}
-			if( surface == null || !surface.IsA( TypeID.RMM ) && !surface.IsA( TypeID.ROO ) &&
-				!surface.IsA( TypeID.WAS ) && !surface.IsA( TypeID.ROO_WALL ) && !surface.IsA( TypeID.RFC ) &&
-				!surface.IsA( TypeID.EXT ) && !surface.IsA( TypeID.LEV ) ) {
+			if( surface == null || !surface.IsA( TypeID.Room ) && !surface.IsA( TypeID.Roof2 ) &&
+				!surface.IsA( TypeID.WallSurface ) && !surface.IsA( TypeID.RoofWall ) && !surface.IsA( TypeID.RoofWireFace ) &&
+				!surface.IsA( TypeID.ExteriorSurface ) && !surface.IsA( TypeID.Level ) ) {
 				return false;
 			}
-			if( surface.IsA( TypeID.WAS ) || surface.IsA( TypeID.ROO_WALL ) ) {
-				bool is_wall_surface = surface.IsA( TypeID.WAS );
+			if( surface.IsA( TypeID.WallSurface ) || surface.IsA( TypeID.RoofWall ) ) {
+				bool is_wall_surface = surface.IsA( TypeID.WallSurface );
 				Transform transform = new Transform();
 				WallBase wall = is_wall_surface ? ((WallSurface) surface).GetWall() : (WallBase)surface;
 				int side = is_wall_surface ? ((WallSurface) surface).Side : 0;
@@ -199,13 +199,13 @@ namespace Sketch.Busi {
 					}
 				}
 			}
-			else if( surface.IsA( TypeID.ROO ) || surface.IsA( TypeID.RFC ) ) {
+			else if( surface.IsA( TypeID.Roof2 ) || surface.IsA( TypeID.RoofWireFace ) ) {
 				GeomD pts = new GeomD( vertPoly );
 				List<PointsInPoly> polyRelationships = PtInPoly.AllPointsInRoofOrWireFrameFace( surface.GetLevel(), pts );
 				bool anyPtInside = false;
 				for( int i = 0; i < polyRelationships.Count; ++i ) {
 					// For roofs a single vertex inside a face is enough.
-					if( polyRelationships[i] == PointsInPoly.IN ) {
+					if( polyRelationships[i] == PointsInPoly.ALL_IN_POLY ) {
 						anyPtInside = true;
 						break;
 					}
@@ -214,14 +214,14 @@ namespace Sketch.Busi {
 					return false;
 				}
 			}
-			else if( surface.IsA( TypeID.RMM ) ) {
+			else if( surface.IsA( TypeID.Room ) ) {
 				if( vertPoly.Count > 0 ) {
 					if (!((Room)surface).InteriorPolygon.IsPolyInsidePoly(vertPoly, 0.001, true)) {
 						return false;
 					}
 				}
 			}
-			else if( surface.IsA( TypeID.EXT ) && vertPoly.Count > 0 ) {
+			else if( surface.IsA( TypeID.ExteriorSurface ) && vertPoly.Count > 0 ) {
 				ExteriorSurface ext_surface = (ExteriorSurface) surface;
 				Transform transform = new Transform();
 				ext_surface.GetElevationTransforms( transform, null );
@@ -259,14 +259,14 @@ namespace Sketch.Busi {
 				// by the surface itself.
 				PointD up_shift = normal * 127.0;  // pick a value that isn't near the surface itself.
 				poly.Translate( up_shift );
-				dp.engine.Polygon( poly, normal, RenderFillType.PEN );
+				dp.engine.Polygon( poly, normal, RenderFillType.RFT_OUTLINE );
 			}
 			dp.engine.EndImmediateModeCapture();
 		}
 		public bool IsPolygonValid( Base pCand, bool withItem ) {
-			if( pCand.IsA( TypeID.ROO_WALL ) ) {
+			if( pCand.IsA( TypeID.RoofWall ) ) {
 				return _vertPoly.Count != 0;
-			} else if( pCand.IsA( TypeID.LEV ) ) {
+			} else if( pCand.IsA( TypeID.Level ) ) {
 				if( _isMove ) {
 					return true;
 				}
@@ -314,7 +314,7 @@ namespace Sketch.Busi {
 			}
 			ICanHostShape surface = (ICanHostShape) pCand;
 			if( _vertPoly.Count == 0 ) {
-				if( pCand.IsA( TypeID.ROO_WALL ) ) {
+				if( pCand.IsA( TypeID.RoofWall ) ) {
 					return null;
 				}
 				// Unreachable in practice, because fewer than 3 vertices already returned null
@@ -339,7 +339,7 @@ namespace Sketch.Busi {
 			// surface's camera-facing normal.
 			Polygon offsetPolygon = OffsetPolygon( _vertPoly, GetSurfaceNormal( surface, _shape, dp.view ) );
 			_shape.SetInteriorPolygon( offsetPolygon );
-			if( surface_group.IsA( TypeID.IEC ) ) {
+			if( surface_group.IsA( TypeID.DamagedAreaShape ) ) {
 				_shape.AutoStretch = false;
 			}
 			return _shape;
@@ -356,9 +356,9 @@ namespace Sketch.Busi {
 			}
 			Base pObj = _hoverObj;
 			if( !_lastPosValid || !(
-				pObj.IsA( TypeID.WAS ) || pObj.IsA( TypeID.RMM ) ||
-				pObj.IsA( TypeID.ROO ) || pObj.IsA( TypeID.ROO_WALL ) ||
-				pObj.IsA( TypeID.RFC ) || pObj.IsA( TypeID.EXT ) ) ) {
+				pObj.IsA( TypeID.WallSurface ) || pObj.IsA( TypeID.Room ) ||
+				pObj.IsA( TypeID.Roof2 ) || pObj.IsA( TypeID.RoofWall ) ||
+				pObj.IsA( TypeID.RoofWireFace ) || pObj.IsA( TypeID.ExteriorSurface ) ) ) {
 				return false;
 			}
 			// Two measurements per vertex. IDs below the vertex count are side lengths, and the
@@ -395,7 +395,7 @@ namespace Sketch.Busi {
 				// find the place inside (not vertPoly) for the wall surface or zone.
 				// It may be clockwise or counter-clockwise, so we can't trust the index.
 				Polygons wall_polys = null;
-				if( pObj.IsA( TypeID.ROO_WALL ) ) {
+				if( pObj.IsA( TypeID.RoofWall ) ) {
 					wall_polys = ((RoofWall)pObj).GetSurfacePolys( 0 );
 				} else {
 					ICanHostShape rmm = pObj as ICanHostShape;
@@ -460,10 +460,10 @@ namespace Sketch.Busi {
 			return true;
 		}
 		public static Polygon GetPolygon(ICanHostShape surface, SktFaceID faceID = SktFaceID.None) {
-			if (surface.IsA( TypeID.ROO)) {
+			if (surface.IsA( TypeID.Roof2)) {
 				return ((Roof2)(Base)surface).GetPolygon(faceID);
 			}
-			if (surface.IsA(TypeID.ROO_WALL)) {
+			if (surface.IsA(TypeID.RoofWall)) {
 				// Only the first polygon of a roof wall is used. This throws when the roof wall
 				// has none.
 				return ((RoofWall)surface).GetPolys()[0];
@@ -491,7 +491,7 @@ namespace Sketch.Busi {
 		public static PointD GetSurfaceNormal(ICanHostShape surface, Shape shape, View view) {
 			PointD normal = new PointD(0.0, 0.0, 1.0);
 			PointD up;
-			if( surface.IsA(TypeID.LEV) ) {
+			if( surface.IsA(TypeID.Level) ) {
 				return normal;
 			}
 

@@ -180,7 +180,7 @@ namespace Sketch.Busi
 				bool ptsInRoof = false;
 				for( int i = 0; i < inList.Count; i++ )
 				{
-					if( inList[i] == PointsInPoly.InsidePoly )
+					if( inList[i] == PointsInPoly.ALL_IN_POLY )
 					{
 						ptsInRoof = true;
 						break;
@@ -302,7 +302,7 @@ namespace Sketch.Busi
 					container = pRoom.GetGroup();
 				}
 			}
-			else if( pCand.IsA( TypeID.Opening ) )
+			else if( pCand.IsA( TypeID.WallOpening ) )
 			{
 				use = pCand;
 				// For an opening, the opening's own ID fills both wall slots.

@@ -72,18 +72,18 @@ namespace Sketch.Busi
 			needsClearSelection = false;
 			// Clicking an existing opening removes it from its owner instead of placing; null is
 			// returned in every case on this path.
-			if (pCand != null && pCand.IsA(dis_BLDG_WALL_OPENING))
+			if (pCand != null && pCand.IsA(TypeID.WallOpening))
 			{
 				WallOpening pOpen = (WallOpening)pCand;
 				Base pOwningSurface = pCand.Parent; // either WallBase or ExteriorSurface
 
 				if (pOwningSurface != null)
 				{
-					if (pOwningSurface.IsA(wall_type_ID))
+					if (pOwningSurface.IsA(TypeID.WallBase))
 					{
 						((WallBase)pOwningSurface).ClearWallAndSurfaceRenderCache();
 					}
-					else if (pOwningSurface.IsA(dis_BLDG_EXTERIORSURFACE))
+					else if (pOwningSurface.IsA(TypeID.ExteriorSurface))
 					{
 						ExteriorSurface pExSurface = (ExteriorSurface)pOwningSurface;
 						pExSurface.Dirty = true;
@@ -114,11 +114,11 @@ namespace Sketch.Busi
 				return null;
 
 			// If you place on the surface, automatically convert to the owner.
-			if (pCand.IsA(dis_WSURF_FACE) && ((WallSurface)pCand).GetWall().IsA(dis_ROOF))
+			if (pCand.IsA(TypeID.WallSurface) && ((WallSurface)pCand).GetWall().IsA(TypeID.RoofWall))
 				pCand = ((WallSurface)pCand).GetWall();
 
 			Dimensioned dim = (Dimensioned)pCand;
-			if (pCand.IsA(dis_WSURF_FACE))
+			if (pCand.IsA(TypeID.WallSurface))
 			{
 				dim = ((WallSurface)pCand).GetWall();
 				if (WallOpening.HelperIsArcedWall(dim))
@@ -183,11 +183,11 @@ namespace Sketch.Busi
 			PasteItemsMakeNamesUnique(_pOpen, _pOpen);
 
 			// Make into overhead door if too big.
-			if (_wopType == WOPTypeID.dis_WOP_DOOR && !_isMove)
+			if (_wopType == WOPTypeID.SKT_WOP_DOOR && !_isMove)
 			{
 				if (_pOpen.Width > _document.DimDefs.OverheadDoorWidth)
 				{
-					_pOpen.DoorType = DoorTypeID.dis_DOORTYPE_OVERHD;
+					_pOpen.DoorType = DoorTypeID.SKT_DT_OVERHEAD;
 					if (_pOpen.Height < _document.DimDefs.OverheadDoorHeight)
 						_pOpen.SetHeight(_document.DimDefs.OverheadDoorHeight);
 				}
@@ -196,9 +196,9 @@ namespace Sketch.Busi
 			}
 
 			// Set height
-			if (!pCand.IsA(dis_BLDG_EXTERIORSURFACE))
+			if (!pCand.IsA(TypeID.ExteriorSurface))
 			{
-				if (_wopType == WOPTypeID.dis_WOP_DOOR || _wopType == WOPTypeID.dis_WOP_MISSINGWALL)
+				if (_wopType == WOPTypeID.SKT_WOP_DOOR || _wopType == WOPTypeID.SKT_WOP_STANDARD)
 				{
 					_pOpen.SetBaseHeight(_document.DocPrefs.DoorDistanceFromFloor, true);
 
@@ -233,14 +233,14 @@ namespace Sketch.Busi
 			UpdateGroupingProcessor groupingProcesor = new UpdateGroupingProcessor((SktIDs)null);
 			groupingProcesor.Process(_document);
 
-			if (pCand.IsA(dis_WSURF_FACE) || pCand.IsA(wall_type_ID))
+			if (pCand.IsA(TypeID.WallSurface) || pCand.IsA(TypeID.WallBase))
 			{
 				WallBases walls = new WallBases();
-				WallBase wall = pCand.IsA(dis_WSURF_FACE) ? ((WallSurface)pCand).GetWall() : (WallBase)pCand;
+				WallBase wall = pCand.IsA(TypeID.WallSurface) ? ((WallSurface)pCand).GetWall() : (WallBase)pCand;
 				walls.Add(wall);
 
 				// steal openings for the surfaces of the wall
-				List<ExteriorSurface> exsurfaces = wall.GetAllSnappedExteriorSurfaces();
+				List<ExteriorSurface> exsurfaces = wall.GetAllSnappedExteriorSurfaces().ToList();
 				foreach (ExteriorSurface exsurf in exsurfaces)
 					exsurf.StealOpeningsFromSnappedWalls(walls);
 			}
@@ -265,10 +265,10 @@ namespace Sketch.Busi
 			PlaneEq planeEq = new PlaneEq();
 			bool bValidPlaneEq = false;
 
-			bool bIsSurface = (pCand != null) && pCand.IsA(dis_WSURF_FACE);
-			bool bIsExSurface = (pCand != null) && pCand.IsA(dis_BLDG_EXTERIORSURFACE);
+			bool bIsSurface = (pCand != null) && pCand.IsA(TypeID.WallSurface);
+			bool bIsExSurface = (pCand != null) && pCand.IsA(TypeID.ExteriorSurface);
 			WOPTypeID openingType = _pOpen.OpeningType;
-			bool bIsModelDoor = (openingType == WOPTypeID.dis_WOP_DOOR) && (_pOpen.DoorType == DoorTypeID.dis_DOORTYPE_MODEL);
+			bool bIsModelDoor = (openingType == WOPTypeID.SKT_WOP_DOOR) && (_pOpen.DoorType == DoorTypeID.dis_DOORTYPE_MODEL);
 			Dimensioned pOwnerAtSnapPt = null;
 
 			// get the wall plane for the candidate
@@ -284,18 +284,18 @@ namespace Sketch.Busi
 				pOwnerAtSnapPt = pCand as Dimensioned;
 				bValidPlaneEq = WallOpening.HelperCalcPlaneEq(pOwnerAtSnapPt, 0, out planeEq);
 			}
-			else if ((pCand != null) && (pCand.IsA(dis_ROOF)))
+			else if ((pCand != null) && (pCand.IsA(TypeID.RoofWall)))
 			{
 				pOwnerAtSnapPt = pCand as Dimensioned;
 			}
 
 			// return invalid types.
 			if (pCand == null ||
-				(bIsSurface && (pOwnerAtSnapPt.IsA(dis_WALL_CURVED) && bIsModelDoor == false)) ||
-				(bIsSurface && pOwnerAtSnapPt.IsA(dis_WALL_CURVED) == false && bIsModelDoor) ||
-				(bIsSurface && pOwnerAtSnapPt.IsA(dis_BLDG_EXTERIORWALL)) ||	// no fixing exterior walls
-				(bIsSurface == false && bIsExSurface == false && pCand.IsA(dis_ROOF) == false && pCand.IsA(dis_BLDG_WALL_OPENING) == false) ||
-				(bIsSurface && openingType == WOPTypeID.dis_WOP_WINDOW && WallOpening.HelperIsArcedWall(pOwnerAtSnapPt) && WallOpening.IsShapeSupportedInArcedWall(_pOpen.Shape) == false))
+				(bIsSurface && (WallOpening.HelperIsArcedWall(pOwnerAtSnapPt) && bIsModelDoor == false)) ||
+				(bIsSurface && WallOpening.HelperIsArcedWall(pOwnerAtSnapPt) == false && bIsModelDoor) ||
+				(bIsSurface && pOwnerAtSnapPt.IsA(TypeID.ExteriorSurface)) ||	// no fixing exterior walls
+				(bIsSurface == false && bIsExSurface == false && pCand.IsA(TypeID.RoofWall) == false && pCand.IsA(TypeID.WallOpening) == false) ||
+				(bIsSurface && openingType == WOPTypeID.SKT_WOP_WINDOW && WallOpening.HelperIsArcedWall(pOwnerAtSnapPt) && WallOpening.IsShapeSupportedInArcedWall(_pOpen.Shape) == false))
 			{
 				_hoverObj = null;
 				_lastPosValid = false;
@@ -303,7 +303,7 @@ namespace Sketch.Busi
 			}
 
 			// if owner is surface, overwrite the pCand
-			if (bIsSurface && pOwnerAtSnapPt.IsA(dis_ROOF))
+			if (bIsSurface && pOwnerAtSnapPt.IsA(TypeID.RoofWall))
 				pCand = pOwnerAtSnapPt;
 
 			_hoverObj = pCand;
@@ -341,9 +341,9 @@ namespace Sketch.Busi
 				_openingPoly.SetAsQuad(startPt, g, endPt, f);
 
 				// Shift our points off the surface by a bit
-				if (pCand.IsA(wall_type_ID) && pCand.IsA(dis_ROOF) == false)
+				if (pCand.IsA(TypeID.WallBase) && pCand.IsA(TypeID.RoofWall) == false)
 				{
-					PointD shiftTowardsRight = right.Mult(127.0);
+					PointD shiftTowardsRight = (right * (127.0));
 					_openingPoly.Translate(shiftTowardsRight);
 				}
 			}
@@ -361,16 +361,16 @@ namespace Sketch.Busi
 				{
 					// A new opening is anchored at its corner under the cursor, so it is shifted
 					// by half its width and half its height to sit beside the pointer.
-					PointD shiftRightByHalfWidth = up.Mult(_pOpen.Width * 0.5);
+					PointD shiftRightByHalfWidth = (up * (_pOpen.Width * 0.5));
 					_openingPoly.Translate(shiftRightByHalfWidth);
 
-					PointD shiftUpByHalfHeight = dir.Neg().Mult(_pOpen.Height * 0.5);
+					PointD shiftUpByHalfHeight = (-dir * (_pOpen.Height * 0.5));
 					_openingPoly.Translate(shiftUpByHalfHeight);
 				}
 			}
 
 			// We need to snap to ceiling and floor similar to normal doors
-			if (openingType == WOPTypeID.dis_WOP_DOOR)
+			if (openingType == WOPTypeID.SKT_WOP_DOOR)
 			{
 				BoundingCube wallCube = pCand.GetBoundingCube(dp);
 				BoundingCube doorCube = _openingPoly.GetBoundingCube();
@@ -406,10 +406,10 @@ namespace Sketch.Busi
 			if (!base.Validate(pObj))
 				return false;
 
-			if (pObj.IsA(dis_BLDG_WALL_OPENING))
+			if (pObj.IsA(TypeID.WallOpening))
 				return !_isMove;
 
-			if (pObj.IsA(dis_WSURF_FACE) && ((WallSurface)pObj).GetWall().IsA(dis_ROOF))
+			if (pObj.IsA(TypeID.WallSurface) && ((WallSurface)pObj).GetWall().IsA(TypeID.RoofWall))
 				pObj = ((WallSurface)pObj).GetWall();
 
 			Polygon testPoly = new Polygon();
@@ -418,7 +418,7 @@ namespace Sketch.Busi
 
 			// Exterior Walls and Curved Roof Walls allow for wall openings on their surfaces
 			// We validate them differently when we hover over them.
-			if (pObj.IsA(dis_BLDG_EXTERIORSURFACE))
+			if (pObj.IsA(TypeID.ExteriorSurface))
 			{
 				ExteriorSurface wall = (ExteriorSurface)pObj;
 				testPoly.Set(_openingPoly);
@@ -442,7 +442,7 @@ namespace Sketch.Busi
 			else
 			{
 				// make sure to overwrite any drag obs for movement
-				if (_dragObj != null && _dragObj.ID != pObj.ID && pObj.IsA(wall_type_ID) && _dragObj.IsA(wall_type_ID))
+				if (_dragObj != null && _dragObj.ID != pObj.ID && pObj.IsA(TypeID.WallBase) && _dragObj.IsA(TypeID.WallBase))
 				{
 					// Surface 0 of the hovered wall is compared with surface 1 of the dragged
 					// wall; a hover over a different wall is only accepted when the two faces lie
@@ -455,8 +455,8 @@ namespace Sketch.Busi
 						return false;
 				}
 
-				bool bIsSurface = pObj.IsA(dis_WSURF_FACE);
-				bool bIsModelDoor = _pOpen.OpeningType == WOPTypeID.dis_WOP_DOOR && _pOpen.DoorType == DoorTypeID.dis_DOORTYPE_MODEL;
+				bool bIsSurface = pObj.IsA(TypeID.WallSurface);
+				bool bIsModelDoor = _pOpen.OpeningType == WOPTypeID.SKT_WOP_DOOR && _pOpen.DoorType == DoorTypeID.dis_DOORTYPE_MODEL;
 
 				// Skip model door checking. We've already disallowed clickzone and curved wall openings.
 				if (bIsSurface && bIsModelDoor)
@@ -531,7 +531,7 @@ namespace Sketch.Busi
 
 				// Skip for roofWall; we place the raw thicknesses and extend the polygon dependent on the face selected
 				// at the time.
-				if (pWall.IsA(dis_ROOF) == false)
+				if (pWall.IsA(TypeID.RoofWall) == false)
 				{
 					foreach (PointD pt in testPoly)
 					{
@@ -602,7 +602,7 @@ namespace Sketch.Busi
 
 			// The preview uses the same offset off the wall as new placements, so it is not hidden
 			// inside the wall surface.
-			right = right.Mult(127.0);
+			right = (right * (127.0));
 			Polygon renderPoly = new Polygon(_openingPoly);
 			renderPoly.Translate(right);
 
@@ -612,7 +612,7 @@ namespace Sketch.Busi
 			// Red marks an invalid hover position.
 			dp.engine.SetPenColor(_lastPosValid ? SysCore.STDCOLOR_BLACK : SysCore.STDCOLOR_RED);
 			dp.engine.BeginImmediateModeCapture();
-			dp.engine.Polygon(renderPoly, norm, RenderFillType.dis_render_NONE);
+			dp.engine.Polygon(renderPoly, norm, RenderFillType.RFT_NONE);
 			dp.engine.EndImmediateModeCapture();
 		}
 
@@ -636,7 +636,7 @@ namespace Sketch.Busi
 			_pOpen.InitializeFromUserPrefs(_document, false);
 
 			// Set the type of wall opening.
-			if (wopType == WOPTypeID.dis_WOP_WINDOW)
+			if (wopType == WOPTypeID.SKT_WOP_WINDOW)
 			{
 				// Set the window specs, if valid.
 				if (specType != -1)
@@ -646,14 +646,14 @@ namespace Sketch.Busi
 
 				defaultCode = "Window";
 			}
-			else if (wopType == WOPTypeID.dis_WOP_DOOR)
+			else if (wopType == WOPTypeID.SKT_WOP_DOOR)
 			{
 				// Set the door specs, if valid.
 				if (specType != -1)
 				{
 					_pOpen.DoorType = (DoorTypeID)specType;
 
-					if (_pOpen.DoorType == DoorTypeID.dis_DOORTYPE_OVERHD)
+					if (_pOpen.DoorType == DoorTypeID.SKT_DT_OVERHEAD)
 					{
 						// Overhead doors start at the document's overhead dimensions instead of
 						// the preference size.
@@ -667,7 +667,7 @@ namespace Sketch.Busi
 
 				defaultCode = "Door";
 			}
-			else if (wopType == WOPTypeID.dis_WOP_MISSINGWALL)
+			else if (wopType == WOPTypeID.SKT_WOP_STANDARD)
 			{
 				_pOpen.SetDefaultWidth();
 				defaultCode = "MissingWall";
@@ -724,13 +724,13 @@ namespace Sketch.Busi
 
 		void ClearRenderList(Base pWall)
 		{
-			if (pWall.IsA(wall_type_ID))
+			if (pWall.IsA(TypeID.WallBase))
 			{
 				WallBase wall = (WallBase)pWall;
 				wall.GetSurface(0).ClearRenderList();
 				wall.GetSurface(1).ClearRenderList();
 			}
-			else if (pWall.IsA(dis_BLDG_EXTERIORSURFACE))
+			else if (pWall.IsA(TypeID.ExteriorSurface))
 			{
 				ExteriorSurface wall = (ExteriorSurface)pWall;
 				wall.ClearRenderList();
@@ -748,19 +748,19 @@ namespace Sketch.Busi
 			{
 				wall.Dirty = true;
 
-				if (wall.IsA(wall_type_ID))
+				if (wall.IsA(TypeID.WallBase))
 				{
 					WallBase overlappingWall = (WallBase)wall;
 					overlappingWall.GetSurface(0).ClearRenderList();
 					overlappingWall.GetSurface(1).ClearRenderList();
 				}
-				else if (wall.IsA(dis_BLDG_EXTERIORSURFACE))
+				else if (wall.IsA(TypeID.ExteriorSurface))
 				{
 					ExteriorSurface exsurface = (ExteriorSurface)wall;
 					exsurface.ClearRenderList();
 
 					// Also clear any material shapes overlapped.
-					List<MaterialShape> shapes = exsurface.GetMaterialShapesOnMe();
+					List<MaterialShape> shapes = exsurface.GetMaterialShapesOnMe().ToList();
 					foreach (MaterialShape shape in shapes)
 						shape.ClearRenderList();
 				}
@@ -784,19 +784,19 @@ namespace Sketch.Busi
 			Base pCand = _hoverObj;
 
 			if (pCand == null || _lastPosValid == false ||
-				(pCand.IsA(dis_WSURF_FACE) == false && pCand.IsA(dis_ROOF) == false && pCand.IsA(dis_BLDG_EXTERIORSURFACE) == false))
+				(pCand.IsA(TypeID.WallSurface) == false && pCand.IsA(TypeID.RoofWall) == false && pCand.IsA(TypeID.ExteriorSurface) == false))
 			{
 				return false;
 			}
 
-			mmts.Add(new LinearMeasurement(this, MSR_TYPE.dis_WALLOPEN_FACE_LEFT, true, _document));
-			mmts.Add(new LinearMeasurement(this, MSR_TYPE.dis_WALLOPEN_FACE_RIGHT, true, _document));
-			mmts.Add(new LinearMeasurement(this, MSR_TYPE.dis_WALLOPEN_FACE_BOTTOM, true, _document));
-			mmts.Add(new LinearMeasurement(this, MSR_TYPE.dis_WALLOPEN_FACE_TOP, true, _document));
-			mmts.Add(new LinearMeasurement(this, MSR_TYPE.dis_WALLOPEN_X_LEFT, true, _document));
-			mmts.Add(new LinearMeasurement(this, MSR_TYPE.dis_WALLOPEN_X_RIGHT, true, _document));
-			mmts.Add(new LinearMeasurement(this, MSR_TYPE.dis_WALLOPEN_X_BOTTOM, true, _document));
-			mmts.Add(new LinearMeasurement(this, MSR_TYPE.dis_WALLOPEN_X_TOP, true, _document));
+			mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_ELEV_SIDE0, true, _document));
+			mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_ELEV_SIDE1, true, _document));
+			mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_ELEV_SIDE3, true, _document));
+			mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_ELEV_SIDE2, true, _document));
+			mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_ELEV_WALL0, true, _document));
+			mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_ELEV_WALL1, true, _document));
+			mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_ELEV_WALL3, true, _document));
+			mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_ELEV_WALL2, true, _document));
 
 			// No zero-edges here for now.
 			return true;
@@ -812,12 +812,12 @@ namespace Sketch.Busi
 			Base pCand = _hoverObj;
 
 			if (pCand == null || _lastPosValid == false ||
-				(pCand.IsA(dis_WSURF_FACE) == false && pCand.IsA(dis_ROOF) == false && pCand.IsA(dis_BLDG_EXTERIORSURFACE) == false))
+				(pCand.IsA(TypeID.WallSurface) == false && pCand.IsA(TypeID.RoofWall) == false && pCand.IsA(TypeID.ExteriorSurface) == false))
 			{
 				return false;
 			}
 
-			if (pCand.IsA(dis_WSURF_FACE))
+			if (pCand.IsA(TypeID.WallSurface))
 				pCand = ((WallSurface)pCand).GetWall();
 
 			Dimensioned pWall = pCand as Dimensioned;
@@ -834,7 +834,7 @@ namespace Sketch.Busi
 
 			switch (measurementType)
 			{
-				case MSR_TYPE.dis_WALLOPEN_FACE_LEFT:
+				case MSR_TYPE.MSR_ELEV_SIDE0:
 					face = _openingPoly.GetSide(0);
 					pt0 = face.P0;
 					pt1 = face.P1;
@@ -844,7 +844,7 @@ namespace Sketch.Busi
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(toOpeningCenter, false, true, false));
 					break;
 
-				case MSR_TYPE.dis_WALLOPEN_FACE_RIGHT:
+				case MSR_TYPE.MSR_ELEV_SIDE1:
 					face = _openingPoly.GetSide(1);
 					pt0 = face.P0;
 					pt1 = face.P1;
@@ -854,7 +854,7 @@ namespace Sketch.Busi
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(toOpeningCenter, false, true, false));
 					break;
 
-				case MSR_TYPE.dis_WALLOPEN_FACE_BOTTOM:
+				case MSR_TYPE.MSR_ELEV_SIDE3:
 					face = _openingPoly.GetSide(2);
 					pt0 = face.P0;
 					pt1 = face.P1;
@@ -864,7 +864,7 @@ namespace Sketch.Busi
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(toOpeningCenter, false, true, false));
 					break;
 
-				case MSR_TYPE.dis_WALLOPEN_FACE_TOP:
+				case MSR_TYPE.MSR_ELEV_SIDE2:
 					face = _openingPoly.GetSide(3);
 					pt0 = face.P0;
 					pt1 = face.P1;
@@ -874,22 +874,22 @@ namespace Sketch.Busi
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(toOpeningCenter, false, true, false));
 					break;
 
-				case MSR_TYPE.dis_WALLOPEN_X_LEFT:
+				case MSR_TYPE.MSR_ELEV_WALL0:
 					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 0, out pt0, out pt1);
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(normal, initialOffset, true, true));
 					break;
 
-				case MSR_TYPE.dis_WALLOPEN_X_RIGHT:
+				case MSR_TYPE.MSR_ELEV_WALL1:
 					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 1, out pt0, out pt1);
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(normal, initialOffset, true, true));
 					break;
 
-				case MSR_TYPE.dis_WALLOPEN_X_BOTTOM:
+				case MSR_TYPE.MSR_ELEV_WALL3:
 					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 2, out pt0, out pt1);
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(normal, initialOffset, true, true));
 					break;
 
-				case MSR_TYPE.dis_WALLOPEN_X_TOP:
+				case MSR_TYPE.MSR_ELEV_WALL2:
 					WallOpening.Get3DMeasurementPoints(pWall, _openingPoly, 3, out pt0, out pt1);
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(normal, initialOffset, true, true));
 					break;
@@ -911,7 +911,7 @@ namespace Sketch.Busi
 
 			Dimensioneds walls = new Dimensioneds();
 
-			if (wall.IsA(dis_BLDG_EXTERIORSURFACE))
+			if (wall.IsA(TypeID.ExteriorSurface))
 			{
 				ExteriorSurface exWall = (ExteriorSurface)wall;
 
@@ -919,7 +919,7 @@ namespace Sketch.Busi
 				walls.Add(wall);
 				exWall.GetSnappedWalls(walls);
 			}
-			else if (wall.IsA(wall_type_ID))
+			else if (wall.IsA(TypeID.WallBase))
 				walls.Add(wall);
 
 			for (int i = 0; i < walls.Count; i++)
@@ -927,7 +927,7 @@ namespace Sketch.Busi
 				if (walls[i] == null)
 					continue;
 
-				if (walls[i].IsA(dis_ROOF))
+				if (walls[i].IsA(TypeID.RoofWall))
 				{
 					RoofWall roofWall = (RoofWall)walls[i];
 					Polygons polys = roofWall.GetPolys();
@@ -953,7 +953,7 @@ namespace Sketch.Busi
 						midPoints.Add(centerPt);
 					}
 				}
-				else if (walls[i].IsA(wall_type_ID))
+				else if (walls[i].IsA(TypeID.WallBase))
 				{
 					PointD centerLineMidPoint = ((WallBase)walls[i]).GetCenterLine().GetMidPoint();
 
@@ -962,7 +962,7 @@ namespace Sketch.Busi
 
 					midPoints.Add(centerLineMidPoint);
 				}
-				else if (walls[i].IsA(dis_BLDG_EXTERIORSURFACE))
+				else if (walls[i].IsA(TypeID.ExteriorSurface))
 				{
 					// We have already projected the exsurface in world-space to its plane equation if a valid one exists,
 					// so just return the midpoint
@@ -982,7 +982,7 @@ namespace Sketch.Busi
 		/// </summary>
 		PointD SnapToMiddleOfWallIfNecessary(PointD point, Dimensioned wall, bool bValidPlaneEq, PlaneEq planeEq, PointD rightVec)
 		{
-			PointD leftVec = rightVec.Neg();
+			PointD leftVec = (-rightVec);
 			PointD snapPt = point;
 
 			if (_isMove == false)
@@ -1078,13 +1078,13 @@ namespace Sketch.Busi
 			Dimensioneds walls = new Dimensioneds();
 
 			// gather all the walls and get all their ceilings and floors
-			if (wall.IsA(dis_BLDG_EXTERIORSURFACE))
+			if (wall.IsA(TypeID.ExteriorSurface))
 			{
 				ExteriorSurface exWall = (ExteriorSurface)wall;
 				walls.Add(wall);
 				exWall.GetSnappedWalls(walls);
 			}
-			else if (wall.IsA(wall_type_ID))
+			else if (wall.IsA(TypeID.WallBase))
 				walls.Add(wall);
 
 			for (int i = 0; i < walls.Count; i++)
@@ -1092,7 +1092,7 @@ namespace Sketch.Busi
 				if (walls[i] == null)
 					continue;
 
-				if (walls[i].IsA(dis_ROOF))
+				if (walls[i].IsA(TypeID.RoofWall))
 				{
 					RoofWall roofWall = (RoofWall)walls[i];
 					Polygons polys = roofWall.GetPolys();
@@ -1115,7 +1115,7 @@ namespace Sketch.Busi
 						result.Add(polyBounds.Lo.Z);
 					}
 				}
-				else if (walls[i].IsA(wall_type_ID))
+				else if (walls[i].IsA(TypeID.WallBase))
 				{
 					WallBase actualWall = (WallBase)walls[i];
 					BoundingCube cube1 = actualWall.GetSurfacePolyNoCopy(0).GetBoundingCube();
@@ -1142,7 +1142,7 @@ namespace Sketch.Busi
 					if (breakOut == false)
 						result.Add(Math.Max(cube1.Lo.Z, cube2.Lo.Z));
 				}
-				else if (walls[i].IsA(dis_BLDG_EXTERIORSURFACE))
+				else if (walls[i].IsA(TypeID.ExteriorSurface))
 				{
 					ExteriorSurface exWall = (ExteriorSurface)walls[i];
 					BoundingCube exWallBounds = exWall.GetSurfacePolyCopy().GetBoundingCube();

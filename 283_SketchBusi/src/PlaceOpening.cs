@@ -14,7 +14,7 @@ namespace Sketch.Busi
 		private readonly Paste _pastePrim;
 
 		public PlaceOpening(Document document, WOPTypeID wopType )
-			:base( SKT_EP_TYPE.OPNG, document )
+			:base( SKT_EP_TYPE.SKT_EPT_PLACE_OPENING, document )
 		{
 			_pastePrim = new Paste( document );
 		}

@@ -50,8 +50,8 @@ namespace Sketch.Busi
 
 		private bool ValidateForValbenixItems( Base pObj )
 		{
-			if( ( pObj.IsA( SktID.Task ) || pObj.IsA( SktID.Topo ) ) && _pRefPt.IsValidObjOnGroundValbenixItems() ||
-				 ( pObj.IsA( SktID.RoofLevel ) || pObj.IsA( SktID.Levels ) ) )
+			if( ( pObj.IsA( TypeID.Task ) || pObj.IsA( TypeID.Topo ) ) && _pRefPt.IsValidObjOnGroundValbenixItems() ||
+				 ( pObj.IsA( TypeID.RoofLevel ) || pObj.IsA( TypeID.Level ) ) )
 			{
 				return true;
 			}
@@ -85,7 +85,7 @@ namespace Sketch.Busi
 
 			// Roof-level picks attach to their containing group rather than the picked item; every
 			// other candidate becomes the point's parent directly.
-			if( pCand.IsA( SktID.RoofLevel ) && ( pCandGroup.IsA( SktID.Levels ) || pCandGroup.IsA( SktID.RoofLevel ) ) )
+			if( pCand.IsA( TypeID.RoofLevel ) && ( pCandGroup.IsA( TypeID.Level ) || pCandGroup.IsA( TypeID.RoofLevel ) ) )
 			{
 				_pRefPt.MoveUnder( pCandGroup );
 			}
@@ -107,17 +107,17 @@ namespace Sketch.Busi
 
 			// position the ref point vertically
 			double baseHeight;
-			if( pCand.IsA( SktID.WallSurface ) )
+			if( pCand.IsA( TypeID.WallSurface ) )
 			{
 				PointD	p0 = ( (WallSurface)pCand ).GetSurfacePolyNoCopy().P0;
 				baseHeight = _position.Z - p0.Z;
 			}
-			else if( pCand.IsA( SktID.RoofWall ) )
+			else if( pCand.IsA( TypeID.RoofWall ) )
 			{
 				BoundingCube	bcRoofWall = ( (RoofWall)pCand ).GetBoundingCube();
 				baseHeight = _position.Z - bcRoofWall.Lo.Z;
 			}
-			else if( pCand.IsA( SktID.Level ) )
+			else if( pCand.IsA( TypeID.Level ) )
 			{
 				// A move onto a level keeps the existing base height; a new point takes its height
 				// above the floor, e.g. Z 3000 over floor 2500 gives 500.
@@ -127,11 +127,11 @@ namespace Sketch.Busi
 					baseHeight = _position.Z - pCand.GetLevel().FloorElev;
 			}
 
-			else if( pCand.IsA( SktID.Task ) )
+			else if( pCand.IsA( TypeID.Task ) )
 			{
 				baseHeight = _position.Z - pCand.GetLevel().FloorElev;
 			}
-			else if( pCandGroup.IsA( SktID.TopRail ) || pCandGroup.IsA( SktID.RoofLevel ) || pCandGroup.IsA( SktID.Levels ) )
+			else if( pCandGroup.IsA( TypeID.TopRail ) || pCandGroup.IsA( TypeID.RoofLevel ) || pCandGroup.IsA( TypeID.Level ) )
 			{
 				double	floorHt = pCand.GetLevel().FloorElev;
 
@@ -141,7 +141,7 @@ namespace Sketch.Busi
 				_pRefPt.Position = roofWallContainsPoint;
 				baseHeight = roofWallContainsPoint.Z - floorHt;
 			}
-			else if( pCand.IsA( SktID.Topo ) )
+			else if( pCand.IsA( TypeID.Topo ) )
 			{
 				baseHeight = 0;
 			}

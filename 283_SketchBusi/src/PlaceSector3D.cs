@@ -31,7 +31,7 @@ namespace Sketch.Busi
 			if (trItem != null)
 			{
 				itemDef = trItem.ItemDef;
-				if (itemDef != null && message == MESSAGE_ID.SKETCH_APO_3D_REFOBJ)
+				if (itemDef != null && message == MESSAGE_ID.SKE_REF_OBJECT)
 				{
 					PointD fixedPlaceSize = new PointD(itemDef.GetDefDimensions(out _));
 					// -1.0 in either dimension means the item def has no fixed size, so the user
@@ -41,7 +41,7 @@ namespace Sketch.Busi
 			}
 			if (_sectFixedSize)
 			{
-				Document tempDoc = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKETCH_APO_3D_REFOBJ, document, 0, 0);
+				Document tempDoc = DocLoader.LoadDefaultObject((uint)MESSAGE_ID.SKE_REF_OBJECT, document, 0, 0);
 				// Returning here leaves _pSect null, so later members that dereference it
 				// (DoHover, Place) would not work for this instance.
 				if (tempDoc == null) return; // not expected
@@ -58,7 +58,7 @@ namespace Sketch.Busi
 				_pSect = document.Manager.CreateTempObject<Sector>(TypeID.Sector);
 				_pSect.SetupPIElementType(piElementType, piElementClass);
 				_pSect.Name = "Area1";
-				if (message == MESSAGE_ID.SKETCH_APO_3D_REFOBJ)
+				if (message == MESSAGE_ID.SKE_REF_OBJECT)
 				{
 					_pSect.IsRefObject = true;
 					_pSect.SetRefObjectDefaults();
@@ -109,7 +109,7 @@ namespace Sketch.Busi
 			else
 			{
 				// need to see if we can snap to the closest roof ptr
-				if (pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.RoofWireFace))
+				if (pCand.IsA(TypeID.Roof2) || pCand.IsA(TypeID.RoofWireFace))
 				{
 					// snap the z to the min z (as if we were on the floor)
 					double minZ = Math.Min(startPt.Z, endPt.Z);
@@ -122,8 +122,8 @@ namespace Sketch.Busi
 
 			// make sure we aren't in Ref Object Mode and on a wall or in move mode and on a wall or ceiling (as needed)
 			if (pCand == null || _pSect.IsRefObject && (pCand.IsA(TypeID.WallSurface) || pCand.IsA(TypeID.ExteriorSurface))
-				|| (_isMove && _pSect.IsVertical && !(pCand.IsA(TypeID.WallSurface) || pCand.IsA(TypeID.ExteriorSurface) || pCand.IsA(TypeID.RoofWall) || pCand.IsA(TypeID.INTWALL)))
-				|| (_isMove && !_pSect.IsVertical && !(pCand.IsA(TypeID.Level) || pCand.IsA(TypeID.Room) || pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.RoofWireFace))))
+				|| (_isMove && _pSect.IsVertical && !(pCand.IsA(TypeID.WallSurface) || pCand.IsA(TypeID.ExteriorSurface) || pCand.IsA(TypeID.RoofWall) || pCand.IsA(TypeID.Wall)))
+				|| (_isMove && !_pSect.IsVertical && !(pCand.IsA(TypeID.Level) || pCand.IsA(TypeID.Room) || pCand.IsA(TypeID.Roof2) || pCand.IsA(TypeID.RoofWireFace))))
 			{
 				_hoverObj = null;
 				_lastPosValid = false;
@@ -205,7 +205,7 @@ namespace Sketch.Busi
 				double zValue = 0.0;
 				bool addTranslate = false;
 
-				if (pCand.IsA(TypeID.FLOORSYSTEM) || pCand.IsA(TypeID.Room) || pCand.IsA(TypeID.RoofWireFace))
+				if (pCand.IsA(TypeID.Floor) || pCand.IsA(TypeID.Room) || pCand.IsA(TypeID.RoofWireFace))
 				{
 					// A face needs at least three points to define a plane. Otherwise addTranslate
 					// stays false and the position is invalid.
@@ -295,7 +295,7 @@ namespace Sketch.Busi
 
 			// intersection test for surface on a roof or roof face
 			else
-			if (pBase.IsA(TypeID.ROOF) || pBase.IsA(TypeID.RoofWireFace))
+			if (pBase.IsA(TypeID.Roof2) || pBase.IsA(TypeID.RoofWireFace))
 			{
 				GeomD sectPoly = new GeomD(poly);
 				// The placement is accepted if any result reports IN_POLY, so one point on a roof
@@ -304,7 +304,7 @@ namespace Sketch.Busi
 				bool foundSpot = false;
 				for (int i = 0; i < results.Count; i++)
 				{
-					if (results[i] == PointsInPoly.IN_POLY)
+					if (results[i] == PointsInPoly.ALL_IN_POLY)
 					{
 						foundSpot = true;
 						break;
@@ -370,7 +370,7 @@ namespace Sketch.Busi
 					displayPoly.ProjectZToPlane(plane);
 					planeNormal = plane.GetNormal();
 				}
-				else if (_hoverObj.IsA(TypeID.ROOF))
+				else if (_hoverObj.IsA(TypeID.Roof2))
 				{
 					Roof2 roof2 = (Roof2)_hoverObj;
 					SktFaceID faceId = roof2.GetSelectedFace();
@@ -406,7 +406,7 @@ namespace Sketch.Busi
 			displayPoly.Translate(cover);
 
 			dp.engine.SetPenColor(_lastPosValid ? SysCore.STDCOLOR_BLACK : SysCore.STDCOLOR_RED);
-			dp.engine.Polygon(displayPoly, planeNormal, RenderFillType.SHADED);
+			dp.engine.Polygon(displayPoly, planeNormal, RenderFillType.RFT_FILL);
 
 			// ref objs are boxes that get rendered from the _sectPoly
 			if (_pSect.IsRefObject)
@@ -426,12 +426,12 @@ namespace Sketch.Busi
 
 					Polygon face = new Polygon(bot0, bot1, top0, top1);
 					PointD faceNormal = face.GetSurfaceNormal();
-					dp.engine.Polygon(face, faceNormal, RenderFillType.SHADED);
+					dp.engine.Polygon(face, faceNormal, RenderFillType.RFT_FILL);
 				}
 
 				Polygon top = new Polygon(displayPoly);
 				top.Translate(heightVec);
-				dp.engine.Polygon(top, planeNormal, RenderFillType.SHADED);
+				dp.engine.Polygon(top, planeNormal, RenderFillType.RFT_FILL);
 			}
 
 			dp.engine.EndImmediateModeCapture();
@@ -489,7 +489,7 @@ namespace Sketch.Busi
 				pLevel = room.GetLevel();
 
 			}
-			else if (pCand.IsA(TypeID.ROOF))
+			else if (pCand.IsA(TypeID.Roof2))
 			{
 				Roof2 pRoof = (Roof2)pCand;
 				roofFaceId = pRoof.GetSelectedFace();
@@ -641,7 +641,7 @@ namespace Sketch.Busi
 				pNewSector.SetInteriorPolygon(sectPoly);
 			}
 
-			if (pContainGroup.IsA(TypeID.FLOORSYSTEM))  
+			if (pContainGroup.IsA(TypeID.Floor))  
 				_pSect.AutoStretch = false;  // because who cares where the walls are on a floor system
 
 			// must set the code after the sector is attached to a wall
@@ -706,8 +706,8 @@ namespace Sketch.Busi
 			revMat.RotateXY(Angle.ToTurnDegrees(-degrees));
 			revMat.TranslateXY(center);
 
-			trans.Set(mat, Sketch.Sys.Transform.TransformFlags.LOCAL_TO_WORLD | Sketch.Sys.Transform.TransformFlags.SET_MODIFIED);
-			revTrans.Set(revMat, Sketch.Sys.Transform.TransformFlags.LOCAL_TO_WORLD | Sketch.Sys.Transform.TransformFlags.SET_MODIFIED);
+			trans.Set(mat, Sketch.Sys.Transform.TransformFlags.TRANSLATE | Sketch.Sys.Transform.TransformFlags.ROTATE);
+			revTrans.Set(revMat, Sketch.Sys.Transform.TransformFlags.TRANSLATE | Sketch.Sys.Transform.TransformFlags.ROTATE);
 			return true;
 		}
 		#region PlaceSector3D Private helpers
@@ -996,7 +996,7 @@ namespace Sketch.Busi
 				}
 				else 
 
-				if (pCand.IsA(TypeID.ROOF) || pCand.IsA(TypeID.RoofWireFace))
+				if (pCand.IsA(TypeID.Roof2) || pCand.IsA(TypeID.RoofWireFace))
 				{
 					Polygon facePoly = GetRoofFacePoly(pCand);
 					if (facePoly != null)
@@ -1029,7 +1029,7 @@ namespace Sketch.Busi
 		private Polygon GetRoofFacePoly(Base pCand)
 		{
 			if (pCand == null) return null;
-			else if (pCand.IsA(TypeID.ROOF))
+			else if (pCand.IsA(TypeID.Roof2))
 			{
 				Roof2 pRoof = (Roof2)pCand;
 				Polygon facePoly = new Polygon();

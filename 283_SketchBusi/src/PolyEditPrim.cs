@@ -31,7 +31,7 @@ namespace Sketch.Busi
         /// editHandle may be null; then _obj and _poly stay null and DragTo does nothing.
         /// </summary>
         public PolyEditPrim(Document doc, EditHandle editHandle)
-            : base(SKT_EP_TYPE.PolyEditPrim, doc)
+            : base(SKT_EP_TYPE.SKT_EPT_POLY_EDIT, doc)
         {
             _editHandle = editHandle;
             _obj = editHandle?.ObjPtr as IHasPolygon;
@@ -85,9 +85,9 @@ namespace Sketch.Busi
             // Handle types other than VERTEX and EDGE leave the polygon unchanged.
             switch (editHandle.HandleType)
             {
-                case SKT_EH_TYPE_ID.VERTEX:
+                case SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_VERTEX:
                     return MoveEditHandlePoint(poly, from, to, editHandle.ID, snap);
-                case SKT_EH_TYPE_ID.EDGE:
+                case SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE:
                     return MoveEditHandleEdge(poly, from, to, editHandle.ID, snap);
                 default:
                     return poly;
@@ -225,7 +225,7 @@ namespace Sketch.Busi
         {
             dp.engine.SetLineWidth(3.0);
             dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-            dp.engine.Polygon(_poly, RenderFillType.FILLED_AND_OUTLINED);
+            dp.engine.Polygon(_poly, RenderFillType.RFT_BOTH);
             DisplayMeasurements(dp);
         }
 

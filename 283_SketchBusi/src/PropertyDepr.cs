@@ -28,14 +28,14 @@ namespace Sketch.Busi {
 		}
 
 		private void Initialize() {
-			_propID			= SKT_PROPID_DEPR_NEW.SKT_PROP_OBJID_NONE;
-			_propGroupID	= SKT_PROPGROUPID_DEPR_NEW.SKT_PROPGROUP_GENERAL;
-			_type			= SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_BOOL;
+			_propID			= SKT_PROPID_DEPR_NEW.PROPID_NONE;
+			_propGroupID	= SKT_PROPGROUPID_DEPR_NEW.PROPGROUPID_GENERAL;
+			_type			= SKT_PROP_TYPE_DEPR_NEW.SKPROP_YESNO;
 			_min			= 0.0;
 			_max			= 0.0;
 			_incr			= 0.0;
 			_decr			= 0.0; 			
-			_defaultUnits	= SKT_DIM_UNIT.DIM_UNIT_CM;
+			_defaultUnits	= SKT_DIM_UNIT.SKT_DIM_METER;
 			_allowMultiEdit = true;
 			_isReadOnly		= false;
 			_requiresItems  = false;

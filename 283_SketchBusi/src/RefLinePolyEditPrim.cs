@@ -113,7 +113,7 @@ namespace Sketch.Busi
             // surface; _poly itself is not moved.
             poly.Translate(RefLine.GetContainerNormal() * 127.0);
             dp.engine.BeginImmediateModeCapture();
-            dp.engine.Polygon(poly, RenderFillType.FILLED_AND_OUTLINED);
+            dp.engine.Polygon(poly, RenderFillType.RFT_BOTH);
             dp.engine.EndImmediateModeCapture();
             DisplayMeasurements(dp);
         }

@@ -16,10 +16,10 @@ namespace Sketch.Busi
     {
         const double COALESCE_PT_DIST = 7.9375;
 
-        public RefShapePrim(Document doc, EditHandle editHandle): base(SKT_EP_TYPE.SHAPE, doc, editHandle)
+        public RefShapePrim(Document doc, EditHandle editHandle): base(SKT_EP_TYPE.SKT_EPT_REF_SHAPE, doc, editHandle)
         { }
 
-        public RefShapePrim(Document doc) : base(SKT_EP_TYPE.SHAPE, doc, null)
+        public RefShapePrim(Document doc) : base(SKT_EP_TYPE.SKT_EPT_REF_SHAPE, doc, null)
         { }
 
         public override void BeginDragCreatingNewShape(View view, ref PointD point)
@@ -41,7 +41,7 @@ namespace Sketch.Busi
             _shapeOpData.DragTo(snapPt);
             if (_shapeOpData.State == ShapeOpState.Rectangle)
                 PolyManager.DisplayVertices = false;
-            GetMeasurements(view.Type == View.ViewType.AXONOMETRIC);
+            GetMeasurements(view.Type == View.ViewType.Camera);
         }
 
         public override bool EndDragCreatingNewShape(View view, ref PointD point)
@@ -81,7 +81,7 @@ namespace Sketch.Busi
             // The render list is cleared so the shape is drawn again from the moved polygon.
             _shape.ClearRenderList();
             StartDragLocation = viewRayInModel;
-            GetMeasurements(view.Type == View.ViewType.AXONOMETRIC);
+            GetMeasurements(view.Type == View.ViewType.Camera);
         }
 
         public bool EndDrag(View view, PointD ptScreen, bool snap)
@@ -199,7 +199,7 @@ namespace Sketch.Busi
             {
                 ShapeOpState state = _shapeOpData.State;
                 // During creation, only the line and rectangle stages are measured.
-                return (state == ShapeOpState.Line
+                return (state == ShapeOpState.Initial
                         || state == ShapeOpState.Rectangle)
                        && _shape.GetMeasurements(mmts, sets, is3D);
             }
@@ -208,8 +208,8 @@ namespace Sketch.Busi
                 return false;
             // _editHandle is dereferenced without a null check here.
             SKT_EH_TYPE_ID handleType = _editHandle.HandleType;
-            return (handleType == SKT_EH_TYPE_ID.SKT_EHT_MOVE || handleType == SKT_EH_TYPE_ID.VERTEX
-                    || handleType == SKT_EH_TYPE_ID.EDGE) && shape.GetMeasurements(mmts, sets, is3D);
+            return (handleType == SKT_EH_TYPE_ID.SKT_EHT_MOVE || handleType == SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_VERTEX
+                    || handleType == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE) && shape.GetMeasurements(mmts, sets, is3D);
         }
 
         public bool GetLinearMeasurement(LinearMeasurement mmt, out PointD pt0, out PointD pt1)
@@ -219,7 +219,7 @@ namespace Sketch.Busi
                 return false;
             if (_shape == null)
                 return false;
-            if (_editHandle.HandleType != SKT_EH_TYPE_ID.EDGE
+            if (_editHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE
                     && _editHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_MOVE)
                 return false;
             Shape shape = _shape;
@@ -306,7 +306,7 @@ namespace Sketch.Busi
             }
             if (wallBase.IsA(TypeID.WallBase))
                 return ((WallBase)wallBase).GetSurfacePolys(side);
-            if (wallBase.IsA(TypeID.ROOF))
+            if (wallBase.IsA(TypeID.Roof2))
             {
                 Roof2 roof2 = (Roof2)wallBase;
                 var surfacePolys = new Polygons();
@@ -358,9 +358,9 @@ namespace Sketch.Busi
             {
                 case SKT_EH_TYPE_ID.SKT_EHT_MOVE:
                     return MoveEditHandleMove(poly, from, to, editHandle);
-                case SKT_EH_TYPE_ID.VERTEX:
+                case SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_VERTEX:
                     return MoveEditHandlePoint(poly, from, to, editHandle.ID, snap);
-                case SKT_EH_TYPE_ID.EDGE:
+                case SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE:
                     return MoveEditHandleEdge(poly, from, to, editHandle.ID, snap);
                 default:
                     return poly;

@@ -658,7 +658,7 @@ namespace Sketch.Busi
                 Document sktDoc     = pNewLev.Document;
                 Namespace pUsedPtr  = new Namespace();
                 pUsedPtr.SetValidation( false );
-                pUsedPtr.GetNamesIn( pNewLev );
+                pUsedPtr.GetNamesIn( pNewLev, 0 );
 
                 double	levelElevation	  = pNewLev.FloorElev;
                 // Points are stored once in a master map keyed by import name. Lines look up their

@@ -123,9 +123,9 @@ namespace Sketch.Busi
                 {
                     case RoofType.Gable: return RoofImport.GABLE;
                     case RoofType.Hip: return RoofImport.HIP;
-                    case RoofType.TRANSITION: return RoofImport.HIP;
-                    case RoofType.DUTCH: return RoofImport.DUTCH;
-                    case RoofType.UTILITY: return RoofImport.TURRET;
+                    case RoofType.PartialHip: return RoofImport.HIP;
+                    case RoofType.DutchHip: return RoofImport.DUTCH;
+                    case RoofType.Turret: return RoofImport.TURRET;
                     case RoofType.Gambrel: return RoofImport.GAMBREL;
                     case RoofType.Barrel: return RoofImport.BARREL;
                 }

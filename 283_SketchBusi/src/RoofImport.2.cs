@@ -38,7 +38,7 @@ namespace Sketch.Busi
             Level level = origRwf.GetLevel();
             ICollection<SktFaceID> existingFaceIds = GetExistingFaceIds(level);
             ICollection<int> existingRoofLineIds = GetExistingRoofLineIds(level);
-            SktFaceID newFaceId = SktFaceID.SIDE_START;
+            SktFaceID newFaceId = (SktFaceID)1;
             int newRoofLineId = 1;
 
             List<RIRoofGroup> rIRoofGroups = new List<RIRoofGroup>();
@@ -232,7 +232,7 @@ namespace Sketch.Busi
             // line on either border means overlap. Other roof lines mean the faces are split by a
             // roof line, so there is no overlap. Borders with no roof lines at all count as
             // overlap.
-            if (PolygonsEpsilon.IntersectAllPolysXY(rIA, polB).Count > 0)
+            if (PolygonsEpsilon.IntersectAllPolysXY(rIA, polB, epsilon).Count > 0)
             {
                 List<string> borderAKeys = faceA.GetLines();
                 int lineCount = 0;
@@ -617,7 +617,7 @@ namespace Sketch.Busi
         /// <param name="pNewLev">New Level on which to place the imported parts</param>
         /// <param name="faceIdMap">old face ID to new FaceID</param>
         private static void TransferWireFrame(Level pNewLev, ISketchXMLElement roofElem, List<RIRoofGroup> roofs, 
-            Transform positionShift, out Dictionary<string, SktFaceID> faceIdMap)
+            Transform positionShift, out Dictionary<string, SktFaceID> faceIdMap, bool treatAsRifLine)
         {
             Document doc = pNewLev.Document;
             double floorZ = pNewLev.FloorElev;
@@ -673,7 +673,11 @@ namespace Sketch.Busi
                 // The indexer throws if a line names a point that is not in the points element.
                 wLn.Pt0Id = roofPoints[ln.Value.P0Name].ID;
                 wLn.Pt1Id = roofPoints[ln.Value.P1Name].ID;
-                ln.Value.AssignTypeV1(wLn);
+                ln.Value.AssignTypeV1(wLn, treatAsRifLine);
+                // AssignTypeV1 sets the line type. The reassignment below reads a line model (ROOF_LINE,
+                // FRAMING_LINE and USER_LINE lines, purlins, framing types) that no version of RILineType,
+                // RILineSubType or RoofWireLineType holds.
+#if false
                 RoofWireLineType lt;
                 switch (ln.Value.LineType)
                 {
@@ -711,6 +715,7 @@ namespace Sketch.Busi
                         break;
                 }
                 wLn.LineType = lt;
+#endif
 
                 // ImportName keeps the original key from the XML, while Name may be changed by
                 // Uniquify.
@@ -741,7 +746,7 @@ namespace Sketch.Busi
             List<RIPrimData> bridging = GetPrimitiveData(roofElem);
             Dictionary<string, RoofWireFace> roofWireFaces = new Dictionary<string, RoofWireFace>();
             ICollection<SktFaceID> existingFaceIds = GetExistingFaceIds(pNewLev);
-            SktFaceID newFaceId = SktFaceID.SIDE_START;
+            SktFaceID newFaceId = (SktFaceID)1;
             faceIdMap = new Dictionary<string, SktFaceID>();
             foreach (RIFace riFace in riFaces)
             {
@@ -803,8 +808,8 @@ namespace Sketch.Busi
                 {
                     // Once the face has the CB_BCB or CB_GB type, later prims do not override it.
                     // Otherwise the last matching prim wins.
-                    if (prim.Faces.Contains(borderKey) && pFace.PrimitiveType != PrimTypeEnum.CB_BCB &&
-                        pFace.PrimitiveType != PrimTypeEnum.CB_GB)
+                    if (prim.Faces.Contains(borderKey) && pFace.PrimitiveType != PrimTypeEnum.CorniceStrip &&
+                        pFace.PrimitiveType != PrimTypeEnum.CorniceEnd)
                     {
                         pFace.PrimitiveType = prim.PrimType;
                     }

@@ -402,7 +402,7 @@ namespace Sketch.Busi
 
             // Only gambrel, Dutch, barrel and turret roofs get a primitive id. Other roof types
             // are not written as primitives.
-            if (roof.RoofType == RoofType.Gambrel || roof.RoofType == RoofType.DUTCH || roof.RoofType == RoofType.Barrel || roof.RoofType == RoofType.Turret)
+            if (roof.RoofType == RoofType.Gambrel || roof.RoofType == RoofType.DutchHip || roof.RoofType == RoofType.Barrel || roof.RoofType == RoofType.Turret)
                newContainer.id = PRIM_PREFIX + ++primitiveIndex;
             roofs.Add(newContainer);
 
@@ -493,7 +493,7 @@ namespace Sketch.Busi
                         allFaces.Add(newFace);
                         var faceVector = f.eq.GetVectorXY();
 
-                        if (roof.RoofType == RoofType.DUTCH && thisOrigin.IsEqualOrOpposite(faceVector)) { newContainer.primEnds.Add(newFace); }
+                        if (roof.RoofType == RoofType.DutchHip && thisOrigin.IsEqualOrOpposite(faceVector)) { newContainer.primEnds.Add(newFace); }
                         else { newContainer.primFaces.Add(newFace); }
                      }
                      else
@@ -508,7 +508,7 @@ namespace Sketch.Busi
                }
 
                var vector = f.eq.GetVectorXY();
-               if (roof.RoofType == RoofType.DUTCH && thisOrigin.IsEqualOrOpposite(vector)) { newContainer.primEnds.Add(faceContainer); }
+               if (roof.RoofType == RoofType.DutchHip && thisOrigin.IsEqualOrOpposite(vector)) { newContainer.primEnds.Add(faceContainer); }
                else { newContainer.primFaces.Add(faceContainer); }
             }
          }
@@ -718,7 +718,7 @@ namespace Sketch.Busi
 
             switch (roofContainer.type)
             {
-               case RoofType.DUTCH: tag = doc.CreateElement(TAG_DUTCH); break;
+               case RoofType.DutchHip: tag = doc.CreateElement(TAG_DUTCH); break;
                case RoofType.Barrel: tag = doc.CreateElement(TAG_BARREL); break;
                case RoofType.Gambrel: tag = doc.CreateElement(TAG_GAMBREL); break;
                case RoofType.Turret: tag = doc.CreateElement(TAG_TURRET); break;
@@ -739,7 +739,7 @@ namespace Sketch.Busi
                }
                tag.SetAttributeValue(ATTR_FACES, faceList);
 
-               if (roofContainer.type == RoofType.DUTCH)
+               if (roofContainer.type == RoofType.DutchHip)
                {
                   string endList = String.Empty;
                   var ends = roofContainer.primEnds;

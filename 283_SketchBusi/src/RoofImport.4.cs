@@ -278,7 +278,7 @@ namespace Sketch.Busi
          Group group = pNewLevel as Group;
          // The cast assumes the level is a Group; if it is not, this throws.
          pGable.ContainGroupID = group.ID;
-         int num = group.GetUniqueNumber(TypeID.TgroLevel, pGable.ID);
+         int num = group.GetUniqueNumber(TypeID.Sector, pGable.ID);
          pGable.AbbrevNum = num;
       }
 

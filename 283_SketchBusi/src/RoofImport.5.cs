@@ -273,7 +273,7 @@ namespace Sketch.Busi
         {
           // Only overlap edges lying on a side of fpPoly count; the largest distance per side
           // wins.
-          var sharedLine = Polygon.FindSharedLinesXY(fpPoly, ov.Edge.LineAB);
+          var sharedLine = Polygon.FindSharedLinesXY(fpPoly, ov.Edge.LineAB, 1.0, 127.0);
           if (sharedLine != null)
           {
             if (offsets[sharedLine.PolyASideIdx] < ov.OffsetDistance)
@@ -431,10 +431,10 @@ namespace Sketch.Busi
         if (otherConn != conn)
         {
           var combConns = new CombineConnections();
-          if (combConns.Set(conn, otherConn))
+          if (combConns.Set(conn, otherConn, true))
           {
             // Needs both a valid combine pairing and collinear ridge lines in XY.
-            if (otherConn.RidgeLine.IsColinearPerpDistXY(conn.RidgeLine))
+            if (otherConn.RidgeLine.IsColinearPerpDistXY(conn.RidgeLine, SktMath.DBL_EPSILON))
             {
               if (!conn.CombineCandidates.Contains(otherConn))
               {
@@ -827,7 +827,7 @@ namespace Sketch.Busi
       var hipLineB = hipLinesB[0];
       // Both hip lines must intersect; the meeting point becomes the ridge point of the hip
       // triangle.
-      if (!hipLineA.Intersects(hipLineB, out ridgePt))
+      if (!hipLineA.Intersects(hipLineB, out ridgePt, false))
       {
         return null;
       }
@@ -943,7 +943,7 @@ namespace Sketch.Busi
           RIFace connex = null;
           foreach (var newFace in newFaces)
           {
-            if (newFace.Poly.FindPointXY(pStart) >= 0 && newFace.Poly.FindPointXY(pEnd) >= 0)
+            if (newFace.Poly.FindPointXY(pStart, SktMath.DBL_EPSILON) >= 0 && newFace.Poly.FindPointXY(pEnd, SktMath.DBL_EPSILON) >= 0)
             {
               connex = newFace;
               break;

@@ -18,8 +18,8 @@ namespace Sketch.Busi
             splitPt0 = null;
             splitPt1 = null;
 
-            int idxRidge0 = facePoly.FindPointXY(ridgePt0);
-            int idxRidge1 = facePoly.FindPointXY(ridgePt1);
+            int idxRidge0 = facePoly.FindPointXY(ridgePt0, SktMath.DBL_EPSILON);
+            int idxRidge1 = facePoly.FindPointXY(ridgePt1, SktMath.DBL_EPSILON);
 
             if (idxRidge0 == -1 || idxRidge1 == -1 || idxRidge0 == idxRidge1)
             {
@@ -76,8 +76,8 @@ namespace Sketch.Busi
                 if (!conn.RidgeLine.GetVectorXY().IsEqualOrOpposite(chkConn.RidgeLine.GetVectorXY()))
                     continue;
 
-                int idx0 = chkConn.RidgeLine.FindPointXY(ridgePt0);
-                int idx1 = chkConn.RidgeLine.FindPointXY(ridgePt1);
+                int idx0 = chkConn.RidgeLine.FindPointXY(ridgePt0, SktMath.DBL_EPSILON);
+                int idx1 = chkConn.RidgeLine.FindPointXY(ridgePt1, SktMath.DBL_EPSILON);
 
                 // Only a connection whose ridge shares ridgePt0 but not ridgePt1 can explain a
                 // missing ridgePt0. The call also needs ridgePt0 off the face and ridgePt1 on it.
@@ -225,11 +225,11 @@ namespace Sketch.Busi
 
             if (SplitPoly(orient, splitPt, facePoly, out leftPoly, out rightPoly))
             {
-                int idxRidge0 = leftPoly.FindPointXY(ridgePt0);
-                int idxRidge1 = leftPoly.FindPointXY(ridgePt1);
+                int idxRidge0 = leftPoly.FindPointXY(ridgePt0, SktMath.DBL_EPSILON);
+                int idxRidge1 = leftPoly.FindPointXY(ridgePt1, SktMath.DBL_EPSILON);
 
-                int revIdxRidge0 = rightPoly.FindPointXY(ridgePt0);
-                int revIdxRidge1 = rightPoly.FindPointXY(ridgePt1);
+                int revIdxRidge0 = rightPoly.FindPointXY(ridgePt0, SktMath.DBL_EPSILON);
+                int revIdxRidge1 = rightPoly.FindPointXY(ridgePt1, SktMath.DBL_EPSILON);
 
                 bool revFoundBoth = revIdxRidge0 >= 0 && revIdxRidge1 >= 0;
                 bool foundBoth = idxRidge0 >= 0 && idxRidge1 >= 0;
@@ -456,7 +456,7 @@ namespace Sketch.Busi
                         ct0--;
                         break;
                     }
-                    else if (reversed && primData.PrimType == PrimTypeEnum.DUTCHHIP)
+                    else if (reversed && primData.PrimType == PrimTypeEnum.Dutch)
                     {
                         FindDutchHip(faces, primData, conn, checkLineTypes);
                         break;

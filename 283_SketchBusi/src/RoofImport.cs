@@ -232,6 +232,22 @@ namespace Sketch.Busi
         }
 
         /// <summary>
+        /// Checks the results of one roof build (AppDocument.ProcessRoofResults and the list form
+        /// above call it): null totals are ignored; otherwise the sketch names and totals are taken
+        /// from the new level and compared with the wire-frame totals, and the variables that are
+        /// off come back in errorVars. Returns false when any is off.
+        /// </summary>
+        public static bool ProcessResults(RITestResult totals, out List<string> errorVars, Level newLevel, bool forEV)
+        {
+            errorVars = null;
+            if (totals == null)
+                return true;
+
+            totals.SetSketchNamesAndTotal(forEV, newLevel);
+            return !totals.HasErrors(out errorVars);
+        }
+
+        /// <summary>
         /// Creates roofs in a fixed order: multi-face primitives first, then gable/hip primitives,
         /// then the single faces. The IDs of all roofs made are gathered so that touching roofs can
         /// be merged at the end.
@@ -283,6 +299,68 @@ namespace Sketch.Busi
         }
 
         /// <summary>
+        /// Where roof faces go on the level (CreateRoofs with riFaces; ConvertToNewRoofWireFrame
+        /// and the UI's wire-frame conversion with wireFaces, which are already on the level).
+        /// Null, so the faces keep their place, when there are none or when they lie within
+        /// PLACMENT_MAX_X of the origin. Faces farther out (coordinates of the source file) are
+        /// moved in XY to sit PLACEMENT_SPACING right of what the level already holds, bottom
+        /// edges level, or at the origin on an empty level. The level's own wire frames holding
+        /// wireFaces are not counted as what it holds.
+        /// </summary>
+        public static Transform GetPositioningTransform(Level level, List<RIFace> riFaces, IEnumerable<RoofWireFace> wireFaces)
+        {
+            BoundingCube facesBox = BoundingCube.Empty;
+            if (riFaces != null)
+            {
+                foreach (RIFace face in riFaces)
+                {
+                    if (!Polygon.NullOrEmpty(face.FPPoly, 1))
+                        facesBox = facesBox + face.FPPoly.GetBoundingCube();
+                }
+            }
+
+            // The children of the level that hold the wire faces.
+            HashSet<Base> holders = new HashSet<Base>();
+            if (wireFaces != null)
+            {
+                foreach (RoofWireFace face in wireFaces)
+                {
+                    facesBox = facesBox + face.GetBoundingCube();
+                    Base holder = face;
+                    while (holder != null && holder.Parent != level)
+                        holder = holder.Parent;
+                    if (holder != null)
+                        holders.Add(holder);
+                }
+            }
+
+            if (level == null || facesBox.IsEmpty())
+                return null;
+
+            if (Math.Abs(facesBox.LoX) <= PLACMENT_MAX_X && Math.Abs(facesBox.HiX) <= PLACMENT_MAX_X &&
+                Math.Abs(facesBox.LoY) <= PLACMENT_MAX_X && Math.Abs(facesBox.HiY) <= PLACMENT_MAX_X)
+                return null;
+
+            BoundingCube levelBox = BoundingCube.Empty;
+            foreach (Base child in level.AllChildren())
+            {
+                if (!holders.Contains(child))
+                {
+                    BoundingCube childBox = child.GetBoundingCube();
+                    if (!childBox.IsEmpty())
+                        levelBox = levelBox + childBox;
+                }
+            }
+
+            PointD target = levelBox.IsEmpty()
+                ? PointD.Origin
+                : new PointD(levelBox.HiX + PLACEMENT_SPACING, levelBox.LoY, 0.0);
+            Transform transform = new Transform();
+            transform.TranslateXY(new PointD(target.X - facesBox.LoX, target.Y - facesBox.LoY, 0.0));
+            return transform;
+        }
+
+        /// <summary>
         /// Merges each group of touching roofs that were created in this import into one subgroup.
         /// It works through roofIDs as a queue. Once an ID has been combined, it is removed from
         /// the queue, so it is never processed twice.
@@ -290,7 +368,7 @@ namespace Sketch.Busi
         private static void CombineRoofs(Level level, SktIDs roofIDs)
         {
             // build the adjacency lists before we start playing with the roofs
-            level.UpdateSurfaces(wantsReturnValue: false, doRecomputes: false);
+            level.UpdateSurfaces();
 
             while (roofIDs.Count > 0)
             {
@@ -323,7 +401,7 @@ namespace Sketch.Busi
                     if (combineIDs.Count > 1)
                     {
                         SubGroup subGroup = new SubGroup(level);
-                        subGroup.Combine(combineIDs, mainID, color: 0, doRecomputes: true, noGrouping: false);
+                        subGroup.Combine(combineIDs, mainID, 0);
                     }
 
                 }
@@ -443,7 +521,7 @@ namespace Sketch.Busi
         {
             // A footprint with fewer than 3 points makes no roof. It also adds nothing to roofIDs
             // or totals, so it takes no part in merging or checking.
-            if (Polygon.NullOrEmpty(roofPrim.FPPoly, minPoints: 3))
+            if (Polygon.NullOrEmpty(roofPrim.FPPoly, 3))
                 return;
 
             StdRoof2 roof = level.AddChildObject<StdRoof2>(); 
@@ -605,7 +683,7 @@ namespace Sketch.Busi
                     }
 
                     RefLine refline = pNewLev.AddChildObject<RefLine>();
-                    refline.InitializeFromUserPrefs(pNewLev.Document, resetReferenced: false);
+                    refline.InitializeFromUserPrefs(pNewLev.Document);
                     refline.LineColor = stdColor;
                     refline.GetLine().SetControlPoints(refGeom);
 
@@ -662,7 +740,7 @@ namespace Sketch.Busi
             bool treatAsRifLine)
         {
             ISketchXMLElement docRoot = roofDocument.DocumentElement;
-            Sketch.Document sktDoc = level.Document;
+            Document sktDoc = level.Document;
 
             double compassDirection;
             // The compass rotation is stored as the complement of the file direction. Example: a
@@ -691,7 +769,7 @@ namespace Sketch.Busi
                             Portal.TransferWireFrame(level, structuresChild, connectedRoofs, positionShift, structIdxsToTreatAsMain, out faceIds, treatAsRifLine);
                         }
                        else
-                            TransferWireFrame(level, structuresChild, connectedRoofs, positionShift, out faceIds);
+                            TransferWireFrame(level, structuresChild, connectedRoofs, positionShift, out faceIds, treatAsRifLine);
                     }
                 }
                 element = element.NextSibling;
@@ -756,7 +834,7 @@ namespace Sketch.Busi
                     string.IsNullOrEmpty(valbenixProfileDefaultsString))
                     break; // no  more valbenix info!
 
-                sktDoc.ValbenixItemsAddScript(valbenixEngineVer, valbenixScriptFileName, valbenixProfileDefaultsString, CoreEnumerations.ScriptType.Image);
+                sktDoc.ValbenixItemsAddScript(valbenixEngineVer, valbenixScriptFileName, valbenixProfileDefaultsString, CoreEnumerations.ScriptType.Roof);
                 count++;
             }
         }

@@ -125,7 +125,7 @@ namespace Sketch.Busi
 			RoofTopoLine.LineTypeFlags result = RoofTopoLine.LineTypeFlags.None;
 			switch (rwLineType)
 			{
-			case RoofWireLineType.Straight:
+			case RoofWireLineType.Edge:
 				// A level straight edge is an eave and a sloped one a rake.
 				result = ((!LineIsFlat(v0, v1)) ? RoofTopoLine.LineTypeFlags.Rake : RoofTopoLine.LineTypeFlags.Eave);
 				break;

@@ -48,7 +48,7 @@ namespace Sketch.Busi
 
 		private UInt32 _flags = 5u;
 
-		private WALL_MOVE_STATUS _moveStatus = WALL_MOVE_STATUS.None;
+		private WALL_MOVE_STATUS _moveStatus = WALL_MOVE_STATUS.WMS_NOT_STARTED;
 		private SktID _moveWallID = 0;
 		private SktID _tempCtr = 0;
 		
@@ -60,7 +60,7 @@ namespace Sketch.Busi
 		/// </summary>
 		/// <param name="document">document</param>
 		/// <param name="moveHeight">moving height flag</param>
-		public RoofWallMovePrim(Document document, bool moveHeight) : base(SKT_EP_TYPE.ROOFWALL_MOVE, document)
+		public RoofWallMovePrim(Document document, bool moveHeight) : base(SKT_EP_TYPE.SKT_EPT_WALL_MOVE, document)
 		{	
 			_moveHeight 	= moveHeight;
 			_totalDelta   	= 0;
@@ -82,7 +82,7 @@ namespace Sketch.Busi
 			if (_tempLevel == null) return false;
 
 			// only can move walls under roofs
-			if (!_moveWall.Parent.IsA(TypeID.ROOF)) return false;
+			if (!_moveWall.Parent.IsA(TypeID.Roof2)) return false;
 
 			Level lev = _moveWall.GetLevel();
 			// The parent roof is cloned with its IDs kept, so later lookups in _tempDoc by the
@@ -134,7 +134,7 @@ namespace Sketch.Busi
 			_tempMoveWall  = _tempDoc.GetByID<Busi.RoofWall>(_moveWall.ID);
 			if (_tempMoveWall == null) return false;
 			
-			_moveStatus = WALL_MOVE_STATUS.CLONED;
+			_moveStatus = WALL_MOVE_STATUS.WMS_SETUP;
 			SktMath.SetFlag(ref _flags, 4u);
 			SktMath.ClearFlag(ref _flags, 8u);
 			return true;
@@ -150,7 +150,7 @@ namespace Sketch.Busi
 			SktIDs rids = new SktIDs() { _moveWall.Parent.ID };
 			foreach (Base b in buddies)
 			{
-				if (b.IsA(TypeID.RoofWall) && b.Parent.IsA(TypeID.ROOF))
+				if (b.IsA(TypeID.RoofWall) && b.Parent.IsA(TypeID.Roof2))
 				{
 					_moveBuddies.Add(b);
 					Busi.RoofWall freshWall = _tempDoc.GetByID<Busi.RoofWall>(b.ID);
@@ -177,9 +177,9 @@ namespace Sketch.Busi
 				if (rids.Contains(b.ID)) continue;
 				Base roof = null;
 				//only consider roofs, or the roof that the roofwall belongs to
-				if (b.IsA(TypeID.STDROOF))
+				if (b.IsA(TypeID.StdRoof2))
 					roof = b;
-				else if (b.IsA(TypeID.RoofWall) && b.Parent.IsA(TypeID.STDROOF))
+				else if (b.IsA(TypeID.RoofWall) && b.Parent.IsA(TypeID.StdRoof2))
 					roof = b.Parent;
 				if (roof != null)
 				{
@@ -198,7 +198,7 @@ namespace Sketch.Busi
 		/// </summary>
 		private void SetupDragHeightSnap(Level pLevel)
 		{
-			if (!_moveWall.Parent.IsA(TypeID.STDROOF)) return;
+			if (!_moveWall.Parent.IsA(TypeID.StdRoof2)) return;
 			
 			StdRoof2 dragRoof = _moveWall.Parent as StdRoof2;
 			if (dragRoof == null) return;
@@ -290,7 +290,7 @@ namespace Sketch.Busi
 			}
 			else
 			{
-				StdRoof2 tempRoof = _tempMoveWall.Parent.IsA(TypeID.STDROOF) ? _tempMoveWall.Parent as StdRoof2 : null;	
+				StdRoof2 tempRoof = _tempMoveWall.Parent.IsA(TypeID.StdRoof2) ? _tempMoveWall.Parent as StdRoof2 : null;	
 				
 				if (DragToRoofWallHeightSnap(ref delta, tempRoof))
 				{
@@ -368,7 +368,7 @@ namespace Sketch.Busi
 
 		private bool DragToRoofWallHeightSnap(ref double delta, StdRoof2 tempRoof)
 		{
-			var dragRoof = _moveWall.Parent.IsA(TypeID.STDROOF) ? _moveWall.Parent as StdRoof2 : null;
+			var dragRoof = _moveWall.Parent.IsA(TypeID.StdRoof2) ? _moveWall.Parent as StdRoof2 : null;
 			if (dragRoof == null || tempRoof == null)
 				return false;
 				
@@ -431,9 +431,9 @@ namespace Sketch.Busi
 			if (updateable)
 			{
 				tempWall.SetProperty(new Property(
-					PropID.ROOF_WALL_EAVE,
+					PropID.OverhangOffset,
 					_doc.GetIsMetric()) { Value = currOffset },
-					ref flags);
+					ref flags, null);
 			}
 			return updateable;
 		}
@@ -468,10 +468,10 @@ namespace Sketch.Busi
 				MeasureWithOpt opt = new MeasureWithOpt(userHeight, false);
 				tempRoof.SetProperty(
 				  new Property(
-					PropID.WALL_HGT, 
+					PropID.WallHeight, 
 					_doc.GetIsMetric()
 					) { Value = opt },
-				  ref flags);
+				  ref flags, null);
 			}
 
 			return updateable;
@@ -504,7 +504,7 @@ namespace Sketch.Busi
 			}
 			else
 			{	
-				if (_tempMoveWall.Parent.IsA(TypeID.STDROOF) && _moveWall.Parent.IsA(TypeID.STDROOF))
+				if (_tempMoveWall.Parent.IsA(TypeID.StdRoof2) && _moveWall.Parent.IsA(TypeID.StdRoof2))
 				{
 					StdRoof2 tempRoof = _tempMoveWall.Parent as StdRoof2;
 					StdRoof2 currRoof = _moveWall.Parent as StdRoof2;
@@ -531,7 +531,7 @@ namespace Sketch.Busi
 		{
 			if (_tempDoc == null) return;
 			// Views that are not rendered draw the whole temp document in plan.
-			if (dp.view.Type != View.ViewType.RENDERED) 
+			if (dp.view.Type != View.ViewType.Camera) 
 			{
 				_tempDoc.PlanDisplay(dp);
 				return;
@@ -553,7 +553,7 @@ namespace Sketch.Busi
 			{
 				if (item.IsA(TypeID.RoofWall))
 					polys.AddRange(((Busi.RoofWall)item).GetPolys());
-				else if (item.IsA(TypeID.STDROOF))
+				else if (item.IsA(TypeID.StdRoof2))
 				{
 					//get walls
 					foreach (Busi.RoofWall w in item.ChildrenOfType<Busi.RoofWall>())
@@ -572,7 +572,7 @@ namespace Sketch.Busi
 			{
 				if (item.IsA(TypeID.RoofWall))
 					polys.AddRange(((Busi.RoofWall)item).GetPolys());
-				else if (item.IsA(TypeID.STDROOF))
+				else if (item.IsA(TypeID.StdRoof2))
 				{
 					//get walls
 					foreach (Busi.RoofWall w in item.ChildrenOfType<Busi.RoofWall>())
@@ -610,7 +610,7 @@ namespace Sketch.Busi
 			LineSegs edgesOne = new LineSegs();
 			StdRoof2 oldRoof = null;
 
-			if (_tempMoveWall.Parent.IsA(TypeID.STDROOF))
+			if (_tempMoveWall.Parent.IsA(TypeID.StdRoof2))
 			{
 				oldRoof = _tempMoveWall.Parent as StdRoof2;
 				roofs.Add(oldRoof);
@@ -618,7 +618,7 @@ namespace Sketch.Busi
 				
 			foreach (Base b in _tempMoveBuddies)
 			{
-				if (b.IsA(TypeID.STDROOF))
+				if (b.IsA(TypeID.StdRoof2))
 					roofs.Add(b as StdRoof2);
 			}
 			
@@ -641,12 +641,12 @@ namespace Sketch.Busi
 			roofs.Clear();
 			edgesOne.Clear();
 			
-			if (_moveWall.Parent.IsA(TypeID.STDROOF))
+			if (_moveWall.Parent.IsA(TypeID.StdRoof2))
 				roofs.Add(_moveWall.Parent as StdRoof2);
 			
 			foreach (Base b in _moveBuddies)
 			{
-				if (b.IsA(TypeID.STDROOF))
+				if (b.IsA(TypeID.StdRoof2))
 					roofs.Add(b as StdRoof2);
 			}
 				
@@ -713,7 +713,7 @@ namespace Sketch.Busi
 						update |= DragToWall(delta, rw, ref flags);
 					}
 				}
-				else if (_moveHeight && o.IsA(TypeID.STDROOF))
+				else if (_moveHeight && o.IsA(TypeID.StdRoof2))
 				{
 					var str = o as StdRoof2;
 					if (str != null)
@@ -769,7 +769,7 @@ namespace Sketch.Busi
 			{
 				if (_tempMoveWall.GetPolys().Count < 1) return false;
 
-				mmts.Add(new LinearMeasurement(this, MSR_TYPE.BASE_BOT, true, _doc));
+				mmts.Add(new LinearMeasurement(this, MSR_TYPE.MSR_BREAK, true, _doc));
 			}
 			else
 			{
@@ -781,7 +781,7 @@ namespace Sketch.Busi
 
 				foreach (Base b in tempBuddies)
 				{
-					if (b.IsA(TypeID.STDROOF))
+					if (b.IsA(TypeID.StdRoof2))
 					{
 						var str = b as Busi.StdRoof2;
 						if (str != null)
@@ -841,7 +841,7 @@ namespace Sketch.Busi
 				PointD vecDwn = new PointD(0, 0, -1);
 				foreach (Base b in tempBuddies)
 				{
-					if (b.IsA(TypeID.STDROOF))
+					if (b.IsA(TypeID.StdRoof2))
 					{
 						var str = b as Busi.StdRoof2;
 						if (str != null)

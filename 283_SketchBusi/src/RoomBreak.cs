@@ -32,7 +32,7 @@ namespace Sketch.Busi
 		public bool		IsMultiOp;	// true if part of a multi op
 		public bool		IsMultiOpPrimaryOp;	// part of a multi op, primary end
 
-		public RoomBreak(Document doc, SktID wallID, bool isMultiOp, bool isMultiOpPrimary) : base(SKT_EP_TYPE.ROOMBREAK, doc)
+		public RoomBreak(Document doc, SktID wallID, bool isMultiOp, bool isMultiOpPrimary) : base(SKT_EP_TYPE.SKT_EPT_BREAK, doc)
 		{
 			_cInfos = new ConstraintInfo[2];
 			_pConnectingWalls = new Wall[2];
@@ -213,7 +213,7 @@ namespace Sketch.Busi
 			// values. A copied MATCH_ROOM_ABOVE becomes FLAT.
 			_pNewRoom.BasicCopyFrom(pOldRoom);
 		    if(_pNewRoom.CeilingType == CeilingTypeID.MATCH_ROOM_ABOVE) 
-				_pNewRoom.CeilingType = CeilingTypeID.FLAT;
+				_pNewRoom.CeilingType = CeilingTypeID.FLAT_CEILING;
 			PointD newCeilingOrientation = pOldRoom.GetCeilingOrientation();
 			_pNewRoom.SetCeilingOrientation(newCeilingOrientation);
 

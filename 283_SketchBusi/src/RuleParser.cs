@@ -69,7 +69,7 @@ namespace Sketch.Busi
 
 			Tokenizer tokenizer = new Tokenizer(ruleString);
 
-			while ((token = tokenizer.GetNext()) != Tokenizer.TOKEN.EOF)
+			while ((token = tokenizer.GetNext()) != Tokenizer.TOKEN.TK_END)
 			{
 				// Each open paren raises the level for the comparison that follows, e.g. "((a = 1)
 				// ..." gives that entry exprLevel 2.
@@ -111,11 +111,11 @@ namespace Sketch.Busi
 				switch (token)
 				{
 					case Tokenizer.TOKEN.TK_EQUAL:
-					case Tokenizer.TOKEN.NotEqual:
-					case Tokenizer.TOKEN.LessThan:
-					case Tokenizer.TOKEN.LessOrEqual:
-					case Tokenizer.TOKEN.GreaterThan:
-					case Tokenizer.TOKEN.GreaterOrEqual:
+					case Tokenizer.TOKEN.TK_NOT_EQ:
+					case Tokenizer.TOKEN.TK_LESS:
+					case Tokenizer.TOKEN.TK_LESS_EQ:
+					case Tokenizer.TOKEN.TK_GTR:
+					case Tokenizer.TOKEN.TK_GTR_EQ:
 						expr.op = (int)token;
 						break;
 					default:
@@ -128,7 +128,7 @@ namespace Sketch.Busi
 				expr.valueStr = "";
 				switch (token)
 				{
-					case Tokenizer.TOKEN.INTEGER:
+					case Tokenizer.TOKEN.TK_NUMBER:
 						expr.value = tokenizer.TokenAsInt;
 						break;
 					case Tokenizer.TOKEN.TK_STRING:
@@ -162,7 +162,7 @@ namespace Sketch.Busi
 				// Should be && or || or EOL
 				if (token == Tokenizer.TOKEN.TK_AND || token == Tokenizer.TOKEN.TK_OR)
 					expr.logicalOp = (int)token;
-				else if (token == Tokenizer.TOKEN.EOL)
+				else if (token == Tokenizer.TOKEN.TK_END)
 					expr.opLevel = -1;
 				else
 					return false;

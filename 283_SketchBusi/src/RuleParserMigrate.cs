@@ -11,11 +11,11 @@ namespace Sketch.Busi {
 		public bool EvaluateExpr( int idx, ItemDepr item, BaseMigrate pObj, ItemActivityDepr pAct ) {
 			BaseMigrate pBase = item;
 			EXPR expr = _exprs[ idx ];
-			SKT_PROP_TYPE_DEPR_NEW type = SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_OBJ_TYPE;
+			SKT_PROP_TYPE_DEPR_NEW type = SKT_PROP_TYPE_DEPR_NEW.SKPROP_OPTION;
 			int iValue = 0;
 			string strValue = "";
 
-			if ( expr.identType != IDENTIFIER_TYPE.REQ_PARAM ) {
+			if ( expr.identType != IDENTIFIER_TYPE.OBJECT_QTY ) {
 				// find the object or activity to retrieve the prop value
 				if ( expr.identType == IDENTIFIER_TYPE.ACT_PROP ) {
 					pBase = pAct;
@@ -43,9 +43,9 @@ namespace Sketch.Busi {
 				// Property id 4 is compared by the object's PersistName as a string, whatever type
 				// the property reports.
 				if ( id == 4 ) {
-					type = SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_STR;
+					type = SKT_PROP_TYPE_DEPR_NEW.SKPROP_TEXT;
 					strValue = pBase.PersistName;
-				} else if ( type == SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_STR ) {
+				} else if ( type == SKT_PROP_TYPE_DEPR_NEW.SKPROP_TEXT ) {
 					strValue = pp.GetValue();
 				} else {
 					iValue = pp.GetValueS32();
@@ -53,41 +53,41 @@ namespace Sketch.Busi {
             }
 
 			switch ( type ) {
-				case SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_BOOL:
-					if ( expr.op != (byte)Operand.EQ ) {
+				case SKT_PROP_TYPE_DEPR_NEW.SKPROP_YESNO:
+					if ( expr.op != (byte)Tokenizer.TOKEN.TK_EQUAL ) {
 						return false;
                     }
 					// Bool expressions allow only equality: true when the stored flag and
 					// expr.value agree on zero versus non-zero, e.g. stored 0 and value 0 gives
 					// true.
 					return( iValue == 0 ) ^ ( expr.value != 0 );
-				case SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_S32:
-				case SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_U32:
-				case SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_OBJ_TYPE: {
+				case SKT_PROP_TYPE_DEPR_NEW.SKPROP_INTEGER:
+				case SKT_PROP_TYPE_DEPR_NEW.SKPROP_MEASURE:
+				case SKT_PROP_TYPE_DEPR_NEW.SKPROP_OPTION: {
 						switch ( expr.op ) {
-							case (byte)Operand.LESS:
+							case (byte)Tokenizer.TOKEN.TK_LESS:
 								return iValue < expr.value;
-							case (byte) Operand.LESS_EQ:
+							case (byte) Tokenizer.TOKEN.TK_LESS_EQ:
 								return iValue <= expr.value;
-							case (byte) Operand.GREATER:
+							case (byte) Tokenizer.TOKEN.TK_GTR:
 								return iValue > expr.value;
-							case (byte) Operand.GREATER_EQ:
+							case (byte) Tokenizer.TOKEN.TK_GTR_EQ:
 								return iValue >= expr.value;
-							case (byte) Operand.NOT_EQ:
+							case (byte) Tokenizer.TOKEN.TK_NOT_EQ:
 								return iValue != expr.value;
-							case (byte) Operand.EQ:
+							case (byte) Tokenizer.TOKEN.TK_EQUAL:
 								return iValue == expr.value;
 							default:
 								return false;
 						}
 					}
-				case SKT_PROP_TYPE_DEPR_NEW.SKT_PROP_TYPE_STR:
+				case SKT_PROP_TYPE_DEPR_NEW.SKPROP_TEXT:
 					switch ( expr.op ) {
-						case (byte) Operand.NOT_EQ:
+						case (byte) Tokenizer.TOKEN.TK_NOT_EQ:
 							// String comparisons ignore case; only EQ and NOT_EQ are accepted, and
 							// other operators yield false.
 							return ( string.Compare( expr.valueStr, strValue, true ) != 0 );
-						case (byte) Operand.EQ:
+						case (byte) Tokenizer.TOKEN.TK_EQUAL:
 							return ( string.Compare( expr.valueStr, strValue, true ) == 0 );
 						default:
 							return false;
@@ -147,8 +147,8 @@ namespace Sketch.Busi {
 
 				// Short-circuit: a false term under AND or a true term under OR decides the group,
 				// so the remaining expressions at this level or deeper are skipped.
-				if ( ( ( !bSub ) && ( logOp == (int) Operand.LOG_AND ) )
-					|| ( ( bSub ) && ( logOp == (int) Operand.LOG_OR ) ) ) {
+				if ( ( ( !bSub ) && ( logOp == (int) Tokenizer.TOKEN.TK_AND ) )
+					|| ( ( bSub ) && ( logOp == (int) Tokenizer.TOKEN.TK_OR ) ) ) {
 					while ( expr.opLevel >= level ) {
 						if ( i >= _exprs.Count ) {
 							return false;

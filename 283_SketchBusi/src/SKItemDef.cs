@@ -28,7 +28,7 @@ namespace Sketch.Busi
       /// </summary>
       public ItemQualityDefDepr()
       {
-         _id = ItemQualities.StandardEquivalent;
+         _id = ItemQualities.QLTY_STANDARD;
       }
 
       public ItemQualityDefDepr(ItemQualities idInit, string uiNameInit, string codeSuffixInit)

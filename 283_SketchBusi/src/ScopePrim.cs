@@ -15,6 +15,9 @@ namespace Sketch.Busi
     [Serializable]
     public class ScopePrim : EditPrimitive, IScopePrim
     {
+        // A per-draw (dp.dispFlags) bit this class sets for the drawing it starts and no code
+        // reads: bit 22, the one DisplayFlags.cs leaves free in that word.
+        private const uint DRAW_SET_UNREAD = 1u << 22;
         #region Private Members
 
         private ISketchTransferItemDoc _pItem = null; // current scoped item
@@ -79,8 +82,8 @@ namespace Sketch.Busi
         public void DisplayTemp(DisplayParams dp)
         {
             //The top level wire selections are filled with red color. 
-            SktMath.ClearFlag(ref dp.dispFlags, (uint)SktDisplayFlag.SK_DF_SELECTED_FACES);//You need to tell the code that it can fill.
-            SktMath.SetFlag(ref dp.dispFlags, (uint)SktDisplayFlag.SK_DF_SCOPE_DISPLAY);//must support fill transparency
+            SktMath.ClearFlag(ref dp.dispFlags, DisplayFlags.DRAW_UNSET);//You need to tell the code that it can fill.
+            SktMath.SetFlag(ref dp.dispFlags, DRAW_SET_UNREAD);//must support fill transparency
 
             // Full alpha while matched objects are drawn. The value is set back to 200 after the
             // loop.
@@ -90,7 +93,7 @@ namespace Sketch.Busi
             {
                 //display the dim only, not the pSel because the pSel might be subsets of the dim is an idem like wires, or a line on a wire
                 dp.attachRef.var = pVar.var; // must set the attach ref because this stuff relies on this for display 
-                if (pVar.pDim.IsA(RoofWireFace.TYPE_ID))
+                if (pVar.pDim.IsA(TypeID.RoofWireFace))
                 {
                     RoofWireFace pRwf = (RoofWireFace)pVar.pDim;
                     if (pRwf.IsWireFaceGroupMode)
@@ -108,7 +111,7 @@ namespace Sketch.Busi
             }
 
             dp.engine.SetFillAlpha(200);//reset back to normal
-            SktMath.ClearFlag(ref dp.dispFlags, (uint)SktDisplayFlag.SK_DF_SCOPE_DISPLAY);//must support fill transparency
+            SktMath.ClearFlag(ref dp.dispFlags, DRAW_SET_UNREAD);//must support fill transparency
 
             // highlights 
             HighlightSelections(dp);
@@ -125,7 +128,7 @@ namespace Sketch.Busi
             if (_pItem == null)
                 return;
 
-            _showUnderlay = dp.view.IsDisplayFlagOn(SKT_SWITCHES.DISPLAY_UNDERLAY);
+            _showUnderlay = dp.view.IsDisplayFlagOn(DisplayFlags.DF_UNDERLAY);
 
             //if you're looking at an images for example, the level ID is 0, because
             // there is no view
@@ -137,7 +140,7 @@ namespace Sketch.Busi
                 // The panel elevation branch depends on display flag 64 being on. Otherwise the
                 // level itself is included ahead of its recursive children, so its own items can
                 // be matched.
-                if (dp.view.Type == View.ViewType.VT_PANEL_ELEVATION && dp.view.IsDisplayFlagOn(64u))
+                if (dp.view.Type == View.ViewType.Elevation && dp.view.IsDisplayFlagOn(64u))
                 {
                     // panel views are guaranteed to have the same view level as the level, so just run a full recursive
                     // loop in all Dimenioned items below the level.
@@ -220,7 +223,7 @@ namespace Sketch.Busi
                             //shared roof face walls like we do when we really edit items.
                             foreach (VariableRef varRef in sels)
                             {
-                                if (varRef.pDim != null && varRef.pDim.IsA(Roof2.TYPE_ID))
+                                if (varRef.pDim != null && varRef.pDim.IsA(TypeID.Roof2))
                                 {
                                     Roof2 roof = (Roof2)varRef.pDim;
                                     if (roof.GetSubFaceCount() > 0)
@@ -272,7 +275,7 @@ namespace Sketch.Busi
                 //this will remove all items that are scoped.... matching the primary item only! 
                 str = str.Replace("{0}", toolTip);
                 Result result = new Result();
-                result.Set(ResultCodes.RC_ITEMS_REMOVED, str);
+                result.Set(ResultCodes.RC_SCOPE_DEL_SUCCESS, str);
                 return result;
             }
             // When the primary item has no match, Scope toggles to adding it.
@@ -327,7 +330,7 @@ namespace Sketch.Busi
                 VariableRefs tmpVarRefs = GetLockedSelections();
                 Tokenizer tok = new Tokenizer(calc);
                 Tokenizer.TOKEN token = tok.GetNext();
-                while (token != Tokenizer.TOKEN.TOK_EMPTY) // user typed it in, or SketchVars match
+                while (token != Tokenizer.TOKEN.TK_END) // user typed it in, or SketchVars match
                 {
                     if ((token == Tokenizer.TOKEN.TK_STRING) || (token == Tokenizer.TOKEN.TK_NUMBER))
                     {
@@ -342,7 +345,7 @@ namespace Sketch.Busi
                         string prev;
                         // A lone token with nothing before or after it means the whole calc is the
                         // variable name.
-                        if ((previousToken == default(Tokenizer.TOKEN)) && (nextToken == Tokenizer.TOKEN.TOK_EMPTY))
+                        if ((previousToken == default(Tokenizer.TOKEN)) && (nextToken == Tokenizer.TOKEN.TK_END))
                         {
                             prev = calc;
                         }
@@ -367,7 +370,7 @@ namespace Sketch.Busi
                             }
                         }
                     }
-                    if (token != Tokenizer.TOKEN.TOK_EMPTY)
+                    if (token != Tokenizer.TOKEN.TK_END)
                         token = tok.GetNext();
                 }
 
@@ -379,7 +382,7 @@ namespace Sketch.Busi
                 double val;
                 string validateMsg;
                 Status status = pHost.ValidateLineItemCalc(calc, (uint)grpId, pItem, out val, out validateMsg);
-                if (status != Status.SS_OK)
+                if (status != Status.OK)
                 {
                     attachStr = validateMsg;
                     return (false);
@@ -553,15 +556,15 @@ namespace Sketch.Busi
                     // faces of the same kind group together.
                     RoofFaceFormatUnformatVarName(ref tmpVar);
 
-                    bool isRoof = ((pSel.pDim.IsA(RoofWirePolygon.TYPE_ID)) ||
-                                    (pSel.pDim.IsA(RoofWireLine.TYPE_ID)) ||
-                                    (pSel.pDim.IsA(RoofWireFace.TYPE_ID)));
+                    bool isRoof = ((pSel.pDim.IsA(TypeID.RoofWireFrame)) ||
+                                    (pSel.pDim.IsA(TypeID.RoofWireLine)) ||
+                                    (pSel.pDim.IsA(TypeID.RoofWireFace)));
 
                     // We want to attach to the pSel: the next highest in heirarchy
                     if (defaultStr.Length == 0 || tmpVar == defaultStr)
                     {
                         // SKCIR-36 - make sure the variable that this item is generated from matches the items attach rules
-                        if ((pItemDef.AttachesTo(pSel.pDim.GetItemDefName(), tmpVar, isRoof)) || pItemDef.AttachesToDefaultRefObj(pSel.pDim.GetItemDefName(), tmpVar))
+                        if ((pItemDef.AttachesTo(TypeIDs.GetItemDefName(pSel.pDim), tmpVar, isRoof)) || pItemDef.AttachesToDefaultRefObj(TypeIDs.GetItemDefName(pSel.pDim), tmpVar))
                         {
                             count = count + 1;
                             // count runs across every group, not per group. The " + " separator is
@@ -631,15 +634,15 @@ namespace Sketch.Busi
 
                     pSel.pDim.UnformatVarName(ref tmpVar);
 
-                    bool isRoof = ((pSel.pDim.IsA(RoofWirePolygon.TYPE_ID)) ||
-                                    (pSel.pDim.IsA(RoofWireLine.TYPE_ID)) ||
-                                    (pSel.pDim.IsA(RoofWireFace.TYPE_ID)));
+                    bool isRoof = ((pSel.pDim.IsA(TypeID.RoofWireFrame)) ||
+                                    (pSel.pDim.IsA(TypeID.RoofWireLine)) ||
+                                    (pSel.pDim.IsA(TypeID.RoofWireFace)));
 
                     if (defaultStr.Length == 0 || tmpVar == defaultStr)
                     {
                         // The formatted name (var), not tmpVar, is returned. As in GetItemGroups,
                         // only names equal to the first attachable one are considered.
-                        if ((itemDef.AttachesTo(pSel.pDim.GetItemDefName(), tmpVar, isRoof)) || itemDef.AttachesToDefaultRefObj(pSel.pDim.GetItemDefName(), tmpVar))
+                        if ((itemDef.AttachesTo(TypeIDs.GetItemDefName(pSel.pDim), tmpVar, isRoof)) || itemDef.AttachesToDefaultRefObj(TypeIDs.GetItemDefName(pSel.pDim), tmpVar))
                             defaultStr = var;
                     }
                 }
@@ -671,7 +674,7 @@ namespace Sketch.Busi
             if(Staircase.IsBelowStairVariable(_pItem.Calc) && !_showUnderlay)
             {
                 string msg = string.Format(RC.GetStr("SKSCOPE2_ADD_ITEMS_NOT_PLACED_BAD_CALC_ONE_LINE"), _pItem.Desc, _lockedVar, attachStr);
-                return new Result(ResultCodes.RC_ITEM_FAILED_VAR_NOT_AVAIL, msg);
+                return new Result(ResultCodes.RC_SCOPE_ADD_FAILURE, msg);
             }
             // The primary item goes first. Related items are tried only if it succeeds, and each
             // one falls back in turn from its calc, to its unit, to "0" (the last only when the
@@ -706,7 +709,7 @@ namespace Sketch.Busi
                     }
                 }
                 string info = "";
-                ResultCodes ret = ResultCodes.RC_ITEMS_ADDED;
+                ResultCodes ret = ResultCodes.RC_SCOPE_ADD_SUCCESS;
                 if (!String.IsNullOrEmpty(placedItems))
                 {
                     info = string.Format(RC.GetStr("SKSCOPE2_ADD_ITEMS_PLACED"), placedItems);
@@ -717,18 +720,18 @@ namespace Sketch.Busi
                     info += "\n" + strErrs;
                     // Related items that fail do not undo the primary item. The result is reported
                     // as partial success along with the list of errors.
-                    ret = ResultCodes.RC_PARTIAL_SUCCESS;
+                    ret = ResultCodes.RC_SCOPE_ADD_PARTIAL_SUCCESS;
                 }
                 Result result = new Result();
                 result.Set(ret, info);
                 // && binds tighter than ||, so this reads as (def != null && flooring) ||
                 // flagged-floor algorithm.
-                if (_pItem.ItemDef != null && _pItem.ItemDef.IsFlooring || _pItem.SketchAlgorithmType == (int)SKT_ALGO_TYPE.ST_FRM_FLOOR_FLAGGED) // flooring selected or added, dont show flooring dialog once we get sketch back
+                if (_pItem.ItemDef != null && _pItem.ItemDef.IsFlooring || _pItem.SketchAlgorithmType == (int)AlgorithmType.Flooring) // flooring selected or added, dont show flooring dialog once we get sketch back
                 {
-                    SktMath.SetFlag(ref updateFlags, (uint)SketchUpdateFlags.SUF_FLOORING_ELEVATION);
+                    SktMath.SetFlag(ref updateFlags, (uint)UpdateType.FLOORING);
                 }
                 // SUF_YIELD is set after every successful add.
-                SktMath.SetFlag(ref updateFlags, (uint)SketchUpdateFlags.SUF_YIELD);
+                SktMath.SetFlag(ref updateFlags, (uint)UpdateType.CHANGED);
                 return result;
             }
 
@@ -746,13 +749,13 @@ namespace Sketch.Busi
                 else
                     msg = RC.GetStr("SKSCOPE2_ADD_ITEMS_NOT_PLACED", _pItem.Desc, var);
                 msg = msg.Replace("\\n", "\n");
-                return new Result(ResultCodes.RC_ITEM_FAILED_VAR_NOT_AVAIL, msg);
+                return new Result(ResultCodes.RC_SCOPE_ADD_FAILURE, msg);
             }
 
             else
             {
                 string msg = string.Format(RC.GetStr("SKSCOPE2_ADD_ITEMS_NOT_PLACED_BAD_CALC_ONE_LINE"), _pItem.Desc, _lockedVar, attachStr);
-                return new Result(ResultCodes.RC_ITEM_FAILED_VAR_NOT_AVAIL, msg);
+                return new Result(ResultCodes.RC_SCOPE_ADD_FAILURE, msg);
             }
         }
 
@@ -830,7 +833,7 @@ namespace Sketch.Busi
                         if ((tmpItem.Calc.Contains("FLR_RPL"))
                             || (tmpItem.Calc.Contains("FLR_RMV")))
                         {
-                            tmpItem.SketchAlgorithmType = (int)SKT_ALGO_TYPE.ST_FRM_FLOOR_FLAGGED;
+                            tmpItem.SketchAlgorithmType = (int)AlgorithmType.Flooring;
                         }
                     }
                     // convert remove to remove/replace for flooring items
@@ -902,7 +905,7 @@ namespace Sketch.Busi
             // gives "W2SF + W1SF" before it is simplified.
             string strToAdd = item.Calc.Insert(0, calc + " + ");// this insert happenes even for items whoes group has the attribute set to exclude... convoluted but works.
 
-            if ((item.SketchAlgorithmType == (int)SKT_ALGO_TYPE.ST_FRM_FLOOR_FLAGGED )
+            if ((item.SketchAlgorithmType == (int)AlgorithmType.Flooring )
                 && (item.Act == SktActivity.REMOVE) 
                 && (strToAdd.IndexOf("FLR_RPL") != -1))
             {
@@ -926,7 +929,7 @@ namespace Sketch.Busi
             String strToRemove = "";
             Tokenizer tok = new Tokenizer(expandedCalc);
             Tokenizer.TOKEN token = tok.GetNext();
-            while (token != Tokenizer.TOKEN.TOK_EMPTY) // user typed it in, or SketchVars match
+            while (token != Tokenizer.TOKEN.TK_END) // user typed it in, or SketchVars match
             {
                 // The expanded calc is compared in upper case against pSel.var, so pSel.var is
                 // expected to be upper case already. Every matching token becomes "0", and
@@ -948,7 +951,7 @@ namespace Sketch.Busi
             bool hasVariable = false;
             Tokenizer tok3 = new Tokenizer(strToRemove);
             Tokenizer.TOKEN token3 = tok3.GetNext();
-            while (token3 != Tokenizer.TOKEN.TOK_EMPTY) // user typed it in, or SketchVars match
+            while (token3 != Tokenizer.TOKEN.TK_END) // user typed it in, or SketchVars match
             {
                 if ((token3 == Tokenizer.TOKEN.TK_STRING || token3 == Tokenizer.TOKEN.TK_NUMBER))
                 {
@@ -965,7 +968,7 @@ namespace Sketch.Busi
             if(((strToRemove.Length == 0 || Double.TryParse(strToRemove, out result)) || !hasVariable))
             {
                 pHost.DeleteLineItem((uint)pItem.RefItemID);
-                removedItemIsFlooring = pItem.SketchAlgorithmType == (int)SKT_ALGO_TYPE.ST_FRM_FLOOR_FLAGGED;
+                removedItemIsFlooring = pItem.SketchAlgorithmType == (int)AlgorithmType.Flooring;
             }
             else if (string.Compare(strToRemove, pItem.Calc, true) != 0)  // only modify if something changed
             {
@@ -985,11 +988,11 @@ namespace Sketch.Busi
                         pCopier.Delete(ref updateFlags);
                     }
                 }
-                removedItemIsFlooring = pItem.SketchAlgorithmType == (int)SKT_ALGO_TYPE.ST_FRM_FLOOR_FLAGGED;
+                removedItemIsFlooring = pItem.SketchAlgorithmType == (int)AlgorithmType.Flooring;
             }
             if (removedItemIsFlooring)
             {
-                SktMath.SetFlag(ref updateFlags, (uint)SketchUpdateFlags.SUF_FLOORING_ELEVATION);
+                SktMath.SetFlag(ref updateFlags, (uint)UpdateType.FLOORING);
             }
             pHost.ItemModificationInProgress = false;
             return new Result();
@@ -1076,7 +1079,7 @@ namespace Sketch.Busi
                     string calc = evaluator.Expand(gItem.Calc);
                     Tokenizer tok = new Tokenizer(calc);
                     Tokenizer.TOKEN token = tok.GetNext();
-                    while (token != Tokenizer.TOKEN.TOK_EMPTY)
+                    while (token != Tokenizer.TOKEN.TK_END)
                     {
                         if (token == Tokenizer.TOKEN.TK_STRING)
                         {
@@ -1160,11 +1163,11 @@ namespace Sketch.Busi
                         VariableRef pVarRef = variables[i];
                         var tmpVar = pVarRef.var;
                         pVarRef.pDim.UnformatVarName(ref tmpVar);
-                        bool isRoof = ((pVarRef.pDim.IsA(RoofWirePolygon.TYPE_ID)) ||
-                                    (pVarRef.pDim.IsA(RoofWireLine.TYPE_ID)) ||
-                                    (pVarRef.pDim.IsA(RoofWireFace.TYPE_ID)));
+                        bool isRoof = ((pVarRef.pDim.IsA(TypeID.RoofWireFrame)) ||
+                                    (pVarRef.pDim.IsA(TypeID.RoofWireLine)) ||
+                                    (pVarRef.pDim.IsA(TypeID.RoofWireFace)));
 
-                        if (!(pItemDef.AttachesTo(pVarRef.pDim.GetItemDefName(), tmpVar, isRoof)))
+                        if (!(pItemDef.AttachesTo(TypeIDs.GetItemDefName(pVarRef.pDim), tmpVar, isRoof)))
                         {
                             variables.RemoveAt(i);
                         }
@@ -1261,13 +1264,13 @@ namespace Sketch.Busi
                     case "FLR_RMV":
                     case "FLR_RPL":
                     case "F":
-                        retVal = RC.GetStr(var.pDim.SketchType == (TypeID)SKT_ID.ST_STAIRCASE ? "APDUI_FLOOR_ABOVE_STAIRCASE" : "APDUI_FLOOR"); break;
+                        retVal = RC.GetStr(var.pDim.SketchType == TypeID.Staircase ? "APDUI_FLOOR_ABOVE_STAIRCASE" : "APDUI_FLOOR"); break;
                     case "W":
                         retVal = RC.GetStr("SKWSURF_WALL_SURFACES"); break;
                     case "C":
                         retVal = RC.GetStr("CEILING"); break;
                     case "PC":
-                        if (var.pDim.SketchType == Base.WALLSURF_TYPE)
+                        if (var.pDim.SketchType == TypeID.WallSurface)
                         {
                             if (multiple)
                                 retVal = RC.GetStr("PERIMETER_OF_CEILING");
@@ -1283,7 +1286,7 @@ namespace Sketch.Busi
                         }
                         break;
                     case "PF":
-                        if (var.pDim.SketchType == Base.WALLSURF_TYPE)
+                        if (var.pDim.SketchType == TypeID.WallSurface)
                         {
                             if (multiple)
                                 retVal = RC.GetStr("PERIMETER_OF_FLOOR");
@@ -1304,12 +1307,12 @@ namespace Sketch.Busi
                         retVal = RC.GetStr("VOLUME"); break;
                     case "P":
                         {
-                            if (var.pDim.SketchType == (TypeID)SKT_ID.ST_WALL_OPENING)
+                            if (var.pDim.SketchType == TypeID.WallOpening)
                                 retVal = RC.GetStr("SKWOPEN_WALL_OPENING");
-                            else if (var.pDim.SketchType == Base.ROOF_TYPE
-                                || var.pDim.SketchType == (TypeID)SKT_ID.ST_ROOF_VIRTUAL)
+                            else if (var.pDim.SketchType == TypeID.Roof2
+                                || var.pDim.SketchType == TypeID.RoofWireFrame)
                                 retVal = RC.GetStr("SKROOFPERIMETER_ROOF_PERIMETER");
-                            else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_ROOFLINE_VIRTUAL)
+                            else if (var.pDim.SketchType == TypeID.RoofWireLine)
                             {
                                 retVal = multiple ? RC.GetStr("SKROOFLINE_EDGE_LINES") : RC.GetStr("SKROOFLINE_EDGE_LINE"); 
                             }
@@ -1330,7 +1333,7 @@ namespace Sketch.Busi
                     case "SF":
                     case "M2":
                         {
-                            if (var.pDim.SketchType == Base.WALLSURF_TYPE)
+                            if (var.pDim.SketchType == TypeID.WallSurface)
                             {
                                 if (multiple)
                                     retVal = RC.GetStr("SKWSURF_WALL_SURFACES");
@@ -1340,7 +1343,7 @@ namespace Sketch.Busi
                                     specific = true;
                                 }
                             }
-                            else if (var.pDim.SketchType == Base.WALL_TYPE)
+                            else if (var.pDim.SketchType == TypeID.ExteriorSurface)
                             {
                                 if (multiple)
                                     retVal = RC.GetStr("SKWALL_EXTERIORS");
@@ -1350,27 +1353,27 @@ namespace Sketch.Busi
                                     specific = true;
                                 }
                             }
-                            else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_ROOM || var.pDim.IsA(Area.TYPE_ID))
+                            else if (var.pDim.SketchType == TypeID.Room || var.pDim.IsA(TypeID.Sector))
                             {
                                 retVal = RC.GetStr("AREA");
                             }
-                            else if (var.pDim.SketchType == Base.ROOF_TYPE)
+                            else if (var.pDim.SketchType == TypeID.Roof2)
                             {
                                 retVal = multiple ? RC.GetStr("ROOFS_LOWERCASE") : RC.GetStr("ROOF_LOWERCASE");
                             }
-                            else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_WALL_OPENING)
+                            else if (var.pDim.SketchType == TypeID.WallOpening)
                             {
                                 retVal = RC.GetStr("SKWOPEN_WALL_OPENING");
                             }
-                            else if (var.pDim.SketchType == Base.WALL2_TYPE)
+                            else if (var.pDim.SketchType == TypeID.Wall)
                             {
                                 retVal = RC.GetStr("SKWALL_WALL");
                             }
-                            else if (var.pDim.SketchType == Base.ROOF_PLANE_TYPE)
+                            else if (var.pDim.SketchType == TypeID.RoofWall)
                             {
                                 retVal = RC.GetStr("ROOF_WALL");
                             }
-                            else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_SKETCH_DECK)
+                            else if (var.pDim.SketchType == TypeID.Deck)
                             {
                                 retVal = RC.GetStr("SKDECK_DECK");
                             }
@@ -1380,19 +1383,19 @@ namespace Sketch.Busi
                     case "LF":
                     case "LM":
                         {
-                            if (var.pDim.SketchType == (TypeID)SKT_ID.ST_REFLINE)
+                            if (var.pDim.SketchType == TypeID.RefLine)
                             {
                                 retVal = RC.GetStr("SKREFLINE_REFERENCE_LINE");
                             }
-                            else if (var.pDim.SketchType == Base.WALL2_TYPE)
+                            else if (var.pDim.SketchType == TypeID.Wall)
                             {
                                 retVal = RC.GetStr("SKWALL_WALL");
                             }
-                            else if (var.pDim.SketchType == Base.ROOF_PLANE_TYPE)
+                            else if (var.pDim.SketchType == TypeID.RoofWall)
                             {
                                 retVal = RC.GetStr("ROOF_WALL");
                             }
-                            else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_WALL_OPENING)
+                            else if (var.pDim.SketchType == TypeID.WallOpening)
                             {
                                 retVal = RC.GetStr("SKWOPEN_WALL_OPENING");
                             }
@@ -1400,12 +1403,12 @@ namespace Sketch.Busi
                         }
                     case "SQ":
                         {
-                            if (var.pDim.SketchType == (TypeID)SKT_ID.ST_ROOM || var.pDim.IsA(Area.TYPE_ID))
+                            if (var.pDim.SketchType == TypeID.Room || var.pDim.IsA(TypeID.Sector))
                             {
                                 retVal = RC.GetStr("AREA");
                             }
-                            else if (var.pDim.SketchType == Base.ROOF_TYPE
-                                || var.pDim.SketchType == (TypeID)SKT_ID.ST_ROOF_VIRTUAL)
+                            else if (var.pDim.SketchType == TypeID.Roof2
+                                || var.pDim.SketchType == TypeID.RoofWireFrame)
                             {
                                 retVal = multiple ? RC.GetStr("ROOFS_LOWERCASE") : RC.GetStr("ROOF_LOWERCASE");
                             }
@@ -1436,7 +1439,7 @@ namespace Sketch.Busi
                     case "CBS":
                         retVal = RC.GetStr("APDUI_CEILING_BELOW_STAIRCASE"); break;
                     case "PBS":
-                        if (var.pDim.SketchType == Base.WALLSURF_TYPE)
+                        if (var.pDim.SketchType == TypeID.WallSurface)
                         {
                             if (multiple)
                                 retVal = RC.GetStr("ADUI_PERIMETER_FLOOR_BELOW_STAIRCASE");
@@ -1452,7 +1455,7 @@ namespace Sketch.Busi
                         }
                         break;
                     case "PAS":
-                        if (var.pDim.SketchType == Base.WALLSURF_TYPE)
+                        if (var.pDim.SketchType == TypeID.WallSurface)
                         {
                             if (multiple)
                                 retVal = RC.GetStr("ADUI_PERIMETER_FLOOR_ABOVE_STAIRCASE");
@@ -1468,7 +1471,7 @@ namespace Sketch.Busi
                         }
                         break;
                     case "PCBS":
-                        if (var.pDim.SketchType == Base.WALLSURF_TYPE)
+                        if (var.pDim.SketchType == TypeID.WallSurface)
                         {
                             if (multiple)
                                 retVal = RC.GetStr("ADUI_PERIMETER_CEILING_BELOW_STAIRCASE");
@@ -1484,7 +1487,7 @@ namespace Sketch.Busi
                         }
                         break;
                     case "PCAS":
-                        if (var.pDim.SketchType == Base.WALLSURF_TYPE)
+                        if (var.pDim.SketchType == TypeID.WallSurface)
                         {
                             if (multiple)
                                 retVal = RC.GetStr("ADUI_PERIMETER_CEILING_ABOVE_STAIRCASE");
@@ -1550,23 +1553,23 @@ namespace Sketch.Busi
 
             if (tmpVar == "EA")
             {
-                if (var.pDim.SketchType == (TypeID)SKT_ID.ST_WALL_OPENING)
+                if (var.pDim.SketchType == TypeID.WallOpening)
                 {
                     retVal = RC.GetStr("SKWOPEN_WALL_OPENING");
                 }
-                else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_REFPT)
+                else if (var.pDim.SketchType == TypeID.RefPoint)
                 {
                     retVal = RC.GetStr("SKREFPT_REFERENCE_POINT");
                 }
-                else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_ROOM || var.pDim.IsA(Area.TYPE_ID))
+                else if (var.pDim.SketchType == TypeID.Room || var.pDim.IsA(TypeID.Sector))
                 {
                     retVal = RC.GetStr("AREA");
                 }
-                else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_DOOR)
+                else if (var.pDim.SketchType == TypeID.WallOpening)
                 {
                     retVal = RC.GetStr("SKROOM_ROOM");
                 }
-                else if (var.pDim.SketchType == (TypeID)SKT_ID.ST_SKETCH_DECK)
+                else if (var.pDim.SketchType == TypeID.Deck)
                 {
                     retVal = RC.GetStr("SKDECK_DECK");
                 }
@@ -1609,11 +1612,11 @@ namespace Sketch.Busi
                 // attach.
                 if (grp != null && grp.IsFiltered)
                     continue;
-                bool isRoof = ((pVarRef.pDim.IsA(RoofWirePolygon.TYPE_ID)) ||
-                            (pVarRef.pDim.IsA(RoofWireLine.TYPE_ID)) ||
-                            (pVarRef.pDim.IsA(RoofWireFace.TYPE_ID)));
+                bool isRoof = ((pVarRef.pDim.IsA(TypeID.RoofWireFrame)) ||
+                            (pVarRef.pDim.IsA(TypeID.RoofWireLine)) ||
+                            (pVarRef.pDim.IsA(TypeID.RoofWireFace)));
 
-                if (pItemDef.AttachesTo(pVarRef.pDim.GetItemDefName(), var, isRoof))
+                if (pItemDef.AttachesTo(TypeIDs.GetItemDefName(pVarRef.pDim), var, isRoof))
                 {
                     return true;
                 }
@@ -1626,12 +1629,12 @@ namespace Sketch.Busi
         {
             // shared code for highlights
             SktMath.SetFlag(ref dp.dispFlags, 16384u);
-            _showUnderlay = dp.view.IsDisplayFlagOn(SKT_SWITCHES.DISPLAY_UNDERLAY);
+            _showUnderlay = dp.view.IsDisplayFlagOn(DisplayFlags.DF_UNDERLAY);
             var ids = new Dictionary<SktID, Dimensioned>();
             foreach (VariableRef pSel in _selections)
             {
                 Dimensioned pDim = pSel.pDim;
-                if (!pDim.IsA(LevelBase.TYPE_ID))
+                if (!pDim.IsA(TypeID.Level))
                 {
                     VariableRefs breakdownSels = new VariableRefs();
                     pDim.GetVariableBreakdown(pSel.var, breakdownSels);
@@ -1641,7 +1644,7 @@ namespace Sketch.Busi
                     // Each object is highlighted only for the duration of its own draw call and
                     // cleared right after, so highlights do not pile up across selections.
                     dp.view.AddHighlightedObj(id, 0);
-                    if (pDim.IsA(Roof2.TYPE_ID))
+                    if (pDim.IsA(TypeID.Roof2))
                     {
                         ((Roof2)pDim).HighlightRoofFace(dp);
                         if (!ids.ContainsKey(id))
@@ -1649,11 +1652,11 @@ namespace Sketch.Busi
                             ids.Add(id, pDim);
                         }
                     }
-                    else if (pDim.IsA(RoofWireFace.TYPE_ID))
+                    else if (pDim.IsA(TypeID.RoofWireFace))
                     {
                         ((RoofWireFace)pDim).ScopePlanDisplay(dp);
                     }
-                    else if (pDim.IsA(RoofWireLine.TYPE_ID)) 
+                    else if (pDim.IsA(TypeID.RoofWireLine)) 
                     {
                         //Highlight the wire line selection...
                         HighlightSelectionsHelper(pDim, dp, id);
@@ -1662,7 +1665,7 @@ namespace Sketch.Busi
                             ids.Add(id, pDim);
                         }                        
                     }
-                    else if (pDim.IsA(Base.WALLSURF_TYPE))
+                    else if (pDim.IsA(TypeID.WallSurface))
                     {
                         //Highlight the wall surface .... 
                         pDim.PlanDisplay(dp);
@@ -1691,7 +1694,7 @@ namespace Sketch.Busi
                         Dimensioned pDim2 = pSel2.pDim;
                         var id2 = pDim2.ID;
                         dp.view.AddHighlightedObj(id2, 0);
-                        if (pDim2.IsA(Roof2.TYPE_ID))
+                        if (pDim2.IsA(TypeID.Roof2))
                         {
                             ((Roof2)pDim2).HighlightRoofFace(dp);
                             if (!ids.ContainsKey(id2))
@@ -1699,7 +1702,7 @@ namespace Sketch.Busi
                                 ids.Add(id2, pDim2);
                             }
                         }
-                        else if (!pDim2.IsA(RoofWirePolygon.TYPE_ID) && !ids.ContainsKey(id2))
+                        else if (!pDim2.IsA(TypeID.RoofWireFrame) && !ids.ContainsKey(id2))
                         {
                             ids.Add(id2, pDim2);
                         }
@@ -1714,7 +1717,7 @@ namespace Sketch.Busi
                 {
                     // Roof wire lines are left out here and are drawn by HighlightRoofGroupLines,
                     // and only when an attach rule matches their line type.
-                    if (pair.Value != null && !pair.Value.IsA(RoofWireLine.TYPE_ID))
+                    if (pair.Value != null && !pair.Value.IsA(TypeID.RoofWireLine))
                     {
                         pair.Value.PlanDisplay(dp);
                     }
@@ -1735,10 +1738,10 @@ namespace Sketch.Busi
             foreach (KeyValuePair<SktID, Dimensioned> obj in objs)
             {
                 Dimensioned objValue = obj.Value;
-                if (objValue != null && objValue.IsA(RoofWireLine.TYPE_ID))
+                if (objValue != null && objValue.IsA(TypeID.RoofWireLine))
                 {
                     RoofWireLine roofWireLine = (RoofWireLine)objValue;
-                    string objDefName = roofWireLine.GetItemDefName();
+                    string objDefName = TypeIDs.GetItemDefName(roofWireLine);
                     // This reads _pItem.ItemDef with no null check, so a roof wire line selection
                     // requires the scoped item to have an item definition.
                     List<Sketch.CoreInterface.AttachTo> attachToRules = _pItem.ItemDef.ConvertRoofWireGroupAttachTo();
@@ -1768,7 +1771,7 @@ namespace Sketch.Busi
                 string variableName = variables[i].Key;
                 //to determine if we need to recalc other formulas that use parts of this attach object
                 // because they are "virtual breakdowns", we check if the item can attach directly
-                if (_pItem.ItemDef.AttachesTo(pDim.GetItemDefName(), variableName, true))
+                if (_pItem.ItemDef.AttachesTo(TypeIDs.GetItemDefName(pDim), variableName, true))
                 {
                     isMatch = true;
                     break;

@@ -75,7 +75,7 @@ namespace Sketch.Busi
                         // two can be shown together.
                         var validationErrors = new Polygons() { sector.InteriorPolygon, roomPoly };
 
-                        ValidationErrorDisplayInfo.Add(validationDoc, ValidationErrorType.SectorIsOutsideRoom, validationErrors, RS.VALIDATION_ERROR_SECTOR_IS_OUTSIDE_ROOM);
+                        ValidationErrorDisplayInfo.Add(validationDoc, ValidationErrorType.SectorOverlapsRoom, validationErrors, RS.VALIDATION_ERROR_SECTOR_IS_OUTSIDE_ROOM);
                         return true;
                     }
                 }

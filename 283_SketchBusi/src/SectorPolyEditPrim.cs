@@ -53,8 +53,8 @@ namespace Sketch.Busi
         public override void Paint(DisplayParams dp)
         {
             dp.engine.SetLineWidth(3);
-            dp.engine.SetPenColor(DrawProps.GetDrawProp(DrawingProps.BLUESH_DSET_A).FillColor);
-            dp.engine.Polygon(_poly, RenderFillType.Normal);
+            dp.engine.SetPenColor(DrawProps.GetDrawProp(DrawingProps.DRAG_FEEDBACK).FillColor);
+            dp.engine.Polygon(_poly, RenderFillType.RFT_OUTLINE);
 
             DisplayMeasurements(dp);
         }

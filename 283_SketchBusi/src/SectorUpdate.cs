@@ -201,7 +201,7 @@ namespace Sketch.Busi
           // which copy with Set.
           _constrainPoly = ((Room)containerParent).InteriorPolygon;
         }
-        else if (containerParent.IsA(TypeID.Roof))
+        else if (containerParent.IsA(TypeID.Roof2))
         {
           Polygon tempPoly = new Polygon();
           ((Roof2)containerParent).GetFacePolygon(_sector.ContainRoofFace, tempPoly);
@@ -405,7 +405,7 @@ namespace Sketch.Busi
         PointD sp, ep;
         _constrainPoly.GetSide(i, out sp, out ep);
         LineSeg nline = new LineSeg(sp, ep);
-        if (cline.Intersects(nline, out cSpot))
+        if (cline.Intersects(nline, out cSpot, true))
         {
           double snap;
           PointD snapped;
@@ -528,7 +528,7 @@ namespace Sketch.Busi
       ePt = _oldPoly.CircGetPoint(endPtIndex + 1);
       LineSeg view2 = new LineSeg(endPt, ePt);
       LineSeg memory2 = new LineSeg(endPt, ePt);
-      if (view.Intersects(view2, out spot) == false)
+      if (view.Intersects(view2, out spot, true) == false)
       { return false; } // segs do not cross.
       else
       {

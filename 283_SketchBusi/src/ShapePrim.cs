@@ -190,7 +190,7 @@ namespace Sketch.Busi
             {
                 // calculatee the possible snap angles in plan from the currect point, if it exists
                 // else search the polygon
-                if (_editHandle == null || _editHandle.HandleType == SKT_EH_TYPE_ID.Paste)
+                if (_editHandle == null || _editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_COPY_GHOST)
                 {
                     PointD[] adjacentPts = this.FindAdjacentPoints(this.PointBeingModified).ToArray();
                     for (int i = 0; i < adjacentPts.Length; i++)
@@ -206,7 +206,7 @@ namespace Sketch.Busi
                 _snapData.FilterPlaneEqFlag = true;
                 _snapData.FilterPlaneEq = _snapData.SnapPlaneEq;
 
-                if (_editHandle == null || _editHandle.HandleType == SKT_EH_TYPE_ID.Paste)
+                if (_editHandle == null || _editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_COPY_GHOST)
                 {
                     int index = _editHandle?.ID ?? _vertexBeingMoved;
                     // The reference angle is taken from the XY diagonal of the destination's
@@ -330,7 +330,7 @@ namespace Sketch.Busi
 
                     for (int i = 0; i < roof.RidgeCount; i++)
                     {
-                        roof.GetRidgeLine(out LineSeg ridge, i);
+                        roof.GetRidgeLine(out LineSeg ridge, i, true);
                         if (ViewIs3D)
                             ridge = ridge.SetZs(roof.BaseElev);
                         if (snapLines.ContainsKey(roof))
@@ -527,13 +527,13 @@ namespace Sketch.Busi
                     double p0Dist = line.SnapPointXY(edge.P0, out PointD p0Pt).Range0_1() ? p0Pt.Distance2D(edge.P0) : double.MaxValue;
                     double p1Dist = line.SnapPointXY(edge.P1, out PointD p1Pt).Range0_1() ? p1Pt.Distance2D(edge.P1) : double.MaxValue;
 
-                    if (p0Dist < bestSnapDist && p0Dist < snapDist && p0Buddy.IntersectsXY(line, out PointD intPt, out false))
+                    if (p0Dist < bestSnapDist && p0Dist < snapDist && p0Buddy.IntersectsXY(line, out PointD intPt, false, false))
                     {
                         bestSnapDist = p0Dist;
                         bestSnapPt = intPt;
                         lineFound = true;
                     }
-                    if (p1Dist < bestSnapDist && p1Dist < snapDist && p1Buddy.IntersectsXY(line, out intPt, out false))
+                    if (p1Dist < bestSnapDist && p1Dist < snapDist && p1Buddy.IntersectsXY(line, out intPt, false, false))
                     {
                         bestSnapDist = p1Dist;
                         bestSnapPt = intPt;
@@ -546,13 +546,13 @@ namespace Sketch.Busi
                         p0Dist = edge.SnapPointXY(line.P0, out PointD edgeP0Pt).Range0_1() ? edgeP0Pt.Distance2D(line.P0) : double.MaxValue;
                         p1Dist = edge.SnapPointXY(line.P1, out PointD edgeP1Pt).Range0_1() ? edgeP1Pt.Distance2D(line.P1) : double.MaxValue;
 
-                        if (p0Dist < bestSnapDist && p0Dist < snapDist && p0Buddy.IntersectsXY(line, out intPt, out false))
+                        if (p0Dist < bestSnapDist && p0Dist < snapDist && p0Buddy.IntersectsXY(line, out intPt, false, false))
                         {
                             bestSnapDist = p0Dist;
                             bestSnapPt = intPt;
                             lineFound = true;
                         }
-                        if (p1Dist < bestSnapDist && p1Dist < snapDist && p1Buddy.IntersectsXY(line, out intPt, out false))
+                        if (p1Dist < bestSnapDist && p1Dist < snapDist && p1Buddy.IntersectsXY(line, out intPt, false, false))
                         {
                             bestSnapDist = p1Dist;
                             bestSnapPt = intPt;
@@ -614,7 +614,7 @@ namespace Sketch.Busi
             }
 
             // Only the paste-handle edit adds the destination edges as snappables.
-            bool flatPtEdit = _editHandle != null && _editHandle.HandleType == SKT_EH_TYPE_ID.Paste;
+            bool flatPtEdit = _editHandle != null && _editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_COPY_GHOST;
             SnappingDataCollect(mousePt, flatPtEdit);
 
             _snapCurrentOptions  = _snapData.UpdateSnapOptions(mousePt);
@@ -942,7 +942,7 @@ namespace Sketch.Busi
                         // 0.001. Two points are each tested alone.
                         if (myCount > 2)
                         {
-                            if (!destPoly1.IsPolyInsidePoly(myPoly2, 0.001))
+                            if (!destPoly1.IsPolyInsidePoly(myPoly2, 0.001, false))
                             {
                                 return false;
                             }
@@ -996,7 +996,7 @@ namespace Sketch.Busi
         private bool ValidateShapeStdRoof(Polygon shapePoly, Level destLevel)
         {
             // The shape passes when any entry reports OnePointIsIn.
-            return PtInPoly.AllPointsInRoofOrWireFrameFace(destLevel, shapePoly).Any(pip => pip == PointsInPoly.OnePointIsIn);
+            return PtInPoly.AllPointsInRoofOrWireFrameFace(destLevel, shapePoly).Any(pip => pip == PointsInPoly.SOME_IN_POLY);
         }
         
         public Polygon GetScreenPoly(DisplayParams dp)

@@ -20,7 +20,7 @@ namespace Sketch.Busi
 
             // Vertices where the cut meets the border edges are added to neighbouring shapes first
             // so their edges still match the new pieces.
-            if (_obj.IsA(Schema.materialshape_type)) {
+            if (_obj.IsA(TypeID.MaterialShape)) {
                 MaterialShape matshape = _shape as MaterialShape;
 
                 for(int i = 0; i < _polygonToSplit.Count; i++) {

@@ -7,6 +7,17 @@ namespace Sketch.Busi
 
     public partial class SktFeatureCount
     {
+        /// <summary>
+        /// The usage counter of a sketch feature. The tree holds no table from MESSAGE_ID to
+        /// Xm8Features, and the features counted through here (the DXF and XAML saves of the
+        /// export dialog) have no counter of their own, so each maps to NotFound (-2) and the
+        /// callers' -2 check ignores the call.
+        /// </summary>
+        private static UsageCounts.Xm8Features GetXm8FeatureID(MESSAGE_ID feature)
+        {
+            return UsageCounts.Xm8Features.NotFound;
+        }
+
         public static void IncrementUsageCount(MESSAGE_ID feature)
         {
             UsageCounts.Xm8Features mappedSet = GetXm8FeatureID(feature);

@@ -18,6 +18,8 @@ namespace Sketch.Busi
 
         private const double MIN_DRAG = 2.5 * Length.FOOT;
         private const double SNAP_RANGE_FACTOR = 1.0 / 16;
+        // No wire area: RoofWireFrame reads an area ID of zero or less as any area.
+        private const int DUMMY_AREA_ID = 0;
 
         #endregion
 
@@ -157,7 +159,7 @@ namespace Sketch.Busi
                     dp.engine.Line(line);
                 }
             }
-            else if (_snapLineIdx >= 0 && _snapLines[_snapLineIdx].SnapLineType != SnapLineType.None)
+            else if (_snapLineIdx >= 0 && _snapLines[_snapLineIdx].SnapLineType != SnapLineType.Ortho)
             {
                 LineSeg line = dp.view.GetDisplayLine(_snapLines[_snapLineIdx].Seg);
                 dp.engine.Line(line);
@@ -277,7 +279,7 @@ namespace Sketch.Busi
                         break;
                 }
                 // Arc at 15 ft and label at 17.5 ft from the corner so text clears the arc.
-                dp.engine.Arc(arc.Center, 15 * Length.FOOT, RenderFillType.Hole, arc.StartAngle, arc.EndAngle);
+                dp.engine.Arc(arc.Center, 15 * Length.FOOT, RenderFillType.RFT_OUTLINE, arc.StartAngle, arc.EndAngle);
                 arc = arc.GetArcWithDiffRadius(17.5 * Length.FOOT);
                 PointD center = arc.MidPoint;
                 dp.engine.Text(s, center, out tx, out ty, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
@@ -300,7 +302,7 @@ namespace Sketch.Busi
             var hips = new RoofWireLines(2);
             foreach (var rl in connectingLines)
             {
-                if (rl.LineType == RoofWireLineType.Hip)
+                if (rl.LineType == RoofWireLineType.HipRidge)
                     hips.Add(rl);
             }
             if (hips.Count < 2)
@@ -489,7 +491,7 @@ namespace Sketch.Busi
                     rwcpt.PointXYFace.Clear();
                     continue;
                 }
-	            var rwp = rwcpt.Parent.IsA<RoofWirePoint>() ? (RoofWirePoint) rwcpt.Parent : null;
+	            var rwp = rwcpt.Parent is RoofWirePoint ? (RoofWirePoint) rwcpt.Parent : null;
 	            if (rwp == null)
 	                continue;
 	            PointD newPointXY = transform.Transform(rwp.PointXY);
@@ -544,7 +546,7 @@ namespace Sketch.Busi
                 var movePt = _roofWireFrame.GetCorrespondencePoint(_movePointID);
                 if (movePt == null)
                     return false;
-                if (movePt.CorrespondenceType == CorrespondenceType.Stake || movePt.CorrespondenceType == CorrespondenceType.Edge)
+                if (movePt.CorrespondenceType == CorrespondenceType.Perimeter || movePt.CorrespondenceType == CorrespondenceType.Alignment)
                 {
                     // Up to three affine points are kept; a fourth point replaces the third, which
                     // is demoted back to a stake, unless it is already one of the first two.
@@ -556,7 +558,7 @@ namespace Sketch.Busi
                     {
                         var rwcp = _roofWireFrame.GetCorrespondencePoint(corr.AffinePointIDs[2]);
                         if (rwcp != null)
-                            rwcp.CorrespondenceType = CorrespondenceType.Stake;
+                            rwcp.CorrespondenceType = CorrespondenceType.Perimeter;
                         corr.AffinePointIDs[2] = _movePointID;
                     }
                     // Stake and edge points drag from their stored position, not from the click.
@@ -701,7 +703,7 @@ namespace Sketch.Busi
                 }
                 // Plain frames use the simple edge move; RoofWireFrame2 supports extensions, block
                 // moves and face-preserving drags.
-                if (!_roofWireFrame.IsA<RoofWireFrame2>())
+                if (!(_roofWireFrame is RoofWireFrame2))
                 {
 
                     if (!MoveEdgeInSkyNet(_moveEdgeID, ref snapPt))
@@ -849,7 +851,7 @@ namespace Sketch.Busi
                 rwf = _roofWireFrame.CloneWithNewIDs<RoofWireFrame>(null);
                 rwf.MoveUnder(_level);
             }
-            if (rwf != null && rwf.IsA<RoofWireFrame2>())
+            if (rwf != null && rwf is RoofWireFrame2)
             {
                 var rwfGroup = rwf.Parent as RoofWireFrameGroup;
                 if (rwfGroup != null)
@@ -958,16 +960,16 @@ namespace Sketch.Busi
 
                     foreach (var l in _roofWireFrame.GetLinesAndSetUpLineFaceIDs(wireArea))
                     {
-                        if (l.LineType == RoofWireLineType.Eave && !attachLines.ContainsKey(l.ID))
+                        if (l.LineType == RoofWireLineType.Edge && !attachLines.ContainsKey(l.ID))
                             attachLines.Add(l.ID, l);
 
-                        AddLinesConnectedToPoint(l.Pt0Id, attachLines, RoofWireLineType.Eave);
-                        AddLinesConnectedToPoint(l.Pt1Id, attachLines, RoofWireLineType.Eave);
+                        AddLinesConnectedToPoint(l.Pt0Id, attachLines, RoofWireLineType.Edge);
+                        AddLinesConnectedToPoint(l.Pt1Id, attachLines, RoofWireLineType.Edge);
                     }
                 }
             }
             if (hasPointId)
-                AddLinesConnectedToPoint(_movePointID, attachLines, RoofWireLineType.Eave);
+                AddLinesConnectedToPoint(_movePointID, attachLines, RoofWireLineType.Edge);
 
             if (attachLines.Count == 0)
                 return;
@@ -1019,7 +1021,7 @@ namespace Sketch.Busi
             var lines = _roofWireFrame.FindEdges(pointId);
             foreach (var l in lines)
             {
-                if (l.LineType != lineType && lineType != RoofWireLineType.Undefined)
+                if (l.LineType != lineType && lineType != RoofWireLineType.None)
                     continue;
                 if (!connectedLines.ContainsKey(l.ID))
                     connectedLines.Add(l.ID, l);
@@ -1280,7 +1282,7 @@ namespace Sketch.Busi
             _measurements.Clear();
             if (DoesCurrentWireLineExist)
             {
-                _curWireLine.GetMeasurements(_measurements);
+                _curWireLine.GetMeasurements(_measurements, uint.MaxValue, false);
             }
             else
             {
@@ -1299,14 +1301,14 @@ namespace Sketch.Busi
 							UpdateMeasurementsFromMovingLine(line);
 						}
                         // The moved line's own measurements are added last, after its neighbours'.
-                        line.GetMeasurements(_measurements);
+                        line.GetMeasurements(_measurements, uint.MaxValue, false);
 					}
 				}
 				if (_movePointID.IsValid())
                 {
                     foreach (var l in _roofWireFrame.FindEdges(_movePointID))
                     {
-                        l.GetMeasurements(_measurements);
+                        l.GetMeasurements(_measurements, uint.MaxValue, false);
                     }
                 }
 			}
@@ -1324,7 +1326,7 @@ namespace Sketch.Busi
 				connectingLines.Remove(line);
 				foreach (var rwl in connectingLines)
 				{
-					rwl.GetMeasurements(_measurements);
+					rwl.GetMeasurements(_measurements, uint.MaxValue, false);
 				}
 			}
 		}
@@ -1341,23 +1343,23 @@ namespace Sketch.Busi
 			{
 				// With one or three or more neighbours, measurements go straight into the main
 				// list; only two neighbours return a separate list for highlighting.
-				connectingLines[0].GetMeasurements(_measurements);
+				connectingLines[0].GetMeasurements(_measurements, uint.MaxValue, false);
 			}
 			else if (count == 2)
 			{
 				var line0 = connectingLines[0];
 				var line1 = connectingLines[1];
-				line0.GetMeasurements(measureLine);
-				line1.GetMeasurements(measureLine);
+				line0.GetMeasurements(measureLine, uint.MaxValue, false);
+				line1.GetMeasurements(measureLine, uint.MaxValue, false);
 				// Two neighbours of equal plan length are highlighted unless both are hips.
-				if (!(line0.LineType == RoofWireLineType.Hip && line1.LineType == RoofWireLineType.Hip) &&
+				if (!(line0.LineType == RoofWireLineType.HipRidge && line1.LineType == RoofWireLineType.HipRidge) &&
 					(line0.GetLine().GetLengthXY().EQ(line1.GetLine().GetLengthXY())))
 				{
 					measureLine.SetHighlighted(true);
 				}
 			}
 			else
-				connectingLines.ForEach(l => l.GetMeasurements(_measurements));
+				connectingLines.ForEach(l => l.GetMeasurements(_measurements, uint.MaxValue, false));
 			return measureLine;
 		}
                 
@@ -1369,7 +1371,7 @@ namespace Sketch.Busi
             PointD bestPt = PointD.Origin;    
             // The drag ray is stretched 500 ft beyond its end so a line just ahead of the cursor
             // still counts as a hit.
-            LineSeg lineSeg = LineSeg.CreateExtended(startPt, endPt, 500 * Length.FOOT, LineSeg.ExtendDirection.End);
+            LineSeg lineSeg = LineSeg.CreateExtended(startPt, endPt, 500 * Length.FOOT, LineSeg.ExtendDirection.End1);
             foreach (var line in _roofWireFrame.GetLineSegs(excludeIDs))
             {
                 uint info;
@@ -1609,14 +1611,14 @@ namespace Sketch.Busi
 				SetupSnapLines(dp, connectedLines, _movePointID);
 			}
 
-			if (connectedLines.GetLinesByType(RoofWireLineType.Eave).Count > 0 ||
-                _curWireLineType == RoofWireLineType.Eave || _curWireLineType == RoofWireLineType.Undefined)
+			if (connectedLines.GetLinesByType(RoofWireLineType.Edge).Count > 0 ||
+                _curWireLineType == RoofWireLineType.Edge || _curWireLineType == RoofWireLineType.None)
 			{
 				SetupEdgeSnapLines();
 			}
 
 			if (connectedLines.GetLinesByType(RoofWireLineType.Ridge).Count > 0 || 
-                _curWireLineType == RoofWireLineType.Ridge || _curWireLineType == RoofWireLineType.Undefined)
+                _curWireLineType == RoofWireLineType.Ridge || _curWireLineType == RoofWireLineType.None)
 			{
                 SetupRidgeSnapLines(null);
 			}
@@ -1633,14 +1635,14 @@ namespace Sketch.Busi
             if (roofWireLine == null)
                 return;
 
-            if (roofWireLine.LineType == RoofWireLineType.Eave ||
-                roofWireLine.LineType == RoofWireLineType.Undefined)
+            if (roofWireLine.LineType == RoofWireLineType.Edge ||
+                roofWireLine.LineType == RoofWireLineType.None)
             {
                 SetupEdgeMoveSnapLines(roofWireLine);
             }
 
             if (roofWireLine.LineType == RoofWireLineType.Ridge ||
-                roofWireLine.LineType == RoofWireLineType.Undefined)
+                roofWireLine.LineType == RoofWireLineType.None)
             {
                 SetupRidgeSnapLines(roofWireLine);
             }
@@ -1668,7 +1670,7 @@ namespace Sketch.Busi
                 // point can lock onto those directions from anywhere in view.
                 PointD timesAFoot = rotatedVector * 5000 * Length.FOOT;
                 PointD newPoint = startPt + timesAFoot;
-                snapLines.Add(new AerialSnapLine(new LineSeg(startPt, newPoint), SnapLineType.None));
+                snapLines.Add(new AerialSnapLine(new LineSeg(startPt, newPoint), SnapLineType.Ortho));
             }
         }
 
@@ -1768,7 +1770,7 @@ namespace Sketch.Busi
                     PointD pointOnLine;
                     if (p1.CalcIntersection(p2, out direction, out pointOnLine))
                     {
-                        var sl = new AerialSnapLine(new LineSeg(pointOnLine, direction, 1).ExtendLarge(), SnapLineType.Gable);
+                        var sl = new AerialSnapLine(new LineSeg(pointOnLine, direction, 1).ExtendLarge(), SnapLineType.Face);
                         _snapLines.Add(sl);
                         // These lines are also kept in a separate list so they stay drawn while
                         // editing.
@@ -1788,13 +1790,13 @@ namespace Sketch.Busi
                 // Zero-length display segments are dropped because they can neither be drawn nor
                 // snapped to.
                 if (displaySeg0.GetLength() != 0)
-                    _snapLines.Add(new AerialSnapLine(displaySeg0, SnapLineType.Unknown));
+                    _snapLines.Add(new AerialSnapLine(displaySeg0, SnapLineType.SnapLine));
                 if (displaySeg1.GetLength() != 0)
-                    _snapLines.Add(new AerialSnapLine(displaySeg1, SnapLineType.Unknown));
+                    _snapLines.Add(new AerialSnapLine(displaySeg1, SnapLineType.SnapLine));
             }
 
-            var copiedRwls = rwls.GetLinesByType(RoofWireLineType.Hip);
-			copiedRwls.AddRange(rwls.GetLinesByType(RoofWireLineType.Undefined));
+            var copiedRwls = rwls.GetLinesByType(RoofWireLineType.HipRidge);
+			copiedRwls.AddRange(rwls.GetLinesByType(RoofWireLineType.None));
 			if (copiedRwls.Count >= 2)
 			{
 				var ptIDs = new SktIDs()
@@ -1844,14 +1846,14 @@ namespace Sketch.Busi
                 SnapLineType snapLineType;
                 switch (lineType)
                 {
-                    case RoofWireLineType.Eave:
-                        snapLineType = SnapLineType.Eave;
+                    case RoofWireLineType.Edge:
+                        snapLineType = SnapLineType.Edge;
                         break;
                     case RoofWireLineType.Ridge:
                         snapLineType = SnapLineType.Ridge;
                         break;
                     default:
-                        snapLineType = SnapLineType.Unknown;
+                        snapLineType = SnapLineType.SnapLine;
                         break;
                 }
                 _snapLines.Add(new AerialSnapLine(line.GetLine(), snapLineType));
@@ -1860,11 +1862,11 @@ namespace Sketch.Busi
 		private void SetupEdgeSnapLines()
 		{
 		    var childLines = new RoofWireLines(_roofWireFrame.ChildrenOfType<RoofWireLine>());
-            var lineList = childLines.GetLinesByType(RoofWireLineType.Eave);
-			lineList.AddRange(childLines.GetLinesByType(RoofWireLineType.Undefined));
+            var lineList = childLines.GetLinesByType(RoofWireLineType.Edge);
+			lineList.AddRange(childLines.GetLinesByType(RoofWireLineType.None));
 			foreach (var roofWireLine in lineList)
 			{
-                var snapLine = new AerialSnapLine(roofWireLine.GetLine().ExtendLarge(), SnapLineType.Eave) { RoofWireEdgeID = roofWireLine.ID };
+                var snapLine = new AerialSnapLine(roofWireLine.GetLine().ExtendLarge(), SnapLineType.Edge) { RoofWireEdgeID = roofWireLine.ID };
                 _snapLines.Add(snapLine);
 				SktID ptID = 0;
 				// An eave end with no other eave or undefined line gets an extra 90-degree snap
@@ -1877,7 +1879,7 @@ namespace Sketch.Busi
 				{
 					PointD basePt = _roofWireFrame.GetPointXY(ptID);
 
-                    var offsetSnapLine = new AerialSnapLine(roofWireLine.GetLine().RotateXY(Angle.Turn.Deg90_0, basePt).ExtendLarge(), SnapLineType.Eave) { RoofWireEdgeID = roofWireLine.ID };
+                    var offsetSnapLine = new AerialSnapLine(roofWireLine.GetLine().RotateXY(Angle.Turn.Deg90_0, basePt).ExtendLarge(), SnapLineType.Edge) { RoofWireEdgeID = roofWireLine.ID };
                     _snapLines.Add(offsetSnapLine);
 				}
 			}
@@ -1887,8 +1889,8 @@ namespace Sketch.Busi
              if (roofWireLine == null)
                  return;
              var childLines = new RoofWireLines(_roofWireFrame.ChildrenOfType<RoofWireLine>());
-            var lineList = childLines.GetLinesByType(RoofWireLineType.Eave);
-			lineList.AddRange(childLines.GetLinesByType(RoofWireLineType.Undefined));
+            var lineList = childLines.GetLinesByType(RoofWireLineType.Edge);
+			lineList.AddRange(childLines.GetLinesByType(RoofWireLineType.None));
         	var movingLine = roofWireLine.GetLine();
 			foreach (var rwl in lineList)
 			{
@@ -1901,7 +1903,7 @@ namespace Sketch.Busi
                 // with a matching eave.
                 if (geom.IsColinearPerpDistXY(movingLine, 0.001))
                 {
-                    var snapLine = new AerialSnapLine(rwl.GetLine().ExtendLarge(), SnapLineType.Eave) { RoofWireEdgeID = rwl.ID };
+                    var snapLine = new AerialSnapLine(rwl.GetLine().ExtendLarge(), SnapLineType.Edge) { RoofWireEdgeID = rwl.ID };
                     _snapLines.Add(snapLine);
                 }
             }
@@ -1927,8 +1929,8 @@ namespace Sketch.Busi
                 if (roofLine == null || l.ID != roofLine.ID)
                     ridges.Add(l.GetLine());
             }
-            var hips = childLines.GetLinesByType(RoofWireLineType.Eave);
-            hips.AddRange(childLines.GetLinesByType(RoofWireLineType.Undefined));
+            var hips = childLines.GetLinesByType(RoofWireLineType.Edge);
+            hips.AddRange(childLines.GetLinesByType(RoofWireLineType.None));
 
             var hipSegs = new LineSegs();
             foreach (var line in hips)
@@ -1965,7 +1967,7 @@ namespace Sketch.Busi
             int hipCount = 0;
             foreach (var line in connectedLines)
             {
-                if (line.LineType == RoofWireLineType.Hip)
+                if (line.LineType == RoofWireLineType.HipRidge)
                     hipCount++;
             }
             // Symmetry needs a hip on each side of the ridge end; fewer than two hips leaves
@@ -1977,7 +1979,7 @@ namespace Sketch.Busi
                 return;
              if (!lineAngles.GetSaddlingLines(ref saddlingLine1, ref saddlingLine2))
                 return;
-            if (saddlingLine1.Line.LineType != RoofWireLineType.Hip || saddlingLine2.Line.LineType != RoofWireLineType.Hip)
+            if (saddlingLine1.Line.LineType != RoofWireLineType.HipRidge || saddlingLine2.Line.LineType != RoofWireLineType.HipRidge)
                 return; 
             // A right angle at either the saddling hip or the ridge itself means the layout is
             // already square, so no extra snap line is added.
@@ -2129,11 +2131,11 @@ namespace Sketch.Busi
             _roofWireFrame.AddPointXY(intPtHeight);
             _roofWireFrame.AddPointXY(intPoint);
             _roofWireFrame.AddPointXY(newP2);
-            _roofWireFrame.AddLine(ridgeLine, DUMMY_AREA_ID, RoofWireLineType.Eave);
-            _roofWireFrame.AddLine(eaveAfter, DUMMY_AREA_ID, RoofWireLineType.Eave);
-            _roofWireFrame.AddLine(newLine, DUMMY_AREA_ID, RoofWireLineType.Eave);
-            _roofWireFrame.AddLine(p2Line, DUMMY_AREA_ID, RoofWireLineType.RakeFlashLine);
-            _roofWireFrame.AddLine(eaveBefore, DUMMY_AREA_ID, RoofWireLineType.RakeEdge);
+            _roofWireFrame.AddLine(ridgeLine, DUMMY_AREA_ID, RoofWireLineType.Edge);
+            _roofWireFrame.AddLine(eaveAfter, DUMMY_AREA_ID, RoofWireLineType.Edge);
+            _roofWireFrame.AddLine(newLine, DUMMY_AREA_ID, RoofWireLineType.Edge);
+            _roofWireFrame.AddLine(p2Line, DUMMY_AREA_ID, RoofWireLineType.Flash);
+            _roofWireFrame.AddLine(eaveBefore, DUMMY_AREA_ID, RoofWireLineType.Edge);
             CompleteRakeOverbuild(origFace, origFaceWithProfile, lineMidPoint, faceLineP0, faceLineP1,
                 intPoint, newP2, intPtHeight, normOnFace, movDist, extensionType);
 			return true;
@@ -2160,9 +2162,9 @@ namespace Sketch.Busi
                 LineSeg hip0 = new LineSeg(newPA, ridgePt);
                 LineSeg hip1 = new LineSeg(newPRake, ridgePt);
                 LineSeg eave = new LineSeg(newPA, newPRake);
-                _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.Hip);
-                _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.Hip);
-                var line = _roofWireFrame.AddLine(eave, DUMMY_AREA_ID, RoofWireLineType.Eave);
+                _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.HipRidge);
+                _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.HipRidge);
+                var line = _roofWireFrame.AddLine(eave, DUMMY_AREA_ID, RoofWireLineType.Edge);
                 var shouldMoveEdgeId = (SktID)(line?.ID ?? 0);
                 _moveEdgeIDs.Add(shouldMoveEdgeId);
                 _roofWireFrame.SetLineSnapIgnorePoints(shouldMoveEdgeId);
@@ -2172,8 +2174,8 @@ namespace Sketch.Busi
                 ridgePt = midPoint + offset;
                 LineSeg eave0 = new LineSeg(newPA, ridgePt);
                 LineSeg eave1 = new LineSeg(newPRake, ridgePt);
-                var line = _roofWireFrame.AddLine(eave0, DUMMY_AREA_ID, RoofWireLineType.Eave);
-                _roofWireFrame.AddLine(eave1, DUMMY_AREA_ID, RoofWireLineType.Eave);
+                var line = _roofWireFrame.AddLine(eave0, DUMMY_AREA_ID, RoofWireLineType.Edge);
+                _roofWireFrame.AddLine(eave1, DUMMY_AREA_ID, RoofWireLineType.Edge);
                 var shouldMoveEdgeId = (SktID)(line?.ID ?? 0);
                 _moveEdgeIDs.Add(shouldMoveEdgeId);
                 _roofWireFrame.SetLineSnapIgnorePoints(shouldMoveEdgeId);
@@ -2205,11 +2207,11 @@ namespace Sketch.Busi
                 LineSeg newHip = new LineSeg(newPC, newPD);
                 LineSeg eave0 = new LineSeg(newPC, newPA);
                 LineSeg eave1 = new LineSeg(newPD, newPRake);
-                _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.Hip);
-                _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.Hip);
-                _roofWireFrame.AddLine(eave0, DUMMY_AREA_ID, RoofWireLineType.Eave);
-                _roofWireFrame.AddLine(eave1, DUMMY_AREA_ID, RoofWireLineType.Eave);
-                var line = _roofWireFrame.AddLine(newHip, DUMMY_AREA_ID, RoofWireLineType.Eave);
+                _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.HipRidge);
+                _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.HipRidge);
+                _roofWireFrame.AddLine(eave0, DUMMY_AREA_ID, RoofWireLineType.Edge);
+                _roofWireFrame.AddLine(eave1, DUMMY_AREA_ID, RoofWireLineType.Edge);
+                var line = _roofWireFrame.AddLine(newHip, DUMMY_AREA_ID, RoofWireLineType.Edge);
                 var shouldMoveEdgeId = (SktID)(line?.ID ?? 0);
                 _moveEdgeIDs.Add(shouldMoveEdgeId);
                 _roofWireFrame.SetLineSnapIgnorePoints(shouldMoveEdgeId);
@@ -2334,7 +2336,7 @@ namespace Sketch.Busi
             var rwdidIDS1 = _roofWireFrame.FindPointXYID(newP1, DUMMY_AREA_ID);
             var rwdidIDF0 = _roofWireFrame.FindPointXYID(faceLineP0, DUMMY_AREA_ID);
             LineSeg eave = new LineSeg(newP0, newP1);
-            _roofWireFrame.AddLine(eave, DUMMY_AREA_ID, RoofWireLineType.Eave);
+            _roofWireFrame.AddLine(eave, DUMMY_AREA_ID, RoofWireLineType.Edge);
 
             PointD rakeOverhang = outDir * DimDefs.DefaultRakeOverhang;
             PointD rakePt0 = intPtHeight - rakeOverhang;
@@ -2344,13 +2346,13 @@ namespace Sketch.Busi
             var rakeID1 = _roofWireFrame.FindPointXYID(rakePt1, DUMMY_AREA_ID);
             var rakeID0 = _roofWireFrame.FindPointXYID(rakePt0, DUMMY_AREA_ID);
             LineSeg rakeEdge0 = new LineSeg(rakePt0, rakePt1);
-            _roofWireFrame.AddLine(rakeEdge0, DUMMY_AREA_ID, RoofWireLineType.RakeEdge);
+            _roofWireFrame.AddLine(rakeEdge0, DUMMY_AREA_ID, RoofWireLineType.Edge);
             LineSeg rakeEdge1 = new LineSeg(rakePt1, faceLineP0);
             LineSeg hip0 = new LineSeg(faceLineP0, newP0);
             LineSeg hip1 = new LineSeg(rakePt0, newP1);
-            _roofWireFrame.AddLine(rakeEdge1, DUMMY_AREA_ID, RoofWireLineType.RakeEdge);
-            _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.Eave);
-            _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.Eave);
+            _roofWireFrame.AddLine(rakeEdge1, DUMMY_AREA_ID, RoofWireLineType.Edge);
+            _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.Edge);
+            _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.Edge);
 
             var allFaceIDs = _level.GetExistingFaceIds();
 
@@ -2386,15 +2388,15 @@ namespace Sketch.Busi
             LineSeg hip0 = new LineSeg(faceLineP0, newP0);
             LineSeg hip1 = new LineSeg(faceLineP1, newP1);
             LineSeg eave = new LineSeg(newP0, newP1);
-            var line = _roofWireFrame.AddLine(eave, DUMMY_AREA_ID, RoofWireLineType.Eave);
+            var line = _roofWireFrame.AddLine(eave, DUMMY_AREA_ID, RoofWireLineType.Edge);
 
             // The old eave becomes an internal rake or rake-wall line between the original face
             // and the new flat section; a deck face gets the wall variant.
             _roofWireFrame.DeleteWireLine(rwl.ID, false, false);
             var newLineType = origFace.IsOn(Spec.Deck) ? RoofWireLineType.RakeWallLine : RoofWireLineType.RakeLine;
             _roofWireFrame.AddLine(origLine, DUMMY_AREA_ID, newLineType);
-            _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.Eave);
-            _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.Eave);
+            _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.Edge);
+            _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.Edge);
 
             // The new outer eave becomes the edge being dragged so further movement resizes the
             // flat extension.
@@ -2410,7 +2412,7 @@ namespace Sketch.Busi
         private bool MoveEdgeAndCreateExtension(SktID edgeID, PointD point, RoofType extensionType)
 	    {
             RoofWireLine rwl = GetRoofWireLine(edgeID);
-            if (rwl == null || (rwl.LineType != RoofWireLineType.Eave && rwl.LineType != RoofWireLineType.Undefined))
+            if (rwl == null || (rwl.LineType != RoofWireLineType.Edge && rwl.LineType != RoofWireLineType.None))
                 return false;
             // Rakes and eaves are extended by different builders; only eave or undefined lines
             // qualify at all.
@@ -2490,13 +2492,13 @@ namespace Sketch.Busi
             {
                 var eavePoints = new List<PointD> { faceLineP0, newPoint, faceLineP1 };
                 SktID newLinePtID;
-                _roofWireFrame.AddLines(eavePoints, _curWireAreaID, RoofWireLineType.Eave, RoofWireLineType.Eave, 1, rwl.Overhang, out newLinePtID);
+                _roofWireFrame.AddLines(eavePoints, _curWireAreaID, RoofWireLineType.Edge, RoofWireLineType.Edge, 1, rwl.Overhang, out newLinePtID);
                 pt1SharesHip = pt0SharesHip = false;
 			}
 			if (pt1SharesHip)
-				_roofWireFrame.AddLine(lowerEave, _curWireAreaID, RoofWireLineType.Eave);
+				_roofWireFrame.AddLine(lowerEave, _curWireAreaID, RoofWireLineType.Edge);
 			if (pt0SharesHip)
-				_roofWireFrame.AddLine(upperEave, _curWireAreaID, RoofWireLineType.Eave);
+				_roofWireFrame.AddLine(upperEave, _curWireAreaID, RoofWireLineType.Edge);
 			var tempPt = -norm;
 			return CompleteEaveOverbuild(origFace, origFaceWithProfile, newPoint, 
                 faceLineP0, faceLineP1, tempPt, movDist, extensionType, pt0SharesHip, pt1SharesHip, shareEdgeHip);
@@ -2567,9 +2569,9 @@ namespace Sketch.Busi
                 midPoint = midPoint.SetZ(intersectPt.Z);
 				LineSeg hipToMid = new LineSeg(newPA, midPoint);
 				LineSeg hip = new LineSeg(newPB, midPoint);
-				var line = _roofWireFrame.AddLine(hipToMid, DUMMY_AREA_ID, RoofWireLineType.Eave);
+				var line = _roofWireFrame.AddLine(hipToMid, DUMMY_AREA_ID, RoofWireLineType.Edge);
 				var shouldMoveEdgeId = (SktID)(line?.ID ?? 0);
-                _roofWireFrame.AddLine(hip, DUMMY_AREA_ID, RoofWireLineType.Eave);
+                _roofWireFrame.AddLine(hip, DUMMY_AREA_ID, RoofWireLineType.Edge);
 				_moveEdgeIDs.Add(shouldMoveEdgeId);
 				_roofWireFrame.SetLineSnapIgnorePoints(shouldMoveEdgeId);
 			}
@@ -2581,9 +2583,9 @@ namespace Sketch.Busi
                 LineSeg hip0 = new LineSeg(newPA, midPoint);
                 LineSeg hip1 = new LineSeg(newPB, midPoint);
                 LineSeg eave = new LineSeg(newPA, newPB);
-                _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.Hip);
-                _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.Hip);
-                var line = _roofWireFrame.AddLine(eave, DUMMY_AREA_ID, RoofWireLineType.Eave);
+                _roofWireFrame.AddLine(hip0, DUMMY_AREA_ID, RoofWireLineType.HipRidge);
+                _roofWireFrame.AddLine(hip1, DUMMY_AREA_ID, RoofWireLineType.HipRidge);
+                var line = _roofWireFrame.AddLine(eave, DUMMY_AREA_ID, RoofWireLineType.Edge);
                 var shouldMoveEdgeId = (SktID)(line?.ID ?? 0);
                 _moveEdgeIDs.Add(shouldMoveEdgeId);
                 _roofWireFrame.SetLineSnapIgnorePoints(shouldMoveEdgeId);
@@ -2613,11 +2615,11 @@ namespace Sketch.Busi
 				LineSeg newHip = new LineSeg(newPC, newPD);
                 LineSeg eave0 = new LineSeg(newPC, newPA);
                 LineSeg eave1 = new LineSeg(newPD, newPB);
-                _roofWireFrame.AddLine(hipToMidC, DUMMY_AREA_ID, RoofWireLineType.Hip);
-				_roofWireFrame.AddLine(hipToMidD, DUMMY_AREA_ID, RoofWireLineType.Hip);
-                _roofWireFrame.AddLine(eave0, DUMMY_AREA_ID, RoofWireLineType.Eave);
-                _roofWireFrame.AddLine(eave1, DUMMY_AREA_ID, RoofWireLineType.Eave);
-                var line = _roofWireFrame.AddLine(newHip, DUMMY_AREA_ID, RoofWireLineType.Eave);
+                _roofWireFrame.AddLine(hipToMidC, DUMMY_AREA_ID, RoofWireLineType.HipRidge);
+				_roofWireFrame.AddLine(hipToMidD, DUMMY_AREA_ID, RoofWireLineType.HipRidge);
+                _roofWireFrame.AddLine(eave0, DUMMY_AREA_ID, RoofWireLineType.Edge);
+                _roofWireFrame.AddLine(eave1, DUMMY_AREA_ID, RoofWireLineType.Edge);
+                var line = _roofWireFrame.AddLine(newHip, DUMMY_AREA_ID, RoofWireLineType.Edge);
 				var shouldMoveEdgeId = (SktID)(line?.ID ?? 0);
 				_moveEdgeIDs.Add(shouldMoveEdgeId);
 				_roofWireFrame.SetLineSnapIgnorePoints(shouldMoveEdgeId);
@@ -2639,7 +2641,7 @@ namespace Sketch.Busi
 			// new one; a failure there suppresses the end face below.
 			if (!ptASharesHip)
 			{
-				_roofWireFrame.AddLine(l0, DUMMY_AREA_ID, RoofWireLineType.Eave);
+				_roofWireFrame.AddLine(l0, DUMMY_AREA_ID, RoofWireLineType.Edge);
 				CreateOrUpdateEaveExtensionFace(face, origFace, intersectPt, midPoint, newPA, a, newPC, extensionType, true,
 					allFaceIDs, null);
 			}
@@ -2650,7 +2652,7 @@ namespace Sketch.Busi
 			}
 			if (!ptBSharesHip)
 			{
-				_roofWireFrame.AddLine(l1, DUMMY_AREA_ID, RoofWireLineType.Eave);
+				_roofWireFrame.AddLine(l1, DUMMY_AREA_ID, RoofWireLineType.Edge);
 				CreateOrUpdateEaveExtensionFace(face, origFace, intersectPt, midPoint, newPB, b, newPD, extensionType, true,
 					allFaceIDs, null);
 			}
@@ -2686,7 +2688,7 @@ namespace Sketch.Busi
             if (pointIds == null || pointIds.Length < 3)
                 return false;
             var ptIDs = new SktIDs(pointIds);
-            SktFaceID faceId = SktFaceID.FaceIDDefault;
+            SktFaceID faceId = (SktFaceID)1;
             // Face IDs must be unique across the level, so each new ID is drawn against and then
             // added to the shared set.
             _level.GetUniqueFaceID(allFaceIDs, ref faceId);
@@ -2720,7 +2722,7 @@ namespace Sketch.Busi
                 return false;
             foreach (var rwl in (IEnumerable<RoofWireLine>)pt0Connections)
             {
-                if (rwl.LineType == RoofWireLineType.Hip)
+                if (rwl.LineType == RoofWireLineType.HipRidge)
                 {
                     sharedHip = rwl;
                     ptASharesHip = true;
@@ -2731,7 +2733,7 @@ namespace Sketch.Busi
             {
                 foreach (var rwl in (IEnumerable<RoofWireLine>)pt1Connections)
                 {
-                    if (rwl.LineType == RoofWireLineType.Hip)
+                    if (rwl.LineType == RoofWireLineType.HipRidge)
                     {
                         sharedHip = rwl;
                         ptBSharesHip = true;
@@ -2751,7 +2753,7 @@ namespace Sketch.Busi
                 var astraySlopeBasisLine = _roofWireFrame.Manager.CreateTempObject<RoofWireLine>();
                 foreach (var tmpLine in (IEnumerable<RoofWireLine>)pt1Connections)
                 {
-                    if (tmpLine.LineType != RoofWireLineType.Eave)
+                    if (tmpLine.LineType != RoofWireLineType.Edge)
                         continue;
                     astraySlopeBasisLine = tmpLine;
                     break;
@@ -2950,9 +2952,9 @@ namespace Sketch.Busi
 		{
 			// Only eave and rake edges slide along their neighbours; other types use the plain
 			// perpendicular move.
-			if (rwl.LineType != RoofWireLineType.Eave &&
-				rwl.LineType != RoofWireLineType.RakeEdge &&
-				rwl.LineType != RoofWireLineType.RakeFlashLine)
+			if (rwl.LineType != RoofWireLineType.Edge &&
+				rwl.LineType != RoofWireLineType.Edge &&
+				rwl.LineType != RoofWireLineType.Flash)
 				return false;
 			RoofWireLine line0;
 			RoofWireLine line1;
@@ -3001,25 +3003,23 @@ namespace Sketch.Busi
 				// A rake line, hip or rake wall at the end pins the corner, so no single neighbour
 				// can act as a rail.
 				if (lineType == RoofWireLineType.RakeLine || 
-					lineType == RoofWireLineType.Hip ||
+					lineType == RoofWireLineType.HipRidge ||
 					lineType == RoofWireLineType.RakeWallLine)
 					return null;
 				switch (lineType)
 				{
-					case RoofWireLineType.Undefined:
+					case RoofWireLineType.None:
 					case RoofWireLineType.Ridge:
-					case RoofWireLineType.Unknown:
 						continue;
 				}
 				switch (lineType)
 				{
-					case RoofWireLineType.Eave:
-					case RoofWireLineType.RakeEdge:
+					case RoofWireLineType.Edge:
 						continue;
 				}
 				// After the skips above, only rake flash lines survive this check; anything else
 				// is dropped as a rail candidate.
-				if (lineType != RoofWireLineType.RakeFlashLine)
+				if (lineType != RoofWireLineType.Flash)
 					lines0.RemoveAt(i);
 			}
 			// With several candidates left, only lines bounding the single face that owns the edge
@@ -3065,7 +3065,7 @@ namespace Sketch.Busi
 			var line = GetRoofWireLine(edgeID);
 			// Only non-eave lines shared by at least two faces are translated directly here; both
 			// end points move by the cursor's perpendicular offset.
-			if (line == null || line.LineType == RoofWireLineType.Eave)
+			if (line == null || line.LineType == RoofWireLineType.Edge)
 				return false;
 			var wareas = _roofWireFrame.GetFacesOfTwoPoints(line.Pt0Id, line.Pt1Id);
 			if (wareas == null || wareas.Count < 2)
@@ -3086,7 +3086,7 @@ namespace Sketch.Busi
 			if (MoveEdgeRWF2Editing(edgeID, movePoint))
 				return true;
 			var line = GetRoofWireLine(edgeID);
-			if (line == null || (line.LineType != RoofWireLineType.Eave && line.LineType != RoofWireLineType.Undefined))
+			if (line == null || (line.LineType != RoofWireLineType.Edge && line.LineType != RoofWireLineType.None))
 				return false;
 
 			var connectingLines0 = _roofWireFrame.GetLinesByPoint(line.Pt0Id);
@@ -3207,7 +3207,7 @@ namespace Sketch.Busi
 			if (MoveEdgeRWF2Editing(edgeID, point))
 				return true;
 			var line = GetRoofWireLine(edgeID);
-            if (line == null || (line.LineType != RoofWireLineType.Eave && line.LineType != RoofWireLineType.Undefined))
+            if (line == null || (line.LineType != RoofWireLineType.Edge && line.LineType != RoofWireLineType.None))
 				return false;
             var connectedLines0 = new RoofWireLines(_roofWireFrame.GetLinesByPoint(line.Pt0Id));
             var connectedLines1 = new RoofWireLines(_roofWireFrame.GetLinesByPoint(line.Pt1Id));
@@ -3331,11 +3331,11 @@ namespace Sketch.Busi
                     var offsetDist = moveLine.Overhang;
                     // Eave lines take the default rake overhang when the moved line is an eave and
                     // the default eave overhang otherwise.
-                    if (moveLine.LineType == RoofWireLineType.Eave)
+                    if (moveLine.LineType == RoofWireLineType.Edge)
                         offsetDist = isEave ? DimDefs.DefaultRakeOverhang : DimDefs.DefaultEaveOverhang;
                     _roofWireFrame.AddLines(ptsCol,
                                             moveLine.WireAreaID,
-                                            RoofWireLineType.Eave, 1, offsetDist, out SktID newLinePtID);
+                                            RoofWireLineType.Edge, 1, offsetDist, out SktID newLinePtID);
                     var pt = _roofWireFrame.FindPointXY(intPt, moveLine.WireAreaID);
                     if (pt == null)
                         return;
@@ -3481,12 +3481,12 @@ namespace Sketch.Busi
             if (rails.Count == 0) //get ortho vecs
             {
                 PointD ortho = movingVec.RotateXY90().NormalizeXY();
-                LineSeg l1 = new LineSeg(connectPt, ortho, 5 * Length.FOOT).ExtendLarge();
+                LineSeg lOrtho = new LineSeg(connectPt, ortho, 5 * Length.FOOT).ExtendLarge();
                 p0 = connectPt.NoZ(); //p0 to connectpt
-                p1 = l1.P0.NoZ();
+                p1 = lOrtho.P0.NoZ();
                 Neig0 = LineSeg.ExtendDirection.Both;
                 p2 = connectPt.NoZ(); // connectpt to p1
-                p3 = l1.P1.NoZ();
+                p3 = lOrtho.P1.NoZ();
                 Neig1 = LineSeg.ExtendDirection.Both;
             }
             else if (rails.Count == 1) //rail p0-p1
@@ -3495,9 +3495,9 @@ namespace Sketch.Busi
                 p1 = _roofWireFrame.GetPointXY(rails[0].Pt1Id).NoZ();
                 var c0p0 = rails[0].Pt0Id == connectPtId;
                 //extend p0 to p1 to intersect with p2 to p3, extend based on c0p0
-                Neig0 = c0p0 ? LineSeg.ExtendDirection.End : LineSeg.ExtendDirection.Before;
+                Neig0 = c0p0 ? LineSeg.ExtendDirection.End1 : LineSeg.ExtendDirection.End0;
                 var missedOrtho = new LineSeg(p0, p1);
-                Neig1 = c0p0 ? LineSeg.ExtendDirection.Before : LineSeg.ExtendDirection.End;
+                Neig1 = c0p0 ? LineSeg.ExtendDirection.End0 : LineSeg.ExtendDirection.End1;
                 missedOrtho = missedOrtho.ExtendLarge(Neig1);
                 p2 = c0p0 ? missedOrtho.P0 : connectPt;
                 p3 = c0p0 ? connectPt : missedOrtho.P1;
@@ -3507,10 +3507,10 @@ namespace Sketch.Busi
             {
                 p0 = _roofWireFrame.GetPointXY(rails[0].Pt0Id).NoZ();
                 p1 = _roofWireFrame.GetPointXY(rails[0].Pt1Id).NoZ();
-                Neig0 = (rails[0].Pt0Id == connectPtId) ? LineSeg.ExtendDirection.End : LineSeg.ExtendDirection.Before;
+                Neig0 = (rails[0].Pt0Id == connectPtId) ? LineSeg.ExtendDirection.End1 : LineSeg.ExtendDirection.End0;
                 p2 = _roofWireFrame.GetPointXY(rails[1].Pt0Id).NoZ();
                 p3 = _roofWireFrame.GetPointXY(rails[1].Pt1Id).NoZ();
-                Neig1 = (rails[1].Pt0Id == connectPtId) ? LineSeg.ExtendDirection.End : LineSeg.ExtendDirection.Before;
+                Neig1 = (rails[1].Pt0Id == connectPtId) ? LineSeg.ExtendDirection.End1 : LineSeg.ExtendDirection.End0;
             }
             LineSeg l0 = new LineSeg(p0, p1);
             result.Add(l0);

@@ -52,7 +52,7 @@ namespace Sketch.Busi
             }
             // Each guide line is SCALE_FEET * 5000 long and centred on its point. The step of 90
             // gives angles 0 and 90, so there are two lines per point.
-            SnappableLines = GetSnappableLinesFromPoints(UniqueList2D, Constants.SCALE_FEET * 5000, 90, is3D);
+            SnappableLines = GetSnappableLinesFromPoints(UniqueList2D, Sketch.Interface.Extras.SktUnits.SketchUnitsPerFoot * 5000, 90, is3D);
             SnappedLineRef = null;
 
 
@@ -92,7 +92,7 @@ namespace Sketch.Busi
                 return hits;
             }
 
-            if (movingEdge == null || movingEdge.Count != 2)
+            if (movingEdge == null)
             {
                 return hits;
             }
@@ -145,7 +145,7 @@ namespace Sketch.Busi
             if (lines.Any())
             {
                 dp.engine.SetPenColor(Core.STDCOLOR_HIGHLIGHT);
-                dp.engine.SetLineStyle(RenderLineStyle.STIPPLE);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT);
                 dp.engine.SetLineWidth(1);
                 lines.RenderLines(dp);
             }
@@ -159,7 +159,7 @@ namespace Sketch.Busi
             }
             // may also be able to use SnapLine.RenderLine
             dp.engine.SetPenColor(Core.STDCOLOR_HIGHLIGHT);
-            dp.engine.SetLineStyle(RenderLineStyle.STIPPLE);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT);
             dp.engine.SetLineWidth(1);
             dp.engine.Line(SnappedLineRef);
         }

@@ -49,9 +49,9 @@ namespace Sketch.Busi
         /// do.
         /// </summary>
         private Split SplitFactory(Base obj, PointD pt, Boolean snap, PointD normal) {
-            if (obj.IsA(Schema.extsurfacearea_type)) {
+            if (obj.IsA(TypeID.ExteriorSurface)) {
                 return new ExteriorSurfaceSplit(obj as ExteriorSurface, pt, _doc, snap, normal);
-            } else if (obj.IsA(Schema.shape_type)) {
+            } else if (obj.IsA(TypeID.Shape)) {
                 Shape matshape = obj as Shape;
                 // The pick point is projected onto the shape's plane first so the cut line lies in
                 // the polygon being split.

@@ -47,7 +47,7 @@ namespace Sketch.Busi
     private bool _allowRotate;
     private readonly Sel _selPrim;
 
-    public StairFlightPrim(Document doc, View view) : base(SKT_EP_TYPE.STAIR, doc)
+    public StairFlightPrim(Document doc, View view) : base(SKT_EP_TYPE.SKT_EPT_ANGLED_TREAD_MOVE, doc)
     {
       _level = doc.GetByID<Level>(view.LevelID);
       Stage = StairPlaceStage.Init;
@@ -55,7 +55,7 @@ namespace Sketch.Busi
       _lastStairOrientVec = new PointD(0, 1, 0);
       _width = doc.DocPrefs.StairWidth == 0 ? DimDefs.DefaultStairWidth : doc.DocPrefs.StairWidth;
       _extraWidth = 0;
-      if (doc.DocPrefs.StairDefaultWallType != StaircaseWallType.NONE)
+      if ((StaircaseWallType)doc.DocPrefs.StairDefaultWallType != StaircaseWallType.MISSING)
         _extraWidth = doc.DocPrefs.WallThickness;
       _adjWidth = _width + _extraWidth;
       _addedObjs = new Polygons();
@@ -348,7 +348,7 @@ namespace Sketch.Busi
           var roomPoly = room.InteriorPolygon;
           // The staircase counts as inside a room only if it does not cross the room outline and
           // its first point lies within it.
-          if (roomPoly.IntersectXY(poly, intersections, remaintetrings, overlaps, out _) ||
+          if (roomPoly.IntersectXY(poly, intersections, remaintetrings, overlaps, out _, 1e-06) ||
               intersections.Count > 0 || !roomPoly.IsPtInside(pt0)) continue;
           result = true;
           break;
@@ -384,14 +384,14 @@ namespace Sketch.Busi
         StaircaseWall staircase = null;
         if (snapObjs.Count == 2)
         {
-          if (snapObjs[0].IsA(TypeID.VERTEX))
+          if (snapObjs[0].IsA(TypeID.LevelVertex))
           {
             var id = ((LevelVertex)snapObjs[0]).GetConnectingWall((LevelVertex)snapObjs[1]);
             var wall = _level.GetByID<StaircaseWall>(id);
             if (wall != null) staircase = wall;
           }
         }
-        else if (snapObjs[0].IsA(TypeID.VERTEX))
+        else if (snapObjs[0].IsA(TypeID.LevelVertex))
         {
           var walls = ((LevelVertex)snapObjs[0]).GetWalls();
           var seg = new LineSeg(((LevelVertex)snapObjs[0]).Point, _anchorPt);
@@ -408,7 +408,7 @@ namespace Sketch.Busi
           staircase = (StaircaseWall)snapObjs[0];
         }
 
-        if (staircase != null && staircase.WallType != StaircaseWallType.NONE)
+        if (staircase != null && staircase.WallType != StaircaseWallType.MISSING)
         {
           double stairTop = 0;
           for (var i = 0; i < 2; i++)
@@ -596,7 +596,7 @@ namespace Sketch.Busi
       {
         foreach (var obj in objs)
         {
-          if (obj.IsA(TypeID.VERTEX))
+          if (obj.IsA(TypeID.LevelVertex))
           {
             foreach (var wall in ((LevelVertex)obj).GetWalls())
             {
@@ -630,7 +630,7 @@ namespace Sketch.Busi
         snapVecs.Add(_orientVec);
         foreach (var obj in objs)
         {
-          if (obj.IsA(TypeID.VERTEX))
+          if (obj.IsA(TypeID.LevelVertex))
           {
             snapVerts.Add((LevelVertex)obj);
           }
@@ -750,7 +750,7 @@ namespace Sketch.Busi
       SetRiserHeight(currPt);
 
       _currPt = currPt.NoZ();
-      if (snapObjs is { Count: 1 } && snapObjs[0].IsA(TypeID.VERTEX))
+      if (snapObjs is { Count: 1 } && snapObjs[0].IsA(TypeID.LevelVertex))
         _snappedVert = (LevelVertex)snapObjs[0];
       else if (snapObjs != null)
       {
@@ -858,7 +858,7 @@ namespace Sketch.Busi
       var roomPt = landingPoly.GetCenterPoint();
       foreach (var room in _level.GetRooms(false))
       {
-        var closedRoomPoly = room.GetRoomPolygon(true);
+        var closedRoomPoly = room.GetRoomPolygon(true, false);
         if (!closedRoomPoly.IsPtInside(roomPt)) continue;
         ret = closedRoomPoly;
         break;
@@ -889,6 +889,35 @@ namespace Sketch.Busi
       }
 
       return IsPolyValid(poly);
+    }
+
+    /// <summary>
+    /// The test IsCurrObjValid and the placing steps make on a stair or landing polygon against
+    /// the level's walls, built from the wall tests below (which nothing else calls): a side may
+    /// cross wall surfaces only where it lies on a wall centre line, and no wall (straight or
+    /// arced) may cross the polygon. A polygon of fewer than three points is not drawn.
+    /// </summary>
+    private ValidTestResult IsPolyValid(Polygon poly)
+    {
+      if (poly == null || poly.Count < 3) return ValidTestResult.InvalidNoDraw;
+      var walls = new Walls(_level.GetWalls(false));
+      if (!IsAnyPolySideOnAnyCenterWallSeg(walls, poly) && DoesAnyPolySideIntersectAnyWallSurfaces(walls, poly))
+        return ValidTestResult.InvalidDraw;
+      foreach (var wall in walls)
+      {
+        if (!(wall.IsArcedWall ? IsArcWallValid(wall, poly) : IsWallValid(wall, poly)))
+          return ValidTestResult.InvalidDraw;
+      }
+
+      return ValidTestResult.Valid;
+    }
+
+    /// <summary>
+    /// The walls of the level near pt0 and pt1 (see the static overload), on the wall line only.
+    /// </summary>
+    private Wall[] GetCloseWalls(PointD pt0, PointD pt1, bool allowPerp, bool allowPara)
+    {
+      return GetCloseWalls(pt0, pt1, allowPerp, allowPara, _level.GetWalls(false), false);
     }
 
     private static bool IsWallValid(Wall wall, Polygon objPoly)
@@ -1051,7 +1080,7 @@ namespace Sketch.Busi
     {
       const double epsilon = 1e-6;
       var newOrient = PointD.NormalizedVectorXY(currPt, _anchorPt);
-      var diffAngle = PointD.AngularDistanceXYVec(_orientVec, newOrient); // always ccw in x-y plane so 0 to 180
+      var diffAngle = PointD.AngularDistanceXYVec(_orientVec, newOrient, false); // always ccw in x-y plane so 0 to 180
       // Rotation happens only if there was no snap at the start and the turn exceeds one angle
       // step. It rounds to a whole number of steps.
       if ((diffAngle > DimDefs.StdAngleIncr) && _allowRotate)
@@ -1179,7 +1208,7 @@ namespace Sketch.Busi
     private void AdjustToAngledLanding(View view)
     {
       var dp = new DisplayParams(0, view, new DummyRenderEngine());
-      var typeIDs = new TypeIDs { TypeID.Room };
+      var typeIDs = new TypeIDs(TypeID.Room);
       var unProj = new UnProjectData(false, _currPt);
       _selPrim.Select(dp, ref unProj, typeIDs);
       var selObj = _selPrim.GetFirstCandidate();
@@ -1801,7 +1830,7 @@ namespace Sketch.Busi
       const double epsilon = 1e-3; // for dot product checking because the fp math is not great
       var snapWalls = new Wall[2];
       var minDists = new[] { double.MaxValue, double.MaxValue };
-      foreach (var wall in _level.GetWalls())
+      foreach (var wall in _level.GetWalls(false))
       {
         if (wall.IsArcedWall) continue;
         var centerLine = wall.GetCenterLine();
@@ -1892,7 +1921,7 @@ namespace Sketch.Busi
     private void DrawPlacingTread(DisplayParams dp)
     {
       var poly = GetStairPoly();
-      dp.engine.Polygon(poly, RenderFillType.FILLED);
+      dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
     }
 
     private void DrawStairs(DisplayParams dp)
@@ -1901,7 +1930,7 @@ namespace Sketch.Busi
       if (valid != ValidTestResult.InvalidNoDraw)
       {
         var poly = GetStairPoly();
-        dp.engine.Polygon(poly, RenderFillType.FILLED);
+        dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
         DrawTread(dp, poly);
       }
 
@@ -1929,8 +1958,8 @@ namespace Sketch.Busi
       var txt = converter.MakeString(rise, converter.Format);
       dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
       var font = "Arial";
-      dp.engine.SetFont(font, dp.view.GetMsrFontPoints(SKT_FONT_SIZE.NORMAL), RenderFontStyle.NORMAL, 0);
-      dp.engine.Text(txt, pt, out var _, out var _, SK_TEXT_JUSTIFY.RIGHT_TOP);
+      dp.engine.SetFont(font, dp.view.GetMsrFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT, false), RenderFontStyle.REGULAR, 0);
+      dp.engine.Text(txt, pt, out var _, out var _, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT);
     }
 
     private List<PointD[]> GetTreadPoints(GeomD poly)
@@ -1959,7 +1988,7 @@ namespace Sketch.Busi
     private void DrawLanding(DisplayParams dp)
     {
       var poly = IsCurrObjValid() != ValidTestResult.InvalidNoDraw ? _landingPoly : _baseLandingPoly;
-      dp.engine.Polygon(poly, RenderFillType.FILLED);
+      dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
       DrawAddedObjs(dp);
     }
 
@@ -1967,7 +1996,7 @@ namespace Sketch.Busi
     {
       foreach (var poly in _addedObjs)
       {
-        dp.engine.Polygon(poly, RenderFillType.FILLED);
+        dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
       }
 
       foreach (var line in _treadLines)

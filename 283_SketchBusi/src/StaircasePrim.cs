@@ -7,6 +7,11 @@ using Sketch.Data.Res;
 
 namespace Sketch.Busi
 {
+    // No caller in the tree, and written against members no version of Level, Document,
+    // Staircase or StaircaseWall holds (GetFirstChildByType/GetNextChildByType, GetObjByPath,
+    // DeleteChildByID, the (room, orientation, metric) staircase constructor and the public
+    // CopyFrom of the staircase wall).
+#if false
     /// <summary>
     /// Turns a room on a level into a staircase. SelectRoom must run first; every other method
     /// returns false, null or nothing until it has found a room.
@@ -102,7 +107,7 @@ namespace Sketch.Busi
                 // Check if there is any stair already created for this room.
                 BaseIterator it = null;
                 try {
-                    var child = this._pLevel.GetFirstChildByType<Sector>(TypeID.Stair, out it);
+                    var child = this._pLevel.GetFirstChildByType<Sector>(TypeID.Staircase, out it);
                     while (child != null) {
                         // A stair already tied to this room blocks conversion.
                         if (child.ContainGroupID == this._pRoom.ID) {
@@ -117,7 +122,7 @@ namespace Sketch.Busi
                     if (it != null)
                         it.Dispose();
                 }
-                if (this._pRoom.CeilingType != CeilingTypeID.Flat) {
+                if (this._pRoom.CeilingType != CeilingTypeID.FLAT_CEILING) {
                     errorMsg = RC.GetStr("NO_STAIRS_NON_FLAT_CEILING");
                     return false;
                 }
@@ -212,7 +217,7 @@ namespace Sketch.Busi
                 this._pRoom.GetWallIDs(wallIDs);
                 for (var i = 0; i < wallIDs.Count; i++)
                 {
-                    var pWall = (Wall)pLevel.GetByID(wallIDs[i]);
+                    var pWall = pLevel.GetByID<Wall>(wallIDs[i]);
                     // If the staircase did not have skirts the wall will be null.
                     if (pWall != null)
                     {
@@ -235,7 +240,7 @@ namespace Sketch.Busi
         public SktID GetStaircaseID()
         {
             if (this._pRoom == null)
-                return SktID.Null;
+                return SktID.None;
             return this._pRoom.ID;
         }
 
@@ -252,4 +257,5 @@ namespace Sketch.Busi
             return pWallRet;
         }
     }
+#endif
 }

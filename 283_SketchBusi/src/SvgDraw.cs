@@ -380,18 +380,18 @@ namespace Sketch.Busi
             {
                 if (polyline.penWidth > 0)
                 {
-                    fillType = RenderFillType.FILL_AND_OUTLINE;
+                    fillType = RenderFillType.RFT_BOTH;
                 }
                 else
                 {
-                    fillType = RenderFillType.FILL_ONLY;
+                    fillType = RenderFillType.RFT_FILL;
                 }
             }
             else
             {
                 if ((polyline.penWidth > 0) || _outlineOnly)
                 {
-                    fillType = RenderFillType.OUTLINE_ONLY;
+                    fillType = RenderFillType.RFT_OUTLINE;
                 }
                 else
                 {
@@ -419,18 +419,18 @@ namespace Sketch.Busi
             {
                 if (poly.penWidth > 0)
                 {
-                    fillType = RenderFillType.FILL_AND_OUTLINE;
+                    fillType = RenderFillType.RFT_BOTH;
                 }
                 else
                 {
-                    fillType = RenderFillType.FILL_ONLY;
+                    fillType = RenderFillType.RFT_FILL;
                 }
             }
             else
             {
                 if ((poly.penWidth > 0) || _outlineOnly)
                 {
-                    fillType = RenderFillType.OUTLINE_ONLY;
+                    fillType = RenderFillType.RFT_OUTLINE;
                 }
                 else
                 {
@@ -461,18 +461,18 @@ namespace Sketch.Busi
             {
                 if (rect.penWidth > 0)
                 {
-                    fillType = RenderFillType.FILL_AND_OUTLINE;
+                    fillType = RenderFillType.RFT_BOTH;
                 }
                 else
                 {
-                    fillType = RenderFillType.FILL_ONLY;
+                    fillType = RenderFillType.RFT_FILL;
                 }
             }
             else
             {
                 if ((rect.penWidth > 0) || _outlineOnly)
                 {
-                    fillType = RenderFillType.OUTLINE_ONLY;
+                    fillType = RenderFillType.RFT_OUTLINE;
                 }
                 else
                 {
@@ -507,18 +507,18 @@ namespace Sketch.Busi
             {
                 if (circle.penWidth > 0)
                 {
-                    fillType = RenderFillType.FILL_AND_OUTLINE;
+                    fillType = RenderFillType.RFT_BOTH;
                 }
                 else
                 {
-                    fillType = RenderFillType.FILL_ONLY;
+                    fillType = RenderFillType.RFT_FILL;
                 }
             }
             else
             {
                 if ((circle.penWidth > 0) || _outlineOnly)
                 {
-                    fillType = RenderFillType.OUTLINE_ONLY;
+                    fillType = RenderFillType.RFT_OUTLINE;
                 }
                 else
                 {
@@ -552,18 +552,18 @@ namespace Sketch.Busi
             {
                 if (ellipse.penWidth > 0)
                 {
-                    fillType = RenderFillType.FILL_AND_OUTLINE;
+                    fillType = RenderFillType.RFT_BOTH;
                 }
                 else
                 {
-                    fillType = RenderFillType.FILL_ONLY;
+                    fillType = RenderFillType.RFT_FILL;
                 }
             }
             else
             {
                 if ((ellipse.penWidth > 0) || _outlineOnly)
                 {
-                    fillType = RenderFillType.OUTLINE_ONLY;
+                    fillType = RenderFillType.RFT_OUTLINE;
                 }
                 else
                 {
@@ -600,7 +600,7 @@ namespace Sketch.Busi
                 line = line.RotateXY(Angle.ToTurnDegrees(_angle), _rotatePt);
                 pt = line.P0;
             }
-            _pDP.engine.Text(text.text, pt, textWidth, SK_TEXT_JUSTIFY.JUST_LEFT, (float)text.penWidth);
+            _pDP.engine.Text(text.text, pt, textWidth, SK_TEXT_JUSTIFY.SK_TEXT_LEFT, (float)text.penWidth);
         }
 
         private void ProcessPath(Path path)
@@ -630,18 +630,18 @@ namespace Sketch.Busi
             {
                 if (path.penWidth > 0)
                 {
-                    fillType = RenderFillType.FILL_AND_OUTLINE;
+                    fillType = RenderFillType.RFT_BOTH;
                 }
                 else
                 {
-                    fillType = RenderFillType.FILL_ONLY;
+                    fillType = RenderFillType.RFT_FILL;
                 }
             }
             else
             {
                 if ((path.penWidth > 0) || _outlineOnly)
                 {
-                    fillType = RenderFillType.OUTLINE_ONLY;
+                    fillType = RenderFillType.RFT_OUTLINE;
                 }
                 else
                 {
@@ -725,7 +725,7 @@ namespace Sketch.Busi
             _pDP.engine.SetPenColor(_underlay?SysCore.GRAY(210):primitive.penColor);
             _pDP.engine.SetFillColor(_underlay?SysCore.GRAY(210):primitive.fillColor);
             _pDP.engine.SetLineWidth(primitive.penWidth);
-            _pDP.engine.SetLineStyle(_dotted ? RenderLineStyle.SimpleDash : primitive.lineStyle);
+            _pDP.engine.SetLineStyle(_dotted ? RenderLineStyle.RLS_DASH : primitive.lineStyle);
         }
         #endregion private methods
     }

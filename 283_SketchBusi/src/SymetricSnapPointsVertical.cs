@@ -150,7 +150,7 @@ namespace Sketch.Busi
 			this.Converter.SetDefaults(useMetric);
 			if (!useMetric)
 			{
-				this.Converter.Format = SktConvertFormat.Fractional;
+				this.Converter.Format = SktConvertFormat.FtInch;
 			}
 		}
 
@@ -563,66 +563,66 @@ namespace Sketch.Busi
 
 			switch (mmt.GetID())
 			{
-				case MSR_TYPE.PREV_POINT:
+				case (uint)MSR_TYPE.PREV_POINT:
 					{
 						pt0 = PrePt;
 						pt1 = VertexPt;
-						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5));
+						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5, CameraConstraint.TowardCamera));
 						return true;
 					}
-				case MSR_TYPE.POST_POINT:
+				case (uint)MSR_TYPE.POST_POINT:
 					{
 						pt0 = VertexPt;
 						pt1 = PostPt;
-						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5));
+						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5, CameraConstraint.TowardCamera));
 						return true;
 					}
-				case MSR_TYPE.EQUAL_HEIGHT:
+				case (uint)MSR_TYPE.EQUAL_HEIGHT:
 					{
 						pt0 = VertexPt;
 						pt1 = VertexPt.SetZ(PrePt.Z);
-						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5));
+						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5, CameraConstraint.TowardCamera));
 						return true;
 					}
-				case MSR_TYPE.PREV_HEIGHT:
+				case (uint)MSR_TYPE.PREV_HEIGHT:
 					{
 						// The height dimension for each side is pushed 762 toward that neighbour
 						// in plan so it does not overlap the vertex.
 						PointD vecXY = PointD.ScaledVectorXY(VertexPt, PrePt, 762.0);
 						pt0 = vecXY + VertexPt;
 						pt1 = vecXY + VertexPt.SetZ(PrePt.Z);
-						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5));
+						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5, CameraConstraint.TowardCamera));
 						return true;
 					}
-				case MSR_TYPE.POST_HEIGHT:
+				case (uint)MSR_TYPE.POST_HEIGHT:
 					{
 						PointD vecXY = PointD.ScaledVectorXY(VertexPt, PostPt, 762.0);
 						pt0 = vecXY + VertexPt;
 						pt1 = vecXY + VertexPt.SetZ(PostPt.Z);
-						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5));
+						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5, CameraConstraint.TowardCamera));
 						return true;
 					}
-				case MSR_TYPE.PREV_TO_VERT_POINT_Y:
+				case (uint)MSR_TYPE.PREV_TO_VERT_POINT_Y:
 					{
 						pt0 = PrePt;
 						pt1 = VertexPt.SetZ(PrePt.Z);
-						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5));
+						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5, CameraConstraint.TowardCamera));
 						return true;
 					}
-				case MSR_TYPE.VERT_POINT_TO_POST_Y:
+				case (uint)MSR_TYPE.VERT_POINT_TO_POST_Y:
 					{
 						pt0 = PostPt;
 						pt1 = VertexPt.SetZ(PostPt.Z);
-						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5));
+						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5, CameraConstraint.TowardCamera));
 						return true;
 					}
-				case MSR_TYPE.HEIGHT_FROM_FLOOR:
+				case (uint)MSR_TYPE.HEIGHT_FROM_FLOOR:
 					{
 						pt0 = VertexPt;
 						// The lowest polygon point stands in for the floor here.
 						double minZ = _editedPoly.GetMinZ();
 						pt1 = VertexPt.SetZ(minZ);
-						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5));
+						mmt.Container3D.Add(new LMC_OffsetAlongVec(_editedPolyNormal, false, 0.5, CameraConstraint.TowardCamera));
 						return true;
 					}
 				default:
@@ -659,7 +659,7 @@ namespace Sketch.Busi
 		{
 			// The normal is flipped when needed so labels always shift toward the camera side of
 			// the surface.
-			int toCameraMultiplier = LMC_OffsetAlongVec.GetMultiplierBasedOnCamera(PointD.GetMidPoint(pt0, pt1), dp, normal);
+			int toCameraMultiplier = LMC_OffsetAlongVec.GetMultiplierBasedOnCamera(PointD.GetMidPoint(pt0, pt1), dp, normal, CameraConstraint.TowardCamera);
 			PointD vecToCamera = normal * offsetDistance;
 			if (toCameraMultiplier < 0)
 			{
@@ -824,7 +824,7 @@ namespace Sketch.Busi
 						var ptPre = PrePt + lineDisplacement;
 						var ptPost = PostPt + lineDisplacement;
 
-						dp.engine.SetLineStyle(RenderLineStyle.SK_LINE_SOLID);
+						dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 
 						dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
 						dp.engine.SetLineWidth(1);

@@ -55,10 +55,10 @@ namespace Sketch.Busi
             _terminalHipD = false;
             _frameClipperTruss = new CSG();
             _outerRect = new Polygon();
-            _materialAndLabor = new double[(int) TRUSS_FRAMING_MATERIAL_LABOR.NUMBER_TYPES];
+            _materialAndLabor = new double[(int) TRUSS_FRAMING_MATERIAL_LABOR.TFML_COUNT];
             SheathingArea = new Dictionary<String, double>();
 
-            for (int i = 0; i < (int) TRUSS_FRAMING_MATERIAL_LABOR.NUMBER_TYPES; ++i)
+            for (int i = 0; i < (int) TRUSS_FRAMING_MATERIAL_LABOR.TFML_COUNT; ++i)
             {
                 _materialAndLabor[i] = 0.0;
             }
@@ -71,7 +71,7 @@ namespace Sketch.Busi
 
             if (generateItems)
             {
-                AddItemsToEstimate(AlgorithmType.TRUSS_FRAMING, _pLevel.GrpID);
+                AddItemsToEstimate(AlgorithmType.RoofTrussFraming, _pLevel.GrpID);
             }
 
             return true;
@@ -81,7 +81,7 @@ namespace Sketch.Busi
         {
             _materials = new TakeOffItemCollection();
 
-            for (var i = 0; i < (int) TRUSS_FRAMING_MATERIAL_LABOR.NUMBER_TYPES; i++)
+            for (var i = 0; i < (int) TRUSS_FRAMING_MATERIAL_LABOR.TFML_COUNT; i++)
             {
                 if (_materialAndLabor[i].DoubleGT(0.0))
                 {
@@ -143,7 +143,7 @@ namespace Sketch.Busi
                 }
             }
 
-            for (var i = 0; i < (int) TRUSS_FRAMING_MATERIAL_LABOR.NUMBER_TYPES; ++i)
+            for (var i = 0; i < (int) TRUSS_FRAMING_MATERIAL_LABOR.TFML_COUNT; ++i)
             {
                 _materialAndLabor[i] = 0.0;
             }
@@ -154,8 +154,8 @@ namespace Sketch.Busi
 
         public void GenerateTrusses(StdRoof2 pRoof, StdRoof2s overlappingRoofs)
         {
-            if (pRoof.RoofType == RoofType.SALTBOX ||
-                pRoof.RoofType == RoofType.LEAN_TO)
+            if (pRoof.RoofType == RoofType.Saltbox ||
+                pRoof.RoofType == RoofType.Shed)
             {
                 return;
             }
@@ -166,7 +166,7 @@ namespace Sketch.Busi
 
             SetDefaultRoofSlope(pRoof);
 
-            int side = _pRoof.IsHalfHip ? (int) Roof2.Side.WEST : (int) Roof2.Side.SOUTH;
+            int side = _pRoof.IsHalfHip ? (int) Roof2.Side.HipC : (int) Roof2.Side.B;
             bool setback = (roofType == RoofType.Hip ||
                             roofType == RoofType.HIP_WIDTH_EQUALS_LENGTH);
             // The sweep starts from end 1 only for a setback roof where end 1 is a hip and end 0
@@ -188,12 +188,12 @@ namespace Sketch.Busi
 
                 if (!_pRoof.IsHipEnd(0))
                 {
-                    roofDimension -= _pRoof.GetOverhangForSide(Roof2.Side.NORTH);
+                    roofDimension -= _pRoof.GetOverhangForSide(Roof2.Side.A);
                 }
 
                 if (!_pRoof.IsHipEnd(1))
                 {
-                    roofDimension -= _pRoof.GetOverhangForSide(Roof2.Side.WEST);
+                    roofDimension -= _pRoof.GetOverhangForSide(Roof2.Side.HipC);
                 }
             }
             else
@@ -239,7 +239,7 @@ namespace Sketch.Busi
                             if (i == 0 || i == numLines - 1)
                             {
                                 uint announce = (uint) pTruss.flags;
-                                announce.SetFlag((uint) TrussFlags.HIP_GIRDER);
+                                SktMath.SetFlag(ref announce, (uint) TrussFlags.HIP_GIRDER);
                                 pTruss.flags = (TrussFlags) announce;
                             }
                         }
@@ -353,12 +353,12 @@ namespace Sketch.Busi
 
         void SetDefaultRoofSlope(StdRoof2 pRoof)
         {
-            double slope = pRoof.CalcSlope((int) Roof2.Side.SOUTH);
+            double slope = pRoof.CalcSlope((int) Roof2.Side.B);
 
             if (pRoof.RoofType == RoofType.Gable ||
                 pRoof.RoofType == RoofType.Hip)
             {
-                double west = pRoof.CalcSlope((int) Roof2.Side.EAST);
+                double west = pRoof.CalcSlope((int) Roof2.Side.HipD);
 
                 if (west < slope)
                 {
@@ -370,7 +370,7 @@ namespace Sketch.Busi
             {
                 if (pRoof.IsHipEnd(i))
                 {
-                    double endSlope =pRoof.GetHipEndSlope(i == 0 ? Roof2.Side.NORTH : Roof2.Side.WEST);
+                    double endSlope =pRoof.GetHipEndSlope(i == 0 ? Roof2.Side.A : Roof2.Side.HipC);
 
                     if (endSlope < slope)
                     {
@@ -431,7 +431,7 @@ namespace Sketch.Busi
                     false);
 
                 overbuildRoof.pBrush = _frameClipperTruss.GetBrush(overlappingSolids, false);
-                pOverbuildRoof.GetVariable("SF", out overbuildRoof.area, null);
+                pOverbuildRoof.GetVariable("SF", out overbuildRoof.area, null, false);
                 _overbuildRoofs.Add(overbuildRoof);
             }
         }
@@ -450,7 +450,7 @@ namespace Sketch.Busi
 
             if (setback)
             {
-                if (roofType == RoofType.Hip || roofType == RoofType.SHED_HIP)
+                if (roofType == RoofType.Hip || roofType == RoofType.Shed_Hip)
                 {
                     double ridgeHeight;
 
@@ -460,7 +460,7 @@ namespace Sketch.Busi
                     }
                     else
                     {
-                        ridgeHeight = _pRoof.GetEaveHeight(Roof2.Side.EAST);
+                        ridgeHeight = _pRoof.GetEaveHeight(Roof2.Side.HipD);
                     }
 
                     for (int i = 0; i < 2; i++)
@@ -517,7 +517,7 @@ namespace Sketch.Busi
                             var hipStop = topSide.GetPointByT(hipStops[i]);
                             var point = topSide.GetPoint(i);
                             var dist = point.Distance2D(hipStop);
-                            dist = dist.RoundDoubleToZeroth();
+                            dist = SktMath.Round(dist, 0);
 
                             if (i == 0)
                             {
@@ -540,7 +540,7 @@ namespace Sketch.Busi
             tempSide = tempSide.SetZs(0.0);
             intersectLine = tempSide;
 
-            var pivot = intersectLine.GetPoint(pivotEnd0 ? Constants.END_0 : Constants.END_1);
+            var pivot = intersectLine.GetPoint(pivotEnd0 ? 0 : 1);
             PointD vpVector;
 
             // The intersect line is the side rotated -90 degrees about the pivot and then
@@ -635,8 +635,8 @@ namespace Sketch.Busi
 
             // A chord with the same X and Y at both ends is vertical, so Z cannot serve as its up
             // vector. X is used in its place.
-            if (linePts[Constants.ZERO] == linePts[Constants.THREE] &&
-                linePts[Constants.ONE] == linePts[Constants.FOUR])
+            if (linePts[0] == linePts[3] &&
+                linePts[1] == linePts[4])
             {
                 chord.upVec = new PointD(1.0, 0.0, 0.0);
             }
@@ -675,7 +675,7 @@ namespace Sketch.Busi
             }
             else
             {
-                PointD pt0 = pTruss.bottomChords[Constants.ZERO].line.P0;
+                PointD pt0 = pTruss.bottomChords[0].line.P0;
                 PointD pt1 = pTruss.bottomChords[numBottom - 1].line.P1;
                 pseudoBC = new LineSeg(pt0, pt1);
             }
@@ -915,7 +915,7 @@ namespace Sketch.Busi
                     continue;
                 }
 
-                if (type == (int) CompareTypes.EQ && t.DoubleEQ(tPoint.t, SLOPE_EPSILON))
+                if (type == (int) CompareTypes.EQ && SktMath.DoubleEQ(t, tPoint.t, SLOPE_EPSILON))
                 {
                     closestPt = tPoint.pt;
                     return true;
@@ -951,7 +951,7 @@ namespace Sketch.Busi
             var bottomChord = new LineSeg(topPt0, topPtN);
 
             if (((uint) pTruss.flags).IsFlagOn((uint) TrussFlags.OVERBUILD) ||
-                roofType == RoofType.SALTBOX)
+                roofType == RoofType.Saltbox)
             {
                 AppendBottomChord(pTruss, ref bottomChord);
                 return;
@@ -1154,7 +1154,7 @@ namespace Sketch.Busi
             if (change)
             {
                 uint announce = (uint) pTruss.flags;
-                announce.SetFlag((uint) TrussFlags.OVERBUILD);
+                SktMath.SetFlag(ref announce, (uint) TrussFlags.OVERBUILD);
                 pTruss.flags = (TrussFlags) announce;
             }
 
@@ -1211,19 +1211,19 @@ namespace Sketch.Busi
 
                 if (rise.LE(3.0))
                 {
-                    roofSlope = ROOF_SLOPE.SLOPE_3_12;
+                    roofSlope = ROOF_SLOPE.RS_3_12_OR_22d;
                 }
                 else if (rise.LE(4.0))
                 {
-                    roofSlope = ROOF_SLOPE.SLOPE_4_12;
+                    roofSlope = ROOF_SLOPE.RS_4_12_OR_RS_34d;
                 }
                 else if (rise.LE(6.0))
                 {
-                    roofSlope = ROOF_SLOPE.SLOPE_6_12;
+                    roofSlope = ROOF_SLOPE.RS_6_12_OR_RS_40d;
                 }
                 else if (rise.LE(8.0))
                 {
-                    roofSlope = ROOF_SLOPE.SLOPE_8_12;
+                    roofSlope = ROOF_SLOPE.RS_8_12_OR_RS_45d;
                 }
                 else if (rise.LE(10.0))
                 {
@@ -1241,20 +1241,20 @@ namespace Sketch.Busi
 
             if (degrees < 23.0)
             {
-                return ROOF_SLOPE.SLOPE_3_12;
+                return ROOF_SLOPE.RS_3_12_OR_22d;
             }
 
             if (degrees < 35.0)
             {
-                return ROOF_SLOPE.SLOPE_4_12;
+                return ROOF_SLOPE.RS_4_12_OR_RS_34d;
             }
 
             if (degrees < 41.0)
             {
-                return ROOF_SLOPE.SLOPE_6_12;
+                return ROOF_SLOPE.RS_6_12_OR_RS_40d;
             }
 
-            return ROOF_SLOPE.SLOPE_8_12;
+            return ROOF_SLOPE.RS_8_12_OR_RS_45d;
         }
 
         void SetCodeAndDesc(TRUSS_FRAMING_MATERIAL_LABOR tfml, out string code, out string desc)
@@ -1406,17 +1406,17 @@ namespace Sketch.Busi
                     SetMaterialLaborItemLinearFeet(roofTruss, (TRUSS_FRAMING_MATERIAL_LABOR)(int) roofSlope);
                 } else if (roofTruss.flags == TrussFlags.NONE && chordCount == 1)
                 {
-                    SetMaterialLaborItemLinearFeet(roofTruss, (TRUSS_FRAMING_MATERIAL_LABOR)((int) TRUSS_FRAMING_MATERIAL_LABOR.HT_3_12 + (int)roofSlope), false);
+                    SetMaterialLaborItemLinearFeet(roofTruss, (TRUSS_FRAMING_MATERIAL_LABOR)((int) TRUSS_FRAMING_MATERIAL_LABOR.TFML_TRUSS_3_12_OR_22d + (int)roofSlope), false);
                 }
                 else if (((uint) roofTruss.flags).IsFlagOn((uint) TrussFlags.OVERBUILD))
                 {
                     SetMaterialLaborItemLinearFeet(roofTruss,
-                        (TRUSS_FRAMING_MATERIAL_LABOR)((int) TRUSS_FRAMING_MATERIAL_LABOR.OT_3_12 + (int)roofSlope));
+                        (TRUSS_FRAMING_MATERIAL_LABOR)((int) TRUSS_FRAMING_MATERIAL_LABOR.TFML_TRUSS_OVERBUILD_3_12_OR_22d + (int)roofSlope));
                 }
                 else if (((uint) roofTruss.flags).IsFlagOn((uint) TrussFlags.HIP_GIRDER))
                 {
                     SetMaterialLaborItemLinearFeet(roofTruss,
-                        (TRUSS_FRAMING_MATERIAL_LABOR)((int) TRUSS_FRAMING_MATERIAL_LABOR.GT_3_12 + (int)roofSlope));
+                        (TRUSS_FRAMING_MATERIAL_LABOR)((int) TRUSS_FRAMING_MATERIAL_LABOR.TFML_TRUSS_GIRDER_3_12_OR_22d + (int)roofSlope));
                 }
                 else if (((uint) roofTruss.flags).IsFlagOn((uint) TrussFlags.HIP_END_JACK) ||
                          ((uint) roofTruss.flags).IsFlagOn((uint) TrussFlags.HIP_SIDE_JACK) ||
@@ -1424,7 +1424,7 @@ namespace Sketch.Busi
                          ((uint) roofTruss.flags).IsFlagOn((uint) TrussFlags.HIP_CORNER_TERMINAL_JACK))
                 {
                     SetMaterialLaborItemLinearFeet(roofTruss,
-                        (TRUSS_FRAMING_MATERIAL_LABOR)((int) TRUSS_FRAMING_MATERIAL_LABOR.MT_3_12 + (int)roofSlope));
+                        (TRUSS_FRAMING_MATERIAL_LABOR)((int) TRUSS_FRAMING_MATERIAL_LABOR.TFML_TRUSS_MONO_3_12_OR_22d + (int)roofSlope));
                 }
             }
         }
@@ -1513,7 +1513,7 @@ namespace Sketch.Busi
 
             if (roofType != RoofType.Hip &&
                 roofType != RoofType.HIP_WIDTH_EQUALS_LENGTH &&
-                roofType != RoofType.SHED_HIP)
+                roofType != RoofType.Shed_Hip)
             {
                 return;
             }
@@ -1677,7 +1677,7 @@ namespace Sketch.Busi
                     if (pTruss.topChords.Count != 0)
                     {
                         uint temp = (uint)pTruss.flags;
-                        temp.SetFlag((uint) type);
+                        SktMath.SetFlag(ref temp, (uint) type);
                         pTruss.flags = (TrussFlags)temp;
                         CreateHipJack(pTruss, hipSetBack, termHip, intersectVec);
                         _trusses.Add(pTruss);
@@ -1785,7 +1785,7 @@ namespace Sketch.Busi
                 var pTruss = new ROOF_TRUSS();
                 _trusses.Add(pTruss);
                 uint temp = (uint)pTruss.flags;
-                temp.SetFlag((uint) (termHip ? TrussFlags.HIP_CORNER_TERMINAL_JACK : TrussFlags.HIP_CORNER_STEP_DOWN_JACK));
+                SktMath.SetFlag(ref temp, (uint) (termHip ? TrussFlags.HIP_CORNER_TERMINAL_JACK : TrussFlags.HIP_CORNER_STEP_DOWN_JACK));
                 pTruss.flags = (TrussFlags)temp;
 
                 if (intLineP0.Z > intLineP1.Z)
@@ -1994,16 +1994,16 @@ namespace Sketch.Busi
                 case RoofType.HIP_WIDTH_EQUALS_LENGTH:
                     ridgePos = 0;
                     break;
-                case RoofType.LEAN_TO:
+                case RoofType.Shed:
                     ridgePos = 1;
                     break;
-                case RoofType.SALTBOX:
+                case RoofType.Saltbox:
                     ridgePos = 7;
                     break;
             }
 
             PointD dir;
-            var pLine = _outerRect.GetSide(Constants.ONE);
+            var pLine = _outerRect.GetSide(1);
 
             double distFromP0 = pLine.GetLength() * _pRoof.GetRidgePosition(ridgePos);
             dir = pLine.GetVector() * distFromP0;

@@ -14,11 +14,11 @@ namespace Sketch.Busi {
 		protected override string ElementClass => "ROOF";
 		public override bool IsValidRoofLine( RoofWireLine line ) {
 			// Gutters may lie only on eave lines.
-			return ( line.LineType == RoofWireLineType.Eave );
+			return ( line.LineType == RoofWireLineType.Edge );
 		}
 
 		protected override void SetDrawProps( RefLine refLine ) {
-			DrawProps props = DrawProps.GetDrawProp( DrawingProps.ROOFGUTTER );
+			DrawProps props = DrawProps.GetDrawProp( DrawingProps.RAIN_GUTTER );
 			refLine.LineColor = props.LineColor;
 			refLine.Width = props.LineWidth;
 		}

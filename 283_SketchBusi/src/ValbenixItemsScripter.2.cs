@@ -422,7 +422,7 @@ namespace Sketch.Busi
 					// The first RoofWireGroup ancestor becomes the group association. A
 					// RoofWireGroup nested in another group is also tagged as a roof major type
 					// further down.
-					Base parent = dimObj.GetFirstParentOfType(TypeID.RoofWireGroup);
+					Base parent = dimObj.GetFirstParentOfType(TypeID.RoofWireFrameGroup);
 					SktID parentId = 0;
 					if (parent != null)
 					{
@@ -458,7 +458,7 @@ namespace Sketch.Busi
 								_exteriorlevID = id;
 							}
 							break;
-						case TypeID.RoofWireGroup:
+						case TypeID.RoofWireFrameGroup:
 							if (parent != null)
 							{
 								scripterObj.ExternalVars.AddVar(SCRIPT_VAR_MAJOR_TYPE, SCRIPT_ANS_MAJOR_TYPE_ROOF);
@@ -660,7 +660,7 @@ namespace Sketch.Busi
 				int provID = level.ImportID;
 				if (provID > 0)
 				{
-					MeasurementType type = level.IsPiImported ? MeasurementType.Pi : MeasurementType.Sketch;
+					MeasurementType type = level.IsPiImported ? MeasurementType.Property : MeasurementType.Unknown;
 					// The provider name is upper-cased. Any failure, whether no exterior Level, an
 					// ImportID of zero or less, or a failed lookup, leaves the variable set to an
 					// empty string, so scripts can always read it.

@@ -212,8 +212,8 @@ namespace Sketch.Busi
             if (obj is RoofWireFace rwf)
             {
                 //Take care of returns for story pole and cornice returns
-                if (rwf.PrimitiveType == PrimTypeEnum.Minor_Face ||
-                    rwf.PrimitiveType == PrimTypeEnum.Minor_StoryPole)
+                if (rwf.PrimitiveType == PrimTypeEnum.CorniceEnd ||
+                    rwf.PrimitiveType == PrimTypeEnum.CorniceStrip)
                 {
                     // Cornice and story-pole returns keep the generic face fragment otherwise;
                     // swapping it here routes them to cornice items instead of the low-slope or
@@ -424,13 +424,13 @@ namespace Sketch.Busi
             var objId = (SktID)0;
             switch (id)
             {
-                case MESSAGE_ID.ValbenixItemsProfDefaultObjSelected:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_DISPLAY_PROFILE_DEFAULTS:
                     objId = (SktID)9223372036854775806L;
                     break;
-                case MESSAGE_ID.ValbenixItemsDocDefaultObjSelected:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_DISPLAY_ESTIMATE_DEFAULTS:
                     objId = (SktID)9223372036854775804L;
                     break;
-                case MESSAGE_ID.ValbenixItemsUserDefaultObjSelected:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_DISPLAY_USER_DEFAULTS:
                     objId = (SktID)9223372036854775805L;
                     break;
             }
@@ -458,7 +458,7 @@ namespace Sketch.Busi
             }
             else
             {
-                _scripterRunTime.SetFiltersToAutoUncollapse(ValbenixItemsScripterBase.DefaultExpandedFilterCount);
+                _scripterRunTime.SetFiltersToAutoUncollapse(DefaultExpandedFilterCount);
             }
 
             // A lone defaults object is not saved as the backup, so ResetSelectionToPrevious goes

@@ -40,7 +40,7 @@ namespace Sketch.Busi
                     if (_faceIndexDict.ContainsKey(glrID))
                         continue;
 
-                    if (glr.PrimitiveType == PrimTypeEnum.RWFACE_HIP_CORN || glr.PrimitiveType == PrimTypeEnum.RWFACE_HIP_END_CORN)
+                    if (glr.PrimitiveType == PrimTypeEnum.CorniceStrip || glr.PrimitiveType == PrimTypeEnum.CorniceEnd)
                     {
                         _facesCornices.Add(glr);
                         _faceIndexDict.Add(glrID, -1);
@@ -239,8 +239,8 @@ namespace Sketch.Busi
         {
             switch (action.TypeOfChange)
             {
-                case ScripterChangeAction.ChangeType.Add:
-                    if (action.Reason == ScripterChangeAction.ReasonType.Internal)
+                case ScripterChangeAction.ChangeType.ObjectAdded:
+                    if (action.Reason == ScripterChangeAction.ReasonType.UndoRedo)
                     {
                         var idObj = (SktID) action.ObjectID;
                         var obj = (Dimensioned) GetSktObjById(idObj);
@@ -255,8 +255,8 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case ScripterChangeAction.ChangeType.Remove:
-                    if (action.Reason == ScripterChangeAction.ReasonType.Internal)
+                case ScripterChangeAction.ChangeType.ObjectRemoved:
+                    if (action.Reason == ScripterChangeAction.ReasonType.UndoRedo)
                     {
                         try
                         {
@@ -272,7 +272,7 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case ScripterChangeAction.ChangeType.Question:
+                case ScripterChangeAction.ChangeType.AnswerAddedOrChanged:
                 {
                     if (action.QuestionName == null)
                         break;
@@ -385,7 +385,7 @@ namespace Sketch.Busi
                             {
                                 // Internal replays are skipped, so each user edit is added only
                                 // once.
-                                if (action.Reason == ScripterChangeAction.ReasonType.Internal)
+                                if (action.Reason == ScripterChangeAction.ReasonType.UndoRedo)
                                     break;
                                 if (!double.TryParse(action.Answer, out var newValue))
                                     break;
@@ -441,14 +441,14 @@ namespace Sketch.Busi
                     }
 
                     // Only answers from the user mark the document as changed.
-                    if (action.Reason == ScripterChangeAction.ReasonType.User)
+                    if (action.Reason == ScripterChangeAction.ReasonType.SetByUser)
                     {
                         Host.SetChanged();
                     }
                     break;
                 }
 
-                case ScripterChangeAction.ChangeType.Change:
+                case ScripterChangeAction.ChangeType.TypeChanged:
                 {
                     var idObj = (SktID)action.ObjectID;
                     var obj = GetSktObjById(idObj);
@@ -499,13 +499,13 @@ namespace Sketch.Busi
                     break;
                 }
 
-                case ScripterChangeAction.ChangeType.Select:
+                case ScripterChangeAction.ChangeType.ObjectSelected:
                 {
                     SendChangeInfo(ValbenixItemsScripterMessage.ObjectSelected, new List<object> {action.ObjectID});
                     break;
                 }
 
-                case ScripterChangeAction.ChangeType.Deselect:
+                case ScripterChangeAction.ChangeType.ObjectUnselected:
                 {
                     var idObj = (SktID)action.ObjectID;
                     // The selection is kept when the object is the default one or when the default
@@ -515,7 +515,7 @@ namespace Sketch.Busi
                     break;
                 }
 
-                case ScripterChangeAction.ChangeType.Update:
+                case ScripterChangeAction.ChangeType.OperationFinished:
                 {
                     UpdateOutput();
                     var oids = action.ChangedObjectIDs;
@@ -631,19 +631,19 @@ namespace Sketch.Busi
                 return;
             }
 
-            var faceType = Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineNone;
+            var faceType = RoofUnderlayBuilder.Line.LineTypeEnum.None;
 
             if (itemForObject.TryGetAnswer(SCRIPT_QUEST_ROOF_UNDERLAY_EAVES, out viewRuntimeAnswer) &&
                 viewRuntimeAnswer.Value == SCRIPT_CHOICE_YES)
             {
-                faceType |= Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineEave;
+                faceType |= RoofUnderlayBuilder.Line.LineTypeEnum.Eave;
             }
 
             var eaveRollWidth = 0.0;
             if (itemForObject.TryGetAnswer(SCRIPT_QUEST_ROOF_UNDERLAY_RAKES, out viewRuntimeAnswer) &&
                 viewRuntimeAnswer.Value == SCRIPT_CHOICE_YES)
             {
-                faceType |= Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineRake;
+                faceType |= RoofUnderlayBuilder.Line.LineTypeEnum.Rake;
                 // The rake roll width is passed as the eave roll width argument of ApplyIWSParams.
                 eaveRollWidth = GetRollWidth(itemForObject, SCRIPT_QUEST_ROOF_UNDERLAY_ROLLWIDTH_RAKES);
             }
@@ -651,7 +651,7 @@ namespace Sketch.Busi
             if (itemForObject.TryGetAnswer(SCRIPT_QUEST_ROOF_UNDERLAY_VALLEYS, out viewRuntimeAnswer) &&
                 viewRuntimeAnswer.Value == SCRIPT_CHOICE_YES)
             {
-                faceType |= Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineValley;
+                faceType |= RoofUnderlayBuilder.Line.LineTypeEnum.Valley;
             }
 
             var flashingHzWidth = 0.0;
@@ -659,7 +659,7 @@ namespace Sketch.Busi
             if (itemForObject.TryGetAnswer(SCRIPT_QUEST_ROOF_UNDERLAY_FLASHING, out viewRuntimeAnswer) &&
                 viewRuntimeAnswer.Value == SCRIPT_CHOICE_YES)
             {
-                faceType |= Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineFlashing | Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineFlashingVert;
+                faceType |= RoofUnderlayBuilder.Line.LineTypeEnum.Flash | RoofUnderlayBuilder.Line.LineTypeEnum.StepFlash;
                 flashingHzWidth = GetRollWidth(itemForObject, SCRIPT_QUEST_ROOF_UNDERLAY_ROLLWIDTH_FLASHING);
                 flashingVtWidth = GetRollWidth(itemForObject, SCRIPT_QUEST_ROOF_UNDERLAY_ROLLWIDTH_FLASHING_VERT);
             }
@@ -759,24 +759,24 @@ namespace Sketch.Busi
             if (fullRoof)
                 return;
 
-            var faceType = Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineNone;
+            var faceType = RoofUnderlayBuilder.Line.LineTypeEnum.None;
 
             if (docMetricsData.TryGetAnswer(SCRIPT_QUEST_DOCUMENT_IWS_EAVES, out viewRuntimeAnswer) &&
                 viewRuntimeAnswer.Value == SCRIPT_CHOICE_YES)
             {
-                faceType |= Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineEave;
+                faceType |= RoofUnderlayBuilder.Line.LineTypeEnum.Eave;
             }
 
             if (docMetricsData.TryGetAnswer(SCRIPT_QUEST_DOCUMENT_IWS_RAKES, out viewRuntimeAnswer) &&
                 viewRuntimeAnswer.Value == SCRIPT_CHOICE_YES)
             {
-                faceType |= Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineRake;
+                faceType |= RoofUnderlayBuilder.Line.LineTypeEnum.Rake;
             }
 
             if (docMetricsData.TryGetAnswer(SCRIPT_QUEST_DOCUMENT_IWS_VALLEYS, out viewRuntimeAnswer) &&
                 viewRuntimeAnswer.Value == SCRIPT_CHOICE_YES)
             {
-                faceType |= Sketch.Interface.RoofUnderlayBuilder.Line.LineTypeEnum.RUL_LineValley;
+                faceType |= RoofUnderlayBuilder.Line.LineTypeEnum.Valley;
             }
 
             var rwEave = 0.0;

@@ -48,7 +48,7 @@ namespace Sketch.Busi
                         foreach (var curID in _idsToChangeType)
                         {
                             var chgErr = _scripterRunTime.ChangeObjectType((long)curID, _newType);
-                            if (chgErr.ErrorType != SCRIPT_ERR_NONE)
+                            if (chgErr.ErrorType != ScripterErrorType.None)
                             {
                                 // A failed type change undoes the whole run and stops.
                                 // _idsToChangeType is then not cleared, so the ids stay pending.
@@ -91,7 +91,7 @@ namespace Sketch.Busi
                         foreach (var curId in _idsToRemove)
                         {
                             var remErr = _scripterRunTime.RemoveObject((long)curId);
-                            if (remErr.ErrorType != SCRIPT_ERR_NONE)
+                            if (remErr.ErrorType != ScripterErrorType.None)
                             {
                                 Undo();
                                 ScriptError(remErr, "Object failed to be deleted");
@@ -126,7 +126,7 @@ namespace Sketch.Busi
                         // _newSlopeOverride is non-null on this branch, so the empty-string
                         // fallback is never used.
                         ScripterError slopeError = _scripterRunTime.ChangeInternalAnswerForSelectedObjects(SCRIPT_VAR_SLOPE_OVERRIDE, _newSlopeOverride ?? "");
-                        if (slopeError.ErrorType != SCRIPT_ERR_NONE)
+                        if (slopeError.ErrorType != ScripterErrorType.None)
                         {
                             Undo();
                             ScriptError(slopeError, "Failed to set slope override flag");
@@ -377,7 +377,7 @@ namespace Sketch.Busi
                     break;
 
                 case SCRIPT_ANS_WINDOW_TYPE_HORIZ_SLIDING:
-                    newType = WindowStyleID.SLIDING;
+                    newType = WindowStyleID.SKT_WT_HORIZ_SLIDING;
                     break;
 
                 case SCRIPT_ANS_WINDOW_TYPE_CASEMENT:
@@ -415,20 +415,20 @@ namespace Sketch.Busi
             switch (answer)
             {
                 case SCRIPT_ANS_WINDOW_SHAPE_RECT:
-                    newShape = WOPShapeID.RECTANGLE;
+                    newShape = WOPShapeID.SKT_WSH_RECT;
                     break;
 
                 case SCRIPT_ANS_WINDOW_SHAPE_FLAT_ARCH:
-                    newShape = WOPShapeID.ARCH_FLAT;
+                    newShape = WOPShapeID.SKT_WSH_FLAT_ARCH;
                     break;
 
                 case SCRIPT_ANS_WINDOW_SHAPE_ROUND_ARCH:
                     // The round-arch answer maps to ARCH_POINTED.
-                    newShape = WOPShapeID.ARCH_POINTED;
+                    newShape = WOPShapeID.WOP_SHAPE_GOTHIC;
                     break;
 
                 case SCRIPT_ANS_WINDOW_SHAPE_ROUND:
-                    newShape = WOPShapeID.CIRCLE;
+                    newShape = WOPShapeID.SKT_WSH_ROUND;
                     break;
 
                 case SCRIPT_ANS_WINDOW_SHAPE_OCTAGON:
@@ -493,7 +493,7 @@ namespace Sketch.Busi
             switch (answer)
             {
                 case SCRIPT_ANS_DOOR_TYPE_STANDARD:
-                    newDoorType = DoorTypeID.SINGLE_DOOR;
+                    newDoorType = DoorTypeID.SKT_DT_STANDARD;
                     break;
 
                 case SCRIPT_ANS_DOOR_TYPE_BIFOLD:
@@ -553,7 +553,7 @@ namespace Sketch.Busi
                     break;
 
                 case SCRIPT_ANS_DOOR_STYLE_HALF_LOUVER:
-                    newDoorStyle = DoorStyleID.HALF_LOUVER;
+                    newDoorStyle = DoorStyleID.SKT_DS_HALF_LOUVER;
                     break;
             }
 
@@ -634,10 +634,10 @@ namespace Sketch.Busi
                 {
                     case "0":
                         {
-                            Property newProp = new Property(PropID.HOLE_ATTR, false, sec.GetIsMetric());
+                            Property newProp = new Property(PropID.IsHole, false, sec.GetIsMetric());
                             sec.SetProperty(newProp, ref updateType, null);
 
-                            newProp = new Property(PropID.FLOORING_HOLE_ATTR, false, sec.GetIsMetric());
+                            newProp = new Property(PropID.IsFlooringHole, false, sec.GetIsMetric());
                             sec.SetProperty(newProp, ref updateType, null);
                         }
                         break;
@@ -645,16 +645,16 @@ namespace Sketch.Busi
                     // checked first, the area still reads as "1".
                     case "1":
                         {
-                            Property newProp = new Property(PropID.HOLE_ATTR, true, sec.GetIsMetric());
+                            Property newProp = new Property(PropID.IsHole, true, sec.GetIsMetric());
                             sec.SetProperty(newProp, ref updateType, null);
                         }
                         break;
                     case "2":
                         {
-                            Property newProp = new Property(PropID.HOLE_ATTR, false, sec.GetIsMetric());
+                            Property newProp = new Property(PropID.IsHole, false, sec.GetIsMetric());
                             sec.SetProperty(newProp, ref updateType, null);
 
-                            newProp = new Property(PropID.FLOORING_HOLE_ATTR, true, sec.GetIsMetric());
+                            newProp = new Property(PropID.IsFlooringHole, true, sec.GetIsMetric());
                             sec.SetProperty(newProp, ref updateType, null);
                         }
                         break;
@@ -675,7 +675,7 @@ namespace Sketch.Busi
             ScripterRuntimeObject interiorLev;
             // The waste answers are read from the interior level's runtime object. Without it or
             // the auto-waste answer, preferences are left as they are.
-            if (!_scripterRunTime.TryGetObjectInternal((long)_interiorlevID, out interiorLev)) { return; }
+            if (!_scripterRunTime.TryGetObjectInternal((long)SktID.ScripterInternalsOid, out interiorLev)) { return; }
 
             ScripterRunTimeAnswer curAns;
             if (!interiorLev.TryGetAnswer(SCRIPT_QUEST_DOC_AUTO_WASTE, out curAns)) { return; }
@@ -798,12 +798,12 @@ namespace Sketch.Busi
                 // lookup still depends on how _objCodeCache stores its codes.
                 tknzr.String = strVal.ToUpper();
                 var token = tknzr.GetNext();
-                while (token != Tokenizer.TOKEN.INVALID)
+                while (token != Tokenizer.TOKEN.TK_END)
                 {
                     var currStrVal = tknzr.TokenAsStr;
 
                     // look for Stuff.Calc pattern, but only need the Stuff part here.
-                    if (token == Tokenizer.TOKEN.ALPHA && currStrVal != null)
+                    if (token == Tokenizer.TOKEN.TK_IDENTIFIER && currStrVal != null)
                     {
 
                         string newKey;

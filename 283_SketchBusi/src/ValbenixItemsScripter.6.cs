@@ -25,7 +25,7 @@ namespace Sketch.Busi
 			}
 
 			// Connect WallOpening to the structure and to the Wall/WallSurface
-			runtimeObj.SetAssociation(opening.GetStructure().ID, SCRIPT_ASSOC_STRUCTURE);
+			runtimeObj.SetAssociation((long)opening.GetStructure().ID, SCRIPT_ASSOC_STRUCTURE);
 
 			Base parent = opening.Parent;
 			// Any wall-like parent gets wall variables here, and the exterior branch below may add
@@ -46,12 +46,12 @@ namespace Sketch.Busi
 				{
 					// A door/window on a wall won't tell us which main surface it's on, so add association
 					// for all main surfaces
-					List<WallSurface> ssl = ((Wall)parent).GetWallSurfaces();
+					List<WallSurface> ssl = ((Wall)parent).GetWallSurfaces().ToList();
 					// Every surface of the wall is both associated and auto-selected, because the
 					// opening cannot say which side it is on.
 					foreach (WallSurface s in ssl)
 					{
-						long sid = s.ID;
+						long sid = (long)s.ID;
 						runtimeObj.SetAssociation(sid, SCRIPT_ASSOC_SURFACE);
 						runtimeObj.SetAutoSelectIDs(sid);
 					}
@@ -65,7 +65,7 @@ namespace Sketch.Busi
 				{
 					ExteriorSurface surface = (ExteriorSurface)parent;
 
-					long parentID = parent.ID;
+					long parentID = (long)parent.ID;
 					runtimeObj.SetAssociation(parentID, SCRIPT_ASSOC_SURFACE);
 					runtimeObj.SetAutoSelectIDs(parentID);
 
@@ -111,7 +111,7 @@ namespace Sketch.Busi
 						{
 							Transform doorToLevel = new Transform();
 							Transform dummy = new Transform();
-							wallsAtHit[0].GetElevationTransforms(doorToLevel, dummy, Base.OBJ_QUERY_IGNORE);
+							wallsAtHit[0].GetElevationTransforms(doorToLevel, dummy, 0);
 							Polygon centerPoly = opening.GetCenterPoly();
 							BoundingCube centerPolyBounds = centerPoly.GetBoundingCube();
 							// The center polygon is moved into level space with the first snapped
@@ -135,7 +135,7 @@ namespace Sketch.Busi
 							double highestArea = -1;
 							for (int i = highestIndex; i >= 0; --i)
 							{
-								Polygon wallPoly = wallsAtHit[i].GetSurfacePoly(Base.OBJ_QUERY_IGNORE);
+								Polygon wallPoly = wallsAtHit[i].GetSurfacePoly(0);
 								BoundingCube wallPolyBounds = wallPoly.GetBoundingCube();
 								if (centerPolyBounds.OverlapsXY(wallPolyBounds))
 								{
@@ -185,7 +185,7 @@ namespace Sketch.Busi
 				}
 				else if (parent is Fence)
 				{
-					long parentID = parent.ID;
+					long parentID = (long)parent.ID;
 					runtimeObj.SetAssociation(parentID, SCRIPT_ASSOC_FENCE);
 					runtimeObj.SetAutoSelectIDs(parentID);
 				}
@@ -203,7 +203,7 @@ namespace Sketch.Busi
 						string doorTypeVarValue = string.Empty;
 						switch (opening.DoorType)
 						{
-							case DoorTypeID.STD:
+							case DoorTypeID.SKT_DT_STANDARD:
 								{
 									doorTypeVarValue = SCRIPT_ANS_DOOR_TYPE_STANDARD;
 								}
@@ -321,12 +321,12 @@ namespace Sketch.Busi
 									windowTypeVarValue = SCRIPT_ANS_WINDOW_TYPE_FIXED;
 								}
 								break;
-							case WindowStyleID.SINGLEHUNG:
+							case WindowStyleID.SKT_WT_HUNG:
 								{
 									windowTypeVarValue = SCRIPT_ANS_WINDOW_TYPE_SINGLE_HUNG;
 								}
 								break;
-							case WindowStyleID.SLIDING:
+							case WindowStyleID.SKT_WT_HORIZ_SLIDING:
 								{
 									windowTypeVarValue = SCRIPT_ANS_WINDOW_TYPE_HORIZ_SLIDING;
 								}
@@ -370,8 +370,8 @@ namespace Sketch.Busi
 				{
 					rp.PIElementClass = SCRIPT_ANS_MAJOR_TYPE_ROOF;
 					SktID faceID = roofFace.ID;
-					runtimeObj.SetAssociation(faceID, SCRIPT_ASSOC_FACE);
-					runtimeObj.SetAutoSelectIDs(faceID);
+					runtimeObj.SetAssociation((long)faceID, SCRIPT_ASSOC_FACE);
+					runtimeObj.SetAutoSelectIDs((long)faceID);
 
 					runtimeObj.ExternalVars.AddVar(SCRIPT_VAR_MAJOR_TYPE, SCRIPT_ANS_MAJOR_TYPE_ROOF);
 					// The ground-unit flag is 0 on a roof and 1 on the ground.
@@ -580,7 +580,7 @@ namespace Sketch.Busi
 
 			// Ignore vents attached to other than ridges
 			if (rwLine.LineType != RoofWireLineType.Ridge &&
-				rwLine.LineType != RoofWireLineType.EXTENDED_RIDGE)
+				rwLine.LineType != RoofWireLineType.Ridge)
 			{
 				corrupt = true;
 				return;
@@ -598,14 +598,14 @@ namespace Sketch.Busi
 			SktID rwf2ID = rwfl[1].ID;
 			SktID rwlID = rwLine.ID;
 
-			runtimeObj.SetAutoSelectIDs(rwf1ID);
-			runtimeObj.SetAutoSelectIDs(rwf2ID);
-			runtimeObj.SetAutoSelectIDs(rwlID);
+			runtimeObj.SetAutoSelectIDs((long)rwf1ID);
+			runtimeObj.SetAutoSelectIDs((long)rwf2ID);
+			runtimeObj.SetAutoSelectIDs((long)rwlID);
 
 			// Connect the RoofFaces
-			runtimeObj.SetAssociation(rwf1ID, SCRIPT_ASSOC_FACE1);
-			runtimeObj.SetAssociation(rwf2ID, SCRIPT_ASSOC_FACE2);
-			runtimeObj.SetAssociation(rwlID, SCRIPT_ASSOC_RIDGE);
+			runtimeObj.SetAssociation((long)rwf1ID, SCRIPT_ASSOC_FACE1);
+			runtimeObj.SetAssociation((long)rwf2ID, SCRIPT_ASSOC_FACE2);
+			runtimeObj.SetAssociation((long)rwlID, SCRIPT_ASSOC_RIDGE);
 
 			// Record an adjustment to remove from the ridge measurement
 			double lf;
@@ -656,8 +656,8 @@ namespace Sketch.Busi
 
 			SktID rwfID = rwFace.ID;
 
-			runtimeObj.SetAutoSelectIDs(rwfID);
-			runtimeObj.SetAssociation(rwfID, SCRIPT_ASSOC_FACE);
+			runtimeObj.SetAutoSelectIDs((long)rwfID);
+			runtimeObj.SetAssociation((long)rwfID, SCRIPT_ASSOC_FACE);
 
 			rl.Width = RefLine.DefaultOffRidgeVentWidth;
 			rl.LineColor = RefLine.DefaultOffRidgeVentColor;
@@ -688,7 +688,7 @@ namespace Sketch.Busi
 			}
 
 			// Ignore gutters attached to other than eaves
-			if (rwLine.LineType != RoofWireLineType.EAVES)
+			if (rwLine.LineType != RoofWireLineType.Edge)
 			{
 				corrupt = true;
 				return;
@@ -696,8 +696,8 @@ namespace Sketch.Busi
 
 			SktID rwlID = rwLine.ID;
 
-			runtimeObj.SetAutoSelectIDs(rwlID);
-			runtimeObj.SetAssociation(rwlID, SCRIPT_ASSOC_EDGE);
+			runtimeObj.SetAutoSelectIDs((long)rwlID);
+			runtimeObj.SetAssociation((long)rwlID, SCRIPT_ASSOC_EDGE);
 
 			rl.Width = RefLine.DefaultGutterWidth;
 			rl.LineColor = RefLine.DefaultGutterColor;
@@ -788,18 +788,18 @@ namespace Sketch.Busi
 			if (lvl != null && !lvl.IsExteriorLevel)
 			{
 				// Create the Sector to Structure association.
-				runtimeObj.SetAssociation(sector.GetStructure().ID, SCRIPT_ASSOC_STRUCTURE);
+				runtimeObj.SetAssociation((long)sector.GetStructure().ID, SCRIPT_ASSOC_STRUCTURE);
 
 				// Look for a Room object (the interior Sector's ContainGroup). If found Associate the Sector to it 
 				// and the WaterMitigationZone.
 				Room room = GetSktObjById(sector.ContainGroupID) as Room;
 				if (room != null)
 				{
-					runtimeObj.SetAssociation(room.ID, SCRIPT_ASSOC_ROOM);
+					runtimeObj.SetAssociation((long)room.ID, SCRIPT_ASSOC_ROOM);
 
 					if (room.WaterMitigationZoneId.IsValid())
 					{
-						runtimeObj.SetAssociation(room.WaterMitigationZoneId, SCRIPT_ASSOC_ZONE);
+						runtimeObj.SetAssociation((long)room.WaterMitigationZoneId, SCRIPT_ASSOC_ZONE);
 					}
 				}
 				else
@@ -822,19 +822,19 @@ namespace Sketch.Busi
 						if (face != null)
 						{
 							SktID faceID = face.ID;
-							runtimeObj.SetAssociation(faceID, SCRIPT_ASSOC_FACE);
-							runtimeObj.SetAutoSelectIDs(faceID);
+							runtimeObj.SetAssociation((long)faceID, SCRIPT_ASSOC_FACE);
+							runtimeObj.SetAutoSelectIDs((long)faceID);
 
 							// Connect the skylight to the RoofWireFrameGroup under which it lives
-							Base group = face.GetFirstParentOfType(TypeID.ROOF_GROUP);
+							Base group = face.GetFirstParentOfType(TypeID.Roof2);
 							if (group != null)
 							{
 								SktID groupID = group.ID;
-								runtimeObj.SetAssociation(groupID, SCRIPT_ASSOC_GROUP);
+								runtimeObj.SetAssociation((long)groupID, SCRIPT_ASSOC_GROUP);
 
 								// Add mapping between sector ID and frame group ID for use later to create measurement labels
 								// for skylight areas and pitch
-								idToWireFrameGroupID.Add(runtimeObj.ID, groupID);
+								idToWireFrameGroupID.Add((SktID)runtimeObj.ID, groupID);
 							}
 						}
 						else
@@ -935,13 +935,13 @@ namespace Sketch.Busi
 							sType == "CABINET_ISLAND" ||
 							sType == "VANITY_LOW")
 						{
-							if (sFile.InteriorPolygon.GetBoundingCube().OverlapsXY(compareBounds, epsilon: 0.001))
+							if (sFile.InteriorPolygon.GetBoundingCube().OverlapsXY(compareBounds, 0.001))
 							{
 								if (idsToShowWith == null)
 								{
 									idsToShowWith = new List<long>();
 								}
-								idsToShowWith.Add(sFile.ID);
+								idsToShowWith.Add((long)sFile.ID);
 							}
 						}
 					}
@@ -1012,12 +1012,12 @@ namespace Sketch.Busi
 				RoofWireFace mainFace = predominantFaces[0];
 				if (mainFace != null)
 				{
-					runtimeObj.SetAssociation(mainFace.ID, SCRIPT_ASSOC_FACE);
+					runtimeObj.SetAssociation((long)mainFace.ID, SCRIPT_ASSOC_FACE);
 				}
 
 				foreach (RoofWireFace rwf in predominantFaces)
 				{
-					runtimeObj.SetAutoSelectIDs(rwf.ID);
+					runtimeObj.SetAutoSelectIDs((long)rwf.ID);
 				}
 			}
 		}

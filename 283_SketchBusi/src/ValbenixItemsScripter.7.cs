@@ -155,11 +155,15 @@ namespace Sketch.Busi
             // The linear and area figures are converted through Dimensioned with false as the
             // second argument before they go to the script. A script that reads these variables
             // works in the units that conversion returns.
-            double linearAffectedArea = Convert.ToDouble(Dimensioned.LinearUnits(zone.GetLinearAffectedArea(), false));
-            double lowerAffectedArea = Convert.ToDouble(Dimensioned.AreaUnits(zone.GetLowerAffectedArea(), false));
-            double upperAffectedArea = Convert.ToDouble(Dimensioned.AreaUnits(zone.GetUpperAffectedArea(), false));
+            // The linear area deducts openings, as the room's own variable does (Room.7). The
+            // lower/upper split height (2 ft) and the nook depth (18 in), in sketch units of 1524 a
+            // foot, are assumed: no caller in the tree names them; they are the usual wall-height
+            // split and nook size of water mitigation drying rules.
+            double linearAffectedArea = Convert.ToDouble(Dimensioned.LinearUnits(zone.GetLinearAffectedArea(true), false, String.Empty));
+            double lowerAffectedArea = Convert.ToDouble(Dimensioned.AreaUnits(zone.GetLowerAffectedArea(2 * 1524.0), false, String.Empty));
+            double upperAffectedArea = Convert.ToDouble(Dimensioned.AreaUnits(zone.GetUpperAffectedArea(2 * 1524.0), false, String.Empty));
             double roomCount = Convert.ToDouble(zone.GetRoomCount());
-            double nookCount = Convert.ToDouble(zone.GetNookCount());
+            double nookCount = Convert.ToDouble(zone.GetNookCount(18 * 127.0));
             runtimeObj.ExternalVars.AddOrChangeVar(SCRIPT_VAR_ZONE_LINEAR_AFFECTED_AREA, linearAffectedArea);
             runtimeObj.ExternalVars.AddOrChangeVar(SCRIPT_VAR_ZONE_LOWER_AFFECTED_AREA, lowerAffectedArea);
             runtimeObj.ExternalVars.AddOrChangeVar(SCRIPT_VAR_ZONE_UPPER_AFFECTED_AREA, upperAffectedArea);

@@ -29,12 +29,12 @@ namespace Sketch.Busi
             // callers can always compare the result.
             switch (obj.SketchType)
             {
-                case TypeID.DL_SINGLELEVEL:
+                case TypeID.Level:
                     {
                         Level lev = (Level)obj;
                         return lev.IsExteriorLevel ? SCRIPT_MT_EXTERIOR : SCRIPT_MT_LEVEL;
                     }
-                case TypeID.ROOFWIREGROUP:
+                case TypeID.RoofWireFrameGroup:
                     {
                         return SCRIPT_MT_ROOF_WIRE_GROUP;
                     }
@@ -43,9 +43,9 @@ namespace Sketch.Busi
                         RoofWireFace roofFace = (RoofWireFace)(obj);
                         switch(roofFace.PrimitiveType)
                         {
-                            case PrimTypeEnum.FT_CORNICESTRIP:
+                            case PrimTypeEnum.CorniceStrip:
                                 return SCRIPT_MT_ROOF_WIRE_FACE_CORNICE_STRIP;
-                            case PrimTypeEnum.FT_CORNICERETURN:
+                            case PrimTypeEnum.CorniceEnd:
                                 return SCRIPT_MT_ROOF_WIRE_FACE_CORNICE_RETURN;
                             default:
                                 return SCRIPT_MT_ROOF_WIRE_FACE;
@@ -56,21 +56,21 @@ namespace Sketch.Busi
                         RoofWireLine roofLine = (RoofWireLine)(obj);
                         switch (roofLine.LineType)
                         {
-                            case RoofWireLineType.PITCH:
+                            case RoofWireLineType.Ridge:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_RIDGE;
-                            case RoofWireLineType.BACKRIDGE:
+                            case RoofWireLineType.HipRidge:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_HIP_RIDGE;
-                            case RoofWireLineType.TRUNCATEDRIDGE:
+                            case RoofWireLineType.TransitionRidge:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_TRIDGE;
-                            case RoofWireLineType.GUTTER:
+                            case RoofWireLineType.Flash:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_FLASH;
-                            case RoofWireLineType.STEP:
+                            case RoofWireLineType.StepFlash:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_STEP_FLASH;
                             case RoofWireLineType.Valley:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_VALLEY;
-                            case RoofWireLineType.TRUNCATEDVALLEY:
+                            case RoofWireLineType.TransitionValley:
                                 return SCRIPT_MT_ROOF_WIRE_LINE_TVALLEY;
-                            case RoofWireLineType.BOUNDARY:
+                            case RoofWireLineType.Edge:
                                 if (roofLine.IsEave)
                                 {
                                     return SCRIPT_MT_ROOF_WIRE_LINE_EAVE;
@@ -90,7 +90,7 @@ namespace Sketch.Busi
                                 return "UnhandledLineType";
                         }
                     }
-                case TypeID.DL_REFPOINT:
+                case TypeID.RefPoint:
                     {
                         // The element type string picks the questionnaire type. The same fixture
                         // names (ceiling fan, lights, detector, vent) also appear under sectors,
@@ -127,7 +127,7 @@ namespace Sketch.Busi
                                 return "UnhandledRefPoint";
                         }
                     }
-                case TypeID.DL_REFLINE:
+                case TypeID.RefLine:
                     {
                         RefLine refLine = (RefLine)(obj);
                         // Only a line attached to another object gets a specific type. An
@@ -157,7 +157,7 @@ namespace Sketch.Busi
                         }
                     }
                     break;
-                case TypeID.DL_SECTOR:
+                case TypeID.Sector:
                     {
                         Sector sector = (Sector)obj;
                         switch (sector.PIElementType)
@@ -259,7 +259,7 @@ namespace Sketch.Busi
                         // reference area when its containing group is a room or staircase. Any
                         // other container falls through to "UnhandledObject".
                         TypeID ty = sector.GetContainGroup().SketchType;
-                        if(ty == TypeID.DL_ROOM || ty == TypeID.DL_STAIR)
+                        if(ty == TypeID.Room || ty == TypeID.Staircase)
                         {
                             return SCRIPT_MT_FLOOR_REF_AREA;
                         }
@@ -283,7 +283,7 @@ namespace Sketch.Busi
                     {
                         return SCRIPT_MT_EXTERIOR_SURFACE;
                     }
-                case TypeID.DL_WALLOPENING:
+                case TypeID.WallOpening:
                     {
                         WallOpening wo = (WallOpening)obj;
                         // this can be an exterior door or window, or an interior door or window
@@ -314,22 +314,22 @@ namespace Sketch.Busi
                                 }
                             case WOPTypeID.SKT_WOP_WINDOW:
                                 return interiorWall ? SCRIPT_MT_INTERIOR_WINDOW : SCRIPT_MT_EXTERIOR_WINDOW;
-                            case WOPTypeID.OPENING:
+                            case WOPTypeID.SKT_WOP_STANDARD:
                                 return interiorWall ? SCRIPT_MT_INTERIOR_MISSING_WALL : SCRIPT_MT_EXTERIOR_MISING_WALL;
                             default:
                                 break;
                         }
                         return "UnhandledWallOpening";
                     }
-                case TypeID.DL_DECK:
+                case TypeID.Deck:
                     {
                         return SCRIPT_MT_DECK;
                     }
-                case TypeID.DL_ROOM:
+                case TypeID.Room:
                     {
                         return SCRIPT_MT_ROOM;
                     }
-                case TypeID.DL_STAIR:
+                case TypeID.Staircase:
                     {
                         Staircase staircase = (Staircase)obj;
                         if (staircase.IsALanding())
@@ -345,9 +345,9 @@ namespace Sketch.Busi
                         // Wall surfaces with no room, or with a sector as their room, get no type
                         // and fall through to "UnhandledObject". A deck parent turns the surface
                         // into railing.
-                        if (parentRoom != null && parentRoom.SketchType != TypeID.DL_SECTOR)
+                        if (parentRoom != null && parentRoom.SketchType != TypeID.Sector)
                         {
-                            if (parentRoom.SketchType == TypeID.DL_DECK)
+                            if (parentRoom.SketchType == TypeID.Deck)
                             {
                                 return SCRIPT_MT_DECK_RAILING;
                             }
@@ -364,7 +364,7 @@ namespace Sketch.Busi
                     {
                         return SCRIPT_MT_FENCE;
                     }
-                case TypeID.ZONE:
+                case TypeID.WaterMitigationZone:
                     {
                         return SCRIPT_MT_ZONE;
                     }
@@ -389,15 +389,15 @@ namespace Sketch.Busi
         {
             switch (outcome)
             {
-                case ScripterRuntime.ChangeSelectionOutcome.SelectionChanged:
-                case ScripterRuntime.ChangeSelectionOutcome.AnswerChangeSelectionChanged:
+                case ScripterRuntime.ChangeSelectionOutcome.NoConflicts:
+                case ScripterRuntime.ChangeSelectionOutcome.UnselectingFromSetOfLikeItems:
                 case ScripterRuntime.ChangeSelectionOutcome.AnswerChange:
                 case ScripterRuntime.ChangeSelectionOutcome.GlobalVariable:
                     {
                         SendChangeInfo(ValbenixItemsScripterMessage.SelectionChanged, new List<object>() { DisplayForSelectedObjs, _attentionNeededQuestions != null, GetCountOfAttentionNeededObjs() });
                         break;
                     }
-                case ScripterRuntime.ChangeSelectionOutcome.Conflict:
+                case ScripterRuntime.ChangeSelectionOutcome.AnswerWillChangeToMult:
                     {
                         SendChangeInfo(ValbenixItemsScripterMessage.ConflictResNeeded, null);
                         break;
@@ -604,16 +604,16 @@ namespace Sketch.Busi
             ValbenixItemsRoofActionType actionTypeToCheck;
             switch (msg)
             {
-                case MESSAGE_ID.E_VALBENIX_ITEMS_MARK_NEW_FLAG:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_ACT_REPAIR_SELECTION:
                     actionTypeToCheck = ValbenixItemsRoofActionType.Repair;
                     break;
-                case MESSAGE_ID.E_VALBENIX_ITEMS_MARK_REPLACE:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_ACT_REPLACE_SELECTION:
                     actionTypeToCheck = ValbenixItemsRoofActionType.Replace;
                     break;
-                case MESSAGE_ID.E_VALBENIX_ITEMS_MARK_UNKNOWN:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_ACT_UNKNOWN_SELECTION:
                     actionTypeToCheck = ValbenixItemsRoofActionType.Unknown;
                     break;
-                case MESSAGE_ID.E_VALBENIX_ITEMS_MARK_UNMARKED:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_ACT_NONE_SELECTION:
                     actionTypeToCheck = ValbenixItemsRoofActionType.None;
                     break;
                 default:

@@ -23,7 +23,7 @@ namespace Sketch.Busi
             //.NET3 Set Room Associations
             //------------------------------
             if (room.WaterMitigationZoneId.IsValid())
-                runtimeObj.SetAssociation(room.WaterMitigationZoneId, SCRIPT_ASSOC_ZONE);
+                runtimeObj.SetAssociation((long)room.WaterMitigationZoneId, SCRIPT_ASSOC_ZONE);
             else
                 runtimeObj.RemoveAssociation(SCRIPT_ASSOC_ZONE);
 
@@ -31,7 +31,7 @@ namespace Sketch.Busi
             // room has no valid zone, so a zone left on the runtime object from an earlier setup
             // is not carried over. This line needs the room to have a structure, because
             // GetStructure() is dereferenced directly.
-            runtimeObj.SetAssociation(room.GetStructure().ID, SCRIPT_ASSOC_STRUCTURE);
+            runtimeObj.SetAssociation((long)room.GetStructure().ID, SCRIPT_ASSOC_STRUCTURE);
         }
 
         /// <summary>
@@ -51,12 +51,12 @@ namespace Sketch.Busi
             // list empty.
             foreach (AffectedArea a in room.GetFloorAffectedAreas())
             {
-                runtimeObj.SetAutoSelectIDs(a.ID);
+                runtimeObj.SetAutoSelectIDs((long)a.ID);
             }
 
             foreach (AffectedArea a in room.GetCeilingAffectedAreas())
             {
-                runtimeObj.SetAutoSelectIDs(a.ID);
+                runtimeObj.SetAutoSelectIDs((long)a.ID);
             }
         }
 
@@ -156,7 +156,7 @@ namespace Sketch.Busi
             //------------------------------
             //Door count quetion
             //------------------------------
-            double doorCount = room.ChildrenOfType<WallOpening>().Where(opening=>opening.OpeningType == WOPTypeID.FullDoor).Count();
+            double doorCount = room.ChildrenOfType<WallOpening>().Where(opening=>opening.OpeningType == WOPTypeID.SKT_WOP_DOOR).Count();
             // Only openings whose type is FullDoor are counted, and only those directly under the
             // room. The count is stored as a double, like the equipment counts.
             runtimeObj.ExternalVars.AddOrChangeVar(SCRIPT_VAR_ROOM_DOOR_COUNT, doorCount);

@@ -190,7 +190,7 @@ namespace Sketch.Busi
     {
       get
       {
-        if (this._scriptType == CoreEnums.ScriptType.POST_COMPLETION_PROCEDURES)
+        if (this._scriptType == CoreEnums.ScriptType.Mitigation)
           return 3;
 
         return 0;
@@ -220,7 +220,7 @@ namespace Sketch.Busi
     protected ValbenixItemsScripterBase()
     {
       this._scripter = new Scripter();
-      this._curLevelId = CoreEnums.SktID.NullSktID;
+      this._curLevelId = CoreEnums.SktID.None;
     }
 
     protected void AddMasterObjectTypesToScripter()
@@ -374,7 +374,7 @@ namespace Sketch.Busi
     {
       string strLongest = "";
 
-      List<string> ar = this._scripter.GetPotentialQuestionDisplayTexts("");
+      List<string> ar = this._scripter.GetPotentialQuestionDisplayTexts("").ToList();
       foreach (string str in ar)
       {
         if (str.Length > strLongest.Length)
@@ -388,7 +388,7 @@ namespace Sketch.Busi
     {
       string strLongest = "";
 
-      List<string> ar = this._scripter.GetPotentialDropDownDisplayTexts("");
+      List<string> ar = this._scripter.GetPotentialDropDownDisplayTexts("").ToList();
       foreach (string str in ar)
       {
         if (str.Length > strLongest.Length)
@@ -599,14 +599,14 @@ namespace Sketch.Busi
       ScripterError err;
       switch (questionType)
       {
-        case ScripterQuestionType.String:
+        case ScripterQuestionType.Text:
           string newAnswer = (string)data[2];
           if (newAnswer == null)
             return;
           err = scripterRunTime.ChangeDropDownAnswerForSelectedObjects(strId, newAnswer, false);
           break;
         case ScripterQuestionType.Numeric:
-        case ScripterQuestionType.Percentage:
+        case ScripterQuestionType.UnlimitedNumeric:
           if (!(data[2] is double))
             return;
           double newNumAns = (double)data[2];
@@ -617,7 +617,7 @@ namespace Sketch.Busi
           return;
       }
 
-      if (err.ErrorType != ScripterErrorType.NoError)
+      if (err.ErrorType != ScripterErrorType.None)
       {
         ScriptError(err, "Failed to change answer for object");
       }

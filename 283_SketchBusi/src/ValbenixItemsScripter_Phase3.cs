@@ -239,7 +239,7 @@ namespace Sketch.Busi
 
                 // Evaluate calculation formula
                 Host.EvaluateCalculationAndFormula(IntPtr.Zero, trItem1, trCalc, key, 0,
-                    out var qty, out var _, true, true, out var err);
+                    out var qty, out var _, true, true, out var err, false);
                 // On an evaluation error the earlier quantities are left as they were. item.Qty
                 // ends up with the last group that evaluated without error, not a sum across
                 // groups.
@@ -474,7 +474,7 @@ namespace Sketch.Busi
             // Heights are scaled by 1524 before they are handed to the script.
             runtimeObj.ExternalVars.AddVar(SCRIPT_VAR_ROOF_BASE_HEIGHT, GetBaseHeightForFace(rwf.ID) / 1524d);
             runtimeObj.ExternalVars.AddVar(DEPRECATED_SCRIPT_VAR_ROOF_RAW_HEIGHT, rwf.GetBaseHeight() / 1524d);
-            rwf.GetVariable("SQ", out var squares);
+            rwf.GetVariable("SQ", out var squares, null, false);
             runtimeObj.ExternalVars.AddVar(DEPRECATED_SCRIPT_VAR_ROOF_SQUARES, squares);
 
             if (type == SCRIPT_MT_ROOF_WIRE_FACE_CORNICE_RETURN)
@@ -512,7 +512,7 @@ namespace Sketch.Busi
             var connectedFacesCount = faces.Count;
             switch (rwl.LineType)
             {
-                case RoofWireLineType.Eave:
+                case RoofWireLineType.Edge:
                 {
                     // An eave must border exactly one face.
                     if (connectedFacesCount != 1 || faces[0] == null)
@@ -596,7 +596,7 @@ namespace Sketch.Busi
                 }
                 case RoofWireLineType.Ridge:
                 case RoofWireLineType.RidgeVentFlush:
-                case RoofWireLineType.Hip:
+                case RoofWireLineType.HipRidge:
                 {
                     // Ridges, flush ridge vents and hips need exactly two faces.
                     if (connectedFacesCount != 2 || faces[0] == null || faces[1] == null)

@@ -16,7 +16,7 @@ namespace Sketch.Busi {
 		protected override string ElementType => "ROOFVENT";
 		protected override string ElementClass => "ROOF";
 		public override bool IsValidRoofLine( RoofWireLine line ) {
-			return ( line.LineType == RoofWireLineType.Hip || line.LineType == RoofWireLineType.Ridge );
+			return ( line.LineType == RoofWireLineType.HipRidge || line.LineType == RoofWireLineType.Ridge );
 		}
 
 		protected override void SetDrawProps( RefLine refLine ) {

@@ -32,7 +32,7 @@ namespace Sketch.Busi {
 		public RoofWireLine BestCandidate { get; private set; }
 		public RefLine RefLine { get; private set; }
 
-		public ValbenixRoofWireLinePrim( Document document ) : base( SKT_EP_TYPE.PT_DEFAULT, document ) {
+		public ValbenixRoofWireLinePrim( Document document ) : base( SKT_EP_TYPE.SKT_EPT_VALBENIX_ROOF_WIRE_LINE, document ) {
 
 		}
 

@@ -13,6 +13,21 @@ namespace Sketch.Busi
     /// </summary>
     public class ValidateWallIntersection : IValidateWallIntersection
     {
+        // The atEndPoint bits LineSeg.IntersectsXY gives: 1 this segment's P0, 2 its P1, 4 the
+        // other's P0, 8 the other's P1. Vertex and AtIntersection mean any end; Colinear is a bit
+        // IntersectsXY never sets (it reports collinear lines through its own out value).
+        [Flags]
+        private enum SegEndFlags : uint
+        {
+            Seg0End0 = 0x1,
+            Seg0End1 = 0x2,
+            Seg1End0 = 0x4,
+            Seg1End1 = 0x8,
+            Vertex = Seg0End0 | Seg0End1 | Seg1End0 | Seg1End1,
+            AtIntersection = Vertex,
+            Colinear = 0x10,
+        }
+
         #region Construction
         public ValidateWallIntersection(ValidateInfo valInfo, Level tempLevel, Level destLevel, bool multiWallMove = false)
         {
@@ -57,13 +72,44 @@ namespace Sketch.Busi
         {
             // Cleared on every run so that results from an earlier call cannot carry over.
             _intersectIDs.Clear();
-            Walls tempWalls = _pTempLevel.GetWalls(true);
+            var tempWalls = _pTempLevel.GetWalls(true);
             foreach (Wall tempWall in tempWalls)
             {
                 if (CanSkipTempWall(tempWall)) { continue; }
                 if (ValidateWall(tempWall, tempCachedBoundingCubes, destCachedBoundingCubes, validationDoc)) { return true; }
             }
             return false;
+        }
+
+        /// <summary>
+        /// Tests one temp wall against the walls it could cross: the temp level's own walls in self
+        /// mode, the destination level's otherwise. A required pair counts as a hit when the walls
+        /// overlap colinearly or IntersectTest finds them crossing; a sector wall that may meet one
+        /// wall at an attached end (CanHaveOneIntersection) passes with a single hit. Hit walls are
+        /// kept in _intersectIDs.
+        /// </summary>
+        private bool ValidateWall(Wall tempWall, Dictionary<SktID, Sketch.Sys.BoundingCube> tempCachedBoundingCubes, Dictionary<SktID, Sketch.Sys.BoundingCube> destCachedBoundingCubes, Document validationDoc)
+        {
+            if (tempCachedBoundingCubes == null || !tempCachedBoundingCubes.TryGetValue(tempWall.ID, out Sketch.Sys.BoundingCube tempBounds))
+            {
+                tempBounds = tempWall.GetBoundingCube();
+            }
+            Level otherLevel = _selfMode ? _pTempLevel : _pDestLevel;
+            Dictionary<SktID, Sketch.Sys.BoundingCube> otherCache = (_selfMode ? tempCachedBoundingCubes : destCachedBoundingCubes) ?? new Dictionary<SktID, Sketch.Sys.BoundingCube>();
+            if (otherLevel == null) { return false; }
+
+            int hits = 0;
+            foreach (Wall pOtherWall in otherLevel.GetWalls(true))
+            {
+                if (pOtherWall.ID == tempWall.ID) { continue; }
+                if (!IntersectTestRequired(tempWall, tempBounds, pOtherWall, otherCache, out bool colinearOverlap)) { continue; }
+                if (colinearOverlap || IntersectTest(tempWall, pOtherWall, out bool _, out uint _))
+                {
+                    _intersectIDs.Add(pOtherWall.ID);
+                    hits++;
+                }
+            }
+            return hits > (CanHaveOneIntersection(tempWall) ? 1 : 0);
         }
 
         /// <summary>
@@ -146,7 +192,7 @@ namespace Sketch.Busi
             }
 
             // If the ray is intersecting an end, and we want to check those cases.
-            if (atEnd != 0 && ((uint)_valInfo.GetValidateFlags()).IsFlagOn((uint)ValidationFlags.CheckLimitedRayIntersection))
+            if (atEnd != 0 && ((uint)_valInfo.GetValidateFlags()).IsFlagOn((uint)ValidateInfo.VALIDATE_FLAGS.VAL_DO_WALL_INTERSECT_AT_END_TEST))
             {
                 PointD basePtOtherV0 = pOtherWall.GetVertex(0).Point;
                 PointD basePtOtherV1 = pOtherWall.GetVertex(1).Point;
@@ -539,7 +585,7 @@ namespace Sketch.Busi
             }
             // With NoOtherArcs, any pair that involves an arc is tested unless both are the same
             // wall, and no other rule is applied.
-            if (((uint)_valInfo.GetValidateFlags()).IsFlagOn((uint)ValidationFlags.NoOtherArcs))
+            if (((uint)_valInfo.GetValidateFlags()).IsFlagOn((uint)ValidateInfo.VALIDATE_FLAGS.VAL_DO_EXTRA_ARCWALL_TEST))
             {
                 if (tempWall.IsArcedWall || pOtherWall.IsArcedWall)
                 {
@@ -576,7 +622,7 @@ namespace Sketch.Busi
 
             // Without CheckConnectedWalls, walls that share a vertex are tested only when that
             // vertex is marked for the arc test.
-            if (!((uint)_valInfo.GetValidateFlags()).IsFlagOn((uint)ValidationFlags.CheckConnectedWalls) && sharedVert.IsValid())
+            if (!((uint)_valInfo.GetValidateFlags()).IsFlagOn((uint)ValidateInfo.VALIDATE_FLAGS.CheckConnectedWalls) && sharedVert.IsValid())
             {
                 if (_valInfo.IsArcTestVert(sharedVert)) { return true; }
                 return false;

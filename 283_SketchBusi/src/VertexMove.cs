@@ -36,11 +36,11 @@ namespace Sketch.Busi
 		protected PointD _currPoint, _origPoint;
 
 		public VertexMove(Document document)
-			: base(SKT_EP_TYPE.VERTEX_MOVE_TYPE, document)
+			: base(SKT_EP_TYPE.SKT_EPT_VERTEX_MOVE, document)
 		{
 			_moveWallIDs = new SktIDs();
-			_vID = SktIDs.NONE;
-			_vIDTemp = SktIDs.NONE;
+			_vID = SktID.None;
+			_vIDTemp = SktID.None;
 			_snapPoints = new GeomD();
 			_snapLines = new LineSegs();
 			_angleArcs = new AngleArcs();
@@ -67,7 +67,7 @@ namespace Sketch.Busi
 			var currLevel = _pVertex.GetLevel();
 
 			SktID tempLevelID = InitTempDoc();
-			new CopyAffectedProcessor(tempDoc: _tempDoc, newLevelID: tempLevelID, excludeID: _vID,
+			new CopyAffectedProcessor(tempDoc: _tempDoc, tempID: tempLevelID, vertexID: _vID,
 				affectedRooms: affectedRooms).Process(currLevel);
 			currLevel.ExtendAffected(tempLevelID, currLevel, _tempDoc, affectedRooms, false);
 			// The copy keeps the same id, so _vID and _vIDTemp name the same vertex in the two
@@ -176,6 +176,24 @@ namespace Sketch.Busi
 		/// Each wall is paired with the next one in order, and the last with the first, so the
 		/// angles go all the way round the vertex; arced walls get no angle.
 		/// </summary>
+		/// <summary>
+		/// The measurements shown while the vertex moves: the length of each straight wall at the
+		/// moved vertex (its surface-0 line, as FreeWallPrim measures a wall), then the angles round
+		/// the vertex. UpdateMeasurement edits the lengths.
+		/// </summary>
+		protected void GetMeasurements()
+		{
+			_measurements.Clear();
+			foreach (Wall wall in _pVertexTemp.GetWalls())
+			{
+				if (!wall.IsArcedWallIncludeDegenerate)
+					_measurements.Add(new LinearMeasurement(wall, MSR_TYPE.MSR_SURFACE_0, _tempDoc));
+			}
+			GetAngularMeasurements();
+			_measurements.Update();
+			_measurements.SetEditable(true);
+		}
+
 		protected void GetAngularMeasurements()
 		{
 			var ids = new Walls(_pVertexTemp.GetWalls());
@@ -240,7 +258,7 @@ namespace Sketch.Busi
 				// corner.
 				pVertex.GetAdjacentWallID(pWall1.ID, out fromWall, out _, false);
 				pWall = _pVertex.GetByID<Wall>(fromWall);
-				if (fromWall != SktIDs.NONE && pWall != null && !pWall.IsArcedWallIncludeDegenerate)
+				if (fromWall != SktID.None && pWall != null && !pWall.IsArcedWallIncludeDegenerate)
 				{
 					int index1 = pVertex.GetWallIndex(fromWall);
 					if (index0 >= 0 && index1 >= 0)
@@ -253,7 +271,7 @@ namespace Sketch.Busi
 
 				pVertex.GetAdjacentWallID(pWall1.ID, out toWall, out _, true);
 				pWall = _pVertex.GetByID<Wall>(toWall);
-				if (toWall != SktIDs.NONE && pVertex.ContainsWall(toWall) && pWall != null && !pWall.IsArcedWallIncludeDegenerate)
+				if (toWall != SktID.None && pVertex.ContainsWall(toWall) && pWall != null && !pWall.IsArcedWallIncludeDegenerate)
 				{
 					int index1 = pVertex.GetWallIndex(toWall);
 					if (index1 >= 0 && index0 >= 0)
@@ -274,7 +292,7 @@ namespace Sketch.Busi
 		public override bool UpdateMeasurement(View view, Measurement pMsr, double newValue, bool is3D, bool trial)
 		{
 			var point = PointD.Origin;
-			if (pMsr == null || pMsr.GetMsrType() != SKT_MSR_TYPE.STATIC || pMsr.IsStatic()
+			if (pMsr == null || pMsr.GetMsrType() != SKT_MSR_TYPE.MMT_LINEAR || pMsr.IsStatic()
 			    || pMsr.GetObj() == null || !pMsr.IsEditable())
 			{
 				return false;
@@ -385,7 +403,7 @@ namespace Sketch.Busi
 				valInfo.SetValidateFlags(ValidateInfo.VALIDATE_FLAGS.RESET_AND_VALIDATE_WALL_POLYS);
 			}
 
-			if (view.Type == View.ViewType.PLAN)
+			if (view.Type == View.ViewType.Plan)
 			{
 				ClearValidateFlags(ValidationFlags.INVALID_STAIR);
 				ClearValidateFlags(ValidationFlags.INVALID_STAIRWAY);
@@ -422,7 +440,7 @@ namespace Sketch.Busi
 
 			// A true result from DoValidation means the move is invalid: the same vector is
 			// reversed and _currPoint stays put, so the copy never holds an invalid position.
-			if (DoValidation(_doc, _tempDoc, pTempLevel.ID, view.LevelID, view))
+			if (DoValidation(_doc, _tempDoc, pTempLevel.ID, view.LevelID, view, vect, false))
 			{
 				// Wall objects must be refreshed after the undo as well, or they would keep the
 				// rejected geometry.
@@ -528,7 +546,7 @@ namespace Sketch.Busi
 			PointD vect = PointD.VectorXY(_origPoint, _currPoint);
 			// For temp moves the trial vectors are summed, and the commit applies that sum rather
 			// than the last displacement.
-			if (trial && _ehType == SKT_EH_TYPE_ID.TEMP_MOVE)
+			if (trial && _ehType == SKT_EH_TYPE_ID.SKT_EHT_MOVE)
 			{
 				_accumFinalVec += vect;
 			}
@@ -537,7 +555,7 @@ namespace Sketch.Busi
 			if (!trial)
 			{
 				Level pLevel = _doc.GetByID<LevelVertex>(_vID).GetLevel();
-				if (_ehType == SKT_EH_TYPE_ID.TEMP_MOVE)
+				if (_ehType == SKT_EH_TYPE_ID.SKT_EHT_MOVE)
 				{
 					vect = _accumFinalVec;
 				}
@@ -576,13 +594,13 @@ namespace Sketch.Busi
 
 						mi.candContainerID = pLevel.ID;
 						mi.modWall = pWall;
-						var result = new WallMergeCandidateProcessor(mi, useWarpDisplayPrepare: true).Process(pLevel);
+						var result = new WallMergeCandidateProcessor(mi, null, true).Process(pLevel);
 						if (result != ResultCodes.RC_OK)
 						{
 							continue;
 						}
 
-						new WallMergeProcessor(mi).Process(_doc);
+						new WallMergeProcessor(mi, null, null).Process(_doc);
 						pLevel.CoalesceAndDeleteWalls();
 						pLevel.UpdateSurfaces(false);
 						pLevel.Cleanup();
@@ -604,7 +622,7 @@ namespace Sketch.Busi
 			}
 
 			new UpdateWallSurfacesProcessor(false).Process(_tempDoc);
-			if (dp.view.Type == View.ViewType.CAMERA)
+			if (dp.view.Type == View.ViewType.Camera)
 			{
 				// Display flag 128 is switched on only for this camera draw and then switched
 				// back, so the view's state is left as it was.
@@ -684,7 +702,7 @@ namespace Sketch.Busi
 			// to get the full turn.
 			double solveOuter = (theLook.Y < 0 ? 360.0 - toXAxis : toXAxis) / DimDefs.StdAngleIncr;
 			double angInc = SktMath.RoundDoubleToInt(solveOuter) * DimDefs.StdAngleIncr;
-			double angle = Angle.ToTurnDegrees(angInc);
+			Angle.Turn angle = Angle.ToTurnDegrees(angInc);
 			xAxis = xAxis.RotateXY(angle) * orig.Distance2D(pt1);
 			constrPt = orig + xAxis;
 			vect = constrPt - _origPoint;
@@ -701,7 +719,7 @@ namespace Sketch.Busi
 			}
 
 			var currLevel = _pVertex.GetLevel();
-			new CopyAffectedProcessor(tempDoc: tempDoc, newLevelID: tempID, excludeID: _vID,
+			new CopyAffectedProcessor(tempDoc: tempDoc, tempID: tempID, vertexID: _vID,
 				affectedRooms: affRooms).Process(currLevel);
 			_vIDTemp = _vID;
 			_pVertexTemp = tempDoc.GetByID<LevelVertex>(_vIDTemp);
@@ -766,7 +784,7 @@ namespace Sketch.Busi
 			_currPoint += vector;
 			Level pLevel = _pDocWM.GetByID<LevelVertex>(_vIDTemp).GetLevel();
 			pLevel.VMMoveVect(_vIDTemp, vector, revert, cInfo.MaintainArcCenter, cInfo.Concave);
-			if (_ehType == SKT_EH_TYPE_ID.TEMP_MOVE_WM)
+			if (_ehType == SKT_EH_TYPE_ID.SKT_EH_MULTI_OP_WM)
 			{
 				_accumMoveVecWM += vector;
 			}
@@ -803,7 +821,7 @@ namespace Sketch.Busi
 		{
 			PointD vect = _currPoint - _origPoint;
 			Level pLevel = RealDoc.GetByID<Base>(_vID).GetLevel();
-			var vectUpdate = _ehType == SKT_EH_TYPE_ID.TEMP_MOVE_WM ? _accumMoveVecWM : vect;
+			var vectUpdate = _ehType == SKT_EH_TYPE_ID.SKT_EH_MULTI_OP_WM ? _accumMoveVecWM : vect;
 			pLevel.VMMoveVect(_vID, vectUpdate, false, cInfo.MaintainArcCenter, cInfo.Concave);
 			new UpdateWallObjectsProcessor(_vID, _moveWallIDs).Process(RealDoc);
 			_origPoint = _currPoint;

@@ -16,6 +16,10 @@ namespace Sketch.Busi
     [Serializable()]
     public class WallMoveArc : EditPrimitive
     {
+        // The view display bit for machine (not sketchy) drawing that DisplayDrag turns on for the
+        // preview. Its value stands nowhere in the tree: it takes the view word's bit that only the
+        // preferences set and no other code reads (bit 30, DisplayFlags.cs).
+        private const uint MACHINE_DISPLAY = 1u << 30;
         WALL_ARC_STATUS _arcStatus;
 
         /// <summary>
@@ -42,9 +46,9 @@ namespace Sketch.Busi
 
         #region Constructor(s)
 
-        public WallMoveArc(Document doc) : base(SKT_EP_TYPE.WALLMOVEARC_EDIT, doc)
+        public WallMoveArc(Document doc) : base(SKT_EP_TYPE.SKT_EPT_WALL_ARC, doc)
         {
-            _arcStatus = WALL_ARC_STATUS.noneARC;
+            _arcStatus = WALL_ARC_STATUS.WAS_NOT_STARTED;
             _tempCtrID = SktID.None;
             _moveWallID = SktID.None;
         }
@@ -59,19 +63,19 @@ namespace Sketch.Busi
             _currentPoint = point;
             _currMvVect = PointD.Origin;
             _tempDoc.GetValidateInfo();
-            _arcStatus = WALL_ARC_STATUS.midpt;
+            _arcStatus = WALL_ARC_STATUS.WAS_DRAGGING;
         }
 
         public override void DragTo(View view, ref PointD point)
         {
             // Nothing moves until BeginDrag has run and SetArcWall has supplied the temporary
             // wall.
-            if(_arcStatus < WALL_ARC_STATUS.midpt || _tempMoveWall == null)
+            if(_arcStatus < WALL_ARC_STATUS.WAS_DRAGGING || _tempMoveWall == null)
                 return;
 
             PointD mvVect = CalculateMoveVector(point);
             ValidateInfo vi = _tempDoc.GetValidateInfo();
-            vi?.SetValidateFlags(ValidateInfo.VALIDATE_FLAGS.ACS_DOCUMENT);
+            vi?.SetValidateFlags(ValidateInfo.VALIDATE_FLAGS.VAL_DO_EXTRA_ARCWALL_TEST);
 
             // We reload the wall based on its ID just in case a change made within the validation process caused it to be deleted or replaced.
             _tempMoveWall = _tempDoc.GetByID<Wall>(_tempMoveWall.ID);
@@ -122,8 +126,8 @@ namespace Sketch.Busi
 
             // After we have ran our math we then will run the validation process
             SetValidateFlags(ValidationFlags.CHECK_WALL_ARC_OFFSET);
-            SetValidateFlags(ValidationFlags.OBJECT_INTERSECT);
-            if(DoValidation(_doc, _tempDoc, tempID, levelID, view, mvVect))
+            SetValidateFlags(ValidationFlags.CHECK_OBJECT_INTERSECTION);
+            if(DoValidation(_doc, _tempDoc, tempID, levelID, view, mvVect, false))
             {
                 // Validation failed, so the control point goes back to where it was before this
                 // step and _currMvVect is left unchanged.
@@ -142,7 +146,7 @@ namespace Sketch.Busi
 
         public override bool EndDrag(View view, ref PointD point)
         {
-            if(_arcStatus < WALL_ARC_STATUS.midpt)
+            if(_arcStatus < WALL_ARC_STATUS.WAS_DRAGGING)
                 return false;
 
             PointD mvVect = CalculateMoveVector(point);
@@ -229,10 +233,10 @@ namespace Sketch.Busi
 
                 // For example, a measured 30 with a typed 36 moves the point 6 units along the
                 // normal.
-                PointD msrTotalVect = wallNormal * (newValue - wallMsr.GetValue());
+                PointD msrTotalVect = wallNormal * (newValue - wallMsr.GetValue(is3D));
                 finalVect = _currentPoint + _currMvVect + msrTotalVect;
                 DragTo(view, ref finalVect);
-                if(_currMvVect == oldMvVect || wallMsr.GetValue().EQ(newValue))
+                if(_currMvVect == oldMvVect || wallMsr.GetValue(is3D).EQ(newValue))
                     break;
             }
 
@@ -258,15 +262,15 @@ namespace Sketch.Busi
         {
             if(_tempDoc != null)
             {
-                if(dp.view.Type == View.ViewType.CAMERA)
+                if(dp.view.Type == View.ViewType.Camera)
                 {
                     // Check if the display flag for machine is enabled:
-                    if(!dp.view.IsDisplayFlagOn((uint)ViewPrefs.VDF_BITS.MACHINE))
+                    if(!dp.view.IsDisplayFlagOn(MACHINE_DISPLAY))
                     {
                         // Reroute through a temporary Machine display
-                        dp.view.SetDisplayFlag((uint)ViewPrefs.VDF_BITS.MACHINE, true);
+                        dp.view.SetDisplayFlag(MACHINE_DISPLAY, true);
                         _tempDoc.CameraDisplay(dp);
-                        dp.view.SetDisplayFlag((uint)ViewPrefs.VDF_BITS.MACHINE, false);
+                        dp.view.SetDisplayFlag(MACHINE_DISPLAY, false);
                     }
                     else
                     {
@@ -352,10 +356,10 @@ namespace Sketch.Busi
             _measurements.Clear();
 
             Wall modWall = _tempDoc.GetByID<Wall>(_tempMoveWall.ID);
-            LinearMeasurement msr = new LinearMeasurement(modWall, MSR_TYPE.WALL_ARC_OFFSET, modWall.Document);
+            LinearMeasurement msr = new LinearMeasurement(modWall, MSR_TYPE.MSR_ARC_HEIGHT, modWall.Document);
             // Only the arc-offset measurement is offered, and it is editable so it can be typed
             // into through UpdateMeasurement.
-            msr.SetOrientation((int)CardDir.S);
+            msr.SetOrientation(0);
             _measurements.Add(msr);
             _measurements.Update();
             _measurements.SetEditable(true);
@@ -376,7 +380,7 @@ namespace Sketch.Busi
             int w0or1;
             foreach(Level lvl in _tempDoc.GetAllLevels())
             {
-                foreach(Wall ww in lvl.GetWalls())
+                foreach(Wall ww in lvl.GetWalls(true))
                 {
                     if(wall.ID == ww.ID)
                         continue;

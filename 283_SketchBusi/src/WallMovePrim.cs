@@ -81,7 +81,7 @@ namespace Sketch.Busi
         private Wall _newWall;
 
         public WallMovePrim(Document document)
-			: base(SKT_EP_TYPE.SKT_EP_WALL_MOVE, document)
+			: base(SKT_EP_TYPE.SKT_EPT_WALL_MOVE, document)
 		{
             _tempMoveWall = null;
             _moveWall = null;
@@ -90,7 +90,7 @@ namespace Sketch.Busi
             _compWall = null;
 			_v1 = new WallMoveVertex(document);
 			_v2 = new WallMoveVertex(document);
-			_moveStatus = WALL_MOVE_STATUS.WM_NULL;
+			_moveStatus = WALL_MOVE_STATUS.WMS_NOT_STARTED;
 			_tempCtr = (SktID)0L;
 			_moveWallID = (SktID)0L;
 			_affectedWallIDs = new SktIDs(Array.Empty<SktID>());
@@ -100,7 +100,7 @@ namespace Sketch.Busi
             _bDisableSnapping = false;
 
             _prevNonWallSnapVetoed = false;
-            _prevSnapType = TypeID.INVALID;
+            _prevSnapType = TypeID.None;
             _prevSnapPt = PointD.Error;
         }
 
@@ -528,7 +528,7 @@ namespace Sketch.Busi
 			GetMeasurements(ignoreMesrs, true, (SktID)0L);
 			// From here on the primitive is ready. The original position counts as valid and no
 			// move has been validated yet, which is what ValidMove reads.
-			_moveStatus = WALL_MOVE_STATUS.WM_READY;
+			_moveStatus = WALL_MOVE_STATUS.WMS_SETUP;
 			SktMath.SetFlag(ref _flags, FLAGS_IS_ORIG_VALID);
 			SktMath.ClearFlag(ref _flags, FLAGS_IS_MOVE_VALID);
 			return true;
@@ -673,7 +673,7 @@ namespace Sketch.Busi
             // the view's selection distance.
             _prevSnapType = SnapToLevelSnapLine(view, _tempMoveWall.ID, ref snapVec, vertSnapDist);
 
-            if (_prevSnapType == TypeID.INVALID)
+            if (_prevSnapType == TypeID.None)
             {
                 _prevSnapPt = PointD.Error;
             }
@@ -925,7 +925,7 @@ namespace Sketch.Busi
                 ClearValidateFlags(ValidationFlags.CHECK_SNAP_ONLY_RANGE);
                 ClearValidateFlags(ValidationFlags.CHECK_OBJECT_INTERSECTION);
                 ClearValidateFlags(ValidationFlags.CHECK_AIRSPACE_INTERSECTION);
-                ClearValidateFlags(ValidationFlags.CHECK_ROOM_SIZE);
+                ClearValidateFlags(ValidationFlags.TF_ROOM_TOO_SMALL);
                 SetValidateFlags(ValidationFlags.CHECK_SNAP_ONLY_DISTANCES);
             } else
             {
@@ -959,12 +959,12 @@ namespace Sketch.Busi
             // not rejected because the room is still small.
             if (_expandingRoomThatsTooSmall)
             {
-                ClearValidateFlags(ValidationFlags.CHECK_ROOM_SIZE);
+                ClearValidateFlags(ValidationFlags.TF_ROOM_TOO_SMALL);
                 _skipMinRoomAreaCheck = true;
             }
             else
             {
-                SetValidateFlags(ValidationFlags.CHECK_ROOM_SIZE);
+                SetValidateFlags(ValidationFlags.TF_ROOM_TOO_SMALL);
                 _skipMinRoomAreaCheck = false;
             }
 
@@ -979,6 +979,31 @@ namespace Sketch.Busi
                                     || TempIsWallTooCloseToOtherWall(tempLevel));
 
             return valResult || tootWallCheck;
+        }
+
+        /// <summary>
+        /// True when the first merge candidate (the stored wall, else the wall with its ID on
+        /// destLevel) lies nearer the moved wall's starting place than the temp wall does: the
+        /// drag has passed over it, and MoveTo counts the step as invalid. False without a
+        /// candidate.
+        /// </summary>
+        private bool IsCandWallCloserThanTempWall(Level destLevel, MergeInfo mergeInfo)
+        {
+            if (mergeInfo?.candidates == null || mergeInfo.candidates.Count == 0 ||
+                _moveWall == null || _tempMoveWall == null)
+            {
+                return false;
+            }
+
+            MergeCandidate cand = mergeInfo.candidates[0];
+            Wall candWall = cand.candWall ?? destLevel?.GetByID<Wall>(cand.candID);
+            if (candWall == null)
+            {
+                return false;
+            }
+
+            PointD start = _moveWall.GetCenterLine().GetMidPoint();
+            return candWall.GetCenterLine().DistanceXY(start) < _tempMoveWall.GetCenterLine().DistanceXY(start);
         }
 
         /// <summary>
@@ -1422,7 +1447,7 @@ namespace Sketch.Busi
 		{
             if (_tempDoc != null)
 			{
-                if (dp.view.Type == View.ViewType.Rotation)
+                if (dp.view.Type == View.ViewType.Camera)
 				{
                     // Rotation views draw the temp document as 2D, and the view flag is restored
                     // afterwards so the view's own state is left unchanged.
@@ -1515,17 +1540,17 @@ namespace Sketch.Busi
                     if (tWall != null)
                     {
                         var orientation = GetWallMsrOrientation(tWall);
-                        var measurement = new LinearMeasurement(tWall, MSR_TYPE.SKT_MSR_CENTER_LINE_LENGTH, tWall.Document);
+                        var measurement = new LinearMeasurement(tWall, MSR_TYPE.MSR_SURFACE_0, tWall.Document);
                         measurement.SetOrientation(orientation);
                         _measurements.Add(measurement);
                         measurement.SetEditable(false);
-                        measurement.SetHighlighted(HighlightedMsrID == MSR_TYPE.SKT_MSR_CENTER_LINE_LENGTH);
+                        measurement.SetHighlighted(HighlightedMsrID == MSR_TYPE.MSR_SURFACE_0);
 
-                        measurement = new LinearMeasurement(tWall, MSR_TYPE.SKT_MSR_EXT_LENGTH, tWall.Document);
+                        measurement = new LinearMeasurement(tWall, MSR_TYPE.MSR_SURFACE_1, tWall.Document);
                         measurement.SetOrientation(orientation);
                         _measurements.Add(measurement);
                         measurement.SetEditable(false);
-                        measurement.SetHighlighted(HighlightedMsrID == MSR_TYPE.SKT_MSR_EXT_LENGTH);
+                        measurement.SetHighlighted(HighlightedMsrID == MSR_TYPE.MSR_SURFACE_1);
                     }
                 }
 			}
@@ -1555,14 +1580,14 @@ namespace Sketch.Busi
 							// twice.
 							if (wall.Room0.IsValid())
 							{
-								AddMeasurementsHelper(wall, MSR_TYPE.SKT_MSR_EXT_LENGTH, wall.Document, orient);
-								AddMeasurementsHelper(wall, MSR_TYPE.SKT_MSR_CENTER_LINE_LENGTH, wall.Document, orient);
+								AddMeasurementsHelper(wall, MSR_TYPE.MSR_SURFACE_1, wall.Document, orient);
+								AddMeasurementsHelper(wall, MSR_TYPE.MSR_SURFACE_0, wall.Document, orient);
 							}
 
 							if (wall.Room1.IsValid())
 							{
-								AddMeasurementsHelper(wall, MSR_TYPE.SKT_MSR_EXT_LENGTH, wall.Document, orient);
-								AddMeasurementsHelper(wall, MSR_TYPE.SKT_MSR_CENTER_LINE_LENGTH, wall.Document, orient);
+								AddMeasurementsHelper(wall, MSR_TYPE.MSR_SURFACE_1, wall.Document, orient);
+								AddMeasurementsHelper(wall, MSR_TYPE.MSR_SURFACE_0, wall.Document, orient);
 							}
 
                         }
@@ -1725,7 +1750,7 @@ namespace Sketch.Busi
             var msr0 = new LinearMeasurement(msrWall, side, msrWall.Document);
             if (newWall.IsZeroLength())
             {
-                msrWallLen = msr0.GetValue();
+                msrWallLen = msr0.GetValue(false);
                 return msrWallLen;
             }
 
@@ -1739,9 +1764,9 @@ namespace Sketch.Busi
             if (!l0.DistanceXY(p2).EQ0())
             {
                 // Try findnig overalping wall lines from the other side.
-                var altSide = side == MSR_TYPE.SKT_MSR_CENTER_LINE_LENGTH
-                                    ? MSR_TYPE.SKT_MSR_EXT_LENGTH
-                                    : MSR_TYPE.SKT_MSR_CENTER_LINE_LENGTH;
+                var altSide = side == MSR_TYPE.MSR_SURFACE_0
+                                    ? MSR_TYPE.MSR_SURFACE_1
+                                    : MSR_TYPE.MSR_SURFACE_0;
                 msr1 = new LinearMeasurement(newWall, altSide, newWall.Document);
                 newWall.GetLinearMeasurement(msr1, out p2, out p3);
                 l0.DistanceXY(p2);
@@ -1776,7 +1801,7 @@ namespace Sketch.Busi
             var wall = pMsr.GetObj() as Wall;
             if (wall != null)
             {
-                var idx0 = pMsr.GetID() == (uint)MSR_TYPE.SKT_MSR_CENTER_LINE_LENGTH ? 0 : 1;
+                var idx0 = pMsr.GetID() == (uint)MSR_TYPE.MSR_SURFACE_0 ? 0 : 1;
                 var idx1 = idx0 == 0 ? 1 : 0;
                 var surface = wall.GetSurfaceLine(idx0);
                 var surface2 = wall.GetSurfaceLine(idx1);
@@ -1834,7 +1859,7 @@ namespace Sketch.Busi
             PointD movePoint = PointD.Origin;
             var prevMove = _currMvVect;
 
-            if (tempLev == null || pMsr.GetMsrType() != SKT_MSR_TYPE.SKT_MSR_TYPE_LINEAR || pMsr.IsStatic() ||
+            if (tempLev == null || pMsr.GetMsrType() != SKT_MSR_TYPE.MMT_LINEAR || pMsr.IsStatic() ||
                 !pMsr.IsEditable() || pMsr.GetObj() == null || ((Wall)pMsr.GetObj()).IsFreeStanding())
             {
                 return false;
@@ -1907,7 +1932,7 @@ namespace Sketch.Busi
                 double currMsrmt = 0;
                 if (newWall == null)
                 {
-                    currMsrmt = measure.GetValue();
+                    currMsrmt = measure.GetValue(false);
                 }
                 else
                 {
@@ -1941,7 +1966,7 @@ namespace Sketch.Busi
                 // Get the new measurement
                 if (newWall == null)
                 {
-                    currMsrmt = measure.GetValue();
+                    currMsrmt = measure.GetValue(false);
                 }
                 else
                 {
@@ -2004,7 +2029,7 @@ namespace Sketch.Busi
             _bDisableSnapping = false;
 
             // True when the wall never moved or the measurement reached the target.
-            return _currMvVect == prevMove || measure.GetValue().EQ(newValue);
+            return _currMvVect == prevMove || measure.GetValue(false).EQ(newValue);
         }
 
         /// <summary>
@@ -2017,7 +2042,7 @@ namespace Sketch.Busi
             PointD movePoint = PointD.Origin;
             var prevMove = _currMvVect;
 
-            if (pMsr.GetMsrType() != SKT_MSR_TYPE.SKT_MSR_TYPE_LINEAR || pMsr.IsStatic() || !pMsr.IsEditable() ||
+            if (pMsr.GetMsrType() != SKT_MSR_TYPE.MMT_LINEAR || pMsr.IsStatic() || !pMsr.IsEditable() ||
                 pMsr.GetObj() == null || tempLev == null || ((Wall)pMsr.GetObj()).IsFreeStanding())
             {
                 return false;
@@ -2060,10 +2085,10 @@ namespace Sketch.Busi
             for (int i = 0; i < 10; i++)
             {
                 PointD prevDrag = _currMvVect;
-                PointD newDrag = wModVec * (newValue - measure.GetValue());
+                PointD newDrag = wModVec * (newValue - measure.GetValue(false));
                 movePoint = _currentPoint + _currMvVect + newDrag;
                 DragTo(view, ref movePoint);
-                if (_currMvVect == prevDrag || measure.GetValue().EQ(newValue))
+                if (_currMvVect == prevDrag || measure.GetValue(false).EQ(newValue))
                 {
                     break;
                 }
@@ -2084,7 +2109,7 @@ namespace Sketch.Busi
             }
             RealDoc.DocPrefs.SnapGrid = saveSnapGrid;
             _bDisableSnapping = false;
-            return _currMvVect == prevMove || measure.GetValue().EQ(newValue);
+            return _currMvVect == prevMove || measure.GetValue(false).EQ(newValue);
         }
 
 		/// <summary>
@@ -2201,7 +2226,7 @@ namespace Sketch.Busi
             // not pulled away from the target.
             if (_bDisableSnapping)
             {
-                return TypeID.INVALID;
+                return TypeID.None;
             }
 
 			var wall = _tempDoc.GetByID<Wall>(wallID);
@@ -2210,8 +2235,8 @@ namespace Sketch.Busi
 			Polygons underStructureUSPolys = new Polygons();
 			ExteriorSurfaces exSurfaces = new ExteriorSurfaces();
 
-            var isAxo = view.Type == View.ViewType.Rotation;
-			var retTyp = TypeID.INVALID;
+            var isAxo = view.Type == View.ViewType.Camera;
+			var retTyp = TypeID.None;
             var minn = Double.MaxValue;
             var retMove = PointD.Error;
 

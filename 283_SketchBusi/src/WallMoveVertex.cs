@@ -37,13 +37,13 @@ namespace Sketch.Busi
 					// The reference arc's center is kept fixed, so the corner must stay on the
 					// arc; the moving line is extended to find where it crosses it.
 					Arc arc = new Arc(_refLine.Center, _refLine.Pt0, _refLine.Pt1);
-					arc.IntersectLine(_moveLine.Pt0, _moveLine.Pt1, out PointD sectionPt0, out PointD sectionPt1, Arc.IntersectFlag.ExtendLine);
+					arc.IntersectLine(_moveLine.Pt0, _moveLine.Pt1, out PointD sectionPt0, out PointD sectionPt1, Arc.IntersectFlag.ONARC);
 					PointD sect0 = sectionPt0;
 					// The moving line is shifted in place, so successive drags accumulate from its
 					// last position.
 					_moveLine.Pt0 += vector;
 					_moveLine.Pt1 += vector;
-					arc.IntersectLine(_moveLine.Pt0, _moveLine.Pt1, out sectionPt0, out sectionPt1, Arc.IntersectFlag.ExtendLine);
+					arc.IntersectLine(_moveLine.Pt0, _moveLine.Pt1, out sectionPt0, out sectionPt1, Arc.IntersectFlag.ONARC);
 					newVector = (sectionPt0 - sect0);
 				}
 				MoveWM(view, newVector, revert, _refLine);

@@ -18,6 +18,10 @@ namespace Sketch.Busi
     public partial class WrapDocument
     {
         private const uint IMAGE_PADDING = 762u;
+        // Extended view-word bits only this class sets, read by no code: their values are assigned here,
+        // from the bits Sketch.Sys's SysCore.DisplayFlagsExt leaves free (27 on).
+        private const uint EXT_SKETCH_TOO = 1u << 27;
+        private const uint EXT_WALL_MERGE_LINES = 1u << 28;
         private const int NUM_COLUMNS_IN_CUTS_REPORT = 3;
 
         internal readonly BusiHook Hook;
@@ -100,7 +104,7 @@ namespace Sketch.Busi
                     wall.ElevationTrans = elevTrans;
                     wall.ElevationRevTrans = elevRevTrans;
 
-                    view.SetDisplayFlag( (uint)View.DisplayFlag.UseHangingWallFog, false );
+                    view.SetDisplayFlag( (uint)DisplayFlags.VIEW_UNSET, false );
                 }
             }
 
@@ -123,7 +127,7 @@ namespace Sketch.Busi
 
             if( firstLevel != null )
             {
-                firstLevel.UpdateFlooring( false );
+                firstLevel.UpdateFlooring( false, false );
             }
 
             return true;
@@ -182,7 +186,7 @@ namespace Sketch.Busi
         {
             View docView = new ObjectsManager( this.SktDoc.Manager ).CreateTempObject<View>();
             docView.Code = RC.GetStr( "SKAPDOC_VRML_VIEW" );
-            docView.Type = View.ViewType.ThreeD;
+            docView.Type = View.ViewType.Camera;
             docView.LevelID = levelID;
 
             RendVrml engine = new RendVrml();
@@ -199,7 +203,7 @@ namespace Sketch.Busi
                 // level ID starts and finishes an empty file that still returns true.
                 if( levelID.IsNone() )
                 {
-                    docView.SetDisplayFlag( (uint)View.DisplayFlag.RoofsOverWalls, true );
+                    docView.SetDisplayFlag( (uint)ViewDisplayFlags.SHOW_ROOF, true );
 
                     ( this.SktDoc ).CameraDisplay( dp );
                 }
@@ -220,7 +224,7 @@ namespace Sketch.Busi
 
         public bool SaveDXF( SketchRect rect, string filename, SktID levelID )
         {
-            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.DxfExport );
+            RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_DXF );
             return this.SaveDXF( rect, engine, filename, levelID );
         }
 
@@ -290,7 +294,7 @@ namespace Sketch.Busi
             Rect adjRect = new Rect(rect);
             RenderBase2d engine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_PDF );
 
-            int numMajors = level.GetNumMajorObject( (int)ObjInfoType.Wall );
+            int numMajors = level.GetNumMajorObject( int.MaxValue );
             engine.SetNumMajorObjs( numMajors );
 
             // The output file is started before the rect is adjusted, because GetRect reads the
@@ -372,7 +376,7 @@ namespace Sketch.Busi
             if( !ret )
                 return false;
 
-            engine.SetNumMajorObjs( level.GetNumMajorObject( (int)ObjInfoType.Wall ) );
+            engine.SetNumMajorObjs( level.GetNumMajorObject( int.MaxValue ) );
 
             // SaveVectorImage's result is ignored. It always returns true in this class.
             this.SaveVectorImage( engine, rect, level, false, true );
@@ -404,14 +408,14 @@ namespace Sketch.Busi
 
             View view = new ObjectsManager( level.Manager ).CreateTempObject<View>();
             view.Code = "VIEW";
-            view.Type = View.ViewType.Vector;
+            view.Type = View.ViewType.Plan;
             view.LevelID = lvlID;
-            view.SetDisplayFlag( (uint)View.DisplayFlag.PrintPageNumbers, false );
-            view.SetDisplayFlag( (uint)View.DisplayFlag.ShowMsrs, displayMeasurements );
-            view.SetDisplayFlag( (uint)View.DisplayFlag.ShowSectors, true );
-            view.SetDisplayFlag( (uint)View.DisplayFlag.OutlineOnly, outlineOnly );
-            view.SetDisplayFlag( (uint)View.DisplayFlag.EnableMsrAutoLayout, true);
-            view.SetExtDisplayFlag( (uint)View.ViewExtDisplayFlags.SketchToo, true );
+            view.SetDisplayFlag( (uint)DisplayFlags.VIEW_UNSET, false );
+            view.SetDisplayFlag( (uint)DisplayFlags.DF_SHOWALL_MEASUREMENTS, displayMeasurements );
+            view.SetDisplayFlag( (uint)ViewDisplayFlags.PRINTING, true );
+            view.SetDisplayFlag( (uint)ViewDisplayFlags.PLAN_OUTLINE, outlineOnly );
+            view.SetDisplayFlag( (uint)ViewDisplayFlags.PRINTING, true);
+            view.SetExtDisplayFlag( EXT_SKETCH_TOO, true );
 
             // With single-level printing, the working view's flags, rounding and fonts replace the
             // defaults set above. Host print options take priority for fonts.
@@ -420,7 +424,7 @@ namespace Sketch.Busi
                 View curView = SktDoc.GetView( "--Internal Working View--" );
                 if( curView != null )
                 {
-                    view.DisplayFlags = curView.DisplayFlags;
+                    view.DisplayFlagsValue = curView.DisplayFlagsValue;
                     view.ExtDisplayFlags = curView.ExtDisplayFlags;
                     view.MsrRounding = curView.MsrRounding;
                     view.RoofMsrRounding = curView.RoofMsrRounding;
@@ -450,18 +454,18 @@ namespace Sketch.Busi
 
             // Measurements are suppressed only when the roof is hidden and the level also hides
             // its measurements.
-            bool isLevelMeasurementsHidden = level.IsOn( Spec.RoofHidden ) && level.HideLevelMeasurements;
+            bool isLevelMeasurementsHidden = level.IsOn( Spec.AllowHidePerLevelMeasurements ) && level.HideLevelMeasurements;
             if (displayMeasurements && !isLevelMeasurementsHidden)
             {
-                SktMath.SetFlag(ref dp.dispFlags, (uint)View.DisplayFlag.ShowMsrs);
-                engine.SetLayer((uint)Layer.Dims);
+                SktMath.SetFlag(ref dp.dispFlags, (uint)DisplayFlags.DF_SHOWALL_MEASUREMENTS);
+                engine.SetLayer(1u); // the measurement layer (value assigned here: no engine in the tree keeps layers)
                 measurements.Display(dp);
                 // The measurement list is cleared after display and is not reused.
                 measurements.Clear();
             }
 
             // SketchToo is turned on only for the duration of this render.
-            view.SetExtDisplayFlag( (uint)View.ViewExtDisplayFlags.SketchToo, false );
+            view.SetExtDisplayFlag( EXT_SKETCH_TOO, false );
 
             return true;
         }
@@ -598,14 +602,14 @@ namespace Sketch.Busi
 
             ISketchXMLDocument roofDoc = null;
 
-            MeasurementType roofMeasurementType = MeasurementType.Floor;
+            MeasurementType roofMeasurementType = MeasurementType.Unknown;
 
             // The root element name decides the path: a vendor sketch document imports a floor
             // plan, and anything else is treated as a roof.
             if( measureDoc.DocumentElement.LocalName == VendorExchangeSchema.TAG_SKETCH_DOC )
             {
-                importedType = SketchAuditType.FloorPlan;
-                roofMeasurementType = MeasurementType.FloorPlan;
+                importedType = SketchAuditType.ImportThirdPartyFloorPlan;
+                roofMeasurementType = MeasurementType.Interior;
 
                 List< string > warningStrings;
                 idToGroupMap = ImportToSketch( measureDoc, importID, useDefaultMinVer, out errorMsg, out warningStrings );
@@ -614,12 +618,12 @@ namespace Sketch.Busi
                     warningMsg.AddRange( warningStrings );
                 }
 
-                iHost.AddAuditTrailItem( SketchAuditType.FloorPlan, providerName );
+                iHost.AddAuditTrailItem( SketchAuditType.ImportThirdPartyFloorPlan, providerName );
                 addToAuditTrail = true;
             }
             else
             {
-                importedType = SketchAuditType.Roof;
+                importedType = SketchAuditType.ThirdPartyRoof;
                 roofMeasurementType = MeasurementType.Roof;
 
                 SktID levelIDInUse;
@@ -644,7 +648,7 @@ namespace Sketch.Busi
 
                 roofDoc = measureDoc;
 
-                iHost.AddAuditTrailItem( SketchAuditType.Roof, providerName );
+                iHost.AddAuditTrailItem( SketchAuditType.ThirdPartyRoof, providerName );
                 addToAuditTrail = true;
             }
 
@@ -751,7 +755,7 @@ namespace Sketch.Busi
                 string str = RC.GetStr( "XML_READ_ERROR_MESSAGE" );
                 warningMsg.Add( str );
             }
-            else if( xmlBase.IsA( TypeID.DOC ) )
+            else if( xmlBase.IsA( TypeID.Document ) )
             {
                 Document doc = (Document)xmlBase;
 
@@ -794,7 +798,7 @@ namespace Sketch.Busi
                     }
 
                     // order walls in rooms, required for gyp wall placement
-                    Rooms rooms = level.GetRooms( false );
+                    Rooms rooms = new Rooms(level.GetRooms( false ));
                     foreach( Room room in rooms )
                     {
                         try
@@ -827,7 +831,7 @@ namespace Sketch.Busi
                     }
 
                     // UpdateMergeCenterPolyZ
-                    foreach( Wall wall in level.GetWalls() )
+                    foreach( Wall wall in level.GetWalls(false) )
                     {
                         // Walls whose centre polygon starts at the origin are treated as lacking Z
                         // data and rebuilt at the level's floor elevation.
@@ -871,7 +875,7 @@ namespace Sketch.Busi
                     {
                         // Only top-level groups still without a grouping ID are inserted. Stairs
                         // and water mitigation zones are excluded.
-                        if( !group.IsSubGroup() && group.GrpID == (int)SktID.None && !group.IsA( TypeID.STAIR ) && !group.IsA( TypeID.WMZONE ) )
+                        if( !group.IsSubGroup() && group.GrpID == (int)SktID.None && !group.IsA( TypeID.Staircase ) && !group.IsA( TypeID.WaterMitigationZone ) )
                         {
                             level.InsertGroupingElement( group );
                         }
@@ -1017,7 +1021,7 @@ namespace Sketch.Busi
                 level.UpdateSurfaces();
                 if( first )
                 {
-                    level.UpdateFlooring( false );
+                    level.UpdateFlooring( false, false );
                     first = false;
                 }
 
@@ -1041,19 +1045,19 @@ namespace Sketch.Busi
         {
             switch( type )
             {
-                case TakeOff.WallFramer:
-                case TakeOff.FloorFramer:
+                case TakeOff.FramingWall:
+                case TakeOff.FramingFloor:
                 case TakeOff.Foundation:
                 case TakeOff.Flooring:
-                case TakeOff.DeckFramer:
-                case TakeOff.StaircaseFramer:
+                case TakeOff.Deck:
+                case TakeOff.Staircase:
                     {
                         var items = new TakeOffItemCollection();
-                        if( type == TakeOff.WallFramer )
+                        if( type == TakeOff.FramingWall )
                         {
                             items = SktDoc.GetWallFramerItems();
                         }
-                        else if( type == TakeOff.FloorFramer )
+                        else if( type == TakeOff.FramingFloor )
                         {
                             items = SktDoc.GetFloorFramerItems();
                         }
@@ -1065,11 +1069,11 @@ namespace Sketch.Busi
                         {
                             items = SktDoc.GetFlooringEstimator().GetTakeOffItems();
                         }
-                        else if( type == TakeOff.DeckFramer )
+                        else if( type == TakeOff.Deck )
                         {
                             items = SktDoc.GetDeckFramerItems();
                         }
-                        else if( type == TakeOff.StaircaseFramer )
+                        else if( type == TakeOff.Staircase )
                         {
                             items = SktDoc.GetStaircaseFramerItems();
                         }
@@ -1086,7 +1090,7 @@ namespace Sketch.Busi
                         break;
                     }
 
-                case TakeOff.RoofFramer:
+                case TakeOff.FramingRoof:
                     {
                         var items = SktDoc.GetStickFramingItems();
                         var items2 = SktDoc.GetTrussFramingItems();
@@ -1123,45 +1127,45 @@ namespace Sketch.Busi
 
         public Status IsGroupingNameValid(GroupingElement element)
         {
-            return Status.Success;
+            return Status.OK;
         }
 
         public Status CanWeInsertGroupingElement(GroupingElement element)
         {
-            return Status.Success;
+            return Status.OK;
         }
 
         public Status InsertGroupingElement(GroupingElement element)
         {
-            return Status.Success;
+            return Status.OK;
         }
 
         public Status Group(GroupingElementCollection list, GroupingElement element)
         {
-            return Status.Success;
+            return Status.OK;
         }
 
         public Status RenameGroupingElement(GroupingElement newElement)
         {
-            Status ret = Status.Success;
+            Status ret = Status.OK;
             var object1 = SktDoc.GetGroupByGrpID( newElement.ID ); //documents only have one group so this should work
             if( object1 != null )
             {
                 // Fence/ground groups cannot be renamed through the grouping.
-                if( object1.IsA( TypeID.FENCEGROUND_GROUP ) )
+                if( object1.IsA( TypeID.Fence ) )
                 {
-                    ret = Status.DontDoIt;
+                    ret = Status.ErrorUnknown;
                     return ret;
                 }
 
                 object1.UpdateSelf( newElement );
                 if( object1.IsA( TypeID.Level ) )
                 {
-                    ret = Status.Level;
+                    ret = Status.LevelTabNeedsUpdate;
                 }
-                else if( object1.IsA( TypeID.DOC ) )
+                else if( object1.IsA( TypeID.Document ) )
                 {
-                    ret = Status.Structure;
+                    ret = Status.DocTabNeedsUpdate;
                 }
             }
             return ret;
@@ -1173,15 +1177,15 @@ namespace Sketch.Busi
             // change.
             if( element.ID != (int)SktID.None && element.ID == SktDoc.GrpID )
             {
-                return Status.Success;
+                return Status.OK;
             }
 
             var object1 = SktDoc.GetGroupByGrpID( element.ID );//documents only have one group so this should work
 
             // Only plain groups directly under a level or railing can be deleted here.
-            if( object1 == null || !object1.IsA( TypeID.Group ) || ( !object1.Parent.IsA( TypeID.Level ) && !object1.Parent.IsA( TypeID.RAILING ) ) )
+            if( object1 == null || !object1.IsA( TypeID.Group ) || ( !object1.Parent.IsA( TypeID.Level ) && !object1.Parent.IsA( TypeID.RailingWall ) ) )
             {
-                return Status.DontDoIt;
+                return Status.ErrorUnknown;
             }
 
             Level level = object1.GetLevel();
@@ -1189,15 +1193,15 @@ namespace Sketch.Busi
             CopyGroupsAndSectors processor = new CopyGroupsAndSectors( level );
             if( !processor.DeleteGroupCallback( object1.ID ) )
             {
-                return Status.DontDoIt;
+                return Status.ErrorUnknown;
             }
 
             // The level is refreshed and the document marked modified only after the delete
             // callback succeeds.
-            Property.UpdateAfterSetProperty( SktDoc, level, UpdateType.GroupingSectorsObjects );
+            Property.UpdateAfterSetProperty( SktDoc, level, UpdateType.GROUPING );
             SktDoc.SetModified( true );
 
-            return Status.Success;
+            return Status.OK;
         }
 
         public bool UpdateGroupParent(GroupingElement element)
@@ -1286,7 +1290,7 @@ namespace Sketch.Busi
             Group group = SktDoc.GetGroupByGrpID( element.ID ); //documents only have one group so this should work
             if( group != null )
             {
-                if( group.IsA( TypeID.Room ) || group.IsA( TypeID.STD_ROOF ) || group.IsA( TypeID.FENCEGROUND_GROUP ) )
+                if( group.IsA( TypeID.Room ) || group.IsA( TypeID.StdRoof2 ) || group.IsA( TypeID.Fence ) )
                 {
                     group.GetDimensions( element );
                     ret = true;
@@ -1304,10 +1308,10 @@ namespace Sketch.Busi
 
             Group group = SktDoc.GetGroupByGrpID( element.ID ); //documents only have one group so this should work
             return group != null && ( 
-                group.IsA(TypeID.STD_ROOF) || 
-                group.IsA(TypeID.CUST_ROOF) || 
-                group.IsA(TypeID.STAIR2CUT_GROUP) || 
-                group.IsA( TypeID.FENCEGROUND_GROUP ) );
+                group.IsA(TypeID.StdRoof2) || 
+                group.IsA(TypeID.Roof2) || 
+                group.IsA(TypeID.Staircase) || 
+                group.IsA( TypeID.Fence ) );
         }
 
         public bool GetAllVariables(GroupingElement element)
@@ -1375,14 +1379,14 @@ namespace Sketch.Busi
         {
             if( item == null )
             {
-                return Status.InvalidObject;
+                return Status.ErrorUnknown;
             }
 
             // Get material groups
             var parentGroup = SktDoc.GetGroupByGrpID( item.RefGrpID );
             if( parentGroup == null )
             {
-                return Status.InvalidObject;
+                return Status.ErrorUnknown;
             }
 
             foreach( MaterialGroupSketchObject materialGroup in new MaterialGroupSketchObjects( parentGroup.Document.GetMaterialGroupSketchObjects() ) )
@@ -1393,12 +1397,12 @@ namespace Sketch.Busi
             // Check for calcs - excludes some constants.
             if( item.Calc.IndexOf( '.' ) < 0 )
             {
-                return Status.Success;
+                return Status.OK;
             }
 
-            Status ret = Status.Success;
+            Status ret = Status.OK;
             List < ISketchTransferItemDoc > items = new List< ISketchTransferItemDoc >();
-            this.SktDoc.Host.GetLinItems( parentGroup.GrpID, items /*result*/ );
+            this.SktDoc.Host.GetLinItems( parentGroup.GrpID, items /*result*/, false );
 
             Dictionary < string, Dimensioned > varDims = new Dictionary < string, Dimensioned >();
             foreach( Dimensioned dim in parentGroup.Document.AllRecursive< Dimensioned >() )
@@ -1415,9 +1419,9 @@ namespace Sketch.Busi
             Tokenizer.TOKEN token = tokenizer.GetNext();
             // Walks every token of the item's calc. Only Variable tokens of the form KEY.VAR are
             // considered as references to a sketch line-item object.
-            while( token != Tokenizer.TOKEN.Eof )
+            while( token != Tokenizer.TOKEN.TK_END )
             {
-                if( token != Tokenizer.TOKEN.Variable )
+                if( token != Tokenizer.TOKEN.TK_IDENTIFIER )
                 {
                     token = tokenizer.GetNext();
                     continue;
@@ -1451,7 +1455,7 @@ namespace Sketch.Busi
                     Copy copy = new Copy( varDim );
                     if( copy.Delete( ref editPropID ) )
                     {
-                        ret = Status.SomethingToUndo;
+                        ret = Status.VarsChanged;
 
                         List < View > views = new List< View >();
 
@@ -1507,19 +1511,19 @@ namespace Sketch.Busi
             // invalid here.
             if( name.Equals( "SW" ) || name.Equals( "LW" ) )
             {
-                return Status.InvalidObject;
+                return Status.ErrorUnknown;
             }
 
             Group group = SktDoc.GetGroupByGrpID( (int)groupID );
             if( group == null )
             {
-                return Status.InvalidObject;
+                return Status.ErrorUnknown;
             }
 
-            Status ret = Status.InvalidObject;
+            Status ret = Status.ErrorUnknown;
             if( group.GetVariable( name, out value, item, false ) )
             {
-                ret = Status.Success;
+                ret = Status.OK;
             }
 
             return ret;
@@ -1536,7 +1540,7 @@ namespace Sketch.Busi
                     GroupingElement element = new GroupingElement();
                     group.InitializeGrpElem( element );
 
-                    if( iHost.ExtractElement( ref element ) == Status.Success )
+                    if( iHost.ExtractElement( ref element ) == Status.OK )
                     {
                         group.IsFiltered = element.IsFiltered;
                     }
@@ -1558,7 +1562,7 @@ namespace Sketch.Busi
             Group childGroup = SktDoc.GetGroupByGrpID( (int)childID );
             if( childGroup != null )
             {
-                if( childGroup.IsA(TypeID.FENCEGROUND_GROUP))
+                if( childGroup.IsA(TypeID.Fence))
                 {
                     return false;
                 }
@@ -1567,7 +1571,7 @@ namespace Sketch.Busi
 
                 // A stair-cut group is checked against its level. Any other child is checked
                 // against its direct parent.
-                if( childGroup.IsA( TypeID.STAIR2CUT_GROUP ) )
+                if( childGroup.IsA( TypeID.Staircase ) )
                 {
                     doc1 = childGroup.GetLevel();
                 }
@@ -1600,24 +1604,24 @@ namespace Sketch.Busi
                             Group doc2 = SktDoc.GetGroupByGrpID( (int)parentID );
                             if( doc2 != null )
                             {
-                                if( doc2.IsA( TypeID.DOC ) && doc1.IsA( TypeID.STRUCT ) )
+                                if( doc2.IsA( TypeID.Document ) && doc1.IsA( TypeID.Structure ) )
                                 {
                                     Document doc3 = doc1.Document;
                                     ret = doc2.ID == doc3.ID;
                                 }
-                                else if( doc2.IsA( TypeID.DOC ) && childGroup.IsA( TypeID.STRUCT ) )
+                                else if( doc2.IsA( TypeID.Document ) && childGroup.IsA( TypeID.Structure ) )
                                 {
                                     Document doc3 = childGroup.Document;
                                     ret = doc2.ID == doc3.ID;
                                 }
-                                else if( doc2.IsA( TypeID.STRUCT ) && childGroup.IsA( TypeID.Level ) )
+                                else if( doc2.IsA( TypeID.Structure ) && childGroup.IsA( TypeID.Level ) )
                                 {
                                     Structure doc3 = childGroup.GetStructure();
                                     ret = doc2.ID == doc3.ID;
                                 }
                                 // Room items of a level level should be allowed as a child of walls (simplest example - Levels)
                                 else if( !this.IsRoom( parentID ) && !childGroup.IsA( TypeID.Level ) &&
-                                    !doc2.IsA( TypeID.DOC ) && !doc2.IsA( TypeID.STRUCT ) )
+                                    !doc2.IsA( TypeID.Document ) && !doc2.IsA( TypeID.Structure ) )
                                 {
                                     Level level2 = doc2.GetLevel();
                                     Level level3 = childGroup.GetLevel();
@@ -1644,7 +1648,7 @@ namespace Sketch.Busi
             bool ret;
             Group group = SktDoc.GetGroupByGrpID( (int)grpID ); //documents only have one group so this should work
             if( group != null )
-                ret = (!group.IsA(TypeID.Level) && !group.IsA(TypeID.DOC));
+                ret = (!group.IsA(TypeID.Level) && !group.IsA(TypeID.Document));
             else
                 ret = true;
 
@@ -1658,7 +1662,7 @@ namespace Sketch.Busi
             if (group != null) 
             {
                 ret = true;
-                if (group.IsA(TypeID.Level) || group.IsA(TypeID.ROOF) || group.IsA(TypeID.Staircase)) 
+                if (group.IsA(TypeID.Level) || group.IsA(TypeID.Roof2) || group.IsA(TypeID.Staircase)) 
                 {
                     ret = false;
                 }
@@ -1698,7 +1702,7 @@ namespace Sketch.Busi
             Group group = SktDoc.GetGroupByGrpID( (int)grpID ); //documents only have one group so this should work
             if( group != null )
             {
-                if( group.IsA(TypeID.ROOF))
+                if( group.IsA(TypeID.Roof2))
                 {
                     Roof2 sketchRoof = (Roof2)group;
                     roofTypes.Add( sketchRoof.RoofType );
@@ -1706,7 +1710,7 @@ namespace Sketch.Busi
                     group.GetSubGroups( soubGroups );
                     foreach(Group subgroup in soubGroups )
                     {
-                        if(subgroup.IsA(TypeID.ROOF))
+                        if(subgroup.IsA(TypeID.Roof2))
                         {
                             Roof2 sketchSubRoof = (Roof2)subgroup;
                             if( !roofTypes.Contains( sketchSubRoof.RoofType ) )
@@ -1740,8 +1744,8 @@ namespace Sketch.Busi
             if( GetSketchObjectType( grpID, out type ) )
             {
                 if( type == (int)TypeID.Level ||
-                    type == (int)TypeID.STD_ROOF ||
-                    type == (int)TypeID.CUST_ROOF )
+                    type == (int)TypeID.StdRoof2 ||
+                    type == (int)TypeID.Roof2 )
                 {
                     return true;
                 }
@@ -1768,9 +1772,9 @@ namespace Sketch.Busi
             if( GetSketchObjectType( grpID, out type ) )
             {
                 if( type == (int)TypeID.Level ||
-                    type == (int)TypeID.DOC ||
-                    type == (int)TypeID.STRUCT ||
-                    type == (int)TypeID.FENCEGROUND_GROUP
+                    type == (int)TypeID.Document ||
+                    type == (int)TypeID.Structure ||
+                    type == (int)TypeID.Fence
                     )
                 {
                     return false;
@@ -1844,7 +1848,7 @@ namespace Sketch.Busi
 
             foreach( Level level in SktDoc.GetAllLevels() )
             {
-                PhotoList lvlPhotos = level.GetPhotos();
+                PhotoList lvlPhotos = new PhotoList(level.GetPhotos());
                 foreach( Photo photo in lvlPhotos )
                 {
                     if( photo.Lk == oldIdx )
@@ -1875,7 +1879,7 @@ namespace Sketch.Busi
             {
                 foreach (Level level in SktDoc.GetAllLevels())
                 {
-                    PhotoList lvlPhotos = level.GetPhotos();
+                    PhotoList lvlPhotos = new PhotoList(level.GetPhotos());
                     foreach (Photo photo in lvlPhotos)
                     {
                         if (photo.Lk == localKey)
@@ -1920,10 +1924,10 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if (iPrint != null)
             {
-                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Image );
+                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_2D );
                 rendEngine.Start( wxRect );
                 iPrint.PrintRoom( SktDoc, rendEngine, wxRect, grpID, subroomNum, displayFlags, 1.0, true );
-                image = rendEngine.GetRenderOutput( RenderBase2d.RenderOutputType.Bitmap ) as byte[];
+                image = rendEngine.GetRenderOutput( RenderBase2d.RenderOutputType.Bmp ) as byte[];
             }
 
             return image;
@@ -1935,7 +1939,7 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.UIRender, true );
+                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_2D_WIN, true );
                 rendEngine.Start( wxRect );
                 iPrint.PrintRoom( SktDoc, rendEngine, wxRect, grpID, subroomNum, displayFlags, 1.0, true );
 
@@ -1961,7 +1965,7 @@ namespace Sketch.Busi
         {
             Rect wxRect = new Rect( rect );
 
-            bool forScreen = SktMath.IsFlagOn( displayFlags, (uint)View.DisplayFlag.ShowMsrs );
+            bool forScreen = SktMath.IsFlagOn( displayFlags, (uint)DisplayFlags.DF_SHOWALL_MEASUREMENTS );
 
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint == null )
@@ -1972,7 +1976,7 @@ namespace Sketch.Busi
             if( view == null )
                 return;
 
-            if( view.Type == View.ViewType.ThreeD )
+            if( view.Type == View.ViewType.Camera )
             {
                 iPrint.PrintView3DPDF( SktDoc, !SktDoc.Host.IsOnlineType, wxRect, view, forScreen, 1.0, directContent, directContentUnder );
                 return;
@@ -1998,7 +2002,7 @@ namespace Sketch.Busi
 
             byte[] image = null;
 
-            bool forScreen = SktMath.IsFlagOn( displayFlags, (uint)View.DisplayFlag.ShowMsrs );
+            bool forScreen = SktMath.IsFlagOn( displayFlags, (uint)DisplayFlags.DF_SHOWALL_MEASUREMENTS );
 
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint == null )
@@ -2009,18 +2013,18 @@ namespace Sketch.Busi
             if( view == null )
                 return image;
 
-            if( view.Type == View.ViewType.ThreeD )
+            if( view.Type == View.ViewType.Camera )
             {
                 image = iPrint.PrintView3D( SktDoc, !SktDoc.Host.IsOnlineType, wxRect, view, forScreen, 1.0 );
                 return image;
             }
 
-            RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Image );
+            RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_2D );
 
             renderEngine.Start( wxRect );
             iPrint.PrintView2D( SktDoc, renderEngine, wxRect, viewID, forScreen, 1.0 );
 
-            image = renderEngine.GetRenderOutput( RenderBase2d.RenderOutputType.Bitmap ) as byte[];
+            image = renderEngine.GetRenderOutput( RenderBase2d.RenderOutputType.Bmp ) as byte[];
 
             return image;
         }
@@ -2041,10 +2045,10 @@ namespace Sketch.Busi
             sector.ShowLabel = false;
 
             var view = SktDoc.GetDefaultLevelPrintView().CloneWithNewIDs<View>(null);
-            view.SetDisplayFlag( (uint)View.DisplayFlag.AerialRoofIndicates, false );
+            view.SetDisplayFlag( (uint)DisplayFlags.VIEW_UNSET, false );
             view.MoveUnder( symDoc );
 
-            return GetLevelPrintImage( rect, symDoc, sector.GetLevel().ID, view.DisplayFlags, false /*forReport*/, RenderBase2d.RenderOutputType.Bitmap);
+            return GetLevelPrintImage( rect, symDoc, sector.GetLevel().ID, view.DisplayFlagsValue, false /*forReport*/, RenderBase2d.RenderOutputType.Bmp);
         }
 
         public void PrintLevelToDisplay( Document pDoc, RenderBase2d engine, Rect clipRect, SktID levelID, uint displayFlags, double scale, double printScale, bool multiPage, out uint pageCount, uint pageNum, bool aciMode, LevelPrintData pLevData, ref XDocument scopeData, bool forReport )
@@ -2057,13 +2061,25 @@ namespace Sketch.Busi
             PrintLevelToDisplay( pDoc, engine, clipRect, levelID, displayFlags, scale, printScale, multiPage, out pageCount, pageNum, aciMode, pLevData, ref scopeData, forReport, types, null );
         }
 
+        /// <summary>
+        /// The drawing is the print module's (IPrint, as Hook.GetPrinter gives it); with no print module
+        /// nothing is drawn and the page count is 0.
+        /// </summary>
+        public void PrintLevelToDisplay( Document pDoc, RenderBase2d engine, Rect clipRect, SktID levelID, uint displayFlags, double scale, double printScale, bool multiPage, out uint pageCount, uint pageNum, bool aciMode, LevelPrintData pLevData, ref XDocument scopeData, bool forReport, TypeIDs types, SktIDs sketchObjects )
+        {
+            pageCount = 0;
+            IPrint iPrint = Hook.GetPrinter();
+            if( iPrint != null )
+                iPrint.PrintLevelToDisplay( pDoc, engine, clipRect, levelID, displayFlags, scale, printScale, multiPage, out pageCount, pageNum, aciMode, pLevData, ref scopeData, forReport, types, sketchObjects );
+        }
+
         private static uint SetPrintScale( DisplayParams dp, int dpiX, int dpiY, in BoundingCube bc, Rect clipRect, double scale, double printScale, bool multiPage, uint pageNum )
         {
             uint adjustedPageCount = 0;
 
             // The base font is set from the measurement font size times the render scale, rounded
             // to whole points.
-            var fnt = scale * dp.view.GetFontPoints( SKT_FONT_SIZE.MSR, false );
+            var fnt = scale * dp.view.GetFontPoints( SKT_FONT_SIZE.SKT_NORMAL_FONT, false );
             dp.view.BaseFontPoints = SktMath.RoundDoubleToInt( fnt );
             dp.view.PixelsPerInchX = (uint)dpiX;
             dp.view.PixelsPerInchY = (uint)dpiY;
@@ -2233,9 +2249,9 @@ namespace Sketch.Busi
 
             string fontName = "Arial";
 
-            dp.engine.SetFont( fontName, dp.view.GetFontPoints( SKT_FONT_SIZE.MSR, false ), RenderFontStyle.Normal, 0 );
+            dp.engine.SetFont( fontName, dp.view.GetFontPoints( SKT_FONT_SIZE.SKT_NORMAL_FONT, false ), RenderFontStyle.REGULAR, 0 );
             dp.engine.SetLineWidth( 0.25 );
-            dp.engine.SetLineStyle( RenderLineStyle.Dashed );
+            dp.engine.SetLineStyle( RenderLineStyle.RLS_DASH );
             dp.engine.SetPenColor( SysCore.STDCOLOR_GRAY );
 
             int count = 0;
@@ -2262,7 +2278,7 @@ namespace Sketch.Busi
 
                     PointD ptCenter = poly.GetCenterPoint();
 
-                    dp.engine.Text( label, ptCenter, out double width, out double height, SK_TEXT_JUSTIFY.CenterCenter );
+                    dp.engine.Text( label, ptCenter, out double width, out double height, SK_TEXT_JUSTIFY.SK_TEXT_CENTER );
                     count++;
                 }
             }
@@ -2273,7 +2289,7 @@ namespace Sketch.Busi
         public void AddVarToList( XElement ele, Dimensioned dim, VariableRef varRef )
         {
             var varEle = new XElement( "Var", varRef.var );
-            dim.GetVariable( varRef.var, out double varVal );
+            dim.GetVariable( varRef.var, out double varVal, null, false );
 
             var varValEle = new XElement( "VarValue", varVal );
 
@@ -2281,9 +2297,32 @@ namespace Sketch.Busi
             ele.Add( varEle );
         }
 
+        /// <summary>
+        /// The level drawn as a UI element, as GetSketchGroupingImageUIElement draws a group: the
+        /// windows 2D engine and PrintLevelToDisplay as in GetLevelPrintImage. Named by
+        /// AppDocument; no version held it. forPITab is taken for the interface's signature; no
+        /// version says what it changes, so it changes nothing here.
+        /// </summary>
+        public object GetLevelPrintImageUIElement( SketchRect rect, SktID levelID, uint displayFlags, bool forReport, bool forPITab )
+        {
+            Rect wxRect = new Rect( rect );
+            IPrint iPrint = Hook.GetPrinter();
+            if( iPrint != null )
+            {
+                RenderBase2d rendEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_2D_WIN, true );
+                rendEngine.Start( wxRect );
+                XDocument scopeData = new XDocument();
+                iPrint.PrintLevelToDisplay( SktDoc, rendEngine, wxRect, levelID, displayFlags, 1.0, 0.0, false, out uint pageCount, 1, false, null, ref scopeData, forReport );
+
+                return rendEngine.GetRenderOutput( RenderBase2d.RenderOutputType.UIElement );
+            }
+
+            return null;
+        }
+
         public byte[] GetLevelPrintImage(SketchRect rect, SktID levelID, uint displayFlags, bool forReport)
         {
-            return GetLevelPrintImage( rect, this.SktDoc, levelID, displayFlags, forReport, RenderBase2d.RenderOutputType.Bitmap );
+            return GetLevelPrintImage( rect, this.SktDoc, levelID, displayFlags, forReport, RenderBase2d.RenderOutputType.Bmp );
         }
 
         public byte[] GetLevelPrintImage( int levelIndex, out string filename, object engine )
@@ -2299,7 +2338,7 @@ namespace Sketch.Busi
             var levelId = level.ID;
             filename = "SketchImage" + levelId.ToString() + ".jpg";
 
-            var displayFlags = SktDoc.GetDefaultLevelPrintView().DisplayFlags;
+            var displayFlags = SktDoc.GetDefaultLevelPrintView().DisplayFlagsValue;
 
             // The caller's engine renders into an 800×800 image context that is always closed
             // before returning.
@@ -2323,7 +2362,7 @@ namespace Sketch.Busi
             var levelId = level.ID;
             filename = "SketchImage" + levelId.ToString() + ".jpg";
 
-            var displayFlags = this.SktDoc.GetDefaultLevelPrintView().DisplayFlags;
+            var displayFlags = this.SktDoc.GetDefaultLevelPrintView().DisplayFlagsValue;
 
             return GetLevelPrintImage( rect, this.SktDoc, levelId, displayFlags, false /*forReport*/, RenderBase2d.RenderOutputType.Png );
         }
@@ -2338,7 +2377,7 @@ namespace Sketch.Busi
             IPrint iPrint = hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d renderEngine = hook.GetEngine< RenderBase2d >( SysCore.EngineType.Image );
+                RenderBase2d renderEngine = hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_2D );
 
                 renderEngine.Start( wxRect );
                 XDocument scopeData = new XDocument();
@@ -2394,7 +2433,7 @@ namespace Sketch.Busi
                 {
                     string scaleString;
                     var scaleEnum = PrintHelper.GetScaleEnum( printScale );
-                    if( scaleEnum == PlotScaleEnum.Unique )
+                    if( scaleEnum == PlotScaleEnum.Custom )
                     {
                         if( SktDoc.GetIsMetric() )
                         {
@@ -2467,8 +2506,8 @@ namespace Sketch.Busi
             View viewClone = view.CloneKeepIDs< View >();
 
             // cache state before changing
-            view.SetDisplayFlag( (uint)View.DisplayFlag.ShowMsrs, false );
-            view.SetExtDisplayFlag( (uint)View.ViewExtDisplayFlags.EnableWallMergeLines, true );
+            view.SetDisplayFlag( (uint)DisplayFlags.DF_SHOWALL_MEASUREMENTS, false );
+            view.SetExtDisplayFlag( EXT_WALL_MERGE_LINES, true );
             view.BaseFontPoints = 6;
 
             try
@@ -2523,11 +2562,11 @@ namespace Sketch.Busi
             if( view == null || level == null )
                 return;
 
-            view.Type = View.ViewType.ThreeD;
+            view.Type = View.ViewType.Camera;
             view.NoTransparency = true;
 
             view.LevelID = level.ID;
-            view.SetViewPort( rect );
+            view.SetViewPort( rect, false );
 
             BoundingCube bc = level.GetBoundingCube();
 
@@ -2542,8 +2581,8 @@ namespace Sketch.Busi
             view.SetCamera( camPos, focusPos, upDir );
             view.ZoomTo3d( bc );
 
-            view.SetDisplayFlag( (uint)View.DisplayFlag.AerialRoofIndicates, false );
-            view.SetDisplayFlag( (uint)View.DisplayFlag.CalculateToScreenValues, true );
+            view.SetDisplayFlag( (uint)DisplayFlags.VIEW_UNSET, false );
+            view.SetDisplayFlag( (uint)ViewDisplayFlags.PRINTING, true );
         }
 
         private static PointD GetCameraForwardDirection( int camDirection )
@@ -2592,7 +2631,7 @@ namespace Sketch.Busi
             View view = SktDoc.GetView( "--Internal Working View--" );
             if( view != null )
             {
-                return view.DisplayFlags;
+                return view.DisplayFlagsValue;
             }
 
             return 0;
@@ -2605,13 +2644,13 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Image );
+                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_2D );
                 renderEngine.Start( wxRect );
                 XDocument scopeData = new XDocument();
 
                 var oldRoofReportFlags = new RoofReportParams( areaView, areaView, lengthsView, lengthsView, lengthsView, lengthsView, faceNameView );
                 iPrint.PrintRoofReport( SktDoc, renderEngine, wxRect, clipRectScale, levelID, group, oldRoofReportFlags, out uint pages, (uint)imageIdx, ref scopeData );
-                image = renderEngine.GetRenderOutput( RenderBase2d.RenderOutputType.Image ) as byte[];
+                image = renderEngine.GetRenderOutput( RenderBase2d.RenderOutputType.Png ) as byte[];
             }
 
             return image;
@@ -2662,7 +2701,7 @@ namespace Sketch.Busi
 
             XDocument scopeData = new XDocument();
 
-            RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Image );
+            RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_2D );
             renderEngine.Start( new Rect( rect ) );
 
             iPrint.PrintRoofReport( this.SktDoc, renderEngine, new Rect( rect ), rectScale, levelID, group, null, out uint pages, 1, ref scopeData );
@@ -2846,7 +2885,7 @@ namespace Sketch.Busi
         public bool GetFlooringMaterialUseEnlargedCutDisplay()
         {
             View printView = SktDoc.GetDefaultLevelPrintView();
-            return ( printView != null && printView.IsExtDisplayFlagOn( (uint)View.ViewExtDisplayFlags.UseEnlargedCutDisplay ) );
+            return ( printView != null && printView.IsExtDisplayFlagOn( (uint)SysCore.DisplayFlagsExt.DisplayFlooringCutMmts ) );
         }
 
         public int GetFlooringMaterialCount()
@@ -2868,7 +2907,7 @@ namespace Sketch.Busi
         {
             MaterialGroup matGroup = ((CoverFloor)SktDoc.GetFlooringEstimator()).MaterialGroups()[materialIdx];
 
-            return matGroup.GetNumCuts( CoveringCut.CutType.Main ) + matGroup.GetNumCuts( CoveringCut.CutType.Extension );
+            return matGroup.GetNumCuts( CoveringCut.CutType.Roll ) + matGroup.GetNumCuts( CoveringCut.CutType.Fill );
         }
 
         public string GetFlooringMaterialCode( int materialIdx )
@@ -2921,8 +2960,8 @@ namespace Sketch.Busi
             if( pMatGroup == null || rowMajorCutIndex < 0 || numColumns <= 0 )
                 return -1;
 
-            int maxCutIdx = pMatGroup.GetNumCuts( CoveringCut.CutType.Main );
-            int numExtCuts = pMatGroup.GetNumCuts( CoveringCut.CutType.Extension );
+            int maxCutIdx = pMatGroup.GetNumCuts( CoveringCut.CutType.Roll );
+            int numExtCuts = pMatGroup.GetNumCuts( CoveringCut.CutType.Fill );
             int numCuts = maxCutIdx + numExtCuts;
 
             // Indexes past the last cut are returned unchanged, so the lookup loops below find no
@@ -2977,7 +3016,7 @@ namespace Sketch.Busi
             // Have to special case the print report because it's not in matCutlist order
             cutIdx = GetColumnMajorFlooringIndex( matGroup, cutIdx, NUM_COLUMNS_IN_CUTS_REPORT );
 
-            for( int mainCut = 0; mainCut < matGroup.GetNumCuts( CoveringCut.CutType.Main ); mainCut++ )
+            for( int mainCut = 0; mainCut < matGroup.GetNumCuts( CoveringCut.CutType.Roll ); mainCut++ )
             {
                 if( cutIdx == cutCntr )
                 {
@@ -2990,7 +3029,7 @@ namespace Sketch.Busi
                 ++cutCntr;
             }
 
-            for( int extCut = 0; extCut < matGroup.GetNumCuts( CoveringCut.CutType.Extension ); extCut++ )
+            for( int extCut = 0; extCut < matGroup.GetNumCuts( CoveringCut.CutType.Fill ); extCut++ )
             {
                 if( cutIdx == cutCntr )
                 {
@@ -3012,9 +3051,9 @@ namespace Sketch.Busi
             // Have to special case the print report because it's not in matCutlist order
             cutIdx = GetColumnMajorFlooringIndex( matGroup, cutIdx, NUM_COLUMNS_IN_CUTS_REPORT );
 
-            for( int mainCut = 0; mainCut < matGroup.GetNumCuts( CoveringCut.CutType.Main ); mainCut++ )
+            for( int mainCut = 0; mainCut < matGroup.GetNumCuts( CoveringCut.CutType.Roll ); mainCut++ )
             {
-                CoveringCut cut = matGroup.GetCut( mainCut, CoveringCut.CutType.Main );
+                CoveringCut cut = matGroup.GetCut( mainCut, CoveringCut.CutType.Roll );
                 if( cutIdx == cutCntr )
                 {
                     name = cut.GetCutDimensionString( isMetric );
@@ -3024,9 +3063,9 @@ namespace Sketch.Busi
                 ++cutCntr;
             }
 
-            for( int extCut = 0; extCut < matGroup.GetNumCuts( CoveringCut.CutType.Extension ); extCut++ )
+            for( int extCut = 0; extCut < matGroup.GetNumCuts( CoveringCut.CutType.Fill ); extCut++ )
             {
-                CoveringCut cut = matGroup.GetCut( extCut, CoveringCut.CutType.Extension );
+                CoveringCut cut = matGroup.GetCut( extCut, CoveringCut.CutType.Fill );
                 if( cutIdx == cutCntr )
                 {
                     name = cut.GetCutDimensionString( isMetric );
@@ -3045,9 +3084,9 @@ namespace Sketch.Busi
             // Have to special case the print report because it's not in matCutlist order
             cutIdx = GetColumnMajorFlooringIndex( matGroup, cutIdx, NUM_COLUMNS_IN_CUTS_REPORT );
 
-            for( int mainCut = 0; mainCut < matGroup.GetNumCuts( CoveringCut.CutType.Main ); mainCut++ )
+            for( int mainCut = 0; mainCut < matGroup.GetNumCuts( CoveringCut.CutType.Roll ); mainCut++ )
             {
-                CoveringCut cut = matGroup.GetCut( mainCut, CoveringCut.CutType.Main );
+                CoveringCut cut = matGroup.GetCut( mainCut, CoveringCut.CutType.Roll );
                 if( cutIdx == cutCntr )
                 {
                     name = cut.GetAssociatedRoom();
@@ -3057,9 +3096,9 @@ namespace Sketch.Busi
                 ++cutCntr;
             }
 
-            for( int extCut = 0; extCut < matGroup.GetNumCuts( CoveringCut.CutType.Extension ); extCut++ )
+            for( int extCut = 0; extCut < matGroup.GetNumCuts( CoveringCut.CutType.Fill ); extCut++ )
             {
-                CoveringCut cut = matGroup.GetCut( extCut, CoveringCut.CutType.Extension );
+                CoveringCut cut = matGroup.GetCut( extCut, CoveringCut.CutType.Fill );
                 if( cutIdx == cutCntr )
                 {
                     name = cut.GetAssociatedRoom();
@@ -3079,11 +3118,11 @@ namespace Sketch.Busi
             IPrint iPrint = Hook.GetPrinter();
             if( iPrint != null )
             {
-                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.Image );
+                RenderBase2d renderEngine = Hook.GetEngine< RenderBase2d >( SysCore.EngineType.RENDER_2D );
 
                 renderEngine.Start( wxRect );
                 iPrint.PrintFlooring( SktDoc, renderEngine, wxRect, true, materialIdx, page, 1.0, feetPerPage );
-                image = renderEngine.GetRenderOutput( RenderBase2d.RenderOutputType.Bitmap ) as byte[];
+                image = renderEngine.GetRenderOutput( RenderBase2d.RenderOutputType.Bmp ) as byte[];
             }
 
             return image;
@@ -3135,7 +3174,7 @@ namespace Sketch.Busi
 
                 foreach( Base b in objList )
                 {
-                    if( b.IsA( TypeID.DOC ) )
+                    if( b.IsA( TypeID.Document ) )
                     {
                         return false;
                     }
@@ -3207,7 +3246,7 @@ namespace Sketch.Busi
                         bool staircaseConstruction = macroData.HasStaircaseConstruction;
 
                         //Room & Deck
-                        if( b.IsA( TypeID.Room ) && !b.IsA(TypeID.STAIR) && !b.IsA(TypeID.Deck) )
+                        if( b.IsA( TypeID.Room ) && !b.IsA(TypeID.Staircase) && !b.IsA(TypeID.Deck) )
                         {
                             Room curRoom = (Room)b;
 
@@ -3221,11 +3260,11 @@ namespace Sketch.Busi
                             //Wall, Footing, Staircase Wall, & RailingWall Construction
                             if( wallConstruction || footingConstruction || staircaseConstruction )
                             {
-                                Walls roomWalls = curRoom.GetWalls();
+                                Walls roomWalls = new Walls(curRoom.GetWalls());
                                 foreach( Wall w in roomWalls )
                                 {
                                     //Wall & Footing applies for Wall, Staircase Wall, & Railing Wall
-                                    if( w.IsA( TypeID.Wall, false ) || w.IsA( TypeID.STAIRWALLFULL ) )
+                                    if( w.IsA( TypeID.Wall, false ) || w.IsA( TypeID.StaircaseWall ) )
                                     {
                                         //Wall Construction
                                         if( wallConstruction )
@@ -3246,7 +3285,7 @@ namespace Sketch.Busi
                                         }
 
                                         //Staircase Wall Construction
-                                        if( w.IsA( TypeID.STAIRWALLFULL ) && staircaseConstruction )
+                                        if( w.IsA( TypeID.StaircaseWall ) && staircaseConstruction )
                                         {
                                             ( (StaircaseWall)w ).InitializeSCWFromOpts( macroData.StaircaseConstructionOpts );
 
@@ -3266,7 +3305,7 @@ namespace Sketch.Busi
                             }
                         }
 
-                        if( b.IsA( TypeID.STD_ROOF ) )
+                        if( b.IsA( TypeID.StdRoof2 ) )
                         {
                             StdRoof2 curRoof = (StdRoof2)b;
                             // Roof
@@ -3279,7 +3318,7 @@ namespace Sketch.Busi
                             // Roof Wall
                             if( macroData.HasRoofWallConstruction )
                             {
-                                RoofWalls roofWalls = curRoof.GetWalls();
+                                RoofWalls roofWalls = new RoofWalls(curRoof.GetWalls());
                                 foreach( RoofWall rw in roofWalls )
                                 {
                                     rw.InitializeFromOpts( macroData.RoofWallConstructionOpts );
@@ -3298,10 +3337,10 @@ namespace Sketch.Busi
                                 curDeck.InitializeFromOpts(macroData.DeckConstructionOpts);
 
                                 //Railing Wall
-                                Walls rmwalls = curDeck.GetWalls();
+                                Walls rmwalls = new Walls(curDeck.GetWalls());
                                 foreach (Wall wall in rmwalls)
                                 {
-                                    if (wall.IsA(TypeID.RAILWALLFULL, false))
+                                    if (wall.IsA(TypeID.RailingWall, false))
                                     {
                                         ((RailingWall)wall).InitializeRWFromOpts(macroData.DeckConstructionOpts);
                                         ret = true;
@@ -3333,7 +3372,7 @@ namespace Sketch.Busi
                         } 
 
                         //StaircaseWall
-                        if( b.IsA( TypeID.STAIRWALLFULL, false ) ) 
+                        if( b.IsA( TypeID.StaircaseWall, false ) ) 
                         {
                             if( wallConstruction )
                             {
@@ -3358,7 +3397,7 @@ namespace Sketch.Busi
                         }
 
                         //RailingWall
-                        if( macroData.HasDeckConstruction && b.IsA( TypeID.RAILWALLFULL, false ) )
+                        if( macroData.HasDeckConstruction && b.IsA( TypeID.RailingWall, false ) )
                         {
                             ((RailingWall)b).InitializeRWFromOpts( macroData.DeckConstructionOpts );
 
@@ -3402,7 +3441,7 @@ namespace Sketch.Busi
                 if( activeRooms.Count > 0 )
                 {
                     autoProc.PlaceItems( activeRooms );
-                    iHost.AddAuditTrailItem( SketchAuditType.PlaceElectrical, "" );
+                    iHost.AddAuditTrailItem( SketchAuditType.ElectricalWizard, "" );
                     // ran is set only when a placement actually ran, so RunMacro reports false if
                     // no room qualified.
                     ran = true;
@@ -3416,7 +3455,7 @@ namespace Sketch.Busi
                 if( activeRooms.Count > 0 )
                 {
                     autoProc.PlaceItems( (Rooms)activeRooms );
-                    iHost.AddAuditTrailItem( SketchAuditType.PlacePlumbing, "" );
+                    iHost.AddAuditTrailItem( SketchAuditType.PlumbingWizard, "" );
                     ran = true;
                 }
             }
@@ -3441,7 +3480,7 @@ namespace Sketch.Busi
                     if( activeRoomsNoDecks.Count > 0)
                     {
                         autoProc.PlaceItems( activeRoomsNoDecks );
-                        iHost.AddAuditTrailItem( SketchAuditType.PlaceInsulation, "" );
+                        iHost.AddAuditTrailItem( SketchAuditType.InsulationWizard, "" );
                         ran = true;
                     }
                 }
@@ -3454,7 +3493,7 @@ namespace Sketch.Busi
                 if( activeRooms.Count > 0 )
                 {
                     autoProc.PlaceItems( (Rooms)activeRooms );
-                    iHost.AddAuditTrailItem( SketchAuditType.PlaceHVAC, "" );
+                    iHost.AddAuditTrailItem( SketchAuditType.HVACWizard, "" );
                     ran = true;
                 }
             }
@@ -3774,7 +3813,7 @@ namespace Sketch.Busi
             }
 
             // Do nothing for invalid readings.
-            if( readData.ReadingType == Sector.Readingtype.Unspecified )
+            if( readData.ReadingType == Sector.Readingtype.None )
             {
                 return;
             }

@@ -130,7 +130,7 @@ namespace Sketch.Busi {
 					imgPrinter.PrintWallToDisplay(Level.Document, render2d, rect, wb.ID, displayFlags, 1.0);
 					// The output is cast with "as", so a non-byte result returns null instead of
 					// throwing.
-					return render2d.GetRenderOutput(RenderBase2d.RenderOutputType.Image) as byte[];
+					return render2d.GetRenderOutput(RenderBase2d.RenderOutputType.Png) as byte[];
 				}
 			}
 			// A missing wall or printer gives a one-byte array, not null or an empty array.
@@ -149,7 +149,7 @@ namespace Sketch.Busi {
 				if (imgPrinter != null) {
 					// The PDF engine is started on the caller's two content targets and draws
 					// straight into them, so nothing is returned.
-					RenderBase2d render2d = hook.GetEngine<RenderBase2d>(SysCore.EngineType.Graphics_2d_PDF);
+					RenderBase2d render2d = hook.GetEngine<RenderBase2d>(SysCore.EngineType.RENDER_PDF);
 					// pass externals render engine back to sys engine
 					render2d.Start(directContent, directContentUnder);
 

@@ -113,7 +113,7 @@ namespace Sketch.Busi {
 		// Get the exterior level from the building wrapper.
 		public ILevel GetExteriorLevel() {
 
-			List<Level> levels = SktStruct.GetLevels();
+			List<Level> levels = SktStruct.GetLevels().ToList();
 			foreach (Level level in levels) {
 				// Returns the first exterior level in unsorted core order, and ignores any later
 				// ones.

@@ -25,13 +25,13 @@ namespace Sketch.Busi
             switch(_areaType)
             {
                 case AffectedAreaType.Floor:
-                    _refAreaColor = DrawProps.GetDrawProp(DrawingProps.FloorAffected).FillColor;
+                    _refAreaColor = DrawProps.GetDrawProp(DrawingProps.AFFECTED_AREA_FLOOR).FillColor;
                     break;
                 case AffectedAreaType.Ceiling:
-                    _refAreaColor = DrawProps.GetDrawProp(DrawingProps.CeilingAffected).FillColor;
+                    _refAreaColor = DrawProps.GetDrawProp(DrawingProps.AFFECTED_AREA_CEILING).FillColor;
                     break;
                 case AffectedAreaType.Wall:
-                    _refAreaColor = DrawProps.GetDrawProp(DrawingProps.WallAffected).FillColor;
+                    _refAreaColor = DrawProps.GetDrawProp(DrawingProps.AFFECTED_AREA_WALL).FillColor;
                     break;
                 default:
                     break;
@@ -71,7 +71,7 @@ namespace Sketch.Busi
         }
         public override void CameraDisplay(DisplayParams dp)
         {
-            if (IsCeilingArea && !dp.view.IsDisplayFlagOn(SktViewDisplayFlags.ceiling_affected_area))
+            if (IsCeilingArea && !dp.view.IsDisplayFlagOn(ViewDisplayFlags.CEILING_AFFECTED_AREA))
                 return;
             base.CameraDisplay(dp);
         }
@@ -81,7 +81,7 @@ namespace Sketch.Busi
         /// </summary>
         public override int CameraSelect(DisplayParams dp, PointD nearPt, PointD farPt, out PointD intersectPt, out double t)
         {
-            if (IsCeilingArea && !dp.view.IsDisplayFlagOn(SktViewDisplayFlags.ceiling_affected_area))
+            if (IsCeilingArea && !dp.view.IsDisplayFlagOn(ViewDisplayFlags.CEILING_AFFECTED_AREA))
             {
                 intersectPt = PointD.Origin;
                 t = 2.0;
@@ -102,7 +102,7 @@ namespace Sketch.Busi
                 SktID surfaceID = SurfaceID;
                 try
                 {
-                    _surfaceId = SktID.Null;
+                    _surfaceId = SktID.None;
                     if (poly.GetSurfaceNormal().Z < 0.0)
                         poly.Reverse();
                     base.SetInteriorPolygon(poly);
@@ -169,13 +169,13 @@ namespace Sketch.Busi
                 switch (_areaType)
                 {
                     case AffectedAreaType.Floor:
-                        _refAreaColor = DrawProps.GetDrawProp(DrawingProps.FloorAffected).FillColor;
+                        _refAreaColor = DrawProps.GetDrawProp(DrawingProps.AFFECTED_AREA_FLOOR).FillColor;
                         break;
                     case AffectedAreaType.Ceiling:
-                        _refAreaColor = DrawProps.GetDrawProp(DrawingProps.CeilingAffected).FillColor;
+                        _refAreaColor = DrawProps.GetDrawProp(DrawingProps.AFFECTED_AREA_CEILING).FillColor;
                         break;
                     case AffectedAreaType.Wall:
-                        _refAreaColor = DrawProps.GetDrawProp(DrawingProps.WallAffected).FillColor;
+                        _refAreaColor = DrawProps.GetDrawProp(DrawingProps.AFFECTED_AREA_WALL).FillColor;
                         break;
                     default:
                         break;
@@ -254,7 +254,7 @@ namespace Sketch.Busi
                     IEnumerable<WallOpening> openings = wall.GetAllOverlappingWallOpenings();
                     foreach (var opening in openings)
                     {
-                        if (opening.OpeningType == WOPTypeID.SKT_WOP_DOOR || opening.OpeningType == WOPTypeID.GarageDoor)
+                        if (opening.OpeningType == WOPTypeID.SKT_WOP_DOOR || opening.OpeningType == WOPTypeID.SKT_WOP_DOOR)
                         {
                             if (opening.GetCenterPoly().GetMinZ().EQ( elev))
                             {
@@ -283,7 +283,7 @@ namespace Sketch.Busi
         public static List<string> GetFloodLineOptions(double maxHeight, bool isMetric)
         {
             SktUnitConvert uc = new SktUnitConvert(isMetric);
-            SktConvertFormat docFormat = isMetric ? SktConvertFormat.ModerateMetric : SktConvertFormat.Standard;
+            SktConvertFormat docFormat = isMetric ? SktConvertFormat.Meters : SktConvertFormat.FtInch;
             double increment = isMetric ? FLOOD_LINE_INCREMENT_METRIC : FLOOD_LINE_INCREMENT_STANDARD;
             List<string> options = new List<string>();
             for (int i = 0; (increment * i) < maxHeight; i++)

@@ -125,7 +125,7 @@ namespace Sketch.Busi
 		/// </summary>
 		public virtual Polygon BuildArcPolygon(PointD[] ptsInner, PointD[] ptsOuter, PointD normal)
 		{
-			var rptsInner = ptsInner.Reverse().ToArray();
+			var rptsInner = Enumerable.Reverse(ptsInner).ToArray();
 			var count = ptsInner.Length;
 			var poly = new Polygon(2 * count);
 			for (var i = 0; i < count; ++i)
@@ -207,12 +207,12 @@ namespace Sketch.Busi
 				if (dp.renderer != null)
 				{
 					var polygon = aAngleArc.BuildArcPolygon(ptsInner, ptsOuter, normal);
-					dp.engine.Polygon(polygon, RenderFillType.Solid);
+					dp.engine.Polygon(polygon, RenderFillType.RFT_FILL);
 				}
 				else
 				{
 					var tessInfo = aAngleArc.BuildArcTessInfo(ptsInner, ptsOuter, normal);
-					dp.engine.Polygon(tessInfo, RenderFillType.Solid);
+					dp.engine.Polygon(tessInfo, RenderFillType.RFT_FILL);
 				}
 
 				// The label sits on the half-angle ray, and the text direction follows the 90
@@ -224,8 +224,8 @@ namespace Sketch.Busi
 				var textEnd = textCenter + new PointD(TextRadiusOffset * halfAngleVectorBy90.X,
 					TextRadiusOffset * halfAngleVectorBy90.Y, TextRadiusOffset* halfAngleVectorBy90.Z);
 				var txtRot = MeasurableHelper.GetTextRotationConstrainedToSegment(textCenter, textEnd, dp.engine);
-				dp.engine.Text3D(vtext, textCenter, txtRot, SK_TEXT_JUSTIFY.SKT_TEXT_JUSTIFY_CENTER,
-					SK_TEXT_JUSTIFY_VERTICAL.SK_VERT_TEXT_JUSTIFY_MIDDLE);
+				dp.engine.Text3D(vtext, textCenter, txtRot, SK_TEXT_JUSTIFY.SK_TEXT_CENTER,
+					SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 				return;
 			}
 
@@ -246,7 +246,7 @@ namespace Sketch.Busi
 
 			var pt1 = arc.MidPoint;
 
-			dp.engine.Text(vtext, pt1, out w, out h, SK_TEXT_JUSTIFY.SKT_TEXT_JUSTIFY_CENTER);
+			dp.engine.Text(vtext, pt1, out w, out h, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
 		}
 
 		public void DisplayAngleMeasurementVertical(
@@ -266,8 +266,8 @@ namespace Sketch.Busi
 				pt.Z - 1524.0);
 			var txtRot = MeasurableHelper.GetTextRotationConstrainedToSegment(textStart, textEnd, dp.engine);
 			dp.engine.Text3D(vtext, textStart, txtRot,
-				SK_TEXT_JUSTIFY.SKT_TEXT_JUSTIFY_CENTER,
-				SK_TEXT_JUSTIFY_VERTICAL.SK_VERT_TEXT_JUSTIFY_MIDDLE);
+				SK_TEXT_JUSTIFY.SK_TEXT_CENTER,
+				SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 		}
 
 		#endregion Methods

@@ -110,7 +110,7 @@ namespace Sketch.Busi
 			dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_GRAY);
 			dp.engine.SetLineWidth(1.0);
-			dp.engine.SetFont("Arial", 12, RenderFontStyle.BOLD);
+			dp.engine.SetFont("Arial"); dp.engine.SetFont(12); dp.engine.SetFont(RenderFontStyle.BOLD);
 
 			var count = lineAngles.Count;
 

@@ -57,7 +57,7 @@ namespace Sketch.Busi
 			{
 				var arrowHead = new GeomD();
 				CalcArrowHead(arrowHead);
-				var fillType = RenderFillType.VisibleSurface;
+				var fillType = RenderFillType.RFT_FILL;
 				// Flag 128u, background drawing or no-fill mode draw the head as an outline rather
 				// than solid.
 				if ((dp.view.IsDisplayFlagOn(128u)) ||

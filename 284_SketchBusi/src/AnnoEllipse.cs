@@ -65,7 +65,7 @@ namespace Sketch.Busi
 			var fillType = RenderFillType.RFT_OUTLINE;
 			if (ShouldFill())
 			{
-				fillType = RenderFillType.VisibleSurface;
+				fillType = RenderFillType.RFT_FILL;
 			}
 
 			var ang = 0.0;

@@ -49,7 +49,7 @@ namespace Sketch.Busi
 		public override int PlanSelect(DisplayParams dp, PointD pt, SelectionRecord record = null)
 		{
 			if (!CanSelect(dp)) return 0;
-			if (dp.view.IsExtDisplayFlagOn(ViewExtDispFlags.XRAY_MODE)) return 0;
+			if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) return 0;
 			return dp.view.IsDisplayFlagOn(DispFlags.WIREFRAME) ? 0 : base.PlanSelect(dp, pt);
 		}
 
@@ -57,7 +57,7 @@ namespace Sketch.Busi
 		public override int PlanSelect(DisplayParams dp, Rect rect)
 		{
 			if (!CanSelect(dp)) return 0;
-			if (dp.view.IsExtDisplayFlagOn(ViewExtDispFlags.XRAY_MODE)) return 0;
+			if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) return 0;
 			return dp.view.IsDisplayFlagOn(DispFlags.WIREFRAME) ? 0 : base.PlanSelect(dp, rect);
 		}
 		#endregion
@@ -66,7 +66,7 @@ namespace Sketch.Busi
 		/// <summary>Display annotation line.</summary>
 		public override void PlanDisplay(DisplayParams dp)
 		{
-			if (dp.view.IsExtDisplayFlagOn(ViewExtDispFlags.XRAY_MODE)) return;
+			if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) return;
 			if (!dp.view.IsDisplayFlagOn(DispFlags.WIREFRAME))
 				Draw(dp);
 		}

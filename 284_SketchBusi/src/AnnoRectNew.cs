@@ -188,19 +188,19 @@ namespace Sketch.Busi{
 				case PropID.UnderlayObjectPointCount:
 					prop.Value = Geometry3D.NumPoints;
 					prop.UIName = RS.UNDERLAY_OBJECT_POINT_COUNT;
-					prop.Category = PROP_GROUP_ID.INFO;
+					prop.Category = PROP_GROUP_ID.GENERAL;
 					prop.ReadOnly = true;
 					break;
 				case PropID.UnderlayObjectLineCount:
 					prop.Value = Geometry3D.NumLines;
 					prop.UIName = RS.UNDERLAY_OBJECT_LINE_COUNT;
-					prop.Category = PROP_GROUP_ID.INFO;
+					prop.Category = PROP_GROUP_ID.GENERAL;
 					prop.ReadOnly = true;
 					break;
 				case PropID.UnderlayObjectFaceCount:
 					prop.Value = Geometry3D.NumFaces;
 					prop.UIName = RS.UNDERLAY_OBJECT_FACE_COUNT;
-					prop.Category = PROP_GROUP_ID.INFO;
+					prop.Category = PROP_GROUP_ID.GENERAL;
 					prop.ReadOnly = true;
 					break;
 				case PropID.UnderlayPosZ:
@@ -209,7 +209,7 @@ namespace Sketch.Busi{
 					// Range runs from zero to the maximum floor elevation with a step of 5 * 12 *
 					// 2.54 * 10, that is 1524.
 					prop.SetRange( 0.0, DimDefs.MaxFloorElevation, 5 * 12 * 2.54 * 10);
-					prop.SetDefaultUnits(SktDimensionUnit.CENTIMETER, false);
+					prop.SetDefaultUnits(SktDimensionUnit.Centimeters, false);
 					break;
 				case PropID.UnderlayAboveBelowZ:
 					prop.Value = (_underlayImgPos.Z >= 0) ? RELATION_TO_LEVEL.ABOVE : RELATION_TO_LEVEL.BELOW;
@@ -294,7 +294,7 @@ namespace Sketch.Busi{
 					// uses the cached thumbnail image.
 					_cachedView = _cachedGeometry.GetView(_underlayGeometryCurrentRenderingMode);
 					ThumbnailData data = _cachedView.Thumbnail(true);
-					_cachedBoxedImage = new BoxedImage(data.Image, BoxedImageTypes.RAW); 
+					_cachedBoxedImage = new BoxedImage(data.Image, BoxedImageTypes.ByteArray); 
 					_cachedBoxedImage.renderingHint = RenderingHint.INTERPOLATE;
 					break;
 				default:
@@ -304,6 +304,23 @@ namespace Sketch.Busi{
 			return r;
 		}
 		
+		/// <summary>
+		/// The box of the 3D geometry where it stands in the sketch (its bounding cube through
+		/// GetGeometry3DAffineTransformation), kept in the render list that CameraDisplay outlines
+		/// (set 0). Rebuilt when the geometry is loaded or the underlay moves.
+		/// </summary>
+		private void UpdateGeometry3DBoundingCube() {
+			_renderList.Clear();
+			if(_cachedView == null || _cachedView.BoundingCube.IsEmpty()) {
+				return;
+			}
+			Mat4 toSketch = GetGeometry3DAffineTransformation();
+			foreach(Polygon face in _cachedView.BoundingCube.GetPolygons()) {
+				face.Transform(toSketch);
+				_renderList.Polygon(face, 0);
+			}
+		}
+
 		/// <summary>
 		/// Order matters: centre the source geometry at its origin, scale source units to image
 		/// pixels, pixels to sketch units, rotate, then place at the underlay position raised by
@@ -492,7 +509,7 @@ namespace Sketch.Busi{
 			Polygon rectPoly = rect.GetPolygon();
 			PolygonIntersect.PolyIntFlag flag = default;
 			if( !thisPoly.IntersectXY( rectPoly, out flag)){
-				if( flag != PolygonIntersect.PolyIntFlag.ACONTAINSB && flag != PolygonIntersect.PolyIntFlag.BCONTAINSA){
+				if( flag != PolygonIntersect.PolyIntFlag.PIF_B_INSIDE_A && flag != PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B){
 					return 0;
 					}
 				}
@@ -567,7 +584,7 @@ namespace Sketch.Busi{
 			Polygon poly = GetRectPoly();
 			RenderFillType fillType = RenderFillType.RFT_OUTLINE;
 			if( ShouldFill()){
-				fillType = RenderFillType.FILLNOLINE;
+				fillType = RenderFillType.RFT_FILL;
 				}
 			if( poly.Count > 0 ){
 				dp.engine.Polygon( poly, fillType );
@@ -667,7 +684,7 @@ namespace Sketch.Busi{
 									}
 									_cachedView = _cachedGeometry.GetView(_underlayGeometryCurrentRenderingMode);
 									ThumbnailData data = _cachedView.Thumbnail(true);
-									_cachedBoxedImage = new BoxedImage(data.Image, BoxedImageTypes.RAW);
+									_cachedBoxedImage = new BoxedImage(data.Image, BoxedImageTypes.ByteArray);
 									_cachedBoxedImage.renderingHint = RenderingHint.INTERPOLATE;
 								}
 							}
@@ -716,13 +733,13 @@ namespace Sketch.Busi{
 							}
 							else {
 								switch(ISketchUnderlayImage.FileType) {
-									case UnderlayImageFileType.OBJ:
+									case UnderlayImageFileType.MeshMainObj:
 										mainFile = ISketchUnderlayImage;
 										break;
-									case UnderlayImageFileType.PLY:
+									case UnderlayImageFileType.PointCloud:
 										mainFile = ISketchUnderlayImage;
 										break;
-									case UnderlayImageFileType.MTL:
+									case UnderlayImageFileType.MeshMaterial:
 										break;
 								}
 							}
@@ -739,7 +756,7 @@ namespace Sketch.Busi{
 			if(imageBytes == null || imageBytes.Length < 1) {
 				return;
 			}
-			BoxedImage boxedImage = new BoxedImage(imageBytes,BoxedImageTypes.RAW);
+			BoxedImage boxedImage = new BoxedImage(imageBytes,BoxedImageTypes.ByteArray);
 			lock (_cachedBoxImageLock) {
 				_cachedBoxedImage = boxedImage;
             }
@@ -1093,11 +1110,11 @@ namespace Sketch.Busi{
 
 			if(Geometry3D != null && !_renderList.IsEmpty()) {
 				dp.engine.SetFillColor(SysCore.STDCOLOR_RED);
-				_renderList.Render(0, dp.engine, dp.view.DisplayFlags, RenderFillType.RFT_OUTLINE);
+				_renderList.Render(0, dp.engine, dp.view.DisplayFlagsValue, RenderFillType.RFT_OUTLINE);
 				dp.engine.SetFillColor(SysCore.STDCOLOR_GREEN);
-				_renderList.Render(1, dp.engine, dp.view.DisplayFlags, RenderFillType.RFT_FILL);
+				_renderList.Render(1, dp.engine, dp.view.DisplayFlagsValue, RenderFillType.RFT_FILL);
 				dp.engine.SetFillColor(SysCore.STDCOLOR_BLUE);
-				_renderList.Render(2, dp.engine, dp.view.DisplayFlags, RenderFillType.RFT_FILL);
+				_renderList.Render(2, dp.engine, dp.view.DisplayFlagsValue, RenderFillType.RFT_FILL);
 			}
 
 			base.CameraDisplay(dp);

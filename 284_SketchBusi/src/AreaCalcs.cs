@@ -85,7 +85,7 @@ namespace Sketch.Busi
                 RoomPrintData roomData = new RoomPrintData();
                 levelData.Rooms.Add(roomData);
 
-                roomData.IsLiving = room.GroupType != SktGroupingType.Annotation;
+                roomData.IsLiving = room.GroupType != SktGroupingType.NonRoom;
                 roomData.Name = room.Code;
 
                 Sketch.Sys.Polygon roomPoly = room.GetRoomPolygon(true, false);

@@ -144,7 +144,7 @@ namespace Sketch.Busi
             {
                 var roomId = roomIDs[j];
                 var rm = pLev.GetByID<Room>(roomId);
-                var sectors = rm.GetSectors();
+                var sectors = rm.GetSectors().ToList();
                 for (var k = 0; k < sectors.Count; k++)
                 {
                     pSector = sectors[k];
@@ -539,7 +539,7 @@ namespace Sketch.Busi
             {
                 if (wo == null)
                     continue;
-                if (wo.OpeningType == WOPTypeID.Opening)
+                if (wo.OpeningType == WOPTypeID.SKT_WOP_STANDARD)
                 {
                     continue; // No static openings here.
                 }

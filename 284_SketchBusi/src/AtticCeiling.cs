@@ -90,6 +90,17 @@ namespace Sketch.Busi
         /// </summary>
         /// <param name="face"></param>
         /// <returns></returns>
+        /// <summary>
+        /// The faces GetFace numbers, as AtticCeilingWallGrowAlgo names them: the near and far
+        /// slopes (faces 0 and 1) and the main, horizontal part (any higher index, 2).
+        /// </summary>
+        public enum DropDownSides : uint
+        {
+            NEAR = 0,
+            FAR = 1,
+            MAIN = 2,
+        }
+
         public Polygons GetFace(uint face)
         {
             // Any index above 1 returns the horizontal part, so Area's loop over 0 to 2 covers

@@ -164,6 +164,13 @@ namespace Sketch.Busi
 			ObjectsContainer.MoveTo(this, newParent);
 		}
 
+		// The callers' name for putting an object under this one (a new shape under its level or
+		// group, a new staircase under its level): the object is moved under it.
+		public void AddChild(Base child)
+		{
+			child.MoveUnder(this);
+		}
+
 		#endregion
 
 		#region Types
@@ -285,18 +292,18 @@ namespace Sketch.Busi
 					// overridable IsSelectiveViewFlagOn on this object decides.
 					if (viewOverride)
 					{
-						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Tree_Hide, dp.view))
+						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.TREES_HIDE, dp.view))
 							return SelectiveViewMode.HIDE;
 
-						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Tree_Outline, dp.view))
+						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.TREES_OUTLINE, dp.view))
 							return SelectiveViewMode.OUTLINE;
 					}
 					else
 					{
-						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Tree_Hide, dp.view))
+						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.TREES_HIDE, dp.view))
 							return SelectiveViewMode.HIDE;
 
-						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Tree_Outline, dp.view))
+						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.TREES_OUTLINE, dp.view))
 							return SelectiveViewMode.OUTLINE;
 					}
 					// return normally
@@ -310,18 +317,18 @@ namespace Sketch.Busi
 				{
 					if (viewOverride)
 					{
-						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Roof_Hide, dp.view))
+						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOFS_HIDE, dp.view))
 							return SelectiveViewMode.HIDE;
 
-						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Roof_Outline, dp.view))
+						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOFS_OUTLINE, dp.view))
 							return SelectiveViewMode.OUTLINE;
 					}
 					else
 					{
-						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Roof_Hide, dp.view))
+						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOFS_HIDE, dp.view))
 							return SelectiveViewMode.HIDE;
 
-						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Roof_Outline, dp.view))
+						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOFS_OUTLINE, dp.view))
 							return SelectiveViewMode.OUTLINE;
 					}
 					// return normally
@@ -332,18 +339,18 @@ namespace Sketch.Busi
 				{
 					if (viewOverride)
 					{
-						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Struct_Hide, dp.view))
+						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOMS_HIDE, dp.view))
 							return SelectiveViewMode.HIDE;
 
-						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Struct_Outline, dp.view))
+						if (dp.view.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOMS_OUTLINE, dp.view))
 							return SelectiveViewMode.OUTLINE;
 					}
 					else
 					{
-						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Struct_Hide, dp.view))
+						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOMS_HIDE, dp.view))
 							return SelectiveViewMode.HIDE;
 
-						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.Struct_Outline, dp.view))
+						if (IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOMS_OUTLINE, dp.view))
 							return SelectiveViewMode.OUTLINE;
 					}
 					// return normally
@@ -426,7 +433,7 @@ namespace Sketch.Busi
 		{
 			var host = Host;
 			return host.Workspace != null &&
-			host.Workspace.IsMessageOn(MESSAGE_ID.MESSAGE_VALBENIX_ITEM_MODE, null);
+			host.Workspace.IsMessageOn(MESSAGE_ID.SKE_VALBENIX_ITEMS, null);
 		}
 
 		public bool HasValbenixItemScript()
@@ -443,14 +450,14 @@ namespace Sketch.Busi
 		{
 			var host = Host;
 			return host.Workspace != null &&
-			host.Workspace.IsMessageOn(MESSAGE_ID.MESSAGE_IMAGE_INSP_MODE, null);
+			host.Workspace.IsMessageOn(MESSAGE_ID.SKE_SHOW_IMAGE_INSPECTION, null);
 		}
 
 		public bool ImageAlignmentModeIsOn()
 		{
 			var host = Host;
 			return host.Workspace != null &&
-			host.Workspace.IsMessageOn(MESSAGE_ID.MESSAGE_IMAGE_ALIGN_MODE, null);
+			host.Workspace.IsMessageOn(MESSAGE_ID.SKE_IMAGE_ALIGNMENT_MANUAL, null);
 		}
 
 		public bool GetIsMetric()
@@ -597,6 +604,39 @@ namespace Sketch.Busi
 					}
 				}
 			}
+		}
+
+		// The visitor walk the Visitor classes and their callers (UI Viewport, Template, print
+		// module) name: a visitor returns RC_OK to go on, anything else stops the walk and is passed
+		// back up.
+		public ResultCodes Entertain(Visitor visitor)
+		{
+			return visitor.VisitObject(this);
+		}
+
+		public ResultCodes SendVisitorToAllChildren(Visitor visitor)
+		{
+			foreach (Base child in AllChildren().ToList())
+			{
+				ResultCodes result = child.Entertain(visitor);
+				if (result != ResultCodes.RC_OK)
+					return result;
+			}
+			return ResultCodes.RC_OK;
+		}
+
+		// Sends the visitor to the child that lies on the path; none gives RC_OBJ_NOT_FOUND.
+		public ResultCodes SendVisitorAlongPath(Visitor visitor, SktIDs path)
+		{
+			if (path != null)
+			{
+				foreach (Base child in AllChildren())
+				{
+					if (path.Contains(child.ID))
+						return child.Entertain(visitor);
+				}
+			}
+			return ResultCodes.RC_OBJ_NOT_FOUND;
 		}
 
 		public IEnumerable<Base> AllChildrenExcept(TypeIDs types)
@@ -1612,12 +1652,12 @@ namespace Sketch.Busi
 
 		public virtual bool CanSelect(DisplayParams dp)
 		{
-			return !dp.view.IsDisplayFlagOn(DISPLAY_FLAG.UNSELECTABLE);
+			return !dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);
 		}
 
 		public virtual bool CanSelect(DisplayParams dp, bool lblDisplay)
 		{
-			return !dp.view.IsDisplayFlagOn(DISPLAY_FLAG.UNSELECTABLE);
+			return !dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);
 		}
 
 		#region Displaying
@@ -2025,7 +2065,7 @@ namespace Sketch.Busi
 				if (doc != null)
 				{
 					var view = doc.GetView("--Internal Working View--");
-					if (view != null && view.IsDebugFlagOn(DEBUG_FLAGS.DBG_NONE))
+					if (view != null && view.IsDebugFlagOn(DEBUG_FLAGS.DEBUG_IDS))
 					{
 						AddProperty(PropID.ID, props);
 						AddProperty(PropID.Type, props);
@@ -2078,7 +2118,7 @@ namespace Sketch.Busi
 					Res = new Result(ResultCodes.RC_OK);
 					break;
 				default:
-					Res = new Result(ResultCodes.RES_INVALID_PROPERTY_FOR_OBJECT);
+					Res = new Result(ResultCodes.RC_PROPERTY_NOT_FOUND);
 					break;
 			}
 			return Res;
@@ -2149,7 +2189,7 @@ namespace Sketch.Busi
 			var drawProp = normalID;
 			bool violation = false;
 
-			rft = RenderFillType.ERF_Line;
+			rft = RenderFillType.RFT_OUTLINE;
 			// Alpha is reset each call because dimmed and unfilled states lower it to 128 on the
 			// shared engine.
 			dp.engine.SetFillAlpha(255);
@@ -2164,57 +2204,57 @@ namespace Sketch.Busi
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_FILLED))
 			{
-				drawProp = DrawingProps.DP_SPECIAL_2;
+				drawProp = DrawingProps.HIGHLIGHT;
 				drawPropChanged = true;
 				rft = RenderFillType.RFT_FILL;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_SELECTED))
 			{
-				drawProp = DrawingProps.DP_SPECIAL_1;
+				drawProp = DrawingProps.SELECTED;
 				drawPropChanged = true;
 				rft = RenderFillType.RFT_FILL;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_DIM))
 			{
 				// Display dimmed
-				drawProp = DrawingProps.DP_Custom_20;
+				drawProp = DrawingProps.UNDERLAY;
 				drawPropChanged = true;
 				violation = true;
 				dp.engine.SetFillAlpha(128);
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_PERM))
 			{
-				drawProp = DrawingProps.DP_Custom_21;
+				drawProp = DrawingProps.HIGHLIGHT;
 				drawPropChanged = true;
 				violation = true;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_PERM_CONTRAST))
 			{
-				drawProp = DrawingProps.DP_Custom_22;
+				drawProp = DrawingProps.HIGHLIGHT;
 				drawPropChanged = true;
 				violation = true;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_TEMP))
 			{
-				drawProp = DrawingProps.DP_Custom_23;
+				drawProp = DrawingProps.TEMP;
 				drawPropChanged = true;
 				violation = true;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_TEMP_CONTRAST))
 			{
-				drawProp = DrawingProps.DP_Custom_24;
+				drawProp = DrawingProps.TEMP;
 				drawPropChanged = true;
 				violation = true;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_PERM_VERY_CONTRAST))
 			{
-				drawProp = DrawingProps.DP_Custom_25;
+				drawProp = DrawingProps.SELECTED;
 				drawPropChanged = true;
 				violation = true;
 			}
 			else if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_DISPLAY_TEMP_VERY_CONTRAST))
 			{
-				drawProp = DrawingProps.DP_Custom_26;
+				drawProp = DrawingProps.SELECTED;
 				drawPropChanged = true;
 				violation = true;
 			}
@@ -2225,10 +2265,10 @@ namespace Sketch.Busi
 				drawPropChanged = true;
 				violation = true;
 			}
-			else if (dp.view.IsDisplayFlagOn(DISPLAY_FLAG.UNSELECTABLE))
+			else if (dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET))
 			{
 				// Display dimmed
-				drawProp = DrawingProps.DP_SPECIAL_1;
+				drawProp = DrawingProps.SELECTED;
 				drawPropChanged = true;
 				rft = RenderFillType.RFT_FILL;
 			}
@@ -2240,7 +2280,7 @@ namespace Sketch.Busi
 			// && binds tighter than ||, so OUTLINE_ONLY forces fill whatever the violation state.
 			if (!violation &&
 				SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.MUST_NOT_DISPLAY_FILLED) ||
-				dp.view.IsDisplayFlagOn(DISPLAY_FLAG.OUTLINE_ONLY))
+				dp.view.IsDisplayFlagOn(ViewDisplayFlags.PLAN_OUTLINE))
 			{
 				rft = RenderFillType.RFT_FILL;
 			}
@@ -2277,7 +2317,7 @@ namespace Sketch.Busi
 						if (doc != null)
 						{
 							var view = doc.GetView("--Internal Working View--");
-							if (view != null && view.IsDebugFlagOn(DEBUG_FLAGS.DBG_NONE))
+							if (view != null && view.IsDebugFlagOn(DEBUG_FLAGS.DEBUG_IDS))
 							{
 								bRet = true;
 							}
@@ -2314,7 +2354,7 @@ namespace Sketch.Busi
 				case Spec.RoofsExcludeUngroupedValleys:
 					return doc.RoofsExcludeUngroupedValleys;
 				case Spec.ShowRoomAreas:
-					return Host.HasFeature(ClientFeature.CF_ROOM_AREA_LABELS);
+					return Host.HasFeature(ClientFeature.ShowRoomAreas);
 				case Spec.AllowHidePerLevelMeasurements:
 					return Host.HasFeature(ClientFeature.CF_SHOW_PER_LEVEL_MEASUREMENTS);
 				case Spec.UseCorrectFlopTransform1:
@@ -2322,7 +2362,7 @@ namespace Sketch.Busi
 				case Spec.AllowCustomReportGroups:
 					return true;
 				case Spec.HideAerialSketchTab:
-					return !Host.HasFeature(ClientFeature.CF_SHOW_AERIAL_SKETCHES) && doc.EstimateAerialSketchCount == 0;
+					return !Host.HasFeature(ClientFeature.AerialImageryTools) && doc.EstimateAerialSketchCount == 0;
 				case Spec.NewFeature_ImageInspectionElevations:
 					return doc.AllowImageInspectionElevationsMode 
 					       || (string)CoolNewFeatures.GetRegisterValue("imgInspExtMode") == "1" ;

@@ -15,7 +15,7 @@ namespace Sketch.Busi
     {
       // Indexer assignment: adding an item whose ID is already present replaces the earlier object
       // instead of throwing.
-      _list[item.ID] = item;
+      _list[(long)item.ID] = item;
     }
     [CanBeNull]
     public Base GetByID(long id)
@@ -37,7 +37,7 @@ namespace Sketch.Busi
     }
     public bool Contains([NotNull] Base item)
     {
-      return _list.ContainsKey(item.ID);
+      return _list.ContainsKey((long)item.ID);
     }
     public int Count
     {
@@ -49,7 +49,7 @@ namespace Sketch.Busi
     }
     public bool Remove([NotNull] Base item)
     {
-      return _list.Remove(item.ID);
+      return _list.Remove((long)item.ID);
     }
     [NotNull]
     public IEnumerator<Base> GetEnumerator()

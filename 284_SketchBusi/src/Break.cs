@@ -19,6 +19,18 @@ namespace Sketch.Busi
 		const double RIDGE_ANGLE_EPS = 0.017;
 		const double MATERIAL_SHAPE_BREAK_DIST_SQUARED = 2_322_576.0;
 
+		/// <summary>
+		/// LinearMeasurement display-flag bits the break's measurements set. BF_MSR_BIT4 is bit 4
+		/// (0x10), which LinearMeasurement reads as "dimension on the other side of the edge";
+		/// BF_DIMENSION_TOWARD takes a bit LinearMeasurement leaves free. Named by the callers; no
+		/// version held them.
+		/// </summary>
+		static class OBJ_DIM_FLAGS
+		{
+			public const uint BF_MSR_BIT4 = 0x10u;
+			public const uint BF_DIMENSION_TOWARD = 0x20u;
+		}
+
 		protected readonly Document _doc;
 
 		#region SERIALIZED VARIABLES
@@ -499,14 +511,14 @@ namespace Sketch.Busi
             // at t0, show divider rectangle.
             Polygon poly = CreateDividerRect(minZ, maxZ, pt0, offsetVec);
             PointD surfaceNormal = poly.GetSurfaceNormal();
-            dp.engine.Polygon(poly, surfaceNormal, RenderFillType.FILLEDENGINE);
+            dp.engine.Polygon(poly, surfaceNormal, RenderFillType.RFT_FILL);
 
             // at t1, show divider rectangle - only when it does not
             // coincide with the previous rectangle.
             if (!bSame)
             {
                 poly = CreateDividerRect(minZ, maxZ, pt1, offsetVec);
-                dp.engine.Polygon(poly, surfaceNormal, RenderFillType.FILLEDENGINE);
+                dp.engine.Polygon(poly, surfaceNormal, RenderFillType.RFT_FILL);
             }
         }
 
@@ -526,7 +538,7 @@ namespace Sketch.Busi
             Polygon poly = new Polygon(corner0, corner1, corner2, corner3);
             PointD loc = line.GetPointByT(t);
             poly.Translate(loc);
-            dp.engine.Polygon(poly, vec, RenderFillType.FILLEDENGINE);
+            dp.engine.Polygon(poly, vec, RenderFillType.RFT_FILL);
         }
 
 		public static void DisplaySingleTick3D(DisplayParams dp, LineSeg line, double t0, double t1, PointD surfaceNormal, double tickWidth, double samePointEpsilon)
@@ -552,14 +564,14 @@ namespace Sketch.Busi
                 // start: always display this tick.
                 Polygon poly = new Polygon(quadraliteral);
                 poly.Translate(start);
-                dp.engine.Polygon(poly, vec, RenderFillType.FILLEDENGINE);
+                dp.engine.Polygon(poly, vec, RenderFillType.RFT_FILL);
 
                 // end: only if not at the same location.
                 if (!start.IsEqual(end, samePointEpsilon))
                 {
                     Polygon poly2 = new Polygon(quadraliteral);
                     poly2.Translate(end);
-                    dp.engine.Polygon(poly2, vec, RenderFillType.FILLEDENGINE);
+                    dp.engine.Polygon(poly2, vec, RenderFillType.RFT_FILL);
                 }
             }
         }
@@ -1064,7 +1076,7 @@ namespace Sketch.Busi
             var wall = (Wall)_pObj;
             var wallCenterLine = wall.GetCenterLine();
             uint measureType = mmt.GetID();
-            switch (measureType)
+            switch ((MSR_TYPE)measureType)
             {
                 case MSR_TYPE.MSR_END1_R:
                     pt0 = wallCenterLine.GetPointByT(Math.Max(_startT, _endT));
@@ -1158,7 +1170,7 @@ namespace Sketch.Busi
 				leftSeg = wall.GetCenterLine();
 				rightSeg = wall.GetCenterLine();
 			}
-            switch (measureType)
+            switch ((MSR_TYPE)measureType)
             {
                 case MSR_TYPE.MSR_END0_L:
                     pt0 = rightSeg.P0;
@@ -1228,7 +1240,7 @@ namespace Sketch.Busi
 				}
 			}
 
-            switch (measureType)
+            switch ((MSR_TYPE)measureType)
             {
                 case MSR_TYPE.MSR_END0_R:
                     pt0 = _origSeg.P0;
@@ -1304,7 +1316,7 @@ namespace Sketch.Busi
 			// Edge -1 is never set for a Roof2FP, because SelectDoodad always stores the control
 			// edge index.
 			GeomD physSegList = pObj.GetPhysicalSegList(_edgeIndex);
-            switch (measureType)
+            switch ((MSR_TYPE)measureType)
             {
                 case MSR_TYPE.MSR_END0_L:
                     double t0 = Math.Min(_startT, _endT);
@@ -1460,7 +1472,7 @@ namespace Sketch.Busi
 				return false;
 
             uint measureType = mmt.GetID();
-            switch (measureType)
+            switch ((MSR_TYPE)measureType)
             {
                 case MSR_TYPE.MSR_END1_R:
                     pt0 = _origSeg.GetPointByT(Math.Max(_startT, _endT));
@@ -1500,7 +1512,7 @@ namespace Sketch.Busi
 				return false;
 
             uint measureType = mmt.GetID();
-            switch (measureType)
+            switch ((MSR_TYPE)measureType)
             {
                 case MSR_TYPE.MSR_END1_R:
                     pt0 = _origSeg.GetPointByT(Math.Max(_startT, _endT));
@@ -1688,7 +1700,7 @@ namespace Sketch.Busi
 
 			mmt.SetDisplayFlags(0);
 
-			switch (measureType)
+			switch ((MSR_TYPE)measureType)
 			{
 				case MSR_TYPE.MSR_END0_R:
 					pt0 = _origSeg.P0;

@@ -222,7 +222,7 @@ namespace Sketch.Busi
 			// Duplicate points are stripped first so that UnionXY and the later duplicate check
 			// see clean outlines. This changes the caller's polygons in place.
 			foreach (Polygon poly in polys)
-				poly.RemoveDuplicatePointsXY(true);
+				poly.RemoveDuplicatePointsXY(true, 1e-06);
 
 			for (int i = 0; i < polys.Count; ++i)
 			{
@@ -305,7 +305,7 @@ namespace Sketch.Busi
 				  )
 		{
 			foreach (Polygon poly in polys)
-				poly.RemoveDuplicatePointsXY(true);
+				poly.RemoveDuplicatePointsXY(true, 1e-06);
 
 			for (int i = 0; i < polys.Count; ++i)
 			{

@@ -671,8 +671,8 @@ namespace Sketch.Busi
 					_converter.SetDefaults(false);
 					if (_isSlope)
 					{
-						_converter.Rounding = SktInchRoundingEnum.decimals;
-						_converter.Format = SktConvertFormat.Degree;
+						_converter.Rounding = SktInchRoundingEnum.Sixteenth;
+						_converter.Format = SktConvertFormat.None;
 					}
 					else
 						_converter.Rounding = SktInchRoundingEnum.Whole;
@@ -681,7 +681,7 @@ namespace Sketch.Busi
 				else
 				{
 					_converter.SetDefaults(true);
-					_converter.MetricRounding = SktMetricRounding.Tens;
+					_converter.MetricRounding = SktMetricRounding.Whole;
 				}
 			}
 
@@ -694,7 +694,7 @@ namespace Sketch.Busi
 					// converter's Degree format with decimal rounding.
 					if (_isSlope)
 					{
-						int degrees = SktMath.RoundDoubleToInt(_heights[i].SlopeToDegree());
+						int degrees = SktMath.RoundDoubleToInt(SysCore.SlopeToDegree(_heights[i]));
 						sHeight = degrees.ToString();
 					}
 					else
@@ -959,6 +959,15 @@ namespace Sketch.Busi
 			return _print;
 		}
 
+		/// <summary>
+		/// The engine of the given type as T (null when it is not a T); getNew as below. The Wrap
+		/// classes ask for their 2D engines this way.
+		/// </summary>
+		public T GetEngine<T>(SysCore.EngineType engineType, bool getNew = false) where T : RenderEngine
+		{
+			return GetEngine(engineType, getNew) as T;
+		}
+
 		private RenderEngine GetEngine(SysCore.EngineType engineType, bool getNew)
 		{
 			RenderEngine engine;
@@ -966,19 +975,19 @@ namespace Sketch.Busi
 			String moduleName;
 			switch (engineType)
 			{
-				case SysCore.EngineType.REND2D:
+				case SysCore.EngineType.RENDER_2D:
 					dllName = RENDER2D_DLL;   moduleName = REND2D;	  engine = _rend2d;
 					break;
-				case SysCore.EngineType.REND2DWIN:
+				case SysCore.EngineType.RENDER_2D_WIN:
 					dllName = RENDER2D_DLL;   moduleName = REND2DWIN; engine = _rend2dWin;
 					break;
-				case SysCore.EngineType.RENDPDF:
+				case SysCore.EngineType.RENDER_PDF:
 					dllName = RENDER2D_DLL;   moduleName = RENDPDF;   engine = _rendpdf;
 					break;
-				case SysCore.EngineType.RENDDXF:
+				case SysCore.EngineType.RENDER_DXF:
 					dllName = RENDER2D_DLL;   moduleName = RENDDXF;   engine = _renddxf;
 					break;
-				case SysCore.EngineType.RENDXAML:
+				case SysCore.EngineType.RENDER_XAML:
 					dllName = RENDER2D_DLL;   moduleName = RENDXAML;   engine = _rendxaml;
 					break;
 				default:
@@ -1006,11 +1015,11 @@ namespace Sketch.Busi
 					return engine;
 				switch (engineType)
 				{
-					case SysCore.EngineType.REND2D: _rend2d = engine; break;
-					case SysCore.EngineType.REND2DWIN: _rend2dWin = engine; break;
-					case SysCore.EngineType.RENDPDF: _rendpdf = engine; break;
-					case SysCore.EngineType.RENDDXF: _renddxf = engine; break;
-					case SysCore.EngineType.RENDXAML: _rendxaml = engine; break;
+					case SysCore.EngineType.RENDER_2D: _rend2d = engine; break;
+					case SysCore.EngineType.RENDER_2D_WIN: _rend2dWin = engine; break;
+					case SysCore.EngineType.RENDER_PDF: _rendpdf = engine; break;
+					case SysCore.EngineType.RENDER_DXF: _renddxf = engine; break;
+					case SysCore.EngineType.RENDER_XAML: _rendxaml = engine; break;
 				}
 			}
 

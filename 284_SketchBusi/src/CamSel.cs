@@ -36,7 +36,7 @@ namespace Sketch.Busi
       SktIDs selections = new SktIDs();
 
       // In exterior mode the whole document is searched; otherwise only the view's current level.
-      if (dp.view.IsDisplayFlagOn((uint)DisplayFlag.ExteriorMode))
+      if (dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET))
       {
         selections.Add(_doc.ID);
       }
@@ -156,7 +156,7 @@ namespace Sketch.Busi
       {
         return;
       }
-      List<ExteriorSurface> surfaces = pLevel.GetExteriorSurfaces();
+      List<ExteriorSurface> surfaces = pLevel.GetExteriorSurfaces().ToList();
       foreach (ExteriorSurface pSurf in surfaces)
       {
         // Only surfaces that carry shared snap records are checked for openings.
@@ -164,7 +164,7 @@ namespace Sketch.Busi
         {
           continue;
         }
-        List<WallOpening> wallOpenings = pSurf.GetWallOpenings();
+        List<WallOpening> wallOpenings = pSurf.GetWallOpenings().ToList();
 
         foreach (WallOpening wo in wallOpenings)
         {

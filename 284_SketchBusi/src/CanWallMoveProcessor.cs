@@ -35,7 +35,7 @@ namespace Sketch.Busi
             if (ok)
                 return ResultCodes.RC_OK;
             else
-                return ResultCodes.InvalidID;
+                return ResultCodes.RC_OBJ_NOT_FOUND;
         }
     }
 }

@@ -1,3 +1,6 @@
+// Nothing creates this visitor (WallMovePrim asks CanWallMoveProcessor), and the Level.CanWallMove it
+// calls stands in no version of Level, so the class stays out of the build.
+#if false
 namespace Sketch.Busi
 {
 	public class CanWallMoveVisitor : Visitor
@@ -33,3 +36,4 @@ namespace Sketch.Busi
 		}
 	}
 }
+#endif

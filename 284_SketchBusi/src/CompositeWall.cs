@@ -268,7 +268,7 @@ namespace Sketch.Busi
     public void Highlight(DisplayParams dp, bool hilite)
     {
       uint oldFlags = dp.dispFlags;
-      SktMath.SetFlag(ref dp.dispFlags, (uint)(hilite ? DisplayFlag.SelectionMode : DisplayFlag.SelectionModeOff));
+      SktMath.SetFlag(ref dp.dispFlags, (uint)(hilite ? DisplayFlags.HILITE : DisplayFlags.UNHILITE));
       foreach (COMP_SEGMENT seg in wallSegs)
       {
         Wall pWall = seg.GetWall();

@@ -66,6 +66,12 @@ namespace Sketch.Busi
         Shared,
         Cornice,
         Transition,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // No reader of the roof files in the tree gives a line this type.
+        OUTSIDE_PURLIN,
+        INSIDE_PURLIN,
+        FasciaAgate,
+        Step,
     } /* RILineSubType */
 
     public enum RILineType
@@ -74,6 +80,10 @@ namespace Sketch.Busi
         Edge,
         Ridge,
         Valley,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // No reader of the roof files in the tree gives a line this type.
+        ROOF_LINE,
+        RIGID,
     } /* RILineType */
 
     public enum ROOF_FACE_EDGE_TYPES
@@ -149,6 +159,39 @@ namespace Sketch.Busi
         TransitionRidge,
         [UiName("NONE")]
         TransitionValley,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        RakeLine,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        RakeWallLine,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        Hole,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        Wall,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        Fascia,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        Rise,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        RidgeVentFlush,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        ValleyMetal,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        Rake,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        ValleyOrHip,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        [UiName("NONE")]
+        FromRidgeLine,
     } /* RoofWireLineType */
 
     public enum RoofWireLineTypeProperty

@@ -26,7 +26,7 @@ namespace Sketch.Busi
 			if (type == TypeID.Level)
 			{
 				Level level = (Level)pObject;
-				level.VMCopyAffected(_tempDoc, _tempPath, _vertexPath, _affectedRooms);
+				level.VMCopyAffected(_tempDoc, _tempPath[_tempPath.Count - 1], _vertexPath[_vertexPath.Count - 1], _affectedRooms);
 
 				return Sys.ResultCodes.RC_OK;
 			}

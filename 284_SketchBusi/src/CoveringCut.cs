@@ -114,17 +114,17 @@ namespace Sketch.Busi
                 {
 					
 					// Metric sizes are rounded to tenths and written without a unit suffix.
-					unitConvert.MetricRounding = Interface.Extras.SktMetricRounding.Tenth;
-					unitConvert.Format = Interface.Extras.SktConvertFormat.NoPostTerm;
+					unitConvert.MetricRounding = Interface.Extras.SktMetricRounding.Tenths;
+					unitConvert.Format = Interface.Extras.SktConvertFormat.None;
                     height = unitConvert.MakeMetricString(heightValue);
                     width = unitConvert.MakeMetricString(widthValue);
                 }
                 else
                 {
 					// Imperial sizes are rounded and written as separate numbers.
-					unitConvert.Rounding = Interface.Extras.SktInchRoundingEnum.Rounded;
-					height = unitConvert.MakeEnglishString(heightValue,Interface.Extras.SktConvertFormat.SeparateNumbers);
-					width = unitConvert.MakeEnglishString(widthValue, Interface.Extras.SktConvertFormat.SeparateNumbers);
+					unitConvert.Rounding = Interface.Extras.SktInchRoundingEnum.Whole;
+					height = unitConvert.MakeEnglishString(heightValue,Interface.Extras.SktConvertFormat.FtInch);
+					width = unitConvert.MakeEnglishString(widthValue, Interface.Extras.SktConvertFormat.FtInch);
 
                 }
                 // If either string is empty, no text is returned, so a result is never

@@ -284,7 +284,7 @@ namespace Sketch.Busi
                 double prevLineWidth = dp.engine.GetLineWidth();
 
                 dp.engine.SetZOrder(2);
-                dp.engine.SetLineStyle(RenderLineStyle.SKT_LT_SOLID);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                 dp.engine.SetPenColor(Invalid ? SysCore.STDCOLOR_RED : SysCore.STDCOLOR_BLUE);
                 // When flag bit 32u is set in dispFlags, the line width doubles to 2.
                 bool highlightCut = SktMath.IsFlagOn(dp.dispFlags, 32u);
@@ -292,7 +292,7 @@ namespace Sketch.Busi
 
                 bool isSelected = Parent != null && dp.view.IsObjSelected(Parent.ID);
                 dp.engine.SetFillColor(isSelected ? SysCore.STDCOLOR_LIGHTBLUE : SysCore.STDCOLOR_WHITE);
-                dp.engine.SetFillStyle(RenderFillStyle.SKT_FS_SOLID);
+                dp.engine.SetFillStyle(RenderFillStyle.RFS_SOLID);
                 dp.engine.SetFillAlpha(255);
 
                 Polygon p = GetControlPointsAsPoly();
@@ -303,7 +303,7 @@ namespace Sketch.Busi
                 {
                     dp.engine.SetZOrder(3);
                     normal = p.GetSurfaceNormal();
-                    dp.engine.Polygon(p, normal, RenderFillType.Americana);
+                    dp.engine.Polygon(p, normal, RenderFillType.RFT_FILL);
 
                     dp.engine.SetZOrder(2);
                     if (_solids != null)
@@ -318,11 +318,11 @@ namespace Sketch.Busi
                 else
                 {
                     normal = p.GetSurfaceNormal();
-                    dp.engine.Polygon(p, normal, RenderFillType.Boundary);
+                    dp.engine.Polygon(p, normal, RenderFillType.RFT_OUTLINE);
                 }
 
                 RenderFillType curDrawingProps;
-                StandardSetDrawProps(dp, DrawingProps.SOLID_ON_SELECT, out curDrawingProps);
+                StandardSetDrawProps(dp, DrawingProps.SELECTED, out curDrawingProps);
                 if (Invalid)
                     dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
 
@@ -347,14 +347,14 @@ namespace Sketch.Busi
                         dp.engine.SetFont("Arial", cutTextPoints[i], RenderFontStyle.BOLD, 0);
                         dp.engine.GetTextSize(cutText, out width, out height);
 
-                        if (LT(height, cutHeight) && LT(width, cutWidth))
+                        if (SktMathExt.LT(height, cutHeight) && SktMathExt.LT(width, cutWidth))
                             break;
                     }
 
                     PointD cut = p.GetCentroidXY();
                     // The label is placed at the centroid, with Y raised by half the text height.
                     cut = new PointD(cut.X, cut.Y + height * 0.5, cut.Z);
-                    dp.engine.Text(cutText, cut, width, SK_TEXT_JUSTIFY.NORMAL);
+                    dp.engine.Text(cutText, cut, width, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
                 }
 
                 dp.engine.SetFillAlpha(prevFillAlpha);
@@ -403,8 +403,8 @@ namespace Sketch.Busi
             double height = bc.DeltaY;
 
             bool metric = pDoc.GetIsMetric();
-            SktUnitConvert unitConvert = new SktUnitConvert(metric) { Rounding = SktInchRoundingEnum.RoundToFraction };
-            SktConvertFormat convertFormat = metric ? SktConvertFormat.KilometerFmt : SktConvertFormat.FeetFormat;
+            SktUnitConvert unitConvert = new SktUnitConvert(metric) { Rounding = SktInchRoundingEnum.Sixteenth };
+            SktConvertFormat convertFormat = metric ? SktConvertFormat.Meters : SktConvertFormat.FtInch;
 
             string strWidth = unitConvert.MakeEnglishString(width, convertFormat);
             string strHeight = unitConvert.MakeEnglishString(height, convertFormat);
@@ -419,11 +419,11 @@ namespace Sketch.Busi
             if ((int)height < 1524)
                 fontSize = SKT_FONT_SIZE.SKT_TINY_FONT;
             fontHeight = dp.view.GetFontPoints(fontSize, false);
-            dp.engine.SetFont(fontFace, fontHeight, RenderFontStyle.BOLD);
+            dp.engine.SetFont(fontFace, fontHeight, RenderFontStyle.BOLD, 0.0);
             double widthOfText, heightOfText;
             dp.engine.GetTextSize(labelOut, out widthOfText, out heightOfText);
             ptLabel = new PointD(ptLabel.X, ptLabel.Y + heightOfText * 0.5, ptLabel.Z);
-            dp.engine.Text(labelOut, ptLabel, widthOfText, SK_TEXT_JUSTIFY.NORMAL);
+            dp.engine.Text(labelOut, ptLabel, widthOfText, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
 
             return carpetLabel;
         }
@@ -473,7 +473,7 @@ namespace Sketch.Busi
 
             if (holes != null)
             {
-                if (!EQ0(outerBC.Hi.Z) || !EQ0(outerBC.Lo.Z))
+                if (!SktMathExt.EQ0(outerBC.Hi.Z) || !SktMathExt.EQ0(outerBC.Lo.Z))
                 {
                     outer = new Polygon(outer);
                     outer.SetZs(0);
@@ -524,10 +524,10 @@ namespace Sketch.Busi
             Polygon outer = ccso.Cut._polyOnRoll;
             BoundingCube outerBC = outer.GetBoundingCube();
             BoundingCube polyBC = poly.GetBoundingCube();
-            if (!BoundingCube.IsAInsideBXY(ref polyBC, ref outerBC, (double) CoordC.NEAR_ZERO))
+            if (!BoundingCube.IsAInsideBXY(ref polyBC, ref outerBC, SktMath.DBL_EPSILON))
                 return false;
 
-            if (!outer.IsPolyInsidePoly(poly, (double)CoordC.NEAR_ZERO, true, true))
+            if (!outer.IsPolyInsidePoly(poly, SktMath.DBL_EPSILON, true, true))
                 return false;
 
             // now make sure it is not inside of any hole

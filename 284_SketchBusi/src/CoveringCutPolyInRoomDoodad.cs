@@ -133,7 +133,7 @@ namespace Sketch.Busi
         #endregion
         public override Result Validate()
         {
-            return new Result(ResultCodes.SKT_RES_NO_IMPL, "");
+            return new Result(ResultCodes.RC_NOT_HANDLED, "");
         }
     }
 

@@ -107,7 +107,7 @@ namespace Sketch.Busi
             if (mat == null)
             {
                 Invalid = true;
-                return new Result(ResultCodes.SK_E_CC_CUT_OUTSIDE_OF_ROLL);
+                return new Result(ResultCodes.RC_POINT_OUTSIDE_BOUNDARY);
             }
 
             Polygon cutPoly = GetControlPointsAsPoly();
@@ -116,19 +116,19 @@ namespace Sketch.Busi
             if (cutPoly.IsEmpty())
             {
                 Invalid = true;
-                return new Result(ResultCodes.SK_E_CC_CUT_OUTSIDE_OF_ROLL);
+                return new Result(ResultCodes.RC_POINT_OUTSIDE_BOUNDARY);
             }
             if (cutPoly.AreaXY() < 1e-3)
             {
                 Invalid = true;
-                return new Result(ResultCodes.SK_E_CC_CUT_OUTSIDE_OF_ROLL);
+                return new Result(ResultCodes.RC_POINT_OUTSIDE_BOUNDARY);
             }
 
             //make sure that it is inside of the group
             if (!mat.Poly.IsPolyInsidePoly(cutPoly))
             {
                 Invalid = true;
-                return new Result(ResultCodes.SK_E_CC_CUT_OUTSIDE_OF_ROLL);
+                return new Result(ResultCodes.RC_POINT_OUTSIDE_BOUNDARY);
             }
 
             //make sure that it is not over any other polyonroll group
@@ -150,17 +150,17 @@ namespace Sketch.Busi
                 BoundingCube candidateBox = cutPolyCanidate.GetBoundingCube();
                 // The bounding box overlap is a cheap filter ahead of the exact intersection and
                 // containment tests, which use a 1e-3 tolerance.
-                if(BoundingCube.OverlapsXY(ref cutBox, candidateBox, 1e-3))
+                if(BoundingCube.OverlapsXY(cutBox, candidateBox, 1e-3, false))
                 {
                     if (cutPoly.IntersectXY(cutPolyCanidate) ||
-                    cutPoly.IsPolyInsidePoly(cutPolyCanidate, 1e-3) ||
-                    cutPolyCanidate.IsPolyInsidePoly(cutPoly, 1e-3))
+                    cutPoly.IsPolyInsidePoly(cutPolyCanidate, 1e-3, false) ||
+                    cutPolyCanidate.IsPolyInsidePoly(cutPoly, 1e-3, false))
                     {
                         Invalid = true;
                         // Both cuts are marked invalid on overlap. A later successful validation
                         // here clears only this cut's flag.
                         cut.Invalid = true;
-                        return new Result(ResultCodes.SK_E_CC_CUT_OUTSIDE_OF_ROLL);
+                        return new Result(ResultCodes.RC_POINT_OUTSIDE_BOUNDARY);
                     }
                 }
             }

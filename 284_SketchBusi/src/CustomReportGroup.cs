@@ -213,9 +213,9 @@ namespace Sketch.Busi
         {
             base.Write(stream);
             // The field order here is the order that Read expects.
-            stream.WriteField(SketchTag.ATTR_SKT_FN_CUSTOM_GROUP_MEMBERS, _members, bSaveObjXRef: false);
-            stream.WriteField(SketchTag.ATTR_SKT_FN_CUSTOM_GROUP_ELEVATION_GROUP, (int)ElevationGroup, bSaveObjXRef: false);
-            stream.WriteBool(SketchTag.ATTR_SKT_FN_CUSTOM_GROUP_DEFAULT_ELEVATION_GROUP, IsDefault, bSaveObjXRef: false);
+            stream.WriteField(SketchTag.ATTR_SKT_FN_CUSTOM_GROUP_MEMBERS, _members, simpleExport: false);
+            stream.WriteField(SketchTag.ATTR_SKT_FN_CUSTOM_GROUP_ELEVATION_GROUP, (int)ElevationGroup, simpleExport: false);
+            stream.WriteBool(SketchTag.ATTR_SKT_FN_CUSTOM_GROUP_DEFAULT_ELEVATION_GROUP, IsDefault, simpleExport: false);
         }
 
         public override void FixupIDs(Fixup<SktID> fixup)
@@ -564,7 +564,7 @@ namespace Sketch.Busi
             }
         }
 
-        public override Result Rename(GroupingElement grpElem) { return new Result(ResultCodes.SKT_RES_NO_IMPL, "Not implemented!"); }
+        public override Result Rename(GroupingElement grpElem) { return new Result(ResultCodes.RC_NOT_HANDLED, "Not implemented!"); }
 
         /// <summary>
         /// This is left empty on purpose, so calls through the base do not add variables twice.

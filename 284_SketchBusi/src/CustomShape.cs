@@ -33,7 +33,7 @@ namespace Sketch.Busi
       private bool _isAnnotation;
       private bool _displayVertices;
 
-      protected readonly int ANNOTATION_LINE_COLOR = Sys.DrawProps.GetDrawProp( DrawingProps.ANNOTATION_STAR_POINT ).LineColor;
+      protected readonly int ANNOTATION_LINE_COLOR = Sys.DrawProps.GetDrawProp( DrawingProps.HIGHLIGHT ).LineColor;
 
       /// <summary>
       /// Index into _poly of the vertex drawn in yellow, or -1 for none. Values outside 0..Count-1
@@ -242,7 +242,7 @@ namespace Sketch.Busi
          dp.engine.SetLineStyle( RenderLineStyle.RLS_SOLID );
          dp.engine.SetLineWidth( 3.0 );  // in pixels
 
-         RenderFillType  fillType = RenderFillType.WIREFRAME;  // Flag for outline
+         RenderFillType  fillType = RenderFillType.RFT_OUTLINE;  // Flag for outline
 
          int  lineColor;
          // This reads the width after it was set to 3.0 above, so the outline mode draws at 1.5
@@ -302,7 +302,7 @@ namespace Sketch.Busi
 
          foreach( PointD pt in poly )
          {
-            dp.engine.Arc( pt, HIGHLIGHT_VERT_RADIUS, RenderFillType.SOLID );
+            dp.engine.Arc( pt, HIGHLIGHT_VERT_RADIUS, RenderFillType.RFT_FILL, 0.0, 360.0 );
          }
 
          if( HighlightedVertex >= 0 &&
@@ -315,7 +315,7 @@ namespace Sketch.Busi
 
             // The highlight radius of 10 is twice HIGHLIGHT_VERT_RADIUS, so it shows around the
             // normal dot.
-            dp.engine.Arc( pt, 10.0, RenderFillType.SOLID );
+            dp.engine.Arc( pt, 10.0, RenderFillType.RFT_FILL, 0.0, 360.0 );
          }
 
          base.PlanDisplay( dp );
@@ -327,7 +327,7 @@ namespace Sketch.Busi
       InspectionDraw( DisplayParams dp )
       {
          // Inspection overlays draw only in the CAD view. Other views draw nothing in this mode.
-         if( dp.view.Type != ViewType.CAD_VIEW )
+         if( dp.view.Type != View.ViewType.Plan )
          {
             return;
          }
@@ -365,7 +365,7 @@ namespace Sketch.Busi
          }
 
          // A shape with no parent passes SktID.NULL_ID.
-         SktID parentId = Parent?.ID ?? SktID.NULL_ID;
+         SktID parentId = Parent?.ID ?? SktID.None;
 
          LineSegs  lines = Poly.GetSides();
 

@@ -111,15 +111,15 @@ namespace Sketch.Busi
          // At *runtime* use these classes only in *Inspection Mode* and
          // in *Vertical mode*.
          //
-         if(    dp.view.IsExtDisplayFlagOn((uint) clientVwDispFlgs.eImageInspectionMode)
+         if(    dp.view.IsExtDisplayFlagOn((uint) ViewDisplayFlags.IMAGE_INSPECTION_MODE)
              && objInQuestion != null )
          {
             Sketch.Interface.InspectionMode  m = objInQuestion.GetLevel().ImgInspMode;
 
             // Horizontal inspection hides wall shapes and vertical inspection hides roof shapes.
             // Outside inspection mode or with a null object, nothing is hidden.
-            if(    (m == InspectionMode.HORZ && isOnExterior )
-                || (m == InspectionMode.VERT && !isOnExterior )
+            if(    (m == InspectionMode.Roofs && isOnExterior )
+                || (m == InspectionMode.Elevations && !isOnExterior )
               )
             {
                return  true;
@@ -153,8 +153,8 @@ namespace Sketch.Busi
 
          // Even when not hidden, the shape shows only in image inspection or translucent-cursor
          // mode.
-         return    dp.view.IsExtDisplayFlagOn((uint) clientVwDispFlgs.eImageInspectionMode) ||
-                   dp.view.IsExtDisplayFlagOn( (uint)mcVwDispFlgs.eMC_XLUCENT_CURSOR_MODE );
+         return    dp.view.IsExtDisplayFlagOn((uint) ViewDisplayFlags.IMAGE_INSPECTION_MODE) ||
+                   dp.view.IsExtDisplayFlagOn( ViewDisplayFlags.EXT_UNSET );
       }
 
 
@@ -200,7 +200,7 @@ namespace Sketch.Busi
                            RenderLineStyle.RLS_SOLID,
                            1.0f,
                            SysCore.STDCOLOR_BLUE,
-                           RenderFillStyle.TRANSPARENT );
+                           RenderFillStyle.RFS_NONE );
 
          dprops.SetProps( dp.engine );
 
@@ -214,8 +214,8 @@ namespace Sketch.Busi
 
          RenderList.Render( 0,
                             dp.engine,
-                            dp.view.DisplayFlags,
-                            RenderFillType.WIREFRAME );
+                            dp.view.DisplayFlagsValue,
+                            RenderFillType.RFT_OUTLINE );
 
          CamerasDisplayChildren( dp );
 
@@ -233,7 +233,7 @@ namespace Sketch.Busi
          // Outside inspection mode there is no handle: the point is the origin and the method
          // returns false.
          if( !dp.view.IsExtDisplayFlagOn(
-            (uint) clientVwDispFlgs.eImageInspectionMode) )
+            (uint) ViewDisplayFlags.IMAGE_INSPECTION_MODE) )
          {
             pt = PointD.Origin;
             return  false;
@@ -487,8 +487,8 @@ namespace Sketch.Busi
          // Projects only for the CAD view in inspection mode. A null dp or any other view returns
          // the model polygon itself, not a copy.
          if(    dp != null &&
-                dp.view.Type == ViewType.CAD_VIEW &&
-                dp.view.IsExtDisplayFlagOn( (uint) clientVwDispFlgs.eImageInspectionMode ) )
+                dp.view.Type == View.ViewType.Plan &&
+                dp.view.IsExtDisplayFlagOn( (uint) ViewDisplayFlags.IMAGE_INSPECTION_MODE ) )
          {
             return ImageInspection_ModelToScreenPoly();
          }

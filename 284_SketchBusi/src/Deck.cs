@@ -65,7 +65,7 @@ namespace Sketch.Busi
 			_height = 0;
 			_flags = 0;
 			_orientation = new PointD(0.0, 1.0, 0.0);
-			_deckColor = DrawProps.GetDrawProp(DrawingProps.IDP_DECK)._fillColor;
+			_deckColor = DrawProps.GetDrawProp(DrawingProps.DECK)._fillColor;
 			_deckTextureID = 0;
 			_reflectSymbolX = false;
 			_reflectSymbolY = false;
@@ -371,7 +371,7 @@ namespace Sketch.Busi
 				// Any construction other than Framed forces footing construction to NoFraming, so
 				// a framed footing never outlives an unframed deck.
 				if (_deckConstruction != FloorConstructionID.FLC_FRAMED)
-					DeckFootingConstruction = FootingConstructionID.NoFraming;
+					DeckFootingConstruction = FootingConstructionID.FC_NONE;
 
 			}
 		}
@@ -392,7 +392,7 @@ namespace Sketch.Busi
 		{
 			if(view == null)
 				return 0;
-			return view.GetTexture(_deckTextureID, DrawingProps.IDP_DECK);
+			return view.GetTexture(_deckTextureID, DrawingProps.DECK);
 		}
 
 		public IDeckFramer DeckFramer { get; private set; }
@@ -405,7 +405,7 @@ namespace Sketch.Busi
 
 			switch (constr)
 			{
-				case FloorConstructionID.NoFraming:
+				case FloorConstructionID.FLC_NONE:
 				case FloorConstructionID.FLC_FRAMED:
 					retVal = true;
 					break;
@@ -495,8 +495,8 @@ namespace Sketch.Busi
 
 			// Framing is reset to none on this conversion path, and the material settings are left
 			// as they were.
-			_deckFootingConstruction = FootingConstructionID.NoFraming;
-			_deckConstruction = FloorConstructionID.NoFraming;
+			_deckFootingConstruction = FootingConstructionID.FC_NONE;
+			_deckConstruction = FloorConstructionID.FLC_NONE;
 		}
 
 		#region Serializing
@@ -650,15 +650,15 @@ namespace Sketch.Busi
 							|| dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_FORM_OUTLINE)
 							|| mode == SelectiveViewMode.OUTLINE;
 
-			dp.engine.SetZOrder(outline ? DisplayParams.ZORDER_CAD_LOWEST : DisplayParams.ZORDER_ROOM);
+			dp.engine.SetZOrder(outline ? 0 : 2); // lowest, or the room fill order (as Room)
 
 			// text/background
 			RenderFillType fillType;
 			if (mode != SelectiveViewMode.OUTLINE
-				&& StandardSetDrawProps(dp, DrawingProps.IDP_DECK, out fillType)
-				&& fillType != RenderFillType.Transparent)
+				&& StandardSetDrawProps(dp, (int)DrawingProps.DECK, out fillType)
+				&& fillType != RenderFillType.RFT_OUTLINE)
 			{
-				dp.view.TextureOrColorPolygon(dp.engine, _interiorPoly, RenderFillType.Solid, GetDeckTextureID(dp.view));
+				dp.view.TextureOrColorPolygon(dp.engine, _interiorPoly, RenderFillType.RFT_FILL, GetDeckTextureID(dp.view));
 
 				if (SktMath.IsFlagOn(dp.dispFlags, DispFlags.DF_SKIP_DISPLAY_COMP))
 				{
@@ -666,7 +666,7 @@ namespace Sketch.Busi
 						iter.PlanDisplay(dp);
 				}
 
-				if (_deckConstruction != FloorConstructionID.NoFraming)
+				if (_deckConstruction != FloorConstructionID.FLC_NONE)
 					DeckFramingPlanDisplay(dp);
 			}
 
@@ -682,7 +682,7 @@ namespace Sketch.Busi
 
 		public void DeckFramingPlanDisplay(DisplayParams dp)
 		{
-			dp.engine.SetZOrder(DisplayParams.ZORDER_DECK_FRAMING);
+			dp.engine.SetZOrder(3); // framing one step above the deck fill
 
 			bool outlineMode = SktMath.IsFlagOn(dp.dispFlags, DispFlags.DF_BRIEF) || dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_FORM_OUTLINE);
 			if (! outlineMode)
@@ -775,7 +775,7 @@ namespace Sketch.Busi
 
 			if (SktMath.IsFlagOn(dp.dispFlags, DispFlags.DF_FAST_DRAW))
 			{
-				dp.engine.Polygon(_interiorPoly, RenderFillType.Transparent);
+				dp.engine.Polygon(_interiorPoly, RenderFillType.RFT_OUTLINE);
 				return;
 			}
 
@@ -789,7 +789,7 @@ namespace Sketch.Busi
 
 				// A plain textured floor is used unless the deck is framed and render preview is
 				// on, so framing geometry appears only in preview.
-				if (DeckConstruction == FloorConstructionID.NoFraming
+				if (DeckConstruction == FloorConstructionID.FLC_NONE
 					|| !dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_RENDER_PREVIEW))
 				{
 					Texture texture = new Texture(TextureID.IDT_FLOORING, Host);
@@ -804,12 +804,12 @@ namespace Sketch.Busi
 				}
 			}
 
-			var fillType = mode == SelectiveViewMode.OUTLINE ? RenderFillType.Transparent : RenderFillType.Solid;
-			DrawProps.GetDrawProp(mode == SelectiveViewMode.OUTLINE ? DrawingProps.IDP_RENDER_OUTLINE : DrawingProps.IDP_DECK).SetProps(dp.engine);
+			var fillType = mode == SelectiveViewMode.OUTLINE ? RenderFillType.RFT_OUTLINE : RenderFillType.RFT_FILL;
+			DrawProps.GetDrawProp(mode == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.DECK).SetProps(dp.engine);
 
 			if (mode == SelectiveViewMode.OUTLINE)
 			{
-				fillType = RenderFillType.Transparent;
+				fillType = RenderFillType.RFT_OUTLINE;
 			}
 			else if (dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_RENDER_NORMAL) || dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_RENDER_PREVIEW))
 			{
@@ -817,23 +817,23 @@ namespace Sketch.Busi
 			}
 			else if (!dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_SHADED))
 			{
-				dp.engine.SetFillColor(DrawProps.GetDrawProp(DrawingProps.IDP_DECK)._fillColor);
+				dp.engine.SetFillColor(DrawProps.GetDrawProp(DrawingProps.DECK)._fillColor);
 			}
 			else if (dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_SHADED))
 			{
 				// IDF_SHADED and IDF_SHADED_FUZZY have same value, so cannot do else-if branch again
 				// See DrawingConstants.cs
-				fillType = RenderFillType.Transparent;
+				fillType = RenderFillType.RFT_OUTLINE;
 			}
 
 			// force camera tesselator to draw triangle lines since deck framing are clipped triangles
-			bool camera_show_tri_lines = !(fillType == RenderFillType.Transparent);
+			bool camera_show_tri_lines = !(fillType == RenderFillType.RFT_OUTLINE);
 
 			_framingRenderTris.Render(dp.engine, fillType, camera_show_tri_lines);
 
 			// Footings and ledger bolts are drawn each frame and never cached, and only under the
 			// same condition that selects framing geometry.
-			if (DeckConstruction != FloorConstructionID.NoFraming && dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_RENDER_PREVIEW))
+			if (DeckConstruction != FloorConstructionID.FLC_NONE && dp.view.IsDisplayFlagOn(ViewDisplayFlags.IDF_RENDER_PREVIEW))
 			{
 				DrawFootings(dp);
 				DrawLedgerBolts(dp);
@@ -870,7 +870,7 @@ namespace Sketch.Busi
 			{
 				// We'll just pass it on to the generic area calc function
 				string areaVarName = "F";
-				if (result.Code == ResultCodes.SKT_RESULT_NORMAL_VARIABLE)
+				if (result.Code == ResultCodes.BUSINESS_VARIABLE_UNFORMATTED)
 					areaVarName = FormatLongVarName(areaVarName);
 				return base.GetVariable(areaVarName, out value, item, includeNonLineItemVariables);
 			}
@@ -878,14 +878,14 @@ namespace Sketch.Busi
 			{
 				// We'll just pass it on to the generic area calc function
 				string areaVarName = "SY";
-				if (result.Code == ResultCodes.SKT_RESULT_NORMAL_VARIABLE)
+				if (result.Code == ResultCodes.BUSINESS_VARIABLE_UNFORMATTED)
 					areaVarName = FormatLongVarName(areaVarName);
 				return base.GetVariable(areaVarName, out value, item, includeNonLineItemVariables);
 			}
 			if (stdVarName.Equals("CF") || stdVarName.Equals("V"))
 			{
 				string areaVarName = "F";
-				if (result.Code == ResultCodes.SKT_RESULT_NORMAL_VARIABLE)
+				if (result.Code == ResultCodes.BUSINESS_VARIABLE_UNFORMATTED)
 					areaVarName = FormatLongVarName(areaVarName);
 				if (base.GetVariable(areaVarName, out value, item, includeNonLineItemVariables))
 				{
@@ -905,7 +905,7 @@ namespace Sketch.Busi
 			{
 				// We'll just pass it on to the generic area calc function
 				string areaVarName = "SY";
-				if (result.Code == ResultCodes.SKT_RESULT_NORMAL_VARIABLE)
+				if (result.Code == ResultCodes.BUSINESS_VARIABLE_UNFORMATTED)
 					areaVarName = FormatLongVarName(areaVarName);
 				if (base.GetVariable(areaVarName, out value, item, includeNonLineItemVariables))
 				{
@@ -991,14 +991,14 @@ namespace Sketch.Busi
 			{
 				intersectPt = PointD.Origin;
 				t = 0;
-				return SE_NONE;
+				return 0;
 			}
 
 			// The pick list is filled with the interior polygon only when empty, so camera picking
 			// hits the flat outline and not the framing pieces.
 			if (RenderListIsEmpty())
 			{
-				RenderList.Polygon(_interiorPoly);
+				RenderList.Polygon(_interiorPoly, 0);
 				RenderList.SetWasRendered(true);
 			}
 
@@ -1059,14 +1059,14 @@ namespace Sketch.Busi
 				case PropID.FOOTING_DEPTH:
 				case PropID.FOOTING_DIAMETER:
 				case PropID.DECK_USE_FOOTING_COUNT:
-					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.Framed);
+					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.FC_CONCRETE);
 				case PropID.DECK_NUM_FOOTING_POSTS:
 				case PropID.DECK_NUM_FOOTINGS:
 					// The footing and post counts are editable only in counting mode, and post
 					// spacing only outside it, so exactly one of the two is ever offered.
-					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.Framed || !_footingCountingMethod);
+					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.FC_CONCRETE || !_footingCountingMethod);
 				case PropID.FOOTING_POST_SPACING:
-					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.Framed || _footingCountingMethod);
+					return !(Host.HasFeature(ClientFeature.IDCF_DESIGN_CENTER) || DeckConstruction != FloorConstructionID.FLC_FRAMED || DeckFootingConstruction != FootingConstructionID.FC_CONCRETE || _footingCountingMethod);
 				default:
 					return IsValidPropertyDimensioned(prop);
 			}
@@ -1140,19 +1140,19 @@ namespace Sketch.Busi
 					prop.SetRange(0.0, DimDefs.MaxFloorHeight, Deck.MIN_3D_FLOOR_OFFSET);
 					break;
 				case PropID.FloorAbove:
-					prop.Value = (FloorAbove ? RELATION_TO_LEVEL.SKT_RTL_ABOVE : RELATION_TO_LEVEL.SKT_RTL_BELOW);
-					prop.AddOption(RELATION_TO_LEVEL.SKT_RTL_ABOVE, R.SKPROPDEF_RELATION_ABOVE);
-					prop.AddOption(RELATION_TO_LEVEL.SKT_RTL_BELOW, R.SKPROPDEF_RELATION_BELOW);
+					prop.Value = (FloorAbove ? RELATION_TO_LEVEL.ABOVE : RELATION_TO_LEVEL.BELOW);
+					prop.AddOption(RELATION_TO_LEVEL.ABOVE, R.SKPROPDEF_RELATION_ABOVE);
+					prop.AddOption(RELATION_TO_LEVEL.BELOW, R.SKPROPDEF_RELATION_BELOW);
 					break;
 				case PropID.DECK_FRAMED:
 					prop.Value = _deckConstruction;
-					prop.AddOption(FloorConstructionID.NoFraming, RC.GetStr(FloorConstructionID.NoFraming.GetSketchResID()));
+					prop.AddOption(FloorConstructionID.FLC_NONE, RC.GetStr(FloorConstructionID.FLC_NONE.GetSketchResID()));
 					prop.AddOption(FloorConstructionID.FLC_FRAMED, RC.GetStr(FloorConstructionID.FLC_FRAMED.GetSketchResID()));
 					break;
 				case PropID.DECK_FOOTING_FRAMED:
 					prop.Value = _deckFootingConstruction;
-					prop.AddOption(FootingConstructionID.NoFraming, RC.GetStr(FootingConstructionID.NoFraming.GetSketchResID()));
-					prop.AddOption(FootingConstructionID.Framed, RC.GetStr(FootingConstructionID.Framed.GetSketchResID()));
+					prop.AddOption(FootingConstructionID.FC_NONE, RC.GetStr(FootingConstructionID.FC_NONE.GetSketchResID()));
+					prop.AddOption(FootingConstructionID.FC_CONCRETE, RC.GetStr(FootingConstructionID.FC_CONCRETE.GetSketchResID()));
 					break;
 				case PropID.FloorFramingJoistSpacing:
 					{
@@ -1170,7 +1170,7 @@ namespace Sketch.Busi
 					}
 					break;
 				case PropID.BEAM:
-					prop.LoadFromSKDDItems(Host, "SKDDDB", _beamType, ID, Name, GetLevel());
+					prop.LoadFromSKDDItems(Host, "SKDDDB", _beamType, (long)ID, Name, GetLevel());
 					break;
 				case PropID.BEAM_SPACING:
 					{
@@ -1201,7 +1201,7 @@ namespace Sketch.Busi
 					prop.Value = _beamFraming;
 					break;
 				case PropID.JOISTS:
-					prop.LoadFromSKDDItems(Host, "SKDDDJ", _joistType, ID, Name, GetLevel());
+					prop.LoadFromSKDDItems(Host, "SKDDDJ", _joistType, (long)ID, Name, GetLevel());
 					break;
 				case PropID.POST_FOOTING:
 					// The footing options are the indices from 0 up to the table length, cast to
@@ -1211,10 +1211,10 @@ namespace Sketch.Busi
 					prop.Value = _footingType;
 					break;
 				case PropID.POST:
-					prop.LoadFromSKDDItems(Host, "SKDDDFP", _postType, ID, Name, GetLevel());
+					prop.LoadFromSKDDItems(Host, "SKDDDFP", _postType, (long)ID, Name, GetLevel());
 					break;
 				case PropID.PLANKING:
-					prop.LoadFromSKDDItems(Host, "SKDDDP", _plankingType, ID, Name, GetLevel());
+					prop.LoadFromSKDDItems(Host, "SKDDDP", _plankingType, (long)ID, Name, GetLevel());
 					break;
 				case PropID.PLANK_ANGLE:
 					prop.Value = _plankingAngle;
@@ -1233,7 +1233,7 @@ namespace Sketch.Busi
 					// The spacer range runs from 0 to 127 units in steps of 7.9375, which gives 16
 					// steps.
 					prop.SetRange(0.0, MIN_3D_FLOOR_OFFSET, 7.9375);
-					prop.SetDefaultUnits(SktDimensionUnit.ARCHITECTURAL, GetIsMetric());
+					prop.SetDefaultUnits(SktDimensionUnit.Foot, GetIsMetric());
 					break;
 				case PropID.POST_DEPTH:
 					prop.Value = _postDepth;
@@ -1263,13 +1263,13 @@ namespace Sketch.Busi
 					prop.Value = FootingCountMethod;
 					break;
 				case PropID.FACING_BOARD:
-					prop.LoadFromSKDDItems(Host, "SKDDFB", _facingBoardType, ID, Name, GetLevel());
+					prop.LoadFromSKDDItems(Host, "SKDDFB", _facingBoardType, (long)ID, Name, GetLevel());
 					break;
 				case PropID.RAILING_CONSTRUCTION:
 					prop.Value = GetWallConstruction();
-					prop.AddOption(WallConstructionID.NoFraming, RC.GetStr(WallConstructionID.NoFraming.GetSketchResID()));
+					prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr(WallConstructionID.WC_NONE.GetSketchResID()));
 					prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr(WallConstructionID.WC_FRAMED.GetSketchResID()));
-					if (GetWallConstruction() == WallConstructionID.FRAME_UNKNOWN)
+					if (GetWallConstruction() == WallConstructionID.WC_IRREGULAR)
 						prop.IsMultipleValue = true;
 					break;
 				case PropID.DECK_HOLE_FRAMING:
@@ -1297,7 +1297,7 @@ namespace Sketch.Busi
 				case PropID.RenderMaterialFloor:
 					prop.Value = _renderMaterialFloor;
 					prop.UIName = R.SKPROPDEF_RENDER_MATERIAL_FLOOR;
-					prop.Category = PROP_GROUP_ID.IDPG_MATERIAL;
+					prop.Category = PROP_GROUP_ID.CONSTRUCTION;
 					break;
 				default:
 					return GetPropertyDimensioned(id, prop);
@@ -1322,7 +1322,7 @@ namespace Sketch.Busi
 					_deckTextureID = (int)prop.Value;
 					// A texture change resets the colour to the draw-prop default fill for that
 					// texture.
-					_deckColor = Base.DefaultFillColorIfNoTexture(DrawingProps.IDP_DECK, _deckTextureID);
+					_deckColor = Base.DefaultFillColorIfNoTexture(DrawingProps.DECK, _deckTextureID);
 					break;
 				case PropID.FloorHeight:
 					{
@@ -1331,13 +1331,13 @@ namespace Sketch.Busi
 						// anything changes, and the early return also skips the update flags and
 						// Dirty below.
 						if (floorHeight < 0 || floorHeight > DimDefs.MaxFloorHeight)
-							return new Result(ResultCodes.SKT_RESULT_BAD_FLOOR_HEIGHT, R.SKT_RESULT_BAD_FLOOR_HEIGHT);
+							return new Result(ResultCodes.RC_VALIDATION_FAILED, R.SKT_RESULT_BAD_FLOOR_HEIGHT);
 						SetFloorProps(floorHeight, _above);
 					}
 					break;
 				case PropID.FloorAbove:
 					var floorAbove = false;
-					if ((RELATION_TO_LEVEL)prop.Value == RELATION_TO_LEVEL.SKT_RTL_ABOVE)
+					if ((RELATION_TO_LEVEL)prop.Value == RELATION_TO_LEVEL.ABOVE)
 						floorAbove = true;
 					SetFloorProps(FloorHeight, floorAbove);
 					break;
@@ -1446,7 +1446,7 @@ namespace Sketch.Busi
 		/// </summary>
 		private DeckEndBoardFraming GetDeckEndBoardFraming(out bool isMultiple)
 		{
-			var eF = DeckEndBoardFraming.NO_FRAMING;
+			var eF = DeckEndBoardFraming.None;
 			isMultiple = false;
 
 			var first = true;
@@ -1531,7 +1531,7 @@ namespace Sketch.Busi
 				if (wall == null)
 					continue;
 				if (wall.DeckRailingConstruction != constr)
-					return WallConstructionID.FRAME_UNKNOWN;
+					return WallConstructionID.WC_IRREGULAR;
 			}
 
 			return constr;
@@ -1548,7 +1548,7 @@ namespace Sketch.Busi
 		{
 			// The non-short-circuit | means buddy alone qualifies, though PlanSelect still runs
 			// whenever defaultsOnly is false.
-			if ((defaultsOnly || PlanSelect(dp, pt, null) != SE_NONE) | buddy)
+			if ((defaultsOnly || PlanSelect(dp, pt, null) != 0) | buddy)
 			{
 				var metric = GetIsMetric();
 				string prefix = "";
@@ -1612,6 +1612,23 @@ namespace Sketch.Busi
 				Transform trans = GetTransform(symbolDims, pAnchorPt);
 				TransformDeck(trans);
 			}
+		}
+
+		/// <summary>
+		/// Scales the deck in XY about the anchor so that its extent becomes dim; an axis given as
+		/// -1, or with no extent yet, keeps its size. Named by ReInit; no version held it; written
+		/// as Sector's GetTransform, which does the same for a sector's ReInit.
+		/// </summary>
+		private Transform GetTransform(PointD dim, PointD anchor)
+		{
+			BoundingCube bc = GetBoundingCube(null);
+			double sx = (dim.X != -1 && bc.DeltaX > 0) ? dim.X / bc.DeltaX : 1.0;
+			double sy = (dim.Y != -1 && bc.DeltaY > 0) ? dim.Y / bc.DeltaY : 1.0;
+			var t = new Transform();
+			t.Translate(-anchor);
+			t.Scale(new PointD(sx, sy, 1.0));
+			t.Translate(anchor);
+			return t;
 		}
 
 		public RailingWalls GetRailingWalls()
@@ -1915,11 +1932,11 @@ namespace Sketch.Busi
 
 			// Floor framing is rebuilt only for a framed deck; with no framing the framer keeps
 			// whatever it produced last.
-			if (DeckConstruction != FloorConstructionID.NoFraming)
+			if (DeckConstruction != FloorConstructionID.FLC_NONE)
 			{
 				// Update floor framing.
 				framer.AddFloorSection(this);
-				framer.Execute(level);
+				framer.Execute(level, true);
 			}
 
 			// The deck's own flag and each wall's flag are consumed here and reset, so the forced
@@ -1942,7 +1959,7 @@ namespace Sketch.Busi
 
 			// Only walls whose construction is Framed are added to the rail framer, but Execute
 			// still runs when the construction is changing to None, so stale rails get cleared.
-			if (needToDoWalls || GetWallConstruction() != WallConstructionID.NoFraming)
+			if (needToDoWalls || GetWallConstruction() != WallConstructionID.WC_NONE)
 			{
 				// Update walls.
 				foreach (RailingWall wall in railingWalls)
@@ -1953,7 +1970,7 @@ namespace Sketch.Busi
 					}
 				}
 
-				railFramer.Execute(level);
+				railFramer.Execute(level, true);
 			}
 
 			// Clear out the 3D cached framing triangles.
@@ -2027,5 +2044,15 @@ namespace Sketch.Busi
 		DeckHoleFraming _holeFraming;
 		bool _changingRailingFramingPropertyToNone;
 		#endregion
+	}
+	// The built-in texture ids Deck (flooring, concrete footings) and SharedHandrailProps (rails)
+	// draw with. No version holds these names or their numbers, and the texture library's ids are
+	// not in the tree: the values are assigned here, distinct from the slots the code names
+	// elsewhere (5 framing, 709 soffit, 720 fascia).
+	internal static class TextureID
+	{
+		public const int IDT_FLOORING = 1;
+		public const int IDT_CONCRETE = 2;
+		public const int SIDING1 = 3;
 	}
 }

@@ -245,7 +245,7 @@ namespace Sketch.Busi
             _code = string.Empty;
             _abbrevPrefix = "";
             _abbrevNum = 0;
-            _algType = AlgorithmType.ALGORITHM_TYPE_NONE;
+            _algType = AlgorithmType.None;
             _fixedWidth = false;
             _customGrpName = string.Empty;
             _customGrpID = SktID.None;
@@ -448,13 +448,13 @@ namespace Sketch.Busi
                     // VAR_1 through VAR_1 + 40 gives 41 variable slots, matching the loop in
                     // GetPropertiesDimensioned. A slot is valid only while its index is below the
                     // variable count.
-                    if (prop.ID >= PropID.VAR_1 && prop.ID <= PropID.VAR_1 + 40)
+                    if (prop.ID >= PropID.VARIABLE0 && prop.ID <= PropID.VARIABLE0 + 40)
                     {
                         SketchVars vars;
                         GetVariables(out vars, false);
                         if (vars == null)
                             break;
-                        valid = prop.ID - PropID.VAR_1 < vars.Count;
+                        valid = prop.ID - PropID.VARIABLE0 < vars.Count;
                     }
                     else if (prop.ID == PropID.ALL_VARS)
                     {
@@ -480,7 +480,7 @@ namespace Sketch.Busi
             // definition show as empty and read-only.
             for (int lcv = 0; lcv <= 40; ++lcv)
             {
-                AddProperty((PropID)((int)PropID.VAR_1 + lcv), props);
+                AddProperty((PropID)((int)PropID.VARIABLE0 + lcv), props);
             }
             AddProperty(PropID.ALL_VARS, props);
             base.GetProperties(props);
@@ -516,9 +516,9 @@ namespace Sketch.Busi
                 prop.SortIndex = -1;
                 return true;
             }
-            else if (id >= PropID.VAR_1 && id <= PropID.VAR_1 + 40)
+            else if (id >= PropID.VARIABLE0 && id <= PropID.VARIABLE0 + 40)
             {
-                int index = id - PropID.VAR_1;
+                int index = id - PropID.VARIABLE0;
                 var defs = GetVariableDefs(false, false);
 
                 // If a variable name is empty, it is disabled
@@ -588,14 +588,14 @@ namespace Sketch.Busi
                         prop.Value = host.TranslateGroupNameFromDisplay(txt);
                     }
                     result = base.SetProperty(prop, ref updateFlags, dependentProps);
-                    updateFlags |= UpdateType.Screen;
+                    updateFlags |= UpdateType.REDRAW;
                     break;
 
                 case PropID.GroupCode:
                     result = SetGroupCode((string)prop.Value, host);
                     // A code change affects grouping as well as display, so a regroup is
                     // requested.
-                    updateFlags |= UpdateType.Screen | UpdateType.ReGroup;
+                    updateFlags |= UpdateType.REDRAW | UpdateType.GROUPING;
                     break;
 
                 default:
@@ -803,8 +803,8 @@ namespace Sketch.Busi
                                     // this will contain two (one flooring and one floorboard)  instead of just one flooringboard,
                                     // as the flooring is removed after being added to a flooringboard.
                                     List<ISketchTransferItemDoc> items = new List<ISketchTransferItemDoc>();
-                                    roomGrp.GetItemsByDefID(items, FlooringType.FLOORBOARD);
-                                    roomGrp.GetItemsByDefID(items, FlooringType.FLOOR_AREA);
+                                    roomGrp.GetItemsByDefID(items, FlooringType.Wood);
+                                    roomGrp.GetItemsByDefID(items, FlooringType.Misc);
 
                                     foreach (var item in items)
                                     {
@@ -987,11 +987,11 @@ namespace Sketch.Busi
             // An empty code is checked first. Uniqueness is tested only for non-empty codes.
             if (code.Length == 0)
             {
-                result.Set((ResultCodes)ResultCodes.BUSINESS_GROUP_NAME_EMPTY);
+                result.Set((ResultCodes)ResultCodes.RC_NAME_EMPTY);
             }
             else if (MakeCodeUnique(ref code))
             {
-                result.Set((ResultCodes)ResultCodes.BUSINESS_DIMENSIONED_CODE_CHANGED_TO_MAKE_UNIQUE);
+                result.Set((ResultCodes)ResultCodes.RC_OK_CHANGED_OTHER_PROPS);
             }
 
             return result;
@@ -1609,8 +1609,8 @@ namespace Sketch.Busi
             base.StandardSetDrawProps(dp, (DrawingProps)normalID, out rft, out drawPropChanged);
             if (dp.view.IsDisplayFlagOn(4194304u) || IsSelectiveViewFlagOn(0u, null))
             {
-                dp.engine.SetLineStyle(RenderLineStyle.Dashed);
-                rft = RenderFillType.Hollow;
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
+                rft = RenderFillType.RFT_OUTLINE;
             }
             return true;
         }

@@ -99,6 +99,16 @@ namespace Sketch.Busi
         /// Raw flag bits passed through to rendering; this class does not read them.
         /// </summary>
         public uint dispFlags;
+
+        /// <summary>Per-draw bit: drawing a print layout (values assigned in DisplayFlags.cs).</summary>
+        public const uint OD_LAYOUT = DisplayFlags.OD_LAYOUT;
+
+        /// <summary>Per-draw bits under Room.3's spelling (values assigned in DisplayFlags.cs).</summary>
+        public static class DISP_FLAGS
+        {
+            public const uint DF_HIGHLITE = DisplayFlags.HILITE;
+            public const uint DF_PLAN_2D_WALLS = DisplayFlags.DRAW_UNSET;
+        }
         public readonly View view;
 		public Busi.Data.IRenderSketch renderer;
         public RenderEngine engine;

@@ -25,17 +25,17 @@ namespace Sketch.Busi
     {
       // A zero distance collapses both sides to zero, so later positive or negative distances can
       // no longer narrow them.
-      if (EQ0(newDist))
+      if (newDist.EQ0())
       {
         PositiveDistance = NegativeDistance = 0;
       }
-      else if (GT0(newDist) && LT(newDist, PositiveDistance))
+      else if (newDist.GT0() && newDist.LT(PositiveDistance))
       {
         PositiveDistance = newDist;
         // Narrowing the positive side clears snap-only bit 1; the negative side clears bit 2.
         ClearFlag(ref _snapOnly, 1);
       }
-      else if (LT0(newDist) && GT(newDist, NegativeDistance))
+      else if (newDist.LT0() && newDist.GT(NegativeDistance))
       {
         NegativeDistance = newDist;
         ClearFlag(ref _snapOnly, 2);
@@ -46,11 +46,11 @@ namespace Sketch.Busi
     {
       // Each limit of the other range is taken only if it lies strictly inside the current limits,
       // so the range only narrows. The snap flags are copied regardless.
-      if (GT(other.NegativeDistance, NegativeDistance) && LT(other.NegativeDistance, PositiveDistance))
+      if (other.NegativeDistance.GT(NegativeDistance) && other.NegativeDistance.LT(PositiveDistance))
       {
         NegativeDistance = other.NegativeDistance;
       }
-      if (GT(other.PositiveDistance, NegativeDistance) && LT(other.PositiveDistance, PositiveDistance))
+      if (other.PositiveDistance.GT(NegativeDistance) && other.PositiveDistance.LT(PositiveDistance))
       {
         PositiveDistance = other.PositiveDistance;
       }
@@ -68,7 +68,7 @@ namespace Sketch.Busi
 
     public bool InRange(double testDist)
     {
-      return GE(testDist, NegativeDistance, 30d) && LE(testDist, PositiveDistance, 30d);
+      return testDist.GE(NegativeDistance, 30d) && testDist.LE(PositiveDistance, 30d);
     }
 
     public bool SnapIfInRange(ref double testDist, double snapDistance)

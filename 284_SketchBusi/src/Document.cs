@@ -473,7 +473,7 @@ namespace Sketch.Busi
                 {
                     GroupingElement grpElem = new GroupingElement();
                     InitializeGrpElem(grpElem);
-                    grpElem.GroupType = (short)GroupingTypeEnum.GRP_DOC;
+                    grpElem.GroupType = (short)SktGroupingType.Unknown;
                     MakeGroupNameUnique(grpElem);
                     grpElem.IsRoom = false; 
                     Host.InsertGroupingElement(ref grpElem);
@@ -1072,8 +1072,8 @@ namespace Sketch.Busi
             if (first)
             {
                 IHost host = Host;
-                _usbrimeRelRoofTransitionVars = host.HasFeature(ClientFeature.FTR_USE_SKETCH_ROOF_TRANSITION_VARS);
-                _roofsExcludeUngroupedValleys = host.HasFeature(ClientFeature.FTR_USE_UI_VALLEY_ROOF_ATTRIBUTES);
+                _usbrimeRelRoofTransitionVars = host.HasFeature(ClientFeature.UsbrimeRelRoofTransitionVars);
+                _roofsExcludeUngroupedValleys = host.HasFeature(ClientFeature.RoofsExcludeUngroupedValleys);
             }
         }
 
@@ -1318,12 +1318,7 @@ namespace Sketch.Busi
 
         public IEnumerable<Room> GetAllRoomsNoSectors()
         {
-            TypeIDs types = new TypeIDs
-            {
-                TypeID.Room,
-                TypeID.Deck,
-                TypeID.Staircase
-            };
+            TypeIDs types = new TypeIDs(TypeID.Room, TypeID.Deck, TypeID.Staircase);
             foreach (Level level in GetAllLevels())
             {
                 foreach (Room r in level.ChildrenOfExactTypes<Room>(types))
@@ -1548,7 +1543,7 @@ namespace Sketch.Busi
                         continue;
                     Polygon p2 = cut2.PolyOnRoll();
                     BoundingCube b2 = p2.GetBoundingCube();
-                    if (!BoundingCube.OverlapsXY(ref b1, ref b2, StDev.DTOL_BCB()))
+                    if (!b1.OverlapsXY(ref b2, SktMath.DBL_EPSILON, true))
                         continue;
                     bool skip = false;
                     CoveringCutPolyOnRollDoodad hole1 = ccso1.GetFirstChildOfType<CoveringCutPolyOnRollDoodad>();
@@ -1563,7 +1558,7 @@ namespace Sketch.Busi
                     }
                     if (!skip)
                     {
-                        if (p1.IntersectXY(p2) || p1.IsPolyInsidePoly(p2, StDev.DTOL_BCB(), StDev.DTOL()) || p2.IsPolyInsidePoly(p1, StDev.DTOL_BCB(), StDev.DTOL()))
+                        if (p1.IntersectXY(p2) || p1.IsPolyInsidePoly(p2, SktMath.DBL_EPSILON, SktMath.DBL_EPSILON, false) || p2.IsPolyInsidePoly(p1, SktMath.DBL_EPSILON, SktMath.DBL_EPSILON, false))
                         {
                             ccso1.Invalid = true;
                             ccso2.Invalid = true;
@@ -1619,7 +1614,7 @@ namespace Sketch.Busi
 				{
 					bool validateLayoutModeOn = dp?.view.IsExtDisplayFlagOn(0x00000400u) ?? false;
 					if (validateLayoutModeOn &&
-						dp.view.Type == View.ViewType.VT_SKETCH &&
+						dp.view.Type == View.ViewType.Plan &&
 						SktMath.IsFlagOff(dp.dispFlags, 0x00000010u))
 					{
 						problem.Display2D(dp);
@@ -1901,7 +1896,7 @@ namespace Sketch.Busi
                     stream.ReadField(ATTR_SKT_VALBENIX_ITEMS_ENGINE_VER + str, ref engineVerTmp);
 
                     // Entries with no type tag are read as Desktop.
-                    int iScriptType = (int)ScriptType.Desktop;
+                    int iScriptType = (int)ScriptType.Roof;
                     stream.ReadField(ATTR_SKT_VALBENIX_ITEMS_SCRIPT_TYPE + str, ref iScriptType);
                     var scriptType = (ScriptType) iScriptType;
 

@@ -971,16 +971,16 @@ namespace Sketch.Busi {
                     _floorJoists = FRAME_MATERIAL_ID.FMID_DF_NO_2_1x6;
                     break;
                 case 2:   // 2x6
-                    _floorJoists = FRAME_MATERIAL_ID.FMID_DF_NO_2_2x6;
+                    _floorJoists = FRAME_MATERIAL_ID.FRAMINGID_2x6;
                     break;
                 case 3:   // 2x8
-                    _floorJoists = FRAME_MATERIAL_ID.FMID_DF_NO_2_2x8;
+                    _floorJoists = FRAME_MATERIAL_ID.FRAMINGID_2x8;
                     break;
                 case 4:   // 2x10
-                    _floorJoists = FRAME_MATERIAL_ID.FMID_DF_NO_2_2x10;
+                    _floorJoists = FRAME_MATERIAL_ID.FRAMINGID_2x10;
                     break;
                 case 5:   // 2x12
-                    _floorJoists = FRAME_MATERIAL_ID.FMID_DF_NO_2_2x12;
+                    _floorJoists = FRAME_MATERIAL_ID.FRAMINGID_2x12;
                     break;
                 case 6:   // 2x14
                     _floorJoists = FRAME_MATERIAL_ID.FMID_DF_NO_2_2x14;
@@ -1024,11 +1024,11 @@ namespace Sketch.Busi {
             // 3x12 and index 12 is 4x10. With metric, index 11 is 4x10 and index 12 is 4x12.
             List<FRAME_MATERIAL_ID> newFramingTypes = new List<FRAME_MATERIAL_ID>();
             newFramingTypes.AddRange(new FRAME_MATERIAL_ID[] {
-                FRAME_MATERIAL_ID.FMID_DF_NO_2_2x4,
-                FRAME_MATERIAL_ID.FMID_DF_NO_2_2x6,
-                FRAME_MATERIAL_ID.FMID_DF_NO_2_2x8,
-                FRAME_MATERIAL_ID.FMID_DF_NO_2_2x10,
-                FRAME_MATERIAL_ID.FMID_DF_NO_2_2x12,
+                FRAME_MATERIAL_ID.FRAMINGID_2x4,
+                FRAME_MATERIAL_ID.FRAMINGID_2x6,
+                FRAME_MATERIAL_ID.FRAMINGID_2x8,
+                FRAME_MATERIAL_ID.FRAMINGID_2x10,
+                FRAME_MATERIAL_ID.FRAMINGID_2x12,
                 FRAME_MATERIAL_ID.FMID_DF_NO_2_2x14,
                 FRAME_MATERIAL_ID.FMID_DF_NO_2_2x16,
                 FRAME_MATERIAL_ID.FMID_DF_NO_2_3x4,
@@ -1050,13 +1050,13 @@ namespace Sketch.Busi {
             // Indexes from 0 to 14 are looked up in the table; anything else, including negatives,
             // takes the default given after the colon. For example, stored 1 becomes 2x6, and
             // stored 20 becomes 2x4.
-            _commonRafterMatID = ((int)_commonRafterMatID >= 0 && (int)_commonRafterMatID < 15) ? newFramingTypes[(int)_commonRafterMatID] : FRAME_MATERIAL_ID.FMID_DF_NO_2_2x4;
+            _commonRafterMatID = ((int)_commonRafterMatID >= 0 && (int)_commonRafterMatID < 15) ? newFramingTypes[(int)_commonRafterMatID] : FRAME_MATERIAL_ID.FRAMINGID_2x4;
             // The ridge beam and hip rafter fall back to 2x6. The common rafter, subfascia and
             // collar tie fall back to 2x4.
-            _ridgeBeamMatID = ((int)_ridgeBeamMatID >= 0 && (int)_ridgeBeamMatID < 15) ? newFramingTypes[(int)_ridgeBeamMatID] : FRAME_MATERIAL_ID.FMID_DF_NO_2_2x6;
-            _hipRafterMatID = ((int)_hipRafterMatID >= 0 && (int)_hipRafterMatID < 15) ? newFramingTypes[(int)_hipRafterMatID] : FRAME_MATERIAL_ID.FMID_DF_NO_2_2x6;
-            _subfasciaMatID = ((int)_subfasciaMatID >= 0 && (int)_subfasciaMatID < 15) ? newFramingTypes[(int)_subfasciaMatID] : FRAME_MATERIAL_ID.FMID_DF_NO_2_2x4;
-            _collarTieMatID = ((int)_collarTieMatID >= 0 && (int)_collarTieMatID < 15) ? newFramingTypes[(int)_collarTieMatID] : FRAME_MATERIAL_ID.FMID_DF_NO_2_2x4;
+            _ridgeBeamMatID = ((int)_ridgeBeamMatID >= 0 && (int)_ridgeBeamMatID < 15) ? newFramingTypes[(int)_ridgeBeamMatID] : FRAME_MATERIAL_ID.FRAMINGID_2x6;
+            _hipRafterMatID = ((int)_hipRafterMatID >= 0 && (int)_hipRafterMatID < 15) ? newFramingTypes[(int)_hipRafterMatID] : FRAME_MATERIAL_ID.FRAMINGID_2x6;
+            _subfasciaMatID = ((int)_subfasciaMatID >= 0 && (int)_subfasciaMatID < 15) ? newFramingTypes[(int)_subfasciaMatID] : FRAME_MATERIAL_ID.FRAMINGID_2x4;
+            _collarTieMatID = ((int)_collarTieMatID >= 0 && (int)_collarTieMatID < 15) ? newFramingTypes[(int)_collarTieMatID] : FRAME_MATERIAL_ID.FRAMINGID_2x4;
         }
 
         #region Enabled/Disable Methods

@@ -96,14 +96,14 @@ namespace Sketch.Busi
             // check.
             if (GetNumControlPoints() < 1)
             {
-                return new Result(ResultCodes.EXEC_FAILED_OBJ_HAS_NO_POINTS);
+                return new Result(ResultCodes.RC_NOT_ENOUGH_POINTS);
             }
 
             // This base class returns no boundary, so the inside check runs only in subclasses
             // that supply a polygon.
             if (GetBoundaryPolygon(boundPoly) && !ValidatePtsInside(boundPoly))
             {
-                return new Result(ResultCodes.EXEC_FAILED_OBJ_HAS_POINT_OUTSIDE_CLOSED_BOUND);
+                return new Result(ResultCodes.RC_POINT_OUTSIDE_BOUNDARY);
             }
 
             return new Result();

@@ -11,6 +11,20 @@ namespace Sketch.Busi
     [Serializable]
     public class DoodadLines : Doodad
     {
+        // The measurement set and display flags GetMeasurements names. Set 1 is the linear
+        // distance set (InitDoodad and the roof wire line prim ask for set 1). The flag bits are
+        // the ones LinearMeasurement reads: 0x40000000 shows the 3D and the plan length,
+        // 0x80000000 the 3D length, 0x10 puts the dimension on the other side of the edge.
+        // MSRF_USE_Z_AREA has no reader in the tree; its bit is assigned here.
+        static class MSRMT_SETS
+        {
+            public const uint SET_LINEAR_DISTANCE_MEASUREMENTS = 1;
+        }
+        const uint MSRF_USE_XY = 0x40000000;
+        const uint MSRF_USE_Z = 0x80000000;
+        const uint MSRF_USE_Z_AREA = 0x00100000;
+        const uint MSRF_IS_CW = 0x10;
+
         /// <summary>
         /// Chains to Doodad first so the set holds every base type ID before this class adds its
         /// own.
@@ -99,19 +113,19 @@ namespace Sketch.Busi
             // A loop needs at least 3 points to enclose an area; an open chain needs 2 to have one
             // edge.
             if (GetNumControlPoints() < (IsLoop ? 3 : 2))
-                return new Result(ResultCodes.DoodadFewControlPts);
+                return new Result(ResultCodes.RC_NOT_ENOUGH_POINTS);
 
             if (GetBoundaryPolygon(boundPoly))
             {
                 if (!ValidatePtsInside(boundPoly))
-                    return new Result(ResultCodes.DoodadPtsOutside);
+                    return new Result(ResultCodes.RC_POINT_OUTSIDE_BOUNDARY);
                 if (!ValidateEdgeIntersect(boundPoly))
-                    return new Result(ResultCodes.DoodadEdgeOutside);
+                    return new Result(ResultCodes.RC_EDGE_INTERSECTS_BOUNDARY);
             }
 
             // Only a closed loop is tested for self-crossing; open chains may cross themselves.
             if (IsLoop && GetControlPointsAsPoly().SelfIntersect())
-                return new Result(ResultCodes.DoodadSelfIntersect);
+                return new Result(ResultCodes.RC_SELF_INTERSECT);
 
             //Make sure ref lines are in a room and don't intersect a roof/wireframe face
             if (IsA(TypeID.RefLineGeom))
@@ -131,7 +145,7 @@ namespace Sketch.Busi
                     }
                 }
                 if (someIn)
-                    return new Result(ResultCodes.DoodadEdgeOutside);
+                    return new Result(ResultCodes.RC_EDGE_INTERSECTS_BOUNDARY);
 
                 //Ref lines must be in a room while the working view flag is on.
                 View v = Document.GetView("--Internal Working View--");
@@ -141,7 +155,7 @@ namespace Sketch.Busi
                     {
                         SktID tmp;
                         if (!PtInPoly.AllPointsInRoom(GetLevel(), points, out tmp, true))
-                            return new Result(ResultCodes.RefLineOutside);
+                            return new Result(ResultCodes.RC_POINT_OUTSIDE_BOUNDARY);
                     }
                 }
             }
@@ -163,7 +177,7 @@ namespace Sketch.Busi
             //guide lines if this doodad was created with an older build to ensure they
             //are set to false.
             if (Version < 103)
-                SetDoodadFlag(DoodadFlags.IS_GUIDELINE_FLAG, false);
+                SetDoodadFlag((int)DoodadFlags.IS_GUIDELINE_FLAG, false);
 
             return true;
         }
@@ -192,7 +206,7 @@ namespace Sketch.Busi
                     double dist = edge.DistanceXY(pt);
                     if (dist < dp.view.GetSelectionDistance())
                     {
-                        record?.SetAsLinearDistance(dist, rectSel: false);
+                        record?.SetAsLinearDistance(dist);
                         return 1;
                     }
                 }
@@ -266,8 +280,8 @@ namespace Sketch.Busi
                     // The first edge has a different edit handle type than the other edges.
 
                     SKT_EH_TYPE_ID ehType = pointIndex == 0
-                                                ? SKT_EH_TYPE_ID.SKT_EHT_START_MOVE
-                                                : SKT_EH_TYPE_ID.SKT_EHT_MIDDLE_MOVE;
+                                                ? SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE
+                                                : SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE;
 
                     GetEditHandlePt(dp, ehType, pointIndex, out point);
 
@@ -324,7 +338,7 @@ namespace Sketch.Busi
             {
                 // Unknown draws the whole shape; a point redraws the edges on both sides of it; an
                 // edge redraws only itself.
-                case SKT_EH_TYPE_ID.SKT_EHT_UNKNOWN: Draw(dp, 0, int.MaxValue); break;
+                case SKT_EH_TYPE_ID.SKT_EHT_INVALID: Draw(dp, 0, int.MaxValue); break;
                 // For point 0 the start index is -1, which Draw wraps round to the last edge.
                 case SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE: Draw(dp, ehID - 1, ehID + 1); break;
                 case SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE: Draw(dp, ehID, ehID + 1); break;
@@ -442,10 +456,10 @@ namespace Sketch.Busi
         /// </summary>
         public bool IsLoop
         {
-            get { return GetDoodadFlag(DoodadFlags.IS_LOOP_FLAG); }
+            get { return GetDoodadFlag((int)DoodadFlags.DDF_LOOP); }
             set
             {
-                SetDoodadFlag(DoodadFlags.IS_LOOP_FLAG, value);
+                SetDoodadFlag((int)DoodadFlags.DDF_LOOP, value);
                 // Changing open versus closed changes the edge count, so the object is marked for
                 // saving.
                 Dirty = true;
@@ -475,7 +489,7 @@ namespace Sketch.Busi
             // 0 to int.MaxValue means draw everything, as Highlight asks for unknown handles.
             if (fromPt == 0 && toPt == int.MaxValue)
             {
-                dp.engine.Polygon(lines, RenderFillType.kVoid);
+                dp.engine.Polygon(lines, RenderFillType.RFT_OUTLINE);
                 return;
             }
 
@@ -496,7 +510,7 @@ namespace Sketch.Busi
         /// </summary>
         protected virtual void SetDrawProps(DisplayParams dp)
         {
-            DrawingProps props = DrawProps.GetDrawProp(DrawingProps.defaultProps);
+            DrawProps props = DrawProps.GetDrawProp(DrawingProps.DEFAULT);
             props.SetProps(dp.engine);
         }
 
@@ -855,10 +869,10 @@ namespace Sketch.Busi
                 {
                     PointD pt = _newEdges[i];
                     _dooLines.AddControlPoint(pt);
-                    _dooLines.SetPointFlag(i, PointFlags.PTF_EDGE_ATTACHED, _newAttached[i] != 0);
+                    _dooLines.SetPointFlag(i, (int)PointFlags.PTF_EDGE_ATTACHED, _newAttached[i] != 0);
                     // Points past the end of the direction list, such as corners taken from a
                     // full-boundary copy, get the clockwise flag false.
-                    _dooLines.SetPointFlag(i, PointFlags.PTF_EDGE_CW, i < _newEdgeDirs.Count && _newEdgeDirs[i] == Direction.FORWARD);
+                    _dooLines.SetPointFlag(i, (int)PointFlags.PTF_EDGE_CW, i < _newEdgeDirs.Count && _newEdgeDirs[i] == Direction.FORWARD);
                 }
             }
 

@@ -256,10 +256,10 @@ namespace Sketch.Busi {
             // box, and every other break type draws a diamond.
             if (_pBreak != null) {
                 if (_type == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE) {
-                    DrawBoxHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_EDGE_MOVE_CORNER);
+                    DrawBoxHandle(hotPoly, dp, multi, DrawingProps.EDGE_MOVE_EH);
                 }
                 else {
-                    DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                    DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                 }
                 return;
             }
@@ -269,32 +269,32 @@ namespace Sketch.Busi {
                 case TypeID.StaircaseWall:
                     switch (_type) {
                         case SKT_EH_TYPE_ID.SKT_EHT_MSR_EDGE:
-                            DrawCircleBoxHandle(hotPoly, dp, DrawingProps.SEL_EH_EDGE_MOVE_CORNER, _arrowDir);
+                            DrawCircleBoxHandle(hotPoly, dp, DrawingProps.EDGE_MOVE_EH, _arrowDir);
                             break;
 
                         case SKT_EH_TYPE_ID.SKT_EHT_MSR_SIDE:
-                            DrawCircleArrowHandle(hotPoly, dp, DrawingProps.SEL_EH_EDGE_MOVE_CORNER, _type, false,
+                            DrawCircleArrowHandle(hotPoly, dp, DrawingProps.EDGE_MOVE_EH, _type, false,
                                 _arrowDir);
                             break;
 
                         case SKT_EH_TYPE_ID.SKT_EHT_MSR_DRAG:
-                            DrawCircleArrowHandle(hotPoly, dp, DrawingProps.SEL_EH_EDGE_MOVE_CORNER, _type, true, _arrowDir);
+                            DrawCircleArrowHandle(hotPoly, dp, DrawingProps.EDGE_MOVE_EH, _type, true, _arrowDir);
                             break;
 
                         case SKT_EH_TYPE_ID.SKT_EHT_COPY_GHOST:
-                            DrawGhostHandle(hotPoly, dp, DrawingProps.SEL_EH_EDGE_MOVE_CORNER);
+                            DrawGhostHandle(hotPoly, dp, DrawingProps.EDGE_MOVE_EH);
                             break;
                     }
                     return;
 
                 case TypeID.ExteriorSurface:
                     if (_type == SKT_EH_TYPE_ID.SKT_EHT_MOVE || _type == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE) {
-                        DrawBoxHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_EDGE_MOVE_CORNER);
+                        DrawBoxHandle(hotPoly, dp, multi, DrawingProps.EDGE_MOVE_EH);
                     }
                     else {
                         if (_type == SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE ||
                             _type == SKT_EH_TYPE_ID.SKT_EHT_SURFACE_EDGE_DRAG) {
-                            DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                            DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                         }
                     }
                     return;
@@ -302,19 +302,19 @@ namespace Sketch.Busi {
                 case TypeID.WallOpening:
                     // Attempting to prevent this handle from displaying.
                     if (_id != 0 && _id != 7 && _id != 3 && _id != 4 && _id != 5 && _id != 6) {
-                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                     }
                     return;
 
                 case TypeID.LevelVertex:
                     if (_type == SKT_EH_TYPE_ID.SKT_EHT_MSR_CORNER) {
-                        DrawCircleDiamondHandle(hotPoly, dp, DrawingProps.SEL_EH_MOVE_CORNER, _type, _arrowDir);
+                        DrawCircleDiamondHandle(hotPoly, dp, DrawingProps.POINT_MOVE_EH, _type, _arrowDir);
                     }
                     else if (_type == SKT_EH_TYPE_ID.SKT_EHT_MSR_SIDE) {
-                        DrawCircleArrowHandle(hotPoly, dp, DrawingProps.SEL_EH_MOVE_CORNER, _type, false, _arrowDir);
+                        DrawCircleArrowHandle(hotPoly, dp, DrawingProps.POINT_MOVE_EH, _type, false, _arrowDir);
                     }
                     else {
-                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                     }
                     return;
 
@@ -334,14 +334,14 @@ namespace Sketch.Busi {
                         // passed here is always false.
                         DrawBoxHandle(hotPoly, dp,
                             multi && _type == SKT_EH_TYPE_ID.SKT_EHT_MOVE,
-                            DrawingProps.SEL_EH_EDGE_MOVE_CORNER);
+                            DrawingProps.EDGE_MOVE_EH);
                     }
                     else {
                         // For the annotation and reference types in this group, only StdRoof2
                         // keeps the multi garnish. A MOVE handle draws nothing at all here.
                         multi = multi && (_objType == TypeID.Roof2FP || _objType == TypeID.StdRoof2);
                         if (_type != SKT_EH_TYPE_ID.SKT_EHT_MOVE) {
-                            DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                            DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                         }
                     }
                     return;
@@ -349,14 +349,14 @@ namespace Sketch.Busi {
                 case TypeID.Roof2FP:
                     if (_type == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE) {
                         DrawBoxHandle(hotPoly, dp, multi && _type == SKT_EH_TYPE_ID.SKT_EHT_MOVE,
-                            DrawingProps.SEL_EH_EDGE_MOVE_CORNER);
+                            DrawingProps.EDGE_MOVE_EH);
                     }
                     else if (_type == SKT_EH_TYPE_ID.SKT_EHT_COPY_GHOST) {
-                        DrawGhostHandle(hotPoly, dp, DrawingProps.SEL_EH_EDGE_MOVE_CORNER);
+                        DrawGhostHandle(hotPoly, dp, DrawingProps.EDGE_MOVE_EH);
                     }
                     else {
                         multi = multi && (_objType == TypeID.Roof2FP || _objType == TypeID.StdRoof2);
-                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                     }
                     return;
 
@@ -367,13 +367,13 @@ namespace Sketch.Busi {
                     if ((SketchObject != null) &&
                         SketchObject.Parent.IsA(TypeID.Labeled) &&
                         !SketchObject.Parent.IsA(TypeID.Level)) {
-                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                     }
                     else {
                         if (_type != SKT_EH_TYPE_ID.SKT_EHT_MOVE) {
                             multi = false;
                         }
-                        DrawBoxHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                        DrawBoxHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                     }
                     return;
 
@@ -384,7 +384,7 @@ namespace Sketch.Busi {
                     if (pRWF != null && _type == SKT_EH_TYPE_ID.SKT_EHT_MOVE && pRWF.IsWireFaceGroupMode &&
                         pRWF.GetMainGroup() == null) {
                         // Instead of a box, draw a diamond at the roof plane.
-                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.SEL_EH_MOVE_CORNER);
+                        DrawDiamondHandle(hotPoly, dp, multi, DrawingProps.POINT_MOVE_EH);
                     }
                     return;
 
@@ -521,7 +521,7 @@ namespace Sketch.Busi {
             dp.engine.SetLineWidth(1.0);
             // The world transform was already baked into the cached polygons, so the list is
             // rendered as stored.
-            RenderList.Render(0, dp.engine, dp.view.DisplayFlags, RenderFillType.PenThenFillColor);
+            RenderList.Render(0, dp.engine, dp.view.DisplayFlagsValue, RenderFillType.RFT_BOTH);
         }
 
         private void CameraDisplayImage(RenderEngine engine) {
@@ -544,12 +544,12 @@ namespace Sketch.Busi {
         }
 
         private SysCore.ImageTags GetImageID() {
-            SysCore.ImageTags imageId = SysCore.ImageTags.Move3D;
+            SysCore.ImageTags imageId = SysCore.ImageTags.Move;
             if (_type == SKT_EH_TYPE_ID.SKT_EHT_MOVE) {
-                imageId = SysCore.ImageTags.Move3D;
+                imageId = SysCore.ImageTags.Move;
             }
             else {
-                imageId = SysCore.ImageTags.No;
+                imageId = SysCore.ImageTags.None;
             }
             return imageId;
         }
@@ -605,7 +605,7 @@ namespace Sketch.Busi {
                 }
                 TessInfo info = new TessInfo();
                 info.Tesselate(poly);
-                RenderList.Polygon(info);
+                RenderList.Polygon(info, 0);
             }
         }
 
@@ -614,7 +614,7 @@ namespace Sketch.Busi {
             CameraPenColor = SysCore.STDCOLOR_BLUE;
             CameraFillColor = SysCore.STDCOLOR_WHITE;
             CameraPrmitiveShape = PrimitiveShape.PrimCube;
-            LineStyle = RenderLineStyle.LineSolid;
+            LineStyle = RenderLineStyle.RLS_SOLID;
 
             // HANDLE TYPE /////////////
             switch (_type) {
@@ -1135,7 +1135,7 @@ namespace Sketch.Busi {
 
         private static void DrawArrowedVertCorr(DisplayParams dp, PointD center, double radius, int color,
             double linewidth) {
-            dp.engine.SetLineStyle(RenderLineStyle.LineSolid);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.SetPenColor(color);
             dp.engine.SetFillColor(color);
             dp.engine.SetLineWidth(linewidth);
@@ -1148,7 +1148,7 @@ namespace Sketch.Busi {
 
         private static void DrawArrowedHorizontalCorr(DisplayParams dp, PointD center, double radius, int color,
             double linewidth) {
-            dp.engine.SetLineStyle(RenderLineStyle.LineSolid);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.SetPenColor(color);
             dp.engine.SetFillColor(color);
             dp.engine.SetLineWidth(linewidth);
@@ -1215,7 +1215,7 @@ namespace Sketch.Busi {
                 dp.engine.SetPenColor(colors[0]);
                 dp.engine.SetFillColor(colors[0]);
                 dp.engine.SetLineWidth(1.0);
-                dp.engine.Polygon(poly, RenderFillType.PenThenFillColor);
+                dp.engine.Polygon(poly, RenderFillType.RFT_BOTH);
                 return;
             }
 
@@ -1224,13 +1224,13 @@ namespace Sketch.Busi {
             for (int i = colors.Length - 1; i > 1; i--) {
                 dp.engine.SetPenColor(colors[i]);
                 dp.engine.SetLineWidth(i);
-                dp.engine.Polygon(poly, RenderFillType.PathOutline);
+                dp.engine.Polygon(poly, RenderFillType.RFT_OUTLINE);
             }
 
             dp.engine.SetPenColor(colors[1]);
             dp.engine.SetFillColor(colors[0]);
             dp.engine.SetLineWidth(1.0);
-            dp.engine.Polygon(poly, RenderFillType.PenThenFillColor);
+            dp.engine.Polygon(poly, RenderFillType.RFT_BOTH);
         }
 
         /// <summary>
@@ -1271,7 +1271,7 @@ namespace Sketch.Busi {
             dp.engine.SetPenColor(SysCore.MakeArgb(alpha, 255, 0, 0));
             dp.engine.SetFillColor(SysCore.MakeArgb(255, 255, 255));
             dp.engine.SetLineWidth(1.0);
-            dp.engine.Polygon(diamondPoly, RenderFillType.PenThenFillColor);
+            dp.engine.Polygon(diamondPoly, RenderFillType.RFT_BOTH);
         }
 
         private static int GetColorFromGradeW_R(double grade) {
@@ -1352,7 +1352,7 @@ namespace Sketch.Busi {
             dp.engine.SetLineWidth(prop.LineWidth);
             dp.engine.SetFillAlpha(255);
             // Fill/draw box based on polygon
-            dp.engine.Polygon(poly, RenderFillType.PenThenFillColor);
+            dp.engine.Polygon(poly, RenderFillType.RFT_BOTH);
             if (multi) {
                 DrawGarnish(poly.GetCenterPoint(), poly.GetSideLengthXY(0) / 2.0, dp, drawPropID);
             }
@@ -1368,12 +1368,12 @@ namespace Sketch.Busi {
             dp.engine.SetPenColor(prop.LineColor);
             dp.engine.SetFillColor(SysCore.STDCOLOR_WHITE);
             dp.engine.SetLineWidth(prop.LineWidth);
-            dp.engine.SetLineStyle(RenderLineStyle.LineSolid);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.SetFillAlpha(255);
             // The circle radius is twice half the side, so the circle passes through the box
             // corners only when rotated. With a side of 20 the radius is 20.
             double radius = 2.0f * width;
-            dp.engine.Arc(with, radius, RenderFillType.PenThenFillColor, 0, 360);
+            dp.engine.Arc(with, radius, RenderFillType.RFT_BOTH, 0, 360);
             // Draw a box representing the cube
             dp.engine.SetPenColor(prop.LineColor);
             dp.engine.SetFillColor(SysCore.STDCOLOR_WHITE);
@@ -1385,7 +1385,7 @@ namespace Sketch.Busi {
             // This rotates the caller's polygon in place, so the hot polygon must not be reused
             // after this call.
             poly.RotateXY(Angle.ToTurnDegrees(arrowAngle), arrowCenter);
-            dp.engine.Polygon(poly, RenderFillType.PenThenFillColor);
+            dp.engine.Polygon(poly, RenderFillType.RFT_BOTH);
             dp.engine.SetFillAlpha(currentAlpha);
 
             // Draw arrows
@@ -1409,7 +1409,7 @@ namespace Sketch.Busi {
             dp.engine.SetFillColor(prop.FillColor);
             dp.engine.SetLineWidth(prop.LineWidth);
             // Fill/draw diamond based on center and polygon width
-            dp.engine.Polygon(diamondPoly, RenderFillType.PenThenFillColor);
+            dp.engine.Polygon(diamondPoly, RenderFillType.RFT_BOTH);
 
             if (multi) {
                 DrawGarnish(center, widthRect, dp, drawPropID);
@@ -1428,7 +1428,7 @@ namespace Sketch.Busi {
             double arrowAngle = arrowDir.Angle360 - 90.0;
             PointD arrowCenter = diamondPoly.GetCentroidXY();
             diamondPoly.RotateXY(Angle.ToTurnDegrees(arrowAngle), arrowCenter);
-            dp.engine.Polygon(diamondPoly, RenderFillType.PenThenFillColor);
+            dp.engine.Polygon(diamondPoly, RenderFillType.RFT_BOTH);
             dp.engine.SetFillAlpha(currentAlpha);
         }
 
@@ -1441,10 +1441,10 @@ namespace Sketch.Busi {
             dp.engine.SetPenColor(SysCore.MakeArgb(75, 153, 255));
             dp.engine.SetFillColor(SysCore.STDCOLOR_WHITE);
             dp.engine.SetLineWidth(prop.LineWidth);
-            dp.engine.SetLineStyle(RenderLineStyle.LineSolid);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.SetFillAlpha(255);
             double radius = 2.0f * width;
-            dp.engine.Arc(with, radius, RenderFillType.PenThenFillColor, 0, 360);
+            dp.engine.Arc(with, radius, RenderFillType.RFT_BOTH, 0, 360);
             // Draw 2 lines crossing circle to make a plus
             double offset = radius * 0.4f;
             PointD top = with + new PointD(0, offset);
@@ -1473,9 +1473,9 @@ namespace Sketch.Busi {
                 dp.engine.SetFillColor(prop.FillColor);
             }
             dp.engine.SetLineWidth(prop.LineWidth);
-            dp.engine.SetLineStyle(RenderLineStyle.LineSolid);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             double radius = 2.0f * width;
-            dp.engine.Arc(with, radius, RenderFillType.PenThenFillColor, 0, 360);
+            dp.engine.Arc(with, radius, RenderFillType.RFT_BOTH, 0, 360);
             dp.engine.SetFillAlpha(currentAlpha);
 
             // Draw arrows

@@ -23,7 +23,7 @@ namespace Sketch.Busi
         /// including ones that no test reads.
         /// </summary>
         [Flags]
-        public enum ValidationFlags
+        public enum ValidationFlags : long
         {
             TF_NONE = 0,
             TF_ALL = -1,
@@ -62,7 +62,43 @@ namespace Sketch.Busi
             TF_ROOM_TOO_SMALL = 33554432,
             TF_SHAPE_OVERLAPS_WALL = 67108864,
             TF_SHAPE_OUTSIDE_CONTAINER = 134217728,
-            TF_ROOF_WIREFRAME_OVERLAP = 268435456
+            TF_ROOF_WIREFRAME_OVERLAP = 268435456,
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            // Their values are assigned here: the tree holds them nowhere. Each gets a bit of its own from
+            // 1 << 29 on (the enum is long so that they all fit); no test of the validation reads them yet.
+            CHECK_SECTOR_WALL_THICKNESS = 1L << 29,
+            CHECK_WALL_THICKNESS = 1L << 30,
+            CHECK_SECTOR_SIZE = 1L << 31,
+            CHECK_WALL_LENGTH = 1L << 32,
+            CHECK_ZERO_LENGTH_WALLS = 1L << 33,
+            INVALID_INTERSECTION = 1L << 34,
+            CHECK_SELF_INTERSECTING = 1L << 35,
+            CHECK_AIRSPACE_INTERSECTION = 1L << 36,
+            CHECK_EQUIPMENT_INTERSECTION = 1L << 37,
+            CHECK_CONSTRAINT = 1L << 38,
+            CHECK_RESTRACKING = 1L << 39,
+            CHECK_NES_SURFACE = 1L << 40,
+            CHECK_ROOM_EXIST = 1L << 41,
+            CHECK_SNAP_ONLY_RANGE = 1L << 42,
+            CHECK_SNAP_ONLY_DISTANCES = 1L << 43,
+            CHECK_OBJECT_INTERSECTION = 1L << 44,
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            ALL_OPENINGS = 1L << 45,
+            CHECK_WALL_ARC_OFFSET = 1L << 46,
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            // VertexMove sets and clears them; each gets a bit of its own, assigned here.
+            INVALID_STAIR = 1L << 47,
+            INVALID_STAIRWAY = 1L << 48,
+            INVALID_POOL = 1L << 49,
+            INVALID_WALL = 1L << 50,
+            INVALID_MASSING = 1L << 51,
+            INVALID_ROOF = 1L << 52,
+            INVALID_EXTRUSION = 1L << 53,
+            INVALID_SLOPEDLID = 1L << 54,
+            INVALID_PEAKEDLID = 1L << 55,
+            INVALID_VERTEX = 1L << 56,
+            INVALID_LEVEL = 1L << 57,
+            INVALID_MEASUREMENT = 1L << 58
         }
 
         public event BusiToUINotifyDelegate BusiToUINotifyEvent;
@@ -498,7 +534,7 @@ namespace Sketch.Busi
                         if (ptVert.IsEqualByDistanceXY( ptStart, 127 ) || ptVert.IsEqualByDistanceXY( ptEnd, 127 ))
                         {
                             // get the walls surrounding that vert for the surrounding room
-                            Walls wals = vert.GetWalls();
+                            Walls wals = new Walls(vert.GetWalls());
                             foreach (Wall w in wals)
                             {
                                 // check that they aren't all the parts of this test or the wrap is invalid
@@ -1058,7 +1094,7 @@ namespace Sketch.Busi
             if (!isRoofWall)
             {
                 wallPoly.Set( parentPolys[0] );
-                wallPoly.SetWallPolyForDoorsAndWindows( _isMetric );
+                BusiCore.SetWallPolyForDoorsAndWindows( wallPoly, _isMetric );
             }
             else
             {
@@ -1502,7 +1538,7 @@ namespace Sketch.Busi
         /// </summary>
         private bool ShapesOverlapMissingWallTest( Polygon wallPoly, Polygon shapePoly, Document regDoc)
         {
-            if (!wallPoly.OverlapsBoundsXY( shapePoly ))
+            if (!wallPoly.OverlapsBoundsXY( shapePoly, false, SktMath.DBL_EPSILON ))
             {
                 return false;
             }
@@ -2187,7 +2223,7 @@ namespace Sketch.Busi
             foreach (Staircase flLV in regLevel.ChildrenOfType<Staircase>())
             {
                 // Staircase polygons are used for the reference checks under staircases.
-                Polygon polygon = flLV.GetRoomPolygon( false, false, true, true );
+                Polygon polygon = flLV.GetRoomPolygon( false, false, true, true, null );
                 polys.Add( polygon );
             }
 
@@ -2611,13 +2647,13 @@ namespace Sketch.Busi
             //get the surfaces only once
             if (_cachedDestWallBoundCubes == null) 
             {
-                _cachedDestWallBoundCubes = destLevel.GetWallsBoundingCubes();
+                _cachedDestWallBoundCubes = destLevel.GetWallsBoundingCubes(true);
             }
 
             Dictionary<SktID, BoundingCube> tmpCachedWallBoundCubes = new Dictionary<SktID, BoundingCube>();
             if (tmpLevel != null)
             {
-                tmpCachedWallBoundCubes = tmpLevel.GetWallsBoundingCubes();
+                tmpCachedWallBoundCubes = tmpLevel.GetWallsBoundingCubes(true);
             }
 
             // If the temp document has lost its ValidateInfo, a new empty one stands in, so
@@ -2992,7 +3028,7 @@ namespace Sketch.Busi
 
             // The cache is always refilled, unlike in DoValidation, so it matches the level passed
             // in.
-            _cachedDestWallBoundCubes = pLevel.GetWallsBoundingCubes();
+            _cachedDestWallBoundCubes = pLevel.GetWallsBoundingCubes(true);
 
             //Get validate info
             if (_doc.GetValidateInfo() == null)

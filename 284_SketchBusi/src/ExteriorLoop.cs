@@ -132,12 +132,12 @@ namespace Sketch.Busi
 
             // Walls are drawn first, in the shifted color, so the floor drawn afterward in the
             // original color sits over their lower edges.
-            RenderList.Render( -1 /* side walls */, dp.engine, dp.dispFlags, Sys.RenderFillType.Colored);
+            RenderList.Render( -1 /* side walls */, dp.engine, dp.dispFlags, Sys.RenderFillType.RFT_FILL);
             
             // Restore the base fill before the floor so it keeps the standard exterior loop color.
             dp.engine.SetFillColor(c);
 
-            RenderList.Render( 0 /* floor */, dp.engine, dp.dispFlags, Sys.RenderFillType.Colored);
+            RenderList.Render( 0 /* floor */, dp.engine, dp.dispFlags, Sys.RenderFillType.RFT_FILL);
             oldProps.SetProps(dp.engine);
             base.CameraDisplay(dp);
         }
@@ -225,7 +225,7 @@ namespace Sketch.Busi
             // Custom drawing is used only when display flag 16 is off, no selective view mode
             // applies, and extended view flag 4 is off.
             return SktMath.IsFlagOff(dp.dispFlags, 16u)
-                && svm == SelectiveViewMode.NONE
+                && svm == SelectiveViewMode.SHOW
                 && ! dp.view.IsExtDisplayFlagOn(4u);
         }
 

@@ -174,7 +174,7 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
                bool ret = source.SubtractXY(wallOpeningPoly, subtractPolygons, out flags);
                // When subtraction reports no change and the cap is not fully inside the opening,
                // the cap is kept unchanged; a cap fully inside an opening is dropped.
-               if ( !ret && flags != PolygonIntersect.PolyIntFlag.InBound )
+               if ( !ret && flags != PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B )
                {
                   subtractPolygons.Add(source);
                }
@@ -316,12 +316,12 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
 
       if ( type == SelectiveViewMode.HIDE ||
            type == SelectiveViewMode.OUTLINE ||
-           dp.view.IsExtDisplayFlagOn((UInt32)View.ExtDisplayFlags.Groups_Lock_Selectable))
+           dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
          return false;
 
       // When material shapes are drawn filled in plan, the surface cannot be selected and gives no
       // edit handles, leaving picks to the shapes.
-      if ( dp.view.IsExtDisplayFlagOn((UInt32)View.ExtDisplayFlags.MaterialShapes_DrawFilledInPlan) )
+      if ( dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) )
          return false;
 
       return base.CanSelect( dp );
@@ -372,7 +372,7 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
       * check with only the 2D segment.
       */
       if ( rect.Overlap( Get2DSegment() ) )
-         return (int)PlanSelectResult.FULLY_INCLUDED;
+         return 1;
 
       return 0;
    }
@@ -465,7 +465,7 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
 
    public override bool GetEditHandleInfos( DisplayParams dp, EHInfos ehInfos )
    {
-      if ( dp.view.IsExtDisplayFlagOn((UInt32)View.ExtDisplayFlags.MaterialShapes_DrawFilledInPlan) )
+      if ( dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) )
       {
          return false;
       }
@@ -570,7 +570,7 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
    }
    bool PointIsOnVertex(PointD point)
    {
-      int vertexIndex = GetPolygon().FindPoint(point);
+      int vertexIndex = GetPolygon().FindPoint(point, 1e-06);
       return vertexIndex != -1;
    }
    EHInfos GetMaterialShapeEditHandles(DisplayParams dp)
@@ -644,7 +644,7 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
                {
                   dpos = delegate ( EditHandleRederiveInfo rederiveInfo )
                   {
-                     rederiveInfo.RotationNormal = null;
+                     rederiveInfo.RotationNormal = PointD.Origin;
                      rederiveInfo.Position = GetPoint(handleIndex);
                      return true;
                   };
@@ -657,7 +657,7 @@ public partial class ExteriorSurface : Dimensioned, Sketch.Sys.IDumpableObject, 
       {
          dpos = delegate ( EditHandleRederiveInfo rederiveInfo )
          {
-            rederiveInfo.RotationNormal = null;
+            rederiveInfo.RotationNormal = PointD.Origin;
             rederiveInfo.Position = GetPoint(handleIndex).SetZ(0);
             return true;
          };

@@ -200,7 +200,7 @@ namespace Sketch.Busi
             ResetClipPoly();
             _parapets               = new Parapets();
             _flipParapetDirection   = false;
-            RoofTrimming            = ExteriorSurfaceTrimRoofs.BtmInside_TopOutside;
+            RoofTrimming            = ExteriorSurfaceTrimRoofs.TRIM_BOTH;
             ParapetType             = ParapetTypeID.NONE;
             ParapetHeight           = DimDefs.DefaultParapetHeight;
             ParapetThickness        = DimDefs.DefaultParapetThickness;
@@ -217,7 +217,7 @@ namespace Sketch.Busi
         //-------------------------------------------------------------------------------------------------------
         public void Construct(PointD pt0, PointD pt1, double floorBaseHeight, double height)
         {
-            RoofTrimming            = ExteriorSurfaceTrimRoofs.BtmInside_TopOutside;
+            RoofTrimming            = ExteriorSurfaceTrimRoofs.TRIM_BOTH;
             _parapets               = new Parapets();
             _flipParapetDirection   = false;
             ParapetType             = ParapetTypeID.NONE;
@@ -253,7 +253,7 @@ namespace Sketch.Busi
         public void Construct(PointD pt0, PointD pt1, double floorBaseHeight, double height, Polygon manualEditingPolygon)
         {
             Construct(pt0, pt1, floorBaseHeight, height);
-            RoofTrimming = ExteriorSurfaceTrimRoofs.BtmOutside_TopOutside; // when editing the surface we must be outside
+            RoofTrimming = ExteriorSurfaceTrimRoofs.TRIM_BOTH; // when editing the surface we must be outside
             if (manualEditingPolygon != null)
             {
                 ManualEditPoly = new ManualEditPolygon(manualEditingPolygon);

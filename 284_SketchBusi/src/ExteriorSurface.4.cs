@@ -201,7 +201,7 @@ namespace Sketch.Busi
 			// The opening is within the same plane as the wallSurface so 
 			// create a transform for mapping everything into the XZ Plane
 			var trans = new Transform();
-			WallOpening.HelperGetElevationTransforms(this, trans);
+			WallOpening.HelperGetElevationTransforms(this, trans, new Transform(), 0);
 
 			// Transform the opening centerPoly into the XZ Plane
 			Polygon erosionSurfacePoly = GetSurfacePolyCopy();
@@ -285,8 +285,8 @@ namespace Sketch.Busi
 						{
 							// Line items are removed before the children are deleted, while the
 							// openings are still attached to their owners.
-							LineItemPasteInfo.RemoveItems(opening);                                 //surrounding is removed first
-							LineItemPasteInfo.RemoveItems(extCurPoints[foundIndex]);
+							LineItemPasteInfo.RemoveItems(opening, -1);                                 //surrounding is removed first
+							LineItemPasteInfo.RemoveItems(extCurPoints[foundIndex], -1);
 
 							wallBase.DeleteChild(opening);
 							DeleteChild(extCurPoints[foundIndex]);
@@ -391,7 +391,7 @@ namespace Sketch.Busi
 			mat4.TranslateXY(-center);
 			mat4.RotateXY(Angle.ToTurnDegrees(angle));
 			mat4.RotateYZ(Angle.Turn.Neg90_0);
-			trans.Set(mat4, Transform.TransformFlags.OneToOne);
+			trans.Set(mat4, Sketch.Sys.Transform.TransformFlags.ROTATE | Sketch.Sys.Transform.TransformFlags.TRANSLATE);
 
 			// The reverse transform applies the inverse steps in the opposite order: undo the YZ
 			// tilt, then the XY rotation, then the translation.
@@ -401,7 +401,7 @@ namespace Sketch.Busi
 				mat3.RotateYZ(Angle.Turn.Deg90_0);
 				mat3.RotateXY(Angle.ToTurnDegrees(-angle));
 				mat3.TranslateXY(center);
-				revTrans.Set(mat3, Transform.TransformFlags.OneToOne);
+				revTrans.Set(mat3, Sketch.Sys.Transform.TransformFlags.ROTATE | Sketch.Sys.Transform.TransformFlags.TRANSLATE);
 			}
 		}
 
@@ -545,7 +545,7 @@ namespace Sketch.Busi
 		{
 			CustomReportGroup customGroup = GetByID<CustomReportGroup>(CustomGroupId);
 
-			return (null != customGroup && CustomReportGroup.Elevation.No != customGroup.ElevationGroup);
+			return (null != customGroup && CustomReportGroup.Elevation.None != customGroup.ElevationGroup);
 		}
 
 		public bool PointIsOnEdge(PointD point, double epsilon = 0)
@@ -620,7 +620,7 @@ namespace Sketch.Busi
 				return true;
 			}
 
-			if (thisSeg.Intersects(otherSeg, out _))
+			if (thisSeg.Intersects(otherSeg, out _, true))
 			{
 				return true;
 			}
@@ -665,7 +665,7 @@ namespace Sketch.Busi
 					opening.GetWOPVariable(this, "SF", out double size, true, false);
 					// Files from builds before 5.0.0 use a strict > comparison; newer builds use
 					// the tolerant GT, so deduction results stay the same for older documents.
-					bool bGT = (buildNumber < Version5_0_0 ? size > opening.DeductOpeningArea :
+					bool bGT = (buildNumber < SketchBuildNumberEnum.BUILD_2016_SEP_SU23 ? size > opening.DeductOpeningArea :
 							size.GT(opening.DeductOpeningArea));
 					// When not deducting, every opening contributes; when deducting, only openings
 					// larger than their deduction threshold do.
@@ -706,7 +706,7 @@ namespace Sketch.Busi
 				{
 					if (oc.HasRail)
 						oc.RailProps.SetupRailing();
-					oc.ForceRedraw();
+					oc.ForceRedraw(null);
 				}
 				wall.Dirty = true;
 				wall.ClearDrawingCache();
@@ -833,7 +833,7 @@ namespace Sketch.Busi
 
 		public bool ClippingAny()
 		{
-			return RoofTrimming != ExteriorSurfaceTrimRoofs.None;
+			return RoofTrimming != ExteriorSurfaceTrimRoofs.TRIM_NEITHER;
 		}
 
 		public bool ClippingAbove()
@@ -906,7 +906,7 @@ namespace Sketch.Busi
 						}
 						break;
 					}
-				case ParapetTypeID.MatchHighestRoof:
+				case ParapetTypeID.ROOF_CONTOUR:
 					{
 						GeomD topExteriorSurfaceGeometry;
 						Base parentOfHighestRoof = null;
@@ -943,7 +943,7 @@ namespace Sketch.Busi
 
 						break;
 					}
-				case ParapetTypeID.UserSet:
+				case ParapetTypeID.MANUAL:
 					{
 						if (anythingToClip)
 						{

@@ -449,12 +449,12 @@ public partial class ExteriorSurface : Dimensioned, IDumpableObject, ICanHostSha
 
     public void TrimmToRoofTurnOn()
     {
-        ManualEditingPropertyUpdate(ExteriorSurfaceTrimRoofs.TrimOnlyRoofsTop);
+        ManualEditingPropertyUpdate(ExteriorSurfaceTrimRoofs.TRIM_ABOVE);
     }
 
     public void ManualEditingTurnOn()
     {
-        ManualEditingPropertyUpdate(ExteriorSurfaceTrimRoofs.None);
+        ManualEditingPropertyUpdate(ExteriorSurfaceTrimRoofs.TRIM_NEITHER);
     }
     
 
@@ -911,7 +911,7 @@ public partial class ExteriorSurface : Dimensioned, IDumpableObject, ICanHostSha
     /// </summary>
     public static bool GetCursor(SKT_EH_TYPE_ID handleType, out SketchCursors cursorID)
     {
-        cursorID = SketchCursors.CR_ARROW;
+        cursorID = SketchCursors.ARROW;
 
         switch (handleType)
         {
@@ -920,14 +920,14 @@ public partial class ExteriorSurface : Dimensioned, IDumpableObject, ICanHostSha
             case SKT_EH_TYPE_ID.SKT_EHT_EXTENTS_WIDTH:
             case SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_LINE:
             case SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_VERTEX:
-                cursorID = SketchCursors.CR_POINT_HAND;
+                cursorID = SketchCursors.HAND;
                 break;
             case SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE:
             case SKT_EH_TYPE_ID.SKT_EHT_HEIGHT_CHANGE:
             case SKT_EH_TYPE_ID.SKT_EHT_EXTENTS_HEIGHT:
             case SKT_EH_TYPE_ID.SKT_EHT_PREBREAK:
             case SKT_EH_TYPE_ID.SKT_EHT_PREBREAK_VERTEX:
-                cursorID = SketchCursors.CR_VERTICAL_BEAM;
+                cursorID = SketchCursors.MVVT;
                 break;
             default:
                 return false;
@@ -942,7 +942,7 @@ public partial class ExteriorSurface : Dimensioned, IDumpableObject, ICanHostSha
         // handle-type lookup.
         if (operationType == 0)
         {
-            cursorID = SketchCursors.CR_POINT_HAND;
+            cursorID = SketchCursors.HAND;
             return true;
         }
 

@@ -637,6 +637,23 @@ namespace Sketch.Busi {
         /// This routine creates exterior surfaces under all roof wireframes of the exterior level, 
         /// then clips them and deletes those of invalid size.
         /// </summary>
+        /// <summary>
+        /// The base and the height the surfaces under the roof wire frames are made with: they
+        /// stand on the exterior level's floor and reach the highest overhang line of the wire
+        /// frames. Assumed, as no version holds it; with no overhang line above the floor the
+        /// tallness is 0. doc is not needed for this.
+        /// </summary>
+        private static void GetElevationAndTallness(Document doc, Level exteriorLevel, List<RoofWireFrame2> rw2s, out double elevation, out double tallness) {
+            elevation = exteriorLevel.FloorElev;
+            double maxZ = elevation;
+            foreach (RoofWireFrame2 rw2 in rw2s) {
+                foreach (LineSeg line in UnderstructurePolygon.GetOverhangLineSegmentsPerLine(rw2, true)) {
+                    maxZ = Math.Max(maxZ, Math.Max(line.P0.Z, line.P1.Z));
+                }
+            }
+            tallness = maxZ - elevation;
+        }
+
         public static bool CreateExteriorsFromRwf2(Document doc) {
             Level exteriorLevel = doc?.GetExteriorLevel();
             if(exteriorLevel == null) { 

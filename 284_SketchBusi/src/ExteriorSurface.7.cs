@@ -278,7 +278,7 @@ namespace Sketch.Busi
                     continue;
                 if (!this.HasImage(kvp.Key))
                     continue;
-                bool wasOrtho = kvp.Value.GetProjectionMode() == Sys.ImageMetadata.Mode.Orthographic;
+                bool wasOrtho = kvp.Value.GetProjectionMode() == Sys.ImageMetadata.Mode.Ortho;
                 Sys.LineSeg viewRay = kvp.Value.GetCameraForwardRay();
                 Sys.PointD cameraViewVector = viewRay.GetVector();
 
@@ -307,7 +307,7 @@ namespace Sketch.Busi
                 if (!goodCandidate && !wasOrtho)
                     continue;
                 double aCandidate = candidatePolys.AreaXY();
-                Sys.Polygons matchPolys = Sys.PolygonsEpsilon.IntersectAllPolysXY(candidatePolys, atemplate);
+                Sys.Polygons matchPolys = Sys.PolygonsEpsilon.IntersectAllPolysXY(candidatePolys, atemplate, 1e-06);
                 double aMatch = 0.0;
                 foreach (var x in matchPolys)
                     aMatch += x.AreaXY();
@@ -332,8 +332,8 @@ namespace Sketch.Busi
                 Sys.Polygons faceMinusRectHoles = new Sys.Polygons();
                 // These differences record which parts of the frame and of the face do not
                 // overlap. The hole output goes into the polygons passed in as the last argument.
-                Sys.Polygons rectMinusFace = Sys.PolygonsEpsilon.AminusBXY(atemplate, candidatePolys, rectangleMinusHoles);
-                Sys.Polygons faceMinusRectangle = Sys.PolygonsEpsilon.AminusBXY(candidatePolys, atemplate, faceMinusRectHoles);
+                Sys.Polygons rectMinusFace = Sys.PolygonsEpsilon.AminusBXY(atemplate, candidatePolys, rectangleMinusHoles, 1e-06);
+                Sys.Polygons faceMinusRectangle = Sys.PolygonsEpsilon.AminusBXY(candidatePolys, atemplate, faceMinusRectHoles, 1e-06);
                 ImageInspectionStats stats = new ImageInspectionStats(
                     kvp.Key,
                     cameraStatus,

@@ -109,6 +109,14 @@ namespace Sketch.Busi {
             ManualEditingPreVertexBreak = 8,
             ManualEditingVertex = 9,
             BaseHeightChange = 10,
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            eMultiMoveSingleSide,
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            eRegroup,
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            eMultiChangeBaseHeight,
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            eKeyIn,
         }
         #endregion Edit Modes
     }

@@ -24,10 +24,35 @@ namespace Sketch.Busi
         public ManualEditPolygon ManualEditPoly;
         private Polygons _finalPolygons;
 
-        private static string _lastVarDefLanguage = LanguageID.DefaultLanguage;
+        private static string _lastVarDefLanguage = Sketch.Data.Res.Extras.SktSysLang.CULTURE_ENGLISH_US;
         private static bool _lastVarDefRequestWasNonLineItem = true;
 
         public int SurfaceColor { get; set; }
+
+        /// <summary>
+        /// Finds the side of surface that lies on a side of other (same end points within eps, in
+        /// either direction): true with both side indexes, false when they share no side
+        /// (DragBuddy then leaves the pair alone).
+        /// </summary>
+        public static bool DetermineSharedSide(ExteriorSurface surface, ExteriorSurface other, out int surfaceSide, out int otherSide, double eps)
+        {
+            Polygon poly = surface.GetSurfacePolyCopy();
+            Polygon otherPoly = other.GetSurfacePolyCopy();
+            for (surfaceSide = 0; surfaceSide < poly.Count; surfaceSide++)
+            {
+                LineSeg side = poly.GetSide(surfaceSide);
+                for (otherSide = 0; otherSide < otherPoly.Count; otherSide++)
+                {
+                    LineSeg otherSeg = otherPoly.GetSide(otherSide);
+                    if ((side.P0.IsEqualByDistance(otherSeg.P0, eps) && side.P1.IsEqualByDistance(otherSeg.P1, eps)) ||
+                        (side.P0.IsEqualByDistance(otherSeg.P1, eps) && side.P1.IsEqualByDistance(otherSeg.P0, eps)))
+                        return true;
+                }
+            }
+            surfaceSide = 0;
+            otherSide = 0;
+            return false;
+        }
 
         private int _surfaceTexture;
 
@@ -46,7 +71,7 @@ namespace Sketch.Busi
         public int GetSurfaceTexture(View view)
         {
             if (view != null)
-                return view.GetTexture(_surfaceTexture, DrawingProps.PropIndex_Surface);
+                return view.GetTexture(_surfaceTexture, DrawingProps.EXTERIOR_SURFACE);
             return 0;
         }
         public void SetSurfaceTexture(int texture)
@@ -125,7 +150,7 @@ namespace Sketch.Busi
 
         public static int GetDefaultSurfaceColor()
         {
-            return DrawProps.GetDrawProp(DrawingProps.PropIndex_Surface).LineColor;
+            return DrawProps.GetDrawProp(DrawingProps.EXTERIOR_SURFACE).LineColor;
         }
 
         // IImageInspectable Implementation
@@ -332,7 +357,7 @@ namespace Sketch.Busi
         {
             SelectiveViewMode selectiveMode = GetSelectiveViewMode(dp);
             if (Polygon.NullOrEmpty(_extentsPoly) || selectiveMode == SelectiveViewMode.HIDE) return;
-            if (dp.view.IsExtDisplayFlagOn(DisplayExtFlags.SnapRecordFocusMode))
+            if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
             {   // Snap Record Focus Mode is ON
                 var childTypeIDs = new TypeIDs(TypeID.DamagedAreaShape,
                                                TypeID.WallOpening);
@@ -355,7 +380,7 @@ namespace Sketch.Busi
             }
 
             var fillType = RenderFillType.RFT_NONE;
-            var drawProps = selectiveMode == SelectiveViewMode.OUTLINE ? DrawingProps.PropIndex_Vector : DrawingProps.PropIndex_Surface;
+            var drawProps = selectiveMode == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.EXTERIOR_SURFACE;
             StandardSetDrawProps(dp, drawProps, out fillType);
             // Can overwrite the saved width and color passed by ref, which are then used for the
             // restore below.
@@ -364,12 +389,12 @@ namespace Sketch.Busi
 
             if (ErrorState)
             {
-                if (!(dp.dispFlags.IsFlagOn((uint)Constants.DispFlag.HIDE3D) || dp.view.IsDisplayFlagOn(DisplayFlags.HIDE_FILLED_SURFACES) || selectiveMode == SelectiveViewMode.OUTLINE))
+                if (!(dp.dispFlags.IsFlagOn(DisplayFlags.DRAW_UNSET) || dp.view.IsDisplayFlagOn(DisplayFlags.HIDE_FILLED_SURFACES) || selectiveMode == SelectiveViewMode.OUTLINE))
                 {
                     // Error fill is skipped when 3D is hidden, filled surfaces are hidden or only
                     // an outline is drawn, and then the normal style is kept.
                     int STDCOLOR_ERROR = Sketch.Sys.SysCore.STDCOLOR_RED;
-                    fillType = RenderFillType.RENDERFILLTYPE_SOLID;
+                    fillType = RenderFillType.RFT_FILL;
                     dp.engine.SetPenColor(STDCOLOR_ERROR);
                     dp.engine.SetLineWidth(2.0);
                     dp.engine.SetFillColor(STDCOLOR_ERROR);
@@ -431,9 +456,22 @@ namespace Sketch.Busi
             }
         }
 
+        /// <summary>
+        /// In portal mode the pen width and colour the draw props have just set are kept after
+        /// drawing: they replace the saved ones the caller restores. Outside portal mode the saved
+        /// ones stay. Assumed from the caller's comments, as no version holds it.
+        /// </summary>
+        private void UsePortalModePenWidthAndColor(DisplayParams dp, ref double lineWidth, ref int penColor)
+        {
+            if (!SysCore.IsPortalMode)
+                return;
+            lineWidth = dp.engine.GetLineWidth();
+            penColor = dp.engine.GetPenColor();
+        }
+
         private bool IsGroupingMode(DisplayParams dp)
         {
-            return dp?.view?.Host.Workspace?.IsMessageOn(Sketch.Interface.Constants.Message.ON_SCOPE_GROUP_TOOL_NEEDS_UPDATING_MESSAGE, null) ?? false;
+            return dp?.view?.Host.Workspace?.IsMessageOn(MESSAGE_ID.SKE_TOGGLE_CUSTOM_GROUP_MODE, null) ?? false;
         }
                
         private void SetGroupingModeDrawProps2D(DisplayParams dp)
@@ -475,17 +513,17 @@ namespace Sketch.Busi
 
             dp.engine.SetZOrder(4);  // Lowest of all
 
-            var fillType = RenderFillType.RENDERFILLTYPE_TEXTURED;
+            var fillType = RenderFillType.RFT_FILL;
             // The error state forces a solid fill, so the texture cannot hide the error highlight.
             if (dp.view.IsDisplayFlagOn(wireframeFlag) || dp.view.IsDisplayFlagOn(grayShadedFlag) || selectiveMode == SelectiveViewMode.OUTLINE || ErrorState)
-                fillType = RenderFillType.RENDERFILLTYPE_SOLID;
+                fillType = RenderFillType.RFT_FILL;
 
             int fillColor = SurfaceColor;
             if (dp.view.IsObjSelected(ID))
             {
                 fillColor = SysCore.STDCOLOR_SELECTED;
                 dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-                dp.engine.SetLineStyle(RenderLineStyle.RENDERLINESTYLE_DASHES);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
                 ExteriorSurfaceOperator.RenderAsLines(dp, _extentsPoly);
             }
             // The checks run in this order, so highlighted wins over scoped and scoped wins over
@@ -498,12 +536,12 @@ namespace Sketch.Busi
             if (selectiveMode == SelectiveViewMode.OUTLINE)
             {
                 fillColor = SysCore.GRAY(210);
-                dp.engine.SetLineStyle(RenderLineStyle.RENDERLINESTYLE_DASHES);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             }
 
-            if (fillType != RenderFillType.RENDERFILLTYPE_SOLID && _finalPolygons != null)
+            if (fillType != RenderFillType.RFT_FILL && _finalPolygons != null)
             {   // Outline the final polygons
-                DrawProps.GetDrawProp(DrawingProps.PropIndex_SurfaceEdge).SetProps(dp.engine);
+                DrawProps.GetDrawProp(DrawingProps.EXTERIOR_OUTLINE).SetProps(dp.engine);
                 foreach (Polygon poly in _finalPolygons)
                 {
                     for (int i = 0; i < poly.Count; i++)
@@ -511,7 +549,7 @@ namespace Sketch.Busi
                 }
             }
 
-            if (fillType == RenderFillType.RENDERFILLTYPE_SOLID && dp.view.IsExtDisplayFlagOn(grayShadedFlag))
+            if (fillType == RenderFillType.RFT_FILL && dp.view.IsExtDisplayFlagOn(grayShadedFlag))
                 fillColor = SysCore.STDCOLOR_LIGHTGRAY;
 
             if (IsGroupingMode(dp))
@@ -519,16 +557,16 @@ namespace Sketch.Busi
 
             // The current object id is set only while the surface and trim are drawn, then reset
             // to 0 by the cage when it is disposed.
-            using (new Cage(() => dp.engine.SetCurrentObjectID(ID, "exteriorsurface"),
+            using (new Cage(() => dp.engine.SetCurrentObjectID((long)ID, "exteriorsurface"),
                             () => dp.engine.SetCurrentObjectID(0, "")))
             {
                 dp.engine.SetFillColor(fillColor);
-                RenderList.Render(0, dp.engine, dp.view.DisplayFlags, fillType);
+                RenderList.Render(0, dp.engine, dp.view.DisplayFlagsValue, fillType);
                 if (CoolNewFeatures.IsOn(CoolNewFeature.MaterialShapeTrim))
                 {
                     dp.engine.SetFillColor(SysCore.STDCOLOR_OFFWHITE);
                     foreach (Polygon trimPoly in GetMaterialShapeTrimPolygons())
-                        dp.engine.Polygon(trimPoly, RenderFillType.RENDERFILLTYPE_TEXTURED);
+                        dp.engine.Polygon(trimPoly, RenderFillType.RFT_FILL);
                 }
             }
 

@@ -1,5 +1,12 @@
 using System;using System.Collections.Generic;using System.Linq;using System.Text;using System.Threading;using Sketch.CoreEnumerations;using Sketch.Interface;using Sketch.Interface.Extras;using Sketch.Sys;using SDC=Sketch.Data.Res;namespace Sketch.Busi{public partial class ExteriorSurface:Sketch.Busi.Dimensioned,Sketch.Sys.IDumpableObject,ICanHostShape,IHasPolygon,IHasGroup,IImageInspectable
 {
+/// <summary>
+/// The end sides DragExactly2AssociatedSurfaces joins a neighbour at, as SetSideChangesXy numbers
+/// them: SIDE_2 is the start side (3, at extents point 0), SIDE_0 the end side (1, at point 1).
+/// Named by Sketch.Busi; the values follow from SetSideChangesXy, which takes only sides 1 and 3.
+/// </summary>
+public const int c_SIDE_INDEX_SIDE_0 = 1;
+public const int c_SIDE_INDEX_SIDE_2 = 3;
 #region File I/O
 /// <summary>
 /// Read must take the fields in the same order and with the same tags that Write emits below.
@@ -60,7 +67,7 @@ case PropID.ShowLabel:return false;default:return base.IsValidProperty(prop);}}
 public override bool HasPropertiesHotspot(){return true;}public override void GetProperties(Properties props){
 // Snap ids are listed only when the debug menu is on and the internal view has the snap-id debug
 // flag.
-base.GetProperties(props);if(Sketch.Interface.HostSettings.Debug_ShowSketchDebugMenu){Document d=Document;if(d!=null){View v=d.GetView("--Internal Working View--");if(v!=null&&v.IsDebugFlagOn(DEBUG_FLAGS.SHOW_SNAP_IDS))AddProperty(PropID.SNAP_RECORD_IDS,props);}}
+base.GetProperties(props);if(Sketch.Interface.HostSettings.Debug_ShowSketchDebugMenu){Document d=Document;if(d!=null){View v=d.GetView("--Internal Working View--");if(v!=null&&v.IsDebugFlagOn(DEBUG_FLAGS.DEBUG_IDS))AddProperty(PropID.SNAP_RECORD_IDS,props);}}
 AddProperty(PropID.SURFACE_COLOR,props);AddProperty(PropID.SURFACE_TEXTURE,props);AddProperty(PropID.SURFACE_ROOF_TRIM,props);AddProperty(PropID.SURFACE_PARAPET_TYPE,props);AddProperty(PropID.SURFACE_PARAPET_THICKNESS,props);
 AddProperty(PropID.SURFACE_PARAPET_HEIGHT,props);AddProperty(PropID.SURFACE_BASE_HEIGHT_OFFSET,props);AddProperty(PropID.SURFACE_ABOVE,props);AddProperty(PropID.SURFACE_HEIGHT,props);
 if(IsOn(Spec.AllowCustomReportGroups))AddProperty(PropID.CustomGroupName,props);}
@@ -76,42 +83,42 @@ string snapRecordIdsStr="";if(SharedSnapRecordIDs.IsEmpty())snapRecordIdsStr="Em
 else {int i;for(i=0;i<SharedSnapRecordIDs.Count-1;i++)snapRecordIdsStr+=SharedSnapRecordIDs[i].ToString()+",";if(i<SharedSnapRecordIDs.Count)snapRecordIdsStr+=SharedSnapRecordIDs[i].ToString();}
 prop.Value=snapRecordIdsStr;prop.UIName=SDC.RC.GetStr("SKPROPDEF_SNAP_RECORD_IDS");return true;case PropID.SURFACE_COLOR:
 prop.Value=SurfaceColor;return true;case PropID.SURFACE_TEXTURE:prop.Value=_surfaceTexture;return true;
-case PropID.RenderMaterial:case PropID.RenderMaterialSurface:prop.Value=_renderMaterialSurface;prop.UIName=SDC.RS.SKPROPDEF_RENDER_MATERIAL_SURFACE;prop.Category=PROP_GROUP_ID.RENDERING;return true;case PropID.SURFACE_ROOF_TRIM:
+case PropID.RenderMaterial:case PropID.RenderMaterialSurface:prop.Value=_renderMaterialSurface;prop.UIName=SDC.RS.SKPROPDEF_RENDER_MATERIAL_SURFACE;prop.Category=PROP_GROUP_ID.DISPLAY;return true;case PropID.SURFACE_ROOF_TRIM:
 prop.Value=RoofTrimming;prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_NEITHER,SDC.RC.GetStr("NEITHER"));prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_ABOVE,SDC.RC.GetStr("SKPROPDEF_RELATION_ABOVE"));prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_BELOW,SDC.RC.GetStr("SKPROPDEF_RELATION_BELOW"));prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_BOTH,SDC.RC.GetStr("BOTH"));return true;
 case PropID.SURFACE_OVERHANG_TRIM:prop.Value=TrimRoofOverhang;prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_NEITHER,SDC.RC.GetStr("YES"));prop.AddOption(ExteriorSurfaceTrimRoofs.TRIM_ABOVE,SDC.RC.GetStr("NO"));return true;case PropID.SURFACE_PARAPET_TYPE:
 prop.Value=ParapetType;prop.SortIndex=0;prop.AddOption(ParapetTypeID.NONE,SDC.RC.GetStr("NONE"));prop.AddOption(ParapetTypeID.MANUAL,SDC.RC.GetStr("PARAPET_TYPE_MANUAL"));prop.AddOption(ParapetTypeID.ROOF_CONTOUR,SDC.RC.GetStr("PARAPET_TYPE_ROOF_CONTOUR"));return true;
-case PropID.SURFACE_PARAPET_THICKNESS:prop.Value=ParapetThickness;prop.SortIndex=1;prop.SetRange(0,DimDefs.MaxParapetThickness,127);prop.SetDefaultUnits(SktDimensionUnit.IMPERIAL_FRACTION,GetIsMetric());return true;case PropID.SURFACE_PARAPET_HEIGHT:
-prop.Value=ParapetHeight;prop.SortIndex=2;prop.SetRange(0,DimDefs.MaxParapetHeight,127);prop.SetDefaultUnits(SktDimensionUnit.IMPERIAL_FRACTION,GetIsMetric());return true;case PropID.SURFACE_BASE_HEIGHT_OFFSET:
-{double offset=GetLevelHeightOffset();prop.SortIndex=-2;prop.Value=Math.Abs(offset);prop.SetRange(0,DimDefs.MaxBaseHeightOffset,1524);prop.SetDefaultUnits(SktDimensionUnit.IMPERIAL_FEET_FRACTION,GetIsMetric());return true;}
+case PropID.SURFACE_PARAPET_THICKNESS:prop.Value=ParapetThickness;prop.SortIndex=1;prop.SetRange(0,DimDefs.MaxParapetThickness,127);prop.SetDefaultUnits(SktDimensionUnit.Inch,GetIsMetric());return true;case PropID.SURFACE_PARAPET_HEIGHT:
+prop.Value=ParapetHeight;prop.SortIndex=2;prop.SetRange(0,DimDefs.MaxParapetHeight,127);prop.SetDefaultUnits(SktDimensionUnit.Inch,GetIsMetric());return true;case PropID.SURFACE_BASE_HEIGHT_OFFSET:
+{double offset=GetLevelHeightOffset();prop.SortIndex=-2;prop.Value=Math.Abs(offset);prop.SetRange(0,DimDefs.MaxBaseHeightOffset,1524);prop.SetDefaultUnits(SktDimensionUnit.Foot,GetIsMetric());return true;}
 case PropID.SURFACE_ABOVE:prop.SortIndex=-1;prop.Value=(IsOffsetAbove)?RELATION_TO_LEVEL.ABOVE:RELATION_TO_LEVEL.BELOW;prop.AddOption(RELATION_TO_LEVEL.ABOVE,SDC.RC.GetStr("SKPROPDEF_RELATION_ABOVE"));prop.AddOption(RELATION_TO_LEVEL.BELOW,SDC.RC.GetStr("SKPROPDEF_RELATION_BELOW"));return true;
-case PropID.SURFACE_HEIGHT:prop.Value=SurfaceHeight;prop.SetRange(0,DimDefs.MaxSurfaceHeight,1524);prop.SetDefaultUnits(SktDimensionUnit.IMPERIAL_FEET_FRACTION,GetIsMetric());return true;
+case PropID.SURFACE_HEIGHT:prop.Value=SurfaceHeight;prop.SetRange(0,DimDefs.MaxSurfaceHeight,1524);prop.SetDefaultUnits(SktDimensionUnit.Foot,GetIsMetric());return true;
 case PropID.Missing:prop.Value=IsMissing;return true;default:return base.GetProperty(id,prop);}}
 public override Result SetProperty(Property prop,ref UpdateType updateFlags,Properties dependentProps){
 Result res=new Result();switch(prop.ID){case PropID.CustomGroupName:
 string gName=(string)prop.Value;if(!SetCustomGroup(gName,false)){res.Code=ResultCodes.RC_ERROR;res.Desc=SDC.RS.SKT_RESULT_BAD_CUSTOM_GROUP_NAME;}
 updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;case PropID.SURFACE_COLOR:SurfaceColor=(int)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;case PropID.SURFACE_TEXTURE:_surfaceTexture=(int)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;
-case PropID.RenderMaterial:case PropID.RenderMaterialSurface:_renderMaterialSurface=(SktMaterialInfo)prop.Value;RenderListClear();break;case PropID.SURFACE_ROOF_TRIM:ManualEditingPropertyUpdate((ExteriorSurfaceTrimRoofs)prop.Value);updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.POST_EDIT;break;
-case PropID.SURFACE_OVERHANG_TRIM:TrimRoofOverhang=(bool)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.POST_EDIT;break;case PropID.SURFACE_PARAPET_TYPE:ParapetType=(ParapetTypeID)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;
+case PropID.RenderMaterial:case PropID.RenderMaterialSurface:_renderMaterialSurface=(SktMaterialInfo)prop.Value;RenderListClear();break;case PropID.SURFACE_ROOF_TRIM:ManualEditingPropertyUpdate((ExteriorSurfaceTrimRoofs)prop.Value);updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.Edit;break;
+case PropID.SURFACE_OVERHANG_TRIM:TrimRoofOverhang=(bool)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.Edit;break;case PropID.SURFACE_PARAPET_TYPE:ParapetType=(ParapetTypeID)prop.Value;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;break;
 case PropID.SURFACE_PARAPET_THICKNESS:double t=(double)prop.Value;if(SktMathExt.LT0(t)||SktMathExt.GT(t,DimDefs.MaxParapetThickness)){res.Code=ResultCodes.RC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_THICKNESS");}
-else {ParapetThickness=t;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}
+else {ParapetThickness=t;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.Geometry;}
 break;case PropID.SURFACE_PARAPET_HEIGHT:
 double h=(double)prop.Value;if(SktMathExt.LT0(h)||SktMathExt.GT(h,DimDefs.MaxParapetHeight)){res.Code=ResultCodes.RC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_PARAPET_HEIGHT");}
-else {ParapetHeight=h;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}break;
+else {ParapetHeight=h;updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.Geometry;}break;
 // The entered offset is always positive; its sign comes from the current above or below choice.
 // Snap records are rebuilt because the surface has moved vertically.
 case PropID.SURFACE_BASE_HEIGHT_OFFSET:if(prop.Value is double){double offset=(double)prop.Value;if(!IsOffsetAbove)offset=-offset;SetLevelHeightOffset(offset);ClearSharedSnapRecordIDs();BuildSharedSnapRecordIDs(127);
-updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}
+updateFlags|=UpdateType.REDRAW;updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.Geometry;}
 // The offset is negated only when the chosen relation differs from the current one, so choosing
 // the same side leaves things unchanged.
 break;case PropID.SURFACE_ABOVE:RELATION_TO_LEVEL newValue=(RELATION_TO_LEVEL)prop.Value;if(!((newValue==RELATION_TO_LEVEL.ABOVE)&&(IsOffsetAbove))&&!((newValue==RELATION_TO_LEVEL.BELOW)&&(!IsOffsetAbove))){
 double offset=GetLevelHeightOffset();offset=-offset;SetLevelHeightOffset(offset);ClearSharedSnapRecordIDs();BuildSharedSnapRecordIDs(127);updateFlags|=UpdateType.REDRAW;
-updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}break;
+updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.Geometry;}break;
 // Heights below the minimum are rejected without changing the surface; there is no upper check
 // here.
 case PropID.SURFACE_HEIGHT:if(prop.Value is double){double value=(double)prop.Value;if(SktMathExt.LT(value,DimDefs.MinExteriorSurfaceHeight)){
 res.Code=ResultCodes.RC_ERROR;res.Desc=SDC.RC.GetStr("SKT_RESULT_BAD_EXSURF_HEIGHT");}
 else {SetSurfaceHeight(value);ClearSharedSnapRecordIDs();BuildSharedSnapRecordIDs(127);updateFlags|=UpdateType.REDRAW;
-updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.CLIPPED_POLYS;}}
+updateFlags|=UpdateType.CHANGED;updateFlags|=UpdateType.Geometry;}}
 // Dirty is set after any handled property, even one that reported an error.
 break;default:return base.SetProperty(prop,ref updateFlags,dependentProps);}Dirty=true;return res;}public override bool Dirty{set{
 // Any change that marks the object dirty throws away the render list so it is rebuilt.

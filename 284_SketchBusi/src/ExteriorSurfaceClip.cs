@@ -2385,7 +2385,7 @@ namespace Sketch.Busi
                         if (recordParent != null)
                         {
                             TypeID controlType = recordParent.SketchType;
-                            if (controlType == TypeID.StdRoof2 || controlType == TypeID.WireFrameRoof || controlType == TypeID.RoofWireFrame2)
+                            if (controlType == TypeID.StdRoof2 || controlType == TypeID.RoofWireFrame || controlType == TypeID.RoofWireFrame2)
                             {
                                 p0 = p0.AddZ(raiseTheRoofsBy);
                                 p1 = p1.AddZ(raiseTheRoofsBy);

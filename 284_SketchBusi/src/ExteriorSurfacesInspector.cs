@@ -71,9 +71,9 @@ namespace Sketch.Busi
                     OverlapRecord ovrLap = Overlaps[i];
                     PointD normal = ovrLap.OverlapPoly.GetSurfaceNormal();
                     if (ovrLap.RenderPoly0 != null)
-                        dp.engine.Polygon(ovrLap.RenderPoly0, normal, RenderFillType.Solid);
+                        dp.engine.Polygon(ovrLap.RenderPoly0, normal, RenderFillType.RFT_FILL);
                     if (ovrLap.RenderPoly1 != null)
-                        dp.engine.Polygon(ovrLap.RenderPoly1, normal, RenderFillType.Solid);
+                        dp.engine.Polygon(ovrLap.RenderPoly1, normal, RenderFillType.RFT_FILL);
                 }
             }
         }
@@ -87,8 +87,8 @@ namespace Sketch.Busi
                 {
                     OverlapRecord ovrLap = Overlaps[i];
                     PointD normal = ovrLap.OverlapPoly.GetSurfaceNormal();
-                    ExteriorSurface.FillRenderList(rndList, ovrLap.RenderPoly0, normal);
-                    ExteriorSurface.FillRenderList(rndList, ovrLap.RenderPoly1, normal);
+                    ExteriorSurface.FillRenderList(rndList, ovrLap.RenderPoly0, normal, 0);
+                    ExteriorSurface.FillRenderList(rndList, ovrLap.RenderPoly1, normal, 0);
                 }
             }
         }

@@ -357,7 +357,7 @@ namespace Sketch.Busi
 
       // These flags are added even when the base SetProperty handled the change.
       updateFlags = updateFlags | UpdateType.UpdateStencilOnlyIfNeeded;
-      updateFlags = updateFlags | UpdateType.UpdateThumbnail;
+      updateFlags = updateFlags | UpdateType.Image;
       updateFlags = updateFlags | UpdateType.UpdateBoundingCube;
       updateFlags = updateFlags | UpdateType.UpdateView;
 

@@ -37,6 +37,17 @@ namespace Sketch.Busi
       return (_objPath);
     }
 
+    // _objPath takes the IDs of the object's path, root first, as Base.GetPath gives them.
+    private void SetObjectPath(Base obj)
+    {
+      _objPath.Clear();
+      SktIDPath path = obj.GetPath();
+      for (SktID id = path.GetFirst(); id != SktID.None; id = path.GetNext(id))
+      {
+        _objPath.Add((long)id);
+      }
+    }
+
 
     public override ResultCodes VisitObject(Base pObject)
     {
@@ -47,7 +58,7 @@ namespace Sketch.Busi
         if (doc.GrpID == _grpID)
         {
           _found = true;
-          doc.GetPath(ref _objPath);
+          SetObjectPath(doc);
           return (ResultCodes.RC_OK);
         }
       }
@@ -66,7 +77,7 @@ namespace Sketch.Busi
           if ((_grpID==level.GrpID) && (s2.Equals(s1)))
           {
             _found = true;
-            level.GetPath(ref _objPath);
+            SetObjectPath(level);
             return (ResultCodes.RC_OK);
           }
         }
@@ -74,7 +85,7 @@ namespace Sketch.Busi
         else if (level.GrpID == _grpID)
         {
           _found = true;
-          level.GetPath(ref _objPath);
+          SetObjectPath(level);
           return (ResultCodes.RC_OK);
         }
 
@@ -83,9 +94,9 @@ namespace Sketch.Busi
         {
           // Only top-level groups are tested: sectors, subgroups and the object whose ID equals
           // the ignore ID are skipped, so a copy can be matched without finding itself.
-          for (Group pGroup = level.GetFirstChildByType<Group>(TypeID.Group, out iter); pGroup != null; pGroup = level.GetNextChildByType<Group>(iter))
+          foreach (Group pGroup in level.ChildrenOfType<Group>())
           {
-            if (!pGroup.IsA(TypeID.Sector) && !pGroup.IsSubGroup() && pGroup.ID != _ignoreID)
+            if (!pGroup.IsA(TypeID.Sector) && !pGroup.IsSubGroup() && (long)pGroup.ID != _ignoreID)
             {
               if (_findByCode)
               {
@@ -97,7 +108,7 @@ namespace Sketch.Busi
                 if ((_grpID == pGroup.GroupParentID) && (s2.Equals(s1)))
                 {
                   _found = true;
-                  pGroup.GetPath(ref _objPath);
+                  SetObjectPath(pGroup);
                   return (ResultCodes.RC_OK);
                 }
               }
@@ -105,7 +116,7 @@ namespace Sketch.Busi
               else if (pGroup.GrpID == _grpID)
               {
                 _found = true;
-                pGroup.GetPath(ref _objPath);
+                SetObjectPath(pGroup);
                 return (ResultCodes.RC_OK);
               }
             }

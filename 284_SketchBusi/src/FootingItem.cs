@@ -23,7 +23,7 @@ namespace Sketch.Busi
     {
       // Defaults to Concrete with ID 0; diameter and height start at 0.
       _Material = FootingMaterialID.Concrete;
-      _ObjectID = new SktID( 0 );
+      _ObjectID = (SktID)0;
     }
   }
 }

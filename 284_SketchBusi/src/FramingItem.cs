@@ -170,8 +170,8 @@ namespace Sketch.Busi
     public FramingItem()
     {
       Material = null;
-      ObjectID = new SktID( 0 );
-      joistID = JoistID.NotAJoist;
+      ObjectID = (SktID)0;
+      joistID = JoistID.None;
       this.Allow8Precut = false;			// Material component of precut
       this.Allow9Precut = false;			// Material component of precut
       this.Allow10Precut = false;			// Material component of precut
@@ -263,28 +263,28 @@ namespace Sketch.Busi
       new BEAM_FFCNew(FramingCenterBeamID.FRMBC_TWENTY, "FBC_TWENTY", SktMath.RoundDoubleToInt( 30480 )) }); 
 
     private static readonly List<FFCNew> _gblFFCMetric = new List<FFCNew>(new FFCNew[] {
-      new FFCNew(FramingCenterID.TwelveInch, "FFC_TWELVE", SktMath.RoundDoubleToInt( 1500 )),
-      new FFCNew(FramingCenterID.SixteenInch, "FFC_SIXTEEN", SktMath.RoundDoubleToInt( 2000 )),
-      new FFCNew(FramingCenterID.NineteenTwoInch, "FFC_NINETEEN_TWO", SktMath.RoundDoubleToInt( 2400 )),
-      new FFCNew(FramingCenterID.TwentyFourInch, "FFC_TWENTIFOUR", SktMath.RoundDoubleToInt( 3000 )), 
-      new FFCNew(FramingCenterID.ThirtySixInch, "FFC_THIRTY_SIX", SktMath.RoundDoubleToInt( 4500 )), 
-      new FFCNew(FramingCenterID.FourtyEightInch, "FFC_FOURTY_EIGHT", SktMath.RoundDoubleToInt( 6000 )), 
-      new FFCNew(FramingCenterID.FourInch, "FFC_FOUR", SktMath.RoundDoubleToInt( 500 )), 
-      new FFCNew(FramingCenterID.SixInch, "FFC_SIX", SktMath.RoundDoubleToInt( 750 )), 
-      new FFCNew(FramingCenterID.EightInch, "FFC_EIGHT", SktMath.RoundDoubleToInt( 1000 )), 
-      new FFCNew(FramingCenterID.TenInch, "FFC_TEN", SktMath.RoundDoubleToInt( 1250 )) });
+      new FFCNew(FramingCenterID.FRMC_TWELVE, "FFC_TWELVE", SktMath.RoundDoubleToInt( 1500 )),
+      new FFCNew(FramingCenterID.FRMC_SIXTEEN, "FFC_SIXTEEN", SktMath.RoundDoubleToInt( 2000 )),
+      new FFCNew(FramingCenterID.FRMC_NINETEEN_TWO, "FFC_NINETEEN_TWO", SktMath.RoundDoubleToInt( 2400 )),
+      new FFCNew(FramingCenterID.FRMC_TWENTIFOUR, "FFC_TWENTIFOUR", SktMath.RoundDoubleToInt( 3000 )), 
+      new FFCNew(FramingCenterID.FRMC_THIRTY_SIX, "FFC_THIRTY_SIX", SktMath.RoundDoubleToInt( 4500 )), 
+      new FFCNew(FramingCenterID.FRMC_FOURTY_EIGHT, "FFC_FOURTY_EIGHT", SktMath.RoundDoubleToInt( 6000 )), 
+      new FFCNew(FramingCenterID.FRMC_FOUR, "FFC_FOUR", SktMath.RoundDoubleToInt( 500 )), 
+      new FFCNew(FramingCenterID.FRMC_SIX, "FFC_SIX", SktMath.RoundDoubleToInt( 750 )), 
+      new FFCNew(FramingCenterID.FRMC_EIGHT, "FFC_EIGHT", SktMath.RoundDoubleToInt( 1000 )), 
+      new FFCNew(FramingCenterID.FRMC_TEN, "FFC_TEN", SktMath.RoundDoubleToInt( 1250 )) });
 
     private static readonly List<FFCNew> _gblFFCStd = new List<FFCNew>(new FFCNew[] {
-          new FFCNew(FramingCenterID.TwelveInch, "FFC_TWELVE", SktMath.RoundDoubleToInt( 1524 )),
-          new FFCNew(FramingCenterID.SixteenInch, "FFC_SIXTEEN", SktMath.RoundDoubleToInt( 2032 )),
-          new FFCNew(FramingCenterID.NineteenTwoInch, "FFC_NINETEEN_TWO", SktMath.RoundDoubleToInt( 2438.4 )),
-          new FFCNew(FramingCenterID.TwentyFourInch, "FFC_TWENTIFOUR", SktMath.RoundDoubleToInt( 3048 )), 
-          new FFCNew(FramingCenterID.ThirtySixInch, "FFC_THIRTY_SIX", SktMath.RoundDoubleToInt( 4572 )), 
-          new FFCNew(FramingCenterID.FourtyEightInch, "FFC_FOURTY_EIGHT", SktMath.RoundDoubleToInt( 6096 )), 
-          new FFCNew(FramingCenterID.FourInch, "FFC_FOUR", SktMath.RoundDoubleToInt( 508 )), 
-          new FFCNew(FramingCenterID.SixInch, "FFC_SIX", SktMath.RoundDoubleToInt( 762 )), 
-          new FFCNew(FramingCenterID.EightInch, "FFC_EIGHT", SktMath.RoundDoubleToInt( 1016 )), 
-          new FFCNew(FramingCenterID.TenInch, "FFC_TEN", SktMath.RoundDoubleToInt( 1270 ))}); 
+          new FFCNew(FramingCenterID.FRMC_TWELVE, "FFC_TWELVE", SktMath.RoundDoubleToInt( 1524 )),
+          new FFCNew(FramingCenterID.FRMC_SIXTEEN, "FFC_SIXTEEN", SktMath.RoundDoubleToInt( 2032 )),
+          new FFCNew(FramingCenterID.FRMC_NINETEEN_TWO, "FFC_NINETEEN_TWO", SktMath.RoundDoubleToInt( 2438.4 )),
+          new FFCNew(FramingCenterID.FRMC_TWENTIFOUR, "FFC_TWENTIFOUR", SktMath.RoundDoubleToInt( 3048 )), 
+          new FFCNew(FramingCenterID.FRMC_THIRTY_SIX, "FFC_THIRTY_SIX", SktMath.RoundDoubleToInt( 4572 )), 
+          new FFCNew(FramingCenterID.FRMC_FOURTY_EIGHT, "FFC_FOURTY_EIGHT", SktMath.RoundDoubleToInt( 6096 )), 
+          new FFCNew(FramingCenterID.FRMC_FOUR, "FFC_FOUR", SktMath.RoundDoubleToInt( 508 )), 
+          new FFCNew(FramingCenterID.FRMC_SIX, "FFC_SIX", SktMath.RoundDoubleToInt( 762 )), 
+          new FFCNew(FramingCenterID.FRMC_EIGHT, "FFC_EIGHT", SktMath.RoundDoubleToInt( 1016 )), 
+          new FFCNew(FramingCenterID.FRMC_TEN, "FFC_TEN", SktMath.RoundDoubleToInt( 1270 ))}); 
 
     // BEAMS
     private static bool InternalGetBeamFramingCenters( int id, 

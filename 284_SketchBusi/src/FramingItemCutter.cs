@@ -114,7 +114,7 @@ namespace Sketch.Busi
             item.Desc = ddItem.DisplayName;
             item.LinIDs = string.Empty;
             item.ObjectID = pItem.ObjectID;
-            item.Unit = TakeOffItemUnit.EACH;
+            item.Unit = TakeOffItemUnit.EA;
             item.Qty = 1;
             _materials.Add(item);
         }
@@ -371,7 +371,7 @@ namespace Sketch.Busi
             if (unit == "EA")
             {
                 item.Qty = 1;
-                item.Unit = TakeOffItemUnit.EACH;
+                item.Unit = TakeOffItemUnit.EA;
             }
             else
             {

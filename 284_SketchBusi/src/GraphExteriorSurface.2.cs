@@ -370,10 +370,10 @@ namespace Sketch.Busi {
 				string fullLabelText = ue.GetOpeningFullLabelText(openingIndex);
 				WallOpening opening = ue.Openings[openingIndex];
 				switch (opening.OpeningType) {
-					case WOPTypeID.WindowType:
+					case WOPTypeID.SKT_WOP_WINDOW:
 						windows.Add(new Tuple<string, WallOpening>(fullLabelText, opening));
 						break;
-					case WOPTypeID.DoorType:
+					case WOPTypeID.SKT_WOP_DOOR:
 						doors.Add(new Tuple<string, WallOpening>(fullLabelText, opening));
 						break;
 				}
@@ -545,8 +545,8 @@ namespace Sketch.Busi {
 			double inches1 = width * 0.0006561679790026247;
 			double d = num1 * 0.0006561679790026247;
 			string curvedName = door.Item2.PIDisplayName;
-			string str1 = SktUnitConvert.MakeEnglishString(inches1, SktConvertFormat.Fraction, SktDimensionUnit.Inch, SktInchRoundingEnum.None);
-			string str2 = SktUnitConvert.MakeEnglishString(d, SktConvertFormat.Fraction, SktDimensionUnit.Inch, SktInchRoundingEnum.None);
+			string str1 = SktUnitConvert.MakeEnglishString(inches1, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
+			string str2 = SktUnitConvert.MakeEnglishString(d, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
 			string str3 = GraphExteriorSurface.Round2DecString2Dec(perimeter);
 			string str4 = GraphExteriorSurface.Round2DecString2Dec(area);
 			string label = door.Item1;
@@ -563,8 +563,8 @@ namespace Sketch.Busi {
 			double num1 = window.Item2.Height;
 			double inches1 = width * 0.0006561679790026247;
 			double num2 = num1 * 0.0006561679790026247;
-			string str1 = SktUnitConvert.MakeEnglishString(inches1, SktConvertFormat.Fraction, SktDimensionUnit.Inch, SktInchRoundingEnum.None);
-			string str2 = SktUnitConvert.MakeEnglishString(num2, SktConvertFormat.Fraction, SktDimensionUnit.Inch, SktInchRoundingEnum.None);
+			string str1 = SktUnitConvert.MakeEnglishString(inches1, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
+			string str2 = SktUnitConvert.MakeEnglishString(num2, SktConvertFormat.FtInch, SktDimensionUnit.Inch, SktInchRoundingEnum.Foot);
 			string str3 = GraphExteriorSurface.Round2DecString2Dec(perimeter);
 			string str4 = GraphExteriorSurface.Round2DecString2Dec(area);
 			string shapeUiName = window.Item2.GetShapeUIName(window.Item2.Shape);

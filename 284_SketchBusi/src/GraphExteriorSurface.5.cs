@@ -406,7 +406,7 @@ namespace Sketch.Busi
                     {
                         foreach (Node tocheck in node.MyChildrenAndI())
                         {
-                            List<WallOpening> opens = tocheck.Surface.GetWallOpenings();
+                            var opens = tocheck.Surface.GetWallOpenings();
                             foreach (WallOpening opening in opens)
                             {
                                 if (opening.IsMainDoor)

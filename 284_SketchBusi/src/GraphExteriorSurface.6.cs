@@ -405,12 +405,12 @@ namespace Sketch.Busi
                     {
                         // Foundation and soffit shapes are left out of the siding area. Only
                         // shapes that carry an SF variable add to the total.
-                        if (!IsMaterialFoundationOrSoffit(i) && Node.MaterialShapes[i].GetVariable("SF", out var d1))
+                        if (!IsMaterialFoundationOrSoffit(i) && Node.MaterialShapes[i].GetVariable("SF", out var d1, null, false))
                             answer += d1;
                     }
                     return answer;
                 }
-                else if (Node.Surface.GetVariable("SF", out answer))
+                else if (Node.Surface.GetVariable("SF", out answer, null, false))
                 {
                     return answer;
                 }
@@ -470,7 +470,7 @@ namespace Sketch.Busi
                     }
                     return answer;
                 }
-                else if (Node.Surface.GetVariable("WOSF", out answer))
+                else if (Node.Surface.GetVariable("WOSF", out answer, null, false))
                 {
                     return answer;
                 }
@@ -489,7 +489,7 @@ namespace Sketch.Busi
             {
                 if (materialIndex < Node.MaterialShapes.Count && materialIndex >= 0)
                 {
-                    if (Node.MaterialShapes[materialIndex].GetVariable("WOSF", out var dGot))
+                    if (Node.MaterialShapes[materialIndex].GetVariable("WOSF", out var dGot, null, false))
                     {
                         return dGot;
                     }
@@ -502,7 +502,7 @@ namespace Sketch.Busi
                             // Each opening is clipped to this material's page polygon, so an
                             // opening that spans two materials is split between them rather than
                             // counted twice.
-                            var polys = PolygonsNS.PolygonsEpsilon.IntersectAllPolysXY(i, p);
+                            var polys = PolygonsNS.PolygonsEpsilon.IntersectAllPolysXY(i, p, 1e-3);
                             foreach (var p1 in polys)
                                 sum += p1.Area();
                         }
@@ -517,7 +517,7 @@ namespace Sketch.Busi
             {
                 if (materialIndex < Node.MaterialShapes.Count && materialIndex >= 0)
                 {
-                    if (Node.MaterialShapes[materialIndex].GetVariable("WOP", out double dGot))
+                    if (Node.MaterialShapes[materialIndex].GetVariable("WOP", out double dGot, null, false))
                         return dGot;
                     else
                     {
@@ -526,7 +526,7 @@ namespace Sketch.Busi
                         foreach (var i in HolesPage)
                         {
                             var interList = 
-                                PolygonsNS.PolygonsEpsilon.IntersectAllPolysXY(i, p);
+                                PolygonsNS.PolygonsEpsilon.IntersectAllPolysXY(i, p, 1e-3);
                             foreach (var inter in interList)
                             {
                                 for (var j = 0; j < inter.Count; j++)
@@ -572,7 +572,7 @@ namespace Sketch.Busi
                     }
                     return answer;
                 }
-                else if (Node.Surface.GetVariable("WOP", out answer))
+                else if (Node.Surface.GetVariable("WOP", out answer, null, false))
                 {
                     return answer;
                 }

@@ -7,6 +7,43 @@ namespace Sketch.Busi
 {
     public partial class GraphExteriorSurface
     {
+        /// <summary>
+        /// Per element of an unfolded line, in order: its own bounds, the bounds of it and all
+        /// elements before it, its own width and height (XDiff, YDiff) and the running width and
+        /// height (XTotal, YTotal). An element without polygons adds nothing to the running bounds.
+        /// </summary>
+        private static List<UnfoldStats> GetUnfoldStats(List<UnfoldElement> line)
+        {
+            return GetUnfoldStats(line, e => e.PolygonsTransformed);
+        }
+
+        /// <summary>
+        /// As GetUnfoldStats, with each element measured together with the elements stacked on it.
+        /// </summary>
+        private static List<UnfoldStats> GetUnfoldStats_v2(List<UnfoldElement> line)
+        {
+            return GetUnfoldStats(line, e => e.MyChildrenAndIPolygonsTransformed());
+        }
+
+        private static List<UnfoldStats> GetUnfoldStats(List<UnfoldElement> line, Func<UnfoldElement, Polygons> polygons)
+        {
+            var stats = new List<UnfoldStats>(line.Count);
+            BoundingCube total = BoundingCube.Empty;
+            foreach (UnfoldElement element in line)
+            {
+                Polygons polys = polygons(element);
+                BoundingCube single = polys.Count > 0 ? new BoundingCube(polys) : BoundingCube.Empty;
+                if (!single.IsEmpty())
+                    total = total + single;
+                var singleBounds = new UnfoldBounds(single);
+                var totalBounds = new UnfoldBounds(total);
+                stats.Add(new UnfoldStats(singleBounds, totalBounds,
+                    singleBounds.Xmax - singleBounds.Xmin, singleBounds.Ymax - singleBounds.Ymin,
+                    totalBounds.Xmax - totalBounds.Xmin, totalBounds.Ymax - totalBounds.Ymin));
+            }
+            return stats;
+        }
+
         #region Init
         private bool IsInsideQualify(Polygon poly, LineSeg seg)
         {
@@ -367,7 +404,7 @@ namespace Sketch.Busi
                 if (big.AreaXY() < gp.OverlapAreaEps)
                     //ignore the thin ones
                     continue;
-                var overlaps = PolygonsEpsilon.IntersectAllPolysXY(small, big);
+                var overlaps = PolygonsEpsilon.IntersectAllPolysXY(small, big, 1e-3);
                 foreach (var overlap in overlaps)
                 {
                     totalArea += overlap.Area();

@@ -53,7 +53,7 @@ namespace Sketch.Busi
             {
                 WallThickness = wallThickness
             };
-            if (Frame.TryPrepareFrameForSketchImport(frame, sensingParams))
+            if (InteriorSensing.TryPrepareFrameForSketchImport(frame, sensingParams, true, true, true))
             {
                 Params graphParams = new Params
                 {
@@ -127,14 +127,14 @@ namespace Sketch.Busi
         {
             Frame mainFrame = sensingData.GetRoomWireFrame();
             if (mainFrame == null) { return false; }
-            FrambrimeRelQualityReport reportInitial = mainFrame.VerifyFrameIntegrity(sensingParams);
+            var reportInitial = mainFrame.VerifyFrameIntegrity(sensingParams);
             if (reportInitial.Errors.Count > 0) { return false; }
 
             // The copy is taken before TryPrepareFrameForSketchImport because that call may leave
             // mainFrame partly modified when it fails; the fallback must start from the verified,
             // untouched geometry.
             Frame backupFrame = mainFrame.GetFullCopy();
-            if (Frame.TryPrepareFrameForSketchImport(mainFrame, sensingParams))
+            if (InteriorSensing.TryPrepareFrameForSketchImport(mainFrame, sensingParams, true, true, true))
             {
                 return CreateFloorPlan(mainFrame, level, graphParams);
             }
@@ -155,15 +155,15 @@ namespace Sketch.Busi
                 {
                     case FDoorType.Window:
                         newOpening.OpeningType = WOPTypeID.SKT_WOP_WINDOW;
-                        newOpening.Shape = WOPShapeID.Rectangle;
+                        newOpening.Shape = WOPShapeID.SKT_WSH_RECT;
                         break;
-                    case FDoorType.Opening:
-                        newOpening.OpeningType = WOPTypeID.Opening;
-                        newOpening.Shape = WOPShapeID.Rectangle;
+                    case FDoorType.MissingWall:
+                        newOpening.OpeningType = WOPTypeID.SKT_WOP_STANDARD;
+                        newOpening.Shape = WOPShapeID.SKT_WSH_RECT;
                         break;
                     case FDoorType.Door:
                         newOpening.OpeningType = WOPTypeID.SKT_WOP_DOOR;
-                        newOpening.DoorStyle = DoorStyleID.People;
+                        newOpening.DoorStyle = DoorStyleID.STANDARD;
                         break;
                     // Unrecognised door types are skipped without creating an opening on the
                     // surface.
@@ -194,7 +194,7 @@ namespace Sketch.Busi
                 {
                     double width = p0.Distance2D(p1);
                     if (width >= dimDefs.OverheadDoorWidth)
-                        newOpening.DoorType = Interface.DoorTypeID.Garage;
+                        newOpening.DoorType = Interface.DoorTypeID.SKT_DT_OVERHEAD;
                     else if (width >= dimDefs.DoubleDoorWidth)
                         newOpening.DoubleDoor = true;
                 }
@@ -221,7 +221,7 @@ namespace Sketch.Busi
             backupFrame.SeparateRooms(sensingParams);
             // Integrity is checked again because separation changes the frame; an import with
             // errors is refused rather than sketched.
-            FrambrimeRelQualityReport report = backupFrame.VerifyFrameIntegrity(sensingParams);
+            var report = backupFrame.VerifyFrameIntegrity(sensingParams);
             if (report.Errors.Count > 0) { return false; }
             return CreateFloorPlan(backupFrame, level, graphParams);
         }
@@ -393,15 +393,15 @@ namespace Sketch.Busi
                 {
                     case FDoorType.Window:
                         doorOpening.OpeningType = WOPTypeID.SKT_WOP_WINDOW;
-                        doorOpening.Shape = WOPShapeID.Rectangle;
+                        doorOpening.Shape = WOPShapeID.SKT_WSH_RECT;
                         break;
-                    case FDoorType.Opening:
-                        doorOpening.OpeningType = WOPTypeID.Opening;
-                        doorOpening.Shape = WOPShapeID.Rectangle;
+                    case FDoorType.MissingWall:
+                        doorOpening.OpeningType = WOPTypeID.SKT_WOP_STANDARD;
+                        doorOpening.Shape = WOPShapeID.SKT_WSH_RECT;
                         break;
                     case FDoorType.Door:
                         doorOpening.OpeningType = WOPTypeID.SKT_WOP_DOOR;
-                        doorOpening.DoorStyle = DoorStyleID.People;
+                        doorOpening.DoorStyle = DoorStyleID.STANDARD;
                         break;
                     default:
                         //door also includes FUNKNOWN ignore
@@ -433,8 +433,8 @@ namespace Sketch.Busi
 
                 double point0T = door.Value.T0;
                 double point1T = door.Value.T1;
-                doorOpening.MoveEndPoint(0, point0T, true);
-                doorOpening.MoveEndPoint(1, point1T, true);
+                doorOpening.MoveEndPoint(0, point0T, true, false, false);
+                doorOpening.MoveEndPoint(1, point1T, true, false, false);
                 doorOpening.UpdateReversedFlag();
                 doorOpening.UpdateAttachmentFlags();
 
@@ -451,7 +451,7 @@ namespace Sketch.Busi
 
                 switch (door.Value.DoorType)
                 {
-                    case FDoorType.Opening:
+                    case FDoorType.MissingWall:
                         doorOpening.SetBaseHeight(door.Value.BaseHeight, true);
                         break;
                     case FDoorType.Window:
@@ -482,7 +482,7 @@ namespace Sketch.Busi
                 {
                     double width = doorOpening.Width;
                     if (width >= dimDefs.OverheadDoorWidth)
-                        doorOpening.DoorType = Interface.DoorTypeID.Garage;
+                        doorOpening.DoorType = Interface.DoorTypeID.SKT_DT_OVERHEAD;
                     else if (width >= dimDefs.DoubleDoorWidth)
                         doorOpening.DoubleDoor = true;
                 }

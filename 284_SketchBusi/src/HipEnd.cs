@@ -19,6 +19,9 @@ namespace Sketch.Busi
       AddToTypeIDs(typeIDs);
       return typeIDs;
     }
+#if false
+    // Written against a Base constructor (type, id, type ids, isMetric) that no version holds;
+    // nothing creates a HipEnd (ObjectsContainer makes TypeID.Roof2HipEnd a Roof2HipEnd).
     public HipEnd(bool isMetric) : base(TypeID.Roof2HipEnd, 0, _typeIDs, isMetric)
     {
       // Same by-value caveat as Ridge: this initializes _h only if HipEndInfo is a reference type.
@@ -28,6 +31,7 @@ namespace Sketch.Busi
     {
       SetDefaults(_h);
     }
+#endif
     public static void SetDefaults(HipEndInfo h)
     {
       h.slope = 0;

@@ -133,7 +133,11 @@ namespace Sketch.Busi
         NONE,
         WIND,
         HAIL,
-        DAMAGED_ANNOTATION
+        DAMAGED_ANNOTATION,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // DamagedAreaPrim: the damage is drawn on a roof face / on an exterior surface.
+        ROOF,
+        EXTERIOR
     }
 
     /// <summary>
@@ -144,6 +148,9 @@ namespace Sketch.Busi
     {
         DDF_AUTO_STRETCH = 0,
         DDF_LOOP = 1 << 3,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // The value is assigned here: the tree holds it nowhere.
+        IS_GUIDELINE_FLAG = 1 << 4,
     }
 
     public enum DrawOpeningType
@@ -163,6 +170,12 @@ namespace Sketch.Busi
         EDGE_TO_EXTERIOR_WALL_SURFACE,
         EDGE_TO_VERTEX,
         EDGE_TO_COLINEAR_WALLS,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // The framing end types FrameWall (END, SIDE, INTERSECT) and FrameRail (OUTSIDE_CORNER) set.
+        END,
+        SIDE,
+        INTERSECT,
+        OUTSIDE_CORNER,
     };
 
     public enum FENCE_PART
@@ -239,7 +252,12 @@ namespace Sketch.Busi
         GSID_DOOR_FACE_HIGH,
 
         GSID_DOOR_PANEL,
-        GSID_DOOR_LOUVERS
+        GSID_DOOR_LOUVERS,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        SURFACE,
+        CROSSBAR,
+        GRID,
+        EDGES
     }
 
     public enum GeomEdgeFlags

@@ -108,10 +108,10 @@ namespace Sketch.Busi
                 // Any mode other than Roof or Wall finds nothing, so the method returns null.
                 switch (Mode)
                 {
-                    case InspectionMode.Roof:
+                    case InspectionMode.Roofs:
                         obj = level.GetByID<RoofWireFace>(ObjIdsList[index]);
                         break;
-                    case InspectionMode.Wall:
+                    case InspectionMode.Elevations:
                         obj = level.GetByID<ExteriorSurface>(ObjIdsList[index]);
                         break;
                 }
@@ -144,7 +144,7 @@ namespace Sketch.Busi
                 return;
             SktID objId;
             // Returns early on a bad object ID; the fields parsed before that point stay set.
-            if (!SKTIDMethods.TryParse(parsed[0], out objId))
+            if (!IDMethods.TryParse(parsed[0], out objId))
                 return;
             this.ObjId = objId;
             char[] delimIdsList = {' '};
@@ -155,7 +155,7 @@ namespace Sketch.Busi
                 SktID id;
                 // One bad ID stops the read and leaves ObjIdsList holding only the IDs before it,
                 // with the image fields not updated.
-                if (!SKTIDMethods.TryParse(idStr, out id))
+                if (!IDMethods.TryParse(idStr, out id))
                     return;
                 ObjIdsList.Add(id);
             }

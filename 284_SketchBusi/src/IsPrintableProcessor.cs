@@ -15,7 +15,7 @@ namespace Sketch.Busi
                 if (Validate.IsPrintable(pObject.SketchType))
                     return ResultCodes.RC_OK;
             }
-            return ResultCodes.InvalidID;
+            return ResultCodes.RC_OBJ_NOT_FOUND;
         }
     }
 }

@@ -16,7 +16,7 @@ namespace Sketch.Busi
 			// Did I find a printable child?
 			if ( pObject.HasChildren() == true )
 			{
-				foreach ( Base b in pObject )
+				foreach ( Base b in pObject.AllChildren() )
 				{
 					if ( b.Entertain( this ) == Sys.ResultCodes.RC_OK )
 						return Sys.ResultCodes.RC_OK;	// yes

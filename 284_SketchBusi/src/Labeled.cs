@@ -44,7 +44,7 @@ namespace Sketch.Busi
 		private void CreateChildLabel()
 		{
 			Lbl lbl = AddChildObject<Lbl>();
-			lbl.SetJustify(SK_TEXT_JUSTIFY.CENTERED);
+			lbl.SetJustify(SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
 		}
 
 		protected Result SetNameProperty(Property prop, ref UpdateType updateFlags, Properties dependentProps)
@@ -151,7 +151,7 @@ namespace Sketch.Busi
 					// keeping its current name also reports a collision.
 					if (l.Name != null && l.Name.CompareTo(name) == 0)
 					{
-						result.Set(ResultCodes.RMNameCollide);
+						result.Set(ResultCodes.RC_OBJECT_NAME_NOT_UNIQUE);
 					}
 					else
 					{
@@ -159,7 +159,7 @@ namespace Sketch.Busi
 						{
 							if (ll.Name != null && ll.Name.CompareTo(name) == 0)
 							{
-								result.Set(ResultCodes.RMNameCollide);
+								result.Set(ResultCodes.RC_OBJECT_NAME_NOT_UNIQUE);
 								break;
 							}
 						}
@@ -323,7 +323,7 @@ namespace Sketch.Busi
 						// Setting ShowLabel is an error for objects without a label. A missing Lbl
 						// is ignored silently.
 						if (!_hasLabel)
-							return new Result(ResultCodes.InconsistentState);
+							return new Result(ResultCodes.RC_ERROR);
 						Lbl lbl = GetLabel();
 						if (lbl != null) lbl.IsVisible = (bool)prop.Value;
 					}

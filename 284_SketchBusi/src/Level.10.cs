@@ -23,8 +23,8 @@ namespace Sketch.Busi
 					int adjIndex = poly.CircIndex(i - 1);
 					LineSeg lineSimple1 = poly.GetSide(adjIndex);
 					LineSeg lineSimple2 = poly.GetSide(oppIndex);
-					lineSimple2 = lineSimple2.ExtendLarge(LineSeg.ExtendDirection.Start);
-					lineSimple1 = lineSimple1.ExtendLarge(LineSeg.ExtendDirection.End);
+					lineSimple2 = lineSimple2.ExtendLarge(LineSeg.ExtendDirection.End0);
+					lineSimple1 = lineSimple1.ExtendLarge(LineSeg.ExtendDirection.End1);
 
 					PointD isectPt;
                     // The two neighbouring sides are stretched toward each other; where they meet,
@@ -240,7 +240,7 @@ namespace Sketch.Busi
                     if(s != null)
                     {
                         s.RiserCount = 0;
-                        s.StaircaseConstruction = StaircaseFramingConstructionType.GenericSimpleEnclosed;
+                        s.StaircaseConstruction = StaircaseFramingConstructionType.Framed;
                     }
                 }
                 // Outlines alternate flight and landing, so stairsFirst decides whether the first
@@ -267,7 +267,7 @@ namespace Sketch.Busi
 				if(pWall != null)
 				{
 					MergeInfo info = new MergeInfo{candContainerID = candContainerID,modWall = pWall};
-					WallMergeCandidateProcessor prCand = new WallMergeCandidateProcessor(info,idsMergePossible);
+					WallMergeCandidateProcessor prCand = new WallMergeCandidateProcessor(info,idsMergePossible, true);
 					ResultCodes ret = prCand.Process(this);
 					if(ret == ResultCodes.RC_OK)
 					{
@@ -297,7 +297,7 @@ namespace Sketch.Busi
 				if(pWall == null)
 					continue;
 				MergeInfo info = new MergeInfo{candContainerID = candContainerID,modWall = pWall};
-				WallMergeCandidateProcessor prCand = new WallMergeCandidateProcessor(info,null);
+				WallMergeCandidateProcessor prCand = new WallMergeCandidateProcessor(info,null, true);
 
 				Level tempLevel = doc.GetByID<Level>(candContainerID);
 				if(prCand.Process(tempLevel) == ResultCodes.RC_OK)
@@ -320,7 +320,7 @@ namespace Sketch.Busi
 					pWall.SetRoomID(side,room.ID);
 					//Cleanup bad side.
 					if(pWall.GetRoomID(side.Other()) == room.ID)
-						pWall.SetRoomID(side.Other(),SktID.Null);
+						pWall.SetRoomID(side.Other(),SktID.None);
 				}
 			}
 			FixWalls();
@@ -356,7 +356,7 @@ namespace Sketch.Busi
 			}
 
             Room roomAttached = null;
-            SktID roomAttachedID = SktID.Null;
+            SktID roomAttachedID = SktID.None;
             Rooms addedExtraRooms = new Rooms();
             if(polys.Count > 0)
             {
@@ -693,7 +693,7 @@ namespace Sketch.Busi
                     }
                 }
                 SubGroup combiner = new SubGroup(this);
-                combiner.Combine(ids2,combineWhichID);
+                combiner.Combine(ids2,combineWhichID, 0);
             }
             FixWalls(null,true);
             UpdateSurfaces(true,false);
@@ -701,14 +701,14 @@ namespace Sketch.Busi
 
 		public Room ChangeRoomToStairs(PointD orientation, Room newRoom, double riserHeight, bool isLanding)
         {
-            newRoom.GroupType = SktGroupingType.Stair;
+            newRoom.GroupType = SktGroupingType.Staircase;
 			// The stair clone keeps the room's IDs, so walls and vertices that refer to the room
 			// still resolve after the old room is deleted.
 			Staircase stair = newRoom.CloneKeepIDs<Staircase>(TypeID.Staircase);
             CeilingTypeID ceilingType = (CeilingTypeID) DocPrefs.StairDefaultCeilingType;
 
             // Under a single ceiling a landing gets no ceiling of its own.
-            if(ceilingType == CeilingTypeID.Single && isLanding)
+            if(ceilingType == CeilingTypeID.SLOPED_CEILING && isLanding)
                 stair.CeilingType = CeilingTypeID.None;
             else
                 stair.CeilingType = ceilingType;
@@ -717,7 +717,7 @@ namespace Sketch.Busi
 			stair.MoveUnder(this);
 			stair.SetOrientation(orientation,false,0,isLanding);
 
-            if(ceilingType == CeilingTypeID.Independent)
+            if(ceilingType == CeilingTypeID.STAIR_CUSTOM)
             {
                 stair.TopCeilingHeight = stair.CeilingHeight = DimDefs.DefaultCeilingHeight;
             }

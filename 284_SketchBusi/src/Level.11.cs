@@ -91,7 +91,7 @@ namespace Sketch.Busi
 				roofInfo.IsWireframeRoof = true;
 				levelAnnots.Add(roofInfo);
 
-				bool seperateStructures = Host.HasFeature(ClientFeature.SeperateWireframeStructures);
+				bool seperateStructures = Host.HasFeature(ClientFeature.SeperateStructuresOnReport);
 				GetRoofAnnotationInfo(roofInfo, wireRoofs, nested, seperateStructures);
 				PopulateMaxWidthAndHeight(roofInfo);
 			}
@@ -142,7 +142,7 @@ namespace Sketch.Busi
 				bool hasRoot = true;
 				// The lowest ID is found by starting from the largest value and keeping any
 				// smaller one.
-				SktFaceID rootID = SktFaceID.Unknown; // big number 
+				SktFaceID rootID = (SktFaceID)int.MaxValue; // big number 
 				if (combineFlatFaces)
 				{
 					foreach (var rFace in uniqueFaces)
@@ -172,7 +172,7 @@ namespace Sketch.Busi
 					string faceName = combineFlatFaces ? rootID.ToFaceName() : fId.ToFaceName();
 					string areaMethod = faceName + (isMetric ? "M2" : "SF");
 					double area;
-					roof.GetVariable(areaMethod, out area);
+					roof.GetVariable(areaMethod, out area, null, false);
 
 
 					// Squares are whole-face area divided by 100 and are only filled for imperial
@@ -199,15 +199,15 @@ namespace Sketch.Busi
 
 
 			double ridgePerimeter;
-			GetVariable("R", out ridgePerimeter);
+			GetVariable("R", out ridgePerimeter, null, false);
 			roofInfo.RidgeLengthTotal = ridgePerimeter;
 
 			double hipPerimeter;
-			GetVariable("HIP", out hipPerimeter);
+			GetVariable("HIP", out hipPerimeter, null, false);
 			roofInfo.HipLengthTotal = hipPerimeter;
 
 			double valleyPerimeter;
-			GetVariable("VAL", out valleyPerimeter);
+			GetVariable("VAL", out valleyPerimeter, null, false);
 			roofInfo.ValleyTotal = valleyPerimeter;
 
 			var perimeterLineal = StdRoof2.GetEdgeLength(false, true, true, roofs, null);
@@ -215,11 +215,11 @@ namespace Sketch.Busi
 			roofInfo.PerimeterTotal = perimeterLineal;
 
 			double rakePerimeter;
-			GetVariable("RAKE", out rakePerimeter);
+			GetVariable("RAKE", out rakePerimeter, null, false);
 			roofInfo.RakeTotal = rakePerimeter;
 
 			double eavePerimeter;
-			GetVariable("EAVE", out eavePerimeter);
+			GetVariable("EAVE", out eavePerimeter, null, false);
 			roofInfo.EaveTotal = eavePerimeter;
 
 			// Average slope is the area-weighted mean. Example: 100 at slope 4 and 300 at slope 8
@@ -227,6 +227,103 @@ namespace Sketch.Busi
 			roofInfo.AverageSlope = roofAreaWeightedSlope / roofAreaSquareMeters;
 
 			return;
+		}
+
+		/// <summary>
+		/// The wire-frame roof annotation: every face of the wire frames goes to the level info, and
+		/// with nested info also to its structure's group (the main structures under group 0, then
+		/// each other structure, or all of them together, under its wire-frame group's ID, as
+		/// GetRoofAnnotationGroups sorts them). Each info gets the edge, gutter and cornice totals,
+		/// the area-weighted and predominate slopes, the face count and the plan bounds of its
+		/// faces. Assumed, as no version holds this overload: it is put together from the helpers
+		/// next to it, which nothing else calls.
+		/// </summary>
+		private void GetRoofAnnotationInfo(LevelRoofAnnotationInfo roofInfo, IEnumerable<RoofWireFrame2> wireRoofs, bool nested,
+			bool seperateStructures)
+		{
+			bool isMetric = GetIsMetric();
+			List<RoofWireFrame2> allRoofs = wireRoofs.ToList();
+			roofInfo.Bounds = AddWireRoofAnnotation(roofInfo, allRoofs, isMetric, nested, out double averageSlope, out double predominateSlope);
+			roofInfo.AverageSlope = averageSlope;
+			roofInfo.PredominateSlope = predominateSlope;
+			roofInfo.FaceTotal = roofInfo.Faces.Count;
+			GetEdgeTotalsAnnotation(allRoofs, isMetric, out double ridge, out double hip, out double valley, out double perimeter,
+				out double rake, out double eave, out double flash, out double stepFlash, out double parapet, out double cornice);
+			roofInfo.RidgeLengthTotal = ridge;
+			roofInfo.HipLengthTotal = hip;
+			roofInfo.ValleyTotal = valley;
+			roofInfo.PerimeterTotal = perimeter;
+			roofInfo.RakeTotal = rake;
+			roofInfo.EaveTotal = eave;
+			roofInfo.FlashTotal = flash;
+			roofInfo.StepFlashTotal = stepFlash;
+			roofInfo.ParapetTotal = parapet;
+			roofInfo.CorniceStrip = cornice;
+			roofInfo.CorniceReturns = GetCorniceReturnsCount(allRoofs);
+			roofInfo.RainGutterTotal = GetGutterTotalAnnotation(allRoofs, isMetric);
+
+			if (!nested)
+				return;
+
+			foreach (List<RoofWireFrame2> groupRoofs in GetRoofAnnotationGroups(allRoofs, seperateStructures))
+			{
+				RoofWireFrameGroup first = (RoofWireFrameGroup)groupRoofs[0].Parent;
+				RoofGroupAnnotationInfo group = first.MainStructure
+					? roofInfo.GetRoofGroupForMainStructure()
+					: roofInfo.GetRoofGroupByGrpId(first.ID);
+				group.MainStructure = first.MainStructure;
+				group.Bounds = AddWireRoofAnnotation(group, groupRoofs, isMetric, nested, out averageSlope, out predominateSlope);
+				group.AverageSlope = averageSlope;
+				group.PredominateSlope = predominateSlope;
+				group.FaceTotal = group.Faces.Count;
+				GetEdgeTotalsAnnotation(groupRoofs, isMetric, out ridge, out hip, out valley, out perimeter,
+					out rake, out eave, out flash, out stepFlash, out parapet, out cornice);
+				group.RidgeLengthTotal = ridge;
+				group.HipLengthTotal = hip;
+				group.ValleyTotal = valley;
+				group.PerimeterTotal = perimeter;
+				group.RakeTotal = rake;
+				group.EaveTotal = eave;
+				group.FlashTotal = flash;
+				group.StepFlashTotal = stepFlash;
+				group.ParapetTotal = parapet;
+				group.CorniceStrip = cornice;
+				group.CorniceReturns = GetCorniceReturnsCount(groupRoofs);
+			}
+		}
+
+		/// <summary>
+		/// Adds the faces of the wire frames to the group, and returns the bounds of the faces as
+		/// lo x, y, z, hi x, y, z (null with no face), as PopulateMaxWidthAndHeight reads them.
+		/// </summary>
+		private static double[] AddWireRoofAnnotation(IAnnotationGroup group, IEnumerable<RoofWireFrame2> wireRoofs, bool isMetric,
+			bool nested, out double averageSlope, out double predominateSlope)
+		{
+			double weightedSlope = 0.0;
+			double totalArea = 0.0;
+			var slopeAreas = new Dictionary<double, double>();
+			BoundingCube bounds = BoundingCube.Empty;
+			foreach (RoofWireFrame2 wireRoof in wireRoofs)
+			{
+				foreach (RoofWireFace face in wireRoof.GetFaces())
+				{
+					GetFaceStuffAnnotation(face, isMetric, out SktFaceID faceID, out string faceName, out double area,
+						out double squares, out double slope, out BoundingCube bc, nested);
+					double[] faceBounds = { bc.Lo.X, bc.Lo.Y, bc.Lo.Z, bc.Hi.X, bc.Hi.Y, bc.Hi.Z };
+					if (group.AddFace(faceID, faceName, area, squares, slope, faceBounds))
+					{
+						weightedSlope += slope * area;
+						totalArea += area;
+						AddSlopeArea(slopeAreas, slope, area);
+						bounds = bounds + bc;
+					}
+				}
+			}
+			averageSlope = totalArea > 0.0 ? weightedSlope / totalArea : 0.0;
+			predominateSlope = GetPredominateSlope(slopeAreas);
+			if (bounds.IsEmpty())
+				return null;
+			return new[] { bounds.Lo.X, bounds.Lo.Y, bounds.Lo.Z, bounds.Hi.X, bounds.Hi.Y, bounds.Hi.Z };
 		}
 
 		private static List<List<RoofWireFrame2>> GetRoofAnnotationGroups(IEnumerable<RoofWireFrame2> wireframes,
@@ -432,7 +529,7 @@ namespace Sketch.Busi
             {
                 area = metric ? face.PrecalcArea.Value * 0.09290304 : face.PrecalcArea.Value;
             }
-            else if (!face.GetVariable(metric ? "M2" : "SF", out area))
+            else if (!face.GetVariable(metric ? "M2" : "SF", out area, null, false))
             {
                 area = poly.Area() / (metric ? 2.5e+07 : 2.322576e+06);
             }
@@ -701,8 +798,8 @@ namespace Sketch.Busi
 						// size between them, so the limit grows by that amount. A zero room ID is
 						// excluded so that two walls with no room on one side do not match each
 						// other.
-						if (tempRoom0 != SktID.Zero && (tempRoom0 == destRoom0 || tempRoom0 == destRoom1) ||
-							tempRoom1 != SktID.Zero && (tempRoom1 == destRoom0 || tempRoom1 == destRoom1))
+						if (tempRoom0 != SktID.None && (tempRoom0 == destRoom0 || tempRoom0 == destRoom1) ||
+							tempRoom1 != SktID.None && (tempRoom1 == destRoom0 || tempRoom1 == destRoom1))
 						{
 							dist = (tempWall.Thickness + destWall.Thickness) * 0.5 + DimDefs.MinRoomSize;
 						}
@@ -1031,7 +1128,7 @@ namespace Sketch.Busi
 			PointD hVec = new PointD(gridsize, 0.0, 0.0);
 			PointD vVec = new PointD(0.0, gridsize, 0.0);
 			dp.engine.SetLineWidth(1);
-			dp.engine.SetLineStyle(RenderLineStyle.Normal);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 			engine.Grid3D(bcLarge.Lo.SetZ(elevation), hVec, vVec, bcLarge.DeltaX, bcLarge.DeltaY, Color.GetColorFromArgb(0xff, 196, 196, 196), Color.GetColorFromArgb(0xff, 196, 196, 196));
 		}
 

@@ -41,7 +41,7 @@ namespace Sketch.Busi {
             // the room array can follow it.
             sb.Append(GetJSONAttributes() + ",");
             sb.AppendLine("\"SKETCHROOM\": [" );
-            var rooms = GetRooms().ToList();
+            var rooms = GetRooms(true).ToList();
             int nActualRooms = 0;
             foreach (var room in rooms) {
                 // Sub-group rooms are left out of the export; the counter is for actual rooms, so

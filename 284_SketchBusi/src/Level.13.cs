@@ -55,7 +55,7 @@ namespace Sketch.Busi
       if (IsExteriorLevel != true)//RoofWireFrame is on Exterior Level Only
         return null;
 
-      List<RoofWireFrameGroup> rwfGroupz = GetRoofWireFrameGroups();
+      List<RoofWireFrameGroup> rwfGroupz = GetRoofWireFrameGroups().ToList();
       foreach (RoofWireFrameGroup rwfgp in rwfGroupz)
       {
         RoofWireFace retRwf = rwfgp.RWF2.GetFaceByFaceID(id);

@@ -737,7 +737,7 @@ namespace Sketch.Busi
           // DistCmp or EQ admits equal distances, but a tie is merged only when its vector matches
           // the current best. Otherwise it falls through to the strict-less-than replacement
           // below.
-          if (mi.distanceSquared.DistCmp(distanceSqrSmallest) || mi.distanceSquared.EQ(distanceSqrSmallest))
+          if (SktMath.DistCmp(mi.distanceSquared, distanceSqrSmallest) || mi.distanceSquared.EQ(distanceSqrSmallest))
           {
             if (vector.IsEqual(vectorSmallest, 0.01))
             {

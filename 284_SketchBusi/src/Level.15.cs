@@ -428,14 +428,14 @@ namespace Sketch.Busi {
 				if(Poly0Eq.C < 0) {
 					Poly0Eq = Poly0Eq.Negate2();
 				}
-				Sketch.Sys.BoundingCube bcA = new Sketch.Sys.BoundingCube(imageNormalizedPolys);
+				Sketch.Sys.BoundingCube bcA = new Sketch.Sys.BoundingCube(new Polygons(imageNormalizedPolys));
 
 				System.Collections.Generic.List<Sketch.Sys.Polygon> occluderPolygons = new System.Collections.Generic.List<Sketch.Sys.Polygon>();
 				foreach(System.Collections.Generic.KeyValuePair<Sketch.CoreEnumerations.SktID, System.Collections.Generic.List<Sketch.Sys.Polygon>> idPolyPair in polygonsByGroup) {
 					if(idPolyPair.Key == modelID) {
 						continue;
 					}
-					Sketch.Sys.BoundingCube bcOccluder = new Sketch.Sys.BoundingCube(idPolyPair.Value);
+					Sketch.Sys.BoundingCube bcOccluder = new Sketch.Sys.BoundingCube(new Polygons(idPolyPair.Value));
 					if(!bcOccluder.OverlapsXY(ref bcA)) {
 						continue;
 					}

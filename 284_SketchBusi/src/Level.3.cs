@@ -44,8 +44,8 @@ namespace Sketch.Busi
 				wall = byID.CloneWithNewIDs<Wall>(null);
 			}
 			Wall wall3 = byID.CloneWithNewIDs<Wall>(null);
-			SktID sktID = SktID.Zero;
-			SktID sktID2 = SktID.Zero;
+			SktID sktID = SktID.None;
+			SktID sktID2 = SktID.None;
 			SktID iD = wall2.ID;
 			SktID iD2 = wall3.ID;
 			if (createShortWall)
@@ -355,7 +355,7 @@ namespace Sketch.Busi
 		{
 			// A zero MultiOpVertID means no single vertex is chosen, so every vertex counts as
 			// selected.
-			bool flag = vertID == MultiOpVertID || MultiOpVertID == SktID.Zero;
+			bool flag = vertID == MultiOpVertID || MultiOpVertID == SktID.None;
 			if (IsMsrMode && !flag && MultiOpWallVertexIds.Count > 0)
 			{
 				foreach (KeyValuePair<SktID, SktID> multiOpWallVertexId in MultiOpWallVertexIds)
@@ -478,7 +478,7 @@ namespace Sketch.Busi
 				{
 					// When there is only one neighbour, the new wall borders Rout alone, so the
 					// Rin side is emptied.
-					pNewWall.ReplaceRoomID(Rin, SktID.Empty);
+					pNewWall.ReplaceRoomID(Rin, SktID.None);
 				}
 				else if (pNewWall.IsFreeStanding() || pWin.IsFreeStanding())
 				{
@@ -554,7 +554,7 @@ namespace Sketch.Busi
 					sktIDs.SetID(1, pNewWall.ID);
 					byID.ContainsWall(pRefWall.ID);
 					SktID nextWallID = byID.GetNextWallID();
-					if (nextWallID == SktID.Zero)
+					if (nextWallID == SktID.None)
 					{
 						nextWallID = byID.GetFirstWallID();
 					}

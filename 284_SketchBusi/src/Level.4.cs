@@ -139,7 +139,7 @@ namespace Sketch.Busi
                 // Room0/Room1 of a wall may be an invalid ID (e.g. a wall with no room on one
                 // side), so the set can hold invalid entries; these are skipped here and again in
                 // the serial pass below.
-                if (groupID.IsNotValid())
+                if (!groupID.IsValid())
                     return;
 
                 Room group2 = this.GetByID<Base>(groupID) as Room;
@@ -763,7 +763,7 @@ namespace Sketch.Busi
                 return false;
 
             SktID vertID = nextWall.GetSharedVert(wall2);
-            if (vertID.IsNotValid())
+            if (!vertID.IsValid())
                 return false;
             LevelVertex vert = GetSafeChildByID<LevelVertex>(vertID, pOtherLevel);
             if (vert == null)
@@ -853,7 +853,7 @@ namespace Sketch.Busi
             }
 
             SktID vertID = wall.GetSharedVert(nextWall);
-            if (vertID.IsNotValid())
+            if (!vertID.IsValid())
                 return false;
             LevelVertex vert = GetSafeChildByID<LevelVertex>(vertID, pOtherLevel);
             if (vert == null)

@@ -194,7 +194,7 @@ namespace Sketch.Busi {
 			// No wall was long enough to test, which is reported as a room that is too small.
 			if (!nonPlanExcludedWall) {
 				Document doc = validationDoc;
-				ValidationErrorType errNum = ValidationErrorType.SmallRoom;
+				ValidationErrorType errNum = ValidationErrorType.RoomTooSmall;
 				Polygons polys = new Polygons();
 				polys.Add(roomPoly);
 				ValidationErrorDisplayInfo.Add(doc, errNum, polys, RS.VALIDATION_ERROR_ROOM_TOO_SMALL);
@@ -223,7 +223,7 @@ namespace Sketch.Busi {
 				// being adjusted, but the wall placement and free-wall checks still run.
 				if (!isAdjustingRoomThatsTooSmall && (roomPoly.AreaXY() < roomMinSize * roomMinSize)) {
 					Document doc = validationDoc;
-					ValidationErrorType errNum = ValidationErrorType.SmallRoom;
+					ValidationErrorType errNum = ValidationErrorType.RoomTooSmall;
 					Polygons polys = new Polygons();
 					polys.Add(roomPoly);
 					ValidationErrorDisplayInfo.Add(doc, errNum, polys, RS.VALIDATION_ERROR_ROOM_TOO_SMALL_OR_SELFINTERSECTING);
@@ -273,16 +273,16 @@ namespace Sketch.Busi {
 							// A failure code not listed here keeps the InsideOutRoom type and a
 							// null message.
 							switch (dsi.failureCode) {
-							case DataSelfIntersectPoly2D.FailureCode.TOOCLOSE_POINT_TO_LINE:
+							case DataSelfIntersectPoly2D.FailureCode.VERT_TOO_CLOSE_TO_NON_NEIGHBOR_LINE:
 								errString = RS.VALIDATION_ERROR_VERT_TOO_CLOSE_TO_WALL;
 								errorType = ValidationErrorType.WallsTooClose;
 								break;
-							case DataSelfIntersectPoly2D.FailureCode.INTERSECT_LINE_TO_LINE:
+							case DataSelfIntersectPoly2D.FailureCode.LINES_INTERSECT:
 								errString = RS.VALIDATION_ERROR_WALLS_INTERSECT;
 								errorType = ValidationErrorType.WallsIntersect;
 								break;
-							case DataSelfIntersectPoly2D.FailureCode.TOOCLOSE_LINE_TO_LINE:
-							case DataSelfIntersectPoly2D.FailureCode.TOOCLOSE_LINE_TO_PT:
+							case DataSelfIntersectPoly2D.FailureCode.LINE_TOO_CLOSE_TO_LINE:
+							case DataSelfIntersectPoly2D.FailureCode.LINE_TOO_CLOSE_TO_NON_NEIGHTBOR_LINE:
 								errString = RS.VALIDATION_ERROR_WALLS_ARE_TOO_CLOSE_TO_EACH_OTHER;
 								errorType = ValidationErrorType.WallsTooClose;
 								break;
@@ -332,7 +332,7 @@ namespace Sketch.Busi {
 			base.PlanDisplay(dp);
 			// Replacement marks are drawn only when the view asks for inspection replace info.
 			// Only IDs that still resolve to an ICanMarkReplace are drawn.
-			if (_allObjsMarkedForReplace != null && dp.view.IsExtDisplayFlagOn(ExtDisplayFlags.INSPECTION_REPLACE_INFO)) {
+			if (_allObjsMarkedForReplace != null && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) {
 				foreach (SktID sktID in _allObjsMarkedForReplace) {
 					ICanMarkReplace shape = GetByID<Base>(sktID) as ICanMarkReplace;
 					if (shape != null) {
@@ -350,13 +350,13 @@ namespace Sketch.Busi {
 			doc.DrawNextValidationErrorDisplayInfo(dp);
 			// Nothing after the validation error is drawn while picking, so flooring and framing
 			// lines cannot be hit by a pick.
-			if (Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DrawDisplayFlags.PICKING)) {
+			if (Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET)) {
 				return;
 			}
 			// Flooring and framing are drawn at z-order 2, above the oblique image, which is drawn
 			// at 0.
 			dp.engine.SetZOrder(2);
-			if (!Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DrawDisplayFlags.RUNNING_ONTO_CUT_INVALID_PICK)) {
+			if (!Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET)) {
 				ICoverFloorDisplay displayFlooring = AlgorithmFactory.NewCoverFloorDisplay();
 				if (dp.view.IsDisplayFlagOn(ViewDisplayFlags.BASIC_FLOORING)) {
 					PointD pnt2d0 = PointD.Origin;
@@ -395,7 +395,7 @@ namespace Sketch.Busi {
             {
                 if (imageBytes != null)
                 {
-                    dp.engine.GetImageInfo(new BoxedImage(imageBytes), out Double w, out Double h);
+                    dp.engine.GetImageInfo(new BoxedImage(imageBytes, BoxedImageTypes.ByteArray), out Double w, out Double h);
                     // A scale that is not positive is replaced by a fixed default, so the image
                     // never gets zero or negative size.
                     Double oblscale = xscale > 0.0 ? xscale : 762.0;
@@ -447,14 +447,14 @@ namespace Sketch.Busi {
 		}
 
 		public override void SkyNetDisplay(DisplayParams dp) {
-			if (!Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DrawDisplayFlags.PICKING)) {
-				if (dp.view.IsExtDisplayFlagOn(ExtDisplayFlags.OBLIQUE_IMAGE) || dp.view.IsView3D2D) {
+			if (!Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET)) {
+				if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) || dp.view.IsView3D2D) {
 					if (_obliqueImageBytes != null) {
 						// The image is centered on the origin, with its top-left corner at
 						// (-width/2, height/2).
 						PointD imageOrg = new PointD(-(_obliqueImageWidth / 2.0) + 0.0, _obliqueImageHeight / 2.0 + 0.0, 0);
 						dp.engine.SetZOrder(0);
-						dp.engine.Image(new BoxedImage(_obliqueImageBytes), imageOrg, _obliqueImageWidth, _obliqueImageHeight);
+						dp.engine.Image(new BoxedImage(_obliqueImageBytes, BoxedImageTypes.ByteArray), imageOrg, _obliqueImageWidth, _obliqueImageHeight, 0, false);
 					}
 				} else {
 					ClearObliqueImageCache();
@@ -525,8 +525,8 @@ namespace Sketch.Busi {
 				}
 			}
 
-			if (!Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DrawDisplayFlags.PICKING)) {
-                if (dp.view.IsExtDisplayFlagOn(ExtDisplayFlags.OBLIQUE_IMAGE) || dp.view.IsView3D2D)
+			if (!Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET)) {
+                if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) || dp.view.IsView3D2D)
                 {
                     if (_obliqueImageBytes != null)
                     {
@@ -549,7 +549,7 @@ namespace Sketch.Busi {
 
                         PointD imageOrg = new PointD(xShift, yShift, 0);
                         dp.engine.SetZOrder(0);
-                        dp.engine.Image(new BoxedImage(_obliqueImageBytes), imageOrg, _obliqueImageWidth, _obliqueImageHeight);
+                        dp.engine.Image(new BoxedImage(_obliqueImageBytes, BoxedImageTypes.ByteArray), imageOrg, _obliqueImageWidth, _obliqueImageHeight, 0, false);
                     }
                 }
                 else
@@ -562,7 +562,7 @@ namespace Sketch.Busi {
 		#endregion
 
 		private void RoofFramingPlanDisplay(DisplayParams dp) {
-			if (Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DrawDisplayFlags.PICKING)) {
+			if (Sketch.Interface.Extras.SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET)) {
 				return;
 			}
 			// Pass 0 draws stick-framed rafters from both stick framers, and pass 1 draws truss
@@ -612,8 +612,8 @@ namespace Sketch.Busi {
 		}
 
 		public void FramingCameraDisplay(DisplayParams dp, List<PointD> framingPts) {
-			RenderFillType flgRender = dp.view.IsDisplayFlagOn(ViewDisplayFlags.DETAILED_RENDERING) ? RenderFillType.COLOR : RenderFillType.TEXTURE;
-			Int32 texID = flgRender == RenderFillType.COLOR ? 0 : (Int32)TexturePresets.SURFACE_TIMBER;
+			RenderFillType flgRender = dp.view.IsDisplayFlagOn(ViewDisplayFlags.DETAILED_RENDERING) ? RenderFillType.RFT_FILL : RenderFillType.RFT_FILL;
+			Int32 texID = flgRender == RenderFillType.RFT_FILL ? 0 : 5; // the timber texture, as Level.6 draws roof framing
 			// Without shades or window panes, texturing is turned off completely, even when
 			// texture mode was chosen.
 			if (!dp.view.IsDisplayFlagOn(ViewDisplayFlags.SHOW_SHADES) && !dp.view.IsDisplayFlagOn(ViewDisplayFlags.WINDOW_PANES)) {
@@ -638,8 +638,8 @@ namespace Sketch.Busi {
 
 		public void FramingCameraDisplay(DisplayParams dp, RenderPrimitiveBatch framingQuads) {
 			// Detailed rendering uses a plain color, and a texture is used only otherwise.
-			RenderFillType flgRender = dp.view.IsDisplayFlagOn(ViewDisplayFlags.DETAILED_RENDERING) ? RenderFillType.COLOR : RenderFillType.TEXTURE;
-			Int32 texID = flgRender == RenderFillType.COLOR ? 0 : framingQuads.TextureID;
+			RenderFillType flgRender = dp.view.IsDisplayFlagOn(ViewDisplayFlags.DETAILED_RENDERING) ? RenderFillType.RFT_FILL : RenderFillType.RFT_FILL;
+			Int32 texID = flgRender == RenderFillType.RFT_FILL ? 0 : framingQuads.TextureID;
 			if (!dp.view.IsDisplayFlagOn(ViewDisplayFlags.SHOW_SHADES) && !dp.view.IsDisplayFlagOn(ViewDisplayFlags.WINDOW_PANES)) {
 				texID = 0;
 			}
@@ -720,7 +720,7 @@ namespace Sketch.Busi {
 			FloorFramer.GetJoists(framingItems);
 			FloorFramer.GetRimBoards(framingItems);
 			FloorFramer.GetCrossBeams(framingItems);
-			Texture tex0 = new Texture((Int32)TexturePresets.SURFACE_TIMBER, Host);
+			Texture tex0 = new Texture(5, Host); // the timber texture, as Level.6 draws roof framing
 			Double texWidth = tex0.GetWidth();
 			Double texHeight = tex0.GetHeight();
 			PointD upVec = new PointD(0, 0, 1);
@@ -739,7 +739,7 @@ namespace Sketch.Busi {
 
 			// The batch is built with the timber texture ID. The display turns texturing off when
 			// the view settings call for color.
-			_floorFramingQuads = new RenderPrimitiveBatch(RenderPrimitiveBatch.PrimType.QUAD, tex0.GetID(), floorCubePts, floorNormals, floorTexCoords);
+			_floorFramingQuads = new RenderPrimitiveBatch(RenderPrimitiveBatch.PrimType.Quads, tex0.GetID(), floorCubePts, floorNormals, floorTexCoords);
 		}
 	}
 }

@@ -65,7 +65,7 @@ namespace Sketch.Busi
 				}
 				DrawRoofFramingItemsBatch(dp, framingItems, 0.0, roofCubePts, roofNormals, roofTexCoords, width, height);
 			}
-			_roofFramingQuads = new RenderPrimitiveBatch(RenderPrimitiveBatch.PrimType.QUAD, texture.GetID(), roofCubePts, roofNormals, roofTexCoords);
+			_roofFramingQuads = new RenderPrimitiveBatch(RenderPrimitiveBatch.PrimType.Quads, texture.GetID(), roofCubePts, roofNormals, roofTexCoords);
 		}
 
 		private static void DrawRoofFramingItems(DisplayParams dp, FramingItems items, double dropPercent, List<PointD> roofCubePts)
@@ -158,7 +158,7 @@ namespace Sketch.Busi
 			_hideLevelMeasurements = level._hideLevelMeasurements;
 			_isWireFaceGroupMode = level._isWireFaceGroupMode;
 			// Group type is forced to LEVEL whatever the source object held.
-			GroupType = SktGroupingType.LEVEL;
+			GroupType = SktGroupingType.Level;
 			_aerialRoofsCreated = level._aerialRoofsCreated;
 			_PIImported = level._PIImported;
 			_RIImported = level._RIImported;
@@ -324,9 +324,9 @@ namespace Sketch.Busi
 			// If the clone does not contain the opening, the original opening is returned.
 			Dimensioned dimensioned = owner.CloneKeepIDs<Dimensioned>();
 			dimensioned.MoveUnder(this);
-			WallOpening.HelperSetTempDisplay(dimensioned, on: true);
-			WallOpening.HelperInhibitSurfCalc(dimensioned, 0u);
-			WallOpening.HelperInhibitSurfCalc(dimensioned, 1u);
+			WallOpening.HelperSetTempDisplay(dimensioned, true);
+			WallOpening.HelperInhibitSurfCalc(dimensioned, 0);
+			WallOpening.HelperInhibitSurfCalc(dimensioned, 1);
 			pTempOpening = dimensioned.GetByID<WallOpening>(opening.ID);
 			if (pTempOpening == null)
 			{
@@ -345,8 +345,8 @@ namespace Sketch.Busi
 					}
 				}
 			}
-			PointD baseLineEndPoint = WallOpening.HelperGetBaseLineEndPoint(owner, 0u);
-			PointD baseLineEndPoint2 = WallOpening.HelperGetBaseLineEndPoint(owner, 1u);
+			PointD baseLineEndPoint = WallOpening.HelperGetBaseLineEndPoint(owner, 0);
+			PointD baseLineEndPoint2 = WallOpening.HelperGetBaseLineEndPoint(owner, 1);
 			refLine = new LineSeg(baseLineEndPoint, baseLineEndPoint2);
 			if (WallOpening.HelperIsArcedWall(owner))
 			{
@@ -392,8 +392,8 @@ namespace Sketch.Busi
 				// bad surface is still collapsed onto whatever the intersection call left in X.
 				if (updateWallSurfaces.SurfaceIntersection(surface, surface2, ref X, ref point) != LineStatus.PARALLEL)
 				{
-					surface.UpdateSurfacePt(X, point, 0u);
-					surface2.UpdateSurfacePt(point, X, 1u);
+					surface.UpdateSurfacePt(X, point, 0);
+					surface2.UpdateSurfacePt(point, X, 1);
 				}
 				PointD p = X;
 				wall.UpdateSurfacePt(badSurface, 0, p);
@@ -403,14 +403,14 @@ namespace Sketch.Busi
 
 		private void GetNextGroupingName(Group group, ref string baseName, ref string newName)
 		{
-			Status status = Status.UNDEFINED;
+			Status status = Status.ErrorUnknown;
 			int num = _nextRoomBegin;
 			Namespace spaceWall = new Namespace();
 			Namespace spaceUI = new Namespace();
 			GetDimensionedNamesAndCodes(spaceWall, spaceUI, group.ID);
 			do
 			{
-				status = Status.UNDEFINED;
+				status = Status.ErrorUnknown;
 				if (spaceWall.Contains(newName) || spaceUI.Contains(newName))
 				{
 					// Trailing digits are stripped from the base name, but at least one character
@@ -420,7 +420,7 @@ namespace Sketch.Busi
 					{
 						baseName = baseName.Remove(baseName.Length - 1, 1);
 					}
-					status = Status.FAIL_NAME_USED;
+					status = Status.NameExists;
 					newName = baseName + num.ToString();
 					num++;
 					// Names are limited to 12 characters. The base is shortened until the base
@@ -433,7 +433,7 @@ namespace Sketch.Busi
 					}
 				}
 			}
-			while (status == Status.FAIL_NAME_USED);
+			while (status == Status.NameExists);
 			// The counter is kept in the level, so the next call starts after the last number
 			// tried instead of at the beginning again.
 			_nextRoomBegin = num;
@@ -620,8 +620,8 @@ namespace Sketch.Busi
 			}
 			if (nameStr.Equals("EPW"))
 			{
-				bool flag2 = BuildNumber < SketchBuildNumberEnum.BUILD900;
-				foreach (Wall item3 in ((IHasObject)this).ChildrenOfExactType<Wall>())
+				bool flag2 = BuildNumber < SketchBuildNumberEnum.BUILD_2018_FEB_XO;
+				foreach (Wall item3 in this.ChildrenOfExactType<Wall>())
 				{
 					for (int j = 0; j < 2; j++)
 					{
@@ -670,7 +670,7 @@ namespace Sketch.Busi
 			{
 				SketchBuildNumberEnum buildNumber = BuildNumber;
 				Polygons polygons = new Polygons();
-				if (buildNumber < SketchBuildNumberEnum.BUILD1900)
+				if (buildNumber < SketchBuildNumberEnum.BUILD_2019_NOV_XO)
 				{
 					GetTSFPolys(polygons);
 				}
@@ -694,7 +694,7 @@ namespace Sketch.Busi
 							break;
 						}
 					}
-					if (buildNumber < SketchBuildNumberEnum.BUILD500)
+					if (buildNumber < SketchBuildNumberEnum.BUILD_2016_SEP_SU23)
 					{
 						double num4 = polygon.AreaXY() / (metric ? 2.5E+07 : 2322576.0);
 						if (flag4)
@@ -716,7 +716,7 @@ namespace Sketch.Busi
 						val += num5;
 					}
 				}
-				if (buildNumber >= SketchBuildNumberEnum.BUILD500 && polygons2.Count > 0)
+				if (buildNumber >= SketchBuildNumberEnum.BUILD_2016_SEP_SU23 && polygons2.Count > 0)
 				{
 					// The union merges overlapping inner polygons, so each covered area is
 					// subtracted only once.
@@ -731,7 +731,7 @@ namespace Sketch.Busi
 			}
 			if (nameStr.Equals("RSQ") || nameStr.Equals("RSF") || nameStr.Equals("RSM"))
 			{
-				foreach (StdRoof2 item6 in ((IHasObject)this).ChildrenOfType<StdRoof2>())
+				foreach (StdRoof2 item6 in this.ChildrenOfType<StdRoof2>())
 				{
 					if (!item6.IsSubGroup())
 					{
@@ -804,7 +804,7 @@ namespace Sketch.Busi
 			if (nameStr.Equals("V"))
 			{
 				double num8 = 0.0;
-				bool flag5 = BuildNumber < SketchBuildNumberEnum.BUILD2300;
+				bool flag5 = BuildNumber < SketchBuildNumberEnum.BUILD_2021_FEB;
 				foreach (Room room6 in GetRooms(true))
 				{
 					// From BUILD2300 on, sub-group rooms are skipped so their volume is not
@@ -868,10 +868,10 @@ namespace Sketch.Busi
 
 		private bool GetRoofVarTotal(string dimVar, out double val, bool forEV, bool isMetric)
 		{
-			IEnumerable<StdRoof2> enumerable = ((IHasObject)this).ChildrenOfType<StdRoof2>();
+			IEnumerable<StdRoof2> enumerable = this.ChildrenOfType<StdRoof2>();
 			// From BUILD2200, if any roof has a bad imported value for this variable, the total
 			// becomes zero and is reported as found. It does not fall through to other lookups.
-			if (BuildNumber >= SketchBuildNumberEnum.BUILD2200 && AnyRoofsHaveBadVar(enumerable, dimVar))
+			if (BuildNumber >= SketchBuildNumberEnum.BUILD_2020_AUG && AnyRoofsHaveBadVar(enumerable, dimVar))
 			{
 				val = 0.0;
 				return true;
@@ -879,34 +879,34 @@ namespace Sketch.Busi
 			switch (dimVar)
 			{
 			case "VAL":
-				val = ((!IsOn(Spec.UsbrimeRelRoofTransitionVars)) ? StdRoof2.GetValleyVariableOld(enumerable, forEV, null) : StdRoof2.GetValleyVariableNew(enumerable, insetOnlyValleys: false, null));
+				val = ((!IsOn(Spec.UsbrimeRelRoofTransitionVars)) ? StdRoof2.GetValleyVariableOld(enumerable, forEV, null) : StdRoof2.GetValleyVariableNew(enumerable, false, null));
 				break;
 			case "R":
-				val = ((!IsOn(Spec.UsbrimeRelRoofTransitionVars)) ? StdRoof2.GetRidgeLengthOld(onHipOnly: false, forEV, enumerable, null) : StdRoof2.GetRidgeLengthNew(onHipOnly: false, includeTransSides: false, enumerable, null));
+				val = ((!IsOn(Spec.UsbrimeRelRoofTransitionVars)) ? StdRoof2.GetRidgeLengthOld(false, forEV, enumerable, null) : StdRoof2.GetRidgeLengthNew(false, false, enumerable, null));
 				break;
 			case "HIP":
-				val = StdRoof2.GetRidgeLengthOld(onHipOnly: true, forEV, enumerable, null);
+				val = StdRoof2.GetRidgeLengthOld(true, forEV, enumerable, null);
 				break;
 			case "P":
-				val = StdRoof2.GetEdgeLength(onlyAutoStepFlash: false, onPerim: true, onRoof: true, enumerable, null);
+				val = StdRoof2.GetEdgeLength(false, true, true, enumerable, null);
 				break;
 			case "EAVE":
-				val = StdRoof2.GetEdgeLength(onlyAutoStepFlash: false, onPerim: true, onRoof: false, enumerable, null);
+				val = StdRoof2.GetEdgeLength(false, true, false, enumerable, null);
 				break;
 			case "RAKE":
-				val = StdRoof2.GetEdgeLength(onlyAutoStepFlash: false, onPerim: false, onRoof: true, enumerable, null);
+				val = StdRoof2.GetEdgeLength(false, false, true, enumerable, null);
 				break;
 			case "FLASH":
-				val = StdRoof2.GetEdgeLength(onlyAutoStepFlash: true, onPerim: false, onRoof: false, enumerable, null);
+				val = StdRoof2.GetEdgeLength(true, false, false, enumerable, null);
 				break;
 			case "STEPFLASH":
-				val = StdRoof2.GetEdgeLength(onAutoStep: false, onPerim: true, onRoof: false, false, enumerable, null);
+				val = StdRoof2.GetEdgeLength(false, true, false, false, enumerable, null);
 				break;
 			case "TRID":
-				val = StdRoof2.GetRidgeLengthNew(onHipOnly: false, includeTransSides: true, enumerable, null);
+				val = StdRoof2.GetRidgeLengthNew(false, true, enumerable, null);
 				break;
 			case "TVAL":
-				val = StdRoof2.GetValleyVariableNew(enumerable, insetOnlyValleys: true, null);
+				val = StdRoof2.GetValleyVariableNew(enumerable, true, null);
 				break;
 			default:
 				val = 0.0;

@@ -251,7 +251,7 @@ namespace Sketch.Busi
                var levelName = ((string)prop.Value).Trim();
                if (!pStructure.IsLevelNameValid(levelName, ID))
                {
-                  result.Set(ResultCodes.DUPLICATE_NAME, Sketch.Data.Res.RS.LEVEL_PROPERTIES_LEVEL_UNIQUE);
+                  result.Set(ResultCodes.RC_NAMED_OBJ_EXISTS, Sketch.Data.Res.RS.LEVEL_PROPERTIES_LEVEL_UNIQUE);
                }
                else
                {
@@ -268,11 +268,11 @@ namespace Sketch.Busi
          {
             if (rebuildSketch)
             {
-               updateFlags |= UpdateType.SUPD_STRUCTURE;
+               updateFlags |= UpdateType.Structure;
             }
             if (repositionSketch)
             {
-               updateFlags |= UpdateType.SUPD_PROPERTIES;
+               updateFlags |= UpdateType.UpdatePropertyList;
             }
          }
          return result;
@@ -813,14 +813,14 @@ namespace Sketch.Busi
             // start end if that end is a hip, otherwise at the end.
             if (pStdRoof.Slope == -1)
             {
-               pStdRoof.Slope = pStdRoof.CalcSlope();
+               pStdRoof.Slope = pStdRoof.CalcSlope(0);
             }
             if (pStdRoof.HipWidth == -1)
             {
                if ((pStdRoof.RoofType == RoofType.Hip) ||
                    (pStdRoof.RoofType == RoofType.Valley))
                {
-                  var dir = (pStdRoof.IsHipEnd(WPos.Start)) ? WPos.Start : WPos.End;
+                  var dir = (pStdRoof.IsHipEnd(0)) ? 0 : 1;
                   pStdRoof.HipWidth = pStdRoof.CalcHipWidth(dir);
                }
             }
@@ -846,7 +846,7 @@ namespace Sketch.Busi
 
          foreach (var wireFrameGroup in wireFrameGroups)
          {
-            RoofWireFace.TransferLeaderFace(wireFrameGroup,forbiddenLeaderId);
+            RoofWireFace.TransferLeaderFace(wireFrameGroup,forbiddenLeaderId, false);
          }
          return true;
       }

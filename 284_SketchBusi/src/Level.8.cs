@@ -81,7 +81,7 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 		TakeOffItemCollection wallCavs = null;
 		TakeOffItemCollection floorBlks = null;
 
-		if (host.HasFeature(ClientFeature.Infinitwall))
+		if (host.HasFeature(ClientFeature.MasonryFinish))
 		{
 			wallCavs = GetCavityWallFramer()?.GetTakeOffItems();
 			floorBlks = GetBeamBlockFramer()?.GetTakeOffItems();
@@ -111,21 +111,21 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 		foreach (int id in grpIds)
 			host.GetAlgorithmItems(id, 23, currentItems);
 
-		UpdateMaterialLinIDs(walls, currentItems, AlgorithmType.FrameWall);
+		UpdateMaterialLinIDs(walls, currentItems, AlgorithmType.WallFraming);
 
-		if (host.HasFeature(ClientFeature.Infinitwall))
+		if (host.HasFeature(ClientFeature.MasonryFinish))
 		{
-			UpdateMaterialLinIDs(wallCavs, currentItems, AlgorithmType.FrameCavityWalls);
-			UpdateMaterialLinIDs(floorBlks, currentItems, AlgorithmType.FrameFloorBlocks);
+			UpdateMaterialLinIDs(wallCavs, currentItems, AlgorithmType.CavityWall);
+			UpdateMaterialLinIDs(floorBlks, currentItems, AlgorithmType.BeamBlock);
 		}
 
-		UpdateMaterialLinIDs(floors, currentItems, AlgorithmType.FrameFloor);
-		UpdateMaterialLinIDs(staircases, currentItems, AlgorithmType.FrameStaircase);
-		UpdateMaterialLinIDs(railings, currentItems, AlgorithmType.Railings);
-		UpdateMaterialLinIDs(foundations, currentItems, AlgorithmType.ConcreteSlab);
-		UpdateMaterialLinIDs(framings, currentItems, AlgorithmType.FrameCeiling);
-		UpdateMaterialLinIDs(framings2, currentItems, AlgorithmType.WireframeRoof);
-		UpdateMaterialLinIDs(trusses, currentItems, AlgorithmType.FrameRoof);
+		UpdateMaterialLinIDs(floors, currentItems, AlgorithmType.FloorFraming);
+		UpdateMaterialLinIDs(staircases, currentItems, AlgorithmType.StaircaseFraming);
+		UpdateMaterialLinIDs(railings, currentItems, AlgorithmType.StaircaseRailingFraming);
+		UpdateMaterialLinIDs(foundations, currentItems, AlgorithmType.Masonry);
+		UpdateMaterialLinIDs(framings, currentItems, AlgorithmType.RoofStickFraming);
+		UpdateMaterialLinIDs(framings2, currentItems, AlgorithmType.RoofTopoStickFraming);
+		UpdateMaterialLinIDs(trusses, currentItems, AlgorithmType.RoofTrussFraming);
 		UpdateMaterialLinIDs(carpets, currentItems, AlgorithmType.Flooring);
 
 		TakeOffItemCollection deckJoistsTakeOffItems = new TakeOffItemCollection();
@@ -140,8 +140,8 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 		deckJoistsTakeOffItems.Collate();
 		deckTakeOffItems.Collate();
 
-		UpdateMaterialLinIDs(deckJoistsTakeOffItems, currentItems, AlgorithmType.DeckFramingDefault);
-		UpdateMaterialLinIDs(deckTakeOffItems, currentItems, AlgorithmType.DeckRailsDefault);
+		UpdateMaterialLinIDs(deckJoistsTakeOffItems, currentItems, AlgorithmType.DeckFraming);
+		UpdateMaterialLinIDs(deckTakeOffItems, currentItems, AlgorithmType.DeckRailingFraming);
 	}
 
 	private static void UpdateMaterialLinIDs(TakeOffItemCollection takeOffItems, List<ISketchTransferItemDoc> currentItems, AlgorithmType algorithmType)
@@ -249,7 +249,7 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 				UpdateDeckFraming(generateItems);
 				UpdateFenceFraming(generateItems);
 
-				if (host.HasFeature(ClientFeature.Infinitwall))
+				if (host.HasFeature(ClientFeature.MasonryFinish))
 				{
 					UpdateWallCavFraming(generateItems);
 					UpdateFloorBlockFraming(generateItems);
@@ -313,9 +313,9 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 				if (wall.FootingConstruction != FootingConstructionID.FC_NONE)
 					walls.Add(wall);
 
-				if (wall.WallConstruction == WallConstructionID.ConcreteWall)
+				if (wall.WallConstruction == WallConstructionID.WC_CONCRETE)
 					foundWalls.Add(wall);
-				else if (wall.WallConstruction == WallConstructionID.BlockWall)
+				else if (wall.WallConstruction == WallConstructionID.WC_CMU)
 					cmuFoundWalls.Add(wall);
 			}
 		}
@@ -324,7 +324,7 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 
 		foreach (Room room in GetRooms(false))
 		{
-			if (room.FloorConstruction == FloorConstructionID.Slab)
+			if (room.FloorConstruction == FloorConstructionID.FLC_CONCRETE)
 				rooms.Add(room);
 		}
 
@@ -517,11 +517,11 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 				Tokenizer tk = new Tokenizer(li.item.Calc);
 
 				Tokenizer.TOKEN ctoken = tk.GetNext();
-				while (ctoken != Tokenizer.TOKEN.EOF)
+				while (ctoken != Tokenizer.TOKEN.TK_END)
 				{
 					string str = tk.TokenAsStr;
 
-					if (ctoken == Tokenizer.TOKEN.SYMBOL)
+					if (ctoken == Tokenizer.TOKEN.TK_IDENTIFIER)
 					{
 						string token = str;
 						int index = str.IndexOf('.');
@@ -562,10 +562,10 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 
 			if (pGroup != null)
 			{
-				listOfRefs.Add(pGroup.CreateVariableRef(WhichArea.FLR_RPL.ToString(), item));
-				listOfRefs.Add(pGroup.CreateVariableRef(WhichArea.FLR_RMV.ToString(), item));
-				listOfRefs.Add(pGroup.CreateVariableRef(WhichArea.FLR_RPL_BS.ToString(), item));
-				listOfRefs.Add(pGroup.CreateVariableRef(WhichArea.FLR_RMV_BS.ToString(), item));
+				listOfRefs.Add(pGroup.CreateVariableRef("FLR_RPL", item));
+				listOfRefs.Add(pGroup.CreateVariableRef("FLR_RMV", item));
+				listOfRefs.Add(pGroup.CreateVariableRef("FLR_RPL_BS", item));
+				listOfRefs.Add(pGroup.CreateVariableRef("FLR_RMV_BS", item));
 
 				ISketchTransferItemDoc pItem = item.SketchClone();
 				pScope.Item = pItem;
@@ -603,10 +603,10 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 				foreach (Group li in allgroups)
 				{
 					listOfRefs.Clear();
-					listOfRefs.Add(li.CreateVariableRef(WhichArea.FLR_RPL.ToString(), item));
-					listOfRefs.Add(li.CreateVariableRef(WhichArea.FLR_RMV.ToString(), item));
-					listOfRefs.Add(li.CreateVariableRef(WhichArea.FLR_RPL_BS.ToString(), item));
-					listOfRefs.Add(li.CreateVariableRef(WhichArea.FLR_RMV_BS.ToString(), item));
+					listOfRefs.Add(li.CreateVariableRef("FLR_RPL", item));
+					listOfRefs.Add(li.CreateVariableRef("FLR_RMV", item));
+					listOfRefs.Add(li.CreateVariableRef("FLR_RPL_BS", item));
+					listOfRefs.Add(li.CreateVariableRef("FLR_RMV_BS", item));
 
 					ISketchTransferItemDoc pItem2 = item.SketchClone();
 					pScope.Item = pItem2;
@@ -634,10 +634,10 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 				foreach (Sector li in sectors)
 				{
 					listOfRefs.Clear();
-					listOfRefs.Add(li.CreateVariableRef(WhichArea.FLR_RPL.ToString(), item));
-					listOfRefs.Add(li.CreateVariableRef(WhichArea.FLR_RMV.ToString(), item));
-					listOfRefs.Add(li.CreateVariableRef(WhichArea.FLR_RPL_BS.ToString(), item));
-					listOfRefs.Add(li.CreateVariableRef(WhichArea.FLR_RMV_BS.ToString(), item));
+					listOfRefs.Add(li.CreateVariableRef("FLR_RPL", item));
+					listOfRefs.Add(li.CreateVariableRef("FLR_RMV", item));
+					listOfRefs.Add(li.CreateVariableRef("FLR_RPL_BS", item));
+					listOfRefs.Add(li.CreateVariableRef("FLR_RMV_BS", item));
 
 					ISketchTransferItemDoc pItem3 = item.SketchClone();
 					pScope.Item = pItem3;
@@ -684,13 +684,13 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 
 		foreach (Room room in GetRooms(false))
 		{
-			if (room.FloorConstruction == FloorConstructionID.BeamBlock)
+			if (room.FloorConstruction == FloorConstructionID.FLC_CASTBEAM)
 				beamBlockFramer.AddFloorSection(room, refLines);
 		}
 
 		foreach (Staircase staircase in ChildrenOfType<Staircase>())
 		{
-			if (staircase.FloorConstruction == FloorConstructionID.BeamBlock)
+			if (staircase.FloorConstruction == FloorConstructionID.FLC_CASTBEAM)
 				beamBlockFramer.AddFloorSection(staircase, refLines);
 		}
 
@@ -712,11 +712,11 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 		if (fenceFramer == null)
 			return;
 
-		Fences fences = GetFences();
+		Fences fences = new Fences(GetFences());
 
 		foreach (Fence fence in fences)
 		{
-			if (fence.FenceConstruction == FenceConstructionID.WoodPost)
+			if (fence.FenceConstruction == FenceConstructionID.WC_FRAMED)
 			{
 				LevelVertex lv1 = fence.GetVertex(0);
 				LevelVertex lv2 = fence.GetVertex(1);
@@ -752,14 +752,14 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 			if (room.IsA(TypeID.Staircase))
 			{
 				Staircase staircase = (Staircase) room;
-				if (staircase.StaircaseConstruction == StaircaseFramingConstructionType.Closed && staircase.RiserCount == 0)
+				if (staircase.StaircaseConstruction == StaircaseFramingConstructionType.Framed && staircase.RiserCount == 0)
 				{
 					RefLines forceFitApronFloor = new RefLines();
 					floorFramer.AddFloorSection(room, forceFitApronFloor, true);
 				}
 			}
 
-			if (room.FloorConstruction == FloorConstructionID.Truss)
+			if (room.FloorConstruction == FloorConstructionID.FLOOR_TRUSSED)
 			{
 				RefLines refLines = new RefLines();
 				floorFramer.AddFloorSection(room, refLines);
@@ -777,7 +777,7 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 		foreach (Deck deck in GetDecks())
 		{
 			int grpID = deck.GrpID;
-			deck.DeckFramer.GenerateItems(grpID, deck.DeckConstruction != FloorConstructionID.Truss);
+			deck.DeckFramer.GenerateItems(grpID, deck.DeckConstruction != FloorConstructionID.FLOOR_TRUSSED);
 			deck.DeckRailFramer.GenerateItems(grpID);
 		}
 	}
@@ -867,8 +867,8 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 							{
 								Polygons arcPolys = wall.GetSurfacePolys(wall.Room0.IsNone() ? 0 : 1);
 
-								if ((buildNumber < SketchBuildNumberEnum.V50 && lvPointD == surfPointD) ||
-									(buildNumber >= SketchBuildNumberEnum.V50 && lvPointD != surfPointD))
+								if ((buildNumber < SketchBuildNumberEnum.BUILD_2016_SEP_SU23 && lvPointD == surfPointD) ||
+									(buildNumber >= SketchBuildNumberEnum.BUILD_2016_SEP_SU23 && lvPointD != surfPointD))
 								{
 									foreach (Polygon poly2 in arcPolys)
 									{
@@ -929,7 +929,7 @@ public partial class Level : Group, IHasGroup, ICanHostShape, IHasPolygon
 
 							bool cont = true;
 							curWall.IsPartOfDeck(out hasDecks, out hasDecksAndRoof);
-							if (buildNumber < SketchBuildNumberEnum.V40)
+							if (buildNumber < SketchBuildNumberEnum.BUILD_2016_APR)
 							{
 								if (hasDecks && !hasDecksAndRoof)
 								{

@@ -40,11 +40,11 @@ namespace Sketch.Busi
                 }
                 
                 //Make sure the wall is a real wall, not something like a reman line
-                if (wall.Room0.IsValid || wall.Room1.IsValid)
+                if (wall.Room0.IsValid() || wall.Room1.IsValid())
                 {
                     //Create a list of only the non-room side walls
-                    Room roomOnSide0 = wall.GetRoom(Sides.Side0);
-                    Room roomOnSide1 = wall.GetRoom(Sides.Side1);
+                    Room roomOnSide0 = wall.GetRoom(0);
+                    Room roomOnSide1 = wall.GetRoom(1);
                     // Only walls with a missing room or a deck on a side can bound the outside.
                     // Walls with rooms on both sides are interior and are left out.
                     if (roomOnSide0 == null || roomOnSide1 == null || roomOnSide0.IsA(TypeID.Deck) || roomOnSide1.IsA(TypeID.Deck))
@@ -296,14 +296,14 @@ namespace Sketch.Busi
                 wall.TurnOffRailingForNonStaircaseSides(); //First turn off railing on non-staircase side, If staircase room type also change to railing wall
 
                 // Test the Room on either side of this wall
-                Room room0 = wall.GetRoom(Sides.Side0);
-                Room room1 = wall.GetRoom(Sides.Side1);
+                Room room0 = wall.GetRoom(0);
+                Room room1 = wall.GetRoom(1);
 
                 //Check to see if wall is attached to a Staircae Route on either side
                 bool isStairWall = (room0 != null && room0.IsA(TypeID.Staircase)) || (room1 != null && room1.IsA(TypeID.Staircase));
 
                 //Check to see if wall is attached to a Level (Room) on either side
-                bool isRoom = (room0 != null && room0.IsA(TypeID.Room, includeDerived: false)) || (room1 != null && room1.IsA(TypeID.Room, includeDerived: false));
+                bool isRoom = (room0 != null && room0.IsA(TypeID.Room, false)) || (room1 != null && room1.IsA(TypeID.Room, false));
 
                 //Check to see if wall is attached to a Deck on either side
                 bool isDeck = (room0 != null &&  room0.IsA(TypeID.Deck)) || (room1 != null &&  room1.IsA(TypeID.Deck));
@@ -686,7 +686,7 @@ namespace Sketch.Busi
             
             //This is necessary because prior to Build 1900, Rooms are written in arbitrary order, where it's expecting
             //the room indexes to be sorted as a pre-requisite to other functions
-            if(getDerived == true && BuildNumber < 1900)
+            if(getDerived == true && (int)BuildNumber < 1900)
             {
                 Rooms sortedRooms = new Rooms(rooms);
                 sortedRooms.Sort(ComparePreviousReadOrder);
@@ -717,7 +717,7 @@ namespace Sketch.Busi
 
             //This is necessary because prior to Build 1900, Rooms are written in arbitrary order, where it's expecting
             //the room indexes to be sorted as a pre-requisite to other functions
-            if (BuildNumber < 1900)
+            if ((int)BuildNumber < 1900)
             {
                 Rooms sortedRooms = new Rooms(ChildrenOfExactTypes<Room>(types));
                 sortedRooms.Sort(ComparePreviousReadOrder);

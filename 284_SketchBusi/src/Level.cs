@@ -554,7 +554,7 @@ namespace Sketch.Busi
 
             // The group takes its ID, code and names from the host's element only on success. On
             // failure it is left with GrpID 0.
-            if (codeSuccessCode == Status.Success)
+            if (codeSuccessCode == Status.OK)
             {
                 GroupingElementCollection lgeCollection
                 = new GroupingElementCollection();
@@ -566,7 +566,7 @@ namespace Sketch.Busi
                 group.Name = groupingElement.Description;
                 group.GroupDesc = groupingElement.Description;
             }
-            return codeSuccessCode == Status.Success;
+            return codeSuccessCode == Status.OK;
         }
 
         private void PasteRefObj(Paste pastePrim,
@@ -953,11 +953,11 @@ namespace Sketch.Busi
                     Sketch.Sys.PointD shapeP0 = thisSurfPoly.P0;
                     var newBaseHeight = pos.Y - shapeP0.Y;
 
-                    pasteRefPt.SetBaseHeight(newBaseHeight);
+                    pasteRefPt.SetBaseHeight(newBaseHeight, false);
                 }
                 else
                 {
-                    pasteRefPt.SetBaseHeight(pasteRefPt.BaseHeight);
+                    pasteRefPt.SetBaseHeight(pasteRefPt.BaseHeight, false);
 
                     if (hasMILItem && pContainGroup.IsA(TypeID.Room))
                     {
@@ -1012,7 +1012,7 @@ namespace Sketch.Busi
             _ = stream.ReadBool(SketchTag.ATTR_SKT_FN_RI_IMPORTED, ref _RIImported);
 
             _ = stream.ReadField(SketchTag.ATTR_SKT_FN_IMPORT_ID, ref _importID);
-            _ = _imgInspCurrData.Read(stream);
+            _imgInspCurrData.Read(stream);
 
             return true;
         }

@@ -196,7 +196,7 @@ namespace Sketch.Busi
         /// </summary>
         public override void CameraDisplay(DisplayParams dp)
         {
-            if (!dp.view.IsExtDisplayFlagOn(Sketch.Sys.EXT_DISPLAY_FLAGS.HAS_LEVEL_SLICE_EXTENSIONS))
+            if (!dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.HAS_LEVEL_SLICE_EXTENSIONS))
             {
                 return;
             }
@@ -268,7 +268,7 @@ namespace Sketch.Busi
             intersectPt = Sketch.Sys.PointD.Origin;
             t = 0.0;
 
-            if (dp.view.IsExtDisplayFlagOn(Sketch.Sys.EXT_DISPLAY_FLAGS.HAS_LEVEL_SLICE_EXTENSIONS))
+            if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.HAS_LEVEL_SLICE_EXTENSIONS))
             {
                 return base.CameraSelect(dp, nearPt, farPt, out intersectPt, out t);
             }
@@ -332,7 +332,7 @@ namespace Sketch.Busi
 
         public override void PlanDisplay(DisplayParams dp)
         {
-            if (!dp.view.IsExtDisplayFlagOn(Sketch.Sys.EXT_DISPLAY_FLAGS.HAS_LEVEL_SLICE_EXTENSIONS))
+            if (!dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.HAS_LEVEL_SLICE_EXTENSIONS))
             {
                 return;
             }
@@ -342,7 +342,7 @@ namespace Sketch.Busi
 
         public override int PlanSelect(DisplayParams dp, Sketch.Sys.Rect rect)
         {
-            if (dp.view.IsExtDisplayFlagOn(Sketch.Sys.EXT_DISPLAY_FLAGS.HAS_LEVEL_SLICE_EXTENSIONS))
+            if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.HAS_LEVEL_SLICE_EXTENSIONS))
             {
                 return base.PlanSelect(dp, rect);
             }
@@ -354,7 +354,7 @@ namespace Sketch.Busi
             Sketch.Sys.PointD pt,
             SelectionRecord record = null)
         {
-            if (dp.view.IsExtDisplayFlagOn(Sketch.Sys.EXT_DISPLAY_FLAGS.HAS_LEVEL_SLICE_EXTENSIONS))
+            if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.HAS_LEVEL_SLICE_EXTENSIONS))
             {
                 return base.PlanSelect(dp, pt, record);
             }
@@ -375,7 +375,7 @@ namespace Sketch.Busi
                     // A rejected change leaves height, cache and intersections untouched.
                     if (!IsRefObject)
                     {
-                        return new Sketch.Sys.Result(Sketch.Sys.ResultCodes.SKTERROR_READ_ONLY_BASE_HEIGHT, null);
+                        return new Sketch.Sys.Result(Sketch.Sys.ResultCodes.RC_ALL_DEPENDS_LOCKED, null);
                     }
                     rslt = base.SetProperty(prop, ref updateFlags, dependentProps);
                     // Clear the cache before recomputing intersections, because

@@ -170,7 +170,7 @@ namespace Sketch.Busi
         /// </returns>
         public override bool CanSelect(DisplayParams dp)
         {
-            if (dp.view.IsExtDisplayFlagOn(Sketch.Sys.EXT_DISPLAY_FLAGS.HIDE_VERTS))
+            if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
             {
                 return false;
             }
@@ -186,7 +186,7 @@ namespace Sketch.Busi
                         return false;
                     }
                 }
-                if (!IsSelectable() || dp.view.Type == View.ViewType.Elevation || dp.view.IsDisplayFlagOn(SKT_DISPLAY_FLAG.DISPLAY_FLAG_2DINSET))
+                if (!IsSelectable() || dp.view.Type == View.ViewType.Elevation || dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET))
                 {
                     return false;
                 }
@@ -243,7 +243,7 @@ namespace Sketch.Busi
             else if (!SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.WALL_CAMERADISPLAY_HIDE_VERTE))
             {
                 // Corner marks are drawn on their own z-order layer.
-                dp.engine.SetZOrder((int)DrawingProps.DP_ORDER_CORNER_MARK);
+                dp.engine.SetZOrder((int)DrawingProps.LEVEL_VERTEX);
 
                 WallBase wallBase = GetWall(0);
 
@@ -254,11 +254,11 @@ namespace Sketch.Busi
                     if (wallBase != null && SktMath.DoubleGT(dp.view.GetZoom(), 4))
                     {
                         // Not highlighted
-                        DrawingProps dpHighlight = DrawingProps.DP_TECHNICAL;
+                        DrawingProps dpHighlight = DrawingProps.LEVEL_VERTEX;
 
                         if (CanSelect(dp))
                         {
-                            dpHighlight = DrawingProps.DP_SELECTABLE;
+                            dpHighlight = DrawingProps.SELECT_TARGET;
                         }
 
                         StandardSetDrawProps(dp, dpHighlight, out RenderFillType fillType);

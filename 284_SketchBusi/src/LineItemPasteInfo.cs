@@ -301,11 +301,11 @@ public bool PasteItems(Document doc, Dictionary<Dimensioned, Dimensioned> srcDes
 			Sketch.Sys.Tokenizer tok = new Sketch.Sys.Tokenizer(tmpCalc);
 			Sketch.Sys.Tokenizer.TOKEN token = tok.GetNext();
 
-			while (token != Sketch.Sys.Tokenizer.TOKEN.EOS)
+			while (token != Sketch.Sys.Tokenizer.TOKEN.TK_END)
 			{
 				string strToken = tok.TokenAsStr;
 
-				if (token == Sketch.Sys.Tokenizer.TOKEN.ID)
+				if (token == Sketch.Sys.Tokenizer.TOKEN.TK_IDENTIFIER)
 				{
 					int position = strToken.IndexOf('.');
 
@@ -426,7 +426,7 @@ public static void RemoveItems(Dimensioned pDim, int groupId, bool reAddItem)
 
 	Document doc = pDim.Document;
 	Sketch.Interface.IHost host = pDim.Host;
-	IScopePrim scopePrim = AlgorithmFactory.NewScope(doc, host.HasFeature(Sketch.Interface.ClientFeature.USE_ESTIMATELINEITEM));
+	IScopePrim scopePrim = AlgorithmFactory.NewScope(doc, host.HasFeature(Sketch.Interface.ClientFeature.LineItems));
 	List<int> groupIds = new List<int>();
 	Groups groups = new Groups();
 
@@ -482,7 +482,7 @@ public static void RemoveItems(Dimensioned pDim, int groupId, bool reAddItem)
 			Sketch.Sys.Tokenizer tok = new Sketch.Sys.Tokenizer(calc);
 			Sketch.Sys.Tokenizer.TOKEN token = tok.GetNext();
 
-			while (token != Sketch.Sys.Tokenizer.TOKEN.EOS)
+			while (token != Sketch.Sys.Tokenizer.TOKEN.TK_END)
 			{
 				String strToken = tok.TokenAsStr;
 
@@ -495,7 +495,7 @@ public static void RemoveItems(Dimensioned pDim, int groupId, bool reAddItem)
 					tmpToken = tokens[0];
 				}
 
-				if (token == Sketch.Sys.Tokenizer.TOKEN.ID)
+				if (token == Sketch.Sys.Tokenizer.TOKEN.TK_IDENTIFIER)
 				{
 					// A sector is also matched when its code is followed directly by its
 					// abbreviation.
@@ -537,7 +537,7 @@ static void AddItem(Sketch.CoreInterface.ISketchTransferItemDoc item, VariableRe
 	{
 		Document doc = sel.pDim.Document;
 		// The host's line-item feature flag picks which scope implementation is created.
-		bool isLegacy = doc.Host.HasFeature(Sketch.Interface.ClientFeature.USE_ESTIMATELINEITEM);
+		bool isLegacy = doc.Host.HasFeature(Sketch.Interface.ClientFeature.LineItems);
 
 		IScopePrim scope = AlgorithmFactory.NewScope(doc, isLegacy);
 

@@ -1295,7 +1295,7 @@ namespace Sketch.Busi
                     pt0 = poly.P0;
                     pt0 += headNP;
                     poly.AddPoint(pt0);
-                    dp.engine.Polygon(poly, Sketch.Sys.RenderFillType.FLOOD_EVEN_ODD); // fill
+                    dp.engine.Polygon(poly, Sketch.Sys.RenderFillType.RFT_FILL); // fill
                 }
             }
 
@@ -1348,7 +1348,7 @@ namespace Sketch.Busi
                 }
                 else
                 {
-                    dp.engine.Text3D(_labelStr1, textRotationOrigin, mat, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
+                    dp.engine.Text3D(_labelStr1, textRotationOrigin, mat, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
                 }
             }
             else if (IsExploded())
@@ -1644,7 +1644,7 @@ namespace Sketch.Busi
                 return;
             }
             dp.engine.SetFillColor(Sketch.Sys.SysCore.MakeArgb(0x00, 0x00, 0xFF));
-            dp.engine.Text3D(_labelStr1, textOrigin, m, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
+            dp.engine.Text3D(_labelStr1, textOrigin, m, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_CENTER, Sketch.Sys.SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
         }
 
         private int GetFontPoints(DisplayParams dp)

@@ -65,6 +65,31 @@ namespace Sketch.Busi
         /// Kept far above the rest so the main sequence can grow without colliding with it.
         /// </summary>
         MSR_EXSURF_DIST_TO_EDGE_LINES = 10000, //measurement to display the offset distance
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        // Their values are assigned here, after 10000: the tree holds them nowhere.
+        ManCorr_Length3D = 10001,
+        ManCorr_Length2D = 10002,
+        ManCorr_2DHeight = 10003,
+        ManCorr_NextPrevDist = 10004,
+        ManCorr_PostPreDist = 10005,
+        MSR_REFLINE_ELEV = 10006,
+        WALL_THICKNESS = 10007,
+        /// <summary>
+        /// A flag bit, not a kind: DoodadLines ORs it into an edge index to measure in 3D.
+        /// </summary>
+        MSRL_USE_Z = 0x80000000,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no
+        // number moved (numbered on from WALL_THICKNESS, below the MSRL_USE_Z bit).
+        EQUAL_HEIGHT = 10008,
+        HEIGHT_FROM_FLOOR = 10009,
+        POST_HEIGHT = 10010,
+        POST_POINT = 10011,
+        PREV_HEIGHT = 10012,
+        PREV_POINT = 10013,
+        PREV_TO_VERT_POINT_Y = 10014,
+        VERT_POINT_TO_POST_Y = 10015,
+        AsIs = 10016,
+        CENTER_TO_CENTER = 10017,
     }
 
     /// <summary>

@@ -1108,7 +1108,7 @@ namespace Sketch.Busi
 
             {
                 Mat4 rotMat = MeasurableHelper.GetTextRotationConstrainedToSegment(topPt, topPtText, dp.engine);
-                dp.engine.Text3D(text, topPt, rotMat, SK_TEXT_JUSTIFY.MIDDLE, SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
+                dp.engine.Text3D(text, topPt, rotMat, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
             }
 
             var text2 = $"{90 - angleDeg:F1}";
@@ -1117,7 +1117,7 @@ namespace Sketch.Busi
 
             {
                 Mat4 rotMat2 = MeasurableHelper.GetTextRotationConstrainedToSegment(otherPt, topPtText2, dp.engine);
-                dp.engine.Text3D(text2, otherPt, rotMat2, SK_TEXT_JUSTIFY.MIDDLE, SK_TEXT_JUSTIFY_VERTICAL.MIDDLE);
+                dp.engine.Text3D(text2, otherPt, rotMat2, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
             }
         }
 

@@ -71,8 +71,8 @@ namespace Sketch.Busi
     {
       if (EditedPoly == null) return;
       PointD surfaceNormal = new PointD();
-      this.EditedPoly.GetSurfaceNormal(surfaceNormal);
-      dp.engine.Polygon(EditedPoly, ref surfaceNormal, RenderFillType.FillTypeNone);
+      surfaceNormal = this.EditedPoly.GetSurfaceNormal();
+      dp.engine.Polygon(EditedPoly, surfaceNormal, RenderFillType.RFT_NONE);
       dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
       dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
       // Now draw the borders of the polygons surrounding this above ground extension
@@ -124,7 +124,10 @@ namespace Sketch.Busi
     public bool GetBoundingCube(ref PointD lo, ref PointD hi, DisplayParams dp)
     {
       if (EditedPoly == null) return false;
-      return EditedPoly.GetBoundingCube(ref lo, ref hi);
+      BoundingCube bc = EditedPoly.GetBoundingCube();
+      lo = bc.Lo;
+      hi = bc.Hi;
+      return true;
     }
 
     #region Edit Handles
@@ -143,7 +146,7 @@ namespace Sketch.Busi
 
       PointD surfaceNormal = new PointD();
       if (EditedPoly != null)
-        this.EditedPoly.GetSurfaceNormal(surfaceNormal);
+        surfaceNormal = this.EditedPoly.GetSurfaceNormal();
       else
         surfaceNormal = new PointD();
 
@@ -182,7 +185,7 @@ namespace Sketch.Busi
     {
       PointD surfaceNormal = new PointD();
       if (EditedPoly != null)
-        this.EditedPoly.GetSurfaceNormal(surfaceNormal);
+        surfaceNormal = this.EditedPoly.GetSurfaceNormal();
       else
         surfaceNormal = new PointD();
 
@@ -199,7 +202,7 @@ namespace Sketch.Busi
         // The normal is captured when the handle is made and is not worked out again for later
         // shapes.
         rederiveInfo.RotationNormal = staticNormal;
-        EditedPoly.GetSide(rederiveInfo.HandleIndex).GetMidPoint(ref rederiveInfo.Position);
+        rederiveInfo.Position = EditedPoly.GetSide(rederiveInfo.HandleIndex).GetMidPoint();
         return true;
       };
 
@@ -224,7 +227,7 @@ namespace Sketch.Busi
     {
       PointD surfaceNormal = new PointD();
       if (EditedPoly != null)
-        this.EditedPoly.GetSurfaceNormal(surfaceNormal);
+        surfaceNormal = this.EditedPoly.GetSurfaceNormal();
       else
         surfaceNormal = new PointD();
 
@@ -237,7 +240,7 @@ namespace Sketch.Busi
       {
         if (rederiveInfo.HandleIndex >= EditedPoly.Count) return false;
         rederiveInfo.RotationNormal = staticNormal;
-        EditedPoly.GetPoint(rederiveInfo.HandleIndex, out rederiveInfo.Position);
+        rederiveInfo.Position = EditedPoly.GetPoint(rederiveInfo.HandleIndex);
         return true;
       };
 
@@ -296,7 +299,7 @@ namespace Sketch.Busi
       LineSeg ls = new LineSeg(lineStart, lineEnd);
       double t = ls.SnapT(pointToReach);
       PointD ret;
-      ls.GetPointByT(t, out ret);
+      ret = ls.GetPointByT(t);
       return ret;
     }
 
@@ -356,7 +359,7 @@ namespace Sketch.Busi
       int nPts = pts.Count();
       if (nPts == 0)
       {
-        nearistLine = new LineSeg();
+        nearistLine = LineSeg.Empty;
         return false;
       }
 
@@ -388,7 +391,7 @@ namespace Sketch.Busi
 
         // On this line that is the nearist to teh point on the plane, so get its distance
         PointD ptOnLine;
-        testline.GetPointByT(snapt, out ptOnLine);
+        ptOnLine = testline.GetPointByT(snapt);
         double d = ptOnLine.DistanceSquared(pt);
 
         if (d.LT(distanceSq, 0))
@@ -470,11 +473,11 @@ namespace Sketch.Busi
       if (t0.GE(1, tEpsilonDistance)) return false;
 
       PointD t0Pt;
-      origionalLine.GetPointByT(t0, out t0Pt);
+      t0Pt = origionalLine.GetPointByT(t0);
       //Create the split poly
       Polygon workingPoly = new Polygon();
 
-      PointD[] siblings = EditedPoly.GetPointList();
+      PointD[] siblings = EditedPoly.ToArray();
       int nSiblings = siblings.Count();
 
       // Do we add extra points to the beginning or end of this list?
@@ -532,11 +535,11 @@ namespace Sketch.Busi
 
 
       PointD t0Pt, t1Pt;
-      origionalLine.GetPointByT(t1, out t1Pt);
-      origionalLine.GetPointByT(t0, out t0Pt);
+      t1Pt = origionalLine.GetPointByT(t1);
+      t0Pt = origionalLine.GetPointByT(t0);
 
       Polygon workingPoly = new Polygon();
-      PointD[] siblings = EditedPoly.GetPointList();
+      PointD[] siblings = EditedPoly.ToArray();
       int nSiblings = siblings.Count();
 
       for (int pass = 0; pass < nSiblings; ++pass)
@@ -652,7 +655,7 @@ namespace Sketch.Busi
       }
       else
       {
-        origionalLine.GetPointByT(t0, out t0Pt);
+        t0Pt = origionalLine.GetPointByT(t0);
       }
 
       bool isT1End = t1.GE(1, tEpsilonDistance);
@@ -662,12 +665,12 @@ namespace Sketch.Busi
       }
       else
       {
-        origionalLine.GetPointByT(t1, out t1Pt);
+        t1Pt = origionalLine.GetPointByT(t1);
       }
 
       //Create the split poly
       Polygon workingPoly = new Polygon();
-      PointD[] siblings = EditedPoly.GetPointList();
+      PointD[] siblings = EditedPoly.ToArray();
       int nSiblings = siblings.Count();
 
       for (int pass = 0; pass < nSiblings; ++pass)
@@ -769,7 +772,7 @@ namespace Sketch.Busi
         }
         else
         {
-          origionalLine.GetPointByT(t0, out t0Pt);
+          t0Pt = origionalLine.GetPointByT(t0);
         }
       }
 
@@ -777,7 +780,7 @@ namespace Sketch.Busi
 
       //Create new poly by addign new point after n segmetn index.
       Polygon workingPoly = new Polygon();
-      PointD[] siblings = EditedPoly.GetPointList();
+      PointD[] siblings = EditedPoly.ToArray();
       int nSiblings = siblings.Count();
 
       for (int pass = 0; pass < nSiblings; ++pass)
@@ -811,7 +814,7 @@ namespace Sketch.Busi
       if (EditedPoly == null) return false;
       int nSiblings = EditedPoly.Count;
 
-      PointD[] pointList = EditedPoly.GetPointList();
+      PointD[] pointList = EditedPoly.ToArray();
 
       for (int pass = 0; pass < nSiblings; ++pass)
       {
@@ -828,7 +831,7 @@ namespace Sketch.Busi
         pts = new PointD[3];
         return false;
       }
-      pts = EditedPoly.GetPointList();
+      pts = EditedPoly.ToArray();
       return true;
     }
     #endregion
@@ -840,7 +843,7 @@ namespace Sketch.Busi
       if (EditedPoly.Count < 3 || extentsPoly.Count < 3) return new GeomD();
 
       var poly = EditedPoly;
-      var pointList = poly.GetPointList();
+      var pointList = poly.ToArray();
 
       var extentBottomLine = extentsPoly.GetSide(0);
       var extentTopLine = extentsPoly.GetSide(1);
@@ -931,7 +934,7 @@ namespace Sketch.Busi
           // The walk wraps round the ring and stops at the other match, so it returns a single arc
           // of points, both ends included.
           int j = poly.CircIndex(top1st + pass);
-          ret.AddPoint(ref pointList[j]);
+          ret.AddPoint(pointList[j]);
 
           if (j == bottom1st) break;
         }
@@ -941,7 +944,7 @@ namespace Sketch.Busi
         for (int pass = 0; pass < ptCount; ++pass)
         {
           int j = poly.CircIndex(bottom1st + pass);
-          ret.AddPoint(ref pointList[j]);
+          ret.AddPoint(pointList[j]);
 
           if (j == top1st) break;
         }
@@ -959,9 +962,9 @@ namespace Sketch.Busi
       if (extentsPoly == null || EditedPoly == null) return false;
       if (EditedPoly.Count < 3 || extentsPoly.Count < 3) return false;
 
-      var fullextent = extentsPoly.GetPointList();
+      var fullextent = extentsPoly.ToArray();
 
-      var fullEditlist = EditedPoly.GetPointList();
+      var fullEditlist = EditedPoly.ToArray();
 
       PointD bottom;
       PointD top;
@@ -971,19 +974,19 @@ namespace Sketch.Busi
       switch (sideIndex)
       {
         case 0:
-          bottom = PointD.SetZ(fullextent[1], newPt.Z);
+          bottom = fullextent[1].SetZ(newPt.Z);
           top = fullextent[2];
           break;
         case 1:
           bottom = fullextent[0];
-          top = PointD.SetZ(newPt, fullextent[1].Z);
+          top = newPt.SetZ(fullextent[1].Z);
           break;
         case 2:
           bottom = fullextent[1];
-          top = PointD.SetZ(fullextent[2], newPt.Z);
+          top = fullextent[2].SetZ(newPt.Z);
           break;
         case 3:
-          bottom = PointD.SetZ(newPt, fullextent[0].Z);
+          bottom = newPt.SetZ(fullextent[0].Z);
           top = fullextent[1];
           break;
         default:
@@ -997,8 +1000,8 @@ namespace Sketch.Busi
       bool isOldAnchor = (sideIndex == 0) || (sideIndex == 2);
 
       LineSeg lineIn = isOldAnchor == true
-          ? new LineSeg(ref fullextent[1], ref fullextent[2])
-          : new LineSeg(ref fullextent[0], ref fullextent[1]);
+          ? new LineSeg(fullextent[1], fullextent[2])
+          : new LineSeg(fullextent[0], fullextent[1]);
 
       int ptCount = fullEditlist.Count();
 
@@ -1076,13 +1079,13 @@ namespace Sketch.Busi
           }
           else
           {
-            editedLine.GetPointByT(tVertOut, out dst);
+            dst = editedLine.GetPointByT(tVertOut);
           }
         }
 
         // For sides 0 and 2 a point keeps its own X and Y and only takes the new height; for sides
         // 1 and 3 it takes the new X and Y and keeps its own height.
-        PointD outpt = isOldAnchor ? PointD.SetZ(pt, dst.Z) : PointD.SetZ(dst, pt.Z);
+        PointD outpt = isOldAnchor ? pt.SetZ(dst.Z) : dst.SetZ(pt.Z);
 
         ret.AddPoint(outpt);
       }
@@ -1160,8 +1163,8 @@ namespace Sketch.Busi
       if (in3D == true)
       {
         double z = EditedPoly.GetPoint(vertexId).Z;
-        angleOriginPt = PointD.SetZ(angleOriginPt, z);
-        angleEndPt = PointD.SetZ(angleEndPt, z);
+        angleOriginPt = angleOriginPt.SetZ(z);
+        angleEndPt = angleEndPt.SetZ(z);
       }
       else
       {
@@ -1189,7 +1192,7 @@ namespace Sketch.Busi
       otherPt += new PointD(0, 762, 0);
 
       // interesting is that the snapshot is using the Z of the other pt for horizontal.
-      PointD horizontalAxisPt = PointD.SetZ(topPt, otherPt.Z);
+      PointD horizontalAxisPt = topPt.SetZ(otherPt.Z);
 
       // render the help triangle.
       dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
@@ -1214,7 +1217,7 @@ namespace Sketch.Busi
           backTopAngleEnd,
           dp.engine);
       dp.engine.Text3D(ignoreOut, topPt, backTopRotation, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT,
-          SK_TEXT_JUSTIFY_VERTICAL.Middle);
+          SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 
       // Bottom pt is the one not at 90 it is the yet to find
       // which after we call GetPointByTVector is the oppostite of 90-AngleOut
@@ -1226,7 +1229,7 @@ namespace Sketch.Busi
           backBottomAngleEnd,
           dp.engine);
       dp.engine.Text3D(ignoreOut, otherPt, backButtomRotaion,
-          SK_TEXT_JUSTIFY.SK_TEXT_RIGHT, SK_TEXT_JUSTIFY_VERTICAL.Middle);
+          SK_TEXT_JUSTIFY.SK_TEXT_RIGHT, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 
     }
 
@@ -1253,7 +1256,7 @@ namespace Sketch.Busi
       int nPts = poly.Count;
       PointDs pds = new PointDs(nPts);
 
-      var ptList = poly.GetPointList();
+      var ptList = poly.ToArray();
       for (int pass = 0; pass < nPts; ++pass)
       {
         pds.Add(ptList[pass]);
@@ -1265,8 +1268,8 @@ namespace Sketch.Busi
       // again against the new neighbours.
       for (int pass = 0; pass < nPts; ++pass)
       {
-        int _h = GeomD.CircIndex(pass + 1, nPts);
-        int _t = GeomD.CircIndex(pass + 2, nPts);
+        int _h = Sketch.Interface.Extras.SktMathExt.Circ(pass + 1, nPts);
+        int _t = Sketch.Interface.Extras.SktMathExt.Circ(pass + 2, nPts);
 
         PointD pt0 = pds[pass];
         PointD pt1 = pds[_h];
@@ -1327,7 +1330,7 @@ namespace Sketch.Busi
       double p0p2Funct = seqLineSeg.SnapT(pt2);
       double p0p1Len = seqLineSeg.GetLength();
       PointD pt0p2AtHyptent; // that "t" the price is righ.
-      seqLineSeg.GetPointByT(p0p2Funct, out pt0p2AtHyptent);
+      pt0p2AtHyptent = seqLineSeg.GetPointByT(p0p2Funct);
 
       double p0p2Dist = pt0p2AtHyptent.Distance(pt2);
       // The angle is taken from a vector built out of the distance along the first side and the
@@ -1357,7 +1360,7 @@ namespace Sketch.Busi
     /// <returns></returns>
     public static bool GetMinMaxZ(Polygon poly, ref double min, ref double max)
     {
-      PointD[] pointList = poly.GetPointList();
+      PointD[] pointList = poly.ToArray();
       int ptCount = pointList.Count();
       for (int pass = 0; pass < ptCount; ++pass)
       {

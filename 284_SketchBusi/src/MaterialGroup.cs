@@ -110,7 +110,7 @@ public partial class MaterialGroup
 
 		_sku = pItem.SKU;
         // An item without a definition counts as NotAFlooring and as sheet material.
-        _flooringType = pItem.ItemDef?.FlooringType ?? FlooringType.NotAFlooring;
+        _flooringType = pItem.ItemDef?.FlooringType ?? FlooringType.None;
         _isNonSheetMaterial = pItem.ItemDef?.IsNonSheetMaterial() ?? false;
         _stepStyle = pItem.GetSketchOption("StepStyle");
     }
@@ -1243,9 +1243,9 @@ public partial class MaterialGroup
 
 			var algItems = new List<ISketchTransferItemDoc>();
 			bool bHole = false;
-			if (pSkt.ContainsAlgorithmItems(nMtlGrp, (int)TypeAlgorithm.Flooring))
+			if (pSkt.ContainsAlgorithmItems(nMtlGrp, (int)AlgorithmType.Flooring))
 			{
-				pSkt.GetAlgorithmItems(nMtlGrp, (int)TypeAlgorithm.Flooring, algItems);
+				pSkt.GetAlgorithmItems(nMtlGrp, (int)AlgorithmType.Flooring, algItems);
 				Level pLevel = pRoom.GetLevel();
 				var flrGroups = pLevel.GetFlooringGroups(algItems);
 				foreach (FlooringGroup pFlrGrp in flrGroups)
@@ -1283,7 +1283,7 @@ public partial class MaterialGroup
 	{
 		Staircase pStair = (Staircase)pObj;
 		bool m = _pDoc.GetIsMetric();
-		double metricFAS = pStair.CalcFAS(m);
+		double metricFAS = pStair.CalcFAS(m, true);
 		// The staircase's converted area is multiplied back by the same factor GetTotalWaste
 		// divides by, so it adds to the same raw units as room polygons.
 		metricFAS *= m ? 25000000 : 2322576;
@@ -1308,7 +1308,7 @@ public partial class MaterialGroup
 		}
 
 		var itemCol = new List<ISketchTransferItemDoc>();
-		_pDoc.Host.GetAlgorithmItemsByGroupCollection(lstStairRoomMtlGroups, itemCol, (int)TypeAlgorithm.Flooring);
+		_pDoc.Host.GetAlgorithmItemsByGroupCollection(lstStairRoomMtlGroups, itemCol, (int)AlgorithmType.Flooring);
 		int itemColSize = itemCol.Count;
 		for (int collCnt = 0; collCnt < itemColSize; ++collCnt)
 		{
@@ -1343,14 +1343,14 @@ public partial class MaterialGroup
         SktUnitConvert unitConvert = new SktUnitConvert(isMetric);
         if (isMetric)
         {
-            unitConvert.MetricRounding = SktMetricRounding.Meter_MilliMeter_00;
-            unitConvert.Format = SktConvertFormat.US_Print;
+            unitConvert.MetricRounding = SktMetricRounding.Thousandths;
+            unitConvert.Format = SktConvertFormat.FtInch;
             strLength = unitConvert.MakeMetricString(length);
             strWidth = unitConvert.MakeMetricString(width);
         }
         else
         {
-            unitConvert.Rounding = SktInchRoundingEnum._1_16;
+            unitConvert.Rounding = SktInchRoundingEnum.Sixteenth;
             strLength = unitConvert.MakeEnglishString(length);
             strWidth = unitConvert.MakeEnglishString(width);
         }
@@ -1601,14 +1601,14 @@ public partial class MaterialGroup
 	/// </summary>
 	private static bool IsWallOpeningDoorOrStandard(WallOpening wop, WallBase pWall)
 	{
-		return (wop.OpeningType == WOPTypeID.Normal && wop.IsEndAttachedToVertex(pWall, 0) == false && wop.IsEndAttachedToVertex(pWall, 1) == false) || wop.OpeningType == WOPTypeID.SKT_WOP_STANDARD;
+		return (wop.OpeningType == WOPTypeID.SKT_WOP_DOOR && wop.IsEndAttachedToVertex(pWall, 0) == false && wop.IsEndAttachedToVertex(pWall, 1) == false) || wop.OpeningType == WOPTypeID.SKT_WOP_STANDARD;
 	}
 
 	private static bool IsWallOpeningDoorOrStandardOnFloor(WallOpening wop, WallBase pWall)
 	{
 		// Used for floor adjacency: a Normal opening counts only when it reaches the bottom of the
 		// wall.
-		return wop.OpeningType == WOPTypeID.SKT_WOP_STANDARD || (wop.OpeningType == WOPTypeID.Normal && wop.CalcGoesToBottomOfWall(pWall, true));
+		return wop.OpeningType == WOPTypeID.SKT_WOP_STANDARD || (wop.OpeningType == WOPTypeID.SKT_WOP_DOOR && wop.CalcGoesToBottomOfWall(pWall, true));
 	}
 
 	public double GetMaterialWidth()
@@ -1659,6 +1659,26 @@ public partial class MaterialGroup
 	{
 		return _rollX;
 	}
+    /// <summary>
+    /// Sets the roll length in use to the furthest X that any roll or fill cut reaches on the
+    /// roll (0 with none), after cuts were moved or removed. Named by its callers; no version
+    /// held it.
+    /// </summary>
+    private void RecalculateRollX()
+    {
+        double rollX = 0;
+        foreach (var type in new[] { CoveringCut.CutType.Roll, CoveringCut.CutType.Fill })
+        {
+            for (int i = 0; i < GetNumCuts(type); i++)
+            {
+                var poly = GetCut(i, type)._polyOnRoll;
+                if (poly != null && poly.Count > 0)
+                    rollX = Math.Max(rollX, poly.GetBoundingCube().Hi.X);
+            }
+        }
+        SetRollX(rollX);
+    }
+
     public void SetRollX(double rollX)
     {
         // Values the tolerance test treats as below zero become 0, so the roll length never goes
@@ -1946,7 +1966,7 @@ public partial class MaterialGroup
                 {
                     processedGrpIds.Add(group.GrpID);
                     pCol.Clear();
-                    pSkt.GetAlgorithmItems(group.GrpID, (int)TypeAlgorithm.Flooring, pCol);
+                    pSkt.GetAlgorithmItems(group.GrpID, (int)AlgorithmType.Flooring, pCol);
                     for (int j = 0; j < pCol.Count; ++j)
                     {
                         ISketchTransferItemDoc pFloor = pCol[j];

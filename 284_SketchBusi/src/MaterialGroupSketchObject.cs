@@ -106,21 +106,21 @@ namespace Sketch.Busi
                 int prevFillAlpha = dp.engine.GetFillAlpha();
 
                 dp.engine.SetZOrder(0);
-                dp.engine.SetLineStyle(RenderLineStyle.SKT_LT_SOLID);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                 dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
 
                 dp.engine.SetFillColor(SysCore.STDCOLOR_GREEN);
-                dp.engine.SetFillStyle(RenderFillStyle.SKT_FS_DIAGCROSS);
+                dp.engine.SetFillStyle(RenderFillStyle.RFS_DIAGCROSS);
                 dp.engine.SetFillAlpha(150);
                 PointD normal = _rollPoly.GetSurfaceNormal();
-                dp.engine.Polygon(_rollPoly, normal, RenderFillType.Boundary);
+                dp.engine.Polygon(_rollPoly, normal, RenderFillType.RFT_OUTLINE);
                 BoundingCube bc = _rollPoly.GetBoundingCube();
                 // A gray strip is drawn against the roll's right edge. It spans the roll's full Y
                 // range and reaches a fixed distance past the high X of the bounding box.
                 double offsetX = bc.Hi.X + 1.524e6;
                 Polygon offsetRectRoll = new Polygon(bc.TopRightXY, bc.BottomRightXY, new PointD(offsetX, bc.Lo.Y), new PointD(offsetX, bc.Hi.Y));
                 dp.engine.SetFillColor(SysCore.STDCOLOR_GRAY);
-                dp.engine.Polygon(offsetRectRoll, normal, RenderFillType.Boundary);
+                dp.engine.Polygon(offsetRectRoll, normal, RenderFillType.RFT_OUTLINE);
 
                 dp.engine.SetFillAlpha(prevFillAlpha);
             }

@@ -155,7 +155,7 @@ namespace Sketch.Busi
 		{
 			VariableDefs defs = base.GetVariableDefs(inclSubgroups, includeNonLineItemVariables);
 
-			var defUnit = (SKT_DIM_UNIT)(GetIsMetric() ? SKT_DIM_UNIT.LINEAR_MM : SKT_DIM_UNIT.LINEAR_INCHES);
+			var defUnit = (SKT_DIM_UNIT)(GetIsMetric() ? SKT_DIM_UNIT.SKT_DIM_METER : SKT_DIM_UNIT.SKT_DIM_INCH);
 
 			defs.Add(new VariableDef("TRMB", defUnit, 1, Sketch.Data.Res.RS.TRIM_BOTTOM));
 			defs.Add(new VariableDef("TRMC", defUnit, 1, Sketch.Data.Res.RS.TRIM_CORNER));
@@ -353,7 +353,7 @@ namespace Sketch.Busi
 
 		public override void PlanDisplay(DisplayParams dp)
 		{
-			if (dp.view.IsExtDisplayFlagOn(DispParamsPlan.EXTFLAG_INSPECTION))
+			if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.IMAGE_INSPECTION_MODE))
 				InspectionDraw(dp);
 		}
 
@@ -392,7 +392,7 @@ namespace Sketch.Busi
 
 		public override bool CanDisplay(DisplayParams dp)
 		{
-			if (dp.view.IsExtDisplayFlagOn(DispParamsCamera.EXTFLAG_DISPONLYFINISHEDSURFACE))
+			if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
 				return false;
 
 			return base.CanDisplay(dp);
@@ -412,20 +412,20 @@ namespace Sketch.Busi
 			var viewMode = GetSelectiveViewMode(_piElementType, _piElementClass, dp, false);
 
 			// skip if Material is turned off
-			if (viewMode == SelectiveViewMode.HIDE || dp.view.IsExtDisplayFlagOn(DispParamsCamera.EXTFLAG_HIDEEXTERIORSURFACE))
+			if (viewMode == SelectiveViewMode.HIDE || dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
 				return;
 
 			if (RenderListIsEmpty())
 				FillRenderList();
 
-			var renderFillType = dp.view.IsDisplayFlagOn(SketchView.SKDISP_OUTLINE) ||
+			var renderFillType = dp.view.IsDisplayFlagOn(ViewDisplayFlags.PLAN_OUTLINE) ||
 									   viewMode == SelectiveViewMode.OUTLINE
 					? Sys.RenderFillType.RFT_OUTLINE
-					: Sys.RenderFillType.Solid;
+					: Sys.RenderFillType.RFT_FILL;
 
 			Sys.DrawProps outlineProp = Sys.DrawProps.GetDrawProp(viewMode == SelectiveViewMode.OUTLINE
-					? Sys.DrawingProps.Layer5
-					: Sys.DrawingProps.Layer17);
+					? Sys.DrawingProps.HIDDEN
+					: Sys.DrawingProps.SECTOR_SURFACE);
 
 			outlineProp.SetProps(dp.engine);
 
@@ -438,8 +438,8 @@ namespace Sketch.Busi
 
 			SetHighlightColorCamera(dp.engine, dp.view, ID);
 
-			using (new Sys.Cage(() => { dp.engine.SetCurrentObjectID(ID, "materialshape"); }, () => { dp.engine.SetCurrentObjectID(0, ""); }))
-				RenderList.Render(0, dp.engine, dp.view.DisplayFlags, renderFillType);
+			using (new Sys.Cage(() => { dp.engine.SetCurrentObjectID((long)ID, "materialshape"); }, () => { dp.engine.SetCurrentObjectID(0, ""); }))
+				RenderList.Render(0, dp.engine, dp.view.DisplayFlagsValue, renderFillType);
 
 			CamerasDisplayChildren(dp);
 		}
@@ -447,13 +447,13 @@ namespace Sketch.Busi
 		public override bool CanSelect(DisplayParams dp)
 		{
 			return _forceAllowPlanSelect ||
-				   dp.view.Type != ViewType.Plan ||
-				   dp.view.IsExtDisplayFlagOn(DispParamsPlan.EXTFLAG_SELECTSURFACE);
+				   dp.view.Type != View.ViewType.Plan ||
+				   dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET);
 		}
 
 		public override void SelectBuddies(Bases buddies, DisplayParams dp, Sys.PointD pt)
 		{
-			if (dp.view.Type == ViewType.Plan && dp.view.IsExtDisplayFlagOn(DispParamsPlan.EXTFLAG_SELECTSURFACE))
+			if (dp.view.Type == View.ViewType.Plan && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
 			{
 				buddies.AddRange(GetShapeSiblings());
 			}
@@ -619,15 +619,15 @@ namespace Sketch.Busi
 
 		private void InspectionDraw(DisplayParams dp)
 		{
-			bool isReference = SktMath.IsFlagOn(dp.dispFlags, InspFlags.REFERENCE) ||
-									 dp.view.IsDisplayFlagOn(SketchView.SKDISP_WIREFRAME) ||
-									 IsSelectiveViewFlagOn(SelectiveViewFlags.NONE, dp.view);
+			bool isReference = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET) ||
+									 dp.view.IsDisplayFlagOn(ViewDisplayFlags.WIRE) ||
+									 IsSelectiveViewFlagOn((uint)SelectiveViewFlags.NONE, dp.view);
 
 			Sketch.CoreEnumerations.SktID imgInspCurrObj = GetLevel().ImgInspGetCurrObjId();
 			dp.engine.SetLineStyle(isReference || ID != imgInspCurrObj
-					? Sys.RenderLineStyle.Hidden
-					: SktMath.IsFlagOn(dp.dispFlags, InspFlags.LESS) ? Sys.RenderLineStyle.Dotted : Sys.RenderLineStyle.RLS_SOLID);
-			dp.engine.SetZOrder(SketchDisplayLayers.RECORDS_TOP);
+					? Sys.RenderLineStyle.RLS_DASH
+					: SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET) ? Sys.RenderLineStyle.RLS_DOT : Sys.RenderLineStyle.RLS_SOLID);
+			dp.engine.SetZOrder(Sys.SysCore.ZORDER_NORM + 1);
 
 			List<IRenderImageInspectionCache> inspectionDrawInfoCache = GetInspectionDrawInfoCache(dp);
 			if (inspectionDrawInfoCache != null)
@@ -651,7 +651,7 @@ namespace Sketch.Busi
 			if (edge == null)
 				return retVal;
 
-			if (!edge.IsHorizontal())
+			if (!edge.IsHorizontal(SktMath.DBL_EPSILON))
 				return retVal;
 
 			var containingSurface = SurfaceObj as ExteriorSurface;
@@ -672,7 +672,7 @@ namespace Sketch.Busi
 					for (int i = 0; i < poly.Count; i++)
 					{
 						Sys.LineSeg otherEdge = poly.GetSide(i);
-						if (!otherEdge.IsHorizontal())
+						if (!otherEdge.IsHorizontal(SktMath.DBL_EPSILON))
 							continue;
 						//this shape's edge being dragged
 						if (otherShape == this && edge.IsEqual(otherEdge))

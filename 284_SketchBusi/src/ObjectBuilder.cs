@@ -211,7 +211,7 @@ namespace Sketch.Busi
         {
             // Label handles are passed to the label; every other handle type needs the geometry
             // child and fails without it.
-            if (ehType == SKT_EH_TYPE_ID.SKT_EHT_LABEL)
+            if (ehType == SKT_EH_TYPE_ID.SKT_EHT_NAME_MOVE)
                 return GetLabel().GetEditHandlePt(dp, ehType, ehID, out pt);
 
             ObjectBuilderGeom geom = this.GetGeom();
@@ -386,8 +386,8 @@ namespace Sketch.Busi
             if (wallAttachMatch != -1)
                 return false;
 
-            WallSurface surf0 = pWall.GetSurface(WallType.SURFACE_SIDE_A);
-            WallSurface surf1 = pWall.GetSurface(WallType.SURFACE_SIDE_B);
+            WallSurface surf0 = pWall.GetSurface(0);
+            WallSurface surf1 = pWall.GetSurface(1);
 
             LineSeg surface0Line = surf0.GetSurfaceLine();
             LineSeg surface1Line = surf1.GetSurfaceLine();
@@ -686,8 +686,8 @@ namespace Sketch.Busi
         // Check if still attached to a wall
         public bool IsAttachedToWall(SktID wallID)
         {
-            return (GetAttachedEdge(wallID, (int)WallType.SURFACE_SIDE_A) != -1) ||
-                   (GetAttachedEdge(wallID, (int)WallType.SURFACE_SIDE_B) != -1);
+            return (GetAttachedEdge(wallID, 0) != -1) ||
+                   (GetAttachedEdge(wallID, 1) != -1);
         }
     }
 }

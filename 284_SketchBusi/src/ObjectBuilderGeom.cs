@@ -28,7 +28,7 @@ namespace Sketch.Busi {
         /// </summary>
         protected override void Draw(DisplayParams dp, int fromPt, int toPt) {
             RenderFillType fillType;
-            StandardSetDrawProps(dp, DrawingProps.DrawLine, out fillType);
+            StandardSetDrawProps(dp, DrawingProps.DEFAULT, out fillType);
 
             for (int i = 0; i < GetNumControlPoints(); i++) {
                 var edge = GetEdge(1);

@@ -260,7 +260,7 @@ namespace Sketch.Busi {
 
             var ccwInner = new GeomD();
             switch (ParapetType) {
-                case ParapetTypeID.BAR: {//Straight Parapet
+                case ParapetTypeID.MANUAL: {//Straight Parapet
                         PointD parapetStart = topGeoP0.SetZ(maxZ);
                         PointD parapetEnd = topGeoLineA.SetZ(maxZ);
                         // Stored end-to-start, so the outer face runs along topGeo and then comes
@@ -268,7 +268,7 @@ namespace Sketch.Busi {
                         ccwInner.SetAsPointPair(parapetEnd, parapetStart);
                         break;
                     }
-                case ParapetTypeID.CUBEROOT2: {//Rounded Parapet
+                case ParapetTypeID.ROOF_CONTOUR: {//Rounded Parapet
                         ccwInner.AddPoints(topGeo);
                         ccwInner.Reverse();
                         var translatevector = new PointD(0, 0, ParapetHeight);
@@ -315,7 +315,7 @@ namespace Sketch.Busi {
 
             //Construct the top polygon based on the type.
             switch (ParapetType) {
-                case ParapetTypeID.BAR: {
+                case ParapetTypeID.MANUAL: {
                         var polyTop = new Polygon();
                         polyTop.AddPoints(ccwInner);
                         polyTop.Reverse();
@@ -325,7 +325,7 @@ namespace Sketch.Busi {
                         TopPolygons.Add(polyTop);
                         break;
                     }
-                case ParapetTypeID.CUBEROOT2: {
+                case ParapetTypeID.ROOF_CONTOUR: {
                         // The two strips have matching point counts, because the shifted strip is
                         // a translated copy of ccwInner.
                         var topPolys = GetPolygonsFromStrips(ccwInner, innerFacePolyRawPoints);

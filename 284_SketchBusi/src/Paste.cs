@@ -16,6 +16,9 @@ namespace Sketch.Busi
     [Serializable]
     public partial class Paste : EditPrimitive
     {
+        // A per-draw (dp.dispFlags) bit this class sets for the drawing it starts and no code
+        // reads: bit 22, the one DisplayFlags.cs leaves free in that word.
+        private const uint DRAW_SET_UNREAD = 1u << 22;
         public enum RoofWireFrameTemplateMode
         {
             None  = 0,
@@ -40,6 +43,23 @@ namespace Sketch.Busi
         private readonly Fixup<SktID> _fixup;  // fixup IDs between original and current state of Document 
         private readonly SktIDs _destIDs;
         private uint    _pasteFlags   = 0;     // flags to indicate what kind of paste validation do we need
+
+        // The Document state bit (Document.SetState) Paste sets on the paste source so no image
+        // is made of it; nothing in the tree holds its value, so it is assigned here (bit 0).
+        private static class DocumentStateFlagValues
+        {
+            public const uint SKT_STATE_NO_IMAGE = 0x1;
+        }
+
+        // The two _pasteFlags bits only Paste itself sets and reads. Their values stand nowhere in
+        // the tree; they are assigned here clear of the bits the callers use (1 opening, 2 the room
+        // rectangle rule of Level, 8 stair).
+        [Flags]
+        private enum PasteFlags : uint
+        {
+            SKT_PASTEF_IGNORE_MOUSE_POS = 0x10,
+            SKT_WALL_DO_HORIZ_WRAP = 0x20,
+        }
         private bool    _trial        = false;
         private bool    _moveFlag     = false;
         private bool    _isValidScope = false;
@@ -95,6 +115,21 @@ namespace Sketch.Busi
         public void SetSpecialKeyStates( bool shiftDown )
         {
             _shiftKeyDown = shiftDown;
+        }
+
+        /// <summary>
+        /// The extent of what is being pasted: the bounding cubes of every object of the source
+        /// document added together; empty without a source document.
+        /// </summary>
+        private BoundingCube GetSkelBoundBox()
+        {
+            BoundingCube bc = BoundingCube.Empty;
+            if( _srcDoc != null )
+            {
+                foreach( Base obj in _srcDoc.AllRecursive<Base>() )
+                    bc = bc + obj.GetBoundingCube();
+            }
+            return bc;
         }
 
         private void CalculateBoundBoxScale( PointD ulPt, PointD lrPt, out PointD scale )
@@ -196,7 +231,7 @@ namespace Sketch.Busi
                         return;
 
                     var rwf = rwGroup.RWF2;
-                    var pts = rwf.GetPoints();
+                    var pts = rwf.GetPoints(0);
 
                     foreach( var pt in pts )
                     {
@@ -256,7 +291,7 @@ namespace Sketch.Busi
             if( lev == null )
                 return;
 
-            var walls = lev.GetWalls();
+            var walls = lev.GetWalls(true);
             foreach( var w in walls )
             {
                 if( w.IsArcedWallIncludeDegenerate )
@@ -381,7 +416,7 @@ namespace Sketch.Busi
             if( _pasteInfo == null )
                 _pasteInfo = _srcDoc.GetPasteInfo();
             if( _pasteInfo == null )
-                return new Result(ResultCodes.SKT_RESULT_OUT_OF_MEMORY);
+                return new Result(ResultCodes.RC_UNABLE_TO_PASTE_ITEM);
 
             SetValidationFlags(activeView);
             var destLevelZ = activeView.LevelID;
@@ -451,7 +486,7 @@ namespace Sketch.Busi
                     {
                         if (!IsPtOnRoof( destLevel, clickPt))
                         {
-                            result.Set( ResultCodes.SKT_RESULT_OUT_OF_MEMORY, RC.GetStr("SKT_RESULT_UNABLE_TO_PASTE"));
+                            result.Set( ResultCodes.RC_UNABLE_TO_PASTE_ITEM, RC.GetStr("SKT_RESULT_UNABLE_TO_PASTE"));
                             return result;
                         }
 
@@ -469,14 +504,14 @@ namespace Sketch.Busi
             var veto = DoValidation( _doc, fromDoc, srcID, destLevelZ, activeView, null, false, AllowTooSmallRooms);
 
             if (veto )
-                result.Set( ResultCodes.SKT_RESULT_OUT_OF_MEMORY, RC.GetStr("SKT_RESULT_UNABLE_TO_PASTE"));
+                result.Set( ResultCodes.RC_UNABLE_TO_PASTE_ITEM, RC.GetStr("SKT_RESULT_UNABLE_TO_PASTE"));
 
             // because the DoValidation destroys Region Data ( value of clickPt )
             if (!veto && sectorImgRect != null && sectorImgRect.NeedsToBeOnRoof)
             {
                 veto = !sectorImgRect.IsValidRoofPlacement2D( clickPt, destLevel ); 
                 if (veto)
-                    result.Set( ResultCodes.SKT_RESULT_OUT_OF_MEMORY, RC.GetStr("SKT_RESULT_UNABLE_TO_PASTE"));
+                    result.Set( ResultCodes.RC_UNABLE_TO_PASTE_ITEM, RC.GetStr("SKT_RESULT_UNABLE_TO_PASTE"));
             }
 
             GetAllMeasurements(false);
@@ -500,6 +535,50 @@ namespace Sketch.Busi
             _destIDs.Clear();
 
             return result;
+        }
+
+        /// <summary>
+        /// After a stretch the shapes' containers (surfaces, groups) have new polygons, so each
+        /// shape of the level is projected onto its container again. Written from the caller's
+        /// comment and Shape.ProjectZToContainer (no version holds the method); a shape already
+        /// on its container is left where it is.
+        /// </summary>
+        private static void UpdateShapeContainersIfNecessary( Level destLevel, bool reScaled )
+        {
+            if( !reScaled || destLevel == null )
+                return;
+
+            foreach( var shape in destLevel.ChildrenOfType<Shape>().ToList() )
+            {
+                shape.ProjectZToContainer();
+            }
+        }
+
+        /// <summary>
+        /// After a rotation asked for with recalcBounds (Rotate), the copy is anchored again from
+        /// its new bounds: it is moved in XY so that the centre of its bounds sits at the click
+        /// point. Assumed from the names (no version holds the method, and no caller in the tree
+        /// asks for recalcBounds).
+        /// </summary>
+        private void DoAutoAnchor( Document pDoc, PointD clickPt )
+        {
+            var bounds = BoundingCube.Empty;
+            foreach( var level in pDoc.GetAllLevels() )
+            {
+                foreach( var obj in level.AllChildren() )
+                {
+                    var cube = obj.GetBoundingCube( null );
+                    if( !cube.IsEmpty() )
+                        bounds = bounds + cube;
+                }
+            }
+            if( bounds.IsEmpty() )
+                return;
+
+            var move = new Transform();
+            move.Translate( new PointD( clickPt.X - bounds.CenterX, clickPt.Y - bounds.CenterY, 0.0 ) );
+            pDoc.Transform( move, pDoc == _srcDoc ? null : _srcDoc );
+            TransformMeasurements( move );
         }
 
         private void UpdateShapesSlopeAfterRotateOrFlip( Document destDoc )
@@ -634,7 +713,7 @@ namespace Sketch.Busi
                 {
                     if ((_pasteInfo.PasteType == TypeID.Room || _pasteInfo.PasteType == TypeID.Staircase))
                     {
-                        specialRet = new Result(ResultCodes.SKT_RESULT_OUT_OF_MEMORY);
+                        specialRet = new Result(ResultCodes.RC_UNABLE_TO_PASTE_ITEM);
                         return true;
                     }
                 }
@@ -642,7 +721,7 @@ namespace Sketch.Busi
                 {
                     if (_pasteInfo.PasteType == TypeID.RoofWireFrameGroup || _pasteInfo.PasteType == TypeID.ExteriorSurface)
                     {
-                        specialRet = new Result(ResultCodes.SKT_RESULT_OUT_OF_MEMORY);
+                        specialRet = new Result(ResultCodes.RC_UNABLE_TO_PASTE_ITEM);
                         return true;
                     }
                 }
@@ -707,7 +786,7 @@ namespace Sketch.Busi
                 _pasteInfo.PasteType == TypeID.Staircase ||
                 _pasteInfo.PasteType == TypeID.Deck)
             {
-                destLevel.FixWalls(_mergeInfo);
+                destLevel.FixWalls(_mergeInfo, false);
             }
 
             PasteFunc_Sectors(destDoc, clickPt, sectorInfo, destID);
@@ -733,7 +812,7 @@ namespace Sketch.Busi
                 merge.modWall = destDoc.GetByID<Wall>( modwallID );
                 merge.RemoveAllCandidates();
                 merge.candContainerID = destLevelZ;
-                var pcmc = new WallMergeCandidateProcessor(merge, null);
+                var pcmc = new WallMergeCandidateProcessor(merge, null, true);
                 if (pcmc.Process(destDoc.GetByID<Level>( destLevelZ )) == ResultCodes.RC_OK)
                 {
                     var pmp = new WallMergeProcessor( merge, null, null );
@@ -993,7 +1072,7 @@ namespace Sketch.Busi
 
                     var host = Host;
                     var itemList = new List<ISketchTransferItemDoc>();
-                    host.GetLinItems(group.GrpID, itemList);
+                    host.GetLinItems(group.GrpID, itemList, false);
                     // The modification-in-progress flag is set around the calc rewrite and cleared
                     // afterwards.
                     host.ItemModificationInProgress = true;
@@ -1015,7 +1094,7 @@ namespace Sketch.Busi
                         {
                             var field = tokenizer.TokenAsStr;
 
-                            if( token == Tokenizer.TOKEN.GEN_VAR )
+                            if( token == Tokenizer.TOKEN.TK_IDENTIFIER )
                             {
                                 SktFaceID vFaceID;
                                 string faceInfo;
@@ -1146,7 +1225,7 @@ namespace Sketch.Busi
 
             if( pasObjType != TypeID.None && _srcDoc != null )
             {
-                var objectVector = _srcDoc.AllRecursiveOfTypes<Base>(new TypeIDs(new[] {pasObjType}));
+                var objectVector = _srcDoc.AllRecursiveOfTypes<Base>(new TypeIDs(new[] {pasObjType}), true);
                 foreach( var foundObj in objectVector )
                 {
                     if( pasObjType == TypeID.Room && foundObj.SketchType == TypeID.Sector )
@@ -1194,7 +1273,7 @@ namespace Sketch.Busi
                     var pObj = _dispDoc.GetByID<Base>( _pasteInfo.ContainerID );
                     if( pObj != null )
                     {
-                        pObj.GetMeasurements( _measurements, (uint) MeasurementFlags.MF_ALL, false );
+                        pObj.GetMeasurements( _measurements, uint.MaxValue, false );
                         _measurements.StandardInit();
 
                         _origMeasurements.CopyFrom( _measurements );
@@ -1217,7 +1296,7 @@ namespace Sketch.Busi
             GetAllMeasurements();
 
             // draw all measurent lines
-            SktMath.SetFlag(ref dp.dispFlags, (uint) DISPLAY_INFO.SKT_DISPLAY_INFO_MEASURE );
+            SktMath.SetFlag(ref dp.dispFlags, DRAW_SET_UNREAD );
 
             switch( dp.view.Type )
             {
@@ -1240,7 +1319,7 @@ namespace Sketch.Busi
             }
 
             // restore the flag
-            dp.dispFlags &= ~( (uint) DISPLAY_INFO.SKT_DISPLAY_INFO_MEASURE );
+            dp.dispFlags &= ~( DRAW_SET_UNREAD );
 
             // This always returns false.
             return false;
@@ -1260,7 +1339,7 @@ namespace Sketch.Busi
             if( roof != null )
                 return roof.CycleRoofType();
 
-            return RoofType.Invalid;
+            return RoofType.None;
         }
 
         private void SnapToWallSurface(Document fromDoc, SktID srcID, View activeView, IEnumerable<Level> visibleLevels)
@@ -1300,8 +1379,8 @@ namespace Sketch.Busi
                     {
                         var pDim = objDims[i];
                         // do snapping
-                        if ((pSurf0 != null && pDim.SnapToWallSurface(pSurf0, transform))
-                            || (pSurf1 != null && pDim.SnapToWallSurface(pSurf1, transform)))
+                        if ((pSurf0 != null && pDim.SnapToWallSurface(pSurf0, transform, false))
+                            || (pSurf1 != null && pDim.SnapToWallSurface(pSurf1, transform, false)))
                         {
                             // Each successful wall snap moves the whole copy at once and resets
                             // the transform, so the next object is tested from its new position.
@@ -1348,9 +1427,9 @@ namespace Sketch.Busi
 
                 // Get Data
                 var snapData = new ExteriorSurfaceSnappables();
-                snapData.ExtractOneType( visibleLevels.ToList() );
+                snapData.ExtractOneType( visibleLevels.ToList(), null, TypeID.ExteriorSurface );
 
-                _snapData.AddSnapDataSourceReference( snapData );
+                _snapData.AddSnapDataSourceReference( snapData, null );
                 _snapData.ApplyFilters();
                 if ( _doc.DocPrefs.SnapGrid )
                     _snapData.InitGridSnapping2D( _doc.DocPrefs.SnapGridSize );
@@ -1732,7 +1811,7 @@ namespace Sketch.Busi
                                 case TypeID.Room:
                                 case TypeID.Staircase:
                                     {
-                                        pPoly2 = pas.GetRoomPolygon(true);
+                                        pPoly2 = pas.GetRoomPolygon(true, false);
                                         break;
                                     }
                                 // Decks produce an empty polygon and are never snapped to roofs.

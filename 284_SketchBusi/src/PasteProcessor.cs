@@ -18,7 +18,7 @@ namespace Sketch.Busi
             _activeView = activeView;
             _focusPt = focusPt;
             // PasteResult starts as InvalidID so that callers see a failure if Process never runs.
-            PasteResult = new Result(ResultCodes.InvalidID, "");
+            PasteResult = new Result(ResultCodes.RC_OBJ_NOT_FOUND, "");
         }
 
         public ResultCodes Process(Document doc)
@@ -38,7 +38,7 @@ namespace Sketch.Busi
             }
             // This call runs after every paste attempt, including a successful one, and Process
             // always returns Ok.
-            PasteResult.Set(ResultCodes.NoAction);
+            PasteResult.Set(ResultCodes.RC_NOT_HANDLED);
             return ResultCodes.RC_OK;
         }
     }

@@ -66,7 +66,7 @@ namespace Sketch.Busi
 
 				string relativepath = (Rotation.HasValue) ? "Rend2D.photo_indicator.png" : "Rend2D.photo.png" ;
 				RenderFillType type;
-				StandardSetDrawProps(dp, DrawingProps.NFILL | DrawingProps.ONEPIX_STROKE | DrawingProps.RGB_FILL, out type);
+				StandardSetDrawProps(dp, DrawingProps.REF_OBJECT, out type);
 				if (SktMath.IsFlagOn(dp.dispFlags, 1u))
 				{
 					// uses paste tmp icon for highlighting the reference object.
@@ -112,7 +112,7 @@ namespace Sketch.Busi
 				if (!string.IsNullOrEmpty(this._photoCode))
 				{
 					double tWidth, tHeight;
-					dp.engine.Text(this._photoCode, textLoc, out tWidth, out tHeight, SK_TEXT_JUSTIFY.SKJ_CENTER_TOP);
+					dp.engine.Text(this._photoCode, textLoc, out tWidth, out tHeight, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
 
 					this._textWidth = tWidth;
 					this._textHeight = tHeight;
@@ -278,7 +278,7 @@ namespace Sketch.Busi
 		public override BoundingCube GetBoundingCube(DisplayParams dp)
 		{
 			BoundingCube photoBounds = BoundingCube.Empty;
-			if (dp != null && dp.view.IsExtDisplayFlagOn((uint)View.ExtDisplayFlags.EDF_PHOTO_OFF))
+			if (dp != null && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
 				return photoBounds;
 
 
@@ -369,10 +369,8 @@ namespace Sketch.Busi
 			if (SktMath.IsFlagOn(dp.dispFlags, 16u))
 				fontSize = SKT_FONT_SIZE.SKT_HUGE_FONT;
 			string fontName = "Arial";
-			dp.engine?.SetFont(
-				fontName,
-				dp.view.GetFontPoints(
-					fontSize));
+			dp.engine?.SetFont(fontName);
+			dp.engine?.SetFont(dp.view.GetFontPoints(fontSize, false));
 		}
 	}
 }

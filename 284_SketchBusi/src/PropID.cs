@@ -989,6 +989,12 @@ namespace Sketch.Busi {
         /// LAST is implicit and equals 1410, one past the highest named value. Used as an upper
         /// bound it spans the unnamed reading values 404–1402 and the unattributed entries as well.
         /// </summary>
-        LAST
+        LAST,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        HipRafterRun,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        EdgeCoincidenceTolerance,
+        // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+        Line2D
     }
 }

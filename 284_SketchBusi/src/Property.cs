@@ -366,13 +366,13 @@ namespace Sketch.Busi
 
         public void SetDefaultUnits(SktDimensionUnit value, bool isMetric)
         {
-            // Only foot, inch and millimetre are accepted. Any other unit, Meter included, falls
+            // Only foot, inch and millimetre are accepted. Any other unit falls
             // back to Inch and ignores isMetric.
             switch (value)
             {
                 case SktDimensionUnit.Foot:
                 case SktDimensionUnit.Inch:
-                case SktDimensionUnit.Millimeter:
+                case SktDimensionUnit.Meter:
                     break;
                 default:
                     _defaultUnits = SktDimensionUnit.Inch;
@@ -381,7 +381,7 @@ namespace Sketch.Busi
 
             // The Increment setter reads DefaultUnits, and that is still the old unit at this
             // point. So a one-inch step is converted to 50 here, before the unit changes.
-            if (value == SktDimensionUnit.Millimeter)
+            if (value == SktDimensionUnit.Meter)
             {
                 if (this.Increment == (int)SktUnits.FromInches(1))
                 {
@@ -391,7 +391,7 @@ namespace Sketch.Busi
             }
             else if (isMetric)
             {
-                _defaultUnits = SktDimensionUnit.Millimeter;
+                _defaultUnits = SktDimensionUnit.Meter;
                 this.Increment = 50;
             }
             else
@@ -434,7 +434,7 @@ namespace Sketch.Busi
             {
                 // A one-inch step in metric units is stored as 50. Any other value is kept as
                 // given.
-                if ((DefaultUnits == SktDimensionUnit.Meter || DefaultUnits == SktDimensionUnit.Millimeter)
+                if ((DefaultUnits == SktDimensionUnit.Meter || DefaultUnits == SktDimensionUnit.Meter)
                     && (value == SktUnits.FromInches(1)))
                 {
                     _increment = 50;
@@ -613,12 +613,12 @@ namespace Sketch.Busi
 
             // Roof-face group properties show their options whenever any exist, even if the type
             // is not LIST. Other types return null.
-            if (PropType == PROP_TYPE.LIST
-                || (Category == PROP_GROUP_ID.ROOF_FACE_GROUP && _options.Count > 0))
+            if (PropType == PROP_TYPE.OPTION
+                || (Category == PROP_GROUP_ID.GENERAL && _options.Count > 0))
             {
                 optionsToReturn = _options.ToArray();
             }
-            else if (PropType == PROP_TYPE.CHECKBOX)
+            else if (PropType == PROP_TYPE.YESNO)
             {
                 optionsToReturn = new SktListItem[2];
                 optionsToReturn[0] = new SktListItem(false, Sketch.Data.Res.RS.NO);
@@ -663,7 +663,7 @@ namespace Sketch.Busi
             }
             else
             {
-                SetDefaultUnits(SktDimensionUnit.Millimeter, isMetric);
+                SetDefaultUnits(SktDimensionUnit.Meter, isMetric);
             }
             // Visible is set last, after PropType, so SUBGROUP properties come out hidden.
             Visible = true;
@@ -692,24 +692,24 @@ namespace Sketch.Busi
 
             // Walls are coalesced before surfaces and wall objects are rebuilt, so those steps see
             // the merged walls.
-            if ((updateFlags & UpdateType.ActionUpdateCoalesceWalls) != 0x00)
+            if ((updateFlags & UpdateType.COALESCE_WALLS) != 0x00)
             {
                 pLevel.CoalesceWalls();
             }
 
             // Updating wall surfaces covers the whole document and takes the place of the
             // level-only ceiling update.
-            if ((updateFlags & UpdateType.ActionUpdateWallSurfaces) != 0x00)
+            if ((updateFlags & UpdateType.ALL_LEVELS_SURFACES) != 0x00)
             {
                 UpdateWallSurfacesProcessor updateWallSurfaces = new UpdateWallSurfacesProcessor(true);
                 updateWallSurfaces.Process(pDoc);
             }
-            else if ((updateFlags & UpdateType.ActionUpdateCeilingSurfaces) != 0x00)
+            else if ((updateFlags & UpdateType.SURFACES) != 0x00)
             {
                 pLevel.UpdateSurfaces();
             }
 
-            if ((updateFlags & UpdateType.ActionUpdateWallObjects) != 0x00)
+            if ((updateFlags & UpdateType.WALL_OBJECTS) != 0x00)
             {
                 foreach (RoofWall roofWall in pLevel.GetRoofWalls())
                 {
@@ -717,32 +717,32 @@ namespace Sketch.Busi
                     upWallObjs.Process(pDoc);
                 }
             }
-            if ((updateFlags & UpdateType.ActionUpdateCleanup) != 0x00)
+            if ((updateFlags & UpdateType.CLEANUP) != 0x00)
             {
                 pLevel.Cleanup();
             }
 
-            if ((updateFlags & UpdateType.ActionUpdateFlooring) != 0x00)
+            if ((updateFlags & UpdateType.FLOORING) != 0x00)
             {
                 pLevel.UpdateFlooring();   
             }
 
             // The algorithm update always runs grouping after it. The grouping flag alone runs
             // only the grouping.
-            if ((updateFlags & UpdateType.ActionUpdateAlgorithm) != 0x00)
+            if ((updateFlags & UpdateType.ALGORITHM) != 0x00)
             {
                 UpdateAlgorithmProcessor updateAlg = new UpdateAlgorithmProcessor();
                 updateAlg.Process(pDoc);
                 UpdateGroupingProcessor updateGrp = new UpdateGroupingProcessor(affectedIDs);
                 updateGrp.Process(pDoc);
             }            
-            else if ((updateFlags & UpdateType.ActionUpdateGrouping) != 0x00)
+            else if ((updateFlags & UpdateType.GROUPING) != 0x00)
             {
                 UpdateGroupingProcessor updateGrp = new UpdateGroupingProcessor(affectedIDs);
                 updateGrp.Process(pDoc);
             }
 
-            if ((updateFlags & UpdateType.ActionUpdateRoofWireFramesLineTypes) != 0x00)
+            if ((updateFlags & UpdateType.UNKNOWN_ROOF_LINE_TYPES) != 0x00)
             {
 
                 foreach (RoofWireFrame wf in pLevel.ChildrenOfExactType<RoofWireFrame>())

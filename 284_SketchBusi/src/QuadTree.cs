@@ -170,6 +170,42 @@ namespace Sketch.Busi
             return resultIDs;
         }
 
+        /// <summary>
+        /// Gathers every object below the level and returns the box around them all (empty when
+        /// there is none). Assumed, as no version holds it: objects are widened by the view's
+        /// selection distance, so a click that selects an object finds it in the tree.
+        /// </summary>
+        private static BoundingCube GetAllObjects(Level level, SketchObjSet allObjs, DisplayParams dp, List<Lbl> multiLineLabels)
+        {
+            BoundingCube bc = BoundingCube.Empty;
+            double selDist = dp?.view != null ? dp.view.GetSelectionDistance() : 0.0;
+            GetObjects(level, allObjs, ref bc, dp, multiLineLabels, selDist);
+            return bc;
+        }
+
+        /// <summary>
+        /// A multi-line label is kept aside and tested by its own bounds at each look-up
+        /// (FindCandidates), as its size follows the view; any other object with bounds is indexed
+        /// by its box widened by selDist, and the box (as SketchObj pads it) is added to bc.
+        /// Assumed, as no version holds it.
+        /// </summary>
+        private static void GetOneObject(Base obj, SketchObjSet allObjs, ref BoundingCube bc, DisplayParams dp, List<Lbl> multiLineLabels, double selDist)
+        {
+            if (obj is Lbl lbl && lbl.IsMultiLine)
+            {
+                multiLineLabels.Add(lbl);
+                return;
+            }
+
+            BoundingCube objBc = obj.GetBoundingCube(dp);
+            if (objBc.IsEmpty())
+                return;
+
+            objBc = objBc.Expand(new PointD(selDist, selDist, 0));
+            allObjs.Add(new SketchObj(obj.ID, ref objBc));
+            bc = bc + objBc;
+        }
+
         private static void GetObjects(Base sktetchObj, SketchObjSet allObjs, ref BoundingCube bc, DisplayParams dp, List<Lbl> multiLineLabels, double selDist)
         {
             var children = sktetchObj.AllChildren();
@@ -401,9 +437,9 @@ namespace Sketch.Busi
 
             dp.engine.SetPenColor(node.selected ? SysCore.STDCOLOR_RED : SysCore.STDCOLOR_BLUE);
             dp.engine.SetLineWidth(node.selected ? 2 : 1);
-            dp.engine.SetLineStyle(node.selected ? RenderLineStyle.RLS_SOLID : RenderLineStyle.Short_1D);
+            dp.engine.SetLineStyle(node.selected ? RenderLineStyle.RLS_SOLID : RenderLineStyle.RLS_DASH);
 
-            dp.engine.Polygon(poly, RenderFillType.Normal);
+            dp.engine.Polygon(poly, RenderFillType.RFT_OUTLINE);
 
             // draw contents
             foreach (var child in node.children)

@@ -242,7 +242,7 @@ namespace Sketch.Busi {
 
                 // The merge is done on a separate list of the same objects, so polys can be
                 // cleared first without losing the inputs.
-                BusiCore.UnionPolys(tmpPolys, 0.0001, true, true);
+                BusiCore.UnionPolys(tmpPolys, true, true, 0.0001);
                 foreach (Polygon poly in tmpPolys) {
                     poly.CoalesceColinearSides();
                     poly.ProjectZToPlane(bestPlaneEq);
@@ -508,18 +508,18 @@ namespace Sketch.Busi {
                         }
 
                         // lower poly is up above; ignore
-                        if (!RIPolygon.IsMergePolyAbove(resPoly, otherFace, this)) {
+                        if (!RIPolygon.IsMergePolyAbove(resPoly, otherFace, this, false)) {
                             continue;
                         }
                         resPoly.CoalesceColinearSidesXY();
                         overlaps.Add(resPoly);
                     }
                 }
-                else if (poly.IsPolyInsidePoly(otherPoly, 0.001, 0.001, false) && RIPolygon.IsMergePolyAbove(otherPoly, otherFace, this)) {
+                else if (poly.IsPolyInsidePoly(otherPoly, 0.001, 0.001, false) && RIPolygon.IsMergePolyAbove(otherPoly, otherFace, this, false)) {
                     otherPoly.CoalesceColinearSidesXY();
                     overlaps.Add(otherPoly);
                 }
-                else if (otherPoly.IsPolyInsidePoly(poly, 0.001, 0.001, false) && RIPolygon.IsMergePolyAbove(poly, otherFace, this)) {
+                else if (otherPoly.IsPolyInsidePoly(poly, 0.001, 0.001, false) && RIPolygon.IsMergePolyAbove(poly, otherFace, this, false)) {
                     // if we are already using line offset, then overhang calc is managed elsewhere, so ignore polys
                     if (SetOverhangFromLineOffset(false))
                         return;

@@ -576,7 +576,7 @@ namespace Sketch.Busi
             polys.Add( new Polygon( faceOutline ) );
          }
          double eps = 0.0001;
-         BusiCore.UnionPolys( polys, eps, true, true );
+         BusiCore.UnionPolys( polys, true, true, eps );
          if( polys.Count != 1 )
             return false;
          UnionPoly = polys[0];

@@ -53,7 +53,7 @@ namespace Sketch.Busi
                if( conn.HipLinesAC != null )
                {
                   // Only the line at index A of each hip-line pair is tested.
-                  if( conn.HipLinesAC[(int)ERPrimEnd.A].FindPointXY( testPt, eps ) != -1 )
+                  if( conn.HipLinesAC[0].FindPointXY( testPt, eps ) != -1 )
                   {
                      isHipRidge = true;
                      return conn;
@@ -61,7 +61,7 @@ namespace Sketch.Busi
                }
                if( conn.HipLinesAD != null )
                {
-                  if( conn.HipLinesAD[(int)ERPrimEnd.A].FindPointXY( testPt, eps ) != -1 )
+                  if( conn.HipLinesAD[0].FindPointXY( testPt, eps ) != -1 )
                   {
                      isHipRidge = true;
                      return conn;
@@ -69,7 +69,7 @@ namespace Sketch.Busi
                }
                if( conn.HipLinesBC != null )
                {
-                  if( conn.HipLinesBC[(int)ERPrimEnd.A].FindPointXY( testPt, eps ) != -1 )
+                  if( conn.HipLinesBC[0].FindPointXY( testPt, eps ) != -1 )
                   {
                      isHipRidge = true;
                      return conn;
@@ -77,7 +77,7 @@ namespace Sketch.Busi
                }
                if( conn.HipLinesBD != null )
                {
-                  if( conn.HipLinesBD[(int)ERPrimEnd.A].FindPointXY( testPt, eps ) != -1 )
+                  if( conn.HipLinesBD[0].FindPointXY( testPt, eps ) != -1 )
                   {
                      isHipRidge = true;
                      return conn;

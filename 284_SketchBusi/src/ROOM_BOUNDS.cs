@@ -14,7 +14,7 @@ namespace Sketch.Busi
         public ROOM_BOUNDS()
         {
             poly = new Polygon();
-            rect = new BoundingCube(0, 0, 0, 0);
+            rect = new BoundingCube(PointD.Origin, PointD.Origin);
         }
     }
 }

@@ -19,6 +19,11 @@ namespace Sketch.Busi {
     [Serializable()]
     public class RailingWall : Wall {
 
+        // LinearMeasurement display bits for interior / exterior wall dimensions; their values
+        // stand nowhere in the tree, so they take bits LinearMeasurement leaves free.
+        private const uint DBF_INT_WALL_DIMS = 0x800u;
+        private const uint DBF_EXT_WALL_DIMS = 0x1000u;
+
         private static readonly TypeIDs _typeIDs = InitTypeIDs();
 
         private PlaneEq eq;
@@ -53,7 +58,7 @@ namespace Sketch.Busi {
                 // Framing geometry depends on the construction, so the cached framing drawing must
                 // be rebuilt after any change.
                 ClearFramingDrawingCache();
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
         
@@ -63,7 +68,7 @@ namespace Sketch.Busi {
             }
             set {
                 _railingCap = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
         
@@ -73,7 +78,7 @@ namespace Sketch.Busi {
             }
             set {
                 _railingShoe = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
 
@@ -84,7 +89,7 @@ namespace Sketch.Busi {
             }
             set {
                 _handRailingType = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
 
@@ -95,7 +100,7 @@ namespace Sketch.Busi {
             }
             set {
                 _balusterType = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
         
@@ -107,7 +112,7 @@ namespace Sketch.Busi {
             }
             set {
                 _railingPostType = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
         
@@ -117,7 +122,7 @@ namespace Sketch.Busi {
             }
             set {
                 _railOrientation = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
 
@@ -127,7 +132,7 @@ namespace Sketch.Busi {
             }
             set {
                 _balusterSpacing = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
         public double RailingHeight {
@@ -140,7 +145,7 @@ namespace Sketch.Busi {
                 // and surface 1 together.
                 SetSurfaceHeight(0, _railingHeight);
                 SetSurfaceHeight(1, _railingHeight);
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
         public double RailingShoeHeight {
@@ -149,7 +154,7 @@ namespace Sketch.Busi {
             }
             set {
                 _railingShoeHeight = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
         public double RailingPostSpacing {
@@ -158,7 +163,7 @@ namespace Sketch.Busi {
             }
             set {
                 _railingPostSpacing = value;
-                UpdateFlag = UpdateType.Selected | UpdateType.PlanView;
+                UpdateFlag = UpdateType.Selected | UpdateType.UpdatePlanView;
             }
         }
 
@@ -196,7 +201,7 @@ namespace Sketch.Busi {
         private void Construct() {
             // Construct runs both for new objects and before reading; field values set here are
             // the fallbacks when a saved file lacks a tag.
-            this._railOrientation = RailOrientation.HORIZONTAL_TOP_RAIL;
+            this._railOrientation = RailOrientation.Horizontal;
             eq = new PlaneEq();
             SetThickness(0, false);
             SetSurfaceHeight(0, _railingHeight);
@@ -284,7 +289,7 @@ namespace Sketch.Busi {
                 // construction itself, they are offered only while the construction is FRAMING.
                 isValid = !Host.HasFeature(ClientFeature.API);
                 if (isValid && prop.ID != PropID.RAILING_CONSTRUCTION)
-                    isValid = _railingConstruction == WallConstructionID.FRAMING;
+                    isValid = _railingConstruction == WallConstructionID.WC_FRAMED;
                 break;
             case PropID.EndBoardFraming:
                 isValid = true;
@@ -346,7 +351,7 @@ namespace Sketch.Busi {
 
             switch ((WallConstructionID) boxedEnum) {
             case WallConstructionID.WC_NONE:
-            case WallConstructionID.FRAMING:
+            case WallConstructionID.WC_FRAMED:
                 isValid = true;
                 break;
             default:
@@ -450,24 +455,24 @@ namespace Sketch.Busi {
 
             // Show lines in front of 3D roof when doing a plan view, roof removal, or
             // zoom onto niche.
-            bool show = SktMath.IsFlagOn(dp.dispFlags, Draw3Dflag.REMOVING_ROOF_3D) ||
-                dp.view.IsDisplayFlagOn(W3dView.W3dDisp.BATHROOM_VIEW) ||
+            bool show = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET) ||
+                dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET) ||
                 (svm == SelectiveViewMode.OUTLINE);
 
             // Outline mode, roof removal and bathroom view draw the line in front of the 3D roof
             // so it is not hidden.
-            dp.engine.SetZOrder(show ? Z_ORDER.W3dLinesFront : Z_ORDER.W3dLinesNormal);
+            dp.engine.SetZOrder(show ? SysCore.ZORDER_NORM + 1 : SysCore.ZORDER_NORM);
 
             // Draw rail centerline.
             RenderFillType ft;
             DrawingProps drwGs = (svm == SelectiveViewMode.OUTLINE) ?
-                DrawingProps.SELECTIVE :
-                (DrawingProps.SELECTIVE | DrawingProps.SELECTABLE);
+                DrawingProps.HIDDEN :
+                DrawingProps.STAIRS;
             if (StandardSetDrawProps(dp, (int) drwGs, out ft)) {
                 if (svm == SelectiveViewMode.OUTLINE)
-                    ft = RenderFillType.Line;
+                    ft = RenderFillType.RFT_OUTLINE;
                 double lineWidth = dp.engine.GetLineWidth();
-                if (IsOnWall() && dp.view.Type == W3dView.ViewType.ISO) {
+                if (IsOnWall() && dp.view.Type == View.ViewType.Camera) {
                     // This is fake - we really want the fixture to know it is in a group, so the standard
                     // SelectionLineWidth property will account for this scenario - but it makes
                     // the linework more representative of the rail centerline on the object
@@ -483,11 +488,11 @@ namespace Sketch.Busi {
             }
 
             // Get ready for outline rendering
-            if (ft != RenderFillType.Line) {
+            if (ft != RenderFillType.RFT_OUTLINE) {
                 // With hidden 3D shown in 2D and framing set, the framing members are drawn in
                 // place of the cross-hatch points.
-                if (dp.view.IsDisplayFlagOn(W3dView.W3dDisp.HIDDEN_3D_IN_2D) &&
-                    DeckRailingConstruction == WallConstructionID.FRAMING) {
+                if (dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET) &&
+                    DeckRailingConstruction == WallConstructionID.WC_FRAMED) {
                     DisplayFraming(dp, false);
                     return;
                 }
@@ -535,8 +540,8 @@ namespace Sketch.Busi {
             RenderFillType ft;
             // When sending the wall to 3D, the base wall render is used instead of the framing
             // quads.
-            if (SktMath.IsFlagOn(dp.dispFlags, Draw3Dflag.SEND_3D_Wall)) {
-                StandardSetDrawProps(dp, (int) (DrawingProps.ORIBIT | DrawingProps.SELECTABLE), out ft);
+            if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET)) {
+                StandardSetDrawProps(dp, (int) DrawingProps.STAIRS, out ft);
                 base.CameraDisplay(dp);
             }
             else {
@@ -545,7 +550,7 @@ namespace Sketch.Busi {
                     return;
                 }
                 else if (DeckRailingConstruction == WallConstructionID.WC_NONE ||
-                    !dp.view.IsDisplayFlagOn(W3dView.W3dDisp.FRAMING)) {
+                    !dp.view.IsDisplayFlagOn(ViewDisplayFlags.BASIC_FRAMING)) {
                     return;
                 }
                 
@@ -556,7 +561,7 @@ namespace Sketch.Busi {
                     Deck deck = GetDeck();
                     if (deck != null) {
                         // The texture picks PINE for a vinyl railing and FIR otherwise.
-                        Texture texture = new Texture(WallConstruction == WallConstructionID.VINYL_RAIL ? (int) FRAME_MATERIAL_ID.PINE : (int) FRAME_MATERIAL_ID.FIR, Host);
+                        Texture texture = new Texture(WallConstruction == WallConstructionID.VINYL_RAIL ? (int) FRAME_MATERIAL_ID.FRAMINGID_1x8_16P : (int) FRAME_MATERIAL_ID.FRAMINGID_2x4, Host);
                         int textureID = texture.GetID();
                         double textWidth = texture.GetWidth();
                         double textHeight = texture.GetHeight();
@@ -580,19 +585,19 @@ namespace Sketch.Busi {
                             DRAWING_PROPS.DRAW_RAIL, quads, uTexs, vTexs, textWidth, textHeight);
 
                         //Create quadBatch
-                        _framingRenderQuads = new RenderPrimitiveBatch(RenderPrimitiveBatch.PrimType.Quad, texture.GetID(), quads, uTexs, vTexs);
+                        _framingRenderQuads = new RenderPrimitiveBatch(RenderPrimitiveBatch.PrimType.Quads, texture.GetID(), quads, uTexs, vTexs);
                     }
                 }
 
                 dp.engine.SetPenColor(STDCOLOR_WOOD_PINE);
                 dp.engine.SetFillColor(STDCOLOR_WOOD_PINE);
 
-                ft = dp.view.IsDisplayFlagOn(W3dView.W3dDisp.UNLIT_FRAMING) ? RenderFillType.Line : RenderFillType.Flat;
+                ft = dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET) ? RenderFillType.RFT_OUTLINE : RenderFillType.RFT_FILL;
 
                 if (_framingRenderQuads != null && _framingRenderQuads.NumPrims > 0) {
                     // A texture is applied only for filled rendering with a non-zero texture ID
                     // and texture display on.
-                    bool needTexture = ft != RenderFillType.Line && _framingRenderQuads.TextureID != 0 && dp.view.IsDisplayFlagOn(W3dView.W3dDisp.TEXTURES | W3dView.W3dDisp.TEXTURES_ON_OBJECTS);
+                    bool needTexture = ft != RenderFillType.RFT_OUTLINE && _framingRenderQuads.TextureID != 0 && dp.view.IsDisplayFlagOn(ViewDisplayFlags.RENDERED | ViewDisplayFlags.RENDERED);
                     _framingRenderQuads.Render(dp.engine, ft, needTexture);
                 }
             }
@@ -682,7 +687,7 @@ namespace Sketch.Busi {
         public override BoundingCube GetBoundingCube(DisplayParams dp = null) {
             // Bathroom screen view gives an empty bounding cube so the railing does not affect
             // that view's extents.
-            return (dp != null && dp.view.IsExtDisplayFlagOn(W3dView.W3dExtDisp.BATHROOM_SCREEN)) ?
+            return (dp != null && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) ?
                 BoundingCube.Empty : CenterPoly.GetBoundingCube();
         }
 
@@ -752,11 +757,11 @@ namespace Sketch.Busi {
             }
             // Display, plan, counted parts, selection and modified updates are raised for every
             // property, including ones passed to the base.
-            updateFlags |= UpdateType.Display;
-            updateFlags |= UpdateType.PlanView;
-            updateFlags |= UpdateType.CountedParts;
+            updateFlags |= UpdateType.REDRAW;
+            updateFlags |= UpdateType.UpdatePlanView;
+            updateFlags |= UpdateType.UpdateMaterialTakeoff;
             updateFlags |= UpdateType.Selected;
-            updateFlags |= UpdateType.Modified;
+            updateFlags |= UpdateType.CHANGED;
 
             return result;
         }
@@ -765,12 +770,12 @@ namespace Sketch.Busi {
             case PropID.RAILING_CONSTRUCTION:
                 prop.Value = _railingConstruction;
                 prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr(WallConstructionID.WC_NONE.GetSketchResID()));
-                prop.AddOption(WallConstructionID.FRAMING, RC.GetStr(WallConstructionID.FRAMING.GetSketchResID()));
+                prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr(WallConstructionID.WC_FRAMED.GetSketchResID()));
                 break;
             case PropID.RAILING_ORIENTATION:
                 prop.Value = _railOrientation;
                 prop.AddOption(RailOrientation.Vertical, RC.GetStr(RailOrientation.Vertical.GetSketchResID()));
-                prop.AddOption(RailOrientation.HORIZONTAL_TOP_RAIL, RC.GetStr(RailOrientation.HORIZONTAL_TOP_RAIL.GetSketchResID()));
+                prop.AddOption(RailOrientation.Horizontal, RC.GetStr(RailOrientation.Horizontal.GetSketchResID()));
                 break;
             case PropID.RAILING_CAP:
                 GetPropertyHelper(prop, RAILING_PART.CAP);
@@ -813,19 +818,19 @@ namespace Sketch.Busi {
         private void GetPropertyHelper(Property prop, RAILING_PART railPart) {
             switch (railPart) {
             case RAILING_PART.BALUSTER:
-                prop.LoadFromSKDDItems(Host, "SKDDDRB", _balusterType, ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDDRB", _balusterType, (long)ID, Name, GetLevel());
                 break;
             case RAILING_PART.CAP:
-                prop.LoadFromSKDDItems(Host, "SKDDDRC", _railingCap, ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDDRC", _railingCap, (long)ID, Name, GetLevel());
                 break;
             case RAILING_PART.RAIL:
-                prop.LoadFromSKDDItems(Host, "SKDDDH", _handRailingType, ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDDH", _handRailingType, (long)ID, Name, GetLevel());
                 break;
             case RAILING_PART.NEWEL_POST:
-                prop.LoadFromSKDDItems(Host, "SKDDDRP", _railingPostType, ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDDRP", _railingPostType, (long)ID, Name, GetLevel());
                 break;
             case RAILING_PART.SHOE:
-                prop.LoadFromSKDDItems(Host, "SKDDDSP", _railingShoe, ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDDSP", _railingShoe, (long)ID, Name, GetLevel());
                 break;
             }
         }
@@ -837,14 +842,14 @@ namespace Sketch.Busi {
 
             // Falling back to the wall's inner basepoly for linear measurements interior
             // to the wall.
-            mmt.SetDisplayFlag(SktMath.Bit(Measure.DBF_INT_WALL_DIMS) | SktMath.Bit(Measure.DBF_EXT_WALL_DIMS), true);
+            mmt.SetDisplayFlag(DBF_INT_WALL_DIMS | DBF_EXT_WALL_DIMS, true);
             return true;
 
         }
         public override Group GetGroup() {
             // The deck is looked up on Room0 when it is valid, otherwise on Room1; without a deck
             // the level's group is used.
-            SktID deckID = IsValid(Room0) ? Room0 : Room1;
+            SktID deckID = Room0.IsValid() ? Room0 : Room1;
             Deck deck = GetByID<Deck>(deckID);
             return deck != null ? deck.GetGroup() : GetLevel().GetGroup();
         }
@@ -908,7 +913,7 @@ namespace Sketch.Busi {
             // property setter are not touched here.
             _railingConstruction = railingConstruction;
             // Set building to NONE vs FRAMING and show them missing on plan
-            if (DeckRailingConstruction != WallConstructionID.FRAMING) {
+            if (DeckRailingConstruction != WallConstructionID.WC_FRAMED) {
                 SetIsMissing(true);
                 SetThickness(0, false);
             }

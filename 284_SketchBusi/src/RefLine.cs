@@ -32,6 +32,14 @@ namespace Sketch.Busi
         /// base-height properties.
         /// </summary>
         public const double SURFACE_OFFSET = 127;
+
+        // The measurement set GetMeasurements gives the segment lengths for; named here, the
+        // tree holds no set flags for it, so Linear takes the first bit.
+        [Flags]
+        private enum SetFlags : ulong
+        {
+            Linear = 0x1,
+        }
         /// <summary>
         /// Metric divisor for takeoff values. A 10000-unit line gives LM = 10000 / 5000 = 2.
         /// </summary>
@@ -176,10 +184,10 @@ namespace Sketch.Busi
             get
             {
                 if (IsRainGutter)
-                    return DrawingProps.DrwPropsRainGutter;
+                    return DrawingProps.RAIN_GUTTER;
                 if (IsRidgeVent)
-                    return DrawingProps.DrwPropsRidgeVent;
-                return DrawingProps.DrwPropsLines;
+                    return DrawingProps.RIDGE_VENT;
+                return DrawingProps.REF_OBJECT;
             }
         }
 
@@ -193,15 +201,15 @@ namespace Sketch.Busi
         /// LineWidth is scaled by 127, the units in one inch, so a line width of 2 gives a default
         /// of 254 units.
         /// </summary>
-        public readonly static double DefaultGutterWidth = DrawProps.GetDrawProp(DrawingProps.DrwPropsRainGutter).LineWidth
+        public readonly static double DefaultGutterWidth = DrawProps.GetDrawProp(DrawingProps.RAIN_GUTTER).LineWidth
                                                             * 127.0;
-        public readonly static double DefaultRidgeVentWidth = DrawProps.GetDrawProp(DrawingProps.DrwPropsRidgeVent).LineWidth
+        public readonly static double DefaultRidgeVentWidth = DrawProps.GetDrawProp(DrawingProps.RIDGE_VENT).LineWidth
                                                             * 127.0;
-        public readonly static double DefaultOffRidgeVentWidth = DrawProps.GetDrawProp(DrawingProps.DrwPropsOffRidgeVent).LineWidth
+        public readonly static double DefaultOffRidgeVentWidth = DrawProps.GetDrawProp(DrawingProps.OFFRIDGE_VENT).LineWidth
                                                             * 127.0;
-        public readonly static int DefaultGutterColor = DrawProps.GetDrawProp(DrawingProps.DrwPropsRainGutter).LineColor;
-        public readonly static int DefaultRidgeVentColor = DrawProps.GetDrawProp(DrawingProps.DrwPropsRidgeVent).LineColor;
-        public readonly static int DefaultOffRidgeVentColor = DrawProps.GetDrawProp(DrawingProps.DrwPropsOffRidgeVent).LineColor;
+        public readonly static int DefaultGutterColor = DrawProps.GetDrawProp(DrawingProps.RAIN_GUTTER).LineColor;
+        public readonly static int DefaultRidgeVentColor = DrawProps.GetDrawProp(DrawingProps.RIDGE_VENT).LineColor;
+        public readonly static int DefaultOffRidgeVentColor = DrawProps.GetDrawProp(DrawingProps.OFFRIDGE_VENT).LineColor;
 
         #endregion
 
@@ -232,7 +240,7 @@ namespace Sketch.Busi
             _walls = new SktID[2];
             _wallDist = new double[2];
             _wallSide = new int[2];
-            _containRoofFace = SktFaceID.SFID_INVALID;
+            _containRoofFace = SktFaceID.None;
             _beamPos = BEAM_POSITION.DROPPED;
             // Prefix for user viewable code.
             AbbrevPrefix = "LN";
@@ -242,16 +250,16 @@ namespace Sketch.Busi
             CreateChildLineDoodad();
 
             // The line color.
-            _lineColor = DrawProps.GetDrawProp(DrawingProps.DrwPropsLines)._lineColor;
+            _lineColor = DrawProps.GetDrawProp(DrawingProps.REF_OBJECT)._lineColor;
             _lineTextureID = 0;
             // Wall surface handles (IDs) - to allow segment relocation in the plan view
-            _walls[0] = SktID.SKTID_INVALID;
-            _walls[1] = SktID.SKTID_INVALID;
+            _walls[0] = SktID.None;
+            _walls[1] = SktID.None;
             _wallDist[0] = _wallDist[1] = 0;
             _wallSide[0] = _wallSide[1] = 0;
 
             _boundingCube = new RenderList();
-            _attachedToObjId = SktID.SKTID_INVALID;
+            _attachedToObjId = SktID.None;
             _attachedToFace = false;
 
             // The default name is set only for newly created objects, so a loaded object keeps its
@@ -315,9 +323,9 @@ namespace Sketch.Busi
             // A line is skipped when its category is hidden, when it is a roof vent other than a
             // ridge vent and ValbenixItemsModeIsOn is off, or when it is a rain gutter while
             // EDF_HIDE_SMOKE is on.
-            if (piVisibilityMode == SelectiveViewMode.HIDE || dp.view.IsExtDisplayFlagOn((uint)ExtDisplayFlags.EDF_HIDE_THIS_CATEGORY) ||
+            if (piVisibilityMode == SelectiveViewMode.HIDE || dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) ||
                 (!ValbenixItemsModeIsOn() && IsRoofVent() && !IsRidgeVent) ||
-                (PIElementType == "RAINGUTTER" && dp.view.IsExtDisplayFlagOn((uint)ExtDisplayFlags.EDF_HIDE_SMOKE)) )
+                (PIElementType == "RAINGUTTER" && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) )
                 return;
 
             l.ForceDims = ForceDims;
@@ -342,42 +350,42 @@ namespace Sketch.Busi
             // they use 381 units, three times that.
             if (Parent.IsA(TypeID.WallSurface))
             {
-                if (_walls[0] != SktID.SKTID_INVALID)
+                if (_walls[0] != SktID.None)
                 {
                     PointD pt = l.GetControlPoint(0);
 
                     // Display fill dots.
                     dp.engine.Ellipse(pt, RefLine.SURFACE_OFFSET, RefLine.SURFACE_OFFSET,
-                        RenderFillType.RendFillTypeSolid);
+                        RenderFillType.RFT_FILL, 0.0);
                 }
 
-                if (_walls[1] != SktID.SKTID_INVALID)
+                if (_walls[1] != SktID.None)
                 {
                     PointD pt = l.GetControlPoint(1);
 
                     // Display fill dots.
                     dp.engine.Ellipse(pt, RefLine.SURFACE_OFFSET, RefLine.SURFACE_OFFSET,
-                        RenderFillType.RendFillTypeSolid);
+                        RenderFillType.RFT_FILL, 0.0);
                 }
             }
             else
             {
-                if (_walls[0] != SktID.SKTID_INVALID)
+                if (_walls[0] != SktID.None)
                 {
                     PointD pt = l.GetControlPoint(0);
 
                     // Display fill dots.
                     dp.engine.Ellipse(pt, 381, 381,
-                        RenderFillType.RendFillTypeSolid);
+                        RenderFillType.RFT_FILL, 0.0);
                 }
 
-                if (_walls[1] != SktID.SKTID_INVALID)
+                if (_walls[1] != SktID.None)
                 {
                     PointD pt = l.GetControlPoint(1);
 
                     // Display fill dots.
                     dp.engine.Ellipse(pt, 381, 381,
-                        RenderFillType.RendFillTypeSolid);
+                        RenderFillType.RFT_FILL, 0.0);
                 }
 
             }
@@ -393,9 +401,9 @@ namespace Sketch.Busi
 
             SelectiveViewMode piVisibilityMode = GetSelectiveViewMode(_piElementType, _piElementClass, dp);
             SelectiveViewMode lineVisibilityMode = l.GetSelectiveViewMode(_piElementType, _piElementClass, dp);
-            if (piVisibilityMode == SelectiveViewMode.HIDE || lineVisibilityMode == SelectiveViewMode.HIDE || dp.view.IsExtDisplayFlagOn((uint)ExtDisplayFlags.EDF_HIDE_THIS_CATEGORY) ||
+            if (piVisibilityMode == SelectiveViewMode.HIDE || lineVisibilityMode == SelectiveViewMode.HIDE || dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) ||
                 (!ValbenixItemsModeIsOn() && IsRoofVent() && !IsRidgeVent) ||
-                (PIElementType == "RAINGUTTER" && dp.view.IsExtDisplayFlagOn((uint)ExtDisplayFlags.EDF_HIDE_SMOKE)) )
+                (PIElementType == "RAINGUTTER" && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) )
                 return;
 
             // The object ID is tagged for the geometry draw and reset to 0 when the block exits,
@@ -583,7 +591,7 @@ namespace Sketch.Busi
         public override bool CanSelect(DisplayParams dp)
         {
             if (Hidden) return false;
-            if (dp.view.IsExtDisplayFlagOn((uint)ExtDisplayFlags.EDF_HIDE_THIS_CATEGORY)) return false; // PI element category is hidden
+            if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) return false; // PI element category is hidden
             SelectiveViewMode piVisibilityMode = GetSelectiveViewMode(_piElementType, _piElementClass, dp);
             // Lines on wall or exterior surfaces cannot be picked in plan. Lines marked under
             // stairs cannot be picked while the roof is not shown.
@@ -734,7 +742,7 @@ namespace Sketch.Busi
             stream.ReadBool(SketchTag.ATTR_SKT_FN_UNDER_STAIRS, ref _underStairs);
             // Files without an attachment field fall back to not attached.
             if (!stream.ReadField(SketchTag.ATTR_SKT_FN_ATTACHED_OBJ_ID, ref _attachedToObjId))
-                _attachedToObjId = SktID.SKTID_INVALID;
+                _attachedToObjId = SktID.None;
             if (!stream.ReadBool(SketchTag.ATTR_SKT_FN_ATTACHED_TO_FACE, ref _attachedToFace))
                 _attachedToFace = false;
 
@@ -903,7 +911,7 @@ namespace Sketch.Busi
                 PointD nrml = GetContainerNormal();
                 bool isHoriz = nrml.IsEqualOrOpposite(new PointD(0, 0, 1), 1e-6);
                 // Only lines not lying in a horizontal plane turn on distance display by default.
-                mah = isHoriz ? 0 : (uint)MSR_TYPE.DISPLAY_DISTANCE_ON;
+                mah = isHoriz ? 0 : (uint)MSR_TYPE.MSRL_USE_Z;
                 
                 // An open line with n points gives n − 1 segment measurements, and a loop gives n.
                 // The segment index is stored in the low bits of the type.
@@ -920,13 +928,13 @@ namespace Sketch.Busi
             bool okay = l.GetLinearMeasurement(mmt, out pt0, out pt1);
 
             // This just means to ask for display of the measurement.
-	        mmt.SetDisplayFlags( mmt.GetDisplayFlags() | (uint)MSR_TYPE.DISPLAY_DISTANCE_ON );
+	        mmt.SetDisplayFlags( mmt.GetDisplayFlags() | (uint)MSR_TYPE.MSRL_USE_Z );
 
             if (mmt.Is3D)
             {
                 double epsilon = EditHandle.EditHandleSize();
                 PointD nrml = GetContainerNormal();
-                PointD pnth = PointD.CrossProduct(nrml, l.GetEdgeVector());
+                PointD pnth = PointD.CrossProduct(nrml, l.GetEdgeVector(mmt.GetID() & ~(uint)MSR_TYPE.MSRL_USE_Z));
 
                 // In 3D the dimension is lifted half a handle size off the surface and one handle
                 // size sideways, so it does not sit on the line.
@@ -986,11 +994,11 @@ namespace Sketch.Busi
             if (prevEdge == null && nextEdge == null)
                 return;
 
-            SktID prevID = prevEdge == null ? SktID.SKTID_INVALID : prevEdge.ID;
-            SktID nextID = nextEdge == null ? SktID.SKTID_INVALID : nextEdge.ID;
+            SktID prevID = prevEdge == null ? SktID.None : prevEdge.ID;
+            SktID nextID = nextEdge == null ? SktID.None : nextEdge.ID;
             foreach (RefLine refLine in level.AllRecursive<RefLine>())
             {
-                if (refLine.AttachedToObjId == SktID.SKTID_INVALID)
+                if (refLine.AttachedToObjId == SktID.None)
                     continue;
                 if (refLine.AttachedToObjId == prevID)
                     refLine.ClearRenderList();
@@ -1146,7 +1154,7 @@ namespace Sketch.Busi
                 if (PtInPoly.AllPointsInRoofFace((Roof2)Parent, pts, out faceID, false) == PointsInPoly.ALL_IN_POLY)
                     return faceID;
             }
-            return SktFaceID.SFID_INVALID;
+            return SktFaceID.None;
         }
 
         public GeomD GetControlPoints()
@@ -1213,7 +1221,7 @@ namespace Sketch.Busi
                 case PropID.RenderMaterial:
                     prop.Value = _renderMaterial;
                     prop.UIName = Sketch.Data.Res.RS.SKPROPDEF_RENDER_MATERIAL;
-                    prop.Category = PROP_GROUP_ID.PROP_GROUP_RENDERING;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
                 case PropID.BaseHeight:
                     prop.Value = BaseHeight;
@@ -1258,21 +1266,21 @@ namespace Sketch.Busi
                     double baseHeight = (double)prop.Value;
                     // Out-of-range values are rejected and leave the stored value unchanged.
                     if (baseHeight < 0 || baseHeight > DimDefs.MaxRefObjBase)
-                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_LINE_BAD_DIST_FLOOR"));
+                        return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_LINE_BAD_DIST_FLOOR"));
                     BaseHeight = baseHeight;
                     RenderListClear();
                     break;
                 case PropID.Height:
                     double height = (double)prop.Value;
                     if (height < 0 || height > DimDefs.MaxRefObjHeight)
-                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_HEIGHT"));
+                        return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_HEIGHT"));
                     Height = height;
                     RenderListClear();
                     break;
                 case PropID.Width:
                     double width = (double)prop.Value;
                     if (width < 0 || width > DimDefs.MaxRefObjHeight)
-                        return new Result(ResultCodes.SKT_RESULT_OUT_OF_RANGE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_WIDTH"));
+                        return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_REFERENCE_OBJECT_WIDTH"));
                     Width = width;
                     RenderListClear();
                     break;

@@ -41,18 +41,18 @@ namespace Sketch.Busi
 		/// </summary>
 		public override int PlanSelect(DisplayParams dp, PointD pt, SelectionRecord record = null)
 		{
-			return TFALSE;// We don't want to be selected in the plan; let the refLine handle it.
+			return 0;// We don't want to be selected in the plan; let the refLine handle it.
 		}
 
 		public override int PlanSelect(DisplayParams dp, Rect rect)
 		{
-			return TFALSE;// We don't want to be selected in the plan; let the refLine handle it.
+			return 0;// We don't want to be selected in the plan; let the refLine handle it.
 		}
 		public override BoundingCube GetBoundingCube(DisplayParams dp)
 		{
 			// An empty cube keeps the object out of the 3D bounds when camera-only objects are
 			// hidden or there is no RefLine parent.
-			if (dp != null && (dp.view.IsExtDisplayFlagOn(V_FLAGS2.V_FLAG2_HIDE_CAMERA_ONLY_OBJ_IN_3D))
+			if (dp != null && (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
 				|| RefLine == null)// Don't display point-only refLines. 
 			{
 				return BoundingCube.Empty;
@@ -77,7 +77,7 @@ namespace Sketch.Busi
 			var mode = GetSelectiveViewMode(type, _class, dp);
 			if (mode == SelectiveViewMode.HIDE)
 				return;
-			var isOutline = SktMath.IsFlagOn(dp.dispFlags, DF_OUTLINE) || (mode == SelectiveViewMode.OUTLINE);
+			var isOutline = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.AS_OUTLINE) || (mode == SelectiveViewMode.OUTLINE);
 			dp.engine.SetZOrder(isOutline ? 0 : 8);
 			// This reads RefLine directly, so it needs a RefLine parent even though the lines
 			// above allow null.
@@ -86,13 +86,13 @@ namespace Sketch.Busi
 			if (refLine.IsRidgeVent)
 				dp.engine.SetZOrder(9);
 			RenderFillType _;
-			StandardSetDrawProps(dp, SktMath.IsFlagOn(dp.dispFlags,DF_FOLLOW_RENDERING_PROPS) ? DrawingProps.ROOF_FACE:st,out _);
+			StandardSetDrawProps(dp, SktMath.IsFlagOn(dp.dispFlags,DisplayFlags.DRAW_UNSET) ? DrawingProps.ROOF_FACE:st,out _);
 			var refLine2 = RefLine;
 			if (refLine2 != null && refLine2.UnderStairs)
 			{
 				// Under-stairs lines use their own props only in image-field mode. Otherwise they
 				// take the hidden style.
-				var isImage = dp.view.IsDisplayFlagOn(V_FLAGS.V_FLAG_IMAGE_FIELDS);// Must use < f = below stairs if in image field mode, else hide stairs. 
+				var isImage = dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);// Must use < f = below stairs if in image field mode, else hide stairs. 
 				var t = isImage ? st : DrawingProps.HIDDEN;
 				DrawProps.GetDrawProp(t).SetProps(dp.engine);
 				if (isImage)
@@ -100,7 +100,7 @@ namespace Sketch.Busi
 			}
 			// Applied last so outline mode wins over the props set above.
 			if (mode == SelectiveViewMode.OUTLINE)
-				StandardSetDrawProps(dp, DrawingProps.OUTLINE, out _);
+				StandardSetDrawProps(dp, DrawingProps.HIDDEN, out _);
 			Draw(dp, 0, int.MaxValue);
 		}
 		public override void CameraDisplay(DisplayParams dp)
@@ -113,7 +113,7 @@ namespace Sketch.Busi
 			var mode = GetSelectiveViewMode(type, _class, dp);
 			if (mode == SelectiveViewMode.HIDE)
 				return;
-			DrawProps.GetDrawProp(( mode == SelectiveViewMode.OUTLINE) ? DrawingProps.OUTLINE : DrawingProps.STD).SetProps(dp.engine);
+			DrawProps.GetDrawProp(( mode == SelectiveViewMode.OUTLINE) ? DrawingProps.HIDDEN : DrawingProps.DEFAULT).SetProps(dp.engine);
 			if (mode != SelectiveViewMode.OUTLINE || ForceDims)
 			{
 				dp.engine.SetFillColor(refLine.LineColor);
@@ -121,7 +121,7 @@ namespace Sketch.Busi
 			}
 			// The simple-line path is taken for non-volume lines or when the simple-line flag is
 			// set. Highlighting only applies here.
-			if (!ShouldDisplayAsVolume() || SktMath.IsFlagOn(dp.dispFlags, DF_SIMPLE_LINE))
+			if (!ShouldDisplayAsVolume() || SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET))
 			{
 				if (dp.view.IsObjHighlighted(refLine.ID))
 				{
@@ -134,11 +134,11 @@ namespace Sketch.Busi
 			}
 
 			// Normal displayon
-			var _2 = (dp.view.IsDisplayFlagOn(V_FLAGS.V_FLAG_WIRE_FRAME) || (mode == SelectiveViewMode.OUTLINE))? RenderFillType.WIRE_FRAME : RenderFillType.NORMAL;
+			var _2 = (dp.view.IsDisplayFlagOn(ViewDisplayFlags.WIRE) || (mode == SelectiveViewMode.OUTLINE))? RenderFillType.RFT_OUTLINE : RenderFillType.RFT_BOTH;
 			var materialID = refLine.LineTextureID;
 			// Outline mode or a view with neither texture flag turns off the texture by using
 			// material 0.
-			if ((mode == SelectiveViewMode.OUTLINE) || (!dp.view.IsDisplayFlagOn(V_FLAGS.V_FLAG_HAS_TEXTURES) && !(dp.view.IsDisplayFlagOn(V_FLAGS.V_FLAG_HAS_TEXTURES2))))
+			if ((mode == SelectiveViewMode.OUTLINE) || (!dp.view.IsDisplayFlagOn(ViewDisplayFlags.RENDERED) && !(dp.view.IsDisplayFlagOn(ViewDisplayFlags.RENDERED))))
 				materialID = 0;
 			var sketchTexture = new Texture(materialID, Host);
 			GeomD displayLine;
@@ -300,7 +300,7 @@ namespace Sketch.Busi
 				dp.engine.Line(pt0, pt1);
 			}
 			// Draw lead ins/outs. 
-			if (SktMath.IsFlagOn(dp.dispFlags, DF_GEOM_VERTEX))
+			if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET))
 			{
 				var p0 = controlPoints.P0;
 				var p1 = controlPoints.LastPoint;

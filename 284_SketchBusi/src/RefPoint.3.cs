@@ -299,13 +299,13 @@ namespace Sketch.Busi
                 if ( DamagedAreaShape.ShouldHideInCurrentInspectionMode( dp, this, isUnderExtSurface ) )
                     return;
 
-                if ( !isCamera && !dp.view.IsExtDisplayFlagOn( ExtDisplayFlags.EDF_SHOW_ONLY_IMG_ITEMS ) )
+                if ( !isCamera && !dp.view.IsExtDisplayFlagOn( ViewDisplayFlags.IMAGE_INSPECTION_MODE ) )
                     return;
             }
 
             // The engine's current object ID is set for the drawing and cleared on dispose, so
             // later draws are not tagged with this point.
-            using ( new Cage( () => dp.engine.SetCurrentObjectID( ID, "refpoint" ), () => dp.engine.SetCurrentObjectID( 0, "" ) ) )
+            using ( new Cage( () => dp.engine.SetCurrentObjectID( (long)ID, "refpoint" ), () => dp.engine.SetCurrentObjectID( 0, "" ) ) )
             {
                 string elementType;
                 string elementClass;
@@ -341,7 +341,7 @@ namespace Sketch.Busi
                 bool isUnderlay = SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayFlags.DF_UNDERLAY ) || displayFlags == SelectiveViewMode.OUTLINE;
                 dp.engine.SetZOrder( isUnderlay ? 0 : 8 );
 
-                DrawingProps drawProps = displayFlags == SelectiveViewMode.OUTLINE ? DrawingProps.DP_OUTLINE : DrawingProps.ROOF;
+                DrawingProps drawProps = displayFlags == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.ROOF;
                 RenderFillType fillType;
                 PointD pos;
                 double inspScale;
@@ -382,7 +382,7 @@ namespace Sketch.Busi
 
                         ISvgDraw svgDraw = AlgorithmFactory.NewSvgDraw( true );
 
-                        svgDraw.OutlineOnly = fillType == RenderFillType.RENDER_FILL_OFF && !SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayFlags.DF_PARALLAX ) && !SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayFlags.DF_IMAGE_CAPTURE );
+                        svgDraw.OutlineOnly = fillType == RenderFillType.RFT_NONE && !SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayFlags.DF_PARALLAX ) && !SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayFlags.DF_IMAGE_CAPTURE );
                         // Parallax or outline drawing marks the symbol as underlay, but only
                         // underlay or parallax makes it dotted.
                         svgDraw.Underlay = SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayFlags.DF_UNDERLAY ) || SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayFlags.DF_PARALLAX ) || displayFlags == SelectiveViewMode.OUTLINE;
@@ -397,7 +397,7 @@ namespace Sketch.Busi
                         if ( this.UnderStairs )
                         {
                             Boolean showUnderStairs = dp.view.IsDisplayFlagOn( DisplayFlags.DF_SHOWUNDERSTAIRS );
-                            DrawProps.GetDrawProp( showUnderStairs ? DrawingProps.ROOF : DrawingProps.DP_REFLINE ).SetProps( dp.engine );
+                            DrawProps.GetDrawProp( showUnderStairs ? DrawingProps.ROOF : DrawingProps.REF_OBJECT ).SetProps( dp.engine );
                             if ( showUnderStairs )
                                 dp.engine.SetZOrder( 8 );
                         }
@@ -410,7 +410,7 @@ namespace Sketch.Busi
                                 dp.engine.SetFillColor( SysCore.STDCOLOR_RED );
                             else
                             {
-                                dp.engine.SetFillStyle( SysCore.RENDER_FILL_STYLE_WINDING );
+                                dp.engine.SetFillStyle( RenderFillStyle.RFS_SOLID );
                                 dp.engine.SetPenColor( SysCore.STDCOLOR_AQUAMARINE );
                             }
                             // The marker drawers change the line width, so it is saved here and
@@ -429,14 +429,14 @@ namespace Sketch.Busi
                             // The dot radius is 381, or 762 when highlighted.
                             double radius = dp.view.ShouldHighlightShowOverSelection( ID ) ? 2 * 381.0 : 381.0;
                             dp.engine.SetFillColor( dp.engine.GetPenColor() );
-                            dp.engine.Arc( pos, radius, RenderFillType.RENDER_FILL_ON, 0.0, 360.0 );
+                            dp.engine.Arc( pos, radius, RenderFillType.RFT_FILL, 0.0, 360.0 );
                             dp.engine.SetPenColor( SysCore.STDCOLOR_WHITE );
                             dp.engine.SetFillColor( SysCore.STDCOLOR_WHITE );
                             // A white inner dot of radius/3 sits up and to the left. For example,
                             // with radius 381 it has radius 127 and is centred at (-127, +127)
                             // from pos.
                             var firstDotCenter = new PointD( pos.X - radius / 3, pos.Y + radius / 3, 0 );
-                            dp.engine.Arc( firstDotCenter, radius / 3, RenderFillType.RENDER_FILL_ON, 0.0, 360.0 );
+                            dp.engine.Arc( firstDotCenter, radius / 3, RenderFillType.RFT_FILL, 0.0, 360.0 );
                         }
                     }
                 }
@@ -517,7 +517,7 @@ namespace Sketch.Busi
             var pts = new double[] { p1.X, p1.Y, p1.Z, p2.X, p2.Y, p2.Z, p3.X, p3.Y, p3.Z, p4.X, p4.Y, p4.Z };
             // The three filled curves chain end to start, so changing one end point moves the join
             // with the next curve.
-            dp.engine.Bezier( pts, RenderFillType.RENDER_FILL_ON );
+            dp.engine.Bezier( pts, RenderFillType.RFT_FILL );
 
             // 2nd curve starts where the 1st one ends
             PointD q0 = p4;
@@ -526,7 +526,7 @@ namespace Sketch.Busi
             var q3 = new PointD( x - scale * 0.25, y + scale * 0.75, z );
 
             pts = new double[] { q0.X, q0.Y, q0.Z, q1.X, q1.Y, q1.Z, q2.X, q2.Y, q2.Z, q3.X, q3.Y, q3.Z };
-            dp.engine.Bezier( pts, RenderFillType.RENDER_FILL_ON );
+            dp.engine.Bezier( pts, RenderFillType.RFT_FILL );
 
             // 3rd curve starts where the 2nd one ends
             PointD r0 = q3;
@@ -535,7 +535,7 @@ namespace Sketch.Busi
             var r3 = new PointD( x - scale * 0.4, y - scale * 0.75, z );
 
             pts = new double[] {  r0.X, r0.Y, r0.Z, r1.X, r1.Y, r1.Z, r2.X, r2.Y, r2.Z, r3.X, r3.Y, r3.Z };
-            dp.engine.Bezier( pts, RenderFillType.RENDER_FILL_ON );
+            dp.engine.Bezier( pts, RenderFillType.RFT_FILL );
 
             // The fill and pen are left white for whatever is drawn after this.
             dp.engine.SetPenColor( SysCore.STDCOLOR_WHITE );
@@ -562,7 +562,7 @@ namespace Sketch.Busi
             inspectionScale = 1;
             // Outside image inspection the sketch position is used unchanged with scale 1, and the
             // method always succeeds.
-            if ( !( dp?.view.IsExtDisplayFlagOn( ExtDisplayFlags.EDF_SHOW_ONLY_IMG_ITEMS ) ?? false ) )
+            if ( !( dp?.view.IsExtDisplayFlagOn( ViewDisplayFlags.IMAGE_INSPECTION_MODE ) ?? false ) )
                 return true;
 
             // In inspection mode only image-type points are drawn. Each check below that fails
@@ -621,7 +621,7 @@ namespace Sketch.Busi
             Boolean isCamera = dp.view.IsExtDisplayFlagOn( ExtDisplayFlags.EDF_Camera );
             // Image-type points are hidden in camera display unless inspection mode or the camera
             // flag is on.
-            if ( IsImageType && !dp.view.IsExtDisplayFlagOn( ExtDisplayFlags.EDF_SHOW_ONLY_IMG_ITEMS ) && !isCamera )
+            if ( IsImageType && !dp.view.IsExtDisplayFlagOn( ViewDisplayFlags.IMAGE_INSPECTION_MODE ) && !isCamera )
                 return;
 
             SelectiveViewMode displayFlags = GetSelectiveViewMode( _piElementType, _piElementClass, dp );
@@ -638,7 +638,7 @@ namespace Sketch.Busi
             else if ( dp.view.IsExtDisplayFlagOn( ExtDisplayFlags.EDF_Target ) )
                 color = SysCore.STDCOLOR_LIGHTGRAY;
 
-            using ( new Cage( () => dp.engine.SetCurrentObjectID( ID, "refpoint" ), () => dp.engine.SetCurrentObjectID( 0, "" ) ) )
+            using ( new Cage( () => dp.engine.SetCurrentObjectID( (long)ID, "refpoint" ), () => dp.engine.SetCurrentObjectID( 0, "" ) ) )
             {
                 dp.engine.SetFillColor( color );
                 int radius = (int)( dp.view.ShouldHighlightShowOverSelection( ID ) ? 2 * 381.0 : 381.0 );
@@ -760,7 +760,7 @@ namespace Sketch.Busi
                 return false;
 
             // For phone images, only display wind/hail detections and camera pos inside image inspect
-            if ( dp.view.IsExtDisplayFlagOn( ExtDisplayFlags.EDF_SHOW_ONLY_IMG_ITEMS ) ) // image inspection mode ON
+            if ( dp.view.IsExtDisplayFlagOn( ViewDisplayFlags.IMAGE_INSPECTION_MODE ) ) // image inspection mode ON
             {
                 if ( !IsImageType )
                     return false; // if not IsImageType, you can't select it in image inspection mode
@@ -818,7 +818,7 @@ namespace Sketch.Busi
         //---------------------------------------
         {
             // In inspection mode the camera view shows no edit handles.
-            if ( dp.view.IsExtDisplayFlagOn( ExtDisplayFlags.EDF_SHOW_ONLY_IMG_ITEMS ) && dp.view.Type == View.ViewType.Camera )
+            if ( dp.view.IsExtDisplayFlagOn( ViewDisplayFlags.IMAGE_INSPECTION_MODE ) && dp.view.Type == View.ViewType.Camera )
                 return false;
 
             if ( !HasMILItem )
@@ -838,7 +838,7 @@ namespace Sketch.Busi
         {
             // In inspection mode the handle sits at the projected image position and fails when
             // the point is not visible.
-            if ( dp.view.IsExtDisplayFlagOn( ExtDisplayFlags.EDF_SHOW_ONLY_IMG_ITEMS ) )
+            if ( dp.view.IsExtDisplayFlagOn( ViewDisplayFlags.IMAGE_INSPECTION_MODE ) )
                 return TryGetPointIfInpectionMode( dp, out pt );
 
             if ( dp.view.Type == View.ViewType.Plan )
@@ -940,6 +940,29 @@ namespace Sketch.Busi
         }
 
 
+        // Bounding cube of the point as drawn: its symbol's bounds, or else the box of the dot
+        // (radius 381, scaled in inspection mode). inspPt is the drawn point in image inspection
+        // mode, null otherwise; a point not shown there has an empty box.
+        //---------------------------------------
+        private BoundingCube GetBoundingCube( DisplayParams dp, out PointD? inspPt )
+        //---------------------------------------
+        {
+            inspPt = null;
+            if ( !TryGetPointIfInpectionMode( dp, out PointD pos, out double inspScale ) )
+                return BoundingCube.Empty;
+            if ( dp?.view.IsExtDisplayFlagOn( ViewDisplayFlags.IMAGE_INSPECTION_MODE ) ?? false )
+                inspPt = pos;
+
+            Symbols.Symbol symbol = _symbolID > 0 ? Symbols.GetSymbol( _symbolID, Host ) : null;
+            if ( symbol != null && dp != null )
+                return AlgorithmFactory.NewSvgDraw( true ).GetBounds( symbol, pos, GetSVGRotation( dp ) );
+
+            double radius = 381.0 * inspScale;
+            PointD half = new PointD( radius, radius, 0 );
+            return new BoundingCube( pos - half, pos + half );
+        }
+
+
         // Bounding cube in sketch coords
         //---------------------------------------
         public override BoundingCube GetBoundingCube( DisplayParams dp )
@@ -993,7 +1016,7 @@ namespace Sketch.Busi
         {
             // In Valbenix items mode, invisible-group properties are made read-only before any
             // other handling.
-            if ( prop.Category == PROP_GROUP_ID.SKPROPDEF_INVISIBLE_GRP_ID && ValbenixItemsModeIsOn() )
+            if ( prop.Category == PROP_GROUP_ID.NONE && ValbenixItemsModeIsOn() )
                 prop.ReadOnly = true;
             
             switch ( id )
@@ -1044,7 +1067,7 @@ namespace Sketch.Busi
 
                     // The limit is checked on the entered magnitude before the sign is applied.
                     if ( (double)prop.Value > DimDefs.MaxRefObjBase )
-                        return new Result( ResultCodes.SKTRESULT_BAD_VALUE, RC.GetStr( "SKT_RESULT_POINT_BAD_DIST_FLOOR" ) );
+                        return new Result( ResultCodes.RC_VALIDATION_FAILED, RC.GetStr( "SKT_RESULT_POINT_BAD_DIST_FLOOR" ) );
 
                     this.SetBaseHeight( height, false );
                     break;
@@ -1174,7 +1197,7 @@ namespace Sketch.Busi
                 if ( forceSnap && (snapval < 0 || snapval > 1) )
                 {
                     PointD toDP = _position + normal * 10.0;
-                    if ( arc.IntersectLine( _position, toDP, out fromDP, out PointD tToDP, Arc.IntersectFlag.CLOSEST ) == 0 )
+                    if ( arc.IntersectLine( _position, toDP, out fromDP, out PointD tToDP, Arc.IntersectFlag.NONE ) == 0 )
                         fromDP = ( _position.Distance2D( arc.StartPt ) < _position.Distance2D( arc.EndPt ) ) ? arc.StartPt : arc.EndPt;
                 }
             }
@@ -1230,7 +1253,7 @@ namespace Sketch.Busi
                 if ( forceSnap && (snapval < 0 || snapval > 1) )
                 {
                     PointD toDP = _position + normal * 10.0;
-                    if ( arc.IntersectLine( _position, toDP, out fromDP, out PointD tToDP, Arc.IntersectFlag.CLOSEST ) == 0 )
+                    if ( arc.IntersectLine( _position, toDP, out fromDP, out PointD tToDP, Arc.IntersectFlag.NONE ) == 0 )
                         fromDP = ( _position.Distance2D( arc.StartPt ) < _position.Distance2D( arc.EndPt ) ) ? arc.StartPt : arc.EndPt;
                 }
             }

@@ -107,9 +107,9 @@ namespace Sketch.Busi {
 				// not leak into later drawing.
 				System.Int32 oldAlpha = dp.engine.GetFillAlpha();
 				dp.engine.SetFillAlpha(150);
-				dp.engine.RoundedRect(bounds, height * 0.3, Sketch.Sys.PointD.Origin, Sketch.Sys.RenderFillType.FILL_COLOR);
+				dp.engine.RoundedRect(bounds, height * 0.3, Sketch.Sys.PointD.Origin, Sketch.Sys.RenderFillType.RFT_FILL);
 				dp.engine.SetFillAlpha(oldAlpha);
-				dp.engine.Text(this.Text, offset, width, Sketch.Sys.SK_TEXT_JUSTIFY.TEXT_NW);
+				dp.engine.Text(this.Text, offset, width, Sketch.Sys.SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
 			}
 		}
 	}

@@ -16,6 +16,9 @@ namespace Sketch.Busi
       AddToTypeIDs(typeIDs);
       return typeIDs;
     }
+#if false
+    // Written against a Base constructor (type, id, type ids, isMetric) that no version holds;
+    // nothing creates a Ridge (ObjectsContainer makes TypeID.RoofRidge a RoofRidge).
     public Ridge(bool isMetric) : base(TypeID.RoofRidge, 0, _typeIDs, isMetric)
     {
       // SetDefaults takes RidgeInfo by value. Whether this initializes _r depends on RidgeInfo
@@ -26,6 +29,7 @@ namespace Sketch.Busi
     {
       SetDefaults(_r, DimDefs.DefaultRidgeHeight);
     }
+#endif
     public static void SetDefaults(RidgeInfo r, double defRidgeHeight)
     {
       // The default ridge sits at 0.5, apparently the midpoint.

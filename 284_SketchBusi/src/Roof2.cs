@@ -77,6 +77,20 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		return poly;
 	}
 
+	/// <summary>
+	/// Sets poly to the polygon of the face with this unique ID (its first face polygon); false,
+	/// and poly left as it was, when the roof has no such face or the face has no polygon.
+	/// </summary>
+	public bool GetFacePolygon(SktFaceID faceId, Polygon poly) {
+		foreach (Face face in this.GetFaces()) {
+			if (face.GetUniqueID() == faceId && face.FPPolys.Count > 0) {
+				poly.Set(face.FPPolys[0]);
+				return true;
+			}
+		}
+		return false;
+	}
+
 	public Group GetLocalGroup() {
 		return this.GetGroup();
 	}
@@ -189,7 +203,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		perp				= perp.Normalize();
 		RoofType type		= this.RoofType;
 
-		if (type == RoofType.Hip || type == RoofType.RT_DUTCH_GABLE || type == RoofType.Gambrel || type == RoofType.HalfHip) {
+		if (type == RoofType.Hip || type == RoofType.DutchHip || type == RoofType.Gambrel || type == RoofType.HalfHip) {
 			// A full hip with hips at both ends makes every side an eave. A gambrel never takes
 			// this path.
 			if (this.IsHipEnd(0) && this.IsHipEnd(1) && !this.IsHalfHip && type != RoofType.Gambrel) {
@@ -529,6 +543,30 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 	}
 
 	/// <summary>
+	/// The roof's extent: its face polygons and its footprint. For the edit handles only the faces
+	/// count (the footprint when there are none yet). Assumed, as no version holds this overload:
+	/// the second argument names the edit-handle case, which GetBoundingCubeForEditHandles passes;
+	/// dp is not used.
+	/// </summary>
+	public BoundingCube GetBoundingCube(DisplayParams dp, bool forEditHandles) {
+		BoundingCube cube		= BoundingCube.Empty;
+		foreach (Face face in this._faces) {
+			foreach (SubFace pSub in face.GetSharedSubfaces()) {
+				if (pSub.poly != null && pSub.poly.Count > 0) {
+					cube		= cube + pSub.poly.GetBoundingCube();
+				}
+			}
+		}
+		if (!forEditHandles || cube.IsEmpty()) {
+			Polygon fp			= this.GetFPPoly();
+			if (fp != null && fp.Count > 0) {
+				cube			= cube + fp.GetBoundingCube();
+			}
+		}
+		return cube;
+	}
+
+	/// <summary>
 	/// Under those display flags, only the face named by the attach variable is drawn.
 	/// </summary>
 	public static bool ShouldFaceBeSkippedForDrawing(SktFaceID faceSharedID, DisplayParams dp) {
@@ -609,7 +647,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		}
 
 		bool outlineOnly			= SktMath.IsFlagOn(dp.dispFlags, 8u) || dp.view.IsDisplayFlagOn(4u) || mode == SelectiveViewMode.OUTLINE;
-		DrawingProps props			= mode == SelectiveViewMode.OUTLINE ? DrawingProps.DP_OUTLINE : DrawingProps.ROOF;
+		DrawingProps props			= mode == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.ROOF;
 		if (this.StandardSetDrawProps(dp, (int) props, out RenderFillType fillType)) {
 			Polygon poly			= new Polygon();
 			if (mode == SelectiveViewMode.OUTLINE) {
@@ -629,7 +667,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 
 			bool showFPOutline		= true;
 			List<Face> faces		= this.GetFaces();
-			bool debugSubfaces		= dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_SUBFACES) || dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_SHARED_EDGES) || dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_UNSHARED_EDGES);
+			bool debugSubfaces		= dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_INT_FLAGS) || dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_SHR_FLAGS) || dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_NONE_FLAGS);
 			foreach (Face face in faces) {
 				SktFaceID sharedID	= face.GetFaceSharedID();
 				SktFaceID uniqueID	= face.GetUniqueID();
@@ -678,7 +716,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 			}
 
 			bool restorePen			= false;
-			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_EDGES)) {
+			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_EXT_FLAGS)) {
 				restorePen			= true;
 				dp.engine.SetPenColor(SysCore.STDCOLOR_LIMEGREEN);
 				dp.engine.SetLineWidth(3);
@@ -698,7 +736,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 				dp.engine.SetZOrder(3);
 			}
 
-			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_VALLEYS)) {
+			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_VALLEY_FLAGS)) {
 				restorePen			= true;
 				dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
 				dp.engine.SetLineWidth(3);
@@ -709,7 +747,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 				}
 			}
 
-			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_RIDGES)) {
+			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_INT_FLAGS)) {
 				restorePen			= true;
 				dp.engine.SetPenColor(SysCore.STDCOLOR_BLUE);
 				dp.engine.SetLineWidth(3);
@@ -763,12 +801,12 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 			bool isExt		= pSub.extFlags != null && pSub.extFlags[i];
 			bool isShared	= pSub.sharedFlags != null && pSub.sharedFlags[i];
 			dp.engine.SetPenColor(SysCore.MakeArgb(rnd.Next(0, 255), rnd.Next(0, 255), rnd.Next(0, 255)));
-			if ((dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_SHARED_EDGES) && isShared) || (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_UNSHARED_EDGES) && !isExt && !isShared)) {
+			if ((dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_SHR_FLAGS) && isShared) || (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_NONE_FLAGS) && !isExt && !isShared)) {
 				LineSeg side	= poly.GetSide(i);
 				dp.engine.LineStrip(side.GetPoints());
 			}
 
-			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_SUBFACES)) {
+			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_INT_FLAGS)) {
 				dp.engine.Polygon(poly, RenderFillType.RFT_OUTLINE);
 			}
 		}
@@ -841,7 +879,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 
 				if (filled) {
 					dp.engine.SetFillColor(fillColor);
-					this.RenderList.Render((long) sharedID, dp.engine, dp.view.DisplayFlags, fillType);
+					this.RenderList.Render((long) sharedID, dp.engine, dp.view.DisplayFlagsValue, fillType);
 				} else {
 					this.RenderList.SetWasRendered(true, (long) sharedID);
 				}
@@ -872,7 +910,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 
 			double lineWidth			= dp.engine.GetLineWidth();
 			int penColor				= dp.engine.GetPenColor();
-			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_EDGES)) {
+			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_EXT_FLAGS)) {
 				dp.engine.SetPenColor(SysCore.STDCOLOR_LIMEGREEN);
 				dp.engine.SetLineWidth(3);
 				foreach (EdgeInfo ei in this.EdgeLines) {
@@ -891,7 +929,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 				dp.engine.SetZOrder(3);
 			}
 
-			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_VALLEYS)) {
+			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_VALLEY_FLAGS)) {
 				dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
 				dp.engine.SetLineWidth(3);
 				foreach (EdgeInfo ei in this.ValleyLines) {
@@ -901,7 +939,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 				}
 			}
 
-			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DF_ROOF_RIDGES)) {
+			if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF2_INT_FLAGS)) {
 				dp.engine.SetPenColor(SysCore.STDCOLOR_BLUE);
 				dp.engine.SetLineWidth(3);
 				foreach (EdgeInfo ei in this.RidgeLines) {
@@ -987,6 +1025,25 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 	}
 
 	/// <summary>
+	/// Adds one subface polygon to the render list under the face's shared ID, which Draw renders
+	/// by. It is textured from origin with texUp when the roof has a texture in this view (as
+	/// RoofWall does), else a plain polygon.
+	/// </summary>
+	private void CreateTessInfo(SktFaceID sharedID, Polygon poly, PointD origin, PointD texUp, View view) {
+		TessInfo tess			= new TessInfo();
+		tess.Tesselate(poly);
+		Texture texture			= new Texture(this.GetTextureID(view), this.Host);
+		int textureId			= texture.GetID();
+		if (textureId != 0) {
+			GeomD texCoords		= new GeomD();
+			texture.CalculateCoords(tess, origin, texUp, texCoords);
+			this.RenderList.TexturedPolygon(tess, texCoords.GetPoints(), textureId, (long) sharedID);
+		} else {
+			this.RenderList.Polygon(tess, (long) sharedID);
+		}
+	}
+
+	/// <summary>
 	/// This builds a rectangle on the face plane pointing toward the middle ridge. Hip-end faces,
 	/// from index 3 on (index 2 on half-hips), point at the ridge start instead. Size scales with
 	/// camera distance and is clamped to between 0.5 and 5 times the base size. For example, a
@@ -994,7 +1051,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 	/// </summary>
 	protected Polygon GetFaceLabelPoly(Face pFace, DisplayParams dp) {
 		bool pointToRidge		= true;
-		if (this.RoofType >= RoofType.Hip && this.RoofType <= RoofType.RT_DUTCH_GABLE && pFace.GetSharedRoofInfo().Count == 0) {
+		if (this.RoofType >= RoofType.Hip && this.RoofType <= RoofType.DutchHip && pFace.GetSharedRoofInfo().Count == 0) {
 			bool halfHip		= this.IsHalfHip;
 			if ((halfHip && (int) pFace.GetUniqueID() >= 2) || (!halfHip && (int) pFace.GetUniqueID() >= 3)) {
 				pointToRidge	= false;
@@ -1192,7 +1249,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 
 		if (isCamera) {
 			foreach (EditHandleInfo info in fpInfos) {
-				this.GenerateRoofEditHandleHeight(ref info.point, info.ehType, this.EdgeLines);
+				GenerateRoofEditHandleHeight(ref info.point, info.ehType, this.EdgeLines);
 			}
 		}
 
@@ -1237,7 +1294,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		bool isCamera		= dp.view.Type == View.ViewType.Camera;
 		if (this.GetFP().GetEditHandlePt(dp, ehType, ehID, out pt)) {
 			if (isCamera) {
-				this.GenerateRoofEditHandleHeight(ref pt, ehType, this.EdgeLines);
+				GenerateRoofEditHandleHeight(ref pt, ehType, this.EdgeLines);
 			}
 			return true;
 		}
@@ -1246,6 +1303,48 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 
 	public override void Highlight(DisplayParams dp, SKT_EH_TYPE_ID ehType, int ehID, bool hilite) {
 		this.GetFP().Highlight(dp, ehType, ehID, hilite);
+	}
+
+	/// <summary>
+	/// Raises a footprint handle onto the roof edges in camera views: pt takes the height of the
+	/// nearest edge line in plan (for an edge handle, the nearest point along a line; for a point
+	/// handle, the nearest line end). Assumed, as no version holds it; with no edge lines pt is left
+	/// as it is.
+	/// </summary>
+	public static void GenerateRoofEditHandleHeight(ref PointD pt, SKT_EH_TYPE_ID ehType, List<EdgeInfo> edgeLines) {
+		double bestDist		= double.MaxValue;
+		double bestZ		= pt.Z;
+		foreach (EdgeInfo ei in edgeLines) {
+			PointD p0		= ei.Edge.P0;
+			PointD p1		= ei.Edge.P1;
+			PointD near;
+			if (ehType == SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE) {
+				near		= PlanDistSq(pt, p0) <= PlanDistSq(pt, p1) ? p0 : p1;
+			} else {
+				double t	= ei.Edge.SnapTXY(pt);
+				t			= t == double.MaxValue ? 0 : Math.Max(0, Math.Min(1, t));
+				near		= new PointD(p0.X + (p1.X - p0.X) * t, p0.Y + (p1.Y - p0.Y) * t, p0.Z + (p1.Z - p0.Z) * t);
+			}
+			double dist		= PlanDistSq(pt, near);
+			if (dist < bestDist) {
+				bestDist	= dist;
+				bestZ		= near.Z;
+			}
+		}
+		pt					= pt.SetZ(bestZ);
+	}
+
+	private static double PlanDistSq(PointD a, PointD b) {
+		double dx			= a.X - b.X;
+		double dy			= a.Y - b.Y;
+		return dx * dx + dy * dy;
+	}
+
+	/// <summary>
+	/// The extent the camera move and height handles are placed from (its top).
+	/// </summary>
+	public BoundingCube GetBoundingCubeForEditHandles() {
+		return this.GetBoundingCube(null, true);
 	}
 
 	/// <summary>
@@ -1908,7 +2007,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 		this._eaveHeights[1]		*= zScale;
 		this._hipEndC.baseHeight	*= zScale;
 		this._hipEndD.baseHeight	*= zScale;
-		if (this.RoofType == RoofType.RT_DUTCH_GABLE) {
+		if (this.RoofType == RoofType.DutchHip) {
 			this._hipEndC.gableHeight	*= zScale;
 			this._hipEndD.gableHeight	*= zScale;
 		}
@@ -2991,6 +3090,12 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 	
 	[Serializable]
 	public class SubFace: IDumpableObject {
+		// The crossing flags FrameRoof sets on an IntersectPoint (ptFlags); named by Sketch.Busi, their
+		// values are assigned here, the tree holds them nowhere.
+		public static class INTERSECT_FLAGS {
+			public const uint RIDGE_BIT = 0x1;
+			public const uint VALLEY_OR_HIPRIDGE_BIT = 0x2;
+		}
 		public	Polygon			poly;
 		public	BitArray		extFlags;
 		public	BitArray		sharedFlags;
@@ -3142,11 +3247,11 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
             if (n == 0 && updateFraming) {
 				Level lev = parent.GetLevel();
 				if (lev.WallFramer != null) {
-					lev.WallFramer.DeleteFramingItems(lev, AlgorithmType.AT_ROOF_TRUSS_FRAMER);
+					lev.WallFramer.DeleteFramingItems(lev, AlgorithmType.RoofTrussFraming);
 				}
 				
 				if (lev.WallFramer != null) {
-					lev.WallFramer.DeleteFramingItems(lev, AlgorithmType.AT_ROOF_STICK_FRAMER);
+					lev.WallFramer.DeleteFramingItems(lev, AlgorithmType.RoofStickFraming);
 				}
 			}
 		}
@@ -3195,6 +3300,29 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 				edgePolys.AddRange(clipRoof.edgeGeometry);
 				understructurePolys.AddRange(clipRoof.understructureGeometry);
 				wallGeometry.AddRange(clipRoof.wallGeometry);
+			}
+		}
+
+		/// <summary>
+		/// Rebuilds the wall polygons of each dirty roof from its clipped wall sections, whose ids
+		/// are footprint side indexes (see the face loop that fills wallGeometry). Assumed, as no
+		/// version holds it: it joins ClearWallPolys, AppendWallPoly and CombineWallPolys, which
+		/// nothing else calls; sections with no footprint side are skipped.
+		/// </summary>
+		private void CreateRoofWalls() {
+			foreach (CLIP_ROOF cRoof in this._roofs) {
+				Roof2 roof				= cRoof.pRoof;
+				if (!roof.Dirty) {
+					continue;
+				}
+				int sides				= roof.GetFPPoly().Count;
+				roof.ClearWallPolys();
+				foreach (INTERSECT_POLYGON ip in cRoof.wallGeometry) {
+					if (ip.wallSection && ip.id >= 0 && ip.id < sides) {
+						roof.AppendWallPoly((int) ip.id, new Polygon(ip.poly));
+					}
+				}
+				roof.CombineWallPolys();
 			}
 		}
 
@@ -3353,7 +3481,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
                         // remaining indexes valid. Pieces are only clipped when they overlap the
                         // brush, and are then put back.
                         for (var k = intSect.Count - 1; k >= 0; k--) {
-                            if (brush != null && clipper.Overlap(brush, intSect[k]) || (clipRoof.pRoof.RoofType == RoofType.RT_DUTCH_GABLE && clipper.Overlap(clipRoof.pDutchGableBrush, intSect[k]))) {
+                            if (brush != null && clipper.Overlap(brush, intSect[k]) || (clipRoof.pRoof.RoofType == RoofType.DutchHip && clipper.Overlap(clipRoof.pDutchGableBrush, intSect[k]))) {
                                 faceIntersect.Add(intSect[k]);
                                 intSect.RemoveAt(k);
                             }
@@ -3365,7 +3493,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
                                 clipper.Intersect(brush, faceIntersect, !exists);
                             }
 
-                            if (clipRoof.pRoof.RoofType == RoofType.RT_DUTCH_GABLE && clipRoof.pDutchGableBrush.pSplitter != null) {
+                            if (clipRoof.pRoof.RoofType == RoofType.DutchHip && clipRoof.pDutchGableBrush.pSplitter != null) {
                                 clipper.Intersect(clipRoof.pDutchGableBrush, faceIntersect, !exists);
                             }
 
@@ -3404,7 +3532,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 			
             // Label positions are not moved while the document is being read, so stored positions
             // are kept.
-            bool isDatabaseReading = _roofs.Count > 0 && _roofs[0].pRoof.Document.CheckState(UpdateState.US_READING_DB);
+            bool isDatabaseReading = _roofs.Count > 0 && _roofs[0].pRoof.Document.CheckState(0x2u); // the reading-database state bit; no code in the tree sets it (Paste uses bit 0)
             for (int i = 0; i < _roofs.Count; i++) {
 				var cRoof		= this._roofs[i];
 				if (cRoof.pRoof.Dirty) {
@@ -4458,11 +4586,11 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
                 var cr			= new Roof2.UPDATE_SURFACES.CLIP_ROOM();
 				
 				// Skip ceilings types that do not overlap with roofs anyways
-				if (pRoom.CeilingType == CeilingTypeID.CTID_OPEN_TO_ROOF) {
+				if (pRoom.CeilingType == CeilingTypeID.None) {
 					continue;
 				}
 				
-				Polygon rPoly			= pRoom.GetRoomPolygon(true);
+				Polygon rPoly			= pRoom.GetRoomPolygon(true, false);
 				if (rPoly.Count == 0) {
 					continue;
 				}
@@ -4505,7 +4633,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 			
 			
 			// Brush setup is not as simple as normal roofs.
-			if (pClipRoof.pRoof.RoofType == RoofType.RT_DUTCH_GABLE) {
+			if (pClipRoof.pRoof.RoofType == RoofType.DutchHip) {
 				// Used to clip the overhang lines and subsections
 				INTERSECT_POLYGONS outIntPoly	= new ();
 				CSG.GetDutchHipSolidGeometry(roof, roofMinHeight, pClipRoof.edgeGeometry, pClipRoof.dutchGableGeometry);
@@ -4570,7 +4698,7 @@ public abstract partial class Roof2:  Group,   IDumpableObject, ICanHostShape, I
 					}
 				}
 
-                if (pClipRoof.pRoof.RoofType == RoofType.RT_DUTCH_GABLE) {
+                if (pClipRoof.pRoof.RoofType == RoofType.DutchHip) {
                     for (int j = 0; j < pClipRoof.dutchGableGeometry.Count; j++) {
 						INTERSECT_POLYGON ip		= pClipRoof.dutchGableGeometry[j];
 

@@ -320,7 +320,7 @@ namespace Sketch.Busi
                                 if (wallPred != null)
                                 {
                                     roof.RemoveWall(wall, true);
-                                    result.Set(ResultCodes.ROOF_SHAPE_CHANGED, Convert.ToString(wallPred.FPIndex));
+                                    result.Set(ResultCodes.RC_RET_FPIND, Convert.ToString(wallPred.FPIndex));
                                 }
                             }
 
@@ -373,7 +373,7 @@ namespace Sketch.Busi
             bool visible = SktMath.IsFlagOn(dp.dispFlags, 1u);
 
             RenderFillType fill;
-            this.StandardSetDrawProps(dp, DrawingProps.All, out fill);
+            this.StandardSetDrawProps(dp, DrawingProps.ROOF, out fill);
 
             // The 0 to int.MaxValue range means a full redraw of every edge; any other range is
             // walked circularly and leaves out the edge at the end index.
@@ -407,7 +407,7 @@ namespace Sketch.Busi
                 {
                     Polygon poly2 = new Polygon();
                     poly2.Set(poly);
-                    dp.engine.Polygon(poly2, RenderFillType.XOR);
+                    dp.engine.Polygon(poly2, RenderFillType.RFT_OUTLINE);
                 }
 
                 // draw ridges

@@ -114,7 +114,7 @@ namespace Sketch.Busi
 					// the row shows whatever the out parameter holds.
 					var metricSfName = faceName + (isMetric ? "M2" : "SF");
 					double area;
-					roof.GetVariable( metricSfName, out area );
+					roof.GetVariable( metricSfName, out area, null, false );
 					var slopeRise = face.eq.GetSlopeInches();
 					strLine += faceName;
 					strLine += '|';
@@ -172,12 +172,12 @@ namespace Sketch.Busi
 			strAnnot.Append( '|' );
 			// The total is rounded differently from the per-row "N2" values, so the total can
 			// differ slightly from the sum of the rows shown.
-			var areaStrTotal = SktUnitConvert.RndDoubleToString( total, SktMetricRounding.Square );
+			var areaStrTotal = SktUnitConvert.RndDoubleToString( total, SktMetricRounding.Hundredths );
 			strAnnot.Append( areaStrTotal );
 			if( !isMetric )
 			{
 				strAnnot.Append( '|' );
-				var totalSq = SktUnitConvert.RndDoubleToString( total / 100, SktMetricRounding.Square );
+				var totalSq = SktUnitConvert.RndDoubleToString( total / 100, SktMetricRounding.Hundredths );
 				strAnnot.Append( totalSq );
 			}
 			// Every roof annotation label on the level gets the same text.
@@ -203,7 +203,7 @@ namespace Sketch.Busi
 				var faceName = IDMethods.ToFaceName( roof.FaceID );
 				var metricSfName = faceName + (isMetric ? "M2" : "SF");
 				double area;
-				roofs.GetVariable( metricSfName, out area );
+				roofs.GetVariable( metricSfName, out area, null, false );
 				var slopeRise = roof.FacePlaneEq.GetSlopeInches();
 				strLine += faceName;
 				strLine += '|';

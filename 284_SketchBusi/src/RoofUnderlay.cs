@@ -1218,7 +1218,7 @@ namespace Sketch.Busi
             // along _perpVec3D and projected back onto the face plane, then normalised. Later
             // builds use _perpVec3D as is, and its length is not normalised, so the strip depth
             // scales with it.
-            if (BuildNum < SketchBuildNumberEnum.DoubleMint7)
+            if (BuildNum < SketchBuildNumberEnum.BUILD_2017_MAY_SU26)
             {
                 if (lineInfo.LineType == RoofUnderlayBuilder.Line.LineTypeEnum.Valley || lineInfo.LineType == RoofUnderlayBuilder.Line.LineTypeEnum.TransitionValley)
                 {
@@ -1331,7 +1331,7 @@ namespace Sketch.Busi
         public void PlanDisplay(DisplayParams dp)
         {
             int fillAlpha = dp.engine.GetFillAlpha();
-            RenderFillType fillType = RenderFillType.FillAndStroke;
+            RenderFillType fillType = RenderFillType.RFT_BOTH;
 
             DrawProps.GetDrawProp(DrawingProps.ROOF_UNDERLAY).SetProps(dp.engine);
             dp.engine.SetFillAlpha(64);
@@ -1359,7 +1359,7 @@ namespace Sketch.Busi
 
                         if (lineData.LineType == RoofUnderlayBuilder.Line.LineTypeEnum.Eave && lineData._eaveData != null)
                         {
-                            dp.engine.SetLineStyle(RenderLineStyle.Dashed);
+                            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
                             dp.engine.SetLineWidth(1.25);
                             foreach (LineSeg line in lineData._eaveData._wasteLines)
                                 dp.engine.Line(line);
@@ -1383,15 +1383,15 @@ namespace Sketch.Busi
             if (RenderListIsEmpty(RenderList))
                 FillRenderList(RenderList, false, RoofUnderlayBuilder.Line.LineTypeEnum.ALL);
 
-            RenderFillType fillType = RenderFillType.FillAndStroke;
+            RenderFillType fillType = RenderFillType.RFT_BOTH;
             DrawProps.GetDrawProp(DrawingProps.ROOF_UNDERLAY).SetProps(dp.engine);
             dp.engine.SetFillAlpha(64);
-            dp.engine.SetLineStyle(RenderLineStyle.Dashed);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             dp.engine.SetLineWidth(1.0);
             dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.SetLineWidth(1.0);
 
-            RenderList.Render((long)_rwfID, dp.engine, dp.view.DisplayFlags, fillType);
+            RenderList.Render((long)_rwfID, dp.engine, dp.view.DisplayFlagsValue, fillType);
 
             DrawProps.GetDrawProp(DrawingProps.DEFAULT).SetProps(dp.engine);
             dp.engine.SetFillAlpha(fillAlpha);
@@ -1425,18 +1425,18 @@ namespace Sketch.Busi
                 return;
 
             int fillAlpha = dp.engine.GetFillAlpha();
-            RenderFillType fillType = RenderFillType.FillAndStroke;
+            RenderFillType fillType = RenderFillType.RFT_BOTH;
             DrawProps drawProps;
             int alpha;
 
             if (mode == HighlightModeEnum.ULAY)
             {
-                drawProps = DrawProps.GetDrawProp(DrawingProps.RoofUnderlayULAYHighlight);
+                drawProps = DrawProps.GetDrawProp(DrawingProps.ROOF_UNDERLAY_REGION_HIGHLIGHT_ULAY);
                 alpha = 196;
             }
             else
             {
-                drawProps = DrawProps.GetDrawProp(DrawingProps.RoofUnderlayIWSHighlight);
+                drawProps = DrawProps.GetDrawProp(DrawingProps.ROOF_UNDERLAY_REGION_HIGHLIGHT);
                 alpha = 64;
             }
 
@@ -1454,7 +1454,7 @@ namespace Sketch.Busi
 
                     if (lineData._eaveData._wasteLines != null)
                     {
-                        dp.engine.SetLineStyle(RenderLineStyle.Dashed);
+                        dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
                         dp.engine.SetLineWidth(1.25);
                         foreach (LineSeg line in lineData._eaveData._wasteLines)
                             dp.engine.Line(line);
@@ -1485,7 +1485,7 @@ namespace Sketch.Busi
                 return;
 
             int fillAlpha = dp.engine.GetFillAlpha();
-            RenderFillType fillType = RenderFillType.FillAndStroke;
+            RenderFillType fillType = RenderFillType.RFT_BOTH;
             DrawProps drawProps;
             int alpha;
             RenderList renderList = FaceRenderList;
@@ -1493,14 +1493,14 @@ namespace Sketch.Busi
 
             if (mode == HighlightModeEnum.ULAY)
             {
-                drawProps = DrawProps.GetDrawProp(DrawingProps.RoofUnderlayULAYHighlight);
+                drawProps = DrawProps.GetDrawProp(DrawingProps.ROOF_UNDERLAY_REGION_HIGHLIGHT_ULAY);
                 alpha = 196;
                 renderList = EaveRenderList;
                 lineTypeFlags = RoofUnderlayBuilder.Line.LineTypeEnum.Eave;
             }
             else
             {
-                drawProps = DrawProps.GetDrawProp(DrawingProps.RoofUnderlayIWSHighlight);
+                drawProps = DrawProps.GetDrawProp(DrawingProps.ROOF_UNDERLAY_REGION_HIGHLIGHT);
                 alpha = 64;
             }
 
@@ -1510,7 +1510,7 @@ namespace Sketch.Busi
             if (RenderListIsEmpty(renderList))
                 FillRenderList(renderList, true, lineTypeFlags);
 
-            renderList.Render((long)srcFaceID, dp.engine, dp.view.DisplayFlags, fillType);
+            renderList.Render((long)srcFaceID, dp.engine, dp.view.DisplayFlagsValue, fillType);
 
             drawProps = DrawProps.GetDrawProp(DrawingProps.DEFAULT);
             drawProps.SetProps(dp.engine);

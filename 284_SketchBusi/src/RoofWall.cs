@@ -227,7 +227,7 @@ namespace Sketch.Busi
         if (tmp1.Count > 0)
         {
           // A texture ID of 0 means no usable texture, so the surface is drawn as a plain polygon.
-          Texture texture = new Texture(view.GetTexture(_surfaceTexture0, DrawingProps.WALL_TEXTURED), Host);
+          Texture texture = new Texture(view.GetTexture(_surfaceTexture0, DrawingProps.INSIDE_WALL_SURFACE), Host);
           int textureId = texture.GetID();
           if (textureId != 0)
           {
@@ -274,7 +274,7 @@ namespace Sketch.Busi
 
       if (!HostSettings.Debug_AllowRoofImport)
       {
-        if (StdRoof2.DoesRoofWallHaveConcaveCorner(FPIndex, roofPoly) || roof.RoofType == RoofType.RFhip)
+        if (StdRoof2.DoesRoofWallHaveConcaveCorner(FPIndex, roofPoly) || roof.RoofType == RoofType.Hip)
         {
           return false;
         }
@@ -295,7 +295,7 @@ namespace Sketch.Busi
         }
       }
 
-      if (roof.RoofType == RoofType.RFhip)
+      if (roof.RoofType == RoofType.Hip)
       {
         return false;
       }
@@ -533,13 +533,13 @@ namespace Sketch.Busi
             // For trimmers, the feature check is replaced: imperial documents always allow them,
             // and metric documents allow them only for timber.
             result = !GetIsMetric()
-                     || WallConstruction == WallConstructionID.WCID_Timber;
+                     || WallConstruction == WallConstructionID.WC_FRAMED;
           }
           // The other framing properties, apart from the construction type itself, only apply to
           // timber construction.
           if (result && prop.ID != PropID.WallConstruction)
           {
-            result = WallConstruction == WallConstructionID.WCID_Timber;
+            result = WallConstruction == WallConstructionID.WC_FRAMED;
           }
           break;
         case PropID.WallMetalStuds:
@@ -548,8 +548,8 @@ namespace Sketch.Busi
         case PropID.WallMetalStudCenters:
           IHost docHost = Host;
           result = !docHost.HasFeature(ClientFeature.CF_RENDER_HOME_CONTINENTAL)
-                   && docHost.HasFeature(ClientFeature.CF_METAL_FRAMING_FOR_ROOF_WALLS)
-                   && _wallConstruction == WallConstructionID.WCID_Metal;
+                   && docHost.HasFeature(ClientFeature.MetalStud)
+                   && _wallConstruction == WallConstructionID.WC_METAL_STUD;
           break;
         // Remainder are here to remind us that we need to examine individual properties when necessary.
         case PropID.Height: break;
@@ -885,7 +885,7 @@ namespace Sketch.Busi
         Polygons polys;
         PointD normal;
         int count;
-        StandardSetDrawProps(dp, (int)DrawingProps.ROOFWALL_FILL, out RenderFillType renderFill);
+        StandardSetDrawProps(dp, (int)DrawingProps.ROOF_WALL, out RenderFillType renderFill);
         polys = GetPolys();
         normal = GetNormal();
         count = polys.Count;
@@ -895,7 +895,7 @@ namespace Sketch.Busi
           if (_trans != null)
             poly.Transform(_trans.Matrix);
 
-          dp.engine.Polygon(poly, normal, RenderFillType.FILLED);
+          dp.engine.Polygon(poly, normal, RenderFillType.RFT_FILL);
         }
 
         // Draw framing..
@@ -989,7 +989,7 @@ namespace Sketch.Busi
     public override void PlanDisplay(DisplayParams dp)
     {
       SelectiveViewMode svMode = GetSelectiveViewMode(_piElementType, _piElementClass, dp);
-      if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DBUG_NO_ROOFS) || svMode == SelectiveViewMode.HIDE) return;
+      if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF_WALL_DONT_DRAW) || svMode == SelectiveViewMode.HIDE) return;
 
       Polygons polys = GetPolys();
       int count = polys.Count;
@@ -1009,29 +1009,29 @@ namespace Sketch.Busi
       // Standard Roof lines
 
       // Affects color:
-      DrawingProps props = DrawingProps.ROOF_NO_BEARING;
+      DrawingProps props = DrawingProps.ROOF_WALL;
       
       // Red "unusable" wins over "no face". It is chosen when the roof's upper polygon is invalid,
       // or when a face is requested but not allowed.
       if (roof.USPolySelfIntersect || !roof.USPolyInsideFPPoly || HasRoofFace && !CanHaveRoofWallFace())
       {
         // Unusable
-        props = DrawingProps.ROOF_UNUSABLE;
+        props = DrawingProps.ROOF_WALL_INVALID;
       }
       else if (count == 0 && DisplayLine != null)
       {
         // No 'face'
-        props = DrawingProps.ROOF_NO_FACE;
+        props = DrawingProps.ROOF_WALL_EMPTY;
       }
 
       // For roof reports, walls without a face are skipped. All other walls are drawn in the
       // no-face style.
       if (dp.roofReportParams != null)
       {
-        if (props == DrawingProps.ROOF_NO_FACE) return; // Don't draw NO BEARING in this state
+        if (props == DrawingProps.ROOF_WALL_EMPTY) return; // Don't draw NO BEARING in this state
 
         // Show NO BEARING where the BEARING should be
-        props = DrawingProps.ROOF_NO_FACE;
+        props = DrawingProps.ROOF_WALL_EMPTY;
       }
 
       if (StandardSetDrawProps(dp, (int)props, out RenderFillType renderFill))
@@ -1068,10 +1068,10 @@ namespace Sketch.Busi
     public override void CameraDisplay(DisplayParams dp)
     {
       SelectiveViewMode svMode = GetSelectiveViewMode(_piElementType, _piElementClass, dp);
-      if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DBUG_NO_ROOFS) || svMode == SelectiveViewMode.HIDE) return;
+      if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.ROOF_WALL_DONT_DRAW) || svMode == SelectiveViewMode.HIDE) return;
 
-      if ((_wallConstruction == WallConstructionID.WCID_Timber ||
-        _wallConstruction == WallConstructionID.WCID_Metal) &&
+      if ((_wallConstruction == WallConstructionID.WC_FRAMED ||
+        _wallConstruction == WallConstructionID.WC_METAL_STUD) &&
         dp.view.IsDisplayFlagOn(DisplayState.VIEW_DIMENSIONED_FRAMING) &&
         svMode != SelectiveViewMode.OUTLINE)
       {
@@ -1080,7 +1080,7 @@ namespace Sketch.Busi
       }
       else
       {
-        DrawProps.GetDrawProp(svMode == SelectiveViewMode.OUTLINE ? DrawingProps.WALL_OUTLINE
+        DrawProps.GetDrawProp(svMode == SelectiveViewMode.OUTLINE ? DrawingProps.WALL
           : DrawingProps.WALL).SetProps(dp.engine);
 
 
@@ -1093,7 +1093,7 @@ namespace Sketch.Busi
         {
           RenderList.ResetWasRendered();
         }
-        RenderFillType useFill = dp.view.IsView3D2D ? RenderFillType.FILLED : RenderFillType.RFT_OUTLINE;
+        RenderFillType useFill = dp.view.IsView3D2D ? RenderFillType.RFT_FILL : RenderFillType.RFT_OUTLINE;
         if (dp.view.IsDisplayFlagOn(DisplayState.DSP_FORCE_FILL_OUTLINE) ||
           dp.view.IsDisplayFlagOn(DisplayState.VIEW_DIMENSIONED_FRAMING) ||
           svMode == SelectiveViewMode.OUTLINE)
@@ -1123,7 +1123,7 @@ namespace Sketch.Busi
           {
             dp.engine.SetPenColor(customColor);
           }
-          else if (useFill == RenderFillType.FILLED)
+          else if (useFill == RenderFillType.RFT_FILL)
           {
             // The outline pen is 1.5× lighter than the fill, so edges show on filled surfaces.
             int slightlyLighterColor = Color.GetScaledAndClamped(customColor, 1.5);
@@ -1140,7 +1140,7 @@ namespace Sketch.Busi
             int fillColor = dp.engine.GetFillColor();
             dp.engine.SetPenColor(fillColor);
           }
-          RenderList.Render(i, dp.engine, dp.view.DisplayFlags, useFill);
+          RenderList.Render(i, dp.engine, dp.view.DisplayFlagsValue, useFill);
 
         }
       }
@@ -1161,7 +1161,7 @@ namespace Sketch.Busi
       AddProperty(PropID.EaveHeightSingle, props);
       AddProperty(PropID.Slope, props);
 
-      if (Host.HasFeature(ClientFeature.CF_METAL_FRAMING_FOR_ROOF_WALLS))
+      if (Host.HasFeature(ClientFeature.MetalStud))
       {
         AddProperty(PropID.WallMetalStuds, props);
         AddProperty(PropID.WallMetalHeadTrack, props);
@@ -1183,25 +1183,25 @@ namespace Sketch.Busi
         case PropID.RenderMaterial:
           prop.Value = _renderMaterialSurface;
           prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_SURFACE;
-          prop.Category = PROP_GROUP_ID.PROP_GROUP_RENDERING_SURFACE;
+          prop.Category = PROP_GROUP_ID.DISPLAY;
           break;
         case PropID.WallFramingPlates:
           prop.Value = UsePlates;
-          prop.AddOption(WallConstructionID.WCID_NotDefined, RC.GetStr("SKPROP_YESNO_NO"));
+          prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr("SKPROP_YESNO_NO"));
           break;
         case PropID.RoofWallSheathing:
-          prop.LoadFromSKDDItems(Host, "SKDDRWSG", RoofWallsheathing, ID, Name, GetLevel());
+          prop.LoadFromSKDDItems(Host, "SKDDRWSG", RoofWallsheathing, (long)ID, Name, GetLevel());
           break;
         case PropID.WallFramingCenters:
           bool metric = GetIsMetric();
-          prop.AddOption(FramingCenterID.FRMC_12INCH, RC.GetStr(FramingItem.FRMC_GetSketchResID(FramingCenterID.FRMC_12INCH, metric)));
-          prop.AddOption(FramingCenterID.FRMC_16INCH, RC.GetStr(FramingItem.FRMC_GetSketchResID(FramingCenterID.FRMC_16INCH, metric)));
-          prop.AddOption(FramingCenterID.FRMC_24INCH, RC.GetStr(FramingItem.FRMC_GetSketchResID(FramingCenterID.FRMC_24INCH, metric)));
+          prop.AddOption(FramingCenterID.FRMC_TWELVE, RC.GetStr(FramingItem.FRMC_GetSketchResID(FramingCenterID.FRMC_TWELVE, metric)));
+          prop.AddOption(FramingCenterID.FRMC_SIXTEEN, RC.GetStr(FramingItem.FRMC_GetSketchResID(FramingCenterID.FRMC_SIXTEEN, metric)));
+          prop.AddOption(FramingCenterID.FRMC_TWENTIFOUR, RC.GetStr(FramingItem.FRMC_GetSketchResID(FramingCenterID.FRMC_TWENTIFOUR, metric)));
           prop.Value = StudCenter;
           break;
         case PropID.OverhangOffset:
           prop.Value = _overhangOffset;
-          prop.SetDefaultUnits(SktDimensionUnit.Feet, GetIsMetric());
+          prop.SetDefaultUnits(SktDimensionUnit.Foot, GetIsMetric());
           // The range is capped at DimDefs.MaxEaveOverhang. An unset offset is stored as -1, which
           // lies outside this range.
           prop.SetRange(0.0, DimDefs.MaxEaveOverhang, 127.0);
@@ -1219,7 +1219,7 @@ namespace Sketch.Busi
           prop.Value = data.ToString();
           prop.ReadOnly = true;
           prop.TextMask = "256c";
-          prop.Category = PROP_GROUP_ID.PROP_GROUP_ROOF_FACES;
+          prop.Category = PROP_GROUP_ID.GENERAL;
           prop.SortIndex = 99;
           break;
         case PropID.EaveHeightSingle:
@@ -1229,41 +1229,41 @@ namespace Sketch.Busi
           // The sign of the stored eave height holds the above/below option. The dialog shows the
           // magnitude with the option: -300 shows as 300 with "below".
           prop.Value = new MeasureWithOpt(Math.Abs(_roofFaceEaveHeight), _roofFaceEaveHeight >= 0);
-          prop.Category = PROP_GROUP_ID.PROP_GROUP_ROOF_FACE;
-          prop.SubGroup = PropSubGroupID.PROP_SUBGROUP_DATA;
+          prop.Category = PROP_GROUP_ID.GENERAL;
+          prop.SubGroup = PropSubGroupID.EaveHeight;
           break;
         case PropID.Slope:
           prop.Value = _roofFaceSlope;
-          prop.Category = PROP_GROUP_ID.PROP_GROUP_ROOF_FACES;
-          prop.SubGroup = PropSubGroupID.PROP_SUBGROUP_GENERIC;
+          prop.Category = PROP_GROUP_ID.GENERAL;
+          prop.SubGroup = PropSubGroupID.Slope;
           prop.SortIndex = 100;
           prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-          prop.SetDefaultUnits(SktDimensionUnit.Feet, GetIsMetric());
+          prop.SetDefaultUnits(SktDimensionUnit.Foot, GetIsMetric());
           break;
         case PropID.WallMetalHeadTrack:
-          prop.LoadFromSKDDItems(Host, "SKDDRMSHT", _headTrack, ID, Name, GetLevel());
+          prop.LoadFromSKDDItems(Host, "SKDDRMSHT", _headTrack, (long)ID, Name, GetLevel());
           break;
         case PropID.WallMetalFloorTrack:
-          prop.LoadFromSKDDItems(Host, "SKDDRMSFT", _floorTrack, ID, Name, GetLevel());
+          prop.LoadFromSKDDItems(Host, "SKDDRMSFT", _floorTrack, (long)ID, Name, GetLevel());
           break;
         case PropID.WallMetalStuds:
-          prop.LoadFromSKDDItems(Host, "SKDDRMS", _metalStudSize, ID, Name, GetLevel());
+          prop.LoadFromSKDDItems(Host, "SKDDRMS", _metalStudSize, (long)ID, Name, GetLevel());
           break;
         case PropID.WallConstruction:
           prop.Value = _wallConstruction;
-          prop.AddOption(WallConstructionID.WCID_NotDefined, RC.GetStr(WallConstructionID.WCID_NotDefined.GetSketchResID()));
+          prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr(WallConstructionID.WC_NONE.GetSketchResID()));
           if (GetIsMetric())
           {
-            prop.AddOption(WallConstructionID.WCID_Timber, RC.GetStr("YES_TIMBER_STUD"));
+            prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr("YES_TIMBER_STUD"));
 
-            if (Host.HasFeature(ClientFeature.CF_METAL_FRAMING_FOR_ROOF_WALLS))
+            if (Host.HasFeature(ClientFeature.MetalStud))
             {
-              prop.AddOption(WallConstructionID.WCID_Metal, RC.GetStr(WallConstructionID.WCID_Metal.GetSketchResID()));
+              prop.AddOption(WallConstructionID.WC_METAL_STUD, RC.GetStr(WallConstructionID.WC_METAL_STUD.GetSketchResID()));
             }
           }
           else
           {
-            prop.AddOption(WallConstructionID.WCID_Timber, RC.GetStr(WallConstructionID.WCID_Timber.GetSketchResID()));
+            prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr(WallConstructionID.WC_FRAMED.GetSketchResID()));
           }
 
           if (!prop.UIName.Contains(RC.GetStr("ROOF_WALL")))
@@ -1290,7 +1290,7 @@ namespace Sketch.Busi
         case PropID.TEXTUREID:
           _surfaceTexture0 = (int)prop.Value;
           // Changing the texture also resets the fill color to the default for that texture.
-          _surfaceColor0 = DefaultFillColorIfNoTexture(DrawingProps.WALL_TEXTURED, _surfaceTexture0);
+          _surfaceColor0 = DefaultFillColorIfNoTexture(DrawingProps.INSIDE_WALL_SURFACE, _surfaceTexture0);
           Dirty = true;
           break;
         case PropID.RenderMaterial:
@@ -1301,27 +1301,27 @@ namespace Sketch.Busi
           UsePlates = (bool)prop.Value;
           // Framing and sheathing changes affect quantities, so the length flags are raised so
           // that dependents recalculate.
-          updateFlags |= UpdateType.ZERO_LENGTH_DIR_CHANGE;
+          updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.LENGTH_CHANGE;
           break;
         case PropID.RoofWallSheathing:
           _rwsheathing = ((SKDDItem)prop.Value).PersistName;
-          updateFlags |= UpdateType.ZERO_LENGTH_DIR_CHANGE;
+          updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.LENGTH_CHANGE;
           break;
         case PropID.OverhangOffset:
           OverhangOffset = (double)prop.Value;
-          updateFlags |= UpdateType.ZERO_LENGTH_DIR_CHANGE;
+          updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.REMOVE_FROM_SAME_LEVEL;
-          updateFlags |= UpdateType.ROOF_WALL_CHANGE;
+          updateFlags |= UpdateType.WALL;
           Roof2 roof = Parent as Roof2;
           roof?.SetDirty();
           Dirty = true;
           break;
         case PropID.IgnoreRoofWall:
           Ignore = (bool)prop.Value;
-          updateFlags |= UpdateType.ZERO_LENGTH_DIR_CHANGE;
+          updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.REMOVE_FROM_SAME_LEVEL;
           roof = Parent as Roof2;
@@ -1357,7 +1357,7 @@ namespace Sketch.Busi
             roof.ClearFaces();
             roof.SetDirty();
           }
-          updateFlags |= UpdateType.ZERO_LENGTH_DIR_CHANGE;
+          updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.REMOVE_FROM_SAME_LEVEL;
           break;
@@ -1365,7 +1365,7 @@ namespace Sketch.Busi
           double val = ((MeasureWithOpt)prop.Value).Value;
           // Above is stored as a positive value and below as a negative one, matching GetProperty.
           _roofFaceEaveHeight = (bool)((MeasureWithOpt)prop.Value).OptValue ? val : -val;
-          updateFlags |= UpdateType.ZERO_LENGTH_DIR_CHANGE;
+          updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.REMOVE_FROM_SAME_LEVEL;
           roof = Parent as Roof2;
@@ -1374,7 +1374,7 @@ namespace Sketch.Busi
           break;
         case PropID.Slope:
           RoofFaceSlope = (double)prop.Value;
-          updateFlags |= UpdateType.ZERO_LENGTH_DIR_CHANGE;
+          updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.LENGTH_CHANGE;
           updateFlags |= UpdateType.REMOVE_FROM_SAME_LEVEL;
           roof = Parent as Roof2;
@@ -1726,7 +1726,7 @@ namespace Sketch.Busi
 
       WallConstructionID wallConstructionID = (WallConstructionID)boxedEnum;
       // This relies on enum ordering. Every construction ID up to timber is allowed, plus metal.
-      if (wallConstructionID <= WallConstructionID.WCID_Timber || wallConstructionID == WallConstructionID.WCID_Metal)
+      if (wallConstructionID <= WallConstructionID.WC_FRAMED || wallConstructionID == WallConstructionID.WC_METAL_STUD)
       {
         result = true;
       }
@@ -1738,7 +1738,7 @@ namespace Sketch.Busi
       var result = false;
 
       FramingCenterID stud = (FramingCenterID)boxedEnum;
-      if (stud == FramingCenterID.FRMC_16INCH || stud == FramingCenterID.FRMC_24INCH)
+      if (stud == FramingCenterID.FRMC_SIXTEEN || stud == FramingCenterID.FRMC_TWENTIFOUR)
       {
         result = true;
       }
@@ -1933,7 +1933,7 @@ namespace Sketch.Busi
       }
 
       bool lengthIsX = cube.DeltaX > cube.DeltaY;
-      points.Sort(lengthIsX ? PointDIndex.X : PointDIndex.Y);
+      points.Sort(lengthIsX ? PointDIndex.X : PointDIndex.Y, false);
 
       const int MIN = 0;
       const int MAX = 1;
@@ -1962,6 +1962,31 @@ namespace Sketch.Busi
         Double maxSnapT = centerLine.SnapTXY(maxMin[MAX]);
         p0 = minSnapT < maxSnapT ? maxMin[MIN] : maxMin[MAX];
         p1 = minSnapT < maxSnapT ? maxMin[MAX] : maxMin[MIN];
+      }
+      return new LineSeg(p0, p1);
+    }
+
+    // The surface line of one of the wall's polygons, found as GetSurfaceLineOld finds it for all
+    // of them: the polygon's extreme points along its longer plan axis, ordered along the center
+    // line.
+    LineSeg GetSurfaceLinePerPoly(Polygon poly)
+    {
+      if (poly == null || poly.Count == 0)
+      {
+        return LineSeg.Empty;
+      }
+      BoundingCube cube = poly.GetBoundingCube();
+      GeomD points = new GeomD();
+      points.AddPoints(poly);
+      points.Sort(cube.DeltaX > cube.DeltaY ? PointDIndex.X : PointDIndex.Y, false);
+      PointD p0 = points.P0;
+      PointD p1 = points.LastPoint;
+      LineSeg centerLine = GetCenterLine();
+      if (!centerLine.IsZeroLength() && centerLine.SnapTXY(p0) > centerLine.SnapTXY(p1))
+      {
+        PointD swap = p0;
+        p0 = p1;
+        p1 = swap;
       }
       return new LineSeg(p0, p1);
     }
@@ -2251,7 +2276,7 @@ namespace Sketch.Busi
     public override void UpdateSectors()
     {
       // Set the roofsector links
-      Sectors sectors = GetLevel().GetSectors();
+      Sectors sectors = new Sectors(GetLevel().GetSectors());
       foreach (Sector sect in sectors)
       {
         if (sect.ContainWallID == ID)
@@ -2270,7 +2295,7 @@ namespace Sketch.Busi
       polysRemoved = null;
 
       SktIDs removedIDs = null;
-      Shapes conts = ShapeIterator.GetShapesContainedByWall(this);
+      Shapes conts = new Shapes(ShapeIterator.GetShapesContainedByWall(this));
       foreach (Shape shape in conts)
       {
         shape.ContainGroupID = GetRoof().ID;
@@ -2437,7 +2462,7 @@ namespace Sketch.Busi
           PointD pt3 = invCenter.P0;
           Polygon poly = new Polygon(pt0, pt1, pt2, pt3);
           poly.Transform(trans.Matrix);
-          dp.engine.Polygon(poly, RenderFillType.FILLED);
+          dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
         }
       }
     }
@@ -2504,7 +2529,7 @@ namespace Sketch.Busi
             l1Ext.IntersectsXY(l2Ext, out numIntersections, out _, out PointD int1);
 
             Polygon newPoly = new Polygon(pt1, pt2, int1, inter0);
-            dp.engine.Polygon(newPoly, RenderFillType.FILLED);
+            dp.engine.Polygon(newPoly, RenderFillType.RFT_FILL);
           }
           poly.Transform(revTrans.Matrix);
         }
@@ -2562,5 +2587,18 @@ namespace Sketch.Busi
 
       return false;
     }
+  }
+
+  /// <summary>
+  /// The draw orders RoofWall passes to RenderEngine.SetZOrder (primitives are kept per z order;
+  /// the parts draw with plain numbers from 0 to 10). The numbers are assigned here: the tree holds
+  /// them nowhere. Hidden lines go under everything, significant and extra-high ones above.
+  /// </summary>
+  internal static class DrawingEngine
+  {
+    public const int ZO_HIDDEN = 0;
+    public const int ZO_SEMI_HIDDEN = 1;
+    public const int ZO_SIGNIFICANT = 5;
+    public const int ZO_EXTRA_HIGH = 9;
   }
 }

@@ -658,11 +658,11 @@ namespace Sketch.Busi
                     }
                 }
                 // Only points still Unknown get a label. Alignment and earlier labels are kept.
-                if (point.CorrespondenceType == CorrespondenceType.Unknown && point.IsGoodPerimeter(roofWireFrame))
+                if (point.CorrespondenceType == CorrespondenceType.None && point.IsGoodPerimeter(roofWireFrame))
                 {
                     point.CorrespondenceType = CorrespondenceType.Perimeter;
                 }
-                else if (point.CorrespondenceType == CorrespondenceType.Unknown)
+                else if (point.CorrespondenceType == CorrespondenceType.None)
                 {
                     point.CorrespondenceType = CorrespondenceType.SlopeSetting;
                 }
@@ -717,7 +717,7 @@ namespace Sketch.Busi
             switch (perimI.Count)
             {
                 case 0:
-                    UpdatePerimeterGradeState(roofWireFrame, perimeterPts);
+                    ResetPerimeterGradeState(roofWireFrame, perimeterPts);
                     break;
                 case 1:
                     UpdatePerimeterGradeState(roofWireFrame, perimeterPts, perimI, false);

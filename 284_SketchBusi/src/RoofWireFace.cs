@@ -338,7 +338,7 @@ namespace Sketch.Busi
             using (Cage cage = new Cage(() => dp.engine.SetCurrentObjectID((long)ID, "wireface"), () => dp.engine.SetCurrentObjectID(0, "")))
             {
                 dp.engine.SetFillColor(color);
-                RenderList.Render((long)ID, dp.engine, dp.view.DisplayFlags, rft);
+                RenderList.Render((long)ID, dp.engine, dp.view.DisplayFlagsValue, rft);
             }
 
             if (selected && dp.view.IsExtDisplayFlagOn(1048576u))
@@ -496,7 +496,7 @@ namespace Sketch.Busi
                 var p2 = p0.AddZ(1524.0);
                 var poly = new Polygon();
                 poly.SetAsQuad(p0, p1, p3, p2);
-                dp.engine.Polygon(poly, color);
+                dp.engine.Polygon(poly, color, RenderFillType.RFT_BOTH);
             }
             {
                 var poly = PolygonUnderstructure2D;
@@ -527,7 +527,7 @@ namespace Sketch.Busi
                 Sys.PointD p2 = new Sys.PointD(0, 0, baseH);
                 poly.Translate(p2);
 
-                dp.engine.Polygon(poly, color);
+                dp.engine.Polygon(poly, color, RenderFillType.RFT_BOTH);
 
             }
 
@@ -920,10 +920,12 @@ namespace Sketch.Busi
         /// <summary>
         /// Read order must match Write field for field. Colour and texture fields exist only from
         /// file version ValbenixVersion1_4_0 on; older files keep the constructor defaults.
+        /// No version list holds that name; it is taken as SketchVersion.Current (127), the
+        /// newest file version the tree knows, which every file written now carries.
         /// </summary>
         public override bool Read(InStream stream)
         {
-            if (Version >= (int)VersionList.ValbenixVersion1_4_0)
+            if (Version >= (int)SketchVersion.Current)
             {
                 stream.ReadField(SketchTag.ATTR_SKT_FN_COLOR, ref _surfaceColor);
                 stream.ReadField(SketchTag.ATTR_SKT_FN_TEXTURE_ID, ref _surfaceTextureID);
@@ -1162,7 +1164,7 @@ namespace Sketch.Busi
                 case PropID.SlopeSingle:
                     if (GetIsMetric())
                     {
-                        prop.PropType = PROP_TYPE.PROP_SLIDER_CONT_COMPARE;
+                        prop.PropType = PROP_TYPE.DECIMAL;
                         prop.SetRange(0.0, DimDefs.MaxRoofSlopeDegrees, 1.0);
                         // Get slope in sketch units and convert to degrees.
                         prop.Value = _planeEq.GetSlopeSKU();
@@ -1175,7 +1177,7 @@ namespace Sketch.Busi
                         prop.Value = _planeEq.GetSlopeSKU();
                     }
 
-                    prop.LockState = IsPropertyLocked(id) ? LockOptions.LOCK_OPTION_LOCKED : LockOptions.LOCK_OPTION_UNLOCKED;
+                    prop.LockState = IsPropertyLocked(id) ? LockOptions.Locked : LockOptions.Unlocked;
                     break;
                 case PropID.WireFaceHeight:
                     // The height is shown as a magnitude. The sign is carried separately by the
@@ -1184,9 +1186,9 @@ namespace Sketch.Busi
                     prop.SetRange(0.0, DimDefs.MaxFloorHeight, 127.0);
                     break;
                 case PropID.FloorAbove:
-                    prop.Value = GetAbove() ? RELATION_TO_LEVEL.RELATION_TO_LEVEL_ABOVE : RELATION_TO_LEVEL.RELATION_TO_LEVEL_BELOW;
-                    prop.AddOption(RELATION_TO_LEVEL.RELATION_TO_LEVEL_ABOVE, RC.GetStr("SKPROPDEF_RELATION_ABOVE"));
-                    prop.AddOption(RELATION_TO_LEVEL.RELATION_TO_LEVEL_BELOW, RC.GetStr("SKPROPDEF_RELATION_BELOW"));
+                    prop.Value = GetAbove() ? RELATION_TO_LEVEL.ABOVE : RELATION_TO_LEVEL.BELOW;
+                    prop.AddOption(RELATION_TO_LEVEL.ABOVE, RC.GetStr("SKPROPDEF_RELATION_ABOVE"));
+                    prop.AddOption(RELATION_TO_LEVEL.BELOW, RC.GetStr("SKPROPDEF_RELATION_BELOW"));
                     break;
                 case PropID.ShowLabel:
                     // In face-group mode a subgroup face mirrors its leader's label setting
@@ -1226,7 +1228,7 @@ namespace Sketch.Busi
                         IHost host = Host; 
                         string displayName = host.TranslateGroupNameToDisplay(Name);
 
-                        prop.AddOption(SktID.Empty, SktRC.StringNone); // Add "None" option. 
+                        prop.AddOption(SktID.None, SktRC.StringNone); // Add "None" option. 
                         prop.SktIDValue = MainGroupID;
                         prop.AddOption(ID, displayName);
                         prop.SktIDValue = ID;
@@ -1246,7 +1248,7 @@ namespace Sketch.Busi
                     // shows what is actually drawn.
                     if (_surfaceColor == SysCore.InvalidColor)
                     {
-                        prop.Value = DrawProps.GetDrawProp(DrawingProps.DRAW_PROP_ID_HIGHLIGHT_WIREFACE_GROUP_3).FillColor;
+                        prop.Value = DrawProps.GetDrawProp(DrawingProps.HIGHLIGHT).FillColor;
                     }
                     else
                     {
@@ -1260,17 +1262,17 @@ namespace Sketch.Busi
                 case PropID.RenderMaterialWireFace:
                     prop.Value = _renderMaterialFace;
                     prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_WIRE_FACE;
-                    prop.Category = PROP_GROUP_ID.PROP_GROUP_ID_RENDER;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
                 case PropID.RenderMaterialFacia:
                     prop.Value = _renderMaterialFacia;
                     prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_FACIA;
-                    prop.Category = PROP_GROUP_ID.PROP_GROUP_ID_RENDER;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
                 case PropID.RenderMaterialSoffit:
                     prop.Value = _renderMaterialSoffit;
                     prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_SOFFIT;
-                    prop.Category = PROP_GROUP_ID.PROP_GROUP_ID_RENDER;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
 
                 // Framing properties belong to the whole frame group. The face only forwards them,
@@ -1375,7 +1377,7 @@ namespace Sketch.Busi
 
                         if (transferred)
                         {
-                            TransferLeaderFace(GetGroup(), SktID.Empty, false);
+                            TransferLeaderFace(GetGroup(), SktID.None, false);
                         }
                     }
                     else
@@ -1417,7 +1419,7 @@ namespace Sketch.Busi
                                 // In the older frame, the slope spreads to connected faces. Their
                                 // slope locks are cleared and only this face is locked, so it
                                 // remains the source for later propagation.
-                                face.SetSlope(rwf, this, slopeVal, affectedFaces);
+                                face.SetSlope(rwf, this, slopeVal, affectedFaces, null);
                                 affectedFaces.ClearPropertyLocks(PropID.SlopeSingle);
                                 SetPropertyLocked(PropID.SlopeSingle, true);
                             }
@@ -1431,18 +1433,18 @@ namespace Sketch.Busi
 
                         if (prop.ID == PropID.FloorAbove)
                         {
-                            SetAbove((RELATION_TO_LEVEL)prop.Value == RELATION_TO_LEVEL.RELATION_TO_LEVEL_ABOVE);
+                            SetAbove((RELATION_TO_LEVEL)prop.Value == RELATION_TO_LEVEL.ABOVE);
                         }
 
-                        updateFlags |= UpdateType.SKT_UF_UPDATE_ONCE;
-                        updateFlags |= UpdateType.SKT_UF_REDRAW;
+                        updateFlags |= UpdateType.UpdateNow;
+                        updateFlags |= UpdateType.REDRAW;
 
                         // The frame is marked dirty and post-processed after every slope, height
                         // or above/below change, even when only one face was edited.
                         rwf.Dirty = true;
 
                         if (rwf is RoofWireFrame2)
-                            rwf.PostPropertyChangeRWF2Editing(face, affectedFaces, fixup: true, bTransformingCascadingGrp: false, skipSliverFix: false);
+                            rwf.PostPropertyChangeRWF2Editing(face, affectedFaces, true, true, false);
                         else
                             rwf.PostPropertyChange(face, affectedFaces, true);
 
@@ -1523,7 +1525,7 @@ namespace Sketch.Busi
                             if (prop.ID == PropID.RoofFramingType && result.Code == ResultCodes.RC_OK)
                             {
                                 // Set warning so sketch knows to update the tree.
-                                result.Code = ResultCodes.SCodeWarning;
+                                result.Code = ResultCodes.RC_USER_WARNING;
                                 result.Desc = RS.ROOF_WIRE_FACE_FRAMING_AFFECTS_ENTIRE_ROOF;
                             }
                         }
@@ -1677,7 +1679,7 @@ namespace Sketch.Busi
                 return;
 
             RenderFillType rft;
-            if (StandardSetDrawProps(dp, (int)DrawingProps.DRAW_PROP_ID_HIGHLIGHT_WIREFACE_GROUP_3, out rft))
+            if (StandardSetDrawProps(dp, (int)DrawingProps.HIGHLIGHT, out rft))
             {
                 dp.engine.SetZOrder(2);
                 dp.engine.SetFillAlpha(127);
@@ -1805,7 +1807,7 @@ namespace Sketch.Busi
         /// <returns></returns>
         public bool IsSlopeLocked(RoofWireFrame rwf, out List<RoofWireFace> connectingFaces, out SktID lockedFaceID)
         {
-            lockedFaceID = SktID.Empty;
+            lockedFaceID = SktID.None;
             connectingFaces = new List<RoofWireFace>();
             if (rwf == null)
                 return false;
@@ -2081,7 +2083,7 @@ namespace Sketch.Busi
         {
             RoofWireFace leader = GetGroupLeader();
 
-           return leader == null ? SktID.Empty : leader.ID;
+           return leader == null ? SktID.None : leader.ID;
         }
 
         /// <summary>
@@ -2241,7 +2243,7 @@ namespace Sketch.Busi
 
                 // The group total is used only when the name matched the all-faces form, this face
                 // leads the group, and the grid options do not ask for per-face values.
-                if ((int)unformatResult.Code == (int)ErrorCodes.eCodeInvroofwirefacevar_InvalidExprAllWireFaces &&
+                if ((int)unformatResult.Code == (int)ResultCodes.BUSINESS_VARIABLE_UNFORMATTED &&
                     !IsSubGroup() && !HideSubgroupVariablesInPropertyGrid && !ShowVariableSummationsInPropertyGrid)
                 {
                     faceCollection = GetAllWireFacesInFaceGroup(true);
@@ -2461,7 +2463,7 @@ namespace Sketch.Busi
                 List<Polygon> psInput = new List<Polygon>() { polyOrig };
                 // AminusBXY returns the remaining pieces, and psOutside collects the holes left
                 // inside them. Those holes are subtracted below.
-                psInside = psInput.AminusBXY(holePolys, psOutside);
+                psInside = PolygonsEpsilon.AminusBXY(psInput, holePolys, psOutside, 1e-06);
             }
 
             // Calculate the total outside area
@@ -3095,7 +3097,7 @@ namespace Sketch.Busi
         {
             // Init EdgeUsedForOrient
             // this info about which line is used for orientation is really only useful for debugging!
-            EdgeUsedForOrient = SktID.Empty;
+            EdgeUsedForOrient = SktID.None;
 
             var faceEdges = rwf.FindFaceEdges(this);
             ValidateSharedEdges(rwf, allFaces, faceEdges);
@@ -3187,7 +3189,7 @@ namespace Sketch.Busi
 
             if (rwf == null || edge == null)
             {
-                lineID = SktID.Empty;
+                lineID = SktID.None;
                 return PointD.Origin;
             }
 
@@ -3219,7 +3221,7 @@ namespace Sketch.Busi
         {
             if (rwf == null || edges == null)
             {
-                lineID = SktID.Empty;
+                lineID = SktID.None;
                 return PointD.Origin;
             }
 
@@ -3247,9 +3249,9 @@ namespace Sketch.Busi
         /// </summary>
         private bool SetOrientationFrom2HipLines(RoofWireFrame rwf, RoofWireLines hipLines)
         {
-            SktID wallptID = SktID.Empty;
-            SktID otherHipPt = SktID.Empty;
-            SktID otherHipPt2 = SktID.Empty;
+            SktID wallptID = SktID.None;
+            SktID otherHipPt = SktID.None;
+            SktID otherHipPt2 = SktID.None;
 
             for (int i = 0; i < hipLines.Count; i++)
             {
@@ -3366,16 +3368,16 @@ namespace Sketch.Busi
             PointD rot = PointD.Min;
             switch (msgDirection)
             {
-                case MESSAGE_ID.MENU_ID_WIREFACE_IMG_INSPECT_DIR_N:
+                case MESSAGE_ID.SELEAVESNORTHOBJS:
                     rot = new PointD(0, -1, 0);
                     break;
-                case MESSAGE_ID.MENU_ID_WIREFACE_IMG_INSPECT_DIR_S:
+                case MESSAGE_ID.SELEAVESSOUTHOBJS:
                     rot = new PointD(0, 1, 0);
                     break;
-                case MESSAGE_ID.MENU_ID_WIREFACE_IMG_INSPECT_DIR_E:
+                case MESSAGE_ID.SELEAVESEASTOBJS:
                     rot = new PointD(-1, 0, 0);
                     break;
-                case MESSAGE_ID.MENU_ID_WIREFACE_IMG_INSPECT_DIR_W:
+                case MESSAGE_ID.SELEAVESWESTOBJS:
                     rot = new PointD(1, 0, 0);
                     break;
             }
@@ -3404,7 +3406,7 @@ namespace Sketch.Busi
 
             if (useRidges)
             {
-                var rwLines = rwf.FindFaceEdges(this).GetLinesByType(RoofWireLineType.HipRidge, RoofWireLineType.Ridge);
+                var rwLines = rwf.FindFaceEdges(this).GetLinesByType(new[] { RoofWireLineType.HipRidge, RoofWireLineType.Ridge });
                 p = PointD.Origin;
 
                 // A sentinel for "nothing found". It is compared again below.
@@ -3428,7 +3430,7 @@ namespace Sketch.Busi
                     if (linesPt0.Count > 0)
                     {
                         // When the plane was just set, consider this face too when looking for the highest point.
-                        double tmpMaxHight = rwf.GetHighestZ(FacePlaneEq.JustSet ? SktID.Empty : ID, wirePoint0.ID);
+                        double tmpMaxHight = rwf.GetHighestZ(FacePlaneEq.JustSet ? SktID.None : ID, wirePoint0.ID);
 
 
                         if (tmpMaxHight.GT(zFinal))
@@ -3442,7 +3444,7 @@ namespace Sketch.Busi
                     if (linesPt1.Count > 0)  //   is the point on the boundary of another wire face
                     {
                         // When the plane was just set, consider this face too when looking for the highest point.
-                        double tmpMaxHight = rwf.GetHighestZ(FacePlaneEq.JustSet ? SktID.Empty : ID, wirePoint1.ID);
+                        double tmpMaxHight = rwf.GetHighestZ(FacePlaneEq.JustSet ? SktID.None : ID, wirePoint1.ID);
                         if (tmpMaxHight.GT(zFinal))
                         {
                             zFinal = tmpMaxHight;
@@ -3779,7 +3781,7 @@ namespace Sketch.Busi
             {
                 case RoofFaceValbenixItemsAction.None:
                     return RS.VALBENIX_ITEMS_ACTION_TOOLTIP_NONE;
-                case RoofFaceValbenixItemsAction.Undefined:
+                case RoofFaceValbenixItemsAction.Unknown:
                     return RS.VALBENIX_ITEMS_ACTION_TOOLTIP_UNDEFINED;
                 case RoofFaceValbenixItemsAction.Replaced:
                     return RS.VALBENIX_ITEMS_ACTION_TOOLTIP_REPLACED;
@@ -4163,7 +4165,7 @@ namespace Sketch.Busi
 
                 // Mosaic images skip the facing, in-front and overlap filters, so they are always
                 // candidates.
-                bool isMosaic = (kvp.Value.GetProjectionMode() == ImageMetadata.Mode.Mosaic);
+                bool isMosaic = (kvp.Value.GetProjectionMode() == ImageMetadata.Mode.Ortho);
 
                 LineSeg line = kvp.Value.GetCameraForwardRay();
                 PointD dir = line.GetVector();
@@ -4883,7 +4885,7 @@ namespace Sketch.Busi
             host.DeleteGroupingElement(grpElem);
             host.DeleteFromSketch = false;
             
-            mainGroupForFaceGroup.SetMainGroupID(SktID.Empty);
+            mainGroupForFaceGroup.SetMainGroupID(SktID.None);
             mainGroupForFaceGroup.GrpID = 0;
             mainGroupForFaceGroup.GroupParentID = oldGroup.GroupParentID;
             mainGroupForFaceGroup.ShowLabel = true;
@@ -5088,16 +5090,16 @@ namespace Sketch.Busi
         public SktID AddRoofWireHole(Polygon holePoly)
         {
             if (holePoly == null)
-                return SktID.Empty;
+                return SktID.None;
 
             // Be sane, we are supposed to add this to a surface
             if (Parent == null)
-                return SktID.Empty;
+                return SktID.None;
 
             var quad = Polygon2D;
             if (!quad.IsPolyInsidePoly(holePoly, 0.001, true))
             {
-                return SktID.Empty;
+                return SktID.None;
             }
 
             Polygons holes = new Polygons();
@@ -5106,7 +5108,7 @@ namespace Sketch.Busi
             foreach (Polygon hole in holes)
             {
                 if (holePoly.IntersectXY(hole))
-                    return SktID.Empty;
+                    return SktID.None;
             }
 
             PlaneEq plane = GetPolygon().CalcPlaneEquation();

@@ -812,7 +812,7 @@ namespace Sketch.Busi
 			{
 				SktID startFaceID = startFace.ID;
 
-				Dictionary<SktID, List<RoofWireFace>> connectingFacesManager = rwf.GetConnectingFaces();
+				var connectingFacesManager = rwf.GetConnectingFaces();
 
 				foreach (KeyValuePair<SktID, List<RoofWireFace>> connectingFace in connectingFacesManager)
 				{

@@ -434,7 +434,7 @@ namespace Sketch.Busi
       {
         corr.RecalculateRz(this);
         if (corr.ProjectedTransform != null)
-          ProjectCorrespondencePoints(corr);
+          ProjectCorrespondencePoints(corr, SktID.None, false);
         else 
         if (corr.AffineImageTransform == null)
           corr.AffineImageTransform = corr.CalculateAffineTransformUsingAffinePts(this);
@@ -455,7 +455,7 @@ namespace Sketch.Busi
           var roofWireFaces = new RoofWireFaces(faces);
           var roofWireLines = new RoofWireLines(ChildrenOfType<RoofWireLine>());
           CacheLines(roofWireFaces, roofWireLines, corr.ID);
-          UpdatePointsBehindStates(this, corr.ID);
+          UpdatePointsBehindStates(this, corr.ID, true);
         }
       }
       foreach (var kvp in _cachedLines)
@@ -649,16 +649,16 @@ namespace Sketch.Busi
       {
         // Outside wire mode, drawing happens only for the translucent view-only roof and never in
         // the 3D/2D view or while editing the wireframe.
-        if (dp.view.IsExtDisplayFlagOn(ViewExtDisplayFlags.VIEWONLY_TRANSLUCENT_ROOF) == false
+        if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) == false
             || dp.view.IsView3D2D
-            || dp.view.IsExtDisplayFlagOn(ViewExtDisplayFlags.EDIT_ROOFWIREFRAME))
+            || dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
           return;
       }
 
       if (_roofUnderlay != null
           && mode != SelectiveViewMode.OUTLINE
           && !dp.view.IsDisplayFlagOn(ViewDisplayFlags.ONLY_CURRENT_ROOF)
-          && dp.view.IsExtDisplayFlagOn(ViewExtDisplayFlags.SHOW_ROOFUNDERLAY))
+          && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
       {
         if (!camera)
         {
@@ -687,7 +687,7 @@ namespace Sketch.Busi
       else
       {
         roofWireFaces = new RoofWireFaces(GetFaces());
-        if (dp.view.IsExtDisplayFlagOn(ViewExtDisplayFlags.EDIT_CORRESPONDENCE))
+        if (dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.Correspondence))
         {
           dp.engine.SetZOrder(Sketch.Sys.SysCore.ZORDER_NORM);
           DrawCorrespondenceLines(dp, roofWireFaces, roofWireLines, camera);
@@ -704,9 +704,9 @@ namespace Sketch.Busi
           // having run.
           if (_cachedSlopeState == null)
             CacheSlopeState(roofWireFaces);
-          if (!dp.view.IsExtDisplayFlagOn(ViewExtDisplayFlags.SHOW_SELECTED_FACES_ONLY_FACE_LABELS) &&
+          if (!dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) &&
               mode != SelectiveViewMode.OUTLINE &&
-              !dp.view.IsExtDisplayFlagOn(ViewExtDisplayFlags.SHOW_VISIBLE_ROOFS_LABEL_CURRENT_STAGE_ONLY))
+              !dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
             foreach (var face in roofWireFaces)
               DrawFaceLabel(dp, face, null, true, camera);
         }
@@ -715,9 +715,9 @@ namespace Sketch.Busi
       // Contours sit one Z step below normal so they are drawn under edges and labels.
       dp.engine.SetZOrder(Sketch.Sys.SysCore.ZORDER_NORM - 1);
       if (RenderContourLines
-          && !dp.view.IsExtDisplayFlagOn(ViewExtDisplayFlags.SHOW_VISIBLE_ROOFS_LABEL_CURRENT_STAGE_ONLY))
+          && !dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
       {
-        if (!(dp.dispFlags.IsFlagOn(DisplayPass.PID_WALLMODE)
+        if (!(dp.dispFlags.IsFlagOn(DisplayFlags.DRAW_UNSET)
               || dp.view.IsDisplayFlagOn(ViewDisplayFlags.WIRE)
               || mode == SelectiveViewMode.OUTLINE))
         {
@@ -748,7 +748,7 @@ namespace Sketch.Busi
       const string level = null;
       var mode = GetSelectiveViewMode(projectView, level, dp, lblDisplay);
 
-      if ((dp.dispFlags.IsFlagOn(DisplayPass.PID_WALLMODE)
+      if ((dp.dispFlags.IsFlagOn(DisplayFlags.DRAW_UNSET)
            || dp.view.IsDisplayFlagOn(ViewDisplayFlags.WIRE)
            || mode == SelectiveViewMode.OUTLINE || camera)
           || mode == SelectiveViewMode.HIDE)
@@ -771,7 +771,7 @@ namespace Sketch.Busi
       var wireMode = RoofWireFrame2.IsWireMode(face);
       if (wireMode)
       {
-        if (dp.view.IsExtDisplayFlagOn(ViewExtDisplayFlags.SHOW_MEMBER_NAMES))
+        if (dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.ShowFaceNames))
           label = face.Name;
         else
           label = face.FaceID.ToFaceName();
@@ -791,14 +791,14 @@ namespace Sketch.Busi
       if (slopeState == SlopeState.UserLock || slopeState == SlopeState.AlgorithmLock)
         fontStyle = RenderFontStyle.ITALIC;
 
-      dp.engine.SetFont(font, dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT), fontStyle, 0);
+      dp.engine.SetFont(font, dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT, false), fontStyle, 0);
       double textWidth, textHeight;
       dp.engine.GetTextSize(label, out textWidth, out textHeight);
 
       var fl = new FindLabelPosition();
-      var center = fl.Find(poly);
+      var center = fl.Find(poly, 0.5);
 
-      if (face.FaceError == FaceError.NONE)
+      if (face.FaceError == FaceErrorType.None)
         dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
       else
         dp.engine.SetPenColor(SysCore.STDCOLOR_RED);
@@ -838,7 +838,7 @@ namespace Sketch.Busi
       var alpha = dp.engine.GetFillAlpha();
       dp.engine.SetFillAlpha(150);
       var rotationPoint = PointD.Origin;
-      dp.engine.RoundedRect(labelRect, textHeight * 0.3, rotationPoint, RenderFillType.SolidNoPath);
+      dp.engine.RoundedRect(labelRect, textHeight * 0.3, rotationPoint, RenderFillType.RFT_FILL);
       dp.engine.SetFillAlpha(alpha);
 
       if (slopeState == SlopeState.UserLock)
@@ -849,7 +849,7 @@ namespace Sketch.Busi
         dp.engine.Bitmap("_16.lock_locked_dark.png", lockIconPoint, textHeight * 0.9, textHeight * 0.9, 0);
       }
 
-      dp.engine.Text(label, renderPoint, textWidth);
+      dp.engine.Text(label, renderPoint, textWidth, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
 
       if (drawOrientation)
       {

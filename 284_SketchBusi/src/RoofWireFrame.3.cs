@@ -96,18 +96,18 @@ namespace Sketch.Busi
                             // one.
                             double angSt = ccw ? vec10.Angle360 : vec20.Angle360;
                             double angEn = ccw ? vec20.Angle360 : vec10.Angle360;
-                            dp.engine.Arc(pt0, 1524.0, RenderFillType.FILLTYPE_UNFILLED, angSt, angEn);
+                            dp.engine.Arc(pt0, 1524.0, RenderFillType.RFT_OUTLINE, angSt, angEn);
                             string fnt = "Arial";
-                            dp.engine.SetFont(fnt, dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT), RenderFontStyle.NORMAL, 0);
+                            dp.engine.SetFont(fnt, dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT, false), RenderFontStyle.REGULAR, 0);
                             double wdth, height;
                             // The label is left-justified at the square mark's outer corner, so it
                             // stands off the vertex rather than on it.
-                            dp.engine.Text(ang.Round(0).ToString() + "°", atPtEnd, out wdth, out height,
-                                SK_TEXT_JUSTIFY.SK_LJUST);
+                            dp.engine.Text(Sketch.Interface.Extras.SktMath.Round(ang, 0).ToString() + "°", atPtEnd, out wdth, out height,
+                                SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
                             dp.engine.Ellipse(atPtStart,
-                                127.0, 127.0, RenderFillType.FILLTYPE_FILLED, 360);
+                                127.0, 127.0, RenderFillType.RFT_FILL, 360);
                             dp.engine.Ellipse(atPtCorner,
-                                127.0, 127.0, RenderFillType.FILLTYPE_FILLED, 360);
+                                127.0, 127.0, RenderFillType.RFT_FILL, 360);
                         }
                     }
                 }
@@ -128,11 +128,11 @@ namespace Sketch.Busi
                 // Per-line colours are used only in normal display. Outline, faded,
                 // reference-image or calibrating views all draw in one light gray.
                 bool defaultColor = svm != SelectiveViewMode.OUTLINE &&
-                                    !(dp.dispFlags).IsFlagOn((uint)DRAW_COMMAND.DC_FADED) &&
-                                    !dp.view.IsDisplayFlagOn(SktViewPort.DISPLAY_FLAG.DISP_CAMERA_REFERENCE_IMAGE) &&
-                                    !dp.view.IsDisplayFlagOn(SktViewPort.DISPLAY_FLAG.DISP_CAMERA_CALIBRATING);
+                                    !(dp.dispFlags).IsFlagOn(DisplayFlags.DIM) &&
+                                    !dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET) &&
+                                    !dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);
 
-                dp.engine.SetLineStyle(RenderLineStyle.RENDER_SOLID_LINE);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                 dp.engine.SetLineWidth(2.0);
                 // The gray pen is set once here, before the loop, because the loop changes the pen
                 // only when defaultColor is true.
@@ -150,12 +150,12 @@ namespace Sketch.Busi
                     {
                         foreach (LineCache lc in cachedLists.Value)
                         {
-                            dp.engine.SetCurrentObjectID(lc.lineid, "wireline");  // highlighting lines in same manor as faces
+                            dp.engine.SetCurrentObjectID((long)lc.lineid, "wireline");  // highlighting lines in same manor as faces
                             if (defaultColor)
                                 dp.engine.SetPenColor(lc.Color);
                             // With the ridge flag on, ridge lines draw only their pieces marked
                             // visible. Every other case draws the whole cached line.
-                            if (lc.LineType == RoofWireLineType.Ridge && dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_SHOW_RR))
+                            if (lc.LineType == RoofWireLineType.Ridge && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                             {
                                 foreach (LineSeg ls in lc.piecewiseVisible.GetLineSegsByBool(lc.Line, true))
                                     dp.engine.LineStrip(ls.GetPoints());
@@ -170,12 +170,12 @@ namespace Sketch.Busi
             {
                 // In camera mode the wire frame is drawn from the cache above. In other views it
                 // is drawn line by line below.
-                if (dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_TINURE))
+                if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                     return;//don't render the roof wirefame when in tinure.
-                bool faded = (dp.dispFlags).IsFlagOn((uint)DRAW_COMMAND.DC_FADED) ||
-                             dp.view.IsDisplayFlagOn(SktViewPort.DISPLAY_FLAG.DISP_CAMERA_REFERENCE_IMAGE) ||
+                bool faded = (dp.dispFlags).IsFlagOn(DisplayFlags.DIM) ||
+                             dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET) ||
                              svm == SelectiveViewMode.OUTLINE;
-                bool noDisplayParent = dp.dispFlags.IsFlagOn((uint)DRAW_COMMAND.DC_NODPY);
+                bool noDisplayParent = dp.dispFlags.IsFlagOn(DisplayFlags.DRAW_UNSET);
                 // Z order 9 keeps wire lines above the contour lines, which draw at 3.
                 dp.engine.SetZOrder(9);
                 var stateVars = Manager.StateVars;
@@ -192,7 +192,7 @@ namespace Sketch.Busi
                     bool selected = dp.view.IsObjSelected(line.ID);
                     if (selected)
                     {
-                        if (!dp.dispFlags.IsFlagOn((uint)DRAW_COMMAND.DC_HLINE))
+                        if (!dp.dispFlags.IsFlagOn(DisplayFlags.DRAW_UNSET))
                             DrawHighlightedLines(dp, line);
                     }
 
@@ -224,8 +224,8 @@ namespace Sketch.Busi
                     dp.engine.SetPenColor(cl);
                     // explicity set the line style below, 2 for faded, 1 for highlighted, 0 for default
                     dp.engine.SetLineStyle(faded
-                        ? RenderLineStyle.RENDER_LINE_ON_OFF
-                        : dp.dispFlags.IsFlagOn((uint)DRAW_COMMAND.DC_HLINE) ? RenderLineStyle.RENDER_DOTTED_LINE : RenderLineStyle.RENDER_SOLID_LINE); //SKT_LINE_STYLE;
+                        ? RenderLineStyle.RLS_DASH
+                        : dp.dispFlags.IsFlagOn(DisplayFlags.DRAW_UNSET) ? RenderLineStyle.RLS_DOT : RenderLineStyle.RLS_SOLID); //SKT_LINE_STYLE;
                     foreach (LineSeg lseg in line.GetLineSegsToDraw())
                         dp.engine.Line(lseg);
                     if (!wiremode)
@@ -264,11 +264,22 @@ namespace Sketch.Busi
                                 ptEh = SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE;
                             var pt = GetPointXY(sktid);
                             EditHandle eh = new EditHandle(ptEh, pt, TypeID.AnnoLineNew, null, WALL_BREAK_SEG.WALL_SEG_NONE, stateVars);
-                            eh.Display(dp);
+                            eh.Display(dp, false);
                         }
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Which ends of a line are disconnected (WhoIsDisconnectedRWF2Editing): one bit an end, so
+        /// both together mean the whole line. Named by the callers below; no version held it.
+        /// </summary>
+        private enum RWF2EditEndhandleMode
+        {
+            Unknown = 0,
+            OnlyStartHalf = 1,
+            OnlyEndHalf = 2
         }
 
         /// <summary>
@@ -285,7 +296,7 @@ namespace Sketch.Busi
                 return;
             dp.engine.SetLineWidth(10.0);
             dp.engine.SetPenColor(SysCore.STDCOLOR_PINK);
-            dp.engine.SetLineStyle(RenderLineStyle.RENDER_SOLID_LINE);  //SKT_LINE_STYLE
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);  //SKT_LINE_STYLE
             LineSeg lineWithWidth = line.GetLine();
             switch (mode)
             {
@@ -367,12 +378,12 @@ namespace Sketch.Busi
             // black and white dashed border on each side.
             dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
             dp.engine.SetLineWidth(2);
-            dp.engine.SetLineStyle(RenderLineStyle.RENDER_SOLID_LINE);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.Line(upDspLine);
             dp.engine.Line(loDspLine);
 
             dp.engine.SetPenColor(SysCore.STDCOLOR_WHITE);
-            dp.engine.SetLineStyle(RenderLineStyle.RENDER_LINE_ON_OFF);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             dp.engine.Line(upDspLine);
             dp.engine.Line(loDspLine);
         }
@@ -417,12 +428,12 @@ namespace Sketch.Busi
 
             dp.engine.SetPenColor(SysCore.STDCOLOR_PURPLE);
             dp.engine.SetLineWidth(1.75);
-            dp.engine.SetLineStyle(RenderLineStyle.RENDER_SOLID_LINE);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.Line(upDspLine);
             dp.engine.Line(loDspLine);
 
             dp.engine.SetPenColor(SysCore.STDCOLOR_WHITE);
-            dp.engine.SetLineStyle(RenderLineStyle.RENDER_LINE_ON_OFF);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             dp.engine.Line(upDspLine);
             dp.engine.Line(loDspLine);
         }
@@ -470,6 +481,43 @@ namespace Sketch.Busi
             }
         }
 
+        /// <summary>
+        /// Fills the contour-line cache for the given areas: roof faces get level lines (see
+        /// CalcContourLines(RoofWireFace, double, double)) across the height range of all the
+        /// given faces, so the lines of neighbouring faces meet at the same heights; other wire
+        /// areas get their fill lines. Named by DrawContour and PostPropertyChange; no version held
+        /// this overload.
+        /// </summary>
+        private void CalcContourLines(List<WireArea> facesOrAreas)
+        {
+            double startZ = double.MaxValue;
+            double endZ = double.MinValue;
+            foreach (WireArea area in facesOrAreas)
+            {
+                if (area is RoofWireFace face)
+                {
+                    Polygon poly = GetPolygon(face);
+                    if (poly.Count == 0)
+                        continue;
+                    BoundingCube bc = poly.GetBoundingCube();
+                    startZ = Math.Min(startZ, bc.Lo.Z);
+                    endZ = Math.Max(endZ, bc.Hi.Z);
+                }
+            }
+            foreach (WireArea area in facesOrAreas)
+            {
+                if (area is RoofWireFace face)
+                {
+                    if (startZ <= endZ)
+                        CalcContourLines(face, startZ, endZ);
+                }
+                else if (area != null)
+                {
+                    CalcAreaFillLines(area);
+                }
+            }
+        }
+
         private void DrawContour(DisplayParams dp, List<WireArea> facesOrAreas)
         {
             // Contour lines are computed once while the cache is empty and reused until it is
@@ -478,7 +526,7 @@ namespace Sketch.Busi
                 CalcContourLines(facesOrAreas);  //caching code starts
             dp.engine.SetZOrder(3);
             dp.engine.SetPenColor(SysCore.MakeArgb(210, 210, 210)); // SKT_CONTOUR_COLOR
-            dp.engine.SetLineStyle(RenderLineStyle.RENDER_DOTTED_LINE); // SKT_CONTOUR_STYLE
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT); // SKT_CONTOUR_STYLE
             dp.engine.SetLineWidth(0.5); // SKT_CONTOUR_WIDTH
             using (Cage cageProcessObject = new Cage(null,
                         () =>
@@ -490,7 +538,7 @@ namespace Sketch.Busi
                 {
                     if (neighborLstPair.Value != null && ShouldDrawContour(dp, facesOrAreas, neighborLstPair.Key))
                     {
-                        dp.engine.SetCurrentObjectID(neighborLstPair.Key, "countourline");  // highlighting lines in same manor as faces
+                        dp.engine.SetCurrentObjectID((long)neighborLstPair.Key, "countourline");  // highlighting lines in same manor as faces
                         foreach (LineCache lc in neighborLstPair.Value)
                         {
                             // A contour draws when the view has no wire area, when the line has
@@ -510,7 +558,7 @@ namespace Sketch.Busi
             // Views other than camera draw every contour unless texture suppression is on.
             // Otherwise contours are skipped only on faces that carry a surface texture. An ID
             // that matches no area still draws.
-            if(dp.view.Type != View.ViewType.Camera && !dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_SUPPRESS_ROOFPLANE_TEXTURE))
+            if(dp.view.Type != View.ViewType.Camera && !dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                 return true;
             foreach(var wa in facesOrAreas)
             {
@@ -532,7 +580,7 @@ namespace Sketch.Busi
             // cleared.
             if (faces != null && faces.Count > 0 && _lowerOverhangs.Count == 0)
                 CalcOverhangs(faces);
-            dp.engine.SetLineStyle(RenderLineStyle.RENDER_DOTTED_LINE);  //SKT_LINE_STYLE
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT);  //SKT_LINE_STYLE
             dp.engine.SetPenColor(SysCore.STDCOLOR_ORANGE);
             // Outline mode swaps orange for light gray; the dotted style stays.
             if(svm == SelectiveViewMode.OUTLINE)
@@ -556,10 +604,10 @@ namespace Sketch.Busi
             SelectiveViewMode svm = GetSelectiveViewMode(null, null, dp);
             if ((dp != null && svm == SelectiveViewMode.OUTLINE) || svm == SelectiveViewMode.HIDE)
                 return (SktID) 0;
-            if (dp != null && !dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_EDIT_ROOF) && !IsA(TypeID.RoofWireFrame2))
+            if (dp != null && !dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) && !IsA(TypeID.RoofWireFrame2))
                 return (SktID) 0;
             // When eave rules are being picked, line picking is replaced by eave handle picking.
-            if (dp != null && dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_SELECT_EAVE4RULES))
+            if (dp != null && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                 return EaveHandleSelect(dp, point);
             // Lines are tested in child order and the first hit wins, even if a later line lies
             // closer.
@@ -578,9 +626,9 @@ namespace Sketch.Busi
             SelectiveViewMode svm = GetSelectiveViewMode(null, null, dp);
             if (svm == SelectiveViewMode.HIDE || svm == SelectiveViewMode.OUTLINE)
                 return (SktID) 0;
-            if (!dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_EDIT_ROOF) && !IsA(TypeID.RoofWireFrame2))
+            if (!dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) && !IsA(TypeID.RoofWireFrame2))
                 return (SktID) 0;
-            if (!dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_SELECT_EAVE4RULES))
+            if (!dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
             {
                 foreach (RoofWirePoint wpt in GetPoints(dp.view.WireAreaID))
                 {
@@ -610,16 +658,16 @@ namespace Sketch.Busi
         {
             // Outside roof editing, and in 3D2D views, the wire frame reports no extent. It also
             // reports none unless the selective view mode is NORMAL.
-            if (dp != null && (!dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_EDIT_ROOF) || dp.view.IsView3D2D))
+            if (dp != null && (!dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) || dp.view.IsView3D2D))
                 return BoundingCube.Empty;
-            if (GetSelectiveViewMode(null,null,dp) != SelectiveViewMode.NORMAL)
+            if (GetSelectiveViewMode(null,null,dp) != SelectiveViewMode.SHOW)
                 return BoundingCube.Empty;
             return base.GetBoundingCube(dp);
         }
 
         public override bool GetEditHandleInfos(DisplayParams dp, EHInfos ehInfos)
         {
-            if (dp == null || !dp.view.IsExtDisplayFlagOn(SktViewPort.SKT_VIEWPORT_EXT_EDIT_ROOF))
+            if (dp == null || !dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                 return false;
             // Handle IDs are running indices over all points, with -1 passed as the area filter.
             IEnumerable<RoofWirePoint> pts = GetPoints(-1);

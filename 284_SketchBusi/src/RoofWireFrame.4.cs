@@ -130,7 +130,7 @@ namespace Sketch.Busi
                         foundFaces1.AddRange(roofWireFaces.FindFacesByPoints(new SktIDs { wl.Pt1Id }));
                         foreach (var face in foundFaces)
                         {
-                            if (face.FaceError != ErrorCode.eSuccess || face.HasPoints(new SktIDs { wl.Pt1Id, wl.Pt0Id }))
+                            if (face.FaceError != FaceErrorType.None || face.HasPoints(new SktIDs { wl.Pt1Id, wl.Pt0Id }))
                                 faces.Add(face);
                         }
                     }
@@ -180,7 +180,7 @@ namespace Sketch.Busi
                     var line = kvp.Value;
                     double t = line.SnapPointXY(wirePt.PointXY, out PointD pt);
                     if (wirePt.PointXY != line.P0 && wirePt.PointXY != line.P1 && t.GT0() && t.LT1()) // If the point is on the line somewhere other than the end points
-                        if (LE(wirePt.PointXY.Distance2D(pt), SNAP_DISTANCE)) // and if the close enough to snap
+                        if (Sketch.Interface.Extras.SktMathExt.LE(wirePt.PointXY.Distance2D(pt), SNAP_DISTANCE)) // and if the close enough to snap
                         {
                             RoofWireLine oldLine = kvp.Key;
                             DeleteFaceByLine(oldLine);
@@ -312,7 +312,7 @@ namespace Sketch.Busi
                 // The two vectors both start at the shared point, so a dot product of -1 means
                 // they point in opposite directions and the point lies on a straight run. This
                 // assumes GetVectorXY returns unit vectors.
-                if (EQ(vec0.DotProduct(vec1), -1.0)) // if the lines are colinear
+                if (Sketch.Interface.Extras.SktMathExt.EQ(vec0.DotProduct(vec1), -1.0)) // if the lines are colinear
                 {
                     // line1 takes over line0's far endpoint, and the point and line0 are then
                     // deleted. This leaves one line from pt0 to pt1.
@@ -418,7 +418,7 @@ namespace Sketch.Busi
                                     var d1 = lineSeg1.DistanceXY(pt1.PointXY);
                                     var d2 = lineSeg0.DistanceXY(pt2.PointXY);
                                     var d3 = lineSeg0.DistanceXY(pt3.PointXY);
-                                    if (LE(d0, RoofWireFrame.SNAP_DISTANCE) && LE(d1, RoofWireFrame.SNAP_DISTANCE) || LE(d2, RoofWireFrame.SNAP_DISTANCE) && LE(d3, RoofWireFrame.SNAP_DISTANCE))
+                                    if (Sketch.Interface.Extras.SktMathExt.LE(d0, RoofWireFrame.SNAP_DISTANCE) && Sketch.Interface.Extras.SktMathExt.LE(d1, RoofWireFrame.SNAP_DISTANCE) || Sketch.Interface.Extras.SktMathExt.LE(d2, RoofWireFrame.SNAP_DISTANCE) && Sketch.Interface.Extras.SktMathExt.LE(d3, RoofWireFrame.SNAP_DISTANCE))
                                     {
                                         var pt0XY = pt0.PointXY;
                                         var pt1XY = pt1.PointXY;

@@ -647,7 +647,7 @@ namespace Sketch.Busi {
 				foreach (RoofWireFace face in allFaces) {
 					// Faces given a slope as part of an earlier face's same-slope group already
 					// have IsSlopeSet, so each group is seeded once.
-					if (face.FaceError == RoofWireFace.Error.None && !face.IsSlopeSet) {
+					if (face.FaceError == FaceErrorType.None && !face.IsSlopeSet) {
 						this.SetInitialSlope(allFaces, face, initialSlope);
 					}
 				}
@@ -708,7 +708,7 @@ namespace Sketch.Busi {
 			// The first call fills sameSlopeFaces, which the next two calls then use. Flat ridges
 			// are handled before valleys.
 			System.Collections.Generic.List<RoofWireFace> sameSlopeFaces = new System.Collections.Generic.List<RoofWireFace>();
-			newFaces.SetSlope(this, startFace, initialSlope, sameSlopeFaces);
+			newFaces.SetSlope(this, startFace, initialSlope, sameSlopeFaces, null);
 			this.SetSlopeConnectingFlatRidges(newFaces, sameSlopeFaces);
 			this.SetSlopeConnectingValleys(newFaces, sameSlopeFaces);
 		}

@@ -256,8 +256,8 @@ namespace Sketch.Busi
                 // Set before roofs are created, and only when this is not a WF2 conversion.
                 level.AerialRoofsCreated = !convertWireFrame2; // only counts if there's no WF2
 
-                AlgorithmFactory.CreateRoofs( level, riFaces, outBadPrims, results, alignWithBestLongSide: true,
-											  landscaping: true, addFascia: true, positionTransform: positionTransform );
+                AlgorithmFactory.CreateRoofs( level, riFaces, outBadPrims, results, dontFindOverlap: false,
+											  checkLineTypes: true, useDefaultName: true, positionTransform: positionTransform );
 
                 // need to keep this flag set so that when the roof gets edited (WRU BRK eg, regenerates the roofs)
                 // we know to reregenerate the ridges in the wireframe.

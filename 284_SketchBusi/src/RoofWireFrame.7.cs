@@ -408,7 +408,7 @@ namespace Sketch.Busi
 
 		public void UpdateUnknownLineTypes()
 		{
-			IASV2InteriorLineFinder lineFinder = AlgorithmFactory.NewASV2InteriorLineFinder();
+			IASV2InteriorLineFinder lineFinder = AlgorithmFactory.NewASV2InteriorLineFinder(null);
 			lineFinder.Reset(this);
 			// Only edges the finder returns with an ID that maps to an existing line get their
 			// type changed; the others keep their current type.
@@ -439,13 +439,13 @@ namespace Sketch.Busi
 
 			// True only when the boundary has one vertex per roof line, meaning every line lies on
 			// the outline.
-			return boundingPoly.Count == GetRoofWireLines().Count();
+			return boundingPoly.Count == GetRoofWireLines(0).Count();
 		}
 
 		// Goal:  get a polygon from the points that outline this roof wire frame without going inside it.
 		public Polygon GetBoundingPolygon()
 		{
-			RoofWirePoints remainingRWP = new RoofWirePoints(GetPoints());
+			RoofWirePoints remainingRWP = new RoofWirePoints(GetPoints(-1));
 			HashSet<PointD> hash = new HashSet<PointD>();
 			double greatestArea = double.MinValue;
 			Polygon greatestAreaPolygon = null;
@@ -622,7 +622,7 @@ namespace Sketch.Busi
 
 		public IEnumerable<RoofWireLine> GetLinesByPoint(SktID roofWirePointID)
 		{
-			IEnumerable<RoofWireLine> lines = GetRoofWireLines();
+			IEnumerable<RoofWireLine> lines = GetRoofWireLines(0);
 
 			foreach (RoofWireLine rfl in lines)
 			{

@@ -26,7 +26,7 @@ namespace Sketch.Busi
         public void DrawCorrespondenceLines(DisplayParams dp, RoofWireFaces faces, RoofWireLines roofWireLines, bool camera)
         {
             // When rendered as an image (photograph) we don't draw correspondence marks
-            if (camera || !dp.view.IsExtDisplayFlagOn(BDViewExtDisplayModeFlags.SHOW_CORRESPONDENCE)) return;
+            if (camera || !dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.Correspondence)) return;
             // A negative image ID means no oblique image is shown.
             if (dp.view.CurrentObliqueImageID < 0) return;
 
@@ -46,7 +46,7 @@ namespace Sketch.Busi
         public void DrawCorrespondenceSlopes(DisplayParams dp, RoofWireFaces faces, bool camera)
         {
             // When rendered as an image (photograph) we don't draw correspondence marks
-            if (camera || !dp.view.IsExtDisplayFlagOn(BDViewExtDisplayModeFlags.SHOW_CORRESPONDENCE)) return;
+            if (camera || !dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.Correspondence)) return;
             if (dp.view.CurrentObliqueImageID < 0) return;
 
             RoofWireCorrespondence corr = GetCorrespondenceByImageID(dp.view.CurrentObliqueImageID);
@@ -130,9 +130,9 @@ namespace Sketch.Busi
             }
 
             var normalDraw = smv != SelectiveViewMode.OUTLINE
-                && !SktMath.IsFlagOn(dp.dispFlags, BDDispListDrawFlags.DISABLE_3D_NEW_FEATURES)
-                && !dp.view.IsDisplayFlagOn(viewDisplayList.REFSELECT)
-                && !dp.view.IsDisplayFlagOn(viewDisplayList.ENABLEPICK);
+                && !SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET)
+                && !dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET)
+                && !dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);
 
             foreach (var cachedLine in _cachedLines)
             {
@@ -152,8 +152,8 @@ namespace Sketch.Busi
 
                     dp.engine.SetZOrder(9);
                     dp.engine.SetLineWidth(2.0);
-                    var renderLineStyle = SktMath.IsFlagOn(dp.dispFlags, BDDispListDrawFlags.DRAW_TRACING) || smv == SelectiveViewMode.OUTLINE
-                        ? RenderLineStyle.ON_OFF_DASH
+                    var renderLineStyle = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET) || smv == SelectiveViewMode.OUTLINE
+                        ? RenderLineStyle.RLS_DASH
                         : RenderLineStyle.RLS_SOLID;
                     dp.engine.SetLineStyle(renderLineStyle);
                     // Lines with no visibility split are drawn in one colour. Split lines draw
@@ -224,7 +224,7 @@ namespace Sketch.Busi
             }
 
             dp.engine.SetZOrder(8);
-            dp.engine.SetLineStyle(RenderLineStyle.ON_OFF_DASH);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             dp.engine.SetLineWidth(1);
             dp.engine.SetPenColor(SysCore.STDCOLOR_ORANGE);
             if (smv == SelectiveViewMode.OUTLINE)
@@ -290,7 +290,7 @@ namespace Sketch.Busi
                             editHandleType == SKT_EH_TYPE_ID.SKT_EHT_CORR_ROTATE ||
                             editHandleType == SKT_EH_TYPE_ID.SKT_EHT_CORR_SKEW)
                         {
-                            dp.engine.SetLineStyle(RenderLineStyle.OFF_DASH);
+                            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
                             dp.engine.SetLineWidth(1);
                             dp.engine.SetPenColor(SysCore.STDCOLOR_LIGHTGRAY);
                             if (smv == SelectiveViewMode.OUTLINE)
@@ -444,7 +444,7 @@ namespace Sketch.Busi
             var affectedFaces = new RoofWireFaces();
             var slopeSet = SetSlopeDeltaWay(rwp, tempCorrPt, faces, affectedFaces, resetSlope, selectedFaceIDs);
 
-            PostPropertyChange(faces, affectedFaces);
+            PostPropertyChange(faces, affectedFaces, false);
 
             UpdateCorrespondenceDrawing(faces, lines, corr, tempCorrPt.ID, endDrag);
             return slopeSet;
@@ -490,12 +490,12 @@ namespace Sketch.Busi
             // Can't have negative slope.
             if (slope.GE0() && slope.LE(ADJUST_TOLERANCE))
             {
-                currentFaces.SetSlope(this, face, slope, affectedFaces, ridgePt, true);
+                currentFaces.SetSlope(this, face, slope, affectedFaces, ridgePt, true, false);
                 // Maintain the existing slope on other faces (not just the current face)
                 affectedFaces.ClearPropertyLocks(PropID.SlopeSingle);
                 face.SetPropertyLocked(PropID.SlopeSingle, true);
                 var lines = new RoofWireLines(ChildrenOfType<RoofWireLine>());
-                PostPropertyChange(currentFaces, affectedFaces, code: true);
+                PostPropertyChange(currentFaces, affectedFaces, false);
                 UpdateCorrespondenceDrawing(currentFaces, lines, corr, SktID.None, endDrag);
                 return true;
             }
@@ -541,7 +541,7 @@ namespace Sketch.Busi
             }
 
             var lines = new RoofWireLines(ChildrenOfType<RoofWireLine>());
-            PostPropertyChange(currentFaces, affectedFaces, clean: true, code: true);
+            PostPropertyChange(currentFaces, affectedFaces, false);
             UpdateCorrespondenceDrawing(currentFaces, lines, corr, SktID.None, endDrag);
         }
 
@@ -608,7 +608,7 @@ namespace Sketch.Busi
                 if (!slope.GE0() || !slope.LE(ADJUST_TOLERANCE)) continue;
 
                 // Set the slope because it's a satisfying way
-                faces.SetSlope(this, dirtyFace, slope, affectedFaces, null, false);
+                faces.SetSlope(this, dirtyFace, slope, affectedFaces, null, false, false);
                 // Maintain the existing slope on other faces (not just the current face)
                 affectedFaces.ClearPropertyLocks(PropID.SlopeSingle);
                 dirtyFace.SetPropertyLocked(PropID.SlopeSingle, true);

@@ -182,7 +182,7 @@ namespace Sketch.Busi {
 		private static List<RIFace> FindRIAdjacentFaces(RIFace riFace, List<RIFace> faces) {
 			List<RIFace> result = new List<RIFace>();
 
-			string[] lines = riFace.GetLines();
+			List<string> lines = riFace.GetLines();
 			foreach (string line in lines) {
 				RILineSeg lineSeg;
 				if (riFace.AllLines.TryGetValue(line, out lineSeg)) {
@@ -488,7 +488,7 @@ namespace Sketch.Busi {
 			// direction and starts at the lower-left bounding corner.
 			PointD slope = new PointD(1, 1, 0).NormalizeXY();
 			LineSeg baseLine = new LineSeg(lowerLeft, slope.RotateXY90(), 1.524e7);
-			baseLine = baseLine.ExtendLarge(LineSeg.ExtendDirection.P0);
+			baseLine = baseLine.ExtendLarge(LineSeg.ExtendDirection.End0);
 
 			slope *= 1524;
 

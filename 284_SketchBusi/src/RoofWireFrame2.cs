@@ -55,7 +55,7 @@ namespace Sketch.Busi
             Draw(dp, false, true);
             base.SkyNetDisplay(dp);
 
-            if (SktMath.IsFlagOn(dp.dispFlags, (uint)SktDisplayFlags.REF_LINE_CURSOR) == false)
+            if (SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.DRAW_UNSET) == false)
                 DisplayFaces(dp);
 
             foreach (var face in this.AllRecursive<Sector>())
@@ -88,8 +88,7 @@ namespace Sketch.Busi
             var mode = GetSelectiveViewMode((string)null, (string)null, dp, false);
             if (mode == SelectiveViewMode.HIDE) return;
             RenderFillType fillTypeSav;
-            DrawingProps dp2 = mode == SelectiveViewMode.OUTLINE ? DrawingProps.FRAME : DrawingProps.FRAME |
-                               DrawingProps.FILLED;
+            DrawingProps dp2 = mode == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.ROOF_FACE;
 
             StandardSetDrawProps(dp, dp2, out fillTypeSav);
             if (Parent != null)
@@ -111,8 +110,8 @@ namespace Sketch.Busi
             // Outline mode forces an outline fill, and a pattern fill is drawn as a solid fill.
             if (mode == SelectiveViewMode.OUTLINE)
                 fillTypeSav = RenderFillType.RFT_OUTLINE;
-            else if (fillTypeSav == RenderFillType.PATTERN)
-                fillTypeSav = RenderFillType.FILLED;
+            else if (fillTypeSav == RenderFillType.RFT_FILL)
+                fillTypeSav = RenderFillType.RFT_FILL;
 
             // Faces are sorted by elevation before drawing so that higher faces paint over the
             // lower faces they overlap in plan.
@@ -144,8 +143,8 @@ namespace Sketch.Busi
                         // For plan, camera or export drawings, a face is drawn only when the
                         // attach reference names this face's SF, SQ or M2 value; any other face is
                         // skipped.
-                        if ((SktMath.IsFlagOn(dp.dispFlags, (uint)(SktDisplayFlags.PLAN_VIEW_DRAWING | SktDisplayFlags.CAMERA_VIEW_DRAWING)) ||
-                             SktMath.IsFlagOn(dp.dispFlags, (uint)SktDisplayFlags.EXPORT_PROCESSING)) &&
+                        if ((SktMath.IsFlagOn(dp.dispFlags, (uint)(DisplayFlags.DRAW_UNSET | DisplayFlags.DRAW_UNSET)) ||
+                             SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.DRAW_UNSET)) &&
                             (dp.attachRef.var != faceName + "SF" && dp.attachRef.var != faceName + "SQ" && dp.attachRef.var != faceName + "M2"))
                             continue;
 
@@ -157,8 +156,8 @@ namespace Sketch.Busi
                         {
                             // The holes are tessellated only for filled or pattern fills; any
                             // other fill type falls through to the plain-polygon path below.
-                            if (fillTypeSav == RenderFillType.FILLED ||
-                                fillTypeSav == RenderFillType.PATTERN)
+                            if (fillTypeSav == RenderFillType.RFT_FILL ||
+                                fillTypeSav == RenderFillType.RFT_FILL)
                             {
                                 //run tesselator instead of drawing 2 polygons
                                 var plane = roofFace.FacePlaneEq;
@@ -211,9 +210,9 @@ namespace Sketch.Busi
         {
             // Underlay mode draws every face dotted: it is on for the reference-line cursor, for a
             // locked view zoom, or for the primed-underlay selective view flag.
-            bool underlayFlag = SktMath.IsFlagOn(dp.dispFlags, (uint)SktDisplayFlags.REF_LINE_CURSOR) ||
-                                dp.view.IsDisplayFlagOn((uint)SktDisplayFlags.LOCK_VIEW_ZOOM) ||
-                                this.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOFS_PRIMED_UNDERLAY, dp.view);
+            bool underlayFlag = SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.DRAW_UNSET) ||
+                                dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET) ||
+                                this.IsSelectiveViewFlagOn((uint)SelectiveViewFlags.ROOFS_OUTLINE, dp.view);
             Level level = this.GetLevel();
             GeoSketchTransform gst =
                 level.GetImageTransformByCurrentGlobalImageId();
@@ -239,7 +238,7 @@ namespace Sketch.Busi
             // Only the face currently being inspected gets a solid line, or DOT3 when selected;
             // all other faces, and every face in underlay mode, are drawn dotted.
             dp.engine.SetLineStyle((underlayFlag || face.ID != currObjID) ? RenderLineStyle.RLS_DOT :
-                                   SktMath.IsFlagOn(dp.dispFlags, (uint)SktDisplayFlags.SELECTED_STATE) ? RenderLineStyle.DOT3 : RenderLineStyle.RLS_SOLID);
+                                   SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.SELECTED) ? RenderLineStyle.RLS_DOT : RenderLineStyle.RLS_SOLID);
             dp.engine.SetLineWidth(RoofWireFrame2.LineWidth);
             dp.engine.SetZOrder(9);
 

@@ -63,12 +63,12 @@ namespace Sketch.Busi
 		/// <param name="objID">			Identifier for the object. </param>
 		public RoofWireFrameGroup(ObjectsContainer container, SktID objID) : base(container, TypeID.RoofWireFrameGroup, objID, _typeIDs)
 		{
-			GroupType = SktGroupingType.RoofWireFrame;
+			GroupType = SktGroupingType.Roof;
 			// Initialize framing parameters
 			_ridgeBeamCount = 1;
 			_hipRafterCount = 1;
 			_collarTiePos = CollarTiePosition.None;
-			_frameCenterStickID = FramingCenterID.FRC_16;
+			_frameCenterStickID = FramingCenterID.FRMC_SIXTEEN;
 			_frameCustomCenters = DimDefs.DefaultCustomSpacing;
 
 			IHost host = Host;
@@ -271,7 +271,7 @@ namespace Sketch.Busi
 			{
 				// Only None and Stick are kept; any other RoofConstruction value is stored as
 				// None. Read assigns the field directly, so a loaded value bypasses this filter.
-				_roofFramingType = (value == RoofConstruction.RFT_NONE || value == RoofConstruction.Stick) ? value : RoofConstruction.RFT_NONE;
+				_roofFramingType = (value == RoofConstruction.RFT_NONE || value == RoofConstruction.RFT_STICK_FRAME) ? value : RoofConstruction.RFT_NONE;
 			}
 		}
 
@@ -506,16 +506,16 @@ namespace Sketch.Busi
 				case CollarTiePosition.None:
 					return (RS.SKPROP_YESNO_NO);
 
-				case CollarTiePosition.ThirdNearestPlateLine:
+				case CollarTiePosition.Quarter:
 					return RS.COLLAR_TIE_TYPE_UI_NAMES_1;
 
-				case CollarTiePosition.ThirdNearestRidge:
+				case CollarTiePosition.ThreeQuarters:
 					return RS.COLLAR_TIE_TYPE_UI_NAMES_2;
 
-				case CollarTiePosition.LowestHEH:
+				case CollarTiePosition.Bottom:
 					return RS.COLLAR_TIE_TYPE_UI_NAMES_3;
 
-				case CollarTiePosition.HairBelowHEH:
+				case CollarTiePosition.Half:
 					return RS.COLLAR_TIE_TYPE_UI_NAMES_4;
 			}
 
@@ -748,10 +748,10 @@ namespace Sketch.Busi
 				// Only select through the label.
 				// Parent Group will turn off hiding.
 				Lbl lbl = GetLabel();
-				if (lbl != null && lbl.PlanSelect(dp, pt, record) == (int)SelectionResult.eSelectSelf)
-					return (int)SelectionResult.eSelectSelf;
+				if (lbl != null && lbl.PlanSelect(dp, pt, record) == 1)
+					return 1;
 				else
-					return (int)SelectionResult.eNotSelected;
+					return 0;
 			}
 
 			// Is the pt on a roof?
@@ -976,7 +976,7 @@ namespace Sketch.Busi
 
 				case PropID.RoofFramingCenters:
 				{
-					bool isStick = (RoofFramingType == RoofConstruction.Stick);
+					bool isStick = (RoofFramingType == RoofConstruction.RFT_STICK_FRAME);
 
 					int cnt = RoofFramingEnums.FRC_GetCount();
 					for (int i=0; i<cnt; i++)
@@ -999,7 +999,7 @@ namespace Sketch.Busi
 				case PropID.RoofFramingCustomCenters:
 				{
 					prop.Value = FrameCustomCenters;
-					prop.SetDefaultUnits(SktDimensionUnit.SKT_DIM_FOOT, GetIsMetric());
+					prop.SetDefaultUnits(SktDimensionUnit.Foot, GetIsMetric());
 					// The range is checked against the MinCustomSpacing and MaxCustomSpacing
 					// constants, which are in the same feet unit as the stored value.
 					prop.SetRange(DimDefs.MinCustomSpacing, DimDefs.MaxCustomSpacing, 127.0);
@@ -1094,7 +1094,7 @@ namespace Sketch.Busi
 				{
 					// Fill in choices for Framing Type [ None, Stick ]
 					prop.AddOption(RoofConstruction.RFT_NONE, RS.NONE);
-					prop.AddOption(RoofConstruction.Stick, RS.STICK);
+					prop.AddOption(RoofConstruction.RFT_STICK_FRAME, RS.STICK);
 					prop.Value = RoofFramingType;
 					break;
 				}
@@ -1122,13 +1122,13 @@ namespace Sketch.Busi
 				{
 					// Outside stick framing the chosen center is dropped, but update flags are
 					// still raised.
-					if (RoofFramingType == RoofConstruction.Stick)
+					if (RoofFramingType == RoofConstruction.RFT_STICK_FRAME)
 					{
 						FrameCenterStickID = (FramingCenterID) prop.Value;
 					}
 
-					updateFlags |= UpdateType.Display;
-					updateFlags |= UpdateType.Data;
+					updateFlags |= UpdateType.REDRAW;
+					updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1137,8 +1137,8 @@ namespace Sketch.Busi
 					FrameCustomCenters = (double) prop.Value;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1147,8 +1147,8 @@ namespace Sketch.Busi
 					CommonRafterMatID = ((SKDDItem) prop.Value).PersistName;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1157,8 +1157,8 @@ namespace Sketch.Busi
 					RidgeBeamMatID = ((SKDDItem) prop.Value).PersistName;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1167,8 +1167,8 @@ namespace Sketch.Busi
 					RidgeBeamCount = (int) prop.Value;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1177,8 +1177,8 @@ namespace Sketch.Busi
 					HipRafterMatID = ((SKDDItem) prop.Value).PersistName;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1187,8 +1187,8 @@ namespace Sketch.Busi
 					HipRafterCount = (int) prop.Value;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1197,8 +1197,8 @@ namespace Sketch.Busi
 					CollarTieMatID = ((SKDDItem) prop.Value).PersistName;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1207,8 +1207,8 @@ namespace Sketch.Busi
 					CollarTiePosition = (CollarTiePosition) prop.Value;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1217,8 +1217,8 @@ namespace Sketch.Busi
 					SubfasciaMatID = ((SKDDItem) prop.Value).PersistName;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1227,8 +1227,8 @@ namespace Sketch.Busi
 					RoofFramingType = (RoofConstruction) prop.Value;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1239,8 +1239,8 @@ namespace Sketch.Busi
 					_roofSheathing = ((SKDDItem) prop.Value).PersistName;
 
 						// Always update
-						updateFlags |= UpdateType.Display;
-						updateFlags |= UpdateType.Data;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.CHANGED;
 					break;
 				}
 
@@ -1289,19 +1289,19 @@ namespace Sketch.Busi
 				// always is.
 				case PropID.RoofFramingCenters:
 				case PropID.RoofSheathing:
-					return ((bool)(RoofFramingType == RoofConstruction.Stick));
+					return ((bool)(RoofFramingType == RoofConstruction.RFT_STICK_FRAME));
 
 				case PropID.RoofFramingCommonRafter:
 				case PropID.RoofFramingHipRafter:
 				case PropID.RoofFramingRafterHipCount:
 				case PropID.RoofFramingSubFacia:
-					return ((bool)(RoofFramingType == RoofConstruction.Stick));
+					return ((bool)(RoofFramingType == RoofConstruction.RFT_STICK_FRAME));
 
 				case PropID.RoofFramingRidgeBeam:
 				case PropID.RoofFramingRidgeBeamCount:
 				case PropID.RoofFramingCollarTie:
 				case PropID.RoofFramingCollarTiePos:
-					return ((bool)(RoofFramingType == RoofConstruction.Stick));
+					return ((bool)(RoofFramingType == RoofConstruction.RFT_STICK_FRAME));
 
 				case PropID.RoofFramingType:
 					return true;
@@ -1789,7 +1789,7 @@ namespace Sketch.Busi
 		{
 			string varWoDot = variable;
 			// Names that cannot be unformatted yield no breakdown.
-			if (UnformatVarName(ref varWoDot).Code == ErrorCode.BadFormat)
+			if (UnformatVarName(ref varWoDot).Code == ResultCodes.BUSINESS_VARIABLE_CODE_MISMATCH)
 			{
 				return;
 			}

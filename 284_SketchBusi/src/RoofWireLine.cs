@@ -97,6 +97,13 @@ namespace Sketch.Busi
         /// </summary>
         const double SNAP_DISTANCE = 381.0;
 
+        // Select results, as CameraSelect's comment gives them: -1 no hit, 0 an invalid
+        // return, 1 ok (the edge), 2 the hotspot (near enough to highlight); callers count > 0 as a hit.
+        const int NO_SELECT = -1;
+        const int INVALID = 0;
+        const int EDGE_SELECT = 1;
+        const int HIGHLIGHT_SELECT = 2;
+
         private const char DEFAULT_CODE = 'L';
 
         /// <summary>
@@ -338,7 +345,7 @@ namespace Sketch.Busi
 					break;
 				case PropID.OverhangOffset:
 					prop.Value = Overhang;
-                    prop.SetDefaultUnits(SktDimensionUnit.Inches, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
 					prop.SetRange( 0, DimDefs.MaxEaveOverhang, 127.0 );
 					break;
 				case PropID.Name:
@@ -347,7 +354,7 @@ namespace Sketch.Busi
 					break;
 				case PropID.FasciaThicknes:
 					prop.Value = FasciaThickness;
-                    prop.SetDefaultUnits(SktDimensionUnit.Inches, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
 					prop.SetRange( 0, DimDefs.MaxFasciaThickness, 127.0 );
 					break;
 				default:
@@ -372,7 +379,7 @@ namespace Sketch.Busi
 				case PropID.ROOF_LINE_TYPE:	// inherited value
                     {
                         SetByPropertyLineType((RoofWireLineTypeProperty)prop.Value);
-                        updateFlags |= UpdateType.LX_UT_MODIFIED;
+                        updateFlags |= UpdateType.CHANGED;
                         wireObjHasChanged = true;
                     }                   
 					break;
@@ -380,8 +387,8 @@ namespace Sketch.Busi
 					if ( prop.Value is double )
 					{
 						this.Overhang = ( double ) prop.Value;
-						updateFlags |= UpdateType.LX_UT_GEOM_CHANGED;
-						updateFlags |= UpdateType.LX_UT_EXTENT_CHANGED;
+						updateFlags |= UpdateType.Geometry;
+						updateFlags |= UpdateType.UpdateBoundingCube;
 						wireObjHasChanged = true;
 					}
 					break;
@@ -722,13 +729,13 @@ namespace Sketch.Busi
 		{
             // Plan selection outside wire mode is allowed only when the view shows just the active
             // area, the line's area matches it (or is zero), and hilite coloring is off.
-            if (dp == null || !this.CanSelect(dp) || (!RoofWireFrame2.IsWireMode(this) && (!dp.view.IsExtDisplayFlagOn((uint)DisplayBits.LX_SHOW_ONLY_ACTIVE_AREA)
-                                                                                            || (this.WireAreaID > 0 && this.WireAreaID != dp.view.WireAreaID || dp.view.IsExtDisplayFlagOn((uint)DisplayBits.LX_USE_HILITE_COLOR)))))
+            if (dp == null || !this.CanSelect(dp) || (!RoofWireFrame2.IsWireMode(this) && (!dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)
+                                                                                            || (this.WireAreaID > 0 && this.WireAreaID != dp.view.WireAreaID || dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)))))
             {
 				return NO_SELECT;
             }
 
-			if ( dp.view.IsExtDisplayFlagOn((uint)DisplayBits.LX_SHOW_CAMPIC) )
+			if ( dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) )
 				return NO_SELECT;
 
 			PointD nearestPt;
@@ -763,7 +770,7 @@ namespace Sketch.Busi
             {
                 return false;
             }
-            else if (dp.view.IsExtDisplayFlagOn((uint)DisplayBits.LX_SHOW_CAMPIC))
+            else if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
             {
                 return false;
             }
@@ -946,13 +953,13 @@ namespace Sketch.Busi
         /// <returns>returns rp.SKIP_SEARCH_FROM_HERE or rp.SKIP_SEARCH_THIS is there is a problem</returns>
         public override int PlanSelect( DisplayParams dp, Rect rect )
 		{
-            if (dp == null || !this.CanSelect(dp) || (!RoofWireFrame2.IsWireMode(this) && (!dp.view.IsExtDisplayFlagOn((uint)DisplayBits.LX_SHOW_ONLY_ACTIVE_AREA)
-                                                                                            || (this.WireAreaID > 0 && this.WireAreaID != dp.view.WireAreaID || dp.view.IsExtDisplayFlagOn((uint)DisplayBits.LX_USE_HILITE_COLOR)))))
+            if (dp == null || !this.CanSelect(dp) || (!RoofWireFrame2.IsWireMode(this) && (!dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)
+                                                                                            || (this.WireAreaID > 0 && this.WireAreaID != dp.view.WireAreaID || dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)))))
             {
 				return NO_SELECT;
             }
 
-			if ( dp.view.IsExtDisplayFlagOn( ( uint ) DisplayBits.LX_SHOW_CAMPIC ) )
+			if ( dp.view.IsExtDisplayFlagOn( ViewDisplayFlags.EXT_UNSET ) )
 				return NO_SELECT;
 
 			if ( rect.Overlap( GetLine() ) )
@@ -1007,7 +1014,7 @@ namespace Sketch.Busi
 
                     foreach (Polygon bound in tempBoundingCubes)
                     {
-                        _boundingCube.Polygon(bound);
+                        _boundingCube.Polygon(bound, 0);
                     }
 
                     _boundingCube.SetWasRendered(true);
@@ -1027,7 +1034,7 @@ namespace Sketch.Busi
 				}
 
                 //render the line to the canvas
-                _boundingCube.Render(0, dp.engine, dp.view.DisplayFlags, RenderFillType.FILL_SURF_EDGE);
+                _boundingCube.Render(0, dp.engine, dp.view.DisplayFlagsValue, RenderFillType.RFT_BOTH);
             }
         }
 
@@ -1178,7 +1185,7 @@ namespace Sketch.Busi
 
 			dp.engine.SetLineWidth( 1 );
 			dp.engine.SetPenColor( SysCore.STDCOLOR_BLUE );
-			dp.engine.SetLineStyle( RenderLineStyle.STROKE_STYLE_SOLID );
+			dp.engine.SetLineStyle( RenderLineStyle.RLS_SOLID );
 			dp.engine.Line( copy1 );
 			dp.engine.Line( copy2 );
 		}
@@ -1357,7 +1364,7 @@ namespace Sketch.Busi
         public override VariableDefs GetVariableDefs(bool inclSubgroups, bool includeNonLineItemVariables)
         {
             var defs = new VariableDefs();
-            SKT_DIM_UNIT units = GetIsMetric() ? SKT_DIM_UNIT.SKT_DIM_UNIT_METRIC : SKT_DIM_UNIT.SKT_DIM_UNIT_ENGLISH;
+            SKT_DIM_UNIT units = GetIsMetric() ? SKT_DIM_UNIT.SKT_DIM_METER : SKT_DIM_UNIT.SKT_DIM_FOOT;
             switch (this.LineType)
             {
                 case RoofWireLineType.Edge:
@@ -1689,7 +1696,7 @@ public bool IsEqual( RoofWireLine other )
                     // This line is deleted last, after the new lines and their face IDs exist; any
                     // use of this object after the call sees a line that is no longer in the
                     // frame.
-                    frame.DeleteWireLine(this.ID);
+                    frame.DeleteWireLine(this.ID, false, false);
                 }
                 // The cached highlight cube was built from the old geometry, so it is dropped
                 // whether or not the break was processed.
@@ -1748,7 +1755,7 @@ public bool IsEqual( RoofWireLine other )
                         frame.AddLine(new LineSeg(bp0, new_bp0), this.WireAreaID, this.LineType);
                         frame.AddLine(new LineSeg(bp1, new_bp1), this.WireAreaID, this.LineType);
                         RoofWireLine newlyCreatedLine = frame.AddLine(new LineSeg(new_bp0, new_bp1), this.WireAreaID, this.LineType);
-                        frame.DeleteWireLine(this.ID);
+                        frame.DeleteWireLine(this.ID, false, false);
                         newEdgeID = newlyCreatedLine.ID;
                         break;
                     //Up here Adjusting Points of the forward line..
@@ -1763,8 +1770,8 @@ public bool IsEqual( RoofWireLine other )
 
                         //geomniflo-420
                         //We need to make sure that after a line is broken, the original pointIDs are and corresponding roofline are modified to point to appropriate point.
-                        SktID p0ID = frame.FindPointXYID(p0);
-                        SktID new_p0ID = frame.FindPointXYID(new_p0);
+                        SktID p0ID = frame.FindPointXYID(p0, this.WireAreaID);
+                        SktID new_p0ID = frame.FindPointXYID(new_p0, this.WireAreaID);
                         if (frame.GetPoint(p0ID) != null)
                         {
                             var linesConnectedToP0 = frame.GetRoofWireLines(p0ID);
@@ -1783,7 +1790,7 @@ public bool IsEqual( RoofWireLine other )
                             }
                         }
 
-                        frame.DeleteWireLine(this.ID);
+                        frame.DeleteWireLine(this.ID, false, false);
                         newEdgeID = newlyCreatedLine2.ID;
                         break;
                     //Up here adjusting the points of the reverse line.
@@ -1798,8 +1805,8 @@ public bool IsEqual( RoofWireLine other )
 
                         //geomniflo-420
                         //We need to make sure that after a line is broken, the original pointIDs are and corresponding roofline are modified to point to appropriate point.
-                        SktID p1ID = frame.FindPointXYID(p1);
-                        SktID new_p1ID = frame.FindPointXYID(new_p1);
+                        SktID p1ID = frame.FindPointXYID(p1, this.WireAreaID);
+                        SktID new_p1ID = frame.FindPointXYID(new_p1, this.WireAreaID);
                         if (frame.GetPoint(p1ID) != null)
                         {
                             var linesConnectedToP1 = frame.GetRoofWireLines(p1ID);
@@ -1816,7 +1823,7 @@ public bool IsEqual( RoofWireLine other )
                             }
                         }
 
-                        frame.DeleteWireLine(this.ID);
+                        frame.DeleteWireLine(this.ID, false, false);
 						newEdgeID = newlyCreatedLine3.ID;
                         break;
                     case LineSeg.SameLineRidge:
@@ -1826,7 +1833,7 @@ public bool IsEqual( RoofWireLine other )
                         // moved and newEdgeID stays zero.
                         frame.AddLine(new LineSeg(p0, bp0), this.WireAreaID, this.LineType);
                         frame.AddLine(new LineSeg(bp0, p1), this.WireAreaID, this.LineType);
-                        frame.DeleteWireLine(this.ID);
+                        frame.DeleteWireLine(this.ID, false, false);
                         break;
                 }
                 _boundingCube.Clear(); // just to make sure

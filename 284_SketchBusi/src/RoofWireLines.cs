@@ -168,7 +168,7 @@ namespace Sketch.Busi
 					case RoofWireLineType.StepFlash:
 						// From BUILD_700 on, plain Flash lines are left out and only StepFlash is
 						// added; older builds total both.
-						if ((buildNumber < SketchBuildNumberEnum.BUILD_700) || line.LineType != RoofWireLineType.Flash)
+						if ((buildNumber < SketchBuildNumberEnum.BUILD_2017_MAY_SU26) || line.LineType != RoofWireLineType.Flash)
 							flash += len;
 						break;
 				}

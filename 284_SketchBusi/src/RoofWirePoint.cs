@@ -93,8 +93,8 @@ namespace Sketch.Busi
         {
 			// Returns -1 to say not selectable: points hidden outside wire mode, any camera view,
 			// or a base-map view. A null dp skips these checks and uses zero selection distance.
-			if (dp != null && (!dp.view.IsExtDisplayFlagOn((uint)ViewExtendedDisplayFlag.ShowWirePoints) && !RoofWireFrame2.IsWireMode(this) ||
-				   dp.view.Type == View.ViewType.Camera || dp.view.IsExtDisplayFlagOn((uint)ViewExtendedDisplayFlag.BaseMap)))
+			if (dp != null && (!dp.view.IsExtDisplayFlagOn((uint)ViewDisplayFlags.ShowWirePoints) && !RoofWireFrame2.IsWireMode(this) ||
+				   dp.view.Type == View.ViewType.Camera || dp.view.IsExtDisplayFlagOn((uint)ViewDisplayFlags.BaseMap)))
 				return -1;
 
 			// The box is four times the selection distance on each side of the point, since the
@@ -109,8 +109,8 @@ namespace Sketch.Busi
 		{
 			// Unlike the point select, wire mode does not make points selectable here and camera
 			// views are not excluded.
-			if (dp!= null && (!dp.view.IsExtDisplayFlagOn((uint)ViewExtendedDisplayFlag.ShowWirePoints) || 
-				dp.view.IsExtDisplayFlagOn((uint)ViewExtendedDisplayFlag.BaseMap)))
+			if (dp!= null && (!dp.view.IsExtDisplayFlagOn((uint)ViewDisplayFlags.ShowWirePoints) || 
+				dp.view.IsExtDisplayFlagOn((uint)ViewDisplayFlags.BaseMap)))
                 return -1;
             var rectPt = GetRoofWirePointBoundingCube(dp, PointXY);
             var rectBB = rectPt.GetRectXY();
@@ -169,6 +169,13 @@ namespace Sketch.Busi
 			var croPt = this.GetByID<RoofWireCorrespondencePoint>(id);
 			if (croPt != null)
 				DeleteByID(id);
+		}
+		/// <summary>
+		/// The point's pick box at the view's selection distance.
+		/// </summary>
+		public static BoundingCube GetRoofWirePointBoundingCube(DisplayParams dp, PointD pointXY)
+		{
+			return GetRoofWirePointBoundingCube(dp.view.GetSelectionDistance(), pointXY);
 		}
 		public static BoundingCube GetRoofWirePointBoundingCube(double selectionDistance, PointD pointXY)
 		{

@@ -55,7 +55,7 @@ namespace Sketch.Busi
                 default:
                     switch (CeilingType)
                     {
-                        case CeilingTypeID.FLAT:
+                        case CeilingTypeID.FLAT_CEILING:
                             switch (id)
                             {
                                 case PropID.CeilingType:
@@ -71,7 +71,7 @@ namespace Sketch.Busi
                                     return null;
                             }
 
-                        case CeilingTypeID.OPEN:
+                        case CeilingTypeID.STEPPED_CEILING:
                             switch (id)
                             {
                                 case PropID.CeilingType:
@@ -86,7 +86,7 @@ namespace Sketch.Busi
                                     return null;
                             }
 
-                        case CeilingTypeID.SLOPED:
+                        case CeilingTypeID.SLOPED_CEILING:
                             switch (id)
                             {
                                 case PropID.CeilingType:
@@ -102,7 +102,7 @@ namespace Sketch.Busi
                                     return null;
                             }
 
-                        case CeilingTypeID.PEAKED:
+                        case CeilingTypeID.PEAKED_CEILING:
                             switch (id)
                             {
                                 case PropID.CeilingType:
@@ -119,7 +119,7 @@ namespace Sketch.Busi
                                     return null;
                             }
 
-                        case CeilingTypeID.TRAY:
+                        case CeilingTypeID.TRAY_CEILING:
                             switch (id)
                             {
                                 case PropID.CeilingType:
@@ -135,7 +135,7 @@ namespace Sketch.Busi
                                 default:
                                     return null;
                             }
-                        case CeilingTypeID.ATTIC:
+                        case CeilingTypeID.ATTIC_CEILING:
                             switch (id)
                             {
                                 case PropID.CeilingType:
@@ -153,7 +153,7 @@ namespace Sketch.Busi
                                 default:
                                     return null;
                             }
-                        case CeilingTypeID.FOLLOW:  // formerly known as client control
+                        case CeilingTypeID.NON_STANDARD_CEILING:  // formerly known as client control
                             return null;
                         default:
                             return null;
@@ -378,8 +378,8 @@ namespace Sketch.Busi
 
                     // Both surface lines are extended by twice the maximum wall thickness, so
                     // walls that stop short of each other at a corner still meet.
-                    LineSeg l1 = line[0].Extend(DimDefs.MaxWallThickness * 2.0, LineSeg.ExtendDirection.BothEnds);
-                    LineSeg l2 = line[1].Extend(DimDefs.MaxWallThickness * 2.0, LineSeg.ExtendDirection.BothEnds);
+                    LineSeg l1 = line[0].Extend(DimDefs.MaxWallThickness * 2.0, LineSeg.ExtendDirection.Both);
+                    LineSeg l2 = line[1].Extend(DimDefs.MaxWallThickness * 2.0, LineSeg.ExtendDirection.Both);
 
                     // Find where to put next vertex...
                     PointD v1 = l1.GetVector();
@@ -435,7 +435,7 @@ namespace Sketch.Busi
                         PointD cvPt = PointD.GetMidPoint(pl1, pl2);
                         PointD cvPt2 = v1.RotateXY90() + cvPt;
                         double maxCVLen = (pl1 - cvPt).Magnitude;
-                        LineSeg ls1 = LineSeg.CreateExtended(cvPt, cvPt2, maxCVLen * 2, LineSeg.ExtendDirection.BothEnds);
+                        LineSeg ls1 = LineSeg.CreateExtended(cvPt, cvPt2, maxCVLen * 2, LineSeg.ExtendDirection.Both);
                         PointD outP1, outP2;
 
                         var i1 = ls1.IntersectsXY(line[0], out inter, out overlap, out PointD intPt1);
@@ -548,7 +548,7 @@ namespace Sketch.Busi
                 {
                     StaircaseWall arcStair = (StaircaseWall)arcWall;
                     StaircaseWall otherStair = (StaircaseWall)otherWall;
-                    if ((arcStair.WallType == StaircaseWallType.RECT || arcStair.WallType == StaircaseWallType.PARTIAL_MISSING_ABOVE_STAIRS) &&
+                    if ((arcStair.WallType == StaircaseWallType.FULL || arcStair.WallType == StaircaseWallType.PARTIAL_MISSING_ABOVE_STAIRS) &&
                         (otherStair.WallType == StaircaseWallType.MISSING || otherStair.WallType == StaircaseWallType.MISSING_ABOVE_STAIRS))
                     {
                         intPt0 = ExtendAndCheckForIntersections(otherSurf, arcSurf);
@@ -590,7 +590,7 @@ namespace Sketch.Busi
                 LineSeg l2 = new LineSeg(arcPt, p11);
                 LineSeg l1 = otherSurf.GetSurfaceLine();
                 PointD regPt = l1.GetPoint(otherPt.Other());
-                l1 = l1.Extend(DimDefs.MaxWallThickness * 2.0, LineSeg.ExtendDirection.BothEnds);
+                l1 = l1.Extend(DimDefs.MaxWallThickness * 2.0, LineSeg.ExtendDirection.Both);
 
                 // !!! This used to just use the arcSurf.surfPts, but if the arc is extended
                 // the line segments for the arc wall don't match up with the surface points.
@@ -693,13 +693,13 @@ namespace Sketch.Busi
 
             // Extends 2x maxWallThickness to make sure intersections will be found
             LineSeg l1 = otherSurf.GetSurfaceLine();
-            l1 = l1.Extend(DimDefs.MaxWallThickness * 2.0, LineSeg.ExtendDirection.BothEnds);
+            l1 = l1.Extend(DimDefs.MaxWallThickness * 2.0, LineSeg.ExtendDirection.Both);
 
             List<Polygon> arcList = arcSurf.GetArcedSurfacePolys();
             LineSeg arcStart = arcList[0].GetSide(0);
             LineSeg arcEnd = arcList[arcList.Count - 1].GetSide(0);
-            arcStart = arcStart.Extend(extension, LineSeg.ExtendDirection.BothEnds);
-            arcEnd = arcEnd.Extend(extension, LineSeg.ExtendDirection.BothEnds);
+            arcStart = arcStart.Extend(extension, LineSeg.ExtendDirection.Both);
+            arcEnd = arcEnd.Extend(extension, LineSeg.ExtendDirection.Both);
             var r1 = arcStart.IntersectsXY(l1, out uint inter, out bool overlap, out PointD intPt1);
             var r2 = arcEnd.IntersectsXY(l1, out inter, out overlap, out PointD intPt2);
 
@@ -858,13 +858,13 @@ namespace Sketch.Busi
             // Check for variable ceiling
             switch (CeilingType)
             {
-                case CeilingTypeID.PEAKED:
+                case CeilingTypeID.PEAKED_CEILING:
                     height += GetPeakedCeiling().PeakRise;
                     break;
-                case CeilingTypeID.ATTIC:
+                case CeilingTypeID.ATTIC_CEILING:
                     height += GetAtticCeiling().AtticRise;
                     break;
-                case CeilingTypeID.SLOPED:
+                case CeilingTypeID.SLOPED_CEILING:
                     if (!IsA(TypeID.Staircase))
                     {
                         height += GetSlopedCeiling().Rise;
@@ -989,7 +989,7 @@ namespace Sketch.Busi
 
         public void SetFloorProps(double height, bool above, ref UpdateType updateFlags)
         {
-            updateFlags |= UpdateType.ROOM_HEIGHT | UpdateType.ROOM | UpdateType.ATTACHED_TO_ROOM;
+            updateFlags |= UpdateType.Room | UpdateType.Room | UpdateType.Room;
             SetFloorProps(height, above);
         }
         #endregion
@@ -1002,7 +1002,7 @@ namespace Sketch.Busi
         public SlopedCeiling GetSlopedCeiling()
         {
             SlopedCeiling ceiling = GetFirstChildOfType<SlopedCeiling>();
-            if (ceiling == null && _ceilingType == CeilingTypeID.SLOPED)
+            if (ceiling == null && _ceilingType == CeilingTypeID.SLOPED_CEILING)
                 ceiling = AddChildObject<SlopedCeiling>();
             return ceiling;
         }
@@ -1010,7 +1010,7 @@ namespace Sketch.Busi
         public PeakedCeiling GetPeakedCeiling()
         {
             PeakedCeiling ceiling = GetFirstChildOfType<PeakedCeiling>();
-            if (ceiling == null && _ceilingType == CeilingTypeID.PEAKED)
+            if (ceiling == null && _ceilingType == CeilingTypeID.PEAKED_CEILING)
                 ceiling = AddChildObject<PeakedCeiling>();
             return ceiling;
         }
@@ -1018,7 +1018,7 @@ namespace Sketch.Busi
         public AtticCeiling GetAtticCeiling()
         {
             AtticCeiling ceiling = GetFirstChildOfType<AtticCeiling>();
-            if (ceiling == null && _ceilingType == CeilingTypeID.ATTIC)
+            if (ceiling == null && _ceilingType == CeilingTypeID.ATTIC_CEILING)
                 ceiling = AddChildObject<AtticCeiling>();
             return ceiling;
         }
@@ -1033,12 +1033,12 @@ namespace Sketch.Busi
                 return;
             switch (_ceilingType)
             {
-                case CeilingTypeID.PEAKED:
+                case CeilingTypeID.PEAKED_CEILING:
                     PeakedCeiling p = GetPeakedCeiling();
                     LineSeg ls = new LineSeg(p.Ridge.P0, p.Ridge.P1);
                     ridges.Add(ls);
                     break;
-                case CeilingTypeID.ATTIC:
+                case CeilingTypeID.ATTIC_CEILING:
                     AtticCeiling ac = GetAtticCeiling();
                     LineSeg ls0 = new LineSeg(ac.NearRidge.P0, ac.NearRidge.P1);
                     LineSeg ls1 = new LineSeg(ac.FarRidge.P0, ac.FarRidge.P1);
@@ -1053,7 +1053,7 @@ namespace Sketch.Busi
 
         public bool IsDimensionedInClient()
         {
-            return _ceilingType == CeilingTypeID.FOLLOW;
+            return _ceilingType == CeilingTypeID.NON_STANDARD_CEILING;
         }
     }
 }

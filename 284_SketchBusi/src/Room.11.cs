@@ -77,7 +77,7 @@ namespace Sketch.Busi
             groupIds.Add(grp.GrpID);
             // Only items in this room's own group that pass the flooring filter are collected
             // here.
-            Host.GetAlgorithmItemsByGroupCollection(groupIds, itemsOfInterest, IfcAlgorithmItemsFilter.Flooring);
+            Host.GetAlgorithmItemsByGroupCollection(groupIds, itemsOfInterest, (int)Sketch.Interface.AlgorithmType.Flooring);
             Level level = GetLevel();
             var flooringGroups = level.GetFlooringGroups(itemsOfInterest);
             SktID id = this.ID;

@@ -15,6 +15,14 @@ namespace Sketch.Busi
 {
 	public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpableObject
 	{
+		// The measurement ID bit of a room's ground-area measurement, as GetMeasurements sets it and
+		// GetLinearMeasurement tests it. The value is assigned here: the tree holds it nowhere; it
+		// keeps clear of the MSR_TYPE kinds a room measures.
+		static class Flags
+		{
+			internal const uint MSR_AREA_GROUND = 0x10000;
+		}
+
 		// this gets the polygons from the wall openings that are close in size to this room that cut into the floor.
 		// its to aid with mesh operations so that we can cut the mesh properly for issues such as pocket doors.
 		protected void GetFloorOpeningPolygonsArcedWall(Wall wall, Polygons floorOpeningPolys)
@@ -129,7 +137,7 @@ namespace Sketch.Busi
 			var selfStaircase = (Staircase)this;
 			// && binds tighter than ||, so FLAT always reseeds the height and STAIR_SLANTED
 			// reseeds it only when CeilingStepLength is 0.
-			if (type == CeilingTypeID.FLAT || type == CeilingTypeID.STAIR_SLANTED && selfStaircase.CeilingStepLength == 0)
+			if (type == CeilingTypeID.FLAT_CEILING || type == CeilingTypeID.STAIR_SLANTED && selfStaircase.CeilingStepLength == 0)
 			{
 				// If no risers, TotalRise=0 so we need to use the riser base height
 				double totalRise = selfStaircase.RiserCount > 0 ? selfStaircase.TotalRise : selfStaircase.TreadBaseHeight;
@@ -200,7 +208,7 @@ namespace Sketch.Busi
 		 *  time.
 		 * @return returns the OpenGl texture ID for the current view, because textures are assigned per view.
 		 */
-		public int GetCeilingTextureID(View view) => view?.GetTexture(_ceilingTextureID, DrawingProps.CEILING_TEXTURE) ?? 0;
+		public int GetCeilingTextureID(View view) => view?.GetTexture(_ceilingTextureID, DrawingProps.CEILING_SURFACE) ?? 0;
 
 		public SktMaterialInfo GetRenderMaterialCeiling() => _renderMaterialCeiling;
 
@@ -215,7 +223,7 @@ namespace Sketch.Busi
 		 *  time.
 		 * @return returns the OpenGl texture ID for the current view, because textures are assigned per view.
 		 */
-		public int GetFloorTextureID(View view) => view?.GetTexture(_floorTextureID, DrawingProps.FLOOR_TEXTURE) ?? 0;
+		public int GetFloorTextureID(View view) => view?.GetTexture(_floorTextureID, DrawingProps.FLOOR_SURFACE) ?? 0;
 
 		public SktMaterialInfo GetRenderMaterialFloor() => _renderMaterialFloor;
 
@@ -257,16 +265,16 @@ namespace Sketch.Busi
 
 				switch (_ceilingType)
 				{
-					case CeilingTypeID.FLAT:
+					case CeilingTypeID.FLAT_CEILING:
 					default:
 						break; // default, do nothing.
-					case CeilingTypeID.SLANTED:
+					case CeilingTypeID.SLOPED_CEILING:
 						sc = this.AddChildObject<SlopedCeiling>();
 						break;
-					case CeilingTypeID.PEAKED:
+					case CeilingTypeID.PEAKED_CEILING:
 						pc = this.AddChildObject<PeakedCeiling>();
 						break;
-					case CeilingTypeID.ATTIC:
+					case CeilingTypeID.ATTIC_CEILING:
 						ac = this.AddChildObject<AtticCeiling>();
 						break;
 				}
@@ -356,7 +364,7 @@ namespace Sketch.Busi
 				_baseCeilingHeight = value;
 				double stepHeight = 0.0;
 				bool isStaircase = IsA(TypeID.Staircase);
-				if (isStaircase && _ceilingType == CeilingTypeID.FLAT) // If the ceiling type is flat, then the build region must already be _baseCeilingHeight.
+				if (isStaircase && _ceilingType == CeilingTypeID.FLAT_CEILING) // If the ceiling type is flat, then the build region must already be _baseCeilingHeight.
 				{
 					var selfStaircase = (Staircase)this;
 					// Update the top ceiling height of the staircase.
@@ -406,20 +414,20 @@ namespace Sketch.Busi
 				// The rises are cut by the same amount so the tall wall and peak keep their
 				// absolute heights.
 				double shortWall = value - CeilingHeight;
-				if (_ceilingType == CeilingTypeID.SLANTED)
+				if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
 				{
 					var sc = GetSlopedCeiling();
 					// GetSlopedCeiling is not null-checked here or in the other height accessors,
 					// so the ceiling type must match a child ceiling object that exists.
 					sc.Rise = sc.Rise - shortWall;
 				}
-				else if (_ceilingType == CeilingTypeID.PEAKED)
+				else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
 				{
 					var pc = GetPeakedCeiling();
 					pc.TallWallRise = pc.TallWallRise - shortWall;
 					pc.PeakRise = pc.PeakRise - shortWall;
 				}
-				else if (_ceilingType == CeilingTypeID.ATTIC)
+				else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
 				{
 					var ac = GetAtticCeiling();
 					ac.TallWallRise = ac.TallWallRise - shortWall;
@@ -436,15 +444,15 @@ namespace Sketch.Busi
 			get
 			{
 				double tallWall = CeilingHeight;
-				if (_ceilingType == CeilingTypeID.SLANTED)
+				if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
 				{
 					tallWall += GetSlopedCeiling().Rise;
 				}
-				else if (_ceilingType == CeilingTypeID.PEAKED)
+				else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
 				{
 					tallWall += GetPeakedCeiling().TallWallRise;
 				}
-				else if (_ceilingType == CeilingTypeID.ATTIC)
+				else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
 				{
 					tallWall += GetAtticCeiling().TallWallRise;
 				}
@@ -454,18 +462,18 @@ namespace Sketch.Busi
 			{
 				double ch = CeilingHeight;
 				double twh = value - ch;   // tallwall height
-				if (_ceilingType == CeilingTypeID.SLANTED)
+				if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
 				{
 					var sc = GetSlopedCeiling();
 					sc.Rise = twh;
 				}
-				else if (_ceilingType == CeilingTypeID.PEAKED)
+				else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
 				{
 					var pc = GetPeakedCeiling();
 					double peak = pc.PeakRise;
 					pc.TallWallRise = twh;
 				}
-				else if (_ceilingType == CeilingTypeID.ATTIC)
+				else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
 				{
 					var ac = GetAtticCeiling();
 					double peak = ac.AtticRise;
@@ -534,7 +542,7 @@ namespace Sketch.Busi
 				_floorConstruction = value;
 				// Switching to a slab clears the render list. Every bounding wall is marked dirty
 				// because its construction depends on the floor type.
-				if (value == FloorConstructionID.SLAB) { RenderListClear(); }
+				if (value == FloorConstructionID.FLC_CONCRETE) { RenderListClear(); }
 				IEnumerable<Wall> walls = GetWalls();
 				foreach (Wall wall in walls)
 				{
@@ -696,7 +704,7 @@ namespace Sketch.Busi
 				if (wall == null)
 					continue;
 				if (wall.WallConstruction != constr)
-					return WallConstructionID.MIXED;
+					return WallConstructionID.WC_IRREGULAR;
 			}
 
 			return constr;
@@ -734,15 +742,15 @@ namespace Sketch.Busi
 
 			switch (_ceilingType)
 			{
-				case CeilingTypeID.SLANTED:
+				case CeilingTypeID.SLOPED_CEILING:
 					GetSlopedCeiling().Regenerate(geom.fp, ceilingHeight);
 					AlgorithmFactory.GrowWalls(WallGrowAlgorithmType.Sloped, this);
 					break;
-				case CeilingTypeID.PEAKED:
+				case CeilingTypeID.PEAKED_CEILING:
 					GetPeakedCeiling().Regenerate(geom.fp, ceilingHeight);
 					AlgorithmFactory.GrowWalls(WallGrowAlgorithmType.Peaked, this);
 					break;
-				case CeilingTypeID.ATTIC:
+				case CeilingTypeID.ATTIC_CEILING:
 					GetAtticCeiling().Regenerate(geom.fp, ceilingHeight);
 					AlgorithmFactory.GrowWalls(WallGrowAlgorithmType.Attic, this);
 					break;
@@ -818,7 +826,7 @@ namespace Sketch.Busi
 			// if the room area is not shown, then let's get the measurements of the attached walls so that we can
 			// get the area of the walls for non-continuous measurements
 
-			if (view != null && !view.IsDisplayFlagOn(Flags.SHOW_AREA))
+			if (view != null && !view.IsDisplayFlagOn(DisplayFlags.SHOW_AREA))
 			{
 				IEnumerable<Wall> walls = GetWalls();
 				foreach (Wall wall in walls)
@@ -989,17 +997,17 @@ namespace Sketch.Busi
 		private double GetTotalCeilingHeight()
 		{
 			double heightOffest = CeilingHeight;
-			if (_ceilingType == CeilingTypeID.SLANTED)
+			if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
 			{
 				//"Slanted ceiling: Sloped"
 				heightOffest += GetSlopedCeiling().Rise;
 			}
-			else if (_ceilingType == CeilingTypeID.PEAKED)
+			else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
 			{
 				//"Peaked ceiling: Peak ceiling"
 				heightOffest += GetPeakedCeiling().TallWallRise;
 			}
-			else if (_ceilingType == CeilingTypeID.ATTIC)
+			else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
 			{
 				//"Attic ceiling: Attic"
 				heightOffest += GetAtticCeiling().TallWallRise;

@@ -35,10 +35,10 @@ public partial class Room : Group, ICanHostShape
 
             // Cage sets the current object ID for the duration of the block and clears it to 0 on
             // exit, even if an exception is thrown.
-            using (new Cage(() => { dp.engine.SetCurrentObjectID(ID, "room"); }, () => { dp.engine.SetCurrentObjectID(0, ""); }))
+            using (new Cage(() => { dp.engine.SetCurrentObjectID((long)ID, "room"); }, () => { dp.engine.SetCurrentObjectID(0, ""); }))
             {
 
-                DrawingProps props = viewMode == SelectiveViewMode.OUTLINE ? DrawingProps.ROOM_INTERIOR_OUTLINE_2D : DrawingProps.ROOM_INTERIOR_PLAN_2D;
+                DrawingProps props = viewMode == SelectiveViewMode.OUTLINE ? DrawingProps.ROOM : DrawingProps.ROOM;
 
                 if (StandardSetDrawProps(dp, (int)props, out fillType))
                 {
@@ -94,11 +94,11 @@ public partial class Room : Group, ICanHostShape
             }
 
             // Draw Ceiling
-            if (_ceilingType == CeilingTypeID.CT_TRAY)
+            if (_ceilingType == CeilingTypeID.TRAY_CEILING)
             {
                 DrawTrayCeiling(dp);
             }
-            else if (_ceilingType == CeilingTypeID.CT_PEAKED)
+            else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
             {
                 // Outline mode draws the ridge without calling StandardSetDrawProps. Otherwise the
                 // ridge is drawn only when those draw props succeed.
@@ -109,7 +109,7 @@ public partial class Room : Group, ICanHostShape
                     dp.engine.Line(ceiling.Ridge);
                 }
             }
-            else if (_ceilingType == CeilingTypeID.CT_ATTIC)
+            else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
             {
                 if (viewMode == SelectiveViewMode.OUTLINE || StandardSetDrawProps(dp, 0, out fillType))
                 {
@@ -125,7 +125,7 @@ public partial class Room : Group, ICanHostShape
 
             // The area label is created or deleted to match the ShowRoomAreas spec on every plan
             // redraw.
-            if (IsOn(SpecGroup.Spec.ShowRoomAreas))
+            if (IsOn(Spec.ShowRoomAreas))
             {
                 if (areaLabel == null)
                     areaLabel = CreateAreaLabel();
@@ -196,17 +196,17 @@ public partial class Room : Group, ICanHostShape
             bool drawWithZoneColor = ShouldDrawWithZoneColor();
 
             RenderFillType fillType = dp.view.IsDisplayFlagOn((uint)View.DISPLAY_FLAGS.DISP_FLG_WIREFRAME) || viewMode == SelectiveViewMode.OUTLINE
-                ? RenderFillType.RFT_NONE : RenderFillType.SINGLE_COLOR;
+                ? RenderFillType.RFT_NONE : RenderFillType.RFT_FILL;
 
             {
                 // Floor
-                DrawProps.GetDrawProp(viewMode == SelectiveViewMode.OUTLINE ? DrawingProps.ROOM_INTERIOR_OUTLINE_2D : DrawingProps.ROOM_INTERIOR_CAMERA_3D).SetProps(dp.engine);
+                DrawProps.GetDrawProp(viewMode == SelectiveViewMode.OUTLINE ? DrawingProps.ROOM : DrawingProps.ROOM).SetProps(dp.engine);
 
                 dp.engine.SetFillColor(_floorColor);
 
                 // A concrete slab overrides the floor color with the concrete color, but the zone
                 // color below overrides both.
-                if (this.FloorConstruction == FloorConstructionID.CONCRETE_SLAB)
+                if (this.FloorConstruction == FloorConstructionID.FLC_CONCRETE)
                 {
                     dp.engine.SetPenColor(SysCore.STDCOLOR_CONCRETE);
                     dp.engine.SetFillColor(SysCore.STDCOLOR_CONCRETE);
@@ -218,16 +218,16 @@ public partial class Room : Group, ICanHostShape
 
                 if (!dp.view.IsDisplayFlagOn((uint)DisplayFlags.HIDE_FLOOR_SURFACES))
                 {
-                    RenderList.Render(0, dp.engine, dp.view.DisplayFlags, fillType);
+                    RenderList.Render(0, dp.engine, dp.view.DisplayFlagsValue, fillType);
                 }
 
 
                 // Cast Beams. Draw the slab form a clone region.  because 
                 // RenderList and DebugDraw doesn't have StandAlone_Line and StandAlone_Polygon,
                 // so Polygon was drawn separated from RenderList.
-                if (this.FloorConstruction == FloorConstructionID.CONCRETE_SLAB)
+                if (this.FloorConstruction == FloorConstructionID.FLC_CONCRETE)
                 {
-                    RenderList.Render((int)SubGroupRenderIndex.BOTTOM_SIDE, dp.engine, dp.view.DisplayFlags, fillType);
+                    RenderList.Render((int)SubGroupRenderIndex.BOTTOM_SIDE, dp.engine, dp.view.DisplayFlagsValue, fillType);
 
                     // The slab sides are quads joining each interior edge to the same edge shifted
                     // down by SlabThickness. The side index i matches between the two polygons
@@ -249,7 +249,7 @@ public partial class Room : Group, ICanHostShape
                 // Ceiling
                 if (dp.view.IsDisplayFlagOn((uint)View.DISPLAY_FLAGS.DISP_FLG_SHOW_CEILINGS))
                 {
-                    DrawProps.GetDrawProp(DrawingProps.ROOM_CEILING_3D).SetProps(dp.engine);
+                    DrawProps.GetDrawProp(DrawingProps.CEILING_SURFACE).SetProps(dp.engine);
 
                     // Ceiling
                     if (drawWithZoneColor)
@@ -263,7 +263,7 @@ public partial class Room : Group, ICanHostShape
                     else if (dp.view.IsObjSelected(ID))
                         dp.engine.SetFillColor(SysCore.STDCOLOR_SELECTED);
 
-                    RenderList.Render((int)SubGroupRenderIndex.TOP_SIDE, dp.engine, dp.view.DisplayFlags, fillType);
+                    RenderList.Render((int)SubGroupRenderIndex.TOP_SIDE, dp.engine, dp.view.DisplayFlagsValue, fillType);
                 }
             }
 
@@ -340,7 +340,7 @@ public partial class Room : Group, ICanHostShape
             if (!_interiorPoly.IsPtInside(pt))
                 return 0;
 
-            return (int)DIRECT_SELECT_RESULTS.DSR_HIT;
+            return 1;
         }
 
         public override int PlanSelect(DisplayParams dp, Rect rect)
@@ -352,7 +352,7 @@ public partial class Room : Group, ICanHostShape
             if (!rect.Overlap(_interiorPoly))
                 return 0;
 
-            return (int)DIRECT_SELECT_RESULTS.DSR_HIT;
+            return 1;
         }
 
         public override bool CanSelect(DisplayParams dp)
@@ -388,7 +388,7 @@ public partial class Room : Group, ICanHostShape
                 {
                     intersectPt = PointD.Origin;
                     t = 0.0;
-                    return (int)DIRECT_SELECT_RESULTS.DSR_NOT_HIT;
+                    return 0;
                 }
 
             // The hit test needs the render list, so a display pass fills it first when it is
@@ -512,10 +512,10 @@ public partial class Room : Group, ICanHostShape
             areaLabel.TypeOfLabel = Lbl.LabelType.LT_ROOM_AREA;
             areaLabel.IsVisible = true;
             areaLabel.DynamicContents = true;
-            areaLabel.SetJustify(SK_TEXT_JUSTIFY.SKT_TEXT_JUSTIFY_BOTTOM_CENTER);
+            areaLabel.SetJustify(SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
             areaLabel.FontFace = mainLabel.FontFace;
             areaLabel.FontPtSize = mainLabel.FontPtSize;
-            areaLabel.FontStyle = RenderFontStyle.STANDARD;
+            areaLabel.FontStyle = RenderFontStyle.REGULAR;
 
             return areaLabel;
         }
@@ -552,14 +552,14 @@ public partial class Room : Group, ICanHostShape
                 return;
 
             double f;
-            GetVariable("F", out f);
+            GetVariable("F", out f, null, false);
             // The area is rounded to 2 decimals for the text, and the unit string uses the same
             // precision.
             int roundTo = 2;
 
             string area = Math.Round(f, roundTo).ToString();
             string units = SKT_DIM_FORMAT_NEW.MakeDimUnitStr(
-                (SKT_DIM_UNIT)(GetIsMetric() ? (int)SKT_DIM_UNIT.SQ_MILLIMETER : (int)SKT_DIM_UNIT.SQ_FEET)
+                (SKT_DIM_UNIT)(GetIsMetric() ? (int)SKT_DIM_UNIT.SKT_DIM_SQUARE : (int)SKT_DIM_UNIT.SKT_DIM_SQUARE)
                 , roundTo);
 
             if (IsSubGroup())
@@ -571,7 +571,7 @@ public partial class Room : Group, ICanHostShape
                 double f0;
                 // F0 is shown in parentheses only when it is less than F. Subgroups show only
                 // their own area, in parentheses.
-                if (GetVariable("F0", out f0) && f0.LT(f))
+                if (GetVariable("F0", out f0, null, false) && f0.LT(f))
                 {
                     f0 = Math.Round(f0, roundTo);
                     string areaF0 = f0.ToString();
@@ -675,7 +675,7 @@ public partial class Room : Group, ICanHostShape
 
             // Tray dimensions are read only for tray ceilings. The ceiling type must therefore be
             // settled, including the vaulted override above, before this check.
-            if (_ceilingType == CeilingTypeID.CT_TRAY)
+            if (_ceilingType == CeilingTypeID.TRAY_CEILING)
             {
                 stream.ReadField(SketchTag.ATTR_SKT_FN_TRAY_CEILING_HEIGHT, ref _tray.height);
                 stream.ReadField(SketchTag.ATTR_SKT_FN_TRAY_CEILING_DISTANCE, ref _tray.openingDistance);
@@ -855,7 +855,7 @@ public partial class Room : Group, ICanHostShape
             base.ConvertFromPrevLoss();
             // Rooms carried over from a previous loss always reset to the default floor
             // construction.
-            _floorConstruction = FloorConstructionID.FLOOR_CONSTRUCTION_DEFAULT;
+            _floorConstruction = FloorConstructionID.FLC_NONE;
         }
 
     }

@@ -48,7 +48,7 @@ public override void Write(OutStream stream) {
    stream.WriteBool(SketchTag.ATTR_SKT_FN_FLOOR_ABOVE, _above);
    // The three tray values are written only for a tray ceiling; other ceiling types leave the tray
    // settings out of the file.
-   if(_ceilingType == CeilingTypeID.Tray) {
+   if(_ceilingType == CeilingTypeID.TRAY_CEILING) {
       stream.WriteField(SketchTag.ATTR_SKT_FN_TRAY_CEILING_HEIGHT, this._tray.height);
       stream.WriteField(SketchTag.ATTR_SKT_FN_TRAY_CEILING_DISTANCE, this._tray.openingDistance);
       stream.WriteField(SketchTag.ATTR_SKT_FN_TRAY_RECESSED_DISTANCE, this._tray.recessedDistance);
@@ -204,7 +204,7 @@ public override void GetProperties(Properties props) {
       }
 
       // Lining properties appear only when the host reports the enhanced lining feature.
-      if (Host.HasFeature(ClientFeature.EnhancedLining)) {
+      if (Host.HasFeature(ClientFeature.WallLining)) {
          AddProperty(PropID.Lining, props);
          AddProperty(PropID.WallLiningLayers, props);
          AddProperty(PropID.WallLiningBoard, props);

@@ -25,22 +25,22 @@ namespace Sketch.Busi
 			case PropID.COLOR:
 				prop.Value = _ceilingColor;
 				prop.UIName = RC.GetStr("SKPROPDEF_CEILING_COLOR");
-				prop.Category = PROP_GROUP_ID.PROP_GROUP_CEILING;
+				prop.Category = PROP_GROUP_ID.CEILING;
 				break;
 			case PropID.TEXTUREID:
 				prop.Value = _ceilingTextureID;
 				prop.UIName = RC.GetStr("SKPROPDEF_CEILING_TEXTURE");
-				prop.Category = PROP_GROUP_ID.PROP_GROUP_CEILING;
+				prop.Category = PROP_GROUP_ID.CEILING;
 				break;
 			case PropID.RenderMaterial:
 				prop.Value = _renderMaterialCeiling;
 				prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_CEILING;
-				prop.Category = PROP_GROUP_ID.PROP_GROUP_CEILING;
+				prop.Category = PROP_GROUP_ID.CEILING;
 				break;
 			case PropID.RenderMaterialFloor:
 				prop.Value = _renderMaterialFloor;
 				prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_FLOOR;
-				prop.Category = PROP_GROUP_ID.PROP_GROUP_CEILING;
+				prop.Category = PROP_GROUP_ID.CEILING;
 				break;
 			case PropID.GroupType:
 				prop.Value = GroupType;
@@ -58,9 +58,9 @@ namespace Sketch.Busi
 				prop.SetRange(0, DimDefs.MaxFloorHeight, 127);
 				break;
 			case PropID.FloorAbove:
-				prop.Value = FloorAbove ? RELATION_TO_LEVEL.RELATION_ABOVE : RELATION_TO_LEVEL.RELATION_BELOW;
-				prop.AddOption(RELATION_TO_LEVEL.RELATION_ABOVE, RC.GetStr("SKPROPDEF_RELATION_ABOVE"));
-				prop.AddOption(RELATION_TO_LEVEL.RELATION_BELOW, RC.GetStr("SKPROPDEF_RELATION_BELOW"));
+				prop.Value = FloorAbove ? RELATION_TO_LEVEL.ABOVE : RELATION_TO_LEVEL.BELOW;
+				prop.AddOption(RELATION_TO_LEVEL.ABOVE, RC.GetStr("SKPROPDEF_RELATION_ABOVE"));
+				prop.AddOption(RELATION_TO_LEVEL.BELOW, RC.GetStr("SKPROPDEF_RELATION_BELOW"));
 				break;
 			case PropID.WallThickness:
 				bool isMultiple;
@@ -69,7 +69,7 @@ namespace Sketch.Busi
 					prop.IsMultipleValue = true;
 				}
 				prop.SetRange(0, DimDefs.MaxWallThickness, 127);
-				prop.SetDefaultUnits(SktDimensionUnit.SKDU_Millimeter, GetIsMetric());
+				prop.SetDefaultUnits(SktDimensionUnit.Meter, GetIsMetric());
 				break;
 			case PropID.CeilingType:
 				prop.Value = CeilingType;
@@ -77,10 +77,10 @@ namespace Sketch.Busi
 				// Offers every ceiling type from zero through CT_ATTIC, leaving out the two tray
 				// types. This relies on the enum values being contiguous and CT_ATTIC being the
 				// last one offered.
-				for (int ii = 0; ii <= Convert.ToInt32(CeilingTypeID.CT_ATTIC); ii++)
+				for (int ii = 0; ii <= Convert.ToInt32(CeilingTypeID.ATTIC_CEILING); ii++)
 				{
-					if (ii == Convert.ToInt32(CeilingTypeID.CT_RECESSEDTRAY)) continue;	// non-editable
-					if (ii == Convert.ToInt32(CeilingTypeID.CT_TRAY)) continue;			// non-editable
+					if (ii == Convert.ToInt32(CeilingTypeID.TRAY_RECESSED)) continue;	// non-editable
+					if (ii == Convert.ToInt32(CeilingTypeID.TRAY_CEILING)) continue;			// non-editable
 
 					var uiName = GetCeilingTypeUIName((CeilingTypeID)ii);
 					prop.AddOption((CeilingTypeID)ii, uiName);
@@ -88,8 +88,8 @@ namespace Sketch.Busi
 				// Tray is not normally offered. When feature flag 2 is on and the room already has
 				// a tray ceiling, it is added back so the current value still appears among the
 				// options.
-				if (Document.GetFeatureFlag(2u) && CeilingType == CeilingTypeID.CT_TRAY) {
-					var ii = Convert.ToInt32(CeilingTypeID.CT_TRAY);
+				if (Document.GetFeatureFlag(2u) && CeilingType == CeilingTypeID.TRAY_CEILING) {
+					var ii = Convert.ToInt32(CeilingTypeID.TRAY_CEILING);
 					prop.AddOption((CeilingTypeID)ii, GetCeilingTypeUIName((CeilingTypeID)ii));
 				}
 
@@ -101,7 +101,7 @@ namespace Sketch.Busi
 				prop.SetRange(CoreEnumerations.IDMethods.IsValid(_attachedRoof) ? 0 : DimDefs.MinCeilingHeight, DimDefs.MaxCeilingHeight, 127);
 				// Flat, peaked and attic ceilings are labelled as the short wall height, because
 				// for those shapes this value is the wall height below the slope.
-				prop.UIName = ((CeilingType == CeilingTypeID.CT_FLAT) || (CeilingType == CeilingTypeID.CT_PEAKED) || (CeilingType == CeilingTypeID.CT_ATTIC)) ? RC.GetStr("SKPROPDEF_SHORT_WALL") : RC.GetStr("SKPROPDEF_CEILING_HEIGHT");
+				prop.UIName = ((CeilingType == CeilingTypeID.FLAT_CEILING) || (CeilingType == CeilingTypeID.PEAKED_CEILING) || (CeilingType == CeilingTypeID.ATTIC_CEILING)) ? RC.GetStr("SKPROPDEF_SHORT_WALL") : RC.GetStr("SKPROPDEF_CEILING_HEIGHT");
 				break;
 			case PropID.TallWall:
 				var hTot = GetTotalCeilingHeight();
@@ -111,8 +111,8 @@ namespace Sketch.Busi
 			case PropID.DistanceToPeak:
 				// The peak distance is only meaningful for a peaked ceiling. For other types, both
 				// the value and the upper bound collapse to the minimum.
-				var distToPeak = _ceilingType == CeilingTypeID.CT_PEAKED ? GetPeakedCeiling().PeakDistance : 0;
-				var maximum = _ceilingType == CeilingTypeID.CT_PEAKED ? GetPeakedCeiling().Run : DimDefs.MinPeakDistance;
+				var distToPeak = _ceilingType == CeilingTypeID.PEAKED_CEILING ? GetPeakedCeiling().PeakDistance : 0;
+				var maximum = _ceilingType == CeilingTypeID.PEAKED_CEILING ? GetPeakedCeiling().Run : DimDefs.MinPeakDistance;
 				prop.Value = distToPeak;
 				// Keeps the peak at least MinPeakDistance from both ends of the run. For a run of
 				// 3000 with a minimum of 300, the range is 300 to 2700. For a non-peaked ceiling
@@ -121,7 +121,7 @@ namespace Sketch.Busi
 				break;
 			case PropID.PeakHeight:
 				var peakHeight = 0.0;
-				if(_ceilingType == CeilingTypeID.CT_PEAKED) {
+				if(_ceilingType == CeilingTypeID.PEAKED_CEILING) {
 					// The peak height is absolute: the wall-top ceiling height plus the rise of
 					// the peak.
 					peakHeight = CeilingHeight + GetPeakedCeiling().PeakRise;
@@ -131,8 +131,8 @@ namespace Sketch.Busi
 				prop.SetRange(DimDefs.MinCeilingHeight, DimDefs.MaxCeilingHeight, 127);
 				break;
 			case PropID.DistanceToAttic:
-				var distToAttic = _ceilingType == CeilingTypeID.CT_ATTIC ? GetAtticCeiling().AtticDistance : 0;
-				var maximumAtticDistance = _ceilingType == CeilingTypeID.CT_ATTIC ? GetAtticCeiling().Run : DimDefs.MinAtticDistance;
+				var distToAttic = _ceilingType == CeilingTypeID.ATTIC_CEILING ? GetAtticCeiling().AtticDistance : 0;
+				var maximumAtticDistance = _ceilingType == CeilingTypeID.ATTIC_CEILING ? GetAtticCeiling().Run : DimDefs.MinAtticDistance;
 				prop.Value = distToAttic;
 				// Follows the same rule as the peak distance. The attic stays at least
 				// MinAtticDistance from each end of the run.
@@ -140,7 +140,7 @@ namespace Sketch.Busi
 				break;
 			case PropID.AtticHeight:
 				var atticHeight = 0.0;
-				if (_ceilingType == CeilingTypeID.CT_ATTIC) {
+				if (_ceilingType == CeilingTypeID.ATTIC_CEILING) {
 					// The attic height is absolute: the ceiling height plus the attic rise.
 					atticHeight = CeilingHeight + GetAtticCeiling().AtticRise;
 				}
@@ -150,7 +150,7 @@ namespace Sketch.Busi
 				break;
 			case PropID.AtticWidth:
 				var atticWidth = 0.0;
-				if (_ceilingType == CeilingTypeID.CT_ATTIC) {
+				if (_ceilingType == CeilingTypeID.ATTIC_CEILING) {
 					atticWidth = GetAtticCeiling().AtticWidth;
 				}
 
@@ -217,11 +217,11 @@ namespace Sketch.Busi
 				break;
 			case PropID.FloorConstruction:
 				prop.Value = _floorConstruction;
-				prop.AddOption(FloorConstructionID.FLOOR_SUSPENDED_SLAB, RC.GetStr(FloorConstructionID.FLOOR_SUSPENDED_SLAB.GetSketchResID()));
+				prop.AddOption(FloorConstructionID.FLC_CONCRETE, RC.GetStr(FloorConstructionID.FLC_CONCRETE.GetSketchResID()));
 				// Trussed floors are offered only in metric documents.
 				if(GetIsMetric())
 					prop.AddOption(FloorConstructionID.FLOOR_TRUSSED, RC.GetStr(FloorConstructionID.FLOOR_TRUSSED.GetSketchResID()));
-				prop.AddOption(FloorConstructionID.FLOOR_WOODJOIST, RC.GetStr(FloorConstructionID.FLOOR_WOODJOIST.GetSketchResID()));
+				prop.AddOption(FloorConstructionID.FLC_FRAMED, RC.GetStr(FloorConstructionID.FLC_FRAMED.GetSketchResID()));
 				prop.AddOption(FloorConstructionID.FLOOR_STEELJOIST, RC.GetStr(FloorConstructionID.FLOOR_STEELJOIST.GetSketchResID()));
 				break;
             case PropID.FloorFramingJoistSpacing:
@@ -233,16 +233,16 @@ namespace Sketch.Busi
 				prop.Value = _floorCenters;
 				break;
             case PropID.FloorFramingJoists:
-                prop.LoadFromSKDDItems(Host, "SKDDJST", GetFloorJoists(), ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDJST", GetFloorJoists(), (long)ID, Name, GetLevel());
                 break;
             case PropID.FloorFramingRimBoard:
-                prop.LoadFromSKDDItems(Host, "SKDDRB", GetRimBoard(), ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDRB", GetRimBoard(), (long)ID, Name, GetLevel());
                 break;
             case PropID.FloorFramingSheathing:
-                prop.LoadFromSKDDItems(Host, "SKDDFSG", FloorSheathing, ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDFSG", FloorSheathing, (long)ID, Name, GetLevel());
                 break;
             case PropID.FloorFramingBeams:
-                prop.LoadFromSKDDItems(Host, "SKDDFAH", GetFloorBeams(), ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDFAH", GetFloorBeams(), (long)ID, Name, GetLevel());
                 break;
             case PropID.FloorFramingDoBeams:
 				prop.Value = _floorDoBeams;
@@ -250,13 +250,13 @@ namespace Sketch.Busi
 			case PropID.SlabThickness:
 				prop.Value = _slabThickness;
 				prop.SetRange(0, 1524, 127);
-				prop.SetDefaultUnits(SktDimensionUnit.SKDU_Millimeter, GetIsMetric());
+				prop.SetDefaultUnits(SktDimensionUnit.Meter, GetIsMetric());
 				break;
 			case PropID.SlabIsReinforced:
 				prop.Value = _slabIsReinforced;
 				break;
             case PropID.SlabRebarSize:
-                prop.LoadFromSKDDItems(Host, "SKDDFLRS", SlabRebarSize, ID, Name, GetLevel());
+                prop.LoadFromSKDDItems(Host, "SKDDFLRS", SlabRebarSize, (long)ID, Name, GetLevel());
                 break;
             case PropID.SlabVertSpacing:
 				prop.Value = _slabVertSpacing;
@@ -277,82 +277,82 @@ namespace Sketch.Busi
 				// some entries take labels from fixed resource keys rather than from the ID's own
 				// resource.
 				if (GetIsMetric()) {
-					prop.AddOption(WallConstructionID.Construction_MasonryVeneer, RC.GetStr(WallConstructionID.Construction_MasonryVeneer.GetSketchResID()));
-					prop.AddOption(WallConstructionID.Construction_PolyMasonry, RC.GetStr("YES_SOLID"));
-					prop.AddOption(WallConstructionID.Construction_WoodFrame, RC.GetStr("YES_TIMBER_STUD"));
+					prop.AddOption(WallConstructionID.WC_CAVITY, RC.GetStr(WallConstructionID.WC_CAVITY.GetSketchResID()));
+					prop.AddOption(WallConstructionID.WC_CMU, RC.GetStr("YES_SOLID"));
+					prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr("YES_TIMBER_STUD"));
 					// Light gauge is offered only when the host has the WALL_Concrete feature.
-					if (Host.HasFeature(ClientFeature.WALL_Concrete))
-						prop.AddOption(WallConstructionID.Construction_LightGauge, RC.GetStr(WallConstructionID.Construction_LightGauge.GetSketchResID()));
+					if (Host.HasFeature(ClientFeature.MetalStud))
+						prop.AddOption(WallConstructionID.WC_METAL_STUD, RC.GetStr(WallConstructionID.WC_METAL_STUD.GetSketchResID()));
 					prop.AddOption(WallConstructionID.WC_CONCRETE, RC.GetStr(WallConstructionID.WC_CONCRETE.GetSketchResID()));
 				}
 				else {
-					prop.AddOption(WallConstructionID.Construction_WoodFrame, RC.GetStr(WallConstructionID.Construction_WoodFrame.GetSketchResID()));
+					prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr(WallConstructionID.WC_FRAMED.GetSketchResID()));
 					prop.AddOption(WallConstructionID.WC_CONCRETE, RC.GetStr(WallConstructionID.WC_CONCRETE.GetSketchResID()));
-					prop.AddOption(WallConstructionID.Construction_PolyMasonry, RC.GetStr(WallConstructionID.Construction_PolyMasonry.GetSketchResID()));
+					prop.AddOption(WallConstructionID.WC_CMU, RC.GetStr(WallConstructionID.WC_CMU.GetSketchResID()));
 				}
 				// Construction_Unknown means the walls disagree, so it is shown as a mixed value.
-				if (prop.Value.Equals(WallConstructionID.Construction_Unknown))
+				if (prop.Value.Equals(WallConstructionID.WC_IRREGULAR))
 					prop.IsMultipleValue = true;
 				break;
 			case PropID.FootingConstruction:
 				prop.Value = GetFootingConstruction();
-				prop.AddOption(FootingConstructionID.Construction_Block, RC.GetStr(FootingConstructionID.Construction_Block.GetSketchResID()));
+				prop.AddOption(FootingConstructionID.FC_NONE, RC.GetStr(FootingConstructionID.FC_NONE.GetSketchResID()));
 				prop.AddOption(FootingConstructionID.FC_CONCRETE, RC.GetStr(FootingConstructionID.FC_CONCRETE.GetSketchResID()));
-				if (GetFootingConstruction() == FootingConstructionID.Construction_Unknown)
+				if (GetFootingConstruction() == FootingConstructionID.FC_IRREGULAR)
 					prop.IsMultipleValue = true;
 				break;
 
 			/** Footings ********************************************************************************/
 			case PropID.BeamBlock:
-				prop.LoadFromSKDDItems(Host, "SKDDCBBB", _castBeamBeamBlock, ID, Name, GetLevel());
+				prop.LoadFromSKDDItems(Host, "SKDDCBBB", _castBeamBeamBlock, (long)ID, Name, GetLevel());
 				break;
 			case PropID.InsulationBoard:
-				prop.LoadFromSKDDItems(Host, "SKDDCBI", _castBeamInsulation, ID, Name, GetLevel());
+				prop.LoadFromSKDDItems(Host, "SKDDCBI", _castBeamInsulation, (long)ID, Name, GetLevel());
 				break;
 			case PropID.Slab:
-				prop.LoadFromSKDDItems(Host, "SKDDCBS", _castBeamSlab, ID, Name, GetLevel());
+				prop.LoadFromSKDDItems(Host, "SKDDCBS", _castBeamSlab, (long)ID, Name, GetLevel());
 				break;
 			case PropID.SlabReinforcement:
-				prop.LoadFromSKDDItems(Host, "SKDDCBR", _castBeamReinforce, ID, Name, GetLevel());
+				prop.LoadFromSKDDItems(Host, "SKDDCBR", _castBeamReinforce, (long)ID, Name, GetLevel());
 				break;
 			case PropID.SlabReinforcementMesh:
-				prop.LoadFromSKDDItems(Host, "SKDDCBRM", _castBeamReinforceMesh, ID, Name, GetLevel());
+				prop.LoadFromSKDDItems(Host, "SKDDCBRM", _castBeamReinforceMesh, (long)ID, Name, GetLevel());
 				break;
 			case PropID.FloorScreed:
-				prop.LoadFromSKDDItems(Host, "SKDDCBFS", _castBeamFloorScreed, ID, Name, GetLevel());
+				prop.LoadFromSKDDItems(Host, "SKDDCBFS", _castBeamFloorScreed, (long)ID, Name, GetLevel());
 				break;
 			/** Lining ***************************************************************************************/
 			case PropID.Lining:
 				var liningType = GetWallLiningID(out isMultiple);
 				prop.Value = liningType;
-				prop.AddOption(LiningConstructionID.Construction_SingleLayer, RC.GetStr(LiningConstructionID.Construction_SingleLayer.GetSketchResID()));
-				prop.AddOption(LiningConstructionID.Construction_Custom, RC.GetStr(LiningConstructionID.Construction_Custom.GetSketchResID()));
+				prop.AddOption(LiningConstructionID.None, RC.GetStr(LiningConstructionID.None.GetSketchResID()));
+				prop.AddOption(LiningConstructionID.Yes, RC.GetStr(LiningConstructionID.Yes.GetSketchResID()));
 				prop.IsMultipleValue = isMultiple;
 				break;
 			case PropID.WallLiningBoard:
 				// The options come from the SKDD item list with no current item. The value is then
 				// chosen from the walls and may be mixed.
-				prop.LoadFromSKDDItems(Host, "SKDDWLB", string.Empty, ID, Name, GetLevel());
+				prop.LoadFromSKDDItems(Host, "SKDDWLB", string.Empty, (long)ID, Name, GetLevel());
 				prop.Value = GetWallLiningItem("SKDDWLB", out isMultiple, prop);
 				prop.IsMultipleValue = isMultiple;
 				break;
 			case PropID.WallLiningFinish:
-				prop.LoadFromSKDDItems(Host, "SKDDWLF", string.Empty, ID, Name, GetLevel());
+				prop.LoadFromSKDDItems(Host, "SKDDWLF", string.Empty, (long)ID, Name, GetLevel());
 				prop.Value = GetWallLiningItem("SKDDWLF", out isMultiple, prop);
 				prop.IsMultipleValue = isMultiple;
 				break;
 			case PropID.WallLiningLayers:
 				var layers = GetWallLiningLayers(out isMultiple);
 				prop.Value = layers;
-				prop.AddOption(LiningLayerID.Layer_SingleLayer, RC.GetStr(LiningLayerID.Layer_SingleLayer.GetSketchResID()));
-				prop.AddOption(LiningLayerID.Layer_DoubleLayer, RC.GetStr(LiningLayerID.Layer_DoubleLayer.GetSketchResID()));
+				prop.AddOption(LiningLayerID.SINGLE, RC.GetStr(LiningLayerID.SINGLE.GetSketchResID()));
+				prop.AddOption(LiningLayerID.DOUBLE, RC.GetStr(LiningLayerID.DOUBLE.GetSketchResID()));
 				prop.IsMultipleValue = isMultiple;
 				break;
 			/** Wall Construction ***************************************************/
 			case PropID.BlockWallSize:
 				// Wall construction details are filled only when the room's walls use the matching
 				// construction. Otherwise prop is left without a value.
-				GetWallConstructionPropertyValue(prop, WallConstructionID.Construction_PolyMasonry);
+				GetWallConstructionPropertyValue(prop, WallConstructionID.WC_CMU);
 				break;
 
 			case PropID.ConcreteWallRebarSize:
@@ -366,19 +366,19 @@ namespace Sketch.Busi
 			case PropID.WallFramingTopPlates:
 			case PropID.WallFramingTrimmers:
 			case PropID.WallFramingSheathing:
-				GetWallConstructionPropertyValue(prop, WallConstructionID.Construction_WoodFrame);
+				GetWallConstructionPropertyValue(prop, WallConstructionID.WC_FRAMED);
 				break;
 			case PropID.WallMetalStuds:
 			case PropID.WallMetalHeadTrack:
 			case PropID.WallMetalFloorTrack:
 			case PropID.WallMetalStudCenters:
-				GetWallConstructionPropertyValue(prop, WallConstructionID.Construction_LightGauge);
+				GetWallConstructionPropertyValue(prop, WallConstructionID.WC_METAL_STUD);
 				break;
 
 			case PropID.CavityBlock:
 			case PropID.CavityInsulation:
 			case PropID.CavityBrickFacing:
-				GetWallConstructionPropertyValue(prop, WallConstructionID.Construction_MasonryVeneer);
+				GetWallConstructionPropertyValue(prop, WallConstructionID.WC_CAVITY);
 				break;
 
 			/** Footing Construction ***************************************************/

@@ -60,7 +60,7 @@ namespace Sketch.Busi
                         // A texture change can reset the fill color to the default when there is
                         // no texture, so the color is assigned after the ID.
                         _ceilingColor = DefaultFillColorIfNoTexture(
-                            DrawingProps.Ceiling,
+                            DrawingProps.CEILING_SURFACE,
                             _ceilingTextureID);
 
                         // Cached render data is cleared so the next draw picks up the new
@@ -82,7 +82,7 @@ namespace Sketch.Busi
                         // out-of-range number never becomes a GroupType.
                         if (!IsValidGrpType((int)prop.Value))
                         {
-                            return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_GROUP_TYPE"));
+                            return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_GROUP_TYPE"));
                         }
                         GroupType = (SktGroupingType)prop.Value;
                         dirty = true;
@@ -94,7 +94,7 @@ namespace Sketch.Busi
                         // Zero is allowed, and the maximum is inclusive.
                         if (floorHeight < 0 || floorHeight > DimDefs.MaxFloorHeight)
                         {
-                            return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_FLOOR_HEIGHT"));
+                            return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_FLOOR_HEIGHT"));
                         }
                         // The current above/below relation is kept, and only the height changes.
                         SetFloorProps(floorHeight, _above);
@@ -107,7 +107,7 @@ namespace Sketch.Busi
                     case PropID.FloorAbove:
                         bool floorAbove = false;
                         // Any relation other than REL_ABOVE is treated as below.
-                        if ((RELATION_TO_LEVEL)prop.Value == RELATION_TO_LEVEL.REL_ABOVE)
+                        if ((RELATION_TO_LEVEL)prop.Value == RELATION_TO_LEVEL.ABOVE)
                         {
                             floorAbove = true;
                         }
@@ -126,12 +126,12 @@ namespace Sketch.Busi
                             wallThickness > DimDefs.MaxWallThickness
                             )
                         {
-                            return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS"));
+                            return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS"));
                         }
 
                         if (Wall.ValidateWallThickness(_walls, wallThickness, level))
                         {
-                            return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS2"));
+                            return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_WALL_THICKNESS2"));
                         }
 
                         // The thickness moves wall edges and room bounds, which is why the edge,
@@ -151,10 +151,10 @@ namespace Sketch.Busi
                         var val = (CeilingTypeID)prop.Value;
                         // The value must be in the range 0 to CT_LAST, exclusive, and vaulted is
                         // refused through this path.
-                        if ((int)val < 0 || (int)val >= (int)CeilingTypeID.CT_LAST ||
+                        if ((int)val < 0 || (int)val >= (int)CeilingTypeID.MAX_CEILING_TYPE ||
                             val == CeilingTypeID.CT_VAULTED)
                         {
-                            return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
+                            return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
                         }
                         /// if the new type is not the new type, there are dependent properties that 
                         /// need to update, which don't need to be revalidated.
@@ -167,7 +167,7 @@ namespace Sketch.Busi
                         /// 
                         if (dependentProps != null && dependentProps.Count > 0)
                         {
-                            if (CeilingType == CeilingTypeID.CT_PEAKED)
+                            if (CeilingType == CeilingTypeID.PEAKED_CEILING)
                             {
                                 var ht = dependentProps.Find(PropID.CeilingHeight);
                                 var wh = dependentProps.Find(PropID.TallWall);
@@ -177,7 +177,7 @@ namespace Sketch.Busi
                                 if (wh != null) { wh.State = PropState.OK; }
                                 if (ph != null) { ph.State = PropState.OK; }
                             }
-                            else if (CeilingType == CeilingTypeID.CT_SLOPED)
+                            else if (CeilingType == CeilingTypeID.SLOPED_CEILING)
                             {
                                 var ht = dependentProps.Find(PropID.CeilingHeight);
                                 var wh = dependentProps.Find(PropID.TallWall);
@@ -190,7 +190,7 @@ namespace Sketch.Busi
                         // caller can tell the user. The stored type does not change.
                         if (val == CeilingTypeID.CT_TRAY_CURVE)
                         {
-                            updateFlags |= UpdateTypes.DialogNotice;
+                            updateFlags |= UpdateType.UpdatePropertyList;
                             prop.Value = CeilingType;
                         }
                         else
@@ -213,7 +213,7 @@ namespace Sketch.Busi
                             var height = (double)prop.Value;
                             if ((CustomRoofAttached.IsNone()) && (height < DimDefs.MinCeilingHeight) || height > DimDefs.MaxCeilingHeight)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_CEILING_HEIGHT"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_CEILING_HEIGHT"));
                             }
 
                             // Rises are stored relative to the base ceiling height, so the
@@ -224,16 +224,16 @@ namespace Sketch.Busi
                             double b2 = 0;
                             double b3 = 0;
                             double b4 = 0;
-                            if (_ceilingType == CeilingTypeID.CT_SLOPED)
+                            if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
                             {
                                 b2 = b + GetSlopedCeiling().Rise;
                             }
-                            else if (_ceilingType == CeilingTypeID.CT_PEAKED)
+                            else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
                             {
                                 b2 = b + GetPeakedCeiling().TallWallRise;
                                 b3 = b + GetPeakedCeiling().PeakRise;
                             }
-                            else if (_ceilingType == CeilingTypeID.CT_ATTIC)
+                            else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
                             {
                                 var a = GetAtticCeiling();
                                 b2 = b + a.TallWallRise;
@@ -244,19 +244,19 @@ namespace Sketch.Busi
                             /// Set first
                             CeilingHeight = height;
                             /// Update
-                            if (_ceilingType == CeilingTypeID.CT_SLOPED)
+                            if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
                             {
                                 // Keeps the tall wall at the same absolute height when only the
                                 // short wall moves. For example, a tall wall at 10 with a new base
                                 // of 9 gives a rise of 1.
                                 GetSlopedCeiling().Rise = b2 - height;
                             }
-                            else if (_ceilingType == CeilingTypeID.CT_PEAKED)
+                            else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
                             {
                                 GetPeakedCeiling().TallWallRise = b2 - height;
                                 GetPeakedCeiling().PeakRise = b3 - height;
                             }
-                            else if (_ceilingType == CeilingTypeID.CT_ATTIC)
+                            else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
                             {
                                 var a = GetAtticCeiling();
                                 a.TallWallRise = b2 - height;
@@ -290,16 +290,16 @@ namespace Sketch.Busi
                             double b1 = 0;
                             double b2 = 0;
                             double b3 = 0;
-                            if (_ceilingType == CeilingTypeID.CT_SLOPED)
+                            if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
                             {
                                 b1 = b + GetSlopedCeiling().Rise;
                             }
-                            else if (_ceilingType == CeilingTypeID.CT_PEAKED)
+                            else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
                             {
                                 b1 = b + GetPeakedCeiling().TallWallRise;
                                 b2 = b + GetPeakedCeiling().PeakRise;
                             }
-                            else if (_ceilingType == CeilingTypeID.CT_ATTIC)
+                            else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
                             {
                                 var a = GetAtticCeiling();
                                 b1 = b + a.TallWallRise;
@@ -331,16 +331,16 @@ namespace Sketch.Busi
 
                             /// Set
                             CeilingHeight = b;
-                            if (_ceilingType == CeilingTypeID.CT_SLOPED)
+                            if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
                             {
                                 GetSlopedCeiling().Rise = b1 - b;
                             }
-                            else if (_ceilingType == CeilingTypeID.CT_PEAKED)
+                            else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
                             {
                                 GetPeakedCeiling().TallWallRise = b1 - b;
                                 GetPeakedCeiling().PeakRise = b2 - b;
                             }
-                            else if (_ceilingType == CeilingTypeID.CT_ATTIC)
+                            else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
                             {
                                 var a = GetAtticCeiling();
                                 a.TallWallRise = b1 - b;
@@ -362,14 +362,14 @@ namespace Sketch.Busi
                             var distToPeak = (double)prop.Value;
                             // Peak distance only applies to a peaked ceiling. For any other type
                             // the value is refused without changing state.
-                            if (_ceilingType != CeilingTypeID.CT_PEAKED)
+                            if (_ceilingType != CeilingTypeID.PEAKED_CEILING)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
                             }
 
                             if (distToPeak < DimDefs.MinPeakDistance)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_DIST_TO_PEAK_LT1"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_DIST_TO_PEAK_LT1"));
                             }
 
                             GetPeakedCeiling().PeakDistance = distToPeak;
@@ -389,14 +389,14 @@ namespace Sketch.Busi
                             var distToAttic = (double)prop.Value;
                             // The attic distance and width only apply when an attic ceiling is
                             // present.
-                            if (_ceilingType != CeilingTypeID.CT_ATTIC)
+                            if (_ceilingType != CeilingTypeID.ATTIC_CEILING)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
                             }
 
                             if (distToAttic < DimDefs.MinAtticDistance)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_DIST_TO_ATTIC"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_DIST_TO_ATTIC"));
                             }
 
                             GetAtticCeiling().AtticDistance = distToAttic;
@@ -414,14 +414,14 @@ namespace Sketch.Busi
                     case PropID.AtticWidth:
                         {
                             var width = (double)prop.Value;
-                            if (_ceilingType != CeilingTypeID.CT_ATTIC)
+                            if (_ceilingType != CeilingTypeID.ATTIC_CEILING)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
                             }
 
                             if (width < DimDefs.MinAtticWidth)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_ATTIC_WIDTH"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_ATTIC_WIDTH"));
                             }
                             GetAtticCeiling().AtticWidth = width;
 
@@ -440,9 +440,9 @@ namespace Sketch.Busi
                             var height = (double)prop.Value;
                             // The tray settings are only accepted while the ceiling type is tray.
                             // No range check is made on the value.
-                            if (_ceilingType != CeilingTypeID.CT_TRAY)
+                            if (_ceilingType != CeilingTypeID.TRAY_CEILING)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
                             }
 
                             _tray.height = height;
@@ -460,9 +460,9 @@ namespace Sketch.Busi
                     case PropID.TrayDistance:
                         {
                             var trayDistance = (double)prop.Value;
-                            if (_ceilingType != CeilingTypeID.CT_TRAY)
+                            if (_ceilingType != CeilingTypeID.TRAY_CEILING)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
                             }
 
                             _tray.openingDistance = trayDistance;
@@ -480,9 +480,9 @@ namespace Sketch.Busi
                     case PropID.TrayRecessDistance:
                         {
                             var trayDistance = (double)prop.Value;
-                            if (_ceilingType != CeilingTypeID.CT_TRAY)
+                            if (_ceilingType != CeilingTypeID.TRAY_CEILING)
                             {
-                                return new Result(ResultCodes.VBADVALUE, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
+                                return new Result(ResultCodes.RC_VALIDATION_FAILED, RC.GetStr("SKT_RESULT_BAD_CEILING_TYPE"));
                             }
 
                             _tray.recessedDistance = trayDistance;
@@ -505,7 +505,7 @@ namespace Sketch.Busi
                     case PropID.FloorTextureID:
                         _floorTextureID = (int)prop.Value;
                         _floorColor = DefaultFillColorIfNoTexture(
-                            DrawingProps.Floors,
+                            DrawingProps.FLOOR_SURFACE,
                             _floorTextureID);
                         RenderListClear();
                         break;
@@ -816,14 +816,14 @@ namespace Sketch.Busi
             // untouched, except for the tray-curve dialog notice.
             if (!rslt.IsError())
             {
-                if (updateBounds) updateFlags |= UpdateTypes.Bounds;
-                if (updateWalls) updateFlags |= UpdateTypes.UpdateWalls;
-                if (updateScreen) updateFlags |= UpdateTypes.Screen;
-                if (updateEdges) updateFlags |= UpdateTypes.Edges;
-                if (updateObject) updateFlags |= UpdateTypes.Object;
-                if (buildModel) updateFlags |= UpdateTypes.BuildModel;
-                if (recalculateCenters) updateFlags |= UpdateTypes.FindCenters;
-                if (dirty) updateFlags |= UpdateTypes.Dirty;
+                if (updateBounds) updateFlags |= UpdateType.UpdateBoundingCube;
+                if (updateWalls) updateFlags |= UpdateType.WALL;
+                if (updateScreen) updateFlags |= UpdateType.REDRAW;
+                if (updateEdges) updateFlags |= UpdateType.EDIT_HNDL;
+                if (updateObject) updateFlags |= UpdateType.Object;
+                if (buildModel) updateFlags |= UpdateType.Structure;
+                if (recalculateCenters) updateFlags |= UpdateType.Geometry;
+                if (dirty) updateFlags |= UpdateType.CHANGED;
             }
             return rslt;
         }
@@ -864,9 +864,9 @@ namespace Sketch.Busi
         public override Result ArePropertyValuesValid(Properties props)
         {
             Result r = base.ArePropertyValuesValid(props);
-            if (_ceilingType != CeilingTypeID.CT_SLOPED &&
-                _ceilingType != CeilingTypeID.CT_PEAKED &&
-                _ceilingType != CeilingTypeID.CT_ATTIC) { return r; }
+            if (_ceilingType != CeilingTypeID.SLOPED_CEILING &&
+                _ceilingType != CeilingTypeID.PEAKED_CEILING &&
+                _ceilingType != CeilingTypeID.ATTIC_CEILING) { return r; }
 
             double ch = _baseCeilingHeight;
             foreach (Property p in props)
@@ -896,16 +896,16 @@ namespace Sketch.Busi
             double ph = 0;
             double ph2 = 0;
             double ahw = 0;
-            if (_ceilingType == CeilingTypeID.CT_SLOPED)
+            if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
             {
                 tw = ch + GetSlopedCeiling().Rise;
             }
-            else if (_ceilingType == CeilingTypeID.CT_PEAKED)
+            else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
             {
                 tw = ch + GetPeakedCeiling().TallWallRise;
                 ph = ch + GetPeakedCeiling().PeakRise;
             }
-            else if (_ceilingType == CeilingTypeID.CT_ATTIC)
+            else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
             {
                 var ceil = GetAtticCeiling();
                 tw = ch + ceil.TallWallRise;
@@ -915,8 +915,8 @@ namespace Sketch.Busi
 
             // error1 and error2 are flags for a peaked or an attic ceiling, and they gate the
             // checks that only apply to that shape.
-            bool error1 = _ceilingType == CeilingTypeID.CT_PEAKED;
-            bool error2 = _ceilingType == CeilingTypeID.CT_ATTIC;
+            bool error1 = _ceilingType == CeilingTypeID.PEAKED_CEILING;
+            bool error2 = _ceilingType == CeilingTypeID.ATTIC_CEILING;
             // Validate property values
             foreach (Property p in props)
             {
@@ -986,19 +986,19 @@ namespace Sketch.Busi
                 switch (p.ID)
                 {
                     case PropID.CeilingHeight:
-                        p.State = e6 ? PropState.EditError : PropState.OK;
+                        p.State = e6 ? PropState.Invalid : PropState.OK;
                         if (e6)
                         {
 
                             switch (_ceilingType)
                             {
-                                case CeilingTypeID.CT_SLOPED:
+                                case CeilingTypeID.SLOPED_CEILING:
                                     p.ErrorMessage = RC.GetStr("SHORT_WALL_GREATER_THAN_TALL_WALL");
                                     break;
-                                case CeilingTypeID.CT_PEAKED:
+                                case CeilingTypeID.PEAKED_CEILING:
                                     p.ErrorMessage = RC.GetStr("SHORT_WALL_GREATER_THAN_PEAK_OR_TALL_WALL");
                                     break;
-                                case CeilingTypeID.CT_ATTIC:
+                                case CeilingTypeID.ATTIC_CEILING:
                                     p.ErrorMessage = RC.GetStr("SHORT_WALL_GREATER_THAN_ATTIC_OR_TALL_WALL");
                                     break;
 
@@ -1007,18 +1007,18 @@ namespace Sketch.Busi
                         }
                         break;
                     case PropID.TallWall:
-                        p.State = e5 ? PropState.EditError : PropState.OK;
+                        p.State = e5 ? PropState.Invalid : PropState.OK;
                         if (e5)
                         {
                             switch (_ceilingType)
                             {
-                                case CeilingTypeID.CT_SLOPED:
+                                case CeilingTypeID.SLOPED_CEILING:
                                     p.ErrorMessage = RC.GetStr("TALL_WALL_LESS_THAN_SHORT_WALL");
                                     break;
-                                case CeilingTypeID.CT_PEAKED:
+                                case CeilingTypeID.PEAKED_CEILING:
                                     p.ErrorMessage = RC.GetStr("TALL_WALL_LESS_THAN_SHORT_OR_GREATER_THAN_PEAK");
                                     break;
-                                case CeilingTypeID.CT_ATTIC:
+                                case CeilingTypeID.ATTIC_CEILING:
                                     p.ErrorMessage = RC.GetStr("TALL_WALL_LESS_THAN_SHORT_OR_GREATER_THAN_ATTIC");
                                     break;
 
@@ -1026,11 +1026,11 @@ namespace Sketch.Busi
                         }
                         break;
                     case PropID.PeakHeight:
-                        p.State = e7 ? PropState.EditError : PropState.OK;
+                        p.State = e7 ? PropState.Invalid : PropState.OK;
                         if (e7) { p.ErrorMessage = RC.GetStr("PEAK_HEIGHT_LESS_THAN_SHORT_OR_TALL_WALL"); }
                         break;
                     case PropID.AtticHeight:
-                        p.State = e9 ? PropState.EditError : PropState.OK;
+                        p.State = e9 ? PropState.Invalid : PropState.OK;
                         if (e9) { p.ErrorMessage = RC.GetStr("ATTIC_HEIGHT_LESS_THAN_SHORT_OR_TALL_WALL"); }
                         break;
                 }
@@ -1044,7 +1044,7 @@ namespace Sketch.Busi
             }
             else
             {
-                r.Set(ResultCodes.VBADVALUE);
+                r.Set(ResultCodes.RC_VALIDATION_FAILED);
                 return r;
             }
 

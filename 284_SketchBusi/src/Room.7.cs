@@ -41,7 +41,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
         break;
 
       case PropID.Lining:
-        valid = Host.HasFeature(ClientFeature.LinedWall); 
+        valid = Host.HasFeature(ClientFeature.WallLining); 
         break;
 
       case PropID.WallThickness:
@@ -79,15 +79,15 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
         // Which height properties are editable depends on the ceiling shape. An unlisted ceiling
         // type leaves all of them invalid.
         switch (_ceilingType) {
-          case CeilingTypeID.Floor:
+          case CeilingTypeID.FLAT_CEILING:
             valid = (prop.ID == PropID.CeilingHeight);
             break;
 
-          case CeilingTypeID.Slope:
+          case CeilingTypeID.SLOPED_CEILING:
             valid = (prop.ID == PropID.CeilingHeight) || (prop.ID == PropID.TallWall);
             break;
 
-          case CeilingTypeID.Peak:
+          case CeilingTypeID.PEAKED_CEILING:
             if (prop.ID == PropID.CeilingHeight || 
                 prop.ID == PropID.TallWall ||
                 prop.ID == PropID.PeakHeight ||
@@ -96,7 +96,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
             }
             break;
 
-          case CeilingTypeID.Tray:
+          case CeilingTypeID.TRAY_CEILING:
             if (prop.ID == PropID.CeilingHeight ||
                 prop.ID == PropID.TrayHeight ||
                 prop.ID == PropID.TrayDistance ||
@@ -105,7 +105,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
             }
             break;
 
-          case CeilingTypeID.Attic:
+          case CeilingTypeID.ATTIC_CEILING:
             if (prop.ID == PropID.CeilingHeight ||
                 prop.ID == PropID.TallWall ||
                 prop.ID == PropID.AtticHeight ||
@@ -142,7 +142,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
         // construction method feature. When it has the feature, all of them stay invalid.
         if (!Host.HasFeature(ClientFeature.FloorConstructionMethod)) {  
           switch (FloorConstruction) {
-            case FloorConstructionID.Framing:
+            case FloorConstructionID.FLC_FRAMED:
               switch (prop.ID) {
                 case PropID.FloorConstruction:
                 case PropID.FloorFramingJoistSpacing:
@@ -158,7 +158,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
                   break;
               }    
               break;
-            case FloorConstructionID.Slab:
+            case FloorConstructionID.FLC_CONCRETE:
               switch (prop.ID) {
                 case PropID.FloorConstruction:
                 case PropID.SlabThickness:
@@ -173,7 +173,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
                   break;
               }
               break;
-            case FloorConstructionID.FramingOverSlab:
+            case FloorConstructionID.FLC_CASTBEAM:
               switch (prop.ID) {
                 case PropID.FloorConstruction:
                 case PropID.BeamBlock:
@@ -211,7 +211,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
       case PropID.WallLiningBoard:
       case PropID.WallLiningFinish:
         bool ilc;
-        valid = GetWallLiningID(out ilc) == LiningConstructionID.AlternateLayered;
+        valid = GetWallLiningID(out ilc) == LiningConstructionID.Yes;
         break;
 
       // 
@@ -349,19 +349,19 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
           stair_value *= (metric ? 5000.0 * 5000.0 : 1524.0 * 1524.0);
           value += stair_value;
           fOK = true;
-        } else if (iTyp == CeilingTypeID.Slope) {
+        } else if (iTyp == CeilingTypeID.SLOPED_CEILING) {
           value += r.GetSlopedCeiling().Area;
           fOK = true;
-        } else if (iTyp == CeilingTypeID.Peak) {
+        } else if (iTyp == CeilingTypeID.PEAKED_CEILING) {
           value += r.GetPeakedCeiling().Area;
           fOK = true;
-        } else if (iTyp == CeilingTypeID.Attic) {
+        } else if (iTyp == CeilingTypeID.ATTIC_CEILING) {
           value += r.GetAtticCeiling().Area;
           fOK = true;
-        } else if (iTyp == CeilingTypeID.Tray) {
+        } else if (iTyp == CeilingTypeID.TRAY_CEILING) {
           value += r.GetTrayCeilingArea();
           fOK = true;
-        } else if (iTyp == CeilingTypeID.Floor) {
+        } else if (iTyp == CeilingTypeID.FLAT_CEILING) {
           double iArea = r.InteriorPolygon.AreaXY();
           value += iArea;
           // Only flat ceilings subtract hole area here. The sloped, peaked, attic and tray shapes
@@ -433,24 +433,24 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
       bool fOK = false;
       CeilingTypeID i = _ceilingType;
       switch (i) {
-        case CeilingTypeID.Floor:
+        case CeilingTypeID.FLAT_CEILING:
           value = this.CeilingHeight;
           fOK = true; break;
-        case CeilingTypeID.Slope:
+        case CeilingTypeID.SLOPED_CEILING:
           SlopedCeiling sc = GetSlopedCeiling();
           if (sc != null) {
             value += (sc.Rise + this.CeilingHeight);
             fOK = true;
           }
           break;
-        case CeilingTypeID.Peak:
+        case CeilingTypeID.PEAKED_CEILING:
           PeakedCeiling pc = GetPeakedCeiling();
           if (pc != null) {
             value = pc.PeakRise + CeilingHeight;
             fOK = true;
           }
           break;
-        case CeilingTypeID.Attic:
+        case CeilingTypeID.ATTIC_CEILING:
           AtticCeiling ac = GetAtticCeiling();
           if (ac != null) {
             value = ac.AtticRise + CeilingHeight;
@@ -500,7 +500,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
 
           value += stair_value;
         } else {
-          Walls w = r.GetWalls();
+          Walls w = new Walls(r.GetWalls());
           foreach (Wall wall in w) {
             double v;
             wall.GetVariable(uVar, r.ID, out v, includeNonLineItemVariables);
@@ -549,9 +549,9 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
       thisRoom.Add(this);
 
       if ((int)res.Code == -74) { // Sum!
-        Groups subgroups = new Groups();
-        GetSubGroups(subgroups);
-        thisRoom.AddRange(subgroups);
+        Groups roomSubgroups = new Groups();
+        GetSubGroups(roomSubgroups);
+        thisRoom.AddRange(roomSubgroups);
       }
 
       int count = thisRoom.Count;
@@ -614,7 +614,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
       value = 0;
       // Containment barrier figures exist only for rooms in a water mitigation zone. Outside one,
       // the method returns false with a value of 0.
-      if (WaterMitigationZoneId == SktID.UnknownId) {
+      if (WaterMitigationZoneId == SktID.None) {
         return false;
       }
 
@@ -630,7 +630,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
       return true;
     } else if (includeNonLineItemVariables && uVar == "CBH") {
       value = 0;
-      if (WaterMitigationZoneId == SktID.UnknownId) {
+      if (WaterMitigationZoneId == SktID.None) {
         return false;
       }
 
@@ -779,7 +779,7 @@ public partial class Room : Group, ICanHostShape, IHasPolygon, IHasGroup, IDumpa
     }
 
     // Vertical sectors offer no variables in the 2D view.
-    if (IsA(TypeID.Sector) && dp.view.Type == View3d.VIEW_2D && ((Sector)this).IsVertical) {
+    if (IsA(TypeID.Sector) && dp.view.Type == View.ViewType.Plan && ((Sector)this).IsVertical) {
       return false;
     }
 

@@ -110,11 +110,11 @@ namespace Sketch.Busi
         public override void GetVariableBreakdown(string variable, List<VariableRef> vars)
         {
             var res = UnformatVarName(ref variable);
-            if (res.Code == SktErrorCode.VarNotFound) return;
+            if (res.Code == ResultCodes.RC_UNKNOWN_VAR) return;
             Groups allRooms = new Groups { this };
             // Sub rooms are included only when the name did not resolve to one specific item. A
             // resolved name breaks down this room alone.
-            if (res.Code == SktErrorCode.ItemNotResolved)
+            if (res.Code == ResultCodes.RC_ACCUM_VARS)
             {
                 Groups subGrps = new Groups();
                 GetSubGroups(subGrps);
@@ -292,7 +292,7 @@ namespace Sketch.Busi
             double deltaOffsetDistance = FloorLevelOffset - oldFloorLevelOffset;
             foreach (Wall wall in GetWalls())
             {
-                SketchSide wallSide = (SketchSide)wall.GetSide(ID);
+                int wallSide = wall.GetSide(ID);
                 wall.SetSurfaceBase((int)wallSide, offset);
                 wall.UpdateObjectsWB(deltaOffsetDistance);
             }
@@ -313,15 +313,15 @@ namespace Sketch.Busi
         }
         protected void LoadCeilingHeight(DimensionsElement dimEle)
         {
-            if (CeilingType == CeilingTypeID.Other)
+            if (CeilingType == CeilingTypeID.NON_STANDARD_CEILING)
             {
                 bool metric = GetIsMetric();
                 string height =
                     new SktUnitConvert(metric)
                     {
-                        Rounding = SktInchRoundingEnum.NoRounding
+                        Rounding = SktInchRoundingEnum.Sixteenth
                     }.MakeString(CeilingHeight,
-                        metric ? SktConvertFormat.MToMMNoSpace : SktConvertFormat.InchNoSpace);
+                        metric ? SktConvertFormat.Meters : SktConvertFormat.Inches);
 
                 // If the height string comes out empty, the ceiling type's UI name is shown
                 // instead.
@@ -507,12 +507,12 @@ namespace Sketch.Busi
             Polygons polys = new Polygons();
             Polygon roomPoly = GetRoomPolygon(false, false, true, false, null);
             roomPoly.SetZs(GetLevel().FloorElev);
-            if (ceilingType == CeilingTypeID.Flat || ceilingType == CeilingTypeID.Other)
+            if (ceilingType == CeilingTypeID.FLAT_CEILING || ceilingType == CeilingTypeID.NON_STANDARD_CEILING)
             {
                 // A flat ceiling may also carry a tray. The tray is built as its own closed solid
                 // and its volume is returned through trayVolume. The list is then cleared so those
                 // faces are not counted again with the main ceiling.
-                if (ceilingType == CeilingTypeID.Flat)
+                if (ceilingType == CeilingTypeID.FLAT_CEILING)
                 {
                     //Plane ceiling has special tray ceiling expectations, which needs to be added into the room volume
                     //as well. 
@@ -538,14 +538,14 @@ namespace Sketch.Busi
                 ceilingPoly.Translate(maxHeightVector);
                 polys.Add(ceilingPoly);
             }
-            else if (ceilingType == CeilingTypeID.Shed)
+            else if (ceilingType == CeilingTypeID.SLOPED_CEILING)
             {
                 Polygon ceilingPoly = new Polygon(roomPoly);
                 PlaneEq planeEq = GetSlopedCeiling().Eq;
                 ceilingPoly.ProjectZToPlane(planeEq);
                 polys.Add(ceilingPoly);
             }
-            else if (ceilingType == CeilingTypeID.Peaked)
+            else if (ceilingType == CeilingTypeID.PEAKED_CEILING)
             {
                 Polygons faces = new Polygons();
                 for (int s = 0; s < 2; s++)
@@ -554,7 +554,7 @@ namespace Sketch.Busi
                     polys.AddRange(faces);
                 }
             }
-            else if (ceilingType == CeilingTypeID.Attic)
+            else if (ceilingType == CeilingTypeID.ATTIC_CEILING)
             {
                 AtticCeiling ceiling = GetAtticCeiling();
                 Polygons faces = new Polygons();
@@ -700,11 +700,11 @@ namespace Sketch.Busi
         public FootingConstructionID GetFootingConstruction()
         {
             //return first found
-            FootingConstructionID footConst = FootingConstructionID.Std; //in case room doesn't have any walls
+            FootingConstructionID footConst = FootingConstructionID.FC_CONCRETE; //in case room doesn't have any walls
             if (_walls.Count > 0)
             {
                 Wall wall0 = GetByID<Wall>(_walls[0]);
-                if (wall0 == null) return FootingConstructionID.Std;
+                if (wall0 == null) return FootingConstructionID.FC_CONCRETE;
                 footConst = wall0.FootingConstruction;
             }
 
@@ -728,7 +728,7 @@ namespace Sketch.Busi
         }
         LiningConstructionID GetWallLiningID(out bool isMultiple)
         {
-            LiningConstructionID liningID = LiningConstructionID.Standard;
+            LiningConstructionID liningID = LiningConstructionID.None;
             isMultiple = false;
             bool first = true;
             foreach (WallSurface wallSurface in GetAllInteriorWallSurfaces())
@@ -816,7 +816,7 @@ namespace Sketch.Busi
             isMultiple = false;
 
             WallSurfaces wallInteriors = new WallSurfaces(this.GetAllInteriorWallSurfaces());
-            if (wallInteriors.Count == 0) return LiningLayerID.Stud;
+            if (wallInteriors.Count == 0) return LiningLayerID.NONE;
             //first get the first thing encountered
             LiningLayerID layers = wallInteriors[0].LiningLayer;
 

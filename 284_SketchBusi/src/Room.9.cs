@@ -177,7 +177,7 @@ namespace Sketch.Busi
             // nextVertexID is the start vertex for the next wall we'll be processing.
             SktID nextVertexID = startWall.GetVertexID(startWall.GetOtherEnd(startVertID));
             currVert = level.GetSafeChildByID<LevelVertex>(nextVertexID, pOtherLevel);
-            SktID nextWallID = PtrID.None;      // nextWallID is the next wall in the loop.
+            SktID nextWallID = SktID.None;      // nextWallID is the next wall in the loop.
             SktIDs processedVertIDs = null;
             if (currVert != null)
             {
@@ -204,11 +204,11 @@ namespace Sketch.Busi
             {
                 if (w.Room0 == thisRoomID)
                 {
-                    w.SetRoomID(0, PtrID.None);
+                    w.SetRoomID(0, SktID.None);
                 }
                 if (w.Room1 == thisRoomID)
                 {
-                    w.SetRoomID(1, PtrID.None);
+                    w.SetRoomID(1, SktID.None);
                 }
             }
 
@@ -352,7 +352,7 @@ namespace Sketch.Busi
             _interiorPoly.RemoveDuplicatePointsXY(true, 1e-6);
             _interiorPoly.RemoveIntersections();
             // The threshold is squared because it compares squared distance: 127 squared is 16129.
-            _interiorPoly.TrimTails(127.0 * 127.0, considerColinear: true);
+            _interiorPoly.TrimTails(127.0 * 127.0, true);
             // Callers rely on counter-clockwise order, since point-in-poly tests and side logic
             // assume the room interior lies to the left.
             if (!_interiorPoly.IsCCWXY())
@@ -365,12 +365,12 @@ namespace Sketch.Busi
                 for (int i = 0; i < _interiorPoly.Count; i++)
                 {
                     PointD pt = _interiorPoly[i];
-                    _vertIDMap.Add(PtrID.None);
+                    _vertIDMap.Add(SktID.None);
                     for (int j = 0; j < unmodifiedInteriorPoly.Count; j++)
                     {
                         PointD otherPt = unmodifiedInteriorPoly[j];
                         // Cleanup can drop or merge points, so each kept point is matched back by
-                        // position, not index; unmatched points stay PtrID.None.
+                        // position, not index; unmatched points stay SktID.None.
                         if (pt.IsEqualByDistanceXY(otherPt))
                         {
                             _vertIDMap[i] = vertIDList[j];
@@ -390,10 +390,10 @@ namespace Sketch.Busi
                 if (_walls.Contains(wall.ID) == false)
                 {
                     PointD baseLineEndPoint = wall.GetBaseLineEndPoint(0);
-                    if (_interiorPoly.IsPtInside(baseLineEndPoint, considerBoundary: true))
+                    if (_interiorPoly.IsPtInside(baseLineEndPoint, false))
                     {
                         baseLineEndPoint = wall.GetBaseLineEndPoint(1);
-                        if (_interiorPoly.IsPtInside(baseLineEndPoint, considerBoundary: true))
+                        if (_interiorPoly.IsPtInside(baseLineEndPoint, false))
                         {
                             wall.SetRoomID(0, ID);
                             wall.SetRoomID(1, ID);
@@ -412,7 +412,7 @@ namespace Sketch.Busi
 
         /// <summary>
         /// Returns the first of this room's walls that is connected, non-zero length and not
-        /// free-standing, or PtrID.None if none qualifies.
+        /// free-standing, or SktID.None if none qualifies.
         /// </summary>
         public SktID GetOrderedWallStartID(Level pOtherLevel)
         {
@@ -432,7 +432,7 @@ namespace Sketch.Busi
                     return tmpID;
                 }
             }
-            return PtrID.None;
+            return SktID.None;
         }
 
         public IEnumerable<WallSurface> GetAllInteriorWallSurfaces()
@@ -487,7 +487,7 @@ namespace Sketch.Busi
             {
                 return;
             }
-            Sectors tmpSectors = GetLevel().GetSectors();
+            Sectors tmpSectors = new Sectors(GetLevel().GetSectors());
             foreach (Sector tmpSector in tmpSectors)
             {
                 if (tmpSector.ContainGroupID == ID)
@@ -504,7 +504,7 @@ namespace Sketch.Busi
             {
                 yield break;
             }
-            Sectors tmpSectors = level.GetSectors();
+            Sectors tmpSectors = new Sectors(level.GetSectors());
             foreach (Sector tmpSector in tmpSectors)
             {
                 Group containerGroup = tmpSector.GetGroup();
@@ -639,7 +639,7 @@ namespace Sketch.Busi
         {
             List<Wall> wallList = exteriorPoly ? new List<Wall> { } : null;    // Added for exteriorPoly, where we need a wall list to get heights!
 
-            outGeom.fp = GetRoomPolygon(exteriorPoly, !exteriorPoly, atWallTops: false, dryWallList: wallList);
+            outGeom.fp = GetRoomPolygon(exteriorPoly, !exteriorPoly, true, wallList);
             // Falls back to the stored interior outline when no room polygon can be built, and
             // drops the wall list since it no longer matches the points.
             if (outGeom.fp.Count == 0)
@@ -651,7 +651,7 @@ namespace Sketch.Busi
             {
                 return;
             }
-            PolygonPointsTrimmed outTrimmed = outGeom.fp.TrimTails(127.0 * 127.0, considerColinear: true);
+            PolygonPointsTrimmed outTrimmed = outGeom.fp.TrimTails(127.0 * 127.0, true);
 
             // Free-standing walls' vertices are gathered here and taken out of vertIDs after the
             // loop.
@@ -777,15 +777,15 @@ namespace Sketch.Busi
         }
         public void SetCeilingOrientation(PointD orientation)
         {
-            if (_ceilingType == CeilingTypeID.Sloped)
+            if (_ceilingType == CeilingTypeID.SLOPED_CEILING)
             {
                 GetSlopedCeiling().Orientation = orientation;
             }
-            else if (_ceilingType == CeilingTypeID.Peaked)
+            else if (_ceilingType == CeilingTypeID.PEAKED_CEILING)
             {
                 GetPeakedCeiling().Orientation = orientation;
             }
-            else if (_ceilingType == CeilingTypeID.Attic)
+            else if (_ceilingType == CeilingTypeID.ATTIC_CEILING)
             {
                 GetAtticCeiling().Orientation = orientation;
             }
@@ -796,11 +796,11 @@ namespace Sketch.Busi
         {
             switch (_ceilingType)
             {
-                case CeilingTypeID.Sloped:
+                case CeilingTypeID.SLOPED_CEILING:
                     return GetSlopedCeiling().Orientation;
-                case CeilingTypeID.Peaked:
+                case CeilingTypeID.PEAKED_CEILING:
                     return GetPeakedCeiling().Orientation;
-                case CeilingTypeID.Attic:
+                case CeilingTypeID.ATTIC_CEILING:
                     return GetAtticCeiling().Orientation;
                 default:
                     break;
@@ -814,7 +814,7 @@ namespace Sketch.Busi
             Polygons holes = new Polygons();
             Polygon interiorPoly = InteriorPolygon;
             SktID containerGroupID = GetGroup().ID;
-            Sectors tmpSectors = GetLevel().GetSectorsForGroup(containerGroupID);
+            Sectors tmpSectors = new Sectors(GetLevel().GetSectorsForGroup(containerGroupID));
             foreach (Sector tmpSector in tmpSectors)
             {
                 Polygon sectorPoly = tmpSector.InteriorPolygon;

@@ -147,10 +147,10 @@ namespace Sketch.Busi
             _floorHeight = 0.0;
             _latitude = 0.0;
             _longitude = 0.0;
-            _ceilingType = CeilingTypeID.FLAT;
+            _ceilingType = CeilingTypeID.FLAT_CEILING;
             _baseCeilingHeight = DimDefs.DefaultCeilingHeight;
-            _ceilingColor = DrawProps.GetDrawProp(DrawingProps.ROOM_CEILING_FILL).FillColor;
-            _floorColor = DrawProps.GetDrawProp(DrawingProps.ROOM_FLOOR_FILL).FillColor;
+            _ceilingColor = DrawProps.GetDrawProp(DrawingProps.CEILING_SURFACE).FillColor;
+            _floorColor = DrawProps.GetDrawProp(DrawingProps.FLOOR_SURFACE).FillColor;
             _ceilingTextureID = 0;
             _floorTextureID = 0;
             _flags = 0;
@@ -214,7 +214,7 @@ namespace Sketch.Busi
              _piElementClass, dp, false);
             // Only tray ceilings are drawn here, and nothing is drawn when the selective view
             // hides the room.
-            if (_ceilingType != CeilingTypeID.TRAY ||
+            if (_ceilingType != CeilingTypeID.TRAY_CEILING ||
             selectiveViewMode == SelectiveViewMode.HIDE)
                 return;
 
@@ -233,16 +233,16 @@ namespace Sketch.Busi
             if (GetTrayCeilingPolys(openingPoly, recessedPoly, trayPolys))
             {
                 DrawingProps trayFillPropID = (selectiveViewMode ==
-              SelectiveViewMode.OUTLINE) ? DrawingProps.ROOM_CLOSET_TRAY_OUTLINE :
-              DrawingProps.ROOM_CLOSET_TRAY_FILL;
+              SelectiveViewMode.OUTLINE) ? DrawingProps.CEILING_SURFACE :
+              DrawingProps.CEILING_SURFACE;
                 StandardSetDrawProps(dp, trayFillPropID, out renderFillType);
 
                 foreach (Polygon poly in trayPolys)
-                    dp.engine.Polygon(poly, RenderFillType.TESSELATE);
+                    dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
             }
             else
             {
-                StandardSetDrawProps(dp, DrawingProps.ROOM_CEILING, out renderFillType);
+                StandardSetDrawProps(dp, DrawingProps.CEILING_SURFACE, out renderFillType);
                 dp.engine.Polygon(_interiorPoly, RenderFillType.RFT_OUTLINE);
             }
         }
@@ -494,22 +494,22 @@ namespace Sketch.Busi
         {
             switch (CeilingType)
             {
-                case CeilingTypeID.FLAT:
+                case CeilingTypeID.FLAT_CEILING:
                     CreateFlatCeilingRenderList(view);
                     break;
 
-                case CeilingTypeID.SLOPED:
+                case CeilingTypeID.SLOPED_CEILING:
                     CreateSlopedCeilingRenderList(view);
                     break;
-                case CeilingTypeID.PEAKED:
+                case CeilingTypeID.PEAKED_CEILING:
                     CreatePeakedCeilingRenderList(view);
                     break;
 
-                case CeilingTypeID.TRAY:
+                case CeilingTypeID.TRAY_CEILING:
                     CreateTrayRenderList(view);
                     break;
 
-                case CeilingTypeID.ATTIC:
+                case CeilingTypeID.ATTIC_CEILING:
                     CreateAtticCeilingRenderList(view);
                     break;
             }
@@ -621,7 +621,7 @@ namespace Sketch.Busi
                 // the slab thickness, so a thickness of 508 puts the underside 508 units below the
                 // floor surface. The tessellation is changed in place, so this must come after the
                 // top face is added.
-                if (FloorConstruction == FloorConstructionID.SLAB)
+                if (FloorConstruction == FloorConstructionID.FLC_CONCRETE)
                 {
                     PointD translation =
                     new PointD(0.0, 0.0, -SlabThickness);
@@ -633,7 +633,7 @@ namespace Sketch.Busi
             else
             {
                 RenderList.Polygon(tessInfo, (long)RenderTag.FLOOR);
-                if (FloorConstruction == FloorConstructionID.SLAB)
+                if (FloorConstruction == FloorConstructionID.FLC_CONCRETE)
                 {
                     PointD translation = new PointD(0.0, 0.0, -SlabThickness);
                     tessInfo.Translate(translation);
@@ -791,5 +791,33 @@ namespace Sketch.Busi
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// The render sets of a room's render list, as Room builds and Room.3 draws them: the floor is
+    /// set 0, drawn unless floor surfaces are hidden; the ceiling is the top side, drawn in the
+    /// ceiling colour; the slab underside of a concrete floor is the bottom side. The numbers are
+    /// assigned here: the tree holds them nowhere.
+    /// </summary>
+    internal enum SubGroupRenderIndex
+    {
+        TOP_SIDE = 1,
+        BOTTOM_SIDE = 2,
+    }
+
+    internal enum RenderTag
+    {
+        FLOOR = 0,
+        CEILING = (int)SubGroupRenderIndex.TOP_SIDE,
+        FLOOR_OTHERSIDE = (int)SubGroupRenderIndex.BOTTOM_SIDE,
+    }
+
+    /// <summary>
+    /// The draw order of a room's ceiling, above the floor (0). The number is assigned here: the
+    /// tree holds it nowhere.
+    /// </summary>
+    internal enum RenderDrawOrder
+    {
+        CEILING = 1,
     }
 }

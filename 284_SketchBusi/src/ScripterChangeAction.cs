@@ -25,6 +25,14 @@ namespace Sketch.Busi
             /// Marks the end of a counted batch of changes rather than a change to any object.
             /// </summary>
             OperationFinished, // operation for which we've been counting changes is done, stop counting
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            ResetEvent,
+            // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+            BeforeAction,
+            AfterAction,
+            BeforeQuestion,
+            AfterQuestion,
+            Undo,
         };
         public enum ReasonType
         {

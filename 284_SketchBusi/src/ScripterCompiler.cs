@@ -832,7 +832,7 @@ namespace Sketch.Busi
                     type = ScripterQuestionType.Dropdown;
                     break;
                 case KEYWORD_QT_NUMERIC:
-                    type = ScripterQuestionType.Number;
+                    type = ScripterQuestionType.Numeric;
                     break;
                 case KEYWORD_QT_AGE:
                     type = ScripterQuestionType.Age;
@@ -930,7 +930,7 @@ namespace Sketch.Busi
             if (found)
             {
                 ScripterCompilerQuestion curQuestion = parent as ScripterCompilerQuestion;
-                if (curQuestion.Type != ScripterQuestionType.Number && curQuestion.Type != ScripterQuestionType.Age)
+                if (curQuestion.Type != ScripterQuestionType.Numeric && curQuestion.Type != ScripterQuestionType.Age)
                     return new ScripterError(ScripterErrorType.QuestionTypeNotNumeric, _currentLocation);
             }
             else
@@ -1421,7 +1421,7 @@ namespace Sketch.Busi
             {
                 if (parent is ScripterCompilerQuestion q)
                 {
-                    if ( !(q.Type == ScripterQuestionType.Number || q.Type == ScripterQuestionType.Age) )
+                    if ( !(q.Type == ScripterQuestionType.Numeric || q.Type == ScripterQuestionType.Age) )
                         return new ScripterError(ScripterErrorType.QuestionTypeNotNumeric, _currentLocation);
                     break;
                 }
@@ -1743,7 +1743,7 @@ namespace Sketch.Busi
                 {
                     break;
                 }
-                if (parent.ObjectType != ScripterCompilerObjectType.Logic && parent.ObjectType != ScripterCompilerObjectType.Switch && parent.ObjectType != ScripterCompilerObjectType.None)
+                if (parent.ObjectType != ScripterCompilerObjectType.Logic && parent.ObjectType != ScripterCompilerObjectType.Switch && parent.ObjectType != ScripterCompilerObjectType.Function)
                     return new ScripterError(ScripterErrorType.CantBeUsedHere, _currentLocation);
                 parent = parent.Parent;
             } while (parent != null);

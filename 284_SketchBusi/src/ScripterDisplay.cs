@@ -238,7 +238,7 @@ namespace Sketch.Busi
                 if (!CanCollapse) return false;
                 else
                 {
-                    if (UserCollapsed != ScripterCollapsedState.NotSet)
+                    if (UserCollapsed != ScripterCollapsedState.None)
                     {
                         return UserCollapsed == ScripterCollapsedState.Collapsed;
                     }
@@ -277,7 +277,7 @@ namespace Sketch.Busi
                 if (ForceHidden || Disabled) return true;
 
                 //  Multiple chosen hide?
-                if (QuestionType == ScripterQuestionType.YesNo)
+                if (QuestionType == ScripterQuestionType.Dropdown)
                 {
                     // A YesNo question with at most one choice and no mixed answer leaves nothing
                     // to pick.
@@ -302,7 +302,7 @@ namespace Sketch.Busi
         {
             if (ForceHidden) return true;
 
-            if (QuestionType == ScripterQuestionType.YesNo)
+            if (QuestionType == ScripterQuestionType.Dropdown)
             {
                 if (_choices.Count <= 1 && !IsAnswerMult && !Attention) return true;
             }

@@ -918,7 +918,11 @@ namespace Sketch.Busi
 			Reselection,
 			NoConflicts,
 			AnswerWillChangeToMult,
-			UnselectingFromSetOfLikeItems
+			UnselectingFromSetOfLikeItems,
+			// Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+			AnswerChange,
+			GlobalVariable,
+			SwitchedVariant
 		}
 
 		private enum SelectionCompareResult
@@ -1753,7 +1757,7 @@ namespace Sketch.Busi
 				}
 				else
 				{
-					if (scripterDisplayQuestion.QuestionType == ScripterQuestionType.String && scripterDisplayQuestion.Choices.Count > 0)
+					if (scripterDisplayQuestion.QuestionType == ScripterQuestionType.Text && scripterDisplayQuestion.Choices.Count > 0)
 					{
 						scripterError = SetDefaultChoice(handler, null, false, questionObj, runTimeObject, scripterDisplayQuestion, generateEvents, questionObj.Location);
 						if (scripterError.ErrorType != ScripterErrorType.None)
@@ -1772,7 +1776,7 @@ namespace Sketch.Busi
 				scripterDisplayQuestion.OneOrMoreFromDefault = true;
 			}
 
-			if (scripterDisplayQuestion.QuestionType == ScripterQuestionType.String)
+			if (scripterDisplayQuestion.QuestionType == ScripterQuestionType.Text)
 			{
 				int numChoices = scripterDisplayQuestion.Choices.Count;
 				//this iteration MUST be backwards
@@ -2015,7 +2019,7 @@ namespace Sketch.Busi
 		/// </summary>
 		private ScripterError SetQuestionDefaultForObject(Sketch.Busi.Data.SktEvalHandler handler, ScripterCompilerObject compiledObj, ScripterRuntimeObject runTimeObject, ScripterDisplayQuestion displayQuest, bool generateEvents, ScripterLocation location)
 		{
-			if (displayQuest.QuestionType != ScripterQuestionType.String)
+			if (displayQuest.QuestionType != ScripterQuestionType.Text)
 			{
 				ScripterError scripterError = this.SetQuestionNumericDefaultForObject(handler, compiledObj, runTimeObject, displayQuest, generateEvents);
 				if (scripterError.ErrorType != ScripterErrorType.None)
@@ -3920,7 +3924,7 @@ namespace Sketch.Busi
 			{
 				return false;
 			}
-			if (question1.QuestionType == ScripterQuestionType.String)
+			if (question1.QuestionType == ScripterQuestionType.Text)
 			{
 				for (int j = 0; j < question1.Choices.Count; j++)
 				{
@@ -3974,7 +3978,7 @@ namespace Sketch.Busi
 				{
 					switch (question1.QuestionType)
 					{
-						case ScripterQuestionType.String:
+						case ScripterQuestionType.Text:
 							if (question2.Answer == acceptableDiffNewAnswer as string)
 							{
 								change = true;
@@ -4107,7 +4111,7 @@ namespace Sketch.Busi
 			{
 				MergeDisplayToNewDisplay(baseDisplay, newDisplay, null, 0L);
 			}
-			List<string> masterObjTypes = _scripter.GetMasterObjectTypes();
+			var masterObjTypes = _scripter.GetMasterObjectTypes();
 			foreach (string objType in masterObjTypes)
 			{
 				foreach (ScripterRuntimeObject runTimeObject in _objects)
@@ -4261,7 +4265,7 @@ namespace Sketch.Busi
 								newQuest.Choices.AddRange(quest.Choices);
 								newQuest.Default = quest.Default;
 								newQuest.DefaultFromExternal = quest.DefaultFromExternal;
-								if (quest.QuestionType == ScripterQuestionType.String && quest.Answer != null)
+								if (quest.QuestionType == ScripterQuestionType.Text && quest.Answer != null)
 								{
 									IScripterDisplayObject variantChoice;
 									if (quest.TryGetChoice(quest.Answer, out variantChoice))
@@ -4279,12 +4283,12 @@ namespace Sketch.Busi
 									newQuest.OneOrMoreFromDefault = true;
 								}
 								newQuest.NumberOfAssociatedObjects++;
-								if (newQuest.QuestionType == ScripterQuestionType.String)
+								if (newQuest.QuestionType == ScripterQuestionType.Text)
 								{
 									MergeDropDownChoices(quest, newQuest);
 								}
 
-								if (quest.QuestionType == ScripterQuestionType.String && quest.Answer != null)
+								if (quest.QuestionType == ScripterQuestionType.Text && quest.Answer != null)
 								{
 									bool foundVariant = false;
 									foreach (Tuple<IScripterDisplayObject, List<long>> prevVar in newQuest.Variants)
@@ -4314,7 +4318,7 @@ namespace Sketch.Busi
 
 								if (!newQuest.IsAnswerMult)
 								{
-									if (newQuest.QuestionType == ScripterQuestionType.String)
+									if (newQuest.QuestionType == ScripterQuestionType.Text)
 									{
 										if (newQuest.Answer != iQuestion.Answer && objType != null && newQuest.ApplyToTypes.Contains(objType))
 										{

@@ -66,7 +66,7 @@ namespace Sketch.Busi {
       if(!CanSelect(dp)) return 0;
       // In image inspection mode, hits are tested against the outline projected into the image,
       // not the plan outline.
-      if(dp.view.IsExtDisplayFlagOn((uint)SktViewFlagsExt.INSPECTION_IMAGE_MODE))
+      if(dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.IMAGE_INSPECTION_MODE))
       {
         var poly = TryGetPolygonInpectionMode();
         if(poly == null) return 0;
@@ -94,7 +94,7 @@ namespace Sketch.Busi {
     {
       string piElementType = _piElementType;
       string piElementClass = _piElementClass;
-      if(dp.view.IsExtDisplayFlagOn((uint)SktViewFlagsExt.INSPECTION_IMAGE_MODE))
+      if(dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.IMAGE_INSPECTION_MODE))
       {
         // Only test squares can be picked in image inspection mode, and they never can be outside
         // it.
@@ -112,10 +112,10 @@ namespace Sketch.Busi {
       var vm = GetSelectiveViewMode(piElementType, piElementClass, dp, lblDisplay); //polygons don't get pi values so give it  fake
 
       bool renderMode = (vm == SelectiveViewMode.HIDE || vm == SelectiveViewMode.OUTLINE);
-      bool planMode = dp.view.IsDisplayFlagOn((uint)SktViewOptions.INFILL);
+      bool planMode = dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);
       // Under-stairs areas can be picked only with infill on, other areas only with it off;
       // vertical ones cannot be picked in the camera view.
-      if(renderMode || ((dp.view.Type == SktView.STDVIEW_CAMERA && IsVertical) || (!planMode && UnderStairs) || (planMode && !UnderStairs)))
+      if(renderMode || ((dp.view.Type == View.ViewType.Camera && IsVertical) || (!planMode && UnderStairs) || (planMode && !UnderStairs)))
       {
         return false;
       }
@@ -125,12 +125,12 @@ namespace Sketch.Busi {
 
     public override void PlanDisplay(DisplayParams dp)
     {
-      var inspectionMode = dp.view.IsExtDisplayFlagOn((uint)SktViewFlagsExt.INSPECTION_IMAGE_MODE);
+      var inspectionMode = dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.IMAGE_INSPECTION_MODE);
       if(IsImageRect)
       {
         bool isValidSquare = ContainExteriorSurfaceID != 0;
         if(DamagedAreaShape.ShouldHideInCurrentInspectionMode(dp, this, isValidSquare)) return;
-        if(!inspectionMode && !dp.view.IsExtDisplayFlagOn(SktCore.SKTVIEWFLAGEXT_INSPECTIONMODE_INTERRIOR_AREA))
+        if(!inspectionMode && !dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
         {
           return;
         }
@@ -139,7 +139,7 @@ namespace Sketch.Busi {
 
       // The Cage sets the current object ID for drawing and resets it to 0 when the block ends,
       // even on an early return.
-      using(new Cage(() => dp.engine.SetCurrentObjectID(ID, "sector"), () => dp.engine.SetCurrentObjectID(0, @"")))
+      using(new Cage(() => dp.engine.SetCurrentObjectID((long)ID, "sector"), () => dp.engine.SetCurrentObjectID(0, @"")))
       {
         if(inspectionMode)
         {
@@ -153,7 +153,7 @@ namespace Sketch.Busi {
 
         // Plan-render drawing, or infill on for areas not under stairs, puts the area below the
         // floor (z order 0); otherwise it uses 4.
-        bool zBelowFloor = SktMath.IsFlagOn(dp.dispFlags, (uint)SktViewOptions.PLAN_RENDER) || (dp.view.IsDisplayFlagOn((uint)SktViewOptions.INFILL) && !UnderStairs);
+        bool zBelowFloor = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET) || (dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET) && !UnderStairs);
         dp.engine.SetZOrder(zBelowFloor ? 0 : 4);
 
         RenderFillType fillType;
@@ -171,7 +171,7 @@ namespace Sketch.Busi {
         if(symbolID > 0 && Symbols.GetSymbol(symbolID, Host) == null) symbolID = 0;
         if(symbolID > 0) dp.engine.SetZOrder(zBelowFloor ? 0 : 7);
 
-        var defaultProps = vm == SelectiveViewMode.OUTLINE ? DrawingProps.BELOW_FLOOR_UNDERLAYMENT : DrawingProps.BELOW_FLOOR_REFERENCE_AREAS;
+        var defaultProps = vm == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.UNDERLAY;
         if(StandardSetDrawProps(dp, (int)defaultProps, out fillType))
         {
           if(vm == SelectiveViewMode.OUTLINE)
@@ -180,15 +180,15 @@ namespace Sketch.Busi {
           }
           else if(!IsValidOnRoof)
           {
-            StandardSetDrawProps(dp, DrawingProps.ROOFS, out fillType);
+            StandardSetDrawProps(dp, DrawingProps.ROOF, out fillType);
           }
 
           bool hideInFill = UnderStairs && (vm != SelectiveViewMode.HIDE);
 
           if(hideInFill)
           {
-            bool infill = dp.view.IsDisplayFlagOn((uint)SktViewOptions.INFILL);
-            DrawProps dp1 = DrawProps.GetDrawProp(infill ? DrawingProps.BELOW_FLOOR_REFERENCE_AREAS : DrawingProps.UPPER_FLOOR_REFERENCE_AREAS);
+            bool infill = dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);
+            DrawProps dp1 = DrawProps.GetDrawProp(infill ? DrawingProps.UNDERLAY : DrawingProps.SECTOR_SURFACE);
             dp1.SetProps(dp.engine);
             fillType = infill ? RenderFillType.RFT_FILL : RenderFillType.RFT_OUTLINE;
             if(infill) dp.engine.SetZOrder(3);
@@ -209,8 +209,8 @@ namespace Sketch.Busi {
               BoundingCube bc = poly.GetBoundingCube();
               Rect rc = bc.GetRectXY();
               svgDrawer = AlgorithmFactory.NewSvgDraw(true);
-              svgDrawer.OutlineOnly = fillType == RenderFillType.RFT_OUTLINE && !SktMath.IsFlagOn(dp.dispFlags, (uint)SktViewOptions.LINE_DRAW) && !SktMath.IsFlagOn(dp.dispFlags, (uint)SktViewOptions.FAST_NEW_TILE);
-              svgDrawer.Dotted = zBelowFloor || SktMath.IsFlagOn(dp.dispFlags, (uint)SktViewOptions.LINE_DRAW);
+              svgDrawer.OutlineOnly = fillType == RenderFillType.RFT_OUTLINE && !SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET) && !SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET);
+              svgDrawer.Dotted = zBelowFloor || SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET);
               svgDrawer.Underlay = vm == SelectiveViewMode.OUTLINE;
 
               if(!string.IsNullOrEmpty(PIElementType) && dp.view.IsObjSelected(ID))
@@ -225,13 +225,13 @@ namespace Sketch.Busi {
             {
               if(vm != SelectiveViewMode.OUTLINE && !hideInFill)
               {
-                _ = StandardSetDrawProps(dp, DrawingProps.BELOW_FLOOR_REFERENCE_AREAS, out fillType, out bool useBaseColor);
+                StandardSetDrawProps(dp, DrawingProps.UNDERLAY, out fillType, out bool useBaseColor);
                 if(_hole) dp.engine.SetFillColor(SysCore.STDCOLOR_WHITE);
                 else if(!useBaseColor)
                 {
                   // Areas that use the global reference colour keep the fill set by the draw
                   // props, and so do those with a texture but no colour of their own.
-                  var isGlobalDefaultColor = (_refAreaColor == DrawProps.GetDrawProp(DrawingProps.REFERENCE_AREAS).FillColor);
+                  var isGlobalDefaultColor = (_refAreaColor == DrawProps.GetDrawProp(DrawingProps.SECTOR_SURFACE).FillColor);
                   if(!isGlobalDefaultColor && (_refAreaTextureID == 0 || _refAreaColor != SysCore.InvalidColor))
                   {
                     dp.engine.SetFillColor(_refAreaColor);
@@ -243,8 +243,8 @@ namespace Sketch.Busi {
             }
           }
 
-          if(SktMath.IsFlagOn(dp.dispFlags, (uint)(SktViewOptions.OBJECTS | SktViewOptions.WALLS)) ||
-            SktMath.IsFlagOn(dp.dispFlags, (uint)(SktViewOptions.VERTICES | SktViewOptions.DIMENSIONING)))
+          if(SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET) ||
+            SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET))
           {
             foreach(var w in GetWalls()) w.PlanDisplay(dp);
           }
@@ -505,7 +505,7 @@ namespace Sketch.Busi {
     public override void CameraDisplay(DisplayParams dp)
     {
       // Test squares are drawn in 3D only in one of the two inspection modes.
-      if(IsImageRect && !dp.view.IsExtDisplayFlagOn((uint)SktViewFlagsExt.INSPECTION_IMAGE_MODE) && !dp.view.IsExtDisplayFlagOn(SktCore.SKTVIEWFLAGEXT_INSPECTIONMODE_INTERRIOR_AREA)) return;
+      if(IsImageRect && !dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.IMAGE_INSPECTION_MODE) && !dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET)) return;
       SelectiveViewMode vm = GetSelectiveViewMode(_piElementType, _piElementClass, dp);
       if(vm == SelectiveViewMode.HIDE) return;
 
@@ -517,8 +517,8 @@ namespace Sketch.Busi {
         RenderList.SetWasRendered(true);
       }
 
-      var fillType = dp.view.IsDisplayFlagOn((uint)SktViewOptions.HIDDEN_LINE) || vm == SelectiveViewMode.OUTLINE ? RenderFillType.RFT_OUTLINE : RenderFillType.RFT_FILL;
-      var dp1 = DrawProps.GetDrawProp(vm == SelectiveViewMode.OUTLINE ? DrawingProps.BELOW_FLOOR_UNDERLAYMENT : DrawingProps.REFERENCE_AREAS);
+      var fillType = dp.view.IsDisplayFlagOn(ViewDisplayFlags.PLAN_OUTLINE) || vm == SelectiveViewMode.OUTLINE ? RenderFillType.RFT_OUTLINE : RenderFillType.RFT_FILL;
+      var dp1 = DrawProps.GetDrawProp(vm == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.SECTOR_SURFACE);
       dp1.SetProps(dp.engine);
 
       if(vm != SelectiveViewMode.OUTLINE)
@@ -527,16 +527,16 @@ namespace Sketch.Busi {
         dp.engine.SetFillColor(sectorColor);
       }
       var gray = SysCore.STDCOLOR_LIGHTGRAY;
-      if(fillType == RenderFillType.RFT_OUTLINE && dp.view.IsExtDisplayFlagOn((uint)SktViewFlags.SHOW_LINES))
+      if(fillType == RenderFillType.RFT_OUTLINE && dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
       {
         dp.engine.SetPenColor(gray);
         dp.engine.SetFillColor(gray);
       }
 
       Base.SetHighlightColorCamera(dp.engine, dp.view, ID);
-      using(new Cage(() => dp.engine.SetCurrentObjectID(ID, "sector"), () => dp.engine.SetCurrentObjectID(0, @"")))
+      using(new Cage(() => dp.engine.SetCurrentObjectID((long)ID, "sector"), () => dp.engine.SetCurrentObjectID(0, @"")))
       {
-        RenderList.Render(0, dp.engine, dp.view.DisplayFlags, fillType);
+        RenderList.Render(0, dp.engine, dp.view.DisplayFlagsValue, fillType);
       }
 
       // Draw the (invisible) walls
@@ -687,11 +687,11 @@ namespace Sketch.Busi {
         // A texture ID of zero means no texture, so a plain polygon is drawn.
         if(texID != 0)
         {
-          rl.TexturedPolygon(tess, coords.GetPoints(), texID);
+          rl.TexturedPolygon(tess, coords.GetPoints(), texID, 0);
         }
         else
         {
-          rl.Polygon(tess);
+          rl.Polygon(tess, 0);
         }
       }
     }

@@ -76,7 +76,7 @@ namespace Sketch.Busi
             if (includeNonLineItemVariables)
             {
                 // Internal dimension variables use the small unit of the current system.
-                var units = isMetric ? SKT_DIM_UNIT.SKT_DIM_CENTIMETER : SKT_DIM_UNIT.SKT_DIM_INCH;
+                var units = isMetric ? SKT_DIM_UNIT.SKT_DIM_METER : SKT_DIM_UNIT.SKT_DIM_INCH;
 
                 variableDefs.Add(new VariableDef("VAH", units, 1, RS.VAR_VERTICAL_AREA_HEIGHT));
                 variableDefs.Add(new VariableDef("VAW", units, 1, RS.VAR_VERTICAL_AREA_WIDTH));
@@ -515,7 +515,7 @@ namespace Sketch.Busi
         {
             // An empty interior polygon has no P0 or center to fit, so nothing is moved or
             // validated.
-            if (_interiorPoly.NullOrEmpty())
+            if (Polygon.NullOrEmpty(_interiorPoly))
                 return;
 
             ExteriorSurface surface = GetContainExteriorSurface();
@@ -676,7 +676,7 @@ namespace Sketch.Busi
             // The move line is stretched far both ways so that any crossing with the wall line is
             // found. When intersectOnlyWall is false, the wall is extended too, so hits beyond the
             // wall ends also count.
-            var bigMoveVec = LineSeg.CreateExtended(sE0, e1, 1000000000, LineSeg.ExtendDirection.ExtendBothEnds);
+            var bigMoveVec = LineSeg.CreateExtended(sE0, e1, 1000000000, LineSeg.ExtendDirection.Both);
             var wallLine = new LineSeg(wE0, wE1);
 
             if (!intersectOnlyWall)

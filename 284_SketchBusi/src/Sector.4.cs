@@ -78,11 +78,11 @@ namespace Sketch.Busi
 
             if (containWall != null)
             {
-                wallOpenings = containWall.GetAllOverlappingWallOpenings();
+                wallOpenings = new WallOpenings(containWall.GetAllOverlappingWallOpenings());
             }
             else
             {
-                wallOpenings = containExteriorSurface.GetWallOpenings();
+                wallOpenings = new WallOpenings(containExteriorSurface.GetWallOpenings());
             }
 
             foreach (var openWall in wallOpenings)
@@ -190,11 +190,11 @@ namespace Sketch.Busi
                     var firstPoint = _interiorPoly.P0;
 
                     tex.CalculateCoords(tess, firstPoint, zPoint, texPoints);
-                    RenderList.TexturedPolygon(tess, texPoints.GetPoints(), id);
+                    RenderList.TexturedPolygon(tess, texPoints.GetPoints(), id, 0);
                 }
                 else
                 {
-                    RenderList.Polygon(tess);
+                    RenderList.Polygon(tess, 0);
                 }
 
                 
@@ -330,7 +330,7 @@ namespace Sketch.Busi
             set
             {
                 SetHole(value);
-                UpdateFlag |= UpdateType.Area | UpdateType.Dimension | UpdateType.Property;
+                UpdateFlag |= UpdateType.Area | UpdateType.MEASUREMENTS | UpdateType.UpdatePropertyList;
             }
         }
 
@@ -391,7 +391,7 @@ namespace Sketch.Busi
                 _baseHeight = value;
                 if (value > 0 && !FloorAbove) _baseHeight = -_baseHeight;
                 RenderListClear();
-                UpdateFlag |= UpdateType.Area | UpdateType.Dimension | UpdateType.Property;
+                UpdateFlag |= UpdateType.Area | UpdateType.MEASUREMENTS | UpdateType.UpdatePropertyList;
             }
         }
 
@@ -402,7 +402,7 @@ namespace Sketch.Busi
             {
                 _height = value;
                 RenderListClear();
-                UpdateFlag |= UpdateType.Area | UpdateType.Dimension | UpdateType.Property;
+                UpdateFlag |= UpdateType.Area | UpdateType.MEASUREMENTS | UpdateType.UpdatePropertyList;
             }
         }
 
@@ -561,13 +561,13 @@ namespace Sketch.Busi
 
             SktID groupID;
 
-            if (ContainRoofFace != SktFaceID.kUnknownFaceID)
+            if (ContainRoofFace != SktFaceID.None)
             {
                 // A missing group yields id 0 rather than aborting, so the lines are still built
                 // against group 0.
                 groupID = GetByID<StdRoof2>(ContainGroupID)?.ID ?? 0;
             }
-            else if (ContainWireFace != SktFaceID.kUnknownFaceID)
+            else if (ContainWireFace != SktFaceID.None)
             {
                 var rwfg = GetByID<RoofWireFrameGroup>(ContainGroupID);
 
@@ -604,8 +604,8 @@ namespace Sketch.Busi
                 }
 
                 var drawProp = IsValidOnRoof
-                    ? DrawProps.GetDrawProp(DrawingProps.DP_TEST_SQUARE_VALID)
-                    : DrawProps.GetDrawProp(DrawingProps.DP_TEST_SQUARE);
+                    ? DrawProps.GetDrawProp(DrawingProps.HIGHLIGHT)
+                    : DrawProps.GetDrawProp(DrawingProps.INVALID);
 
                 var color = drawProp.LineColor;
                 const double thickness = 2;
@@ -620,7 +620,7 @@ namespace Sketch.Busi
         public override void GetProperties(Properties props)
         {
             // Equipment sectors show only the equipment set below, plus the reading properties.
-            if (ReadingType == Readingtype.Default && !HasEquipmentDays)
+            if (ReadingType == Readingtype.None && !HasEquipmentDays)
             {
                 GetPropertiesDimensioned(props);
 
@@ -696,19 +696,19 @@ namespace Sketch.Busi
                 case PropID.RenderMaterialSurface:
                     prop.Value = _renderMaterialSurface;
                     prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_SURFACE;
-                    prop.Category = PROP_GROUP_ID.RENDER;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
 
                 case PropID.RenderMaterialSectorChimney:
                     prop.Value = _renderMaterialChimney;
                     prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_SECTOR_CHIMNEY;
-                    prop.Category = PROP_GROUP_ID.RENDER;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
 
                 case PropID.RenderMaterialSectorChimneyCap:
                     prop.Value = _renderMaterialChimneyCap;
                     prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_SECTOR_CHIMNEY_CAP;
-                    prop.Category = PROP_GROUP_ID.RENDER;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
 
                 case PropID.DISPLAYLAYER:
@@ -790,9 +790,9 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.FloorAbove:
-                    prop.Value = FloorAbove ? RELATION_TO_LEVEL.RELATION_ABOVE : RELATION_TO_LEVEL.RELATION_BELOW;
-                    prop.AddOption(RELATION_TO_LEVEL.RELATION_ABOVE, RC.GetStr("SKPROPDEF_RELATION_ABOVE"));
-                    prop.AddOption(RELATION_TO_LEVEL.RELATION_BELOW, RC.GetStr("SKPROPDEF_RELATION_BELOW"));
+                    prop.Value = FloorAbove ? RELATION_TO_LEVEL.ABOVE : RELATION_TO_LEVEL.BELOW;
+                    prop.AddOption(RELATION_TO_LEVEL.ABOVE, RC.GetStr("SKPROPDEF_RELATION_ABOVE"));
+                    prop.AddOption(RELATION_TO_LEVEL.BELOW, RC.GetStr("SKPROPDEF_RELATION_BELOW"));
                     break;
 
                 case PropID.Height:
@@ -823,7 +823,7 @@ namespace Sketch.Busi
                     else
                     {
                         // All sloped sector objects should be a part of roof at some point
-                        if (_containRoofFace != SktFaceID.kUnknownFaceID &&
+                        if (_containRoofFace != SktFaceID.None &&
                             (container.IsA(TypeID.Roof2) || container.IsA(TypeID.RoofWireFrameGroup) || container.IsA(TypeID.RoofWireFace)))
                         {
                             GetMostTruthfulPlaneEq(out var planePrime);
@@ -852,11 +852,11 @@ namespace Sketch.Busi
                         // be read back through the other.
                         prop.Value = origSlope * 1524;
                         prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, MIN_3D_FLOOR_OFFSET);
-                        prop.SetDefaultUnits(SktDimensionUnit.Inches, GetIsMetric());
+                        prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                     }
                     else
                     {
-                        prop.PropType = PROP_TYPE.CoordinateTriple;
+                        prop.PropType = PROP_TYPE.DECIMAL;
                         prop.Value = SysCore.SlopeToDegree(origSlope * 1524);
                         prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, 1);
                         prop.DecimalPlaces = 1;

@@ -42,7 +42,7 @@ namespace Sketch.Busi
                         _refAreaTextureID = (int)prop.Value;
                         // A new texture also resets the fill colour through
                         // DefaultFillColorIfNoTexture, so a colour set earlier may be overwritten.
-                        _refAreaColor = DefaultFillColorIfNoTexture(DrawingProps.AREA_FILL, _refAreaTextureID);
+                        _refAreaColor = DefaultFillColorIfNoTexture(DrawingProps.SECTOR_SURFACE, _refAreaTextureID);
                         // Cached render data is cleared so the next draw picks up the new texture
                         // or material.
                         RenderListClear();
@@ -233,7 +233,7 @@ namespace Sketch.Busi
             // Candidates are offered when only defaults are wanted, when the point selects this
             // sector in plan, or when called for a buddy.
             if (defaultsOnly ||
-                 PlanSelect(dp, pt, null) != PrimState.NOTSEL
+                 PlanSelect(dp, pt, null) != 0
                 || buddy
                 )
             {
@@ -303,11 +303,27 @@ namespace Sketch.Busi
         public void ReInit(IItemDef2 pItemDef, bool isRefObj, PointD pAnchorPt)
         {
             // Fixed width is set for both FIXED_WIDTH and FIXED_BOTH.
-            FixedWidth = ((pItemDef.FixedDimensions == FixedDimensions.FIXED_WIDTH) ||
-                          (pItemDef.FixedDimensions == FixedDimensions.FIXED_BOTH));
+            FixedWidth = ((pItemDef.FixedDimensions == FixedDimensions.Width) ||
+                          (pItemDef.FixedDimensions == FixedDimensions.Both));
             double baseHeight;
             var dim = new PointD(pItemDef.GetDefDimensions(out baseHeight));
             ReInit(dim, baseHeight, pItemDef.SymbolID, isRefObj, pAnchorPt);
+        }
+
+        /// <summary>
+        /// Scales the sector in XY about the anchor so that its extent becomes dim; an axis given
+        /// as -1, or with no extent yet, keeps its size. Named by ReInit; no version held it.
+        /// </summary>
+        private Transform GetTransform(PointD dim, PointD anchor)
+        {
+            BoundingCube bc = GetBoundingCube(null);
+            double sx = (dim.X != -1 && bc.DeltaX > 0) ? dim.X / bc.DeltaX : 1.0;
+            double sy = (dim.Y != -1 && bc.DeltaY > 0) ? dim.Y / bc.DeltaY : 1.0;
+            var t = new Transform();
+            t.Translate(-anchor);
+            t.Scale(new PointD(sx, sy, 1.0));
+            t.Translate(anchor);
+            return t;
         }
 
         public void ReInit(PointD dim, double baseHeight, int symbolID, bool isRefObj, PointD? pAnchorPt)
@@ -471,6 +487,16 @@ namespace Sketch.Busi
             // Validity is stored inverted as the INVALID flag, so a cleared flag means valid.
             get { return !SktMath.IsFlagOn(_secFlags, (uint)SECTOR_FLAG.INVALID); }
             set { SktMath.AssignFlag(ref _secFlags, (uint)SECTOR_FLAG.INVALID, !value); }
+        }
+
+        /// <summary>
+        /// Bits of _secFlags (not saved). Named by the callers; no version held them, so the
+        /// values are assigned here.
+        /// </summary>
+        private enum SECTOR_FLAG : uint
+        {
+            INVALID = 1u,
+            ACT_AREA = 2u
         }
 
         private bool IsActArea()
@@ -740,7 +766,7 @@ namespace Sketch.Busi
                 // Outside elevation views, vertical sectors get handles only when the
                 // VerticalSectorEditHandles feature is on.
                 if (dp.view.Type != View.ViewType.Elevation && (IsVertical)
-                    && !Sketch.Interface.CoolNewFeatures.IsOn(Sketch.Interface.CoolNewFeature.VerticalSectorEditHandles))
+                    && !Sketch.Interface.CoolNewFeatures.IsOn(Sketch.Interface.CoolNewFeature.VerticalSectorEditing))
                 {
                     return false;
                 }

@@ -315,7 +315,7 @@ namespace Sketch.Busi
 		/// </summary>
 		private bool IsInReadingEntryRange(PropID id)
 		{
-			return (int) id >= (int) PropID.ReadingEntry1 && (int) id < (int) PropID.ReadingEntry1 + 1000;
+			return (int) id >= (int) PropID.ReadingEntryBegin && (int) id < (int) PropID.ReadingEntryBegin + 1000;
 		}
 
 		/// <summary>
@@ -394,44 +394,44 @@ namespace Sketch.Busi
 					for (int i = 0; i < CLevCount; i++)
 					{
 						int j = i % (int)ReadingClimate.Iterationtype.Count;
-						Property pClim = AddProperty((PropID)(PropID.ReadingEntry1 + i), props);
+						Property pClim = AddProperty((PropID)(PropID.ReadingEntryBegin + i), props);
 						switch (j)
 						{
 							case (int)ReadingClimate.Iterationtype.Note:
-								pClim.Category = PROP_GROUP_ID.Reading;
+								pClim.Category = PROP_GROUP_ID.READINGS;
 								pClim.ValueType = typeof(string);
-								pClim.PropType = PROP_TYPE.TYPE_COMPLEX;
+								pClim.PropType = PROP_TYPE.TEXT;
 								break;
 							case (int)ReadingClimate.Iterationtype.Day:
-								pClim.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pClim.Category = PROP_GROUP_ID.READINGS;
 								pClim.SortIndex = 0;
 								pClim.ValueType = typeof(int);
-								pClim.PropType = PROP_TYPE.TYPE_INT;
+								pClim.PropType = PROP_TYPE.INTEGER;
 								break;
 							case (int)ReadingClimate.Iterationtype.Temperature:
-								pClim.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pClim.Category = PROP_GROUP_ID.READINGS;
 								pClim.SortIndex = 1;
 								pClim.ValueType = typeof(double);
-								pClim.PropType = PROP_TYPE.TYPE_LENGTH;
+								pClim.PropType = PROP_TYPE.DECIMAL;
 								break;
 							case (int)ReadingClimate.Iterationtype.Humidity:
-								pClim.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pClim.Category = PROP_GROUP_ID.READINGS;
 								pClim.SortIndex = 2;
 								pClim.ValueType = typeof(double);
-								pClim.PropType = PROP_TYPE.TYPE_LENGTH;
+								pClim.PropType = PROP_TYPE.DECIMAL;
 								break;
 							case (int)ReadingClimate.Iterationtype.Gpp:
-								pClim.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pClim.Category = PROP_GROUP_ID.READINGS;
 								pClim.SortIndex = 3;
 								pClim.ValueType = typeof(string);
-								pClim.PropType = PROP_TYPE.TYPE_COMPLEX;
+								pClim.PropType = PROP_TYPE.TEXT;
 								pClim.ReadOnly = true;
 								break;
 							case (int)ReadingClimate.Iterationtype.Rowno:
-								pClim.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pClim.Category = PROP_GROUP_ID.READINGS;
 								pClim.SortIndex = 4;
 								pClim.ValueType = typeof(string);
-								pClim.PropType = PROP_TYPE.TYPE_COMPLEX;
+								pClim.PropType = PROP_TYPE.TEXT;
 								break;
 						}
 					}
@@ -445,34 +445,34 @@ namespace Sketch.Busi
 					for (int i = 0; i < EquLevCount; i++)
 					{
 						int j = i % (int)ReadingEquipment.Iterationtype.Count;
-						Property pEqu = AddProperty((PropID)(PropID.ReadingEntry1 + i), props);
+						Property pEqu = AddProperty((PropID)(PropID.ReadingEntryBegin + i), props);
 						switch (j)
 						{
 							case (int)ReadingEquipment.Iterationtype.Note:
-								pEqu.Category = PROP_GROUP_ID.Reading;
+								pEqu.Category = PROP_GROUP_ID.READINGS;
 								pEqu.ValueType = typeof(string);
-								pEqu.PropType = PROP_TYPE.TYPE_COMPLEX;
+								pEqu.PropType = PROP_TYPE.TEXT;
 								break;
 
 							case (int)ReadingEquipment.Iterationtype.Day:
-								pEqu.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pEqu.Category = PROP_GROUP_ID.READINGS;
 								pEqu.ValueType = typeof(int);
-								pEqu.PropType = PROP_TYPE.TYPE_INT;
+								pEqu.PropType = PROP_TYPE.INTEGER;
 								break;
 							case (int)ReadingEquipment.Iterationtype.Iapm3:
-								pEqu.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pEqu.Category = PROP_GROUP_ID.READINGS;
 								pEqu.ValueType = typeof(double);
-								pEqu.PropType = PROP_TYPE.TYPE_LENGTH;
+								pEqu.PropType = PROP_TYPE.DECIMAL;
 								break;
 							case (int)ReadingEquipment.Iterationtype.HoursOfOperation:
-								pEqu.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pEqu.Category = PROP_GROUP_ID.READINGS;
 								pEqu.ValueType = typeof(double);
-								pEqu.PropType = PROP_TYPE.TYPE_LENGTH;
+								pEqu.PropType = PROP_TYPE.DECIMAL;
 								break;
 							case (int)ReadingEquipment.Iterationtype.Rowno:
-								pEqu.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pEqu.Category = PROP_GROUP_ID.READINGS;
 								pEqu.ValueType = typeof(string);
-								pEqu.PropType = PROP_TYPE.TYPE_COMPLEX;
+								pEqu.PropType = PROP_TYPE.TEXT;
 								break;
 						}
 					}
@@ -486,31 +486,31 @@ namespace Sketch.Busi
 					for (int i = 0; i < SatLevCount; i++)
 					{
 						int j = i % (int)ReadingSaturation.Iterationtype.Count;
-						Property pSat = AddProperty((PropID)(PropID.ReadingEntry1 + i), props);
+						Property pSat = AddProperty((PropID)(PropID.ReadingEntryBegin + i), props);
 						switch (j)
 						{
 							case (int)ReadingSaturation.Iterationtype.Note:
-								pSat.Category = PROP_GROUP_ID.Reading;
+								pSat.Category = PROP_GROUP_ID.READINGS;
 								pSat.ValueType = typeof(string);
-								pSat.PropType = PROP_TYPE.TYPE_COMPLEX;
+								pSat.PropType = PROP_TYPE.TEXT;
 								break;
 
 							case (int)ReadingSaturation.Iterationtype.Day:
-								pSat.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pSat.Category = PROP_GROUP_ID.READINGS;
 								pSat.ValueType = typeof(int);
-								pSat.PropType = PROP_TYPE.TYPE_INT;
+								pSat.PropType = PROP_TYPE.INTEGER;
 								pSat.SortIndex = 0;
 								break;
 							case (int)ReadingSaturation.Iterationtype.Moisture:
-								pSat.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pSat.Category = PROP_GROUP_ID.READINGS;
 								pSat.ValueType = typeof(double);
-								pSat.PropType = PROP_TYPE.TYPE_LENGTH;
+								pSat.PropType = PROP_TYPE.DECIMAL;
 								pSat.SortIndex = 1;
 								break;
 							case (int)ReadingSaturation.Iterationtype.Rowno:
-								pSat.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+								pSat.Category = PROP_GROUP_ID.READINGS;
 								pSat.ValueType = typeof(string);
-								pSat.PropType = PROP_TYPE.TYPE_COMPLEX;
+								pSat.PropType = PROP_TYPE.TEXT;
 								pSat.SortIndex = 2;
 								break;
 						}
@@ -575,7 +575,7 @@ namespace Sketch.Busi
 
 					// diff is the zero-based offset into the flattened entry block. It is decoded
 					// by the handler for the current reading type.
-					diff = id - PropID.ReadingEntry1;
+					diff = id - PropID.ReadingEntryBegin;
 					switch (ReadingType)
 					{
 						case Readingtype.Climate:
@@ -614,50 +614,50 @@ namespace Sketch.Busi
 			{
 				case (int)ReadingClimate.Iterationtype.Note:
 					prop.ValueType = typeof(string);
-					prop.PropType = PROP_TYPE.TYPE_COMPLEX;
+					prop.PropType = PROP_TYPE.TEXT;
 					// The Note slot is a read-only summary built from day, humidity and
 					// temperature, with the humidity printed before the temperature. A row where
 					// IsEmpty is true shows an empty string instead of "Day 0,0%,0°".
 					prop.Value = lev.IsEmpty() ? string.Empty : string.Format("Day {0},{1}%,{2}°", lev.Day, lev.Humidity, lev.Temperature);
 					prop.UIName = SKPROPDEF_SECTOR_READING_DAY_GROUP;
-					prop.Category = PROP_GROUP_ID.Reading;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					prop.ReadOnly = true;
 					break;
 
 				case (int)ReadingClimate.Iterationtype.Day:
 					prop.ValueType = typeof(int);
-					prop.PropType = PROP_TYPE.TYPE_INT;
+					prop.PropType = PROP_TYPE.INTEGER;
 					// The day is limited to 0 to 99 in steps of 1.
 					prop.SetRange(0, 99, 1);
 					prop.Value = lev.Day;
 					prop.UIName = SKPROPDEF_SECTOR_READING_DAY;
-					prop.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 				case (int)ReadingClimate.Iterationtype.Temperature:
 					prop.ValueType = typeof(double);
-					prop.PropType = PROP_TYPE.TYPE_LENGTH;
+					prop.PropType = PROP_TYPE.DECIMAL;
 					prop.Value = lev.Temperature;
 					prop.SetRange(ReadingTemperatureMinValue, ReadingTemperatureMaxValue, 0.1);
 					prop.DecimalPlaces = 1;
 					prop.UIName = SKPROPDEF_SECTOR_READING_TEMPERATURE;
-					prop.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 				case (int)ReadingClimate.Iterationtype.Humidity:
 					prop.ValueType = typeof(double);
-					prop.PropType = PROP_TYPE.TYPE_LENGTH;
+					prop.PropType = PROP_TYPE.DECIMAL;
 					prop.Value = lev.Humidity;
 					prop.SetRange(0, ReadingHumidityMaxValue, 0.1);
 					prop.DecimalPlaces = 1;
 					prop.UIName = SKPROPDEF_SECTOR_READING_HUMIDITY;
-					prop.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 				case (int)ReadingClimate.Iterationtype.Gpp:
 					prop.ValueType = typeof(string);
-					prop.PropType = PROP_TYPE.TYPE_COMPLEX;
+					prop.PropType = PROP_TYPE.TEXT;
 					// GPP is derived from the row and never stored. It is shown as a read-only
 					// string with one decimal, so the range set on the next line only bounds the
 					// display.
@@ -665,23 +665,23 @@ namespace Sketch.Busi
 					prop.SetRange(0, ReadingGPPMaxValue, 0.1);
 					prop.DecimalPlaces = 1;
 					prop.UIName = SKPROPDEF_SECTOR_READING_GPP;
-					prop.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					prop.ReadOnly = true;
 					break;
 				case (int)ReadingClimate.Iterationtype.Rowno:
 					prop.ValueType = typeof(string);
-					prop.PropType = PROP_TYPE.TYPE_COMPLEX;
+					prop.PropType = PROP_TYPE.TEXT;
 					prop.Value = lev.Note;
 					prop.UIName = SKPROPDEF_SECTOR_READING_NOTE;
-					prop.Category = PROP_GROUP_ID.AspectGroupViewingSize;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 			}
 			prop.UseIncrementForEqualityCheck = true;
 			// The SubGroup follows the row, so every field of one climate row lands under its own
 			// ReadingEntry group. Reordering rows changes which group each field shows in.
-			prop.SubGroup = (PropSubGroupID) ((int)PropSubGroupID.ReadingEntry1 + row);
+			prop.SubGroup = (PropSubGroupID) ((int)PropSubGroupID.ReadingDayBegin + row);
 
 			return true;
 		}

@@ -95,6 +95,20 @@ namespace Sketch.Busi
 		{
 			public const int PropertyEntryCount = 5;
 
+			/// <summary>
+			/// Field order of one row's properties in Sector.GetPropertiesForReadings (the order its
+			/// cases take); Count is the number of fields, equal to PropertyEntryCount.
+			/// </summary>
+			public enum Iterationtype
+			{
+				Note,
+				Day,
+				Iapm3,
+				HoursOfOperation,
+				Rowno,
+				Count
+			}
+
 			public int Day;
 			public double Extracted;
 			public string Note;
@@ -129,6 +143,21 @@ namespace Sketch.Busi
 		public class ReadingClimate
 		{
 			public const int PropertyEntryCount = 6;
+
+			/// <summary>
+			/// Field order of one row's properties in Sector.GetPropertiesForReadings (the order its
+			/// cases take); Count is the number of fields, equal to PropertyEntryCount.
+			/// </summary>
+			public enum Iterationtype
+			{
+				Note,
+				Day,
+				Temperature,
+				Humidity,
+				Gpp,
+				Rowno,
+				Count
+			}
 
 			public int Day;
 			public double Temperature;
@@ -208,6 +237,19 @@ namespace Sketch.Busi
 		{
 			public const int PropertyEntryCount = 4;
 
+			/// <summary>
+			/// Field order of one row's properties in Sector.GetPropertiesForReadings (the order its
+			/// cases take); Count is the number of fields, equal to PropertyEntryCount.
+			/// </summary>
+			public enum Iterationtype
+			{
+				Note,
+				Day,
+				Moisture,
+				Rowno,
+				Count
+			}
+
 			public int Day;
 			public double Saturation;
 			public string Note;
@@ -267,23 +309,23 @@ namespace Sketch.Busi
 			{
 				case 0:
 					prop.ValueType = typeof(string);
-					prop.PropType = PROP_TYPE.STRING;
+					prop.PropType = PROP_TYPE.TEXT;
 					// Summary line for the row; a blank row shows an empty string instead of "Day
 					// 0,24hr,0pts".
 					prop.Value = reading.IsEmpty() ? "" : string.Format("Day {0},{1}hr,{2}pts", reading.Day, reading.HoursOfOperation, reading.Extracted);
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_DAY_GROUP;
-					prop.Category = PROP_GROUP_ID.SYSTEM;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					prop.ReadOnly = true; // can not set directly.
 					break;
 				case 1:
 					prop.ValueType = typeof(int);
-					prop.PropType = PROP_TYPE.NUMBER;
+					prop.PropType = PROP_TYPE.INTEGER;
 					// Day is limited to 0..99; day 0 together with zero values marks a blank row.
 					prop.SetRange(0, 99, 1);
 					prop.Value = reading.Day;
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_DAY;
-					prop.Category = PROP_GROUP_ID.SECTOR_READING;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 				case 2:
@@ -293,7 +335,7 @@ namespace Sketch.Busi
 					prop.SetRange(0, ReadingHoursOfOperationMaxValue, 0.1);
 					prop.DecimalPlaces = 1;
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_EQUIP_HOURS;
-					prop.Category = PROP_GROUP_ID.SECTOR_READING;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 				case 3:
@@ -303,15 +345,15 @@ namespace Sketch.Busi
 					prop.SetRange(0, 99.0, 0.1);
 					prop.DecimalPlaces = 1;
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_EQUIP_VALUE;
-					prop.Category = PROP_GROUP_ID.SECTOR_READING;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 				case 4:
 					prop.ValueType = typeof(string);
-					prop.PropType = PROP_TYPE.STRING;
+					prop.PropType = PROP_TYPE.TEXT;
 					prop.Value = reading.Note;
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_NOTE;
-					prop.Category = PROP_GROUP_ID.SECTOR_READING;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 			}
@@ -319,7 +361,7 @@ namespace Sketch.Busi
 			prop.UseIncrementForEqualityCheck = true;
 			// Each row's fields share one sub-group, one past READING_ENTRY_1 per row index, so
 			// rows are listed apart.
-			prop.SubGroup = (PropSubGroupID)((int)PropSubGroupID.READING_ENTRY_1 + i);
+			prop.SubGroup = (PropSubGroupID)((int)PropSubGroupID.ReadingDayBegin + i);
 
 			return true;
 		}
@@ -338,20 +380,20 @@ namespace Sketch.Busi
 			{
 				case 0:
 					prop.ValueType = typeof(string);
-					prop.PropType = PROP_TYPE.STRING;
+					prop.PropType = PROP_TYPE.TEXT;
 					prop.Value = reading.IsEmpty() ? "" : string.Format("Day {0},{1}", reading.Day, reading.Saturation);
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_DAY_GROUP;
-					prop.Category = PROP_GROUP_ID.SYSTEM;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					prop.ReadOnly = true; // can not set directly.
 					break;
 				case 1:
 					prop.ValueType = typeof(int);
-					prop.PropType = PROP_TYPE.NUMBER;
+					prop.PropType = PROP_TYPE.INTEGER;
 					prop.SetRange(0, 99, 1);
 					prop.Value = reading.Day;
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_DAY;
-					prop.Category = PROP_GROUP_ID.SECTOR_READING;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 				case 2:
@@ -360,21 +402,21 @@ namespace Sketch.Busi
 					prop.Value = reading.Saturation;
 					prop.SetRange(0, ReadingSaturationMaxValue, 1);
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_SATURATION;
-					prop.Category = PROP_GROUP_ID.SECTOR_READING;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 				case 3:
 					prop.ValueType = typeof(string);
-					prop.PropType = PROP_TYPE.STRING;
+					prop.PropType = PROP_TYPE.TEXT;
 					prop.Value = reading.Note;
 					prop.UIName = Res.RS.SKPROPDEF_SECTOR_READING_NOTE;
-					prop.Category = PROP_GROUP_ID.SECTOR_READING;
+					prop.Category = PROP_GROUP_ID.READINGS;
 					prop.Mergable = true;
 					break;
 			}
 
 			prop.UseIncrementForEqualityCheck = true;
-			prop.SubGroup = (PropSubGroupID)((int)PropSubGroupID.READING_ENTRY_1 + i);
+			prop.SubGroup = (PropSubGroupID)((int)PropSubGroupID.ReadingDayBegin + i);
 
 			return true;
 		}
@@ -407,7 +449,7 @@ namespace Sketch.Busi
 						// Offsets are relative to ReadingDay1 and decoded with the
 						// PropertyEntryCount of the current ReadingType, so the same ID means a
 						// different field for each reading type.
-						var diff = (int)prop.ID - (int)PropID.ReadingDay1;
+						var diff = (int)prop.ID - (int)PropID.ReadingEntryBegin;
 
 						switch (ReadingType)
 						{

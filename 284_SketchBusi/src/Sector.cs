@@ -61,9 +61,9 @@ namespace Sketch.Busi
             : base(container, sketchType, objID, typeIDs)
         {
             AbbrevPrefix = RS.REFERENCE_AREA_ABBREV;
-            _containGroupID = SktID.Empty;
-            _containWallID = SktID.Empty;
-            _preCustomGroupContainGroupID = SktID.Empty;
+            _containGroupID = SktID.None;
+            _containWallID = SktID.None;
+            _preCustomGroupContainGroupID = SktID.None;
             _autoStretch = true;
             _hole = false;
             _flooringHole = false;
@@ -78,11 +78,11 @@ namespace Sketch.Busi
             _height = 0.0;
             _secFlags = 0;
             _orientation = new PointD(0.0, 1.0, 0.0);
-            _refAreaColor = DrawProps.GetDrawProp(DrawingProps.ReferenceArea).FillColor;
+            _refAreaColor = DrawProps.GetDrawProp(DrawingProps.SECTOR_SURFACE).FillColor;
             _refAreaTextureID = 0;
-            _containRoofFace = SktFaceID.Empty;
-            _containWireFace = SktFaceID.Empty;
-            _containExteriorSurfaceID = SktID.Empty;
+            _containRoofFace = SktFaceID.None;
+            _containWireFace = SktFaceID.None;
+            _containExteriorSurfaceID = SktID.None;
             _symbolID = -1;
             _hideMeasure = false;
             _planDisplaySortOrder = 0;
@@ -309,7 +309,7 @@ namespace Sketch.Busi
             else
             {
                 _containGroupID = _preCustomGroupContainGroupID;
-                _preCustomGroupContainGroupID = SktID.Empty;
+                _preCustomGroupContainGroupID = SktID.None;
                 if (!ObjectWithIDExists(_containGroupID))
                 {
                     Level level = GetLevel();
@@ -464,7 +464,7 @@ namespace Sketch.Busi
                 // The roof and wire branches are exclusive else-ifs. If the group is a roof but
                 // the face lookup fails, no later branch is tried and the method falls through to
                 // the false return.
-                if (group.IsA(TypeID.Roof2) && _containRoofFace != SktFaceID.Empty)
+                if (group.IsA(TypeID.Roof2) && _containRoofFace != SktFaceID.None)
                 {
                     Roof2.Face face = ((Roof2)group).GetSharedFace(_containRoofFace);
                     if (face != null)
@@ -475,7 +475,7 @@ namespace Sketch.Busi
                         return true;
                     }
                 }
-                else if (group.IsA(TypeID.RoofWireFrameGroup) && _containWireFace != SktFaceID.Empty)
+                else if (group.IsA(TypeID.RoofWireFrameGroup) && _containWireFace != SktFaceID.None)
                 {
                     RoofWireFace wireFace = ((RoofWireFrameGroup)group).RWF2.GetFaceByFaceID(_containWireFace);
                     if (wireFace != null)
@@ -486,7 +486,7 @@ namespace Sketch.Busi
                         return true;
                     }
                 }
-                else if (group.IsA(TypeID.RoofWireFace) && _containWireFace != SktFaceID.Empty)
+                else if (group.IsA(TypeID.RoofWireFace) && _containWireFace != SktFaceID.None)
                 {
                     RoofWireFace wireFace = ((RoofWireFace)group).GetFaceByIDInFaceGroup(_containWireFace);
                     if (wireFace != null)
@@ -565,7 +565,7 @@ namespace Sketch.Busi
             // A failed read resets the exterior surface ID to empty rather than leaving whatever
             // the field held before.
             if (!stream.ReadField(SketchTag.ATTR_SKT_FN_CONTAIN_EXTERIOR_SURFACE, ref _containExteriorSurfaceID))
-                _containExteriorSurfaceID = SktID.Empty;
+                _containExteriorSurfaceID = SktID.None;
 
             int version = Version;
 

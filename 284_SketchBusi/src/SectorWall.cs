@@ -17,6 +17,20 @@ namespace Sketch.Busi
 			Wall.AddToTypeIDs(typeIDs);
 			typeIDs.Add(TypeID.SectorWall);
 		}
+		// The names this class reads, which no version holds. The measurement bits are the ones
+		// LinearMeasurement tests: 0x80000000 measures the 3D length, 0x40000000 keeps the plan (2D)
+		// length beside it. The print view is the document's default level print view, by the
+		// code Document gives it.
+		private static class Constants
+		{
+			public static class LinearMeasurementFlags
+			{
+				public const uint LM_FLAG_3D_POINT = 0x80000000u;
+				public const uint LM_FLAG_2D_POINT = 0x40000000u;
+			}
+			public const string SKETCH_VIEW_NAME_PRINT = "Default Print View";
+		}
+
 		private static readonly TypeIDs _typeIDs = InitTypeIDs();
 		private static TypeIDs InitTypeIDs()
 		{
@@ -82,7 +96,7 @@ namespace Sketch.Busi
 					if (iDot > 0)
 						edType = edType.Substring(0, iDot);
 
-					if (edType == Base.PI_TYPE_TREE)
+					if (edType == Dimensioned.PI_TYPE_TREE)
 					{
 						hide = SelectiveViewFlags.TREES_HIDE;
 						outline = SelectiveViewFlags.TREES_OUTLINE;
@@ -92,7 +106,7 @@ namespace Sketch.Busi
 
 				// Tree type is checked before roof class, so a sector that is both is treated as a
 				// tree.
-				if (sector.PIElementClass == Base.PI_CLASS_ROOF)
+				if (sector.PIElementClass == Dimensioned.PI_CLASS_ROOF)
 				{
 					hide = SelectiveViewFlags.ROOFS_HIDE;
 					outline = SelectiveViewFlags.ROOFS_OUTLINE;
@@ -114,7 +128,7 @@ namespace Sketch.Busi
 
 		public override void PlanDisplay(DisplayParams dp)
 		{
-			if (dp.view.IsExtDisplayFlagOn(Constants.VIEW_EDP_FLAG_DO_NOT_DRAW_REFERENCE))
+			if (dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.HideRefObjsOnReport))
 				return;
 
 			var mode = this.GetSelectiveViewMode(_piElementType, _piElementClass, dp, false);
@@ -123,7 +137,7 @@ namespace Sketch.Busi
 
 			// Room0 wins when valid; Room1 is used only as the fallback side.
 			var sktID = Room0.IsValid() ? Room0 : Room1;
-			var drawType = DrawingProps.SECTOR_REF_AREA_FILL;
+			var drawType = DrawingProps.SECTOR_SURFACE;
 
 			var sector = this.GetByID<Sector>(sktID);
 			// Sectors shown as a symbol or an image rectangle draw themselves, so the edge line is
@@ -131,17 +145,17 @@ namespace Sketch.Busi
 			if (sector != null && (sector.SymbolID > 0 || sector.IsImageRect))
 				return;
 
-			bool isHighBlue = SktMath.IsFlagOn(dp.dispFlags, Constants.KEY_SELECT) || mode == SelectiveViewMode.OUTLINE;
-			dp.engine.SetZOrder(isHighBlue ? Constants.DISPLAY_ORDER_BUSI_BASE : Constants.DISPLAY_ORDER_SECTOR);
+			bool isHighBlue = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.SELECTED) || mode == SelectiveViewMode.OUTLINE;
+			dp.engine.SetZOrder(isHighBlue ? 0 : 7); // highlighted as Room does (0), else the sector order (7, as Sector)
 
 			// Outline mode overrides the hole and active-area styles; the order of these checks
 			// sets that priority.
 			if (mode == SelectiveViewMode.OUTLINE)
-				drawType = DrawingProps.IMG_REF_OUTLINE;
+				drawType = DrawingProps.HIDDEN;
 			else if (IsActAreaEdge)
-				drawType = DrawingProps.HOLE_EDGE;
+				drawType = DrawingProps.ACT_AREA;
 			else if (IsHole())
-				drawType = DrawingProps.HOLE_FILL;
+				drawType = DrawingProps.BACKGROUND;
 
 			if (StandardSetDrawProps(dp, (int)drawType, out RenderFillType fillType, out bool hasBuildingLOD))
 			{
@@ -151,10 +165,10 @@ namespace Sketch.Busi
 				{
 					if (sector != null && sector.UnderStairs)
 					{
-						var underStairsForCAD = dp.view.IsDisplayFlagOn(Constants.DISP_FLAG_HEIGHT_CAD);
-						DrawProps.GetDrawProp(underStairsForCAD ? DrawingProps.SECTOR_REF_AREA_FILL : DrawingProps.SECTOR_UNDER_STAIR_OUTLINE).SetProps(dp.engine);
+						var underStairsForCAD = dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);
+						DrawProps.GetDrawProp(underStairsForCAD ? DrawingProps.SECTOR_SURFACE : DrawingProps.STAIRS_SURFACE).SetProps(dp.engine);
 						if (underStairsForCAD)
-							dp.engine.SetZOrder(Constants.DISPLAY_ORDER_SECTOR);
+							dp.engine.SetZOrder(7);
 					}
 
 					if (sector != null)
@@ -162,7 +176,7 @@ namespace Sketch.Busi
 						// The pen is recoloured only when the sector colour differs from the
 						// default surface colour and no building LOD styling is active.
 						if (!hasBuildingLOD && sector.GetRefAreaColor() !=
-							DrawProps.GetDrawProp(DrawingProps.PART_SURFACE_BUTT).FillColor)
+							DrawProps.GetDrawProp(DrawingProps.SECTOR_SURFACE).FillColor)
 						{
 							dp.engine.SetPenColor(sector.GetRefAreaColor());
 						}
@@ -172,7 +186,7 @@ namespace Sketch.Busi
 				// The line width is saved so the tripled width for edges on a wall in plan view is
 				// restored after drawing.
 				double lineWidth = dp.engine.GetLineWidth();
-				if (IsOnWall() && (int)dp.view.Type == (int)Constants.ViewTypeEnum.VIEW_TYPE_PLAN)
+				if (IsOnWall() && dp.view.Type == View.ViewType.Plan)
 					dp.engine.SetLineWidth(lineWidth * 3);
 
 				PointD pt0 = CenterPoly.P0;
@@ -195,9 +209,9 @@ namespace Sketch.Busi
 
 			// In camera views the edge is drawn only under the cursor, with a higher Z order than
 			// normal plan drawing.
-			if (SktMath.IsFlagOn(dp.dispFlags, Constants.KEY_CURSOR))
+			if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET))
 			{
-				dp.engine.SetZOrder(Constants.DISPLAY_ORDER_SMART_SUPPORT_SURF);
+				dp.engine.SetZOrder(8);
 				PlanDisplay(dp);
 			}
 		}
@@ -227,7 +241,7 @@ namespace Sketch.Busi
 			{
 				// Edges in body-only views, and tree edges in the print view, contribute no
 				// extent.
-				if (view.IsExtDisplayFlagOn(Constants.VIEW_EDP_FLAG_DRAW_BODIES_ONLY) ||
+				if (view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET) ||
 					view.Code == Constants.SKETCH_VIEW_NAME_PRINT && GetSector()?.PIElementType == PI_TYPE_TREE)
 					return BoundingCube.Empty;
 			}
@@ -241,7 +255,7 @@ namespace Sketch.Busi
 
 		public override bool GetEditHandleInfos(DisplayParams dp, EHInfos ehInfos)
 		{
-			if (dp.view.IsExtDisplayFlagOn(Constants.VIEW_EDP_FLAG_DO_NOT_DRAW_REFERENCE))
+			if (dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.HideRefObjsOnReport))
 				return false;
 
 			// Like the Room0/Room1 choice elsewhere, room 0 is tried first and room 1 only if it
@@ -290,14 +304,14 @@ namespace Sketch.Busi
 			if (mode == SelectiveViewMode.HIDE || mode == SelectiveViewMode.OUTLINE)
 				return false;
 
-			if (dp.view.IsExtDisplayFlagOn(Constants.VIEW_EDP_FLAG_DO_NOT_DRAW_REFERENCE))
+			if (dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.HideRefObjsOnReport))
 				return false;
 
 			var sktID = Room0.IsValid() ? Room0 : Room1;
 
 			var sector = this.GetByID<Sector>(sktID);
 			var secUnderStairs = sector != null && sector.UnderStairs;
-			var cadView = dp.view.IsDisplayFlagOn(Constants.DISP_FLAG_HEIGHT_CAD);
+			var cadView = dp.view.IsDisplayFlagOn(DisplayFlags.VIEW_UNSET);
 
 			// Under-stairs edges are selectable only in the CAD height view, all others only
 			// outside it.

@@ -304,7 +304,7 @@ namespace Sketch.Busi
             }
 
             Level currentLevel = dp.view.GetCurrentLevel();
-            Bases exteriorSurfaces = exteriorLevel.GetExteriorSurfaces();
+            Bases exteriorSurfaces = new Bases(exteriorLevel.GetExteriorSurfaces());
             foreach (ExteriorSurface wall in exteriorSurfaces)
             {
                 if (wall.SharedSnapRecordIDs.IsEmpty())
@@ -312,7 +312,7 @@ namespace Sketch.Busi
                     continue;
                 }
 
-                WallOpenings openings = wall.GetWallOpenings();
+                WallOpenings openings = new WallOpenings(wall.GetWallOpenings());
                 foreach (WallOpening opening in openings)
                 {
                     SelectionRecord selectionRecord = new SelectionRecord(opening);
@@ -581,13 +581,13 @@ namespace Sketch.Busi
                     case TypeID.AnnoRectNew:
                     {
                             AnnoRectNew annoRect = (AnnoRectNew)si.pObj;
-                            si.precedence = (annoRect.HasUnderLayImage) ? Precedence.SP_ANNO_IMAGE : Precedence.SP_ANNOTATION;
+                            si.precedence = (annoRect.HasUnderLayImage) ? Precedence.SP_UNDERLAY_IMAGE : Precedence.SP_ANNOTATION;
                             break;
                         }
                     case TypeID.AnnoRectImageInspection:
                     {
                             AnnoRectImageInspection imageInpection = (AnnoRectImageInspection)si.pObj;
-                            si.precedence = (imageInpection.HasUnderLayImage) ? Precedence.SP_ANNO_IMAGE : Precedence.SP_ANNOTATION;
+                            si.precedence = (imageInpection.HasUnderLayImage) ? Precedence.SP_UNDERLAY_IMAGE : Precedence.SP_ANNOTATION;
                             break;
                         }
                     case TypeID.RoofWireFrame:
@@ -644,7 +644,7 @@ namespace Sketch.Busi
                         {
                             continue;	
                         }
-                        si.precedence = (dp.view.Type == View.ViewType.Elevation) ? Precedence.SP_OPENING_IN_ELEVATION : Precedence.SP_OPENING;
+                        si.precedence = (dp.view.Type == View.ViewType.Elevation) ? Precedence.SP_WALL_OPENING_IN_ELEV : Precedence.SP_WALL_OPENING;
                         break;
                     }
                     case TypeID.Wall:
@@ -695,7 +695,7 @@ namespace Sketch.Busi
                     {
                         // IsPtInFaceLabel uses _pt even for a rectangle pick, where _pt still
                         // holds the last point pick.
-                        si.precedence = ((StdRoof2)si.pObj).IsPtInFaceLabel(dp, _pt, out _) ? Precedence.SP_ROOFSURF_ROOF_LBL : Precedence.SP_ROOFSURF;
+                        si.precedence = ((StdRoof2)si.pObj).IsPtInFaceLabel(dp, _pt, out _) ? Precedence.SP_LABEL : Precedence.SP_ROOF;
                         break;
                     }
                     case TypeID.SnapLine:
@@ -863,7 +863,7 @@ namespace Sketch.Busi
                     pOpening.IsValid = true;
                 }
                 Property.UpdateAfterSetProperty(_doc, msrElement.GetLevel(),  
-                    UpdateType.UT_PLAN | UpdateType.UT_OPEN_3D | UpdateType.UT_EXTERIOR);
+                    UpdateType.UpdatePlanView | UpdateType.Update3D | UpdateType.UT_EXTERIOR);
                 
                 IHost host = Host;
                 // Quantities are recalculated for the opening's group after the plan and 3D
@@ -883,12 +883,12 @@ namespace Sketch.Busi
                 {
                     // Only OK and no-change count as success. Every other result, including a null
                     // result, shows the invalid-dimension tooltip.
-                    if (result.Code == Sketch.Sys.ResultCodes.RC_SKET_EDIT_INVALID_ROOF_DIMENSION)
+                    if (result.Code == Sketch.Sys.ResultCodes.RC_VALIDATION_FAILED)
                     {
                         ShowToolTip(RC.GetStr("ROOF_DIM_CANNOT_BE_MODIFIED"), 5000);
                         return false;
                     }
-                    if (result.Code == Sketch.Sys.ResultCodes.RC_OK || result.Code == Sketch.Sys.ResultCodes.RC_SKET_EDIT_NO_NEED_TO_CHANGE)
+                    if (result.Code == Sketch.Sys.ResultCodes.RC_OK || result.Code == Sketch.Sys.ResultCodes.RC_S_FALSE)
                     {
                         UIExchangeFromSketch();
                         return true;
@@ -944,7 +944,7 @@ namespace Sketch.Busi
                 _pTempOpening.IsValid = true;
             }
             Property.UpdateAfterSetProperty(_tempDoc, _pTempOpening.GetLevel(), 
-                UpdateType.UT_PLAN | UpdateType.UT_OPEN_3D | UpdateType.UT_EXTERIOR);
+                UpdateType.UpdatePlanView | UpdateType.Update3D | UpdateType.UT_EXTERIOR);
             return true;
         }
 

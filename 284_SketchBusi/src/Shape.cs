@@ -14,6 +14,15 @@ namespace Sketch.Busi
 	public abstract class Shape : Group, Sketch.Busi.IShapeType, Sketch.Busi.IHasPolygon, Sketch.Sys.IDumpableObject, Sketch.Busi.ICanMarkReplace
 	{
 		/// <summary>
+		/// The LinearMeasurement display-flag bit the shape's outside measurements set so their
+		/// label may be moved. No version holds the name; the value is assigned here, a bit no
+		/// other measurement flag uses (nothing in the tree reads it yet).
+		/// </summary>
+		private static class DWG_OP
+		{
+			public const uint DOP_MOVEABLE_LABEL = 0x00100000u;
+		}
+		/// <summary>
 		/// Distance a shape is lifted off its host surface for display, and the offset added to
 		/// hole polygons in elevation coordinates.
 		/// </summary>
@@ -130,7 +139,7 @@ namespace Sketch.Busi
 				}
 				if (changed)
 					GetLevel().UpdateFlooring();
-				UpdateFlag |= UpdateType.Shape | UpdateType.Object | UpdateType.FLOORING;
+				UpdateFlag |= UpdateType.Geometry | UpdateType.Object | UpdateType.FLOORING;
 			}
 		}
 		public bool FlooringHole
@@ -320,7 +329,7 @@ namespace Sketch.Busi
             _flooringHole				= false;
             _hideMeasure				= false;
             _planDisplaySortOrder		= 0;
-            _refAreaColor				= DrawProps.GetDrawProp(DrawingProps.ShapeReferenceArea).FillColor;
+            _refAreaColor				= DrawProps.GetDrawProp(DrawingProps.SECTOR_SURFACE).FillColor;
             _refAreaTextureID			= 0;
             HighlightedVertex			= -1;
             DisplayVertices				= false;
@@ -408,16 +417,16 @@ namespace Sketch.Busi
 				if (md == SelectiveViewMode.HIDE || l0D.Count == 0)
 					return;
 
-				var forceATOP = SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlagsEnum.DF__FORCE_ATOP_AND_ANNO) ||  dp.view.IsDisplayFlagOn((uint)DisplayFlagsEnum.DF__FORCE_ATOP_AND_ANNO);
-                dp.engine.SetZOrder(forceATOP ? RenderEngine.ATOP_Z_ORDER : 4);
-                DrawingProps drawProps = md == SelectiveViewMode.OUTLINE ? DrawingProps.LineWithWidthAndColor : DrawingProps.ShapeDefault;
+				var forceATOP = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET) ||  dp.view.IsDisplayFlagOn((uint)ViewDisplayFlags.FORCE_ATOP_AND_ANNO);
+                dp.engine.SetZOrder(forceATOP ? 9 : 4); // 9: the top order (RoofWall.ZO_EXTRA_HIGH)
+                DrawingProps drawProps = md == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.DEFAULT;
                 RenderFillType	save;
-                if (StandardSetDrawProps(dp, drawProps, out save))
+                if (StandardSetDrawProps(dp, (int)drawProps, out save))
                 {
 					if (md == SelectiveViewMode.OUTLINE)
-						save = RenderFillType.RENDER_FILLED;
+						save = RenderFillType.RFT_FILL;
 					else if (!IsValidOnRoof)
-						StandardSetDrawProps(dp, DrawingProps.ObjectValueColor, out save);
+						StandardSetDrawProps(dp, DrawingProps.DEFAULT, out save);
 				}
 
 				// If the callers draw props do anything, we don't want to do them ourself.
@@ -425,13 +434,13 @@ namespace Sketch.Busi
 				var effSave			= dp.engine.GetLineWidth();
                 try
                 {
-                    var overrideFill = save == RenderFillType.RENDER_FILLED;
+                    var overrideFill = save == RenderFillType.RFT_FILL;
                     // Fewer than three points draws as a single line: red if invalid, light gray
                     // at half width when filled is forced, and blue otherwise.
                     var isALine = l0D.Count < 3;
-                    dp.engine.SetLineStyle(RenderLineStyle.RENDER_LINE_NORMAL);
+                    dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                     dp.engine.SetLineWidth(3);
-                    save = overrideFill || isALine ? RenderFillType.RENDER_FILLED : RenderFillType.RENDER_OUTLINED;
+                    save = overrideFill || isALine ? RenderFillType.RFT_FILL : RenderFillType.RFT_OUTLINE;
 
                     if (isALine)
                     {
@@ -456,12 +465,12 @@ namespace Sketch.Busi
                     {
                         if (md != SelectiveViewMode.OUTLINE)
                         {
-                            StandardSetDrawProps(dp, DrawingProps.ShapeReferenceArea, out save, out var hasTexture);
+                            StandardSetDrawProps(dp, DrawingProps.SECTOR_SURFACE, out save, out var hasTexture);
                             if (_hole)
                             {
                                 dp.engine.SetFillColor(SysCore.STDCOLOR_WHITE);
                             }
-                            else if (!hasTexture && _refAreaColor != DrawProps.GetDrawProp(DrawingProps.ShapeReferenceArea).FillColor)
+                            else if (!hasTexture && _refAreaColor != DrawProps.GetDrawProp(DrawingProps.SECTOR_SURFACE).FillColor)
                             {
                                 dp.engine.SetFillColor(_refAreaColor);
                             }
@@ -495,7 +504,7 @@ namespace Sketch.Busi
 				if (DisplayVertices)
 				{
 					foreach (var dV in l0D)
-						dp.engine.Arc(dV, HIGHLIGHT_VERT_RADIUS, RenderFillType.RENDER_OUTLINE_AND_FILL, 0, 360);
+						dp.engine.Arc(dV, HIGHLIGHT_VERT_RADIUS, RenderFillType.RFT_BOTH, 0, 360);
 					// The highlighted vertex is drawn at twice the radius (10 against 5) and only
 					// when its index is in range. -1 means none.
 					if (HighlightedVertex >= 0 && HighlightedVertex < l0D.Count)
@@ -503,7 +512,7 @@ namespace Sketch.Busi
 						var highlightedVert = l0D.GetPoint(HighlightedVertex);
 						dp.engine.SetPenColor(SysCore.STDCOLOR_YELLOW);
 						dp.engine.SetFillColor(SysCore.STDCOLOR_YELLOW);
-						dp.engine.Arc(highlightedVert, HIGHLIGHT_VERT_RADIUS * 2.0, RenderFillType.RENDER_OUTLINE_AND_FILL, 0, 360);
+						dp.engine.Arc(highlightedVert, HIGHLIGHT_VERT_RADIUS * 2.0, RenderFillType.RFT_BOTH, 0, 360);
 					}
 				}
 			}
@@ -527,10 +536,10 @@ namespace Sketch.Busi
 			if (RenderListIsEmpty())
 				FillRenderList();
 
-			RenderFillType		renderType = dp.view.IsDisplayFlagOn((uint)DisplayFlagsEnum.DF__WIRE_FRAME) || md == SelectiveViewMode.OUTLINE ? RenderFillType.RENDER_OUTLINED 
-																											: RenderFillType.RENDER_FILLED;
+			RenderFillType		renderType = dp.view.IsDisplayFlagOn((uint)ViewDisplayFlags.WIRE) || md == SelectiveViewMode.OUTLINE ? RenderFillType.RFT_OUTLINE 
+																											: RenderFillType.RFT_FILL;
 
-			DrawProps.GetDrawProp(md == SelectiveViewMode.OUTLINE ? DrawingProps.LineWithWidthAndColor : DrawingProps.ShapeReferenceArea).SetProps(dp.engine);
+			DrawProps.GetDrawProp(md == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.SECTOR_SURFACE).SetProps(dp.engine);
 			if (md != SelectiveViewMode.OUTLINE)
 			{
 				// Holes are transparent in 3D, while in plan they are white.
@@ -541,7 +550,7 @@ namespace Sketch.Busi
 
 			SetHighlightColorCamera(dp.engine, dp.view, ID);
 			using (new Cage(() => dp.engine.SetCurrentObjectID((long)ID, "shape"), () => dp.engine.SetCurrentObjectID(0, "")))
-				RenderList.Render(0, dp.engine, dp.view.DisplayFlags, renderType);
+				RenderList.Render(0, dp.engine, dp.view.DisplayFlagsValue, renderType);
 			CamerasDisplayChildren(dp);
 		}
 
@@ -560,7 +569,7 @@ namespace Sketch.Busi
 		/// </summary>
 		public override bool GetEditHandlePt(DisplayParams dp, SKT_EH_TYPE_ID ehType, int ehID, out Sketch.Sys.PointD pt)
 		{
-		if (!GetLabel().GetEditHandlePt(dp, Sketch.Sys.SKT_EH_TYPE_ID.SKT_EHT_MOVE, 0, out pt)) 
+		if (!GetLabel().GetEditHandlePt(dp, SKT_EH_TYPE_ID.SKT_EHT_MOVE, 0, out pt)) 
 				return false;
 
 			switch (ehType)
@@ -588,17 +597,17 @@ namespace Sketch.Busi
             // Plan views of vertical shapes get no handles, because they show as a line there.
             if (dp.view.Type == View.ViewType.Camera || !IsVertical())
             {
-				GetEditHandlePt(dp, Sketch.Sys.SKT_EH_TYPE_ID.SKT_EHT_MOVE,  0, out var pMoveCenterPt);
+				GetEditHandlePt(dp, SKT_EH_TYPE_ID.SKT_EHT_MOVE,  0, out var pMoveCenterPt);
                 ehInfos.Add(new EditHandleInfo(this, SKT_EH_TYPE_ID.SKT_EHT_MOVE, 0, pMoveCenterPt));
 
 				for (var i = 0; i < _poly.Count; i++)
                 {
-					GetEditHandlePt(dp, Sketch.Sys.SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE,  i, out var pCenterEdgePt);
+					GetEditHandlePt(dp, SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE,  i, out var pCenterEdgePt);
                     ehInfos.Add(new EditHandleInfo(this, SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE, i, pCenterEdgePt));
                 }
 				for (var i = 0; i < _poly.Count; i++)
 				{
-					GetEditHandlePt(dp, Sketch.Sys.SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE,  i, out var pMoveSegmentPt);
+					GetEditHandlePt(dp, SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE,  i, out var pMoveSegmentPt);
 					ehInfos.Add(new EditHandleInfo(this, SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE, i, pMoveSegmentPt));
 				}
 			}
@@ -877,7 +886,7 @@ namespace Sketch.Busi
 		{
 			// In these modes, logic and variable properties are shown read-only before the per-ID
 			// handling below.
-			if ((prop.Category == PROP_GROUP_ID.LOGIC || prop.Category == PROP_GROUP_ID.VARIABLE) && (ValbenixItemsModeIsOn() || ImageInspectionModeIsOn()))
+			if ((prop.Category == PROP_GROUP_ID.VARIABLES || prop.Category == PROP_GROUP_ID.VARIABLES) && (ValbenixItemsModeIsOn() || ImageInspectionModeIsOn()))
 				prop.ReadOnly = true;
 
 			switch (id)
@@ -941,7 +950,7 @@ namespace Sketch.Busi
 				case PropID.TEXTUREID :
 					_refAreaTextureID	= (int)prop.Value;
 					// Choosing a texture resets the colour to the default for that texture state.
-					_refAreaColor		= DefaultFillColorIfNoTexture(DrawingProps.ShapeReferenceArea, _refAreaTextureID);
+					_refAreaColor		= DefaultFillColorIfNoTexture(DrawingProps.SECTOR_SURFACE, _refAreaTextureID);
 					RenderListClear();
 					break;
 
@@ -989,7 +998,7 @@ namespace Sketch.Busi
 				if (callObjChanged)
 					updateFlags |= UpdateType.Object;
 				if (callShapeChanged)
-					updateFlags |= UpdateType.Shape;
+					updateFlags |= UpdateType.Geometry;
 				if (callLevelChanged)
 					updateFlags |= UpdateType.FLOORING;
 				if (callSurfChanged)
@@ -1226,12 +1235,12 @@ namespace Sketch.Busi
 		{
 			var		varName		= variable;
 			var		result		= UnformatVarName(ref varName);  
-			if (result.Code == SktResultCode.SktErrInvalidValue)
+			if (result.Code == ResultCodes.BUSINESS_VARIABLE_CODE_MISMATCH)
 				return;
 			var		grps		= new Groups { this };
 			// This result code means the name asked for subgroups too, so they are added after
 			// this shape.
-			if (result.Code == SktResultCode.SktErrBadParameter)
+			if (result.Code == ResultCodes.BUSINESS_VARIABLE_NOT_FORMATTED)
 			{
 				var		subgroups		= new Groups();
 				GetSubGroups(subgroups);
@@ -1298,7 +1307,7 @@ namespace Sketch.Busi
 					mmt.Container3D.Add(new LMC_OffsetAlongVec(planeAVec, 0, 1.5, true));
 				}
 				else 
-					mmt.SetDisplayFlag(Sketch.Sys.DWG_OP.DOP_MOVEABLE_LABEL, true);
+					mmt.SetDisplayFlag(DWG_OP.DOP_MOVEABLE_LABEL, true);
 				return true;
 			}
 			// The index is shifted so outside measurement k pairs with side k.
@@ -1469,7 +1478,7 @@ namespace Sketch.Busi
 		}
 		public virtual bool CanDisplay(DisplayParams dp)
 		{
-            if (dp.view.IsExtDisplayFlagOn((uint)ExtraDisplayFlagsEnum.EX_DF_PLAN_HIDE_SHAPES_ON_ROOFS))
+            if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                 return false;
             return true;
         }
@@ -1576,6 +1585,34 @@ namespace Sketch.Busi
 					   : (SktFaceID)0;
 		}		
 		public Dimensioned GetSourceSurface() => GetByID<Dimensioned>(_surfaceId);
+
+		/// <summary>
+		/// As Sector.SetWallCodeAndAbbrev (CustomShapePrim, placing a material shape): on a StdRoof2
+		/// group the code is made unique across the level, and the number also comes from the
+		/// level when a valid wall is given; otherwise both are unique within the group.
+		/// </summary>
+		public void SetWallCodeAndAbbrev(TypeID typeId, SktID containWallId, Group pGroup, Level level)
+		{
+			int newCode = -1;
+			String newCode1 = Code;
+			if (pGroup.IsA(TypeID.StdRoof2))
+			{
+				MakeCodeUnique(ref newCode1, (Group)level);
+				Code = newCode1;
+				if (IDMethods.IsValid(containWallId))
+					newCode = level.GetUniqueNumber(typeId, ID);
+			}
+			else
+			{
+				MakeCodeUnique(ref newCode1, pGroup);
+				Code = newCode1;
+			}
+
+			if (newCode < 0)
+				newCode = pGroup.GetUniqueNumber(typeId, ID);
+
+			AbbrevNum = newCode;
+		}
 
 		/// <summary>
 		/// This shape's own name and code are ignored, so it can keep its current name if that name

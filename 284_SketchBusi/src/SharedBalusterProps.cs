@@ -333,7 +333,7 @@ namespace Sketch.Busi
             base.CameraDisplay(dp);
             // Wood texture is used only for real balusters in the pick channel. Every other case
             // uses the post drawing properties.
-            if (RailConstruction == RailFramingConstructionType.BALUSTERS &&
+            if (RailConstruction == RailFramingConstructionType.Framed &&
                 Balusters.Count > 0 && Balusters[0].BalusterType != "NONE_OPTION" && dp.view.IsDisplayFlagOn((uint)DisplayFlags.PICKCHAN))
             {
                 dp.engine.SetTextureMode(RenderTextureMode.WOOD);
@@ -341,7 +341,7 @@ namespace Sketch.Busi
                 dp.engine.SetFillColor(SysCore.STDCOLOR_WOOD_PINE);
             }
             else
-                DrawProps.GetDrawProp(DrawingProps.POST).SetProps(dp.engine);
+                DrawProps.GetDrawProp(DrawingProps.STAIRS).SetProps(dp.engine);
             for (int i = 0; i < 2; i++)
                 if (_rails[i] != null)
                     _rails[i].DrawBalusters3D(dp);
@@ -535,7 +535,7 @@ namespace Sketch.Busi
             if (handled)
             {
                 updateFlags |= UpdateType.CONTENTS;
-                updateFlags |= UpdateType.BOX;
+                updateFlags |= UpdateType.UpdateBoundingCube;
                 updateFlags |= UpdateType.SENDER;
                 Parent.Parent.Dirty = true;
             }
@@ -560,14 +560,14 @@ namespace Sketch.Busi
                     // staircases.
                     if (IsJustHandrail() || !HasRail || Host.HasFeature(ClientFeature.CF_HORIZONTAL_RAILS))
                         return false;
-                    return HasRail && RailConstruction == RailFramingConstructionType.BALUSTERS && !IsExteriorStaircase();
+                    return HasRail && RailConstruction == RailFramingConstructionType.Framed && !IsExteriorStaircase();
                 case PropID.FramingNumNewels:
                 case PropID.FramingNumFittings:
                 case PropID.ExteriorHandrail:
                 case PropID.ExteriorBaluster:
                 case PropID.ExteriorNewel:
                 case PropID.ExteriorFitting:
-                    return HasRail && RailConstruction == RailFramingConstructionType.BALUSTERS && IsExteriorStaircase();
+                    return HasRail && RailConstruction == RailFramingConstructionType.Framed && IsExteriorStaircase();
                 case PropID.FramingNewelHeight:
                     return false;
                 case PropID.FrameFalseCapTreads:
@@ -584,7 +584,7 @@ namespace Sketch.Busi
                 // HasRail is only switched on here, never off, so a rail already present stays
                 // when the preference is not balusters.
                 RailConstruction = opts.StaircaseRailingConstruction;
-                if (RailConstruction == RailFramingConstructionType.BALUSTERS)
+                if (RailConstruction == RailFramingConstructionType.Framed)
                     HasRail = true;
                 Handrail = opts.StaircaseRailingHandrails;
                 HandrailHeight = opts.StaircaseHandrailHeight;

@@ -117,7 +117,7 @@ namespace Sketch.Busi
 			// Rails start off, so the defaults above take effect only after the user turns the
 			// rail on.
 			HandrailHeight = DimDefs.DefaultRailingHeight;
-            RailConstruction = RailFramingConstructionType.BUILD_ON_SITE;
+            RailConstruction = RailFramingConstructionType.Framed;
         }
 
 		protected override bool GetSelectiveViewFlags(out SelectiveViewFlags hide, out SelectiveViewFlags outline)
@@ -150,7 +150,7 @@ namespace Sketch.Busi
 		public override void ConvertFromPrevLoss()
 		{
 			base.ConvertFromPrevLoss();
-            RailConstruction = RailFramingConstructionType.BUILD_ON_SITE;
+            RailConstruction = RailFramingConstructionType.Framed;
         }
 
 		public override bool Read(InStream stream)
@@ -247,20 +247,20 @@ namespace Sketch.Busi
 			if (!HasRail || viewMode == SelectiveViewMode.HIDE || viewMode == SelectiveViewMode.OUTLINE)
 				return;
 
-            IView view = dp.view;
+            View view = dp.view;
             // A prefab rail with a chosen handrail is shown in a flat pine colour when rendered,
             // with texturing turned off. All other cases use the standard railing draw properties.
-            if (RailConstruction == RailFramingConstructionType.PREFAB && Handrail != "NONE_OPTION"
+            if (RailConstruction == RailFramingConstructionType.None && Handrail != "NONE_OPTION"
                 && view.IsDisplayFlagOn((uint)ViewDisplayFlags.RENDERED))
             {
                 //lumber color in rendering
-                dp.engine.SetTextureMode(RenderTextureMode.NONE);
+                dp.engine.SetTextureMode(RenderTextureMode.RTM_DECAL);
                 dp.engine.SetPenColor(SysCore.STDCOLOR_WOOD_PINE);
                 dp.engine.SetFillColor(SysCore.STDCOLOR_WOOD_PINE);
             }
             else
             {
-                DrawProp prop = DrawProps.GetDrawProp(DrawingProps.RAILING);
+                DrawProps prop = DrawProps.GetDrawProp(DrawingProps.STAIRS);
                 prop.SetProps(dp.engine);
             }
 
@@ -332,8 +332,8 @@ namespace Sketch.Busi
 				case PropID.RailingConstruction:
 					prop.Value = RailConstruction;
 					prop.ClearOptions();
-					prop.AddOption(RailFramingConstructionType.BUILD_ON_SITE, RC.GetStr(((RailFramingConstructionType.BUILD_ON_SITE).GetSketchResID())));
-					prop.AddOption(RailFramingConstructionType.PREFAB, RC.GetStr(((RailFramingConstructionType.PREFAB).GetSketchResID())));
+					prop.AddOption(RailFramingConstructionType.Framed, RC.GetStr(((RailFramingConstructionType.Framed).GetSketchResID())));
+					prop.AddOption(RailFramingConstructionType.None, RC.GetStr(((RailFramingConstructionType.None).GetSketchResID())));
 					break;
 
 				case PropID.FrameHandrail:
@@ -393,9 +393,9 @@ namespace Sketch.Busi
 			// as dirty.
 			if (regen)
 			{
-				updateFlags |= UpdateType.REGEN;
+				updateFlags |= UpdateType.Geometry;
 				updateFlags |= UpdateType.REDRAW;
-				updateFlags |= UpdateType.REPLAN;
+				updateFlags |= UpdateType.UpdatePlanView;
 				Parent.Parent.Dirty = true;
 			}
 
@@ -430,13 +430,13 @@ namespace Sketch.Busi
 				        if (prop.ID == PropID.RailingConstruction)
 				            bValid=true;
 				        else if (prop.ID == PropID.FrameHandrail)
-				            bValid = HasRail && RailConstruction == RailFramingConstructionType.PREFAB && !IsExteriorStaircase();
+				            bValid = HasRail && RailConstruction == RailFramingConstructionType.None && !IsExteriorStaircase();
                         else
 				        {
 				            Base parent = Parent.Parent;
 				            // Cap treads also require the grandparent to be a staircase wall.
 				            if (parent != null && parent.IsA(TypeID.StaircaseWall))
-				                bValid = HasRail && RailConstruction == RailFramingConstructionType.PREFAB && !IsExteriorStaircase();
+				                bValid = HasRail && RailConstruction == RailFramingConstructionType.None && !IsExteriorStaircase();
 				        }
                     }
 				    break;
@@ -594,7 +594,7 @@ namespace Sketch.Busi
 				{
 					PointD pt = _balusterPts[i];
 					// Only the bottom points, at even indexes, are drawn as 127 circles in plan.
-					dp.engine.Ellipse(pt, 127, 127, RenderFillType.FULL, 0);
+					dp.engine.Ellipse(pt, 127, 127, RenderFillType.RFT_FILL, 0);
 				}
 			}
 
@@ -714,7 +714,7 @@ namespace Sketch.Busi
 							254,
 							127,
 							texId,
-							RenderFillType.FULL,
+							RenderFillType.RFT_FILL,
 							texWidth,
 							texHeight);
 			}
@@ -853,7 +853,7 @@ namespace Sketch.Busi
 				Polygon poly = new Polygon(pt1, pt2, pt3, pt4);
 				int fillColor = dp.engine.GetFillColor();
 				dp.engine.SetFillColor(SysCore.STDCOLOR_GRAY);
-				dp.engine.Polygon(poly, vec, RenderFillType.FULL);
+				dp.engine.Polygon(poly, vec, RenderFillType.RFT_FILL);
 				dp.engine.SetFillColor(fillColor);
 			}
 
@@ -922,16 +922,16 @@ namespace Sketch.Busi
 				}
 
 				//might not be exactly on the line and we need everything on the line
-				PointD sPt = _line.SnapPointXY(startPt, DimDefs.Categorical);
-				PointD ePt = _line.SnapPointXY(endPt, DimDefs.Categorical);
+				PointD sPt = _line.SnapPointXY(startPt);
+				PointD ePt = _line.SnapPointXY(endPt);
 				LineSeg line = new LineSeg(sPt, ePt);
 
 				// The first baluster sits a quarter of a spacing in from the start. The count is
 				// rounded up so the spacing never exceeds the default. For example, a length of
 				// 2.5 spacings gives 3 intervals, each of len / 3.
-				double cumulativeDist = DimDefs.DefaultBalusterSeperation / 4;
+				double cumulativeDist = Sketch.Interface.DimDefs.GetDimDef(false).DefaultBalusterSpacing / 4;
 				double len = line.GetLength();
-				int intervals = (int)Math.Ceiling(len / DimDefs.DefaultBalusterSeperation);    //to cover the whole line we need to do it this way
+				int intervals = (int)Math.Ceiling(len / Sketch.Interface.DimDefs.GetDimDef(false).DefaultBalusterSpacing);    //to cover the whole line we need to do it this way
 				double incr = len / intervals;
 
 				//also assume both pts are on the line
@@ -1043,7 +1043,7 @@ namespace Sketch.Busi
 
 				int fillColor = dp.engine.GetFillColor();
 				dp.engine.SetFillColor(SysCore.STDCOLOR_GRAY);
-				dp.engine.Path(RenderFillType.FULL,path);
+				dp.engine.Path(RenderFillType.RFT_FILL,path);
 				dp.engine.SetFillColor(fillColor);
 			}
 

@@ -141,7 +141,9 @@ public enum SelectiveViewFlags : ulong
     REFERENCE_AREAS_OUTLINE = 64,
     REFERENCE_AREAS_HIDE = 128,
     TREES_OUTLINE = 256,
-    TREES_HIDE = 512
+    TREES_HIDE = 512,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    NONE = 0
 }
 
 public enum SelectiveViewMode
@@ -168,6 +170,10 @@ public enum StairSections
     ABOVE = 1,
     BELOW = 2,
     ALL   = (ABOVE | BELOW),
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    // CoverFloor ORs them into a set, so they take bits of their own.
+    Stairs = 4,
+    Landing = 8,
 }    /* StairSections */
 
 /// <summary>

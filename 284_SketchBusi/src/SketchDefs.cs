@@ -88,6 +88,12 @@ public enum SKT_EH_TYPE_ID
     SKT_EHT_MSR_SIDE,
     SKT_EHT_MSR_DRAG,
     SKT_EHT_COPY_GHOST,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    SKT_EH_MULTI_OP_WM,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    SKT_EHT_POINT_RESIZE_SCALE,
+    SKT_EHT_MSR_WALL,
+    SKT_EHT_MSR_RADIAL
 }  /* SKT_EH_TYPE_ID */
 
 public enum SKT_EP_TYPE
@@ -122,6 +128,10 @@ public enum SKT_EP_TYPE
     SKT_EPT_AFFECTED_FLOOR_AREA_3D,
     SKT_EPT_AFFECTED_WALL_AREA_3D,
     SKT_EPT_AFFECTED_CEILING_AREA_3D,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    EPT_SCOPE,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    SKY_NET,
 }  /* SKT_EP_TYPE */
 
 /// <summary>
@@ -282,6 +292,9 @@ public enum SKT_PROP_TYPE_DEPR_NEW
     SKPROP_OPTION,
     SKPROP_COLOR,
     SKPROP_TEXTURE,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    // An object-type id (attachTo); RuleParserMigrate compares it as an integer.
+    SKT_PROP_TYPE_OBJ_TYPE,
 }  /* SKT_PROP_TYPE_DEPR_NEW */
 
 /// <summary>
@@ -297,7 +310,8 @@ public enum SKT_WOP_TYPE
 
 /// <summary>
 /// Base and ALL share the value 1, so parsing or printing 1 may give either name; Document is 2 and
-/// later members count up from there. NUM_IDS is the count and must stay last.
+/// later members count up from there. NUM_IDS is the count of the types before it; the members after
+/// it were added later.
 /// </summary>
 public enum TypeID
 {
@@ -384,5 +398,113 @@ public enum TypeID
     AffectedArea,
     WaterMitigationZone,
     NUM_IDS,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    CROOFID,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    SCALEID,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    CLGROOM,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    CLGBREAKROOM,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    DEMOROOM,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    DEMOWALL,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    SHEARWALL,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    RoofLevel,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Task,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Topo,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    TopRail,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    CURVED_ROOM,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    STEPPED_SHELF_INFO,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    DoorWall,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    LinkWallBase,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    eAeralSketchMeasurables,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    AREA_DIM,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    UNDERSTRUCT_POLY,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    BULK_HEAD,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    GROUPED_WALL,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    TextDoodad,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    EditableText,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Polygon,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Floor,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    LockedArea,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Sectors,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    RoofGrpMbr,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    SurfaceSummaryCache,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    ExtSurfaceSummaryCache,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    RailingModeWall,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    MultiWall,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    AppLayer,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    LayoutDescriptor,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    ActiveActivityItem,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    ModeLabel,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    EXCAVATORREACH,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    FORMAT_BLOCK,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    FloatingWall,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    PointAreaFeatureSurface,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    WALLBOOK,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    BounceRegion,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    PlenumRoom,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    AerialArea,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    OpDimSetGroup,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    WallGroup,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    RoundBox,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    AtticShape,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    JambWall,
+    // Named by 283/284 (Sketch.Busi) (ItemActivityDepr's deprecated item object types), which no version of the enum held; added at the end, no number moved.
+    FloorSystemID,
+    WallSystemID,
+    CeilingSystemID,
+    OpeningID,
+    StairSystemID,
+    FaceID,
+    RoofingID,
+    FlashingID,
+    CableID,
+    InteriorTrimID,
+    ExtWindowTrimID,
 }  /* TypeID */
 }

@@ -68,7 +68,7 @@ namespace Sketch.Busi
 
             switch (vrc)
             {
-                case ValidatorResultCode.Empty:
+                case ValidatorResultCode.CantBeEmpty:
                     result.Set(ResultCodes.RC_NAME_EMPTY, RC.GetStr("IDS_TEXT_CANT_BE_EMPTY"));
                     break;
 

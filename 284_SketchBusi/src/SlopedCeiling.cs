@@ -148,13 +148,13 @@ namespace Sketch.Busi
                 return;
             }
 
-            bool outlineMode = SktMath.IsFlagOn(dp.dispFlags, (uint)SketchDispFlags.PLAN_NO_FILL) || dp.view.IsDisplayFlagOn((uint)ViewDisplayFlags.PLAN_OUTLINE) || mode == SelectiveViewMode.OUTLINE;
+            bool outlineMode = SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.NOFILLS) || dp.view.IsDisplayFlagOn((uint)ViewDisplayFlags.PLAN_OUTLINE) || mode == SelectiveViewMode.OUTLINE;
 
             // Outline drawing goes to z-order 0, filled drawing to 7.
             dp.engine.SetZOrder(outlineMode ? 0 : 7);
 
             RenderFillType fillType;
-            DrawingProps props = mode == SelectiveViewMode.OUTLINE ? DrawingProps.BROWN_LINES : DrawingProps.BROWN_2;
+            DrawingProps props = mode == SelectiveViewMode.OUTLINE ? DrawingProps.CEILING_SURFACE : DrawingProps.CEILING_SURFACE;
 
             StandardSetDrawProps(dp, props, out fillType);
 

@@ -49,7 +49,7 @@ namespace Sketch.Busi
 		{
 			dp.engine.SetZOrder(8);
 			
-			if (!SktMath.IsFlagOn(dp.dispFlags, ((uint)SketchDispFlags.HIDE_SNAPLINES)))
+			if (!SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.DRAW_UNSET))
 			{
 				// Get the lines
 				LineSeg hLine;
@@ -59,14 +59,14 @@ namespace Sketch.Busi
 				// Set up drawing props
 				DrawProps drawProps;
 
-                if (SktMath.IsFlagOn(dp.dispFlags, ((uint)SketchDispFlags.PLAN_OUTLINE)))
+                if (SktMath.IsFlagOn(dp.dispFlags, DisplayFlags.AS_OUTLINE))
 				{
-					drawProps = DrawProps.GetDrawProp(DrawingProps.BLUE_LINES);
-					drawProps.LineStyle = RenderLineStyle.DASHED;
+					drawProps = DrawProps.GetDrawProp(DrawingProps.DRAG_FEEDBACK);
+					drawProps.LineStyle = RenderLineStyle.RLS_DASH;
 				}
 				else
 				{
-					drawProps = DrawProps.GetDrawProp(DrawingProps.SNAPLINES);
+					drawProps = DrawProps.GetDrawProp(DrawingProps.SNAP_LINE);
 				}
 				drawProps.SetProps(dp.engine);
 

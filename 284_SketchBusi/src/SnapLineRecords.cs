@@ -75,10 +75,10 @@ namespace Sketch.Busi
                 LineSeg line = r.Edge;
                 double tp1 = line.SnapT( p1 );
                 PointD px = default( PointD );
-                line.GetPointByT( tp1, ref px );
+                px = line.GetPointByT( tp1 );
                 double tp2 = line.SnapT( p2 );
                 PointD py = default( PointD );
-                line.GetPointByT( tp2, ref py );
+                py = line.GetPointByT( tp2 );
 
                 // Records whose snapped parameters fail the Overlap test are skipped before any
                 // length is compared.
@@ -176,7 +176,7 @@ namespace Sketch.Busi
 
             for( int i = rfs.Count, ci = 0; ci < i; ci++ ) {
                 RoofWireFrame rf = rfs[ci];
-                RoofWireFaces faces = rf.GetFaces();
+                RoofWireFaces faces = new RoofWireFaces(rf.GetFaces());
 
                 if( faces != null ) {
                     for( int i1 = faces.Count, ci1 = 0; ci1 < i1; ci1++ ) {
@@ -204,14 +204,14 @@ namespace Sketch.Busi
 
             for( int i = 0; i < count; i++ ) {
                 RoofWireFrame2 rf = rfs[i];
-                RoofWireFaces faces = rf.GetFaces();
+                RoofWireFaces faces = new RoofWireFaces(rf.GetFaces());
 
                 if( faces == null || ! faces.Any() )
                     continue;
 
                 for( int i1 = faces.Count, ci1 = 0; ci1 < i1; ci1++ ) {
                     RoofWireFace face = faces[ci1];
-                    Polygon poly = face.Polygon;
+                    Polygon poly = face.GetPoly();
 
                     if( poly != null ) {
                         for( int i2 = poly.Count, ci2 = 0; ci2 < i2; ci2++ ) {
@@ -257,7 +257,7 @@ namespace Sketch.Busi
                 WallSurface wallSurface = wallSurfaces[ci];
 
                 if( LinesAre3D ) {
-                    Polygon poly = wallSurface.GetSurfacePoly();
+                    Polygon poly = wallSurface.GetSurfacePolyNoCopy();
 
                     for( int i1 = poly.Count, ci1 = 0; ci1 < i1; ci1++ ) {
                         LineSeg line = poly.GetSide( ci1 );
@@ -276,7 +276,7 @@ namespace Sketch.Busi
                         // point on.
                         var min = PointD.Max;
                         var max = PointD.Min;
-                        wallSurface.GetBoundingCube( ref min, ref max, null );
+                        { BoundingCube bc = wallSurface.GetBoundingCube(); min = bc.Lo; max = bc.Hi; }
 
                         // The names are swapped: wallMaxZ holds the lower Z and wallMinZ the upper
                         // Z, and the two checks below compare against them as they stand.
@@ -323,7 +323,7 @@ namespace Sketch.Busi
             // 3D mode adds every side of the surface with no height check of its own;
             // AddLineGeneric still applies the band per line.
             if( LinesAre3D ) {
-                LineSegs lines = wallSurface.GetSidesAll();
+                LineSegs lines = wallSurface.GetPolygon().GetSides();
 
                 for( int i = lines.Count, ci = 0; ci < i; ci++ ) {
                     LineSeg line = lines[ci];
@@ -335,7 +335,7 @@ namespace Sketch.Busi
                 if( HeightRangeCheck ) {
                     var min = PointD.Max;
                     var max = PointD.Min;
-                    wallSurface.GetBoundingCube( ref min, ref max, null );
+                    { BoundingCube bc = wallSurface.GetBoundingCube(); min = bc.Lo; max = bc.Hi; }
 
                     double wallMaxZ = min.Z;
                     double wallMinZ = max.Z;
@@ -347,8 +347,9 @@ namespace Sketch.Busi
                         return;
                 }
 
-                LineSeg removeOrNot;
-                if( ! ExteriorSurfaceOperator.GetLineSegFromExteriorSurface( wallSurface, out removeOrNot ) )
+                // As ExteriorSurfaceOperator.GetLineSegFromWallSurface: side 0 stands for the line.
+                LineSeg removeOrNot = wallSurface.Get2DSegment();
+                if( removeOrNot == null )
                     return;
 
                 SnapLineRecord record = new SnapLineRecord();
@@ -375,7 +376,7 @@ namespace Sketch.Busi
         public void AddLinesFromDisplayablePolygon( ExteriorSurface surface )
         {
             Polygon poly = surface.GetMergedPolyCopy();
-            PointD[] points = poly.GetPointList();
+            PointD[] points = poly.ToArray();
 
             // Walks the closed polygon pairing each point with the one before it, so the first
             // edge runs from the last point back to the first.
@@ -432,7 +433,7 @@ namespace Sketch.Busi
 
             for( int i = rfs.Count, ci = 0; ci < i; ci++ ) {
                 RoofWireFrame rf = rfs[ci];
-                RoofWireFaces faces = rf.GetFaces();
+                RoofWireFaces faces = new RoofWireFaces(rf.GetFaces());
 
                 if( faces != null ) {
                     for( int i1 = faces.Count, ci1 = 0; ci1 < i1; ci1++ ) {
@@ -458,14 +459,14 @@ namespace Sketch.Busi
 
             for( int i = rfs.Count, ci = 0; ci < i; ci++ ) {
                 RoofWireFrame2 rf = rfs[ci];
-                RoofWireFaces faces = rf.GetFaces();
+                RoofWireFaces faces = new RoofWireFaces(rf.GetFaces());
 
                 if( faces == null || ! faces.Any() )
                     continue;
 
                 for( int i1 = faces.Count, ci1 = 0; ci1 < i1; ci1++ ) {
                     RoofWireFace face = faces[ci1];
-                    Polygon poly = face.Polygon;
+                    Polygon poly = face.GetPoly();
 
                     if( poly != null ) {
                         for( int i2 = poly.Count, ci2 = 0; ci2 < i2; ci2++ ) {
@@ -523,14 +524,14 @@ namespace Sketch.Busi
             PointD t1 = edgeToConvertToPoly.GetPoint( 0 );
             PointD t2 = edgeToConvertToPoly.GetPoint( 1 );
 
-            PointD t1n = PointD.SetZ( t1, minZ );
-            PointD t2n = PointD.SetZ( t2, minZ );
+            PointD t1n = t1.SetZ( minZ );
+            PointD t2n = t2.SetZ( minZ );
 
             // AddZ adds the depth to the original Z instead of minZ, so the top reaches maxZ only
             // when the edge already lies at minZ; for example Z 2 with minZ 0 and maxZ 5 gives a
             // top at 7.
-            PointD t1nd = PointD.AddZ( t2, depth );
-            PointD t2nd = PointD.AddZ( t1, depth );
+            PointD t1nd = t2.AddZ( depth );
+            PointD t2nd = t1.AddZ( depth );
 
             LineSeg l1 = new LineSeg( t1n, t2n );
             LineSeg l2 = new LineSeg( t2n, t1nd );
@@ -577,7 +578,7 @@ namespace Sketch.Busi
         {
             var min = PointD.Max;
             var max = PointD.Min;
-            rf.GetBoundingCube( ref min, ref max );
+            { BoundingCube bc = rf.GetBoundingCube(null); min = bc.Lo; max = bc.Hi; }
 
             foreach( var edge in rf.EdgeLines )
                 this.AddLinesAsPoly( edge.Edge, rf, min.Z, max.Z );
@@ -664,7 +665,7 @@ namespace Sketch.Busi
             for( int i = 0; i < count; i++ ) {
                 SnapLineRecord rec = list[i];
 
-                bool horizontal = ExteriorSurface.IsHorizontal( rec.Edge, epsilon );
+                bool horizontal = rec.Edge.IsHorizontal( epsilon );
 
                 if( ! horizontal ) {
                     ret.Add( rec );
@@ -681,7 +682,7 @@ namespace Sketch.Busi
             for( int i = 0; i < count; i++ ) {
                 SnapLineRecord rec = list[i];
 
-                bool vertical = ExteriorSurface.IsVertical( rec.Edge, epsilon );
+                bool vertical = rec.Edge.IsVertical( epsilon );
 
                 if( ! vertical ) {
                     ret.Add( rec );
@@ -727,10 +728,10 @@ namespace Sketch.Busi
             for( int i = 0; i < count; i++ ) {
                 SnapLineRecord rec = lines[i];
                 PointD p1 = default( PointD ), p2 = default( PointD );
-                rec.Edge.GetPoints( ref p1, ref p2 );
+                p1 = rec.Edge.P0; p2 = rec.Edge.P1;
 
-                p1 = PointD.SetZ( p1, height );
-                p2 = PointD.SetZ( p2, height );
+                p1 = p1.SetZ( height );
+                p2 = p2.SetZ( height );
 
                 SnapLineRecord r = new SnapLineRecord();
                 r.Edge = new LineSeg( p1, p2 );

@@ -50,7 +50,7 @@ namespace Sketch.Busi
       for (int i = wallSurfaces.Count, icounter = 0; icounter < i; icounter++)
       {
         WallSurface wallSf = wallSurfaces[icounter];
-        Polygon poly = wallSf.GetSurfacePoly();
+        Polygon poly = wallSf.GetSurfacePolyCopy();
         if (poly == null) continue;
 
         // The height range is tested on side 1 and the parallel test on side 0 of the same

@@ -70,7 +70,7 @@ namespace Sketch.Busi
 				{
 					if (this.PointsAre3D)
 					{
-						lib.Polygon polygon = wallSurface.GetSurfacePoly();
+						lib.Polygon polygon = wallSurface.GetSurfacePolyNoCopy();
 						if (polygon != null)
 						{
 							for (int k = polygon.Count, s = 0; s < k; ++s)
@@ -107,7 +107,7 @@ namespace Sketch.Busi
 							lib.PointD min = lib.PointD.Min;
 							// Max starts at PointD.Max and min at PointD.Min, and the call fills
 							// the wall's actual extent into them.
-							wallSurface.GetBoundingCube(ref max, ref min, null);
+							{ lib.BoundingCube bc = wallSurface.GetBoundingCube(); max = bc.Lo; min = bc.Hi; }
 							double pt1Z = max.Z;
 							double pt2Z = min.Z;
 							// In plan mode a wall is skipped only when its whole Z extent lies
@@ -151,10 +151,10 @@ namespace Sketch.Busi
         {
 			if (exSurface == null)
 				return;
-			if (!exSurface.Any())
+			if (!exSurface.GetPoints().Any())
                 return;
 
-			lib.PointDs points = exSurface.GetPoints();
+			lib.PointDs points = new lib.PointDs(); points.AddRange(exSurface.GetPoints());
             bool endOneInRange = true;
             bool endTwoInRange = true;
             if (this.HeightRangeCheck)
@@ -209,10 +209,10 @@ namespace Sketch.Busi
 		{
 			if (exSurface == null)
 				return;
-			if (!exSurface.Any())
+			if (!exSurface.GetPoints().Any())
 				return;
 			lib.Polygon geomSurface = exSurface.GetMergedPolyCopy();
-			lib.PointD[] points = geomSurface.GetPointList();
+			lib.PointD[] points = geomSurface.ToArray();
 			for (int i = points.Count(), j = 0; j < i; ++j)
 			{
 				// Here SideID holds the vertex index within the merged polygon, not an end tag.
@@ -264,7 +264,7 @@ namespace Sketch.Busi
         {
             lib.PointD pt1 = default(lib.PointD);
             lib.PointD pt2 = default(lib.PointD);
-            lineseg.GetPoints(ref pt1, ref pt2);
+            pt1 = lineseg.P0; pt2 = lineseg.P1;
             bool pt1InRange = true;
             bool pt2InRange = true;
             if (this.HeightRangeCheck)
@@ -303,7 +303,7 @@ namespace Sketch.Busi
 				RoofWireFrame rf = rfs[j];
 				if (rf != null)
 				{
-					RoofWireFaces faces = rf.GetFaces();
+					RoofWireFaces faces = new RoofWireFaces(rf.GetFaces());
 					if (faces != null)
 					{
 						if (faces.Any())
@@ -337,7 +337,7 @@ namespace Sketch.Busi
             for (int i = rfs.Count, j = 0; j < i; ++j)
             {
 				RoofWireFrame2 rf = rfs[j];
-				RoofWireFaces faces = rf.GetFaces();
+				RoofWireFaces faces = new RoofWireFaces(rf.GetFaces());
 				if (faces != null)
 				{
 					if (faces.Any())
@@ -345,7 +345,7 @@ namespace Sketch.Busi
 						for (int k = faces.Count, s = 0; s < k; ++s)
 						{
 							RoofWireFace face = faces[s];
-							lib.Polygon polygon = face.Polygon;
+							lib.Polygon polygon = face.GetPoly();
 							if (polygon != null)
 							{
 								for (int p = polygon.Count, q = 0; q < p; ++q)
@@ -465,7 +465,7 @@ namespace Sketch.Busi
             {
 				var pt = pts[i];
                 var pt2 = new SnapPointRecordSpot();
-				pt2.Point = lib.PointD.SetZ(pt.Point, height);
+				pt2.Point = pt.Point.SetZ(height);
                 pt2.ObjPtr = pt.ObjPtr;
                 pt2.SideID = pt.SideID;
                 result.Add(pt2);
@@ -488,7 +488,7 @@ namespace Sketch.Busi
 
 				// res1 and res2 are reused across iterations and are overwritten by GetPoints each
 				// time.
-				line.GetPoints(ref res1, ref res2);
+				res1 = line.P0; res2 = line.P1;
 				if (is3D == false)
 				{
 					res1 = res1.ProjectXY();

@@ -107,7 +107,7 @@ namespace Sketch.Busi
                        if (overlapTriggered)
                           {
                           PointD closestPtOnB;
-                          edgeB.GetPointByT(aOnB0, out closestPtOnB);
+                          closestPtOnB = edgeB.GetPointByT(aOnB0);
                           // The correction is measured in XY only, so height differences never
                           // block a plane snap. It runs from the closest point on B to A's start,
                           // which points opposite to the other Find methods.
@@ -143,7 +143,7 @@ namespace Sketch.Busi
                        LineSeg           edge = lineRec.Edge;
                        // Records with a null or empty edge are skipped rather than treated as
                        // errors.
-                       if (edge == null || edge.Count <= 0)
+                       if (edge == null)
                           continue;
                        PointD startPt = edge.GetPoint(0);
                        PointD endPt = edge.GetPoint(1);
@@ -164,7 +164,7 @@ namespace Sketch.Busi
                           }
 
                        PointD closestPt;
-                       edge.GetPointByT(t, out closestPt);
+                       closestPt = edge.GetPointByT(t);
                        double distSq = closestPt.DistanceSquared(pointToMatch);
                        // A candidate is rejected when it is beyond tolerance or not strictly
                        // nearer than the current best. On a tie, the earlier record is kept.
@@ -234,13 +234,13 @@ namespace Sketch.Busi
                        {
                        SnapLineRecord lineRec = recordsToSearch[i];
                        LineSeg        edge = lineRec.Edge;
-                       if (edge == null || edge.Count <= 0)
+                       if (edge == null)
                           continue;
 
                        PointD  isectSpot;
                        // Only edges that intersect the drawn line are considered. Whether this
                        // accepts extended lines or segments only depends on LineSeg.Intersects.
-                       if (!edge.Intersects(lineToMatch, out isectSpot))
+                       if (!edge.Intersects(lineToMatch, out isectSpot, false))
                           continue;
 
 
@@ -253,13 +253,13 @@ namespace Sketch.Busi
 
 
                        PointD closestInSpot;
-                       edge.GetPointByT(t, out closestInSpot);
+                       closestInSpot = edge.GetPointByT(t);
                
                        // The intersection is projected onto both lines. distSq is the gap between
                        // those two projections, not the distance from a drawn endpoint.
                        double t2 = lineToMatch.SnapT(isectSpot);
                        PointD closestMatchSpot;
-                       lineToMatch.GetPointByT(t2, out closestMatchSpot);
+                       closestMatchSpot = lineToMatch.GetPointByT(t2);
 
                        double distSq = closestInSpot.DistanceSquared(closestMatchSpot);
                        if (distSq.GE(epsilonSq))
@@ -273,7 +273,7 @@ namespace Sketch.Busi
                           {
                           // get the nearest point
                           PointD inPrev, inNext;
-                          edge.GetPoints(out inPrev, out inNext);
+                          inPrev = edge.P0; inNext = edge.P1;
                           // When the intersection falls within the slack of either end of the
                           // edge, the correction moves to that vertex instead. nearDistSq then
                           // becomes that vertex's distance from the projected point.
@@ -315,11 +315,11 @@ namespace Sketch.Busi
                        // affect the intersection.
                        if (!is3D)
                           edge = edge.ProjectXY();
-                       if (edge == null || edge.Count != 2)
+                       if (edge == null)
                           continue;
 
                        PointD  isectSpot;
-                       if (!lineToMatch.Intersects(edge, out isectSpot))
+                       if (!lineToMatch.Intersects(edge, out isectSpot, false))
                           continue;
 
                        double t = edge.SnapT(isectSpot);
@@ -430,7 +430,7 @@ namespace Sketch.Busi
                        if (overlaps)
                           {
                           PointD  edgePt;
-                          edgeB.GetPointByT(aOnBStart, out edgePt);
+                          edgePt = edgeB.GetPointByT(aOnBStart);
                           PointD  correction = startPt.Subtract(edgePt);
                           // This uses the full 3D magnitude, unlike the XY-only plane search.
                           double  distSq     = correction.MagnitudeSquared;

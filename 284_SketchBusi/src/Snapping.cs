@@ -948,7 +948,7 @@ namespace Sketch.Busi
                 for (int i = 0; i < pointCount; i++)
                 {
                     PointD snapPoint = snapPoints[i];
-                    dp.engine.Arc(snapPoint, 254.0, RenderFillType.PenAndFill, 0, 360.0);
+                    dp.engine.Arc(snapPoint, 254.0, RenderFillType.RFT_BOTH, 0, 360.0);
                 }
             }
         }
@@ -1146,7 +1146,7 @@ namespace Sketch.Busi
                 for (int i = 0; i < count; i++)
                 {
                     PlaneRecord rec = this[i];
-                    dp.engine.DrawCenteredBox(rec.Eq, someNearPoint, 15240.0, RenderFillType.Pen);
+                    dp.engine.DrawCenteredBox(rec.Eq, someNearPoint, 15240.0, RenderFillType.RFT_OUTLINE);
                 }
             }
             public void CameraView(DisplayParams dp, PointD someNearPoint)
@@ -1874,7 +1874,7 @@ namespace Sketch.Busi
             {
                 dp.engine.SetPenColor(SysCore.STDCOLOR_ORANGE);
                 dp.engine.SetLineWidth(2);
-                dp.engine.SetLineStyle(RenderLineStyle.ShortDash);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
 
                 int count = this.Count;
                 for (int i = 0; i < count; i++)
@@ -2415,7 +2415,7 @@ namespace Sketch.Busi
                 for (int i = 0; i < count; i++)
                 {
                     PointRecordSpot rec = this[i];
-                    dp.engine.DrawCenteredBox(rec.Point, 508.0, RenderFillType.Pen);
+                    dp.engine.DrawCenteredBox(rec.Point, 508.0, RenderFillType.RFT_OUTLINE);
                 }
             }
             public void CameraView(DisplayParams dp)
@@ -3054,7 +3054,7 @@ namespace Sketch.Busi
                 if (this._snappedToLines != null)
                 {
                     dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
-                    dp.engine.SetLineStyle(RenderLineStyle.ShortDash);
+                    dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
                     dp.engine.SetLineWidth(1);
                     ExteriorSurfaceOperator.RenderLines(dp, _snappedToLines);
                 }
@@ -4085,7 +4085,7 @@ namespace Sketch.Busi
                 if (dp.view.Type == View.ViewType.Camera)
                 {
                     dp.engine.SetFillColor(SysCore.STDCOLOR_GREEN);
-                    renderType = RenderFillType.Pen;
+                    renderType = RenderFillType.RFT_OUTLINE;
                 }
                 else
                 {

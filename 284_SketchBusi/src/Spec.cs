@@ -14,5 +14,9 @@ public enum Spec
     AllowCustomReportGroups,
     HideAerialSketchTab, 
     NewFeature_ImageInspectionElevations,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Deck,
+    // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+    Detail,
 }
 }

@@ -35,7 +35,7 @@ namespace Sketch.Busi
             PointD normal = origWallPoly.GetSurfaceNormal();
             BoundingCube fcBC = origWallPoly.GetBoundingCube();
             Transform toXYTrans = null, fromXYTrans = null;
-            Transform.DeprecatedGetXYTransforms(normal, ref fcBC, ref toXYTrans, ref fromXYTrans);
+            Sketch.Sys.Transform.DeprecatedGetXYTransforms(normal, ref fcBC, out toXYTrans, out fromXYTrans);
 
             Polygon xyOWPoly = new Polygon(origWallPoly);
             xyOWPoly.Transform(toXYTrans);
@@ -108,16 +108,16 @@ namespace Sketch.Busi
                 ceilingPolys = new Polygons();
                 switch (_ceilingType)
                 {
-                    case CeilingTypeID.Horizontal:
+                    case CeilingTypeID.FLAT_CEILING:
                         Polygon p = new Polygon(_interiorPoly);
                         PointD vector = new PointD(0.0, 0.0, CeilingHeight);
                         p.Translate(vector);
                         ceilingPolys.Add(p);
                         break;
-                    case CeilingTypeID.Standard:
-                        ceilingPolys.Add(GetSlopedCeilingPoly());
+                    case CeilingTypeID.SLOPED_CEILING:
+                        ceilingPolys.Add(GetSlopedCeilingPoly(false));
                         break;
-                    case CeilingTypeID.Angled:
+                    case CeilingTypeID.STEPPED_CEILING:
                         Polygon stepPoly = new Polygon(4), ceilingPoly = new Polygon(4), vertPoly = new Polygon(4);
                         GetSteppedCeilingPolys(stepPoly, ceilingPoly, vertPoly);
                         // The sloped part is only added when a step length is set and the base
@@ -148,7 +148,7 @@ namespace Sketch.Busi
             foreach (Wall wall in GetWalls())
             {
                 // Above the stairs, only finished walls contribute.
-                if (above && wall.WallType != StaircaseWallType.FINISHED)
+                if (above && wall.WallType != StaircaseWallType.FULL)
                     continue;
                 wallPerimeter += GetWallPerim(wall, ceilingPolys);
             }
@@ -172,7 +172,7 @@ namespace Sketch.Busi
             double volume = 0.0;
             foreach (Wall wall in GetWalls())
             {
-                if (above && wall.WallType != StaircaseWallType.FINISHED)
+                if (above && wall.WallType != StaircaseWallType.FULL)
                     continue;
                 volume += GetWallPerim(wall, ceilingPolys);
             }
@@ -189,16 +189,16 @@ namespace Sketch.Busi
             {
                 switch (_ceilingType)
                 {
-                    case CeilingTypeID.Horizontal:
+                    case CeilingTypeID.FLAT_CEILING:
                         Polygon p = new Polygon(_interiorPoly);
                         PointD vector = new PointD(0.0, 0.0, AbsoluteCeilingHeight + FloorLevelOffset);
                         p.Translate(vector);
                         ceilingPolys.Add(p);
                         break;
-                    case CeilingTypeID.Standard:
-                        ceilingPolys.Add(GetSlopedCeilingPoly());
+                    case CeilingTypeID.SLOPED_CEILING:
+                        ceilingPolys.Add(GetSlopedCeilingPoly(false));
                         break;
-                    case CeilingTypeID.Angled:
+                    case CeilingTypeID.STEPPED_CEILING:
                         Polygon stepPoly = new Polygon(4), ceilingPoly = new Polygon(4), vertPoly = new Polygon(4);
                         GetSteppedCeilingPolys(stepPoly, ceilingPoly, vertPoly);
                         ceilingPolys.Add(stepPoly);
@@ -240,7 +240,7 @@ namespace Sketch.Busi
 
         private Polygon GetRoomPolyProjectedToMidPlane(PlaneEq plane)
         {
-            Polygon retValue = GetRoomPolygon(false, false, false, true);
+            Polygon retValue = GetRoomPolygon(false, false, false, true, null);
             retValue.ProjectZToPlane(plane);
             return retValue;
         }
@@ -260,10 +260,10 @@ namespace Sketch.Busi
             double wallCeilingArea = 0;
             foreach (SktID wallID in _walls)
             {
-                CalcWallArea(wallID, out double area, isMetric);
+                CalcWallArea(wallID, out double area, isMetric, false);
                 wallCeilingArea += area;
             }
-            if (_ceilingType == CeilingTypeID.Angled)
+            if (_ceilingType == CeilingTypeID.STEPPED_CEILING)
             {
                 double ccArea = CalcStepCeilingWall();
                 wallCeilingArea += ccArea / (isMetric ? 25000.0 * 1000.0 : 1524.0 * 1524.0);
@@ -305,7 +305,7 @@ namespace Sketch.Busi
             ignoreIDs.Add(ID);
             foreach (Wall wall in GetWalls())
             {
-                if (wall.WallType != StaircaseWallType.FINISHED && wall.IsA(TypeID.StaircaseWall))
+                if (wall.WallType != StaircaseWallType.FULL && wall.IsA(TypeID.StaircaseWall))
                 {
                     for (int sr = 0; sr < 2; sr++)
                     {
@@ -461,7 +461,7 @@ namespace Sketch.Busi
             Staircase connectedStair = null;
             foreach (Wall wall in GetWalls())
             {
-                if (wall.WallType == StaircaseWallType.FINISHED) continue;
+                if (wall.WallType == StaircaseWallType.FULL) continue;
                 if (wall.IsA(TypeID.StaircaseWall))
                 {
                     PointD wallNormal = wall.GetNormal();
@@ -588,7 +588,7 @@ namespace Sketch.Busi
                             stairEndpoint = _endPt;
 
                         _angledTreadCW = !segCenter.CCW(stairEndpoint);
-                        Polygon poly = GetRoomPolygon(false, false, !_hasArcedWall, true);
+                        Polygon poly = GetRoomPolygon(false, false, !_hasArcedWall, true, null);
                         GetStartAndEndPoints(poly, _angledTreads, out PointD sp, out PointD ep);
 
                         double angle = midPt.AngularDistanceXY(sp, ep, _angledTreadCW);
@@ -614,7 +614,7 @@ namespace Sketch.Busi
                     }
                     else
                     {
-                        Polygon poly = GetRoomPolygon(false, false, !_hasArcedWall, true);
+                        Polygon poly = GetRoomPolygon(false, false, !_hasArcedWall, true, null);
                         if (!GetStartAndEndPoints(poly, false, out PointD sp, out PointD ep))
                             return;
                         SetDefaultAngleTreadCenterPT(sp, ep);
@@ -672,7 +672,7 @@ namespace Sketch.Busi
         {
             if (AllStairs.Count > 0)
             {
-                Polygon poly = GetRoomPolygon(false, false, !_hasArcedWall, true);
+                Polygon poly = GetRoomPolygon(false, false, !_hasArcedWall, true, null);
                 Stair stairBottom = AllStairs[0];
                 Stair stairTop = AllStairs[AllStairs.Count - 1];
 
@@ -722,7 +722,7 @@ namespace Sketch.Busi
         //***********************************************************
         private void GetSteppedCeilingPolys(Polygon stepPoly, Polygon ceilingPoly, Polygon vertPoly)
         {
-            Polygon poly = GetRoomPolygon(false, false, !_hasArcedWall, true);
+            Polygon poly = GetRoomPolygon(false, false, !_hasArcedWall, true, null);
             // Z values are flattened so the XY intersection works on the plan outline.
             poly.SetZs(0);
             double startZ;

@@ -17,7 +17,7 @@ namespace Sketch.Busi
     {
         public override void CameraDisplay(DisplayParams dp)
         {
-            SelectiveViewMode renderMode = GetSelectiveViewMode(this.PiElementType, this.PiElementClass, dp);
+            SelectiveViewMode renderMode = GetSelectiveViewMode(this.PIElementType, this.PIElementClass, dp);
             if (renderMode == SelectiveViewMode.HIDE)
                 return;
 
@@ -26,17 +26,17 @@ namespace Sketch.Busi
             // The object ID is set for everything drawn inside this block and cleared to 0 when
             // the block ends, even on an exception. The base call below runs after the reset, so
             // it is not tagged as the staircase.
-            using (Cage _ = new Cage(() => dp.engine.SetCurrentObjectID(ID, "staircase"), () => dp.engine.SetCurrentObjectID(0, "")))
+            using (Cage _ = new Cage(() => dp.engine.SetCurrentObjectID((long)ID, "staircase"), () => dp.engine.SetCurrentObjectID(0, "")))
             {
-                RenderFillType renderFillType = RenderFillType.Surfaces;
+                RenderFillType renderFillType = RenderFillType.RFT_FILL;
 
                 // wireframe takes precedence
-                if (dp.view.IsDisplayFlagOn(DF.DF_INTERNAL_FORCE_WIREFRAME) || renderMode == SelectiveViewMode.OUTLINE)
-                    renderFillType = RenderFillType.Wireframe;
+                if (dp.view.IsDisplayFlagOn(ViewDisplayFlags.FORCE_WIREFRAME) || renderMode == SelectiveViewMode.OUTLINE)
+                    renderFillType = RenderFillType.RFT_OUTLINE;
 
                 // && binds tighter than ||, so this reads as HWD with the framing working view on,
                 // or HWD and exterior. Any other construction type always draws steps and ceiling.
-                if (_staircaseConstruction == StaircaseFramingConstructionType.HWD && dp.view.IsDisplayFlagOn(DF.DF_INTERNAL_FRAMING_WORKING_VIEW) || _staircaseConstruction == StaircaseFramingConstructionType.HWD && IsExterior)
+                if (_staircaseConstruction == StaircaseFramingConstructionType.Framed && dp.view.IsDisplayFlagOn(ViewDisplayFlags.FRAMING_WORKING_VIEW) || _staircaseConstruction == StaircaseFramingConstructionType.Framed && IsExterior)
                     DisplayFraming(dp, renderFillType);
                 else
                 {
@@ -168,10 +168,10 @@ namespace Sketch.Busi
         {
             base.GetProperties(props);
             View pWnd = this.Document.GetView("--Internal Working View--");
-            DisplayParams dp = new DisplayParams(0, pWnd);
+            DisplayParams dp = new DisplayParams(0, pWnd, null);
             // Properties are listed only when the internal working view's no-props flag is off;
             // otherwise only the base properties show.
-            if (!dp.view.IsDisplayFlagOn(DF.DF_INTERNAL_NO_PROPS))
+            if (!dp.view.IsDisplayFlagOn(ViewDisplayFlags.NO_PROPS))
             {
                 AddProperty(PropID.EXTERIOR, props);
                 AddProperty(PropID.RISER_COUNT, props);
@@ -218,7 +218,7 @@ namespace Sketch.Busi
                     // height applies.
                     double min = RiserCount == 0 ? 0 : DimDefs.MinRiserHeight;
                     prop.SetRange(min, DimDefs.MaxRiserHeight, TREAD_THICKNESS);
-                    prop.SetDefaultUnits(SktDimensionUnit.UNIT_INCHES, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                     break;
                 case PropID.TOTAL_RISE:
                     prop.Value = TotalRise;
@@ -229,7 +229,7 @@ namespace Sketch.Busi
                     SktUnitConvert convert = new SktUnitConvert(bMetric);
                     // Tread depth is shown as formatted text (centimeters or architectural),
                     // read-only, not as an editable number.
-                    prop.Value = convert.MakeString(TreadWidth, bMetric ? SktConvertFormat.UNIT_CENTIMETERS : SktConvertFormat.UNIT_ARCHITECTURAL);
+                    prop.Value = convert.MakeString(TreadWidth, bMetric ? SktConvertFormat.Centimeters : SktConvertFormat.FtInch);
                     prop.ReadOnly = true;
                     prop.TextMask = "256c";
                     break;
@@ -237,7 +237,7 @@ namespace Sketch.Busi
                     prop.Value = TreadOverhang;
                     prop.SetRange(0.0/*min*/, DimDefs.MaxTreadOverhang/*max*/, 31.75 /*increment*/);
 
-                    prop.SetDefaultUnits(SktDimensionUnit.UNIT_INCHES, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                     break;
                 case PropID.TREAD_BASE_HEIGHT:
                     prop.Value = TreadBaseHeight;
@@ -262,22 +262,22 @@ namespace Sketch.Busi
                     prop.Value = CeilingType;
                     // Attic and inclined are always offered; step only with risers; flat only with
                     // the multi-ceiling feature on and no subgroups.
-                    prop.AddOption(CeilingTypeID.CT_ATTIC, RC.GetStr("CEILING_TYPE_0"));
+                    prop.AddOption(CeilingTypeID.ATTIC_CEILING, RC.GetStr("CEILING_TYPE_0"));
 
                     //for stairs step only makes sense if there is more than 1 riser
                     if (RiserCount > 0)
-                        prop.AddOption(CeilingTypeID.CT_STEP, RC.GetStr("CEILING_TYPE_1"));  // step
+                        prop.AddOption(CeilingTypeID.STEPPED_CEILING, RC.GetStr("CEILING_TYPE_1"));  // step
 
                     //inclined makes sense for any/all types, including landing
-                    prop.AddOption(CeilingTypeID.CT_INCLINED, RC.GetStr("CEILING_TYPE_2"));  // inclined
+                    prop.AddOption(CeilingTypeID.SLOPED_CEILING, RC.GetStr("CEILING_TYPE_2"));  // inclined
 
                     // Multi-ceiling - Flat Ceiling
-                    if (this.Document.GetFeatureFlag(FeatureFlag.MULTI_CEILING))
+                    if (this.Document.GetFeatureFlag(Sketch.CoreEnumerations.FeatureFlags.MULTI_CEILING))
                     {
                         var subgroups = new Groups();
                         GetSubGroups(subgroups);
                         if (subgroups.Count == 0)
-                            prop.AddOption(CeilingTypeID.CT_FLAT, RC.GetStr("CEILING_TYPE_3"));
+                            prop.AddOption(CeilingTypeID.FLAT_CEILING, RC.GetStr("CEILING_TYPE_3"));
                     }
 
                     break;
@@ -314,14 +314,14 @@ namespace Sketch.Busi
                     break;
                 case PropID.STAIRCASE_CONSTRUCTION:
                         prop.Value = _staircaseConstruction;
-                        prop.AddOption(StaircaseFramingConstructionType.STEEL_R08, RC.GetStr(SketchResIDAttribute.GetSketchResID(StaircaseFramingConstructionType.STEEL_R08)));
-                        prop.AddOption(StaircaseFramingConstructionType.HWD, RC.GetStr(SketchResIDAttribute.GetSketchResID(StaircaseFramingConstructionType.HWD)));
+                        prop.AddOption(StaircaseFramingConstructionType.None, RC.GetStr(SketchResIDAttribute.GetSketchResID(StaircaseFramingConstructionType.None)));
+                        prop.AddOption(StaircaseFramingConstructionType.Framed, RC.GetStr(SketchResIDAttribute.GetSketchResID(StaircaseFramingConstructionType.Framed)));
                     break;
                 case PropID.SFRM_ROUGH_STRINGERS:
-                    prop.LoadFromSKDDItems(Host, "SKDDSS", RoughStringers, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDSS", RoughStringers, (long)ID, Name, GetLevel());
                     break;
                 case PropID.SFRM_RISERS:
-                    prop.LoadFromSKDDItems(Host, "SKDDSR", Risers, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDSR", Risers, (long)ID, Name, GetLevel());
                     break;
                 case PropID.SHOW_STAIRCASE_REF_WIN:
                     {
@@ -329,21 +329,21 @@ namespace Sketch.Busi
                     }
                     break;
                 case PropID.SFRM_FINISHED_TREADS:
-                    prop.LoadFromSKDDItems(Host, "SKDDFT", FinishedTreads, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDFT", FinishedTreads, (long)ID, Name, GetLevel());
                     break;
                 case PropID.SFRM_STARTING_STEP:
-                    prop.LoadFromSKDDItems(Host, "SKDDSST", StartingStep, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDSST", StartingStep, (long)ID, Name, GetLevel());
                         break;
                 case PropID.SFRM_SKIRT_WALL:
-                    prop.LoadFromSKDDItems(Host, "SKDDSW", SkirtWall, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDSW", SkirtWall, (long)ID, Name, GetLevel());
                     break;
                 case PropID.SFRM_SKIRT_OPEN:
-                    prop.LoadFromSKDDItems(Host, "SKDDSO", SkirtOpen, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDSO", SkirtOpen, (long)ID, Name, GetLevel());
                     break;
                 case PropID.SFRM_TREADS:
                     // Exterior stairs read their tread items from a different list than interior
                     // ones.
-                    prop.LoadFromSKDDItems(Host, IsExterior ? "SKDDRET" : "SKDDRT", Treads, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, IsExterior ? "SKDDRET" : "SKDDRT", Treads, (long)ID, Name, GetLevel());
                     break;
                 case PropID.STAIR_OVERCUT:
                         prop.Value = _stairOvercut;
@@ -379,13 +379,13 @@ namespace Sketch.Busi
                         PointD orient = new PointD(0, 1, 0);
                         // Measure the stair heading against +Y so the polygon can be turned to a
                         // fixed direction before its width is taken.
-                        double stairsAngle = Angle.RadToDeg(orient.AngleBetweenXY(_orientation));
+                        double stairsAngle = Angle.RadToDeg(orient.AngleBetweenXY(_orientation, true));
 
                         poly.RotateXY(Angle.ToTurnDegrees(stairsAngle)); //this is a turn degree value so be carefull
                         BoundingCube cube = poly.GetBoundingCube();
                         // Width is the turned polygon's X extent plus the overcut.
                         double width = cube.DeltaX + StairOvercut;
-                        double kMaxLength = 18 * Units.ONE_FOOT;
+                        double kMaxLength = 18 * Sketch.Interface.Extras.SktUnits.SketchUnitsPerFoot;
                         prop.Value = NumContinuousCuts;
                         // Each cut spans at most 18 feet; e.g. a 40 ft width needs ceil(40/18) = 3
                         // cuts, and anything under 18 ft needs 1.

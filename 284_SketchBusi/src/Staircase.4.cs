@@ -62,7 +62,7 @@ namespace Sketch.Busi
                if (!_angledTreads && !ValidateWidth(this))
                {
                   RiserCount = oldValue;
-                  return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_INVALID_RISER_COUNT"));
+                  return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_INVALID_RISER_COUNT"));
                }
 
                // A staircase with no risers has nothing to frame, so the framing construction is
@@ -183,7 +183,7 @@ namespace Sketch.Busi
                CeilingType = value;
                // A uniform angled ceiling starts with both its top and base heights at the default
                // ceiling height.
-               if (value == CeilingTypeID.uniformAngledCeiling)
+               if (value == CeilingTypeID.SLOPED_CEILING)
                {
                   TopCeilingHeight = DimDefs.DefaultCeilingHeight;
                   CeilingHeight = DimDefs.DefaultCeilingHeight;
@@ -201,11 +201,11 @@ namespace Sketch.Busi
                // With a horizontal ceiling, the base and top heights are tied together by
                // TotalRise. For example, a top height of 96 with a TotalRise of 108 gives a base
                // height of 204. Other ceiling types set only the edited height.
-               if (CeilingType == CeilingTypeID.Horizontal)
+               if (CeilingType == CeilingTypeID.FLAT_CEILING)
                {
                   if (value < DimDefs.MinCeilingHeight)
                   {
-                     return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_HEIGHT_TOP"));
+                     return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_HEIGHT_TOP"));
                   }
                   TopCeilingHeight = value;
                   CeilingHeight = value + TotalRise;
@@ -224,14 +224,14 @@ namespace Sketch.Busi
             case PropID.HEIGHT_BASE:
             {
                double value = (double)prop.Value;
-               if (CeilingType == CeilingTypeID.Horizontal)
+               if (CeilingType == CeilingTypeID.FLAT_CEILING)
                {
                   // The top height derived from the new base height must still reach
                   // MinCeilingHeight. The value is rejected before either height changes, so a
                   // failed edit leaves both heights as they were.
                   if (value - TotalRise < DimDefs.MinCeilingHeight)
                   {
-                     return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_HEIGHT_BASE"));
+                     return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_HEIGHT_BASE"));
                   }
                   CeilingHeight = value;
                   TopCeilingHeight = value - TotalRise;
@@ -252,7 +252,7 @@ namespace Sketch.Busi
                // Level heights apply only to horizontal ceilings that are given as a
                // MeasureWithOpt. Anything else is ignored without an error and without update
                // flags.
-               if (CeilingType != CeilingTypeID.Horizontal || !(prop.Value is MeasureWithOpt))
+               if (CeilingType != CeilingTypeID.FLAT_CEILING || !(prop.Value is MeasureWithOpt))
                {
                   break;
                }
@@ -272,7 +272,7 @@ namespace Sketch.Busi
                // and a minimum of 84, the smallest accepted level is 180.
                if (value < floorLevelOffset + TreadBaseHeight + TotalRise + DimDefs.MinCeilingHeight) //you can go below floor level on stepdown staircase
                {
-                  return new Result(ResultCodes.SKT_RESULT_INVALID_VALUE, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_CEILING_HEIGHT"));
+                  return new Result(ResultCodes.RC_VALIDATION_FAILED, Sketch.Data.Res.RC.GetStr("SKT_RESULT_BAD_CEILING_HEIGHT"));
                }
                else
                {
@@ -559,16 +559,16 @@ namespace Sketch.Busi
             case PropID.HEIGHT_BASE:
             case PropID.STEP_LENGTH:
             {
-               validProp = !IsExterior && CeilingType != CeilingTypeID.Step;
+               validProp = !IsExterior && CeilingType != CeilingTypeID.STEPPED_CEILING;
                if (validProp && prop.ID == PropID.STEP_LENGTH)
                {
-                  validProp = CeilingType == CeilingTypeID.Angled;
+                  validProp = CeilingType == CeilingTypeID.STEPPED_CEILING;
                }
             }
             break;
             case PropID.HEIGHT_LEVEL:
             {
-               validProp = !IsExterior && CeilingType == CeilingTypeID.Horizontal;
+               validProp = !IsExterior && CeilingType == CeilingTypeID.FLAT_CEILING;
             }
             break;
             //SKT-23142
@@ -588,10 +588,10 @@ namespace Sketch.Busi
                // least one riser.
                if (!Host.HasFeature(ClientFeature.STAIR_FRAMING))
                {
-                  validProp = (prop.ID == PropID.STAIRCASE_CONSTRUCTION || _staircaseConstruction== StaircaseFramingConstructionType.REGULAR);
+                  validProp = (prop.ID == PropID.STAIRCASE_CONSTRUCTION || _staircaseConstruction== StaircaseFramingConstructionType.Framed);
                   if (prop.ID == PropID.SHOW_STAIRCASE_REF_WIN)
                   {
-                     validProp = RiserCount > 0 && _staircaseConstruction == StaircaseFramingConstructionType.REGULAR;
+                     validProp = RiserCount > 0 && _staircaseConstruction == StaircaseFramingConstructionType.Framed;
                   }
                }
             }
@@ -652,7 +652,7 @@ namespace Sketch.Busi
       {
          List<SharedBalusterProps> railProps = new List<SharedBalusterProps>();
 
-         List<Wall> walls = GetWalls();
+         List<Wall> walls = GetWalls().ToList();
          foreach (Wall wall in walls)
          {
             foreach (WallOpening opening in wall.GetAllOverlappingWallOpenings())
@@ -713,7 +713,7 @@ namespace Sketch.Busi
          Groups rooms = new Groups();
          Groups subGroups = new Groups();
          rooms.Add(this);
-         if (unformatResult.Code == ResultCodes.SKT_RESULT_NON_VAR_CALCULATION_STAIRS)
+         if (unformatResult.Code == ResultCodes.BUSINESS_VARIABLE_NOT_FORMATTED)
          {
             GetSubGroups(subGroups);
             rooms.AddRange(subGroups);

@@ -464,14 +464,14 @@ namespace Sketch.Busi
 			base.ConvertFromPrevLoss();
 			// Stairs carried over from a previous loss always start with solid framing
 			// construction.
-			_staircaseConstruction = StaircaseFramingConstructionType.Solid;
+			_staircaseConstruction = StaircaseFramingConstructionType.None;
 		}
 		protected override bool IsValidCeilingType(object boxedEnum)
 		{
 			bool retPass = base.IsValidCeilingType(boxedEnum);
 			// This extends the base rule so that the ice dam ceiling type is always valid for a
 			// staircase.
-			if((CeilingTypeID)boxedEnum == CeilingTypeID.IceDam)
+			if((CeilingTypeID)boxedEnum == CeilingTypeID.STAIR_SLANTED)
 				retPass = true;
 			return retPass;
 		}

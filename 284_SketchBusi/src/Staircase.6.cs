@@ -104,7 +104,7 @@ public partial class Staircase : Room
 		// The ray is made long enough to cross the whole room. Angled rays grow outward from the
 		// center only, so they never reach the opposite side of the arc. Straight rays grow both
 		// ways.
-		nextTread = nextTread.Extend( 304800, _angledTreads ? LineSeg.ExtendDirection.PosOnly : LineSeg.ExtendDirection.Both); // +| or -| XY
+		nextTread = nextTread.Extend( 304800, _angledTreads ? LineSeg.ExtendDirection.End1 : LineSeg.ExtendDirection.Both); // +| or -| XY
 		
 		bool first = true;
 
@@ -570,7 +570,7 @@ public partial class Staircase : Room
 	{
 		Polygons ceilPolys = new Polygons();
 		
-		Polygon roomPoints = GetRoomPolygon( false, false, !_hasArcedWall, true );
+		Polygon roomPoints = GetRoomPolygon(false, false, !_hasArcedWall, true, null);
 		// With at most one stair there are no panes to slope. The ceiling is the room outline, one
 		// riser below the floor.
 		if( AllStairs.Count <= 1 ) // there's only one pane (just return the full poly)
@@ -729,7 +729,7 @@ public partial class Staircase : Room
 		// find the first/last stair lines, the first/last line from the first/last rect, then find next vec by rotating it around 1/4 turn,
 		// then find the EQ for both
 		if( roomPoly == null )
-			roomPoly = GetRoomPolygon( false,false, !_hasArcedWall, true );
+			roomPoly = GetRoomPolygon(false, false, !_hasArcedWall, true, null);
 
 		if( GetStartAndEndPoints( roomPoly, false, out PointD sp, out PointD ep ) )
 		{
@@ -803,7 +803,7 @@ public partial class Staircase : Room
 		}
 		else
 		{
-			stairCeilBoundary = GetRoomPolygon( false, false, !_hasArcedWall, true );
+			stairCeilBoundary = GetRoomPolygon(false, false, !_hasArcedWall, true, null);
 			if( AllStairs.Count < 1 )
 			{
 				stairCeilBoundary.SetZs( _interiorPoly.P0.Z + _treadBaseHeight );

@@ -40,7 +40,7 @@ namespace Sketch.Busi
                     var tstStartPt = newLine3.P0;
                     var tstEndPt = newLine3.P1;
                     if (arc.IntersectLine(tstStartPt, tstEndPt, out PointD intersectPt0, out _,
-                        Arc.IntersectFlag.IgnoreAllEndPts) != 0)
+                        Arc.IntersectFlag.ONARC | Arc.IntersectFlag.ONLINE) != 0)
                     {
                         // Only the first stair lifts its single crossing point by its own height.
                         // Interior stairs add a second, raised point below, and the last stair
@@ -894,7 +894,7 @@ namespace Sketch.Busi
                     {
                         startPt = anglePts.P0;
                         
-                        var angleLine = LineSeg.CreateExtended(centerPt, startPt, 1524.0, LineSeg.ExtendDirection.End);
+                        var angleLine = LineSeg.CreateExtended(centerPt, startPt, 1524.0, LineSeg.ExtendDirection.End1);
                         // A line one degree past the start corner, in the turn direction, tells
                         // whether the stairs run from P0 or from P1. If it still meets the room,
                         // the order is kept; otherwise it is swapped.
@@ -902,7 +902,7 @@ namespace Sketch.Busi
                         var interPolys0 = new Polygons();
                         var interPolys1 = new Polygons();
 
-                        if (roomPoly.LineSegIntersectXY(angleLine, interPolys0, interPolys1))
+                        if (roomPoly.LineSegIntersectXY(angleLine, interPolys0, interPolys1, false))
                         {
                             endPt = anglePts.P1;
                         }

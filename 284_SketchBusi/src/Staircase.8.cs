@@ -20,7 +20,7 @@ namespace Sketch.Busi
         /// </summary>
         public void DrawOrientation(DisplayParams dp)
         {
-            if (RiserCount == 0 && CeilingType != CeilingTypeID.SINGLE)
+            if (RiserCount == 0 && CeilingType != CeilingTypeID.SLOPED_CEILING)
             {
                 return;
             }
@@ -141,7 +141,7 @@ namespace Sketch.Busi
 
             Polygon arrowHead = new Polygon();
             CalcArrowHead(arrowHead, end, grOrient);
-            dp.engine.Polygon(arrowHead, RenderFillType.FILLED_STROKED);
+            dp.engine.Polygon(arrowHead, RenderFillType.RFT_BOTH);
 
             #region Text
             String text = RC.GetStr("UP");
@@ -154,7 +154,7 @@ namespace Sketch.Busi
             textOffsetDist = _orientation * 1270;
             textPoint += textOffsetDist;
 
-            Int32 textFontPoints = dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT);
+            Int32 textFontPoints = dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT, false);
 
             // Unless display flag 16 is set, the label is drawn 2 points smaller than the normal
             // font. This only happens above 7 points, so it never goes below 6.
@@ -171,7 +171,7 @@ namespace Sketch.Busi
 
             Double actualWidth;
             Double actualHeight;
-            dp.engine.Text(text, textPoint, actualWidth, actualHeight);
+            dp.engine.Text(text, textPoint, out actualWidth, out actualHeight, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
             #endregion
         }
 
@@ -354,7 +354,7 @@ namespace Sketch.Busi
             UpdateStairs(roomPolygon);
 
             #region Set the top surfaces of the stairs
-            if (CeilingType == CeilingTypeID.SINGLE)
+            if (CeilingType == CeilingTypeID.SLOPED_CEILING)
             {
                 PlaneEq plane = GetSlopedCeilingPoly(false).CalcPlaneEquation();
                 IEnumerable<Wall> walls = (IEnumerable<Wall>)GetWalls();
@@ -375,7 +375,7 @@ namespace Sketch.Busi
                     }
                 }
             }
-            else if (CeilingType == CeilingTypeID.STEPPED)
+            else if (CeilingType == CeilingTypeID.STEPPED_CEILING)
             {
                 Polygon lofty = new Polygon(4);
                 Polygon regular = new Polygon(4);
@@ -521,7 +521,7 @@ namespace Sketch.Busi
 
             // Openings are subtracted only when they take part in dimension calculation.
             Polygons substractPolys = new Polygons();
-            WallOpenings wallOpenings = wall.GetAllOverlappingWallOpenings();
+            WallOpenings wallOpenings = new WallOpenings(wall.GetAllOverlappingWallOpenings());
             foreach (WallOpening wallOpening in wallOpenings)
             {
                 if (wallOpening.GetCalcDimVars())
@@ -600,13 +600,13 @@ namespace Sketch.Busi
                 Transform meshForwardTransInvert = default(Transform);
                 // Each polygon is moved into its own plane's XY frame so that AreaXY measures true
                 // surface area. Opening surfaces get the same transform to be comparable.
-                Transform.DeprecatedGetXYTransforms(nor, ref meshBCube, ref meshForwardTrans, ref meshForwardTransInvert);
+                Sketch.Sys.Transform.DeprecatedGetXYTransforms(nor, ref meshBCube, out meshForwardTrans, out meshForwardTransInvert);
                 poly.Transform(meshForwardTrans);
 
                 area = poly.AreaXY();
 
                 Double substractAreaXY = 0;
-                WallOpenings wallOpenings = wall.GetAllOverlappingWallOpenings();
+                WallOpenings wallOpenings = new WallOpenings(wall.GetAllOverlappingWallOpenings());
 
                 foreach (WallOpening wallOpening in wallOpenings)
                 {
@@ -682,8 +682,8 @@ namespace Sketch.Busi
 
                 Transform forwardMeshTrans = default(Transform);
                 Transform forwardMeshTransInvert = default(Transform);
-                Transform.DeprecatedGetXYTransforms(forwardMeshNor, ref bc, ref forwardMeshTrans,
-                                    ref forwardMeshTransInvert);
+                Sketch.Sys.Transform.DeprecatedGetXYTransforms(forwardMeshNor, ref bc, out forwardMeshTrans,
+                                    out forwardMeshTransInvert);
 
                 Polygon polyCopy = new Polygon(poly);
                 polyCopy.Transform(forwardMeshTrans);

@@ -260,7 +260,7 @@ namespace Sketch.Busi
             // Exterior stairs get plain floor construction, and their staircase walls are set to
             // missing. Interior stairs have every wall that is not missing reset to the document
             // wall thickness.
-            if(exterior) { this.FloorConstruction = FloorConstructionID.PLAIN; }
+            if(exterior) { this.FloorConstruction = FloorConstructionID.FLC_NONE; }
             foreach(var wall in GetWalls()) 
             { 
                 if(wall.IsA(TypeID.StaircaseWall))
@@ -490,7 +490,7 @@ namespace Sketch.Busi
 
                 // If the first riser is logically just a start string (with a vertical height equal to the full stair height), extend it past the
                 // bottom of the stair so we have room to lay down a full treat string
-                Polygon p = IntersectStairs(normalized, 0);
+                Polygon p = IntersectStairs(normalized, 0, false, false, 0);
                 if( p != null)
                 {
                     // When the riser count equals the tread count, the profile is extended down by

@@ -172,18 +172,18 @@ namespace Sketch.Busi {
       double area = 0;
       var ceilPolys = new Polygons();
       switch (_ceilingType) {
-        case CeilingTypeID.Horizontal:
+        case CeilingTypeID.FLAT_CEILING:
           var ceilPoly = new Polygon(_interiorPoly);
           var translate = new PointD(0, 0, CeilingHeight);
           ceilPoly.Translate(translate);
           ceilPolys.Add(ceilPoly);
           break;
 
-        case CeilingTypeID.Sloped:
+        case CeilingTypeID.SLOPED_CEILING:
           ceilPolys.Add(GetSlopedCeilingPoly(false));
           break;
 
-        case CeilingTypeID.Stepped:
+        case CeilingTypeID.STEPPED_CEILING:
           var steppedPoly = new Polygon(4);
           var ceilingPoly = new Polygon(4);
           var verticalPoly = new Polygon(4);
@@ -342,7 +342,7 @@ namespace Sketch.Busi {
               // For builds before rel500, the area comparison is exact. For later builds it goes
               // through SktMathExt.LE, so the threshold result can differ between builds and older
               // sketches keep their totals.
-              if (ostarType < SketchBuildNumberEnum.rel500
+              if (ostarType < SketchBuildNumberEnum.BUILD_2016_SEP_SU23
                 ? nonDedArea <= opening.DeductOpeningArea
                 : SktMathExt.LE(nonDedArea, opening.DeductOpeningArea)) {
                 // Openings no larger than their deduct threshold are left in the perimeter.
@@ -412,18 +412,18 @@ namespace Sketch.Busi {
       _angledTreadsPlaneEqPoly = new Polygon();
 
       // A horizontal ceiling is lifted by the full rise, so it clears the top step.
-      if (_ceilingType == CeilingTypeID.Horizontal) {
+      if (_ceilingType == CeilingTypeID.FLAT_CEILING) {
         _baseCeilingHeight += TotalRise;
       }
 
-      _staircaseConstruction = StaircaseFramingConstructionType.Stud;
-      _roughStringers = Options.NONE_OPTION;
-      _risers = Options.NONE_OPTION;
-      _treads = Options.NONE_OPTION;
-      _finishedTreads = Options.NONE_OPTION;
-      _startingStep = Options.NONE_OPTION;
-      _skirtWall = Options.NONE_OPTION;
-      _skirtOpen = Options.NONE_OPTION;
+      _staircaseConstruction = StaircaseFramingConstructionType.Framed;
+      _roughStringers = DataDrivenMethods.NONE_OPTION;
+      _risers = DataDrivenMethods.NONE_OPTION;
+      _treads = DataDrivenMethods.NONE_OPTION;
+      _finishedTreads = DataDrivenMethods.NONE_OPTION;
+      _startingStep = DataDrivenMethods.NONE_OPTION;
+      _skirtWall = DataDrivenMethods.NONE_OPTION;
+      _skirtOpen = DataDrivenMethods.NONE_OPTION;
       _numRoughStringers = 3;
       _exterior = false;
       _isUpholstered = false;
@@ -447,14 +447,14 @@ namespace Sketch.Busi {
           if (step.Last) {
             continue;
           }
-          dp.engine.Polygon(step.Tread, RenderFillType.Wireframe);
+          dp.engine.Polygon(step.Tread, RenderFillType.RFT_OUTLINE);
         }
 
         if (_badStairs != null) {
           dp.engine.SetFillColor(SysCore.STDCOLOR_RED);
-          dp.engine.SetFillStyle(RenderFillStyle.Wireframe);
+          dp.engine.SetFillStyle(RenderFillStyle.RFS_NONE);
           foreach (var poly in _badStairs) {
-            dp.engine.Polygon(poly, RenderFillType.Shaded);
+            dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
           }
         }
 
@@ -488,7 +488,7 @@ namespace Sketch.Busi {
       dp.engine.Line(tempPt, tempPtEnd);
 
       if (!_startPt.IsZero()) {
-        dp.engine.SetLineStyle(RenderLineStyle.Dashed);
+        dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
         var _startPtReal = _startPt.SetZ(levelElev);
         var _endPtReal = _endPt.SetZ(levelElev);
 
@@ -559,11 +559,11 @@ namespace Sketch.Busi {
 
       if (!IsValidShape()) {
         if (RenderListIsEmpty()) {
-          _badStairs.ForEach(poly => RenderList.Polygon(poly, RenderListBits.NONE));
+          _badStairs.ForEach(poly => RenderList.Polygon(poly, (long)GeomSetFlags.GSID_FLOOR));
         }
 
-        DrawProps.GetDrawProp(DrawingProps.NOFILL).SetProps(dp.engine);
-        RenderList.Render(RenderListBits.NONE, dp.engine, dp.view.DisplayFlags, fill);
+        DrawProps.GetDrawProp(DrawingProps.INVALID).SetProps(dp.engine);
+        RenderList.Render((long)GeomSetFlags.GSID_FLOOR, dp.engine, dp.view.DisplayFlagsValue, fill);
       }
 
 
@@ -572,10 +572,10 @@ namespace Sketch.Busi {
           dp.view.IsDisplayFlagOn(DispFlags.DFRC_SFILL));
 
       var useTextures = wantFill && GetFloorTextureID(dp.view) != 0 &&
-        fill != RenderFillType.Wireframe;
+        fill != RenderFillType.RFT_OUTLINE;
 
-      var riserListEmpty = RenderListIsEmpty(RenderListBits.RISER_SURFACES);
-      var treadListEmpty = RenderListIsEmpty(RenderListBits.FLOOR_SURFACES);
+      var riserListEmpty = RenderListIsEmpty((long)GeomSetFlags.GSID_STAIRCASE_RISER);
+      var treadListEmpty = RenderListIsEmpty((long)GeomSetFlags.GSID_STAIRCASE_TREAD);
       // A landing never rebuilds the riser list from this flag, so its riser state can't force
       // polygons to be regenerated.
       if (IsALanding()) {
@@ -593,7 +593,7 @@ namespace Sketch.Busi {
             DrawTexturedStCasePoly(riserPoly, GetFloorTextureID(dp.view),
               GeomSetFlags.GSID_STAIRCASE_RISER);
           } else {
-            RenderList.Polygon(riserPoly, RenderListBits.RISER_SURFACES);
+            RenderList.Polygon(riserPoly, (long)GeomSetFlags.GSID_STAIRCASE_RISER);
           }
         }
 
@@ -602,15 +602,15 @@ namespace Sketch.Busi {
             DrawTexturedStCasePoly(treadPoly, GetFloorTextureID(dp.view),
               GeomSetFlags.GSID_STAIRCASE_TREAD);
           } else {
-            RenderList.Polygon(treadPoly, RenderListBits.FLOOR_SURFACES);
+            RenderList.Polygon(treadPoly, (long)GeomSetFlags.GSID_STAIRCASE_TREAD);
           }
         }
       }
 
-      var dft = DrawingProps.CEIL_HORIZ;
+      var dft = DrawingProps.CEILING_SURFACE;
 
       if (mode != SelectiveViewMode.OUTLINE) {
-        dft = DrawingProps.CEIL_STEP;
+        dft = DrawingProps.CEILING_SURFACE;
       }
 
       var drawProps = DrawProps.GetDrawProp(dft);
@@ -623,14 +623,14 @@ namespace Sketch.Busi {
         color = dp.view.IsObjSelected(ID) ? SysCore.STDCOLOR_SELECTED : _ceilingColor;
       }
       if (useTextures) {
-        dp.engine.SetTextureMode(RenderTextureMode.Normal);
+        dp.engine.SetTextureMode(RenderTextureMode.RTM_MODULATE);
         dp.engine.SetFillColor(color);
       } else if (wantFill) {
         dp.engine.SetFillColor(color);
       }
 
       if (!IsStairOpen) {
-        RenderList.Render(RenderListBits.RISER_SURFACES, dp.engine, dp.view.DisplayFlags, fill);
+        RenderList.Render((long)GeomSetFlags.GSID_STAIRCASE_RISER, dp.engine, dp.view.DisplayFlagsValue, fill);
       }
 
       drawProps.SetProps(dp.engine);
@@ -641,13 +641,13 @@ namespace Sketch.Busi {
         color = dp.view.IsObjSelected(ID) ? SysCore.STDCOLOR_SELECTED : _floorColor;
       }
       if (useTextures) {
-        dp.engine.SetTextureMode(RenderTextureMode.Normal);
+        dp.engine.SetTextureMode(RenderTextureMode.RTM_MODULATE);
         dp.engine.SetFillColor(color);
       } else if (wantFill) {
         dp.engine.SetFillColor(color);
       }
 
-      RenderList.Render(RenderListBits.FLOOR_SURFACES, dp.engine, dp.view.DisplayFlags, fill);
+      RenderList.Render((long)GeomSetFlags.GSID_STAIRCASE_TREAD, dp.engine, dp.view.DisplayFlagsValue, fill);
 
 
     }
@@ -668,16 +668,16 @@ namespace Sketch.Busi {
       vertPoly = null;
       var ret = false;
 
-      if (CeilingType == CeilingTypeID.Stepped) {
+      if (CeilingType == CeilingTypeID.STEPPED_CEILING) {
         stepPoly = new Polygon(4);
         ceilingPoly = new Polygon(4);
         vertPoly = new Polygon(4);
         GetSteppedCeilingPolys(stepPoly, ceilingPoly, vertPoly);
         ret = true;
-      } else if (CeilingType == CeilingTypeID.Sloped) {
-        ceilingPoly = GetSlopedCeilingPoly();
+      } else if (CeilingType == CeilingTypeID.SLOPED_CEILING) {
+        ceilingPoly = GetSlopedCeilingPoly(false);
         ret = true;
-      } else if (CeilingType == CeilingTypeID.Horizontal) {
+      } else if (CeilingType == CeilingTypeID.FLAT_CEILING) {
         ceilingPoly = new Polygon(_interiorPoly);
         var pt = PointD.Origin;
         pt = pt.SetZ(AbsoluteCeilingHeight);
@@ -701,39 +701,39 @@ namespace Sketch.Busi {
       Polygon stepPoly;
       Polygon ceilingPoly;
       Polygon vertPoly;
-      if (RenderListIsEmpty(RenderListBits.CEILING_SURFACES) && !IsExterior &&
+      if (RenderListIsEmpty((long)GeomSetFlags.GSID_CEILING) && !IsExterior &&
         GetCeilingPolygons(out stepPoly, out ceilingPoly, out vertPoly)) {
         // In the stepped case, the vertical face uses the opposite normal so its texture lines up
         // with the face's side.
-        if (CeilingType == CeilingTypeID.Stepped) {
+        if (CeilingType == CeilingTypeID.STEPPED_CEILING) {
           if (useTextures) {
             var normal = ceilingPoly.GetSurfaceNormal();
             CalcTexturedCeilingPoly(ceilingPoly, normal, dp.view);
           } else {
-            RenderList.Polygon(ceilingPoly, RenderListBits.CEILING_SURFACES);
+            RenderList.Polygon(ceilingPoly, (long)GeomSetFlags.GSID_CEILING);
           }
           if (useTextures) {
             var normal = -(vertPoly.GetSurfaceNormal());
             CalcTexturedCeilingPoly(vertPoly, normal, dp.view);
           } else {
-            RenderList.Polygon(vertPoly, RenderListBits.CEILING_SURFACES);
+            RenderList.Polygon(vertPoly, (long)GeomSetFlags.GSID_CEILING);
           }
           if (useTextures) {
             var normal = stepPoly.GetSurfaceNormal();
             CalcTexturedCeilingPoly(stepPoly, normal, dp.view);
           } else {
-            RenderList.Polygon(stepPoly, RenderListBits.CEILING_SURFACES);
+            RenderList.Polygon(stepPoly, (long)GeomSetFlags.GSID_CEILING);
           }
-        } else if (CeilingType == CeilingTypeID.Sloped) {
+        } else if (CeilingType == CeilingTypeID.SLOPED_CEILING) {
           var pPoly = GetSlopedCeilingPoly(false);
 
           if (useTextures) {
             var normal = pPoly.GetSurfaceNormal();
             CalcTexturedCeilingPoly(pPoly, normal, dp.view);
           } else {
-            RenderList.Polygon(pPoly, RenderListBits.CEILING_SURFACES);
+            RenderList.Polygon(pPoly, (long)GeomSetFlags.GSID_CEILING);
           }
-        } else if (CeilingType == CeilingTypeID.Horizontal) {
+        } else if (CeilingType == CeilingTypeID.FLAT_CEILING) {
           var pPoly = new Polygon(_interiorPoly);
           var pt = PointD.Origin;
           pt = pt.SetZ(AbsoluteCeilingHeight);
@@ -743,37 +743,37 @@ namespace Sketch.Busi {
             var normal = pPoly.GetSurfaceNormal();
             CalcTexturedCeilingPoly(ceilingPoly, normal, dp.view);
           } else {
-            RenderList.Polygon(ceilingPoly, RenderListBits.CEILING_SURFACES);
+            RenderList.Polygon(ceilingPoly, (long)GeomSetFlags.GSID_CEILING);
           }
         }
       }
 
       if (dp.view.IsDisplayFlagOn(DispFlags.DFRC_DOORWIN) && !RenderListIsEmpty()) {
-        var drawProps = DrawProps.GetDrawProp(DrawingProps.STUD);
+        var drawProps = DrawProps.GetDrawProp(DrawingProps.WALL);
         drawProps.SetProps(dp.engine);
         if (dp.view.IsDisplayFlagOn(DispFlags.DFRC_ZSHADE) ||
           dp.view.IsDisplayFlagOn(DispFlags.DFRC_SFILL)) {
           dp.engine.SetFillColor(_ceilingColor);
         }
 
-        RenderList.Render(RenderListBits.CEILING_SURFACES, dp.engine, dp.view.DisplayFlags, rft);
+        RenderList.Render((long)GeomSetFlags.GSID_CEILING, dp.engine, dp.view.DisplayFlagsValue, rft);
       }
     }
 
 
     private void DisplayFraming(DisplayParams dp, RenderFillType rft) {
-      if (RenderListIsEmpty(RenderListBits.ROOM_ARCHITECTURE)) {
+      if (RenderListIsEmpty((long)GeomSetFlags.GSID_STAIRCASE_FRAMING)) {
         var level = GetLevel();
         FillRenderListFraming(dp, level, rft);
       }
 
-      dp.engine.SetTextureMode(RenderTextureMode.Normal);
+      dp.engine.SetTextureMode(RenderTextureMode.RTM_MODULATE);
 
       var color = SysCore.STDCOLOR_WOOD_PINE;
       dp.engine.SetPenColor(color);
       dp.engine.SetFillColor(color);
 
-      RenderList.Render(RenderListBits.ROOM_ARCHITECTURE, dp.engine, dp.view.DisplayFlags, rft);
+      RenderList.Render((long)GeomSetFlags.GSID_STAIRCASE_FRAMING, dp.engine, dp.view.DisplayFlagsValue, rft);
     }
 
     private void FillRenderListFraming(DisplayParams dp, Level pLevel, RenderFillType rft) {
@@ -786,21 +786,21 @@ namespace Sketch.Busi {
       }
       var framer = pLevel.StaircaseFramer;
 
-      if (_roughStringers != Options.NONE_OPTION) {
+      if (_roughStringers != DataDrivenMethods.NONE_OPTION) {
         FillRenderListFramingItems(framer.GetRoughStringers(), texID);
       }
 
-      if (!IsStairOpen && _risers != Options.NONE_OPTION) {
+      if (!IsStairOpen && _risers != DataDrivenMethods.NONE_OPTION) {
         FillRenderListFramingItems(framer.GetRisers(), texID);
       }
 
-      if (_treads != Options.NONE_OPTION) {
+      if (_treads != DataDrivenMethods.NONE_OPTION) {
         FillRenderListFramingItems(framer.GetTreads(), texID);
       }
 
       // With no framing options chosen, the plain step surfaces are drawn in place of framing.
-      if (_roughStringers == Options.NONE_OPTION && _risers == Options.NONE_OPTION &&
-        _treads == Options.NONE_OPTION) {
+      if (_roughStringers == DataDrivenMethods.NONE_OPTION && _risers == DataDrivenMethods.NONE_OPTION &&
+        _treads == DataDrivenMethods.NONE_OPTION) {
         CameraDisplaySteps(dp, rft);
       }
     }
@@ -856,9 +856,9 @@ namespace Sketch.Busi {
         var sidePt = pPoly.GetSideVector(1);
         tTexture.CalculateCoords(tessInfo, aPt, sidePt, texPoly);
         RenderList.TexturedPolygon(tessInfo, texPoly.GetPoints(), textureId,
-          (long) GeomSetFlags.GSID_NONE);
+          (long) GeomSetFlags.GSID_CEILING);
       } else {
-        RenderList.Polygon(tessInfo, (long) GeomSetFlags.GSID_NONE);
+        RenderList.Polygon(tessInfo, (long) GeomSetFlags.GSID_CEILING);
       }
     }
 

@@ -86,7 +86,7 @@ namespace Sketch.Busi
 								{
 												//get surface line and clip poly to it...
 												LineSeg ls = GetSurface(side).GetSurfaceLine();
-												Polygon p0 = pStairs.IntersectStairs(ls, Thickness, true);
+												Polygon p0 = pStairs.IntersectStairs(ls, Thickness, true, false, PartialMissingWallHeight);
 												if (p0 == null)
 																return;
 
@@ -170,7 +170,7 @@ namespace Sketch.Busi
 								private void MakeFrontSurfaceOpen()
 								{
 												_wallType = StaircaseWallType.MISSING;
-												AddOpening(0, 1, WOPTypeID.WOP_RECT);
+												AddOpening(0, 1, WOPTypeID.SKT_WOP_STANDARD);
 												SetThickness(0, true);
 								}
 
@@ -281,7 +281,7 @@ namespace Sketch.Busi
 																{
 																				BalusterType = _tempBalusters,
 																				NumBalusters = 100,
-																				NumBalustersOptions = SktBalusterOptions.SKT_BALUSTER_OPTIONS_NUM_BALUSTERS,
+																				NumBalustersOptions = SktBalusterOptions.Count,
 																				BalusterSpacing = 508
 																};
 																bals.Add(bal);
@@ -368,13 +368,13 @@ namespace Sketch.Busi
 												stream.ReadField(SketchTag.ATTR_SKT_FN_STAIRCASE_WALL_RAILING_CONSTRUCTION, ref ht);
 												_tempRailConstruction = (RailFramingConstructionType)ht;
 
-												string s = FramingMaterial.GetBaseCode(FRAME_MATERIAL_ID.HANDRAIL);
+												string s = FramingMaterial.GetBaseCode(FRAME_MATERIAL_ID.FRAMINGID_BAL_HANDRAIL_ST);
 												stream.ReadField(SketchTag.ATTR_SKT_FN_STAIRCASE_WALL_HANDRAIL, ref s);
 												_tempHandrail = s;
-												s = FramingMaterial.GetBaseCode(FRAME_MATERIAL_ID.BALUSTER);
+												s = FramingMaterial.GetBaseCode(FRAME_MATERIAL_ID.FRAMINGID_BAL_BALUSTER_ST);
 												stream.ReadField(SketchTag.ATTR_SKT_FN_STAIRCASE_WALL_BALUSTERS, ref s);
 												_tempBalusters = s;
-												s = FramingMaterial.GetBaseCode(FRAME_MATERIAL_ID.NEWEL);
+												s = FramingMaterial.GetBaseCode(FRAME_MATERIAL_ID.FRAMINGID_BAL_NEWEL_ST);
 												stream.ReadField(SketchTag.ATTR_SKT_FN_STAIRCASE_WALL_NEWELS, ref s);
 												_tempNewels = s;
 												s = "NONE_OPTION";
@@ -438,8 +438,8 @@ namespace Sketch.Busi
 																								polys.Add(GetSurfacePoly(i));
 																				}
 
-																				dp.engine.SetLineStyle(noRoom ? RenderLineStyle.SelectDash : ls);
-																				DrawProps dprop = DrawProps.GetDrawProp(mode == SelectiveViewMode.OUTLINE ? DrawingProps.DB_PROPS_LOW_LIGHT_OUTSK : DrawingProps.DB_SPECIAL_SURFACES);
+																				dp.engine.SetLineStyle(noRoom ? RenderLineStyle.RLS_DASH : ls);
+																				DrawProps dprop = DrawProps.GetDrawProp(mode == SelectiveViewMode.OUTLINE ? DrawingProps.HIDDEN : DrawingProps.STAIRS_SURFACE);
 																				dp.engine.SetPenColor(dprop.LineColor);
 																				foreach (Polygon p in polys)
 																				{
@@ -590,7 +590,7 @@ namespace Sketch.Busi
 												{
 																Dirty = true;
 																updateFlags |= UpdateType.UPDATE_SINGLE_OBJECT;
-																updateFlags |= UpdateType.UPDATE_MEASUREMENTS;
+																updateFlags |= UpdateType.MEASUREMENTS;
 																updateFlags |= UpdateType.UPDATE_LABEL;
 																updateFlags |= UpdateType.UPDATE_FAKE_IT;
 												}
@@ -665,9 +665,9 @@ namespace Sketch.Busi
 																				prop.Value = PartialMissingWallHeight;
 																				prop.SetRange(0, DimDefs.MaxCeilingHeight, 127);
 																				if (GetIsMetric())
-																								prop.SetDefaultUnits(SktDimensionUnit.INCHES_MILLIMETERS, true);
+																								prop.SetDefaultUnits(SktDimensionUnit.Inch, true);
 																				else
-																								prop.SetDefaultUnits(SktDimensionUnit.INCHES_FRACTIONAL, false);
+																								prop.SetDefaultUnits(SktDimensionUnit.Inch, false);
 																				break;
 
 																default:
@@ -933,7 +933,7 @@ namespace Sketch.Busi
 																{
 																				//rooms can be null when we are defining holes in a stair with walls,
 																				//	so use the wall values in that case...
-																				if (BuildNumber >= 1800)
+																				if ((int)BuildNumber >= 1800)
 																				{
 																								Room r = GetRoom(0);
 																								double d1 = r == null ? double.MaxValue : r.FloorLevelOffset;

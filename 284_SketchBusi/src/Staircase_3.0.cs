@@ -61,7 +61,7 @@ namespace Sketch.Busi {
                     if (_riserCount == 0) {
                         if (this._ceilingType == CeilingTypeID.CREATE_ROOM_CEILING_TYPE_BALCONY ||
                             this._ceilingType == CeilingTypeID.CREATE_ROOM_CEILING_TYPE_DECK) {
-                            this._ceilingType = CeilingTypeID.CREATE_ROOM_CEILING_TYPE_NONE;
+                            this._ceilingType = CeilingTypeID.None;
                         }
                     }
                 }
@@ -860,20 +860,20 @@ namespace Sketch.Busi {
 
             RenderFillType renderType;
 
-            bool bIsClDisplay = dp.view.IsDisplayFlagOn((int)SktDisplayFlags.SKT_DSP_FLAG_CLIP_FILTER_DISPLAY);
+            bool bIsClDisplay = dp.view.IsDisplayFlagOn((uint)SktDisplayFlags.SKT_DSP_FLAG_CLIP_FILTER_DISPLAY);
             // Wall-behind drawing puts the stair at Z order 0 so walls draw over it. This happens
             // for translucent windows, clip filter display or outline mode.
             bool bIsWallDrawBehind = SMath.IsFlagOn((uint)dp.dispFlags, (uint)SktDisplayFlags.SKT_TRANSLUCENT_WINDOWS) |
                 bIsClDisplay || selVwMode == SelectiveViewMode.OUTLINE;
 
-            dp.engine.SetZOrder(bIsWallDrawBehind ? 0 : 3U);
+            dp.engine.SetZOrder(bIsWallDrawBehind ? 0 : 3);
 
-            DrawingProps drawingProps = (selVwMode != SelectiveViewMode.OUTLINE) ? DrawingProps.ROOMS : DrawingProps.ROOMS_OUTLINE;
+            DrawingProps drawingProps = (selVwMode != SelectiveViewMode.OUTLINE) ? DrawingProps.ROOM : DrawingProps.ROOM;
 
             if (StandardSetDrawProps(dp, (int)drawingProps, out renderType)) {
 
                 if (selVwMode == SelectiveViewMode.OUTLINE) {
-                    renderType = RenderFillType.HOLLOW;
+                    renderType = RenderFillType.RFT_OUTLINE;
                 }
 
                 // The clip filter display fills only the interior outline. The steps and arrow are
@@ -882,7 +882,7 @@ namespace Sketch.Busi {
                     PlanDisplaySteps(dp);
                 } else {
                     if (selVwMode != SelectiveViewMode.OUTLINE) {
-                        DrawProps drawProps = DrawProps.GetDrawProp(DrawingProps.INTERIOR_NO_BOUNDARY_LINES);
+                        DrawProps drawProps = DrawProps.GetDrawProp(DrawingProps.ROOM);
                         drawProps.SetProps(dp.engine);
                     }
 
@@ -891,12 +891,12 @@ namespace Sketch.Busi {
                 }
             }
 
-            dp.engine.SetZOrder(bIsWallDrawBehind ? 0 : 7U);
+            dp.engine.SetZOrder(bIsWallDrawBehind ? 0 : 7);
 
             if (IsValidShape() && !bIsClDisplay) {
                 // Outline mode draws the arrow without checking outline draw props. Otherwise the
                 // arrow is drawn only when those props allow it.
-                bool allowDisplay = selVwMode == SelectiveViewMode.OUTLINE || StandardSetDrawProps(dp, (int)DrawingProps.OUTLINES, out renderType);
+                bool allowDisplay = selVwMode == SelectiveViewMode.OUTLINE || StandardSetDrawProps(dp, (int)DrawingProps.ROOM, out renderType);
                 if (allowDisplay) {
                     DrawOrientation(dp);
                 }

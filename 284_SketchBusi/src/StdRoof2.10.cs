@@ -80,7 +80,7 @@ namespace Sketch.Busi {
                 if(result != null && result.Code == ResultCodes.RC_OK) { return result; }
                 // The last failure is replaced by a general assignment error rather than returned
                 // as it is.
-                return new Result(ResultCodes.RoofAssignmentError);
+                return new Result(ResultCodes.RC_ERROR);
             } else if(_roofType == RoofType.Shed || _roofType == RoofType.OffsetHip) {
                 double slopePerUnitRun = CalcSlope(0, preChangeWidth);
                 double rafterLength = CalcShedRafterLength(preChangeWidth);
@@ -105,7 +105,7 @@ namespace Sketch.Busi {
                 }
 
                 if(result != null && result.Code == ResultCodes.RC_OK) { return result; }
-                return new Result(ResultCodes.RoofAssignmentError);
+                return new Result(ResultCodes.RC_ERROR);
             }
 
             return new Result(ResultCodes.RC_OK);
@@ -188,7 +188,7 @@ namespace Sketch.Busi {
                         SetPropertyLocked(prop.ID, true);
                         break;
                 }
-                updateFlags |= UpdateType.UpdateProperties;
+                updateFlags |= UpdateType.UpdatePropertyList;
             }
             // SlopesAll on a multi roof also has to go on to the hip handler, so returning false
             // sends it further along.
@@ -314,9 +314,9 @@ namespace Sketch.Busi {
             if(result != null) {
                 // Locks are only updated for a real save that succeeded, whether or not other
                 // values were auto-adjusted.
-                if(result.Code == ResultCodes.RC_OK || result.Code == ResultCodes.PropertyAutoAdjusted) {
+                if(result.Code == ResultCodes.RC_OK || result.Code == ResultCodes.RC_OK_CHANGED_OTHER_PROPS) {
                     if(trial == false) {
-                        updateFlags |= UpdateType.UpdateProperties;
+                        updateFlags |= UpdateType.UpdatePropertyList;
                         switch(prop.ID) {
                             case PropID.SlopesAll:
                                 // This means we had a roof with different slopes and the user
@@ -396,7 +396,7 @@ namespace Sketch.Busi {
                     double hipEndSlopeD;
                     if(GetIsMetric()) { hipEndSlopeD = ((double)prop.Value).DegreesToSlope(); } else { hipEndSlopeD = (double)prop.Value; }
                     SetHip_Ends(hipTypes, GetHipEndSlope(Side.HipC), hipEndSlopeD);
-                    updateFlags |= UpdateType.UpdateProperties;
+                    updateFlags |= UpdateType.UpdatePropertyList;
                     break;
                 case PropID.SlopesAll:
                     if(GetIsMetric()) { hipSlope = ((double)prop.Value).DegreesToSlope(); } else { hipSlope = (double)prop.Value; }
@@ -443,10 +443,10 @@ namespace Sketch.Busi {
                 default:
                     // Unlike the other handlers, a hip miss returns a non-null result along with
                     // false.
-                    result = new Result(ResultCodes.CannotGetInputValue);
+                    result = new Result(ResultCodes.RC_BAD_ARGUMENT);
                     return false;  // Not a hip change, return
             }
-            updateFlags |= UpdateType.UpdateProperties;
+            updateFlags |= UpdateType.UpdatePropertyList;
             result = new Result(ResultCodes.RC_OK);
             return true;
         }
@@ -522,19 +522,19 @@ namespace Sketch.Busi {
                 if(r.Code == ResultCodes.RC_OK) {
                     SetAutoAdjMessage(dependentProps, autoAdjProps);
                     // PropertyAutoAdjusted is reported only when a case after the first succeeded.
-                    result = new Result(adjustmentMessageDone ? ResultCodes.PropertyAutoAdjusted : ResultCodes.RC_OK, "");
+                    result = new Result(adjustmentMessageDone ? ResultCodes.RC_OK_CHANGED_OTHER_PROPS : ResultCodes.RC_OK, "");
                     break;
                 }
                 // RoofAssignmentError means no case can succeed, so the loop stops early and that
                 // error is returned.
-                if(r.Code == ResultCodes.RoofAssignmentError || caseNumber >= 100) {
+                if(r.Code == ResultCodes.RC_ERROR || caseNumber >= 100) {
                     result = r;
                     break;
                 }
                 ++caseNumber;
                 adjustmentMessageDone = true;
             }
-            updateFlags |= UpdateType.UpdateProperties;
+            updateFlags |= UpdateType.UpdatePropertyList;
             return true;
         }
 
@@ -583,7 +583,7 @@ namespace Sketch.Busi {
             }
             // Barrel saves are never run as trials; the trial flag is not taken here.
             result = SaveBarrel(false, span, eaveHeight, barrelHeight);
-            updateFlags |= UpdateType.UpdateProperties;
+            updateFlags |= UpdateType.UpdatePropertyList;
             return true;
         }
 
@@ -655,7 +655,7 @@ namespace Sketch.Busi {
             }
 
             result = SetRoofProperty(paramsStruct, delegateToCaller, trial, dependentProps, result);
-            updateFlags |= UpdateType.UpdateProperties;
+            updateFlags |= UpdateType.UpdatePropertyList;
             return true; // processed - return
         }
 
@@ -675,10 +675,10 @@ namespace Sketch.Busi {
                     // Marks the auto-adjusted dependent properties only for the case that
                     // succeeded.
                     SetAutoAdjMessage(dependentProps, autoAdjProps);
-                    result = new Result(adjustmentMessageDone ? ResultCodes.PropertyAutoAdjusted : ResultCodes.RC_OK, "");
+                    result = new Result(adjustmentMessageDone ? ResultCodes.RC_OK_CHANGED_OTHER_PROPS : ResultCodes.RC_OK, "");
                     break;
                 }
-                if(r.Code == ResultCodes.RoofAssignmentError || caseNumber >= 100) {
+                if(r.Code == ResultCodes.RC_ERROR || caseNumber >= 100) {
                     result = r;
                     break;
                 }
@@ -707,14 +707,14 @@ namespace Sketch.Busi {
             if(p.span.LE0()) {
                 // Setting caseNum to 100 ends every caller loop (they all stop at 100), because no
                 // other case can make a span of zero or less valid.
-                caseNum = 100; return new Result(ResultCodes.CannotGetInputValue, RS.ROOF_DIM_INVALID);
+                caseNum = 100; return new Result(ResultCodes.RC_BAD_ARGUMENT, RS.ROOF_DIM_INVALID);
             }
 
             PropID[] locked = new[] { PropID.RidgeLeft, PropID.RidgeRight };
             // With both ridge distances locked the span is already fixed by their sum, so any
             // other span is unsolvable.
             if(PropsLocked(CmpMode.And, locked)) {
-                caseNum = 100; return new Result(ResultCodes.RoofAssignmentError);
+                caseNum = 100; return new Result(ResultCodes.RC_ERROR);
             }
 
             if(caseNum <= 100) {
@@ -798,7 +798,7 @@ namespace Sketch.Busi {
                 // new span or wider.
                 if(p.ridgeLeft <= 0) {
                     caseNum = 100;
-                    r2 = new Result(ResultCodes.CannotGetInputValue);
+                    r2 = new Result(ResultCodes.RC_BAD_ARGUMENT);
                 } else {
                     p.isLeft = true;
                     r2 = SaveSingleRidge_Location(trial, ref caseNum, p, out autoAdjProps, afterWidthChange);
@@ -810,7 +810,7 @@ namespace Sketch.Busi {
                 p.ridgeRight = p.span - p.ridgeLeft;  // ridgeLeft problem, solve for right based on span
                 if(p.ridgeRight <= 0) {
                     caseNum = 100;
-                    r2 = new Result(ResultCodes.CannotGetInputValue);
+                    r2 = new Result(ResultCodes.RC_BAD_ARGUMENT);
                 } else {
                     p.isLeft = false;
                     r2 = SaveSingleRidge_Location(trial, ref caseNum, p, out autoAdjProps, afterWidthChange);
@@ -828,7 +828,7 @@ namespace Sketch.Busi {
             // Neither side had a lock to anchor the ridge on, so no further case can work; 100
             // stops the caller's retry loop.
             caseNum = 100;
-            return new Result(ResultCodes.RoofAssignmentError);
+            return new Result(ResultCodes.RC_ERROR);
         }
 
         private Result SaveSingleRidge_Location(bool trial, ref int caseNum, SaveSingleRidgeParams p,

@@ -35,7 +35,7 @@ namespace Sketch.Busi
             // A zero rise on the driving side would divide by zero, so it is rejected before the
             // other run is computed.
             if (aheight == 0)
-               return new Result(ResultCodes.eInvalidRafterSlope);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
             widR = ((ridgeHeight - GetEaveHeight(Side.B)) * distToRidge) / aheight;
          }
          else
@@ -43,19 +43,19 @@ namespace Sketch.Busi
             widR = distToRidge;
             var aheight = ridgeHeight - GetEaveHeight(Side.B);
             if (aheight == 0)
-               return new Result(ResultCodes.eInvalidRafterSlope);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
             widL = ((ridgeHeight - GetEaveHeight(Side.A)) * distToRidge) / aheight;
          }
          // Opposite-signed runs can cancel out; a zero total would make the ridge position divide
          // by zero.
          if (SktMathExt.EQ0(widL + widR))
-            return new Result(ResultCodes.eInvalidRafterSlope);
+            return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
          if (!trial)
          {
             // The ridge line is captured before the position moves, because OffsetFPSide measures
             // both side shifts against the old ridge.
             LineSeg oldRidgeLine;            
-            GetRidgeLine(out oldRidgeLine);
+            GetRidgeLine(out oldRidgeLine, 0, false);
             SetRidgePosition(0, widL / (widL + widR));
             OffsetFPSide(0, widL - oldRidgeOffAL, oldRidgeLine);
             OffsetFPSide(2, widR - oldRidgeOffAR, oldRidgeLine);
@@ -77,13 +77,13 @@ namespace Sketch.Busi
          // A ridge below the opposite eave would give that side a negative rise, which is not a
          // valid gable.
          if (slope < GetEaveHeight(leftChanged ? Side.B : Side.A))
-            return new Result(ResultCodes.eInvalidRafterSlope);
+            return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
          // When the width was already changed by the caller, the footprint is not shifted a second
          // time.
          if (!trial && !afterWidthChanged)
          {
             LineSeg oldRidgeLine;
-            GetRidgeLine(out oldRidgeLine);
+            GetRidgeLine(out oldRidgeLine, 0, false);
             double width = CalcWidth();
             // Only the changed side's edge moves, by the difference between the new total span and
             // the current width.
@@ -103,7 +103,7 @@ namespace Sketch.Busi
             leftChanged ? distToRidgeLeft : distToRidgeRight);
          slope += GetEaveHeight(leftChanged ? Side.A : Side.B);
          if (slope < GetEaveHeight(leftChanged ? Side.B : Side.A))
-            return new Result(ResultCodes.eInvalidRafterSlope);
+            return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
          // The opposite run is recomputed from its own locked slope and the new ridge height, so
          // both slopes are kept.
          double widAdj = CalcSpanFromRidgeHeight(leftChanged ? rSlope : lSlope, slope,
@@ -115,7 +115,7 @@ namespace Sketch.Busi
          if (!trial)
          {
             LineSeg oldRidgeLine;
-            GetRidgeLine(out oldRidgeLine);
+            GetRidgeLine(out oldRidgeLine, 0, false);
             double width = CalcWidth();
             double widDif = distToRidgeRight + distToRidgeLeft - width;
             OffsetFPSide(leftChanged ? 0 : 2, widDif, oldRidgeLine);
@@ -133,12 +133,12 @@ namespace Sketch.Busi
          // A rafter can never be shorter than its horizontal run, because the run is one leg of
          // the right triangle it spans.
          if (rafterAdj < (leftChanged ? distToRidgeLeft : distToRidgeRight))
-            return new Result(ResultCodes.eFP_RafterLenLessThanWidth, RS.IDS_INVALID_RAFTER_LENGTHS);
+            return new Result(ResultCodes.RC_INVALID_RAFTER_LENGTHS, RS.IDS_INVALID_RAFTER_LENGTHS);
          double height;
          if (!trial && !afterWidthChanged)
          {
             LineSeg oldRidgeLine;
-            GetRidgeLine(out oldRidgeLine);
+            GetRidgeLine(out oldRidgeLine, 0, false);
             double width = CalcWidth();
             double widDif = distToRidgeRight + distToRidgeLeft - width;
             OffsetFPSide(leftChanged ? 0 : 2, widDif, oldRidgeLine);
@@ -163,13 +163,13 @@ namespace Sketch.Busi
          // An equal length would mean zero rise, and a shorter one has no real height, so both
          // cases are rejected.
          if (dist >= rafterLen)
-            return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+            return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
          double newHeight = CalcHeightFromRafterLen(rafterLen, dist);
          newHeight += GetEaveHeight(leftChanged ? Side.A : Side.B);
          // Even with its full length vertical, the opposite rafter could not reach a ridge this
          // high.
          if (newHeight > (leftChanged ? rafterRight : rafterLeft) + GetEaveHeight(leftChanged ? Side.B : Side.A))
-            return new Result(ResultCodes.eInvalidRafterSlope, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+            return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
          // The opposite run follows from the opposite rafter as the hypotenuse and its rise above
          // that side's eave.
          var newSpan = CalcSpanFromRafterLengthAndHeight(leftChanged ? rafterRight : rafterLeft, newHeight - GetEaveHeight(leftChanged ? Side.B : Side.A));
@@ -180,18 +180,18 @@ namespace Sketch.Busi
             // and the same factor appears in the other slope checks. A steeper resulting slope is
             // refused.
             if ((newHeight - GetEaveHeight(Side.B)) / distToRidgeRight * 1524.0 > DimDefs.MaxRoofSlope)
-               return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+               return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
          }
          else
          {
             distToRidgeLeft = newSpan;
             if ((newHeight - GetEaveHeight(Side.A)) / distToRidgeLeft * 1524.0 > DimDefs.MaxRoofSlope)
-               return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+               return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
          }
          if (!trial)
          {
             LineSeg oldRidgeLine;
-            GetRidgeLine(out oldRidgeLine);
+            GetRidgeLine(out oldRidgeLine, 0, false);
             double width = CalcWidth();
             double widDif = distToRidgeRight + distToRidgeLeft - width;
             OffsetFPSide(leftChanged ? 0 : 2, widDif, oldRidgeLine);
@@ -227,7 +227,7 @@ namespace Sketch.Busi
       {
          // The changed side's rafter has to be at least as long as its run.
          if ((leftChanged ? lRafter : rRafter) < (leftChanged ? distToRidgeLeft : distToRidgeRight))
-            return new Result(ResultCodes.eFP_RafterLenLessThanWidth, RS.IDS_INVALID_RAFTER_LENGTHS);
+            return new Result(ResultCodes.RC_INVALID_RAFTER_LENGTHS, RS.IDS_INVALID_RAFTER_LENGTHS);
          if (!trial)
          {
             // This value is a rise, the ridge height minus the new eave, not a slope.
@@ -247,7 +247,7 @@ namespace Sketch.Busi
          if (!afterWidthChanged)
          {
             LineSeg oldRidgeLine;
-            GetRidgeLine(out oldRidgeLine);
+            GetRidgeLine(out oldRidgeLine, 0, false);
             double width = CalcWidth();
             double widDif = distToRidgeRight + distToRidgeLeft - width;
             OffsetFPSide(leftChanged ? 0 : 2, widDif, oldRidgeLine);
@@ -277,7 +277,7 @@ namespace Sketch.Busi
          // The index is 0 for the left slope and 1 for the right slope.
          double lockedSlope = CalcSlope(leftSlopeLocked ? 0 : 1);
          if (enteredRidgePos > CalcWidth())
-            return new Result(ResultCodes.eInvalidRafterSlope);
+            return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
          double adjHeightDistance;
          if (leftSlopeLocked)
             adjHeightDistance = isLeft ? enteredRidgePos : CalcWidth() - enteredRidgePos;
@@ -292,13 +292,13 @@ namespace Sketch.Busi
          {
             ridgeHeight += GetEaveHeight(isLeft ? Side.A : Side.B);
             if (ridgeHeight < GetEaveHeight(isLeft ? Side.B : Side.A))
-               return new Result(ResultCodes.eInvalidRafterSlope);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
          }
          else
          {
             ridgeHeight += GetEaveHeight(isLeft ? Side.B : Side.A);
             if (ridgeHeight < GetEaveHeight(isLeft ? Side.A : Side.B))
-               return new Result(ResultCodes.eInvalidRafterSlope);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
          }
          return SetGable_Ridge(ridgeHeight, enteredRidgePos, isLeft, trial);
       }
@@ -312,19 +312,19 @@ namespace Sketch.Busi
          double adjDistance;
          double locEave = CalcWidth();
          if (enteredRidgePos > locEave)
-            return new Result(ResultCodes.eInvalidRafterSlope);
+            return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
          // The entered distance is the locked rafter's own run here, so the rafter must be at
          // least that long.
          if ((isLeft && isleftRafter) || (!isLeft && !isleftRafter))
          {
             if (enteredRidgePos > lockedRafterLen)
-               return new Result(ResultCodes.eInvalidRafterSlope, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
          }
          // The locked rafter lies on the other side, so its run is the remaining width.
          if ((isLeft && !isleftRafter) || (!isLeft & isleftRafter))
          {
             if (lockedRafterLen < CalcWidth() - enteredRidgePos)
-               return new Result(ResultCodes.eInvalidRafterSlope, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
          }
          double eaveHeight;
          if (isleftRafter)
@@ -350,7 +350,7 @@ namespace Sketch.Busi
          bool leftChanged, bool trial)
       {
          LineSeg oldRidgeLine;
-         GetRidgeLine(out oldRidgeLine);
+         GetRidgeLine(out oldRidgeLine, 0, false);
          double oldWidth = CalcWidth();
          double oldLoc = GetRidgePosition(0) * oldWidth;
          if (leftLocked)
@@ -366,7 +366,7 @@ namespace Sketch.Busi
          // eave height.
          if (width <= 0 || (GetEaveHeight(Side.A) != GetEaveHeight(Side.B) &&
              (enteredRidgePos * slope / 1524.0) < (leftChanged ? GetEaveHeight(Side.B) : GetEaveHeight(Side.A))))
-            return new Result(ResultCodes.eFP_InvalidRafterEaveHeight, RS.IDS_ROOF_WIDTH_TOO_SMALL);
+            return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_ROOF_WIDTH_TOO_SMALL);
          var ridgeHeight = CalcHeightFromSlope(slope, enteredRidgePos);
          if (!trial)
          {
@@ -399,7 +399,7 @@ namespace Sketch.Busi
          double oldLocR = oldWidth - oldLoc;
 
          if (newRidgeLocation > (leftChanged ? lRafterLen : rRafterLen))
-            return new Result(ResultCodes.eInvalidRafterSlope, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+            return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
          // With unequal eaves, the run cannot exceed the horizontal leg left after the other
          // eave's height is taken out of the changed rafter's length.
          if (lEaveHeight != rEaveHeight &&
@@ -414,7 +414,7 @@ namespace Sketch.Busi
             else if (newRidgeLocation > Math.Sqrt(rRafterLen * rRafterLen - lEaveHeight * lEaveHeight))
                notPossible = true;
             if (notPossible)
-               return new Result(ResultCodes.eFP_InvalidRafterEaveHeight, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
+               return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
          }
          double? leftEave = null;
          double? rightEave = null;
@@ -476,7 +476,7 @@ namespace Sketch.Busi
                if (count != 100)
                   newLeft = tryingHeight - GetEaveHeight(leftIndex == 0 ? Side.A : Side.B);
                else
-                  return new Result(ResultCodes.eFP_InvalidRafterEaveHeight, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
+                  return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT, RS.IDS_RIDGE_DIST_EXCEEDS_WIDTH);
             }
          }
          else
@@ -524,7 +524,7 @@ namespace Sketch.Busi
                SetEaveHeight(Side.A, leftEave.Value);
             if (rightEave != null)
                SetEaveHeight(Side.B, rightEave.Value);
-            return new Result(ResultCodes.eInvalidRafterSlope, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+            return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
          }
          if (!trial)
          {
@@ -550,15 +550,15 @@ namespace Sketch.Busi
       {
          // The ridge must be strictly above both eaves.
          if (height <= Math.Max(GetEaveHeight(Side.A), GetEaveHeight(Side.B)))
-            return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+            return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
          if (height >= Math.Min(GetEaveHeight(Side.A), GetEaveHeight(Side.B)) &&
             height <= Math.Max(GetEaveHeight(Side.A), GetEaveHeight(Side.B)))
-            return new Result(ResultCodes.eFP_DifferentSlopesNoRidgeNecessary, RS.IDS_CANT_CREATE_SAME_SLOPES);
+            return new Result(ResultCodes.RC_CANT_CREATE_SAME_SLOPES, RS.IDS_CANT_CREATE_SAME_SLOPES);
          double width = CalcWidth();
          double dist = width * _ridges[0].position;
          // The slope check uses the full height over the left run, not the rise above the eave.
          if ((height / dist * 1524.0) > DimDefs.MaxRoofSlope)
-           return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+           return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
          if (!trial)
          {
             var aheight = height - GetEaveHeight(Side.A);
@@ -587,7 +587,7 @@ namespace Sketch.Busi
       {
          // A rafter shorter than its run cannot form a slope.
          if (newRafterLen < (leftChanged ? distToRidgeLeft : distToRidgeRight))
-            return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+            return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
          if (!trial)
          {
             var newHeight = CalcHeightFromRafterLen(newRafterLen, leftChanged ?
@@ -595,13 +595,13 @@ namespace Sketch.Busi
             if (leftChanged)
             {
                if (newHeight + GetEaveHeight(Side.A) < GetEaveHeight(Side.B))
-                  return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+                  return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
                SetRidgeHeight(0, GetEaveHeight(Side.A) + newHeight);
             }
             else
             {
                if (newHeight + GetEaveHeight(Side.B) < GetEaveHeight(Side.A))
-                  return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+                  return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
                SetRidgeHeight(0, GetEaveHeight(Side.B) + newHeight);
             }
          }
@@ -616,7 +616,7 @@ namespace Sketch.Busi
          double ridgePositionLeft = distToRidgeLeft;
          double ridgePositionRight = distToRidgeRight;
          if (newRafterLen < (leftChanged ? distToRidgeLeft : distToRidgeRight))
-            return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+            return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
          if (!trial)
          {
             var newHeight = CalcHeightFromRafterLen(newRafterLen, leftChanged ?
@@ -624,22 +624,22 @@ namespace Sketch.Busi
             if (leftChanged)
             {
                if (newHeight + GetEaveHeight(Side.A) < GetEaveHeight(Side.B))
-                  return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+                  return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
                // The changed side's pitch angle is reused for the other side, so both slopes match
                // and the other run is derived from it.
                angleRoof = Math.Atan(newHeight / ridgePositionLeft);
                if (angleRoof == 0)
-                  return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+                  return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
                newHeight = newHeight + GetEaveHeight(Side.A);
                ridgePositionRight = (newHeight - GetEaveHeight(Side.B)) / Math.Tan(angleRoof);
             }
             else
             {
                if (newHeight + GetEaveHeight(Side.B) < GetEaveHeight(Side.A))
-                  return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+                  return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
                angleRoof = Math.Atan(newHeight / ridgePositionRight);
                if (angleRoof == 0)
-                  return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+                  return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
                newHeight = newHeight + GetEaveHeight(Side.B);
                ridgePositionLeft = (newHeight - GetEaveHeight(Side.A)) / Math.Tan(angleRoof);
             }
@@ -647,7 +647,7 @@ namespace Sketch.Busi
             double oldLoc = width * _ridges[0].position;
             double oldLocR = width - oldLoc;
             LineSeg oldRidgeLine;
-            GetRidgeLine(out oldRidgeLine);
+            GetRidgeLine(out oldRidgeLine, 0, false);
             // Only the side opposite the changed one is offset, so the changed side's run is kept.
             if (!leftChanged)
                OffsetFPSide(0, ridgePositionLeft - oldLoc, oldRidgeLine);
@@ -669,7 +669,7 @@ namespace Sketch.Busi
             // rafter length and the opposite slope.
             var dist = CalcSpanFromRafterLength(adjacentSlope, newRafterLen, leftChanged ? 0 : 1, out height);
             if (height < (leftChanged ? GetEaveHeight(Side.B) : GetEaveHeight(Side.A)))
-               return new Result(ResultCodes.eFP_InvalidRafterEaveHeight);
+               return new Result(ResultCodes.RC_INVALID_EAVE_HEIGHT);
             var width = CalcWidth();
             var d = dist;
             // On the right side the run is measured from the right eave, so it is converted to a
@@ -697,7 +697,7 @@ namespace Sketch.Busi
          LineSeg oldRidgeLine;
          // The ridge line is captured before anything changes, so the later footprint offset uses
          // the original geometry.
-         GetRidgeLine(out oldRidgeLine);
+         GetRidgeLine(out oldRidgeLine, 0, false);
          if (!rafterAdjacentLocked)
          {
             adjSlope = CalcHeightFromSlope(slope,
@@ -705,7 +705,7 @@ namespace Sketch.Busi
             // A position outside the open range 0..1 would put the ridge on or beyond an eave.
             double pos = distToRidgeLeft / (distToRidgeLeft + distToRidgeRight);
             if (pos <= 0 || pos >= 1)
-               return new Result(ResultCodes.eInvalidRafterSlope, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
             if (!trial)
             {
                SetRidgePosition(0, pos);
@@ -716,7 +716,7 @@ namespace Sketch.Busi
          else
          {
             if (rafterLen < (isLeft ? distToRidgeLeft : distToRidgeRight))
-               return new Result(ResultCodes.eInvalidRafterSlope, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
             var adjHeight = CalcHeightFromRafterLen(rafterLen, isLeft ? distToRidgeLeft : distToRidgeRight);
             // The rafter-derived slope on the changed side is carried over to the other side in
             // 1524-scaled units.
@@ -726,7 +726,7 @@ namespace Sketch.Busi
             adjSlope = ((isLeft ? distToRidgeRight : distToRidgeLeft) * slope) / 1524.0;
             double pos = distToRidgeLeft / (distToRidgeLeft + distToRidgeRight);
             if (pos <= 0 || pos >= 1)
-               return new Result(ResultCodes.eInvalidRafterSlope, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+               return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
             if (!trial)
             {
                SetRidgeHeight(0, newRidgeHeight);

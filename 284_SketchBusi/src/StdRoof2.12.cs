@@ -51,7 +51,7 @@ namespace Sketch.Busi
                 if ((isLeft && distToRidgeLeft > lRafterLen) ||
                     (!isLeft && distToRidgeRight > rRafterLen))
                 {
-                    return new Result(ResultCodes.eInvalidContext, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+                    return new Result(ResultCodes.RC_BAD_ARGUMENT, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
                 }
             }
             #endregion
@@ -208,7 +208,7 @@ namespace Sketch.Busi
                 if ((isLeft && distToRidgeLeft > lRafterLen) ||
                     (!isLeft && distToRidgeRight > rRafterLen))
                 {
-                    return new Result(ResultCodes.eInvalidContext, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
+                    return new Result(ResultCodes.RC_BAD_ARGUMENT, RS.IDS_INVALID_RIDGE_POSITION_RAFTER_LENGTHS_LOCKED);
                 }
             }
             #endregion
@@ -302,7 +302,7 @@ namespace Sketch.Busi
                 double rise = newSpan * rSlope / 1524d;
                 if ((rightEave + rise) <= leftEave)
                 {
-                    return new Result(ResultCodes.eDimensionInvalid, null);
+                    return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
                 }
             }
             else
@@ -310,7 +310,7 @@ namespace Sketch.Busi
                 double rise = newSpan * lSlope / 1524d;
                 if ((leftEave + rise) <= rightEave)
                 {
-                    return new Result(ResultCodes.eDimensionInvalid, RS.ROOF_DIM_INVALID);
+                    return new Result(ResultCodes.RC_VALIDATION_FAILED, RS.ROOF_DIM_INVALID);
                 }
             }
             #endregion
@@ -352,7 +352,7 @@ namespace Sketch.Busi
         {
             if (SktMathExt.LE0(newSpan))
             {
-                return new Result(ResultCodes.eDimensionInvalid, RS.ROOF_DIM_INVALID);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, RS.ROOF_DIM_INVALID);
             }
             double width = newSpan;
 
@@ -363,7 +363,7 @@ namespace Sketch.Busi
             // difference.
             PointD M = new PointD(width, rEaveHeight - lEaveHeight, 0.0);
             double m = M.Magnitude;
-            result.Set(ResultCodes.eDimensionInvalid, RS.IDS_INVALID_ROOF_SPAN_RAFTER_LENGTH_LOCKED);
+            result.Set(ResultCodes.RC_VALIDATION_FAILED, RS.IDS_INVALID_ROOF_SPAN_RAFTER_LENGTH_LOCKED);
             // Triangle inequality: the two rafters can meet only if their sum exceeds the
             // eave-to-eave distance and their difference is below it.
             if (!(((lRafterLen + rRafterLen).GT(m)) && (System.Math.Abs(lRafterLen - rRafterLen)).LT(m)))
@@ -387,7 +387,7 @@ namespace Sketch.Busi
             if (((ridgeHeight - lEaveHeight) / distance * 1524d) > DimDefs.MaxRoofSlope ||
                 ((ridgeHeight - rEaveHeight) / comp * 1524d) > DimDefs.MaxRoofSlope)
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             }
             #endregion
             #region Make changes if not trial
@@ -420,7 +420,7 @@ namespace Sketch.Busi
             // The rafters together must be at least as long as the new span.
             double ml = lRafterLen + rRafterLen;
             // When the rafters are shorter than the span they cannot meet even lying flat.
-            if (ml < newSpan) return new Result(ResultCodes.eDimensionInvalid, RS.IDS_INVALID_ROOF_SPAN_RAFTER_LENGTH_LOCKED);
+            if (ml < newSpan) return new Result(ResultCodes.RC_VALIDATION_FAILED, RS.IDS_INVALID_ROOF_SPAN_RAFTER_LENGTH_LOCKED);
             if (!trial)
             {
                 double factor = newSpan / ml;
@@ -571,7 +571,7 @@ namespace Sketch.Busi
             // ridge undefined.
             if ((lRafterLen).EQ(rRafterLen) || (lEaveHeight).EQ(rEaveHeight))
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             }
 
             // Ridge height from lRafter·(ridge - rEave) = rRafter·(ridge - lEave), which holds
@@ -582,7 +582,7 @@ namespace Sketch.Busi
             // height, to keep the square roots below real.
             if (ridgeHt <= lEaveHeight || ridgeHt <= rEaveHeight || ridgeHt > lRafterLen || ridgeHt > rRafterLen)
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
 
             }
             double distance = Math.Sqrt(lRafterLen * lRafterLen - (ridgeHt - lEaveHeight) * (ridgeHt - lEaveHeight));
@@ -629,7 +629,7 @@ namespace Sketch.Busi
         {
             if (newEaveHeight > ridgeHeight)
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             }
             double width = CalcWidth();
             double ridgedist = width * _ridges[0].position;
@@ -733,7 +733,7 @@ namespace Sketch.Busi
         {
             if (eaveHeight > GetRidgeHeight(0))
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             }
             if (!trial) // If not trial, then actually make the changes
             {
@@ -751,7 +751,7 @@ namespace Sketch.Busi
         {
             if (eaveHeight > ridgeHeight)
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             }
             double distance, comp;
             if (!sameSlopes)
@@ -793,7 +793,7 @@ namespace Sketch.Busi
         {
             if (eaveHeight > ridgeHeight)
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             }
             double width = CalcWidth();
             double ridgedist = width * _ridges[0].position;
@@ -821,14 +821,14 @@ namespace Sketch.Busi
         {
             if (slope < 0)
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             }
             double position, height;
             CalcRidgeFromSlope(slope, out position, out height);
             // A position at or outside 0..1 means the slope cannot reach a ridge within the span.
             if ((position.LE0()) || (position.GE1()))
             {
-                return new Result(ResultCodes.eSlopeInvalid, RS.IDS_NEGATIVE_ROOF_SLOPE);
+                return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_NEGATIVE_ROOF_SLOPE);
             }
             if (!trial)
             {
@@ -842,7 +842,7 @@ namespace Sketch.Busi
         {
             if (lSlope < 0 || rSlope < 0)
             {
-                return new Result(ResultCodes.eDimensionInvalid, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             }
 
             double position, height;
@@ -850,7 +850,7 @@ namespace Sketch.Busi
 
             if ((position.LE0()) || (position.GE1()))
             {
-                return new Result(ResultCodes.eSlopeInvalid, RS.IDS_NEGATIVE_ROOF_SLOPE);
+                return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_NEGATIVE_ROOF_SLOPE);
             }
             if (!trial)
             {

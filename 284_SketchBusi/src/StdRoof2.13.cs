@@ -23,7 +23,7 @@ namespace Sketch.Busi
             double lSpan = CalcSpanFromRafterLength(lSlope, lRafterLen, 0, out leftEave);
             double rSpan = CalcSpanFromRafterLength(rSlope, rRafterLen, 1, out rightEave);
             LineSeg ridge;
-            GetRidgeLine(out ridge, 0, wc: false);
+            GetRidgeLine(out ridge, 0, false);
 
             double width = CalcWidth();
             double op = 0;
@@ -76,7 +76,7 @@ namespace Sketch.Busi
             double lSpan = CalcSpanFromRafterLength(slope, lRafterLen, 0, out leftEave);
             double rSpan = CalcSpanFromRafterLength(slope, rRafterLen, 1, out rightEave);
             LineSeg ridge;
-            GetRidgeLine(out ridge, 0, wc: false);
+            GetRidgeLine(out ridge, 0, false);
             if (!trial)
             {
                 // Each eave shifts by the amount its computed height differs from the fixed ridge
@@ -114,7 +114,7 @@ namespace Sketch.Busi
             {
                 SetRidgePosition(0, span1/(span1 + span2));
                 LineSeg ridge;
-                GetRidgeLine(out ridge, 0, wc: false);
+                GetRidgeLine(out ridge, 0, false);
                 OffsetFPSide(0, (span1 - wcxf), ridge);
                 OffsetFPSide(2, (span2 - wcrm), ridge);
             }
@@ -145,7 +145,7 @@ namespace Sketch.Busi
             }
             // A ridge below the opposite eave would make that side's derived span negative.
             if (ridgeHeight < (isLeft ? rightEave : leftEave))
-                return new Result(ResultCodes.ridgeBelowEaves);
+                return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
 
             if (!trial)
             {
@@ -153,7 +153,7 @@ namespace Sketch.Busi
                 SetRidgePosition(0, span1/(span1 + span2));
 
                 LineSeg ridge;
-                GetRidgeLine(out ridge, 0, wc: false);
+                GetRidgeLine(out ridge, 0, false);
                 if (!isLeft)
                     OffsetFPSide(0, (span1 - xLeftFinal), ridge);
                 else
@@ -179,7 +179,7 @@ namespace Sketch.Busi
                 SetRidgeHeight(0, ridgeHeight);
                 SetRidgePosition(0, span1/(span1 + span2));
                 LineSeg ridge;
-                GetRidgeLine(out ridge, 0, wc: false);
+                GetRidgeLine(out ridge, 0, false);
                 OffsetFPSide(0, (span1 - wcxf), ridge);
                 OffsetFPSide(2, (span2 - wcrm), ridge);
             }
@@ -211,7 +211,7 @@ namespace Sketch.Busi
                 span1 = CalcSpanFromSlopeAndHeights(slope, ridgeHeight, leftEave);
             }
             if (ridgeHeight < (isLeftRafterLenLocked ? rightEave : leftEave))
-                return new Result(ResultCodes.ridgeBelowEaves);
+                return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
 
             if (!trial)
             {
@@ -219,7 +219,7 @@ namespace Sketch.Busi
                 SetRidgePosition(0, span1/(span1 + span2));
 
                 LineSeg ridge;
-                GetRidgeLine(out ridge, 0, wc: false);
+                GetRidgeLine(out ridge, 0, false);
                 OffsetFPSide(0, span1 - xLeftFinal, ridge);
                 OffsetFPSide(2, span2 - xRightFinal, ridge);
             }
@@ -244,21 +244,21 @@ namespace Sketch.Busi
                 // The computed ridge height must not fall below the opposite eave, because the
                 // opposite side's span would then come out negative.
                 if (leftEave < GetEaveHeight(Side.B))
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
             }
             else
             {
                 rSpan = CalcSpanFromRafterLength(rSlope, newRafterLen, 1, out leftEave);
                 lSpan = CalcSpanFromRidgeHeight(lSlope, leftEave, 0);
                 if (leftEave < GetEaveHeight(Side.A))
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
             }
 
             double width = CalcWidth();
             double wcxf = width * _ridges[0].position;
             double wcrm = width - wcxf;
             LineSeg ridge;
-            GetRidgeLine(out ridge, 0, wc: false);
+            GetRidgeLine(out ridge, 0, false);
             // The offsets below use wcxf and wcrm, which were worked out from the ridge position
             // before the change. That is why the position is only reassigned after both offsets
             // have been applied.
@@ -287,7 +287,7 @@ namespace Sketch.Busi
                 // A rafter shorter than its own rise from the eave cannot reach the ridge, so no
                 // span exists for it.
                 if (lRafter < ridgeHeight - GetEaveHeight(Side.A))
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
                 rSpan = CalcSpanFromRafterLength(rSlope, rRafter, 1, out ridgeHeight);
                 // The locked side keeps its rafter length and takes whatever span reaches the new
                 // height. Its slope therefore changes.
@@ -296,7 +296,7 @@ namespace Sketch.Busi
             else
             {
                 if (rRafter < ridgeHeight - GetEaveHeight(Side.B))
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
                 lSpan = CalcSpanFromRafterLength(lSlope, lRafter, 0, out ridgeHeight);
                 rSpan = CalcSpanFromRafterLengthAndHeight(rRafter, ridgeHeight - GetEaveHeight(Side.B));
             }
@@ -305,7 +305,7 @@ namespace Sketch.Busi
             double wcrm = width - wcxf;
             LineSeg ridge;
 
-            GetRidgeLine(out ridge, 0, wc: false);
+            GetRidgeLine(out ridge, 0, false);
             if (!trial)
             {
                 OffsetFPSide(0, lSpan - wcxf, ridge);
@@ -328,7 +328,7 @@ namespace Sketch.Busi
             // width, or the square root below has no real value.
             if (rafterLengthCoord.LT((int)width))
             {
-                retVal.Set(ResultCodes.rafterLenLessThanSpan, RS.IDS_INVALID_RAFTER_LENGTHS);
+                retVal.Set(ResultCodes.RC_INVALID_RAFTER_LENGTHS, RS.IDS_INVALID_RAFTER_LENGTHS);
                 return retVal;
             }
             double heightDiff = Math.Sqrt((rafterLengthCoord*rafterLengthCoord) - (width*width));
@@ -395,7 +395,7 @@ namespace Sketch.Busi
             double hypot = diff.Magnitude;
 
             // The error is preset so that every failed check below can return it unchanged.
-            retVal.Set(ResultCodes.rafterLenLessThanSpan, RS.IDS_INVALID_RAFTER_LENGTHS);
+            retVal.Set(ResultCodes.RC_INVALID_RAFTER_LENGTHS, RS.IDS_INVALID_RAFTER_LENGTHS);
             if (left <= 0 || right <= 0 || !(left + right).GT(hypot) || !Math.Abs(left - right).LT(hypot))
                 return retVal;
 
@@ -436,7 +436,7 @@ namespace Sketch.Busi
             PointD eavesDiff = new PointD(span, heightDiff, 0);
             double hypot = eavesDiff.Magnitude;
 
-            retVal.Set(ResultCodes.rafterLenLessThanSpan, RS.IDS_INVALID_RAFTER_LENGTHS);
+            retVal.Set(ResultCodes.RC_INVALID_RAFTER_LENGTHS, RS.IDS_INVALID_RAFTER_LENGTHS);
 
             //Check margins
             if (!length.DoubleGT(0) || !length.DoubleGT(hypot/2) || (length/(hypot/2))*1524 > DimDefs.MaxRoofSlope)
@@ -514,7 +514,7 @@ namespace Sketch.Busi
 
             // Must be greater than eaves
             if (newRidgeHeight <= Math.Max(GetEaveHeight(Side.A), GetEaveHeight(Side.B)))
-                return new Result(ResultCodes.ridgeBelowEaves);
+                return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
             if (slopesLocked)
             {
                 lSpan = CalcSpanFromRidgeHeight(newRidgeHeight, 0);
@@ -529,14 +529,14 @@ namespace Sketch.Busi
                 // ridgeBelowEaves code.
                 if (newRidgeHeight > lRafterLength + GetEaveHeight(Side.A) ||
                     newRidgeHeight > rRafterLength + GetEaveHeight(Side.B))
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
                 double lPitch = newRidgeHeight - GetEaveHeight(Side.A);
                 double rPitch = newRidgeHeight - GetEaveHeight(Side.B);
                 lSpan = CalcSpanFromRafterLengthAndHeight(lRafterLength, lPitch);
                 rSpan = CalcSpanFromRafterLengthAndHeight(rRafterLength, rPitch);
                 if (lSpan == 0 || rSpan == 0 || (lPitch/lSpan)*1524 > DimDefs.MaxRoofSlope ||
                     (rPitch/rSpan)*1524 > DimDefs.MaxRoofSlope)
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
             }
             if (!trial)
             {
@@ -544,7 +544,7 @@ namespace Sketch.Busi
                 double wcxf = width*_ridges[0].position;
                 double wcrm = width - wcxf;
                 LineSeg ridge;
-                GetRidgeLine(out ridge, 0, wc: false);
+                GetRidgeLine(out ridge, 0, false);
                 OffsetFPSide(0, lSpan - wcxf, ridge);
                 OffsetFPSide(2, rSpan - wcrm, ridge);
                 SetRidgeHeight(0, newRidgeHeight);
@@ -562,7 +562,7 @@ namespace Sketch.Busi
 
             // Must be greater than eaves
             if (newRidgeHeight <= Math.Max(GetEaveHeight(Side.A), GetEaveHeight(Side.B)))
-                return new Result(ResultCodes.ridgeBelowEaves);
+                return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
             if (slopeLeftLocked)
             {
                 double leftSlope = CalcSlope(0);
@@ -572,7 +572,7 @@ namespace Sketch.Busi
                 rSpan = CalcSpanFromRafterLengthAndHeight(rRafterLength, rPitch);
                 if (rSpan == 0 || newRidgeHeight > rRafterLength + GetEaveHeight(Side.B) ||
                     (rPitch/rSpan)*1524 > DimDefs.MaxRoofSlope)
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
             }
             else
             {
@@ -583,13 +583,13 @@ namespace Sketch.Busi
                 lSpan = CalcSpanFromRafterLengthAndHeight(lRafterLength, lPitch);
                 if (lSpan == 0 || newRidgeHeight > lRafterLength + GetEaveHeight(Side.A) ||
                     (lPitch/lSpan)*1524 > DimDefs.MaxRoofSlope)
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
             }
             if (!trial)
             {
                 double width = CalcWidth();
                 LineSeg ridge;
-                GetRidgeLine(out ridge, 0, wc: false);
+                GetRidgeLine(out ridge, 0, false);
                 // The offset uses the old width, before the ridge position is reset from the new
                 // spans.
                 OffsetFPSide(slopeLeftLocked ? 0 : 2, lSpan + rSpan - width, ridge);
@@ -624,20 +624,53 @@ namespace Sketch.Busi
             if (leftEaveLocked)
             {
                 if (newRidgeHeight < GetEaveHeight(Side.A))
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
                 if (!trial)
                     SetEaveHeight(Side.B, (GetEaveHeight(Side.B) + diffHeight));
             }
             else
             {
                 if (newRidgeHeight < GetEaveHeight(Side.B))
-                    return new Result(ResultCodes.ridgeBelowEaves);
+                    return new Result(ResultCodes.RC_NEGATIVE_HEIGHT);
                 if (!trial)
                     SetEaveHeight(Side.A, GetEaveHeight(Side.A) + diffHeight);
             }
             if (!trial)
                 SetRidgeHeight(0, newRidgeHeight);
             return new Result(ResultCodes.RC_OK);
+        }
+
+        /// <summary>
+        /// Bits of _flags that the gable solvers set, declared by no version of the tree. The
+        /// same-slopes bit is 16 (IsSameSlopes reads it); the ridge-centred bit is taken as 128,
+        /// the bit the ridge-from-heights solver clears when it places the ridge off centre.
+        /// </summary>
+        [Flags]
+        private enum GableFlags : uint
+        {
+            ssFlagBased = 16,
+            ridgeCentered = 128
+        }
+
+        /// <summary>
+        /// The gambrel solver cases, which no version of the tree declares. The case loop of
+        /// SetGambrelProperties starts at 0 and steps by one until a case succeeds or 100 is
+        /// reached, so: the fixed-slope cases, tested for equality, are 0; the cases of each
+        /// solver rise in the order that solver tries them; error is 100.
+        /// </summary>
+        private enum Case
+        {
+            slopeUpperFixed = 0,
+            slopeLowerFixed = 0,
+            slopeRafterLenUpperSlopeLower = 1,
+            uhuslslUheightUslopeLslope = 1,
+            uhuslslUsUlUl = 1,
+            uslsdhSlopeUSlopeL = 1,
+            lhAll = 2,
+            lhlduslsUpperSlopeLowerSlope = 3,
+            lhlduslsUpperRafterLenLowerRafterLen = 4,
+            lhee = 5,
+            error = 100
         }
 
         /// <summary>
@@ -727,7 +760,7 @@ namespace Sketch.Busi
                     trial);
             }
             caseNum = (int)Case.error;
-            return new Result(ResultCodes.cannotAdjustHeight);   
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);   
         }
 
         private Result SaveGambrel_LowerHeight(bool trial, ref Int32 caseNum, SaveGambrelParams p, out PropID[] autoAdjProps)
@@ -749,7 +782,7 @@ namespace Sketch.Busi
                     trial);
             }
             caseNum = (int)Case.error;
-            return new Result(ResultCodes.cannotAdjustHeight);   
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);   
         }
 
         private Result SaveGambrel_LowerDist(bool trial, ref Int32 caseNum, SaveGambrelParams p, out PropID[] autoAdjProps)
@@ -771,7 +804,7 @@ namespace Sketch.Busi
                     trial);
             }
             caseNum = (int)Case.error;
-            return new Result(ResultCodes.cannotAdjustHeight);   
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);   
         }
 
         private Result SaveGambrel_UpperRafter(bool trial, ref Int32 caseNum, SaveGambrelParams p, out PropID[] autoAdjProps)
@@ -806,7 +839,7 @@ namespace Sketch.Busi
                     trial);
             }
             caseNum = (int)Case.error;
-            return new Result(ResultCodes.cannotAdjustHeight);   
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);   
         }
 
         private Result SaveGambrel_LowerRafter(bool trial, ref Int32 caseNum, SaveGambrelParams p, out PropID[] autoAdjProps)
@@ -841,7 +874,7 @@ namespace Sketch.Busi
                     trial);
             }
             caseNum = (int)Case.error;
-            return new Result(ResultCodes.cannotAdjustHeight);   
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);   
         }
 
         private Result SaveGambrel_UpperSlope(bool trial, ref Int32 caseNum, SaveGambrelParams p, out PropID[] autoAdjProps)
@@ -866,7 +899,7 @@ namespace Sketch.Busi
                     trial);
             }
             caseNum = (int)Case.error;
-            return new Result(ResultCodes.cannotAdjustHeight);
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
         }
 
         private Result SaveGambrel_LowerSlope(bool trial, ref Int32 caseNum, SaveGambrelParams p, out PropID[] autoAdjProps)
@@ -889,7 +922,7 @@ namespace Sketch.Busi
                     trial);
             }            
             caseNum = (int)Case.error;
-            return new Result(ResultCodes.cannotAdjustHeight);
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
         }
 
         /// <summary>

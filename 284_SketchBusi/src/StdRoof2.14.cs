@@ -24,21 +24,21 @@ namespace Sketch.Busi
         {// CPP DropOverrideBZ.cpp 753-851
             // A zero or negative span is rejected before it is used as a divisor for the ratio
             // below.
-            if (LE0(span))
-                return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, null);	// Roof is too small.
+            if (SktMathExt.LE0(span))
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);	// Roof is too small.
             // The lower ridge must lie strictly inside the first half of the span, so that its
             // mirror ridge at 1 - ratio stays on the other side of the midpoint.
-            if (!LT(distToLower, span / 2.0))
+            if (!SktMathExt.LT(distToLower, span / 2.0))
                 return new Result(ResultCodes.RC_LOWER_RIDGE_PAST_MIDPOINT, IDS_LOWER_RIDGE_PAST_MIDPOINT);
             // Ridge positions are stored as fractions of the span. For example, distToLower 6 on
             // span 24 gives 0.25, and the mirrored ridge sits at 0.75.
             var ratio = distToLower / span;
-            if (!Range0_1(ratio))
-                return new Result(ResultCodes.SAK_RC_RAFT_LEN_INVALID, IDS_INVALID_RAFTER_LENGTHS);
+            if (!SktMathExt.Range0_1(ratio))
+                return new Result(ResultCodes.RC_INVALID_RAFTER_LENGTHS, IDS_INVALID_RAFTER_LENGTHS);
             // Heights must not decrease going up: eave <= lower ridge <= upper ridge. Equal values
             // are allowed.
             if (DoubleGT(lowerHeight, upperHeight) || DoubleGT(minEave, lowerHeight))
-                return new Result(ResultCodes.SAK_RC_BAD_RIDGE_HEIGHT, null);
+                return new Result(ResultCodes.RC_NEGATIVE_HEIGHT, null);
             // A trial run only validates. It returns OK without touching eaves or ridges.
             if (!trial)
             {
@@ -61,6 +61,12 @@ namespace Sketch.Busi
         }
 
         /// <summary>
+        /// Length of the slope lines SetGambrelSlopes intersects: unit length, since IntersectsXY
+        /// finds their meeting point beyond their ends as well.
+        /// </summary>
+        private const double ExtendLines = 1.0;
+
+        /// <summary>
         /// Finds the lower ridge as the point where the lower slope line, rising from the A eave,
         /// meets the upper slope line, falling back from the peak. It then hands that point to
         /// SetGambrel_Ridge.
@@ -70,16 +76,16 @@ namespace Sketch.Busi
             // Coordinates are relative to the A eave: x runs along the span and y is height above
             // the eave.
             PointD lowerSlopeIntercept = PointD.Origin;
-            // The direction vector is built as a run of FEET_TO_DIM against a rise of the slope
-            // value, so slope reads as rise per foot of run.
-            PointD ls = new PointD(FEET_TO_DIM, lowerSlope, 0.0).NormalizeXY();
+            // The direction vector is built as a run of one foot (SKU_PER_FOOT) against a rise of
+            // the slope value, so slope reads as rise per foot of run.
+            PointD ls = new PointD(SkConstants.SKU_PER_FOOT, lowerSlope, 0.0).NormalizeXY();
             LineSeg lowerSlopeLine = new LineSeg(lowerSlopeIntercept, ls,ExtendLines);
 
             //  get the slopes; note that slope is always negative
             PointD upperSlopeIntercept = new PointD(span / 2.0, upperHeight - eaveHeight, 0.0);
             // The upper line starts at the peak (half span, peak height above the eave). It points
             // backwards (-us) toward the A eave.
-            PointD us = new PointD(FEET_TO_DIM, upperSlope, 0.0).NormalizeXY();
+            PointD us = new PointD(SkConstants.SKU_PER_FOOT, upperSlope, 0.0).NormalizeXY();
             // Both lines are built with ExtendLines, so the intersection is found even beyond the
             // unit-length segments.
             LineSeg upperSlopeLine = new LineSeg(upperSlopeIntercept, -us, ExtendLines);
@@ -91,13 +97,13 @@ namespace Sketch.Busi
             //  No Intercept, Invalid Roof
             //
             if (!found)
-                return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, null);// Roof is too small.
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);// Roof is too small.
 
             //
             //  Lines Cross Above Eave, Invalid Roof
             //
             if (pointOfIntersect.Y > upperHeight - eaveHeight)
-                return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, null);// Roof is too small.
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);// Roof is too small.
 
             //
             //  Try New Lower Ridge Position
@@ -156,12 +162,12 @@ namespace Sketch.Busi
             var baseRidgeStart = new PointD(width / 2.0, upperHeight - eaveHeights_min, 0);
             // This is the straight-line distance the two rafters must bridge.
             double upperToLowerRidge = baseRidgeStart.Magnitude;
-            res.Set(ResultCodes.SAK_RC_RAFT_LEN_INVALID, IDS_INVALID_RAFTER_LENGTHS);
+            res.Set(ResultCodes.RC_INVALID_RAFTER_LENGTHS, IDS_INVALID_RAFTER_LENGTHS);
             // Rafters of zero or negative length cannot form a triangle.
             if (upperLength <= 0 || lowerLength <= 0) // invalid rafter length
                 return res;
             // check for the factored angles going over 90 degrees:
-            if (GT(upperLength + lowerLength, upperToLowerRidge) && LT(Math.Abs(upperLength - lowerLength), upperToLowerRidge))
+            if (SktMathExt.GT(upperLength + lowerLength, upperToLowerRidge) && SktMathExt.LT(Math.Abs(upperLength - lowerLength), upperToLowerRidge))
             {
                 // the angle factors fine
 
@@ -282,7 +288,7 @@ namespace Sketch.Busi
             }
 
             caseNum = 100;
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);	// inconsistent input to Gambrel Roof Calculator
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);	// inconsistent input to Gambrel Roof Calculator
         }
 
 
@@ -308,22 +314,22 @@ namespace Sketch.Busi
             // (index 2), and the right eave height is derived from the left.
             bool modifyLeftSide = IsPropertyLocked(PropID.EaveHeightLeft);
             //	eave heights can't be modified
-            if (LE0(newSpan))
-                return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, ROOF_DIM_INVALID);
+            if (SktMathExt.LE0(newSpan))
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, ROOF_DIM_INVALID);
             // The loop tries two strategies in turn: N 0 adjusts the rafter length, N 1 adjusts
             // the eave heights. The first strategy that is allowed returns.
             for (var N = 0; N < 2; ++N)
             {
                 // Skillion roofs skip the rafter strategy by jumping straight to N 1.
-                if (_roofType == RoofType.Skillion) //Skipping N==0 ie, dont check rafter span
+                if (_roofType == RoofType.Shed) //Skipping N==0 ie, dont check rafter span
                     N = (N + 1) % 2;
 
                 if (N == 0) //Check rafter span
                 {
-                    if (!IsPropertyLocked(PropID.RafterLength) && !IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion))
+                    if (!IsPropertyLocked(PropID.RafterLength) && !IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength))
                     {
                         if (trial)
-                            SetAutoAdjMessage(dependentProps, PropID.RafterLength, _roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion);
+                            SetAutoAdjMessage(dependentProps, PropID.RafterLength, _roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength);
                         // When setSpan is false, nothing is moved, and the rafter length is left
                         // to follow the existing geometry.
                         if (setSpan) //
@@ -367,16 +373,16 @@ namespace Sketch.Busi
 
             // Same as calcRafterLength except it compares newEaveHeight with rafter length
             if (IsPropertyLocked(PropID.EaveHeightRight) && modifyLeftSide)
-                return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             // Fallback: keep the shed rafter length and derive the eave drop from it. The span
             // cannot exceed the rafter length.
-            if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion))
+            if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength))
             {
                 if (DoubleGT(newSpan, rafterLength))
-                    return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, INVALID_SLED_ROOF_SLOPE_LENGTH);
+                    return new Result(ResultCodes.RC_VALIDATION_FAILED, INVALID_SLED_ROOF_SLOPE_LENGTH);
                 if (trial)
                     SetAutoAdjMessage(dependentProps, modifyLeftSide ? PropID.EaveHeightLeft : PropID.EaveHeightRight,
-                             _roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion);
+                             _roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength);
                 else
                 {
                     double offsetHeight = CalcHeightFromRafterLen(rafterLength, newSpan);
@@ -394,7 +400,7 @@ namespace Sketch.Busi
                 }
                 return new Result(ResultCodes.RC_OK, null);
             }
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
         }
 
 
@@ -409,11 +415,11 @@ namespace Sketch.Busi
             // Unless both eaves are locked, one eave is free to absorb the change.
             if (!IsPropertyLocked(PropID.EaveHeightRight) || !modifyLeftSide)
             {
-                if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion))
+                if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength))
                 {
                     if (trial)
                         SetAutoAdjMessage(dependentProps, modifyLeftSide ? PropID.EaveHeightLeft : PropID.EaveHeightRight,
-                            _roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion);
+                            _roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength);
                     return SetShed_Rafter(rafterLength, rEaveHeight, lEaveHeight, modifyLeftSide, trial);
                 }
             }
@@ -426,24 +432,24 @@ namespace Sketch.Busi
                     return new Result(ResultCodes.RC_OK, null);
                 }
             }
-            if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion) && !IsPropertyLocked(PropID.RoofSpan))
+            if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength) && !IsPropertyLocked(PropID.RoofSpan))
             {
                 // Here both eaves are fixed, so the span must absorb the rafter change. The rafter
                 // has to be longer than the vertical rise.
                 var rise = lEaveHeight - rEaveHeight;
                 if (rafterLength <= rise)
-                    return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+                    return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
                 double newSpan = CalcSpanFromRafterLengthAndHeight(rafterLength, rise);
                 if (newSpan < DimDefs.MinRoofWidthHeight)
-                    return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+                    return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
                 if (trial)
                     SetAutoAdjMessage(dependentProps, PropID.RoofSpan,
-                        _roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion);
+                        _roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength);
                 else
                     SaveShed_AdjustWidth(false, lEaveHeight, rEaveHeight, newSpan);
                 return new Result(ResultCodes.RC_OK, null);
             }
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
 
         }
 
@@ -521,14 +527,14 @@ namespace Sketch.Busi
                 else
                 {
                     // With zero slope, no span can span a height difference.
-                    if (EQ0(slope))
-                        return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, INVALID_GABLE_ROOF_SLOPE);
+                    if (SktMathExt.EQ0(slope))
+                        return new Result(ResultCodes.RC_VALIDATION_FAILED, INVALID_GABLE_ROOF_SLOPE);
                     double newSpan = CalcSpanFromSlopeAndHeights(slope, lEaveHeight, rEaveHeight);
                     SaveShed_AdjustWidth(true, lEaveHeight, rEaveHeight, newSpan);
                 }
                 return new Result(ResultCodes.RC_OK, null);
             }
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
         }
 
 
@@ -542,12 +548,12 @@ namespace Sketch.Busi
         {//CPP DropOverrideBZ.cpp 1773-1855  Method 5
             // The left eave must be the upper one. Equal heights are still accepted here.
             if (lEaveHeight < rEaveHeight)
-                return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, SKT_RESULT_BAD_EAVE_UPPER_LOWER);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, SKT_RESULT_BAD_EAVE_UPPER_LOWER);
 
-            if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion) && !IsPropertyLocked(PropID.RafterLength)) // lock lowest value
+            if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength) && !IsPropertyLocked(PropID.RafterLength)) // lock lowest value
             {
                 if (trial)
-                    SetAutoAdjMessage(dependentProps, _roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion,
+                    SetAutoAdjMessage(dependentProps, _roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength,
                                         PropID.RafterLength);
                 else
                 {
@@ -582,8 +588,8 @@ namespace Sketch.Busi
                 else
                 {
                     // Equal eaves or a zero slope leave no rise to solve a span from.
-                    if (EQ(lEaveHeight, rEaveHeight) || EQ0(slope))
-                        return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, INVALID_GABLE_ROOF_SLOPE);
+                    if (SktMathExt.EQ(lEaveHeight, rEaveHeight) || SktMathExt.EQ0(slope))
+                        return new Result(ResultCodes.RC_VALIDATION_FAILED, INVALID_GABLE_ROOF_SLOPE);
                     double newSpan = CalcSpanFromSlopeAndHeights(slope, lEaveHeight, rEaveHeight);
                     SaveShed_AdjustWidth(leftEaveChanged, lEaveHeight, rEaveHeight, newSpan);
                 }
@@ -591,14 +597,14 @@ namespace Sketch.Busi
                 return new Result(ResultCodes.RC_OK, null);
             }
 
-            if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion) && !IsPropertyLocked(PropID.RoofSpan))
+            if (!IsPropertyLocked(_roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength) && !IsPropertyLocked(PropID.RoofSpan))
             {
                 if (trial)
-                    SetAutoAdjMessage(dependentProps, PropID.RoofSpan, _roofType == RoofType.Shed ? PropID.RafterLengthShed : PropID.RafterLengthSkillion);
+                    SetAutoAdjMessage(dependentProps, PropID.RoofSpan, _roofType == RoofType.Shed ? PropID.RafterLength : PropID.RafterLength);
                 // The rise can never exceed the rafter, since the rafter is the hypotenuse. This
                 // check also runs during a trial.
                 if (rafterLength < lEaveHeight - rEaveHeight)
-                    return new Result(ResultCodes.SAK_RC_RAFT_LEN_INVALID, IDS_SHED_EAVE_HEIGHT_GREATER_THAN_RAFTER);
+                    return new Result(ResultCodes.RC_INVALID_RAFTER_LENGTHS, IDS_SHED_EAVE_HEIGHT_GREATER_THAN_RAFTER);
                 if (!trial)
                 {
                     double newSpan = CalcSpanFromRafterLengthAndHeight(rafterLength, (lEaveHeight - rEaveHeight));
@@ -606,7 +612,7 @@ namespace Sketch.Busi
                 }
                 return new Result(ResultCodes.RC_OK, null);
             }
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
         }
 
         /// <summary>
@@ -634,7 +640,7 @@ namespace Sketch.Busi
             autoAdjProps = null;
             // The ridge cannot sit below either eave.
             if (p.ridgeHeight < Math.Max(p.eaveRight, p.eaveLeft))
-                return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             PropID[] adjProps;
             adjProps = new PropID[] { PropID.SlopeSingle,   PropID.HipLength, PropID.RafterLength };
             if (caseNum <= 1 && !PropsLocked(adjProps))
@@ -664,7 +670,7 @@ namespace Sketch.Busi
                 autoAdjProps = adjProps;
                 return SetTurret_HeightHipLengthLocked(p.ridgeHeight, trial);
             }
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
         }
 
 
@@ -675,7 +681,7 @@ namespace Sketch.Busi
             autoAdjProps = null;
             // A slope outside the allowed range is rejected before any case is tried.
             if (p.slopeLeft < DimDefs.MinRoofSlope || p.slopeLeft > DimDefs.MaxRoofSlope)
-                return new Result(ResultCodes.SAK_RC_ROOF_TOO_SMALL, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             PropID[] adjProps;
 
             adjProps = new PropID[] { PropID.PeakHeights, PropID.HipLength, PropID.RafterLength };
@@ -708,7 +714,7 @@ namespace Sketch.Busi
                 return SetTurret_SlopePeakHeightLocked(p.slopeLeft, trial);
             }
 
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
 
         }
 
@@ -759,7 +765,7 @@ namespace Sketch.Busi
                 return SetTurret_RafterLenHipLengthLocked(p.rafterLeft, trial);
             }
 
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
 
         }
 
@@ -811,7 +817,7 @@ namespace Sketch.Busi
                 autoAdjProps = adjProps;
                 return SetTurret_HipLengthRafterLengthLocked(p.hipLength, trial);
             }
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
         }
 
 
@@ -866,7 +872,7 @@ namespace Sketch.Busi
                 return SetTurret_EdgeLengthHipLengthLocked(p.edgeLength, trial);
             }
 
-            return new Result(ResultCodes.SAK_RC_BAD_PROPERTY_VALUE, null);
+            return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
         }
     }
 }

@@ -61,7 +61,7 @@ namespace Sketch.Busi
 				return SetTurret_RadiusHipLengthLocked(p.radius, trial);
 			}
 
-			return new Result(ResultCodes.RoofPropLocked);
+			return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
 		}
 
 		/// <summary>
@@ -81,7 +81,7 @@ namespace Sketch.Busi
 				return SetTurret_SegmCount(p.segmCount, trial);
 			}
 
-			return new Result(ResultCodes.RoofPropLocked);
+			return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
 		}
 
 		/// <summary>
@@ -111,7 +111,7 @@ namespace Sketch.Busi
 			}
 
 
-			return new Result(ResultCodes.RoofPropLocked);
+			return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
 		}
 
 		private Result SetTurret_HeightNoneLocked(double height, bool trial)
@@ -121,7 +121,7 @@ namespace Sketch.Busi
 			double slope = CalcTurretSlope(height);
 			if (slope < DimDefs.MinRoofSlope ||
 			    slope > DimDefs.MaxRoofSlope)
-				return new Result(ResultCodes.SlopeOutOfRange);
+				return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
 
 			if (!trial)
 			{
@@ -154,7 +154,7 @@ namespace Sketch.Busi
 			// The height must stay below the rafter length, or the square root below would take a
 			// negative argument.
 			if (height >= rafterLen)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double radius = Math.Sqrt(rafterLen*rafterLen - height*height);
 			if (!trial)
@@ -170,7 +170,7 @@ namespace Sketch.Busi
 		{
 			double hipLen = CalcTurretHipLength();
 			if (height >= hipLen)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			// SetTurretFP gets true here, as it does for the edge-length cases, while the
 			// radius-based paths pass false.
@@ -248,7 +248,7 @@ namespace Sketch.Busi
 			// The rafter must be longer than the radius to leave a positive rise for the square
 			// root.
 			if (rafterLen <= radius)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double height = Math.Sqrt(rafterLen*rafterLen - radius*radius);
 			// The eave is added before the slope check, so CalcTurretSlope receives an absolute
@@ -257,7 +257,7 @@ namespace Sketch.Busi
 			double slope = CalcTurretSlope(height);
 			if (slope < DimDefs.MinRoofSlope ||
 			    slope > DimDefs.MaxRoofSlope)
-				return new Result(ResultCodes.SlopeOutOfRange);
+				return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
 
 			if (!trial)
 			{
@@ -285,7 +285,7 @@ namespace Sketch.Busi
 		private Result SetTurret_RafterLenPeakHeightLocked(double rafterLen, bool trial)
 		{
 			if (rafterLen <= _ridges[0].height)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double radius = Math.Sqrt(rafterLen*rafterLen - _ridges[0].height*_ridges[0].height);
 			if (!trial)
@@ -299,7 +299,7 @@ namespace Sketch.Busi
 		{
 			double hipLen = CalcTurretHipLength();
 			if (rafterLen >= hipLen)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			// The hip, the rafter and half a segment edge form a right triangle.
 			double edgeLenHalf = Math.Sqrt(hipLen*hipLen - rafterLen*rafterLen);
@@ -311,7 +311,7 @@ namespace Sketch.Busi
 
 			// The radius must stay below the rafter, or no positive rise remains.
 			if (radius >= rafterLen)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double height = Math.Sqrt(rafterLen*rafterLen - radius*radius);
 			if (!trial)
@@ -328,7 +328,7 @@ namespace Sketch.Busi
 			double edgeLenHalf = CalcTurretSegmLength()/2;
 			// The hip must exceed half an edge, or the derived rafter length would be imaginary.
 			if (ridgeLen <= edgeLenHalf)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double rafterLen = Math.Sqrt(ridgeLen*ridgeLen - edgeLenHalf*edgeLenHalf);
 			return SetTurret_RafterLenNoneLocked(rafterLen, trial);
@@ -352,7 +352,7 @@ namespace Sketch.Busi
 		private Result SetTurret_HipLengthPeakHeightLocked(double ridgeLen, bool trial)
 		{
 			if (ridgeLen <= _ridges[0].height)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double tanAlpha = Math.Tan(2*Math.PI/_segmCount/2);
 
@@ -370,14 +370,14 @@ namespace Sketch.Busi
 		{
 			double rafterLen = CalcTurretRafterLength(); // Rafter length remains unchanged.
 			if (ridgeLen <= rafterLen)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double edgeLenHalf = Math.Sqrt(ridgeLen*ridgeLen - rafterLen*rafterLen);
 			double alpha = (2*Math.PI/_segmCount)/2;
 			double radius = edgeLenHalf/Math.Tan(alpha);
 
 			if (radius >= rafterLen)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double height = Math.Sqrt(rafterLen*rafterLen - radius*radius);
 			if (!trial)
@@ -431,7 +431,7 @@ namespace Sketch.Busi
 				          edgeLen*0.5*(edgeLen*0.5));
 
 			if (radiusHorz >= rafterLen)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double height = Math.Sqrt(rafterLen*rafterLen - radiusHorz*radiusHorz);
 
@@ -449,7 +449,7 @@ namespace Sketch.Busi
 			double radius = CalcTurretRadiusVertFromEdgeLength(edgeLen);
 
 			if (radius >= hipLen)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double height = Math.Sqrt(hipLen*hipLen - radius*radius);
 
@@ -469,7 +469,7 @@ namespace Sketch.Busi
 			double slope = height/radius*1524;
 
 			if (slope < DimDefs.MinRoofSlope || slope > DimDefs.MaxRoofSlope)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			if (!trial)
 				SetTurretFP(radius, false);
@@ -500,7 +500,7 @@ namespace Sketch.Busi
 			// This check comes before the square root so that an impossible hip length is rejected
 			// rather than producing NaN.
 			if (hipLen*hipLen <= radius*radius + edgeLenHalf*edgeLenHalf)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double height = Math.Sqrt(
 				hipLen*hipLen - radius*radius - edgeLenHalf*edgeLenHalf);
@@ -518,7 +518,7 @@ namespace Sketch.Busi
 		{
 			double rafterLen = CalcTurretRafterLength();
 			if (rafterLen <= radius)
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			double height = Math.Sqrt(rafterLen*rafterLen - radius*radius);
 
@@ -551,7 +551,7 @@ namespace Sketch.Busi
 			// The eave must stay strictly below the fixed peak.
 			if (eaveHeight >= _ridges[0].height)
 			{
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 			}
 
 			if (!trial)
@@ -578,7 +578,7 @@ namespace Sketch.Busi
 				}
 			}
 			else
-				return new Result(ResultCodes.InvalidPropValue);
+				return new Result(ResultCodes.RC_VALIDATION_FAILED);
 
 			return new Result(ResultCodes.RC_OK);
 		}
@@ -887,7 +887,7 @@ namespace Sketch.Busi
 
 				case RoofType.Hip:
 				case RoofType.Valley:
-				case RoofType.ShedHip:
+				case RoofType.Shed_Hip:
 					// Hip-style roofs fall back to the hip setter when the single-ridge setter
 					// does not handle the property, and always do so for EaveHeightAll.
 					if (!SetSingleRidgeProperties(true, prop, props, ref updateType, out result) ||
@@ -912,7 +912,7 @@ namespace Sketch.Busi
 
 			if (_roofType == RoofType.Barrel)
 			{
-				result.Set(b? ResultCodes.RC_OK : ResultCodes.InvalidPropValue);
+				result.Set(b? ResultCodes.RC_OK : ResultCodes.RC_VALIDATION_FAILED);
 				props.Remove(prop);
 			}
 			else

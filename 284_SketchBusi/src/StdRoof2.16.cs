@@ -56,7 +56,7 @@ namespace Sketch.Busi {
                 Groups        grpList2     = new Groups();
                 HashSet<SktFaceID>       sharedIDSet  = new HashSet<SktFaceID>();
                 grpList1.Add(this);
-                if (res.Code == RCode.cTHIS_Targeted) {
+                if (res.Code == ResultCodes.BUSINESS_VARIABLE_NOT_FORMATTED) {
                     GetSubGroups(grpList2);
                     grpList1.AddRange(grpList2);
                 }
@@ -71,7 +71,7 @@ namespace Sketch.Busi {
                             // the group, so its area is not added twice. Flat roofs skip the test,
                             // so every face of a flat roof is summed even when faces share an ID.
                             if (!sharedIDSet.Contains(shareID) ||
-                                roof2.RoofType==RoofType.FlatRoof) // #184.02.14.20.00 ignore previous shared faces
+                                roof2.RoofType==RoofType.Flat) // #184.02.14.20.00 ignore previous shared faces
                             {
                                 sharedIDSet.Add(shareID);
                                 double areaMetric = curFace.GetArea();
@@ -248,7 +248,7 @@ namespace Sketch.Busi {
                 Groups        grpList1    = new Groups();
                 Groups        grpList2    = new Groups();
                 grpList1.Add(this);
-                if (res.Code == RCode.cTHIS_Targeted) {
+                if (res.Code == ResultCodes.BUSINESS_VARIABLE_NOT_FORMATTED) {
                     GetSubGroups(grpList2);
                     grpList1.AddRange(grpList2);
                 }
@@ -264,7 +264,7 @@ namespace Sketch.Busi {
                                 // For a flat roof, one face variable stands for the whole flat
                                 // roof, so every face's raw area is summed. Holes are not
                                 // subtracted in this branch.
-                                if (roof2.RoofType==RoofType.FlatRoof) {// #184.02.15.30.00 sums areas
+                                if (roof2.RoofType==RoofType.Flat) {// #184.02.15.30.00 sums areas
                                     for (int i=0;i<roof2._faces.Count;i++) {
                                         value+=roof2._faces[i].GetArea();
                                     }
@@ -542,7 +542,7 @@ namespace Sketch.Busi {
                 if (_roofType==RoofType.Valley && (varDef.name == "R" || varDef.name == "HIP")) {
                     continue;// #184.02.13.30.00 stop valley ridge/hip
                 }
-                if (_roofType==RoofType.OpenToBelow && (varDef.name == "R")) {
+                if (_roofType==RoofType.Open && (varDef.name == "R")) {
                     continue;// #184.02.15.50.00 stop OTB ridge
                 }
                 list.Add(varDef);
@@ -561,7 +561,7 @@ namespace Sketch.Busi {
                 // InvalidCastException here.
                 List<Face>   faceList     = ((StdRoof2)grpList1[j]).GetUniqueFaces();
                 int         faceCount    = faceList.Count;
-                bool        isFlat=((StdRoof2)grpList1[j]).RoofType==RoofType.FlatRoof;
+                bool        isFlat=((StdRoof2)grpList1[j]).RoofType==RoofType.Flat;
                 bool        isFirst=true;
                 for (int k = 0; k < faceCount; k++) {
                     var shareID = faceList[k].GetFaceSharedID();
@@ -708,8 +708,8 @@ namespace Sketch.Busi {
                 // used only when that conversion succeeds.
                 string tempStr = retStr.ToString(0, retStr.Length - 1);
                 double value;
-                Result res = DoubleEx.TryConvert(tempStr, out value);
-                if(res.IsSuccess) {
+                bool res = double.TryParse(tempStr, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value);
+                if(res) {
                     int intVal = (int)value;
                     retStr.Append(intVal + varName.Substring(k));
                     varName = retStr.ToString(0, retStr.Length);
@@ -737,7 +737,7 @@ namespace Sketch.Busi {
                     }
                 }
             }
-            else if(((defaultsOnly || PlanSelect(dp, pt, null) != PlanSelectionFound.None)) || buddy) {
+            else if(((defaultsOnly || PlanSelect(dp, pt, null) != 0)) || buddy) {
                 SktFaceID sid;
                 if(!defaultsOnly && IsPtInFaceLabel(dp, pt, out sid)) {
                     string name = sid.ToFaceName();
@@ -866,7 +866,7 @@ namespace Sketch.Busi {
             string      pVar = variable;
             Result      res  = UnformatVarName(ref pVar);
             // Iteration-coded names have no breakdown.
-            if(res.Code == RCode.Iteration) {
+            if(res.Code == ResultCodes.BUSINESS_VARIABLE_CODE_MISMATCH) {
                 return;
             }
             if(pVar != "SF" && 
@@ -882,7 +882,7 @@ namespace Sketch.Busi {
                 Match match = Regex.Match(pVar, @"F(\d+)(SQ|SF|M2)");
                 SktFaceID      sid;
                 if (match.Success && IDMethods.TryParse(match.Groups[1].Value, out sid)) {
-                    Roofs roofs = GetOtherRoofsWithSharedFace(sid);
+                    var roofs = GetOtherRoofsWithSharedFace(sid);
                     foreach (Roof2 roof in roofs) {
                         vars.Add(roof.CreateVariableRef(sid.ToFaceName() + match.Groups[2]));
                     }
@@ -890,7 +890,7 @@ namespace Sketch.Busi {
                 return;
             }
             var     grpList = new Groups() { this };
-            if(res.Code == RCode.cTHIS_Targeted) {
+            if(res.Code == ResultCodes.BUSINESS_VARIABLE_NOT_FORMATTED) {
                 var     grpList2 = new Groups();
                 GetSubGroups(grpList2);
                 grpList.AddRange(grpList2);

@@ -161,9 +161,9 @@ namespace Sketch.Busi
             var usedFaceNames = new List<String>();
             var tokenizer = new Tokenizer(s);
             var token = tokenizer.GetNext();
-            while (token != Tokenizer.TOKEN.EndInput)
+            while (token != Tokenizer.TOKEN.TK_END)
             {
-                if (token == Tokenizer.TOKEN.Function)
+                if (token == Tokenizer.TOKEN.TK_IDENTIFIER)
                 {
                     // Function tokens are upper-cased before they are stored. The lookups below
                     // compare against face name plus item.Unit, so a match depends on that
@@ -238,6 +238,20 @@ namespace Sketch.Busi
 
 
         /// <summary>
+        /// The polygons of the hole areas (sectors marked as holes) that sit on the face.
+        /// </summary>
+        private void GetHolePolys(SktFaceID faceID, Polygons holePolys)
+        {
+            var sectors = new Sectors();
+            GetAttachedSectors(faceID, sectors);
+            foreach (Sector sector in sectors)
+            {
+                if (sector.Hole)
+                    holePolys.Add(sector.InteriorPolygon);
+            }
+        }
+
+        /// <summary>
         /// This reduces value by the area of every hole on the face. With no holes, value is left
         /// unchanged. The result is not clamped, so value can go below zero if the holes cover more
         /// than the starting value.
@@ -254,8 +268,8 @@ namespace Sketch.Busi
             {
                 PointD polyNormal = holePolys[0].GetSurfaceNormal();
                 BoundingCube polyCube = new BoundingCube(holePolys);
-                Transform xf = default(Transform), xfInv = default(Transform);
-                Transform.DeprecatedGetXYTransforms(polyNormal, ref polyCube, ref xf, ref xfInv);
+                Sketch.Sys.Transform xf = default(Sketch.Sys.Transform), xfInv = default(Sketch.Sys.Transform);
+                Sketch.Sys.Transform.DeprecatedGetXYTransforms(polyNormal, ref polyCube, out xf, out xfInv);
 
                 unionPolys = GetUnionPolys(holePolys, xf, xfInv);
             }
@@ -277,7 +291,7 @@ namespace Sketch.Busi
             currentGroup.Add(this);
             // Sub-groups are included only when the result is for a group view. Otherwise only
             // this roof is measured.
-            if (result.Code == ResultCode.GROUP_VIEW)
+            if (result.Code == ResultCodes.BUSINESS_VARIABLE_NOT_FORMATTED)
             {
                 currentGroup.AddRange(GetSubGroupsByType<StdRoof2>());
             }
@@ -512,7 +526,7 @@ namespace Sketch.Busi
         {
             var currentGroup = new StdRoof2s();
             currentGroup.Add(this);
-            if (result.Code == ResultCode.GROUP_VIEW)
+            if (result.Code == ResultCodes.BUSINESS_VARIABLE_NOT_FORMATTED)
             {
                 currentGroup.AddRange(GetSubGroupsByType<StdRoof2>());
             }
@@ -593,7 +607,7 @@ namespace Sketch.Busi
         {
             StdRoof2s currentGroup = new StdRoof2s();
             currentGroup.Add(this);
-            if (result.Code == ResultCode.GROUP_VIEW)
+            if (result.Code == ResultCodes.BUSINESS_VARIABLE_NOT_FORMATTED)
             {
                 currentGroup.AddRange(GetSubGroupsByType<StdRoof2>());
             }

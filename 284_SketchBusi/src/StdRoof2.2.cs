@@ -64,7 +64,7 @@ namespace Sketch.Busi
                         }
                     case RoofType.Flat:
                     case RoofType.Valley:
-                    case RoofType.Polyroof:
+                    case RoofType.Turret:
                         // Flat, Valley and Polyroof faces all share Side A's eave height.
                         foreach (Roof2.Face item in this._faces)
                         {
@@ -140,7 +140,7 @@ namespace Sketch.Busi
             // Polyroof and NSided roofs count one face per segment. Every other type counts one
             // more face than it has ridges, so a single-ridge gable has 2 faces before wall faces
             // are added.
-            int num = ((this.RoofType == RoofType.Polyroof) || (this.RoofType == RoofType.N_Sided)) ? this._segmCount : (this._ridgeCount + 1);
+            int num = ((this.RoofType == RoofType.Turret) || (this.RoofType == RoofType.N_Sided)) ? this._segmCount : (this._ridgeCount + 1);
             foreach (RoofWall wall in this.GetWalls())
             {
                 if (wall.HasRoofFace)
@@ -236,8 +236,8 @@ namespace Sketch.Busi
                         this.SetHipBaseHeight(j, this.GetHipBaseHeight(j) + offset);
                     }
                 }
-                updateFlags |= UpdateType.Invalidate;
-                updateFlags |= UpdateType.Results;
+                updateFlags |= UpdateType.REDRAW;
+                updateFlags |= UpdateType.CHANGED;
                 updateFlags |= UpdateType.Geometry;
             }
             // Reference points and child shapes move with the roof. Otherwise they would be left
@@ -496,7 +496,7 @@ namespace Sketch.Busi
         public override void ConvertFromPrevLoss()
         {
             base.ConvertFromPrevLoss();
-            this._roofFramingType = RoofConstruction.Stick;
+            this._roofFramingType = RoofConstruction.RFT_STICK_FRAME;
         }
 
         public override bool ConvertChildren()
@@ -511,7 +511,7 @@ namespace Sketch.Busi
             }
             // Ridges are sorted by position first, so the index order in _ridges does not depend
             // on the child order in the file.
-            children.Sort(new Comparison<RoofRidge>(this.CompareRidgePos));
+            children.Sort(new Comparison<RoofRidge>(CompareRidgePos));
             for (int i = 0; i < children.Count; i++)
             {
                 this._ridges[i] = children[i]._ridgeInfo;
@@ -578,7 +578,7 @@ namespace Sketch.Busi
             // The first two faces of ridge types are labelled A and then B, in that order through
             // marked. For half-hips only the first face is labelled. The caller must pass marked
             // as false for the first face.
-            if ((((roofType != RoofType.Flat) && (roofType != RoofType.Valley)) && ((roofType != RoofType.Polyroof) && (roofType != RoofType.Shed))) && ((f < (isHalfHip ? 1 : 2)) && ((roofType != RoofType.Outline) && (roofType != RoofType.N_Sided))))
+            if ((((roofType != RoofType.Flat) && (roofType != RoofType.Valley)) && ((roofType != RoofType.Turret) && (roofType != RoofType.Shed))) && ((f < (isHalfHip ? 1 : 2)) && ((roofType != RoofType.Outline) && (roofType != RoofType.N_Sided))))
             {
                 sideId = "(" + (marked ? "B" : "A") + ")";
                 marked = true;
@@ -626,7 +626,7 @@ namespace Sketch.Busi
             // reached.
             if ((d < 0.0) || (double.IsInfinity(d) || double.IsNaN(d)))
             {
-                return new Result(ResultCodes.InvalidRidgeValue, string.Empty);
+                return new Result(ResultCodes.RC_INVALID_RIDGE_POSITION, string.Empty);
             }
             if (this.GetIsMetric())
             {

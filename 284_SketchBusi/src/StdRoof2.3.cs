@@ -103,7 +103,7 @@ public partial class StdRoof2 : Roof2
       if (IsHipEnd(end))
       {
         var side = outerPoly.GetSide(end == 0 ? 3 : 1);
-        side = side.SetZs(baseElev + GetEaveHeight(end == 0 ? Side.C : Side.D));
+        side = side.SetZs(baseElev + GetEaveHeight(end == 0 ? Side.HipC : Side.HipD));
         var oriNormVec = _orientation;
         if (end == 1)
           oriNormVec = -oriNormVec;
@@ -682,7 +682,7 @@ public partial class StdRoof2 : Roof2
       // For gambrel, barrel and turret roofs, a conventional framing setting reads back as None.
       // The stored value is kept as it was.
       if ((roofType == RoofType.Gambrel || roofType == RoofType.Barrel || roofType == RoofType.Turret) &&
-          _roofFramingType == RoofConstruction.Conventional)
+          _roofFramingType == RoofConstruction.RFT_STICK_FRAME)
         return RoofConstruction.RFT_NONE;
       return _roofFramingType;
     }

@@ -673,7 +673,7 @@ namespace Sketch.Busi
 		private double CalcTurretRadiusFromHipLengthAndSlope(double hipLen, double slope, out double height)
 		{
 			// apply the law of cosines to the triangle between the ridge, the hip, and the rafter.
-			double sin = Math.Sin(Angle.DegToRad(slope.SlopeToDegree()));
+			double sin = Math.Sin(Angle.DegToRad(SysCore.SlopeToDegree(slope)));
 			// get the sin of the angle between hip and rafter
 
 			double tan = Math.Tan(2.0 * Math.PI / _segmCount * 0.5);

@@ -12,7 +12,24 @@ namespace Sketch.Busi {
 /// Represents any standard roof style (hip, flat, etc).
 /// </summary>
 public partial class StdRoof2 : Roof2
-{																			 
+{
+/// <summary>
+/// Display bits of a roof measurement (LinearMeasurement's display flags), which no version of
+/// the tree declares. LinearMeasurement reads 0x1 and 0x2 as the arrows at its two ends, so
+/// ARROW_BOTH is both and ARROW_EITHER the first; the others are assigned here as bits that
+/// LinearMeasurement does not otherwise use.
+/// </summary>
+[Flags]
+private enum MsrDispFlag : uint
+	{
+	ARROW_EITHER		= 0x1,
+	ARROW_BOTH			= 0x1 | 0x2,
+	TABBED				= 0x10,
+	INVERT_DIRECTION	= 0x20,
+	DASHED				= 0x40,
+	OVERALL				= 0x80
+	}
+																			 
 
 /// <summary />
 public override void PlanDisplay(DisplayParams dp)
@@ -47,7 +64,7 @@ public override void PlanDisplay(DisplayParams dp)
 		!dp.view.IsDisplayFlagOn((uint)ViewDisplayFlags.IdOnly) &&
 		mode!=SelectiveViewMode.OUTLINE)
 		{
-		if (StandardSetDrawProps(dp, SktDrawProps.ROOF_FACE, out fillType))
+		if (StandardSetDrawProps(dp, (int)DrawingProps.ROOF_FACE, out fillType))
 			{
 			Face face;					// For each face
 			string str;
@@ -76,7 +93,7 @@ public override void PlanDisplay(DisplayParams dp)
 				// fewer nothing is drawn. The return skips all per-face labels and arrows.
 				if (_faces.Count > 6)
 					dp.engine.Text(str, _faces[6].labelPos, out _, out _,
-						SK_TEXT_JUSTIFY.BASE_BASE);
+						SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
 				return;
 			}
 
@@ -138,7 +155,7 @@ public override void PlanDisplay(DisplayParams dp)
 					// Hip labels sit on the baseline when no overhang text is beside them;
 					// otherwise they are centred.
 					if (roofType==RoofType.Hip && !isOverhanging)
-						tj = SK_TEXT_JUSTIFY.BASE_BASE;
+						tj = SK_TEXT_JUSTIFY.SK_TEXT_LEFT;
 					else
 						tj = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
 
@@ -156,7 +173,7 @@ public override void PlanDisplay(DisplayParams dp)
 						if (face.FPPolys.Count>0)
 							{
 							// draw an arrow
-							StandardSetDrawProps(dp,SktDrawProps.FRIEZE, out _);
+							StandardSetDrawProps(dp,(int)DrawingProps.ROOF, out _);
 							// The slope arrow runs perpendicular to the roof orientation; metric
 							// drawings point it the opposite way.
 							PointD v		= _orientation.RotateXY90();
@@ -171,7 +188,7 @@ public override void PlanDisplay(DisplayParams dp)
 
 							Polygon poly	= new Polygon();
 							CalcArrowHead(poly, pt);
-							dp.engine.Polygon(poly, RenderFillType.SOLID);
+							dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
 							}
 						}
 					}
@@ -285,7 +302,7 @@ public Result MeasurementEdit(LinearMeasurement pLinMsr, double value, bool is3D
 		return r;
 		}
 	else if (SktMathExt.LE0(value))
-		return new Result(ResultCodes.ROOF_DIM_INVALID,
+		return new Result(ResultCodes.RC_VALIDATION_FAILED,
 			RS.ROOF_DIM_INVALID);
 
 
@@ -312,11 +329,11 @@ public Result MeasurementEdit(LinearMeasurement pLinMsr, double value, bool is3D
 					}
 				}
 			else if (SktMath.IsFlagOn(id,(uint)MEASURE_TYPE.LOCAL_RIGHT_RAFTER_BOTTOM_MEMBER))
-				prop = is3D ? PropID.RafterLengthLower : PropID.LowerRafterDistance;
+				prop = is3D ? PropID.RafterLengthLower : PropID.LowerRidgeDistance;
 			else if (SktMath.IsFlagOn(id,(uint)MEASURE_TYPE.LOCAL_LEFT_RAFTER_TOP_MEMBER))
 				{
 				if (_roofType == RoofType.ShedBlind || _roofType == RoofType.ShedDensifier)
-					prop = is3D ? PropID.RafterLength : PropID.ShedRidge;
+					prop = is3D ? PropID.RafterLength : PropID.RidgeLeft;
 				else
 					prop = is3D ? PropID.RafterLeft : PropID.RidgeLeft;
 				}
@@ -340,7 +357,7 @@ public Result MeasurementEdit(LinearMeasurement pLinMsr, double value, bool is3D
 						// Multiplying by cos(half a segment angle) turns the corner radius into
 						// the apothem, e.g. 4 segments: cos(45°) ≈ 0.707, so 10 becomes about
 						// 7.07. With zero segments the value passes through unchanged.
-						double segArc		= SktMath.TAU/_segmCount;
+						double segArc		= (2 * Math.PI)/_segmCount;
 						value *= Math.Cos(segArc/2);
 						}
 
@@ -451,7 +468,7 @@ public override bool GetMeasurements(Measurements mmts, uint sets, bool is3D)
 					LinearMeasurement lMmt	= new LinearMeasurement(this,(MSR_TYPE)id, doc);
 					lMmt.SetEditable(true);
 					bool plumbSide			= IsShedType(_roofType);
-					PropID prop				= plumbSide ? PropID.ShedRidge : PropID.RidgeLeft;
+					PropID prop				= plumbSide ? PropID.RidgeLeft : PropID.RidgeLeft;
 					PropID locked			= plumbSide ? PropID.RafterLength : PropID.RafterLeft;
 					lMmt.SetLockState(GetLockedSetting(locked),false);
 					// The plumb-side state is set second so it overrides the rafter state.
@@ -504,7 +521,7 @@ public override bool GetMeasurements(Measurements mmts, uint sets, bool is3D)
 
 			if (roofType != RoofType.Hip && roofType != RoofType.ShedBlind &&
 				roofType != RoofType.ShedDensifier && roofType != RoofType.Crackerbox &&
-				roofType!=RoofType.Multi)
+				roofType!=RoofType.MultiRoof)
 				{
 				uint rsId		= 0;
 				SktMath.SetFlag(ref rsId,(uint)MEASURE_TYPE.ROOF_SPAN);

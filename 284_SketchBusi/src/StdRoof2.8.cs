@@ -21,7 +21,7 @@ namespace Sketch.Busi
             switch (id)
             {
                 case PropID.RoofSheathing:
-                    prop.LoadFromSKDDItems(Host, "SKDDRSG", Sheathing, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDRSG", Sheathing, (long)ID, Name, GetLevel());
                     break;
 
                 case PropID.RoofType:
@@ -46,7 +46,7 @@ namespace Sketch.Busi
                             // MultipleSlope is never offered as a choice. It can appear only when
                             // the roof already has that type.
                             if (rt == RoofType.MultipleSlope) continue;
-                            prop.AddOption(rt, rt.GetUiName()); 
+                            prop.AddOption(rt, GetRoofTypeUIName(rt)); 
                         }
                     }
                     break;
@@ -67,7 +67,7 @@ namespace Sketch.Busi
                         prop.Value = GetRidgeHeight(0);
                     else
                         prop.Value = 0.0;
-                    prop.SetRange(Roofs.MinHeight, DimDefs.MaxRidgeHeight, Roofs.MinHeight);
+                    prop.SetRange(DimDefs.MinRoofWidthHeight, DimDefs.MaxRidgeHeight, DimDefs.MinRoofWidthHeight);
                     break;
 
                 case PropID.PeakHeights:
@@ -75,13 +75,13 @@ namespace Sketch.Busi
                     // _ridges must hold at least one entry. Other types leave the value unset.
                     if (_roofType == RoofType.Turret)
                         prop.Value = _ridges[0].height;
-                    prop.SetRange(0.0, DimDefs.MaxRidgeHeight, Roofs.MinHeight);
+                    prop.SetRange(0.0, DimDefs.MaxRidgeHeight, DimDefs.MinRoofWidthHeight);
                     break;
 
                 case PropID.BarrelHeight:
                     // Ridge index 7 is used for the barrel height. Non-barrel roofs show 0.
                     prop.Value = _roofType == RoofType.Barrel ? GetRidgeHeight(7) : 0.0;
-                    prop.SetRange(0.0, DimDefs.MaxRidgeHeight, Roofs.MinHeight);
+                    prop.SetRange(0.0, DimDefs.MaxRidgeHeight, DimDefs.MinRoofWidthHeight);
                     break;
 
                 case PropID.RidgeHeader:
@@ -121,7 +121,7 @@ namespace Sketch.Busi
                         _roofType != RoofType.HalfHip && _roofType != RoofType.Barrel)
                     {
                         prop.Value = CalcDistToRidge(0);
-                        prop.SetRange(Roofs.MinRafterLen, DimDefs.MaxPeakDistance, Roofs.MinRafterLen);
+                        prop.SetRange(DimDefs.MinPeakDistance, DimDefs.MaxPeakDistance, DimDefs.MinPeakDistance);
                         prop.SortIndex = 1;
                     }
                     break; 
@@ -134,7 +134,7 @@ namespace Sketch.Busi
                         // The right distance is derived rather than stored: span minus left
                         // distance. For example, 300 - 120 = 180.
                         prop.Value = CalcWidth() - CalcDistToRidge(0);
-                        prop.SetRange(Roofs.MinRafterLen, DimDefs.MaxPeakDistance, Roofs.MinRafterLen);
+                        prop.SetRange(DimDefs.MinPeakDistance, DimDefs.MaxPeakDistance, DimDefs.MinPeakDistance);
                         prop.SortIndex = 1;
                     }
                     break;
@@ -151,8 +151,8 @@ namespace Sketch.Busi
                             prop.Value = endRidgePts[0].Distance2D(endRidgePts[1]);
                         }
                         else prop.Value = 0.0;
-                        prop.Category = PROP_GROUP_ID.GeomInput;
-                        prop.SubGroup = PropSubGroupID.Dimensions;
+                        prop.Category = PROP_GROUP_ID.DIMENSIONS;
+                        prop.SubGroup = PropSubGroupID.None;
                     }
                     else
                     {
@@ -172,7 +172,7 @@ namespace Sketch.Busi
                         // Turret-only values (hip length, segment count, edge length, radius) are
                         // left unset for every other type.
                         prop.Value = CalcTurretHipLength();
-                        prop.SetRange(0.0, 1.524e+006, Roofs.MinEaveLen);
+                        prop.SetRange(0.0, 1.524e+006, DimDefs.MinRoofWidthHeight);
                         prop.SortIndex = 90;
                     }
                     break;
@@ -189,7 +189,7 @@ namespace Sketch.Busi
                     if (_roofType == RoofType.Turret)
                     {
                         prop.Value = CalcTurretSegmLength();
-                        prop.SetRange(0.0, 1.524e+006, Roofs.MinEaveLen);
+                        prop.SetRange(0.0, 1.524e+006, DimDefs.MinRoofWidthHeight);
                     }
                     break;
 
@@ -197,7 +197,7 @@ namespace Sketch.Busi
                     if (_roofType == RoofType.Turret)
                     {
                         prop.Value = CalcTurretRadius();
-                        prop.SetRange(0.0, DimDefs.MaxPeakDistance, Roofs.MinRafterLen);
+                        prop.SetRange(0.0, DimDefs.MaxPeakDistance, DimDefs.MinPeakDistance);
                     }
                     break;
 
@@ -207,26 +207,26 @@ namespace Sketch.Busi
                     if (_roofType == RoofType.Shed || _roofType == RoofType.HalfHip || 
                         _roofType == RoofType.Gambrel)
                     {
-                        prop.Category = PROP_GROUP_ID.GeomInput;
-                        prop.SubGroup = PropSubGroupID.Dimensions;
+                        prop.Category = PROP_GROUP_ID.DIMENSIONS;
+                        prop.SubGroup = PropSubGroupID.None;
                     }
                     else prop.ReadOnly = false;
                     prop.Value = CalcWidth();
                     // The span may reach twice the peak distance limit, because it covers both
                     // sides of the ridge.
-                    prop.SetRange(0.0, DimDefs.MaxPeakDistance * 2.0, Roofs.MinEaveLen);
+                    prop.SetRange(0.0, DimDefs.MaxPeakDistance * 2.0, DimDefs.MinRoofWidthHeight);
                     break;
 
                 case PropID.UpperRidgeHeight:
                     // A gambrel keeps its upper ridge at index 1 and its lower ridge at index 0.
                     // Other types show 0.
                     prop.Value = _roofType == RoofType.Gambrel ? GetRidgeHeight(1) : 0.0;
-                    prop.SetRange(Roofs.MinHeight, DimDefs.MaxRidgeHeight, Roofs.MinHeight);
+                    prop.SetRange(DimDefs.MinRoofWidthHeight, DimDefs.MaxRidgeHeight, DimDefs.MinRoofWidthHeight);
                     break;
 
                 case PropID.LowerRidgeHeight:             
                     prop.Value = _roofType == RoofType.Gambrel ? GetRidgeHeight(0) : 0.0;
-                    prop.SetRange(0.0, DimDefs.MaxRidgeHeight, Roofs.MinHeight);
+                    prop.SetRange(0.0, DimDefs.MaxRidgeHeight, DimDefs.MinRoofWidthHeight);
                     break; 
 
                 case PropID.LowerRidgeDistance:
@@ -234,14 +234,14 @@ namespace Sketch.Busi
                     // The lower ridge distance is capped at half the span minus MinHeight, which
                     // keeps the break on the near half of the roof. For example, a span of 240
                     // caps it at 120 - MinHeight.
-                    prop.SetRange(Roofs.MinHeight, CalcWidth() / 2.0 - Roofs.MinHeight, Roofs.MinHeight);
+                    prop.SetRange(DimDefs.MinRoofWidthHeight, CalcWidth() / 2.0 - DimDefs.MinRoofWidthHeight, DimDefs.MinRoofWidthHeight);
                     break; 
 
                 case PropID.EaveHeightSingle:  // single-sided roofs (holds left or right height)
                 {
                     prop.AddOption(true, RS.SKPROPDEF_EAVE_ABOVE);
                     prop.AddOption(false, RS.SKPROPDEF_EAVE_BELOW);
-                    prop.SetRange(0.0, 1.524e+006, Roofs.MinHeight);
+                    prop.SetRange(0.0, 1.524e+006, DimDefs.MinRoofWidthHeight);
                     double heightVal = GetEaveHeight(Side.A);
                     // The same sign convention as the shared eave cases: heightVal 5 gives (5,
                     // true) and -5 gives (5, false). Zero counts as above here, because this case
@@ -257,7 +257,7 @@ namespace Sketch.Busi
                     // and GableRect counts as a hip roof. Reordering or inserting enum members
                     // changes this test, and the same range check is repeated in the slope, rafter
                     // and Slope cases.
-                    bool isHip = _roofType >= RoofType.GableHip && 
+                    bool isHip = _roofType >= RoofType.Hip_Gable && 
                                  _roofType <= RoofType.GableRect;
                     // assemble string with heights
                     if (_roofType == RoofType.Gable || isHip)
@@ -311,7 +311,7 @@ namespace Sketch.Busi
                 {
                     prop.AddOption(true, RS.SKPROPDEF_EAVE_ABOVE);
                     prop.AddOption(false, RS.SKPROPDEF_EAVE_BELOW);
-                    prop.SetRange(0.0, 1.524e+006, Roofs.MinHeight);
+                    prop.SetRange(0.0, 1.524e+006, DimDefs.MinRoofWidthHeight);
                     double heightVal = 0;
                     Side eaveSide = Side.None;
                     if (id == PropID.EaveHeightLeft)
@@ -448,7 +448,7 @@ namespace Sketch.Busi
                         prop.Value = GetOverhangFromWalls(false, out isMulti);
                         prop.IsMultipleValue = isMulti;
                     }
-                    prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                     prop.SetRange(0.0, DimDefs.MaxEaveOverhang, 127.0); 
                     break;
 
@@ -458,7 +458,7 @@ namespace Sketch.Busi
                     // The rake overhang always comes from the walls, including on custom roofs.
                     prop.Value = GetOverhangFromWalls(true, out isMulti);
                     prop.IsMultipleValue = isMulti;
-                    prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                     prop.SetRange(0.0, DimDefs.MaxRakeOverhang, 127.0); 
                     break;
                 }
@@ -468,25 +468,25 @@ namespace Sketch.Busi
                 {                              
                     // Half hip is added to the hip set here, and for it the left rafter is the
                     // shed-style rafter length. RafterRight leaves half hip out and shows 0.
-                    bool hp =   (_roofType >= RoofType.GableHip && 
+                    bool hp =   (_roofType >= RoofType.Hip_Gable && 
                                 _roofType <= RoofType.GableRect) || IsHalfHip;
                     if (_roofType == RoofType.Gable || hp)
                         prop.Value = IsHalfHip ? CalcShedRafterLength() : CalcRafterLength(0);  // zero or rafter length
                     else
                         prop.Value = 0.0;
-                    prop.SetRange(Roofs.MinRafterLen, 1.524e+006, Roofs.MinRafterLen);
+                    prop.SetRange(DimDefs.MinPeakDistance, 1.524e+006, DimDefs.MinPeakDistance);
                     break;
                 }
 
                 case PropID.RafterRight:
                 {
-                    bool hp = _roofType >= RoofType.GableHip && 
+                    bool hp = _roofType >= RoofType.Hip_Gable && 
                               _roofType <= RoofType.GableRect;
                     if (_roofType == RoofType.Gable || hp)
                         prop.Value = CalcRafterLength(1);  // zero or rafter length
                     else
                         prop.Value = 0.0;
-                    prop.SetRange(Roofs.MinRafterLen, 1.524e+006, Roofs.MinRafterLen);
+                    prop.SetRange(DimDefs.MinPeakDistance, 1.524e+006, DimDefs.MinPeakDistance);
                     break;
                 }
 
@@ -498,7 +498,7 @@ namespace Sketch.Busi
                 case PropID.SlopeHeader:
                 {
                     MultiMeasureData mmData = new MultiMeasureData(true, RS.SKPROPDEF_EAVE_BELOW, true, GetIsMetric());
-                    bool isHip = _roofType >= RoofType.GableHip && 
+                    bool isHip = _roofType >= RoofType.Hip_Gable && 
                                   _roofType <= RoofType.GableRect;
                     if (_roofType == RoofType.Gable || isHip || _roofType == RoofType.HalfHip)
                     {
@@ -534,40 +534,40 @@ namespace Sketch.Busi
                     switch (RoofType)
                     {
                         case RoofType.Shed:
-                            prop.Category = PROP_GROUP_ID.GeomInput;
-                            prop.SubGroup = PropSubGroupID.Dimensions;
+                            prop.Category = PROP_GROUP_ID.DIMENSIONS;
+                            prop.SubGroup = PropSubGroupID.None;
                             // Imperial values are shown as a slope. Metric values are converted to
                             // degrees and shown as an angle with one decimal.
                             if (!GetIsMetric())
                             {
                                 prop.Value = CalcSlope(0);
                                 prop.SetRange(0.0, DimDefs.MaxRoofSlope, 31.75);
-                                prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                                prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                             }
                             else
                             {
-                                prop.PropType = PROP_TYPE.Angle;
+                                prop.PropType = PROP_TYPE.DECIMAL;
                                 double newSlope = CalcSlope(0);
                                 prop.Value = s.SlopeToDegree(newSlope);
-                                prop.SetRange(0.0, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                                prop.SetRange(0.0, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                                 prop.DecimalPlaces = 1;
                             }
                             break;
                         case RoofType.Turret:
-                            prop.Category = PROP_GROUP_ID.GeomInput;
-                            prop.SubGroup = PropSubGroupID.Dimensions;
+                            prop.Category = PROP_GROUP_ID.DIMENSIONS;
+                            prop.SubGroup = PropSubGroupID.None;
                             if (!GetIsMetric())
                             {
                                 prop.Value = CalcTurretSlope();
                                 prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                                prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                                prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                             }
                             else
                             {
-                                prop.PropType = PROP_TYPE.Angle;
+                                prop.PropType = PROP_TYPE.DECIMAL;
                                 double newSlope = CalcTurretSlope();
                                 prop.Value = s.SlopeToDegree(newSlope);
-                                prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                                prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                                 prop.DecimalPlaces = 1;
                             }
                             break;
@@ -581,19 +581,19 @@ namespace Sketch.Busi
                     switch (RoofType)
                     {
                         case RoofType.Custom:
-                            prop.Category = PROP_GROUP_ID.GeomInput;
-                            prop.SubGroup = PropSubGroupID.Dimensions;
+                            prop.Category = PROP_GROUP_ID.DIMENSIONS;
+                            prop.SubGroup = PropSubGroupID.None;
                             if (!GetIsMetric())
                             {
                                 prop.Value = _slope;
                                 prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                                prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                                prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                             }
                             else
                             {
-                                prop.PropType = PROP_TYPE.Angle;
+                                prop.PropType = PROP_TYPE.DECIMAL;
                                 prop.Value = s.SlopeToDegree(_slope);
-                                prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                                prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                                 prop.DecimalPlaces = 1;
                             }
                             break;
@@ -603,14 +603,14 @@ namespace Sketch.Busi
                             {
                                 prop.Value = CalcSlope(0);
                                 prop.SetRange(0.0, DimDefs.MaxRoofSlope, 31.75);
-                                prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                                prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                             }
                             else
                             {
-                                prop.PropType = PROP_TYPE.Angle;
+                                prop.PropType = PROP_TYPE.DECIMAL;
                                 double newSlope = CalcSlope(0);
                                 prop.Value = s.SlopeToDegree(newSlope);
-                                prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                                prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                                 prop.DecimalPlaces = 1;
                             }
                             break;
@@ -623,8 +623,8 @@ namespace Sketch.Busi
                             // multiple slope roof: slope taken from the roof walls
                             if (_roofType == RoofType.MultipleSlope)
                             {
-                                prop.Category = PROP_GROUP_ID.GeomInput;
-                                prop.SubGroup = PropSubGroupID.Dimensions;
+                                prop.Category = PROP_GROUP_ID.DIMENSIONS;
+                                prop.SubGroup = PropSubGroupID.None;
                                 double wallSlope;
                                 bool wallMulti = GetRoofWallSlope(out wallSlope);
                                 prop.IsMultipleValue = wallMulti;
@@ -632,13 +632,13 @@ namespace Sketch.Busi
                                 {
                                     prop.Value = wallSlope;
                                     prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                                    prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                                 }
                                 else
                                 {
-                                    prop.PropType = PROP_TYPE.Angle;
+                                    prop.PropType = PROP_TYPE.DECIMAL;
                                     prop.Value = s.SlopeToDegree(wallSlope);
-                                    prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                                    prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                                     prop.DecimalPlaces = 1;
                                 }
                             }
@@ -646,20 +646,20 @@ namespace Sketch.Busi
                             {
                                 // All other eligible roofs show slope 0 as the single roof slope
                                 // under the framing group.
-                                prop.Category = PROP_GROUP_ID.GambrelFraming;
-                                prop.SubGroup = PropSubGroupID.NoSubGroup;
+                                prop.Category = PROP_GROUP_ID.FRAMING;
+                                prop.SubGroup = PropSubGroupID.None;
                                 if (!GetIsMetric())
                                 {
                                     prop.Value = CalcSlope(0);
                                     prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                                    prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                                 }
                                 else
                                 {
-                                    prop.PropType = PROP_TYPE.Angle;
+                                    prop.PropType = PROP_TYPE.DECIMAL;
                                     double newSlope = CalcSlope(0);
                                     prop.Value = s.SlopeToDegree(newSlope);
-                                    prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                                    prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                                     prop.DecimalPlaces = 1;
                                 }
                             }
@@ -668,7 +668,7 @@ namespace Sketch.Busi
                     // Gable and hip-range roofs relabel the single slope as the compound of A and
                     // B, because it applies to both sides.
                     if (_roofType == RoofType.Gable || 
-                        (_roofType >= RoofType.GableHip && _roofType <= RoofType.GableRect))
+                        (_roofType >= RoofType.Hip_Gable && _roofType <= RoofType.GableRect))
                     {
                         prop.UIName = RS.COMPOUND_FORMAT("A", "B");
                     }
@@ -685,14 +685,14 @@ namespace Sketch.Busi
                         {
                             prop.Value = CalcSlope(0);
                             prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                            prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                            prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                         }
                         else
                         {
-                            prop.PropType = PROP_TYPE.Angle;
+                            prop.PropType = PROP_TYPE.DECIMAL;
                             double newSlope = CalcSlope(0);
                             prop.Value = s.SlopeToDegree(newSlope);
-                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                             prop.DecimalPlaces = 1;
                         }
                     }
@@ -714,13 +714,13 @@ namespace Sketch.Busi
                         {
                             prop.Value = rightSlope;
                             prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                            prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                            prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                         }
                         else
                         {
-                            prop.PropType = PROP_TYPE.Angle;
+                            prop.PropType = PROP_TYPE.DECIMAL;
                             prop.Value = s.SlopeToDegree(rightSlope);
-                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                             prop.DecimalPlaces = 1;
                         }
                     }
@@ -731,14 +731,14 @@ namespace Sketch.Busi
                     {
                         prop.Value = GetHipSlope(0);
                         prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                        prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                        prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                     }
                     else
                     {
-                        prop.PropType = PROP_TYPE.Angle;
+                        prop.PropType = PROP_TYPE.DECIMAL;
                         double hipSlope = GetHipSlope(0);
                         prop.Value = s.SlopeToDegree(hipSlope);
-                        prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                        prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                         prop.DecimalPlaces = 1;
                     }
                     break; 
@@ -748,14 +748,14 @@ namespace Sketch.Busi
                     {
                         prop.Value = GetHipSlope(1);
                         prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                        prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                        prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                     }
                     else
                     {
-                        prop.PropType = PROP_TYPE.Angle;
+                        prop.PropType = PROP_TYPE.DECIMAL;
                         double hipSlope = GetHipSlope(1);
                         prop.Value = s.SlopeToDegree(hipSlope);
-                        prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                        prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                         prop.DecimalPlaces = 1;
                     }
                     break; 
@@ -796,14 +796,14 @@ namespace Sketch.Busi
                             prop.Value = testSlope;
                             prop.SortIndex = -2;
                             prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                            prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                            prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                         }
                         else
                         {
-                            prop.PropType = PROP_TYPE.Angle;
+                            prop.PropType = PROP_TYPE.DECIMAL;
                             prop.Value = s.SlopeToDegree(testSlope);
                             prop.SortIndex = -2;
-                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                             prop.DecimalPlaces = 1;
                         }
                     }
@@ -815,36 +815,36 @@ namespace Sketch.Busi
                             switch (RoofType)
                             {
                                 case RoofType.Shed:
-                                    prop.Category = PROP_GROUP_ID.GambrelFraming;
+                                    prop.Category = PROP_GROUP_ID.FRAMING;
                                     if (!GetIsMetric())
                                     {
                                         prop.Value = CalcSlope(0);
                                         prop.SetRange(0.0, DimDefs.MaxRoofSlope, 31.75);
-                                        prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                                        prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                                     }
                                     else
                                     {
-                                        prop.PropType = PROP_TYPE.Angle;
+                                        prop.PropType = PROP_TYPE.DECIMAL;
                                         double newSlope = CalcSlope(0);
                                         prop.Value = s.SlopeToDegree(newSlope);
-                                        prop.SetRange(0.0, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                                        prop.SetRange(0.0, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                                         prop.DecimalPlaces = 1;
                                     }
                                     break;
                                 case RoofType.Turret:
-                                    prop.Category = PROP_GROUP_ID.GambrelFraming;
+                                    prop.Category = PROP_GROUP_ID.FRAMING;
                                     if (!GetIsMetric())
                                     {
                                         prop.Value = CalcTurretSlope();
                                         prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlope, 127.0);
-                                        prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                                        prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                                     }
                                     else
                                     {
-                                        prop.PropType = PROP_TYPE.Angle;
+                                        prop.PropType = PROP_TYPE.DECIMAL;
                                         double newSlope = CalcTurretSlope();
                                         prop.Value = s.SlopeToDegree(newSlope);
-                                        prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.DefaultMetricSlope);
+                                        prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                                         prop.DecimalPlaces = 1;
                                     }
                                     break;
@@ -863,18 +863,18 @@ namespace Sketch.Busi
                             // the value is left unset and only the range is applied.
                             if (_ridgeCount > 0)
                                 prop.Value = CalcSlope(1);
-                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxGambrelSlope, Roofs.MinGambrelSlope);
-                            prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxGambrelSlope, DimDefs.MinRoofSlope);
+                            prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                         }
                         else
                         {
-                            prop.PropType = PROP_TYPE.Angle;
+                            prop.PropType = PROP_TYPE.DECIMAL;
                             if (_ridgeCount > 0)
                             {
                                 double newSlope = CalcSlope(1);
                                 prop.Value = s.SlopeToDegree(newSlope);
                             }
-                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.MinGambrelDegrees);
+                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                             prop.DecimalPlaces = 1;
                         }
                     }
@@ -886,15 +886,15 @@ namespace Sketch.Busi
                         if (!GetIsMetric())
                         {
                             prop.Value = CalcSlope(0);
-                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxGambrelSlope, Roofs.MinGambrelSlope);
-                            prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
+                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxGambrelSlope, DimDefs.MinRoofSlope);
+                            prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
                         }
                         else
                         {
-                            prop.PropType = PROP_TYPE.Angle;
+                            prop.PropType = PROP_TYPE.DECIMAL;
                             double newSlope = CalcSlope(0);
                             prop.Value = s.SlopeToDegree(newSlope);
-                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, Roofs.MinGambrelDegrees);
+                            prop.SetRange(DimDefs.MinRoofSlope, DimDefs.MaxRoofSlopeDegrees, DimDefs.MinRoofSlope);
                             prop.DecimalPlaces = 1;
                         }
                     }
@@ -913,29 +913,29 @@ namespace Sketch.Busi
                     {
                         prop.Value = CalcRafterLength(0);                       
                     }
-                    prop.SetRange(Roofs.MinRafterLen, 1.524e+006, Roofs.MinRafterLen);
+                    prop.SetRange(DimDefs.MinPeakDistance, 1.524e+006, DimDefs.MinPeakDistance);
                     break;
 
                 case PropID.RafterLengthUpper:     // GAMBREL roof setting
                     prop.Value = _roofType == RoofType.Gambrel ? CalcRafterLength(1) : 0;
-                    prop.SetRange(Roofs.MinRafterLen, 1.524e+006, Roofs.MinRafterLen);
+                    prop.SetRange(DimDefs.MinPeakDistance, 1.524e+006, DimDefs.MinPeakDistance);
                     break;
 
                 case PropID.RafterLengthLower:     // GAMBREL roof setting
                     prop.Value = _roofType == RoofType.Gambrel ? CalcRafterLength(0) : 0;
-                    prop.SetRange(Roofs.MinRafterLen, 1.524e+006, Roofs.MinRafterLen);
+                    prop.SetRange(DimDefs.MinPeakDistance, 1.524e+006, DimDefs.MinPeakDistance);
                     break;
 
                 case PropID.DutchGableHeight:
                     // Hip end D (index 1) is used when it is a hip. Otherwise end C (index 0) is
                     // used.
                     prop.Value = GetDutchHipGableHeight(IsHipEnd(1) ? 1 : 0);  // hip end D is the default
-                    prop.SetRange(0.0, 1.524e+006, Roofs.MinHeight);
+                    prop.SetRange(0.0, 1.524e+006, DimDefs.MinRoofWidthHeight);
                     break;
 
                 case PropID.HipWidth:
                     prop.Value = _hipWidth;
-                    prop.SetRange(0.0, 1.524e+006, Roofs.MinHeight);
+                    prop.SetRange(0.0, 1.524e+006, DimDefs.MinRoofWidthHeight);
                     break; 
 
                 case PropID.HipEnds:   // all but single-sided roofs
@@ -960,7 +960,7 @@ namespace Sketch.Busi
                 {
                     // Stick framing uses the joist centers value and label, and every other
                     // framing type uses the truss values. Both values are kept separately.
-                    bool isStudFraming =  RoofFramingType == RoofConstruction.Stick_Framed;
+                    bool isStudFraming =  RoofFramingType == RoofConstruction.RFT_STICK_FRAME;
                     for (int i = 0, iCount = RoofFramingEnums.FRC_GetCount(); i < iCount; i++)
                     {
                         FramingCenterID iID = RoofFramingEnums.FRC_GetID(i);
@@ -986,8 +986,8 @@ namespace Sketch.Busi
 
                 case PropID.RoofFramingCustomCenters:     // custom setting for joists and trusses
                     prop.Value = FrameCustomCenters;
-                    prop.SetDefaultUnits(SktDimensionUnit.WithUnit, GetIsMetric());
-                    prop.SetRange(DimDefs.MinCustomSpacing, DimDefs.MaxCustomSpacing, Roofs.MinEaveLen);
+                    prop.SetDefaultUnits(SktDimensionUnit.Inch, GetIsMetric());
+                    prop.SetRange(DimDefs.MinCustomSpacing, DimDefs.MaxCustomSpacing, DimDefs.MinRoofWidthHeight);
                     break; 
 
                 case PropID.RoofFramingTrussPlies:
@@ -1019,12 +1019,12 @@ namespace Sketch.Busi
                             skddID = "SKDDCT";
                             break;
                     }
-                    prop.LoadFromSKDDItems(Host, skddID, matApID, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, skddID, matApID, (long)ID, Name, GetLevel());
                     break;
                 }
 
                 case PropID.RoofFramingSubFacia:
-                    prop.LoadFromSKDDItems(Host, "SKDDRF", SubfasciaMatID, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDRF", SubfasciaMatID, (long)ID, Name, GetLevel());
                     break;
 
                 case PropID.RoofFramingRidgeBeamCount: // count including double and triple joists
@@ -1057,8 +1057,8 @@ namespace Sketch.Busi
                         if (_roofType == RoofType.Gambrel || _roofType == RoofType.MultipleSlope ||
                             _roofType == RoofType.Turret || _roofType == RoofType.Barrel)
                         {
-                            prop.AddOption(RoofConstruction.Truss_Framed, RC.GetStr(RoofConstruction.Truss_Framed.GetSketchResID()));
-                            prop.AddOption(RoofConstruction.Stick_Framed, RC.GetStr(RoofConstruction.Stick_Framed.GetSketchResID()));
+                            prop.AddOption(RoofConstruction.RFT_TRUSS, RC.GetStr(RoofConstruction.RFT_TRUSS.GetSketchResID()));
+                            prop.AddOption(RoofConstruction.RFT_STICK_FRAME, RC.GetStr(RoofConstruction.RFT_STICK_FRAME.GetSketchResID()));
                         }
                         else
                         {
@@ -1081,13 +1081,13 @@ namespace Sketch.Busi
                         prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr(WallConstructionID.WC_NONE.GetSketchResID()));
                         if (GetIsMetric())
                         {    
-                            prop.AddOption(WallConstructionID.Timber_Stud, RS.YES_TIMBER_STUD);
+                            prop.AddOption(WallConstructionID.WC_FRAMED, RS.YES_TIMBER_STUD);
                             if (Host.HasFeature(ClientFeature.RoofingEngineering))
-                                prop.AddOption(WallConstructionID.SIP, RC.GetStr(WallConstructionID.SIP.GetSketchResID()));
+                                prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr(WallConstructionID.WC_FRAMED.GetSketchResID()));
                         }
                         else
                         {
-                            prop.AddOption(WallConstructionID.Timber_Stud, RC.GetStr(WallConstructionID.Timber_Stud.GetSketchResID()));
+                            prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr(WallConstructionID.WC_FRAMED.GetSketchResID()));
                         }
                         // GetRoofWallConstruction returning -1 signals that the roof walls use
                         // differing constructions.
@@ -1107,19 +1107,19 @@ namespace Sketch.Busi
                 case PropID.RoofColor:
                     prop.Value = _color;
                     prop.UIName = RS.SKPROPDEF_ROOF_COLOR;
-                    prop.Category = PROP_GROUP_ID.RenderingVisualization;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
 
                 case PropID.RoofTexture:
                     prop.Value = _textureID;
                     prop.UIName = RS.SKPROPDEF_ROOF_TEXTURE;
-                    prop.Category = PROP_GROUP_ID.RenderingVisualization;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
 
                 case PropID.RenderMaterial: case PropID.RenderMaterialRoof:
                     prop.Value = _renderMaterialSurface;
                     prop.UIName = RS.SKPROPDEF_RENDER_MATERIAL_ROOF;
-                    prop.Category = PROP_GROUP_ID.RenderingVisualization;
+                    prop.Category = PROP_GROUP_ID.DISPLAY;
                     break;
 
                 case PropID.ExtendRoofWalls: 
@@ -1130,14 +1130,14 @@ namespace Sketch.Busi
                 {
                     prop.AddOption(true, RS.SKPROPDEF_EXTEND_ROOF_WALLS_AUTO);
                     prop.AddOption(false, RS.SKPROPDEF_EXTEND_ROOF_WALLS_MANUAL);
-                    prop.SetRange(0.0, 1.524e+006, Roofs.MinHeight);
+                    prop.SetRange(0.0, 1.524e+006, DimDefs.MinRoofWidthHeight);
                     // The option flag is the auto setting. In auto mode the height itself is made
                     // read-only because it is derived.
                     MeasureWithOpt wallHeight = new MeasureWithOpt(RoofWallHeight, AutoExtendWalls);
                     wallHeight.MeasureReadOnly = AutoExtendWalls;
                     prop.Value = wallHeight;
-                    prop.Category = PROP_GROUP_ID.GambrelFraming;
-                    prop.SubGroup = PropSubGroupID.DesignerRoof;
+                    prop.Category = PROP_GROUP_ID.FRAMING;
+                    prop.SubGroup = PropSubGroupID.None;
                     break;
                 }
 

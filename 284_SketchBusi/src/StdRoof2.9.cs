@@ -496,6 +496,35 @@ namespace  Sketch.Busi
             return null;
         }
 
+        /// <summary>
+        /// A zero eave height carries no sign, so when an eave height that is already zero is
+        /// set to zero again only its above/below choice is kept, as the side's preset that
+        /// GetProperty shows back. True when the property was handled that way.
+        /// </summary>
+        private bool HandleEaveAboveBelowFor0(Property prop)
+        {
+            if (!(prop.Value is MeasureWithOpt measure) || measure.Value != 0.0 || !(measure.OptValue is bool above))
+                return false;
+            Side[] sides;
+            switch (prop.ID)
+            {
+                case PropID.EaveHeightLeft: sides = new[] { Side.A }; break;
+                case PropID.EaveHeightRight: sides = new[] { Side.B }; break;
+                case PropID.EaveHeightHipC: sides = new[] { Side.HipC }; break;
+                case PropID.EaveHeightHipD: sides = new[] { Side.HipD }; break;
+                case PropID.EaveHeightAll: sides = new[] { Side.A, Side.B, Side.HipC, Side.HipD }; break;
+                default: return false;
+            }
+            foreach (Side side in sides)
+            {
+                if (GetEaveHeight(side) != 0.0)
+                    return false;
+            }
+            foreach (Side side in sides)
+                SetEavesAboveBelowFor0(side, above);
+            return true;
+        }
+
         public override Sketch.Sys.Result SetProperty(Property prop, ref UpdateType updateFlags,
                                                   Properties dependentProps)
     {
@@ -527,10 +556,10 @@ namespace  Sketch.Busi
       {
         Sketch.CoreEnumerations.RoofType roofType = (Sketch.CoreEnumerations.RoofType) prop.Value;
         result = SetRoofType(roofType, false, true);
-            updateFlags |= UpdateType.Show;
+            updateFlags |= UpdateType.Visibility;
             // This checks the roof type after SetRoofType has run, so it sees the newly set type.
             if (RoofType == RoofType.SketchUpImport)
-                updateFlags |= UpdateType.MatlsChanged;
+                updateFlags |= UpdateType.UpdateMaterialTakeoff;
       }
       else if (id == PropID.ShowLabel)
       {
@@ -654,16 +683,16 @@ namespace  Sketch.Busi
           default:
             // A roof type with no case here fails with ValueInvalid, so no flags are raised and
             // nothing is locked.
-            result.Set(ResultCodes.ValueInvalid);
+            result.Set(ResultCodes.RC_VALIDATION_FAILED);
             break;
         }
       }
       // Both Success and ValueDuplicate count as an accepted edit, so a re-entered unchanged value
       // still marks the model, presentation, save and lock state as changed and sets Dirty.
-      if ((result.Code == ResultCodes.RC_OK) || (result.Code == ResultCodes.ValueDuplicate))
+      if ((result.Code == ResultCodes.RC_OK) || (result.Code == ResultCodes.RC_NAMED_OBJ_EXISTS))
       {
-        updateFlags |= UpdateType.Model;
-        updateFlags |= UpdateType.Presentation;
+        updateFlags |= UpdateType.Structure;
+        updateFlags |= UpdateType.Image;
         updateFlags |= UpdateType.Save;
         updateFlags |= UpdateType.Locks;
         // Only a property that is currently Unlocked gets locked here; any other lock option

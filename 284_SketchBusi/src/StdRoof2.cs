@@ -119,14 +119,14 @@ namespace Sketch.Busi
 
             _hipRafterCount = 1;
 
-            _collarTiePos = CollarTiePosition.Position;
+            _collarTiePos = CollarTiePosition.None;
 
-            _frameCenterID = FramingCenterID.Center16;
-            _frameCenterStickID = FramingCenterID.Center12;
+            _frameCenterID = FramingCenterID.FRMC_SIXTEEN;
+            _frameCenterStickID = FramingCenterID.FRMC_TWELVE;
             _frameCustomCenters = DimDefs.DefaultCustomSpacing;
             _frameTrussPlies = 1;
 
-            _color = DrawProps.GetDrawProp(DrawingProps.SfPlayRoofSurface).FillColor;
+            _color = DrawProps.GetDrawProp(DrawingProps.ROOF_SURFACE).FillColor;
             _textureID = 0;
 
             var host = Host;
@@ -144,7 +144,7 @@ namespace Sketch.Busi
                 _subfasciaMatID = ipl.GetDefaultPersistName("SKDDRF", profile, translator);
             }
 
-            _roofFramingType = RoofConstruction.ConstrSticks;
+            _roofFramingType = RoofConstruction.RFT_STICK_FRAME;
             _roofSheathing = string.Empty;
             _extendRoofWalls = true;
             _autoExtendWalls = true;
@@ -277,7 +277,7 @@ namespace Sketch.Busi
                 case RoofType.None:
                     _ridgeCount = 1;
                     break;
-                case RoofType.HipDutch:
+                case RoofType.DutchHip:
                     SetEaveHeight(Side.HipC, eaveHeight);
                     SetEaveHeight(Side.HipD, eaveHeight);
                     SetEaveHeight(Side.A, eaveHeight);
@@ -289,14 +289,14 @@ namespace Sketch.Busi
                 case RoofType.Hip:
                     // A partial hip keeps its hip eaves at the gable height, so they drop back to
                     // the eave height when it becomes a full hip.
-                    if (PrevRoofType == RoofType.HipPartial)
+                    if (PrevRoofType == RoofType.PartialHip)
                     {
                         SetEaveHeight(Side.HipC, eaveHeight);
                         SetEaveHeight(Side.HipD, eaveHeight);
                     }
                     _ridgeCount = 1;
                     break;
-                case RoofType.HipPartial:
+                case RoofType.PartialHip:
                     _hipWidth = DimDefs.DefaultPartialHipWidth;
                     _ridgeCount = 1;
                     break;
@@ -320,7 +320,7 @@ namespace Sketch.Busi
                     break;
             }
             // Fixes issue with turning the roof shape inside out by moving one of its points. MSS-2574
-            if (newType != RoofType.None && _frameCenterID == (FramingCenterID)100) _frameCenterID = FramingCenterID.Center16;
+            if (newType != RoofType.None && _frameCenterID == (FramingCenterID)100) _frameCenterID = FramingCenterID.FRMC_SIXTEEN;
 
             ClearRoofPropLocks();
 
@@ -339,7 +339,7 @@ namespace Sketch.Busi
                     var prop = new Property(type, metric) {Value = slope};
                     if (metric)
                         prop.Value = SktMath.Round(SysCore.SlopeToDegree(slope), 0);
-                    SetProperty(prop, ref updateType);
+                    SetProperty(prop, ref updateType, null);
                     SetPropertyLocked(type, false);
                     if (!suppressUpdate)
                         Property.UpdateAfterSetProperty(Document, GetLevel(), updateType);
@@ -349,7 +349,7 @@ namespace Sketch.Busi
             // The dutch gable must sit below the ridge less the fascia width; if it does not, both
             // gables go to half the ridge height. For example, a ridge of 2000 gives gables of
             // 1000.
-            if (newType == RoofType.HipDutch)
+            if (newType == RoofType.DutchHip)
             {
                 if ((GetRidgeHeight(0) - FACIA_WIDTH) < GetHipEndGableHeight(Side.HipC))
                 {
@@ -433,8 +433,8 @@ namespace Sketch.Busi
         Result SetGambrel()
         {
             // Trusses are not kept for gambrel and barrel roofs; these switch to rafters.
-            if (RoofFramingType == RoofConstruction.ConstrTrusses)
-                RoofFramingType = RoofConstruction.ConstrRafters;
+            if (RoofFramingType == RoofConstruction.RFT_TRUSS)
+                RoofFramingType = RoofConstruction.RFT_STICK_FRAME;
 
             double ridgeHeight = GetDefaultRidgeHeight(RoofType.Gambrel);
             var maxPoint = new PointD(CalcWidth() / 2.0, ridgeHeight, 0.0);
@@ -468,8 +468,8 @@ namespace Sketch.Busi
 
         Result SetBarrel()
         {
-            if (RoofFramingType == RoofConstruction.ConstrTrusses)
-                RoofFramingType = RoofConstruction.ConstrRafters;
+            if (RoofFramingType == RoofConstruction.RFT_TRUSS)
+                RoofFramingType = RoofConstruction.RFT_STICK_FRAME;
 
             double eaveHeight = Math.Max(GetEaveHeight(Side.A), 0.0);
 
@@ -603,7 +603,7 @@ namespace Sketch.Busi
         public void SetHip_Ends(HIP_TYPE ends, double slopeA, double slopeB)
         {
             _faces.Clear();
-            if ((ends == HIP_TYPE.HP_END_A) || (ends == HIP_TYPE.HP_ENDS))
+            if ((ends == HIP_TYPE.HP_END_A) || (ends == HIP_TYPE.HIP_BOTH))
             {
                 if (!IsHipEnd(0))
                 {
@@ -617,7 +617,7 @@ namespace Sketch.Busi
                 if (ends == HIP_TYPE.HP_END_A)
                     SetHipSlope(1, 0.0);
             }
-            if ((ends == HIP_TYPE.HP_END_B) || (ends == HIP_TYPE.HP_ENDS))
+            if ((ends == HIP_TYPE.HP_END_B) || (ends == HIP_TYPE.HIP_BOTH))
             {
                 if (!IsHipEnd(1))
                 {
@@ -629,7 +629,7 @@ namespace Sketch.Busi
                     SetHipSlope(0, 0.0);
             }
             // MSS-3082
-            if (_roofType == RoofType.HipDutch)
+            if (_roofType == RoofType.DutchHip)
             {
                 if ((ends == HIP_TYPE.HP_END_A) && GetHipEndGableHeight(Side.HipC) == 0.0)
                     SetHipEndGableHeight(Side.HipC, DimDefs.DefaultDutchGableHeight);
@@ -697,13 +697,13 @@ namespace Sketch.Busi
         Result SetBarrelArch(double width, double eaveHeight, double barrelHeight, bool trial)
         {
             if (width < 0.0)
-                return new Result(ResultCodes.BadDimensions, null);
+                return new Result(ResultCodes.RC_VALIDATION_FAILED, null);
             if (barrelHeight < 0.0)
-                return new Result(ResultCodes.BadHeight, RS.IDS_NEGATIVE_HEIGHT);
+                return new Result(ResultCodes.RC_NEGATIVE_HEIGHT, RS.IDS_NEGATIVE_HEIGHT);
             // The crown may not be lower than the eave, since that would make the arch slope
             // negative.
             if (barrelHeight < eaveHeight)
-                return new Result(ResultCodes.BadSlope, RS.IDS_NEGATIVE_BARREL_ROOF_SLOPE);
+                return new Result(ResultCodes.RC_NEGATIVE_SLOPE, RS.IDS_NEGATIVE_BARREL_ROOF_SLOPE);
 
             // A trial call only validates and never changes the roof.
             if (!trial)

@@ -17,7 +17,7 @@ namespace Sketch.Busi
             }
 
             bool bRet = false;
-            bool bGableHipSlopes = _roofType == RoofType.HIPPED || _roofType == RoofType.DutchHip ||
+            bool bGableHipSlopes = _roofType == RoofType.Hip || _roofType == RoofType.DutchHip ||
                                    _roofType == RoofType.HalfHip;
 
             if ((prop.ID == PropID.SlopeHeader) || (prop.ID == PropID.SlopesAll))
@@ -33,7 +33,7 @@ namespace Sketch.Busi
 
                 if (prop.ID == PropID.SlopeHeader)
                 {
-                    return _roofType == RoofType.Gable | bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE;
+                    return _roofType == RoofType.Gable | bGableHipSlopes || _roofType == RoofType.DutchGable;
                 }
 
                 if (prop.ID == PropID.SlopesAll)
@@ -53,7 +53,7 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.RidgeHeight:
-                    bRet = (_roofType == RoofType.Gable || _roofType == RoofType.POLY) | bGableHipSlopes;
+                    bRet = (_roofType == RoofType.Gable || _roofType == RoofType.Turret) | bGableHipSlopes;
                     break;
 
                 case PropID.BarrelHeight:
@@ -66,23 +66,23 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.HipLength:
-                    bRet = _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.Turret;
                     break;
 
                 case PropID.SegmCount:
-                    bRet = _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.Turret;
                     break;
 
                 case PropID.EdgeLength:
-                    bRet = _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.Turret;
                     break;
 
                 case PropID.PeakHeights:
-                    bRet = _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.Turret;
                     break;
 
                 case PropID.Radius:
-                    bRet = _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.Turret;
                     break;
 
                 case PropID.RidgeHeader:
@@ -91,20 +91,20 @@ namespace Sketch.Busi
 
                 case PropID.RoofSpan:
                     bRet = _roofType == RoofType.Gable | bGableHipSlopes || _roofType == RoofType.Shed ||
-                           _roofType == RoofType.DUTCH_GABLE || _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.Barrel;
+                           _roofType == RoofType.DutchGable || _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.Barrel;
                     break;
 
                 case PropID.PeakHeader:
-                    bRet = _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.Turret;
                     break;
 
                 case PropID.SlopeSingle:
-                    bRet = _roofType == RoofType.POLY || _roofType == RoofType.Shed;
+                    bRet = _roofType == RoofType.Turret || _roofType == RoofType.Shed;
                     break;
 
                 case PropID.Slope:
                     bRet = (_roofType == RoofType.Gable | bGableHipSlopes) && GetSameSlopes() ||
-                           _roofType == RoofType.Flat || (_roofType == RoofType.Custom && IDMethods.IsValid(_custRoomId)) || _roofType == RoofType.DUTCH_GABLE;
+                           _roofType == RoofType.Flat || (_roofType == RoofType.Custom && IDMethods.IsValid(_custRoomId)) || _roofType == RoofType.DutchGable;
                     break;
 
                 case PropID.SlopeLeft:
@@ -118,23 +118,23 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.HipEndSlopeC:
-                    bRet = (bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE) && IsHipEnd(0);
+                    bRet = (bGableHipSlopes || _roofType == RoofType.DutchGable) && IsHipEnd(0);
                     break;
 
                 case PropID.HipEndSlopeD:
-                    bRet = (bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE) && IsHipEnd(1);
+                    bRet = (bGableHipSlopes || _roofType == RoofType.DutchGable) && IsHipEnd(1);
                     break;
 
                 case PropID.RidgeLength:
-                    bRet = bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE;
+                    bRet = bGableHipSlopes || _roofType == RoofType.DutchGable;
                     break;
 
                 case PropID.RafterLength:
-                    bRet = _roofType == RoofType.Shed || _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.Shed || _roofType == RoofType.Turret;
                     break;
 
                 case PropID.RafterLeft:
-                    bRet = _roofType == RoofType.Gable | bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE;
+                    bRet = _roofType == RoofType.Gable | bGableHipSlopes || _roofType == RoofType.DutchGable;
                     break;
 
                 case PropID.RafterRight:
@@ -151,8 +151,8 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.EaveOverhang:
-                    bRet = ((_roofType == RoofType.Gable || _roofType == RoofType.Shed || _roofType == RoofType.DUTCH_GABLE ||
-                             _roofType == RoofType.Barrel || _roofType == RoofType.FLAT_BARREL) | bGableHipSlopes || _roofType == RoofType.POLY || _roofType == RoofType.Flat ||
+                    bRet = ((_roofType == RoofType.Gable || _roofType == RoofType.Shed || _roofType == RoofType.DutchGable ||
+                             _roofType == RoofType.Barrel || _roofType == RoofType.FLAT_BARREL) | bGableHipSlopes || _roofType == RoofType.Turret || _roofType == RoofType.Flat ||
                              (_roofType == RoofType.Custom && IDMethods.IsValid(_custRoomId))) && !ThirdParty;
                     break;
 
@@ -167,7 +167,7 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.EaveHeightSingle:
-                    bRet = _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.Barrel || _roofType == RoofType.POLY;
+                    bRet = _roofType == RoofType.FLAT_BARREL || _roofType == RoofType.Barrel || _roofType == RoofType.Turret;
                     break;
 
                 case PropID.EaveHeightHeader:
@@ -180,15 +180,15 @@ namespace Sketch.Busi
                     bRet = (_roofType == RoofType.Gable | bGableHipSlopes) ||
                            (prop.ID == PropID.EaveHeightAll && _roofType == RoofType.Flat) ||
                            (prop.ID != PropID.EaveHeightAll && (_roofType == RoofType.Shed ||
-                                 _roofType == RoofType.DUTCH_GABLE));
+                                 _roofType == RoofType.DutchGable));
                     break;
 
                 case PropID.EaveHeightHipC:
-                    bRet = (bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE) && IsHipEnd(0) && _roofType != RoofType.HalfHip;
+                    bRet = (bGableHipSlopes || _roofType == RoofType.DutchGable) && IsHipEnd(0) && _roofType != RoofType.HalfHip;
                     break;
 
                 case PropID.EaveHeightHipD:
-                    bRet = (bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE) && IsHipEnd(1) && _roofType != RoofType.HalfHip;
+                    bRet = (bGableHipSlopes || _roofType == RoofType.DutchGable) && IsHipEnd(1) && _roofType != RoofType.HalfHip;
                     break;
 
                 case PropID.DutchGableHeight:
@@ -196,7 +196,7 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.HipEnds:
-                    bRet = bGableHipSlopes || _roofType == RoofType.DUTCH_GABLE;
+                    bRet = bGableHipSlopes || _roofType == RoofType.DutchGable;
                     break;
 
                 case PropID.HipWidth:
@@ -214,26 +214,26 @@ namespace Sketch.Busi
 
                 case PropID.RoofFramingCenters:
                 case PropID.RoofSheathing:
-                    bRet = (RoofFramingType == RoofConstruction.STICK_FRAMING) || (RoofFramingType == RoofConstruction.TRUSS_FRAMING);
+                    bRet = (RoofFramingType == RoofConstruction.RFT_STICK_FRAME) || (RoofFramingType == RoofConstruction.RFT_TRUSS);
                     break;
 
                 case PropID.RoofFramingCommonRafter:
                 case PropID.RoofFramingHipRafter:
                 case PropID.RoofFramingRafterHipCount:
                 case PropID.RoofFramingSubFacia:
-                    bRet = (RoofFramingType == RoofConstruction.STICK_FRAMING) && !ThirdParty;
+                    bRet = (RoofFramingType == RoofConstruction.RFT_STICK_FRAME) && !ThirdParty;
                     break;
 
                 case PropID.RoofFramingRidgeBeam:
                 case PropID.RoofFramingRidgeBeamCount:
                 case PropID.RoofFramingCollarTie:
                 case PropID.RoofFramingCollarTiePos:
-                    bRet = (RoofFramingType == RoofConstruction.STICK_FRAMING) && !ThirdParty && _roofType != RoofType.POLY;
+                    bRet = (RoofFramingType == RoofConstruction.RFT_STICK_FRAME) && !ThirdParty && _roofType != RoofType.Turret;
                     break;
 
                 case PropID.RoofFramingCustomCenters:
                 case PropID.RoofFramingTrussPlies:
-                    bRet = (RoofFramingType == RoofConstruction.TRUSS_FRAMING) && _frameCenterID == FramingCenterID.USER_DEFINED;
+                    bRet = (RoofFramingType == RoofConstruction.RFT_TRUSS) && _frameCenterID == FramingCenterID.FRMC_CUSTOM;
                     break;
 
                 case PropID.RoofFramingType:
@@ -370,7 +370,7 @@ namespace Sketch.Busi
             switch (_roofType)
             {
                 case RoofType.Gable:
-                case RoofType.HIPPED:
+                case RoofType.Hip:
                 case RoofType.HalfHip:
                 case RoofType.DutchHip:
                     switch (prop.ID)
@@ -424,7 +424,7 @@ namespace Sketch.Busi
                     }
                     break;
 
-                case RoofType.DUTCH_GABLE:
+                case RoofType.DutchGable:
                     switch (prop.ID)
                     {
                         case PropID.EaveHeightAll:
@@ -444,7 +444,7 @@ namespace Sketch.Busi
                     }
                     break;
                 
-                case RoofType.POLY:
+                case RoofType.Turret:
                     switch (prop.ID)
                     {
                         case PropID.EaveHeightSingle:
@@ -523,14 +523,14 @@ namespace Sketch.Busi
             {
                 case RoofType.Gable: return RS.GABLE;
                 case RoofType.Shed: return RS.ROOF_TYPE_UI_NAMES_1;
-                case RoofType.HIPPED: return RS.ROOF_TYPE_UI_NAMES_2;
+                case RoofType.Hip: return RS.ROOF_TYPE_UI_NAMES_2;
                 case RoofType.HalfHip: return RS.ROOF_TYPE_UI_NAMES_3;
                 case RoofType.DutchHip: return RS.DUTCH_HIP;
-                case RoofType.DUTCH_GABLE: return RS.ROOF_TYPE_UI_NAMES_4;
+                case RoofType.DutchGable: return RS.ROOF_TYPE_UI_NAMES_4;
                 case RoofType.FLAT_BARREL: return RS.ROOF_TYPE_UI_NAMES_5;
                 case RoofType.Barrel: return RS.ROOF_TYPE_UI_NAMES_6;
                 case RoofType.Custom: return RS.ROOF_TYPE_UI_NAMES_7;
-                case RoofType.POLY: return RS.ROOF_TYPE_UI_NAMES_8;
+                case RoofType.Turret: return RS.ROOF_TYPE_UI_NAMES_8;
                 case RoofType.Flat: return RS.ROOF_TYPE_UI_NAMES_9;
                 default: return "";
             }
@@ -539,10 +539,10 @@ namespace Sketch.Busi
         {
             switch (type)
             {
-                case CollarTiePosition.NO: return RS.SKPROP_YESNO_NO;
-                case CollarTiePosition.LOW: return RS.COLLAR_TIE_TYPE_UI_NAMES_1;
-                case CollarTiePosition.MID: return RS.COLLAR_TIE_TYPE_UI_NAMES_2;
-                case CollarTiePosition.HIGH: return RS.COLLAR_TIE_TYPE_UI_NAMES_3;
+                case CollarTiePosition.None: return RS.SKPROP_YESNO_NO;
+                case CollarTiePosition.Bottom: return RS.COLLAR_TIE_TYPE_UI_NAMES_1;
+                case CollarTiePosition.Half: return RS.COLLAR_TIE_TYPE_UI_NAMES_2;
+                case CollarTiePosition.ThreeQuarters: return RS.COLLAR_TIE_TYPE_UI_NAMES_3;
                 case CollarTiePosition.VAULTED: return RS.COLLAR_TIE_TYPE_UI_NAMES_4;
                 default: return "";
             }
@@ -597,10 +597,10 @@ namespace Sketch.Busi
                     return false;
             }
 
-            updateFlags |= UpdateType.UPDATE_BOM; //necessary when slopes change
-            updateFlags |= UpdateType.UPDATE_ALL_3D; //wall roof rooms
+            updateFlags |= UpdateType.UpdateMaterialTakeoff; //necessary when slopes change
+            updateFlags |= UpdateType.Update3D; //wall roof rooms
             updateFlags |= UpdateType.UPDATE_FRAMING;
-            updateFlags |= UpdateType.UPDATE_WALLS; //update wall heights
+            updateFlags |= UpdateType.WALL; //update wall heights
 
             result = new Result(ResultCodes.RC_OK, "");
             return true;
@@ -617,7 +617,7 @@ namespace Sketch.Busi
 
                 case PropID.RoofTexture:
                     _textureID = (int)prop.Value;
-                    _color = Base.DefaultFillColorIfNoTexture(DrawingProps.ROOF_FILL_COLOR, _textureID);
+                    _color = Base.DefaultFillColorIfNoTexture(DrawingProps.ROOF_SURFACE, _textureID);
                     Dirty = true;
                     break;
 
@@ -629,7 +629,7 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.RoofFramingCenters:
-                    if (RoofFramingType == RoofConstruction.STICK_FRAMING)
+                    if (RoofFramingType == RoofConstruction.RFT_STICK_FRAME)
                     {
                         FrameCenterStickID = (FramingCenterID)prop.Value;
                     }
@@ -639,74 +639,74 @@ namespace Sketch.Busi
                     }
 
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingCustomCenters:
                     FrameCustomCenters = (double)prop.Value;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingTrussPlies:
                     FrameTrussPlies = prop.Value is int ? (int)prop.Value :
                         (int)(double)prop.Value;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingCommonRafter:
                     CommonRafterMatID = ((SKDDItem)prop.Value).PersistName;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingRidgeBeam:
                     RidgeBeamMatID = ((SKDDItem)prop.Value).PersistName;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingRidgeBeamCount:
                     RidgeBeamCount = (int)prop.Value;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingHipRafter:
                     HipRafterMatID = ((SKDDItem)prop.Value).PersistName;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingRafterHipCount:
                     HipRafterCount = (int)prop.Value;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingCollarTie:
                     CollarTieMatID = ((SKDDItem)prop.Value).PersistName;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingCollarTiePos:
                     CollarTiePosition = (CollarTiePosition)prop.Value;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingSubFacia:
                     SubfasciaMatID = ((SKDDItem)prop.Value).PersistName;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.RoofFramingType:
                     RoofFramingType = (RoofConstruction)prop.Value;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
 
                 case PropID.WallConstruction:
@@ -714,14 +714,14 @@ namespace Sketch.Busi
                         WallConstructionID type = (WallConstructionID)prop.Value;
                         SetRoofWallConstruction(type);
                         updateFlags |= UpdateType.UPDATE_FRAMING; //gable poly generation uses wall construction
-                        updateFlags |= UpdateType.UPDATE_BOM;
+                        updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     }
                     break;
 
                 case PropID.RoofSheathing:
                     _roofSheathing = ((SKDDItem)prop.Value).PersistName;
                     updateFlags |= UpdateType.UPDATE_FRAMING;
-                    updateFlags |= UpdateType.UPDATE_BOM;
+                    updateFlags |= UpdateType.UpdateMaterialTakeoff;
                     break;
                 #region  Unhandled
                 default:

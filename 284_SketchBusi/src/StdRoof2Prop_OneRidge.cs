@@ -22,7 +22,7 @@ namespace Sketch.Busi {
             // Unequal eaves mean the ridge position must move to keep one slope on both sides, so
             // the ridge distances join the adjusted set only in that case; otherwise PropID.NONE
             // fills the slot.
-            bool adjustEave = !EQ(p.eaveLeft, p.eaveRight);
+            bool adjustEave = !p.eaveLeft.EQ(p.eaveRight);
 
             // Each case below is tried in order: the first whose adjusted properties are all
             // unlocked wins, and caseNum lets a caller resume from a later case after rejecting an
@@ -125,7 +125,7 @@ namespace Sketch.Busi {
                 if (adjustSpan && IsPropertyLocked(PropID.RoofSpan)) {
                     autoAdjProps = null;
                     caseNum = 100;
-                    return new Result(ResultCodes.rsRoof2RafterLenAffectsLockedVars);
+                    return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
                 }
             } else {        // not same slopes - code is very similar, but uses slopeLeft, slopeRight
                 PropID[] ps = new PropID[] { p.isLeft ? PropID.RafterRight : PropID.RafterLeft,
@@ -194,7 +194,7 @@ namespace Sketch.Busi {
             // properties could absorb the edit.
             caseNum = 100;
             autoAdjProps = null;
-            return new Result(ResultCodes.rsRoof2RafterLenAffectsLockedVars);
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
         }
 
         private Result SaveSingleRidge_SameSlopes(bool trial, ref int caseNum, SaveSingleRidgeParams p, out PropID[] autoAdjProps) {
@@ -209,12 +209,12 @@ namespace Sketch.Busi {
                 if (!trial || unChanged) return new Result(ResultCodes.RC_OK);
             } else if (trial && p.sameSlopes == GetSameSlopes()) return new Result(ResultCodes.RC_OK);
             // sameSlopes require both slopes to be the same
-            if (EQ(p.slopeLeft, p.slopeRight)) {        // no need to pick eave since slopes are same
+            if (p.slopeLeft.EQ(p.slopeRight)) {        // no need to pick eave since slopes are same
                 if (!trial) SetSameSlopes(true);
                 return new Result(ResultCodes.RC_OK);          // no need to try others
             }
             // if both slopes are locked, can't go to same slopes so return error
-            if (IsPropertyLocked(PropID.SlopeLeft) && IsPropertyLocked(PropID.SlopeRight)) return new Result(ResultCodes.rsRoof2RafterLenAffectsLockedVars);
+            if (IsPropertyLocked(PropID.SlopeLeft) && IsPropertyLocked(PropID.SlopeRight)) return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
 
             // Cases 1 to 4 bring the right slope to match the left; cases 5 to 7 bring the left to
             // match the right, so the left slope is preferred as the one to keep.
@@ -276,7 +276,7 @@ namespace Sketch.Busi {
             }
 
             caseNum = 100;
-            return new Result(ResultCodes.rsRoof2RafterLenAffectsLockedVars);
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
         }
         private Result SetSingleRidge_RafterLenAdjustEaveAndSpanSS(double slope, double rafterLength, bool isLeft, bool trial) {
             int eaveIdx = isLeft ? 0 : 1;
@@ -285,7 +285,7 @@ namespace Sketch.Busi {
             double span = CalcSpanFromRafterLength(slope, rafterLength, eaveIdx, out ridgeHeight);
             // A span under 254 is rejected as too short for a valid roof; this is twice the 127
             // minimum each side must keep in the span-adjusting routine below.
-            if (span < 254) return new Result(ResultCodes.rsRoof2SlopeOutOfRange);
+            if (span < 254) return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
 
             double width = CalcWidth();
             // The ridge position is stored as a fraction of the width; for a width of 6000 and
@@ -295,7 +295,7 @@ namespace Sketch.Busi {
             // The ridge height from the rafter differs from the current one by this amount, and
             // the edited side's eave is lowered by it so the ridge itself stays put.
             double eaveHeightDiff = ridgeHeight - GetRidgeHeight(0);
-            LineSeg ridgeLine; GetRidgeLine(out ridgeLine, 0);
+            LineSeg ridgeLine; GetRidgeLine(out ridgeLine, 0, false);
             if (!trial) {
                 if (isLeft) {
                     OffsetFPSide(0, span - distToRidgeFromLeft, ridgeLine);
@@ -364,7 +364,7 @@ namespace Sketch.Busi {
                 }
             }
             if (p.sameSlopes) {
-                bool adjustEave = !EQ(p.eaveLeft, p.eaveRight);
+                bool adjustEave = !p.eaveLeft.EQ(p.eaveRight);
                 // Here isLeft means the left rafter is locked, so the right rafter is the one
                 // treated as edited and the left one adjusts.
                 bool isLeft = IsPropertyLocked(PropID.RafterLeft);
@@ -378,13 +378,13 @@ namespace Sketch.Busi {
                 }
             }
             caseNum = 100; autoAdjProps = null;
-            return new Result(ResultCodes.rsRoof2RafterLenAffectsLockedVars);
+            return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
         }
         private Result SaveSingleRidge_AllEaveHeight(bool trial, ref int caseNum, SaveSingleRidgeParams p, out PropID[] autoAdjProps) {
             autoAdjProps = null;
             // if eave heights are equal, change ridge height (unless ridgeheight is locked)
             // and then change rafter or slope
-            if (EQ(GetEaveHeight(Side.A), GetEaveHeight(Side.B))) {
+            if (GetEaveHeight(Side.A).EQ(GetEaveHeight(Side.B))) {
                 PropID[] ps2 = new PropID[]{PropID.RidgeHeight};
                 if (!PropsLocked(ps2)) {
                     caseNum = 0; autoAdjProps = ps2;
@@ -419,7 +419,7 @@ namespace Sketch.Busi {
                 // With one shared slope and both ridge distances locked, there is no side to
                 // adjust, so this combination is reported as invalid rather than solved.
                 if (p.sameSlopes) {
-                    return new Result(ResultCodes.rsRoof2InvalidAllEaveHeightRidgePosLocked, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_POS_LOCKED);
+                    return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED, RS.IDS_INVALID_EAVE_HEIGHT_RIDGE_POS_LOCKED);
                 } else {
                     caseNum = 4; autoAdjProps = ps;
                     return SetSingleRidge_AllEaveHeightsBothRidgePosLocked(p.eaveLeft, trial);
@@ -430,7 +430,7 @@ namespace Sketch.Busi {
                 caseNum = 5; autoAdjProps = ps;
                 return SetSingleRidge_AllEaveHeightsRidgeHeightAndSlopeLocked(p.eaveLeft, p.slopeLeft, p.slopeRight, p.ridgeHeight, trial);
             }
-            caseNum = 100; return new Result(ResultCodes.rsRoof2RafterLenAffectsLockedVars);
+            caseNum = 100; return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
         }
 
         // distance to the left ridge is given - rafterLength constraints noted
@@ -442,19 +442,19 @@ namespace Sketch.Busi {
                 // least 127 and the ridge must sit above the other eave.
                 distFromRightEave = CalcSpanFromRidgeHeight(slope, ridgeHeight, 1);   // should work even if 'distFromRightEave' is negative (ridgedist < 0)
                 if (distFromLeftEave < 127 || distFromRightEave < 127
-                        || ridgeHeight < GetEaveHeight(Side.B)) return new Result(ResultCodes.rsRoof2SlopeOutOfRange);
+                        || ridgeHeight < GetEaveHeight(Side.B)) return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
             } else {        // calc distance to ridge from left based on distance to ridge from right
                 distFromRightEave = CalcSpanFromRafterLength(slope, rafterLength, 1, out ridgeHeight);
                 distFromLeftEave = CalcSpanFromRidgeHeight(slope, ridgeHeight, 0);   // should work even if 'distFromLeftEave' is negative (ridgedist < 0)
                 if (distFromLeftEave < 127 || distFromRightEave < 127
-                        || ridgeHeight < GetEaveHeight(Side.A)) return new Result(ResultCodes.rsRoof2SlopeOutOfRange);
+                        || ridgeHeight < GetEaveHeight(Side.A)) return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
             }
 
             double width = CalcWidth();
             double distToRidgeFromLeft = width * _ridges[0].position;
             double distToRidgeFromRight = width - distToRidgeFromLeft;
             LineSeg ridgeLine;
-            GetRidgeLine(out ridgeLine, 0);
+            GetRidgeLine(out ridgeLine, 0, false);
             if (!trial) {       // make changes
                 OffsetFPSide(0, distFromLeftEave - distToRidgeFromLeft, ridgeLine);
                 OffsetFPSide(2, distFromRightEave - distToRidgeFromRight, ridgeLine);
@@ -472,7 +472,7 @@ namespace Sketch.Busi {
             double distFromLeftEave = distToRidgeLeft;       // notation
             double distFromRightEave = distToRidgeRight;
             // A rafter shorter than its horizontal run cannot reach the ridge.
-            if (rafterLength < (isLeft ? distToRidgeLeft : distToRidgeRight)) return new Result(ResultCodes.rsRoof2SlopeOutOfRange);
+            if (rafterLength < (isLeft ? distToRidgeLeft : distToRidgeRight)) return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
             if (!trial) {
                 double ridgeHeight = CalcHeightFromRafterLen(rafterLength, isLeft ? distToRidgeLeft : distToRidgeRight);
                 double oppSlope, otherEaveHeight;
@@ -517,7 +517,7 @@ namespace Sketch.Busi {
                 || height <= Max(GetEaveHeight(Side.A),
                                    GetEaveHeight(Side.B));
             if (invalid)
-                return new Result(ResultCodes.rsRoof2SlopeOutOfRange,
+                return new Result(ResultCodes.RC_NEGATIVE_SLOPE,
                             null);
 
             if (!distToRidge.LT(width))
@@ -530,14 +530,14 @@ namespace Sketch.Busi {
             invalid = leftRise / distToRidge * 1524 > DimDefs.MaxRoofSlope
                 || rightRise / (width - distToRidge) * 1524 > DimDefs.MaxRoofSlope;
             if (invalid)
-                return new Result(ResultCodes.rsRoof2SlopeOutOfRange,
+                return new Result(ResultCodes.RC_NEGATIVE_SLOPE,
                             null);
             if (!trial) {
                 _ridges[0].position = distToRidge / width;
                 _ridges[0].height = height;
                 _ridgeCount = 1;
                 // A hip roof loses its end slopes when set as a single-ridge gable.
-                if (RoofType == RoofTypeEnum.Hip) {
+                if (RoofType == RoofType.Hip) {
                     SetHipEndSlope(Side.HipC, 0);
                     SetHipEndSlope(Side.HipD, 0);
                 }
@@ -569,7 +569,7 @@ namespace Sketch.Busi {
             // The ridge height is compared with the rafter length before the run is derived from
             // them.
             if (ridgeHeight > lockLen) {
-                return new Result(ResultCodes.rsRoof2SlopeOutOfRange);
+                return new Result(ResultCodes.RC_NEGATIVE_SLOPE);
             }
             double distFromOppEave = CalcSpanFromRafterLengthAndHeight(lockLen, eaveRise);
             if (distFromOppEave > width) {
@@ -587,7 +587,7 @@ namespace Sketch.Busi {
                                                             bool leftChanged, bool afterWidthChanged, bool trial) {
             if (!trial && !afterWidthChanged) {
                 LineSeg ridgeLine;
-                GetRidgeLine(out ridgeLine, 0);
+                GetRidgeLine(out ridgeLine, 0, false);
                 double width = CalcWidth();
                 // The amount the chosen wall moves is how far the two ridge distances together
                 // exceed the current width; this is skipped when the width has already been

@@ -260,7 +260,7 @@ namespace Sketch.Busi
       // from any real case, and nothing is changed.
       autoAdjProps = null;
       caseNum = 100;
-      return new Result(ResultCodes.NothingChanged);
+      return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
     }  
 
     /// <summary>
@@ -348,7 +348,7 @@ namespace Sketch.Busi
 
       caseNum = 100;
       autoAdjProps = null;
-      return new Result(ResultCodes.NothingChanged);
+      return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
     }
 
     /// <summary>
@@ -363,7 +363,7 @@ namespace Sketch.Busi
         // When the eaves differ in height, changing the shared slope also shifts the ridge
         // sideways, so both ridge offsets must be free too. EQ is used rather than == to allow
         // tolerance in the comparison.
-        if (!EQ(p.eaveLeft, p.eaveRight))
+        if (!p.eaveLeft.EQ(p.eaveRight))
           props = new PropID[] { PropID.RafterLeft, PropID.RafterRight, PropID.RidgeHeight, PropID.RidgeLeft, PropID.RidgeRight, };
         else
           props = new PropID[] { PropID.RafterLeft, PropID.RafterRight, PropID.RidgeHeight, };
@@ -377,7 +377,7 @@ namespace Sketch.Busi
           bool eaveRightIsLocked = IsPropertyLocked(PropID.EaveHeightRight);
           // With unequal eaves, one eave may move as well: the left one if the right is locked,
           // and the right one otherwise. The flag is passed to the setter to match.
-          if (!EQ(p.eaveLeft, p.eaveRight))
+          if (!p.eaveLeft.EQ(p.eaveRight))
             props1 = new PropID[] { PropID.RoofSpan, PropID.RidgeHeight, PropID.RidgeLeft, PropID.RidgeRight, eaveRightIsLocked ? PropID.EaveHeightLeft : PropID.EaveHeightRight };
           else
             props1 = new PropID[] { PropID.RoofSpan, PropID.RidgeHeight, PropID.RidgeLeft, PropID.RidgeRight };
@@ -464,7 +464,7 @@ namespace Sketch.Busi
       }
       caseNum = 100;
       autoAdjProps = null;
-      return new Result(ResultCodes.NothingChanged);
+      return new Result(ResultCodes.RC_ALL_DEPENDS_LOCKED);
     }  
 
     /// <summary>
@@ -553,7 +553,7 @@ namespace Sketch.Busi
       }
       caseNum = 100;
       autoAdjProps = null;
-      return new Result (ResultCodes.NothingChanged);
+      return new Result (ResultCodes.RC_ALL_DEPENDS_LOCKED);
      }  
   }
 } // end of namespace

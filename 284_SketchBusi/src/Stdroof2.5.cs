@@ -253,7 +253,7 @@ namespace Sketch.Busi
             }
 
             // A _hipWidth of -1 marks it unset. Scaling it would destroy that marker.
-            if (RoofType == RoofType.GableWithHip && _hipWidth != -1)
+            if (RoofType == RoofType.Hip_Gable && _hipWidth != -1)
             {
                 _hipWidth = _hipWidth * f;
             }
@@ -347,7 +347,7 @@ namespace Sketch.Busi
                     {
                         edgeUsed[i] = true;
 
-                        if (edgeType[i] == (uint)RoofEdgeType.Eave)
+                        if (edgeType[i] == 2u) // 2u: eave, 4u: rake (Roof2.GetEdgeType)
                             result = true; // we need at least one eave
                     }
                 }
@@ -380,7 +380,7 @@ namespace Sketch.Busi
                     }
                     else
                     {
-                        if (edgeUsed[i] && edgeType[i] == (uint)RoofEdgeType.Rake)
+                        if (edgeUsed[i] && edgeType[i] == 4u)
                         {
                             otherEavesOffsets[i] = edgeOffsets[i]; // Keep entire offset
                         }

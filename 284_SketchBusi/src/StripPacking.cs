@@ -89,8 +89,8 @@ namespace Sketch.Busi
 							// Any other intersection result means this strip piece is not
 							// affected, so it stays as it is.
 							if (intFlag != PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B &&
-							    intFlag != PolygonIntersect.PolyIntFlag.AOverlapsB &&
-							    intFlag != PolygonIntersect.PolyIntFlag.AMeetsB)
+							    intFlag != PolygonIntersect.PolyIntFlag.PIF_INTERSECT_OK &&
+							    intFlag != PolygonIntersect.PolyIntFlag.PIF_B_INSIDE_A_PT_ON_SIDE)
 							    continue;
                             
 							if (intFlag == PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B)
@@ -203,8 +203,8 @@ namespace Sketch.Busi
                     // If the chosen piece and the moved object turn out not to intersect, the
                     // object joins the row laid out after the strip.
                     if (intFlag != PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B &&
-                        intFlag != PolygonIntersect.PolyIntFlag.AOverlapsB &&
-                        intFlag != PolygonIntersect.PolyIntFlag.AMeetsB)
+                        intFlag != PolygonIntersect.PolyIntFlag.PIF_INTERSECT_OK &&
+                        intFlag != PolygonIntersect.PolyIntFlag.PIF_B_INSIDE_A_PT_ON_SIDE)
                     {
                         if (biggerThanStrip == null)
                             biggerThanStrip = new Polygons();
@@ -322,7 +322,7 @@ namespace Sketch.Busi
 							}
 						}
 
-						if (validAdd || intFlag == PolygonIntersect.PolyIntFlag.AOverlapsB || intFlag == PolygonIntersect.PolyIntFlag.AMeetsB)
+						if (validAdd || intFlag == PolygonIntersect.PolyIntFlag.PIF_INTERSECT_OK || intFlag == PolygonIntersect.PolyIntFlag.PIF_B_INSIDE_A_PT_ON_SIDE)
 						{
 							bool hitsHole = false;
 							for (int hID = 0; hID < holes.Count; hID++)
@@ -335,7 +335,7 @@ namespace Sketch.Busi
 									workPoly.SubtractXY(hole, resultantPolys, out intFlag, 0.001);
 									// Any contact with a hole, other than lying inside it and
 									// touching its edge, rules this anchor out.
-									if (intFlag != PolygonIntersect.PolyIntFlag.AInsideBTouching)
+									if (intFlag != PolygonIntersect.PolyIntFlag.PIF_A_INSIDE_B_PT_ON_SIDE)
 									{
 										hitsHole = true;
 										break;

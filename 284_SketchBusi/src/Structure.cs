@@ -14,6 +14,9 @@ namespace Sketch.Busi
     [Serializable]
     public class Structure : Group
     {
+        // A per-draw (dp.dispFlags) bit this class sets for the drawing it starts and no code
+        // reads: bit 22, the one DisplayFlags.cs leaves free in that word.
+        private const uint DRAW_SET_UNREAD = 1u << 22;
         //--- Properties ---
         public StructureType StructureType { get; set; }
 
@@ -111,7 +114,7 @@ namespace Sketch.Busi
             // whole structure.
             if (dp.view.IsDisplayFlagOn(ViewDisplayFlags.ShowAllCameraStructures) &&
                 dp.view.StructType == this.StructureType ||
-                dp.dispFlags.IsFlagOn((uint)DrawingLayerAndLineWeight.IsForCameraOptions))
+                dp.dispFlags.IsFlagOn(DisplayFlags.DRAW_UNSET))
             {
                 base.CameraDisplay(dp);
             }
@@ -169,7 +172,7 @@ namespace Sketch.Busi
         {
             Level pLevel = GetLevel(levelID, false);
             if (pLevel == null)
-                return SktID.Null;
+                return SktID.None;
             return pLevel.ID;
         }
 
@@ -177,7 +180,7 @@ namespace Sketch.Busi
         {
             Level pLevel = GetLevel(levelID, true);
             if (pLevel == null)
-                return SktID.Null;
+                return SktID.None;
             return pLevel.ID;
         }
 
@@ -224,11 +227,11 @@ namespace Sketch.Busi
             // Child display calls may change the flags, so they are restored before each return.
             uint saveFlags = dp.dispFlags;
 
-            if (dp.dispFlags.IsFlagOn((uint)DrawingLayerAndLineWeight.DrawOutlinesOnly))
+            if (dp.dispFlags.IsFlagOn(DisplayFlags.AS_OUTLINE))
             {
                 if (dp.view.Type == View.ViewType.Elevation)
                     base.ElevationDisplay(dp);
-                else if (dp.view.IsExtDisplayFlagOn(ViewExtendedDisplayFlags.IsSketchyView))
+                else if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                     base.SkyNetDisplay(dp);
                 else
                     base.PlanDisplay(dp);
@@ -238,7 +241,7 @@ namespace Sketch.Busi
             else
             {
                 // If the Sky_Net flag is set, we will only draw one level and the snaplines
-                if (dp.view.IsExtDisplayFlagOn(ViewExtendedDisplayFlags.IsSketchyView))
+                if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                 {
                     Level pLevel = GetByID<Level>(dp.view.LevelID);
                     if (pLevel != null)
@@ -261,7 +264,7 @@ namespace Sketch.Busi
                         {
                             // The underlay draws in the quicker mode, and the flags are reset
                             // before the current level is drawn.
-                            SktMath.SetFlag(ref dp.dispFlags, (uint)DrawingLayerAndLineWeight.QuickerPlanDrawing);
+                            SktMath.SetFlag(ref dp.dispFlags, DRAW_SET_UNREAD);
                             DisplayLayers(pLevel, dp);
                             dp.dispFlags = saveFlags;
                         }
@@ -283,13 +286,13 @@ namespace Sketch.Busi
         private void DisplaySnaplines(DisplayParams dp)
         {
             if (dp.view.Type != View.ViewType.Elevation &&
-                dp.dispFlags.IsFlagOn((uint)DrawingLayerAndLineWeight.IsForShowingSnapLines))
+                dp.dispFlags.IsFlagOn(DisplayFlags.DRAW_UNSET))
             {
                 IEnumerable<SnapLine> snaplines = GetSnapLines();
                 foreach (SnapLine pS in snaplines)
                 {
                     // Display 'em.
-                    if (dp.view.IsExtDisplayFlagOn(ViewExtendedDisplayFlags.IsSketchyView))
+                    if (dp.view.IsExtDisplayFlagOn(ViewDisplayFlags.EXT_UNSET))
                         pS.SkyNetDisplay(dp);
                     else
                         pS.PlanDisplay(dp);

@@ -399,7 +399,7 @@ namespace Sketch.Busi
                 if (_mainIDs.Contains(group.MainGroupID))
                     continue;
 
-                result.Set(ResultCodes.ObjectCombineDisallowed, MessageID.GetStr("IDS_SEPARATE_BEFORE_COMBINE"));
+                result.Set(ResultCodes.RC_MUST_SEPARATE_FIRST, MessageID.GetStr("IDS_SEPARATE_BEFORE_COMBINE"));
                 break;
             }
 
@@ -419,7 +419,7 @@ namespace Sketch.Busi
 
             var main = _level.GetByID<Group>(NewMainID);
             if (main == null)
-                return new Result(ResultCodes.BadSktID, null);
+                return new Result(ResultCodes.RC_OBJ_NOT_FOUND, null);
 
             names.GetNamesIn(main, 0);
 
@@ -535,7 +535,7 @@ namespace Sketch.Busi
 
                     var e = new Result();
 
-                    e.Set(ResultCodes.ObjectCombineDisallowed, MessageID.GetStr("IDS_COMBINE_WILL_ORPHAN_SUBGROUPS"));
+                    e.Set(ResultCodes.RC_MUST_SEPARATE_FIRST, MessageID.GetStr("IDS_COMBINE_WILL_ORPHAN_SUBGROUPS"));
 
                     var strFormat = e.Desc;
                     // "%1" and "%2" in the message are filled with the main group's code and its
@@ -567,7 +567,7 @@ namespace Sketch.Busi
                 var kid = _level.GetByID<Group>(_mainIDs[i]);
 
                 if (kid == null)
-                    return new Result(ResultCodes.BadSktID, null);
+                    return new Result(ResultCodes.RC_OBJ_NOT_FOUND, null);
 
                 if (_mainIDs[i] != NewMainID)
                 {
@@ -584,7 +584,7 @@ namespace Sketch.Busi
                             var rm = (Room) kid;
 
                             if (rm.IsDimensionedInClient())
-                                return new Result(ResultCodes.GroupCombineDims, null);
+                                return new Result(ResultCodes.RC_CLIENT_DIMENSIONS_EXIST, null);
                         }
 
                     // Check if will orphan line items.
@@ -592,7 +592,7 @@ namespace Sketch.Busi
 
                         if (pHost.ContainsLineItems(grpElem))
 
-                            return new Result(ResultCodes.GroupCombineItems, null);
+                            return new Result(ResultCodes.RC_LINE_ITEMS_EXIST, null);
                 }
 
                 // Check if will lose dimensioned in PB. In this case, the algorithm will also be triggered so
@@ -604,7 +604,7 @@ namespace Sketch.Busi
                         var rm = (Room) kid;
 
                         if (rm.IsDimensionedInClient())
-                            return new Result(ResultCodes.IsolatedGroupCombineDims, null);
+                            return new Result(ResultCodes.RC_CLIENT_DIMENSIONS_EXIST_IN_MAIN, null);
                     }
             }
             return new Result(ResultCodes.RC_OK, null);
@@ -795,7 +795,7 @@ namespace Sketch.Busi
 
                 if (group.IsA(TypeID.Room))
                 {
-                    sectors = ((Room) group).GetSectors();
+                    sectors = new Sectors(((Room) group).GetSectors());
 
                     foreach (var s in sectors)
                     {
@@ -874,7 +874,7 @@ namespace Sketch.Busi
                         var pRoom = (Room) kid;
 
                         if (pRoom.IsDimensionedInClient())
-                            pRoom.CeilingType = CeilingTypeID.NotSet;
+                            pRoom.CeilingType = CeilingTypeID.None;
                     }
                 }
                 else if (kid.GrpID == 0)

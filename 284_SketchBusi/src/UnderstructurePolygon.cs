@@ -898,7 +898,7 @@ namespace Sketch.Busi
                 // they get 0 and stay on the roof lines they follow.
                 for (; j < path.BasePolygon.Count; j++)//any polygon lines past the known lines should have 0 overhang.
                     overhangs[j] = 0;
-                path.PolyUs = Polygon.CalcOffsetPolyRobust(path.BasePolygon, overhangs, isCircularCase, path.IndexRemapFrom2DtoUs, 1d, 1d);
+                path.PolyUs = Polygon.CalcOffsetPolyRobust(path.BasePolygon, overhangs, isCircularCase, out path.IndexRemapFrom2DtoUs, 1d, 1d);
             }
             return answer;
 		}
@@ -1044,7 +1044,7 @@ namespace Sketch.Busi
 
 			// Clipper0 can only move the start: an intersection at t below 1 becomes the new
 			// start.
-			if (clipper0 != null && seg.IntersectsXY(clipper0, out PointD pt, out false))
+			if (clipper0 != null && seg.IntersectsXY(clipper0, out PointD pt))
 			{
 				double clipT = seg.SnapTXY(pt);
 				if (clipT < 1)
@@ -1054,7 +1054,7 @@ namespace Sketch.Busi
 				}
 			}
 			// Clipper1 can only move the end: an intersection at t above 0 becomes the new end.
-			if (clipper1 != null && seg.IntersectsXY(clipper1, out PointD pt2, out false))
+			if (clipper1 != null && seg.IntersectsXY(clipper1, out PointD pt2))
 			{
 				double clipT = seg.SnapTXY(pt2);
 				if (clipT > 0)

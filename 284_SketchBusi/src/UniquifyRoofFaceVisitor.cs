@@ -29,7 +29,7 @@ namespace Sketch.Busi
 
 				for ( int i = 0 ; i < _roofIDs.Count ; i++ )
 				{
-					Base b = level.GetByID( _roofIDs[ i ] );
+					Base b = level.GetByID<Base>( _roofIDs[ i ] );
 
 					if ( b != null && b.IsA( TypeID.Roof2 ) )
 					{

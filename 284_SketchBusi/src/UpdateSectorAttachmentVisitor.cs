@@ -27,7 +27,7 @@ namespace Sketch.Busi
 
 				for ( int i = 0 ; i < _sectorIDs.Count ; i++ )
 				{
-					Base b = level.GetByID( _sectorIDs[ i ] );
+					Base b = level.GetByID<Base>( _sectorIDs[ i ] );
 
 					if ( b != null && b.IsA( TypeID.Sector ) )
 					{
@@ -43,7 +43,7 @@ namespace Sketch.Busi
 						else if ( sector.GetGroup().IsA( TypeID.Level ) )
 						{
 							Walls walls = new Walls();
-							sector.GetWalls( walls );
+							walls.AddRange( sector.GetWalls() );
 
 							foreach ( Wall wall in walls )
 							{

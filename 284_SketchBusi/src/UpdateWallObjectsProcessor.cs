@@ -35,7 +35,7 @@ namespace Sketch.Busi
         {
             Base _object = doc.GetByID<Base>(_objID);
             if (_object == null)
-                return ResultCodes.InvalidID;
+                return ResultCodes.RC_OBJ_NOT_FOUND;
 
             if (_object.IsA(TypeID.Wall) || _object.IsA(TypeID.RoofWall))
             {

@@ -269,7 +269,7 @@ namespace Sketch.Busi
                     // usable wall end gets a cap instead.
                     areAllPillars = false;
                     status = SurfaceIntersection(vert1, vert2, ref intPt1, ref intPt2);
-                    if (status != LineStatus.Disjoint)
+                    if (status != LineStatus.INVALID)
                     {
                         // Side 0 of vert1 and side 1 of vert2 are the faces that meet between
                         // them, so the shared points are passed in opposite order.
@@ -370,7 +370,7 @@ namespace Sketch.Busi
                 {
                     status = SurfaceIntersection(vert1, vert2, ref intPt1, ref intPt2);
                     bool isColinear = status == LineStatus.COLINEAR;
-                    if (status != LineStatus.Disjoint)
+                    if (status != LineStatus.INVALID)
                     {
                         isRtAngle = IsRtAngle(vert1, vert2);
 
@@ -571,21 +571,21 @@ namespace Sketch.Busi
                     if ((intPt1.Distance2D(v1pt0Outer).GT(maxDist)) && (intPt1.Distance2D(v1pt1Outer)).GT(maxDist) &&
                         (intPt1.Distance2D(v2pt0Outer).GT(maxDist)) && (intPt1.Distance2D(v2pt1Outer)).GT(maxDist))
                     {
-                        status = LineStatus.Disjoint;
+                        status = LineStatus.INVALID;
                     }
                     else
                     {
-                        status = LineStatus.Overlap;
+                        status = LineStatus.OK;
                     }
                 }
                 else
                 {
-                    status = LineStatus.Disjoint;
+                    status = LineStatus.INVALID;
                 }
             }
             else
             {
-                status = LineStatus.Overlap;
+                status = LineStatus.OK;
             }
             // Parallel but offset walls get Parallel, not Overlap, even if a meeting point was
             // found.
@@ -594,7 +594,7 @@ namespace Sketch.Busi
                 status = LineStatus.PARALLEL;
             }
 
-            if (status == LineStatus.Disjoint)
+            if (status == LineStatus.INVALID)
             {
                 // No join: callers skip this pair, and the points are set to the wall ends.
                 intPt1 = v1.V0;
@@ -617,7 +617,7 @@ namespace Sketch.Busi
         //=============================================================================
         private static LineStatus SurfaceLineArcIntersectionSwap(WallVert vLine, WallVert vArc, ref PointD intPt1, ref PointD intPt2, bool swap)
         {
-            LineStatus status = LineStatus.Disjoint;
+            LineStatus status = LineStatus.INVALID;
 
             //Calculate the outer segment of vLine
             PointD vecToSide = vLine.GetNormal() * vLine.GetThickness() * 0.5;
@@ -704,7 +704,7 @@ namespace Sketch.Busi
 
             if (intCnt > 0)
             {
-                status = LineStatus.Overlap;
+                status = LineStatus.OK;
             }
 
             return status;
@@ -713,7 +713,7 @@ namespace Sketch.Busi
         //=============================================================================
         private static LineStatus SurfaceArcsIntersection(WallVert v1, WallVert v2, ref PointD intPt1, ref PointD intPt2)
         {
-            LineStatus status = LineStatus.Disjoint;
+            LineStatus status = LineStatus.INVALID;
 
             Arc arcInfo = v1.GetArcInfo();
             PointD dirVec = v1.GetNormal();
@@ -787,7 +787,7 @@ namespace Sketch.Busi
 
             if (intCnt > 0)
             {
-                status = LineStatus.Overlap;
+                status = LineStatus.OK;
             }
             return status;
         }

@@ -23,6 +23,10 @@ namespace Sketch.Busi
 			VAL_SKIP_ADJACENT_TEST = 0x01, 
 			VAL_DO_WALL_INTERSECT_AT_END_TEST = 0x02, 
 			VAL_DO_EXTRA_ARCWALL_TEST = 0x04,
+			// Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+			CheckConnectedWalls = 0x08,
+			// Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
+			RESET_AND_VALIDATE_WALL_POLYS = 0x10,
 		}
 		SktIDs ignores;
 		SktIDs adjs;

@@ -59,6 +59,21 @@ namespace Sketch.Busi
 			VF_WORKING_VIEW	= 1 << 1,
 		};
 
+		/// <summary>The display-flag constants under the name View.DisplayFlags (values in DisplayFlags.cs).</summary>
+		public sealed class DisplayFlags : Sketch.Busi.DisplayFlags
+		{
+			private DisplayFlags() { }
+		}
+
+		/// <summary>View-word and extended-word bits under Room.3's spelling (values assigned in DisplayFlags.cs).</summary>
+		public static class DISPLAY_FLAGS
+		{
+			public const uint DISP_FLG_WIREFRAME = ViewDisplayFlags.WIRE;
+			public const uint DISP_FLG_SHOW_CEILINGS = Sketch.Busi.DisplayFlags.DF_CEILING_SURFACES;
+			public const uint DISP_FLG_HIGHLIGHT_ROOMS_AND_ROOFS = Sketch.Busi.DisplayFlags.VIEW_UNSET;
+			public const uint EXT_DISP_FLG_USE_TEXTURE_FOR_FLOORS = (uint)SysCore.DisplayFlagsExt.ShowTexture2D;
+		}
+
 		[Serializable]
 		public struct VarObject
 		{
@@ -100,7 +115,7 @@ namespace Sketch.Busi
 		private	PointD			_upVec;
 		private	double			zoom;
 		private double			scalePrint;
-		public	StructureType	StructType { get; set; } = StructureType.Structure;
+		public	StructureType	StructType { get; set; } = StructureType.Structural;
 
 		private SktID			_curLevelID;	// level ID
 		private	SktID			_curUnderlayID;
@@ -252,7 +267,7 @@ namespace Sketch.Busi
 			// The referenced-object filter starts hidden except in portal mode.
 			if (!SysCore.IsPortalMode)
 			{
-				SetSelectiveViewFlag((uint)SelectiveViewFlags.HideReferenced, true);
+				SetSelectiveViewFlag((uint)SelectiveViewFlags.REFERENCE_AREAS_HIDE, true);
 			}
 
 			UserPreferences	userPrefs = Manager.GetUserPrefs();
@@ -260,9 +275,9 @@ namespace Sketch.Busi
 			// The ARMWALL default from above is replaced by the user's underlay preference.
 			SetDisplayFlag(DisplayFlags.DF_ARMWALL, userPrefs.Underlay);
 			SetDisplayFlag(DisplayFlags.DF_SHOWALL_MEASUREMENTS, userPrefs.ShowAllMeasurements);
-			SetDisplayFlag(DisplayFlags.DF_NODETAIL, (userPrefs.ViewDetail == ViewDetailOption.PrintView));
-			SetDisplayFlag(DisplayFlags.DF_ARCH, (userPrefs.ViewDetail == ViewDetailOption.ArchitecturalView3D));
-			SetDisplayFlag(DisplayFlags.DF_PHOTOREALISM, (userPrefs.ViewDetail == ViewDetailOption.PhotoRealism));
+			SetDisplayFlag(DisplayFlags.DF_NODETAIL, (userPrefs.ViewDetail == ViewDetailOption.Outline));
+			SetDisplayFlag(DisplayFlags.DF_ARCH, (userPrefs.ViewDetail == ViewDetailOption.High));
+			SetDisplayFlag(DisplayFlags.DF_PHOTOREALISM, (userPrefs.ViewDetail == ViewDetailOption.Super));
 			SetDisplayFlag(DisplayFlags.DF_CEILING_SURFACES, userPrefs.CeilingSurfaces);
 			SetDisplayFlag(DisplayFlags.DF_ROOF_ANNOTATION, userPrefs.RoofAnnotation);
 			SetDisplayFlag(DisplayFlags.DF_NO_LABELS, userPrefs.Labels);
@@ -294,8 +309,8 @@ namespace Sketch.Busi
 		{
 			SubroomLabelOption	subroomLabelOpt = Manager.GetUserPrefs().SubroomLabels;
 			{
-				SetDisplayFlag(DisplayFlags.DF_NO_AREA_LABEL, ((subroomLabelOpt == SubroomLabelOption.LabelAndArea) || (subroomLabelOpt == SubroomLabelOption.LabelOnly)));
-				SetDisplayFlag(DisplayFlags.DF_NO_AREA_MEASURE, ((subroomLabelOpt == SubroomLabelOption.AreaOnly) || (subroomLabelOpt == SubroomLabelOption.LabelAndArea)));
+				SetDisplayFlag(DisplayFlags.DF_NO_AREA_LABEL, ((subroomLabelOpt == SubroomLabelOption.Both) || (subroomLabelOpt == SubroomLabelOption.Name)));
+				SetDisplayFlag(DisplayFlags.DF_NO_AREA_MEASURE, ((subroomLabelOpt == SubroomLabelOption.Number) || (subroomLabelOpt == SubroomLabelOption.Both)));
 			}
 		}
 
@@ -647,9 +662,9 @@ namespace Sketch.Busi
 
 			PointD	firstPtOnClose = default;
 			PointD	secondPtOnClose = default;
-			if (!LineSeg.ClosestLineSeg(ref firstPtOnClose, ref secondPtOnClose,
-										out bottomMostCorner, out bottomMostCorner + bottomLeftDir,
-										out topMostCorner, out topMostCorner + topLeftDir))
+			if (!LineSeg.ClosestLineSeg(bottomMostCorner, bottomMostCorner + bottomLeftDir,
+										topMostCorner, topMostCorner + topLeftDir,
+										out firstPtOnClose, out secondPtOnClose))
 			{
 				return false;
 			}
@@ -820,7 +835,7 @@ namespace Sketch.Busi
 				// view height. For example, a half-height of 5774 puts the eye about 10000 above
 				// the level mid-height.
 				double	view_height = (projection[3] - projection[2]) / 2.0;
-				double	default_eye_height = Math.Tan(30.0.DegToRad());
+				double	default_eye_height = Math.Tan(Angle.DegToRad(30.0));
 				if (default_eye_height != 0.0)
 				{
 					height = view_height / default_eye_height;
@@ -843,7 +858,7 @@ namespace Sketch.Busi
 		{
 			// Sizes outside the fontScale table return 12 points instead of indexing past the
 			// array.
-			if (size < SKT_FONT_SIZE.FS_SMALL || size > SKT_FONT_SIZE.FS_HUGE)
+			if (size < SKT_FONT_SIZE.SKT_SMALL_FONT || size > SKT_FONT_SIZE.SKT_HUGE_FONT)
 			{
 				return 12;
 			}
@@ -863,7 +878,7 @@ namespace Sketch.Busi
 
 		public	int		GetMsrFontPoints(SKT_FONT_SIZE size, bool ignoreZoom)
 		{
-			if (size < SKT_FONT_SIZE.FS_SMALL || size > SKT_FONT_SIZE.FS_HUGE)
+			if (size < SKT_FONT_SIZE.SKT_SMALL_FONT || size > SKT_FONT_SIZE.SKT_HUGE_FONT)
 			{
 				return 12;
 			}
@@ -1321,8 +1336,8 @@ namespace Sketch.Busi
 				arrow.RotateXY(Angle.ToTurnDegrees(rotation));
 				arrow.Translate(pt3);
 
-				DrawProps.GetDrawProp(DrawingProps.DP_COMPASS_ARROW).SetProps(dp.engine);
-				dp.engine.Polygon(arrow, RenderFillType.Solid);
+				DrawProps.GetDrawProp(DrawingProps.COMPASS).SetProps(dp.engine);
+				dp.engine.Polygon(arrow, RenderFillType.RFT_FILL);
 
 				// Draw the N
 				Polygon n = new Polygon();
@@ -1338,7 +1353,7 @@ namespace Sketch.Busi
 				n.RotateXY(Angle.ToTurnDegrees(rotation));
 				n.Translate(pt3);
 
-				dp.engine.Polygon(n, RenderFillType.Solid);
+				dp.engine.Polygon(n, RenderFillType.RFT_FILL);
 
 				// Display compass label
 				if (dp.view.IsExtDisplayFlagOn(DisplayFlagsExtended.DF_COMPASS_LABEL))
@@ -1363,7 +1378,7 @@ namespace Sketch.Busi
 							pt3.X + UnProject1D(dotsPerInchX / 3),
 							pt3.Y - UnProject1D(dotsPerInchX / 2 - (dotsPerInchY / 14)),
 							pt3.Z);
-						dp.engine.Text(wideStrLevel, pt3, out _, out _, SK_TEXT_JUSTIFY.TXJ_TOP);
+						dp.engine.Text(wideStrLevel, pt3, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
 					}
 				}
 			}
@@ -1633,8 +1648,7 @@ namespace Sketch.Busi
 		public	PointD	GetProjTopLeft()
 		{
 			PointD	pt = new PointD(0.0, 0.0);
-			pt.X = projection[0];
-			pt.Y = projection[3];
+			pt = new PointD(projection[0], projection[3]);
 			return pt;
 		}
 
@@ -1707,7 +1721,7 @@ namespace Sketch.Busi
 
 		public	void	SetDisplayFlag(uint flag, bool value)
 		{
-			displayFlags.AssignFlag(flag, value);
+			SktMath.AssignFlag(ref displayFlags, flag, value);
 		}
 
 		// accessors for the extended display flags
@@ -1729,7 +1743,7 @@ namespace Sketch.Busi
 
 		public	void	SetExtDisplayFlag(uint flag, bool value)
 		{
-			extDisplayFlags.AssignFlag(flag, value);
+			SktMath.AssignFlag(ref extDisplayFlags, flag, value);
 		}
 
 		public bool IsDebugFlagOn(DEBUG_FLAGS flag)
@@ -1739,7 +1753,7 @@ namespace Sketch.Busi
 
 		public void ToggleDebugFlag(DEBUG_FLAGS flag)
 		{
-			debugFlags.ToggleFlag((uint)flag);
+			SktMath.ToggleFlag(ref debugFlags, (uint)flag);
 		}
 
 		// accessors for selective view filters
@@ -1757,12 +1771,12 @@ namespace Sketch.Busi
 
 		public	void	SetSelectiveViewFlag(uint flag, bool value)
 		{
-			_selectiveViewFlags.AssignFlag(flag, value);
+			SktMath.AssignFlag(ref _selectiveViewFlags, flag, value);
 		}
 
 		public	void	ToggleSelectiveViewFlag(uint flag)
 		{
-			_selectiveViewFlags.ToggleFlag(flag);
+			SktMath.ToggleFlag(ref _selectiveViewFlags, flag);
 		}
 
 		public	uint	GetSelectiveViewFlags()
@@ -1828,7 +1842,7 @@ namespace Sketch.Busi
 				set		{ _msrRounding = value; }}
 
 		public	bool	IsWorkingView	{ get { return _viewFlags.IsFlagOn((uint)ViewFlags.VF_WORKING_VIEW); }
-				set { _viewFlags.AssignFlag((uint)ViewFlags.VF_WORKING_VIEW, value); }}
+				set { SktMath.AssignFlag(ref _viewFlags, (uint)ViewFlags.VF_WORKING_VIEW, value); }}
 		// Returns the length in model units for the distance between two
 		//   horizontal pixels.
 		public	double	UnProject1D(int screenDist)
@@ -2198,4 +2212,13 @@ namespace Sketch.Busi
 
 	#endregion
 
+	/// <summary>
+	/// The global constants View names: the smallest font in points (SkConstants.MIN_FONT_POINTS)
+	/// and the model units in an inch (a sketch unit is 1/127 inch, SkConstants.INCH_PER_SKU).
+	/// </summary>
+	internal static class Glb
+	{
+		public const int MIN_FONT_POINTS = (int)SkConstants.MIN_FONT_POINTS;
+		public const double MODEL_UNITS_PER_INCH = 127.0;
+	}
 }

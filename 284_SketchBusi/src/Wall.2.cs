@@ -21,7 +21,7 @@ namespace Sketch.Busi
             if (IsRoof() || svm == SelectiveViewMode.HIDE)
                 return;
 
-            if (_wallConstruction == WallConstructionID.FRAMING || _wallConstruction == WallConstructionID.STEEL)
+            if (_wallConstruction == WallConstructionID.WC_FRAMED || _wallConstruction == WallConstructionID.WC_METAL_STUD)
             {
                 // Framing is drawn only when the LIB flag is on and the wall is not shown as an
                 // outline.
@@ -40,7 +40,7 @@ namespace Sketch.Busi
                 Polygon footingPoly = _footingInfo.footingPoly;
 
                 // vector to bottom of wall
-                PointD offset = CenterPoly.GetSideVector(CenterOffset.RIGHT_SIDE);
+                PointD offset = CenterPoly.GetSideVector(1);
                 // The right-side vector scaled by -FootingHeight gives the drop from the footing
                 // top to its bottom; a height of 2 moves each point 2 units along the opposite of
                 // that side vector.
@@ -59,7 +59,7 @@ namespace Sketch.Busi
                 // Full rendering or outline mode draws solid faces; otherwise the straight-wall
                 // quads are drawn lighter.
                 RenderFillType fillType = (dp.view.IsDisplayFlagOn((Int32)DisplayFlags.FULL_RENDERING) || svm == SelectiveViewMode.OUTLINE) ? 
-                                                    RenderFillType.SOLID :  RenderFillType.LIGHT;
+                                                    RenderFillType.RFT_FILL :  RenderFillType.RFT_OUTLINE;
 
                 RenderList renderList = RenderList;
                 // Reset of the rendered flags happens once per pass; a second call would undo
@@ -189,13 +189,13 @@ namespace Sketch.Busi
 
                 // Render concrete footing in full resolution or if its outline is being displayed
 			    if (dp.view.IsDisplayFlagOn((Int32)DisplayFlags.FULL_RENDERING) || svm == SelectiveViewMode.OUTLINE)
-				    fillType = RenderFillType.SOLID;
+				    fillType = RenderFillType.RFT_FILL;
 			    else
-				    fillType = RenderFillType.STIPPLE;
+				    fillType = RenderFillType.RFT_BOTH;
 
                 // Replays group 2, which holds the arced footing faces; for straight walls it
                 // draws only what earlier passes put there.
-                renderList.Render(2L, dp.engine, dp.view.DisplayFlags, fillType);
+                renderList.Render(2L, dp.engine, dp.view.DisplayFlagsValue, fillType);
                 
             } // if ((Int32)_footingConstruction > (Int32)FootingConstructionID.NONE
              
@@ -639,7 +639,7 @@ namespace Sketch.Busi
                     }
                 }
             }
-            return SELECT_NONE;
+            return 0;
         } // PlanSelect
         #endregion
 
@@ -652,7 +652,7 @@ namespace Sketch.Busi
         public override Int32 PlanSelect(DisplayParams dp, Rect rect)
         {
             if (!CanSelect(dp))
-                return SELECT_NONE;
+                return 0;
             
             if (IsArcedWall)
             {
@@ -674,17 +674,17 @@ namespace Sketch.Busi
                 // An arced wall counts as box-selected only when both its outer and inner surfaces
                 // overlap the box.
                 if (overlaps <= 1)
-                    return SELECT_NONE;
+                    return 0;
                 return 1; 
             }
             else
             {
-                LineSeg pOut = GetSurfaceLine( NormalSide.EXTERIOR_SIDE);
-                LineSeg pIn = GetSurfaceLine( NormalSide.INTERIOR_SIDE);
+                LineSeg pOut = GetSurfaceLine( 1);
+                LineSeg pIn = GetSurfaceLine( 0);
 
                 // A straight wall counts only when both surface lines overlap the box.
                 if (!rect.Overlap(pOut) || !rect.Overlap(pIn))
-                    return SELECT_NONE;
+                    return 0;
 
             }
 
@@ -790,8 +790,8 @@ namespace Sketch.Busi
                     FlipRoomIDs();
                     WallSurface surf0 = GetSurface(0);
                     WallSurface surf1 = GetSurface(1);
-                    surf0.Side = NormalSide.INTERIOR_SIDE;
-                    surf1.Side = NormalSide.EXTERIOR_SIDE;
+                    surf0.Side = 0;
+                    surf1.Side = 1;
                 }
             }
             base.Transform(transform, pSource);
@@ -853,7 +853,7 @@ namespace Sketch.Busi
             AddProperty(PropID.ExteriorFitting, props);
 
             // Metal stud properties appear only when the host has the STEEL feature.
-            if (Host.HasFeature(ClientFeature.STEEL))
+            if (Host.HasFeature(ClientFeature.MetalStud))
             {
                 AddProperty(PropID.WallMetalStuds, props);
                 AddProperty(PropID.WallMetalHeadTrack, props);

@@ -122,7 +122,7 @@ namespace Sketch.Busi
                 case PropID.Thickness:
                     prop.Value = Thickness;
                     prop.SetRange(0, DimDefs.MaxWallThickness, 127);
-                    prop.SetDefaultUnits(SktDimensionUnit.Millimeters, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Meter, GetIsMetric());
                     break;
 
                 case PropID.ExtendExternalSurfDown:
@@ -132,7 +132,7 @@ namespace Sketch.Busi
                 case PropID.ExtendExternalSurfDownLength:
                     prop.Value = ExtendExtSurfaceDownLength;
                     prop.SetRange(0, DimDefs.MaxExtendSurfaceDownDist, 127);
-                    prop.SetDefaultUnits(SktDimensionUnit.Millimeters, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Meter, GetIsMetric());
                     break;
 
                 case PropID.Missing:
@@ -206,24 +206,24 @@ namespace Sketch.Busi
 
                 case PropID.FootingConstruction:
                     prop.Value = FootingConstruction;
-                    prop.AddOption(FootingConstructionID.FnNone, RC.GetStr(SketchResIDAttribute.GetSketchResID(FootingConstructionID.FnNone)));
-                    prop.AddOption(FootingConstructionID.FnPermanent, RC.GetStr(SketchResIDAttribute.GetSketchResID(FootingConstructionID.FnPermanent)));
+                    prop.AddOption(FootingConstructionID.FC_NONE, RC.GetStr(SketchResIDAttribute.GetSketchResID(FootingConstructionID.FC_NONE)));
+                    prop.AddOption(FootingConstructionID.FC_CONCRETE, RC.GetStr(SketchResIDAttribute.GetSketchResID(FootingConstructionID.FC_CONCRETE)));
                     break;
 
                 case PropID.FootingHeight:
                     prop.Value = FootingHeight;
                     prop.SetRange(0, 15240, 127);
-                    prop.SetDefaultUnits(SktDimensionUnit.Millimeters, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Meter, GetIsMetric());
                     break;
 
                 case PropID.FootingWidth:
                     prop.Value = FootingWidth;
                     prop.SetRange(0, 15240, 127);
-                    prop.SetDefaultUnits(SktDimensionUnit.Millimeters, GetIsMetric());
+                    prop.SetDefaultUnits(SktDimensionUnit.Meter, GetIsMetric());
                     break;
 
                 case PropID.RebarSize:
-                    prop.LoadFromSKDDItems(Host, "SKDDFRS", FootingRebarSize, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDFRS", FootingRebarSize, (long)ID, Name, GetLevel());
                     break;
 
                 case PropID.RebarNumber:
@@ -232,7 +232,7 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.JBarType:
-                    prop.LoadFromSKDDItems(Host, "SKDDJBL", JBarType, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDJBL", JBarType, (long)ID, Name, GetLevel());
                     break;
 
                 case PropID.Spacing:
@@ -242,33 +242,33 @@ namespace Sketch.Busi
 
                 case PropID.WallConstruction:
                     prop.Value = _wallConstruction;
-                    prop.AddOption(WallConstructionID.NoWall, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.NoWall)));
+                    prop.AddOption(WallConstructionID.WC_NONE, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.WC_NONE)));
                     // Metric documents offer a different and longer list of constructions. The
                     // block option appears only when the host has the Concrete feature, so a
                     // stored YesBlock value can fall outside the offered options.
                     if (GetIsMetric())
                     {
-                        prop.AddOption(WallConstructionID.CavityWall, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.CavityWall)));
-                        prop.AddOption(WallConstructionID.SolidWallYes, RC.GetStr("YES_SOLID"));
-                        prop.AddOption(WallConstructionID.TimberFrameWallYes, RC.GetStr("YES_TIMBER_STUD"));
+                        prop.AddOption(WallConstructionID.WC_CAVITY, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.WC_CAVITY)));
+                        prop.AddOption(WallConstructionID.WC_CONCRETE, RC.GetStr("YES_SOLID"));
+                        prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr("YES_TIMBER_STUD"));
                         if (Host.HasFeature(ClientFeature.Concrete))
                         {
-                            prop.AddOption(WallConstructionID.YesBlock, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.YesBlock)));
+                            prop.AddOption(WallConstructionID.WC_CMU, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.WC_CMU)));
                         }
-                        prop.AddOption(WallConstructionID.VeneerWall, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.VeneerWall)));
+                        prop.AddOption(WallConstructionID.WC_CAVITY, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.WC_CAVITY)));
                     }
                     else
                     {
-                        prop.AddOption(WallConstructionID.TimberFrameWallYes, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.TimberFrameWallYes)));
-                        prop.AddOption(WallConstructionID.VeneerWall, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.VeneerWall)));
-                        prop.AddOption(WallConstructionID.SolidWallYes, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.SolidWallYes)));
+                        prop.AddOption(WallConstructionID.WC_FRAMED, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.WC_FRAMED)));
+                        prop.AddOption(WallConstructionID.WC_CAVITY, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.WC_CAVITY)));
+                        prop.AddOption(WallConstructionID.WC_CONCRETE, RC.GetStr(SketchResIDAttribute.GetSketchResID(WallConstructionID.WC_CONCRETE)));
                     }
                     break;
 
                 case PropID.WallFramingTopPlates:
                     prop.Value = TopPlates;
-                    prop.AddOption(TopPlateID.PegSingle, RC.GetStr(SketchResIDAttribute.GetSketchResID(TopPlateID.PegSingle)));
-                    prop.AddOption(TopPlateID.PegDouble, RC.GetStr(SketchResIDAttribute.GetSketchResID(TopPlateID.PegDouble)));
+                    prop.AddOption(TopPlateID.ONE, RC.GetStr(SketchResIDAttribute.GetSketchResID(TopPlateID.ONE)));
+                    prop.AddOption(TopPlateID.TWO, RC.GetStr(SketchResIDAttribute.GetSketchResID(TopPlateID.TWO)));
                     break;
 
                 case PropID.WallFramingSheathing:
@@ -290,7 +290,7 @@ namespace Sketch.Busi
                         // Only on exterior walls will there be a sheathing
                         if (!prop.ReadOnly)
                         {
-                            prop.LoadFromSKDDItems(Host, "SKDDWSG", cur, ID, Name, GetLevel());
+                            prop.LoadFromSKDDItems(Host, "SKDDWSG", cur, (long)ID, Name, GetLevel());
                         }
                         else
                         {
@@ -305,7 +305,7 @@ namespace Sketch.Busi
                     }
 
                 case PropID.ConcreteWallRebarSize:
-                    prop.LoadFromSKDDItems(Host, "SKDDWRS", WallRebarSize, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDWRS", WallRebarSize, (long)ID, Name, GetLevel());
                     break;
 
                 case PropID.ConcreteWallRebarVert:
@@ -319,14 +319,14 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.BlockWallSize:
-                    prop.LoadFromSKDDItems(Host, "SKDDWB", BlockSize, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDWB", BlockSize, (long)ID, Name, GetLevel());
                     break;
 
                 case PropID.FoundationSillState:
                     prop.Value = _foundationSillState;
-                    prop.AddOption(FoundationSillID.ConstFnSillOutside, RC.GetStr(SketchResIDAttribute.GetSketchResID(FoundationSillID.ConstFnSillOutside)));
-                    prop.AddOption(FoundationSillID.ConstFnSillInside, RC.GetStr(SketchResIDAttribute.GetSketchResID(FoundationSillID.ConstFnSillInside)));
-                    prop.AddOption(FoundationSillID.ConstFnSillConcentric, RC.GetStr(SketchResIDAttribute.GetSketchResID(FoundationSillID.ConstFnSillConcentric)));
+                    prop.AddOption(FoundationSillID.AUTO_SILL, RC.GetStr(SketchResIDAttribute.GetSketchResID(FoundationSillID.AUTO_SILL)));
+                    prop.AddOption(FoundationSillID.ADD_SILL, RC.GetStr(SketchResIDAttribute.GetSketchResID(FoundationSillID.ADD_SILL)));
+                    prop.AddOption(FoundationSillID.NO_SILL, RC.GetStr(SketchResIDAttribute.GetSketchResID(FoundationSillID.NO_SILL)));
                     break;
 
                 case PropID.FoundationSillPlate:
@@ -361,15 +361,15 @@ namespace Sketch.Busi
                     break;
 
                 case PropID.WallMetalHeadTrack:
-                    prop.LoadFromSKDDItems(Host, "SKDDMSHT", _headTrack, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDMSHT", _headTrack, (long)ID, Name, GetLevel());
                     break;
 
                 case PropID.WallMetalFloorTrack:
-                    prop.LoadFromSKDDItems(Host, "SKDDMSFT", _floorTrack, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDMSFT", _floorTrack, (long)ID, Name, GetLevel());
                     break;
 
                 case PropID.WallMetalStuds:
-                    prop.LoadFromSKDDItems(Host, "SKDDMS", _metalStudSize, ID, Name, GetLevel());
+                    prop.LoadFromSKDDItems(Host, "SKDDMS", _metalStudSize, (long)ID, Name, GetLevel());
                     break;
 
                 default:
@@ -504,7 +504,7 @@ namespace Sketch.Busi
                         changeUpdateDisplayList = true;
                         // Changing whether a wall is missing can merge or split rooms, so room
                         // updates are requested on top of the geometry ones.
-                        updateFlags |= SketchSys.UpdateType.Game;      // Tell clients that Rooms Changed
+                        updateFlags |= SketchSys.UpdateType.Room;      // Tell clients that Rooms Changed
                         updateFlags |= SketchSys.UpdateType.Room;       // Update rooms.
                         break;
 
@@ -777,7 +777,7 @@ namespace Sketch.Busi
 
             if (wallHeightChanged)
             {
-                updateFlags |= UpdateType.WallHeight;      // Mark walls to have geometry change.
+                updateFlags |= UpdateType.WALL;      // Mark walls to have geometry change.
             }
 
             if (changeUpdateDisplayList)
@@ -787,17 +787,17 @@ namespace Sketch.Busi
 
             if (requiredClosedBoundaries)
             {
-                updateFlags |= UpdateType.ClosedBoundaryChange;     // Geometry has changed to invalidate open boundary regions.
+                updateFlags |= UpdateType.Geometry;     // Geometry has changed to invalidate open boundary regions.
             }
 
             if (regenBlueprint)
             {
-                updateFlags |= UpdateType.Blueprint;     // Mark Blueprint as needing regeneration.
+                updateFlags |= UpdateType.UpdatePlanView;     // Mark Blueprint as needing regeneration.
             }
 
             if (updateWallIntersections)
             {
-                updateFlags |= UpdateType.WallIntersections;     // Mark Wall Intersections for updating.
+                updateFlags |= UpdateType.WALL;     // Mark Wall Intersections for updating.
             }
 
             return res;
@@ -952,7 +952,7 @@ namespace Sketch.Busi
             base.ConvertFromPrevLoss();
             // After conversion from the earlier loss format, footing construction is always reset
             // to none, replacing whatever the base conversion left in place.
-            _footingConstruction = FootingConstructionID.FnNone;
+            _footingConstruction = FootingConstructionID.FC_NONE;
         }
         #endregion Public Methods
     }   // class Wall

@@ -317,7 +317,7 @@ namespace Sketch.Busi
 						// A dot product of exactly -1 means the two normalized vectors from the
 						// shared vertex point in opposite directions, so the walls continue in a
 						// straight line.
-						if (!SktMathExt.EQ(dot, -1.0)) {
+						if (!Sketch.Interface.Extras.SktMathExt.EQ(dot, -1.0)) {
 							//not ends to ends, return false
 							return false;
 						}
@@ -335,7 +335,7 @@ namespace Sketch.Busi
 		public override void SetSurfaceBase(int side, double newBase)
 		{
 			// Nothing changes when both surfaces already sit at the new base.
-			if (EQ(newBase, _surfaceBase0) && EQ(newBase, _surfaceBase1)) {
+			if (Sketch.Interface.Extras.SktMathExt.EQ(newBase, _surfaceBase0) && Sketch.Interface.Extras.SktMathExt.EQ(newBase, _surfaceBase1)) {
 				return;
 			}
 			var curSurface = side;
@@ -440,7 +440,7 @@ namespace Sketch.Busi
 			foreach (WallOpening opening in GetAllOverlappingWallOpenings()) {
 				// A wall counts as missing only when a missing-wall opening is attached at both of
 				// its ends.
-				if (opening.OpeningType == WOPTypeID.MissingWall && opening.IsEndAttachedToVertex(this, 0) && opening.IsEndAttachedToVertex(this, 1) ) {
+				if (opening.OpeningType == WOPTypeID.SKT_WOP_STANDARD && opening.IsEndAttachedToVertex(this, 0) && opening.IsEndAttachedToVertex(this, 1) ) {
 					return true;
 				}
 			}
@@ -464,7 +464,7 @@ namespace Sketch.Busi
 			if (value) {
 				// Railing walls become missing without a missing-wall opening being added.
 				if (!IsA(TypeID.RailingWall)) {
-					AddOpening(0.0, 1.0, WOPTypeID.MissingWall);
+					AddOpening(0.0, 1.0, WOPTypeID.SKT_WOP_STANDARD);
 				}
 				// A missing wall has zero thickness; the thickness is restored from document
 				// preferences only when the wall belongs to a document.
@@ -493,7 +493,7 @@ namespace Sketch.Busi
 							sector.ContainGroupID = GetRoomID(side);
 						}
 					}
-					sector.ContainWallMoved(SktID.None);
+					sector.ContainWallMoved(SktID.None, null, false);
 					if (sector.ContainGroupID != oldGroup) {
 						var newGroup = sector.GetContainGroup();
 						sector.SetCodeAndAbbrev(TypeID.Sector, newGroup);
@@ -602,7 +602,7 @@ namespace Sketch.Busi
 				case PropID.WallMetalFloorTrack:
 				case PropID.WallMetalStudCenters:
 					valid = (!Host.HasFeature(ClientFeature.FRAMING_AND_ESTIMATING)) &&
-							Host.HasFeature(ClientFeature.METAL_FRAMING) &&
+							Host.HasFeature(ClientFeature.MetalStud) &&
 							(_wallConstruction == WallConstructionID.WC_METAL_STUD);
 					break;
 				case PropID.WallConstruction:
@@ -614,10 +614,10 @@ namespace Sketch.Busi
 					if (propId == PropID.WallFramingTrimmers) {
 						// In metric units trimmers apply only to wood-framed walls; this overrides
 						// the feature check above.
-						valid = !GetIsMetric() || (WallConstruction == WallConstructionID.FRAMED_WOOD);
+						valid = !GetIsMetric() || (WallConstruction == WallConstructionID.WC_FRAMED);
 					}
 					if ((valid) && (propId != PropID.WallConstruction)) {
-						valid = (WallConstruction == WallConstructionID.FRAMED_WOOD);
+						valid = (WallConstruction == WallConstructionID.WC_FRAMED);
 						if (valid && (propId == PropID.WallFramingHeaders)) {
 							valid = Bearing;
 						}
@@ -664,8 +664,8 @@ namespace Sketch.Busi
 				case PropID.FoundationSillState:
 					room0 = GetRoom(0);
 					room1 = GetRoom(1);
-					valid = (room0 != null && room0.FloorConstruction == FloorConstructionID.CONCRETE_FLOOR) ||
-					        (room1 != null && room1.FloorConstruction == FloorConstructionID.CONCRETE_FLOOR);
+					valid = (room0 != null && room0.FloorConstruction == FloorConstructionID.FLC_CONCRETE) ||
+					        (room1 != null && room1.FloorConstruction == FloorConstructionID.FLC_CONCRETE);
 					break; 
 				case PropID.FootingConstruction:
 				case PropID.FootingHeight:
@@ -693,14 +693,14 @@ namespace Sketch.Busi
 						valid = _wallConstruction != WallConstructionID.WC_METAL_STUD;
 						if (valid) {
 							switch (_wallConstruction) {
-								case WallConstructionID.FRAMED_WOOD:
+								case WallConstructionID.WC_FRAMED:
 									valid = (propId == PropID.WallFramingTopPlates || propId == PropID.WallFramingSheathing);
 									break;
 								case WallConstructionID.WC_CONCRETE:
 									valid = (propId == PropID.ConcreteWallRebarSize || propId == PropID.ConcreteWallRebarVert ||
 									         propId == PropID.ConcreteWallRebarHorz);
 									break;
-								case WallConstructionID.BLOCK:
+								case WallConstructionID.WC_CMU:
 									valid = (propId == PropID.BlockWallSize);
 									break;
 								case WallConstructionID.WC_CAVITY:
@@ -724,7 +724,7 @@ namespace Sketch.Busi
 					}
 					break;
 				case PropID.WallMasonryFinish:
-					valid = _wallConstruction == WallConstructionID.BLOCK && Host.HasFeature(ClientFeature.MASONRY_BLOCK);
+					valid = _wallConstruction == WallConstructionID.WC_CMU && Host.HasFeature(ClientFeature.MasonryFinish);
 					break;
 				default:
 					valid = base.IsValidProperty(prop);
@@ -760,7 +760,7 @@ namespace Sketch.Busi
 		{
 			foreach (WallOpening opening in GetAllOverlappingWallOpenings())
 			{
-				if ((opening.OpeningType == WOPTypeID.MissingWall)) {
+				if ((opening.OpeningType == WOPTypeID.SKT_WOP_STANDARD)) {
 					// Staircase and railing walls pass false for the second argument, unlike all
 					// other walls.
 					if (opening.GetGoesToTopOfWall(this, !IsA(TypeID.StaircaseWall) && !IsA(TypeID.RailingWall)) && 
@@ -777,11 +777,11 @@ namespace Sketch.Busi
 			foreach (WallOpening opening in GetAllOverlappingWallOpenings())
 			{
 				if (isCalculating) {
-					if ((opening.OpeningType == WOPTypeID.MissingWall) && (opening.CalcGoesToTopOfWall(this))) {
+					if ((opening.OpeningType == WOPTypeID.SKT_WOP_STANDARD) && (opening.CalcGoesToTopOfWall(this))) {
 						return true;
 					}
 				}
-				else if ((opening.OpeningType == WOPTypeID.MissingWall)) {
+				else if ((opening.OpeningType == WOPTypeID.SKT_WOP_STANDARD)) {
 					if (opening.GetGoesToTopOfWall(this, !IsA(TypeID.StaircaseWall) && !IsA(TypeID.RailingWall))
 						|| opening.SurfaceGoesToCeiling(this,0) || opening.SurfaceGoesToCeiling(this,1)) {
 						return true;
@@ -796,11 +796,11 @@ namespace Sketch.Busi
 			foreach (WallOpening opening in GetAllOverlappingWallOpenings())
 			{
 				if (isCalculating) {
-					if ((opening.OpeningType == WOPTypeID.MissingWall) && (opening.CalcGoesToBottomOfWall(this, true))) {
+					if ((opening.OpeningType == WOPTypeID.SKT_WOP_STANDARD) && (opening.CalcGoesToBottomOfWall(this, true))) {
 						return true;
 					}
 				}
-				else if ((opening.OpeningType == WOPTypeID.MissingWall) && (opening.GetGoesToBottomOfWall(this, true))) {
+				else if ((opening.OpeningType == WOPTypeID.SKT_WOP_STANDARD) && (opening.GetGoesToBottomOfWall(this, true))) {
 					return true;
 				}
 			}

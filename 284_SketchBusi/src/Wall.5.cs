@@ -31,11 +31,11 @@ namespace Sketch.Busi
             extSide = -1;
             // Side 1 is tested first, so a wall that is exterior on both sides reports extSide =
             // 1.
-            if (this.IsSideExterior(SidedID.Side_1))
+            if (this.IsSideExterior(1))
             {
                 extSide = 1;
             }
-            else if (this.IsSideExterior(SidedID.Side_0))
+            else if (this.IsSideExterior(0))
             {
                 extSide = 0;
             }
@@ -103,7 +103,7 @@ namespace Sketch.Busi
             }
 
             // check to see if any of our wall openings have handrail
-            List<WallOpening> overlap = GetAllOverlappingWallOpenings();
+            List<WallOpening> overlap = GetAllOverlappingWallOpenings().ToList();
             foreach (WallOpening pOpening in overlap)
             {
                 if (pOpening.HasRail)
@@ -120,7 +120,7 @@ namespace Sketch.Busi
         public void SetHandRails(bool hasHandRails)
         {
             // SET Wall Openings to our state ...
-            List<WallOpening> overlap = GetAllOverlappingWallOpenings();
+            List<WallOpening> overlap = GetAllOverlappingWallOpenings().ToList();
             foreach (WallOpening pOpening in overlap)
             {
                 pOpening.HasRail = hasHandRails;
@@ -141,14 +141,14 @@ namespace Sketch.Busi
 
         public double GetBaseHeight()
         {
-            List<WallOpening> pOpenings = GetAllOverlappingWallOpenings();
+            List<WallOpening> pOpenings = GetAllOverlappingWallOpenings().ToList();
             foreach( WallOpening pOpening in pOpenings )
             {
                 // Only an opening attached to both wall vertices, meaning one that spans the whole
                 // wall, supplies the base height. The first such opening wins. With none, the
                 // result is 0.
-                if(pOpening.IsEndAttachedToVertex(this,SidedID.Side_0)
-                    && pOpening.IsEndAttachedToVertex(this,SidedID.Side_1))
+                if(pOpening.IsEndAttachedToVertex(this,0)
+                    && pOpening.IsEndAttachedToVertex(this,1))
                     return pOpening.BaseHeight;
             }
 
@@ -362,7 +362,7 @@ namespace Sketch.Busi
                 polygon.AddPoint( p0 );
                 // Points are built in plan coordinates and only then moved into elevation space.
                 polygon.Transform( orgTrans);
-                dp.engine.Polygon(polygon, RenderFillType.FrameOnly);
+                dp.engine.Polygon(polygon, RenderFillType.RFT_OUTLINE);
             }
         }
 
@@ -380,7 +380,7 @@ namespace Sketch.Busi
                 if ( vertex == null )
                     continue;
 
-                List<Wall> pWalls = vertex.GetWalls();
+                List<Wall> pWalls = vertex.GetWalls().ToList();
 
                 foreach( Wall pWall in pWalls )
                 {
@@ -475,8 +475,8 @@ namespace Sketch.Busi
                 SktID thisRoom0 = Room0;
                 SktID thisRoom1 = Room1;
 
-                const int side0 = WallSides.SIDE0;
-                const int side1 = WallSides.SIDE1;
+                const int side0 = 0;
+                const int side1 = 1;
 
                 // An empty side on this wall takes the merge, with the parent's ID as the room.
                 // Side 0 is preferred over side 1.
@@ -515,10 +515,10 @@ namespace Sketch.Busi
 
             Polygon footingPoly = _footingInfo.footingPoly;
             engine.SetPenColor(SysCore.STDCOLOR_BLUE);
-            engine.SetLineStyle(RenderLineStyle.Dotted);
+            engine.SetLineStyle(RenderLineStyle.RLS_DOT);
 
-            PointD wallP0 = GetBaseLineEndPoint(WallSides.SIDE0);
-            PointD wallP1 = GetBaseLineEndPoint(WallSides.SIDE1);
+            PointD wallP0 = GetBaseLineEndPoint(0);
+            PointD wallP1 = GetBaseLineEndPoint(1);
             PointD p0, p1;
             if (IsArcedWall)
             {
@@ -590,8 +590,8 @@ namespace Sketch.Busi
             if (FootingConstruction == FootingConstructionID.FC_NONE )
                 return;
 
-	        PointD	p0 = GetBaseLineEndPoint(WallSides.SIDE0);
-	        PointD	p1 = GetBaseLineEndPoint(WallSides.SIDE1);
+	        PointD	p0 = GetBaseLineEndPoint(0);
+	        PointD	p1 = GetBaseLineEndPoint(1);
         
 	        PointD	wallSurf0End0;
 	        PointD	wallSurf0End1;
@@ -604,8 +604,8 @@ namespace Sketch.Busi
                     out capEnd0, out capEnd1, out wallBase ) )
 		        return;
 
-            Room room0 = GetRoom(WallSides.SIDE0);
-            Room room1 = GetRoom(WallSides.SIDE1);
+            Room room0 = GetRoom(0);
+            Room room1 = GetRoom(1);
 			
             //  now get the appropriate floor elevation to use when creating the footing
             double floorElevation = GetLevel().FloorElev; // default to the floor elevation
@@ -653,7 +653,7 @@ namespace Sketch.Busi
             IHost host = this.Host;
 
             double usedFloorThickness0 = 0.0;
-            if (room0 != null && room0.FloorConstruction == FloorConstructionID.Joist )
+            if (room0 != null && room0.FloorConstruction == FloorConstructionID.FLC_FRAMED )
             {
                 FramingItem framingItem = new FramingItem();
                     framingItem.Material = host.LoadDDItemFromPersistName("SKDDJST",room0.GetFloorJoists(),(long)room0.ID, room0.Name);
@@ -670,7 +670,7 @@ namespace Sketch.Busi
             }
 
             double usedFloorThickness1 = 0.0;
-            if (room1 != null && room1.FloorConstruction == FloorConstructionID.Joist )
+            if (room1 != null && room1.FloorConstruction == FloorConstructionID.FLC_FRAMED )
             {
                 FramingItem framingItem = new FramingItem();
                     framingItem.Material = host.LoadDDItemFromPersistName("SKDDJST",room1.GetFloorJoists(), (long)room1.ID, room1.Name);
@@ -748,7 +748,7 @@ namespace Sketch.Busi
     {
 	    capEnd0 = capEnd1 = false;
 
-	    LevelVertex vertex = GetVertex( (int)WallSides.SIDE0 );
+	    LevelVertex vertex = GetVertex( (int)0 );
         Wall thisWall = null;
 	    int footingWallCount = 0;
 	    if ( vertex == null )
@@ -764,7 +764,7 @@ namespace Sketch.Busi
         WallBases wallBases = new  WallBases();
 
 	    // do all the split wall surface updates for the left of the wall
-        Walls vertexWalls = vertex.GetWalls();
+        Walls vertexWalls = new Walls(vertex.GetWalls());
         foreach( Wall pWall in vertexWalls )
 	    {
             // Each neighbour at the vertex is cloned and given its footing width as thickness. The
@@ -797,7 +797,7 @@ namespace Sketch.Busi
         UpdateWallSurfaces pWallSurfMan = new UpdateWallSurfaces( this.V0 ,wallBases );
 	    pWallSurfMan.UpdateSurfaces();
 
-		    vertex = GetVertex( (int)WallSides.SIDE1);
+		    vertex = GetVertex( (int)1);
 		    if ( vertex == null )
 		    {
                 s0e0 = PointD.Origin;
@@ -808,7 +808,7 @@ namespace Sketch.Busi
 			    return false;
 		    }
 
-        	vertexWalls = vertex.GetWalls();
+        	vertexWalls = new Walls(vertex.GetWalls());
             WallBases walls1 = new  WallBases();
 
 
@@ -870,8 +870,8 @@ namespace Sketch.Busi
             SharedBalusterProps copyTo = null;
             foreach (WallOpening pOpening in GetAllOverlappingWallOpenings())
             {
-                if (pOpening.IsEndAttachedToVertex(this, WallSides.SIDE0)
-                    && pOpening.IsEndAttachedToVertex(this, WallSides.SIDE1))
+                if (pOpening.IsEndAttachedToVertex(this, 0)
+                    && pOpening.IsEndAttachedToVertex(this, 1))
                 {
                     // Only an opening that spans the whole wall, attached at both vertices,
                     // receives the surface rail properties.
@@ -934,7 +934,7 @@ namespace Sketch.Busi
 	    {	
 		    //  ensure that we have at least 1 room side that's a staircase
 		    //  if we don't check then it's an ERR
-		    int side = WallSides.SIDE0;
+		    int side = 0;
 		    Room room = GetRoom(side);
 		    if(!( room!= null && room.IsA(TypeID.Staircase)))
 		    {

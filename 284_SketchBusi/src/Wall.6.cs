@@ -276,7 +276,7 @@ namespace Sketch.Busi
 			if (bearing != this._bearing)
 			{
 				// This will cause the default Stud Center to be changed whenever the Structure Type is changed.
-				this.StudCenter = FramingCenterID.CENTER_24;
+				this.StudCenter = FramingCenterID.FRMC_TWENTIFOUR;
 			}
 			this._bearing = bearing;
 		}
@@ -386,7 +386,7 @@ namespace Sketch.Busi
 			{
 				// Surfaces are checked before openings; the first rail with framing construction
 				// decides the result.
-				if (wallSurface.HasRail == true && wallSurface.RailProps.RailConstruction == RailFramingConstructionType.FRAMING)
+				if (wallSurface.HasRail == true && wallSurface.RailProps.RailConstruction == RailFramingConstructionType.Framed)
 				{
 					result = true;
 					break;
@@ -401,7 +401,7 @@ namespace Sketch.Busi
 				foreach (WallOpening windowOpening in windowOpenings)
 				{
 					if (windowOpening.HasRail == true && 
-						windowOpening.RailProps.RailConstruction == RailFramingConstructionType.FRAMING &&
+						windowOpening.RailProps.RailConstruction == RailFramingConstructionType.Framed &&
 						result == false)
 					{
 						result = true;
@@ -416,8 +416,8 @@ namespace Sketch.Busi
 		//------
 		public bool IsArcWallOnDeck(Level level)
 		{
-			LineSeg wallPolySideFront = this.GetSurfaceLine(WallSurfaceID.Front);
-			LineSeg wallPolySideBack = this.GetSurfaceLine(WallSurfaceID.Back);
+			LineSeg wallPolySideFront = this.GetSurfaceLine(0);
+			LineSeg wallPolySideBack = this.GetSurfaceLine(1);
 
 			// get deck poly
 			foreach (Deck deck in level.GetDecks())
@@ -451,8 +451,8 @@ namespace Sketch.Busi
 
 			PointD p0 = vertex0.Point.SetZ(bottomZ);
 			PointD p1 = vertex1.Point.SetZ(bottomZ);
-			PointD p2 = p0.AddZ(this.GetSurfaceHeight(WallSurfaceID.Front));
-			PointD p3 = p1.AddZ(this.GetSurfaceHeight(WallSurfaceID.Back));
+			PointD p2 = p0.AddZ(this.GetSurfaceHeight(0));
+			PointD p3 = p1.AddZ(this.GetSurfaceHeight(1));
 			// The order p0, p1, p3, p2 walks the outline around its rim instead of crossing it;
 			// each top takes the height of its own face, so a sloped top is kept.
 			Polygon newCenterPoly = new Polygon(p0, p1, p3, p2);

@@ -325,7 +325,10 @@ namespace Sketch.Busi
                         break;
                     if (walls.Contains(loopWall))
                         break;
-                    if (loopWall.IsSelectiveViewFlagOn())
+                    // No view is at hand here, so the wall's own hide flag is asked without one:
+                    // it is on when an adjacent room is filtered out.
+                    loopWall.GetSelectiveViewFlags(out SelectiveViewFlags loopHide, out _);
+                    if (loopWall.IsSelectiveViewFlagOn((uint)loopHide, null))
                         break;
                     // When the next wall shares the vertex at the same end index, it runs the
                     // other way, so the end to follow is flipped.
@@ -674,7 +677,7 @@ namespace Sketch.Busi
                         aRange.SetZeroNegDist();
                     else
                         aRange.SetZeroPosDist();
-                    aRange.SetSnapOnly(posMove ? (uint)DwellingMoveTypes.Mt_NegMove : (uint)DwellingMoveTypes.Mt_PosMove, snapOnly);
+                    aRange.SetSnapOnly(posMove ? 2u : 1u, snapOnly);
                 }
                 else
                 {
@@ -682,12 +685,12 @@ namespace Sketch.Busi
                     if (moveWall.Room0 == sharedID)
                     {
                         aRange.SetZeroPosDist();
-                        aRange.SetSnapOnly((uint)DwellingMoveTypes.Mt_PosMove, snapOnly);
+                        aRange.SetSnapOnly(1u, snapOnly);
                     }
                     else
                     {
                         aRange.SetZeroNegDist();
-                        aRange.SetSnapOnly((uint)DwellingMoveTypes.Mt_NegMove, snapOnly);
+                        aRange.SetSnapOnly(2u, snapOnly);
                     }
                 }
                 return;
@@ -708,9 +711,9 @@ namespace Sketch.Busi
                 if (snapOnly)
                 {
                     if (dotproduct.EQ(aRange.NegativeDistance))
-                        aRange.SetSnapOnly((uint)DwellingMoveTypes.Mt_NegMove, true);
+                        aRange.SetSnapOnly(2u, true);
                     else if (dotproduct.EQ(aRange.PositiveDistance))
-                        aRange.SetSnapOnly((uint)DwellingMoveTypes.Mt_PosMove, true);
+                        aRange.SetSnapOnly(1u, true);
                 }
             }
         }

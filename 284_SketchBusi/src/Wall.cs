@@ -79,13 +79,13 @@ namespace Sketch.Busi
             // These defaults hold for a new wall and stay in place for any field a stream does not
             // supply when read.
             _numTopPlates = TopPlateID.TWO;
-            _footingConstruction = FootingConstructionID.POURED;
+            _footingConstruction = FootingConstructionID.FC_CONCRETE;
             _cmuBlockSize = "NONE_OPTION";
             _foundationSill = string.Empty;
-            _foundationSillState = FoundationSillID.UNKNOWN;
+            _foundationSillState = FoundationSillID.AUTO_SILL;
 
             // Reset the footing and rebar defaults
-            _wallConstruction = WallConstructionID.STUD;
+            _wallConstruction = WallConstructionID.WC_FRAMED;
             _bearing = false;
             _footingWidth = DimDefs.DefaultFootingWidth;
             _footingHeight = DimDefs.DefaultFootingHeight;
@@ -100,7 +100,7 @@ namespace Sketch.Busi
             _wallSpacerDistHorizontal = DimDefs.DefaultSpacerDistance;
 
             // There is one end type per wall end, and both ends start as edge-to-vertex.
-            _frameEnds = new END_TYPE[ SqDefs.NPTS_IN_LINE ];
+            _frameEnds = new END_TYPE[ 2 ];
             _frameEnds[0] = END_TYPE.EDGE_TO_VERTEX;
             _frameEnds[1] = END_TYPE.EDGE_TO_VERTEX;
 
@@ -112,11 +112,11 @@ namespace Sketch.Busi
             // The default deck end board size follows the document's unit system.
             if (GetIsMetric() == false)
             {
-                _deckEndBoardFraming = DeckEndBoardFraming.TWO_BY_TWELVE;
+                _deckEndBoardFraming = DeckEndBoardFraming.Rim;
             }
             else
             {
-                _deckEndBoardFraming = DeckEndBoardFraming._25mm_x_300mm;
+                _deckEndBoardFraming = DeckEndBoardFraming.Rim;
             }
             _wallTypeEnum = WALL_TYPE.STANDARD;
             SetPrefOptionsToDefaults();
@@ -168,6 +168,28 @@ namespace Sketch.Busi
         #endregion
 
         #region Measurements
+        /// <summary>
+        /// Bits of GetMeasurements' sets mask for the two wall surfaces; all bits (uint.MaxValue,
+        /// as Roof2FP and StdRoof2 read it) means every set. Named here; no version held them.
+        /// </summary>
+        private enum SetMasks : uint
+        {
+            SET_0 = 1u,
+            SET_1 = 2u,
+            SET_ALL = uint.MaxValue
+        }
+
+        /// <summary>
+        /// LinearMeasurement display bits GetLinearArcMeasurement sets for an arced wall; their
+        /// values stand nowhere in the tree, so they take bits LinearMeasurement leaves free.
+        /// </summary>
+        private enum DimensioningMasks : uint
+        {
+            SHOW_WITNESS_LINES = 0x100u,
+            SHOW_PRIMARY_DIM = 0x200u,
+            OFFSET_DIM_FROM_WITNESS_LINES = 0x400u
+        }
+
         public override bool GetMeasurements(Measurements mmts, uint sets, bool is3D)
         {
             if (!Measurable.AllowMeasurements(Document,this))
@@ -450,7 +472,7 @@ namespace Sketch.Busi
                 int surf = ViewedSurface;
                 string text = RC.GetStr( "SKWALL_WALL_ELEVATION_VIEW" );
 
-                DrawProps dps = DrawProps.GetDrawProp( DrawingProps.ELEV_WALL );
+                DrawProps dps = DrawProps.GetDrawProp( DrawingProps.ELEVATION_WALL );
                 dps.SetProps( dp.engine );
                 // A surface with no room on the viewed side gets a fixed exterior fill colour.
                 if( GetRoomID( surf ).IsNone() )
@@ -459,10 +481,10 @@ namespace Sketch.Busi
                 }
 
                 dp.engine.SetZOrder( 2 );
-                RenderFillType fillType = RenderFillType.SOLID;
+                RenderFillType fillType = RenderFillType.RFT_FILL;
                 if ( dp.view.IsDisplayFlagOn( 1u << 24 /* NO_HIDDEN_LINE */))
                 {
-                    fillType = RenderFillType.HOLLOW;
+                    fillType = RenderFillType.RFT_OUTLINE;
                 }
 
                 // A copy is taken so moving it into elevation space leaves the stored surface
@@ -505,7 +527,7 @@ namespace Sketch.Busi
 
                 String fontName = "Arial";
                 int fontSize = dp.view.GetFontPoints( SKT_FONT_SIZE.SKT_HUGE_FONT, false );
-                dp.engine.SetFont( fontName, fontSize, RenderFontStyle.BOLD );
+                dp.engine.SetFont( fontName ); dp.engine.SetFont( fontSize ); dp.engine.SetFont( RenderFontStyle.BOLD );
                 dp.engine.SetPenColor( SysCore.STDCOLOR_BLACK );
                 dp.engine.Text( text, loc, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_CENTER );
 
@@ -521,7 +543,7 @@ namespace Sketch.Busi
                     dp.engine.GetTextSize(text2, out double xSz, out double ySz);
 
                     PointD l2 = new PointD(p.X - xSz - 40, p.Y + ySz, p.Z);
-                    dp.engine.SetFont(fontName, fontSize);
+                    dp.engine.SetFont(fontName); dp.engine.SetFont(fontSize);
                     dp.engine.Text(text2, l2, out _, out _, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
                 }
 
@@ -567,7 +589,7 @@ namespace Sketch.Busi
 
                 // A grade line is drawn when the viewed side is exterior and the room on the other
                 // side has a slab-on-grade floor.
-                if (thisRoom == null && otherRoom != null && otherRoom.FloorConstruction == FloorConstructionID.SLAB_ON_GRADE)
+                if (thisRoom == null && otherRoom != null && otherRoom.FloorConstruction == FloorConstructionID.FLC_CONCRETE)
                 {
                     LineSeg grade = poly.GetSide(0);
                     PointD offset = new PointD(0, ArcDivs, 0);
@@ -594,27 +616,27 @@ namespace Sketch.Busi
 
                     vect = new PointD( 0, 0, 1 );
                     FramingItems sill = framer.GetSillPlates();
-                    DrawFraming( dp, sill, vect );
+                    DrawFraming( dp, sill, vect, true );
 
                     FramingItems bottom = framer.GetBottomPlates();
-                    DrawFraming( dp, bottom, vect );
+                    DrawFraming( dp, bottom, vect, true );
 
                     FramingItems top = framer.GetTopPlates();
-                    DrawFraming( dp, top, vect );
+                    DrawFraming( dp, top, vect, true );
 
                     vect = GetVector();
 
                     FramingItems studs = framer.GetStuds();
-                    DrawFraming( dp, studs, vect );
+                    DrawFraming( dp, studs, vect, true );
 
                     FramingItems kingStuds = framer.GetKingStuds();
-                    DrawFraming( dp, kingStuds, vect );
+                    DrawFraming( dp, kingStuds, vect, true );
 
                     FramingItems trimmers = framer.GetTrimmers();
-                    DrawFraming( dp, trimmers, vect );
+                    DrawFraming( dp, trimmers, vect, true );
 
                     FramingItems cripples = framer.GetCripples();
-                    DrawFraming( dp, cripples, vect );
+                    DrawFraming( dp, cripples, vect, true );
                 }
 
             }
@@ -670,7 +692,7 @@ namespace Sketch.Busi
             bool b = false;
             // The wall counts as filtered as soon as any side's room is filtered out. Sides with
             // no room count as not filtered.
-            for (int i = 0; i < SqDefs.NPTS_IN_LINE; i++)
+            for (int i = 0; i < 2; i++)
             {
                 b = GetRoom( i )?.FilterOut() ?? false;
                 if (b)
@@ -708,7 +730,7 @@ namespace Sketch.Busi
 
             // Blow-ups, view flag 4 and outline mode all draw the wall highlighted at z-order 0,
             // below the usual level of 4.
-            bool hilite = ( dp.dispFlags & (uint)DisplayMasks.DISPLAY_FROM_BLOW_UP ) != 0 || dp.view.IsDisplayFlagOn(4u) || dispMode == SelectiveViewMode.OUTLINE;
+            bool hilite = ( dp.dispFlags & DisplayFlags.DRAW_UNSET ) != 0 || dp.view.IsDisplayFlagOn(4u) || dispMode == SelectiveViewMode.OUTLINE;
 
             dp.engine.SetZOrder( hilite ? 0 : 4 );
 
@@ -716,11 +738,11 @@ namespace Sketch.Busi
             bool twoDView = dp.view.IsExtDisplayFlagOn( 0x1u );
 
             // skip footing and framing when the body is skipped, highlighted or temporarily displayed
-            bool noDisp = SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayMasks.DISPLAY_SKIP_BODY ) || 
+            bool noDisp = SktMath.IsFlagOn( dp.dispFlags, DisplayFlags.DRAW_UNSET ) || 
                           hilite || GetTempDisplay();
 
-            if( !SktMath.IsFlagOn( dp.dispFlags, (uint)DisplayMasks.DISPLAY_SKIP_BODY ) ||  
-                 SktMath.IsFlagOn ( dp.dispFlags, (uint)DisplayMasks.DISPLAY_ONLY_SELECTED ) )
+            if( !SktMath.IsFlagOn( dp.dispFlags, DisplayFlags.DRAW_UNSET ) ||  
+                 SktMath.IsFlagOn ( dp.dispFlags, DisplayFlags.DRAW_UNSET ) )
             {
                 if( !GetTempDisplay() )
                 {
@@ -729,20 +751,20 @@ namespace Sketch.Busi
                     bool overwrite2DView = twoDView && Bearing;
 
                     // first draw the wall body
-                    DrawingProps twoOrThree = dispMode == SelectiveViewMode.OUTLINE ? DrawingProps.TWO_D : DrawingProps.THREE_D;
+                    DrawingProps twoOrThree = dispMode == SelectiveViewMode.OUTLINE ? DrawingProps.WALL : DrawingProps.INSIDE_WALL_SURFACE;
                     if( StandardSetDrawProps( dp, (int)twoOrThree, out RenderFillType useFillType ) )
                     {
                         // wall body
                         if (dispMode==SelectiveViewMode.OUTLINE)
                         {
-                            useFillType = RenderFillType.HOLLOW;
+                            useFillType = RenderFillType.RFT_OUTLINE;
                         }
 
-                        if( useFillType != RenderFillType.HOLLOW )
+                        if( useFillType != RenderFillType.RFT_OUTLINE )
                         {                       
                             if( overwrite2DView )
                             {
-                                dp.engine.SetFillStyle( RenderFillStyle.STIPPLE4 );
+                                dp.engine.SetFillStyle( RenderFillStyle.RFS_DIAGCROSS );
                             }
 
                             DrawSegments(dp);
@@ -778,6 +800,14 @@ namespace Sketch.Busi
 
             // Display any rooms
             base.PlanDisplay( dp );
+        }
+
+        /// <summary>
+        /// No version holds this method, and nothing in the tree stores or names the lollipop
+        /// marks of a wall, so what they showed cannot be worked out: assumed to draw nothing.
+        /// </summary>
+        private void DisplayLollipops( DisplayParams dp, bool inPlan )
+        {
         }
         #endregion Display
     }

@@ -18,6 +18,55 @@ namespace Sketch.Busi
 		// default flags
 		const uint DFLT_FLAGS = 0x03200000u;
 
+		// The bits of _flags that InternalFlags and FlagBit (Wall) name. Their values are assigned
+		// here: the tree holds them nowhere. Known from the code: IsOnWall is 0x100 (Wall.IsOnWall),
+		// the four end caps are 0x20000..0x100000 (DrawEndCapsStraightWall, Wall's 0x1E0000); the
+		// low 16 bits are the ones copied and kept on load, the upper ones are per-instance state.
+		// The rest take free bits, apart from the default bits 0x17000000 and 0x03200000.
+		[Flags]
+		protected enum InternalFlags : uint
+		{
+			IsArcedWall = 0x1,
+			ViewedInElevation = 0x2,
+			SURF1_VIEWED = 0x4,
+			HasRightAngle00 = 0x400,
+			HasRightAngle01 = 0x800,
+			HasRightAngle10 = 0x1000,
+			HasRightAngle11 = 0x2000,
+			SurfaceCalcInhibit0 = 0x10000,
+			IsCapped0SouthStart0 = 0x20000,
+			IsCapped0SouthEnd0 = 0x40000,
+			IsCapped1NorthEnd0 = 0x80000,
+			IsCapped1NorthStart0 = 0x100000,
+			IsCapped0Mask = IsCapped0SouthStart0 | IsCapped0SouthEnd0,
+			IsCapped1Mask = IsCapped1NorthEnd0 | IsCapped1NorthStart0,
+			SurfaceCalcInhibit1 = 0x400000,
+			TemporarilyHidden = 0x800000,
+			IsInWrongOrder0 = 0x8000000,
+			IsInWrongOrder1 = 0x20000000,
+		}
+
+		// The framing textures DrawFraming takes. No version holds the names: Framing is texture
+		// slot 5, the one Level's roof framing scales its framing cubes by; Builtin, for metal
+		// studs, is no texture (0), as the metal framing takes its silver colour.
+		private static class TexturePackID
+		{
+			public const int Builtin = 0;
+			public const int Framing = 5;
+		}
+
+		[Flags]
+		protected enum FlagBit : uint
+		{
+			IsRoof = 0x8,
+			WallEndAttached = 0x10,
+			End0Attached = 0x20,
+			End1Attached = 0x40,
+			IsRefObjEdge = 0x80,
+			IsOnWall = 0x100,
+			IsHole = 0x200,
+		}
+
 		/// <summary>
 		/// So we can have an option that allows the user to eliminate and include walls whose height is less than this number.
 		/// </summary>
@@ -135,9 +184,9 @@ namespace Sketch.Busi
 			: base( container, objType, objID, typeIDs )
 		{
 			_flags = DFLT_FLAGS;
-			_studCenter = FramingCenterID.Cea_3_640;
+			_studCenter = FramingCenterID.FRMC_SIXTEEN;
 			_trimmerStyle = FrameWallTrimmerStyleID.FWTS_DOUBLE_TRIMMER;
-			_wallConstruction = WallConstructionID.Sw;
+			_wallConstruction = WallConstructionID.WC_NONE;
 			_thickness = DimDefs.DefaultWallThickness;
 			_bearing = false;
 			_extendExtSurfDown = true;
@@ -166,14 +215,14 @@ namespace Sketch.Busi
 			_metalStudSize = DataDrivenMethods.NONE_OPTION;
 			_headTrack = DataDrivenMethods.NONE_OPTION;
 			_floorTrack = DataDrivenMethods.NONE_OPTION;
-			_metalStudCenter = FramingCenterID.Cea_3_640;
+			_metalStudCenter = FramingCenterID.FRMC_SIXTEEN;
 			_masonryFinish = DataDrivenMethods.NONE_OPTION;
 
 			_framingRenderQuads = null;
 			_xPts = new PointDs();
 
-			Room0 = Room1 = SktID.Zero;
-			V0 = V1 = SktID.Zero;
+			Room0 = Room1 = SktID.None;
+			V0 = V1 = SktID.None;
 
 			_centerPoly = new Polygon( PointD.Origin, PointD.Origin, PointD.Origin, PointD.Origin );
 
@@ -192,10 +241,10 @@ namespace Sketch.Busi
 			_surfaceBase1 = 0.0;
 			_sheathing0 = string.Empty;
 			_sheathing1 = string.Empty;
-			_colinearWall0 = SktID.Zero;
-			_colinearWall1 = SktID.Zero;
-			_lastGoodRoom0 = SktID.Zero;
-			_lastGoodRoom1 = SktID.Zero;
+			_colinearWall0 = SktID.None;
+			_colinearWall1 = SktID.None;
+			_lastGoodRoom0 = SktID.None;
+			_lastGoodRoom1 = SktID.None;
 
 			_arcCntrlPt = PointD.Origin;
 			_arcCenter = PointD.Origin;
@@ -483,19 +532,19 @@ namespace Sketch.Busi
 			// Any lining state other than the four listed is reported as a multiple value.
 			switch( LiningConstID )
 			{
-				case LiningConstructionID.Cid_LiningNone:
+				case LiningConstructionID.None:
 					break;
-				case LiningConstructionID.Cid_LiningAll:
+				case LiningConstructionID.Both:
 					persistName = ws0.LiningBoard;
 					if( persistName != ws1.LiningBoard )
 					{
 						isMultiple = true;
 					}
 					break;
-				case LiningConstructionID.Cid_LiningInterior:
+				case LiningConstructionID.Side0:
 					persistName = ws0.LiningBoard;
 					break;
-				case LiningConstructionID.Cid_LiningExterior:
+				case LiningConstructionID.Side1:
 					persistName = ws1.LiningBoard;
 					break;
 				default:
@@ -523,13 +572,13 @@ namespace Sketch.Busi
 		{
 			switch( LiningConstID )
 			{
-				case LiningConstructionID.Cid_LiningInterior:
+				case LiningConstructionID.Side0:
 					GetSurface( 0 ).LiningBoard = value;
 					break;
-				case LiningConstructionID.Cid_LiningExterior:
+				case LiningConstructionID.Side1:
 					GetSurface( 1 ).LiningBoard = value;
 					break;
-				case LiningConstructionID.Cid_LiningAll:
+				case LiningConstructionID.Both:
 					GetSurface( 0 ).LiningBoard = value;
 					GetSurface( 1 ).LiningBoard = value;
 					break;
@@ -546,19 +595,19 @@ namespace Sketch.Busi
 
 			switch( LiningConstID )
 			{
-				case LiningConstructionID.Cid_LiningNone:
+				case LiningConstructionID.None:
 					break;
-				case LiningConstructionID.Cid_LiningAll:
+				case LiningConstructionID.Both:
 					persistName = ws0.LiningFinish;
 					if( persistName != ws1.LiningFinish )
 					{
 						isMultiple = true;
 					}
 					break;
-				case LiningConstructionID.Cid_LiningInterior:
+				case LiningConstructionID.Side0:
 					persistName = ws0.LiningFinish;
 					break;
-				case LiningConstructionID.Cid_LiningExterior:
+				case LiningConstructionID.Side1:
 					persistName = ws1.LiningFinish;
 					break;
 				default:
@@ -584,13 +633,13 @@ namespace Sketch.Busi
 		{
 			switch( LiningConstID )
 			{
-				case LiningConstructionID.Cid_LiningInterior:
+				case LiningConstructionID.Side0:
 					GetSurface( 0 ).LiningFinish = value;
 					break;
-				case LiningConstructionID.Cid_LiningExterior:
+				case LiningConstructionID.Side1:
 					GetSurface( 1 ).LiningFinish = value;
 					break;
-				case LiningConstructionID.Cid_LiningAll:
+				case LiningConstructionID.Both:
 					GetSurface( 0 ).LiningFinish = value;
 					GetSurface( 1 ).LiningFinish = value;
 					break;
@@ -599,26 +648,26 @@ namespace Sketch.Busi
 
 		LiningLayerID GetWallLiningLayers( out bool isMultiple )
 		{
-			LiningLayerID layer = LiningLayerID.LiningsNone;
+			LiningLayerID layer = LiningLayerID.NONE;
 			isMultiple = false;
 			WallSurface ws0 = GetSurface( 0 );
 			WallSurface ws1 = GetSurface( 1 );
 
 			switch( LiningConstID )
 			{
-				case LiningConstructionID.Cid_LiningNone:
+				case LiningConstructionID.None:
 					break;
-				case LiningConstructionID.Cid_LiningAll:
+				case LiningConstructionID.Both:
 					layer = ws0.LiningLayer;
 					if( layer != ws1.LiningLayer )
 					{
 						isMultiple = true;
 					}
 					break;
-				case LiningConstructionID.Cid_LiningInterior:
+				case LiningConstructionID.Side0:
 					layer = ws0.LiningLayer;
 					break;
-				case LiningConstructionID.Cid_LiningExterior:
+				case LiningConstructionID.Side1:
 					layer = ws1.LiningLayer;
 					break;
 				default:
@@ -632,13 +681,13 @@ namespace Sketch.Busi
 		{
 			switch( LiningConstID )
 			{
-				case LiningConstructionID.Cid_LiningInterior:
+				case LiningConstructionID.Side0:
 					GetSurface( 0 ).LiningLayer = layer;
 					break;
-				case LiningConstructionID.Cid_LiningExterior:
+				case LiningConstructionID.Side1:
 					GetSurface( 1 ).LiningLayer = layer;
 					break;
-				case LiningConstructionID.Cid_LiningAll:
+				case LiningConstructionID.Both:
 					GetSurface( 0 ).LiningLayer = layer;
 					GetSurface( 1 ).LiningLayer = layer;
 					break;
@@ -652,45 +701,45 @@ namespace Sketch.Busi
 
 			switch( id )
 			{
-				case LiningConstructionID.Cid_LiningInterior:
+				case LiningConstructionID.Side0:
 					{
 						// For a single wall, Interior means side 0 and Exterior means side 1. For
 						// a multiple selection, the choice depends on which sides face a room.
 						if( !MultiWallsSelected )
 						{
-							ws0.LiningConstID = LiningConstructionID.Cid_LiningBoth;
-							ws1.LiningConstID = LiningConstructionID.Cid_LiningNone;
+							ws0.LiningConstID = LiningConstructionID.Both;
+							ws1.LiningConstID = LiningConstructionID.None;
 							break;
 						}
 						// line the sides that face a room
 						Room r0 = GetRoom( 0 );
 						Room r1 = GetRoom( 1 );
-						ws0.LiningConstID = r0 != null ? LiningConstructionID.Cid_LiningBoth : LiningConstructionID.Cid_LiningNone;
-						ws1.LiningConstID = r1 != null ? LiningConstructionID.Cid_LiningBoth : LiningConstructionID.Cid_LiningNone;
+						ws0.LiningConstID = r0 != null ? LiningConstructionID.Both : LiningConstructionID.None;
+						ws1.LiningConstID = r1 != null ? LiningConstructionID.Both : LiningConstructionID.None;
 					}
 					break;
-				case LiningConstructionID.Cid_LiningExterior:
+				case LiningConstructionID.Side1:
 					{
 						if( !MultiWallsSelected )
 						{
-							ws1.LiningConstID = LiningConstructionID.Cid_LiningBoth;
-							ws0.LiningConstID = LiningConstructionID.Cid_LiningNone;
+							ws1.LiningConstID = LiningConstructionID.Both;
+							ws0.LiningConstID = LiningConstructionID.None;
 							break;
 						}
 						// line the sides that face the exterior
 						Room r0 = GetRoom( 0 );
 						Room r1 = GetRoom( 1 );
-						ws0.LiningConstID = r0 == null ? LiningConstructionID.Cid_LiningBoth : LiningConstructionID.Cid_LiningNone;
-						ws1.LiningConstID = r1 == null ? LiningConstructionID.Cid_LiningBoth : LiningConstructionID.Cid_LiningNone;
+						ws0.LiningConstID = r0 == null ? LiningConstructionID.Both : LiningConstructionID.None;
+						ws1.LiningConstID = r1 == null ? LiningConstructionID.Both : LiningConstructionID.None;
 					}
 					break;
-				case LiningConstructionID.Cid_LiningAll:
-					ws0.LiningConstID = LiningConstructionID.Cid_LiningBoth;
-					ws1.LiningConstID = LiningConstructionID.Cid_LiningBoth;
+				case LiningConstructionID.Both:
+					ws0.LiningConstID = LiningConstructionID.Both;
+					ws1.LiningConstID = LiningConstructionID.Both;
 					break;
-				case LiningConstructionID.Cid_LiningNone:
-					ws0.LiningConstID = LiningConstructionID.Cid_LiningNone;
-					ws1.LiningConstID = LiningConstructionID.Cid_LiningNone;
+				case LiningConstructionID.None:
+					ws0.LiningConstID = LiningConstructionID.None;
+					ws1.LiningConstID = LiningConstructionID.None;
 					break;
 			}
 		}
@@ -705,7 +754,7 @@ namespace Sketch.Busi
 				bool hasRoomSide = false;
 				bool hasExteriorSide = false;
 				bool hasMultipleRooms = false;
-				SktID firstRoomID = SktID.Zero;
+				SktID firstRoomID = SktID.None;
 
 				foreach( WallBase wall in SelectedWalls )
 				{
@@ -746,27 +795,27 @@ namespace Sketch.Busi
 				}
 
 				// The suffix is added only when the selected walls touch more than one room.
-				string suffix = hasMultipleRooms ? "-" + RC.GetStr( StringResID.MULTIPLE_ROOMS ) : "";
+				string suffix = hasMultipleRooms ? "-" + RC.GetStr( "MULTIPLE_ROOMS" ) : "";
 
-				prop.AddOption( LiningConstructionID.Cid_LiningNone, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Cid_LiningNone ) ) );
+				prop.AddOption( LiningConstructionID.None, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.None ) ) );
 				// Interior and exterior options are offered only when the selection has both
 				// room-facing and exterior sides.
 				if( hasRoomSide && hasExteriorSide )
 				{
-					prop.AddOption( LiningConstructionID.Cid_LiningInterior,
-						String.Format( RC.GetStr( StringResID.LINING_SIDES ), RC.GetStr( StringResID.SKWALL_INTERIOR ) ) + suffix );
-					prop.AddOption( LiningConstructionID.Cid_LiningExterior,
-						String.Format( RC.GetStr( StringResID.LINING_SIDES ), RC.GetStr( StringResID.SKWALL_EXTERIOR ) ) + suffix );
+					prop.AddOption( LiningConstructionID.Side0,
+						String.Format( RC.GetStr( "LINING_SIDES" ), RC.GetStr( "SKWALL_INTERIOR" ) ) + suffix );
+					prop.AddOption( LiningConstructionID.Side1,
+						String.Format( RC.GetStr( "LINING_SIDES" ), RC.GetStr( "SKWALL_EXTERIOR" ) ) + suffix );
 				}
-				prop.AddOption( LiningConstructionID.Cid_LiningAll, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Cid_LiningAll ) ) + suffix );
+				prop.AddOption( LiningConstructionID.Both, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Both ) ) + suffix );
 
 				WallSurface ws0 = GetSurface( 0 );
 				WallSurface ws1 = GetSurface( 1 );
-				if( ws0.LiningConstID == LiningConstructionID.Cid_LiningNone && ws1.LiningConstID == LiningConstructionID.Cid_LiningNone )
+				if( ws0.LiningConstID == LiningConstructionID.None && ws1.LiningConstID == LiningConstructionID.None )
 				{
-					prop.Value = LiningConstructionID.Cid_LiningNone;
+					prop.Value = LiningConstructionID.None;
 				}
-				else if( ws0.LiningConstID == LiningConstructionID.Cid_LiningBoth && ws1.LiningConstID == LiningConstructionID.Cid_LiningBoth )
+				else if( ws0.LiningConstID == LiningConstructionID.Both && ws1.LiningConstID == LiningConstructionID.Both )
 				{
 					Room r0 = GetRoom( 0 );
 					Room r1 = GetRoom( 1 );
@@ -775,24 +824,24 @@ namespace Sketch.Busi
 					// All.
 					if( r0 != null && r1 != null )
 					{
-						prop.Value = LiningConstructionID.Cid_LiningInterior;
+						prop.Value = LiningConstructionID.Side0;
 					}
 					else if( r0 == null && r1 == null )
 					{
-						prop.Value = LiningConstructionID.Cid_LiningExterior;
+						prop.Value = LiningConstructionID.Side1;
 					}
 					else
 					{
-						prop.Value = LiningConstructionID.Cid_LiningAll;
+						prop.Value = LiningConstructionID.Both;
 					}
 				}
-				else if( ws0.LiningConstID == LiningConstructionID.Cid_LiningBoth && ws1.LiningConstID == LiningConstructionID.Cid_LiningNone )
+				else if( ws0.LiningConstID == LiningConstructionID.Both && ws1.LiningConstID == LiningConstructionID.None )
 				{
-					prop.Value = LiningConstructionID.Cid_LiningInterior;
+					prop.Value = LiningConstructionID.Side0;
 				}
-				else if( ws0.LiningConstID == LiningConstructionID.Cid_LiningNone && ws1.LiningConstID == LiningConstructionID.Cid_LiningBoth )
+				else if( ws0.LiningConstID == LiningConstructionID.None && ws1.LiningConstID == LiningConstructionID.Both )
 				{
-					prop.Value = LiningConstructionID.Cid_LiningExterior;
+					prop.Value = LiningConstructionID.Side1;
 				}
 				return true;
 			}
@@ -836,7 +885,7 @@ namespace Sketch.Busi
 		public virtual void SetThickness( double thickness, bool recalcAutoStud )
 		{
 			// update stud size if needed
-			if( ( WallConstruction == WallConstructionID.Frame ) & recalcAutoStud
+			if( ( WallConstruction == WallConstructionID.WC_FRAMED ) & recalcAutoStud
 				&& _studSizeAuto && _thickness != thickness )
 			{
 				StudSize = GetAutoStudSize( thickness );
@@ -923,7 +972,7 @@ namespace Sketch.Busi
 			{
 				// Switching to Frame with auto studs recomputes the size for the current
 				// thickness.
-				if( value == WallConstructionID.Frame && _wallConstruction != value && _studSizeAuto )
+				if( value == WallConstructionID.WC_FRAMED && _wallConstruction != value && _studSizeAuto )
 				{
 					StudSize = GetAutoStudSize( Thickness );
 				}
@@ -949,8 +998,8 @@ namespace Sketch.Busi
 			get
 			{
 				//this should never be needed because of the defaults but for some reason in the UI this is not sinking in
-				if( _metalStudCenter != FramingCenterID.Cea_3_640
-					&& _metalStudCenter != FramingCenterID.Cea_3_648 ) _metalStudCenter = FramingCenterID.Cea_3_640;
+				if( _metalStudCenter != FramingCenterID.FRMC_SIXTEEN
+					&& _metalStudCenter != FramingCenterID.FRMC_TWENTIFOUR ) _metalStudCenter = FramingCenterID.FRMC_SIXTEEN;
 				return _metalStudCenter;
 			}
 
@@ -1073,29 +1122,29 @@ namespace Sketch.Busi
 				// The per-surface states fold into one: both none gives None, both Both gives All,
 				// side 0 only gives Interior and side 1 only gives Exterior. Any other combination
 				// reads as None.
-				if( lc0 == LiningConstructionID.Cid_LiningNone &&
-					lc1 == LiningConstructionID.Cid_LiningNone )
+				if( lc0 == LiningConstructionID.None &&
+					lc1 == LiningConstructionID.None )
 				{
-					return LiningConstructionID.Cid_LiningNone;
+					return LiningConstructionID.None;
 				}
-				else if( lc0 == LiningConstructionID.Cid_LiningBoth &&
-						 lc1 == LiningConstructionID.Cid_LiningBoth )
+				else if( lc0 == LiningConstructionID.Both &&
+						 lc1 == LiningConstructionID.Both )
 				{
-					return LiningConstructionID.Cid_LiningAll;
+					return LiningConstructionID.Both;
 				}
-				else if( lc0 == LiningConstructionID.Cid_LiningBoth &&
-						 lc1 == LiningConstructionID.Cid_LiningNone )
+				else if( lc0 == LiningConstructionID.Both &&
+						 lc1 == LiningConstructionID.None )
 				{
-					return LiningConstructionID.Cid_LiningInterior;
+					return LiningConstructionID.Side0;
 				}
-				else if( lc0 == LiningConstructionID.Cid_LiningNone &&
-						 lc1 == LiningConstructionID.Cid_LiningBoth )
+				else if( lc0 == LiningConstructionID.None &&
+						 lc1 == LiningConstructionID.Both )
 				{
-					return LiningConstructionID.Cid_LiningExterior;
+					return LiningConstructionID.Side1;
 				}
 				else
 				{
-					return LiningConstructionID.Cid_LiningNone;
+					return LiningConstructionID.None;
 				}
 			}
 		}
@@ -1171,7 +1220,7 @@ namespace Sketch.Busi
 				if( value == _bearing ) return;
 
 				// stud center value depends on the bearing state
-				StudCenter = FramingCenterID.Cea_3_640;
+				StudCenter = FramingCenterID.FRMC_SIXTEEN;
 
 				_bearing = value;
 
@@ -1278,14 +1327,14 @@ namespace Sketch.Busi
 					break;
 				case PropID.Lining:
 					{
-						returnVal = Host.HasFeature( ClientFeature.WallLaid );
+						returnVal = Host.HasFeature( ClientFeature.WallLining );
 					}
 					break;
 				case PropID.WallLiningLayers:
 				case PropID.WallLiningBoard:
 				case PropID.WallLiningFinish:
 					{
-						returnVal = LiningConstID != LiningConstructionID.Cid_LiningNone;
+						returnVal = LiningConstID != LiningConstructionID.None;
 					}
 					break;
 				case PropID.IsContainmentBarrier:
@@ -1436,7 +1485,7 @@ namespace Sketch.Busi
 
 			// set the wall construction to sw by default, the
 			// debacle was reading it in as neither sw not frame...
-			_wallConstruction = WallConstructionID.Sw;
+			_wallConstruction = WallConstructionID.WC_NONE;
 		}
 
 		public override bool Read( InStream stream )
@@ -1614,8 +1663,8 @@ namespace Sketch.Busi
 			// send real ids
 			if( HostSettings.Debug_ShowSketchDebugMenu )
 			{
-				View view = doc.GetView( View.DebugViewName );
-				if( view != null && view.IsDebugFlagOn( DEBUG_FLAGS.eSHOW_IDS ) )
+				View view = doc.GetView( "--Internal Working View--" );
+				if( view != null && view.IsDebugFlagOn( DEBUG_FLAGS.DEBUG_IDS ) )
 				{
 					AddProperty( PropID.SNAP_RECORD_IDS, props );
 				}
@@ -1641,7 +1690,7 @@ namespace Sketch.Busi
 			}
 
 			// wall lining
-			if( Host.HasFeature( ClientFeature.WallLaid ) )
+			if( Host.HasFeature( ClientFeature.WallLining ) )
 			{
 				AddProperty( PropID.Lining, props );
 				AddProperty( PropID.WallLiningLayers, props );
@@ -1650,7 +1699,7 @@ namespace Sketch.Busi
 			}
 
 			// masonry finish
-			if( Host.HasFeature( ClientFeature.WallMasonryFinish ) )
+			if( Host.HasFeature( ClientFeature.MasonryFinish ) )
 			{
 				AddProperty( PropID.WallMasonryFinish, props );
 			}
@@ -1685,14 +1734,14 @@ namespace Sketch.Busi
 						}
 
 						prop.Value = outString;
-						prop.UIName = RC.GetStr( StringResID.SKPROPDEF_SNAP_RECORD_IDS );
+						prop.UIName = RC.GetStr( "SKPROPDEF_SNAP_RECORD_IDS" );
 					}
 					break;
 				case PropID.WallConstruction: // wall construction method
 					{
 						prop.Value = _wallConstruction;
-						prop.AddOption( WallConstructionID.Sw, RC.GetStr( SketchResIDAttribute.GetSketchResID( WallConstructionID.Sw ) ) );
-						prop.AddOption( WallConstructionID.Frame, RC.GetStr( SketchResIDAttribute.GetSketchResID( WallConstructionID.Frame ) ) );
+						prop.AddOption( WallConstructionID.WC_NONE, RC.GetStr( SketchResIDAttribute.GetSketchResID( WallConstructionID.WC_NONE ) ) );
+						prop.AddOption( WallConstructionID.WC_FRAMED, RC.GetStr( SketchResIDAttribute.GetSketchResID( WallConstructionID.WC_FRAMED ) ) );
 					}
 					break;
 				case PropID.WallFramingCenters: // stud centers
@@ -1703,26 +1752,26 @@ namespace Sketch.Busi
 						{
 							if( Bearing )
 							{
-								prop.AddOption( FramingCenterID.Cea_3_0, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_0, isMetric ) ) );
-								prop.AddOption( FramingCenterID.Cea_3_640, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_640, isMetric ) ) );
+								prop.AddOption( FramingCenterID.FRMC_TWELVE, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_TWELVE, isMetric ) ) );
+								prop.AddOption( FramingCenterID.FRMC_SIXTEEN, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_SIXTEEN, isMetric ) ) );
 							}
 							else
 							{
-								prop.AddOption( FramingCenterID.Cea_3_640, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_640, isMetric ) ) );
-								prop.AddOption( FramingCenterID.Cea_3_648, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_648, isMetric ) ) );
+								prop.AddOption( FramingCenterID.FRMC_SIXTEEN, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_SIXTEEN, isMetric ) ) );
+								prop.AddOption( FramingCenterID.FRMC_TWENTIFOUR, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_TWENTIFOUR, isMetric ) ) );
 							}
 						}
 						else
 						{
-							prop.AddOption( FramingCenterID.Cea_3_6_8, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_6_8, isMetric ) ) );
-							prop.AddOption( FramingCenterID.Cea_3_9_8, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_9_8, isMetric ) ) );
-							prop.AddOption( FramingCenterID.Cea_3_12_8, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_12_8, isMetric ) ) );
-							prop.AddOption( FramingCenterID.Cea_3_15_8, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_15_8, isMetric ) ) );
-							prop.AddOption( FramingCenterID.Cea_3_0, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_0, isMetric ) ) );
-							prop.AddOption( FramingCenterID.Cea_3_640, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_640, isMetric ) ) );
+							prop.AddOption( FramingCenterID.FRMC_FOUR, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_FOUR, isMetric ) ) );
+							prop.AddOption( FramingCenterID.FRMC_SIX, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_SIX, isMetric ) ) );
+							prop.AddOption( FramingCenterID.FRMC_EIGHT, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_EIGHT, isMetric ) ) );
+							prop.AddOption( FramingCenterID.FRMC_TEN, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_TEN, isMetric ) ) );
+							prop.AddOption( FramingCenterID.FRMC_TWELVE, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_TWELVE, isMetric ) ) );
+							prop.AddOption( FramingCenterID.FRMC_SIXTEEN, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_SIXTEEN, isMetric ) ) );
 							if( !Bearing )
 							{
-								prop.AddOption( FramingCenterID.Cea_3_648, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_648, isMetric ) ) );
+								prop.AddOption( FramingCenterID.FRMC_TWENTIFOUR, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_TWENTIFOUR, isMetric ) ) );
 							}
 						}
 					}
@@ -1731,8 +1780,8 @@ namespace Sketch.Busi
 					{
 						prop.Value = MetalStudCenter;
 						bool isMetric = GetIsMetric();
-						prop.AddOption( FramingCenterID.Cea_3_640, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_640, isMetric ) ) );
-						prop.AddOption( FramingCenterID.Cea_3_648, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.Cea_3_648, isMetric ) ) );
+						prop.AddOption( FramingCenterID.FRMC_SIXTEEN, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_SIXTEEN, isMetric ) ) );
+						prop.AddOption( FramingCenterID.FRMC_TWENTIFOUR, RC.GetStr( FramingItem.FRMC_GetSketchResID( FramingCenterID.FRMC_TWENTIFOUR, isMetric ) ) );
 					}
 					break;
 				case PropID.Lining:
@@ -1750,20 +1799,20 @@ namespace Sketch.Busi
 						Room r0 = GetRoom( 0 );
 						Room r1 = GetRoom( 1 );
 
-						prop.AddOption( LiningConstructionID.Cid_LiningNone, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Cid_LiningNone ) ) );
+						prop.AddOption( LiningConstructionID.None, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.None ) ) );
 
 						if( r0 != null || r1 != null )
 						{
-							string side0 = r0 != null ? r0.Name : RC.GetStr( StringResID.SKWALL_EXTERIOR );
-							string side1 = r1 != null ? r1.Name : RC.GetStr( StringResID.SKWALL_EXTERIOR );
+							string side0 = r0 != null ? r0.Name : RC.GetStr( "SKWALL_EXTERIOR" );
+							string side1 = r1 != null ? r1.Name : RC.GetStr( "SKWALL_EXTERIOR" );
 
-							string liningInterior = String.Format( RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Cid_LiningInterior ) ), side0 );
-							string liningExterior = String.Format( RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Cid_LiningExterior ) ), side1 );
+							string liningInterior = String.Format( RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Side0 ) ), side0 );
+							string liningExterior = String.Format( RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Side1 ) ), side1 );
 
-							prop.AddOption( LiningConstructionID.Cid_LiningInterior, liningInterior );
-							prop.AddOption( LiningConstructionID.Cid_LiningExterior, liningExterior );
+							prop.AddOption( LiningConstructionID.Side0, liningInterior );
+							prop.AddOption( LiningConstructionID.Side1, liningExterior );
 						}
-						prop.AddOption( LiningConstructionID.Cid_LiningAll, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Cid_LiningAll ) ) );
+						prop.AddOption( LiningConstructionID.Both, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningConstructionID.Both ) ) );
 
 					}
 					break;
@@ -1771,8 +1820,8 @@ namespace Sketch.Busi
 				case PropID.WallLiningLayers: // wall lining layers
 					{
 						prop.Value = GetWallLiningLayers( out bool isMult );
-						prop.AddOption( LiningLayerID.Linings1Thick, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningLayerID.Linings1Thick ) ) );
-						prop.AddOption( LiningLayerID.Linings2Thick, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningLayerID.Linings2Thick ) ) );
+						prop.AddOption( LiningLayerID.SINGLE, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningLayerID.SINGLE ) ) );
+						prop.AddOption( LiningLayerID.DOUBLE, RC.GetStr( SketchResIDAttribute.GetSketchResID( LiningLayerID.DOUBLE ) ) );
 						prop.IsMultipleValue = isMult;
 					}
 					break;
@@ -2054,7 +2103,7 @@ namespace Sketch.Busi
 						// if going flat reset arcHeight
 						if( ( (bool)prop.Value == false ) && !SetArcCntrlPtFromHeight( 0.0 ) )
 						{
-							return new Result( ResultCodes.SKT_RESULT_BAD_ARC_HEIGHT, RC.GetStr( StringResID.SKT_RESULT_BAD_ARC_RESET ) );
+							return new Result( ResultCodes.RC_VALIDATION_FAILED, RC.GetStr( "SKT_RESULT_BAD_ARC_RESET" ) );
 						}
 
 						if( IsArcedWallIncludeDegenerate != (bool)prop.Value && prop.Value != null )
@@ -2063,10 +2112,10 @@ namespace Sketch.Busi
 						}
 
 						// may have to redraw
-						updateFlags |= UpdateType.RedrawCache;
-						updateFlags |= UpdateType.BuildCenterPolys;
-						updateFlags |= UpdateType.CacheMovement;
-						updateFlags |= UpdateType.UpdateCentroid;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.Geometry;
+						updateFlags |= UpdateType.POSITION;
+						updateFlags |= UpdateType.UpdateBoundingCube;
 						updateFlags |= UpdateType.UpdateBoundingCube;
 						updateFlags |= UpdateType.UpdateNow;
 						Dirty = true;
@@ -2082,7 +2131,7 @@ namespace Sketch.Busi
 
 						if( !SetArcCntrlPtFromHeight( (double)prop.Value ) )
 						{
-							return new Result( ResultCodes.SKT_RESULT_BAD_ARC_HEIGHT, RC.GetStr( StringResID.SKT_RESULT_BAD_ARC_HEIGHT ) );
+							return new Result( ResultCodes.RC_VALIDATION_FAILED, RC.GetStr( "SKT_RESULT_BAD_ARC_HEIGHT" ) );
 						}
 
 						// Only Wall instances move their openings to follow the new arc.
@@ -2092,10 +2141,10 @@ namespace Sketch.Busi
 						}
 
 						// may have to redraw
-						updateFlags |= UpdateType.RedrawCache;
-						updateFlags |= UpdateType.BuildCenterPolys;
-						updateFlags |= UpdateType.CacheMovement;
-						updateFlags |= UpdateType.UpdateCentroid;
+						updateFlags |= UpdateType.REDRAW;
+						updateFlags |= UpdateType.Geometry;
+						updateFlags |= UpdateType.POSITION;
+						updateFlags |= UpdateType.UpdateBoundingCube;
 						updateFlags |= UpdateType.UpdateBoundingCube;
 						Dirty = true;
 					}
@@ -2272,13 +2321,13 @@ namespace Sketch.Busi
 
 		public override int PlanSelect( DisplayParams dp, Rect rect )
 		{
-			if( !CanSelect( dp ) ) return (int)EditHitType.SelectNothing;
+			if( !CanSelect( dp ) ) return 0;
 			return base.PlanSelect( dp, rect );
 		}
 
 		public override int PlanSelect( DisplayParams dp, PointD pt, SelectionRecord record = null )
 		{
-			if( !CanSelect( dp ) ) return (int)EditHitType.SelectNothing;
+			if( !CanSelect( dp ) ) return 0;
 			return base.PlanSelect( dp, pt, record );
 		}
 
@@ -2314,7 +2363,7 @@ namespace Sketch.Busi
 			WallConstructionID id = (WallConstructionID)boxedEnum;
 
 			// don't allow invalid, masonry or cavity construction
-			if( id == WallConstructionID.Invalid || id == WallConstructionID.Masonry || id == WallConstructionID.WC_CAVITY )
+			if( id == WallConstructionID.WC_IRREGULAR || id == WallConstructionID.WC_CMU || id == WallConstructionID.WC_CAVITY )
 			{
 				temp = false;
 			}
@@ -2327,13 +2376,13 @@ namespace Sketch.Busi
 			bool temp = false;
 			switch( (FramingCenterID)boxedEnum )
 			{
-				case FramingCenterID.Cea_3_640:
+				case FramingCenterID.FRMC_SIXTEEN:
 					temp = true;
 					break;
-				case FramingCenterID.Cea_3_0: // 3/0 only allowed on bearing walls
+				case FramingCenterID.FRMC_TWELVE: // 3/0 only allowed on bearing walls
 					temp = Bearing;
 					break;
-				case FramingCenterID.Cea_3_648: // no bearing walls allow this
+				case FramingCenterID.FRMC_TWENTIFOUR: // no bearing walls allow this
 					temp = !Bearing;
 					break;
 			}
@@ -2885,7 +2934,7 @@ namespace Sketch.Busi
 							myRotNormVect = myNormVect.RotateXYMinus90();
 						}
 
-						if( WallConstruction == WallConstructionID.MetalFrame )
+						if( WallConstruction == WallConstructionID.WC_METAL_STUD )
 						{
 							if( fi.TurnedSideways )
 							{
@@ -2963,7 +3012,7 @@ namespace Sketch.Busi
 			mat.TranslateXY( -center );
 			mat.RotateXY( Angle.ToTurnDegrees( angle ) );
 			mat.RotateYZ( Angle.Turn.Neg90_0 );
-			trans.Set( mat, Transform.TransformFlags.Rotate | Transform.TransformFlags.Translate );
+			trans.Set( mat, Sketch.Sys.Transform.TransformFlags.ROTATE | Sketch.Sys.Transform.TransformFlags.TRANSLATE );
 
 			// reverse
 			if( revTrans != null )
@@ -2973,7 +3022,7 @@ namespace Sketch.Busi
 				rMat.RotateYZ( Angle.Turn.Deg90_0 );
 				rMat.RotateXY( Angle.ToTurnDegrees( -angle ) );
 				rMat.TranslateXY( center );
-				revTrans.Set( rMat, Transform.TransformFlags.Rotate | Transform.TransformFlags.Translate );
+				revTrans.Set( rMat, Sketch.Sys.Transform.TransformFlags.ROTATE | Sketch.Sys.Transform.TransformFlags.TRANSLATE );
 			}
 		}
 
@@ -2987,12 +3036,12 @@ namespace Sketch.Busi
 					CacheFraming( dp );
 				}
 
-				int color = ( WallConstruction == WallConstructionID.MetalFrame ) ? SysCore.STDCOLOR_SILVER : SysCore.STDCOLOR_WOOD_PINE;
+				int color = ( WallConstruction == WallConstructionID.WC_METAL_STUD ) ? SysCore.STDCOLOR_SILVER : SysCore.STDCOLOR_WOOD_PINE;
 
 				dp.engine.SetPenColor( color );
 				dp.engine.SetFillColor( color );
 
-				RenderFillType fillType = dp.view.IsDisplayFlagOn( 0x00000080 ) ? RenderFillType.Wires : RenderFillType.RFT_FILL;
+				RenderFillType fillType = dp.view.IsDisplayFlagOn( 0x00000080 ) ? RenderFillType.RFT_OUTLINE : RenderFillType.RFT_FILL;
 				_framingRenderQuads.Render( dp.engine, fillType, _framingRenderQuads.TextureID != 0 );
 			}
 			else
@@ -3009,7 +3058,7 @@ namespace Sketch.Busi
 				int i, i1 = _xPts.Count;
 
 				dp.engine.SetLineStyle( RenderLineStyle.RLS_SOLID );
-				if( WallConstruction != WallConstructionID.MetalFrame )
+				if( WallConstruction != WallConstructionID.WC_METAL_STUD )
 				{
 					// Wood points come in pairs of separate segments.
 					for( i = 0; i < i1; i += 2 )
@@ -3086,7 +3135,7 @@ namespace Sketch.Busi
 			FramingItems headers = framer.GetHeaders();
 			FramingItems sillPlates = framer.GetSillPlates();
 
-			Texture tex = new Texture( WallConstruction == WallConstructionID.MetalFrame ? TexturePackID.Builtin : TexturePackID.Framing, Host );
+			Texture tex = new Texture( WallConstruction == WallConstructionID.WC_METAL_STUD ? TexturePackID.Builtin : TexturePackID.Framing, Host );
 			double texWidth = tex.GetWidth();
 			double texHeight = tex.GetHeight();
 
@@ -3112,7 +3161,7 @@ namespace Sketch.Busi
 			Cache3DFraming( dp, sillPlates, DRAWING_PROPS.NO_CHANGE
 				, framingPts, framingNormals, framingTexCoords, texWidth, texHeight );
 
-			_framingRenderQuads = new RenderPrimitiveBatch( RenderPrimitiveBatch.PrimType.Quad,
+			_framingRenderQuads = new RenderPrimitiveBatch( RenderPrimitiveBatch.PrimType.Quads,
 				tex.GetID(), framingPts, framingNormals, framingTexCoords );
 		}
 
@@ -3674,9 +3723,9 @@ namespace Sketch.Busi
 			pFinalOpen.UpdateArcInfo();
 
 			// Copied openings are re-centered unless the wall is a staircase wall.
-			if( pFinalOpen.OpeningPos != WOPPosID.WallOpeningPositionCenter && !IsA( TypeID.StaircaseWall ) )
+			if( pFinalOpen.OpeningPos != WOPPosID.WOP_POS_STANDARD && !IsA( TypeID.StaircaseWall ) )
 			{
-				pFinalOpen.OpeningPos = WOPPosID.WallOpeningPositionCenter;
+				pFinalOpen.OpeningPos = WOPPosID.WOP_POS_STANDARD;
 			}
 
 			return pFinalOpen;
@@ -4154,9 +4203,9 @@ namespace Sketch.Busi
 					// make it look like pen.
 					dp.engine.SetLineCap( RenderLineCap.ROUND_ANCHOR );
 					dp.engine.SetDashCap( RenderDashCap.ROUND );
-					dp.engine.SetLineStyle( RenderLineStyle.Custom );
+					dp.engine.SetLineStyle( RenderLineStyle.RLS_SOLID );
 
-					bool condition = SktMath.IsFlagOn( dp.dispFlags, 0x00000001 ) || SktMath.IsFlagOn( dp.dispFlags, Dimensioned.NOT_SELECTABLE ) || GetTempDisplay() || dp.view.IsDisplayFlagOn( View.DisplayFlags.eNO_3D_OBJECTS );
+					bool condition = SktMath.IsFlagOn( dp.dispFlags, 0x00000001 ) || SktMath.IsFlagOn( dp.dispFlags, DisplayFlags.DRAW_UNSET ) || GetTempDisplay() || dp.view.IsDisplayFlagOn( View.DisplayFlags.eNO_3D_OBJECTS );
 					dp.engine.SetPenColor( condition ? SysCore.STDCOLOR_LIGHTGRAY : SysCore.STDCOLOR_BROWN );
 					dp.engine.SetLineWidth( 2.0 );
 					dp.engine.Line( p0, p1 ); // no opening transforms
@@ -4792,7 +4841,7 @@ namespace Sketch.Busi
 			{
 				return V1;
 			}
-			return SktID.Zero;
+			return SktID.None;
 		}
 
 		public int GetSharedEnd( WallBase pOtherWall )
@@ -4864,7 +4913,7 @@ namespace Sketch.Busi
 					return opening.ID;
 				}
 			}
-			return SktID.Zero;
+			return SktID.None;
 		}
 
 		public void AddCap( int side, int end, PointD capPoint )
@@ -4956,7 +5005,7 @@ namespace Sketch.Busi
 				{
 					if( s.ContainWallID == ID )
 					{
-						s.ContainWallMoved( SktID.Zero, pMoveVector, bRoof );
+						s.ContainWallMoved( SktID.None, pMoveVector, bRoof );
 						s.ValidatePosition();
 					}
 				}
@@ -4982,7 +5031,7 @@ namespace Sketch.Busi
 				{
 					if( s.ContainWallID == ID )
 					{
-						s.ContainWallMoved( SktID.Zero, pMoveVector, wallType, out bool bRemove, out Polygons pPolysRemoved );
+						s.ContainWallMoved( SktID.None, pMoveVector, wallType, out bool bRemove, out Polygons pPolysRemoved );
 						if( pPolysRemoved != null )
 						{
 							if( polysRemoved == null ) polysRemoved = new Polygons();
@@ -5066,7 +5115,7 @@ namespace Sketch.Busi
 			// Side 0 at end 1 and side 1 at end 0 look counterclockwise around the vertex.
 			bool ccw1 = ( end == 1 && side == 0 ) || ( end == 0 && side == 1 );
 
-			SktID newWallID = SktID.Zero;
+			SktID newWallID = SktID.None;
 
 			LevelVertex vert = this.GetByID<LevelVertex>( GetVertexID( end ) );
 			if( vert != null )
@@ -5457,7 +5506,7 @@ namespace Sketch.Busi
 				// A railing wall that is no longer arced is forced back to Sw construction.
 				if( !value && IsA( TypeID.RailingWall ) )
 				{
-					WallConstruction = WallConstructionID.Sw;
+					WallConstruction = WallConstructionID.WC_NONE;
 				}
 			}
 		}
@@ -5946,7 +5995,7 @@ namespace Sketch.Busi
 
 			peakedOrSloped = true;
 
-			if( pRoom.CeilingType == CeilingTypeID.WallHigh )
+			if( pRoom.CeilingType == CeilingTypeID.SLOPED_CEILING )
 			{
 				SlopedCeiling pCeiling = pRoom.GetSlopedCeiling();
 				if( pCeiling == null ) return false;
@@ -5956,7 +6005,7 @@ namespace Sketch.Busi
 				// Z only ever rises, so the highest ceiling seen wins.
 				if( pt.Z > zVal ) zVal = pt.Z;
 			}
-			else if( pRoom.CeilingType == CeilingTypeID.Peaked )
+			else if( pRoom.CeilingType == CeilingTypeID.PEAKED_CEILING )
 			{
 				PeakedCeiling pCeiling = pRoom.GetPeakedCeiling();
 
@@ -5971,7 +6020,7 @@ namespace Sketch.Busi
 				pt = pt.ProjectZToPlane( ref inDaZone );
 				if( pt.Z > zVal ) zVal = pt.Z;
 			}
-			else if( pRoom.CeilingType == CeilingTypeID.Attic )
+			else if( pRoom.CeilingType == CeilingTypeID.ATTIC_CEILING )
 			{
 				double newZVal = pRoom.GetAtticCeiling().GetCeilingZVal( pt );
 				if( newZVal > zVal ) zVal = newZVal;
@@ -5993,7 +6042,7 @@ namespace Sketch.Busi
 			if( pRoom != null )
 			{
 				CeilingTypeID cType = pRoom.CeilingType;
-				if( cType == CeilingTypeID.Peaked || cType == CeilingTypeID.WallHigh || cType == CeilingTypeID.Attic )
+				if( cType == CeilingTypeID.PEAKED_CEILING || cType == CeilingTypeID.SLOPED_CEILING || cType == CeilingTypeID.ATTIC_CEILING )
 				{
 					return true;
 				}
@@ -6104,7 +6153,7 @@ namespace Sketch.Busi
 					{
 						wo.RailProps.SetupRailing();
 					}
-					wo.ForceRedraw();
+					wo.ForceRedraw(null);
 				}
 			}
 			return retVal;
@@ -6129,7 +6178,7 @@ namespace Sketch.Busi
 				{
 					wo.RailProps.SetupRailing();
 				}
-				wo.ForceRedraw();
+				wo.ForceRedraw(null);
 			}
 
 			surf.Dirty = true;
@@ -6178,7 +6227,7 @@ namespace Sketch.Busi
 				GetMaxOpeningHeight( pWall, out maxWallOpeningHeight );
 				double header = 0;
 
-				if( pWall.WallConstruction == WallConstructionID.Frame )
+				if( pWall.WallConstruction == WallConstructionID.WC_FRAMED )
 				{
 					// Frame walls allow a 20 in header. Bearing walls use the width of the chosen
 					// header when the catalogue has it.

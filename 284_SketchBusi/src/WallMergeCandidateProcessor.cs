@@ -34,7 +34,7 @@ namespace Sketch.Busi
             IEnumerable<Wall> ws = level.GetWallsExceptSector();
             bool wallFound = level.GetWallMergeCandidates(ws, _mergeInfo, ref _mergeVector, _srchIDs, _allowSnapping);
             if (!wallFound)
-                return ResultCodes.InvalidID;
+                return ResultCodes.RC_OBJ_NOT_FOUND;
             return ResultCodes.RC_OK;
         }
     }

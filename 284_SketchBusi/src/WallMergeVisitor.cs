@@ -32,7 +32,11 @@ namespace Sketch.Busi
 				Base b = (Base)pObject;
 				// The path is the candidate container's, so only the branch holding that Level is
 				// descended.
-				return b.SendVisitorAlongPath( this, _mergeInfo.candContainerPath );
+				// The path is the chain of IDs from the candidate container up to b.
+				Sys.SktIDs candContainerPath = new Sys.SktIDs();
+				for ( Base a = b.GetByID<Base>( _mergeInfo.candContainerID ); a != null && a != b; a = a.Parent )
+					candContainerPath.Add( a.ID );
+				return b.SendVisitorAlongPath( this, candContainerPath );
 			}
 
 			return Sys.ResultCodes.RC_OK;

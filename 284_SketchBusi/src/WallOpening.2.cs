@@ -121,8 +121,8 @@ namespace Sketch.Busi
 			SktID currentLevelID = GetLevel().ImgInspGetCurrObjId();
 			// Draws as plain outline when wireframe is on or this opening is not the level's
 			// current inspection object.
-			dp.engine.SetLineStyle(drawWireFrameIsOn || ID != currentLevelID ? RenderLineStyle.Outline :
-				IsFlagOn(dp.dispFlags, 1) ? RenderLineStyle.UserOutline : RenderLineStyle.SelectOutline);
+			dp.engine.SetLineStyle(drawWireFrameIsOn || ID != currentLevelID ? RenderLineStyle.RLS_DASH :
+				IsFlagOn(dp.dispFlags, 1) ? RenderLineStyle.RLS_SOLID : RenderLineStyle.RLS_SOLID);
 			dp.engine.SetZOrder(9);
 
 			foreach (IRenderImageInspectionCache thisInspectionDrawInfo in GetInspectionDrawInfoCache(dp))
@@ -150,6 +150,19 @@ namespace Sketch.Busi
 			}
 			else
 				dp.engine.Polygon(arrowPts, norm, RenderFillType.RFT_BOTH);
+		}
+
+		/// <summary>
+		/// The main-door arrow points inward (GetNormal(true)), squared to the nearest plan axis,
+		/// with its tip at the opening's centre. Assumed from the names (no version holds the
+		/// method): the arrow is drawn over the other drawing (true) when the door is in an
+		/// exterior wall, so the arrow outside the building is not hidden by what lies there.
+		/// </summary>
+		private bool GetDirectionAndPosOfArrow(DisplayParams dp, out PointD direction, out PointD posOfArrow)
+		{
+			direction = GetClosestAxis(GetNormal(true));
+			posOfArrow = CalcOpeningCenter();
+			return HelperIsExterior(GetOwner(), out _);
 		}
 
 		private static PointD GetClosestAxis(PointD vec)
@@ -282,7 +295,7 @@ namespace Sketch.Busi
 					// In elevation, an exterior wall viewed from its exterior side is tested
 					// against the other surface.
 					if (pWall.IsExterior(out int exterior) && (exterior == viewedSurface))
-						p = pWall.GetSurfacePoly(Other(viewedSurface));
+						p = pWall.GetSurfacePoly(viewedSurface.Other());
 					else
 						p = pWall.GetSurfacePoly(viewedSurface);
 
@@ -379,7 +392,7 @@ namespace Sketch.Busi
 
 			// Builds below 500 compare BaseHeight exactly; later builds use the EQ0 tolerance. A
 			// raised opening adds no floor length.
-			if ((BuildNumber < 500) ? BaseHeight == 0 : EQ0(BaseHeight))
+			if (((int)BuildNumber < 500) ? BaseHeight == 0 : BaseHeight.EQ0())
 			{
 				if (HelperIsArcedWall(pWall))
 					perim = GetOpeningArc(pWall).Length;
@@ -402,7 +415,7 @@ namespace Sketch.Busi
 			// fall here only for non-wall owners and custom shapes
 			if (HelperIsArcedWall(pWall))
 			{
-				if ((BuildNumber < 500) ? BaseHeight == 0 : EQ0(BaseHeight))
+				if (((int)BuildNumber < 500) ? BaseHeight == 0 : BaseHeight.EQ0())
 					perim = GetOpeningArc(pWall).Length;
 			}
 			else
@@ -416,7 +429,7 @@ namespace Sketch.Busi
 					for (int i = 0; i < thisPoly.Count; i++)
 					{
 						thisPoly.GetSide(i, out PointD pt1, out PointD pt2);
-						if (EQ(pt1.Z, floorLevel) && EQ(pt2.Z, floorLevel))
+						if (pt1.Z.EQ(floorLevel) && pt2.Z.EQ(floorLevel))
 						{
 							double len = pt2.Distance(pt1);
 							perim += len;
@@ -474,7 +487,7 @@ namespace Sketch.Busi
 						for (int i = 0; i < thisPoly.Count; i++)
 						{
 							thisPoly.GetSide(i, out PointD pt1, out PointD pt2);
-							if (EQ(pt1.Z, ceilingLevel) && EQ(pt2.Z, ceilingLevel))
+							if (pt1.Z.EQ(ceilingLevel) && pt2.Z.EQ(ceilingLevel))
 							{
 								double len = pt2.Distance(pt1);
 								perim += len;
@@ -607,8 +620,8 @@ namespace Sketch.Busi
 
 			switch (_shape)
 			{
-				case WOPShapeID.ARCH:
-				case WOPShapeID.HALF_ARCH:
+				case WOPShapeID.SKT_WSH_ROUND_ARCH:
+				case WOPShapeID.SKT_WSH_FLAT_ARCH:
 				{
 					PointD rp1 = startingPoly.P0;
 					poly.AddPoint(rp1);
@@ -862,7 +875,7 @@ namespace Sketch.Busi
 
 				// Only points that project within the segment count. The record gets the distance
 				// even when it is beyond the hit band.
-				if (Range0_1(split))
+				if (split.Range0_1())
 				{
 					selDist = (thickness / 2) + dp.view.GetSelectionDistance();
 					dist = nearestPt.Distance2D(pt);
@@ -874,7 +887,7 @@ namespace Sketch.Busi
 			else
 			{
 				double split = seg.SnapT(pt);
-				if (Range0_1(split))
+				if (split.Range0_1())
 				{
 					selDist = (thickness / 2) + dp.view.GetSelectionDistance();
 					dist = seg.DistanceXY(pt);

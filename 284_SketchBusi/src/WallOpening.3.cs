@@ -116,7 +116,7 @@ namespace Sketch.Busi
         /// </summary>
         private void CalcArchParams(out int start, out int stop, ref PointD wRadius, ref double hRadius, out bool hasSides) {
             double num1 = hRadius;
-            if (this._shape == WOPShapeID.Arch)
+            if (this._shape == WOPShapeID.SKT_WSH_ROUND_ARCH)
             {
                 start = Angle.QuickAngle(0.0);
                 stop = Angle.QuickAngle(180.0);
@@ -184,7 +184,7 @@ namespace Sketch.Busi
             PointD p1 = seg.P1;
             PointD point1 = PointD.Origin;
             PointD point2 = PointD.Origin;
-            double num = this.HelperWallHeight(pWall);
+            double num = HelperWallHeight(pWall);
             Staircase staircase = null;
             // The empty loop body is intentional. The loop stops at the first of the two staircase
             // slots that is not null.
@@ -219,7 +219,7 @@ namespace Sketch.Busi
                 // and Both spans from base to top. Any other position leaves the polygon empty.
                 switch (this.OpeningPos)
                 {
-                    case WOPPosID.Right:
+                    case WOPPosID.WOP_POS_MISSING_ABOVE_STAIR:
                         polygon.AddPoint(p0);
                         polygon.AddPoint(p1);
                         // Reversed so the stair profile runs back from p1 to p0 and closes the
@@ -227,12 +227,12 @@ namespace Sketch.Busi
                         polygon1.Reverse();
                         polygon.AddPoints((GeomD) polygon1);
                         break;
-                    case WOPPosID.Left:
+                    case WOPPosID.WOP_POS_MISSING_BELOW_STAIR:
                         polygon.AddPoints((GeomD) polygon1);
                         polygon.AddPoint(point2);
                         polygon.AddPoint(point1);
                         break;
-                    case WOPPosID.Both:
+                    case WOPPosID.WOP_POS_END_TO_END:
                         polygon.AddPoint(p0);
                         polygon.AddPoint(p1);
                         polygon.AddPoint(point2);
@@ -280,7 +280,7 @@ namespace Sketch.Busi
             Dimensioned owner = this.GetOwner();
             if (!owner.IsA(TypeID.StaircaseWall))
                 return;
-            if (this.HelperIsArcedWall(owner))
+            if (HelperIsArcedWall(owner))
             {
                 // All arc points are flattened to the first point's Z, so each side is a
                 // horizontal segment for the stair intersection.
@@ -339,10 +339,10 @@ namespace Sketch.Busi
                     WallBase wallBase1 = (WallBase) dimensioned;
                     Level level1 = dimensioned.GetLevel();
                     double num2 = level1.FloorElev + wallBase1.WallHeight;
-                    Polygon surfacePoly1 = this.HelperGetSurfacePoly(dimensioned, 0);
+                    Polygon surfacePoly1 = HelperGetSurfacePoly(dimensioned, 0);
                     Transform transform = new Transform();
-                    this.HelperGetElevationTransforms(dimensioned, transform, (Transform) null, 0);
-                    if (!this.HelperViewedInElevation(dimensioned))
+                    HelperGetElevationTransforms(dimensioned, transform, (Transform) null, 0);
+                    if (!HelperViewedInElevation(dimensioned))
                         surfacePoly1.Transform(transform);
                     BoundingCube boundingCube = surfacePoly1.GetBoundingCube();
                     for (int index2 = index1 + 1; index2 < allOverlapingWalls.Count; ++index2)
@@ -365,8 +365,8 @@ namespace Sketch.Busi
                             // wall).
                             if (level2.ID == level1.ID || level2.FloorElev >= level1.FloorElev && level2.FloorElev < num2)
                             {
-                                Polygon surfacePoly2 = this.HelperGetSurfacePoly(dimensioned1, 0);
-                                if (!this.HelperViewedInElevation(dimensioned1))
+                                Polygon surfacePoly2 = HelperGetSurfacePoly(dimensioned1, 0);
+                                if (!HelperViewedInElevation(dimensioned1))
                                     surfacePoly2.Transform(transform);
                                 if (surfacePoly2.GetBoundingCube().OverlapsXY(ref boundingCube, 0.001, true))
                                     return false;
@@ -442,9 +442,9 @@ namespace Sketch.Busi
                 return true;
             //get the surface poly and the center poly of the opening.
             //if the wall is not viewed in elevation we need to transform the polygons.
-            Polygon surfacePoly = this.HelperGetSurfacePoly((Dimensioned)pWall, 0);
+            Polygon surfacePoly = HelperGetSurfacePoly((Dimensioned)pWall, 0);
             Polygon centerPoly = this.GetCenterPoly();
-            if (!this.HelperViewedInElevation((Dimensioned)pWall)) {
+            if (!HelperViewedInElevation((Dimensioned)pWall)) {
                 Transform xform = new Transform();
                 pWall.GetElevationTransforms(xform, (Transform)null, 0);
                 surfacePoly.Transform(xform);
@@ -524,7 +524,7 @@ namespace Sketch.Busi
                     owner.Dirty = true;
                 }
                 this.SetBaseHeight(value, false);
-                this.UpdateFlag |= UpdateType.FULL;
+                this.UpdateFlag |= UpdateType.All;
                 this.ClearRenderList();
                 if (dimensionedsToForceRedraw == null)
                     return;
@@ -550,14 +550,14 @@ namespace Sketch.Busi
                 Dimensioned owner = this.GetOwner();
                 PointD p0 = ((GeomD) this._centerPoly).P0;
                 PointD p1 = ((GeomD) this._centerPoly).P1;
-                return owner == null || !this.HelperIsArcedWall(owner) ? p0.Distance2D(p1) : this.HelperGetArcInfo(owner).GetArcSplitOnPoints(p0, p1).Length;
+                return owner == null || !HelperIsArcedWall(owner) ? p0.Distance2D(p1) : HelperGetArcInfo(owner).GetArcSplitOnPoints(p0, p1).Length;
             }
             set {
                 double width = this.Width;
                 Dimensioned owner = this.GetOwner();
                 // Widths under 762 or longer than the owner wall are ignored. A width that leaves
                 // the opening invalid is rolled back and the valid flag is restored.
-                if (value < 762.0 || owner != null && value > this.HelperGetLength(owner))
+                if (value < 762.0 || owner != null && value > HelperGetLength(owner))
                     return;
                 this.SetWidth(value);
                 if (!this.IsValid)
@@ -567,7 +567,7 @@ namespace Sketch.Busi
                 }
                 if (owner != null)
                     owner.Dirty = true;
-                this.UpdateFlag |= UpdateType.FULL;
+                this.UpdateFlag |= UpdateType.All;
                 this.ClearRenderList();
             }
         }
@@ -577,7 +577,7 @@ namespace Sketch.Busi
                 PointD normalizedVectorRaw = ((GeomD) this._centerPoly).GetSideNonNormalizedVector(1);
                 // Side 1 of the center polygon is the vertical edge. Its rise is on Y when the
                 // owner is viewed in elevation and on Z otherwise.
-                return owner == null || !this.HelperViewedInElevation(owner) ? normalizedVectorRaw.Z : normalizedVectorRaw.Y;
+                return owner == null || !HelperViewedInElevation(owner) ? normalizedVectorRaw.Z : normalizedVectorRaw.Y;
             }
             set {
                 double height = this.Height;
@@ -609,7 +609,7 @@ namespace Sketch.Busi
                 }
                 if (owner != null)
                     owner.Dirty = true;
-                this.UpdateFlag |= UpdateType.POSITION | UpdateType.SIZE;
+                this.UpdateFlag |= UpdateType.POSITION | UpdateType.UpdateBoundingCube;
                 this.ClearRenderList();
             }
         }
@@ -630,8 +630,8 @@ namespace Sketch.Busi
                 if (this._shape == value || (int) value < 0 || (int) value > 8)
                     return;
                 this._shape = value;
-                this.UpdateFlag |= UpdateType.POSITION | UpdateType.SIZE;
-                if (this._shape == WOPShapeID.CurvedRect || this._shape == WOPShapeID.Cinco)
+                this.UpdateFlag |= UpdateType.POSITION | UpdateType.UpdateBoundingCube;
+                if (this._shape == WOPShapeID.SKT_WSH_FLAT_ARCH || this._shape == WOPShapeID.SKT_WSH_TRIANGLE)
                 {
                     double height = this.Height;
                     this._sideBHeight = height;
@@ -649,7 +649,7 @@ namespace Sketch.Busi
             get => this._windowInfo.type;
             set {
                 this._windowInfo.type = value;
-                this.UpdateFlag |= UpdateType.RENDER;
+                this.UpdateFlag |= UpdateType.REDRAW;
                 this.ForceRedraw((Dimensioneds) null);
             }
         }
@@ -672,9 +672,9 @@ namespace Sketch.Busi
                 // Pivot. This style check runs before the new type is stored.
                 if (value == DoorTypeID.Curtain && (doorStyle == DoorStyleID.BiPass || doorStyle == DoorStyleID.Dutch || doorStyle == DoorStyleID.BiFold))
                     this.DoorStyle = DoorStyleID.Pivot;
-                if ((value == DoorTypeID.Curtain || value == DoorTypeID.PocketWidth1) && this.DoubleDoor)
+                if ((value == DoorTypeID.Curtain || value == DoorTypeID.SKT_DT_POCKET) && this.DoubleDoor)
                     this.DoubleDoor = false;
-                this.UpdateFlag |= UpdateType.RENDER;
+                this.UpdateFlag |= UpdateType.REDRAW;
                 this.ForceRedraw((Dimensioneds) null);
                 // The type is stored after ForceRedraw, so a redraw inside that call still sees
                 // the old type.
@@ -695,7 +695,7 @@ namespace Sketch.Busi
             get => SktMath.IsFlagOn(this._flags, 256U);
             set {
                 DoorTypeID doorType = this.DoorType;
-                if ((doorType == DoorTypeID.Curtain || doorType == DoorTypeID.PocketWidth1) & value)
+                if ((doorType == DoorTypeID.Curtain || doorType == DoorTypeID.SKT_DT_POCKET) & value)
                     value = false;
                 // Once the double-door flag has been set manually, this setter no longer changes
                 // it.
@@ -732,7 +732,7 @@ namespace Sketch.Busi
                 // the new setting.
                 this.GetLowerSurfaceMaxHeight((Dimensioned) owner, true);
                 this.UpdateHeight();
-                this.UpdateFlag |= UpdateType.POSITION | UpdateType.SIZE;
+                this.UpdateFlag |= UpdateType.POSITION | UpdateType.UpdateBoundingCube;
                 this.ForceRedraw((Dimensioneds) null);
             }
         }
@@ -750,11 +750,11 @@ namespace Sketch.Busi
             }
         }
         public DoorSwingID DoorSwing {
-            get => !this.GetDoorRotatesCW() ? DoorSwingID.CCW : DoorSwingID.CW;
+            get => !this.GetDoorRotatesCW() ? DoorSwingID.LEFT_HAND : DoorSwingID.RIGHT_HAND;
             set {
                 if (this.DoorSwing != value)
                 {
-                    this.SetDoorRotatesCW(value == DoorSwingID.CW);
+                    this.SetDoorRotatesCW(value == DoorSwingID.RIGHT_HAND);
                     // Reversing the swing also moves the hinge to the other end.
                     this.HingeEnd = SktMathExt.Other(this.HingeEnd);
                 }
@@ -785,7 +785,7 @@ namespace Sketch.Busi
         public SktMaterialInfo GetRenderMaterial() => this._renderMaterialOpening;
         public SktMaterialInfo GetRenderMaterialTrimInterior() => this._renderMaterialTrimInterior;
         public SktMaterialInfo GetRenderMaterialTrimExterior() => this._renderMaterialTrimExterior;
-        public bool IsGate => this.OpeningType == WOPTypeID.Rail && this.DoorType == DoorTypeID.SKT_DT_GATE;
+        public bool IsGate => this.OpeningType == WOPTypeID.SKT_WOP_DOOR && this.DoorType == DoorTypeID.SKT_DT_GATE;
         public bool IsMainDoor {
             get => SktMath.IsFlagOn(this._flags, 4096U);
             set => SktMath.AssignFlag(ref this._flags, 4096U, value);
@@ -812,7 +812,7 @@ namespace Sketch.Busi
         /// <summary>
         /// Clears this opening's inspection drawing cache so the replace mark is redrawn.
         /// </summary>
-        private void OnMarkReplaceChanged() => this.GetLevel().SetInspectionDrawCache(this.ID, (byte[]) null);
+        private void OnMarkReplaceChanged() => this.GetLevel().SetInspectionDrawCache(this.ID, (List<IRenderImageInspectionCache>) null);
         public bool IsContainmentBarrier {
             get => this._isContainmentBarrier;
             set => this._isContainmentBarrier = value;

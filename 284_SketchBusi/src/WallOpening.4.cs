@@ -117,6 +117,56 @@ namespace Sketch.Busi
             return true;
         }
 
+        /// <summary>
+        /// What GetLinearMeasurement hands its surface and end helpers: the opening, its wall and
+        /// the wall side measured.
+        /// </summary>
+        private struct LinearMeasHelper
+        {
+            public WallOpening owner;
+            public Dimensioned pWall;
+            public int side;
+        }
+
+        /// <summary>
+        /// The opening's width on the side's surface: from its end 0 to its end 1 there.
+        /// </summary>
+        private void HelperOnLinearMeas(out Sketch.Sys.PointD pt0, out Sketch.Sys.PointD pt1, ref LinearMeasHelper helper)
+        {
+            pt0 = helper.owner.GetSurfaceEndPoint(helper.pWall, helper.side, 0);
+            pt1 = helper.owner.GetSurfaceEndPoint(helper.pWall, helper.side, 1);
+        }
+
+        /// <summary>
+        /// From the wall end beside the opening's end 0 to that opening end, on the side's surface.
+        /// </summary>
+        private void HelperOnLinearMeasEnd(out Sketch.Sys.PointD pt0, out Sketch.Sys.PointD pt1, ref LinearMeasHelper helper)
+        {
+            HelperOnLinearMeasToWallEnd(0, out pt0, out pt1, ref helper);
+        }
+
+        /// <summary>
+        /// From the opening's end 1 to the wall end beside it, on the side's surface.
+        /// </summary>
+        private void HelperOnLinearMeasEnd1(out Sketch.Sys.PointD pt0, out Sketch.Sys.PointD pt1, ref LinearMeasHelper helper)
+        {
+            HelperOnLinearMeasToWallEnd(1, out pt1, out pt0, ref helper);
+        }
+
+        /// <summary>
+        /// wallPt is the surface point of the wall end beside the opening's end openingEnd (a reversed
+        /// opening runs against the wall), at the height of openingPt, the opening end on that surface.
+        /// </summary>
+        private void HelperOnLinearMeasToWallEnd(int openingEnd, out Sketch.Sys.PointD wallPt, out Sketch.Sys.PointD openingPt, ref LinearMeasHelper helper)
+        {
+            int wallEnd = helper.owner.IsReversedOnWall() ? 1 - openingEnd : openingEnd;
+            openingPt = helper.owner.GetSurfaceEndPoint(helper.pWall, helper.side, openingEnd);
+            wallPt = HelperIsArcedWall(helper.pWall)
+                ? HelperGetArcSurfacePt(helper.pWall, helper.side, wallEnd)
+                : HelperGetSurfacePt(helper.pWall, helper.side, wallEnd);
+            wallPt = wallPt.SetZ(openingPt.Z);
+        }
+
         public override bool GetLinearMeasurement(LinearMeasurement mmt, out Sketch.Sys.PointD pt0, out Sketch.Sys.PointD pt1)
         {
             LinearMeasHelper helper = default(LinearMeasHelper);
@@ -353,7 +403,7 @@ namespace Sketch.Busi
                         {
                             Value = (object)c 
                         };
-                        Sketch.Sys.UpdateType g = Sketch.Sys.UpdateType.Normal; 
+                        Sketch.Sys.UpdateType g = Sketch.Sys.UpdateType.NONE; 
                         SetProperty(f, ref g, null);
                     }
 
@@ -365,7 +415,7 @@ namespace Sketch.Busi
                 DeductOpening = !pDoc.DocPrefs.WindowIgnoreOpening;
                 DeductOpeningArea = pDoc.DocPrefs.WindowDeductOpening;
             }
-            else if (a == Sketch.CoreEnumerations.WOPTypeID.MISSING_WALL)
+            else if (a == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_STANDARD)
             {
                 DeductOpening = !pDoc.DocPrefs.MissingWallIgnoreOpening;
                 DeductOpeningArea = pDoc.DocPrefs.MissingWallDeductOpening;
@@ -436,7 +486,7 @@ namespace Sketch.Busi
 
                 // Swinging doors are hit-tested with their door bounding cube. Louvered, bifold
                 // and patio doors, and other openings, use side 0 of the polygon.
-                if (OpeningType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_DOOR && DoorType != Sketch.Interface.DoorTypeID.LOUVERED && DoorType != Sketch.Interface.DoorTypeID.SKT_DT_BIFOLD && DoorType != Sketch.Interface.DoorTypeID.PATIO)
+                if (OpeningType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_DOOR && DoorType != Sketch.Interface.DoorTypeID.LOUVERED && DoorType != Sketch.Interface.DoorTypeID.SKT_DT_BIFOLD && DoorType != Sketch.Interface.DoorTypeID.SKT_DT_SLIDING)
                 {
                     a = GetDoorBoundingCube().IsPtInsideXY(pt) ? 1 : 0;
                 }
@@ -795,7 +845,7 @@ namespace Sketch.Busi
 
             // Side A and B heights are stored only for windows and missing walls. Doors keep the
             // values they had before Read.
-            if (_openingType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_WINDOW || _openingType == Sketch.CoreEnumerations.WOPTypeID.MISSING_WALL)
+            if (_openingType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_WINDOW || _openingType == Sketch.CoreEnumerations.WOPTypeID.SKT_WOP_STANDARD)
             {
                 stream.ReadField(Sketch.Sys.SketchTag.ATTR_SKT_FN_WINDOW_AHEIGHT, ref _sideAHeight);
                 stream.ReadField(Sketch.Sys.SketchTag.ATTR_SKT_FN_WINDOW_BHEIGHT, ref _sideBHeight);

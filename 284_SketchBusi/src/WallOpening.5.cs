@@ -102,7 +102,7 @@ namespace Sketch.Busi
             }
 
             // Windows and plain openings both store the two side heights; doors never write them.
-            if (_openingType == WOPTypeID.SKT_WOP_WINDOW || _openingType == WOPTypeID.OPENING)
+            if (_openingType == WOPTypeID.SKT_WOP_WINDOW || _openingType == WOPTypeID.SKT_WOP_STANDARD)
             {
                 stream.WriteField(SketchTag.ATTR_SKT_FN_WINDOW_AHEIGHT, _sideAHeight, false);
                 stream.WriteField(SketchTag.ATTR_SKT_FN_WINDOW_BHEIGHT, _sideBHeight, false);
@@ -194,7 +194,7 @@ namespace Sketch.Busi
             }
 
             // Only plain openings show railing properties; doors and windows never do.
-            if (_openingType == WOPTypeID.OPENING)
+            if (_openingType == WOPTypeID.SKT_WOP_STANDARD)
             {
                 RailProps.GetProperties(props);
             }
@@ -263,9 +263,9 @@ namespace Sketch.Busi
         {
             // MeasureWithOpt properties are left out here, so the readonly look does not grey out
             // their option choices.
-            if (prop.Category == PROP_GROUP_ID.RENDERING ||
-                prop.Category == PROP_GROUP_ID.PERFORMANCE ||
-                prop.Category == PROP_GROUP_ID.PROPERTIES && prop.ValueType != typeof(MeasureWithOpt))
+            if (prop.Category == PROP_GROUP_ID.DISPLAY ||
+                prop.Category == PROP_GROUP_ID.BEHAVIOR ||
+                prop.Category == PROP_GROUP_ID.GENERAL && prop.ValueType != typeof(MeasureWithOpt))
             {
                 if (ValbenixItemsModeIsOn() || ImageInspectionModeIsOn())
                 {
@@ -281,7 +281,7 @@ namespace Sketch.Busi
                 return true;
             }
 
-            if (_openingType == WOPTypeID.OPENING && SharedBalusterProps.IsHandledProp(id))
+            if (_openingType == WOPTypeID.SKT_WOP_STANDARD && SharedBalusterProps.IsHandledProp(id))
             {
                 return RailProps.GetProperty(id, prop);
             }
@@ -500,7 +500,7 @@ namespace Sketch.Busi
                         prop.SortIndex = 0;
                         prop.Value = this._shape;
                         bool isArcedWall = HelperIsArcedWall(GetOwner());
-                        for (int i = 0; i < (int)WOPShapeID.NUMSHAPES; ++i)
+                        for (int i = 0; i < (int)WOPShapeID.Count; ++i)
                         {
                             var shape = (WOPShapeID)i;
                             // The custom shape is offered only when the opening already has it, so
@@ -525,7 +525,7 @@ namespace Sketch.Busi
                     break;
                 case PropID.WindowType:
                     prop.Value = _windowInfo.type;
-                    for (var i = 0; i < (int)WindowStyleID.NUM_WINDOW_STYLES; ++i)
+                    for (var i = 0; i < (int)WindowStyleID.Count; ++i)
                     {
                         prop.AddOption((WindowStyleID)i, GetWindowTypeUIName((WindowStyleID)i));
                     }
@@ -548,7 +548,7 @@ namespace Sketch.Busi
                     }
                     else
                     {
-                        for (var i = 0; i < (int) DoorTypeID.NUM_DOOR_TYPES; ++i)
+                        for (var i = 0; i < (int) DoorTypeID.Count; ++i)
                         {
                             var x = (DoorTypeID) i;
                             if (x == DoorTypeID.SKT_DT_GATE) 
@@ -564,7 +564,7 @@ namespace Sketch.Busi
                     {
                         prop.Value = this._doorInfo.style;
                         bool isShed = this.DoorType == DoorTypeID.SHED;
-                        for (var i = 0; i < (int)DoorStyleID.NUM_DOOR_STYLES; ++i)
+                        for (var i = 0; i < (int)DoorStyleID.Count; ++i)
                         {
                             // Shed doors offer only the styles up to and including UNIFORMPANE.
                             if (isShed && i > (int)DoorStyleID.UNIFORMPANE)
@@ -603,9 +603,9 @@ namespace Sketch.Busi
                     {
                         // Clockwise rotation is shown as the right-hand swing, and anything else
                         // as the left-hand swing.
-                        prop.Value = GetDoorRotatesCW() ? DoorSwingID.DOOR_SWING_HANDED : DoorSwingID.DOOR_SWING_LEFT;
-                        prop.AddOption(DoorSwingID.DOOR_SWING_HANDED, RC.GetStr("SKWOPEN_RIGHT_HAND"));
-                        prop.AddOption(DoorSwingID.DOOR_SWING_LEFT, RC.GetStr("SKWOPEN_LEFT_HAND"));
+                        prop.Value = GetDoorRotatesCW() ? DoorSwingID.RIGHT_HAND : DoorSwingID.LEFT_HAND;
+                        prop.AddOption(DoorSwingID.RIGHT_HAND, RC.GetStr("SKWOPEN_RIGHT_HAND"));
+                        prop.AddOption(DoorSwingID.LEFT_HAND, RC.GetStr("SKWOPEN_LEFT_HAND"));
                         UpdateTypeImage(prop);
                     }
                     break;

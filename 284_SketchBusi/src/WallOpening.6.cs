@@ -26,7 +26,7 @@ namespace Sketch.Busi
         public override Result SetProperty(Property prop, ref UpdateType updateFlags, Properties dependentProps)
         {
             if (IsValidProperty(prop) == false)
-                return new Result(ResultCodes.INVALID_PROPERTY);
+                return new Result(ResultCodes.RC_PROPERTY_NOT_FOUND);
 
             Result result = new Result();
 
@@ -376,7 +376,7 @@ namespace Sketch.Busi
                         }
                         LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                         BuildBaseElevationDictionary();
-                        updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility | UpdateType.DoorMove | UpdateType.DestroyedLiteItem;     // cascade to children of parent who own this (Exterior suface comes to mind who keeps a list of children)
+                        updateFlags |= UpdateType.CLEANUP | UpdateType.Geometry | UpdateType.Snaps | UpdateType.Visibility | UpdateType.MoveOpening | UpdateType.DestroyedLiteItem;     // cascade to children of parent who own this (Exterior suface comes to mind who keeps a list of children)
                     }
                     break;
                 case PropID.Height:
@@ -526,7 +526,7 @@ namespace Sketch.Busi
                         Shape = eVal;
                         // Only the normal shape may run to the top of the wall, so any other shape
                         // clears that setting.
-                        if (Shape != WOPShapeID.NORMAL)
+                        if (Shape != WOPShapeID.SKT_WSH_RECT)
                             GoesToTopOfWall = false;
                         LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation
                         BuildBaseElevationDictionary();
@@ -536,7 +536,7 @@ namespace Sketch.Busi
                 case PropID.WindowType:
                     {
                         WindowStyleID eVal = (WindowStyleID)prop.Value;
-                        if (eVal < 0 || eVal > WindowStyleID.BAYWINDOW)
+                        if (eVal < 0 || eVal > WindowStyleID.SKT_WT_CASEMENT)
                             return new Result(WopErrorResult, RC.GetStr("SKT_RESULT_BAD_WINDOW_TYPE"));
                         WindowType = eVal;
                         updateFlags |= UpdateType.CLEANUP;
@@ -568,7 +568,7 @@ namespace Sketch.Busi
                             if (DoubleDoor)
                                 DoubleDoor = false;
                         }
-                        if (eVal < 0 || eVal > DoorTypeID.GARAGESECTIONAL)
+                        if (eVal < 0 || eVal >= DoorTypeID.Count)
                             return new Result(WopErrorResult, RC.GetStr("SKT_RESULT_BAD_DOOR_TYPE"));
                         DoorType = eVal;
                         updateFlags |= UpdateType.CLEANUP;
@@ -626,9 +626,9 @@ namespace Sketch.Busi
                             // If the requested swing already matches, nothing changes. Otherwise
                             // the rotation direction and the hinge end flip together so the door
                             // keeps its geometry.
-                            if (GetDoorRotatesCW() == (opening == DoorSwingID.CLOCKWISE ? true : false))
+                            if (GetDoorRotatesCW() == (opening == DoorSwingID.RIGHT_HAND ? true : false))
                                 break;
-                            SetDoorRotatesCW(opening == DoorSwingID.CLOCKWISE ? true : false);
+                            SetDoorRotatesCW(opening == DoorSwingID.RIGHT_HAND ? true : false);
                             HingeEnd = HingeEnd.Other();
                         }
                         break;
@@ -649,8 +649,8 @@ namespace Sketch.Busi
                     // base back at 0.
                     if (OpeningPos == WOPPosID.OFF)
                     {
-                        _openingType = WOPTypeID.NORMAL;    //openningPos had changed
-                        Shape = WOPShapeID.NORMAL;
+                        _openingType = WOPTypeID.SKT_WOP_STANDARD;    //openningPos had changed
+                        Shape = WOPShapeID.SKT_WSH_RECT;
                         SetBaseHeight(0, false);
                     }
                     LetSnappedExteriorSurfaceStealMeIfNecessary();  // time for exterior sheets and trim to update rotation

@@ -35,7 +35,7 @@ namespace Sketch.Busi
             switch (prop.ID)
             {
                 case PropID.BaseHeight:
-                    if ((owner != null && (owner.IsA(TypeID.RoofWall) || owner.IsA(TypeID.Fence) || owner.IsA(TypeID.ExteriorSurface))) || OpeningPos != WOPPosID.Default)
+                    if ((owner != null && (owner.IsA(TypeID.RoofWall) || owner.IsA(TypeID.Fence) || owner.IsA(TypeID.ExteriorSurface))) || OpeningPos != WOPPosID.WOP_POS_STANDARD)
                         b = false;
                     break;
                 // Interior base height applies only on an exterior surface whose base elevation
@@ -100,7 +100,7 @@ namespace Sketch.Busi
                     // Height is derived rather than edited for plain openings that run to the top
                     // of the wall, for fences, for non-default positions and for gable or hip
                     // shapes, whose heights come from their own properties.
-                    if ((_openingType == WOPTypeID.SKT_WOP_NONE && GoesToTopOfWall) || (owner != null && owner.IsA(TypeID.Fence)) || OpeningPos != WOPPosID.Default || Shape == WOPShapeID.Gable || Shape == WOPShapeID.Hip) 
+                    if ((_openingType == WOPTypeID.SKT_WOP_NONE && GoesToTopOfWall) || (owner != null && owner.IsA(TypeID.Fence)) || OpeningPos != WOPPosID.WOP_POS_STANDARD || Shape == WOPShapeID.SKT_WSH_TRIANGLE || Shape == WOPShapeID.SKT_WSH_TRAPEZOID) 
                         b = false;
                     break;
                 case PropID.Shape:
@@ -125,10 +125,10 @@ namespace Sketch.Busi
                 // multi-slider doors are excluded.
                 case PropID.DoorAngle:
                 case PropID.DoorSwing:
-                    b = _openingType == WOPTypeID.SKT_WOP_DOOR && _doorInfo.type != DoorTypeID.SKT_DT_POCKET && _doorInfo.type != DoorTypeID.SKT_DT_SLIDING && _doorInfo.type != DoorTypeID.MultiSlider;
+                    b = _openingType == WOPTypeID.SKT_WOP_DOOR && _doorInfo.type != DoorTypeID.SKT_DT_POCKET && _doorInfo.type != DoorTypeID.SKT_DT_SLIDING && _doorInfo.type != DoorTypeID.SKT_DT_SLIDING;
                     break;
                 case PropID.ToCeiling:
-                    b = (_openingType == WOPTypeID.SKT_WOP_NONE && Shape == WOPShapeID.Rectangle && OpeningPos == WOPPosID.Default);
+                    b = (_openingType == WOPTypeID.SKT_WOP_NONE && Shape == WOPShapeID.SKT_WSH_RECT && OpeningPos == WOPPosID.WOP_POS_STANDARD);
                     break;
                 case PropID.Name:
                 case PropID.ShowLabel:
@@ -149,7 +149,7 @@ namespace Sketch.Busi
                     {
                         b = false; break;
                     }
-                    b = Shape == WOPShapeID.Gable; 
+                    b = Shape == WOPShapeID.SKT_WSH_TRIANGLE; 
                     break;
                 case PropID.OpeningPeakHeight:
                 case PropID.OpeningSideHeight:
@@ -157,7 +157,7 @@ namespace Sketch.Busi
                     {
                         b = false; break;
                     }
-                    b = Shape == WOPShapeID.Hip; 
+                    b = Shape == WOPShapeID.SKT_WSH_TRAPEZOID; 
                     break;
                 // These stay valid for every opening type and skip the base-class check.
                 case PropID.Width:
@@ -186,7 +186,7 @@ namespace Sketch.Busi
         {
             if (_openingType == WOPTypeID.SKT_WOP_DOOR)
                 return false;
-            return (_openingType != WOPTypeID.SKT_WOP_WINDOW || _windowInfo.type == WindowStyleID.None) && OpeningPos == WOPPosID.Default;
+            return (_openingType != WOPTypeID.SKT_WOP_WINDOW || _windowInfo.type == WindowStyleID.SKT_WT_FIXED) && OpeningPos == WOPPosID.WOP_POS_STANDARD;
         }
 
         /// <summary>
@@ -261,7 +261,7 @@ namespace Sketch.Busi
             bool bOk = base.ConvertClientData();
             if (!bOk)
                 return false;
-            uint version = this.Document.ConvertedVersion;
+            uint version = (uint)this.Document.ConvertedVersion;
             if (version <= 122)
             {
                 SharedBalusterProps railProps = this.AddChildObject<SharedBalusterProps>();
@@ -542,7 +542,7 @@ namespace Sketch.Busi
         {
             // Candidates are offered for defaults, buddy requests or a plan hit; length and area
             // names follow the unit system, so feet use LF and SF and metric uses LM and M2.
-            if (defaultsOnly || PlanSelect(dp, pt, null) != SelectObjStates.SelectedNeither || buddy)
+            if (defaultsOnly || PlanSelect(dp, pt, null) != 0 || buddy)
             {
                 variables.Add(CreateVariableRef(FormatLongVarName("EA")));
                 if (!GetIsMetric())
@@ -600,7 +600,7 @@ namespace Sketch.Busi
                     {
                         // Non-line-item lengths use millimetres or inches, not the metres or feet
                         // of the line-item variables.
-                        SKT_DIM_UNIT lengthUnit = GetIsMetric() ? SKT_DIM_UNIT.SKT_DIM_MILLIMETER : SKT_DIM_UNIT.SKT_DIM_INCH;
+                        SKT_DIM_UNIT lengthUnit = GetIsMetric() ? SKT_DIM_UNIT.SKT_DIM_METER : SKT_DIM_UNIT.SKT_DIM_INCH;
 
                         _varDefs.Add(new VariableDef("OHL", lengthUnit, 1, RS.VAR_HEADER_LEN));
                         _varDefs.Add(new VariableDef("OFL", lengthUnit, 1, RS.VAR_FOOTER_LEN));
@@ -714,7 +714,7 @@ namespace Sketch.Busi
             IEnumerable<Dimensioned> enumerable;
             // Builds older than VistaR1 visit children in previous read order so conflicting codes
             // are renamed in the same order as before.
-            if (BuildNumber < SketchBuildNumberEnum.VistaR1)
+            if (BuildNumber < SketchBuildNumberEnum.BUILD_2014_SEP)
             {
                 Dimensioneds buddies = new Dimensioneds(this.ChildrenOfType<Dimensioned>());
                 buddies.Sort(new Comparison<Dimensioned>(Base.ComparePreviousReadOrder));
@@ -820,7 +820,7 @@ namespace Sketch.Busi
                     // higher than the center line of the opening
                     if (openingCLine.IsSegOnSegXY(surfaceLine, 1.0, true, 254.0, true, out result))
                     {
-                        if (buildNumber < SketchBuildNumberEnum.vista1)
+                        if (buildNumber < SketchBuildNumberEnum.BUILD_2014_SEP)
                             return true; // before vista, use the ol' straight-line 2d test
                         else if (opening.Parent != null && opening.Parent.ID != wallBase.ID)
                         {
@@ -843,7 +843,7 @@ namespace Sketch.Busi
                 double wbThickness = wallBase.Thickness;
                 if (openingCLine.IsSegOnSegXY(wbCenterLine, 1.0, true, wbThickness * 0.5, true, out result))
                 {
-                    if (wallBase.BuildNumber < SketchBuildNumberEnum.vista1)
+                    if (wallBase.BuildNumber < SketchBuildNumberEnum.BUILD_2014_SEP)
                         return true; // before vista, use the ol' straight-line 2d test
                     else if (opening.Parent != null && opening.Parent.ID != wallBase.ID)
                     {

@@ -22,7 +22,7 @@ namespace Sketch.Busi
                 DoorStyleID.SKT_DS_PANEL => RC.GetStr("SKT_DS_PANEL"),
                 DoorStyleID.SKT_DS_FRENCH => RC.GetStr("SKT_DS_FRENCH"),
                 DoorStyleID.SKT_DS_LOUVER => RC.GetStr("SKT_DS_LOUVER"),
-                DoorStyleID.HALF_LOUVER => RC.GetStr("SKT_DS_HALF_LOUVER"),
+                DoorStyleID.SKT_DS_HALF_LOUVER => RC.GetStr("SKT_DS_HALF_LOUVER"),
                 _ => "",
             };
         }
@@ -32,7 +32,7 @@ namespace Sketch.Busi
             {
                 WindowStyleID.SKT_WT_FIXED => RC.GetStr("SKT_WT_FIXED"),
                 WindowStyleID.SKT_WT_HUNG => RC.GetStr("SKT_WT_HUNG"),
-                WindowStyleID.HSLIDING => RC.GetStr("SKT_WT_HORIZ_SLIDING"),
+                WindowStyleID.SKT_WT_HORIZ_SLIDING => RC.GetStr("SKT_WT_HORIZ_SLIDING"),
                 WindowStyleID.SKT_WT_CASEMENT => RC.GetStr("SKT_WT_CASEMENT"),
                 _ => "",
             };
@@ -313,6 +313,52 @@ namespace Sketch.Busi
             // the clicked point. Nothing is validated or re-clamped afterwards.
             PointD ptToMove = PointD.ScaledVector(centerPt, pt, centerPt.Distance2D(pt));
             _centerPoly.Translate(ptToMove);
+        }
+
+        /// <summary>
+        /// Moves one side of the center polygon to the dragged point, the other sides staying. The
+        /// polygon runs P0, P1 along the base line, then up, so side 0 is the bottom, side 1 the
+        /// edge at end 1, side 2 the top and side 3 the edge at end 0. Assumed, as no version holds
+        /// it: bottom and top move on the height axis (Y when the owner is viewed in elevation,
+        /// else Z, as in SetHeight), and the base height is then read back from the polygon; the
+        /// edges move their end along the wall as MoveEndPoint does. is3D is not needed for this.
+        /// </summary>
+        public void MoveSide(int side, PointD pt, bool is3D)
+        {
+            Dimensioned owner = GetOwner();
+            if (_centerPoly.Count < 4)
+                return;
+
+            ClearRenderList();
+            if (side == 1 || side == 3)
+            {
+                double t;
+                if (owner != null && HelperIsArcedWall(owner))
+                {
+                    t = HelperGetArcInfo(owner).SnapT(pt);
+                }
+                else
+                {
+                    LineSeg baseLine = new LineSeg(HelperGetBaseLineEndPoint(owner, 0), HelperGetBaseLineEndPoint(owner, 1));
+                    t = baseLine.SnapTXY(pt);
+                }
+                MoveEndPoint(side == 1 ? 1 : 0, t, true, true, false);
+                return;
+            }
+
+            bool upIsY = owner != null && HelperViewedInElevation(owner);
+            double up = upIsY ? pt.Y : pt.Z;
+            int first = side == 0 ? 0 : 2;
+            for (int i = first; i < first + 2; i++)
+            {
+                PointD p = _centerPoly.GetPoint(i);
+                _centerPoly.SetPoint(i, upIsY ? new PointD(p.X, up, p.Z) : p.SetZ(up));
+            }
+            if (side == 0)
+                UpdateBaseHeight();
+            if (owner != null)
+                owner.Dirty = true;
+            UpdateFlag |= UpdateType.All;
         }
 
         // snaps to the center point of the opening's polygon
@@ -597,7 +643,7 @@ namespace Sketch.Busi
             _shape = WOPShapeID.SKT_WSH_RECT;
             _color = SysCore.STDCOLOR_BEIGE;
             _textureID = 0;
-            _doorInfo.type = DoorTypeID.Entry;
+            _doorInfo.type = DoorTypeID.SKT_DT_STANDARD;
             _doorInfo.style = DoorStyleID.SKT_DS_FLAT;
             _doorInfo.angle = (int)DimDefs.DefaultDoorAngle;
             // Flag 256 is cleared along with the other styles, so each re-initialisation returns
@@ -634,7 +680,7 @@ namespace Sketch.Busi
                         //iterate through the snapped walls - save the highest value
                         foreach (WallBase snapWall in snappedWalls)
                         {
-                            defBaseHeight = Math.Max(defBaseHeight, CalcBaseHeightRelativeToWall(snapWall, defDimensions));
+                            defBaseHeight = Math.Max(defBaseHeight, Math.Max(CalcBaseHeightRelativeToWall(snapWall, defDimensions, 0), CalcBaseHeightRelativeToWall(snapWall, defDimensions, 1)));
                         }
                     }
                 }

@@ -232,8 +232,8 @@ namespace Sketch.Busi
     {
       // The surface points are pushed onto the centre arc radius so the frame closes against the
       // curved centre line.
-      PointD cpt0 = centerArc.GetPointOnArc(surfPt0, forceAtRadius: true);
-      PointD cpt1 = centerArc.GetPointOnArc(surfPt1, forceAtRadius: true);
+      PointD cpt0 = centerArc.GetPointOnArc(surfPt0, true);
+      PointD cpt1 = centerArc.GetPointOnArc(surfPt1, true);
       Polygon frame;
       if (reverseWinding)
       {
@@ -380,12 +380,12 @@ namespace Sketch.Busi
 
     public void FlipHorizontal()
     {
-      Flip(horizontal: true);
+      Flip(true);
     }
 
     public void FlipVertical()
     {
-      Flip(horizontal: false);
+      Flip(false);
     }
 
     public double CalcSurfaceArea(Dimensioned pWall, int side, bool bDeducted)
@@ -469,17 +469,17 @@ namespace Sketch.Busi
 
     public DrawingProps GetDrawingProps()
     {
-      DrawingProps props = DrawingProps.dpNull;
+      DrawingProps props = DrawingProps.DEFAULT;
       switch (_openingType)
       {
         case WOPTypeID.SKT_WOP_DOOR:
-          props = DrawingProps.dpWallDoom;
+          props = DrawingProps.DOOR_OPENING;
           break;
-        case WOPTypeID.wopSkylight:
-          props = DrawingProps.dpWallSkyLight;
+        case WOPTypeID.SKT_WOP_STANDARD:
+          props = DrawingProps.WALL_OPENING;
           break;
         case WOPTypeID.SKT_WOP_WINDOW:
-          props = DrawingProps.dpWallWindow;
+          props = DrawingProps.WINDOW_OPENING;
           break;
       }
       return props;
@@ -691,6 +691,16 @@ namespace Sketch.Busi
       return CalcGoesToTopOfWall(pWall, out var side);
     }
 
+    /// <summary>
+    /// True when the opening's top (base height plus height) reaches the wall's height
+    /// (HelperWallHeight); side is the wall side measured, always 0 here.
+    /// </summary>
+    public bool CalcGoesToTopOfWall(Dimensioned pWall, out int side)
+    {
+      side = 0;
+      return pWall != null && SktMathExt.GE(BaseHeight + Height, HelperWallHeight(pWall));
+    }
+
     public bool GetGoesToTopOfWall(Dimensioned wall, bool checkEachSurface)
     {
       // Stored flags only describe the parent wall; any other wall is worked out fresh.
@@ -744,7 +754,7 @@ namespace Sketch.Busi
         else if (pWall.IsA(TypeID.WallBase))
         {
           WallBase pBase = (WallBase)pWall;
-          WallSurfaces wSurfs = pBase.GetWallSurfaces();
+          WallSurfaces wSurfs = new WallSurfaces(pBase.GetWallSurfaces());
           foreach (WallSurface wSurf in wSurfs)
           {
             Polygon surfPoly = wSurf.GetSurfacePolyCopy();

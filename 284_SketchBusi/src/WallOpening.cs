@@ -3,6 +3,7 @@ namespace Sketch.Busi
     using Interface;
     using Interface.Extras;
     using Sys;
+    using Sketch.Data.Res;
     using CoreEnumerations;
     using System;
     using System.Collections.Generic;
@@ -109,7 +110,7 @@ namespace Sketch.Busi
             _baseElevationInSU = 0;
             _sideAHeight = DimDefs.DefaultWindowHeight * .5;
             _sideBHeight = DimDefs.DefaultWindowHeight;
-            OpeningPos = WOPPosID.CUST_LOC1;
+            OpeningPos = WOPPosID.WOP_POS_STANDARD;
             _doorInfo.type = 0;
             _doorInfo.style = 0;
             _doorInfo.angle = (int)DimDefs.DefaultDoorAngle;
@@ -317,11 +318,11 @@ namespace Sketch.Busi
         /// </summary>
         void UpdateTypeImage(Property prop)
         {
-            if (OpeningType == WOPTypeID.DOOR_TYPE)
+            if (OpeningType == WOPTypeID.SKT_WOP_DOOR)
             {
                 UpdateDoorImage(prop);
             }
-            else if (OpeningType == WOPTypeID.WINDOW_TYPE)
+            else if (OpeningType == WOPTypeID.SKT_WOP_WINDOW)
             {
                 UpdateWindowImage(prop);
             }
@@ -340,7 +341,6 @@ namespace Sketch.Busi
             // Door types not listed here leave the property image as it was.
             switch (DoorType)
             {
-                case DoorTypeID.DEFAULT: // fall
                 case DoorTypeID.SKT_DT_STANDARD:
                     // Double doors show no hinge side, so swing direction is only used for single
                     // doors.
@@ -348,9 +348,9 @@ namespace Sketch.Busi
                     {	// double standard
                         // Any angle other than 20 or 45 degrees falls through to the 90 degree
                         // image.
-                        if (DoorAngle == DoorAngleID.Rotates20)
+                        if (DoorAngle == DoorAngleID.ANGLE_20)
                             prop.ImageResID = "illus.door_standard_double_1.png"; // 20 degrees
-                        else if (DoorAngle == DoorAngleID.Rotates45)
+                        else if (DoorAngle == DoorAngleID.ANGLE_45)
                             prop.ImageResID = "illus.door_standard_double_2.png"; // 45 degrees
                         else
                             prop.ImageResID = "illus.door_standard_double_3.png"; // 90 degrees
@@ -361,18 +361,18 @@ namespace Sketch.Busi
                         // left-hand ones otherwise.
                         if (GetDoorRotatesCW())
                         {
-                            if (DoorAngle == DoorAngleID.Rotates20)
+                            if (DoorAngle == DoorAngleID.ANGLE_20)
                                 prop.ImageResID = "illus.door_standard_right_1.png";
-                            else if (DoorAngle == DoorAngleID.Rotates45)
+                            else if (DoorAngle == DoorAngleID.ANGLE_45)
                                 prop.ImageResID = "illus.door_standard_right_2.png";
                             else
                                 prop.ImageResID = "illus.door_standard_right_3.png";
                         }
                         else
                         {
-                            if (DoorAngle == DoorAngleID.Rotates20)
+                            if (DoorAngle == DoorAngleID.ANGLE_20)
                                 prop.ImageResID = "illus.door_standard_left_1.png";
-                            else if (DoorAngle == DoorAngleID.Rotates45)
+                            else if (DoorAngle == DoorAngleID.ANGLE_45)
                                 prop.ImageResID = "illus.door_standard_left_2.png";
                             else
                                 prop.ImageResID = "illus.door_standard_left_3.png";
@@ -382,9 +382,9 @@ namespace Sketch.Busi
                 case DoorTypeID.SKT_DT_BIFOLD:
                     if (DoubleDoor)
                     {	// double bi-fold
-                        if (DoorAngle == DoorAngleID.Rotates20)
+                        if (DoorAngle == DoorAngleID.ANGLE_20)
                             prop.ImageResID = "illus.door_bifold_double_1.png"; // 20 degrees
-                        else if (DoorAngle == DoorAngleID.Rotates45)
+                        else if (DoorAngle == DoorAngleID.ANGLE_45)
                             prop.ImageResID = "illus.door_bifold_double_2.png"; // 45 degrees
                         else
                             prop.ImageResID = "illus.door_bifold_double_3.png"; // 90 degrees
@@ -395,18 +395,18 @@ namespace Sketch.Busi
                         {
                             // Single bi-fold doors at 20 degrees use one image for both swing
                             // directions.
-                            if (DoorAngle == DoorAngleID.Rotates20)
+                            if (DoorAngle == DoorAngleID.ANGLE_20)
                                 prop.ImageResID = "illus.door_bifold_1.png";
-                            else if (DoorAngle == DoorAngleID.Rotates45)
+                            else if (DoorAngle == DoorAngleID.ANGLE_45)
                                 prop.ImageResID = "illus.door_bifold_right_2.png";
                             else
                                 prop.ImageResID = "illus.door_bifold_right_3.png";
                         }
                         else
                         {
-                            if (DoorAngle == DoorAngleID.Rotates20)
+                            if (DoorAngle == DoorAngleID.ANGLE_20)
                                 prop.ImageResID = "illus.door_bifold_1.png";
-                            else if (DoorAngle == DoorAngleID.Rotates45)
+                            else if (DoorAngle == DoorAngleID.ANGLE_45)
                                 prop.ImageResID = "illus.door_bifold_left_2.png";
                             else
                                 prop.ImageResID = "illus.door_bifold_left_3.png";
@@ -421,9 +421,9 @@ namespace Sketch.Busi
                 case DoorTypeID.SKT_DT_DUTCH:
                     if (DoubleDoor)
                     {	// double dutch
-                        if (DoorAngle == DoorAngleID.Rotates20)
+                        if (DoorAngle == DoorAngleID.ANGLE_20)
                             prop.ImageResID = "illus.door_dutch_double_1.png"; // 20 degrees
-                        else if (DoorAngle == DoorAngleID.Rotates45)
+                        else if (DoorAngle == DoorAngleID.ANGLE_45)
                             prop.ImageResID = "illus.door_dutch_double_2.png"; // 45 degrees
                         else
                             prop.ImageResID = "illus.door_dutch_double_3.png"; // 90 degrees
@@ -432,18 +432,18 @@ namespace Sketch.Busi
                     {	// single dutch
                         if (GetDoorRotatesCW())
                         {
-                            if (DoorAngle == DoorAngleID.Rotates20)
+                            if (DoorAngle == DoorAngleID.ANGLE_20)
                                 prop.ImageResID = "illus.door_dutch_right_1.png";
-                            else if (DoorAngle == DoorAngleID.Rotates45)
+                            else if (DoorAngle == DoorAngleID.ANGLE_45)
                                 prop.ImageResID = "illus.door_dutch_right_2.png";
                             else
                                 prop.ImageResID = "illus.door_dutch_right_3.png";
                         }
                         else
                         {
-                            if (DoorAngle == DoorAngleID.Rotates20)
+                            if (DoorAngle == DoorAngleID.ANGLE_20)
                                 prop.ImageResID = "illus.door_dutch_left_1.png";
-                            else if (DoorAngle == DoorAngleID.Rotates45)
+                            else if (DoorAngle == DoorAngleID.ANGLE_45)
                                 prop.ImageResID = "illus.door_dutch_left_2.png";
                             else
                                 prop.ImageResID = "illus.door_dutch_left_3.png";
@@ -474,7 +474,7 @@ namespace Sketch.Busi
         {
             switch (WindowType)
             {
-                case WindowStyleID.OTHER:
+                case WindowStyleID.SKT_WT_FIXED:
                     // Only the generic window style varies its image by shape. The named styles
                     // use one image for every shape.
                     switch (this.Shape)
@@ -485,16 +485,16 @@ namespace Sketch.Busi
                         case WOPShapeID.SKT_WSH_FLAT_ARCH:
                             prop.ImageResID = "illus.window_flatarch.png";
                             break;
-                        case WOPShapeID.RND_ARCH:
+                        case WOPShapeID.SKT_WSH_ROUND_ARCH:
                             prop.ImageResID = "illus.window_roundarch.png";
                             break;
-                        case WOPShapeID.OVAL:
+                        case WOPShapeID.SKT_WSH_ROUND:
                             prop.ImageResID = "illus.window_round.png";
                             break;
-                        case WOPShapeID.OCTAGONAL:
+                        case WOPShapeID.SKT_WSH_OCTAGON:
                             prop.ImageResID = "illus.window_octagon.png";
                             break;
-                        case WOPShapeID.TRAPIZOID:
+                        case WOPShapeID.SKT_WSH_TRAPEZOID:
                             prop.ImageResID = "illus.window_trap.png";
                             break;
                         case WOPShapeID.SKT_WSH_TRIANGLE:
@@ -502,10 +502,10 @@ namespace Sketch.Busi
                             break;
                     }
                     break;
-                case WindowStyleID.DOUBLEHUNG:
+                case WindowStyleID.SKT_WT_HUNG:
                     prop.ImageResID = "illus.window_hung.png";
                     break;
-                case WindowStyleID.SLIDING:
+                case WindowStyleID.SKT_WT_HORIZ_SLIDING:
                     prop.ImageResID = "illus.window_horiz_sliding.png";
                     break;
                 case WindowStyleID.SKT_WT_CASEMENT:
@@ -531,16 +531,16 @@ namespace Sketch.Busi
                 case WOPShapeID.SKT_WSH_FLAT_ARCH:
                     prop.ImageResID = "illus.missing_flatarch.png";
                     break;
-                case WOPShapeID.RND_ARCH:
+                case WOPShapeID.SKT_WSH_ROUND_ARCH:
                     prop.ImageResID = "illus.missing_roundarch.png";
                     break;
-                case WOPShapeID.OVAL:
+                case WOPShapeID.SKT_WSH_ROUND:
                     prop.ImageResID = "illus.missing_round.png";
                     break;
-                case WOPShapeID.OCTAGONAL:
+                case WOPShapeID.SKT_WSH_OCTAGON:
                     prop.ImageResID = "illus.missing_octagon.png";
                     break;
-                case WOPShapeID.TRAPIZOID:
+                case WOPShapeID.SKT_WSH_TRAPEZOID:
                     prop.ImageResID = "illus.missing_trap.png";
                     break;
                 case WOPShapeID.SKT_WSH_TRIANGLE:
@@ -770,7 +770,7 @@ namespace Sketch.Busi
                 {
                     cornerFound = false; // we haven't done the corner calculation yet
                     var myOpType = this.OpeningType;
-                    if (myOpType == WOPTypeID.DOOR_TYPE)
+                    if (myOpType == WOPTypeID.SKT_WOP_DOOR)
                     {
                         value = Width + (2 * Height);
                     }
@@ -796,7 +796,7 @@ namespace Sketch.Busi
 
                     // For doors and zero-base openings, the Z of the first centre corner marks the
                     // base line. Edges ending at that Z are not counted.
-                    if (myOpType == WOPTypeID.DOOR_TYPE ||
+                    if (myOpType == WOPTypeID.SKT_WOP_DOOR ||
                         (myOpType == 0 && this.BaseHeight == 0))
                     {
                         if (!Polygon.NullOrEmpty(_centerPoly))
@@ -805,7 +805,7 @@ namespace Sketch.Busi
 
                     foreach (Polygon polygon in pPolys)
                     {
-                        if (myOpType == WOPTypeID.DOOR_TYPE ||
+                        if (myOpType == WOPTypeID.SKT_WOP_DOOR ||
                             (myOpType == 0 && this.BaseHeight == 0))
                         {
                             // draw the line from Z of 0 to the base of the window

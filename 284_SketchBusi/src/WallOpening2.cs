@@ -33,7 +33,7 @@ namespace Sketch.Busi
             // exactly.
             if (this.IsEndAttachedToVertex(pWall, end) == true) 
             {
-                if (this.HelperIsArcedWall(pWall) == true)
+                if (HelperIsArcedWall(pWall) == true)
                 {
                     // A reversed opening runs opposite to the wall, so its end index is swapped
                     // before the wall's end geometry is looked up.
@@ -83,17 +83,17 @@ namespace Sketch.Busi
                 pt = this.GetBaseLineEndPoint(end);
                 // In elevation the base line point is in elevation space; the inverse transform
                 // brings it back to plan space before it is snapped to the arc or shifted.
-                if (this.HelperViewedInElevation(pWall) == true)
+                if (HelperViewedInElevation(pWall) == true)
                 {
                     Transform t = new Transform();
                     Transform it = new Transform();
-                    this.HelperGetElevationTransforms(pWall, t, it, surface);
+                    HelperGetElevationTransforms(pWall, t, it, surface);
                     pt = it.Matrix.Transform(pt);
                 }
 
-                if (this.HelperIsArcedWall(pWall) == true)
+                if (HelperIsArcedWall(pWall) == true)
                 {
-                    this.HelperGetArcInfo(pWall, surface).SnapPoint(pt, out pt);
+                    HelperGetArcInfo(pWall, surface).SnapPoint(pt, out pt);
                 }
                 else if (pWall.IsA(TypeID.WallBase) == true)
                 {
@@ -114,7 +114,7 @@ namespace Sketch.Busi
         {
             var pWall = this.GetOwner();
 
-            if (pWall != null && this.HelperViewedInElevation(pWall) == false)
+            if (pWall != null && HelperViewedInElevation(pWall) == false)
             {
                 PointD e0 = this.GetBaseLineEndPoint(0);
                 PointD e1 = this.GetBaseLineEndPoint(1);
@@ -129,9 +129,9 @@ namespace Sketch.Busi
                 double t0;
                 double t1;
 
-                if (this.HelperIsArcedWall(pWall) == true)
+                if (HelperIsArcedWall(pWall) == true)
                 {
-                    Arc a = this.HelperGetArcInfo(pWall);
+                    Arc a = HelperGetArcInfo(pWall);
                     Arc aTmp = a.GetArcSplitOnPoints(e0, e1);
                     oldMid = aTmp.GetCenterPointOnArc();
                     newEnd0 = a.GetPointOnArc(oldMid, -w * 0.5);
@@ -156,7 +156,7 @@ namespace Sketch.Busi
                 {
                     oldMid = PointD.GetMidPoint(e0, e1);
 
-                    PointD normal = this.HelperGetVector(pWall);
+                    PointD normal = HelperGetVector(pWall);
                     PointD vec = this.GetVector();
                     // The wall direction is flipped to match the opening's own direction. Without
                     // this, the new end 0 and end 1 could be swapped relative to the existing
@@ -170,8 +170,8 @@ namespace Sketch.Busi
                     newEnd0 = oldMid - normal;
                     newEnd1 = oldMid + normal;
 
-                    PointD ep0 = this.HelperGetBaseLineEndPoint(pWall, 0);
-                    PointD ep1 = this.HelperGetBaseLineEndPoint(pWall, 1);
+                    PointD ep0 = HelperGetBaseLineEndPoint(pWall, 0);
+                    PointD ep1 = HelperGetBaseLineEndPoint(pWall, 1);
 
                     var ls = new LineSeg(ep0, ep1);
                     t0 = ls.SnapT(newEnd0);
@@ -297,7 +297,7 @@ namespace Sketch.Busi
 
             // In elevation, height runs along Y; in plan, it runs along Z. Only the top two
             // corners (P2, P3) are moved.
-            if (pWall != null && this.HelperViewedInElevation(pWall) == true)
+            if (pWall != null && HelperViewedInElevation(pWall) == true)
             {
                 pt1 = new PointD(pt1.X,      pt0.Y + h, pt1.Z);
                 pt2 = new PointD(pt2.X,      pt0.Y + h, pt2.Z);
@@ -310,6 +310,16 @@ namespace Sketch.Busi
 
             _centerPoly.P2 = pt1;
             _centerPoly.P3 = pt2;
+        }
+
+        /// <summary>
+        /// Sets the base height, as the callers (opening defaults, placing, the floor-plan import)
+        /// name it. The BaseHeight property already keeps the base within the owner on every set,
+        /// so validate asks for nothing beyond it.
+        /// </summary>
+        public void SetBaseHeight(double baseHeight, bool validate)
+        {
+            BaseHeight = baseHeight;
         }
 
         /// <summary>
@@ -342,7 +352,7 @@ namespace Sketch.Busi
 
             BoundingCube bc = new BoundingCube(polys);
 
-            if (this.HelperViewedInElevation(pWall) == false)
+            if (HelperViewedInElevation(pWall) == false)
             {
                 return bc.DeltaZ;
             }
@@ -405,7 +415,7 @@ namespace Sketch.Busi
             {
                 // Openings that run to the top of the wall measure from their base height up to
                 // the wall surface height, not from the center quad.
-                return this.HelperGetSurfaceHeight(pWall, surface) - _baseHeight;
+                return HelperGetSurfaceHeight(pWall, surface) - _baseHeight;
             }
 
             PointD pt3 = _centerPoly.P0;
@@ -439,11 +449,11 @@ namespace Sketch.Busi
         public Polygon GetSurfacePoly(WallBase pWall, int surface)
         {
             // Checking if shape-need-cut, if it is 0 then it is a simple rectangle
-            if (_shape != WOPShapeID.WOP_SHAPE_NONE && this.OpeningPos == WOPPosID.WOP_POS_NONE)
+            if (_shape != WOPShapeID.SKT_WSH_RECT && this.OpeningPos == WOPPosID.WOP_POS_STANDARD)
             {
                 if (_openingType == WOPTypeID.SKT_WOP_DOOR
                     || (_openingType == WOPTypeID.SKT_WOP_WINDOW
-                    && _windowInfo.type == WindowStyleID.WINDOW_STANDARD))
+                    && _windowInfo.type == WindowStyleID.SKT_WT_FIXED))
                 {
                     PointD shiftVec = this.GetSurfaceOffsetVectorXY(pWall, surface);
                     Polygon tempPoly = this.GetShapePoly();
@@ -456,27 +466,27 @@ namespace Sketch.Busi
             PointD pt1 = this.GetSurfaceEndPoint(pWall, surface, 1);
 
             double windowHeight = (this.GoesToTopOfWall == false) ? this.Height
-                                  : this.HelperViewedInElevation(pWall) ? this.GetLowerSurfaceMaxHeight(pWall)
+                                  : HelperViewedInElevation(pWall) ? this.GetLowerSurfaceMaxHeight(pWall)
                                   : this.GetLowerSurfaceMaxHeight(pWall, true);
 
             Transform t = new Transform();
             Transform it = new Transform();
-            this.HelperGetElevationTransforms(pWall, t, it, surface);
+            HelperGetElevationTransforms(pWall, t, it, surface);
 
             Polygon op = new Polygon();
 
             // A staircase wall with a positioned opening follows the stair profile. The line is
             // put in plan space and at the stair start Z first, because
             // GetSurfacePolyUsingStaircase works from there.
-            if (pWall.IsA(TypeID.StaircaseWall) && this.OpeningPos != WOPPosID.WOP_POS_NONE)
+            if (pWall.IsA(TypeID.StaircaseWall) && this.OpeningPos != WOPPosID.WOP_POS_STANDARD)
             {
                 LineSeg ls = new LineSeg(pt0, pt1);
-                if (this.HelperViewedInElevation(pWall))
+                if (HelperViewedInElevation(pWall))
                 {
                     ls = ls.Transform(it);
                 }
 
-                PointD startPtStair = this.HelperGetBaseLineEndPoint(pWall, 0);
+                PointD startPtStair = HelperGetBaseLineEndPoint(pWall, 0);
                 ls = ls.SetZs(startPtStair.Z);
                 op = this.GetSurfacePolyUsingStaircase(pWall, ls);
             }
@@ -491,7 +501,7 @@ namespace Sketch.Busi
             }
 
             bool isExteriorWall = pWall.IsA(TypeID.Wall) || pWall.IsA(TypeID.RoofWall);
-            Polygon thisWall = isExteriorWall ? this.HelperGetSurfacePoly(pWall, surface) : new Polygon();
+            Polygon thisWall = isExteriorWall ? HelperGetSurfacePoly(pWall, surface) : new Polygon();
 
             op.Transform(t);
             // The winding is taken after the transform to elevation space, since
@@ -503,16 +513,16 @@ namespace Sketch.Busi
             // On exterior walls an opening that TestInsideOrOutside accepts against the wall
             // surface is returned as is, still in elevation space. The inverse transform is not
             // applied.
-            if (isExteriorWall && this.TestInsideOrOutside(op, thisWall))
+            if (isExteriorWall && TestInsideOrOutside(op, thisWall))
             {
                 return op;
             }
 
-            this.ResetOrientationAndShiftPoly(op, ccw);
+            ResetOrientationAndShiftPoly(op, ccw);
 
             // A positioned opening viewed in elevation stays in elevation space; all other cases
             // go back to plan space.
-            if (this.OpeningPos == WOPPosID.WOP_POS_NONE || this.HelperViewedInElevation(pWall) == false)
+            if (this.OpeningPos == WOPPosID.WOP_POS_STANDARD || HelperViewedInElevation(pWall) == false)
             {
                 op.Transform(it);
             }
@@ -587,7 +597,7 @@ namespace Sketch.Busi
             }
             else
             {
-                theWall = this.HelperGetSurfacePoly(pWall, surface);
+                theWall = HelperGetSurfacePoly(pWall, surface);
             }
 
             // This puts the opening polygon in the wall surface space of pWall, whether
@@ -597,10 +607,10 @@ namespace Sketch.Busi
 
             Transform t = new Transform();
             Transform it = new Transform();
-            this.HelperGetElevationTransforms(pWall, t, it, surface);
+            HelperGetElevationTransforms(pWall, t, it, surface);
 
             // Transform to the model's elevation plane.
-            bool isInElevation = this.HelperViewedInElevation(pWall);
+            bool isInElevation = HelperViewedInElevation(pWall);
 
             if (isInElevation == false)
             {
@@ -609,7 +619,7 @@ namespace Sketch.Busi
 
             // The opening is moved to elevation space only when its own owner is not shown in
             // elevation. pWall can differ from the owner, so the two tests are separate.
-            if (!this.HelperViewedInElevation(this.GetOwner()))
+            if (!HelperViewedInElevation(this.GetOwner()))
             {
                 op.Transform(t);
             }
@@ -629,7 +639,7 @@ namespace Sketch.Busi
             {
                 Polygon pPoly = polys[i];
                 var isCCW = pPoly.IsCCWXY();
-                this.ResetOrientationAndShiftPoly(pPoly, isCCW);     // S_A and S_B work
+                ResetOrientationAndShiftPoly(pPoly, isCCW);     // S_A and S_B work
 
                 if (!isInElevation)
                 {
@@ -660,7 +670,7 @@ namespace Sketch.Busi
         {
             Polygon wall;
 
-            int surface = this.HelperViewedSurface(pWall);
+            int surface = HelperViewedSurface(pWall);
 
             PointD p0 = _centerPoly.P0;
             PointD p1 = _centerPoly.P1;
@@ -707,16 +717,16 @@ namespace Sketch.Busi
             }
 
             Transform t = new Transform();
-            this.HelperGetElevationTransforms(pWall, t, null, surface);
+            HelperGetElevationTransforms(pWall, t, null, surface);
 
             wall.Transform(t);
 
             bool lsccw = ls.IsCCWXY();
-            if (this.TestInsideOrOutside(ls, wall))
+            if (TestInsideOrOutside(ls, wall))
             {
                 return ls;
             }
-            this.ResetOrientationAndShiftPoly(ls, lsccw);
+            ResetOrientationAndShiftPoly(ls, lsccw);
             return ls;
         }
 
@@ -729,10 +739,10 @@ namespace Sketch.Busi
         {
             // These shapes are not built on arced walls. UpdateToShapeSupportedInArcedWall resets
             // them to a plain rectangle and returns true when it does.
-            if (shape == WOPShapeID.WOP_SHAPE_CIRCLE ||
-                shape == WOPShapeID.WOP_SHAPE_OCTAGON ||
-                shape == WOPShapeID.WOP_SHAPE_TRIANGLE ||
-                shape == WOPShapeID.WOP_SHAPE_TRAPEZOID)
+            if (shape == WOPShapeID.SKT_WSH_ROUND ||
+                shape == WOPShapeID.SKT_WSH_OCTAGON ||
+                shape == WOPShapeID.SKT_WSH_TRIANGLE ||
+                shape == WOPShapeID.SKT_WSH_TRAPEZOID)
             {
                 return false;
             }
@@ -744,7 +754,7 @@ namespace Sketch.Busi
         {
             if (IsShapeSupportedInArcedWall(this.Shape) == false)
             {
-                this.Shape = WOPShapeID.WOP_SHAPE_NONE;
+                this.Shape = WOPShapeID.SKT_WSH_RECT;
                 return true;
             }
             return false;
@@ -758,10 +768,10 @@ namespace Sketch.Busi
         {
             switch (_shape)
             {
-                case WOPShapeID.WOP_SHAPE_NONE:
+                case WOPShapeID.SKT_WSH_RECT:
                     return LinearUnits(this.Width, this.GetIsMetric(), string.Empty);
 
-                case WOPShapeID.WOP_SHAPE_OCTAGON:
+                case WOPShapeID.SKT_WSH_OCTAGON:
                     Polygon p1 = this.GetShapePoly();
                     BoundingCube bbox = p1.GetBoundingCube();
                     LineSeg c = null;
@@ -791,10 +801,10 @@ namespace Sketch.Busi
         {
             switch (_shape)
             {
-                case WOPShapeID.WOP_SHAPE_NONE:
+                case WOPShapeID.SKT_WSH_RECT:
                     return LinearUnits(this.Width, this.GetIsMetric(), string.Empty);
 
-                case WOPShapeID.WOP_SHAPE_OCTAGON:
+                case WOPShapeID.SKT_WSH_OCTAGON:
                     Polygon p1 = this.GetShapePoly();
                     BoundingCube bbox = p1.GetBoundingCube();
                     for (int j = 0; j < p1.Count; j++)
@@ -819,11 +829,11 @@ namespace Sketch.Busi
         {
             switch (_shape)
             {
-                case WOPShapeID.WOP_SHAPE_NONE:
+                case WOPShapeID.SKT_WSH_RECT:
                     // A plain rectangle has two legs, each the full opening height.
                     return LinearUnits(2 * this.Height, this.GetIsMetric(), string.Empty);
 
-                case WOPShapeID.WOP_SHAPE_OCTAGON:
+                case WOPShapeID.SKT_WSH_OCTAGON:
                     Polygon p1 = this.GetShapePoly();
                     p1.GetBoundingCube();
                     double totalLength = 0;
@@ -863,32 +873,32 @@ namespace Sketch.Busi
             Polygon poly;
             if ((_openingType == WOPTypeID.SKT_WOP_DOOR) ||
                 (_openingType == WOPTypeID.SKT_WOP_WINDOW &&
-                 _windowInfo.type == WindowStyleID.WINDOW_STANDARD))
+                 _windowInfo.type == WindowStyleID.SKT_WT_FIXED))
             {
                 bool reverse = false;
 
                 switch (_shape)
                 {
-                    case WOPShapeID.WOP_SHAPE_NONE:
+                    case WOPShapeID.SKT_WSH_RECT:
                         poly = new Polygon(startingPoly);
                         break;
-                    case WOPShapeID.WOP_SHAPE_CIRCLE:
-                    case WOPShapeID.WOP_SHAPE_SEMICIRCLE:
+                    case WOPShapeID.SKT_WSH_ROUND:
+                    case WOPShapeID.SKT_WSH_ROUND_ARCH:
                     case WOPShapeID.WOP_SHAPE_GOTHIC:
                         poly = GetRoundShape(startingPoly);
                         reverse = true;
                         break;
-                    case WOPShapeID.WOP_SHAPE_OCTAGON:
+                    case WOPShapeID.SKT_WSH_OCTAGON:
                         poly = GetOctagonShape(startingPoly);
                         reverse = true;
                         break;
-                    case WOPShapeID.WOP_SHAPE_TRAPEZOID:
+                    case WOPShapeID.SKT_WSH_TRAPEZOID:
                         poly = GetTrapezoidShape(startingPoly);
                         break;
-                    case WOPShapeID.WOP_SHAPE_TRIANGLE:
+                    case WOPShapeID.SKT_WSH_TRIANGLE:
                         poly = GetTriangleShape(startingPoly);
                         break;
-                    case WOPShapeID.WOP_SHAPE_CUSTOM_2:
+                    case WOPShapeID.SKT_WSH_CUSTOM:
                         poly = GetCustomPoly(startingPoly);
                         break;
                     default:
@@ -923,7 +933,7 @@ namespace Sketch.Busi
         {
             var pWall = this.GetOwner();
 
-            if (pWall != null && pWall.IsA(TypeID.WallBase) && this.HelperIsArcedWall(pWall))
+            if (pWall != null && pWall.IsA(TypeID.WallBase) && HelperIsArcedWall(pWall))
             {
                 var wallBase = (WallBase) pWall;
                 LineSeg cl = this.GetCenterLine();
@@ -931,8 +941,8 @@ namespace Sketch.Busi
                 PointD ptA = cl.P0;
                 PointD ptB = cl.P1;
 
-                Arc baseArc = this.HelperGetArcInfo(pWall);
-                Arc newArc = this.HelperGetArcInfo(pWall, side);
+                Arc baseArc = HelperGetArcInfo(pWall);
+                Arc newArc = HelperGetArcInfo(pWall, side);
 
                 Arc arcTmp = baseArc.GetArcSplitOnPoints(ptA, ptB);
                 // The opening's arc is moved by half the wall thickness toward the requested side.
@@ -943,7 +953,7 @@ namespace Sketch.Busi
                                  : arcTmp.GetArcWithDiffRadius(arcTmp.Radius + wallBase.Thickness * 0.5);
 
                 LineSeg li = this.GetSurfaceLine(pWall, side);
-                GeomD pgon = this.HelperGetArcedSurfacePoints(pWall, side);
+                GeomD pgon = HelperGetArcedSurfacePoints(pWall, side);
 
                 if (pgon == null)
                 {
@@ -959,7 +969,7 @@ namespace Sketch.Busi
 
                 // Positioned openings are built by GetSpecialShapePolys from the surface points,
                 // so no strips are produced here.
-                if (this.OpeningPos != WOPPosID.WOP_POS_NONE)
+                if (this.OpeningPos != WOPPosID.WOP_POS_STANDARD)
                 {
                     var polyss = new Polygons();
                     GetSpecialShapePolys(polyss, pgon);
@@ -979,7 +989,7 @@ namespace Sketch.Busi
                 pgon.SetZs(lowZ);
                 outPgon.SetZs(highZ);
 
-                if (_shape == WOPShapeID.WOP_SHAPE_SEMICIRCLE
+                if (_shape == WOPShapeID.SKT_WSH_ROUND_ARCH
                     || _shape == WOPShapeID.WOP_SHAPE_GOTHIC)
                 {
                     // The header is drawn as a circle of this radius. Its center lies one radius
@@ -1039,8 +1049,8 @@ namespace Sketch.Busi
                         // ceiling, so it follows the wall height rather than lowZ + Height.
                         if (this.GoesToTopOfWall)
                         {
-                            this.HelperSnapZtoCeiling(pWall, ref ip2, -1);
-                            this.HelperSnapZtoCeiling(pWall, ref ip1, -1);
+                            HelperSnapZtoCeiling(pWall, ref ip2, -1);
+                            HelperSnapZtoCeiling(pWall, ref ip1, -1);
                         }
                         var p = new Polygon(op1, op2, ip2, ip1);
                         polys.Add(p);

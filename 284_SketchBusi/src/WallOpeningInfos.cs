@@ -509,7 +509,7 @@ namespace Sketch.Busi
 			LineSeg lineEnd		= new LineSeg (ptNN, ptFF);
 
 			//............................................................... render break ends, draw segment
-			DrawProps dpr = DrawProps.GetDrawProp(DrawingProps.Draf_darkGrey);
+			DrawProps dpr = DrawProps.GetDrawProp(DrawingProps.HIDDEN);
 			if (dpr != null)
 				dpr.SetProps (dp.engine);
 			
@@ -526,7 +526,7 @@ namespace Sketch.Busi
 				{
 					// The light-grey prop is used without a null check, unlike the dark-grey one
 					// above.
-					dpr = DrawProps.GetDrawProp(DrawingProps.Draf_lightGrey);
+					dpr = DrawProps.GetDrawProp(DrawingProps.UNDERLAY);
 					dp.engine.SetPenColor (dpr.LineColor);
 					dp.engine.Line (lineStart);
 					dp.engine.Line (lineEnd);
@@ -617,7 +617,7 @@ namespace Sketch.Busi
 			WallBase	wb = (WallBase)_wall;
 			
 			// set line colors, etc..
-			DrawProps	dpr = DrawProps.GetDrawProp(DrawingProps.Draf_darkGrey);
+			DrawProps	dpr = DrawProps.GetDrawProp(DrawingProps.HIDDEN);
 			dpr.SetProps(dp.engine);
 
 			// do a chord and display it.
@@ -740,7 +740,7 @@ namespace Sketch.Busi
 
 					//...................................................................
 					// draw dimension segments
-					DrawProps dpr = DrawProps.GetDrawProp(hilite ? DrawingProps.Draf_hilited : DrawingProps.Draf_highlited);
+					DrawProps dpr = DrawProps.GetDrawProp(hilite ? DrawingProps.HIGHLIGHT : DrawingProps.HIGHLIGHT);
 					if (dpr == null) 
 						return;
 

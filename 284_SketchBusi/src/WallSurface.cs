@@ -107,7 +107,7 @@ namespace Sketch.Busi
 			set
 			{
 				_sheathing = value;
-				UpdateFlag = UpdateType.UPDATETYPE_ALL;
+				UpdateFlag = UpdateType.All;
 			}
 		}
 
@@ -248,11 +248,11 @@ namespace Sketch.Busi
 						break;
 
 					case PropID.Lining:
-						valid = Host.HasFeature(ClientFeature.WallSurfaceLining);
+						valid = Host.HasFeature(ClientFeature.WallLining);
 						break;
 
 					case PropID.SHEATHING:
-						if (wall.WallConstruction == WallConstructionID.Stud)
+						if (wall.WallConstruction == WallConstructionID.WC_FRAMED)
 						{
 							// Sheathing shows only on stud walls that have no room on this side or
 							// face a Deck.
@@ -274,7 +274,7 @@ namespace Sketch.Busi
 					case PropID.WallLiningLayers:
 					case PropID.WallLiningBoard:
 					case PropID.WallLiningFinish:
-						valid = (_liningID == LiningConstructionID.Lining);
+						valid = (_liningID == LiningConstructionID.Yes);
 						break;
 
 					case PropID.Name:
@@ -404,12 +404,12 @@ namespace Sketch.Busi
 
 			// Documents older than shared baluster props get a default child. Older sheathing
 			// values stored as numbers are converted to persist names.
-			if (ordinal <= (int)ClientVersion.PreSharedBalusterProps)
+			if (ordinal <= (int)SketchVersion.SKT_VERSION_2012_275UC)
 			{
 				this.AddChildObject<SharedBalusterProps>().SetPrefOptionsToDefaults();
 			}
 
-			if (ordinal <= (int)ClientVersion.PreStringMaterials)
+			if (ordinal <= (int)SketchVersion.SKT_VERSION_2010_272)
 			{
 				if (int.TryParse(Sheathing, out int enumVal))
 				{
@@ -1095,7 +1095,7 @@ namespace Sketch.Busi
 			//NON INCOMING MATERIALS - these variables are used in Export and report presentations only
 			if (includeNonLineItemVariables)
 			{
-				SKT_DIM_UNIT unit = (GetIsMetric() ? SKT_DIM_UNIT.SKT_DIM_CENTIMETER : SKT_DIM_UNIT.SKT_DIM_INCH);
+				SKT_DIM_UNIT unit = (GetIsMetric() ? SKT_DIM_UNIT.SKT_DIM_METER : SKT_DIM_UNIT.SKT_DIM_INCH);
 
 				retVal.Add(new VariableDef("AR", unit, 1, RS.VAR_ARC_RADIUS));
 				retVal.Add(new VariableDef("WAA", unit, 2, RS.VAR_WALL_AFFECTED_AREA));
@@ -1174,7 +1174,7 @@ namespace Sketch.Busi
 					// Builds older than b300 take opening deductions across both sides of the
 					// wall. Newer builds pass _side so only openings on this face are deducted.
 					// Keep this branch so older documents keep their quantities.
-					if (buildVersion < SketchBuildNumberEnum.b300)
+					if (buildVersion < SketchBuildNumberEnum.BUILD_2015_DEC)
 					{
 						value -= wall.GetWallOpeningContributions("PF", true, false);
 					}
@@ -1223,8 +1223,8 @@ namespace Sketch.Busi
 						double area = Math.Abs(poly.Area());
 						// The opening deduction category changed at b400. Older documents keep the
 						// "W" category so their saved estimates do not shift.
-						string actReplaceCat = (buildVersion < SketchBuildNumberEnum.b400) ? "W" : "WOSFD";
-						if (buildVersion < SketchBuildNumberEnum.b300)
+						string actReplaceCat = (buildVersion < SketchBuildNumberEnum.BUILD_2016_APR) ? "W" : "WOSFD";
+						if (buildVersion < SketchBuildNumberEnum.BUILD_2015_DEC)
 						{
 							area -= wall.GetWallOpeningContributions(actReplaceCat, true, false);
 						}
@@ -1249,7 +1249,7 @@ namespace Sketch.Busi
 					Staircase staircase = (Staircase)room;
 					double spot = 0;
 
-					staircase.CalcWallArea(wall.ID, out spot, isMetric);
+					staircase.CalcWallArea(wall.ID, out spot, isMetric, false);
 					value = spot;
 				}
 				return true;
@@ -1269,7 +1269,7 @@ namespace Sketch.Busi
 						value += freeStandingEndLength;
 					}
 
-					if (buildVersion < SketchBuildNumberEnum.b300)
+					if (buildVersion < SketchBuildNumberEnum.BUILD_2015_DEC)
 					{
 						value -= wall.GetWallOpeningContributions("PF", true, false);
 					}
@@ -1312,7 +1312,7 @@ namespace Sketch.Busi
 						value += _surfacePoly.GetSideLength(i);
 					}
 
-					if (buildVersion < SketchBuildNumberEnum.b300)
+					if (buildVersion < SketchBuildNumberEnum.BUILD_2015_DEC)
 					{
 						value -= wall.GetWallOpeningContributions("PC", true, false);
 					}
@@ -1325,7 +1325,7 @@ namespace Sketch.Busi
 					if (room != null)
 					{
 						// MS-3137, MS-3134
-						if (room.CeilingType != CeilingTypeID.CylindricalCeiling && room.CeilingType != CeilingTypeID.Sloped)
+						if (room.CeilingType != CeilingTypeID.CT_VAULTED && room.CeilingType != CeilingTypeID.SLOPED_CEILING)
 						{
 							value -= BlockAreaContributions(true, true); //linear block contributions
 						}
@@ -1359,7 +1359,7 @@ namespace Sketch.Busi
 						WallBase pWall = GetWall();
 						if (pWall.IsArcedWall && !pWall.GetArcInfo().Flat)
 						{
-							value = Dimensioned.LinearUnits(pWall.GetArcRadius(), isMetric);
+							value = Dimensioned.LinearUnits(pWall.GetArcRadius(), isMetric, String.Empty);
 						}
 						else
 						{
@@ -1369,12 +1369,12 @@ namespace Sketch.Busi
 					}
 					case "WAA":	//Wall surfaces
 					{
-						value = Dimensioned.AreaUnits(GetAffectedArea(), isMetric);
+						value = Dimensioned.AreaUnits(GetAffectedArea(), isMetric, String.Empty);
 						return (true);
 					}
 					case "LAA":	//Wall surfaces
 					{
-						value = Dimensioned.LinearUnits(GetLinearAffectedArea(true), isMetric);
+						value = Dimensioned.LinearUnits(GetLinearAffectedArea(true), isMetric, String.Empty);
 						return (true);
 					}
 					case "PW":	//Wall surfaces
@@ -1383,7 +1383,7 @@ namespace Sketch.Busi
 						value = poly.Perimeter();
 						value -= wall.GetWallOpeningContributions("PF", true, true, _side);
 						value -= wall.GetWallOpeningContributions("PC", true, true, _side);
-						value = Dimensioned.LinearUnits(value, isMetric);
+						value = Dimensioned.LinearUnits(value, isMetric, String.Empty);
 						return (true);
 					}
 				}
@@ -1446,9 +1446,9 @@ namespace Sketch.Busi
 						double ceilingHeight = room.CeilingHeight;
 
 						//for a non flat ceiling,  we use the left wall surface height as the ceiling height
-						if (room.CeilingType == CeilingTypeID.CylindricalCeiling ||
-							room.CeilingType == CeilingTypeID.Sloped ||
-							room.CeilingType == CeilingTypeID.SecondFloorProjection)
+						if (room.CeilingType == CeilingTypeID.CT_VAULTED ||
+							room.CeilingType == CeilingTypeID.SLOPED_CEILING ||
+							room.CeilingType == CeilingTypeID.MATCH_ROOM_ABOVE)
 						{
 							BoundingCube leftWallSurfaceBoundBox = _surfacePoly.GetBoundingCube();
 							double leftWallSurfaceHeight = leftWallSurfaceBoundBox.DeltaZ;
@@ -1511,9 +1511,9 @@ namespace Sketch.Busi
 											var height = pBlock.Height;
 											double sectorHeadHeight = pBlock.BaseHeight + pBlock.Height;
 
-											if ((room.CeilingType == CeilingTypeID.CylindricalCeiling ||
-													room.CeilingType == CeilingTypeID.Sloped ||
-													room.CeilingType == CeilingTypeID.SecondFloorProjection) &&
+											if ((room.CeilingType == CeilingTypeID.CT_VAULTED ||
+													room.CeilingType == CeilingTypeID.SLOPED_CEILING ||
+													room.CeilingType == CeilingTypeID.MATCH_ROOM_ABOVE) &&
 												SktMathExt.GT(sectorHeadHeight, room.CeilingHeight))
 											{
 												// Sector reaching above a non-flat ceiling adds no area
@@ -1785,20 +1785,20 @@ namespace Sketch.Busi
 			Boolean outline = (mode == SelectiveViewMode.OUTLINE);
 
 			Boolean forceSolid =
-				(((dp.dispFlags & (uint)DisplayParamsFlag.FORCE_SOLID_RENDER) > 0)
-				 || dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_RENDERMTL)) | outline;
+				(((dp.dispFlags & (uint)DisplayFlags.DRAW_UNSET) > 0)
+				 || dp.view.IsDisplayFlagOn((uint)ViewDisplayFlags.RENDERED)) | outline;
 			dp.engine.SetZOrder(forceSolid ? SysCore.Z_ORDER_SURFACES_IN_PLAN_VIEW : SysCore.Z_ORDER_FILL_SUPPRESSED);
 
-			if (!wall.ViewedInElevation || ((dp.dispFlags & (uint)DisplayParamsFlag.USE_WALLSURFACE_HOME) <= 0))
+			if (!wall.ViewedInElevation || ((dp.dispFlags & (uint)DisplayFlags.DRAW_UNSET) <= 0))
 			{
 				RenderFillType rft;
 				if (!wall.IsA(TypeID.RoofWall) &&
-					StandardSetDrawProps(dp, SysCore.Z_ORDER_SURFACES_IN_PLAN_VIEW, out rft))
+					StandardSetDrawProps(dp, (int)DrawingProps.INSIDE_WALL_SURFACE, out rft))
 				{
 					//draw Staircase hatch(behind surfaces)
-					if (dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_STAIRCASE_HATCH)
-						&& !SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayParamsFlag.USE_WALLSURFACE_HOME)
-						&& !SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayParamsFlag.REALIZATION_VIEW)
+					if (dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET)
+						&& !SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.DRAW_UNSET)
+						&& !SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.DRAW_UNSET)
 						&& (GetRoom() != null)
 						&& GetRoom().IsA(TypeID.Staircase))
 					{
@@ -1808,13 +1808,13 @@ namespace Sketch.Busi
 
 					if (outline)
 					{
-						StandardSetDrawProps(dp, SysCore.Z_ORDER_ROOM_FILL, out rft);
+						StandardSetDrawProps(dp, (int)DrawingProps.INSIDE_WALL_SURFACE, out rft);
 						rft = RenderFillType.RFT_NONE;
 					}
 
-					if ((dp.dispFlags & (uint)DisplayParamsFlag.DOTTED_LINES) > 0)
+					if ((dp.dispFlags & (uint)DisplayFlags.DRAW_UNSET) > 0)
 					{
-						dp.engine.SetLineStyle(RenderLineStyle.DOTTED);
+						dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT);
 					}
 					if (dp.view.IsObjSelected(ID))
 					{
@@ -1822,10 +1822,10 @@ namespace Sketch.Busi
 					}
 
 					Level level = dp.view.GetCurrentLevel();
-					if (level != null && level.IsMsrMode && SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayParamsFlag.MEASURE_ROOMS))
+					if (level != null && level.IsMsrMode && SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.DRAW_UNSET))
 					{
 						bool isInMultiRms = false;
-						for (int n = 0; n < Busi.Wall.MAX_ROOMS_PER_WALL; n++)
+						for (int n = 0; n < 2 /* a wall has two rooms, Room0 and Room1 */; n++)
 						{
 							SktID id = wall.GetRoomID(n);
 							if (id.IsValid() && level.MultiOpRoomIDs != null && level.MultiOpRoomIDs.Contains(id))
@@ -1838,12 +1838,12 @@ namespace Sketch.Busi
 						if (isInMultiRms)
 						{
 							int pencolor = dp.engine.GetPenColor();
-							if (SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayParamsFlag.USE_RED))
+							if (SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.DRAW_UNSET))
 							{
 								pencolor = SysCore.STDCOLOR_RED;
 							}
 
-							if (SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayParamsFlag.USE_BLUE))
+							if (SktMath.IsFlagOn(dp.dispFlags, (uint)DisplayFlags.DRAW_UNSET))
 							{
 								pencolor = SysCore.STDCOLOR_BLUE;
 							}
@@ -1869,12 +1869,12 @@ namespace Sketch.Busi
 					{
 						GeomD segs = wall.GetPlanSurfaceSegments(_side);
 
-						if ((dp.dispFlags & (uint)DisplayParamsFlag.DOTTED_LINES) > 0
+						if ((dp.dispFlags & (uint)DisplayFlags.DRAW_UNSET) > 0
 						    || (segs.Count == 0
 						        && !wall.IsMissingTopToBottom() &&
-						        ((dp.dispFlags & (uint)DisplayParamsFlag.USE_WALLSURFACE_HOME) > 0
+						        ((dp.dispFlags & (uint)DisplayFlags.DRAW_UNSET) > 0
 						         ||
-						         (dp.dispFlags & (uint)DisplayParamsFlag.USE_UNDERLAYS) > 0)))
+						         (dp.dispFlags & (uint)DisplayFlags.DRAW_UNSET) > 0)))
 						{
 							if (wall.IsArcedWall)
 							{
@@ -1899,7 +1899,7 @@ namespace Sketch.Busi
 								{
 									Arc arc2 = arc;
 									path.StartFigure();
-									path.AddArc(ref arc2);
+									path.AddArc(in arc2, false);
 								}
 								dp.engine.Path(RenderFillType.RFT_NONE, path);
 							}
@@ -1965,9 +1965,9 @@ namespace Sketch.Busi
 				return;
 			}
 
-			RenderFillType rft = ((dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_RENDERWIREFRAME))
+			RenderFillType rft = ((dp.view.IsDisplayFlagOn((uint)ViewDisplayFlags.WIRE))
 														|| (mode == SelectiveViewMode.OUTLINE))
-										? RenderFillType.RFT_NONE : RenderFillType.SOLID;
+										? RenderFillType.RFT_NONE : RenderFillType.RFT_FILL;
 
 			//For camera view, force select a wall surface to be its type defined color on the back face of the world, if its exterior is checked on
 			if (IsExteriorAndMeDisplay(dp))
@@ -1986,10 +1986,10 @@ namespace Sketch.Busi
 				return;
 			}
 
-			if (wall.WallConstruction == WallConstructionID.Stud ||
-				wall.WallConstruction == WallConstructionID.Load_Bearing)
+			if (wall.WallConstruction == WallConstructionID.WC_FRAMED ||
+				wall.WallConstruction == WallConstructionID.WC_FRAMED)
 			{
-				if (dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_ROOM_LABELS))
+				if (dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET))
 				{
 					if (dp.view.Type == View.ViewType.Elevation3D)
 					{
@@ -2093,18 +2093,18 @@ namespace Sketch.Busi
 							texture.CalculateCoords(theInfo, origin, direction, texCoords);
 
 							var pPts = texCoords.GetPoints();
-							RenderList.TexturedPolygon(theInfo, pPts, glTexID);
+							RenderList.TexturedPolygon(theInfo, pPts, glTexID, 0);
 						}
 						else
 						{
-							RenderList.Polygon(theInfo);
+							RenderList.Polygon(theInfo, 0);
 						}
 					}
 				}
 			}
 			else
 			{
-				RenderList.Polygon(theInfo);
+				RenderList.Polygon(theInfo, 0);
 			}
 
 			// The caller's polygon list is emptied after tessellation. DisplayClippedSurfacePolys
@@ -2153,7 +2153,7 @@ namespace Sketch.Busi
 				WallBase wall = GetWall();
 				DrawProps.GetDrawProp(GetDrawingProps()).SetProps(dp.engine);
 				
-				if (wall.WallConstruction == WallConstructionID.Conc_8 || wall.WallConstruction == WallConstructionID.Conc_4)
+				if (wall.WallConstruction == WallConstructionID.WC_CONCRETE || wall.WallConstruction == WallConstructionID.WC_CONCRETE)
 				{
 					dp.engine.SetPenColor(SysCore.STDCOLOR_CONCRETE);
 					dp.engine.SetFillColor(SysCore.STDCOLOR_CONCRETE);
@@ -2182,7 +2182,7 @@ namespace Sketch.Busi
 						{
 							dp.engine.SetFillColor(SysCore.STDCOLOR_ELEVATION_3D_INT);
 							dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-							rft = RenderFillType.POLYGON;
+							rft = RenderFillType.RFT_BOTH;
 						}
 						else
 						{
@@ -2194,8 +2194,8 @@ namespace Sketch.Busi
 			}
 			else
 			{
-				if (dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_TEXTURES)
-					|| dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_SOLIDFILL))
+				if (dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET)
+					|| dp.view.IsDisplayFlagOn((uint)ViewDisplayFlags.SHADED))
 				{
 					dp.engine.SetFillColor(SurfaceColor);
 				}
@@ -2215,7 +2215,7 @@ namespace Sketch.Busi
 				dp.engine.SetFillColor(color);
 			}
 
-			RenderList.Render(0, dp.engine, dp.view.DisplayFlags, rft);
+			RenderList.Render(0, dp.engine, dp.view.DisplayFlagsValue, rft);
 		}
 
 		//-------------------------------------------------------------
@@ -2258,14 +2258,14 @@ namespace Sketch.Busi
 			Room rm = pWall.GetRoom(_side);
 			roomSideStr = roomSideStr.Replace("%", ((rm == null) ? RS.SKWALL_EXTERIOR : rm.Code));
 
-			if (dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_ROOM_CODES))
+			if (dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET))
 			{
 				roomSideStr += " - " + Code;
 			}
 
 			dp.engine.SetLineWidth(0.5);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-			dp.engine.Text3DOutline(roomSideStr, mat, SK_TEXT_JUSTIFY.SK_TXJ_LEFT, SK_TEXT_JUSTIFY_VERTICAL.SK_TXJV_CENTER);
+			dp.engine.Text3DOutline(roomSideStr, mat, SK_TEXT_JUSTIFY.SK_TEXT_LEFT, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 
 
 			// Draw the floor room name for 3D elevation wall
@@ -2294,7 +2294,7 @@ namespace Sketch.Busi
 
 				dp.engine.SetLineWidth(0.5);
 				dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-				dp.engine.Text3DOutline(RS.FLOOR, mat, SK_TEXT_JUSTIFY.SK_TXJ_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TXJV_CENTER);
+				dp.engine.Text3DOutline(RS.FLOOR, mat, SK_TEXT_JUSTIFY.SK_TEXT_CENTER, SK_TEXT_JUSTIFY_VERTICAL.SK_TEXT_CENTER);
 			}
 		}
 
@@ -2417,7 +2417,7 @@ namespace Sketch.Busi
 
 		public override void SelectBuddies(Bases buddies, DisplayParams dp, PointD pt)
 		{
-			List<WallSurface> buddyList = GetLevel().FindAdjacentWallSurfaces(this);
+			List<WallSurface> buddyList = GetLevel().FindAdjacentWallSurfaces(this, null);
 
 			Room room = GetRoom();
 			if ((room != null) && !room.IsSubGroup())
@@ -2484,7 +2484,7 @@ namespace Sketch.Busi
 			}
 
 			//can't select Staircase wall surface if the Staircase room is displayed under the staircase
-			if (dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_STAIRCASE_OVER))
+			if (dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET))
 			{
 				Room room = GetRoom();
 				if (!(room != null && room.IsA(TypeID.Staircase)))
@@ -2532,10 +2532,10 @@ namespace Sketch.Busi
 			if ((defaultsOnly || (PlanSelect(dp, pt) != 0)) || buddy)
 			{
 				string fillAreaVar = (!GetIsMetric() ?
-										(SurfaceIsOnStaircase() && dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_STAIRCASE_OVER)
+										(SurfaceIsOnStaircase() && dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET)
 											? "SFBS" : "SF")
 										:
-										(SurfaceIsOnStaircase() && dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_STAIRCASE_OVER)
+										(SurfaceIsOnStaircase() && dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET)
 											? "M2BS" : "M2"));
 
 				variables.Add(CreateVariableRef(FormatLongVarName(fillAreaVar)));
@@ -2553,7 +2553,7 @@ namespace Sketch.Busi
 		{
 			Room room = GetRoom();
 
-			Base pBase = (room != null) ? (Base)room : GetWall().Parent;
+			Dimensioned pBase = (room != null) ? (Dimensioned)room : (Dimensioned)GetWall().Parent;
 			pBase.GetVariableRules(evaluator);
 		}
 		#endregion // SelectstiveViewing methods
@@ -2645,7 +2645,7 @@ namespace Sketch.Busi
 
 			RailProps.GetProperties(props);
 
-			if (Host.HasFeature(ClientFeature.WallSurfaceLining))
+			if (Host.HasFeature(ClientFeature.WallLining))
 			{
 				AddProperty(PropID.Lining, props);
 				AddProperty(PropID.WallLiningLayers, props);
@@ -2679,28 +2679,28 @@ namespace Sketch.Busi
 				case PropID.RenderMaterial:
 					property.Value = _renderMaterialSurface;
 					property.UIName = RS.SKPROPDEF_RENDER_MATERIAL_SURFACE;
-					property.Category = PROP_GROUP_ID.PROP_GROUP_ADVANCED_APPEARANCE;
+					property.Category = PROP_GROUP_ID.DISPLAY;
 					break;
 				case PropID.SHEATHING:
-					property.LoadFromSKDDItems(Host, "SKDDWSG", Sheathing, ID, Name, GetLevel());
+					property.LoadFromSKDDItems(Host, "SKDDWSG", Sheathing, (long)ID, Name, GetLevel());
 					break;
 				case PropID.Lining:
 					property.Value = _liningID;
-					property.AddOption(LiningConstructionID.Frame, RC.GetStr(LiningConstructionID.Frame.
-								ToSketchResID()));
-					property.AddOption(LiningConstructionID.Lining, RC.GetStr(LiningConstructionID.Lining.
-								ToSketchResID()));
+					property.AddOption(LiningConstructionID.None, RC.GetStr(LiningConstructionID.None.
+								GetSketchResID()));
+					property.AddOption(LiningConstructionID.Yes, RC.GetStr(LiningConstructionID.Yes.
+								GetSketchResID()));
 					break;
 				case PropID.WallLiningBoard:
-					property.LoadFromSKDDItems(Host, "SKDDWLB", _liningBoard, ID, Name, GetLevel());
+					property.LoadFromSKDDItems(Host, "SKDDWLB", _liningBoard, (long)ID, Name, GetLevel());
 					break;
 				case PropID.WallLiningFinish:
-					property.LoadFromSKDDItems(Host, "SKDDWLF", _liningFinish, ID, Name, GetLevel());
+					property.LoadFromSKDDItems(Host, "SKDDWLF", _liningFinish, (long)ID, Name, GetLevel());
 					break;
 				case PropID.WallLiningLayers:
 					property.Value = _numLiningLayer;
-					property.AddOption(LiningLayerID.SINGLE, RC.GetStr(LiningLayerID.SINGLE.ToSketchResID()));
-					property.AddOption(LiningLayerID.DOUBLE, RC.GetStr(LiningLayerID.DOUBLE.ToSketchResID()));
+					property.AddOption(LiningLayerID.SINGLE, RC.GetStr(LiningLayerID.SINGLE.GetSketchResID()));
+					property.AddOption(LiningLayerID.DOUBLE, RC.GetStr(LiningLayerID.DOUBLE.GetSketchResID()));
 					break;
 				default:
 					return base.GetProperty(id, property);
@@ -2751,30 +2751,30 @@ namespace Sketch.Busi
 					case PropID.SHEATHING:
 						_sheathing = ((SKDDItem)prop.Value).PersistName;
 						updateFlags |= UpdateType.UPDATETYPE_CODE;
-						updateFlags |= UpdateType.UPDATETYPE_SELECTED_OBJECTS;
+						updateFlags |= UpdateType.Selected;
 						break;
 					case PropID.Lining:
 						_liningID = (LiningConstructionID)prop.Value;
 						updateFlags |= UpdateType.UPDATETYPE_CODE;
-						updateFlags |= UpdateType.UPDATETYPE_SELECTED_OBJECTS;
+						updateFlags |= UpdateType.Selected;
 						Dirty = true;
 						break;
 					case PropID.WallLiningLayers:
 						LiningLayer = (LiningLayerID)prop.Value;
 						updateFlags |= UpdateType.UPDATETYPE_CODE;
-						updateFlags |= UpdateType.UPDATETYPE_SELECTED_OBJECTS;
+						updateFlags |= UpdateType.Selected;
 						Dirty = true;
 						break;
 					case PropID.WallLiningBoard:
 						LiningBoard = ((SKDDItem)prop.Value).PersistName;
 						updateFlags |= UpdateType.UPDATETYPE_CODE;
-						updateFlags |= UpdateType.UPDATETYPE_SELECTED_OBJECTS;
+						updateFlags |= UpdateType.Selected;
 						Dirty = true;
 						break;
 					case PropID.WallLiningFinish:
 						LiningFinish = ((SKDDItem)prop.Value).PersistName;
 						updateFlags |= UpdateType.UPDATETYPE_CODE;
-						updateFlags |= UpdateType.UPDATETYPE_SELECTED_OBJECTS;
+						updateFlags |= UpdateType.Selected;
 						Dirty = true;
 						break;
 					default:
@@ -2838,7 +2838,7 @@ namespace Sketch.Busi
 
 		public override void GetBuddies(Bases buddies, PointD pt, DisplayParams dp)
 		{
-			if ((dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_BUDDIES_INCLUDE_ALL)) &&
+			if ((dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET)) &&
 				(dp.view.Type == View.ViewType.Camera))
 			{
 				Room ptLocatedRoom = GetRoom();
@@ -2849,7 +2849,7 @@ namespace Sketch.Busi
 				}
 
 				IEnumerable<Level> lvlsToSearch;
-				if ((dp.view.IsDisplayFlagOn((uint)ViewFlags.VF_BUDDIES_LEVELS_INCLUDE_ALL)))
+				if ((dp.view.IsDisplayFlagOn((uint)DisplayFlags.VIEW_UNSET)))
 				{
 					lvlsToSearch = Document.GetAllLevels();
 				}
@@ -2912,7 +2912,7 @@ namespace Sketch.Busi
 			{
 				TypeID sketchType = this.GetWall().SketchType;
 
-				List<WallSurface> closeWallSurfaces = GetLevel().FindAdjacentWallSurfaces(this);
+				List<WallSurface> closeWallSurfaces = GetLevel().FindAdjacentWallSurfaces(this, null);
 				Room room = GetRoom();
 
 				if ((room != null) && !room.IsSubGroup())
@@ -3965,7 +3965,7 @@ namespace Sketch.Busi
 				// we do have contact?
 				if (projectingLine.IntersectsXY(ridge, out overlapType, out isColinear, out crossPoint, 1, true, false))
 				{
-					if (!isColinear && (overlapType & (uint)(LineSeg.EdgeOverlapType.ON1_P1 | LineSeg.EdgeOverlapType.ON1_P2)) == 0)
+					if (!isColinear && (overlapType & (1u | 2u)) == 0 /* not at this line's P0 or P1 (IntersectsXY atEndPoint bits 1, 2) */)
 					{
 						wall.SnapZtoCeiling_New(ref crossPoint, _side);
 
@@ -4378,11 +4378,11 @@ namespace Sketch.Busi
 						if (pJokerWall.IsMissing() || ((pJokerWall as StaircaseWall) != null))
 						// Only deal with missing openings and staircase walls
 						{
-							PointD wcapTestPt0 = GetWall().ContactStartPoint;
-							PointD wcapTestPt1 = GetWall().ContactEndPoint;
+							PointD wcapTestPt0 = GetWall().GetCenterLine().P0;
+							PointD wcapTestPt1 = GetWall().GetCenterLine().P1;
 
-							PointD jcapTestPt0 = pJokerWall.ContactStartPoint;
-							PointD jcapTestPt1 = pJokerWall.ContactEndPoint;
+							PointD jcapTestPt0 = pJokerWall.GetCenterLine().P0;
+							PointD jcapTestPt1 = pJokerWall.GetCenterLine().P1;
 
 							if (wcapTestPt0.Equals(jcapTestPt0) || wcapTestPt0.Equals(jcapTestPt1))
 							{
@@ -4477,7 +4477,7 @@ namespace Sketch.Busi
 
 			CeilingTypeID ceilingType = room.CeilingType;
 			if (ceilingType == CeilingTypeID.FLAT_CEILING
-				|| ceilingType == CeilingTypeID.SecondFloorProjection)
+				|| ceilingType == CeilingTypeID.MATCH_ROOM_ABOVE)
 			{
 				return (false);
 			}
@@ -4494,7 +4494,7 @@ namespace Sketch.Busi
 			}
 			if (is3D)
 			{
-				uint linFlag = (uint)MSR_TYPE.MSR_FL_IN;
+				uint linFlag = (uint)MSR_TYPE.MSR_B_IN;
 
 				//roofs use distance from camera
 				mmts.Add(new LinearMeasurement(this, (MSR_TYPE)linFlag, true, doc));
@@ -4513,7 +4513,7 @@ namespace Sketch.Busi
 				{
 					// Top of Wall Surface (Width)
 					// Offset toward Camera
-					case (uint)MSR_TYPE.MSR_W_IN:
+					case (uint)MSR_TYPE.MSR_B_IN:
 
 						WallBase wb = GetWall();
 
@@ -4567,8 +4567,8 @@ namespace Sketch.Busi
 						else
 						{
 							//Polygon points are orderd so that points 0 and 1 are the top
-							BoundingCube bbox = _surfacePoly.GetBoundingCube();
-							double HeightOffset = bbox.DeltaZ;
+							BoundingCube surfBox = _surfacePoly.GetBoundingCube();
+							double HeightOffset = surfBox.DeltaZ;
 
 							PointD planeNpc = _surfacePoly.GetSurfaceNormal();
 							mmt.Container3D.Add(new LMC_FilterCameraBlockedByPlane(planeNpc));

@@ -16,7 +16,7 @@ public partial class Wall : WallBase
 			return;
 		}
 
-		List<WallOpening> openList = otherWall.GetWallOpenings();
+		List<WallOpening> openList = otherWall.GetWallOpenings().ToList();
 		foreach (WallOpening fromOpening in openList)
 		{
 			WallOpening toOpening = fromOpening.CloneWithNewIDs<WallOpening>(null);
@@ -50,7 +50,7 @@ public partial class Wall : WallBase
 
 			if (doThick)
 			{
-				SetThickness(otherWall.Thickness, preserveOpenings: true);
+				SetThickness(otherWall.Thickness, true);
 			}
 		}
 
@@ -59,13 +59,13 @@ public partial class Wall : WallBase
 
 	public void UpdateObjectsWB(double offset)
 	{
-		List<WallOpening> woList = GetAllOverlappingWallOpenings();
+		List<WallOpening> woList = GetAllOverlappingWallOpenings().ToList();
 		foreach (WallOpening wb in woList)
 		{
 			wb.FloorHeightChanged();
 		}
 
-		List<WallSurface> wallSurfaceList = GetWallSurfaces();
+		List<WallSurface> wallSurfaceList = GetWallSurfaces().ToList();
 		foreach (WallSurface ws in wallSurfaceList)
 		{
 			ws.UpdateRefPtsWB(offset);
@@ -75,7 +75,7 @@ public partial class Wall : WallBase
 
 	public void CopyObjectsFrom(Wall otherWall)
 	{
-		List<WallSurface> wallSurfaceList = otherWall.GetWallSurfaces();
+		List<WallSurface> wallSurfaceList = otherWall.GetWallSurfaces().ToList();
 		foreach (WallSurface fromWS in wallSurfaceList)
 		{
 			int fromSide = fromWS.Side;
@@ -105,7 +105,7 @@ public partial class Wall : WallBase
 
 	public void CopyItemsFrom(Wall otherWall)
 	{
-		List<WallSurface> wallSurfaceList = otherWall.GetWallSurfaces();
+		List<WallSurface> wallSurfaceList = otherWall.GetWallSurfaces().ToList();
 		foreach (WallSurface fromWS in wallSurfaceList)
 		{
 			int fromSide = fromWS.Side;
@@ -115,7 +115,7 @@ public partial class Wall : WallBase
 
 	public void UpdateRefPts()
 	{
-		List<WallSurface> wallSurfaceList = GetWallSurfaces();
+		List<WallSurface> wallSurfaceList = GetWallSurfaces().ToList();
 		foreach (WallSurface ws in wallSurfaceList)
 		{
 			ws.UpdateAttachedObjects();
@@ -139,7 +139,7 @@ public partial class Wall : WallBase
 				LineSeg ls = GetCenterLine();
 				PointD wallVector = ls.GetVector();
 				RefLineGeom line = (RefLineGeom)rl.GetLine();
-				PointD lineVector = line.GetEdgeVector();
+				PointD lineVector = line.GetEdgeVector(0);
 				lineVector = lineVector.Normalize();
 				if (wallVector.IsRightAngleTo(lineVector))
 				{
@@ -239,7 +239,7 @@ public partial class Wall : WallBase
 
 	public void CleanupAttachedObjects()
 	{
-		List<WallSurface> wallSurfaceList = GetWallSurfaces();
+		List<WallSurface> wallSurfaceList = GetWallSurfaces().ToList();
 		foreach (WallSurface ws in wallSurfaceList)
 		{
 			ws.CleanupAttachedObjects();
@@ -248,7 +248,7 @@ public partial class Wall : WallBase
 
 	public void DeleteAttachedObjects()
 	{
-		List<WallSurface> wallSurfaceList = GetWallSurfaces();
+		List<WallSurface> wallSurfaceList = GetWallSurfaces().ToList();
 		foreach (WallSurface ws in wallSurfaceList)
 		{
 			ws.DeleteAttachedObjects();
@@ -270,7 +270,7 @@ public partial class Wall : WallBase
 			}
 
 			SktIDs sectorIDs = new SktIDs(Array.Empty<SktID>()) { sec.ID };
-			AlgorithmFactory.NewCopyGroupsAndSectors(level).Delete(sectorIDs, forCopyOrKeepPlacement: false, forIncrementalSave: false);
+			AlgorithmFactory.NewCopyGroupsAndSectors(level).Delete(sectorIDs, false);
 		}
 	}
 
@@ -327,6 +327,24 @@ public partial class Wall : WallBase
 		}
 
 		return ptRoom;
+	}
+
+	/// <summary>
+	/// Refreshes the elevation transforms of a wall shown in elevation from its current geometry
+	/// and viewed surface, as WrapDocument sets them when an elevation view is restored; a wall
+	/// not shown in elevation is left as it is. Assumed, as no version holds it.
+	/// </summary>
+	public void UpdateElevationInfo()
+	{
+		if (!ViewedInElevation)
+		{
+			return;
+		}
+		Transform elevTrans = new Transform();
+		Transform elevRevTrans = new Transform();
+		GetElevationTransforms(elevTrans, elevRevTrans, ViewedSurface);
+		ElevationTrans = elevTrans;
+		ElevationRevTrans = elevRevTrans;
 	}
 
 	public void SetCeilingContour(int side, GeomD contour)
@@ -517,7 +535,7 @@ public partial class Wall : WallBase
 		unflop = default;
 		PointD planeNormal = poly.GetSurfaceNormal();
 		BoundingCube bc = poly.GetBoundingCube();
-		Transform.DeprecatedGetXYTransforms(planeNormal, ref bc, ref flop, ref unflop);
+		Sketch.Sys.Transform.DeprecatedGetXYTransforms(planeNormal, ref bc, out flop, out unflop);
 		poly.Transform(flop);
 	}
 
@@ -688,7 +706,7 @@ public partial class Wall : WallBase
 		// Files below build 400 subtract only openings of type "W"; later builds use the wider set
 		// "WOSFD".
 		string openingProps = (int)BuildNumber < 400 ? "W" : "WOSFD";
-		rv -= GetWallOpeningContributions(openingProps, netArea: true, imperialUnits: false, 0);
+		rv -= GetWallOpeningContributions(openingProps, true, false, 0);
 		// Opening deductions can exceed the gross area, so the result is clamped at zero.
 		if (rv < 0)
 		{
@@ -714,7 +732,7 @@ public partial class Wall : WallBase
 		Polygon testP1 = new Polygon(p1);
 		PointD planeNormal = testP0.GetSurfaceNormal();
 		BoundingCube bc = testP0.GetBoundingCube();
-		Transform.DeprecatedGetXYTransforms(planeNormal, ref bc, ref flop, ref unflop);
+		Sketch.Sys.Transform.DeprecatedGetXYTransforms(planeNormal, ref bc, out flop, out unflop);
 		testP0.Transform(flop);
 		testP1.Transform(flop);
 		Polygons iPolys = new Polygons();
@@ -804,8 +822,8 @@ public partial class Wall : WallBase
 		// the parts outside the cut surface polygons are taken away.
 		if (room0 != null &&
 		    room1 != null &&
-		    (room0.CeilingType == CeilingTypeID.Flat &&
-		     room1.CeilingType == CeilingTypeID.Flat))
+		    (room0.CeilingType == CeilingTypeID.FLAT_CEILING &&
+		     room1.CeilingType == CeilingTypeID.FLAT_CEILING))
 		{
 			return polyToArea.Area();
 		}

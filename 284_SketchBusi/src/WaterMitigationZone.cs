@@ -521,7 +521,7 @@ namespace Sketch.Busi
         private void FillRenderList(View view)
         {
             TessInfo tess = GetFloorTessellation();
-            RenderList.Polygon(tess);
+            RenderList.Polygon(tess, 0);
         }
 
         private TessInfo GetFloorTessellation()

@@ -215,7 +215,7 @@ namespace Sketch.Busi
                     SketchBuildNumberEnum buildNumber = BuildNumber;
                     // Build 700 and later need line face IDs to be set up for the wrong-eave test;
                     // older builds keep their earlier edge lookup so saved results stay the same.
-                    if(buildNumber >= SketchBuildNumberEnum.Build700)
+                    if(buildNumber >= SketchBuildNumberEnum.BUILD_2017_MAY_SU26)
                     {
                         edges = roofWireFrame.GetLinesAndSetUpLineFaceIDs(this); // must be set up for IsWrongEave
                     }
@@ -223,7 +223,7 @@ namespace Sketch.Busi
                     {
                         edges = roofWireFrame.FindFaceEdges(this);
                     }
-                    if(buildNumber >= SketchBuildNumberEnum.Build600)
+                    if(buildNumber >= SketchBuildNumberEnum.BUILD_2016_DEC_SU24)
                     {
                         RoofWireFace face = this as RoofWireFace;
                         if(IsWireFaceGroupMode && face != null)
@@ -455,7 +455,7 @@ namespace Sketch.Busi
 
                         dp.engine.SetFillColor(specialColor);
                         dp.engine.SetFillAlpha(specialAlpha);
-                        dp.engine.Polygon(ovylPoly, org, RenderFillType.Plain);
+                        dp.engine.Polygon(ovylPoly, org, RenderFillType.RFT_FILL);
                         // The saved fill alpha is restored so the 75 alpha used for the highlight
                         // does not affect later fills.
                         dp.engine.SetFillAlpha(colorAlpha);
@@ -481,7 +481,7 @@ namespace Sketch.Busi
 
                 Polygon poly = GetPoly();
                 dp.engine.SetZOrder(2);
-                dp.engine.Polygon(poly, RenderFillType.Plain);
+                dp.engine.Polygon(poly, RenderFillType.RFT_FILL);
                 dp.engine.SetFillAlpha(alpha);
             }
             
@@ -517,7 +517,7 @@ namespace Sketch.Busi
             if(StandardSetDrawProps(dp, 22, out fill))
             {
                 dp.engine.SetZOrder(2);
-                dp.engine.Polygon(GetPoly(), RenderFillType.Plain);
+                dp.engine.Polygon(GetPoly(), RenderFillType.RFT_FILL);
             }
 
 			if(!SktMath.IsFlagOn(dp.dispFlags, (uint)DispFlags.Temp) && dp.view.IsObjHighlighted(ID))
@@ -536,7 +536,7 @@ namespace Sketch.Busi
                         PointD org = PointD.Origin;
                         dp.engine.SetFillColor(specialColor);
                         dp.engine.SetFillAlpha(75);
-                        dp.engine.Polygon(ovylPoly, org, RenderFillType.Plain);
+                        dp.engine.Polygon(ovylPoly, org, RenderFillType.RFT_FILL);
                         dp.engine.SetFillAlpha(colorAlpha);
                     }
                 }

@@ -107,9 +107,9 @@ namespace Sketch.Busi{
             _textColor = SysCore.STDCOLOR_BLACK;
             _fontFace = DEFAULT_FACE;
             _fontPtSize = DEFAULT_ANNOTATION_PT_SIZE;
-            _fontStyle = RenderFontStyle.normal;
+            _fontStyle = RenderFontStyle.REGULAR;
             _fontAngle = 0;
-            _justify = SK_TEXT_JUSTIFY.SK_T_LEFT;
+            _justify = SK_TEXT_JUSTIFY.SK_TEXT_LEFT;
             _flags = (uint)LabelFlags.LF_DEFAULT;
             _textWidth = -1;
             _textHeight = -1;
@@ -224,11 +224,11 @@ namespace Sketch.Busi{
             double totalWidth = GetTotalWidth();
             PointD topLeft = _textPosition;
             //justify relative width and height of text (as things currently stand)
-            if (_justify == SK_TEXT_JUSTIFY.SK_T_CENTERJ)
+            if (_justify == SK_TEXT_JUSTIFY.SK_TEXT_CENTER)
             {
                 topLeft = new PointD( topLeft.X - totalWidth / 2, topLeft.Y, topLeft.Z);
             }
-            else if (_justify == SK_TEXT_JUSTIFY.SK_T_RIGHTJ)
+            else if (_justify == SK_TEXT_JUSTIFY.SK_TEXT_RIGHT)
             {
                 topLeft = new PointD( topLeft.X - totalWidth, topLeft.Y, topLeft.Z);
             }
@@ -380,7 +380,7 @@ namespace Sketch.Busi{
                 // separator line does not take on a bold or italic style.
                 if (curLine.Equals(" "))
                 {
-                    _fontStyle = RenderFontStyle.normal;
+                    _fontStyle = RenderFontStyle.REGULAR;
                     SetFont(dp);
                 }
                 dp.engine.Text(curLine, targetPoint, out double textWidth, out double textHeight, _justify);
@@ -412,12 +412,12 @@ namespace Sketch.Busi{
             if (GetIsMetric()) // this little dance here is to have the centimeter units align like all the other annotion text columns
             {
                 expectedCols = 3;
-                colJustify = new List<SK_TEXT_JUSTIFY>() { SK_TEXT_JUSTIFY.SK_T_LEFT, SK_TEXT_JUSTIFY.SK_T_RIGHTJ, SK_TEXT_JUSTIFY.SK_T_RIGHTJ };
+                colJustify = new List<SK_TEXT_JUSTIFY>() { SK_TEXT_JUSTIFY.SK_TEXT_LEFT, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT };
             }
             else
             {
                 expectedCols = 4;
-                colJustify = new List<SK_TEXT_JUSTIFY>() { SK_TEXT_JUSTIFY.SK_T_LEFT, SK_TEXT_JUSTIFY.SK_T_RIGHTJ, SK_TEXT_JUSTIFY.SK_T_RIGHTJ, SK_TEXT_JUSTIFY.SK_T_RIGHTJ };
+                colJustify = new List<SK_TEXT_JUSTIFY>() { SK_TEXT_JUSTIFY.SK_TEXT_LEFT, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT };
             }
             DrawAnnotationText(dp, fmtText, expectedCols, colJustify);
         }
@@ -428,7 +428,7 @@ namespace Sketch.Busi{
             // when a row has fewer fields.
             int expectedCols = 5;
             // text, count, measurement, perimeter, period
-            List<SK_TEXT_JUSTIFY> colJustify = new List<SK_TEXT_JUSTIFY>() { SK_TEXT_JUSTIFY.SK_T_LEFT, SK_TEXT_JUSTIFY.SK_T_LEFT, SK_TEXT_JUSTIFY.SK_T_LEFT, SK_TEXT_JUSTIFY.SK_T_RIGHTJ, SK_TEXT_JUSTIFY.SK_T_RIGHTJ };
+            List<SK_TEXT_JUSTIFY> colJustify = new List<SK_TEXT_JUSTIFY>() { SK_TEXT_JUSTIFY.SK_TEXT_LEFT, SK_TEXT_JUSTIFY.SK_TEXT_LEFT, SK_TEXT_JUSTIFY.SK_TEXT_LEFT, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT, SK_TEXT_JUSTIFY.SK_TEXT_RIGHT };
             DrawAnnotationText(dp, fmtText, expectedCols, colJustify);
         }
 
@@ -503,7 +503,7 @@ namespace Sketch.Busi{
 				}
 
 				RenderFontStyle currFontBackup = _fontStyle;
-				_fontStyle = (i == 0 || i == lineArray.Count - 1) ? RenderFontStyle.BOLD : RenderFontStyle.normal; // bold row 1 and last row
+				_fontStyle = (i == 0 || i == lineArray.Count - 1) ? RenderFontStyle.BOLD : RenderFontStyle.REGULAR; // bold row 1 and last row
 				SetFont(dp);
 				// Only the engine font becomes bold or normal here. The stored style is restored
 				// right away.
@@ -541,7 +541,7 @@ namespace Sketch.Busi{
                     backupCol = backupCol.RotateXY(Angle.ToTurnDegrees(_fontAngle));
 
                     PointD finalTarget;
-                    if (colJustify[j] == SK_TEXT_JUSTIFY.SK_T_LEFT)
+                    if (colJustify[j] == SK_TEXT_JUSTIFY.SK_TEXT_LEFT)
                     {
                         backupCol *= colPositions[j];
                         finalTarget = target + backupCol;
@@ -666,7 +666,7 @@ namespace Sketch.Busi{
                 //skip labels in the wireframe view
                 return false;
             }
-            if (IsRoofAnnotation && GetSelectiveViewMode(null, null, dp, false) != SelectiveViewFlags.NONE)
+            if (IsRoofAnnotation && GetSelectiveViewMode(null, null, dp, false) != SelectiveViewMode.SHOW)
             {
                 return false;
             }
@@ -932,11 +932,11 @@ namespace Sketch.Busi{
         public void GetCenter(out PointD point)
         {
             double xPt = _textPosition.X;
-            if (_justify == SK_TEXT_JUSTIFY.SK_T_LEFT)
+            if (_justify == SK_TEXT_JUSTIFY.SK_TEXT_LEFT)
             {
                 xPt = _textPosition.X + _textWidth / 2;
             }
-            else if (_justify == SK_TEXT_JUSTIFY.SK_T_RIGHTJ)
+            else if (_justify == SK_TEXT_JUSTIFY.SK_TEXT_RIGHT)
             {
                 xPt = _textPosition.X - _textWidth / 2;
             }
@@ -946,11 +946,11 @@ namespace Sketch.Busi{
         public void GetLeft(out PointD point)
         {
             double xPt = _textPosition.X;
-            if (_justify == SK_TEXT_JUSTIFY.SK_T_CENTERJ)
+            if (_justify == SK_TEXT_JUSTIFY.SK_TEXT_CENTER)
             {
                 xPt = _textPosition.X - _textWidth / 2;
             }
-            else if (_justify == SK_TEXT_JUSTIFY.SK_T_RIGHTJ)
+            else if (_justify == SK_TEXT_JUSTIFY.SK_TEXT_RIGHT)
             {
                 xPt = _textPosition.X - _textWidth;
             }
@@ -1170,7 +1170,7 @@ namespace Sketch.Busi{
 
         public override void PlanDisplay(DisplayParams dp){
 			if (dp.view.IsExtDisplayFlagOn(ExtViewDispFlags.EDF_BIT_SHOW_WIREFRAME) ||
-				(IsRoofAnnotation && GetSelectiveViewMode(null, null, dp, false) != SelectiveViewFlags.NONE) ||
+				(IsRoofAnnotation && GetSelectiveViewMode(null, null, dp, false) != SelectiveViewMode.SHOW) ||
                 (IsValbenixItemsAnnotation && !dp.view.IsExtDisplayFlagOn(ExtViewDispFlags.EDF_BIT_VALBENIX_ITEM_ANNOTATION))){
 				return;      
             }
@@ -1195,7 +1195,7 @@ namespace Sketch.Busi{
                             // overwrites the stored values.
                             _fontFace = DEFAULT_FACE;
                             _fontPtSize = dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT, true);
-                            _fontStyle = RenderFontStyle.boldItalic;
+                            _fontStyle = RenderFontStyle.BOLD | RenderFontStyle.ITALIC;
                         }
                         else if (TypeOfLabel == LabelType.LT_ROOM_AREA)
                         {
@@ -1218,13 +1218,13 @@ namespace Sketch.Busi{
                             }
                         }
 
-                        RenderFillType okrp = RenderFillType.OFF;
+                        RenderFillType okrp = RenderFillType.RFT_NONE;
                         bool filterOut = false;
                         if (IsObjectLabel() && Parent != null && Parent.IsA(TypeID.Dimensioned))
                         {
                             filterOut = FilterOut();
                         }
-                        var drawingProps = filterOut ? DrawingProps.DP_UNSEL_FILTERED : DrawingProps.DP_UNSEL_NORMAL;
+                        var drawingProps = filterOut ? DrawingProps.UNDERLAY : DrawingProps.LABEL;
                         StandardSetDrawProps(dp, drawingProps, out okrp);
 
                         string fmtText;
@@ -1447,7 +1447,7 @@ namespace Sketch.Busi{
         public override bool Read(InStream stream){
 			int version = Version;
 			//make sure there is sufficient backward compatibility
-			_justify = SK_TEXT_JUSTIFY.SK_T_CENTERJ;
+			_justify = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
 			_flags = (uint)LabelFlags.LF_AUTO_POSITION;
 			_fontAngle = 0.0;
 			if ( base.Read (stream) == false ){

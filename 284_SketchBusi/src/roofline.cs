@@ -2,6 +2,7 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
 using Sketch.Sys;
+using Sketch.Interface.Extras;
 using System;
 using System.Collections.Generic;
 using System.Threading;

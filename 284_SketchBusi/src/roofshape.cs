@@ -104,7 +104,7 @@ namespace Sketch.Busi
                 s += pBack.DumpPoints(name + "B");
 
             if (pSplitter != null)
-                s += pSplitter.poly.DebugString(name);
+                s += pSplitter.poly.DebugString(name, false);
 
             return s;
         }

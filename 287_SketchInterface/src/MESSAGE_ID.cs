@@ -848,6 +848,9 @@ namespace Sketch.Interface
         SELEAVESNORTHOBJS,
         SELEAVESSOUTHOBJS,
         SELEAVESWESTOBJS,
-        MASS_SELECTION
+        MASS_SELECTION,
+        // Named by 020 (Sketch.MP), which no version of the enum held; added at the end, no number moved.
+        // The items-profile verification dialog sends the entered code to the workspace with it.
+        Msg_PAGECMD_THEMECMD_LOADSTRCS_AS_SHORTCUTS
     }
 }

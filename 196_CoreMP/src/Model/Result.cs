@@ -16,6 +16,9 @@ namespace Core.MP.Model
         Button2Clicked,
         Button3Clicked,
         // Named by 178 (ProductsPresenter: no view to show the message), which no version of the enum held; added at the end, no number moved.
-        NA
+        NA,
+        // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+        Delete = 11,
+        None = 12,
     }
 }

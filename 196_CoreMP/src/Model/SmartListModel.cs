@@ -259,7 +259,13 @@ namespace Core.MP.Model
             // Named by 178 (IPAddressSLModel), which no version of the enum held; added at the end, no value moved.
             UseColChooser = 0x200000000,
             UseFindMenu = 0x400000000,
-            UseAutoFit = 0x800000000
+            UseAutoFit = 0x800000000,
+            // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+            AutoTrim = 0x1000000000,
+            HasRegularSpeedDial = 0x2000000000,
+            InstantRecall = 0x4000000000,
+            LISTVIEW_BROWSING = 0x8000000000,
+            UseScrollingStateOnWindowOpen = 0x10000000000,
         }
 
 
@@ -362,7 +368,21 @@ namespace Core.MP.Model
             // Named by 014 (Core.UI.WPF's PagedSmartList), which no version of the enum held (SL_NONE as the list whose state is not saved); added at the end, no number moved.
             SL_NONE = StateNotSavedID,
             SL_ARB = 242,
-
+            // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
+            ADDRESS_SELECT = 243,
+            Administrative_List = 244,
+            Brokers = 245,
+            CLIENT_ADDRESS = 246,
+            CONTACT_ADDRESS_TYPES = 247,
+            CONTACT_PHONE_TYPES = 248,
+            CONTRACTOR_ADDRESS = 249,
+            ContactOrganization = 250,
+            EstimatingAgencies = 251,
+            MANU_ADDRESS = 252,
+            NAMECONT = 253,
+            REAL = 254,
+            VENDOR_ADDRESS = 255,
+            _MISC_CONTACT = 256,
         }
 
         private static void OnErase()

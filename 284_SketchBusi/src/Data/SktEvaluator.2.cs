@@ -1288,7 +1288,7 @@ namespace Sketch.Busi.Data {
     /// type checks are deferred.
     /// </summary>
     static object GetVar(SktEvalHandler handler, string name, string culture = null) {
-      if ((handler.Flags & SktEvaluatorFlags.ParseOnly) > 0) return SktEvalTypeHolder.Instance;
+      if ((handler.Flags & SktEvaluatorFlags.TestSyntaxOnly) > 0) return SktEvalTypeHolder.Instance;
       name = ReplaceMacros(handler, name, culture);
       if (!handler.EvalVar(name, out object val)) {
         string var = name;
@@ -1296,7 +1296,7 @@ namespace Sketch.Busi.Data {
         // is registered, with the current thread culture or en-US as the fallback.
         if (Sketch.Data.Res.Extras.SktSysLang.ReplaceDataSetLanguage != null) {
           string s = culture ?? CultureInfo.DefaultThreadCurrentCulture?.Name ?? "en-US";
-          var = (string)Sketch.Data.Res.Extras.SktSysLang.ReplaceDataSetLanguage(Sketch.Data.Res.Extras.SktSysLang.CoreUIDataPiece.Values, s, name);
+          var = (string)Sketch.Data.Res.Extras.SktSysLang.ReplaceDataSetLanguage(Sketch.Data.Res.Extras.SktSysLang.CoreUIDataPiece.CalcToDisplay, s, name);
         }
         throw new SktEvaluatorErrorException(SktEvaluatorError.UndefinedVar, var);
       }
@@ -1328,7 +1328,7 @@ namespace Sketch.Busi.Data {
         return true;
       }
       // ReSharper disable once PossiblyMistakenUseOfFlagsEnum
-      bool nonNumericOnly = (_handler.Flags & SktEvaluatorFlags.NoNumbers) > 0;
+      bool nonNumericOnly = (_handler.Flags & SktEvaluatorFlags.NumericOnly) > 0;
       if (expression[curPos] == '"') {
         if (nonNumericOnly) {
           throw new SktEvaluatorErrorException(
@@ -1659,7 +1659,7 @@ namespace Sketch.Busi.Data {
               throw new SktEvaluatorErrorException(SktEvaluatorError.ImpliedMultiplyNotAllowed);
             }
             // ReSharper disable once PossiblyMistakenUseOfFlagsEnum
-            if ((handler.Flags & SktEvaluatorFlags.NoImpliedMultVarFirst) > 0 &&
+            if ((handler.Flags & SktEvaluatorFlags.StrictImpliedMultiply) > 0 &&
                 prevType == TokenType.Variable) {
               throw new SktEvaluatorErrorException(SktEvaluatorError.ImpliedMultiplyNotAllowed);
             }
@@ -1679,7 +1679,7 @@ namespace Sketch.Busi.Data {
             // UndefinedVar.
             if ((evalStack.LogicShortcutLevel < 0 || evalStack.LogicShortcutLevel >= evalStack.Level)) {
               // ReSharper disable once PossiblyMistakenUseOfFlagsEnum
-              if ((handler.Flags & SktEvaluatorFlags.ParseOnly) > 0) {
+              if ((handler.Flags & SktEvaluatorFlags.TestSyntaxOnly) > 0) {
                 val = SktEvalTypeHolder.Instance;
               } else {
                 val = GetVar(handler, evalTok.Reference, culture);
@@ -1691,7 +1691,7 @@ namespace Sketch.Busi.Data {
           // A null value, from a skipped variable, leaves the slot as it was.
           if (val != null) {
             // ReSharper disable once PossiblyMistakenUseOfFlagsEnum
-            if ((handler.Flags & SktEvaluatorFlags.NoNumbers) > 0 && !(val is double)) {
+            if ((handler.Flags & SktEvaluatorFlags.NumericOnly) > 0 && !(val is double)) {
               throw new SktEvaluatorErrorException(SktEvaluatorError.IllegalType, RS.EVAL_USE_OF_STRING_TYPE);
             }
             evalStack.Results[evalStack.Level] = val;

@@ -206,7 +206,7 @@ namespace Sketch
                 void GetVarAndAddToCollection(string var)
                 {
                     double value;
-                    if (GetVariable(var, out value))
+                    if (GetVariable(var, out value, null, false))
                         _vars.Add(var, value);
                 }
 
@@ -232,7 +232,7 @@ namespace Sketch
                     elemToUpdate.Dimensions.Variables = _vars;
                     // Quantities are recalculated only when the host reports that the dimensions
                     // changed, or when the caller forces it.
-                    if (Host.SetDimensions(elemToUpdate) == Status.SKT_CHANGED
+                    if (Host.SetDimensions(elemToUpdate) == Status.VarsChanged
                         || forceRecalcQty)
                         Host.RecalculateAllQuantities(elemToUpdate);
                 }
@@ -401,7 +401,7 @@ namespace Sketch
                 grpElem.ID = 0;
 
                 Status status = Host.CanWeInsertGroupingElement(grpElem);
-                if (status == Status.SKT_FAIL)
+                if (status == Status.NameExists)
                 {
                     string nameAndCode = grpElem.Code;
 
@@ -431,7 +431,7 @@ namespace Sketch
                     status = Host.CanWeInsertGroupingElement(grpElem);
                     // Tries "BASE2", "BASE3" and so on until the host accepts the code. It ends
                     // only when the host stops returning SKT_FAIL.
-                    while (status == Status.SKT_FAIL)
+                    while (status == Status.NameExists)
                     {
                         newNameAndCode = nameAndCode + count.ToString();
                         count++;
@@ -458,7 +458,7 @@ namespace Sketch
                 grpElem.ID = grpId;
                 // A status other than success or fail from the host, either first time or later,
                 // yields false even if the code was left as it was.
-                return (status == Status.SKT_SUCCESS);
+                return (status == Status.OK);
             }
             public void InitializeGrpElem(GroupingElement element)
             {
@@ -615,7 +615,7 @@ namespace Sketch
                 while (elem.ParentID != 0)
                 {
                     elem.ID = elem.ParentID;
-                    if (iHost.ExtractElement(ref elem) != Status.SKT_SUCCESS)
+                    if (iHost.ExtractElement(ref elem) != Status.OK)
                     {
                         path.Clear();
                         return path;
@@ -665,7 +665,7 @@ namespace Sketch
                 {
                     // When the feature flag limits room types, a main room's code must be in the
                     // host's list. Otherwise it only has to be unique under its parent grouping.
-                    if (IsA(TypeID.Room, false) == true && Document.GetFeatureFlag(FeatureFlag.LIM_ROOM_TYPE_CHOICES) == true && !Host.IsNameInGrpCodeList(newCode))
+                    if (IsA(TypeID.Room, false) == true && Document.GetFeatureFlag(Sketch.CoreEnumerations.FeatureFlags.LIM_ROOM_TYPE_CHOICES) == true && !Host.IsNameInGrpCodeList(newCode))
                     {
                         r.Set(ResultCodes.RC_INVALID_NAME, SketchRC.GetStr("IDS_NAME_NOT_IN_GRP_CODE_LIST"));
                         string desc = r.Desc;
@@ -690,7 +690,7 @@ namespace Sketch
                     result = base.Rename(newName);
 
                     Dictionary<string, SktGroupingType> dictionary = Host.GetGroupNames();
-                    SktGroupingType match = SktGroupingType.GRP_TYP_NONE;
+                    SktGroupingType match = SktGroupingType.Unknown;
                     bool foundMatch = false;
 
                     if (dictionary != null)
@@ -1063,7 +1063,7 @@ namespace Sketch
                     string varName = allVars.GetVar(i);
                     Result r = UnformatVarName(ref varName);
                     // The host marks a group variable by returning SKT_FAIL_LAST_DIMENSION here.
-                    if (r.Code == ResultCodes.SKT_FAIL_LAST_DIMENSION) // indicates a group's variable (indicated by '@' character in front of a variable name)
+                    if (r.Code == ResultCodes.BUSINESS_VARIABLE_UNFORMATTED) // indicates a group's variable (indicated by '@' character in front of a variable name)
                         vars.Add(varName, allVars.GetValue(i));
                 }
                 return vars;
@@ -1072,7 +1072,7 @@ namespace Sketch
             {
                 _vars = new SketchVars(20);
                 _grpID = 0;
-                _grpType = SktGroupingType.GRP_TYP_ROOM;
+                _grpType = SktGroupingType.Room;
                 _grpParentID = 0;
                 _mainID = (SktID)0;
                 _grpDesc = "";

@@ -50,7 +50,7 @@ namespace Sketch
                             //star cannot be levels with grouping off, or value levels that are already root levels.
                             if (pLev.GrpID != 0 && (_updateAll || pLev.Dirty))
                             {
-                                pLev.UpdateGrouping(_pHost, false);
+                                pLev.UpdateGrouping(false);
                                 GroupingElement grpElem = new GroupingElement();
                                 pLev.InitializeGrpElem(grpElem);
                                 _pHost.RecalculateAllQuantities(grpElem);
@@ -68,7 +68,7 @@ namespace Sketch
                             {
                                 if (_updateAll || zGrp.Dirty)
                                 {
-                                    zGrp.UpdateGrouping(_pHost, _forceRecalcQtyIds != null && _forceRecalcQtyIds.Contains(zGrp.ID));
+                                    zGrp.UpdateGrouping(_forceRecalcQtyIds != null && _forceRecalcQtyIds.Contains(zGrp.ID));
                                     zGrp.Dirty = false;
                                 }
                             }
@@ -90,7 +90,7 @@ namespace Sketch
                     {
                         // An object on the path that has no children cannot carry the walk any
                         // further.
-                        return ResultCodes.ObjectNonConformal;
+                        return ResultCodes.RC_BAD_OBJECT_TYPE;
                     }
                 }
                 else
@@ -105,7 +105,7 @@ namespace Sketch
                         {
                             if (_updateAll || pLev.Dirty)
                             {
-                                pLev.UpdateGrouping(_pHost, false);
+                                pLev.UpdateGrouping(false);
                                 GroupingElement grpElem = new GroupingElement();
                                 pLev.InitializeGrpElem(grpElem);
                                 _pHost.RecalculateAllQuantities(grpElem);
@@ -128,7 +128,7 @@ namespace Sketch
                         {
                             if (_updateAll || zGrp.Dirty)
                             {
-                                zGrp.UpdateGrouping(_pHost, _forceRecalcQtyIds != null && _forceRecalcQtyIds.Contains(zGrp.ID));
+                                zGrp.UpdateGrouping(_forceRecalcQtyIds != null && _forceRecalcQtyIds.Contains(zGrp.ID));
                                 zGrp.Dirty = false;
                             }
                         }
@@ -137,7 +137,7 @@ namespace Sketch
                         {
                             if (_updateAll || zGrp.Dirty)
                             {
-                                zGrp.UpdateGrouping(_pHost, _forceRecalcQtyIds != null && _forceRecalcQtyIds.Contains(zGrp.ID));
+                                zGrp.UpdateGrouping(_forceRecalcQtyIds != null && _forceRecalcQtyIds.Contains(zGrp.ID));
                                 zGrp.Dirty = false;
                             }
                         }
@@ -213,7 +213,7 @@ namespace Sketch
                     WallBase pWall = (WallBase)pObject;
                     pWall.UpdateObjectsWM();
                     pWall.UpdateSectorsWM(_moveVector);
-                    pWall.UpdateShapesWM(_moveVector);
+                    pWall.UpdateShapesWM(_moveVector, out _);
                     return ResultCodes.RC_OK;
                 }
                 else if (pObject != null && pObject.IsA(TypeID.LevelVertex))
@@ -227,12 +227,12 @@ namespace Sketch
                         // the vertex's parent level.
                         if (!IDMethods.IsNone(wallID) && (_skipWallIDs == null || !_skipWallIDs.Contains(wallID)))
                         {
-                            WallBase pWall = (WallBase)pLevel.GetByID(wallID);
+                            WallBase pWall = pLevel.GetByID<WallBase>(wallID);
                             if (pWall != null)
                             {
-                                pWall.UpdateObjectsVM((long)pVert.ID);
+                                pWall.UpdateObjectsVM(pWall.GetEnd(pVert.ID));
                                 pWall.UpdateSectorsVM(pVert.ID);
-                                pWall.UpdateShapesVM(pVert.ID);
+                                pWall.UpdateShapesVM(pVert.ID, out _);
                             }
                         }
                     }
@@ -271,7 +271,7 @@ namespace Sketch
                     // descent.
                     if (pObject.ID == _ids.GetLast())
                     {
-                        pObject.GetBoundingCube(ref _lo, ref _hi, _dp);
+                        AddBounds(pObject, ref _lo, ref _hi, _dp);
                         return ResultCodes.RC_OK;
                     }
                     else if (pObject.HasChildren())
@@ -281,7 +281,7 @@ namespace Sketch
                     }
                     else
                     {
-                        return ResultCodes.ObjectNonConformal;
+                        return ResultCodes.RC_BAD_OBJECT_TYPE;
                     }
                 }
                 else
@@ -290,7 +290,7 @@ namespace Sketch
                     // Children of a matched object are not visited.
                     if (_ids.Contains(pObject.ID))
                     {
-                        pObject.GetBoundingCube(ref _lo, ref _hi, _dp);
+                        AddBounds(pObject, ref _lo, ref _hi, _dp);
                         return ResultCodes.RC_OK;
                     }
                     else if (pObject.HasChildren())
@@ -309,6 +309,15 @@ namespace Sketch
             DisplayParams _dp;
             PointD _lo;
             PointD _hi;
+            // Widens lo/hi by the object's bounding cube; an empty cube leaves them as they are.
+            static void AddBounds(Base obj, ref PointD lo, ref PointD hi, DisplayParams dp)
+            {
+                BoundingCube bc = obj.GetBoundingCube(dp);
+                if (bc.IsEmpty())
+                    return;
+                lo = new PointD(Math.Min(lo.X, bc.Lo.X), Math.Min(lo.Y, bc.Lo.Y), Math.Min(lo.Z, bc.Lo.Z));
+                hi = new PointD(Math.Max(hi.X, bc.Hi.X), Math.Max(hi.Y, bc.Hi.Y), Math.Max(hi.Z, bc.Hi.Z));
+            }
         }
 
         // Visitor to update a level or levels in a stack.
@@ -335,7 +344,7 @@ namespace Sketch
                                 // In the on-path or update-all branch, structural levels are
                                 // skipped. The later stray-level branch does not check the
                                 // structure type.
-                                if (pLevel.GetStructureType() != StructureType.Structural)
+                                if (pLevel.GetStructure()?.StructureType != StructureType.Structural)
                                     pLevel.UpdateMaterialAlgorithms();
                             }
                         }
@@ -353,7 +362,7 @@ namespace Sketch
                     }
                     else if (!_updateAll)
                     {
-                        return ResultCodes.ObjectNonConformal;
+                        return ResultCodes.RC_BAD_OBJECT_TYPE;
                     }
                     //else if we fall through, we are updating all and the explicit target has no children.
                     //fall through to one last routine below, to update and visit all its children.
@@ -382,6 +391,8 @@ namespace Sketch
         }
 
         // Visitor to fixup groups and subgroup references.
+        // No caller in the tree; it reads and writes a main-group ID that no version of Group keeps.
+#if false
         public class SubgroupFixupVisitor : Visitor
         {
             public SubgroupFixupVisitor(Fixup<SktID> fixup)
@@ -405,8 +416,13 @@ namespace Sketch
             }
             Fixup<SktID> _fixup;
         }
+#endif
 
         // Visitor to paste into a level.
+        // PasteVisitor and the two wall-merge candidate visitors have no caller in the tree and read
+        // members no version of Paste, View, Level or MergeInfo holds (GetDestObject, GetCurrent,
+        // GetObjsByType, candContainerPath).
+#if false
         public class PasteVisitor : Visitor
         {
             public Result PasteResult { get; private set; }
@@ -417,7 +433,7 @@ namespace Sketch
                 _focusPt = focusPt;
                 // Starts as non-conformal. It stays that way unless a level is reached or a leaf
                 // sets ObjectNotFound.
-                PasteResult = new Result(ResultCodes.ObjectNonConformal, "");
+                PasteResult = new Result(ResultCodes.RC_BAD_OBJECT_TYPE, "");
             }
             public override ResultCodes VisitObject(Base pObject)
             {
@@ -470,7 +486,7 @@ namespace Sketch
                             // A false result from the wall ends the whole visit; the non-Ok code
                             // stops traversal.
                             if (!((Wall)pObject).GetWallMergeCandidates(_mergeInfo, ref _mergeVector, _srchIDs, _allowSnapping))
-                                return ResultCodes.ObjectNonConformal; //return non-zero to stop visiting.
+                                return ResultCodes.RC_BAD_OBJECT_TYPE; //return non-zero to stop visiting.
                         }
                         return ResultCodes.RC_OK;
 
@@ -492,7 +508,7 @@ namespace Sketch
                                         fullyCoveredRoomWalls.Add(wall);
                                 }
                                 if (!pLevel.GetWallMergeCandidates(fullyCoveredRoomWalls, _mergeInfo, ref _mergeVector, _srchIDs, _allowSnapping))
-                                    return ResultCodes.ObjectNonConformal; //return non-zero to stop visiting.
+                                    return ResultCodes.RC_BAD_OBJECT_TYPE; //return non-zero to stop visiting.
                                 return ResultCodes.RC_OK;
                             }
                         }
@@ -548,5 +564,6 @@ namespace Sketch
             Paste _pastePrim;
             View _activeView;
         }
+#endif
     }
 }

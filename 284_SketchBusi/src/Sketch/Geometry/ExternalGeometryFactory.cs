@@ -118,7 +118,7 @@ namespace Sketch.Geometry
         {
             // Path.GetExtension keeps the leading dot, e.g. ".obj", which ManageExtension turns
             // into "*.obj". The match is case-sensitive, so ".OBJ" finds no importer.
-            string ext = Path.GetExtension(fileName);
+            string ext = System.IO.Path.GetExtension(fileName);
 
             // Disabled importers are still consulted here; Enabled only controls whether they
             // appear in the filter.

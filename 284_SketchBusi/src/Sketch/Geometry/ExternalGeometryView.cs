@@ -42,66 +42,23 @@ namespace Sketch.Geometry
             {
                 if (face.Polygon.Count != 3)
                 {
-                    PointD surfaceNormal = face.Polygon.GetSurfaceNormal();
+                    // Sketch.Sys's ear-clipping tessellator (TessInfo) turns the face, in its own
+                    // plane, into triangles of the face's own corners: three points per triangle.
+                    var tess = new TessInfo();
+                    tess.Tesselate(face.Polygon, face.Polygon.GetSurfaceNormal());
 
-                    Func<PointD, Vec3> createVec3 = null;
-                    Func<Vec3, PointD> createPoint = null;
-
-                    // The polygon is rotated so the dominant normal axis becomes Z before
-                    // tessellating, and createPoint reverses that rotation afterwards. Comparisons
-                    // use signed components, so a strongly negative normal does not count as
-                    // dominant.
-                    if (surfaceNormal.X > surfaceNormal.Y && surfaceNormal.X > surfaceNormal.Z)
+                    for (int i = 0; i < tess.TriangleCount; i++)
                     {
-                        createVec3 = (PointD point) => new Vec3(point.X, point.Y, point.Z);
-                        createPoint = (Vec3 vec) => new PointD(vec.X, vec.Y, vec.Z);
-                    }
-
-                    // This is a separate if, not else-if, so when X dominates the else branch
-                    // below overwrites the X mapping with the Z mapping.
-                    if (surfaceNormal.Y > surfaceNormal.X && surfaceNormal.Y > surfaceNormal.Z)
-                    {
-                        createVec3 = (PointD point) => new Vec3(point.Y, point.Z, point.X);
-                        createPoint = (Vec3 vec) => new PointD(vec.Z, vec.X, vec.Y);
-                    }
-                    else
-                    {
-                        createVec3 = (PointD point) => new Vec3(point.Z, point.X, point.Y);
-                        createPoint = (Vec3 vec) => new PointD(vec.Y, vec.Z, vec.X);
-                    }
-
-                    var tess = new Tess();
-                    var contour = new ContourVertex[face.Polygon.Count];
-
-                    for (int i = 0; i < face.Polygon.Count; i++)
-                    {
-                        PointD point = face.Polygon.GetPoint(i);
-                        contour[i].Position = createVec3(point);
-                        // Texture coordinates travel as vertex data so they survive the
-                        // tessellator's re-indexing. This needs TextureCoords to have at least as
-                        // many entries as the polygon has points.
-                        contour[i].Data = face.TextureCoords[i];
-                    }
-
-                    tess.AddContour(contour, ContourOrientation.Original);
-                    // Polygons of size 3 make Elements a flat list of three vertex indices per
-                    // triangle, as read below.
-                    tess.Tessellate(WindingRule.EvenOdd, ElementType.Polygons, 3, null, default);
-
-                    for (int i = 0; i < tess.ElementCount; i++)
-                    {
-                        int v0 = tess.Elements[i * 3];
-                        int v1 = tess.Elements[i * 3 + 1];
-                        int v2 = tess.Elements[i * 3 + 2];
-
-                        PointD p0 = createPoint(tess.Vertices[v0].Position);
-                        PointD p1 = createPoint(tess.Vertices[v1].Position);
-                        PointD p2 = createPoint(tess.Vertices[v2].Position);
-                        // The same triangleTextures list is reused and overwritten for every
-                        // triangle, so all triangles built here share one list instance.
-                        triangleTextures[0] = tess.Vertices[v0].Data as TextureCoord;
-                        triangleTextures[1] = tess.Vertices[v1].Data as TextureCoord;
-                        triangleTextures[2] = tess.Vertices[v2].Data as TextureCoord;
+                        PointD p0 = tess.GetPoint(i * 3);
+                        PointD p1 = tess.GetPoint(i * 3 + 1);
+                        PointD p2 = tess.GetPoint(i * 3 + 2);
+                        // Each corner takes the texture coordinate of the face corner it came from.
+                        // This needs TextureCoords to have at least as many entries as the polygon
+                        // has points. The same triangleTextures list is reused and overwritten for
+                        // every triangle, so all triangles built here share one list instance.
+                        triangleTextures[0] = face.TextureCoords[NearestCorner(face.Polygon, p0)];
+                        triangleTextures[1] = face.TextureCoords[NearestCorner(face.Polygon, p1)];
+                        triangleTextures[2] = face.TextureCoords[NearestCorner(face.Polygon, p2)];
 
                         triangles.Add(new TexturedTriangle(new Triangle(new List<PointD> { p0, p1, p2 }, false), triangleTextures, face.ColorList, true));
                     }
@@ -115,6 +72,23 @@ namespace Sketch.Geometry
             // Order triangles
             triangles.Sort((Triangle t1, Triangle t2) => { return t1.GetMinZ().CompareTo(t2.GetMinZ()); });
             return triangles;
+        }
+
+        /// <summary>The index of the polygon corner nearest to pt (the tessellator moves corners only by rounding).</summary>
+        private static int NearestCorner(Polygon polygon, PointD pt)
+        {
+            int nearest = 0;
+            double best = double.MaxValue;
+            for (int i = 0; i < polygon.Count; i++)
+            {
+                double d = polygon.GetPoint(i).Distance(pt);
+                if (d < best)
+                {
+                    best = d;
+                    nearest = i;
+                }
+            }
+            return nearest;
         }
     }
 }

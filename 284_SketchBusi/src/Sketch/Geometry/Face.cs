@@ -61,7 +61,7 @@ namespace Sketch.Geometry
             intersectionPoint = new PointD();
             // The face is split into triangles and tested one by one, since an intersection is
             // only inside the face if it falls in one of them.
-            IList<Triangle> polys = new TrianglesSet(new List<Polygon> { Polygon }, 0).Polygons;
+            IList<Triangle> polys = new TrianglesSet(new List<Polygon> { Polygon }, 0, SktID.None, null).Polygons;
             PointD auxPoint = new PointD();
 
             foreach (Triangle poly in polys)

@@ -24,6 +24,19 @@ namespace Sketch.Geometry
         public string UniqueID => _uniqueID;
         public Material Material => _material;
 
+        /// <summary>
+        /// Made by ObjFileImporter; the bounding cube spans the points of the lines and faces, and
+        /// material is the textured material of the file, if any.
+        /// </summary>
+        internal ObjFile(string uniqueID, List<Segment> lines, List<Face> faces, BoundingCube boundingCube, Material material)
+        {
+            _uniqueID = uniqueID;
+            _lines = lines;
+            _faces = faces;
+            _boundingCube = boundingCube;
+            _material = material;
+        }
+
         private static readonly string[] _renderingModes = new string[] { RENDERING_MODE_DEFAULT, RENDERING_MODE_WIREFRAME };
 
         public string[] RenderingModes()

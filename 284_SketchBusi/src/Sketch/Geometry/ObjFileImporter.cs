@@ -11,7 +11,7 @@ namespace Sketch.Geometry
         /// Disabled importers are only left out of the dialog filter; the factory still matches
         /// ".obj" by extension.
         /// </summary>
-        internal override bool Enabled => Sketch.Interface.CoolNewFeatures.IsOn(CoolNewFeature._3DExecutables);
+        internal override bool Enabled => Sketch.Interface.CoolNewFeatures.IsOn(CoolNewFeature.ObjFiles);
 
         internal override string[] Extensions => _extensions;
 

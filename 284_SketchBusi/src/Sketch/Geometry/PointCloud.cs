@@ -21,6 +21,19 @@ namespace Sketch.Geometry
         public string UniqueID => _uniqueID;
         public BoundingCube BoundingCube => _boundingCube;
 
+        /// <summary>
+        /// Made by PointCloudImporter from the points it read; as for ObjFile, the file name is the
+        /// unique ID. The bounding cube spans the points; there are no palettes yet.
+        /// </summary>
+        internal PointCloud(int numPoints, string uniqueID, List<PointD> points)
+        {
+            _uniqueID = uniqueID;
+            _points = new GeomD(numPoints);
+            _points.AddPoints(points);
+            _boundingCube = _points.GetBoundingCube();
+            _pointColors = new Dictionary<string, List<int>>();
+        }
+
         internal void AddPalette(string paletteName, List<int> colors)
         {
             // A palette is accepted only if it has one colour per point and its name is not taken

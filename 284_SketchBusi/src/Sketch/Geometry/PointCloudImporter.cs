@@ -25,7 +25,7 @@ namespace Sketch.Geometry
         internal override bool Enabled { get => CoolNewFeatures.IsOn(CoolNewFeature.PointClouds);}
         internal override string [] Extensions => _extensions;
 
-        internal override string Filter => Res.RS.POINT_CLOUD_ONLY_FILE_FILTER;
+        internal override string Filter => Sketch.Data.Res.RS.POINT_CLOUD_ONLY_FILE_FILTER;
 
         /// <summary>
         /// An empty file gives import data with no geometry, but a file that fails to parse gives
@@ -108,7 +108,7 @@ namespace Sketch.Geometry
             var metadata = JsonConvert.DeserializeObject<PointCloudMetadata>(json);
 
             // let's do some simple sanity checks about the data type
-            if (metadata.file_format.compression == PointCloudMetadata.Compression.dfl)
+            if (metadata.file_format.compression == PointCloudMetadata.Compression.DEFLATE)
             {
                 // Four bytes are skipped without checking, and the next two must match the
                 // two-byte header that comes before the raw deflate data.
@@ -197,7 +197,7 @@ namespace Sketch.Geometry
                 }
             }
 
-            if (metadata.file_format.compression == PointCloudMetadata.Compression.dfl) {
+            if (metadata.file_format.compression == PointCloudMetadata.Compression.DEFLATE) {
                 // Closing is only needed for the DeflateStream this method created, because the
                 // caller owns and disposes the original stream.
                 stream.Close();
