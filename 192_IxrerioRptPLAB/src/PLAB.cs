@@ -102,7 +102,7 @@ namespace Ixrerio.Rpt.PLAB
             ABStatus returnStatus;
 
             returnStatus = TopLevelFilterCheck(filter);
-            if (returnStatus != ABStatus.Success)
+            if (returnStatus != ABStatus.OK)
                 return returnStatus; // bad filter question/answer
 
             ABID answerId = (ABID)filter.AnswerID;
@@ -127,7 +127,7 @@ namespace Ixrerio.Rpt.PLAB
                     case ABID.PLAB_Comp:
                         return GetValueFromComp(nextFilter); // nextFilter is null, only know how many components before filtering
                     default:
-                        return ABStatus.QuestionIDErr; // crash if not in Settings or Item or Cat questions
+                        return ABStatus.NotHandled; // crash if not in Settings or Item or Cat questions
                 }
             }
 
@@ -146,7 +146,7 @@ namespace Ixrerio.Rpt.PLAB
                     return GetValueFromItem(nextFilter, true);
                 
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in PriceList or Category or Item or Comp questions
+                    return ABStatus.NotHandled; // crash if not in PriceList or Category or Item or Comp questions
             }
         }
 
@@ -183,9 +183,9 @@ namespace Ixrerio.Rpt.PLAB
                     _answer = _settings.Jurisdiction;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromItem(bool negMktCondOnly)
@@ -211,27 +211,27 @@ namespace Ixrerio.Rpt.PLAB
                     break;
 
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not count
+                    return ABStatus.NotHandled; // crash if not count
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromItem([NotNull] ABPair filter, bool negMktCondOnly)
         {
             // The all-answers choice is not supported for item filters.
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
 
             ABPair next = null;
             string itemKey = "";
             ABStatus status;
-            if ((status = GetItemKey(filter, ref itemKey, ref next)) != ABStatus.Success)
+            if ((status = GetItemKey(filter, ref itemKey, ref next)) != ABStatus.OK)
                 return status;
             // An empty key or an item that fails to load is a filter error, so later questions
             // never see a stale _currentItem from an earlier key.
             if (String.IsNullOrEmpty(itemKey) || !LoadCurrentItem(itemKey))
-                return ABStatus.FilterErr;
+                return ABStatus.IncompleteFilter;
 
             if (next != null)
             {
@@ -240,7 +240,7 @@ namespace Ixrerio.Rpt.PLAB
                     case ABID.ItemAB_Act:
                         return GetValueFromItemAct(next);
                     default:
-                        return ABStatus.QuestionIDErr; // crash if not in Item level question
+                        return ABStatus.NotHandled; // crash if not in Item level question
                 }
             }
             
@@ -280,8 +280,8 @@ namespace Ixrerio.Rpt.PLAB
                     break;
                 case ABID.ItemAB_Graphic:
                     MemoryStream stream;
-                    if (!_xm8State.Xm8Tables.Graphics.SelectGraphic(Ixrerio.Interface.ITables.GraphicsInfo.TypeEnum.Image, _currentItem.DefinitionGraphic, out stream))
-                        return ABStatus.FilterErr;
+                    if (!_xm8State.Xm8Tables.Graphics.SelectGraphic(Ixrerio.Interface.ITables.GraphicsInfo.TypeEnum.PriceListItem, _currentItem.DefinitionGraphic, out stream))
+                        return ABStatus.IncompleteFilter;
                     _answer = stream;
                     break;
                 case ABID.ItemAB_Coverage:
@@ -290,10 +290,10 @@ namespace Ixrerio.Rpt.PLAB
                 case ABID.ItemAB_Type:
                     throw new Exception("ITEM_TYPE has been replaced with COVERAGE");
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in Item level questions
+                    return ABStatus.NotHandled; // crash if not in Item level questions
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -306,10 +306,10 @@ namespace Ixrerio.Rpt.PLAB
         {
             // now filter what is in the table
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented; // all answers button on one question is not implemented.
+                return ABStatus.NotHandled; // all answers button on one question is not implemented.
 
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr;
+                return ABStatus.InvalidAnswer;
 
             string act = filter.Answer.GetString();
 
@@ -331,10 +331,10 @@ namespace Ixrerio.Rpt.PLAB
                 // For "&" either half may be missing, but not both; later branches rely on this
                 // and fall back to 0.0 or an empty set for the missing half.
                 if (itemAct == null && itemActSubtracted == null)
-                    return ABStatus.FilterErr;
+                    return ABStatus.IncompleteFilter;
             }
             else if (itemAct == null)
-                return ABStatus.FilterErr;
+                return ABStatus.IncompleteFilter;
 
             ABPair nextFilter = filter.Next;
 
@@ -353,7 +353,7 @@ namespace Ixrerio.Rpt.PLAB
                             if (itemAct != null)
                             {
                                 status = GetValueFromItemActJur(nextFilter, itemAct);
-                                if (status != ABStatus.Success) return status;
+                                if (status != ABStatus.OK) return status;
                             }
                             else
                                 _answer = 0.0;
@@ -365,14 +365,14 @@ namespace Ixrerio.Rpt.PLAB
                                 if (itemActSubtracted != null)
                                 {
                                     status = GetValueFromItemActJur(nextFilter, itemActSubtracted);
-                                    if (status != ABStatus.Success) return status;
+                                    if (status != ABStatus.OK) return status;
                                 }
                                 else
                                     _answer = 0.0;
                                 double subtracted = (double) _answer;
                                 _answer = Ixrerio.Busi.Monetary.Calculate.RemAndReplUnitPrice(added, subtracted);
                             }
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         }
                         return GetValueFromItemActJur(nextFilter, itemAct);
 
@@ -401,19 +401,19 @@ namespace Ixrerio.Rpt.PLAB
                             if (nextFilter.Answer.AllAnswers && QuestionID == ABID.PLAB_TotalsEffInst)
                             {
                                 _answer = _currentItem.GetUnitPrice("&", 2);
-                                return ABStatus.Success;
+                                return ABStatus.OK;
                             }
                             double addedTotal = 0.0;
                             if (itemAct != null)
                             {
                                 status = GetValueFromItemActDiv(nextFilter, itemAct);
-                                if (status != ABStatus.Success) return status;
+                                if (status != ABStatus.OK) return status;
                                 addedTotal = (double) _answer;
                             }
                             if (itemActSubtracted != null)
                             {
                                 status = GetValueFromItemActDiv(nextFilter, itemActSubtracted);
-                                if (status != ABStatus.Success) return status;
+                                if (status != ABStatus.OK) return status;
                                 // The subtracted total is merged only when numeric; otherwise the
                                 // added total is returned alone.
                                 if (_answer is double)
@@ -423,13 +423,13 @@ namespace Ixrerio.Rpt.PLAB
                                 }
                             }
                             _answer = addedTotal;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         }
                         else
                             return GetValueFromItemActDiv(nextFilter, itemAct);
 
                     default:
-                        return ABStatus.QuestionIDErr;
+                        return ABStatus.NotHandled;
                 }
             }
 
@@ -501,28 +501,28 @@ namespace Ixrerio.Rpt.PLAB
                         : _currentItem.GetFullDefinition(itemAct, _xm8State.Translator, !_settings.NoDefinitions);
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in item activity level questions (or in case finding item act with E/I didn't work
+                    return ABStatus.NotHandled; // crash if not in item activity level questions (or in case finding item act with E/I didn't work
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromItemActJur([NotNull] ABPair filter, TransferItemActivityDoc itemAct)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented; // all answers button on one question is not implemented.
+                return ABStatus.NotHandled; // all answers button on one question is not implemented.
 
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr;
+                return ABStatus.InvalidAnswer;
 
             var juris = filter.Answer.GetString();
             Ixrerio.Data.PLDoc.JurisdictionDoc jurisDoc;
             if (!_pl.PLDoc.Jurisdictions.Get(juris, out jurisDoc))
-                return ABStatus.FilterErr;
+                return ABStatus.IncompleteFilter;
 
             ABPair nextFilter = filter.Next;
             if (nextFilter != null)
-                return ABStatus.QuestionIDErr; // no filtering available on these tax questions
+                return ABStatus.NotHandled; // no filtering available on these tax questions
 
             switch (QuestionID)
             {
@@ -539,20 +539,20 @@ namespace Ixrerio.Rpt.PLAB
                     if (GetItemActExtPrice(itemAct.Act, jurisDoc.SalesTaxes, ref extPrice))
                         _answer = SysMath.Round(extPrice.GetTax(), 2);
                     else
-                        return ABStatus.FilterErr;
+                        return ABStatus.IncompleteFilter;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in tax questions
+                    return ABStatus.NotHandled; // crash if not in tax questions
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromItemActAsm([NotNull] ABPair filter, [NotNull] TransferItemAssembliesDoc asms)
         {
             TransferItemAssemblyDoc asm;
             if (filter.Answer.AllAnswers) // all answers button is not really implemented yet.
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
 
             int nth = 0;
             string divCode = null;
@@ -567,7 +567,7 @@ namespace Ixrerio.Rpt.PLAB
 
             ABPair nextFilter = filter.Next;
             if (nextFilter != null)
-                return ABStatus.QuestionIDErr; // no next filter available at assembly
+                return ABStatus.NotHandled; // no next filter available at assembly
 
             // run through list and pick out nth assembly - if invalid then skip it and report error
             bool found = false;
@@ -596,13 +596,13 @@ namespace Ixrerio.Rpt.PLAB
                             break;  // Found the specified div/cmp Assembly
                         }
                     }
-                } while (asms.GetNext(out asm));
+                } while (asms.GetNext(ref asm));
             }
 
             // On a miss, asm holds whatever GetNext left, so it must not be read; the early return
             // protects that.
             if (!found)
-                return ABStatus.FilterErr;
+                return ABStatus.IncompleteFilter;
 
             TransferComponentDoc xferCmp = asm.Component;
             TransferSupportingEventDoc spt = asm.SuppEvent;
@@ -670,10 +670,10 @@ namespace Ixrerio.Rpt.PLAB
                     _answer = asm.DirectYield;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in item assembly level questions
+                    return ABStatus.NotHandled; // crash if not in item assembly level questions
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromItemActDiv([NotNull] ABPair filter, [NotNull] TransferItemActivityDoc itemAct)
@@ -683,12 +683,12 @@ namespace Ixrerio.Rpt.PLAB
                 if (filter.Answer.AllAnswers)
                 {
                     _answer = itemAct.GetUnitPrice(true, false, false, 2);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 }
                 // An AnswerID of 0 means no division was chosen, which is an answer error and not
                 // an unknown question.
                 if (filter.AnswerID == 0)
-                    return ABStatus.AnswerErr;
+                    return ABStatus.InvalidAnswer;
 
                 ABPair nextFilter = filter.Next;
                 switch ((ABID)filter.AnswerID)
@@ -697,12 +697,12 @@ namespace Ixrerio.Rpt.PLAB
                         if (nextFilter == null || nextFilter.Answer.AllAnswers)
                         {
                             _answer = itemAct.GetLabTotal(false);
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         }
                         else if ((ABID)nextFilter.Question.QuestionID == ABID.Price_LabPartSheet)
                         {
                             if (nextFilter.AnswerID == 0)
-                                return ABStatus.AnswerErr;
+                                return ABStatus.InvalidAnswer;
                             switch ((ABID) nextFilter.AnswerID)
                             {
                                 case ABID.LaborAB_Base:
@@ -718,24 +718,24 @@ namespace Ixrerio.Rpt.PLAB
                                     _answer = itemAct.GetLabNoBurdenTotal(false);
                                     break;
                                 default:
-                                    return ABStatus.QuestionIDErr; // crash if not in Price_LabPartSheet filter questions
+                                    return ABStatus.NotHandled; // crash if not in Price_LabPartSheet filter questions
                             }
                             break;
                         }
-                        return ABStatus.QuestionIDErr; // crash if if Price_LM is passed something unexpected
+                        return ABStatus.NotHandled; // crash if if Price_LM is passed something unexpected
 
                     case ABID.PLAB_Mat:
                         if (nextFilter == null || nextFilter.Answer.AllAnswers)
                         {
                             _answer = itemAct.MatTotal;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         }
                         else
                         {
                             if ((ABID)nextFilter.Question.QuestionID == ABID.PLAB_MatType)
                             {
                                 if (nextFilter.AnswerID == 0)
-                                    return ABStatus.AnswerErr;
+                                    return ABStatus.InvalidAnswer;
                                 switch ((ABID) nextFilter.AnswerID)
                                 {
                                     case ABID.PLAB_MatCS:
@@ -745,12 +745,12 @@ namespace Ixrerio.Rpt.PLAB
                                         _answer = itemAct.MatNCS;
                                         break;
                                     default:
-                                        return ABStatus.QuestionIDErr; // crash if not in Price_LM filter questions
+                                        return ABStatus.NotHandled; // crash if not in Price_LM filter questions
                                 }
                                 break;
                             }
                         }
-                        return ABStatus.QuestionIDErr; // crash if Price_LM is passed something unexpected
+                        return ABStatus.NotHandled; // crash if Price_LM is passed something unexpected
 
                     case ABID.PLAB_Equ:
                         _answer = itemAct.Equipment; // we validate at the Mode level
@@ -759,13 +759,13 @@ namespace Ixrerio.Rpt.PLAB
                         _answer = itemAct.MarketConditions;
                         break;
                     default:
-                        return ABStatus.QuestionIDErr; // crash if Price_EIM is passed something unexpected
+                        return ABStatus.NotHandled; // crash if Price_EIM is passed something unexpected
                 }
 
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
 
-            return ABStatus.QuestionIDErr; // crash if not total effective installation
+            return ABStatus.NotHandled; // crash if not total effective installation
         }
 
         /// <summary> This GetValue method handles the filters and questions dealing with categories. </summary>
@@ -789,33 +789,33 @@ namespace Ixrerio.Rpt.PLAB
                                 if (QuestionID == ABID.PLAB_ItemsFilteredHasData)
                                 {
                                     _answer = true; // no need to loop through all cats and items
-                                    return ABStatus.Success;
+                                    return ABStatus.OK;
                                 }
                             }
-                        } while (catList.GetNext(out cat));
+                        } while (catList.GetNext(ref cat));
                     }
                     // The has-data question stops at the first match, so reaching here means
                     // false; the count question gets the full count.
                     _answer = QuestionID == ABID.PLAB_ItemsFilteredHasData ? false : (object) iCount;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not catCount
+                    return ABStatus.NotHandled; // crash if not catCount
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         /// <summary> This get value method gets the answer for cat level questions. </summary>
         private ABStatus GetValueFromCat([NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
 
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr;
+                return ABStatus.InvalidAnswer;
 
             if ((ABID)filter.Question.QuestionID != ABID.PLAB_Category)
-                return ABStatus.QuestionIDErr; // crash if not top cat question
+                return ABStatus.NotHandled; // crash if not top cat question
 
             ABPair nextFilter = filter.Next;
             if (nextFilter != null)
@@ -825,7 +825,7 @@ namespace Ixrerio.Rpt.PLAB
                     case ABID.PLAB_Item:
                         return GetValueFromItem(nextFilter, false);
                     default:
-                        return ABStatus.QuestionIDErr; // crash if not in Cat level questions
+                        return ABStatus.NotHandled; // crash if not in Cat level questions
                 }
             }
 
@@ -834,7 +834,7 @@ namespace Ixrerio.Rpt.PLAB
             Ixrerio.Data.PLDoc.CategoryDoc cat;
             catList = _pl.PLDoc.Categories;
             if (!catList.Get(catCode, out cat))
-                return ABStatus.FilterErr; // bad cat
+                return ABStatus.IncompleteFilter; // bad cat
 
             switch (QuestionID)
             {
@@ -854,10 +854,10 @@ namespace Ixrerio.Rpt.PLAB
                     _answer = CatItemListHasData();
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in Cat level questions
+                    return ABStatus.NotHandled; // crash if not in Cat level questions
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         /// <summary> This get value method gets the answer for component level questions. </summary>
@@ -872,7 +872,7 @@ namespace Ixrerio.Rpt.PLAB
                     _answer = cmpList.LaborComponents.Count + cmpList.MaterialComponents.Count + cmpList.EquipmentComponents.Count;
                 }
                 else
-                    return ABStatus.QuestionIDErr; // crash if not compCount
+                    return ABStatus.NotHandled; // crash if not compCount
             }
             else
             {
@@ -883,11 +883,11 @@ namespace Ixrerio.Rpt.PLAB
                     case ABID.PLAB_CmpDiv:
                         return GetValueFromCompDiv(filter);
                     default:
-                        return ABStatus.QuestionIDErr; // crash if not a known filter/question
+                        return ABStatus.NotHandled; // crash if not a known filter/question
                 }
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromCompDiv([NotNull] ABPair filter)
@@ -917,17 +917,17 @@ namespace Ixrerio.Rpt.PLAB
                                 _answer = cmpList.EquipmentComponents.Count;
                                 break;
                             default:
-                                return ABStatus.QuestionIDErr; // invalid component division
+                                return ABStatus.NotHandled; // invalid component division
                         }
                     }
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 }
-                return ABStatus.QuestionIDErr; // bad component question
+                return ABStatus.NotHandled; // bad component question
             }
             // now filter with Comp filter
             if ((ABID)nextFilter.Question.QuestionID == ABID.PLAB_Comp)
                 return GetValueFromCompComp(nextFilter);
-            return ABStatus.QuestionIDErr; // crash if not a component question
+            return ABStatus.NotHandled; // crash if not a component question
         }
 
         private ABStatus GetValueFromCompComp([NotNull] ABPair filter)
@@ -936,12 +936,12 @@ namespace Ixrerio.Rpt.PLAB
             Ixrerio.Data.PLDoc.MaterialComponentDoc mc;
             Ixrerio.Data.PLDoc.EquipmentComponentDoc ec;
             if ((ABID)filter.Question.QuestionID != ABID.PLAB_Comp)
-                return ABStatus.QuestionIDErr; // crash not a component question
+                return ABStatus.NotHandled; // crash not a component question
             if (filter.Answer.AllAnswers)
                 // all answers button is not really implemented yet.  what does it give the component answer base?
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr; // for now component we only set strings
+                return ABStatus.InvalidAnswer; // for now component we only set strings
 
             string key = filter.Answer.GetString();
             // The key is the division letter followed by the component code; any letter other than
@@ -957,19 +957,19 @@ namespace Ixrerio.Rpt.PLAB
                 if (div == "L")
                 {
                     if (!_pl.GetLaborComponent(code, out lc))
-                        return ABStatus.FilterErr;
+                        return ABStatus.IncompleteFilter;
                     _currentCmp = lc;
                 }
                 else if (div == "M")
                 {
                     if (!_pl.GetMaterialComponent(code, out mc))
-                        return ABStatus.FilterErr;
+                        return ABStatus.IncompleteFilter;
                     _currentCmp = mc;
                 }
                 else
                 {
                     if (!_pl.GetEquipmentComponent(code, out ec))
-                        return ABStatus.FilterErr;
+                        return ABStatus.IncompleteFilter;
                     _currentCmp = ec;
                 }
                 _currentCmpKey = key;
@@ -984,7 +984,7 @@ namespace Ixrerio.Rpt.PLAB
                     case ABID.PLAB_Labor:
                         return GetValueFromCompLabor(nextFilter);
                     default:
-                        return ABStatus.QuestionIDErr; // crash if not component level question
+                        return ABStatus.NotHandled; // crash if not component level question
                 }
             }
 
@@ -1034,12 +1034,12 @@ namespace Ixrerio.Rpt.PLAB
                     break;
                 case ABID.Price_UnitPrice_Crew:
                     if (div != "L")
-                        return ABStatus.FilterErr;
+                        return ABStatus.IncompleteFilter;
                     _answer = ((Ixrerio.Data.PLDoc.LaborComponentDoc)_currentCmp).BSCQty;
                     break;
                 case ABID.Price_UnitPrice_Pieces:
                     if (div != "L")
-                        return ABStatus.FilterErr;
+                        return ABStatus.IncompleteFilter;
                     cmpDesc = ((Ixrerio.Data.PLDoc.LaborComponentDoc)_currentCmp).BSCDesc;
                     cmpDesc = _xm8State.Translator.CmpBSCDescToDisplay(code, cmpDesc);
                     _answer = cmpDesc;
@@ -1055,40 +1055,40 @@ namespace Ixrerio.Rpt.PLAB
                     }
                     else
                     {
-                        return ABStatus.FilterErr;
+                        return ABStatus.IncompleteFilter;
                     }
                     break;
 
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not component level question
+                    return ABStatus.NotHandled; // crash if not component level question
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromCompLabor([NotNull] ABPair filter)
         {
             // Labor sub-questions apply only when the loaded component is a labor component.
             if (!(_currentCmp is Ixrerio.Data.PLDoc.LaborComponentDoc))
-                return ABStatus.QuestionIDErr;
+                return ABStatus.NotHandled;
             Ixrerio.Data.PLDoc.LaborComponentDoc lc = (Ixrerio.Data.PLDoc.LaborComponentDoc)_currentCmp;
 
             if (filter.Answer.AllAnswers)
             {
                 // all answers button is not really implemented yet.  what does it give the component answer base?
                 _answer = Ixrerio.Busi.Monetary.Calculate.Lab(lc.LabBase, _pl.GetLaborBurden(lc), lc.LabMarkup);
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
 
             ABPair nextFilter = filter.Next;
             if (nextFilter != null)
-                return ABStatus.QuestionIDErr; // no deeper filters for this question.
+                return ABStatus.NotHandled; // no deeper filters for this question.
 
             if (QuestionID != ABID.PLAB_TotalsEffInst)
-                return ABStatus.QuestionIDErr;
+                return ABStatus.NotHandled;
 
             if (filter.AnswerID == 0)
-                return ABStatus.AnswerErr;
+                return ABStatus.InvalidAnswer;
 
             switch ((ABID)filter.AnswerID)
             {
@@ -1102,10 +1102,10 @@ namespace Ixrerio.Rpt.PLAB
                     _answer = lc.LabMarkup;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if no part sheets that we know of
+                    return ABStatus.NotHandled; // crash if no part sheets that we know of
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -1132,7 +1132,7 @@ namespace Ixrerio.Rpt.PLAB
                     case ABID.PLAB_GnrlLbltyTax:
                         return GetValueFromGeneralLiabilityTax(nextFilter);
                     default:
-                        return ABStatus.QuestionIDErr; // crash if not in PriceList taxes
+                        return ABStatus.NotHandled; // crash if not in PriceList taxes
                 }
             }
 
@@ -1180,7 +1180,7 @@ namespace Ixrerio.Rpt.PLAB
                             break;
                         }
                     }
-                    return ABStatus.FilterErr;
+                    return ABStatus.IncompleteFilter;
                 case ABID.PLAB_LaborEff: // Labor Efficiency
                     _answer = _pl.PLDoc.PLInfo.Name + ", "
                               + LaborEfficiencies.GetLabelText(_pl.PLDoc.LaborEfficienciesType, true, _xm8State);
@@ -1195,10 +1195,10 @@ namespace Ixrerio.Rpt.PLAB
                     _answer = RS.PL_COPYRIGHT(_pl.PLDoc.PLInfo.Created.Year);
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in PriceList answer
+                    return ABStatus.NotHandled; // crash if not in PriceList answer
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -1207,10 +1207,10 @@ namespace Ixrerio.Rpt.PLAB
         private ABStatus GetValueFromJuris([NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
 
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr; // for now we expect juris names from filter to be strings
+                return ABStatus.InvalidAnswer; // for now we expect juris names from filter to be strings
             var juris = filter.Answer.GetString();
 
             ABPair nextFilter = filter.Next;
@@ -1224,11 +1224,11 @@ namespace Ixrerio.Rpt.PLAB
                         break;
                     case ABID.PLAB_JurCount:
                         if (!_pl.PLDoc.Jurisdictions.Get(juris, out jurisDoc))
-                            return ABStatus.FilterErr; // crash if not in Price List juris count
+                            return ABStatus.IncompleteFilter; // crash if not in Price List juris count
                         _answer = jurisDoc.SalesTaxes.Count;
                         break;
                     default:
-                        return ABStatus.QuestionIDErr; // crash if question not known to juris level
+                        return ABStatus.NotHandled; // crash if question not known to juris level
                 }
             }
             else
@@ -1237,19 +1237,19 @@ namespace Ixrerio.Rpt.PLAB
                 if ((ABID)nextFilter.Question.QuestionID == ABID.PLAB_STaxIndex
                     && _pl.PLDoc.Jurisdictions.Get(juris, out jurisDoc) && jurisDoc != null)
                     return GetValueFromSalesTax(nextFilter, jurisDoc);
-                return ABStatus.QuestionIDErr; // crash if filter not known
+                return ABStatus.NotHandled; // crash if filter not known
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromSalesTax([NotNull] ABPair filter, [NotNull] Ixrerio.Data.PLDoc.JurisdictionDoc jurisDoc)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
 
             if (filter.Next != null)
-                return ABStatus.QuestionIDErr; // no more filters to lengthen
+                return ABStatus.NotHandled; // no more filters to lengthen
 
             var index = filter.Answer.GetInt();
             var taxes = jurisDoc.SalesTaxes;
@@ -1258,7 +1258,7 @@ namespace Ixrerio.Rpt.PLAB
             var tax = taxes[index - 1];
 
             if (tax == null)
-                return ABStatus.FilterErr;
+                return ABStatus.IncompleteFilter;
 
             switch (QuestionID)
             {
@@ -1276,25 +1276,25 @@ namespace Ixrerio.Rpt.PLAB
                 case ABID.PLAB_TaxDiv:
                     // Each of these two answers is true only for its own tax markup option, so
                     // both can be false.
-                    _answer = tax.TaxOP == Ixrerio.Data.ProjPLShared.SalesTaxDoc.TaxOPType.ActivityMarkup;
+                    _answer = tax.TaxOP == Ixrerio.Data.ProjPLShared.SalesTaxDoc.TaxOPType.TaxOnOP;
                     break;
                 case ABID.PLAB_TaxMarketCond:
-                    _answer = tax.TaxOP == Ixrerio.Data.ProjPLShared.SalesTaxDoc.TaxOPType.ActAndMarketConditions;
+                    _answer = tax.TaxOP == Ixrerio.Data.ProjPLShared.SalesTaxDoc.TaxOPType.OPOnTax;
                     break;
                 case ABID.PLAB_TaxResult:
                     _answer = tax.Result;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in Sales Taxes questions
+                    return ABStatus.NotHandled; // crash if not in Sales Taxes questions
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromLabBrdTax([NotNull] ABPair filter)
         {
             if (filter.Next != null)
-                return ABStatus.QuestionIDErr; // no more deep filters
+                return ABStatus.NotHandled; // no more deep filters
 
             if (filter.Answer.AllAnswers)
             {
@@ -1302,13 +1302,13 @@ namespace Ixrerio.Rpt.PLAB
                 {
                     // The sum of all burden taxes answers the all-answers case.
                     _answer = _pl.BurdenTaxAccum; // Note: calculate lazily from sum of burden taxes
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 }
-                return ABStatus.QuestionIDErr; // crash if not in Burden Taxes count
+                return ABStatus.NotHandled; // crash if not in Burden Taxes count
             }
 
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr; // for now we expect burden taxes types from filter to be strings
+                return ABStatus.InvalidAnswer; // for now we expect burden taxes types from filter to be strings
             var type = filter.Answer.GetString();
 
             switch (QuestionID)
@@ -1321,26 +1321,26 @@ namespace Ixrerio.Rpt.PLAB
                     Ixrerio.Data.PLDoc.BurdenTaxDoc burdenTax;
                     Ixrerio.Data.PLDoc.BurdenTaxesDoc burdenTaxes = _pl.PLDoc.BurdenTaxes;
                     if (!burdenTaxes.Get(type, out burdenTax))
-                        return ABStatus.FilterErr;
+                        return ABStatus.IncompleteFilter;
                     _answer = burdenTax.Rate;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in Burden Taxes description
+                    return ABStatus.NotHandled; // crash if not in Burden Taxes description
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromWrkCompTax([NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
 
             if (filter.Next != null)
-                return ABStatus.QuestionIDErr; // no more deep filters
+                return ABStatus.NotHandled; // no more deep filters
 
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr; // for now we expect wc types from filter to be strings
+                return ABStatus.InvalidAnswer; // for now we expect wc types from filter to be strings
             var type = filter.Answer.GetString();
 
             switch (QuestionID)
@@ -1354,7 +1354,7 @@ namespace Ixrerio.Rpt.PLAB
                 case ABID.PLAB_WCIsAmount:
                     Ixrerio.Data.PLDoc.LaborComponentDoc labor;
                     if (!_pl.GetLaborComponent(type, out labor)) // use for custom component types too
-                        return ABStatus.FilterErr; // crash if unexpect type
+                        return ABStatus.IncompleteFilter; // crash if unexpect type
                     if (QuestionID == ABID.PLAB_BurdenRate)
                         _answer = labor.WorkersCompAmount;
                     else if (QuestionID == ABID.PLAB_WCIsAmount)
@@ -1363,22 +1363,22 @@ namespace Ixrerio.Rpt.PLAB
                         _answer = labor.WorkersCompType == Ixrerio.Data.WorkersCompType.Percent;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in taxes
+                    return ABStatus.NotHandled; // crash if not in taxes
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromFringeBenTax([NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
 
             if (filter.Next != null)
-                return ABStatus.QuestionIDErr; // no more deep filters
+                return ABStatus.NotHandled; // no more deep filters
 
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr; // for now we expect wc types from filter to be strings
+                return ABStatus.InvalidAnswer; // for now we expect wc types from filter to be strings
             var type = filter.Answer.GetString();
 
             switch (QuestionID)
@@ -1391,28 +1391,28 @@ namespace Ixrerio.Rpt.PLAB
                 case ABID.PLAB_IsAmount:
                     Ixrerio.Data.PLDoc.LaborComponentDoc lc;
                     if (!_pl.GetLaborComponent(type, out lc)) // use for custom component types too
-                        return ABStatus.FilterErr; // crash if unexpect type
+                        return ABStatus.IncompleteFilter; // crash if unexpect type
                     // The rate question returns the percent and the amount question the fixed
                     // amount.
                     _answer = QuestionID == ABID.PLAB_BurdenRate ? lc.FringeBenefitsPercent : lc.FringeBenefitsAmount;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in taxes
+                    return ABStatus.NotHandled; // crash if not in taxes
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromGeneralLiabilityTax([NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
 
             if (filter.Next != null)
-                return ABStatus.QuestionIDErr; // no more deep filters
+                return ABStatus.NotHandled; // no more deep filters
 
             if (!(filter.Answer.Answer is string))
-                return ABStatus.AnswerErr; // for now we expect wc types from filter to be strings
+                return ABStatus.InvalidAnswer; // for now we expect wc types from filter to be strings
             var type = filter.Answer.GetString();
 
             switch (QuestionID)
@@ -1424,14 +1424,14 @@ namespace Ixrerio.Rpt.PLAB
                 case ABID.PLAB_BurdenRate:
                     Ixrerio.Data.PLDoc.LaborComponentDoc lc;
                     if (!_pl.GetLaborComponent(type, out lc)) // use for custom component types too
-                        return ABStatus.FilterErr; // crash if unexpect type
+                        return ABStatus.IncompleteFilter; // crash if unexpect type
                     _answer = lc.GeneralLiabilityPercent;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in taxes
+                    return ABStatus.NotHandled; // crash if not in taxes
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         #region Get Next Value methods
@@ -1444,7 +1444,7 @@ namespace Ixrerio.Rpt.PLAB
         {
             ABStatus returnStatus;
             returnStatus = TopLevelFilterCheck(filter);
-            if (returnStatus != ABStatus.Success)
+            if (returnStatus != ABStatus.OK)
                 return returnStatus; // bad filter question/answer
 
             ABPair thisFilter = filter.Next;
@@ -1463,7 +1463,7 @@ namespace Ixrerio.Rpt.PLAB
                     case ABID.PLAB_Comp:
                         return GetNextValueFromComp(filter); // no next filter has all comps over filtered by div
                     default:
-                        return ABStatus.QuestionIDErr; // crash if not in PriceList or Category or Item or Comp questions
+                        return ABStatus.NotHandled; // crash if not in PriceList or Category or Item or Comp questions
                 }
             }
             
@@ -1480,7 +1480,7 @@ namespace Ixrerio.Rpt.PLAB
                 case ABID.PLAB_Comp:
                     return GetNextValueFromComp(filter);
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in PriceList or Category or Item or Comp questions
+                    return ABStatus.NotHandled; // crash if not in PriceList or Category or Item or Comp questions
             }
         }
 
@@ -1497,7 +1497,7 @@ namespace Ixrerio.Rpt.PLAB
                 case ABID.PLAB_GnrlLbltyTax:
                     return GetNextValueFromComponentLaborBurdenTax();
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in PriceList child questions
+                    return ABStatus.NotHandled; // crash if not in PriceList child questions
             }
         }
 
@@ -1507,26 +1507,26 @@ namespace Ixrerio.Rpt.PLAB
             Ixrerio.Data.PLDoc.JurisdictionDoc juris;
             Ixrerio.Data.PLDoc.JurisdictionsDoc jurisList = _pl.PLDoc.Jurisdictions;
             // Jurisdictions are stepped by name: the first call takes the first entry, later calls
-            // find the last name and move past it; a renamed or removed entry gives Repeat.
+            // find the last name and move past it; a renamed or removed entry gives CantFindPrevious.
             if (_abEnum.ItemNum == 0)
             {
                 if (!jurisList.GetFirst(out juris))
-                    return ABStatus.Eof;
+                    return ABStatus.EndOfList;
             }
             else
             {
                 // LastAnswer holds the previous jurisdiction name.
                 var jurisName = (string)_abEnum.LastAnswer;
                 if (!jurisList.Get(jurisName, out juris))
-                    return ABStatus.Repeat;
-                if (!jurisList.GetNext(out juris))
-                    return ABStatus.Eof;
+                    return ABStatus.CantFindPrevious;
+                if (!jurisList.GetNext(ref juris))
+                    return ABStatus.EndOfList;
             }
             var newJuris = juris.Name;
             _abEnum.LastAnswer = newJuris;
             _answer = newJuris;
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromLabBrdTax()
@@ -1536,21 +1536,21 @@ namespace Ixrerio.Rpt.PLAB
             if (_abEnum.ItemNum == 0)
             {
                 if (!taxes.GetFirst(out tax))
-                    return ABStatus.Eof;
+                    return ABStatus.EndOfList;
             }
             else
             {
                 var type = (string)_abEnum.LastAnswer;
                 if (!taxes.Get(type, out tax))
-                    return ABStatus.Repeat;
-                if (!taxes.GetNext(out tax))
-                    return ABStatus.Eof;
+                    return ABStatus.CantFindPrevious;
+                if (!taxes.GetNext(ref tax))
+                    return ABStatus.EndOfList;
             }
             var newTaxType = tax.Type;
             _abEnum.LastAnswer = newTaxType;
             _answer = newTaxType;
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromComponentLaborBurdenTax()
@@ -1560,59 +1560,59 @@ namespace Ixrerio.Rpt.PLAB
             if (_abEnum.ItemNum == 0)
             {
                 if (!comps.LaborComponents.GetFirst(out lc))
-                    return ABStatus.Eof;
+                    return ABStatus.EndOfList;
             }
             else
             {
                 var type = (string)_abEnum.LastAnswer;
                 // Labor components are stepped by code, looked up again each call so a removed
-                // component gives Repeat.
+                // component gives CantFindPrevious.
                 if (!_pl.GetLaborComponent(type, out lc))
-                    return ABStatus.Repeat;
-                if (!comps.LaborComponents.GetNext(out lc))
-                    return ABStatus.Eof;
+                    return ABStatus.CantFindPrevious;
+                if (!comps.LaborComponents.GetNext(ref lc))
+                    return ABStatus.EndOfList;
             }
             var newFBType = lc.Code;
             _abEnum.LastAnswer = newFBType;
             _answer = newFBType;
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromJuris([NotNull] ABPair filter)
         {
             ABPair nextFilter = filter.Next;
             if (nextFilter != null)
-                return ABStatus.QuestionIDErr; // no deeper filters
+                return ABStatus.NotHandled; // no deeper filters
             if ((ABID)filter.Question.QuestionID != ABID.PLAB_JurIndex || QuestionID != ABID.PLAB_STaxIndex)
-                return ABStatus.QuestionIDErr; // top filter question should be PLAB_JurIndex, question the sales tax index
-            // Without a jurisdiction name the call returns Success without setting an answer,
+                return ABStatus.NotHandled; // top filter question should be PLAB_JurIndex, question the sales tax index
+            // Without a jurisdiction name the call returns OK without setting an answer,
             // giving a single pass.
             if (!(filter.Answer.Answer is string))
-                return ABStatus.Success; // no filter defaults to one iteration
+                return ABStatus.OK; // no filter defaults to one iteration
             Ixrerio.Data.PLDoc.JurisdictionDoc juris;
             if (!_pl.PLDoc.Jurisdictions.Get((string)filter.Answer.GetString(), out juris))
-                return ABStatus.FilterErr; // crash if not in Price List juris
+                return ABStatus.IncompleteFilter; // crash if not in Price List juris
             // The answer is the 1-based sales tax index, matching the index read in
             // GetValueFromSalesTax.
             if (_abEnum.ItemNum < juris.SalesTaxes.Count)
             {
                 _answer = _abEnum.ItemNum + 1;
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
-            return ABStatus.Eof;
+            return ABStatus.EndOfList;
         }
 
         private ABStatus GetNextValueFromCat([NotNull] ABPair filter)
         {
             if (filter.Answer.AnswerID == 0)
-                return ABStatus.AnswerErr; // should select a cat question
+                return ABStatus.InvalidAnswer; // should select a cat question
 
             ABPair nextFilter = filter.Next;
             if (nextFilter != null)
             {
                 if (!(nextFilter.Answer.Answer is string))
-                    return ABStatus.AnswerErr; // for now expecting item codes from filter to be strings
+                    return ABStatus.InvalidAnswer; // for now expecting item codes from filter to be strings
                 return GetNextValueFromItem(nextFilter, nextFilter.Answer.GetString(), false);
             }
             
@@ -1632,11 +1632,11 @@ namespace Ixrerio.Rpt.PLAB
                 {
                     _answer = cat;
                     _abEnum.LastAnswer = index;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 }
                 index++;
             }
-            return ABStatus.Eof;
+            return ABStatus.EndOfList;
         }
 
         /// <summary> This GetNextValue method handles the iterations through items filters. </summary>
@@ -1648,7 +1648,7 @@ namespace Ixrerio.Rpt.PLAB
             if (nextFilter == null)
             {
                 if (QuestionID != ABID.PLAB_Item && QuestionID != ABID.InvtAB_NegInvtItem)
-                    return ABStatus.QuestionIDErr; // crash if not in itemAB
+                    return ABStatus.NotHandled; // crash if not in itemAB
 
                 // With no category the full filtered and sorted list is walked; otherwise that
                 // category's sorted list is built or reused.
@@ -1668,10 +1668,10 @@ namespace Ixrerio.Rpt.PLAB
             ABPair next = null;
             string itemKey = "";
             ABStatus status;
-            if ((status = GetItemKey(filter, ref itemKey, ref next)) != ABStatus.Success)
+            if ((status = GetItemKey(filter, ref itemKey, ref next)) != ABStatus.OK)
                 return status;
             if (String.IsNullOrEmpty(itemKey) || !LoadCurrentItem(itemKey))
-                return ABStatus.FilterErr;
+                return ABStatus.IncompleteFilter;
             if (next == null)
             {
                 if (QuestionID == ABID.ItemAB_Act)
@@ -1679,7 +1679,7 @@ namespace Ixrerio.Rpt.PLAB
                     // user options settings for item activity filters - here filter on the + and - act for replaced/subtracted
                     return GetNextValueFromItemAct(itemKey, negMktCondOnly);
                 }
-                return ABStatus.QuestionIDErr; // crash if not in Item question
+                return ABStatus.NotHandled; // crash if not in Item question
             }
             
             // now get item act deeper filter is only at the top level one
@@ -1687,10 +1687,10 @@ namespace Ixrerio.Rpt.PLAB
             {
                 // no sub-question needed here for item acts right now
                 if (next.Answer.AllAnswers)
-                    return ABStatus.Unimplemented; // all answers button is not really implemented yet.
+                    return ABStatus.NotHandled; // all answers button is not really implemented yet.
 
                 if (!(next.Answer.Answer is string))
-                    return ABStatus.AnswerErr; // for now expecting item code from filter to be string
+                    return ABStatus.InvalidAnswer; // for now expecting item code from filter to be string
                 string act = next.Answer.GetString();
 
                 TransferItemActivityDoc itemAct;
@@ -1707,16 +1707,16 @@ namespace Ixrerio.Rpt.PLAB
                 // Unlike GetValueFromItemAct, iteration over "&" requires both the "-" and "+"
                 // activities, and both must pass the activity filter.
                 if (itemAct == null || replaced && itemActSubtracted == null)
-                    return ABStatus.FilterErr; // crash if this item act not in item
+                    return ABStatus.IncompleteFilter; // crash if this item act not in item
 
                 // see if this act should be in filter so we iterate valid acts
                 if (!replaced && !IsItemActInFilter(itemKey, act, negMktCondOnly))
-                    return ABStatus.FilterErr; // mismatch with getvalue; return error so report stops processing
+                    return ABStatus.IncompleteFilter; // mismatch with getvalue; return error so report stops processing
                 // Each half of "&" is checked on its own; if either fails the filter, iteration
                 // stops with an error.
                 if (replaced && (!IsItemActInFilter(itemKey, "-", negMktCondOnly)
                     || !IsItemActInFilter(itemKey, "+", negMktCondOnly)))
-                    return ABStatus.FilterErr; // mismatch with getvalue; return error so report stops processing
+                    return ABStatus.IncompleteFilter; // mismatch with getvalue; return error so report stops processing
 
                 switch (QuestionID)
                 {
@@ -1743,15 +1743,15 @@ namespace Ixrerio.Rpt.PLAB
                         if (_abEnum.ItemNum < itemAssemblies.Count)
                         {
                             _answer = _abEnum.ItemNum;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.Eof;
+                        return ABStatus.EndOfList;
                     default:
-                        return ABStatus.QuestionIDErr; // crash if not in Item Activities question
+                        return ABStatus.NotHandled; // crash if not in Item Activities question
                 }
             }
 
-            return ABStatus.QuestionIDErr; // crash if not in Item Activities question
+            return ABStatus.NotHandled; // crash if not in Item Activities question
         }
 
         private ABStatus GetNextValueFromItemAct([NotNull] string itemCode, bool negMktCondOnly)
@@ -1769,17 +1769,17 @@ namespace Ixrerio.Rpt.PLAB
                 if (firstTime)
                 {
                     if (!itemActs.GetFirst(out itemAct))
-                        return ABStatus.Eof; // crash if item has no item act, this has never happened
+                        return ABStatus.EndOfList; // crash if item has no item act, this has never happened
                     firstTime = false;
                 }
                 else
                 {
                     // LastAnswer holds the previous act code; if it is no longer in the item the
-                    // position is lost and Repeat is returned.
+                    // position is lost and CantFindPrevious is returned.
                     if (!itemActs.Get((string)_abEnum.LastAnswer, out itemAct))
-                        return ABStatus.Repeat; // lost track of this item or activity in list because it changed
-                    if (!itemActs.GetNext(out itemAct))
-                        return ABStatus.Eof;
+                        return ABStatus.CantFindPrevious; // lost track of this item or activity in list because it changed
+                    if (!itemActs.GetNext(ref itemAct))
+                        return ABStatus.EndOfList;
                 }
                 act = itemAct.Act;
                 _abEnum.LastAnswer = act;
@@ -1787,7 +1787,7 @@ namespace Ixrerio.Rpt.PLAB
 
             // return success or eof depending if next act is there
             _answer = act;
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromComp([NotNull] ABPair filter)
@@ -1799,7 +1799,7 @@ namespace Ixrerio.Rpt.PLAB
             if (nextFilter != null)
             {
                 if ((ABID)nextFilter.Question.QuestionID != ABID.PLAB_CmpDiv)
-                    return ABStatus.QuestionIDErr; // crash if not component division question
+                    return ABStatus.NotHandled; // crash if not component division question
                 if (nextFilter.Answer.AllAnswers)
                     all = true;
                 else
@@ -1830,7 +1830,7 @@ namespace Ixrerio.Rpt.PLAB
                         string firstCode = _labCmpList[0];
                         _abEnum.LastAnswer = "L0";
                         _answer = "L" + firstCode;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
                 }
                 if (div == "M" || all)
@@ -1840,7 +1840,7 @@ namespace Ixrerio.Rpt.PLAB
                         string firstCode = _matCmpList[0];
                         _abEnum.LastAnswer = "M0";
                         _answer = "M" + firstCode;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
                 }
                 if (div == "E" || all)
@@ -1850,10 +1850,10 @@ namespace Ixrerio.Rpt.PLAB
                         string firstCode = _equCmpList[0];
                         _abEnum.LastAnswer = "E0";
                         _answer = "E" + firstCode;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
                 }
-                return ABStatus.Eof;
+                return ABStatus.EndOfList;
             }
             // LastAnswer holds the division letter plus the index into that division's sorted
             // list, for example "M3" for the fourth material; the next answer is index 4 of the
@@ -1871,7 +1871,7 @@ namespace Ixrerio.Rpt.PLAB
                 {
                     _abEnum.LastAnswer = "L" + SysConvert.IntToString(newIndex);
                     _answer = "L" + _labCmpList[newIndex];
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 }
                 // roll over to material if all components
                 if (all)
@@ -1881,16 +1881,16 @@ namespace Ixrerio.Rpt.PLAB
                         string firstCode = _matCmpList[0];
                         _abEnum.LastAnswer = "M0";
                         _answer = "M" + firstCode;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
                     if (_equCmpList.Length > 0)
                     {
                         string firstCode = _equCmpList[0];
                         _abEnum.LastAnswer = "E0";
                         _answer = "E" + firstCode;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.Eof;
+                    return ABStatus.EndOfList;
                 }
             }
             else if (div == "M")
@@ -1899,7 +1899,7 @@ namespace Ixrerio.Rpt.PLAB
                 {
                     _abEnum.LastAnswer = "M" + SysConvert.IntToString(newIndex);
                     _answer = "M" + _matCmpList[newIndex];
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 }
                 if (all)
                 {
@@ -1908,19 +1908,19 @@ namespace Ixrerio.Rpt.PLAB
                         string firstCode = _equCmpList[0];
                         _abEnum.LastAnswer = "E0";
                         _answer = "E" + firstCode;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.Eof;
+                    return ABStatus.EndOfList;
                 }
             }
             else if (div == "E" && newIndex < _equCmpList.Length)
             {
                 _abEnum.LastAnswer = "E" + SysConvert.IntToString(newIndex);
                 _answer = "E" + _equCmpList[newIndex];
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
             // end of iteration
-            return ABStatus.Eof;
+            return ABStatus.EndOfList;
         }
 
         #endregion
@@ -1944,20 +1944,20 @@ namespace Ixrerio.Rpt.PLAB
         private ABStatus SetValue([NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unimplemented;
+                return ABStatus.NotHandled;
             if (filter.Answer.AnswerID == 0)
-                return ABStatus.AnswerErr; // should have an answer at this level
+                return ABStatus.InvalidAnswer; // should have an answer at this level
 
             ABPair nextFilter = filter.Next;
             if (nextFilter != null)
-                return ABStatus.QuestionIDErr; // no deeper filters
+                return ABStatus.NotHandled; // no deeper filters
 
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.PLAB_TopLvl_Settings:
                     return SetValueToSettings();
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in top level question
+                    return ABStatus.NotHandled; // crash if not in top level question
             }
         }
 
@@ -1980,9 +1980,9 @@ namespace Ixrerio.Rpt.PLAB
                     _settings.Jurisdiction = StringAns;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if not in settings
+                    return ABStatus.NotHandled; // crash if not in settings
             }
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
         
         #endregion
@@ -2031,7 +2031,7 @@ namespace Ixrerio.Rpt.PLAB
                 if (firstTime)
                 {
                     if (countItems == 0)
-                        return ABStatus.Eof; // crash if no items in group, which should never happen
+                        return ABStatus.EndOfList; // crash if no items in group, which should never happen
                     firstTime = false;
                     index = 0;
                 }
@@ -2039,17 +2039,17 @@ namespace Ixrerio.Rpt.PLAB
                 {
                     // The position is recovered by looking up the last answered key rather than by
                     // keeping an index, so a list rebuilt between calls is noticed: a missing key
-                    // returns Repeat instead of silently skipping or repeating items.
+                    // returns CantFindPrevious instead of silently skipping or repeating items.
                     index = items.IndexOf(_abEnum.LastAnswer.ToString());
                     if (index == -1)
-                        return ABStatus.Repeat; // item has changed, return error
+                        return ABStatus.CantFindPrevious; // item has changed, return error
                     index++;
                     if (index >= countItems)
-                        return ABStatus.Eof;
+                        return ABStatus.EndOfList;
                 }
                 string item = items[index];
                 if (item.Length < 1)
-                    return ABStatus.Eof; // crash if invalid item code, which should never occur
+                    return ABStatus.EndOfList; // crash if invalid item code, which should never occur
                 // LastAnswer moves to every visited key, including ones the filter rejects, so the
                 // next call resumes after the rejected item instead of testing it again.
                 _abEnum.LastAnswer = item;
@@ -2059,7 +2059,7 @@ namespace Ixrerio.Rpt.PLAB
                     break;
                 }
             }
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
         
         /// <summary>
@@ -2171,7 +2171,7 @@ namespace Ixrerio.Rpt.PLAB
                             ok = true;
                             break;
                         }
-                    } while (item.GetNext(out itemAct));
+                    } while (item.GetNext(ref itemAct));
             }
             if (!ok) 
                 return false;
@@ -2212,15 +2212,15 @@ namespace Ixrerio.Rpt.PLAB
             {
                 case ABID.ItemAB_ItemCode:
                     if (!(filter.Answer.Answer is string))
-                        return ABStatus.AnswerErr;
+                        return ABStatus.InvalidAnswer;
                     string catCode = filter.Answer.GetString();
                     next = filter.Next;
                     if (next == null)
-                        return ABStatus.QuestionIDErr;
+                        return ABStatus.NotHandled;
                     if ((ABID)next.Question.QuestionID != ABID.ItemAB_SelCode)
-                        return ABStatus.QuestionIDErr; // crash if not item filter
+                        return ABStatus.NotHandled; // crash if not item filter
                     if (!(next.Answer.Answer is string))
-                        return ABStatus.AnswerErr;
+                        return ABStatus.InvalidAnswer;
                     string selCode = next.Answer.GetString();
                     // An item filter can be given as two pairs, category then selection, joined
                     // into one key; the pair after the selection becomes next.
@@ -2229,14 +2229,14 @@ namespace Ixrerio.Rpt.PLAB
                     break;
                 case ABID.PLAB_Item:
                     if (!(filter.Answer.Answer is string))
-                        return ABStatus.AnswerErr;
+                        return ABStatus.InvalidAnswer;
                     key = filter.Answer.GetString();
                     next = filter.Next;
                     break;
                 default:
-                    return ABStatus.QuestionIDErr; // crash if question is not a valid entry point
+                    return ABStatus.NotHandled; // crash if question is not a valid entry point
             }
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         /// <summary> Does the price list have items to report on </summary>
@@ -2317,7 +2317,7 @@ namespace Ixrerio.Rpt.PLAB
                 // The price list doc is looked up even when the key is unknown; a failed lookup
                 // then shows up as the GetFromPriceList result.
                 _pl.GetItem(cat, sel, out _currentPLItemDoc);
-                ItemFlags flags = ItemFlags.ItemCoverageAndType; // enable filter by item coverage and type, both put on the item header (total, totalinc)
+                ItemFlags flags = ItemFlags.PLItem; // enable filter by item coverage and type, both put on the item header (total, totalinc)
                 // Leaving out definitions when the settings ask for none avoids loading text that
                 // will not be printed.
                 if (_settings.NoDefinitions)

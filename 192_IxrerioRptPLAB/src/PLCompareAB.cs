@@ -25,14 +25,14 @@ namespace Ixrerio.Rpt.PLAB
 		/// </summary>
 		protected ABStatus GetValueFromPriceList( ABPair filter )
 		{
-			if ( filter.Answer.AllAnswers )	return ABStatus.AllAnswers; //just punt.
+			if ( filter.Answer.AllAnswers )	return ABStatus.WildcardNotSupported; //just punt.
 
 			// Here the list selector must be the last pair; the chosen list's own fields answer
 			// the question.
-			if ( filter.Question.QuestionID != (ABID)ABPricingControl_4.Sources ) return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( (ABID)filter.Question.QuestionID != ABID.Sources ) return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 			
 			ABPair next = filter.Next;
-			if ( next != null )	return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( next != null )	return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 			
 			switch ( filter.AnswerID )
 			{
@@ -43,13 +43,13 @@ namespace Ixrerio.Rpt.PLAB
 					return GetValueFromPriceList( _info.Target );
 
 				default:
-					return ABStatus.SubQuestionNotFound;
+					return ABStatus.NotHandled;
 			}
 		}
 		
 		/// <summary>
 		/// Only Name, Description, ModifiedDate and UserName are answered; any other question is
-		/// Unsupported, and _answer is left unchanged.
+		/// NotHandled, and _answer is left unchanged.
 		/// </summary>
 		protected ABStatus GetValueFromPriceList( PriceList pl )
 		{
@@ -74,10 +74,10 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 			
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 	} // and of class definition.
 
@@ -198,23 +198,23 @@ namespace Ixrerio.Rpt.PLAB
 			// those chains need not start with the compare question.
 			if ( filter.AnswerID == (int)ABID.CompareItemsFilter )
 			{
-				return this.CompareItemsAB.GetValue( filter, _question, ref _answer );
+				return this.CompareItemsAB.GetValue( filter, _question, out _answer );
 			}
 			
 			if ( filter.AnswerID == (int)ABID.CompareComponentsFilter )
 			{
-				return this.CompareComponentsAB.GetValue( filter, _question, ref _answer );
+				return this.CompareComponentsAB.GetValue( filter, _question, out _answer );
 			}
 			
-			if ( filter.Question.QuestionID != (ABID)ABPLCompareQ.QuestionID ) return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPLCompareQ ) return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 			
 			ABPair next = filter.Next;
 			// The compare pair alone gives no category, so a following pair is required.
-			if ( next == null )	return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( next == null )	return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 			
 			switch( filter.AnswerID )
 			{
-				case (int)ABPricingControl_4.Sources:
+				case (int)ABID.Sources:
 					return GetValueFromPriceList( next );
 
 				case (int)ABID.Burdens:
@@ -224,15 +224,15 @@ namespace Ixrerio.Rpt.PLAB
 					return GetValueFromSptEvents( next );
 					
 				default:
-					return ABStatus.SubQuestionNotFound;
+					return ABStatus.NotHandled;
 			}
 		}
 		
 		private ABStatus GetValueFromBurdenTaxes( ABPair filter )
 		{
-			if ( filter.Answer.AllAnswers )	return ABStatus.AllAnswers; //just punt.
+			if ( filter.Answer.AllAnswers )	return ABStatus.WildcardNotSupported; //just punt.
 
-			if ( filter.Question.QuestionID != (ABID)ABPricingControl_4.Burdens ) return ABStatus.Unsupported; // this code does not depend upon a parameter on the probe.
+			if ( (ABID)filter.Question.QuestionID != ABID.Burdens ) return ABStatus.NotHandled; // this code does not depend upon a parameter on the probe.
 			
 			ABPair next = filter.Next;
 			// With no pair after the category, only category-level questions such as Count apply.
@@ -254,7 +254,7 @@ namespace Ixrerio.Rpt.PLAB
 						return GetValueFromPLCompareResultsBase( this.BurdenResults.GeneralLiabilityResults );
 						
 					default:
-						return ABStatus.SubQuestionNotFound;
+						return ABStatus.NotHandled;
 				}
 			}
 			
@@ -273,7 +273,7 @@ namespace Ixrerio.Rpt.PLAB
 					return GetValueFromBurdenTaxGenLiability( next );
 					
 				default:
-					return ABStatus.SubQuestionNotFound;
+					return ABStatus.NotHandled;
 			}
 		}
 		
@@ -284,7 +284,7 @@ namespace Ixrerio.Rpt.PLAB
 			PLCompareExistsIn	existsIn;
 			
 			ABStatus status = this.GetResultsBaseInfo( filter, this.BurdenResults.LaborBurdenResults, out result, out pl, out existsIn );
-			if ( status != ABStatus.Success ) return status;
+			if ( status != ABStatus.OK ) return status;
 			
 			PLCompareLaborBurdenResult liresult = (PLCompareLaborBurdenResult)result;
 			
@@ -299,7 +299,7 @@ namespace Ixrerio.Rpt.PLAB
 					// The rate is read only when the entry exists on the asked side. A burden
 					// present only in the other list answers 0 instead of a value taken from this
 					// list.
-					if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists ) )
+					if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both ) )
 					{
 						Ixrerio.Data.PLDoc.BurdenTaxDoc burTaxDoc;
 						if ( pl.PLDoc.BurdenTaxes.Get( liresult.Type, out burTaxDoc ) )
@@ -313,13 +313,13 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.ExistsIn:
 					// This is true for an entry found only in the asked list or in both, and false
 					// for one found only in the other list.
-					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists );
+					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both );
 					break;
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 		
 		private ABStatus GetValueFromBurdenTaxWorkersComp( ABPair filter )
@@ -329,7 +329,7 @@ namespace Ixrerio.Rpt.PLAB
 			PLCompareExistsIn	existsIn;
 			
 			ABStatus status = this.GetResultsBaseInfo( filter, this.BurdenResults.WorkersCompResults, out result, out pl, out existsIn );
-			if ( status != ABStatus.Success ) return status;
+			if ( status != ABStatus.OK ) return status;
 
 			double rate;
 			Ixrerio.Data.PLDoc.LaborComponentDoc labCmp;
@@ -341,7 +341,7 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 				
 				case ABID.ExistsIn:
-					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists );
+					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both );
 					break;
 				
 				case ABID.BurdenWorkersCompAmount:
@@ -378,10 +378,10 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 				
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 		
 		private ABStatus GetValueFromBurdenTaxFringeBen( ABPair filter )
@@ -391,7 +391,7 @@ namespace Ixrerio.Rpt.PLAB
 			PLCompareExistsIn	existsIn;
 			
 			ABStatus status = this.GetResultsBaseInfo( filter, this.BurdenResults.FringeBenefitsResults, out result, out pl, out existsIn );
-			if ( status != ABStatus.Success ) return status;
+			if ( status != ABStatus.OK ) return status;
 
 			double rate;
 			Ixrerio.Data.PLDoc.LaborComponentDoc labCmp;
@@ -403,7 +403,7 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 				
 				case ABID.ExistsIn:
-					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists );
+					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both );
 					break;
 				
 				case ABID.BurdenFringeAmount:
@@ -426,10 +426,10 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 				
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 		
 		private ABStatus GetValueFromBurdenTaxGenLiability( ABPair filter )
@@ -439,14 +439,14 @@ namespace Ixrerio.Rpt.PLAB
 			PLCompareExistsIn	existsIn;
 			
 			ABStatus status = this.GetResultsBaseInfo( filter, this.BurdenResults.GeneralLiabilityResults, out result, out pl, out existsIn );
-			if ( status != ABStatus.Success ) return status;
+			if ( status != ABStatus.OK ) return status;
 
 			Ixrerio.Data.PLDoc.LaborComponentDoc labCmp;
 			
 			switch( this.QuestionID )
 			{
 				case ABID.ExistsIn:
-					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists );
+					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both );
 					break;
 				
 				case ABID.Description:
@@ -464,17 +464,17 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 				
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 		
 		private ABStatus GetValueFromSptEvents( ABPair filter )
 		{
-			if ( filter.Answer.AllAnswers )	return ABStatus.AllAnswers; //just punt.
+			if ( filter.Answer.AllAnswers )	return ABStatus.WildcardNotSupported; //just punt.
 
-			if ( filter.Question.QuestionID != (ABID)ABPricingControl_4.SupportingEvents ) return ABStatus.Unsupported;
+			if ( (ABID)filter.Question.QuestionID != ABID.SupportingEvents ) return ABStatus.NotHandled;
 			
 			ABPair next = filter.Next;
 
@@ -497,7 +497,7 @@ namespace Ixrerio.Rpt.PLAB
 						return GetValueFromPLCompareResultsBase( this.SupEvtResults.EquipmentSupportingEventResults );
 					
 					default:
-						return ABStatus.SubQuestionNotFound;
+						return ABStatus.NotHandled;
 				}
 			}
 			
@@ -513,7 +513,7 @@ namespace Ixrerio.Rpt.PLAB
 					return GetValueFromSptEventsEquipment( next );
 					
 				default:
-					return ABStatus.SubQuestionNotFound;
+					return ABStatus.NotHandled;
 			}
 		}
 		
@@ -524,7 +524,7 @@ namespace Ixrerio.Rpt.PLAB
 			PLCompareExistsIn	existsIn;
 			
 			ABStatus status = this.GetResultsBaseInfo( filter, this.SupEvtResults.LaborSupportingEventResults, out result, out pl, out existsIn );
-			if ( status != ABStatus.Success ) return status;
+			if ( status != ABStatus.OK ) return status;
 
 			PLCompareLaborSupportingEventResult lseResult = (PLCompareLaborSupportingEventResult)result;
 			
@@ -535,7 +535,7 @@ namespace Ixrerio.Rpt.PLAB
 			switch( this.QuestionID )
 			{
 				case ABID.ExistsIn:
-					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists );
+					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both );
 					break;
 				
 				case ABID.Name:
@@ -547,17 +547,17 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.SptDTX:
 					// OPS is the default efficiency; OTX and DTX override it only for their own
 					// questions.
-					lsEff = Ixrerio.Data.LaborEfficienciesType.OPS;
+					lsEff = Ixrerio.Data.LaborEfficienciesType.RSRWithFactor;
 					if ( this.QuestionID == ABID.SptOTX )
 					{
-						lsEff = Ixrerio.Data.LaborEfficienciesType.OTX;
+						lsEff = Ixrerio.Data.LaborEfficienciesType.RSRWithBreakout;
 					}
 					else if ( this.QuestionID == ABID.SptDTX )
 					{
-						lsEff = Ixrerio.Data.LaborEfficienciesType.DTX;
+						lsEff = Ixrerio.Data.LaborEfficienciesType.NewConstruction;
 					}
 					rate = 0;
-					if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists ) )
+					if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both ) )
 					{
 						if ( pl.GetLaborSupportingEvent( lseResult.Code, out lassDoc ) )
 						{
@@ -568,10 +568,10 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 					
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 		
 		private ABStatus GetValueFromSptEventsMaterial( ABPair filter )
@@ -581,7 +581,7 @@ namespace Ixrerio.Rpt.PLAB
 			PLCompareExistsIn	existsIn;
 			
 			ABStatus status = this.GetResultsBaseInfo( filter, this.SupEvtResults.MaterialSupportingEventResults, out result, out pl, out existsIn );
-			if ( status != ABStatus.Success ) return status;
+			if ( status != ABStatus.OK ) return status;
 
 			PLCompareMaterialSupportingEventResult mseResult = (PLCompareMaterialSupportingEventResult)result;
 			
@@ -596,7 +596,7 @@ namespace Ixrerio.Rpt.PLAB
 				
 				case ABID.SptRate:
 					rate = 0;
-					if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists ) )
+					if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both ) )
 					{
 						if ( pl.GetMaterialSupportingEvent( mseResult.Code, out msseDoc ) )
 						{
@@ -607,14 +607,14 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 					
 				case ABID.ExistsIn:
-					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists );
+					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both );
 					break;
 
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 		
 		private ABStatus GetValueFromSptEventsEquipment( ABPair filter )
@@ -624,7 +624,7 @@ namespace Ixrerio.Rpt.PLAB
 			PLCompareExistsIn	existsIn;
 			
 			ABStatus status = this.GetResultsBaseInfo( filter, this.SupEvtResults.EquipmentSupportingEventResults, out result, out pl, out existsIn );
-			if ( status != ABStatus.Success ) return status;
+			if ( status != ABStatus.OK ) return status;
 
 			PLCompareEquipmentSupportingEventResult eseResult = (PLCompareEquipmentSupportingEventResult)result;
 			
@@ -639,7 +639,7 @@ namespace Ixrerio.Rpt.PLAB
 				
 				case ABID.SptRate:
 					rate = 0;
-					if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists ) )
+					if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both ) )
 					{
 						if ( pl.GetEquipmentSupportingEvent( eseResult.Code, out eseDoc ) )
 						{
@@ -650,14 +650,14 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 					
 				case ABID.ExistsIn:
-					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists );
+					_answer = ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both );
 					break;
 
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 		
 		/// <summary>
@@ -672,10 +672,10 @@ namespace Ixrerio.Rpt.PLAB
 					break;
 
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 			
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 		
 		/// <summary>
@@ -692,7 +692,7 @@ namespace Ixrerio.Rpt.PLAB
 			// An entry counts for the chosen list when it exists only there or in both lists.
 			// Otherwise the lookup is skipped and labCmp is null, so callers fall back to 0 or
 			// false.
-			if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.BothPriceLists ) )
+			if ( ( result.ExistsIn == existsIn ) || ( result.ExistsIn == PLCompareExistsIn.Both ) )
 			{
 				return pl.GetLaborComponent( cmpCode, out labCmp );
 			}
@@ -715,21 +715,21 @@ namespace Ixrerio.Rpt.PLAB
 			pl		= null;
 			// The out values are set before any early return, because C# requires every out
 			// parameter to be assigned on all paths.
-			existsIn = PLCompareExistsIn.BothPriceLists;
+			existsIn = PLCompareExistsIn.Both;
 			
 			ABPair next = filter.Next;
 			// A chain that ends at the index pair names no list, so there is nothing to read yet
-			// and the status is Idle rather than an error.
-			if ( next == null )	return ABStatus.Idle;
+			// and the status is IncompleteFilter rather than an error.
+			if ( next == null )	return ABStatus.IncompleteFilter;
 			
-			if ( filter.Question.QuestionID != (ABID)ABPLCompareA.QuestionID ) return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
-			if ( ! ( filter.Answer.Answer is int ) ) return ABStatus.QuestionnaireError;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPLCompareA ) return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
+			if ( ! ( filter.Answer.Answer is int ) ) return ABStatus.InvalidAnswerType;
 			
 			int idx = filter.Answer.GetInt();
 
 			// The index comes from the questionnaire, so a value at or past Count is reported as
-			// ArrayOverflow instead of indexing past the results.
-			if ( idx >= results.Count ) return ABStatus.ArrayOverflow;
+			// NotFound instead of indexing past the results.
+			if ( idx >= results.Count ) return ABStatus.NotFound;
 			
 			result = results[idx];
 			
@@ -742,30 +742,30 @@ namespace Ixrerio.Rpt.PLAB
 		private ABStatus GetPriceListExistsIn( ABPair filter, out PriceList pl, out PLCompareExistsIn existsIn )
 		{
 			pl		= null;
-			existsIn = PLCompareExistsIn.BothPriceLists;
+			existsIn = PLCompareExistsIn.Both;
 
 			ABPair next = filter.Next;
-			if ( next != null ) return ABStatus.Unsupported;
+			if ( next != null ) return ABStatus.NotHandled;
 			
-			if ( filter.Question.QuestionID != (ABID)ABPricingControl_4.Sources ) return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( (ABID)filter.Question.QuestionID != ABID.Sources ) return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 			
 			switch ( filter.AnswerID )
 			{
 				case (int)ABID.PriceList:
 					pl = _info.Source;
-					existsIn = PLCompareExistsIn.PriceList;
+					existsIn = PLCompareExistsIn.Source;
 					break;
 
 				case (int)ABID.SourcesThruTarget:
 					pl = _info.Target;
-					existsIn = PLCompareExistsIn.PriceListTarget;
+					existsIn = PLCompareExistsIn.Target;
 					break;
 
 				default:
-					return ABStatus.SubQuestionNotFound;
+					return ABStatus.NotHandled;
 			}
 			
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -776,19 +776,19 @@ namespace Ixrerio.Rpt.PLAB
 		{
 			if ( filter.AnswerID == (int)ABID.CompareComponentsFilter )
 			{
-				return this.CompareComponentsAB.GetNextValue( filter, _question, this._abEnum, ref _answer );
+				return this.CompareComponentsAB.GetNextValue( filter, _question, this._abEnum, out _answer );
 			}
 			else if ( filter.AnswerID == (int)ABID.CompareItemsFilter )
 			{
-				return this.CompareItemsAB.GetNextValue( filter, _question, this._abEnum, ref _answer );
+				return this.CompareItemsAB.GetNextValue( filter, _question, this._abEnum, out _answer );
 			}
 
-			if ( filter.Question.QuestionID != (ABID)ABPLCompareQ.QuestionID ) return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPLCompareQ ) return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 
 			ABPair next = filter.Next;
 			// Without a category pair after the compare pair there is nothing to enumerate, so
-			// this is Idle rather than an error.
-			if ( next == null )	return ABStatus.Idle;
+			// this is IncompleteFilter rather than an error.
+			if ( next == null )	return ABStatus.IncompleteFilter;
 			
 			switch( filter.AnswerID )
 			{
@@ -799,22 +799,22 @@ namespace Ixrerio.Rpt.PLAB
 					return GetNextValueFromSptEvents( filter.Next );
 					
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 		}
 		
 		private ABStatus GetNextValueFromBurdenTaxes( ABPair filter )
 		{
-			if ( filter.Question.QuestionID != (ABID)ABPricingControl_4.Burdens ) return ABStatus.Unsupported; // this code does not depend upon a parameter on the probe.
+			if ( (ABID)filter.Question.QuestionID != ABID.Burdens ) return ABStatus.NotHandled; // this code does not depend upon a parameter on the probe.
 			
 			ABPair next = filter.Next;
 			// The chain must end at the burden pair, since the enumeration runs over the whole
 			// burden category.
-			if ( next != null ) return ABStatus.Unsupported; // so far the next parameter of burden taxes does not exist;
+			if ( next != null ) return ABStatus.NotHandled; // so far the next parameter of burden taxes does not exist;
 			
 			// Enumeration only serves the index question, because its answers are the indexes that
 			// GetResultsBaseInfo expects.
-			if ( this.QuestionID != (ABID)ABPLCompareA.QuestionID ) return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( this.QuestionID != ABID.ABPLCompareA ) return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 			
 			switch( filter.AnswerID )
 			{
@@ -831,18 +831,18 @@ namespace Ixrerio.Rpt.PLAB
 					return GetNextValueFromResultsBase( this.BurdenResults.GeneralLiabilityResults );
 					
 				default:
-					return ABStatus.SubQuestionNotFound;
+					return ABStatus.NotHandled;
 			}
 		}
 		
 		private ABStatus GetNextValueFromSptEvents( ABPair filter )
 		{
-			if ( filter.Question.QuestionID != (ABID)ABPricingControl_4.SupportingEvents ) return ABStatus.Unsupported;
+			if ( (ABID)filter.Question.QuestionID != ABID.SupportingEvents ) return ABStatus.NotHandled;
 			
 			ABPair next = filter.Next;
-			if ( next != null ) return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( next != null ) return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 			
-			if ( this.QuestionID != (ABID)ABPLCompareA.QuestionID ) return ABStatus.Unsupported; // not value to put to the answer, because it is the question parameter;
+			if ( this.QuestionID != ABID.ABPLCompareA ) return ABStatus.NotHandled; // not value to put to the answer, because it is the question parameter;
 
 			String sType = (String) filter.Answer.GetString();
 			switch( sType )
@@ -857,7 +857,7 @@ namespace Ixrerio.Rpt.PLAB
 					return GetNextValueFromResultsBase( this.SupEvtResults.EquipmentSupportingEventResults );
 					
 				default:
-					return ABStatus.SubQuestionNotFound;
+					return ABStatus.NotHandled;
 			}
 		}
 		
@@ -868,11 +868,11 @@ namespace Ixrerio.Rpt.PLAB
 		private ABStatus GetNextValueFromResultsBase( PLCompareResultsBase results )
 		{
 			// ItemNum walks the results from 0. Once it reaches Count the enumeration stops with
-			// ArrayOverflow; for 3 results the answers are 0, 1 and 2.
-			if ( _abEnum.ItemNum >= results.Count ) return ABStatus.ArrayOverflow;
+			// EndOfList; for 3 results the answers are 0, 1 and 2.
+			if ( _abEnum.ItemNum >= results.Count ) return ABStatus.EndOfList;
 			_answer = _abEnum.ItemNum;
 			
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 	}
 }

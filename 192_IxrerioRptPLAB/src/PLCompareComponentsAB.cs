@@ -48,12 +48,12 @@ namespace Ixrerio.Rpt.PLAB
 			// The top-level filter is validated before the chain is walked. Any status other than
 			// Ok is passed back unchanged.
 			ABStatus status = AnswerBase.TopLevelFilterCheck( filter );
-			if ( status != ABStatus.Ok )
+			if ( status != ABStatus.OK )
 				return status;
 
             ABPair filter2 = filter.Next;
 			// Both question routes need at least one filter after the top one.
-			if ( filter2 == null ) return ABStatus.NoSuchQuestion;
+			if ( filter2 == null ) return ABStatus.NotHandled;
 
             ABID qid = (ABID) filter.AnswerID;
 
@@ -63,15 +63,15 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.PLPriceListJoin:			return this.GetValueFromPriceList( filter2 );
 			}
 
-            return ABStatus.NoSuchQuestion;
+            return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromComponent( ABPair filter )
 		{
 			// A single component type is needed, so an all-answers filter cannot be resolved to
 			// one value.
-			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidComboAnswer;
-			if ( filter.Question.QuestionID != ABID.ABPL_Cmp_ID ) return ABStatus.NoSuchQuestion;
+			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidAnswer;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Cmp_ID ) return ABStatus.NotHandled;
 			if ( !( filter.Answer.Answer is string ) ) return ABStatus.InvalidAnswerType;
 
 			string cmpUsage = filter.Answer.GetString();
@@ -88,16 +88,16 @@ namespace Ixrerio.Rpt.PLAB
 				{
 					switch ( cmpUsage )
 					{
-						case "L":		this._answer = _results.LaborComponentResults.Count; return ABStatus.Ok;
-						case "M":		this._answer = _results.MaterialComponentResults.Count; return ABStatus.Ok;
-						case "E":		this._answer = _results.EquipmentComponentResults.Count; return ABStatus.Ok;
+						case "L":		this._answer = _results.LaborComponentResults.Count; return ABStatus.OK;
+						case "M":		this._answer = _results.MaterialComponentResults.Count; return ABStatus.OK;
+						case "E":		this._answer = _results.EquipmentComponentResults.Count; return ABStatus.OK;
 					}
 
 					// Component types other than L, M or E are rejected for the count question.
 					return ABStatus.InvalidAnswer;
 				}
 
-				return ABStatus.NoSuchQuestion;
+				return ABStatus.NotHandled;
 			}
 
 			switch ( cmpUsage )
@@ -107,16 +107,16 @@ namespace Ixrerio.Rpt.PLAB
 				case "E":		return this.GetValueFromEquipmentComponent( filter2 );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromLaborComponent( ABPair filter )
 		{
-			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidComboAnswer;
-			if ( filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NoSuchQuestion;
+			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidAnswer;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NotHandled;
 			
 			ABPair filter2 = filter.Next;
-			if ( filter2 == null ) return ABStatus.NoSuchQuestion;
+			if ( filter2 == null ) return ABStatus.NotHandled;
 
 			int cmpNum = filter.Answer.GetInt();
 			// The index must fall inside the labour results. An out-of-range number gives
@@ -128,13 +128,13 @@ namespace Ixrerio.Rpt.PLAB
 
 		private ABStatus GetValueFromLaborComponent( ABPair filter, int cmpNum )
 		{
-			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidComboAnswer;
-			if ( filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NoSuchQuestion;
+			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidAnswer;
+			if ( (ABID)filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NotHandled;
 
 			// ignore if the only question in answer set is ABPL_Price
 			ABPair filter2 = filter.Next;
 			// The price list join must be the last filter. Any extra filter below it is rejected.
-			if ( filter2 != null ) return ABStatus.NoSuchQuestion;
+			if ( filter2 != null ) return ABStatus.NotHandled;
 
 			switch ( (ABID) filter.AnswerID )
 			{
@@ -142,7 +142,7 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.PL_Tgt_PriceList: 		return GetValueFromLaborComponent( _info.Target, cmpNum );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromLaborComponent( PriceList priceList, int cmpNum )
@@ -155,45 +155,45 @@ namespace Ixrerio.Rpt.PLAB
 			if ( this.QuestionID == ABID.PLCompareExistsIn )
 			{
 				PLCompareExistsIn existsIn = cmp.ExistsIn;
-				if ( priceList == _info.Source ) this._answer = ( existsIn == PLCompareExistsIn.OnlyInSource || existsIn == PLCompareExistsIn.InBoth );
-				else _answer = ( existsIn == PLCompareExistsIn.OnlyInTarget || existsIn == PLCompareExistsIn.InBoth );
-				return ABStatus.Ok;
+				if ( priceList == _info.Source ) this._answer = ( existsIn == PLCompareExistsIn.Source || existsIn == PLCompareExistsIn.Both );
+				else _answer = ( existsIn == PLCompareExistsIn.Target || existsIn == PLCompareExistsIn.Both );
+				return ABStatus.OK;
 			}
 
-			// A component missing from this price list ends with NoMoreAnswers rather than an
+			// A component missing from this price list answers NotFound rather than an
 			// error, so every field except Exists In shows nothing for that side.
-			if ( !priceList.GetLaborComponent( code, out cdoc ) ) return ABStatus.NoMoreAnswers;
+			if ( !priceList.GetLaborComponent( code, out cdoc ) ) return ABStatus.NotFound;
 
 			switch ( this.QuestionID )
 			{
 				// The component type letter is passed so that the translator can tell apart codes
 				// that repeat across labour, material and equipment.
-				case ABID.PLCmpCode:		this._answer = _translator.CmpCodeToDisplay( "L", cdoc.Code ); return ABStatus.Ok;
-				case ABID.PLCmpDesc:		this._answer = _translator.CmpDescToDisplay( "L", cdoc.Code, cdoc.Desc ); return ABStatus.Ok;
+				case ABID.PLCmpCode:		this._answer = _translator.CmpCodeToDisplay( "L", cdoc.Code ); return ABStatus.OK;
+				case ABID.PLCmpDesc:		this._answer = _translator.CmpDescToDisplay( "L", cdoc.Code, cdoc.Desc ); return ABStatus.OK;
 				// Unit codes are passed through the translator for display, not shown raw.
-				case ABID.PLCmpUnit:		string unitDisplay = _translator.UnitCodeToDisplay( cdoc.Unit ); this._answer = unitDisplay; return ABStatus.Ok;
+				case ABID.PLCmpUnit:		string unitDisplay = _translator.UnitCodeToDisplay( cdoc.Unit ); this._answer = unitDisplay; return ABStatus.OK;
 				// The unit price is rebuilt from base, burden and markup, and the burden comes
 				// from the price list. So the same component can price differently in the source
 				// and the target even with equal base and markup.
-				case ABID.PLCmpUnitPrice:	this._answer = ( Calculate.Lab( cdoc.LabBase, priceList.GetLaborBurden( cdoc ), cdoc.LabMarkup ) ); return ABStatus.Ok;	// compute price for this comparison
-				case ABID.PLCmpUnitBase:	this._answer = ( cdoc.LabBase ); return ABStatus.Ok;
+				case ABID.PLCmpUnitPrice:	this._answer = ( Calculate.Lab( cdoc.LabBase, priceList.GetLaborBurden( cdoc ), cdoc.LabMarkup ) ); return ABStatus.OK;	// compute price for this comparison
+				case ABID.PLCmpUnitBase:	this._answer = ( cdoc.LabBase ); return ABStatus.OK;
 				// The burden is taken from the price list, not from the component document,
 				// matching the value used in the unit price above.
-				case ABID.PLCmpUnitBurden:	this._answer = ( priceList.GetLaborBurden( cdoc ) ); return ABStatus.Ok;
-				case ABID.PLCmpUnitMarkup:	this._answer = ( cdoc.LabMarkup ); return ABStatus.Ok;
+				case ABID.PLCmpUnitBurden:	this._answer = ( priceList.GetLaborBurden( cdoc ) ); return ABStatus.OK;
+				case ABID.PLCmpUnitMarkup:	this._answer = ( cdoc.LabMarkup ); return ABStatus.OK;
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromMaterialComponent( ABPair filter )
 		{
-			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidComboAnswer;
-			if ( filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NoSuchQuestion;
+			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidAnswer;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NotHandled;
 
 			// ignore if the only question in answer set is ABPL_Component
 			ABPair filter2 = filter.Next;
-			if ( filter2 == null ) return ABStatus.NoSuchQuestion;
+			if ( filter2 == null ) return ABStatus.NotHandled;
 
 			int cmpNum = filter.Answer.GetInt();
 			// This applies the same bounds rule to the material results.
@@ -204,12 +204,12 @@ namespace Ixrerio.Rpt.PLAB
 
 		private ABStatus GetValueFromMaterialComponent( ABPair filter, int cmpNum )
 		{
-			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidComboAnswer;
-			if ( filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NoSuchQuestion;
+			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidAnswer;
+			if ( (ABID)filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NotHandled;
 
 			// ignore if the only question in answer set is ABPL_Price
 			ABPair filter2 = filter.Next;
-			if ( filter2 != null ) return ABStatus.NoSuchQuestion;
+			if ( filter2 != null ) return ABStatus.NotHandled;
 
 			switch ( (ABID) filter.AnswerID )
 			{
@@ -217,7 +217,7 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.PL_Tgt_PriceList: 	return GetValueFromMaterialComponent( _info.Target, cmpNum );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromMaterialComponent( PriceList pl, int cmpNum )
@@ -227,36 +227,36 @@ namespace Ixrerio.Rpt.PLAB
 			if ( this.QuestionID == ABID.PLCompareExistsIn )
 			{
 				PLCompareExistsIn existsIn = cmp.ExistsIn;
-				if ( pl == _info.Source ) this._answer = ( existsIn == PLCompareExistsIn.OnlyInSource || existsIn == PLCompareExistsIn.InBoth );
-				else _answer = ( existsIn == PLCompareExistsIn.OnlyInTarget || existsIn == PLCompareExistsIn.InBoth );
-				return ABStatus.Ok;
+				if ( pl == _info.Source ) this._answer = ( existsIn == PLCompareExistsIn.Source || existsIn == PLCompareExistsIn.Both );
+				else _answer = ( existsIn == PLCompareExistsIn.Target || existsIn == PLCompareExistsIn.Both );
+				return ABStatus.OK;
 			}
 
 			string code = cmp.Code;
 			MaterialComponentDoc cdoc;
-			if ( !pl.GetMaterialComponent( code, out cdoc ) ) return ABStatus.NoMoreAnswers;
+			if ( !pl.GetMaterialComponent( code, out cdoc ) ) return ABStatus.NotFound;
 
 			switch ( this.QuestionID )
 			{
-				case ABID.PLCmpCode:			this._answer = _translator.CmpCodeToDisplay( "M", cdoc.Code ); return ABStatus.Ok;
-				case ABID.PLCmpDesc:			this._answer = _translator.CmpDescToDisplay( "M", cdoc.Code, cdoc.Desc ); return ABStatus.Ok;
-				case ABID.PLCmpUnit:			string unitDisplay = cdoc.Unit; unitDisplay = _translator.UnitCodeToDisplay( unitDisplay ); this._answer = unitDisplay; return ABStatus.Ok;
+				case ABID.PLCmpCode:			this._answer = _translator.CmpCodeToDisplay( "M", cdoc.Code ); return ABStatus.OK;
+				case ABID.PLCmpDesc:			this._answer = _translator.CmpDescToDisplay( "M", cdoc.Code, cdoc.Desc ); return ABStatus.OK;
+				case ABID.PLCmpUnit:			string unitDisplay = cdoc.Unit; unitDisplay = _translator.UnitCodeToDisplay( unitDisplay ); this._answer = unitDisplay; return ABStatus.OK;
 				// Material and equipment carry a stored unit price. Only labour is computed from
 				// its parts.
-				case ABID.PLCmpUnitPrice:		this._answer = cdoc.UnitPrice; return ABStatus.Ok;
+				case ABID.PLCmpUnitPrice:		this._answer = cdoc.UnitPrice; return ABStatus.OK;
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromEquipmentComponent( ABPair filter )
 		{
-			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidComboAnswer;
-			if ( filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NoSuchQuestion;
+			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidAnswer;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NotHandled;
 
 			// ignore if the only question in answer set is ABPL_Component
 			ABPair filter2 = filter.Next;
-			if ( filter2 == null ) return ABStatus.NoSuchQuestion;
+			if ( filter2 == null ) return ABStatus.NotHandled;
 
 			int cmpNum = filter.Answer.GetInt();
 			// This applies the same bounds rule to the equipment results.
@@ -267,12 +267,12 @@ namespace Ixrerio.Rpt.PLAB
 
 		private ABStatus GetValueFromEquipmentComponent( ABPair filter, int cmpNum )
 		{
-			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidComboAnswer;
-			if ( filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NoSuchQuestion;
+			if ( filter.Answer.AllAnswers ) return ABStatus.InvalidAnswer;
+			if ( (ABID)filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NotHandled;
 
 			// ignore if the only question in answer set is ABPL_Price
 			ABPair filter2 = filter.Next;
-			if ( filter2 != null ) return ABStatus.NoSuchQuestion;
+			if ( filter2 != null ) return ABStatus.NotHandled;
 
 			switch ( (ABID) filter.AnswerID )
 			{
@@ -280,7 +280,7 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.PL_Tgt_PriceList: 		return GetValueFromEquipmentComponent( _info.Target, cmpNum );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromEquipmentComponent( PriceList pl, int cmpNum )
@@ -290,24 +290,24 @@ namespace Ixrerio.Rpt.PLAB
 			if ( this.QuestionID == ABID.PLCompareExistsIn )
 			{
 				PLCompareExistsIn existsIn = cmp.ExistsIn;
-				if ( pl == _info.Source ) this._answer = ( existsIn == PLCompareExistsIn.OnlyInSource || existsIn == PLCompareExistsIn.InBoth );
-				else _answer = ( existsIn == PLCompareExistsIn.OnlyInTarget || existsIn == PLCompareExistsIn.InBoth );
-				return ABStatus.Ok;
+				if ( pl == _info.Source ) this._answer = ( existsIn == PLCompareExistsIn.Source || existsIn == PLCompareExistsIn.Both );
+				else _answer = ( existsIn == PLCompareExistsIn.Target || existsIn == PLCompareExistsIn.Both );
+				return ABStatus.OK;
 			}
 
 			string code = cmp.Code;
 			EquipmentComponentDoc cdoc;
-			if ( !pl.GetEquipmentComponent( code, out cdoc ) ) return ABStatus.NoMoreAnswers;
+			if ( !pl.GetEquipmentComponent( code, out cdoc ) ) return ABStatus.NotFound;
 
 			switch ( this.QuestionID )
 			{
-				case ABID.PLCmpCode:		this._answer = _translator.CmpCodeToDisplay( "E", cdoc.Code ); return ABStatus.Ok;
-				case ABID.PLCmpDesc:		this._answer = _translator.CmpDescToDisplay( "E", cdoc.Code, cdoc.Desc ); return ABStatus.Ok;
-				case ABID.PLCmpUnit:		string unitDisplay = cdoc.Unit; unitDisplay = _translator.UnitCodeToDisplay( unitDisplay ); this._answer = unitDisplay; return ABStatus.Ok;
-				case ABID.PLCmpUnitPrice:	this._answer = cdoc.UnitPrice; return ABStatus.Ok;
+				case ABID.PLCmpCode:		this._answer = _translator.CmpCodeToDisplay( "E", cdoc.Code ); return ABStatus.OK;
+				case ABID.PLCmpDesc:		this._answer = _translator.CmpDescToDisplay( "E", cdoc.Code, cdoc.Desc ); return ABStatus.OK;
+				case ABID.PLCmpUnit:		string unitDisplay = cdoc.Unit; unitDisplay = _translator.UnitCodeToDisplay( unitDisplay ); this._answer = unitDisplay; return ABStatus.OK;
+				case ABID.PLCmpUnitPrice:	this._answer = cdoc.UnitPrice; return ABStatus.OK;
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -321,10 +321,10 @@ namespace Ixrerio.Rpt.PLAB
 		protected override ABStatus GetNextValue( [NotNull] ABPair filter )
 		{
 			// the only valid ABPL_Component answer is ABPL_Cmp_Num
-			if ( filter.Question.QuestionID != ABID.ABPL_Component ) return ABStatus.NoSuchQuestion;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Component ) return ABStatus.NotHandled;
 
 			ABPair filter2 = filter.Next;
-			if ( filter2 == null ) return ABStatus.NoSuchQuestion;
+			if ( filter2 == null ) return ABStatus.NotHandled;
 
             ABID qid = (ABID) filter.AnswerID;
 
@@ -333,7 +333,7 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.ABPL_Cmp_Num:		return GetNextValueFromComponent( filter2 );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -344,7 +344,7 @@ namespace Ixrerio.Rpt.PLAB
 		public ABStatus GetNextValueFromComponent( ABPair filter )
 		{
 			// must be ABPL_Cmp_ID
-			if ( filter.Question.QuestionID != ABID.ABPL_Cmp_ID ) return ABStatus.NoSuchQuestion;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Cmp_ID ) return ABStatus.NotHandled;
 
 			// component type must be a string
 			if ( !( filter.Answer.Answer is string ) ) return ABStatus.InvalidAnswerType;
@@ -366,7 +366,7 @@ namespace Ixrerio.Rpt.PLAB
 					case "E":			return this.GetNextValueFromEquipmentComponent();
 				}
 
-				return ABStatus.NoSuchQuestion;
+				return ABStatus.NotHandled;
 			}
 
 			switch ( cmpUsage )
@@ -376,7 +376,7 @@ namespace Ixrerio.Rpt.PLAB
 				case "E":				return this.GetNextValueFromEquipmentComponent( filter2 );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -408,7 +408,7 @@ namespace Ixrerio.Rpt.PLAB
 
 		/// <summary>
 		/// This is shared by all three component types. It returns the next index whose result is
-		/// not merged, or NoMoreAnswers once the list is used up.
+		/// not merged, or EndOfList once the list is used up.
 		/// </summary>
 		private ABStatus GetNextValueFromComponent( PLCompareResultsBase cmpResults )
 		{
@@ -427,11 +427,11 @@ namespace Ixrerio.Rpt.PLAB
 				{
 					this._abEnum.LastAnswer = n;
 					_answer = n;
-					return ABStatus.Ok;
+					return ABStatus.OK;
 				}
 			}
 
-			return ABStatus.NoMoreAnswers;
+			return ABStatus.EndOfList;
 		}
 
 		/// <summary>
@@ -453,14 +453,14 @@ namespace Ixrerio.Rpt.PLAB
 		private ABStatus GetNextValueFromLaborComponent( ABPair filter )
 		{
 			// must be ABPL_Cmp_Num
-			if ( filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NoSuchQuestion;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NotHandled;
 
 			int cmpNum = filter.Answer.GetInt();
 
 			ABPair filter2 = filter.Next;
 			// A missing price list filter ends the loop quietly instead of reporting a bad
 			// question.
-			if ( filter2 == null ) return ABStatus.NoMoreAnswers;	// no more questions?
+			if ( filter2 == null ) return ABStatus.EndOfList;	// no more questions?
 
 			return GetNextValueFromLaborComponent( cmpNum, filter2 );
 		}
@@ -472,11 +472,11 @@ namespace Ixrerio.Rpt.PLAB
 		private ABStatus GetNextValueFromLaborComponent( int cmpNum, ABPair filter )
 		{
 			// must be ABPL_PriceListJoin (to get to PriceList)
-			if ( filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NoSuchQuestion;
+			if ( (ABID)filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NotHandled;
 
 			ABPair filter2 = filter.Next;
 			// more questions? Recurse into proper price list
-			if ( filter2 == null ) return ABStatus.NoMoreAnswers;
+			if ( filter2 == null ) return ABStatus.EndOfList;
 
 			switch ( (ABID) filter.AnswerID )
 			{
@@ -484,7 +484,7 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.PL_Tgt_PriceList: 		return GetNextValueFromLaborComponent( cmpNum, _info.Target );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		public ABStatus GetNextValueFromLaborComponent( int cmpNum, PriceList pl )
@@ -506,25 +506,25 @@ namespace Ixrerio.Rpt.PLAB
 
 			// Once the index runs past the end of the saved list, the loop ends. An empty result
 			// on the first pass ends it at once.
-			if ( _itemActList == null || _abEnum.ItemNum >= _itemActList.Count ) return ABStatus.NoMoreAnswers;
+			if ( _itemActList == null || _abEnum.ItemNum >= _itemActList.Count ) return ABStatus.EndOfList;
 
 			_answer = _itemActList[itemNum];
 			// LastAnswer here holds the activity string, not a component index. This differs from
 			// the component loop above.
 			this._abEnum.LastAnswer = this._answer;
 
-			return ABStatus.Ok;
+			return ABStatus.OK;
 		}
 
 		private ABStatus GetNextValueFromMaterialComponent( ABPair filter )
 		{
 			// must be ABPL_Cmp_Num
-			if ( filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NoSuchQuestion;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NotHandled;
 
 			int cmpNum = filter.Answer.GetInt();
 
 			ABPair filter2 = filter.Next;
-			if ( filter2 == null ) return ABStatus.NoMoreAnswers;	// no more questions?
+			if ( filter2 == null ) return ABStatus.EndOfList;	// no more questions?
 
 			return this.GetNextValueFromMaterialComponent( cmpNum, filter2 );
 		}
@@ -532,11 +532,11 @@ namespace Ixrerio.Rpt.PLAB
 		private ABStatus GetNextValueFromMaterialComponent( int cmpNum, ABPair filter )
 		{
 			// must be ABPL_PriceListJoin (to get to PriceList)
-			if ( filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NoSuchQuestion;
+			if ( (ABID)filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NotHandled;
 
 			ABPair filter2 = filter.Next;
 			// more questions? Recurse into proper price list
-			if ( filter2 == null ) return ABStatus.NoMoreAnswers;
+			if ( filter2 == null ) return ABStatus.EndOfList;
 
 			switch ( (ABID) filter.AnswerID )
 			{
@@ -544,7 +544,7 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.PL_Tgt_PriceList: 		return GetNextValueFromMaterialComponent( cmpNum, _info.Target );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetNextValueFromMaterialComponent( int cmpNum, PriceList pl )
@@ -559,23 +559,23 @@ namespace Ixrerio.Rpt.PLAB
 				pl.GetItemActivitiesUsingMaterialComponent( null, cmpCode, _itemActList, 0, -1 );	
 			}
 
-			if ( _itemActList == null || itemNum >= _itemActList.Count ) return ABStatus.NoMoreAnswers;
+			if ( _itemActList == null || itemNum >= _itemActList.Count ) return ABStatus.EndOfList;
 
 			_answer = this._itemActList[itemNum];
 			this._abEnum.LastAnswer = this._answer;
 
-			return ABStatus.Ok;
+			return ABStatus.OK;
 		}
 
 		private ABStatus GetNextValueFromEquipmentComponent( ABPair filter )
 		{
 			// must be ABPL_Cmp_Num
-			if ( filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NoSuchQuestion;
+			if ( (ABID)filter.Question.QuestionID != ABID.ABPL_Cmp_Num ) return ABStatus.NotHandled;
 
 			int cmpNum = filter.Answer.GetInt();
 
 			ABPair filter2 = filter.Next;
-			if ( filter2 == null ) return ABStatus.NoMoreAnswers;	// no more questions?
+			if ( filter2 == null ) return ABStatus.EndOfList;	// no more questions?
 
 			return this.GetNextValueFromEquipmentComponent( cmpNum, filter2 );
 		}
@@ -583,11 +583,11 @@ namespace Ixrerio.Rpt.PLAB
 		private ABStatus GetNextValueFromEquipmentComponent( int cmpNum, ABPair filter )
 		{
 			// must be ABPL_PriceListJoin (to get to PriceList)
-			if ( filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NoSuchQuestion;
+			if ( (ABID)filter.Question.QuestionID != ABID.PLPriceListJoin ) return ABStatus.NotHandled;
 
 			ABPair filter2 = filter.Next;
 			// more questions? Recurse into proper price list
-			if ( filter2 == null ) return ABStatus.NoMoreAnswers;
+			if ( filter2 == null ) return ABStatus.EndOfList;
 
 			switch ( (ABID) filter.AnswerID )
 			{
@@ -595,7 +595,7 @@ namespace Ixrerio.Rpt.PLAB
 				case ABID.PL_Tgt_PriceList: 		return GetNextValueFromEquipmentComponent( cmpNum, _info.Target );
 			}
 
-			return ABStatus.NoSuchQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetNextValueFromEquipmentComponent( int cmpNum, PriceList pl )
@@ -610,12 +610,12 @@ namespace Ixrerio.Rpt.PLAB
 				pl.GetItemActivitiesUsingEquipmentComponent( null, cmpCode, _itemActList, 0, -1 );
 			}
 
-			if ( _itemActList == null || itemNum >= _itemActList.Count ) return ABStatus.NoMoreAnswers;
+			if ( _itemActList == null || itemNum >= _itemActList.Count ) return ABStatus.EndOfList;
 
 			_answer = _itemActList[itemNum];
 			this._abEnum.LastAnswer = this._answer;
 
-			return ABStatus.Ok;
+			return ABStatus.OK;
 		}
 	}
 }

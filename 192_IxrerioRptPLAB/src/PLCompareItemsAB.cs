@@ -47,7 +47,7 @@ namespace Ixrerio.Rpt.PLAB
 		{
 			ABStatus status = AnswerBase.TopLevelFilterCheck(filter);
 
-			if (status != ABStatus.Ok)
+			if (status != ABStatus.OK)
 			{
 				return status;
 			}
@@ -60,15 +60,15 @@ namespace Ixrerio.Rpt.PLAB
 				if (QuestionID == ABID.QuestionPLCompareNumItems)
 				{
 					_answer = (Int32)_results.ItemCombinedResults.Count;
-					return ABStatus.Ok;
+					return ABStatus.OK;
 				}
 				else
 				{
-					return ABStatus.QueryMismatch;
+					return ABStatus.NotHandled;
 				}
 			}
 
-			ABID answerID = filter.AnswerID;
+			ABID answerID = (ABID)filter.AnswerID;
 
 			switch (answerID)
 			{
@@ -82,26 +82,26 @@ namespace Ixrerio.Rpt.PLAB
 					}
 			}
 
-			return ABStatus.QueryMismatch;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromItem(ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.NotSupported;
+				return ABStatus.NotHandled;
 			}
 
-			if (filter.Question.QuestionID != ABID.AnswerPLCompareItemNum)
+			if ((ABID)filter.Question.QuestionID != ABID.AnswerPLCompareItemNum)
 			{
-				return ABStatus.QueryMismatch;
+				return ABStatus.NotHandled;
 			}
 
 			ABPair nextFilter = filter.Next;
 
 			if (nextFilter == null)
 			{
-				return ABStatus.QueryMismatch;
+				return ABStatus.NotHandled;
 			}
 
 			Int32 itemNum = filter.Answer.GetInt();
@@ -110,7 +110,7 @@ namespace Ixrerio.Rpt.PLAB
 			// is out of range.
 			if (itemNum < 0 || itemNum >= _results.ItemCombinedResults.Count)
 			{
-				return ABStatus.IndexOutOfRange;
+				return ABStatus.NotFound;
 			}
 
 			return GetValueFromItem(nextFilter, itemNum);
@@ -120,21 +120,21 @@ namespace Ixrerio.Rpt.PLAB
 		{
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.NotSupported;
+				return ABStatus.NotHandled;
 			}
 
-			if (filter.Question.QuestionID != ABID.AnswerPLCompItems)
+			if ((ABID)filter.Question.QuestionID != ABID.AnswerPLCompItems)
 			{
-				return ABStatus.QueryMismatch;
+				return ABStatus.NotHandled;
 			}
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter != null)
 			{
-				return ABStatus.QueryMismatch;
+				return ABStatus.NotHandled;
 			}
 
-			ABID answerID = filter.AnswerID;
+			ABID answerID = (ABID)filter.AnswerID;
 
 			switch (answerID)
 			{
@@ -148,7 +148,7 @@ namespace Ixrerio.Rpt.PLAB
 					}
 				default:
 					{
-						return ABStatus.QueryMismatch;
+						return ABStatus.NotHandled;
 					}
 			}
 		}
@@ -186,7 +186,7 @@ namespace Ixrerio.Rpt.PLAB
 		/// <summary>
 		/// Shared lookup for both sides and both result kinds. Item fields come from the item
 		/// document, and price fields come from the given prices. Any question not listed here
-		/// returns QueryMismatch.
+		/// returns NotHandled.
 		/// </summary>
 		private ABStatus GetValueFromItem(ItemDoc item, ItemActivityPrices prices)
 		{
@@ -196,46 +196,46 @@ namespace Ixrerio.Rpt.PLAB
 					{
 						String value = _translator.CatCodeToDisplay(item.Category);
 						_answer = value;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompSelector:
 					{
 						String value = _translator.SelCodeToDisplay(item.Category, item.Selector);
 						_answer = value;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompItemCode:
 					{
 						String value = _translator.ItemCodeToDisplay(Item.BuildCode(item.Category, item.Selector));
 						_answer = value;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompActivity:
 					{
 						String value = _translator.ActCodeToDisplay(item.DefaultActivity);
 						_answer = value;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompDescription:
 					{
 						String value = _translator.ItemDescToDisplay(item.Category, item.Selector, item.Description);
 						_answer = value;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompLabormaterial:
 					{
 						_answer = prices.Material;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompLaborequipment:
 					{
 						_answer = prices.Equipment;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompLaborprice:
 					{
 						_answer = prices.Total;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompLaborunit:
 					{
@@ -244,31 +244,31 @@ namespace Ixrerio.Rpt.PLAB
 						value = _translator.UnitCodeToDisplay(value);
 
 						_answer = value;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompLabormarketcond:
 					{
 						_answer = prices.MarketConditions;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompLaborbase:
 					{
 						_answer = prices.LaborBase;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompLaborburden:
 					{
 						_answer = prices.LaborBurden;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompLaborMarkup:
 					{
 						_answer = prices.LaborMarkup;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 			}
 
-			return ABStatus.QueryMismatch;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromSourceItem(PLCompareItemResult result)
@@ -280,14 +280,14 @@ namespace Ixrerio.Rpt.PLAB
 			{
 				if (!_info.Source.GetItem(result.Cat, result.Sel, out _sourceItem))
 				{
-					return ABStatus.MissingData;
+					return ABStatus.NotFound;
 				}
 
 				_sourceItemActivityPrices = _info.Source.GetDefaultActPrices(_sourceItem);
 
 				if (_sourceItemActivityPrices == null)
 				{
-					return ABStatus.MissingData;
+					return ABStatus.NotFound;
 				}
 			}
 
@@ -298,7 +298,7 @@ namespace Ixrerio.Rpt.PLAB
 						// Merge status is true when the item exists on this side, either alone or
 						// in both lists. It is answered before the shared lookup so that lookup
 						// never sees it.
-						if (result.ExistsIn == PLCompareExistsIn.SourceOnly || result.ExistsIn == PLCompareExistsIn.SourceAndTarget)
+						if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 						{
 							_answer = true;
 						}
@@ -306,7 +306,7 @@ namespace Ixrerio.Rpt.PLAB
 						{
 							_answer = false;
 						}
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 			}
 
@@ -319,14 +319,14 @@ namespace Ixrerio.Rpt.PLAB
 			{
 				if (!_info.Target.GetItem(result.Cat, result.Sel, out _targetItem))
 				{
-					return ABStatus.MissingData;
+					return ABStatus.NotFound;
 				}
 
 				_targetItemActivityPrices = _info.Target.GetDefaultActPrices(_targetItem);
 
 				if (_targetItemActivityPrices == null)
 				{
-					return ABStatus.MissingData;
+					return ABStatus.NotFound;
 				}
 			}
 
@@ -334,8 +334,8 @@ namespace Ixrerio.Rpt.PLAB
 			{
 				case ABID.QuestionPLCompMergeStatus:
 					{
-						_answer = result.ExistsIn == PLCompareExistsIn.TargetOnly || result.ExistsIn == PLCompareExistsIn.SourceAndTarget;
-						return ABStatus.Ok;
+						_answer = result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both;
+						return ABStatus.OK;
 					}
 			}
 
@@ -348,7 +348,7 @@ namespace Ixrerio.Rpt.PLAB
 			{
 				if (!_info.Source.GetItem(result.Cat, result.Sel, out _sourceItem))
 				{
-					return ABStatus.MissingData;
+					return ABStatus.NotFound;
 				}
 
 				// The cached activity belonged to the previous item, so it is cleared to force the
@@ -362,7 +362,7 @@ namespace Ixrerio.Rpt.PLAB
 			{
 				if (!_sourceItem.Get(result.Act, out _sourceItemAct))
 				{
-					return ABStatus.MissingData;
+					return ABStatus.NotFound;
 				}
 
 				_sourceItemActivityPrices = _info.Source.GetItemActivityPrices(_sourceItemAct);
@@ -376,11 +376,11 @@ namespace Ixrerio.Rpt.PLAB
 					{
 						String value = _translator.ActCodeToDisplay(_sourceItemAct.Act);
 						_answer = value;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompMergeStatus:
 					{
-						if (result.ExistsIn == PLCompareExistsIn.SourceAndTarget || result.ExistsIn == PLCompareExistsIn.SourceOnly)
+						if (result.ExistsIn == PLCompareExistsIn.Both || result.ExistsIn == PLCompareExistsIn.Source)
 						{
 							_answer = true;
 						}
@@ -388,7 +388,7 @@ namespace Ixrerio.Rpt.PLAB
 						{
 							_answer = false;
 						}
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 			}
 
@@ -401,7 +401,7 @@ namespace Ixrerio.Rpt.PLAB
 			{
 				if (!_info.Target.GetItem(result.Cat, result.Sel, out _targetItem))
 				{
-					return ABStatus.MissingData;
+					return ABStatus.NotFound;
 				}
 
 				// The cached activity belonged to the previous item, so it is cleared to force the
@@ -413,7 +413,7 @@ namespace Ixrerio.Rpt.PLAB
 			{
 				if (!_targetItem.Get(result.Act, out _targetItemAct))
 				{
-					return ABStatus.MissingData;
+					return ABStatus.NotFound;
 				}
 
 				_targetItemActivityPrices = _info.Target.GetItemActivityPrices(_targetItemAct);
@@ -427,12 +427,12 @@ namespace Ixrerio.Rpt.PLAB
 						// item's default activity.
 						String value = _translator.ActCodeToDisplay(_targetItemAct.Act);
 						_answer = value;
-						return ABStatus.Ok;
+						return ABStatus.OK;
 					}
 				case ABID.QuestionPLCompMergeStatus:
 					{
-						_answer = result.ExistsIn == PLCompareExistsIn.TargetOnly || result.ExistsIn == PLCompareExistsIn.SourceAndTarget;
-						return ABStatus.Ok;
+						_answer = result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both;
+						return ABStatus.OK;
 					}
 			}
 
@@ -444,18 +444,18 @@ namespace Ixrerio.Rpt.PLAB
 		/// </summary>
 		protected override ABStatus GetNextValue([NotNull] ABPair filter)
 		{
-			if (filter.Question.QuestionID != ABID.QuestionIterateOver)
+			if ((ABID)filter.Question.QuestionID != ABID.QuestionIterateOver)
 			{
-				return ABStatus.QueryMismatch;
+				return ABStatus.NotHandled;
 			}
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter != null)
 			{
-				return ABStatus.QueryMismatch;
+				return ABStatus.NotHandled;
 			}
 
-			ABID answerID = filter.AnswerID;
+			ABID answerID = (ABID)filter.AnswerID;
 
 			switch (answerID)
 			{
@@ -466,14 +466,14 @@ namespace Ixrerio.Rpt.PLAB
 
 			}
 
-			return ABStatus.QueryMismatch;
+			return ABStatus.NotHandled;
 		}
 
 		public ABStatus GetNextValueFromItem()
 		{
 			if (QuestionID != ABID.AnswerPLCompareItemNum)
 			{
-				return ABStatus.QueryMismatch;
+				return ABStatus.NotHandled;
 			}
 
 			Int32 start;
@@ -497,7 +497,7 @@ namespace Ixrerio.Rpt.PLAB
 			{
 				// Merged entries are skipped, so the iteration returns only unmerged items. For
 				// example, if entries 0 and 2 are unmerged and 1 is merged, the calls return 0,
-				// then 2, then MissingData.
+				// then 2, then EndOfList.
 				if (itemCombinedResults[i].Merged)
 				{
 					continue;
@@ -507,12 +507,12 @@ namespace Ixrerio.Rpt.PLAB
 				_abEnum.LastAnswer = i;
 				_answer = i;
 
-				return ABStatus.Ok;
+				return ABStatus.OK;
 			}
 
-			// MissingData here tells the caller the iteration has finished, with no further
+			// EndOfList here tells the caller the iteration has finished, with no further
 			// unmerged items.
-			return ABStatus.MissingData;
+			return ABStatus.EndOfList;
 		}
 	}
 }

@@ -84,12 +84,12 @@ namespace Ixrerio.Rpt.PLAB
 		{
 			// First, handle the case of our top level question
 			ABStatus ret = TopLevelFilterCheck(filter);
-			if (ret != ABStatus.Success)
+			if (ret != ABStatus.OK)
 				return(ret);
 			// Only the current report line belongs to this item; any other line is left to other
 			// answer sources.
-			if (filter.AnswerID != Context.CurrentLine)
-				return(ABStatus.NotSupported);
+			if (filter.AnswerID != (int)ABID.ITEM)
+				return(ABStatus.NotHandled);
 			ABPair next = filter.Next;
 			if (next == null)
 				return(GetValueFromItem());
@@ -102,45 +102,45 @@ namespace Ixrerio.Rpt.PLAB
 			// Get Single-Item Answers
 			switch (QuestionID) 
 			{
-				case Questions.CAT_CODE:
+				case ABID.CAT:
 					_answer = _translator.CatCodeToDisplay(_trItem.Cat);
-                    return(ABStatus.Success);
-				case Questions.SEL_CODE:
+                    return(ABStatus.OK);
+				case ABID.SEL:
 					string selc = _translator.SelCodeToDisplay(_trItem.Cat, _trItem.Sel);
                     _answer = selc;
-					return(ABStatus.Success);
-				case Questions.ACT_CODE:
+					return(ABStatus.OK);
+				case ABID.ACT:
 					string act = _translator.ActCodeToDisplay(_trItem.Act);
                     _answer = act;
-					return(ABStatus.Success);
-				case Questions.ITEM_DESC:
+					return(ABStatus.OK);
+				case ABID.DESC:
 					string def = _translator.ItemDescToDisplay(_trItem.Cat, _trItem.Sel, _trItem.Desc);
                     _answer = def;
-					return(ABStatus.Success);
-				case Questions.FULL_DEF_TITLE:
+					return(ABStatus.OK);
+				case ABID.CAT_SEL_D_ACT:
 					string c = _translator.CatCodeToDisplay(_trItem.Cat);
 					string d = _translator.SelCodeToDisplay(_trItem.Cat, _trItem.Sel);
 					string a = _translator.ActCodeToDisplay(_trItem.Act);
                     _answer = c + d + "  " + a;
-					return(ABStatus.Success);
-				case Questions.FULL_DEF_TITLE2:
+					return(ABStatus.OK);
+				case ABID.CAT_SEL_C_ACT:
 					string c1 = _translator.CatCodeToDisplay(_trItem.Cat);
 					string s1 = _translator.SelCodeToDisplay(_trItem.Cat, _trItem.Sel);
 					// Unlike FULL_DEF_TITLE, the activity shown here is the current activity
 					// passed to the constructor, not the item's own.
 					string a1 = _translator.ActCodeToDisplay(_currentAct);
                     _answer = c1 + s1 + "  " + a1;
-					return(ABStatus.Success);
-				case Questions.CURRENT_ACT:
+					return(ABStatus.OK);
+				case ABID.CURRENT_ACT:
 					string curAct = _translator.ActCodeToDisplay(_currentAct);
 					_answer = curAct;
-					return(ABStatus.Success);
-				case Questions.ITEM_UNIT:
+					return(ABStatus.OK);
+				case ABID.UNIT:
 					string unit = _trItem.Unit;
 					unit = _translator.UnitCodeToDisplay(unit);
 					_answer = unit;
-					return(ABStatus.Success);
-				case Questions.GRAPHICS_DEFINITION:
+					return(ABStatus.OK);
+				case ABID.IMAGE:
                     string customGraphicCode = _trItem.CustomGraphic;
                     if (!String.IsNullOrEmpty(customGraphicCode))
                     {
@@ -151,7 +151,7 @@ namespace Ixrerio.Rpt.PLAB
                             _pl = GetPL(_estData.PLCode);
                         CustomGraphic customGraphic = _pl.PLDoc.PLInfo.CustomGraphics.GetCustomGraphic(customGraphicCode);
                         _answer = customGraphic.Image;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
 
                     string definitionGraphicCode = _trItem.DefinitionGraphic;
@@ -159,49 +159,49 @@ namespace Ixrerio.Rpt.PLAB
 				    {
 				        MemoryStream memoryStr;
                         // A definition graphic comes from the graphics table by its legacy code;
-                        // when no image is found the answer is Failure, not an empty image.
-                        if (_xm8State.Xm8Tables.Graphics.SelectGraphic(Ixrerio.Interface.ITables.GraphicsInfo.TypeEnum.Legacy, definitionGraphicCode, out memoryStr))
+                        // when no image is found the answer is Error, not an empty image.
+                        if (_xm8State.Xm8Tables.Graphics.SelectGraphic(Ixrerio.Interface.ITables.GraphicsInfo.TypeEnum.PriceListItem, definitionGraphicCode, out memoryStr))
                         {
                             byte[] img = memoryStr.ToArray();
                             ((MemoryStream)memoryStr).Close();
                             _answer = img;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         }
 				    }
-				    return ABStatus.Failure;
-				case Questions.ITEM_LAB_BASE: // 473
-				case Questions.ITEM_LAB_MARKUP: // 475
-				case Questions.ITEM_LAB_BURDEN: //474
-				case Questions.ITEM_LAB_TOTAL:
-				case Questions.ITEM_LABNBRD_TOT:
-				case Questions.ITEM_MAT_UNIT:
-				case Questions.ITEM_EQUIP:
-				case Questions.ITEM_MCOND:
-				case Questions.ITEM_MAT_TOTAL:
-				case Questions.ITEM_NCS:
-				case Questions.ITEM_SUBTOTAL:
-				case Questions.ITEM_UPRC:
+				    return ABStatus.Error;
+				case ABID.LAB_BASE: // 473
+				case ABID.LAB_OVERHEAD: // 475
+				case ABID.LAB_BURDEN: //474
+				case ABID.LABOR:
+				case ABID.LAB_NO_BURDEN:
+				case ABID.CONT_SUPPLY:
+				case ABID.EQUIPMENT:
+				case ABID.MARKET_CONDITIONS:
+				case ABID.MATERIAL:
+				case ABID.NON_CONT_SUPPLY:
+				case ABID.SUBTOTAL:
+				case ABID.UNIT_PRICE:
 					// All these totals are summed over every activity of the item. Per-activity
 					// figures need an ACT_CODE filter, which goes through GetValueFromItemAct
 					// instead.
 					_answer = GetItemTotal();
-					return(ABStatus.Success);
-				case Questions.ITEM_DEFINITION:
+					return(ABStatus.OK);
+				case ABID.DEFINITION:
 					_answer = _trItem.GetItemDefinition(_translator);
-					return(ABStatus.Success);
-				case Questions.UPGRADED_ITEM:
+					return(ABStatus.OK);
+				case ABID.UPGRADE_TOTAL:
 					// Without estimate data (the price-list constructor) the upgrade answers fall
 					// back to zero instead of failing.
 					_answer = _estData != null ? UpgradeItemInformation.TotalDifference : 0d;
-					return ABStatus.Success;
-				case Questions.UPGRADE_ITEMS_COUNT:
+					return ABStatus.OK;
+				case ABID.UPGRADE_COUNT:
 					_answer = _estData != null ? UpgradeItemInformation.UpgradeItems.Count : 0;
-					return ABStatus.Success;
-                case Questions.UPGRADED_ITEMS_COUNT:
+					return ABStatus.OK;
+                case ABID.UPGRADED_COUNT:
                     _answer = _estData != null ? UpgradeItemInformation.OriginalItems.Count : 0;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 default:
-					return(ABStatus.NotSupported);
+					return(ABStatus.NotHandled);
 			}
 		}
 
@@ -210,35 +210,35 @@ namespace Ixrerio.Rpt.PLAB
 			// Filters asking for all answers at once are refused; callers must enumerate with
 			// GetNextValue instead.
 			if (filter.Answer.AllAnswers)
-				return ABStatus.AllNotSupported;
+				return ABStatus.WildcardNotSupported;
 
-			switch(filter.Question.QuestionID)
+			switch((ABID)filter.Question.QuestionID)
 			{
-				case Questions.ACT_CODE:
+				case ABID.ACT:
 					if (!(filter.Answer.Answer is string))
-						return(ABStatus.TypeMismatch);
+						return(ABStatus.InvalidAnswerType);
 					string act = filter.Answer.GetString();
 					ABPair next = filter.Next;
 					if (next == null)
 						return GetValueFromItemAct(act);
 					else
 						return GetValueFromItemAct(act, next);
-                case Questions.UPGRADE_ITEMS:
+                case ABID.UPGRADE_ITEM:
                     // The upgrade lists exist only with estimate data; without it, or when a list
-                    // is null, the answer is Failure.
+                    // is null, the answer is Error.
                     List<ItemInfo> up = _estData != null ? UpgradeItemInformation.UpgradeItems : null;
                     if (_estData != null && up != null)
                         return GetValueFromOrigOrUpgradeItem(filter, up);
                     else
-                        return ABStatus.Failure;
-                case Questions.UPGRADED_ITEMS:
+                        return ABStatus.Error;
+                case ABID.UPGRADED_ITEM:
                     List<ItemInfo> orig = _estData != null ? UpgradeItemInformation.OriginalItems : null;
                     if (_estData != null && orig != null)
                         return GetValueFromOrigOrUpgradeItem(filter, orig);
                     else
-                        return ABStatus.Failure;
+                        return ABStatus.Error;
                 default:
-					return(ABStatus.NotSupported);
+					return(ABStatus.NotHandled);
 			}
 		}
 
@@ -246,115 +246,115 @@ namespace Ixrerio.Rpt.PLAB
 		{
 			TransferItemActivityDoc itemAct = _trItem.FindActivity(act);
 			if (itemAct == null)
-				return(ABStatus.Failure);
+				return(ABStatus.Error);
 			switch(QuestionID)
 			{
-				case Questions.ITEM_EQUIP:
+				case ABID.EQUIPMENT:
 					_answer = itemAct.Equipment;
-                    return(ABStatus.Success);
-				case Questions.ITEM_LABNBRD_TOT:
+                    return(ABStatus.OK);
+				case ABID.LAB_NO_BURDEN:
 					_answer = itemAct.GetLabNoBurdenTotal(_trItem.Homeowner);
-					return ABStatus.Success;
-				case Questions.ITEM_LAB_TOTAL:
+					return ABStatus.OK;
+				case ABID.LABOR:
 					_answer = itemAct.GetLabTotal(_trItem.Homeowner);
-					return ABStatus.Success;
-				case Questions.ITEM_MAT_TOTAL:
+					return ABStatus.OK;
+				case ABID.MATERIAL:
 					_answer = itemAct.MatTotal;
-					return ABStatus.Success;
-                case Questions.ITEM_LAB_BASE:
+					return ABStatus.OK;
+                case ABID.LAB_BASE:
 				    _answer = itemAct.LabBase;
-				    return ABStatus.Success;
-                case Questions.ITEM_LAB_BURDEN:
+				    return ABStatus.OK;
+                case ABID.LAB_BURDEN:
                     _answer = itemAct.LabBurden;
-                    return ABStatus.Success;
-                case Questions.ITEM_LAB_MARKUP:
+                    return ABStatus.OK;
+                case ABID.LAB_OVERHEAD:
                     _answer = itemAct.LabMarkup;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 				// ITEM_MAT_UNIT and ITEM_NCS both give MatNCS.
-				case Questions.ITEM_MAT_UNIT:
+				case ABID.CONT_SUPPLY:
                     _answer = itemAct.MatNCS;
-                    return ABStatus.Success;
-                case Questions.ITEM_NCS:
+                    return ABStatus.OK;
+                case ABID.NON_CONT_SUPPLY:
 					_answer = itemAct.MatNCS;
-					return(ABStatus.Success);
-				case Questions.ITEM_MCOND:
+					return(ABStatus.OK);
+				case ABID.MARKET_CONDITIONS:
 					_answer = itemAct.MarketConditions;
-					return(ABStatus.Success);
-				case Questions.ITEM_SUBTOTAL:
+					return(ABStatus.OK);
+				case ABID.SUBTOTAL:
 					_answer = itemAct.GetSubtotal(_trItem.Homeowner);
-					return(ABStatus.Success);
-				case Questions.ITEM_UPRC:
+					return(ABStatus.OK);
+				case ABID.UNIT_PRICE:
 					// Rounded with the same decimal places as the summed ITEM_UPRC total.
 					_answer = itemAct.GetUnitPrice(true, _trItem.Homeowner, false, _unitPriceDecPlaces);
-					return(ABStatus.Success);
-				case Questions.ACT_FULL_DEFINITION:
+					return(ABStatus.OK);
+				case ABID.DEFINITION:
 					_answer = _trItem.GetFullDefinition(itemAct, _translator, true);
-					return(ABStatus.Success);
+					return(ABStatus.OK);
 			}
-			return(ABStatus.NotSupported);
+			return(ABStatus.NotHandled);
 		}
 
 		private ABStatus GetValueFromItemAct(string act, [NotNull] ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.AllNotSupported;
+				return ABStatus.WildcardNotSupported;
 
-			if (filter.Question.QuestionID != Questions.ASSEMBLY)
-				return(ABStatus.NotSupported);
+			if ((ABID)filter.Question.QuestionID != ABID.ASM)
+				return(ABStatus.NotHandled);
 			int num = filter.Answer.GetInt();
 
 			ABPair next = filter.Next;
 			if (next != null)
-				return(ABStatus.NotSupported);
+				return(ABStatus.NotHandled);
 			TransferItemActivityDoc itemAct = _trItem.FindActivity(act);
 			if (itemAct == null)
-				return(ABStatus.Failure);
+				return(ABStatus.Error);
 			return GetValueFromItemAct(itemAct, num);
 		}
 
 		private ABStatus GetValueFromItemAct([NotNull] TransferItemActivityDoc itemAct, int asmNum)
 		{
-			// Assembly numbers are zero-based list positions; one past the end gives Failure.
+			// Assembly numbers are zero-based list positions; one past the end gives Error.
 			// Negative numbers are not checked here.
 			if (asmNum >= itemAct.ItemAssemblies.Count)
-				return(ABStatus.Failure);
+				return(ABStatus.Error);
 			TransferItemAssemblyDoc asm = itemAct.ItemAssemblies[asmNum];
 			string div = asm.Component.Div;
 			switch(QuestionID)
 			{
-				case Questions.NEW_ASSEMBLY:
+				case ABID.DIV_STRING_ACT:
 					// The division string is followed directly by the activity code with no
 					// separator.
 					_answer=DivType.GetDivString(div) + itemAct.Act;
-					return(ABStatus.Success);
-				case Questions.NEW_ASM_DIV:
+					return(ABStatus.OK);
+				case ABID.DIV_STRING:
 					_answer = DivType.GetDivString(div);
-					return(ABStatus.Success);
-				case Questions.ASM_DIV:
+					return(ABStatus.OK);
+				case ABID.DIV:
 					_answer = div;
-					return(ABStatus.Success);
-				case Questions.ASM_CODE:
+					return(ABStatus.OK);
+				case ABID.CODE:
 					string astr = _translator.CmpCodeToDisplay(div, asm.Component.Code);
 					_answer = astr;
-					return(ABStatus.Success);
-				case Questions.ASM_DESC:
+					return(ABStatus.OK);
+				case ABID.DESC:
 					string astr1 = _translator.CmpDescToDisplay(div, asm.Component.Code, asm.Component.Desc);
 					_answer = astr1;
-					return(ABStatus.Success);
-				case Questions.ASM_RATE:
+					return(ABStatus.OK);
+				case ABID.UNIT_PRICE:
 					// A price list, when there is one, is passed in for the rate; otherwise the
 					// assembly computes it without one.
 					if (_pl != null)
 						_answer = asm.ComputeUnitPrice(_pl, _trItem.Homeowner);
 					else
 						_answer = asm.ComputeUnitPrice(_trItem.Homeowner);
-					return(ABStatus.Success);
-				case Questions.ASM_UNIT:
+					return(ABStatus.OK);
+				case ABID.UNIT:
 					string ustr = asm.Component.Unit;
 					ustr = _translator.UnitCodeToDisplay(ustr);
 					_answer = ustr;
-					return(ABStatus.Success);
-				case Questions.NEW_ASM_RATIO:
+					return(ABStatus.OK);
+				case ABID.ITEM_UNIT_COMP_UNIT:
 					string tUnit = _trItem.Unit;
 					string aUnit = asm.Component.Unit;
 					tUnit = _translator.UnitCodeToDisplay(tUnit);
@@ -362,14 +362,14 @@ namespace Ixrerio.Rpt.PLAB
 					// The ratio label is the item unit over the assembly unit, e.g. "SF" and "EA"
 					// give "SF/EA".
 					_answer = tUnit + "/" + aUnit;
-					return(ABStatus.Success);
-				case Questions.ASM_YIELD:
+					return(ABStatus.OK);
+				case ABID.YIELD:
 					_answer = asm.ComputeYield();
-					return(ABStatus.Success);
-				case Questions.ASM_X_YIELD:
+					return(ABStatus.OK);
+				case ABID.DIRECT:
 					_answer = asm.DirectYield;
-					return(ABStatus.Success);
-				case Questions.ASSEMBLY_SPT:
+					return(ABStatus.OK);
+				case ABID.SPT_EVENT_CODE:
 					string sptString;
 					// Assemblies without a supplement answer an empty string rather than failing.
 					if (asm.SuppEvent == null)
@@ -379,8 +379,8 @@ namespace Ixrerio.Rpt.PLAB
 						sptString = _translator.SptCodeToDisplay(div, asm.SuppEvent.Code);
 					}
 					_answer = sptString;
-					return(ABStatus.Success);
-				case Questions.ASSEMBLY_SPT_DESC:
+					return(ABStatus.OK);
+				case ABID.SPT_EVENT_DESC:
 					string sptDesc;
 					if (asm.SuppEvent == null)
 						sptDesc = "";
@@ -398,60 +398,60 @@ namespace Ixrerio.Rpt.PLAB
 						}
 					}
 					_answer = sptDesc;
-					return(ABStatus.Success);
-				case Questions.ASSEMBLY_SPT_RATE:
+					return(ABStatus.OK);
+				case ABID.SPT_EVENT_RATE:
 					_answer = asm.GetSptRate();
-					return(ABStatus.Success);
-				case Questions.ASSEMBLY_TOT:
+					return(ABStatus.OK);
+				case ABID.PRICE_PER_UNIT:
 					if (_pl != null)
 						_answer = asm.ComputePricePerUnit(_pl, _trItem.Homeowner);
 					else
 						_answer = asm.ComputePricePerUnit(_trItem.Homeowner);
-					return(ABStatus.Success);
+					return(ABStatus.OK);
 			}
-			return(ABStatus.NotSupported);
+			return(ABStatus.NotHandled);
 		}
         private ABStatus GetValueFromOrigOrUpgradeItem([NotNull] ABPair filter, [NotNull] List<ItemInfo> items)
         {
             // Upgrade-item questions take exactly one filter level; any deeper filter is not
             // supported.
             if (filter.Next != null)
-                return ABStatus.NotSupported;
+                return ABStatus.NotHandled;
             if (filter.Answer.AllAnswers)
-                return ABStatus.AllNotSupported;
+                return ABStatus.WildcardNotSupported;
             int num = filter.Answer.GetInt();
 
             // The number in the filter is a zero-based position in the given list; past the end,
-            // or a null entry, gives Failure.
+            // or a null entry, gives Error.
             if (num >= items.Count)
-                return ABStatus.Failure;
+                return ABStatus.Error;
             ItemInfo itemInfo = items[num];
             if (itemInfo == null)
-                return ABStatus.Failure;
+                return ABStatus.Error;
 
             switch (QuestionID)
             {
-                case Questions.CAT_CODE:
+                case ABID.CAT:
                     // A null category answers null instead of being translated.
                     _answer = itemInfo.Cat != null ? _translator.CatCodeToDisplay(itemInfo.Cat) : null;
-                    return ABStatus.Success;
-                case Questions.SEL_CODE:
+                    return ABStatus.OK;
+                case ABID.SEL:
                     _answer = _translator.SelCodeToDisplay(itemInfo.Cat, itemInfo.Sel);
-                    return ABStatus.Success;
-                case Questions.ACT_CODE:
+                    return ABStatus.OK;
+                case ABID.ACT:
                     _answer = _translator.ActCodeToDisplay(itemInfo.Act);
-                    return ABStatus.Success;
-                case Questions.ITEM_DESC:
+                    return ABStatus.OK;
+                case ABID.DESC:
                     string def = itemInfo.Description;
                     // A missing description answers an empty string.
                     _answer = def != null ? _translator.ItemDescToDisplay(itemInfo.Cat, itemInfo.Sel, def) : string.Empty;
-                    return ABStatus.Success;
-                case Questions.UPGRADED_ITEM_AMOUNT:
+                    return ABStatus.OK;
+                case ABID.RCV:
                     _answer = itemInfo.RCVAsDouble;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 default:
-                    return ABStatus.NotSupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -459,24 +459,24 @@ namespace Ixrerio.Rpt.PLAB
 		{
 			// First, handle the case of our top level question
 			ABStatus ret = TopLevelFilterCheck(filter);
-			if (ret != ABStatus.Success)
+			if (ret != ABStatus.OK)
 				return(ret);
-			if (filter.AnswerID != Context.CurrentLine)
-				return(ABStatus.NotSupported);
+			if (filter.AnswerID != (int)ABID.ITEM)
+				return(ABStatus.NotHandled);
 			ABPair next = filter.Next;
 			if (next != null)
 				return GetNextValueFromItem(next);
 			switch(QuestionID)
 			{
-				case Questions.ACT_CODE:
+				case ABID.ACT:
 					return GetNextItemAct();
-                case Questions.UPGRADE_ITEMS:
+                case ABID.UPGRADE_ITEM:
                     return GetNextUpgradeItem();
-                case Questions.UPGRADED_ITEMS:
+                case ABID.UPGRADED_ITEM:
                     return GetNextUpgradedItem();
 
 				default:
-					return(ABStatus.NotSupported);
+					return(ABStatus.NotHandled);
 			}
 		}
 
@@ -488,7 +488,7 @@ namespace Ixrerio.Rpt.PLAB
             if (_abEnum.ItemNum == 0)
 			{
                 if (!_trItem.ItemActivities.GetFirst(out actDoc))
-					return(ABStatus.End);
+					return(ABStatus.EndOfList);
 			}
 			else
 			{
@@ -497,13 +497,13 @@ namespace Ixrerio.Rpt.PLAB
 				// longer matches any activity ends the walk as a bad enumerator, not as an end.
 				actDoc = _trItem.FindActivity((string)_abEnum.LastAnswer);
 				if (actDoc == null)
-					return(ABStatus.BadEnumerator);
-			    if (!_trItem.ItemActivities.GetNext(out actDoc))
-			        return ABStatus.End;
+					return(ABStatus.Error);
+			    if (!_trItem.ItemActivities.GetNext(ref actDoc))
+			        return ABStatus.EndOfList;
 			}
 		    _answer = actDoc.Act;
 		    _abEnum.LastAnswer = actDoc.Act;
-		    return(ABStatus.Success);
+		    return(ABStatus.OK);
 		}
 
         /// <summary>
@@ -513,47 +513,47 @@ namespace Ixrerio.Rpt.PLAB
         private ABStatus GetNextUpgradeItem()
         {
             if (_estData == null)
-                return ABStatus.NotSupported;
+                return ABStatus.NotHandled;
             int count = UpgradeItemInformation.UpgradeItems.Count;
             int itemNum = _abEnum.ItemNum;
             if (itemNum < count)
             {
                 _answer = itemNum;
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
             else
             {
-                return ABStatus.End;
+                return ABStatus.EndOfList;
             }
         }
 
         private ABStatus GetNextUpgradedItem()
         {
             if (_estData == null)
-                return ABStatus.NotSupported;
+                return ABStatus.NotHandled;
             int count = UpgradeItemInformation.OriginalItems.Count;
             int itemNum = _abEnum.ItemNum;
             if (itemNum < count)
             {
                 _answer = itemNum;
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
             else
             {
-                return ABStatus.End;
+                return ABStatus.EndOfList;
             }
         }
 
         private ABStatus GetNextValueFromItem([NotNull] ABPair filter)
 		{
-			if (filter.Question.QuestionID != Questions.ACT_CODE)
-				return(ABStatus.NotSupported);
+			if ((ABID)filter.Question.QuestionID != ABID.ACT)
+				return(ABStatus.NotHandled);
 			if (!(filter.Answer.Answer is string))
-				return(ABStatus.TypeMismatch);
+				return(ABStatus.InvalidAnswerType);
 			string act = filter.Answer.GetString();
 			ABPair next = filter.Next;
 			if (next != null)
-				return(ABStatus.NotSupported);
+				return(ABStatus.NotHandled);
 			return GetNextValueFromItemAct(act);
 		}
 
@@ -561,50 +561,50 @@ namespace Ixrerio.Rpt.PLAB
 		{
 			TransferItemActivityDoc itemAct = _trItem.FindActivity(act);
 			if (itemAct == null)
-				return(ABStatus.Failure);
+				return(ABStatus.Error);
 			switch(QuestionID)
 			{
-				case Questions.ASSEMBLY:
+				case ABID.ASM:
 					// Assemblies are enumerated by index in the same way; reaching the count ends
 					// the walk.
 					if (_abEnum.ItemNum < itemAct.ItemAssemblies.Count)
 					{
 						_answer = _abEnum.ItemNum;
-						return(ABStatus.Success);
+						return(ABStatus.OK);
 					}
 					break;
 				default:
-					return(ABStatus.NotSupported);
+					return(ABStatus.NotHandled);
 			}
-			return(ABStatus.End);
+			return(ABStatus.EndOfList);
 		}
 
 		private double GetAmountFromItemActivity([NotNull] TransferItemActivityDoc itemAct)
 		{
 			switch(QuestionID)
 			{
-				case Questions.ITEM_UPRC:
+				case ABID.UNIT_PRICE:
 					return itemAct.GetUnitPrice(true, _trItem.Homeowner, false, _unitPriceDecPlaces);
-				case Questions.ITEM_LAB_TOTAL:
+				case ABID.LABOR:
 					return itemAct.GetLabTotal(_trItem.Homeowner);
-				case Questions.ITEM_MAT_UNIT:
-				case Questions.ITEM_NCS:
+				case ABID.CONT_SUPPLY:
+				case ABID.NON_CONT_SUPPLY:
 					return itemAct.MatNCS;
-				case Questions.ITEM_MAT_TOTAL:
+				case ABID.MATERIAL:
 					return itemAct.MatTotal;
-				case Questions.ITEM_EQUIP:
+				case ABID.EQUIPMENT:
 					return itemAct.Equipment;
-				case Questions.ITEM_MCOND:
+				case ABID.MARKET_CONDITIONS:
 					return itemAct.MarketConditions;
-				case Questions.ITEM_SUBTOTAL:
+				case ABID.SUBTOTAL:
 					return itemAct.GetSubtotal(_trItem.Homeowner);
-                case Questions.ITEM_LAB_BASE:
+                case ABID.LAB_BASE:
 			        return itemAct.LabBase;
-                case Questions.ITEM_LAB_MARKUP:
+                case ABID.LAB_OVERHEAD:
                     return itemAct.LabMarkup;
-                case Questions.ITEM_LAB_BURDEN:
+                case ABID.LAB_BURDEN:
                     return itemAct.LabBurden;
-                case Questions.ITEM_LABNBRD_TOT:
+                case ABID.LAB_NO_BURDEN:
 					return itemAct.GetLabNoBurdenTotal(_trItem.Homeowner);
 			}
 			// Any question without a case here adds 0 to the item total instead of failing.
@@ -620,7 +620,7 @@ namespace Ixrerio.Rpt.PLAB
 			if (_trItem.ItemActivities.GetFirst(out itemAct) && itemAct != null)
 			{
 				ret = GetAmountFromItemActivity(itemAct);
-                while (_trItem.ItemActivities.GetNext(out itemAct)) if (itemAct != null)
+                while (_trItem.ItemActivities.GetNext(ref itemAct)) if (itemAct != null)
 				{
 					ret += GetAmountFromItemActivity(itemAct);
 				}

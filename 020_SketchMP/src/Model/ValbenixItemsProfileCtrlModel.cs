@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace Sketch.MP.Model
 {
-	public class ValbenixItemsProfileCtrlModel : Core.Sys.Windows.IModel
+	public class ValbenixItemsProfileCtrlModel : Core.Sys.IModel
 	{
 		public ValbenixItemsProfileCtrlModel(ISketchWorkspace wrksp, int scriptVersion, string longQuestion, string longAnswer)
 		{

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Sketch.MP.Model
 {
-	public class ValbenixItemsProfileVerificationModel : Core.Sys.Windows.IModel
+	public class ValbenixItemsProfileVerificationModel : Core.Sys.IModel
 	{
 		public ValbenixItemsProfileVerificationModel(ISketchWorkspace wrksp)
 		{

@@ -17,7 +17,7 @@ namespace Sketch.MP.Model
     /// </summary>
     public class VariablesDlgModel : SmartListModel
     {
-        public VariablesDlgModel() : base(SmartListIDEnum.None)
+        public VariablesDlgModel() : base(SmartListIDEnum.StateNotSavedID)
         {
             // Columns must exist before anything refreshes the list, so this runs first.
             InitializeSmartList(); 
@@ -37,7 +37,7 @@ namespace Sketch.MP.Model
             _dimensioned = dimensioned;
 
             if (_dimensioned != null)
-                _document = _dimensioned.GetDocument();
+                _document = _dimensioned.Document;
 
             if (_dimensioned == null || _document == null)
                 return false;
@@ -45,19 +45,19 @@ namespace Sketch.MP.Model
             // Reset on each call so a previous element's result is not carried over.
             _isMainCntr = false;
             //this can be executed in the 2D or SP so we have to check to see if this is a metric document
-            _isMetric = (_document.GetHost().HasFeature(ClientFeature.Metric));
+            _isMetric = (_document.Host.HasFeature(ClientFeature.Metric));
             MasterVars = new ObservableCollection<VariablesDlgRow>();
 
             // A container group is never treated as the main container, even if it is also a top
             // group.
-            if (!_dimensioned.IsA(TypeID.SCD_BUSI_CONTAINERGROUP))
+            if (!_dimensioned.IsA(TypeID.CustomReportGroup))
             {
-                _isMainCntr = (!_dimensioned.IsSubGroup() && _dimensioned.IsA(TypeID.SCD_BUSI_TOPGROUP));
+                _isMainCntr = (!_dimensioned.IsSubGroup() && _dimensioned.IsA(TypeID.Group));
             }
 
             // Top groups and standard groupings list totals and other variables under group
             // titles; any other element lists only its own variables.
-            if (_isMainCntr || _dimensioned.IsA(TypeID.SCD_BUSI_STANDARDGROUPING))
+            if (_isMainCntr || _dimensioned.IsA(TypeID.StdRoof2))
             {
                 UseGroupingTitles = true;
                 GetMainGroupVarInfos();
@@ -72,7 +72,7 @@ namespace Sketch.MP.Model
             // not a bool.
             bool showAbbrevNames = true;
    			//Get any saved flag to show abbreviated names
-            StateVariables sv = _document.GetStateVars();
+            StateVariables sv = _document.Manager.StateVars;
             object val;
             if (sv != null && sv.UserPrefs.TryGetValue("ShowAbbrevVariableNames", out val) && val is bool)
                 showAbbrevNames = (bool)val;
@@ -132,9 +132,9 @@ namespace Sketch.MP.Model
             {
                 VariableDef vdef = varDefs[i];
                 string var = sketchVars.GetVar(i);
-                // value is passed by ref and reused across iterations, so whatever the host leaves
+                // value is filled in by the host on each call, and what the host leaves
                 // in it becomes this row's name.
-                _document.GetHost().TranslateCalcToDisplay(var, ref value);
+                _document.Host.TranslateCalcToDisplay(var, out value);
 
                 info.VarName = value;
                 info.LongName = value;
@@ -144,14 +144,14 @@ namespace Sketch.MP.Model
                 info.LongName = formattedName;
 
                 // Standard groupings keep the unformatted short name.
-                if (!_dimensioned.IsA(TypeID.SCD_BUSI_STANDARDGROUPING))
+                if (!_dimensioned.IsA(TypeID.StdRoof2))
                 {
                     formattedName = info.ShortName;
-                    _dimensioned.FormatShortVarName(formattedName);
+                    formattedName = _dimensioned.FormatShortVarName(formattedName);
                     info.ShortName= formattedName;
                 }
                 //10784 - integer vars should not have decimals or else eqtns using vars fail
-                info.ValueStr = (vdef.unit != SKT_DIM_UNIT.SKT_DIMUNIT_NONE) ? sketchVars.GetValue(i).ToString("f2") : ((int)sketchVars.GetValue(i)).ToString();
+                info.ValueStr = (vdef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT) ? sketchVars.GetValue(i).ToString("f2") : ((int)sketchVars.GetValue(i)).ToString();
                 info.Description = vdef.desc;
                 // Upper-cases the first letter; "length" becomes "Length". An empty description
                 // throws here.
@@ -159,7 +159,7 @@ namespace Sketch.MP.Model
                 info.Description = info.Description.Remove(1, 1);
 
                 string format = info.Units;
-                DimFormat.MakeDimUnitStr(vdef.unit, vdef.degree, ref format);
+                format = DimFormat.MakeDimUnitStr(vdef.unit, vdef.degree);
                 info.Units = format;
                 MasterVars.Add(new VariablesDlgRow("", value, info.ShortName, info.LongName, info.Description, info.ValueStr, info.Units));
             }
@@ -179,7 +179,7 @@ namespace Sketch.MP.Model
             VariableDefs varDefs = new VariableDefs();
             // The capacity is only an initial size.
             SketchVars   sketchVars = new SketchVars(10 * 3);
-            masterGrp.GetAllVariables(sketchVars, true, varDefs);
+            masterGrp.GetAllVariables(sketchVars, true, varDefs, false, false);
             
             VarInfo info;
             string value = null;
@@ -195,7 +195,7 @@ namespace Sketch.MP.Model
                 if (_isMetric && var.Equals(RC.GetStr("SY")))  
                     continue;
  
-                _document.GetHost().TranslateCalcToDisplay(var, ref value);
+                _document.Host.TranslateCalcToDisplay(var, out value);
 
                 info = new VarInfo();
                 VariableDef vdef = varDefs[i];
@@ -203,18 +203,18 @@ namespace Sketch.MP.Model
                 info.LongName = value;
                 info.ShortName = value;
                 //10784 - integer vars should not have decimals or else eqtns using vars fail
-                info.ValueStr = (vdef.unit != SKT_DIM_UNIT.SKT_DIMUNIT_NONE) ? sketchVars.GetValue(i).ToString("f2") : ((int)sketchVars.GetValue(i)).ToString();
+                info.ValueStr = (vdef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT) ? sketchVars.GetValue(i).ToString("f2") : ((int)sketchVars.GetValue(i)).ToString();
                 info.Description = vdef.desc;
                 info.Description = info.Description.Insert(0, info.Description.Substring(0, 1).ToUpper());
                 info.Description = info.Description.Remove(1, 1);
 
-                // For metric documents every variable that has a unit is shown with the PROBLEMS
+                // For metric documents every variable that has a unit is shown with the meter
                 // unit.
-                if (_isMetric && vdef.unit != SKT_DIM_UNIT.SKT_DIMUNIT_NONE)
-                    vdef.unit = SKT_DIM_UNIT.SKT_DIMUNIT_PROBLEMS; //we always set it IN/FT if not none
+                if (_isMetric && vdef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT)
+                    vdef.unit = SKT_DIM_UNIT.SKT_DIM_METER; //we always set it IN/FT if not none
 
                 string format = info.Units;
-                DimFormat.MakeDimUnitStr(vdef.unit, vdef.degree, ref format);
+                format = DimFormat.MakeDimUnitStr(vdef.unit, vdef.degree);
                 info.Units = format;
 
                 MasterVars.Add(new VariablesDlgRow(RC.GetStr("TOTALS"), info.VarName, info.ShortName, info.LongName, info.Description, info.ValueStr, info.Units));
@@ -234,7 +234,7 @@ namespace Sketch.MP.Model
                 info = new VarInfo();
                 VariableDef vdef = varDefs[i];
     
-                _document.GetHost().TranslateCalcToDisplay(shortName, ref value);
+                _document.Host.TranslateCalcToDisplay(shortName, out value);
                 info.VarName = value;
                 // A dotted name fills only the long name and any other name fills only the short
                 // name, so each row shows up in only one of the two name modes.
@@ -248,16 +248,16 @@ namespace Sketch.MP.Model
                 }
 
                 //10784 - integer vars should not have decimals or else eqtns using vars fail
-                info.ValueStr = (vdef.unit != SKT_DIM_UNIT.SKT_DIMUNIT_NONE) ? sketchVars.GetValue(i).ToString("f2") : ((int)sketchVars.GetValue(i)).ToString();
+                info.ValueStr = (vdef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT) ? sketchVars.GetValue(i).ToString("f2") : ((int)sketchVars.GetValue(i)).ToString();
                 info.Description = vdef.desc;
                 info.Description = info.Description.Insert(0, info.Description.Substring(0, 1).ToUpper());
                 info.Description = info.Description.Remove(1, 1);
 
-                if (_isMetric && vdef.unit != SKT_DIM_UNIT.SKT_DIMUNIT_NONE)
-                    vdef.unit = SKT_DIM_UNIT.SKT_DIMUNIT_PROBLEMS; //we always set it IN/FT if not none
+                if (_isMetric && vdef.unit != SKT_DIM_UNIT.SKT_DIM_COUNT)
+                    vdef.unit = SKT_DIM_UNIT.SKT_DIM_METER; //we always set it IN/FT if not none
 
                 string format = info.Units;
-                DimFormat.MakeDimUnitStr(vdef.unit, vdef.degree, ref format);
+                format = DimFormat.MakeDimUnitStr(vdef.unit, vdef.degree);
                 info.Units = format;
                 MasterVars.Add(new VariablesDlgRow(RC.GetStr("OTHER_VARIABLES"), value, info.ShortName, info.LongName, info.Description, info.ValueStr, info.Units));
             }
@@ -277,7 +277,7 @@ namespace Sketch.MP.Model
             ObservableCollection<SmartListRow> list = new ObservableCollection<SmartListRow>();
 
             //save the flag
-            StateVariables sv = _document.GetStateVars();
+            StateVariables sv = _document.Manager.StateVars;
             if (sv != null)
                 sv.UserPrefs["ShowAbbrevVariableNames"] = ShowAbbreviatedNames;
 

@@ -14,6 +14,11 @@ namespace Sketch.MP.Presenter
     /// </summary>
     public class VariablesDlgPresenter : PresenterDialog<VariablesDlgModel>
     {
+        public VariablesDlgPresenter([NotNull] VariablesDlgModel model) : base(model)
+        {
+            SmartListPresenter = new SmartListPresenter(model, false);
+        }
+
         [NotNull]
         public string Title
         {

@@ -266,6 +266,8 @@ namespace Core.MP.Model
             InstantRecall = 0x4000000000,
             LISTVIEW_BROWSING = 0x8000000000,
             UseScrollingStateOnWindowOpen = 0x10000000000,
+            // Named by 020 (Sketch.MP), which no version of the enum held; added at the end, no value moved.
+            Qualifier = 0x20000000000,
         }
 
 
