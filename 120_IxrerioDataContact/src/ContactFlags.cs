@@ -7,7 +7,7 @@ namespace Ixrerio.Data.Contact
 	public enum ContactFlags
 	{
 		/// <summary>
-		/// Bit flags; values combine with OR. The bits 0x1000 and 0x4000000 are not assigned here.
+		/// Bit flags; values combine with OR.
 		/// </summary>
 		NO_FLAGS				= 0,
 		READ_ONLY				= 0x0001,
@@ -60,5 +60,17 @@ namespace Ixrerio.Data.Contact
 		/// 0x2070 is the SL_MANAGER bits plus SL_SELECT_MULT, giving 0x2002770.
 		/// </summary>
 		SL_NETADDR_SEL			= SL_ALL_COMPANY_TYPES + 0x2070,
+
+		// Named by 209, which no version of the enum held; added at the end, no number moved.
+		forEstimate				= 0x20000000,
+		// Named by 209, which no version of the enum held; added at the end, no number moved.
+		NoAssignment			= 0x40000000,
+		// Named by 209, which no version of the enum held; added at the end, no number moved.
+		CR_BSA_FIELDS_READ_ONLY	= 0x1000,
+		// Named by 209, which no version of the enum held; added at the end, no number moved.
+		coverage				= 0x4000000,
+		// Named by 209, which no version of the enum held; added at the end, no number moved.
+		// The sign bit: FlagFunctions.IsFlagOn tests "> 0" and would read it as off; only set (in 209), never read.
+		ai						= unchecked((int)0x80000000),
 	}
 } //namespace Ixrerio.Data.Contact

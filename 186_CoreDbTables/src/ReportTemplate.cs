@@ -435,6 +435,19 @@ namespace Core.Db.Tables
 			return retVal;
 		}
 
+		/// <summary>Deletes the named templates of the given instance (the report sync's removals).</summary>
+		public bool Delete(int instance, List<string> names)
+		{
+			bool worked = true;
+			foreach (string name in names)
+			{
+				WhereConditions conds = new WhereConditions(new WhereCondition(colBaseInstance, instance));
+				conds.And(new WhereCondition(colName, name));
+				if (Delete(conds) < 0) worked = false;
+			}
+			return worked;
+		}
+
 		/// <summary>Like <see cref="Delete(string,bool,ref string)" /> but a single template is deleted and
 		/// both the template table and template doc table</summary>
 		public bool Delete(string name, ref string reason)

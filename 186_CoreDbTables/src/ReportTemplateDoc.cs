@@ -224,6 +224,43 @@ namespace Core.Db.Tables {
     }
 
     /// <summary>
+    /// Deletes the named report templates of the given instance (the report sync's removals).
+    /// </summary>
+    public bool Delete(int instance, List<string> names) {
+      bool worked = true;
+      foreach (string name in names) {
+        WhereConditions conds = new WhereConditions(new WhereCondition(colBaseInstance, instance));
+        conds.And(new WhereCondition(colName, name));
+        if (Delete(conds) < 0) worked = false;
+      }
+      return worked;
+    }
+
+    /// <summary>
+    /// The names of the given instance with their last-updated dates. The table has no such column;
+    /// the date is the LastModified the stored document carries, MinValue where it has none (the sync
+    /// then always asks the server for that one).
+    /// </summary>
+    [NotNull]
+    public List<ReportTemplateDocSyncItem> GetSyncItems(int instance) {
+      int[] cols = { colName, colDoc };
+      List<ReportTemplateDocSyncItem> items = new List<ReportTemplateDocSyncItem>();
+      DataRowCollection rows;
+      if (!GetDataRows(cols, new WhereConditions(new WhereCondition(colBaseInstance, instance)), null, out rows))
+        return items;
+      foreach (DataRow row in rows) {
+        bool noDoc; ReportDoc doc = new ReportDoc();
+        items.Add(new ReportTemplateDocSyncItem {
+          Instance = instance,
+          Name = GetColumnAsString(colName, row),
+          LastUpdated = (GetDecompressedDocFromRow(colDoc, row, doc, out noDoc) && !noDoc)
+                          ? doc.GetLastModified() : XWDateTime.MinValue
+        });
+      }
+      return items;
+    }
+
+    /// <summary>
     /// Copies the specified report template.
     /// </summary>
     public bool Copy(string name, string newName, ref string reason) {

@@ -67,10 +67,12 @@ namespace Ixrerio.Busi.Windows {
             _xnetConnectResults = null;
         }
 
+#if false // IXnetCommunication (078) has no ShowCachingProgressDialog in any version, and nothing calls this.
         /// <summary>
         /// Uses the cached field, not the lazy property, so XnetCommunication must have been read
         /// since the last Clean.
         /// </summary>
         public void ShowCachingProgressDialog(Action<Action<double>> callback, Action abortCallback) => _dataTransfer.ShowCachingProgressDialog(callback, abortCallback);
+#endif
     }
 }

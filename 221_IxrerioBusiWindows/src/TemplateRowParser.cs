@@ -109,7 +109,7 @@ namespace Ixrerio.Busi.Windows
 			{
 				return result;
 			}
-			if (SysConvert.TryParseCurrencyWithUnknownCulture(thingString, ref result))
+			if (SysConvert.TryParseCurrencyWithUnknownCulture(thingString, out result))
 			{
 				return result;
 			}

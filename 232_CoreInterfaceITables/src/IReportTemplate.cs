@@ -40,6 +40,10 @@ namespace Core.Interface.ITables
         /// </summary>
         Boolean Delete(String name, Boolean linkOnly, ref String reason);
         Boolean Delete(String name, ref String reason);
+        /// <summary>
+        /// Removes the named templates of that instance; false if a delete failed.
+        /// </summary>
+        Boolean Delete(Int32 instance, List<String> names);
         ReportDoc GetReportDoc(String name);
         String GetReportDesc(String name);
         List<ReportTemplateSelectionItem> GetSelectionItems(CompanyTypeEnum? companyType, String profile, TemplateTypeEnum[] types);

@@ -31,5 +31,13 @@ namespace Core.Interface.ITables
         /// </summary>
         Boolean ValidateName(String name, Boolean newName, ref String reason);
         Boolean AllKeys(Boolean customOnly, out List<ReportTemplateSelectionItem> keys);
+        /// <summary>
+        /// The instance's documents with their last-updated dates, which the report sync compares with the server's.
+        /// </summary>
+        List<ReportTemplateDocSyncItem> GetSyncItems(Int32 instance);
+        /// <summary>
+        /// Removes the named documents of that instance; false if a delete failed.
+        /// </summary>
+        Boolean Delete(Int32 instance, List<String> names);
     }
 }

@@ -360,11 +360,11 @@ namespace Sketch.Busi
 	public class TypeIDs
 	{
 		/// <summary>
-		/// There is one flag per TypeID value, indexed by its integer. Any TypeID whose value is 81
-		/// or more, or negative, throws IndexOutOfRangeException in every member that indexes the
-		/// array.
+		/// There is one flag per TypeID value, indexed by its integer, sized for the largest
+		/// member (a fixed 81 missed the last members and every member added at the end).
 		/// </summary>
-		private readonly bool[] _ids = new bool[81];
+		private static readonly int _idCount = (int)System.Linq.Enumerable.Max((TypeID[])Enum.GetValues(typeof(TypeID))) + 1;
+		private readonly bool[] _ids = new bool[_idCount];
 
 		public TypeIDs()
 		{

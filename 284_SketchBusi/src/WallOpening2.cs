@@ -314,12 +314,15 @@ namespace Sketch.Busi
 
         /// <summary>
         /// Sets the base height, as the callers (opening defaults, placing, the floor-plan import)
-        /// name it. The BaseHeight property already keeps the base within the owner on every set,
-        /// so validate asks for nothing beyond it.
+        /// name it. With validate the BaseHeight property keeps the base within the owner (and
+        /// stores it through this method without validate); without it the value is stored as given.
         /// </summary>
         public void SetBaseHeight(double baseHeight, bool validate)
         {
-            BaseHeight = baseHeight;
+            if (validate)
+                BaseHeight = baseHeight;
+            else
+                _baseHeight = baseHeight;
         }
 
         /// <summary>

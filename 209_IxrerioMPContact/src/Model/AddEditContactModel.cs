@@ -52,10 +52,10 @@ namespace Ixrerio.MP.Contact.Model
     private void InitContactControls()
     {
       this.ContactNameInfoModel = new ContactNameModel(false);
-      // The name sub-model always gets CreateNew, not the caller's flags; only forEstimate is
-      // passed through from _flags.
+      // The name sub-model always gets SL_INSERTING (the control is creating or editing a smart-list
+      // entry), not the caller's flags; only forEstimate is passed through from _flags.
       this.ContactNameInfoModel.Initialize(ContactType.StringToType(this.Type), _contact,
-        GetDefaultAddressType(), GetDefaultPhoneType(), this.StateDB, ContactFlags.CreateNew,
+        GetDefaultAddressType(), GetDefaultPhoneType(), this.StateDB, ContactFlags.SL_INSERTING,
         FlagFunctions.IsFlagOn(this._flags, ContactFlags.forEstimate));
       this.ContactDetailsModel = new ContactDetailsModel();
       this.ContactDetailsModel.Initialize(this.StateDB, _contact, GetNagMemType(),

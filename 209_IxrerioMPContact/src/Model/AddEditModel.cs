@@ -34,17 +34,17 @@ namespace Ixrerio.MP.Contact.Model
     }
 
     /// <summary>
-    /// Personal flag picks the home type; otherwise business is the default, for both address and
+    /// The default-home-type flag picks the home type; otherwise business is the default, for both address and
     /// phone.
     /// </summary>
     protected virtual string GetDefaultAddressType()
     {
-      return (FlagFunctions.IsFlagOn(this._flags, ContactFlags.Personal)) ? RS.CONTACT_HOME : RS.CONTACT_BUSINESS;
+      return (FlagFunctions.IsFlagOn(this._flags, ContactFlags.DEFAULT_HOME_TYPE)) ? RS.CONTACT_HOME : RS.CONTACT_BUSINESS;
     }
 
     protected virtual string GetDefaultPhoneType()
     {
-      return (FlagFunctions.IsFlagOn(this._flags, ContactFlags.Personal)) ? RS.CONTACT_HOME : RS.CONTACT_BUSINESS;
+      return (FlagFunctions.IsFlagOn(this._flags, ContactFlags.DEFAULT_HOME_TYPE)) ? RS.CONTACT_HOME : RS.CONTACT_BUSINESS;
     }
 
   }

@@ -1,7 +1,6 @@
 using System;
 using Core.Sys;
 using Core.Data.Res;
-using Core.MP.Sys;
 
 namespace Ixrerio.MP.Contact.Model
 {

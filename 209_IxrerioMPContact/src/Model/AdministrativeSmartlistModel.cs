@@ -56,7 +56,7 @@ namespace Ixrerio.MP.Contact.Model
         {
             // typeList is ignored. A null selectedKey becomes a one-element array holding null,
             // which still reaches InitKeys.
-            Initialize(ContactTypeEnum.NONE, xm8state, translator, new[] { selectedKey }, flags);
+            Initialize(ContactTypeEnum.Unknown, xm8state, translator, new[] { selectedKey }, flags);
         }
 
         public void Initialize(
@@ -192,7 +192,7 @@ namespace Ixrerio.MP.Contact.Model
                     tTypes = new ContactTypeEnum[] { ContactTypeEnum.REAL, ContactTypeEnum.COMPANY };
 
                 // NONE is sent as null rather than as an array holding NONE.
-                Contact.GetSelectionItemsAsync(tType == ContactTypeEnum.NONE ? null : tTypes, SetContactTypeData);
+                Contact.GetSelectionItemsAsync(tType == ContactTypeEnum.Unknown ? null : tTypes, SetContactTypeData);
             }
 
             return _newList;

@@ -132,7 +132,7 @@ namespace Ixrerio.MP.Contact.Model
 			PhoneControlModel = new PhoneControlModel
 			{
 				ContactMethods = null,
-				Format = Xm8State.IsGlobalVersion ? Core.Data.PhoneFormats.Global : Core.Data.PhoneFormats.NorthAmerica,
+				Format = Xm8State.IsGlobalVersion ? Core.Data.PhoneFormats.FreeForm : Core.Data.PhoneFormats.NorthAmerica,
 				CoreTableLists = null,
 				Type = null
 			};

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Windows.Controls;
 using Core.MP.Model;
-using Core.MP.Model.Data.Tables;
 using Core.Sys;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
@@ -183,7 +182,7 @@ namespace Ixrerio.MP.Contact.Model
 			Xm8State = xm8State;
 			_contact = contact;
 			_nagMemType = nagMemType;
-			DialogResult = Result.NONE;
+			DialogResult = Result.None;
 		}
 
 		#region functions

@@ -59,7 +59,7 @@ namespace Ixrerio.MP.Contact.Model
 		protected string _nagMemType = string.Empty;
 		public ContactInfoModel(ContactTypeEnum type, ContactDoc contact, string nagMemType, ContactFlags flags, Ixrerio.Interface.ITables.IXm8State xm8State, string title)
 		{
-			DialogResult = Core.MP.Model.Result.NONE;
+			DialogResult = Core.MP.Model.Result.None;
 			Xm8State = xm8State;
 
 
@@ -136,16 +136,16 @@ namespace Ixrerio.MP.Contact.Model
 
 		private string GetDefaultAddressType()
 		{
-			if (FlagFunctions.IsFlagOn(_flags, ContactFlags.PropertyAddress))
+			if (FlagFunctions.IsFlagOn(_flags, ContactFlags.DEFAULT_PROPERTY_TYPE))
 				return RS.CONTACT_PROPERTY;
-			if (FlagFunctions.IsFlagOn(_flags, ContactFlags.HomeFirstThenWork))
+			if (FlagFunctions.IsFlagOn(_flags, ContactFlags.DEFAULT_HOME_TYPE))
 				return RS.CONTACT_HOME;
 			return RS.CONTACT_BUSINESS;
 		}
 
 		private string GetDefaultPhoneType()
 		{
-			if (FlagFunctions.IsFlagOn(_flags, ContactFlags.HomeFirstThenWork))
+			if (FlagFunctions.IsFlagOn(_flags, ContactFlags.DEFAULT_HOME_TYPE))
 				return RS.CONTACT_HOME;
 			return RS.CONTACT_BUSINESS;
 		}
@@ -160,7 +160,7 @@ namespace Ixrerio.MP.Contact.Model
 			SaveInformation(wasSaved =>
 			{
 				// A failed save sets the result to CANCEL, not NONE.
-				DialogResult = wasSaved ? Result.OK : Result.CANCEL;
+				DialogResult = wasSaved ? Result.OK : Result.Cancel;
 				SysAction.RunAction(onComplete, DialogResult == Result.OK);
 			});
 		}

@@ -3,6 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Core.Data;
+using EmailFormatting = Core.Data.EmailFormatting;
 using Core.Interface.ITables;
 using Core.Sys;
 using SysDoc = Ixrerio.Data.SystemDoc;
@@ -75,7 +76,7 @@ namespace Ixrerio.MP.Contact.Model
         /// <summary>
         /// True if the contact being used is a Claim Representative; false otherwise.
         /// </summary>
-        public bool IsClaimRep { get { return Contact is ClaimRepDoc && _type == ContactTypeEnum.IOW_CONTACT_10_CLAIM_REP; } }
+        public bool IsClaimRep { get { return Contact is ClaimRepDoc && _type == ContactTypeEnum.ClaimRep; } }
 
         /// <summary>Gets or sets the name of the edit box control.</summary>
         /// <value>The name of the edit box control.</value>
@@ -514,8 +515,8 @@ namespace Ixrerio.MP.Contact.Model
             // consult _flags.
             _flags = flags;
 
-            NoQuickCode = FlagFunctions.IsFlagOn(flags, ContactFlags.NoQuickCode);
-            Assignment = FlagFunctions.IsFlagOn(flags, ContactFlags.Assignment);
+            NoQuickCode = FlagFunctions.IsFlagOn(flags, ContactFlags.NO_QUICK_CODE);
+            Assignment = FlagFunctions.IsFlagOn(flags, ContactFlags.ASSIGNMENT);
             AddressRequired = addressRequired;
 
             _isInitializing = false;
@@ -528,7 +529,7 @@ namespace Ixrerio.MP.Contact.Model
             PhoneControlModel = new PhoneControlModel
             {
                 ContactMethods = null,
-                Format = Xm8State.IsGlobalVersion ? PhoneFormats.GLOBAL : PhoneFormats.LOCAL_US,
+                Format = Xm8State.IsGlobalVersion ? PhoneFormats.FreeForm : PhoneFormats.NorthAmerica,
                 CoreTableLists = null,
                 Type = String.Empty,
                 ShowErrors = ShowInspectionErrors

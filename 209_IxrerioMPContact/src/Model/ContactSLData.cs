@@ -1,8 +1,8 @@
 using System;
 
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Interface.ITables;
-using Core.Sys.TextValidator;
+using static Core.Sys.TextValidator;
 
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
@@ -29,27 +29,26 @@ namespace Ixrerio.MP.Contact.Model
 	public static class ContactSLData
 	{
 		/// <summary>
-		/// Short aliases for the list ids this module handles. The claim-rep alias refers to the
-		/// claim-type list.
+		/// Short aliases for the list ids this module handles.
 		/// </summary>
-		internal const SmartListIDEnum ADDRESS = SmartListIDEnum.ADDRESS_LIST;
-		internal const SmartListIDEnum PHONE = SmartListIDEnum.PHONE_LIST;
-		internal const SmartListIDEnum COMPANY = SmartListIDEnum.COMPANY_LIST;
-		internal const SmartListIDEnum REFERENCE = SmartListIDEnum.REF_LIST;
-		internal const SmartListIDEnum CLAIMREP = SmartListIDEnum.CLAIMTYPE_LIST;
-		internal const SmartListIDEnum GROUP = SmartListIDEnum.CONTGRP_LIST;
-		internal const SmartListIDEnum STATUS = SmartListIDEnum.CONTSTATUS_LIST;
-		internal const SmartListIDEnum SOURCE = SmartListIDEnum.CONTSRC_LIST;
-		internal const SmartListIDEnum SAME_ADDRESS = SmartListIDEnum.SAME_ADDRESSES_LIST;
-		internal const SmartListIDEnum SAME_PHONE = SmartListIDEnum.SAME_PHONES_LIST;
-		internal const SmartListIDEnum RELATIONSHIP = SmartListIDEnum.RELATIONSHIP_LIST;
-		internal const SmartListIDEnum IMPORTANT_DATES = SmartListIDEnum.IMPORTANT_DATES_LIST;
-		internal const SmartListIDEnum PHOTOS = SmartListIDEnum.PHOTOS_LIST;
-		internal const SmartListIDEnum ESTIMATOR = SmartListIDEnum.ESTIMATOR_LIST;
-		internal const SmartListIDEnum AGENCY = SmartListIDEnum.AGENCY_LIST;
-		internal const SmartListIDEnum CONTRACTOR = SmartListIDEnum.CONTRACTOR_LIST;
-		internal const SmartListIDEnum INSURER = SmartListIDEnum.INSURER_LIST;
-		internal const SmartListIDEnum CONTACT = SmartListIDEnum.CONTACT_LIST;
+		internal const SmartListIDEnum ADDRESS = SmartListIDEnum.XM8AddressSmartListID;
+		internal const SmartListIDEnum PHONE = SmartListIDEnum.XM8PhoneSmartListID;
+		internal const SmartListIDEnum COMPANY = SmartListIDEnum.XM8CompanySmartListID;
+		internal const SmartListIDEnum REFERENCE = SmartListIDEnum.XM8ReferenceSmartListID;
+		internal const SmartListIDEnum CLAIMREP = SmartListIDEnum.XM8ClaimRepSmartListID;
+		internal const SmartListIDEnum GROUP = SmartListIDEnum.XM8GroupSmartListID;
+		internal const SmartListIDEnum STATUS = SmartListIDEnum.XM8StatusSmartListID;
+		internal const SmartListIDEnum SOURCE = SmartListIDEnum.XM8SourceSmartListID;
+		internal const SmartListIDEnum SAME_ADDRESS = SmartListIDEnum.XM8SameAsAddressSmartListID;
+		internal const SmartListIDEnum SAME_PHONE = SmartListIDEnum.XM8SameAsPhoneSmartListID;
+		internal const SmartListIDEnum RELATIONSHIP = SmartListIDEnum.XM8RelationshipTypeSmartListID;
+		internal const SmartListIDEnum IMPORTANT_DATES = SmartListIDEnum.XM8ImportantDatesSmartListID;
+		internal const SmartListIDEnum PHOTOS = SmartListIDEnum.XM8PhotosSmartListID;
+		internal const SmartListIDEnum ESTIMATOR = SmartListIDEnum.XM8EstimatorSmartListID;
+		internal const SmartListIDEnum AGENCY = SmartListIDEnum.XM8AgencySmartListID;
+		internal const SmartListIDEnum CONTRACTOR = SmartListIDEnum.XM8ContractorSmartListID;
+		internal const SmartListIDEnum INSURER = SmartListIDEnum.XM8InsurerSmartListID;
+		internal const SmartListIDEnum CONTACT = SmartListIDEnum.XM8ContactSmartListID;
 
 		/// <summary>
 		/// Only the list kinds named here have a stored lists type. Every other id, including the
@@ -61,24 +60,24 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch(smartListId)
 			{
-				case SmartListIDEnum.ADDRESS_LIST:
-				case SmartListIDEnum.SAME_ADDRESSES_LIST:
-					return ListsType.LT_CONTADDRESSPHONE;
-				case SmartListIDEnum.PHONE_LIST:
-				case SmartListIDEnum.SAME_PHONES_LIST:
-					return ListsType.LT_CONTPHONE;
-				case SmartListIDEnum.CONTGRP_LIST:
-					return ListsType.LT_CONTGRP;
-				case SmartListIDEnum.CONTSTATUS_LIST:
-					return ListsType.LT_CONTSTATUS;
-				case SmartListIDEnum.CONTSRC_LIST:
-					return ListsType.LT_CONTSRC;
-				case SmartListIDEnum.RELATIONSHIP_LIST:
-					return ListsType.LT_CONTTOCONTREL;
-				case SmartListIDEnum.IMPORTANT_DATES_LIST:
-					return ListsType.LT_CONTDATES;
+				case SmartListIDEnum.XM8AddressSmartListID:
+				case SmartListIDEnum.XM8SameAsAddressSmartListID:
+					return ListsType.AddressType;
+				case SmartListIDEnum.XM8PhoneSmartListID:
+				case SmartListIDEnum.XM8SameAsPhoneSmartListID:
+					return ListsType.PhoneType;
+				case SmartListIDEnum.XM8GroupSmartListID:
+					return ListsType.ContactGroup;
+				case SmartListIDEnum.XM8StatusSmartListID:
+					return ListsType.ContactStatus;
+				case SmartListIDEnum.XM8SourceSmartListID:
+					return ListsType.ContactSource;
+				case SmartListIDEnum.XM8RelationshipTypeSmartListID:
+					return ListsType.RelationshipType;
+				case SmartListIDEnum.XM8ImportantDatesSmartListID:
+					return ListsType.ImportantDateType;
 				default:
-					return ListsType.LT_NONE;
+					return ListsType.Unknown;
 			}
 		}
 
@@ -90,23 +89,23 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch(smartListId)
 			{
-				case SmartListIDEnum.PHOTOS_LIST:
+				case SmartListIDEnum.XM8PhotosSmartListID:
 					return RS.CONTACT_NAME;
-				case SmartListIDEnum.COMPANY_LIST:
+				case SmartListIDEnum.XM8CompanySmartListID:
 					return RS.CONTACT_COMPANY;
-				case SmartListIDEnum.REF_LIST:
+				case SmartListIDEnum.XM8ReferenceSmartListID:
 					return RS.CONTACT_REF;
-				case SmartListIDEnum.CLAIMTYPE_LIST:
+				case SmartListIDEnum.XM8ClaimRepSmartListID:
 					return RS.CONTACT_REP;
-				case SmartListIDEnum.ESTIMATOR_LIST:
+				case SmartListIDEnum.XM8EstimatorSmartListID:
 					return RS.CONTACT_EST;
-				case SmartListIDEnum.AGENCY_LIST:
+				case SmartListIDEnum.XM8AgencySmartListID:
 					return RS.CONTACT_AGENCY;
-				case SmartListIDEnum.CONTRACTOR_LIST:
+				case SmartListIDEnum.XM8ContractorSmartListID:
 					return RS.CONTACT_CONTRACTOR;
-				case SmartListIDEnum.INSURER_LIST:
+				case SmartListIDEnum.XM8InsurerSmartListID:
 					return RS.CONTACT_INS;
-				case SmartListIDEnum.CONTACT_LIST:
+				case SmartListIDEnum.XM8ContactSmartListID:
 					return RS.CONTACT_CONTACT;
 				default:
 					return RS.CONTACT_TYPE;
@@ -122,13 +121,13 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (type)
 			{
-				case ContactTypeEnum.CT_ADJUSTER:
-					return SmartListIDEnum.CLAIMTYPE_LIST;
-				case ContactTypeEnum.CT_ESTIMATOR:
-					return SmartListIDEnum.ESTIMATOR_LIST;
-				case ContactTypeEnum.CT_PERSON:
+				case ContactTypeEnum.Adjuster:
+					return SmartListIDEnum.XM8ClaimRepSmartListID;
+				case ContactTypeEnum.Estimator:
+					return SmartListIDEnum.XM8EstimatorSmartListID;
+				case ContactTypeEnum.Contact:
 				default:
-					return SmartListIDEnum.CONTACT_LIST;
+					return SmartListIDEnum.XM8ContactSmartListID;
 			}
 		}
 
@@ -148,37 +147,37 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (smartListId)
 			{
-				case SmartListIDEnum.ADDRESS_LIST:
+				case SmartListIDEnum.XM8AddressSmartListID:
 					return RS.CONTACT_ADD_ADDRESS_TYPE;
-				case SmartListIDEnum.AGENCY_LIST:
+				case SmartListIDEnum.XM8AgencySmartListID:
 					return RS.CONTACT_ADD_AGENCY;
-				case SmartListIDEnum.CLAIMTYPE_LIST:
+				case SmartListIDEnum.XM8ClaimRepSmartListID:
 					return RS.CONTACT_ADD_CR;
-				case SmartListIDEnum.COMPANY_LIST:
+				case SmartListIDEnum.XM8CompanySmartListID:
 					return RS.CONTACT_ADD_COMPANY;
-				case SmartListIDEnum.CONTACT_LIST:
+				case SmartListIDEnum.XM8ContactSmartListID:
 					return RS.CONTACT_ADD_CONTACT;
-				case SmartListIDEnum.CONTRACTOR_LIST:
+				case SmartListIDEnum.XM8ContractorSmartListID:
 					return RS.CONTACT_ADD_CONTRACTOR;
-				case SmartListIDEnum.ESTIMATOR_LIST:
+				case SmartListIDEnum.XM8EstimatorSmartListID:
 					return RS.CONTACT_ADD_ESTIMATOR;
-				case SmartListIDEnum.CONTGRP_LIST:
+				case SmartListIDEnum.XM8GroupSmartListID:
 					return RS.CONTACT_ADD_GROUP;
-				case SmartListIDEnum.IMPORTANT_DATES_LIST:
+				case SmartListIDEnum.XM8ImportantDatesSmartListID:
 					return RS.CONTACT_ADD_DATA_TYPE;
-				case SmartListIDEnum.INSURER_LIST:
+				case SmartListIDEnum.XM8InsurerSmartListID:
 					return RS.CONTACT_ADD_INS;
-				case SmartListIDEnum.PHONE_LIST:
+				case SmartListIDEnum.XM8PhoneSmartListID:
 					return RS.CONTACT_ADD_PHONE_TYPE;
-				case SmartListIDEnum.PHOTOS_LIST:
+				case SmartListIDEnum.XM8PhotosSmartListID:
 					return RS.CONTACT_ADD_PHOTO;
-				case SmartListIDEnum.REF_LIST:
+				case SmartListIDEnum.XM8ReferenceSmartListID:
 					return RS.CONTACT_ADD_REF;
-				case SmartListIDEnum.RELATIONSHIP_LIST:
+				case SmartListIDEnum.XM8RelationshipTypeSmartListID:
 					return RS.CONTACT_ADD_REL_TYPE;
-				case SmartListIDEnum.CONTSRC_LIST:
+				case SmartListIDEnum.XM8SourceSmartListID:
 					return RS.CONTACT_ADD_SOURCE;
-				case SmartListIDEnum.CONTSTATUS_LIST:
+				case SmartListIDEnum.XM8StatusSmartListID:
 					return RS.CONTACT_ADD_STATUS;
 				default:
 					return RS.CONTACT_ADD_TYPE;
@@ -201,37 +200,37 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (smartListId)
 			{
-				case SmartListIDEnum.ADDRESS_LIST:
+				case SmartListIDEnum.XM8AddressSmartListID:
 					return RS.CONTACT_EDIT_ADDRESS_TYPE;
-				case SmartListIDEnum.AGENCY_LIST:
+				case SmartListIDEnum.XM8AgencySmartListID:
 					return RS.CONTACT_EDIT_AGENCY;
-				case SmartListIDEnum.CLAIMTYPE_LIST:
+				case SmartListIDEnum.XM8ClaimRepSmartListID:
 					return RS.CONTACT_EDIT_CR;
-				case SmartListIDEnum.COMPANY_LIST:
+				case SmartListIDEnum.XM8CompanySmartListID:
 					return RS.CONTACT_EDIT_COMPANY;
-				case SmartListIDEnum.CONTACT_LIST:
+				case SmartListIDEnum.XM8ContactSmartListID:
 					return RS.CONTACT_EDIT_CONTACT;
-				case SmartListIDEnum.CONTRACTOR_LIST:
+				case SmartListIDEnum.XM8ContractorSmartListID:
 					return RS.CONTACT_EDIT_CONTRACTOR;
-				case SmartListIDEnum.ESTIMATOR_LIST:
+				case SmartListIDEnum.XM8EstimatorSmartListID:
 					return RS.CONTACT_EDIT_ESTIMATOR;
-				case SmartListIDEnum.CONTGRP_LIST:
+				case SmartListIDEnum.XM8GroupSmartListID:
 					return RS.CONTACT_EDIT_GROUP;
-				case SmartListIDEnum.IMPORTANT_DATES_LIST:
+				case SmartListIDEnum.XM8ImportantDatesSmartListID:
 					return RS.CONTACT_EDIT_DATA_TYPE;
-				case SmartListIDEnum.INSURER_LIST:
+				case SmartListIDEnum.XM8InsurerSmartListID:
 					return RS.CONTACT_EDIT_INS;
-				case SmartListIDEnum.PHONE_LIST:
+				case SmartListIDEnum.XM8PhoneSmartListID:
 					return RS.CONTACT_EDIT_PH_TYPE;
-				case SmartListIDEnum.PHOTOS_LIST:
+				case SmartListIDEnum.XM8PhotosSmartListID:
 					return RS.CONTACT_EDIT_PHOTO;
-				case SmartListIDEnum.REF_LIST:
+				case SmartListIDEnum.XM8ReferenceSmartListID:
 					return RS.CONTACT_EDIT_REF;
-				case SmartListIDEnum.RELATIONSHIP_LIST:
+				case SmartListIDEnum.XM8RelationshipTypeSmartListID:
 					return RS.CONTACT_EDIT_REL_TYPE;
-				case SmartListIDEnum.CONTSTATUS_LIST:
+				case SmartListIDEnum.XM8StatusSmartListID:
 					return RS.CONTACT_EDIT_STATUS;
-				case SmartListIDEnum.CONTSRC_LIST:
+				case SmartListIDEnum.XM8SourceSmartListID:
 					return RS.CONTACT_EDIT_SOURCE;
 				default:
 					return RS.CONTACT_EDIT_TYPE;
@@ -246,37 +245,37 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (smartListId)
 			{
-				case SmartListIDEnum.ADDRESS_LIST:
+				case SmartListIDEnum.XM8AddressSmartListID:
 					return RS.CONTACT_PREDEFINED_ADDR_TYPE;
-				case SmartListIDEnum.CONTACT_LIST:
+				case SmartListIDEnum.XM8ContactSmartListID:
 					return RS.CONTACT_PREDEFINED_CONTACT_TYPE;
-				case SmartListIDEnum.PHONE_LIST:
+				case SmartListIDEnum.XM8PhoneSmartListID:
 					return RS.CONTACT_PREDEFINED_PH_TYPE;
-				case SmartListIDEnum.CONTGRP_LIST:
+				case SmartListIDEnum.XM8GroupSmartListID:
 					return RS.CONTACT_PREDEFINED_GRP_TYPE;
-				case SmartListIDEnum.CONTSTATUS_LIST:
+				case SmartListIDEnum.XM8StatusSmartListID:
 					return RS.CONTACT_PREDEFINED_STATUS;
-				case SmartListIDEnum.CONTSRC_LIST:
+				case SmartListIDEnum.XM8SourceSmartListID:
 					return RS.CONTACT_PREDEFINED_SOURCE;
-				case SmartListIDEnum.RELATIONSHIP_LIST:
+				case SmartListIDEnum.XM8RelationshipTypeSmartListID:
 					return RS.CONTACT_PREDEFINED_REL_TYPES;
-				case SmartListIDEnum.IMPORTANT_DATES_LIST:
+				case SmartListIDEnum.XM8ImportantDatesSmartListID:
 					return RS.CONTACT_PREDEFINED_IMPORTANT_DATES_TYPES;
-				case SmartListIDEnum.PHOTOS_LIST:
+				case SmartListIDEnum.XM8PhotosSmartListID:
 					return RS.CONTACT_PREDEFINED_PHOTO;
-				case SmartListIDEnum.COMPANY_LIST:
+				case SmartListIDEnum.XM8CompanySmartListID:
 					return RS.CONTACT_PREDEFINED_COMPANY_TYPE;
-				case SmartListIDEnum.REF_LIST:
+				case SmartListIDEnum.XM8ReferenceSmartListID:
 					return RS.CONTACT_PREDEFINED_REL_TYPES;
-				case SmartListIDEnum.CLAIMTYPE_LIST:
+				case SmartListIDEnum.XM8ClaimRepSmartListID:
 					return RS.CONTACT_PREDEFINED_CR;
-				case SmartListIDEnum.ESTIMATOR_LIST:
+				case SmartListIDEnum.XM8EstimatorSmartListID:
 					return RS.CONTACT_PREDEFINED_ESTIMATOR_TYPE;
-				case SmartListIDEnum.AGENCY_LIST:
+				case SmartListIDEnum.XM8AgencySmartListID:
 					return RS.CONTACT_PREDEFINED_AGENCY_TYPE;
-				case SmartListIDEnum.CONTRACTOR_LIST:
+				case SmartListIDEnum.XM8ContractorSmartListID:
 					return RS.CONTACT_PREDEFINED_CONTRACTOR_TYPE;
-				case SmartListIDEnum.INSURER_LIST:
+				case SmartListIDEnum.XM8InsurerSmartListID:
 					return RS.CONTACT_PREDEFINED_INSURER_TYPE;
 				default:
 					return RS.CONTACT_PREDEFINED_TYPE;
@@ -291,14 +290,14 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (smartListId)
 			{
-				case SmartListIDEnum.CONTGRP_LIST:
-				case SmartListIDEnum.CONTSTATUS_LIST:
-				case SmartListIDEnum.CONTSRC_LIST:
-				case SmartListIDEnum.RELATIONSHIP_LIST:
-				case SmartListIDEnum.IMPORTANT_DATES_LIST:
-					return CharacterCasing.UPPER;
+				case SmartListIDEnum.XM8GroupSmartListID:
+				case SmartListIDEnum.XM8StatusSmartListID:
+				case SmartListIDEnum.XM8SourceSmartListID:
+				case SmartListIDEnum.XM8RelationshipTypeSmartListID:
+				case SmartListIDEnum.XM8ImportantDatesSmartListID:
+					return CharacterCasing.Upper;
 				default:
-					return CharacterCasing.DEFAULT;
+					return CharacterCasing.Normal;
 			}
 		}
 
@@ -311,32 +310,32 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (smartListId)
 			{
-				case SmartListIDEnum.ADDRESS_LIST:
-				case SmartListIDEnum.SAME_ADDRESSES_LIST:
+				case SmartListIDEnum.XM8AddressSmartListID:
+				case SmartListIDEnum.XM8SameAsAddressSmartListID:
 					return 12;
-				case SmartListIDEnum.COMPANY_LIST:
-				case SmartListIDEnum.CLAIMTYPE_LIST:
-				case SmartListIDEnum.REF_LIST:
+				case SmartListIDEnum.XM8CompanySmartListID:
+				case SmartListIDEnum.XM8ClaimRepSmartListID:
+				case SmartListIDEnum.XM8ReferenceSmartListID:
 					return 160;
-				case SmartListIDEnum.PHONE_LIST:
-				case SmartListIDEnum.SAME_PHONES_LIST:
+				case SmartListIDEnum.XM8PhoneSmartListID:
+				case SmartListIDEnum.XM8SameAsPhoneSmartListID:
 					return 12;
-				case SmartListIDEnum.CONTGRP_LIST:
+				case SmartListIDEnum.XM8GroupSmartListID:
 					return 32;
-				case SmartListIDEnum.CONTSTATUS_LIST:
+				case SmartListIDEnum.XM8StatusSmartListID:
 					return 20;
-				case SmartListIDEnum.CONTSRC_LIST:
+				case SmartListIDEnum.XM8SourceSmartListID:
 					return 32;
-				case SmartListIDEnum.RELATIONSHIP_LIST:
+				case SmartListIDEnum.XM8RelationshipTypeSmartListID:
 					return 20;
-				case SmartListIDEnum.IMPORTANT_DATES_LIST:
+				case SmartListIDEnum.XM8ImportantDatesSmartListID:
 					return 20;
-				case SmartListIDEnum.PHOTOS_LIST:
+				case SmartListIDEnum.XM8PhotosSmartListID:
 					return 20;
-				case SmartListIDEnum.ESTIMATOR_LIST:
-				case SmartListIDEnum.CONTRACTOR_LIST:
+				case SmartListIDEnum.XM8EstimatorSmartListID:
+				case SmartListIDEnum.XM8ContractorSmartListID:
 					return 160;
-				case SmartListIDEnum.AGENCY_LIST:
+				case SmartListIDEnum.XM8AgencySmartListID:
 					return 15;
 				default:
 					return 30;
@@ -351,12 +350,12 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (smartListId)
 			{
-				case SmartListIDEnum.SAME_ADDRESSES_LIST:
-				case SmartListIDEnum.SAME_PHONES_LIST:
-				case SmartListIDEnum.COMPANY_LIST:
-				case SmartListIDEnum.CONTACT_LIST:
-				case SmartListIDEnum.CLAIMTYPE_LIST:
-				case SmartListIDEnum.REF_LIST:
+				case SmartListIDEnum.XM8SameAsAddressSmartListID:
+				case SmartListIDEnum.XM8SameAsPhoneSmartListID:
+				case SmartListIDEnum.XM8CompanySmartListID:
+				case SmartListIDEnum.XM8ContactSmartListID:
+				case SmartListIDEnum.XM8ClaimRepSmartListID:
+				case SmartListIDEnum.XM8ReferenceSmartListID:
 					return false;
 				default:
 					return true;
@@ -379,41 +378,41 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (smartListId)
 			{
-				case SmartListIDEnum.ADDRESS_LIST:
+				case SmartListIDEnum.XM8AddressSmartListID:
 					return RS.CONTACT_SL_ADDRESS;
-				case SmartListIDEnum.AGENCY_LIST:
+				case SmartListIDEnum.XM8AgencySmartListID:
 					return RS.CONTACT_AGENCY_SL;
-				case SmartListIDEnum.CLAIMTYPE_LIST:
+				case SmartListIDEnum.XM8ClaimRepSmartListID:
 					return RS.CONTACT_SL_CR;
-				case SmartListIDEnum.COMPANY_LIST:
+				case SmartListIDEnum.XM8CompanySmartListID:
 					return RS.CONTACT_SL_COMPANY;
-				case SmartListIDEnum.CONTRACTOR_LIST:
+				case SmartListIDEnum.XM8ContractorSmartListID:
 					return RS.CONTACT_CONTRACTOR_SL;
-				case SmartListIDEnum.CONTACT_LIST:
+				case SmartListIDEnum.XM8ContactSmartListID:
 					return RS.CONTACT_SL_CONTACTS;
-				case SmartListIDEnum.ESTIMATOR_LIST:
+				case SmartListIDEnum.XM8EstimatorSmartListID:
 					return RS.CONTACT_EST_SL;
-				case SmartListIDEnum.CONTGRP_LIST:
+				case SmartListIDEnum.XM8GroupSmartListID:
 					return RS.CONTACT_SL_GROUP;
-				case SmartListIDEnum.INSURER_LIST:
+				case SmartListIDEnum.XM8InsurerSmartListID:
 					return RS.CONTACT_INS_SL;
-				case SmartListIDEnum.PHONE_LIST:
+				case SmartListIDEnum.XM8PhoneSmartListID:
 					return RS.CONTACT_SL_PHONE;
-				case SmartListIDEnum.REF_LIST:
+				case SmartListIDEnum.XM8ReferenceSmartListID:
 					return RS.CONTACT_REF_SL;
-				case SmartListIDEnum.CONTSRC_LIST:
+				case SmartListIDEnum.XM8SourceSmartListID:
 					return RS.CONTACT_SL_SOURCE;
-				case SmartListIDEnum.CONTSTATUS_LIST:
+				case SmartListIDEnum.XM8StatusSmartListID:
 					return RS.CONTACT_SL_STATUS;
-				case SmartListIDEnum.SAME_ADDRESSES_LIST:
+				case SmartListIDEnum.XM8SameAsAddressSmartListID:
 					return RS.CONTACT_SAME_ADDRESS;
-				case SmartListIDEnum.SAME_PHONES_LIST:
+				case SmartListIDEnum.XM8SameAsPhoneSmartListID:
 					return RS.CONTACT_SAME_PHONE;
-				case SmartListIDEnum.RELATIONSHIP_LIST:
+				case SmartListIDEnum.XM8RelationshipTypeSmartListID:
 					return RS.CONTACT_SL_REL;
-				case SmartListIDEnum.IMPORTANT_DATES_LIST:
+				case SmartListIDEnum.XM8ImportantDatesSmartListID:
 					return RS.CONTACT_SL_DATA_TYPE;
-				case SmartListIDEnum.PHOTOS_LIST:
+				case SmartListIDEnum.XM8PhotosSmartListID:
 					return RS.CONTACT_SL_PHOTO;
 				default:
 					return RS.CONTACT_SL_TYPE;
@@ -429,12 +428,12 @@ namespace Ixrerio.MP.Contact.Model
 		{
 			switch (smartListId)
 			{
-				case SmartListIDEnum.AGENCY_LIST:
+				case SmartListIDEnum.XM8AgencySmartListID:
 					return "Agency";
-				case SmartListIDEnum.CONTRACTOR_LIST:
+				case SmartListIDEnum.XM8ContractorSmartListID:
 					return "Contractor";
-				case SmartListIDEnum.INSURER_LIST:
-				case SmartListIDEnum.REF_LIST:
+				case SmartListIDEnum.XM8InsurerSmartListID:
+				case SmartListIDEnum.XM8ReferenceSmartListID:
 					return "Reference";
 				default:
 					return "Company";

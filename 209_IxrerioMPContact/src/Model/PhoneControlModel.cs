@@ -238,7 +238,7 @@ namespace Ixrerio.MP.Contact.Model {
 		private string _phoneUnmaskedText;
 
 		[NotNull]
-		public MaskType PhoneMaskType { get { return _format != PhoneFormats.US ? MaskType.PhoneInternational : MaskType.Phone; } }
+		public MaskType PhoneMaskType { get { return _format != PhoneFormats.NorthAmerica ? MaskType.PhoneNumberFreeForm : MaskType.PhoneNumber; } }
 
 		[NotNull]
 		internal string PhoneUnmaskedText {
@@ -387,7 +387,7 @@ namespace Ixrerio.MP.Contact.Model {
 		public void InitForm() {
 			_matchTypes = new List<string>();
 
-			CoreTableLists.GetFilteredItemsAsync(ListsType.PHONE_TYPES, delegate(ObservableCollection<string> phoneTypes) {
+			CoreTableLists.GetFilteredItemsAsync(ListsType.PhoneType, delegate(ObservableCollection<string> phoneTypes) {
 				_initializing = true;
 				if(phoneTypes != null) {
 					OnGetPhoneTypeComplete(phoneTypes);
@@ -512,7 +512,7 @@ namespace Ixrerio.MP.Contact.Model {
 			} else {
 				// A new phone takes the international format only when that feature is available;
 				// otherwise it is US.
-				newPhone = new PhoneDoc {Format = Xm8State.IsAvailable(AvailableEnum.PHONE_FORMAT_INTL) ? PhoneFormats.International : PhoneFormats.US};
+				newPhone = new PhoneDoc {Format = Xm8State.IsAvailable(AvailableEnum.PHONE_FORMAT_INTL) ? PhoneFormats.FreeForm : PhoneFormats.NorthAmerica};
 				newPhone.Type = realType;
 			}
 
@@ -557,7 +557,7 @@ namespace Ixrerio.MP.Contact.Model {
 				PhoneTypes = null;
 			}
 			if(CoreTableLists != null) {
-				CoreTableLists.GetFilteredItemsAsync(ListsType.PHONE_TYPES, delegate(ObservableCollection<string> phoneTypes) {
+				CoreTableLists.GetFilteredItemsAsync(ListsType.PhoneType, delegate(ObservableCollection<string> phoneTypes) {
 					// The working copy is reset from the original before the lists are rebuilt,
 					// which drops unsaved edits.
 					_contMeths.Assign(_origContMeths);
@@ -693,7 +693,7 @@ namespace Ixrerio.MP.Contact.Model {
 				} else {
 					MatchingPhone = null;
 					if(Xm8State.IsAvailable(AvailableEnum.ADDR_ALT_FORMAT_INTL)) {
-						Format = PhoneFormats.International;
+						Format = PhoneFormats.FreeForm;
 					}
 					PhoneUnmaskedText = string.Empty;
 					ExtensionText = string.Empty;
@@ -1053,7 +1053,7 @@ namespace Ixrerio.MP.Contact.Model {
                 }
                 switch (status.Field) {
                             case RequiredField.ADM_PHONE:
-                                PhoneErrorVisible = status.InputStatus != RequiredInputStatus.InputSatisfied;
+                                PhoneErrorVisible = status.InputStatus != RequiredInputStatus.OK;
                                 break;
                     }
             }

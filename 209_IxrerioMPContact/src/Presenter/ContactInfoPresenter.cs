@@ -68,7 +68,7 @@ namespace Ixrerio.MP.Contact.Presenter
         {
             // Read-only mode is decided once, from the flags at construction; later flag changes
             // do not update the buttons.
-            if (FlagFunctions.IsFlagOn(Flags, ContactFlags.ReadOnly))
+            if (FlagFunctions.IsFlagOn(Flags, ContactFlags.READ_ONLY))
             {
                 OkButtonVisible = false;
                 CancelButtonText = RS.CONTACT_CLOSE;
@@ -118,7 +118,7 @@ namespace Ixrerio.MP.Contact.Presenter
             }
 
             // prompt to exit
-            if ((_model.Flags & ContactFlags.ReadOnly) != ContactFlags.ReadOnly &&
+            if ((_model.Flags & ContactFlags.READ_ONLY) != ContactFlags.READ_ONLY &&
                 _model.ContactHasBeenModified())
             {
                 // When all windows are being closed, changes are saved without asking.
@@ -170,7 +170,7 @@ namespace Ixrerio.MP.Contact.Presenter
                 // data and retry.
                 if (wasSaved)
                 {
-                    _model.DialogResult = Core.MP.Model.Result.Ok;
+                    _model.DialogResult = Core.MP.Model.Result.OK;
                     CloseWindow();
                 }
                 else

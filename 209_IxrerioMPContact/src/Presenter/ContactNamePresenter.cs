@@ -12,6 +12,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Contact.Model;
 using ContactType = Ixrerio.Interface.ITables.ContactType;
+using Translator = Ixrerio.Interface.ITables.Translator;
 
 namespace Ixrerio.MP.Contact.Presenter
 {
@@ -763,7 +764,7 @@ namespace Ixrerio.MP.Contact.Presenter
             // Open up the contact type smart list window and listen for the result
             _adminModel = new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum._MISC_CONTACT);
             // Lists all contact types for the misc contact smart list.
-            _adminModel.Initialize(ContactTypeEnum.AllTypes, _model.Xm8State, _model.Xm8State.Translator, new[] {""});
+            _adminModel.Initialize(ContactTypeEnum.All, _model.Xm8State, _model.Xm8State.Translator, new[] {""}, SmartListModel.SLFlags.SL_NONE);
             _adminPresenter = new ContactSmartListPresenter(_adminModel);
             _adminPresenter.WindowClosedEvent += OnImportContactWindowClosed;
             // The view must subscribe to OpenClientInfoAction to actually show the window. Without

@@ -91,8 +91,8 @@ namespace Ixrerio.MP.Contact.Presenter
             {
                 switch (SmartListID)
                 {
-                    case SmartListModel.SmartListIDEnum.ClaimReps:   return ContactTypeEnum.ClaimRep;
-                    case SmartListModel.SmartListIDEnum.Estimators:  return ContactTypeEnum.Estimator;
+                    case SmartListModel.SmartListIDEnum.XM8ClaimRepSmartListID:   return ContactTypeEnum.ClaimRep;
+                    case SmartListModel.SmartListIDEnum.XM8EstimatorSmartListID:  return ContactTypeEnum.Estimator;
                     default:                                         return ContactTypeEnum.Other;
                 }
             }
@@ -276,7 +276,7 @@ namespace Ixrerio.MP.Contact.Presenter
                 var contact = ContactType.DocOfType(Type);
                 contact.Name = contactName;
                 contact.QuickCode = quickCode;
-                var contactModel = new ContactInfoModel(Type, contact, ContactFlags.none, _model.Xm8state);
+                var contactModel = new ContactInfoModel(Type, contact, ContactFlags.NO_FLAGS, _model.Xm8state);
 
                 var cnm = contactModel.GetContactNameModel();
                 cnm.SaveInformation();
@@ -382,7 +382,7 @@ namespace Ixrerio.MP.Contact.Presenter
                 // Saves only when the dialog ends with OK. Both a failed conversion and a finished
                 // save still call AddEditClosing with the contact's quick code, so the list
                 // reselects that entry.
-                if (returnedModel != null && returnedModel.DialogResult == Result.RV_OK)
+                if (returnedModel != null && returnedModel.DialogResult == Result.OK)
                 {
                     var data = new ContactDocData();
                     var doc = new ContactDoc(returnedModel.Contact);
@@ -515,14 +515,14 @@ namespace Ixrerio.MP.Contact.Presenter
                         // Lists not named here get a plain CompanyDoc.
                         switch (SmartListID)
                         {
-                            case SmartListModel.SmartListIDEnum.Referrers:
+                            case SmartListModel.SmartListIDEnum.XM8ReferenceSmartListID:
                             case SmartListModel.SmartListIDEnum.Brokers:
                                 newCompanyDoc = new ReferenceDoc();
                                 break;
                             case SmartListModel.SmartListIDEnum.EstimatingAgencies:
                                 newCompanyDoc = new EstAgencyDoc();
                                 break;
-                            case SmartListModel.SmartListIDEnum.Contractors:
+                            case SmartListModel.SmartListIDEnum.XM8ContractorSmartListID:
                                 newCompanyDoc = new ContractorDoc();
                                 break;
                         }
@@ -536,10 +536,10 @@ namespace Ixrerio.MP.Contact.Presenter
                         // lists get a plain ContactDoc.
                         switch (SmartListID)
                         {
-                            case SmartListModel.SmartListIDEnum.Estimators:
+                            case SmartListModel.SmartListIDEnum.XM8EstimatorSmartListID:
                                 newContactDoc = new EstimatorDoc();
                                 break;
-                            case SmartListModel.SmartListIDEnum.ClaimReps:
+                            case SmartListModel.SmartListIDEnum.XM8ClaimRepSmartListID:
                                 newContactDoc = new ClaimRepDoc();
                                 break;
                         }

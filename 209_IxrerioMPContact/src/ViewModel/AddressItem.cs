@@ -62,9 +62,9 @@ namespace Ixrerio.MP.Contact.ViewModel
             DisplayAddressType = displayAddressType;
             // With a country set, state lists and the selected state come from the stored values;
             // with no country, the country is inferred from the stored state abbreviation instead.
-            if (_address.Country != CountryType.NONE)
+            if (_address.Country != CountryType.UNKNOWN)
             {
-                _useCountyNotState = Country.CountryUsesCountiesNotStates(_address.Country);
+                _useCountyNotState = Core.Data.Country.CountryUsesCountiesNotStates(_address.Country);
                 ObservableCollection<StateInfo> stateItems;
                 StateItems = _countryToStatesMap.TryGetValue(_address.Country, out stateItems) ? stateItems : null;
                 InitializeAddressItems();
@@ -250,6 +250,27 @@ namespace Ixrerio.MP.Contact.ViewModel
                     OnChange("Longitude");
                 }
             }
+        }
+
+        /// <summary>
+        /// The coordinates the property measurement report was requested for, as the address document holds them.
+        /// </summary>
+        public double MsrRequestedLat
+        {
+            get { return _address.MsrRequestedLat; }
+            set { _address.MsrRequestedLat = value; }
+        }
+
+        public double MsrRequestedLon
+        {
+            get { return _address.MsrRequestedLon; }
+            set { _address.MsrRequestedLon = value; }
+        }
+
+        public bool HasMsrRequestedCoords
+        {
+            get { return _address.HasMsrRequestedCoords; }
+            set { _address.HasMsrRequestedCoords = value; }
         }
 
         /// <summary>
@@ -492,7 +513,7 @@ namespace Ixrerio.MP.Contact.ViewModel
 
         private void UpdateStateItems(CountryType country)
         {
-            _useCountyNotState = Country.CountryUsesCountiesNotStates(country);
+            _useCountyNotState = Core.Data.Country.CountryUsesCountiesNotStates(country);
             ObservableCollection<StateInfo> stateItems;
             StateItems = _countryToStatesMap.TryGetValue(country, out stateItems) ? stateItems : null;
             if (StateItems != null)
@@ -569,8 +590,8 @@ namespace Ixrerio.MP.Contact.ViewModel
             string unformatted = postalText;
             switch (Country)
             {
-                case CountryType.US:
-                case CountryType.CA:
+                case CountryType.USA:
+                case CountryType.CANADA:
                     // For US and Canada, spaces and dashes are stripped, e.g. "12345-6789" becomes
                     // "123456789" and "K1A 0B1" becomes "K1A0B1"; other countries keep the text as
                     // entered.

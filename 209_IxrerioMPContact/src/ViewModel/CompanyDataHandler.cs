@@ -38,10 +38,10 @@ namespace Ixrerio.MP.Contact.ViewModel
 
             switch (this.SortColumn)
             {
-                case CODE: query.OrderBy = CompanyOrderByEnum.CodeAscending; break;
+                case CODE: query.OrderBy = CompanyOrderByEnum.Code; break;
                 case EMAIL: query.OrderBy = CompanyOrderByEnum.EmailAscending; break;
                 // Unknown sort columns fall back to code order.
-                default: query.OrderBy = CompanyOrderByEnum.CodeAscending; break;
+                default: query.OrderBy = CompanyOrderByEnum.Code; break;
             }
 
             return query;

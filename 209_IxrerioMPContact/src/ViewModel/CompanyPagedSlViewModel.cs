@@ -125,7 +125,7 @@ namespace Ixrerio.MP.Contact.ViewModel
                     XfrDataType.SCOPE_OF_WORK, 
                 };
 
-                ControlCenterSingleton.Instance.XnetCommunication.DropDraggedFiles(files: x, acceptedFileTypes: xffTypesAccepted, automaticallyRefreshUserWorkspace: false);
+                ControlCenterSingleton.Instance.XnetCommunication.DropDraggedFiles(x, xffTypesAccepted, false);
                 // The import does not refresh the workspace itself, so the current page is
                 // reloaded here to show new rows.
                 this.CompanyDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.UserInterfaceRequested, null);
@@ -252,7 +252,7 @@ namespace Ixrerio.MP.Contact.ViewModel
 
         private void OnAdd()
         {
-            var model = new AddEditCompanyModel(GetTitle(false), _state, CreateCompanyDoc(), ContactFlags.None);
+            var model = new AddEditCompanyModel(GetTitle(false), _state, CreateCompanyDoc(), ContactFlags.NO_FLAGS, true);
             _addEditPresenter = new AddEditPresenter(model);
             // The handler is removed again when the dialog closes, so a later Add does not refresh
             // twice.
@@ -308,7 +308,7 @@ namespace Ixrerio.MP.Contact.ViewModel
         /// <param name="returnedCompanyDoc"></param>
         private void OnGetReturnedCompanyDoc(CompanyDoc returnedCompanyDoc)
         {
-            var model = new AddEditCompanyModel(GetTitle(edit: true), _state, returnedCompanyDoc, ContactFlags.None, isAdd: false);
+            var model = new AddEditCompanyModel(GetTitle(edit: true), _state, returnedCompanyDoc, ContactFlags.NO_FLAGS, isAdding: false);
             _addEditPresenter = new AddEditPresenter(model);
             _addEditPresenter.WindowClosedEvent += RefreshEditedRowOnClose;
             SysAction.RunAction(EventShowCompanyDlg, _addEditPresenter);

@@ -51,10 +51,10 @@ namespace Ixrerio.MP.Contact.ViewModel
                     param.OrderBy = ContactOrderByEnum.NameOrLocation;
                     break;
                 case XAddressCode:
-                    param.OrderBy = ContactOrderByEnum.XnetAddr;
+                    param.OrderBy = ContactOrderByEnum.XactNetAddress;
                     break;
                 case PhoneCode:
-                    param.OrderBy = ContactOrderByEnum.PrimaryPhone;
+                    param.OrderBy = ContactOrderByEnum.Phone;
                     break;
                 case CompanyCode:
                     param.OrderBy = ContactOrderByEnum.Company;

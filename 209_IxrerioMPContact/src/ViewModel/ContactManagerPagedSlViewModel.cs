@@ -87,7 +87,7 @@ namespace Ixrerio.MP.Contact.ViewModel
 
                     IsCompanySlVisible = false;
                     IsContactSlVisible = true;
-                    ContactSl.ContactDataHandler.Type = ContactTypeEnum.CONTACT;
+                    ContactSl.ContactDataHandler.Type = ContactTypeEnum.Contact;
                     break;
                 case COMPANIES:
                     ContactSl.ChangingItems = true; 

@@ -12,14 +12,12 @@ using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Contact.Model;
 using Ixrerio.MP.Contact.Presenter;
-using Ixrerio.MP.Contact.View;
 using Core.Data;
 using Core.MP.Model;
 using Core.MP.ViewModel;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.MVVM;
-using Core.Sys.Pres;
 
 namespace Ixrerio.MP.Contact.ViewModel
 {
@@ -361,7 +359,7 @@ namespace Ixrerio.MP.Contact.ViewModel
         {
             // create a new contact doc
             ContactDoc contactDoc = ContactType.DocOfType(ContactDataHandler.Type);
-            ContactInfoModel model = new ContactInfoModel(ContactDataHandler.Type, contactDoc, ContactFlags.None, _state, GetTitle(false));
+            ContactInfoModel model = new ContactInfoModel(ContactDataHandler.Type, contactDoc, ContactFlags.NO_FLAGS, _state, GetTitle(false));
             _contactInfoPresenter = new ContactInfoPresenter(model);
             _contactInfoPresenter.WindowClosedEvent += OnCloseContact;
             SysAction.RunAction(EventShowContactDlg, _contactInfoPresenter);
@@ -423,7 +421,7 @@ namespace Ixrerio.MP.Contact.ViewModel
                 {
                     List<IPagedSmartListRow> newRows = new List<IPagedSmartListRow>();
                     newRows.Add(newRow);
-                    this.ContactDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.INSERT, newRows);
+                    this.ContactDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded, newRows);
                 }
             }
             else
@@ -441,7 +439,7 @@ namespace Ixrerio.MP.Contact.ViewModel
             {
                 if (returnedContactDoc != null)
                 {
-                    ContactInfoModel contactInfoModel = new ContactInfoModel(ContactDataHandler.Type, returnedContactDoc, ContactFlags.None, _state, GetTitle(true));
+                    ContactInfoModel contactInfoModel = new ContactInfoModel(ContactDataHandler.Type, returnedContactDoc, ContactFlags.NO_FLAGS, _state, GetTitle(true));
                     _contactInfoPresenter = new ContactInfoPresenter(contactInfoModel);
                     _contactInfoPresenter.WindowClosedEvent += OnCloseContact;
                     this.EventShowContactDlg(_contactInfoPresenter);
@@ -457,7 +455,7 @@ namespace Ixrerio.MP.Contact.ViewModel
                 {
                     // An empty BeginningContactCode and quick code make the copy save as a new
                     // record rather than overwrite the source.
-                    ContactInfoModel contactInfModel = new ContactInfoModel(ContactDataHandler.Type, returnedContactDoc, ContactFlags.None, _state, GetTitle(false))
+                    ContactInfoModel contactInfModel = new ContactInfoModel(ContactDataHandler.Type, returnedContactDoc, ContactFlags.NO_FLAGS, _state, GetTitle(false))
                     {
                         BeginningContactCode = String.Empty,
                     };
@@ -613,7 +611,7 @@ namespace Ixrerio.MP.Contact.ViewModel
         {
             // Removes the rows that were selected rather than the returned codes, so the selection
             // must stay unchanged until the delete completes.
-            this.ContactDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.DELETE, SelectedItems);
+            this.ContactDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.ItemsRemoved, SelectedItems);
         }
 
         private delegate void ClosedDelegate();

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Windows.Input;
 using Core.Data;
 using Core.Interface.ITables;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Sys;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
@@ -532,7 +532,7 @@ namespace Ixrerio.MP.Contact.ViewModel
             }
 
             _xm8State.CoreTables.Lists.GetFilteredItemsAsync
-                (ListsType.ADDRESS_TYPE,
+                (ListsType.AddressType,
                  allAddressTypes =>
                      {
                          // detach events first
@@ -688,7 +688,7 @@ namespace Ixrerio.MP.Contact.ViewModel
         private void InitializeCountryInfo()
         {
             // Initialize country related info
-            Countries.GetCountryInfo(_isGlobalBuild, ref _countryStates, ref _countryNames);
+            Countries.GetCountryInfo(_isGlobalBuild, out _countryStates, out _countryNames);
         }
 
         private void ResetSameAs()
@@ -945,12 +945,12 @@ namespace Ixrerio.MP.Contact.ViewModel
 
             if (_isGlobalBuild)
             {
-                addressDoc.Format = AddressFormats.USA;
+                addressDoc.Format = AddressFormats.NorthAmerica;
                 addressDoc.Country = CountryType.USA;
             }
             else
             {
-                addressDoc.Format = AddressFormats.CANADA;
+                addressDoc.Format = AddressFormats.CanadaFormat;
                 addressDoc.Country = CountryType.CANADA;
             }
 

@@ -5,6 +5,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
+using XfrStatus = Ixrerio.Busi.DataTransfer.XfrStatus;
 
 namespace Ixrerio.MP.Contact.ViewModel
 {
@@ -36,7 +37,7 @@ namespace Ixrerio.MP.Contact.ViewModel
             if (contactPagedSLRow == null)
                 return false;
             var type = StringToEnum(contactPagedSLRow.Type);
-            if (type == XfrDataType.Undefined)
+            if (type == XfrDataType.None)
                 return false;
 
             XfrItem slXferItem = 
@@ -44,9 +45,9 @@ namespace Ixrerio.MP.Contact.ViewModel
 
             // The data is built with type All and narrowed to the row's type below, after the
             // single item is set.
-            XfrData xfrData = new XfrData(XfrDataType.All, _xm8State, _xm8State, null, _conflictActions)
+            XfrData xfrData = new XfrData(XfrDataType.All, _xm8State, _xm8State, null, _conflictActions, null)
                                   {
-                                      Action = XfrAction.Import,
+                                      Action = XfrAction.Receive,
                                       Path = Path.Combine(Core.Data.Paths.TempPath, "Xfer")
                                   };
             xfrData.Items = new XfrItems { slXferItem };
@@ -72,15 +73,15 @@ namespace Ixrerio.MP.Contact.ViewModel
             if (companyPagedSLRow == null)
                 return false;
             var type = StringToEnum(companyPagedSLRow.Type);
-            if (type == XfrDataType.Undefined)
+            if (type == XfrDataType.None)
                 return false;
 
             XfrItem slXferItem =
                 new XfrItem(type, null, companyPagedSLRow.Code, null);
 
-            XfrData xfrData = new XfrData(XfrDataType.All, _xm8State, _xm8State, null, _conflictActions)
+            XfrData xfrData = new XfrData(XfrDataType.All, _xm8State, _xm8State, null, _conflictActions, null)
             {
-                Action = XfrAction.Import,
+                Action = XfrAction.Receive,
                 Path = Path.Combine(Core.Data.Paths.TempPath, "Xfer")
             };
             xfrData.Items = new XfrItems { slXferItem };
@@ -98,7 +99,7 @@ namespace Ixrerio.MP.Contact.ViewModel
 
         /// <summary>
         /// Tries the localized row type texts first, then the fixed type names; any unmatched text,
-        /// including null, yields Undefined.
+        /// including null, yields None.
         /// </summary>
         private XfrDataType StringToEnum(string dataType)
         {
@@ -140,7 +141,7 @@ namespace Ixrerio.MP.Contact.ViewModel
                     return XfrDataType.Contact31;
 
                 default:
-                    return XfrDataType.Undefined;
+                    return XfrDataType.None;
             }
         }
     }

@@ -100,7 +100,7 @@ namespace Ixrerio.Busi.Windows.ECS
             byte[] estBytes = null;
 
             // Serialises the estimate before the call; the bytes sent are what the cloud saves.
-            estDoc.Save(ref estBytes, true);
+            estDoc.Save(out estBytes, true);
 
             string error = "";
 
@@ -149,7 +149,7 @@ namespace Ixrerio.Busi.Windows.ECS
                 return projectResponseErrorMessage;
 
             var responseEstimateDoc = new EstimateDoc();
-            responseEstimateDoc.Load(projectResponse.ProjectEstData);
+            responseEstimateDoc.Load(projectResponse.ProjectEstData, null);
 
             // Only the field-assignment path aligns price lists; the plain save passes false.
             if (shouldUpdatePricelists)
@@ -168,13 +168,13 @@ namespace Ixrerio.Busi.Windows.ECS
                 xm8State.Xm8Tables.Estimate.Delete(projectRequestInfo.ProfileCode,
                         projectRequestInfo.ProjCode);
 
-                XfrUtils.SaveWorkEstimate(xm8State, responseEstimateDoc, ref projectResponseErrorMessage);
+                XfrUtils.SaveWorkEstimate(xm8State, responseEstimateDoc, null, null, ref projectResponseErrorMessage);
 
                 ecsProjDetails.FinalProjectName = responseEstimateDoc.Info.ProjCode;
             }
             else
             {
-                XfrUtils.SaveWorkEstimate(xm8State, responseEstimateDoc, ref projectResponseErrorMessage);
+                XfrUtils.SaveWorkEstimate(xm8State, responseEstimateDoc, null, null, ref projectResponseErrorMessage);
             }
 
             return projectResponseErrorMessage;
@@ -191,7 +191,7 @@ namespace Ixrerio.Busi.Windows.ECS
                 // The client must have a "Property" address; its postal code and country pick the
                 // price list for the date of loss.
                 responseEstimateDoc.Contacts.Client.Addresses.Get("Property",
-                    ref addrProperty);
+                    out addrProperty);
                 var pricelist = await PriceLists.PriceListServices.GetPriceListNameByZipAndDateAsync(
                     addrProperty.Postal, addrProperty.Country.ToString(),
                     responseEstimateDoc.Adm.DateOfLoss.ToShortDateString(),

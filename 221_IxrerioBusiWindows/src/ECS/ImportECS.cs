@@ -9,6 +9,8 @@ using Core.Sys.NoRes;
 using Core.Sys.XactDocs;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Contact;
+using IContactDoc = Jalterel.Core.Project.Contact.IContactDoc;
+using State = Core.Data.State;
 using Jalterel.Core.Project.Extensions.Contact;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
@@ -423,7 +425,7 @@ namespace Ixrerio.Busi.Windows.ECS
 			info.ProfileCode = "2T";
 			info.LinImageChangedFlag = false;
 			info.AsgnCode = "SFADASG";
-			info.AppType = Jalterel.Core.Project.ApplicationType.Exact;
+			info.AppType = Ixrerio.Data.ProjDoc.ApplicationType.Exact;
 			// The download time is copied from the creation time, so both match. The async path
 			// resets the creation time later only when no replacement document comes back.
 			info.DateTimeDownload = info.DateTimeCreated;
@@ -431,7 +433,7 @@ namespace Ixrerio.Busi.Windows.ECS
 			// The claim number is written before AddAdmin runs. It stays on estDoc even when
 			// AddAdmin returns false.
 			estDoc.Adm.CoverageLossInfo.Claim = claimNum;
-			info.Status = Jalterel.Core.Project.ProjectStatus.Completed;
+			info.Status = Ixrerio.Data.ProjDoc.ProjectStatus.Completed;
 
 			return AddAdmin(elChild, estDoc, xm8State);
 		}
@@ -459,8 +461,6 @@ namespace Ixrerio.Busi.Windows.ECS
 
 			if (fillDefaults)
 			{
-				Xm8GeneralDataProvider genData = new Xm8GeneralDataProvider(xm8State);
-
 				EDPL.EDPL.FillEstimateDefaultsAsync(estCode, estDoc, xm8State, null, false, newEstDoc =>
 				{
 					// The defaults step may hand back a different document. That document then
@@ -474,7 +474,7 @@ namespace Ixrerio.Busi.Windows.ECS
 					}
 
 					SysAction.RunAction(onComplete, true, msg, docToUse);
-				}, genData);
+				});
 			}
 			else
 			{
@@ -502,9 +502,7 @@ namespace Ixrerio.Busi.Windows.ECS
 
 			if (fillDefaults)
 			{
-				Xm8GeneralDataProvider genData = new Xm8GeneralDataProvider(xm8State);
-
-				EDPL.EDPL.FillEstimateDefaults(estCode, estDoc, xm8State, genData);
+				EDPL.EDPL.FillEstimateDefaults(estCode, estDoc, xm8State);
 			}
 
 			return true;
@@ -581,7 +579,7 @@ namespace Ixrerio.Busi.Windows.ECS
 			// Find the country based on the state abbreviated name
 			if (newAddr.State.Length > 0)
 			{
-				newAddr.Country = State.GuessCountryFromStateAbbrev(Jalterel.Core.Pricelist.Busi.CountryProductType.JalterelCanada, Jalterel.Core.Project.CountryType.US, newAddr.State);
+				newAddr.Country = State.GuessCountryFromStateAbbrev(CountryProductType.USACAN, CountryType.USA, newAddr.State);
 			}
 
 			temp = GetChildValue(el, zipTag);
@@ -647,7 +645,7 @@ namespace Ixrerio.Busi.Windows.ECS
 			{
 				info.AsgnCode = string.Empty;
 			}
-			info.Status = Jalterel.Core.Project.ProjectStatus.Completed;
+			info.Status = Ixrerio.Data.ProjDoc.ProjectStatus.Completed;
 
 			// new insured contact
 			ClientDoc insuredContact = new ClientDoc();
@@ -958,7 +956,7 @@ namespace Ixrerio.Busi.Windows.ECS
 			return ret;
 		}
 
-		public static void AddCoverageNotes([NotNull] string notes, IProjInfoDoc info)
+		public static void AddCoverageNotes([NotNull] string notes, ProjInfoDoc info)
 		{
 			string fullNotes = info.Notes;
 			string start = BeginCoverageInfo;
@@ -999,7 +997,7 @@ namespace Ixrerio.Busi.Windows.ECS
 			info.Notes = fullNotes;
 		}
 
-		private static void AddClaimant([NotNull]Element el, [NotNull]IClientDoc client)
+		private static void AddClaimant([NotNull]Element el, [NotNull]ClientDoc client)
 		{
 			IContactDoc newContact = client.Claimants.CreateItem();
 			string theClaimID = GetChildValue(el, ATTR_CLAIMANT_ID) ?? String.Empty;

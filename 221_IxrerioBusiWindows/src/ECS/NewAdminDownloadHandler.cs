@@ -8,6 +8,8 @@ using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Project.Busi;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
+using CountryFilterTypeEnum = Jalterel.Core.Pricelist.Busi.CountryFilterTypeEnum;
+using State = Core.Data.State;
 
 namespace Ixrerio.Busi.Windows.ECS
 {
@@ -123,7 +125,7 @@ namespace Ixrerio.Busi.Windows.ECS
         /// </summary>
         public static bool ProjectCodeIsValidForCountryFilter(CountryFilterTypeEnum filter, string projectCode)
         {
-            if (filter == CountryFilterTypeEnum.NoFilter) { return true; }
+            if (filter == CountryFilterTypeEnum.None) { return true; }
             List<string> canadaProjectCodes = State.GetSolveLioCanadianProjectStateCodes();
             // The extra codes apply only to the Canada filter. The US filter does not treat "00"
             // or "99" as Canadian.
@@ -180,7 +182,7 @@ namespace Ixrerio.Busi.Windows.ECS
             // error.
             if (ImportECS.CheckForSuccessStatusAndMatchingClaimNumber(formattedClaimNumber, responseXML, ref error)
                 && ImportECS.FillECSEstimate(state, responseXML, ecsProjDetails.OriginalProjectName, formattedClaimNumber, estDoc, useEstimateDefaults, ref error)
-                && Busi.DataTransfer.XfrUtils.SaveWorkEstimate(state, estDoc, ref error, false, false)
+                && Busi.DataTransfer.XfrUtils.SaveWorkEstimate(state, estDoc, null, null, ref error)
                 && estDoc.Info.SystemID.Length > 0)
             {
                 try

@@ -11,6 +11,7 @@ namespace Ixrerio.Busi.Windows.PriceLists
 {
     public static class PriceListServices
     {
+#if false // Stores the price list through the IPriceList2 family (PriceListKey, PriceList.AddOrUpdate by key) that stays out of 063; nothing calls it.
         /// <summary>
         /// Returns true only when the service reports success and the returned bytes load and are
         /// stored; any exception from the call is swallowed and counts as failure.
@@ -50,6 +51,7 @@ namespace Ixrerio.Busi.Windows.PriceLists
 
 
         }
+#endif
         /// <summary>
         /// Returns the name of the price list the service picks for a postal code and date, or an
         /// empty string on any failure or missing name; it never returns null.
@@ -74,11 +76,12 @@ namespace Ixrerio.Busi.Windows.PriceLists
             }
 
             if (response.Success)
-                return new PLDoc().Tee(doc => doc.Load(response.PLBytes))?.PLInfo?.Name ?? "";
+                return new PLDoc().Tee(doc => doc.Load(response.PLBytes, null))?.PLInfo?.Name ?? "";
 
             return "";
 
         }
+#if false // Reads the checkpoint price list through EstData.ChkPntPLKeyObj (the IPriceList2 family, out of 063); nothing calls it.
         public static bool IsCheckpointPLMissing(EstData estData)
         {
             bool retVal = false;
@@ -104,5 +107,6 @@ namespace Ixrerio.Busi.Windows.PriceLists
 
             return retVal;
         }
+#endif
     }
 }

@@ -8,6 +8,8 @@ using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Zip;
+using XactZip = Core.Sys.Zip.XactZip;
+using XactZipDirectory = Core.Sys.Zip.XactZipDirectory;
 using Shared.Networking.Api;
 using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Interface.ITables;
