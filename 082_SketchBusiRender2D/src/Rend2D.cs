@@ -14,6 +14,8 @@ using Sketch.Interface.Extras;
 using Math = System.Math;
 using Path = System.Windows.Shapes.Path;
 using Rect = System.Windows.Rect;
+using Color = System.Windows.Media.Color;
+using Transform = System.Windows.Media.Transform;
 
 namespace Sketch.Busi.Render2D
 {
@@ -307,7 +309,7 @@ namespace Sketch.Busi.Render2D
             if (image == null) return;
             ComputeScaleFactor();
             var prim = new Primitive(Primitive.PrimitiveType.Image);
-            AddPrimitive(prim, RenderFillType.Both);
+            AddPrimitive(prim, RenderFillType.RFT_BOTH);
             prim.Image = image;
             prim.Project = project;
             prim.Point = point;
@@ -334,8 +336,8 @@ namespace Sketch.Busi.Render2D
         /// </summary>
         public override void Lock(PointD pos, int color, bool open, double width, double height, double angle)
         {
-            var prim = new Primitive(Primitive.PrimitiveType.LockIcon);
-            AddPrimitive(prim, RenderFillType.Both);
+            var prim = new Primitive(Primitive.PrimitiveType.Lock);
+            AddPrimitive(prim, RenderFillType.RFT_BOTH);
             // Zero sizes stay 0. In Finish, a zero scale drops the scale transform, so the icon is
             // then drawn at its built-in 16×10-ish size.
             var newWidth = width.EQ(0.0) == false ? SktMath.RoundDoubleToInt(width * _scaleX) : 0;
@@ -363,10 +365,10 @@ namespace Sketch.Busi.Render2D
             var vec = new PointD(1, 0, 0);
             // Angles are negated because screen Y points down: positive model angles turn
             // counterclockwise on screen.
-            vec = vec.RotateXY(-(startAngle));
+            vec = vec.RotateXY((-(startAngle)).ToTurnDegrees());
             vec = vec.Multiply(radius);
             var vec2 = new PointD(1, 0, 0);
-            vec2 = vec2.RotateXY(-(endAngle));
+            vec2 = vec2.RotateXY((-(endAngle)).ToTurnDegrees());
             vec2 = vec2.Multiply(radius);
             var pt = centerPt + vec;
             var pt2 = centerPt + vec2;
@@ -403,7 +405,7 @@ namespace Sketch.Busi.Render2D
         public override void RoundedRect(Sketch.Sys.Rect rect, double cornerRadius, PointD normal,
             RenderFillType type)
         {
-            var prim = new Primitive(Primitive.PrimitiveType.RoundedRect);
+            var prim = new Primitive(Primitive.PrimitiveType.Path);
             AddPrimitive(prim, type);
             var vtl = rect.GetTopLeft();
             var tl = Project(vtl, false);
@@ -505,8 +507,8 @@ namespace Sketch.Busi.Render2D
                 _fontSize = 10;
 
             var typeface = GetFontFamily(_fontName);
-            var weight = _fontStyle.HasFlag(RenderFontStyle.FontBold) ? FontWeights.Bold : FontWeights.Normal;
-            var italic = _fontStyle.HasFlag(RenderFontStyle.FontItalic) ? FontStyles.Italic : FontStyles.Normal;
+            var weight = _fontStyle.HasFlag(RenderFontStyle.BOLD) ? FontWeights.Bold : FontWeights.Normal;
+            var italic = _fontStyle.HasFlag(RenderFontStyle.ITALIC) ? FontStyles.Italic : FontStyles.Normal;
             var tf = new Typeface(typeface, italic, weight, FontStretches.Normal);
             var formattedText = new FormattedText(text, System.Globalization.CultureInfo.CurrentCulture, System.Windows.FlowDirection.LeftToRight, tf,
                _fontSize, Brushes.Black);
@@ -561,7 +563,7 @@ namespace Sketch.Busi.Render2D
                         return null;
                 }
             }
-            return image.ImageBitmapSource;
+            return (BitmapSource)image.ImageBitmapSource;
         }
 
         /// <summary>
@@ -585,9 +587,9 @@ namespace Sketch.Busi.Render2D
                             text.FontFamily = new System.Windows.Media.FontFamily(prim.FontName);
 
                             text.FontSize = prim.FontSize;
-                            text.FontWeight = prim.TextStyle.HasFlag(RenderFontStyle.FontBold) ? FontWeights.Bold : FontWeights.Normal;
-                            text.FontStyle = prim.TextStyle.HasFlag(RenderFontStyle.FontItalic) ? FontStyles.Italic : FontStyles.Normal;
-                            text.TextDecorations = prim.TextStyle.HasFlag(RenderFontStyle.FontUnderline) ? TextDecorations.Underline : null;
+                            text.FontWeight = prim.TextStyle.HasFlag(RenderFontStyle.BOLD) ? FontWeights.Bold : FontWeights.Normal;
+                            text.FontStyle = prim.TextStyle.HasFlag(RenderFontStyle.ITALIC) ? FontStyles.Italic : FontStyles.Normal;
+                            text.TextDecorations = prim.TextStyle.HasFlag(RenderFontStyle.UNDERLINE) ? TextDecorations.Underline : null;
                             var brush = GetBrush(255, prim.PenColor);
                             text.Foreground = brush;
                             var rotateTransform = new RotateTransform { Angle = -(prim.Angle) };
@@ -637,7 +639,7 @@ namespace Sketch.Busi.Render2D
                             imageTransformGroup.Children.Add(tr);
                             RenderImage(imageObj, imageTransformGroup);
                             break;
-                        case Primitive.PrimitiveType.CachedImage:
+                        case Primitive.PrimitiveType.NamedImage:
                             if (prim.ImageName != null) //name for representation of image
                             {
                                 var img = new Image();
@@ -670,7 +672,7 @@ namespace Sketch.Busi.Render2D
                             }
                             break;
 
-                        case Primitive.PrimitiveType.ImageBrush:
+                        case Primitive.PrimitiveType.ImagePolygon:
                             if (prim.ImageName != null) //name for representation of image
                             {
                                 var p = GetPath(prim);
@@ -705,7 +707,7 @@ namespace Sketch.Busi.Render2D
                             }
                             break;
 
-                        case Primitive.PrimitiveType.AngleIcon:
+                        case Primitive.PrimitiveType.Angle:
                             var panels = DrawAngleSymbol(prim.Point);
 
 
@@ -730,7 +732,7 @@ namespace Sketch.Busi.Render2D
                                 RenderPath(panel, transformGroup4);
                             }
                             break;
-                        case Primitive.PrimitiveType.LockIcon:
+                        case Primitive.PrimitiveType.Lock:
                             var color = Color.FromArgb((byte)prim.FillAlpha, (byte)SysCore.GetRed(prim.FillColor), (byte)SysCore.GetGreen(prim.FillColor), (byte)SysCore.GetBlue(prim.FillColor));
                             var panels2 = DrawLock(prim.Point, color, prim.IsLockOpen);
 
@@ -766,12 +768,12 @@ namespace Sketch.Busi.Render2D
                                 var p = GetPath(prim);
                                 // A fill style of -2 means no fill, and Line primitives are never
                                 // filled.
-                                if (prim.RenderFillType != RenderFillType.Line && (int)prim.FillStyle != -2)
+                                if (prim.RenderFillType != RenderFillType.RFT_OUTLINE && (int)prim.FillStyle != -2)
                                 {
                                     //If the fill style is FillStyle.None, don't set the fill
                                     p.Fill = GetBrush(prim.FillAlpha, prim.FillColor, prim.FillStyle);
                                 }
-                                if (prim.RenderFillType != RenderFillType.Fill)
+                                if (prim.RenderFillType != RenderFillType.RFT_FILL)
                                 {
                                     // The stroke always uses the pen color's own alpha and a solid
                                     // style.
@@ -839,7 +841,7 @@ namespace Sketch.Busi.Render2D
         {
             if (_images.TryGetValue(name, out BitmapImage img) && img != null)
                 return img;
-            img = SktRC.GetImageResource(name);
+            img = RC.GetImageResource(name);
             _images.Add(name, img);
             return img;
         }
@@ -894,25 +896,25 @@ namespace Sketch.Busi.Render2D
         /// </summary>
         private static List<BrushInfo> BrushesInfo = new List<BrushInfo>()
         {
-            new BrushInfo(RenderFillStyle.HorzStripe,      new Point(0.0, 0.0), new Point(5.0, 5.0), 0.50),
-            new BrushInfo(RenderFillStyle.DiagStripeUp,    new Point(0.0, 0.0), new Point(5.0, 5.0), 0.50),
-            new BrushInfo(RenderFillStyle.DiagStripeDown,  new Point(0.0, 0.0), new Point(5.0, 5.0), 0.50),
-            new BrushInfo(RenderFillStyle.VertStripe,      new Point(0.0, 5.0), new Point(5.0, 0.0), 0.10),
-            new BrushInfo(RenderFillStyle.DiagCross,       new Point(0.0, 0.0), new Point(5.0, 5.0), 0.10),
-            new BrushInfo(RenderFillStyle.Dots, new Point(0.0, 0.0), new Point(5.0, 0.0), 0.10),
-            new BrushInfo(RenderFillStyle.Squares, new Point(0.0, 0.0), new Point(0.0, 5.0), 0.10),
+            new BrushInfo(RenderFillStyle.RFS_HORIZONTAL,      new Point(0.0, 0.0), new Point(5.0, 5.0), 0.50),
+            new BrushInfo(RenderFillStyle.RFS_FDIAGONAL,    new Point(0.0, 0.0), new Point(5.0, 5.0), 0.50),
+            new BrushInfo(RenderFillStyle.RFS_BDIAGONAL,  new Point(0.0, 0.0), new Point(5.0, 5.0), 0.50),
+            new BrushInfo(RenderFillStyle.RFS_VERTICAL,      new Point(0.0, 5.0), new Point(5.0, 0.0), 0.10),
+            new BrushInfo(RenderFillStyle.RFS_DIAGCROSS,       new Point(0.0, 0.0), new Point(5.0, 5.0), 0.10),
+            new BrushInfo(RenderFillStyle.RFS_WEAVE, new Point(0.0, 0.0), new Point(5.0, 0.0), 0.10),
+            new BrushInfo(RenderFillStyle.RFS_CROSS, new Point(0.0, 0.0), new Point(0.0, 5.0), 0.10),
         };
         private static Brush CreateBrush(Color fillColor, RenderFillStyle fillStyle)
         {
             switch (fillStyle)
             {
-                case RenderFillStyle.DiagCross:
-                case RenderFillStyle.DiagStripeDown:
-                case RenderFillStyle.DiagStripeUp:
-                case RenderFillStyle.HorzStripe:
-                case RenderFillStyle.VertStripe:
-                case RenderFillStyle.Dots:
-                case RenderFillStyle.Squares:
+                case RenderFillStyle.RFS_DIAGCROSS:
+                case RenderFillStyle.RFS_BDIAGONAL:
+                case RenderFillStyle.RFS_FDIAGONAL:
+                case RenderFillStyle.RFS_HORIZONTAL:
+                case RenderFillStyle.RFS_VERTICAL:
+                case RenderFillStyle.RFS_WEAVE:
+                case RenderFillStyle.RFS_CROSS:
                     return CreateStripBrush(fillStyle, fillColor);
                 default:
                     return new SolidColorBrush(fillColor);
@@ -1038,7 +1040,7 @@ namespace Sketch.Busi.Render2D
                         pathFigure.Segments.Add(seg1);
                         pathFigure.Segments.Add(seg2);
                     }
-                    else if (item.PathItemType == PathItemType.NewFigure)//this says we're starting a new path.  If the PathItemType == NewFigure, we place it to the path figure.
+                    else if (item.PathItemType == PathItemType.Move)//this says we're starting a new path.  If the PathItemType == NewFigure, we place it to the path figure.
                     {
                         if (pathFigure != null)
                         {
@@ -1077,11 +1079,11 @@ namespace Sketch.Busi.Render2D
 
         private void SetPathLineStyle(Primitive prim, Path path)
         {
-            if (prim.LineStyle == RenderLineStyle.LTDot)
+            if (prim.LineStyle == RenderLineStyle.RLS_DOT)
             {
                 path.StrokeDashArray = new System.Windows.Media.DoubleCollection() { 1.0, 2.0 };
             }
-            else if (prim.LineStyle == RenderLineStyle.LTDash)
+            else if (prim.LineStyle == RenderLineStyle.RLS_DASH)
             {
                 path.StrokeDashArray = new System.Windows.Media.DoubleCollection() { 3.0, 2.0 };
             }
@@ -1162,7 +1164,7 @@ namespace Sketch.Busi.Render2D
 
                 pf.Segments.Add(pls);
             }
-            else if (pi.PathItemType == PathItemType.Ellipse)
+            else if (pi.PathItemType == PathItemType.Arc)
             {
                 var x = pi.X;
                 var y = pi.Y;

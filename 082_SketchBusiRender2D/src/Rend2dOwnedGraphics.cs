@@ -1,6 +1,7 @@
 using System.Drawing;
 using Sketch.Sys;
 using SysCore = Sketch.Sys.SysCore;
+using Bitmap = System.Drawing.Bitmap;
 
 namespace Sketch.Busi.Render2D
 {

@@ -8,7 +8,8 @@ using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using Sketch.Sys.GlobalProjectResource;
+using Bitmap = System.Drawing.Bitmap;
+using Color = System.Drawing.Color;
 using Image = System.Drawing.Image;
 using Point = System.Drawing.Point;
 
@@ -135,15 +136,15 @@ namespace Sketch.Busi.Render2D
             ImageFormat format = ImageFormat.Bmp;
             switch (outputType)
             {
-                case RenderOutputType.Bitmap:
+                case RenderOutputType.Bmp:
                     format = ImageFormat.Bmp;
                     break;
 
-                case RenderOutputType.JPEG:
+                case RenderOutputType.Jpeg:
                     format = ImageFormat.Jpeg;
                     break;
 
-                case RenderOutputType.PNG:
+                case RenderOutputType.Png:
                     format = ImageFormat.Png;
                     break;
             }
@@ -176,7 +177,7 @@ namespace Sketch.Busi.Render2D
             // assumed, so 1.5 pt gives 2 px. The width never goes below 1 pixel.
             Double pixels = points / 72.0 * (_graphics == null ? 96f : _graphics.DpiX);
 
-            _penWidth     = Math.Max(pixels.RoundDoubleToInt(), 1);
+            _penWidth     = Math.Max(SktMath.RoundDoubleToInt(pixels), 1);
 			_lineWidthPts = points;
 		}
 
@@ -263,7 +264,7 @@ namespace Sketch.Busi.Render2D
 			ComputeScaleFactor();
 
             var p = new Primitive(Primitive.PrimitiveType.Image);
-            AddPrimitive(p, RenderFillType.None);
+            AddPrimitive(p, RenderFillType.RFT_NONE);
 
             p.Image = image;
 			p.Project = project;
@@ -275,17 +276,17 @@ namespace Sketch.Busi.Render2D
             {
                 GetImageInfo(image, out double w, out double h);
 
-                p.Width  = width  != 0 ? (width  * _scaleX).RoundDoubleToInt() : (int)w;
-                p.Height = height != 0 ? (height * _scaleY).RoundDoubleToInt() : (int)h;
+                p.Width  = width  != 0 ? SktMath.RoundDoubleToInt((width  * _scaleX)) : (int)w;
+                p.Height = height != 0 ? SktMath.RoundDoubleToInt((height * _scaleY)) : (int)h;
 
             } else if (project)
             {
-                p.Width  = (width  * _scaleX).RoundDoubleToInt();
-                p.Height = (height * _scaleY).RoundDoubleToInt();
+                p.Width  = SktMath.RoundDoubleToInt((width  * _scaleX));
+                p.Height = SktMath.RoundDoubleToInt((height * _scaleY));
             } else
             {
-                p.Width  = width.RoundDoubleToInt();
-                p.Height = height.RoundDoubleToInt();
+                p.Width  = SktMath.RoundDoubleToInt(width);
+                p.Height = SktMath.RoundDoubleToInt(height);
 
             }
 
@@ -299,14 +300,14 @@ namespace Sketch.Busi.Render2D
 
             switch (type)
 		    {
-                case BoxedImageTypes.Byte:
+                case BoxedImageTypes.ByteArray:
                     var bytes = (byte[])boxedImage.Image;
                     image     = BytesToImage(bytes);
                     break;
 
                 // Bitmap-type images report 0 x 0 here. Byte and other images are measured and
                 // then disposed, including the caller's Image object in the default case.
-                case BoxedImageTypes.Bitmap:
+                case BoxedImageTypes.SystemImage:
                     width  = 0;
                     height = 0;
                     return;
@@ -327,9 +328,9 @@ namespace Sketch.Busi.Render2D
             if (_graphics == null) return;
 
             var p = new Primitive(Primitive.PrimitiveType.Image);
-            AddPrimitive(p, RenderFillType.None);
+            AddPrimitive(p, RenderFillType.RFT_NONE);
 
-            p.Image = new BoxedImage(image, BoxedImageTypes.Bitmap);
+            p.Image = new BoxedImage(image, BoxedImageTypes.SystemImage);
             p.Point = screenPt;
 
             p.Width = image.Width;
@@ -366,13 +367,13 @@ namespace Sketch.Busi.Render2D
 
             try
             {
-                Font     font = GetFont(_fontName, _fontSize, _fontStyle);
+                Font     font = GetFont(_fontName, _fontSize, (FontStyle)_fontStyle);
                 SizeF size = _graphics.MeasureString(text, font);
 
                 // Device pixels are rounded up, then divided by the scale to give world units.
                 // Measuring errors leave both sizes at 0.
-                textWidth  = (Math.Ceiling(size.Width)  / _scaleX).RoundDoubleToInt();
-                textHeight = (Math.Ceiling(size.Height) / _scaleY).RoundDoubleToInt();
+                textWidth  = SktMath.RoundDoubleToInt((Math.Ceiling(size.Width)  / _scaleX));
+                textHeight = SktMath.RoundDoubleToInt((Math.Ceiling(size.Height) / _scaleY));
             }
             catch (Exception) {}
 
@@ -425,7 +426,7 @@ namespace Sketch.Busi.Render2D
 				// Fonts are matched on size within DoubleEQ tolerance, on style, and on
 				// case-sensitive name. Every distinct combination adds a Font that lives until
 				// Dispose.
-				if (((double)font.SizeInPoints).DoubleEQ(sizePts) && font.Style == style && String.Compare(font.Name, faceName) == 0)
+				if (SktMath.DoubleEQ(((double)font.SizeInPoints), sizePts) && font.Style == style && String.Compare(font.Name, faceName) == 0)
 					return font;
 			}
 
@@ -478,7 +479,7 @@ namespace Sketch.Busi.Render2D
 		{
 			// Styles up to Solid share solid brushes keyed by colour alone. Every other style uses
 			// a hatch brush on a white background.
-			if (fillStyle <= RenderFillStyle.Solid)
+			if (fillStyle <= RenderFillStyle.RFS_SOLID)
 			{
 				for (int i = 0; i < _solidBrushes.Count; i++)
 				{
@@ -508,25 +509,25 @@ namespace Sketch.Busi.Render2D
 		{
 			switch (style)
 			{
-				case RenderFillStyle.BackwardDiagonal:
+				case RenderFillStyle.RFS_BDIAGONAL:
 					return HatchStyle.BackwardDiagonal;
 
-				case RenderFillStyle.Cross:
+				case RenderFillStyle.RFS_CROSS:
 					return HatchStyle.Cross;
 
-				case RenderFillStyle.DiagonalCross:
+				case RenderFillStyle.RFS_DIAGCROSS:
 					return HatchStyle.DiagonalCross;
 
-				case RenderFillStyle.ForwardDiagonal:
+				case RenderFillStyle.RFS_FDIAGONAL:
 					return HatchStyle.ForwardDiagonal;
 
-				case RenderFillStyle.Horizontal:
+				case RenderFillStyle.RFS_HORIZONTAL:
 					return HatchStyle.Horizontal;
 
-				case RenderFillStyle.Vertical:
+				case RenderFillStyle.RFS_VERTICAL:
 					return HatchStyle.Vertical;
 
-				case RenderFillStyle.Weave:
+				case RenderFillStyle.RFS_WEAVE:
 					return HatchStyle.Weave;
 			}
 
@@ -562,7 +563,7 @@ namespace Sketch.Busi.Render2D
                 }
             }
             
-            image = imageName.GetImageResourceWin();
+            image = Sketch.Data.Res.RC.GetImageResourceWin(imageName);
             if (image != null)
             {
                 _images[imageName] = image;
@@ -668,13 +669,13 @@ namespace Sketch.Busi.Render2D
             {
                 path.AddLine(pointsF[0], pointsF[1]);
             }
-            else if (pi.PathItemType == PathItemType.Polyline && n >= 2)
+            else if (pi.PathItemType == PathItemType.Lines && n >= 2)
             {
                 path.AddLines(pointsF);
-            } else if (pi.PathItemType == PathItemType.Bezier && n >= 3)
+            } else if (pi.PathItemType == PathItemType.Curve && n >= 3)
             {
                 path.AddCurve(pointsF);
-            } else if (pi.PathItemType == PathItemType.Bezier4 && n >= BEZIER_POINTS)
+            } else if (pi.PathItemType == PathItemType.Bezier && n >= BEZIER_POINTS)
             {
                 // A bezier whose consecutive control points, wrapping from the last back to the
                 // first, lie within 0.1 of each other is skipped.
@@ -691,12 +692,14 @@ namespace Sketch.Busi.Render2D
 
                 // A non-origin centre overrides X/Y. The upper-left corner is then derived from
                 // Height and the centre.
+#if false // Sketch.Sys's PathItem keeps no centre point: an arc item carries its X/Y corner
                 if (!pi.CenterPt.IsEqual(PointD.Origin))
                 {
                     PointD ptUL = Arc.GetUpperLeftBoundingPoint(pi.Height, pi.CenterPt);
                     x = ptUL.X;
                     y = ptUL.Y;
                 }
+#endif
 
                 double width  = pi.Width;
                 double height = pi.Height;
@@ -718,7 +721,7 @@ namespace Sketch.Busi.Render2D
                 
                 path.AddArc((float)x, (float)y, (float)width, (float)height, (float)a1, (float)a2);
             }
-            else if (pi.PathItemType == PathItemType.NewFigure)
+            else if (pi.PathItemType == PathItemType.Move)
             {
                 path.StartFigure();
             }
@@ -736,8 +739,8 @@ namespace Sketch.Busi.Render2D
                 PointF curr = pts[i];
                 PointF next = i == BEZIER_POINTS - 1 ? pts[0] : pts[i + 1];
 
-                if (((double)curr.X).DoubleEQ(next.X, 0.1) &&
-                    ((double)curr.Y).DoubleEQ(next.Y, 0.1))
+                if (SktMath.DoubleEQ(((double)curr.X), next.X, 0.1) &&
+                    SktMath.DoubleEQ(((double)curr.Y), next.Y, 0.1))
                     return true;
             }
 
@@ -757,9 +760,9 @@ namespace Sketch.Busi.Render2D
 
 			try
 			{
-				// Primitives are drawn by RenderFillType bucket in ascending numeric order, from
-				// None up to StrokeFill. Lower buckets end up underneath later ones.
-				for (int i = (int)RenderFillType.None; i <= (long)RenderFillType.StrokeFill; i++)
+				// Primitives are drawn by z-order bucket (the key RenderBase2d files them under) in
+				// ascending order. Lower buckets end up underneath later ones.
+				foreach (int i in new SortedSet<int>(_primitives.Keys))
 				{
                     if (!_primitives.TryGetValue(i, out List<Primitive> prims)) continue;
 
@@ -773,7 +776,7 @@ namespace Sketch.Busi.Render2D
 							{
 								Brush  brush = GetBrush(Color.FromArgb(prim.PenColor),
 													    prim.FillStyle);
-								Font   font  = GetFont(prim.FontName, prim.FontSize, prim.TextStyle);
+								Font   font  = GetFont(prim.FontName, prim.FontSize, (FontStyle)prim.TextStyle);
                                 var state    = _graphics.Save();
                                 // Text and Bitmap positions are truncated to whole pixels and
                                 // rotated by the negated angle. Image primitives use float
@@ -798,7 +801,7 @@ namespace Sketch.Busi.Render2D
 						            var type = boxedImage.ImageType;
                                     Image image;
 
-                                    if (type == BoxedImageTypes.Byte)
+                                    if (type == BoxedImageTypes.ByteArray)
 						            {
 						                // Several image primitives in a row can carry the same
 						                // BoxedImage. In that case the bitmap decoded for the
@@ -815,7 +818,7 @@ namespace Sketch.Busi.Render2D
 						                    _boxedImageBackup = boxedImage;
 						                }
 						            }
-						            else if (type == BoxedImageTypes.Bitmap) {
+						            else if (type == BoxedImageTypes.SystemImage) {
 						                image = (Bitmap)boxedImage.Image;
 						            }
                                     else {
@@ -856,7 +859,7 @@ namespace Sketch.Busi.Render2D
 						            SetPenColor(SysCore.STDCOLOR_BLACK);
 						            string font = "Arial";
 						            const int    size = 12;
-						            SetFont(font, size, RenderFontStyle.Normal, 0);
+						            SetFont(font, size, RenderFontStyle.REGULAR, 0);
 
 
                                     string text = Sketch.Data.Res.RC.GetStr("IMPORT_IMAGE_ERROR_LOADING_IMAGE_FILE");
@@ -867,13 +870,13 @@ namespace Sketch.Busi.Render2D
 						            
 						            GetTextSize(text, out double tw, out double th);
 						            ptWorld = new PointD(ptWorld.X, ptWorld.Y + th/2.0, ptWorld.Z);
-						            Text(text, ptWorld, tw, SK_TEXT_JUSTIFY.CENTER);
+						            Text(text, ptWorld, tw, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
 						        }
 
 						        continue;
 						    }
 
-						    case Primitive.PrimitiveType.Bitmap:
+						    case Primitive.PrimitiveType.NamedImage:
 						    {
 						        Image image = GetImage(prim.ImageName);
 
@@ -894,7 +897,8 @@ namespace Sketch.Busi.Render2D
 						        continue;
 						    }
 
-						    case Primitive.PrimitiveType.Texture:
+#if false // Texture (a path filled with a named texture): Sketch.Sys makes no primitive of this kind
+						    case Primitive.PrimitiveType.TexturedQuad:
 						    {
 						        if (prim.Path == null || prim.Path.Count <= 0) continue;
 
@@ -915,8 +919,9 @@ namespace Sketch.Busi.Render2D
                                 brush.ResetTransform();
                                 continue;
 						    }
+#endif
 
-						    case Primitive.PrimitiveType.PerspectiveQuad:
+						    case Primitive.PrimitiveType.TexturedQuad:
 						        if (prim._quadpoints == null || prim._quadpoints.Length != 4 || prim.Image == null)
 						            continue;
 
@@ -931,11 +936,13 @@ namespace Sketch.Busi.Render2D
 						        DrawTexturedQuadWithOrtho((Image)prim.Image.Image, pts);
 						        continue;
 
-						    case Primitive.PrimitiveType.PerspectiveTextureMapping:
+#if false // PerspectiveTextureMapping and Tiles: Sketch.Sys makes no primitive of either kind
+						    case Primitive.PrimitiveType.TexturedQuad:
 						        break;
 
 						    case Primitive.PrimitiveType.Tiles:
 						        break;
+#endif
 						}
 
 						GraphicsPath path2 = GetPath(prim);
@@ -944,25 +951,25 @@ namespace Sketch.Busi.Render2D
 						if (path2.PointCount > 0)
 						{
 							// Fill path
-							if (prim.RenderFillType != RenderFillType.Stroke && prim.FillStyle != RenderFillStyle.None)
+							if (prim.RenderFillType != RenderFillType.RFT_OUTLINE && prim.FillStyle != RenderFillStyle.RFS_NONE)
 							{
 								Color  penColor2    = Color.FromArgb(prim.FillAlpha,
-															         prim.FillColor.GetRed(),
-                                                                     prim.FillColor.GetGreen(),
-                                                                     prim.FillColor.GetBlue());
+															         SysCore.GetRed(prim.FillColor),
+                                                                     SysCore.GetGreen(prim.FillColor),
+                                                                     SysCore.GetBlue(prim.FillColor));
 
 								Brush  brush = GetBrush(penColor2, prim.FillStyle);
 								_graphics.FillPath(brush, path2);
 							}
 
 							// Stroke path
-							if (prim.RenderFillType != RenderFillType.Fill)
+							if (prim.RenderFillType != RenderFillType.RFT_FILL)
 							{
 								Pen    pen    = GetPen(Color.FromArgb(prim.PenColor),
 											     (float)(prim.PenWidth),
-											     prim.LineStyle, 
-												 prim.DashCapStyle, 
-												 prim.LineCapStyle);
+											     (DashStyle)prim.LineStyle, 
+												 (DashCap)prim.DashCapStyle, 
+												 (LineCap)prim.LineCapStyle);
 								_graphics.DrawPath(pen, path2);
 							}
 						}

@@ -264,9 +264,9 @@ namespace Sketch.Busi.Render2D
 
             str += "  50\n" + _fontAngle + "\n"; //the text rotation
 
-            if (justify == SK_TEXT_JUSTIFY.SKJUST_CENTER)
+            if (justify == SK_TEXT_JUSTIFY.SK_TEXT_CENTER)
                 str += "  72\n     1\n"; //horizontal alignment is centered
-            else if (justify == SK_TEXT_JUSTIFY.SKJUST_RIGHT)
+            else if (justify == SK_TEXT_JUSTIFY.SK_TEXT_RIGHT)
                 str += "  72\n     2\n"; //horizontal alignment is right justified 
             else
                 str += "  72\n     0\n"; //horizontal alignment is left justified 
@@ -331,13 +331,13 @@ namespace Sketch.Busi.Render2D
             // ConcatString.
             switch (_type)
             {
-                case RenderLineStyle.SK_LINE_STYLE_DOTTED:
+                case RenderLineStyle.RLS_DOT:
                     str = "DOTTED";
                     return;
-                case RenderLineStyle.SK_LINE_STYLE_DOUBLE:
+                case RenderLineStyle.Thicker:
                     str = "DASHED";
                     return;
-                case RenderLineStyle.SK_LINE_STYLE_SOLID:
+                case RenderLineStyle.RLS_SOLID:
                 default:
                     //it is a solid line (no linetype specified, byLayer will be used
                     str = "";

@@ -6,6 +6,7 @@ using System.Security;
 using System.Text;
 using Sketch.Sys;
 using SysCore = Sketch.Sys.SysCore;
+using Bitmap = System.Drawing.Bitmap;
 
 namespace Sketch.Busi.Render2D
 {
@@ -62,20 +63,20 @@ namespace Sketch.Busi.Render2D
                         Primitive.PrimitiveType type = prim.TypeID;
                         switch (type)
                         {
-                            case Primitive.PrimitiveType.SK_PRIM_TYPE_TEXT:
+                            case Primitive.PrimitiveType.Text:
                             {
                                 // Text is measured with the renderer's current font, not the
                                 // primitive's own font, and the label is then moved up by half
                                 // that height.
-                                Font font = GetFont(_fontName, _fontSize, _fontStyle);
+                                Font font = GetFont(_fontName, _fontSize, (FontStyle)_fontStyle);
                                 string fontWeight = "Normal";
                                 string fontStyle = "Normal";
                                 switch (prim.TextStyle)
                                 {
-                                    case RenderFontStyle.SK_FONT_STYLE_BOLD:
+                                    case RenderFontStyle.BOLD:
                                         fontWeight = "Bold";
                                         break;
-                                    case RenderFontStyle.SK_FONT_STYLE_ITALIC:
+                                    case RenderFontStyle.ITALIC:
                                         fontStyle = "Italic";
                                         break;
                                 }
@@ -104,17 +105,17 @@ namespace Sketch.Busi.Render2D
                                               prim.Point.Y - (size.Height / 2), -prim.Angle);
                                 break;
                             }
-                            case Primitive.PrimitiveType.SK_PRIM_TYPE_BM:
+                            case Primitive.PrimitiveType.Image:
                             {
                                 BoxedImage image = prim.Image;
                                 Bitmap bmp;
-                                if (image.ImageType == BoxedImageTypes.Bytes)
+                                if (image.ImageType == BoxedImageTypes.ByteArray)
                                 {
                                     //bytes, use the data exchange utility to convert the data
                                     byte[] bytes = (byte[]) image.Image;
                                     bmp = BytesToImage(bytes);
                                 }
-                                else if (image.ImageType == BoxedImageTypes.Bitmap)
+                                else if (image.ImageType == BoxedImageTypes.SystemImage)
                                     bmp = (Bitmap) image.Image;
                                 else 
                                     continue;
@@ -139,7 +140,7 @@ namespace Sketch.Busi.Render2D
 
                                 break;
                             }
-                            case Primitive.PrimitiveType.SK_PRIM_TYPE_SPRITE:
+                            case Primitive.PrimitiveType.NamedImage:
                             {
                                 Image img = GetImage(prim.ImageName);
                                 // A width or height of 0 means the image's own size is used.
@@ -159,7 +160,7 @@ namespace Sketch.Busi.Render2D
                                                 -prim.Angle);
                                 break;
                             }
-                            case Primitive.PrimitiveType.SK_PRIM_TYPE_PATH:
+                            case Primitive.PrimitiveType.Path:
                             {
                                 GraphicsPath drawn = GetPath(prim);
                                 int pc = drawn.PointCount;
@@ -210,25 +211,25 @@ namespace Sketch.Busi.Render2D
 
                                 switch (prim.RenderFillType)
                                 {
-                                    case RenderFillType.SK_RENDER_FILL_ALL:
+                                    case RenderFillType.RFT_BOTH:
                                         _b.AppendFormat(@"<Path Data='{0}' Stroke='{1}' StrokeThickness='{2}' >
 												<Path.Fill>
 													<SolidColorBrush Color='{3}' />
 												</Path.Fill>
 												</Path>", sb, fillStr, prim.PenWidth, penFillStr);
                                         break;
-                                    case RenderFillType.SK_RENDER_FILL_PEN_ONLY:
+                                    case RenderFillType.RFT_OUTLINE:
                                         _b.AppendFormat("<Path Data='{0}' Stroke='{1}' StrokeThickness='{2}' />", sb,
                                                         fillStr, prim.PenWidth);
                                         break;
-                                    case RenderFillType.SK_RENDER_FILL_BRUSH_ONLY:
+                                    case RenderFillType.RFT_FILL:
                                         _b.AppendFormat(@"<Path Data='{0}' StrokeThickness='0' >
 												<Path.Fill>
 													<SolidColorBrush Color='{1}' />
 												</Path.Fill>
 												</Path>", sb, penFillStr);
                                         break;
-                                    case RenderFillType.SK_RENDER_FILL_NONE:
+                                    case RenderFillType.RFT_NONE:
                                         break;
                                 }
 

@@ -11,11 +11,11 @@ using iTextSharp.text.pdf;
 using Sketch.CoreEnumerations;
 using Sketch.Data.Res;
 using Sketch.Interface.Extras;
-using Sketch.Interface.RenderBaseInternal;
 using Sketch.Sys;
 using Sketch.Sys.Extras;
 using Image = System.Drawing.Image;
 using PageSize = iTextSharp.text.PageSize;
+using Bitmap = System.Drawing.Bitmap;
 
 namespace Sketch.Busi.Render2D
 {
@@ -23,7 +23,7 @@ namespace Sketch.Busi.Render2D
     {
         #region Ivars
 
-        private Document _document;
+        private iTextSharp.text.Document _document;
         private PdfWriter _writer;
         private PdfContentByte _cbUnder;
         private PdfContentByte _cb;
@@ -100,8 +100,8 @@ namespace Sketch.Busi.Render2D
             _numMajorObjs = 0;
 
             // flip the axes around
-            _cb.ConcatCTM(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);
-            _cbUnder.ConcatCTM(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);
+            _cb.ConcatCtm(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);
+            _cbUnder.ConcatCtm(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);
 
             InitGraphics();
         }
@@ -136,7 +136,7 @@ namespace Sketch.Busi.Render2D
 
         override public bool Start(string filename)
         {
-            return Start(filename, PaperSizes.LETTER, true);
+            return Start(filename, PaperSizes.Letter, true);
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace Sketch.Busi.Render2D
             bool retarg = false;
             try
             {
-                _document = new Document();
+                _document = new iTextSharp.text.Document();
                 iTextSharp.text.Rectangle pageRect = GetPageSizeRect(paperSize, isLandscape);
                 _document.SetPageSize(pageRect);
 
@@ -172,22 +172,22 @@ namespace Sketch.Busi.Render2D
         {
             switch (paperSize)
             {
-                case PaperSizes.LETTER:
-                    return isLandscape ? PageSize.LETTER.Rotate() : PageSize.LETTER;
-                case PaperSizes.LEGAL:
-                    return isLandscape ? PageSize.LEGAL.Rotate() : PageSize.LEGAL;
+                case PaperSizes.Letter:
+                    return isLandscape ? PageSize.Letter.Rotate() : PageSize.Letter;
+                case PaperSizes.Legal:
+                    return isLandscape ? PageSize.Legal.Rotate() : PageSize.Legal;
                 case PaperSizes._11X17:
                     return isLandscape ? PageSize._11X17.Rotate() : PageSize._11X17;
-                case PaperSizes.ARCH_A:
-                    return isLandscape ? PageSize.ARCH_A.Rotate() : PageSize.ARCH_A;
-                case PaperSizes.ARCH_B:
-                    return isLandscape ? PageSize.ARCH_B.Rotate() : PageSize.ARCH_B;
-                case PaperSizes.ARCH_C:
-                    return isLandscape ? PageSize.ARCH_C.Rotate() : PageSize.ARCH_C;
-                case PaperSizes.ARCH_D:
-                    return isLandscape ? PageSize.ARCH_D.Rotate() : PageSize.ARCH_D;
-                case PaperSizes.ARCH_E:
-                    return isLandscape ? PageSize.ARCH_E.Rotate() : PageSize.ARCH_E;
+                case PaperSizes.Arch_A:
+                    return isLandscape ? PageSize.ArchA.Rotate() : PageSize.ArchA;
+                case PaperSizes.Arch_B:
+                    return isLandscape ? PageSize.ArchB.Rotate() : PageSize.ArchB;
+                case PaperSizes.Arch_C:
+                    return isLandscape ? PageSize.ArchC.Rotate() : PageSize.ArchC;
+                case PaperSizes.Arch_D:
+                    return isLandscape ? PageSize.ArchD.Rotate() : PageSize.ArchD;
+                case PaperSizes.Arch_E:
+                    return isLandscape ? PageSize.ArchE.Rotate() : PageSize.ArchE;
                 case PaperSizes.A3:
                     return isLandscape ? PageSize.A3.Rotate() : PageSize.A3;
                 case PaperSizes.A4:
@@ -199,7 +199,7 @@ namespace Sketch.Busi.Render2D
                 case PaperSizes.B5:
                     return isLandscape ? PageSize.B5.Rotate() : PageSize.B5;
                 default:
-                    return isLandscape ? PageSize.LETTER.Rotate() : PageSize.LETTER;
+                    return isLandscape ? PageSize.Letter.Rotate() : PageSize.Letter;
             }
         }
 
@@ -241,8 +241,8 @@ namespace Sketch.Busi.Render2D
                 {
                     // Applying the flip a second time cancels the one made in InitNewPage, so
                     // later content on this page is back in normal PDF coordinates.
-                    _cb.ConcatCTM(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);
-                    _cbUnder.ConcatCTM(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);
+                    _cb.ConcatCtm(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);
+                    _cbUnder.ConcatCtm(1, 0, 0, -1, 0, _cb.PdfDocument.PageSize.Height);
                 }
             }
             catch (Exception)
@@ -250,7 +250,7 @@ namespace Sketch.Busi.Render2D
             }
         }
 
-        override public void FinishOnePage(string sketchName, string levelName, string insured, string claimNum, object logo, string footerText)
+        override public void FinishOnePage(string sketchName, string levelName, string insured, string claimNum, object logo, string footerText, bool flip = false)
         {
             try
             {
@@ -300,10 +300,10 @@ namespace Sketch.Busi.Render2D
             _cbUnder.Clip();
             _cbUnder.NewPath();
 
-            // Layers are drawn in ascending id, so higher layers paint over lower ones. Text goes
+            // Layers (z-orders) are drawn in ascending id, so higher layers paint over lower ones. Text goes
             // on the top content, everything else on the under content, so text always sits above
             // shapes and images.
-            for (int layerid = 0; layerid < (int)SketchOwnedGraphics.Layer.NUM_LAYERS; layerid++)
+            foreach (int layerid in new SortedSet<int>(_primitives.Keys))
             {
                 List<Primitive> primitives;
                 if (_primitives.TryGetValue(layerid, out primitives))
@@ -315,24 +315,23 @@ namespace Sketch.Busi.Render2D
                         Primitive prim = primitives[idx];
                         switch (prim.TypeID)
                         {
-                            case Primitive.PrimitiveType.TEXT:
+                            case Primitive.PrimitiveType.Text:
                                 DrawText(_cb, prim);
                                 break;
-                            case Primitive.PrimitiveType.IMAGE:
+                            case Primitive.PrimitiveType.Image:
                                 DrawImage(_cbUnder, prim);
                                 break;
-                            case Primitive.PrimitiveType.NAMED_IMAGE:
+                            case Primitive.PrimitiveType.NamedImage:
                                 DrawNamedImage(_cbUnder, prim);
                                 break;
-                            case Primitive.PrimitiveType.IMAGE_POLYGON:
+                            case Primitive.PrimitiveType.ImagePolygon:
                                 DrawImagePolygon(_cbUnder, prim);
                                 break;
-                            case Primitive.PrimitiveType.ANGLE:
+                            case Primitive.PrimitiveType.Angle:
                                 CreateAnglePath(prim);
                                 DrawPath(_cbUnder, prim);
                                 break;
-                            case Primitive.PrimitiveType.POLYGON:
-                            case Primitive.PrimitiveType.CONNECTOR:
+                            case Primitive.PrimitiveType.Polygon:
                             default:
                                 DrawPath(_cbUnder, prim);
                                 break;
@@ -463,7 +462,7 @@ namespace Sketch.Busi.Render2D
                 // column 2
                 cnt = pos;
                 PointD offsetDir2 = new PointD(1.0, 0.0, 0.0);
-                offsetDir2 = offsetDir2.RotateXY(_fontAngle);
+                offsetDir2 = offsetDir2.RotateXY((_fontAngle).ToTurnDegrees());
                 // The value column's right edge sits left of the row end by the widths of columns
                 // 2 and 3 plus two column gaps.
                 whiteSpace = spaceBetweenCols;
@@ -482,7 +481,7 @@ namespace Sketch.Busi.Render2D
                 {
                     cnt = pos;
                     offsetDir2 = new PointD(1.0, 0.0, 0.0);
-                    offsetDir2 = offsetDir2.RotateXY(_fontAngle);
+                    offsetDir2 = offsetDir2.RotateXY((_fontAngle).ToTurnDegrees());
                     whiteSpace = spaceBetweenCols;
                     whiteSpace *= _scaleX;
                     whiteSpace /= _font_scale_factor; //Over correct
@@ -513,8 +512,8 @@ namespace Sketch.Busi.Render2D
                 if (ii + 1 < lines.Count)
                 {
                     offsetDir = new PointD(1.0, 0.0, 0.0);
-                    offsetDir = offsetDir.RotateXY(_fontAngle);
-                    offsetDir = offsetDir.RotateXY(90.0);
+                    offsetDir = offsetDir.RotateXY((_fontAngle).ToTurnDegrees());
+                    offsetDir = offsetDir.RotateXY((90.0).ToTurnDegrees());
                     charHt *= _scaleY;
                     offsetDir = offsetDir.Multiply(charHt + PTS_GAP_ROOF_ANNOTATION);
 
@@ -596,7 +595,7 @@ namespace Sketch.Busi.Render2D
                 int n = reader.NumberOfPages;
                 Console.WriteLine("There are " + n + " pages in the original file.");
                 // step 1: creation of a document-object 
-                Document document = new Document(reader.GetPageSizeWithRotation(1));
+                iTextSharp.text.Document document = new iTextSharp.text.Document(reader.GetPageSizeWithRotation(1));
                 // step 2: we create a writer that listens to the document 
                 PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(destinationFile, FileMode.Create));
                 // step 3: we open the document 
@@ -766,7 +765,7 @@ namespace Sketch.Busi.Render2D
                 _fontSize *= _font_scale_factor;
                 BaseFont bf = _defaultBaseFont;
                 cb.BeginText();
-                cb.SetRGBColorFill(SysCore.GetRed(prim.PenColor), SysCore.GetGreen(prim.PenColor), SysCore.GetBlue(prim.PenColor));
+                cb.SetRgbColorFill(SysCore.GetRed(prim.PenColor), SysCore.GetGreen(prim.PenColor), SysCore.GetBlue(prim.PenColor));
                 cb.SetFontAndSize(bf, _fontSize);
 
                 float x = (float)prim.Point.X + _centerOffsetX;
@@ -814,27 +813,27 @@ namespace Sketch.Busi.Render2D
                 // Filling needs both a fill type other than NONE and a fill style other than None.
                 // FOREGROUND fills are edged in the pen colour; other fills are edged in the fill
                 // colour, so the edge blends in.
-                if (prim.RenderFillType != RenderFillType.NONE && (int)prim.FillStyle != (int)Brush.Kind.None)
+                if (prim.RenderFillType != RenderFillType.RFT_NONE && (int)prim.FillStyle != (int)RenderFillStyle.RFS_NONE)
                 {
-                    if (prim.RenderFillType == RenderFillType.FOREGROUND)
+                    if (prim.RenderFillType == RenderFillType.RFT_BOTH)
                     {
-                        cbUnder.SetColorStroke(new iTextSharp.text.Color(SysCore.GetRed(prim.PenColor), SysCore.GetGreen(prim.PenColor), SysCore.GetBlue(prim.PenColor)));
+                        cbUnder.SetColorStroke(new iTextSharp.text.BaseColor(SysCore.GetRed(prim.PenColor), SysCore.GetGreen(prim.PenColor), SysCore.GetBlue(prim.PenColor)));
                     }
                     else
                     {
-                        cbUnder.SetColorStroke(new iTextSharp.text.Color(SysCore.GetRed(prim.FillColor), SysCore.GetGreen(prim.FillColor), SysCore.GetBlue(prim.FillColor)));
+                        cbUnder.SetColorStroke(new iTextSharp.text.BaseColor(SysCore.GetRed(prim.FillColor), SysCore.GetGreen(prim.FillColor), SysCore.GetBlue(prim.FillColor)));
                     }
 
-                    cbUnder.SetRGBColorFill(SysCore.GetRed(prim.FillColor), SysCore.GetGreen(prim.FillColor), SysCore.GetBlue(prim.FillColor));
+                    cbUnder.SetRgbColorFill(SysCore.GetRed(prim.FillColor), SysCore.GetGreen(prim.FillColor), SysCore.GetBlue(prim.FillColor));
 
                     cbUnder.FillStroke();
                 }
 
                 // The outline is drawn in the pen colour for every fill type except BACKGROUND. A
                 // BACKGROUND primitive therefore shows only its fill.
-                if (prim.RenderFillType != RenderFillType.BACKGROUND)
+                if (prim.RenderFillType != RenderFillType.RFT_FILL)
                 {
-                    cbUnder.SetColorStroke(new iTextSharp.text.Color(SysCore.GetRed(prim.PenColor), SysCore.GetGreen(prim.PenColor), SysCore.GetBlue(prim.PenColor)));
+                    cbUnder.SetColorStroke(new iTextSharp.text.BaseColor(SysCore.GetRed(prim.PenColor), SysCore.GetGreen(prim.PenColor), SysCore.GetBlue(prim.PenColor)));
                     cbUnder.Stroke();
                 }
             }
@@ -850,15 +849,15 @@ namespace Sketch.Busi.Render2D
                 if (imagePNG == null)
                     return;
 
-                iTextSharp.text.Image img = iTextSharp.text.Image.GetInstance(imagePNG, ImageFormat.Png);
+                iTextSharp.text.Image img = GetPdfImage(imagePNG);
 
                 // flip the axes around
                 float pageHeight = 0;
                 if (_cb != null && _cbUnder != null)
                 {
                     pageHeight = _cb.PdfDocument.PageSize.Height;
-                    _cb.ConcatCTM(1, 0, 0, -1, 0, pageHeight);
-                    _cbUnder.ConcatCTM(1, 0, 0, -1, 0, pageHeight);
+                    _cb.ConcatCtm(1, 0, 0, -1, 0, pageHeight);
+                    _cbUnder.ConcatCtm(1, 0, 0, -1, 0, pageHeight);
                 }
 
                 // The caller's y is measured from the top down to the image's top edge. PDF needs
@@ -875,8 +874,8 @@ namespace Sketch.Busi.Render2D
 
                 if (_cb != null && _cbUnder != null)
                 {
-                    _cb.ConcatCTM(1, 0, 0, -1, 0, pageHeight);
-                    _cbUnder.ConcatCTM(1, 0, 0, -1, 0, pageHeight);
+                    _cb.ConcatCtm(1, 0, 0, -1, 0, pageHeight);
+                    _cbUnder.ConcatCtm(1, 0, 0, -1, 0, pageHeight);
                 }
             }
             catch (Exception)
@@ -896,8 +895,8 @@ namespace Sketch.Busi.Render2D
                 if (_cb != null && _cbUnder != null)
                 {
                     pageHeight = _cb.PdfDocument.PageSize.Height;
-                    _cb.ConcatCTM(1, 0, 0, -1, 0, pageHeight);
-                    _cbUnder.ConcatCTM(1, 0, 0, -1, 0, pageHeight);
+                    _cb.ConcatCtm(1, 0, 0, -1, 0, pageHeight);
+                    _cbUnder.ConcatCtm(1, 0, 0, -1, 0, pageHeight);
                 }
 
                 PointD projPt = Project(prim.Point);
@@ -921,7 +920,7 @@ namespace Sketch.Busi.Render2D
                     PointD br = new PointD(-halfW, -halfH, 0);
                     Polygon pg = new Polygon();
                     pg.SetAsQuad(tl, tr, bl, br);
-                    pg.RotateXY(-prim.Angle);
+                    pg.RotateXY((-prim.Angle).ToTurnDegrees());
 
                     PointD pt1 = pg.GetPoint(0);
                     double xoff = pt1.X - tl.X;
@@ -936,7 +935,9 @@ namespace Sketch.Busi.Render2D
                     //Compute Origin To Zero
                     PointD botLeft = new PointD();
                     PointD topRt = new PointD();
-                    pg.GetBoundingCube(ref botLeft, ref topRt);
+                    BoundingCube pgCube = pg.GetBoundingCube();
+                    botLeft = pgCube.Lo;
+                    topRt = pgCube.Hi;
                     // After the quad is moved back to positive space, any part still below zero is
                     // shifted up, so the rotated image's bounding box starts at the origin.
                     double xshift = (botLeft.X < 0) ? -botLeft.X : 0;
@@ -960,8 +961,8 @@ namespace Sketch.Busi.Render2D
 
                 if (_cb != null && _cbUnder != null)
                 {
-                    _cb.ConcatCTM(1, 0, 0, -1, 0, pageHeight);
-                    _cbUnder.ConcatCTM(1, 0, 0, -1, 0, pageHeight);
+                    _cb.ConcatCtm(1, 0, 0, -1, 0, pageHeight);
+                    _cbUnder.ConcatCtm(1, 0, 0, -1, 0, pageHeight);
                 }
             }
             catch (Exception)
@@ -974,7 +975,7 @@ namespace Sketch.Busi.Render2D
             try
             {
                 Image bitmapImage = GetImage(prim.ImageName);
-                iTextSharp.text.Image pdfImage = iTextSharp.text.Image.GetInstance(bitmapImage, System.Drawing.Imaging.ImageFormat.Png);
+                iTextSharp.text.Image pdfImage = GetPdfImage(bitmapImage);
 
                 PointD projPt = Project(prim.Point);
                 float x = (float)projPt.X + _centerOffsetX;
@@ -1007,12 +1008,25 @@ namespace Sketch.Busi.Render2D
         }
 
 
+        /// <summary>
+        /// The image as a PDF image, passed as PNG bytes (iTextSharp.LGPLv2.Core takes no
+        /// System.Drawing image).
+        /// </summary>
+        private static iTextSharp.text.Image GetPdfImage(Image image)
+        {
+            using (var ms = new MemoryStream())
+            {
+                image.Save(ms, ImageFormat.Png);
+                return iTextSharp.text.Image.GetInstance(ms.ToArray());
+            }
+        }
+
         private void DrawImagePolygon(PdfContentByte cbUnder, Primitive prim)
         {
             try
             {
                 Image bitmapImage = GetImage(prim.ImageName);
-                iTextSharp.text.Image pdfImage = iTextSharp.text.Image.GetInstance(bitmapImage, System.Drawing.Imaging.ImageFormat.Png);
+                iTextSharp.text.Image pdfImage = GetPdfImage(bitmapImage);
 
                 // The pattern tile is exactly one image in size, so the polygon is filled with
                 // repeated copies of the image.
@@ -1105,7 +1119,7 @@ namespace Sketch.Busi.Render2D
             // back, so scaling and rotation happen about prim.Point.
             angleXform.Translate(negRefPt);
             angleXform.Scale(scale);
-            angleXform.RotateXY(-prim.Angle);
+            angleXform.RotateXY((-prim.Angle).ToTurnDegrees());
             angleXform.Translate(refPoint);
 
             // Left angle segment
@@ -1114,7 +1128,7 @@ namespace Sketch.Busi.Render2D
             pts1[1] = new PointD(refPoint.X - 16, refPoint.Y + 10, 0.0);
             pts1[0] = angleXform.Matrix.Transform(pts1[0]);
             pts1[1] = angleXform.Matrix.Transform(pts1[1]);
-            PathItem pi1 = new PathItem(PathItemType.LINES, pts1);
+            PathItem pi1 = new PathItem(PathItemType.Lines, pts1);
             Figure fig1 = new Figure();
             fig1.Add(pi1);
             prim.Path.Figures.Add(fig1);
@@ -1125,7 +1139,7 @@ namespace Sketch.Busi.Render2D
             pts2[1] = new PointD(refPoint.X, refPoint.Y + 10, 0.0);
             pts2[0] = angleXform.Matrix.Transform(pts2[0]);
             pts2[1] = angleXform.Matrix.Transform(pts2[1]);
-            PathItem pi2 = new PathItem(PathItemType.LINES, pts2);
+            PathItem pi2 = new PathItem(PathItemType.Lines, pts2);
             Figure fig2 = new Figure();
             fig2.Add(pi2);
             prim.Path.Figures.Add(fig2);
@@ -1136,7 +1150,7 @@ namespace Sketch.Busi.Render2D
             pts3[1] = new PointD(refPoint.X - 4 - 16, refPoint.Y - 4.0 + 10, 0.0);
             pts3[0] = angleXform.Matrix.Transform(pts3[0]);
             pts3[1] = angleXform.Matrix.Transform(pts3[1]);
-            PathItem pi3 = new PathItem(PathItemType.LINES, pts3);
+            PathItem pi3 = new PathItem(PathItemType.Lines, pts3);
             Figure fig3 = new Figure();
             fig3.Add(pi3);
             prim.Path.Figures.Add(fig3);
@@ -1147,7 +1161,7 @@ namespace Sketch.Busi.Render2D
             pts4[1] = new PointD(refPoint.X - 4 - 2, refPoint.Y - 4.0 - 2.0, 0.0);
             pts4[0] = angleXform.Matrix.Transform(pts4[0]);
             pts4[1] = angleXform.Matrix.Transform(pts4[1]);
-            PathItem pi4 = new PathItem(PathItemType.LINES, pts4);
+            PathItem pi4 = new PathItem(PathItemType.Lines, pts4);
             Figure fig4 = new Figure();
             fig4.Add(pi4);
             prim.Path.Figures.Add(fig4);
@@ -1158,7 +1172,7 @@ namespace Sketch.Busi.Render2D
             pts5[1] = new PointD(refPoint.X - 4 - 16 - 2, refPoint.Y - 4.0 + 10 - 2.0, 0.0);
             pts5[0] = angleXform.Matrix.Transform(pts5[0]);
             pts5[1] = angleXform.Matrix.Transform(pts5[1]);
-            PathItem pi5 = new PathItem(PathItemType.LINES, pts5);
+            PathItem pi5 = new PathItem(PathItemType.Lines, pts5);
             Figure fig5 = new Figure();
             fig5.Add(pi5);
             prim.Path.Figures.Add(fig5);

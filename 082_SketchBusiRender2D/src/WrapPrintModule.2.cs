@@ -5,7 +5,6 @@ using Sketch.Interface.Extras;
 using Sketch.Sys;
 using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
-using Sketch.Busi.Render2D.Print;
 
 namespace Sketch.Busi.Render2D
 
@@ -35,16 +34,16 @@ namespace Sketch.Busi.Render2D
 
 			int surface = 0;
 
-			saveView = new View(pDoc.GetIsMetric());
-			saveView.CopyFrom(view);
+			saveView = pDoc.Manager.CreateTempObject<View>();
+			saveView.CopyFromKeepIDs(view);
 
 			View pWorkingView = pDoc.GetView("--Internal Working View--");
-			if (pWorkingView != null && (pWorkingView.Type == View.ViewType.eElevationView))
+			if (pWorkingView != null && (pWorkingView.Type == View.ViewType.Elevation))
 			{
 				// When the workspace is in wall elevation editing, its objects are moved into plan
 				// space for printing and are moved back after drawing.
-				Base pBase = pDoc.GetByID(pWorkingView.ElevationWallID);
-				if (pBase != null && pBase.IsA(WallBase.TypeID))
+				Base pBase = pDoc.GetByID<Base>(pWorkingView.ElevationWallID);
+				if (pBase != null && pBase.IsA(TypeID.WallBase))
 				{
 					elevationEditWall = (WallBase)pBase;
 					surface = pWorkingView.ElevationWallSurface;
@@ -62,7 +61,7 @@ namespace Sketch.Busi.Render2D
 			DisplayParams dp = new DisplayParams((displayFlags == 0) ? (uint)EDisplayFlags.ePlanOption : (uint)0, view, engine);
 			dp.ForReport = forReport;
 
-			SktIDs pathToRecord = pLevel.GetPath();
+			SktIDs pathToRecord = pLevel.GetPathIDs();
 			dp.view.SetCurrent(pathToRecord);
 
 			// turn off what we don't want on
@@ -123,7 +122,7 @@ namespace Sketch.Busi.Render2D
 			{
 				foreach(SktID id in sketchObjects)
 				{
-					var pObj = pLevel.GetByID(id);
+					var pObj = pLevel.GetByID<Base>(id);
 					if(pObj != null)
 					{
 						pObj.GetBoundingCube(ref pointMin, ref pointMax, dp);
@@ -199,7 +198,7 @@ namespace Sketch.Busi.Render2D
 
 			// Restores the shared print view, which SetCurrent, the display flags and the
 			// projection changes above all modified in place.
-			view.CopyFrom(saveView);
+			view.CopyFromKeepIDs(saveView);
 
 			// wall elevation edit in workspace printing
 			if(elevationEditWall != null)
@@ -219,7 +218,7 @@ namespace Sketch.Busi.Render2D
 		public bool AdjustZoomForTextAnnotations(Level pLevel, ref PointD lo, ref PointD hi, DisplayParams dp, Action<PointD, PointD> adjustZoom)
 		{
 			var allLabels = new Lbls();
-			pLevel.GetChildrenByType<Lbl>(Lbl.TypeID, allLabels);
+			pLevel.GetChildrenByType<Lbl>(TypeID.Lbl, allLabels);
 
 			if(allLabels.Count <= 0)
 			{
@@ -353,9 +352,9 @@ namespace Sketch.Busi.Render2D
 
 			// Printing works from a temporary copy added to the document so that the stored print
 			// view is never altered. The copy is deleted after drawing.
-			var copyView = new View(doc.GetIsMetric());
+			var copyView = doc.Manager.CreateTempObject<View>();
 			doc.AddChild(copyView);
-			copyView.CopyFrom(view);
+			copyView.CopyFromWithNewIDs(view);
 			view = copyView;
 
 			var dp = new DisplayParams((uint)EDisplayFlags.ePlanOption, view, engine);
@@ -380,8 +379,8 @@ namespace Sketch.Busi.Render2D
 			hi = new PointD(lo.X + feetToDraw, hi.Y, hi.Z);
 			hi = hi.Add(idealBorder);		// Right border
 			dp.view.SetViewPort(clipRect, false);
-			dp.view.ZoomTo(lo, hi, true);
-			var baseSize = scale * dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_FONT_SIZE_TINY, false);
+			dp.view.ZoomTo(new BoundingCube(lo, hi), true);
+			var baseSize = scale * dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_TINY_FONT, false);
 			dp.view.BaseFontPoints = SktMath.RoundDoubleToInt(baseSize);
 			int dpi_x;
 			int dpi_y;
@@ -399,7 +398,7 @@ namespace Sketch.Busi.Render2D
 			dp.engine.Finish();
 
 			// Get rid of our print surrogate view.
-			doc.DeleteChildByID(dp.view.ID);
+			doc.DeleteChild(dp.view);
 		}
 
 		void DrawTear(DisplayParams dp, double tearPos)
@@ -441,8 +440,8 @@ namespace Sketch.Busi.Render2D
 				return;
 
 			// Save off printable
-			saveView = new View(pDoc.GetIsMetric());
-			saveView.CopyFrom(view);
+			saveView = pDoc.Manager.CreateTempObject<View>();
+			saveView.CopyFromKeepIDs(view);
 
 			DisplayParams dp = new DisplayParams((uint)EDisplayFlags.ePlanOption, view, engine);
 
@@ -450,7 +449,7 @@ namespace Sketch.Busi.Render2D
 			dp.roofReportParams._PIImported = pLevel.IsPiImported;
 
 			// Settings
-			var pathToRecord = pLevel.GetPath();
+			var pathToRecord = pLevel.GetPathIDs();
 			dp.view.SetCurrent(pathToRecord);
 			dp.view.SetDisplayFlag((uint)EDisplayFlags.eMouseHighlight, false);
 			dp.view.SetDisplayFlag((uint)EDisplayFlags.eRenderIn3DText, false);
@@ -458,7 +457,7 @@ namespace Sketch.Busi.Render2D
 
 			// Get roof objects
 			StdRoof2s sRoofs = new StdRoof2s();
-			pLevel.GetChildrenByType<StdRoof2>(StdRoof2.TypeID, sRoofs);
+			pLevel.GetChildrenByType<StdRoof2>(TypeID.StdRoof2, sRoofs);
 			PointD min = PointD.Max;
 			PointD max = PointD.Min;
 			foreach(var roof in sRoofs)
@@ -519,7 +518,7 @@ namespace Sketch.Busi.Render2D
 
 			UpdateScopeLabelText(dp, engine, pLevel, ref scopeData);
 
-			view.CopyFrom(saveView);
+			view.CopyFromKeepIDs(saveView);
 
 			dp.engine.Finish();
 		}
@@ -533,8 +532,8 @@ namespace Sketch.Busi.Render2D
 			if(pLevel == null || toadd == null)
 				return;
 
-			var all = new RoofWireFrame2s();
-			pLevel.GetObjsByType<RoofWireFrame2>(RoofWireFrame2.TypeID, all, false, true);
+			var all = new List<RoofWireFrame2>();
+			pLevel.GetObjsByType<RoofWireFrame2>(TypeID.RoofWireFrame2, all);
 			if(group != null)
 			{
 				var IDs = group.GetRoofIDs();
@@ -561,9 +560,9 @@ namespace Sketch.Busi.Render2D
 			var origStyle = dp.engine.GetLineStyle();
 			var fontName = "Arial";
 
-			dp.engine.SetFont(fontName, dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_FONT_SIZE_TINY, false), RenderFontStyle.eFontNormal, 0.0);
+			dp.engine.SetFont(fontName, dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_TINY_FONT, false), RenderFontStyle.REGULAR, 0.0);
 			dp.engine.SetLineWidth(1.0 / 4.0);
-			dp.engine.SetLineStyle(RenderLineStyle.eLineSetDash);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
 			dp.engine.SetPenColor(SysCore.STDCOLOR_GRAY);
 
 			// Letters are numbered across all rooms in order: A to Z, then A1 to Z1, A2 and so on.
@@ -575,7 +574,7 @@ namespace Sketch.Busi.Render2D
 				for(int j = 0, displayCount = data.DisplayCount; j < displayCount; j++)
 				{
 					var scaledPoly = data.AreaPolys[j];
-					dp.engine.Polygon(scaledPoly, RenderFillType.eFillNonZero);
+					dp.engine.Polygon(scaledPoly, RenderFillType.RFT_FILL);
 					char letter = (char)((id % 26) + 'A');
 					var str = char.ToString(letter);
 					if(id >= 26)
@@ -586,7 +585,7 @@ namespace Sketch.Busi.Render2D
 					var center = scaledPoly.GetCenterPoint();
 					double midX;
 					double midY;
-					dp.engine.Text(str, center, out midX, out midY, SK_TEXT_JUSTIFY.eTextJustCenter);
+					dp.engine.Text(str, center, out midX, out midY, SK_TEXT_JUSTIFY.SK_TEXT_CENTER);
 					id++;
 				}
 			}
@@ -604,7 +603,7 @@ namespace Sketch.Busi.Render2D
 
 			// set font size  
 			// first reset the baseFontPoints, and then ask for the font size.
-			double baseSize = scale * dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_FONT_SIZE_TINY, false);
+			double baseSize = scale * dp.view.GetFontPoints(SKT_FONT_SIZE.SKT_TINY_FONT, false);
 			dp.view.BaseFontPoints = SktMath.RoundDoubleToInt(baseSize);
 
 			// set pixels per inch to the resolution of the printer,
@@ -621,7 +620,7 @@ namespace Sketch.Busi.Render2D
 			// If not using print view print scale, fit to the page.
 			if(!useScale)
 			{
-				dp.view.ZoomTo(lo, hi);
+				dp.view.ZoomTo(new BoundingCube(lo, hi));
 			}
 			else
 			{
@@ -693,8 +692,7 @@ namespace Sketch.Busi.Render2D
 		/// </summary>
 		public void UpdateScopeLabelText(DisplayParams dp, RenderBase2d prtEngine, Level pLevel, ref System.Xml.Linq.XDocument scopeData)
 		{
-			var rms = new Rooms();
-			pLevel.GetRooms(rms, true);
+			var rms = new List<Room>(pLevel.GetRooms(true));
 
 			if(scopeData == null)
 			{
@@ -721,7 +719,7 @@ namespace Sketch.Busi.Render2D
 			}
 
 			var roofs = new StdRoof2s();
-			pLevel.GetChildrenByType<StdRoof2>(StdRoof2.TypeID, roofs);
+			pLevel.GetChildrenByType<StdRoof2>(TypeID.StdRoof2, roofs);
 			foreach(var roof in roofs)
 			{
 				var varsForRoof = new VariableRefs();
@@ -756,7 +754,7 @@ namespace Sketch.Busi.Render2D
 			double varValue;
 			// Values are read from the object itself. A variable it cannot resolve is written as
 			// whatever GetVariable leaves in varValue.
-			dim.GetVariable(varRef.@var, out varValue, null);
+			dim.GetVariable(varRef.@var, out varValue, null, true);
 			var valData = new System.Xml.Linq.XElement("VarValue", varValue);
 			varData.Add(valData);
 			ele.Add(varData);

@@ -12,6 +12,7 @@ using Sketch.Sys;
 using SKU = System.Int32;
 
 using Res = Sketch.Data.Res.RC;
+using Color = System.Drawing.Color;
 
 namespace Sketch.Busi.Render2D
     {
@@ -37,7 +38,7 @@ public partial class WrapPrintModule : IPrint
 
         //d4189: work on each level of each structure
         List<Structure> structures = new List<Structure>();
-        pDoc.GetStructures(structures);
+        structures.AddRange(pDoc.ChildrenOfType<Structure>());
         Level firstLevelFound = null;
         //d4099: update surfaces first - this is normally done in Level.Draw but we are doing 
         //       in the wrong order - as it calls display with an empty engine
@@ -49,11 +50,10 @@ public partial class WrapPrintModule : IPrint
             {
             Structure structure = structures[i];
             // Only basic structures are printed and counted in areas.
-            if (structure.StructureType != StructureType.Basic)
+            if (structure.StructureType != StructureType.Proposed)
                 continue;
 
-            Levels levels = new Levels();
-            structure.GetLevels(levels);
+            var levels = new List<Level>(structure.GetLevels());
             int levelCount = levels.Count;
             for (int j = 0; j < levelCount; ++j)
                 {
@@ -61,7 +61,7 @@ public partial class WrapPrintModule : IPrint
                 // Kept as the first level seen, for use by later code.
                 if (firstLevelFound == null)
                     firstLevelFound = level;
-                SktIDs levelPath = level.GetPath();
+                SktIDs levelPath = level.GetPathIDs();
                 // Wall surfaces are updated before area calculation because the normal update
                 // happens during drawing, which comes later here.
                 UpdateWallSurfacesVisitor usVisitor = new UpdateWallSurfacesVisitor(true, levelPath);
@@ -110,8 +110,8 @@ public partial class WrapPrintModule : IPrint
         double scaler = calcedScale * 1.15;
         // Bounds are replaced by the whole clip rect in model units so CenterLevels spreads the
         // spare width evenly across each row.
-        levelBounds = new PointD(SysCore.PixelsToSKU((SKU)clipRect.Width, (int)pixelsPerInch, calcedScale),
-            SysCore.PixelsToSKU((SKU)clipRect.Height, (int)pixelsPerInch, calcedScale), levelBounds.Z);
+        levelBounds = new PointD(SysCore.PixelsToSKU((int)clipRect.Width, (int)pixelsPerInch, calcedScale),
+            SysCore.PixelsToSKU((int)clipRect.Height, (int)pixelsPerInch, calcedScale), levelBounds.Z);
         CenterLevels(levelPrintDatas, rows, cols, levelBounds); // adjusts patterns etc
 
         //d3399: draw border around clip rect to verify size etc
@@ -216,7 +216,7 @@ public partial class WrapPrintModule : IPrint
                     double multiplier = 0d;
                     double dim = 0.0;
 
-                    AreaCalcs.GetPolygonDims(aPoly, ref width, ref height, ref multiplier, ref dim);
+                    AreaCalcs.GetPolygonDims(aPoly, out width, out height, out multiplier, out dim);
                     //  convert to characters
                     char chr = (char)(character % 26 + 65);
 
@@ -583,7 +583,7 @@ public partial class WrapPrintModule : IPrint
                         continue;
                         }
                     double xWhole = 0d, yWhole = 0d, multiplier = 0d;
-                    AreaCalcs.GetPolygonDims(polygon, ref xWhole, ref yWhole, ref multiplier);
+                    AreaCalcs.GetPolygonDims(polygon, out xWhole, out yWhole, out multiplier);
                     // Dimensions here are always divided by 1524 and shown as feet, whatever
                     // LoadAreas decides for metric documents.
                     xWhole = xWhole / 1524;
@@ -796,7 +796,7 @@ public partial class WrapPrintModule : IPrint
             double compassRotation = doc.CompassRotation; // [degrees]
             // Rotation goes first, then scale, then translation, so the compass turns about its
             // own centre.
-            transform.RotateXY(compassRotation);
+            transform.RotateXY((compassRotation).ToTurnDegrees());
             }
         transform.Scale(new PointD(scaleFactor, scaleFactor, 1.0d));
         transform.Translate(translation);
@@ -813,7 +813,7 @@ public partial class WrapPrintModule : IPrint
         double radiusPixels = transform.TransformVector(pRad).MagnitudeXY;
         //gray circle for background 
         dp.engine.SetFillColor(SysCore.STDCOLOR_LIGHTGRAY);
-        dp.engine.Arc(pCtr, radiusPixels, RenderFillType.FILL, 0.0d, 360.0d);
+        dp.engine.Arc(pCtr, radiusPixels, RenderFillType.RFT_FILL, 0.0d, 360.0d);
         //red north arrow
         double thick = 0.1d;
         PointD pt1 = new PointD(0.0d, 0.80d, 0.0d);
@@ -834,14 +834,14 @@ public partial class WrapPrintModule : IPrint
         poly1.Transform(transform);
         poly2.Transform(transform);
         dp.engine.SetFillColor(SysCore.STDCOLOR_WHITE);
-        dp.engine.Polygon(poly1, RenderFillType.FILL);
+        dp.engine.Polygon(poly1, RenderFillType.RFT_FILL);
         dp.engine.SetFillColor(SysCore.STDCOLOR_RED);
-        dp.engine.Polygon(poly2, RenderFillType.FILL);
+        dp.engine.Polygon(poly2, RenderFillType.RFT_FILL);
         // don't ask me why positive y is south 
         Polygon poly3 = CalcCompassN(new PointD(0.0, 1.50d, 0.0d), 0.25d, 0.5d, 0.03125d);
         poly3.Transform(transform);
         dp.engine.SetFillColor(SysCore.STDCOLOR_BLACK);
-        dp.engine.Polygon(poly3, RenderFillType.FILL);
+        dp.engine.Polygon(poly3, RenderFillType.RFT_FILL);
         } // DrawCompass()
     //d6470 REFACTOR OF USE of compass and north arrow
     // Try doing the rotation and scaling last so drawn clockwise.
@@ -852,7 +852,7 @@ public partial class WrapPrintModule : IPrint
         backOriginToCenter.Translate(ctrPt);
 
         Mat4 rotate180 = new Mat4();
-        rotate180.RotateXY(180.0d);
+        rotate180.RotateXY((180.0d).ToTurnDegrees());
 
         double wHalf = w * 0.5d;
         double relLeft = -wHalf;

@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sketch.Sys;
-using static Sketch.CoreEnumerations;
-using static Sketch.Sys.Sys;
+using Sketch.CoreEnumerations;
+using static Sketch.Busi.Render2D.SysDrawNames;
 
 namespace Sketch.Busi.Render2D
 {
@@ -22,7 +22,7 @@ namespace Sketch.Busi.Render2D
                 return;
 
             Level pLevel;
-            pDoc.GetExteriorLevel(out pLevel);
+            pLevel = pDoc.GetExteriorLevel();
             if (pLevel == null)
                 return;
 
@@ -140,7 +140,7 @@ namespace Sketch.Busi.Render2D
             View pView,
             int clearColor)
         {
-            if (pDoc == null || pView == null || pView.Type != View.ViewType.I_VIEW_3D)
+            if (pDoc == null || pView == null || pView.Type != View.ViewType.Camera)
                 return null;
 
             RenderBase3d engine3d = null;
@@ -153,7 +153,7 @@ namespace Sketch.Busi.Render2D
                 // The OpenGL engine draws into the bitmap's device context. That handle stays held
                 // until ReleaseHdc after the image buffer is read.
                 var hDc = graphics.GetHdc();
-                engine3d = GetOpenGlEngine(pDoc.GetHost(), hDc);
+                engine3d = GetOpenGlEngine(pDoc.Host, hDc);
             }
             else
             {
@@ -245,8 +245,8 @@ namespace Sketch.Busi.Render2D
 
             PointD target = (lo + hi) * 0.5f;
             PointD direction = new PointD(0.1, -1.0, 0.9);
-            View view = new View(dp.view.GetIsMetric());
-            view.Type = View.ViewType.I_VIEW_3D;
+            View view = dp.view.Manager.CreateTempObject<View>();
+            view.Type = View.ViewType.Camera;
             view.SetDisplayFlag(SK_DRAW_PERSP, true);
 
 
@@ -265,8 +265,8 @@ namespace Sketch.Busi.Render2D
             // from GetBoundingCube is the fallback when there are no points (non-exterior level)
             // or the perspective fit returns false. hi and lo are passed by ref, so
             // ZoomTo3dPerspective can change the cube the fallback then uses.
-            if (modelPoints == null || view.ZoomTo3dPerspective(modelPoints, ref hi, ref lo) == false)
-                view.ZoomTo3d(hi, lo);  // hi and lo reused in ZoomTo3dPerspective to calculate the bouding cube
+            if (modelPoints == null || view.ZoomTo3dPerspective(modelPoints, new BoundingCube(hi, lo)) == false)
+                view.ZoomTo3d(new BoundingCube(hi, lo));  // hi and lo reused in ZoomTo3dPerspective to calculate the bouding cube
 
             return view;
         }
@@ -328,7 +328,7 @@ namespace Sketch.Busi.Render2D
                 wireframe.GetObjsByType(SK_ROOF_WIRE_FACE, faces);
                 foreach (var face in faces)
                 {
-                    face.Polygon3D(ref poly);
+                    poly = face.Polygon3D();
                     for (int i = 0; i < poly.Count; i++)
                         points.Add(poly[i]);
                 }
@@ -384,8 +384,7 @@ namespace Sketch.Busi.Render2D
             if (rrp == null)
                 return;
 
-            RoofWalls walls = new RoofWalls();
-            level.GetRoofWalls(walls, false);
+            var walls = new List<RoofWall>(level.GetRoofWalls());
             foreach (RoofWall wall in walls)
             {
                 if (wall == null)
@@ -395,13 +394,13 @@ namespace Sketch.Busi.Render2D
             }
 
 
-            var ridgesStd = StdRoof2.GetRidgeLinesOld(false, false, roofs);
-            var hipsStd = StdRoof2.GetRidgeLinesOld(true, false, roofs);
+            var ridgesStd = StdRoof2.GetRidgeLinesOld(false, false, roofs, null);
+            var hipsStd = StdRoof2.GetRidgeLinesOld(true, false, roofs, null);
 
-            var valleyStd = StdRoof2.GetValleyLinesOld(roofs);
+            var valleyStd = StdRoof2.GetValleyLinesOld(roofs, false, null);
 
             //true: PERIMETER / PERIMETER_EAVE lines on roofs are identified in the report
-            var perimeterStd = StdRoof2.GetEdgeLines(false, roofs, true);
+            var perimeterStd = StdRoof2.GetEdgeLines(false, roofs, true, null);
 
             var ridgesWF = new List<Roof2.EdgeInfo>();
             var hipsWF = new List<Roof2.EdgeInfo>();
@@ -428,7 +427,7 @@ namespace Sketch.Busi.Render2D
 
                 int c = closedSector.GetRefAreaColor();	// "AREA_COLOR"
                 dp.engine.SetPenColor(c); dp.engine.SetFillColor(c);
-                dp.engine.Polygon(closedSector.InteriorPolygon, RenderFillType.SolidWithBorder);
+                dp.engine.Polygon(closedSector.InteriorPolygon, RenderFillType.RFT_BOTH);
             }
 
             dp.engine.SetPenColor(LightGray);
@@ -621,10 +620,10 @@ namespace Sketch.Busi.Render2D
 
 
             RenderFillType olderFill = new RenderFillType();
-            w.StandardSetDrawProps(dp, (int)TypeID.SK_ROOF_WALL, ref olderFill);
+            w.StandardSetDrawProps(dp, (int)TypeID.RoofWall, out olderFill);
             for (var polyIndex = 0; polyIndex < numPolys; polyIndex++)
             {
-                var rrvFacePts = RoofWall.GetSurfaceLinePerPoly(polys[polyIndex]);
+                var rrvFacePts = w.GetSurfaceLinePerPoly(polys[polyIndex]);
                 if (rrvFacePts != null)
                     dp.engine.Line(rrvFacePts);
             }
@@ -648,7 +647,7 @@ namespace Sketch.Busi.Render2D
         static void RoofReportDisplayLineLabel(DisplayParams dp, Roof2.EdgeInfo line, RoofReportStore rrs)
         {
             dp.engine.SetFont("Tahoma");
-            dp.engine.SetFont(RenderFontStyle.RegularTextFont);
+            dp.engine.SetFont(RenderFontStyle.REGULAR);
             dp.engine.SetFont(LOW_RES_FONT_SIZE);
 
 
@@ -662,9 +661,9 @@ namespace Sketch.Busi.Render2D
 
             lineStore.label.faceName = "Tahoma";
             lineStore.label.sizePts = LOW_RES_FONT_SIZE;
-            lineStore.label.style = RenderFontStyle.RegularTextFont;
+            lineStore.label.style = RenderFontStyle.REGULAR;
             lineStore.label.color = dp.engine.GetPenColor();
-            lineStore.label.justify = SK_TEXT_JUSTIFY.TEXT_ALIGN_CENTER;
+            lineStore.label.justify = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
 
             rrs.lines.Add(lineStore);
 
@@ -708,7 +707,7 @@ namespace Sketch.Busi.Render2D
         {
             dp.engine.SetZOrder(8);
 
-            var faces = wireframe.GetFaces();
+            var faces = new RoofWireFaces(wireframe.GetFaces());
             if (faces == null)
                 return;
 
@@ -719,7 +718,7 @@ namespace Sketch.Busi.Render2D
                     continue;
 
                 var rrsf = new RoofReportStore.FaceStore();
-                rrsf.facePoly = new Polygon(f.Polygon);
+                rrsf.facePoly = new Polygon(f.Polygon3D());
 
                 // In face-name mode only the name label is filled and the pitch label is cleared.
                 // Otherwise area and pitch are filled as for standard roofs.
@@ -748,10 +747,10 @@ namespace Sketch.Busi.Render2D
             rrsf.areaLabel.pos = f.labelPos;
             rrsf.areaLabel.faceName = "Arial";
             rrsf.areaLabel.sizePts = LOW_RES_FONT_SIZE;
-            rrsf.areaLabel.style = RenderFontStyle.BoldTextFont;
+            rrsf.areaLabel.style = RenderFontStyle.BOLD;
             rrsf.areaLabel.angle = 0.0;
             rrsf.areaLabel.color = Color.GetColorFromArgb(255, 0, 0, 0);
-            rrsf.areaLabel.justify = SK_TEXT_JUSTIFY.TEXT_ALIGN_CENTER;
+            rrsf.areaLabel.justify = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
         }
 
         static void RoofReportPitch(DisplayParams dp, Roof2.Face f, RoofReportStore.FaceStore rrsf)
@@ -759,10 +758,10 @@ namespace Sketch.Busi.Render2D
             rrsf.pitchLabel.pos = f.labelPos;
             rrsf.pitchLabel.faceName = "Arial";
             rrsf.pitchLabel.sizePts = LOW_RES_FONT_SIZE;
-            rrsf.pitchLabel.style = RenderFontStyle.ItalicBoldTextFont;
+            rrsf.pitchLabel.style = (RenderFontStyle.BOLD | RenderFontStyle.ITALIC);
             rrsf.pitchLabel.angle = 0.0;
             rrsf.pitchLabel.color = Color.GetColorFromArgb(255, 0, 0, 0);
-            rrsf.pitchLabel.justify = SK_TEXT_JUSTIFY.TEXT_ALIGN_TOP;
+            rrsf.pitchLabel.justify = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
             // The arrow points against the face plane's XY vector, and the pitch value is that
             // plane's slope.
             rrsf.arrowdirection = f.eq.GetVectorXY().Negate();
@@ -776,24 +775,24 @@ namespace Sketch.Busi.Render2D
             if (f.PrecalcArea.HasValue)
                 area = f.PrecalcArea.Value;
             else
-                area = f.Polygon.Area() / 2322576.0;
+                area = f.Polygon3D().Area() / 2322576.0;
 
             rrsf.scaleCompare = area;
             rrsf.areaLabel.faceName = "Arial";
             rrsf.areaLabel.sizePts = LOW_RES_FONT_SIZE;
-            rrsf.areaLabel.style = RenderFontStyle.BoldTextFont;
+            rrsf.areaLabel.style = RenderFontStyle.BOLD;
             rrsf.areaLabel.angle = 0.0;
             rrsf.areaLabel.color = Color.GetColorFromArgb(255, 0, 0, 0);
-            rrsf.areaLabel.justify = SK_TEXT_JUSTIFY.TEXT_ALIGN_CENTER;
+            rrsf.areaLabel.justify = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
         }
         static void RoofReportPitch(DisplayParams dp, RoofWireFace f, RoofReportStore.FaceStore rrsf)
         {
             rrsf.pitchLabel.faceName = "Arial";
             rrsf.pitchLabel.sizePts = LOW_RES_FONT_SIZE;
-            rrsf.pitchLabel.style = RenderFontStyle.ItalicBoldTextFont;
+            rrsf.pitchLabel.style = (RenderFontStyle.BOLD | RenderFontStyle.ITALIC);
             rrsf.pitchLabel.angle = 0.0;
             rrsf.pitchLabel.color = Color.GetColorFromArgb(255, 0, 0, 0);
-            rrsf.pitchLabel.justify = SK_TEXT_JUSTIFY.TEXT_ALIGN_TOP;
+            rrsf.pitchLabel.justify = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
             rrsf.arrowdirection = f.FacePlaneEq.GetVectorXY().Negate();
             rrsf.pitchval = f.FacePlaneEq.GetSlopeInches();
         }
@@ -804,10 +803,10 @@ namespace Sketch.Busi.Render2D
             rrsf.areaLabel.pos = f.LabelPos;
             rrsf.areaLabel.faceName = "Arial";
             rrsf.areaLabel.sizePts = LOW_RES_FONT_SIZE;
-            rrsf.areaLabel.style = RenderFontStyle.BoldTextFont;
+            rrsf.areaLabel.style = RenderFontStyle.BOLD;
             rrsf.areaLabel.angle = 0.0;
             rrsf.areaLabel.color = Color.GetColorFromArgb(255, 0, 0, 0);
-            rrsf.areaLabel.justify = SK_TEXT_JUSTIFY.TEXT_ALIGN_CENTER;
+            rrsf.areaLabel.justify = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
         }
 
         /// <summary>
@@ -845,14 +844,14 @@ namespace Sketch.Busi.Render2D
             {
                 foreach (var wireframe in wireroofs)
                 {
-                    RoofWireFaces faces = wireframe.GetFaces();
+                    RoofWireFaces faces = new RoofWireFaces(wireframe.GetFaces());
 
                     if (faces == null)
                         continue;
 
                     foreach (var face in faces)
                     {
-                        if (DoPolygonsHit(sectorPolygon, face.Polygon))
+                        if (DoPolygonsHit(sectorPolygon, face.Polygon3D()))
                             return true;
                     }
                 }
@@ -910,7 +909,7 @@ namespace Sketch.Busi.Render2D
                 return;
 
             Level pLevel;
-            pDoc.GetExteriorLevel(out pLevel);
+            pLevel = pDoc.GetExteriorLevel();
             if (pLevel == null)
                 return;
 

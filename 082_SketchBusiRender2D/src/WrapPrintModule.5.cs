@@ -10,8 +10,8 @@ using System.Drawing.Printing;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Sketch.Data.Res;
-using Sketch.Busi.Enumerations;
 using Sketch.CoreInterface;
+using Bitmap = System.Drawing.Bitmap;
 
 namespace Sketch.Busi.Render2D
 {
@@ -56,7 +56,7 @@ namespace Sketch.Busi.Render2D
             dp.engine.SetFillColor(openingFillcolor);
             foreach (Polygon hole in holes)
             {
-                dp.engine.Polygon(hole, normVec, RenderFillType.RenderFillOutline);
+                dp.engine.Polygon(hole, normVec, RenderFillType.RFT_OUTLINE);
             }
         }
 
@@ -86,7 +86,7 @@ namespace Sketch.Busi.Render2D
                 foreach (Polygon poly in ue.PolygonsPage)
                 {
                     // Always ["Solid"]
-                    dp.engine.Polygon(poly, normVec, RenderFillType.RenderFillSolid);
+                    dp.engine.Polygon(poly, normVec, RenderFillType.RFT_FILL);
                 }
             }
 
@@ -205,7 +205,7 @@ namespace Sketch.Busi.Render2D
                     string suffix = GraphExteriorSurface.UnfoldElement.GetOpeningLabelSuffixText(i);
                     string text2 = labelText + suffix;
 
-                    dp.engine.SetFont("Arial", openingLabelFontSize, RenderFontStyle.RenderFontRegular, 0);
+                    dp.engine.SetFont("Arial", openingLabelFontSize, RenderFontStyle.REGULAR, 0);
                     dp.engine.GetTextSize(text2, out double width, out double height);
                     // Geometry y points up and drawing y points down, so the label is shifted by
                     // half its height to centre it vertically.
@@ -215,16 +215,16 @@ namespace Sketch.Busi.Render2D
                     label2.FontColor = openingLabelColor;
                     label2.FontName = "Arial";
                     label2.FontSizePts = openingLabelFontSize;
-                    label2.FontStyle = RenderFontStyle.RenderFontRegular;
+                    label2.FontStyle = RenderFontStyle.REGULAR;
                     alp.AddLabel(label2);
                     // An opening label is constrained to stay inside its own opening polygon.
-                    alp.AddConstraintToLatestLabel(new AdjustLabelPositions.Constraint(AdjustLabelPositions.ConstraintType.Interior, ue.HolesPage[i]));
+                    alp.AddConstraintToLatestLabel(new AdjustLabelPositions.Constraint(AdjustLabelPositions.ConstraintType.AreaIn, ue.HolesPage[i]));
                 }
             }
 
             if (ue.PolygonsPage.Count > 0)
             {
-                dp.engine.SetFont("Arial", wallLabelFontSize, RenderFontStyle.RenderFontBold, 0);
+                dp.engine.SetFont("Arial", wallLabelFontSize, RenderFontStyle.BOLD, 0);
                 dp.engine.GetTextSize(labelText, out double wallWidth, out double wallHeight);
 
                 PointD labelPosition = GetLabelPosition(ue, wallWidth, wallHeight);
@@ -233,16 +233,16 @@ namespace Sketch.Busi.Render2D
                 label.FontColor = wallLabelColor;
                 label.FontName = "Arial";
                 label.FontSizePts = wallLabelFontSize;
-                label.FontStyle = RenderFontStyle.RenderFontBold;
+                label.FontStyle = RenderFontStyle.BOLD;
                 alp.AddLabel(label);
                 // The wall label is kept inside the first wall polygon only and, through the loop
                 // below, outside every opening of that wall. Each constraint attaches to the label
                 // added just before it, so it must follow AddLabel.
-                alp.AddConstraintToLatestLabel(new AdjustLabelPositions.Constraint(AdjustLabelPositions.ConstraintType.Interior, ue.PolygonsPage[0]));
+                alp.AddConstraintToLatestLabel(new AdjustLabelPositions.Constraint(AdjustLabelPositions.ConstraintType.AreaIn, ue.PolygonsPage[0]));
 
                 foreach (var hole in ue.HolesPage)
                 {
-                    alp.AddConstraintToLatestLabel(new AdjustLabelPositions.Constraint(AdjustLabelPositions.ConstraintType.Exterior, hole));
+                    alp.AddConstraintToLatestLabel(new AdjustLabelPositions.Constraint(AdjustLabelPositions.ConstraintType.AreaOut, hole));
                 }
             }
 
@@ -327,7 +327,7 @@ namespace Sketch.Busi.Render2D
 
                     if (unfoldElem.HolesPage.Count > 0)
                     {
-                        dp.engine.SetFont("Arial", openingLabelFontSize, RenderFontStyle.RenderFontRegular, 0);
+                        dp.engine.SetFont("Arial", openingLabelFontSize, RenderFontStyle.REGULAR, 0);
                         dp.engine.SetPenColor(openingLabelColor);
 
                         for (int i = 0; i < unfoldElem.HolesPage.Count; ++i)
@@ -345,7 +345,7 @@ namespace Sketch.Busi.Render2D
 
                     if (unfoldElem.PolygonsPage.Count > 0)
                     {
-                        dp.engine.SetFont("Arial", wallLabelFontSize, RenderFontStyle.RenderFontBold, 0);
+                        dp.engine.SetFont("Arial", wallLabelFontSize, RenderFontStyle.BOLD, 0);
                         dp.engine.SetPenColor(wallLabelColor);
                         dp.engine.GetTextSize(labelText, out double wallWidth, out double wallHeight);
 
@@ -468,7 +468,7 @@ namespace Sketch.Busi.Render2D
             // Get Direction Data
             PointD min = default;
             PointD max = default;
-            list.GetBoundsOfModel(ref min, ref max);
+            list.GetBoundsOfModel(out min, out max);
 
             // Put view on the outside normal
             PointD center = (max + min) * 0.5;
@@ -478,8 +478,8 @@ namespace Sketch.Busi.Render2D
 
             var up = new PointD(0, 0, 1);
 
-            View view3D = new View(dp.view.GetIsMetric());
-            view3D.Type = View.ViewType.Iso;
+            View view3D = dp.view.Manager.CreateTempObject<View>();
+            view3D.Type = View.ViewType.Camera;
             view3D.SetCamera(pos, target, up);
             view3D.SetViewPort(Rect3d, false);
             var pointList = ges.GetVertsOfStructureGroupsOfPage(list);
@@ -492,12 +492,12 @@ namespace Sketch.Busi.Render2D
             }
 
             // ZoomTo3dPerspective updates min and max, and ZoomTo3d then uses those values.
-            if (!view3D.ZoomTo3dPerspective(pointList, ref min, ref max))
+            if (!view3D.ZoomTo3dPerspective(pointList, new BoundingCube(min, max)))
             {
                 // If Perspective zoom fails... this can happen when the position of the camera is skewed
                 // from the center and some points fail (Perspective) clip test.
                 // Just move the render engine back if we can't do a Perspective projection.
-                view3D.ZoomTo3d(min, max);
+                view3D.ZoomTo3d(new BoundingCube(min, max));
             }
 
             // Using the view depends on the fact that it has and upto date copy of the
@@ -554,7 +554,7 @@ namespace Sketch.Busi.Render2D
             }
 
             // Only iso views are rendered, and Draw3dWalls always sets its view to that type.
-            if (pView == null || pView.Type != View.ViewType.Iso)
+            if (pView == null || pView.Type != View.ViewType.Camera)
             {
                 return null;
             }
@@ -568,7 +568,7 @@ namespace Sketch.Busi.Render2D
                 // While the HDC is held, the Graphics object must not be used for drawing. It is
                 // released only after the OpenGL buffer has been read.
                 IntPtr hDC = graphics.GetHdc();
-                engine = GetOpenGlEngine(pDoc.GetHost(), hDC); // Uses system drawing context
+                engine = GetOpenGlEngine(pDoc.Host, hDC); // Uses system drawing context
             }
             else
             {
@@ -788,7 +788,7 @@ namespace Sketch.Busi.Render2D
             lineInfo.scaleCompare = scale;
             lineInfo.label.faceName = "Tahoma";
             lineInfo.label.sizePts = LOW_RES_FONT_SIZE;
-            lineInfo.label.style = RenderFontStyle.RenderFontRegular;
+            lineInfo.label.style = RenderFontStyle.REGULAR;
             lineInfo.label.color = dp.engine.GetPenColor();
             lineInfo.label.justify = SK_TEXT_JUSTIFY.SK_TEXT_CENTER;
 
@@ -837,7 +837,7 @@ namespace Sketch.Busi.Render2D
             double scale = line.GetLength() * 0.0006561679790026247;
             string labelText = GetClampedString(scale);
 
-            dp.engine.SetFont("Tahoma", LOW_RES_FONT_SIZE, RenderFontStyle.RenderFontRegular, 0);
+            dp.engine.SetFont("Tahoma", LOW_RES_FONT_SIZE, RenderFontStyle.REGULAR, 0);
             dp.engine.GetTextSize(labelText, out double width, out double height);
 
             var vec = line.GetVectorXY();
@@ -871,7 +871,7 @@ namespace Sketch.Busi.Render2D
             // The box is rotated about its origin before being translated, so it turns in place
             // and then moves to the label position. Reversing the order would swing it around the
             // page origin.
-            mat.RotateXY(lineAngle);
+            mat.RotateXY((lineAngle).ToTurnDegrees());
             mat.Translate(labelPos);
             poly.Transform(mat);
 
@@ -879,7 +879,7 @@ namespace Sketch.Busi.Render2D
             label.FontColor = measurementColor;
             label.FontName = "Tahoma";
             label.FontSizePts = LOW_RES_FONT_SIZE;
-            label.FontStyle = RenderFontStyle.RenderFontRegular;
+            label.FontStyle = RenderFontStyle.REGULAR;
             label.FontAngle = lineAngle;
             alp.AddLabel(label);
         }

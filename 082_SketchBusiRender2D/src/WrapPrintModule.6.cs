@@ -826,7 +826,7 @@ namespace Sketch.Busi.Render2D
             PointD answer;
             if (direction.MagnitudeXY.EQ(1))
             {
-                answer = new PointD(direction);
+                answer = direction;
             }
             else
             {
@@ -865,7 +865,7 @@ namespace Sketch.Busi.Render2D
             PointD answer;
             if (direction.MagnitudeXY.EQ(1))
             {
-                answer = new PointD(direction);
+                answer = direction;
             }
             else
             {
@@ -929,7 +929,9 @@ namespace Sketch.Busi.Render2D
             for (int i = 0; i < count; i++)
             {
                 Polygon aHole = ue.HolesPage[i];
-                aHole.GetBoundingCube(out PointD L, out PointD H);
+                BoundingCube holeCube = aHole.GetBoundingCube();
+                PointD L = holeCube.Lo;
+                PointD H = holeCube.Hi;
                 L = L - extend;
                 H = H + extend;
                 lo[i] = L;

@@ -28,7 +28,7 @@ namespace Sketch.Busi.Render2D
                 {
                     dp.engine.SetFont(LOW_RES_FONT_SIZE);
                     dp.engine.SetFont("Arial");
-                    dp.engine.SetFont(RenderFontStyle.Italic);
+                    dp.engine.SetFont(RenderFontStyle.ITALIC);
                     double width;
                     double height;
                     string str = pitchval.ToString("F0");
@@ -102,8 +102,8 @@ namespace Sketch.Busi.Render2D
                             LabelStore lb = bstore[ib];
                             if (la != null && la.textPoly != null && lb != null && lb.textPoly != null)
                             {
-                                PolygonIntersect.StaticIntersectXY(la.textPoly, lb.textPoly, out uint count, 127);
-                                if (count != 1)
+                                PolygonIntersect.StaticIntersectXY(la.textPoly, lb.textPoly, out PolygonIntersect.PolyIntFlag count, 127);
+                                if (count != PolygonIntersect.PolyIntFlag.PIF_NO_INTERSECT)
                                 {
                                     return true;
                                 }
@@ -130,7 +130,7 @@ namespace Sketch.Busi.Render2D
                     dp.engine.SetFillColor(Color.GetColorFromArgb(255, 0, 0, 0));
                     Polygon arrow = GetArrowPolygon();
                     if (arrow != null)
-                        dp.engine.Polygon(arrow, RenderFillType.Both);
+                        dp.engine.Polygon(arrow, RenderFillType.RFT_BOTH);
                 }
 
                 public int CompareTo(FaceStore other)
@@ -316,7 +316,7 @@ namespace Sketch.Busi.Render2D
                     textpoly.AddPoint(br);
                     textpoly.AddPoint(bl);
                     Mat4 mat = new Mat4();
-                    mat.RotateXY(angle);
+                    mat.RotateXY((angle).ToTurnDegrees());
                     mat.Translate(pos);
                     textpoly.Transform(mat);
                     label.textPoly = textpoly;
@@ -329,8 +329,8 @@ namespace Sketch.Busi.Render2D
                 {
                     if (a.label.textPoly == null || b.label.textPoly == null)
                         return false;
-                    PolygonIntersect.StaticIntersectXY(a.label.textPoly, b.label.textPoly, out uint count, 127);
-                    return count != 1;
+                    PolygonIntersect.StaticIntersectXY(a.label.textPoly, b.label.textPoly, out PolygonIntersect.PolyIntFlag count, 127);
+                    return count != PolygonIntersect.PolyIntFlag.PIF_NO_INTERSECT;
                 }
                 public void RoofReportDisplay(DisplayParams dp)
                 {

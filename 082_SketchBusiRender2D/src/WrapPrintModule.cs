@@ -15,6 +15,7 @@ namespace Sketch.Busi.Render2D
   using Sketch.Interface.Extras;
   using Sketch.Sys;
   using iTextSharp.text.pdf;
+  using Bitmap = System.Drawing.Bitmap;
 
   public partial class WrapPrintModule : IPrint
   {
@@ -89,7 +90,7 @@ namespace Sketch.Busi.Render2D
         pageCount = 0;
         return;
       }
-      SktIDs path = pLevel.GetPath();
+      SktIDs path = pLevel.GetPathIDs();
 
       // Wall surfaces under the level path are refreshed before the level is drawn.
       UpdateWallSurfacesVisitor visitor = new UpdateWallSurfacesVisitor(true, path);
@@ -112,20 +113,20 @@ namespace Sketch.Busi.Render2D
       }
       Document sketch = pDoc;
       Group pGroup = sketch.GetGroupByGrpID(grpID);
-      if (pGroup == null || pGroup.IsA(TypeID.LEVEL) || pGroup.IsA(TypeID.SUBGROUP) || pGroup.IsA(TypeID.ROOMSET))
+      if (pGroup == null || pGroup.IsA(TypeID.Level) || pGroup.IsA(TypeID.SUBGROUP) || pGroup.IsA(TypeID.ROOMSET))
       {
         return;
       }
 
       View defaultJobFileView = sketch.GetDefaultThumbnailPrintView();
-      View pView = new View(sketch.GetIsMetric());
+      View pView = sketch.Manager.CreateTempObject<View>();
       if (defaultJobFileView != null)
       {
-        pView.CopyFrom(defaultJobFileView);
+        pView.CopyFromWithNewIDs(defaultJobFileView);
       }
 
       pView.SetDisplayFlag((uint)DisplayElements.DisplayGrid, false);
-      DisplayParams displayParams = new DisplayParams((uint)DisplayParams.SubObjects, pView, engine);
+      DisplayParams displayParams = new DisplayParams(EDisplayFlags.ePlanOption, pView, engine);
       displayParams.view.SetDisplayFlag((uint)DisplayElements.DisplayText, false);
       displayParams.view.SetDisplayFlag((uint)DisplayElements.DisplayAccessControls, false);
       displayParams.view.SetDisplayFlag((uint)DisplayElements.DisplayImportedUnderlay, displayImportedUnderlay);
@@ -144,10 +145,10 @@ namespace Sketch.Busi.Render2D
       // early return below leaves it in the sketch.
       sketch.AddChild(displayParams.view);
       
-      SktIDs pickPath = pGroup.GetPath();
+      SktIDs pickPath = pGroup.GetPathIDs();
       SktID id = pickPath.GetLast();
       SktIDs levelPath;
-      if (!pGroup.GetPathOfFirstParentOfType(out levelPath, TypeID.LEVEL))
+      if (!pGroup.GetPathOfFirstParentOfType(out levelPath, TypeID.Level))
       {
         return;
       }
@@ -156,13 +157,13 @@ namespace Sketch.Busi.Render2D
       SktIDs subRoomPath = new SktIDs(Array.Empty<SktID>());
       if (subroomNum != 0)
       {
-        SubGroup subroomSubRoom = new SubGroup(sketch, levelPath);
+        SubGroup subroomSubRoom = new SubGroup(sketch, levelPath.GetLast());
         subroomSubRoom.FindSubGroups(id, subRoomPath);
       }
       subRoomPath.Add(id);
       bool displayMeasurements = displayParams.view.IsDisplayFlagOn((uint)DisplayElements.DisplayMeasurements);
       Base Base = sketch.GetObjByPath(levelPath);
-      Level pLevel = Base.IsA(TypeID.LEVEL) ? (Level)Base : null;
+      Level pLevel = Base.IsA(TypeID.Level) ? (Level)Base : null;
       WallBase pWall = null;
       Transform Lpj = new Transform();
       Transform Lpj_Rev = new Transform();
@@ -173,8 +174,8 @@ namespace Sketch.Busi.Render2D
       View pInternalView = sketch.GetView("--Internal Working View--");
       if (pInternalView != null && pInternalView.Type == View.ViewType.Elevation)
       {
-        Base pObj = sketch.GetByID(pInternalView.ElevationWallID);
-        pWall = pObj.IsA(TypeID.WALLBASE) ? (WallBase)pObj : null;
+        Base pObj = sketch.GetByID<Base>(pInternalView.ElevationWallID);
+        pWall = pObj.IsA(TypeID.WallBase) ? (WallBase)pObj : null;
         if (pWall != null)
         {
           surface = pInternalView.ElevationWallSurface;
@@ -188,7 +189,7 @@ namespace Sketch.Busi.Render2D
       for (int i = 0; i < subRoomPath.Count; i++)
       {
         id = subRoomPath[i];
-        Base pChild = pLevel.GetByID(id);
+        Base pChild = pLevel.GetByID<Base>(id);
         // When a subroom is requested, subroom entries with a different number are skipped. The
         // first other entry stops the loop by moving i to the end, after its bounds have been
         // added.
@@ -202,10 +203,10 @@ namespace Sketch.Busi.Render2D
         pChild.GetBoundingCube(ref min, ref max);
         if (displayMeasurements)
         {
-          if (pChild.IsA(TypeID.ROOM))
+          if (pChild.IsA(TypeID.Room))
           {
             Walls walls = new Walls();
-            ((Room)pChild).GetWalls(walls);
+            walls.AddRange(((Room)pChild).GetWalls());
             for (int j = 0; j < walls.Count; j++)
             {
               Wall wall = walls[j];
@@ -213,7 +214,7 @@ namespace Sketch.Busi.Render2D
               {
                 // Recurse to add openings mmts
                 WallOpenings children = new WallOpenings();
-                wall.GetChildrenByType<WallOpening>(TypeID.WALLOPENING, children);
+                wall.GetChildrenByType<WallOpening>(TypeID.WallOpening, children);
                 for (int k = 0; k < children.Count; k++)
                 {
                   WallOpening child = children[k];
@@ -240,11 +241,11 @@ namespace Sketch.Busi.Render2D
       max = max.Add(padding);
       displayParams.view.SetProj(max.Y, min.X, min.Y, max.X);
       Rect outVP = new Rect();
-      BusiCore.CalculateViewPort(min, max, clipRect, ref outVP);
+      BusiCore.CalculateViewPort(new BoundingCube(min, max), clipRect, out outVP);
       displayParams.view.SetViewPort(outVP, false);
       displayParams.view.SetCurrent(levelPath);
-      displayParams.view.ZoomTo(min, max);
-      double scaledFontPoints = scale * displayParams.view.GetFontPoints(SKT_FONT_SIZE.SKT_FONTSIZE_DEFAULT, false);
+      displayParams.view.ZoomTo(new BoundingCube(min, max));
+      double scaledFontPoints = scale * displayParams.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT, false);
       displayParams.view.BaseFontPoints = SktMath.RoundDoubleToInt(scaledFontPoints);
       engine.GetDPI(out int hor, out int ver);
       displayParams.view.PixelsPerInchX = (uint)hor;
@@ -259,7 +260,7 @@ namespace Sketch.Busi.Render2D
       displayParams.engine.Finish();
       // The elevation wall is put back into elevation space only after the temporary view is gone,
       // mirroring the step at the start.
-      sketch.DeleteChildByID(pView.ID);
+      sketch.DeleteChild(pView);
       if (pWall != null)
       {
         pWall.ViewedInElevation = true;
@@ -276,11 +277,11 @@ namespace Sketch.Busi.Render2D
           pView.Type != View.ViewType.Camera)
         return null;
 
-      View pPrintView = new View(pView.GetIsMetric());
+      View pPrintView = pView.Manager.CreateTempObject<View>();
       // The caller's view is never drawn directly; a copy is added to the sketch, changed for
       // printing and removed again once the image is read.
       pSketch.AddChild(pPrintView);
-      pPrintView.CopyFrom(pView);
+      pPrintView.CopyFromWithNewIDs(pView);
       pView = pPrintView;
       // The returned rect keeps the saved viewport's aspect ratio and is enlarged four times, so
       // the bitmap is rendered at higher resolution than the requested area. For example, desired
@@ -297,7 +298,7 @@ namespace Sketch.Busi.Render2D
       {
         // use OpenGL for generating the image
         IntPtr hdc = graphics.GetHdc();
-        oEngine = GetOpenGlEngine(pDoc.GetHost(), hdc);
+        oEngine = GetOpenGlEngine(pDoc.Host, hdc);
       }
       else
       {
@@ -316,12 +317,12 @@ namespace Sketch.Busi.Render2D
         return null;
       }
 
-      DisplayParams displayParams = new DisplayParams((uint)DisplayParams.Default, pView, oEngine);
+      DisplayParams displayParams = new DisplayParams(EDisplayFlags.ePlanOption, pView, oEngine);
       bool hasFocus = displayParams.view.IsDisplayFlagOn((uint)DisplayElements.HasFocus);
       oEngine.MakeCurrent(hasFocus);
       // The OpenGL engine is bound to the bitmap's device context, so it is made current before
       // any view configuration or drawing calls reach it.
-      pSketch.GetHost().Workspace.SendSketchMessage(MESSAGE_ID.SOL_PRINT_PICT_3D, new List<object>() { hasFocus });
+      pSketch.Host.Workspace.SendSketchMessage(MESSAGE_ID.SOL_PRINT_PICT_3D, new List<object>() { hasFocus });
       pView.SetViewPort(clipRect, false);
       pView.ConfigureRenderEngine(displayParams.engine);
       displayParams.engine.SetupMemoryDisplay();
@@ -346,24 +347,22 @@ namespace Sketch.Busi.Render2D
       oEngine.Dispose();
       graphics.Dispose();
       bmp.Dispose();
-      pSketch.DeleteChildByID(pView.ID);
+      pSketch.DeleteChild(pView);
 
       // The completion message and a second print message with no arguments are sent after the
       // temporary view is removed, ending the print started above.
-      pSketch.GetHost().Workspace.SendSketchMessage(MESSAGE_ID.SOL_PICT_RDR_COMPLETE, null);
-      pSketch.GetHost().Workspace.SendSketchMessage(MESSAGE_ID.SOL_PRINT_PICT_3D, null);
+      pSketch.Host.Workspace.SendSketchMessage(MESSAGE_ID.SOL_PICT_RDR_COMPLETE, null);
+      pSketch.Host.Workspace.SendSketchMessage(MESSAGE_ID.SOL_PRINT_PICT_3D, null);
       return pb;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
     private static RenderBase3d GetOpenGlEngine(IHost iHost,IntPtr hdc)
     {
-      RenderBase3d renderer = Hook.GetOpenglModule() as RenderBase3d;
-      if (renderer != null)
-      {
-        renderer.InitializeEngine((int)hdc, true, iHost);
-      }
-      return renderer;
+      // Sketch.Busi.Render3D's RENDER_3D takes the device context, the memory-display flag and
+      // the host in its constructor (as Sketch.UI creates it), so it is created with them here.
+      return Hook.GetModule(System.IO.Path.Combine(Hook.GetAssemblyFile().DirectoryName, "Sketch.Busi.Render3D.dll"),
+        "Opengl.RENDER_3D", new object[] { (int)hdc, true, iHost }) as RenderBase3d;
     }
     /// <summary>
     /// Fits the actual rect inside the desired one while keeping its proportions, then multiplies
@@ -451,8 +450,8 @@ namespace Sketch.Busi.Render2D
       View pInternalView = pSketch.GetView("--Internal Working View--");
       if (pInternalView != null && pInternalView.Type == View.ViewType.Elevation)
       {
-        Base pObj = pSketch.GetByID(pSketch.GetView("--Internal Working View--").ElevationWallID);
-        pAimedWall = pObj.IsA(TypeID.WALLBASE) ? (WallBase)pObj : null;
+        Base pObj = pSketch.GetByID<Base>(pSketch.GetView("--Internal Working View--").ElevationWallID);
+        pAimedWall = pObj.IsA(TypeID.WallBase) ? (WallBase)pObj : null;
 
         if (pAimedWall != null)
         {
@@ -468,16 +467,16 @@ namespace Sketch.Busi.Render2D
       Transform elevRevTrans = new Transform();
       int surface = 0;
 
-      View pPrintView = new View(pView.GetIsMetric());
+      View pPrintView = pView.Manager.CreateTempObject<View>();
       pSketch.AddChild(pPrintView);
-      pPrintView.CopyFrom(pView);
+      pPrintView.CopyFromWithNewIDs(pView);
       pView = pPrintView;
       // An elevation view needs its wall's objects moved into elevation space before drawing. They
       // are reversed after drawing, before the internal working view's wall is restored.
       if (pView.Type == View.ViewType.Elevation)
       {
-        Base pObj = pSketch.GetByID(pView.ElevationWallID);
-        pWall = pObj.IsA(TypeID.WALLBASE) ? (WallBase)pObj : null;
+        Base pObj = pSketch.GetByID<Base>(pView.ElevationWallID);
+        pWall = pObj.IsA(TypeID.WallBase) ? (WallBase)pObj : null;
 
         if (pWall != null)
         {
@@ -499,7 +498,7 @@ namespace Sketch.Busi.Render2D
       // fit the projection bounds within it.
       pView.SetViewPort(clipRect, false);
       Rect outVP = new Rect();
-      BusiCore.CalculateViewPort(boundMin, boundMax, clipRect, ref outVP);
+      BusiCore.CalculateViewPort(new BoundingCube(boundMin, boundMax), clipRect, out outVP);
       pView.SetViewPort(outVP, false);
 
       // Calculate Font Size
@@ -524,7 +523,7 @@ namespace Sketch.Busi.Render2D
       pView.ConfigureRenderEngine(engine);
 
       pView.SetDisplayFlag((uint)DisplayElements.DisplayAccessControls, false);
-      DisplayParams pDisplayParams = new DisplayParams((uint)DisplayParams.SubObjects, pView, engine);
+      DisplayParams pDisplayParams = new DisplayParams(EDisplayFlags.ePlanOption, pView, engine);
       pSketch.PlanDisplay(pDisplayParams);
 
       // Display Mmts
@@ -543,7 +542,7 @@ namespace Sketch.Busi.Render2D
         }
       }
       engine.Finish();
-      pSketch.DeleteChildByID(pView.ID);
+      pSketch.DeleteChild(pView);
 
       if (pWall != null)
       {
@@ -559,7 +558,7 @@ namespace Sketch.Busi.Render2D
 
     public void PrintWallToDisplay(Document pDoc, RenderBase2d engine, Rect rect, SktID wallID, uint displayFlags, double scale)
     {
-      WallBase pWall = pDoc.GetByID(wallID) as WallBase;
+      WallBase pWall = pDoc.GetByID<Base>(wallID) as WallBase;
       if (pWall == null)
         return;
 
@@ -571,7 +570,7 @@ namespace Sketch.Busi.Render2D
       View pInternalView = pDoc.GetView("--Internal Working View--");
       if (pInternalView != null && pInternalView.Type == View.ViewType.Elevation)
       {
-        pAimedWall = (pDoc.GetByID(pInternalView.ElevationWallID)) as WallBase;
+        pAimedWall = (pDoc.GetByID<Base>(pInternalView.ElevationWallID)) as WallBase;
         if (pAimedWall != null)
         {
           initViewedSurface = pInternalView.ElevationWallSurface;
@@ -588,15 +587,15 @@ namespace Sketch.Busi.Render2D
         primarySurface = 1;
       }
       Level pLevel = pWall.GetLevel();
-      View tempView = new View(pDoc.GetIsMetric());
+      View tempView = pDoc.Manager.CreateTempObject<View>();
       pDoc.AddChild(tempView);
       // The temporary elevation view copies the internal working view's settings, then is pointed
       // at this wall, its primary surface and its level.
-      tempView.CopyFrom(pInternalView);
+      tempView.CopyFromWithNewIDs(pInternalView);
       tempView.Type = View.ViewType.Elevation;
       tempView.ElevationWallID = wallID;
       tempView.ElevationWallSurface = primarySurface;
-      tempView.LevID = pLevel.ID;
+      tempView.LevelID = pLevel.ID;
 
       Rect mmtVp = new Rect();
       // Continue with the normal stuff
@@ -614,13 +613,13 @@ namespace Sketch.Busi.Render2D
       // The bounds come from both surface polygons, or from every roof polygon, after transforming
       // them into elevation space. Copies are transformed so the roof wall's own polygons are left
       // unchanged.
-      if (!pWall.IsA(TypeID.ROOFWALL))
+      if (!pWall.IsA(TypeID.RoofWall))
       {
         Polygon poly = pWall.GetSurfacePoly(primarySurface);
         poly.Transform(finalTrans);
         poly.AddToBoundingCube(ref ptMin, ref ptMax);
 
-        poly = pWall.GetSurfacePoly(SktMath.Other(primarySurface));
+        poly = pWall.GetSurfacePoly(primarySurface.Other());
         poly.Transform(finalTrans);
         poly.AddToBoundingCube(ref ptMin, ref ptMax);
       }
@@ -641,7 +640,7 @@ namespace Sketch.Busi.Render2D
       {
         tempView.SetViewPort(rect, false);
       }
-      tempView.ZoomTo(ptMin, ptMax);
+      tempView.ZoomTo(new BoundingCube(ptMin, ptMax));
 
       // The zoomed projection sets the bounds used to compute the final viewport inside the target
       // rect.
@@ -651,7 +650,7 @@ namespace Sketch.Busi.Render2D
                                    Math.Max(tempView.GetProjTop(), tempView.GetProjBottom()), 0.0f);
       tempView.SetViewPort(rect, false);
       Rect outVP = new Rect();
-      BusiCore.CalculateViewPort(ptMin, ptMax, rect, ref outVP);
+      BusiCore.CalculateViewPort(new BoundingCube(ptMin, ptMax), rect, out outVP);
       tempView.SetViewPort(outVP, false);
 
       // Calculate Font Size
@@ -689,13 +688,13 @@ namespace Sketch.Busi.Render2D
       tempView.SetDisplayFlag((uint)DisplayElements.DisplayAccessControls, false);
 
       // Set Up DisPlay Params
-      DisplayParams pDisplayParams = new DisplayParams((uint)DisplayParams.SubObjects, tempView, engine);
+      DisplayParams pDisplayParams = new DisplayParams(EDisplayFlags.ePlanOption, tempView, engine);
       pWall.ElevationDisplay(pDisplayParams);
 
       // restores things back
       pWall.TransformElevationObjects(finalRevTrans, primarySurface, true);
       engine.Finish();
-      pDoc.DeleteChildByID(tempView.ID);
+      pDoc.DeleteChild(tempView);
       if (pAimedWall != null)
       {
         pAimedWall.ViewedInElevation = true;

@@ -59,6 +59,17 @@ namespace Sketch.Busi
         public ShapeOpState ShapeState => _shapeOpData?.State ?? ShapeOpState.Unset;
         public Bases MoveToCandidates { get; set; }
 
+        /// <summary>
+        /// The kinds of object the shape can be placed on, as SetDestinationObject accepts them: a
+        /// level, or an object that can host a shape (rooms, roof walls, exterior surfaces, roofs,
+        /// roof faces, wall surfaces). Written from CustomShapeOp's callers (289); no version holds it.
+        /// </summary>
+        public TypeIDs GetValidTypes()
+        {
+            return new TypeIDs(TypeID.Level, TypeID.Room, TypeID.RoofWall, TypeID.ExteriorSurface,
+                TypeID.Roof2, TypeID.RoofWireFace, TypeID.WallSurface);
+        }
+
         public CustomShapePrim(ICustomShapePrimHelper primHelper, Sketch.Busi.Document doc, EditHandle editHandle, TypeID typeOfShape, bool isMultiMove)
             : base( SKT_EP_TYPE.SKT_EPT_MATERIAL_SHAPE, doc)
         {

@@ -1788,7 +1788,7 @@ namespace Sketch.Busi
          return IsPointInRoom_New(pt, _pLevel.GetRooms(true));
       }
 
-      private bool BeginDrag_Old(Base pBase, ref Sketch.Sys.PointD click)
+      public bool BeginDrag_Old(Base pBase, ref Sketch.Sys.PointD click)
       {
          return BeginDrag_New(pBase, ref click);
       }
@@ -1797,7 +1797,7 @@ namespace Sketch.Busi
       /// The vertex or wall the point snaps to (EndDrag_Old joins the wall to it), or null. The
       /// view is not needed: the snap works in model coordinates.
       /// </summary>
-      private Base GetClosestObject_Old(View view, Sketch.Sys.PointD pt)
+      public Base GetClosestObject_Old(View view, Sketch.Sys.PointD pt)
       {
          GetClosestObject_New(pt, out var snapRecord, out _);
          return snapRecord?.SnappedToObject;

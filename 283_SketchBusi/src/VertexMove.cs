@@ -181,7 +181,7 @@ namespace Sketch.Busi
 		/// moved vertex (its surface-0 line, as FreeWallPrim measures a wall), then the angles round
 		/// the vertex. UpdateMeasurement edits the lengths.
 		/// </summary>
-		protected void GetMeasurements()
+		public void GetMeasurements()
 		{
 			_measurements.Clear();
 			foreach (Wall wall in _pVertexTemp.GetWalls())

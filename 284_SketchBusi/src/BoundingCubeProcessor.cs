@@ -27,6 +27,21 @@ namespace Sketch.Busi
             _bc = BoundingCube.Empty;
         }
 
+        /// <summary>
+        /// Grows the bounds by the bounding cube of each listed object found in the document
+        /// (measured with the processor's display parameters); IDs not found are skipped.
+        /// </summary>
+        public ResultCodes Process(Document doc)
+        {
+            foreach (SktID id in _ids)
+            {
+                Base obj = doc.GetByID<Base>(id);
+                if (obj != null)
+                    _bc = _bc + obj.GetBoundingCube(_dp);
+            }
+            return ResultCodes.RC_OK;
+        }
+
         public BoundingCube GetBounds()
         {
             return _bc;

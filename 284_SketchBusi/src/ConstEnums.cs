@@ -192,6 +192,33 @@ namespace Sketch.Busi
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         [UiName("NONE")]
         FromRidgeLine,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        // SkyNet edge kinds (NORMAL, HIGH, FORCED, OTHER, NORMAL_LINE, ORTHO_LINE, reference) and the
+        // wire area editor path styles (SOLID ... DOUBLE_LINE).
+        [UiName("NONE")]
+        reference,
+        [UiName("NONE")]
+        OTHER,
+        [UiName("NONE")]
+        FORCED,
+        [UiName("NONE")]
+        HIGH,
+        [UiName("NONE")]
+        NORMAL,
+        [UiName("NONE")]
+        NORMAL_LINE,
+        [UiName("NONE")]
+        ORTHO_LINE,
+        [UiName("NONE")]
+        SOLID,
+        [UiName("NONE")]
+        DASHED,
+        [UiName("NONE")]
+        DOT,
+        [UiName("NONE")]
+        DOUBLE_DOT,
+        [UiName("NONE")]
+        DOUBLE_LINE,
     } /* RoofWireLineType */
 
     public enum RoofWireLineTypeProperty

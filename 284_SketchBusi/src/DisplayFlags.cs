@@ -70,6 +70,12 @@ namespace Sketch.Busi
         public const uint DF_NO_AREA_MEASURE = 1u << 30;
         // Only cleared, or only read: the unset bit.
         public const uint DF_DISABLE_MEASUREMENT_SNAP = VIEW_UNSET;
+        // Named by 289 (Sketch.UI.Logic): only read, or only cleared: the unset bit.
+        public const uint FLOOR_FRAME = VIEW_UNSET;
+        public const uint ValbenixReportIcon = VIEW_UNSET;
+        public const uint OBLIQUE_AREA = VIEW_UNSET;
+        /// <summary>Set while the roof annotation is built (289): the roof annotation bit (guess).</summary>
+        public const uint DisplayRoofAnnoPerimeter = DF_ROOF_ANNOTATION;
         public const uint DF_SHOWALL = VIEW_UNSET;
         public const uint DF_PHOTO_OFF = VIEW_UNSET;
         public const uint eNO_3D_OBJECTS = VIEW_UNSET;
@@ -129,6 +135,31 @@ namespace Sketch.Busi
         public const uint WALL_CAMERADISPLAY_ROOF = DRAW_UNSET;
         public const uint WALL_CAMERADISPLAY_TABLET_LEVEL_VERTICE = DRAW_UNSET;
         public const uint WALL_CAMERADISPLAY_HIDE_VERTE = DRAW_UNSET;
+        // Named by 289 (Sketch.UI.Logic); read by its display-menu checks, set by no code: no free bit, so they share the unset bit and read as off.
+        public const uint WALLA = VIEW_UNSET;
+        public const uint DRAW_WALL_NETWORK = VIEW_UNSET;
+        public const uint DRAW_SHAPE_NETWORK = VIEW_UNSET;
+        public const uint ROOFS_ONLY = VIEW_UNSET;
+        public const uint DRAW_NON_MANUAL_ROOF = VIEW_UNSET;
+        public const uint DF_OP_PAINT = DRAW_UNSET;
+        public const uint WALLO2 = VIEW_UNSET;
+        public const uint WALLO = VIEW_UNSET;
+        public const uint WALLFROZEN = VIEW_UNSET;
+        public const uint WALLB = VIEW_UNSET;
+        public const uint VE_UNDERSTAIRS = VIEW_UNSET;
+        public const uint VE_SELECTED = DRAW_UNSET;
+        public const uint THROUGH3D = VIEW_UNSET;
+        public const uint STUDS = VIEW_UNSET;
+        public const uint HALFSIZE_WALLS = VIEW_UNSET;
+        public const uint FULLSIZE_WALLS = VIEW_UNSET;
+        public const uint EXT_FPBORDER = VIEW_UNSET;
+        public const uint EXT_DISPLAY_MOUSE_AS_PASTE = VIEW_UNSET;
+        public const uint DRAW_WOP_CONTROL_LINE = VIEW_UNSET;
+        public const uint DRAW_FILLIN = VIEW_UNSET;
+        public const uint DRAW_ALL_FLOOR = VIEW_UNSET;
+        public const uint DOODADS = VIEW_UNSET;
+        public const uint DF_ROOF_SOLID = VIEW_UNSET;
+        public const uint COVERWALLS = VIEW_UNSET;
     }
 
     /// <summary>

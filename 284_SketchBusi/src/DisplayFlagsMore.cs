@@ -10,6 +10,14 @@ namespace Sketch.Busi
     {
         public const uint BISONLY = DisplayFlags.VIEW_UNSET;
         public const uint DOOR_3DONLY = DisplayFlags.VIEW_UNSET;
+        // Named by 289 (Sketch.UI.Logic): read (or copied from view to view) and set on by no code,
+        // so the unset bit; the underlay mode is the underlay display bit; all levels is set and read,
+        // and takes the show-all-structures bit (guess).
+        public const uint SKDSP_ISPLAN = DisplayFlags.VIEW_UNSET;
+        public const uint SKDSP_GROUND_UNDERLAY_MODE = DisplayFlags.VIEW_UNSET;
+        public const uint ROOF_DIMENSIONS = DisplayFlags.VIEW_UNSET;
+        public const uint SKDSP_UNDERLAY_MODE = DisplayFlags.DF_UNDERLAY;
+        public const uint SKDSP_ALL_LEVELS = ViewDisplayFlags.ShowAllCameraStructures;
     }
 
     /// <summary>Per-draw-word (dp.dispFlags) bits named by StdRoof2. Values assigned here (see above).</summary>
@@ -33,6 +41,24 @@ namespace Sketch.Busi
     {
         public const uint EDF_Camera = ViewDisplayFlags.EXT_UNSET;
         public const uint EDF_Target = ViewDisplayFlags.EXT_UNSET;
+        // Named by 289 (Sketch.UI.Logic); read by its display-menu checks, set by no code: no free bit, so they share the unset bit and read as off.
+        public const uint WIRE_AREA_EDITOR_MODE = ViewDisplayFlags.EXT_UNSET;
+        public const uint IMG_ANGLE_VIEW = ViewDisplayFlags.EXT_UNSET;
+        public const uint WML_READ_ONLY = ViewDisplayFlags.EXT_UNSET;
+        public const uint THREE_COLOR = ViewDisplayFlags.EXT_UNSET;
+        public const uint SHOW_SYM = ViewDisplayFlags.EXT_UNSET;
+        public const uint SHOW_SURFACE_HL = ViewDisplayFlags.EXT_UNSET;
+        public const uint SHOW_OVERLAP_INDICATORS = ViewDisplayFlags.EXT_UNSET;
+        public const uint SHOW_DIM = ViewDisplayFlags.EXT_UNSET;
+        public const uint SELECT_INVISIBLE_WIRE = ViewDisplayFlags.EXT_UNSET;
+        public const uint ROOMS = ViewDisplayFlags.EXT_UNSET;
+        public const uint MERGE_STOPS = ViewDisplayFlags.EXT_UNSET;
+        public const uint IMAGES_TAKEN = ViewDisplayFlags.EXT_UNSET;
+        public const uint HIDE_PARTIALCEIL = ViewDisplayFlags.EXT_UNSET;
+        public const uint HELPLINES = ViewDisplayFlags.EXT_UNSET;
+        public const uint DISPLAY_PLAN_NORTH_ARROW = ViewDisplayFlags.EXT_UNSET;
+        public const uint BOXED_WALL = ViewDisplayFlags.EXT_UNSET;
+        public const uint ROOF_WIRE_FRAMES = ViewDisplayFlags.EXT_UNSET;
     }
 
     /// <summary>Extended view-word bits named by WireArea. Values assigned here (see above).</summary>

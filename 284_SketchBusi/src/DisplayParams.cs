@@ -108,6 +108,11 @@ namespace Sketch.Busi
         {
             public const uint DF_HIGHLITE = DisplayFlags.HILITE;
             public const uint DF_PLAN_2D_WALLS = DisplayFlags.DRAW_UNSET;
+            // Named by 289 (Sketch.UI.Logic)'s rotate and scale ops; set there, read by no drawing code.
+            public const uint NONE = 0u;
+            public const uint SELECT = DisplayFlags.DRAW_UNSET;
+            public const uint PASTE_DRAG = DisplayFlags.DRAW_UNSET;
+            public const uint INVERT_SEL_COLOR = DisplayFlags.DRAW_UNSET;
         }
         public readonly View view;
 		public Busi.Data.IRenderSketch renderer;

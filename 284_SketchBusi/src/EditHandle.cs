@@ -1719,4 +1719,14 @@ namespace Sketch.Busi {
 
         #endregion // EditHandle
     }
+
+    /// <summary>
+    /// Edit handle ids (EditHandle.ID) the ops test by name; no version held the enum. Values from
+    /// WallOpening.GetEditHandleInfos: the center handle is 0 in plan views and 7 in 2D elevation.
+    /// </summary>
+    public enum SEHID
+    {
+        EHID_ALLMOVE = 0,
+        EHID_ALLMOVE2 = 7,
+    }
 }

@@ -98,7 +98,10 @@ namespace Sketch.Busi
             INVALID_PEAKEDLID = 1L << 55,
             INVALID_VERTEX = 1L << 56,
             INVALID_LEVEL = 1L << 57,
-            INVALID_MEASUREMENT = 1L << 58
+            INVALID_MEASUREMENT = 1L << 58,
+            // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+            // EditOp clears it outside plan view, where pitch values are unreliable.
+            VALIDATE_PITCHES = 1L << 59
         }
 
         public event BusiToUINotifyDelegate BusiToUINotifyEvent;
@@ -3286,6 +3289,12 @@ namespace Sketch.Busi
         {
             ehType = _ehType;
             sels = _curSels ?? new Selections();
+        }
+
+        // Written from SelectOp's check (289): how many of the current selections are walls.
+        public int GetSelectedWallCount()
+        {
+            return _curSels == null ? 0 : _curSels.Count(sel => sel.SktObject is Wall);
         }
 
         public Wall GetFirstSelectedWall()

@@ -117,6 +117,18 @@ namespace Sketch.Busi {
             eMultiChangeBaseHeight,
             // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
             eKeyIn,
+            // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+            MOVE_OPENING,
+            MOVE_WALL,
+            MOVE_MANUAL_EDIT_VERTEX,
+            MOVE_MANUAL_EDIT_SEGMENT,
+            RESHAPE_ALL,
+            PLACE_PLINTH,
+            MOVE_VERTEX_AND_CONNECTING,
+            _MOVE_UPPER_VERTEX,
+            ORTHO_DIAGONAL_VTX_CHANGE,
+            ADD_OPENING,
+            MOVE_OPENING_COPY,
         }
         #endregion Edit Modes
     }

@@ -137,7 +137,10 @@ namespace Sketch.Busi
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         // DamagedAreaPrim: the damage is drawn on a roof face / on an exterior surface.
         ROOF,
-        EXTERIOR
+        EXTERIOR,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        FLOOD_LINE,
+        CONTAINMENT,
     }
 
     /// <summary>

@@ -90,6 +90,14 @@ namespace Sketch.Busi
         VERT_POINT_TO_POST_Y = 10015,
         AsIs = 10016,
         CENTER_TO_CENTER = 10017,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        MEASUREMENT_LEFT_WALL_TO_WALL,
+        MEASUREMENT_RIGHT_WALL_TO_WALL,
+        TWO_SRF_LOWER,
+        TWO_SRF_UPPER,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        LNR_MSR_WIDTH,
+        LNR_MSR_WALL_OPENING_TO_CEILING_HEIGHT,
     }
 
     /// <summary>

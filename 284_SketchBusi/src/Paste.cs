@@ -24,6 +24,9 @@ namespace Sketch.Busi
             None  = 0,
             Other = 1,
             Hip   = 2,
+            // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+            Faces,
+            ExteriorRidges,
         }
 
         public LevelVertex _pSnapVert;

@@ -32,7 +32,16 @@ namespace Sketch.Busi
             HAIL,
             WIND,
             DEPRECATED_MESH,
-            Camera
+            Camera,
+            // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+            Image,
+            ImageSet,
+            FRONT_IMAGE,
+            BACK_IMAGE,
+            // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+            kAirial,
+            kServicePhoto,
+            kOtherDamages,
         }
 
         private static readonly VariableDefs _varDefs = new VariableDefs();

@@ -1969,7 +1969,7 @@ namespace Sketch.Busi
     // The surface line of one of the wall's polygons, found as GetSurfaceLineOld finds it for all
     // of them: the polygon's extreme points along its longer plan axis, ordered along the center
     // line.
-    LineSeg GetSurfaceLinePerPoly(Polygon poly)
+    public LineSeg GetSurfaceLinePerPoly(Polygon poly)
     {
       if (poly == null || poly.Count == 0)
       {

@@ -143,7 +143,18 @@ public enum SelectiveViewFlags : ulong
     TREES_OUTLINE = 256,
     TREES_HIDE = 512,
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-    NONE = 0
+    NONE = 0,
+    // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+    WINDOWS_ONLY = 1024,
+    WINDOWS_FULL_HEIGHT = 2048,
+    WALL_FULL_HEIGHT = 4096,
+    SHOW_FIRST_FLOOR_WALL_EDGES = 8192,
+    SHOW_ALL_FLOOR_EDGES = 16384,
+    OPENING_DIMENSIONS_ONLY = 32768,
+    OPENINGS_FULL_HEIGHT = 65536,
+    DOORS_ONLY = 131072,
+    DOORS_FULL_HEIGHT = 262144,
+    CLASSIFICATIONS_ONLY = 524288,
 }
 
 public enum SelectiveViewMode

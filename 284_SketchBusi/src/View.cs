@@ -38,6 +38,11 @@ namespace Sketch.Busi
 		public	const double	ARROW_BASE				= 381;
 		public	const double	ARROW_LENGTH			= 2540;
 		public	const double	ARROW_HEAD_LENGTH		= 889;
+		// Named by 289 (Sketch.UI.Logic) as View flags; no version defines them. The view words have no
+		// free bit, so they take the unset bits (see DisplayFlags.cs) and read as off until set.
+		public	const uint		SHOW_ALL_LEVELS			= DisplayFlags.VIEW_UNSET;
+		public	const uint		EDF_ViewAroundImgInspection	= ViewDisplayFlags.EXT_UNSET;
+		public	enum ProjDispFlags : uint { ePdfSuperDetail = DisplayFlags.VIEW_UNSET }
 		public	const double	N_BASE					= 381;
 
 		public	static readonly int COLOR_XACT_BLUE = SysCore.MakeArgb(255, 52, 73, 94);
@@ -71,6 +76,8 @@ namespace Sketch.Busi
 			public const uint DISP_FLG_WIREFRAME = ViewDisplayFlags.WIRE;
 			public const uint DISP_FLG_SHOW_CEILINGS = Sketch.Busi.DisplayFlags.DF_CEILING_SURFACES;
 			public const uint DISP_FLG_HIGHLIGHT_ROOMS_AND_ROOFS = Sketch.Busi.DisplayFlags.VIEW_UNSET;
+			// Named by 289 (Sketch.UI.Logic): only read, the unset bit.
+			public const uint VIEW_LEVELMSRS = Sketch.Busi.DisplayFlags.VIEW_UNSET;
 			public const uint EXT_DISP_FLG_USE_TEXTURE_FOR_FLOORS = (uint)SysCore.DisplayFlagsExt.ShowTexture2D;
 		}
 
@@ -490,6 +497,51 @@ namespace Sketch.Busi
 			projection[2] = bc.Lo.Y - toolMargin;
 
 			SetZoom(zoom, anchorTopLeft);
+		}
+
+		// Written from WorkspaceController's callers (289): zoom to everything on the view's level, to
+		// the objects of some types there (with getDerived, types derived from them count too), and
+		// the zoom before printing, which fits the same extents.
+		public	void	ZoomExtents(DisplayParams dp)
+		{
+			ZoomTo(GetLevelObjectsBounds(dp, null, true));
+		}
+
+		public	void	ZoomToTypes(DisplayParams dp, TypeIDs types, bool getDerived = false)
+		{
+			ZoomTo(GetLevelObjectsBounds(dp, types, getDerived));
+		}
+
+		public	void	ZoomForPrint(DisplayParams dp)
+		{
+			ZoomTo(GetLevelObjectsBounds(dp, null, true));
+		}
+
+		private	BoundingCube	GetLevelObjectsBounds(DisplayParams dp, TypeIDs types, bool getDerived)
+		{
+			BoundingCube	bc = BoundingCube.Empty;
+			Level	level = Document?.GetByID<Level>(_curLevelID);
+			if (level == null)
+			{
+				return bc;
+			}
+
+			IEnumerable<Base>	objs = types == null ? level.ChildrenOfType<Base>() : level.ChildrenOfTypes<Base>(types);
+			foreach (Base obj in objs)
+			{
+				if (types != null && !getDerived && !types.Contains(obj.SketchType))
+				{
+					continue;
+				}
+
+				BoundingCube	objBc = obj.GetBoundingCube(dp);
+				if (!objBc.IsEmpty())
+				{
+					bc = bc + objBc;
+				}
+			}
+
+			return bc;
 		}
 
 		public	void	ZoomTo3d(in BoundingCube bc)

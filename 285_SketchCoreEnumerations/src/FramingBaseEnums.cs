@@ -21,7 +21,9 @@ namespace Sketch.CoreEnumerations
     SKT_WOP_NONE = -1,
     SKT_WOP_STANDARD = 0,
     SKT_WOP_WINDOW,
-    SKT_WOP_DOOR
+    SKT_WOP_DOOR,
+    // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+    CHIMNEY,
   };
 
 }

@@ -110,7 +110,13 @@ namespace Sketch.CoreEnumerations
     HipNZTurret,
     DoubleSloped,
     CompleteTruncatedConeCone,
-    DutchGable
+    DutchGable,
+    // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+    // Roof toolbar kinds PasteOp.GetRoofIndex tells apart: deck, cathedral, frame, lean-to.
+    deck,
+    cath,
+    frame,
+    lean,
     }
 
   /// <summary>

@@ -17,6 +17,12 @@ namespace Sketch.CoreEnumerations
       // AutoPlacementBase places items of these kinds as sectors on the ceiling, a wall surface or the floor.
       SKT_CEILINGATTCH,
       SKT_WALLSURFATTCH,
-      SKT_FLOORATTCH
+      SKT_FLOORATTCH,
+      // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+      ATTACH_ELEVATION,
+      ATTACH_IMAGE,
+      ATTACH_GUIDE_MARK,
+      ATTACH_REF_POINT,
+      ATTACH_EAVEPT,
     };
   }

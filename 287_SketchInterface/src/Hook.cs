@@ -133,10 +133,8 @@ namespace Sketch.Interface
         }
         private static FileInfo GetAssemblyFile(Assembly assembly)
         {
-            return new FileInfo(assembly.CodeBase
-							   .Replace("file:///", String.Empty)
-							   .Replace("file://", "//")
-							   .Replace('/', '\\'));	// URI to File Name
+            // URI to file name (also under Mono, where the drive-less file:/// URI left a relative path).
+            return new FileInfo(new Uri(assembly.CodeBase).LocalPath);
 
 		}
 

@@ -14,5 +14,7 @@ namespace Sketch.Interface
         PasteFromClipboard,
         SketchTemplate,
         ImportThirdPartyFloorPlan,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        MoveObjectFromEstimate,
     }
 }

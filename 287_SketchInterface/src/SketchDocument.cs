@@ -40,7 +40,10 @@ namespace Sketch.Interface
         Double,
         // A door drawn from a 3D model (PlaceOpen3D skips the model door's placement checks).
         [System.ComponentModel.Browsable(false)]
-        dis_DOORTYPE_MODEL
+        dis_DOORTYPE_MODEL,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        [System.ComponentModel.Browsable(false)]
+        HOLLOW
     };
 
     /// <summary>

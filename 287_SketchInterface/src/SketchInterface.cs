@@ -59,7 +59,20 @@ namespace Sketch.Interface
         STAIR_FRAMING,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         CF_SHOW_PER_LEVEL_MEASUREMENTS,
-        CpPrintSingleLevel
+        CpPrintSingleLevel,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        Openings,
+        ClientCode,
+        FloorPlanValidation,
+        RFG_USE_MICROPIXELS_TRUE,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        BASIC_SKETCH,
+        POST_NO_SYNCHRONIZE,
+        ROOM_INTERIOR_SELF_INTERSECT_VALIDATION,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        CLIENT_FEATURE_KEYIN_MEASUREMENT_CAPABLE,
+        EG,
+        AutoFixRoomShapes,
     }
 
     /// <summary>

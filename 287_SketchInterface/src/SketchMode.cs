@@ -11,6 +11,14 @@ namespace Sketch.Interface
         PIMode,
         SketchOnly,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-        OnSiteMode
+        OnSiteMode,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        WIRE_AREA_EDITOR,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        Elevation,
+        kVideo,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        VIEW_3D,
+        SKETCH_MODE_SKYNET,
     }
 }

@@ -18,7 +18,7 @@ namespace Sketch.Sys
 		private readonly float _domainSigma;
 
 		public event EventHandler TaskCompleted;
-		EventHandler BlurCompleted;
+		public event EventHandler BlurCompleted;
 
 		List<bool> _completedTasks = null;
 

@@ -57,6 +57,8 @@ namespace Sketch.Sys
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         [Browsable(false)] BLADE_WALLS_0,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-        [Browsable(false)] WC_ON_FRAMING
+        [Browsable(false)] WC_ON_FRAMING,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)] LABEL_SELECT,
     }
 }

@@ -35,6 +35,16 @@ namespace Sketch.Sys
         DEBUG_RESEQUENCE_IDS = (1u << 23),
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         // RoofWireFace draws its debug overlay with it.
-        DFLAG_DISPLAY_MISCELLANEOUS7 = (1u << 24)
+        DFLAG_DISPLAY_MISCELLANEOUS7 = (1u << 24),
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        OUTSIDE_DEBUG = (1u << 25),
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        // The CG and DC switches of the debug menu (WorkspaceController); they take the last free bits.
+        CG_DESC = (1u << 26),
+        CG_PROCESS = (1u << 27),
+        CG_PROCESS_THROUGH_EDIT = (1u << 28),
+        DC_DESC = (1u << 29),
+        DC_PROCESS = (1u << 30),
+        DC_PROCESS_THROUGH_EDIT = (1u << 31),
     }
 }

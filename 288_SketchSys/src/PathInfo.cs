@@ -92,6 +92,15 @@ namespace Sketch.Sys
             _currentFigure.Add(new PathItem(PathItemType.Arc, x, y, width, height, startAngle, sweepAngle));
         }
 
+        /// <summary>
+        /// An arc from start to end on an ellipse of radii rx, ry, turning sweepAngle degrees (the
+        /// WPF renderer's arc segment): X/Y hold the start, Width/Height the radii.
+        /// </summary>
+        public void AddArc(PointD start, PointD end, double rx, double ry, double sweepAngle)
+        {
+            _currentFigure.Add(new PathItem(PathItemType.Arc, start.X, start.Y, rx, ry, 0, sweepAngle) { endPt = end });
+        }
+
         public void AddMove(PointD startPt)
         {
             _currentFigure.Add(new PathItem(PathItemType.Move, startPt.X, startPt.Y));

@@ -8,6 +8,8 @@ namespace Sketch.Sys
         public PathItemType PathItemType;
         public double X, Y, Width, Height, StartAngle, SweepAngle;
         public bool Reversed;
+        /// <summary>The end point of an arc item given by its start (X, Y) and end points.</summary>
+        public PointD endPt;
 
         /// <summary>
         /// The array passed in is stored as is, not copied, so later changes by the caller show

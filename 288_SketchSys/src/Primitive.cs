@@ -58,6 +58,8 @@ namespace Sketch.Sys {
 		public PathInfo Path = new PathInfo();
 		public PointD[] _quadpoints;
 		public PrimitiveType TypeID;
+		/// <summary>A Lock primitive shows the open lock when set.</summary>
+		public bool IsLockOpen;
 		public int ZOrder;
 
 		public Primitive(PrimitiveType type) {

@@ -14,6 +14,11 @@ namespace Sketch.Sys {
 		/// _primready, draws them through _engine2d and empties both lists.
 		/// </summary>
 		protected RenderBase2d _engine2d = new DummyRenderBase2d();
+
+		/// <summary>The 2D engine the projected primitives are drawn through.</summary>
+		public void SetRender2d(RenderBase2d engine2d) {
+			_engine2d = engine2d;
+		}
 		readonly List<Primitive3d> _prims = new List<Primitive3d>();
 		readonly List<Primitive3d> _primready = new List<Primitive3d>();
 		protected bool _doclear;

@@ -153,5 +153,18 @@ namespace Sketch.Sys
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         // Dimensioned.UnformatVarName: the prefix names another object's code; the name is left as it is.
         BUSINESS_VARIABLE_CODE_MISMATCH = 12,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        YES = 13,
+        DuplicateRooms = 14,
+        SOGInvalidScope = 15,
+        SOGSelectionRetain = 16,
+        SOGSelectionRetainRotate = 17,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        SUBGROUPS_NOT_EMPTY = 18,
+        MAIN_GROUP_NOT_EMPTY = 19,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        // A measurement edit switched the scope to a two-surface or a wall-to-wall measurement.
+        SCOPE_TWO_SURFACE_SWITCH = 20,
+        SCOPE_WALL_TO_WALL_SWITCH = 21,
     }
 }

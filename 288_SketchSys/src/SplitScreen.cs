@@ -8,6 +8,8 @@ namespace Sketch.Sys
         /// </summary>
         NO_SPLIT = -1,      //No split
         HORIZONTAL,
-        VERTICAL
+        VERTICAL,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        DOUBLE_SCREEN_MODE,
     }
 }

@@ -51,6 +51,18 @@ namespace Sketch.Sys
             return id;
         }
 
+        /// <summary>
+        /// A symbol's plan sort order and whether its measurements are hidden (named by 289's
+        /// PasteOp). The symbol table that held them is not in the tree (see IsLegacy): the order is
+        /// 0, a sector's default, and the flag is the cached symbol's HideMeasure (false when the
+        /// symbol is not loaded).
+        /// </summary>
+        public static void GetSymbolInfo(int id, out int order, out bool invisible)
+        {
+            order = 0;
+            invisible = SymbolCache.GetSymbolFromCache(id)?.symbol is Symbol symbol && symbol.HideMeasure;
+        }
+
         #region SVG reading
 
         private static Symbol ReadSvg(ISketchXMLElement svg)

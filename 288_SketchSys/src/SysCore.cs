@@ -33,6 +33,11 @@ namespace Sketch.Sys
         public const int Z_ORDER_ROOM_FILL = 2;
         public const int Z_ORDER_SURFACES_IN_PLAN_VIEW = 3;
         public const int Z_ORDER_FILL_SUPPRESSED = ZORDER_NORM;
+        /// <summary>
+        /// Named by 289 (SkyNetInteriorFinderOp): the shortest drag, in model units (mm), taken as a
+        /// line; the name gives its length, one inch.
+        /// </summary>
+        public const double MIN_LINE_LEN_INCH = 25.4;
 
         private static Boolean _isPortalMode = false;
         public static Boolean IsPortalMode
@@ -102,6 +107,10 @@ namespace Sketch.Sys
             /// This is the highest bit used so far, so the next free bit is 27.
             /// </summary>
             Photorealism                    = (1u << 26), // Show the Photorealism 3D rendering.
+            // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+            DisplaySkyNetExteriorAreas = (1u << 27),
+            // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+            EXT_WIRE_RENDER = (1u << 28),
         }
 
         #endregion DisplayFlagsExt

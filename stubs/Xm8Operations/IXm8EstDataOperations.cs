@@ -1,0 +1,8 @@
+// Stand-in for IXm8EstDataOperations of the Xm8Operations library (not in the tree, served by no registry), implemented by Shared's Xm8EstDataOperations.
+// Members are added as their callers name them.
+namespace Xm8Operations
+{
+    public interface IXm8EstDataOperations
+    {
+    }
+}
