@@ -1,6 +1,8 @@
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Pricelist;
+// The labour components handed in are Jalterel.Core.Project.ProjDoc's IContractorLabComponentDoc (BSCModel.RefreshModel).
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 
 namespace Shared.Models
 {

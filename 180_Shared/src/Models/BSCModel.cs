@@ -6,6 +6,8 @@ using Jalterel.Core.Project;
 using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
+// The choice is BSCItem.ValueState's (Jalterel.Core.Project's).
+using BSCComponentChoice = Jalterel.Core.Project.BSCComponentChoice;
 
 namespace Shared.Models
 {

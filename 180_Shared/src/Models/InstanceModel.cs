@@ -6,10 +6,7 @@ using Shared.Networking.Api;
 using Ixrerio.Busi;
 using Ixrerio.Data;
 using Ixrerio.Data.NetworkingModels;
-using Ixrerio.Interface.IDatabase;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Interface.Legacy;
-using static Core.Data.XCMil.Constants;
 
 namespace Shared.Models
 {

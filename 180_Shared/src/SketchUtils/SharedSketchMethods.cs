@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Core.Busi.SmartObjects;
 
 using Sketch.Busi;
-using Sketch.Busi.Rpc.Status;
 using Sketch.Sys;
 using Sketch.UI;
 using Sketch.UI.Logic;

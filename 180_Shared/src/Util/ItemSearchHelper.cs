@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Core.Data.Search;
-using Shared.Managers.Model;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.ProjDoc;

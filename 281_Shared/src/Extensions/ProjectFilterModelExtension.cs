@@ -2,7 +2,6 @@ using Core.Db.Database;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Extensions;
-using Core.Sys.Extensions.ScaledXML;
 using Core.Sys.ScaledXML;
 using Core.Sys.XactDocs;
 using Ixrerio.Data.ProjDoc;

@@ -1,4 +1,4 @@
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Interface.ITables;
 using Shared.Res;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Text;
 using System.Web;
+using AddressParser;
 
 namespace Shared.Geocode
 {
@@ -208,7 +209,7 @@ namespace Shared.Geocode
 		/// </summary>
 		public static GeoAddress FromString(string addressString)
 		{
-			AddressParser parser = new AddressParser();
+			var parser = new global::AddressParser.AddressParser();
 			AddressParseResult result = parser.ParseAddress(addressString);
 			if (result != null)
 			{

@@ -11,7 +11,6 @@ using Shared.Logging;
 using Shared.Networking.Api;
 using Shared.Networking.Bridge;
 using Shared.Networking.Errors;
-using Shared.Networking.Models;
 using Jalterel.Core.Project;
 using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Data.ProjDoc;

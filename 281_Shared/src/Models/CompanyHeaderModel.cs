@@ -8,7 +8,6 @@ using Core.Db.Database;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.NoRes;
-using Core.Sys.PCL;
 using Core.Sys.XactDocs;
 
 using Shared.Data;

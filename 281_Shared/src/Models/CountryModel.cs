@@ -4,7 +4,6 @@ using System.Linq;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.Resx;
 using Core.Sys.XactDocs;
 
 using Shared.Data;
@@ -16,6 +15,10 @@ using Shared.Util;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
+// Countries, codes and product types here are Jalterel.Core.Project's (CountryCode.GetFromCode, State.GetCountries).
+using CountryType = Jalterel.Core.Project.CountryType;
+using CountryInfo = Jalterel.Core.Project.Busi.CountryInfo;
+using CountryProductType = Jalterel.Core.Pricelist.Busi.CountryProductType;
 
 namespace Shared.Models
 {

@@ -10,7 +10,7 @@ using Shared.Util;
 using Jalterel.Core.Project;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.Busi.ProjMasterInspectDataNew;
+using static Ixrerio.Busi.ProjMasterInspectDataNew;
 
 namespace Shared.Models
 {

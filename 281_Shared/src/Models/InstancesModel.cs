@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Core.Sys;
 using Core.Sys.NoRes;
-using Shared.Config;
 using Shared.Data;
 using Shared.Interfaces;
 using Shared.IoC;

@@ -3,7 +3,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Core.Busi;
 using Core.Sys;
-using Core.Sys.Logging;
 using Shared.Interfaces;
 using NetworkInterface = Core.Busi.NetworkInterface;
 using Shared.Util;

@@ -5,10 +5,8 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Core.Interface.IDatabase;
-using Core.Sys.PCL;
 using Core.Sys.XactDocs;
 using Shared.Data;
-using Shared.DataTransfer;
 using Shared.Extensions;
 using Shared.Interfaces;
 using Shared.IoC;
@@ -24,7 +22,6 @@ using Shared.Xm8Operations;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.ProjectFilter;
 
 namespace Shared.Models
 {

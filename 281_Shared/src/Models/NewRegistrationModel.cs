@@ -1,7 +1,6 @@
 using Core.Sys;
 
 using Shared.Data;
-using Shared.Helpers;
 using Shared.Res;
 
 namespace Shared.Models

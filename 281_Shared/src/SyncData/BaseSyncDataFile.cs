@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core.Sys.Serialization;
 using Ixrerio.Data.NetworkingModels;
 
 namespace Shared.SyncData

@@ -1,4 +1,5 @@
 using System.Drawing;
+using Color = System.Drawing.Color; // Sketch.Sys.Color is a static class of colour helpers
 using Sketch.Sys;
 
 namespace Shared.Util {

@@ -1,12 +1,9 @@
 using System.IO;
 using Core.Busi;
-using Shared.Connectivity;
 using Shared.Interfaces;
 using Shared.IoC;
 using Shared.SyncQueue.Interfaces.Estimate;
 using Shared.SyncQueue.Interfaces.Shared;
-using Workarea.Interface;
-using Jalterel.Core.Project.Extensions.Forms;
 using Jalterel.Core.Project.Forms;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Forms;

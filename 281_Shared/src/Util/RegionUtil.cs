@@ -3,7 +3,6 @@ using System.Linq;
 using Jalterel.Core.Project;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Pricelist;
-using Shared.Managers.LoginManagers;
 
 namespace Shared.Util
 {

@@ -1,7 +1,6 @@
 using Core.Db.Database;
 using Core.Db.Tables;
 using Core.Interface.IDatabase;
-using Core.Logic;
 using Core.Sys;
 using System;
 using Ixrerio.Interface.ITables;

@@ -4,6 +4,7 @@ using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Core.Sys;
 
+using Ixrerio.Interface.ITables;
 using Xm8Operations;
 
 namespace Shared.Xm8Operations

@@ -2,10 +2,8 @@ using System;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.Types;
 using Shared.Logging;
 using Ixrerio.Interface.ITables;
-using TableNames = Ixrerio.Interface.ITables.TableNames;
 
 namespace Shared.Xm8Operations
 {

@@ -6,7 +6,6 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Shared.Logging;
 using Ixrerio.Interface.ITables;
-using TableNames = Ixrerio.Interface.ITables.TableNames;
 
 namespace Shared.Xm8Operations
 {
