@@ -1022,6 +1022,16 @@ namespace Sketch.Busi
         }
 
         /// <summary>
+        /// The box around the moved wall's copy in the temporary document, which WallMoveOp zooms to.
+        /// Written from that one caller (no version held it); assumed to cover only the temp move wall.
+        /// Empty before the drag made the temp wall.
+        /// </summary>
+        public BoundingCube GetTempWallsBoundingCube()
+        {
+            return _tempMoveWall == null ? BoundingCube.Empty : _tempMoveWall.CenterPoly.GetBoundingCube();
+        }
+
+        /// <summary>
         /// Returns 0 when X dominates and 1 when Y dominates, so (0.6, 0.8) gives 1. Equal
         /// magnitudes give -1, which makes callers check both axes.
         /// </summary>

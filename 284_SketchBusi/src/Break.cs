@@ -461,6 +461,28 @@ namespace Sketch.Busi
 			return true;
 		}
 
+		/// <summary>
+		/// Draws the break mark; named by 289's BreakOp.Paint, which passes trial while the mark is
+		/// still provisional. No version held it: written from that caller and the two drawing
+		/// helpers below, which nothing else calls. Nothing is drawn before an object is selected; a
+		/// camera view gets the divider rectangles over the object's height (its bounding cube, as
+		/// GetEditHandleInfos uses), other views the plan ticks as wide as GetTickWidth. Points within
+		/// 1 unit count as the same point (assumed).
+		/// </summary>
+		public virtual void Display(DisplayParams dp, bool trial)
+		{
+			if (!IsObjSelected())
+				return;
+			if (Is3D)
+			{
+				BoundingCube extents = _pObj.GetBoundingCube(dp);
+				double thickness = _pObj.IsA(TypeID.Wall) ? ((Wall)_pObj).Thickness : 0.0;
+				DisplayDivider3D(dp, trial, extents.LoZ, extents.HiZ, thickness, 1.0);
+				return;
+			}
+			DisplayTicks2D(dp, trial, GetTickWidth(), 1.0);
+		}
+
 		public void DisplayTicks2D(DisplayParams dp, bool trial, double thickness, double samePointEpsilon)
 		{
 			if (trial)

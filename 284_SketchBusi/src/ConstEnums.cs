@@ -219,6 +219,10 @@ namespace Sketch.Busi
         DOUBLE_DOT,
         [UiName("NONE")]
         DOUBLE_LINE,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        // A line drawn as a snap arrow (WorkspaceController draws it yellow in the camera view).
+        [UiName("NONE")]
+        SNAP_ARROW,
     } /* RoofWireLineType */
 
     public enum RoofWireLineTypeProperty

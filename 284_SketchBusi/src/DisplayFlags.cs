@@ -160,6 +160,12 @@ namespace Sketch.Busi
         public const uint DOODADS = VIEW_UNSET;
         public const uint DF_ROOF_SOLID = VIEW_UNSET;
         public const uint COVERWALLS = VIEW_UNSET;
+        // Named by 289 (Sketch.UI.Logic)'s EditOp for the per-draw word. kFOF_NONE is the empty word;
+        // kFOF_DrawShadow is set before DisplayDrag and read by no code, so it sets no bit (assumed);
+        // kFOF_Engine is only read: the unset bit.
+        public const uint kFOF_NONE = 0u;
+        public const uint kFOF_DrawShadow = 0u;
+        public const uint kFOF_Engine = DRAW_UNSET;
     }
 
     /// <summary>

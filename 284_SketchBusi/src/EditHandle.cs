@@ -1728,5 +1728,10 @@ namespace Sketch.Busi {
     {
         EHID_ALLMOVE = 0,
         EHID_ALLMOVE2 = 7,
+        // Named by 289 (MoveSkyNetOp): the break handles of a roof wire line; RoofWireLine.BreakLineSkyNet
+        // switches on the same ids as LineSeg's part indexes.
+        EHID_BREAK_LEFT = LineSeg.PartIndexLeft,
+        EHID_BREAK_MID = LineSeg.PartIndexMiddle,
+        EHID_BREAK_RIGHT = LineSeg.PartIndexRight,
     }
 }

@@ -1849,6 +1849,17 @@ namespace Sketch.Busi
             }
         }
 
+        /// <summary>
+        /// Named by 289's MoveOp, which calls it after moving a covering cut: every material group
+        /// of the document is initialised again from its cuts, which also regenerates its roll
+        /// outline (MaterialGroupSketchObject.Initialize), so the roll follows the moved cut.
+        /// </summary>
+        public void UpdateRollAfterPaste()
+        {
+            foreach (MaterialGroupSketchObject mgso in _doc.GetMaterialGroupSketchObjects())
+                mgso.Initialize(true, false, out _);
+        }
+
         private void SnapRollCutsToRollCuts(Document pTmpDoc, Document pRealDoc)
         {
             var pasteObjType = _pasteInfo.PasteType;

@@ -56,7 +56,10 @@ namespace Sketch.Busi
 		private static readonly TypeIDs _typeIDs = InitTypeIDs();
 
 		[Serializable]
-		public enum ViewType { Plan, Elevation, Camera, Section, Elevation3D }
+		public enum ViewType { Plan, Elevation, Camera, Section, Elevation3D,
+			// Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+			// No code makes a view of this type, so WorkspaceController's branch for it is not taken.
+			REFLECTED_CEILING_PLAN }
 
 		private enum ViewFlags
 		{
@@ -79,6 +82,21 @@ namespace Sketch.Busi
 			// Named by 289 (Sketch.UI.Logic): only read, the unset bit.
 			public const uint VIEW_LEVELMSRS = Sketch.Busi.DisplayFlags.VIEW_UNSET;
 			public const uint EXT_DISP_FLG_USE_TEXTURE_FOR_FLOORS = (uint)SysCore.DisplayFlagsExt.ShowTexture2D;
+		}
+
+		// Named by 289 (Sketch.UI.Logic), which no version of View held. DECONSTRUCTED is set and
+		// cleared around GetBuddies but read by no code, and the view word has no free bit: it is 0,
+		// so setting it changes nothing (assumed). SELECTEDLEVELONLY is only read: the unset bit.
+		public static class SKDB_VIEW_DISPLAY_FLAGS
+		{
+			public const uint DECONSTRUCTED = 0u;
+			public const uint SELECTEDLEVELONLY = Sketch.Busi.DisplayFlags.VIEW_UNSET;
+		}
+
+		// Named by 289 (Sketch.UI.Logic), which no version of View held; only read: the ext word's unset bit.
+		public static class SKDB_VIEW_EXT_DISPLAY_FLAGS
+		{
+			public const uint HIDE_3D_MOVEMENT_TAG = ViewDisplayFlags.EXT_UNSET;
 		}
 
 		[Serializable]

@@ -148,6 +148,18 @@ namespace Sketch.Busi
 
 		public abstract Room GetRoom( int side );
 
+		/// <summary>
+		/// Names of the two surface (side) indexes, 0 and 1, that WorkspaceController (289) picks
+		/// surfaces and rooms by. No version held it; assumed from that caller, which pairs
+		/// SURFACE_EXTERIOR with side 0 ("surface0") and SURFACE_INTERIOR with side 1. Which side
+		/// really faces out is IsExterior's answer, not these names.
+		/// </summary>
+		public enum SurfaceIndexes
+		{
+			SURFACE_EXTERIOR = 0,
+			SURFACE_INTERIOR = 1,
+		}
+
 		public abstract Group GetGroup( int side );
 
 		public abstract double GetMaxOpeningHeight();

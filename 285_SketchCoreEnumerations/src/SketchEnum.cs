@@ -4,7 +4,10 @@ namespace Sketch.CoreEnumerations
   /// <summary>
   /// None is 0 by default.
   /// </summary>
-  public enum ScriptType { None, Roof, Interior, Mitigation };
+  public enum ScriptType { None, Roof, Interior, Mitigation,
+    // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+    // The plan-saver script; WorkspaceController offers the compass selects only under it.
+    ePlanSaver };
 
   /// <summary>
   /// None is 0 and Framed is 1, without an irregular value.

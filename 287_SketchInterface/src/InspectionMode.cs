@@ -7,6 +7,9 @@ namespace Sketch.Interface
 	{
 		Roofs,
 
-		Elevations
+		Elevations,
+
+		// Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+		None
 	}
 }

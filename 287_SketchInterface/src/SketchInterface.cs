@@ -87,7 +87,10 @@ namespace Sketch.Interface
         ElevationView3D,
         Filament,
         PointClouds,
-        ObjFiles
+        ObjFiles,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        // CoolNewFeatures.IsOn has no branch for it, so it reads as off.
+        NewSelectionMode
     }
 
 }

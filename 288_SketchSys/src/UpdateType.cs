@@ -77,5 +77,8 @@ namespace Sketch.Sys
         UpdateView = 1L << 55,
         Object = 1L << 56,
         Dependents = 1L << 57,
+        // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
+        // WorkspaceController.UpdateAfterPropertyChange drops the running edit op when it is set.
+        UPDATE_ABORT_EDIT_OP = 1L << 58,
     }
 }

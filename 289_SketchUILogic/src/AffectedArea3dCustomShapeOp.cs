@@ -38,7 +38,7 @@ namespace Sketch.UI.Logic
 			_existingShapes = new Polygons();
 			if (message == MESSAGE_ID.CREATEAFFECTEDAREACUSTOM)
 			{
-				_prim = new AffectedArea3dCustomShapePrim(SKT_EP_TYPE.AFFECTED_AREA_CUSTOM, wc.GetDoc());
+				_prim = new AffectedArea3dCustomShapePrim(SKT_EP_TYPE.SKT_EPT_AFFECTED_WALL_AREA_3D, wc.GetDoc());
 			}
 		}
 
@@ -90,9 +90,7 @@ namespace Sketch.UI.Logic
 						_firstClickPoint = _lButtonDownPoint;
 						AffectedAreaPrim.AddPoint(_firstClickPoint);
 						_selectedObject = clickObj;
-						_selectTypes = new TypeIDs {
-							_selectedObject.SketchType
-						};
+						_selectTypes = new TypeIDs(_selectedObject.SketchType);
 						// The existing areas are gathered once per shape; _existingShapes is never
 						// cleared, so each op instance expects a single first click.
 						GetExistingShapes(_selectedObject);
@@ -231,12 +229,7 @@ namespace Sketch.UI.Logic
 		public override UiCore.EDIT_OP_RET Paint(UIInfo info)
 		{
 			base.Paint(info);
-			DisplayParams dp = new DisplayParams
-			{
-				engine = _wc.Engine,
-				dispFlags = 0,
-				view = _wc.GetView()
-			};
+			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 
 			if (!ValidateSelectedObject(info, out PointD clickPt, out Base clickObj))
 			{
@@ -257,7 +250,7 @@ namespace Sketch.UI.Logic
 					_wc.Engine.SetPenColor(isError ? SysCore.STDCOLOR_RED : SysCore.VALBENIX_COLOR_BLUE);
 					_wc.Engine.SetLineWidth(1);
 
-					_wc.Engine.Polygon(rect);
+					_wc.Engine.Polygon(rect, RenderFillType.RFT_OUTLINE);
 
 					break;
 				case State.FreeHand:
@@ -434,12 +427,7 @@ namespace Sketch.UI.Logic
 		private bool ValidateSelectedObject(UIInfo info, out PointD clickPt, out Base clickObject)
 		{
 			// Select
-			DisplayParams dp = new DisplayParams
-			{
-				engine = _wc.Engine,
-				dispFlags = 0,
-				view = _wc.GetView()
-			};
+			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 
 			TypeIDs validSelectTypes;
 			if (_selectedObject == null)
@@ -469,7 +457,7 @@ namespace Sketch.UI.Logic
 		private Polygon GetRectanglePolygon(PointD pt1, PointD pt2)
 		{
 			Polygon rect = null;
-			if (AffectedAreaPrim.AreaType == AffectedAreaType.EXTERIORWALL)
+			if (AffectedAreaPrim.AreaType == AffectedAreaType.Wall)
 			{
 				// Wall rectangles are built from the two points' XY with their Z values swapped,
 				// so the shape stands upright in the wall plane.
@@ -491,7 +479,7 @@ namespace Sketch.UI.Logic
 			Room ret = null;
 			// Only exterior-wall surfaces resolve to a room, so on other area types every
 			// selection fails validation.
-			if (AffectedAreaPrim.AreaType == AffectedAreaType.EXTERIORWALL)
+			if (AffectedAreaPrim.AreaType == AffectedAreaType.Wall)
 			{
 				if (testObj is WallSurface surface)
 				{

@@ -31,7 +31,7 @@ namespace Sketch.UI.Logic
 		public AffectedAreaOp(SKT_OP_ID ID, IWorkspaceController wc, bool isCeiling)
 			: base(ID, wc)
 		{
-			_prim = new AffectedAreaPrim(SKT_EP_TYPE.AFFECTED_AREA, wc.GetDoc());
+			_prim = new AffectedAreaPrim(SKT_EP_TYPE.SKT_EPT_AFFECTED_AREA, wc.GetDoc());
 			AffectedAreaPrim.IsCeiling = isCeiling;
 		}
 
@@ -154,12 +154,7 @@ namespace Sketch.UI.Logic
 		public override UiCore.EDIT_OP_RET Paint(UIInfo info)
 		{
 			base.Paint(info);
-			DisplayParams dp = new DisplayParams
-			{
-				engine = _wc.Engine,
-				dispFlags = 0,
-				view = _wc.GetView()
-			};
+			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 
 			PointD currPt = info.PosWorldNoSnap.NoZ();
 			List<AffectedArea> invalidAreas = new List<AffectedArea>();
@@ -179,7 +174,7 @@ namespace Sketch.UI.Logic
 					}
 					_wc.Engine.SetLineWidth(2);
 
-					_wc.Engine.Polygon(rect);
+					_wc.Engine.Polygon(rect, RenderFillType.RFT_OUTLINE);
 					break;
 				case State.FreeHand:
 					Polygon poly = AffectedAreaPrim.GetPolygon();
@@ -221,7 +216,7 @@ namespace Sketch.UI.Logic
 							_wc.Engine.Line(poly.LastPoint, currPt);
 							_wc.Engine.SetPenColor(SysCore.STDCOLOR_LIGHTGRAY);
 						}
-						_wc.Engine.Ellipse(_firstClickPoint, 762, 762, RenderFillType.FILL_OFF);
+						_wc.Engine.Ellipse(_firstClickPoint, 762, 762, RenderFillType.RFT_OUTLINE, 0);
 					}
 					else if (poly.Count > 0)
 					{
@@ -236,7 +231,7 @@ namespace Sketch.UI.Logic
 			foreach(AffectedArea invalidArea in invalidAreas)
 			{
 				Polygon invalidPoly = invalidArea.Poly;
-				dp.engine.Polygon(invalidPoly);
+				dp.engine.Polygon(invalidPoly, RenderFillType.RFT_OUTLINE);
 			}
 			
 
@@ -261,7 +256,7 @@ namespace Sketch.UI.Logic
 		{
 			// The bounding box of the two points gives an axis-aligned rectangle; GetPolygonXY(0)
 			// places it at Z 0.
-			BoundingCube bc = new BoundingCube(new Polygon(new List<PointD> { pt1, pt2 }));
+			BoundingCube bc = new Polygon(new List<PointD> { pt1, pt2 }).GetBoundingCube();
 			return bc.GetPolygonXY(0);
 		}
 

@@ -14,7 +14,7 @@ namespace Sketch.UI.Logic
 	{
 		private bool _firstMove;
 		public AngledTreadMoveOp(IWorkspaceController wksp, EditHandle edHandle, UIInfo info)
-			: base(SKT_OP_ID.ANGLEDTREADMOVE, wksp)
+			: base(SKT_OP_ID.OP_ANGLED_TREAD_MOVE, wksp)
 		{
 			_firstMove = true;
 			_edHandle = edHandle;
@@ -88,7 +88,7 @@ namespace Sketch.UI.Logic
 			_wc.VerifySelections();
 
 			_wc.SendUINotification(UINotification.INVALIDATE);
-			doc.SetModified();
+			doc.SetModified(true);
 			return UiCore.EDIT_OP_RET.OPR_DONE;
 		}
 

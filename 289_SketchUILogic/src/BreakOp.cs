@@ -4,7 +4,6 @@ using Sketch.Busi;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore = Sketch.Interface.Application;
 
 namespace Sketch.UI.Logic
 {
@@ -42,7 +41,7 @@ namespace Sketch.UI.Logic
         /// the cursor shown.
         /// </summary>
         public BreakOp(WorkspaceController wc, bool vertex)
-            : base(SKT_OP_ID.BREAK, wc)
+            : base(SKT_OP_ID.OP_BREAK, wc)
         {
             _vertex = vertex;
             _pWc = wc;
@@ -51,13 +50,13 @@ namespace Sketch.UI.Logic
             _sel3D = null;
 
             // Only 3D views get a CamSel; in every other view _sel3D stays null.
-            is3D = _pView.Type == View.ViewType.VIEW_3D;
+            is3D = _pView.Type == View.ViewType.Camera;
             if (is3D)
             {
                 _sel3D = new CamSel(wc.GetDoc());
             }
 
-            _cursorID = (_vertex ? CUR.COPY : CUR.COPY_REGION);
+            _cursorID = (_vertex ? (int)Sketch.Data.Res.RC.SketchCursors.ADDVERT : (int)Sketch.Data.Res.RC.SketchCursors.CROSSHAIR);
         }
 
         public bool IsVertex()
@@ -156,8 +155,8 @@ namespace Sketch.UI.Logic
                 PointD normal = _pBreak.GetNormal2D();
                 switch (msg)
                 {
-                    case MESSAGE_ID.KEY_LEFT:
-                    case MESSAGE_ID.KEY_RIGHT:
+                    case MESSAGE_ID.SKE_ARROW_LEFT:
+                    case MESSAGE_ID.SKE_ARROW_RIGHT:
                         // Takes the handle under the cursor if there is one, else the first
                         // primary handle. With no handles the key goes to the base class.
                         if (!normal.X.EQ0())
@@ -178,14 +177,14 @@ namespace Sketch.UI.Logic
                             }
                             if (_edHandle != null)
                             {
-                                StartMoveOp(false);
+                                StartMoveOp(false, info);
                                 return (UiCore.EDIT_OP_RET.OPR_DONE | UiCore.EDIT_OP_RET.OPR_NEXTOP);
                             }
                         }
                         break;
 
-                    case MESSAGE_ID.KEY_UP:
-                    case MESSAGE_ID.KEY_DOWN:
+                    case MESSAGE_ID.SKE_ARROW_UP:
+                    case MESSAGE_ID.SKE_ARROW_DOWN:
                         if (!normal.Y.EQ0())
                         {
                             // put cursor in the primary hot position
@@ -204,7 +203,7 @@ namespace Sketch.UI.Logic
                             }
                             if (_edHandle != null)
                             {
-                                StartMoveOp(false);
+                                StartMoveOp(false, info);
                                 return (UiCore.EDIT_OP_RET.OPR_DONE | UiCore.EDIT_OP_RET.OPR_NEXTOP);
                             }
                         }
@@ -290,6 +289,62 @@ namespace Sketch.UI.Logic
         }
 
         /// <summary>
+        /// Named by MouseMove, LButtonDown and ViewChanged; no version held it. Written from those
+        /// callers and DragMark (assumed): only in NOT_MARKED, the object under the cursor is picked
+        /// with Break.Select. A trial only previews it; a press on a breakable object starts the
+        /// mark there (MARKING). A press on nothing leaves NOT_MARKED, so LButtonUp ends the op.
+        /// </summary>
+        protected virtual UiCore.EDIT_OP_RET BeginMark(UIInfo info, UiCore.PT_USE_TYPE usePtAs, bool trial)
+        {
+            if (_state != STATE.NOT_MARKED)
+            {
+                return UiCore.EDIT_OP_RET.OPR_ERROR;
+            }
+
+            DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
+            Base snappedObj;
+            PointD mouseInPlan = GetMousePosition(info, usePtAs, dp, out snappedObj);
+
+            if (_pBreak.Select(dp, mouseInPlan, snappedObj) && !trial)
+            {
+                _startPt = mouseInPlan;
+                _state = STATE.MARKING;
+            }
+
+            _wc.SendUINotification(UINotification.INVALIDATE_ONLY);
+            return UiCore.EDIT_OP_RET.OPR_SUCCESS;
+        }
+
+        /// <summary>
+        /// Named by DragMark and BeginMark; no version held it (written from them, assumed). Plan
+        /// views pick through the workspace's selector and give the cursor point; camera views pick
+        /// with _sel3D and give the hit point on the object. A picked wall surface stands for its
+        /// wall, and is kept as the break's NearestWallSurface, which the 3D handles follow.
+        /// </summary>
+        protected PointD GetMousePosition(UIInfo info, UiCore.PT_USE_TYPE usePtAs, DisplayParams dp, out Base snappedObj)
+        {
+            PointD pt;
+            if (is3D)
+            {
+                UnProjectData ud = ConvertPoint(info, usePtAs);
+                snappedObj = _sel3D.Select(dp, ud, new TypeIDs(), true) ? _sel3D.GetFirstCandidate() : null;
+                pt = snappedObj != null ? _sel3D.GetFirstCandidateIntersectPt() : ud.Pt;
+            }
+            else
+            {
+                bool isMulti;
+                snappedObj = GetSelectionCandidate(dp, info, usePtAs, out pt, out isMulti);
+            }
+
+            if (snappedObj != null && snappedObj.IsA(TypeID.WallSurface))
+            {
+                _pBreak.NearestWallSurface = (WallSurface)snappedObj;
+                snappedObj = ((WallSurface)snappedObj).GetWall();
+            }
+            return pt;
+        }
+
+        /// <summary>
         /// OPR_DONE|OPR_NEXTOP hands control to the drag op created by StartMoveOp. A press away
         /// from any handle keeps this op running.
         /// </summary>
@@ -308,7 +363,7 @@ namespace Sketch.UI.Logic
             {
                 if (_pBreak != null)
                 {
-                    StartMoveOp(_wc.IsCopyMode);
+                    StartMoveOp(_wc.IsCopyMode, info);
                     return (UiCore.EDIT_OP_RET.OPR_DONE | UiCore.EDIT_OP_RET.OPR_LEFTOVER | UiCore.EDIT_OP_RET.OPR_NEXTOP);
                 }
 
@@ -335,11 +390,11 @@ namespace Sketch.UI.Logic
 
             // Breaking a roof wire line removes the face built on that line from its parent frame.
             // Lines without a RoofWireFrame parent are left alone.
-            if (_pBreak != null && _pBreak.GetObj() != null && _pBreak.GetObj().IsA(TypeID.ROOFWIRELINE))
+            if (_pBreak != null && _pBreak.GetObj() != null && _pBreak.GetObj().IsA(TypeID.RoofWireLine))
             {
                 RoofWireLine curWireLine = (RoofWireLine)_pBreak.GetObj();
                 RoofWireFrame roofWireFrame;
-                if (curWireLine.Parent.IsA(TypeID.ROOFWIREFRAME, false))
+                if (curWireLine.Parent.IsA(TypeID.RoofWireFrame, false))
                 {
                     roofWireFrame = (RoofWireFrame)curWireLine.Parent;
                 }
@@ -354,7 +409,7 @@ namespace Sketch.UI.Logic
                 }
             }
 
-            _cursorID = CUR.SELECT;
+            _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.ARROW;
             return true;
         }
 
@@ -362,12 +417,12 @@ namespace Sketch.UI.Logic
         /// Order matters: IsCopy must be set and the other handles removed before the next op is
         /// built from _edHandle; both fields are cleared afterwards.
         /// </summary>
-        private void StartMoveOp(bool copy)
+        private void StartMoveOp(bool copy, UIInfo info)
         {
             // Switch edit ops to the drag op.
             _pBreak.IsCopy = copy;
             DeleteEditHandlesExcept(_edHandle);
-            _nextEditOp = CreateNextOp(_edHandle, _wc);
+            _nextEditOp = CreateNextOp(_edHandle, _wc, info);
             _pBreak = null;
             _edHandle = null;
         }

@@ -89,19 +89,17 @@ namespace Sketch.UI.Logic
                 if (arg.GetType().FullName == "Sketch.Busi.WrapDocument")
                 {
                     WrapDocument wdoc = (arg as WrapDocument);
+                    // The host now sits on the document's ObjectsManager; the state variables are
+                    // fixed on that manager (and come with the host), so hooks.State has nothing to re-set.
                     if (hooks.Host != null)
-                        wdoc.SktDoc.SetHost(hooks.Host);
-                    if (hooks.State != null)
-                        wdoc.SktDoc.Init(hooks.State);
+                        wdoc.SktDoc.Manager.ConnectHost(hooks.Host);
                 }
 
                 else if (arg.GetType().FullName == "Sketch.Busi.Document")
                 {
                     Document sdoc = (arg as Document);
                     if (hooks.Host != null)
-                        sdoc.SetHost(hooks.Host);
-                    if (hooks.State != null)
-                        sdoc.Init(hooks.State);
+                        sdoc.Manager.ConnectHost(hooks.Host);
                 }
             }
         }

@@ -57,16 +57,12 @@ namespace Sketch.UI.Logic
                     if (arg is Level)
                     {
                         Level level = (arg as Level);
-                        Level newlevel = new Level(level.ID, level.GetIsMetric());
-                        newlevel.CopyFrom(level);
-                        copy = newlevel;
+                        copy = level.CloneKeepIDs<Level>();
                     }
                     else if (arg is StdRoof2)
                     {
                         StdRoof2 sroof = (arg as StdRoof2);
-                        StdRoof2 newsroof = new StdRoof2(sroof.ID, sroof.GetIsMetric());
-                        newsroof.CopyFrom(sroof);
-                        copy = newsroof;
+                        copy = sroof.CloneKeepIDs<StdRoof2>();
                     }
                 }
 
@@ -95,7 +91,7 @@ namespace Sketch.UI.Logic
                 object arg = Args[i];
                 if (arg != null)
                 {
-                    elemArg.SetAttributeValue(ATTR_TYP, type);
+                    elemArg.SetAttribute(ATTR_TYP, type);
                     if (arg.GetType() == typeof(StdRoof2) || arg.GetType() == typeof(Level))
                     {
                         SketchXMLDocument resDoc = new SketchXMLDocument();
@@ -139,8 +135,9 @@ namespace Sketch.UI.Logic
                     {
                         StateVariables state = new StateVariables();
                         SketchXMLElement xEle = new SketchXMLElement(arg.FirstChild);
-                        XInStream xInStream = new XInStream(state, xEle, false);
-                        StdRoof2 object2 = xInStream.Read() as StdRoof2;
+                        // Read into a container of its own: imperial units and a no-op host, as the old reader was given no host.
+                        XInStream xInStream = new XInStream(xEle);
+                        StdRoof2 object2 = xInStream.Read(new ObjectsManager(false, state, new SketchClientNoOp(state)).CreateRealContainer()) as StdRoof2;
                         argsList.Add(object2);
 
                     }
@@ -150,8 +147,8 @@ namespace Sketch.UI.Logic
                     {
                         StateVariables state = new StateVariables();
                         SketchXMLElement xEle = new SketchXMLElement(arg.FirstChild);
-                        XInStream xInStream = new XInStream(state, xEle, false);
-                        Level object2 = xInStream.Read() as Level;
+                        XInStream xInStream = new XInStream(xEle);
+                        Level object2 = xInStream.Read(new ObjectsManager(false, state, new SketchClientNoOp(state)).CreateRealContainer()) as Level;
                         argsList.Add(object2);
                     }
 

@@ -5,7 +5,6 @@ using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Sys;
-using UiCore = Sketch.Interface.Application;
 
 namespace Sketch.UI.Logic
 {
@@ -16,14 +15,14 @@ namespace Sketch.UI.Logic
 
         /// <summary>
         /// The elevation wall id is passed only from elevation views; in other views it stays
-        /// SktID.Null.
+        /// SktID.None.
         /// </summary>
         public CopyOp(WorkspaceController wc)
-            : base(SKT_OP_ID.COPY, wc)
+            : base(SKT_OP_ID.OP_COPY, wc)
         {
-            SktID elevationID = SktID.Null;
+            SktID elevationID = SktID.None;
             View pView = _wc.GetView();
-            if (pView.Type == View.ViewType.ELEVATION)
+            if (pView.Type == View.ViewType.Elevation)
             {
                 elevationID = pView.ElevationWallID;
             }
@@ -51,7 +50,7 @@ namespace Sketch.UI.Logic
                 return false;
             }
             // Must run before the cut so the undo step holds the objects as they were.
-            if (_wc.IHost.HasFeature(ClientFeature.SKUNDO) && Validate.CanUndoInsertDelete(curType))
+            if (_wc.IHost.HasFeature(ClientFeature.HandlesUndos) && Validate.CanUndoInsertDelete(curType))
             {
                 _wc.AddUndo();
             }
@@ -91,7 +90,7 @@ namespace Sketch.UI.Logic
         public bool Delete()
         {
             TypeID curType = _wc.GetSelections().ObjectType;
-            if (curType == TypeID.NONE)
+            if (curType == TypeID.None)
             {
                 return false;
             }
@@ -131,7 +130,7 @@ namespace Sketch.UI.Logic
                 Property.UpdateAfterSetProperty(_wc.GetDoc(), _wc.GetCurrentLevel(), flags);
 
                 // ImageInspection: delete image anno.
-                if ((curType == TypeID.INSPECTION_RECTANGLE || curType == TypeID.DAMAGEDAREA || curType == TypeID.SPECIFICDAMAGEDAREA || curType == TypeID.IMAGELIDARALIGNMENTPOINTS)
+                if ((curType == TypeID.AnnoRectImageInspection || curType == TypeID.DamagedAreaShape || curType == TypeID.DamagedAreaShape || curType == TypeID.IMAGELIDARALIGNMENTPOINTS)
                     && curSelectedObjs != null && curSelectedObjs.Length > 0)
                 {
                     CheckThresholdAndNotifyImageInspection(curSelectedObjs[0], faceIAmOn);
@@ -174,7 +173,7 @@ namespace Sketch.UI.Logic
         {
             bool hasWindowedRoofOverRoom = false;
 
-            if (sels.ObjectType == TypeID.STDROOF2)
+            if (sels.ObjectType == TypeID.StdRoof2)
             {
                 foreach (Selection selection in sels)
                 {

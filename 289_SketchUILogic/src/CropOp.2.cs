@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using Sketch.Busi;
 using Sketch.Sys;
-using Sketch.UI.UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Data.Res;
 using Sketch.Busi.Data;
 using Sketch.Interface.Extras;
 using Sketch.Interface;
-using Sketch.Busi.Data.Meta;
 using Sketch.CoreEnumerations;
 
 namespace Sketch.UI.Logic {
@@ -33,7 +32,7 @@ namespace Sketch.UI.Logic {
 		private double _prevAutoRotateAngle = 0.0f;
 		private List<LineSeg> _asv2RotateLines = null;
 		
-		public CropOp(IWorkspaceController wc, AerialSketchInterface asv2) : base(SKT_OP_ID.ASV2_CROP_OP, wc) {
+		public CropOp(IWorkspaceController wc, AerialSketchInterface asv2) : base(SKT_OP_ID.OP_SKY_NET_CROP, wc) {
 			_asv2 = asv2;
 			_asv2.GrabCutCompleteEvent += OnGrabCutComplete;
 		}
@@ -42,7 +41,7 @@ namespace Sketch.UI.Logic {
 			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 			if (_focusRectActive) {
 				PointD p;
-				info.GetCursorPos(out p);
+				p = info.GetCursorPos(PT_USE_TYPE.PT_NON_SNAPPING);
 				DrawRect(dp, p);
 			}
 			
@@ -52,7 +51,7 @@ namespace Sketch.UI.Logic {
 			if (_asv2RotateLines != null && _asv2RotateLines.Count > 0) {
 				dp.engine.SetPenColor(SysCore.STDCOLOR_BLUE);
 				dp.engine.SetFillColor(SysCore.STDCOLOR_BLUE);
-				dp.engine.SetLineStyle(RenderLineStyle.kSolid);
+				dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 				dp.engine.SetLineWidth(2);
 
 				foreach (LineSeg curLine in _asv2RotateLines) {
@@ -65,12 +64,12 @@ namespace Sketch.UI.Logic {
 
 		public override EDIT_OP_RET LButtonDown(UIInfo info, PT_USE_TYPE useType) {
 			PointD p;
-			info.GetCursorPos(out p);
+			p = info.GetCursorPos(PT_USE_TYPE.PT_NON_SNAPPING);
 			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
-			TypeIDs ids = new TypeIDs(TypeID.EditBox);
+			TypeIDs ids = new TypeIDs(TypeID.AnnoRectNew);
 			bool is_picked = _wc.SelectPrim.Select(dp, new Rect(p, p), ids);
 			Base pickedObj = _wc.SelectPrim.GetFirstCandidate();
-			if (pickedObj != null && pickedObj.IsA(TypeID.EditBox) && ((AnnoRectNew)pickedObj).HasUnderLayImage) {
+			if (pickedObj != null && pickedObj.IsA(TypeID.AnnoRectNew) && ((AnnoRectNew)pickedObj).HasUnderLayImage) {
 				AnnoRectNew annoRect = (AnnoRectNew)pickedObj;
 				_sketchImage = annoRect;
 				_sketchImage.ASV2Int = _asv2;
@@ -80,7 +79,7 @@ namespace Sketch.UI.Logic {
 					StartRect(p);
 					_focusRectActive = true;
 				} else {
-					_wc.SendUINotification(UINotification.OK_CANCEL_MESSAGE, new List<object>() { RC.GetStr("WARNING_MSG_RESET_ANNORECT_ROTATION"), SKT_OP_ID.ASV2_CROP_OP });
+					_wc.SendUINotification(UINotification.OK_CANCEL_MESSAGE, new List<object>() { RC.GetStr("WARNING_MSG_RESET_ANNORECT_ROTATION"), SKT_OP_ID.OP_SKY_NET_CROP });
 				}
 			}
 			return EDIT_OP_RET.OPR_SUCCESS;
@@ -89,7 +88,7 @@ namespace Sketch.UI.Logic {
 		public override EDIT_OP_RET LButtonUp(UIInfo info, PT_USE_TYPE useType) {
 			if (info.IsLButtonDown() && _focusRectActive) {
 				PointD p;
-				info.GetCursorPos(out p);
+				p = info.GetCursorPos(PT_USE_TYPE.PT_NON_SNAPPING);
 				Rect r = EndRect(p);
 				_focusRectActive = false;
 				PointD sr1 = r.GetTopLeft();
@@ -100,10 +99,10 @@ namespace Sketch.UI.Logic {
 				if (SktMath.DoubleGE(rr.Height, DimDefs.MinCropSize) && SktMath.DoubleGE(rr.Width, DimDefs.MinCropSize) && _sketchImage != null) {
 					_wc.AddUndo();
 
-					_wc.CroppedAnnoRectID = _sketchImage.ID;
+					_wc.CroppedAnnoRectID = (long)_sketchImage.ID;
 
 					int x, y, x2, y2;
-					if (_sketchImage.UnderLayImageRotation.DoubleEQ(0)) {
+					if (SktMath.DoubleEQ(_sketchImage.UnderLayImageRotation, 0)) {
 						_sketchImage.WorldPtToImagePt(sr1, out x, out y);
 						_sketchImage.WorldPtToImagePt(sr2, out x2, out y2);
 					} else {
@@ -113,7 +112,7 @@ namespace Sketch.UI.Logic {
 						// world center by the current rotation before world points are mapped to
 						// image pixels.
 						topleftpt2 = topleftpt2 - currentCenterPointWorld2;
-						topleftpt2 = topleftpt2.RotateXY(_sketchImage.UnderLayImageRotation);
+						topleftpt2 = topleftpt2.RotateXY(_sketchImage.UnderLayImageRotation.ToTurnDegrees());
 						topleftpt2 = topleftpt2 + currentCenterPointWorld2;
 						_sketchImage.WorldPtToImagePt(sr1, out x, out y, topleftpt2, false);
 						_sketchImage.WorldPtToImagePt(sr2, out x2, out y2, topleftpt2, false);
@@ -180,7 +179,7 @@ namespace Sketch.UI.Logic {
 		public override EDIT_OP_RET HandleSpecialKeyDownMessages(UIInfo info, MESSAGE_ID msg) {
 			// Enter steps the angle only in crop mode and after a crop has finished. Otherwise the
 			// key goes to the base handler.
-			if (msg == MESSAGE_ID.KEY_RETURN_KEY && _wc.IsModeOn(MESSAGE_ID.CROP) && _wc.IsCropDone) {
+			if (msg == MESSAGE_ID.KEY_RETURN_KEY && _wc.IsModeOn(MESSAGE_ID.SKE_SKYNET_CROP) && _wc.IsCropDone) {
 				DoAutoRotate();
 				return EDIT_OP_RET.OPR_SUCCESS;
 			}
@@ -193,7 +192,7 @@ namespace Sketch.UI.Logic {
 
         public override List<string> GetTipInfo(out int currentIndex) {
 			string strTip = "";
-			if(_wc.IsModeOn(MESSAGE_ID.CROP)) {
+			if(_wc.IsModeOn(MESSAGE_ID.SKE_SKYNET_CROP)) {
 				if(_wc.IsCropDone) {
 					strTip = RC.GetStr("TIP_INFO_CROP_OP_TAB");
 				} else {
@@ -283,7 +282,7 @@ namespace Sketch.UI.Logic {
 				if (_asv2CurLineIdx >= 0) {
 					// A single candidate angle of zero means no rotation is needed, so lines,
 					// angle and the modified flag are left as they are.
-					if (angles.Count != 1 || !angles[0].DoubleEQ(0.0d)) {
+					if (angles.Count != 1 || !SktMath.DoubleEQ(angles[0], 0.0d)) {
 						_asv2RotateLines = _asv2rotate.GetLinesAtAngle(_asv2CurLineIdx, true);
 						// RotateAnnoRect takes a relative angle, so only the step from the last
 						// applied angle is passed. For example, going from 12.0 to 30.0 rotates by
@@ -292,9 +291,9 @@ namespace Sketch.UI.Logic {
 						double rotationDiff = angles[_asv2CurLineIdx] - this._prevAutoRotateAngle;
 						_prevAutoRotateAngle = angles[_asv2CurLineIdx];
 
-						((AerialSketchInterface)_sketchImage.ASV2Int).SetGrabCutRotationAngle(angles[_asv2CurLineIdx]);
+						((AerialSketchInterface)_sketchImage.ASV2Int).SetGrabCutRotationAngle(angles[_asv2CurLineIdx].ToTurnDegrees());
 
-						((AerialSketchInterface)_sketchImage.ASV2Int).RotateAnnoRect(rotationDiff);
+						((AerialSketchInterface)_sketchImage.ASV2Int).RotateAnnoRect(rotationDiff.ToTurnDegrees());
 						
 						_wc.SendUINotification(UINotification.INVALIDATE);
 

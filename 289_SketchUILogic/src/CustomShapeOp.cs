@@ -6,7 +6,6 @@ using Sketch.Busi.Data;
 using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using Sketch.Res;
 
 namespace Sketch.UI.Logic
 {
@@ -23,12 +22,12 @@ namespace Sketch.UI.Logic
 		private const double VERTEX_EPSILON = 400;
 		private const double MULTI_MOVE_LINE_OFFSET = 127.0;
 		public CustomShapeOp (IWorkspaceController wc, EditHandle editHandle, TypeID typeOfShape, Base objPtr)
-			: base (SKT_OP_ID.CUSTOM, wc)
+			: base (SKT_OP_ID.OP_MATERIAL_SHAPE, wc)
 		{
 			_objPtr = objPtr;
-			_prim = _shapePrim = new CustomShapePrim (this, wc.Doc, editHandle, typeOfShape, wc.IsCopyMode);
+			_prim = _shapePrim = new CustomShapePrim (this, wc.SktDoc, editHandle, typeOfShape, wc.IsCopyMode);
 			_edithHandle = editHandle;
-			if(objPtr.IsA(TypeID.SHAPE))
+			if(objPtr.IsA(TypeID.Shape))
 			{
 				Shape shape = (Shape)objPtr;
 				_shapePrim.Shape = shape;
@@ -40,9 +39,9 @@ namespace Sketch.UI.Logic
 		}
 
 		public CustomShapeOp (IWorkspaceController wc, DamageTypes damageType, TypeID typeOfShape)
-			: base (SKT_OP_ID.CUSTOM, wc)
+			: base (SKT_OP_ID.OP_MATERIAL_SHAPE, wc)
 		{
-			_prim = _shapePrim = new CustomShapePrim (this, wc.Doc, damageType, typeOfShape);
+			_prim = _shapePrim = new CustomShapePrim (this, wc.SktDoc, damageType, typeOfShape);
 			_state = StateMachine.INITIAL;
 			_editingExistingShape = false;
 		}
@@ -66,7 +65,7 @@ namespace Sketch.UI.Logic
 				return PointD.Origin;
 			}
 
-			GeoSketchTransform gst = face.GetImageTransformByCurrentGlobalImageId();
+			GeoSketchTransform gst = face.GetLevel().GetImageTransformByCurrentGlobalImageId();
 			if (gst == null)
 			{
 				return PointD.Origin;
@@ -81,7 +80,7 @@ namespace Sketch.UI.Logic
 		{
 			face = null;
 			PointD rslt = screenPt;
-			InspectionTransform(ref rslt, ref face);
+			face = InspectionTransform(ref rslt) as RoofWireFace;
 			return rslt;
 		}
 
@@ -104,7 +103,7 @@ namespace Sketch.UI.Logic
 					bool couldnAssignDest = true;
 					// When the shape already sits on the current destination surface, the
 					// destination is kept as it is rather than being reassigned from the shape.
-					if (_shapePrim.Shape.IsA(TypeID.SHAPE) && 
+					if (_shapePrim.Shape.IsA(TypeID.Shape) && 
 						(_shapePrim.DestObj.ID == ((Shape)_shapePrim.Shape).SurfaceID))
 					{
 						couldnAssignDest = false;
@@ -264,7 +263,7 @@ namespace Sketch.UI.Logic
 			MaterialShape ms = _shapePrim.Shape as MaterialShape;
 			if (ms != null)
 			{
-				Base parentSurface = ms.Parent?.GetChildByID(ms.SurfaceID);
+				Base parentSurface = ms.Parent?.GetByID<Base>(ms.SurfaceID);
 				if (parentSurface != null)
 				{
 					_wc.SelectObj(parentSurface);
@@ -340,11 +339,11 @@ namespace Sketch.UI.Logic
 			}
 
 			List<PointD> ptsToQuery = new List<PointD>();
-			if(_edithHandle.HandleType == SKT_EH_TYPE_ID.EH_REFERENCE_POINT)
+			if(_edithHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE)
 			{
 				ptsToQuery.Add(moveShape.Poly[_edithHandle.ID]);
 			}
-			else if(_edithHandle.HandleType == SKT_EH_TYPE_ID.EH_SIDE)
+			else if(_edithHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE)
 			{
 				LineSeg seg = moveShape.Poly.GetSide(_edithHandle.ID);
 				ptsToQuery.Add(seg.P0);
@@ -515,15 +514,15 @@ namespace Sketch.UI.Logic
 			{
 				// The names are swapped: i_plus holds the previous entry and i_minus the next,
 				// both wrapping around the list.
-				int i_plus = (i - 1).Modulo(currentPointsList.Count);
-				int i_minus = (i + 1).Modulo(currentPointsList.Count);
+				int i_plus = SketchMath.Modulo(i - 1, currentPointsList.Count);
+				int i_minus = SketchMath.Modulo(i + 1, currentPointsList.Count);
 
 				int c_index = currentPointsList[i].Index;
 				int p_index = currentPointsList[i_plus].Index;
 				int n_index = currentPointsList[i_minus].Index;
 
-				int c_index_plus = (c_index - 1).Modulo(numVerticies);
-				int c_index_minus = (c_index + 1).Modulo(numVerticies);
+				int c_index_plus = SketchMath.Modulo(c_index - 1, numVerticies);
+				int c_index_minus = SketchMath.Modulo(c_index + 1, numVerticies);
 
 				if(c_index_plus != p_index)
 				{
@@ -580,7 +579,7 @@ namespace Sketch.UI.Logic
 			dp.view.ConfigureRenderEngine(dp.engine);
 
 			UnProjectData upd;
-			this.ConvertPoint(info, usePtAs, out upd);
+			upd = this.ConvertPoint(info, usePtAs);
 			_wc.SelectPrim.Select(dp, ref upd, _shapePrim.GetValidTypes(), true);
 
 			Bases candidates = new Bases();
@@ -595,7 +594,7 @@ namespace Sketch.UI.Logic
 		private PointD GetMousePosition (UIInfo info)
 		{
 			PointD cursorPos;
-			info.GetCursorPos(out cursorPos, UiCore.PT_USE_TYPE.PT_NORMAL);
+			cursorPos = info.GetCursorPos(UiCore.PT_USE_TYPE.PT_NORMAL);
 
 			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 			PointD snapPt;
@@ -632,7 +631,7 @@ namespace Sketch.UI.Logic
 
 			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 			UnProjectData upd;
-			this.ConvertPoint(info, usePtAs, out upd);
+			upd = this.ConvertPoint(info, usePtAs);
 			_wc.SelectPrim.Select(dp, ref upd, validTypes);
 
 			Bases candidates = new Bases();
@@ -709,7 +708,7 @@ namespace Sketch.UI.Logic
 				// its projection falls between the side's endpoints.
 				if (dist < VERTEX_EPSILON)
 				{
-					double param = side.SnapPoint(mousePt, ref snapped);
+					double param = side.SnapPoint(mousePt, out snapped);
 					if (param.GE(0) && param.LE(1))
 					{
 						snapPt = snapped;

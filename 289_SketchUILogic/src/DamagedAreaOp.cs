@@ -4,7 +4,6 @@ using Sketch.CoreEnumerations;
 using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
-using UiCore = Sketch.Interface.Application;
 
 namespace Sketch.UI.Logic
 {
@@ -29,7 +28,7 @@ namespace Sketch.UI.Logic
         /// </summary>
         private bool _addedUndo;
 
-        public DamagedAreaOp(WorkspaceController wc, DamageTypes damageType, TypeID typeOfShape) : base(SKT_OP_ID.DAMAGEDAREA, wc)
+        public DamagedAreaOp(WorkspaceController wc, DamageTypes damageType, TypeID typeOfShape) : base(SKT_OP_ID.OP_DAMAGED_AREA, wc)
         {
             _prim = _damgedAreaPrim = new DamagedAreaPrim(this, wc.SktDoc, damageType, typeOfShape);
             _state = StateMachine.INITIAL;
@@ -208,7 +207,7 @@ namespace Sketch.UI.Logic
 
         public override UiCore.EDIT_OP_RET MouseMove(UIInfo info, UiCore.PT_USE_TYPE usePtAs)
         {
-            if (!_prim.Dragging)
+            if (!_damgedAreaPrim.Dragging)
             {
                 return UiCore.EDIT_OP_RET.OPR_SUCCESS;
             }

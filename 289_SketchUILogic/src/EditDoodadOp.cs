@@ -1,7 +1,7 @@
 using Sketch.Busi;
 using System;
 using System.Runtime.InteropServices;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Sys;
 using Sketch.CoreInterface;
 using Sketch.Interface;
@@ -33,7 +33,7 @@ namespace Sketch.UI.Logic
 
             if (edHandle != null)
 			{
-				EditOp.DeriveProjectionData(out _mouseProjection, _wc,null, edHandle.HotSpot,
+				DeriveProjectionData(out _mouseProjection, _wc,null, edHandle.HotSpot,
 					edHandle.ObjPtr);
 			}
 
@@ -73,7 +73,7 @@ namespace Sketch.UI.Logic
 			_mouseMovedOutOfEditHandle = false;
 
 			// if keyboard is in use, reject all these mouse related messages
-			if (_keyboardState == KEYBOARD_STATE.KB_ACTIVE)
+			if (KeyboardState == KEYBOARD_STATE.KB_ACTIVE)
 				return EDIT_OP_RET.OPR_SUCCESS;
 
 			PointD pt = info.GetCursorPos(usePtAs);
@@ -98,7 +98,7 @@ namespace Sketch.UI.Logic
                         // A roof broken off in a plan-view multi edit takes its copy flag from the
                         // constructor argument; every other break uses the flag stored on the
                         // break object.
-                        if (IsMultiOp && _edHandle.ObjPtr != null && _edHandle.ObjPtr.IsA(TypeID.ROOF_2_PLAN) && _wc.ViewIsPlan)
+                        if (IsMultiOp && _edHandle.ObjPtr != null && _edHandle.ObjPtr.IsA(TypeID.Roof2) && _wc.ViewIsPlan)
                         {
                             setupCopy = _isRoofCopy;
                         }
@@ -110,7 +110,7 @@ namespace Sketch.UI.Logic
 						((EditDoodad)_prim).AllowDrag = true;
                         ((EditDoodad)_prim).SetupBreak(_edHandle.BreakObj, _edHandle.HandleType, _edHandle.ID, setupCopy);
                         Base origObj =  ((EditDoodad)_prim).OrigObj;
-                        if (origObj != null && origObj.IsA(TypeID.ROOF_2_PLAN))
+                        if (origObj != null && origObj.IsA(TypeID.Roof2))
                         {
                             view.CheckRoofAnnotation();
                         }
@@ -132,7 +132,7 @@ namespace Sketch.UI.Logic
                             ((EditDoodad)_prim).SkipSnapping = false;
                             DeleteEditHandles();
                             if (CreateEditHandleInfo())
-                                _nextEditOp = EditOp.CreateNextOp(_edHandle, _wc);
+                                _nextEditOp = EditOp.CreateNextOp(_edHandle, _wc, info);
                             if (_nextEditOp != null)
                             {
                                 ((EditDoodadOp)_nextEditOp).IsMultiOp = IsMultiOp;
@@ -154,7 +154,7 @@ namespace Sketch.UI.Logic
 					else
 					{
 						// No object to break, so we must be moving an existing object
-                        if (_edHandle.ObjType == TypeID.ROOF_2_PLAN || _edHandle.ObjType == TypeID.ROOF_2_3D)
+                        if (_edHandle.ObjType == TypeID.Roof2 || _edHandle.ObjType == TypeID.Roof2)
                         {
                             if (view != null)
                             {
@@ -195,7 +195,7 @@ namespace Sketch.UI.Logic
         /// <returns>EditOp return code.</returns> 
         public override EDIT_OP_RET MouseMove(UIInfo info, PT_USE_TYPE usePtAs)
 		{
-			if (_keyboardState == KEYBOARD_STATE.KB_ACTIVE)
+			if (KeyboardState == KEYBOARD_STATE.KB_ACTIVE)
 				return EDIT_OP_RET.OPR_SUCCESS;
 
 			// Current drag has started? ( it is only setup, but not necessarily started
@@ -242,7 +242,7 @@ namespace Sketch.UI.Logic
 		/// </summary>		
         public override EDIT_OP_RET LButtonUp(UIInfo info, PT_USE_TYPE usePtAs)
 		{
-			if (_keyboardState == KEYBOARD_STATE.KB_ACTIVE)
+			if (KeyboardState == KEYBOARD_STATE.KB_ACTIVE)
 				return EDIT_OP_RET.OPR_SUCCESS;
 
             // An error from the common handler aborts before any level is dirtied or recalculated.
@@ -261,7 +261,7 @@ namespace Sketch.UI.Logic
 				pLevel.Dirty = true;
 
 				//if there is no parent, just go on
-				if (pObj.IsA(TypeID.ROOF_2_PLAN))
+				if (pObj.IsA(TypeID.Roof2))
 					pPDRoof = (StdRoof2) pObj.Parent;
 				
 				//if PolymorphicDoodad has a roof, then update it.
@@ -294,7 +294,7 @@ namespace Sketch.UI.Logic
 
                     // Vertex drags pass false, every other handle type true. _edHandle was
                     // refreshed by the CreateEditHandleInfo call above.
-                    pPDRoof.UpdateObjects(_edHandle.HandleType != SKT_EH_TYPE_ID.VERTEX, leftRight, out LOSurfs);
+                    pPDRoof.UpdateObjects(_edHandle.HandleType != SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_VERTEX, leftRight, out LOSurfs);
 					pLevel.Cleanup();
 
 					// Process update algorithms.
@@ -354,7 +354,7 @@ namespace Sketch.UI.Logic
 		{
 			switch (msg)
 			{
-				case MESSAGE_ID.MSG_SHIFTKEYDOWN: 
+				case MESSAGE_ID.SKE_SHIFT: 
 				{
 			// Shift is recorded even with no drag in progress. Once a drag is running the current
 			// non-snapped point is redragged so the constraint applies at once, without waiting
@@ -370,7 +370,7 @@ namespace Sketch.UI.Logic
 					}
 					break;
 				}
-				case MESSAGE_ID.MSG_ESCAPE:
+				case MESSAGE_ID.SKE_ESCAPE:
 				{
 					// Escape cleans up the level and then still falls through to the base handler.
 					CleanUpLevelOnRButtonDownOrEscape();
@@ -384,7 +384,7 @@ namespace Sketch.UI.Logic
 
         public void HandleDeleteMessage()
         {
-            if ( _edHandle != null && _edHandle.ObjType == TypeID.ROOF_2_PLAN )
+            if ( _edHandle != null && _edHandle.ObjType == TypeID.Roof2 )
             {
                 ((EditDoodad)_prim).RemoveControlPoint();
             }
@@ -605,7 +605,7 @@ namespace Sketch.UI.Logic
             // For the roof we use the centroid of the control points as the destination for the readout line.
             if (((EditDoodad)this._prim).OrigObj is Roof2FP)
             {
-                PointDs controlPoints = (((EditDoodad)_prim).OrigObj as EditableDoodad).GetControlPoints();
+                GeomD controlPoints = (((EditDoodad)_prim).OrigObj as EditableDoodad).GetControlPoints();
                 controlPointsCentroid = controlPoints.GetCentroidXY();
             }
 

@@ -8,12 +8,11 @@ using Sketch.Busi;
 using Sketch.Busi.Data;
 using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Data.Res;
 using System.Linq;
-using Sketch.CoreEnumerations.Converters;
 using System.Runtime.InteropServices;
 
 namespace Sketch.UI.Logic
@@ -108,8 +107,10 @@ namespace Sketch.UI.Logic
         public abstract void Finish();
 
         //-----------------------------------------------
-        public abstract EDIT_OP_RET LButtonDown(UIInfo info, PT_USE_TYPE usePtAs);
-        public abstract EDIT_OP_RET LButtonUp(UIInfo info, PT_USE_TYPE usePtAs);
+        // Not abstract: ElevationViewOp, MissingWallOp, SelectOp and UnderlayOp do not override
+        // one or both of them; such an op ignores that button, as the ops' own ignoring handlers do.
+        public virtual EDIT_OP_RET LButtonDown(UIInfo info, PT_USE_TYPE usePtAs) { return EDIT_OP_RET.OPR_SUCCESS; }
+        public virtual EDIT_OP_RET LButtonUp(UIInfo info, PT_USE_TYPE usePtAs) { return EDIT_OP_RET.OPR_SUCCESS; }
         public abstract EDIT_OP_RET MouseMove(UIInfo info, PT_USE_TYPE usePtAs);
 
 
@@ -241,7 +242,7 @@ namespace Sketch.UI.Logic
                     _wc.SendUINotification(UINotification.VALBENIX_ITEMS_SET_FACE_REPLACE, new List<object>() { face.ID });
                     // The action is set after the notification, so the action update sent below
                     // always carries Replace for a marked face.
-                    face.ValbenixItemsAction = RoofFaceValbenixItemsAction.Replace;
+                    face.ValbenixItemsAction = RoofFaceValbenixItemsAction.Replaced;
                 }
                 else
                 {
@@ -328,7 +329,7 @@ namespace Sketch.UI.Logic
                                                IEnumerable<ExteriorSurface> extSurfs, IEnumerable<MaterialShape> matShapes,
                                                IEnumerable<Sector> sectors, IEnumerable<WallOpening> openings)
         {
-            bool needTransform = _wc.GetView().IsExtDisplayFlagOn(XlateFlags.UseInspectionData);
+            bool needTransform = _wc.GetView().IsExtDisplayFlagOn(ViewDisplayFlags.IMAGE_INSPECTION_MODE);
             if (!needTransform)
             {
                 return null;
@@ -476,13 +477,13 @@ namespace Sketch.UI.Logic
             }
 
             var objPtrValid = edHandleObjPtr != null;
-            if (objPtrValid && edHandleObjPtr.IsA(TypeID.REF_LINE_TYPE))
+            if (objPtrValid && edHandleObjPtr.IsA(TypeID.RefLine))
             {
                 ((RefLine)edHandleObjPtr).GetContainerPlaneEq(out PlaneEq upe);
                 mouseProj.LoadProjectionPlane(wc, info, upe, intersectionPoint);
                 return;
             }
-            if (objPtrValid && edHandleObjPtr.IsA(TypeID.WALL_TYPE))
+            if (objPtrValid && edHandleObjPtr.IsA(TypeID.Wall))
             {
                 Wall pWall = (Wall)edHandleObjPtr;
                 mouseProj.LoadProjectionLine(wc, info, intersectionPoint, pWall.GetNormal());
@@ -534,7 +535,7 @@ namespace Sketch.UI.Logic
 
             engine.SetPenColor(SysCore.STDCOLOR_RED);
             engine.SetLineWidth(1.0);
-            engine.SetLineStyle(RenderLineStyle.SOLID);
+            engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             engine.SetZOrder(9);
             engine.Line(vertT1, vertT2);
             engine.Line(horzT1, horzT2);
@@ -566,23 +567,23 @@ namespace Sketch.UI.Logic
                 dp.engine.SetZOrder(10);//CROPRECTZ
                 dp.engine.SetPenColor(SysCore.STDCOLOR_WHITE);
                 dp.engine.SetLineWidth(2);
-                dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             }
             else
             {
                 dp.engine.SetZOrder(8);//RUBBERBANDZ
                 dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
                 dp.engine.SetLineWidth(1);
-                dp.engine.SetLineStyle(RenderLineStyle.DASHED);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             }
-            dp.engine.Polygon(poly, RenderFillType.STROKE);
+            dp.engine.Polygon(poly, RenderFillType.RFT_OUTLINE);
         }
 
         //static
         /// <summary>
         /// basePt is the origin of the arrow.
         /// </summary>
-        public static void DrawArrow(DisplayParams dp, PointD basePt, PointD orientation, int color, bool large)
+        public static void DrawArrow(DisplayParams dp, PointD basePt, PointD orientation, int color, bool large = false)
         {
             // Lengths are 254 model units per step. A large arrow's shaft is 16*254 = 4064 long,
             // with a 762 head. A small one is 1016 long, with a 190.5 head. The orientation vector
@@ -593,7 +594,7 @@ namespace Sketch.UI.Logic
             dp.engine.SetPenColor(color);
             dp.engine.SetLineWidth(2);
             dp.engine.SetFillColor(color);
-            dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 
             // draw the arrow line
             PointD O = orientation * extra;
@@ -607,7 +608,7 @@ namespace Sketch.UI.Logic
             CalcArrowHead(arr, arrowTipPt, orientation, size);
 
             // Draw the arrow head
-            dp.engine.Polygon(arr, RenderFillType.FILL);
+            dp.engine.Polygon(arr, RenderFillType.RFT_FILL);
         }
 
         /// <summary>
@@ -730,7 +731,7 @@ namespace Sketch.UI.Logic
             if (pActiveHandle != null)
             {
                 pActiveHandle.IsActive = true;
-                _wc.SendUINotification(UINotification.SET_CURSOR, CursorID.ID_POINTINGSKTCURSOR);
+                _wc.SendUINotification(UINotification.SET_CURSOR, (int)Sketch.Data.Res.RC.SketchCursors.HAND);
             }
         }
 
@@ -754,7 +755,7 @@ namespace Sketch.UI.Logic
         public virtual EDIT_OP_RET SetPointer(UIInfo info)
         {
             // Hide pointer in readonly mode (438875)
-            if (IsWorkspaceReadOnly || _cursorID == CursorID.ID_INVISIBLECURSOR)
+            if (IsWorkspaceReadOnly || _cursorID == (int)Sketch.Data.Res.RC.SketchCursors.CURRENT)
             {
                 return EDIT_OP_RET.OPR_SUCCESS;
             }
@@ -771,8 +772,8 @@ namespace Sketch.UI.Logic
 
             var valErr = GetCurrentValidationErrorType();
             if (valErr != ValidationErrorType.NO_OUTLINE_ERROR &&
-                view.IsExtDisplayFlagOn(XlateFlags.fDrawWireFrame) &&
-                view.Type == View.ViewType.PLAN &&
+                view.IsDisplayFlagOn(ViewDisplayFlags.WIRE) &&
+                view.Type == View.ViewType.Plan &&
                 SktMath.IsFlagOff(dp.dispFlags, (uint)DisplayFlags.kFOF_Engine))
             {
                 // Error types not listed here keep the previous cursor ID.
@@ -782,7 +783,7 @@ namespace Sketch.UI.Logic
                     case ValidationErrorType.SELF_INTERSECT:
                     case ValidationErrorType.TOO_FEW_PTS:
                     case ValidationErrorType.DANGLING_LINE:
-                        _cursorID = CursorID.ID_BAD_POLYGON_CURSOR;
+                        _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.NO_INTERSECTION;
                         break;
                     case ValidationErrorType.OUTSIDE_BUILDING:
                     case ValidationErrorType.JOIN_IN_CORNER:
@@ -790,14 +791,14 @@ namespace Sketch.UI.Logic
                     case ValidationErrorType.INTERSECTS_FOUNDATION:
                     case ValidationErrorType.ADJACENT_HIDDEN_LINES:
                     case ValidationErrorType.ADJACENT_MIXED_LINES:
-                        _cursorID = CursorID.ID_BAD_OUTSIDE_BUILDING_CURSOR;
+                        _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.NO_OVERLAPPING;
                         break;
                     case ValidationErrorType.BAD_WALL:
                     case ValidationErrorType.AXIS_LINE_NO_MATCH:
-                        _cursorID = CursorID.ID_BAD_AXIS_WALL_CURSOR;
+                        _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.NO;
                         break;
                     case ValidationErrorType.INVALID_VALLEY:
-                        _cursorID = CursorID.ID_BAD_WALL_VALLEY_CURSOR;
+                        _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.NO;
                         break;
                 }
             }
@@ -805,7 +806,7 @@ namespace Sketch.UI.Logic
             {
                 if (IsMouseOnEditHandle(info, PT_USE_TYPE.PT_NON_SNAPPING))
                 {
-                    _cursorID = CursorID.ID_POINTINGSKTCURSOR;
+                    _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.HAND;
                 }
                 else
                 {
@@ -838,7 +839,7 @@ namespace Sketch.UI.Logic
 
                                 if (line.PlanSelect(dp, mousePosModel, null) != 0L)
                                 {
-                                    _cursorID = CursorID.ID_POINTINGSKTCURSOR;
+                                    _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.HAND;
                                     over = true;
                                     break;
                                 }
@@ -850,7 +851,7 @@ namespace Sketch.UI.Logic
                                 {
                                     if (rwf.PlanSelect(dp, mousePosModel, null) != 0L)
                                     {
-                                        _cursorID = CursorID.ID_POINTINGSKTCURSOR;
+                                        _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.HAND;
                                         break;
                                     }
 
@@ -861,7 +862,7 @@ namespace Sketch.UI.Logic
                                         // looking at later wireframes.
                                         if (this is MoveSkyNetOp || this is SelectOp)
                                         {
-                                            _cursorID = CursorID.ID_POINTINGSKTCURSOR2;
+                                            _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.HAND;
                                             break;
                                         }
                                     }
@@ -870,7 +871,7 @@ namespace Sketch.UI.Logic
                                     {
                                         if (this is MoveSkyNetOp || this is SelectOp)
                                         {
-                                            _cursorID = CursorID.ID_POINTINGSKTCURSOR;
+                                            _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.HAND;
                                             break;
                                         }
                                     }
@@ -907,17 +908,17 @@ namespace Sketch.UI.Logic
         public EDIT_OP_RET LButtonDown(UIInfo info)
         {
             _shiftKeyDown = _wc.IsShiftMode;
-            return LButtonDown(info, _shiftKeyDown ? PT_USE_TYPE.PT_NON_SNAPPING : PT_USE_TYPE.PT_SNAPPING);
+            return LButtonDown(info, _shiftKeyDown ? PT_USE_TYPE.PT_NON_SNAPPING : PT_USE_TYPE.PT_NORMAL);
         }
         public EDIT_OP_RET LButtonUp(UIInfo info)
         {
             _shiftKeyDown = _wc.IsShiftMode;
-            return LButtonUp(info, _shiftKeyDown ? PT_USE_TYPE.PT_NON_SNAPPING : PT_USE_TYPE.PT_SNAPPING);
+            return LButtonUp(info, _shiftKeyDown ? PT_USE_TYPE.PT_NON_SNAPPING : PT_USE_TYPE.PT_NORMAL);
         }
         public EDIT_OP_RET MouseMove(UIInfo info)
         {
             _shiftKeyDown = _wc.IsShiftMode;
-            return MouseMove(info, _shiftKeyDown ? PT_USE_TYPE.PT_NON_SNAPPING : PT_USE_TYPE.PT_SNAPPING);
+            return MouseMove(info, _shiftKeyDown ? PT_USE_TYPE.PT_NON_SNAPPING : PT_USE_TYPE.PT_NORMAL);
         }
 
         public virtual ValidationErrorType GetCurrentValidationErrorType()
@@ -1074,9 +1075,9 @@ namespace Sketch.UI.Logic
                     Measurement msr = msrs[i];
 
                     if (msr.GetID() == (uint)MSR_TYPE.TWO_SRF_UPPER)
-                        upperRoof = msr.GetValue();
+                        upperRoof = msr.GetValue(false);
                     if (msr.GetID() == (uint)MSR_TYPE.TWO_SRF_LOWER)
-                        lowerRoof = msr.GetValue();
+                        lowerRoof = msr.GetValue(false);
                 }
 
                 List<object> input = new List<object>();
@@ -1236,6 +1237,10 @@ namespace Sketch.UI.Logic
         public virtual void MakeCurrent(bool current) { }
         public virtual void CameraUpdated(View view) { }
         public virtual void AdvanceToolTipIndex() { }
+        // The tip box's tips: the document's, unless the op has its own (CropOp).
+        public virtual List<string> GetTipInfo(out int currentIndex) { return _wc.SktDoc.GetTipInfo(out currentIndex); }
+        // A right click is ignored unless the op handles it (CustomShapeOp).
+        public virtual EDIT_OP_RET RButtonDown(UIInfo info) { return EDIT_OP_RET.OPR_SUCCESS; }
 
         /// <summary>
         /// Literal points only lose their Z. Snapping points snap to the grid size only when the
@@ -1246,7 +1251,7 @@ namespace Sketch.UI.Logic
             if (usePtAs == PT_USE_TYPE.PT_LITERAL)
                 skPt = pt.NoZ();
 
-            else if (usePtAs == PT_USE_TYPE.PT_SNAPPING)
+            else if (usePtAs == PT_USE_TYPE.PT_NORMAL)
             {
                 double snapLineDist = 0.0;
                 DocumentPreferences docPref = _wc.GetDoc().DocPrefs;
@@ -1300,8 +1305,7 @@ namespace Sketch.UI.Logic
             View.ViewType vt = wc.GetView().Type;
             switch (vt)
             {
-                case View.ViewType.CAMERA:
-                case View.ViewType.CAM3D:
+                case View.ViewType.Camera:
                 PointD frontPt = wc.Engine.UnProject(info.PosWin, 0.0);
                 PointD backPt = wc.Engine.UnProject(info.PosWin, 1.0);
                 return new UnProjectData(true, PointD.Origin, frontPt, backPt);
@@ -1326,9 +1330,9 @@ namespace Sketch.UI.Logic
             // In the camera view the default point mode is used. Other views always snap for
             // selection.
             PT_USE_TYPE usePtAs =
-                (dp.view.Type == View.ViewType.CAMERA) ?
-                            UIInfo.DEFAULT_POINT :
-                            PT_USE_TYPE.PT_SNAPPING;
+                (dp.view.Type == View.ViewType.Camera) ?
+                            PT_USE_TYPE.PT_NORMAL :
+                            PT_USE_TYPE.PT_NORMAL;
 
             UnProjectData proj = ConvertPoint(_wc, info, usePtAs);
 
@@ -1438,7 +1442,7 @@ namespace Sketch.UI.Logic
                 {
                     Measurement pMeasure = msrs[i];
                     // If the measurements aren't editable, don't let the user pick them.
-                    if (pMeasure.IsEditable() && pMeasure.GetMsrType() == SKT_MSR_TYPE.LINEAR)
+                    if (pMeasure.IsEditable() && pMeasure.GetMsrType() == SKT_MSR_TYPE.MMT_LINEAR)
                     {
                         BoundingCube cube = pMeasure.GetBoundingCube(dp);
                         PointD cubeCenterPt = cube.CenterPoint;
@@ -1556,7 +1560,7 @@ namespace Sketch.UI.Logic
                 double upperVal = 0.0, lowerVal = 0.0;
                 for (int i = 0; i < msrs.Count; i++)
                 {
-                    var value = msrs[i].GetValue();
+                    var value = msrs[i].GetValue(false);
                     var msrType = (MSR_TYPE)msrs[i].GetID();
 
                     if (msrType == MSR_TYPE.TWO_SRF_UPPER)
@@ -1677,7 +1681,7 @@ namespace Sketch.UI.Logic
                 {
                     // Outside camera views, the handle hit test uses the raw cursor, because a
                     // snapped point may land outside a handle that the mouse is on.
-                    PT_USE_TYPE opType = dp.view.Type == View.ViewType.CAMERA ? usePtAs : PT_USE_TYPE.PT_NON_SNAPPING;
+                    PT_USE_TYPE opType = dp.view.Type == View.ViewType.Camera ? usePtAs : PT_USE_TYPE.PT_NON_SNAPPING;
                     ehHit = IsMouseOnEditHandle(info, opType);
                 }
                 if (ehHit)
@@ -1779,7 +1783,7 @@ namespace Sketch.UI.Logic
         {
             switch (msg)
             {
-                case MESSAGE_ID.KEY_TAB:
+                case MESSAGE_ID.SKE_TAB:
                     {
                         if (this is HandOp)
                         {
@@ -1792,10 +1796,10 @@ namespace Sketch.UI.Logic
                             return EDIT_OP_RET.OPR_DONE;
                         }
                     }
-                case MESSAGE_ID.KEY_UP://arrow below handles both shift and no shift.
-                case MESSAGE_ID.KEY_DOWN:
-                case MESSAGE_ID.KEY_LEFT:
-                case MESSAGE_ID.KEY_RIGHT:
+                case MESSAGE_ID.SKE_ARROW_UP://arrow below handles both shift and no shift.
+                case MESSAGE_ID.SKE_ARROW_DOWN:
+                case MESSAGE_ID.SKE_ARROW_LEFT:
+                case MESSAGE_ID.SKE_ARROW_RIGHT:
                     {
                         bool isShiftMode = _wc.IsShiftMode;
                         if (_wc.IsCopyMode || isShiftMode || KeyboardState != KEYBOARD_STATE.KB_INACTIVE)
@@ -1916,10 +1920,10 @@ namespace Sketch.UI.Logic
         {
             switch (msg)
             {
-                case MESSAGE_ID.KEY_UP:
-                case MESSAGE_ID.KEY_DOWN:
-                case MESSAGE_ID.KEY_LEFT:
-                case MESSAGE_ID.KEY_RIGHT:
+                case MESSAGE_ID.SKE_ARROW_UP:
+                case MESSAGE_ID.SKE_ARROW_DOWN:
+                case MESSAGE_ID.SKE_ARROW_LEFT:
+                case MESSAGE_ID.SKE_ARROW_RIGHT:
                     return true;
                 default:
                     break;
@@ -1938,16 +1942,16 @@ namespace Sketch.UI.Logic
 
             switch (msg)
             {
-                case MESSAGE_ID.KEY_LEFT:
+                case MESSAGE_ID.SKE_ARROW_LEFT:
                     _ptCurr = new PointD(ptCurr.X - delta, ptCurr.Y, ptCurr.Z);
                     break;
-                case MESSAGE_ID.KEY_RIGHT:
+                case MESSAGE_ID.SKE_ARROW_RIGHT:
                     _ptCurr = new PointD(ptCurr.X + delta, ptCurr.Y, ptCurr.Z);
                     break;
-                case MESSAGE_ID.KEY_UP:
+                case MESSAGE_ID.SKE_ARROW_UP:
                     _ptCurr = new PointD(ptCurr.X, ptCurr.Y + delta, ptCurr.Z);
                     break;
-                case MESSAGE_ID.KEY_DOWN:
+                case MESSAGE_ID.SKE_ARROW_DOWN:
                     _ptCurr = new PointD(ptCurr.X, ptCurr.Y - delta, ptCurr.Z);
                     break;
             }
@@ -1962,10 +1966,10 @@ namespace Sketch.UI.Logic
         {
             switch (msg)
             {
-                case MESSAGE_ID.KEY_UP:
-                case MESSAGE_ID.KEY_DOWN:
-                case MESSAGE_ID.KEY_LEFT:
-                case MESSAGE_ID.KEY_RIGHT:
+                case MESSAGE_ID.SKE_ARROW_UP:
+                case MESSAGE_ID.SKE_ARROW_DOWN:
+                case MESSAGE_ID.SKE_ARROW_LEFT:
+                case MESSAGE_ID.SKE_ARROW_RIGHT:
                     {
                         if (KeyboardState != KEYBOARD_STATE.KB_INACTIVE && _edHandle != null)
                         {
@@ -1995,7 +1999,7 @@ namespace Sketch.UI.Logic
         // A factory method to do the "default" behavior when a new edit op is
         // requested from edHandle...  Factored out from ClickToolOp since this
         // looks useful elsewhere (e.g., in SelectOp).
-        protected static EditOp CreateNextOp(EditHandle edHandle, IWorkspaceController _wksp)
+        protected static EditOp CreateNextOp(EditHandle edHandle, IWorkspaceController _wksp, UIInfo info)
         {
             if (edHandle == null)
                 return null;
@@ -2015,7 +2019,7 @@ namespace Sketch.UI.Logic
                 // multiPurpose - WallWallMove, WallndoorMove, roofWall...etc.
 
                 // If the object is a wall...	
-                if (pObj.IsA(TypeID.WALL_TYPE))
+                if (pObj.IsA(TypeID.Wall))
                 {
                     // We are a vertex.
                     //	NOTE : this used to check for "IsWallEHVertex" but that wasn't general
@@ -2027,7 +2031,7 @@ namespace Sketch.UI.Logic
                         case 0:
                         case 2:
                         case 5:
-                            return new VertexMoveOp(_wksp, edHandle);
+                            return new VertexMoveOp(_wksp, edHandle, info);
 
                         // else we are wallMoving a side
                         case 1: // startSide Edit Handle
@@ -2048,7 +2052,7 @@ namespace Sketch.UI.Logic
                                 }
                                 else
                                 {
-                                    return new WallMoveOp(_wksp, edHandle);
+                                    return new WallMoveOp(_wksp, edHandle, info);
                                 }
                             }
                     }
@@ -2061,11 +2065,11 @@ namespace Sketch.UI.Logic
                 {
                     return new MoveSkyNetOp(_wksp, edHandle);
                 }
-                if (pObj.IsA(TypeID.DOODAD_TYPE))
+                if (pObj.IsA(TypeID.Doodad))
                 {
                     // In plan view a roof wall broken away on a side becomes a multi-purpose
                     // roof-wall move. A vertex break, or any other view, edits it as a doodad.
-                    if (_wksp.ViewIsPlan && pObj.IsA(TypeID.ROOF_WALL_TYPE) && !edHandle.BreakObj.IsVertex())
+                    if (_wksp.ViewIsPlan && pObj.IsA(TypeID.RoofWall) && !edHandle.BreakObj.IsVertex())
                     {
                         MultiPurposeOp mop = new MultiPurposeOp(_wksp);
                         mop.InitializeRoofWallMove(edHandle);
@@ -2076,7 +2080,7 @@ namespace Sketch.UI.Logic
                         return new EditDoodadOp(_wksp, edHandle, false);
                     }
                 }
-                if (edHandle.ObjType == TypeID.EXT_SURFACE_TYPE)
+                if (edHandle.ObjType == TypeID.ExteriorSurface)
                 {
                     ExteriorSurfaceOp exSurOp = new ExteriorSurfaceOp(_wksp, edHandle, null);
                     if (!exSurOp.IsValidSetup())
@@ -2085,19 +2089,19 @@ namespace Sketch.UI.Logic
                     }
                     return exSurOp;
                 }
-                if (pObj.IsA(TypeID.REF_SHAPE_TYPE))
+                if (pObj.IsA(TypeID.RefShape))
                 {
                     RefShapeOp refPlnOp = new RefShapeOp(_wksp, edHandle, edHandle.ObjPtr);
                     return refPlnOp;
                 }
-                if (pObj.IsA(TypeID.MATERIALSHAPE_TYPE))
+                if (pObj.IsA(TypeID.MaterialShape))
                 {
                     return new MaterialShapeOp(_wksp, edHandle, edHandle.ObjPtr);
                 }
                 return null;
             }
 
-            if (edHandle.ObjType == TypeID.EXT_SURFACE_TYPE)
+            if (edHandle.ObjType == TypeID.ExteriorSurface)
             {
                 bool doSwitch = true;
                 var selections = _wksp.GetSelections();
@@ -2134,59 +2138,58 @@ namespace Sketch.UI.Logic
                                 if (pObj.IsA(TypeID.EXT_SURFACE_VERTEX_TYPE) &&
                                     ((LevelVertex)pObj).Count == 1)
                                 {
-                                    return new FreeWallOp(_wksp, edHandle);
+                                    return new FreeWallOp(_wksp, edHandle, info);
                                 }
                                 else
                                 {
-                                    return new VertexMoveOp(_wksp, edHandle);
+                                    return new VertexMoveOp(_wksp, edHandle, info);
                                 }
-                            case TypeID.WALLSURFACE1_TYPE:
-                            case TypeID.WALLSURFACE2_TYPE:
+                            case TypeID.WallSurface:
                                 {
                                     // Note, only support "free standing" walls for wall
                                     // (e.g., not sideAngle or weirdShape "WallSurfaces")...
-                                    if (pObj != null && pObj.IsA(TypeID.WALL_TYPE) &&
+                                    if (pObj != null && pObj.IsA(TypeID.Wall) &&
                                         ((Wall)pObj).IsFreeStanding())
                                     {
-                                        return new MoveFreeWallOp(_wksp, edHandle);
+                                        return new MoveFreeWallOp(_wksp, edHandle, info);
                                     }
                                     else
                                     {
-                                        return new WallMoveOp(_wksp, edHandle);
+                                        return new WallMoveOp(_wksp, edHandle, info);
                                     }
                                 }
-                            case TypeID.WALL_TYPE:
-                            case TypeID.STAIRCASEWALL_TYPE:
+                            case TypeID.Wall:
+                            case TypeID.StaircaseWall:
                             case TypeID.LANDING_TYPE:
                                 {
                                     // Note, only support "free standing" walls for wall
                                     // (e.g., not sideAngle or weirdShape "WallSurfaces")...
-                                    if (pObj != null && pObj.IsA(TypeID.WALL_TYPE)
+                                    if (pObj != null && pObj.IsA(TypeID.Wall)
                                         && ((Wall)pObj).IsFreeStanding())
                                     {
-                                        return new MoveFreeWallOp(_wksp, edHandle);
+                                        return new MoveFreeWallOp(_wksp, edHandle, info);
                                     }
                                     MultiPurposeOp @do = new MultiPurposeOp(_wksp);
                                     @do.InitializeDoubleWallMove(edHandle);
                                     return @do;
                                 }
-                            case TypeID.REF_SHAPE_TYPE:
+                            case TypeID.RefShape:
                             case TypeID.REF_POLY_TYPE:
                                 {
                                     RefShapeOp refPlnOp = new RefShapeOp(_wksp, edHandle, edHandle.ObjPtr);
                                     return refPlnOp;
                                 }
-                            case TypeID.MATERIALSHAPE_TYPE:
+                            case TypeID.MaterialShape:
                                 {
                                     return new MaterialShapeOp(_wksp, edHandle, edHandle.ObjPtr);
                                 }
                             case TypeID.FENESTRATION_TYPE:
-                            case TypeID.EXT_SURFACE_TYPE:
+                            case TypeID.ExteriorSurface:
                             case TypeID.TRIM_TYPE:
-                            case TypeID.ROOF_WALL_TYPE:
+                            case TypeID.RoofWall:
                             case TypeID.WINDOWDOOR_TYPE:
-                            case TypeID.LEVEL_TYPE:
-                            case TypeID.PHOTO_TYPE:
+                            case TypeID.Level:
+                            case TypeID.Photo:
                             case TypeID.CREASE_TYPE:
                             case TypeID.SPOTHEIGHT_TYPE:
                             case TypeID.NGON_SURFACE_VERTEX_TYPE:
@@ -2194,23 +2197,23 @@ namespace Sketch.UI.Logic
                             case TypeID.LIGHTSWITCH_TYPE:
                             case TypeID.PHOTO_WITH_DEPTH_TYPE:
                             case TypeID.THERMOSTAT_TYPE:
-                            case TypeID.REF_LINE_TYPE:
+                            case TypeID.RefLine:
                             case TypeID.ZOOMREGION_TYPE:
                             case TypeID.EXTERIORWALL_TYPE:
                             case TypeID.MOULDING_TYPE:
-                            case TypeID.DOCUMENT_TYPE:
+                            case TypeID.Document:
                                 {
-                                    return new MoveOp(_wksp, edHandle);
+                                    return new MoveOp(_wksp, edHandle, info);
                                 }
 
-                            case TypeID.OPENING_TYPE:
+                            case TypeID.WallOpening:
                                 {   // make it work in roof view?
                                     // In the roof view, handle 7 of an opening is a plain move.
                                     // Every other case goes to the opening op.
-                                    if (_wksp.GetView().Type == View.ViewType.ROOF_PLAN
+                                    if (_wksp.GetView().Type == View.ViewType.Plan
                                         && (edHandle.ID == 7))
                                     {   // Just grab it and move it
-                                        return new MoveOp(_wksp, edHandle);
+                                        return new MoveOp(_wksp, edHandle, info);
                                     }
                                     else
                                     {   // Let them create "wall hole edges" in elev. view, having its
@@ -2218,14 +2221,14 @@ namespace Sketch.UI.Logic
                                         return new MoveOpeningOp(_wksp, edHandle);
                                     }
                                 }
-                            case TypeID.ROOF_FACE_TYPE:
+                            case TypeID.RoofWireFace:
                                 {
                                     return new RoofWallMoveOp(_wksp, edHandle, null, false);
                                 }
                         }
                     }
                     break;
-                case SKT_EH_TYPE_ID.EH_NAMESIDE:
+                case SKT_EH_TYPE_ID.SKT_EHT_NAME_MOVE:
                     {
                         return new NameMoveOp(_wksp, edHandle);
                     }
@@ -2239,11 +2242,11 @@ namespace Sketch.UI.Logic
                                 {
                                     return new MoveSkyNetOp(_wksp);
                                 }
-                            case TypeID.MATERIALSHAPE_TYPE:
+                            case TypeID.MaterialShape:
                                 {
                                     return new MaterialShapeOp(_wksp, edHandle, edHandle.ObjPtr);
                                 }
-                            case TypeID.REF_SHAPE_TYPE:
+                            case TypeID.RefShape:
                             case TypeID.REF_POLY_TYPE:
                                 {
                                     RefShapeOp refPlnOp = new RefShapeOp(_wksp, edHandle, edHandle.ObjPtr);
@@ -2255,13 +2258,13 @@ namespace Sketch.UI.Logic
                                 }
                         }
                     }
-                case SKT_EH_TYPE_ID.EH_ARCCONTROLPT:
+                case SKT_EH_TYPE_ID.SKT_EHT_WALL_ARC:
                     {
-                        return new WallArcOp(_wksp, edHandle);
+                        return new WallArcOp(_wksp, edHandle, info);
                     }
                 case SKT_EH_TYPE_ID.EH_POLYHINGIN:
                     {
-                        return new AngledTreadMoveOp(_wksp, edHandle);
+                        return new AngledTreadMoveOp(_wksp, edHandle, info);
                     }
             }
 
@@ -2311,7 +2314,7 @@ namespace Sketch.UI.Logic
             if (paste != null)
             {
                 TypeID pasteType = paste.GetPasteObjType();
-                isPaste = pasteType == TypeID.PHOTO_WITH_DEPTH_TYPE || pasteType == TypeID.PHOTO_TYPE;
+                isPaste = pasteType == TypeID.PHOTO_WITH_DEPTH_TYPE || pasteType == TypeID.Photo;
             }
 
             return (_pScopePrim != null && _pScopePrim.Loaded() || isPaste);
@@ -2349,7 +2352,7 @@ namespace Sketch.UI.Logic
 
             string itemDesc = (translatedDesc.Length > 50 ? translatedDesc.Substring(0, 50) + "..." : translatedDesc);
 
-            _pScopePrim.GetToolTipText(out string selectionDesc);
+            _pScopePrim.GetToolTipText(out string selectionDesc, null);
             bool valid = _pScopePrim.ValidRemove();
             string textResText = !valid ? RC.GetStr("PLACE_CODE_DESC") : RC.GetStr("DELETE_CODE_DESC");
 
@@ -2423,7 +2426,7 @@ namespace Sketch.UI.Logic
             isMulti = _wc.SelectPrim.IsFirstCandidateMulti();
 
             intersectPt = pt.Pt;
-            if (dp.view.Type == View.ViewType.CAMERA && selectedObject != null)
+            if (dp.view.Type == View.ViewType.Camera && selectedObject != null)
             {
                 CamSel camSel = (CamSel)_wc.SelectPrim;
                 intersectPt = camSel.GetFirstCandidateIntersectPt();
@@ -2447,13 +2450,13 @@ namespace Sketch.UI.Logic
 
             bool usesColorPicker = false;
 
-            if (dp.view.Type == View.ViewType.CAMERA && !_wc.IsCopyMode
+            if (dp.view.Type == View.ViewType.Camera && !_wc.IsCopyMode
                 && !pDim.IsA(TypeID.WINDOWDOOR_TYPE) && !pDim.IsA(TypeID.MOULDING_TYPE)
                 && !pDim.IsA(TypeID.SKYNET_TYPE))
             {
                 usesColorPicker = true;
             }
-            if (pDim.GetVariableCandidates(dp, intersectPt, pVarRefs, forceVarCans | hasBuddies))
+            if (pDim.GetVariableCandidates(dp, intersectPt, pVarRefs, forceVarCans | hasBuddies, false))
             {
                 // Business logic to filter out some candidates
                 if (itemDef != null && itemDef.CantAttach)
@@ -2462,7 +2465,7 @@ namespace Sketch.UI.Logic
                     for (int i = pVarRefs.Count - 1; i >= 0; i--)
                     {
                         VariableRef bestCandidate = pVarRefs[i];
-                        string finalVarName = bestCandidate._var;
+                        string finalVarName = bestCandidate.@var;
                         bestCandidate.pDim.UnformatVarName(ref finalVarName);
                         bool isAttachToLine = bestCandidate.pDim.IsA(TypeID.EXTERIORWALL_TYPE) ||
                                               bestCandidate.pDim.IsA(TypeID.SKYNET_TYPE) ||
@@ -2485,7 +2488,7 @@ namespace Sketch.UI.Logic
                     for (int i = 0; i < buddies.Count; i++)
                     {
                         Base b = buddies[i];
-                        ((Dimensioned)b).GetVariableCandidates(dp, intersectPt, pVarRefs, true);
+                        ((Dimensioned)b).GetVariableCandidates(dp, intersectPt, pVarRefs, true, false);
                     }
                 }
                 _pScopePrim.SetSelections(pVarRefs);
@@ -2501,7 +2504,7 @@ namespace Sketch.UI.Logic
             Base candidate = GetSelectionCandidate(dp, info, usePtAs, out PointD intersectPt, out bool isMulti);
             dp.view.IsScoping = false;
 
-            if (candidate == null || !candidate.IsA(TypeID.DIMENSIONED_TYPE))
+            if (candidate == null || !candidate.IsA(TypeID.Dimensioned))
             {
                 _pScopePrim.ClearSelections();
                 return;
@@ -2520,16 +2523,16 @@ namespace Sketch.UI.Logic
             //If the wallsurface is parented under a room and in the ceiling, don't bother attaching waves to it
             //As we have to some how find the room we are in parent roomless walls to a level, we need to make sure that
             //the dim is a wallsurface first before we even ask if it is in the ceiling.
-            if (pDim.IsA(TypeID.WALLSURFACE_TYPE))
+            if (pDim.IsA(TypeID.WallSurface))
             {
                 WallSurface wallSurface = (WallSurface)pDim;
                 Room room = wallSurface.GetRoom();
-                if (room != null && room.CeilingType == CeilingTypeID.CeilingFlatBump)
+                if (room != null && room.CeilingType == CeilingTypeID.STEPPED_CEILING)
                     return false;
 
                 if (wallSurface.GetWall().IsA(TypeID.LANDING_TYPE) &&
                     ((StaircaseWall)wallSurface.GetWall()).WallType ==
-                    StaircaseWallType.StaircaseWallToBeAttached)
+                    StaircaseWallType.MISSING)
                 {
                     return false;
                 }
@@ -2678,8 +2681,8 @@ namespace Sketch.UI.Logic
 
         public int GetDefaultCursor()
         {
-            return _wc.GetView().IsExtDisplayFlagOn(XlateFlags.UseInspectionData) ?
-                           CursorID.ID_IMAGE_INSPECTION_CURSOR : CursorID.ID_ARROWCURSOR;
+            return _wc.GetView().IsExtDisplayFlagOn(ViewDisplayFlags.IMAGE_INSPECTION_MODE) ?
+                           (int)Sketch.Data.Res.RC.SketchCursors.SCOPE : (int)Sketch.Data.Res.RC.SketchCursors.ARROW;
         }
 
         public void SetDefaultCursor()
@@ -2725,7 +2728,7 @@ namespace Sketch.UI.Logic
                 if (_wc.IsMultiSelectMode)
                 {
                     var firstSelSktObjectType = selections.First().SktObject;
-                    TypeID[] altTypes = firstSelSktObjectType.GetAlternateMultiSelectionTypes();
+                    IList<TypeID> altTypes = firstSelSktObjectType.GetAlternateMultiSelectionTypes();
                     foreach (var type in altTypes)
                     {
                         selTypes.Add(type);
@@ -2771,7 +2774,7 @@ namespace Sketch.UI.Logic
             get
             {
                 // Without a primitive, the shared default definitions are used.
-                return _prim != null ? _prim.DimDefs : DimDefs.GetDimDef();
+                return _prim != null ? _prim.DimDefs : DimDefs.GetDimDef(_wc.IsMetric);
             }
         }
 
@@ -2824,7 +2827,7 @@ namespace Sketch.UI.Logic
                 // The following hack stops pitch validation from happening in plan view
                 // pitch values can be invalid in plan view as views are in ortho projection
                 // and measurements can get confused.  Just stop it for now!
-                if (flag == EditPrimitive.ValidationFlags.VALIDATE_PITCHES && view.Type != View.ViewType.ROOF_PLAN)
+                if (flag == EditPrimitive.ValidationFlags.VALIDATE_PITCHES && view.Type != View.ViewType.Plan)
                 {
                     _prim.ClearValidateFlags(EditPrimitive.ValidationFlags.VALIDATE_PITCHES);
                 }
@@ -2876,10 +2879,10 @@ namespace Sketch.UI.Logic
         {
             switch (opType)
             {
-                case SKT_OP_ID.SKT_REGION_OP:
-                case SKT_OP_ID.SKT_CROP_OP:
-                case SKT_OP_ID.SKT_OPENING_OP:
-                case SKT_OP_ID.SKT_ZOOMREGION_OP:
+                case SKT_OP_ID.OP_PLACE_SECTOR:
+                case SKT_OP_ID.OP_SKY_NET_CROP:
+                case SKT_OP_ID.OP_PLACE_OPENING:
+                case SKT_OP_ID.OP_ZOOM:
                     return true;
                 default:
                     return false;
@@ -2916,7 +2919,7 @@ namespace Sketch.UI.Logic
             int face24InMilsRGBA = Color.GetColorFromArgb(0, 127, 232, 233);
             // The palette is sent in a different order from the drawing passes.
             List<int> colors = new List<int> { face18InMilsRGBA, face24InMilsRGBA, face12InMilsRGBA };
-            double pixWidth = transform.GetRasterSize();
+            double pixWidth = transform.GetRasterSize().X;
             var sectors = face.GetTestSquaresOnFace();
             var plane = face.FacePlaneEq;
             plane.GetVectorUpSlopeBasis(out var unitZUpPlaneVecX, out var unitZUpPlaneVecY);

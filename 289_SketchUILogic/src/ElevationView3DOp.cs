@@ -2,7 +2,7 @@ using Sketch.Busi;
 using Sketch.CoreEnumerations;
 using Sketch.Sys;
 using System;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic {
 
@@ -28,7 +28,7 @@ namespace Sketch.UI.Logic {
         var dp = new DisplayParams(DisplayFlags.DF_OP_PAINT, _wc.GetView(), _wc.Engine);
 
         dp.engine.SetFillColor(SysCore.STDCOLOR_RED);
-        dp.engine.Polygon(_arrow, RenderFillType.FILLED_WITH_EDGE);
+        dp.engine.Polygon(_arrow, RenderFillType.RFT_BOTH);
       }
 
       return UiCore.EDIT_OP_RET.OPR_SUCCESS;
@@ -48,10 +48,10 @@ namespace Sketch.UI.Logic {
       var side = 0;
       // A roof plane is cast to Wall here, so roof planes must be Wall instances, or the cast
       // throws.
-      if(_pObj.IsA(TypeID.WALL) || _pObj.IsA(TypeID.ROOF_PLANE))
+      if(_pObj.IsA(TypeID.Wall) || _pObj.IsA(TypeID.StdRoof2))
         side = GetSurfaceSelection((Busi.Wall)_pObj, ptData.Pt);
 
-      if(_pObj.IsA(TypeID.WALL_BASE)) {
+      if(_pObj.IsA(TypeID.WallBase)) {
         var pWall = (Busi.WallBase)_pObj;
         // SetUpCorrectSurface has already written the view fields when it fails. Returning the
         // error leaves them in place.
@@ -82,10 +82,10 @@ namespace Sketch.UI.Logic {
     public static bool SetUpCorrectSurface(View view, WallBase pWall, int side) {
       view.ElevationWallID = pWall.ID;
       view.ElevationWallSurface = side;
-      view.Type = View.ViewType.ELEVATION_3D;
+      view.Type = View.ViewType.Elevation3D;
       // Roof solids are turned off so they do not hide the elevation surface.
       view.SetDisplayFlag(DisplayFlags.DF_ROOF_SOLID, false);
-      if(pWall.IsA(TypeID.ROOF_PLANE)) {
+      if(pWall.IsA(TypeID.StdRoof2)) {
         var polys = ((RoofWall)pWall).GetPolys();
         if(polys == null || polys.Count < 1)
           return false;
@@ -203,6 +203,38 @@ namespace Sketch.UI.Logic {
       _arrow.AddPoint(pt1);
     }
     #endregion
+
+    /// <summary>
+    /// Places the arrow at the wall of the current level nearest the cursor: on the cursor's side
+    /// of the wall (GetSurfaceSelection), pointing at that surface. With no wall the arrow is
+    /// cleared. The view is repainted when redraw is set.
+    /// </summary>
+    private void Hover(PointD pt, bool redraw) {
+      Busi.Wall pWall = null;
+      var bestDist = double.MaxValue;
+      var level = _wc.GetCurrentLevel();
+      if(level != null) {
+        foreach(var wall in level.GetWalls(true)) {
+          var dist = Math.Min(wall.GetSurfaceLine(0).DistanceXY(pt), wall.GetSurfaceLine(1).DistanceXY(pt));
+          if(dist < bestDist) {
+            bestDist = dist;
+            pWall = wall;
+          }
+        }
+      }
+      _pObj = pWall;
+      while(_arrow.Count > 0)
+        _arrow.RemovePoint(_arrow.Count - 1);
+      if(pWall != null) {
+        var surfLine = pWall.GetSurfaceLine(GetSurfaceSelection(pWall, pt));
+        var onSurface = surfLine.GetProjectedPoint(pt);
+        var vec = (onSurface - pt).NormalizeXY();
+        _basePt = onSurface - vec * 3429.0;
+        CalcArrowPts(vec, _basePt);
+      }
+      if(redraw)
+        _wc.SendUINotification(UINotification.INVALIDATE);
+    }
 
     private static int GetSurfaceSelection(WallBase pWall, PointD endPoint) {
       int side;

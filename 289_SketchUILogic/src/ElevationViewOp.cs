@@ -2,7 +2,7 @@ using Sketch.Busi;
 using Sketch.CoreEnumerations;
 using Sketch.Sys;
 using System;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic {
 
@@ -29,7 +29,7 @@ namespace Sketch.UI.Logic {
         var dp = new DisplayParams(DisplayFlags.DF_OP_PAINT, _wc.GetView(), _wc.Engine);
 
         dp.engine.SetFillColor(SysCore.STDCOLOR_RED);
-        dp.engine.Polygon(_arrow, RenderFillType.FILLED_WITH_EDGE);
+        dp.engine.Polygon(_arrow, RenderFillType.RFT_BOTH);
       }
 
       return UiCore.EDIT_OP_RET.OPR_SUCCESS;
@@ -133,6 +133,38 @@ namespace Sketch.UI.Logic {
       _arrow.AddPoint(pt1);
     }
     #endregion
+
+    /// <summary>
+    /// Places the arrow at the wall of the current level nearest the cursor: on the cursor's side
+    /// of the wall (GetSurfaceSelection), pointing at that surface. With no wall the arrow is
+    /// cleared. The view is repainted when redraw is set.
+    /// </summary>
+    private void Hover(PointD pt, bool redraw) {
+      Busi.Wall pWall = null;
+      var bestDist = double.MaxValue;
+      var level = _wc.GetCurrentLevel();
+      if(level != null) {
+        foreach(var wall in level.GetWalls(false)) {
+          var dist = Math.Min(wall.GetSurfaceLine(0).DistanceXY(pt), wall.GetSurfaceLine(1).DistanceXY(pt));
+          if(dist < bestDist) {
+            bestDist = dist;
+            pWall = wall;
+          }
+        }
+      }
+      while(_arrow.Count > 0)
+        _arrow.RemovePoint(_arrow.Count - 1);
+      if(pWall != null) {
+        var surfLine = pWall.GetSurfaceLine(GetSurfaceSelection(pWall, pt));
+        var onSurface = surfLine.GetProjectedPoint(pt);
+        var vec = (onSurface - pt).NormalizeXY();
+        _basePt = onSurface - vec * 3429.0;
+        CalcArrowPts(vec, _basePt);
+      }
+      _lastMoveValid = pWall != null;
+      if(redraw)
+        _wc.SendUINotification(UINotification.INVALIDATE);
+    }
 
     private static int GetSurfaceSelection(WallBase pWall, PointD endPoint) {
       int side;

@@ -3,7 +3,7 @@ using Sketch.CoreInterface;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.Sys;
-using Sketch.UI.Logic.UiCore;
+using static Sketch.UI.Logic.UiCore;
 using System;
 
 namespace Sketch.UI.Logic
@@ -19,7 +19,7 @@ namespace Sketch.UI.Logic
 
         #region Construction
         public ExteriorSurfaceOp(WorkspaceController wc, ExteriorSurface.ExtSurfEditOpType opType)
-            : base(SKT_OP_ID.EXTERIOR_SURFACE_OP, wc) 
+            : base(SKT_OP_ID.OP_EXTERIOR_WALL, wc) 
         {
             Wc = wc;
             _edHandle = null;
@@ -29,7 +29,7 @@ namespace Sketch.UI.Logic
 
 
         public ExteriorSurfaceOp(IWorkspaceController wc, EditHandle editHandle, Selections sels)
-            : base(SKT_OP_ID.EXTERIOR_SURFACE_OP, wc) 
+            : base(SKT_OP_ID.OP_EXTERIOR_WALL, wc) 
         {
             if (editHandle == null || wc == null)
                 return;
@@ -150,7 +150,7 @@ namespace Sketch.UI.Logic
                                 if(ExPrim.EditOpType == ExteriorSurface.ExtSurfEditOpType.MOVE_WALL)
                                 {
                                     DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
-                                    if (dp.view.Type == View.ViewType.VIEW_3D)
+                                    if (dp.view.Type == View.ViewType.Camera)
                                     {
                                         // Remember whether the view lacked display flag 128 before
                                         // forcing it on, so that only a flag this op switched on
@@ -206,7 +206,7 @@ namespace Sketch.UI.Logic
                                 {
                                     // A literal point stays non-snapping; any other request is
                                     // passed to the shared handler as snapping.
-                                    PT_USE_TYPE newUsePtAs = (usePtAs == PT_USE_TYPE.PT_LITERAL) ? PT_USE_TYPE.PT_NON_SNAPPING : PT_USE_TYPE.PT_SNAPPING;
+                                    PT_USE_TYPE newUsePtAs = (usePtAs == PT_USE_TYPE.PT_LITERAL) ? PT_USE_TYPE.PT_NON_SNAPPING : PT_USE_TYPE.PT_NORMAL;
                                     // Client refresh is held off around the shared handler and
                                     // restored right after it, so its intermediate changes do not
                                     // repaint one by one.
@@ -485,7 +485,7 @@ namespace Sketch.UI.Logic
         public override EDIT_OP_RET SetPointer(UIInfo info)
         {
             RC.SketchCursors cursorIDEnumVal = default(RC.SketchCursors);
-            ExteriorSurface.GetCursor(ExPrim.EditOpType, ref cursorIDEnumVal);
+            ExteriorSurface.GetCursor(ExPrim.EditOpType, out cursorIDEnumVal);
             _cursorID = (int)cursorIDEnumVal;
             _wc.SendUINotification(UINotification.SET_CURSOR, _cursorID);
             return EDIT_OP_RET.OPR_SUCCESS;
@@ -516,7 +516,7 @@ namespace Sketch.UI.Logic
         {
             switch (msg)
             {
-                case MESSAGE_ID.MID_SCAPE:
+                case MESSAGE_ID.SKE_ESCAPE:
                     if (_bForcedOutline)
                     {
                         DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
@@ -527,7 +527,7 @@ namespace Sketch.UI.Logic
                     Abort();
                     return EDIT_OP_RET.OPR_DONE;
 
-                case MESSAGE_ID.MID_TAB:
+                case MESSAGE_ID.SKE_TAB:
                     ExPrim.TabKeyPressed();
                     _wc.SendUINotification(UINotification.INVALIDATE);
                     break;
@@ -663,14 +663,14 @@ namespace Sketch.UI.Logic
 
                         if (!newBreakee.CreateConnectingSurface(breakee,
                             1,
-                            ref srcA, false, null))
+                            out srcA, false, null))
                         {
                             return false;
                         }
 
                         if (!breakee.CreateConnectingSurface(breakee2,
                             1,
-                            ref breakerA, false, null))
+                            out breakerA, false, null))
                         {
                             return false;
                         }
@@ -689,7 +689,7 @@ namespace Sketch.UI.Logic
 
                         if (!breakee.CreateConnectingSurface(newBreakee,
                             1,
-                            ref breakerA, false, null))
+                            out breakerA, false, null))
                         {
                             return false;
                         }
@@ -706,7 +706,7 @@ namespace Sketch.UI.Logic
 
                         if (!breakee.CreateConnectingSurface(newBreakee,
                             3,
-                            ref srcA, false, null))
+                            out srcA, false, null))
                         {
                             return false;
                         }
@@ -889,7 +889,7 @@ namespace Sketch.UI.Logic
             mouseProj = new MouseProjection();
             // Projection is derived only in 3D views and only for exterior surfaces; otherwise the
             // projection stays None and the method returns false.
-            if (wc.GetView().Type != View.ViewType.VIEW_3D)
+            if (wc.GetView().Type != View.ViewType.Camera)
                 return false;
             ExteriorSurface.ExtSurfEditOpType eosoType = ExteriorSurface.GetEditOperationType((SKT_EH_TYPE_ID)handleType);
             ExteriorSurface es = sketchObject as ExteriorSurface;
@@ -925,7 +925,7 @@ namespace Sketch.UI.Logic
                         // line along the wall segment, and that line is displayed.
                         if (!mouseProj.CameraPositionIsSafe(wc))
                         {
-                            Segment2D seg = es.Get2DSegment();
+                            LineSeg seg = es.Get2DSegment();
                             PointD cv = seg.GetVector();
                             mouseProj.LoadProjectionLine(wc, dummyInfo, intersectionPoint, cv);
                             mouseProj.DisplayFlag = true;

@@ -10,7 +10,7 @@ namespace Sketch.UI.Logic
     {
         private readonly int _fillColor;
 
-        public FillColorOp(WorkspaceController wc, int fillColor) : base(SKT_OP_ID.PaintCmdFill, wc)
+        public FillColorOp(WorkspaceController wc, int fillColor) : base(SKT_OP_ID.OP_FILL_COLOR, wc)
         {
             _fillColor = fillColor;
         }

@@ -24,7 +24,7 @@ namespace Sketch.UI.Logic
         private AdjacentGroup _adjGrp;
        
         /* constructors/destructors */
-        public FloorRollDirectionOp(WorkspaceController wc) : base(SKT_OP_ID.OpFlooringDir, wc)
+        public FloorRollDirectionOp(WorkspaceController wc) : base(SKT_OP_ID.OP_FLOORING_DIRECTION, wc)
         {
             // Cursor resource for this tool.
             _cursorID = 118;
@@ -38,7 +38,7 @@ namespace Sketch.UI.Logic
             dp.engine.SetFillColor(SysCore.STDCOLOR_RED);
             if(_arrow.Count > 0)
             {
-                dp.engine.Polygon(_arrow, RenderFillType.EveryOtherLine);
+                dp.engine.Polygon(_arrow, RenderFillType.RFT_BOTH);
             }
             return (UiCore.EDIT_OP_RET.OPR_SUCCESS);
         }
@@ -381,7 +381,7 @@ namespace Sketch.UI.Logic
                 {
                     int side = floorWithoutOpenings.CircIndex(_rotateFromSide + i);
                     LineSeg nextLine = floorWithoutOpenings.GetSide(side);
-                    if(!nextLine.IsColinearPerpDist(staLine))
+                    if(!nextLine.IsColinearPerpDist(staLine, SktMath.DBL_EPSILON))
                     {
                         _rotateFromSide = side;
                         point = nextLine.GetPointByT(_curRotSegT);

@@ -7,7 +7,6 @@ using Sketch.Interface.Extras;
 using Sketch.Sys;
 using TypeID = Sketch.Busi.TypeID;
 using TypeIDs = Sketch.Busi.TypeIDs;
-using UiCore = Sketch.Interface.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -21,16 +20,16 @@ namespace Sketch.UI.Logic
     [Serializable()]
     public class FreeWallOp : EditOp
     {
-        public FreeWallOp(IWorkspaceController wc, EditHandle pHandle, UIInfo info) : base(SKT_OP_ID.ID_FREE_WALL, wc)
+        public FreeWallOp(IWorkspaceController wc, EditHandle pHandle, UIInfo info) : base(SKT_OP_ID.OP_FREE_STANDING_WALL, wc)
         {
             // The op draws fences only when the handle is a level vertex and every wall on it is a
             // fence wall. Any other handle, or none, gives ordinary walls.
             bool isFence = true;
-            if ((pHandle != null) && pHandle.ObjPtr.IsA(TypeID.LEVEL_VERTEX))
+            if ((pHandle != null) && pHandle.ObjPtr.IsA(TypeID.LevelVertex))
             {
                 foreach (Wall wall in ((LevelVertex) pHandle.ObjPtr).GetWalls())
                 {
-                    if (!wall.IsA(TypeID.FENCE_WALL))
+                    if (!wall.IsA(TypeID.Fence))
                     {
                         isFence = false;
                     }
@@ -52,7 +51,7 @@ namespace Sketch.UI.Logic
         }
 
         public FreeWallOp(IWorkspaceController wc, EditHandle pHandle, bool isFence) :
-            base(SKT_OP_ID.ID_FREE_WALL, wc)
+            base(SKT_OP_ID.OP_FREE_STANDING_WALL, wc)
         {
             Construct(_wc, pHandle, isFence);
         }
@@ -225,7 +224,7 @@ namespace Sketch.UI.Logic
             // walls, and cleanup then removes leftovers.
             _wc.GetCurrentLevel().CoalesceAndDeleteWalls();
             Document pDoc = _wc.GetDoc();
-            new UpdateWallSurfacesProcessor(true, SktID.EMPTY, true).Process(pDoc);
+            new UpdateWallSurfacesProcessor(true, SktID.None, true).Process(pDoc);
             _wc.GetCurrentLevel().Cleanup();
             UpdateWallProps();
 
@@ -340,14 +339,10 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.OPM_LEFT_ARROW:
-                case MESSAGE_ID.OPM_RIGHT_ARROW:
-                case MESSAGE_ID.OPM_UP_ARROW:
-                case MESSAGE_ID.OPM_DOWN_ARROW:
-                case MESSAGE_ID.OPM_KEY_LEFT:
-                case MESSAGE_ID.OPM_KEY_RIGHT:
-                case MESSAGE_ID.OPM_KEY_UP:
-                case MESSAGE_ID.OPM_KEY_DOWN:
+                case MESSAGE_ID.SKE_ARROW_LEFT:
+                case MESSAGE_ID.SKE_ARROW_RIGHT:
+                case MESSAGE_ID.SKE_ARROW_UP:
+                case MESSAGE_ID.SKE_ARROW_DOWN:
                     // Arrow keys start a wall only when idle. Each press begins at the current
                     // point and extends it 5 feet (1524 mm) in the key's direction. For example,
                     // after two right presses the end lies 3048 mm to the right.
@@ -359,16 +354,13 @@ namespace Sketch.UI.Logic
                         PointD offsetPoint = PointD.Origin;
                         switch (msg)
                         {
-                            case MESSAGE_ID.OPM_KEY_LEFT:
-                            case MESSAGE_ID.OPM_LEFT_ARROW:
+                            case MESSAGE_ID.SKE_ARROW_LEFT:
                                 offsetPoint = new PointD(-1524.0, 0.0, 0.0);          // 5 feet
                                 break;
-                            case MESSAGE_ID.OPM_KEY_RIGHT:
-                            case MESSAGE_ID.OPM_RIGHT_ARROW:
+                            case MESSAGE_ID.SKE_ARROW_RIGHT:
                                 offsetPoint = new PointD(1524.0, 0.0, 0.0);          // 5 feet
                                 break;
-                            case MESSAGE_ID.OPM_KEY_UP:
-                            case MESSAGE_ID.OPM_UP_ARROW:
+                            case MESSAGE_ID.SKE_ARROW_UP:
                                 offsetPoint = new PointD(0.0, 1524.0, 0.0);          // 5 feet
                                 break;
 
@@ -398,7 +390,7 @@ namespace Sketch.UI.Logic
                     PointD endPoint = default(PointD);
                     // Finishing the operation closes a room by dragging to the auto-complete
                     // vertex and releasing there. The op ends only if a room was actually created.
-                    if (WallIssuesFlags.FreeWallsActive && _fwPrim.AutoCompleteVertID.IsValid() && _fwPrim.GetAutoCompletePoint(fromMouseUp: true, ref endPoint))
+                    if (WallIssuesFlags.FreeWallsActive && _fwPrim.AutoCompleteVertID.IsValid() && _fwPrim.GetAutoCompletePoint(true, out endPoint))
                     {
                         endPoint = endPoint.ProjectXY();
                         LButtonDown(info, UiCore.PT_USE_TYPE.PT_NORMAL);
@@ -684,7 +676,7 @@ namespace Sketch.UI.Logic
         {
             if (pVert != null)
             {
-                if (pVert.IsA(TypeID.LEVEL_VERTEX))
+                if (pVert.IsA(TypeID.LevelVertex))
                 {
                     WallBase pWall = pVert.GetWall(0);
                     if (pWall == null)

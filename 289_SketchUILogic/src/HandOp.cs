@@ -2,12 +2,11 @@ using Sketch.Busi;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore = Sketch.Interface.UiCore;
-using Object = Sketch.Interface.UiCore.EDIT_OP_RET;
 
 namespace Sketch.UI.Logic
 {
     using System;
+    using Object = UiCore.EDIT_OP_RET;
     
     /// <summary>
     /// Pans the view by dragging and does not change the document.
@@ -16,7 +15,7 @@ namespace Sketch.UI.Logic
     public class HandOp : EditOp
     {
         public HandOp(WorkspaceController wc) :
-            base(SKT_OP_ID.ID_SHIFT_VIEW, wc)
+            base(SKT_OP_ID.OP_HAND, wc)
         {
             _cursorID = 111;
             _startTopLeft = PointD.Origin;
@@ -53,7 +52,7 @@ namespace Sketch.UI.Logic
 
         public override Object HandleSpecialKeyDownMessages(UIInfo info, MESSAGE_ID msg)
         {
-            if (msg == MESSAGE_ID.OPM_ESCAPE)
+            if (msg == MESSAGE_ID.SKE_ESCAPE)
             {
                 return Object.OPR_DONE | UiCore.EDIT_OP_RET.OPR_NEXTOP;
             }

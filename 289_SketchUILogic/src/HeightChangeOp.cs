@@ -40,7 +40,7 @@ namespace Sketch.UI.Logic
         /// state, and then no mouse projection is derived.
         /// </summary>
         public HeightChangeOp(IWorkspaceController wc, EditHandle pHandle, UIInfo info)
-            : base(SKT_OP_ID.BUMP,wc)
+            : base(SKT_OP_ID.OP_HEIGHT_CHANGE,wc)
         {
             _edHandle = pHandle;
 
@@ -122,7 +122,7 @@ namespace Sketch.UI.Logic
 
         public override UiCore.EDIT_OP_RET HandleSpecialKeyDownMessages(UIInfo info, MESSAGE_ID msg)
         {
-            if (msg == MESSAGE_ID.SP_ESC)
+            if (msg == MESSAGE_ID.SKE_ESCAPE)
             {
                 // Escape drops the undo entry pushed on button down and aborts the primitive,
                 // which ends the op without keeping the change.

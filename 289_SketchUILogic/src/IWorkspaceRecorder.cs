@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Sketch.Sys.Tests;
 using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Controls;
@@ -8,22 +7,9 @@ using System.Windows.Media.Animation;
 using System.IO;
 using Sketch.Busi;
 using Sketch.Busi.Data;
-using Sketch.Busi.Seriz;
-using Sketch.Busi.Domain;
-using Sketch.Busi.Serv;
-using Sketch.Busi.Event;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.UI.Logic;
-using Sketch.Busi.Domain.Polish;
-using Sketch.Core;
-using Sketch.Busi.Controls;
-using Sketch.Sys.Extend;
-using Sketch.UI.Logic.Panels;
-using Sketch.Sys.Events;
-using Sketch.Sys.Domain;
-using Sketch.Busi.Data.Logic;
-using Sketch.Busi.Serv.Rage;
 using Sketch.Sys;
 
 namespace Sketch.UI.Logic {

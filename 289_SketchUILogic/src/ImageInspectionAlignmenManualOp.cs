@@ -17,7 +17,7 @@ namespace Sketch.UI.Logic
         private ImageInspectionAlignmentBasePrim IIAPrim => _prim as ImageInspectionAlignmentBasePrim;
 
         public ImageInspectionAlignmenManualOp(IWorkspaceController wc)
-            : base (SKT_OP_ID.IMAGE_INSPECTION_ALIGNMENT_MANUAL,wc)
+            : base (SKT_OP_ID.OP_IMAGE_INSPECTION_ALIGNMENT_PAN,wc)
         {
             _pan = new ImageInspectionAlignmentPanPrim(wc.SktDoc);
             _zoom = new ImageInspectionAlignmentZoomPrim(wc.SktDoc);

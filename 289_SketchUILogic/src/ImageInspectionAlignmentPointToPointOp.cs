@@ -57,7 +57,7 @@ namespace Sketch.UI.Logic
         private Stack<Tuple<PointType, PointD>> _undoStack = new Stack<Tuple<PointType, PointD>>();
 
         public ImageInspectionAlignmentPointToPointOp(IWorkspaceController wc)
-            :base(SKT_OP_ID.IMAGE_INSPECTION_ALIGNMENT_PTTOPT,wc)
+            :base(SKT_OP_ID.OP_IMAGE_INSPECTION_ALIGNMENT_P2P,wc)
         {
             SetDefaultCursor();
         }
@@ -94,7 +94,7 @@ namespace Sketch.UI.Logic
 
                 // The render cache is cleared and the metadata saved only when resection succeeds;
                 // the model points are sent to the UI in either case.
-                if (ret == ImageMetadata.SpatialResectionResult.Success)
+                if (ret == ImageMetadata.SpatialResectionResult.SR_RESULT_SUCCESS)
             {
                 // in case any transformations were done
                 level.InspectionDrawingCache.RenderCache.Clear();
@@ -213,7 +213,7 @@ namespace Sketch.UI.Logic
 
         public override UiCore.EDIT_OP_RET HandleSpecialKeyDownMessages(UIInfo info, MESSAGE_ID msg)
         {
-            if (msg == MESSAGE_ID.SP_ESC)
+            if (msg == MESSAGE_ID.SKE_ESCAPE)
             {
                 Abort();
 
@@ -254,7 +254,7 @@ namespace Sketch.UI.Logic
                 {
                     var p = octa[j];
                     p.Translate(pos);
-                    engine.Polygon(p, RenderFillType.Solid);
+                    engine.Polygon(p, RenderFillType.RFT_FILL);
                 }
             }
 
@@ -287,7 +287,7 @@ namespace Sketch.UI.Logic
                 {
                     var p = octa[j];
                     p.Translate(newPoint);
-                    engine.Polygon(p, RenderFillType.Solid);
+                    engine.Polygon(p, RenderFillType.RFT_FILL);
                 }
             }
         }

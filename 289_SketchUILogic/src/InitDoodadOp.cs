@@ -4,7 +4,7 @@ using Sketch.Busi;
 using Sketch.Busi.Data;
 using Sketch.CoreEnumerations;
 using Sketch.Sys;
-using Sketch.UI.Logic.UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.CoreInterface;
@@ -25,7 +25,7 @@ namespace Sketch.UI.Logic {
 		private LineSegs _snapLines;  
 
 		public InitDoodadOp(IWorkspaceController wc, TypeID objType, ISketchTransferItemDoc trItem, List<ISketchTransferItemDoc> relatedItems, List<object> data)
-			: base(SKT_OP_ID.NC_DOODAD, wc) {
+			: base(SKT_OP_ID.OP_INIT_DOODAD, wc) {
 				_objType = objType;
 				_state = STATE.NO_CLICK_YET;
 				_snapLines = null;
@@ -38,7 +38,7 @@ namespace Sketch.UI.Logic {
 				((InitDoodad)_prim).Setup(_wc.GetView().LevelID, _objType, data);
 
 				// Init Item from ItemDef
-				if(trItem != null && trItem.ItemDef != null && _objType == TypeID.LINE_REF) {
+				if(trItem != null && trItem.ItemDef != null && _objType == TypeID.RefLine) {
 					IItemDef2 itemDef = trItem.ItemDef;
 					string itemCode = _wc.IHost.BuildCode(trItem.Cat, trItem.Sel);
 					((InitDoodad)_prim).InitializeFromItemDef(itemDef, itemCode);
@@ -65,7 +65,7 @@ namespace Sketch.UI.Logic {
 
 			// Snapping applies only to reference lines, only after a first point has set up the
 			// snap lines, and never while shift is held.
-			if (_objType == TypeID.LINE_REF && _snapLines != null && !_wc.IsShiftMode) {
+			if (_objType == TypeID.RefLine && _snapLines != null && !_wc.IsShiftMode) {
 				this.SnapPoint(ref _ptStart);
 			}
 			_prim.BeginDrag(_wc.GetView(), ref _ptStart);
@@ -84,7 +84,7 @@ namespace Sketch.UI.Logic {
 			// track the cursor
 			// cursor might be placed over an object in the scope
 			PointD pos = info.GetCursorPos(usePtAs);
-			if (_objType == TypeID.LINE_REF && _snapLines != null && !_wc.IsShiftMode) {
+			if (_objType == TypeID.RefLine && _snapLines != null && !_wc.IsShiftMode) {
 				this.SnapPoint(ref pos);
 			}
 			if (_state == STATE.NO_CLICK_YET) {
@@ -163,7 +163,7 @@ namespace Sketch.UI.Logic {
 							_wc.GetCurrentLevel().InsertLevelIntoGrouping();
 							if (_pScopePrim.Loaded()) {
 								bool doScrollOp = true;
-								if (pastedDoodad.IsA(TypeID.LINE_REF)) {
+								if (pastedDoodad.IsA(TypeID.RefLine)) {
 									DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 									PointD scopePoint = ((EditableDoodad)((RefLine)pastedDoodad).GetLine()).GetControlPoint(0);
 									// For lines, scope candidates are gathered from the line's
@@ -180,7 +180,7 @@ namespace Sketch.UI.Logic {
 							// ValidateRefLine uses the same flag to require the cursor to be
 							// inside a room.
 							if ((_wc.GetView().IsDisplayFlagOn(4u)) &&
-									pastedDoodad.IsA(TypeID.LINE_REF)) {
+									pastedDoodad.IsA(TypeID.RefLine)) {
 								((RefLine)pastedDoodad).UnderStairs = true;
 							}
 							
@@ -209,7 +209,7 @@ namespace Sketch.UI.Logic {
 		/// <summary>Handles messages like ESCAPE, CONTROL, SHIFT etc etc </summary>
 		public override EDIT_OP_RET HandleSpecialKeyDownMessages(UIInfo info, MESSAGE_ID msg) {
 			switch (msg) {
-				case MESSAGE_ID.LSHIFT:
+				case MESSAGE_ID.SKE_SHIFT:
 					// Pressing shift while dragging, and before the constraint takes effect,
 					// redraws the drag so the constraint shows at once.
 					if (_prim != null && !_prim.IsOrthoConstrain() && IsDragStarted()) {
@@ -219,7 +219,7 @@ namespace Sketch.UI.Logic {
 					}
 					break;
 
-				case MESSAGE_ID.CONTROLON:
+				case MESSAGE_ID.SKE_CTRL:
 					// While a scope item is loaded, the control key is passed on unhandled unless
 					// the button is down or shift or copy mode is active.
 					if (!_wc.IsShiftMode && !_wc.IsCopyMode && _pScopePrim.Loaded()) {
@@ -232,7 +232,7 @@ namespace Sketch.UI.Logic {
 		}
 		public override EDIT_OP_RET HandleSpecialKeyUpMessages(UIInfo info, MESSAGE_ID msg) {
 			switch (msg) {
-				case MESSAGE_ID.LSHIFT:
+				case MESSAGE_ID.SKE_SHIFT:
 					// Releasing shift redraws the drag without the ortho constraint. The key-up is
 					// always reported as handled.
 					if (_prim != null && _prim.IsOrthoConstrain() && IsDragStarted()) {
@@ -253,7 +253,7 @@ namespace Sketch.UI.Logic {
 		public override EDIT_OP_RET Paint(UIInfo info) {
 			// Reference lines keep painting when the mouse leaves the client area. Other types
 			// skip painting there.
-			if (!info.MouseInsideClient && _objType != TypeID.LINE_REF) {
+			if (!info.MouseInsideClient && _objType != TypeID.RefLine) {
 				return EDIT_OP_RET.OPR_SUCCESS;
 			}
 			if (_pScopePrim.Loaded()) {
@@ -278,7 +278,7 @@ namespace Sketch.UI.Logic {
 
 		private bool ValidateRefLine(UIInfo info) {
 			View view = _wc.GetView();
-			if (_objType == TypeID.LINE_REF && view.IsDisplayFlagOn(4u)) {
+			if (_objType == TypeID.RefLine && view.IsDisplayFlagOn(4u)) {
 				Sketch.CoreEnumerations.SktID levelId = view.LevelID;
 				Polygons polys = _prim.GetRoomPolygons(_wc.GetDoc(), levelId);
 				PointD worldPos = info.PosWorldNoSnap;

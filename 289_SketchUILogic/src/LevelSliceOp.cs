@@ -4,10 +4,10 @@ using System.Collections.Generic;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Data.Res;
 using System.Linq;
-using Sketch.Sys.SysCore;
+using static Sketch.Sys.SysCore;
 using Sketch.Busi.Data;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
@@ -52,7 +52,7 @@ namespace Sketch.UI.Logic
         /// </summary>
         public override void Finish()
         {
-            _wc.GetView().SetExtDisplayFlag((uint)View.ExtDisplayFlags.EXT_WIRE_RENDER, false);
+            _wc.GetView().SetExtDisplayFlag((uint)DisplayFlagsExt.EXT_WIRE_RENDER, false);
             (_wc.Engine as IRenderSketch)?.IconsClear();
         }
 
@@ -62,7 +62,7 @@ namespace Sketch.UI.Logic
         /// </summary>
         public override void MakeCurrent(bool current)
         {
-            _wc.GetView().SetExtDisplayFlag((uint)View.ExtDisplayFlags.EXT_WIRE_RENDER, true);
+            _wc.GetView().SetExtDisplayFlag((uint)DisplayFlagsExt.EXT_WIRE_RENDER, true);
             if (_prim != null)
             {
                 (_prim as LevelSlicePrim).GetMeasurements(_wc.GetView());
@@ -324,7 +324,7 @@ namespace Sketch.UI.Logic
 
             // Clearing the attach reference stops a stale snap target from affecting the
             // selection.
-            dp.attachRef.@var = ObjectIDConstants.NULL_OBJECT_KEY;
+            dp.attachRef.@var = "";
             _selPrim.Select(dp, ref p, blackList);
             dp.view.ClearHighlightedObjs();
 
@@ -333,9 +333,9 @@ namespace Sketch.UI.Logic
             if (!onSmartTag)
             {
                 // When we find an eligible object, we want to make a temporary Level Slice that is associated with the object.
-                if (obj != null && (obj.IsA(TypeIDs.Surface) ||
-                                    obj.IsA(SMART_DOOR.TYPE) ||
-                                    obj.IsA(TypeIDs.MaterialSurface)))
+                if (obj != null && (obj.IsA(TypeID.ExteriorSurface) ||
+                                    obj.IsA(TypeID.WallOpening) ||
+                                    obj.IsA(TypeID.MaterialShape)))
                 {
                     SetDefaultCursor();
                     PointD hitPt = _selPrim.GetFirstCandidateIntersectPt();
@@ -358,7 +358,7 @@ namespace Sketch.UI.Logic
                 {
                     // Over nothing eligible the slice cursor is shown, and the current slice goes
                     // back to the top one.
-                    _cursorID = (int)SketchCursors.LEVEL_SLICE;
+                    _cursorID = (int)RC.SketchCursors.CROSSHAIR;
                     // We no longer need to display a temporary slice since we are not over anything eligible.
                     if ((_prim as LevelSlicePrim).DisplayTempLevelSlice)
                     {
@@ -574,12 +574,12 @@ namespace Sketch.UI.Logic
 
                         container.ScreenAnchor = screenAnchorPt + offset;
 
-                        var l = new SmartTagObject(ImageTags.Delete, _wc, ImageTags.Delete, "tab.stop.png", 14, SketchCursors.SLICE_DELETE);
+                        var l = new SmartTagObject(ImageTags.Delete, _wc, ImageTags.Delete, "tab.stop.png", 14, RC.SketchCursors.DEL);
                         l.SetMouseOverHandler(GetSmartTagActionTurnOffTempLevelSlice(view));
                         l.SetMouseLButtonUpHandler(GetDeleteAction(slice.ID, view));
                         container.Add(l);
 
-                        var p = new SmartTagObject(ImageTags.Properties, _wc, ImageTags.Properties, "ToolBars.MainToolBar.properties24.png", 24, SketchCursors.SELECT_SLICE);
+                        var p = new SmartTagObject(ImageTags.Properties, _wc, ImageTags.Properties, "ToolBars.MainToolBar.properties24.png", 24, RC.SketchCursors.ARROW);
                         p.SetMouseOverHandler(GetSmartTagActionTurnOffTempLevelSlice(view));
                         p.SetMouseLButtonUpHandler(GetPropertiesAction(slice.ID));
                         container.Add(p);
@@ -612,7 +612,7 @@ namespace Sketch.UI.Logic
                                                         ImageTags.Delete,
                                                         "ToolBars.MainToolBar.delete24.png",
                                                         24,
-                                                        SketchCursors.SLICE_DELETE, ribbon);
+                                                        RC.SketchCursors.DEL, ribbon);
                             d.SetMouseOverHandler(GetSmartTagActionTurnOffTempLevelSlice(view));
                             d.SetMouseLButtonUpHandler(GetDeleteAction(slice.ID, view));
                             ribbon.Add(d);
@@ -622,7 +622,7 @@ namespace Sketch.UI.Logic
                                                         ImageTags.Properties,
                                                         "ToolBars.MainToolBar.properties24_new.png",
                                                         24,
-                                                        SketchCursors.SELECT_SLICE, ribbon);
+                                                        RC.SketchCursors.ARROW, ribbon);
                             p.SetMouseOverHandler(GetSmartTagActionTurnOffTempLevelSlice(view));
                             p.SetMouseLButtonUpHandler(GetPropertiesAction(slice.ID));
                             ribbon.Add(p);

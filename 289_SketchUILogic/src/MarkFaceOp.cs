@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using Sketch.UI.Logic.UiComponents;
 using Sketch.Busi;
 using Sketch.Interface;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Busi.Data;
 
 namespace Sketch.UI.Logic
@@ -27,7 +26,7 @@ namespace Sketch.UI.Logic
         /// The candidate objects are gathered once when the op is created; objects added later
         /// cannot be hovered.
         /// </summary>
-        public MarkFaceOp(IWorkspaceController wc) : base(SKT_OP_ID.ID_MARK_FACE_ATTRIBUTES, wc)
+        public MarkFaceOp(IWorkspaceController wc) : base(SKT_OP_ID.OP_MARK_FACE, wc)
         {
             GetObjectsForInspectionTransform(out IEnumerable<RoofWireFrameGroup> rwfgsEnumerable,
                                                 out IEnumerable<ExteriorSurface> extSurfsEnumerable,
@@ -84,12 +83,12 @@ namespace Sketch.UI.Logic
 
         public override ValidationErrorType GetCurrentValidationErrorType()
         {
-            return ValidationErrorType.NONE;
+            return ValidationErrorType.None;
         }
 
         public override EDIT_OP_RET HandleSpecialKeyDownMessages(UIInfo info, MESSAGE_ID msg)
         {
-            if (msg == MESSAGE_ID.VK_ESCAPE)
+            if (msg == MESSAGE_ID.SKE_ESCAPE)
             {
                 return EDIT_OP_RET.OPR_DONE;
             }
@@ -145,7 +144,7 @@ namespace Sketch.UI.Logic
 
             // Non-face objects are highlighted with the null face ID; roof faces pass their own
             // face ID.
-            var csmartID = Sketch.CoreEnumerations.SktFaceID.OBJP_FACE_NULL;
+            var csmartID = Sketch.CoreEnumerations.SktFaceID.None;
             if (_hoverObj is RoofWireFace surf)
             {
                 csmartID = surf.FaceID;

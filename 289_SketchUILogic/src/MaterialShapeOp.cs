@@ -15,11 +15,11 @@ namespace Sketch.UI.Logic
             get { return _shapePrim as MaterialShapePrim; }
         }
 
-        public MaterialShapeOp(IWorkspaceController wc, EditHandle editHandle, Base objPtr) : base(SKT_OP_ID.MATERIAL_SHAPE_OP, wc, new MaterialShapePrim(wc.SktDoc, editHandle, wc.IsCopyMode))
+        public MaterialShapeOp(IWorkspaceController wc, EditHandle editHandle, Base objPtr) : base(SKT_OP_ID.OP_MATERIAL_SHAPE, wc, new MaterialShapePrim(wc.SktDoc, editHandle, wc.IsCopyMode))
         {
             _objPtr = objPtr;
             _editHandle = editHandle;
-            if (objPtr.IsA(TypeID.MATERIAL_SHAPE))
+            if (objPtr.IsA(TypeID.MaterialShape))
             {
                 MaterialShape shape = (MaterialShape)objPtr;
                 MaterialPrim.Shape = shape;
@@ -75,9 +75,9 @@ namespace Sketch.UI.Logic
                     _state = StateMachine.MOVE_VERTEX;
                     _isBreak = MaterialPrim.AddBreak();
                 }
-                else if (MaterialPrim.IsMouseOverExistingVertex(dp, pt))
+                else if (MaterialPrim.IsMouseOverExistingVertex(dp, pt, 400.0))
                 {
-                    if (MaterialPrim.BeginMovingVertex(dp, pt))
+                    if (MaterialPrim.BeginMovingVertex(dp, pt, 400.0))
                     {
                         _state = StateMachine.MOVE_VERTEX;
                     }
@@ -139,7 +139,7 @@ namespace Sketch.UI.Logic
                     {
                         DisplayParams dp = new DisplayParams(0, v, _wc.Engine);
                         // Releasing on an existing vertex closes the shape being created.
-                        if (MaterialPrim.IsMouseOverExistingVertex(dp, pt))
+                        if (MaterialPrim.IsMouseOverExistingVertex(dp, pt, 400.0))
                         {
                             FinishVertices();
                             ret = UiCore.EDIT_OP_RET.OPR_DONE;
@@ -290,11 +290,11 @@ namespace Sketch.UI.Logic
             // _editHandle is dereferenced here. On the path that creates a new shape it stays
             // null, but MaterialPrim.Shape also stays null there, so the early return above covers
             // that case.
-            if (_editHandle.HandleType == SKT_EH_TYPE_ID.POINT_EH)
+            if (_editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_POINT_MOVE)
             {
                 usPts.Add(shape.Poly[_editHandle.ID]);
             }
-            else if (_editHandle.HandleType == SKT_EH_TYPE_ID.SIDE_EH)
+            else if (_editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_EDGE_MOVE)
             {
                 LineSeg ls = shape.Poly.GetSide(_editHandle.ID);
                 usPts.Add(ls.P0);
@@ -371,7 +371,7 @@ namespace Sketch.UI.Logic
 
                 // The corner is looked up by position in the second polygon because index
                 // numbering differs between the two polygons.
-                int index1 = poly1.FindPoint(point.Point);
+                int index1 = poly1.FindPoint(point.Point, 1e-06);
                 if (index1 < 0)
                 {
                     return retVal;

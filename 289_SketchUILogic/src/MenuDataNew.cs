@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Sketch.Busi;
 using Sketch.Interface;
-using Sketch.Interface.RibbonBarMenu;
+using static Sketch.Interface.RibbonBarMenu;
 
 namespace Sketch.UI.Logic
 {
@@ -17,7 +17,7 @@ namespace Sketch.UI.Logic
         {
             // A null target maps to eInvalid. That hits the default case, so clicking empty space
             // gives the workspace menu.
-            var type = pTarget?.SketchType ?? TypeID.eInvalid;
+            var type = pTarget?.SketchType ?? TypeID.None;
 
             // Every branch of the switch below assigns this, including default, so it is never
             // null afterwards.
@@ -26,17 +26,17 @@ namespace Sketch.UI.Logic
             switch (type)
             {
                 // Dimension rooms share the room menu.
-                case TypeID.eRoom:
+                case TypeID.Room:
                 case TypeID.eDimRoom:
                     items = roomItems;
                     break;
-                case TypeID.eStair:
+                case TypeID.Staircase:
                     items = stairItems;
                     break;
-                case TypeID.eRoofSurface:
+                case TypeID.Roof2:
                     items = roofItems;
                     break;
-                case TypeID.eSector:
+                case TypeID.Sector:
                     items = sectorItems;
                     break;
                 // Dimension surfaces, ghost walls, wall segments and walls all share the short
@@ -44,44 +44,44 @@ namespace Sketch.UI.Logic
                 case TypeID.eDimSurface:
                 case TypeID.eGhostWall:
                 case TypeID.eWallSegment:
-                case TypeID.eWall:
+                case TypeID.Wall:
                     items = wallItems;
                     break;
-                case TypeID.eWallOpening:
+                case TypeID.WallOpening:
                     items = wallOpeningItems;
                     break;
-                case TypeID.ePhotoPOV:
+                case TypeID.Photo:
                     items = photoPOVItems;
                     break;
-                case TypeID.eLabelBase:
+                case TypeID.Lbl:
                     items = labelItems;
                     break;
-                case TypeID.eArrow:
+                case TypeID.AnnoArrow:
                     items = arrowItems;
                     break;
-                case TypeID.eRefPoint:
+                case TypeID.RefPoint:
                     items = refPtItems;
                     break;
-                case TypeID.eRefLine:
+                case TypeID.RefLine:
                     items = refLineItems;
                     break;
-                case TypeID.eSnapLine:
+                case TypeID.SnapLine:
                     items = snapLineItems;
                     break;
-                case TypeID.eRoofAxisFaceGroup:
+                case TypeID.RoofWireFace:
                     items = roofWireFaceItems;
                     break;
-                case TypeID.eRoofAxisLine:
+                case TypeID.RoofWireLine:
                     items = roofWireLineItems;
                     break;
                 // An annotation rectangle gets the underlay-image menu only when it holds an
                 // underlay image. Otherwise it gets the workspace menu, as if nothing had been
                 // clicked.
-                case TypeID.eAnnoRect:
+                case TypeID.AnnoRectNew:
                 {
                     // The IsA check guards the cast to AnnoRectNew. pTarget cannot be null here,
                     // because a null target maps to eInvalid and never reaches this case.
-                    if (pTarget.IsA(TypeID.eAnnoRect) && ((AnnoRectNew)pTarget).HasUnderLayImage)
+                    if (pTarget.IsA(TypeID.AnnoRectNew) && ((AnnoRectNew)pTarget).HasUnderLayImage)
                     {
                         items = underlayImageItems;
                     }
@@ -146,6 +146,19 @@ namespace Sketch.UI.Logic
         }
         #region Workspace
         /// <summary>
+        /// Zoom sub-menu of the workspace menu: the zoom commands that have accelerators in
+        /// RibbonBarMenu, with their MENU_ZOOM_* texts.
+        /// </summary>
+        private static List<IMenuItem> ZoomItems => new List<IMenuItem>()
+        {
+            new MenuItem(MESSAGE_ID.SKE_ZOOM_IN,                "MENU_ZOOM_IN"),
+            new MenuItem(MESSAGE_ID.SKE_ZOOM_OUT,               "MENU_ZOOM_OUT"),
+            new MenuItem(MESSAGE_ID.SKE_ZOOM_SEL,               "MENU_ZOOM_SEL"),
+            new MenuItem(MESSAGE_ID.SKE_ZOOM_EXTENTS,           "MENU_ZOOM_EXTENTS"),
+            new MenuItem(MESSAGE_ID.SKE_ZOOM_DEFAULT,           "MENU_ZOOM_DEFAULT"),
+        };
+
+        /// <summary>
         /// Workspace menu. It is used for empty space, for any type without its own case, and for
         /// an annotation rectangle with no underlay image. Separators (IDM_INVALID) split it into
         /// view, camera, navigation, estimate, wireframe and properties groups. The zoom entry
@@ -153,41 +166,41 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> wkspItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_UNDO,              "MENU_UNDO"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_REDO,              "MENU_REDO"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,             "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_PLAN_VIEW,              "MENU_PLAN_VIEW"),
-            new MenuItem(MESSAGE_ID.IDM_ELEVATION_VIEW,         "MENU_ELEVATION_VIEW"),
-            new MenuItem(MESSAGE_ID.IDM_CAMERA_VIEW,            "MENU_CAMERA_VIEW"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_TOP,               "MENU_VIEW_TOP"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_FRONT,             "MENU_VIEW_FRONT"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_BACK,              "MENU_VIEW_BACK"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_LEFT,              "MENU_VIEW_LEFT"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_RIGHT,             "MENU_VIEW_RIGHT"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_FRONT_LEFT,        "MENU_FRONT_LEFT"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_FRONT_RIGHT,       "MENU_FRONT_RIGHT"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_BACK_LEFT,         "MENU_BACK_LEFT"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_BACK_RIGHT,        "MENU_BACK_RIGHT"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_WALK,                   "MENU_WALK"),
-            new MenuItem(MESSAGE_ID.IDM_SIMULATION,                 "MENU_STUDY"),
-            new MenuItem(MESSAGE_ID.IDM_HAND,                   "MENU_HAND"),
-            new MenuItem(MESSAGE_ID.IDM_ZOOM_IN,                ZoomItems,  "ZOOM_MENU", "ZOOM_MENU"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_SAVE_TRANSFORM,    "MENU_SAVE_VIEW"),
-            new MenuItem(MESSAGE_ID.IDM_VIEW_LOAD_TRANSFORM,    "MENU_LOAD_VIEW"),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_VIEW,          "MENU_VIEW_PROPERTIES"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
-            new MenuItem(MESSAGE_ID.IDM_GLOBAL_ESTIMATOR_EDIT_MODEL, "MENU_GLOBAL_EST_CHANGES"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_CONVERT_WIREFRAME_TO_ROOF,     "MENU_CONVERT_WIREFRAME_TO_ROOF"),
-            new MenuItem(MESSAGE_ID.IDM_EXPORT_ROOF_ANNOTATION_TO_EXCEL,    "MENU_EXPORT_ROOF_ANNOTATION_TO_EXCEL"),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_CREATE_EXTERIORSURFACES_FROM_WIREFRAME,    "MENU_CREATE_EXTERIORSURFACES_FROM_WIREFRAME"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES"),
-            new MenuItem(MESSAGE_ID.IDM_VALBENIX_RESET_ALL_ANSWERS, "MENU_VALBENIX_ITEMS_RESET_ALL_ANSWERS")
+            new MenuItem(MESSAGE_ID.SKE_UNDO,              "MENU_UNDO"),
+            new MenuItem(MESSAGE_ID.SKE_REDO,              "MENU_REDO"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,             "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PLAN_VIEW,              "MENU_PLAN_VIEW"),
+            new MenuItem(MESSAGE_ID.SKE_ELEVATION_VIEW,         "MENU_ELEVATION_VIEW"),
+            new MenuItem(MESSAGE_ID.SKE_CAMERA_VIEW,            "MENU_CAMERA_VIEW"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_TOP,               "MENU_VIEW_TOP"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_FRONT,             "MENU_VIEW_FRONT"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_BACK,              "MENU_VIEW_BACK"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_LEFT,              "MENU_VIEW_LEFT"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_RIGHT,             "MENU_VIEW_RIGHT"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_FRONT_LEFT,        "MENU_FRONT_LEFT"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_FRONT_RIGHT,       "MENU_FRONT_RIGHT"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_BACK_LEFT,         "MENU_BACK_LEFT"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_BACK_RIGHT,        "MENU_BACK_RIGHT"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_WALK,                   "MENU_WALK"),
+            new MenuItem(MESSAGE_ID.SKE_STUDY,                 "MENU_STUDY"),
+            new MenuItem(MESSAGE_ID.SKE_HAND,                   "MENU_HAND"),
+            new MenuItem(MESSAGE_ID.SKE_ZOOM_IN,                ZoomItems,  "ZOOM_MENU", "ZOOM_MENU"),
+            new MenuItem(MESSAGE_ID.SKE_SAVE_VIEW,    "MENU_SAVE_VIEW"),
+            new MenuItem(MESSAGE_ID.SKE_LOAD_VIEW,    "MENU_LOAD_VIEW"),
+            new MenuItem(MESSAGE_ID.SKE_VIEW_PROPERTIES,          "MENU_VIEW_PROPERTIES"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
+            new MenuItem(MESSAGE_ID.SKE_GLOBAL_EST_CHANGES, "MENU_GLOBAL_EST_CHANGES"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_CONVERT_WIREFRAME_TO_ROOF,     "MENU_CONVERT_WIREFRAME_TO_ROOF"),
+            new MenuItem(MESSAGE_ID.SKE_EXPORT_ROOF_ANNOTATION_TO_EXCEL,    "MENU_EXPORT_ROOF_ANNOTATION_TO_EXCEL"),
+            new MenuItem(MESSAGE_ID.SKE_CREATE_EXTERIORSURFACES_FROM_ROOF,    "MENU_CREATE_EXTERIORSURFACES_FROM_WIREFRAME"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES"),
+            new MenuItem(MESSAGE_ID.SKE_VALBENIX_ITEMS_RESET_ALL_ANSWERS, "MENU_VALBENIX_ITEMS_RESET_ALL_ANSWERS")
         };
         #endregion Workspace
 
@@ -199,20 +212,20 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> roomItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_RENAME,             "MENU_RENAME"),
-            new MenuItem(MESSAGE_ID.IDM_CHANGE_EXT_WALL_WIDTH,             "MENU_CHANGE_EXT_WALL_WIDTH"),
-            new MenuItem(MESSAGE_ID.IDM_COMBINE_ROOMS,      "MENU_COMBINE_ROOMS"),
-            new MenuItem(MESSAGE_ID.IDM_SEPARATE_ROOMS,     "MENU_SEPARATE_ROOMS"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
-            new MenuItem(MESSAGE_ID.IDM_GLOBAL_ESTIMATOR_EDIT_MODEL, "MENU_GLOBAL_EST_CHANGES"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_RENAME,             "MENU_RENAME"),
+            new MenuItem(MESSAGE_ID.SKE_CHANGE_EXTERIOR_WALL_WIDTH,             "MENU_CHANGE_EXT_WALL_WIDTH"),
+            new MenuItem(MESSAGE_ID.SKE_COMBINE_ROOMS,      "MENU_COMBINE_ROOMS"),
+            new MenuItem(MESSAGE_ID.SKE_SEPARATE_ROOMS,     "MENU_SEPARATE_ROOMS"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
+            new MenuItem(MESSAGE_ID.SKE_GLOBAL_EST_CHANGES, "MENU_GLOBAL_EST_CHANGES"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
     };
         #endregion Room
         #region Stair
@@ -222,19 +235,19 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> stairItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_RENAME,             "MENU_RENAME"),
-            new MenuItem(MESSAGE_ID.IDM_COMBINE_ROOMS,      "MENU_COMBINE_ROOMS"),
-            new MenuItem(MESSAGE_ID.IDM_SEPARATE_ROOMS, "MENU_SEPARATE_ROOMS"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
-            new MenuItem(MESSAGE_ID.IDM_GLOBAL_ESTIMATOR_EDIT_MODEL, "MENU_GLOBAL_EST_CHANGES"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_RENAME,             "MENU_RENAME"),
+            new MenuItem(MESSAGE_ID.SKE_COMBINE_ROOMS,      "MENU_COMBINE_ROOMS"),
+            new MenuItem(MESSAGE_ID.SKE_SEPARATE_ROOMS, "MENU_SEPARATE_ROOMS"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
+            new MenuItem(MESSAGE_ID.SKE_GLOBAL_EST_CHANGES, "MENU_GLOBAL_EST_CHANGES"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
 
         #endregion Stair
@@ -246,23 +259,23 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> roofItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_RENAME,             "MENU_RENAME"),
-            new MenuItem(MESSAGE_ID.IDM_COMBINE_ROOMS,      "MENU_COMBINE_ROOMS"),
-            new MenuItem(MESSAGE_ID.IDM_SEPARATE_ROOMS,     "MENU_SEPARATE_ROOMS"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_HEIGHT,        "MENU_ROOF_HEIGHT"),
-            new MenuItem(MESSAGE_ID.IDM_CUSTOM_ROOF,        "MENU_CUSTOM_ROOF"),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_GENERATE_ROOMS_FROM_ROOFSURFS,     "MENU_GENERATE_ROOMS_FROM_SURFS"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
-            new MenuItem(MESSAGE_ID.IDM_GLOBAL_ESTIMATOR_EDIT_MODEL, "MENU_GLOBAL_EST_CHANGES"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_RENAME,             "MENU_RENAME"),
+            new MenuItem(MESSAGE_ID.SKE_COMBINE_ROOMS,      "MENU_COMBINE_ROOMS"),
+            new MenuItem(MESSAGE_ID.SKE_SEPARATE_ROOMS,     "MENU_SEPARATE_ROOMS"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_ROOF_HEIGHT,        "MENU_ROOF_HEIGHT"),
+            new MenuItem(MESSAGE_ID.SKE_CUSTOM_ROOF_DLG,        "MENU_CUSTOM_ROOF"),
+            new MenuItem(MESSAGE_ID.SKE_GENERATE_ROOMS,     "MENU_GENERATE_ROOMS_FROM_SURFS"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
+            new MenuItem(MESSAGE_ID.SKE_GLOBAL_EST_CHANGES, "MENU_GLOBAL_EST_CHANGES"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
     };
         #endregion Roof Surface
         #region Roof Surface Group
@@ -272,12 +285,12 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> roofWireFaceItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_VALBENIX_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_DEFINE_ROOF_HEIGHT,        "MENU_ROOF_HEIGHT"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_COMBINE_ROOMS,      "MENU_COMBINE_ROOMS"),
-            new MenuItem(MESSAGE_ID.IDM_SEPARATE_ROOMS,     "MENU_SEPARATE_ROOMS")
+            new MenuItem(MESSAGE_ID.SKE_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
+            new MenuItem(MESSAGE_ID.SKE_ROOF_HEIGHT,        "MENU_ROOF_HEIGHT"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.SKE_COMBINE_ROOMS,      "MENU_COMBINE_ROOMS"),
+            new MenuItem(MESSAGE_ID.SKE_SEPARATE_ROOMS,     "MENU_SEPARATE_ROOMS")
         };
 
         #endregion Roof Surface Group
@@ -289,16 +302,16 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> roofWireLineItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_VALBENIX_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_EDGE,              "EDGE"),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_FLAT_RIDGE,        "FLAT_RIDGE"),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_SLOPED_RIDGE,      "HIP_RIDGE"),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_VALLEY,            "VALLEY"),
-            new MenuItem(MESSAGE_ID.IDM_ROOF_AUTO,              "LINE_TYPE_AUTO"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
+            new MenuItem(MESSAGE_ID.SKE_SKYNET_LINE_TYPE_EDGE,              "EDGE"),
+            new MenuItem(MESSAGE_ID.SKE_SKYNET_LINE_TYPE_FLAT_RIDGE,        "FLAT_RIDGE"),
+            new MenuItem(MESSAGE_ID.SKE_SKYNET_LINE_TYPE_HIP_RIDGE,      "HIP_RIDGE"),
+            new MenuItem(MESSAGE_ID.SKE_SKYNET_LINE_TYPE_VALLEY,            "VALLEY"),
+            new MenuItem(MESSAGE_ID.SKE_SKYNET_LINE_TYPE_AUTO,              "LINE_TYPE_AUTO"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
 
         #endregion Roof LINE
@@ -310,15 +323,15 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> sectorItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_RENAME,             "MENU_RENAME"),
-            new MenuItem(MESSAGE_ID.IDM_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_RENAME,             "MENU_RENAME"),
+            new MenuItem(MESSAGE_ID.SKE_ADD_LINE_ITEM,          "MENU_ADD_LINE_ITEM"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
         #endregion Sector
 
@@ -330,10 +343,10 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> wallItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
 
         /// <summary>
@@ -341,13 +354,13 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> wallOpeningItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_VALBENIX_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
 
         #endregion Wall Segment, Wall Opening
@@ -359,9 +372,9 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> photoPOVItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
         #endregion CamView
 
@@ -372,12 +385,12 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> labelItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
         #endregion Label
 
@@ -388,11 +401,11 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> arrowItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID)
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, "")
         };
         #endregion Arrow
 
@@ -402,14 +415,14 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> refPtItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_VALBENIX_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
+            new MenuItem(MESSAGE_ID.SKE_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
 
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
         #endregion RefPt
 
@@ -419,13 +432,13 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> refLineItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_VALBENIX_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_SETTINGS_EL_PROPERTIES, "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_PROPERTIES, "MENU_PROPERTIES")
         };
 
         #endregion RefLine
@@ -435,7 +448,7 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> snapLineItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE")
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE")
         };
 
         #endregion SnapLine
@@ -446,9 +459,9 @@ namespace Sketch.UI.Logic
         /// </summary>
         private static List<IMenuItem> underlayImageItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_INVERT_IMAGE,           "MENU_INVERT_IMAGE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE_UNDERLAY_IMAGE")
+            new MenuItem(MESSAGE_ID.SKE_INVERT_IMAGE,           "MENU_INVERT_IMAGE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE_UNDERLAY_IMAGE")
         };
         #endregion AnnoRect
         #region ExtSurf - Roof Line
@@ -457,13 +470,13 @@ namespace Sketch.UI.Logic
          /// </summary>
          private static List<IMenuItem> exSurfLineItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_VALBENIX_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_CUT,           "MENU_CUT"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_COPY,          "MENU_COPY"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_PASTE,         "MENU_PASTE"),
-            new MenuItem(MESSAGE_ID.IDM_EDIT_DELETE,        "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_EXTERIOR_SURFACE_UPDATE,          "MENU_EXTERIOR_SURFACE_RESET")
+            new MenuItem(MESSAGE_ID.SKE_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS,      "MENU_VALBENIX_ITEMS_RESET_ANS_SEL_OBJS"),
+            new MenuItem(MESSAGE_ID.SKE_CUT,           "MENU_CUT"),
+            new MenuItem(MESSAGE_ID.SKE_COPY,          "MENU_COPY"),
+            new MenuItem(MESSAGE_ID.SKE_PASTE,         "MENU_PASTE"),
+            new MenuItem(MESSAGE_ID.SKE_DELETE,        "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_EXTERIOR_SURFACE_RESET,          "MENU_EXTERIOR_SURFACE_RESET")
         };
         #endregion ExtSurf - Roof Line
 
@@ -475,10 +488,10 @@ namespace Sketch.UI.Logic
         /// </summary>
         public static List<IMenuItem> TabContextMenuItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_ADD_NEW_SKETCH,  "MENU_ADD_NEW_SKETCH"),
-            new MenuItem(MESSAGE_ID.IDM_DEL_CUR_SKETCH,  "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_RENAME_SKETCH,  "MENU_RENAME"),
+            new MenuItem(MESSAGE_ID.SKE_ADD_NEW_SKETCH,  "MENU_ADD_NEW_SKETCH"),
+            new MenuItem(MESSAGE_ID.SKE_SKETCH_DELETE,  "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_SKETCH_RENAME,  "MENU_RENAME"),
         };
 
         /// <summary>
@@ -487,10 +500,10 @@ namespace Sketch.UI.Logic
         /// </summary>
         public static List<IMenuItem> NewTabContextMenuItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_ADD_NEW_SKETCH,  "MENU_ADD_NEW_SKETCH"),
-            new MenuItem(MESSAGE_ID.IDM_DEL_CUR_SKETCH,  "MENU_DELETE"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_RENAME_NEW_SKETCH,  "MENU_RENAME"),
+            new MenuItem(MESSAGE_ID.SKE_ADD_NEW_SKETCH,  "MENU_ADD_NEW_SKETCH"),
+            new MenuItem(MESSAGE_ID.SKE_SKETCH_DELETE,  "MENU_DELETE"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_RENAME,  "MENU_RENAME"),
         };
         #endregion Tabs
 
@@ -502,12 +515,12 @@ namespace Sketch.UI.Logic
         /// </summary>
         public static List<IMenuItem> LevelsTabContextMenuItems => new List<IMenuItem>()
         {
-            new MenuItem(MESSAGE_ID.IDM_LEVELS_ADD_LEV_ABOVE,  "MENU_ADD_LEV_ABOVE"),
-            new MenuItem(MESSAGE_ID.IDM_LEVELS_ADD_LEV_BELOW,  "MENU_ADD_LEV_BELOW"),
-            new MenuItem(MESSAGE_ID.IDM_LEVELS_DEL_LEV,        "MENU_DEL_LEV"),
-            new MenuItem(MESSAGE_ID.IDM_LEVELS_NEW_INSERT_EXTERIOR_LEV,  "ADD_EXTERIOR_LEVEL"),
-            new MenuItem(MESSAGE_ID.IDM_INVALID),
-            new MenuItem(MESSAGE_ID.IDM_LEVELS_SETTINGS,  "MENU_PROPERTIES")
+            new MenuItem(MESSAGE_ID.SKE_ADD_LEV_ABOVE,  "MENU_ADD_LEV_ABOVE"),
+            new MenuItem(MESSAGE_ID.SKE_ADD_LEV_BELOW,  "MENU_ADD_LEV_BELOW"),
+            new MenuItem(MESSAGE_ID.SKE_DEL_LEV,        "MENU_DEL_LEV"),
+            new MenuItem(MESSAGE_ID.SKE_ADD_EXT_LEVEL,  "ADD_EXTERIOR_LEVEL"),
+            new MenuItem(MESSAGE_ID.IDM_INVALID, ""),
+            new MenuItem(MESSAGE_ID.SKE_EDIT_LEV,  "MENU_PROPERTIES")
         };
         #endregion LevelsTabs
     }

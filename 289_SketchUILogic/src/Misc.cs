@@ -1,5 +1,4 @@
 using System;
-using Sketch.Data.Repositories;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Sys;

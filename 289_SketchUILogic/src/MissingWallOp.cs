@@ -22,7 +22,7 @@ namespace Sketch.UI.Logic
 		private bool _error = false;
 
 		public MissingWallOp(IWorkspaceController wc, WOPTypeID wopType, bool paste, int specType, int shapeStyle)
-			: base(SKT_OP_ID.SKT_OP_MISSING_WALL, wc)
+			: base(SKT_OP_ID.OP_MISSING_WALL, wc)
 		{
 			_wopType = wopType;
 			_pWallOpen = null;
@@ -76,14 +76,14 @@ namespace Sketch.UI.Logic
 
 				switch (_wopType)
 				{
-					case WOPTypeID.WOP_MISSING_WALL:
-						_wopType = WOPTypeID.WOP_DOOR;
+					case WOPTypeID.SKT_WOP_STANDARD:
+						_wopType = WOPTypeID.SKT_WOP_DOOR;
 						break;
-					case WOPTypeID.WOP_WINDOW:
-						_wopType = WOPTypeID.WOP_MISSING_WALL;
+					case WOPTypeID.SKT_WOP_WINDOW:
+						_wopType = WOPTypeID.SKT_WOP_STANDARD;
 						break;
-					case WOPTypeID.WOP_DOOR:
-						_wopType = WOPTypeID.WOP_WINDOW;
+					case WOPTypeID.SKT_WOP_DOOR:
+						_wopType = WOPTypeID.SKT_WOP_WINDOW;
 						break;
 				}
 
@@ -168,6 +168,38 @@ namespace Sketch.UI.Logic
 			_wopType = _pWallOpen.OpeningType;
 		}
 
+		/// <summary>
+		/// Named by MouseMove and ViewChanged; no version held it. Written from them, Drag and
+		/// SnapToMiddleOfWall (assumed): the wall under the point is picked, the point snaps to the
+		/// wall's middle, and the segment selector starts there, so a drag with the button down
+		/// (Drag) runs from it; the wall's ID is kept for Paint. False when no wall is under the
+		/// point, which MouseMove shows as the error cursor.
+		/// </summary>
+		private bool Hover(ref PointD point, bool redraw)
+		{
+			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
+			WallBase pWall = null;
+			if (_wc.SelectPrim.Select(dp, new UnProjectData(false, point)))
+			{
+				pWall = _wc.SelectPrim.GetFirstCandidate() as WallBase;
+			}
+
+			if (pWall == null)
+			{
+				_lastWallID = 0;
+			}
+			else
+			{
+				point = SnapToMiddleOfWall(pWall, point);
+				_lastWallID = pWall.ID;
+				_wallSeg.BeginDrag(pWall, pWall.ID, point);
+			}
+
+			if (redraw)
+				_wc.SendUINotification(UINotification.PAINT);
+			return pWall != null;
+		}
+
 		private void Drag(PointD point, bool redraw)
 		{
 			_wallSeg.DragToBetweenSurfaces(point);
@@ -183,20 +215,20 @@ namespace Sketch.UI.Logic
 			SetOpeningName(_wopType, doc.Host);
 			_pWallOpen.InitializeFromUserPrefs(doc);
 
-			if (_wopType == WOPTypeID.WOP_WINDOW)
+			if (_wopType == WOPTypeID.SKT_WOP_WINDOW)
 			{
 				if (_specType != -1)
 					_pWallOpen.WindowType = (WindowStyleID)_specType;
 				if (_shapeStyle != -1)
 					_pWallOpen.Shape = (WOPShapeID)_shapeStyle;
 			}
-			else if (_wopType == WOPTypeID.WOP_DOOR)
+			else if (_wopType == WOPTypeID.SKT_WOP_DOOR)
 			{
 				if (_specType != -1)
 					_pWallOpen.DoorType = (DoorTypeID)_specType;
 				// Overhead doors start with the document's overhead size instead of the
 				// preferences.
-				if (_pWallOpen.DoorType == DoorTypeID.OVERHEAD_DOOR)
+				if (_pWallOpen.DoorType == DoorTypeID.SKT_DT_OVERHEAD)
 				{
 					_pWallOpen.Width = doc.DimDefs.OverheadDoorWidth;
 					_pWallOpen.Height = doc.DimDefs.OverheadDoorHeight;
@@ -210,7 +242,7 @@ namespace Sketch.UI.Logic
 				}
 				catch (ArgumentException)
 				{
-					_pWallOpen.DoorStyle = DoorStyleID.REGULAR;
+					_pWallOpen.DoorStyle = DoorStyleID.STANDARD;
 				}
 			}
 		}
@@ -221,13 +253,13 @@ namespace Sketch.UI.Logic
 
 			switch (type)
 			{
-				case WOPTypeID.WOP_DOOR:
+				case WOPTypeID.SKT_WOP_DOOR:
 					name = "Door";
 					break;
-				case WOPTypeID.WOP_MISSING_WALL:
+				case WOPTypeID.SKT_WOP_STANDARD:
 					name = "MissingWall";
 					break;
-				case WOPTypeID.WOP_WINDOW:
+				case WOPTypeID.SKT_WOP_WINDOW:
 					name = "Window";
 					break;
 			}
@@ -262,7 +294,7 @@ namespace Sketch.UI.Logic
 					Base tempOp = pWall.GetByID<Base>(openID);
 					// The opening may belong to a snapped exterior surface rather than the wall
 					// itself, so each surface is searched before giving up.
-					if (tempOp == null || !tempOp.IsA(TypeID.OPENING))
+					if (tempOp == null || !tempOp.IsA(TypeID.WallOpening))
 					{
 						// Try with parallel surfaces
 						IEnumerable<ExteriorSurface> exteriorSurfaces = pWall.GetAllSnappedExteriorSurfaces();
@@ -278,7 +310,7 @@ namespace Sketch.UI.Logic
 
 					WallOpening pOp = (WallOpening)tempOp;
 					IItemDef2 pItemDef = _pScopePrim.Item.ItemDef;
-					pOp.InitializeFromItemDef(pItemDef);
+					pOp.InitializeFromItemDef(pItemDef, null, false);
 
 					// If parallel, proceed to FinalizeAddOpening to sync with others
 					return FinalizeAddOpening(pWall, pOp); // Can use pOp here
@@ -296,7 +328,7 @@ namespace Sketch.UI.Logic
 			}
 
 			// See if t click was on a missing wall
-			if (SktMathExt.EQ(startT, endT) && type == WOPTypeID.WOP_MISSING_WALL)
+			if (SktMathExt.EQ(startT, endT) && type == WOPTypeID.SKT_WOP_STANDARD)
 			{
 				// A single click with a missing-wall opening that is zero wide or at least as long
 				// as the wall toggles the whole wall missing rather than adding an opening;
@@ -306,8 +338,8 @@ namespace Sketch.UI.Logic
 					if (pWall.IsFreeStanding())
 						return false;
 
-					if (pWall.IsA(TypeID.DECKRAILING))
-						((RailingWall)pWall).DeckRailingConstruction = ((RailingWall)pWall).DeckRailingConstruction == WallConstructionID.CONSTRUCTION_LATTICE ? WallConstructionID.CONSTRUCTION_NORMAL : WallConstructionID.CONSTRUCTION_LATTICE;
+					if (pWall.IsA(TypeID.RailingWall))
+						((RailingWall)pWall).DeckRailingConstruction = ((RailingWall)pWall).DeckRailingConstruction == WallConstructionID.WC_NONE ? WallConstructionID.WC_FRAMED : WallConstructionID.WC_NONE;
 					else
 						pWall.SetIsMissing(!pWall.IsMissing());
 					return true;
@@ -315,10 +347,10 @@ namespace Sketch.UI.Logic
 			}
 
 			// Only allow hollow openings on polygonal walls
-			bool isHollow = _wopType == WOPTypeID.WOP_DOOR && _pWallOpen.DoorType == DoorTypeID.HOLLOW;
+			bool isHollow = _wopType == WOPTypeID.SKT_WOP_DOOR && _pWallOpen.DoorType == DoorTypeID.HOLLOW;
 			// Railings take neither doors nor windows, hollow doors go only on polygonal segments,
 			// and polygonal segments take only hollow doors.
-			if ((pWall.IsA(TypeID.DECKRAILING) && (_wopType == WOPTypeID.WOP_DOOR || _wopType == WOPTypeID.WOP_WINDOW)) ||
+			if ((pWall.IsA(TypeID.RailingWall) && (_wopType == WOPTypeID.SKT_WOP_DOOR || _wopType == WOPTypeID.SKT_WOP_WINDOW)) ||
 				 (!pWall.IsA(TypeID.POLYGONALWALLSEGMENT) && isHollow) ||
 				 (pWall.IsA(TypeID.POLYGONALWALLSEGMENT) && !isHollow))
 				return false;
@@ -413,16 +445,16 @@ namespace Sketch.UI.Logic
 				pNewWop.UpdateReversedFlag();
 				pNewWop.UpdateAttachmentFlags();
 			}
-			pNewWop.SetBaseHeight(pWallOpen.BaseHeight);
+			pNewWop.SetBaseHeight(pWallOpen.BaseHeight, true);
 			pNewWop.SetHeight(pWallOpen.Height);
 
 			// Dragged a height that was too tall for wall
-			if (!pNewWop.IsValid && pNewWop.OpeningType == WOPTypeID.WOP_WINDOW)
+			if (!pNewWop.IsValid && pNewWop.OpeningType == WOPTypeID.SKT_WOP_WINDOW)
 			{
 				// The window is centred vertically: sill = (wall height - window height) / 2.
 				// Example: 96 and 48 give a sill of 24.
 				double sillHeight = (WallOpening.HelperWallHeight(pWall) - pWallOpen.Height) * 0.5;
-				pNewWop.SetBaseHeight(sillHeight);
+				pNewWop.SetBaseHeight(sillHeight, true);
 			}
 
 			pNewWop.Shape = pWallOpen.Shape;
@@ -431,7 +463,7 @@ namespace Sketch.UI.Logic
 			if (_pScopePrim.Loaded())
 				openItemDef = _pScopePrim.Item.ItemDef;
 
-			if (pNewWop.OpeningType == WOPTypeID.WOP_DOOR)
+			if (pNewWop.OpeningType == WOPTypeID.SKT_WOP_DOOR)
 			{
 				if (openItemDef == null || !openItemDef.IsDoor) // don't set defaults if we have an item
 				{
@@ -449,7 +481,7 @@ namespace Sketch.UI.Logic
 							// Interior opening
 							if (width > dimDefs.OverheadDoorWidth)
 							{
-								pNewWop.DoorType = DoorTypeID.OVERHEAD_BI_FOLD;
+								pNewWop.DoorType = DoorTypeID.SKT_DT_OVERHEAD;
 								pNewWop.DoubleDoor = true;
 							}
 							else if (width > dimDefs.DoubleDoorWidth)
@@ -464,7 +496,7 @@ namespace Sketch.UI.Logic
 							// Exterior opening
 							if (width > dimDefs.OverheadDoorWidth)
 							{
-								pNewWop.DoorType = DoorTypeID.OVERHEAD_DOOR;
+								pNewWop.DoorType = DoorTypeID.SKT_DT_OVERHEAD;
 								// An exterior overhead door is raised to the default overhead
 								// height but never lowered.
 								if (pNewWop.Height < dimDefs.OverheadDoorHeight)
@@ -476,11 +508,11 @@ namespace Sketch.UI.Logic
 					}
 				}
 			}
-			if (pWall.IsA(TypeID.DECKRAILING) || pWall.IsA(TypeID.POLYGONALWALLSEGMENT))
+			if (pWall.IsA(TypeID.RailingWall) || pWall.IsA(TypeID.POLYGONALWALLSEGMENT))
 				pNewWop.GoesToTopOfWall = true;
 
 			// Hollow doors span the full wall height, overriding the height set above.
-			if (pNewWop.OpeningType == WOPTypeID.WOP_DOOR && pNewWop.DoorType == DoorTypeID.HOLLOW)
+			if (pNewWop.OpeningType == WOPTypeID.SKT_WOP_DOOR && pNewWop.DoorType == DoorTypeID.HOLLOW)
 				pNewWop.Height = pWall.WallHeight;
 
 			return FinalizeAddOpening(pWall, pNewWop);
@@ -565,11 +597,11 @@ namespace Sketch.UI.Logic
 				_cursorID = 2; // arrow
 				return;
 			}
-			if (_wopType == WOPTypeID.WOP_MISSING_WALL)
+			if (_wopType == WOPTypeID.SKT_WOP_STANDARD)
 				_cursorID = 113;
-			else if (_wopType == WOPTypeID.WOP_DOOR)
+			else if (_wopType == WOPTypeID.SKT_WOP_DOOR)
 				_cursorID = 107;
-			else if (_wopType == WOPTypeID.WOP_WINDOW)
+			else if (_wopType == WOPTypeID.SKT_WOP_WINDOW)
 				_cursorID = 143;
 			else
 				SetDefaultCursor();

@@ -171,7 +171,7 @@ namespace Sketch.UI.Logic {
         return false;
       }
       // using the plane normal, 90 degrees, anything like 45 away is the max m_distanceToInclude.
-      var minDegreeInclude = System.Math.Sin(minDegreesToInclude.DegToRad());
+      var minDegreeInclude = System.Math.Sin(Angle.DegToRad(minDegreesToInclude));
       //test of the camera is to close the the plane such that x,y are uncontrollable.
       var normal = pEq.GetNormal();
       //center instead of eye, gets you when look directly at something whereas eye you would not be quite as close.
@@ -282,7 +282,7 @@ namespace Sketch.UI.Logic {
 
       // The guide is drawn only in perspective views. A plain PlaneEquation draws nothing, but
       // still opens and closes the capture.
-      if(!DisplayFlag || dp.view.Type != View.ViewType.PERSPECTIVE) {
+      if(!DisplayFlag || dp.view.Type != View.ViewType.Camera) {
         return;
       }
 
@@ -307,7 +307,7 @@ namespace Sketch.UI.Logic {
             }
           }
           dp.engine.SetPenColor(SysCore.STDCOLOR_BLACK);
-          dp.engine.SetLineStyle(RenderLineStyle.SHORT_DASH);
+          dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
           dp.engine.SetLineWidth(1);
           dp.engine.Line(DisplayLine);
           break;

@@ -14,7 +14,7 @@ namespace Sketch.UI.Logic
 		private readonly MoveFreeWallPrim _pWallPrim;
 		private readonly WallSegSel _pWallSeg;
 
-		public MoveFreeWallOp(IWorkspaceController pWorkspace, EditHandle edHandle, UIInfo info) : base(SKT_OP_ID.SKT_OP_MOVE_FREE_WALL, pWorkspace)
+		public MoveFreeWallOp(IWorkspaceController pWorkspace, EditHandle edHandle, UIInfo info) : base(SKT_OP_ID.OP_MOVE_FREE_STANDING_WALL, pWorkspace)
 		{
 			_edHandle = edHandle;
 			_pWallPrim = new MoveFreeWallPrim(_wc.GetDoc(), _wc.GetView().LevelID, new Action(_wc.Undo));
@@ -29,7 +29,7 @@ namespace Sketch.UI.Logic
 			if (_edHandle != null)
 			{
 				Base pBase = _edHandle.ObjPtr;
-				if (!pBase.IsA(TypeID.WALL))
+				if (!pBase.IsA(TypeID.Wall))
 				{
 					return UiCore.EDIT_OP_RET.OPR_ERROR;
 				}
@@ -122,7 +122,7 @@ namespace Sketch.UI.Logic
 				Drag(ref point);
 
 				DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
-				TypeIDs allowed = new TypeIDs(new TypeID[] { TypeID.WALL, TypeID.POLYGONALWALLSEGMENT });
+				TypeIDs allowed = new TypeIDs(new TypeID[] { TypeID.Wall, TypeID.POLYGONALWALLSEGMENT });
 				if (_pWallPrim.Wall == null)
 				{
 					return UiCore.EDIT_OP_RET.OPR_ERROR;
@@ -144,7 +144,7 @@ namespace Sketch.UI.Logic
 					foreach (Wall pWall in found)
 					{
 						// Make sure wall is free standing and not our moving wall (it may be snapped back onto old position)
-						if (pWall.IsA(TypeID.WALL) && pWall.IsFreeStanding() && pWall.ID != _pWallPrim.Wall.ID)
+						if (pWall.IsA(TypeID.Wall) && pWall.IsFreeStanding() && pWall.ID != _pWallPrim.Wall.ID)
 						{
 							_pWallSeg.BeginDrag(pWall, pWall.ID, endPt);
 							_pWallSeg.GetMeasurements(_measurements, 0xffffffff, _wc.ViewIs3D);
@@ -166,7 +166,7 @@ namespace Sketch.UI.Logic
 
 		public override UiCore.EDIT_OP_RET HandleSpecialKeyDownMessages(UIInfo info, MESSAGE_ID msg)
 		{
-			if (msg == MESSAGE_ID.MESSAGE_ID_TAB && !_wc.IsCopyMode)
+			if (msg == MESSAGE_ID.SKE_TAB && !_wc.IsCopyMode)
 			{
 				Wall pWall = _pWallPrim.Wall;
 				PointD ptYaw1 = pWall.GetBaseLineEndPoint(0);
@@ -184,7 +184,7 @@ namespace Sketch.UI.Logic
 				_wc.SendUINotification(UINotification.PAINT);
 				return UiCore.EDIT_OP_RET.OPR_SUCCESS;
 			}
-			if (msg == MESSAGE_ID.MESSAGE_ID_ESCAPE)
+			if (msg == MESSAGE_ID.SKE_ESCAPE)
 			{
 				OnRButtonDownOrEscape();
 			}

@@ -4,10 +4,10 @@ using System.Linq;
 using Sketch.Busi;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
-using Sketch.Data.Res.Extensions;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -73,7 +73,7 @@ namespace Sketch.UI.Logic
             _undoAdded = false;
             _inPasteBack = false;
             _edHandle = pHandle;
-            _cursorID = SktCursorID.MOVE;
+            _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.MOVING;
 
             if (pHandle == null)
                 SktMath.SetFlag(ref _flags, (uint)MoveFlags.MOVE_NO_EDIT_HANDLE);
@@ -121,12 +121,12 @@ namespace Sketch.UI.Logic
             SktID levelID = view.LevelID;
             Level parentLevel = _wc.GetDoc().GetByID<Level>(levelID);
 
-            if (view.Type == View.ViewType.VT_EL)
+            if (view.Type == View.ViewType.Elevation)
                 wallID = view.ElevationWallID;
 
             Selections selections = _wc.GetSelections();
 
-            if (selections.ObjectType == TypeID.ROOF_WIRE_FRAME && parentLevel != null && parentLevel.IsWireFaceGroupMode)
+            if (selections.ObjectType == TypeID.RoofWireFrame && parentLevel != null && parentLevel.IsWireFaceGroupMode)
                 selections = _wc.GetRoofWireFrameGroups();
 
             // Check for selections at all.
@@ -167,12 +167,12 @@ namespace Sketch.UI.Logic
 
             TypeID tid = _wc.GetSelections().ObjectType;
 
-            if (tid == TypeID.STD_ROOF2 || tid == TypeID.ROOF_WIRE_GROUP)
+            if (tid == TypeID.StdRoof2 || tid == TypeID.RoofWireFrameGroup)
                 view.CheckRoofAnnotation();
 
             // Copy mode hands off to a PasteOp instead of moving, but never while flipping or
             // during a single-click rotate, since those must transform the originals in place.
-            if (_wc.IsCopyMode && view.Type != View.ViewType.VT_SC && Validate.IsCopyable(tid) && SktMath.IsFlagOff(_flags, (uint)MoveFlags.MOVE_FLIPPING) && SktMath.IsFlagOff(_flags, (uint)MoveFlags.SINGLE_CLICK_ROTATE))
+            if (_wc.IsCopyMode && view.Type != View.ViewType.Section && Validate.IsCopyable(tid) && SktMath.IsFlagOff(_flags, (uint)MoveFlags.MOVE_FLIPPING) && SktMath.IsFlagOff(_flags, (uint)MoveFlags.SINGLE_CLICK_ROTATE))
             {
                 _wc.ClearSelections();
                 cpy.DoCopy(_originalLocation);
@@ -200,22 +200,22 @@ namespace Sketch.UI.Logic
             {
                 Base obj = selection.SktObject;
 
-                if (obj.IsA(TypeID.WALL))
+                if (obj.IsA(TypeID.Wall))
                 {
                     ((WallBase)obj).ClearSharedSnapRecordIDs();
                 }
-                else if (obj.IsA(TypeID.EXTERIOR_SURFACE))
+                else if (obj.IsA(TypeID.ExteriorSurface))
                 {
                     ((ExteriorSurface)obj).ClearSharedSnapRecordIDs();
                 }
-                else if (obj.IsA(TypeID.ROOM))
+                else if (obj.IsA(TypeID.Room))
                 {
                     foreach (Wall wall in ((Room)obj).GetWalls())
                     {
                         wall.ClearSharedSnapRecordIDs();
                     }
                 }
-                else if (obj.IsA(TypeID.COVERING_CUT))
+                else if (obj.IsA(TypeID.CoveringCutSketchObject))
                 {
                     if (multiWallsUpdateFlag)
                         continue;
@@ -293,7 +293,7 @@ namespace Sketch.UI.Logic
             SktID containerID = pasteDoc.GetPasteInfo().ContainerID;
 
             // Get rid of any group/subgroup membership that shouldn't be there (NOT for elevation mode, as was in original code)
-            if (idView.Type != View.ViewType.VT_EL && (parentLevel = pasteDoc.GetByID<Level>(containerID)) != null)
+            if (idView.Type != View.ViewType.Elevation && (parentLevel = pasteDoc.GetByID<Level>(containerID)) != null)
                 parentLevel.Cleanup(false); // If level is null, we don't have groups
 
             // Update the current mouse position to force a Paste Move when the next Mouse Move event comes around
@@ -329,7 +329,7 @@ namespace Sketch.UI.Logic
 
             // For sectors, each source ID is paired with its containing group ID, and groups
             // holding hole sectors are marked dirty before the move so their patterns are rebuilt.
-            if (tid == TypeID.SECTOR)
+            if (tid == TypeID.Sector)
             {
                 Document doc = paste.PasteDoc;
                 srcIDs = new SktIDs(idList);
@@ -362,7 +362,7 @@ namespace Sketch.UI.Logic
             else
             {
                 // Fix up the subgroup's component object references
-                if (_wc.GetView().Type != View.ViewType.VT_EL)
+                if (_wc.GetView().Type != View.ViewType.Elevation)
                 {
                     // The paste's own ID remapping is merged into _moveFixup so that subgroup
                     // references and geometry point at the newly pasted objects.
@@ -376,7 +376,7 @@ namespace Sketch.UI.Logic
 
                 // If Copying sectors, we need to set the 'dirty' flag on the sectors
                 // that go into the hole, so that their patterns get recomputed.
-                if (tid == TypeID.SECTOR)
+                if (tid == TypeID.Sector)
                 {
                     bool dirty = false;
                     SktIDs ids = paste.GetPasteObjIDs();
@@ -407,7 +407,7 @@ namespace Sketch.UI.Logic
 
                 // Wall surfaces are rebuilt both before and after the cleanup and grouping steps,
                 // for every type except sectors, wall cut sketch objects and reference lines.
-                if (tid != TypeID.SECTOR && tid != TypeID.WALL_CUT_SKETCH_OBJECT && tid != TypeID.REF_LINE)
+                if (tid != TypeID.Sector && tid != TypeID.WALL_CUT_SKETCH_OBJECT && tid != TypeID.RefLine)
                 {
                     UpdateWallSurfacesProcessor updateWallSurfacesProcessor = new UpdateWallSurfacesProcessor(true);
                     updateWallSurfacesProcessor.Process(moveDoc);
@@ -433,7 +433,7 @@ namespace Sketch.UI.Logic
 
                             // The non-short-circuit & is evaluated fully here; on bool operands
                             // the result is the same as &&.
-                            if (sb.IsA(TypeID.STD_ROOF2) & rotating)
+                            if (sb.IsA(TypeID.StdRoof2) & rotating)
                             {
                                 StdRoof2 stdRoof2 = (StdRoof2) sb;
                                 Sectors sectors = new Sectors();
@@ -446,7 +446,7 @@ namespace Sketch.UI.Logic
                                 SetShapeContainedRoofFace(shapes, stdRoof2.ID, true);
                             }
 
-                            if (sb.IsA(TypeID.ROOF_WIRE_GROUP))
+                            if (sb.IsA(TypeID.RoofWireFrameGroup))
                             {
                                 RoofWireFrameGroup rg = (RoofWireFrameGroup) sb;
 
@@ -454,11 +454,11 @@ namespace Sketch.UI.Logic
                                 SetSectorContainedRoofFace(sectors, rg.ID, false);
                                 SetShapeContainedRoofFace(ShapeIterator.GetShapesOnFaces(rg.RWF2), rg.ID, false);
                             }
-                            else if (sb.IsA(TypeID.REF_LINE) & under)
+                            else if (sb.IsA(TypeID.RefLine) & under)
                             {
                                 ((RefLine) sb).UnderStairs = true;
                             }
-                            else if (sb.IsA(TypeID.ROOM) & rotating)
+                            else if (sb.IsA(TypeID.Room) & rotating)
                             {
                                 IEnumerable<Wall> walls = ((Room) sb).GetWalls();
                                 SktIDs checkedWallIDs = new SktIDs();
@@ -474,14 +474,14 @@ namespace Sketch.UI.Logic
 
                                     MergeInfo ptrWallInfo = new MergeInfo {candContainerID = level.ID, modWall = wall};
 
-                                    WallMergeCandidateProcessor wmcp = new WallMergeCandidateProcessor(ptrWallInfo);
+                                    WallMergeCandidateProcessor wmcp = new WallMergeCandidateProcessor(ptrWallInfo, null, true);
                                     ResultCodes res = wmcp.Process(level);
 
-                                    if (res != ResultCodes.Success)
+                                    if (res != ResultCodes.RC_OK)
                                         continue;
 
                                     checkedWallIDs.Add(ptrWallInfo.modWall.ID);
-                                    WallMergeProcessor wmp = new WallMergeProcessor(ptrWallInfo, checkedWallIDs);
+                                    WallMergeProcessor wmp = new WallMergeProcessor(ptrWallInfo, checkedWallIDs, null);
                                     wmp.Process(moveDoc);
                                 }
 
@@ -511,7 +511,7 @@ namespace Sketch.UI.Logic
                 }
 
                 // Update the roll after pasting a covering cut
-                if (tid == TypeID.COVERING_CUT)
+                if (tid == TypeID.CoveringCutSketchObject)
                 {
                     paste.UpdateRollAfterPaste();
                 }
@@ -530,9 +530,9 @@ namespace Sketch.UI.Logic
                 // Update all the wall surfaces that need it
                 switch (tid)
                 {
-                    case TypeID.SECTOR:
+                    case TypeID.Sector:
                     case TypeID.WALL_CUT_SKETCH_OBJECT:
-                    case TypeID.REF_LINE:
+                    case TypeID.RefLine:
                         break;
                     default:
                         UpdateWallSurfacesProcessor updateWallSurfacesProcessorU = new UpdateWallSurfacesProcessor(true);
@@ -540,7 +540,7 @@ namespace Sketch.UI.Logic
                         break;
                 }
 
-                moveDoc.SetModified();
+                moveDoc.SetModified(true);
 
                 // The items pad will reset the scripter
                 if (_wc.IsValbenixItemsTabSelected)
@@ -556,11 +556,11 @@ namespace Sketch.UI.Logic
                 {
                     Base obj = sel.SktObject;
 
-                    if (obj.IsA(TypeID.EXTERIOR_SURFACE))
+                    if (obj.IsA(TypeID.ExteriorSurface))
                     {
                         ((ExteriorSurface) obj).BuildSharedSnapRecordIDs();
                     }
-                    else if (obj.IsA(TypeID.ROOM))
+                    else if (obj.IsA(TypeID.Room))
                     {
                         foreach (Wall wll in ((Room) obj).GetWalls())
                             wll.MakeThisAndAllAttachedWallsDirty();
@@ -718,7 +718,7 @@ namespace Sketch.UI.Logic
             paste.SetRotateOnMove(_rotateOnMove);
             _rotateOnMove = false;
 
-            Result result = paste.Move(_wc.GetDoc(), dragEnd, _wc.GetView(), true);
+            Result result = paste.Move(_wc.GetDoc(), dragEnd, _wc.GetView(), true, null, null, null);
             // MOVE_VALID follows the latest drag result, so SetPointer shows the not-allowed
             // cursor only while the current position would create duplicate rooms.
             SktMath.AssignFlag(ref _flags, (uint)MoveFlags.MOVE_VALID, result.Code != ResultCodes.DuplicateRooms);
@@ -749,10 +749,10 @@ namespace Sketch.UI.Logic
 
             switch (msg)
             {
-                case MESSAGE_ID.LEFT:
-                case MESSAGE_ID.RIGHT:
-                case MESSAGE_ID.UP:
-                case MESSAGE_ID.DOWN:
+                case MESSAGE_ID.SKE_ARROW_LEFT:
+                case MESSAGE_ID.SKE_ARROW_RIGHT:
+                case MESSAGE_ID.SKE_ARROW_UP:
+                case MESSAGE_ID.SKE_ARROW_DOWN:
                     if (duplicate || KeyboardState != KEYBOARD_STATE.KB_INACTIVE)
                     {
                         // The first arrow press simulates a button-down at the edit handle's hot
@@ -807,12 +807,12 @@ namespace Sketch.UI.Logic
                     }
 
                     break;
-                case MESSAGE_ID.ROTATE:
+                case MESSAGE_ID.SKE_ROTATE:
                     if (duplicate == false)
                     {
                         // Rotation is not allowed in elevation views; the key is consumed without
                         // effect.
-                        if (_wc.GetView().Type == View.ViewType.VT_EL)
+                        if (_wc.GetView().Type == View.ViewType.Elevation)
                             return EDIT_OP_RET.OPR_SUCCESS;
 
                         _rotateOnMove = true;
@@ -857,8 +857,8 @@ namespace Sketch.UI.Logic
             else
                 return EDIT_OP_RET.OPR_ERROR;
 
-            // This range test relies on LEFT through DOWN being consecutive values in MESSAGE_ID.
-            if (msg >= MESSAGE_ID.LEFT && msg <= MESSAGE_ID.DOWN)
+            // This range test relies on SKE_ARROW_UP through SKE_ARROW_RIGHT being consecutive values in MESSAGE_ID.
+            if (msg >= MESSAGE_ID.SKE_ARROW_UP && msg <= MESSAGE_ID.SKE_ARROW_RIGHT)
             {
                 if (KeyboardState != KEYBOARD_STATE.KB_INACTIVE && _ptCurr != null)
                 {
@@ -887,10 +887,10 @@ namespace Sketch.UI.Logic
             if (info.IsLButtonDown())
             {
                 if (SktMath.IsFlagOn(_flags, (uint)MoveFlags.MOVE_VALID))
-                    _wc.SendUINotification(UINotification.SET_CURSOR, SktCursorID.MOVE);
+                    _wc.SendUINotification(UINotification.SET_CURSOR, (int)Sketch.Data.Res.RC.SketchCursors.MOVING);
                 else
                 {
-                    _wc.SendUINotification(UINotification.SET_CURSOR, SktCursorID.NOT_ALLOWED);
+                    _wc.SendUINotification(UINotification.SET_CURSOR, (int)Sketch.Data.Res.RC.SketchCursors.NO);
                     return EDIT_OP_RET.OPR_SUCCESS;
                 }
             }
@@ -920,7 +920,7 @@ namespace Sketch.UI.Logic
                 DisplayParams displayParams = new DisplayParams((uint)DisplayFlags.VE_SELECTED, tempView, _wc.Engine);
                 ((Paste) _prim).DisplayTemp(displayParams);
 
-                if (tempView.Type == View.ViewType.VT_EL)
+                if (tempView.Type == View.ViewType.Elevation)
                     ((Paste) _prim).GetAllMeasurements(true);
 
                 _prim.DisplayMeasurements(displayParams);

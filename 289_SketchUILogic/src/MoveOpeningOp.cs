@@ -4,7 +4,7 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -24,13 +24,13 @@ namespace Sketch.UI.Logic
         /// back to their no-handle paths.
         /// </summary>
         public MoveOpeningOp(IWorkspaceController wc, EditHandle pHandle)
-            : base(SKT_OP_ID.SKTOP_MOVEOPENING, wc)
+            : base(SKT_OP_ID.OP_MOVE_WALL_OPENING, wc)
         {
             _prim = new MoveWallOpening(_wc.GetDoc());
 
             // Checks the handle's type before handing it to the move primitive, but the cast below
             // is unchecked and throws if the handle points at anything other than a wall opening.
-            if (pHandle is object && pHandle.ObjPtr.IsA(WallOpening.TypeID))
+            if (pHandle is object && pHandle.ObjPtr.IsA(TypeID.WallOpening))
             {
                 ((MoveWallOpening)_prim).SetMoveOpening((WallOpening)pHandle.ObjPtr);
             }
@@ -62,7 +62,7 @@ namespace Sketch.UI.Logic
             _mouseProjection.PlaneEquation = new PlaneEq(0, 0, -1, clickPoint.Z);
             _mouseProjection.PlaneEquationPt = clickPoint;
             _mouseProjection.ProjType = MouseProjection.ProjTypes.PlaneEquation;
-            if (_edHandle is object && _edHandle.ObjPtr is object && _edHandle.ObjPtr.IsA(WallOpening.TypeID))
+            if (_edHandle is object && _edHandle.ObjPtr is object && _edHandle.ObjPtr.IsA(TypeID.WallOpening))
             {
                 var op = (WallOpening)_edHandle.ObjPtr;
                 var cp = op.GetCenterPoly();
@@ -73,7 +73,7 @@ namespace Sketch.UI.Logic
                 // Only the first overlapping wall is examined; both branches break out after it.
                 foreach (var dimWall in op.GetAllOverlapingWalls())
                 {
-                    if (((Base)dimWall).IsA(Wall.TypeID))
+                    if (((Base)dimWall).IsA(TypeID.Wall))
                     {
                         var wall = (Wall)dimWall;
 
@@ -147,12 +147,12 @@ namespace Sketch.UI.Logic
 
                         return EDIT_OP_RET.OPR_DONE | EDIT_OP_RET.OPR_NEXTOP;
                     }
-                    ((MoveWallOpening)_prim).SetupAllMove(MOVE_TYPES.MT_ALLMOVE);
+                    ((MoveWallOpening)_prim).SetupAllMove(MOVE_TYPES.MOVE_TYPE_ALL);
                 }
 
                 else if (_edHandle.ID == (int)SEHID.EHID_ALLMOVE2)
                 {
-                    ((MoveWallOpening)_prim).SetupAllMove(MOVE_TYPES.MT_ALLMOVE2);
+                    ((MoveWallOpening)_prim).SetupAllMove(MOVE_TYPES.MOVE_TYPE_ALL_ELEV);
                 }
 
                 else
@@ -201,7 +201,7 @@ namespace Sketch.UI.Logic
             var groups = new SktIDs();
             if (_edHandle is object && _edHandle.ObjPtr is object)
             {
-                if (_edHandle.ObjPtr.IsA(WallOpening.TypeID))
+                if (_edHandle.ObjPtr.IsA(TypeID.WallOpening))
                 {
                     var g = ((WallOpening)_edHandle.ObjPtr).GetGroup();
                     if (g is object)
@@ -262,13 +262,13 @@ namespace Sketch.UI.Logic
             {
                 switch (msg)
                 {
-                    case MESSAGE_ID.IDM_TRANSFORM_FLIP_H:
+                    case MESSAGE_ID.SKE_FLIP_HORIZ:
                     case MESSAGE_ID.IDM_TRANSFORM_FLIP_H_SCREEN:
                         {
                             FlipVertical();
                             return EDIT_OP_RET.OPR_SUCCESS;
                         }
-                    case MESSAGE_ID.IDM_TRANSFORM_FLIP_V:
+                    case MESSAGE_ID.SKE_FLIP_VERT:
                     case MESSAGE_ID.IDM_TRANSFORM_FLIP_V_SCREEN:
                         {
                             FlipHorizontal();

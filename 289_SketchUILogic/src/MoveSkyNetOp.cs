@@ -4,7 +4,7 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -26,14 +26,14 @@ namespace Sketch.UI.Logic
         public RoofType CurrRoofType { get; set; } = (RoofType)(-1);
 
         public MoveSkyNetOp(IWorkspaceController wc)
-            : base(SKT_OP_ID.SKTOP_MOVESKYLINE, wc)
+            : base(SKT_OP_ID.OP_MOVE_SKY_NET, wc)
         {
             _prim = new SkyNetPrim(_wc.GetDoc(), _wc.GetView());
             _prim.IsOrthoConstrainEvent += IsOrthoConstrain;
         }
 
         public MoveSkyNetOp(IWorkspaceController wc, Base orig)
-            : base(SKT_OP_ID.SKTOP_MOVESKYLINE, wc)
+            : base(SKT_OP_ID.OP_MOVE_SKY_NET, wc)
         {
             _prim = new SkyNetPrim(_wc.GetDoc(), _wc.GetView(), orig, null);
             _prim.IsOrthoConstrainEvent += IsOrthoConstrain;
@@ -44,7 +44,7 @@ namespace Sketch.UI.Logic
         /// split to the first real mouse move.
         /// </summary>
         public MoveSkyNetOp(IWorkspaceController wc, EditHandle edHandle)
-           : base(SKT_OP_ID.SKTOP_MOVESKYLINE, wc)
+           : base(SKT_OP_ID.OP_MOVE_SKY_NET, wc)
         {
             _lineBreaked = false;
             _edHandle = edHandle;
@@ -239,8 +239,8 @@ namespace Sketch.UI.Logic
             {
                 return fallback;
             }
-            faces[0].PolygonAsRoofWireLines.GetLinesValuesForWaste(out _, out _, out _, out var area, out _, out _, false);
-            return area > 0 ? RoofType.RT_ROOF_2 : RoofType.RT_FLAT;
+            faces[0].PolygonAsRoofWireLines.GetLinesValuesForWaste(out _, out _, out _, out var area, out _, out _, false, rwl.BuildNumber);
+            return area > 0 ? RoofType.Hip : RoofType.Flat;
         }
 
         public override void Finish()
@@ -283,9 +283,9 @@ namespace Sketch.UI.Logic
                     }
                     if ((int)CurrRoofType < 0)
                     {
-                        CurrRoofType = GetRoofType(curr, RoofType.RT_ROOF_2);
+                        CurrRoofType = GetRoofType(curr, RoofType.Hip);
                     }
-                    var parentIsLevels = curr.Parent.IsA(Levels.TypeID);
+                    var parentIsLevels = curr.Parent.IsA(TypeID.Level);
                     SktID newNodeID;
                     if (!RoofWireFrame2.IsWireMode(curr))
                     {

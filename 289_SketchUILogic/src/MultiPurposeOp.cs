@@ -5,7 +5,7 @@ using Sketch.Sys;
 using Sketch.Busi;
 using Sketch.Interface;
 using Sketch.CoreEnumerations;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -61,7 +61,7 @@ namespace Sketch.UI.Logic
 			((MultiPurposePrim)_prim).IsOrthoConstrainEvent += new EditPrimitive.IsOrthoConstrainDelegate(IsOrthoConstrain);
 			_wc.GetCurrentLevel().IsMsrMode = true;
 
-			_wc.Logger?.Log(SketchLogLevel.INFO, "New MultipurposeOp Created");
+			_wc.Logger?.Log(SketchLogLevel.Information, "New MultipurposeOp Created");
 		}
 		#endregion
 		#region Methods
@@ -76,7 +76,7 @@ namespace Sketch.UI.Logic
 			InitEditDoodadOp(edHandle, false, true);
 			InitEditDoodadOp(edHandle, true, false);
 
-			_opType = MultiOpType.EditRoof;
+			_opType = MultiOpType.RoofCopy;
 		}
 
 		public void InitializeDoubleWallMove(EditHandle edHandle)
@@ -91,7 +91,7 @@ namespace Sketch.UI.Logic
 			if (!isBreakTool)
 				InitWallMoveOp(edHandle, true, false);
 
-			_opType = MultiOpType.EditWall;
+			_opType = MultiOpType.WallCopy;
 		}
 
 		public void InitializeWallVertexMove(MSR_TYPE msrType, SktID vertID)
@@ -110,7 +110,7 @@ namespace Sketch.UI.Logic
 			if (primaryWallToEdit != null)
 				primaryWallVertexPos = primaryWallToEdit.GetVector();
 
-			UpdateNewEditHandles(primaryWallToEdit, EditHandleMsrMode.TwoEdgeMeasure, vertID, true, true, false, false, primaryWallVertexPos);
+			UpdateNewEditHandles(primaryWallToEdit, EditHandleMsrMode.EDGE_MSR, vertID, true, true, false, false, primaryWallVertexPos);
 
 			var handles = _wc.GetEditHandles();
 			int handleCount = handles.Count;
@@ -138,7 +138,7 @@ namespace Sketch.UI.Logic
 			((MultiPurposePrim)_prim).GetMeasurements();
 			SetCurrentEditMsr(msrType);
 
-			_opType = MultiOpType.EditVertex;
+			_opType = MultiOpType.WallVertex;
 		}
 
 		private void Setup(EditHandle edHandle)
@@ -250,7 +250,7 @@ namespace Sketch.UI.Logic
 			for (int i = 0; i < handleCount; i++)
 			{
 				var handle = handles[i];
-				if (handle.HandleType == SKT_EH_TYPE_ID.UndefinedHandle)
+				if (handle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_INVALID)
 				{
 					_edHandle = handle;
 					break;
@@ -356,7 +356,7 @@ namespace Sketch.UI.Logic
 			//Clear zero length walls on finish
 			currLevel.ZeroLenWallVerts.Clear();
 
-			_wc.Logger?.Log(SketchLogLevel.INFO, "Finishing MultiPurposeOp");
+			_wc.Logger?.Log(SketchLogLevel.Information, "Finishing MultiPurposeOp");
 		}
 
 		public override void CurrentEditOpConfirmMeasurement()
@@ -445,7 +445,7 @@ namespace Sketch.UI.Logic
 
 			if (pEHBase != null)
 			{
-				if (pEHBase.HandleType == SKT_EH_TYPE_ID.UndefinedHandle || pEHBase.HandleType == SKT_EH_TYPE_ID.Wall)
+				if (pEHBase.HandleType == SKT_EH_TYPE_ID.SKT_EHT_INVALID || pEHBase.HandleType == SKT_EH_TYPE_ID.Wall)
 				{
 					foreach (EditOp op in _allOps)
 						op.LButtonDown(info, usePtAs);
@@ -523,13 +523,13 @@ namespace Sketch.UI.Logic
 			LButtonDownInfo = new UIInfo(info);
 			LButtonDownUsePtAs = usePtAs;
 
-			if (_opType == MultiOpType.EditVertex)
+			if (_opType == MultiOpType.WallVertex)
 				return LButtonDown_WallVertex(info, usePtAs);
 
-			if (_opType == MultiOpType.EditWall)
+			if (_opType == MultiOpType.WallCopy)
 				return LButtonDown_WallCopy(info, usePtAs);
 
-			if (_opType == MultiOpType.EditRoof)
+			if (_opType == MultiOpType.RoofCopy)
 				return LButtonDown_RoofCopy(info, usePtAs);
 
 			return EDIT_OP_RET.OPR_SUCCESS;
@@ -635,14 +635,14 @@ namespace Sketch.UI.Logic
 				var wmOp = op as WallMoveOp;
 				if (wmOp == null)
 				{
-					_wc.Logger?.Log(SketchLogLevel.WARN, "WallMoveOp is null");
+					_wc.Logger?.Log(SketchLogLevel.Warning, "WallMoveOp is null");
 					continue;
 				}
 
 				var wmPrim = wmOp.GetPrim() as WallMovePrim;
 				if (wmPrim == null)
 				{
-					_wc.Logger?.Log(SketchLogLevel.WARN, "WallMovePrim is null");
+					_wc.Logger?.Log(SketchLogLevel.Warning, "WallMovePrim is null");
 					continue;
 				}
 
@@ -652,7 +652,7 @@ namespace Sketch.UI.Logic
 				if (result == EDIT_OP_RET.OPR_ERROR)
 				{
 					_wc.ClearSelections(true);
-					_wc.Logger?.Log(SketchLogLevel.ERROR, "WallMoveOp in MultiPurposeOp failed");
+					_wc.Logger?.Log(SketchLogLevel.Error, "WallMoveOp in MultiPurposeOp failed");
 					return result;
 				}
 
@@ -706,10 +706,10 @@ namespace Sketch.UI.Logic
 
 		public override EDIT_OP_RET LButtonUp(UIInfo info, PT_USE_TYPE usePtAs)
 		{
-			if (_opType == MultiOpType.EditWall)
+			if (_opType == MultiOpType.WallCopy)
 				return LButtonUp_WallCopy(info, usePtAs);
 
-			if (_opType == MultiOpType.EditRoof)
+			if (_opType == MultiOpType.RoofCopy)
 				return LButtonUp_RoofCopy(info, usePtAs);
 
 			return EDIT_OP_RET.OPR_SUCCESS;
@@ -754,10 +754,10 @@ namespace Sketch.UI.Logic
 
 		public override EDIT_OP_RET MouseMove(UIInfo info, PT_USE_TYPE usePtAs)
 		{
-			if (_opType == MultiOpType.EditWall)
+			if (_opType == MultiOpType.WallCopy)
 				return MouseMove_WallCopy(info, usePtAs);
 
-			if (_opType == MultiOpType.EditRoof)
+			if (_opType == MultiOpType.RoofCopy)
 				return MouseMove_RoofCopy(info, usePtAs);
 
 			return EDIT_OP_RET.OPR_SUCCESS;
@@ -766,7 +766,7 @@ namespace Sketch.UI.Logic
 		public override void DisplayEditHandles(DisplayParams dp)
 		{
 			// Vertex edits show handles only after a value has been changed.
-			if (_opType == MultiOpType.EditVertex && !MsrChanged)
+			if (_opType == MultiOpType.WallVertex && !MsrChanged)
 				return;
 
 			base.DisplayEditHandles(dp);
@@ -787,7 +787,7 @@ namespace Sketch.UI.Logic
 
 		public override void DisplayDrag(DisplayParams dp)
 		{
-			if (_opType == MultiOpType.EditVertex)
+			if (_opType == MultiOpType.WallVertex)
 			{
 				foreach (EditOp op in _allOps)
 				{
@@ -812,7 +812,7 @@ namespace Sketch.UI.Logic
 
 		public override void DisplayMeasurements(DisplayParams dp)
 		{
-			if(_opType == MultiOpType.EditVertex)
+			if(_opType == MultiOpType.WallVertex)
 			{
 				foreach (EditOp op in _allOps)
 				{
@@ -823,7 +823,7 @@ namespace Sketch.UI.Logic
 					}
 				}
 			}
-			else if (_opType == MultiOpType.EditWall || _opType == MultiOpType.EditRoof)
+			else if (_opType == MultiOpType.WallCopy || _opType == MultiOpType.RoofCopy)
 			{
 				// _activeOp is not null-checked here; wall and roof setup set it when the primary
 				// op is created.
@@ -833,7 +833,7 @@ namespace Sketch.UI.Logic
 
 		public override EDIT_OP_RET Paint(UIInfo info)
 		{
-			if (_opType == MultiOpType.EditWall)
+			if (_opType == MultiOpType.WallCopy)
 			{
 				foreach (var op in _allOps)
 				{

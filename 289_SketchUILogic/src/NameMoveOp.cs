@@ -4,7 +4,7 @@ using Sketch.Busi;
 using Sketch.Sys;
 using Sketch.CoreEnumerations;
 using Sketch.Interface;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {

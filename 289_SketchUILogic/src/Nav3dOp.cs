@@ -50,7 +50,7 @@ namespace Sketch.UI.Logic
 		}
 
 		public Nav3dOp(IWorkspaceController wc)
-			: this(SKT_OP_ID.OP_3DNAV, wc)
+			: this(SKT_OP_ID.OP_NAVIGATE_3D, wc)
 		{
 		}
 
@@ -90,16 +90,16 @@ namespace Sketch.UI.Logic
 
 				switch(tagImageTags.Value)
 				{
-					case Sketch.Sys.SysCore.ImageTags.OBJECT_PROPERTIES:
-					case Sketch.Sys.SysCore.ImageTags.TEXTURES:
-					case Sketch.Sys.SysCore.ImageTags.SMARTTAGS_GENERATE_ROOMS:
-					case Sketch.Sys.SysCore.ImageTags.MATERIAL_PROPERTIES:
+					case Sketch.Sys.SysCore.ImageTags.Properties:
+					case Sketch.Sys.SysCore.ImageTags.Textures:
+					case Sketch.Sys.SysCore.ImageTags.GenerateRooms:
+					case Sketch.Sys.SysCore.ImageTags.MaterialProperties:
 					default:
 						return UiCore.EDIT_OP_RET.OPR_SUCCESS;
 
 					// Only the move tag ends this op; its handler has already set _nextEditOp to a
 					// Place3dOp and cleared wantdrag.
-					case Sketch.Sys.SysCore.ImageTags.MOVE_OBJECT:
+					case Sketch.Sys.SysCore.ImageTags.Move:
 						return UiCore.EDIT_OP_RET.OPR_DONE | UiCore.EDIT_OP_RET.OPR_NEXTOP;
 				}
 			}
@@ -288,7 +288,7 @@ namespace Sketch.UI.Logic
 						if (eh.ObjPtr != null)
 						{
 							MouseProjection dummy = null;
-							if (eh.ObjType == TypeID.EXTERIOR_SURFACE)
+							if (eh.ObjType == TypeID.ExteriorSurface)
 							{
 								ExteriorSurfaceOp.DeriveProjectionData(out dummy, _wc, (int)eh.HandleType, eh.ObjPtr, eh.HotSpot, true);
 							}
@@ -296,7 +296,7 @@ namespace Sketch.UI.Logic
 							{
 								switch (eh.HandleType)
 								{
-								case SKT_EH_TYPE_ID.OBJECT:
+								case SKT_EH_TYPE_ID.SKT_EHT_MOVE:
 									switch (eh.ObjPtr.SketchType)
 									{
 									case TypeID.BAY:
@@ -311,8 +311,8 @@ namespace Sketch.UI.Logic
 									case TypeID.GENERATED_STAIR_BASE:
 									case TypeID.NON_WALL_OBJECT:
 									case TypeID.PLATFORM:
-									case TypeID.REF_LINE:
-									case TypeID.ROOF:
+									case TypeID.RefLine:
+									case TypeID.Roof2:
 									case TypeID.SUBROOF:
 										DeriveProjectionData(out dummy, _wc, null, eh.HotSpot, null);
 										break;
@@ -321,9 +321,9 @@ namespace Sketch.UI.Logic
 									case TypeID.DRAPE:
 									case TypeID.FREE_WALL:
 									case TypeID.INT_DIV:
-									case TypeID.ROOF_WALL:
-									case TypeID.WALL:
-										if (eh.ObjPtr.IsA(TypeID.WALL))
+									case TypeID.RoofWall:
+									case TypeID.Wall:
+										if (eh.ObjPtr.IsA(TypeID.Wall))
 										{
 											if (((Wall)eh.ObjPtr).IsFreeStanding())
 											{
@@ -350,7 +350,7 @@ namespace Sketch.UI.Logic
 									}
 									break;
 
-								case SKT_EH_TYPE_ID.HEIGHT_POINT:
+								case SKT_EH_TYPE_ID.SKT_EHT_HEIGHT_CHANGE:
 									HeightChangeOp.DeriveProjectionData(out dummy, _wc, null, eh.HotSpot);
 									break;
 
@@ -359,11 +359,11 @@ namespace Sketch.UI.Logic
 									DeriveProjectionData(out dummy, _wc, null, eh.HotSpot, null);
 									break;
 
-								case SKT_EH_TYPE_ID.VERTEX:
+								case SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_VERTEX:
 									switch (eh.ObjPtr.SketchType)
 									{
-									case TypeID.LEVEL_VERTEX:
-										if (eh.ObjPtr.IsA(TypeID.LEVEL_VERTEX))
+									case TypeID.LevelVertex:
+										if (eh.ObjPtr.IsA(TypeID.LevelVertex))
 										{
 											DeriveProjectionData(out dummy, _wc, null, eh.HotSpot, null);
 										}
@@ -425,7 +425,7 @@ namespace Sketch.UI.Logic
 				}
 			}
 
-			if (_wc.IsSelected(obj.ID))	// deselect
+			if (_wc.IsSelected((long)obj.ID))	// deselect
 			{
 				_wc.RemoveSelection(obj);
 			}
@@ -453,12 +453,12 @@ namespace Sketch.UI.Logic
 			_cameraCannotEdit = false;
 			if (_navMode == UiCore.NAV_MODE.NAV_PAN)
 			{
-				_cursorID = (int)RC.SketchCursors.PAN;
+				_cursorID = (int)RC.SketchCursors.HAND;
 				return;
 			}
 			if (New3DNav)
 			{
-				_cursorID = (int)RC.SketchCursors.DEFAULTARROW;
+				_cursorID = (int)RC.SketchCursors.DEFAULT;
 				return;
 			}
 			TypeIDs checkTypes = new TypeIDs();
@@ -475,54 +475,54 @@ namespace Sketch.UI.Logic
 
 			if (GetSmartTags().MouseLocation(info))
 			{
-				_cursorID = (int)RC.SketchCursors.DEFAULTARROW;
+				_cursorID = (int)RC.SketchCursors.DEFAULT;
 			}
 			else if (editHandle != null && editHandle.CameraInBadPosition == true)
 			{
 				_cameraCannotEdit = true;
-				_cursorID = (int)RC.SketchCursors.FORBIDDEN_ROTATION;
+				_cursorID = (int)RC.SketchCursors.NO;
 			}
 			else if (editHandle != null)
 			{
 				// camera is at safe distance
 				switch (editHandle.ObjType)
 				{
-				case TypeID.OPENING:
+				case TypeID.WallOpening:
 					// Opening handles 3 and 5 get the point cursor and every other opening handle
 					// gets the four-way arrow.
 					if ((editHandle.ID == 3) || (editHandle.ID == 5))
 					{
 						// BOTTOM OR TOP
-						_cursorID = (int)RC.SketchCursors.POINT;
+						_cursorID = (int)RC.SketchCursors.MVVT;
 					}
 					else
 					{
 						// CROSS HAIRS
-						_cursorID = (int)RC.SketchCursors.ARROW_4_DIRECTION;
+						_cursorID = (int)RC.SketchCursors.CROSSHAIR;
 					}
 					break;
 				case TypeID.CARPET:
-					_cursorID = (int)RC.SketchCursors.CLOSEDHAND;
+					_cursorID = (int)RC.SketchCursors.MOVING;
 					break;
-				case TypeID.EXTERIOR_SURFACE:
+				case TypeID.ExteriorSurface:
 					RC.SketchCursors cursor;
 					ExteriorSurface.GetCursor(editHandle.HandleType, out cursor);
 					_cursorID = (int)cursor;
 					break;
-				case TypeID.LEVEL_VERTEX:
-				case TypeID.ROOF:
+				case TypeID.LevelVertex:
+				case TypeID.Roof2:
 				case TypeID.DRAPE:
 				case TypeID.ROOF_WALL_GROUP:
 					switch (editHandle.HandleType)
 					{
-					case SKT_EH_TYPE_ID.OBJECT:
-						_cursorID = (int)RC.SketchCursors.POINT;
+					case SKT_EH_TYPE_ID.SKT_EHT_MOVE:
+						_cursorID = (int)RC.SketchCursors.MVVT;
 						break;
-					case SKT_EH_TYPE_ID.VERTEX:
-						_cursorID = (int)RC.SketchCursors.ARROW_4_DIRECTION;
+					case SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_VERTEX:
+						_cursorID = (int)RC.SketchCursors.CROSSHAIR;
 						break;
 					default:
-						_cursorID = (int)RC.SketchCursors.CLOSEDHAND;
+						_cursorID = (int)RC.SketchCursors.MOVING;
 						break;
 					}
 					break;
@@ -530,11 +530,11 @@ namespace Sketch.UI.Logic
 			}
 			else if (found != null)
 			{
-				SktFaceID face = SktFaceID.FACE_NOT_USED;
+				SktFaceID face = SktFaceID.None;
 
 				// Ok this is kludgy but it works.  I think roof's selected faces should be more integrated with the program
 				// Handle highlighing roofs correctly.  They should highlight bright on hover and dim when selected
-				if (found.IsA(TypeID.ROOF_2))
+				if (found.IsA(TypeID.Roof2))
 				{
 					Roof2 hoverRoof = (Roof2)found;
 					face = hoverRoof.GetSelectedFace();
@@ -545,12 +545,12 @@ namespace Sketch.UI.Logic
 						_dp.view.AddHighlightedObj(eachroof.ID, face);
 					}
 				}
-				else if (found.IsA(TypeID.ROOF_WIREFRAME_GROUP))
+				else if (found.IsA(TypeID.RoofWireFrameGroup))
 				{
 					face = ((RoofWireFrameGroup)found).GetSelectedFace();
 				}
 				_dp.view.AddHighlightedObj(found.ID, face);
-				_cursorID = (int)RC.SketchCursors.SELECTARROW;
+				_cursorID = (int)RC.SketchCursors.ARROW;
 
 				// Select each connected piece if it's not in copy mode
 				if (!_wc.IsCopyMode && !found.IsA(TypeID.BUILDING_GROUP) && !found.IsA(TypeID.LEVEL_GROUP))
@@ -561,7 +561,7 @@ namespace Sketch.UI.Logic
 					for (int i = 0; i < buddies.Count; i++)
 					{
 						Base buddy = buddies[i];
-						_dp.view.AddHighlightedObj(buddy.ID, SktFaceID.FACE_NOT_USED);
+						_dp.view.AddHighlightedObj(buddy.ID, SktFaceID.None);
 					}
 				}
 				else
@@ -569,9 +569,9 @@ namespace Sketch.UI.Logic
 					_dp.view.SetDisplayFlag((uint)View.SKDB_VIEW_DISPLAY_FLAGS.DECONSTRUCTED, false);
 				}
 			}
-			else if (_dp.view.Type != View.ViewType.Presentation3D)
+			else if (_dp.view.Type != View.ViewType.Camera)
 			{
-				_cursorID = (int)RC.SketchCursors.SELECT;
+				_cursorID = (int)RC.SketchCursors.ARROW;
 			}
 		}
 
@@ -584,32 +584,32 @@ namespace Sketch.UI.Logic
 
 			switch (msg)
 			{
-			case (MESSAGE_ID.SK_KEYS_ARROW_UP):
-			case (MESSAGE_ID.SK_KEYS_ARROW_DOWN):
+			case (MESSAGE_ID.SKE_ARROW_UP):
+			case (MESSAGE_ID.SKE_ARROW_DOWN):
 				if (!info.IsLButtonDown())
 				{
 					// Arrow up and down move the eye and center together by 1524 units; left,
 					// right and page keys step 4572, three times as far.
-					MoveForward(msg == MESSAGE_ID.SK_KEYS_ARROW_UP ? 1524.0 : -1524.0);
+					MoveForward(msg == MESSAGE_ID.SKE_ARROW_UP ? 1524.0 : -1524.0);
 				}
 				handled = UiCore.EDIT_OP_RET.OPR_SUCCESS;
 				break;
-			case (MESSAGE_ID.SK_KEYS_ARROW_LEFT):
-			case (MESSAGE_ID.SK_KEYS_ARROW_RIGHT):
+			case (MESSAGE_ID.SKE_ARROW_LEFT):
+			case (MESSAGE_ID.SKE_ARROW_RIGHT):
 				if (_dp.view.IsNew3dNav)
 				{
 					// in the new 3dNav we don't want to move the camera around on an arc, just spin
-					Rotate(Angle.ToTurnDegrees(msg == MESSAGE_ID.SK_KEYS_ARROW_RIGHT ? -10 : 10), Angle.Turn.Zero);
+					Rotate(Angle.ToTurnDegrees(msg == MESSAGE_ID.SKE_ARROW_RIGHT ? -10 : 10), Angle.Turn.Zero);
 				}
 				else
 				{
-					MoveLateral(msg == MESSAGE_ID.SK_KEYS_ARROW_RIGHT ? 4572.0 : -4572.0);
+					MoveLateral(msg == MESSAGE_ID.SKE_ARROW_RIGHT ? 4572.0 : -4572.0);
 				}
 				handled = UiCore.EDIT_OP_RET.OPR_SUCCESS;
 				break;
-			case (MESSAGE_ID.SK_KEYS_PAGE_UP):
-			case (MESSAGE_ID.SK_KEYS_PAGE_DN):
-				MoveVertical(msg == MESSAGE_ID.SK_KEYS_PAGE_UP ? 4572.0 : -4572.0);
+			case (MESSAGE_ID.SKE_PAGEUP):
+			case (MESSAGE_ID.SKE_PAGEDOWN):
+				MoveVertical(msg == MESSAGE_ID.SKE_PAGEUP ? 4572.0 : -4572.0);
 				handled = UiCore.EDIT_OP_RET.OPR_SUCCESS;
 				break;
 			}
@@ -628,7 +628,7 @@ namespace Sketch.UI.Logic
 				// Deletion needs a single deletable selection type; no selection and pegs are
 				// ignored.
 				TypeID t = _wc.GetSelections().ObjectType;
-				if (t == TypeID.NONE || t == TypeID.PEG)
+				if (t == TypeID.None || t == TypeID.PEG)
 				{
 					return;
 				}
@@ -680,10 +680,10 @@ namespace Sketch.UI.Logic
 		{
 			_isHovering = false;
 			_cameraCannotEdit = false;
-			_cursorID = (int)RC.SketchCursors.SELECT;
+			_cursorID = (int)RC.SketchCursors.ARROW;
 			// The display params and the default eye and center are taken when the op becomes
 			// active; UpdateCamera orbits about these, not about the current camera.
-			_dp = new DisplayParams((uint)View.DisplayModes.DM_DRAW, _wc.GetView(), _wc.Engine);
+			_dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 			GetViewCamera();
 			_defaultEye = _eye;
 			_defaultCenter = _center;
@@ -723,33 +723,33 @@ namespace Sketch.UI.Logic
 			_up = new PointD(0, 0, 1);
 			switch ((MESSAGE_ID)msg)
 			{
-			case MESSAGE_ID.MSG_ORBIT_FRONT:
+			case MESSAGE_ID.SKE_VIEW_FRONT:
 				UpdateCamera(new PointD(0, -1, 0));
 				break;
-			case MESSAGE_ID.MSG_ORBIT_BACK:
+			case MESSAGE_ID.SKE_VIEW_BACK:
 				UpdateCamera(new PointD(0, 1, 0));
 				break;
-			case MESSAGE_ID.MSG_ORBIT_LEFT:
+			case MESSAGE_ID.SKE_VIEW_LEFT:
 				UpdateCamera(new PointD(-1, 0, 0));
 				break;
-			case MESSAGE_ID.MSG_ORBIT_RIGHT:
+			case MESSAGE_ID.SKE_VIEW_RIGHT:
 				UpdateCamera(new PointD(1, 0, 0));
 				break;
-			case MESSAGE_ID.MSG_ORBIT_LEFT_FRONT:
+			case MESSAGE_ID.SKE_VIEW_FRONT_LEFT:
 				UpdateCamera(new PointD(-1, -1, 0));
 				break;
-			case MESSAGE_ID.MSG_ORBIT_RIGHT_FRONT:
+			case MESSAGE_ID.SKE_VIEW_FRONT_RIGHT:
 				UpdateCamera(new PointD(1, -1, 0));
 				break;
-			case MESSAGE_ID.MSG_ORBIT_RIGHT_BACK:
+			case MESSAGE_ID.SKE_VIEW_BACK_RIGHT:
 				// This message uses (-1,1) and MSG_ORBIT_LEFT_BACK uses (1,1), the reverse of the
 				// pattern used by the other left/right cases.
 				UpdateCamera(new PointD(-1, 1, 0));
 				break;
-			case MESSAGE_ID.MSG_ORBIT_LEFT_BACK:
+			case MESSAGE_ID.SKE_VIEW_BACK_LEFT:
 				UpdateCamera(new PointD(1, 1, 0));
 				break;
-			case MESSAGE_ID.MSG_ORBIT_TOP:
+			case MESSAGE_ID.SKE_VIEW_TOP:
 				UpdateCamera(new PointD(0, 0, 1));
 				// From straight overhead a world Z up vector would be parallel to the view
 				// direction, so +Y is used as up.
@@ -1051,11 +1051,11 @@ namespace Sketch.UI.Logic
 			// Different camera position defaults to better match respective 3D Nav
 			if (_dp.view.IsNew3dNav)
 			{
-				ResetCamera((uint)MESSAGE_ID.MSG_ORBIT_FRONT);
+				ResetCamera((uint)MESSAGE_ID.SKE_VIEW_FRONT);
 			}
 			else
 			{
-				ResetCamera((uint)MESSAGE_ID.MSG_ORBIT_TOP);
+				ResetCamera((uint)MESSAGE_ID.SKE_VIEW_TOP);
 			}
 		}
 
@@ -1070,7 +1070,7 @@ namespace Sketch.UI.Logic
 				return null;
 			}
 
-			DisplayParams dp = new DisplayParams((uint)View.DisplayModes.DM_DRAW, _wc.GetView(), _wc.Engine);
+			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 			int size = handles.Count;
 			double bestdistance = double.MaxValue;
 			int pickedHandle = -1;
@@ -1078,7 +1078,7 @@ namespace Sketch.UI.Logic
 
 			for (int i = 0; i < size; i++)
 			{
-				if (handles[i].IsPtInside(dp, ref ptData, ref pickedDistance) && pickedDistance < bestdistance)
+				if (handles[i].IsPtInside(dp, ref ptData, out pickedDistance) && pickedDistance < bestdistance)
 				{
 					bestdistance = pickedDistance;
 					pickedHandle = i;
@@ -1108,13 +1108,13 @@ namespace Sketch.UI.Logic
 			_wc.SetCurrentLevelToObjectLevel(editHandle.ObjPtr);
 
 			// Test for Exterior Surface before we get crazy
-			if (editHandle.ObjPtr.SketchType == TypeID.EXTERIOR_SURFACE) // open exterior surface
+			if (editHandle.ObjPtr.SketchType == TypeID.ExteriorSurface) // open exterior surface
 			{
 				bool useExteriorSurface = true;
 				Selections sels = _wc.GetSelections();
 				// An object handle on an exterior surface with several objects selected does not
 				// open the exterior surface op; it falls through to the switch below.
-				if (editHandle.HandleType == SKT_EH_TYPE_ID.OBJECT && sels.Multiple())
+				if (editHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_MOVE && sels.Multiple())
 				{
 					useExteriorSurface = false;
 				}
@@ -1138,16 +1138,16 @@ namespace Sketch.UI.Logic
 			DimensioningDialogFlag.TurnOffFlag(editHandle.ObjPtr);
 			switch (editHandle.HandleType)
 			{
-			case SKT_EH_TYPE_ID.OBJECT: // handle id
+			case SKT_EH_TYPE_ID.SKT_EHT_MOVE: // handle id
 				switch (editHandle.ObjPtr.SketchType)
 				{
 				case TypeID.CONSOLE_WALL:
 				case TypeID.DRAPE:
 				case TypeID.FREE_WALL:
 				case TypeID.INT_DIV:
-				case TypeID.ROOF_WALL:
-				case TypeID.WALL:
-					if (editHandle.ObjPtr.IsA(TypeID.WALL))
+				case TypeID.RoofWall:
+				case TypeID.Wall:
+					if (editHandle.ObjPtr.IsA(TypeID.Wall))
 					{
 						if (((Wall)editHandle.ObjPtr).IsFreeStanding())
 						{
@@ -1166,15 +1166,15 @@ namespace Sketch.UI.Logic
 				case TypeID.CONSOLE_BASE:
 				case TypeID.CONTOUR_SURFACE:
 				case TypeID.CORNICE:
-				case TypeID.EXTERIOR_SURFACE:
+				case TypeID.ExteriorSurface:
 				case TypeID.FREE_COLUMN:
 				case TypeID.FREE_STANDING_STAIR:
 				case TypeID.GALLERY:
 				case TypeID.GENERATED_STAIR_BASE:
 				case TypeID.NON_WALL_OBJECT:
 				case TypeID.PLATFORM:
-				case TypeID.REF_LINE:
-				case TypeID.ROOF:
+				case TypeID.RefLine:
+				case TypeID.Roof2:
 				case TypeID.SUBROOF:
 					_nextEditOp = new MoveOp(_wc, editHandle, info);
 					break;
@@ -1183,7 +1183,7 @@ namespace Sketch.UI.Logic
 					_nextEditOp = new RoofWallMoveOp(_wc, editHandle, info, true);
 					break;
 
-				case TypeID.OPENING:
+				case TypeID.WallOpening:
 					_nextEditOp = new MoveOpeningOp(_wc, editHandle);
 					break;
 
@@ -1199,7 +1199,7 @@ namespace Sketch.UI.Logic
 
 			case SKT_EH_TYPE_ID.BASE_LINE: // dbottom
 			case SKT_EH_TYPE_ID.TOP_LINE: // dtop
-				if (editHandle.ObjPtr.IsA(TypeID.REF_LINE))
+				if (editHandle.ObjPtr.IsA(TypeID.RefLine))
 				{
 					_nextEditOp = new PolyEditOp(_wc, editHandle, editHandle.ObjPtr);
 				}
@@ -1207,7 +1207,7 @@ namespace Sketch.UI.Logic
 				{
 					if (editHandle.ObjPtr.IsA(TypeID.NON_WALL_OBJECT))
 					{
-						if (_wc.GetViewType() == View.ViewType.Presentation3D || _wc.GetViewType() == View.ViewType.Elevation)
+						if (_wc.GetViewType() == View.ViewType.Camera || _wc.GetViewType() == View.ViewType.Elevation)
 						{
 							_nextEditOp = new PolyEditOp(_wc, editHandle, editHandle.ObjPtr);
 							break;
@@ -1228,7 +1228,7 @@ namespace Sketch.UI.Logic
 				}
 				break;
 
-			case SKT_EH_TYPE_ID.HEIGHT_POINT: // top of wall
+			case SKT_EH_TYPE_ID.SKT_EHT_HEIGHT_CHANGE: // top of wall
 				_nextEditOp = new HeightChangeOp(_wc, editHandle, info);
 				break;
 
@@ -1240,11 +1240,11 @@ namespace Sketch.UI.Logic
 				_nextEditOp = new AngledTreadMoveOp(_wc, editHandle, info);
 				break;
 
-			case SKT_EH_TYPE_ID.VERTEX: // freewall vertex edit or ExteriorSurface which is handled at the top
+			case SKT_EH_TYPE_ID.SKT_EHT_EDITPOLY_VERTEX: // freewall vertex edit or ExteriorSurface which is handled at the top
 				switch (editHandle.ObjPtr.SketchType)
 				{
-				case TypeID.LEVEL_VERTEX:
-					if (editHandle.ObjPtr.IsA(TypeID.LEVEL_VERTEX))
+				case TypeID.LevelVertex:
+					if (editHandle.ObjPtr.IsA(TypeID.LevelVertex))
 					{
 						if (((LevelVertex)editHandle.ObjPtr).Count == 1)
 						{
@@ -1288,7 +1288,7 @@ namespace Sketch.UI.Logic
 				_dp.view.ConfigureRenderEngine(_dp.engine);
 			}
 
-			SmartTagComponent propertiesTag = GetSmartTags().GetComponent(SysCore.ImageTags.OBJECT_PROPERTIES);
+			SmartTagComponent propertiesTag = GetSmartTags().GetComponent(SysCore.ImageTags.Properties);
 			if(propertiesTag == null)
 			{
 				return PointD.Origin;
@@ -1330,16 +1330,16 @@ namespace Sketch.UI.Logic
 
 				foreach(SmartTagObject smartTag in _smartTags)
 				{
-					var smartTagImageTag = smartTag.ID as Sketch.Sys.SysCore.ImageTags? ?? Sketch.Sys.SysCore.ImageTags.NONE;
+					var smartTagImageTag = smartTag.ID as Sketch.Sys.SysCore.ImageTags? ?? Sketch.Sys.SysCore.ImageTags.None;
 					switch(smartTagImageTag)
 					{
-					case Sketch.Sys.SysCore.ImageTags.OBJECT_PROPERTIES:
+					case Sketch.Sys.SysCore.ImageTags.Properties:
 						smartTag.ImageResourceID = useNewTexturesUI ? "ToolBars.MainToolBar.properties32_new.png" : "ToolBars.MainToolBar.properties32.png";
 						break;
-					case Sketch.Sys.SysCore.ImageTags.TEXTURES:
+					case Sketch.Sys.SysCore.ImageTags.Textures:
 						smartTag.ImageResourceID = "ToolBars.MainToolBar.texture32.png";
 						break;
-					case Sketch.Sys.SysCore.ImageTags.SMARTTAGS_GENERATE_ROOMS:
+					case Sketch.Sys.SysCore.ImageTags.GenerateRooms:
 						if(useNewTexturesUI)
 						{
 							smartTag.ImageResourceID = "ToolBars.MainToolBar.generate_rooms32.png";
@@ -1356,7 +1356,7 @@ namespace Sketch.UI.Logic
 					{
 						bool showMovementSmartTag = false;
 
-						if(selectedObject.IsA(TypeID.REF_LINE) || selectedObject.IsA(TypeID.OPENING) ||
+						if(selectedObject.IsA(TypeID.RefLine) || selectedObject.IsA(TypeID.WallOpening) ||
 							selectedObject.IsA(TypeID.FREE_STANDING_STAIR) || selectedObject.IsA(TypeID.NON_WALL_OBJECT))
 						{
 							RefLine asRefLine = selectedObject as RefLine;
@@ -1375,8 +1375,8 @@ namespace Sketch.UI.Logic
 						{
 							Base movableObject = selectedObject;
 
-							SmartTagObject moveTag = new SmartTagObject(SysCore.ImageTags.MOVE_OBJECT, _wc, SysCore.ImageTags.MOVE_OBJECT, "Rend3D.move3D.png",
-																24, RC.SketchCursors.CLOSEDHAND);
+							SmartTagObject moveTag = new SmartTagObject(SysCore.ImageTags.Move, _wc, SysCore.ImageTags.Move, "Rend3D.move3D.png",
+																24, RC.SketchCursors.MOVING);
 							moveTag.SetMouseLButtonDownHandler(new SmartTagActionImpl((tag, info) =>
 																									{
 																										wantdrag = false;
@@ -1404,19 +1404,19 @@ namespace Sketch.UI.Logic
 				// are set relative to the toolbar's location to make it easier to move the group
 				foreach(SmartTagObject tag in _smartTags)
 				{
-					var smartTagImageTag = tag.ID as Sketch.Sys.SysCore.ImageTags? ?? Sketch.Sys.SysCore.ImageTags.NONE;
+					var smartTagImageTag = tag.ID as Sketch.Sys.SysCore.ImageTags? ?? Sketch.Sys.SysCore.ImageTags.None;
 					switch(smartTagImageTag)
 					{
-					case Sketch.Sys.SysCore.ImageTags.OBJECT_PROPERTIES:
-					case Sketch.Sys.SysCore.ImageTags.SMARTTAGS_GENERATE_ROOMS:
-					case Sketch.Sys.SysCore.ImageTags.TEXTURES:
+					case Sketch.Sys.SysCore.ImageTags.Properties:
+					case Sketch.Sys.SysCore.ImageTags.GenerateRooms:
+					case Sketch.Sys.SysCore.ImageTags.Textures:
 						appToolTagGroup.Add(tag);
 						break;
-					case Sketch.Sys.SysCore.ImageTags.MOVE_OBJECT:
+					case Sketch.Sys.SysCore.ImageTags.Move:
 						tag.ScreenCenter = materialTagCenter;
 						smartTagGroup.Add(tag);
 						break;
-					case Sketch.Sys.SysCore.ImageTags.MATERIAL_PROPERTIES:
+					case Sketch.Sys.SysCore.ImageTags.MaterialProperties:
 						{
 							MaterialShape matShape = tag.RefObject as MaterialShape;
 							if(matShape != null)
@@ -1447,8 +1447,9 @@ namespace Sketch.UI.Logic
 				// the same for tags that keep a reference to it.
 				if (_smartTagRibbon == null)
 				{
-					_smartTagRibbon = new SmartTagRibbon(_wc, SMART_TAG_RIBBON_COLOR, ribbonXPaddingPixels: 8, ribbonVerticalEndShift: 12, iconHorizontalCentered: true,
-																iconOpacity: 1f);
+					// The ribbon takes padding, spacing and direction in that order (8, 12, horizontal, as in
+					// LevelSliceOp and SelectOp); it has no icon opacity, icons are drawn opaque.
+					_smartTagRibbon = new SmartTagRibbon(_wc, SMART_TAG_RIBBON_COLOR, 8.0, 12.0, true);
 				}
 				else
 				{
@@ -1461,19 +1462,19 @@ namespace Sketch.UI.Logic
 				// are set relative to the toolbar's location to make it easier to move the group
 				foreach(SmartTagObject tag in _smartTags)
 				{
-					var smartTagImageTag = tag.ID as Sketch.Sys.SysCore.ImageTags? ?? Sketch.Sys.SysCore.ImageTags.NONE;
+					var smartTagImageTag = tag.ID as Sketch.Sys.SysCore.ImageTags? ?? Sketch.Sys.SysCore.ImageTags.None;
 					switch(smartTagImageTag)
 					{
-					case Sketch.Sys.SysCore.ImageTags.OBJECT_PROPERTIES:
-					case Sketch.Sys.SysCore.ImageTags.SMARTTAGS_GENERATE_ROOMS:
-					case Sketch.Sys.SysCore.ImageTags.TEXTURES:
+					case Sketch.Sys.SysCore.ImageTags.Properties:
+					case Sketch.Sys.SysCore.ImageTags.GenerateRooms:
+					case Sketch.Sys.SysCore.ImageTags.Textures:
 						_smartTagRibbon.Add(tag);
 						break;
-					case Sketch.Sys.SysCore.ImageTags.MOVE_OBJECT:
+					case Sketch.Sys.SysCore.ImageTags.Move:
 						tag.ScreenCenter = materialTagCenter;
 						smartTagGroup.Add(tag);
 						break;
-					case Sketch.Sys.SysCore.ImageTags.MATERIAL_PROPERTIES:
+					case Sketch.Sys.SysCore.ImageTags.MaterialProperties:
 						SmartTagComponent objTagSet = CreateMaterialPropertiesComponent(tag);
 						smartTagGroup.Add(objTagSet);
 						break;
@@ -1548,7 +1549,7 @@ namespace Sketch.UI.Logic
 				MaterialShape matShape = tag.RefObject as MaterialShape;
 				if(matShape != null)
 				{
-					objTag = new SmartTagRibbon(_wc, SMART_TAG_RIBBON_COLOR);
+					objTag = new SmartTagRibbon(_wc, SMART_TAG_RIBBON_COLOR, 8.0, 12.0, true);
 					objTag.WorldAnchor = matShape.Poly.GetCenterPoint();
 				}
 				else
@@ -1556,7 +1557,7 @@ namespace Sketch.UI.Logic
 					ExteriorSurface extSurf = tag.RefObject as ExteriorSurface;
 					if(extSurf != null)
 					{
-						objTag = new SmartTagRibbon(_wc, SMART_TAG_RIBBON_COLOR);
+						objTag = new SmartTagRibbon(_wc, SMART_TAG_RIBBON_COLOR, 8.0, 12.0, true);
 						objTag.ScreenAnchor = GetExtSurfaceTagAnchorPoint(extSurf, _dp);
 					}
 					else
@@ -1568,7 +1569,7 @@ namespace Sketch.UI.Logic
 				objTag.Add(tag);
 
 				// create textures tag
-				SmartTagObject texturesTag = new SmartTagObject(SysCore.ImageTags.TEXTURES, _wc, SysCore.ImageTags.TEXTURES, "ToolBars.MainToolBar.texture24.png", 24,
+				SmartTagObject texturesTag = new SmartTagObject(SysCore.ImageTags.Textures, _wc, SysCore.ImageTags.Textures, "ToolBars.MainToolBar.texture24.png", 24,
 																	RC.SketchCursors.HAND, tag.RefObject);
 				texturesTag.ToolTipText = RS.TEXTURES;
 				objTag.Add(texturesTag);
@@ -1582,6 +1583,29 @@ namespace Sketch.UI.Logic
 			}
 
 			return objTag;
+		}
+
+		/// <summary>
+		/// Screen points for GetSmartTags, which no version held; written from that caller and
+		/// GetExtSurfaceTagAnchorPoint (assumed): smartTagCenter is the projected top corner of the
+		/// selected objects' bounding cube, materialTagCenter (where the move tag goes) its projected
+		/// centre. False when nothing with extents is selected, as SelectOp's GetSmartTagsAnchor.
+		/// </summary>
+		private bool GetSmartTagCenterAnchors(DisplayParams dp, out PointD smartTagCenter, out PointD materialTagCenter)
+		{
+			smartTagCenter = PointD.Origin;
+			materialTagCenter = PointD.Origin;
+			BoundingCube cube = BoundingCube.Empty;
+			foreach (Selection sel in _wc.GetSelections())
+			{
+				if (sel.SktObject != null)
+					cube = cube + sel.SktObject.GetBoundingCube(dp);
+			}
+			if (cube.IsEmpty())
+				return false;
+			smartTagCenter = dp.engine.Project(cube.Hi).NoZ();
+			materialTagCenter = dp.engine.Project(cube.CenterPoint).NoZ();
+			return true;
 		}
 
 		private PointD GetExtSurfaceTagAnchorPoint(ExteriorSurface extSurf, DisplayParams dp)
@@ -1598,11 +1622,11 @@ namespace Sketch.UI.Logic
 				_navMode = value;
 				if (_navMode == UiCore.NAV_MODE.NAV_PAN)
 				{
-					_cursorID = (int)RC.SketchCursors.PAN;
+					_cursorID = (int)RC.SketchCursors.HAND;
 				}
-				else if (_dp.view.Type != View.ViewType.Presentation3D)
+				else if (_dp.view.Type != View.ViewType.Camera)
 				{
-					_cursorID = (int)RC.SketchCursors.SELECT;
+					_cursorID = (int)RC.SketchCursors.ARROW;
 				}
 
 				SetPointer(new UIInfo());
@@ -1626,7 +1650,7 @@ namespace Sketch.UI.Logic
 			_smartTags.Clear();
 			_selectionOnLastSmartTagsUpdate.Clear();
 
-			_dp = new DisplayParams((uint)View.DisplayModes.DM_DRAW, _wc.GetView(), _wc.Engine);
+			_dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 		}
 
 		public void SetNextOp(EditOp nextOp)

@@ -17,7 +17,7 @@ namespace Sketch.UI.Logic
 			: this(wc, 0) { }
 
 		public OrientOp(WorkspaceController wc, int orientType)
-			: base(SKT_OP_ID.ORIENT, (IWorkspaceController)wc)
+			: base(SKT_OP_ID.OP_ORIENT, (IWorkspaceController)wc)
 		{
 			Object = null;
 			_currSide = -1;
@@ -39,15 +39,15 @@ namespace Sketch.UI.Logic
 			{
 				if (((IEnumerable<Selection>)selections).First<Selection>().SktObject is Group group3)
 				{
-					if (group3.IsA(TypeID.ROOM))
+					if (group3.IsA(TypeID.Room))
 					{
 						Room _room = group3 as Room;
 						// A room qualifies if its ceiling can be oriented, or if floor framing is
 						// shown and it has a framed floor.
-						if (IsOrientable(_room) || (view.IsDisplayFlagOn(DisplayFlags.FLOOR_FRAME) && _room.FloorConstruction == FloorConstructionID.FRAME))
+						if (IsOrientable(_room) || (view.IsDisplayFlagOn(DisplayFlags.FLOOR_FRAME) && _room.FloorConstruction == FloorConstructionID.FLC_FRAMED))
 							return true;
 					}
-					if (group3.IsA(TypeID.STAIRCASE) || group3.IsA(TypeID.ROOF) || group3.IsA(TypeID.DECK) || group3.IsA(TypeID.EXTERIOR_SURFACE))
+					if (group3.IsA(TypeID.Staircase) || group3.IsA(TypeID.Roof2) || group3.IsA(TypeID.Deck) || group3.IsA(TypeID.ExteriorSurface))
 						return true;
 				}
 			}
@@ -102,7 +102,7 @@ namespace Sketch.UI.Logic
 					if (object2.IsALanding())
 					{
 						str = "adjust";
-						justification = SK_TEXT_JUSTIFY.LEFT;
+						justification = SK_TEXT_JUSTIFY.SK_TEXT_LEFT;
 						textAngleVec = _toolOrient;
 						upOrDown = 1;
 					}
@@ -125,7 +125,7 @@ namespace Sketch.UI.Logic
 							return UiCore.EDIT_OP_RET.OPR_SUCCESS;
 						}
 
-						justification = upOrDown > 0 ? SK_TEXT_JUSTIFY.LEFT : SK_TEXT_JUSTIFY.RIGHT;
+						justification = upOrDown > 0 ? SK_TEXT_JUSTIFY.SK_TEXT_LEFT : SK_TEXT_JUSTIFY.SK_TEXT_RIGHT;
 						textAngleVec = curOrientation;
 					}
 					double textRotationDegrees = textAngleVec.Angle;
@@ -138,12 +138,12 @@ namespace Sketch.UI.Logic
 						case 4:
 						case 5:
 							textRotationDegrees += 180;
-							justification = upOrDown > 0 ? SK_TEXT_JUSTIFY.RIGHT : SK_TEXT_JUSTIFY.LEFT;
+							justification = upOrDown > 0 ? SK_TEXT_JUSTIFY.SK_TEXT_RIGHT : SK_TEXT_JUSTIFY.SK_TEXT_LEFT;
 							break;
 					}
 
 					DrawArrow(dispParams, _toolArrowBasePt, _toolOrient, SysCore.STDCOLOR_BLUE);
-					int theFontPoints = dispParams.view.GetFontPoints(SKT_FONT_SIZE.STD, false);
+					int theFontPoints = dispParams.view.GetFontPoints(SKT_FONT_SIZE.SKT_NORMAL_FONT, false);
 					// The font is shrunk by 2 points when display flag 16 is off, but never below
 					// 6 points.
 					if (!SktMath.IsFlagOn(dispParams.dispFlags, 16) && theFontPoints > 7)
@@ -152,7 +152,7 @@ namespace Sketch.UI.Logic
 					}
 
 					string theFontName = "Arial";
-					dispParams.engine.SetFont(theFontName, theFontPoints, RenderFontStyle.REGULAR_ITALIC, textRotationDegrees);
+					dispParams.engine.SetFont(theFontName, theFontPoints, RenderFontStyle.ITALIC, textRotationDegrees);
 					dispParams.engine.Text(str, toolArrowBasePt, out var dummyWidth, out var dummyHeight, justification);
 				}
 			}
@@ -246,9 +246,9 @@ namespace Sketch.UI.Logic
 
 		public static bool IsOrientable(Room room)
 		{
-			return room.CeilingType == CeilingTypeID.SLOPED
-				|| room.CeilingType == CeilingTypeID.SINGLE_RIDGE
-				|| room.CeilingType == CeilingTypeID.VAULTED;
+			return room.CeilingType == CeilingTypeID.SLOPED_CEILING
+				|| room.CeilingType == CeilingTypeID.PEAKED_CEILING
+				|| room.CeilingType == CeilingTypeID.CT_VAULTED;
 		}
 
 		public override void Finish()
@@ -272,7 +272,7 @@ namespace Sketch.UI.Logic
 				{
 					foreach (Base roofWireFace in level.GetAllRoofWireFaces())
 					{
-						if (roofWireFace.PlanSelect(dispParams, pt) != SelectResult.SEL_MISSED)
+						if (roofWireFace.PlanSelect(dispParams, pt) != 0)
 							baseList.Add(roofWireFace);
 					}
 				}
@@ -280,19 +280,19 @@ namespace Sketch.UI.Logic
 				{
 					foreach (Base exteriorSurface in level.GetAllExteriorSurfaces())
 					{
-						if (exteriorSurface.PlanSelect(dispParams, pt) != SelectResult.SEL_MISSED)
+						if (exteriorSurface.PlanSelect(dispParams, pt) != 0)
 							baseList.Add(exteriorSurface);
 					}
 					foreach (Group group in level.ChildrenOfType<Group>())
 					{
 						bool flag = true;
-						if (group.IsA(TypeID.SECTOR))
+						if (group.IsA(TypeID.Sector))
 							flag = ((Sector)group).HasSlope;
 						// Rooms are only candidates when the group is not an area or the area has
 						// a slope; roofs are always candidates.
-						if (group.IsA(TypeID.ROOM) & flag || group.IsA(TypeID.ROOF))
+						if (group.IsA(TypeID.Room) & flag || group.IsA(TypeID.Roof2))
 						{
-							if (group.PlanSelect(dispParams, pt) != SelectResult.SEL_MISSED)
+							if (group.PlanSelect(dispParams, pt) != 0)
 								baseList.Add(group);
 						}
 					}
@@ -308,7 +308,7 @@ namespace Sketch.UI.Logic
 				baseList.Sort(new Comparison<Base>(CompareType));
 				foreach (Base @base in baseList)
 				{
-					if (@base.PlanSelect(dispParams, pt) != SelectResult.SEL_MISSED)
+					if (@base.PlanSelect(dispParams, pt) != 0)
 					{
 						obj = @base;
 						break;
@@ -324,9 +324,9 @@ namespace Sketch.UI.Logic
 				return;
 			switch (Object.SketchType)
 			{
-				case TypeID.ROOM:
+				case TypeID.Room:
 					Room object2 = (Room)Object;
-					if (_wc.GetView().IsDisplayFlagOn(DisplayFlags.FLOOR_FRAME) && object2.FloorConstruction == FloorConstructionID.FRAME)
+					if (_wc.GetView().IsDisplayFlagOn(DisplayFlags.FLOOR_FRAME) && object2.FloorConstruction == FloorConstructionID.FLC_FRAMED)
 					{
 						_mode = MODE.ORM_FLOOR_FRAME;
 						_objOrient = object2.FloorFrameOrientation;
@@ -344,11 +344,11 @@ namespace Sketch.UI.Logic
 						ObjPoly = object2.InteriorPolygon;
 					}
 					break;
-				case TypeID.STAIRCASE:
+				case TypeID.Staircase:
 					// In elevation mode the orientation is not stored here; each wall facing along
 					// or against the run, or for a landing each wall with a room beyond it,
 					// becomes a hover target.
-					if (Object.SketchType != TypeID.STAIRCASE && _orientType == 1)
+					if (Object.SketchType != TypeID.Staircase && _orientType == 1)
 					{
 						Object = null;
 						return;
@@ -398,16 +398,16 @@ namespace Sketch.UI.Logic
 						}
 					}
 					break;
-				case TypeID.DECK:
+				case TypeID.Deck:
 					_mode = MODE.ORM_DECK;
 					_objOrient = ((Deck)Object).Orientation;
 					ObjPoly = ((Room)Object).InteriorPolygon;
 					break;
-				case TypeID.ROOF:
+				case TypeID.Roof2:
 					{
 						StdRoof2 standardRoofObj = (StdRoof2)Object;
 						_objOrient = standardRoofObj.Orientation;
-						if (((StdRoof2)Object).RoofType == RoofType.MONOSLOPE || ((StdRoof2)Object).RoofType == RoofType.PLYWOOD)
+						if (((StdRoof2)Object).RoofType == RoofType.Shed || ((StdRoof2)Object).RoofType == RoofType.Flat)
 						{
 							_mode = MODE.ORM_SLOPE_ROOF;
 							if (standardRoofObj.GetIsMetric())
@@ -422,20 +422,20 @@ namespace Sketch.UI.Logic
 						ObjPoly = standardRoofObj.GetFPPoly();
 					}
 					break;
-				case TypeID.SECTOR:
+				case TypeID.Sector:
 					_mode = MODE.ORM_REF_AREA;
 					_objOrient = ((Sector)Object).Orientation;
 					ObjPoly = ((Sector)Object).InteriorPolygon;
 					break;
 
-				case TypeID.ROOF_WIRE_FACE:
+				case TypeID.RoofWireFace:
 					_mode = MODE.ORM_ROOF_WIRE_FACE;
 					var roofWireFace = (RoofWireFace)Object;
 					_objOrient = roofWireFace.Orientation;
 					ObjPoly = roofWireFace.GetPoly();
 					break;
 
-				case TypeID.EXTERIOR_SURFACE:
+				case TypeID.ExteriorSurface:
 					_mode = MODE.ORM_EXTERIOR_SURFACE;
 					var exteriorSurface = (ExteriorSurface)Object;
 					_objOrient = exteriorSurface.GetOrientationVector();
@@ -497,7 +497,7 @@ namespace Sketch.UI.Logic
 					return UpdateRoofWireFaceOrient(pt);
 
 				case MODE.ORM_STAIRS:
-					if (Object.IsA(TypeID.STAIRCASE))
+					if (Object.IsA(TypeID.Staircase))
 					{
 						Staircase staircase = (Staircase)Object;
 						if (staircase.AngledTreads)
@@ -669,12 +669,12 @@ namespace Sketch.UI.Logic
 					flag = true;
 					break;
 				case MODE.ORM_RIDGE_ROOF:
-					if (Object.IsA(TypeID.ROOF))
+					if (Object.IsA(TypeID.Roof2))
 					{
 						StdRoof2 roofObj = (StdRoof2)Object;
 						// A hipped conventional roof gets a chance to prepare before its ridge
 						// turns, unless shift is held or the direction is unchanged.
-						if (!_shiftKeyDown && roofObj.RoofType == RoofType.CONVENTIONAL && _toolOrient != roofObj.Orientation && roofObj.IsHipEnd(0) && roofObj.IsHipEnd(1))
+						if (!_shiftKeyDown && roofObj.RoofType == RoofType.Hip && _toolOrient != roofObj.Orientation && roofObj.IsHipEnd(0) && roofObj.IsHipEnd(1))
 							roofObj.PrepareHipForOrientationChange(_toolOrient);
 						roofObj.Orientation = _toolOrient;
 						flag = true;
@@ -728,17 +728,17 @@ namespace Sketch.UI.Logic
 							double otherFloorHeight = 0.0;
 							if (otherRoomOfStairs != null)
 							{
-								var otherFloorHeightProp = new Property(PropID.FLOOR_HEIGHT, otherRoomOfStairs.GetIsMetric());
+								var otherFloorHeightProp = new Property(PropID.FloorHeight, otherRoomOfStairs.GetIsMetric());
 								otherRoomOfStairs.GetProperty(otherFloorHeightProp.ID, otherFloorHeightProp);
 								otherFloorHeight = (double)otherFloorHeightProp.Value;
 								if (otherRoomOfStairs is Staircase otherStaircase)
 								{
-									var otherTreadBaseHeightProp = new Property(PropID.TREADS_BASE_HEIGHT, otherStaircase.GetIsMetric());
+									var otherTreadBaseHeightProp = new Property(PropID.TREAD_BASE_HEIGHT, otherStaircase.GetIsMetric());
 									otherStaircase.GetProperty(otherTreadBaseHeightProp.ID, otherTreadBaseHeightProp);
 									newTreadBaseHeight += (double)otherTreadBaseHeightProp.Value;
 									if (!otherStaircase.IsALanding() && otherStaircase.GetWallAtTopOfStairs() == wall)
 									{
-										var otherTreadsHeightProp = new Property(PropID.TREADS_HEIGHT, otherStaircase.GetIsMetric());
+										var otherTreadsHeightProp = new Property(PropID.TOTAL_RISE, otherStaircase.GetIsMetric());
 										otherStaircase.GetProperty(otherTreadsHeightProp.ID, otherTreadsHeightProp);
 										newTreadBaseHeight += (double)otherTreadsHeightProp.Value;
 									}
@@ -746,7 +746,7 @@ namespace Sketch.UI.Logic
 							}
 							if (wall != staircase.GetWallAtTopOfStairs())
 							{
-								var treadsHeightProp = new Property(PropID.TREADS_HEIGHT, staircase.GetIsMetric());
+								var treadsHeightProp = new Property(PropID.TOTAL_RISE, staircase.GetIsMetric());
 								staircase.GetProperty(treadsHeightProp.ID, treadsHeightProp);
 								newTreadBaseHeight -= (double)treadsHeightProp.Value;
 							}
@@ -765,12 +765,12 @@ namespace Sketch.UI.Logic
 							}
 							else
 							{
-								var treadBaseHeightProp = new Property(PropID.TREADS_BASE_HEIGHT, staircase.GetIsMetric());
+								var treadBaseHeightProp = new Property(PropID.TREAD_BASE_HEIGHT, staircase.GetIsMetric());
 								staircase.GetProperty(treadBaseHeightProp.ID, treadBaseHeightProp);
 								// Tread base is set before floor height, and each setter turns off
 								// stair auto-adjustment for its own call only.
 								SetElevation(staircase, treadBaseHeightProp, newTreadBaseHeight);
-								var floorHeightProp = new Property(PropID.FLOOR_HEIGHT, staircase.GetIsMetric());
+								var floorHeightProp = new Property(PropID.FloorHeight, staircase.GetIsMetric());
 								staircase.GetProperty(floorHeightProp.ID, floorHeightProp);
 								SetFloorHeight(staircase, floorHeightProp, otherFloorHeight);
 								// A normal flight is reversed after moving so it runs toward its
@@ -793,11 +793,11 @@ namespace Sketch.UI.Logic
 						staircase.GetAngledOrientation(PointD.Origin, out var tempToolArrowBasePt, out var tempToolOrient);
 						var metric = staircase.GetIsMetric();
 
-						Property treadBaseHeightProp = new Property(PropID.TREADS_BASE_HEIGHT, metric);
+						Property treadBaseHeightProp = new Property(PropID.TREAD_BASE_HEIGHT, metric);
 						staircase.GetProperty(treadBaseHeightProp.ID, treadBaseHeightProp);
 						var currentTreadBaseHeight = (double)treadBaseHeightProp.Value;
 
-						Property treadsHeightProp = new Property(PropID.TREADS_HEIGHT, metric);
+						Property treadsHeightProp = new Property(PropID.TOTAL_RISE, metric);
 						staircase.GetProperty(treadsHeightProp.ID, treadsHeightProp);
 						var heightOfOneTread = (double)treadsHeightProp.Value;
 
@@ -869,7 +869,7 @@ namespace Sketch.UI.Logic
 		private void SetElevation(Staircase staircase, Property treadBaseHeightProp, double newTreadBaseHeight)
 		{
 			treadBaseHeightProp.Value = newTreadBaseHeight;
-			UpdateType updateType = UpdateType.UPMASK_NONE;
+			UpdateType updateType = UpdateType.NONE;
 			Properties changedProperties = new Properties(1);
 			staircase.IsAdjustOtherStairs = false;
 			staircase.SetProperty(treadBaseHeightProp, ref updateType, changedProperties);
@@ -880,7 +880,7 @@ namespace Sketch.UI.Logic
 		private void SetFloorHeight(Staircase staircase, Property floorHeightProp, double newfloorHeight)
 		{
 			floorHeightProp.Value = newfloorHeight;
-			UpdateType updateType = UpdateType.UPMASK_NONE;
+			UpdateType updateType = UpdateType.NONE;
 			Properties changedProperties = new Properties(1);
 			staircase.IsAdjustOtherStairs = false;
 			staircase.SetProperty(floorHeightProp, ref updateType, changedProperties);
@@ -896,11 +896,11 @@ namespace Sketch.UI.Logic
 		{
 			List<TypeID> typeIdList = new List<TypeID>
 			{
-			TypeID.SECTOR,
-			TypeID.WALL,
-			TypeID.DOOR,
-			TypeID.WINDOW,
-			TypeID.ROOM
+			TypeID.Sector,
+			TypeID.Wall,
+			TypeID.WallOpening,
+			TypeID.WallOpening,
+			TypeID.Room
 			};
 			TypeID sketchType1 = p1.SketchType;
 			TypeID sketchType2 = p2.SketchType;

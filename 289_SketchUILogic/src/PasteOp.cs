@@ -12,7 +12,6 @@ using Sketch.Interface.Extras;
 using Sketch.Sys;
 using RoofType = Sketch.CoreEnumerations.RoofType;
 using System.Linq;
-using UiCore = Sketch.Interface.UiCore;
 
 #endregion
 
@@ -105,7 +104,7 @@ namespace Sketch.UI.Logic
         #region Constructors
 
         public PasteOp(IWorkspaceController wc, UiCore.EDIT_MODE mode, bool combineGroups, bool allowTooSmallRooms, bool calledFromToolbarButton = false) :
-            base(SKT_OP_ID.OP_ID_PASTE_OP, wc, mode)
+            base(SKT_OP_ID.OP_PASTE, wc, mode)
         {
             _docID = -1;
             _clipboardIndex = 0;
@@ -123,7 +122,7 @@ namespace Sketch.UI.Logic
             };
             _prim.IsOrthoConstrainEvent += IsOrthoConstrain;
 
-            _wopOp = new MissingWallOp(_wc, WOPTypeID.missing, true, -1, -1);
+            _wopOp = new MissingWallOp(_wc, WOPTypeID.SKT_WOP_STANDARD, true, -1, -1);
             _pScopePrim = new ScopePrim(_wc.GetDoc(), _wc.IsMetric);
             _docAddedToGrouping = _wc.GetDoc().GrpID != 0;
         }
@@ -141,7 +140,7 @@ namespace Sketch.UI.Logic
 
         public override UiCore.EDIT_OP_RET LButtonDown(UIInfo info, UiCore.PT_USE_TYPE usePtAs)
         {
-            if (GetPasteObjType() == TypeID.wallopening && _wc.GetView().Type != View.ViewType.plan)
+            if (GetPasteObjType() == TypeID.WallOpening && _wc.GetView().Type != View.ViewType.Plan)
             {
                 return _wopOp.LButtonDown(info, usePtAs);
             }
@@ -153,7 +152,7 @@ namespace Sketch.UI.Logic
 
             // Scope selections are only loaded on press when none are held yet. The preview is
             // shown unless the scope is a valid remove or the object is an opening.
-            if (an == UiCore.EDIT_MODE.EM_NONE || an == UiCore.EDIT_MODE.EM_COPY)
+            if (an == UiCore.EDIT_MODE.EM_NORMAL || an == UiCore.EDIT_MODE.EM_COPY)
             {
                 if (!_pScopePrim.Loaded() || !_pScopePrim.ValidRemove())
                 {
@@ -167,7 +166,7 @@ namespace Sketch.UI.Logic
                         }
                     }
 
-                    if (!_pScopePrim.ValidRemove() && ((Paste)_prim).GetPasteObjType() != TypeID.opening)
+                    if (!_pScopePrim.ValidRemove() && ((Paste)_prim).GetPasteObjType() != TypeID.WallOpening)
                     {
                         ((Paste)_prim).DisplayPaste = true;
                     }
@@ -188,7 +187,7 @@ namespace Sketch.UI.Logic
         public override UiCore.EDIT_OP_RET LButtonUp(UIInfo info, UiCore.PT_USE_TYPE usePtAs)
         {
             bool callToolboxButton = false;
-            if (GetPasteObjType() == TypeID.wallopening && _wc.GetView().Type != View.ViewType.plan)
+            if (GetPasteObjType() == TypeID.WallOpening && _wc.GetView().Type != View.ViewType.Plan)
             {
                 info.MouseButtons = MButtonStates.LEFT;
                 return _wopOp.LButtonUp(info, usePtAs);
@@ -258,12 +257,12 @@ namespace Sketch.UI.Logic
                         // Don't audit the paste if this is a move inside an estimate
                         if (!(p.PasteDoc.GetPasteInfo().SourceName.Equals(host.GetEstimateName())))
                         {
-                            host.AddAuditTrailItem(SketchAuditType.Paste);
+                            host.AddAuditTrailItem(SketchAuditType.PasteFromClipboard, null);
                         }
                     }
                     else if (IsTemplatePaste)
                     {
-                        host.AddAuditTrailItem(SketchAuditType.Paste);
+                        host.AddAuditTrailItem(SketchAuditType.PasteFromClipboard, null);
                     }
                 }
 
@@ -289,7 +288,7 @@ namespace Sketch.UI.Logic
                     {
                         // The drag may size the object unless the item enforces both width and
                         // height; a scope that is a valid remove also turns drag sizing off.
-                        constrain = (!item.EnforceDimension(DimensionType.WIDTH) || !item.EnforceDimension(DimensionType.HEIGHT))
+                        constrain = (!item.EnforceDimension(0 /* width: x of the item dims */) || !item.EnforceDimension(2 /* height: z */))
                                     && !_pScopePrim.ValidRemove();
 
                         if (item.CantPaste && !item.IsMILItem)
@@ -330,12 +329,12 @@ namespace Sketch.UI.Logic
                         // paste.
                         if (!_noDrag && !_wc.GetView().IsExtDisplayFlagOn(EXT_FLAG_INSPECTION_MODE) &&
                             IsLargeEnoughOnScreen(dragRect) &&
-                              type != TypeID.image &&
+                              type != TypeID.Photo &&
                               type != TypeID.annotation &&
-                              type != TypeID.refpoint &&
+                              type != TypeID.RefPoint &&
                               !Base.IsTypeDerivedFrom(type, TypeID.openingcap) &&
                               constrain &&
-                              an == UiCore.EDIT_MODE.EM_NONE && !_hasRotated && allowPaste)
+                              an == UiCore.EDIT_MODE.EM_NORMAL && !_hasRotated && allowPaste)
                         {
                             PointD pt1 = new PointD(dragRect.X, dragRect.Y, 0);
                             // The second corner subtracts the height, so the rectangle runs
@@ -352,7 +351,7 @@ namespace Sketch.UI.Logic
                             Scope(info, usePtAs, out innerResult);
                             p1 = true;
                         }
-                        else if (_pScopePrim.Loaded() && type == TypeID.opening && p.UpdateShapeFlag && an == UiCore.EDIT_MODE.EM_NONE)
+                        else if (_pScopePrim.Loaded() && type == TypeID.WallOpening && p.UpdateShapeFlag && an == UiCore.EDIT_MODE.EM_NORMAL)
                         {
                             var scopeText = RC.GetStr("SKPASTOP_NOT_TYPICAL_AREA");
 
@@ -360,9 +359,9 @@ namespace Sketch.UI.Logic
                         }
                         else if (allowPaste)
                         {
-                            if (an == UiCore.EDIT_MODE.EM_NONE || an == UiCore.EDIT_MODE.EM_COPY)
+                            if (an == UiCore.EDIT_MODE.EM_NORMAL || an == UiCore.EDIT_MODE.EM_COPY)
                             {
-                                r = p.PasteFunc(d, c, _wc.GetView(), false, pasteIDs);
+                                r = p.PasteFunc(d, c, _wc.GetView(), false, pasteIDs, null);
                             }
                         }
                     }
@@ -393,9 +392,9 @@ namespace Sketch.UI.Logic
 
                     // Only structural types rerun the algorithm and grouping processors; other
                     // pasted objects update just wall surfaces.
-                    if (type == TypeID.roof || type == TypeID.room || type == TypeID.level ||
-                        type == TypeID.opening || type == TypeID.wallopening ||
-                        type == TypeID.refpoint || type == TypeID.stair)
+                    if (type == TypeID.Roof2 || type == TypeID.Room || type == TypeID.Level ||
+                        type == TypeID.WallOpening || type == TypeID.WallOpening ||
+                        type == TypeID.RefPoint || type == TypeID.Staircase)
                     {
                         var uap = new UpdateAlgorithmProcessor();
                         uap.Process(d);
@@ -403,7 +402,7 @@ namespace Sketch.UI.Logic
                         // since PostPaste updates flooring for a flooring item.
                         if (!p1)
                         {
-                            if (type == TypeID.room || type == TypeID.opening || type == TypeID.stair)
+                            if (type == TypeID.Room || type == TypeID.WallOpening || type == TypeID.Staircase)
                             {
                                 d.UpdateFlooring();
                             }
@@ -420,7 +419,7 @@ namespace Sketch.UI.Logic
 
                     // If the paste object is an image type reference point then the current op needs to
                     // be continuously run after the paste completes
-                    if (type == TypeID.refpoint)
+                    if (type == TypeID.RefPoint)
                     {
                         RefPoint refPoint = d.GetByID<RefPoint>(pasteIDs[0]);
                         if (refPoint != null && refPoint.IsImageType)
@@ -473,7 +472,7 @@ namespace Sketch.UI.Logic
                 }
                 else if (IsTemplatePaste)
                 {
-                    host.AddAuditTrailItem(SketchAuditType.AddTemplate, TemplateName, TemplateNumItems);
+                    host.AddAuditTrailItem(SketchAuditType.SketchTemplate, TemplateName, TemplateNumItems);
                 }
             }
 
@@ -482,7 +481,7 @@ namespace Sketch.UI.Logic
 
         public override UiCore.EDIT_OP_RET MouseMove(UIInfo info, UiCore.PT_USE_TYPE usePtAs)
         {
-            if (GetPasteObjType() == TypeID.wallopening && _wc.GetView().Type != View.ViewType.plan)
+            if (GetPasteObjType() == TypeID.WallOpening && _wc.GetView().Type != View.ViewType.Plan)
             {
                 info.MouseButtons = MButtonStates.NONE;
                 return _wopOp.MouseMove(info, usePtAs);
@@ -498,7 +497,7 @@ namespace Sketch.UI.Logic
             }
             if (_wc.SendLineItemLossMessage && IsClipboardPaste)
             {
-                ShowToolTip(RS.WARNING_PASTE_ROOM_MISSING_LINE_ITEMS);
+                ShowToolTip(RS.WARNING_PASTE_ROOM_MISSING_LINE_ITEMS, 5000);
             }
             if (UpdatePosition(info, usePtAs).Code == ResultCodes.SOGInvalidScope)
             {
@@ -561,7 +560,7 @@ namespace Sketch.UI.Logic
                         _wc.SendUINotification(UINotification.PAINT);
                         return UiCore.EDIT_OP_RET.OPR_SUCCESS;
                     }
-                    else if (((Paste)_prim).GetPasteObjType() == TypeID.roof)
+                    else if (((Paste)_prim).GetPasteObjType() == TypeID.Roof2)
                     {
                         // For roofs, F9 steps to the next roof type, reloads the default roof
                         // document and syncs the toolbar to match.
@@ -596,7 +595,7 @@ namespace Sketch.UI.Logic
                     }
                 }
             }
-            else if (msg == MESSAGE_ID.EM_LSHIFT_KEY)
+            else if (msg == MESSAGE_ID.SKE_SHIFT)
             {
                 if (!isCopyMode)
                 {
@@ -636,12 +635,12 @@ namespace Sketch.UI.Logic
             int index;
             switch (next)
             {
-                case RoofType.hip: index = 0; break;
-                case RoofType.gable: index = 1; break;
-                case RoofType.flat: index = 2; break;
+                case RoofType.Hip: index = 0; break;
+                case RoofType.Gable: index = 1; break;
+                case RoofType.Flat: index = 2; break;
                 case RoofType.deck: index = 3; break;
-                case RoofType.shed: index = 4; break;
-                case RoofType.valley: index = 5; break;
+                case RoofType.Shed: index = 4; break;
+                case RoofType.Valley: index = 5; break;
                 case RoofType.cath: index = 6; break;
                 case RoofType.frame: index = 7; break;
                 case RoofType.lean: index = 8; break;
@@ -680,7 +679,7 @@ namespace Sketch.UI.Logic
 
                 view.MoveUnder(pasteDoc);
             }
-            if (GetPasteObjType() == TypeID.wallopening && _wc.GetView().Type != View.ViewType.plan)
+            if (GetPasteObjType() == TypeID.WallOpening && _wc.GetView().Type != View.ViewType.Plan)
             {
                 SktIDs ids = ((Paste)_prim).GetPasteObjIDs();
 
@@ -693,10 +692,10 @@ namespace Sketch.UI.Logic
                     _wopOp.CopyWallOpeningFrom(opng);
                     switch (opng.OpeningType)
                     {
-                        case WOPTypeID.window:
+                        case WOPTypeID.SKT_WOP_WINDOW:
                             _cursorID = CURSOR_WINDOW_TEMPLATE;
                             break;
-                        case WOPTypeID.door:
+                        case WOPTypeID.SKT_WOP_DOOR:
                             _cursorID = CURSOR_DOOR_TEMPLATE;
                             break;
                         default:
@@ -705,7 +704,7 @@ namespace Sketch.UI.Logic
                     }
                 }
             }
-            else if (GetPasteObjType() == TypeID.roof)
+            else if (GetPasteObjType() == TypeID.Roof2)
             {
                 SktIDs ids = ((Paste)_prim).GetPasteObjIDs();
                 if (ids.Count == 1)
@@ -757,7 +756,7 @@ namespace Sketch.UI.Logic
             MessageID = (MESSAGE_ID)objID;
 
             //Some default room sizes should be fixed sizes. If the copyfrom is one of those cases, update the settings
-            if (trItem != null && trItem.ItemDef != null && trItem.ItemDef.FixedDimensions == FixedDimensions.YES)
+            if (trItem != null && trItem.ItemDef != null && trItem.ItemDef.FixedDimensions == FixedDimensions.Both)
             {
                 double con;
                 var arr = trItem.ItemDef.GetDefDimensions(out con);
@@ -1165,7 +1164,7 @@ namespace Sketch.UI.Logic
             {
                 return UiCore.EDIT_OP_RET.OPR_SUCCESS;
             }
-            if (GetPasteObjType() == TypeID.wallopening && _wc.GetView().Type != View.ViewType.plan)
+            if (GetPasteObjType() == TypeID.WallOpening && _wc.GetView().Type != View.ViewType.Plan)
             {
                 return _wopOp.Paint(info);
             }
@@ -1177,7 +1176,7 @@ namespace Sketch.UI.Logic
             }
             else if (info.IsLButtonDown() && !dp.view.IsExtDisplayFlagOn(EXT_FLAG_INSPECTION_MODE))
             {
-                if (an == UiCore.EDIT_MODE.EM_NONE || an == UiCore.EDIT_MODE.EM_COPY)
+                if (an == UiCore.EDIT_MODE.EM_NORMAL || an == UiCore.EDIT_MODE.EM_COPY)
                 {
                     if (!_pScopePrim.Loaded() || !_pScopePrim.ValidRemove())
                     {
@@ -1219,7 +1218,7 @@ namespace Sketch.UI.Logic
 
         public override void ViewChanged(UIInfo info)
         {
-            if (GetPasteObjType() == TypeID.wallopening && _wc.GetView().Type != View.ViewType.plan)
+            if (GetPasteObjType() == TypeID.WallOpening && _wc.GetView().Type != View.ViewType.Plan)
             {
                 base.ViewChanged(info);
                 return;
@@ -1275,16 +1274,19 @@ namespace Sketch.UI.Logic
         public bool IsTemplatePaste
         {
             get { return _isTemplatePaste; }
+            set { _isTemplatePaste = value; }
         }
 
         public string TemplateName
         {
             get { return _templateName; }
+            set { _templateName = value; }
         }
 
         public int TemplateNumItems
         {
             get { return _templateNumItems; }
+            set { _templateNumItems = value; }
         }
 
         /// <summary>
@@ -1361,7 +1363,7 @@ namespace Sketch.UI.Logic
             else if (b.IsA(TypeID.missing))
             {
                 Wall wall = null;
-                if (b.Parent.IsA(TypeID.wall))
+                if (b.Parent.IsA(TypeID.Wall))
                 {
                     wall = (Wall)b.Parent;
                 }
@@ -1392,7 +1394,7 @@ namespace Sketch.UI.Logic
         private Result UpdatePosition(UIInfo info, UiCore.PT_USE_TYPE usePtAs)
         {
             Paste p = (Paste)_prim;
-            PointD p1 = GetCursorPos(info, usePtAs);
+            PointD p1 = info.GetCursorPos(usePtAs);
             Rect r = GetRect(p1);
             InspectionTransform(ref p1);
 
@@ -1406,7 +1408,7 @@ namespace Sketch.UI.Logic
                     IItemDef2 item = _pScopePrim.Item.ItemDef;
                     if (item != null)
                     {
-                        constrain = (!item.EnforceDimension(DimensionType.WIDTH) || !item.EnforceDimension(DimensionType.HEIGHT));
+                        constrain = (!item.EnforceDimension(0 /* width: x of the item dims */) || !item.EnforceDimension(2 /* height: z */));
                     }
                 }
 
@@ -1415,7 +1417,7 @@ namespace Sketch.UI.Logic
                 constrain &= pasteObjIDs.Count == 1;
 
                 if (info.IsLButtonDown() && an != UiCore.EDIT_MODE.EM_COPY && IsLargeEnoughOnScreen(r)
-                 && type != TypeID.image && type != TypeID.annotation && type != TypeID.refpoint
+                 && type != TypeID.Photo && type != TypeID.annotation && type != TypeID.RefPoint
                  && !Base.IsTypeDerivedFrom(type, TypeID.openingcap)
                  && constrain && !_hasRotated)
                 {
@@ -1425,7 +1427,7 @@ namespace Sketch.UI.Logic
                     PointD pt2 = new PointD(r.X + r.Width - 1, r.Y - r.Height + 1, 0);
                     Result r1 = p.PasteFunc(_wc.GetDoc(), pt1, pt2, _wc.GetView(), true, null);
 
-                    if (r1.Code != ResultCodes.SOGInvalidScope && type == TypeID.opening)
+                    if (r1.Code != ResultCodes.SOGInvalidScope && type == TypeID.WallOpening)
                     {
                         ((Paste)_prim).DisplayPaste = true;
                     }
@@ -1437,7 +1439,7 @@ namespace Sketch.UI.Logic
             // right after it.
             bool scope = _pScopePrim.Loaded() && _pScopePrim.DoScope();
             ((Paste)_prim).SetIsValidScope(scope);
-            Result res = ((Paste)_prim).PasteFunc(_wc.GetDoc(), p1, _wc.GetView(), true, null);
+            Result res = ((Paste)_prim).PasteFunc(_wc.GetDoc(), p1, _wc.GetView(), true, null, null);
             ((Paste)_prim).SetIsValidScope(false);
             return res;
         }
@@ -1467,14 +1469,14 @@ namespace Sketch.UI.Logic
                 return UiCore.EDIT_OP_RET.OPR_DONE;
             }
 
-            if ((type == TypeID.image && obj.IsA(TypeID.image)))
+            if ((type == TypeID.Photo && obj.IsA(TypeID.Photo)))
             {
                 _wc.SendUINotification(UINotification.EDIT_IMAGE, obj);
 
                 return UiCore.EDIT_OP_RET.OPR_DONE;
             }
-            else if ((type == TypeID.opening && obj.IsA(TypeID.opening))
-                    || (type == TypeID.refpoint && obj.IsA(TypeID.refpoint)))
+            else if ((type == TypeID.WallOpening && obj.IsA(TypeID.WallOpening))
+                    || (type == TypeID.RefPoint && obj.IsA(TypeID.RefPoint)))
             {
                 if (obj.IsImageInspectionType())
                 {
@@ -1493,7 +1495,7 @@ namespace Sketch.UI.Logic
                     IItemDef2 item = _pScopePrim.Item.ItemDef;
 
                     DisplayParams dp = new DisplayParams(DISPLAY_OPTIONS_NONE, _wc.GetView(), _wc.Engine);
-                    dim.GetVariableCandidates(dp, clickPt, selections);
+                    dim.GetVariableCandidates(dp, clickPt, selections, false, false);
                     _pScopePrim.SetSelections(selections);
 
                     Result r1;
@@ -1516,11 +1518,11 @@ namespace Sketch.UI.Logic
 
                 if (view.IsDisplayFlagOn(DISPLAY_FLAG_OPENINGS))
                 {
-                    if (type == TypeID.opening)
+                    if (type == TypeID.WallOpening)
                     {
                         ((Sector)obj).UnderStairs = true;
                     }
-                    else if (type == TypeID.refpoint)
+                    else if (type == TypeID.RefPoint)
                     {
                         ((RefPoint)obj).UnderStairs = true;
                     }
@@ -1528,14 +1530,14 @@ namespace Sketch.UI.Logic
 
                 if (view.IsExtDisplayFlagOn(EXT_FLAG_IMAGE_FLOOR_TAGS))
                 {
-                    if (type == TypeID.refpoint)
+                    if (type == TypeID.RefPoint)
                     {
                         RefPoint reft = (RefPoint)obj;
                         reft.GetLevel().UniquifyCodes(false);
                         reft.Name = reft.Code;
                         _wc.AddObjToScripter(reft.ID);
                     }
-                    else if (type == TypeID.opening)
+                    else if (type == TypeID.WallOpening)
                     {
                         Sector sec = (Sector)obj;
                         _wc.AddObjToScripter(sec.ID);
@@ -1544,7 +1546,7 @@ namespace Sketch.UI.Logic
 
                 CheckThresholdAndNotifyImageInspection(obj);
             }
-            else if (type == TypeID.snapline && obj.IsA(TypeID.snapline))
+            else if (type == TypeID.SnapLine && obj.IsA(TypeID.SnapLine))
             {
                 ((SnapLine)obj).MoveToStruct();
             }
@@ -1577,13 +1579,13 @@ namespace Sketch.UI.Logic
                     return UiCore.EDIT_OP_RET.OPR_DONE;
                 }
             }
-            else if (type == TypeID.roof && obj.IsA(TypeID.roof))
+            else if (type == TypeID.Roof2 && obj.IsA(TypeID.Roof2))
             {
                 StdRoof2 roof = (StdRoof2)obj;
                 if (roof.IsDormer)
                 {
                     _wc.SelectObj(obj);
-                    double eaveHeight = roof.GetEaveHeight(Roof2.Side.SIDE0);
+                    double eaveHeight = roof.GetEaveHeight(Roof2.Side.A);
                     double minHeight = roof.GetMinHeight();
                     double angle;
                     StdRoof2 dormerParent = roof.FindDormerParent();
@@ -1629,7 +1631,7 @@ namespace Sketch.UI.Logic
                     _wc.SendUINotification(UINotification.SHOW_EAVEHT_DLG, vars);
                 }
             }
-            else if (_combineGroups && type == TypeID.room && obj.IsA(TypeID.room))
+            else if (_combineGroups && type == TypeID.Room && obj.IsA(TypeID.Room))
             {
                 Room r = (Room)obj;
                 SktID skID = r.ID;
@@ -1670,13 +1672,13 @@ namespace Sketch.UI.Logic
                     }
                 }
             }
-            else if (type == TypeID.facegroup && obj.IsA(TypeID.facegroup) && obj.GetLevel().IsWireFaceGroupMode)
+            else if (type == TypeID.RoofWireFace && obj.IsA(TypeID.RoofWireFace) && obj.GetLevel().IsWireFaceGroupMode)
             {
-                Busi.RoofWireFace.TransferLeaderFace((RoofWireFrameGroup)obj);
+                Busi.RoofWireFace.TransferLeaderFace((RoofWireFrameGroup)obj, SktID.None, false);
             }
 
             // Disconnected objects and snap lines are not left selected after the paste.
-            if (!obj.Disconnected && !obj.IsA(TypeID.snapline))
+            if (!obj.Disconnected && !obj.IsA(TypeID.SnapLine))
             {
                 Bases objs = new Bases();
                 objs.Add(obj);
@@ -1704,7 +1706,7 @@ namespace Sketch.UI.Logic
             foreach (Selection item in sels)
             {
                 Base b = item.SktObject;
-                if (b.IsA(TypeID.exsurface))
+                if (b.IsA(TypeID.ExteriorSurface))
                 {
                     ((ExteriorSurface)b).BuildSharedSnapRecordIDs(tol);
                 }
@@ -1718,11 +1720,11 @@ namespace Sketch.UI.Logic
             // Only room, opening, roof, level and stair pastes reach the size snapping; every
             // other type returns with the rectangle unchanged.
             var objType = ((Paste)_prim).GetPasteObjType();
-            if (objType != TypeID.opening
-                && objType != TypeID.room
-                && objType != TypeID.roof
-                && objType != TypeID.level
-                && objType != TypeID.stair)
+            if (objType != TypeID.WallOpening
+                && objType != TypeID.Room
+                && objType != TypeID.Roof2
+                && objType != TypeID.Level
+                && objType != TypeID.Staircase)
             {
                 // only room, opening, roof, level and stair objects pasted via LButtonUp and MouseMove drag have the pasted size
                 // modified by snap.  All other object types ignore the magnitude of the drag.

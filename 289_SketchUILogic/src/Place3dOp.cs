@@ -5,6 +5,7 @@ using Sketch.Busi;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Sketch.Sys;
+using static Sketch.UI.Logic.UiCore;
 using CamSel = Sketch.Busi.CamSel;
 using PlacePoint3D = Sketch.Busi.PlacePoint3D;
 using ScopePrim = Sketch.Busi.ScopePrim;
@@ -36,7 +37,7 @@ namespace Sketch.UI.Logic
         /// leave the placer null.
         /// </summary>
         public Place3dOp(WorkspaceController wc, MESSAGE_ID message, List<object> data, string piElementType = null, string piElementClass = null)
-            : base(SKT_OP_ID.OP_PRIMLACEMENT3D, wc)
+            : base(SKT_OP_ID.OP_PLACE_3D, wc)
         {
             MessageID = message;
             _isMove = false;
@@ -45,28 +46,28 @@ namespace Sketch.UI.Logic
             _nav3Dop.Activate();
             switch (message)
             {
-                case MESSAGE_ID.CMD_ADD_3DPOINT: //XYZ Point.
-                    _itemAttachType = SKT_ATTACH_TYPE.POINT;
+                case MESSAGE_ID.SKE_REF_POINT: //XYZ Point.
+                    _itemAttachType = SKT_ATTACH_TYPE.APTYPE_POINT;
                     _place3DPrim = new PlacePoint3D(_wc.GetDoc());
                     break;
-                case MESSAGE_ID.CMD_ADD_HVAC_AC_UNIT:
-                case MESSAGE_ID.CMD_ADD_VENTILATION:
-                case MESSAGE_ID.CMD_ADD_VENTILATION_PIPEJACK:
-                case MESSAGE_ID.CMD_ADD_VENTILATION_EXHAUST:
-                case MESSAGE_ID.CMD_ADD_VENTILATION_ATTIC:
-                case MESSAGE_ID.CMD_ADD_SATELLITE_DISH:
-                case MESSAGE_ID.CMD_ADD_SKYLIGHT_TUBE:
+                case MESSAGE_ID.SKE_REF_POINT_AC:
+                case MESSAGE_ID.SKE_REF_POINT_VENT:
+                case MESSAGE_ID.SKE_REF_POINT_VENT_PIPEJACK:
+                case MESSAGE_ID.SKE_REF_POINT_VENT_EXHAUST:
+                case MESSAGE_ID.SKE_REF_POINT_VENT_ATTIC:
+                case MESSAGE_ID.SKE_REF_POINT_SAT:
+                case MESSAGE_ID.SKE_REF_POINT_REF_TUBE:
                     //For MEP materials, we create a reference point.
                     string refPointMaterial = string.Empty;
                     switch (message)
                     {
-                        case MESSAGE_ID.CMD_ADD_HVAC_AC_UNIT: refPointMaterial = "ACUNIT"; break;
-                        case MESSAGE_ID.CMD_ADD_SATELLITE_DISH: refPointMaterial = "SATELLITEDISH"; break;
-                        case MESSAGE_ID.CMD_ADD_VENTILATION: refPointMaterial = "ROOFVENT"; break;
-                        case MESSAGE_ID.CMD_ADD_VENTILATION_PIPEJACK: refPointMaterial = "ROOFVENT_PIPEJACK"; break;
-                        case MESSAGE_ID.CMD_ADD_VENTILATION_EXHAUST: refPointMaterial = "ROOFVENT_EXHAUST"; break;
-                        case MESSAGE_ID.CMD_ADD_VENTILATION_ATTIC: refPointMaterial = "ROOFVENT_ATTIC"; break;
-                        case MESSAGE_ID.CMD_ADD_SKYLIGHT_TUBE: refPointMaterial = "SKYLIGHT_TUBE"; break;
+                        case MESSAGE_ID.SKE_REF_POINT_AC: refPointMaterial = "ACUNIT"; break;
+                        case MESSAGE_ID.SKE_REF_POINT_SAT: refPointMaterial = "SATELLITEDISH"; break;
+                        case MESSAGE_ID.SKE_REF_POINT_VENT: refPointMaterial = "ROOFVENT"; break;
+                        case MESSAGE_ID.SKE_REF_POINT_VENT_PIPEJACK: refPointMaterial = "ROOFVENT_PIPEJACK"; break;
+                        case MESSAGE_ID.SKE_REF_POINT_VENT_EXHAUST: refPointMaterial = "ROOFVENT_EXHAUST"; break;
+                        case MESSAGE_ID.SKE_REF_POINT_VENT_ATTIC: refPointMaterial = "ROOFVENT_ATTIC"; break;
+                        case MESSAGE_ID.SKE_REF_POINT_REF_TUBE: refPointMaterial = "SKYLIGHT_TUBE"; break;
                     }
                                        
                     var doc = _wc.GetDoc();
@@ -79,33 +80,33 @@ namespace Sketch.UI.Logic
                     refPoint.Name = refPointMaterial;
                     refPoint.IsValbenixRefPoint = true;
 
-                    _itemAttachType = SKT_ATTACH_TYPE.POINT;
+                    _itemAttachType = SKT_ATTACH_TYPE.APTYPE_POINT;
                     _place3DPrim = new PlacePoint3D(doc, refPoint);
                     break;
                 case MESSAGE_ID.CMD_ADD_3DRECTANGULAR_PRISM: //Rectangular Prism.
                 case MESSAGE_ID.CMD_ADD_ELEMENT3D: //2D Element.
                     _place3DPrim = new PlaceSector3D(_wc.GetDoc(), message, null, piElementType, piElementClass);
                     _itemAttachType = (message == MESSAGE_ID.CMD_ADD_ELEMENT3D)
-                                          ? SKT_ATTACH_TYPE.ELEMENT
-                                          : SKT_ATTACH_TYPE.REFOBJECT;
+                                          ? SKT_ATTACH_TYPE.APTYPE_AREA
+                                          : SKT_ATTACH_TYPE.APTYPE_BLOCK;
                     break;
                 case MESSAGE_ID.CMD_PALCE_3DCUSTOMSHAPE:
                     _place3DPrim = new PlaceCustomShape3D(_wc.GetDoc());
-                    _itemAttachType = SKT_ATTACH_TYPE.CUSTOM_SHAPE;
+                    _itemAttachType = SKT_ATTACH_TYPE.APTYPE_SHAPE;
                     break;
                 case MESSAGE_ID.CMD_ADD_3DLINE: //XYZ Line.
-                    _itemAttachType = SKT_ATTACH_TYPE.LINE;
+                    _itemAttachType = SKT_ATTACH_TYPE.APTYPE_LINE;
                     _place3DPrim = new PlaceLine3D(_wc.GetDoc());
                     break;
-                case MESSAGE_ID.CMD_ADD_WINDOW:
-                case MESSAGE_ID.CMD_ADD_DOOR:
-                case MESSAGE_ID.CMD_ADD_3DOPENING:
+                case MESSAGE_ID.SKE_WINDOW:
+                case MESSAGE_ID.SKE_DOORWAY:
+                case MESSAGE_ID.SKE_WOP_MISSING_WALL:
                     // A plain opening command keeps the default door-opening type with spec and
                     // style both at -1.
-                    WOPTypeID wopType = WOPTypeID.WOP_TYPE_DOOR_OPENING;
-                    if (message == MESSAGE_ID.CMD_ADD_DOOR)
+                    WOPTypeID wopType = WOPTypeID.SKT_WOP_STANDARD;
+                    if (message == MESSAGE_ID.SKE_DOORWAY)
                     {
-                        wopType = WOPTypeID.WOP_TYPE_DOOR;
+                        wopType = WOPTypeID.SKT_WOP_DOOR;
                         // Door data is [type, style]. Anything else falls back to 0, 0.
                         if (data != null
                          && data.Count == 2
@@ -123,9 +124,9 @@ namespace Sketch.UI.Logic
                             _shapeStyle = 0;
                         }
                     }
-                    else if (message == MESSAGE_ID.CMD_ADD_WINDOW)
+                    else if (message == MESSAGE_ID.SKE_WINDOW)
                                 {
-                        wopType = WOPTypeID.WOP_TYPE_WINDOW;
+                        wopType = WOPTypeID.SKT_WOP_WINDOW;
                         // Window data has three entries, and type and style are read from entries
                         // 1 and 2. Anything else falls back to 0, 0.
                         if (data != null
@@ -142,7 +143,7 @@ namespace Sketch.UI.Logic
                             _shapeStyle = 0;
                         }
                     }
-                    _place3DPrim = new PlaceOpen3D(_wc.GetDoc(), wopType, _specType, _shapeStyle);
+                    _place3DPrim = new PlaceOpen3D(_wc.GetDoc(), wopType, _specType, _shapeStyle, null, null);
                     break;
             }
 
@@ -157,14 +158,14 @@ namespace Sketch.UI.Logic
         /// reference point or reference line leaves the op with no placer.
         /// </summary>
         public Place3dOp(IWorkspaceController wc, Base pObj)
-            : base(SKT_OP_ID.OP_PRIMLACEMENT3D, wc)
+            : base(SKT_OP_ID.OP_PLACE_3D, wc)
         {
             _isMove = true;
 
-            if (!pObj.IsA(TypeID.WALL_OPENING)
-             && !pObj.IsA(TypeID.SECTOR)
-             && !pObj.IsA(TypeID.REFERENCE_POINT)
-             && !pObj.IsA(TypeID.REF_LINE))
+            if (!pObj.IsA(TypeID.WallOpening)
+             && !pObj.IsA(TypeID.Sector)
+             && !pObj.IsA(TypeID.RefPoint)
+             && !pObj.IsA(TypeID.RefLine))
                 return;
 
             _pScopePrim = new ScopePrim(_wc.GetDoc(), _wc.IsMetric);
@@ -174,31 +175,31 @@ namespace Sketch.UI.Logic
             // One undo step is pushed for the whole move. Escape undoes it, and LButtonUp does not
             // push another.
             _wc.AddUndo();
-            if (pObj.IsA(TypeID.WALL_OPENING))
+            if (pObj.IsA(TypeID.WallOpening))
             {
                     _place3DPrim = new PlaceOpen3D(_wc.GetDoc(), (WallOpening)pObj);
                 }
-            else if (pObj.IsA(TypeID.SECTOR))
+            else if (pObj.IsA(TypeID.Sector))
                 {
                 _place3DPrim = new PlaceSector3D(_wc.GetDoc(), (Sector)pObj);
                 _itemAttachType = ((Sector)pObj).IsRefObject
-                                      ? SKT_ATTACH_TYPE.REFOBJECT
-                                      : SKT_ATTACH_TYPE.ELEMENT;
+                                      ? SKT_ATTACH_TYPE.APTYPE_BLOCK
+                                      : SKT_ATTACH_TYPE.APTYPE_AREA;
                 }
-            else if (pObj.IsA(TypeID.REFERENCE_POINT))
+            else if (pObj.IsA(TypeID.RefPoint))
                         {
                 _place3DPrim = new PlacePoint3D(_wc.GetDoc(), (RefPoint)pObj);
-                _itemAttachType = SKT_ATTACH_TYPE.POINT;
+                _itemAttachType = SKT_ATTACH_TYPE.APTYPE_POINT;
                     }
-            else if (pObj.IsA(TypeID.REF_LINE))
+            else if (pObj.IsA(TypeID.RefLine))
                 {
                 _place3DPrim = new PlaceLine3D(_wc.GetDoc(), (RefLine)pObj);
-                _itemAttachType = SKT_ATTACH_TYPE.LINE;
+                _itemAttachType = SKT_ATTACH_TYPE.APTYPE_LINE;
                 }
-            else if (pObj.IsA(TypeID.SHAPE))
+            else if (pObj.IsA(TypeID.Shape))
             {
                 _place3DPrim = new PlaceCustomShape3D(_wc.GetDoc(), (Shape)pObj);
-                _itemAttachType = SKT_ATTACH_TYPE.CUSTOM_SHAPE;
+                _itemAttachType = SKT_ATTACH_TYPE.APTYPE_SHAPE;
             }
 
             if (_place3DPrim != null)
@@ -299,12 +300,12 @@ namespace Sketch.UI.Logic
                 else if (pObj != null && pObj.IsA(TypeID.EXTERIOR_CORNER))
                 {
                     Wall wall = null;
-                    if (pObj.Parent.IsA(TypeID.WALL))
+                    if (pObj.Parent.IsA(TypeID.Wall))
                         wall = (Wall)pObj.Parent;
                     if (wall != null && wall.IsMissing())
                         pObj = null;
                 }
-                else if (pObj != null && pObj.IsA(TypeID.EXTERIOR_SURFACE))
+                else if (pObj != null && pObj.IsA(TypeID.ExteriorSurface))
                 {
                     if (((ExteriorSurface)pObj).IsMissing)
                         pObj = null;
@@ -366,7 +367,7 @@ namespace Sketch.UI.Logic
                 {
                     // On a failed new placement, the undo pushed above is dropped, unless the
                     // target was an existing opening.
-                    if (pObj == null || !pObj.IsA(TypeID.WALL_OPENING))
+                    if (pObj == null || !pObj.IsA(TypeID.WallOpening))
                         _wc.PopUndo();
                 }
                 else
@@ -419,7 +420,7 @@ namespace Sketch.UI.Logic
                 // re-initialises that opening from the scope item instead of scoping it.
                 if (_pScopePrim.ValidRemove() == false
                  && _place3DPrim is PlaceOpen3D
-                 && pObj.IsA(TypeID.WALL_OPENING))
+                 && pObj.IsA(TypeID.WallOpening))
                 {
                     IItemDef2 item = _pScopePrim.Item.ItemDef;
                     WallOpening opening = pObj as WallOpening;
@@ -495,7 +496,7 @@ namespace Sketch.UI.Logic
                     _wc.Undo();
             }
 
-            if (pOwner.IsA(TypeID.WALL_BASE))
+            if (pOwner.IsA(TypeID.WallBase))
             {
                 var wall = pOwner as WallBase;
                 if (wall != null)
@@ -554,7 +555,7 @@ namespace Sketch.UI.Logic
                 if (candidate.IsA(TypeID.EXTERIOR_CORNER))
                 {
                     Wall wall = null;
-                    if (candidate.Parent.IsA(TypeID.WALL))
+                    if (candidate.Parent.IsA(TypeID.Wall))
                         wall = (Wall)candidate.Parent;
                     if (wall != null && wall.IsMissing())
                         ypt = new PointD(0, 0, 0);
@@ -622,7 +623,7 @@ namespace Sketch.UI.Logic
                 {
                     // A sector is taken only when the next candidate exists and is not an exterior
                     // corner. A sector that is last, or is followed by a corner, is skipped.
-                    if (candidates[i].IsA(TypeID.SECTOR))
+                    if (candidates[i].IsA(TypeID.Sector))
                     {
                         if (i < candidates.Count - 1 && !candidates[i + 1].IsA(TypeID.EXTERIOR_CORNER))
                         {
@@ -637,23 +638,23 @@ namespace Sketch.UI.Logic
                         var dim = (WallSurface)candidates[i];
 
                         Wall wall = null;
-                        if (dim.Parent.IsA(TypeID.WALL))
+                        if (dim.Parent.IsA(TypeID.Wall))
                             wall = (Wall)dim.Parent;
 
                         if (wall != null)
                         {
-                            Property prop1 = new Property(PropID.PROP_ID_FP_BTW_IS_MISSING, wall.GetIsMetric());
+                            Property prop1 = new Property(PropID.Missing, wall.GetIsMetric());
                             // Corners and surfaces flagged as missing are skipped, so hover passes
                             // over them to the next candidate.
                             if (wall.GetProperty(prop1.ID, prop1) && ((bool)prop1.Value))
                                 continue;
                         }
                     }
-                    else if (candidates[i].IsA(TypeID.EXTERIOR_SURFACE))
+                    else if (candidates[i].IsA(TypeID.ExteriorSurface))
                     {
                         var dim = (ExteriorSurface)candidates[i];
 
-                        Property prop1 = new Property(PropID.PROP_ID_FP_BTW_IS_MISSING, dim.GetIsMetric());
+                        Property prop1 = new Property(PropID.Missing, dim.GetIsMetric());
                         if (dim.GetProperty(prop1.ID, prop1) && ((bool)prop1.Value))
                             continue;
                     }
@@ -679,7 +680,7 @@ namespace Sketch.UI.Logic
         {
             switch (msg)
             {
-                case MESSAGE_ID.CMD_ABORT:
+                case MESSAGE_ID.SKE_ESCAPE:
                     Abort();
                     KeyboardState = KEYBOARD_STATE.KB_INACTIVE;
                     OnRButtonDownOrEscape();
@@ -690,16 +691,16 @@ namespace Sketch.UI.Logic
                         // loaded.
                         if (_place3DPrim is PlaceOpen3D openPlace && !_pScopePrim.Loaded())
                         {
-                            WOPTypeID newType = WOPTypeID.WOP_TYPE_DOOR_OPENING;
+                            WOPTypeID newType = WOPTypeID.SKT_WOP_STANDARD;
                             // Each switch steps door opening to door, door to window, and anything
                             // else back to door opening. The spec type and style are carried
                             // across.
                             switch (openPlace.WopType)
                             {
-                                case WOPTypeID.WOP_TYPE_DOOR_OPENING: newType = WOPTypeID.WOP_TYPE_DOOR; break;
-                                case WOPTypeID.WOP_TYPE_DOOR: newType = WOPTypeID.WOP_TYPE_WINDOW; break;
+                                case WOPTypeID.SKT_WOP_STANDARD: newType = WOPTypeID.SKT_WOP_DOOR; break;
+                                case WOPTypeID.SKT_WOP_DOOR: newType = WOPTypeID.SKT_WOP_WINDOW; break;
                             }
-                            _place3DPrim = new PlaceOpen3D(_wc.GetDoc(), newType, _specType, _shapeStyle);
+                            _place3DPrim = new PlaceOpen3D(_wc.GetDoc(), newType, _specType, _shapeStyle, null, null);
                             _place3DPrim.ScopePrimitive = _pScopePrim;
                             return EDIT_OP_RET.OPR_SUCCESS;
                         }
@@ -737,7 +738,7 @@ namespace Sketch.UI.Logic
                && !_pScopePrim.Loaded()
                && _place3DPrim is PlaceOpen3D
                && dim != null
-               && dim.IsA(TypeID.WALL_OPENING)
+               && dim.IsA(TypeID.WallOpening)
                && _place3DPrim.WopType == ((WallOpening)dim).OpeningType)))
         {
                 _cursorID = 105;
@@ -745,7 +746,7 @@ namespace Sketch.UI.Logic
             else if (_pScopePrim != null
                   && _place3DPrim is PlaceOpen3D
                   && dim != null
-                  && dim.IsA(TypeID.WALL_OPENING)
+                  && dim.IsA(TypeID.WallOpening)
                   && _place3DPrim.WopType == ((WallOpening)dim).OpeningType)
             {
                 SetDefaultCursor();
@@ -790,8 +791,8 @@ namespace Sketch.UI.Logic
 
             // Fixed width is turned on only when the item fixes width and height, and defines at
             // least one default dimension. The first dimension is the width.
-            if (itemDef.FixedDimensions == FixedDimensions.FD_WIDTH_HEIGHT ||
-                itemDef.FixedDimensions == FixedDimensions.FD_WIDTH_HEIGHT_DEPTH)
+            if (itemDef.FixedDimensions == FixedDimensions.Both ||
+                itemDef.FixedDimensions == FixedDimensions.Both)
             {
                 List<double> list = itemDef.GetDefDimensions(out var defType);
                 if (list != null && list.Count > 0)
@@ -803,32 +804,32 @@ namespace Sketch.UI.Logic
 
             // A window or door item that attaches to wall openings as a reference object is placed
             // as an opening rather than as a prism.
-            bool attachAsOpening = itemDef.AttachesTo(TypeIDs.GetItemDefName(TypeID.WALL_OPENING), "*", false) &&
-                                    _itemAttachType == SKT_ATTACH_TYPE.REFOBJECT && (itemDef.IsWindow || itemDef.IsDoor);
+            bool attachAsOpening = itemDef.AttachesTo(TypeIDs.GetItemDefName(TypeID.WallOpening), "*", false) &&
+                                    _itemAttachType == SKT_ATTACH_TYPE.APTYPE_BLOCK && (itemDef.IsWindow || itemDef.IsDoor);
 
             switch (_itemAttachType)
             {
-                case SKT_ATTACH_TYPE.ELEMENT:
-                case SKT_ATTACH_TYPE.REFOBJECT:
+                case SKT_ATTACH_TYPE.APTYPE_AREA:
+                case SKT_ATTACH_TYPE.APTYPE_BLOCK:
                     if (attachAsOpening)
                     {
-                        WOPTypeID wopType = itemDef.IsWindow ? WOPTypeID.WOP_TYPE_WINDOW : WOPTypeID.WOP_TYPE_DOOR;
-                        _place3DPrim = new PlaceOpen3D(_wc.GetDoc(), wopType, -1, -1, item);
+                        WOPTypeID wopType = itemDef.IsWindow ? WOPTypeID.SKT_WOP_WINDOW : WOPTypeID.SKT_WOP_DOOR;
+                        _place3DPrim = new PlaceOpen3D(_wc.GetDoc(), wopType, -1, -1, item, relatedItems);
                     }
                     else
                     {
-                        _place3DPrim = new PlaceSector3D(_wc.GetDoc(), _itemAttachType == SKT_ATTACH_TYPE.REFOBJECT
+                        _place3DPrim = new PlaceSector3D(_wc.GetDoc(), _itemAttachType == SKT_ATTACH_TYPE.APTYPE_BLOCK
                                                 ? MESSAGE_ID.CMD_ADD_3DRECTANGULAR_PRISM
                                                 : MESSAGE_ID.CMD_ADD_ELEMENT3D, item);
                     }
                     break;
-                case SKT_ATTACH_TYPE.CUSTOM_SHAPE:
+                case SKT_ATTACH_TYPE.APTYPE_SHAPE:
                     _place3DPrim = new PlaceCustomShape3D(_wc.GetDoc());
                     break;
-                case SKT_ATTACH_TYPE.LINE:
+                case SKT_ATTACH_TYPE.APTYPE_LINE:
                     _place3DPrim = new PlaceLine3D(_wc.GetDoc());
                     break;
-                case SKT_ATTACH_TYPE.POINT:
+                case SKT_ATTACH_TYPE.APTYPE_POINT:
                 // Any attach type not listed here is placed as a point.
                 default:
                     _place3DPrim = new PlacePoint3D(_wc.GetDoc());
@@ -848,19 +849,19 @@ namespace Sketch.UI.Logic
         {
             int cursorId = GetDefaultCursor();
             // Opening types take priority over attach type when choosing the cursor.
-            if (_place3DPrim.WopType == WOPTypeID.WOP_TYPE_DOOR_OPENING)
+            if (_place3DPrim.WopType == WOPTypeID.SKT_WOP_STANDARD)
                 cursorId = 113;
-            else if (_place3DPrim.WopType == WOPTypeID.WOP_TYPE_DOOR)
+            else if (_place3DPrim.WopType == WOPTypeID.SKT_WOP_DOOR)
                 cursorId = 107;
-            else if (_place3DPrim.WopType == WOPTypeID.WOP_TYPE_WINDOW)
+            else if (_place3DPrim.WopType == WOPTypeID.SKT_WOP_WINDOW)
                 cursorId = 143;
             else
             {
                 switch (_itemAttachType)
                 {
-                    case SKT_ATTACH_TYPE.REFOBJECT: cursorId = 129; break;
-                    case SKT_ATTACH_TYPE.ELEMENT:
-                    case SKT_ATTACH_TYPE.CUSTOM_SHAPE: cursorId = 128; break;
+                    case SKT_ATTACH_TYPE.APTYPE_BLOCK: cursorId = 129; break;
+                    case SKT_ATTACH_TYPE.APTYPE_AREA:
+                    case SKT_ATTACH_TYPE.APTYPE_SHAPE: cursorId = 128; break;
                 }
             }
             return cursorId;
@@ -898,7 +899,7 @@ namespace Sketch.UI.Logic
                     // Mesh, roof wireframe group and roof facet objects are matched with the third
                     // AttachesTo flag set.
                     bool match = var.pDim.IsA(TypeID.MESH_OBJECT) ||
-                                 var.pDim.IsA(TypeID.ROOF_WIREFRAME_GROUP) ||
+                                 var.pDim.IsA(TypeID.RoofWireFrameGroup) ||
                                  var.pDim.IsA(TypeID.ROOF_FACETS);
                     if (!itemDef.AttachesTo(TypeIDs.GetItemDefName(var.pDim), v, match))
                         continue;
@@ -907,11 +908,11 @@ namespace Sketch.UI.Logic
                     SktFaceID fld = 0;
                     // Roofs and wireframe groups highlight only their selected face. Other objects
                     // use face 0.
-                    if (var.pDim.IsA(TypeID.ROOF))
+                    if (var.pDim.IsA(TypeID.Roof2))
                     {
                         fld = ((Roof2)var.pDim).GetSelectedFace();
                     }
-                    else if (var.pDim.IsA(TypeID.ROOF_WIREFRAME_GROUP))
+                    else if (var.pDim.IsA(TypeID.RoofWireFrameGroup))
                     {
                         fld = ((RoofWireFrameGroup)var.pDim).GetSelectedFace();
                     }
@@ -933,11 +934,11 @@ namespace Sketch.UI.Logic
 
                         if (var2.pDim != null)
                         {
-                            if (var2.pDim.IsA(TypeID.ROOF))
+                            if (var2.pDim.IsA(TypeID.Roof2))
                             {
                                 fld = ((Roof2)var2.pDim).GetSelectedFace();
                             }
-                            else if (var2.pDim.IsA(TypeID.ROOF_WIREFRAME_GROUP))
+                            else if (var2.pDim.IsA(TypeID.RoofWireFrameGroup))
                             {
                                 fld = ((RoofWireFrameGroup)var2.pDim).GetSelectedFace();
                             }

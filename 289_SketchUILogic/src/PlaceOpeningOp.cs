@@ -2,8 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using UiCore;
-using UiInterface;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Busi;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
@@ -29,7 +28,7 @@ namespace Sketch.UI.Logic
         /// are cast to the style enums for the opening type.
         /// </summary>
         public PlaceOpeningOp(WorkspaceController wc, WOPTypeID wopType, int specType, int shapeStyle) : 
-            base(SKT_OP_ID.PLACE_OPENING_OP, wc)
+            base(SKT_OP_ID.OP_PLACE_OPENING, wc)
         {
             _lastPosValid = true;
             _wopType = wopType;
@@ -165,7 +164,7 @@ namespace Sketch.UI.Logic
             _lastPosValid = prim.Place(_wc.GetView(), startPos, currPos, true, null);
             _wc.SendUINotification(UINotification.INVALIDATE_ONLY);
             if (_pScopePrim.ValidRemove())
-                _cursorID = UIDefs.IDC_GENERICDONE;
+                _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.DEFAULT;
             else
             {
                 if (_lastPosValid == true)
@@ -174,19 +173,19 @@ namespace Sketch.UI.Logic
                     // Types outside Window, Door and Null keep the default cursor.
                     switch (_wopType)
                     {
-                        case WOPTypeID.Window:
-                            _cursorID = UIDefs.IDC_CREATEWINDOW;
+                        case WOPTypeID.SKT_WOP_WINDOW:
+                            _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.WINDOW_COLON;
                             break;
-                        case WOPTypeID.Door:
-                            _cursorID = UIDefs.IDC_PLACEDOOR;
+                        case WOPTypeID.SKT_WOP_DOOR:
+                            _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.DOORWAY;
                             break;
-                        case WOPTypeID.Null:
-                            _cursorID = UIDefs.IDC_CREATESPACE;
+                        case WOPTypeID.SKT_WOP_NONE:
+                            _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.MISSING;
                             break;
                     }
                 }
                 else
-                    _cursorID = UIDefs.IDC_INVALID;
+                    _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.NO;
             }
             _wc.SendUINotification(UINotification.SET_CURSOR, _cursorID);
             return EDIT_OP_RET.OPR_SUCCESS;
@@ -196,7 +195,7 @@ namespace Sketch.UI.Logic
         {
             if (_pScopePrim.ValidRemove())
             {
-                _cursorID = UIDefs.IDC_GENERICDONE;
+                _cursorID = (int)Sketch.Data.Res.RC.SketchCursors.DEFAULT;
                 _wc.SendUINotification(UINotification.SET_CURSOR, _cursorID);
                 return EDIT_OP_RET.OPR_SUCCESS;
             }
@@ -305,14 +304,14 @@ namespace Sketch.UI.Logic
 
             pWindow.InitializeFromUserPrefs(_wc.GetDoc(), false);
 
-            if (_wopType == WOPTypeID.Window)
+            if (_wopType == WOPTypeID.SKT_WOP_WINDOW)
             {
                 if (_specType != -1)
                     pWindow.WindowType = (WindowStyleID)_specType;
                 if (_shapeStyle != -1)
                     pWindow.Shape = (WOPShapeID)_shapeStyle;
             }
-            else if (_wopType == WOPTypeID.Door)
+            else if (_wopType == WOPTypeID.SKT_WOP_DOOR)
             {
                 // set defaults
                 if (_specType != -1)
@@ -321,7 +320,7 @@ namespace Sketch.UI.Logic
                 if (_shapeStyle != -1)
                     pWindow.DoorStyle = (DoorStyleID)_shapeStyle;
             }
-            else if (_wopType == WOPTypeID.Null)
+            else if (_wopType == WOPTypeID.SKT_WOP_NONE)
                 pWindow.SetWidth(DimDefs.DefaultStandardWidth);
 
             if (trItem?.ItemDef != null)

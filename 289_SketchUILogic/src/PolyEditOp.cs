@@ -1,8 +1,7 @@
 using Sketch.Busi;
 using Sketch.Interface;
 using Sketch.Sys;
-using UiCore;
-using UiInterface;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -17,7 +16,7 @@ namespace Sketch.UI.Logic
         protected EditHandle _editHandle;
 
         public PolyEditOp(IWorkspaceController wc, EditHandle editHandle, Base objPtr) :
-            base(SKT_OP_ID.POLY_EDIT_OP, wc)
+            base(SKT_OP_ID.OP_POLY_EDIT, wc)
         {
             _editHandle = editHandle;
             _objPtr = objPtr;

@@ -1,6 +1,6 @@
 using System;
 
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Busi;
 using Sketch.CoreInterface;
 using Sketch.Interface;
@@ -18,11 +18,11 @@ namespace Sketch.UI.Logic
         private RefShapePrim RefPrim { get { return _shapePrim as RefShapePrim; } }
 
         public RefShapeOp(IWorkspaceController wc, EditHandle editHandle, Base objPtr)
-            : base(SKT_OP_ID.EDIT_REF_SHAPE_OP, wc, new RefShapePrim(wc.SktDoc, editHandle))
+            : base(SKT_OP_ID.OP_REF_SHAPE, wc, new RefShapePrim(wc.SktDoc, editHandle))
         {
             _objPtr = objPtr;
             _editHandle = editHandle;
-            if (objPtr.IsA(TypeID.REFSHAPE))
+            if (objPtr.IsA(TypeID.RefShape))
             {
                 RefShape shape = (RefShape)objPtr;
                 RefPrim.Shape = shape;
@@ -35,7 +35,7 @@ namespace Sketch.UI.Logic
             _editingExistingShape = editHandle != null;
         }
 
-        public RefShapeOp(IWorkspaceController wc) : base(SKT_OP_ID.EDIT_REF_SHAPE_OP, wc, new RefShapePrim(wc.SktDoc)) { }
+        public RefShapeOp(IWorkspaceController wc) : base(SKT_OP_ID.OP_REF_SHAPE, wc, new RefShapePrim(wc.SktDoc)) { }
 
         public override EDIT_OP_RET LButtonDown(UIInfo info, PT_USE_TYPE usePtAs)
         {
@@ -203,7 +203,7 @@ namespace Sketch.UI.Logic
                 paintPoly.Translate(paintPoly.GetSurfaceNormal() * 2 * 76.2);
                 _wc.Engine.SetPenColor(SysCore.STDCOLOR_RED);
                 _wc.Engine.SetLineWidth(2);
-                _wc.Engine.Polygon(paintPoly, RenderFillType.NONE);
+                _wc.Engine.Polygon(paintPoly, RenderFillType.RFT_NONE);
             }
             DisplayMeasurements(dp);
             return EDIT_OP_RET.OPR_SUCCESS;

@@ -5,7 +5,7 @@ using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Data.Res;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -39,7 +39,7 @@ namespace Sketch.UI.Logic
             {
                 // When moving sideways, only a roof wall has a normal to project along. For any
                 // other object the projection is left empty and its display flag stays off.
-                if (pObj == null || !pObj.IsA(TypeID.ROOF_WALL, false))
+                if (pObj == null || !pObj.IsA(TypeID.RoofWall, false))
                     return;
             
                 var roofWall = (RoofWall)pObj;
@@ -174,8 +174,8 @@ namespace Sketch.UI.Logic
                         // rounded and shown as a decimal.
                         if(!isKeyinMeasurementCapable)
                         {
-                            skUnitLev.Rounding = SktInchRoundingEnum.SKT_INCH_UNITROUND_ROUND;
-                            skUnitLev.Format = SktConvertFormat.SKT_CONVERT_FORM_DECIMAL;
+                            skUnitLev.Rounding = SktInchRoundingEnum.Whole;
+                            skUnitLev.Format = SktConvertFormat.Inches;
                         }
                     
                         // The sideways move shows only the first measurement, as the overhang
@@ -266,7 +266,7 @@ namespace Sketch.UI.Logic
         {
             switch (msg)
             {
-                case MESSAGE_ID.SKETCH_MESSAGE_KEYDOWN_ESC:
+                case MESSAGE_ID.SKE_ESCAPE:
                     // Escape tidies the level before the base class handles the key.
                     CleanUpLevelOnRButtonDownOrEscape();
                     break;

@@ -1,13 +1,12 @@
 using System;
 using Sketch.Sys;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.Busi;
 using Sketch.Interface;
 using Sketch.CoreInterface;
 using static Sketch.Interface.Extras.SktMath;
 using static Sketch.Data.Res.RC;
 using static Sketch.Sys.SysCore;
-using static Sketch.Sys.DebugSupport;
-using static Sketch.Busi.SysBusi;
 
 namespace Sketch.UI.Logic
 {
@@ -15,6 +14,12 @@ namespace Sketch.UI.Logic
     [Serializable]
     public class RotateOp : MoveOp
     {
+        /// <summary>
+        /// This op's own bit in _editOpFlags (the first one EditOp.EditOpFlags leaves free): set by
+        /// SingleClickRotate while it fakes its press and release; no version gives its value.
+        /// </summary>
+        private const uint FLAG_HIDE_TOOLTIP = 4u;
+
         /// <summary>
         /// States are ordered so that checks like "_state &lt; ANCHOR_SET" and "_state &gt;=
         /// ANCHOR_SET" hold; the two ortho states must stay after ROTATING.
@@ -54,7 +59,7 @@ namespace Sketch.UI.Logic
             _constrained = true;
             _displayAngle = 0.0;
             _lastAngle = 0.0;
-            OpType = SKT_OP_ID.ROTATE_OP;
+            OpType = SKT_OP_ID.OP_ROTATE;
 
             wc.AddUndo();
             SetAllowAutoScroll(false);
@@ -254,17 +259,25 @@ namespace Sketch.UI.Logic
 
                 double orthoAngle = OrthogonalizeRotationAngle(_startPt.AngleToPointXY(info.PosWorld));
                 UnProjectData proj = ConvertPoint(info, usePtAs);
-                var dp = new DisplayParams(DISP_FLAGS.SELECT, _wc.GetView(), _wc.Engine);
-                var filter = new TypeIDs(TypeID.ANNO_RECT_NEW,
+                var dp = new DisplayParams(DisplayParams.DISP_FLAGS.SELECT, _wc.GetView(), _wc.Engine);
+                // The image annotation holders (and their containers) of the original stand in no
+                // version of Sketch.Busi: no such object can exist, so their filter entries and
+                // branches are under #if false and only annotation rectangles are picked.
+#if false
+                var filter = new TypeIDs(TypeID.AnnoRectNew,
                                          TypeID.IMAGE_ANNOTATION_HOLDER,
                                          TypeID.IMAGE_ANNOTATION_HOLDER_CONTAINER);
+#else
+                var filter = new TypeIDs(TypeID.AnnoRectNew);
+#endif
                 _wc.SelectPrim.Select(dp, ref proj, filter, true);
                 Sketch.Busi.Base candidate = _wc.SelectPrim.GetFirstCandidate();
                 AerialSketchInterface hitInt = null;
-                if (IsA(candidate, TypeID.ANNO_RECT_NEW))
+                if (candidate != null && candidate.IsA(TypeID.AnnoRectNew))
                 {
-                    hitInt = ((AnnoRectNew)candidate).ASV2Int;
+                    hitInt = ((AnnoRectNew)candidate).ASV2Int as AerialSketchInterface;
                 }
+#if false
                 else if (IsA(candidate, TypeID.IMAGE_ANNOTATION_HOLDER))
                 {
                     hitInt = ((ImageAnnoHolder)candidate).AerialSketchInt;
@@ -274,11 +287,13 @@ namespace Sketch.UI.Logic
                     // For a container only entry 0 is used.
                     hitInt = ((ImageAnnoHolder)((ImageAnnoHolderContainer)candidate).IACEntryAt(0)).AerialSketchInt;
                 }
+#endif
 
                 // A hit without an annotation rectangle rotates the image itself about its own
                 // center: translate to the origin, rotate, translate back.
                 if (hitInt?.AnnoRect == null)
                 {
+#if false
                     // This is the case where user rotates background image.
                     if (candidate != null && candidate.IsA(TypeID.IMAGE_ANNOTATION_HOLDER))
                     {
@@ -301,6 +316,7 @@ namespace Sketch.UI.Logic
                         t.Translate(center);
                         holder.Transform(t);
                     }
+#endif
                 }
                 else
                 {
@@ -378,7 +394,7 @@ namespace Sketch.UI.Logic
         {
             switch(msg)
             {
-                case MESSAGE_ID.ID_CTRL:
+                case MESSAGE_ID.SKE_CTRL:
                     // Holding Ctrl lifts the angle-step constraint until the key is released.
                     if (_constrained)
                     {
@@ -390,7 +406,7 @@ namespace Sketch.UI.Logic
                         }
                     }
                     break;
-                case MESSAGE_ID.ID_INSERT:
+                case MESSAGE_ID.SKE_INSERT:
                     if(!_wc.IsModeOn(MESSAGE_ID.ID_TOGGLE_AERIAL_ROTATE))
                     {
                         if(_state == STATE.ORTHO_LINE_PICK_PT2)
@@ -438,7 +454,7 @@ namespace Sketch.UI.Logic
 
         public override EDIT_OP_RET HandleSpecialKeyUpMessages(UIInfo info, MESSAGE_ID msg)
         {
-            if(msg == MESSAGE_ID.ID_CTRL)
+            if(msg == MESSAGE_ID.SKE_CTRL)
             {
                 if (!_constrained)
                 {
@@ -484,7 +500,7 @@ namespace Sketch.UI.Logic
 
         public override EDIT_OP_RET Paint(UIInfo info)
         {
-            var dp = new DisplayParams(DISP_FLAGS.NONE, _wc.GetView(), _wc.Engine);
+            var dp = new DisplayParams(DisplayParams.DISP_FLAGS.NONE, _wc.GetView(), _wc.Engine);
             if (!_wc.IsModeOn(MESSAGE_ID.ID_TOGGLE_AERIAL_ROTATE)) 
             {
                 if (_state == STATE.ROTATING ||
@@ -492,7 +508,7 @@ namespace Sketch.UI.Logic
                     IsClickAndDrag)
                 {
                     uint flags = dp.dispFlags;
-                    SetFlag(ref flags, DISP_FLAGS.PASTE_DRAG);
+                    SetFlag(ref flags, DisplayParams.DISP_FLAGS.PASTE_DRAG);
                     dp.dispFlags = flags;
                     // Paste is drawn only while a temp primitive exists. Its absence is reported
                     // as an error.
@@ -505,7 +521,7 @@ namespace Sketch.UI.Logic
                 else
                 {
                     uint flags = dp.dispFlags;
-                    SetFlag(ref flags, DISP_FLAGS.INVERT_SEL_COLOR);
+                    SetFlag(ref flags, DisplayParams.DISP_FLAGS.INVERT_SEL_COLOR);
                     dp.dispFlags = flags;
                     foreach (Selection selection in _wc.GetSelections())
                     {
@@ -538,7 +554,7 @@ namespace Sketch.UI.Logic
 
         private BoundingCube GetBounds()
         {
-            var dp = new DisplayParams(DISP_FLAGS.NONE, _wc.GetView(), _wc.Engine);
+            var dp = new DisplayParams(DisplayParams.DISP_FLAGS.NONE, _wc.GetView(), _wc.Engine);
             var processor = new BoundingCubeProcessor(_wc.GetSelections().GetObjectIDs(), dp);
             processor.Process(_wc.GetDoc());
             return processor.GetBounds();
@@ -599,7 +615,7 @@ namespace Sketch.UI.Logic
         {
             dp.engine.SetPenColor(STDCOLOR_BLUE);
             dp.engine.SetFillColor(STDCOLOR_BLUE);
-            dp.engine.SetLineStyle(RenderLineStyle.DEFAULT);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             var stop1 = new PointD(_anchorPt.X, _anchorPt.Y - MARKER_OFFSET, 0.0);
             var stop2 = new PointD(_anchorPt.X, _anchorPt.Y + MARKER_OFFSET, 0.0);
             var sside1 = new PointD(_anchorPt.X - MARKER_OFFSET, _anchorPt.Y, 0.0);
@@ -615,7 +631,7 @@ namespace Sketch.UI.Logic
                 dp.engine.SetFont(fontFace, 12, RenderFontStyle.BOLD, 0.0);
                 var pos = new PointD(_anchorPt.X + MARKER_OFFSET,
                                      _anchorPt.Y - MARKER_OFFSET, 0.0);
-                dp.engine.Text(angleStr, pos, out double _, out double _, SK_TEXT_JUSTIFY.NW);
+                dp.engine.Text(angleStr, pos, out double _, out double _, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
             }
         }
 
@@ -623,7 +639,7 @@ namespace Sketch.UI.Logic
         {
             dp.engine.SetPenColor(STDCOLOR_BLUE);
             dp.engine.SetFillColor(STDCOLOR_BLUE);
-            dp.engine.SetLineStyle(RenderLineStyle.DEFAULT);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
             dp.engine.SetLineWidth(2.0);
             dp.engine.Line(startPt, mousePt);
  
@@ -632,7 +648,7 @@ namespace Sketch.UI.Logic
             double orthoAngle = OrthogonalizeRotationAngle(vec.Angle);
             var l2 = lvl.RotateXY(Angle.ToTurnDegrees(orthoAngle), startPt);
 
-            dp.engine.SetLineStyle(RenderLineStyle.PROMPT);
+            dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
             var end = l2.P1;
             dp.engine.Line(startPt, end);
 
@@ -663,14 +679,14 @@ namespace Sketch.UI.Logic
                     vec = PointD.NormalizedVectorXY(startPt, end);
                     headVec = vec.RotateXYMinus90();
                 }
-                dp.engine.Arc(a.Center, arrowLength, RenderFillType.UNFILLED, a.StartAngle, a.EndAngle);
+                dp.engine.Arc(a.Center, arrowLength, RenderFillType.RFT_OUTLINE, a.StartAngle, a.EndAngle);
                 var polyHead = new Polygon();
                 double arrowHalfLength = l2Dist / 10.0;
                 arrowHalfLength = arrowHalfLength > MAX_ARROW_HALF_LENGTH ? MAX_ARROW_HALF_LENGTH : arrowHalfLength;
                 CalcArrowHead(polyHead, pt2, headVec, arrowHalfLength);
                 dp.engine.SetFillStyle((RenderFillStyle)(-1));
-                dp.engine.SetLineStyle(RenderLineStyle.DEFAULT);
-                dp.engine.Polygon(polyHead, RenderFillType.SIMPLE_FILL_WITH_EDGE);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
+                dp.engine.Polygon(polyHead, RenderFillType.RFT_BOTH);
             }
 
             string fontFace = "Arial";
@@ -678,7 +694,7 @@ namespace Sketch.UI.Logic
             dp.engine.SetFont(fontFace, 12, RenderFontStyle.BOLD, 0.0);
             var pos = new PointD(startPt.X + MARKER_OFFSET,
                                 startPt.Y - MARKER_OFFSET, 0.0);
-            dp.engine.Text(angleStr, pos, out double _, out double _, SK_TEXT_JUSTIFY.NW);
+            dp.engine.Text(angleStr, pos, out double _, out double _, SK_TEXT_JUSTIFY.SK_TEXT_LEFT);
         }
 
         bool IsClickAndDrag

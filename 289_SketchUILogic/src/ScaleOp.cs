@@ -6,7 +6,7 @@ using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.CoreEnumerations;
 using Sketch.Sys;
-using static Sketch.Sys.DebugSupport;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -28,7 +28,7 @@ namespace Sketch.UI.Logic
 
         #region Constructors
 
-        public ScaleOp(WorkspaceController wc) : base(SKT_OP_ID.ID_SCAL_OP, wc)
+        public ScaleOp(WorkspaceController wc) : base(SKT_OP_ID.OP_SCALE, wc)
         {
             _state = STATE.NO_CLICK_YET;
             _prim = new InitDoodad(_wc.GetDoc());
@@ -40,7 +40,7 @@ namespace Sketch.UI.Logic
             SetDefaultCursor();
 
             var p = new List<object> { SysCore.STDCOLOR_RED };
-            ((InitDoodad)_prim).Setup(_wc.GetView().LevelID, TypeID.LINE_UNKNOWN, p);
+            ((InitDoodad)_prim).Setup(_wc.GetView().LevelID, TypeID.AnnoLineNew, p);
             _showTooltip = true;
         }
         #endregion Constructors
@@ -137,7 +137,7 @@ namespace Sketch.UI.Logic
             if(!info.MouseInsideClient) return EDIT_OP_RET.OPR_SUCCESS;
             if(IsDragStarted() && _prim != null)
             {
-                var dp = new DisplayParams(DISP_FLAGS.PASTE_DRAG, _wc.GetView(), _wc.Engine);
+                var dp = new DisplayParams(DisplayParams.DISP_FLAGS.PASTE_DRAG, _wc.GetView(), _wc.Engine);
                 _prim.DisplayDrag(dp);
                 _prim.DisplayMeasurements(dp);
             }

@@ -40,6 +40,10 @@ namespace Sketch.UI.Logic
 		private ASV2PerimeterFinder _perimeterFinder;
 		private double _perimeterKink;
 		private double _rotateKink;
+		/// <summary>The smallest kink and the big kink step, 1524 mm (5 ft). AerialSketchInterface has both
+		/// at 1 ft beside a 3 ft default, 20 ft maximum and 0.25 ft small step; this op's other kink
+		/// values (4572, 30480, 381 mm) are those five times over.</summary>
+		private const double CTRL_SHIFT_DELTA = 1524.0;
 		private double _minKink;
 		private double _maxKink;
 		private double _smallKinkIncrement;
@@ -63,7 +67,7 @@ namespace Sketch.UI.Logic
 			}
 
 			// draw image segments
-			dp.engine.SetFillStyle(RenderFillStyle.SK_FILL_WHITE);
+			dp.engine.SetFillStyle(RenderFillStyle.RFS_SOLID);
 			DrawSegments(dp, true);
 			DrawPerimeter(dp);
 
@@ -71,7 +75,7 @@ namespace Sketch.UI.Logic
 			{
 				dp.engine.SetPenColor(SysCore.STDCOLOR_YELLOW);
 				dp.engine.SetFillColor(SysCore.STDCOLOR_YELLOW);
-				dp.engine.SetLineStyle(RenderLineStyle.SK_SOLID);
+				dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 				dp.engine.SetLineWidth(2.0);
 
 				PointD sPt = PointD.Origin;
@@ -172,7 +176,7 @@ namespace Sketch.UI.Logic
 					}
 
 					dp.engine.SetFillColor(color);
-					dp.engine.Polygon(_segments[id].SegmentPoly, RenderFillType.SURFACE_WITH_BORDER);
+					dp.engine.Polygon(_segments[id].SegmentPoly, RenderFillType.RFT_BOTH);
 				}
 			}
 		}
@@ -183,7 +187,7 @@ namespace Sketch.UI.Logic
 			{
 				dp.engine.SetFillAlpha(255);
 				dp.engine.SetPenColor(SysCore.STDCOLOR_DARKGREEN);
-				dp.engine.SetLineStyle(RenderLineStyle.SK_DASHED);
+				dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
 				dp.engine.SetLineWidth(4.0);
 
 				foreach (LineSeg line in _perimeter)
@@ -203,7 +207,7 @@ namespace Sketch.UI.Logic
 				// reset the selection to the longest line.
 				case MESSAGE_ID.SKM_RBUTTONDBLCLK:
 					// cycle through rotation lines
-					_selectedRotationLineIndex = GeomD.CircIndex(_selectedRotationLineIndex + 1, _rotateLines.Count);
+					_selectedRotationLineIndex = SktMathExt.Circ(_selectedRotationLineIndex + 1, _rotateLines.Count);
 
 					// The range check keeps an empty list or a wrapped index from being read.
 					if (-1 != _selectedRotationLineIndex && _rotateLines.Count > _selectedRotationLineIndex)
@@ -420,11 +424,11 @@ namespace Sketch.UI.Logic
 			RC.SketchCursors cursor;
 			if (_highlightedIds.Count == 0)
 			{
-				cursor = RC.SketchCursors.CUR_POINTER;
+				cursor = RC.SketchCursors.ARROW;
 			}
 			else
 			{
-				cursor = RC.SketchCursors.CUR_TOOL_INCLUDE_EXCLUDE;
+				cursor = RC.SketchCursors.CROSSHAIR;
 			}
 
 			_wc.SendUINotification(UINotification.SET_CURSOR, (int) cursor);
@@ -446,7 +450,7 @@ namespace Sketch.UI.Logic
 			}
 
 			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
-			info.GetCursorPos(out currentPoint, UiCore.PT_USE_TYPE.PT_NON_SNAPPING);
+			currentPoint = info.GetCursorPos(UiCore.PT_USE_TYPE.PT_NON_SNAPPING);
 
 			Base foundPrims = GetSelectedObject(dp, info);
 			if (foundPrims == null)
@@ -502,7 +506,7 @@ namespace Sketch.UI.Logic
 		}
 
 		public SegmentSelectOp(IWorkspaceController wc, System.Windows.Threading.Dispatcher uiDispatcher)
-			: base(SKT_OP_ID.SKOP_SEGMENT_SELECTION, wc)
+			: base(SKT_OP_ID.OP_SEGMENT_SELECT, wc)
 		{
 			_uiDispatcher = uiDispatcher;
 			_pScopePrim = new ScopePrim(_wc.GetDoc(), _wc.IsMetric);
@@ -517,7 +521,7 @@ namespace Sketch.UI.Logic
 				return;
 			}
 
-			_aerialSketch = _annoRect.ASV2Int;
+			_aerialSketch = (AerialSketchInterface)_annoRect.ASV2Int;
 
 			if (_aerialSketch == null)
 			{
@@ -753,7 +757,7 @@ namespace Sketch.UI.Logic
 			PointD pt = rectCenter;
 			pt = pt.Negate();
 			rotateTrans.Translate(pt);
-			rotateTrans.RotateXY(_annoRect.UnderLayImageRotation);
+			rotateTrans.RotateXY(_annoRect.UnderLayImageRotation.ToTurnDegrees());
 			pt = pt.Negate();
 			rotateTrans.Translate(pt);
 
@@ -872,7 +876,7 @@ namespace Sketch.UI.Logic
 				PointD C = PointD.GetMidPoint(_annoRect.TopLeftPoint, _annoRect.BottomRightPoint	);
 				for (int i = 0; i < _perimeter.Count; i++)
 				{
-					_perimeter[i] = _perimeter[i].RotateXY2(-_aerialSketch.NewFlowRotateAngle, C);
+					_perimeter[i] = _perimeter[i].RotateXY((-_aerialSketch.NewFlowRotateAngle).ToTurnDegrees(), C);
 				}
 			}
 
@@ -898,7 +902,7 @@ namespace Sketch.UI.Logic
 			PointD topLeft = _annoRect.TopLeftPoint;
 			PointD center = _annoRect.CenterPointWorld;
 			topLeft -= center;
-			topLeft = topLeft.RotateXY(_annoRect.UnderLayImageRotation);
+			topLeft = topLeft.RotateXY(_annoRect.UnderLayImageRotation.ToTurnDegrees());
 			topLeft += center;
 
 			int tempY, tempX;
@@ -923,7 +927,7 @@ namespace Sketch.UI.Logic
 				return null;
 			}
 			UnProjectData prjData;
-			ConvertPoint(info, UiCore.PT_USE_TYPE.PT_NON_SNAPPING, out prjData);
+			prjData = ConvertPoint(info, UiCore.PT_USE_TYPE.PT_NON_SNAPPING);
 			Busi.TypeIDs typeIds = new Busi.TypeIDs(TypeID.BASIC_PRIM_RECT);
 			_wc.SelectPrim.Select(dp, ref prjData, typeIds);
 

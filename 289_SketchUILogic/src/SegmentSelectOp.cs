@@ -2,11 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sketch.Busi;
-using Sketch.Busi.BusiQuery;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using RC = Sketch.Data.Res.RC;
 
 namespace Sketch.UI.Logic

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.CoreInterface;
 using Sketch.Busi;
-using Sketch.Busi.CAM;
 using Sketch.Sys;
 using Sketch.CoreEnumerations;
 using Sketch.Data.Res;
@@ -30,6 +29,22 @@ namespace Sketch.UI.Logic
         private int _valbenixItemsTooltipCount;
         private TypeIDs _annotationTypes;
         private static readonly int SMART_TAG_RIBBON_COLOR = Busi.View.COLOR_XACT_BLUE;
+
+        /// <summary>
+        /// Written from its uses: WorkspaceController makes the one select op before the engine
+        /// starts, and ResetPrim builds the select primitive once a document is shown. The
+        /// annotation types added in annotation mode are the Anno* types (a guess; the tree
+        /// does not list them).
+        /// </summary>
+        public SelectOp(IWorkspaceController wc) : base(SKT_OP_ID.OP_SELECT, wc)
+        {
+            _buddies = new Bases();
+            _smartTags = new List<SmartTagObject>();
+            _selectionOnLastSmartTagsUpdate = new SktIDs();
+            _annotationTypes = new TypeIDs(TypeID.AnnoArrow, TypeID.AnnoEllipse, TypeID.AnnoFreeForm,
+                TypeID.AnnoLineNew, TypeID.AnnoRectNew);
+        }
+
         public override EDIT_OP_RET Paint(UIInfo info)
         {
             DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
@@ -43,29 +58,29 @@ namespace Sketch.UI.Logic
             Highlight(dp, info);
             
             Selection sel = _wc.GetSelections().FirstOrDefault();
-            bool bShowLevelMsr = _wc.GetView().IsDisplayFlagOn(DISPLAY_FLAGS.VIEW_LEVELMSRS);
+            bool bShowLevelMsr = _wc.GetView().IsDisplayFlagOn(Busi.View.DISPLAY_FLAGS.VIEW_LEVELMSRS);
             Base firstSelObject = sel?.SktObject;
-            TypeID sketchType = firstSelObject?.SketchType ?? TypeID.TYPE_INVALID;
+            TypeID sketchType = firstSelObject?.SketchType ?? TypeID.None;
             // Measurements are drawn when there is a selection or level measurements are on. A
             // selected level needs level measurements turned on, and nothing is drawn while
             // level-plan components are shown in model plans.
-            if ((sel != null || bShowLevelMsr) && (sketchType != TypeID.TYPE_LEVEL || bShowLevelMsr)
+            if ((sel != null || bShowLevelMsr) && (sketchType != TypeID.Level || bShowLevelMsr)
                              && !dp.view.IsExtDisplayFlagOn
-                                 ((ushort)ViewExt.XV_DISPLAY_LEVEL_PLAN_COMPONENTS_IN_MODEL_PLANS))
+                                 (ViewDisplayFlags.EXT_UNSET))
             {
                 var lvl = _wc.GetCurrentLevel();
                 // When the level hides its measurements, only non-level selections still show
                 // theirs.
-                if (lvl.IsOn(Spec.SPEC_HIDE_LEVEL_MEASUREMENTS) && lvl.HideLevelMeasurements)
+                if (lvl.IsOn(Spec.AllowHidePerLevelMeasurements) && lvl.HideLevelMeasurements)
                 {
-                    if (sketchType != TypeID.TYPE_LEVEL)
+                    if (sketchType != TypeID.Level)
                         _measurements.Display(dp);
                 } 
                 else
                     _measurements.Display(dp);
             }
 
-            if (sketchType != TypeID.TYPE_LEVEL)
+            if (sketchType != TypeID.Level)
             {
                 var smartTags = GetSmartTags();
                 smartTags.Display(dp, info);
@@ -76,14 +91,14 @@ namespace Sketch.UI.Logic
                 DisplayEditHandles(dp);
             }
 
-            if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DEBUG_QUADTREE_EXTENTS))
+            if (dp.view.IsDebugFlagOn(DEBUG_FLAGS.DEBUG_QUADTREE))
                 ((Sel)SelectPrim).DisplayQuadTree(dp);
 
             // The opening movement preview is drawn only while a wall-opening measurement drag is
             // running, which StartEditMeasurement starts by calling SetDragStarted(true).
-            if (_prim != null && _prim.IsMsrMode && (sketchType == TypeID.TYPE_WALL_OPENING) && IsDragStarted())
+            if (_prim != null && _prim.IsMsrMode && (sketchType == TypeID.WallOpening) && IsDragStarted())
             {
-                dp.dispFlags = DisplayFlagBit.DISPFLG_DRAGGING;
+                dp.dispFlags = Busi.DisplayFlags.DRAGGED;
                 ((Sel)SelectPrim).DisplayWallOpeningMovement(dp);
             }
             return EDIT_OP_RET.OPR_SUCCESS;
@@ -99,9 +114,9 @@ namespace Sketch.UI.Logic
             }
 
             //edit wall width
-            if (selectedObjects[0].IsA(TypeID.TYPE_WALL))
+            if (selectedObjects[0].IsA(TypeID.Wall))
             {
-                _prim.SetupMsrMode(SKT_EH_TYPE_ID.SKTEH_WALL_VECTOR_MOVE, _wc.GetSelections());
+                _prim.SetupMsrMode(SKT_EH_TYPE_ID.SKT_EHT_MSR_WALL, _wc.GetSelections());
                 var pWall = _prim.GetFirstSelectedWall();
                 Debug.Assert(pWall != null);
                 if (pWall != null)
@@ -115,7 +130,7 @@ namespace Sketch.UI.Logic
                         var thisMsr = _measurements[msrN];
                         // The vector-length measurement is copied and made editable so that it
                         // edits the wall width. Only the first match is used.
-                        if (thisMsr.GetID() == (byte)MSR_TYPE.LNR_MSR_VECTOR_LENGTH)
+                        if (thisMsr.GetID() == (byte)MSR_TYPE.MSR_SURFACE_0)
                         {
                             var pTemp = thisMsr.CreateCopy();
                             pTemp.SetStatic(false);
@@ -127,7 +142,7 @@ namespace Sketch.UI.Logic
                     }
 
                     var ptVec = pWall.GetVector();
-                    UpdateNewEditHandles(pWall, EditHandleMsrMode.WallVectorMoveMsrMode, IDMethods.SKT_NULL_ID, ptVec);
+                    UpdateNewEditHandles(pWall, EditHandleMsrMode.DRAG_MSR, SktID.None, ptVec);
 
                     var lvl = _wc.GetCurrentLevel();
                     // The rooms on both sides of the wall are collected, leaving out invalid IDs,
@@ -146,13 +161,13 @@ namespace Sketch.UI.Logic
                 return;
             }
             // edit opening width
-            if (selectedObjects[0].IsA(TypeID.TYPE_WALL_OPENING))
+            if (selectedObjects[0].IsA(TypeID.WallOpening))
             {
                 // Marks the drag as started so Paint shows the opening movement preview during the
                 // edit.
                 SetDragStarted(true);
 
-                _prim.SetupMsrMode(SKT_EH_TYPE_ID.SKTEH_WALL_VECTOR_MOVE, _wc.GetSelections());
+                _prim.SetupMsrMode(SKT_EH_TYPE_ID.SKT_EHT_MSR_WALL, _wc.GetSelections());
 
                 ((Sel)_prim).SetupWallOpeningMsrMode(selectedObjects[0] as WallOpening);
 
@@ -193,7 +208,7 @@ namespace Sketch.UI.Logic
             if (tempOpening != null && newOpening != null)
             {
                 tempOpening.Width = newOpening.Width;
-                Busi.Property.UpdateAfterSetProperty(_wc.SktDoc, tempOpening.GetLevel(), UpdateType.UPDATE_EXCITABLE_PROPERTY_CHANGED);
+                Busi.Property.UpdateAfterSetProperty(_wc.SktDoc, tempOpening.GetLevel(), UpdateType.CHANGED);
                 IHost host = _wc.IHost;
                 Group grp = tempOpening.GetGroup();
                 GroupingElement ge = new GroupingElement();
@@ -223,7 +238,7 @@ namespace Sketch.UI.Logic
         {
             var selectedObjects = _wc.GetSelectedObjs();
             if (selectedObjects == null || selectedObjects.Length != 1 ||
-                !selectedObjects[0].IsA(TypeID.TYPE_WALL_OPENING))
+                !selectedObjects[0].IsA(TypeID.WallOpening))
                 return null;
 
             return selectedObjects[0] as WallOpening;
@@ -233,7 +248,7 @@ namespace Sketch.UI.Logic
         {
             // Order matters here: measurement mode is switched off and the temporary opening
             // dropped before the measurements are rebuilt from the real opening.
-            _prim.SetupMsrMode(SKT_EH_TYPE_ID.SKTEH_NULL, _wc.GetSelections());
+            _prim.SetupMsrMode(SKT_EH_TYPE_ID.SKT_EHT_INVALID, _wc.GetSelections());
 
             _measurements.Clear();
 
@@ -280,11 +295,11 @@ namespace Sketch.UI.Logic
 
         EditOp CreateMultiPurposeOp(EditHandle pSrch)
         {
-            if (pSrch != null && pSrch.ObjPtr != null && pSrch.ObjPtr.IsA(TypeID.TYPE_WALL_VERT))
+            if (pSrch != null && pSrch.ObjPtr != null && pSrch.ObjPtr.IsA(TypeID.LevelVertex))
             {
                 MultiPurposeOp pNextOp = new MultiPurposeOp(_wc);
                 // Defaults to the vector length measurement when no measurement is being edited.
-                var eMsrType = _editedMsr != null ? (MSR_TYPE)_editedMsr.GetID() : MSR_TYPE.LNR_MSR_VECTOR_LENGTH;
+                var eMsrType = _editedMsr != null ? (MSR_TYPE)_editedMsr.GetID() : MSR_TYPE.MSR_SURFACE_0;
                 pNextOp.InitializeWallVertexMove(eMsrType, pSrch.ObjPtr.ID);
                 return pNextOp;
             }
@@ -337,7 +352,7 @@ namespace Sketch.UI.Logic
                 if (_wc.IsMultiSelectMode || _wc.IsMultiSelectByDefault)
                 {
                     GetCurrentSelectionType(oldSelection);
-                    if (oldSelection.OnlyContainsType(TypeID.TYPE_LEVEL))
+                    if (oldSelection.OnlyContainsType(TypeID.Level))
                     {
                         oldSelection.Clear();
                         _wc.ClearSelections();
@@ -405,7 +420,7 @@ namespace Sketch.UI.Logic
                                 var candidateSelection = pTarget.GetCustomMultiSelectionCandidates(oldSelection);
                                 candidates.AddRange(candidateSelection);
                             }
-                            else if (_wc.GetView().IsExtDisplayFlagOn((ushort)ViewExt.XV_DISPLAY_SKYNET_DATA) && pTarget.ShouldUseCustomSkyNetSelection())
+                            else if (_wc.GetView().IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.SkyNet) && pTarget.ShouldUseCustomSkyNetSelection())
                             {
                                 var candidateSelection = pTarget.GetCustomSkyNetSelectionCandidates();
                                 candidates.AddRange(candidateSelection);
@@ -445,10 +460,10 @@ namespace Sketch.UI.Logic
 
         public override EDIT_OP_RET Timer(UInt16 id)
         {
-			if (id == (ushort)Timers.TIMER_TOOLTIP)
+			if (id == (ushort)UiCore.TIMER_ID.TIMER_TOOLTIP)
 			{
 				_wc.SendUINotification(UINotification.RENAME);
-                _wc.SendUINotification(UINotification.STOP_TIMER, (int)Timers.TIMER_TOOLTIP);
+                _wc.SendUINotification(UINotification.STOP_TIMER, (int)UiCore.TIMER_ID.TIMER_TOOLTIP);
 				return EDIT_OP_RET.OPR_SUCCESS;
 			}
 			return base.Timer (id);
@@ -460,7 +475,7 @@ namespace Sketch.UI.Logic
         {
             switch (msg)
             {
-                case MESSAGE_ID.MODE_KEY_ESCAPE:
+                case MESSAGE_ID.SKE_ESCAPE:
                     {
                         Abort();
                         KeyboardState = KEYBOARD_STATE.KB_INACTIVE;
@@ -503,15 +518,15 @@ namespace Sketch.UI.Logic
                             {
                                 // A free-standing wall with a null handle type does not start the
                                 // shortcut operation.
-                                if (pActiveHandle.HandleType == SKT_EH_TYPE_ID.SKTEH_NULL && pActiveHandle.ObjPtr.IsA(TypeID.TYPE_WALL))
+                                if (pActiveHandle.HandleType == SKT_EH_TYPE_ID.SKT_EHT_INVALID && pActiveHandle.ObjPtr.IsA(TypeID.Wall))
                                 {
                                     var pActiveWall = pActiveHandle.ObjPtr as Wall;
-                                    if (pActiveWall.IsA(TypeID.TYPE_WALL) && pActiveWall.IsFreeStanding())
+                                    if (pActiveWall.IsA(TypeID.Wall) && pActiveWall.IsFreeStanding())
                                     {
                                         return EDIT_OP_RET.OPR_NOT_HANDLED;
                                     }
                                 }
-                                _nextEditOp = EditOp.CreateNextOp(pActiveHandle, _wc);
+                                _nextEditOp = EditOp.CreateNextOp(pActiveHandle, _wc, info);
                                 ClearMeasurements();
                                 ResetHighlight();
                                 _nextEditOp.UpdateSelection(pActiveHandle);
@@ -638,7 +653,7 @@ namespace Sketch.UI.Logic
             
             _measurements.Clear();
             Selection first = sel.FirstOrDefault();
-            bool bShowLevelMsr = v.IsDisplayFlagOn(DISPLAY_FLAGS.VIEW_LEVELMSRS);
+            bool bShowLevelMsr = v.IsDisplayFlagOn(Busi.View.DISPLAY_FLAGS.VIEW_LEVELMSRS);
 
             // With nothing selected, only the current level's measurements are shown, and only
             // when level measurements are on and the level does not hide them.
@@ -660,7 +675,7 @@ namespace Sketch.UI.Logic
                     Base pObj = obj?.SktObject;
                     // A selected level adds measurements only when level measurements are on;
                     // objects that hide their measurements are skipped.
-                    if (pObj != null && (!pObj.IsA(TypeID.TYPE_LEVEL) || bShowLevelMsr) && !pObj.IsHideMeasurements())
+                    if (pObj != null && (!pObj.IsA(TypeID.Level) || bShowLevelMsr) && !pObj.IsHideMeasurements())
                     {
                         pObj.GetMeasurements(_measurements, uint.MaxValue, _wc.ViewIs3D);
                     }
@@ -708,7 +723,7 @@ namespace Sketch.UI.Logic
                 Base pBase = candidates[i];
                 // In annotation mode, object labels are not selected. Per the existing comment,
                 // the annotations belong to the labels and are needed for the dxf/pdf output.
-                if (_wc.IsModeOn(MESSAGE_ID.MODE_ON_ANNOTATION) && pBase.IsA(TypeID.TYPE_LBL_NAME) && ((Lbl)pBase).IsObjectLabel())
+                if (_wc.IsModeOn(MESSAGE_ID.MODE_ON_ANNOTATION) && pBase.IsA(TypeID.Lbl) && ((Lbl)pBase).IsObjectLabel())
                 {
                     // don't select labels here because we need annotations for the dxf/pdf and everything belongs to the labels
                     continue;
@@ -716,7 +731,7 @@ namespace Sketch.UI.Logic
 
                 // Roofs get no buddies. Because others is never cleared, buddies gathered for
                 // earlier candidates stay in the list for later ones.
-                if (!pBase.IsA(TypeID.TYPE_STD_ROOF))
+                if (!pBase.IsA(TypeID.StdRoof2))
                     ((Sel)SelectPrim).GetBuddies(pBase, others, pt, dp);
 
                 // The main candidate is put at index 0 so it is processed first, and its own state
@@ -742,8 +757,8 @@ namespace Sketch.UI.Logic
                         _wc.AddSelection(pExtra, false, dp.attachRef.var);
 
                         // find walls composite with
-                        if (pExtra.IsA(TypeID.TYPE_WALL, false) || pExtra.IsA(TypeID.TYPE_STAIRCASE_WALL, false) ||
-                            pExtra.IsA(TypeID.TYPE_OPENING, false) || pExtra.IsA(TypeID.TYPE_DOOR_OPENING, false))
+                        if (pExtra.IsA(TypeID.Wall, false) || pExtra.IsA(TypeID.StaircaseWall, false) ||
+                            pExtra.IsA(TypeID.WallOpening, false) || pExtra.IsA(TypeID.WallOpening, false))
                         {
                             FindCompositeWalls((Wall)pExtra, true);
                         }
@@ -753,8 +768,8 @@ namespace Sketch.UI.Logic
                         _wc.RemoveSelection(pExtra, false, dp.attachRef.var);
 
                         // find walls composite with
-                        if (pExtra.IsA(TypeID.TYPE_WALL, false) || pExtra.IsA(TypeID.TYPE_STAIRCASE_WALL, false) ||
-                            pExtra.IsA(TypeID.TYPE_OPENING, false) || pExtra.IsA(TypeID.TYPE_DOOR_OPENING, false))
+                        if (pExtra.IsA(TypeID.Wall, false) || pExtra.IsA(TypeID.StaircaseWall, false) ||
+                            pExtra.IsA(TypeID.WallOpening, false) || pExtra.IsA(TypeID.WallOpening, false))
                         {
                             FindCompositeWalls((Wall)pExtra, false);
                         }
@@ -779,7 +794,7 @@ namespace Sketch.UI.Logic
         void FindCompositeWalls(Wall pWall, bool addFlag)
         {
             //If Valbenix tab is activated, avoid adding Valbenix items to selections
-            if (_wc.GetSelections().ObjectType == TypeID.TYPE_INVALID)
+            if (_wc.GetSelections().ObjectType == TypeID.None)
                 return;
 
             FindAdjCollinearWalls(pWall, out Wall wall1, out Wall wall2);
@@ -832,7 +847,7 @@ namespace Sketch.UI.Logic
 
             var pComposite = ehl.Find(pWall);
 
-            if (pWall.IsA(TypeID.TYPE_STAIRCASE_WALL))
+            if (pWall.IsA(TypeID.StaircaseWall))
             {
                 var getStairCaseWall = pWall as StaircaseWall;
                 var x = getStairCaseWall.BelongToRoomUnder;
@@ -891,11 +906,11 @@ namespace Sketch.UI.Logic
             for (int i = 0, iC = ehl.Count; i < iC; i++)
             {
                 var pObj = ehl[i].ObjPtr;
-                if (pObj.IsA(TypeID.TYPE_WALL))
+                if (pObj.IsA(TypeID.Wall))
                 {
                     var pTemp = (Wall)pObj;
                     if (pWall != pTemp && pWall.GetSharedVert(pTemp).IsValid() &&  //check shared vert
-                           pWall.IsCoalescable(pTemp))
+                           pWall.IsCoalescable(pTemp, true))
                     {
                         if (pWall1 == null)
                             pWall1 = pTemp;
@@ -946,7 +961,7 @@ namespace Sketch.UI.Logic
                 _roofFaceHighlightID = "";
                 // The face reference is kept only for roof faces; Highlight uses a non-empty value
                 // to highlight matching roof faces and their walls.
-                if (_pTarget.IsA(TypeID.TYPE_ROOF_FACE) || _pTarget.IsA(TypeID.TYPE_STD_ROOF_FACE)) // must be non-null AND pointing to StdRoof2
+                if (_pTarget.IsA(TypeID.Roof2) || _pTarget.IsA(TypeID.StdRoof2)) // must be non-null AND pointing to StdRoof2
                     _roofFaceHighlightID = dp.attachRef.var;
 
                 _buddies.Clear();
@@ -961,7 +976,7 @@ namespace Sketch.UI.Logic
         private void Highlight(DisplayParams dp, UIInfo info)
         {
             // use local copy in case object is deleted
-            if (_pTarget != null && !_pTarget.IsA(TypeID.TYPE_LEVEL) && info != null &&
+            if (_pTarget != null && !_pTarget.IsA(TypeID.Level) && info != null &&
                 _pScopePrim != null && info.MouseInsideClient &&
                !_pScopePrim.Loaded() &&
                 _pTarget.CanSelect(dp))
@@ -971,14 +986,14 @@ namespace Sketch.UI.Logic
                 uint oldFlags = dp.dispFlags;
                 try
                 {
-                    dp.dispFlags.SetFlag(DISPLAY_PASSES.DPF_HIGHLIGHTED);
-                    if (dp.view.Type == View.ViewType.ELEV_VIEW) //elevation view is visialized by wallBase only which is not within level objects.
+                    dp.dispFlags |= Busi.DisplayFlags.HILITE;
+                    if (dp.view.Type == View.ViewType.Elevation) //elevation view is visialized by wallBase only which is not within level objects.
                     {
                         _pTarget.ElevationDisplay(dp);
                     }
-                    else if (dp.view.IsExtDisplayFlagOn((ushort)ViewExt.XV_DISPLAY_SKYNET_DATA))
+                    else if (dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.SkyNet))
                     {
-                        dp.view.AddHighlightedObj(_pTarget.ID, SktFaceID.SKTFACE_NULL);
+                        dp.view.AddHighlightedObj(_pTarget.ID, SktFaceID.None);
                         _pTarget.SkyNetDisplay(dp);
                         dp.view.ClearHighlightedObjs();
                     }
@@ -989,7 +1004,7 @@ namespace Sketch.UI.Logic
                         if (_roofFaceHighlightID.Length > 0)
                         {
                             dp.attachRef.var = _roofFaceHighlightID;
-                            if (_pTarget.IsA(TypeID.TYPE_STD_ROOF))
+                            if (_pTarget.IsA(TypeID.StdRoof2))
                             {
                                 var pTargetRoof = _pTarget as StdRoof2;
                                 if (pTargetRoof != null)
@@ -1000,13 +1015,13 @@ namespace Sketch.UI.Logic
                                         if (Roof2.DoesVarMatchAnyCalcIds(dp.attachRef.var, faceId))
                                         {
                                             if (pFace.RoofWallID.IsValid())
-                                                dp.view.AddHighlightedObj(pFace.RoofWallID, SktFaceID.SKTFACE_NULL);
+                                                dp.view.AddHighlightedObj(pFace.RoofWallID, SktFaceID.None);
                                         }
                                     }
                                 }
                             }
                         }
-                        dp.view.AddHighlightedObj(_pTarget.ID, SktFaceID.SKTFACE_NULL);
+                        dp.view.AddHighlightedObj(_pTarget.ID, SktFaceID.None);
                         _pTarget.PlanDisplay(dp);
                         dp.view.ClearHighlightedObjs();
                     }
@@ -1015,11 +1030,11 @@ namespace Sketch.UI.Logic
                     {
                         if (otherObjectToHighlight is not null)
                         {
-                            if (dp.view.Type == View.ViewType.ELEV_VIEW) //elevation view is visialized by wallBase only which is not within level objects.
+                            if (dp.view.Type == View.ViewType.Elevation) //elevation view is visialized by wallBase only which is not within level objects.
                             {
                                 otherObjectToHighlight.ElevationDisplay(dp);
                             }
-                            else if (dp.view.IsExtDisplayFlagOn((ushort)ViewExt.XV_DISPLAY_SKYNET_DATA))
+                            else if (dp.view.IsExtDisplayFlagOn((uint)SysCore.DisplayFlagsExt.SkyNet))
                             {
                                 otherObjectToHighlight.SkyNetDisplay(dp);
                             }
@@ -1071,7 +1086,7 @@ namespace Sketch.UI.Logic
         public bool GetSelectionPropertyHotspot(out PointD screenPt)
         {
             screenPt = PointD.Origin;
-            var smartTag = GetSmartTags().GetComponent(Sys.SysCore.ImageTags.PROPS);
+            var smartTag = GetSmartTags().GetComponent(Sys.SysCore.ImageTags.Properties);
             if (smartTag == null)
                 return false;
             screenPt = smartTag.ScreenAnchor;
@@ -1088,11 +1103,11 @@ namespace Sketch.UI.Logic
             foreach (var sel in selections)
             {
                 ExteriorSurface extSurf;
-                if (sel.SktObject.IsA(TypeID.TYPE_EXT_SURF))
+                if (sel.SktObject.IsA(TypeID.ExteriorSurface))
                 {
                     extSurf = sel.SktObject as ExteriorSurface;
                 }
-                else if (sel.SktObject.IsA(TypeID.TYPE_MATERIALSHAPE))
+                else if (sel.SktObject.IsA(TypeID.MaterialShape))
                 {
                     var matShape = sel.SktObject as MaterialShape;
                     extSurf = matShape.SurfaceObj as ExteriorSurface;
@@ -1107,12 +1122,12 @@ namespace Sketch.UI.Logic
 
                 foreach (var shape in extSurf.GetMaterialShapesOnMe())
                 {
-                    var tag = new SmartTagObject(SysCore.ImageTags.MATERIAL,
+                    var tag = new SmartTagObject(SysCore.ImageTags.MaterialProperties,
                         wc,
-                        SysCore.ImageTags.PROPS,
+                        SysCore.ImageTags.Properties,
                         "ToolBars.MainToolBar.properties24.png",
                         imageDimension,
-                        RC.SketchCursors.CUR_WALLFACE_IS_POINTED_TO,
+                        RC.SketchCursors.ARROW,
                         shape
                         );
                     tag.ToolTipText = RS.MENU_PROPERTIES;
@@ -1126,7 +1141,7 @@ namespace Sketch.UI.Logic
                     }));
                     tag.SetMouseOverHandler(((t, info) =>
                     {
-                        wc.GetView()?.AddHighlightedObj(shape.ID, SktFaceID.SKTFACE_NULL);
+                        wc.GetView()?.AddHighlightedObj(shape.ID, SktFaceID.None);
                     }));
                     tags.Add(tag);
                 }
@@ -1136,12 +1151,12 @@ namespace Sketch.UI.Logic
                 // count.
                 if (tags.Count > 0)
                 {
-                    var tag = new SmartTagObject(SysCore.ImageTags.MATERIAL,
+                    var tag = new SmartTagObject(SysCore.ImageTags.MaterialProperties,
                         wc,
-                        SysCore.ImageTags.MATERIAL,
+                        SysCore.ImageTags.MaterialProperties,
                         "ToolBars.MainToolBar.properties24.png",
                         imageDimension,
-                        RC.SketchCursors.CUR_WALLFACE_IS_POINTED_TO,
+                        RC.SketchCursors.ARROW,
                         extSurf);
                     tag.ToolTipText = RS.MENU_PROPERTIES;
                     tag.SetMouseLButtonUpHandler(((t, info) =>
@@ -1162,12 +1177,12 @@ namespace Sketch.UI.Logic
         {
             var tags = new List<SmartTagObject>();
             bool useNewTextures = UseNewTexturesUI(wc);
-            var propsTag = new SmartTagObject(SysCore.ImageTags.PROPS,
+            var propsTag = new SmartTagObject(SysCore.ImageTags.Properties,
                     wc,
-                    SysCore.ImageTags.PROPS,
+                    SysCore.ImageTags.Properties,
                     useNewTextures ? "ToolBars.MainToolBar.properties24_new.png" : "ToolBars.MainToolBar.properties24.png",
                     imageDimension,
-                    RC.SketchCursors.CUR_WALLFACE_IS_POINTED_TO,
+                    RC.SketchCursors.ARROW,
                     null);
             propsTag.ToolTipText = RS.MENU_PROPERTIES;
             propsTag.SetMouseLButtonUpHandler(((tag, info) =>
@@ -1178,12 +1193,12 @@ namespace Sketch.UI.Logic
 
             if (useNewTextures)
             {
-                var texturesTag = new SmartTagObject(SysCore.ImageTags.TEXTURES,
+                var texturesTag = new SmartTagObject(SysCore.ImageTags.Textures,
                     wc,
-                    SysCore.ImageTags.TEXTURES,
+                    SysCore.ImageTags.Textures,
                     "ToolBars.MainToolBar.texture24.png",
                     imageDimension,
-                    RC.SketchCursors.CUR_WALLFACE_IS_POINTED_TO,
+                    RC.SketchCursors.ARROW,
                     null);
                 texturesTag.ToolTipText = RS.TEXTURES;
                 // The dialog opens just off the tag's menu anchor, shifted by (-1, -2).
@@ -1208,12 +1223,12 @@ namespace Sketch.UI.Logic
                 int count = polys.Count;
                 if (count > 0)
                 {
-                    var roomTag = new SmartTagObject(SysCore.ImageTags.GENERATE_ROOM,
+                    var roomTag = new SmartTagObject(SysCore.ImageTags.GenerateRooms,
                         wc,
-                        SysCore.ImageTags.GENERATE_ROOM,
+                        SysCore.ImageTags.GenerateRooms,
                         useNewTextures ? "ToolBars.MainToolBar.generate_rooms24.png" : "ToolBars.MainToolBar.room_sm.png",
                         imageDimension,
-                        RC.SketchCursors.CUR_WALLFACE_IS_POINTED_TO,
+                        RC.SketchCursors.ARROW,
                         null);
                     roomTag.ToolTipText = RS.MENU_GENERATE_ROOMS_FROM_SURFS;
                     var tempTag = wc.SktDoc.Manager.CreateTempContainer();
@@ -1266,6 +1281,26 @@ namespace Sketch.UI.Logic
         }
 
         /// <summary>
+        /// The screen point the selection's smart tags hang from: the top right corner of the
+        /// selected objects' bounding cube, projected as LevelSliceOp projects its hot spots.
+        /// False when nothing with extents is selected.
+        /// </summary>
+        private bool GetSmartTagsAnchor(out PointD anchor)
+        {
+            anchor = new PointD();
+            var cube = BoundingCube.Empty;
+            foreach (var sel in _wc.GetSelections())
+            {
+                if (sel.SktObject != null)
+                    cube = cube + sel.SktObject.GetBoundingCube(null);
+            }
+            if (cube.IsEmpty())
+                return false;
+            anchor = _wc.Engine.Project(cube.TopRightXY);
+            return true;
+        }
+
+        /// <summary>
         /// Get the smart tags component that draws the smart tags.
         /// </summary>
         private SmartTagComponent GetSmartTags()
@@ -1296,7 +1331,7 @@ namespace Sketch.UI.Logic
             if (!UseNewTexturesUI(_wc))
             {
                 var tagBar = new SmartTagContainer(_wc,
-                    new StripLayoutEngine(imageDimension, 12),
+                    new StripLayoutEngine(imageDimension, 12, true),
                     null);
                 tagBar.ScreenAnchor = anchor;
                 foreach (var tag in _smartTags)
@@ -1308,8 +1343,9 @@ namespace Sketch.UI.Logic
 
             var ribbon = new SmartTagRibbon(_wc,
                 SMART_TAG_RIBBON_COLOR,
-                xOffset: 8.0,
-                yOffset: 12);
+                8.0,
+                12.0,
+                true);
             ribbon.ScreenAnchor = anchor;
             foreach (var tag in _smartTags)
             {

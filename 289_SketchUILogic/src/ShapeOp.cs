@@ -4,7 +4,7 @@ using Sketch.Busi;
 using Sketch.CoreEnumerations;
 using Sketch.Sys;
 using Sketch.Interface.Extras;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using DOUBLE = System.Double;
 
 namespace Sketch.UI.Logic
@@ -28,6 +28,13 @@ namespace Sketch.UI.Logic
 		protected bool _isBreak; // flag that is set when op breaks up due to Cngs
 
 		protected EditHandle _editHandle;
+
+		/// <summary>Written from the derived ops' calls (RefShapeOp, MaterialShapeOp): the op
+		/// works through the given shape primitive.</summary>
+		protected ShapeOp(SKT_OP_ID id, IWorkspaceController wc, ShapePrim shapePrim) : base(id, wc)
+		{
+			_prim = _shapePrim = shapePrim;
+		}
 
 		#endregion
 		#region methods

@@ -5,7 +5,7 @@ using Sketch.CoreEnumerations;
 using Sketch.Data.Res;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -42,7 +42,7 @@ namespace Sketch.UI.Logic
 		#region construction
 
 		public SkyNetCorrespondenceSelectOp(IWorkspaceController wc)
-			: base(SKT_OP_ID.ROOF_PLANNER_CLICK_CORRESPONDENCE, wc)
+			: base(SKT_OP_ID.OP_SKY_NET_CORRESPONDENCE_SELECT, wc)
 		{
 			var dispParams = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 			//FYI: Sel needs bi-directional reference with EditOp, and will set itself up in constructor
@@ -89,7 +89,7 @@ namespace Sketch.UI.Logic
 				_wc.AddUndo();
 				// If correspondence setup fails, the undo just pushed is removed so an empty undo
 				// step isn't left behind.
-				if (!skyNet.SetupCorrespondenceMove(_correspondence, pt, ref _startPt, ref _lastPt, ref _selectedFaceIDs))
+				if (!skyNet.SetupCorrespondenceMove(_correspondence, pt, ref _startPt, ref _lastPt, out _selectedFaceIDs))
 				{
 					_wc.PopUndo();
 					return EDIT_OP_RET.OPR_ERROR;
@@ -278,8 +278,8 @@ namespace Sketch.UI.Logic
 				if (imagePointFirstCorr is null || imagePointSecondCorr is null)
 					return false;
 
-				var firstRoofWirePoint = imagePointFirstCorr.Parent.IsA(TypeID.ROOF_WIRE_POINT) ? (RoofWirePoint)imagePointFirstCorr.Parent : null;
-				var secondRoofWirePoint = imagePointSecondCorr.Parent.IsA(TypeID.ROOF_WIRE_POINT) ? (RoofWirePoint)imagePointSecondCorr.Parent : null;
+				var firstRoofWirePoint = imagePointFirstCorr.Parent.IsA(TypeID.RoofWirePoint) ? (RoofWirePoint)imagePointFirstCorr.Parent : null;
+				var secondRoofWirePoint = imagePointSecondCorr.Parent.IsA(TypeID.RoofWirePoint) ? (RoofWirePoint)imagePointSecondCorr.Parent : null;
 				if (firstRoofWirePoint == null || secondRoofWirePoint == null)
 					return false;
 
@@ -315,9 +315,9 @@ namespace Sketch.UI.Logic
 				if (imagePointFirstCorr is null || imagePointSecondCorr is null || imagePointThirdCorr is null)
 					return false;
 
-				var firstRoofWirePoint = imagePointFirstCorr.Parent.IsA(TypeID.ROOF_WIRE_POINT) ? (RoofWirePoint)imagePointFirstCorr.Parent : null;
-				var secondRoofWirePoint = imagePointSecondCorr.Parent.IsA(TypeID.ROOF_WIRE_POINT) ? (RoofWirePoint)imagePointSecondCorr.Parent : null;
-				var thirdRoofWirePoint = imagePointThirdCorr.Parent.IsA(TypeID.ROOF_WIRE_POINT) ? (RoofWirePoint)imagePointThirdCorr.Parent : null;
+				var firstRoofWirePoint = imagePointFirstCorr.Parent.IsA(TypeID.RoofWirePoint) ? (RoofWirePoint)imagePointFirstCorr.Parent : null;
+				var secondRoofWirePoint = imagePointSecondCorr.Parent.IsA(TypeID.RoofWirePoint) ? (RoofWirePoint)imagePointSecondCorr.Parent : null;
+				var thirdRoofWirePoint = imagePointThirdCorr.Parent.IsA(TypeID.RoofWirePoint) ? (RoofWirePoint)imagePointThirdCorr.Parent : null;
 				if (firstRoofWirePoint is null || secondRoofWirePoint is null || thirdRoofWirePoint is null)
 					return false;
 
@@ -347,7 +347,7 @@ namespace Sketch.UI.Logic
 			else
 			{
 				//Check SkyNetPrim::IsRoofWireCandidate and the SetupMove function for more details.
-				if (_correspondence.Mode == CorrespondenceType.ROOF_LINES)
+				if (_correspondence.Mode == CorrespondenceType.SlopeSetting)
 				{
 					//If dragging the vertical component of a roof wire point, where correspondence has already been updated, need to reset
 					if (_correspondence.RelativeDifference.GT(AVG_SLOPE_RANGE) || double.IsNaN(_correspondence.RelativeDifference))
@@ -387,14 +387,14 @@ namespace Sketch.UI.Logic
 			dp.engine.SetPenColor(penColor);
 			dp.engine.SetLineWidth(2);
 			dp.engine.SetFillColor(penColor);
-			dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+			dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 			
 			dp.engine.Line(_startPt, clickPt);
 			
 			//Arrow head
 			var arrow = new Polygon();
 			CalcArrowHead(arrow, clickPt, PointD.NormalizedVector(_startPt, clickPt), 190.5);
-			dp.engine.Polygon(arrow, RenderFillType.FILL_ALWAYS);
+			dp.engine.Polygon(arrow, RenderFillType.RFT_FILL);
 		}
 
 		#endregion

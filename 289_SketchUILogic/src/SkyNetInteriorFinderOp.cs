@@ -29,7 +29,7 @@ namespace Sketch.UI.Logic
         private List<string> _toolTips;
 
         public SkyNetInteriorFinderOp(WorkspaceController wc)
-            : base(SKT_OP_ID.SOL_INTERIOR_EDGE_FINDER, wc)
+            : base(SKT_OP_ID.OP_SKY_NET_INTERIOR_FINDER, wc)
         {
         }
 
@@ -58,7 +58,7 @@ namespace Sketch.UI.Logic
 
             if(_previewEdges != null && _previewEdges.Count > 0)
             {
-                dp.engine.SetLineStyle(RenderLineStyle.SOLID);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
                 dp.engine.SetLineWidth(4);
 
                 foreach(ASV2Edge edge in _previewEdges)
@@ -67,7 +67,7 @@ namespace Sketch.UI.Logic
                     int color = SysCore.STDCOLOR_GRAY;
                     switch(edge.LineType)
                     {
-                        case RoofWireLineType.RIDGE:
+                        case RoofWireLineType.Ridge:
                             color = SysCore.STDCOLOR_SLATE_BLUE;
                             break;
                         case RoofWireLineType.FORCED:
@@ -90,7 +90,7 @@ namespace Sketch.UI.Logic
             if(IsOrthoConstrain() && _snapLines != null && _snapLines.Count > 0)
             {
                 dp.engine.SetLineWidth(1);
-                dp.engine.SetLineStyle(RenderLineStyle.SHORT_DASH);
+                dp.engine.SetLineStyle(RenderLineStyle.RLS_DASH);
                 dp.engine.SetPenColor(SysCore.STDCOLOR_HIGHLIGHT);
                 foreach(AerialSnapLine snapLine in _snapLines)
                 {
@@ -115,7 +115,7 @@ namespace Sketch.UI.Logic
             PointD p = info.GetCursorPos(usePtAs);
             PointD snappedP;
             // The press point is stored already snapped, so a drag starts from a grid point.
-            _snapGrid.SnapToGrid(dp, p, out snappedP, ref _snapLines, IsOrthoConstrain());
+            _snapGrid.SnapToGrid(dp, p, out snappedP, out _snapLines, IsOrthoConstrain());
             _mouseDownPt = snappedP;
             _wc.SendUINotification(UINotification.INVALIDATE_ONLY);
             return UiCore.EDIT_OP_RET.OPR_SUCCESS;
@@ -148,7 +148,7 @@ namespace Sketch.UI.Logic
                 PointD snappedP = new PointD();
                 // This snap always uses the ortho-style snap, whatever the current constraint
                 // state.
-                _snapGrid.SnapToGrid(dp, p, out snappedP, ref _snapLines, true);
+                _snapGrid.SnapToGrid(dp, p, out snappedP, out _snapLines, true);
 
                 List<List<ASV2Edge>> previousPossibleEdges = _possibleEdges;
                 _possibleEdges = _lineFinder.GetAllPossibleEdgesAtPoint(snappedP);
@@ -166,7 +166,7 @@ namespace Sketch.UI.Logic
                     _previewEdges = _possibleEdges[_currentPreviewIndex];
                 }
 
-                _wc.GetDoc().SetModified();
+                _wc.GetDoc().SetModified(true);
             }
 
             // Clearing the press point stops later moves from being treated as a drag.
@@ -191,16 +191,16 @@ namespace Sketch.UI.Logic
                 {
                     // While dragging in ortho mode, the end point is snapped relative to the press
                     // point rather than on its own.
-                    _snapGrid.SnapToGrid(dp, _mouseDownPt.Value, curP, out snappedCurP, ref _snapLines);
+                    _snapGrid.SnapToGrid(dp, _mouseDownPt.Value, curP, out snappedCurP, out _snapLines);
                 }
                 else
                 {
-                    _snapGrid.SnapToGrid(dp, curP, out snappedCurP, ref _snapLines, true);
+                    _snapGrid.SnapToGrid(dp, curP, out snappedCurP, out _snapLines, true);
                 }
             }
             else
             {
-                _snapGrid.SnapToGrid(dp, curP, out snappedCurP, ref _snapLines, false);
+                _snapGrid.SnapToGrid(dp, curP, out snappedCurP, out _snapLines, false);
             }
 
             if(info.IsLButtonDown() && _mouseDownPt != null)
@@ -321,7 +321,7 @@ namespace Sketch.UI.Logic
                 if(asv2Edge.LineType == RoofWireLineType.OTHER)
                 {
                     //we are setting the line type of this edge we need to set the line type... bad enum value.
-                    asv2Edge.LineType = RoofWireLineType.NONE;
+                    asv2Edge.LineType = RoofWireLineType.None;
                 }
                 rwls.Add(_rwf.AddLine(asv2Edge.LineSeg, -1, asv2Edge.LineType));
             }
@@ -359,7 +359,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MSG_ID_KC_EXIT_EDIT:
                     return UiCore.EDIT_OP_RET.OPR_DONE;
 
-                case MESSAGE_ID.MSG_ID_KC_TAB:
+                case MESSAGE_ID.SKE_TAB:
                     {
                         // Tab moves forward through the sets; Shift+Tab moves back.
                         IncrementEdgeSetIndex(false == this._wc.IsShiftMode);

@@ -3,7 +3,7 @@ using Sketch.Busi;
 using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -34,7 +34,7 @@ namespace Sketch.UI.Logic
 		#region construction
 
 		public SkyNetOp(WorkspaceController wc)
-			: base(SKT_OP_ID.ROOF_PLANNER_LINE, (IWorkspaceController)wc)
+			: base(SKT_OP_ID.OP_SKY_NET, (IWorkspaceController)wc)
 		{
 			var doc = _wc.GetDoc();
 			_prim = new SkyNetPrim(doc, _wc.GetView());

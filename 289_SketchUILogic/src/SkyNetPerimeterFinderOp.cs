@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using Sketch.Busi;
-using Sketch.Busi.Data.OOTV2;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -38,7 +37,7 @@ namespace Sketch.UI.Logic
 		/// </summary>
 		/// <param name="wc"></param>
 		public SkyNetPerimeterFinderOp(WorkspaceController wc)
-			: base(SKT_OP_ID.PERIMETER_FINDER_AI, wc)
+			: base(SKT_OP_ID.OP_SKY_NET_PERIMETER_FINDER, wc)
 		{
 		}
 
@@ -87,7 +86,7 @@ namespace Sketch.UI.Logic
 				{
 					foreach (var perimeterLine in perimeterLineSegs)
 					{
-						_rwf.AddLine(perimeterLine, -1, RoofWireLineType.RIDGE);
+						_rwf.AddLine(perimeterLine, -1, RoofWireLineType.Ridge);
 					}
 				}
 
@@ -96,7 +95,7 @@ namespace Sketch.UI.Logic
 				_wc.SendUINotification(UINotification.INVALIDATE_ONLY);
 			}
 
-			boundingPolygon?.CoalesceColinearSidesXYDistanceMethod(true);
+			boundingPolygon?.CoalesceColinearSidesXYDistanceMethod(true, 127.0); // 1 inch, as the roof-import callers (the one-argument form is in no version)
 
 			// Create a snap grid and perimeter segmenter based on the RoofWireFrame's bounding polygon
 			var perimeter = boundingPolygon.GetSides();
@@ -280,7 +279,7 @@ namespace Sketch.UI.Logic
 		private List<LineSeg> GetPerimeterFromRoofWireFrame()
 		{
 			var perimeter = new List<LineSeg>();
-			List<RoofWireLine> roofWireLines = _rwf.ChildrenOfType<RoofWireLine>();
+			List<RoofWireLine> roofWireLines = new List<RoofWireLine>(_rwf.ChildrenOfType<RoofWireLine>());
 
 			foreach (RoofWireLine roofWireLine in roofWireLines)
 			{
@@ -302,7 +301,7 @@ namespace Sketch.UI.Logic
 				var dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 				dp.dispFlags = 1u;
 				dp.engine.SetLineWidth(4.0D);
-				dp.engine.SetLineStyle(RenderLineStyle.DOTTED);
+				dp.engine.SetLineStyle(RenderLineStyle.RLS_DOT);
 				dp.engine.SetPenColor(SysCore.STDCOLOR_GREEN);
 
 				foreach (var lineSeg in _previewLines)
@@ -333,7 +332,7 @@ namespace Sketch.UI.Logic
 			}
 
 			var unProjectData = ConvertPoint(info, PT_USE_TYPE.PT_NON_SNAPPING);
-			var typeIds = new TypeIDs(new[] { TypeID.ROOF_WIRE_PT, TypeID.ROOF_WIRE_LINE });
+			var typeIds = new TypeIDs(new[] { TypeID.RoofWirePoint, TypeID.RoofWireLine });
 			_wc.SelectPrim.Select(dp, ref unProjectData, typeIds);
 			return _wc.SelectPrim.GetFirstCandidate();
 		}
@@ -370,12 +369,12 @@ namespace Sketch.UI.Logic
 					_mouseDownPt = pt;
 				}
 			}
-			else if (obj.IsA(TypeID.ROOF_WIRE_PT))
+			else if (obj.IsA(TypeID.RoofWirePoint))
 			{
 				// Use the point of the roofwire point if the selected object is a roof wire point
 				_mouseDownPt = ((RoofWirePoint)obj).PointXY;
 			}
-			else if (obj.IsA(TypeID.ROOF_WIRE_LINE))
+			else if (obj.IsA(TypeID.RoofWireLine))
 			{
 				// Use the snap Point of the roofwire line if the selected object is a roof wire line
 				// but snap the point to the x, y of the line because z is not relevant for this point
@@ -522,7 +521,7 @@ namespace Sketch.UI.Logic
 
 					var previousPossiblePerimeters = _possiblePerimeters;
 					// The AI may replace or refill the list through the ref argument.
-					_ai.GetPerimetersFromPoint(vec, ref _possiblePerimeters);
+					_ai.GetPerimetersFromPoint(vec, out _possiblePerimeters);
 					if (_possiblePerimeters == null || _possiblePerimeters.Count == 0)
 					{
 						_possiblePerimeters = new List<List<LineSeg>> { GetPerimeterFromRoofWireFrame() };
@@ -774,7 +773,7 @@ namespace Sketch.UI.Logic
 					break;
 
 				// Exit the current op if the ESCAPE key is hit
-				case MESSAGE_ID.M_INPUT_CANCEL_ESCAPE:
+				case MESSAGE_ID.SKE_ESCAPE:
 					// Escape returns straight away and skips the base handler.
 					return EDIT_OP_RET.OPR_DONE;
 
@@ -799,7 +798,7 @@ namespace Sketch.UI.Logic
 			_rwf.DeleteAllChildren();
 			foreach (var possibleLine in _possibleLines)
 			{
-				_rwf.AddLine(possibleLine, -1, RoofWireLineType.RIDGE);
+				_rwf.AddLine(possibleLine, -1, RoofWireLineType.Ridge);
 			}
 
 			_rwf.CleanUpRoofWireLines(null);

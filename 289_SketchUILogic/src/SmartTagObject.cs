@@ -5,7 +5,7 @@ using System.Linq;
 using Sketch.Busi;
 using Sketch.Data.Res;
 using Sketch.Sys;
-using Sketch.Sys.SysCore;
+using static Sketch.Sys.SysCore;
 
 
 namespace Sketch.UI.Logic

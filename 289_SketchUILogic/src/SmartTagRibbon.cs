@@ -181,7 +181,7 @@ namespace Sketch.UI.Logic
             dp.engine.SetZOrder(11);
             dp.engine.SetFillAlpha(255);
             dp.engine.SetFillColor(_backgroundColor);
-            dp.engine.Polygon(ribbon, RenderFillType.RF_SHADED);
+            dp.engine.Polygon(ribbon, RenderFillType.RFT_FILL);
 
             Display2DComponents(dp, info, ribbonSize, worldAnchor);
         }

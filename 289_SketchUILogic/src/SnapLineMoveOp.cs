@@ -3,7 +3,7 @@ using System;
 using Sketch.Busi;
 using Sketch.Sys;
 
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -11,7 +11,7 @@ namespace Sketch.UI.Logic
     public class SnapLineMoveOp : EditOp
     {
         public SnapLineMoveOp(IWorkspaceController pWkspace, SnapLine pSnapLine)
-           : base(SKT_OP_ID.OPID_SNAPLINE_MOVE, pWkspace)
+           : base(SKT_OP_ID.OP_SNAP_LINE_MOVE, pWkspace)
         {
             _pSnapLine = pSnapLine;
             _updateHLine = false;

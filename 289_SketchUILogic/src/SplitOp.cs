@@ -1,7 +1,7 @@
 using Sketch.Busi;
 using Sketch.Interface;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -12,7 +12,7 @@ namespace Sketch.UI.Logic
 	public class SplitOp : EditOp
 	{
 		public SplitOp(IWorkspaceController wc)
-			: base(SKT_OP_ID.SKT_OP_SPLIT_POLY, wc)
+			: base(SKT_OP_ID.OP_SPLIT, wc)
 		{
 			this._prim = new SplitPrim(wc.SktDoc);
 			this.SetDefaultCursor();
@@ -54,7 +54,7 @@ namespace Sketch.UI.Logic
 		public override EDIT_OP_RET MouseMove(UIInfo info, PT_USE_TYPE usePtAs)
 		{
 			DisplayParams dp = new DisplayParams(0u, this._wc.GetView(), this._wc.Engine);
-			TypeIDs ids = new TypeIDs(TypeID.ROOM_AREA, TypeID.FLOORS);
+			TypeIDs ids = new TypeIDs(TypeID.Room, TypeID.Floor);
 
 			if (this.Select(info, dp, ids, out Base pBase, out PointD pickPt) == true)
 			{
@@ -129,7 +129,7 @@ namespace Sketch.UI.Logic
 			{
 				dp.engine.SetPenColor(-1);
 				dp.engine.SetLineWidth(3.0);
-				dp.engine.SetFillColor(DrawProps.GetDrawProp(DrawingProps.claFLOORPLATE).FillColor);
+				dp.engine.SetFillColor(DrawProps.GetDrawProp(DrawingProps.FLOOR_SURFACE).FillColor);
 
 				foreach (Polygon poly in polys)
 				{
@@ -137,7 +137,7 @@ namespace Sketch.UI.Logic
 					// Each piece is lifted along its normal by 2 × 76.2 = 152.4 units so the
 					// preview draws above the floor surface.
 					translated.Translate(translated.GetSurfaceNormal() * 2.0 * 76.2);
-					dp.engine.Polygon(translated, RenderFillType.CAD_GOURAUD_FILL);
+					dp.engine.Polygon(translated, RenderFillType.RFT_FILL);
 				}
 			}
 		}

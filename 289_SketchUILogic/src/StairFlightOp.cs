@@ -2,7 +2,7 @@ using Sketch.Busi;
 using Sketch.Interface;
 using Sketch.Sys;
 using System;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -16,7 +16,7 @@ namespace Sketch.UI.Logic
 		readonly StairFlightPrim _stairPrim;
 		bool _valid = true;
 
-		public StairFlightOp( IWorkspaceController wc ) : base( SKT_OP_ID.SKT_OP_DO_STAIR, wc )
+		public StairFlightOp( IWorkspaceController wc ) : base( SKT_OP_ID.OP_STAIRS, wc )
 		{
 			Document doc = _wc.GetDoc();
 
@@ -65,7 +65,7 @@ namespace Sketch.UI.Logic
 
 			switch ( _stairPrim.Stage )
 			{
-				case StairPlaceStage.SPS_HOVER:
+				case StairPlaceStage.Placing:
 				{
 					// If a hover release cannot place a stair, the operation ends without adding
 					// anything.
@@ -81,8 +81,8 @@ namespace Sketch.UI.Logic
 					break;
 				}
 
-				case StairPlaceStage.SPS_DRAGGING:
-				case StairPlaceStage.SPS_DRAGGING_PLACE:
+				case StairPlaceStage.DraggingStairs:
+				case StairPlaceStage.DraggingLanding:
 				{
 					// When AddObj returns true, a further flight is chained on. When it returns
 					// false, placement ends and the flights are committed only if they are not
@@ -115,14 +115,14 @@ namespace Sketch.UI.Logic
 			PointD currPt = info.GetCursorPos( usePtAs );
 			switch (_stairPrim.Stage)
 			{
-				case StairPlaceStage.SPS_START:
+				case StairPlaceStage.Init:
 					// The first move leaves the start stage, so later moves go straight to
 					// hovering.
-					_stairPrim.Stage = StairPlaceStage.SPS_HOVER;
+					_stairPrim.Stage = StairPlaceStage.Placing;
 					Hover(ref currPt);
 					break;
 
-				case StairPlaceStage.SPS_HOVER:
+				case StairPlaceStage.Placing:
 					Hover(ref currPt);
 					break;
 
@@ -140,7 +140,7 @@ namespace Sketch.UI.Logic
 		{
 			switch ( msg )
 			{
-				case MESSAGE_ID.MSG_ESCAPE:
+				case MESSAGE_ID.SKE_ESCAPE:
 					// Escape commits pending flights under the same room condition as a final
 					// click, then cleans up the level.
 					if ( !_stairPrim.IsCompletelyInsideRoom() )
@@ -183,7 +183,7 @@ namespace Sketch.UI.Logic
 		{
 			// Rotation applies only while hovering; once dragging has begun, the orientation stays
 			// fixed.
-			if ( _stairPrim.Stage == StairPlaceStage.SPS_HOVER )
+			if ( _stairPrim.Stage == StairPlaceStage.Placing )
 			{
 				// Clockwise uses the negative angle step.
 				double angle = cw ? -DimDefs.StdAngleIncr : DimDefs.StdAngleIncr;

@@ -41,7 +41,7 @@ namespace Sketch.UI.Logic
                 return;
             }
 
-            LineItemPasteInfo lip = pDoc.GetFirstChildByType<LineItemPasteInfo>(TypeID.idLineItemPasteInfo);
+            LineItemPasteInfo lip = pDoc.GetFirstChildOfType<LineItemPasteInfo>();
             int numItems = 0;
             if (lip != null)
             {
@@ -58,17 +58,17 @@ namespace Sketch.UI.Logic
 
             Document doc = _loadWC.GetDoc();
             WallOpenings woArray = new WallOpenings();
-            pDoc.GetObjsByType<WallOpening>(TypeID.idWallOpening, woArray);
+            woArray.AddRange(pDoc.AllRecursive<WallOpening>());
             for (int j = 0; j < woArray.Count; j++)
             {
                 WOPTypeID wopType = woArray[j].OpeningType;
-                if (wopType == WOPTypeID.WOP_DOOR_ID)
+                if (wopType == WOPTypeID.SKT_WOP_DOOR)
                 {
                     woArray[j].DeductOpening = !doc.DocPrefs.DoorIgnoreOpening;
                     woArray[j].DeductOpeningArea = doc.DocPrefs.DoorDeductOpening;
                 }
 
-                else if (wopType == WOPTypeID.WOP_WINDOW_ID)
+                else if (wopType == WOPTypeID.SKT_WOP_WINDOW)
                 {
                     woArray[j].DeductOpening = !doc.DocPrefs.WindowIgnoreOpening;
                     woArray[j].DeductOpeningArea = doc.DocPrefs.WindowDeductOpening;
@@ -109,7 +109,7 @@ namespace Sketch.UI.Logic
 
             // Get level
             List<Level> lvlArray = new List<Level>();
-            doc.GetObjsByType<Level>(TypeID.idLevel, lvlArray);
+            lvlArray.AddRange(doc.AllRecursive<Level>());
             if (lvlArray.Count < 1)
             {
                 if (_getPreviewImageCallback != null)
@@ -122,7 +122,7 @@ namespace Sketch.UI.Logic
 
                 BusiHook busiHook = new BusiHook();
                 IPrint printer = busiHook.GetPrinter();
-                RenderBase2d render = (busiHook.GetEngine(SysCore.EngineType.EtDisplay) as RenderBase2d);
+                RenderBase2d render = busiHook.GetEngine<RenderBase2d>(SysCore.EngineType.RENDER_2D);
                 if (render == null)
                 {
                     return;
@@ -134,12 +134,12 @@ namespace Sketch.UI.Logic
                     XDocument xDoc = new XDocument();
                     uint resultFlags = 0;
                     printer.PrintLevelToDisplay(doc, render, _getPreviewImageRect, lvlArray[0].ID, buildFlags, 1.0, 0.0, false,
-                        ref resultFlags, 1u, false, null, ref xDoc, false);
+                        out resultFlags, 1u, false, null, ref xDoc, false);
                 }
 
             if (_getPreviewImageCallback != null)
             {
-                object img = render.GetRenderOutput(RenderBase2d.RenderOutputType.PreviewImage);
+                object img = render.GetRenderOutput(RenderBase2d.RenderOutputType.Bmp);
                 _getPreviewImageCallback(img);
             }
         }
@@ -161,12 +161,12 @@ namespace Sketch.UI.Logic
             {
                 if (Shared == null)
                 {
-                    _loadSketchDocWC.GetDoc().GetHost().IsTemplateSharedAsync(_name, delegate(bool exists, bool shared)
+                    _loadSketchDocWC.GetDoc().Host.IsTemplateSharedAsync(_name, delegate(bool exists, bool shared)
                     {
                         if (exists)
                         {
                             Shared = shared;
-                            _loadSketchDocWC.GetDoc().GetHost().LoadTemplateAsync(Shared.Value, _name, LoadSketchDocComplete);
+                            _loadSketchDocWC.GetDoc().Host.LoadTemplateAsync(Shared.Value, _name, LoadSketchDocComplete);
                         }
                         else
                         {
@@ -179,7 +179,7 @@ namespace Sketch.UI.Logic
                 }
                 else
                 {
-                    _loadSketchDocWC.GetDoc().GetHost().LoadTemplateAsync(Shared.Value, _name, LoadSketchDocComplete);
+                    _loadSketchDocWC.GetDoc().Host.LoadTemplateAsync(Shared.Value, _name, LoadSketchDocComplete);
                 }
             }
         }
@@ -197,10 +197,13 @@ namespace Sketch.UI.Logic
             }
 
             byte[] docBuffer = Encoding.UTF8.GetBytes(doc.OuterXml);
-            XInStream xInStream = new XInStream(_loadSketchDocWC.GetDoc().GetStateVars(), docBuffer, _loadSketchDocWC.IsMetric);
-            Base obj = xInStream.Read();
+            // The template is read into its own manager built from the working document's one, so it
+            // shares its units, state variables and host (what the old reader and SetHost were given).
+            ObjectsManager man = new ObjectsManager(_loadSketchDocWC.GetDoc().Manager);
+            XInStream xInStream = new XInStream(docBuffer);
+            Base obj = xInStream.Read(man.CreateRealContainer());
             Document docs = null;
-            if (obj.IsA(TypeID.idDocBase))
+            if (obj.IsA(TypeID.Document))
             {
                 docs = (Document)obj;
             }
@@ -215,17 +218,15 @@ namespace Sketch.UI.Logic
                 return;
             }
 
-            docs.SetHost(_loadSketchDocWC.GetDoc().GetHost());
-            Document ndoc = new Document(_loadSketchDocWC.IsMetric);
             Fixup<SktID> fixup = new Fixup<SktID>();
-            ndoc.CopyFrom(docs, fixup);
+            Document ndoc = docs.CloneWithNewIDs<Document>(fixup);
             ndoc.FixupIDs(fixup);
 
             UpdateWallSurfacesVisitor visitor = new UpdateWallSurfacesVisitor(true, null, true);
             ndoc.Entertain(visitor);
 
-            Groups tgrps = new Groups();
-            ndoc.GetObjsByType<Group>(TypeID.idGroup, tgrps, true);
+            List<Group> tgrps = new List<Group>();
+            tgrps.AddRange(ndoc.AllRecursive<Group>());
             string sCode1;
             for (int i = 0, sz = tgrps.Count; i < sz; i++)
             {
@@ -233,11 +234,11 @@ namespace Sketch.UI.Logic
                 sCode1 = grp.Code;
 
                 string sCode2 = "";
-                _loadSketchDocWC.GetDoc().GetHost().TranslatbrimeRelTemplateToDisplay(sCode1, ref sCode2);
+                _loadSketchDocWC.GetDoc().Host.TranslatbrimeRelTemplateToDisplay(sCode1, out sCode2);
                 grp.Code = sCode2;
             }
 
-            if (ndoc.ConvertedVersion < ndoc.GetVersion())
+            if (ndoc.ConvertedVersion < ndoc.Version)
             {
                 ndoc.ConvertClientData();
                 if (ndoc.ConvertedVersion < 122)
@@ -245,7 +246,7 @@ namespace Sketch.UI.Logic
                     ConvertTemplateItems(ndoc, doc, fixup);
                 }
 
-                int nCurVer = ndoc.GetVersion();
+                int nCurVer = ndoc.Version;
                 ndoc.ConvertedVersion = nCurVer;
             }
 
@@ -357,12 +358,12 @@ namespace Sketch.UI.Logic
         // Helper for conversion to transfer item-doc
         private static bool ConvertTemplateAddItems(Document pSktDoc, List<ReqLinItemRef> reqItems)
         {
-            LineItemPasteInfo lip = pSktDoc.GetFirstChildByType<LineItemPasteInfo>(TypeID.idLineItemPasteInfo);
-            IHost iHost = pSktDoc.GetHost();
+            LineItemPasteInfo lip = pSktDoc.GetFirstChildOfType<LineItemPasteInfo>();
+            IHost iHost = pSktDoc.Host;
             if (lip == null)
             {
-                lip = new LineItemPasteInfo(iHost.HasFeature(ClientFeature.ClientCode));
-                pSktDoc.AddChild(lip);
+                // The current LineItemPasteInfo takes no client-code flag; it is created under the doc.
+                lip = pSktDoc.AddChildObject<LineItemPasteInfo>();
             }
 
             reqItems.Sort(CompareLinItemRefsByGrpAndCode);
@@ -403,7 +404,7 @@ namespace Sketch.UI.Logic
 
                 string tempCode = null;
                 string tempSize = null;
-                iHost.ExtractCodePieces(reqItem.code, ref tempCode, ref tempSize);
+                iHost.ExtractCodePieces(reqItem.code, out tempCode, out tempSize);
                 ISketchTransferItemDoc lineItem = iHost.LoadLineItemFromPriceList(tempCode, tempSize, reqItem.act);
                 if (lineItem != null)
                 {
@@ -476,18 +477,18 @@ namespace Sketch.UI.Logic
             {
                 if (prntID.StartsWith("SKT"))
                 {
-                    IDMethods.TryParse(prntID.Substring(3), ref prntSktID);
+                    IDMethods.TryParse(prntID.Substring(3), out prntSktID);
                 }
             }
 
             fixup.FixupID(ref prntSktID);
-            Base dependent = pSktDoc.GetByID(prntSktID);
-            if (dependent == null || dependent.IsA(TypeID.idDimensioned) == false)
+            Base dependent = pSktDoc.GetByID<Base>(prntSktID);
+            if (dependent == null || dependent.IsA(TypeID.Dimensioned) == false)
             {
                 return false;
             }
 
-            Dimensioned dim = (Dimensioned)pSktDoc.GetByID(prntSktID);
+            Dimensioned dim = pSktDoc.GetByID<Dimensioned>(prntSktID);
             if (dim == null)
             {
                 return false;

@@ -1,6 +1,6 @@
 using Sketch.Sys;
 using System;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {

@@ -3,7 +3,7 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Sys;
 using System;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -17,7 +17,7 @@ namespace Sketch.UI.Logic
 		readonly SelBase _selPrim;
 
 		public UnderlayOp(WorkspaceController wc, SktID underlayID)
-			: base(SKT_OP_ID.SKT_OP_SELECT, wc)
+			: base(SKT_OP_ID.OP_SELECT, wc)
 		{
 			DisplayParams dp = new DisplayParams(0, _wc.GetView(), _wc.Engine);
 			_selPrim = new Sel(wc.GetDoc(), dp, underlayID);

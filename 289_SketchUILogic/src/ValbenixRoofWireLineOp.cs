@@ -4,7 +4,6 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore = Sketch.Interface.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -27,7 +26,7 @@ namespace Sketch.UI.Logic
         private State _state;
 
         public ValbenixRoofWireLineOp(IWorkspaceController wc, string type) :
-            base(SKT_OP_ID.ID_ROOF_WIRE_LINE, wc, UiCore.EDIT_MODE.EM_NORMAL)
+            base(SKT_OP_ID.OP_VALBENIX_ROOF_WIRE_LINE, wc, UiCore.EDIT_MODE.EM_NORMAL)
         {
             CreatePrim(type, _wc.SktDoc);
             FindCandidates();

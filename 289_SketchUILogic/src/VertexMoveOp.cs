@@ -3,7 +3,7 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Sys;
 using System;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -15,7 +15,7 @@ namespace Sketch.UI.Logic
 		/// without dragging still records a step.
 		/// </summary>
 		public VertexMoveOp( IWorkspaceController pWkspace, EditHandle edHandle, UIInfo info )
-			: base( SKT_OP_ID.SKT_OP_VERTMOVE, pWkspace )
+			: base( SKT_OP_ID.OP_VERTEX_MOVE, pWkspace )
 		{
 			// Add undo info here so it is lost if user just clicks on a handle.
 			_wc.AddUndo();
@@ -45,7 +45,7 @@ namespace Sketch.UI.Logic
 				// the circle (of the sketch or break) has changed and the names used to
 				// label the components of the break are no longer valid. Generate new
 				// names and re-label the components.
-				if ( obj.IsA( TypeID.LEVEL_VERTEX ) )
+				if ( obj.IsA( TypeID.LevelVertex ) )
 				{
 					// Collects the names already on the level so each renamed wall gets a code
 					// that is unique among them.
@@ -132,7 +132,7 @@ namespace Sketch.UI.Logic
 			SktID idMoved = _edHandle.GetObjID();
 
 			// Things got rearranged only if we moved a LevelVertex.
-			if ( !_edHandle.ObjPtr.IsA( TypeID.LEVEL_VERTEX ) )
+			if ( !_edHandle.ObjPtr.IsA( TypeID.LevelVertex ) )
 				return ret;
 
 			LevelVertex lv = (LevelVertex)_edHandle.ObjPtr;
@@ -267,7 +267,7 @@ namespace Sketch.UI.Logic
 			if ( HandleShiftKey( info, false, msg ) )
 				return EDIT_OP_RET.OPR_SUCCESS;
 
-			if ( msg == MESSAGE_ID.MSG_ESCAPE )
+			if ( msg == MESSAGE_ID.SKE_ESCAPE )
 				CleanUpLevelOnRButtonDownOrEscape();
 			return base.HandleSpecialKeyDownMessages( info, msg );
 		}
@@ -286,7 +286,7 @@ namespace Sketch.UI.Logic
 			// error.
 			Document tempdoc = ( (VertexMove)_prim ).GetTempDoc();
 			if ( tempdoc == null )
-				return ValidationErrorType.SKVALERR_NONE;
+				return ValidationErrorType.None;
 			else
 				return tempdoc.CurrentValidationErrorType;
 		}

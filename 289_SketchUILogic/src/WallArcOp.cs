@@ -63,7 +63,7 @@ namespace Sketch.UI.Logic
 			UiCore.PT_USE_TYPE useType = ((usePtAs != UiCore.PT_USE_TYPE.PT_LITERAL) ? UiCore.PT_USE_TYPE.PT_AUTOCAD : UiCore.PT_USE_TYPE.PT_SKETCH);
 			// Client refresh is turned off during the press handling and turned back on
 			// afterwards.
-			_wc.SetClientRefresh(clientRefresh: false);
+			_wc.SetClientRefresh(refreshClient: false);
 			UiCore.EDIT_OP_RET result = CommonLButtonDown(info, useType);
 			_wc.SetClientRefresh();
 			switch (result)
@@ -91,7 +91,7 @@ namespace Sketch.UI.Logic
 			}
 			UiCore.PT_USE_TYPE useType = ((usePtAs != UiCore.PT_USE_TYPE.PT_LITERAL) ? UiCore.PT_USE_TYPE.PT_AUTOCAD : UiCore.PT_USE_TYPE.PT_SKETCH);
 			UiCore.EDIT_OP_RET result = ResetEditPrim(info, useType, restart: false);
-			SetDragStarted(started: false);
+			SetDragStarted(false);
 			// Reset so the next drag sets up its arc again from a fresh start point.
 			_firstMove = true;
 			if (result == UiCore.EDIT_OP_RET.OPR_ERROR)
@@ -176,7 +176,7 @@ namespace Sketch.UI.Logic
 			// Walls are merged or deleted and surfaces rebuilt before flooring and groupings are
 			// recomputed, so those later passes see the final wall set of the level.
 			currentLevel.CoalesceAndDeleteWalls();
-			currentLevel.UpdateSurfaces(deleteFlag: false);
+			currentLevel.UpdateSurfaces(false);
 			Document doc = _wc.GetDoc();
 			new UpdateAlgorithmProcessor().Process(doc);
 			doc.UpdateFlooring();

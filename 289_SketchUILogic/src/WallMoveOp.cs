@@ -7,7 +7,7 @@ using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 
 namespace Sketch.UI.Logic
 {
@@ -30,14 +30,14 @@ namespace Sketch.UI.Logic
     private bool _isMultiOpPrimaryOp;
 
     public WallMoveOp(IWorkspaceController wksp, EditHandle edHandle, UIInfo info, bool isRoomBreak)
-      : base(SKT_OP_ID.SKT_OP_WALL_MOVE, wksp)
+      : base(SKT_OP_ID.OP_WALL_MOVE, wksp)
     {
       this.RoomBreak = isRoomBreak;
       this.Setup(edHandle, info);
     }
 
     public WallMoveOp(IWorkspaceController wksp, EditHandle edHandle, UIInfo info)
-      : base(SKT_OP_ID.SKT_OP_WALL_MOVE, wksp)
+      : base(SKT_OP_ID.OP_WALL_MOVE, wksp)
     {
       this.Setup(edHandle, info);
     }
@@ -53,7 +53,7 @@ namespace Sketch.UI.Logic
       Selections msrSelections = this._wc != null ? this._wc.GetSelections() : (Selections) null;
       // Falls back to the dragged wall as the measurement selection when nothing, or a non-wall,
       // is selected.
-      if (msrSelections == null || !((IEnumerable<Selection>) msrSelections).Any<Selection>() || !((IEnumerable<Selection>) msrSelections).First<Selection>().SktObject.IsA(TypeID.WALL))
+      if (msrSelections == null || !((IEnumerable<Selection>) msrSelections).Any<Selection>() || !((IEnumerable<Selection>) msrSelections).First<Selection>().SktObject.IsA(TypeID.Wall))
       {
         if (this._edHandle.ObjPtr is Wall objPtr)
         {
@@ -100,13 +100,13 @@ namespace Sketch.UI.Logic
         return false;
       if (!this._wc.ViewIs3D)
         return true;
-      if (this._edHandle.ObjPtr == null || !this._edHandle.ObjPtr.IsA(TypeID.WALL))
+      if (this._edHandle.ObjPtr == null || !this._edHandle.ObjPtr.IsA(TypeID.Wall))
         return false;
       this._wc.SetCurrentLevelToObjectLevel(this._edHandle.ObjPtr);
       this.CurrentLevel.MultiOpBreakNewWallIDs = new SktIDs();
       if (info == null)
         EditOp.CreateTempUiInfoFromStartPoint(this._wc, this._ptStart, out info);
-      EditOp.DeriveProjectionData(out this._mouseProjection, this._wc, info, this._edHandle.HotSpot, this._edHandle.ObjPtr);
+      this.DeriveProjectionData(out this._mouseProjection, this._wc, info, this._edHandle.HotSpot, this._edHandle.ObjPtr);
       return true;
     }
 
@@ -118,7 +118,7 @@ namespace Sketch.UI.Logic
     {
       if (pObj == null)
         return false;
-      if (pObj.IsA(TypeID.WALL, false))
+      if (pObj.IsA(TypeID.Wall, false))
       {
         if (((WallBase) (Wall) pObj).IsFreeStanding())
           return false;
@@ -199,7 +199,7 @@ namespace Sketch.UI.Logic
       if (this._edHandle.BreakObj != null)
       {
         DisplayParams dp = new DisplayParams(0U, this._wc.GetView(), this._wc.Engine);
-        if (dp.view.Type == View.ViewType.WINDOW_2D)
+        if (dp.view.Type == View.ViewType.Plan)
         {
           // Outline display is forced on for a break in a 2D view, and remembered so it is
           // switched off again on release, escape or finish.
@@ -227,7 +227,7 @@ namespace Sketch.UI.Logic
       Wall firstSelectedWall = this._prim.GetFirstSelectedWall();
       if (firstSelectedWall == null)
       {
-        this._wc.Logger?.Log(SketchLogLevel.ERROR, "Unable to get original wall");
+        this._wc.Logger?.Log(SketchLogLevel.Error, "Unable to get original wall");
         return EDIT_OP_RET.OPR_ERROR;
       }
       Level currentLevel = this._wc.GetCurrentLevel();
@@ -240,7 +240,7 @@ namespace Sketch.UI.Logic
         if (objPtr != null)
           point = ((WallBase) objPtr).GetVector();
       }
-      this.UpdateNewEditHandles((Base) byId, EditHandleMsrMode.MsrModeAdd, default(SktID), point);
+      this.UpdateNewEditHandles(byId, EditHandleMsrMode.EDIT_MSR, default(SktID), point);
       this.UpdateHighlightedMsrID(MSR_TYPE.MEASUREMENT_LEFT_WALL_TO_WALL);
       if (objPtr != null)
       {
@@ -361,10 +361,10 @@ namespace Sketch.UI.Logic
       if (this._edHandle == null || !(this._edHandle.ObjPtr is Wall objPtr1))
         return;
       if (!(((Base) this._wc.SktDoc).GetByID<Wall>(objPtr1.ID) is Wall obj))
-        this._wc.Logger?.Log(SketchLogLevel.WARNING, "Did not find wall on doc");
+        this._wc.Logger?.Log(SketchLogLevel.Warning, "Did not find wall on doc");
       else
       {
-        this.UpdateNewEditHandles((Base) obj, EditHandleMsrMode.MsrModeDrag, default(SktID), false, false, false, false, PointD.Origin);
+        this.UpdateNewEditHandles(obj, EditHandleMsrMode.DRAG_MSR, default(SktID), false, false, false, false, PointD.Origin);
         this._prim.SetupMsrMode(SKT_EH_TYPE_ID.MEASUREMENT_VERTICAL, this._wc.GetSelections());
       }
     }
@@ -439,7 +439,7 @@ namespace Sketch.UI.Logic
       this._prim.EndDrag(this._wc.GetView(), ref point);
       if (this.RoomBreak && !((WallMovePrim) this._prim).ValidMove())
       {
-        this._wc.Logger?.Log(SketchLogLevel.ERROR, "Room Break Failed");
+        this._wc.Logger?.Log(SketchLogLevel.Error, "Room Break Failed");
         return EDIT_OP_RET.OPR_ERROR;
       }
       if (this.pRoomBrkPrim != null)
@@ -689,7 +689,7 @@ namespace Sketch.UI.Logic
       if (this._wc.ViewIs3D)
       {
         PointD point = this._wc.Engine.UnProject(info.PosWin, 0.0);
-        if (newObject.IsA(TypeID.WALL))
+        if (newObject.IsA(TypeID.Wall))
         {
           Wall wall = (Wall) newObject;
           WallSurface surface1 = wall.GetSurface(0);
@@ -701,7 +701,7 @@ namespace Sketch.UI.Logic
         }
         else
         {
-          this._wc.Logger?.Log(SketchLogLevel.WARNING, "Expected a wall but got something else instead.");
+          this._wc.Logger?.Log(SketchLogLevel.Warning, "Expected a wall but got something else instead.");
           return false;
         }
       }
@@ -713,7 +713,7 @@ namespace Sketch.UI.Logic
       EHContainer editHandles = this._wc.GetEditHandles();
       if (editHandles == null || editHandles.Count <= 0)
       {
-        this._wc.Logger?.Log(SketchLogLevel.WARNING, "Wall break did not create an edit handle.");
+        this._wc.Logger?.Log(SketchLogLevel.Warning, "Wall break did not create an edit handle.");
         return false;
       }
       this._edHandle = editHandles[0];
@@ -737,7 +737,7 @@ namespace Sketch.UI.Logic
         Level levelById = this.InterRealDoc.GetLevelByID(currentLevel.ID);
         if (levelById == null)
         {
-          this._wc.Logger?.Log(SketchLogLevel.WARNING, "Level is null");
+          this._wc.Logger?.Log(SketchLogLevel.Warning, "Level is null");
           return currentLevel;
         }
         levelById.IsMsrMode = currentLevel.IsMsrMode;
@@ -860,7 +860,7 @@ namespace Sketch.UI.Logic
 
     public override EDIT_OP_RET HandleSpecialKeyDownMessages(UIInfo info, MESSAGE_ID msg)
     {
-      if (msg == MESSAGE_ID.COMMAND_ESCAPE)
+      if (msg == MESSAGE_ID.SKE_ESCAPE)
       {
         if (this._bForcedOutline)
         {
@@ -952,11 +952,11 @@ namespace Sketch.UI.Logic
           Wall tempMoveWall = this._prim.GetTempMoveWall();
           if (tempMoveWall == null)
           {
-            this._wc.Logger?.Log(SketchLogLevel.ERROR, "Unable to get temp move wall");
+            this._wc.Logger?.Log(SketchLogLevel.Error, "Unable to get temp move wall");
             return EDIT_OP_RET.OPR_ERROR;
           }
           this.ZoomToTempWalls();
-          this.UpdateNewEditHandles((Base) tempMoveWall, EditHandleMsrMode.MsrModeAdd, default(SktID), AdjoiningWallVect);
+          this.UpdateNewEditHandles(tempMoveWall, EditHandleMsrMode.EDIT_MSR, default(SktID), AdjoiningWallVect);
         }
         return editOpRet;
       }

@@ -8,7 +8,7 @@ using Sketch.Sys;
 using Sketch.Interface;
 using Sketch.Data.Res;
 using System.Linq.Expressions;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using SCE = Sketch.CoreEnumerations;
 
 namespace Sketch.UI.Logic
@@ -37,7 +37,7 @@ namespace Sketch.UI.Logic
             VariableRefs vars = new VariableRefs();
             foreach (Selection e2 in _pSelections)
             {
-                if (e2.SktObject.IsA(TypeID.LABEL))
+                if (e2.SktObject.IsA(TypeID.Lbl))
                 {
                     PointD pos = PointD.Origin;
                     Dimensioned dim = e2.SktObject as Dimensioned;
@@ -241,13 +241,13 @@ namespace Sketch.UI.Logic
             switch(message)
             {
                 case MESSAGE_ID.SELWNORTHELEV:
-                    return CustomReportGroup.Elevation.North;
+                    return CustomReportGroup.Elevation.Front;
                 case MESSAGE_ID.SELWEASTELEV:
-                    return CustomReportGroup.Elevation.East;
+                    return CustomReportGroup.Elevation.Right;
                 case MESSAGE_ID.SELWSOUTHELEV:
-                    return CustomReportGroup.Elevation.South;
+                    return CustomReportGroup.Elevation.Back;
                 case MESSAGE_ID.SELWWESTELEV:
-                    return CustomReportGroup.Elevation.West;
+                    return CustomReportGroup.Elevation.Left;
             }
             // Messages other than the four elevation messages map to None.
             return CustomReportGroup.Elevation.None;

@@ -26,6 +26,8 @@ namespace Sketch.UI.Logic {
 		/// <summary>Gets the current document.</summary>
 		/// <value>The document.</value>
 		Document SktDoc { get; }
+		/// <summary>Whether the aerial image crop is done (WorkspaceController's; CropOp reads it).</summary>
+		bool IsCropDone { get; }
 		
 		/// <summary>The document preferences object in the current document.</summary>
 		DocumentPreferences DocPrefs { get; }
@@ -881,6 +883,17 @@ namespace Sketch.UI.Logic {
 			EM_COPY
 		}
 
+		/// <summary>Timers the controller starts itself (auto-scroll). Written from WorkspaceController's
+		/// uses; the id only has to differ from the ops' own timers (ZoomOp 0x971,
+		/// SkyNetCorrespondenceSelectOp 1985).</summary>
+		public enum TIMER_ID { TIMER_AUTO_SCROLL = 0x972,
+			// Named by SelectOp's Timer handler (tooltip timer), which no version of the enum held; added at the end, no number moved.
+			TIMER_TOOLTIP }
+
+		/// <summary>Timer intervals in milliseconds, as the ops pass them with START_TIMER (the
+		/// auto-scroll interval is a guess; the tree does not give it).</summary>
+		public enum TIMER_VALUE { VALUE_AUTO_SCROLL = 100 }
+
 		/// <summary>The EditOp's return value from its methods.</summary>
 		[Flags]
 		public enum EDIT_OP_RET : uint
@@ -896,7 +909,15 @@ namespace Sketch.UI.Logic {
 			/// <summary>Op not handled (Keep on looking)</summary>
 			OPR_NOT_HANDLED = 0x010,
 			/// <summary>Error occurred.</summary>
-			OPR_ERROR = 0x80000000
+			OPR_ERROR = 0x80000000,
+			// Named by 289, which no version of the enum held; added at the end, no number moved.
+			OPR_HANDLED = 0x020,
+			// Named by 289, which no version of the enum held; added at the end, no number moved.
+			OPR_RESET_EDITOP = 0x040,
+			// Named by 289, which no version of the enum held; added at the end, no number moved.
+			OPR_EXPERIMENTAL_TRICKLE_DOWN = 0x080,
+			// Named by 289, which no version of the enum held; added at the end, no number moved.
+			OPR_RERUN = 0x100,
 		}
 
 		/// <summary>The navigation mode.</summary>
@@ -919,7 +940,15 @@ namespace Sketch.UI.Logic {
 			/// <summary>LITERAL: place exactly where the user clicked!</summary>
 			PT_LITERAL,
 			/// <summary>NON_SNAPPING: used in ITEMS polygon selection on ALT + LButton.</summary>
-			PT_NON_SNAPPING
+			PT_NON_SNAPPING,
+			// Named by 289, which no version of the enum held; added at the end, no number moved.
+			PT_NONE,
+			// Named by 289, which no version of the enum held; added at the end, no number moved.
+			PT_FRAC,
+			// Named by 289, which no version of the enum held; added at the end, no number moved.
+			PT_AUTOCAD,
+			// Named by 289, which no version of the enum held; added at the end, no number moved.
+			PT_SKETCH,
 		}
 
 		/// <summary>The key board state.</summary>

@@ -2,14 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sketch.Busi;
-using Sketch.Busi.Locate;
-using Sketch.Busi.SkyNetFaceSearcher;
 using Sketch.CoreEnumerations;
-using Sketch.Data.Dev;
 using Sketch.Data.Res;
 using Busi = Sketch.Busi;
-using Sketch.Busi.Restore.WallOpening;
-using Sketch.Busi.Restore;
 using Sketch.Interface;
 using Sketch.Interface.Extras;
 using Sketch.Sys;
@@ -36,7 +31,7 @@ namespace Sketch.UI.Logic
             // Openings take a dedicated path through MoveOpeningOp because a flipped opening can
             // land on a different wall side, so wall races, flooring and grouping must be
             // recomputed afterwards.
-            if (type == TypeID.OPENING && (_pView.Type != View.ViewType.ELEVATION || _pView.Type != View.ViewType.SUBVIEW)) //Bug 43376 
+            if (type == TypeID.WallOpening && (_pView.Type != View.ViewType.Elevation || _pView.Type != View.ViewType.Elevation3D)) //Bug 43376 
             {
                 MoveOpeningOp wallOpeningOp = new MoveOpeningOp(this, null);
                 _currEditOp = wallOpeningOp;
@@ -110,7 +105,7 @@ namespace Sketch.UI.Logic
                 // surfaces are then rebuilt once, and only if at least one staircase was flipped.
                 foreach (Busi.Selection sel in _pSelections)
                 {
-                    if (sel.SktObject.IsA(TypeID.STAIRCASE))
+                    if (sel.SktObject.IsA(TypeID.Staircase))
                     {
                         ((Busi.Staircase)sel.SktObject).SetRailingForStaircaseSide();
                         updateCurrentLevel = true;
@@ -150,7 +145,7 @@ namespace Sketch.UI.Logic
             {
                 foreach (Busi.Selection sel in _pSelections)
                 {
-                    if (sel.SktObject.SketchType != TypeID.OPENING)
+                    if (sel.SktObject.SketchType != TypeID.WallOpening)
                         break;
 
                     Busi.WallOpening opening = (Busi.WallOpening)sel.SktObject;
@@ -160,9 +155,9 @@ namespace Sketch.UI.Logic
                     // opening changes.
                     switch (msg)
                     {
-                    case 60108: woptype = WOPTypeID.WINDOW; break;
-                    case 60110: woptype = WOPTypeID.DOOR; break;
-                    case 60109: woptype = WOPTypeID.VENT; break;
+                    case 60108: woptype = WOPTypeID.SKT_WOP_WINDOW; break;
+                    case 60110: woptype = WOPTypeID.SKT_WOP_DOOR; break;
+                    case 60109: woptype = WOPTypeID.SKT_WOP_STANDARD; break;
                     default: return;
                     }
                     // An opening already of the requested type is left alone, so its heights are
@@ -181,7 +176,7 @@ namespace Sketch.UI.Logic
                         opening.SetDefaultHeights();
                         // Going to the top of the wall is kept only for square openings that are
                         // not vents.
-                        if (opening.Shape != WOPShapeID.SQUARE || woptype == WOPTypeID.VENT)
+                        if (opening.Shape != WOPShapeID.SKT_WSH_RECT || woptype == WOPTypeID.SKT_WOP_STANDARD)
                             opening.GoesToTopOfWall = false;
                     }
                 }
@@ -215,7 +210,7 @@ namespace Sketch.UI.Logic
             // it is, but the levels tab is still refreshed.
             SktID newID = up ? str.GetLevelAbove(currID) : str.GetLevelBelow(currID);
             if (newID.IsValid())
-                SetCurrentLevel(newID);
+                SetCurrentLevel((long)newID);
 
             SendUINotification(UINotification.UPDATE_LEVELS_TAB);
         }
@@ -323,7 +318,7 @@ namespace Sketch.UI.Logic
             AddUndo();
 
             //MAX-17374 Roof to wireframe convert -> if this was the last operation, we were not adding faces
-            if (_currEditOp.OpType == SKT_OP_ID.SKYNET)
+            if (_currEditOp.OpType == SKT_OP_ID.OP_SKY_NET)
             {
                 ((SkyNetOp)_currEditOp).CreateFaces();
                 // A pending SkyNet op creates its faces and finishes first; otherwise the last
@@ -336,7 +331,7 @@ namespace Sketch.UI.Logic
             {
                 // Without a wireframe on the current level the result stays true, and badVars
                 // stays null.
-                success = rwf.ConvertToRoof(out badVars, positionTransform);
+                success = rwf.ConvertToRoof(out badVars, positionTransform, false);
             }
             ZoomExtents();
 
@@ -353,7 +348,7 @@ namespace Sketch.UI.Logic
         {
             // A running SkyNet op builds faces from its own state; otherwise the wireframe on the
             // current level is used, and nothing changes if there is none.
-            if (_currEditOp.OpType == SKT_OP_ID.SKYNET)
+            if (_currEditOp.OpType == SKT_OP_ID.OP_SKY_NET)
             {
                 AddUndo();
                 ((SkyNetOp)_currEditOp).CreateFaces();
@@ -399,7 +394,7 @@ namespace Sketch.UI.Logic
                 RoofWireFace face = sel.SktObject as RoofWireFace;
                 if (face != null)
                 {
-                    Base group = face.GetFirstParentOfType(TypeID.RW_GROUP);
+                    Base group = face.GetFirstParentOfType(TypeID.RoofWireFrameGroup);
                     // Each group is added once, even when several of its faces are selected.
                     if (group != null && !groups.Contains(group))
                         groups.Add(group);
@@ -412,7 +407,7 @@ namespace Sketch.UI.Logic
         private bool ExteriorSurfaceExists(bool failIfNotCameraView)
         {
             // With failIfNotCameraView set, any view other than camera reports no surface.
-            if (failIfNotCameraView && _pView.Type != View.ViewType.CAMERA)
+            if (failIfNotCameraView && _pView.Type != View.ViewType.Camera)
                 return false;
             Level currLevel = GetCurrentLevel();
             if (!currLevel.IsExteriorLevel)
@@ -441,16 +436,16 @@ namespace Sketch.UI.Logic
                         string compareString = pair.Value.ToUpper();
                         bool isIWS = compareString.Equals("IWS");
                         bool isUnderlay = compareString.Equals("ULAY");
-                        if (dp.view.Type == View.ViewType.PLAN)
+                        if (dp.view.Type == View.ViewType.Plan)
                         {
                             // In plan view, lines and reference lines are tested before the tag,
                             // so a line tagged IWS is still drawn as a line.
-                            if (obj.IsA(TypeID.RW_LINE))
+                            if (obj.IsA(TypeID.RoofWireLine))
                             {
                                 RoofWireLine line = (RoofWireLine)obj;
                                 RoofWireFrame.DrawHighlightedLines(dp, line);
                             }
-                            else if (obj.IsA(TypeID.REFLINE))
+                            else if (obj.IsA(TypeID.RefLine))
                             {
                                 RefLineGeom refLine = (obj as RefLine).GetLine();
                                 PointD pt0 = refLine.GetControlPoint(0);
@@ -469,14 +464,14 @@ namespace Sketch.UI.Logic
                             else if (isUnderlay)
                             {
                                 RoofWireFace rwFace = obj as RoofWireFace;
-                                RoofWireFrame.DrawHighlightedRoofUnderlay(dp, rwFace, RoofUnderlay.HighlightModeEnum.Underlay);
+                                RoofWireFrame.DrawHighlightedRoofUnderlay(dp, rwFace, RoofUnderlay.HighlightModeEnum.ULAY);
                             }
                             else
                             {
                                 obj.PlanDisplay(dp);
                             }
                         }
-                        else if (dp.view.Type == View.ViewType.CAMERA)
+                        else if (dp.view.Type == View.ViewType.Camera)
                         {
                             // In camera view the tag is tested first, the reverse of the plan view
                             // order.
@@ -489,9 +484,9 @@ namespace Sketch.UI.Logic
                             {
                                 RoofWireFace rwFace = obj as RoofWireFace;
                                 rwFace.CameraDisplay(dp); // Need normal rendering first so we can highlight over it
-                                RoofWireFrame.DrawHighlightedRoofUnderlay(dp, rwFace, RoofUnderlay.HighlightModeEnum.Underlay);
+                                RoofWireFrame.DrawHighlightedRoofUnderlay(dp, rwFace, RoofUnderlay.HighlightModeEnum.ULAY);
                             }
-                            else if (obj.IsA(TypeID.RW_LINE))
+                            else if (obj.IsA(TypeID.RoofWireLine))
                             {
                                 RoofWireLine line = (RoofWireLine)obj;
 
@@ -505,7 +500,7 @@ namespace Sketch.UI.Logic
                                 obj.CameraDisplay(dp);
                                 line.ForceColor = 0;
                             }
-                            else if (obj.IsA(TypeID.REFLINE))
+                            else if (obj.IsA(TypeID.RefLine))
                             {
                                 RefLine refLine = obj as RefLine;
                                 int color = refLine.LineColor;
@@ -670,7 +665,7 @@ namespace Sketch.UI.Logic
         public void StartAnimation()
         {
             Nav3dOp cam = _currEditOp as Nav3dOp;
-            cam?.ResetCamera((uint) MESSAGE_ID.ANIMATION_START);
+            cam?.ResetCamera((uint) MESSAGE_ID.SKE_ANIMATION);
         }
 
         public void CurrentEditOpPaint(UIInfo info)
@@ -703,20 +698,20 @@ namespace Sketch.UI.Logic
 
             _currEditOp.AdjustUIInfo(info);
             UiCore.EDIT_OP_RET ret = _currEditOp.LButtonDown(info);
-            if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_FINISH))
+            if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_DONE))
             {
                 // A finished op with OPR_EDIT hands over to its next op; otherwise the tool goes
                 // back to select mode.
-                if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_EDIT))
+                if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_NEXTOP))
                 {
                     ResetEditOp(_currEditOp.GetNextOp(), 0, false);
                 }
                 else
                 {
-                    if (CurrentOpType == Busi.SKT_OP_ID.NAVIGATE_IN_3D)
+                    if (CurrentOpType == Busi.SKT_OP_ID.OP_NAVIGATE_3D)
                         SendUINotification(UINotification.RESET_AND_SELECT);
                     SendUINotification(UINotification.SET_TOOLBAR_SELECT);
-                    SendSketchMessage(MESSAGE_ID.SELECT_MODE);
+                    SendSketchMessage(MESSAGE_ID.SKE_SELECT);
                 }
                 if (recursionCount > 4)
                     return;
@@ -756,14 +751,14 @@ namespace Sketch.UI.Logic
             // Hit testing uses an empty type filter, so any object can be a candidate, but a level
             // is never picked.
             DisplayParams dp = new DisplayParams(0, _pView, Engine);
-            UnProjectData unproj = new UnProjectData(false, info.GetCursorPos());
+            UnProjectData unproj = new UnProjectData(false, info.GetCursorPos(UiCore.PT_USE_TYPE.PT_NORMAL));
             TypeIDs flt = new TypeIDs();
             SelectPrim.Select(dp, ref unproj, flt);
             Base highestCandidate = SelectPrim.GetFirstCandidate();
             if (highestCandidate != null && !(highestCandidate is Level))
             {
                 SendUINotification(UINotification.RESET_AND_SELECT);
-                SendSketchMessage(MESSAGE_ID.SELECT_MODE);
+                SendSketchMessage(MESSAGE_ID.SKE_SELECT);
                 ClearSelections(false);
                 AddSelection(highestCandidate);
                 return true;
@@ -795,7 +790,7 @@ namespace Sketch.UI.Logic
                 PasteOp pasteOp = _currEditOp as PasteOp;
                 // A doodad paste click without a drag over an existing object selects that object
                 // instead of pasting.
-                if (pasteOp != null && pasteOp.GetPasteObjType() == TypeID.DOODAD
+                if (pasteOp != null && pasteOp.GetPasteObjType() == TypeID.Doodad
                     && !pasteOp.WasDragged(info)
                     && ResetSketchSelection(lastInfo))
                     return;
@@ -804,26 +799,26 @@ namespace Sketch.UI.Logic
 
                 bool refreshSelectPrim = false;
 
-                if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_EDIT))
+                if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_NEXTOP))
                 {
                     ResetEditOp(_currEditOp.GetNextOp(), 0, false);
                     refreshSelectPrim = true;
                 }
 
-                else if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_FINISH))
+                else if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_DONE))
                 {
                     // In camera and subview views a finished op is reset directly rather than
                     // switching the toolbar to select.
-                    if (_pView.Type == View.ViewType.CAMERA || _pView.Type == View.ViewType.SUBVIEW)
+                    if (_pView.Type == View.ViewType.Camera || _pView.Type == View.ViewType.Elevation3D)
                         ResetEditOp();
                     else
                     {
                         SendUINotification(UINotification.SET_TOOLBAR_SELECT);
-                        SendSketchMessage(MESSAGE_ID.SELECT_MODE);
+                        SendSketchMessage(MESSAGE_ID.SKE_SELECT);
                     }
                 }
 
-                else if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_FAIL))
+                else if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_ERROR))
                 {
                     // A failed paste tries to reselect under the cursor; any other failure rolls
                     // back with Undo.
@@ -835,11 +830,11 @@ namespace Sketch.UI.Logic
                     {
                         Undo();
                         SendUINotification(UINotification.SET_TOOLBAR_SELECT);
-                        SendSketchMessage(MESSAGE_ID.SELECT_MODE);
+                        SendSketchMessage(MESSAGE_ID.SKE_SELECT);
                     }
                 }
 
-                else if (_currEditOp != _currSelOp && ret == UiCore.EDIT_OP_RET.OPR_NONE)
+                else if (_currEditOp != _currSelOp && ret == UiCore.EDIT_OP_RET.OPR_SUCCESS)
                 {
                     refreshSelectPrim = true;
                 }
@@ -867,19 +862,19 @@ namespace Sketch.UI.Logic
 
             // The flag stays set once any validation error has changed the cursor, until the error
             // clears.
-            _validationErrorChangedCursor = _validationErrorChangedCursor || (_currEditOp.GetCurrentValidationErrorType() != ValidationErrorType.VALIDATION_ERROR_NONE);
+            _validationErrorChangedCursor = _validationErrorChangedCursor || (_currEditOp.GetCurrentValidationErrorType() != ValidationErrorType.None);
 
             UiCore.EDIT_OP_RET ret = _currEditOp.MouseMove(info);
-            if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_FINISH))
+            if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_DONE))
             {
-                if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_EDIT))
+                if (SktMath.IsFlagOn((uint)ret, (uint)UiCore.EDIT_OP_RET.OPR_NEXTOP))
                     ResetEditOp(_currEditOp.GetNextOp(), 0, false);
                 else ResetEditOp();
             }
 
             // The default cursor comes back only when the error has cleared; otherwise the pointer
             // is set again for the new state.
-            if (_validationErrorChangedCursor && _currEditOp.GetCurrentValidationErrorType() == ValidationErrorType.VALIDATION_ERROR_NONE)
+            if (_validationErrorChangedCursor && _currEditOp.GetCurrentValidationErrorType() == ValidationErrorType.None)
             {
                 _currEditOp.ResetCursorToDefault();
                 _validationErrorChangedCursor = false;
@@ -905,17 +900,17 @@ namespace Sketch.UI.Logic
             case Busi.SKT_OP_ID.GEOMETRY_LINE:
                 return true;
 
-            case Busi.SKT_OP_ID.SELECT:
+            case Busi.SKT_OP_ID.OP_SELECT:
                 SelectOp selectOp = _currEditOp as SelectOp;
                 if (selectOp == null)
                     return false;
                 EditHandle handle = selectOp.GetEditHandleFromPoint(info);
                 // A long press on a select handle counts only for wall and doodad handles.
-                if (handle == null || (handle.ObjType != TypeID.WALL && handle.ObjType != TypeID.DOODAD))
+                if (handle == null || (handle.ObjType != TypeID.Wall && handle.ObjType != TypeID.Doodad))
                     return false;
                 return true;
 
-            case Busi.SKT_OP_ID.SKETCH_ROOF:
+            case Busi.SKT_OP_ID.OP_ROOF:
                 return IsModeOn(MESSAGE_ID.SKETCH_ROOF_MODE_D_BLEND);
 
             default:

@@ -40,7 +40,7 @@ namespace Sketch.UI.Logic
 				}
 				else
 				{
-					SendSketchMessage(MESSAGE_ID.SksMsgSetMode_Select);
+					SendSketchMessage(MESSAGE_ID.SKE_SELECT);
 					SendUINotification(UIUpdateFlags.TOOLBARS);
 				}
 
@@ -65,7 +65,7 @@ namespace Sketch.UI.Logic
 			}
 
 			//if the handle returns OK, then simply return
-			if (result == UiCore.EDIT_OP_RET.OPR_OK)
+			if (result == UiCore.EDIT_OP_RET.OPR_SUCCESS)
 			{
 				return true;
 			}
@@ -101,19 +101,19 @@ namespace Sketch.UI.Logic
 					}
 					break;
 				case MESSAGE_ID.SksMsgShortcutShowSelectPoints: //Alt+P. Toggle Select Points
-					if (_pView.Type == View.ViewType.THREED || _pView.Type == View.ViewType.ELEV || _pView.Type == View.ViewType.STRUCT)
+					if (_pView.Type == View.ViewType.Camera || _pView.Type == View.ViewType.Elevation || _pView.Type == View.ViewType.Section)
 					{
 						SendSketchMessage(MESSAGE_ID.SksMsgSetShowSelectPoints);
 					}
 					else
 					{
-						SendSketchMessage(MESSAGE_ID.SksMsgSetMode_Select);
+						SendSketchMessage(MESSAGE_ID.SKE_SELECT);
 					}
 					break;
 				case MESSAGE_ID.SksMsgSwitchEditingMode: // Ctrl + E
 					if (isShiftMode)
 					{
-						if (_pView.Type == View.ViewType.THREED)
+						if (_pView.Type == View.ViewType.Camera)
 						{
 							SendSketchMessage(MESSAGE_ID.SksMsgSetShowSelectPoints);
 						}
@@ -124,16 +124,16 @@ namespace Sketch.UI.Logic
 					}
 					else
 					{
-						if (_pView.Type == View.ViewType.THREED)
+						if (_pView.Type == View.ViewType.Camera)
 						{
 							if (_nav3DOp.New3DNav)
 								SendSketchMessage(MESSAGE_ID.SksMsgSetNav3DOp);
 							else
-								SendSketchMessage(MESSAGE_ID.SksMsgSetModeSelect);
+								SendSketchMessage(MESSAGE_ID.SKE_SELECT);
 						}
 						else
 						{
-							SendSketchMessage(MESSAGE_ID.SksMsgSetModeSelect);
+							SendSketchMessage(MESSAGE_ID.SKE_SELECT);
 						}
 						SendUINotification(UIUpdateFlags.TOOLBARS);
 					}
@@ -204,8 +204,8 @@ namespace Sketch.UI.Logic
 						handled = true;
 					}
 					break;
-				case MESSAGE_ID.SksMsgActionFlipHorizontal:
-				case MESSAGE_ID.SksMsgActionFlipVertical:
+				case MESSAGE_ID.SKE_FLIP_HORIZ:
+				case MESSAGE_ID.SKE_FLIP_VERT:
 				case MESSAGE_ID.SksMsgActionRotateCw: // (Alt+) Right + Down
 					if (IHost.HasFeature(ClientFeature.Openings))
 					{
@@ -292,7 +292,7 @@ namespace Sketch.UI.Logic
 
 		public bool CurrentEditOpIsPaste()
 		{
-			return _currEditOp != null && _currEditOp.OpType == SKT_OP_ID.PASTE;
+			return _currEditOp != null && _currEditOp.OpType == SKT_OP_ID.OP_PASTE;
 		}
 
 		public void CurrentEditOpUpdateMeasurement(double newValue, LockOptions newLockOption, bool trial)
@@ -673,20 +673,20 @@ namespace Sketch.UI.Logic
 
 			switch (_pView.Type)
 			{
-				case View.ViewType.ELEV:
+				case View.ViewType.Elevation:
 					SktDoc.ElevationDisplay(dp);
 					break;
-				case View.ViewType.PLAN:
+				case View.ViewType.Plan:
 					var dispFlags = dp.dispFlags;
 					// Only the plan view sets the linework display flag before drawing.
 					SktMath.SetFlag(ref dispFlags, DisplayLinework);
 					dp.dispFlags = dispFlags;
-					if (IsModeOn(MESSAGE_ID.ToggleShowSkyNet))
+					if (IsModeOn(MESSAGE_ID.SKE_SKYNET))
 						SktDoc.SkyNetDisplay(dp);
 					else
 						SktDoc.PlanDisplay(dp);
 					break;
-				case View.ViewType.THREED:
+				case View.ViewType.Camera:
 					var selections = GetSelections();
 					dp.view.SetSelectedObjs(selections);
 					// When a renderer is present, 3D drawing returns early. Terrain and the
@@ -704,7 +704,7 @@ namespace Sketch.UI.Logic
 						DrawTerrain(engine, dp);
 					}
 					break;
-				case View.ViewType.STRUCT:
+				case View.ViewType.Section:
 					SktDoc.CameraDisplay(dp);
 					break;
 			}
@@ -714,7 +714,7 @@ namespace Sketch.UI.Logic
 
 		private void DrawTerrain(RenderEngine engine, DisplayParams dp)
 		{
-			if (!_pView.IsExtDisplayFlagOn(View.EXTERIORDETAILFLAGS.SHOWTERRAIN))
+			if (!_pView.IsExtDisplayFlagOn(DisplayFlagsExtended.DF_TERRAIN_3D))
 				return;
 			var lvl = GetExteriorLevel();
 			if (lvl == null)
@@ -726,13 +726,15 @@ namespace Sketch.UI.Logic
 			var texture = new Texture(ResourceIconIDs.ICON_ID_TERRAIN_GRASS02, IHost);
 			var gridSize = IsMetric ? gridsizeMetric : gridsizeUS;
 			var terrainZ = lvl.FloorElev;
-			var bFog = _pView.IsExtDisplayFlagOn(View.EXTERIORDETAILFLAGS.FOG);
-			Level.DrawTerrain(engine, dp, ref boundingCube, texture, gridSize, terrainZ, bFog);
+			// Sketch.Busi's DrawTerrain takes the 3D grid state (it shifts the terrain below the grid)
+			// where the old form took a fog flag, which no flag word holds.
+			var bGrid = _pView.IsExtDisplayFlagOn(DisplayFlagsExtended.DF_GRID_3D);
+			Level.DrawTerrain(engine, dp, in boundingCube, texture, gridSize, terrainZ, bGrid);
 		}
 
 		private void DrawGrid3D(RenderEngine engine, DisplayParams dp)
 		{
-			if (_pView.IsExtDisplayFlagOn(View.EXTERIORDETAILFLAGS.SHOWGRID))
+			if (_pView.IsExtDisplayFlagOn(DisplayFlagsExtended.DF_GRID_3D))
 			{
 				var boundingCube = SktDoc.GetBoundingCube(dp);
 				var gridSize = IsMetric ? gridsizeMetric : gridsizeUS;
@@ -782,7 +784,7 @@ namespace Sketch.UI.Logic
 		public View.ViewType GetViewType()
 		{
 			// With no view, this falls back to PLAN.
-			return _pView?.Type ?? View.ViewType.PLAN;
+			return _pView?.Type ?? View.ViewType.Plan;
 		}
 
 		public Base[] GetSelectedObjs()
@@ -796,7 +798,7 @@ namespace Sketch.UI.Logic
 
 		public Base GetSketchObject(UIInfo info)
 		{
-			var filter = new TypeIDs(new[] { TypeID.ANY });
+			var filter = new TypeIDs(new[] { TypeID.ALL });
 			var dp = new DisplayParams(0, GetView(), Engine);
 			var ptNonSnapped = info.GetCursorPos(UiCore.PT_USE_TYPE.PT_NON_SNAPPING);
 			var data = new UnProjectData(false, ptNonSnapped);
@@ -807,7 +809,7 @@ namespace Sketch.UI.Logic
 
 		public bool IsClickInterior(UIInfo info, Base wall)
 		{
-			if (wall != null && wall.IsA(TypeID.WALL))
+			if (wall != null && wall.IsA(TypeID.Wall))
 			{
 				// Both the rooms on either side are tested. The click counts as interior if it
 				// lies inside either room's interior polygon.
@@ -829,13 +831,13 @@ namespace Sketch.UI.Logic
 
 		public void SelectSurfaces(UIInfo info, Base wall, bool interior, bool all)
 		{
-			if (wall != null && wall.IsA(TypeID.WALL))
+			if (wall != null && wall.IsA(TypeID.Wall))
 			{
 				var baseWall = wall as Wall;
 				// This is true when the current selection already holds wall surfaces. In copy
 				// mode, surfaces from the same group then add to that selection instead of
 				// replacing it.
-				var newCopy = _pSelections.Any() && _pSelections.First().SktObject.IsA(TypeID.WALL_SURFACE);
+				var newCopy = _pSelections.Any() && _pSelections.First().SktObject.IsA(TypeID.WallSurface);
 				var isExterior = baseWall.IsExterior(out var surfaceIndex);
 				// Surface indices are 0 and 1, so the interior side is whichever index is not the
 				// exterior one.
@@ -960,7 +962,7 @@ namespace Sketch.UI.Logic
 			}
 
 			//if the edit handles need to be updated
-			if ((updateFlags & UpdateType.UPDATE_EDIT_HANDLES) != 0)
+			if ((updateFlags & UpdateType.EDIT_HNDL) != 0)
 			{
 				//reset the selected object after property change so that new measurements are returned
 				_currSelOp.ResetMeasurements();
@@ -1006,12 +1008,12 @@ namespace Sketch.UI.Logic
 			{
 				var pBase = select.SktObject;
 				//if it's an "Object" under a structure, then grab the structure
-				if (pBase.IsA(TypeID.STRUCTURE))
+				if (pBase.IsA(TypeID.Structure))
 				{
 					pBase = pBase.Parent;
 				}
 				//if it's a structure at this point, then grab the first roof we find.
-				if (pBase.IsA(TypeID.STD_ROOF))
+				if (pBase.IsA(TypeID.StdRoof2))
 				{
 					listRoofs.Add((StdRoof2)pBase);
 				}

@@ -42,7 +42,7 @@ namespace Sketch.UI.Logic {
 
     public void ExportRoofAndReImport(bool asLines) {
       // Get data
-      ISketchXMLDocument data = RoofImport.GetRoofDocument(GetCurrentLevel(), testMode: false);
+      ISketchXMLDocument data = RoofImport.GetRoofDocument(GetCurrentLevel());
       if (data == null) return;
 
       // Export
@@ -293,7 +293,7 @@ namespace Sketch.UI.Logic {
         // With no next op given, the default is chosen by view type: 3D and cube views go to
         // navigation, all other views go to selection. Returning when it is already current avoids
         // finishing and reactivating the same op.
-        pNextOp = ((_pView.Type == View.ViewType.View3D) || (_pView.Type == View.ViewType.ViewCube)) ? (EditOp)_nav3DOp : (EditOp)_currSelOp;
+        pNextOp = ((_pView.Type == View.ViewType.Camera) || (_pView.Type == View.ViewType.Camera)) ? (EditOp)_nav3DOp : (EditOp)_currSelOp;
         if (pNextOp == _currEditOp) return;
       }
 

@@ -6,7 +6,6 @@ using Sketch.Data;
 using Sketch.CoreEnumerations;
 using Sketch.CoreInterface;
 using Sketch.Interface;
-using static Sketch.Busi.DSHeaders;
 
 namespace Sketch.UI.Logic
 {
@@ -23,31 +22,31 @@ namespace Sketch.UI.Logic
         {
             switch (id)
             {
-                case MESSAGE_ID.MSG_COPY_MODE:
+                case MESSAGE_ID.SKE_COPY_MODE:
                 case MESSAGE_ID.MSG_STRETCH_MODE:
                     // Copy and stretch share one flag, so both buttons show checked together.
                     return IsCopyMode;
-                case MESSAGE_ID.MSG_MULTI_SELECT_MODE:
+                case MESSAGE_ID.SKE_MULTI_SELECT:
                     return _isMultiSelectMode;
-                case MESSAGE_ID.MSG_FULLSCREEN_MODE:
+                case MESSAGE_ID.SKE_TOGGLE_FULLSCREEN:
                     return _isFullScreenMode;
                 case MESSAGE_ID.MSG_SHIFT_MODE:
                     return IsShiftMode;
 
-                case MESSAGE_ID.MSG_OP_SELECT:
+                case MESSAGE_ID.SKE_SELECT:
                     return _currEditOp.OpType == SKT_OP_ID.OP_SELECT;
                 case MESSAGE_ID.MSG_PASTE_DOODAD_OP:
                     // The doodad button stays lit both while the doodad op runs and while a doodad
                     // is being pasted.
-                    return _currEditOp.OpType == SKT_OP_ID.OP_DOODAD || 
+                    return _currEditOp.OpType == SKT_OP_ID.OP_INIT_DOODAD || 
                          (_currEditOp.OpType == SKT_OP_ID.OP_PASTE && 
-                          ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.DOODAD);
+                          ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.Doodad);
                 case MESSAGE_ID.MSG_FREE_WALL_OP:
                     // Free wall and fence builder share OP_FREE_WALL and are told apart by
                     // IsFenceOp, so exactly one of the two can be checked.
-                    return _currEditOp.OpType == SKT_OP_ID.OP_FREE_WALL && !((FreeWallOp)_currEditOp).IsFenceOp();
-                case MESSAGE_ID.MSG_FENCE_BUILDER_OP:
-                    return _currEditOp.OpType == SKT_OP_ID.OP_FREE_WALL && ((FreeWallOp)_currEditOp).IsFenceOp();
+                    return _currEditOp.OpType == SKT_OP_ID.OP_FREE_STANDING_WALL && !((FreeWallOp)_currEditOp).IsFenceOp();
+                case MESSAGE_ID.SKE_FENCE:
+                    return _currEditOp.OpType == SKT_OP_ID.OP_FREE_STANDING_WALL && ((FreeWallOp)_currEditOp).IsFenceOp();
                 case MESSAGE_ID.MSG_COUNTER_OP:
                 case MESSAGE_ID.MSG_LADDER_OP:
                     // Counter and ladder both test for a pasted ladder, so they are checked
@@ -68,42 +67,42 @@ namespace Sketch.UI.Logic
                     return _currEditOp.OpType == SKT_OP_ID.OP_PASTE && 
                         ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.REFOBJ &&
                         !((PasteOp)_currEditOp).IsRefObjPaste() ||
-                        (_currEditOp.OpType == SKT_OP_ID.OP_PLACE3D && 
+                        (_currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D && 
                          ((Place3dOp)_currEditOp).GetAttachType() == SKT_ATTACH_TYPE.ATTACH_ELEVATION);
                 case MESSAGE_ID.MSG_PLACE_GUIDE_MARK:
                     return _currEditOp.OpType == SKT_OP_ID.OP_GUIDE_MARK
                     || _currEditOp.OpType == SKT_OP_ID.OP_PASTE &&
                         ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.GUIDE_MARK
-                    || _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
+                    || _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
                         ((Place3dOp)_currEditOp).GetAttachType() == SKT_ATTACH_TYPE.ATTACH_GUIDE_MARK;
-                case MESSAGE_ID.MSG_PLACE_REF_PT:
+                case MESSAGE_ID.SKE_REF_POINT:
                     return _currEditOp.OpType == SKT_OP_ID.OP_PASTE && 
                             ((PasteOp)_currEditOp).IsRefObjPaste()
-                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
+                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
                             ((Place3dOp)_currEditOp).GetAttachType() == SKT_ATTACH_TYPE.ATTACH_REF_POINT;
                 case MESSAGE_ID.MSG_ATTACH_REF_IMAGE:
                     return _currEditOp.OpType == SKT_OP_ID.OP_PASTE &&
-                            ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.REFPOINT
-                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D && 
+                            ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.RefPoint
+                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D && 
                             ((Place3dOp)_currEditOp).GetAttachType() == SKT_ATTACH_TYPE.ATTACH_IMAGE;
 
                 case MESSAGE_ID.MSG_INIT_EAVE_PT_OP:
                     return _currEditOp.OpType == SKT_OP_ID.OP_INIT_DOODAD &&
                         ((InitDoodadOp)_currEditOp).GetObjType() == TypeID.EAVEPOINT
-                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
+                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
                             ((Place3dOp)_currEditOp).GetAttachType() == SKT_ATTACH_TYPE.ATTACH_EAVEPT;
 
                 case MESSAGE_ID.MSG_PASTE_EDGE_PT_OP:
                     return _currEditOp.OpType == SKT_OP_ID.OP_PASTE &&
                             ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.REFOBJ &&
                             !((PasteOp)_currEditOp).IsRefObjPaste() ||
-                            _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
+                            _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
                             ((Place3dOp)_currEditOp).GetAttachType() == SKT_ATTACH_TYPE.ATTACH_ELEVATION;
                 case MESSAGE_ID.MSG_PASTE_REFIMGPT:
                     {
                         if(_currEditOp.OpType == SKT_OP_ID.OP_PASTE && 
-                            ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.REFPOINT ||
-                            _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
+                            ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.RefPoint ||
+                            _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
                             ((Place3dOp)_currEditOp).GetAttachType() == SKT_ATTACH_TYPE.ATTACH_IMAGE)
                         {
                             // The cast to PasteOp runs even when the condition was met through the
@@ -119,8 +118,8 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MSG_PASTE_BACKIMGPT:
                     {
                         if(_currEditOp.OpType == SKT_OP_ID.OP_PASTE && 
-                            ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.REFPOINT ||
-                            _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
+                            ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.RefPoint ||
+                            _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
                             ((Place3dOp)_currEditOp).GetAttachType() == SKT_ATTACH_TYPE.ATTACH_IMAGE)
                         {
                             // Same cast as the front-image case: it assumes a PasteOp even when
@@ -137,7 +136,7 @@ namespace Sketch.UI.Logic
                     // Both left and right 3D share one test, so they are checked together. The
                     // view must be true plan, the op must be image linking, and the angle-view
                     // flag must be on.
-                    return _currEditOp.OpType == SKT_OP_ID.OP_LNK_IMG && _pView.Type == View.ViewType.VIEWTYPE_TRUEPLAN &&
+                    return _currEditOp.OpType == SKT_OP_ID.OP_LNK_IMG && _pView.Type == View.ViewType.Plan &&
                            _pView.IsExtDisplayFlagOn(ExtDisplayFlags.IMG_ANGLE_VIEW);
 
                 case MESSAGE_ID.MSG_CHANGE_POINT_INSPECTION_MODE:
@@ -150,46 +149,46 @@ namespace Sketch.UI.Logic
                     return _currEditOp.OpType == SKT_OP_ID.OP_SPEC_DOODAD;
                 case MESSAGE_ID.MSG_MISSING_WALL_OP:
                     return _currEditOp.OpType == SKT_OP_ID.OP_MISSING_WALL &&
-                           ((MissingWallOp)_currEditOp).GetWopType() == WOPTypeID.DOORWAY
-                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
-                        ((Place3dOp)_currEditOp).GetWopType() == WOPTypeID.DOORWAY;
+                           ((MissingWallOp)_currEditOp).GetWopType() == WOPTypeID.SKT_WOP_STANDARD
+                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
+                        ((Place3dOp)_currEditOp).GetWopType() == WOPTypeID.SKT_WOP_STANDARD;
                 case MESSAGE_ID.MSG_MISSING_WALL_OPENING:
                     return _currEditOp.OpType == SKT_OP_ID.OP_MISSING_WALL &&
-                           ((MissingWallOp)_currEditOp).GetWopType() == WOPTypeID.OPENING
-                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
-                        ((Place3dOp)_currEditOp).GetWopType() == WOPTypeID.OPENING;
+                           ((MissingWallOp)_currEditOp).GetWopType() == WOPTypeID.SKT_WOP_STANDARD
+                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
+                        ((Place3dOp)_currEditOp).GetWopType() == WOPTypeID.SKT_WOP_STANDARD;
                 case MESSAGE_ID.MSG_MISSING_WALL_CHIMNEY:
                     return _currEditOp.OpType == SKT_OP_ID.OP_MISSING_WALL &&
                            ((MissingWallOp)_currEditOp).GetWopType() == WOPTypeID.CHIMNEY
-                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D &&
+                        || _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D &&
                         ((Place3dOp)_currEditOp).GetWopType() == WOPTypeID.CHIMNEY;
 
                 case MESSAGE_ID.MSG_MODIFY_OP:
                     return _currEditOp.OpType == SKT_OP_ID.OP_MODIFY;
-                case MESSAGE_ID.MSG_ROTATE_OP:
+                case MESSAGE_ID.SKE_ROTATE:
                     // Rotate also lights while navigating in pan mode.
                     return _currEditOp.OpType == SKT_OP_ID.OP_ROTATE || 
-                            (_currEditOp.OpType == SKT_OP_ID.OP_NAV && 
+                            (_currEditOp.OpType == SKT_OP_ID.OP_NAVIGATE_3D && 
                             _nav3DOp.NavMode == UiCore.NAV_MODE.NAV_PAN);
-                case MESSAGE_ID.MSG_HAND_OP:
+                case MESSAGE_ID.SKE_HAND:
                     {
                         // The old hand tool applies only in the 3D view type and only when the new
                         // 3D navigation is off. MSG_3D_HAND_OP covers the new one, so the two do
                         // not light together; the 3D hand case does not test the view type.
-                        if(_pView.Type == View.ViewType.VIEWTYPE_3D)
+                        if(_pView.Type == View.ViewType.Camera)
                         {
-                            if(_currEditOp.OpType == SKT_OP_ID.OP_NAV || 
-                                _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D || _currEditOp.OpType == SKT_OP_ID.OP_ROTATE)
+                            if(_currEditOp.OpType == SKT_OP_ID.OP_NAVIGATE_3D || 
+                                _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D || _currEditOp.OpType == SKT_OP_ID.OP_ROTATE)
                                 return !_nav3DOp.New3DNav;
                         }
                         return false;
                     }
                 case MESSAGE_ID.MSG_3D_HAND_OP:
-                    return (_currEditOp.OpType == SKT_OP_ID.OP_NAV || _currEditOp.OpType == SKT_OP_ID.OP_PLACE3D) 
+                    return (_currEditOp.OpType == SKT_OP_ID.OP_NAVIGATE_3D || _currEditOp.OpType == SKT_OP_ID.OP_PLACE_3D) 
                         && _nav3DOp.New3DNav;
                 case MESSAGE_ID.MSG_VERTEX_OP:
                     return _currEditOp.OpType == SKT_OP_ID.OP_PASTE && 
-                        ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.VERTEX;
+                        ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.LevelVertex;
                 case MESSAGE_ID.MSG_WIREPOINT_OP:
                     return _currEditOp.OpType == SKT_OP_ID.OP_PASTE && 
                         ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.WIRE_VERTEX;
@@ -221,7 +220,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MSG_ADD_LINE_OP:
                     return _currEditOp.OpType == SKT_OP_ID.OP_BREAK &&
                         !((BreakOp)_currEditOp).IsVertex();
-                case MESSAGE_ID.MSG_ADD_VERTEX_OP:
+                case MESSAGE_ID.SKE_ADD_VERTEX:
                     return _currEditOp.OpType == SKT_OP_ID.OP_BREAK &&
                         ((BreakOp)_currEditOp).IsVertex();
                 case MESSAGE_ID.MSG_ASSIGN_ELEV_OVERRIDE_OP:
@@ -234,7 +233,7 @@ namespace Sketch.UI.Logic
                     return _currEditOp.OpType == SKT_OP_ID.OP_RESIZE;
                 case MESSAGE_ID.MSG_SHOW_DIMENSIONS:
                     return _pView.IsExtDisplayFlagOn(ExtDisplayFlags.SHOW_DIM);
-                case MESSAGE_ID.MSG_SHOW_SYMBOLS:
+                case MESSAGE_ID.SKE_SHOW_SYMBOLS:
                     return _pView.IsExtDisplayFlagOn(ExtDisplayFlags.SHOW_SYM);
                 case MESSAGE_ID.MSG_SHOW_PLAN_NORTH_ARROW:
                     return _pView.IsExtDisplayFlagOn(ExtDisplayFlags.DISPLAY_PLAN_NORTH_ARROW);
@@ -242,7 +241,7 @@ namespace Sketch.UI.Logic
                     return _pView.IsExtDisplayFlagOn(ExtDisplayFlags.HELPLINES);
                 case MESSAGE_ID.MSG_SHOW_OVERLAP_INDICATORS:
                     return _pView.IsExtDisplayFlagOn(ExtDisplayFlags.SHOW_OVERLAP_INDICATORS);
-                case MESSAGE_ID.MSG_SNAP_TO_GRID:
+                case MESSAGE_ID.SKE_SNAP_TO_GRID:
                     return SktDoc.DocPrefs.SnapGrid;
                 case MESSAGE_ID.MSG_UPDATE_ALGORITHM_SETTING:
                     return !SktDoc.DocPrefs.ManualUpdateAlgorithm;
@@ -315,21 +314,21 @@ namespace Sketch.UI.Logic
                     // The id is passed as its raw uint value to the shared check.
                     return WopTypeModeOn((uint)id);
 
-                case MESSAGE_ID.MSG_2D_VIEW:
-                    return _pView.Type == View.ViewType.VIEWTYPE_2D;
+                case MESSAGE_ID.SKE_PLAN_VIEW:
+                    return _pView.Type == View.ViewType.Plan;
 
-                case MESSAGE_ID.MSG_3D_VIEW:
+                case MESSAGE_ID.SKE_CAMERA_VIEW:
                     // The 3D menu item maps to VIEWTYPE_3D_R2, while 3D-to-2D below uses
                     // VIEWTYPE_3D.
-                    return _pView.Type == View.ViewType.VIEWTYPE_3D_R2;
+                    return _pView.Type == View.ViewType.Camera;
 
                 case MESSAGE_ID.MSG_TRUEPLAN_VIEW:
-                    return _pView.Type == View.ViewType.VIEWTYPE_TRUEPLAN;
+                    return _pView.Type == View.ViewType.Plan;
 
                 case MESSAGE_ID.MSG_3DTO2D_VIEW:
                     // The 3D-to-2D item is checked only when the 3D view is not already drawn by
                     // the Render3dTo2d engine.
-                    return _pView.Type == View.ViewType.VIEWTYPE_3D && !(Engine is Render3dTo2d);
+                    return _pView.Type == View.ViewType.Camera && !(Engine is Render3dTo2d);
 
                 case MESSAGE_ID.MSG_THROUGH3D_VIEW:
                     // This item is inverted: it reads as on while the THROUGH3D flag is off.
@@ -338,7 +337,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MSG_FILLIN3D_VIEW:
                     return _pView.IsDisplayFlagOn(DisplayFlags.DRAW_FILLIN);
                 case MESSAGE_ID.MSG_PASTE_STAIR_OP:
-                    return _currEditOp.OpType == SKT_OP_ID.OP_PASTE && ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.STAIR;
+                    return _currEditOp.OpType == SKT_OP_ID.OP_PASTE && ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.Staircase;
                 case MESSAGE_ID.MSG_PASTE_WINDOW_OP:
                     // The paste-window item tracks a display flag, not the current edit op.
                     return _pView.IsDisplayFlagOn(DisplayFlags.EXT_DISPLAY_MOUSE_AS_PASTE);
@@ -363,9 +362,9 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.MSG_WIRE_AREA_EDITOR_3D_VIEW:
                     return _pView.IsExtDisplayFlagOn(ExtDisplayFlags.WIRE_AREA_EDITOR_MODE) &&
-                           _pView.Type == View.ViewType.VIEWTYPE_3D;
+                           _pView.Type == View.ViewType.Camera;
                 case MESSAGE_ID.MSG_WIRE_AREA_EDITOR_3D_OP:
-                    return _pView.Type == View.ViewType.VIEWTYPE_3D &&
+                    return _pView.Type == View.ViewType.Camera &&
                            _currEditOp.OpType == SKT_OP_ID.OP_WIRE_AREA_EDITOR_3D;
                 case MESSAGE_ID.MSG_WIRE_AREA_EDITOR_LINE_START_END_OP:
                     return _currEditOp.OpType == SKT_OP_ID.OP_WIRE_AREA_EDITOR;
@@ -417,7 +416,7 @@ namespace Sketch.UI.Logic
                         // type and that type is a roof wire line. A mixed selection has no single
                         // style, so it returns false.
                         if (_pView.IsExtDisplayFlagOn(ExtDisplayFlags.WIRE_AREA_EDITOR_MODE) &&
-                            AreSelectedObjectsSameType()&& selectedObjs[0].SketchType==TypeID.ROOF_WIRE_LINE)
+                            AreSelectedObjectsSameType()&& selectedObjs[0].SketchType==TypeID.RoofWireLine)
                         {
                             
                             // Only the first selected object is read; the same-type check above is
@@ -457,7 +456,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MSG_BACKGROUND:
                     // Background and background-with-lower-image map to single and double screen
                     // modes.
-                    return ScreenSplitMode == SplitScreen.SINGLE_SCREEN_MODE;
+                    return ScreenSplitMode == SplitScreen.NO_SPLIT;
 
                 case MESSAGE_ID.MSG_BACKGROUND_AND_LOWER_IMAGE:
                     return ScreenSplitMode == SplitScreen.DOUBLE_SCREEN_MODE;
@@ -473,64 +472,64 @@ namespace Sketch.UI.Logic
                     // The plain classification view is the default choice: it counts as on only
                     // while neither the full-height nor the classifications-only flag is set. The
                     // three classification messages therefore act as a radio group.
-                    return !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.WALL_FULL_HEIGHT) &&
-                           !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.CLASSIFICATIONS_ONLY);
+                    return !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.WALL_FULL_HEIGHT) &&
+                           !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.CLASSIFICATIONS_ONLY);
                 case MESSAGE_ID.MSG_CLASSIFICATION_VIEW_FULL_WALL:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.WALL_FULL_HEIGHT);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.WALL_FULL_HEIGHT);
                 case MESSAGE_ID.MSG_CLASSIFICATION_VIEW_ONLY:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.CLASSIFICATIONS_ONLY);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.CLASSIFICATIONS_ONLY);
 
                 case MESSAGE_ID.MSG_SHOW_FIRST_FLOOR_EDGES_ONLY:
                     if (_pView == null) return true;
                     // Same radio pattern as the classification group: first-floor edges only is
                     // the state where neither edge flag is set.
-                    return !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.SHOW_FIRST_FLOOR_WALL_EDGES) &&
-                           !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.SHOW_ALL_FLOOR_EDGES);
+                    return !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.SHOW_FIRST_FLOOR_WALL_EDGES) &&
+                           !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.SHOW_ALL_FLOOR_EDGES);
                 case MESSAGE_ID.MSG_SHOW_FIRST_FLOOR_EDGES:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.SHOW_FIRST_FLOOR_WALL_EDGES);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.SHOW_FIRST_FLOOR_WALL_EDGES);
                 case MESSAGE_ID.MSG_SHOW_ALL_FLOOR_EDGES:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.SHOW_ALL_FLOOR_EDGES);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.SHOW_ALL_FLOOR_EDGES);
 
                 case MESSAGE_ID.MSG_DOORS_VIEW:
                     if (_pView == null) return true;
                     // The doors group follows the same three-way pattern: plain view, full height,
                     // or doors only.
-                    return !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.DOORS_FULL_HEIGHT) &&
-                           !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.DOORS_ONLY);
+                    return !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.DOORS_FULL_HEIGHT) &&
+                           !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.DOORS_ONLY);
                 case MESSAGE_ID.MSG_DOORS_VIEW_FULL:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.DOORS_FULL_HEIGHT);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.DOORS_FULL_HEIGHT);
                 case MESSAGE_ID.MSG_DOORS_VIEW_ONLY:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.DOORS_ONLY);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.DOORS_ONLY);
 
                 case MESSAGE_ID.MSG_OPENING_DIMENSIONS_VIEW:
                     if (_pView == null) return true;
                     // The opening dimensions group uses the same three-way pattern.
-                    return !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.OPENINGS_FULL_HEIGHT) &&
-                           !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.OPENING_DIMENSIONS_ONLY);
+                    return !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.OPENINGS_FULL_HEIGHT) &&
+                           !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.OPENING_DIMENSIONS_ONLY);
                 case MESSAGE_ID.MSG_OPENING_DIMENSIONS_VIEW_FULL:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.OPENINGS_FULL_HEIGHT);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.OPENINGS_FULL_HEIGHT);
                 case MESSAGE_ID.MSG_OPENING_DIMENSIONS_VIEW_ONLY:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.OPENING_DIMENSIONS_ONLY);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.OPENING_DIMENSIONS_ONLY);
 
                 case MESSAGE_ID.MSG_WINDOWS_VIEW:
                     if (_pView == null) return true;
                     // The windows group uses the same three-way pattern.
-                    return !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.WINDOWS_FULL_HEIGHT) &&
-                           !_pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.WINDOWS_ONLY);
+                    return !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.WINDOWS_FULL_HEIGHT) &&
+                           !_pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.WINDOWS_ONLY);
                 case MESSAGE_ID.MSG_WINDOWS_VIEW_FULL:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.WINDOWS_FULL_HEIGHT);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.WINDOWS_FULL_HEIGHT);
                 case MESSAGE_ID.MSG_WINDOWS_VIEW_ONLY:
                     if (_pView == null) return true;
-                    return _pView.IsSelectiveViewFlagOn(Sketch.Busi.SelectiveViewFlags.WINDOWS_ONLY);
+                    return _pView.IsSelectiveViewFlagOn((uint)Sketch.Busi.SelectiveViewFlags.WINDOWS_ONLY);
 
                 case MESSAGE_ID.MSG_ROOMS_ON_OFF:
                     // Unlike the selective-view cases, a missing view reads as rooms off.
@@ -593,7 +592,7 @@ namespace Sketch.UI.Logic
                         return false;
                     }
 
-                case MESSAGE_ID.MSG_VALBENIX_GUTTER_LINE_OP:
+                case MESSAGE_ID.SKE_REF_LINE_GUTTER:
                     {
                         if(IsValbenixItemsTabSelected)
                         {
@@ -604,7 +603,7 @@ namespace Sketch.UI.Logic
                         }
                         return false;
                     }
-                case MESSAGE_ID.MSG_VALBENIX_RIDGE_VENT_LINE_OP:
+                case MESSAGE_ID.SKE_REF_LINE_RIDGE_VENT:
                     {
                         if (IsValbenixItemsTabSelected)
                         {

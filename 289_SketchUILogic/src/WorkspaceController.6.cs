@@ -102,7 +102,7 @@ namespace Sketch.UI.Logic
                 {
                     Sketch.Sys.Result result = new Sketch.Sys.Result();
                     SendUINotification(UINotification.CONFIRM_DELETE_CUSTOM_GROUP, result);
-                    if (result.Code == Sketch.Sys.ResultCodes.SQ_YES)
+                    if (result.Code == Sketch.Sys.ResultCodes.YES)
                     {
                         AddUndo();
                         // Members are disconnected before the group element is removed and the
@@ -398,7 +398,7 @@ namespace Sketch.UI.Logic
                 {
                     // A null zone stands for the rooms in no zone (id 0). View rooms are excluded
                     // here, just as they are when rooms are assigned to a zone.
-                    members = level.ChildrenOfType<Sketch.Busi.Room>().Where(x => x.WaterMitigationZoneId == 0 && !x.IsA(Sketch.Busi.TypeID.VIEW));
+                    members = level.ChildrenOfType<Sketch.Busi.Room>().Where(x => x.WaterMitigationZoneId == 0 && !x.IsA(Sketch.Busi.TypeID.SView));
                 }
                 else
                 {
@@ -481,7 +481,7 @@ namespace Sketch.UI.Logic
                 {
                     Sketch.Sys.Result result = new Sketch.Sys.Result();
                     SendUINotification(UINotification.CONFIRM_DELETE_WATER_MITIGATION_ZONE, result);
-                    if (result.Code == Sketch.Sys.ResultCodes.SQ_YES)
+                    if (result.Code == Sketch.Sys.ResultCodes.YES)
                     {
                         AddUndo();
                         // Rooms are unlinked before the zone is deleted, so no room keeps the id
@@ -508,7 +508,7 @@ namespace Sketch.UI.Logic
                 foreach (var sel in selection)
                 {
                     var room = sel.SktObject as Sketch.Busi.Room;
-                    if (room != null && !room.IsA(Sketch.Busi.TypeID.VIEW))
+                    if (room != null && !room.IsA(Sketch.Busi.TypeID.SView))
                     {
                         if (Sketch.CoreEnumerations.IDMethods.IsValid(room.WaterMitigationZoneId))
                         {
@@ -529,7 +529,7 @@ namespace Sketch.UI.Logic
         {
             // Without data, the current display flag is used. With data, data[0] must be a boxed
             // bool.
-            bool viewSuperdetail = data != null && data.Count >= 1 ? (bool)data[0] : _pView.IsDisplayFlagOn((UInt32)Sketch.Busi.DisplayFlags.DGM_VIEW_SUPERDETAIL);
+            bool viewSuperdetail = data != null && data.Count >= 1 ? (bool)data[0] : _pView.IsDisplayFlagOn((UInt32)Sketch.Busi.DisplayFlags.DF_ARCH);
             // Decks are marked dirty only when the superdetail setting really changes, so repeated
             // calls with the same value trigger no rebuild.
             if (viewSuperdetail != _viewedSuperDetail)
@@ -610,12 +610,12 @@ namespace Sketch.UI.Logic
                 if (data != null && (int)data[0] > 0)
                 {
                     ClearSelections();
-                    var pasteOp = new PasteOp(this, UiCore.EDIT_MODE.EM_NORMAL, true);
+                    var pasteOp = new PasteOp(this, UiCore.EDIT_MODE.EM_NORMAL, true, true);
                     // Need to set the document here because editOp, when recreated
                     // throws away any information specific to this use.
                     pasteOp.SetPasteDoc((int)message, 0, (int)data[0]);
                     // SetPasteDoc activates editop, no need to do it here.
-                    ResetEditOp(pasteOp, (int)MODE.POINTER);
+                    ResetEditOp(pasteOp, (int)Sketch.Data.Res.RC.SketchCursors.ARROW);
                     return;
                 }
                 // For openings the index and panel sit one slot later than for a wall cut, because
@@ -628,12 +628,12 @@ namespace Sketch.UI.Logic
 
             // View types other than plan, elevation, cross section and reflected ceiling plan
             // start no new op, so the pointer update below goes to whatever op is current.
-            if (_pView.Type == Sketch.Busi.View.ViewType.PLAN)
+            if (_pView.Type == Sketch.Busi.View.ViewType.Plan)
             {
                 ResetEditOp(new MissingWallOp(this, type, false, index, panel));
             }
-            else if (_pView.Type == Sketch.Busi.View.ViewType.ELEVATION
-                || _pView.Type == Sketch.Busi.View.ViewType.CROSS_SECTION)
+            else if (_pView.Type == Sketch.Busi.View.ViewType.Elevation
+                || _pView.Type == Sketch.Busi.View.ViewType.Section)
             {
                 Place3dOp place3dOp = new Place3dOp(this, message, data, null, null);
                 ResetEditOp(place3dOp);

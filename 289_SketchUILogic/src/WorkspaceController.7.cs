@@ -34,7 +34,7 @@ namespace Sketch.UI.Logic
                 message == MESSAGE_ID.MESSAGE_ROTATE_EXIT ||
                 message == MESSAGE_ID.MESSAGE_ORIENT_IMAGE)
             {
-                if (!IsModeOn(MESSAGE_ID.MESSAGE_SKYNET_MODE))
+                if (!IsModeOn(MESSAGE_ID.SKE_SKYNET))
                 {
                     return false;
                 }
@@ -45,16 +45,16 @@ namespace Sketch.UI.Logic
             // down can still claim it and set found back to true.
             switch (message)
             {
-                case MESSAGE_ID.MESSAGE_ENTER_SKYNET:
-                case MESSAGE_ID.MESSAGE_EXIT_SKYNET:
-                    EnterOrExitSkyNet(message == MESSAGE_ID.MESSAGE_ENTER_SKYNET);
+                case MESSAGE_ID.SKE_SKYNET_ENTER:
+                case MESSAGE_ID.SKE_SKYNET_EXIT:
+                    EnterOrExitSkyNet(message == MESSAGE_ID.SKE_SKYNET_ENTER);
                     break;
 
 
 
-                case MESSAGE_ID.MESSAGE_ENTER_SKYNET_CORRESPONDENCE:
-                case MESSAGE_ID.MESSAGE_EXIT_SKYNET_CORRESPONDENCE:
-                    EnterOrExitSkyNetCoorespondence(message == MESSAGE_ID.MESSAGE_ENTER_SKYNET_CORRESPONDENCE);
+                case MESSAGE_ID.SKE_SKYNET_CORRESPOND_ENTER:
+                case MESSAGE_ID.SKE_SKYNET_CORRESPOND_EXIT:
+                    EnterOrExitSkyNetCoorespondence(message == MESSAGE_ID.SKE_SKYNET_CORRESPOND_ENTER);
                     break;
 
                 case MESSAGE_ID.MESSAGE_MEASURE_SELECT_CONVERT:
@@ -91,7 +91,7 @@ namespace Sketch.UI.Logic
                         // Keep the current op when it is already a segment-select op so its state
                         // survives. Any other op is replaced by a new SkyNetOp. The cast below
                         // assumes the op in place is a SkyNetOp.
-                        if (_currEditOp.OpType != SKT_OP_ID.SKT_OP_MEASURE_SELECT_SEGMENTS)
+                        if (_currEditOp.OpType != SKT_OP_ID.OP_SEGMENT_SELECT)
                         {
                             var skynetOp = new SkyNetOp(this);
                             ResetEditOp(skynetOp);
@@ -99,10 +99,10 @@ namespace Sketch.UI.Logic
                         // Mapping of the code in data[0]: 1 gives Eave, 2 Hip, 3 Ridge, 4 Valley,
                         // and anything else stays Standard. The checks exclude each other, so
                         // their order does not matter.
-                        var lineType = RoofWireLineType.Standard;
+                        var lineType = RoofWireLineType.None;
 
-                        if ((int)data[0] == 1) lineType = RoofWireLineType.Eave;
-                        if ((int)data[0] == 2) lineType = RoofWireLineType.Hip;
+                        if ((int)data[0] == 1) lineType = RoofWireLineType.Edge;
+                        if ((int)data[0] == 2) lineType = RoofWireLineType.HipRidge;
                         if ((int)data[0] == 4) lineType = RoofWireLineType.Valley;
                         if ((int)data[0] == 3) lineType = RoofWireLineType.Ridge;
                         ((SkyNetOp)_currEditOp).LineType = lineType;
@@ -215,7 +215,7 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.MESSAGE_IDENTIFY_AREAS:
                     {
-                        var newOp = new LevelSliceOp(SKT_OP_ID.SKT_OP_LEVEL_SLICING, this);
+                        var newOp = new LevelSliceOp(SKT_OP_ID.OP_LEVEL_SLICE, this);
                         ResetEditOp(newOp);
                     }
                     break;
@@ -223,7 +223,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MESSAGE_RUN_ALGORITHM:
                     // The slices are only applied when the level-slicing op that
                     // MESSAGE_IDENTIFY_AREAS installs is still the current op.
-                    if (SKT_OP_ID.SKT_OP_LEVEL_SLICING == _currEditOp.OpType)
+                    if (SKT_OP_ID.OP_LEVEL_SLICE == _currEditOp.OpType)
                     {
                         var levelSliceOp = _currEditOp as LevelSliceOp;
                         if (levelSliceOp != null)
@@ -246,16 +246,16 @@ namespace Sketch.UI.Logic
                     {
                         // As with the redraw case, an existing segment-select op is reused and any
                         // other op is replaced, so the line type lands on the op that draws.
-                        if (_currEditOp.OpType != SKT_OP_ID.SKT_OP_MEASURE_SELECT_SEGMENTS)
+                        if (_currEditOp.OpType != SKT_OP_ID.OP_SEGMENT_SELECT)
                         {
                             var skynetOp = new SkyNetOp(this);
                             ResetEditOp(skynetOp);
                         }
-                        var lineType = RoofWireLineType.Standard;
+                        var lineType = RoofWireLineType.None;
                         switch (message)
                         {
                             case MESSAGE_ID.MESSAGE_AREAWIRE_EAVE_LINE:
-                                lineType = RoofWireLineType.Eave;
+                                lineType = RoofWireLineType.Edge;
                                 break;
 
                             case MESSAGE_ID.MESSAGE_AREAWIRE_RAKE_LINE:
@@ -272,7 +272,7 @@ namespace Sketch.UI.Logic
 
                             case MESSAGE_ID.MESSAGE_AREAWIRE_STD_LINE:
                             case MESSAGE_ID.MESSAGE_TOGGLE_ADD_WIRE:
-                                lineType = RoofWireLineType.Standard;
+                                lineType = RoofWireLineType.None;
                                 break;
                         }
                         ((SkyNetOp)_currEditOp).LineType = lineType;
@@ -303,7 +303,7 @@ namespace Sketch.UI.Logic
                         {
                             var objs = new List<object>();
                             objs.Add(RC.GetStr("WARNING_MSG_REFIND_PERIMETER"));
-                            objs.Add(SKT_OP_ID.SKT_OP_REFIND_PERIMETER);
+                            objs.Add(SKT_OP_ID.OP_SKY_NET_PERIMETER_FINDER);
 
                             SendUINotification(UINotification.OK_CANCEL_MESSAGE, objs);
                         }
@@ -331,11 +331,11 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MESSAGE_ORIENT_IMAGE_EXIT:
                     var op = new OrientOp(this);
                     ResetEditOp(op);
-                    GetDoc().SetModified();
+                    GetDoc().SetModified(true);
                     break;
 
                 case MESSAGE_ID.MESSAGE_ROTATE_EXIT:
-                case MESSAGE_ID.MESSAGE_ROTATE_IMAGE:
+                case MESSAGE_ID.SKE_SKYNET_ROTATE:
                     RotateOp rotateOp = new RotateOp(this, 4);
                     // When started from segment selection, the rotate op is handed that op so
                     // control can pass back to it afterwards.
@@ -345,7 +345,7 @@ namespace Sketch.UI.Logic
                     }
                     ResetEditOp(rotateOp, 0, false);
                     ReSelect();
-                    GetDoc().SetModified();
+                    GetDoc().SetModified(true);
                     SendUINotification(UINotification .FLAG_ONLY,UIUpdateFlags.ITEM_LIST ); // for Valbenix items
                     break;
 
@@ -361,7 +361,7 @@ namespace Sketch.UI.Logic
                             lineTypeToSet = RoofWireLineType.Ridge;
                             break;
                         case MESSAGE_ID.MESSAGE_TOGGLE_EAVE_WIRE:
-                            lineTypeToSet = RoofWireLineType.Eave;
+                            lineTypeToSet = RoofWireLineType.Edge;
                             break;
                         case MESSAGE_ID.MESSAGE_TOGGLE_RAKE_WIRE:
                             lineTypeToSet = RoofWireLineType.Rake;
@@ -371,7 +371,7 @@ namespace Sketch.UI.Logic
                             break;
                         case MESSAGE_ID.MESSAGE_TOGGLE_STANDARD_WIRE:
                         default:
-                            lineTypeToSet = RoofWireLineType.Standard;
+                            lineTypeToSet = RoofWireLineType.None;
                             break;
                     }
 
@@ -429,7 +429,7 @@ namespace Sketch.UI.Logic
 
                     case MESSAGE_ID.MESSAGE_DELETE_ROOF_IDS:
                         //Remove current Op if it is different
-                        if (_currEditOp.OpType != SKT_OP_ID.SKT_OP_MEASURE_SELECT_SEGMENTS)
+                        if (_currEditOp.OpType != SKT_OP_ID.OP_SEGMENT_SELECT)
                         {
                             var skynetOp = new SkyNetOp(this);
                             ResetEditOp(skynetOp);
@@ -450,7 +450,7 @@ namespace Sketch.UI.Logic
         private void EnterOrExitSkyNet(bool enter)
         {
             // Exit Correspondence if we are currently in it...
-            if (_pView.IsExtDisplayFlagOn((uint)DisplayFlagsExt.DisplaySkyNetCorrespondence))
+            if (_pView.IsExtDisplayFlagOn((uint)DisplayFlagsExt.Correspondence))
             {
                 EnterOrExitSkyNetCoorespondence(false);
             }
@@ -472,7 +472,7 @@ namespace Sketch.UI.Logic
 
             ClearUndo();
 
-            SetSkyNetFlag(DisplayFlagsExt.DisplaySkyNet, enter);
+            SetSkyNetFlag(DisplayFlagsExt.SkyNet, enter);
             ResetEditOp();
             RefreshSelectPrim();
 
@@ -485,10 +485,20 @@ namespace Sketch.UI.Logic
             
             this.SendUINotification(UINotification.UPDATE_TIP_BOX);
 
-            GetDoc().SetModified();
+            GetDoc().SetModified(true);
             this.SendUINotification(UINotification.ENTER_EXIT_SKYNET, enter);
             this.SendUINotification(UINotification.INVALIDATE);
         }
+        /// <summary>
+        /// Sets the view, just switched to the orthogonal correspondence view, to show the
+        /// correspondence display. Written from its callers (the correspondence update above and
+        /// the recorder); no version holds its body.
+        /// </summary>
+        public void ConfigureCorrespondenceView()
+        {
+            SetSkyNetFlag(DisplayFlagsExt.Correspondence, true);
+        }
+
         /// <summary>
         /// Entering needs a roof wireframe with no missing faces; otherwise a warning is shown and
         /// nothing changes. Exiting is always allowed.
@@ -507,7 +517,7 @@ namespace Sketch.UI.Logic
                 return;
             }
 
-            SetSkyNetFlag(DisplayFlagsExt.DisplaySkyNetCorrespondence, enter);
+            SetSkyNetFlag(DisplayFlagsExt.Correspondence, enter);
 
             // -1 means no oblique image is chosen. The correspondence is then not rebuilt, and the
             // level's oblique image cache is dropped instead, which also happens on every exit.
@@ -554,7 +564,7 @@ namespace Sketch.UI.Logic
                 {
                     ZoomExtents();
                 }
-                GetDoc().SetModified();
+                GetDoc().SetModified(true);
                 SendUINotification(UINotification.INVALIDATE);
                 onComplete();
             });
@@ -638,12 +648,12 @@ namespace Sketch.UI.Logic
 
                 if (selections.Any())
                 {
-                    if (selections.First().SktObject.IsA(TypeID.PolygonPt))
+                    if (selections.First().SktObject.IsA(TypeID.LevelVertex))
                         first = true;
 
                     foreach (var sel in selections)
                     {
-                        if (sel.SktObject.IsA(TypeID.Label) && ((Lbl)sel.SktObject).IsValbenixItemsAnnotation)
+                        if (sel.SktObject.IsA(TypeID.Lbl) && ((Lbl)sel.SktObject).IsValbenixItemsAnnotation)
                         {
                             valbenixItem = true;
                             break;
@@ -663,7 +673,7 @@ namespace Sketch.UI.Logic
                 selections = GetSelections();
                 var fLabelSelection = selections.FirstOrDefault();
 
-                if (fLabelSelection != null && fLabelSelection.SktObject.IsA(TypeID.Label) &&
+                if (fLabelSelection != null && fLabelSelection.SktObject.IsA(TypeID.Lbl) &&
                     ((Lbl)fLabelSelection.SktObject).IsRoofAnnotation)
                 {
                     _pView.SetDisplayFlag(Sketch.Busi.View.DisplayFlags.DisplayRoofAnnoPerimeter, false);
@@ -675,7 +685,7 @@ namespace Sketch.UI.Logic
                 EditOp editOp;
                 // After the command, control goes back to the 3D navigation op in the Ortho3D view
                 // and to the selection op in every other view.
-                if (_pView.Type != Busi.View.ViewType.Ortho3D)
+                if (_pView.Type != Busi.View.ViewType.Camera)
                     editOp = _currSelOp;
                 else
                     editOp = _nav3DOp;
@@ -694,7 +704,7 @@ namespace Sketch.UI.Logic
             // The edit op is reset before the level is removed so no op keeps working on the
             // deleted level. Afterwards the underlay combo and the scroll bars are rebuilt.
             ResetEditOp();
-            DelLevel(GetCurrentLevel().ID);
+            DelLevel((long)GetCurrentLevel().ID);
             DoUpdateUnderlayCombo();
             DoUpdateScrollBars();
             OperationFinished();
@@ -704,7 +714,7 @@ namespace Sketch.UI.Logic
         {
             foreach (var selection in _pSelections)
             {
-                if (selection.SktObject.IsA(TypeID.Label) && ((Lbl)selection.SktObject).IsRoofAnnotation)
+                if (selection.SktObject.IsA(TypeID.Lbl) && ((Lbl)selection.SktObject).IsRoofAnnotation)
                     RemoveSelection(selection.SktObject);
             }
         }
@@ -716,7 +726,7 @@ namespace Sketch.UI.Logic
             // not used here.
             var lvl = GetCurrentLevel();
             var roofAnnoPerimFlag = Busi.View.DisplayFlags.DisplayRoofAnnoPerimeter;
-            GetView().SetDisplayFlag(roofAnnoPerimFlag);
+            GetView().SetDisplayFlag(roofAnnoPerimFlag, true);
             var lbl = lvl.AddChildObject<Lbl>();
             lbl.Position = lvl.GetRoofAnnotationPosition();
             lbl.IsRoofAnnotation = true;
@@ -752,7 +762,7 @@ namespace Sketch.UI.Logic
 
             // Outside SkyNet mode the list is always empty. Only rects whose type is exactly
             // AnnoRectNew are included, not derived types.
-            if (IsModeOn(MESSAGE_ID.MESSAGE_SKYNET_MODE))
+            if (IsModeOn(MESSAGE_ID.SKE_SKYNET))
             {
                 aerialAnnoRects.AddRange(GetCurrentLevel().ChildrenOfExactType<AnnoRectNew>());
             }
@@ -873,7 +883,7 @@ namespace Sketch.UI.Logic
             bool containsRoofLable = false;
 
             // Prohibit Saving of RoofLabels.
-            if (_pSelections.First().SktObject.IsA(TypeID.Label))
+            if (_pSelections.First().SktObject.IsA(TypeID.Lbl))
             {
                 foreach (var lbl in _pSelections)
                 {
@@ -896,7 +906,7 @@ namespace Sketch.UI.Logic
             foreach (var selection in _pSelections)
             {
                 if (selection.SktObject.IsA(TypeID.Group) &&
-                    selection.SktObject.IsA(TypeID.EditGroup) == false)
+                    selection.SktObject.IsA(TypeID.Group) == false)
                 {
                     var group = (Group)selection.SktObject;
 
@@ -921,13 +931,13 @@ namespace Sketch.UI.Logic
             // With exterior areas showing in plan view, zoom to roofs only. With exterior areas
             // showing in any other view, the zoom is left as it is. The camera update, scrollbar
             // and label sizing still run in every case.
-            if (_pView.IsExtDisplayFlagOn(Busi.View.DisplayFlagsExt.DisplaySkyNetExteriorAreas) && IsModeOn(MESSAGE_ID.MESSAGE_VIEW_PLAN))
+            if (_pView.IsExtDisplayFlagOn((uint)DisplayFlagsExt.DisplaySkyNetExteriorAreas) && IsModeOn(MESSAGE_ID.SKE_PLAN_VIEW))
             {
                 TypeIDs types = new TypeIDs();
-                types.Add(TypeID.Roof);
+                types.Add(TypeID.Roof2);
                 _pView.ZoomToTypes(dispParams, types);
             }
-            else if (!_pView.IsExtDisplayFlagOn(Busi.View.DisplayFlagsExt.DisplaySkyNetExteriorAreas))
+            else if (!_pView.IsExtDisplayFlagOn((uint)DisplayFlagsExt.DisplaySkyNetExteriorAreas))
                 _pView.ZoomExtents(dispParams);
 
 
@@ -944,7 +954,7 @@ namespace Sketch.UI.Logic
 
             // The print zoom is skipped while exterior areas are shown. The op and the scrollbar
             // are still updated.
-            if (!_pView.IsExtDisplayFlagOn(Busi.View.DisplayFlagsExt.DisplaySkyNetExteriorAreas))
+            if (!_pView.IsExtDisplayFlagOn((uint)DisplayFlagsExt.DisplaySkyNetExteriorAreas))
                 _pView.ZoomForPrint(dispParams);
 
             _currEditOp.CameraUpdated(_pView);

@@ -2,45 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Sketch.Sys;
-using Sketch.UI.IO;
 using Sketch.Busi;
-using Sketch.CoreInterface.Proposal;
 using Sketch.Data.Res;
-using Sketch.Dvc;
 using Sketch.Interface;
-using Sketch.Busi.ImageInspection;
-using Sketch.Busi.Tab.ValbenixItem;
-using Sketch.Bus.Data.UserPrefs;
-using Sketch.CoreProcess;
-using Sketch.Busi.AutoPositionStrategy;
-using Sketch.Busi.ValbenixRoomDetection;
-using Sketch.Busi.Analytics;
-using Sketch.Busi.Addons.JavaScript;
-using Sketch.CoreInterface.BuiltInRoomDetection;
-using Sketch.Busi.As;
+using Sketch.CoreInterface;
 using Sketch.CoreEnumerations;
-using Sketch.Busi.DocElemInterfaces;
 using Sketch.Data;
-using Sketch.Busi.Tab;
-using Sketch.Busi.VCT;
-using Sketch.Busi.RoofWhiz;
-using Sketch.Busi.Specification;
-using Sketch.Busi.ImmutabilityHandler;
-using Sketch.Busi.Sylk;
-using Sketch.Busi.Redo;
-using Sketch.Busi.Extension;
-using Sketch.Busi.Extension.RoofWiz.Interface;
-using Sketch.Busi.Extension.RoofWiz.Rule;
-using Sketch.Busi.Extension.RoofWiz.MoveStrategy.Categorizer;
-using Sketch.Busi.Extension.RoofWiz.MoveStrategy;
-using Sketch.Busi.Extension.Window;
-using Sketch.Busi.NewRoomDimensionDrawer;
-using Sketch.Busi.Truss;
-using Sketch.Busi.Labor;
-using Sketch.Busi.ScopeWhiz;
-using Sketch.Busi.Measurement;
-using Sketch.Busi.Measurement.WaterMitigationExtractionZone;
-using Sketch.CoreEnumerations.ImageInspection;
 
 namespace Sketch.UI.Logic
 {
@@ -86,7 +53,7 @@ namespace Sketch.UI.Logic
             // Set the new view into the engine
             _pView.ConfigureRenderEngine(Engine);
 
-            ChangeViewParameters();
+            ChangeViewParameters(null);
             DoUpdateUnderlayCombo();
             DoUpdateScrollBars();
             UpdateRoofAnnotations();
@@ -453,7 +420,7 @@ namespace Sketch.UI.Logic
                 newLevel.Name = name;
                 newLevel.FloorElev = elev;
                 newLevelID = (long)newLevel.ID;
-                newLevel.GrpID = (int)SktID.NONE;
+                newLevel.GrpID = (int)SktID.None;
                 doc.InsertLevelIntoGroupingForImport(newLevel);
                 doc.SetModified(true);
             }
@@ -719,18 +686,13 @@ namespace Sketch.UI.Logic
             var data = new List<Object> { true, ((int)projectionLeft), -((int)projectionTop) };
             switch (_pView.Type)
             {
-                case View.ViewType.Perspective:
-                    {
-                        SendUINotification(UINotification.UPDATE_SCROLL_BAR, UIUpdateFlags.SCROLLBARS, data);
-                        break;
-                    }
                 case View.ViewType.Plan:
                 case View.ViewType.Elevation:
                 case View.ViewType.Camera:
                     {
                         SendUINotification(UINotification.UPDATE_SCROLL_BAR, UIUpdateFlags.SCROLLBARS, data);
                         // Plan, elevation and camera views send a second update carrying only
-                        // false. Perspective views send just the first update.
+                        // false. (Sketch.Busi's ViewType has no separate perspective view.)
                         data = new List<Object> { false };
                         SendUINotification(UINotification.UPDATE_SCROLL_BAR, UIUpdateFlags.SCROLLBARS, data);
                         break;
@@ -798,14 +760,15 @@ namespace Sketch.UI.Logic
 
             var sub = new SubGroup(SktDoc, _pView.LevelID);
             Result result;
-            // When warn is false, the combine runs without dialog icons.
-            uint flags = warn ? (uint)DialogBoxIcons.ALL : (uint)DialogBoxIcons.NONE;
+            // When warn is false, the combine runs without warnings; with it, both of
+            // VerifyGrpElements' warnings (bit 1 client dimensions, bit 2 line items) are asked for.
+            uint flags = warn ? (1u | 2u) : 0u;
             var selectedIds = _pSelections.GetObjectIDs();
-            result = sub.Combine(selectedIds, SktID.NONE, flags, true, false, false);
+            result = sub.Combine(selectedIds, SktID.None, flags, true, false, false);
 
             switch (result.Code)
             {
-                case ResultCodes.SUCCESS:
+                case ResultCodes.RC_OK:
                     {
                         ResetEditHandles();
                         var id = sub.NewMainID;
@@ -827,7 +790,7 @@ namespace Sketch.UI.Logic
                     {
                         // The confirmation text depends on the first selected object. A subgroup
                         // selection means sub-rooms, and anything else means sub-roofs.
-                        if (_pSelections.Any() && _pSelections.First().SktObject.IsA(TypeID.SubGroup))
+                        if (_pSelections.Any() && _pSelections.First().SktObject.IsA(TypeID.SUBGROUP))
                         {
                             result.Desc = RC.GetStr("CONFIRM_NONEMPTY_SUBROOMS");
                         }
@@ -838,7 +801,7 @@ namespace Sketch.UI.Logic
                         ClearUndo();
                         break;
                     }
-                case ResultCodes.MAIN_ROOM_DIM_IN_CLIENT:
+                case ResultCodes.RC_CLIENT_DIMENSIONS_EXIST_IN_MAIN:
                     {
                         ClearUndo();
                         result.Desc = RC.GetStr("MAIN_ROOM_DIM_IN_CLIENT");
@@ -963,7 +926,7 @@ namespace Sketch.UI.Logic
         {
             if (updateObject == null)
             {
-                return new Result(ResultCodes.HOST_UPDATE_OBJECT_NOT_RECOGNIZED, string.Empty);
+                return new Result(ResultCodes.RC_BAD_OBJECT_TYPE, string.Empty);
             }
 
             var res = updateObject.UpdateObject();
@@ -1051,7 +1014,7 @@ namespace Sketch.UI.Logic
 
             // Only the unsnapped world position is filled by the search. It is then copied to
             // PosWorld, which leaves snapping out of the placement.
-            bool moveSuccess = AutoPositionObjects.GetNextOpenPosition_ForDuplication(inObjs, ref d.PosWorldNoSnap);
+            bool moveSuccess = AutoPositionObjects.GetNextOpenPosition(inObjs, out d.PosWorldNoSnap);
             if (!moveSuccess)
             {
                 return false;
@@ -1091,7 +1054,7 @@ namespace Sketch.UI.Logic
             }
 
             // Cameras cannot be selected while in plan view.
-            if ((_pView.Type == View.ViewType.Plan) && (skObj.SketchType == TypeID.Camera))
+            if ((_pView.Type == View.ViewType.Plan) && (skObj.SketchType == TypeID.Photo))
             {
                 return false;
             }

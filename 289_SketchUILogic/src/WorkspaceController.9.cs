@@ -23,11 +23,11 @@ namespace Sketch.UI.Logic
             var groups = new List<Dimensioned>();
             foreach ( var skObj in _pSelections.Select(s => s.SktObject) )
             {
-                if ( skObj.IsA(TypeID.EXTERIOR_SURFACE) ) { groups.Add(( Dimensioned )skObj); }
+                if ( skObj.IsA(TypeID.ExteriorSurface) ) { groups.Add(( Dimensioned )skObj); }
             }
 
-            var exSurfs = GetExteriorLevel()?.GetAllExteriorSurfaces()?.Where(exSurf => exSurf.CustomGroupId == SktID.NULL_ID)?.ToList();
-            _ = SendUINotification(UINotification.UPDATE_CUSTOM_GROUPS_SELECTIONS, new List<object> { groups, exSurfs! });
+            var exSurfs = GetExteriorLevel()?.GetAllExteriorSurfaces()?.Where(exSurf => exSurf.CustomGroupId == SktID.None)?.ToList();
+            SendUINotification(UINotification.UPDATE_CUSTOM_GROUPS_SELECTIONS, new List<object> { groups, exSurfs! });
         }
 
 		void UpdateWaterMitigationZoneSelections()
@@ -35,14 +35,14 @@ namespace Sketch.UI.Logic
 			var rooms = new Rooms();
 			foreach (var skObj in _pSelections.Select(s => s.SktObject))
 			{
-				if (skObj.IsA(TypeID.ROOM) && !skObj.IsA(TypeID.ROOF_AREA))
+				if (skObj.IsA(TypeID.Room) && !skObj.IsA(TypeID.ROOF_AREA))
 				{
 					rooms.Add((Room)skObj);
 				}
 			}
 
-            var roomsList = GetCurrentLevel()?.ChildrenOfType<Room>()?.Where(room => room.WaterMitigationZoneId == SktID.NULL_ID && !room.IsA(TypeID.ROOF_AREA))?.ToList();
-			_ = SendUINotification(UINotification.UPDATE_WATER_MITIGATION_ZONE_SELECTIONS, new List<object> {rooms, roomsList!});
+            var roomsList = GetCurrentLevel()?.ChildrenOfType<Room>()?.Where(room => room.WaterMitigationZoneId == SktID.None && !room.IsA(TypeID.ROOF_AREA))?.ToList();
+			SendUINotification(UINotification.UPDATE_WATER_MITIGATION_ZONE_SELECTIONS, new List<object> {rooms, roomsList!});
 		}
 
         public bool AppendSubSelectionIfPossible(Base skObj, string subSelect)
@@ -79,7 +79,7 @@ namespace Sketch.UI.Logic
                     var eh = _pEditHandles[ i ];
                     // A wall surface's collector handle belongs to its parent wall, so the handle
                     // is matched on the wall ID rather than on the surface's own ID.
-                    if (ehInfos[infoIdx].pObj.IsA(TypeID.WALL_SURFACE) && ((WallSurface)ehInfos[infoIdx].pObj).GetWall().ID == eh.ObjPtr.ID)
+                    if (ehInfos[infoIdx].pObj.IsA(TypeID.WallSurface) && ((WallSurface)ehInfos[infoIdx].pObj).GetWall().ID == eh.ObjPtr.ID)
                     {
                         // Remove from sketch engine edit handles
                         if (renderSketch != null)
@@ -232,13 +232,13 @@ namespace Sketch.UI.Logic
 			// Find all of the groups this selection belongs to. 
 			foreach (var sel in _pSelections)
 			{
-				if (!sel.SktObject.IsA(TypeID.DIMENSIONED)) { continue; }
+				if (!sel.SktObject.IsA(TypeID.Dimensioned)) { continue; }
 
 				var pDim = (Dimensioned)sel.SktObject;
 				var pSktGroup = pDim.GetGroup();
 				if ( pSktGroup == null ) { continue; }
                 
-				if ( pDim.IsA(TypeID.SURFACE) ) 
+				if ( pDim.IsA(TypeID.ExteriorSurface) ) 
 				{
 					var level = pSktGroup.GetLevel(); 
 					// A surface on another level only counts if it is shown in the 3D oblique
@@ -247,7 +247,7 @@ namespace Sketch.UI.Logic
 					{
 						// Check if in oblique working area
 						var pAnnoLayerWork = pDim.Document.GetView("--Internal Working View--");
-                        if (pAnnoLayerWork == null || !ViewIs3D || !level.IsExteriorLevel || !pAnnoLayerWork.IsDisplayFlagOn(( uint )View.ViewDisplayFlags.OBLIQUE_AREA))
+                        if (pAnnoLayerWork == null || !ViewIs3D || !level.IsExteriorLevel || !pAnnoLayerWork.IsDisplayFlagOn(Busi.DisplayFlags.OBLIQUE_AREA))
                         { continue; }
 					}
                 }
@@ -279,7 +279,7 @@ namespace Sketch.UI.Logic
 			}
 			( ( Base )SktDoc ).Host.SetCurrentlySelected(grpElemCol);
 
-            _ = SendUINotification(UIUpdateFlags.TOOLBARS);
+            SendUINotification(UIUpdateFlags.TOOLBARS);
 
 			// The selection notification is sent only for a new selection; the toolbar update is
 			// always sent.
@@ -299,7 +299,7 @@ namespace Sketch.UI.Logic
 		public void AddObjToScripter(SktID objId)
         {
 	        var param = new List<object> {objId};
-	        _ = SendUINotification(UINotification.VALBENIX_ITEMS_ADD_OBJ_TO_SCRIPTER, param);
+	        SendUINotification(UINotification.VALBENIX_ITEMS_ADD_OBJ_TO_SCRIPTER, param);
         }
 
 		#endregion
@@ -433,8 +433,8 @@ namespace Sketch.UI.Logic
 				// view center is then shifted by the difference so that point stays fixed on
 				// screen.
 				var p1 = Engine.UnProject(point);
-				if ( zoomIn ) { SendSketchMessage(MESSAGE_ID.MSG_ID_ZOOM_IN, null); }
-				else { SendSketchMessage(MESSAGE_ID.MSG_ID_ZOOM_OUT, null); }
+				if ( zoomIn ) { SendSketchMessage(MESSAGE_ID.SKE_ZOOM_IN, null); }
+				else { SendSketchMessage(MESSAGE_ID.SKE_ZOOM_OUT, null); }
 
 				var p2resize = Engine.UnProject(point) - p1;
 				var pCenter = _pView.GetProjCenter() - p2resize;
@@ -450,7 +450,7 @@ namespace Sketch.UI.Logic
 			var oldType = _pView != null ? ( int )_pView.Type : 0;
 
 			var views = new List<View>();
-			SktDoc.GetViews(views, ( uint )View.ViewDisplayFlags.WORK_AREA);
+			SktDoc.GetViews(views, 2u); // 2: the working views
 			_pView = null;
 			// The first work-area view is used, and one is created when the document has none, so
 			// _pView is never null after this.
@@ -504,7 +504,7 @@ namespace Sketch.UI.Logic
 				data = parameters;
 			}
 
-			_ = SendUINotification(UINotification.BUSI_TO_UI, data);
+			SendUINotification(UINotification.BUSI_TO_UI, data);
 		}
 
 		#endregion
@@ -539,7 +539,7 @@ namespace Sketch.UI.Logic
         {
             // A paste starts only when paste-attributes is allowed and a paste is not already
             // running.
-            if (IsMessageValid((MESSAGE_ID)GeoSketchMsgID.GeoMsg_PasteAttributes) && !IsModeOn(MESSAGE_ID.MSG_ID_PASTE_OR_CUT_PASTE_ATTRIBUTES))
+            if (IsMessageValid(MESSAGE_ID.MSG_ID_PASTE_OR_CUT_PASTE_ATTRIBUTES) && !IsModeOn(MESSAGE_ID.MSG_ID_PASTE_OR_CUT_PASTE_ATTRIBUTES))
             {
                 var pPasteOp = new PasteOp(this, UiCore.EDIT_MODE.EM_NORMAL, false, true, false);
 
@@ -551,13 +551,13 @@ namespace Sketch.UI.Logic
 
                 // we need these control messages. if the message being sent from the one just after the form paint needed information
                 // it can pass it over this mechanism. instead of passing as parameters. 
-                if (objID == (int)ControlMessages.ATTRIBUTE_PAINT_MSG_ID)
+                if (objID == (int)MESSAGE_ID.MSG_ID_PASTE_OR_CUT_PASTE_ATTRIBUTES)
                 {
 					pPasteOp.SetPasteDoc(objID, index, extraIndex);
 				}
                 else if (Symbols.GetSymbol(index, IHost) != null && Symbols.GetSymbol(index, IHost).IsPoint && string.IsNullOrEmpty(piElementType))
                 {
-                    pPasteOp.SetPasteDoc((int)ControlMessages.OPENINGS_CONTROL_PROPERTIES, index);
+                    pPasteOp.SetPasteDoc((int)MESSAGE_ID.SKE_SYMBOL, index);
                 }
                 else
                 {
@@ -624,7 +624,7 @@ namespace Sketch.UI.Logic
 			var selectedSurfaces = new List<ExteriorSurface>();
 			foreach (var sel in _pSelections) 
 			{
-				if (sel.SktObject.IsA(TypeID.EXTERIOR_SURFACE)) 
+				if (sel.SktObject.IsA(TypeID.ExteriorSurface)) 
 				{
 					selectedSurfaces.Add((ExteriorSurface)sel.SktObject);
 				}
@@ -695,8 +695,7 @@ namespace Sketch.UI.Logic
 			{
 				switch (GetView().Type)
 				{
-					case View.ViewType.MODEL_3D:
-					case View.ViewType.MODEL_3D_POP_OUT:
+					case View.ViewType.Camera:
 						return _nav3DOp.SelectPrim;
 				}
 
@@ -719,7 +718,7 @@ namespace Sketch.UI.Logic
 			var skObj = SktDoc.GetByID<Base>((SktID)objID);
 			if (skObj == null) { return; }
 
-			var isGroup = skObj.IsA(TypeID.GROUP);
+			var isGroup = skObj.IsA(TypeID.Group);
 			var normalizeElem = false;
 
 			if (grpElem == null)
@@ -798,7 +797,7 @@ namespace Sketch.UI.Logic
 				((Group)skObj).GroupType = (SktGroupingType)grpElem.GroupType;
 			}
 
-			var nameProp = new Property(PropID.NAME, IsMetric);
+			var nameProp = new Property(PropID.Name, IsMetric);
 			nameProp.Value = grpElem.Description;
 			var updateType = UpdateType.NONE;
 			skObj.SetProperty(nameProp, ref updateType, null);
@@ -818,25 +817,24 @@ namespace Sketch.UI.Logic
 		public Result AutoAddRoomCapture(double height, string dispName, double latitude, double longitude, Polygon footPrintPoly, Transform transform)
 		{
 			var autoAdd = new AutoAddPrimitive(GetDoc(), GetCurrentLevel());
-			autoAdd.Shape = AutoAddShape.RECTANGLE;
-			autoAdd.Values[AutoAddValue.HEIGHT] = height;
+			autoAdd.Shape = AutoAddShape.Flat;
+			autoAdd.Values[AutoAddValue.Height] = height;
 
 			// Every size value is cleared so that only the footprint polygon and the height shape
 			// the room.
 			var zeroedValues = new[]
 			{
-				AutoAddValue.LENGTH, AutoAddValue.WIDTH, AutoAddValue.LENGTH_2, AutoAddValue.WIDTH_2,
-				AutoAddValue.LENGTH_3, AutoAddValue.WIDTH_3, AutoAddValue.OFFSET_X, AutoAddValue.OFFSET_Y,
-				AutoAddValue.ANGLE, AutoAddValue.RADIUS, AutoAddValue.PITCH, AutoAddValue.OVERHANG,
-				AutoAddValue.ROTATION, AutoAddValue.ELEVATION, AutoAddValue.DEPTH
+				AutoAddValue.Length, AutoAddValue.Width, AutoAddValue.LengthB,
+				AutoAddValue.LengthC, AutoAddValue.Slope, AutoAddValue.TreadOverhang,
+				AutoAddValue.TreadDepth
 			};
 			foreach (var value in zeroedValues)
 			{
 				autoAdd.Values[value] = 0.0;
 			}
 
-			autoAdd.CeilingType = CeilingTypeID.FLAT;
-			autoAdd.GroupingType = SktGroupingType.MAIN_LEVEL;
+			autoAdd.CeilingType = CeilingTypeID.FLAT_CEILING;
+			autoAdd.GroupingType = SktGroupingType.Level;
 			autoAdd.DispName = dispName;
 			autoAdd.FootPrintPoly = footPrintPoly;
 			autoAdd.Latitude = latitude;
@@ -846,7 +844,7 @@ namespace Sketch.UI.Logic
 
 			var result = autoAdd.AddPrim();
 			// On failure the result is returned without zooming or refreshing.
-			if (result.Code != ResultCodes.SUCCESS) { return result; }
+			if (result.Code != ResultCodes.RC_OK) { return result; }
 
 			ZoomExtents();
 			RefreshSelectPrim();
@@ -867,8 +865,8 @@ namespace Sketch.UI.Logic
             // Add no synch messaging to the delete message, if a user deletes label selected rooms in the tree view.
             switch (selType)
             {
-				case TypeID.ROOM:
-                case TypeID.WIRE_AREA:
+				case TypeID.Room:
+                case TypeID.WireArea:
                     foreach (var selection in selections)
 					{
 						// The message is built as soon as one label-select room is found. It
@@ -876,7 +874,7 @@ namespace Sketch.UI.Logic
 						if (((Room)selection.SktObject).CeilingType == CeilingTypeID.LABEL_SELECT)
 						{
 							message = "";
-						    Base.BuildMessageStr(ref message, Base.GetUIName(TypeID.ROOM), selections.Count());
+						    Base.BuildMessageStr(ref message, Base.GetUIName(TypeID.Room), selections.Count());
                             return true;
 
                         }    
@@ -897,7 +895,7 @@ namespace Sketch.UI.Logic
             {
                 // Types derived from room, other than roof areas, are named as rooms in the
                 // message.
-                if (Base.IsTypeDerivedFrom(selType, TypeID.ROOM) && selType != TypeID.ROOF_AREA) { selType = TypeID.ROOM; }
+                if (Base.IsTypeDerivedFrom(selType, TypeID.Room) && selType != TypeID.ROOF_AREA) { selType = TypeID.Room; }
 				var count = selections.Count();
 				// A segment selection is assumed to hold two items per segment, so the count is
 				// halved before it picks singular or plural; for example 6 selected items give a

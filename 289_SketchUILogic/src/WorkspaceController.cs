@@ -26,7 +26,7 @@ namespace Sketch.UI.Logic
         public static bool AreObjectsSameType(Document pDoc, SktIDs objIDs)
         {
             int itemCount = 0;
-            TypeID type = TypeID.kSktInvalidObj;
+            TypeID type = TypeID.None;
             for (int i = 0; i < objIDs.Count; i++)
             {
                 var obj = pDoc.GetByID<Base>(objIDs[i]);
@@ -34,13 +34,13 @@ namespace Sketch.UI.Logic
                 {
                     if (IsSelectable(obj))
                     {
-                        if (type == TypeID.kSktInvalidObj)
+                        if (type == TypeID.None)
                         {
                             type = obj.SketchType;
                             // Floors and wall-polygon floors are grouped with room regions, so a
                             // mix of these three counts as one type. The first object's type sets
                             // the type used by the IsA test for all later objects.
-                            if (type == TypeID.kSktFloor || type == TypeID.kSktWallPolygonFloor)
+                            if (type == TypeID.Floor || type == TypeID.kSktWallPolygonFloor)
                                 type = TypeID.kSktRoomRegion;
 
                             itemCount++;
@@ -67,7 +67,7 @@ namespace Sketch.UI.Logic
             switch (type)
             {
                 case TypeID.kSktRoomRegion:
-                case TypeID.kSktFloor:
+                case TypeID.Floor:
                 case TypeID.kSktRailingLine:
                 case TypeID.kSktNote:
                 case TypeID.kSktRailingMainPost:
@@ -143,7 +143,7 @@ namespace Sketch.UI.Logic
         private void CommonInit()
         {
             IHost.SketchLoaded = true;
-            ScreenSplitMode = SplitScreen.None;
+            ScreenSplitMode = SplitScreen.NO_SPLIT;
             _validationErrorChangedCursor = false;
             IsMultiSelectByDefault = true;
             CreateIndirectLightTypeMapping();
@@ -165,12 +165,12 @@ namespace Sketch.UI.Logic
             // Selection is the default edit op. A 3D view starts in navigation instead, and that
             // op is activated at once.
             _currEditOp = _currSelOp;
-            if (_pView.Type == View.ViewType.e3D)
+            if (_pView.Type == View.ViewType.Camera)
             {
                 _currEditOp = _nav3DOp;
                 _currEditOp.Activate();
             }
-            SetCurrentLevel(_pView.LevelID, false, true, true, true);
+            SetCurrentLevel((long)_pView.LevelID, false, true, true, true);
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace Sketch.UI.Logic
                 {
                     return false;
                 }
-                return _pView.Type == View.ViewType.e3D || _pView.Type == View.ViewType.eElevation3D;
+                return _pView.Type == View.ViewType.Camera || _pView.Type == View.ViewType.Elevation3D;
             }
         }
 
@@ -255,7 +255,7 @@ namespace Sketch.UI.Logic
                 {
                     return false;
                 }
-                return _pView.Type == View.ViewType.ePlan;
+                return _pView.Type == View.ViewType.Plan;
             }
         }
 
@@ -282,7 +282,7 @@ namespace Sketch.UI.Logic
         public bool CurrentStructureIsExisting
         {
             get {
-                return GetCurrentStructure().StructureType == StructureType.eExistingConstruction;
+                return GetCurrentStructure().StructureType == StructureType.Existing;
             }
         }
 
@@ -546,7 +546,7 @@ namespace Sketch.UI.Logic
         private void InitView(long viewID)
         {
             bool viewFound = false;
-            if (IDMethods.IsNone(viewID))
+            if (IDMethods.IsNone((SktID)viewID))
             {
                 foreach (View pV in SktDoc.ChildrenOfType<View>())
                 {
@@ -561,7 +561,7 @@ namespace Sketch.UI.Logic
             else
             {
                 viewFound = true;
-                _pView = SktDoc.GetView(viewID);
+                _pView = SktDoc.GetView((SktID)viewID);
                 // An explicitly requested view that is not a working view is never edited
                 // directly. A copy with new IDs is made, placed under the document, and marked as
                 // the working view instead.
@@ -606,26 +606,26 @@ namespace Sketch.UI.Logic
             {
                 foreach (Selection pSel in _pSelections)
                 {
-                    if (pSel.SktObject.SketchType != TypeID.kSktWallOpening)
+                    if (pSel.SktObject.SketchType != TypeID.WallOpening)
                     {
                         return false;
                     }
                     switch (((WallOpening)pSel.SktObject).OpeningType)
                     {
-                        case WOPTypeID.kGenericOpening:
+                        case WOPTypeID.SKT_WOP_STANDARD:
                             if (msg != (uint)MESSAGE_ID.IDM_PLACE_OPENING)
                             {
                                 return false;
                             }
                             break;
-                        case WOPTypeID.kDoorOpening:
-                            if (msg != (uint)MESSAGE_ID.IDM_PLACE_DOOR)
+                        case WOPTypeID.SKT_WOP_DOOR:
+                            if (msg != (uint)MESSAGE_ID.SKE_DOORWAY)
                             {
                                 return false;
                             }
                             break;
-                        case WOPTypeID.kWindowOpening:
-                            if (msg != (uint)MESSAGE_ID.IDM_PLACE_WINDOW)
+                        case WOPTypeID.SKT_WOP_WINDOW:
+                            if (msg != (uint)MESSAGE_ID.SKE_WINDOW)
                             {
                                 return false;
                             }
@@ -666,8 +666,8 @@ namespace Sketch.UI.Logic
         /// </summary>
         private bool WallExists(TypeID tid, bool tryNonElev)
         {
-            if ((_pView.Type == View.ViewType.eElevation && _currEditOp.OpType != SKT_OP_ID.SKT_OP_FENCE) ||
-                (_pView.Type == View.ViewType.eElevation3D && _currEditOp.OpType != SKT_OP_ID.SKT_OP_ELEV_3D))
+            if ((_pView.Type == View.ViewType.Elevation && _currEditOp.OpType != SKT_OP_ID.OP_FREE_STANDING_WALL) ||
+                (_pView.Type == View.ViewType.Elevation3D && _currEditOp.OpType != SKT_OP_ID.OP_ELEVATION_VIEW_3D))
             {
                 SktID wallID = _pView.ElevationWallID;
                 WallBase wall = GetCurrentLevel().GetByID<WallBase>(wallID);
@@ -709,7 +709,7 @@ namespace Sketch.UI.Logic
         private bool ElevationAvailable()
         {
             Level lev = GetCurrentLevel();
-            TypeIDs wallTids = new TypeIDs(new TypeID[] { TypeID.kSktWall, TypeID.kSktPonyWall });
+            TypeIDs wallTids = new TypeIDs(new TypeID[] { TypeID.Wall, TypeID.kSktPonyWall });
             if (lev.GetFirstChildOfTypes<Base>(wallTids) != null)
                 return true;
             else
@@ -801,7 +801,7 @@ namespace Sketch.UI.Logic
                 }
             }
 
-            Property.UpdateAfterSetProperty(GetDoc(), pNewLev, UpdateType.kFloor | UpdateType.kLevelWalls, null);
+            Property.UpdateAfterSetProperty(GetDoc(), pNewLev, UpdateType.FLOORING | UpdateType.WALL, null);
         }
 
         private void UpdateViewLevels(SktID delLevID)
@@ -830,17 +830,17 @@ namespace Sketch.UI.Logic
         {
             switch (viewType)
             {
-                case View.ViewType.e3D:
-                    ChangeViewType(MESSAGE_ID.IDM_3D_VIEW, true);
+                case View.ViewType.Camera:
+                    ChangeViewType(MESSAGE_ID.SKE_CAMERA_VIEW, true);
                     break;
-                case View.ViewType.eElevation:
-                    ChangeViewType(MESSAGE_ID.IDM_ELEVATION_VIEW, true);
+                case View.ViewType.Elevation:
+                    ChangeViewType(MESSAGE_ID.SKE_ELEVATION_VIEW, true);
                     break;
-                case View.ViewType.eElevation3D:
-                    ChangeViewType(MESSAGE_ID.IDM_ELEVATION_3D_VIEW, true);
+                case View.ViewType.Elevation3D:
+                    ChangeViewType(MESSAGE_ID.SKE_ELEVATION_VIEW_3D, true);
                     break;
                 default:
-                    ChangeViewType(MESSAGE_ID.IDM_PLAN_VIEW, true);
+                    ChangeViewType(MESSAGE_ID.SKE_PLAN_VIEW, true);
                     break;
             }
         }
@@ -850,7 +850,7 @@ namespace Sketch.UI.Logic
             bool changedFromEV = false;
             // Leaving the elevation view for any other view first reverses the elevation setup.
             // changedFromEV tells ViewChanged that this happened.
-            if (_pView.Type == View.ViewType.eElevation && msg != MESSAGE_ID.IDM_ELEVATION_VIEW)
+            if (_pView.Type == View.ViewType.Elevation && msg != MESSAGE_ID.SKE_ELEVATION_VIEW)
             {
                 ElevationReverse();
                 changedFromEV = true;
@@ -861,8 +861,8 @@ namespace Sketch.UI.Logic
             ViewIs3D2D = false;
             switch (msg)
             {
-                case MESSAGE_ID.IDM_ELEVATION_VIEW:
-                case MESSAGE_ID.IDM_PLAN_VIEW:
+                case MESSAGE_ID.SKE_ELEVATION_VIEW:
+                case MESSAGE_ID.SKE_PLAN_VIEW:
                     // While the items tab is shown, the current selection is kept. Otherwise the
                     // selection is replaced by the current level.
                     if (!IsValbenixItemsTabSelected)
@@ -873,17 +873,17 @@ namespace Sketch.UI.Logic
                     // Both elevation messages set the view type to plan, and show-all-levels is
                     // turned off. The elevation behaviour then comes from the edit op installed
                     // further down.
-                    _pView.Type = View.ViewType.ePlan;
+                    _pView.Type = View.ViewType.Plan;
                     if (_pView.IsDisplayFlagOn(View.SHOW_ALL_LEVELS))
                         _pView.SetDisplayFlag(View.SHOW_ALL_LEVELS, false);
                     break;
                 case MESSAGE_ID.IDM_3D2D_VIEW:
                     {
                         ViewIs3D2D = true;
-                        _pView.Type = View.ViewType.e3D;
+                        _pView.Type = View.ViewType.Camera;
                         break;
                     }
-                case MESSAGE_ID.IDM_3D_VIEW:
+                case MESSAGE_ID.SKE_CAMERA_VIEW:
                     {
                         if (IsModeOn(MESSAGE_ID.IDM_PERIMETER))
                         {
@@ -893,16 +893,16 @@ namespace Sketch.UI.Logic
                         {
                             EnterOrExitSkyNetExterior(false);
                         }
-                        _pView.Type = View.ViewType.e3D;
+                        _pView.Type = View.ViewType.Camera;
                     }
                     break;
-                case MESSAGE_ID.IDM_ELEVATION_3D_VIEW:
+                case MESSAGE_ID.SKE_ELEVATION_VIEW_3D:
                     if (!IsValbenixItemsTabSelected)
                     {
                         ClearSelections();
                         AddSelection(GetCurrentLevel(), true);
                     }
-                    _pView.Type = View.ViewType.ePlan;
+                    _pView.Type = View.ViewType.Plan;
                     if (_pView.IsDisplayFlagOn(View.SHOW_ALL_LEVELS))
                         _pView.SetDisplayFlag(View.SHOW_ALL_LEVELS, false);
                     break;
@@ -915,7 +915,7 @@ namespace Sketch.UI.Logic
             List<object> paramList;
             switch (msg)
             {
-                case MESSAGE_ID.IDM_3D_VIEW:
+                case MESSAGE_ID.SKE_CAMERA_VIEW:
                     {
                         try
                         {
@@ -938,14 +938,14 @@ namespace Sketch.UI.Logic
                             // same levels-tab flag, and the user is warned. The method then
                             // returns early, so the bottom-bar and toolbar notifications are sent
                             // only by the nested plan-view call.
-                            ChangeViewType(MESSAGE_ID.IDM_PLAN_VIEW, updateLevelsTab);
+                            ChangeViewType(MESSAGE_ID.SKE_PLAN_VIEW, updateLevelsTab);
                             SendUINotification(UINotification.WARNING_MESSAGE, RC.GetStr("VIEW_3D_INCOMPATIBLE"));
                             return;
                         }
 
                         break;
                     }
-                case MESSAGE_ID.IDM_PLAN_VIEW:
+                case MESSAGE_ID.SKE_PLAN_VIEW:
                     ResetEditOp();
                     EnterOrExitSkyNetExterior(false);
 
@@ -956,13 +956,13 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.UPDATE_LEVELS_TAB);
                     }
                     break;
-                case MESSAGE_ID.IDM_ELEVATION_VIEW:
+                case MESSAGE_ID.SKE_ELEVATION_VIEW:
                     // Entering an elevation view clears the undo history before the elevation op
                     // is installed.
                     ClearUndo();
                     ResetEditOp(new ElevationViewOp(this));
                     break;
-                case MESSAGE_ID.IDM_ELEVATION_3D_VIEW:
+                case MESSAGE_ID.SKE_ELEVATION_VIEW_3D:
                     ClearUndo();
                     ResetEditOp(new ElevationView3DOp(this));
                     break;

@@ -36,7 +36,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.kSelectMaterialShapeGroupAsLineTextureMsg:
                 case MESSAGE_ID.kSelectMaterialShapeGroupAsLineColorMsg:
                 case MESSAGE_ID.kSelectAllWallOpeningsMsg:
-                case MESSAGE_ID.kSelectAllDoorsMsg:
+                case MESSAGE_ID.SKE_SELECT_ALL_DOORS:
                     return true;
             }
             // Any id not listed above is judged only by its availability, so a new command that
@@ -57,7 +57,7 @@ namespace Sketch.UI.Logic
                     TypeID tid = _pSelections.ObjectType;
                     switch (tid)
                     {
-                        case TypeID.kLabel:
+                        case TypeID.Lbl:
                             // An empty selection loops zero times and returns true.
                             foreach (Selection sel in _pSelections)
                             {
@@ -73,7 +73,7 @@ namespace Sketch.UI.Logic
                             }
                             return true;
                         case TypeID.kValbenixContourLine:
-                        case TypeID.kRoofFace:
+                        case TypeID.RoofWireFace:
                             return true;
                         case TypeID.kLengthAngleLabel:
                         case TypeID.kAngleRadiusLabel:
@@ -90,31 +90,31 @@ namespace Sketch.UI.Logic
                         default:
                             return false;
                     }
-                case MESSAGE_ID.kNewSketchMsg:
+                case MESSAGE_ID.SKE_ADD_NEW_SKETCH:
                 // These editing, conversion and selection commands are never offered through this
                 // path.
                 case MESSAGE_ID.kFinishMultipleRoofLineDrawingMsg:
                 case MESSAGE_ID.kDrawRoofLineMsg:
-                case MESSAGE_ID.kDrawWallMsg:
+                case MESSAGE_ID.SKE_WALL:
                 case MESSAGE_ID.kCreateRoofPerimeterWallsMsg:
                 case MESSAGE_ID.kCreateRoofPerimeterRailsMsg:
                 case MESSAGE_ID.kConsolidateForMLM:
                 case MESSAGE_ID.kMergeRoofsMsg:
                 case MESSAGE_ID.kExtractRoof:
-                case MESSAGE_ID.kFlipHorizontalMsg:
-                case MESSAGE_ID.kFlipVerticalMsg:
+                case MESSAGE_ID.SKE_FLIP_HORIZ:
+                case MESSAGE_ID.SKE_FLIP_VERT:
                 case MESSAGE_ID.kRotateLeftMsg:
                 case MESSAGE_ID.kRotateRightMsg:
-                case MESSAGE_ID.kGroupMsg:
+                case MESSAGE_ID.SKE_MAKE_GRP:
                 case MESSAGE_ID.kUngroupMsg:
                 case MESSAGE_ID.kBringToFrontMsg:
                 case MESSAGE_ID.kSendToBackMsg:
                 case MESSAGE_ID.kAlignLeftMsg:
                 case MESSAGE_ID.kAlignRightMsg:
-                case MESSAGE_ID.kCutMsg:
-                case MESSAGE_ID.kCopyMsg:
+                case MESSAGE_ID.SKE_CUT:
+                case MESSAGE_ID.SKE_COPY:
                 case MESSAGE_ID.kPasteInToSelectedObjectMsg:
-                case MESSAGE_ID.kDeleteMsg:
+                case MESSAGE_ID.SKE_DELETE:
                 case MESSAGE_ID.kConvertFaceToRoof:
                 case MESSAGE_ID.kConvertFaceToSlabQuadrilateral:
                 case MESSAGE_ID.kSelectAllMatchedEntitiesMsg:
@@ -122,8 +122,8 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.kAerialUnderlay_CreateSocomImagesFromAerialImageBorders:
                 case MESSAGE_ID.kAutoRoofMsg:
                 case MESSAGE_ID.kInsertColumnMsg:
-                case MESSAGE_ID.kAddLevelMsg:
-                case MESSAGE_ID.kDeleteLevelMsg:
+                case MESSAGE_ID.SKE_ADD_LEV_ABOVE:
+                case MESSAGE_ID.SKE_DEL_LEV:
                 case MESSAGE_ID.kMirrorMsg:
                 case MESSAGE_ID.kSelectAllConnectedEntitiesMsg:
                 case MESSAGE_ID.kExplodeMsg:
@@ -132,7 +132,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.kRunGlitchCheckerOnSketchMsg:
                 case MESSAGE_ID.kExtendMsg:
                 case MESSAGE_ID.kJoinLinesMsg:
-                case MESSAGE_ID.kAddVertexMsg:
+                case MESSAGE_ID.SKE_ADD_VERTEX:
                 case MESSAGE_ID.kDeleteVertexMsg:
                 case MESSAGE_ID.kSelectAllRoofsMsg:
                 case MESSAGE_ID.kSelectAllWallsMsg:
@@ -158,7 +158,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.kFixGlitchesMsg:
                 case MESSAGE_ID.kRunGlitchCheckerOnLevelMsg:
                 case MESSAGE_ID.kConvertToSlabMsg:
-                case MESSAGE_ID.kSnapToGridMsg:
+                case MESSAGE_ID.SKE_SNAP_TO_GRID:
                 case MESSAGE_ID.kSnapToObjectMsg:
                 case MESSAGE_ID.kStraightenWallsMsg:
                     return false;
@@ -168,13 +168,13 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.kPlaceCompassMsg:
                     // The compass needs a non-3D view, a free script and an exterior level, all
                     // three.
-                    return !ViewIs3D && _scriptType == Sketch.CoreEnumerations.ScriptType.eFree && IsExtLevelSelected;
+                    return !ViewIs3D && _scriptType == Sketch.CoreEnumerations.ScriptType.None && IsExtLevelSelected;
                 case MESSAGE_ID.kSelectAllWallOpeningsMsg:
                     // The two wall-opening selects share one helper and differ only in the opening
                     // type, kArch or kDoor.
-                    return IsSelectAllWallOpeningsAvailable(data, WOPTypeID.kArch);
-                case MESSAGE_ID.kSelectAllDoorsMsg:
-                    return IsSelectAllWallOpeningsAvailable(data, WOPTypeID.kDoor);
+                    return IsSelectAllWallOpeningsAvailable(data, WOPTypeID.SKT_WOP_STANDARD);
+                case MESSAGE_ID.SKE_SELECT_ALL_DOORS:
+                    return IsSelectAllWallOpeningsAvailable(data, WOPTypeID.SKT_WOP_DOOR);
                 case MESSAGE_ID.kSelectAllCompassObjsMsg:
                 case MESSAGE_ID.kSelectAllCompassWallsMsg:
                 case MESSAGE_ID.kSelectAllCompassRailsMsg:
@@ -187,21 +187,21 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.kSelectMaterialShapeGroupAsLineTextureMsg:
                 case MESSAGE_ID.kSelectMaterialShapeGroupAsLineColorMsg:
                     return IsSelectMaterialShapeGroupAvailable(id, data);
-                case MESSAGE_ID.kAddDoorMsg:
-                case MESSAGE_ID.kAddWindowMsg:
+                case MESSAGE_ID.SKE_DOORWAY:
+                case MESSAGE_ID.SKE_WINDOW:
                 case MESSAGE_ID.kAddOutdoorPoolMsg:
                 case MESSAGE_ID.kAddBoatDockMsg:
                 case MESSAGE_ID.kAddOutdoorRuinMsg:
-                case MESSAGE_ID.kAddDeckMsg:
+                case MESSAGE_ID.SKE_DECK:
                 case MESSAGE_ID.kAddNeighboringWindowMsg:
                 case MESSAGE_ID.kAddImportedObjMsg:
                 case MESSAGE_ID.kAddPatioMsg:
-                case MESSAGE_ID.kAddFenceMsg:
+                case MESSAGE_ID.SKE_FENCE:
                 case MESSAGE_ID.kAddDrivewayMsg:
                 case MESSAGE_ID.kAddTreeMsg:
                     // These add commands follow the same script and level rule as the compass but
                     // work in any view.
-                    return _scriptType == Sketch.CoreEnumerations.ScriptType.eFree && IsExtLevelSelected;
+                    return _scriptType == Sketch.CoreEnumerations.ScriptType.None && IsExtLevelSelected;
                 case MESSAGE_ID.kShowRoofFlatSurfacesMsg:
                 case MESSAGE_ID.kHideRoofFlatSurfacesMsg:
                     return ViewIsPlan;
@@ -223,10 +223,10 @@ namespace Sketch.UI.Logic
                 // Shown only in 3D.
                 case MESSAGE_ID.kShowPrivateImageMsg:
                     return ViewIs3D;
-                case MESSAGE_ID.kPrintMsg:
+                case MESSAGE_ID.SKE_PRINT_LEVEL:
                 // Print and export are always refused on this path.
                 case MESSAGE_ID.kExportPdfMsg:
-                case MESSAGE_ID.kExportDxfMsg:
+                case MESSAGE_ID.SKE_EXPORT_DXF:
                 case MESSAGE_ID.kExportImageMsg:
                 case MESSAGE_ID.kEmailSketchMsg:
                     return false;
@@ -266,7 +266,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.kAerialUnderlay_SocomMatch:
                     // While an aerial-image roof is being created, matching waits until a
                     // perimeter exists. Under any other operation this term is true.
-                    bool isNotCreatingRoof = _currEditOp.OpType != SKT_OP_ID.OP_CREATE_AERIAL_IMAGE_ROOF || HasPerimeter;
+                    bool isNotCreatingRoof = _currEditOp.OpType != SKT_OP_ID.OP_SKY_NET || HasPerimeter;
                     // Cropping must already be done before a match is allowed.
                     return IsCropDone && isNotCreatingRoof && !IsModeOn(MESSAGE_ID.kCaptureTextureWithRoofTextureMask) && !IsModeOn(MESSAGE_ID.kToggleRoofTextureMask);
                 case MESSAGE_ID.kAerialUnderlay_ExpandZoomInfo:
@@ -326,9 +326,9 @@ namespace Sketch.UI.Logic
                     case MESSAGE_ID.kImportSketchMsg:
                     case MESSAGE_ID.kSavbrimeRelMsg:
                     case MESSAGE_ID.kBackupSketchMsg:
-                    case MESSAGE_ID.kPasteMsg:
-                    case MESSAGE_ID.kRedoMsg:
-                    case MESSAGE_ID.kUndoMsg:
+                    case MESSAGE_ID.SKE_PASTE:
+                    case MESSAGE_ID.SKE_REDO:
+                    case MESSAGE_ID.SKE_UNDO:
                     case MESSAGE_ID.kUndoValbenixItems:
                     case MESSAGE_ID.kSelectAllMatchedEntitiesMsg:
                     case MESSAGE_ID.kSelectAllConnectedEntitiesMsg:
@@ -368,15 +368,15 @@ namespace Sketch.UI.Logic
                     case MESSAGE_ID.kShowWallAttributesMsg:
                     case MESSAGE_ID.kShowLevelAttributesMsg:
                         // Attribute panels need a specific view type; plan attributes use kView00.
-                        canBeProcessed = _pView.Type == View.ViewType.kView02;
+                        canBeProcessed = _pView.Type == View.ViewType.Camera;
                         break;
-                    case MESSAGE_ID.kZoomInMsg:
-                    case MESSAGE_ID.kZoomOutMsg:
-                    case MESSAGE_ID.kZoomExtentsMsg:
-                    case MESSAGE_ID.kZoomWindowMsg:
-                    case MESSAGE_ID.kPanMsg:
-                    case MESSAGE_ID.kViewTopMsg:
-                    case MESSAGE_ID.kViewFrontMsg:
+                    case MESSAGE_ID.SKE_ZOOM_IN:
+                    case MESSAGE_ID.SKE_ZOOM_OUT:
+                    case MESSAGE_ID.SKE_ZOOM_EXTENTS:
+                    case MESSAGE_ID.SKE_ZOOM_SEL:
+                    case MESSAGE_ID.SKE_HAND:
+                    case MESSAGE_ID.SKE_VIEW_TOP:
+                    case MESSAGE_ID.SKE_VIEW_FRONT:
                     case MESSAGE_ID.kViewSideMsg:
                     case MESSAGE_ID.kViewIsoMsg:
                         canBeProcessed = true;
@@ -408,7 +408,7 @@ namespace Sketch.UI.Logic
                         canBeProcessed = !IsModeOn(MESSAGE_ID.kCaptureTextureWithRoofTextureMask);
                         break;
                     case MESSAGE_ID.kShowPlanAttributesMsg:
-                        canBeProcessed = _pView.Type == View.ViewType.kView00;
+                        canBeProcessed = _pView.Type == View.ViewType.Plan;
                         break;
                     case MESSAGE_ID.kConvertRoofLineToFaceEdgeMsg:
                     case MESSAGE_ID.kConvertFaceEdgeToRoofLineMsg:
@@ -423,12 +423,12 @@ namespace Sketch.UI.Logic
                         // When several objects are selected and the first is a roof line, all of
                         // them must be roof lines of the same LineType. A single selection, or a
                         // first object that is not a roof line, skips this check.
-                        if (objs.Length > 1 && objs[0].IsA(TypeID.kRoofLine))
+                        if (objs.Length > 1 && objs[0].IsA(TypeID.RoofLine))
                         {
                             var lineType = ((RoofWireLine)objs[0]).LineType;
                             for (int i = 1; i < objs.Length; i++)
                             {
-                                if (!objs[i].IsA(TypeID.kRoofLine) || ((RoofWireLine)objs[i]).LineType != lineType)
+                                if (!objs[i].IsA(TypeID.RoofLine) || ((RoofWireLine)objs[i]).LineType != lineType)
                                 {
                                     canBeProcessed = false;
                                     break;
@@ -462,8 +462,8 @@ namespace Sketch.UI.Logic
                         // These roof tools need a roof on the current level in both checks.
                         canBeProcessed = GetCurrentLevel().HasRoof();
                         break;
-                    case MESSAGE_ID.kCutMsg:
-                    case MESSAGE_ID.kCopyMsg:
+                    case MESSAGE_ID.SKE_CUT:
+                    case MESSAGE_ID.SKE_COPY:
                         if (isCheckingValid)
                             canBeProcessed = Validate.IsCopyable(_pSelections.ObjectType);
                         else
@@ -494,6 +494,21 @@ namespace Sketch.UI.Logic
 
             // False unless a case above set it.
             return canBeProcessed;
+        }
+
+        /// <summary>
+        /// Decides whether a message may run now. No version held this overload (the one-argument
+        /// form forwards to it); written from the helpers of this file: on the Valbenix items tab
+        /// the Valbenix rules decide, in SkyNet mode the SkyNet table (unlisted ids are refused
+        /// there), and any other message may run. The data is read by none of these rules.
+        /// </summary>
+        public bool IsMessageValid(MESSAGE_ID id, List<Object> data)
+        {
+            if (IsValbenixItemsTabSelected)
+                return IsValbenixItemsMessageValid(id);
+            if (SkMode == SketchMode.SKETCH_MODE_SKYNET)
+                return IsAStandardSkyNetValidAndAvailableMessage(id, true);
+            return true;
         }
 
         public bool IsMessageValid(MESSAGE_ID id)

@@ -2,12 +2,9 @@ using Sketch.Busi;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UiCore;
+using static Sketch.UI.Logic.UiCore;
 using Sketch.CoreEnumerations;
-using static Sketch.Sys.Math;
-using static Sketch.Sys.Net;
 using static Sketch.Sys.SysCore;
-using static Sketch.Sys.Matrix4;
 using static Sketch.Sys.RenderBase3d;
 using static Sketch.Data.Res.RC;
 using Sketch.Sys;
@@ -27,7 +24,7 @@ namespace Sketch.UI.Logic
         /// </summary>
         public bool SendSketchMessage(MESSAGE_ID message, List<object> data)
         {
-            Logger?.Log(SketchLogLevel.INFO, message.ToString());
+            Logger?.Log(SketchLogLevel.Information, message.ToString());
 
             bool bDone = true;
 
@@ -43,8 +40,8 @@ namespace Sketch.UI.Logic
             var skDoc = GetDoc();
             switch (message)
             {
-                case MESSAGE_ID.MSG_MODE_HAND:
-                    if (_pView.Type == View.ViewType.PLAN_VIEW) 
+                case MESSAGE_ID.SKE_HAND:
+                    if (_pView.Type == View.ViewType.Plan) 
                     {
                         // Pressing hand again while the hand tool is active toggles it off and
                         // restores the default op.
@@ -60,7 +57,7 @@ namespace Sketch.UI.Logic
 
                             switch (_currEditOp.OpType)
                             {
-                                case SKT_OP_ID.ANT_SKY_NET_OP:
+                                case SKT_OP_ID.OP_SKY_NET:
 
                                     var skyNetOp = _currEditOp as SkyNetOp;     
 
@@ -77,7 +74,7 @@ namespace Sketch.UI.Logic
 
                                     break;
 
-                                case SKT_OP_ID.SEGMENT_SELECT_OP:
+                                case SKT_OP_ID.OP_SEGMENT_SELECT:
                                      
                                     var segSelOp = _currEditOp as SegmentSelectOp;
 
@@ -99,7 +96,7 @@ namespace Sketch.UI.Logic
                             }
                         }
                     }
-                    else if (_pView.Type == View.ViewType.VIEW_3D)
+                    else if (_pView.Type == View.ViewType.Camera)
                     {
                         if (IsImageAlignMode)
                         {
@@ -128,17 +125,17 @@ namespace Sketch.UI.Logic
                     }
                     break;
                 case MESSAGE_ID.MSG_NAV_PAN2:
-                    if (_pView.Type == View.ViewType.VIEW_3D)
+                    if (_pView.Type == View.ViewType.Camera)
                     {
                         if (_nav3DOp != null && _nav3DOp.New3DNav)
                             _nav3DOp.New3DNav = false;
 
-                        SendUINotification(UINotification.SET_CURSOR, UIUpdateFlags.TOOLBARS, SketchCursors.PAN);
+                        SendUINotification(UINotification.SET_CURSOR, UIUpdateFlags.TOOLBARS, SketchCursors.HAND);
                         SendUINotification(UINotification.UPDATE_BOTTOM_BAR);
                     }
                     break;
                 case MESSAGE_ID.MSG_NAV_ORBIT2:
-                    if (_pView.Type == View.ViewType.VIEW_3D)
+                    if (_pView.Type == View.ViewType.Camera)
                     {
                         if (_nav3DOp != null && !_nav3DOp.New3DNav)
                             _nav3DOp.New3DNav = true;
@@ -147,20 +144,20 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.UPDATE_BOTTOM_BAR);
                     }
                     break;
-                case MESSAGE_ID.MSG_MODE_ZOOM_IN:
-                case MESSAGE_ID.MSG_MODE_ZOOM_OUT:
+                case MESSAGE_ID.SKE_ZOOM_IN:
+                case MESSAGE_ID.SKE_ZOOM_OUT:
                     // The 3D nav op zooms in steps of +1 or -1. The 2D path below can repeat the
                     // step several times.
                     if (_currEditOp == _nav3DOp)
-                        _nav3DOp.Zoom(message == MESSAGE_ID.MSG_MODE_ZOOM_IN ? 1 : -1);
+                        _nav3DOp.Zoom(message == MESSAGE_ID.SKE_ZOOM_IN ? 1 : -1);
                     else
                     {
                         // Zoom is refused while a plan annotation is being pasted. The false
                         // return tells the caller the message was not handled.
-                        if (_currEditOp != null && _currEditOp.OpType == SKT_OP_ID.PASTE_OP && ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.PLAN_ANNOTATION)
+                        if (_currEditOp != null && _currEditOp.OpType == SKT_OP_ID.OP_PASTE && ((PasteOp)_currEditOp).GetPasteObjType() == TypeID.PLAN_ANNOTATION)
                             return false;
 
-                        var times = 1; var zoomIn = message == MESSAGE_ID.MSG_MODE_ZOOM_IN;
+                        var times = 1; var zoomIn = message == MESSAGE_ID.SKE_ZOOM_IN;
 
                         // data[0], when present, is the number of zoom steps and must be an int.
                         // For example 3 with zoom-in zooms in three steps.
@@ -173,11 +170,11 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE_GRID);
                     SendUINotification(UINotification.INVALIDATE, UIUpdateFlags.ZOOM_TOOL);
                     break;
-                case MESSAGE_ID.MSG_MODE_ZOOM_SELECTED:
-                case MESSAGE_ID.MSG_MODE_ZOOM_EXTENTS:
-                case MESSAGE_ID.MSG_ZOOM_TO_TYPES:
+                case MESSAGE_ID.SKE_ZOOM_SEL:
+                case MESSAGE_ID.SKE_ZOOM_EXTENTS:
+                case MESSAGE_ID.SKE_ZOOM_TYPES:
                 case MESSAGE_ID.MSG_ZOOM_TO_SETTING:
-                case MESSAGE_ID.MSG_ZOOM_FOR_PRINT:
+                case MESSAGE_ID.SKE_ZOOM_FOR_PRINT:
 
                     // "Zoom to setting" is turned into a concrete zoom. With a selection it zooms
                     // to the selection. With a single level selected, or nothing selected, it
@@ -189,22 +186,22 @@ namespace Sketch.UI.Logic
 
                         if (_pSelections.Any())
                         {
-                            message = MESSAGE_ID.MSG_MODE_ZOOM_SELECTED;
+                            message = MESSAGE_ID.SKE_ZOOM_SEL;
 
-                            if (_pSelections.OnlyOneSelected() && _pSelections.First().SktObject.IsA(TypeID.LEVEL))
-                                message = MESSAGE_ID.MSG_MODE_ZOOM_EXTENTS;
+                            if (_pSelections.OnlyOneSelected() && _pSelections.First().SktObject.IsA(TypeID.Level))
+                                message = MESSAGE_ID.SKE_ZOOM_EXTENTS;
                         }
                         else
-                            message = MESSAGE_ID.MSG_MODE_ZOOM_EXTENTS;
+                            message = MESSAGE_ID.SKE_ZOOM_EXTENTS;
                     }
 
                     // A selection of undefined type has nothing to frame, so it falls back to
                     // extents whatever the message was.
-                    if (message == MESSAGE_ID.MSG_MODE_ZOOM_EXTENTS || _pSelections.ObjectType == TypeID.UNDEFINED)
+                    if (message == MESSAGE_ID.SKE_ZOOM_EXTENTS || _pSelections.ObjectType == TypeID.None)
                         ZoomExtents();
-                    else if (message == MESSAGE_ID.MSG_ZOOM_FOR_PRINT)
+                    else if (message == MESSAGE_ID.SKE_ZOOM_FOR_PRINT)
                         ZoomForPrint();
-                    else if (message == MESSAGE_ID.MSG_ZOOM_TO_TYPES)
+                    else if (message == MESSAGE_ID.SKE_ZOOM_TYPES)
                     {
                         // Zoom-to-types needs (TypeIDs, bool) in data[0..1]. Anything else falls
                         // back to extents instead of throwing.
@@ -247,7 +244,7 @@ namespace Sketch.UI.Logic
                     break;
                 case MESSAGE_ID.MSG_MODE_ADD_DAMAGED_AREA_FLOOD_LINE:
                 case MESSAGE_ID.MSG_MODE_ADD_DAMAGED_AREA_CONTAINMENT:
-                    if (_pView.Type != View.ViewType.PLAN_VIEW)
+                    if (_pView.Type != View.ViewType.Plan)
                         break;
 
                     ClearSelections();
@@ -256,7 +253,7 @@ namespace Sketch.UI.Logic
                     // gives a containment area and also marks the primitive as an annotation.
                     var damageTypeMessage = message == MESSAGE_ID.MSG_MODE_ADD_DAMAGED_AREA_FLOOD_LINE ? DamageTypes.FLOOD_LINE : DamageTypes.CONTAINMENT;
 
-                    var daOp = new DamagedAreaOp(this, damageTypeMessage, TypeID.DAMAGED_AREA_PRIM);
+                    var daOp = new DamagedAreaOp(this, damageTypeMessage, TypeID.DamagedAreaShape);
 
                     if (daOp.GetPrim() is DamagedAreaPrim prim)
                         prim.IsAnnotation = message == MESSAGE_ID.MSG_MODE_ADD_DAMAGED_AREA_CONTAINMENT;
@@ -265,7 +262,7 @@ namespace Sketch.UI.Logic
                     break;
                 case MESSAGE_ID.MSG_MODE_ADD_MARK:
 
-                    if (_pView.Type == View.ViewType.PLAN_VIEW)
+                    if (_pView.Type == View.ViewType.Plan)
                     {
                         ClearSelections();
 
@@ -278,7 +275,7 @@ namespace Sketch.UI.Logic
 
                     // The mark tool exists only in plan and 3D views. Other view types ignore the
                     // message.
-                    if (_pView.Type != View.ViewType.VIEW_3D)
+                    if (_pView.Type != View.ViewType.Camera)
                         break;
 
                     ClearSelections();
@@ -355,7 +352,7 @@ namespace Sketch.UI.Logic
                     }
 
                     break;
-                case MESSAGE_ID.MSG_CONVERT_RWF2S_TO_ROOFS:
+                case MESSAGE_ID.SKE_CONVERT_WIREFRAME_TO_ROOF:
 
                     var selections = GetSelections();
                     var firstSelection = selections.FirstOrDefault();
@@ -368,7 +365,7 @@ namespace Sketch.UI.Logic
 
                     var selObj = firstSelection.SktObject;
 
-                    if (selObj.SketchType == TypeID.ROOF_WALL)
+                    if (selObj.SketchType == TypeID.RoofWall)
                     {
                         selWall = (WallBase)selObj;
                         // A roof wall has no meaningful side, so 0 is used.
@@ -410,7 +407,7 @@ namespace Sketch.UI.Logic
 
                     // Clipboard paste of a single item is not supported in 3D. The op is built but
                     // never installed.
-                    if (_pView.Type == View.ViewType.VIEW_3D)
+                    if (_pView.Type == View.ViewType.Camera)
                         break;
                     else if (data != null && data.Count > 0)
                         pasteOp.SetPasteDoc((int)message, 0, (int)data[0]);
@@ -450,7 +447,7 @@ namespace Sketch.UI.Logic
                     switch (message)
                     {
                         case MESSAGE_ID.MSG_ADD_RECTANGLE_WALL:
-                            flags = (int)SketchCursors.WALL_CURSOR;
+                            flags = (int)SketchCursors.CROSSHAIR;
                             break;
 
                         case MESSAGE_ID.MSG_PASTE_TO_TYPE_ROOF_WALL:
@@ -493,7 +490,7 @@ namespace Sketch.UI.Logic
 
                     // In 3D and 3D elevation these messages become 3D placements. The message may
                     // be changed to the matching element type before the Place3dOp is created.
-                    if (_pView.Type == View.ViewType.VIEW_3D || _pView.Type == View.ViewType.ELEVATION_3D)
+                    if (_pView.Type == View.ViewType.Camera || _pView.Type == View.ViewType.Elevation3D)
                     {
                         var elementMessage = GetPIElementTypeAndUpdateMesssageIfNecessary(message, out var itemImgName, out var itemImgDescription);
                         var newPlace = new Place3dOp(this, elementMessage, data, itemImgName, itemImgDescription) { MessageID = message };
@@ -508,8 +505,8 @@ namespace Sketch.UI.Logic
                     // not pasted as a shape.
                     if (message == MESSAGE_ID.MSG_ADD_PI_DAMAGED_AREA && data != null && data.Count > 0 && (int)data[0] == 1)
                     {
-                        var damagedAreaOp = new DamagedAreaOp(this, DamageTypes.FLOOD_LINE, TypeID.DAMAGED_AREA_PRIM);
-                        ResetEditOp(damagedAreaOp, (int)SketchCursors.PLACE_BRUSH);
+                        var damagedAreaOp = new DamagedAreaOp(this, DamageTypes.FLOOD_LINE, TypeID.DamagedAreaShape);
+                        ResetEditOp(damagedAreaOp, (int)SketchCursors.CROSSHAIR);
                         break;
                     }
 
@@ -578,15 +575,15 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.MSG_MODE_ADD_AFFECTED_AREA_RECT:
 
-                    ResetEditOp(new AffectedAreaOp(SKT_OP_ID.AFFECTED_AREA_OP, this, true), (int)SketchCursors.AFFECTED_AREA_CURSOR);
+                    ResetEditOp(new AffectedAreaOp(SKT_OP_ID.OP_AFFECTED_AREA, this, true), (int)SketchCursors.RECTSECT);
                     break;
 
                 case MESSAGE_ID.MSG_MODE_ADD_AFFECTED_AREA_POLY:
 
-                    ResetEditOp(new AffectedAreaOp(SKT_OP_ID.AFFECTED_AREA_OP, this, false), (int)SketchCursors.AFFECTED_AREA_CURSOR);
+                    ResetEditOp(new AffectedAreaOp(SKT_OP_ID.OP_AFFECTED_AREA, this, false), (int)SketchCursors.RECTSECT);
                     break;
 
-                case MESSAGE_ID.MSG_AFFECTED_AREA_ROOM_FLOOD_LINE:
+                case MESSAGE_ID.SKE_AFFECTED_AREA_FLOOD_LINE:
                     {
                         // data must not be null here; only its count and type are checked. data[0]
                         // is the flood-line option.
@@ -622,7 +619,7 @@ namespace Sketch.UI.Logic
                     }
                     break;
 
-                case MESSAGE_ID.MSG_AFFECTED_AREA_WALL_FLOOD_LINE:
+                case MESSAGE_ID.SKE_AFFECTED_AREA_FLOOD_LINE_WALLSURFS:
                     {
                         if (data.Count <= 0 || !(data[0] is int floodLineOption))
                             break;
@@ -686,10 +683,10 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.MSG_MODE_ADD_AFFECTED_AREA_CUSTOM:
 
-                    ResetEditOp(new AffectedArea3dCustomShapeOp(SKT_OP_ID.AFFECTED_AREA_3D_CUSTOM_SHAPE_OP, this, message), (int)SketchCursors.AFFECTED_AREA_CURSOR);
+                    ResetEditOp(new AffectedArea3dCustomShapeOp(SKT_OP_ID.OP_AFFECTED_AREA_3D_CUSTOM_SHAPE, this, message), (int)SketchCursors.RECTSECT);
                     break;
 
-                case MESSAGE_ID.MSG_SHOW_LABELS:
+                case MESSAGE_ID.SKE_SHOW_OBJECT_LABELS:
                     {
                         var lblLevel = _pView.GetCurrentLevel();
 
@@ -707,7 +704,7 @@ namespace Sketch.UI.Logic
                         {
                             foreach (var sel in _pSelections)
                             {
-                                if (sel.SktObject.IsA(TypeID.XGLDRAWING) || sel.SktObject.IsA(TypeID.LBL))
+                                if (sel.SktObject.IsA(TypeID.XGLDRAWING) || sel.SktObject.IsA(TypeID.Lbl))
                                     RemoveSelection(sel.SktObject, false);
                             }
                         }
@@ -762,16 +759,16 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_DRAW_ELLIPSE:
+                case MESSAGE_ID.SKE_ELLIPSE:
 
-                    var ellipse = new InitDoodadOp(this, TypeID.ELLIPSE, null, null, data);
+                    var ellipse = new InitDoodadOp(this, TypeID.AnnoEllipse, null, null, data);
                     ResetEditOp(ellipse);
 
                     break;
 
-                case MESSAGE_ID.MSG_DRAW_RECTANGLE:
+                case MESSAGE_ID.SKE_RECT:
 
-                    var rectangle = new InitDoodadOp(this, TypeID.RECTANGLE, null, null, data);
+                    var rectangle = new InitDoodadOp(this, TypeID.AnnoRectNew, null, null, data);
                     ResetEditOp(rectangle);
 
                     break;
@@ -780,7 +777,7 @@ namespace Sketch.UI.Logic
 
                     // data[0], when present, is an int passed to the fill op. Without data it is
                     // 0.
-                    ResetEditOp(new FillColorOp(this, data != null ? (int)data[0] : 0), (int)SketchCursors.FILL_AREA_CURSOR);
+                    ResetEditOp(new FillColorOp(this, data != null ? (int)data[0] : 0), (int)SketchCursors.PAINTBUCKET);
                     break;
 
                 case MESSAGE_ID.MSG_MODE_STAND_ON_ROOM:
@@ -799,17 +796,17 @@ namespace Sketch.UI.Logic
                     ResetEditOp(new BreakOp(this, true));
 
                     break;
-                case MESSAGE_ID.MSG_MODE_SPLIT:
+                case MESSAGE_ID.SKE_SPLIT:
 
                     ResetEditOp(new SplitOp(this));
 
                     break;
 
-                case MESSAGE_ID.MSG_MODE_UNDO:
+                case MESSAGE_ID.SKE_UNDO:
                     Undo();
 
                     break;
-                case MESSAGE_ID.MSG_REDO:
+                case MESSAGE_ID.SKE_REDO:
                     Redo();
                     break;
                 case MESSAGE_ID.MSG_CLEAR_SCRIPTER_ANSWERS:
@@ -824,15 +821,15 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_EDIT_CUT:
-                case MESSAGE_ID.MSG_EDIT_COPY:
-                case MESSAGE_ID.MSG_EDIT_DELETE:
+                case MESSAGE_ID.SKE_CUT:
+                case MESSAGE_ID.SKE_COPY:
+                case MESSAGE_ID.SKE_DELETE:
 
                     // Deleting a selected level goes through the level-delete confirmation and
                     // skips the normal delete path.
-                    if (message == MESSAGE_ID.MSG_EDIT_DELETE && GetSelections().ObjectType == TypeID.LEVEL)
+                    if (message == MESSAGE_ID.SKE_DELETE && GetSelections().ObjectType == TypeID.Level)
                     {
-                        message = MESSAGE_ID.MSG_DELETE_LEVEL;
+                        message = MESSAGE_ID.SKE_DEL_LEV;
                         SendUINotification(UINotification.CONFIRM_DELETE_LEVEL);
                         break;
                     }
@@ -843,14 +840,14 @@ namespace Sketch.UI.Logic
 
                     switch (message)
                     {
-                        case MESSAGE_ID.MSG_EDIT_CUT:
+                        case MESSAGE_ID.SKE_CUT:
 
                             if (ConfirmCut(ref s))
                                 SendUINotification(UINotification.CONFIRM_DELETE, new List<object>() { s, message });
 
                             break;
 
-                        case MESSAGE_ID.MSG_EDIT_DELETE:
+                        case MESSAGE_ID.SKE_DELETE:
 
                             // An edit-doodad op or a 3D nav op handles delete on its own. The flag
                             // keeps the generic copy/cut/delete from running on top.
@@ -906,7 +903,7 @@ namespace Sketch.UI.Logic
 
                         // A pasted roof or roof frame makes the view check its roof annotations
                         // again before placement.
-                        if (type == TypeID.ROOF || type == TypeID.RFRAME)
+                        if (type == TypeID.Roof2 || type == TypeID.RoofWireFrame)
                         {
                             if (_pView != null)
                                 _pView.CheckRoofAnnotation();
@@ -926,7 +923,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_NAV_ONLINE_TEMPLATE:
+                case MESSAGE_ID.SKE_ONLINE_TEMPLATE:
 
                     SendUINotification(UINotification.ONLINE_TEMPLATE);
 
@@ -934,15 +931,15 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.MSG_ENTER_VALBENIX_ITEMS_ACTION_MODE:
 
-                    SetExtDisplayFlag(DisplayFlagsExt.VALBENIX_ITEMS_ACTION_MODE, true);
+                    SetExtDisplayFlag(DisplayFlagsExt.ValbenixItems, true);
                     UpdateValbenixItemsAnnotations();
                     ClearUndo();
                     SendUINotification(UINotification.UPDATE_TIP_BOX);
                     break;
 
-                case MESSAGE_ID.MSG_ENTER_VALBENIX_ITEMS_MODE:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_ENTER:
 
-                    SetExtDisplayFlag(DisplayFlagsExt.VALBENIX_ITEMS_ACTION_MODE, false);
+                    SetExtDisplayFlag(DisplayFlagsExt.ValbenixItems, false);
                     if (IsCustomGroupingModeOn)
                         ToggleCustomGroupMode();
 
@@ -954,7 +951,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.UPDATE_TIP_BOX);
                     break;
 
-                case MESSAGE_ID.MSG_VALBENIX_ITEMS_SHOW_DISABLED_QUESTIONS:
+                case MESSAGE_ID.SKE_VALBENIX_ITEMS_SHOW_DISABLED_QUESTIONS:
 
                     SendUINotification(UINotification.VALBENIX_ITEMS_SHOW_DISABLED_QUESTIONS);
 
@@ -993,11 +990,11 @@ namespace Sketch.UI.Logic
                     if (!HostSettings.Debug_ShowSketchDebugMenu)
                         break;
 
-                    _pView.ToggleDebugFlag(DEBUG_FLAGS.CALC_INTERIOR_AREA);
+                    _pView.ToggleDebugFlag(DEBUG_FLAGS.DEBUG_INT_POLY);
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_DEBUG_SHOW_VALIDATION_ERRORS:
+                case MESSAGE_ID.SKE_SHOW_VALIDATION_ERRORS:
 
                     if (!HostSettings.Debug_ShowSketchDebugMenu)
                         break;
@@ -1005,7 +1002,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.SHOW_PRICE_LIST_ERRORS);
                     break;
 
-                case MESSAGE_ID.MSG_DEBUG_SHOW_CORRUPTIONS:
+                case MESSAGE_ID.SKE_DEBUG_CORRUPTION_CHECK:
 
                     if (!HostSettings.Debug_ShowSketchDebugMenu)
                         break;
@@ -1015,7 +1012,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.SHOW_CORRUPTIONS, res.Log);
                     break;
 
-                case MESSAGE_ID.MSG_DEBUG_FIND_OBJECT:
+                case MESSAGE_ID.SKE_DEBUG_FIND_OBJECT:
 
                     if (!HostSettings.Debug_ShowSketchDebugMenu)
                         break;
@@ -1023,7 +1020,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.FIND_OBJECT);
                     break;
 
-                case MESSAGE_ID.MSG_DEBUG_RESEQUENCE_ID:
+                case MESSAGE_ID.SKE_DEBUG_RESEQUENCE_IDS:
 
                     if (!HostSettings.Debug_ShowSketchDebugMenu)
                         break;
@@ -1067,12 +1064,12 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_FLOOR_ROLL_DIR:
+                case MESSAGE_ID.SKE_COVERFLOOR_LAYDIRECTION:
 
                     if (_floorRolldDirOp == null)
                         _floorRolldDirOp = new FloorRollDirectionOp(this);
 
-                    if (_pSelections.First().SktObject.IsA(TypeID.ROOM))
+                    if (_pSelections.First().SktObject.IsA(TypeID.Room))
                     {
                         _floorRolldDirOp.RotateRollDirection((Room)_pSelections.First().SktObject);
                         ResetEditOp();
@@ -1087,7 +1084,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_DELETE_LEVEL:
+                case MESSAGE_ID.SKE_DEL_LEV:
 
                     SendUINotification(UINotification.CONFIRM_DELETE_LEVEL);
 
@@ -1097,7 +1094,7 @@ namespace Sketch.UI.Logic
 
                     var imgSktId = GetView().GetUnderlayID();
 
-                    ResetEditOp(new UnderlayOp(this, imgSktId), (int)SketchCursors.IMAGE_VIEW_CURSOR);
+                    ResetEditOp(new UnderlayOp(this, imgSktId), (int)SketchCursors.UNDER);
 
                     break;
 
@@ -1113,7 +1110,7 @@ namespace Sketch.UI.Logic
 
                     if (data != null && data.Count > 0 && data[0] is int && (int)data[0] == 1)
                     {
-                        var extOp = new ExteriorSurfaceOp(this, ExteriorSurface.ExtSurfEditOpType.ADD_SINGLE);
+                        var extOp = new ExteriorSurfaceOp(this, ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch);
 
                         if (!extOp.IsValidSetup())
                             break;
@@ -1133,7 +1130,7 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.MSG_PLACE_MAKE_AS_3D_POINTS_EXT_SURFACE_PATCH:
 
-                    var exOp = new ExteriorSurfaceOp(this, ExteriorSurface.ExtSurfEditOpType.ADD_SINGLE);
+                    var exOp = new ExteriorSurfaceOp(this, ExteriorSurface.ExtSurfEditOpType.PlaceOntoSketch);
 
                     if (!exOp.IsValidSetup())
                         break;
@@ -1142,7 +1139,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_RESET_ALL_EXTERIOR_SURFACES:
+                case MESSAGE_ID.SKE_EXTERIOR_SURFACE_RESET:
 
                     var selsObjs = GetSelectedObjs();
 
@@ -1153,7 +1150,7 @@ namespace Sketch.UI.Logic
 
                     foreach (Base obj in selsObjs)
                     {
-                        if (obj.IsA(TypeID.EXTERIOR_SURFACE, false))
+                        if (obj.IsA(TypeID.ExteriorSurface, false))
                             ((ExteriorSurface)obj).Reset();
                     }
 
@@ -1167,7 +1164,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_SHOW_GRID:
+                case MESSAGE_ID.SKE_SHOW_GRID:
 
                     var show = _pView.IsExtDisplayFlagOn(256u);
 
@@ -1179,7 +1176,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE_GRID);
                     SendUINotification(UINotification.INVALIDATE);
                     break;
-                case MESSAGE_ID.MSG_MODE_SNAP_TO_GRID:
+                case MESSAGE_ID.SKE_SNAP_TO_GRID:
 
                     SktDoc.DocPrefs.SnapGrid = !SktDoc.DocPrefs.SnapGrid;
 
@@ -1305,7 +1302,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_MODE_ADD_VERTEX:
+                case MESSAGE_ID.SKE_ADD_VERTEX:
 
                     var isVertexOn = _pView.IsDisplayFlagOn(4u);
                     _pView.SetDisplayFlag(4u, !isVertexOn);
@@ -1384,7 +1381,7 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MSG_MODE_ADD_ROOF_VENT:
                 case MESSAGE_ID.MSG_MODE_ADD_RAINGUTTER:
                     {
-                        if (_pView.Type != View.ViewType.PLAN_VIEW)
+                        if (_pView.Type != View.ViewType.Plan)
                             break;
 
                         string wireLineType = null;
@@ -1412,7 +1409,7 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.MSG_INSERT_ITEM:
 
-                    if (_pView.Type == View.ViewType.VIEW_3D || _pView.Type == View.ViewType.ELEVATION_3D)
+                    if (_pView.Type == View.ViewType.Camera || _pView.Type == View.ViewType.Elevation3D)
                     {
                         var itemPlaceOp = new Place3dOp(this, message, data, null, null);
 
@@ -1425,29 +1422,29 @@ namespace Sketch.UI.Logic
                     ResetEditOp(symbolOp);
                     break;
 
-                case MESSAGE_ID.MSG_MODE_SCALE:
+                case MESSAGE_ID.SKE_SCALE:
 
                     ResetEditOp(new ScaleOp(this));
                     break;
 
-                case MESSAGE_ID.MSG_FLIP_HORIZONTAL:
+                case MESSAGE_ID.SKE_FLIP_HORIZ:
 
                     Flip(true);
                     break;
 
-                case MESSAGE_ID.MSG_FLIP_VERTICAL:
+                case MESSAGE_ID.SKE_FLIP_VERT:
 
                     Flip(false);
                     break;
 
                 case MESSAGE_ID.MSG_ARC_WALL:
 
-                    if (_pSelections.ObjectType != TypeID.WALL)
+                    if (_pSelections.ObjectType != TypeID.Wall)
                         break;
 
                     foreach (var sel in _pSelections)
                     {
-                        if (!sel.SktObject.IsA(TypeID.WALL))
+                        if (!sel.SktObject.IsA(TypeID.Wall))
                             continue;
 
                         var wall = (Wall)sel.SktObject;
@@ -1455,7 +1452,7 @@ namespace Sketch.UI.Logic
                         var room1 = wall.GetRoom(1);
                         // Walls bounding a circle room on either side can never be toggled to
                         // arcs.
-                        var canArc = !(room0 != null && room0.IsA(TypeID.CIRCLE_ROOM) || room1 != null && room1.IsA(TypeID.CIRCLE_ROOM));
+                        var canArc = !(room0 != null && room0.IsA(TypeID.CURVED_ROOM) || room1 != null && room1.IsA(TypeID.CURVED_ROOM));
 
                         if (!wall.IsMissing() && canArc)
                         {
@@ -1469,7 +1466,7 @@ namespace Sketch.UI.Logic
                     UpdateAlgorithms();
                     break;
 
-                case MESSAGE_ID.MSG_MODE_ROTATE:
+                case MESSAGE_ID.SKE_ROTATE:
                     {
                         var angle = 0;
 
@@ -1495,7 +1492,7 @@ namespace Sketch.UI.Logic
                     }
                     break;
 
-                case MESSAGE_ID.MSG_ORIENT:
+                case MESSAGE_ID.SKE_ORIENT:
 
                     if (data != null && data.Count > 0)
                     {
@@ -1516,29 +1513,29 @@ namespace Sketch.UI.Logic
                     OperationFinished();
                     break;
 
-                case MESSAGE_ID.MSG_WOP_TYPE_DOOR:
-                case MESSAGE_ID.MSG_WOP_TYPE_WINDOW:
-                case MESSAGE_ID.MSG_WOP_TYPE_MISSING_WALL:
+                case MESSAGE_ID.SKE_WOP_DOORWAY:
+                case MESSAGE_ID.SKE_WOP_WINDOW:
+                case MESSAGE_ID.SKE_WOP_MISSING_WALL:
 
                     ChangeWopType((uint)message);
 
-                    if (_pView.Type == View.ViewType.ELEVATION || _pView.Type == View.ViewType.ELEVATION_3D)
+                    if (_pView.Type == View.ViewType.Elevation || _pView.Type == View.ViewType.Elevation3D)
                         ReSelect();
 
                     break;
 
-                case MESSAGE_ID.MSG_CAMERA_TOP:
-                case MESSAGE_ID.MSG_CAMERA_FRONT:
-                case MESSAGE_ID.MSG_CAMERA_BACK:
-                case MESSAGE_ID.MSG_CAMERA_LEFT:
-                case MESSAGE_ID.MSG_CAMERA_RIGHT:
-                case MESSAGE_ID.MSG_CAMERA_FRONT_LEFT:
-                case MESSAGE_ID.MSG_CAMERA_FRONT_RIGHT:
-                case MESSAGE_ID.MSG_CAMERA_BACK_LEFT:
-                case MESSAGE_ID.MSG_CAMERA_BACK_RIGHT:
+                case MESSAGE_ID.SKE_VIEW_TOP:
+                case MESSAGE_ID.SKE_VIEW_FRONT:
+                case MESSAGE_ID.SKE_VIEW_BACK:
+                case MESSAGE_ID.SKE_VIEW_LEFT:
+                case MESSAGE_ID.SKE_VIEW_RIGHT:
+                case MESSAGE_ID.SKE_VIEW_FRONT_LEFT:
+                case MESSAGE_ID.SKE_VIEW_FRONT_RIGHT:
+                case MESSAGE_ID.SKE_VIEW_BACK_LEFT:
+                case MESSAGE_ID.SKE_VIEW_BACK_RIGHT:
 
                     // Camera presets apply only while the 3D nav op is active.
-                    if (_currEditOp.OpType != SKT_OP_ID.NAV_3D_OP)
+                    if (_currEditOp.OpType != SKT_OP_ID.OP_NAVIGATE_3D)
                         break;
 
                     ((Nav3dOp)_currEditOp).ResetCamera((uint)message);
@@ -1548,12 +1545,12 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_MODE_VIEW_ELEVATION:
+                case MESSAGE_ID.SKE_ELEVATION_VIEW:
                     {
-                        if (_pView.Type == View.ViewType.ELEVATION)
+                        if (_pView.Type == View.ViewType.Elevation)
                             break;
 
-                        if (_pView.Type == View.ViewType.PLAN_VIEW || _pView.Type == View.ViewType.VIEW_3D)
+                        if (_pView.Type == View.ViewType.Plan || _pView.Type == View.ViewType.Camera)
                         {
                             // Before switching from plan or 3D to elevation, the current view is
                             // cloned under a fixed code, so it can be restored later. An older
@@ -1570,19 +1567,19 @@ namespace Sketch.UI.Logic
                             // from the active view.
                             restoreView.IsWorkingView = false;
 
-                            SendUINotification(UINotification.SET_CURSOR, SketchCursors.WAIT);
+                            SendUINotification(UINotification.SET_CURSOR, SketchCursors.DEFAULT);
                         }
 
                         ChangeViewType(message, true);
                     }
                     break;
 
-                case MESSAGE_ID.MSG_MODE_VIEW_ELEVATION_3D:
+                case MESSAGE_ID.SKE_ELEVATION_VIEW_3D:
                     {
-                        if (_pView.Type == View.ViewType.ELEVATION_3D)
+                        if (_pView.Type == View.ViewType.Elevation3D)
                             break;
 
-                        if (_pView.Type == View.ViewType.PLAN_VIEW || _pView.Type == View.ViewType.VIEW_3D)
+                        if (_pView.Type == View.ViewType.Plan || _pView.Type == View.ViewType.Camera)
                         {
                             var restoreView = skDoc.GetView("--Internal Plan View restore from Elevation View--");
 
@@ -1594,7 +1591,7 @@ namespace Sketch.UI.Logic
                             restoreView.Code = "--Internal Plan View restore from Elevation View--";
                             restoreView.IsWorkingView = false;
 
-                            SendUINotification(UINotification.SET_CURSOR, SketchCursors.WAIT);
+                            SendUINotification(UINotification.SET_CURSOR, SketchCursors.DEFAULT);
                         }
 
                         var surfaceSide = 0;
@@ -1629,7 +1626,7 @@ namespace Sketch.UI.Logic
                     }
                     break;
 
-                case MESSAGE_ID.MSG_MODE_VIEW_3D:
+                case MESSAGE_ID.SKE_CAMERA_VIEW:
 
                     ChangeViewType(message, true);
                     SendUINotification(UINotification.UPDATE_WINDOW_MENU);
@@ -1650,7 +1647,7 @@ namespace Sketch.UI.Logic
                     ChangeViewParameters(data);
                     break;
 
-                case MESSAGE_ID.MSG_MODE_VIEW_PLAN:
+                case MESSAGE_ID.SKE_PLAN_VIEW:
 
                     SendUINotification(UINotification.SET_CURSOR, SketchCursors.ARROW);
                     ChangeViewType(message, true);
@@ -1687,7 +1684,7 @@ namespace Sketch.UI.Logic
 
                 case MESSAGE_ID.MSG_REVERSE_ELEVATION:
                     {
-                        if (_pView.Type == View.ViewType.ELEVATION_3D)
+                        if (_pView.Type == View.ViewType.Elevation3D)
                         {
                             var elevWall = SktDoc.GetByID<WallBase>(_pView.ElevationWallID);
 
@@ -1700,7 +1697,7 @@ namespace Sketch.UI.Logic
 
                             // When the other side cannot be set up, the view falls back to plan.
                             if (!ElevationView3DOp.SetUpCorrectSurface(_pView, elevWall, otherSide))
-                                SendSketchMessage(MESSAGE_ID.MSG_MODE_VIEW_PLAN);
+                                SendSketchMessage(MESSAGE_ID.SKE_PLAN_VIEW);
 
                             SendUINotification(UINotification.INVALIDATE);
                             ClearSelections();
@@ -1708,7 +1705,7 @@ namespace Sketch.UI.Logic
                             break;
                         }
 
-                        if (_pView.Type != View.ViewType.ELEVATION)
+                        if (_pView.Type != View.ViewType.Elevation)
                             break;
 
                         var trans = new Transform();
@@ -1749,13 +1746,13 @@ namespace Sketch.UI.Logic
                     }
                     break;
 
-                case MESSAGE_ID.MSG_NEXT_LEVEL:
-                case MESSAGE_ID.MSG_PREV_LEVEL:
+                case MESSAGE_ID.SKE_NEXT_LEVEL:
+                case MESSAGE_ID.SKE_PREV_LEVEL:
 
-                    NextLevel(message == MESSAGE_ID.MSG_NEXT_LEVEL);
+                    NextLevel(message == MESSAGE_ID.SKE_NEXT_LEVEL);
                     break;
 
-                case MESSAGE_ID.MSG_MULTI_SELECT_MODE:
+                case MESSAGE_ID.SKE_MULTI_SELECT:
 
                     _isMultiSelectMode = !_isMultiSelectMode;
                     break;
@@ -1765,8 +1762,7 @@ namespace Sketch.UI.Logic
                     _isShiftMode = !_isShiftMode;
                     break;
 
-                case MESSAGE_ID.MSG_COPY_MODE:
-                case MESSAGE_ID.MSG_COPY_MODE_KEY:
+                case MESSAGE_ID.SKE_COPY_MODE:
 
                     _isCopyMode = !_isCopyMode;
                     break;
@@ -1784,7 +1780,7 @@ namespace Sketch.UI.Logic
 
                     foreach (var sel in _pSelections)
                     {
-                        if (sel.SktObject.IsA(TypeID.ROOM))
+                        if (sel.SktObject.IsA(TypeID.Room))
                             ((Room)sel.SktObject).CreateRoof();
                     }
 
@@ -1804,7 +1800,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.FLAG_ONLY, UIUpdateFlags.TOOLBARS);
                     break;
 
-                case MESSAGE_ID.MSG_SET_MEASURE_MODE:
+                case MESSAGE_ID.SKE_MEASUREMENT_MODE:
 
                     // data[0]: 0 is inside only, 1 is outside only, any other value is both.
                     if ((int)data[0] == 0)
@@ -1826,7 +1822,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_SET_BASE_FONT_SIZE:
+                case MESSAGE_ID.SKE_LABEL_FONT:
 
                     // Convert.ToInt32 accepts any numeric boxed type here, unlike the direct
                     // double casts used for rounding.
@@ -1834,13 +1830,13 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_SET_MSR_FONT_SIZE:
+                case MESSAGE_ID.SKE_MEASUREMENT_FONT:
 
                     _pView.MsrFontPoints = Convert.ToInt32(data[0]);
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_SET_MSR_ROUNDING:
+                case MESSAGE_ID.SKE_MEASUREMENT_ROUNDING:
 
                     _pView.MsrRounding = (double)data[0];
 
@@ -1850,12 +1846,12 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_SET_ROOF_MSR_ROUNDING:
+                case MESSAGE_ID.SKE_ROOF_MEASUREMENT_ROUNDING:
 
                     _pView.RoofMsrRounding = (double)data[0];
                     break;
 
-                case MESSAGE_ID.MSG_SHOW_TIP_BOX:
+                case MESSAGE_ID.SKE_DISPLAY_TIP:
 
                     var isTipBoxOn = _pView.IsExtDisplayFlagOn(16u);
                     _pView.SetExtDisplayFlag(16u, !isTipBoxOn);
@@ -1868,21 +1864,21 @@ namespace Sketch.UI.Logic
                     RefreshSelectPrim();
                     break;
 
-                case MESSAGE_ID.MSG_COMBINE_ROOMS:
+                case MESSAGE_ID.SKE_COMBINE_ROOMS:
 
                     var combineResult = CombineRooms(true);
 
                     SendUINotification(UINotification.COMBINE_ROOMS, combineResult);
                     break;
 
-                case MESSAGE_ID.MSG_SEPARATE_ROOMS:
+                case MESSAGE_ID.SKE_SEPARATE_ROOMS:
                     {
                         string itemsName;
                         var selType = _pSelections.ObjectType;
 
-                        if (selType == TypeID.ROOF)
+                        if (selType == TypeID.Roof2)
                             itemsName = RC.GetStr("SUBROOFS");
-                        else if (selType == TypeID.ROOF_FACE)
+                        else if (selType == TypeID.RoofWireFace)
                             itemsName = RC.GetStr("FACES");
                         else
                             itemsName = RC.GetStr("SUBROOMS");
@@ -1896,12 +1892,12 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.ADD_ITEMS_TO_ESTIMATE);
                     break;
 
-                case MESSAGE_ID.MSG_ACTION_ROOF_HEIGHT_DLG:
+                case MESSAGE_ID.SKE_ROOF_HEIGHT:
 
                     SendUINotification(UINotification.SHOW_ROOF_HT_DLG);
                     break;
 
-                case MESSAGE_ID.MSG_ACTION_CUSTOM_ROOF_DLG:
+                case MESSAGE_ID.SKE_CUSTOM_ROOF_DLG:
 
                     SendUINotification(UINotification.SHOW_CUSTOM_ROOF_DLG);
                     break;
@@ -1920,7 +1916,7 @@ namespace Sketch.UI.Logic
                     }
                     break;
 
-                case MESSAGE_ID.MSG_ACTION_5_LINE_THE_CHANGE_EXT_WALLS_WIDTH:
+                case MESSAGE_ID.SKE_CHANGE_EXTERIOR_WALL_WIDTH:
                     {
                         SendUINotification(UINotification.SHOW_CHANGE_EXT_WALLS_WIDTH_DLG);
 
@@ -1958,7 +1954,7 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.IMPORT_UNDERLAY_IMAGE, RefID);
                     }
                     break;
-                case MESSAGE_ID.MSG_INVERT_BACKGROUND_IMAGE:
+                case MESSAGE_ID.SKE_INVERT_IMAGE:
                     {
                         SendUINotification(UINotification.INVERT_UNDERLAY_IMAGE);
                     }
@@ -1979,7 +1975,7 @@ namespace Sketch.UI.Logic
                         ExportRoofAndReImport(true);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_3_EXPORT_ROOF_ANNOTATION_TO_EXCEL:
+                case MESSAGE_ID.SKE_EXPORT_ROOF_ANNOTATION_TO_EXCEL:
                     {
                         SendUINotification(UINotification.EXPORT_ROOF);
                     }
@@ -1989,12 +1985,12 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.EXPORT_ROOF_ANNOTATION_TO_EXCEL);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_2_PRINT_LEVEL:
+                case MESSAGE_ID.SKE_PRINT_LEVEL:
                     {
                         SendUINotification(UINotification.SHOW_PRINT_LEVEL);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_4_ABOUT_BOX:
+                case MESSAGE_ID.SKE_ABOUT:
                     {
                         var aboutInfo = Sketch.Data.Res.RC.GetStr("WKSP_SKE_ABOUT");
 
@@ -2007,22 +2003,22 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.INFO_MESSAGE, aboutInfo);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_2_DEBUG_SHOW_GROUPING:
+                case MESSAGE_ID.SKE_DEBUG_SHOW_GROUPING:
                     {
                         SendUINotification(UINotification.DEBUG_SHOW_GROUPING);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_2_DEBUG_GENERATE_SYMBOL_IMAGE:
+                case MESSAGE_ID.SKE_GENERATE_SYM_IMAGE:
                     {
                         SendUINotification(UINotification.SYMBOL_IMAGE_GENERATE);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_2_DEBUG_TEST_SYMBOL_IMAGE:
+                case MESSAGE_ID.SKE_TEST_NEW_SYMBOL:
                     {
                         SendUINotification(UINotification.TEST_NEW_SYMBOL);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_2_RECORD_MACRO:
+                case MESSAGE_ID.SKE_UIR_RECORD:
                     {
                         SendUINotification(UINotification.DISABLE_AUTOSAVE);
                         SendUINotification(UINotification.DEBUG_RECORD);
@@ -2038,7 +2034,7 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.SHOW_LEVEL_PROPS, true);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_8_LEVEL_PROPERTIES:
+                case MESSAGE_ID.SKE_EDIT_LEV:
                     {
                         SendUINotification(UINotification.SHOW_LEVEL_PROPS, false);
                     }
@@ -2049,17 +2045,17 @@ namespace Sketch.UI.Logic
                     }
                     break;
 
-                case MESSAGE_ID.MSG_PROPOSED_LEVEL:
+                case MESSAGE_ID.SKE_TOGGLE_PROPOSED:
                     {
                         // The notification sends EXISTING for the "proposed level" message and
                         // PROPOSED for the "existing level" message; this swap is what the shown
                         // code does.
-                        SendUINotification(UINotification.CHANGE_EXISTING_PROPOSED, StructureType.EXISTING);
+                        SendUINotification(UINotification.CHANGE_EXISTING_PROPOSED, StructureType.Existing);
                     }
                     break;
-                case MESSAGE_ID.MSG_EXISTING_LEVEL:
+                case MESSAGE_ID.SKE_TOGGLE_EXISTING:
                     {
-                        SendUINotification(UINotification.CHANGE_EXISTING_PROPOSED, StructureType.PROPOSED);
+                        SendUINotification(UINotification.CHANGE_EXISTING_PROPOSED, StructureType.Proposed);
                     }
                     break;
 
@@ -2068,7 +2064,7 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.COPY_EXISTING);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_2_DISPLAY_FLOORING_CUTS:
+                case MESSAGE_ID.SKE_SHOW_FLOORING_CUTS_WINDOW:
                     {
                         SendUINotification(UINotification.SHOW_FLOORING_CUTS);
                     }
@@ -2078,7 +2074,7 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.RENAME);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_5_PROPERTIES:
+                case MESSAGE_ID.SKE_PROPERTIES:
                     {
                         PointD point = GetPropertiesDisplayPoint();
 
@@ -2093,12 +2089,12 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.GLOBAL_EST_CHANGE);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_2_DOCUMENT_PREFERENCES:
+                case MESSAGE_ID.SKE_DOC_PREFERENCES:
                     {
                         SendUINotification(UINotification.SHOW_DOC_PREFS);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_4_APPLICATION_PREFERENCES:
+                case MESSAGE_ID.SKE_USER_PREFERENCES:
                     {
                         SendUINotification(UINotification.SHOW_USER_PREFS, data);
                         // data[1] tells whether the preferences came from the dialog. If so, the
@@ -2134,7 +2130,7 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.EXPORT_LEVEL, ExportType.CWF2SKXML);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_8_SAVE_VIEW_INFO:
+                case MESSAGE_ID.SKE_SAVE_VIEW:
                     {
                         SendUINotification(UINotification.SAVE_VIEW);
                     }
@@ -2145,20 +2141,20 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.LOAD_VIEW, null);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_1:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_2:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_3:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_4:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_5:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_6:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_7:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_8:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_9:
-                case MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_10:
+                case MESSAGE_ID.SKE_LOAD_VIEW_1:
+                case MESSAGE_ID.SKE_LOAD_VIEW_2:
+                case MESSAGE_ID.SKE_LOAD_VIEW_3:
+                case MESSAGE_ID.SKE_LOAD_VIEW_4:
+                case MESSAGE_ID.SKE_LOAD_VIEW_5:
+                case MESSAGE_ID.SKE_LOAD_VIEW_6:
+                case MESSAGE_ID.SKE_LOAD_VIEW_7:
+                case MESSAGE_ID.SKE_LOAD_VIEW_8:
+                case MESSAGE_ID.SKE_LOAD_VIEW_9:
+                case MESSAGE_ID.SKE_LOAD_VIEW_10:
                     {
                         // The view slot is numbered from 0. For example LOAD_VIEW_3 gives slot 2.
                         // This relies on the ten messages being consecutive values.
-                        SendUINotification(UINotification.LOAD_VIEW, (int)message - (int)MESSAGE_ID.MSG_ACTION_7_LOAD_VIEW_1);
+                        SendUINotification(UINotification.LOAD_VIEW, (int)message - (int)MESSAGE_ID.SKE_LOAD_VIEW_1);
                     }
                     break;
                 case MESSAGE_ID.MSG_ACTION_6_VIEW_PREFERENCES:                    
@@ -2166,12 +2162,12 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.SHOW_VIEW_PROPS);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_6_LOAD_TEMPLATE:
+                case MESSAGE_ID.SKE_LOAD_TEMPLATE:
                     {
                         SendUINotification(UINotification.SHOW_LOAD_TEMPLATE, data);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_2_SAVE_TEMPLATE:
+                case MESSAGE_ID.SKE_SAVE_TEMPLATE:
                     {
                         SendUINotification(UINotification.SHOW_SAVE_TEMPLATE);
                     }
@@ -2196,23 +2192,23 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.SHOW_PROPERTIES_POPUP);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_8_REMOVE_DOC:
+                case MESSAGE_ID.SKE_SKETCH_DELETE:
                     {
                         SendUINotification(UINotification.CONFIRM_DELETE_SKETCH_DOC);
                     }
                     break;
                 case MESSAGE_ID.MSG_ACTION_5_RENAME_DOC:
-                case MESSAGE_ID.MSG_ACTION_8_RENAME_DOC:
+                case MESSAGE_ID.SKE_RENAME_SKETCH_DOC:
                     {
                         SendUINotification(UINotification.SHOW_RENAME_SKETCH);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_3_NEW_DOC:
+                case MESSAGE_ID.SKE_ADD_NEW_SKETCH:
                     {
                         SendUINotification(UINotification.ADD_NEW_SKETCH);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_8_DUAL_MODE:
+                case MESSAGE_ID.SKE_SKETCH_SPLIT_HORIZONTAL:
                     {
                         // data is replaced here. 0 asks for one split direction and 1, in the next
                         // case, for the other.
@@ -2221,14 +2217,14 @@ namespace Sketch.UI.Logic
                         SendUINotification(UINotification.SPLIT_SKETCH_SCREEN, data);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_8_DUAL_MODE_V:
+                case MESSAGE_ID.SKE_SKETCH_SPLIT_VERTICAL:
                     {
                         data = new List<object>();
                         data.Add(1);
                         SendUINotification(UINotification.SPLIT_SKETCH_SCREEN, data);
                     }
                     break;
-                case MESSAGE_ID.MSG_ACTION_8_SINGLE_MODE:
+                case MESSAGE_ID.SKE_SKETCH_EXIT_SPLIT:
                     {
                         SendUINotification(UINotification.EXIT_SPLIT_MODE, data);
                     }
@@ -2258,7 +2254,7 @@ namespace Sketch.UI.Logic
                     stairOp.RotateStair(message == MESSAGE_ID.MSG_ROTATE_TO_0_DEGREES);
                     break;
 
-                case MESSAGE_ID.MSG_ACTION_9_START_ANIMATION:
+                case MESSAGE_ID.SKE_ANIMATION:
 
                     StartAnimation();
 
@@ -2314,7 +2310,7 @@ namespace Sketch.UI.Logic
                     }
                     break;
 
-                case MESSAGE_ID.MSG_ADD_EXTERIOR_LEVEL:
+                case MESSAGE_ID.SKE_ADD_EXT_LEVEL:
 
                     var lvlSelected = Level.AddExteriorLevel(GetDoc());
 
@@ -2522,7 +2518,7 @@ namespace Sketch.UI.Logic
                             if (_currEditOp != null)
                             {
                                 var validationLevel = GetCurrentLevel();
-                                _currEditOp.DoValidationRegularDoc(_pView, validationLevel);
+                                _currEditOp.DoValidationRegularDoc(_pView, validationLevel, null, false);
                             }
                         }
                         else
@@ -2547,8 +2543,8 @@ namespace Sketch.UI.Logic
 
                         foreach (var level in SktDoc.GetAllLevels())
                         {
-                            isRegressedOn |= _currEditOp.DoValidationRegularDoc(_pView, level, flags: validationFlags);
-                            isRegressedOn |= _currEditOp.DoRegressionValidation(_pView, level, flags: validationFlags);
+                            isRegressedOn |= _currEditOp.DoValidationRegularDoc(_pView, level, null, false, validationFlags);
+                            isRegressedOn |= _currEditOp.DoRegressionValidation(_pView, level, null, false, validationFlags);
 
                         }
 
@@ -2595,10 +2591,10 @@ namespace Sketch.UI.Logic
                     }
                     break;
 
-                case MESSAGE_ID.MSG_GE_ENTER_IMAGE_INSPECTION_MODE:
-                case MESSAGE_ID.MSG_GE_EXIT_IMAGE_INSPECTION_MODE:
+                case MESSAGE_ID.SKE_IMAGE_ENTER:
+                case MESSAGE_ID.SKE_IMAGE_EXIT:
 
-                    var isEntering = message == MESSAGE_ID.MSG_GE_ENTER_IMAGE_INSPECTION_MODE;
+                    var isEntering = message == MESSAGE_ID.SKE_IMAGE_ENTER;
 
                     if (isEntering)
                     {
@@ -2625,7 +2621,7 @@ namespace Sketch.UI.Logic
                     ClearUndo();
                     ClearSelections();
 
-                    SetExtDisplayFlag(DisplayFlagsExt.IMAGE_INSPECTION_MODE, isEntering);
+                    SetExtDisplayFlag(DisplayFlagsExt.ImageInspection, isEntering);
 
                     var currLvl = GetCurrentLevel();
 
@@ -2653,7 +2649,7 @@ namespace Sketch.UI.Logic
                             SendUINotification(UINotification.IMPORT_UNDERLAY_IMAGE, imgID);
                         }
 
-                        if (IsModeOn(MESSAGE_ID.MSG_MODE_VIEW_PLAN))
+                        if (IsModeOn(MESSAGE_ID.SKE_PLAN_VIEW))
                         {
                             SetViewedAndUpdateImgInspect(currLvl.ImgInspGetCurrObj(), textureId);
                         }
@@ -2668,8 +2664,8 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_FACE_NAVIGATION_NEXT:
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_FACE_NAVIGATION_PREV:
+                case MESSAGE_ID.SKE_IMAGE_NEXT_FACE:
+                case MESSAGE_ID.SKE_IMAGE_PREV_FACE:
 
                     var lvl = GetCurrentLevel();
 
@@ -2677,12 +2673,12 @@ namespace Sketch.UI.Logic
 
                     IHost.RemoveAllImportedUnderlayImages();
 
-                    if (lvl.ImgInspGetNextObjInMode(message == MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_FACE_NAVIGATION_NEXT) is RoofWireFace nextFace)
+                    if (lvl.ImgInspGetNextObjInMode(message == MESSAGE_ID.SKE_IMAGE_NEXT_FACE) is RoofWireFace nextFace)
                         SendUINotification(UINotification.NOTIFY_IMAGE_INSPECTION_FACE_CHANGED, new List<object>() { nextFace.FaceID } );
                     break;
                     
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_NEXT_PREV_ELEVATION_CHANGED:
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_NEXT_PREV_ELEVATION_CHANGED_PREV:
+                case MESSAGE_ID.SKE_IMAGE_NEXT_ELEVATION:
+                case MESSAGE_ID.SKE_IMAGE_PREV_ELEVATION:
 
                     var curLv = GetCurrentLevel();
 
@@ -2690,18 +2686,18 @@ namespace Sketch.UI.Logic
 
                     IHost.RemoveAllImportedUnderlayImages();
 
-                    bool isNext = message == MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_NEXT_PREV_ELEVATION_CHANGED;
+                    bool isNext = message == MESSAGE_ID.SKE_IMAGE_NEXT_ELEVATION;
 
                     SendUINotification(UINotification.NOTIFY_IMAGE_INSPECTION_NEXT_PREV_ELEVATION, new List<object>() { isNext });
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_IMAGE_NAVIGATION_NEXT:
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_IMAGE_NAVIGATION_PREV:
+                case MESSAGE_ID.SKE_IMAGE_NEXT_IMAGE:
+                case MESSAGE_ID.SKE_IMAGE_PREV_IMAGE:
 
                     var currentLvl = GetCurrentLevel();
 
-                    var texId = currentLvl.ImgInspGetNextImgTextureId(message == MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_IMAGE_NAVIGATION_NEXT);
+                    var texId = currentLvl.ImgInspGetNextImgTextureId(message == MESSAGE_ID.SKE_IMAGE_NEXT_IMAGE);
                     
                     // Underlays are swapped only when navigation actually reaches a different
                     // image.
@@ -2714,7 +2710,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_FACE_SELECT:
+                case MESSAGE_ID.SKE_IMAGE_INSPECTION_PANE_FACE_SELECTION:
                     if (data == null || data.Count != 1)
                         break;
 
@@ -2738,7 +2734,7 @@ namespace Sketch.UI.Logic
 
                     curLevel.ImgInspSetObj(face);
 
-                    if (IsModeOn(MESSAGE_ID.MSG_MODE_VIEW_3D) && face != null)
+                    if (IsModeOn(MESSAGE_ID.SKE_CAMERA_VIEW) && face != null)
                     {
                         ClearSelections();
                         AddSelection(face as Base);                        
@@ -2758,7 +2754,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_CHANGE_MODE:
+                case MESSAGE_ID.SKE_IMAGE_SET_MODE:
 
                     if (data == null || !IsExtLevelSelected || !(data[0] is InspectionMode mode))
                         break;
@@ -2769,7 +2765,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_IMAGE_VIEWED:
+                case MESSAGE_ID.SKE_IMAGE_INSPECTION_PANE_VIEWED_TOGGLED:
 
                     if (data == null || data.Count != 1 || !(data[0] is string))
                         break;
@@ -2809,7 +2805,7 @@ namespace Sketch.UI.Logic
 
                     // Because selections were cleared just above, obj is always null here and the
                     // current inspection object is used.
-                    if (IsModeOn(MESSAGE_ID.MSG_MODE_VIEW_3D))
+                    if (IsModeOn(MESSAGE_ID.SKE_CAMERA_VIEW))
                     {
                         var obj = _pSelections.FirstOrDefault()?.SktObject as IImageInspectable;
 
@@ -2852,16 +2848,16 @@ namespace Sketch.UI.Logic
 
                     // Takes two calls: the first switches to plan and stops; from plan, the next
                     // call opens 3D and selects the current object.
-                    if (!IsModeOn(MESSAGE_ID.MSG_MODE_VIEW_PLAN))
+                    if (!IsModeOn(MESSAGE_ID.SKE_PLAN_VIEW))
                     {
-                        SendSketchMessage(MESSAGE_ID.MSG_MODE_VIEW_PLAN);
+                        SendSketchMessage(MESSAGE_ID.SKE_PLAN_VIEW);
                         break;
                     }
 
-                    if (IsModeOn(MESSAGE_ID.MSG_MODE_VIEW_3D))
+                    if (IsModeOn(MESSAGE_ID.SKE_CAMERA_VIEW))
                         break;
 
-                    SendSketchMessage(MESSAGE_ID.MSG_MODE_VIEW_3D);
+                    SendSketchMessage(MESSAGE_ID.SKE_CAMERA_VIEW);
 
                     var obj1 = lev.ImgInspGetCurrObj();
 
@@ -2877,7 +2873,7 @@ namespace Sketch.UI.Logic
                     if (data == null || data.Count != 1)
                         break;
 
-                    if (!IsModeOn(MESSAGE_ID.MSG_MODE_VIEW_3D))
+                    if (!IsModeOn(MESSAGE_ID.SKE_CAMERA_VIEW))
                         break;
 
                     var index = (int)data[0];
@@ -2898,14 +2894,14 @@ namespace Sketch.UI.Logic
                     ResetEditOp(imgInspectOp, imgInspectOp.GetDefaultCursor());
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_IMPORT_IMAGES:
+                case MESSAGE_ID.SKE_IMAGE_IMPORT_GROUND_FILES:
                     SendUINotification(UINotification.PROMPT_IMPORT_GROUND_IMAGES);
                     break;
 
-                case MESSAGE_ID.MSG_SELECT_OBJECT_BY_COMPASS_DIRECTION_NORTH:
-                case MESSAGE_ID.MSG_SELECT_OBJECT_BY_COMPASS_DIRECTION_EAST:
-                case MESSAGE_ID.MSG_SELECT_OBJECT_BY_COMPASS_DIRECTION_SOUTH:
-                case MESSAGE_ID.MSG_SELECT_OBJECT_BY_COMPASS_DIRECTION_WEST:
+                case MESSAGE_ID.SKE_SELECT_NORTH_OBJS:
+                case MESSAGE_ID.SKE_SELECT_EAST_OBJS:
+                case MESSAGE_ID.SKE_SELECT_SOUTH_OBJS:
+                case MESSAGE_ID.SKE_SELECT_WEST_OBJS:
                 case MESSAGE_ID.MSG_SELECT_OBJECT_BY_COMPASS_NONE:
 
                     SelectCompassObjs(message, data);
@@ -2920,14 +2916,14 @@ namespace Sketch.UI.Logic
                     SelectMaterialShapeGrouping(message, data);
                     break;
 
-                case MESSAGE_ID.MSG_SELECT_ITEM_BY_WALL_OPENING_WINDOW:
+                case MESSAGE_ID.SKE_SELECT_ALL_WINDOWS:
 
-                    SelectFilteredWallOpenings(WOPTypeID.WINDOW, data);
+                    SelectFilteredWallOpenings(WOPTypeID.SKT_WOP_WINDOW, data);
 
                     break;
-                case MESSAGE_ID.MSG_SELECT_ITEM_BY_WALL_OPENING_DOOR:
+                case MESSAGE_ID.SKE_SELECT_ALL_DOORS:
 
-                    SelectFilteredWallOpenings(WOPTypeID.DOOR, data);
+                    SelectFilteredWallOpenings(WOPTypeID.SKT_WOP_DOOR, data);
 
                     break;
 
@@ -2966,7 +2962,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_SHOW_ALL:
+                case MESSAGE_ID.SKE_FILTER_SHOW_ALL:
 
                     _pView.SelectiveViewShowAll();
                     SendUINotification(UINotification.PAINT);
@@ -2979,11 +2975,11 @@ namespace Sketch.UI.Logic
 
                     GetCurrentLevel().ImageInspectionAddImages(pathsToLoad);
 
-                    SendSketchMessage(MESSAGE_ID.MSG_GE_ENTER_IMAGE_INSPECTION_MODE);
+                    SendSketchMessage(MESSAGE_ID.SKE_IMAGE_ENTER);
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ALIGN_MANUAL_ADJUST:
+                case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_MANUAL:
 
                     var op = new ImageInspectionAlignmenManualOp(this);
 
@@ -2991,14 +2987,14 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ALIGN_POINT_TO_POINT:
+                case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT:
 
                     if (IsImageAlignMode)
                         break;
 
                     // P2P alignment always runs in 3D, with the view zoomed to extents so the
                     // model points can be picked.
-                    SendSketchMessage(MESSAGE_ID.MSG_MODE_VIEW_3D);
+                    SendSketchMessage(MESSAGE_ID.SKE_CAMERA_VIEW);
 
                     var p2pOp = new ImageInspectionAlignmentPointToPointOp(this);
 
@@ -3013,7 +3009,7 @@ namespace Sketch.UI.Logic
                     _pView.ZoomExtents(param);
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ALIGN_P2P_ADD_IMAGE_POINT:
+                case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_ADD:
 
                     if (data == null)
                         break;
@@ -3027,7 +3023,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ALIGN_P2P_CALIBRATE:
+                case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_DONE:
 
                     var editOp2 = _currEditOp as ImageInspectionAlignmentPointToPointOp;
 
@@ -3038,11 +3034,11 @@ namespace Sketch.UI.Logic
                     ResetEditOp();
                     SendUINotification(UINotification.NOTIFY_IMAGE_INSPECTION_ALIGN_MODE_CHANGED, new List<object>() { false });
                     SendUINotification(UINotification.INVALIDATE);
-                    SendSketchMessage(MESSAGE_ID.MSG_MODE_VIEW_PLAN);
+                    SendSketchMessage(MESSAGE_ID.SKE_PLAN_VIEW);
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ALIGN_P2P_RESET:
+                case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_RESET:
 
                     var editOp3 = _currEditOp as ImageInspectionAlignmentPointToPointOp;
 
@@ -3055,14 +3051,14 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ALIGN_CANCEL:
+                case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_CANCEL:
 
                     ResetEditOp();
                     SendUINotification(UINotification.NOTIFY_IMAGE_INSPECTION_ALIGN_MODE_CHANGED, new List<object>() { false });
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ALIGN_P2P_UNDO:
+                case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_UNDO:
 
                     var editOp4 = _currEditOp as ImageInspectionAlignmentPointToPointOp;
 
@@ -3074,7 +3070,7 @@ namespace Sketch.UI.Logic
                     SendUINotification(UINotification.INVALIDATE);
                     break;
 
-                case MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ALIGN_REPOPULATE_ALREADY_ADDED_POINTS:
+                case MESSAGE_ID.SKE_IMAGE_ALIGNMENT_POINT_TO_POINT_RETRIEVE_MODEL_POINTS:
 
                     var alreadyEdit = _currEditOp as ImageInspectionAlignmentPointToPointOp;
 
@@ -3098,71 +3094,71 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_IC_MODE_TOGGLE:
+                case MESSAGE_ID.SKE_TOGGLE_CUSTOM_GROUP_MODE:
 
                     ToggleCustomGroupMode();
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_IC_MODE_ADD:
+                case MESSAGE_ID.SKE_ADD_CUSTOM_REPORT_GROUP:
 
                     AddCustomReportGroup(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_IC_MODE_EDIT:
+                case MESSAGE_ID.SKE_RENAME_CUSTOM_REPORT_GROUP:
 
                     RenameCustomReportGroup(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_IC_MODE_SELECT:
+                case MESSAGE_ID.SKE_SELECT_CUSTOM_REPORT_GROUP:
 
                     SelectCustomReportGroup(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_IC_MODE_DELETE:
+                case MESSAGE_ID.SKE_DELETE_CUSTOM_REPORT_GROUP:
 
                     DeleteCustomReportGroup(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_IC_MODE_ADD_SELECTION:
+                case MESSAGE_ID.SKE_ADD_SELECTION_TO_CUSTOM_GROUP:
 
                     AddSelectionToCustomGroup(data);
                     break;
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_IC_MODE_CHECK:
+                case MESSAGE_ID.SKE_VALIDATE_CUSTOM_GROUP_NAME:
 
                     ValidateCustomGroupName(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_WC_MODE_TOGGLE:
+                case MESSAGE_ID.SKE_TOGGLE_WATER_MITIGATION_ZONE_MODE:
 
                     ToggleWaterMitigationZoneMode();
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_WC_MODE_ADD:
+                case MESSAGE_ID.SKE_ADD_WATER_MITIGATION_ZONE:
 
                     AddWaterMitigationZone(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_WC_MODE_RENAME:
+                case MESSAGE_ID.SKE_RENAME_WATER_MITIGATION_ZONE:
 
                     RenameWaterMitigationZone(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_WC_MODE_SELECT:
+                case MESSAGE_ID.SKE_SELECT_WATER_MITIGATION_ZONE:
 
                     SelectWaterMitigationZone(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_WC_MODE_DELETE:
+                case MESSAGE_ID.SKE_DELETE_WATER_MITIGATION_ZONE:
 
                     DeleteWaterMitigationZone(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_WC_MODE_ADD_SELECTION:
+                case MESSAGE_ID.SKE_ADD_SELECTION_TO_WATER_MITIGATION_ZONE:
 
                     AddSelectionToWaterMitigationZone(data);
                     break;
 
-                case MESSAGE_ID.MSG_SUMMARY_REPORT_WC_MODE_SELECT_ROOMS:
+                case MESSAGE_ID.SKE_SELECT_WATER_MITIGATION_ZONE_ROOMS:
 
                     SelectWaterMitigationZoneRooms(data);
                     break;
@@ -3185,7 +3181,7 @@ namespace Sketch.UI.Logic
 
                     break;
 
-                case MESSAGE_ID.MSG_ENGINE_CHANGE_3D:
+                case MESSAGE_ID.SKE_3D_ENGINE_CHANGE:
 
                     EngineChange3D();
 
@@ -3212,15 +3208,15 @@ namespace Sketch.UI.Logic
                 case MESSAGE_ID.MSG_PLOT_START:
                 case MESSAGE_ID.MSG_VALBENIX_ITEMS_INSIDE_VALUES_POPUP:
                 case MESSAGE_ID.MSG_VALBENIX_ITEMS_DETAIL_LEVEL_:
-                case MESSAGE_ID.MSG_DEBUG_SHOW_IDS:
+                case MESSAGE_ID.SKE_DEBUG_IDS:
                 case MESSAGE_ID.MSG_DEBUG_SHOW_BOUNDS:
-                case MESSAGE_ID.MSG_DEBUG_SHOW_NORMALS:
+                case MESSAGE_ID.SKE_DEBUG_NORMALS:
                 case MESSAGE_ID.MSG_DEBUG_SHOW_CYCLES:
                 case MESSAGE_ID.MSG_DRAW_ROOF_PITCH_ARROWS:
                 case MESSAGE_ID.MSG_DRAW_FLOOR_TEXTURES:
                 case MESSAGE_ID.MSG_SET_ROOF_FONT_SIZE:
                 case MESSAGE_ID.MSG_SHOW_ONLY_CUSTOM:
-                case MESSAGE_ID.MSG_ACTION_2_PLAY_MACRO:
+                case MESSAGE_ID.SKE_SCRIPTOR_PLAYBACK:
                 case MESSAGE_ID.MSG_EXTERIOR_SURFACE_SPLIT:
                 case MESSAGE_ID.MSG_EXTERIOR_SURFACE_MERGE:
                 case MESSAGE_ID.MSG_EXTERIOR_SURFACE_FLIP:
@@ -3242,6 +3238,18 @@ namespace Sketch.UI.Logic
             }
 
             return bDone;
+        }
+
+        /// <summary>
+        /// The variant of the roof-wall paste passed to the paste op as its extra index. No version
+        /// holds it; the values follow the order the message's data[1] picks them in (0 the
+        /// already edited wireframe roof wall, 1 the custom wall line), the stair paste last.
+        /// </summary>
+        private enum PasteRoofWallType
+        {
+            ALREADY_EDITED_WIREFRAME_ROOFWALL,
+            CUSTOM_WALL_LINE,
+            CUSTOM_STAIR
         }
     }
 }

@@ -23,7 +23,7 @@ namespace Sketch.UI.Logic
         private ZOOM_MODE _zoomMode;
 
         public ZoomOp(WorkspaceController wc, bool zoomIn)
-            : base(SKT_OP_ID.ZOOM, wc)
+            : base(SKT_OP_ID.OP_ZOOM, wc)
         {
             _zoomMode = zoomIn ? ZOOM_MODE.ZOOM_IN : ZOOM_MODE.ZOOM_OUT;
         }
@@ -103,7 +103,7 @@ namespace Sketch.UI.Logic
                             _wc.ZoomToWinPoint(false, pCenter, 6);
                         else //ZOOM EXT
                         {
-                            _wc.SendSketchMessage(MESSAGE_ID.ZOOMEXT);
+                            _wc.SendSketchMessage(MESSAGE_ID.SKE_ZOOM_EXTENTS);
                             ToggleMode();
                         }
                         return UiCore.EDIT_OP_RET.OPR_SUCCESS;
@@ -160,9 +160,9 @@ namespace Sketch.UI.Logic
 
                 // Extents mode also sends ZOOMOUT here.
                 if (_zoomMode == ZOOM_MODE.ZOOM_IN)
-                    _wc.SendSketchMessage(MESSAGE_ID.ZOOMIN);
+                    _wc.SendSketchMessage(MESSAGE_ID.SKE_ZOOM_IN);
                 else
-                    _wc.SendSketchMessage(MESSAGE_ID.ZOOMOUT);
+                    _wc.SendSketchMessage(MESSAGE_ID.SKE_ZOOM_OUT);
                     
                 _wc.SendUINotification(UINotification.STOP_TIMER, 0x971);
                 _wc.SendUINotification(UINotification.START_TIMER, new List<object>{ 0x971, 150 });
@@ -177,7 +177,7 @@ namespace Sketch.UI.Logic
             bool lButtonDown = ((info.MouseButtons & MButtonStates.LEFT) != 0);
             switch (msg)
             {
-                case MESSAGE_ID.KEYDNZOOMOUT:
+                case MESSAGE_ID.SKE_ZOOM_OUT:
                     if (_zoomMode == ZOOM_MODE.ZOOM_IN)
                     {
                         // The key switches zoom-in to zoom-out only while no box is being dragged.
@@ -213,7 +213,7 @@ namespace Sketch.UI.Logic
 
             switch (msg)
             {
-                case MESSAGE_ID.KEYDNZOOMOUT:                    
+                case MESSAGE_ID.SKE_ZOOM_OUT:                    
                     lButtonDown = ((info.MouseButtons & MButtonStates.LEFT) != 0);
                     if (_zoomMode == ZOOM_MODE.ZOOM_OUT)
                     {
