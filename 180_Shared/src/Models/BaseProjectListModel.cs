@@ -38,7 +38,15 @@ namespace Shared.Models
 		protected readonly IPreferences _preferences;
 		public bool ReadOnly => false;
 
-		protected override List<ListDisplayItem> SearchItems
+		// The project lists sort by ProjectSortCriteria (281's SortCriteria keeps only the base fields; View, grouping and
+		// the date keys are ProjectSortCriteria's), as LocalProjectListModel and the field app's list views read it.
+		public new ProjectSortCriteria SortCriteria
+		{
+			get { return base.SortCriteria as ProjectSortCriteria; }
+			set { base.SortCriteria = value; }
+		}
+
+		protected override List<ProjectListDisplayItem> SearchItems
 		{
 			get
 			{
@@ -50,16 +58,16 @@ namespace Shared.Models
 				// A search matches when the text appears anywhere in the insured name or the
 				// project code, ignoring case under the current culture. A null name or code on
 				// any item throws here.
-				List<ListDisplayItem> items = this.ListItems.ToList().FindAll(item =>
+				List<ProjectListDisplayItem> items = this.ListItems.ToList().FindAll(item =>
 																			  (((ProjectListDisplayItem)item).InsuredName.IndexOf(SearchText, 0, StringComparison.CurrentCultureIgnoreCase) != -1)
 				                                                              || (((ProjectListDisplayItem)item).ProjectCode.IndexOf(SearchText, 0, StringComparison.CurrentCultureIgnoreCase) != -1));
 
-				// The cast assumes SortList returns a List<ListDisplayItem>; any other sequence
-				// type would throw.
-				return (List<ListDisplayItem>)this.SortList(items);
+				return this.SortList(items).ToList();
 			}
 		}
 
+#if false // No caller; written for 180's DateGrouping (FilterFuture, FilterToday, ...), which stays out: 281's DateGrouping
+		// files items by Category (FilterByCategory).
 		/// <summary>
 		///     Callback method to get the modified date of a given list item
 		///     (assumed to be of a certain subclass). Specifed as a separate method
@@ -125,6 +133,7 @@ namespace Shared.Models
 
 		public IEnumerable<ListDisplayItem> ModifiedOlderItems =>
 			DateGrouping.FilterOlder(FilteredItems, ModifiedDateGetter);
+#endif
 
 		protected BaseProjectListModel()
 		{
@@ -138,12 +147,12 @@ namespace Shared.Models
 			return FilteredItems[indexOfProject] as ProjectListDisplayItem;
 		}
 
-		public ProjectListDisplayItem GetProjectForCode(string projectCode, string profileCode)
+		public ProjectListDisplayItem GetProject(EstimatePrimaryKey estKey)
 		{
 			foreach (ListDisplayItem item in this.FilteredItems)
 			{
 				var projectItem = item as ProjectListDisplayItem;
-				if (projectItem != null && projectItem.AreProjectsEqual(projectCode, profileCode))
+				if (projectItem != null && projectItem.AreProjectsEqual(estKey))
 				{
 					return projectItem;
 				}
@@ -164,7 +173,7 @@ namespace Shared.Models
 
 		public int NumberLocalProjectsForProfile(string profileCode)
 		{
-			return Xm8State.Xm8Tables.Estimate.GetSelectionItems(profileCode).Count;
+			return Xm8State.Xm8Tables.Estimate.GetSelectionItems(profileCode, null).Count;
 		}
 
 		public bool TooManyGARDERAProjects()
@@ -229,7 +238,7 @@ namespace Shared.Models
 			int indexOfItem = forceGetIndexFromListItems ? ListItems.IndexOf(projectItem) : FilteredItems.IndexOf(projectItem);
 			if (indexOfItem == -1)
 			{
-				ProjectListDisplayItem item = GetProjectForCode(projectItem.ProjectCode, projectItem.ProfileCode);
+				ProjectListDisplayItem item = GetProject(projectItem.ToKey());
 				if (item != null)
 				{
 					return forceGetIndexFromListItems ? ListItems.IndexOf(item) : FilteredItems.IndexOf(item);
@@ -264,11 +273,11 @@ namespace Shared.Models
 			return this.ListItems.IndexOf(projectItem);
 		}
 
-		public bool Delete(string projectCode, string profileCode)
+		public bool Delete(EstimatePrimaryKey estKey)
 		{
 			// When the project is not found, -1 is passed on to Delete(int), so that overload
 			// decides how a missing project is handled.
-			int indexOfProject = this.GetIndexOfProject(projectCode, profileCode);
+			int indexOfProject = this.GetIndexOfProject(estKey);
 
 			return Delete(indexOfProject);
 		}
@@ -303,9 +312,9 @@ namespace Shared.Models
 			return profileOperations.GetProfileName(code);
 		}
 
-		public bool Delete(string estimateCode, string profileCode, bool isALocalProject)
+		public bool Delete(EstimatePrimaryKey estKey, bool isALocalProject)
 		{
-			var indexOfProject = this.GetIndexOfProject(estimateCode, profileCode);
+			var indexOfProject = this.GetIndexOfProject(estKey);
 
 			if (indexOfProject != -1)
 			{
@@ -314,21 +323,21 @@ namespace Shared.Models
 
 			IoCContainer.Instance.Resolve<IMobileLogger>().Log(MessageLevel.Error,
 				MessageSensitivity.Redact,
-				$"Attempted to delete a project ({estimateCode}) not in the {GetType().Name}.");
+				$"Attempted to delete a project ({estKey.ToDisplay()}) not in the {GetType().Name}.");
 
 			// Listeners are told the delete failed even though nothing is thrown; the caller also
 			// gets false.
-			OnUpdateNotification(new UpdateEventArgs(false, profileCode, estimateCode, isALocalProject, RS.ERROR_UNABLE_TO_DELETE_ITEM(estimateCode)));
+			OnUpdateNotification(new UpdateEventArgs(false, estKey, isALocalProject, RS.ERROR_UNABLE_TO_DELETE_ITEM(estKey.ToDisplay())));
 			return false;
 		}
 
-		public int GetIndexOfProject(string estimateCode, string profileCode)
+		public int GetIndexOfProject(EstimatePrimaryKey estKey)
 		{
 			// Iterates the filtered view, so the returned index is only valid against
 			// FilteredItems and only while a search is active or unchanged.
 			for (int i = 0; i < this.Count; i++)
 			{
-				if (((ProjectListDisplayItem)FilteredItems[i]).AreProjectsEqual(estimateCode, profileCode))
+				if (((ProjectListDisplayItem)FilteredItems[i]).AreProjectsEqual(estKey))
 				{
 					return i;
 				}
@@ -337,12 +346,12 @@ namespace Shared.Models
 			return -1;
 		}
 
-		public bool DoesProjectExistInList(string code, string profileCode)
+		public bool DoesProjectExistInList(EstimatePrimaryKey estKey)
 		{
 			foreach (var item in this.FilteredItems)
 			{
 				var projectItem = item as ProjectListDisplayItem;
-				if (projectItem != null && projectItem.AreProjectsEqual(code, profileCode))
+				if (projectItem != null && projectItem.AreProjectsEqual(estKey))
 				{
 					return true;
 				}
@@ -379,7 +388,7 @@ namespace Shared.Models
 
 				// Treated as success when the response is null, carries no error text, or already
 				// reports the project as deleted.
-				if (string.IsNullOrEmpty(response?.ErrorMessage) || response.ProjectStatus == ProjectStatus.Deleted)
+				if (string.IsNullOrEmpty(response?.ErrorMessage) || response.ProjectStatus == Jalterel.Core.Project.ProjectStatus.Deleted)
 				{
 					return new CloudDeletionResult { Successful = true };
 				}
@@ -420,13 +429,24 @@ namespace Shared.Models
 			logger.LogException(e);
 		}
 
+		/// <summary>
+		/// As LogException above, with the level (and context) the exception is logged at (the form 281's
+		/// CloudProjectsListModel calls).
+		/// </summary>
+		protected void LogException(string message, ExceptionLevel exceptionLevel, Exception e, Dictionary<string, string> dictionary = null)
+		{
+			var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
+			logger.Log(MessageLevel.Critical, default(MessageSensitivity), message);
+			logger.LogException(exceptionLevel, e, dictionary);
+		}
+
 		protected void HandleProjectErrorMessage(string projectGuid, string message, NetworkTaskException exception = null)
 		{
 			// The hub is registered first, because Resolve would fail if nothing had registered it
 			// yet.
 			TinyMessengerUtil.RegisterTinyMessengerIfNeeded();
 			var messageHub = IoCContainer.Instance.Resolve<ITinyMessengerHub>();
-			var messageToPublish = new ProjectErrorMessage(this, message, title: null, followUpMessages: null) { ProjectGuid = projectGuid, ProcessException = exception };
+			var messageToPublish = new ProjectErrorMessage(this, message, exception: exception);
 			// Published without awaiting; the delete result returns before subscribers run.
 			messageHub.PublishAsync(messageToPublish);
 		}

@@ -18,6 +18,8 @@ namespace Shared.Util
         const string InspectDraUtilized = "INSPECT_DRA_UTILIZED";
         public static Dictionary<ProjMasterInspectDataNew.RequiredInfoSections, List<string>> RequiredFieldsForProfile;
 
+#if false // No caller: 180's InspectionModel.Inspect called it, and that copy stays out; it fills 180's model
+        // (Clear, Inspection, Warnings, settable Success and RequiredFields), which 281's InspectionModel (InspectAsync) is not.
         public static void Inspect(InspectionModel model, EDPL edpl, System.Action<bool> onComplete = null, System.Collections.Generic.List<Violation> additionalViolations = null)
         {
             model.Clear();
@@ -98,6 +100,7 @@ namespace Shared.Util
                 }
             });
         }
+#endif
 
         public static void FillInUnderwritingChecklistDefault(EstData estData)
         {

@@ -12,7 +12,10 @@ namespace Shared.Cryptography
     {
         private readonly byte[] _encryptionKey;
 
-        public CryptoFile(byte[] encryptionKey)
+        /// <summary>
+        /// fileSystem: the file system this File belongs to (System.IO.Abstractions 19's FileWrapper takes it).
+        /// </summary>
+        public CryptoFile(IFileSystem fileSystem, byte[] encryptionKey) : base(fileSystem)
         {
             if (encryptionKey == null) 
                 throw new ArgumentNullException(nameof(encryptionKey));
@@ -36,19 +39,30 @@ namespace Shared.Cryptography
                    base.ReadAllBytes(path);  //this file is not encrypted.  use default IO.File() method
         }
 
-        public override Stream OpenWrite(string path)
+        public override FileSystemStream OpenWrite(string path)
         {
             var encryptor = new Encryptor(_encryptionKey, new CryptoHeaderUtil());
             // Writes always encrypt; there is no plain-write path.
-            return encryptor.OpenWrite(path);
+            return new CryptoFileStream(encryptor.OpenWrite(path), path);
         }
 
-        public override Stream OpenRead(string path)
+        public override FileSystemStream OpenRead(string path)
         {
             var decryptor = new Decryptor(_encryptionKey, new CryptoHeaderUtil());
+            var stream = decryptor.OpenRead(path);
 
-            return decryptor.OpenRead(path) ?? 
+            return stream != null ? new CryptoFileStream(stream, path) :
                    base.OpenRead(path);//this file is not encrypted.  use default IO.File() method
+        }
+
+        /// <summary>
+        /// The encrypting / decrypting stream as the FileSystemStream that System.IO.Abstractions 19's File hands out.
+        /// </summary>
+        private class CryptoFileStream : FileSystemStream
+        {
+            public CryptoFileStream(Stream stream, string path) : base(stream, path, false)
+            {
+            }
         }
     }
 }

@@ -10,7 +10,7 @@ namespace Shared.Cryptography
     public class CryptoFileSystem : FileSystem
     {
         private byte[] _encryptionKey;
-        private FileBase _cryptoFileBase;
+        private IFile _cryptoFileBase;
 
         public CryptoFileSystem() : this(FactoryManager.PreferenceFactory.Create()){
         }
@@ -26,14 +26,14 @@ namespace Shared.Cryptography
             _encryptionKey = encryptionKey;
         }
 
-        public override FileBase File
+        public override IFile File
         {
             get
             {
                 if (_encryptionKey != null)
                 {
                     // The crypto file is created once and reused for this instance.
-                    return _cryptoFileBase ?? (_cryptoFileBase = new CryptoFile(_encryptionKey));
+                    return _cryptoFileBase ?? (_cryptoFileBase = new CryptoFile(this, _encryptionKey));
                 }
                 return base.File;
             }

@@ -174,6 +174,12 @@ namespace Shared.Data
             return source == SourceEnum.Amazon || source == SourceEnum.eBay;
         }
 
+        // From 180's copy (its MobileFeatureFlags.ShowCatSel asks it): the shop sources, NexTag included.
+        public static bool IsAmazonOrEbayOrNexTag(SourceEnum source)
+        {
+            return IsAmazonOrEbay(source) || source == SourceEnum.NexTag;
+        }
+
         /// <summary>
         /// A search type with no mapped source falls back to the contents handling colour, not
         /// DefaultColor.

@@ -25,6 +25,23 @@ namespace Shared.Documents
             FailedDownloads = new List<DocumentDownloadMeta>();
         }
 
+        /// <summary>
+        /// Tracks the doc at the end of CurrentDownloads and sets a T worker on it, which reports back
+        /// through DocumentCompletedDownload or DocumentFailedDownload.
+        /// </summary>
+        public void StartDownload(DocumentDownloadMeta document)
+        {
+            CurrentDownloads.Add(document);
+
+            var worker = new T
+            {
+                Document          = document,
+                DownloadManager   = this,
+                CancellationToken = document.CancellationTokenSource.Token
+            };
+            worker.DoWorkAsync();
+        }
+
         public void DocumentFailedDownload(DocumentDownloadMeta doc, System.Exception exception = null)
         {
             // A doc not in CurrentDownloads is ignored, so a second failure or completion report

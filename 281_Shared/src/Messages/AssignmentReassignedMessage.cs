@@ -11,5 +11,10 @@ namespace Shared.Messages
 		public AssignmentReassignedMessage(object sender, EstimateKeyPlus estKey) : base(sender, estKey)
 		{
 		}
+
+		// As 180's message named them (the desktop's LocalProjectsPresenter reads them): the project and instance it
+		// moves to.
+		public string ProjectGUID => Content?.ProjectID;
+		public int Instance => Content.Instance;
 	}
 }

@@ -13,5 +13,9 @@ namespace Shared.Messages
 			: base(sender, estKey)
 		{
 		}
+
+		// As 180's messages named them (the desktop's LocalProjectsPresenter reads them): the codes of the key.
+		public string ProjectCode => Content?.ProjectName;
+		public string ProfileCode => Content?.ProfileCode;
 	}
 }

@@ -12,5 +12,8 @@ namespace Shared.Messages
 			: base(sender, estKey)
 		{
 		}
+
+		// As 180's message named it (the desktop's LocalProjectsPresenter reads it).
+		public string ProjectGuid => Content?.ProjectID;
 	}
 }

@@ -62,7 +62,12 @@ namespace Shared.Models
                 {
                     return;
                 }
+                var changed = _hasConnection != value;
                 _hasConnection = value;
+                if (changed)
+                {
+                    StatusChanged?.Invoke(value);
+                }
                 if (_hasConnection)
                 {
                     if (ConnectionEstablished != null)
@@ -275,6 +280,21 @@ namespace Shared.Models
         }
 
         public event Action ConnectionEstablished;
+
+        /// <summary>
+        /// IInternetConnection's flip of the polled state, raised with the new value (beside
+        /// ConnectionEstablished / ConnectionLost).
+        /// </summary>
+        public event Action<bool> StatusChanged;
+
+        /// <summary>
+        /// IInternetConnection's connection state: the polled state (or the override's answer).
+        /// </summary>
+        public bool HasConnection
+        {
+            get { return HasPreferredConnection; }
+            set { HasPreferredConnection = value; }
+        }
 
         public event Action ConnectionLost;
 

@@ -256,6 +256,10 @@ namespace Shared.Models
 
         public bool HasNetworkError => NetworkTaskException != null;
 
+        // As 180's result named it (the desktop's LoginControlPresenter reads it); the enum default when there was no
+        // network error, as 180's left it.
+        public NetworkTaskException.ErrorType NetworkError => NetworkTaskException?.Error ?? default(NetworkTaskException.ErrorType);
+
         public SignInResult(LoginState state)
         {
             State = state;

@@ -345,6 +345,15 @@ namespace Shared.Xm8Operations
             return new EstimatePrimaryKey(projectGUID);
         }
 
+        // From 180's copy (the desktop's LocalProjectsPresenter and SyncBeforeUninstallModel ask it); throws as
+        // GetEstimateRecord does when the project is not in the database.
+        public void GetProfileAndProjectCodes(string projectGUID, out string profileCode, out string projectCode)
+        {
+            var estRec = GetEstimateRecord(GetEstKey(projectGUID));
+            profileCode = estRec.Profile;
+            projectCode = estRec.Name;
+        }
+
         public List<DateIdent> GetAvailableDateIdents(bool isAssignment)
         {
             return DateTypesRetriever.GetDates(isAssignment, _xm8State);
@@ -461,6 +470,15 @@ namespace Shared.Xm8Operations
             var region = Core.Data.ApplicationRegion.GetApplicationRegion();
             LogDataUsedToGetAvailableForms(platform, region);
             return formTable.GetSelectionItems(_xm8State.ProfileCode, _xm8State.CompanyType, region, _xm8State.InstanceType, platform);
+        }
+
+        // From 180's copy: the custom forms the table offers (IXm8EstimateOperations; CustomForms.Shared's AddFormsModel).
+        public List<CustomFormSelectionItem> GetCustomFormSelectionItems(Jalterel.Core.Project.Platform platform)
+        {
+            var tables = _xm8State.Xm8Tables.CustomForms;
+            var region = Core.Data.ApplicationRegion.GetApplicationRegion();
+            LogDataUsedToGetAvailableForms(platform, region);
+            return tables.GetSelectionItems(_xm8State.ProfileCode, _xm8State.CompanyType, region, _xm8State.InstanceType, platform);
         }
 
         private void LogDataUsedToGetAvailableForms(Jalterel.Core.Project.Platform platform, Jalterel.Core.Project.ApplicationRegionEnum region)

@@ -15,5 +15,10 @@ namespace Shared.Xm8Operations
         public Xm8SyncTableOperations(IXm8State xm8State) : base(xm8State)
         {
         }
+
+        public override void ClearUserProfileData()
+        {
+            // no-op (as 041's DesktopSyncTableOperations): the synced profile data stays in the tables.
+        }
     }
 }
