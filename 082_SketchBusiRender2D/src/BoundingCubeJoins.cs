@@ -69,8 +69,8 @@ namespace Sketch.Busi.Render2D
 
         private static void Grow(PointD cubeLo, PointD cubeHi, ref PointD lo, ref PointD hi)
         {
-            lo = new PointD(Math.Min(lo.X, cubeLo.X), Math.Min(lo.Y, cubeLo.Y), Math.Min(lo.Z, cubeLo.Z));
-            hi = new PointD(Math.Max(hi.X, cubeHi.X), Math.Max(hi.Y, cubeHi.Y), Math.Max(hi.Z, cubeHi.Z));
+            lo = PointD.GetMin(lo, cubeLo);
+            hi = PointD.GetMax(hi, cubeHi);
         }
     }
 

@@ -15,9 +15,6 @@ namespace Sketch.Busi
     [Serializable]
     public class ScopePrim : EditPrimitive, IScopePrim
     {
-        // A per-draw (dp.dispFlags) bit this class sets for the drawing it starts and no code
-        // reads: bit 22, the one DisplayFlags.cs leaves free in that word.
-        private const uint DRAW_SET_UNREAD = 1u << 22;
         #region Private Members
 
         private ISketchTransferItemDoc _pItem = null; // current scoped item
@@ -83,7 +80,7 @@ namespace Sketch.Busi
         {
             //The top level wire selections are filled with red color. 
             SktMath.ClearFlag(ref dp.dispFlags, DisplayFlags.DRAW_UNSET);//You need to tell the code that it can fill.
-            SktMath.SetFlag(ref dp.dispFlags, DRAW_SET_UNREAD);//must support fill transparency
+            SktMath.SetFlag(ref dp.dispFlags, DisplayFlags.DRAW_SET_UNREAD);//must support fill transparency
 
             // Full alpha while matched objects are drawn. The value is set back to 200 after the
             // loop.
@@ -111,7 +108,7 @@ namespace Sketch.Busi
             }
 
             dp.engine.SetFillAlpha(200);//reset back to normal
-            SktMath.ClearFlag(ref dp.dispFlags, DRAW_SET_UNREAD);//must support fill transparency
+            SktMath.ClearFlag(ref dp.dispFlags, DisplayFlags.DRAW_SET_UNREAD);//must support fill transparency
 
             // highlights 
             HighlightSelections(dp);

@@ -35,6 +35,10 @@ namespace Sketch.Busi
         /// <summary>Bit 31 of the per-draw word: set by no caller, so it reads as off.</summary>
         internal const uint DRAW_UNSET = 1u << 31;
 
+        /// <summary>Bit 22 of the per-draw word, free in it: what Paste, Structure and ScopePrim set for the
+        /// drawing they start and no code reads.</summary>
+        internal const uint DRAW_SET_UNREAD = 1u << 22;
+
         // ---- view display word ----
         public const uint DF_UNDERLAY = ViewDisplayFlags.DisplayUnderlays;
         /// <summary>Set from the same underlay preference as DF_UNDERLAY and read nowhere.</summary>

@@ -16,9 +16,6 @@ namespace Sketch.Busi
     [Serializable]
     public partial class Paste : EditPrimitive
     {
-        // A per-draw (dp.dispFlags) bit this class sets for the drawing it starts and no code
-        // reads: bit 22, the one DisplayFlags.cs leaves free in that word.
-        private const uint DRAW_SET_UNREAD = 1u << 22;
         public enum RoofWireFrameTemplateMode
         {
             None  = 0,
@@ -1299,7 +1296,7 @@ namespace Sketch.Busi
             GetAllMeasurements();
 
             // draw all measurent lines
-            SktMath.SetFlag(ref dp.dispFlags, DRAW_SET_UNREAD );
+            SktMath.SetFlag(ref dp.dispFlags, DisplayFlags.DRAW_SET_UNREAD );
 
             switch( dp.view.Type )
             {
@@ -1322,7 +1319,7 @@ namespace Sketch.Busi
             }
 
             // restore the flag
-            dp.dispFlags &= ~( DRAW_SET_UNREAD );
+            dp.dispFlags &= ~( DisplayFlags.DRAW_SET_UNREAD );
 
             // This always returns false.
             return false;

@@ -14,9 +14,6 @@ namespace Sketch.Busi
     [Serializable]
     public class Structure : Group
     {
-        // A per-draw (dp.dispFlags) bit this class sets for the drawing it starts and no code
-        // reads: bit 22, the one DisplayFlags.cs leaves free in that word.
-        private const uint DRAW_SET_UNREAD = 1u << 22;
         //--- Properties ---
         public StructureType StructureType { get; set; }
 
@@ -264,7 +261,7 @@ namespace Sketch.Busi
                         {
                             // The underlay draws in the quicker mode, and the flags are reset
                             // before the current level is drawn.
-                            SktMath.SetFlag(ref dp.dispFlags, DRAW_SET_UNREAD);
+                            SktMath.SetFlag(ref dp.dispFlags, DisplayFlags.DRAW_SET_UNREAD);
                             DisplayLayers(pLevel, dp);
                             dp.dispFlags = saveFlags;
                         }
