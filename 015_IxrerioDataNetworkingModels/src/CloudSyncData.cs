@@ -30,7 +30,29 @@ namespace Ixrerio.Data.NetworkingModels
 
             XidProfile,// 0x07
             
-            XidProfileless // 0x08
+            XidProfileless, // 0x08
+
+            // Named by 281 (Shared's profile sync), which no version of the enum held; added at the end, no number moved.
+            AnyTime,
+            Archive,
+            Build,
+            Code,
+            Custom,
+            Default,
+            DefaultSilent,
+            Desktop,
+            DesktopCode,
+            DesktopSilent,
+            Document,
+            EstimateData,
+            Merge,
+            MergeData,
+            PlaceInService,
+            Replace,
+            ReplaceData,
+            Secret,
+            Silent,
+            Unarchive
         }
 
         /// <summary>

@@ -56,7 +56,11 @@ namespace Ixrerio.Data.NetworkingModels
     {
         New = 0,
         Read,
-        Dismissed
+        Dismissed,
+        // Named by 281 (Shared's notifications), which no version of the enum held; added at the end, no number moved.
+        NewAndUnregistered,
+        Unread,
+        Cleared
     }
 
     public enum TypeOfLossFilterStatus
@@ -101,6 +105,28 @@ namespace Ixrerio.Data.NetworkingModels
         AccountDisabled,
         LockedOut,
         NoInstanceFound,
-        SoftwareUpdateNeeded
+        SoftwareUpdateNeeded,
+        // Named by 281 (Shared's sign-in) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        OK = Success,
+        LoggedIn = Success,
+        LogInFailed = Failure,
+        PasswordIncorrect = IncorrectPassword,
+        UserNameNotFound = UserDoesNotExist,
+        FendanexIDNeedsEmailVerification = FendanexIdNeedsEmailVerification,
+        XIDIsZero = XidIsZero,
+        XIDServerNotFunctioning = XidServerNotFunctioning,
+        ExceededMaxLoginAttempts = ExceededMaximumLoginAttempts,
+        InvalidIPRange = InvalidIpRange,
+        FailedToGetXIDLock = FailedToGetXidLock,
+        AvailableLicensesExceeded = AvailableLicenseExceeded,
+        NewerVersionRequired = SoftwareUpdateNeeded,
+        CompanyAccountDisabled = AccountDisabled,
+        // Named by 281 (Shared's sign-in), which no version of the enum held; added at the end, no number moved.
+        None = SoftwareUpdateNeeded + 1,
+        OnlineInstanceRequired,
+        CompanyTermDateExpired,
+        NoSubExpiredOnDateUNUSED,
+        PasswordIncorrectUNUSED,
+        UserNameNotFoundUNUSED
     }
 }

@@ -115,6 +115,10 @@ namespace Ixrerio.Data.NetworkingModels
         /// </summary>
         MultipleControllersFound = 2000,
         ProfileSettingsNotFound = 2001,
-        ArchiveValuationFailed = 2002
+        ArchiveValuationFailed = 2002,
+
+        // Named by 260, 262 and 039, which no version of the enum held; added at the end, no number moved.
+        // No error code given: the same value as NoError.
+        None = NoError
     }
 }

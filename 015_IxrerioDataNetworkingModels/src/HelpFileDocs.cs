@@ -11,6 +11,10 @@ namespace Ixrerio.Data.NetworkingModels
         VoiceItems,
         VoiceRooms,
         LicenseAgreement,
-        PrivacyPolicy
+        PrivacyPolicy,
+        // Named by 281 (Shared's HelpFileModel) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        Main = FullHelpDoc,
+        LoginScreen = StartupHelpDoc,
+        BreakStatus = LockBreakHelpDoc
     }
 }

@@ -20,5 +20,27 @@ namespace Ixrerio.Interface.ITables
       
       [DataMember, NotNull]
       public string Name { get; set; }
+
+      // The key-string form the mobile estimate keys build on (EstimateNameKey): Profile, then Name.
+      public virtual string SaveToString(ref string text)
+      {
+         KeyString.Enqueue(Profile, ref text);
+         return KeyString.Enqueue(Name, ref text);
+      }
+
+      public virtual bool LoadFromString(ref string text, out string reason)
+      {
+         string tmp;
+         if (false == KeyString.Dequeue(ref text, out tmp, out reason)) return false;
+         Profile = tmp;
+         if (false == KeyString.Dequeue(ref text, out tmp, out reason)) return false;
+         Name = tmp;
+         return true;
+      }
+
+      public string ToKey()
+      {
+         return string.Format("{0}|{1}", Profile, Name);
+      }
    }
 }

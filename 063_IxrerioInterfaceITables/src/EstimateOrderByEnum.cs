@@ -38,5 +38,15 @@ namespace Ixrerio.Interface.ITables
     [EnumMember] User,
     // Named by 115, which no version of the enum held; added at the end, no number moved.
     [EnumMember] Insured,
+    // Named by 281 (Shared's cloud project sort), which no version of the enum held; added at the end, no number moved.
+    [EnumMember] Address,
+    [EnumMember] ClaimNumber,
+    [EnumMember] AppointmentDate,
+    // Named by 281 (Shared's cloud project sort) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+    Unknown = Default,
+    ProjectName = Name,
+    CreationDate = Created,
+    ProjectLastModified = Modified,
+    InsuredName = Insured,
 	}
 }

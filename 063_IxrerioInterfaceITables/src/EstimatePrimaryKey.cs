@@ -9,18 +9,24 @@ namespace Ixrerio.Interface.ITables
 	/// <summary>
 	/// The fields are read-only, so the key cannot change after it is built.
 	/// </summary>
-	public class EstimatePrimaryKey
+	[System.Runtime.Serialization.DataContract(IsReference = true)]
+	public class EstimatePrimaryKey : EstimateProjIDKey
 	{
-		public readonly int Instance;
+		// The project-ID key's Instance, never null here.
+		public new int Instance { get { return base.Instance ?? 0; } }
 		public readonly string Profile;
 		public readonly string Name;
 
 		//////////////////////////////
 		public EstimatePrimaryKey( int instance, string profile, string name )
 		{
-			Instance = instance;
+			base.Instance = instance;
 			Profile  = profile;
 			Name     = name;
 		} // EstimatePrimaryKey()
+
+		// The project-ID key the mobile parts build (EstimateKeyPlus, EstimateKeyExtensions.ToKey, Shared).
+		public EstimatePrimaryKey() { }
+		public EstimatePrimaryKey( string projectID, int instance ) : base( projectID, instance ) { }
 	} // EstimatePrimaryKey
 }

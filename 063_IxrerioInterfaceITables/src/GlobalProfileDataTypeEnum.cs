@@ -8,6 +8,8 @@ namespace Ixrerio.Interface.ITables
     /// <summary>
     /// CustomDocument takes the implicit value 1, following Unknown = 0.
     /// </summary>
-    CustomDocument
+    CustomDocument,
+    // Named by 281 (Shared), which no version of the enum held; added at the end, no number moved.
+    TrnPCodeTranslations,
   }
 }

@@ -59,14 +59,14 @@ namespace Ixrerio.Interface.ITables
             base.SaveToString(ref text);
             // The base part is written first and the remaining part after it. LoadFromString must
             // read the parts in the same order.
-            if (this == NameKey) return ProjIDKey.SaveToString(ref text);
+            if ((object)this == NameKey) return ProjIDKey.SaveToString(ref text);
             return NameKey.SaveToString(ref text);
         }
 
         public override bool LoadFromString(ref string text, out string reason)
         {
             if (false == base.LoadFromString(ref text, out reason)) return false;
-            if (this == NameKey) return ProjIDKey.LoadFromString(ref text, out reason);
+            if ((object)this == NameKey) return ProjIDKey.LoadFromString(ref text, out reason);
             return NameKey.LoadFromString(ref text, out reason);
         }
 
@@ -76,7 +76,7 @@ namespace Ixrerio.Interface.ITables
             string projIDDisplay = null;
             // Which branch runs decides which half supplies the display. The name is preferred,
             // and the project ID is used only when the name display is null or empty.
-            if (this == NameKey) // EstimateKeyPlus
+            if ((object)this == NameKey) // EstimateKeyPlus
             {
                 nameDisplay = base.ToDisplay();// NOT NameKey.ToDisplay() which would be wrong as it would be calling the EstimateKeyPlus.ToDisplay() recursively
                 projIDDisplay = ProjIDKey?.ToDisplay();
@@ -103,7 +103,7 @@ namespace Ixrerio.Interface.ITables
             if (null == other) return false;
             // Which half is compared depends on the same check. The base comparison then always
             // runs as well.
-            if (this == NameKey)
+            if ((object)this == NameKey)
             {
                 if (false == ProjIDKey.Equals(other.ProjIDKey)) return false;
             }
@@ -190,7 +190,7 @@ namespace Ixrerio.Interface.ITables
         {
             if (null == other) return false;
             if (other.Instance != Instance) return false;
-            return base.Equals(other);
+            return other.Profile == Profile && other.Name == Name;
         }
         #endregion
 
@@ -215,12 +215,11 @@ namespace Ixrerio.Interface.ITables
         /// </summary>
         public static EstimatePrimaryKey GetEstKey(this IXm8State xm8State, string profile, string name)
         {
-            var nameKey = new EstimateNameKey(xm8State.Instance, profile, name);
-            // A name can map to several project IDs. Only the first one is used, and null is
-            // returned when there is none.
-            var projIds = xm8State.Xm8Tables.Estimate.LookupByName(nameKey);
-            if (null == projIds || 0 == projIds.Count) return null;
-            return new EstimatePrimaryKey(projIds[0], xm8State.Instance);
+            // The estimate table finds the record by profile and name; its project ID makes the key,
+            // and null is returned when there is none.
+            EstimateRecord rec;
+            if (false == xm8State.Xm8Tables.Estimate.Get(profile, name, out rec) || null == rec) return null;
+            return new EstimatePrimaryKey(rec.ProjectID, xm8State.Instance);
         }
 
 
@@ -330,7 +329,7 @@ namespace Ixrerio.Interface.ITables
                     var nullOrEmpty = value == null ? "null" : "empty";
                     var instanceText = Instance.HasValue ? Instance.ToString() : "null";
                     var callStack = new System.Diagnostics.StackTrace().ToString();
-                    Core.Data.Log.WriteLog(Core.Data.LogLevel.DEBUG,$"ProjectID was {nullOrEmpty}. Instance: {instanceText} {callStack}");
+                    Core.Data.Log.WriteLog(Core.Data.LogLevel.Debug,$"ProjectID was {nullOrEmpty}. Instance: {instanceText} {callStack}");
                 }
 
                 _projectID = value;
@@ -544,7 +543,7 @@ namespace Ixrerio.Interface.ITables
                 _doc = new Core.Data.LastModifiedDoc();
                 if (null != _docBytes)
                 {
-                    if (false == _doc.Load(_docBytes)) { doc = null; return false; }
+                    if (false == _doc.Load(_docBytes, null)) { doc = null; return false; }
                 }
             }
             doc = _doc;
@@ -669,7 +668,7 @@ namespace Ixrerio.Interface.ITables
             if (false == dom.ReadFromString(xml)) return false;
             Core.Data.LastModifiedDoc doc;
             if (false == GetDoc(out doc)) return false;
-            doc.Assign(new Core.Sys.XactDocs.XactDoc(dom));
+            doc.Assign(new Core.Sys.XactDoc(dom));
             // When the timestamp is updated, the record and the document receive the same value.
             if (updateLastModified)
             {
@@ -679,7 +678,7 @@ namespace Ixrerio.Interface.ITables
 
             // The new bytes are written straight to the field and bypass DocBytes, so the cached
             // document stays valid and matches them.
-            if (false == doc.Save(out _docBytes)) return false;
+            if (false == Core.Sys.XactDoc.Save(doc, out _docBytes)) return false;
             return true;
         }
         #endregion

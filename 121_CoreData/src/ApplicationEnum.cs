@@ -110,6 +110,10 @@ namespace Core.Data
         PC = 460,
         PCVoice = 461,
         Scope = 462,
-        XACTCONTACT = 463
+        XACTCONTACT = 463,
+        // Named by 085 (XCDownloadApplet), which no version of the enum held; added at the end, no number moved.
+        CustomXact = 464,
+        // Named by 128 (XCDownload), which no version of the enum held; added at the end, no number moved.
+        XcDownload = 465
     }
 }

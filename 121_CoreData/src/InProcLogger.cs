@@ -35,6 +35,10 @@ namespace Core.Data
 
 		private static bool? _externalCleanup;
 
+		public bool LogToLoupe { get; set; }
+
+		public ILoupeLogger LoupeLogger { get; set; }
+
 		private string BaseFilename
 		{
 			get
@@ -205,6 +209,10 @@ namespace Core.Data
 				}
 				catch
 				{
+				}
+				if (this.LogToLoupe)
+				{
+					this.LoupeLogger.WriteException(e);
 				}
 				bool flag4 = QaAgent.IsEnabled || DebugMode.AllowQAAgentToRun;
 				if (flag4)
@@ -385,6 +393,13 @@ namespace Core.Data
 		public void WriteLog(LogLevel level, string userid, string msg, params object[] prms)
 		{
 			string text = this.Format(level, userid, msg, prms);
+			if (this.LogToLoupe)
+			{
+				// The Loupe logger gets every message, whatever the log file's level; the summary keeps 49 characters
+				// plus "..." when the message is longer than 50.
+				string summary = msg.Length > 50 ? msg.Substring(0, 49) + "..." : msg;
+				this.LoupeLogger.WriteLog(level, text ?? msg, summary, 3);
+			}
 			bool flag = text != null;
 			if (flag)
 			{

@@ -37,6 +37,22 @@ namespace Core.Data
 		}
 
 		/// <summary>
+		/// The Loupe logger that the programs set at start (DatabaseMaintenance, DataMigrationTool); with LogToLoupe
+		/// on, every message and exception is also written to it.
+		/// </summary>
+		public static ILoupeLogger LoupeLogger
+		{
+			get { return _logger.LoupeLogger; }
+			set { _logger.LoupeLogger = value; }
+		}
+
+		public static bool LogToLoupe
+		{
+			get { return _logger.LogToLoupe; }
+			set { _logger.LogToLoupe = value; }
+		}
+
+		/// <summary>
 		/// Closes the current log file.
 		/// </summary>
 		public static void Close()

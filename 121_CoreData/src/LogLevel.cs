@@ -15,5 +15,7 @@ namespace Core.Data
         // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
         Msg = Message,
         Info = Message,
+        // Named by 219 (DatabaseMaintenance), which no version of the enum held; added at the end, no number moved.
+        Exception = None + 1,
     };
 }

@@ -114,5 +114,7 @@ namespace Core.Data
         Octal = 32,
         Phone = 33,
         IPAddress = 34,
+        // Named by 281 (Shared's MaskedTextModel) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        DynamicMask = Dynamic,
     }
 }

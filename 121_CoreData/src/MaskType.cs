@@ -40,5 +40,10 @@ namespace Core.Data
         Custom,
         // Named by 109 (Core.UI) for members this enum holds under another name; added at the end as the same numbers, no number moved.
         None = Default,
+        // Named by 281 (Shared's PhoneModel) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        PH_EXT = PhoneExt,
+        PH_NA = PhoneNumber,
+        // Named by 281 (Shared's MaskedTextModel: a mask the caller sets) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        User = Custom,
     }
 }

@@ -9,6 +9,8 @@ namespace Jalterel.Core.Project
         Tenths,
         Hundredths,
         Thousandths,
-        TenThousandths
+        TenThousandths,
+        // Named by 281 (Shared's SketchUnitsOperations: three decimal places) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        Three = Thousandths
     }
 }

@@ -25,6 +25,8 @@ namespace Jalterel.Core.Project
         LockBroken,
         LockBrokenAndNotFound,
         SupplementalInfoNeeded,
-        Count
+        Count,
+        // Named by 180 (Shared's project list, a deleted project's server response), which no version of the enum held; added at the end, no number moved.
+        Deleted
     }
 }

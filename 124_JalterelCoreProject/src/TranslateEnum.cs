@@ -6,6 +6,8 @@ namespace Jalterel.Core.Project
     public enum TranslateEnum
     {
         None = 0,
-        Coverage = 1
+        Coverage = 1,
+        // Named by 256 (Shared.Forms) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        CoverageDescription = Coverage
     }
 }

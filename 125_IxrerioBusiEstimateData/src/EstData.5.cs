@@ -90,6 +90,20 @@ namespace Ixrerio.Busi.EstimateData
             set { Prm.CheckPointPriceList = value; }
         }
 
+        // Written from Shared's PriceListModel: the price list and checkpoint price list as key objects (by code,
+        // any culture: the price list table holds one list per code); setting one stores its code.
+        public PriceListKeyObject PLKeyObj
+        {
+            get { return new PriceListKeyObject(PLCode, null, Xm8State); }
+            set { Prm.PriceList = value.GetName() ?? string.Empty; }
+        }
+
+        public PriceListKeyObject ChkPntPLKeyObj
+        {
+            get { return new PriceListKeyObject(ChkPntPLCode, null, Xm8State); }
+            set { ChkPntPLCode = value.GetName() ?? string.Empty; }
+        }
+
         public void ChangeItemsToMatchDep(bool recoverable)
         {
             // loop through all items

@@ -214,7 +214,7 @@ namespace Ixrerio.App.XCDownload
                 {
                     // Registry setup runs only once. A failure is logged and retried on the next
                     // pass.
-                    if (!Registry.InitGlobalRegistryKey(ref reason))
+                    if (!Registry.InitGlobalRegistryKey(out reason))
                     {
                         ReportError(string.Format("{0} registry initialization failed. Reason: {1}", ServiceName, reason), 2);
                         continue;
@@ -235,7 +235,7 @@ namespace Ixrerio.App.XCDownload
 
                 // Keeps polling each minute while downloads are disabled in the options. Any other
                 // status moves the service on to Running.
-                if (lastUpdateResult != XCMilUpdateMgr.UpdateResult.DisabledDownload)
+                if (lastUpdateResult != XCMilUpdateMgr.UpdateResult.NotEnabled)
                 {
                     _runState = ServiceRunState.Running;
                     break;
@@ -256,7 +256,7 @@ namespace Ixrerio.App.XCDownload
                 {
                     // No operation on the next run of the wait loop below
                     case XCMilUpdateMgr.UpdateResult.Uninitialized:  // Default
-                    case XCMilUpdateMgr.UpdateResult.DownloadNotNeeded:  // Have the latest?
+                    case XCMilUpdateMgr.UpdateResult.Complete:  // Have the latest?
                         if (retryImmediately)
                         {
                             waitInterval = 0;  // Check right away
@@ -275,7 +275,7 @@ namespace Ixrerio.App.XCDownload
                         break;
 
                     // Command to service to start the database update
-                    case XCMilUpdateMgr.UpdateResult.NotFetched:
+                    case XCMilUpdateMgr.UpdateResult.NotAvailable:
                     case XCMilUpdateMgr.UpdateResult.TooOld:
                         // An old or missing database is not downloaded at once. It sleeps 30
                         // minutes first, and on the next turn StartDownload waits 0.
@@ -310,9 +310,9 @@ namespace Ixrerio.App.XCDownload
 
                         // Download database if needed
                         lastUpdateResult = DownloadIfNeeded(isWorkSignal, out reason);
-                        // DownloadNotNeeded counts as success for both download and import. Any
+                        // Complete counts as success for both download and import. Any
                         // other result is reported to the event log and to the control program.
-                        if (lastUpdateResult != XCMilUpdateMgr.UpdateResult.DownloadNotNeeded)
+                        if (lastUpdateResult != XCMilUpdateMgr.UpdateResult.Complete)
                         {
                             ReportError(string.Format("{0} Download failure. Reason: {1}", ServiceName, reason), 5);
                             _xm8IPC.DownloadComplete(false, lastUpdateResult, reason);
@@ -328,7 +328,7 @@ namespace Ixrerio.App.XCDownload
                         _runState = ServiceRunState.Importing;
 
                         lastUpdateResult = ImportSmartObject(out reason);
-                        if (lastUpdateResult != XCMilUpdateMgr.UpdateResult.DownloadNotNeeded)
+                        if (lastUpdateResult != XCMilUpdateMgr.UpdateResult.Complete)
                         {
                             ReportError(string.Format("{0} Import failure. Reason: {1}", ServiceName, reason), 6);
                             _xm8IPC.ImportComplete(false, lastUpdateResult, reason);
@@ -364,12 +364,12 @@ namespace Ixrerio.App.XCDownload
             XCMiniDatabase tempDatabase = new XCMiniDatabase();
             if (!tempDatabase.Connect(Paths.DataPath, out reason))
             {
-                return XCMilUpdateMgr.UpdateResult.CannotConnect;
+                return XCMilUpdateMgr.UpdateResult.DatabaseFailure;
             }
 
             XCMilUpdateMgr downloadManager = new XCMilUpdateMgr(tempDatabase.Xm8Tables.CoreTables);
             _allowWorkHourDownloads = downloadManager.XCOptions.AllowWorkHoursDownload;
-            XCMilUpdateMgr.UpdateResult result = downloadManager.DownloadLocalXCMIL(redownloadExisting, DownloadStateCheckCallback, ReturnMonitorIsActive, ref reason);
+            XCMilUpdateMgr.UpdateResult result = downloadManager.DownloadLocalXCMIL(redownloadExisting, DownloadStateCheckCallback, ReturnMonitorIsActive, out reason);
             tempDatabase.Disconnect();
 
             return result;
@@ -381,14 +381,14 @@ namespace Ixrerio.App.XCDownload
             XCMiniDatabase tempDatabase = new XCMiniDatabase();
             if (!tempDatabase.Connect(Paths.DataPath, out reason))
             {
-                return XCMilUpdateMgr.UpdateResult.CannotConnect;
+                return XCMilUpdateMgr.UpdateResult.DatabaseFailure;
             }
 
             XCMilUpdateMgr downloadManager = new XCMilUpdateMgr(tempDatabase.Xm8Tables.CoreTables);
             // Imports ignore work hours. This flag is shared with the progress callback, so it
             // holds until the next download resets it.
             _allowWorkHourDownloads = true;  // Always allow importing during work hours
-            XCMilUpdateMgr.UpdateResult result = downloadManager.ImportLocalXCMIL(_smartObjectImportPath, DownloadStateCheckCallback, ReturnMonitorIsActive, ref reason);
+            XCMilUpdateMgr.UpdateResult result = downloadManager.ImportLocalXCMIL(_smartObjectImportPath, DownloadStateCheckCallback, ReturnMonitorIsActive, out reason);
             tempDatabase.Disconnect();
 
             return result;
@@ -454,7 +454,7 @@ namespace Ixrerio.App.XCDownload
         {
             if ((_runState == ServiceRunState.Downloading) || (_runState == ServiceRunState.Importing) || (_runState == ServiceRunState.Paused))
             {
-                // The worker acts on this in DownloadStateCheckCallback, which returns Cancel.
+                // The worker acts on this in DownloadStateCheckCallback, which returns Abort.
                 _runState = ServiceRunState.Aborting;
             }
         }
@@ -514,7 +514,7 @@ namespace Ixrerio.App.XCDownload
         private UpdateProgressAction DownloadStateCheckCallback([CanBeNull] string departmentName, int percentComplete, int departmentsCompleted, int totalDepartments)
         {
             // Continue, etc. XCMiniDatabase connection
-            UpdateProgressAction nextState = UpdateProgressAction.Continue;
+            UpdateProgressAction nextState = UpdateProgressAction.Run;
 
             if (!string.IsNullOrEmpty(departmentName))
             {
@@ -553,12 +553,12 @@ namespace Ixrerio.App.XCDownload
                     case ServiceRunState.Importing:
                     case ServiceRunState.Downloading:
                     case ServiceRunState.Sleeping:
-                        nextState = UpdateProgressAction.Continue;
+                        nextState = UpdateProgressAction.Run;
                         break;
 
                     // Throw to update database - forces rollback
                     case ServiceRunState.Aborting:
-                        nextState = UpdateProgressAction.Cancel;
+                        nextState = UpdateProgressAction.Abort;
                         // The abort is used up here, so later callbacks continue rather than
                         // cancelling again.
                         _runState = ServiceRunState.Running;
@@ -573,7 +573,7 @@ namespace Ixrerio.App.XCDownload
                     // Stopping and the other states cancel the operation, which lets the shutdown
                     // go ahead.
                     default:
-                        nextState = UpdateProgressAction.Cancel;
+                        nextState = UpdateProgressAction.Abort;
                         break;
                 }
             } while (_runState == ServiceRunState.Paused);
@@ -592,11 +592,11 @@ namespace Ixrerio.App.XCDownload
                 case ServiceRunState.Stopping:
                 case ServiceRunState.Stopped:
                 case ServiceRunState.Aborting:
-                    result = XCServiceOperationalState.Idle;
+                    result = XCServiceOperationalState.Sleeping;
                     break;
 
                 case ServiceRunState.Running:
-                    result = XCServiceOperationalState.Active;
+                    result = XCServiceOperationalState.Running;
                     break;
 
                 case ServiceRunState.SignalledForDownload:

@@ -18,7 +18,10 @@ namespace Ixrerio.Busi
         Agent,
         Contractor,
         Estimator,
-        Claimant
+        Claimant,
+        // Named by 281 (Shared), which no version of the enum held; added at the end, no number moved.
+        Owner,
+        Other,
     }
 
     public enum DateType

@@ -51,6 +51,10 @@ namespace Ixrerio.Busi
 			XCSmartObjectNotOpen,
 			NetworkUpdateInProgress,
 			ConnectionClosed,
+			// Named by 128 (XCDownload), which no version of the enum held; added at the end, no number moved.
+			Uninitialized,
+			TooOld,
+			StartDownload,
 		}
 
 		// instance variables ---------------------------------------------

@@ -99,6 +99,12 @@ namespace Ixrerio.Busi
                             System.Threading.Thread.Sleep(1000);
                         }
                     }
+                    else
+                    {
+                        // Any other failure is not retried: the channel is dropped and the loop ends.
+                        _proxy = null;
+                        retry = -1;
+                    }
                 }
             } while (retry >= 0);
         }

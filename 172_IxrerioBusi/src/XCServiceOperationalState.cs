@@ -8,6 +8,8 @@ namespace Ixrerio.Busi {
         Running,
         Downloading,
         Importing,
-        Paused
+        Paused,
+        // Named by 085 (XCDownloadApplet), which no version of the enum held; added at the end, no number moved.
+        DiskFull
     }
 }

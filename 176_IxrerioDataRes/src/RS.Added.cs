@@ -139,5 +139,10 @@ namespace Ixrerio.Data.Res
 		public static string COV_INFO_LIMIT([NotNull] object arg0, [NotNull] object arg1) { return RC.GetStr("COV_INFO_LIMIT", arg0, arg1); }
 		[NotNull]
 		public static string ESTIMATE_PROFILE_NOT_INSTALLED([NotNull] object arg0) { return RC.GetStr("ESTIMATE_PROFILE_NOT_INSTALLED", arg0); }
+		// The two texts of DatabaseMaintenance's window (219).
+		[NotNull]
+		public static string DATABASE_MAINTENANCE_ONE_MOMENT_PLEASE { get { return RC.GetStr("DATABASE_MAINTENANCE_ONE_MOMENT_PLEASE"); } }
+		[NotNull]
+		public static string DATABASE_MAINTENANCE_REPAIR { get { return RC.GetStr("DATABASE_MAINTENANCE_REPAIR"); } }
 	}
 }

@@ -152,6 +152,11 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
 		ExportContents = 1029,
 		ExportContentsCancel = 1030,
-		ExportContentsReturned = 1031
+		ExportContentsReturned = 1031,
+		// Named by 281 (Shared: a roof-measurement request's audit entry), which no version of the enum held; added at the end, no number moved.
+		VisionRequest = 1032,
+		// Named by 281 (Shared: the project duplicator and the price-list change) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+		DUPLICATED = Duplicated,
+		PriceListChanged = Pl
 	}
 }

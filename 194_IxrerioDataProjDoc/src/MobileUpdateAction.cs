@@ -12,7 +12,11 @@ namespace Ixrerio.Data.ProjDoc
 		Update					= 1,
 		Delete					= 2,
 		Upload					= 3,
-		SyncProjectUpdatesNoClientChange = 4
+		SyncProjectUpdatesNoClientChange = 4,
+		// Named by 281 (Shared's project list) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+		Submit = Upload,
+		Sync = Update,
+		UploadDelete = Delete
         
     }
 }

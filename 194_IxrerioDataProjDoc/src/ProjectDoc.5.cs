@@ -81,6 +81,12 @@ namespace Ixrerio.Data.ProjDoc {
 		public GTAdjustmentDoc GTAdjustment { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { return _gtAdjustment ?? (_gtAdjustment = new GTAdjustmentDoc(this)); } set { GTAdjustment.Assign(value); } }
 		private GTAdjustmentDoc _gtAdjustment;
 
+		// Named by Shared.SyncQueue's video tasks and Shared.Project's video models (EstimateDoc.Videos: the VIDEOS element
+		// ProjVideosDoc reads, as 124's IProjectDoc.Videos), which no version of ProjectDoc held.
+		[NotNull]
+		public ProjVideosDoc Videos { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.ZeroToOne, RequiresReview = true)] get { return _videos ?? (_videos = new ProjVideosDoc(this)); } }
+		private ProjVideosDoc _videos;
+
 		[NotNull]
 		public ContactsDoc Contacts { [SchemaMethod(SchemaType = SchemaType.Element, Recurrance = Recurrance.One, RequiresReview = true)] get { return _contacts ?? (_contacts = new ContactsDoc(this)); } set { Contacts.Assign(value); } }
 

@@ -81,7 +81,7 @@ namespace Ixrerio.Data.ProjDoc
             _MSMImport = null; _qrData = null; _estFilter = null; _regionSettingsDoc = null; _roofs = null; _tagRpt = null;
             _sfPODoc = null; _48HrInsp = null; _xiDownloads = null;
             _sketchUnderlayImages = null; _appraisalFormDoc = null; _testingSnapShots = null; _customItems = null;
-            _collabProject = null; _projectSnapshots = null; _gtAdjustment = null;
+            _collabProject = null; _projectSnapshots = null; _gtAdjustment = null; _videos = null;
 
             // This runs after all the child references are cleared, so the custom data is rebound
             // to this document.

@@ -33,6 +33,10 @@ namespace Ixrerio.Data.ProjDoc
 		EventLog = 19,
 		ProjEstimate = 20,
 		ProjXmate = 21,
-		Summary = 22
+		Summary = 22,
+		// Named by 281 (Shared: roof-measurement requests and the duplicate-name check), which no version of the enum held; added at the end, no number moved.
+		Assignment = 23,
+		SalvageAssignment = 24,
+		Moveout = 25
 	}
 }

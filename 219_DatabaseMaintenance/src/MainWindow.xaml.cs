@@ -5,7 +5,6 @@ using Core.Sys;
 using Ixrerio.Busi.ThirdParty;
 using Ixrerio.Busi.Windows;
 using System;
-using System.Data.SQLite;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -24,7 +23,6 @@ namespace DatabaseMaintenance
         private readonly string JalterelDBFile = Path.Combine(DataPath, "jalterel.db3");
         private readonly string MalformedSQLFile = Path.Combine(DataPath, "malformed_xm8db.sql");
         private readonly string TempMalformedSQLFile = Path.Combine(DataPath, "temp_malformed_xm8db.sql");
-        private readonly string SQlite3File = "sqlite3";
 
         private int _progressValue;
 
@@ -99,8 +97,7 @@ namespace DatabaseMaintenance
             // Dump out the sql
             if (success)
             {
-                success = StartCmdSQLiteProcess(
-                    $"/C {SQlite3File} {JalterelDBFile} -cmd \".mode insert\" -cmd \".output '{MalformedSQLFile}'\" -cmd \".dump\" ", true);
+                success = SQLiteRepair.Dump(JalterelDBFile, MalformedSQLFile);
             }
 
             ProgressValue = 40;
@@ -109,7 +106,7 @@ namespace DatabaseMaintenance
             if (success)
             {
                 DateTime time = DateTime.Now;
-                success = StartCmdSQLiteProcess(
+                success = SQLiteRepair.StartCmdSQLiteProcess(
                     $"/C move {JalterelDBFile} C:\\ProgramData\\Fendanex\\JalterelDesktop\\jalterel_malformed-({time.Month:00}-{time.Day:00}-{time.Year:0000}-{time.Hour:00}-{time.Minute:00}-{time.Second:00}).db3",
                     false);
             }
@@ -119,27 +116,7 @@ namespace DatabaseMaintenance
             // fix dumped malformed db
             if (success)
             {
-                try
-                {
-                    using (StreamReader srRead = File.OpenText(MalformedSQLFile))
-                    {
-                        using (StreamWriter swWrite = new StreamWriter(TempMalformedSQLFile))
-                        {
-                            string sLineRead;
-                            while ((sLineRead = srRead.ReadLine()) != null)
-                            {
-                                swWrite.WriteLine(sLineRead.Contains("ROLLBACK;") ? "COMMIT;" : sLineRead);
-                            }
-                        }
-                    }
-                    File.Delete(MalformedSQLFile);
-                    File.Move(TempMalformedSQLFile, MalformedSQLFile);
-                }
-                catch (Exception ex)
-                {
-                    Log.LogException(ex);
-                    success = false;
-                }
+                success = SQLiteRepair.FixDump(MalformedSQLFile, TempMalformedSQLFile);
             }
 
             ProgressValue = 60;
@@ -147,7 +124,7 @@ namespace DatabaseMaintenance
             // Do a restore from the dumped and fixed malformed sql
             if (success)
             {
-                success = StartCmdSQLiteProcess($"/C {SQlite3File} {JalterelDBFile} < {MalformedSQLFile}", false);
+                success = SQLiteRepair.Restore(JalterelDBFile, MalformedSQLFile);
             }
 
             ProgressValue = 70;
@@ -155,26 +132,14 @@ namespace DatabaseMaintenance
             // Using the sqlite3 tool to run analyze after we restore the malforemed db is needed
             if (success)
             {
-                success = StartCmdSQLiteProcess($"/C {SQlite3File} {JalterelDBFile} -cmd \"analyze\"", true);
+                success = SQLiteRepair.Analyze(JalterelDBFile);
             }
 
             ProgressValue = 80;
             // check integrity, false if the integrity check fails
             if (success)
             {
-                using (SQLiteConnection databaseConnection = new SQLiteConnection(
-                    $"Version=3;Pooling=true;Max Pool Size=100;Data Source={JalterelDBFile};Connection Timeout=20;"))
-                {
-                    databaseConnection.Open();
-                    using (SQLiteCommand comm = databaseConnection.CreateCommand())
-                    {
-                        comm.CommandText = "pragma integrity_check";
-                        object check = comm.ExecuteScalar();
-                        databaseConnection.Close();
-
-                        success = ((string)check).ToLower() == "ok";
-                    }
-                }
+                success = SQLiteRepair.CheckIntegrity(JalterelDBFile);
             }
 
             ProgressValue = 90;
@@ -227,45 +192,6 @@ namespace DatabaseMaintenance
                 DatabaseMaintenanceDescription.DatabaseMaintenanceRun);
         }
 
-        private bool StartCmdSQLiteProcess(string arguments, bool exitOutOfSQLite)
-        {
-            try
-            {
-                using (Process process = new Process())
-                {
-                    process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
-                    process.StartInfo.CreateNoWindow = true;
-                    process.StartInfo.UseShellExecute = false;
-                    process.StartInfo.ErrorDialog = false;
-                    process.StartInfo.FileName = "cmd.exe";
-                    process.StartInfo.Arguments = arguments;
-                    process.StartInfo.RedirectStandardError = true;
-                    process.StartInfo.RedirectStandardInput = true;
-                    process.StartInfo.RedirectStandardOutput = true;
-                    process.StartInfo.WorkingDirectory = AppDomain.CurrentDomain.BaseDirectory;
-
-                    process.Start();
-
-                    StreamWriter myWriter = process.StandardInput;
-
-                    if (exitOutOfSQLite)
-                    {
-                        myWriter.WriteLine(".exit\r\n");
-                    }
-
-                    myWriter.Flush();
-                    myWriter.WriteLine("exit\r\n");
-
-                    process.WaitForExit();
-                }
-            }
-            catch (Exception ex)
-            {
-                Log.LogException(ex);
-                return false;
-            }
-            return true;
-        }
         #endregion
 
         public int ProgressValue

@@ -654,6 +654,9 @@ namespace Core.Interface.ITables
         WebUser,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         ESTIMATING_UIMANAGEMENT = 33,
+        // Named by 281 (Shared's project filter: saved under the one, read back under the other) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        Udtypeprojectfilter = ProjectFilter,
+        FilterModel = ProjectFilter,
     }
     #endregion //IUserData related...
     #region IListsData related...
@@ -836,7 +839,12 @@ namespace Core.Interface.ITables
         EQSubLimit = 20,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
         ImportList = 21,
-        PriceNoteReplaceCodes = 22
+        PriceNoteReplaceCodes = 22,
+        // Named by 281 (Shared's supplement and correction reasons) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        TYPE_SUPPLEMENT_REASONS = SupplementReason,
+        TYPE_CORRECTION_REASONS = CorrectionReason,
+        SupplementReasonList = SupplementReason,
+        CorrectionReasonList = CorrectionReason
     }
     #endregion //ISpecialtyLists specific...
 

@@ -6,7 +6,9 @@ namespace Core.Interface.ITables
 {
     public enum NotificationsColumnEnum
     {
-        Sent
+        Sent,
+        // Named by 281 (Shared's NotificationModel), which no version of the enum held; added at the end, no number moved.
+        Created
     }
     
     /// <summary>

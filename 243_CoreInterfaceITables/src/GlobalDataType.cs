@@ -102,6 +102,8 @@ namespace Core.Interface.ITables
         CollairePriceLists = 83,
         MobileSyncGlobalData = 84,
         RequestIni = 85,
-        SharedPricelist = 86
+        SharedPricelist = 86,
+        // Named by 281 (Shared's CountryModel), which no version of the enum held; added at the end, no number moved.
+        CatalogLinkingCountry = 87
     }
 }

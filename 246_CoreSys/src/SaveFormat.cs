@@ -19,5 +19,10 @@ namespace Core.Sys {
         Xm8Interface = 9,
         // Named by 221 (Ixrerio.Busi.Windows: the ECS import), which no version of the enum held; added at the end, no number moved.
         OXML = 10,
+        // Named by 256 (Shared.Forms: a form template's publish date), which no version of the enum held; added at the end, no number moved.
+        ClaimXML = 11,
+        // Named by 281 (Shared's notifications: a notification's created and sent dates), which no version of the enum held; added at the end, no number moved.
+        ExternalJSON = 12,
+        UserFormat = 13,
     }
 }

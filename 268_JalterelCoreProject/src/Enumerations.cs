@@ -162,6 +162,8 @@ namespace Jalterel.Core.Project
         None = 3,
         Meters = 4,
         Centimeters = 5,
+        // Named by 281 (Shared's SketchUnitsOperations: feet and inches with a space between) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        EnglishWithSpaces = FtInch,
     }
 
     public enum CountryType
@@ -183,7 +185,30 @@ namespace Jalterel.Core.Project
         Spain = 9,
         Brazil = 10,
         Australia = 11,
-        NewZealand = 12
+        NewZealand = 12,
+        // Named by 180 and 281 (Shared's address, postal code and region models) for members this enum holds under another
+        // name; added at the end as the same numbers, no number moved.
+        US = USA,
+        Unitedstates = USA,
+        UK = UnitedKingdom,
+        Nederland = Netherlands,
+        RepublicOfIreland = Ireland,
+        Default = Unknown,
+        // Named by 180 and 281 (Shared), which no version of the enum held; added at the end, no number moved (the
+        // countries Core.Sys.CountryType holds take its number, as the first thirteen do).
+        SouthAfrica = 20,
+        India = 29,
+        Mexico = 30,
+        Philippines = 31,
+        Poland = 32,
+        Singapore = 33,
+        SouthKorea = 34,
+        Thailand = 35,
+        UnitedArabEmirates = 36,
+        CONUS = 37,
+        US_Minimum = 38,
+        World_Minimum = 39,
+        NotSet = 40
     }
 
 

@@ -13,5 +13,7 @@ namespace Ixrerio.Data.Forms
         FailToRetrieveTemplate,
         FailToCreateForm,
         FailToSerializeResponseData,
+        // Named by 256 (Shared.Forms), which no version of the enum held; added at the end, no number moved.
+        TimezoneNotFound,
     }
 }

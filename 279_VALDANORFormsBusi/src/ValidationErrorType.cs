@@ -8,6 +8,10 @@ namespace VALDANOR.Forms.Busi
         UnansweredRequired,
         OtherTextRequired,
         NumberCalculationError,
-        MissingTokenError
+        MissingTokenError,
+        // Named by 256 (Shared.Forms: the errors that show the required alert) for members this enum holds under another
+        // name; added at the end as the same numbers, no number moved.
+        Blank = UnansweredRequired,
+        Custom = OtherTextRequired
     }
 }

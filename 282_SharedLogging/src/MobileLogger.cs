@@ -19,7 +19,9 @@ namespace Shared.Logging
         /// <summary>
         /// Unknown is the highest number, above Critical.
         /// </summary>
-        Unknown = 5
+        Unknown = 5,
+        // Named by 256 (Shared.Forms), which no version of the enum held; added at the end, no number moved.
+        Medium = Unknown + 1,
     }
 
     /// <summary>
@@ -32,6 +34,21 @@ namespace Shared.Logging
         /// </summary>
         Info = 0,
         Error = 1,
+        // Named by 281 (Shared), which no version of the enum held; added at the end, no number moved.
+        DEBUG,
+        HANDLED,
+        Exception,
+        Minor,
+        Unexpected,
+        Unhandled,
+        Warning,
+        // Named by 281 (Shared) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        ERROR = Error,
+        // Named by 256 (Shared.Forms), which no version of the enum held; added at the end, no number moved.
+        Normal = Warning + 1,
+        NonFatal,
+        // Named by 256 (Shared.Forms) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        Handled = HANDLED,
     }
 
     /// <summary>
@@ -48,7 +65,19 @@ namespace Shared.Logging
         /// <summary>
         /// Unknown is separate from both, for messages whose PII content has not been decided.
         /// </summary>
-        Unknown = 2
+        Unknown = 2,
+        // Named by 281 (Shared), which no version of the enum held; added at the end, no number moved.
+        None,
+        Sensitive,
+        NonUserData,
+        FieldUser,
+        SendAlways,
+        Redact,
+        // Named by 281 (Shared) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        SENSITIVE = Sensitive,
+        // Named by 256 (Shared.Forms), which no version of the enum held; added at the end, no number moved.
+        NonSensitive = Redact + 1,
+        VeryLow,
     }
 
     /// <summary>

@@ -995,6 +995,8 @@ namespace Sketch.Busi {
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         EdgeCoincidenceTolerance,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-        Line2D
+        Line2D,
+        // Named by 281 (Shared: the average plate height its PropertyUtils scales), which no version of the enum held; added at the end, no number moved.
+        AvgPlateHt
     }
 }

@@ -270,5 +270,8 @@ namespace Sketch.CoreEnumerations
     public const uint LIM_ROOM_TYPE_CHOICES = 4;
     // Named by 283/284 (Sketch.Busi), which no version held; the next free bit.
     public const uint MULTI_CEILING = 8;
+    // Named by 260 (Shared.Project's estimate exchange, as FeatureFlagEnum.ExplicitTie), which no version held;
+    // the next free bit.
+    public const uint ExplicitTie = 5;
   }
   }

@@ -24,6 +24,18 @@ namespace Gibraltar.Agent
 
     public static class Log
     {
+        // A session opens and closes the agent's session file; there is no session store here, so they only
+        // mark the trace.
+        public static void StartSession()
+        {
+            Trace.WriteLine("Loupe session started");
+        }
+
+        public static void EndSession()
+        {
+            Trace.WriteLine("Loupe session ended");
+        }
+
         public static void Write(LogMessageSeverity severity, string logSystem, int skipFrames, Exception exception,
             LogWriteMode writeMode, string detailsXml, string category, string caption, string description,
             params object[] args)

@@ -67,6 +67,9 @@ namespace TinyMessenger
 
         void Unsubscribe(TinyMessageSubscriptionToken subscriptionToken);
 
+        /// <summary>The typed form Shared calls; the token alone names the subscription.</summary>
+        void Unsubscribe<TMessage>(TinyMessageSubscriptionToken subscriptionToken) where TMessage : class, ITinyMessage;
+
         void Publish<TMessage>(TMessage message) where TMessage : class, ITinyMessage;
 
         /// <summary>Publishes the message on a pool thread; the caller does not wait for delivery.</summary>
@@ -98,6 +101,11 @@ namespace TinyMessenger
         {
             lock (_lock)
                 _subscriptions.RemoveAll(s => s.Key == subscriptionToken);
+        }
+
+        public void Unsubscribe<TMessage>(TinyMessageSubscriptionToken subscriptionToken) where TMessage : class, ITinyMessage
+        {
+            Unsubscribe(subscriptionToken);
         }
 
         public void Publish<TMessage>(TMessage message) where TMessage : class, ITinyMessage

@@ -4,5 +4,12 @@ namespace Xm8Operations
 {
     public interface IXm8EstDataOperations
     {
+        // What Shared.Project's models call, in the forms Shared's Xm8EstDataOperations has.
+
+        /// <summary>The estimate's parameters document.</summary>
+        Ixrerio.Data.ProjDoc.PrmDoc PrmDoc { get; }
+
+        /// <summary>Adds an entry to the estimate's audit trail.</summary>
+        void ProjectAuditTrail(Ixrerio.Data.ProjDoc.AuditType auditType, string note);
     }
 }

@@ -3,7 +3,10 @@
 // and CustomForms.Shared's AddFormsModel asks for the program state and the forms it may add.
 // Members are added as their callers name them.
 using System.Collections.Generic;
+using Core.Sys;
 using Jalterel.Core.Project;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Interface.ITables;
 
 namespace Xm8Operations
@@ -16,5 +19,68 @@ namespace Xm8Operations
 
         /// <summary>The custom forms the current profile, company type, region and instance may add on the platform.</summary>
         List<CustomFormSelectionItem> GetCustomFormSelectionItems(Platform platform);
+
+        // What Shared.SyncQueue's estimate queue and tasks (181) call, in the forms Shared's Xm8EstimateOperations has.
+
+        /// <summary>The profile and project code of the project with this GUID.</summary>
+        void GetProfileAndProjectCodes(string projectGUID, out string profileCode, out string projectCode);
+
+        /// <summary>The key of the project with this profile and project code.</summary>
+        EstimatePrimaryKey GetEstKey(string profileCode, string projectCode);
+
+        /// <summary>The key of the project with this GUID.</summary>
+        EstimatePrimaryKey GetEstKey(string projectGUID);
+
+        /// <summary>True when the project is gone or no longer this user's to send (lock broken, closed, reassigned).</summary>
+        bool HasOwnershipChanged(EstimatePrimaryKey estKey);
+
+        /// <summary>Marks the project's lock as broken.</summary>
+        void SetBrokenLockProjectStatus(EstimatePrimaryKey estKey);
+
+        /// <summary>Marks the project closed.</summary>
+        void SetClosedProjectStatus(EstimatePrimaryKey estKey);
+
+        /// <summary>Removes the project from the local database.</summary>
+        bool DeleteEstimateFromDB(EstimatePrimaryKey estKey);
+
+        /// <summary>Loads the project's document; null with the reason when it cannot.</summary>
+        EstData LoadEstDataFromTable(EstimatePrimaryKey estKey, out string reason);
+
+        /// <summary>The project's stored document bytes.</summary>
+        byte[] LoadEstBytesFromTable(EstimatePrimaryKey estKey);
+
+        /// <summary>Records who has the project checked out and when it was last synced.</summary>
+        void UpdateEstimateRecord(EstimatePrimaryKey estKey, string checkedOutBy = null, XWDateTime lastDateTimeSynced = null);
+
+        /// <summary>Stores the project document the server sent.</summary>
+        void SyncProjectDoc(byte[] projectEstData, EstimatePrimaryKey estKey);
+
+        /// <summary>Saves the project document.</summary>
+        bool SaveEstimate(EstData estData);
+
+        /// <summary>True when the server refused the project because its write lock failed.</summary>
+        bool IsResponseWriteLockFailure(ProjectResponse response);
+
+        // What Shared's ScopeTypeModel and ProjectDuplicator (281) call, in the forms Shared's Xm8EstimateOperations has.
+
+        /// <summary>The scope type translation dictionaries (the global profile data's TrnPCodeTranslations).</summary>
+        Dictionary<string, Dictionary<string, string>> GetScopeTypeItems();
+
+        /// <summary>True when the profile holds a project with this code.</summary>
+        bool ProjectExists(string profileCode, string projectCode);
+
+        /// <summary>The project code mask of the profile.</summary>
+        string GetMaskForProfile(string profile);
+
+        // What Shared.Project's models call, in the forms Shared's Xm8EstimateOperations has.
+
+        /// <summary>True when the feature is available to the program.</summary>
+        bool IsAvailable(Jalterel.Core.Project.AvailableEnum available);
+
+        /// <summary>The program's translator.</summary>
+        Core.Interface.ITables.Translator Translator { get; }
+
+        /// <summary>The dates the estimate's date page offers, for an assignment or not.</summary>
+        List<Ixrerio.Busi.DateIdent> GetAvailableDateIdents(bool isAssignment);
     }
 }

@@ -17,6 +17,7 @@ using Ixrerio.Busi;
 using Ixrerio.Data.Res;
 using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
+using Process = System.Diagnostics.Process;
 
 namespace XCDownloadApplet
 {
@@ -98,9 +99,9 @@ namespace XCDownloadApplet
                     ApplicationData.SetApplicationInfo(ApplicationEnum.CustomXact, System.Environment.MachineName, out reason);
 
                     CommandLine cmdLine = new CommandLine(name);
-                    cmdLine.AddOption(OptionType.FLAG, CMD_OPT_DEVMODE_LONG, CMD_OPT_DEVMODE_SHORT,
+                    cmdLine.AddOption(OptionType.Bool, CMD_OPT_DEVMODE_LONG, CMD_OPT_DEVMODE_SHORT,
                         CMD_OPT_DEVMODE_SHORT);
-                    cmdLine.AddOption(OptionType.FLAG, CMD_OPT_SERVICE_LONG, CMD_OPT_SERVICE_SHORT,
+                    cmdLine.AddOption(OptionType.Bool, CMD_OPT_SERVICE_LONG, CMD_OPT_SERVICE_SHORT,
                         CMD_OPT_SERVICE_SHORT);
 
                     // The --service flag decides the operation: a true value means enable and
@@ -301,7 +302,7 @@ namespace XCDownloadApplet
             get
             {
                 XCSearchOptionsDoc searchOptions = new XCSearchOptionsDoc();
-                CoreTables coreTables = Xm8State.CoreTables;
+                ICoreTables coreTables = Xm8State.CoreTables;
                 List<UserSelectionItem> users = coreTables.User.GetSelectionItems();
                 if (users != null)
                 {
@@ -322,7 +323,7 @@ namespace XCDownloadApplet
 
                     XactDoc doc;
                     if (userCode != string.Empty &&
-                        Xm8State.CoreTables.UserData.Get(userCode, UserDataType.XCSearchOptions, out doc) &&
+                        Xm8State.CoreTables.UserData.Get(userCode, UserDataType.XactContentsSearchOptions, out doc) &&
                         doc != null)
                     {
                         searchOptions.CloneReferenceFrom(doc);
@@ -400,7 +401,7 @@ namespace XCDownloadApplet
                     case XCServiceOperationalState.Importing:
                         retState = ServiceState.Importing;
                         break;
-                    case XCServiceOperationalState.UpdatePaused:
+                    case XCServiceOperationalState.Paused:
                         retState = ServiceState.UpdatePaused;
                         break;
                     default:
@@ -518,7 +519,7 @@ namespace XCDownloadApplet
             string resumeFailed = RS.XCMIL_APPLET_DOWNLOAD_RESUME_FAILED("XCDownload");
             // Does nothing, not even a callback, unless the service currently reports
             // UpdatePaused.
-            if (GetServiceOperationalState() != XCServiceOperationalState.UpdatePaused)
+            if (GetServiceOperationalState() != XCServiceOperationalState.Paused)
                 return;
 
             if (_pausePreviousState == XCServiceOperationalState.Importing)
@@ -784,7 +785,7 @@ namespace XCDownloadApplet
         private void PauseMonitorThread([CanBeNull]object obj)
         {
             XCServiceCommand xcSvc = XCSvcIpc;
-            while (xcSvc.IsClientConnected && GetServiceOperationalState() == XCServiceOperationalState.UpdatePaused)
+            while (xcSvc.IsClientConnected && GetServiceOperationalState() == XCServiceOperationalState.Paused)
                 Thread.Sleep(PAUSE_MONITOR_TIMEOUT);
 
             StatusReport statusReport = obj as StatusReport ?? StatusStub;
@@ -816,7 +817,7 @@ namespace XCDownloadApplet
                         case XCMilUpdateMgr.UpdateResult.DiskFull:
                             _downloadDiskFullCallback(RS.XCMIL_APPLET_DISK_FULL_DOWNLOADING, MessageType.Error);
                             break;
-                        case XCMilUpdateMgr.UpdateResult.OutputAccessFailure:
+                        case XCMilUpdateMgr.UpdateResult.NetworkUpdateInProgress:
                             _downloadStatusReportCallback(RS.XCMIL_APPLET_NETWORK_DOWNLOAD_IN_PROGRESS(message), 
                             MessageType.Error);
                             break;
@@ -842,7 +843,7 @@ namespace XCDownloadApplet
                         case XCMilUpdateMgr.UpdateResult.DiskFull:
                             _importDiskFullCallback(RS.XCMIL_APPLET_DISK_FULL_IMPORTING, MessageType.Error);
                             break;
-                        case XCMilUpdateMgr.UpdateResult.OutputAccessFailure:
+                        case XCMilUpdateMgr.UpdateResult.NetworkUpdateInProgress:
                             _importStatusReportCallback(
                                 RS.XCMIL_APPLET_NETWORK_IMPORT_IN_PROGRESS(message),
                                 MessageType.Error);

@@ -10,6 +10,7 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Core.UI;
 using Ixrerio.Busi;
+using MessageBox = System.Windows.Forms.MessageBox;
 
 namespace XCDownloadApplet
 {
@@ -76,7 +77,7 @@ namespace XCDownloadApplet
     {
       // Only one country set is visible per product. The USA and UK boxes share a location, so the
       // hidden set must stay hidden.
-      if (BuildType.Product == BuildProductEnum.Xact)
+      if (BuildType.Product == BuildProductEnum.Global)
       {
         // Jalterel supports UK, Ireland and Netherlands downloads, no USA or Canada
         cbUSA.Visible = false;
@@ -194,7 +195,7 @@ namespace XCDownloadApplet
 
       // Downloads and imports start only when the service is idle and online; any other state
       // shows a state-specific message and opens the monitor.
-      if (operationalState == XCServiceOperationalState.IdlingOnline)
+      if (operationalState == XCServiceOperationalState.Sleeping)
       {
         UpdateMonitor_Click(null, null);
         _appletModel.DownloadNow(BalloonTipCallBack, DiskFullCallBack);
@@ -209,7 +210,7 @@ namespace XCDownloadApplet
     {
       var operationalState = _appletModel.GetServiceOperationalState();
 
-      if (operationalState == XCServiceOperationalState.IdlingOnline)
+      if (operationalState == XCServiceOperationalState.Sleeping)
       {
         var fileBrowser = new 
           OpenFileDialog
@@ -234,7 +235,7 @@ namespace XCDownloadApplet
           // import uses it. Network (UNC) paths are refused.
           if (AppletModel.IsNetworkPath(ref selectedFile))
           {
-            Form_MessageBox.Show(Ixrerio.Data.Res.RS.UNC_PATHS_NOT_SUPPORTED, Ixrerio.Data.Res.RS.XC_WARNING);
+            MessageBox.Show(Ixrerio.Data.Res.RS.UNC_PATHS_NOT_SUPPORTED, Ixrerio.Data.Res.RS.XC_WARNING);
             return;
           }
 
@@ -299,7 +300,7 @@ namespace XCDownloadApplet
 
     private void Resume()
     {
-      if (_appletModel.GetServiceOperationalState() == XCServiceOperationalState.WaitingToResume)
+      if (_appletModel.GetServiceOperationalState() == XCServiceOperationalState.Paused)
       {
         _appletModel.Resume(BalloonTipCallBack);
       }
@@ -447,9 +448,9 @@ namespace XCDownloadApplet
         // matching box are ignored.
         foreach (var countryName in countries)
         {
-          if (countryName == CountryType.Canada) { cbCanada.Checked = true; }
-          if (countryName == CountryType.Ireland) { cbIreland.Checked = true; }
-          if (countryName == CountryType.Netherlands) { cbNetherlands.Checked = true; }
+          if (countryName == CountryType.CANADA) { cbCanada.Checked = true; }
+          if (countryName == CountryType.IRELAND) { cbIreland.Checked = true; }
+          if (countryName == CountryType.NETHERLANDS) { cbNetherlands.Checked = true; }
           if (countryName == CountryType.UK) { cbUK.Checked = true; }
           if (countryName == CountryType.USA) { cbUSA.Checked = true; }
         }
@@ -515,9 +516,9 @@ namespace XCDownloadApplet
 
       var countries = new List<CountryType>();
       
-      if (cbCanada.Checked) countries.Add(CountryType.Canada);
-      if (cbIreland.Checked) countries.Add(CountryType.Ireland);
-      if (cbNetherlands.Checked) countries.Add(CountryType.Netherlands);
+      if (cbCanada.Checked) countries.Add(CountryType.CANADA);
+      if (cbIreland.Checked) countries.Add(CountryType.IRELAND);
+      if (cbNetherlands.Checked) countries.Add(CountryType.NETHERLANDS);
       if (cbUK.Checked) countries.Add(CountryType.UK);
       if (cbUSA.Checked) countries.Add(CountryType.USA);
 
@@ -614,7 +615,7 @@ namespace XCDownloadApplet
       var operationalState = _appletModel.GetServiceOperationalState();
 
       _miPause.Enabled  = (operationalState == XCServiceOperationalState.DiskFull) || (operationalState == XCServiceOperationalState.Importing);
-      _miResume.Enabled = (operationalState == XCServiceOperationalState.WaitingToResume);
+      _miResume.Enabled = (operationalState == XCServiceOperationalState.Paused);
 
       if (_appletModel.DevMode)
       {

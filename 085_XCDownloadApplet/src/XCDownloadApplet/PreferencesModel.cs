@@ -82,7 +82,7 @@ namespace XCDownloadApplet {
       XactDoc xdoc;
       // A successful Get that yields a null document still counts as not loaded, and the current
       // options are left unchanged.
-      if (_xm8State.CoreTables.InstanceData.Get(InstanceDataType.XCDownloadAppletOptions, out xdoc) && null != xdoc) {
+      if (_xm8State.CoreTables.InstanceData.Get(InstanceDataType.XactContentsOptions, out xdoc) && null != xdoc) {
         _xm8State.XCOptions.CloneReferenceFrom(xdoc);
         return true;
       }
@@ -90,7 +90,7 @@ namespace XCDownloadApplet {
     }
 
     public bool SaveSystemPreferences() {
-      return _xm8State.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.XCDownloadAppletOptions,
+      return _xm8State.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.XactContentsOptions,
                                                            _xm8State.XCOptions);
     }
 
@@ -98,7 +98,7 @@ namespace XCDownloadApplet {
       XactDoc xdoc;
       // Keyed on UserCode, so with no matching user this reads the record stored under an empty
       // code.
-      if (_xm8State.CoreTables.UserData.Get(UserCode, UserDataType.XCSearchOptions, out xdoc) && null != xdoc) {
+      if (_xm8State.CoreTables.UserData.Get(UserCode, UserDataType.XactContentsSearchOptions, out xdoc) && null != xdoc) {
         _xm8State.XCSearchOptions.CloneReferenceFrom(xdoc);
         return true;
       }
@@ -106,7 +106,7 @@ namespace XCDownloadApplet {
     }
     
     public bool SaveUserPreferences() {
-      return _xm8State.CoreTables.UserData.AddOrUpdate(null, UserCode, UserDataType.XCSearchOptions,
+      return _xm8State.CoreTables.UserData.AddOrUpdate(null, UserCode, UserDataType.XactContentsSearchOptions,
                                                        _xm8State.XCSearchOptions);
     }
   }

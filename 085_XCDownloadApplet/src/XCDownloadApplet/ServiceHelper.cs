@@ -44,7 +44,13 @@ namespace XCDownloadApplet {
       ManualRunning = Manual | Running,
       DisabledStopped = Disabled | Stopped,
       DisabledRunning = Disabled | Running,
-      Unknown = 0x20
+      Unknown = 0x20,
+      // Named by 085, which no version of the enum held; added at the end, no number moved.
+      // AppletModel tests them as masks ((mode & mask) > 0) for the run state its branch acts on:
+      // running (whether the start mode stays or is set enabled or disabled) and stopped.
+      RunningWithStartModeDisabled = Running,
+      RunningWithStartModeEnabled = Running,
+      StoppedWithStartModeEnabled = Stopped
     }
 
     #endregion

@@ -468,7 +468,7 @@ namespace XCDownloadApplet
 
                         switch (operState)
                         {
-                            case XCServiceOperationalState.Initializing:
+                            case XCServiceOperationalState.Running:
                                 statusLabelText = RS.XCMIL_APPLET_WAITING;
                                 break;
                             case XCServiceOperationalState.Downloading:

@@ -420,7 +420,7 @@ namespace XCDownloadApplet
 
             // Ignore download status/progress changes if paused.
             XCServiceOperationalState operationalState = _appletModel.GetServiceOperationalState();
-            if (operationalState == XCServiceOperationalState.MilPaused)
+            if (operationalState == XCServiceOperationalState.Paused)
             {
                 return;
             }
@@ -448,13 +448,14 @@ namespace XCDownloadApplet
                         _didDownload = true;
                         // Dates are formatted with the invariant culture, so the text does not
                         // depend on the user's regional settings.
+                        SysConvert.InstanceIDToDateTime(currentDepartments.InstanceID, out DateTime updatingDate);
                         UpdatingXCMilDate =
-                            SysConvert.InstanceIDToDateTime(currentDepartments.InstanceID)
+                            updatingDate
                                 .ToString(CultureInfo.InvariantCulture);
                         SetCurrentXCMilDateText(true, null);
                         DepartmentName = currentDepartment.Name;
                         CurrentCountry = Country.GetName(currentDepartments.Country);
-                        IsExtracting = currentDepartment.State == XCMILUpdateDepartmentDoc.DepartmentUpdateState.Decompressing;
+                        IsExtracting = currentDepartment.State == XCMILUpdateDepartmentDoc.DepartmentUpdateState.Extracting;
                         // While decompressing, progress follows the unzip position and length
                         // instead of the download position, so the bar restarts for the extraction
                         // phase.
@@ -591,11 +592,12 @@ namespace XCDownloadApplet
         {
             // The in-progress text takes precedence. Otherwise an empty or null instance ID shows
             // the not-available text instead of a date.
+            SysConvert.InstanceIDToDateTime(instanceID, out DateTime localDate);
             LocalXCMilDate = downloadInProgress
                                  ? RS.XCMIL_DOWNLOAD_IN_PROGRESS
                                  : string.IsNullOrEmpty(instanceID)
                                        ? RS.XCMIL_DATABASE_NOT_AVAILABLE
-                                       : SysConvert.InstanceIDToDateTime(instanceID).ToString(CultureInfo.InvariantCulture);
+                                       : localDate.ToString(CultureInfo.InvariantCulture);
 
         }
 
@@ -611,7 +613,7 @@ namespace XCDownloadApplet
         /// </summary>
         private void DetermineCurrentUpdateState([NotNull] XCMILMultiCountryDepartmentsDoc allCountryUpdateDepartments, XCServiceOperationalState operationalState)
         {
-            if (operationalState == XCServiceOperationalState.MilPaused)
+            if (operationalState == XCServiceOperationalState.Paused)
             {
                 CurrentUpdateStatus = DownloadStatus.Paused;
                 return;
@@ -622,10 +624,11 @@ namespace XCDownloadApplet
                 case DepartmentsUpdateState.Complete:
                     CurrentUpdateStatus = DownloadStatus.Complete;
                     break;
-                case DepartmentsUpdateState.Incomplete:
+                case DepartmentsUpdateState.Failed:
                     CurrentUpdateStatus = DownloadStatus.Incomplete;
                     break;
-                case DepartmentsUpdateState.InProcess:
+                case DepartmentsUpdateState.Downloading:
+                case DepartmentsUpdateState.Importing:
                     CurrentUpdateStatus = DownloadStatus.InProcess;
                     break;
                 default:
@@ -653,7 +656,7 @@ namespace XCDownloadApplet
                 try
                 {
                     var state = _appletModel.Xm8State;
-                    if (state != null && state.CoreTables.InstanceData.Get(InstanceDataType.MultiCountryMilState, "", ref dataIndex, ref doc) && doc != null)
+                    if (state != null && state.CoreTables.InstanceData.Get(InstanceDataType.XCMilUpdateControl, "", out dataIndex, out doc) && doc != null)
                     {
                         updateDepartments.CloneReferenceFrom(doc);
                     }
@@ -683,7 +686,7 @@ namespace XCDownloadApplet
                 try
                 {
                     var state = _appletModel.Xm8State;
-                    if (state != null && state.CoreTables.InstanceData.Get(InstanceDataType.PreferencesNxl, "", ref dataIndex, ref doc) && doc != null)
+                    if (state != null && state.CoreTables.InstanceData.Get(InstanceDataType.XactContentsOptions, "", out dataIndex, out doc) && doc != null)
                     {
                         options.CloneReferenceFrom(doc);
                     }

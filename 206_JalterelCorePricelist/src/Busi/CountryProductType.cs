@@ -5,6 +5,8 @@ namespace Jalterel.Core.Pricelist.Busi
         /// <summary>
         /// Tells a United States and Canada product apart from a global one.
         /// </summary>
-        USACAN, Global
+        USACAN, Global,
+        // Named by 281 (Shared's AddressModel) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        USA = USACAN
     }
 }

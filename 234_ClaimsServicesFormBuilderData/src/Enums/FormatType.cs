@@ -17,6 +17,13 @@ namespace Claims.Services.FormBuilder.Data.Enums
         DateTimeWithSlash = 9,
         UtcDateTime = 10,
         // Named by 277, which no version of the enum held; added at the end, no number moved.
-        Epoch = 11
+        Epoch = 11,
+        // Named by 256 (Shared.Forms: the format its XML form controls report), which no version of the enum held; added
+        // at the end, no number moved. Not aliases of Date, DateTime and Percent: NumberField writes the format's name.
+        TimeOnly = 12,
+        Numeric = 13,
+        DateOnly = 14,
+        DateAndTime = 15,
+        Percentage = 16
     }
 }

@@ -47,7 +47,32 @@ namespace Shared.Networking.Errors
 			InvalidInput,
 
 			// Named by XWMessageHandler, which no version of the enum held; added at the end, no number moved.
-			OfflineForced
+			OfflineForced,
+
+			// Named by 281 (Shared's DownloadPriceList), which no version of the enum held; added at the end, no number moved.
+			NetworkDidNotReturnPriceList,
+
+			// Named by 281 (Shared's sign-in, sync and notifications) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+			Timeout = TimedOut,
+			NetworkTimeout = TimedOut,
+			Unauthorized = NotAuthorized,
+			BadRequestException = BadRequest,
+			NotFoundException = NotFound,
+			NoInternet = LostInternet,
+			NoConnectionException = LostInternet,
+			SslException = SSLTrustFailure,
+
+			// Named by 281 (Shared's sign-in, sync and notifications), which no version of the enum held; added at the end, no number moved.
+			UnspecifiedNetworkFailure = NetworkDidNotReturnPriceList + 1,
+			Network,
+			HttpFailure,
+			AUTHEXCEPTION,
+			AuthenticationRequired,
+			InvalidCredential,
+			InvalidCredentialsGrant,
+			InvalidGrant,
+			InvalidUserNamePassword,
+			RenewBadCredentials
 		}
 
 		/// <summary>

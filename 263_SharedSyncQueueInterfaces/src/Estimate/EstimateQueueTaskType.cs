@@ -19,7 +19,19 @@ namespace Shared.SyncQueue.Interfaces.Estimate
     VerifyVideoUploadQueueTask,
     ECSCallEndpointQueueTask,
     ECSCheckoutQueueTask,
-    FormActionQueueTask
+    FormActionQueueTask,
+    // Named by 181 (its EstimateSyncQueue's task order and EstimateQueueProcessor's locked-project check), which no
+    // version of the enum held; added at the end, no number moved.
+    CreateEstimate,
+    StructureType,
+    StructureDeletion,
+    CadData,
+    Worksheet,
+    Other,
+    RemoveAttachmentFromCloudStorage,
+    AssignedItems,
+    ItemDeletion,
+    MoveItem
   }
   
 }

@@ -10,6 +10,8 @@ namespace Shared.SyncQueue.Interfaces.Global
     NotificationStatusChange,
     SupplementalCorrectionCheckout,
     DownloadVideoThumbnails,
-    SuperItemsDownload
+    SuperItemsDownload,
+    // Named by 281 (Shared's NotificationQueueHandler, waiting on the notification-status tasks it queues) for a member this enum holds under another name; added at the end as the same number, no number moved.
+    UpdateEmailNotification = NotificationStatusChange
   }
 }

@@ -22,6 +22,16 @@ namespace Jalterel.Core.Project.Forms
         /// Kept so that Header keeps its ordinal; removing it would renumber Header.
         /// </summary>
         DO_NOT_USE,
-        Header
+        Header,
+        // Named by 256 (Shared.Forms' form and XML form controls) for members this enum holds under another name; added at
+        // the end as the same numbers, no number moved.
+        MultiSelect = Checkbox,
+        SingleSelect = Radio,
+        MultiSelection = Checkbox,
+        SingleSelection = Radio,
+        Selection = Dropdown,
+        Text = TextBox,
+        Double = Number,
+        Attachments = AttachImage
 	};
 }

@@ -94,9 +94,9 @@ namespace EldeRex.Required
             catch (Exception ex)
             {
                 _logger = _logger ?? IoCContainer.Instance.Resolve<IMobileLogger>();
-                _logger.Log(MessageLevel.Warn, MessageSensitivity.None, "Activity doesn't implement IOnWifiBypassActive interface. WifiBypass won't work");
-                _logger.Log(MessageLevel.Warn, MessageSensitivity.None, ex.Message);
-                _logger.Log(MessageLevel.Warn, MessageSensitivity.None, ex.StackTrace);
+                _logger.Log(MessageLevel.Warning, MessageSensitivity.None, "Activity doesn't implement IOnWifiBypassActive interface. WifiBypass won't work");
+                _logger.Log(MessageLevel.Warning, MessageSensitivity.None, ex.Message);
+                _logger.Log(MessageLevel.Warning, MessageSensitivity.None, ex.StackTrace);
                 _logger.LogException(ExceptionLevel.Unhandled, ex, null);
             }
 

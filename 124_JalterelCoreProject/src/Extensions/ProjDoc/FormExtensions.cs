@@ -6,7 +6,7 @@ namespace Jalterel.Core.Project.Extensions.ProjDoc
     /// <summary>
     /// Query helpers over custom form structures.
     /// </summary>
-    public static class FormExtensions
+    public static partial class FormExtensions
     {
         /// <summary>
         /// Returns every question of the given type from all sections and question groups of the form

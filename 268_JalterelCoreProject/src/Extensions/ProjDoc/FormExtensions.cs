@@ -4,7 +4,7 @@ using Jalterel.Core.Project.Forms.Old;
 
 namespace Jalterel.Core.Project.Extensions.ProjDoc
 {
-    public static class FormExtensions
+    public static partial class FormExtensions
     {
         /// <summary>
         /// This is lazy: nothing is scanned until enumerated, and changing the form's dictionaries

@@ -45,6 +45,25 @@ namespace Jalterel.Core.Project.Forms.Old
         escRadioGroupText,
         escCheckboxText,
         escDateEstTime,
-        escDataExamination
+        escDataExamination,
+        // Named by 256 (Shared.Forms' XML form controls), which no version of the enum held; added at the end, no number moved.
+        Text,
+        Memo,
+        YesNo,
+        Integer,
+        Percentage,
+        SingleLevelMeasurement,
+        Time,
+        TimeOnly,
+        DateAndTime,
+        PhotoAttachment,
+        PhotoBrowser,
+        Attachments,
+        StaticSelection,
+        DynamicSelection,
+        RoomSelection,
+        StaticMultipleSelection,
+        DynamicMultipleSelection,
+        segmentPattern
     }
 }
