@@ -204,16 +204,16 @@ namespace Core.Rpt.Print
 						//Populate the report document with case data			
 						switch (currentToken.Type)
 						{
-							case TokenType.CheckboxToken:
+							case TokenType.Check:
 								((CheckToken)currentToken).PopulateFromLookup((CheckToken)lookupToken);
 								break;
-							case TokenType.DateToken:
+							case TokenType.Date:
 								((DateToken)currentToken).PopulateFromLookup((DateToken)lookupToken);
 								break;
-							case TokenType.DateTimeToken:
+							case TokenType.DateTime:
 								((DateTimeToken)currentToken).PopulateFromLookup((DateTimeToken)lookupToken);
 								break;
-							case TokenType.GraphicToken:
+							case TokenType.Graphic:
                                 GraphicToken imageTok = currentToken as GraphicToken;
                                 GraphicToken glookupToken = lookupToken as GraphicToken;
                                 if (imageTok == null || glookupToken == null)
@@ -235,7 +235,7 @@ namespace Core.Rpt.Print
                                     imageTok.CurrentValue = string.Empty;
                                 }
 								break;
-							case TokenType.LabelToken:
+							case TokenType.Label:
                                 LabelToken labelTok = (LabelToken)currentToken;
                                 labelTok.PopulateFromLookup((LabelToken)lookupToken);
                                 // Blanking both Text and CurrentValue makes the label count as
@@ -246,16 +246,16 @@ namespace Core.Rpt.Print
                                     currentToken.CurrentValue = "";
                                 }
 								break;
-							case TokenType.LineToken:
+							case TokenType.Line:
 								((LineToken)currentToken).PopulateFromLookup((LineToken)lookupToken);
 								break;
-							case TokenType.NumericToken:
+							case TokenType.Numeric:
 								((NumericToken)currentToken).PopulateFromLookup((NumericToken)lookupToken);
 								break;
-							case TokenType.TextToken:
+							case TokenType.Text:
 								((TextToken)currentToken).PopulateFromLookup((TextToken)lookupToken);
 								break;
-							case TokenType.TimeToken:
+							case TokenType.Time:
 								((TimeToken)currentToken).PopulateFromLookup((TimeToken)lookupToken);
 								break;
 							default:
@@ -498,7 +498,7 @@ namespace Core.Rpt.Print
             
             // determines if the report contains the signature token.
             // If it does, the report is marked as having a signature
-            if (t.Type == TokenType.GraphicToken && !_report.HasSignature)
+            if (t.Type == TokenType.Graphic && !_report.HasSignature)
             {
                 // Checked only on ungrouped tokens; a signature token inside a group does not set
                 // the flag.

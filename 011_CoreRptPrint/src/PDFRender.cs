@@ -130,9 +130,9 @@ namespace Core.Rpt.Print
 
             if (gTPO != null)
             {
-                // For CROP_ALIGN the token takes the image's own pixel size in inches, so the box
+                // For AutoSize the token takes the image's own pixel size in inches, so the box
                 // border drawn below matches the picture rather than the designed size.
-                if (gTPO.SizeMode == EnumSizeMode.CROP_ALIGN)
+                if (gTPO.SizeMode == EnumSizeMode.AutoSize)
                 {
                     if (gTPO.ImageBytes != null)
                     {
@@ -274,9 +274,9 @@ namespace Core.Rpt.Print
             // previous text's width must be updated after it's been type-set
             t.Copy(_prevText);
 
-            // Ellipsis wrapping and rotated text both go through truncation, which trims
+            // Chop wrapping and rotated text both go through truncation, which trims
             // characters until the text fits the token's pixel width.
-            if (t.WrappingStyle == WrapStyle.ELLIPSIS || t.RotationAngle != 0)
+            if (t.WrappingStyle == WrapStyle.Chop || t.RotationAngle != 0)
             {
                 ChopText(t, pixWidth, pointLeft, pointTop, pointWidth, f);
                 return;
@@ -357,18 +357,18 @@ namespace Core.Rpt.Print
         {
             switch (align)
             {
-                case TextAlign.CENTER:
+                case TextAlign.Center:
                     return Element.ALIGN_CENTER;
-                case TextAlign.RIGHT:
+                case TextAlign.Right:
                     return Element.ALIGN_RIGHT;
                 default:
                     return Element.ALIGN_LEFT;
             }
         }
 
-        private static iText.Color GetPDFColor(Color c)
+        private static iText.BaseColor GetPDFColor(Color c)
         {
-            iText.Color clr = new iText.Color(c.R, c.G, c.B);
+            iText.BaseColor clr = new iText.BaseColor(c.R, c.G, c.B);
             return clr;
         }
 
@@ -379,7 +379,7 @@ namespace Core.Rpt.Print
             return _pt.Pages.ColorTable[colorIdx];
         }
 
-        private iText.Color GetPDFColor(int colorIdx)
+        private iText.BaseColor GetPDFColor(int colorIdx)
         {
             return GetPDFColor(GetColorFromTable(colorIdx));
         }
@@ -430,9 +430,9 @@ namespace Core.Rpt.Print
                 content.SetColorStroke(GetPDFColor(t.CheckColorIdx));
                 content.SetLineWidth(.4f);
 
-                if (t.MarkType == CheckType.CHECK)
+                if (t.MarkType == CheckType.X)
                 {
-                    // CHECK draws an X from the two diagonals of the box. TICK draws from the left
+                    // X draws an X from the two diagonals of the box. Checkmark draws from the left
                     // middle down to the bottom centre, then up to the top right.
                     content.MoveTo(left, top - height);
                     content.LineTo(left + width, top);
@@ -441,7 +441,7 @@ namespace Core.Rpt.Print
                     content.LineTo(left + width, top - height);
                     content.ClosePathStroke();
                 }
-                else if (t.MarkType == CheckType.TICK)
+                else if (t.MarkType == CheckType.Checkmark)
                 {
                     content.MoveTo(left, top - halfHeight);
                     content.LineTo(left + halfWidth, top - height);
@@ -466,7 +466,7 @@ namespace Core.Rpt.Print
             content.SetColorStroke(GetPDFColor((int)t.LineColorIdx));
             content.SetColorFill(GetPDFColor((int)t.LineColorIdx));
             content.SetLineWidth(Converter.InchesToPoints(t.LineHeight));
-            if (t.Direction == LineDirection.HORIZONTAL)
+            if (t.Direction == LineDirection.Horizontal)
             {
                 // A horizontal line runs through the vertical middle of its box. A vertical line
                 // runs through the horizontal middle.
@@ -516,7 +516,7 @@ namespace Core.Rpt.Print
 
                         // Demo mode stamps text onto the bitmap before it is saved, so the stamp
                         // ends up in the PDF.
-                        if (_coreState.IsAvailable(AvailableEnum.DemoMessageBox))
+                        if (_coreState.IsAvailable(AvailableEnum.ReportDemoWatermark))
                         {
                             Graphics g = Graphics.FromImage(tImage);
                             GraphicsHelp.DrawDemoText(g); 
@@ -537,7 +537,7 @@ namespace Core.Rpt.Print
                         tImage = Image.FromStream(tImageMS);
                     }
 
-                    if (_coreState.IsAvailable(AvailableEnum.DemoMessageBox))
+                    if (_coreState.IsAvailable(AvailableEnum.ReportDemoWatermark))
                     {
                         Graphics g = Graphics.FromImage(tImage);
                         GraphicsHelp.DrawDemoText(g); 
@@ -584,9 +584,9 @@ namespace Core.Rpt.Print
 
                     switch (t.SizeMode)
                     {
-                        case EnumSizeMode.CROP_ALIGN:
-                        case EnumSizeMode.CROP_CENTER:
-                        case EnumSizeMode.CROP_NOALIGN:
+                        case EnumSizeMode.AutoSize:
+                        case EnumSizeMode.CenterImage:
+                        case EnumSizeMode.Normal:
                             // Crop modes rewrite picFile to the cropped bitmap and return its
                             // pixel size, which the block after the switch uses for placement.
                             DrawImage(tImage, t, picFile, w, h, out finalWidth, out finalHeight);
@@ -594,7 +594,7 @@ namespace Core.Rpt.Print
                             break;
                         default:
                             RectangleF rectVal = StretchImage(tImage, x, y, w, h, hCenter, vCenter);
-                            if (t.ImageAlign == EnumImageAlign.TOP)
+                            if (t.ImageAlign == EnumImageAlign.Top)
                             {
                                 rectVal.Y = y;
                             }
@@ -647,15 +647,15 @@ namespace Core.Rpt.Print
                     myEncoderParameter.Dispose();
                 }
 
-                // Every mode except STRETCH_BESTFIT is placed here from finalWidth and
+                // Every mode except StretchImage is placed here from finalWidth and
                 // finalHeight. For the compressed stretch path these were set to the box size, so
                 // the image is added a second time.
-                if( t.SizeMode != EnumSizeMode.STRETCH_BESTFIT )
+                if( t.SizeMode != EnumSizeMode.StretchImage )
                 {
                     float left = t.Left;
                     float top = t.Top + Converter.PixelsToInch(finalHeight);
 
-                    if( t.SizeMode == EnumSizeMode.CROP_CENTER )
+                    if( t.SizeMode == EnumSizeMode.CenterImage )
                     {
                         float wDiff = (w - finalWidth) / 2f;
                         left += Converter.PixelsToInch(wDiff);
@@ -868,9 +868,9 @@ namespace Core.Rpt.Print
                 if (targetWidth > w)
                 {
                     diffWidth = targetWidth - w;
-                    // CROP_NOALIGN keeps the top-left corner. The other crop modes take the centre
+                    // Normal keeps the top-left corner. The other crop modes take the centre
                     // of the overflow.
-                    if (t.SizeMode != EnumSizeMode.CROP_NOALIGN)
+                    if (t.SizeMode != EnumSizeMode.Normal)
                     {
                         x = diffWidth / 2;
                     }
@@ -881,7 +881,7 @@ namespace Core.Rpt.Print
                 if (targetHeight > h)
                 {
                     diffHeight = targetHeight - h;
-                    if (t.SizeMode != EnumSizeMode.CROP_NOALIGN)
+                    if (t.SizeMode != EnumSizeMode.Normal)
                     {
                         y = diffHeight / 2;
                     }
@@ -1234,9 +1234,9 @@ namespace Core.Rpt.Print
         #endregion
         public bool Render(string cultureName, string profileCode)
         {
-            // This static setting affects every iText Document in the process, not just this
-            // renderer.
-            Document.Compress = true;
+            // Compression is a static setting of every iText Document in the process; iTextSharp.LGPLv2.Core
+            // holds Document.Compress fixed at true (a static readonly field), which is what this set.
+            // Document.Compress = true;
             _pages.Clear();
             int pageNum = 0;
             if (TopSection != null)
@@ -1606,10 +1606,10 @@ namespace Core.Rpt.Print
                     _imagesToRemove.Add(picFile);
                 }
                 /*
-                 * We're going to force the image to be stretched, so set the EnumSizeMode to EnumSizeMode.STRETCH_BESTFIT and draw it
+                 * We're going to force the image to be stretched, so set the EnumSizeMode to EnumSizeMode.StretchImage and draw it
                  * to the page using the margins to determine the total area with borders.
                  */
-                t.SizeMode = EnumSizeMode.STRETCH_BESTFIT;
+                t.SizeMode = EnumSizeMode.StretchImage;
                 t.DrawBorder = true;
 
                 // A scale of -1 fits the image within the margins, keeping its aspect ratio. Any

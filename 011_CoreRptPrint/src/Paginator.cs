@@ -267,10 +267,10 @@ namespace Core.Rpt.Print
             // Page number 0 means no page exists yet. Page 1 with no page pending means the first
             // page is still being filled.
             var firstPage = _currentPageNumber == 0 || (_currentPageNumber == 1 && !_newPage);
-            // && binds tighter than ||, so this is true on the first page for FirstPageOnly and on
-            // every page for All.
-            var isLetterHead = firstPage && _report.LetterHeadOption == LetterHeadEnum.FirstPageOnly ||
-                               _report.LetterHeadOption == LetterHeadEnum.All;
+            // && binds tighter than ||, so this is true on the first page for PageOneLetterHead and on
+            // every page for LetterHead.
+            var isLetterHead = firstPage && _report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead ||
+                               _report.LetterHeadOption == LetterHeadEnum.LetterHead;
             if (_newPage)
             {
                 // when it is being PagifySinglePage and header is suppressed, 
@@ -285,9 +285,9 @@ namespace Core.Rpt.Print
                     {
                         // A suppressed first-page header still reserves its height under any
                         // letterhead option, which leaves the space for the letterhead. The report
-                        // header does so only with LetterHeadEnum.All.
+                        // header does so only with LetterHeadEnum.LetterHead.
                         if (!suppressHeader ||
-                            _report.LetterHeadOption != LetterHeadEnum.None)
+                            _report.LetterHeadOption != LetterHeadEnum.Plain)
                         {
                             _reservedSpaceTop += _firstPageHeader.Height;
                         }
@@ -295,7 +295,7 @@ namespace Core.Rpt.Print
                     else if (_reportHeader != null)
                     {
                         if (!suppressHeader ||
-                            _report.LetterHeadOption == LetterHeadEnum.All)
+                            _report.LetterHeadOption == LetterHeadEnum.LetterHead)
                         {
                             _reservedSpaceTop += _reportHeader.Height;
                         }
@@ -339,7 +339,7 @@ namespace Core.Rpt.Print
                         _currentPageNumber++;
 
                     _currentPage = new Page();
-                    if (_coreState.IsAvailable(AvailableEnum.DemoWatermark))
+                    if (_coreState.IsAvailable(AvailableEnum.ReportDemoWatermark))
                     {
                         GenerateDemoWatermark();
                     }
@@ -659,8 +659,8 @@ namespace Core.Rpt.Print
         {
             return sec.Name == "SECTION_HEADER" &&
                    sec.SuppressWLetterhead &&
-                   (_report.LetterHeadOption == LetterHeadEnum.All ||
-                    _report.LetterHeadOption == LetterHeadEnum.FirstPageOnly && _currentPageNumber == 1);
+                   (_report.LetterHeadOption == LetterHeadEnum.LetterHead ||
+                    _report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead && _currentPageNumber == 1);
         }
 
         /// <summary>
@@ -849,19 +849,19 @@ namespace Core.Rpt.Print
                 if (!suppressHeader)
                 {
                     // The first-page header is printed only when no letterhead is used. The report
-                    // header is printed on later pages unless letterhead is All, and on page 1
+                    // header is printed on later pages unless letterhead is LetterHead, and on page 1
                     // only without letterhead.
                     if (_currentPageNumber == 1 && _firstPageHeader != null &&
-                        _report.LetterHeadOption == LetterHeadEnum.None)
+                        _report.LetterHeadOption == LetterHeadEnum.Plain)
                     {
                         _firstPageHeader.Top = _report.TopMargin;
                         AddHeaderOrFooterChildren(_firstPageHeader, true, false);
                     }
                     else if (_reportHeader != null && ((_currentPageNumber > 1 &&
-                                                        (_report.LetterHeadOption == LetterHeadEnum.None ||
-                                                         _report.LetterHeadOption == LetterHeadEnum.FirstPageOnly)) ||
+                                                        (_report.LetterHeadOption == LetterHeadEnum.Plain ||
+                                                         _report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead)) ||
                                                        (_currentPageNumber == 1 &&
-                                                        (_report.LetterHeadOption == LetterHeadEnum.None))))
+                                                        (_report.LetterHeadOption == LetterHeadEnum.Plain))))
                     {
 
                         _reportHeader.Top = _report.TopMargin;
@@ -870,8 +870,8 @@ namespace Core.Rpt.Print
                 }
                 else if (_sectionPgHeader != null)
                 {
-                    if ((_report.LetterHeadOption == LetterHeadEnum.None ||
-                         (_report.LetterHeadOption == LetterHeadEnum.FirstPageOnly && _currentPageNumber != 1)))
+                    if ((_report.LetterHeadOption == LetterHeadEnum.Plain ||
+                         (_report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead && _currentPageNumber != 1)))
                     {
                         _sectionPgHeader.Top = _report.TopMargin;
                         AddHeaderOrFooterChildren(_sectionPgHeader, true, true);
@@ -1003,8 +1003,8 @@ namespace Core.Rpt.Print
         private float AddSectionHeaderTokens(Section sec, float top, bool add)
         {
             float h = 0;
-            var suppLetterHead = _report.LetterHeadOption == LetterHeadEnum.All ||
-                                 (_report.LetterHeadOption == LetterHeadEnum.FirstPageOnly && _currentPageNumber == 1);
+            var suppLetterHead = _report.LetterHeadOption == LetterHeadEnum.LetterHead ||
+                                 (_report.LetterHeadOption == LetterHeadEnum.PageOneLetterHead && _currentPageNumber == 1);
             // A heading marked SuppressWLetterhead is skipped on pages where letterhead applies.
             if (sec != null && (!sec.SuppressWLetterhead || !suppLetterHead))
             {

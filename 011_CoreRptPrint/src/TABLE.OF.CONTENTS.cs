@@ -92,25 +92,25 @@ namespace Core.Rpt.Print {
                 if( pg.NumTokens == 0 ) {
 
                     //Create Top Tcontets Title Toknes
-                    TextToken t = CreateTextToken( 0.55F , 0.25F , 0.6162F , _pageWidth - 0.5F , Core.Data.Res.RS.REP_PRINT_TOC , WrapStyle.DOTS , HEADER_FONT , TextAlign.BEGIN );
-                    LineToken ln = CreateLineToken( LineDirection.HORIZONTAL , 0.005F , 0.005F , 7.73F , DESC_1_LEFT , 1.08F );
+                    TextToken t = CreateTextToken( 0.55F , 0.25F , 0.6162F , _pageWidth - 0.5F , Core.Data.Res.RS.REP_PRINT_TOC , WrapStyle.Chop , HEADER_FONT , TextAlign.Left );
+                    LineToken ln = CreateLineToken( LineDirection.Horizontal , 0.005F , 0.005F , 7.73F , DESC_1_LEFT , 1.08F );
                     pg.AddToken( t , "", _pages.ColorTable , _pages.FontTable , cultureName );
                     pg.AddToken( ln , "", _pages.ColorTable , _pages.FontTable , cultureName );
 
                     //Create Bottom Totken P.N Record - Page Number
-                    t = CreateTextToken( _footerTop +0.135F , FOOTER_PN_LEFT , 0F , 4.083F , "" , WrapStyle.DOTS , CONTENTS_FONT , TextAlign.CENTER );
+                    t = CreateTextToken( _footerTop +0.135F , FOOTER_PN_LEFT , 0F , 4.083F , "" , WrapStyle.Chop , CONTENTS_FONT , TextAlign.Center );
                     // A price list in the record makes the footer show the price list plus a long
                     // date; otherwise a short date is shown.
                     if( priceList.Length > 0 ) {
                         t.CurrentValue = priceList + " - " +
-                        PrintHelper.GetDateString( DateTime.Now , DateFormat.MMMM_DAY_COMMA_YEAR , cultureName );
+                        PrintHelper.GetDateString( DateTime.Now , DateFormat.TEXT_MONTH_DD_YYYY , cultureName );
                     }
                     else {
-                        t.CurrentValue = PrintHelper.GetDateString( DateTime.Now , DateFormat.DAY_MMDDYY , cultureName );
+                        t.CurrentValue = PrintHelper.GetDateString( DateTime.Now , DateFormat.MM_DD_YY_SLASH_SEPERATED , cultureName );
                     }
                     pg.AddToken( t , "" , _pages.ColorTable , _pages.FontTable , cultureName );
 
-                    t = CreateTextToken( _footerTop +0.135F , FOOTER_PN_LEFT , 0F , 0.5100F , "" , WrapStyle.DOTS , CONTENTS_FONT_BOLD , TextAlign.CENTER );
+                    t = CreateTextToken( _footerTop +0.135F , FOOTER_PN_LEFT , 0F , 0.5100F , "" , WrapStyle.Chop , CONTENTS_FONT_BOLD , TextAlign.Center );
                     // The page marker is one "i" per page, so the third page gets "iii".
                     int tempPageCount = _pages.Count + 1;
                     for( int a = 0 ; a < tempPageCount ; a++ ) {
@@ -143,14 +143,14 @@ namespace Core.Rpt.Print {
                         top = 1.24F;
                         // The vertical divider is drawn only once per page, when the right column
                         // starts.
-                        LineToken ln0 = CreateLineToken( LineDirection.VERTICAL , 0.005F , _pageHeight - top , 0.005F , LINE_LEFT , 1.175F );
+                        LineToken ln0 = CreateLineToken( LineDirection.Vertical , 0.005F , _pageHeight - top , 0.005F , LINE_LEFT , 1.175F );
                         pg.AddToken( ln0 , "" , _pages.ColorTable , _pages.FontTable , cultureName );
                     }
                 }
 
-                TextToken t0 = CreateContentEntryToken( top , desc_left , DESC_WIDTH , description , TextAlign.END );
-                TextToken t1 = CreateContentEntryToken( top , cat_left , CAT_OR_PAGE_WIDTH , code , TextAlign.END );
-                TextToken t2 = CreateContentEntryToken( top , page_left , CAT_OR_PAGE_WIDTH , tc._pageNumber.ToString() , TextAlign.CENTER );
+                TextToken t0 = CreateContentEntryToken( top , desc_left , DESC_WIDTH , description , TextAlign.Right );
+                TextToken t1 = CreateContentEntryToken( top , cat_left , CAT_OR_PAGE_WIDTH , code , TextAlign.Right );
+                TextToken t2 = CreateContentEntryToken( top , page_left , CAT_OR_PAGE_WIDTH , tc._pageNumber.ToString() , TextAlign.Center );
 
                 // Each row takes its own height plus a 0.1 inch gap, 0.266 inches in all.
                 top += TOK_HEIGHT + 0.1F;
@@ -166,7 +166,7 @@ namespace Core.Rpt.Print {
 
         [NotNull]
         private static TextToken CreateContentEntryToken( float top , float left , float width , [NotNull] String value , TextAlign align ) {
-            return CreateTextToken( top , left , TOK_HEIGHT , width , value , WrapStyle.DOTS , CONTENTS_FONT , align );
+            return CreateTextToken( top , left , TOK_HEIGHT , width , value , WrapStyle.Chop , CONTENTS_FONT , align );
         }
         [NotNull]
         private static TextToken CreateTextToken( float top , float left , float height , float width , [NotNull] String value ,

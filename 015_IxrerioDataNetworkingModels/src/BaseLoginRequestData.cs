@@ -61,6 +61,9 @@ namespace Ixrerio.Data.NetworkingModels
         /// </summary>
         public iOSCertOptions CertOption { get; set; }
 
+        // Named by Shared (281's SignInModel): the instance types the client works with.
+        public List<Core.Sys.InstanceType> SupportedInstanceTypes { get; set; }
+
         /// <summary>
         /// Notification types the client wants pushed.  Useful for targeting specific things like smart object changes per instance.  Server will 
         /// also use this to send only push notifications the client needs

@@ -119,6 +119,9 @@ namespace Ixrerio.Data.NetworkingModels
 
         // Named by 260, 262 and 039, which no version of the enum held; added at the end, no number moved.
         // No error code given: the same value as NoError.
-        None = NoError
+        None = NoError,
+        // Named by 281 (Shared's ProjectStatusModel: a throttled project lock counts as an ownership change), which no
+        // version of the enum held; added at the end, no number moved.
+        LockTrottled = 2003
     }
 }

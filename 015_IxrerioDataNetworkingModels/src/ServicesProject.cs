@@ -52,5 +52,8 @@ namespace Ixrerio.Data.NetworkingModels
         public string TypeOfLossCode { get; set; }
         public string TypeOfLossDescription { get; set; }
         public string Notes { get; set; }
+        // Named by Shared's ProjectListItem (281), which reads them from the server's project.
+        public int CurrencyID { get; set; }
+        public JSONDate AppointmentDate { get; set; }
     }
 }

@@ -77,7 +77,7 @@ namespace Core.UI.Extended {
             };
             // The code is the store key, so saving under an existing code replaces that template.
             // A false result only shows an error; the dialog still closes with OK.
-            if(!CoreState.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.NOTETEMPLATEDOC, noteTemplateDoc.Code, null, noteTemplateDoc)) {
+            if(!CoreState.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.NoteTemplate, noteTemplateDoc.Code, null, noteTemplateDoc)) {
                 MessageBox.SeriousError(this, RS.SAVE_NOTE_TEMPLATES_FAILED, null);
             }
         }

@@ -6,7 +6,7 @@ using System.IO;
 using System.Reflection;
 using System.Security.Permissions;
 using System.Windows.Forms;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Data.Res;
 using Core.MP;
 using Core.MP.Model;
@@ -989,13 +989,13 @@ namespace Core.UI.Extended
 
                 case CalcBoxFormat.Rate:
                 {
-                    _calcEdit.Format = OldNBFormat.GenRate;
+                    _calcEdit.Format = OldNBFormat.Rate;
                     break;
                 }
 
                 case CalcBoxFormat.Number:
                 {
-                    _calcEdit.Format = OldNBFormat.FixedPt;
+                    _calcEdit.Format = OldNBFormat.Number;
                     break;
                 }
             }
@@ -1144,7 +1144,7 @@ namespace Core.UI.Extended
                 }
                 else if (Format != CalcBoxFormat.Text)
                 {
-                    cm.Handler = new EvalHandler(EvaluatorFlags.Runtime);
+                    cm.Handler = new EvalHandler(EvaluatorFlags.NoFlags);
                 }
 
                 if (_varButtons != null)

@@ -7,7 +7,6 @@ using Core.MP;
 using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.Sys;
-using Core.UI.Extended.CustomControls;
 using Telerik.Windows.Controls;
 
 namespace Core.UI.Extended
@@ -343,7 +342,7 @@ namespace Core.UI.Extended
                 // The presenter's limits are whole percent figures, so they are scaled to
                 // fractions here. For example, a MaxValue of 50 means 50% and becomes 0.50 on the
                 // number box.
-                if (NumberBoxFormat.PERCENT == _numberBox.Format) //NumberBox min/max values are actually in pct forms as well (ex. 50 = 50%, not 0.50)
+                if (NumberBoxFormat.Percent == _numberBox.Format) //NumberBox min/max values are actually in pct forms as well (ex. 50 = 50%, not 0.50)
                 {
                     _numberBox.MinValue /= 100;
                     _numberBox.MaxValue /= 100;
@@ -370,14 +369,14 @@ namespace Core.UI.Extended
         {
             switch (_presenter.Format)
             {
-                case CalcBoxFormat.CURRENCY:
-                    _numberBox.Format = NumberBoxFormat.CURRENCY;
+                case CalcBoxFormat.Currency:
+                    _numberBox.Format = NumberBoxFormat.Currency;
                     break;
-                case CalcBoxFormat.PERCENT:
-                    _numberBox.Format = NumberBoxFormat.PERCENT;
+                case CalcBoxFormat.Rate:
+                    _numberBox.Format = NumberBoxFormat.Percent;
                     break;
-                case CalcBoxFormat.DECIMAL:
-                    _numberBox.Format = NumberBoxFormat.DECIMAL;
+                case CalcBoxFormat.Number:
+                    _numberBox.Format = NumberBoxFormat.Number;
                     break;
                 default: //Other
                     _isNumeric = false;

@@ -11,7 +11,7 @@ using Core.Sys;
 using Core.Sys.Drawing;
 using Core.Sys.Extensions;
 using Core.Win32;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 
 namespace Core.UI.Extended
 {

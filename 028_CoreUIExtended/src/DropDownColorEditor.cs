@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using Core.Win32;
 using Core.Win32.Enumerations;
-using Core.Win32.Structures;
+using static Core.Win32.Structures;
 
 namespace Core.UI.Extended
 {

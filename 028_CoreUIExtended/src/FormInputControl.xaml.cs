@@ -1,5 +1,4 @@
 using Core.Sys;
-using Core.UI.Ext;
 using System;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
@@ -24,21 +23,21 @@ namespace Core.UI.Extended
         /// <summary>
         /// Defaults to 32767, the same default the TextBox MaxLength binding would otherwise lose.
         /// </summary>
-        private static readonly DependencyProperty MaxLengthProperty = DependencyProperty.Register("MaxLength", typeof(int), ControlType, new PropertyMetadata(32767));
+        public static readonly DependencyProperty MaxLengthProperty = DependencyProperty.Register("MaxLength", typeof(int), ControlType, new PropertyMetadata(32767));
 
-        private static readonly DependencyProperty IsValidProperty = DependencyProperty.Register("IsValid", typeof(bool), ControlType, new FrameworkPropertyMetadata(true));
+        public static readonly DependencyProperty IsValidProperty = DependencyProperty.Register("IsValid", typeof(bool), ControlType, new FrameworkPropertyMetadata(true));
 
         private static readonly DependencyProperty TextProperty = DependencyProperty.Register("Text", typeof(string), typeof(FormInputControl), new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, TextChanged));
 
-        private static readonly DependencyProperty ErrorTextProperty = DependencyProperty.Register("ErrorText", typeof(string), ControlType, new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnErrorTextChanged));
+        public static readonly DependencyProperty ErrorTextProperty = DependencyProperty.Register("ErrorText", typeof(string), ControlType, new FrameworkPropertyMetadata(string.Empty, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnErrorTextChanged));
 
         private static readonly DependencyProperty IsDarkProperty = DependencyProperty.Register("IsDark", typeof(bool), ControlType, new PropertyMetadata(true));
 
         private static readonly DependencyProperty IsHeaderProperty = DependencyProperty.Register("IsHeader", typeof(bool), ControlType, new PropertyMetadata(false));
 
-        private static readonly DependencyProperty IsPasswordProperty = DependencyProperty.Register("IsPassword", typeof(bool), ControlType, null);
+        public static readonly DependencyProperty IsPasswordProperty = DependencyProperty.Register("IsPassword", typeof(bool), ControlType, null);
 
-        private static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), ControlType, new UIPropertyMetadata(null));
+        public static readonly DependencyProperty LabelProperty = DependencyProperty.Register("Label", typeof(string), ControlType, new UIPropertyMetadata(null));
 
         private bool _hasText;
 

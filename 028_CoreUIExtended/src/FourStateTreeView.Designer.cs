@@ -35,7 +35,7 @@ namespace Core.UI.Extended
         {
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FourStateTreeView));
-            this._treeView = new Core.UI.Extended.NoFlickerTreeView();
+            this._treeView = new Core.UI.NoFlickerTreeView();
             this._imageListIcons = new System.Windows.Forms.ImageList(this.components);
             this.SuspendLayout();
             // 

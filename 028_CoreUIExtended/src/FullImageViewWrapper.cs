@@ -1,4 +1,3 @@
-using Core.MP.View.Base;
 using Core.MP.Model;
 using Core.MP.Presenter;
 

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Xceed.Editors;
 using Core.UI;
-using Core.UI.Controls;
 
 namespace Core.UI.Extended
 {

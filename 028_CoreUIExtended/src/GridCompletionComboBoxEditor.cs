@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Xceed.Editors;
 using Xceed.Grid.Editors;
-using Core.UI.Controls;
 
 namespace Core.UI.Extended
 {

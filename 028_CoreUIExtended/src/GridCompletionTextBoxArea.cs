@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Xceed.Editors;
 using Xceed.Grid.Editors;
-using Core.UI.Controls;
 
 namespace Core.UI.Extended
 {

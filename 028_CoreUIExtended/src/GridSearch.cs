@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Core.UI;
-using Core.UI.Controls;
 using Core.Data.Res;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Columns;
@@ -297,7 +296,7 @@ namespace Core.UI.Extended
 
                         // The row is focused for any match, but the column only if it can be
                         // selected.
-                        if (col.IsOption(ColumnOptions.Selectable))
+                        if (col.IsOption(ColumnOptions.CanFocused))
                         {
                             _gridView.FocusedColumn = col;
                         }

@@ -112,7 +112,7 @@ namespace Core.UI.Extended
                 {
                     if (DateTime.TryParse(this.FilterValue, out dt))
                     {
-                        value = new XWDateTime(dt, SaveFormat.UTC);
+                        value = new XWDateTime(dt, SaveFormat.Utc);
                     }
                     else
                     {
@@ -149,6 +149,7 @@ namespace Core.UI.Extended
         }
     }
 
+#if false // Its XAML (GridSearchBar.xaml: the search text box and its erase button) is not in the tree.
     public partial class GridSearchBar : ControlBase
     {
         private GridRowContainsFilterDescriptor _customFilterDescriptor;
@@ -208,4 +209,5 @@ namespace Core.UI.Extended
             set { SetValue(RadGridViewProperty, value); }
         }
     }
+#endif
 }

@@ -3,7 +3,6 @@ using Core.Data;
 using Core.Data.Res;
 using Core.MP.Presenter;
 using Core.Sys;
-using Core.UI.Language;
 using Telerik.Windows.Controls;
 using System.Windows;
 using System.Windows.Input;

@@ -12,7 +12,7 @@ using Telerik.Windows.Controls;
 
 namespace Core.UI.Extended
 {
-    public partial class OptionEditorView : ControlBase, IViewControl<OptionEditorPresenter, OptionEditorModel>
+    public partial class OptionEditorView : ControlBase, Core.Sys.IViewControl<OptionEditorPresenter, OptionEditorModel>
     {
         private string _selectedName = "";
 

@@ -58,9 +58,9 @@ namespace Core.UI.Extended
 					System.Windows.Forms.TextBox box = (System.Windows.Forms.TextBox)_controlToGetFocus;
 					box.SelectAll();
 				}
-				else if( _controlToGetFocus is Core.UI.WPF.SmartField )
+				else if( _controlToGetFocus is SmartField )
 				{
-					Core.UI.WPF.SmartField sf = (Core.UI.WPF.SmartField)_controlToGetFocus;
+					SmartField sf = (SmartField)_controlToGetFocus;
 					sf.TextBox.SelectAll();
 				}
 

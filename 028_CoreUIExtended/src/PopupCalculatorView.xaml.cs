@@ -1,13 +1,11 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Core.Data.ActionModel;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.Sys;
 using Core.UI.WPF;
-using Core.UI.WPF.Navigation;
 
 namespace Core.UI.Extended
 {

@@ -553,7 +553,7 @@ namespace Core.UI.Extended
       // The incoming value passes through SysConvert.MleAndHtmlToRtf before it is set as RTF.
       // Reading the property back therefore gives the editor's RTF, not the string that was
       // assigned.
-      set => RtfEditor.Rtf = Core.Sys.SysConvert.MleAndHtmlToRtf(value);
+      set => RtfEditor.Rtf = Core.Sys.SysConvert.MleAndHtmlToRtf(value).InCaseOfFailure(() => "");
     }
 
     [Description("Changes visible state of Save toolbar button")]
@@ -852,7 +852,7 @@ namespace Core.UI.Extended
           // The user is asked again for as long as the entered code already exists. Answering No
           // abandons the save without calling AddOrUpdateNote. The result of the re-shown dialog
           // is not checked.
-          while (_coreState.CoreTables.InstanceData.Exists(InstanceDataType.NOTE_TEMPLATES_BIT, f.Code))
+          while (_coreState.CoreTables.InstanceData.Exists(InstanceDataType.NoteTemplate, f.Code))
           {
             if (MessageBoxOld.YesNoQuestion(this, RS.CORE_UI_EXTENDED_DUPLICATE_NOTE_TEMPLATE(f.Code), MessageBoxDefaultButton.Button1) == DialogResult.Yes)
             {

@@ -189,15 +189,15 @@ namespace Core.UI.Extended
 	  }
 	  else
 	  {
-		if (!this.CoreState.IsAvailable(AvailableEnum.LanguageFrench))
+		if (!this.CoreState.IsAvailable(AvailableEnum.French))
 		{
 		  menuItemFrench.Visible = false;
 		}
-		if (!this.CoreState.IsAvailable(AvailableEnum.LanguageSpanish))
+		if (!this.CoreState.IsAvailable(AvailableEnum.Spanish))
 		{
 		  menuItemSpanish.Visible = false;
 		}
-		if (!this.CoreState.IsAvailable(AvailableEnum.LanguageDutch))
+		if (!this.CoreState.IsAvailable(AvailableEnum.Dutch))
 		{
 		  menuItemDutch.Visible = false;
 		}

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using System;
-using Core.MP.SOTI;
-using Core.MP.Operation.SOTI;
 using System.Drawing;
 
 namespace Core.UI.Extended

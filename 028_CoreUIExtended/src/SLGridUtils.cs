@@ -20,7 +20,7 @@ namespace Core.UI.Extended
         /// Evaluated once per process, so installing or removing Excel while the app runs is not
         /// seen until restart.
         /// </summary>
-        public static readonly bool ExcelExists = Core.Sys.Registry.DoesPathExist(RegistryRootEnum.CLASSES_ROOT, @"software\classes\Excel.Application");
+        public static readonly bool ExcelExists = Core.Sys.Registry.DoesPathExist(RegistryRootEnum.ClassesRoot, @"software\classes\Excel.Application");
 
         public static bool SendToExcel([CanBeNull] GridViewDataControl view, bool unbound = false, List<string> alwaysExportColumns = null, List<string> neverExportColumns = null)
         {
@@ -58,7 +58,7 @@ namespace Core.UI.Extended
         {            
             if (!ExcelExists)
             {
-                MessageBox.Warning(null, RS.EXCEL_NOT_FOUND);
+                MessageBoxOld.Warning(null, RS.EXCEL_NOT_FOUND);
                 return false;
             }
             if (view == null)
@@ -221,7 +221,7 @@ namespace Core.UI.Extended
             catch (Exception ex)
             {
                 string mes = RS.CUI_EXCEL_EROR(ex.Message);
-                MessageBox.Warning(null, mes);
+                MessageBoxOld.Warning(null, mes);
                 return false;
             }
             finally

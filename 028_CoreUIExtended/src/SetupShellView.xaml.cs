@@ -4,7 +4,6 @@ using System.Windows.Input;
 using Core.MP.Presenter;
 using Core.MP.Model;
 using Core.Sys;
-using Core.UI.Controls;
 using Core.Win32;
 using Telerik.Windows.Controls;
 

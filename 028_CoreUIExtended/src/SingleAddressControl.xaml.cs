@@ -216,7 +216,7 @@ public partial class SingleAddressControl : ControlBase, INotifyPropertyChanged 
         OnValidationErrorDelegate = OnValidationError;
         // handledEventsToo is true, so errors are recorded even when an inner control marks the
         // event handled.
-        AddHandler(Validation.ErrorEvent, OnValidationErrorDelegate, true);
+        AddHandler(System.Windows.Controls.Validation.ErrorEvent, OnValidationErrorDelegate, true);
     }
 
     // Binded from Country Combo
@@ -306,9 +306,9 @@ public partial class SingleAddressControl : ControlBase, INotifyPropertyChanged 
             return;
         }
 
-        var isError = Validation.GetHasError(source);
+        var isError = System.Windows.Controls.Validation.GetHasError(source);
         string errorText = string.Empty;
-        var errors = Validation.GetErrors(source);
+        var errors = System.Windows.Controls.Validation.GetErrors(source);
         var error = errors.FirstOrDefault();
 
         if (isError && error != null) {
@@ -349,7 +349,7 @@ public partial class SingleAddressControl : ControlBase, INotifyPropertyChanged 
 
         // Anything other than a KeyValuePair<CountryType, string>, or an empty selection, resolves
         // to None, which keeps the current template.
-        var country = CountryType.None;
+        var country = CountryType.UNKNOWN;
 
         if (e.AddedItems.Count > 0) {
             object item = e.AddedItems[0];
@@ -457,7 +457,7 @@ public partial class SingleAddressControl : ControlBase, INotifyPropertyChanged 
     public override void CleanUpControl() {
         // Removes the handler added in the constructor so the delegate no longer keeps this
         // control referenced.
-        RemoveHandler(Validation.ErrorEvent, OnValidationErrorDelegate);
+        RemoveHandler(System.Windows.Controls.Validation.ErrorEvent, OnValidationErrorDelegate);
         OnValidationErrorDelegate = null;
         StateLostFocus = null;
 
@@ -478,9 +478,9 @@ public partial class SingleAddressControl : ControlBase, INotifyPropertyChanged 
         // Layouts that put the postcode before the city are checked in that order. All others go
         // street, city, state, postcode.
         switch (address.Country) {
-            case CountryType.Netherlands:
-            case CountryType.European_Non_Spain:
-            case CountryType.Spain:
+            case CountryType.NETHERLANDS:
+            case CountryType.BELGIUM: case CountryType.DENMARK: case CountryType.SWITZERLAND: case CountryType.AUSTRIA: case CountryType.FINLAND: // the other European countries (European_Non_Spain)
+            case CountryType.SPAIN:
                 if (street) {
                     fieldName = "_street1";
                     break;
@@ -579,31 +579,31 @@ public partial class SingleAddressControl : ControlBase, INotifyPropertyChanged 
         // Countries with no case return early, so the template in use stays unchanged.
         switch (country) {
             case CountryType.UK:
-            case CountryType.Ireland:
+            case CountryType.IRELAND:
                 templateName = "AddressUK";
                 break;
             case CountryType.USA:
                 templateName = "AddressUSA";
                 break;
-            case CountryType.Canada:
+            case CountryType.CANADA:
                 templateName = "AddressCanada";
                 break;
-            case CountryType.Netherlands:
+            case CountryType.NETHERLANDS:
                 templateName = "AddressNetherlands";
                 break;
-            case CountryType.European_Non_Spain:
-            case CountryType.Spain:
-            case CountryType.France:
-            case CountryType.Germany:
+            case CountryType.BELGIUM: case CountryType.DENMARK: case CountryType.SWITZERLAND: case CountryType.AUSTRIA: case CountryType.FINLAND: // the other European countries (European_Non_Spain)
+            case CountryType.SPAIN:
+            case CountryType.FRANCE:
+            case CountryType.GERMANY:
                 templateName = "AddressEuropeGeneric";
                 break;
-            case CountryType.Brazil:
+            case CountryType.BRAZIL:
                 templateName = "AddressBrazil";
                 break;
-            case CountryType.Australia:
+            case CountryType.AUSTRALIA:
                 templateName = "AddressAustralia";
                 break;
-            case CountryType.NewZealand:
+            case CountryType.NEW_ZEALAND:
                 templateName = "AddressNewZealand";
                 break;
             default:

@@ -19,7 +19,6 @@ using Core.UI.Reporting;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.Data;
 using Telerik.Windows.DragDrop;
 using DragEventArgs = Telerik.Windows.DragDrop.DragEventArgs;
@@ -135,7 +134,7 @@ namespace Core.UI.Extended
         /// <summary>
         /// Sets the print column sizing strategy
         /// </summary>
-        [DefaultValue(ColScaleTypes.FillWidthToPageWidth)]
+        [DefaultValue(ColScaleTypes.Grid)]
         public ColScaleTypes PrintColScaling
         {
             get
@@ -554,22 +553,22 @@ namespace Core.UI.Extended
         {
             switch (_presenter.SmartListTheme)
             {
-                case SmartListModel.Themes.BlackTheme:
+                case SmartListModel.Themes.OfficeBlack:
                     _dataGrid.SetValue(StyleManager.ThemeProperty, new Office_BlackTheme());
                     break;
-                case SmartListModel.Themes.BlueTheme:
+                case SmartListModel.Themes.OfficeBlue:
                     _dataGrid.SetValue(StyleManager.ThemeProperty, new Office_BlueTheme());
                     break;
-                case SmartListModel.Themes.SilverTheme:
+                case SmartListModel.Themes.OfficeSilver:
                     _dataGrid.SetValue(StyleManager.ThemeProperty, new Office_SilverTheme());
                     break;
-                case SmartListModel.Themes.VistaTheme:
+                case SmartListModel.Themes.Vista:
                     _dataGrid.SetValue(StyleManager.ThemeProperty, new VistaTheme());
                     break;
-                case SmartListModel.Themes.TransparentTheme:
+                case SmartListModel.Themes.Transparent:
                     _dataGrid.SetValue(StyleManager.ThemeProperty, new TransparentTheme());
                     break;
-                case SmartListModel.Themes.Windows7Theme:
+                case SmartListModel.Themes.Windows7:
                     _dataGrid.SetValue(StyleManager.ThemeProperty, new Windows7Theme());
                     break;
                 default:
@@ -975,7 +974,7 @@ namespace Core.UI.Extended
                 {
                     if (_dataGrid.SelectedItems.Contains(row.Item))
                     {
-                        var _offItems = _dataGrid.SelectedItems.Where(item => item != row.Item).ToList();
+                        var _offItems = _dataGrid.SelectedItems.Cast<object>().Where(item => item != row.Item).ToList();
 
                         _dataGrid.CurrentItem = row.Item;
                         foreach (var item in _offItems)
@@ -2185,7 +2184,7 @@ namespace Core.UI.Extended
         {
             // The dialog defaults to Cancel, and any result other than Yes or No is reported as
             // Cancel.
-            var result = MessageBox.Show(question, string.Empty, MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Cancel);
+            var result = System.Windows.MessageBox.Show(question, string.Empty, MessageBoxButton.YesNoCancel, MessageBoxImage.Question, MessageBoxResult.Cancel);
             switch (result)
             {
                 case MessageBoxResult.Yes:

@@ -54,7 +54,7 @@ namespace Core.UI.Extended
             "Format",
             typeof(NumberBoxFormat),
             typeof(XactCountUpDown),
-            new PropertyMetadata(NumberBoxFormat.Decimal, OnFormatChanged));
+            new PropertyMetadata(NumberBoxFormat.Number, OnFormatChanged));
 
         public static readonly DependencyProperty ConstrainInputRealTimeProperty = DependencyProperty.Register(
             "ConstrainInputRealTime",

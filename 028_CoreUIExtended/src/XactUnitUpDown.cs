@@ -73,7 +73,7 @@ namespace Core.UI.Extended
 
         public static readonly DependencyProperty UnitProperty = DependencyProperty.Register(
             "Unit", typeof(SketchDimensionUnit), typeof(XactUnitUpDown),
-            new PropertyMetadata(SketchDimensionUnit.Inches, UnitPropertyCallback));
+            new PropertyMetadata(SketchDimensionUnit.Inch, UnitPropertyCallback));
 
         /// <summary>
         /// A unit change only re-formats the text for the new unit; Value, in sketch units, is not

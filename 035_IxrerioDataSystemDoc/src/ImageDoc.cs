@@ -191,6 +191,31 @@ namespace Ixrerio.Data.SystemDoc
 		{
 			RemoveXssFile( ATTR_ICON_IMAGE );
 		}
+		// Named by Shared (its estimate conversion) and Shared.Project's photo models: the thumbnail's cloud file
+		// name, as SetImageFile does for the image.
+		public void SetThumbnailImageFile( string fileName )
+		{
+			SetXssGraphic( ATTR_ICON_IMAGE, fileName );
+		}
+		// Named by Shared and Shared.Project (the mobile apps keep a project's images as files in their external
+		// files folder): the image and annotation bytes written there under the given external file ID, as
+		// SetExtImage and SetAnnotationImage write them, and whether their files are there.
+		public void SetMobileImage( string externalPath, byte[] bytes, string extFileID )
+		{
+			Write( ATTR_IMAGE, bytes, "JPG", true, extFileID, externalPath );
+		}
+		public void SetMobileAnnotationImage( string externalPath, byte[] bytes, string extFileID )
+		{
+			Write( ATTR_ANNOTATION_IMAGE, bytes, "PNG", true, extFileID, externalPath );
+		}
+		public bool CanGetMobileImage( string externalPath )
+		{
+			return ExtFileExist( ATTR_IMAGE, externalPath );
+		}
+		public bool CanGetMobileAnnotationImage( string externalPath )
+		{
+			return ExtFileExist( ATTR_ANNOTATION_IMAGE, externalPath );
+		}
 		/// <summary>
 		/// Stores externally supplied bytes as a JPG under the given external file ID.
 		/// </summary>

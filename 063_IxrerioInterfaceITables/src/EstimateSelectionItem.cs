@@ -446,6 +446,13 @@ namespace Ixrerio.Interface.ITables
             set { Write(ATTR_EST_REPORT_PATH, value); }
             }
 
+        // The project's pending mobile action (ProjInfoDoc.MobileUpdateAction); named by Shared's project list.
+        public MobileUpdateAction MobileUpdateAction
+            {
+            get { return (MobileUpdateAction) ReadInt(ATTR_MOBILE_UPDATE_ACTION); }
+            set { Write(ATTR_MOBILE_UPDATE_ACTION, (int) value); }
+            }
+
         public string ValuationId
             {
             get { return ReadString(ATTR_VALUATION_ID); }
@@ -671,6 +678,7 @@ namespace Ixrerio.Interface.ITables
             CheckPointPriceList = doc.Prm.CheckPointPriceList;
             PriceList = doc.Prm.PriceList;
             MobileProjectPath = doc.Info.MobileProjectPath;
+            MobileUpdateAction = doc.Info.MobileUpdateAction;
 
             ClientDoc client = doc.Contacts.Client;
 
@@ -821,6 +829,7 @@ namespace Ixrerio.Interface.ITables
             doc.Info.StatusBeforeCheckedOut = StatusBeforeCheckedOut;
             doc.Info.DateTimeLastSynced = LastTimeSynced;
             doc.Info.MobileProjectPath = MobileProjectPath;
+            doc.Info.MobileUpdateAction = MobileUpdateAction;
             doc.Prm.CheckPointPriceList = CheckPointPriceList;
             doc.Prm.PriceList = PriceList;
 
@@ -1004,6 +1013,7 @@ namespace Ixrerio.Interface.ITables
         private static readonly XMLTag ATTR_PRICE_LIST = XMLTagStrings.GetTag("price_list");
 
         private static readonly XMLTag ATTR_EST_REPORT_PATH = XMLTagStrings.GetTag("est_report_path");
+        private static readonly XMLTag ATTR_MOBILE_UPDATE_ACTION = XMLTagStrings.GetTag("mobile_update_action");
 
         private static readonly XMLTag ATTR_MOBILE_CREATE_ROOF_REQUEST = XMLTagStrings.GetTag("mobile_roof_request");
 

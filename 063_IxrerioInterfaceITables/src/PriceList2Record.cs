@@ -173,7 +173,7 @@ namespace Ixrerio.Interface.ITables
         public override string Note
         {
             get { return (_doc != null) ? _doc.PLInfo.Note : null; }
-            set { Doc.PLInfo.Note = value; }
+            set { Doc.PLInfo.Note = value ?? string.Empty; } // PLInfoDoc.Note takes no null (nor does the doc built in LoadDocFromProperties)
         }
 
         [DataMember]
@@ -316,7 +316,7 @@ namespace Ixrerio.Interface.ITables
             pli.Modified = Modified;
             pli.Currency = CurrencyID;
             pli.Version = Version;
-            pli.Note = Note;
+            pli.Note = Note ?? string.Empty;
             pli.SalesTaxesModified = SalesTaxesModified;
             pli.Flags = Flags;
         }

@@ -26,6 +26,10 @@ namespace Core.Rpt.Data {
       /// <summary>
       /// Print the report to the specified printer, without displaying a progress dialog
       /// </summary>
-      PrintNoUI
+      PrintNoUI,
+
+      // Named by 011 (Core.Rpt.Print), which no version of the enum held; added at the end, no number moved.
+      PDF_LEDGER,
+      PDF_LEDGER_NO_DETAIL
    }
 }

@@ -63,6 +63,7 @@ namespace Core.Data
         /// </summary>
         static BoolEnum _quiet = BoolEnum.Unknown;
         static BoolEnum _silent = BoolEnum.Unknown;
+        static BoolEnum _sync = BoolEnum.Unknown;
         static BoolEnum _isStartedByXiWrapper = BoolEnum.Unknown;
 
         /// <summary>
@@ -598,6 +599,18 @@ namespace Core.Data
                 && Registry.SetRegistryValue(SERVICE_PACK_UPDATE_KEY, "FileToDelete", info.FileToDelete ?? String.Empty);
         }
 
+        // From 001's copy (Shared's SilentSync asks it): the Sync command-line flag, read with the others.
+        public static bool Sync
+        {
+            get
+            {
+                if (_sync == BoolEnum.Unknown)
+                    CheckCommandLine();
+
+                return (_sync == BoolEnum.Yes);
+            }
+        }
+
         public static bool Silent
         {
             get
@@ -683,6 +696,7 @@ namespace Core.Data
             _quiet = XwCommandLine.Contains(ParameterID.Quiet) ? BoolEnum.Yes : BoolEnum.No;
             _silent = XwCommandLine.Contains(ParameterID.Silent) ? BoolEnum.Yes : BoolEnum.No;
             _isStartedByXiWrapper = XwCommandLine.IsStartedByXiWrapper() ? BoolEnum.Yes : BoolEnum.No;
+            _sync = XwCommandLine.Contains(ParameterID.Sync) ? BoolEnum.Yes : BoolEnum.No;
         }
 
         #endregion // Properties

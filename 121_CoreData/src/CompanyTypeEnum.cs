@@ -73,5 +73,8 @@ namespace Core.Data
         Office = 425,
         // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
         Education = 426,
+        // Named by 217 (Core.UI.Reporting's print dialog, which shows no preview page for it), which no version of the
+        // enum held; added at the end, no number moved.
+        TableBrowserDialog = 427,
 	}
 }

@@ -123,8 +123,11 @@ namespace Core.Data
         EstimateWriterID = 113,
         RtfEditorDialogID = 114,
         /// <summary>
-        /// The next free ID is 116.
+        /// The next free ID is 117.
         /// </summary>
         QrFilterID = 115,
+        // Named by 182 (Core.UI.WinForms' StateSmartListUI and SmartListDialog: a dialog with no ID keeps no settings), which no version of the enum held; added at the end, no number moved.
+        VarCountySL = 116,
+        Unknown = -1,
     }
 }

@@ -15,6 +15,8 @@ namespace Core.Data
     {
         None = 0,
         Standard,
-        Pro
+        Pro,
+        // Named by 281 (Shared's UserRightsUtil: the free, limited user), as 001's copy holds it; added at the end, no number moved.
+        Limited = 3
     }
 }

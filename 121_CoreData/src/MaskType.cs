@@ -45,5 +45,9 @@ namespace Core.Data
         PH_NA = PhoneNumber,
         // Named by 281 (Shared's MaskedTextModel: a mask the caller sets) for a member this enum holds under another name; added at the end as the same number, no number moved.
         User = Custom,
+        // Named by 281 (Shared's PhoneModel: the Australian phone mask, used when the state offers AustralianPhoneNumber), which no version of the enum held; added at the end, no number moved (MaskConstants.MaskDefs holds no mask for it).
+        PH_AU = Custom + 1,
+        // Named by 182 (Core.UI.WinForms' SelectionGrid: its search box, which then takes a 500-character mask of the same kind) for the member this enum holds as Default (any characters, "256c"); added at the end as the same number, no number moved.
+        SaneString = Default,
     }
 }

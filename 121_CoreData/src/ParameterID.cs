@@ -50,6 +50,8 @@ namespace Core.Data
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
         FORCE_UI = 36,
         Overwrite = 37,
-        X = 38
+        X = 38,
+        // Named by 281 (Shared's SilentSync, through ApplicationData.Sync), as 001's copy holds it; added at the end, no number moved.
+        Sync = 39
     };
 }

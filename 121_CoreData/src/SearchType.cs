@@ -40,5 +40,7 @@ namespace Core.Data
         XactGuidance = -29,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         None = 0,
+        // Named by 281 (Shared's item entry searches) for a member this enum holds under another name; added at the end as the same number, no number moved.
+        eBay = Ebay,
     };
 }

@@ -1,5 +1,5 @@
 // Written for the build from its callers (109 Core.UI: ColumnEditor, FolderEditor, NoFlickerGroupBox and
-// WaitDisplay draw text and images on device contexts): the gdi32 calls they make, declared as the Windows
+// WaitDisplay draw text and images on device contexts; 011 Core.Rpt.Print's PRINTER reads a printer's device caps): the gdi32 calls they make, declared as the Windows
 // API defines them. Only the members the callers use.
 using System;
 using System.Runtime.InteropServices;
@@ -24,6 +24,9 @@ namespace Core.Win32
 
 		[DllImport("gdi32.dll")]
 		public static extern IntPtr CreateSolidBrush(uint crColor);
+
+		[DllImport("gdi32.dll")]
+		public static extern int GetDeviceCaps(IntPtr hdc, int nIndex);
 
 		[DllImport("gdi32.dll")]
 		public static extern int SetTextColor(IntPtr hdc, int crColor);

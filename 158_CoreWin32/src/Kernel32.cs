@@ -47,5 +47,16 @@ namespace Core.Win32
 		[DllImport("kernel32.dll", SetLastError = true)]
 		[return: MarshalAs(UnmanagedType.Bool)]
 		public static extern bool GlobalMemoryStatusEx([In, Out] MEMORYSTATUSEX lpBuffer);
+
+		// Written for the build from its caller (217's PrinterProperties: the printer's DEVMODE block).
+		[DllImport("kernel32.dll")]
+		public static extern System.IntPtr GlobalLock(System.IntPtr hMem);
+
+		[DllImport("kernel32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool GlobalUnlock(System.IntPtr hMem);
+
+		[DllImport("kernel32.dll")]
+		public static extern System.IntPtr GlobalFree(System.IntPtr hMem);
 	}
 }

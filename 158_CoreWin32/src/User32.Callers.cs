@@ -1,6 +1,6 @@
 // Written for the build from its callers (109 Core.UI: the message boxes, editors, spinners and windows): the
-// user32 calls, constants and structures they use, declared as the Windows API defines them. Only the members
-// the callers use.
+// user32 calls, constants and structures they use, declared as the Windows API defines them; and 182
+// Core.UI.WinForms' SelectionGrid: GetKeyState. Only the members the callers use.
 using System;
 using System.Runtime.InteropServices;
 
@@ -25,6 +25,10 @@ namespace Core.Win32
 		[DllImport("user32.dll")]
 		[return: MarshalAs(UnmanagedType.Bool)]
 		public static extern bool MessageBeep(MessageBeepType type);
+
+		/// <summary>The state of a virtual key: the high bit is set while it is down.</summary>
+		[DllImport("user32.dll")]
+		public static extern short GetKeyState(int nVirtKey);
 
 		public const int TRANSPARENT = 1;
 		public const uint ETO_CLIPPED = 0x0004;

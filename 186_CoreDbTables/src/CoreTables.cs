@@ -62,6 +62,7 @@ namespace Core.Db.Tables
         private Inventory _inventory;
         private Lists _lists;
         private Locks _locks;
+        private Notifications _notifications;
         private Phase _phase;
         private Profile _profile;
         private ProfileLists _profileLists;
@@ -111,6 +112,7 @@ namespace Core.Db.Tables
             SetupInventory(manager);
             SetupLists(manager);
             SetupLocks(manager);
+            SetupNotifications(manager);
             SetupPhase(manager);
             SetupProfile(manager);
             SetupProfileLists(manager);
@@ -192,6 +194,10 @@ namespace Core.Db.Tables
         private void SetupLocks([NotNull]CoreTables manager)
         {
             if (manager._locks != null) { _locks = new Locks(manager.LocksTable) { CoreTables = this }; }
+        }
+        private void SetupNotifications([NotNull]CoreTables manager)
+        {
+            if (manager._notifications != null) { _notifications = new Notifications(manager.NotificationsTable) { CoreTables = this }; }
         }
         private void SetupPhase([NotNull]CoreTables manager)
         {
@@ -327,6 +333,7 @@ namespace Core.Db.Tables
             if ((!onlyOpenedTables) || (_inventory != null)) { AddTable(list, InventoryTable, set); }
             if ((!onlyOpenedTables) || (_lists != null)) { AddTable(list, ListsTable, set); }
             if ((!onlyOpenedTables) || (_locks != null)) { AddTable(list, LocksTable, set); }
+            if ((!onlyOpenedTables) || (_notifications != null)) { AddTable(list, NotificationsTable, set); }
             if ((!onlyOpenedTables) || (_phase != null)) { AddTable(list, PhaseTable, set); }
             if ((!onlyOpenedTables) || (_profile != null)) { AddTable(list, ProfileTable, set); }
             if ((!onlyOpenedTables) || (_profileLists != null)) { AddTable(list, ProfileListsTable, set); }
@@ -888,6 +895,10 @@ namespace Core.Db.Tables
         { get { return _locks ?? (_locks = new Locks(_database, null, this)); } }
 
         [NotNull]
+        public Notifications NotificationsTable
+        { get { return _notifications ?? (_notifications = new Notifications(_database, null, this)); } }
+
+        [NotNull]
         public Phase PhaseTable
         { get { return _phase ?? (_phase = new Phase(_database, null, this)); } }
 
@@ -1034,6 +1045,11 @@ namespace Core.Db.Tables
         [NotNull]
         public ILocks Locks
         { get { return LocksTable; } }
+
+        // Named by Shared's NotificationModel, 103's notifications presenter and 144's CommunicationHelper.
+        [NotNull]
+        public INotifications Notifications
+        { get { return NotificationsTable; } }
 
         [NotNull]
         public IPhase Phase

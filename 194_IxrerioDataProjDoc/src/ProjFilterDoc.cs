@@ -231,6 +231,9 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary/>
 		public bool StatusReview { get { return ReadBool(ATTR_STATUS_REVIEW); } set { Write(ATTR_STATUS_REVIEW, value); } }
 
+		/// <summary>Whether checked-out projects show; named by Shared's project filter (ShowCheckedOut).</summary>
+		public bool StatusCheckedOut { get { return ReadBool(ATTR_STATUS_CHECKED_OUT); } set { Write(ATTR_STATUS_CHECKED_OUT, value); } }
+
 		/// <summary/>
 		/// <review status='reviewed'/>
 		public void SetAllStatuses(bool on)
@@ -741,6 +744,7 @@ namespace Ixrerio.Data.ProjDoc
 		private static readonly XMLTag ATTR_STATUS_COMPLETED	= XMLTagStrings.GetTag("sts_completed");
 		private static readonly XMLTag ATTR_STATUS_CLOSED		= XMLTagStrings.GetTag("sts_closed");
 		private static readonly XMLTag ATTR_STATUS_REVIEW		= XMLTagStrings.GetTag("sts_review");
+		private static readonly XMLTag ATTR_STATUS_CHECKED_OUT	= XMLTagStrings.GetTag("sts_checked_out");
 		
 		private static readonly XMLTag ATTR_USE_FILTER			= XMLTagStrings.GetTag("use_filter");
 		private static readonly XMLTag ATTR_USE_SEARCH			= XMLTagStrings.GetTag("use_search");

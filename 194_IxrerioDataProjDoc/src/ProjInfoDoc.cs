@@ -133,6 +133,7 @@ namespace Ixrerio.Data.ProjDoc
         private static readonly XMLTag ATTR_LATEST_SU_WITH_EDITS = XMLTagStrings.GetTag("latestSUWithEdits");
         private static readonly XMLTag ATTR_USERS_THAT_HAVE_SEEN_FUTURE_CHANGES_UPON_OPENING = XMLTagStrings.GetTag("usersThatHaveSeenFutureChangesUponOpening");
         private static readonly XMLTag ATTR_MOBILE_VERSION = XMLTagStrings.GetTag("mobileVersion");
+        private static readonly XMLTag ATTR_MOBILE_UPDATE_ACTION = XMLTagStrings.GetTag("mobileUpdateAction");
         private static readonly XMLTag ATTR_XSS_VERSION = XMLTagStrings.GetTag("xssVersion");
 
 
@@ -1358,6 +1359,15 @@ namespace Ixrerio.Data.ProjDoc
             [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_string, Use = SchemaUsage.optional, RequiresReview = true)]
             get { return ReadString(ATTR_MOBILE_VERSION); }
             set { Write(ATTR_MOBILE_VERSION, value); }
+        }
+
+        // The mobile action pending on the project (None when nothing waits); named by Shared (180/281) and the
+        // Android app (275), which set and show it.
+        public MobileUpdateAction MobileUpdateAction
+        {
+            [SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_integer, Use = SchemaUsage.optional, RequiresReview = true)]
+            get { return (MobileUpdateAction)ReadInt(ATTR_MOBILE_UPDATE_ACTION); }
+            set { Write(ATTR_MOBILE_UPDATE_ACTION, (int)value); }
         }
 
         public int XSSVersion

@@ -281,13 +281,13 @@ namespace Core.UI.Reporting {
             if (_coreState != null) {
                 DialogDoc dlogDoc;
 
-                if (_coreState.DialogsDoc.GetFromID(DialogIDEnum.PreviewWindow, out dlogDoc)) {
+                if (_coreState.DialogsDoc.GetFromID((int)DialogIDEnum.PrintPreviewWindowID, out dlogDoc)) {
                     SetWindowInfo(dlogDoc.WindowInfo, true);
 
                     Tag tag;
 
                     if (dlogDoc.Tags.GetTagByName(TAG_PAGE_VIEW, out tag)) {
-                        // The layout is saved as an int inside a Double-typed tag, so it is
+                        // The layout is saved as an int inside a Number-typed tag, so it is
                         // converted back to int before the cast to the enum.
                         _pageViewer.PageLayout = (TallComponents.Interaction.WinForms.PageLayout)Convert.ToInt32(tag.GetValue());
                     }
@@ -310,15 +310,15 @@ namespace Core.UI.Reporting {
 
                 var tags = new TagCollection();
 
-                // All three tags are typed Double, and RestoreWindowInfo reads them back with
+                // All three tags are typed Number, and RestoreWindowInfo reads them back with
                 // Convert.
-                var zoomTag = new Tag {Name = TAG_ZOOM, Type = TagTypeEnum.Double};
+                var zoomTag = new Tag {Name = TAG_ZOOM, Type = TagTypeEnum.Number};
                 zoomTag.SetValue(_pageViewer.ZoomFactor);
 
-                var pageViewTag = new Tag {Name = TAG_PAGE_VIEW, Type = TagTypeEnum.Double};
+                var pageViewTag = new Tag {Name = TAG_PAGE_VIEW, Type = TagTypeEnum.Number};
                 pageViewTag.SetValue((int)_pageViewer.PageLayout);
 
-                var navigationTag = new Tag {Name = TAG_NAV, Type = TagTypeEnum.Double};
+                var navigationTag = new Tag {Name = TAG_NAV, Type = TagTypeEnum.Number};
                 navigationTag.SetValue(_tcNavigation.SelectedIndex);
 
                 tags.Add(zoomTag);
@@ -328,11 +328,11 @@ namespace Core.UI.Reporting {
                 DialogDoc dlogDoc;
 
                 // Updates the stored dialog entry if one exists, otherwise adds a new one.
-                if (_coreState.DialogsDoc.GetFromID(DialogIDEnum.PreviewWindow, out dlogDoc)) {
+                if (_coreState.DialogsDoc.GetFromID((int)DialogIDEnum.PrintPreviewWindowID, out dlogDoc)) {
                     dlogDoc.WindowInfo = wif;
                     dlogDoc.Tags = tags;
                 } else {
-                    dlogDoc = new DialogDoc {ID = DialogIDEnum.PreviewWindow, WindowInfo = wif, Tags = tags};
+                    dlogDoc = new DialogDoc {ID = DialogIDEnum.PrintPreviewWindowID, WindowInfo = wif, Tags = tags};
                     _coreState.DialogsDoc.AddOrUpdate(dlogDoc);
                 }
             }
@@ -473,7 +473,7 @@ namespace Core.UI.Reporting {
                     _searchMatches.Reset();
 
                     if (!_searchMatches.MoveNext()) {
-                        MessageBox.Warning(this, RS.PREVIEW_NO_MATCHES);
+                        MessageBoxOld.Warning(this, RS.PREVIEW_NO_MATCHES);
                     } else {
                         EnableFindNext();
                         SelectText();
@@ -906,7 +906,7 @@ namespace Core.UI.Reporting {
                         // is.
                         File.SetAttributes(fileName, FileAttributes.Normal);
                     } catch {
-                        MessageBox.Warning(this, "Unable to save file to the specified location.");
+                        MessageBoxOld.Warning(this, "Unable to save file to the specified location.");
                     }
                 }
             }

@@ -83,11 +83,11 @@ namespace Core.UI.Reporting
                 colWidths.Add( col.FieldName, col.VisibleWidth );
             }
 
-            // Free always scales uniformly, up or down. DisplayContractOnly scales only when the
+            // Display always scales uniformly, up or down. DisplayContractOnly scales only when the
             // grid is too wide, e.g. 1200 px on an 800 px page gives 0.667. Grid first shrinks
             // columns in stages, or, when under the page width, grows only the variable columns to
             // fill it.
-            if( colScale == GridColScaleTypes.Free || 
+            if( colScale == GridColScaleTypes.Display || 
                 (colScale == GridColScaleTypes.DisplayContractOnly &&
                     GridPrinter.GetGridWidth(gridView, colWidths, true, true) > pageWidth) )
             {

@@ -123,8 +123,9 @@ namespace Core.UI.Reporting
                 return String.Empty;
 
             // make the PDF
-            string basePath = Path.Combine( Paths.TempPath, reportName);
-            string path = SysFile.MakeFileNameLegal(basePath + ".pdf");
+            // Only the report's name is made legal; the temp folder's separators stay.
+            string basePath = Path.Combine( Paths.TempPath, SysFile.MakeFileNameLegal(reportName));
+            string path = basePath + ".pdf";
             int idx = 0;
             // Numbers the file until the name is unused, e.g. Report.pdf, then Report1.pdf,
             // Report2.pdf.

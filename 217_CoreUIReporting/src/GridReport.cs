@@ -8,6 +8,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Root.Reports;
+using Page = Root.Reports.Page;
 
 namespace Core.UI.Reporting
 {

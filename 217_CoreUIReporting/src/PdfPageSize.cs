@@ -10,22 +10,18 @@ namespace Core.UI.Reporting
         {
             switch (applicationRegionEnum)
             {
-                // Only AmericanEnglish maps to Letter; the listed regions below are explicit but
-                // behave like the default.
-                case ApplicationRegionEnum.AmericanEnglish:
+                // Only NorthAmerica maps to Letter; the listed regions below are explicit but
+                // behave like the default. (Written against a finer region enum: AmericanEnglish is
+                // Core.Data's NorthAmerica; the UK, Italy, Australia and New Zealand are Europe and Australia.)
+                case ApplicationRegionEnum.NorthAmerica:
                     return PageSize.Letter;
-                case ApplicationRegionEnum.AmericanSpanish:
-                case ApplicationRegionEnum.CanadaEnglish:
-                case ApplicationRegionEnum.CanadaFrench:
-                case ApplicationRegionEnum.UnitedKingdom:
+                case ApplicationRegionEnum.Europe:
                 case ApplicationRegionEnum.Australia:
-                case ApplicationRegionEnum.NewZealand:
-                case ApplicationRegionEnum.ItalyItalian:
                     return PageSize.A4;
             }
 
             // Any region not listed above, including values added to the enum later, also falls
-            // through to A4, so only AmericanEnglish ever yields Letter.
+            // through to A4, so only NorthAmerica ever yields Letter.
             return PageSize.A4;
         }
 

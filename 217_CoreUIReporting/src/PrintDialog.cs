@@ -439,7 +439,7 @@ namespace Core.UI.Reporting {
          // A null index set is the marker for an unusable range: the text handler nulls it when
          // any page is out of bounds, so OK refuses to close and refocuses the range box instead.
          if (_workingPrintSettings.PagesAsIndices == null) {
-            MessageBox.Info(this,RS.PRINT_DLG_INVALID_PG_RANGE,InvalidPageRangeMsgClosed);
+            Core.UI.MessageBox.Info(this,RS.PRINT_DLG_INVALID_PG_RANGE,InvalidPageRangeMsgClosed);
             return;
          }
 

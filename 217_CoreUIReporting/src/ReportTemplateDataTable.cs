@@ -84,7 +84,7 @@ namespace Core.UI.Reporting
             item.Name = IDbUtils.ColumnAsString(row, NAME, false);
             item.Type = map.GetEnumValue(IDbUtils.ColumnAsString(row, TYPE, false));
             item.Desc = IDbUtils.ColumnAsString(row, DESC, false);
-            item.Permanent = IDbUtils.ColumnAsBoolean(row, PERMANENT);
+            item.Permanent = IDbUtils.ObjectToBoolean(row[PERMANENT]);
         }
 
         /// <summary>

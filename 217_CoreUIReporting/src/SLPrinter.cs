@@ -25,7 +25,9 @@ namespace Core.UI.Reporting {
         Display,
         DisplayContractOnly,
         Grid,
-        GridContractOnly
+        GridContractOnly,
+        // Named by 182 (Core.UI.WinForms' SmartList3, the default of its PrintColScaling), which no version of the enum held; added at the end, no number moved.
+        EqualMinHeader
     }
 
     public class SLPrinter {
@@ -234,12 +236,12 @@ namespace Core.UI.Reporting {
                 return string.Empty;
 
             //make sure no same file name used
-            string aFilename = System.IO.Path.Combine(Paths.TempPath, reportName);
-            string aLegalFilename = SysFile.MakeFileNameLegal(aFilename + ".pdf");
+            // Only the report's name is made legal; the temp folder's separators stay.
+            string aFilename = System.IO.Path.Combine(Paths.TempPath, SysFile.MakeFileNameLegal(reportName));
+            string aLegalFilename = aFilename + ".pdf";
 
             int fileCount = 0;
-            // A counter is appended until the name is unused. Names with a counter skip
-            // MakeFileNameLegal.
+            // A counter is appended until the name is unused.
             while (System.IO.File.Exists(aLegalFilename)) {
                 fileCount++;
                 aLegalFilename = aFilename + fileCount + ".pdf";

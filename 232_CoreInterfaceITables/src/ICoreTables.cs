@@ -59,6 +59,9 @@ namespace Core.Interface.ITables
 
         ILocks Locks { get; }
 
+        // Named by Shared's NotificationModel, 103's notifications presenter and 144's CommunicationHelper.
+        INotifications Notifications { get; }
+
         IPhase Phase { get; }
 
         IProfile Profile { get; }

@@ -984,6 +984,28 @@ namespace Core.Interface.ITables
 			return realTOL;
 		}
 
+		// From 243's Translator (the other version of this part): Shared's project list shows an estimate's job type
+		// through it.
+		public string JobTypeToDisplay(string jobType)
+		{
+			if (string.IsNullOrEmpty(jobType))
+				return jobType;
+
+			// Job types come from resources, not the tables, so they translate even when
+			// translation is off.
+			switch (jobType.ToUpper())
+			{
+				case "GENERAL":
+					return RS.GENERAL;
+				case "EMERGENCY":
+					return RS.EMERGENCY;
+				case "CONTENTS":
+					return RS.JOB_TYPE_CONTENTS;
+				default:
+					return jobType;
+			}
+		}
+
 		public string TOLDescToDisplay([NotNull]string realTOL, string realDesc)
 		{
 			if ((_noTranslate) || (realDesc == null))

@@ -9,7 +9,10 @@ namespace Core.Sys {
         Full,
         MeasurementProvider,
         Interview,
-        Mobile
+        Mobile,
+        // Named by Shared (281's SignInModel: the instance types it asks the server for), which no version of the enum held; added at the end, no number moved.
+        Estimator,
+        velroFen
         // ReSharper restore InconsistentNaming
     }
 }

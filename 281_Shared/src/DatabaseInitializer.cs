@@ -46,18 +46,18 @@ namespace Shared
 				return true;
 			}
 
-			ApplicationData.SetApplicationInfo(ApplicationEnum.XactMobile, "IOS_DEVICE");
+			ApplicationData.SetApplicationInfo(ApplicationEnum.XactMobile, "IOS_DEVICE", out _);
 			Interfaces.IPreferences preferences = Managers.FactoryManager.PreferenceFactory.Create();
 
 			// Connect to the shared database
 			string databaseDir = preferences.DatabaseDir;
 			string settingsDir = System.IO.Path.Combine(databaseDir, COMMON_DB_FOLDER);
-			SysDirectory.CreateDirectoryIfNotExist(settingsDir);
+			SysDirectory.CreateDirectoryIfNotExist(settingsDir, false);
 			Settings sharedSettings = new Settings(settingsDir);
 			// With no saved settings, SQLite defaults are used for the shared database.
 			if (!sharedSettings.LoadFromXml())
 			{
-				sharedSettings.Driver = DriverEnum.SQLite3;
+				sharedSettings.Driver = DriverEnum.SQLite;
 				sharedSettings.Database = COMMON_DB_NAME;
 				sharedSettings.Password = Server.Encrypt(string.Empty);
 			}
@@ -74,11 +74,11 @@ namespace Shared
 
 			// Connect to the ixrerio database
 			string xm8SettingsDir = System.IO.Path.Combine(databaseDir, IXRERIO_DB_FOLDER);
-			SysDirectory.CreateDirectoryIfNotExist(xm8SettingsDir);
+			SysDirectory.CreateDirectoryIfNotExist(xm8SettingsDir, false);
 			Settings xm8Settings = new Settings(xm8SettingsDir);
 			if (!xm8Settings.LoadFromXml())
 			{
-				xm8Settings.Driver = DriverEnum.SQLite3;
+				xm8Settings.Driver = DriverEnum.SQLite;
 				xm8Settings.Database = IXRERIO_DB_NAME;
 				xm8Settings.Password = Server.Encrypt(string.Empty);
 			}
@@ -86,7 +86,7 @@ namespace Shared
 
 			// The ixrerio tables reuse the shared table set, so the shared connect above must have
 			// succeeded.
-			Xm8TableManagers xm8Tables = new Xm8TableManagers(new Xm8Tables(new Core.Db.Tables.CoreTables(sharedTables.Shared, null), null));
+			Xm8TableManagers xm8Tables = new Xm8TableManagers(new Xm8Tables(new Core.Db.Tables.CoreTables(sharedTables.Shared)));
 			if (!ConnectToDatabase(xm8Settings, xm8Tables, out reason))
 			{
 				logger.Log(MessageLevel.Critical, MessageSensitivity.None, string.Format("Unable to connect to ixrerio database: {0}", reason));
@@ -105,12 +105,11 @@ namespace Shared
 			GlobalXm8StateWrapper.Xm8State = state;
 
 			// Set the instance
-			if (!xm8Tables.Ixrerio.ChangeInstance(preferences.BaseInstanceId, preferences.InstanceId, ref reason))
-				return false;
+			xm8Tables.Ixrerio.BaseInstance = preferences.BaseInstanceId;
+			xm8Tables.Ixrerio.Instance = preferences.InstanceId;
 
-			// Runs after the tables switch instance and before the state is given the same
-			// instance id.
-			xm8Tables.Ixrerio.MacroTable.FixInstanceForXidXorInstanceData();
+			// (The mobile macro table's FixInstanceForXidXorInstanceData ran here; 115's macro table has no
+			// external id column, so there is nothing to fix.)
 			// Now that ixrerio is set up, we need to set the instance in the new state
 			state.SetInstance(preferences.InstanceId);
 
@@ -118,9 +117,9 @@ namespace Shared
 			state.CultureCode = RegionLanguage.GetCulture(preferences.RegionFormat);
 			// Finally we need to set the user
 
-			if (!state.ChangeUser(preferences.UserCode, ref reason))
+			if (!state.ChangeUser(preferences.UserCode, out reason))
 				return false;
-			if (!state.ChangeUser(preferences.UserCode, ref reason))
+			if (!state.ChangeUser(preferences.UserCode, out reason))
 				return false;
 
 			return true;
@@ -146,7 +145,7 @@ namespace Shared
 
 			string baseReason = string.Empty;
 			TableManager.ConnectFailureEnum failure = default(TableManager.ConnectFailureEnum);
-			if (!tmCollection.Connect(settings, ref failure, ref baseReason, new List<string>(), true, false, true))
+			if (!tmCollection.Connect(settings, out failure, ref baseReason, new List<string>(), true, false, true))
 			{
 				reason = string.Format("Unable to connect to '{0}'.\nReason '{1}'", settings.Database, TableManager.FormatConnectionError(failure, baseReason));
 				return false;
@@ -161,9 +160,9 @@ namespace Shared
 				StringBuilder tableFailed = new StringBuilder();
 				tableFailed.Append(Core.Data.Res.RS.CDB_UI_ERROR_CREATING);
 				foreach (TableResult failed in failures)
-					tableFailed.Append(Core.Data.Res.RS.CDB_UI_CREATE_FAILED(failed.Table.GetName(NameStyleEnum.JustFileName)));
+					tableFailed.Append(Core.Data.Res.RS.CDB_UI_CREATE_FAILED(failed.Table.GetName(NameStyleEnum.Filename)));
 				foreach (Core.Db.Database.Table different in differentLayouts)
-					tableFailed.Append(Core.Data.Res.RS.CDB_UI_DIFF_LAYOUT(different.GetName(NameStyleEnum.JustFileName)));
+					tableFailed.Append(Core.Data.Res.RS.CDB_UI_DIFF_LAYOUT(different.GetName(NameStyleEnum.Filename)));
 
 				reason = tableFailed.ToString();
 				return false;
@@ -172,7 +171,7 @@ namespace Shared
 			foreach (ITableManager tableManager in tmCollection.TableManagers)
 			{
 				TableCollectionInfo info = settings.GetTableCollectionInfo(((TableManager)tableManager).Name, 0);
-				info.LoadStatus = TableCollectionInfo.LoadStatusEnum.LoadedSharedServer;
+				info.LoadStatus = TableCollectionInfo.LoadStatusEnum.Complete;
 			}
 			// The settings save decides the result, so a failed save fails the whole connect.
 			return settings.SaveToXml(out reason);

@@ -18,6 +18,7 @@ using System;
 using Core.Sys.NoRes;
 using System.Collections.Generic;
 using Shared.Models;
+using Shared.Interfaces;
 
 namespace Shared
 {
@@ -36,15 +37,15 @@ namespace Shared
 
 			xm8State.Xm8Tables.Estimate.SelectDoc(estKey, estData.EstimateDoc, true, out result);
 
-			IPhoneDoc phoneDoc = null;
+			PhoneDoc phoneDoc = null;
 			var contactMethods = estData.EstimateDoc.Contacts.Client.ContactMethods;
-			contactMethods.GetPhone(RS.MOBILE_HOME, ref phoneDoc);
+			contactMethods.GetPhone(RS.MOBILE_HOME, out phoneDoc);
 			if (phoneDoc == null)
 			{
-				contactMethods.GetPhone(RS.MOBILE_BUSINESS, ref phoneDoc);
+				contactMethods.GetPhone(RS.MOBILE_BUSINESS, out phoneDoc);
 				if (phoneDoc == null)
 				{
-					contactMethods.GetPhone(RS.CELLULAR, ref phoneDoc);
+					contactMethods.GetPhone(RS.CELLULAR, out phoneDoc);
 					if (phoneDoc == null)
 					{
 						return null;
@@ -166,7 +167,7 @@ namespace Shared
 		public static bool AddEstimate(IXm8State xm8State, EstData estData)
 		{
 			estData.EstimateDoc.Info.MobileUpdateAction = Ixrerio.Data.ProjDoc.MobileUpdateAction.None;
-			estData.EstimateDoc.Info.Status = Jalterel.Core.Project.ProjectStatus.Active;
+			estData.EstimateDoc.Info.Status = ProjectStatus.Active;
 
 			var est = xm8State.Xm8Tables.Estimate;
 			var profileCode = estData.EstimateDoc.Info.ProfileCode;
@@ -181,21 +182,21 @@ namespace Shared
 				// there is a record already in the db - we need to rename it
 				string newName;
 				bool exist;
-				if (EstData.FindEstName(profileCode, projectCode, xm8State, (rec).ProjectType == Jalterel.Core.Project.ProjectType.Moveout, out newName, out exist))
+				if (EstData.FindEstName(profileCode, projectCode, xm8State, (rec).ProjectType == ProjectType.Moveout, out newName, out exist))
 				{
 					// The old record's project status is cleared only when both the stored copy
 					// and the incoming one have synced before.
 					if (!estData.EstimateDoc.Info.DateTimeLastSynced.IsEmpty && !rec.LastTimeSynced.IsEmpty)
 					{
-						ProjectStatusModel.ClearProjectStatus(rec);
+						ProjectStatusModel.ClearProjectStatus(rec, true);
 						est.UpdateRec(key, rec);	
 					}
-					XfrUtils.RenameEstimate(key, newName, est);
+					XfrUtils.RenameEstimate(profileCode, projectCode, newName, est);
 				}
 			}
 
 			string reason = string.Empty;
-			return XfrUtils.SaveWorkEstimate(xm8State, estData.EstimateDoc, ref reason);
+			return XfrUtils.SaveWorkEstimate(xm8State, estData.EstimateDoc, null, null, ref reason);
 		}
 
 		/// <summary>

@@ -1,6 +1,8 @@
 // A stand-in for the Excel interop assembly (Microsoft.Office.Interop.Excel), written for this project
 // from the calls in 161_JalterelCoreThirdParty (Jalterel.Core.ThirdParty's ExcelBusi) and
-// 168_IxrerioBusiPaymentTracker (the payment tracker's ExcelImportExport): only the members those calls
+// 168_IxrerioBusiPaymentTracker (the payment tracker's ExcelImportExport), and 011_CoreRptPrint (Core.Rpt.Print's
+// MicrosoftOfficeUtil, a workbook exported to PDF), and the grid exports of 182_Core (Core.UI.WinForms'
+// GridUtils) and 028_CoreUIExtended (SLGridUtils): only the members those calls
 // use; the enum values are Excel's own. Excel itself (the program behind these COM interfaces) is not here: creating
 // ApplicationClass fails as an unregistered COM class does, and ExcelBusi takes its own "Excel not
 // installed" path. Core.Busi (075) compiles its own public declarations of some of these names from
@@ -62,6 +64,38 @@ namespace Microsoft.Office.Interop.Excel
     public interface Borders
     {
         object Color { get; set; }
+
+        /// <summary>
+        /// One edge of the cells' borders.
+        /// </summary>
+        Border this[XlBordersIndex Index] { get; }
+    }
+
+    public interface Border
+    {
+        object LineStyle { get; set; }
+    }
+
+    /// <summary>
+    /// Office's Worksheet.Range[Cell1, Cell2] is a named indexed property, which C# cannot declare:
+    /// _Worksheet.Range gives this indexer, so that a caller's ws.Range[Cell1, Cell2] reads as written.
+    /// </summary>
+    public interface WorksheetRange
+    {
+        /// <summary>
+        /// The range from one cell to another (cells or addresses).
+        /// </summary>
+        Range this[object Cell1, object Cell2] { get; }
+    }
+
+    public interface _Worksheet
+    {
+        /// <summary>
+        /// Every cell of the sheet.
+        /// </summary>
+        Range Cells { get; }
+
+        WorksheetRange Range { get; }
     }
 
     public interface Validation
@@ -70,14 +104,9 @@ namespace Microsoft.Office.Interop.Excel
         string ErrorMessage { get; set; }
     }
 
-    public interface Worksheet
+    public interface Worksheet : _Worksheet
     {
         Range UsedRange { get; }
-
-        /// <summary>
-        /// Every cell of the sheet.
-        /// </summary>
-        Range Cells { get; }
 
         /// <summary>
         /// The range from one cell to another, as "A1", "C2".
@@ -100,7 +129,15 @@ namespace Microsoft.Office.Interop.Excel
         dynamic this[object Index] { get; }
     }
 
-    public interface Workbook
+    public interface _Workbook
+    {
+        /// <summary>
+        /// The active sheet, a Worksheet or a chart sheet.
+        /// </summary>
+        object ActiveSheet { get; }
+    }
+
+    public interface Workbook : _Workbook
     {
         Sheets Worksheets { get; }
         bool CheckCompatibility { get; set; }
@@ -109,7 +146,13 @@ namespace Microsoft.Office.Interop.Excel
         void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword,
             object ReadOnlyRecommended, object CreateBackup, object AccessMode,
             object ConflictResolution, object AddToMru, object TextCodepage, object TextVisualLayout, object Local);
-        void Close(object SaveChanges, object Filename, object RouteWorkbook);
+        /// <summary>
+        /// The arguments are optional, as in Office's interop (Core.Rpt.Print passes only SaveChanges).
+        /// </summary>
+        void Close(object SaveChanges, object Filename = null, object RouteWorkbook = null);
+        void Activate();
+        void ExportAsFixedFormat(XlFixedFormatType Type, object Filename, object Quality, object IncludeDocProperties,
+            object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);
     }
 
     public interface Workbooks
@@ -128,6 +171,11 @@ namespace Microsoft.Office.Interop.Excel
     {
         bool Visible { get; set; }
         bool DisplayAlerts { get; set; }
+
+        /// <summary>
+        /// True leaves Excel open for the user when the program lets go of it.
+        /// </summary>
+        bool UserControl { get; set; }
         string Version { get; }
         Workbooks Workbooks { get; }
         void Quit();
@@ -158,6 +206,12 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public bool DisplayAlerts
+        {
+            get { throw NotRegistered(); }
+            set { throw NotRegistered(); }
+        }
+
+        public bool UserControl
         {
             get { throw NotRegistered(); }
             set { throw NotRegistered(); }
@@ -211,6 +265,22 @@ namespace Microsoft.Office.Interop.Excel
     public enum XlColorIndex
     {
         xlColorIndexAutomatic = -4105
+    }
+
+    public enum XlFixedFormatType
+    {
+        xlTypePDF = 0,
+        xlTypeXPS = 1
+    }
+
+    public enum XlBordersIndex
+    {
+        xlEdgeBottom = 9
+    }
+
+    public enum XlLineStyle
+    {
+        xlContinuous = 1
     }
 
     public enum XlFileFormat

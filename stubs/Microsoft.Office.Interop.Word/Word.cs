@@ -1,6 +1,7 @@
 // A stand-in for the Word interop assembly (Microsoft.Office.Interop.Word), written for this project
 // from the calls in 161_JalterelCoreThirdParty (Jalterel.Core.ThirdParty's WordBusi) and 172_IxrerioBusi
-// (AttachmentHelper's document title): only the members those calls use. Word itself (the program behind
+// (AttachmentHelper's document title), and 011_CoreRptPrint (Core.Rpt.Print's MicrosoftOfficeUtil, a document
+// saved as PDF): only the members those calls use. Word itself (the program behind
 // these COM interfaces) is not here: creating ApplicationClass fails as an unregistered COM class does, and
 // WordBusi takes its own "Word not installed" path.
 using System.Collections;
@@ -13,6 +14,11 @@ namespace Microsoft.Office.Interop.Word
         wdReplaceNone = 0,
         wdReplaceOne = 1,
         wdReplaceAll = 2
+    }
+
+    public enum WdSaveFormat
+    {
+        wdFormatPDF = 17
     }
 
     public enum WdSaveOptions
@@ -163,6 +169,23 @@ namespace Microsoft.Office.Interop.Word
         void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument);
     }
 
+    /// <summary>
+    /// Document.SaveAs, as an extension: a Document only comes from Word, which is not here, so no document
+    /// can be saved (the call fails as Word's unregistered class does). Kept off the interface so that the
+    /// test documents that implement it need not.
+    /// </summary>
+    public static class DocumentSaveAs
+    {
+        public static void SaveAs(this Document document, ref object FileName, ref object FileFormat, ref object LockComments,
+            ref object Password, ref object AddToRecentFiles, ref object WritePassword, ref object ReadOnlyRecommended,
+            ref object EmbedTrueTypeFonts, ref object SaveNativePictureFormat, ref object SaveFormsData,
+            ref object SaveAsAOCELetter, ref object Encoding, ref object InsertLineBreaks, ref object AllowSubstitutions,
+            ref object LineEnding, ref object AddBiDiMarks)
+        {
+            throw new COMException("The Word application COM class is not registered.", unchecked((int)0x80040154));
+        }
+    }
+
     public interface Documents : IEnumerable
     {
         Document Open(ref object FileName, ref object ConfirmConversions, ref object ReadOnly,
@@ -180,6 +203,7 @@ namespace Microsoft.Office.Interop.Word
     public interface Application
     {
         bool Visible { get; set; }
+        string Version { get; }
         Documents Documents { get; }
         void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument);
     }
@@ -207,6 +231,8 @@ namespace Microsoft.Office.Interop.Word
             get { throw NotRegistered(); }
             set { throw NotRegistered(); }
         }
+
+        public string Version { get { throw NotRegistered(); } }
 
         public Documents Documents { get { throw NotRegistered(); } }
 

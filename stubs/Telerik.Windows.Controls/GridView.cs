@@ -1,5 +1,5 @@
-// Stand-ins for Telerik's grid (RadGridView and its columns, rows, cells and events) that Core.UI (109) and
-// Core.UI.WPF (014) name: RadGridView is a plain WPF MultiSelector (DataGrid's own base; DataGrid's Columns,
+// Stand-ins for Telerik's grid (RadGridView and its columns, rows, cells and events) that Core.UI (109),
+// Core.UI.WPF (014) and Core.UI.Extended (028; row/cell load events, filter descriptors) name: RadGridView is a plain WPF MultiSelector (DataGrid's own base; DataGrid's Columns,
 // Items and SelectionChanged have other types than Telerik's, which the code names), with only the members
 // that code and XAML use.
 using System;
@@ -25,13 +25,30 @@ namespace Telerik.Windows.Data
     }
 
     /// <summary>A sort descriptor.</summary>
-    public interface ISortDescriptor { }
+    public interface ISortDescriptor
+    {
+        ListSortDirection SortDirection { get; set; }
+    }
+
+    /// <summary>Sorts by a member of the row item.</summary>
+    public class SortDescriptor : ISortDescriptor
+    {
+        public string Member { get; set; }
+        public ListSortDirection SortDirection { get; set; }
+    }
 
     /// <summary>The grid's sort descriptors.</summary>
     public class SortDescriptorCollection : ObservableCollection<ISortDescriptor> { }
 
     /// <summary>A group descriptor.</summary>
     public interface IGroupDescriptor { }
+
+    /// <summary>Groups the grid by a column (the stand-in does not group).</summary>
+    public class ColumnGroupDescriptor : IGroupDescriptor
+    {
+        public Telerik.Windows.Controls.GridViewColumn Column { get; set; }
+        public ListSortDirection? SortDirection { get; set; }
+    }
 
     /// <summary>The grid's group descriptors.</summary>
     public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor> { }
@@ -64,6 +81,9 @@ namespace Telerik.Windows.Controls
         public bool IsAuto { get { return UnitType == GridViewLengthUnitType.Auto; } }
         public bool IsStar { get { return UnitType == GridViewLengthUnitType.Star; } }
         public bool IsAbsolute { get { return UnitType == GridViewLengthUnitType.Pixel; } }
+
+        /// <summary>A width in pixels.</summary>
+        public static implicit operator GridViewLength(double value) { return new GridViewLength(value); }
     }
 
     /// <summary>Sorts the grid by a column.</summary>
@@ -109,6 +129,7 @@ namespace Telerik.Windows.Controls
         public SortingState SortingState { get { return (SortingState)GetValue(SortingStateProperty); } set { SetValue(SortingStateProperty, value); } }
         public int DisplayIndex { get { return (int)GetValue(DisplayIndexProperty); } set { SetValue(DisplayIndexProperty, value); } }
         public DataTemplate CellTemplate { get { return (DataTemplate)GetValue(CellTemplateProperty); } set { SetValue(CellTemplateProperty, value); } }
+        public DataTemplateSelector CellTemplateSelector { get; set; }
         public double ActualWidth { get; internal set; }
         public double MinWidth { get; set; }
         public double MaxWidth { get; set; } = double.PositiveInfinity;
@@ -158,6 +179,12 @@ namespace Telerik.Windows.Controls
 
         public string DataFormatString { get; set; }
 
+        /// <summary>The type of the bound member (null when not known).</summary>
+        public Type DataType { get; set; }
+        public GridViewEditTriggers EditTriggers { get; set; }
+        public bool IsCustomSortingEnabled { get; set; }
+        public TextTrimming TextTrimming { get; set; }
+
         /// <summary>The value the column shows for an item: its DataMemberBinding's path read from the item.</summary>
         public object GetValueForItem(object item)
         {
@@ -177,6 +204,12 @@ namespace Telerik.Windows.Controls
 
     /// <summary>A bound data column.</summary>
     public class GridViewDataColumn : GridViewBoundColumnBase { }
+
+    /// <summary>A bound column shown as check boxes.</summary>
+    public class GridViewCheckBoxColumn : GridViewBoundColumnBase
+    {
+        public bool AutoSelectOnEdit { get; set; }
+    }
 
     /// <summary>RadGridView: a GridViewDataControl.</summary>
     public class RadGridView : GridViewDataControl
@@ -365,6 +398,12 @@ namespace Telerik.Windows.Controls.GridView
         public event EventHandler<GridViewColumnEventArgs> ColumnReordered;
         public event EventHandler<ColumnWidthChangedEventArgs> ColumnWidthChanged;
         public event EventHandler<ColumnDisplayIndexChangedEventArgs> ColumnDisplayIndexChanged;
+        /// <summary>Row and cell load events: the stand-in makes no row or cell containers, so they are not raised.</summary>
+        public event EventHandler<RowLoadedEventArgs> RowLoaded;
+        public event EventHandler<RowUnloadedEventArgs> RowUnloaded;
+        public event EventHandler<CellEventArgs> CellLoaded;
+        /// <summary>Raised when the rows have been taken from a new ItemsSource.</summary>
+        public event EventHandler DataLoaded;
 
         public static readonly DependencyProperty SelectionModeProperty =
             DependencyProperty.Register("SelectionMode", typeof(SelectionMode), typeof(GridViewDataControl), new PropertyMetadata(SelectionMode.Single,
@@ -414,6 +453,20 @@ namespace Telerik.Windows.Controls.GridView
         public bool ShowColumnHeaders { get; set; } = true;
         public bool IsReadOnly { get; set; }
         public IKeyboardCommandProvider KeyboardCommandProvider { get; set; }
+        public Telerik.Windows.Data.FilterDescriptorCollection FilterDescriptors { get; } = new Telerik.Windows.Data.FilterDescriptorCollection();
+        public GridLinesVisibility GridLinesVisibility { get; set; }
+        public object CurrentItem { get; set; }
+        public GridViewCell CurrentCell { get; set; }
+        public double RowHeight { get; set; } = double.NaN;
+        public bool AutoExpandGroups { get; set; }
+        public Visibility RowIndicatorVisibility { get; set; }
+
+        /// <summary>Scrolls the item's row into view.</summary>
+        public void ScrollIntoView(object item)
+        {
+            ScrollIndexIntoView(base.Items.IndexOf(item));
+        }
+        public bool ShowGroupPanel { get; set; } = true;
 
         public void Select(IEnumerable items)
         {
@@ -425,6 +478,8 @@ namespace Telerik.Windows.Controls.GridView
             _items.Clear();
             var list = newValue as IEnumerable;
             if (list != null) foreach (var item in list) _items.Add(item);
+            var handler = DataLoaded;
+            if (handler != null) handler(this, EventArgs.Empty);
         }
 
         protected virtual void OnSelectionChanging(SelectionChangingEventArgs args)
@@ -467,6 +522,9 @@ namespace Telerik.Windows.Controls.GridView
     /// <summary>A cell of the grid: a plain ContentControl.</summary>
     public class GridViewCellBase : ContentControl
     {
+        public static readonly RoutedEvent CellDoubleClickEvent =
+            EventManager.RegisterRoutedEvent("CellDoubleClick", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(GridViewCellBase));
+
         public GridViewColumn Column { get; set; }
     }
 
@@ -475,7 +533,13 @@ namespace Telerik.Windows.Controls.GridView
     {
         public GridViewRowItem ParentRow { get; set; }
         public bool IsCurrent { get; set; }
+        public bool IsInEditMode { get; set; }
+        /// <summary>The value the cell shows.</summary>
+        public object Value { get { return Content; } }
     }
+
+    /// <summary>The header row of the grid.</summary>
+    public class GridViewHeaderRow : GridViewRowItem { }
 
     /// <summary>A header cell of the grid.</summary>
     public class GridViewHeaderCell : GridViewCellBase

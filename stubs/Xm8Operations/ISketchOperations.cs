@@ -30,5 +30,55 @@ namespace Xm8Operations
 
         /// <summary>True when the group is a staircase.</summary>
         bool IsStairs(int id, bool isAddMode = false);
+
+        // What Shared.Project's older item-entry models (145) ask of the sketch through Shared's item entry operations,
+        // in the forms SketchOperations and NullSketchOperations have.
+
+        /// <summary>Puts the sketch's evaluated calculation of the item's group into the item's Calc.</summary>
+        void UpdateEvaluatedSketchCalc(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
+
+        void SetCurrentLevel(int levelId);
+
+        void SetCurrentLevel(string code);
+
+        void SelectGroups(System.Collections.Generic.List<int> groupIds);
+
+        /// <summary>The sketch objects selected in the group (null where there is no sketch).</summary>
+        Sketch.Busi.VariableRefs GetGroupSelections(int groupID);
+
+        // What Shared.Project's sketch properties and item entry call, in the forms SketchOperations and
+        // NullSketchOperations have.
+
+        Ixrerio.Interface.ITables.Translator Translator { get; }
+
+        bool IsMetric { get; }
+
+        bool IsTranslationActive { get; }
+
+        Ixrerio.Interface.ITables.IGroupCode GroupCode { get; }
+
+        void AddUndo();
+
+        /// <summary>The properties the selected objects share, merged into one set.</summary>
+        Sketch.Busi.Properties FilterAndMergeProps(Sketch.Busi.Properties[] allProps, bool allInOneGroupSelected,
+            bool allSameTypes, bool allSameMoistureReadingsType, int mainGroupIndex);
+
+        void GetGroupSelectStats(out bool allInOneGroupSelected, out bool allSameTypes, out bool allSameReadingType);
+
+        void GetProperties(Sketch.Busi.Properties properties, Sketch.Busi.Base selectedObject);
+
+        Sketch.Busi.Base[] GetSelectedObjs();
+
+        string[] GetValidProfiles();
+
+        bool IsLevel(int id, bool isAddMode);
+
+        void SetDocModified();
+
+        void UpdateAfterPropertyChange(Sketch.Sys.UpdateType updateFlags);
+
+        void UpdatePropertyVisibility(Sketch.Busi.Properties props, bool allInOneGroupSelected, bool allSameTypes);
+
+        void UpdatePropertyVisibility(Sketch.Busi.Properties props);
     }
 }

@@ -82,5 +82,8 @@ namespace Xm8Operations
 
         /// <summary>The dates the estimate's date page offers, for an assignment or not.</summary>
         List<Ixrerio.Busi.DateIdent> GetAvailableDateIdents(bool isAssignment);
+
+        /// <summary>The calculation in the translator's display form (as it was when there is no translator).</summary>
+        string CalcToDisplay(string calc);
     }
 }

@@ -62,7 +62,115 @@ namespace Xm8Operations
 
         Core.Data.Search.SearchResultsSet RequestXactContentsSearch(string query, Core.Data.Search.SearchSubGroupAddedHandler subGroupAddedHandler);
 
+        void SaveEstimate();
+
+        bool GetVariableValueForGroup(int groupId, int refItemId, string variable, out object result);
+
+        int GetItemGroupLevel(Ixrerio.Data.ProjDoc.GroupingDoc grp);
+
+        bool GetItemDoc(int itemId, out Ixrerio.Data.ProjDoc.ItemDoc itemDoc);
+
         /// <summary>Transfer items made from the contents search results (what Shared's ItemSearchHelper asks).</summary>
         System.Collections.Generic.IEnumerable<Ixrerio.Busi.Transfer.TransferItemDoc> GetTransferItemsFromContentsSearch(System.Collections.Generic.IList<Jalterel.Core.Project.ISearchResultItem> searchResults);
+
+        // The rest of what Shared.Project's item-entry, macro and photo models (260, 145) call.
+
+        bool AreAddonsAllZero { get; }
+
+        bool IsAddonsAllZero { get; }
+
+        bool IsDefect28Su14ResetRepriceFlagSet { get; }
+
+        bool ShowLaborMinimums { get; }
+
+        System.Collections.Generic.List<Jalterel.Core.Project.ProjDoc.ICoverageDoc> Coverages { get; }
+
+        double MaxDepreciationPercent { get; }
+
+        System.Collections.Generic.List<Ixrerio.Data.ProjDoc.MinimumDoc> Minimums { get; }
+
+        Ixrerio.Data.ProjDoc.CovLossInfoDoc CoverageLossInfo { get; }
+
+        string GetCategoryDescription(string cat);
+
+        string GetSelectorDescription(string cat, string sel);
+
+        Ixrerio.Busi.Transfer.TransferMinimumDoc GetDefaultLaborMinimumFromPL(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
+
+        bool GetDefaultLaborMinimumFromPL(Ixrerio.Busi.Transfer.TransferItemDoc transferItem, out Ixrerio.Busi.Transfer.TransferMinimumDoc defaultMin);
+
+        bool GetLaborMinimumFromSelectedCode(string cat, string sel, out Ixrerio.Busi.Transfer.TransferMinimumDoc minimum);
+
+        Ixrerio.Busi.Transfer.TransferItemDoc GetRealTransferItem(Ixrerio.Busi.Transfer.TransferItemDoc trItem, int newItemID);
+
+        double GetRealDepreciationValue(Ixrerio.Busi.Transfer.TransferItemDoc realTrItem, double depr);
+
+        string GetDefinitionAsItAppearsInThePricelist(Ixrerio.Busi.Transfer.TransferItemDoc transferItem, Ixrerio.Interface.ITables.Translator translator);
+
+        Ixrerio.Data.PLDoc.ItemDoc GetItemFromPriceList(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
+
+        System.Collections.Generic.List<string> GetTranslatedCategoriesFromPricelist();
+
+        System.Collections.Generic.List<string> GetTranslatedSelectorsFromPricelistForCategory(string category);
+
+        Ixrerio.Busi.Transfer.TransferItemDoc GetTransferItemFromItemId(string itemId, out string errorMsg);
+
+        bool IsContentsItem(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
+
+        bool CoverageIsDwellingOrOtherStructures(Ixrerio.Data.ProjDoc.CoverageDoc coverage);
+
+        int? GetCoverageFactor(int knownCoverageId);
+
+        bool EvaluateCalculationAndFormula(Ixrerio.Busi.Transfer.TransferItemDoc transferItem, int grpId, int itemId, bool manuallyAdjusted, out string errorStr);
+
+        bool GetPersonalGroupingDoc(int groupId, out Ixrerio.Data.ProjDoc.PersonalGroupingDoc groupDoc);
+
+        string GetCurrencySymbol(string defaultCurrencySymbol);
+
+        double CalculateDeprecPercent(double value);
+
+        void UpdateTransferItemActivity(Ixrerio.Busi.Transfer.TransferItemDoc transferItem, string activity);
+
+        void SetTransferItemRepairedByHomeowner(Ixrerio.Busi.Transfer.TransferItemDoc transferItem, bool homeowner);
+
+        void UpdatbrimeRelFlooringIfNeeded(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
+
+        void UpdatbrimeRelFlooringWithoutRefreshCtrl();
+
+        void UpdatbrimeRelFlooring();
+
+        bool IsFlooringItem(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
+
+        System.Collections.Generic.List<string> GetLegalActivities(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
+
+        bool InsertItem(Ixrerio.Busi.Transfer.TransferItemDoc transferItem, int parentId, int selectedGroup, bool manuallyAdjustedCalc, out int itemId, out int splitId);
+
+        bool ModifyItem(Ixrerio.Busi.Transfer.TransferItemDoc transferItem, bool isReplacement, int itemId);
+
+        bool DeleteItem(int refItemId);
+
+        void MoveItemBefore(int itemID, int beforeItemID);
+
+        void MoveItemAfter(int itemID, int afterItemID);
+
+        bool IsCategoryInPriceList(string cat);
+
+        bool IsCategorySelectorInPriceList(string cat, string sel);
+
+        // What the older models (145) ask of the sketch through these operations.
+
+        System.Collections.Generic.List<int> GetSelectedGroupsFromSketch();
+
+        Sketch.Busi.VariableRefs GetGroupSelectionsFromSketch(int groupID);
+
+        void UpdateEvaluatedSketchCalc(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
+
+        void SetCurrentLevel(int levelIndex);
+
+        void SetCurrentLevel(string code);
+
+        void SelectGroups(System.Collections.Generic.List<int> groupIds);
+
+        bool IsSketchLevel(int groupId);
     }
 }

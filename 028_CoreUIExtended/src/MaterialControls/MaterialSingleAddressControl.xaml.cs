@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Core.Data;
-using Core.MP.UI.Security;
 using Core.Sys.Windows;
 using Telerik.Windows.Controls;
 using Jalterel.Core.Project;

@@ -18,6 +18,73 @@ namespace Shared.Util
         const string InspectDraUtilized = "INSPECT_DRA_UTILIZED";
         public static Dictionary<ProjMasterInspectDataNew.RequiredInfoSections, List<string>> RequiredFieldsForProfile;
 
+        // Written from 281's InspectionModel, which names them (the rule names its ignore checks compare with, and
+        // the run through the inspection manager it keeps).
+        public const string Inspect_General_Contractor_OP = ProjMasterInspectDataNew.Inspect_General_Contractor_OP;
+        public const string INSPECT_AUTO_HIP_ROOF_WASTE = "INSPECT_AUTO_HIP_ROOF_WASTE";
+
+        /// <summary>Inspects the estimate as on completion (the inspection view checks it before it is completed).</summary>
+        public static System.Threading.Tasks.Task<RulesEngine.Interfaces.InspectionResults> InspectAsync(RulesEngine.Interfaces.IInspectionManager inspectionManager, EDPL edpl, System.Threading.CancellationToken cancellationToken)
+        {
+            return inspectionManager.InspectEstimateAsync(edpl, RulesEngine.Interfaces.InspectionRunMode.RunOnComplete, cancellationToken);
+        }
+
+        /// <summary>
+        /// The manager over the estimate inspector (ProjMasterInspectDataNew), as the legacy branch of the rules engine's
+        /// factory (253's InspectionManagerFactory, out with the remote rules engine) builds it.
+        /// </summary>
+        public static RulesEngine.Interfaces.IInspectionManager CreateInspectionManager(EDPL edpl, Shared.Interfaces.IPreferences preferences)
+        {
+            var inspection = new ProjMasterInspectDataNew();
+            inspection.Init(edpl, false, UserRightsUtil.HasPurchasedXactContents);
+            return new RulesEngine.Shared.Evaluation.InspectionManager(
+                new RulesEngine.Shared.AntiCorruption.LegacyInspector(new InspectionData(inspection, edpl.ED.Xm8State), true));
+        }
+
+        /// <summary>
+        /// The estimate inspector as the legacy inspector takes it: its rules settings as a rules cache (the desktop's
+        /// DocBasedInspectionRulesCache over the settings document, loaded for the state's product, company type and
+        /// profile as the inspector's own settings are). The desktop's inspector lists no required fields per profile
+        /// section, so that list stays empty.
+        /// </summary>
+        sealed class InspectionData : IProjMasterInspectDataNew
+        {
+            readonly ProjMasterInspectDataNew _inspection;
+            readonly Ixrerio.Interface.ITables.IXm8State _xm8State;
+            DocBasedInspectionRulesCache _rulesCache;
+
+            public InspectionData(ProjMasterInspectDataNew inspection, Ixrerio.Interface.ITables.IXm8State xm8State)
+            {
+                _inspection = inspection;
+                _xm8State = xm8State;
+            }
+
+            public IInspectionRulesCache InspectionSettings
+            {
+                get
+                {
+                    if (_rulesCache == null)
+                    {
+                        _rulesCache = new DocBasedInspectionRulesCache(_inspection.InspectionSettings);
+                        _rulesCache.LoadCache(_xm8State.InstanceProduct, _xm8State.CompanyType, _xm8State.ProfileCode, false);
+                    }
+                    return _rulesCache;
+                }
+            }
+
+            public Dictionary<ProjMasterInspectDataNew.RequiredInfoSections, List<string>> RequiredFieldsForProfile { get; }
+                = new Dictionary<ProjMasterInspectDataNew.RequiredInfoSections, List<string>>();
+
+            public void InspectAsync(EDPL edpl, InspSettingsEnum inspLaunchMode, bool doLog, System.Action<List<Violation>> oncomplete)
+                => _inspection.InspectAsync(edpl, inspLaunchMode, doLog, oncomplete);
+
+            public void InspectAsync(EDPL edpl, List<string> rules, InspSettingsEnum inspLaunchMode, bool doLog, System.Action<List<Violation>> oncomplete)
+                => _inspection.InspectAsync(edpl, rules, inspLaunchMode, doLog, oncomplete);
+
+            public ProjMasterInspectDataNew.InspStatus InspectionStatus(List<Violation> violations, InspSettingsEnum launchMode, bool ignoreViolationsWithBypassNote)
+                => _inspection.InspectionStatus(violations, launchMode, ignoreViolationsWithBypassNote);
+        }
+
 #if false // No caller: 180's InspectionModel.Inspect called it, and that copy stays out; it fills 180's model
         // (Clear, Inspection, Warnings, settable Success and RequiredFields), which 281's InspectionModel (InspectAsync) is not.
         public static void Inspect(InspectionModel model, EDPL edpl, System.Action<bool> onComplete = null, System.Collections.Generic.List<Violation> additionalViolations = null)
@@ -104,10 +171,11 @@ namespace Shared.Util
 
         public static void FillInUnderwritingChecklistDefault(EstData estData)
         {
-            if(estData.Xm8State.IsAvailable(AvailableEnum.xaUnderwritingChecklist))
+            if(estData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.UnderwritingChecklist))
             {
                 //Sets the questions to "N/A" when some are unanswered
-                var checklist = estData.GetGeneralDataProvider().GetUnderwritingChecklistDoc(estData.EstimateDoc.Info.ProjType);
+                Core.Data.UnderwritingChecklistDoc checklist; // the profile's checklist (null when there is none)
+                estData.GetUnderwritingChecklistDoc(out checklist);
                 if (checklist != null && !estData.EstimateDoc.Checklist.AllQuestionsAnswered(checklist))
                 {
                     var questionsAndAnswers = estData.EstimateDoc.Checklist;

@@ -16,9 +16,16 @@ namespace Shared.Util
     {
         public static TransferItemDoc CreateUsrMiscTransferItemDoc(string desc, IXm8ItemEntryOperations xm8ItemOps)
         {
-            return xm8ItemOps.GetUSRMiscItem(desc);
+            // The user misc item (USR/MISC, as Ixrerio.Busi's pack-out import makes it) with the description given.
+            string errorMsg;
+            var item = xm8ItemOps.GetTransferItemFromCatSel("USR", "MISC", string.Empty, out errorMsg);
+            if (item != null)
+                item.Desc = desc;
+            return item;
         }
 
+        // Called by nothing (private); written against the mobile coverage list (GetList, CovBaseType UserMisc/PriceList).
+#if false
         static int GetUserMiscCoverageTypeForCurrentSearchScope(EDPL edpl, bool searchPriceList)
         {
             var coverageDocs = edpl.ED.EstimateDoc.Adm.CoverageLossInfo.Coverages.GetList();
@@ -37,6 +44,7 @@ namespace Shared.Util
 
             return 0;
         }
+#endif
 
 		public static ISearchResultItems PullSearchResultItemsFromSearchResultSet(SearchResultsSet xcResultsSet)
 		{
@@ -55,6 +63,9 @@ namespace Shared.Util
             return xm8ItemOps.GetTransferItemsFromContentsSearch(searchResults);
         }
 
+        // No part calls the three below; written against the other (mobile) macro table (GetDataItems(filter),
+        // Get(selection item, out data), MacroRecord), which 115's Macro table does not offer.
+#if false
         public static IEnumerable<MacroSelectionItem> GetMacroSelectionItems(EDPL edpl, LabelFilters labelFilter)
         {
             var xm8State = edpl.ED.Xm8State;
@@ -105,5 +116,6 @@ namespace Shared.Util
 
             return record.Doc;
         }
+#endif
     }
 }

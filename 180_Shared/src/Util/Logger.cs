@@ -7,7 +7,7 @@ namespace Shared.Util
     public class Logger
     {
         private static bool _silentMode = false;
-        private static MessageLevel _filterLevel = MessageLevel.E;
+        private static MessageLevel _filterLevel = MessageLevel.Error;
 
         public static void Log(MessageLevel level, string msg)
         {
@@ -17,16 +17,16 @@ namespace Shared.Util
             }
             switch (level)
             {
-                case MessageLevel.C:
+                case MessageLevel.Critical:
                  Critical(msg);
                  break;
-                case MessageLevel.E:
+                case MessageLevel.Error:
                  Error(msg);
                  break;
-                case MessageLevel.W:
+                case MessageLevel.Warning:
                  Warning(msg);
                  break;
-                case MessageLevel.D:
+                case MessageLevel.Debug:
                  Debug(msg);
                  break;
             }
@@ -34,7 +34,7 @@ namespace Shared.Util
 
         static private void Critical(string msg)
         {
-            if (FilterLevel <= MessageLevel.C)
+            if (FilterLevel <= MessageLevel.Critical)
             {
                 Console.WriteLine(string.Format("CRITICAL: {0}", msg));
             }
@@ -42,7 +42,7 @@ namespace Shared.Util
 
         static private void Error(string msg)
         {
-            if (FilterLevel <= MessageLevel.E)
+            if (FilterLevel <= MessageLevel.Error)
             {
                 Console.WriteLine(string.Format("ERROR: {0}", msg));
             }
@@ -50,7 +50,7 @@ namespace Shared.Util
 
         static private void Warning(string msg)
         {
-            if (FilterLevel <= MessageLevel.W)
+            if (FilterLevel <= MessageLevel.Warning)
             {
                 Console.WriteLine(string.Format("WARNING: {0}", msg));
             }
@@ -58,7 +58,7 @@ namespace Shared.Util
 
         static private void Debug(string msg)
         {
-            if (FilterLevel > MessageLevel.D)
+            if (FilterLevel > MessageLevel.Debug)
             {
                 return;
             }

@@ -4,6 +4,8 @@ using Shared.Interfaces;
 using Shared.Res;
 using Jalterel.Core.Project;
 using StringComparison = System.StringComparison;
+// The item's source, as ItemColorInfo takes it (Core.Data's).
+using SourceEnum = Core.Data.SearchResultItem.SourceEnum;
 
 namespace Shared.Util
 {
@@ -43,7 +45,7 @@ namespace Shared.Util
             {
                 return true; // Username jobs, anchor, cost jobs, etc...
             }
-            else if (ItemColorInfo.IsAmazonOrEbayOrNexTag(source) || source == SourceEnum.ItemBank)
+            else if (ItemColorInfo.IsAmazonOrEbayOrNexTag(source) || source == SourceEnum.GeneralQuoteItems)
             {
                 // Do not show saletax and catsel for Nextag, Ebay and Amazon items in Mobile
                 // Do not show saletax and catsel for generic items in Mobile

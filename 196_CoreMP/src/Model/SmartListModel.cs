@@ -268,6 +268,12 @@ namespace Core.MP.Model
             UseScrollingStateOnWindowOpen = 0x10000000000,
             // Named by 020 (Sketch.MP), which no version of the enum held; added at the end, no value moved.
             Qualifier = 0x20000000000,
+            // Named by 182 (Core.UI.WinForms' SmartList3, SmartListControl2 and StateSmartListUI), which no version of the enum held; added at the end, no number moved.
+            SL_OK_AS_OPEN = 0x40000000000,
+            SL_DRAG_MOVE = 0x80000000000,
+            SL_EDIT_AS_INFO = 0x100000000000,
+            NoAutoCombo = 0x200000000000,
+            NoSpine = 0x400000000000,
         }
 
 

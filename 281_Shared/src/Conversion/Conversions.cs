@@ -90,7 +90,7 @@ namespace Shared.Conversion
             var generatedCode = generalTableOps.GenerateUniqueMacroCode();
 
             string errorMessage = null;
-            var success = generalTableOps.AddUserMacroDoc(generatedCode, userMacro.Description, lineItemDocArray, out errorMessage);
+            var success = generalTableOps.AddUserMacroDoc(generatedCode, userMacro.Description, lineItemDocArray, ref errorMessage);
 
             return success ? generatedCode : null;
         }
@@ -106,7 +106,7 @@ namespace Shared.Conversion
                 Cat = macItem.Cat,
                 CompCode = macItem.CompCode,
                 Cov = macItem.Cov,
-                CovType = (CovBaseType) macItem.CovType,
+                CovType = (Ixrerio.Data.CovBaseType) macItem.CovType,
                 Div = macItem.Div,
                 Excluded = macItem.Excluded,
                 InternalNote = macItem.InternalNote,
@@ -120,7 +120,7 @@ namespace Shared.Conversion
                 PWI = macItem.PWI,
                 Recov = macItem.Recov,
                 Sel = macItem.Sel,
-                Tags = new TagCollection(macItem.Tags),
+                Tags = new Core.Data.TagCollection(macItem.Tags),
                 TagsEdited = macItem.TagsEdited,
                 Underline = macItem.Underline,
                 UseDefaultAct = macItem.UseDefaultAct

@@ -120,7 +120,7 @@ namespace Shared.Conversion
 
                     // Thumbnails are stored beside the image in the project's Attachments folder
                     // with a "_TN" suffix on the image file name.
-                    string imageFileName = imageDoc.GetImageFile(Core.Sys.XactDocs.CreateAttachmentOptions.None) + "_TN";
+                    string imageFileName = imageDoc.GetImageFile(false) + "_TN";
                     string attachmentsPath = Path.Combine(dataPath, projGuid, "Attachments");
                     if (WriteImageToPath(imageBytes, attachmentsPath, imageFileName))
                     {

@@ -23,7 +23,7 @@ namespace Shared.Data
 
         public DataResult(bool success, string result = null, Exception exception = null)
         {
-            DataResultType = success && exception == null ? DataResultType.Success : DataResultType.Failure;
+            DataResultType = success && exception == null ? DataResultType.Success : DataResultType.Error;
             Result = result;
             Exception = exception;
             // An exception forces Error even when success is true, so Success is false whenever

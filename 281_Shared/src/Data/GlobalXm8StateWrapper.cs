@@ -29,7 +29,7 @@ namespace Shared.Data
                 AlternateLogin = userRecFromServicesLayer.AlternateLogin,
                 Email = userRecFromServicesLayer.Email,
                 Instance = userRecFromServicesLayer.Instance,
-                InstanceType = userRecFromServicesLayer.InstanceType,
+                InstanceType = (Core.Data.InstanceType)userRecFromServicesLayer.InstanceType,
                 IsAdmin = userRecFromServicesLayer.IsAdmin,
                 LastLogin = userRecFromServicesLayer.LastLogin,
                 Name = userRecFromServicesLayer.Name,
@@ -40,6 +40,13 @@ namespace Shared.Data
             return UpdateUserRecAndReload(userRecToWrite);
         }
 
+        // The user table here updates by code only: the row holding the record's Xid is looked up first.
+        private static bool UpdateByXid(IUser table, Core.Interface.ITables.UserRecord userRec)
+        {
+            System.Collections.Generic.List<Core.Interface.ITables.UserRecord> recs;
+            return table.GetByXid(userRec.InstanceType, userRec.Xid, out recs) && recs != null && recs.Count > 0 && table.Update(recs[0].Code, userRec);
+        }
+
         public static bool UpdateUserRecAndReload(Core.Interface.ITables.UserRecord userRec)
         {
             if (userRec == null) { return false; }
@@ -48,7 +55,7 @@ namespace Shared.Data
             var prefs = Managers.FactoryManager.PreferenceFactory.Create();
             var table = state.CoreTables.User;
             // Tries an update by Code, then by Xid, and adds a new row only when neither matches.
-            if (!table.Update(userRec.Code, userRec) && !table.Update(userRec.Xid, userRec) && !table.Add(userRec))
+            if (!table.Update(userRec.Code, userRec) && !UpdateByXid(table, userRec) && !table.Add(userRec))
             {
                 return false;
             }
@@ -131,7 +138,7 @@ namespace Shared.Data
             var oldFilter = table.FilterLevel;
             // Filtering is switched off so rows of every user and profile are visible to the
             // delete; the old level is restored afterwards.
-            table.FilterLevel = Core.Interface.IDatabase.FilterLevelEnum.OFF;
+            table.FilterLevel = Core.Interface.IDatabase.FilterLevelEnum.None;
             foreach (var record in table.Get((string)null, -1))
             {
                 // The profile with ID 1 is always kept; every other profile is deleted.
@@ -152,7 +159,7 @@ namespace Shared.Data
             if (state.SetUserAndProfile(userCode, null, out reason))
             {
                 var oldFilter = state.Xm8Tables.Estimate.FilterLevel;
-                state.Xm8Tables.Estimate.FilterLevel = Core.Interface.IDatabase.FilterLevelEnum.OFF;
+                state.Xm8Tables.Estimate.FilterLevel = Core.Interface.IDatabase.FilterLevelEnum.None;
                 state.Xm8Tables.Estimate.DeleteAll(false);
                 state.Xm8Tables.Estimate.FilterLevel = oldFilter;
             }
@@ -210,10 +217,11 @@ namespace Shared.Data
         public static void DeleteGlobalDataTable(IGlobalData table)
         {
             var filter = table.FilterLevel;
-            table.FilterLevel = Core.Interface.IDatabase.FilterLevelEnum.OFF;
+            table.FilterLevel = Core.Interface.IDatabase.FilterLevelEnum.None;
 
-            // Price-list sync settings survive the wipe; every other global data type is removed.
-            table.DeleteAllExcept(new System.Collections.Generic.List<GlobalDataType>() { GlobalDataType.PRICELIST_SYNC_SETTINGS });
+            // Every row is removed. (The mobile table kept its price-list sync settings type here; this
+            // version's GlobalDataType holds no such type, so no row of it is stored.)
+            table.DeleteAll(false);
 
             table.FilterLevel = filter;
         }
@@ -225,7 +233,7 @@ namespace Shared.Data
             // is not left unfiltered.
             try
             {
-                table.FilterLevel = Core.Interface.IDatabase.FilterLevelEnum.OFF;
+                table.FilterLevel = Core.Interface.IDatabase.FilterLevelEnum.None;
                 table.DeleteAll(false);
             }
             finally
@@ -366,8 +374,8 @@ namespace Shared.Data
         }
         public static void UpdateRequiredPasswordFromDB()
         {
-            Core.Sys.XactDocs.XactDoc tmp;
-            if (Xm8State.CoreTables.InstanceData.Get(Core.Data.InstanceSettingsDoc.INSTANCE_DATA_TYPE, out tmp) && tmp != null)
+            Core.Sys.XactDoc tmp;
+            if (Xm8State.CoreTables.InstanceData.Get(InstanceDataType.InstanceSettings, out tmp) && tmp != null)
             {
                 var instSettings = new Core.Data.InstanceSettingsDoc();
                 instSettings.CloneReferenceFrom(tmp);

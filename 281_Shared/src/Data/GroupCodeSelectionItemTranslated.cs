@@ -9,7 +9,7 @@ namespace Shared.Data
     {
         public GroupCodeSelectionItemTranslated(GroupCodeSelectionItem item, string translatedDescription)
         {
-            Code = item.Code;
+            Description = item.Description;
             Type = item.Type;
             TranslatedDescription = translatedDescription;
         }

@@ -2,6 +2,8 @@ using Core.Data;
 using Jalterel.Core.Project;
 using System.Collections.Generic;
 using Ixrerio.Busi.Transfer;
+// The sources are the items' own (TransferItemDoc.SearchResultItem.Source).
+using SourceEnum = Core.Data.SearchResultItem.SourceEnum;
 
 namespace Shared.Data
 {
@@ -22,21 +24,20 @@ namespace Shared.Data
         private static Dictionary<SourceEnum, PLCategoryType> ContentsItemSourceType = new Dictionary<SourceEnum, PLCategoryType>
         {
             { SourceEnum.Amazon, PLCategoryType.AmazonItem },
-            { SourceEnum.eBay, PLCategoryType.EbayItem },
+            { SourceEnum.Ebay, PLCategoryType.EbayItem },
         };
 
         // Maps content items source type to color
         private static Dictionary<SourceEnum, int> SourceTypeColor = new Dictionary<SourceEnum, int>() {
             { SourceEnum.Amazon, 0xFBB02A },
-            { SourceEnum.eBay, 0xEE3A3F },
-            { SourceEnum.CALT, 0xA66E3D },
+            { SourceEnum.Ebay, 0xEE3A3F },
         };
 
         // Maps content items search types to source
         private static Dictionary<SearchType, SourceEnum> SearchTypeToSourceMap = new Dictionary<SearchType, SourceEnum> {
             { SearchType.Amazon, SourceEnum.Amazon },
-            { SearchType.ebay, SourceEnum.eBay },
-            { SearchType.CALT, SourceEnum.CALT },
+            { SearchType.Ebay, SourceEnum.Ebay },
+            // CALT (all online) has no item source here; its search type gets the contents handling colour, the same 0xA66E3D.
         };
 
         // Maps pl categories to a color
@@ -171,7 +172,7 @@ namespace Shared.Data
 
         public static bool IsAmazonOrEbay(SourceEnum source)
         {
-            return source == SourceEnum.Amazon || source == SourceEnum.eBay;
+            return source == SourceEnum.Amazon || source == SourceEnum.Ebay;
         }
 
         // From 180's copy (its MobileFeatureFlags.ShowCatSel asks it): the shop sources, NexTag included.
@@ -189,7 +190,7 @@ namespace Shared.Data
             int color;
 
             SourceEnum sourceEnum = GetMatchingSourceEnum(searchType);
-            if (sourceEnum != SourceEnum.None)
+            if (sourceEnum != SourceEnum.Undefined)
             {
                 color = GetMatchingColor(sourceEnum);
             }
@@ -214,7 +215,7 @@ namespace Shared.Data
                 return source;
             }
 
-            return SourceEnum.None;
+            return SourceEnum.Undefined;
         }
     }
 }

@@ -227,6 +227,10 @@ namespace Shared.Data
         /// 
         /// </summary>
         Furniture = 36,
+
+        // Named by 145 (Shared.Project's common items: no category asked for), which no version of the enum held;
+        // added at the end, no number moved.
+        None = 37,
     }
 
     public enum SelectedListTypeIndex

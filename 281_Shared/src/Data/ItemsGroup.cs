@@ -315,7 +315,7 @@ namespace Shared.Data
         /// </summary>
         private IEnumerable<ITransferItemDoc> GetTransferItemDocs(ItemsDoc items)
         {
-            ItemDoc item;
+            Ixrerio.Data.ProjDoc.ItemDoc item; // the project's items (ItemDoc alone names the price list's)
             if (items.GetFirst(out item))
             {
                 do
@@ -331,7 +331,7 @@ namespace Shared.Data
             }
         }
 
-        private Ixrerio.Busi.Transfer.TransferItemDoc GetTransferItemFromItem(ItemDoc item)
+        private Ixrerio.Busi.Transfer.TransferItemDoc GetTransferItemFromItem(Ixrerio.Data.ProjDoc.ItemDoc item)
         {
             if (ItemShouldBeShownInList(item))
             {
@@ -341,14 +341,14 @@ namespace Shared.Data
             return null;
         }
 
-        private static bool ItemIsAttachedNote(ItemDoc item)
+        private static bool ItemIsAttachedNote(Ixrerio.Data.ProjDoc.ItemDoc item)
         {
-            return item.Type == ItemDocType.ItemTypeNote && item.Attached;
+            return item.Type == Ixrerio.Data.ProjDoc.ItemType.Note && item.Attached;
         }
 
-        private static bool ItemShouldBeShownInList(ItemDoc item)
+        private static bool ItemShouldBeShownInList(Ixrerio.Data.ProjDoc.ItemDoc item)
         {
-            return item.Type != ItemDocType.ItemTypeDiagram && !(ItemIsAttachedNote (item));
+            return item.Type != Ixrerio.Data.ProjDoc.ItemType.Image && !(ItemIsAttachedNote (item));
         }
 
         private void SortLevelsByElevation()

@@ -86,8 +86,8 @@ namespace Shared.Data
         {
             // Code and selection are joined with no gap, so the filter can match across their
             // boundary.
-            string catDisplay = _translator.CatCodeToDisplay(item.Cat, ((ProjectDoc)_itemEntryOps.EDPL.ED.EstimateDoc).EmbeddedPL.NonEnglishBased).ToLower() + _translator.SelCodeToDisplay(item.Cat, item.Sel, ((ProjectDoc)_itemEntryOps.EDPL.ED.EstimateDoc).EmbeddedPL.NonEnglishBased).ToLower();
-            string descDisplay = _translator.ItemDescToDisplay(item.Cat, item.Sel, item.Desc, ((ProjectDoc)_itemEntryOps.EDPL.ED.EstimateDoc).EmbeddedPL.NonEnglishBased).ToLower();
+            string catDisplay = _translator.CatCodeToDisplay(item.Cat, _itemEntryOps.IsPriceListNonEnglishBased).ToLower() + _translator.SelCodeToDisplay(item.Cat, item.Sel, _itemEntryOps.IsPriceListNonEnglishBased).ToLower();
+            string descDisplay = _translator.ItemDescToDisplay(item.Cat, item.Sel, item.Desc, _itemEntryOps.IsPriceListNonEnglishBased).ToLower();
 
             return catDisplay.Contains(_filterText) || descDisplay.Contains(_filterText);
         }

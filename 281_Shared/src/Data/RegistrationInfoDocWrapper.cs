@@ -48,7 +48,7 @@ namespace Shared.Data
 
             // Global regions format the stored postal code through the global formatter. US
             // regions take the US form unchanged.
-            string postal = RegionUtil.IsGlobal ? ZipCodeFormatting.FormatGlobalPostalCode(doc.GetPostal(AddressFormats.Global)) : doc.GetPostal(AddressFormats.USA);
+            string postal = RegionUtil.IsGlobal ? Core.Data.ZipCodeFormatting.FormatGlobalPostalCode(doc.GetPostal(Core.Data.AddressFormats.International)) : doc.GetPostal(Core.Data.AddressFormats.NorthAmerica);
             var addr = new AddressModel(new AddressDoc
             {
                 Type = ADDRESS_TYPE,
@@ -59,13 +59,13 @@ namespace Shared.Data
                 State = doc.State,
                 County = doc.County,
                 Postal = postal,
-                Country = CountryModel.GetCountryType(doc.Country),
+                Country = (Core.Sys.CountryType)CountryModel.GetCountryType(doc.Country),
                 Primary = false,
             });
             wrapper.AddressData = addr;
 
             var phone = new PhoneModel {
-                Number = doc.GetPhone(RegionUtil.IsGlobal ? PhoneFormats.Global : PhoneFormats.USA),
+                Number = doc.GetPhone(RegionUtil.IsGlobal ? Core.Data.PhoneFormats.FreeForm : Core.Data.PhoneFormats.NorthAmerica),
                 Extension = doc.PhoneExt,
                 PhoneType = PHONE_TYPE,
                 IsPrimary = false,
@@ -74,7 +74,7 @@ namespace Shared.Data
 
             // The document keeps no fax extension, so it is always null here.
             phone = new PhoneModel {
-                Number = doc.GetFax(RegionUtil.IsGlobal ? PhoneFormats.Global : PhoneFormats.USA),
+                Number = doc.GetFax(RegionUtil.IsGlobal ? Core.Data.PhoneFormats.FreeForm : Core.Data.PhoneFormats.NorthAmerica),
                 Extension = null,
                 PhoneType = FAX_TYPE,
                 IsPrimary = false,
@@ -148,17 +148,17 @@ namespace Shared.Data
                 doc.Country     = CountryCode.GetCode(address.CountryType);
                 // The postal format must follow the same region choice used on read, or the postal
                 // code is stored in the wrong form.
-                doc.SetPostal(address.Postal, RegionUtil.IsGlobal ? Jalterel.Core.Project.AddressFormats.Global : Jalterel.Core.Project.AddressFormats.USA);
+                doc.SetPostal(address.Postal, RegionUtil.IsGlobal ? Core.Data.AddressFormats.International : Core.Data.AddressFormats.NorthAmerica);
             }
 
             if (PhoneData != null)
             {
-                doc.SetPhone(PhoneData.Number, RegionUtil.IsGlobal ? PhoneFormats.Global : PhoneFormats.USA);
+                doc.SetPhone(PhoneData.Number, RegionUtil.IsGlobal ? Core.Data.PhoneFormats.FreeForm : Core.Data.PhoneFormats.NorthAmerica);
                 doc.PhoneExt = PhoneData.Extension;
             }
             if (FaxData != null)
             {
-                doc.SetFax(FaxData.Number, RegionUtil.IsGlobal ? PhoneFormats.Global : PhoneFormats.USA);
+                doc.SetFax(FaxData.Number, RegionUtil.IsGlobal ? Core.Data.PhoneFormats.FreeForm : Core.Data.PhoneFormats.NorthAmerica);
             }
 
             doc.Email               = Email;

@@ -26,7 +26,7 @@ namespace Shared.Data
 
         public AppDocument AppDoc => (AppDocument)Estimate.SketchDocument;
 
-        public bool ShowSketchCam => GlobalXm8StateWrapper.Xm8State.IsAvailable(AvailableEnum.SketchCam);
+        public bool ShowSketchCam => GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.SketchCam);
 
         public WorkspaceModel(EstData estimate)
         {
@@ -71,7 +71,7 @@ namespace Shared.Data
 
             Level defaultLevel = null;
             var views = new List<View>();
-            wrapDoc.SktDoc.GetViews(views, (uint)(ViewTypeEnum.VT_Sketch));
+            wrapDoc.SktDoc.GetViews(views, 1u); // the user (sketch) views
             // The default level is the one shown by the first sketch view, if any.
             if (views.Count > 0) defaultLevel = wrapDoc.SktDoc.GetByID<Level>(views[0].LevelID);
 
@@ -80,14 +80,14 @@ namespace Shared.Data
 
             // Levels whose grouping doc is found are kept only when its level in the project is
             // above 2; levels with no grouping doc are always kept.
-            levels = new Levels(levels.Where(l => GetGroupingDoc(l.GrpID, out var grpDoc) ? grpDoc.Level((IProjectDoc)Estimate.EstimateDoc) > 2 : true));
+            levels = new Levels(levels.Where(l => GetGroupingDoc(l.GrpID, out var grpDoc) ? grpDoc.Level > 2 : true));
 
             var levelsData = new List<LevelPropData>();
             foreach (Level level in levels)
             {
                 levelsData.Add(new LevelPropData
                 {
-                    ID = level.ID,
+                    ID = (long)level.ID,
                     Name = wrapDoc.SktDoc.Host.TranslateGroupNameToDisplay(level.Name),
                     Code = level.Code,
                     Elevation = level.FloorElev,
@@ -115,6 +115,9 @@ namespace Shared.Data
             group.InitializeGrpElem(grpElem);
             Estimate.SketchHost.DeleteGroupingElement(grpElem, true);
         }
+        // No part calls it; written against another sketch engine's view types and display flags (ViewTypeEnum,
+        // ViewDisplayFlagEnum: arrows, corner points, grid labels, preview rooms/openings), which the built Sketch.Busi does not hold.
+#if false
         /// <summary>
         /// sets display flags for the sketch screen.
         /// We want to see things by default that no one has access to change manually.
@@ -143,6 +146,7 @@ namespace Shared.Data
                 defaultView.SetDisplayFlag((uint)ViewDisplayFlagEnum.VD_RoomsWithPreview, true);
             }
         }
+#endif
         
         /// <summary>
         /// Returns a list of MaterialGroups, for a given sketch index

@@ -16,7 +16,7 @@ namespace Shared.Extensions
         /// </summary>
         public const string LOCAL_FILTER_NAME = "local";
 
-        public static ProjFilterDoc GetFilterDoc(IXm8State xm8State, string filterName)
+        public static ProjFilterDoc GetFilterDoc(this IXm8State xm8State, string filterName)
         {
             string val = null;
             XactDoc xactDoc = null;

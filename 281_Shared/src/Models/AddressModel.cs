@@ -53,12 +53,12 @@ namespace Shared.Models
 		}
 
 		public AddressModel()
-			: this(new AddressDoc { Country = CountryType.Default })
+			: this(new AddressDoc { Country = (Core.Sys.CountryType)CountryType.Default })
 		{
 		}
 
 		public AddressModel(CountryType countryType)
-			: this(new AddressDoc { Country = countryType })
+			: this(new AddressDoc { Country = (Core.Sys.CountryType)countryType })
 		{
 		}
 
@@ -96,11 +96,11 @@ namespace Shared.Models
 			ZipEnabled = true;
 			IsAddressModifiable = true;
 
-			_countryModel = new CountryModel(AddressDoc.Country);
+			_countryModel = new CountryModel((CountryType)AddressDoc.Country);
 			// The format follows the app region, not the address's country.
-			AddressDoc.Format = RegionUtil.IsGlobal ? AddressFormats.Global : AddressFormats.USA;
+			AddressDoc.Format = (Core.Data.AddressFormats)(RegionUtil.IsGlobal ? AddressFormats.Global : AddressFormats.USA);
 
-			_useCountyInsteadOfState = Country.CountryUsesCountiesNotStates(AddressDoc.Country);
+			_useCountyInsteadOfState = Country.CountryUsesCountiesNotStates((CountryType)AddressDoc.Country);
 
 			IsStateVisible = MobileFeatureFlags.StateFieldIsVisible(_countryModel.Country);
 
@@ -128,10 +128,10 @@ namespace Shared.Models
 		{
 			// Default is replaced by the best match for the user's country and culture
 			// preferences.
-			if (AddressDoc.Country == CountryType.Default)
+			if ((CountryType)AddressDoc.Country == CountryType.Default)
 			{
 				var countryType = RegionUtil.GetBestMatchCountryType(_preferences.CurrentCountryCode, _preferences.CultureCode);
-				AddressDoc.Country = countryType;
+				AddressDoc.Country = (Core.Sys.CountryType)countryType;
 			}
 		}
 
@@ -194,7 +194,7 @@ namespace Shared.Models
 			private set
 			{
 				_countryModel.Country = value;
-				AddressDoc.Country = value;
+				AddressDoc.Country = (Core.Sys.CountryType)value;
 			}
 		}
 
@@ -317,7 +317,7 @@ namespace Shared.Models
 
 			var addressDoc = new AddressDoc
 			{
-				Country = countryModel.Country
+				Country = (Core.Sys.CountryType)countryModel.Country
 			};
 
 			Init(addressDoc);
@@ -588,7 +588,7 @@ namespace Shared.Models
 		{
 			// The integer is cast without a range check.
 			var countryType = (CountryType)addressJSON.CountryType;
-			var addressDoc = new AddressDoc { Country = countryType };
+			var addressDoc = new AddressDoc { Country = (Core.Sys.CountryType)countryType };
 
 			Init(addressDoc);
 

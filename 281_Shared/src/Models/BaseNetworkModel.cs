@@ -30,7 +30,7 @@ namespace Shared.Models
 			}
 
 			var success = await NetworkApi.Resolve<IUserApi>()
-				.Execute(api => api.SignOut(_preferences.PushId, ""), sendExceptions: !isRefreshingToken);
+				.Execute(api => api.SignOut(_preferences.PushId, ""));
 
 			// Cookie and SSO tokens are cleared whatever the server call returned.
 			_preferences.AuthCookieDomain = string.Empty;

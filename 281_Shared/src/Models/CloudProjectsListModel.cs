@@ -48,6 +48,10 @@ namespace Shared.Models
             set;
         }
 
+        // True while a page of cloud projects is being fetched (set by GetPagedProjectsFromServerAsync, cleared in
+        // GetCloudProjects' finally block).
+        public bool DownloadInProgress { get; set; }
+
         public PagedQueryParamsSetup QueryParamsSetup { get; private set; }
 
         public EstimatePagedQueryParams QueryParams { get; private set; }
@@ -152,7 +156,7 @@ namespace Shared.Models
                 EstimateProjectListDisplayItem item = (EstimateProjectListDisplayItem)GetProject(estData.ToKey());
                 if (item != null)
                 {
-                    item.ProjectStatus = Jalterel.Core.Project.ProjectStatus.OPEN;
+                    item.ProjectStatus = ProjectStatus.OPEN;
                     item.CheckedOutBy = estData.EstimateDoc.Info.CheckedOutBy;
                     item.LastTimeSynced = estData.EstimateDoc.Info.DateTimeLastSynced;
                 }
@@ -200,7 +204,7 @@ namespace Shared.Models
                 // Only the status clear runs under the lock; the index lookup before it does not.
                 lock (_lock)
                 {
-                    ProjectStatusModel.ClearProjectStatus((GetProjectAtIndex(index) as EstimateProjectListDisplayItem).EstimateItem);
+                    ProjectStatusModel.ClearProjectStatus((GetProjectAtIndex(index) as EstimateProjectListDisplayItem).EstimateItem, true);
                 }
             }
         }
@@ -383,7 +387,7 @@ namespace Shared.Models
             }
             catch (NetworkTaskException e)
             {
-                LogException("CloudProjectsListModel GetCloudProjects", ExceptionLevel.DEBUG, e, new Dictionary<string, string>() { { AnalyticsStrings.LoggingKey.WebCallSucceeded, webResponse.success.ToString() } });
+                LogException("CloudProjectsListModel GetCloudProjects", ExceptionLevel.DEBUG, e, new Dictionary<string, string>() { { Logging.AnalyticsStrings.LoggingKey.WebCallSucceeded, webResponse.success.ToString() } });
                 var response = new GetProjectsResponse { ErrorMessage = e.Message };
                 // An authentication failure also marks the user logged out in preferences; other
                 // network errors just return success false.

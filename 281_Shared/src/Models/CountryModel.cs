@@ -19,6 +19,10 @@ using Jalterel.Core.Project.Busi;
 using CountryType = Jalterel.Core.Project.CountryType;
 using CountryInfo = Jalterel.Core.Project.Busi.CountryInfo;
 using CountryProductType = Jalterel.Core.Pricelist.Busi.CountryProductType;
+using CountryCode = Jalterel.Core.Project.Busi.CountryCode;
+using State = Jalterel.Core.Project.Busi.State;
+using StateInfo = Jalterel.Core.Project.Busi.StateInfo;
+using Countries = Jalterel.Core.Project.Busi.Countries;
 
 namespace Shared.Models
 {
@@ -126,7 +130,7 @@ namespace Shared.Models
 
             var catalogLinkingData = new PLCatalogDoc();
             catalogLinkingData.CloneReferenceFrom(catalogLinkingCountries);
-            foreach(var country in catalogLinkingData.Countries)
+            foreach(PLCatalogCountryDoc country in catalogLinkingData.Countries)
             {
                 // Exact, case-sensitive comparison with the catalog name; first match wins.
                 if(Jalterel.Core.Project.Busi.Country.GetNameFromCode(country.Code) == countryDisplayName)

@@ -90,8 +90,8 @@ namespace Shared.Models
                 // counts as not being an assignment instead of throwing.
                 var assignmentName = EstimateItem.AssignmentName ?? string.Empty;
                 var isAssignment = assignmentName.Length > 0;
-                var isFieldCat = assignmentName == Constants.XFLDESTX;
-                var isQuickReceipt = assignmentName.Equals(Constants.QR, StringComparison.Ordinal);
+                var isFieldCat = assignmentName == Jalterel.Core.Project.Extensions.ProjDoc.ProjInfoDocConstants.FIELD_ASSIGNMENT_CODE;
+                var isQuickReceipt = assignmentName.Equals(Jalterel.Core.Project.Extensions.ProjDoc.ProjInfoDocConstants.QR_CODE, StringComparison.Ordinal);
 
                 var status = ProjectStatusUtil.ProjectStatusString(EstimateItem.Status,
                     isAssignment,
@@ -188,7 +188,7 @@ namespace Shared.Models
 
         public bool HasCompleteAddress => !EstimateItem.PrimaryAddress.IsAddressEmpty();
 
-        public string PrimaryAddress => EstimateItem.PrimaryAddress.FullyFormatted(true, Country.GetName(EstimateItem.PrimaryAddress.Country));
+        public string PrimaryAddress => EstimateItem.PrimaryAddress.FullyFormatted(true, Country.GetName((Jalterel.Core.Project.CountryType)EstimateItem.PrimaryAddress.Country));
 
         /// <summary>
         /// A coordinate of exactly 0 counts as missing. A real point on the equator or prime

@@ -8,6 +8,7 @@ using Shared.Interfaces;
 using Shared.Res;
 using Shared.Util;
 using Jalterel.Core.Project;
+using Jalterel.Core.Project.Extensions.ProjDoc;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;
 using static Ixrerio.Busi.ProjMasterInspectDataNew;
@@ -27,11 +28,11 @@ namespace Shared.Models
 
         /// <summary>
         /// Counts violations without a bypass note plus required fields whose input status is not
-        /// Unknown. Ignored violations with a note drop out of this count.
+        /// OK. Ignored violations with a note drop out of this count.
         /// </summary>
         public int NumberOfItemsThatNeedAttention =>
-            Violations.Where(v => string.IsNullOrEmpty(v.BypassNote)).Count()
-            + RequiredFields.Where(field => field.InputStatus != RequiredFieldInputStatus.Unknown).Count();
+            Violations.Where(v => string.IsNullOrEmpty(v.IgnoredExplanationForViolation)).Count()
+            + RequiredFields.Where(@field => @field.InputStatus != Ixrerio.Busi.EstimateData.RequiredInputStatus.OK).Count();
 
         public IEnumerable<RequiredFieldStatus> RequiredFields { get; private set; } = new RequiredFieldStatus[0];
 
@@ -85,7 +86,7 @@ namespace Shared.Models
                 .Where(x => !x.TreatAsWarning)
                 .Where(x => x.RequiredFieldStatus == null)
                 .ToList();
-            Success = results.InspectionCompletedWithoutError && results.GetInspectionStatus(true) != InspectionStatus.Error;
+            Success = results.InspectionCompletedWithoutError && results.GetInspectionStatus(true) != InspectionStatus.Failed;
         }
         
         /// <summary>
@@ -96,10 +97,12 @@ namespace Shared.Models
         {
             if (IsGCOPRule(violation))
             {
-                EDPL.ED.EstimateDoc.Prm.LastNoOPAction = NoOPAction.IgnoreExportProhibitingGCOP;
+                EDPL.ED.EstimateDoc.Prm.LastNoOPAction = Ixrerio.Data.ProjDoc.NoOPAction.Ignore;
                 return;
             }
-            InspectionManager.SetAdvisoryBypassNote(EDPL.ED.EstimateDoc, violation, ignoreText);
+            // As the manager's SetAdvisoryBypassNote does, through the desktop's estimate document (not an IEstimateDoc).
+            violation.IgnoredExplanationForViolation = ignoreText;
+            EDPL.ED.InspectionAudit.InspectEstimate.SetExplanationInViolation(violation.GrpId, violation.RuleName, ignoreText);
         }
 
         public void IgnoreViolationWithoutExplanation(Violation violation)
@@ -115,10 +118,10 @@ namespace Shared.Models
         {
             if (IsGCOPRule(violation))
             {
-                return EDPL.ED.EstimateDoc.Prm.LastNoOPAction.Equals(NoOPAction.IgnoreExportProhibitingGCOP);
+                return EDPL.ED.EstimateDoc.Prm.LastNoOPAction.Equals(Ixrerio.Data.ProjDoc.NoOPAction.Ignore);
             }
 
-            return !string.IsNullOrEmpty(violation.BypassNote);
+            return !string.IsNullOrEmpty(violation.IgnoredExplanationForViolation);
         }
 
         public bool IsViolationIgnoreable(Violation violation)

@@ -66,12 +66,16 @@ namespace Shared.Models
         {
             GlobalXm8StateWrapper.Xm8State.SetInstance(ChosenInstanceId);
 
+#if false // The desktop's instance list (015's InstanceResponse) carries no instance type, and its preferences
+          // (IPreferences) hold no content-estimating flag: nothing here to compare or to report.
             var prevProjectType = _preferences.IsZaldeRixInstance;
-            // An id not in Instances leaves the saved name null and turns off content estimating.
+#endif
+            // An id not in Instances leaves the saved name null.
             var instance = Instances.FirstOrDefault(x => x.Id == ChosenInstanceId);
             _isSameInstanceAfterSave = IsSameInstanceAsPrevious;
             _preferences.InstanceId = ChosenInstanceId;
             _preferences.InstanceName = instance?.Name;
+#if false // See above: no instance type on the desktop.
             _preferences.IsZaldeRixInstance = instance != null &&
                                                   instance.InstanceType == InstanceType.ContentEstimating;
 
@@ -86,6 +90,7 @@ namespace Shared.Models
             {
                 OnInstanceTypeChanged?.Invoke(instance.InstanceType);
             }
+#endif
 
             // Common headers are rebuilt after the preferences change so later requests carry the
             // new InstanceId.
@@ -122,9 +127,12 @@ namespace Shared.Models
         {
             var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
             var msg = $"RegisterInstance API caused an exception: {e.Message}";
-            logger.Log(MessageLevel.Warn, MessageSensitivity.None, msg);
+            logger.Log(MessageLevel.Warning, MessageSensitivity.None, msg);
         }
 
+#if false // Called only by the Android app (275): written against the mobile server's instance statuses
+          // (Success, SuccessExpires, Warn/ErrorAccountExpired, ErrorMobileLicenseRequired), which the desktop's
+          // InstanceStatus (015: success and failure codes 100-104 and 500-506) does not hold.
         /// <summary>
         /// Only Success and SuccessExpires count as valid. Warning statuses such as
         /// WarnAccountExpired do not.
@@ -174,6 +182,7 @@ namespace Shared.Models
                     break;
             }
         }
+#endif
 
         private bool IsSavedInstance(InstanceResponse instance)
         {

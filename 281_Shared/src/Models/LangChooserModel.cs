@@ -5,6 +5,7 @@ using Shared.Interfaces;
 using Shared.Managers;
 using Shared.Util;
 using Jalterel.Core.ResourceStrings;
+using CultureItem = Core.Sys.CultureItem;
 
 namespace Shared.Models
 {

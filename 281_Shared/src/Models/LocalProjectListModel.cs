@@ -83,6 +83,9 @@ namespace Shared.Models
 
         #region Sync Queue Management
 
+#if false // Called only by the Android app (275): written against the mobile queue's items, keyed by EstimateKeyPlus
+          // (EstKey) with CheckOut/CheckIn/FireAndForget tasks; the desktop's queue (099's IEstimateQueueItem, 181)
+          // keys its items by project GUID and has none of those task types.
         /// <summary>
         /// Clean estimate queue checkin item in the case the 
         /// user opened the estimate. This will cause the
@@ -124,6 +127,7 @@ namespace Shared.Models
                 }
             }
         }
+#endif
         #endregion
 
         /// <summary>

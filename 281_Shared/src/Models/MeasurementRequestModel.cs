@@ -227,7 +227,7 @@ namespace Shared.Models
             {
                 // Falls back to the client's property address; if none exists, address stays null
                 // and shows up as missing data.
-                _estData.EstimateDoc.Contacts.Client.Addresses.Get(AddressType.Property, out address);
+                _estData.EstimateDoc.Contacts.Client.Addresses.Get(AddressDoc.PropertyType, out address);
             }
             return address;
         }

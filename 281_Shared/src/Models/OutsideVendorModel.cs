@@ -126,7 +126,7 @@ namespace Shared.Models
             {
                 // The postal code is parsed back out of the fully formatted address including the
                 // country name.
-                var geoAddress = GeoAddress.FromString(primaryAddress.FullyFormatted(true, Country.GetName(primaryAddress.Country)));
+                var geoAddress = GeoAddress.FromString(primaryAddress.FullyFormatted(true, Country.GetName((Jalterel.Core.Project.CountryType)primaryAddress.Country)));
                 return geoAddress.PostalCode;
             }
             return string.Empty;

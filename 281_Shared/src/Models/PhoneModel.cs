@@ -8,6 +8,7 @@ using Jalterel.Core.Project.Calculations;
 using Jalterel.Core.Project.Extensions.Contact;
 using Ixrerio.Data.Contact;
 using RES = Core.Data.Res.RS;
+using PhoneFormatting = Core.Data.PhoneFormatting;
 
 namespace Shared.Models
 {
@@ -52,7 +53,7 @@ namespace Shared.Models
             {
                 // The Australian mask is used when that feature is available, otherwise the North
                 // American mask.
-                MaskType selectedPhoneMaskType = GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.AustralianPhoneNumber)
+                MaskType selectedPhoneMaskType = GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.AustralianPhoneNumber)
                                                     ? MaskType.PH_AU
                                                     : MaskType.PH_NA;
                 return MaskConstants.MaskDefs[(int)selectedPhoneMaskType];

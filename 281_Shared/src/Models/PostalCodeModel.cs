@@ -4,6 +4,8 @@ using Shared.Res;
 using System;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Calculations;
+using AddressFormats = Jalterel.Core.Project.AddressFormats;
+using ZipCodeFormatting = Jalterel.Core.Project.Calculations.ZipCodeFormatting;
 
 namespace Shared.Models
 {
@@ -121,12 +123,12 @@ namespace Shared.Models
                 {
                     // Separators are stripped before validation, so the check sees only the raw
                     // characters.
-                    returnValue = !String.IsNullOrEmpty(_postal) && ZipCodeFormatting.ValidatePostal(AddressFormats.Format1, countryType, ZipCodeFormatting.Unformatted(_postal));
+                    returnValue = !String.IsNullOrEmpty(_postal) && ZipCodeFormatting.ValidatePostal(AddressFormats.Format1, countryType, ZipCodeFormatting.Unformatted(_postal), false);
                 }
             }
             else
             {
-                returnValue = !String.IsNullOrEmpty(_postal) && ZipCodeFormatting.ValidatePostal(AddressFormats.Format0, countryType, ZipCodeFormatting.Unformatted(_postal));
+                returnValue = !String.IsNullOrEmpty(_postal) && ZipCodeFormatting.ValidatePostal(AddressFormats.Format0, countryType, ZipCodeFormatting.Unformatted(_postal), false);
             }
 
             if (!returnValue)

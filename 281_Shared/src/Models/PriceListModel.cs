@@ -30,6 +30,7 @@ namespace Shared.Models
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.ProjPLShared;
     using Ixrerio.Interface.ITables;
+    using AuditType = Ixrerio.Data.ProjDoc.AuditType;
 
     /// <summary>
     /// Contains several PriceList related methods extracted from the ViewController.
@@ -40,7 +41,7 @@ namespace Shared.Models
         private EDPL _edpl;
         private PriceList _priceList;
 
-        private List<PriceList2SelectionItem> _currentPriceLists;
+        private List<PriceListSelectionItem> _currentPriceLists;
 
         public const string CountryCodeKey = "CountryCodeKey";
         public const string CountryNameKey = "CountryNameKey";
@@ -53,7 +54,7 @@ namespace Shared.Models
             this.Refresh();
         }
 
-        public List<PriceList2SelectionItem> CurrentPriceLists
+        public List<PriceListSelectionItem> CurrentPriceLists
         {
             get
             {
@@ -100,9 +101,9 @@ namespace Shared.Models
             }
         }
 
-        public static List<PriceList2SelectionItem> GetPriceLists(IXm8State xm8State)
+        public static List<PriceListSelectionItem> GetPriceLists(IXm8State xm8State)
         {
-            List<PriceList2SelectionItem> plCodes = Ixrerio.Busi.PL.PLCompatibility.GetBestMatchPLs(CultureInfo.CurrentUICulture.Name, xm8State);
+            List<PriceListSelectionItem> plCodes = Ixrerio.Busi.PL.PLCompatibility.GetBestMatchPLs(CultureInfo.CurrentUICulture.Name, xm8State);
             return plCodes;
         }
 
@@ -166,7 +167,7 @@ namespace Shared.Models
         {
             var countryNamesAndCodes = new Dictionary<string, string[]>();
 
-            if (!xm8State.CoreTables.GlobalData.Get(GlobalDataType.PLCatalog, out XactDoc catDoc))
+            if (!xm8State.CoreTables.GlobalData.Get(GlobalDataType.PriceListCatalog, out var catDoc))
             {
                 return countryNamesAndCodes;
             }
@@ -177,7 +178,7 @@ namespace Shared.Models
             var countryNames = new List<string>();
             var countryCodes = new List<string>();
 
-            foreach (var country in doc.Countries)
+            foreach (PLCatalogCountryDoc country in doc.Countries)
             {
                 countryNames.Add(CountryCode.GetFromCode(country.Code).GetDisplayName());
                 countryCodes.Add(country.Code);
@@ -197,7 +198,7 @@ namespace Shared.Models
         /// <param name="lookup">The value which is going to be searched for.</param>
         /// <param name="isCountryName">Set to true if we want to search for a country name or false if we want to search for a country code.</param>
         /// <returns>Return the found lookup value in the collection.</returns>
-        public static string FindCountryNameOrCode(string lookup, bool isCountryName)
+        public static string FindCountryNameOrCode(string lookup, bool isCountryName = false)
         {
             var namesAndCodes = GetCountryNamesAndCodes(GlobalXm8StateWrapper.Xm8State);
 
@@ -312,8 +313,8 @@ namespace Shared.Models
         /// <returns>True if the pricelists are compatible.</returns>
         public bool IsNewPriceListCompatible(PriceListKeyObject newPlKeyObj)
         {
-            var newPl = EDPL.OpenPL(newPlKeyObj, _estimateData.Xm8State);
-            var origCulture = _estimateData.EstimateDoc.EmbeddedPL.Culture;
+            var newPl = EDPL.OpenPL(newPlKeyObj.GetName(), _estimateData.Xm8State);
+            var origCulture = _priceList?.PLDoc?.PLInfo.Culture;
             // Despite the local name, this is true whenever the estimate has any items, and it is
             // also passed to the compatibility check as its last argument.
             var hasNoZeroPrices = _estimateData.HasAnyItems();
@@ -322,7 +323,7 @@ namespace Shared.Models
             // Compare with the current PL if it exists. If not, compare with the checkpoint pl.
             if (hasNoZeroPrices)
             {
-                pl = EDPL.OpenPL(_estimateData.PLKeyObj, _estimateData.Xm8State);
+                pl = EDPL.OpenPL(_estimateData.PLCode, _estimateData.Xm8State);
                 if (pl != null)
                 {
                     return PLCompatibility.ArePriceListsCompatible(newPl, pl, origCulture, hasNoZeroPrices);
@@ -331,7 +332,7 @@ namespace Shared.Models
             
             // The checkpoint list may also fail to open, so a null list can be passed to the
             // compatibility check.
-            pl = EDPL.OpenPL(_estimateData.ChkPntPLKeyObj, _estimateData.Xm8State);
+            pl = EDPL.OpenPL(_estimateData.ChkPntPLCode, _estimateData.Xm8State);
 
             return PLCompatibility.ArePriceListsCompatible(newPl, pl, origCulture, hasNoZeroPrices);
         }
@@ -459,7 +460,7 @@ namespace Shared.Models
             }
 
             var origPlKeyObj = _estimateData.PLKeyObj;
-            var rprParams = new RepriceParams(_edpl) { OrigPLKeyObj = origPlKeyObj };
+            var rprParams = new RepriceParams(_edpl) { OrigPLCode = origPlKeyObj.GetName() };
 
             SetupRepriceParams(rprParams, fromMIL, origPlKeyObj);
 
@@ -501,7 +502,7 @@ namespace Shared.Models
 
             var rprParams = new RepriceParams(_edpl)
             {
-                OrigPLKeyObj = oldPLKeyObj != null ? oldPLKeyObj : _estimateData.PLKeyObj,
+                OrigPLCode = (oldPLKeyObj != null ? oldPLKeyObj : _estimateData.PLKeyObj).GetName(),
                 RepricePL = true,
                 RepricePriceDiffers = true,
                 RepriceDescDiffers = true,
@@ -533,7 +534,7 @@ namespace Shared.Models
             }
             catch (Exception exception)
             {
-                Log.WriteLog(LogLevel.General, "PostalCodeToPriceListCodeAsync: " + exception.Message);
+                Log.WriteLog(LogLevel.Message, "PostalCodeToPriceListCodeAsync: " + exception.Message);
             }
 
             return string.Empty;
@@ -649,7 +650,7 @@ namespace Shared.Models
             // unchanged list reprices against itself.
             if (!newPlKeyObj.IsNullOrEmpty() && newPlKeyObj.CompareKeys(oldPLKeyObj) != 0)
             {
-                rprParams.PLKeyObj = newPlKeyObj;
+                rprParams.PLCode = newPlKeyObj.GetName();
             }
 
             rprParams.FromMIL = fromMIL;
@@ -712,7 +713,7 @@ namespace Shared.Models
         private void PostPriceListChange(PriceListKeyObject currentPLKeyObj, PriceListKeyObject newPLKeyObj)
         {
             //Log to the audit trail.
-            _estimateData.ProjectAuditTrailFromTo(AuditType.PriceListChanged, currentPLKeyObj?.Name, newPLKeyObj?.Name, "", "", "");
+            _estimateData.ProjectAuditTrailFromTo(AuditType.Pl, currentPLKeyObj?.Name, newPLKeyObj?.Name, "", "", "");
 
             //If we have a new Checkpoint dependancy save it to the embedded PL
             if (_priceList != null && EDPL.SetCheckpointPLtoPL(_estimateData.Xm8State, _estimateData.EstimateDoc, _priceList.PLDoc.PLInfo.FendanexPricing))
@@ -727,7 +728,7 @@ namespace Shared.Models
  
             if (_estimateData.UIExchange != null)
             {
-                _estimateData.UIExchange.EDCommNewPricelistSelected(newPLKeyObj);
+                _estimateData.UIExchange.EDCommNewPricelistSelected(newPLKeyObj.GetName());
             }
 
             //Set new currency also to primary:
@@ -739,7 +740,11 @@ namespace Shared.Models
             doc.UpdateGroupingBecauseHasConverted();
 
             //Update all embedded PL data such as violations and taxable limit with last PH
+            // (PriceListDataUpdater stays out of Ixrerio.Busi.EDPL: written against another version of the price-list
+            // and project documents.)
+#if false
             PriceListDataUpdater.UpdateEstDataWithPLData(_estimateData, _priceList, false);
+#endif
 
             // The loaded list is assigned back last because the steps above may have replaced it.
             _edpl.PL = _priceList;
@@ -761,7 +766,7 @@ namespace Shared.Models
                 // Either rule is enough: a non-checkpoint or Fendanex list is valid, and so is a
                 // protected list on an estimate that is not an assignment.
                 retval |= (checkpoint == false || item.FendanexPricing == true);
-                retval |= (item.ProtectModify == true && _estimateData.EstimateDoc.Info.IsAsgn() == false);
+                retval |= (item.ProtectModify == true && _estimateData.EstimateDoc.Info.IsAsgn == false);
             }
 
             return retval;
@@ -824,7 +829,7 @@ namespace Shared.Models
             // now-empty key.
             this.RestrictToPriceList();
 
-            _estimateData.ProjectAuditTrailFromTo(AuditType.PriceListChanged, oldPLKeyObj?.Name, "", "", "", "");
+            _estimateData.ProjectAuditTrailFromTo(AuditType.Pl, oldPLKeyObj?.Name, "", "", "", "");
         }
 
         /// <summary>
@@ -854,7 +859,8 @@ namespace Shared.Models
                 var retVal = new PriceList(new PLDoc(pl));
                 // Every fresh open applies the estimate's active category filter and the given
                 // filter selection before the list is returned.
-                PLFilterData.FilterPricelist(_estimateData.Xm8State, _estimateData.EstimateDoc.EstFilter.GetCategoriesIfActive(), retVal, filters);
+                var plFilterData = new PLFilterData(_estimateData.Xm8State, retVal.PLDoc.PLInfo.Name);
+                plFilterData.FilterPricelist(retVal, plFilterData, filters);
                 return retVal;
             }
             
@@ -1020,10 +1026,10 @@ namespace Shared.Models
             var completion = new TaskCompletionSource<bool>();
 
             // Start async reprice
-            reprice.GoAsync((bool scs, string reason) =>
+            Task.Run(() =>
             {
-                // TrySetResult ignores a second callback instead of throwing.
-                completion.TrySetResult(scs);
+                string reason;
+                completion.TrySetResult(reprice.Go(out reason));
             });
 
             // Wait for it complete

@@ -341,7 +341,7 @@ namespace Shared.Models
         {
             var networkApi = Shared.Networking.Api.NetworkApi.Resolve<Shared.Networking.Api.IProjectApi>();
 
-            var bytes = Core.Sys.XactDocs.SysConvertXactDoc.ConvertDocToByteArray(FilterDoc);
+            var bytes = Core.Sys.SysConvert.ConvertDocToByteArray(FilterDoc);
             await networkApi.Execute(api => api.UpdateProjectFilterDoc(bytes));
 
             IsDirty = false;
@@ -476,7 +476,7 @@ namespace Shared.Models
                 return true;
             }
 
-            if (filterDoc.CountryFilter != CountryFilterTypeEnum.NoCountryFilter)
+            if (filterDoc.CountryFilter != CountryFilterTypeEnum.None)
             {
                 return true;
             }
@@ -595,7 +595,7 @@ namespace Shared.Models
                 throw new ArgumentException("search can not contain the | character");
             }
             var combinedFilter = new ProjFilterDoc() {FilterData = search};
-            ProjFilterDoc.CombineFilterData(FilterDoc, combinedFilter);
+            ProjFilterDocExtentions.CombineFilterData(FilterDoc, combinedFilter);
         }
 
         /// <summary>

@@ -48,22 +48,16 @@ namespace Shared.Models
             this.ClientName = estimateItem.Description;
             this.Collaborate = estimateItem.Collaborate;
             this.CreationDate = estimateItem.Created;
-            this.AppointmentDate = estimateItem.AppointmentDate;
-            this.Email = estimateItem.ClientEmail;
             this.Estimator = estimateItem.Estimator;
             // GrandTotal is cast to decimal to match this class's type.
             this.GrandTotal = (decimal)estimateItem.GrandTotal;
             this.HasInspectionViolation = estimateItem.InspectionViolation;
-            this.Instance = estimateItem.Instance;
             this.JobType = estimateItem.JobType;
             this.LastTimeSynced = estimateItem.LastTimeSynced;
             this.MobileCreateRoofRequest = estimateItem.MobileCreateRoofRequest;
             this.MobileProjectPath = estimateItem.MobileProjectPath;
-            this.MobileUpdateAction = estimateItem.MobileUpdateAction;
             this.ModifiedDate = estimateItem.Modified;
-            this.Notes = estimateItem.TruncatedReadOnlyNotes;
             this.PriceListCode = estimateItem.PriceList;
-            this.PriceListCulture = estimateItem.PriceListCulture;
             this.PrimaryAddress = estimateItem.PrimaryAddress;
             this.PrimaryPhoneNumber = estimateItem.PrimaryPhoneNumber;
             this.ProfileCode = estimateItem.Profile;
@@ -75,12 +69,21 @@ namespace Shared.Models
             this.Stamp = estimateItem.Stamp;
             this.Status = estimateItem.ProjectStatus;
             this.StatusBeforeCheckedOut = estimateItem.StatusBeforeCheckedOut;
-            this.TypeOfLoss = estimateItem.TypeOfLossCode;
-            this.TypeOfLossDescription = estimateItem.TypeOfLossDescription;
             this.Unopened = estimateItem.Unopened;
             this.User = estimateItem.User;
             this.ValuationType = estimateItem.ValuationType;
             this.CurrencyID = estimateItem.CurrencyID;
+#if false // The desktop's estimate list record (063's EstimateSelectionItem) holds no appointment date, client
+          // e-mail, instance, mobile update action, notes, price list culture or type of loss: they keep their defaults.
+            this.AppointmentDate = estimateItem.AppointmentDate;
+            this.Email = estimateItem.ClientEmail;
+            this.Instance = estimateItem.Instance;
+            this.MobileUpdateAction = estimateItem.MobileUpdateAction;
+            this.Notes = estimateItem.TruncatedReadOnlyNotes;
+            this.PriceListCulture = estimateItem.PriceListCulture;
+            this.TypeOfLoss = estimateItem.TypeOfLossCode;
+            this.TypeOfLossDescription = estimateItem.TypeOfLossDescription;
+#endif
         }
 
         /// <summary>
@@ -121,7 +124,7 @@ namespace Shared.Models
             ProgressLock = false;
             ProjectCode = project.ProjectCode;
             ProjectGuid = project.ProjectGuid;
-            ProjectType = project.ProjectType;
+            ProjectType = (ProjectType)project.ProjectType;
             Stamp = project.Stamp;
             // Server status codes are cast straight to ProjectStatus, so unknown codes become
             // unnamed enum values.
@@ -131,7 +134,7 @@ namespace Shared.Models
             TypeOfLossDescription = project.TypeOfLossDescription;
             Unopened = project.Unopened;
             User = project.User;
-            ValuationType = project.ValuationType;
+            ValuationType = (ValuationType)project.ValuationType;
             XidLogin = project.XidLogin;
         }
 

@@ -319,9 +319,9 @@ namespace Shared.Models
         /// </summary>
         public static bool HasOwnershipChanged(ProjectResponse projectResponse)
         {
-            return projectResponse.ErrorCode == ResponseErrorCode.LockTrottled ||
-                   projectResponse.ProjectStatus == ProjectStatus.BrokenCheckedOut || 
-                   projectResponse.ProjectStatus == ProjectStatus.ReAssigned;
+            return projectResponse.ErrorCode == ErrorCode.LockTrottled ||
+                   projectResponse.ProjectStatus == Jalterel.Core.Project.ProjectStatus.LockBroken || 
+                   projectResponse.ProjectStatus == Jalterel.Core.Project.ProjectStatus.Reassigned;
         }
 
         /// <summary>

@@ -258,7 +258,7 @@ namespace Shared.Models
         private bool UpdateEstimate(EstData estData)
         {
             // Change the status to local only
-            estData.EstimateDoc.Info.Status = Jalterel.Core.Project.ProjectStatus.LocalOnly;
+            estData.EstimateDoc.Info.Status = ProjectStatus.LocalOnly;
 
             // Save the estimate to the Ixrerio DB
             Xm8EstimateOperations xm8Operations = new Xm8EstimateOperations(estData.Xm8State);
@@ -284,7 +284,7 @@ namespace Shared.Models
             {
                 MoveAttachedImages(fileNames, image, fromAttachmentsPath, toAttachmentsPath, toEstData);
                 // Update the thumbnail for the target estimate
-                byte[] thumbnailBytes = GetImageBytes(image.GetThumbnailImageFile(CreateAttachmentOptions.None), fromAttachmentsPath);
+                byte[] thumbnailBytes = GetImageBytes(image.GetThumbnailImageFile(false), fromAttachmentsPath);
                 UpdateTargetEstimate(thumbnailBytes, image.ID, toEstData, toAttachmentsPath, EstimateImageType.Thumbnail);
             }
         }
@@ -302,7 +302,7 @@ namespace Shared.Models
 
             // Move the Attachments from the project into the new estimate
             // 1 - image file
-            fromFileName = imgDoc.GetImageFile(CreateAttachmentOptions.None);
+            fromFileName = imgDoc.GetImageFile(false);
             if (fileNames.Contains(fromFileName))
             {
                 byte[] imageBytes = GetImageBytes(fromFileName, fromAttachmentsPath);
@@ -310,7 +310,7 @@ namespace Shared.Models
             }
 
             // 2 - annotation file
-            fromFileName = imgDoc.GetAnnotationImageFile(CreateAttachmentOptions.None);
+            fromFileName = imgDoc.GetAnnotationImageFile(false);
             if (fileNames.Contains(fromFileName))
             {
                 byte[] annotationBytes = GetImageBytes(fromFileName, fromAttachmentsPath);
@@ -330,7 +330,7 @@ namespace Shared.Models
             }
 
             var targetImgDoc = target.EstimateDoc.Images.Items.FirstOrDefault(image => image.ID == id);
-            string filename = FileNameForImageDoc(targetImgDoc as ProjImageDoc, type, target.Estimate.Info.ProjectGUID);
+            string filename = FileNameForImageDoc(targetImgDoc as ProjImageDoc, type, target.EstimateDoc.Info.ProjectGUID);
             if (targetImgDoc != null && !string.IsNullOrEmpty(filename))
             {
                 WriteImageBytesToPath(bytes, attachmentsPath, filename);
@@ -341,23 +341,23 @@ namespace Shared.Models
         {
             if (type == EstimateImageType.Image)
             {
-                return imgDoc?.GetImageFile(CreateAttachmentOptions.None);
+                return imgDoc?.GetImageFile(false);
             }
 
             if (type == EstimateImageType.Annotation)
             {
-                return imgDoc?.GetAnnotationImageFile(CreateAttachmentOptions.None);
+                return imgDoc?.GetAnnotationImageFile(false);
             }
 
             if (type == EstimateImageType.Thumbnail)
             {
-                string thumbnailPath = imgDoc?.GetThumbnailImageFile(CreateAttachmentOptions.None);
+                string thumbnailPath = imgDoc?.GetThumbnailImageFile(false);
                 // Falls back to a name built with the target project's GUID when the plain
                 // thumbnail name is empty.
                 if (string.IsNullOrEmpty(thumbnailPath))
                 {
                     CreateAttachmentOptions createAttachmentOptions = new CreateAttachmentOptions(projectGuid);
-                    thumbnailPath = imgDoc?.GetThumbnailImageFile(createAttachmentOptions);
+                    thumbnailPath = imgDoc?.GetThumbnailImageFile(createAttachmentOptions.Create);
                 }
                 return thumbnailPath;
             }

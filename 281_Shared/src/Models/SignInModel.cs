@@ -183,7 +183,7 @@ namespace Shared.Models
 
             // A false result stops the login and returns LoginState.None without calling the
             // server.
-            var signedOut = await SignoutIfNecessary();
+            var signedOut = await SignoutIfNecessary(false);
             if (false == signedOut)
             {
                 return LoginState.None;
@@ -216,7 +216,7 @@ namespace Shared.Models
             var apiMethod = NetworkApi.Resolve<IUserApi>();
             NetworkingLogger.NetworkingStarted(NetworkCall.Login);
             // During a token refresh a failed call must not sign the user out.
-            var loginResult = await apiMethod.Execute(api => api.SignInWithToken(this.CreateTokenSignInData()), signOutOnError: !isRefreshingToken);
+            var loginResult = await apiMethod.Execute(api => api.SignInWithToken(this.CreateTokenSignInData()), handleDeauth: !isRefreshingToken);
 
             UpdateCommonHeaders();
 
@@ -372,7 +372,7 @@ namespace Shared.Models
                 if (!string.IsNullOrEmpty(response.ErrorMessage))
                     return false;
 
-                Data.GlobalXm8StateWrapper.UpdateUserRecAndReload(userRecord: response.UserRecord);
+                Data.GlobalXm8StateWrapper.UpdateUserRecAndReload(response.UserRecord);
 
                 success = true;
             }
@@ -597,10 +597,10 @@ namespace Shared.Models
             {
                 case LoginState.CompanyTermDateExpired:
                 case LoginState.NoSubExpiredOnDateUNUSED:
-                    AnalyticsLogging.FeatureLogging.LoginLogger.AccountExpired();
+                    Logging.AnalyticsLogging.FeatureLogging.LoginLogger.AccountExpired();
                     break;
                 case LoginState.OnlineInstanceRequired:
-                    AnalyticsLogging.FeatureLogging.LoginLogger.NoInstances();
+                    Logging.AnalyticsLogging.FeatureLogging.LoginLogger.NoInstances();
                     break;
                 default:
                     break;

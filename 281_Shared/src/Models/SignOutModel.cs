@@ -21,7 +21,7 @@ namespace Shared.Models
         {
 			try
 			{
-                return await SignoutIfNecessary();
+                return await SignoutIfNecessary(false);
             }
 			catch (NetworkTaskException)
 			{

@@ -162,7 +162,7 @@ namespace Shared.Models
 
 				var api = NetworkApi.Resolve<IProjectApi>();
 
-					if (doc.Save(ref bytes, false))
+					if (doc.Save(out bytes, false))
 					{
 					var responseBaseResponse = await api.Execute(projectApi => projectApi.SupplementCorrection(estKey.ProjectID, bytes));
 
@@ -267,8 +267,8 @@ namespace Shared.Models
 			var oldPrfCode = xm8State.ProfileCode;
 			string errMsg;
 			if (oldPrfCode != profileCode) xm8State.ChangeProfile (profileCode, out errMsg);
-			ShouldShowReasons = xm8State.IsAvailable (Jalterel.Core.Project.AvailableEnum.AVAIL_SUPP_REASONS);
-			ShouldShowOnsite = xm8State.IsAvailable (Jalterel.Core.Project.AvailableEnum.MN_ONSITE);
+			ShouldShowReasons = xm8State.IsAvailable (Core.Interface.ITables.AvailableEnum.AVAIL_SUPP_REASONS);
+			ShouldShowOnsite = xm8State.IsAvailable (Core.Interface.ITables.AvailableEnum.MN_ONSITE);
 #if DEBUG
 			// when debugging, force to show these fields, regardless of whether they are active or not. 
 			ShouldShowReasons = true;
@@ -394,7 +394,7 @@ namespace Shared.Models
 			if (!CanDataBeSaved ())
 				return null;
 			var doc = new EstChangeDoc ();
-            doc.ChangeType = IsSupplementSelected ? Jalterel.Core.Project.EstChangeType.SUPPLEMENT : Jalterel.Core.Project.EstChangeType.CORRECTION;
+            doc.ChangeType = IsSupplementSelected ? EstChangeType.Supplement : EstChangeType.Correction;
 			if (ShouldShowReasons) {
 				doc.Reason = GetSelectedReasonCode ();
 				if (ShouldShowOnsite) {

@@ -137,7 +137,7 @@ namespace Shared.Models
 			if (registrationTask?.InfoBytes != null)
 			{
 				var tempDoc = new RegistrationInfoDoc ();
-				tempDoc.Load(registrationTask.InfoBytes);
+				tempDoc.Load(registrationTask.InfoBytes, null);
 				_regInfoDocWrapper = RegistrationInfoDocWrapper.FromRegistrationInfoDoc(tempDoc);
 			}
 			return registrationTask;

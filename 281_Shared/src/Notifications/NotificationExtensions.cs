@@ -32,7 +32,7 @@ namespace Shared.Notifications
             {
                 string[] closedOrCanceledAssignmentOperations = { NotificationChangesHandler.OPR_CLOSE, NotificationChangesHandler.OPR_REJ, NotificationChangesHandler.OPR_REASSIGN };
 
-                return (projectMessage.SmartObjectType == SmartObjectTypeEnum.Estimate
+                return ((SmartObjectTypeEnum)projectMessage.SmartObjectType == SmartObjectTypeEnum.Estimate
                         && closedOrCanceledAssignmentOperations.Contains(projectMessage.Operation));
             }
 

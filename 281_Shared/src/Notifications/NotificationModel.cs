@@ -162,7 +162,7 @@ namespace Shared.Notifications
             var date = new XWDateTime(DateTime.Now.Subtract(_defaultSpan));
 
             var notifications = await bridge.Execute<List<Notification>>
-                (api => api.GetNotificationsSince(date.DateTime)).ConfigureAwait(false);
+                (api => api.GetNotificationsSince(date.DateTime, true)).ConfigureAwait(false);
 
             HandleNotificationsReceived(notifications);
         }

@@ -39,8 +39,8 @@ namespace Shared.Notifications
 					$"The notification was attempting to update its status to {status}");
 				logger.LogException(ExceptionLevel.Unhandled, ex, new Dictionary<string, string>
 				{
-					{ AnalyticsStrings.LoggingKey.ItemID, globalQueueTask.Identifier },
-					{ AnalyticsStrings.LoggingKey.ItemType, globalQueueTask.Type.ToString() }
+					{ Logging.AnalyticsStrings.LoggingKey.ItemID, globalQueueTask.Identifier },
+					{ Logging.AnalyticsStrings.LoggingKey.ItemType, globalQueueTask.Type.ToString() }
 				});
 			}
 		}

@@ -78,11 +78,11 @@ namespace Shared.ProjectDuplicator
             if (!result)
                 return null;
 
-            CopyAttachments(settings.OriginalEstKey.ProjectID, newEstData.Estimate.Info.ProjectGUID);
+            CopyAttachments(settings.OriginalEstKey.ProjectID, newEstData.EstimateDoc.Info.ProjectGUID);
             HandleQueue(settings, newEstData);
 
 
-            return newEstData.Estimate.Info.ProjectGUID;
+            return newEstData.EstimateDoc.Info.ProjectGUID;
         }
 
         private bool DoEstimateDuplication(EstData estData, string newProfile, string newProjectCode, string oldProjectGuid)
@@ -146,8 +146,8 @@ namespace Shared.ProjectDuplicator
         {
 
             var queueTaskBuilder =IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
-            queueTaskBuilder.EstKey = new EstimateKeyPlus(GlobalXm8StateWrapper.Xm8State.Instance, newEstData.Estimate.Info.ProfileCode, 
-                                                     newEstData.Estimate.Info.ProjCode, newEstData.Estimate.Info.ProjectGUID);
+            queueTaskBuilder.EstKey = new EstimateKeyPlus(GlobalXm8StateWrapper.Xm8State.Instance, newEstData.EstimateDoc.Info.ProfileCode, 
+                                                     newEstData.EstimateDoc.Info.ProjCode, newEstData.EstimateDoc.Info.ProjectGUID);
             var queueManager = IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
             // Attachment tasks still queued for the original project are carried over to the new
             // one.
@@ -167,10 +167,10 @@ namespace Shared.ProjectDuplicator
                     {
                         // Videos receive a fresh storage name with the same extension, so the copy
                         // does not share the original's file.
-                        var videoDox = newEstData.Estimate.Videos.Items.FirstOrDefault(doc => doc.S3FileName == attachmentTask.AttachmentGUID);
+                        var videoDox = newEstData.EstimateDoc.Videos.Items.FirstOrDefault(doc => doc.S3FileName == attachmentTask.AttachmentGUID);
                         if (videoDox != null)
                         {
-                            videoDox.OriginalProjectID = newEstData.Estimate.Info.ProjectGUID;
+                            videoDox.OriginalProjectID = newEstData.EstimateDoc.Info.ProjectGUID;
                             videoDox.OriginalApplicationID = appID;
                             videoDox.S3FileName = System.IO.Path.ChangeExtension(Guid.NewGuid().ToString(),System.IO.Path.GetExtension(videoDox.S3FileName));
                             queueTaskBuilder.AddAttachmentAWSQueueTask(videoDox.S3FileName, attachmentTask.AttachmentType, false);

@@ -25,7 +25,7 @@ namespace Shared.ProjectDuplicator
 
 		public bool IsProjectNameValid(string projectName, string profileCode)
 		{
-			var status = ProjectNameStatusEnum.JobOK;
+			var status = ProjectNameStatusEnum.Ok;
 			string munged, baseMask;
 			return ProjectNameValidation.ValidateProjectName(false, projectName, profileCode, _xm8Operations.Xm8State, out status, out munged, out baseMask);
 		}
@@ -35,7 +35,7 @@ namespace Shared.ProjectDuplicator
 			_xm8Operations = xm8Operations;
 			Profiles = profiles;
 			OriginalProjectProfile = profiles.First(x => x.ProfileCode == originalProfileCode);
-			OriginalEstKey = new EstimateKeyPlus(GlobalXm8StateWrapper.Xm8State.Instance, originalProfileCode, originalProjectCode, originalProjectGuid);
+			OriginalEstKey = new EstimateKeyPlus(Data.GlobalXm8StateWrapper.Xm8State.Instance, originalProfileCode, originalProjectCode, originalProjectGuid);
 		}
 	}
 }

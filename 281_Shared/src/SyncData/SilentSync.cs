@@ -20,22 +20,22 @@ namespace Shared.SyncData
     {
         private string _version;
         private string _platform;
-        private FirstTimeIni _firstTimeIni;
+        private Core.Sys.FirstTimeIni _firstTimeIni; // Core.Sys's, which holds the secret (FirstTimeIni alone names Core.Data's)
 
         /// <summary>
         /// Loaded lazily on first use; a failed load is only logged, so callers still get an
         /// instance whose Secret may be empty.
         /// </summary>
-        private FirstTimeIni FirstTimeIni
+        private Core.Sys.FirstTimeIni FirstTimeIni
         {
             get
             {
                 if (_firstTimeIni == null)
                 {
-                    _firstTimeIni = new FirstTimeIni();
+                    _firstTimeIni = new Core.Sys.FirstTimeIni();
                     if (!_firstTimeIni.Load(Paths.SoftwareCorePath, out string message))
                     {
-                        Log.WriteLog(LogLevel.WARNING_LEVEL, $"Error occurred while loading FirstTimeIni: {message}");
+                        Log.WriteLog(LogLevel.Warning, $"Error occurred while loading FirstTimeIni: {message}");
                     }
                 }
 
@@ -54,7 +54,7 @@ namespace Shared.SyncData
                                         && ApplicationData.Sync
                                         && !string.IsNullOrWhiteSpace(FirstTimeIni.Secret);
             _version = ApplicationData.Version;
-            _platform = ApplicationData.GetJalterelPlatform();
+            _platform = "Mobile"; // what the mobile parts' ApplicationData.GetJalterelPlatform answered (its Platform.Mobile's name)
         }
 
         /// <summary>
@@ -99,7 +99,7 @@ namespace Shared.SyncData
             }
 
             var silentSyncList = await NetworkApi.Resolve<ISyncApi>()
-                .Execute((api) => api.GetCloudSilentSyncData(situationType.ToString(), profileCode, _platform, _version, FirstTimeIni.Decrypt(FirstTimeIni.Secret)));
+                .Execute((api) => api.GetCloudSilentSyncData(situationType.ToString(), profileCode, _platform, _version, Core.Sys.FirstTimeIni.Decrypt(FirstTimeIni.Secret)));
 
             return ConvertToSyncObjects(silentSyncList);
         }
@@ -111,7 +111,7 @@ namespace Shared.SyncData
             var situationType = (CloudSyncData.SituationTypes)cloudSyncObj.SyncSituation;
 
             return NetworkApi.Resolve<ISyncApi>()
-                .Execute((api) => api.GetCloudSilentSyncTable(cloudSyncObj.TableName, cloudSyncObj.DataTypeName, cloudSyncObj.LastModifiedTicks.ToString(), situationType.ToString(), profileCode, _platform, _version, FirstTimeIni.Decrypt(FirstTimeIni.Secret)), progress);
+                .Execute((api) => api.GetCloudSilentSyncTable(cloudSyncObj.TableName, cloudSyncObj.DataTypeName, cloudSyncObj.LastModifiedTicks.ToString(), situationType.ToString(), profileCode, _platform, _version, Core.Sys.FirstTimeIni.Decrypt(FirstTimeIni.Secret)), progress);
         }
     }
 }

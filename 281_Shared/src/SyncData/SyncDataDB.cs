@@ -25,7 +25,7 @@ namespace Shared.SyncData
             _syncTable = syncTable;
         }
 
-        public bool SaveUserRecord(UserRecord record, IPreferences preferences, string profileCode)
+        public bool SaveUserRecord(Ixrerio.Data.NetworkingModels.UserRecord record, IPreferences preferences, string profileCode)
         {
             // A missing record gives false instead of throwing, so callers can treat it as nothing
             // saved.
@@ -39,7 +39,7 @@ namespace Shared.SyncData
                 AlternateLogin = record.AlternateLogin,
                 Email = record.Email,
                 Instance = record.Instance,
-                InstanceType = record.InstanceType,
+                InstanceType = (Core.Data.InstanceType)record.InstanceType,
                 IsAdmin = record.IsAdmin,
                 LastLogin = record.LastLogin,
                 Name = record.Name,

@@ -43,7 +43,7 @@ namespace Shared.SyncData
                 }
                 catch (Exception ex)
                 {
-                    IoCContainer.Instance.Resolve<IMobileLogger>().LogException(ExceptionLevel.Minor, ex, new Dictionary<string, string> { { AnalyticsStrings.LoggingKey.JSONFilename, filename } });
+                    IoCContainer.Instance.Resolve<IMobileLogger>().LogException(ExceptionLevel.Minor, ex, new Dictionary<string, string> { { Logging.AnalyticsStrings.LoggingKey.JSONFilename, filename } });
                 }
             }
 

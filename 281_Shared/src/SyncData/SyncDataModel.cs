@@ -126,7 +126,7 @@ namespace Shared.SyncData
 
             if (result == ProfileSyncTask.ProfileSyncResult.Success)
             {
-                GlobalXm8StateWrapper.Xm8State?.Translator?.ResetCulture();
+                GlobalXm8StateWrapper.Xm8State?.Translator?.ResetCulture(null);
                 ShouldSyncProfileLessData = false;
             }
 
@@ -366,7 +366,7 @@ namespace Shared.SyncData
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
-                Log.WriteLog(LogLevel.WARNING_LEVEL, "An error occured with trying to sync the user's record.");
+                Log.WriteLog(LogLevel.Warning, "An error occured with trying to sync the user's record.");
                 return false;
             }
 
@@ -411,7 +411,7 @@ namespace Shared.SyncData
 
                 if (result == ProfileSyncTask.ProfileSyncResult.Success)
                 {
-                    GlobalXm8StateWrapper.Xm8State?.Translator?.ResetCulture();
+                    GlobalXm8StateWrapper.Xm8State?.Translator?.ResetCulture(null);
                 }
                 ShouldSyncProfileLessData = false;
 

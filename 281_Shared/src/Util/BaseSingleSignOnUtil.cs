@@ -70,7 +70,7 @@ namespace Shared.Util
                 NetworkTaskException networkTaskException = new NetworkTaskException(errorType, message, exception);
                 _logger.LogException(ExceptionLevel.Warning, exception, new Dictionary<string, string>
                 {
-                    {AnalyticsStrings.LoggingKey.TimedOut, timedOut.ToString()}
+                    {Logging.AnalyticsStrings.LoggingKey.TimedOut, timedOut.ToString()}
                 });
                 return new DataResult(false, message, networkTaskException);
             }

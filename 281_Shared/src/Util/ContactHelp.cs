@@ -48,9 +48,9 @@ namespace Shared.Util
 		{
 			switch (Language.GetAppRegionFromCultureCountry(RegionInfo.CurrentRegion.TwoLetterISORegionName))
 			{
-				case ApplicationRegionEnum.Global1:
+				case Core.Data.ApplicationRegionEnum.Europe:
 					return g1Result;
-				case ApplicationRegionEnum.Global2:
+				case Core.Data.ApplicationRegionEnum.Australia:
 				    return g2Result ?? g1Result;
 			}
 
@@ -89,11 +89,11 @@ namespace Shared.Util
 
 			switch(RegionUtil.AppRegion)
 			{
-				case ApplicationRegionEnum.Global0:
+				case Core.Data.ApplicationRegionEnum.NorthAmerica:
 					return $"555-010-{xact}";
-				case ApplicationRegionEnum.Global2:
+				case Core.Data.ApplicationRegionEnum.Australia:
 					return $"1300 55 {xact}";
-				case ApplicationRegionEnum.Global1:
+				case Core.Data.ApplicationRegionEnum.Europe:
 				{
 					return GetEuropeSalesPhone();
 				}
@@ -333,7 +333,7 @@ namespace Shared.Util
 			if (!SupportedHelpURLCultureCodes.Contains(appCulture))
 			{
 				// Help for this culture is not currently supported, so default to English-US help.
-				appCulture = Language.GetDefaultEnglishCulture();
+				appCulture = Language.GetDefaultEnglishCulture(Core.Data.BuildType.Product);
 			}
 			return appCulture;
 		}

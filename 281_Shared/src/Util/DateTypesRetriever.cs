@@ -21,6 +21,11 @@ namespace Shared.Util
 
         public static List<DateIdent> GetDates(bool isAsgn, IXm8State xm8State)
         {
+            // The flags and date types below are another version's spellings (Asgn_HUCLike, JOBBEGAN, DateEstAssigned,
+            // DateDelivered, ...) that no version of AvailableEnum or DateType holds; Ixrerio.Busi's DateLayout.GetDates
+            // builds the same rows (same labels and inspection names) on this program's flags and date types.
+            return DateLayout.GetDates(isAsgn, xm8State);
+#if false
             var dates = new List<DateIdent>();
            
             bool isHucLike = xm8State.IsAvailable(AvailableEnum.Asgn_HUCLike);
@@ -67,6 +72,7 @@ namespace Shared.Util
                 AddDate(dates, DateType.ProjectedComplete, RS.IDS_ADM_DATE_PROJECTED_COMPLETE, RS.INS_ADM_DATE_PROJECTED_COMPLETE);
 
             return dates;
+#endif
         }
 
         private static void AddDate(List<DateIdent> diList, DateType type, string labelId, string inspectionName)

@@ -19,17 +19,17 @@ namespace Shared.Util
             ProjInfoDoc projInfo = estData.EstimateDoc.Info;
             CoveragesDoc covs = estData.EstimateDoc.Adm.CoverageLossInfo.Coverages;
 
-            if (projInfo.IsAsgn() && covs.AllCoveragesIDLIst.Count == 1)
+            if (projInfo.IsAsgn && covs.AllCoveragesIDLIst.Count == 1)
             {
                 ICoverageDoc cov = covs.GetByID(covs.AllCoveragesIDLIst[0]);
 
-                if (null != cov && (cov.Type == CovBaseType.Placeholder))
+                if (null != cov && (cov.Type == CovBaseType.PlaceHolder))
                 {
                     IXm8State state = estData.Xm8State;
 
                     covs.Remove(cov);
                     // Default Coverage Loss, not a Placeholder.
-                    EstData.AddDefaultCoverageLoss(estData.EstimateDoc, state.IsAvailable(AvailableEnum.Asgn_CatCodeViaProjCode) ? projInfo.ProjCode : null, state);
+                    EstData.AddDefaultCoverageLoss(estData.EstimateDoc, state.IsAvailable(Core.Interface.ITables.AvailableEnum.Asgn_CatCodeViaProjCode) ? projInfo.ProjCode : null, state);
                 }
             }
         }

@@ -136,7 +136,7 @@ namespace Shared.Util
 		public List<ProfileItemSel> GetSelProfiles(IProjectFilterModel filterModel)
 		{
 			string[] filterProfiles = filterModel.Profiles;
-			return GetProfileCodesForList(filterModel.IsLocal ? SelectedListTypeIndex.LocalList : SelectedListTypeIndex.GlobalList)
+			return GetProfileCodesForList(filterModel.IsLocal ? SelectedListTypeIndex.LocalList : SelectedListTypeIndex.CloudProjectList)
 				.Select(code => new ProfileItemSel(GetTranslatedProfileName(code), code) { IsSelected = filterProfiles.Contains(code) })
 				.OrderBy(item => item.Name)
 				.ToList();

@@ -47,14 +47,14 @@ namespace  Shared.Util
 			if (isMetric) {
 				// Slope and eave/rake values round to millimetres, everything else to centimetres.
 				// Slopes are shown as whole degrees, e.g. 33.6 becomes "34°".
-				convert.MetricRounding = IsSlopeProperty(prop) || IsEaveRakeProperty(prop) ? MetricRoundingEnum.Mm : MetricRoundingEnum.Cm;
+				convert.MetricRounding = IsSlopeProperty(prop) || IsEaveRakeProperty(prop) ? MetricRoundingEnum.Thousandths : MetricRoundingEnum.Hundredths;
 				return IsSlopeProperty(prop) ? 
 					Math.Round (val).ToString () + Convert.ToChar (DEGREE_SYMBOL_VALUE).ToString ()
 					: convert.MakeMetricString (val);
 			} else {
 				// Slope and eave/rake values are shown in inches only; other values are shown in
 				// feet and inches.
-				ConvertFormat format = IsSlopeProperty(prop) || IsEaveRakeProperty(prop) ? ConvertFormat.eInches : ConvertFormat.eFeetInches;
+				ConvertFormat format = IsSlopeProperty(prop) || IsEaveRakeProperty(prop) ? ConvertFormat.Inches : ConvertFormat.FtInch;
 				return convert.MakeEnglishString (val, format);
 			}
 		}
@@ -62,18 +62,18 @@ namespace  Shared.Util
 		public static bool IsSlopeProperty(Property prop)
 		{
 			// Slope settings
-			if ((PropID.PitchHip == prop.ID) ||
-				(PropID.PitchRidge == prop.ID) ||
-				(PropID.PitchValley == prop.ID) ||
-				(PropID.PitchEaveB1 == prop.ID) ||
-				(PropID.PitchEaveB2 == prop.ID) ||
-				(PropID.PitchRakeC1 == prop.ID) ||
-				(PropID.PitchRakeC2 == prop.ID) ||
+			if ((PropID.SlopeSingle == prop.ID) ||
+				(PropID.SlopesAll == prop.ID) ||
+				(PropID.SectorSlope == prop.ID) ||
+				(PropID.SlopeLeft == prop.ID) ||
+				(PropID.SlopeRight == prop.ID) ||
+				(PropID.HipEndSlopeC == prop.ID) ||
+				(PropID.HipEndSlopeC == prop.ID) ||
 				(PropID.Slope == prop.ID) ||
-				(PropID.PitchEaveD1 == prop.ID) ||
-				(PropID.PitchEaveD2 == prop.ID) ||
-				(PropID.PitchRakeR1 == prop.ID) ||
-				(PropID.PitchRakeR2 == prop.ID))
+				(PropID.HipEndSlopeD == prop.ID) ||
+				(PropID.HipEndSlopeD == prop.ID) ||
+				(PropID.SlopeUpper == prop.ID) ||
+				(PropID.SlopeLower == prop.ID))
 				return true;
 			return false;
 		}
@@ -81,17 +81,17 @@ namespace  Shared.Util
 		public static bool IsEaveRakeProperty(Property prop)
 		{
 			// Eave/Rake settings
-			if ((PropID.ChangedPlateHt == prop.ID) ||
-				(PropID.HEaveB1 == prop.ID) ||
-				(PropID.HEaveB2 == prop.ID) ||
-				(PropID.HRakeC1 == prop.ID) ||
-				(PropID.HRakeC2 == prop.ID) ||
-				(PropID.HRoofing == prop.ID) ||
-				(PropID.HeaveD == prop.ID) ||
-				(PropID.HrakeR == prop.ID) ||
-				(PropID.VEaveB1 == prop.ID) ||
-				(PropID.VEaveB2 == prop.ID) ||
-				(PropID.PlateHt == prop.ID))
+			if ((PropID.EaveHeightSingle == prop.ID) ||
+				(PropID.EaveHeightLeft == prop.ID) ||
+				(PropID.EaveHeightRight == prop.ID) ||
+				(PropID.EaveHeightHipC == prop.ID) ||
+				(PropID.EaveHeightHipC == prop.ID) ||
+				(PropID.WireFaceHeight == prop.ID) ||
+				(PropID.EaveHeightHipD == prop.ID) ||
+				(PropID.EaveHeightAll == prop.ID) ||
+				(PropID.UpperEaveHeight == prop.ID) ||
+				(PropID.LOWER_EAVE_HEIGHT == prop.ID) ||
+				(PropID.RoofWallHeight == prop.ID))
 				return true;
 			return false;
 		}

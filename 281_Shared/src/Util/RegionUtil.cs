@@ -24,10 +24,10 @@ namespace Shared.Util
 		private const string CountryCodeAustralia = "AU";
 		private const string CountryCodeNewZealand = "NZ";
 
-		public static bool IsGlobal => Core.Data.BuildType.Product == BuildProductEnum.GLOBAL;
+		public static bool IsGlobal => Core.Data.BuildType.Product == Core.Data.BuildProductEnum.Global;
 
 		public static CountryProductType CountryProductType =>
-			IsGlobal ? CountryProductType.Global : CountryProductType.NA;
+			IsGlobal ? CountryProductType.Global : CountryProductType.USACAN;
 
 		#region Product/Region/Culture
 
@@ -36,9 +36,9 @@ namespace Shared.Util
 		/// e.g. en-GB region reports UK and build product GLOBAL
 		/// e.g. fr-CA region reports CANADA and build product US
 		/// </summary>
-		public static BuildProductEnum BuildProduct => IsGlobal ? BuildProductEnum.GLOBAL : BuildProductEnum.US;
+		public static BuildProductEnum BuildProduct => IsGlobal ? BuildProductEnum.Global : BuildProductEnum.Jalterel;
 
-		public static ApplicationRegionEnum AppRegion => Core.Data.ApplicationRegion.GetApplicationRegion();
+		public static Core.Data.ApplicationRegionEnum AppRegion => Core.Data.ApplicationRegion.GetApplicationRegion();
 
 		public static string DefaultCountry => IsGlobal ? DefaultCountryGlobal : DefaultCountryUs;
 
@@ -100,18 +100,18 @@ namespace Shared.Util
 		/// using the region to fill out the other areas.
 		/// </summary>
 		/// <param name="region">Region.</param>
-		public static void SetupRegionFromApplicationRegionEnum(ApplicationRegionEnum region)
+		public static void SetupRegionFromApplicationRegionEnum(Core.Data.ApplicationRegionEnum region)
 		{
-			// MAX is not a real region, so it falls back to US.
-			if (region == ApplicationRegionEnum.MAX)
+			// Unknown is not a real region, so it falls back to North America.
+			if (region == Core.Data.ApplicationRegionEnum.Unknown)
 			{
-				region = ApplicationRegionEnum.US;
+				region = Core.Data.ApplicationRegionEnum.NorthAmerica;
 			}
 
 			Core.Data.ApplicationRegion.OverrideApplicationRegion(region);
-			// Only Canada selects the US product. Every other region, including US itself after
-			// the MAX fallback, gets GLOBAL.
-			Core.Data.BuildType.UtilityApplicationOverrideProduct(region == ApplicationRegionEnum.Canada ? BuildProductEnum.US : BuildProductEnum.GLOBAL);
+			// Only North America (the US and Canada) selects the North American product; every
+			// other region gets Global.
+			Core.Data.BuildType.UtilityApplicationOverrideProduct(region == Core.Data.ApplicationRegionEnum.NorthAmerica ? Core.Data.BuildProductEnum.Jalterel : Core.Data.BuildProductEnum.Global);
 		}
 
 		public static string GetCultureCode(string languageCode, string countryCode)
@@ -131,7 +131,7 @@ namespace Shared.Util
 			//failing any of that, just use the default culture
 			if (cultureNoCountryCode == null)
 			{
-				cultureNoCountryCode = Core.Data.Language.GetDefaultEnglishCulture();
+				cultureNoCountryCode = Core.Data.Language.GetDefaultEnglishCulture(Core.Data.BuildType.Product);
 			}
 			return cultureNoCountryCode;
 		}
@@ -146,7 +146,7 @@ namespace Shared.Util
 			switch (countryCode)
 			{
 				case CountryCodeUS:
-					countryType = CountryType.CONUS;
+					countryType = CountryType.USA;
 					return true;
 
 				case CountryCodeCanada:
@@ -158,7 +158,7 @@ namespace Shared.Util
 					return true;
 
 				case CountryCodeUK:
-					countryType = CountryType.UK;
+					countryType = CountryType.UnitedKingdom;
 					return true;
 
 				case CountryCodeFrance:
@@ -194,7 +194,7 @@ namespace Shared.Util
 					return true;
 
 				default:
-					countryType = CountryType.NotSet;
+					countryType = CountryType.Unknown;
 					return false;
 			}
 		}
@@ -229,12 +229,12 @@ namespace Shared.Util
 					case "pt-BR":
 						return CountryType.Brazil;
 					default:
-						return CountryType.UK;
+						return CountryType.UnitedKingdom;
 				}
 			}
 			return cultureCode == "fr-CA" || cultureCode == "en-CA"
 				? CountryType.Canada
-				: CountryType.CONUS;
+				: CountryType.USA;
 		}
 
 		/// <summary>
@@ -243,7 +243,7 @@ namespace Shared.Util
 		/// </summary>
 		public static CountryType GetBestMatchCountryType(string countryCode, string cultureCode)
 		{
-			var countryType = CountryType.NotSet;
+			var countryType = CountryType.Unknown;
 			if (string.IsNullOrEmpty(countryCode) ||
 			    !GetCountryTypeFromCountryCode(countryCode, out countryType))
 			{

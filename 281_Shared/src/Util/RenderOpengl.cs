@@ -4,6 +4,7 @@ using System.Drawing;
 using OpenTK.Graphics.ES11;
 using Sketch.Sys;
 using RenderFillType=Sketch.Sys.RenderFillType;
+using Color = System.Drawing.Color;
 
 namespace Shared.Util {
 	/// <summary>
@@ -65,12 +66,12 @@ namespace Shared.Util {
                 GL.VertexPointer(3, All.Float, 0, ru.Coords.ToArray());
 
                 switch (ru.FillType) {
-                    case RenderFillType.Outline:
+                    case RenderFillType.RFT_OUTLINE:
                         GL.DrawArrays(All.Lines, 0, ru.TessInfo.Count);
                         break;
                     // Both draws the same vertex list twice, as triangles and then as lines. With
                     // the Lequal depth test, the lines at equal depth still pass over the fill.
-                    case RenderFillType.Both:
+                    case RenderFillType.RFT_BOTH:
                         GL.DrawArrays(All.Triangles,0,ru.TessInfo.Count);
                         GL.DrawArrays(All.Lines, 0, ru.TessInfo.Count);
                         break;
@@ -183,7 +184,7 @@ namespace Shared.Util {
 		public override void Polygon(TessInfo tess, RenderFillType type) {
             //Get the pen color
             Color penColor = Color.FromArgb(GetFillColor());
-            if (type == RenderFillType.Outline) {
+            if (type == RenderFillType.RFT_OUTLINE) {
                 penColor = Color.FromArgb(GetPenColor());
             }
           
@@ -227,7 +228,7 @@ namespace Shared.Util {
 			
 			foreach (Polygon poly in polys) {
 			    PointD xLine = poly.GetSurfaceNormal();
-			    this.Polygon(poly, xLine, RenderFillType.Fill);
+			    this.Polygon(poly, xLine, RenderFillType.RFT_FILL);
 			}
 		}
         
@@ -273,7 +274,7 @@ namespace Shared.Util {
                                             float[] texCoords, int texId, RenderFillType rfType ) {
             bool outline = false;
             Color penColor = Color.FromArgb( GetFillColor() );
-            if ( rfType == RenderFillType.Outline ) {
+            if ( rfType == RenderFillType.RFT_OUTLINE ) {
                 outline = true;
                 penColor = Color.FromArgb( GetPenColor());
             }
@@ -288,7 +289,7 @@ namespace Shared.Util {
                                             float[] texCoords, int texId, RenderFillType rfType ) {
             bool outline = false;
             Color penColor = Color.FromArgb( GetFillColor() );
-            if ( rfType == RenderFillType.Outline ) {
+            if ( rfType == RenderFillType.RFT_OUTLINE ) {
                 outline = true;
                 penColor = Color.FromArgb( GetPenColor());
             }
@@ -336,7 +337,7 @@ namespace Shared.Util {
         }
 
         public override void TexturedPolygon(TessInfo tess, double[] texCoords3dv, int textureID) {
-            Polygon(tess, RenderFillType.Fill);
+            Polygon(tess, RenderFillType.RFT_FILL);
         }
         #endregion
     }

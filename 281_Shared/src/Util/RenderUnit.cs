@@ -34,20 +34,20 @@ namespace Shared.Util
 
 				switch (FillType)
 				{
-					case RenderFillType.DrawPolygons:
+					case RenderFillType.RFT_OUTLINE:
 					{
 						AddTessInfoPolyPoints(_tessInfo._originalpolys);
 						break;
 					}
 					// With Both, triangle coordinates come first and outline points follow in the
 					// same flat list.
-					case RenderFillType.Both:
+					case RenderFillType.RFT_BOTH:
 					{
 						AddTessInfoCoords(_tessInfo.GetCoords());
 						AddTessInfoPolyPoints(_tessInfo._originalpolys);
 						break;
 					}
-					case RenderFillType.FillTriangles:
+					case RenderFillType.RFT_FILL:
 					default:
 					{
 						AddTessInfoCoords(_tessInfo.GetCoords());

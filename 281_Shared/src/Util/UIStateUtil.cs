@@ -16,8 +16,8 @@ namespace Shared.Util {
         /// </summary>
         public static bool ClientNameModifiable(EstData estData) {
             IXm8State state = estData.Xm8State;
-            if ( (estData.EstimateDoc as ProjectDoc).Info.IsAsgn() 
-                && ! state.IsAvailable( AvailableEnum.FULL_CONTACT_INFO ) ) {
+            if ( (estData.EstimateDoc as ProjectDoc).Info.IsAsgn 
+                && ! state.IsAvailable( Core.Interface.ITables.AvailableEnum.FULL_CONTACT_INFO ) ) {
                 return false;
             }
             return true;
@@ -31,18 +31,18 @@ namespace Shared.Util {
             zipEnabled = true;
             IXm8State state = estData.Xm8State;
 
-            if ( !( estData.EstimateDoc as ProjectDoc ).Info.IsAsgn() ) {
+            if ( !( estData.EstimateDoc as ProjectDoc ).Info.IsAsgn ) {
                 return true;
             }
 
             if ( !AddressDoc.isLockedAssignmentType( type )) {
                 return true;
             }
-            if ( !state.IsAvailable( AvailableEnum.POL_DATA_OVERRIDE ) ) {
+            if ( !state.IsAvailable( Core.Interface.ITables.AvailableEnum.POL_DATA_OVERRIDE ) ) {
                 zipEnabled = false;
             }
 
-            return state.IsAvailable( AvailableEnum.INSURED );
+            return state.IsAvailable( Core.Interface.ITables.AvailableEnum.INSURED );
         }
 
         public static List<string> GetClientAddressModifiableList( EstData estData ) {

@@ -74,7 +74,7 @@ namespace Shared.Util
 			EstKey = estKey;
 			RenamedEstKey = renamedEstKey;
 			IsLocal = isLocal;
-			ListType = IsLocal ? SelectedListTypeIndex.LocalList : SelectedListTypeIndex.GlobalList;
+			ListType = IsLocal ? SelectedListTypeIndex.LocalList : SelectedListTypeIndex.CloudProjectList;
 			Message = message;
 			ActionType = type;
 		}
@@ -106,7 +106,7 @@ namespace Shared.Util
 			EstKey = estKey;
 			RenamedEstKey = renamedEstKey;
 			IsLocal = isLocal;
-			ListType = IsLocal ? SelectedListTypeIndex.LocalList : SelectedListTypeIndex.GlobalList;
+			ListType = IsLocal ? SelectedListTypeIndex.LocalList : SelectedListTypeIndex.CloudProjectList;
 			Progress = progress;
 			Message = message;
 			IsLockBroken = isLockBroken;

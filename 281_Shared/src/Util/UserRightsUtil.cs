@@ -6,29 +6,29 @@ namespace Shared.Util
         /// Each of these rights is always true for an admin. Otherwise it depends on the matching
         /// availability flag of the current global state.
         /// </summary>
-        public static bool CanCreateProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_CREATE_PROJ);
-        public static bool CanEditProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_EDIT_PROJ);
-        public static bool CanEditProjectsAll => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ADMIN_EDIT_PROJ);
-        public static bool CanDeleteProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_DELETE_PROJ);
-        public static bool CanDeleteProjectsAll => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ADMIN_DELETE_PROJ);
+        public static bool CanCreateProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.CreateEstimatesUser);
+        public static bool CanEditProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.EditEstimatesUser);
+        public static bool CanEditProjectsAll => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.EditEstimatesAll);
+        public static bool CanDeleteProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DeleteEstimatesUser);
+        public static bool CanDeleteProjectsAll => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DeleteEstimatesAll);
 
-        private static bool CanDuplicateProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_DUP_PROJ);
-        private static bool CanDuplicateProjectsAll => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ADMIN_DUP_PROJ);
-        public static bool CanRepriceProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_REPRICE_PROJECTS);
-        public static bool CanViewProjectsAll => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ADMIN_VIEW_PROJ);
+        private static bool CanDuplicateProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.CopyEstimatesUser);
+        private static bool CanDuplicateProjectsAll => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.CopyEstimatesAll);
+        public static bool CanRepriceProjectsUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.RepriceEstimatesUser);
+        public static bool CanViewProjectsAll => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.IsAdmin || Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ViewEstimatesAll);
 
         /// <summary>
         /// Users with this right have purchased Xactcontents
         /// </summary>
-        public static bool HasPurchasedXactContents => Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.HAS_PURCHASED_XACTCONTENTS);
+        public static bool HasPurchasedXactContents => Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.HAS_PURCHASED_XACTCONTENTS);
 
         /// <summary>
         /// Unlike the rights above, these flags give admins no bypass.
         /// </summary>
-        public static bool CanAdjustGrandTotal => Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ADJUST_GRAND_TOTAL);
-        public static bool CanRequestDataFromXNet => Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_CAN_REQUEST_FROM_XNET);
-        public static bool IsLimitedUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.LicenseType ==
-                                            Core.Data.LicenseTypeEnum.Free;
+        public static bool CanAdjustGrandTotal => Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ADJUST_GRAND_TOTAL);
+        public static bool CanRequestDataFromXNet => Shared.Data.GlobalXm8StateWrapper.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.RequestDataFromXNet);
+        public static bool IsLimitedUser => Shared.Data.GlobalXm8StateWrapper.Xm8State.UserRecord.UserDoc.LicenseType ==
+                                            Core.Data.LicenseTypeEnum.Limited;
 
         /// <summary>
         /// A project that has a last-synced time can never be renamed, even by an admin. Otherwise
@@ -48,18 +48,18 @@ namespace Shared.Util
             var state = estData.Xm8State;
 
             return estData.EstimateDoc.Info.User == Shared.Data.GlobalXm8StateWrapper.Xm8State.UserCode
-                ? state.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_RENAME_PROJ)
-                : state.IsAvailable(Jalterel.Core.Project.AvailableEnum.ADMIN_RENAME_PROJ);
+                ? state.IsAvailable(Core.Interface.ITables.AvailableEnum.RenameEstimatesUser)
+                : state.IsAvailable(Core.Interface.ITables.AvailableEnum.RenameEstimatesAll);
         }
 
         public static bool CanModifyCompanyHeader(Ixrerio.Busi.EstimateData.EstData estData)
         {
-            return estData.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_CAN_UPDATE_COMPANY_HEADER);
+            return estData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ModifyCompanyHeader);
         }
 
         public static bool CanModifyOpeningClosingStatements(Ixrerio.Busi.EstimateData.EstData estData)
         {
-            return estData.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.USER_CAN_UPDATE_OPENING_CLOSING_STATEMENTS);
+            return estData.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ModifyModelOpeningStatement);
         }
 
         /// <summary>
@@ -123,7 +123,7 @@ namespace Shared.Util
         /// </summary>
         private static bool ProfileFeatureCanDelete(Shared.Models.ProjectListItem info)
         {
-            return !info.Assignment || info.Status == Jalterel.Core.Project.ProjectStatus.Deleted || ProfileFeatureCanDelete(info.ProfileCode);
+            return !info.Assignment || info.Status == ProjectStatus.Deleted || ProfileFeatureCanDelete(info.ProfileCode);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace Shared.Util
             string currentProfile = xm8State.ProfileCode;
             xm8State.ChangeProfile(profileCode, out errorMessage);
 
-            bool canDelete = xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ADMIN_DELETE_ASSIGNED_PROJECT);
+            bool canDelete = xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.DeleteAsgn);
 
             // Revert profile and return result
             xm8State.ChangeProfile(currentProfile, out errorMessage);

@@ -140,7 +140,7 @@ namespace Shared.Xm8Operations
 
             try
             {
-                if (xZip.Load(tableBytes, ref reason))
+                if (xZip.Load(tableBytes, out reason))
                 {
 
                     // Plain tables are looked up directly, while profile and type tables are
@@ -308,7 +308,7 @@ namespace Shared.Xm8Operations
 
         private static void LogFailure(string tableName, string dataType, string exception, string error)
         {
-            Log.WriteLog(LogLevel.WARNING, $"Import of table '{tableName}' and data type '{dataType}' failed{exception}. {error}");
+            Log.WriteLog(LogLevel.Warning, $"Import of table '{tableName}' and data type '{dataType}' failed{exception}. {error}");
         }
 
 
@@ -321,7 +321,7 @@ namespace Shared.Xm8Operations
         /// <param name="preWrite">Function to use checks on whether a row should be imported</param>
         private static bool ImportSyncTableFromMemory([NotNull] XactZip xZip, [NotNull] ITable table, ImportOptions options, PreWriteDataRow preWrite, out string reason)
         {
-            return table.Import(new XactZipDirectory(xZip), options, preWrite, out _, null, out reason);
+            return table.Import(new Core.Sys.XactZipDirectory(xZip), options, preWrite, out _, null, out reason);
         }
 
         /// <summary>
@@ -378,7 +378,7 @@ namespace Shared.Xm8Operations
                 // A table is a base instance table only if it does not also implement the instance
                 // interface; every table goes into exactly one of the two sets.
                 var isBase = table is IBaseInstanceTable && !(table is IInstanceTable);
-                var tableName = table.GetName().ToUpper();
+                var tableName = table.GetName(NameStyleEnum.Database).ToUpper();
 
                 if (isBase)
                 {
@@ -463,12 +463,12 @@ namespace Shared.Xm8Operations
                 {
                     _xm8State.CoreTables.UserData
                         .AddOrUpdate(
-                            isShared: null, 
-                            userCode: _xm8State.UserCode,
-                            type: UserDataType.ProjFilter,
-                            key: "local",
-                            jsonStr: string.Empty,
-                            xactDoc: new ProjFilterDoc());
+                            exists: null, 
+                            user: _xm8State.UserCode,
+                            type: UserDataType.ProjectFilter,
+                            code: "local",
+                            desc: string.Empty,
+                            doc: new ProjFilterDoc());
                 }
 
                 preferences.UserCode = userRec.Code;

@@ -24,6 +24,7 @@ namespace Shared.Xm8Operations
             _estData.ProjectAuditTrail(auditType, note, "", "", "");
         }
 
+#if false // No caller; EDPL here holds no GetXOAdminProfileDepreciationDefaultsAsync.
         public void SetDefaultDepreciationValues()
         {
             var xm8State = _estData.Xm8State;
@@ -36,5 +37,6 @@ namespace Shared.Xm8Operations
                depreciationDefaultsDoc = pp;
            });
         }
+#endif
     }
 }

@@ -24,7 +24,10 @@ namespace Shared.Xm8Operations
 {
     public class Xm8EstimateOperations : IXm8EstimateOperations
     {
+#if false
+        // 063's Xm8GeneralDataProvider is not built yet (README); nothing built asks GetGeneralDataProvider.
         private readonly Xm8GeneralDataProvider _generalDataProvider;
+#endif
         private readonly IXm8State _xm8State;
         private string _previousProfileCode;
         private readonly IMobileLogger _logger;
@@ -35,16 +38,20 @@ namespace Shared.Xm8Operations
         public Xm8EstimateOperations(IXm8State xm8State)
         {
             _xm8State = xm8State;
+#if false
             _generalDataProvider = new Xm8GeneralDataProvider(xm8State);
+#endif
             _logger = IoCContainer.Instance.Resolve<IMobileLogger>();
         }
 
         public IXm8State Xm8State => _xm8State;
 
+#if false
         public Jalterel.Core.Project.Busi.IGeneralDataProvider GetGeneralDataProvider()
         {
             return _generalDataProvider;
         }
+#endif
 
         public Core.Interface.ITables.Translator Translator => _xm8State.Translator;
 
@@ -74,7 +81,7 @@ namespace Shared.Xm8Operations
         public string GetMaskForProfile(string profile)
         {
             ChangeProfile(profile);
-            var individualClaim = _xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.Exp_IndividualClaim);
+            var individualClaim = _xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Exp_IndividualClaim);
             var projCodeMask = ProjectUtils.GetProjCodeMask(false, individualClaim);
             RevertProfile();
             return projCodeMask;
@@ -93,7 +100,7 @@ namespace Shared.Xm8Operations
 
             var now = System.DateTime.Now;
             var relevant = wipName.Substring(6, wipName.Length - 6);
-            if (_xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.Exp_IndividualClaim))
+            if (_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Exp_IndividualClaim))
             {
                 return $"{now.Year%100}-{now.Month.ToString("d2")}{now.Day.ToString("d2")}-{relevant}";
             }
@@ -105,8 +112,7 @@ namespace Shared.Xm8Operations
 
         public bool ProjectExists(string profileCode, string projectCode)
         {
-            return _xm8State.Xm8Tables.Estimate.ExistsByName(new EstimateNameKey(_xm8State.Instance, profileCode,
-                projectCode));
+            return _xm8State.Xm8Tables.Estimate.Exists(profileCode, projectCode);
         }
 
         public bool ProjectExists(EstimatePrimaryKey estKey)
@@ -116,8 +122,8 @@ namespace Shared.Xm8Operations
 
         public void FillEstimateDefaults(EstData estData)
         {
-            EDPL.FillEstimateDefaults(estData.EstimateDoc.Info.ProjCode, estData.EstimateDoc, estData.Xm8State, estData.GetGeneralDataProvider());
-            Ixrerio.Busi.EstimateData.EstData.FillGroupingDefaultsIfNeeded(estData.Xm8State, estData.EstimateDoc);
+            EDPL.FillEstimateDefaults(estData.EstimateDoc.Info.ProjCode, estData.EstimateDoc, estData.Xm8State);
+            Ixrerio.Busi.EstimateData.EstData.FillGroupingDefaultsIfNeeded(estData.EstimateDoc);
         }
 
         public EstData CreateNewEstimate(string profileCode, string projectCode)
@@ -129,7 +135,7 @@ namespace Shared.Xm8Operations
         {
             estData.Changed = true;
             estData.SavbrimeRelInfo(false);
-            return XfrUtils.SaveWorkEstimate(_xm8State, estData.EstimateDoc, ref reason, false, false);
+            return XfrUtils.SaveWorkEstimate(_xm8State, estData.EstimateDoc, null, null, ref reason);
         }
 
         protected virtual string GetIdentifierFromEstData(EstData estData)
@@ -280,7 +286,10 @@ namespace Shared.Xm8Operations
 
         public bool IsAvailable(Jalterel.Core.Project.AvailableEnum available)
         {
-            return _xm8State.IsAvailable(available);
+            // The state takes Core.Interface.ITables' AvailableEnum, numbered otherwise: the member of the same name
+            // (a name that enum does not hold is not available).
+            Core.Interface.ITables.AvailableEnum avail;
+            return System.Enum.TryParse(available.ToString(), out avail) && _xm8State.IsAvailable(avail);
         }
 
         public EstimateKeyPlus GetEstKeyPlus(EstimatePrimaryKey estKey)
@@ -294,7 +303,7 @@ namespace Shared.Xm8Operations
             {
                 return null;
             }
-            return record.ToKeyPlus();
+            return new EstimateKeyPlus(estKey.Instance, record.Profile, record.Name, record.ProjectID);
         }
 
         public EstimateRecord GetEstimateRecord(EstimatePrimaryKey estKey)
@@ -342,7 +351,7 @@ namespace Shared.Xm8Operations
 
         public EstimatePrimaryKey GetEstKey(string projectGUID)
         {
-            return new EstimatePrimaryKey(projectGUID);
+            return new EstimatePrimaryKey(projectGUID, _xm8State.Instance);
         }
 
         // From 180's copy (the desktop's LocalProjectsPresenter and SyncBeforeUninstallModel ask it); throws as
@@ -366,17 +375,12 @@ namespace Shared.Xm8Operations
 
         public string GetModelOpeningStatementText(string profileCode, string name)
         {
-            ModelOpeningStatementData data = null;
-            var filter = new ModelOpeningStatementFilter(_xm8State.Instance, _xm8State.UserRecord.Xid, true, profileCode, false, name);
-            if (_xm8State.Xm8Tables.ModelOpeningStatement.GetBestMatch(filter, out data))
+            // The statement table here is keyed by profile and name and hands out the record itself (no stored data
+            // class to decode, no best match over user and shared rows).
+            ModelOpeningStatementRecord record;
+            if (_xm8State.Xm8Tables.ModelOpeningStatement.Get(profileCode, name, out record) && record != null)
             {
-                var record = new ModelOpeningStatementRecord();
-                string reason;
-                if (record.FromData(data, out reason))
-                {
-                    return record.Text;
-                }
-                LogError(reason);
+                return record.Text;
             }
             return string.Empty;
         }
@@ -464,21 +468,25 @@ namespace Shared.Xm8Operations
             return tsc.Task;
         }
 
-        public List<FormSelectionItem> GetFormSelectionItems(Jalterel.Core.Project.Platform platform)
+        // The custom form table hands its rows out as CustomFormSelectionItem (the same three fields).
+        public List<Ixrerio.Interface.ITables.FormSelectionItem> GetFormSelectionItems(Jalterel.Core.Project.Platform platform)
         {
             var formTable = _xm8State.Xm8Tables.CustomForms;
-            var region = Core.Data.ApplicationRegion.GetApplicationRegion();
+            // The form table takes Jalterel.Core.Project's and Core.Sys's enums, numbered as Core.Data's.
+            var region = (Jalterel.Core.Project.ApplicationRegionEnum)Core.Data.ApplicationRegion.GetApplicationRegion();
             LogDataUsedToGetAvailableForms(platform, region);
-            return formTable.GetSelectionItems(_xm8State.ProfileCode, _xm8State.CompanyType, region, _xm8State.InstanceType, platform);
+            return formTable.GetSelectionItems(_xm8State.ProfileCode, (Jalterel.Core.Project.CompanyTypeEnum)_xm8State.CompanyType, region, (Core.Sys.InstanceType)_xm8State.InstanceType, platform)
+                .Select(item => new Ixrerio.Interface.ITables.FormSelectionItem { Name = item.Name, Description = item.Description, LastModified = item.LastModified }).ToList();
         }
 
         // From 180's copy: the custom forms the table offers (IXm8EstimateOperations; CustomForms.Shared's AddFormsModel).
         public List<CustomFormSelectionItem> GetCustomFormSelectionItems(Jalterel.Core.Project.Platform platform)
         {
             var tables = _xm8State.Xm8Tables.CustomForms;
-            var region = Core.Data.ApplicationRegion.GetApplicationRegion();
+            // The form table takes Jalterel.Core.Project's and Core.Sys's enums, numbered as Core.Data's.
+            var region = (Jalterel.Core.Project.ApplicationRegionEnum)Core.Data.ApplicationRegion.GetApplicationRegion();
             LogDataUsedToGetAvailableForms(platform, region);
-            return tables.GetSelectionItems(_xm8State.ProfileCode, _xm8State.CompanyType, region, _xm8State.InstanceType, platform);
+            return tables.GetSelectionItems(_xm8State.ProfileCode, (Jalterel.Core.Project.CompanyTypeEnum)_xm8State.CompanyType, region, (Core.Sys.InstanceType)_xm8State.InstanceType, platform);
         }
 
         private void LogDataUsedToGetAvailableForms(Jalterel.Core.Project.Platform platform, Jalterel.Core.Project.ApplicationRegionEnum region)
@@ -528,7 +536,7 @@ namespace Shared.Xm8Operations
                     onComplete.Invoke(false);
                     return;
                 }
-                stateCopy.GetRoofProviderCodesAsync(forProperty, false, (roofCodes, defaultProvider) =>
+                stateCopy.GetRoofProviderCodesAsync(forProperty, (roofCodes, defaultProvider) =>
                 {
                     var count = roofCodes.Where(provider => !provider.ProviderCode.Equals(EagleViewProviderCode, System.StringComparison.OrdinalIgnoreCase)).Count();
                     if (forProperty)
@@ -549,7 +557,7 @@ namespace Shared.Xm8Operations
         public bool IsResponseWriteLockFailure(ProjectResponse response)
         {
             const int projLockedErrorCode = 1300;
-            return response.ErrorCode == projLockedErrorCode;
+            return (int)response.ErrorCode == projLockedErrorCode;
         }
         #endregion ProjectDetail
 

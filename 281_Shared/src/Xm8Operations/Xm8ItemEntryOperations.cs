@@ -8,7 +8,6 @@ using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
 using Shared.IoC;
 using Shared.Logging;
-using Sketch.UI.Logic.Forms;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Search;
 using Ixrerio.Busi.Transfer;
@@ -35,12 +34,14 @@ namespace Shared.Xm8Operations
 
 		public Ixrerio.Busi.EDPL.EDPL EDPL { get; }
 
-		public bool AreAddonsAllZero => EDPL.ED.AreAddonsAllZero();
-		public bool IsDefect28Su14ResetRepriceFlagSet => EDPL.ED.EstimateDoc.UseFixedCodeForDefect(DefectFlags.Desk_Defect_28_Su14);
+		public bool AreAddonsAllZero => EDPL.ED.IsAddonsAllZero();
+		// This version's project documents know the defect-28 reset-and-reprice flags up to SU11 (set on every new project);
+		// the SU14 flag of the mobile version is read as the latest of them.
+		public bool IsDefect28Su14ResetRepriceFlagSet => EDPL.ED.EstimateDoc.IsDefect28Su11ResetRepriceFlagSet();
 
-		public bool ShowLaborMinimums => EDPL.ED.EstimateDoc.Prm.LaborCostModel.Equals(LCMChoice.USXM8) && EDPL.PL.PLDoc.Minimums.Items.Count > 0;
+		public bool ShowLaborMinimums => EDPL.ED.EstimateDoc.Prm.LaborCostModel.Equals(Ixrerio.Data.LCMChoice.LaborMinimums) && EDPL.PL.PLDoc.Minimums.Count > 0;
 
-		public bool IsPriceListNonEnglishBased => (EDPL?.ED?.EstimateDoc?.EmbeddedPL?.NonEnglishBased).GetValueOrDefault();
+		public bool IsPriceListNonEnglishBased => EDPL?.PL != null && EDPL.PL.IsNonEnglishBasedPL;
 
 		public List<ICoverageDoc> Coverages
 		{
@@ -64,7 +65,7 @@ namespace Shared.Xm8Operations
 				var ids = new List<int>();
 
 				// Duplicate group IDs are dropped while keeping first-seen order.
-				foreach (var groupID in EDPL.ED.GetGroupIDs())
+				foreach (var groupID in EDPL.ED.GetGroupIDs(null))
 					if (!ids.Contains(groupID)) ids.Add(groupID);
 
 				return ids;
@@ -76,6 +77,33 @@ namespace Shared.Xm8Operations
 			EDPL = edpl;
 			_sketchOperations = sketchOperations;
 		}
+
+		/// <summary>
+		/// The form Shared.Project's older models (145) create, with the sketch's workspace: the sketch is asked through
+		/// Shared's SketchOperations over the estimate's sketch document and that workspace.
+		/// </summary>
+		public Xm8ItemEntryOperations(Ixrerio.Busi.EDPL.EDPL edpl, Sketch.UI.Logic.WorkspaceController workspaceController, Shared.Data.WorkspaceModel workspaceModel)
+			: this(edpl, new SketchOperations(edpl.ED.Xm8State, edpl.ED.SketchDocument, workspaceController))
+		{
+		}
+
+		// What those models (145) ask of the sketch through the item entry operations.
+
+		public bool IsAddonsAllZero => AreAddonsAllZero;
+
+		public List<int> GetSelectedGroupsFromSketch() => _sketchOperations.GetSelectedGroups();
+
+		public Sketch.Busi.VariableRefs GetGroupSelectionsFromSketch(int groupID) => _sketchOperations.GetGroupSelections(groupID);
+
+		public void UpdateEvaluatedSketchCalc(TransferItemDoc transferItem) => _sketchOperations.UpdateEvaluatedSketchCalc(transferItem);
+
+		public void SetCurrentLevel(int levelIndex) => _sketchOperations.SetCurrentLevel(levelIndex);
+
+		public void SetCurrentLevel(string code) => _sketchOperations.SetCurrentLevel(code);
+
+		public void SelectGroups(List<int> groupIds) => _sketchOperations.SelectGroups(groupIds);
+
+		public bool IsSketchLevel(int groupId) => _sketchOperations.IsSketchLevel(groupId);
 
 		public double MaxDepreciationPercent => EDPL.ED.EstimateDoc.Prm.MaxDepPercent;
 
@@ -107,22 +135,22 @@ namespace Shared.Xm8Operations
 		/// </summary>
 		public string GetCategoryDescription(string cat)
 		{
-			var catCode = EDPL.Translator.CatCodeFromDisplay(cat, IsPriceListNonEnglishBased);
+			var catCode = EDPL.Translator.CatCodeFromDisplay(cat);
 			return EDPL.PL.GetCategoryDescription(catCode, EDPL.Translator);
 		}
 
 		public string GetSelectorDescription(string cat, string sel)
 		{
-			var catCode = EDPL.Translator.CatCodeFromDisplay(cat, IsPriceListNonEnglishBased);
-			var selCode = EDPL.Translator.SelCodeFromDisplay(catCode, sel, IsPriceListNonEnglishBased);
-			var itemDef = EDPL.PL.GetItem(catCode, selCode);
+			var catCode = EDPL.Translator.CatCodeFromDisplay(cat);
+			var selCode = EDPL.Translator.SelCodeFromDisplay(catCode, sel);
+			EDPL.PL.GetItem(catCode, selCode, out ItemDoc itemDef);
 
 			var description = itemDef?.Description;
 
 			if (string.IsNullOrEmpty(description))
 				return string.Empty;
 
-			return EDPL.Translator.ItemDescToDisplay(catCode, selCode, description, IsPriceListNonEnglishBased);
+			return EDPL.Translator.ItemDescToDisplay(catCode, selCode, description);
 		}
 
 		public TransferMinimumDoc GetDefaultLaborMinimumFromPL(TransferItemDoc transferItem)
@@ -139,9 +167,9 @@ namespace Shared.Xm8Operations
 		public bool GetLastItemInGroup(int grpID, out int linLastID)
 		{
 			var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-			logger?.Log(MessageLevel.Information, MessageSensitivity.SENSITIVE, $"Getting last item in Group for groupID: {grpID}");
+			logger?.Log(MessageLevel.Info, MessageSensitivity.SENSITIVE, $"Getting last item in Group for groupID: {grpID}");
 
-			if (!EDPL.ED.EstimateDoc.Get(grpID, out var grpDoc))
+			if (!EDPL.ED.EstimateDoc.Get(grpID, out GroupingDoc grpDoc))
 			{
 				linLastID = -1;
 				return false;
@@ -151,7 +179,7 @@ namespace Shared.Xm8Operations
 
 			// Returns true with 0 when the group exists but has no items; -1 with false means the
 			// group itself was not found.
-			linLastID = itemsDoc.GetLast(out var itemDoc) ? itemDoc.ID : 0;
+			linLastID = itemsDoc.GetLast(out Ixrerio.Data.ProjDoc.ItemDoc itemDoc) ? itemDoc.ID : 0;
 			return true;
 		}
 
@@ -159,14 +187,14 @@ namespace Shared.Xm8Operations
 		{
 			// Only dollar-amount depreciation with a nonzero amount on a "+" or "&" item needs the
 			// stored item reloaded; any other case returns null.
-			if (trItem.DeprecType != DeprecType.DollarAmount || SysMath.CompareDoubles(trItem.Deprec, 0) == 0 ||
+			if (trItem.DeprecType != global::Core.Data.Estimation.DeprecType.Amount || SysMath.CompareDoubles(trItem.Deprec, 0) == 0 ||
 				!ActivityCanHaveDepreciation(trItem))
 				return null;
 
 			var realTrItem = TransferItemDoc.Create();
 			// A nonzero status from GetFromLinObj means the item could not be loaded, reported as
 			// null.
-			if (realTrItem.GetFromLinObj(realTrItem.Container, EDPL.Translator, EDPL.ED.EstimateDoc, newItemID) != 0)
+			if (realTrItem.GetFromLinObj(EDPL.ED.EstimateDoc, newItemID) != Ixrerio.Busi.Transfer.ErrorStatus.Success)
 				return null;
 
 			return realTrItem;
@@ -188,33 +216,33 @@ namespace Shared.Xm8Operations
 			if (plItem != null)
 			{
 				var plTransferItem =
-					EDPL.ED.GetFromPLAsUsedInEstimate(EDPL.PL, transferItem.RefGrpID, plItem, transferItem.Act);
-				return plTransferItem.GetItemDefinition(translator, IsPriceListNonEnglishBased);
+					EDPL.ED.GetFromPLAsUsedInEstimate(EDPL.PL, transferItem.RefGrpID, plItem, transferItem.Act, Ixrerio.Busi.Transfer.ItemFlags.AttributeDefaults);
+				return plTransferItem.GetItemDefinition(translator);
 			}
 
-			return transferItem.GetItemDefinition(translator, IsPriceListNonEnglishBased);
+			return transferItem.GetItemDefinition(translator);
 		}
 
 		public ItemDoc GetItemFromPriceList(TransferItemDoc transferItem)
 		{
-			if (EDPL.PL.GetItem(transferItem.Cat, transferItem.Sel, out var itemDoc))
-				return (ItemDoc) itemDoc;
+			if (EDPL.PL.GetItem(transferItem.Cat, transferItem.Sel, out ItemDoc itemDoc))
+				return itemDoc;
 
 			return null;
 		}
 
 		public List<string> GetTranslatedCategoriesFromPricelist()
 		{
-			return EDPL.PL.GetSortedCatList(EDPL.Translator)
-				.Select(code => EDPL.Translator.CatCodeToDisplay(code, IsPriceListNonEnglishBased))
+			return EDPL.PL.GetSortedCatList(EDPL.ED.Xm8State)
+				.Select(code => EDPL.Translator.CatCodeToDisplay(code))
 				.ToList();
 		}
 
 		public List<string> GetTranslatedSelectorsFromPricelistForCategory(string category)
 		{
-			var catFromDisplay = EDPL.Translator.CatCodeFromDisplay(category, IsPriceListNonEnglishBased);
+			var catFromDisplay = EDPL.Translator.CatCodeFromDisplay(category);
 			var list = EDPL.PL.GetItemListForCategory(null, catFromDisplay)
-				.Select(s => EDPL.Translator.SelCodeToDisplay(catFromDisplay, s.Substring(3), IsPriceListNonEnglishBased)).ToList();
+				.Select(s => EDPL.Translator.SelCodeToDisplay(catFromDisplay, s.Substring(3))).ToList();
 			list.Sort();
 			return list;
 		}
@@ -228,7 +256,7 @@ namespace Shared.Xm8Operations
 
 		public bool IsContentsItem(TransferItemDoc transferItem)
 		{
-			return transferItem.IsContentsItem(transferItem.Container, EDPL.Translator, IsPriceListNonEnglishBased);
+			return transferItem.IsContentsItem(EDPL.ED.Xm8State);
 		}
 
 		public TransferItemDoc GetTransferItemFromCatSel(string catSel, out string errorMsg)
@@ -248,14 +276,42 @@ namespace Shared.Xm8Operations
 		}
 
 		/// <summary>
-		/// Only results with SearchType 1 are converted; results that fail to convert are skipped,
+		/// Only results that name a category (the desktop results carry no search type; the mobile version took those of
+		/// type 1) are converted, from their category and selector; results that fail to convert are skipped,
 		/// so the output may be shorter than the input.
 		/// </summary>
 		public IEnumerable<TransferItemDoc> GetTransferItemsFromContentsSearch(IList<ISearchResultItem> searchResults) => from searchResult in searchResults
-																															where searchResult.SearchType == 1
-																															let transferItem = CreateTransferItemFromCatSel(searchResult.Cat, searchResult.Sel, null)
+																															where !string.IsNullOrEmpty(searchResult.Category)
+																															let transferItem = GetTransferItemFromCatSel(searchResult.Category, searchResult.Selector, null, out _)
 																															where transferItem != null
 																															select transferItem;
+
+		/// <summary>
+		/// The item as the estimate uses it, from the price list, in the first group selected in the sketch: by its code
+		/// (the desktop price list keys its items by code) when itemId is given, else by category, selector and activity
+		/// (a null activity takes the default). Null, with the lookup's status as errorMsg, when it is not found.
+		/// </summary>
+		private TransferItemDoc GetTransferItemFromPriceListAsUsedInEstimate(string itemId, string cat, string sel, string act, out string errorMsg)
+		{
+			if (!string.IsNullOrEmpty(itemId))
+			{
+				ItemActivityDocHelpers.ExtractCodePieces(itemId, out cat, out sel, out act);
+				if (string.IsNullOrEmpty(act))
+					act = null;
+			}
+
+			var trItem = TransferItemDoc.Create();
+			var grpId = _sketchOperations?.GetSelectedGroups()?.FirstOrDefault() ?? 0;
+			var status = EDPL.ED.GetFromPLAsUsedInEstimate(trItem, EDPL.PL, grpId, cat, sel, act, Ixrerio.Busi.Transfer.ItemFlags.AttributeDefaults);
+			if (status != Ixrerio.Busi.Transfer.ErrorStatus.Success)
+			{
+				errorMsg = status.ToString();
+				return null;
+			}
+
+			errorMsg = null;
+			return trItem;
+		}
 
 		public SearchResultsSet RequestXactContentsSearch(string query, SearchSubGroupAddedHandler subGroupAddedHandler)
 		{
@@ -274,9 +330,9 @@ namespace Shared.Xm8Operations
 		public List<SearchType> GetCurrentlySelectedContentsSearchTypes()
 		{
 			var searchTypes = GetContentsSearchTypes(EDPL.ED.EstimateDoc.UI, EDPL.ED.Xm8State);
-			// WebServices is dropped here because it is added by GetContentsSearchTypes as a
+			// AllOnline (the mobile version's WebServices) is dropped here because it is added by GetContentsSearchTypes as a
 			// marker, not a choice the user picks.
-			var index = searchTypes.IndexOf(SearchType.WebServices);
+			var index = searchTypes.IndexOf(SearchType.AllOnline);
 			if (index >= 0)
 				searchTypes.RemoveAt(index);
 			return searchTypes;
@@ -299,7 +355,7 @@ namespace Shared.Xm8Operations
 
 			var availableTypes = new List<SearchType>(4);
 			if (uiDoc.SearchesIncludeXactContentsItems)
-				availableTypes.Add(SearchType.PricelistAndContents);
+				availableTypes.Add(SearchType.XactContentsItems);
 
 			if (ShouldIncludeAmazonSearch(uiDoc, state))
 				availableTypes.Add(SearchType.Amazon);
@@ -321,15 +377,10 @@ namespace Shared.Xm8Operations
 			{
 				switch (searchType)
 				{
-					case SearchType.PricelistAndContents:
+					case SearchType.XactContentsItems:
 						if (uiDoc.SearchesIncludeXactContentsItems)
-							searchTypes.Add(SearchType.PricelistAndContents);
+							searchTypes.Add(SearchType.XactContentsItems);
 
-						break;
-					// These types are skipped even if still saved in older selections, so they
-					// never reach the search processor.
-					case SearchType.FAPI: //Decprecated
-					case SearchType.Toolkit: //Decprecated
 						break;
 					case SearchType.eBay:
 						if (ShouldIncludeEbaySearch(uiDoc, state))
@@ -349,10 +400,10 @@ namespace Shared.Xm8Operations
 				}
 			}
 
-			// WebServices is appended last and only when Amazon or eBay made it into the list, so
+			// AllOnline is appended last and only when Amazon or eBay made it into the list, so
 			// callers can treat it as a marker that web results are present.
 			if (appendXCIndexKindInResults)
-				searchTypes.Add(SearchType.WebServices);
+				searchTypes.Add(SearchType.AllOnline);
 
 			return searchTypes;
 		}
@@ -383,12 +434,12 @@ namespace Shared.Xm8Operations
 		{
 			// Amazon and eBay default on only when their feeds are available; pricelist and
 			// contents items always default on.
-			uiDoc.SearchesIncludeAmazon = ((ICoreState)state).IsAvailable(AvailableEnum.XW_Amazon_Feed);
-			uiDoc.SearchesIncludeEbay = ((ICoreState)state).IsAvailable(AvailableEnum.XW_Ebay_Feed);
+			uiDoc.SearchesIncludeAmazon = ((ICoreState)state).IsAvailable(AvailableEnum.IntegratedSearchAmazon);
+			uiDoc.SearchesIncludeEbay = ((ICoreState)state).IsAvailable(AvailableEnum.IntegratedSearchEbay);
 			uiDoc.SearchesIncludeXactContentsItems = true;
 
 			//Search types default to pricelist and contents, Amazon, eBay
-			var defaultSearchTypes = new List<int>(new[] { (int)SearchType.PricelistAndContents });
+			var defaultSearchTypes = new List<int>(new[] { (int)SearchType.XactContentsItems });
 			if (uiDoc.SearchesIncludeAmazon)
 				defaultSearchTypes.Add((int)SearchType.Amazon);
 
@@ -402,18 +453,18 @@ namespace Shared.Xm8Operations
 		{
 			// Both the feed and the user's preference must be on; a stored preference alone does
 			// not enable the search.
-			return ((ICoreState)state).IsAvailable(AvailableEnum.XW_Amazon_Feed) && uiDoc.SearchesIncludeAmazon;
+			return ((ICoreState)state).IsAvailable(AvailableEnum.IntegratedSearchAmazon) && uiDoc.SearchesIncludeAmazon;
 		}
 
 		private static bool ShouldIncludeEbaySearch(EstimateUIDoc uiDoc, IXm8State state)
 		{
-			return ((ICoreState)state).IsAvailable(AvailableEnum.XW_Ebay_Feed) && uiDoc.SearchesIncludeEbay;
+			return ((ICoreState)state).IsAvailable(AvailableEnum.IntegratedSearchEbay) && uiDoc.SearchesIncludeEbay;
 		}
 
-		public TransferItemDoc CreateTransferItemFromLinObj(ItemDoc itemDoc)
+		public TransferItemDoc CreateTransferItemFromLinObj(Ixrerio.Data.ProjDoc.ItemDoc itemDoc)
 		{
 			var item = TransferItemDoc.Create();
-			if (item.GetFromLinObj(item.Container, EDPL.Translator, EDPL.ED.EstimateDoc, itemDoc.ID) != 0)
+			if (item.GetFromLinObj(EDPL.ED.EstimateDoc, itemDoc.ID) != Ixrerio.Busi.Transfer.ErrorStatus.Success)
 				return null;
 
 			if (item.Type == TransferItemType.Item)
@@ -434,7 +485,7 @@ namespace Shared.Xm8Operations
 			return trItem.Act == "+" || trItem.Act == "&";
 		}
 
-		public bool GetItemDoc(int itemId, out ItemDoc itemDoc)
+		public bool GetItemDoc(int itemId, out Ixrerio.Data.ProjDoc.ItemDoc itemDoc)
 		{
 			return EDPL.ED.EstimateDoc.Get(itemId, out itemDoc);
 		}
@@ -530,8 +581,7 @@ namespace Shared.Xm8Operations
 
 		public void SetTransferItemRepairedByHomeowner(TransferItemDoc transferItem, bool homeowner)
 		{
-			transferItem.SetRepairedByHomeowner(transferItem.Container, EDPL.ED.GetGeneralDataProvider(),
-				EDPL.ED.EstimateDoc, homeowner, true);
+			transferItem.SetRepairedByHomeowner(EDPL.ED.Xm8State, EDPL.ED.EstimateDoc, homeowner, true);
 		}
 
 		public void UpdatbrimeRelFlooringIfNeeded(TransferItemDoc transferItem)
@@ -596,21 +646,21 @@ namespace Shared.Xm8Operations
 
 		public bool InsertItem(TransferItemDoc transferItem, int parentId, int selectedGroup, bool manuallyAdjustedCalc, out int itemId, out int splitId)
 		{
-			var method = LinInsertSource.NormalOrFreeForm;
+			var method = Ixrerio.Busi.EstimateData.LinInsertSource.Standard;
 			return EDPL.LIN_InsertItem(
 				transferItem,
 				parentId,
 				out itemId,
 				selectedGroup,
 				(int)method,
-				LinInsertSource.NormalOrFreeForm,
+				method,
 				out splitId);
 		}
 
 		public bool ModifyItem(TransferItemDoc transferItem, bool isReplacement, int itemId)
 		{
 			var splitID = 0;
-			return RetryOnArgumentOutOfRangeException(() => EDPL.LIN_ModifyItem(itemId, transferItem.ToContainer(), ref splitID), "Modifying item with ID: " + itemId,
+			return RetryOnArgumentOutOfRangeException(() => EDPL.LIN_ModifyItem(itemId, transferItem, out splitID), "Modifying item with ID: " + itemId,
 				"Modify item caused an exception, will try one more time to modify item with ID: " + itemId, 
 				"Modify item caused an exception again. Returning false for ModifyItem()", true);
 		}
@@ -629,7 +679,7 @@ namespace Shared.Xm8Operations
 			string firstFailureLogMsg, string secondFailureLogMsg, bool retry)
 		{
 			var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-			logger?.Log(MessageLevel.Information, MessageSensitivity.SENSITIVE, initialLogMsg);
+			logger?.Log(MessageLevel.Info, MessageSensitivity.SENSITIVE, initialLogMsg);
 			try
 			{
 				return function.Invoke();
@@ -651,12 +701,12 @@ namespace Shared.Xm8Operations
 
 		public void MoveItemBefore(int itemID, int beforeItemID)
 		{
-			EDPL.ED.MoveItemsBefore(idRefList: new IDRefList { itemID }, beforeID: beforeItemID);
+			EDPL.ED.MoveItemsBefore(items: new global::Core.Sys.IDRefList { itemID }, beforeID: beforeItemID);
 		}
 
 		public void MoveItemAfter(int itemID, int afterItemID)
 		{
-			EDPL.ED.MoveItemsAfter(new IDRefList { itemID }, afterItemID);
+			EDPL.ED.MoveItemsAfter(new global::Core.Sys.IDRefList { itemID }, afterItemID);
 		}
 
 		public bool GetItemFromMIL(string act, SearchResultItem info, TransferItemDoc trItem)
@@ -664,24 +714,14 @@ namespace Shared.Xm8Operations
 			var ed = EDPL.ED;
 
 			// Uses the first selected sketch group, so at least one group must be selected.
-			if (trItem.GetFromMIL(ed.GetGeneralDataProvider(), ed.EstimateDoc, _sketchOperations.GetSelectedGroups()[0], info,
-					ed.AddToDatabaseIfNotAlreadyAddedTag,
-					ed.IsCatMIL) == ErrorStatus.NoError)
+			if (trItem.GetFromMIL(ed.Xm8State, ed.EstimateDoc, _sketchOperations.GetSelectedGroups()[0], info) == Ixrerio.Busi.Transfer.ErrorStatus.Success)
 			{
 				trItem.Act = act;
 
-				if (trItem.Cat == EDPL.Translator.GetUserDefinedCategory(IsPriceListNonEnglishBased))
-				{
-					// User-defined items take the estimate's market conditions and sales tax when
-					// either value is zero; any other category gets MIL depreciation settings
-					// instead.
-					if (trItem.MarketCnd == default(double) || trItem.SalesTax == default(double))
-					{
-						trItem.MarketCnd = ed.EstimateDoc.Adm.MarketCond;
-						trItem.SalesTax = ed.EstimateDoc.Adm.SalesTax;
-					}
-				}
-				else
+				// Items of the user-defined category get no MIL depreciation settings (this version's items and
+				// administration document hold no market conditions or sales tax of their own to fill in for them);
+				// any other category gets them.
+				if (trItem.Cat != XCMILConstants.MIL_CATEGORY_CODE)
 					ed.SetMILDeprecProperties(trItem);
 
 				return true;
@@ -722,7 +762,7 @@ namespace Shared.Xm8Operations
 
 		public int InsertItemsIntoProject(IEnumerable<int> selectedGroups, IEnumerable<TransferItemDoc> items, int preceedingItemID, out int[] addedItems, out int[] failedToAddItems)
 		{
-			var addedItemIDs = new IDRefList();
+			var addedItemIDs = new global::Core.Sys.IDRefList();
 			var failedToAddItemIDs = new List<int>();
 
 			// Every item is tried in every selected group, so one item may be added or counted as
@@ -730,14 +770,21 @@ namespace Shared.Xm8Operations
 			foreach (var selectedGroup in selectedGroups)
 			{
 				var ed = EDPL.ED;
-				var pasteItemSet = new PasteItemSet(ed, selectedGroup, preceedingItemID, LinInsertSource.Paste);
+				// This version has no paste set: each item is inserted as a copy after the one pasted before it
+				// (the first after preceedingItemID).
+				var afterItemID = preceedingItemID;
 
 				foreach (var safeItem in items)
 				{
 					// An item is added only if its formula evaluates first; failure at either step
 					// records its RefItemID as failed.
-					if (EvaluateCalculationAndFormula(safeItem, selectedGroup, safeItem.RefItemID, false, out var _) && pasteItemSet.Add(safeItem, addedItemIDs))
+					if (EvaluateCalculationAndFormula(safeItem, selectedGroup, safeItem.RefItemID, false, out var _) &&
+						EDPL.LIN_InsertItem(safeItem, afterItemID, out var newItemID, selectedGroup, 0, Ixrerio.Busi.EstimateData.LinInsertSource.Copy, out _))
+					{
+						addedItemIDs.Add(newItemID);
+						afterItemID = newItemID;
 						continue;
+					}
 
 					failedToAddItemIDs.Add(safeItem.RefItemID);
 				}
@@ -756,37 +803,36 @@ namespace Shared.Xm8Operations
 		public bool GetVariableValueForGroup(int groupId, int refItemId, string variable, out object result)
 		{
 			var ed = EDPL.ED;
-			return ed.GetVariableValueForGrp(groupId, refItemId, variable, out result, false, false,
-				ed.GetGeneralDataProvider());
+			return ed.GetVariableValueForGrp(groupId, refItemId, variable, out result, false, false);
 		}
 
 		public int GetItemGroupLevel(GroupingDoc grp)
 		{
-			return grp.Level(EDPL?.ED?.EstimateDoc);
+			return grp.Level;
 		}
 
 		public void DistributeMarketConditionsForItem(TransferItemDoc item)
 		{
 			// Soft costs are apportioned onto the item first, then written back without splitting
 			// it.
-			item.ApportionSoftCosts(item.Container, EDPL.ED.EstimateDoc, true, true, EDPL.Translator);
-			EDPL.LIN_ModifyItemIgnoreSplit(item.RefItemID, item.ToContainer());
+			item.ApportionSoftCosts(EDPL.ED.EstimateDoc, true, true);
+			EDPL.LIN_ModifyItemIgnoreSplit(item.RefItemID, item);
 		}
 
 		public List<TransferItemDoc> GetAllEstimateItems()
 		{
 			var transferItems = new List<TransferItemDoc>();
 
-			foreach (var groupId in EDPL.ED.GetGroupIDs())
+			foreach (var groupId in EDPL.ED.GetGroupIDs(null))
 			{
-				EDPL.ED.EstimateDoc.Get(groupId, out var group);
+				EDPL.ED.EstimateDoc.Get(groupId, out GroupingDoc group);
 
 				// Assumes every ID from GetGroupIDs resolves to a group; items that fail to load
 				// are skipped.
 				foreach (var item in group.Items.Items)
 				{
 					var transferItem = TransferItemDoc.Create();
-					if (transferItem.GetFromLinObj(transferItem.Container, EDPL.Translator, EDPL.ED.EstimateDoc, item.ID) == ErrorStatus.NoError)
+					if (transferItem.GetFromLinObj(EDPL.ED.EstimateDoc, item.ID) == Ixrerio.Busi.Transfer.ErrorStatus.Success)
 						transferItems.Add(transferItem);
 				}
 			}
@@ -796,12 +842,12 @@ namespace Shared.Xm8Operations
 
 		public bool IsCategoryInPriceList(string cat)
 		{
-			return EDPL.PL.GetCategory(cat) != null;
+			return EDPL.PL.PLDoc.Categories.Get(cat, out _);
 		}
 
 		public bool IsCategorySelectorInPriceList(string cat, string sel)
 		{
-			return EDPL.PL.GetItem(cat, sel) != null;
+			return EDPL.PL.GetItem(cat, sel, out ItemDoc _);
 		}
 	}
 }

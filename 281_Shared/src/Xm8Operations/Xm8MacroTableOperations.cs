@@ -15,6 +15,8 @@ namespace Shared.Xm8Operations
 	/// <summary>
 	/// Reads and writes macros in the Macro table; user macros live under instance 0 and the
 	/// current user's Xid, system macros under the state's instance with Xid 0.
+	/// The desktop Macro table (Ixrerio.Db.Tables) holds the macros of the state's instance by name, so the
+	/// instance and Xid given here only name the key; the table answers for its own instance.
 	/// </summary>
 	public class Xm8MacroTableOperations : IXm8MacroTableOperations
 	{
@@ -35,8 +37,7 @@ namespace Shared.Xm8Operations
 
 		public bool MacroExists(int instance, long xid, string macroCode)
 		{
-            var filter = new MacroFilter(instance, xid, false, macroCode);
-            return _xm8State.Xm8Tables.Macro.Count(filter, 1) > 0;
+            return _xm8State.Xm8Tables.Macro.Exists(macroCode);
 		}
 
         /// <summary>
@@ -79,22 +80,14 @@ namespace Shared.Xm8Operations
 		/// </summary>
 		public MacroDoc GetMacroDoc(int instance, long xid, string macCode)
 		{
-			var key = new MacroKey(instance, xid, macCode);
-			MacroDocData data;
-			if (!_xm8State.Xm8Tables.Macro.Get(key, out data))
+			MacroDoc doc;
+			if (!_xm8State.Xm8Tables.Macro.Get(macCode, out doc))
 			{
 				// not found
 				return null;
 			}
 
-			string reason;
-			var table = new MacroRecord();
-			if (!table.FromData(data, out reason))
-			{
-				return null;
-			}
-
-			return table.Doc;
+			return doc;
 		}
 
 		/// <summary>
@@ -146,15 +139,10 @@ namespace Shared.Xm8Operations
 
 		public bool AddUserMacro(MacroDoc macro, out string reason)
 		{
-			MacroDocData data;
-			// The key is built from macro.Code, so the doc's code must be set before this call.
-			var record = new MacroRecord(new MacroKey(UserMacroInstance, Xid, macro.Code), macro);
-			if (!record.ToData(out data, out reason))
-			{
-				return false;
-			}
-
-			return _xm8State.Xm8Tables.Macro.Add(data);
+			// The table stores the doc under macro.Code, so the doc's code must be set before this call.
+			var alreadyExists = false;
+			reason = null;
+			return _xm8State.Xm8Tables.Macro.Add(macro, ref alreadyExists, ref reason);
 		}
 
         /// <summary>
@@ -176,15 +164,7 @@ namespace Shared.Xm8Operations
 				macroDoc.Objects.AddLineItem(item);
 			}
 
-			var key = new MacroKey(UserMacroInstance, Xid, macroCode);
-			MacroDocData data;
-			string reason;
-			if (!new MacroRecord(key, macroDoc).ToData(out data, out reason))
-			{
-				return false;
-			}
-
-			return _xm8State.Xm8Tables.Macro.Update(key, data);
+			return _xm8State.Xm8Tables.Macro.Update(macroCode, macroDoc);
         }
 
         /// <summary>
@@ -208,37 +188,13 @@ namespace Shared.Xm8Operations
                 macroDocNew.Objects.AddLineItem(item);
             }
 
-            var key = new MacroKey(UserMacroInstance, Xid, macroCode);
-			MacroDocData data;
-			string reason;
-			if (!new MacroRecord(key, macroDocNew).ToData(out data, out reason))
-			{
-				return false;
-			}
-
-			return _xm8State.Xm8Tables.Macro.Update(key, data);
+			return _xm8State.Xm8Tables.Macro.Update(macroCode, macroDocNew);
         }
 
         public IEnumerable<MacroSelectionItem> GetMacroSelectionItems(int instance, long xid, LabelFilters labelFilter)
         {
-            var macroList = new List<MacroSelectionItem>();
-            var macroFilter = new MacroFilter(instance, xid, true);
-            var docList = _xm8State.Xm8Tables.Macro.GetDataItems(macroFilter);
-            if (docList != null)
-            {
-                foreach (var macroDoc in docList)
-                {
-                    string reason;
-                    var macro = new MacroRecord();
-                    if (macro.FromData(macroDoc, out reason))
-                    {
-                        if (macro.IsInFilter(labelFilter))
-                        {
-                            macroList.Add(macro);
-                        }
-                    }
-                }
-            }
+            // The table answers the selection items of its instance in the label filter.
+            var macroList = _xm8State.Xm8Tables.Macro.GetSelectionItems(labelFilter) ?? new List<MacroSelectionItem>();
 
             // Sorts by description, falling back to the name when the description is blank or
             // whitespace.
@@ -254,15 +210,9 @@ namespace Shared.Xm8Operations
 
             foreach (var item in selectionItems)
             {
-                // Skips entries whose instance or Xid differ from the requested ones before
-                // loading each full doc.
-                if (item.Instance != instance || item.Xid != xid)
-                {
-                    continue;
-                }
-
+                // This version's macro doc holds no separate contents items (the mobile HasContentsItems).
                 var doc = GetMacroDoc(instance, xid, item.Name);
-                if (doc?.HasItems == true || doc?.HasContentsItems == true)
+                if (doc?.HasItems == true)
                 {
                     yield return item;
                 }
@@ -271,14 +221,12 @@ namespace Shared.Xm8Operations
 
         public bool UserMacroExists(string macroCode)
         {
-            var filter = new MacroFilter(UserMacroInstance, Xid, false, macroCode);
-            return _xm8State.Xm8Tables.Macro.Count(filter, 1) > 0;
+            return _xm8State.Xm8Tables.Macro.Exists(macroCode);
         }
 
 		public bool DeleteUserMacro(string macroCode)
 		{
-			var filter = new MacroFilter(UserMacroInstance, Xid, false, macroCode);
-			return _xm8State.Xm8Tables.Macro.Delete(filter);
+			return _xm8State.Xm8Tables.Macro.Delete(macroCode);
 		}
 
         public bool AddUserMacroDoc(string macroCode, 
@@ -304,9 +252,8 @@ namespace Shared.Xm8Operations
                 macroDoc.Objects.AddLineItem(item);
             }
 
-            MacroDocData data;
-            var record = new MacroRecord(new MacroKey(UserMacroInstance, Xid, macroDoc.Code), macroDoc);
-			if (record.ToData(out data, out reason) && _xm8State.Xm8Tables.Macro.Add(data))
+            var alreadyExists = false;
+			if (_xm8State.Xm8Tables.Macro.Add(macroDoc, ref alreadyExists, ref reason))
 			{
                 return true;
             }
@@ -331,15 +278,7 @@ namespace Shared.Xm8Operations
 			
 			macroDoc.Desc = macroDescription;
 
-			var key = new MacroKey(UserMacroInstance, Xid, macroCode);
-			MacroDocData data;
-			string reason;
-			if (!new MacroRecord(key, macroDoc).ToData(out data, out reason))
-			{
-				return;
-			}
-
-			_xm8State.Xm8Tables.Macro.Update(key, data);
+			_xm8State.Xm8Tables.Macro.Update(macroCode, macroDoc);
         }
 		
 		/// <summary>
@@ -357,15 +296,10 @@ namespace Shared.Xm8Operations
                 return null;
             }
 
-            // The new and old codes are registered as exclusions for the add and delete, and the
-            // finally block always removes both, even when the add fails or throws.
-            var macroExtnensions = _xm8State.Xm8Tables.Macro.Extensions;
-
-            try
+            // The desktop Macro table has no exclusion list (the mobile table's Extensions): it records
+            // its own changes for the instance data.
             {
                 macroDoc.Code = GenerateUniqueMacroCode(oldMacroCode);
-                macroExtnensions?.AddExclusion(macroDoc.Code);
-                macroExtnensions?.AddExclusion(oldMacroCode);
 
                 string reason;
                 if (!this.AddUserMacro(macroDoc, out reason))
@@ -378,11 +312,6 @@ namespace Shared.Xm8Operations
                 this.DeleteUserMacro(oldMacroCode);
 
                 return macroDoc.Code;
-            }
-            finally
-            {
-                macroExtnensions?.RemoveExclusion(macroDoc.Code);
-                macroExtnensions?.RemoveExclusion(oldMacroCode);
             }
         }
 

@@ -86,6 +86,11 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		AllowRowExpanding = 0x80000000,
 		AllowRowExpandAnimation = 0x100000000,
 		AllowChangeColumnCaption = 0x200000000,
+		// Named by Core.UI.WinForms (182); the stand-in's grid draws no hot-tracking or tooltips and
+		// sorts its rows itself, so these change nothing.
+		NoHotTrack = 0x400000000,
+		NoTooltip = 0x800000000,
+		UseGridSorter = 0x1000000000,
 	}
 
 	[Flags]

@@ -42,6 +42,16 @@ namespace DevExpress.XtraGrid.Views.Base {
 		public string ErrorText { get { return exception == null ? string.Empty : exception.Message; } }
 	}
 
+	// Raised when ValidatingEditor rejects the edited value; a handler may set IgnoreValue and a Value to
+	// post instead.
+	public class InvalidValueExceptionEventArgs : ExceptionEventArgs {
+		public InvalidValueExceptionEventArgs(Exception exception, string windowText, object value) : base(exception, windowText) {
+			Value = value;
+		}
+		public object Value { get; set; }
+		public bool IgnoreValue { get; set; }
+	}
+
 	public class CustomRowCellEventArgs : EventArgs {
 		internal int rowHandle;
 		internal GridColumn column;
@@ -70,6 +80,7 @@ namespace DevExpress.XtraGrid.Views.Base {
 	public delegate void FocusedColumnChangedEventHandler(object sender, FocusedColumnChangedEventArgs e);
 	public delegate void InvalidRowExceptionEventHandler(object sender, InvalidRowExceptionEventArgs e);
 	public delegate void ValidatingEditorEventHandler(object sender, ValidatingEditorEventArgs e);
+	public delegate void InvalidValueExceptionEventHandler(object sender, InvalidValueExceptionEventArgs e);
 }
 
 namespace DevExpress.XtraGrid.Views.Grid {

@@ -234,8 +234,10 @@ namespace DevExpress.XtraGrid.Columns {
 		}
 		// The name of a style of the grid control used as the column's style.
 		public string StyleName { get { return styleName; } set { styleName = value == null ? string.Empty : value; Changed(); } }
-		// Kept for designer code that assigns the style through this name.
-		public ViewStyle BorderStyle { get { return Style; } set { Style = value; } }
+		// Kept for designer code that assigns the style through this name. Read with no style set (Core.UI.WinForms
+		// (182) sets the column's border colour on it), it gives a style of its own, which the stand-in does not draw.
+		ViewStyle borderStyle;
+		public ViewStyle BorderStyle { get { return Style ?? (borderStyle ?? (borderStyle = new ViewStyle())); } set { Style = value; } }
 
 		// The total summary of this column.
 		[DesignerSerializationVisibility(DesignerSerializationVisibility.Content)]

@@ -328,6 +328,8 @@ namespace DevExpress.XtraGrid {
 			}
 			return base.IsInputKey(keyData);
 		}
+		// Takes a key pressed elsewhere (a search box over the grid) as if pressed in the grid.
+		public void ReceiveKey(KeyEventArgs e) { OnKeyDown(e); }
 		protected override void OnKeyDown(KeyEventArgs e) {
 			if(ProcessGridKey != null) ProcessGridKey(this, e);
 			BaseViewHandler h = FocusHandler;

@@ -515,7 +515,8 @@ namespace DevExpress.XtraGrid.Views.Base {
 		public ShowButtonModeEnum ShowButtonMode { get; set; }
 
 		static readonly object focusedColumnChanged = new object(), cellValueChanged = new object(), showingEditor = new object(),
-			shownEditor = new object(), hiddenEditor = new object(), validatingEditor = new object(), customDrawEmptyForeground = new object();
+			shownEditor = new object(), hiddenEditor = new object(), validatingEditor = new object(), customDrawEmptyForeground = new object(),
+			invalidValueException = new object();
 
 		GridColumns columns;
 		ArrayList visibleColumns = new ArrayList();
@@ -854,6 +855,16 @@ namespace DevExpress.XtraGrid.Views.Base {
 				handler(this, e);
 				if(e.Valid && !object.Equals(e.Value, EditingValue)) EditingValue = e.Value;
 			}
+			if(!e.Valid) {
+				// A rejected value: the InvalidValueException handlers may take another value instead.
+				InvalidValueExceptionEventArgs ie = new InvalidValueExceptionEventArgs(null, "Invalid Value", e.Value);
+				InvalidValueExceptionEventHandler invalid = (InvalidValueExceptionEventHandler)Events[invalidValueException];
+				if(invalid != null) invalid(this, ie);
+				if(ie.IgnoreValue) {
+					EditingValue = ie.Value;
+					return true;
+				}
+			}
 			return e.Valid;
 		}
 		// Turns the editor's value into the type of the column's field; an empty value becomes null.
@@ -881,6 +892,7 @@ namespace DevExpress.XtraGrid.Views.Base {
 		public event EventHandler ShownEditor { add { Events.AddHandler(shownEditor, value); } remove { Events.RemoveHandler(shownEditor, value); } }
 		public event EventHandler HiddenEditor { add { Events.AddHandler(hiddenEditor, value); } remove { Events.RemoveHandler(hiddenEditor, value); } }
 		public event ValidatingEditorEventHandler ValidatingEditor { add { Events.AddHandler(validatingEditor, value); } remove { Events.RemoveHandler(validatingEditor, value); } }
+		public event InvalidValueExceptionEventHandler InvalidValueException { add { Events.AddHandler(invalidValueException, value); } remove { Events.RemoveHandler(invalidValueException, value); } }
 		public event CustomDrawEventHandler CustomDrawEmptyForeground { add { Events.AddHandler(customDrawEmptyForeground, value); } remove { Events.RemoveHandler(customDrawEmptyForeground, value); } }
 		#endregion
 

@@ -163,7 +163,7 @@ namespace Shared.PriceListDownload.WorkItems
                         return response.PLBytes;
                     }
                 }
-                catch (NetworkTaskException ex) when (ex.Error == NetworkTaskException.ErrorType.UnknownServerError)
+                catch (NetworkTaskException ex) when (ex.Error == NetworkTaskException.ErrorType.Unknown)
                 {
                 }
             }
@@ -178,7 +178,7 @@ namespace Shared.PriceListDownload.WorkItems
         {
             var plDoc = new PLDoc();
 
-            if (!plDoc.Load(bytes))
+            if (!plDoc.Load(bytes, null))
             {
                 return false;
             }

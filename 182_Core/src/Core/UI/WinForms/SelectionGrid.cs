@@ -429,7 +429,7 @@ namespace Core.UI.WinForms
 		{
 			InitializeComponent();
 			_columnHeadSel = columnHeadSel;
-			if (columnHeadSel != ColumnHeaderSelection.UseControlProperties)
+			if (columnHeadSel != ColumnHeaderSelection.UseDefault)
 			{
 				GridHeaderContextMenuStrip = new ContextMenuStrip();
 			}
@@ -558,10 +558,10 @@ namespace Core.UI.WinForms
 			this._repositoryItemCheckEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
 			this._repositoryItemTextEdit = new DevExpress.XtraEditors.Repository.RepositoryItemTextEdit();
 			this._gridView = new DevExpress.XtraGrid.Views.Grid.GridView();
-			this._searchCed = new Core.UI.WinForms.ColumnEditor();
+			this._searchCed = new Core.UI.ColumnEditor();
 			this.ComboBox = new System.Windows.Forms.ComboBox();
 			this._controlPnl = new System.Windows.Forms.Panel();
-			this._eraseButton = new Core.UI.WinForms.ThemableButton();
+			this._eraseButton = new Core.UI.ThemableButton();
 			this._noneLink = new System.Windows.Forms.LinkLabel();
 			((System.ComponentModel.ISupportInitialize)(this._gridControl)).BeginInit();
 			((System.ComponentModel.ISupportInitialize)(this._repositoryItemCheckEdit)).BeginInit();
@@ -1021,13 +1021,13 @@ namespace Core.UI.WinForms
 					switch (GridView.Columns[i].SortOrder)
 					{
 						case DevExpress.XtraGrid.ColumnSortOrder.Ascending:
-							doc.SortOrder = ColumnsDoc.SortDirectionEnum.Ascending;
+							doc.SortOrder = (int)ColumnsDoc.SortDirectionEnum.Ascending;
 							break;
 						case DevExpress.XtraGrid.ColumnSortOrder.Descending:
-							doc.SortOrder = ColumnsDoc.SortDirectionEnum.Descending;
+							doc.SortOrder = (int)ColumnsDoc.SortDirectionEnum.Descending;
 							break;
 						case DevExpress.XtraGrid.ColumnSortOrder.None:
-							doc.SortOrder = ColumnsDoc.SortDirectionEnum.None;
+							doc.SortOrder = (int)ColumnsDoc.SortDirectionEnum.None;
 							break;
 					}
 					vd.Columns.Add(doc);
@@ -1050,7 +1050,7 @@ namespace Core.UI.WinForms
 			gc.Width = cd.Width;
 			gc.VisibleIndex = cd.VisibleIndex;
 			gc.SortIndex = cd.SortIndex;
-			switch (cd.SortOrder)
+			switch ((ColumnsDoc.SortDirectionEnum)cd.SortOrder)
 			{
 				case ColumnsDoc.SortDirectionEnum.Ascending:
 					gc.SortOrder = ColumnSortOrder.Ascending;
@@ -1076,7 +1076,7 @@ namespace Core.UI.WinForms
 				}
 				else if (SavedState == null 
 					&& slID != SmartListIDEnum.EmbeddedInOtherFormDontSaveStateID 
-					&& slID != SmartListIDEnum.Undefined
+					&& slID != SmartListIDEnum.StateNotSavedID
 					&& coreState != null)
 				{
 					SmartListDoc smartList;
@@ -1203,7 +1203,7 @@ namespace Core.UI.WinForms
 
 											gridColumn.SortIndex = cd.SortIndex;
 
-											switch (cd.SortOrder)
+											switch ((ColumnsDoc.SortDirectionEnum)cd.SortOrder)
 											{
 												case ColumnsDoc.SortDirectionEnum.Ascending:
 													gridColumn.SortOrder = ColumnSortOrder.Ascending;
@@ -1484,7 +1484,7 @@ namespace Core.UI.WinForms
 
 				_gridControl.DataSource = _dataView;
 				
-				GridColumns columns = _gridControl.MainView.Columns;
+				GridColumns columns = ((ColumnView)_gridControl.MainView).Columns;
 
 				for (int i = 0; i < _dataTable.Columns.Count; i++)
 				{
@@ -2249,6 +2249,9 @@ namespace Core.UI.WinForms
 					// Probably due to bug in DevEx library
 					return;
 				}
+				// The new-item row has no data row either.
+				if (dr == null)
+					return;
 				
 				// The index passed on is the DataTable column ordinal, not the grid column
 				// position.
@@ -2366,7 +2369,7 @@ namespace Core.UI.WinForms
 		private void _showColTSMenuItem_Click(object sender, EventArgs e)
 		{
 			GridColumn column;
-			if (this._columnHeadSel != ColumnHeaderSelection.UseControlProperties)
+			if (this._columnHeadSel != ColumnHeaderSelection.UseDefault)
 			{
 				MenuStripItemWithTag menuItem = (MenuStripItemWithTag) sender;
 
@@ -2724,7 +2727,7 @@ namespace Core.UI.WinForms
 						HideColumnMenuItem.Enabled = _gridHitInfo.InColumn;
 						this.GridHeaderContextMenuStrip.Show(this, clientPoint);
 					}
-                    else if (this._columnHeadSel == ColumnHeaderSelection.UseControlProperties)
+                    else if (this._columnHeadSel == ColumnHeaderSelection.UseDefault)
 					{	
 						// Init context menu with fresh strings
 						SetContextMenu();
@@ -2917,19 +2920,19 @@ namespace Core.UI.WinForms
 					case Keys.Right:
 						break;
 					case Keys.Up:
-						dragMoveItem(this, new DragMoveItemEventArgs(ItemShiftType.ShiftUp));
+						dragMoveItem(this, new DragMoveItemEventArgs(ItemShiftType.Up));
 						e.Handled = true;
 						break;
 					case Keys.Down:
-						dragMoveItem(this, new DragMoveItemEventArgs(ItemShiftType.ShiftDown));
+						dragMoveItem(this, new DragMoveItemEventArgs(ItemShiftType.Down));
 						e.Handled = true;
 						break;
 					case Keys.Home:
-						dragMoveItem(this, new DragMoveItemEventArgs(ItemShiftType.ShiftTop));
+						dragMoveItem(this, new DragMoveItemEventArgs(ItemShiftType.Top));
 						e.Handled = true;
 						break;
 					case Keys.End:
-						dragMoveItem(this, new DragMoveItemEventArgs(ItemShiftType.ShiftBottom));
+						dragMoveItem(this, new DragMoveItemEventArgs(ItemShiftType.Bottom));
 						e.Handled = true;
 						break;
 				}

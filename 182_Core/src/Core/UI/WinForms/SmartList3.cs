@@ -1279,7 +1279,7 @@ namespace Core.UI.WinForms
 
 		public void SaveSmartListSettings() {
 			// Lists with no ID, or embedded in another form, never persist their layout.
-			if(_smartListID != SmartListIDEnum.EmbeddedInOtherFormDontSaveStateID && _smartListID != SmartListIDEnum.NULL && _coreState!=null && !_stateSaved) {
+			if(_smartListID != SmartListIDEnum.EmbeddedInOtherFormDontSaveStateID && _smartListID != SmartListIDEnum.StateNotSavedID && _coreState!=null && !_stateSaved) {
 				SmartListDoc doc = new SmartListDoc();
 				doc.ID = (int)_smartListID;
 
@@ -1304,7 +1304,7 @@ namespace Core.UI.WinForms
 		}
 
 		public void SaveSmartListSavedStateSettings() {
-			if(_smartListID != SmartListIDEnum.EmbeddedInOtherFormDontSaveStateID && _smartListID != SmartListIDEnum.NULL && _coreState!=null && !_stateSaved && Grid.SavedState != null ) {
+			if(_smartListID != SmartListIDEnum.EmbeddedInOtherFormDontSaveStateID && _smartListID != SmartListIDEnum.StateNotSavedID && _coreState!=null && !_stateSaved && Grid.SavedState != null ) {
 				SmartListDoc doc = new SmartListDoc();
 				doc.ID = (int)_smartListID;
 
@@ -1341,7 +1341,7 @@ namespace Core.UI.WinForms
 		public void RestoreSmartListSettings(bool overwriteCurState) {
 			try
 			{
-				if(_smartListID != SmartListIDEnum.EmbeddedInOtherFormDontSaveStateID && _smartListID != SmartListIDEnum.NULL && _coreState!=null) {
+				if(_smartListID != SmartListIDEnum.EmbeddedInOtherFormDontSaveStateID && _smartListID != SmartListIDEnum.StateNotSavedID && _coreState!=null) {
 					// A saved layout is loaded only once, unless overwriteCurState is set. A
 					// stored view with no columns falls back to the layout built from the original
 					// columns.
@@ -2912,7 +2912,7 @@ namespace Core.UI.WinForms
 			//_buttonList
 			//
 			this._buttonList.AddMenu = null;
-			this._buttonList.ButtonLayoutDirection = Core.UI.Extended.ButtonDirection.Vertical;
+			this._buttonList.ButtonLayoutDirection = Core.UI.ButtonDirection.Vertical;
 			this._buttonList.Dock = System.Windows.Forms.DockStyle.Right;
 			this._buttonList.IsVisibleAddButton = true;
 			this._buttonList.IsVisibleCancelButton = true;

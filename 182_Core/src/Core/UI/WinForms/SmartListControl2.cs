@@ -92,7 +92,7 @@ namespace Core.UI.WinForms
 		/// <param name="type">data type of the column</param>
 		/// <param name="unique">true if the column contains unique values</param>
 		/// <param name="columnStyles">column styles</param>
-		public SmartListColumn(string fieldName, string displayName, int width, DataType type, bool unique, ColumnStyleEnum[] columnStyles)
+		public SmartListColumn(string fieldName, string displayName, int width, DataType type, bool unique, params ColumnStyleEnum[] columnStyles)
 		{
 			// ColumnStyles is stored as given, so a null array here stays null.
 			_fieldName = fieldName;

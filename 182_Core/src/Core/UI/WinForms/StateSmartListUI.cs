@@ -60,7 +60,7 @@ namespace Core.UI.WinForms
 					return (CountryType)CurrentSmartList.GetSelectedRows()[0][2];
 				}
 				// With no selection or several selected rows, no country is reported.
-				return CountryType.None;
+				return CountryType.UNKNOWN;
 			}
 		}
 		
@@ -107,25 +107,25 @@ namespace Core.UI.WinForms
 			this._format = format;
 			AddSmartLists( flags );
 
-			// The title reads "state" only for AddressFormats.State; every other format uses the
+			// The title reads "state" only for AddressFormats.NorthAmerica; every other format uses the
 			// county title.
-			Text = format == AddressFormats.State ? RS.SUITE_STATE_SL : RS.SUITE_COUNTY_SL;
+			Text = format == AddressFormats.NorthAmerica ? RS.SUITE_STATE_SL : RS.SUITE_COUNTY_SL;
 			int idx = 0;
 			// Tabs 1 and 2 are US and Canada in State format, but Great Britain and Ireland are
 			// added at indices 3 and 4. The British and Irish cases still pass 1 and 2. Any other
 			// country leaves 0, the "all" tab.
 			switch( country )
 			{
-				case CountryType.United_States: 
+				case CountryType.USA: 
 					idx = 1; 
 					break;
-				case CountryType.Canada:        
+				case CountryType.CANADA:        
 					idx = 2; 
 					break;
-                case CountryType.Great_Britain: 
+                case CountryType.UK: 
 					idx = 1; 
 					break;
-				case CountryType.Ireland:       
+				case CountryType.IRELAND:       
 					idx = 2; 
 					break;
 			}
@@ -152,30 +152,30 @@ namespace Core.UI.WinForms
 			slAll.Initialize( CoreState, SmartListIDEnum.XM8AllStateID, cols );
 			slAll.Flags |= flags;	
 			SetUpCommonSmartListItems( slAll );
-			// CountryType.None makes FillSmartListForCountry load every country allowed by the
+			// CountryType.UNKNOWN makes FillSmartListForCountry load every country allowed by the
 			// current format into this tab.
-			FillSmartListForCountry( slAll, CountryType.None );
+			FillSmartListForCountry( slAll, CountryType.UNKNOWN );
 			Add( slAll, 0, RS.STATE_SL_ALL ); 
 
 			// Only two of the four country tabs are ever built, chosen by the format.
-			if ( this._format == AddressFormats.State) 
+			if ( this._format == AddressFormats.NorthAmerica) 
 			{
 				SmartList3 sl_US = new SmartList3();
 				sl_US.UseNewMenuStrips = true;
 				sl_US.Initialize( CoreState, SmartListIDEnum.XM8USStateID, cols );
 				sl_US.Flags |= flags;
 				SetUpCommonSmartListItems( sl_US );
-				FillSmartListForCountry( sl_US, CountryType.United_States );
+				FillSmartListForCountry( sl_US, CountryType.USA );
 
 				SmartList3 sl_CA = new SmartList3();
 				sl_CA.UseNewMenuStrips = true;
 				sl_CA.Initialize( CoreState, SmartListIDEnum.XM8CanadaStateID, cols );
 				sl_CA.Flags |= flags;
 				SetUpCommonSmartListItems( sl_CA );
-				FillSmartListForCountry( sl_CA, CountryType.Canada );
+				FillSmartListForCountry( sl_CA, CountryType.CANADA );
 
-				Add( sl_US, 1, Country.GetName( CountryType.United_States ) );
-				Add( sl_CA, 2, Country.GetName( CountryType.Canada ) );
+				Add( sl_US, 1, Country.GetName( CountryType.USA ) );
+				Add( sl_CA, 2, Country.GetName( CountryType.CANADA ) );
 			}
 			else
 			{
@@ -184,17 +184,17 @@ namespace Core.UI.WinForms
 				sl_UK.Initialize( CoreState, SmartListIDEnum.Xm8EnglandStateID, cols );
 				sl_UK.Flags |= flags;
 				SetUpCommonSmartListItems( sl_UK );
-				FillSmartListForCountry( sl_UK, CountryType.Great_Britain );
+				FillSmartListForCountry( sl_UK, CountryType.UK );
 
 				SmartList3 sl_IE = new SmartList3();
 				sl_IE.UseNewMenuStrips = true;
 				sl_IE.Initialize( CoreState, SmartListIDEnum.Xm8IrelandStateID, cols );
 				sl_IE.Flags |= flags;
 				SetUpCommonSmartListItems( sl_IE );
-				FillSmartListForCountry( sl_IE, CountryType.Ireland );
+				FillSmartListForCountry( sl_IE, CountryType.IRELAND );
 
-				Add( sl_UK, 3, Country.GetName( CountryType.Great_Britain ) );
-				Add( sl_IE, 4, Country.GetName( CountryType.Ireland ) );
+				Add( sl_UK, 3, Country.GetName( CountryType.UK ) );
+				Add( sl_IE, 4, Country.GetName( CountryType.IRELAND ) );
 			}
 		}
 
@@ -244,11 +244,11 @@ namespace Core.UI.WinForms
 		{
 			// Clear comes first so a refill never duplicates rows.
 			smartList.Clear();
-			if( country == CountryType.None ) 
+			if( country == CountryType.UNKNOWN ) 
 			{
                 // The "all" tab takes US-product countries in State format and UK-product
                 // countries otherwise.
-                CountryProductType filter = this._format == AddressFormats.State ? CountryProductType.US : CountryProductType.UK;
+                CountryProductType filter = this._format == AddressFormats.NorthAmerica ? CountryProductType.USACAN : CountryProductType.Global;
                 Countries countries = State.GetCountries( filter );
                 foreach (CountryInfo ci in countries.Values)
                 {

@@ -1,0 +1,53 @@
+using Ixrerio.Data.Contact;
+using Ixrerio.Data.ProjDoc;
+using Jalterel.Core.Project.Busi;
+
+namespace Ixrerio.Busi.EstimateData
+{
+    /// <summary>
+    /// The estimate's JSON forms, which Shared.Forms' form list and photo helpers name on an EstData: Ixrerio.Data.Forms'
+    /// FormsData over the forms of the estimate's CUSTOM_FORMS_INFO element (194's FormsContainerDoc), with the form
+    /// template loader and the message hub the program registers with Shared.IoC, and the estimate's time zone and
+    /// form settings (Jalterel.Core.Project's EstDataBase declares FormSettings; 268's FormUtils and NodaTimeHelper
+    /// pick the zone the same way from the client's property address).
+    /// </summary>
+    public partial class EstData
+    {
+        private Ixrerio.Data.Forms.FormsData _formsData;
+        private Ixrerio.Data.FormSettingsDoc _formSettings;
+
+        /// <summary>
+        /// No document of the estimate or of the state holds the profile's form settings, so this is an empty
+        /// JsonFormSettings document: every form gets Ixrerio.Data.Forms' default settings.
+        /// </summary>
+        public Jalterel.Core.Project.Forms.IFormSettingsDoc FormSettings => _formSettings ?? (_formSettings = new Ixrerio.Data.FormSettingsDoc());
+
+        public Ixrerio.Data.Forms.FormsData FormsData
+        {
+            get
+            {
+                if (_formsData == null)
+                {
+                    _formsData = new Ixrerio.Data.Forms.FormsData(new FormsContainerDoc(this).Forms, Jalterel.Core.Project.Platform.Desktop,
+                        Shared.IoC.IoCContainer.Instance.Resolve<Ixrerio.Data.Forms.IFormTemplateLoader>(), () => this,
+                        GetEstimateTimeZonePlatformSpecificId(), FormSettings,
+                        Shared.IoC.IoCContainer.Instance.Resolve<TinyMessenger.ITinyMessengerHub>())
+                    {
+                        EstimateProjectGuid = Info.ProjectGUID,
+                        ProfileCode = Info.ProfileCode,
+                        XidCurrentUser = Xm8State.UserXid
+                    };
+                }
+                return _formsData;
+            }
+        }
+
+        public string GetEstimateTimeZonePlatformSpecificId()
+        {
+            AddressDoc addressDoc;
+            if (Contacts.Client.Addresses.Get("Property", out addressDoc) && addressDoc != null)
+                return NodaTimeHelper.GetTimeZoneFromAreaOrLocal(addressDoc.Postal, Core.Sys.CountryCode.GetCode(addressDoc.Country), Xm8State?.PostalTimeZones).Id;
+            return NodaTimeHelper.GetLocalTimezone().Id;
+        }
+    }
+}

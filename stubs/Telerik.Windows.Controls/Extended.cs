@@ -1,0 +1,266 @@
+// Stand-ins for the Telerik members Core.UI.Extended (028) names beyond those of Core.UI and Core.UI.WPF: the
+// data filter descriptors (Telerik.Windows.Data), which do the real work of building the LINQ filter
+// expression a row is tested with (a member compared with a value by the operator, text compared with or
+// without case; composites joined by And/Or); the grid's row and cell event arguments and grid-lines
+// setting; and the toolbar, dock panel and tree view of its XAML, each the nearest plain WPF control.
+using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Windows;
+using System.Windows.Controls;
+using Expression = System.Linq.Expressions.Expression;
+
+namespace Telerik.Windows.Data
+{
+    public enum FilterOperator
+    {
+        IsLessThan,
+        IsLessThanOrEqualTo,
+        IsEqualTo,
+        IsNotEqualTo,
+        IsGreaterThanOrEqualTo,
+        IsGreaterThan,
+        StartsWith,
+        EndsWith,
+        Contains,
+        DoesNotContain,
+        IsContainedIn,
+        IsNotContainedIn,
+        IsNull,
+        IsNotNull,
+        IsEmpty,
+        IsNotEmpty
+    }
+
+    public enum FilterCompositionLogicalOperator { And, Or }
+
+    public interface IFilterDescriptor : INotifyPropertyChanged
+    {
+        /// <summary>The test of a row: a bool expression over the row item given.</summary>
+        Expression CreateFilterExpression(Expression instance);
+    }
+
+    public class FilterDescriptorCollection : ObservableCollection<IFilterDescriptor> { }
+
+    public abstract class FilterDescriptorBase : IFilterDescriptor
+    {
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public Expression CreateFilterExpression(Expression instance)
+        {
+            var parameter = instance as ParameterExpression;
+            if (parameter != null)
+                return CreateFilterExpression(parameter);
+            parameter = Expression.Parameter(instance.Type, "item");
+            return Expression.Invoke(Expression.Lambda(CreateFilterExpression(parameter), parameter), instance);
+        }
+
+        protected virtual Expression CreateFilterExpression(ParameterExpression parameterExpression)
+        {
+            return Expression.Constant(true);
+        }
+
+        /// <summary>Whether the item passes the filter.</summary>
+        public bool SatisfiesFilter(object item)
+        {
+            ParameterExpression parameter = Expression.Parameter(typeof(object), "item");
+            return Expression.Lambda<Func<object, bool>>(CreateFilterExpression(parameter), parameter).Compile()(item);
+        }
+
+        protected void OnPropertyChanged(string propertyName)
+        {
+            var handler = PropertyChanged;
+            if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+    }
+
+    /// <summary>A test of one member of the row item (read by name, on the item's own type).</summary>
+    public class FilterDescriptor : FilterDescriptorBase
+    {
+        public FilterDescriptor() { IsCaseSensitive = true; }
+
+        public FilterDescriptor(string member, FilterOperator filterOperator, object filterValue) : this()
+        {
+            Member = member;
+            Operator = filterOperator;
+            Value = filterValue;
+        }
+
+        public string Member { get; set; }
+        public FilterOperator Operator { get; set; }
+        public object Value { get; set; }
+        public Type MemberType { get; set; }
+        public bool IsCaseSensitive { get; set; }
+
+        protected override Expression CreateFilterExpression(ParameterExpression parameterExpression)
+        {
+            Func<object, bool> test = Test;
+            return Expression.Invoke(Expression.Constant(test), Expression.Convert(parameterExpression, typeof(object)));
+        }
+
+        bool Test(object item)
+        {
+            object value = ReadMember(item);
+            switch (Operator)
+            {
+                case FilterOperator.IsNull: return value == null;
+                case FilterOperator.IsNotNull: return value != null;
+                case FilterOperator.IsEmpty: return value == null || Convert.ToString(value).Length == 0;
+                case FilterOperator.IsNotEmpty: return value != null && Convert.ToString(value).Length > 0;
+            }
+            if (value == null)
+                return Operator == FilterOperator.IsNotEqualTo ? Value != null : (Operator == FilterOperator.IsEqualTo && Value == null);
+            if (value is string || Operator >= FilterOperator.StartsWith)
+            {
+                string text = Convert.ToString(value);
+                string wanted = Convert.ToString(Value) ?? string.Empty;
+                StringComparison comparison = IsCaseSensitive ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
+                switch (Operator)
+                {
+                    case FilterOperator.StartsWith: return text.StartsWith(wanted, comparison);
+                    case FilterOperator.EndsWith: return text.EndsWith(wanted, comparison);
+                    case FilterOperator.Contains: return text.IndexOf(wanted, comparison) >= 0;
+                    case FilterOperator.DoesNotContain: return text.IndexOf(wanted, comparison) < 0;
+                    case FilterOperator.IsContainedIn: return wanted.IndexOf(text, comparison) >= 0;
+                    case FilterOperator.IsNotContainedIn: return wanted.IndexOf(text, comparison) < 0;
+                }
+                return Compare(string.Compare(text, wanted, comparison));
+            }
+            object other = Value;
+            if (other != null && other.GetType() != value.GetType())
+            {
+                try { other = Convert.ChangeType(other, value.GetType(), System.Globalization.CultureInfo.CurrentCulture); }
+                catch (Exception) { return Operator == FilterOperator.IsNotEqualTo; }
+            }
+            var comparable = value as IComparable;
+            if (comparable == null)
+                return Compare(Equals(value, other) ? 0 : 1);
+            return Compare(comparable.CompareTo(other));
+        }
+
+        bool Compare(int order)
+        {
+            switch (Operator)
+            {
+                case FilterOperator.IsLessThan: return order < 0;
+                case FilterOperator.IsLessThanOrEqualTo: return order <= 0;
+                case FilterOperator.IsEqualTo: return order == 0;
+                case FilterOperator.IsNotEqualTo: return order != 0;
+                case FilterOperator.IsGreaterThanOrEqualTo: return order >= 0;
+                case FilterOperator.IsGreaterThan: return order > 0;
+            }
+            return false;
+        }
+
+        object ReadMember(object item)
+        {
+            if (item == null || string.IsNullOrEmpty(Member))
+                return item;
+            object value = item;
+            foreach (string name in Member.Split('.'))
+            {
+                if (value == null)
+                    return null;
+                var property = value.GetType().GetProperty(name);
+                if (property == null)
+                    return null;
+                value = property.GetValue(value, null);
+            }
+            return value;
+        }
+    }
+
+    public class CompositeFilterDescriptor : FilterDescriptorBase
+    {
+        public FilterCompositionLogicalOperator LogicalOperator { get; set; }
+        public FilterDescriptorCollection FilterDescriptors { get; } = new FilterDescriptorCollection();
+
+        /// <summary>No descriptors lets every row pass.</summary>
+        protected override Expression CreateFilterExpression(ParameterExpression parameterExpression)
+        {
+            Expression result = null;
+            foreach (IFilterDescriptor descriptor in FilterDescriptors)
+            {
+                Expression one = descriptor.CreateFilterExpression(parameterExpression);
+                result = result == null ? one
+                    : LogicalOperator == FilterCompositionLogicalOperator.And ? Expression.AndAlso(result, one) : Expression.OrElse(result, one);
+            }
+            return result ?? Expression.Constant(true);
+        }
+    }
+}
+
+namespace Telerik.Windows.Controls.GridView
+{
+    public class RowLoadedEventArgs : EventArgs
+    {
+        public GridViewRowItem Row { get; set; }
+        public object DataElement { get; set; }
+    }
+
+    public class RowUnloadedEventArgs : EventArgs
+    {
+        public GridViewRowItem Row { get; set; }
+    }
+
+    public class CellEventArgs : EventArgs
+    {
+        public GridViewCellBase Cell { get; set; }
+    }
+
+    public enum GridLinesVisibility { None, Horizontal, Vertical, Both }
+}
+
+namespace Telerik.Windows.Controls
+{
+    public class RadToolBar : ToolBar { }
+
+    public class RadToolBarSeparator : Separator { }
+
+    /// <summary>A DockPanel; Dock is DockPanel's attached property.</summary>
+    public class RadDockPanel : DockPanel
+    {
+        public static new void SetDock(UIElement element, Dock dock) { DockPanel.SetDock(element, dock); }
+        public static new Dock GetDock(UIElement element) { return DockPanel.GetDock(element); }
+    }
+
+    /// <summary>A TreeView that reports selection as a Selector does and finds items by their header path.</summary>
+    public class RadTreeView : TreeView
+    {
+        public static readonly RoutedEvent SelectionChangedEvent =
+            EventManager.RegisterRoutedEvent("SelectionChanged", RoutingStrategy.Bubble, typeof(SelectionChangedEventHandler), typeof(RadTreeView));
+
+        public event SelectionChangedEventHandler SelectionChanged
+        {
+            add { AddHandler(SelectionChangedEvent, value); }
+            remove { RemoveHandler(SelectionChangedEvent, value); }
+        }
+
+        public string PathSeparator { get; set; } = "\\";
+
+        protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
+        {
+            base.OnSelectedItemChanged(e);
+            RaiseEvent(new SelectionChangedEventArgs(SelectionChangedEvent,
+                e.OldValue == null ? new object[0] : new[] { e.OldValue },
+                e.NewValue == null ? new object[0] : new[] { e.NewValue }));
+        }
+
+        /// <summary>The item reached by following the headers of the path from the top, or null.</summary>
+        public RadTreeViewItem GetItemByPath(string path, string separator)
+        {
+            ItemsControl parent = this;
+            RadTreeViewItem found = null;
+            foreach (string part in (path ?? string.Empty).Split(new[] { separator }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                found = parent.Items.OfType<RadTreeViewItem>().FirstOrDefault(i => string.Equals(Convert.ToString(i.Header), part));
+                if (found == null)
+                    return null;
+                parent = found;
+            }
+            return found;
+        }
+    }
+}
