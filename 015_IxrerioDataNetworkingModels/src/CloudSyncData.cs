@@ -52,7 +52,9 @@ namespace Ixrerio.Data.NetworkingModels
             ReplaceData,
             Secret,
             Silent,
-            Unarchive
+            Unarchive,
+            // Named by 145 (Shared.Project's checkout: the profile sync before a project checkout), which no version of the enum held; added at the end, no number moved.
+            Project
         }
 
         /// <summary>

@@ -217,6 +217,11 @@ namespace Ixrerio.Data
 		UnRecognized = 17,
 		None = 18,
 		Unknown = 19,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		Building = 20,
+		CommercialPersPropCov = 21,
+		ContentCov = 22,
+		OtherStructureCov = 23,
 	};
 	#endregion (CovBaseType)
 
@@ -334,6 +339,10 @@ namespace Ixrerio.Data
 		BaseServiceCharge = 11,
 		// Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
 		Difference = 12,
+		// Named by 145 (Shared.Project), which no version of the enum held; added at the end, no number moved.
+		MinimumOnly = 13,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		CSV = 14,
 	}
 
 	#endregion (LaborEfficienciesType)
@@ -357,6 +366,10 @@ namespace Ixrerio.Data
 		Location,
 		NotApplicable,
 		Standard,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		LCM3142 = 9,
+		PWI = 10,
+		Regional = 11,
 	}
 
 	#endregion (LCMChoice)
@@ -477,6 +490,8 @@ namespace Ixrerio.Data
 		// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
 		Itemized = 5,
 		Estimated = 6,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		Basic = 7,
 	}
 
 	#endregion (PermitFeeCalcType)
@@ -641,6 +656,15 @@ namespace Ixrerio.Data
 		NFCP = 1, // NFCP based variations of unit price.  Uses 2 variation to provide 2 diff values
 		NotInPL = 2, // NotInPL is variation where the item id does not exist in the PL.  Special case value of 1 est factor
 		ItemZeroInPL = 3, // Item in PL with a price of 0 which has been varied.
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		Add = 4,
+		Addition = 5,
+		MandatoryInterior = 6,
+		Modify = 7,
+		Removal = 8,
+		Replacement = 9,
+		UpgradeHighCategory = 10,
+		UpgradeLowCategory = 11,
 	}
 
 	#endregion (VariationTypeEnum)

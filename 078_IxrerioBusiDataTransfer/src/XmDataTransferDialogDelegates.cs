@@ -21,7 +21,15 @@ namespace Ixrerio.Busi.DataTransfer
         Unknown,
         Skip,
         MergeOrRename,
-        Overwrite
+        Overwrite,
+        // Named by 204 for members this enum holds under other names; added at the end as the same numbers, no number moved.
+        None = Unknown,
+        Merge = MergeOrRename,
+        Rename = MergeOrRename,
+        Replace = Overwrite,
+        // Named by 204, which no version of the enum held; added at the end, no number moved.
+        Update,
+        UpdatePartial
     }
 
     /// <summary>
@@ -175,6 +183,20 @@ namespace Ixrerio.Busi.DataTransfer
         Agency,
         WorkOrder,
         ReportTemplate,
+        // Named by 204 (and None by 112 and 130) for the member this enum holds as Unknown (no type picked, no filter);
+        // added at the end as the same number, no number moved.
+        None = Unknown,
+        TransferSelectionAllItems = Unknown,
+        // Named by 204, which no version of the enum held; added at the end, no number moved.
+        Grid = ReportTemplate + 1,
+        Job,
+        EstimatesOnly,
+        PricelistsOnly,
+        SketchLibrariesOnly,
+        ReportTemplatesOnly,
+        SelectRows,
+        SelectProject,
+        TemplateAdmin,
     }
 
     public enum EWDestination

@@ -58,11 +58,19 @@ namespace Ixrerio.Busi.DataTransfer
         File
     }
 
-    public enum XfrAction {None, Send, Receive, Restore, Delete}
+    public enum XfrAction {None, Send, Receive, Restore, Delete,
+        // Named by 204 for the member this enum holds as Receive; added at the end as the same number, no number moved.
+        Retrieve = Receive,
+        // Named by 204, which no version of the enum held; added at the end, no number moved.
+        Backup = Delete + 1, Export}
     /// <summary>
     /// XactNet is the only destination for which CreateXnetSendFiles builds a smart object.
     /// </summary>
-    public enum XfrDestinationType { None, Path, XactNet, Table, Online, File, Stream, OtherXfrFile, OpenProfile }
+    public enum XfrDestinationType { None, Path, XactNet, Table, Online, File, Stream, OtherXfrFile, OpenProfile,
+        // Named by 204 for members this enum holds under other names; added at the end as the same numbers, no number moved.
+        Folder = Path, Database = Table, Local = Table, XNet = XactNet, XmOnline = Online,
+        // Named by 204, which no version of the enum held; added at the end, no number moved.
+        Network = OpenProfile + 1 }
 
     // Named by DataTransferService.GetSystemXfrItems (the data types it asks the transfer service for); no version of
     // the enum is in the tree, so it holds only that member.

@@ -41,11 +41,11 @@ namespace Ixrerio.UI.Contact
 			// upper falls back to normal.
 			switch (presenter.CharacterCasing)
 			{
-				case TextValidator.CharacterCasing.ForceLower:
+				case TextValidator.CharacterCasing.Lower:
 					_inputType.CharacterCasing = CharacterCasing.Lower;
 					break;
 
-				case TextValidator.CharacterCasing.ForceUpper:
+				case TextValidator.CharacterCasing.Upper:
 					_inputType.CharacterCasing = CharacterCasing.Upper;
 					break;
 
@@ -93,11 +93,11 @@ namespace Ixrerio.UI.Contact
 
 			switch (characterCasing)
 			{
-				case TextValidator.CharacterCasing.ForceLower:
+				case TextValidator.CharacterCasing.Lower:
 					_inputType.CharacterCasing = CharacterCasing.Lower;
 					break;
 
-				case TextValidator.CharacterCasing.ForceUpper:
+				case TextValidator.CharacterCasing.Upper:
 					_inputType.CharacterCasing = CharacterCasing.Upper;
 					break;
 

@@ -28,8 +28,8 @@ namespace Ixrerio.UI.Contact
 				_flags = value;
 				// Setting flags pushes them into the presenter at once, so the presenter must
 				// already be assigned before this setter runs.
-				_presenter.HideXnet = _flags.IsFlagOn(ContactFlags.CustomerXNetMemberHide);
-				bool readOnly = _flags.IsFlagOn(ContactFlags.ContactCompanyNull);
+				_presenter.HideXnet = FlagFunctions.IsFlagOn(_flags, ContactFlags.HIDE_XNET);
+				bool readOnly = FlagFunctions.IsFlagOn(_flags, ContactFlags.READ_ONLY);
 				_presenter.ReadOnly = readOnly;
 			}
 		}
@@ -42,7 +42,7 @@ namespace Ixrerio.UI.Contact
 
 		public void Initialize([NotNull] CompanyDetailsPresenter presenter)
 		{
-			Initialize(presenter, ContactFlags.None);
+			Initialize(presenter, ContactFlags.NO_FLAGS);
 		}
 
 		/// <summary>

@@ -68,19 +68,19 @@ namespace Ixrerio.UI.Contact
                 _flags = value;
                 if(_presenter != null)
                 {
-                    _presenter.SlNoImageLink = FlagFunctions.IsFlagOn(value,ContactFlags.ContactFlgNoImageLink);
-                    _presenter.NoQuickCode = FlagFunctions.IsFlagOn(value,ContactFlags.ContactFlgNoQuickCode);
-                    _presenter.Assignment = FlagFunctions.IsFlagOn(value,ContactFlags.ContactFlgAssignment);
+                    _presenter.SlNoImageLink = FlagFunctions.IsFlagOn(value,ContactFlags.SL_NO_IMAGE_LINK);
+                    _presenter.NoQuickCode = FlagFunctions.IsFlagOn(value,ContactFlags.NO_QUICK_CODE);
+                    _presenter.Assignment = FlagFunctions.IsFlagOn(value,ContactFlags.ASSIGNMENT);
                     // DefPrimary is always set to true, whatever flags are passed.
                     _presenter.DefPrimary = true;
-                    _presenter.Compressed = FlagFunctions.IsFlagOn(value,ContactFlags.ContactFlgCompressed);
-                    _presenter.SlInserting = FlagFunctions.IsFlagOn(value,ContactFlags.ContactFlgSmartListInsertMode);
-                    _presenter.QuickCodeVisible = ! FlagFunctions.IsFlagOn(value,ContactFlags.ContactFlgNoQuickCode);
-                    _presenter.ReadOnly = FlagFunctions.IsFlagOn(value,ContactFlags.ContactFlgReadOnly);
+                    _presenter.Compressed = FlagFunctions.IsFlagOn(value,ContactFlags.COMPRESSED);
+                    _presenter.SlInserting = FlagFunctions.IsFlagOn(value,ContactFlags.SL_INSERTING);
+                    _presenter.QuickCodeVisible = ! FlagFunctions.IsFlagOn(value,ContactFlags.NO_QUICK_CODE);
+                    _presenter.ReadOnly = FlagFunctions.IsFlagOn(value,ContactFlags.READ_ONLY);
                 }
                 // Client-info-only mode hides the quick code row even when the presenter would
                 // otherwise show it.
-                if(FlagFunctions.IsFlagOn(value,ContactFlags.ContactFlgClientInfoOnly))
+                if(FlagFunctions.IsFlagOn(value,ContactFlags.ADMIN_INFO))
                 {
                     _labelQuickCode.Visibility = HIDE;
                     _inputQuickCode.Visibility = HIDE;
@@ -120,7 +120,7 @@ namespace Ixrerio.UI.Contact
             // Label column width depends on the address label style: 100 with long labels, 140
             // otherwise.
             _labelWidth.Width = new GridLength(SingleAddressControl.UseLongAddressLabels() ? 100 : 140);        // make address labels fit
-            _inputEmail.Tag = RequiredField.Email;
+            _inputEmail.Tag = RequiredField.ADM_EMAIL;
         }
 
         /// <summary>
@@ -421,19 +421,19 @@ namespace Ixrerio.UI.Contact
 
             switch((RequiredField) arg)
             {
-            case RequiredField.ContactName:
+            case RequiredField.ADM_FIRST_NAME:
                 return _labelName.Focus();
-            case RequiredField.AdrNo:
+            case RequiredField.ADM_ADDRESS:
                 // When no empty address field takes focus, control falls through to the name box
                 // at the end.
                 if(_addressControl.SetFocusToFirstEmptyField())
                     return true;
                 break;
-            case RequiredField.Email:
+            case RequiredField.ADM_EMAIL:
                 if(_labelEmail.Focus())
                     return true;
                 break;
-            case RequiredField.Phone:
+            case RequiredField.ADM_PHONE:
                 return _phoneControl.Focus();
             }
 

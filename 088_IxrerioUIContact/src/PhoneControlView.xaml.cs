@@ -137,11 +137,11 @@ namespace Ixrerio.UI.Contact
         private void SetFlags(ContactFlags value)
         {
             // default primary when no more phone types available
-            _presenter.DefPrimary = FlagFunctions.IsFlagOn(value, ContactFlags.DefPrimaryFaxEach);
+            _presenter.DefPrimary = FlagFunctions.IsFlagOn(value, ContactFlags.DEF_PRIMARY);
             // read only phone number
-            _presenter.ReadOnly = FlagFunctions.IsFlagOn(value, ContactFlags.ReadOnly);
+            _presenter.ReadOnly = FlagFunctions.IsFlagOn(value, ContactFlags.READ_ONLY);
             // address assignment 
-            _presenter.Assignment = FlagFunctions.IsFlagOn(value, ContactFlags.AddressAssignment);
+            _presenter.Assignment = FlagFunctions.IsFlagOn(value, ContactFlags.ASSIGNMENT);
         }
 
         private void SameAsLinkClicked(object sender, RoutedEventArgs e)

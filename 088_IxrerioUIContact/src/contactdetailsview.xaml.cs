@@ -35,10 +35,10 @@ namespace Ixrerio.UI.Contact
                     // Ixrerio network.
                     _presenter.HideXNet = FlagFunctions.IsFlagOn( value,
                                                                   ContactFlags
-                                                                  .IS_ON_IXRERIO_NETWORK );
+                                                                  .HIDE_XNET );
                      _presenter.SetReadOnly( FlagFunctions.IsFlagOn( value,
                                                                      ContactFlags
-                                                                     .IS_READ_ONLY ) );
+                                                                     .READ_ONLY ) );
                 }
             }
         }

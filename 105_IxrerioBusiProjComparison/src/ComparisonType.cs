@@ -5,6 +5,8 @@ namespace Ixrerio.Busi.ProjComparison {
 	public enum ComparisonType {
 		Matched,
 		Added,
-		Removed
+		Removed,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		Modified = 3,
 	}
 }

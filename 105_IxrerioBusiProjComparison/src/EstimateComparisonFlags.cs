@@ -14,6 +14,11 @@ namespace Ixrerio.Busi.ProjComparison {
 		GatherIndividualBscComparisonInfo = 16,
 		GatherTaxComparisonInfo = 32,
 		GatherCategoryComparisonInfo = 64,
-		GatherAdditionalChargesInfo = 128
+		GatherAdditionalChargesInfo = 128,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		CheckAllDifferences = 0x100,
+		MatchSharingItems = 0x200,
+		UseProjAmountsForExtraResults = 0x400,
+		WorksheetCompare = 0x800,
 	}
 }

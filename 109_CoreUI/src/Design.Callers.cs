@@ -1,5 +1,5 @@
 // Written for the build from its callers (182 Core.UI.WinForms' SmartList3; 028 Core.UI.Extended's RtfEditorCtrl and
-// parts above: 056, 097, 203, 224): whether the code runs inside a forms designer, where a control's
+// parts above: 056, 097, 157, 203, 224): whether the code runs inside a forms designer, where a control's
 // DesignMode is not yet set while its constructor and InitializeComponent run.
 using System.ComponentModel;
 

@@ -59,6 +59,15 @@ namespace Core.UI
         public bool CanClose { get; set; }
 
         /// <summary>
+        /// The window's chrome (WPF's attached WindowChrome); Ixrerio.UI.Low's WindowHeader sets one to draw its own title bar.
+        /// </summary>
+        public System.Windows.Shell.WindowChrome WindowChrome
+        {
+            get { return System.Windows.Shell.WindowChrome.GetWindowChrome(this); }
+            set { System.Windows.Shell.WindowChrome.SetWindowChrome(this, value); }
+        }
+
+        /// <summary>
         /// Zero until the native window exists, and always zero after CleanUp has released the
         /// interop helper.
         /// </summary>

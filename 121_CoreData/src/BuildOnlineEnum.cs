@@ -111,5 +111,7 @@ namespace Core.Data
         XM = 64,
         // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
         Val = 65,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        EstimateUKTwo = 66,
     }
 }

@@ -76,5 +76,8 @@ namespace Core.Data
         // Named by 217 (Core.UI.Reporting's print dialog, which shows no preview page for it), which no version of the
         // enum held; added at the end, no number moved.
         TableBrowserDialog = 427,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        GeneralContractors = 428,
+        VENDOR_MANAGEMENT = 429,
 	}
 }

@@ -62,6 +62,8 @@ namespace Core.Data
     private static bool _GCCollect                 = false;
     private static bool _GenerateRoughDraftXML     = false;
     private static bool _HideControlCenterUser     = false;
+    // Named by 157 (Ixrerio.UI.Low's side bar: its path tester), as 001's copy of the class reads it.
+    private static bool _ShowControlCenterPathNavigation = false;
     private static bool _IgnoreCheckpointPLRequired= false;
     private static bool _LogDatabase               = false;
     private static bool _LogSQL                    = false;
@@ -180,6 +182,7 @@ namespace Core.Data
        _GCCollect                = false;
        _GenerateRoughDraftXML    = false;
        _HideControlCenterUser    = false;
+       _ShowControlCenterPathNavigation = false;
        _IgnoreCheckpointPLRequired=false;
        _ImageMemoryReset         = 0;
        _LogDatabase              = false;
@@ -254,6 +257,7 @@ namespace Core.Data
     public static bool  GCCollect                  { get { return _GCCollect; } }
     public static bool  GenerateRoughDraftXML      { get { return _GenerateRoughDraftXML; } }
     public static bool  HideControlCenterUser      { get { return _HideControlCenterUser; } }
+    public static bool  ShowControlCenterPathNavigation { get { return _ShowControlCenterPathNavigation; } }
     public static bool IgnoreCheckpointPLRequired  { get { return _IgnoreCheckpointPLRequired; } }
     public static int ImageMemoryReset             { get { return _ImageMemoryReset; } }
     public static bool TranslationEndingIndicator  { get { return _TranslationEndingIndicator; } }
@@ -371,6 +375,7 @@ namespace Core.Data
       GetRegValue(ref _CreateSystemSetupUpdate,     "CreateSystemSetupUpdate");
       GetRegValue(ref _DownloadAllPriceLists,       "DownloadAllPriceLists");
       GetRegValue(ref _HideControlCenterUser,       "HideControlCenterUser");
+      GetRegValue(ref _ShowControlCenterPathNavigation, "ShowControlCenterPathNavigation");
       GetRegValue(ref _ImageMemoryReset,            "ImageMemoryReset");
       GetRegValue(ref _LogDatabase,                 "LogDatabase");
       GetRegValue(ref _LogSQL,                      "LogSQL");

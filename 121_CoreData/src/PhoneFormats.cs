@@ -14,5 +14,9 @@ namespace Core.Data
         unknown = 2,
         // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
         Null = 3,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Default = 4,
+        PhoneFormatOnly = 5,
+        PhoneFormatsAsWell = 6,
     };
 }

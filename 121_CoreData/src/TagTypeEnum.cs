@@ -18,5 +18,8 @@ namespace Core.Data
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         MultipleLineText = 9,
         MultipleSelection = 10,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        TagRho = 11,
+        TagTime = 12,
     }
 }

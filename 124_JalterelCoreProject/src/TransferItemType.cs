@@ -17,5 +17,8 @@ namespace Jalterel.Core.Project
         ExtAttachment = 8,
         ExtAttachmentInfo = 9,
         Predefined = 10,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Building = 11,
+        Furniture = 12,
     }
 }

@@ -8,7 +8,7 @@ namespace Ixrerio.Busi.EstimateData
     /// The estimate's JSON forms, which Shared.Forms' form list and photo helpers name on an EstData: Ixrerio.Data.Forms'
     /// FormsData over the forms of the estimate's CUSTOM_FORMS_INFO element (194's FormsContainerDoc), with the form
     /// template loader and the message hub the program registers with Shared.IoC, and the estimate's time zone and
-    /// form settings (Jalterel.Core.Project's EstDataBase declares FormSettings; 268's FormUtils and NodaTimeHelper
+    /// form settings (268's EstDataBase declares FormSettings; 268's FormUtils and 124's NodaTimeHelper
     /// pick the zone the same way from the client's property address).
     /// </summary>
     public partial class EstData

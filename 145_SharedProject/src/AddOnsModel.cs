@@ -122,7 +122,7 @@ namespace Shared.Project
                 return new SortedList<DeprecType, string>
                 {
                     { DeprecType.Percent, Shared.Res.RS.DEPRECIATE_BY_PERCENT }, 
-                    { DeprecType.Value, Shared.Res.RS.DEPRECIATE_BY_AMOUNT }, 
+                    { DeprecType.Amount, Shared.Res.RS.DEPRECIATE_BY_AMOUNT }, 
                     { DeprecType.Age, Shared.Res.RS.DEPRECIATE_BY_AGE }
                 };
             }

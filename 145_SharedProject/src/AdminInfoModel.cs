@@ -44,7 +44,7 @@ namespace Shared.Project
                 if (this._contactModel == null)
                 {
                     var client = this.EstimateData.EstimateDoc.Contacts.Client;
-                    this._contactModel = new ContactModel(AdminContactType.Undefined, client, new Shared.Xm8Operations.Xm8EstDataOperations(this.EstimateData));
+                    this._contactModel = new ContactModel(AdminContactType.None, client, new Shared.Xm8Operations.Xm8EstDataOperations(this.EstimateData));
                     this._contactModel.SetAddressDetails(this.EstimateData);
                     this._contactModel.IsReadOnly = this.IsClaimReadOnly;
                 }
@@ -102,7 +102,7 @@ namespace Shared.Project
             get
             {
                 var hasSmartProjectsPermission = UserRightsUtil.CanRenameProjects(this.EstimateData);
-                var isAsgn = this.EstimateData.EstimateDoc.Info.IsAsgn();
+                var isAsgn = this.EstimateData.EstimateDoc.Info.IsAsgn;
                 // True when there is no last-sync time, meaning the estimate has not been synced
                 // yet, despite the variable name.
                 var hasBeenSyncedPreviously = this.EstimateData.EstimateDoc.Info.DateTimeLastSynced.IsEmpty;
@@ -151,7 +151,7 @@ namespace Shared.Project
 
             // Assignments and read-only claims skip name validation and always report valid with
             // an empty error.
-            if (this.EstimateData.EstimateDoc.Info.IsAsgn() || this.IsClaimReadOnly)
+            if (this.EstimateData.EstimateDoc.Info.IsAsgn || this.IsClaimReadOnly)
             {
                 return true;
             }
@@ -203,7 +203,7 @@ namespace Shared.Project
 
         public string GetProjectMask()
         {
-            bool enableMask = this.EstimateData.Xm8State.IsAvailable(AvailableEnum.ProjectCodeMaskEnabled);
+            bool enableMask = this._xm8Operations.IsAvailable(AvailableEnum.ProjectCodeMaskEnabled);
             string projCodeMask = ProjectUtils.GetProjCodeMask(false, enableMask);
             if (enableMask)
             {
@@ -222,7 +222,7 @@ namespace Shared.Project
         {
             get
             {
-                return this.EstimateData.Xm8State.IsAvailable(AvailableEnum.ContactEmail);
+                return this._xm8Operations.IsAvailable(AvailableEnum.ContactEmail);
             }
         }
 

@@ -9,6 +9,7 @@ namespace Shared.Project
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Data.ProjDoc;
     using global::Xm8Operations;
+    using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
 
     /// <summary>
     /// Shared behaviour for coverage view models; subclasses supply the underlying coverage

@@ -22,7 +22,9 @@ namespace Shared.Project
 
             // The list is not refreshed after construction, so macros added later are not shown
             // until a new model is created.
-            _userMacroCodesAndDescriptions = Xm8ItemEntryOps.GetLineItemsMacroSelectionItems(Xm8ItemEntryOps.UserMacroInstance, Xm8ItemEntryOps.Xid, (LabelFilters.AllItems | LabelFilters.Albums | LabelFilters.Macros)).ToList();
+            // The built macro operations take Core.Data's label filters and list the line-item macros of all
+            // of them (the mobile AllItems, Albums and Macros filters have no counterpart).
+            _userMacroCodesAndDescriptions = Xm8ItemEntryOps.GetLineItemsMacroSelectionItems(Xm8ItemEntryOps.UserMacroInstance, Xm8ItemEntryOps.Xid, Core.Data.LabelFilters.All).ToList();
         }
 
         private List<MacroSelectionItem> UserMacroCodesAndDescriptions => _userMacroCodesAndDescriptions;

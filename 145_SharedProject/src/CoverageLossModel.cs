@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Core.Interface.ITables;
 using Shared.Extensions;
-using Shared.Networking.SyncQueue;
 using Shared.Res;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Project;
@@ -13,6 +12,7 @@ using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
+using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
 
 namespace Shared.Project
 {
@@ -23,7 +23,7 @@ namespace Shared.Project
             _estData = estData;
             _xm8Operations = xm8Operations;
             // Evaluated once here, so IsFema does not follow later changes to the project info.
-            IsFema = ((IProjInfoDoc)((ProjectDoc)_estData.EstimateDoc).Info).IsFemaFlood();
+            IsFema = ((ProjectDoc)_estData.EstimateDoc).Info.IsFemaFlood;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
 using Jalterel.Core.Project;
 using Jalterel.Core.Pricelist;
+using AuditType = Ixrerio.Data.ProjDoc.AuditType;
 
 namespace Shared.Project
 {
@@ -43,7 +44,7 @@ namespace Shared.Project
             set
             {
                 _prm.IsDepreciateMaterial = value;
-                _estDataOperations.ProjectAuditTrail(AuditType.MatDepApplied, value ? "1" : "0");
+                _estDataOperations.ProjectAuditTrail(AuditType.DeprMaterialChange, value ? "1" : "0");
             }
         }
 
@@ -68,7 +69,7 @@ namespace Shared.Project
             set
             {
                 _prm.IsDepreciateRemoval = value;
-                _estDataOperations.ProjectAuditTrail(AuditType.RemDepApplied, value ? "1" : "0");
+                _estDataOperations.ProjectAuditTrail(AuditType.DepreciateRemoval, value ? "1" : "0");
             }
         }
 
@@ -81,7 +82,7 @@ namespace Shared.Project
             set
             {
                 _prm.IsDepreciateAddOns = value;
-                _estDataOperations.ProjectAuditTrail(AuditType.O_PDepApplied, value ? "1" : "0");
+                _estDataOperations.ProjectAuditTrail(AuditType.DeprOPChange, value ? "1" : "0");
             }
         }
 
@@ -130,8 +131,9 @@ namespace Shared.Project
         /// </summary>
         public DeprecType DepreciationType
         {
-            get { return _prm.DefaultDepreciateByValue; }
-            set { _prm.DefaultDepreciateByValue = value; }
+            // The estimate stores Core.Data's DeprecType, whose Percent and Amount carry the same numbers.
+            get { return (DeprecType)_prm.DefaultDepreciateByValue; }
+            set { _prm.DefaultDepreciateByValue = (Core.Data.Estimation.DeprecType)value; }
         }
 
         /// <summary>
@@ -156,7 +158,7 @@ namespace Shared.Project
             // The checkbox stays enabled while the option is available, or when the current
             // setting differs from the default flag so a non-default value can still be changed
             // back.
-            get { return IsAvailable(AvailableEnum.ApplyMatDepAvail) || !(IsAvailable(AvailableEnum.ApplyMatDepDflt) == _prm.IsDepreciateMaterial); }
+            get { return IsAvailable(AvailableEnum.DepreciateMatEnabled) || !(IsAvailable(AvailableEnum.DepMatIsChecked) == _prm.IsDepreciateMaterial); }
         }
 
         /// <summary>
@@ -164,7 +166,7 @@ namespace Shared.Project
         /// </summary>
         public bool DepreciateNonMaterialEnabled
         {
-            get { return IsAvailable(AvailableEnum.ApplyLaborDepAvail) || !(IsAvailable(AvailableEnum.ApplyLaborDepDflt) == _prm.IsDepreciateNonMaterial); }
+            get { return IsAvailable(AvailableEnum.DepreciateNonMatEnabled) || !(IsAvailable(AvailableEnum.DepNonMatIsChecked) == _prm.IsDepreciateNonMaterial); }
         }
 
         /// <summary>
@@ -172,7 +174,7 @@ namespace Shared.Project
         /// </summary>
         public bool DepreciateRemovalEnabled
         {
-            get { return IsAvailable(AvailableEnum.ApplyRemovalDepAvail) || !(IsAvailable(AvailableEnum.ApplyRemovalDepDflt) == _prm.IsDepreciateRemoval); }
+            get { return IsAvailable(AvailableEnum.DepreciateRemovalEnabled) || !(IsAvailable(AvailableEnum.DepRemovalIsChecked) == _prm.IsDepreciateRemoval); }
         }
 
         /// <summary>
@@ -188,7 +190,7 @@ namespace Shared.Project
         /// </summary>
         public bool DepreciateSalesTaxEnabled
         {
-            get { return IsAvailable(AvailableEnum.ApplyTaxDepAvail) || !(IsAvailable(AvailableEnum.ApplyTaxDepDflt) == _prm.IsDepreciateTaxes); }
+            get { return IsAvailable(AvailableEnum.DepreciateTaxesEnabled) || !(IsAvailable(AvailableEnum.DepTaxesIsChecked) == _prm.IsDepreciateTaxes); }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using Shared.Xm8Operations;
 using Ixrerio.Interface.ITables;
+using Core.Interface.ITables;
 
 namespace Shared.Project
 {
@@ -18,12 +19,12 @@ namespace Shared.Project
         {
             // The record's profile and name are only read when the lookup by project ID succeeds,
             // so a missing record does not count as locked.
-            return base.IsLocked(projectGuid) || (EstTable.GetByProjectID(projectGuid, out EstimateRecord erec) && EstTable.IsLocked(erec.Profile, erec.Name));
+            return base.IsLocked(projectGuid) || (EstTable.Get(Xm8Operations.GetEstKey(projectGuid), out EstimateRecord erec) && EstTable.IsLocked(erec.Profile, erec.Name, LockTypeEnum.Shared));
         }
 
         public bool EstTableLocked(string profileCode, string projectCode)
         {
-            return EstTable.IsLocked(profileCode, projectCode);
+            return EstTable.IsLocked(profileCode, projectCode, LockTypeEnum.Shared);
         }
     }
 }

@@ -72,7 +72,9 @@ namespace Shared.Project
         void SaveDate(DateType type, XWDateTime date);
         XWDateTime GetDate(DateType type);
 
+#if false // The built AdmDoc holds no appointment status; only the Android app (275) would ask.
         AppointmentStatusEnum GetAppointmentStatus();
+#endif
 
         /// <summary>
         /// Builds the date types and the links between flags; members that read availability rely

@@ -29,11 +29,11 @@ namespace Shared.Project
         }
 
         /// <summary>
-        /// Lookup failures from GetProjectIDFromProjectCode propagate here, unlike in Remove.
+        /// Lookup failures from GetEstKey propagate here, unlike in Remove.
         /// </summary>
         public void Add(string profileCode, string projectCode)
         {
-            string projGUID = Xm8Operations.GetProjectIDFromProjectCode(profileCode, projectCode);
+            string projGUID = Xm8Operations.GetEstKey(profileCode, projectCode).ProjectID;
             Add(projGUID);
         }
 
@@ -44,7 +44,7 @@ namespace Shared.Project
 
         public bool IsLocked(string profileCode, string projectCode)
         {
-            string projGUID = Xm8Operations.GetProjectIDFromProjectCode(profileCode, projectCode);
+            string projGUID = Xm8Operations.GetEstKey(profileCode, projectCode).ProjectID;
             return IsLocked(projGUID);
         }
 
@@ -61,7 +61,7 @@ namespace Shared.Project
         {
             try
             {
-                string projGuid = Xm8Operations.GetProjectIDFromProjectCode(profileCode, projectCode);
+                string projGuid = Xm8Operations.GetEstKey(profileCode, projectCode).ProjectID;
                 Remove(projGuid);
             }
             catch (InvalidOperationException)
@@ -70,7 +70,7 @@ namespace Shared.Project
                 // otherwise throw.
                 foreach (string projGuid in new List<string>(_lockedProjects))
                 {
-                    if (!EstTable.ExistsByProjectID(projGuid))
+                    if (!EstTable.Exists(Xm8Operations.GetEstKey(projGuid)))
                     {
                         Remove(projGuid);
                     }

@@ -29,7 +29,7 @@ namespace Shared.Project
         /// Read once per builder, so a change in video availability after construction does not add
         /// or drop the videos album.
         /// </summary>
-        private readonly bool _videoIsAvailable = GlobalXm8StateWrapper.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.VideoFunctions);
+        private readonly bool _videoIsAvailable = new Xm8EstimateOperations(GlobalXm8StateWrapper.Xm8State).IsAvailable(Jalterel.Core.Project.AvailableEnum.JalterelVideo);
 
         private PhotoAlbumModel _unlabeledAlbumsSection;
         private PhotoAlbumModel _allImagesAlbum;
@@ -104,7 +104,7 @@ namespace Shared.Project
                     var helper = new PhotoCollectionHelper(this._project, this._fileSystem, this._photoAttachmentsPath, PhotoAlbumModel.UnassignedFilterID);
                     // The null grouping doc selects the constructor that names the album as
                     // unassigned.
-                    this._unassignedAlbum = new PhotoAlbumModel(this._project, helper, (IGroupingDoc)null);
+                    this._unassignedAlbum = new PhotoAlbumModel(this._project, helper, (GroupingDoc)null);
                 }
                 return this._unassignedAlbum;
             }
@@ -224,7 +224,7 @@ namespace Shared.Project
             this._project = project;
             this._estData = _project.EstimateData;
             this._xm8ItemOps = new Xm8ItemEntryOperations(_project.EDPL, _project.WorkspaceController, _project.WorkspaceModel);
-            this._isFema = _estData.EstimateDoc.Info.IsFemaFlood();
+            this._isFema = _estData.EstimateDoc.Info.IsFemaFlood;
         }
 
         /// <summary>

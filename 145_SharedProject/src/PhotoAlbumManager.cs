@@ -75,7 +75,7 @@ namespace Shared.Project
 
                 // Children are copied to a list first because moving them changes the group's item
                 // collection while it is enumerated.
-                var childGroups = groupToRemove.Items.Cast<PersonalGroupingDoc>().ToList();
+                var childGroups = groupToRemove.Cast<PersonalGroupingDoc>().ToList();
                 foreach (var groupChild in childGroups)
                 {
                     // Child folders are moved up beside the removed group rather than deleted with

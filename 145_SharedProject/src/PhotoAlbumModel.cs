@@ -31,7 +31,7 @@ namespace Shared.Project
         public static readonly string PreliminaryFilterID = PersonalGroupingDoc.IDPrefix + "2";
 
         private readonly IMediaCollectionHelper _mediaCollectionHelper;
-        private readonly IPersonalGroupingDoc _personalGroupingDoc;
+        private readonly PersonalGroupingDoc _personalGroupingDoc;
 
         public List<IPhotoAlbumModel> PhotoAlbums { get; } = new List<IPhotoAlbumModel>();
 
@@ -73,7 +73,7 @@ namespace Shared.Project
             }
         }
 
-        public PhotoAlbumModel(IProjectModel project, IMediaCollectionHelper helper, IGroupingDoc groupingDoc)
+        public PhotoAlbumModel(IProjectModel project, IMediaCollectionHelper helper, GroupingDoc groupingDoc)
         {
             this.Project = project;
             _mediaCollectionHelper = helper;
@@ -86,7 +86,7 @@ namespace Shared.Project
             _name = groupingDoc == null ? RS.UNASSIGNED : (IsGlobalEstimateImages ? RS.GLOBAL_ESTIMATE_IMAGES : project.EstimateData.Xm8State.Translator.GrpDescToDisplay(groupingDoc.Desc));
         }
 
-        public PhotoAlbumModel(IProjectModel project, IMediaCollectionHelper helper, IPersonalGroupingDoc groupingDoc)
+        public PhotoAlbumModel(IProjectModel project, IMediaCollectionHelper helper, PersonalGroupingDoc groupingDoc)
         {
             this.Project = project;
             _mediaCollectionHelper = helper;

@@ -73,8 +73,8 @@ namespace Shared.Project
 		{
 		    get
 		    {
-		        // The options let the doc produce a file name when the image has none yet.
-		        return this._image.GetImageFile(new CreateAttachmentOptions(this._projectGUID));
+		        // True lets the doc produce a file name when the image has none yet.
+		        return this._image.GetImageFile(true);
 		    }
 		    set
 		    {
@@ -86,7 +86,7 @@ namespace Shared.Project
 		{
 			get
 			{
-				return this._image.GetAnnotationImageFile(new CreateAttachmentOptions(this._projectGUID));
+				return this._image.GetAnnotationImageFile(true);
 			}
 		}
 
@@ -94,21 +94,18 @@ namespace Shared.Project
 		{
 			get
 			{
-				return _image.GetAnnotationImageFile();
+				return _image.GetAnnotationImageFile(false);
 			}
 		}
 
-		public string ExistingThumbnailFileName => _image.GetThumbnailImageFile();
+		public string ExistingThumbnailFileName => _image.GetThumbnailImageFile(false);
 
 		public string ThumbnailFileName
 		{
 		    get
 		    {
-		        // The thumbnail name is built from the image file name without its extension, so
-		        // both files share a base name.
-		        string createAttachmentOptionsFileName = _fileSystem.Path.GetFileNameWithoutExtension(this.FileName);
-                var createAttachmentOptions = new CreateAttachmentOptions(this._projectGUID) { FileName = createAttachmentOptionsFileName };
-                return this._image.GetThumbnailImageFile(createAttachmentOptions);
+		        // The built image doc names the thumbnail file itself when it has none yet.
+                return this._image.GetThumbnailImageFile(true);
 		    }
 		    set
 		    {
@@ -318,7 +315,7 @@ namespace Shared.Project
 
 		private byte[] GetThumbnailBytes()
 		{
-		    string thumbnailImageFileName = this._image.GetThumbnailImageFile();
+		    string thumbnailImageFileName = this._image.GetThumbnailImageFile(false);
 
 		    if (!string.IsNullOrEmpty(thumbnailImageFileName))
 		    {
@@ -348,7 +345,7 @@ namespace Shared.Project
 
 		private void WriteBytes(string path, byte[] bytes)
 		{
-			DirectoryBase directory = _fileSystem.Directory;
+			IDirectory directory = _fileSystem.Directory;
 			// Missing attachment folders are created so the first photo of a project can be
 			// written.
 			var parent = directory.GetParent(path);

@@ -22,6 +22,10 @@ using Xm8Operations;
 using RS = Shared.Res.RS;
 using DataRS = Jalterel.Core.ResourceStrings.Data.RS;
 using ResRS = Ixrerio.Data.Res.RS;
+// Names that stand in two imported namespaces: the file means the forms the estimate's PrmDoc and EstData take.
+using LaborEfficienciesType = Ixrerio.Data.LaborEfficienciesType;
+using RepairedBy = Ixrerio.Data.RepairedBy;
+using AuditType = Ixrerio.Data.ProjDoc.AuditType;
 
 namespace Shared.Project
 {
@@ -63,7 +67,7 @@ namespace Shared.Project
             get { return _estimateData.FilteredEstimateTotal; }
         }
 
-        public List<PriceList2SelectionItem> PriceLists
+        public List<PriceListSelectionItem> PriceLists
         {
             get { return _model.CurrentPriceLists; }
         }
@@ -86,7 +90,7 @@ namespace Shared.Project
         {
             get
             {
-                return _model.CurrentPriceLists.Select(item => (PriceListKey)item).ToList();
+                return _model.CurrentPriceLists.Select(item => new PriceListKey(_estimateData.Xm8State.Instance, item.Name, item.Culture)).ToList();
             }
         }
 
@@ -114,7 +118,7 @@ namespace Shared.Project
         /// </summary>
         public int Reprice(bool fromMIL, out double beforeTotal, out double afterTotal)
         {
-            var filter = new PriceListFilter(_estimateData.Xm8State.Instance, null, null, _estimateData.Xm8State.GetPriceListProfiles());
+            var filter = new PriceListFilter(_estimateData.Xm8State.Instance, null, null, _estimateData.Xm8State.GetPriceListProfiles(true));
             // Counting with a limit of 1 only asks whether at least one matching price list
             // exists.
             var pricelistExistsForUser = _estimateData.Xm8Tables.PriceList.Count(filter, 1) >= 1;
@@ -233,7 +237,7 @@ namespace Shared.Project
         /// </summary>
         public bool IsCheckPointPLReadOnly
         {
-            get { return ((ProjectDoc)_estimateData.EstimateDoc).Info.IsAsgn() &&
+            get { return ((ProjectDoc)_estimateData.EstimateDoc).Info.IsAsgn &&
                     !string.IsNullOrEmpty(((ProjectDoc) _estimateData.EstimateDoc).Prm.CheckPointPriceList); }
         }
 
@@ -252,6 +256,7 @@ namespace Shared.Project
             get { return _estimateData.Xm8State.CurrencyInfo; }
         }
 
+#if false // No version of LCMChoice holds Set; only the Android app (275) would ask.
         public bool UsesLaborMinimums
         {
             get
@@ -259,6 +264,7 @@ namespace Shared.Project
                 return ((ProjectDoc) _estimateData.EstimateDoc).Prm.LaborCostModel != LCMChoice.Set;
             }
         }
+#endif
 
         public PricingModel(EDPL edpl)
         {
@@ -318,7 +324,7 @@ namespace Shared.Project
 
             _estimateData.SetLaborEfficienciesType(laborType);
             _estimateData.GenerateQuickLookup();
-            _estimateData.ProjectAuditTrail(AuditType.ChangeLaborEfficiencies, comment);
+            _estimateData.ProjectAuditTrail(AuditType.LabEffType, comment);
 
             _estimateData.Changed = true;
         }
@@ -365,7 +371,7 @@ namespace Shared.Project
         /// </summary>
         public bool LoadCheckPointPriceList(PriceListKeyObject plKeyObj)
         {
-            if (!_model.ValidatePL(plKeyObj, isCheckPoint:true))
+            if (!_model.ValidatePL(plKeyObj, true))
             {
                 return false;
             }
@@ -377,7 +383,7 @@ namespace Shared.Project
             {
                 _estimateData.ChkPntPLKeyObj = plKeyObj;
 
-                _estimateData.ProjectAuditTrailFromTo(AuditType.ProjectCheckPointPriceListChange,
+                _estimateData.ProjectAuditTrailFromTo(AuditType.CheckpointPL,
                     currentKey?.Name, newKey?.Name);
             }
 
@@ -393,7 +399,7 @@ namespace Shared.Project
             var result = true;//contractor is the default
 
             //  See if the default is to HomeOwner
-            if (ValidateEstimateDefaultRepairedByIs(RepairedBy.HomeOwner))
+            if (ValidateEstimateDefaultRepairedByIs(RepairedBy.Homeowner))
             {
                 result = false;
             }
@@ -415,7 +421,7 @@ namespace Shared.Project
         /// </summary>
         public bool AllItemsFixedBy(bool HomeownerWillRepair)
         {
-            var homeOwner = HomeownerWillRepair ? RepairedBy.HomeOwner : RepairedBy.Contractor;
+            var homeOwner = HomeownerWillRepair ? RepairedBy.Homeowner : RepairedBy.Contractor;
             if (!EstimateLineItemsExist())
             {
                 return false;
@@ -727,7 +733,7 @@ namespace Shared.Project
 
             var isValid = !checkpoint || itemForKey.FendanexPricing;
 
-            if (itemForKey.ProtectModify && !((ProjectDoc)_estimateData.EstimateDoc).Info.IsAsgn())
+            if (itemForKey.ProtectModify && !((ProjectDoc)_estimateData.EstimateDoc).Info.IsAsgn)
             {
                 isValid = true;
             }

@@ -27,6 +27,8 @@ namespace Shared.Project
         private readonly string _profileCode;
         private readonly string _projectCode;
         private readonly string _projectGUID;
+        // The project's key, as the in-progress list and the project messages take it.
+        private Ixrerio.Interface.ITables.EstimateKeyPlus EstKey => new Ixrerio.Interface.ITables.EstimateKeyPlus(GlobalXm8StateWrapper.Xm8State.Instance, _profileCode, _projectCode, _projectGUID);
         private IEnumerable<string> _thumbnailImageNames;
         public Action<string, string, IEnumerable<string>> OnImagesDownload;
 
@@ -50,7 +52,7 @@ namespace Shared.Project
         {
 
             //don't download if the project is currently in progress
-            if (ProjectsInProgress.IsInProgress(SelectedListTypeIndex.My, _profileCode, _projectCode, ProjectsInProgress.ProjectActionTypeEnum.Import))
+            if (ProjectsInProgress.IsInProgress(SelectedListTypeIndex.LocalList, EstKey, ProjectsInProgress.ProjectActionTypeEnum.DownloadEstimateImages))
             {
                 return true;
             }
@@ -76,7 +78,7 @@ namespace Shared.Project
             try
             {
                 //don't want to interupt if a different action on the project is taking place
-                ProjectsInProgress.Add(SelectedListTypeIndex.My, _profileCode, _projectCode, ProjectsInProgress.ProjectActionTypeEnum.Import);
+                ProjectsInProgress.Add(SelectedListTypeIndex.LocalList, EstKey, ProjectsInProgress.ProjectActionTypeEnum.DownloadEstimateImages);
 
                 //force icons to update with what we have for now, new ones will be loaded when we get the images so we don't end up with broken images
                 ImagesDownloadHandler(_projectGUID, _profileCode, _thumbnailImageNames);
@@ -103,7 +105,7 @@ namespace Shared.Project
 
                     if (!string.IsNullOrEmpty(response.ErrorMessage))
                     {
-                        _messenger.PublishAsync(new ProjectErrorMessage(this, response.ErrorMessage, _projectGUID, null));
+                        _messenger.PublishAsync(new ProjectErrorMessage(this, response.ErrorMessage, EstKey, null));
                         return false;
                     }
 
@@ -130,7 +132,7 @@ namespace Shared.Project
             {
                 // Always cleared, including on error return or exception, so the project is not
                 // left marked as importing.
-                ProjectsInProgress.Remove(SelectedListTypeIndex.My, _profileCode, _projectCode, ProjectsInProgress.ProjectActionTypeEnum.Import);
+                ProjectsInProgress.Remove(SelectedListTypeIndex.LocalList, EstKey, ProjectsInProgress.ProjectActionTypeEnum.DownloadEstimateImages);
             }
 
             return true;
@@ -231,7 +233,7 @@ namespace Shared.Project
             var progressChange = currentTotal - _downloadProgress;
             if (showImages || SysMath.CompareFloats(progressChange, 0.05f) >= 0)
             {
-                _messenger.PublishAsync(new ProjectProcessMessage(this, _projectCode, _profileCode, _projectGUID, currentTotal));
+                _messenger.PublishAsync(new ProjectProcessMessage(this, EstKey, currentTotal));
                 _downloadProgress = currentTotal;
             }
 

@@ -43,6 +43,13 @@ using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
+// Names that stand in two imported namespaces: the file means the forms its docs and operations take (the
+// availability flags of the estimate operations, the price-list settings of the estimate's PrmDoc, Core.Sys's
+// language helper).
+using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
+using LCMChoice = Ixrerio.Data.LCMChoice;
+using LaborEfficienciesType = Ixrerio.Data.LaborEfficienciesType;
+using SysLang = Core.Sys.SysLang;
 using Ixrerio.Busi.PL;
 using Ixrerio.Data;
 using Ixrerio.Data.PLDoc;
@@ -170,7 +177,7 @@ namespace Shared.Project
         /// <summary>
         /// TRUE if this estimate is an assignment
         /// </summary>
-        public bool IsAssignment => EstimateData.EstimateDoc.Info.IsAsgn();
+        public bool IsAssignment => EstimateData.EstimateDoc.Info.IsAsgn;
 
         public bool IsFieldEstimateAvailable => _xm8Operations.IsAvailable(AvailableEnum.FieldEstimate);
 
@@ -188,7 +195,7 @@ namespace Shared.Project
             {
                 // Only assignments can lock the notes, and only when the AsgnNotes feature is not
                 // available; a non-assignment estimate is always modifiable.
-                if (EstimateData.EstimateDoc.Info.IsAsgn() && (!_xm8Operations.IsAvailable(AvailableEnum.AsgnNotes)))
+                if (EstimateData.EstimateDoc.Info.IsAsgn && (!_xm8Operations.IsAvailable(AvailableEnum.ModifyNotesOnAssignment)))
                 {
                     return false;
                 }
@@ -197,7 +204,7 @@ namespace Shared.Project
             }
         }
         
-        public bool IsContractorType => _xm8Operations.IsAvailable(AvailableEnum.ContractorDashboard);
+        public bool IsContractorType => _xm8Operations.IsAvailable(AvailableEnum.Contractor);
 
         public bool ShouldShowCoverages => _xm8Operations.IsAvailable(AvailableEnum.Coverages);
 
@@ -208,7 +215,7 @@ namespace Shared.Project
                 // A fresh preference object is created on every read, so the answer follows the
                 // current platform setting rather than one captured at load time.
                 var prefs = FactoryManager.PreferenceFactory.Create();
-                return _xm8Operations.HasCustomForms(prefs.Platform);
+                return _xm8Operations.HasForms(prefs.Platform);
             }
         }
 
@@ -219,6 +226,7 @@ namespace Shared.Project
                                        _xm8Operations.IsAvailable(AvailableEnum.DepGroups) ||
                                        _xm8Operations.IsAvailable(AvailableEnum.Itemset);
 
+#if false // ReportTextModel stays out (the Android app's report text page, written against the mobile company header and opening statement tables); only the Android app (275) reads it.
         public bool ShouldShowReportText
         {
             get
@@ -231,14 +239,15 @@ namespace Shared.Project
                        reportText.ShouldShowClosingStatement;
             }
         }
+#endif
 
         public bool ShouldShowSketchDecks => _xm8Operations.IsAvailable(AvailableEnum.NFMCXactSketchDecks);
 
-        public bool ShouldShowCDM => RegionUtil.IsGlobal && _xm8Operations.IsAvailable(AvailableEnum.CDM);
+        public bool ShouldShowCDM => RegionUtil.IsGlobal && _xm8Operations.IsAvailable(AvailableEnum.ConstructionDesignManagement);
 
         public bool ShouldShowClaimRep => _xm8Operations.IsAvailable(AvailableEnum.ClaimRep);
 
-        public bool ShouldShowLaborMinimums => EstimateData.EstimateDoc.Prm.LaborCostModel.Equals(LCMChoice.Minimums);
+        public bool ShouldShowLaborMinimums => EstimateData.EstimateDoc.Prm.LaborCostModel.Equals(LCMChoice.LaborMinimums);
         
         /// <summary>
         /// BSC is shown only when the labor cost model is BSC and the labor efficiencies type is
@@ -246,11 +255,13 @@ namespace Shared.Project
         /// </summary>
         public bool ShouldShowBSC => EstimateData.EstimateDoc.Prm.LaborCostModel.Equals(LCMChoice.BSC) && !EstimateData.EstimateDoc.Prm.LaborEfficienciesTypeValue.Equals(LaborEfficienciesType.MinimumOnly);
 
+#if false // The built EstimateUIDoc holds no such setting; only the Android app (275) reads it.
         public bool ShouldShowRequiredInfoViolations
         {
             get => EstimateData.EstimateDoc.UI.ShouldShowRequiredInfoViolations;
             set => EstimateData.EstimateDoc.UI.ShouldShowRequiredInfoViolations = value;
         }
+#endif
 
         public bool CheckNewlyCreatedProject { get; set; }
 
@@ -261,12 +272,13 @@ namespace Shared.Project
             ProjectNameStatusEnum status = default;
             string formattedProjectCode = null;
             string message = null;
-            var result = ProjectNameValidation.ValidateProjectName(false, proposedCode, profileCode, GlobalXm8StateWrapper.Xm8State, ref status, ref formattedProjectCode, ref message);
+            var result = ProjectNameValidation.ValidateProjectName(false, proposedCode, profileCode, GlobalXm8StateWrapper.Xm8State, out status, out formattedProjectCode, out message);
             // The existence check uses the formatted code rather than the proposed text, so two
             // spellings that format to the same code count as a duplicate.
             return result && !GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.Exists(profileCode, formattedProjectCode);
         }
 
+#if false // Written against project and policy types no version of the enums holds (ProjectType.Residential/HOI, PolicyTypeEnum.HOI/Undefined); its only caller is the Android app (275), not built.
         public bool CreateEstimate(string profileCode, string code = null, ProjectType projectType = ProjectType.Residential, LossTypeData typeOfLossData = null)
         {
             // The profile must be switched first because code generation, validation and estimate
@@ -339,6 +351,7 @@ namespace Shared.Project
             
             return true;
         }
+#endif
 
         public void VerifySketchDocsAreInGrouping(bool isListView)
         {
@@ -379,7 +392,7 @@ namespace Shared.Project
                 string errMessage = null;
                 // A null result ends the load with false and publishes no error message;
                 // errMessage is not used afterwards.
-                EstimateData = _xm8Operations.LoadEstDataFromTable(profileCode, projectCode, ref errMessage);
+                EstimateData = _xm8Operations.LoadEstDataFromTable(_xm8Operations.GetEstKey(profileCode, projectCode), out errMessage);
 
                 if (EstimateData == null)
                 {
@@ -452,7 +465,7 @@ namespace Shared.Project
 
         private void PublishProjectErrorMessage(string projectGuid, string errMessage)
         {
-            (IoCContainer.Instance.Resolve<ITinyMessengerHub>()).PublishAsync(new ProjectErrorMessage(this, errMessage, projectGuid));
+            (IoCContainer.Instance.Resolve<ITinyMessengerHub>()).PublishAsync(new ProjectErrorMessage(this, errMessage, new EstimateKeyPlus(_xm8Operations.Xm8State.Instance, null, null, projectGuid)));
         }
 
         /// <summary>
@@ -508,7 +521,7 @@ namespace Shared.Project
                 {
                     // OpenPL may return null; the EDPL is then built without a price list, and
                     // IsEDPLPriceListOutOfDate stays true while the estimate names one.
-                    var plDoc = global::Ixrerio.Busi.EDPL.EDPL.OpenPL(EstimateData.PLKeyObj, EstimateData.Xm8State);
+                    var plDoc = global::Ixrerio.Busi.EDPL.EDPL.OpenPL(EstimateData.EstimateDoc.Prm.PriceList, EstimateData.Xm8State);
                     if (plDoc != null)
                     {
                         priceList = new PriceList(plDoc);
@@ -547,7 +560,7 @@ namespace Shared.Project
             // Sketch can only be loaded if the EstimateData and WorkspaceController have been loaded
             if (EstimateData != null && WorkspaceController != null)
             {
-                var sketchOps = new SketchOperations(WorkspaceController.IHost, WorkspaceController);
+                var sketchOps = new SketchOperations(EstimateData.Xm8State, (AppDocument)EstimateData.SketchDocument, WorkspaceController);
                 _sketchModelFactory = new SketchModelFactory(WorkspaceController, EstimateData, sketchOps);
             }
         }
@@ -556,14 +569,17 @@ namespace Shared.Project
         {
             // The workspace is built from the new EDPL, so this must run after EDPL has been
             // replaced.
-            _workspaceModel = new WorkspaceModel(EDPL);
+            _workspaceModel = new WorkspaceModel(EDPL.ED);
             _workspaceController = new WorkspaceController(
                 _workspaceModel.GetWrapDoc(_workspaceModel.AppDoc.CurrDocIndex),
-                true
+                true,
+                null
             );
+#if false // The built controller keeps its own logger (read-only).
             // The logger is resolved from the IoC container, so ISketchLogger must be registered
             // before an estimate is opened.
             _workspaceController.Logger = (ISketchLogger)IoCContainer.Instance.Resolve<ISketchLogger>();
+#endif
             _workspaceController.CurrentSketchDocIndex = _workspaceModel.AppDoc.CurrDocIndex;
             // Item models are built before the sketch factory; both read the controller created
             // just above.
@@ -573,9 +589,9 @@ namespace Shared.Project
 
         private void GenerateMILCatCacheIfNecessary()
         {
-            // Fire and forget: the empty continuation takes the task's outcome, including a fault,
-            // and drops it.
-            EstimateData.GenerateMILCatCacheIfNecessaryAsync().ContinueWith((_) => { });
+            // Fire and forget: the MIL category cache is built when there is none; the categories
+            // handed back are dropped.
+            Ixrerio.Busi.Transfer.MILCatCache.GetCategoriesAsync(EstimateData.Xm8State, (_) => { });
         }
 
         private bool IsMetric()
@@ -629,15 +645,17 @@ namespace Shared.Project
             // already had.
             if (state.Xm8Tables != null && state.Xm8Tables.UserProfileData.Get(
                 state.UserCode,
-                UserProfileDataType.EST_Options_Dialog,
+                UserProfileDataType.EstimateUI,
                 out xmlDoc))
             {
                 var uiDoc = new EstimateUIDoc();
                 uiDoc.Assign(xmlDoc);
 
+#if false // The built EstimateUIDoc holds no required-info-violations setting to keep.
                 // This reads the estimate's current flag before its UI doc is replaced on the next
                 // line; a new estimate always starts with the flag off.
                 uiDoc.ShouldShowRequiredInfoViolations = isNewEstimate ? false : EstimateData.EstimateDoc.UI.ShouldShowRequiredInfoViolations;
+#endif
 
                 estData.EstimateDoc.UI = uiDoc;
             }
@@ -648,15 +666,17 @@ namespace Shared.Project
             // Create a copy so other settings are not lost
             var uiDocToSave = new EstimateUIDoc(uiDoc);
 
+#if false // The built EstimateUIDoc holds no required-info-violations setting.
             // Don't save the ShouldShowRequiredInfoViolations setting for subsequent openings
             uiDocToSave.ShouldShowRequiredInfoViolations = false;
+#endif
 
             // Without tables the options are not saved, and no error is raised.
             var tables = _xm8Operations.Xm8State.Xm8Tables;
             if (tables != null)
             {
                 tables.UserProfileData.AddOrUpdate(null, _xm8Operations.Xm8State.UserCode,
-                    UserProfileDataType.EST_Options_Dialog, uiDocToSave);
+                    UserProfileDataType.EstimateUI, uiDocToSave);
             }
         }
 
@@ -681,6 +701,8 @@ namespace Shared.Project
 
         }
         
+#if false // Written against measurement lists the built EstimateDoc lacks (PropertyMeasurements, InteriorMeasurements,
+          // RoofMeasurementDoc.Measurements); only the Android app (275) calls it.
         public bool CopyIntoEstData(EstimateDoc updateData)
         {
             var ed = EstimateData;
@@ -835,6 +857,7 @@ namespace Shared.Project
 
             return true;
         }
+#endif
 
         /// <summary>
         /// Models the items currently inside of this estimate
@@ -846,20 +869,28 @@ namespace Shared.Project
         /// Created on first use and kept; it keeps the EDPL it was built with even if EDPL is
         /// replaced later.
         /// </summary>
-        public InspectionModel Inspection => _inspection ?? (_inspection = new InspectionModel(EDPL));
+        public InspectionModel Inspection => _inspection ?? (_inspection = new InspectionModel(EDPL, FactoryManager.PreferenceFactory.Create()));
+#if false // 260's RequiredInfoModel has no such constructor (nor one that fills its sections); only the Android app (275) reads it.
         /// <summary>
         /// A new model is built on every read and gets a null contacts source until
         /// InitContactsDataSource has run.
         /// </summary>
         public RequiredInfoModel RequiredInfo => new RequiredInfoModel(EDPL, Inspection, _xm8Operations, _contactsDataSource);
+#endif
         public global::CustomForms.Shared.FormsListModel FormsList => new global::CustomForms.Shared.FormsListModel(EstimateData);
         public IAdminInfoModel AdminInfo => new AdminInfoModel(EstimateData, _xm8Operations);
         public ScopeTypeModel ScopeType => _scopeType ?? (_scopeType = new ScopeTypeModel(_xm8Operations));
+#if false // the coverage page (CoverageLossModel and its coverage models) stays out; only the Android app (275) reads it.
         public CoverageLossModel Coverage => new CoverageLossModel(EstimateData, _xm8Operations);
+#endif
         public DatesModel Dates => new DatesModel(EstimateData.EstimateDoc.Info, EstimateData.EstimateDoc.Adm, new Xm8EstimateOperations(EstimateData.Xm8State));
+#if false // PersonnelModel stays out (the Android app's personnel page, written against contact members and classes no version holds); only the Android app (275) reads it.
         public PersonnelModel Personnel => new PersonnelModel(EstimateData, new Xm8EstimateOperations(EstimateData.Xm8State), _contactsDataSource);
+#endif
         public AddOnsModel Addons => new AddOnsModel(_xm8Operations, new Xm8EstDataOperations(EstimateData), _itemEntryOperations, EstimateData.EstimateDoc.Info.HasParent);
+#if false // ReportTextModel stays out (the Android app's report text page, written against the mobile company header and opening statement tables); only the Android app (275) reads it.
         public ReportTextModel ReportText => new ReportTextModel(EstimateData.EstimateDoc.Info.ProfileCode, EstimateData.EstimateDoc.Prm, new Xm8EstimateOperations(EstimateData.Xm8State));
+#endif
         public PricingModel Pricing
         {
             get
@@ -1021,7 +1052,7 @@ namespace Shared.Project
             var attachmentIds =
                 from item in estData.EstimateDoc.Images.Items
                 select item as ProjImageDoc into projImageDoc
-                select projImageDoc.GetThumbnailImageFile();
+                select projImageDoc.GetThumbnailImageFile(false);
 
             var profileCode = estData.EstimateDoc.Info.ProfileCode;
             var projectCode = estData.EstimateDoc.Info.ProjCode;
@@ -1046,9 +1077,10 @@ namespace Shared.Project
             var projectCode = estData.EstimateDoc.Info.ProjCode;
             var projectGuid = estData.EstimateDoc.Info.ProjectGUID;
 
-            var model = new ProjectVideoThumbnailsDownloadModel(_baseDataPath, videoDocs, profileCode, projectCode, projectGuid)
+            var estKey = new EstimateKeyPlus(estData.Xm8State.Instance, profileCode, projectCode, projectGuid);
+            var model = new ProjectVideoThumbnailsDownloadModel(_baseDataPath, videoDocs, estKey)
             {
-                OnVideoThumbnailsDownload = OnVideoThumbnailsDownload
+                OnVideoThumbnailsDownload = (key, ids) => OnVideoThumbnailsDownload?.Invoke(key.ProfileCode, key.ProjectName, ids)
             };
 
             var successful = await model.DownloadThumbNailImagesIfNeededAsync(false);

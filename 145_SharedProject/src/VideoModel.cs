@@ -215,7 +215,7 @@ namespace Shared.Project
             var queueManager = IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
             var taskBuilder = IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
             taskBuilder.ProjectGUID = _projectGUID;
-            taskBuilder.AddAttachmentAWSQueueTask(fileName, Core.Data.AttachmentTypeEnum.ANNOTVIDEO);
+            taskBuilder.AddAttachmentAWSQueueTask(fileName, Core.Data.AttachmentTypeEnum.Video);
             var queueItem = taskBuilder.Build();
             queueManager.Enqueue(queueItem);
         }

@@ -21,7 +21,7 @@ namespace Shared.Project
         public bool SaveEstimate()
         {
             // The timestamp is set before saving so it is written with the estimate, in UTC.
-            _estimateData.EstimateDoc.Info.DateTimeLastModified = new XWDateTime(true, SaveFormat.UTC);
+            _estimateData.EstimateDoc.Info.DateTimeLastModified = new XWDateTime(true, SaveFormat.Utc);
             return _xm8Operations.SaveEstimate(_estimateData);
         }
     }

@@ -19,7 +19,9 @@ namespace Ixrerio.Data.ProjPLShared {
     public enum TaxOPType {
       Neither,                          // used with strings in tds file, don't change
       TaxOnOP,
-      OPOnTax
+      OPOnTax,
+      // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+      TaxExempt = 3,
     };
 
     public enum TaxJobType {            // used with strings in tds file, don't change

@@ -11,7 +11,11 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         Improvement = 1,
         Reconstruction = 2,
-        Repair = 3
+        Repair = 3,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Addition = 4,
+        Better = 5,
+        Other = 6,
     }
 
     public enum AmountRangeEnum
@@ -26,7 +30,14 @@ namespace Ixrerio.Data.ClaimDoc
         TwoToFive = 3,
         FiveToTen = 4,
         TenToTwenty = 5,
-        MoreThanTwenty = 6
+        MoreThanTwenty = 6,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Basement = 7,
+        Considerable = 8,
+        Fence = 9,
+        Minimal = 10,
+        SplitLevelHouse = 11,
+        Under2500 = 12,
     }
 
     public enum BasementEnclosureEnum
@@ -39,7 +50,11 @@ namespace Ixrerio.Data.ClaimDoc
         None = 1,
         Finished = 2,
         Unfinished = 3,
-        Breakaway = 4
+        Breakaway = 4,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        FireDept = 5,
+        PoliceDept = 6,
+        Wall = 7,
     }
 
     public enum BasementTypeEnum
@@ -47,7 +62,11 @@ namespace Ixrerio.Data.ClaimDoc
         Unknown = 0,
         None = 1,
         Finished = 2,
-        Unfinished = 3
+        Unfinished = 3,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        FireDept = 4,
+        PoliceDept = 5,
+        Wall = 6,
     }
 
     public enum BuildingTypeEnum
@@ -59,7 +78,13 @@ namespace Ixrerio.Data.ClaimDoc
         CondoUnit = 4,
         OtherResidential = 5,
         NonResidential = 6,
-        Mobile = 7
+        Mobile = 7,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        MfgHome = 8,
+        ModularDwell = 9,
+        ModularNotDwell = 10,
+        Other = 11,
+        SingleAtt = 12,
     }
 
     public enum CauseEnum
@@ -68,7 +93,11 @@ namespace Ixrerio.Data.ClaimDoc
         Tidal = 1,
         Stream = 2,
         Alluvial = 3,
-        Accumulation = 4
+        Accumulation = 4,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        LandOrMudslide = 5,
+        Oceanic = 6,
+        Riverine = 7,
     }
 
     public enum CharacteristicEnum
@@ -78,7 +107,12 @@ namespace Ixrerio.Data.ClaimDoc
         Low = 2,
         Wave = 3,
         Mudflow = 4,
-        Erosion = 5
+        Erosion = 5,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        FlashFlood = 6,
+        Flood = 7,
+        TidalWave = 8,
+        Tsunami = 9,
     }
 
     public enum CompliesEnum
@@ -113,7 +147,13 @@ namespace Ixrerio.Data.ClaimDoc
         ThreeToSevenDays = 2,
         TwoToFourWeeks = 3,
         OneToTwoMonths = 4,
-        MoreThanTwoMonths = 5
+        MoreThanTwoMonths = 5,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        FourToSixMonths = 6,
+        OverEightMonths = 7,
+        SixToEightMonths = 8,
+        TwoToFourMonths = 9,
+        ZeroToTwoMonths = 10,
     }
 
     public enum EditionEnum
@@ -124,7 +164,11 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         Edition79 = 1,
         Edition82 = 2,
-        Edition83 = 3
+        Edition83 = 3,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Ecf = 4,
+        LastYear = 5,
+        ZeroAge = 6,
     }
     public enum FiledUnitsEnum
     {
@@ -137,7 +181,10 @@ namespace Ixrerio.Data.ClaimDoc
     {
         Unknown = 0,
         Yes = 1,
-        No = 2
+        No = 2,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Flooding = 3,
+        History = 4,
     }
 
     public enum FormEnum
@@ -145,7 +192,11 @@ namespace Ixrerio.Data.ClaimDoc
         Unknown = 0,
         Dwelling = 1,
         GeneralProperty = 2,
-        RCBAP = 3
+        RCBAP = 3,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        FormOne = 4,
+        FormThree = 5,
+        FormTwo = 6,
     }
 
     public interface ILossDataTotalDoc
@@ -194,7 +245,10 @@ namespace Ixrerio.Data.ClaimDoc
         /// </summary>
         None = -1,
         SubstantialDamage = 1,
-        RepetitiveLoss = 2
+        RepetitiveLoss = 2,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        A = 3,
+        B = 4,
     }
 
     public enum NfipFeeType
@@ -222,7 +276,12 @@ namespace Ixrerio.Data.ClaimDoc
         Owner = 1,
         Tenant = 2,
         StateGovernment = 3,
-        Unoccupied = 4
+        Unoccupied = 4,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Occupied = 5,
+        Other = 6,
+        Partial = 7,
+        Vacant = 8,
     }
 
     public enum PriorConditionEnum
@@ -231,14 +290,22 @@ namespace Ixrerio.Data.ClaimDoc
         Poor = 1,
         Fair = 2,
         Good = 3,
-        VeryGood = 4
+        VeryGood = 4,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        InoperativeConform = 5,
+        InoperativeNotConform = 6,
+        OperativeConform = 7,
+        OperativeNotConform = 8,
     }
 
     public enum ProgramEnum
     {
         Unknown = 0,
         Emergency = 1,
-        Regular = 2
+        Regular = 2,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Acv = 3,
+        Rcv = 4,
     }
 
     public enum ReceivedByEnum
@@ -263,7 +330,10 @@ namespace Ixrerio.Data.ClaimDoc
         Unknown = 0,
         None = 1,
         Principal = 2,
-        Seasonal = 3
+        Seasonal = 3,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Permanent = 4,
+        Temporary = 5,
     }
 
     public enum ServiceHistoryStatusEnum
@@ -280,7 +350,10 @@ namespace Ixrerio.Data.ClaimDoc
         Unknown = 0,
         No = 1,
         New = 2,
-        Improvement = 3
+        Improvement = 3,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        NotInUntilWindows = 4,
+        Yes = 5,
     }
 
     public enum VerifiedFromEnum
@@ -288,7 +361,10 @@ namespace Ixrerio.Data.ClaimDoc
         Unknown = 0,
         NFIP = 1,
         Agents = 2,
-        Policy = 3
+        Policy = 3,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Application = 4,
+        Rental = 5,
     }
 
     public enum WorkTypeEnum

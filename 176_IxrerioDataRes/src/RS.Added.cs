@@ -144,5 +144,9 @@ namespace Ixrerio.Data.Res
 		public static string DATABASE_MAINTENANCE_ONE_MOMENT_PLEASE { get { return RC.GetStr("DATABASE_MAINTENANCE_ONE_MOMENT_PLEASE"); } }
 		[NotNull]
 		public static string DATABASE_MAINTENANCE_REPAIR { get { return RC.GetStr("DATABASE_MAINTENANCE_REPAIR"); } }
+		// Named by Ixrerio.UI.Low (157: the friendly text for Outlook's "a dialog box is open" error), which no version of
+		// RS held; looked up like the others.
+		[NotNull]
+		public static string CLOSE_OUTLOOK_DIALOG { get { return RC.GetStr("CLOSE_OUTLOOK_DIALOG"); } }
 	}
 }

@@ -94,7 +94,7 @@ namespace Shared.SyncQueue
                     _queue.ItemFailed();
                     badItemsCounter++;
 
-                    if (result == ProcessItemResult.RetryOperation)
+                    if (result == ProcessItemResult.RetryWithDelay)
                     {
                         // Random factor between 1.0 and 1.3 spreads retries out; the delay
                         // accumulates rather than resetting per item.

@@ -27,20 +27,20 @@ namespace Shared.SyncQueue
 
                 // Cancellation, security, timeout and HTTP 500 are treated as possibly recoverable
                 // and get the retry with backoff; every other network error is final.
-                if (nete.Error == Networking.Errors.NetworkTaskException.ErrorType.OperationCancelled ||
-                    nete.Error == Networking.Errors.NetworkTaskException.ErrorType.Security ||
-                    nete.Error == Networking.Errors.NetworkTaskException.ErrorType.NetworkTimeout ||
+                if (nete.Error == Networking.Errors.NetworkTaskException.ErrorType.TaskCanceled ||
+                    nete.Error == Networking.Errors.NetworkTaskException.ErrorType.SSLTrustFailure ||
+                    nete.Error == Networking.Errors.NetworkTaskException.ErrorType.TimedOut ||
                     nete.StatusCode == HttpStatusCode.InternalServerError)
                 {
-                    return new BasicQueueTaskResponse() { Response = BasicQueueResponse.MaybeRetryAfterFix, Exception = nete, ErrorMessage = nete.Message };
+                    return new BasicQueueTaskResponse() { Response = BasicQueueResponse.Retry, Exception = nete, ErrorMessage = nete.Message };
                 }
 
-                return new BasicQueueTaskResponse() { Response = BasicQueueResponse.NoRetry, Exception = nete, ErrorMessage = nete.Message };
+                return new BasicQueueTaskResponse() { Response = BasicQueueResponse.Delete, Exception = nete, ErrorMessage = nete.Message };
             }
             catch (Exception e)
             {
                 IoCContainer.Instance.Resolve<IMobileLogger>().LogException(e);
-                return new BasicQueueTaskResponse() { Response = BasicQueueResponse.NoRetry, Exception = e, ErrorMessage = e.Message };
+                return new BasicQueueTaskResponse() { Response = BasicQueueResponse.Delete, Exception = e, ErrorMessage = e.Message };
             }
         }
     }

@@ -29,6 +29,8 @@ namespace Shared.SyncQueue
         protected override async Task<ProcessItemResult> ProcessItem(TaskType item, CancellationToken token)
         {
             var result = await _errorBridge.Execute(() => item.Process());
+#if false // No part holds UploadStatusUpdatedMessage, IBasicQueueTask.Identifiers or BasicQueueTaskResponse.FileName;
+           // nothing subscribes to the message, and nothing sets this processor's UploadCompletedHandler.
             // Status is published after every attempt, success or failure, so listeners can
             // refresh progress.
             _messageHub.Publish(new UploadStatusUpdatedMessage() { EstimateIdentifier = item.Identifiers.EstimateIdentifier ?? "NA", Identifier = item.Identifier, Type = item.GetType().Name });
@@ -39,19 +41,20 @@ namespace Shared.SyncQueue
             {
                 await UploadCompleted();
             }
+#endif
 
             if (result?.Response == BasicQueueResponse.Success)
             {
                 return ProcessItemResult.Success;
             }
 
-            if(result?.Response == BasicQueueResponse.MaybeRetryAfterFix)
+            if(result?.Response == BasicQueueResponse.Retry)
             {
-                return ProcessItemResult.RetryOperation;
+                return ProcessItemResult.RetryWithDelay;
             }
 
             // A null result also lands here and counts as a failure without retry delay.
-            return ProcessItemResult.OperationFailed;
+            return ProcessItemResult.Failed;
         }
 
         private async Task UploadCompleted()

@@ -1,5 +1,5 @@
 using System;
-using System.Data.SQLite;
+using Mono.Data.Sqlite;
 using System.IO;
 using System.Linq;
 using Shared.Conversion;
@@ -18,7 +18,7 @@ namespace Shared.SyncQueue
     public class CRUDQueuePersistor : IQueueSaver<ICRUDQueueTask>, IDisposable, IQueueLoader<ICRUDQueueTask>
     {
         private string _filePath;
-        private SQLiteConnection _db;
+        private SqliteConnection _db;
 
         /// <summary>
         /// Creates an empty database file on first use; the table itself comes from
@@ -28,8 +28,8 @@ namespace Shared.SyncQueue
         {
             _filePath = filePath;
             if (!File.Exists(_filePath))
-                SQLiteConnection.CreateFile(_filePath);
-            _db = new SQLiteConnection("Data Source=" + _filePath);
+                SqliteConnection.CreateFile(_filePath);
+            _db = new SqliteConnection("Data Source=" + _filePath);
             _db.Open();
         }
 
@@ -115,9 +115,9 @@ namespace Shared.SyncQueue
             var macroCodes = Conversions.ConvertMacrosIfNecessary(xm8State);
             if (macroCodes != null && macroCodes.Any())
             {
-                var factory2 = factory.GetFactory(CRUDQueueTaskType.PROJECT);
+                var factory2 = factory.GetFactory(CRUDQueueTaskType.Macro);
                 foreach (var queueTask in macroCodes.Select(
-                    macroCode => factory2.Make(macroCode, CRUDQueueOperation.INSERT, xm8State)).ToList())
+                    macroCode => factory2.Make(macroCode, CRUDQueueOperation.Create, xm8State)).ToList())
                 {
                     queue.Enqueue(queueTask);
                 }

@@ -26,7 +26,7 @@ namespace Shared.SyncQueue
 		public string ProfileCode { get; set; }
 
 		[JsonProperty]
-		public virtual GlobalQueueTaskType Type { get; } = GlobalQueueTaskType.CheckoutGeneric;
+		public virtual GlobalQueueTaskType Type { get; } = GlobalQueueTaskType.CheckoutProject;
 	}
 
 	public class CheckoutProjectQueueItem : CheckoutProjectQueueItemData, IGlobalQueueTask

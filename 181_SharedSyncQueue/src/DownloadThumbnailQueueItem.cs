@@ -113,20 +113,20 @@ namespace Shared.SyncQueue
 				// Failures publish a project error message and report PartialCompletion rather
 				// than Retry, so the item is not retried.
 				var msg = NetworkTaskException.GetMessageForNetworkError(ex.Error);
-				_messenger.PublishAsync(new ProjectErrorMessage(this, msg, ProjectGuid));
+				_messenger.PublishAsync(new ProjectErrorMessage(this, msg, new Ixrerio.Interface.ITables.EstimateKeyPlus(InstanceId, null, null, ProjectGuid)));
 				return new BasicQueueTaskResponse
 				{
-					Response = BasicQueueResponse.PartialCompletion,
+					Response = BasicQueueResponse.Delete,
 					Exception = ex
 				};
 			}
 			catch (Exception ex)
 			{
 				var msg = NetworkTaskException.GetMessageForNetworkError(NetworkTaskException.ErrorType.Unknown);
-				_messenger.PublishAsync(new ProjectErrorMessage(this, msg, ProjectGuid));
+				_messenger.PublishAsync(new ProjectErrorMessage(this, msg, new Ixrerio.Interface.ITables.EstimateKeyPlus(InstanceId, null, null, ProjectGuid)));
 				return new BasicQueueTaskResponse
 				{
-					Response = BasicQueueResponse.PartialCompletion,
+					Response = BasicQueueResponse.Delete,
 					Exception = ex
 				};
 			}

@@ -97,7 +97,7 @@ namespace Shared.SyncQueue
 				}
 				catch
 				{
-					response = BasicQueueResponse.PartialCompletion;
+					response = BasicQueueResponse.Delete;
 				}
 			}
 

@@ -1,5 +1,4 @@
 using Core.Data;
-using Core.Data.Models;
 using Shared.Managers;
 using Shared.SyncQueue.Global;
 using Shared.SyncQueue.Interfaces.Global;

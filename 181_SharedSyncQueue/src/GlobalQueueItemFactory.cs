@@ -6,7 +6,7 @@ using Shared.Messages;
 using Shared.Networking.Errors;
 using Shared.Project;
 using Shared.Project.Checkout;
-using Shared.SyncData.ProfileSyncTask;
+using static Shared.SyncData.ProfileSyncTask;
 using Shared.SyncQueue.Global;
 using Shared.SyncQueue.Interfaces.Global;
 using Shared.Util;

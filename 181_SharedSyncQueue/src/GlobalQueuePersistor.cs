@@ -1,5 +1,5 @@
 using System;
-using System.Data.SQLite;
+using Mono.Data.Sqlite;
 using System.IO;
 using System.Linq;
 using Shared.IoC;
@@ -19,14 +19,14 @@ namespace Shared.SyncQueue
     public class GlobalQueuePersistor : IQueueSaver<IGlobalQueueTask>, IDisposable, IQueueLoader<IGlobalQueueTask>
     {
         private readonly string _filePath;
-        private SQLiteConnection _db;
+        private SqliteConnection _db;
 
         public GlobalQueuePersistor(string filePath)
         {
             _filePath = filePath;
             if (!File.Exists(_filePath))
-                SQLiteConnection.CreateFile(_filePath);
-            _db = new SQLiteConnection("Data Source=" + _filePath);
+                SqliteConnection.CreateFile(_filePath);
+            _db = new SqliteConnection("Data Source=" + _filePath);
             _db.Open();
         }
 
@@ -92,7 +92,7 @@ namespace Shared.SyncQueue
                                     }
                                 }
                                 break;
-                            case GlobalQueueTaskType.SupplementalCheckout:
+                            case GlobalQueueTaskType.SupplementalCorrectionCheckout:
                                 {
                                     var factory = IoCContainer.Instance.Resolve<IGlobalQueueItemFactory>();
                                     var suppCourCheckoutitem =
@@ -111,7 +111,7 @@ namespace Shared.SyncQueue
                                     }
                                 }
                                 break;
-                            case GlobalQueueTaskType.DownloadThumbnails:
+                            case GlobalQueueTaskType.DownloadThumbnail:
                                 {
                                     var downloadThumbItem =
                                         Newtonsoft.Json.JsonConvert.DeserializeObject<DownloadThumbnailQueueItem>(Data);
@@ -139,7 +139,7 @@ namespace Shared.SyncQueue
 
                             // A deserialized notification task has no state, so only its
                             // identifier is taken and the factory builds a usable task.
-                            case GlobalQueueTaskType.UpdateNotification:
+                            case GlobalQueueTaskType.NotificationStatusChange:
                             {
                                 var factory = IoCContainer.Instance.Resolve<IGlobalQueueItemFactory>();
                                 var updateNotificationItem = Newtonsoft.Json.JsonConvert.DeserializeObject<UpdateNotificationsQueueItem>(Data);
@@ -153,7 +153,7 @@ namespace Shared.SyncQueue
 
                             // Test tasks are never saved by Insert, so this matches nothing here;
                             // other unmatched types are skipped.
-                            case GlobalQueueTaskType.Test:
+                            case GlobalQueueTaskType.SuperItemsDownload:
                                 break;
                         }
                     }
@@ -208,7 +208,7 @@ namespace Shared.SyncQueue
         public void Insert(IGlobalQueueTask item)
         {
             //Prevention, though the item should still be removed from the queue after processed
-            if (item.Type == GlobalQueueTaskType.Test)
+            if (item.Type == GlobalQueueTaskType.SuperItemsDownload)
             {
                 return;
             }

@@ -4,7 +4,6 @@ using Shared.ItemSearch.SuperItems;
 using Shared.IoC;
 using Shared.Logging;
 using Shared.Managers;
-using Shared.Networking.Util;
 using Shared.SyncQueue.Interfaces.Data;
 using Shared.SyncQueue.Interfaces.Global;
 using System;

@@ -46,7 +46,7 @@ namespace Shared.SyncQueue
         /// Getter-only with an initializer, so the type stays UpdateNotification whatever the
         /// stored JSON holds.
         /// </summary>
-        [JsonProperty] public GlobalQueueTaskType Type { get; } = GlobalQueueTaskType.UpdateNotification;
+        [JsonProperty] public GlobalQueueTaskType Type { get; } = GlobalQueueTaskType.NotificationStatusChange;
         private IXm8State _xm8State { get; set; }
         /// <summary>
         /// SUCCESS once the server accepts the status, POSTPONE on a non-fatal network error, FAIL
@@ -65,24 +65,24 @@ namespace Shared.SyncQueue
                     // Sends the status as it is stored locally now, not as it was when the task
                     // was queued.
                     await NetworkApi.Resolve<INotificationApi>().Execute(api => api.ChangeNotificationStatus(Identifier, notification.Status, string.Empty));
-                    return new BasicQueueTaskResponse {Response = BasicQueueResponse.SUCCESS};
+                    return new BasicQueueTaskResponse {Response = BasicQueueResponse.Success};
                 }
                 catch (NetworkTaskException e)
                 {
-                    if (e.Error == NetworkTaskException.ErrorType.NON_FATAL)
+                    if (e.Error == NetworkTaskException.ErrorType.LostInternet)
                     {
-                        return new BasicQueueTaskResponse { Response = BasicQueueResponse.POSTPONE };
+                        return new BasicQueueTaskResponse { Response = BasicQueueResponse.Postpone };
                     }
 
                     var mobileLogger = IoCContainer.Instance.Resolve<IMobileLogger>();
-                    mobileLogger.Log(MessageLevel.ERROR, MessageSensitivity.LOW, $"Something has gone wrong with the notification {notification.ID}. It has a body of {notification.Body} and it's from {notification.From}. " +
+                    mobileLogger.Log(MessageLevel.Error, MessageSensitivity.Anonymous, $"Something has gone wrong with the notification {notification.ID}. It has a body of {notification.Body} and it's from {notification.From}. " +
                         $"It was created {notification.Created}, and sent on {notification.Sent}. It is of type {notification.Type}");
                     mobileLogger.LogException(e);
-                    return new BasicQueueTaskResponse { Response = BasicQueueResponse.FAIL, Exception = e };
+                    return new BasicQueueTaskResponse { Response = BasicQueueResponse.Delete, Exception = e };
                 }
             }
             // No local record for this identifier, so there is nothing to send.
-            return new BasicQueueTaskResponse { Response = BasicQueueResponse.FAIL };
+            return new BasicQueueTaskResponse { Response = BasicQueueResponse.Delete };
         }
     }
 }

@@ -36,5 +36,8 @@ namespace Core.Sys
         /// Label item
         /// </summary>
         Label,
+
+        // Named by 157 (Ixrerio.UI.Low's TabStrip), which no version of the enum held; added at the end, no number moved.
+        CheckBox,
     }
 }

@@ -2411,6 +2411,12 @@ namespace Core.Sys
             _ele.MoveToNth(checked((int)pos));
         }
 
+        // Named by Shared.Project's photo, video and album models (as 006's XactDoc has it).
+        public void MoveBefore([NotNullAttribute] XactDoc peer)
+        {
+            _ele.MoveBefore(peer._ele);
+        }
+
         public void MoveAfter([NotNullAttribute] XactDoc peer)
         {
             _ele.MoveAfter(peer._ele);

@@ -7,7 +7,15 @@ namespace Ixrerio.Data.ProjDoc
 	{
 		RCV = 0,
 		ACV = 1,
-		BOTH = 2
+		BOTH = 2,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		All = 3,
+		Building = 4,
+		Claim = 5,
+		Each = 6,
+		Loss = 7,
+		PersonalProperty = 8,
+		Rooms = 9,
 	}
 
 }

@@ -109,7 +109,10 @@ namespace Ixrerio.Data.ProjDoc
             /// <summary>FEMA Flood: General Property / Other = 3</summary>
             GeneralProperty = 3,
             /// <summary>FEMA Flood: Replacement Cost Building And Contents = 4</summary>
-            RCBAP = 4
+            RCBAP = 4,
+            // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+            Condominium = 5,
+            General = 6,
         }
 
         public CovLossInfoDoc() : base( TAG_NAME ) { }

@@ -50,5 +50,8 @@ namespace Ixrerio.Data.ProjDoc
         // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
         WasteAdded = 32,
         AutoCodeUpgrade = 33,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        EstimateEffectsLabnor = 34,
+        LumpSum = 35,
     }
 }

@@ -6,6 +6,8 @@ namespace Ixrerio.Data.ProjDoc
 	public enum LANNERALocationType
 	{
 		Residential = 0,
-		Commercial = 1
+		Commercial = 1,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		Work = 2,
     }
 }

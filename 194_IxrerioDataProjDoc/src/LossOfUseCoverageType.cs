@@ -10,6 +10,8 @@ namespace Ixrerio.Data.ProjDoc
 	{
 		ALE,
 		FairRental,
-		CivilAuthority
+		CivilAuthority,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		RentalIncome = 3,
     }
 }

@@ -30,5 +30,10 @@ namespace Ixrerio.Data.ProjDoc
         RCBPaidItems,
         RCBPendGrouped,
         RCBPendUnGrouped,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Adjusted_ACV = 24,
+        Adjusted_Replacement_Cost = 25,
+        Savings_Recovered = 26,
+        TotalPayments = 27,
     }
 }

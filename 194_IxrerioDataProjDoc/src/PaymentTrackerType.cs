@@ -11,6 +11,8 @@ namespace Ixrerio.Data.ProjDoc
 		None = 2,
 		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
 		RealTime = 3,
-		MainScope = 4
+		MainScope = 4,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		IsMA = 5,
     }
 }

@@ -741,6 +741,14 @@ namespace Ixrerio.Data.ProjDoc
             get { return AsgnCode.Length > 0; }
         }
 
+        // Named by Shared.Project's models (145/260): a project split off from another (a pricing task) names that
+        // project in OrigProjectGUID, as 172's PricingTaskManager hands it to the completion request as its parent.
+        public bool HasParent
+        {
+            [SchemaMethod(ExcludeFromSchema = true)]
+            get { return !string.IsNullOrEmpty(OrigProjectGUID); }
+        }
+
         public bool IsFieldAsgn
         {
             [SchemaMethod(ExcludeFromSchema = true)]

@@ -19,6 +19,16 @@ namespace Ixrerio.Data.ProjDoc
 		LIN,
 		LINItem,
 		LINCat,
-		LINRoom
+		LINRoom,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		ItemsProcessed = 15,
+		ItemsResultPotentialOverwrite = 16,
+		ItemsResultPotentialUnderwrite = 17,
+		ItemsResultSupplementNeeded = 18,
+		ItemsResultTotalACV = 19,
+		ItemsResultTotalDepreciation = 20,
+		ItemsResultTotalRCV = 21,
+		QualityReviewApproverAuthorRevisionsMade = 22,
+		QualityReviewTextResult = 23,
 	}
 }

@@ -25,6 +25,11 @@ namespace Ixrerio.Data.ProjDoc
 		Trapezoid = 13,
 		Tray = 14,
 		Triangle = 15,
-		LShaped = 16
+		LShaped = 16,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		Gabled = 17,
+		GabledWindow = 18,
+		LSlopedCeiling = 19,
+		NoDormer = 20,
     }
 }

@@ -31,5 +31,21 @@ namespace Ixrerio.Busi.ProjAccum
         ContSupplyAddonsBase,
         NonContSupplyAddonsBase,
         Material,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        GrandTotalTax = 24,
+        LaborAdditionalTax = 25,
+        LaborAllowanceTax = 26,
+        LaborMinimumNonTax = 27,
+        LaborTax = 28,
+        MaterialAllowanceNonTax = 29,
+        MaterialTax = 30,
+        MinimumClaceNonTask = 31,
+        NumMinimumClaceNonTask = 32,
+        OtherCatAllowanceNonTax = 33,
+        OtherCatTax = 34,
+        OverheadNonTax = 35,
+        ProfitNonTax = 36,
+        RoofsNonTax = 37,
+        RoofsTax = 38,
     }
 }

@@ -20,6 +20,9 @@ namespace Ixrerio.Busi.ProjAccum
             All    = 0,
             OP     = 1,
             NonOP  = 2,
+            // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+            Labor = 3,
+            Service = 4,
         }
 
         public OPBreakdown()

@@ -39,5 +39,13 @@ namespace Ixrerio.Busi.ProjAccum
         IgnoreSalesTaxFees = 0x8000,
         IgnoreOverPriced = 0x10000,
         NonReportable = 0x20000,
+        // Named by 025 (ProjComparisonAB leaves bid item names, descriptions and bucket names out of the compared amounts), which no version of the enum held; added at the end, no number moved; read by no accumulation either.
+        BidItemNames = 0x40000,
+        BidItemDescriptions = 0x80000,
+        BucketNames = 0x100000,
+        // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+        Contingencies = 0x200000,
+        LossRecap = 0x400000,
+        Paid = 0x800000,
     }
 }

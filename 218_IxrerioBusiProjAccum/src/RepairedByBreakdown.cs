@@ -21,7 +21,10 @@ namespace Ixrerio.Busi.ProjAccum
         {
             All,
             Contractor,
-            Homeowner
+            Homeowner,
+            // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+            No = 3,
+            Yes = 4,
         }
 
         public RepairedByBreakdown()

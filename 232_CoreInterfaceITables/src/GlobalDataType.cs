@@ -48,6 +48,9 @@ namespace Core.Interface.ITables
 		/// </summary>
 		SignatureDocument
 		, NFIPSchedules
-		, WhatsNewFeatures
+		, WhatsNewFeatures,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		GdQrRules = 35,
+		Signature = 36,
 	}
 }

@@ -37,7 +37,7 @@ namespace Shared.Forms
 				// whole list to save.
 				return _estData.EstimateDoc.Images.Items.Where(doc => doc.FilterID == FolderId)
 					.Cast<ProjImageDoc>()
-					.Select(doc => doc.GetImageFile(CreateAttachmentOptions.None)).ToList();
+					.Select(doc => doc.GetImageFile(false)).ToList();
 			}
 			set
 			{

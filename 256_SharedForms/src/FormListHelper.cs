@@ -11,6 +11,7 @@ using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.Forms;
+using Ixrerio.Interface.ITables;
 using VALDANOR.Forms.Busi;
 
 namespace Shared.Forms {
@@ -33,7 +34,10 @@ namespace Shared.Forms {
 
             // Form data must be initialized with the action handler before any listing or loading,
             // since every method below reads FormsData.
+#if false // Shared's FormActionUtil, the handler that queues form actions, is out of Shared.dll (the built queue
+          // task builder has no form-action task); without a handler FormsData drops the actions.
             estData.InitializeFormsData(formAction => FormActionUtil.HandleFormAction(formAction, estData));
+#endif
         }
 
         public IEnumerable<IAddedFormSelectionItem> GetAddedForms() {

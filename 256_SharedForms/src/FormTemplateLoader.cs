@@ -11,7 +11,7 @@ using System.Linq;
 using Core.Sys;
 using Core.Sys.Extensions;
 using Jalterel.Core.Project.Forms;
-using static Shared.Logging.AnalyticsStrings;
+using Shared.Logging.AnalyticsStrings;
 using Claims.Services.FormBuilder.Data;
 using Shared.Networking.Api;
 using Shared.Interfaces;
@@ -81,7 +81,7 @@ namespace Shared.Forms
                     var networkConnectionState = FactoryManager.NetworkConnectionStateFactory.Create();
                     // The cache is cleared only when a re-download is needed and a data connection
                     // exists. Wiping it offline would lose templates that can't be fetched again.
-                    if(!NeedToRedownloadTemplates || networkConnectionState.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NoDataConnection)
+                    if(!NeedToRedownloadTemplates || networkConnectionState.HasDataConnection == NetworkConnectionStateBase.ConnectionFailure.NoInternet)
                         return;
                     
                     var profileCodes = _templatesDAO.GetDistinctProfileCodes();

@@ -50,9 +50,12 @@ namespace Shared.Forms {
             _xmlData = xmlData;
             _data = estData.FormsData;
 
+#if false // Shared's FormActionUtil, the handler that queues form actions, is out of Shared.dll (the built queue
+          // task builder has no form-action task); without a handler FormsData drops the actions.
             estData.InitializeFormsData(formAction => FormActionUtil.HandleFormAction(formAction, estData));
+#endif
 
-            _isFemaFlood = _estData.EstimateDoc.Info.IsFemaFlood();
+            _isFemaFlood = _estData.EstimateDoc.Info.IsFemaFlood;
         }
 
         public void CreatePreliminaryGroupingDocIfNeeded() {

@@ -27,7 +27,10 @@ namespace Shared.Forms
 
             // Forms data is initialized here so every helper instance has it ready before any
             // response update runs.
+#if false // Shared's FormActionUtil, the handler that queues form actions, is out of Shared.dll (the built queue
+          // task builder has no form-action task); without a handler FormsData drops the actions.
             estData.InitializeFormsData(formAction => FormActionUtil.HandleFormAction(formAction, estData));
+#endif
         }
 
         public void UpdateFormResponsesToMatchImageDocs(string filterId)
@@ -89,7 +92,7 @@ namespace Shared.Forms
                     var index = 0;
                     foreach (var imageDoc in projectImagedocs[question.ImageFolderId])
                     {
-                        question.AddNewAnswer(index++).Image = imageDoc.GetImageFile();
+                        question.AddNewAnswer(index++).Image = imageDoc.GetImageFile(false);
                     }
                 }
 
@@ -106,7 +109,7 @@ namespace Shared.Forms
             // touched only the preliminary count leaves it as it was.
             if (affectedXmlQuestions.Any())
             {
-                _estData.EstimateDoc.FormsInfo.XmlText = _xmlData.XDocument.ToString();
+                _estData.EstimateDoc.CustomFormsInfo.XmlText = _xmlData.XDocument.ToString();
             }
         }
 
@@ -124,7 +127,7 @@ namespace Shared.Forms
         {
             var docs = _estData.EstimateDoc.Images.Items.Cast<Data_ProjImageDoc>().ToList();
             var docsWithOldFilterId = docs.Where(doc => doc.FilterID == filterId);
-            var docsWithXssNameToAdd = docs.Where(doc => includedXssNames.Contains(doc.GetImageFile())).ToList();
+            var docsWithXssNameToAdd = docs.Where(doc => includedXssNames.Contains(doc.GetImageFile(false))).ToList();
 
             var existingIdsToBeReplaced = docsWithXssNameToAdd.Select(doc => doc.FilterID).Where(id => !string.IsNullOrEmpty(id)).Concat(new[] { filterId }).ToHashSet();
 

@@ -65,9 +65,9 @@ namespace Shared.Forms
         {
             if (groupToDuplicate is null || !Duplicatable) { return null; }
 
-            // The instance is created with addToCollection false, so only GroupInstances gains the
-            // copy here. The insertion puts it right after its source.
-            var duplicateGroup = new GroupModel(_group.CreateInstance(addToCollection: false), this, _estData);
+            // The form group adds the new instance at its end (VALDANOR's CreateInstance has no
+            // addToCollection); here GroupInstances gets it right after its source.
+            var duplicateGroup = new GroupModel(_group.CreateInstance(), this, _estData);
             int existingGroupIndex = GroupInstances.IndexOf(groupToDuplicate);
             GroupInstances.Insert(existingGroupIndex + 1, duplicateGroup);
 

@@ -12,6 +12,7 @@ using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
+using AuditType = Ixrerio.Data.ProjDoc.AuditType;
 
 namespace Shared.Project
 {

@@ -41,22 +41,22 @@ namespace Shared.Project
 
         public bool IsOnsiteInspectionAnswered
         {
-            get { return _admDoc.IsOnsite.HasValue; }
+            get { return _admDoc.OnsiteAnswered; }
         }
 
         public bool IsEstimatedOnsiteAnswered
         {
-            get { return _admDoc.EstimatedOnsite.HasValue; }
+            get { return _admDoc.EstimatedOnsiteAnswered; }
         }
 
         public bool IsPrintedOnsiteAnswered
         {
-            get { return _admDoc.IsPrintedOnsite.HasValue; }
+            get { return _admDoc.PrintOnsiteAnswered; }
         }
 
         public bool IsOnsitePaymentAnswered
         {
-            get { return _admDoc.IsOnsitePayment.HasValue; }
+            get { return _admDoc.OnsitePaymentAnswered; }
         }
 
         public bool IsOnsiteInspectionEnabled { get; private set; }
@@ -67,17 +67,17 @@ namespace Shared.Project
 
         public List<DateIdent> AvailableDateTypes => _availableDateTypes;
 
-		public bool IsInspectionPerformedVisible => _xm8Operations.IsAvailable(AvailableEnum.DasProjInfoInspectionPerformed);
-		public bool IsOnsiteInspectionVisible => _xm8Operations.IsAvailable(AvailableEnum.DasProjInfoIsOnsite);
-		public bool IsEstimatedOnsiteVisible => _xm8Operations.IsAvailable(AvailableEnum.DasProjInfoEstimatedOnsite);
+		public bool IsInspectionPerformedVisible => _xm8Operations.IsAvailable(AvailableEnum.InspectionNotPerformedCB);
+		public bool IsOnsiteInspectionVisible => _xm8Operations.IsAvailable(AvailableEnum.OnsiteCheckbox);
+		public bool IsEstimatedOnsiteVisible => _xm8Operations.IsAvailable(AvailableEnum.EstimatedOnsiteCheckbox);
 		/// <summary>
 		/// Printed on-site and on-site payment have no switch of their own and follow the on-site
 		/// inspection switch.
 		/// </summary>
 		public bool IsPrintedOnsiteVisible => this.IsOnsiteInspectionVisible;
 		public bool IsOnsitePaymentVisible => this.IsOnsiteInspectionVisible;
-		public bool IsJobContractedAvailable => _xm8Operations.IsAvailable(AvailableEnum.DatesJobContracted);
-		public bool IsDateReceivedAvailable => _xm8Operations.IsAvailable(AvailableEnum.DatesDateReceived);
+		public bool IsJobContractedAvailable => _xm8Operations.IsAvailable(AvailableEnum.DateJobContracted);
+		public bool IsDateReceivedAvailable => _xm8Operations.IsAvailable(AvailableEnum.DateReceived);
 
 
         public bool IsInspectionPerformed
@@ -89,13 +89,13 @@ namespace Shared.Project
         
         public bool IsOnsiteInspection
         {
-            get => _admDoc.IsOnsite ?? false;
+            get => _admDoc.IsOnsite;
             set => _admDoc.IsOnsite = value;
         }
 
         public bool IsEstimatedOnsite
         {
-            get => _admDoc.EstimatedOnsite ?? false;
+            get => _admDoc.EstimatedOnsite;
             set
             {
                 // Writes the value when it is still unanswered, even if it equals the false
@@ -109,7 +109,7 @@ namespace Shared.Project
 
         public bool IsOnsitePayment
         {
-            get => _admDoc.IsOnsitePayment ?? false;
+            get => _admDoc.IsOnsitePayment;
             set
             {
                 if (!IsOnsitePaymentAnswered || _admDoc.IsOnsitePayment != value)
@@ -121,7 +121,7 @@ namespace Shared.Project
 
         public bool IsPrintedOnsite
         {
-            get => _admDoc.IsPrintedOnsite ?? false;
+            get => _admDoc.IsPrintedOnsite;
             set
             {
                 if (!IsPrintedOnsiteAnswered || _admDoc.IsPrintedOnsite != value)
@@ -147,8 +147,8 @@ namespace Shared.Project
                     return false;
                 }
 
-                if (_projInfoDoc.IsAsgn() &&
-                    !_xm8Operations.IsAvailable(AvailableEnum.ProjInfoDateOfLoss) &&
+                if (_projInfoDoc.IsAsgn &&
+                    !_xm8Operations.IsAvailable(AvailableEnum.DateOfLoss) &&
                     _xm8Operations.IsAvailable(AvailableEnum.DatesEnteredLabor) &&
                     !_admDoc.DateOfLoss.IsEmpty)
                 {
@@ -173,8 +173,8 @@ namespace Shared.Project
 					return false;
 				}
 
-				if (_projInfoDoc.IsAsgn() &&
-				    !_xm8Operations.IsAvailable(AvailableEnum.ProjInfoDateReceived) &&
+				if (_projInfoDoc.IsAsgn &&
+				    !_xm8Operations.IsAvailable(AvailableEnum.DateReceived) &&
 				    (_xm8Operations.IsAvailable(AvailableEnum.DatesEarliestOutstanding) ||
 				     !_admDoc.DateReceived.IsEmpty))
 				{
@@ -267,9 +267,11 @@ namespace Shared.Project
                 bool readOnly = false;
                 switch (dateIdent.Type)
                 {
+#if false // No version of the date types or AdmDoc holds an appointment date.
                     case DateType.Appointment:
                         readOnly = true;
                         break;
+#endif
                     case DateType.DateOfLoss:
                         readOnly = !DateOfLossModifiable;
                         break;
@@ -303,13 +305,13 @@ namespace Shared.Project
         {
             if (timeZoneMatters)
             {
-                return new XWDateTime(dateTime.ToUniversalTime(), SaveFormat.SaveTimeWithZone);
+                return new XWDateTime(dateTime.ToUniversalTime(), SaveFormat.TimeZone);
             }
             if (timeMatters)
             {
-                return new XWDateTime(dateTime, SaveFormat.SaveTime);
+                return new XWDateTime(dateTime, SaveFormat.DateTime);
             }
-            return new XWDateTime(dateTime, SaveFormat.DoNotSaveTime);
+            return new XWDateTime(dateTime, SaveFormat.Date);
         }
 
         public static string GetDateTextForDisplay(XWDateTime dateTime, bool showYear = true)
@@ -338,8 +340,8 @@ namespace Shared.Project
         {
             // An assignment, a field assignment, or the XCORESTX assignment code all count as
             // field damage assessment for choosing the date list.
-            bool isFieldDamageAssessment = _projInfoDoc.IsAsgn() ||
-                                           _projInfoDoc.IsFieldAsgn() ||
+            bool isFieldDamageAssessment = _projInfoDoc.IsAsgn ||
+                                           _projInfoDoc.IsFieldAsgn ||
                                            _projInfoDoc.AsgnCode == "XCORESTX";
 
             _availableDateTypes = _xm8Operations.GetAvailableDateIdents(isFieldDamageAssessment);
@@ -678,9 +680,11 @@ namespace Shared.Project
 
             switch (type)
             {
+#if false // No version of the date types or AdmDoc holds an appointment date.
                 case DateType.Appointment:
                     date = _admDoc.DateAppointment;
                     break;
+#endif
                 case DateType.DateContacted:
                     date = _admDoc.DateContacted;
                     break;
@@ -719,10 +723,12 @@ namespace Shared.Project
             return date;
         }
 
+#if false // The built AdmDoc holds no appointment status; only the Android app (275) would ask.
         public AppointmentStatusEnum GetAppointmentStatus()
         {
             return _admDoc.AppointmentStatus;
         }
+#endif
 
 		public void SetupDateTypesAndDependencies()
 		{

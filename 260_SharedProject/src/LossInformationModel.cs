@@ -11,6 +11,7 @@ namespace Shared.Project
     using System.Collections.Generic;
     using System.Linq;
     using Jalterel.Core.Project;
+    using DenialEnum = Ixrerio.Data.ProjDoc.DenialEnum;
     using Jalterel.Core.Project.Extensions.ProjDoc;
     using Jalterel.Core.Project.ProjDoc;
     using Ixrerio.Busi;

@@ -12,6 +12,11 @@ using Ixrerio.Interface.ITables;
 using System;
 using System.Threading.Tasks;
 using Sketch.Interface;
+using IWindowHandle = Core.Sys.IWindowHandle;
+using ABSymbolTree3Doc = Core.Sys.ABSymbolTree3Doc;
+using LabelFilters = Core.Data.LabelFilters;
+using Tag = Core.Data.Tag;
+using EstimateDoc = Ixrerio.Data.ProjDoc.EstimateDoc;
 
 namespace Shared.Project
 {
@@ -238,7 +243,7 @@ namespace Shared.Project
                 if (estDta.SketchHost.Workspace != null)
                 {
                     estDta.SketchHost.Workspace.ClientModifiedSketch();
-                    estDta.SketchDocument.SetFeatureFlag((uint)FeatureFlagEnum.ExplicitTie, false);
+                    estDta.SketchDocument.SetFeatureFlag(Sketch.CoreEnumerations.FeatureFlags.ExplicitTie, false);
                 }
 
                 // The handler is copied to a local so that an unsubscribe between the check and
@@ -247,7 +252,7 @@ namespace Shared.Project
                 if (handler != null)
                 {
                     EstUICommunicateEventArgs args =
-                        new EstUICommunicateEventArgs(CommunicateMessage.REFRESH_ALL, null);
+                        new EstUICommunicateEventArgs(CommunicateMessage.RefreshAll, null);
                     handler(this, args);
                 }
 
@@ -268,11 +273,11 @@ namespace Shared.Project
             return false;
         }
 
-        public void EDCommNewPricelistSelected(PriceListKeyObject plKeyObj)
+        public void EDCommNewPricelistSelected(string plCode)
         {
         }
 
-        public void EDCommNewChkPntPriceListSelected(PriceListKeyObject chkPntPLKeyObj)
+        public void EDCommNewChkPntPriceListSelected(string plCode)
         {
         }
 
@@ -309,6 +314,84 @@ namespace Shared.Project
             if (_edpl == null)
                 return null;
             return _edpl.PL;
+        }
+
+        // The members below are those of the desktop CSEstUIExchange and IEwd2Communicate that this
+        // exchange did not declare; like most callbacks here they do nothing.
+        public void Refresh(CommunicateMessage flags)
+        {
+        }
+
+        public void Refresh(CommunicateMessage flags, object[] parameters)
+        {
+        }
+
+        public void EDCommGroupingCodesSLAsync(object parent, GroupingElement element, bool showType, Action<GroupingElement> onComplete)
+        {
+        }
+
+        public void EDCommSketchVirtualKey(uint key, uint count, uint parms)
+        {
+        }
+
+        public void EDCommRefreshAllFromUndo()
+        {
+        }
+
+        public void EDCommRefreshDates()
+        {
+        }
+
+        public void EDCommSetLinInsertionPos(int itemID, int grpID)
+        {
+        }
+
+        public void EDCommSetSumInsertionPos(int sumID)
+        {
+        }
+
+        public void EDCommLinListReordered()
+        {
+        }
+
+        public void EDCommSaveMacro(int grpID, Core.Sys.IDRefList itemIDs, LabelFilters filterType)
+        {
+        }
+
+        public void EDCommRetrieveMacro(int grpID, int prevID)
+        {
+        }
+
+        public void EDCommRunMacros(int grpID, int prevID, List<string> macros)
+        {
+        }
+
+        public void EDCommSavePageData()
+        {
+        }
+
+        public void ShowSollaTro()
+        {
+        }
+
+        public IPriceList GetCurrentPriceList(bool loadSharedDefault)
+        {
+            return GetCurrentPriceList();
+        }
+
+        public bool GetTransferCatDoc(string catCode, TransferCategoryDoc trCatDoc)
+        {
+            return false;
+        }
+
+        // No view filter: every item is in view.
+        public bool IsItemInViewFilter(TransferItemDoc trItem)
+        {
+            return true;
+        }
+
+        public void RefreshViewFilter()
+        {
         }
 
         #endregion

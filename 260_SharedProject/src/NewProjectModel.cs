@@ -26,7 +26,7 @@ namespace Shared.Project
 		/// The project-type choice is shown only where the state reports PROJECT_NEW_NBSDESIGN as
 		/// available.
 		/// </summary>
-		public bool ShouldShowProjectType => _xm8State.IsAvailable(AvailableEnum.PROJECT_NEW_NBSDESIGN);
+		public bool ShouldShowProjectType => _xm8EstimateOperations.IsAvailable(AvailableEnum.PROJECT_NEW_NBSDESIGN);
 
 		public bool ShouldShowNewProjectScreen
 		{
@@ -60,11 +60,13 @@ namespace Shared.Project
 			return _xm8EstimateOperations.GetMaskForProfile(profileCode);
 		}
 
+#if false // TypeOfLossModel takes Jalterel.Core.Pricelist's ITranslator, which the state's translator is not; only the Android app (275) calls it.
 		public List<LossTypeData> GetTypesOfLossForProfile(string profileCode)
 		{
 			var xm8Profile = _xm8State.GetXm8TablesForProfile(profileCode).ProfileData;
 			var model = new TypeOfLossModel(xm8Profile, _xm8State.Translator);
 			return model.TypeOfLossList;
 		}
+#endif
 	}
 }

@@ -8,9 +8,9 @@ namespace Shared.Project
 	{
 		public const double OverheadMaxValue = 100.0;
 		public const double ProfitMaxValue = 100.0;
-		IPrmDoc _prm;
+		Ixrerio.Data.ProjDoc.PrmDoc _prm;
 		IXm8EstimateOperations _estimateOperations;
-		public OverheadAndProfitModel(IPrmDoc prm, IXm8EstimateOperations estimateOperations)
+		public OverheadAndProfitModel(Ixrerio.Data.ProjDoc.PrmDoc prm, IXm8EstimateOperations estimateOperations)
 		{
 			_prm = prm;
 			_estimateOperations = estimateOperations;
@@ -58,7 +58,7 @@ namespace Shared.Project
 		{
 			get
 			{
-				return _estimateOperations.IsAvailable(AvailableEnum.PROJECT_SHOW_OVERHEAD_AND_PROFIT);
+				return _estimateOperations.IsAvailable(AvailableEnum.OverheadAndProfit);
 			}
 		}
 	}

@@ -70,7 +70,7 @@ namespace Shared.Project
         {
             // While an import of this project runs, thumbnails are left alone and the call reports
             // success.
-            if (ProjectsInProgress.IsInProgress(SelectedListTypeIndex.VisibleList, _estKey, ProjectsInProgress.ProjectActionTypeEnum.Import))
+            if (ProjectsInProgress.IsInProgress(SelectedListTypeIndex.LocalList, _estKey, ProjectsInProgress.ProjectActionTypeEnum.DownloadEstimateVideoThumbnails))
             {
                 return true;
             }
@@ -88,7 +88,7 @@ namespace Shared.Project
 
             // Marking the project in progress here, after the empty check, means a run with
             // nothing to fetch never adds an entry that would need removing.
-            ProjectsInProgress.Add(SelectedListTypeIndex.VisibleList, _estKey, ProjectsInProgress.ProjectActionTypeEnum.ImportVideosThumbnails);
+            ProjectsInProgress.Add(SelectedListTypeIndex.LocalList, _estKey, ProjectsInProgress.ProjectActionTypeEnum.DownloadEstimateVideoThumbnails);
 
             // Subscribers learn which thumbnails are coming before any download starts, so they
             // can show placeholders for each DelimitedIds value.
@@ -106,7 +106,7 @@ namespace Shared.Project
                 }
             }
 
-            ProjectsInProgress.Remove(SelectedListTypeIndex.VisibleList, _estKey, ProjectsInProgress.ProjectActionTypeEnum.ImportVideosThumbnails);
+            ProjectsInProgress.Remove(SelectedListTypeIndex.LocalList, _estKey, ProjectsInProgress.ProjectActionTypeEnum.DownloadEstimateVideoThumbnails);
             return true;
         }
 

@@ -15,7 +15,7 @@ using Shared.Project;
 using Shared.Project.Personnel;
 using Xm8Operations;
 using Shared.Util;
-using Ixrerio.Busi.ProjMasterInspectDataNew;
+using static Ixrerio.Busi.ProjMasterInspectDataNew;
 using Shared.Models;
 using Ixrerio.Busi.EDPL;
 using Shared.Res;

@@ -13,7 +13,7 @@ using Shared.Project;
 using Shared.Project.Personnel;
 using Xm8Operations;
 using Shared.Util;
-using Ixrerio.Busi.ProjMasterInspectDataNew;
+using static Ixrerio.Busi.ProjMasterInspectDataNew;
 using Shared.Models;
 using Ixrerio.Busi.EDPL;
 using Shared.Res;
@@ -41,17 +41,25 @@ namespace Shared.Project
 
         public OverheadAndProfitModel OverheadAndProfitModel { get; private set; }
 
+#if false // LossInformationModel stays out (the Android app's loss information page, written against loss settings and doc members no version holds).
         public LossInformationModel LossInfoModel { get; private set; }
+#endif
 
         public ScopeTypeModel ScopeModel { get; private set; }
 
+#if false // PersonnelModel stays out (the Android app's personnel page, written against contact members and classes no version holds).
         public PersonnelModel PersonnelModel { get; private set; }
+#endif
 
         public PricingModel PricingModel { get; private set; }
 
         public AddOnsModel AddOnsModel { get; private set; }
 
+#if false
+        // Only the Android app (275) reads it and nothing sets it; Shared's ClaimStatusModel stays out of the built
+        // Shared (written against another ProjInfoDoc and EstData).
         public ClaimStatusModel ClaimStatusModel { get; private set; }
+#endif
 
         public int NumberOfItemsThatNeedAttention
         {
@@ -91,7 +99,7 @@ namespace Shared.Project
         {
             get
             {
-                return _edpl.ED.Xm8State.IsAvailable(AvailableEnum.SHOW_CONSTR_DESIGN_MGMT);
+                return new Shared.Xm8Operations.Xm8EstimateOperations(_edpl.ED.Xm8State).IsAvailable(AvailableEnum.ConstructionDesignManagement);
             }
         }
 
@@ -99,7 +107,7 @@ namespace Shared.Project
         {
             get
             {
-                return _edpl.ED.Xm8State.IsAvailable(AvailableEnum.CAPTURE_LOCATION);
+                return new Shared.Xm8Operations.Xm8EstimateOperations(_edpl.ED.Xm8State).IsAvailable(AvailableEnum.CAPTURE_LOCATION);
             }
         }
 
@@ -107,7 +115,7 @@ namespace Shared.Project
         {
             get
             {
-                return _edpl.ED.Xm8State.IsAvailable(AvailableEnum.CAPTURE_LOCATION_REQUIRED);
+                return new Shared.Xm8Operations.Xm8EstimateOperations(_edpl.ED.Xm8State).IsAvailable(AvailableEnum.CAPTURE_LOCATION_REQUIRED);
             }
         }
 

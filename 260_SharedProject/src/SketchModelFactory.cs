@@ -12,21 +12,17 @@ using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.Transfer;
 using Shared.Caching;
 using Core.Sys.XactDocs;
-using Shared.ItemSearch.Data;
 using Ixrerio.Data.ProjDoc;
 using Sketch.CoreEnumerations;
 
 using Xm8Operations;
-using Sketch.Busi.Helper;
 using Sketch.Busi.Data;
 using Sketch.UI.Logic;
 using Sketch.CoreInterface;
 using Sketch.Interface;
 using Shared.Project.SketchDimensioning;
-using Sketch.Utils.Interfaces;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Forms;
-using Ixrerio.Interface.IFormSearch;
 using Shared.Project.SketchProperties;
 using Ixrerio.Busi.Search;
 using Ixrerio.Busi.PL;
@@ -50,6 +46,7 @@ namespace Shared.Project
             _controller = controller;
         }
 
+#if false // The dimensioning model stays out of the build (see Shared.Project.csproj).
         /// <summary>
         /// Each call creates a new AddGroupHelper, so dimensioning models do not share helper
         /// state; null grouping values are passed through as given.
@@ -59,12 +56,15 @@ namespace Shared.Project
             var addGroupHelper = new AddGroupHelper(_controller, _estData);
             return new SketchDimensioningModel(_sketchOps, addGroupHelper, groupingName, groupingTypeProperty);
         }
+#endif
 
+#if false // The properties model stays out of the build (see Shared.Project.csproj).
         public SketchPropertiesModel CreatbrimeRelPropertiesModel()
         {
             // The properties model needs only the sketch operations, not the estimate data or
             // controller.
             return new SketchPropertiesModel(_sketchOps);
         }
+#endif
     }
 }

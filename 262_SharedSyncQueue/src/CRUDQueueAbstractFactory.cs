@@ -1,11 +1,13 @@
 using System;
 using Core.Interface.ITables;
+#if false // the CRUD item families do not build (see Shared.SyncQueue.csproj)
 using Shared.SyncQueue.CRUD.CompanyHeaderItems;
 using Shared.SyncQueue.CRUD.GroupCodeItems;
 using Shared.SyncQueue.CRUD.ModelStatementItems;
 using Shared.SyncQueue.CRUD.PriceListFilterItems;
 using Shared.SyncQueue.CRUD.ProfileListItems;
 using Shared.SyncQueue.CRUD.UserProfileDataItems;
+#endif
 using Shared.SyncQueue.Interfaces.CRUD;
 
 namespace Shared.SyncQueue
@@ -23,36 +25,38 @@ namespace Shared.SyncQueue
         {
             switch (type)
             {
-                case CRUDQueueTaskType.MACRO:
+#if false // no factory of the CRUD item families builds: their Shared table operations are left out (see Shared.SyncQueue.csproj)
+                case CRUDQueueTaskType.Macro:
                     return new MacroQueueItemFactory();
-                case CRUDQueueTaskType.COMPANY_HEADER:
+                case CRUDQueueTaskType.CompanyHeader:
                     return new CompanyHeaderQueueItemFactory();
-                case CRUDQueueTaskType.STATEMENT:
+                case CRUDQueueTaskType.ModelStatement:
                     return new ModelStatementQueueItemFactory();
-                case CRUDQueueTaskType.COMPANY:
+                case CRUDQueueTaskType.Company:
                     return new CompanyQueueItemFactory();
-                case CRUDQueueTaskType.CONTACT:
+                case CRUDQueueTaskType.Contact:
                     return new ContactQueueItemFactory();
-				case CRUDQueueTaskType.USERPROFILE:
+				case CRUDQueueTaskType.UserProfileData:
                     return new UserProfileDataQueueItemFactory();
-                case CRUDQueueTaskType.PRICE_LIST_FILTER:
+                case CRUDQueueTaskType.PriceListFilter:
                     return new PriceListFilterQueueItemFactory();
-                case CRUDQueueTaskType.USER_DATA:
+                case CRUDQueueTaskType.UserData:
                     return new UserDataQueueItemFactory();
-                case CRUDQueueTaskType.INSTANCE_DATA:
+                case CRUDQueueTaskType.InstanceData:
                     return new InstanceDataQueueItemFactory();
-                case CRUDQueueTaskType.PROFILE_LIST:
+                case CRUDQueueTaskType.ProfileList:
                     return new ProfileListQueueItemFactory();
-                case CRUDQueueTaskType.GROUP_CODE:
+                case CRUDQueueTaskType.GroupCode:
                     return new GroupCodeQueueItemFactory();
-                case CRUDQueueTaskType.PROCESS_ACTIVITY:
+                case CRUDQueueTaskType.ProcessActivity:
                     return new ProcessActivityQueueItemFactory();
-                case CRUDQueueTaskType.PROCESS:
+                case CRUDQueueTaskType.Process:
                     return new ProcessQueueItemFactory();
-                case CRUDQueueTaskType.SKETCH_TEMPLATE:
+                case CRUDQueueTaskType.SketchTemplate:
                     return new SketchTemplateQueueItemFactory();
-                case CRUDQueueTaskType.PROFILE:
+                case CRUDQueueTaskType.ProfileData:
                     return new ProfileDataQueueItemFactory(); 
+#endif
                 // A task type without a case fails loudly here instead of yielding null, so an
                 // unmapped type is caught the first time it is enqueued.
                 default:

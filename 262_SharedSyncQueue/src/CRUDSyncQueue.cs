@@ -80,11 +80,9 @@ namespace Shared.SyncQueue
             var itemsToExamine = _queueItems.ToList();
             itemsToExamine.Remove(item);
 
-            // Items currently being processed count as well, so a create is held back while an
-            // update or delete for the same identifier is in flight.
-            var processingAny = _queueItemProcessingStates
-                .Select((itemProcessing) => itemProcessing.QueueItem)
-                .Any((itemProcessing) => DoesItemConflict(itemProcessing, item));
+            // The item being processed counts as well (this queue processes one at a time), so a
+            // create is held back while an update or delete for the same identifier is in flight.
+            var processingAny = CurrentItem != null && DoesItemConflict(CurrentItem, item);
 
             return !processingAny && !itemsToExamine.Any((x) => DoesItemConflict(x, item));
         }

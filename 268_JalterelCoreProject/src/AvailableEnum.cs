@@ -709,7 +709,38 @@ namespace Jalterel.Core.Project {
 			// Features that Jalterel.Core.Report asks about; added after the last member so that no value moves.
 			AvailPhExtInDocInps,
 			MultipleContractors,
-			PmtTrakkerPrintDeferredOverridesUnapprovedItems
+			PmtTrakkerPrintDeferredOverridesUnapprovedItems,
+
+			// Named by 145 and 260 (Shared.Project), which no version of the enum held; added at the end, no number moved.
+			Add_Ons,
+			ApplyOandPDepAvail,
+			ApplyOandPDepDflt,
+			CAPTURE_LOCATION,
+			CAPTURE_LOCATION_REQUIRED,
+			CheckBox_CumulativeOHandP_Available,
+			CheckBox_CumulativeOHandP_Editable,
+			CheckBox_DistributeMktCd_Editable,
+			ContactEmail,
+			DateOfLossTime,
+			DateOfLossTimeRequired,
+			DateReceivedTime,
+			DateReceivedTimeRequired,
+			DatesEarliestOutstanding,
+			DatesEnteredLabor,
+			DepGroups,
+			DeprIgnoreMinimum,
+			DeprPercMaxAvail,
+			FeatureRepricePrice2Other,
+			FeatureRepricePrice2Self,
+			FeatureSelectJurisdiction,
+			Itemset,
+			LabelAndEntryField_Overhead_Available,
+			LabelAndEntryField_Overhead_Editable,
+			LabelAndEntryField_Profit_Available,
+			LabelAndEntryField_Profit_Editable,
+			NFMCXactSketchDecks,
+			PROJECT_NEW_NBSDESIGN,
+			ProjectCodeMaskEnabled
 
 		}
 

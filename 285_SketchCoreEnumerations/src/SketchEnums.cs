@@ -110,7 +110,24 @@ namespace Sketch.CoreEnumerations
     Foundation, 
     Flooring, 
     Deck, 
-    Staircase
+    Staircase,
+    // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+    CEILING = 7,
+    CUSTOM = 8,
+    Ceiling = 9,
+    DELUXE = 10,
+    ExFloor = 11,
+    ExSoffit = 12,
+    ExWall = 13,
+    Floor = 14,
+    LONG = 15,
+    MINIMUM = 16,
+    Opening = 17,
+    SHORT = 18,
+    STANDARD = 19,
+    Soffit = 20,
+    Wall = 21,
+    WallCeiling = 22,
   };
 
   public enum TakeOffItemUnit

@@ -1,6 +1,7 @@
 // Stand-ins for more of Telerik's WPF controls that Core.UI (109) names: the busy indicator, the progress bar,
 // the image editor's bitmap and JPEG provider (read and written through WPF's JPEG codec),
-// the localization manager, the docking control with its panes and tool windows, and the animation manager.
+// the localization manager, the docking control with its panes and tool windows, the animation manager, and (for
+// Ixrerio.UI.Low, 157) the ribbon backstage with its items, a separator and MathUtilities' range check.
 // Each is the nearest plain WPF control, with only the members that code sets or overrides.
 using System;
 using System.Collections.Generic;
@@ -208,6 +209,43 @@ namespace Telerik.Windows.Media.Imaging.FormatProviders
             var decoder = new System.Windows.Media.Imaging.JpegBitmapDecoder(stream,
                 System.Windows.Media.Imaging.BitmapCreateOptions.PreservePixelFormat, System.Windows.Media.Imaging.BitmapCacheOption.OnLoad);
             return new RadBitmap(decoder.Frames[0]);
+        }
+    }
+}
+
+namespace Telerik.Windows.Controls
+{
+    /// <summary>A plain separator line (Ixrerio.UI.Low's TabStrip puts one between backstage entries).</summary>
+    public class Separator : System.Windows.Controls.Separator { }
+
+    /// <summary>Range checks; Ixrerio.UI.Low's TabStrip checks indexes with IsInRange before it indexes an array.</summary>
+    public static class MathUtilities
+    {
+        /// <summary>True when min &lt;= value &lt; max.</summary>
+        public static bool IsInRange(int value, int min, int max) { return value >= min && value < max; }
+    }
+
+    /// <summary>The ribbon's backstage (for Ixrerio.UI.Low's TabStrip): a plain TabControl of backstage items.</summary>
+    public class RadRibbonBackstage : TabControl { }
+
+    /// <summary>A backstage entry: a TabItem that may be left unselectable and may run a command when clicked.</summary>
+    public class RadRibbonBackstageItem : TabItem
+    {
+        public static readonly DependencyProperty IsSelectableProperty =
+            DependencyProperty.Register("IsSelectable", typeof(bool), typeof(RadRibbonBackstageItem), new PropertyMetadata(true));
+        public static readonly DependencyProperty CommandProperty =
+            DependencyProperty.Register("Command", typeof(System.Windows.Input.ICommand), typeof(RadRibbonBackstageItem));
+
+        public bool IsSelectable { get { return (bool)GetValue(IsSelectableProperty); } set { SetValue(IsSelectableProperty, value); } }
+        public System.Windows.Input.ICommand Command { get { return (System.Windows.Input.ICommand)GetValue(CommandProperty); } set { SetValue(CommandProperty, value); } }
+
+        protected override void OnSelected(RoutedEventArgs e)
+        {
+            base.OnSelected(e);
+            if (Command != null && Command.CanExecute(null))
+                Command.Execute(null);
+            if (!IsSelectable)
+                IsSelected = false;
         }
     }
 }

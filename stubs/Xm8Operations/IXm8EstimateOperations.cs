@@ -85,5 +85,17 @@ namespace Xm8Operations
 
         /// <summary>The calculation in the translator's display form (as it was when there is no translator).</summary>
         string CalcToDisplay(string calc);
+
+        /// <summary>Makes the profile current (remembering the one it replaces); false when the state refuses it.</summary>
+        bool ChangeProfile(string profileCode);
+
+        /// <summary>Makes the profile current before the last ChangeProfile current again.</summary>
+        bool RevertProfile();
+
+        /// <summary>The program's XactNet address.</summary>
+        string GetXactnetAddress();
+
+        /// <summary>True when the current profile has forms (its own or the form templates') to add on the platform.</summary>
+        bool HasForms(Platform platform);
     }
 }

@@ -331,6 +331,9 @@ namespace Core.Data.Estimation
 		Calculations,
 		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
 		User,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		Aerial = 5,
+		EnteredInIXRERIO = 6,
 	}
 
 	/// <summary>
@@ -389,6 +392,8 @@ namespace Core.Data.Estimation
 		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
 		Everdays,
 		BonaFideFlat,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		Sec = 8,
 	}
 
 	/// <summary>
@@ -581,6 +586,9 @@ namespace Core.Data.Estimation
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		ACV_INCL,
 		AsPercentOfNew,
+		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
+		ReturnToInsured = 11,
+		Sold = 12,
 	}
 
 	/// <summary>

@@ -27,6 +27,8 @@ namespace Jalterel.Core.Project.CustomForms
 		Checkbox = 0x0012,
 		// Named by CustomForms.Shared's FormViewModel (questions filled from Excel data are reloaded on sync),
 		// which no version of the enum held; added at the end, no number moved.
-		getExcelData = 0x0013
+		getExcelData = 0x0013,
+		// Named by 145 (Shared.Project's preliminary report photos), which no version of the enum held; added at the end, no number moved.
+		AnnotatedImage = 0x0014
 	};
 }

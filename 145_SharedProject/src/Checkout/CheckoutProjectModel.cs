@@ -21,7 +21,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Xm8Operations;
 using static Shared.Managers.FactoryManager;
-using Ixrerio.Data.NetworkingModels.CloudSyncData;
+using static Ixrerio.Data.NetworkingModels.CloudSyncData;
 
 namespace Shared.Project.Checkout {
     /// <summary>
@@ -150,24 +150,24 @@ namespace Shared.Project.Checkout {
 
                 // A supplement is handed to SupplementHandler, and no estimate is loaded for it
                 // below.
-                if (ProjectResponse.ProjectStatus == ProjectStatus.Supplement) {
+                if (ProjectResponse.ProjectStatus == Jalterel.Core.Project.ProjectStatus.SupplementalInfoNeeded) {
                     HandleSupplement(ProjectGuid);
                 }
 
                 // Replaces the server message with a readable one naming the project, but only
                 // when a name was given.
-                if (ProjectResponse.ErrorCode == ErrorCode.ProjectDoesNotExist && !string.IsNullOrEmpty(ProjectName)) {
+                if (ProjectResponse.ErrorCode == ErrorCode.ProjectNotFound && !string.IsNullOrEmpty(ProjectName)) {
                     ProjectResponse.ErrorMessage = RS.PROJECT_NOT_FOUND(ProjectName);
                 }
 
                 // A supplement still returns here when it has no data, but it publishes no error.
                 if (!string.IsNullOrEmpty(ProjectResponse.ErrorMessage) || ProjectResponse.ProjectEstData == null) {
-                    if(ProjectResponse.ProjectStatus != ProjectStatus.Supplement)
+                    if(ProjectResponse.ProjectStatus != Jalterel.Core.Project.ProjectStatus.SupplementalInfoNeeded)
                         _messenger.PublishAsync(new ErrorCheckingProjectOutMessage(this, new ProjectException(ProjectGuid, ProjectName, ProjectResponse.ErrorCode, ProjectResponse.ErrorMessage, null)));
                     return;
                 }
 
-                if (ProjectResponse.ProjectStatus != ProjectStatus.Supplement) {
+                if (ProjectResponse.ProjectStatus != Jalterel.Core.Project.ProjectStatus.SupplementalInfoNeeded) {
                     var estData = new EstData(_estimateOperations.Xm8State);
                     // The estimate is saved and completion published only if the bytes load;
                     // success also feeds the log in the finally block.
@@ -182,7 +182,7 @@ namespace Shared.Project.Checkout {
                             return;
                         }
 
-                        var plKey = new PriceListKey(estData.Xm8State.Instance, estData.PLCode, estData.PLCulture);
+                        var plKey = new PriceListKey(estData.Xm8State.Instance, estData.PLCode, null);
                         await DownloadPriceListAsNecessaryAsync(plKey);
                     }
                     else {
@@ -255,7 +255,7 @@ namespace Shared.Project.Checkout {
 
             // Fall-back on a new SyncDataModel when a sync function is not given in the constructor.
             return await new SyncDataModel(_syncOperations, _preferences)
-                .SyncProfileAsync(ProfileCode, new Progress<float>(SyncProjectProfileProgress), situations);
+                .SyncProfileAsync(ProfileCode, new Progress<ProfileSyncTask.ProfileSyncTaskProgress>(p => SyncProjectProfileProgress(p.Progress)), situations);
         }
 
         /// <summary>
@@ -282,11 +282,12 @@ namespace Shared.Project.Checkout {
             var profileCode = estData.EstimateDoc.Info.ProfileCode;
             var projectGuid = estData.EstimateDoc.Info.ProjectGUID;
             var projectCode = estData.EstimateDoc.Info.ProjCode;
+            var estKey = new EstimateKeyPlus(estData.Xm8State.Instance, profileCode, ProjectName, projectGuid);
             // Every image item is assumed to be a ProjImageDoc; any other type gives null and
             // throws on the next call.
             var imageAssetIds = estData.EstimateDoc.Images.Items
                 .Select(item => item as ProjImageDoc)
-                .Select(item => item.GetThumbnailImageFile());
+                .Select(item => item.GetThumbnailImageFile(false));
 
             var imagesDownloadModel = new ProjectImagesDownloadModel(_preferences.DataDir,
                 imageAssetIds,
@@ -297,10 +298,8 @@ namespace Shared.Project.Checkout {
 
             var videosDownloadModel = new ProjectVideoThumbnailsDownloadModel(_preferences.DataDir,
                     estData.EstimateDoc.Videos.Items,
-                    profileCode,
-                    projectCode,
-                    estData.EstimateDoc.Info.ProjectGUID);
-            videosDownloadModel.OnVideoThumbnailsDownload = OnVideoThumbnailsDownload;
+                    estKey);
+            videosDownloadModel.OnVideoThumbnailsDownload = (key, guids) => OnVideoThumbnailsDownload?.Invoke(projectGuid, profileCode, guids);
 
             try {
                 // Image thumbnails come first; if they fail, video thumbnails are not fetched.
@@ -310,12 +309,12 @@ namespace Shared.Project.Checkout {
             }
             catch (NetworkTaskException e) {
                 var errorMessage = NetworkTaskException.GetMessageForNetworkError(e.Error);
-                _messenger.PublishAsync(new ProjectErrorMessage(this, errorMessage, projectGuid, null));
+                _messenger.PublishAsync(new ProjectErrorMessage(this, errorMessage, estKey, null));
                 return false;
             }
             catch (Exception) {
-                var errorMessage = NetworkTaskException.GetMessageForNetworkError(NetworkTaskException.ErrorType.UnknownErrorFromString);
-                _messenger.PublishAsync(new ProjectErrorMessage(this, errorMessage, projectGuid, null));
+                var errorMessage = NetworkTaskException.GetMessageForNetworkError(NetworkTaskException.ErrorType.Unknown);
+                _messenger.PublishAsync(new ProjectErrorMessage(this, errorMessage, estKey, null));
                 return false;
             }
         }

@@ -73,14 +73,14 @@ namespace Shared.Project.Documents
         {
             AttachedDocuments attachedDocs = _estimateData.EstimateDoc.AttachedDocs;
             IList<DocumentListElement> documents = new List<DocumentListElement>();
-            foreach (var attachedDoc in attachedDocs)
+            foreach (AttachedDocument attachedDoc in attachedDocs)
             {
                 if (IsManuallyAttachedDocument(attachedDoc))
                 {
                     var newDocument = new DocumentListElement();
                     // Manual docs use the file name without extension as their description, e.g.
                     // "Photos.pdf" becomes "Photos".
-                    newDocument.Code = attachedDoc.GetExistingAttachmentFile();
+                    newDocument.Code = attachedDoc.GetExistingAttachmentFile(CreateAttachmentOptions.None);
                     newDocument.Description = Path.GetFileNameWithoutExtension(attachedDoc.Filename);
                     documents.Add(newDocument);
                 }
@@ -99,7 +99,7 @@ namespace Shared.Project.Documents
                     var newDocument = new DocumentListElement();
 
                     // Called with no create options, so only an existing local file is looked up.
-                    newDocument.Code = attachmentDoc.GetExistingAttachmentFile(requestFlags: CreateAttachmentOptions.None);
+                    newDocument.Code = attachmentDoc.GetExistingAttachmentFile(CreateAttachmentOptions.None);
 
                     // A blank Name falls back to the original file name without extension.
                     if (!String.IsNullOrWhiteSpace(attachmentDoc.Name))

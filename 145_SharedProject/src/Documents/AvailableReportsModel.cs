@@ -77,11 +77,11 @@ namespace Shared.Project.Documents
         private async Task<bool> UploadEstimateBytesAsync()
         {
             INetworkErrorBridge<IProjectApi> api = NetworkApi.Resolve<IProjectApi>();
-            var bytes = _estimateOperations.LoadEstBytesFromTable(ProfileCode, ProjectCode);
+            var bytes = _estimateOperations.LoadEstBytesFromTable(_estimateOperations.GetEstKey(ProfileCode, ProjectCode));
             var response = await api.Execute(async projApi => await projApi.Save(bytes));
             // A broken project is raised as an exception rather than returned as false, so callers
             // must handle both outcomes.
-            if (response.ProjectStatus == Jalterel.Core.Project.ProjectStatus.ProjectIsBrokened)
+            if (response.ProjectStatus == Jalterel.Core.Project.ProjectStatus.LockBroken)
             {
                 throw new ProjectStatusBrokenException(response.ErrorMessage);
             }            
@@ -90,7 +90,7 @@ namespace Shared.Project.Documents
             var successful = String.IsNullOrEmpty(response.ErrorMessage);
             if (successful)
             {
-                _estimateOperations.UpdateEstimateRecord(ProfileCode, ProjectCode, 
+                _estimateOperations.UpdateEstimateRecord(_estimateOperations.GetEstKey(ProfileCode, ProjectCode), 
                     response.CheckedOutBy, 
                     response.DateTimeLastSynced);
             }

@@ -47,7 +47,7 @@ namespace Shared.Project.Documents
 
         public List<DocumentDownloadMeta> FailedDownloads => DownloadManager.FailedDownloads;
 
-        public bool IsAssignment => _estimateData.EstimateDoc.Info.IsAsgn();
+        public bool IsAssignment => _estimateData.EstimateDoc.Info.IsAsgn;
 
         public IAvailableDocumentsModel AvailableDocuments { get; private set; }
 
@@ -57,7 +57,7 @@ namespace Shared.Project.Documents
 
         public string ProfileCode { get; set; }
         
-        public bool IsFEMAFloodProject => _estimateData.EstimateDoc.Info.IsFemaFlood();
+        public bool IsFEMAFloodProject => _estimateData.EstimateDoc.Info.IsFemaFlood;
 
         public DocumentsModel(
             IXm8EstimateOperations estimateOperations,

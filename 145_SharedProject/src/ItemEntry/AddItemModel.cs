@@ -1,6 +1,4 @@
 using Core.Sys;
-using Core.Sys.PCL;
-using Shared.Common;
 using Shared.Interfaces;
 using Shared.ItemSearch;
 using Shared.ItemSearch.Lucene;
@@ -114,8 +112,8 @@ namespace Shared.Project.ItemEntry
             // Attachments are looked up before the insert so they come from the copied item. They
             // are added only after the insert succeeds, so they are not counted among the newly
             // added item ids.
-            var attachments = _transferItemHelper.FindAttachmentsOfType(TransferItemType.VoiceNote, copiedTransferItem.RefItemID); //attachment will usually be a list of one
-            var textNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.TextNote, copiedTransferItem.RefItemID);
+            var attachments = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Sound, copiedTransferItem.RefItemID); //attachment will usually be a list of one
+            var textNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Note, copiedTransferItem.RefItemID);
 
             int[] addedItemIds = null;
             var results = AddItemWithValidation(copiedTransferItem, out addedItemIds, save, isBulkAdd);
@@ -251,8 +249,8 @@ namespace Shared.Project.ItemEntry
 				if (AddItem(groupId, itemToInsert, out addedItems))
 				{
 					addedItemIds.AddRange(addedItems);
-					var attachments = _transferItemHelper.FindAttachmentsOfType(TransferItemType.VoiceNote, transferItem.RefItemID); //attachment will usually be a list of one
-					var textNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.TextNote, transferItem.RefItemID);
+					var attachments = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Sound, transferItem.RefItemID); //attachment will usually be a list of one
+					var textNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Note, transferItem.RefItemID);
 					foreach (var attachment in attachments)
 					{
 						var newVoiceNote = _transferItemHelper.CopyVoiceNoteDoc(attachment);

@@ -22,6 +22,7 @@ using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
+using Shared.Project.ItemEntry.SuggestedItems;
 using static Shared.Res.RS;
 
 namespace Shared.Project.ItemEntry
@@ -47,7 +48,7 @@ namespace Shared.Project.ItemEntry
         private readonly ITranslator _translator;
         private IEnumerable<int> _selectedGroups;
         private readonly INetworkErrorBridge<VelroFenNetApi> _bridge = NetworkApi.Resolve<VelroFenNetApi>(null, RequestTimeoutOverride);
-        private readonly ConcurrentDictionary<CommonItemsParameters, CommonItemsCachedResult> _commonItemsCache;
+        private readonly ConcurrentDictionary<CommonItemsParameters, SuggestedItemsCachedResult> _commonItemsCache;
 
         public bool IsCommonItemsSupported
         {
@@ -66,7 +67,7 @@ namespace Shared.Project.ItemEntry
                 ITranslator               translator,
                 ConcurrentDictionary<
                 CommonItemsParameters,
-                CommonItemsCachedResult>  commonItemsCache)
+                SuggestedItemsCachedResult>  commonItemsCache)
          {
             _xm8ItemEntryOps            = itemEntryOps;
             _preferences                = FactoryManager.PreferenceFactory.Create();
@@ -109,20 +110,20 @@ namespace Shared.Project.ItemEntry
 
             // GetOrAdd reuses any entry the category ranking already stored for these parameters,
             // so both lists and the shared filter status live on one entry.
-            cachedResult                     = _commonItemsCache.GetOrAdd(parameters, new CommonItemsCachedResult());
+            cachedResult                     = _commonItemsCache.GetOrAdd(parameters, new SuggestedItemsCachedResult());
             cachedResult.CategorySelectorPairs = categorySelectorPairs;
             cachedResult.FilterStatus          = executeCommonItemsResult.Status;
 
             return new CommonItemsResult<TransferItemDoc>(await GetTranferItemDocsAsync(categorySelectorPairs), null, executeCommonItemsResult.Status);
         }
 
-        public async Task<CommonItemsResult<CommonItemsCategory>> GetRankedCategoriesAsync()
+        public async Task<CommonItemsResult<SuggestedItemsCategory>> GetRankedCategoriesAsync()
         {
             var parameters = CreateCommonItemsParameters();
             var cachedResult = TryGetCachedCommonItemsResult(parameters);
             if (cachedResult?.Categories != null)
             {
-                return new CommonItemsResult<CommonItemsCategory>(cachedResult.Categories, null, cachedResult.FilterStatus);
+                return new CommonItemsResult<SuggestedItemsCategory>(cachedResult.Categories, null, cachedResult.FilterStatus);
             }
 
             var executeCommonItemsResult = await ExecuteCommonItemsNetworkTaskAsync(api =>
@@ -131,13 +132,13 @@ namespace Shared.Project.ItemEntry
 
             if (executeCommonItemsResult.Exception != null)
             {
-                return new CommonItemsResult<CommonItemsCategory>(null, executeCommonItemsResult.Exception);
+                return new CommonItemsResult<SuggestedItemsCategory>(null, executeCommonItemsResult.Exception);
             }
 
-            var idsToCategoryMap = new Dictionary<PLCategoryType, CommonItemsCategory>();
+            var idsToCategoryMap = new Dictionary<PLCategoryType, SuggestedItemsCategory>();
 
             // Several category codes can map to one PLCategoryType; they are merged into a single
-            // CommonItemsCategory, and codes missing from the price list are skipped.
+            // SuggestedItemsCategory, and codes missing from the price list are skipped.
             foreach (var categoryRank in executeCommonItemsResult.Items)
             {
                 if (!_xm8ItemEntryOps.IsCategoryInPriceList(categoryRank.CategoryCode))
@@ -153,7 +154,7 @@ namespace Shared.Project.ItemEntry
                 }
                 else
                 {
-                    var category = new CommonItemsCategory(categoryType);
+                    var category = new SuggestedItemsCategory(categoryType);
                     category.AddCategoryCode(categoryRank.CategoryCode);
                     idsToCategoryMap.Add(categoryType, category);
                 }
@@ -161,10 +162,10 @@ namespace Shared.Project.ItemEntry
 
             // Dictionary value order is not guaranteed to match the service's rank order.
             var result   = idsToCategoryMap.Values.ToList();
-            cachedResult = _commonItemsCache.GetOrAdd(parameters, new CommonItemsCachedResult());
+            cachedResult = _commonItemsCache.GetOrAdd(parameters, new SuggestedItemsCachedResult());
             cachedResult.Categories = result;
             cachedResult.FilterStatus = executeCommonItemsResult.Status;
-            return new CommonItemsResult<CommonItemsCategory>(result, null, executeCommonItemsResult.Status);
+            return new CommonItemsResult<SuggestedItemsCategory>(result, null, executeCommonItemsResult.Status);
         }
 
         /// <summary>
@@ -273,7 +274,7 @@ namespace Shared.Project.ItemEntry
             }
         }
 
-        private CommonItemsCachedResult TryGetCachedCommonItemsResult(CommonItemsParameters parameters)
+        private SuggestedItemsCachedResult TryGetCachedCommonItemsResult(CommonItemsParameters parameters)
         {
             if (_commonItemsCache != null && _commonItemsCache.TryGetValue(parameters, out var entry))
             {
@@ -430,7 +431,7 @@ namespace Shared.Project.ItemEntry
         /// </summary>
         public TypeOfLossFilterStatus Status;
 
-        public CommonItemsResult(List<T> items, Exception exception = null, TypeOfLossFilterStatus status = TypeOfLossFilterStatus.Default)
+        public CommonItemsResult(List<T> items, Exception exception = null, TypeOfLossFilterStatus status = default(TypeOfLossFilterStatus))
         {
             Items = items;
             Status = status;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.XactDocs;

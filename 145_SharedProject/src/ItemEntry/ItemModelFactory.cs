@@ -12,13 +12,14 @@ namespace Shared.Project.ItemEntry
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Busi.Transfer;
     using Ixrerio.Data.ProjDoc;
-    using Xm8Operations;
+    using global::Xm8Operations;
     using Macros;
     using Shared.Caching;
     using Shared.Interfaces;
     using Shared.RefSearch;
     using Shared.SyncQueue.Interfaces.Estimate;
     using Shared.SyncQueue.Interfaces.Shared;
+    using Shared.Project.ItemEntry.SuggestedItems;
     using Task = System.Threading.Tasks.Task;
 
     /// <summary>
@@ -36,13 +37,17 @@ namespace Shared.Project.ItemEntry
         private readonly string _attachmentPath;
         private readonly AttachmentCache _attachments;
         private readonly IFileSystem _fileSystem;
+#if false // Only the list model, which stays out of the build, is kept here.
         private ItemsEntryListModel _itemsEntryListModel;
+#endif
         private CopyPasteModel _copyPasteModel;
         /// <summary>
         /// Shared by every CommonItemsModel this factory creates, so cached results outlive any
         /// single model.
         /// </summary>
-        private readonly ConcurrentDictionary<CommonItemsParameters, CommonItemsCachedResult> _commonItemsCache;
+#if false // Only the common items model, which stays out of the build, uses the cache.
+        private readonly ConcurrentDictionary<CommonItemsParameters, SuggestedItemsCachedResult> _commonItemsCache;
+#endif
 
         /// <summary>
         ///     Gets the model that notifies things when an item in Sketch is selected.
@@ -73,9 +78,12 @@ namespace Shared.Project.ItemEntry
             // Note files go through a CryptoFileSystem rather than the plain disk, and every
             // ItemNotesModel from this factory uses this one instance.
             _fileSystem = new CryptoFileSystem();
-            _commonItemsCache = new ConcurrentDictionary<CommonItemsParameters, CommonItemsCachedResult>();
+#if false // Only the common items model, which stays out of the build, uses the cache.
+            _commonItemsCache = new ConcurrentDictionary<CommonItemsParameters, SuggestedItemsCachedResult>();
+#endif
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public ItemsEntryGroupingModel CreateItemsEntryGroupingModel(IItemsGroupFlattener flattener)
         {
             return new ItemsEntryGroupingModel(
@@ -93,6 +101,8 @@ namespace Shared.Project.ItemEntry
             return _itemsEntryListModel;
         }
 
+#endif
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public AddItemModel CreateAddItemModel()
         {
             // The notifier is passed twice, presumably as two different interfaces it implements;
@@ -105,11 +115,13 @@ namespace Shared.Project.ItemEntry
             return new PLItemSearchModel(_itemEntryOps, SketchSelectionNotifier);
         }
 
+#endif
         public RelatedItemsModel CreateRelatedItemsModel()
         {
             return new RelatedItemsModel(_itemEntryOps, SketchSelectionNotifier);
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public MacroListModel CreateMacroListModel()
         {
             return new MacroListModel(_itemEntryOps);
@@ -120,11 +132,15 @@ namespace Shared.Project.ItemEntry
             return new MacroDetailModel(macroDoc, _itemEntryOps, _estimateOps);
         }
 
+#endif
+#if false // ApplyMacroModel needs the sketch operations, which this factory is not given.
         public ApplyMacroModel CreateApplyMacroModel()
         {
             return new ApplyMacroModel(_itemEntryOps, SketchSelectionNotifier, SketchSelectionNotifier);
         }
 
+#endif
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public ItemNoteDownloadModel CreateItemNoteDownloadModel()
         {
             return new ItemNoteDownloadModel(_attachments, _itemEntryOps);
@@ -146,6 +162,7 @@ namespace Shared.Project.ItemEntry
                 _estData.EstimateDoc.Info.ProjectGUID);
         }
 
+#endif
         /// <summary>
         /// Returns null when the repository has no super item for the id; callers, including
         /// CreateItemDetailModel, must accept a null attributes model.
@@ -161,6 +178,7 @@ namespace Shared.Project.ItemEntry
             return new ItemAttributesModel(superItem, itemId);
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public ItemDetailModel CreateItemDetailModel(AddItemModel addItemModel, TransferItemDoc item, bool isAddMode)
         {
             var itemNotesModel = CreateItemNotesModel(addItemModel, item);
@@ -174,6 +192,7 @@ namespace Shared.Project.ItemEntry
             return new BulkEditItemDetailModel(addItemModel, selectedItems, _itemEntryOps, _estimateOps, SketchSelectionNotifier, SketchSelectionNotifier, isAddMode);
         }
 
+#endif
         public ReferenceSearchModel CreateReferenceSearchModel(ItemsData refSearchData, string refSearchPath)
         {
             return new ReferenceSearchModel(_itemEntryOps, refSearchData, refSearchPath, SketchSelectionNotifier);
@@ -184,6 +203,7 @@ namespace Shared.Project.ItemEntry
             return new ItemAdvancedPropertiesModel(item, _itemEntryOps, _estimateOps);
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public CommonItemsModel CreateCommonItemsModel()
         {
             return new CommonItemsModel(_itemEntryOps, SketchSelectionNotifier, _estimateOps.Translator, _commonItemsCache);
@@ -194,16 +214,19 @@ namespace Shared.Project.ItemEntry
             return new XactContentsModel(_itemEntryOps, _estimateOps);
         }
 
+#endif
         public ChooseMacroListModel CreateChooseMacroListModel()
         {
             return new ChooseMacroListModel(_itemEntryOps);
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public CreateEditMacroModel CreateCreateEditMacroModel()
         {
             return new CreateEditMacroModel(_itemEntryOps, _estimateOps);
         }
 
+#endif
         public SimilarItemsModel CreateSimilarItemsModel(IEnumerable<ItemSearch.PLItem> searchResults)
         {
             return new SimilarItemsModel(searchResults, _itemEntryOps);

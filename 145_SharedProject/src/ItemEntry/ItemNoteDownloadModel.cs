@@ -6,9 +6,8 @@ namespace Shared.Project.ItemEntry
     using Cryptography;
     using Core.Sys.XactDocs;
     using Ixrerio.Busi.Transfer;
-    using Xm8Operations;
+    using global::Xm8Operations;
     using Caching;
-    using Caching.Xss;
     using Networking.Errors;
     using Ixrerio.Data.ProjDoc;
 

@@ -12,14 +12,13 @@ namespace Shared.Project.ItemEntry
     using Logging;
     using Managers;
     using Shared.Data;
-    using Shared.Exceptions;
     using Shared.IoC;
     using Shared.SyncQueue.Interfaces.Estimate;
     using Shared.SyncQueue.Interfaces.Shared;
     using Jalterel.Core.Project;
     using Ixrerio.Busi.Transfer;
     using Ixrerio.Data.ProjDoc;
-    using Xm8Operations;
+    using global::Xm8Operations;
     using Caching;
 
     /// <summary>
@@ -65,7 +64,7 @@ namespace Shared.Project.ItemEntry
             {
                 if (_voiceNoteDocs == null)
                 {
-                    _voiceNoteDocs = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Voice, _transferItemId);
+                    _voiceNoteDocs = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Sound, _transferItemId);
                 }
 
                 return _voiceNoteDocs;
@@ -78,7 +77,7 @@ namespace Shared.Project.ItemEntry
             {
                 if (_textNoteDocs == null)
                 {
-                    _textNoteDocs = _transferItemHelper.FindAttachmentsOfType(TransferItemType.TextNote, _transferItemId);
+                    _textNoteDocs = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Note, _transferItemId);
                 }
 
                 return _textNoteDocs;
@@ -108,7 +107,7 @@ namespace Shared.Project.ItemEntry
         public TransferItemDoc CreateTextNote(string textNote)
         {
             var noteDoc = TransferItemDoc.Create();
-            noteDoc.Type = TransferItemType.TextNote;
+            noteDoc.Type = TransferItemType.Note;
             noteDoc.ItemNote.Text = textNote;
             noteDoc.Attached = true;
             noteDoc.DateTimeStamp = DateTime.Now;
@@ -126,7 +125,7 @@ namespace Shared.Project.ItemEntry
         public TransferItemDoc CreateVoiceNote(DateTime date, string description, string filePath)
         {
             var voiceNote = TransferItemDoc.Create();
-            voiceNote.Type = TransferItemType.Voice;
+            voiceNote.Type = TransferItemType.Sound;
             voiceNote.Attached = true;
             voiceNote.ItemAutoCreated = ItemAutoCreatedType.False;
             voiceNote.DateTimeStamp = date;
@@ -178,11 +177,11 @@ namespace Shared.Project.ItemEntry
         {
             switch (noteDoc.Type)
             {
-                case TransferItemType.TextNote:
+                case TransferItemType.Note:
                     TextNoteDocs?.Add(noteDoc);
                     ItemsLogger.TextNoteAdded();
                     break;
-                case TransferItemType.Voice:
+                case TransferItemType.Sound:
                     VoiceNoteDocs?.Add(noteDoc);
                     ItemsLogger.VoiceNoteAdded();
                     break;
@@ -203,11 +202,11 @@ namespace Shared.Project.ItemEntry
             RemoveNoteAttachment(noteDoc);
             switch (noteDoc.Type)
             {
-                case TransferItemType.TextNote:
+                case TransferItemType.Note:
                     TextNoteDocs?.Remove(noteDoc);
                     ItemsLogger.TextNoteDeleted();
                     break;
-                case TransferItemType.Voice:
+                case TransferItemType.Sound:
                     VoiceNoteDocs?.Remove(noteDoc);
                     ClearVoiceNoteFromFilesystem(noteDoc);
                     ItemsLogger.VoiceNoteDeleted();
@@ -242,7 +241,7 @@ namespace Shared.Project.ItemEntry
                     {
                         _addItemModel.SaveAttachment(parentIds, noteDoc);
                     }
-                    else if (noteDoc.Type == TransferItemType.TextNote)
+                    else if (noteDoc.Type == TransferItemType.Note)
                     {
                         _addItemModel.SaveAttachment(parentIds, noteDoc);
                     }
@@ -384,7 +383,7 @@ namespace Shared.Project.ItemEntry
 
         private bool IsValidVoiceNote(TransferItemDoc noteDoc)
         {
-            return noteDoc.Type == TransferItemType.Voice &&
+            return noteDoc.Type == TransferItemType.Sound &&
                    IsValidFile(PathForVoiceNote(noteDoc));
         }
 

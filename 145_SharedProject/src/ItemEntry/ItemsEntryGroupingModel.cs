@@ -78,7 +78,7 @@ namespace Shared.Project.ItemEntry
             }
         }
 
-        private Xm8Operations.IXm8ItemEntryOperations _xm8ItemEntryOps;
+        private global::Xm8Operations.IXm8ItemEntryOperations _xm8ItemEntryOps;
         private Jalterel.Core.Pricelist.ITranslator _translator;
         private IDisposable _selectedGroupsUnsubscriber;
         private string _filterText;
@@ -101,7 +101,7 @@ namespace Shared.Project.ItemEntry
             CurrentGroup = group;
         }
 
-        public ItemsEntryGroupingModel(Xm8Operations.IXm8ItemEntryOperations xm8ItemEntryOps, Jalterel.Core.Pricelist.ITranslator translator, ISketchSelectionNotifier sketchSelectionNotifier, IItemsGroupFlattener flattener = null, Data.ItemsGroup rootGroup = null)
+        public ItemsEntryGroupingModel(global::Xm8Operations.IXm8ItemEntryOperations xm8ItemEntryOps, Jalterel.Core.Pricelist.ITranslator translator, ISketchSelectionNotifier sketchSelectionNotifier, IItemsGroupFlattener flattener = null, Data.ItemsGroup rootGroup = null)
         {
             _xm8ItemEntryOps = xm8ItemEntryOps;
             _translator = translator;

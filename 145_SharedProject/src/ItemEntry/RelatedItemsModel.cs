@@ -1,4 +1,3 @@
-using Shared.AbStableUtilClasses;
 using Shared.ItemSearch;
 using Shared.Managers;
 using Shared.Networking;

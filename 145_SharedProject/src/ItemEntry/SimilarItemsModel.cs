@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Ixrerio.Busi.Transfer;
-using Shared.Standard;
 using Shared.ItemSearch;
 using Xm8Operations;
 using Jalterel.Core.Pricelist.Extensions;

@@ -83,7 +83,7 @@ namespace Shared.Project.ItemEntry
 
             // Attached items follow their parent as siblings, so scanning stops at the first
             // sibling that is not attached.
-            while (attachedItemDoc.GetNextSibling(ref attachedItemDoc) &&
+            while (attachedItemDoc.GetNextSibling(out attachedItemDoc) &&
                    attachedItemDoc.Attached)
             {
                 TransferItemDoc attachedTransferItem = itemEntryOps.CreateTransferItemFromLinObj(attachedItemDoc);
@@ -100,6 +100,7 @@ namespace Shared.Project.ItemEntry
             return itemDoc;
         }
 
+#if false // Unbuildable against the built API (see Shared.Project.csproj); its callers stay out of the build.
         public bool IsMiscItem(string code)
         {
             if (_xm8ItemEntryOps.EDPL == null)
@@ -111,6 +112,7 @@ namespace Shared.Project.ItemEntry
             // case-sensitive and culture-based.
             return !string.IsNullOrEmpty(code) && code.Length >= miscSelectorLength && string.Compare(code.Substring(0, miscSelectorLength), miscSelector) == 0;
         }
+#endif
 
         public virtual string GetTransferItemDocUniqueKey(TransferItemDoc transferItem)
         {
@@ -118,6 +120,7 @@ namespace Shared.Project.ItemEntry
             return transferItem.GetCode() ?? string.Empty;
         }
 
+#if false // Unbuildable against the built API (see Shared.Project.csproj); its callers stay out of the build.
         public TransferItemDoc GetGroupItemDoc(TransferItemDoc transferItem, int groupId, bool shouldGetSketchCalc)
         {
             // Get group selections
@@ -142,6 +145,7 @@ namespace Shared.Project.ItemEntry
 
             return newItem;
         }
+#endif
 
         public int GetItemGroupId(int itemId)
         {
@@ -152,6 +156,7 @@ namespace Shared.Project.ItemEntry
             return itemDoc.GrpID;
         }
 
+#if false // Unbuildable against the built API (see Shared.Project.csproj); its callers stay out of the build.
         public TransferItemDoc CopyVoiceNoteDoc(TransferItemDoc voiceNoteDoc)
         {
             if (voiceNoteDoc == null)
@@ -161,9 +166,9 @@ namespace Shared.Project.ItemEntry
             TransferItemDoc copiedTransferItem = TransferItemDoc.Create();
             // The copy is built new instead of cloned, so only the type, attached flag, stamp and
             // sound info are carried over.
-            copiedTransferItem.Type = TransferItemType.VoiceNote;
+            copiedTransferItem.Type = TransferItemType.Sound;
             copiedTransferItem.Attached = true;
-            copiedTransferItem.ItemAutoCreated = ItemAutoCreatedType.noAction;
+            copiedTransferItem.ItemAutoCreated = Ixrerio.Data.ProjDoc.ItemAutoCreatedType.User;
             copiedTransferItem.DateTimeStamp = voiceNoteDoc.DateTimeStamp;
 
             // Copy over the sound info
@@ -198,6 +203,7 @@ namespace Shared.Project.ItemEntry
             ItemNotesModel.WriteSoundToDisk(oldDoc, fullNewSoundFilePath, cache, cryptoFileSystem);
             ItemNotesModel.QueueVoiceNoteUpload(newSoundFileName, estimateGuid);
         }
+#endif
 
         public TransferItemDoc CopyTextNote(TransferItemDoc textNoteDoc)
         {
@@ -205,11 +211,11 @@ namespace Shared.Project.ItemEntry
                 return null;
 
             TransferItemDoc copiedTransferItem = TransferItemDoc.Create();
-            copiedTransferItem.Type = TransferItemType.WorksheetNote;
+            copiedTransferItem.Type = TransferItemType.Note;
             copiedTransferItem.Attached = true;
-            copiedTransferItem.ItemAutoCreated = ItemAutoCreatedType.noAction;
+            copiedTransferItem.ItemAutoCreated = Ixrerio.Data.ProjDoc.ItemAutoCreatedType.User;
 
-            ItemNotesDoc itemNoteDoc = textNoteDoc.ItemNote;
+            ItemNoteDoc itemNoteDoc = textNoteDoc.ItemNote;
 
             if (itemNoteDoc != null)
             {

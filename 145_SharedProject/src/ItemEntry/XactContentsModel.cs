@@ -8,7 +8,6 @@ using search = Core.Data.Search;
 using busi = Core.Busi;
 using static Core.Data.SearchType;
 using ops = Xm8Operations;
-using Jalterel.Core.Project.Utilities;
 using Shared.Util;
 
 namespace Shared.Project.ItemEntry

@@ -98,7 +98,7 @@ namespace Shared.Project.SketchDimensioning
         public void UpdateNonDimensionedGroup(int groupId, string groupCode, string groupName)
         {
             bool ok;
-            _estData.ModifyGrp(groupId, groupCode, groupName, GroupingType.NONE, out ok);
+            _estData.ModifyGrp(groupId, groupCode, groupName, Core.Data.Estimation.GroupingType.Unknown, out ok);
         }
 
         private string GetUniqueGroupNameWithinParent(IGroupingDoc parentGroup, string defaultGroupName)

@@ -30,7 +30,7 @@ namespace Shared.Project.SketchDimensioning
         public string GroupingName { get; set; }
         public Property GroupingTypeProperty { get; set; }
         /// <summary>
-        /// With no backing property, reads return Undefined and writes are dropped.
+        /// With no backing property, reads return Unknown and writes are dropped.
         /// </summary>
         public GroupingType GroupingType
         {
@@ -38,7 +38,7 @@ namespace Shared.Project.SketchDimensioning
             {
                 if(GroupingTypeProperty == null)
                 {
-                    return GroupingType.Undefined;
+                    return GroupingType.Unknown;
                 }
                 return (GroupingType)GroupingTypeProperty.Value;
             }
@@ -133,7 +133,7 @@ namespace Shared.Project.SketchDimensioning
 
             foreach (DimensionGroup group in page.DimensionGroups)
             {
-                foreach(AutoAddValue a in Enum.GetValues(typeof(AutoAddValue)))
+                foreach(AutoAddValue a in System.Enum.GetValues(typeof(AutoAddValue)))
                 {
                     if (group.DimensionValues.TryGetValue(a, out DimensionValue val))
                     {
@@ -207,7 +207,7 @@ namespace Shared.Project.SketchDimensioning
             Namespace names = new Namespace();
             Dimensioneds dims = new Dimensioneds();
 
-            level.GetObjsByType((TypeID)GroupingType.Room, dims, true);
+            level.GetObjsByType(TypeID.Room, dims, true);
 
             foreach (var room in dims)
             {

@@ -1,9 +1,6 @@
 using System;
 using Core.Sys;
-using Shared.Sync;
-using Shared.Sync.Interfaces;
 using TinyMessenger;
-using Ixrerio.Busi.Sync;
 
 namespace Shared.Project.Sync
 {

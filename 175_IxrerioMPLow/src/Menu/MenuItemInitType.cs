@@ -26,6 +26,14 @@ namespace Ixrerio.MP.Low.Menu
     NavDataContext,
     NavInitialize,
     NavView,
-    None
+    None,
+    // Named by 157 (Ixrerio.UI.Low's NavigationControl) for members this enum holds under other names; added at the
+    // end as the same numbers, no number moved.
+    NoInit = DataContext,
+    NewInit = Initialize,
+    NewInitWithKeys = View,
+    NavHeaderNoInit = NavDataContext,
+    NavHeaderNewInit = NavInitialize,
+    NavHeaderNewInitWithKeys = NavView
   }
 }

@@ -7,7 +7,11 @@ namespace Ixrerio.MP.Low.Presenter
 	public enum ActionItemType
 	{
 		Button,
-		ToggleButton
+		ToggleButton,
+		// Named by 157 (Ixrerio.UI.Low's action bar template selector) for members this enum holds under other names;
+		// added at the end as the same numbers, no number moved.
+		Normal = Button,
+		Toggle = ToggleButton
 	}
 	/// <summary>
 	/// One button in the action bar; IsVisible and IsEnabled start true and raise change

@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Shared.IoC;
 using Shared.Logging;
 using Shared.Networking.Errors;
-using Shared.Networking.V5.DataModels;
 using Shared.SyncQueue.Interfaces.Estimate;
 using Shared.SyncQueue.Interfaces.Shared;
 
@@ -30,42 +29,42 @@ namespace Shared.SyncQueue.Estimate
                 // becomes UnknownFatal.
                 switch (e.Error)
                 {
-                    case SyncQueueTaskException.ErrorType.EstimateWriteException:
+                    case SyncQueueTaskException.ErrorType.Dequeue:
                         return new EstimateQueueTaskResult
                         {
-                            Type = EstimateQueueBridgeResult.FatalEstimateBuildOutdatedApplication,
+                            Type = EstimateQueueBridgeResult.Failed,
                             InnerException = e
                         };
-                    case SyncQueueTaskException.ErrorType.EstimateReadException:
+                    case SyncQueueTaskException.ErrorType.CouldNotLoadProject:
                         return new EstimateQueueTaskResult
                         {
-                            Type = EstimateQueueBridgeResult.FatalEstimateCompanyOptionCloud,
+                            Type = EstimateQueueBridgeResult.Failed,
                             InnerException = e
                         };
                     default:
                         return new EstimateQueueTaskResult
                         {
-                            Type = EstimateQueueBridgeResult.UnknownFatal,
+                            Type = EstimateQueueBridgeResult.RetryItem,
                             InnerException = e
                         };
                 }
             }
             catch (ServerErrorCodeException e)
             {
-                // Only the server's estimate write error code gets its own category; every other
-                // code is UnknownFatal.
-                if (e.ResponseErrorCode == ServerResponseErrors.CO_ESTIMATE_WRITE_ERROR)
+                // Only the attachment-limit code the check-in and complete tasks raise gets its own
+                // category (the other in-progress tasks are dropped); every other code is retried.
+                if (e.ResponseErrorCode == Ixrerio.Data.NetworkingModels.ErrorCode.AttachmentAddFailed)
                 {
                     return new EstimateQueueTaskResult
                     {
-                        Type = EstimateQueueBridgeResult.FatalEstimateCooSave,
+                        Type = EstimateQueueBridgeResult.DeleteNonAttachmentTasks,
                         InnerException = e
                     };
                 }
 
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.UnknownFatal,
+                    Type = EstimateQueueBridgeResult.RetryItem,
                     InnerException = e
                 };
             }
@@ -74,7 +73,7 @@ namespace Shared.SyncQueue.Estimate
                 // UserNotFound counts as FatalUserNotFound only when the request's instanceId
                 // header holds a number that differs from the current instance; a missing header,
                 // a non-numeric value or a matching instance gives UnknownFatal.
-                if (e.Error == NetworkTaskException.ErrorType.UserNotFound &&
+                if (e.Error == NetworkTaskException.ErrorType.NotAuthorized &&
                     e.RequestHeaders != null &&
                     e.RequestHeaders.TryGetValues("instanceId", out var matchedHeaders) &&
                     int.TryParse(matchedHeaders.FirstOrDefault(), out var requestInstanceId) &&
@@ -82,14 +81,14 @@ namespace Shared.SyncQueue.Estimate
                 {
                     return new EstimateQueueTaskResult
                     {
-                        Type = EstimateQueueBridgeResult.FatalUserNotFound,
+                        Type = EstimateQueueBridgeResult.Failed,
                         InnerException = e
                     };
                 }
 
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.UnknownFatal,
+                    Type = EstimateQueueBridgeResult.RetryItem,
                     InnerException = e
                 };
             }
@@ -99,7 +98,7 @@ namespace Shared.SyncQueue.Estimate
                 // result.
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.ProjectStatusClosedStateException,
+                    Type = EstimateQueueBridgeResult.StopProcessingEstimate,
                     InnerException = e
                 };
             }
@@ -107,7 +106,7 @@ namespace Shared.SyncQueue.Estimate
             {
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.ProjectStatusClosedStateException,
+                    Type = EstimateQueueBridgeResult.StopProcessingEstimate,
                     InnerException = e
                 };
             }
@@ -115,7 +114,7 @@ namespace Shared.SyncQueue.Estimate
             {
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.ProjectStatusClosedStateException,
+                    Type = EstimateQueueBridgeResult.StopProcessingEstimate,
                     InnerException = e
                 };
             }
@@ -123,7 +122,7 @@ namespace Shared.SyncQueue.Estimate
             {
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.UnknownFatal,
+                    Type = EstimateQueueBridgeResult.RetryItem,
                     InnerException = e
                 };
             }

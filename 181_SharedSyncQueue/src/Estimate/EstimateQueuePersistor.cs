@@ -5,7 +5,7 @@ using Shared.SyncQueue.Interfaces.Estimate;
 using Shared.SyncQueue.Interfaces.Shared;
 using System;
 using System.Collections.Generic;
-using System.Data.SQLite;
+using Mono.Data.Sqlite;
 using System.IO;
 using System.Linq;
 using Ixrerio.Interface.ITables;
@@ -24,7 +24,7 @@ namespace Shared.SyncQueue.Estimate
 
         private string _filePath;
 
-        private SQLiteConnection _db;
+        private SqliteConnection _db;
 
         public EstimateQueuePersistor(string filePath)
         {
@@ -34,10 +34,10 @@ namespace Shared.SyncQueue.Estimate
             // CreateTableIfNotExist.
             if(!File.Exists(_filePath))
             {
-                SQLiteConnection.CreateFile(_filePath);
+                SqliteConnection.CreateFile(_filePath);
             }
 
-            _db = new SQLiteConnection("Data Source=" + _filePath);
+            _db = new SqliteConnection("Data Source=" + _filePath);
             _db.Open();
         }
 
@@ -179,22 +179,22 @@ namespace Shared.SyncQueue.Estimate
                             bool byassWifiOnly = ParseBool(reader, 5);
 
                             switch (type) {
-                                case EstimateQueueTaskType.AddAttachment:
+                                case EstimateQueueTaskType.AddAttachmentQueueTask:
                                      var attGuid = reader.GetString(2);
                                      var attType = (AttachmentTypeEnum)reader.GetInt32(3);
                                      builder.AddAttachmentTask(attGuid, attType, byassWifiOnly);
                                      break;
-                                case EstimateQueueTaskType.AWSAddAttachment:
+                                case EstimateQueueTaskType.AddAttachmentAWSQueueTask:
                                      var awsAttGuid = reader.GetString(2);
                                      var awsAttType = (AttachmentTypeEnum)reader.GetInt32(3);
                                      builder.AddAttachmentAWSQueueTask( awsAttGuid, awsAttType, byassWifiOnly);
                                      break;
-                                case EstimateQueueTaskType.CheckIn:
+                                case EstimateQueueTaskType.CheckInQueueTask:
                                      bool retainStatus = ParseBool(reader, 4);
                                       builder.AddCheckinTask(retainStatus, byassWifiOnly);
                                      break;
-                                case EstimateQueueTaskType.DeleteProjectFiles:
-                                     // DeleteProjectFiles rows are never written by Insert, but
+                                case EstimateQueueTaskType.VerifyVideoUploadQueueTask:
+                                     // Verify-video rows are never written by Insert, but
                                      // any that are present are ignored here.
                                      break; // Skip this task intentionally
                                 default:
@@ -211,7 +211,7 @@ namespace Shared.SyncQueue.Estimate
         /// <summary>
         /// Null or unparseable text reads as false rather than throwing.
         /// </summary>
-        private bool ParseBool(SQLiteDataReader reader, int column){
+        private bool ParseBool(SqliteDataReader reader, int column){
              if (!reader.IsDBNull(column)){
                  bool retVal = false;
                  if (bool.TryParse(reader.GetString(column), out retVal)){
@@ -260,7 +260,7 @@ namespace Shared.SyncQueue.Estimate
 
                         // If the user switch fails, that owner's tasks are skipped and stay in the
                         // table.
-                        if (estimateXm8State.ChangeUser(owner.UserCode, ref errorMessage))
+                        if (estimateXm8State.ChangeUser(owner.UserCode, out errorMessage))
                         {
                             var estimateOps = new Xm8EstimateOperations(estimateXm8State);
 
@@ -300,15 +300,16 @@ namespace Shared.SyncQueue.Estimate
 
         /// <summary>
         /// Rows are keyed by ProjectGuid, Type, AttachmentGuid and UserXid, so inserting the same
-        /// task twice for one user fails on the primary key. Fetch, format-and-send, upload-data
-        /// and delete-files tasks are never stored.
+        /// task twice for one user fails on the primary key. The missing-image/video checks and the
+        /// image/video upload verifications are never stored: the builder adds them itself with the
+        /// save, check-in and complete tasks, and its AddTask refuses them on load.
         /// </summary>
         public void Insert(IEstimateQueueTaskData item)
         {
-            // Skip estimate edit tasks entirely!! They're weird and we don't want them!
-            if (item.Type == EstimateQueueTaskType.EstimateFetchTask || item.Type == EstimateQueueTaskType.EstimateFormatAndSend ||
-                    item.Type == EstimateQueueTaskType.EstimateUploadData ||
-                    item.Type == EstimateQueueTaskType.DeleteProjectFiles)
+            // Skip the check and verify tasks the builder adds by itself (AddTask refuses them on load).
+            if (item.Type == EstimateQueueTaskType.MissingImageCheckQueueTask || item.Type == EstimateQueueTaskType.MissingVideoCheckQueueTask ||
+                    item.Type == EstimateQueueTaskType.VerifyImageUploadQueueTask ||
+                    item.Type == EstimateQueueTaskType.VerifyVideoUploadQueueTask)
             {
                 return;
             }

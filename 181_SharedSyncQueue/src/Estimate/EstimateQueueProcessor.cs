@@ -33,7 +33,7 @@ namespace Shared.SyncQueue.Estimate
 			{
 				// If any item may bypass Wi-Fi-only, the whole queue is judged by cellular
 				// connectivity alone.
-				if (_queue.Any(x => x.BypassWifiOnly)) return _networkState.HasConnectionWithInterface(NetworkInterface.CELLULAR);
+				if (_queue.Any(x => x.BypassWifiOnly)) return _networkState.HasConnectionWithInterface(NetworkInterface.WifiOrWWAN);
 				return _networkState.HasPreferredConnection;
 			}
 		}
@@ -56,27 +56,27 @@ namespace Shared.SyncQueue.Estimate
 			bool bypassWifiOnly = item.BypassWifiOnly;
 			// Projects that are not found or whose lock is broken are dropped without any
 			// messages.
-			if (_xm8EstOps.IsNotFoundOrLockBroken(item.Identifier)) return ProcessItemResult.None;
-			if (PausedGuids.Contains(item.Identifier)) return ProcessItemResult.Paused;
+			if (_xm8EstOps.HasOwnershipChanged(_xm8EstOps.GetEstKey(item.Identifier))) return ProcessItemResult.Success;
+			if (PausedGuids.Contains(item.Identifier)) return ProcessItemResult.Retry;
 
-			_messenger.PublishAsync(new ProjectStartedMessage(this, item.Identifier));
+			_messenger.PublishAsync(new ProjectStartedMessage(this, new Ixrerio.Interface.ITables.EstimateKeyPlus(item.InstanceId, null, null, item.Identifier)));
 
-			ProcessItemResult result = ProcessItemResult.Finished;
+			ProcessItemResult result = ProcessItemResult.Continue;
 			foreach (var task in item.Tasks)
 			{
 				if (PausedGuids.Contains(item.Identifier) || token.IsCancellationRequested) break;
 				// Each task rechecks the network under the item's own rule. Losing the connection
 				// pauses the item rather than failing it.
-				if (bypassWifiOnly ? !_networkState.HasConnectionWithInterface(NetworkInterface.CELLULAR): !_networkState.HasPreferredConnection)
+				if (bypassWifiOnly ? !_networkState.HasConnectionWithInterface(NetworkInterface.WifiOrWWAN): !_networkState.HasPreferredConnection)
 				{
-					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, new NetworkTaskException(NetworkTaskException.ErrorType.NoConnection, "No connection was detected", null), ErrorCode.NOT_AUTHORIZED));
-					result = ProcessItemResult.Paused;
+					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, new NetworkTaskException(NetworkTaskException.ErrorType.LostInternet, "No connection was detected", null), ErrorCode.None));
+					result = ProcessItemResult.Retry;
 					break;
 				}
 
 				// A locked project still runs SyncInfoUp and CreateEstimate tasks; its other tasks
 				// are skipped and stay in the queue. CanProcessQueue applies the same rule.
-				if (!_lockedProjects.IsLocked(item.Identifier) || task.Type == EstimateQueueTaskType.SyncInfoUp || task.Type == EstimateQueueTaskType.CreateEstimate)
+				if (!_lockedProjects.IsLocked(item.Identifier) || task.Type == EstimateQueueTaskType.SyncProjectQueueTask || task.Type == EstimateQueueTaskType.CreateEstimate)
 				{
 					_messenger.PublishAsync(new QueueItemProcessingStarted<IEstimateQueueTask>(this, item.Identifier, task));
 					
@@ -93,13 +93,13 @@ namespace Shared.SyncQueue.Estimate
 
 					result = ProcessResult(task, item, taskResult);
 
-					if (result != ProcessItemResult.Finished) break;
+					if (result != ProcessItemResult.Continue) break;
 				}
 			}
 
 			// Success is announced only for an uninterrupted run; cancellation suppresses it even
 			// when every task succeeded.
-			if (result == ProcessItemResult.Finished && !token.IsCancellationRequested) 
+			if (result == ProcessItemResult.Continue && !token.IsCancellationRequested) 
 			{
 				_messenger.PublishAsync(new SucceededProcessingEstimateMessage(this, item));
 			}
@@ -109,8 +109,8 @@ namespace Shared.SyncQueue.Estimate
 
 			// A run can end as Finished while tasks are left over, for example ones skipped
 			// because the project is locked. It then reports Paused instead of None.
-			if (result == ProcessItemResult.Finished)
-				result = Queue.RemainingTasks.Any() ? ProcessItemResult.Paused : ProcessItemResult.None;
+			if (result == ProcessItemResult.Continue)
+				result = Queue.RemainingTasks.Any() ? ProcessItemResult.Retry : ProcessItemResult.Success;
 
 			return result;
 		}
@@ -128,42 +128,42 @@ namespace Shared.SyncQueue.Estimate
 
 					_messenger.Publish(new SucceededProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task));
 					break;
-				case EstimateQueueBridgeResult.PausedOnError:
+				case EstimateQueueBridgeResult.PauseEstimate:
 					// Once the item is in PausedGuids, it returns Paused on entry and stops its
 					// task loop until it is removed from that set.
 					PausedGuids.Add(item.Identifier);
-					return ProcessItemResult.Slowed;
-				case EstimateQueueBridgeResult.NetworkError:
-					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.NOT_AUTHORIZED));
-					return ProcessItemResult.Slowed;
-				case EstimateQueueBridgeResult.ForceError:
-					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.NOT_AUTHORIZED));
-					return ProcessItemResult.Slowed;
-				case EstimateQueueBridgeResult.AccessDenied:
-					return ProcessItemResult.Slowed;
-				case EstimateQueueBridgeResult.RemoveErrored:
+					return ProcessItemResult.RetryWithDelay;
+				case EstimateQueueBridgeResult.RetryItem:
+					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.None));
+					return ProcessItemResult.RetryWithDelay;
+				case EstimateQueueBridgeResult.StopProcessingEstimate:
+					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.None));
+					return ProcessItemResult.RetryWithDelay;
+				case EstimateQueueBridgeResult.SaveAndReenqueue:
+					return ProcessItemResult.RetryWithDelay;
+				case EstimateQueueBridgeResult.DeleteAttachmentTask:
 					// The errored task is removed from the queue, yet the remaining tasks
 					// continue.
 					Queue.FinishedWithTask(task);
-					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.NOT_AUTHORIZED));
+					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.None));
 					break;
-				case EstimateQueueBridgeResult.Fail:
-					var message = new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.NOT_AUTHORIZED);
+				case EstimateQueueBridgeResult.Failed:
+					var message = new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.None);
 					_messenger.PublishAsync(message);
-					return ProcessItemResult.None;
-				case EstimateQueueBridgeResult.RemoveOtherInProgressOnLimit:
+					return ProcessItemResult.Success;
+				case EstimateQueueBridgeResult.DeleteNonAttachmentTasks:
 					// ToList takes a snapshot first, because FinishedWithTask changes
 					// RemainingTasks during the loop. Only SyncInfoUp tasks survive.
-					foreach (var t in Queue.RemainingTasks.Where(t => t.Type != EstimateQueueTaskType.SyncInfoUp).ToList())
+					foreach (var t in Queue.RemainingTasks.Where(t => t.Type != EstimateQueueTaskType.SyncProjectQueueTask).ToList())
 					{
 						Queue.FinishedWithTask(t);
 					}
 
-					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.NOT_AUTHORIZED));
-					return ProcessItemResult.Paused;
+					_messenger.PublishAsync(new ErrorProcessingQueueItemMessage<IEstimateQueueTask>(this, item.Identifier, task, result.InnerException, ErrorCode.None));
+					return ProcessItemResult.Retry;
 			}
 
-			return ProcessItemResult.Finished;
+			return ProcessItemResult.Continue;
 		}
 
 		protected override bool CanProcessQueue()
@@ -171,7 +171,7 @@ namespace Shared.SyncQueue.Estimate
 			foreach (var e in _queue)
 			{
 				if (!_lockedProjects.IsLocked(e.Identifier)) return true;
-				if (e.Tasks.Any(x => x.Type == EstimateQueueTaskType.SyncInfoUp)) return true;
+				if (e.Tasks.Any(x => x.Type == EstimateQueueTaskType.SyncProjectQueueTask)) return true;
 				if (e.Tasks.Any(x => x.Type == EstimateQueueTaskType.CreateEstimate)) return true;
 
 			}

@@ -85,7 +85,7 @@ namespace Shared.SyncQueue.Estimate
                     task = new CheckInQueueTask(Xm8Operations, checkInBridge);
                     break;
                 case EstimateQueueTaskType.CompleteProjectQueueTask:
-                case EstimateQueueTaskType.VoidProjectQueueTask:
+                case EstimateQueueTaskType.CompleteProjectCreateFieldAssignmentTask:
                     AddVerifyImagesTask();
                     AddVerifyVideosTask();
                     var completeBridge = NetworkApi.Resolve<IProjectApi>();
@@ -240,7 +240,7 @@ namespace Shared.SyncQueue.Estimate
             // VerifyEstimateAttachmentUploadQueueTask, no second image verify task is added, so
             // AddTask and AddCheckinTask can both call this on one builder and still queue only
             // one.
-            if (_tasks.All(x => x.Type != EstimateQueueTaskType.VerifyEstimateAttachmentUploadQueueTask))
+            if (_tasks.All(x => x.Type != EstimateQueueTaskType.VerifyImageUploadQueueTask))
             {
                 var preferences = FactoryManager.PreferenceFactory.Create();
 
@@ -281,7 +281,7 @@ namespace Shared.SyncQueue.Estimate
             // Same rule for videos, keyed on VerifyEstimateAttachmentAWSUploadQueueTask. The
             // missing-check tasks have no such guard, so two saves on one builder queue two of
             // each.
-            if (_tasks.All(x => x.Type != EstimateQueueTaskType.VerifyEstimateAttachmentAWSUploadQueueTask))
+            if (_tasks.All(x => x.Type != EstimateQueueTaskType.VerifyVideoUploadQueueTask))
             {
                 var preferences = FactoryManager.PreferenceFactory.Create();
                 var awsClient = NetworkApi.ResolveS3Client();

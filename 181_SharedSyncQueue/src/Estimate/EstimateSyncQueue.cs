@@ -121,8 +121,8 @@ namespace Shared.SyncQueue.Estimate
         /// </summary>
         private List<IEstimateQueueTask> SortTasks(IEstimateQueueItem item)
         {
-            var photoTasks = item.Tasks.Where(task => task.Type == EstimateQueueTaskType.Attachment);
-            var attachmentCloudUploadTasks = item.Tasks.Where(task => task.Type == EstimateQueueTaskType.AddAttachmentToCloudStorage);
+            var photoTasks = item.Tasks.Where(task => task.Type == EstimateQueueTaskType.AddAttachmentQueueTask);
+            var attachmentCloudUploadTasks = item.Tasks.Where(task => task.Type == EstimateQueueTaskType.AddAttachmentAWSQueueTask);
             var structureTasks = item.Tasks.Where(task => task.Type == EstimateQueueTaskType.StructureType);
             var deleteStructureTasks = item.Tasks.Where(task => task.Type == EstimateQueueTaskType.StructureDeletion);
             var cadTasks = item.Tasks.Where(task => task.Type == EstimateQueueTaskType.CadData);

@@ -21,6 +21,6 @@ namespace Shared.SyncQueue.Global
         /// <summary>
         /// Overrides the type so this item is told apart from a plain project checkout.
         /// </summary>
-        public override GlobalQueueTaskType Type { get; } = GlobalQueueTaskType.SuppCorrCheckout;
+        public override GlobalQueueTaskType Type { get; } = GlobalQueueTaskType.SupplementalCorrectionCheckout;
     }
 }

@@ -12,7 +12,7 @@ namespace Shared.SyncQueue.Shared
         {
             var loaderTypeName = loader.GetType().Name;
             var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-            logger.Log(MessageLevel.Error, MessageSensitivity.None,
+            logger.Log(MessageLevel.Error, MessageSensitivity.Anonymous,
                 $"{loaderTypeName} failed to load from persistence. please panic");
             logger.LogException(ex);
         }

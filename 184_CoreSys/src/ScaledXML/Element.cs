@@ -765,6 +765,37 @@ namespace Core.Sys.ScaledXML
         }
 
         /*---------------------------------------------*/
+        // Named by Shared.Project's photo, video and album models (as 247's Element has it): moves this element in
+        // front of peer, under peer's parent when that is another one.
+        public void MoveBefore([NotNull] Element peer)
+        {
+            if (_parent == null || this == peer)
+                return;
+
+            if (_prevSib == null)
+                _parent._firstChild = _nextSib;
+            else
+                _prevSib._nextSib = _nextSib;
+            if (_nextSib == null)
+                _parent._lastChild = _prevSib;
+            else
+                _nextSib._prevSib = _prevSib;
+            _parent._cachedChildPos = UNSET_POS_USHORT;
+
+            _parent = peer._parent;
+            _prevSib = peer._prevSib;
+            _nextSib = peer;
+            peer._prevSib = this;
+            if (_prevSib == null)
+                _parent._firstChild = this;
+            else
+                _prevSib._nextSib = this;
+
+            _parent._cachedChildPos = UNSET_POS_USHORT;
+            _doc.SetChanged();
+        }
+
+        /*---------------------------------------------*/
         public void MoveToNth(int trgPos)
         {
             if (Parent == null || Parent.GetNthChild(trgPos) == this)

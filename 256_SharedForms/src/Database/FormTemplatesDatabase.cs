@@ -75,7 +75,7 @@ namespace Shared.Forms.Database
                     try
                     {
                         // ReSharper disable once UnusedVariable
-                        var _ = Update(connection, useTransaction: true, sqlList: FormTemplatesContract.PragmaStatements.SetSchemaVersion(DatabaseVersion));
+                        var _ = Update(connection, true, FormTemplatesContract.PragmaStatements.SetSchemaVersion(DatabaseVersion));
                     }
                     catch (Exception e)
                     {
@@ -102,17 +102,17 @@ namespace Shared.Forms.Database
 
         private void UpdateDatabaseIfNeeded(SqliteConnection connection)
         {
-            var version = SelectScalar<long>(connection, sqlCommands: FormTemplatesContract.PragmaStatements.SelectDatabaseVersion).FirstOrDefault();
+            var version = SelectScalar<long>(connection, FormTemplatesContract.PragmaStatements.SelectDatabaseVersion).FirstOrDefault();
             try
             {
                 if (version < DatabaseVersion)
                 {
                     if (version == 0)
                     {
-                        Update(connection, useTransaction: true, sqlList: new[] { FormTemplatesContract.FormTemplateTable.AddCompatibilityColumnStatement, FormTemplatesContract.PragmaStatements.SetSchemaVersion(1L) });
+                        Update(connection, true, new[] { FormTemplatesContract.FormTemplateTable.AddCompatibilityColumnStatement, FormTemplatesContract.PragmaStatements.SetSchemaVersion(1L) });
                     }
 
-                    Update(connection, useTransaction: true, sqlList: new[] { FormTemplatesContract.ActiveFormMetadataTable.DeleteMasterMetadataStatement(), FormTemplatesContract.ActiveFormMetadataTable.UpdatePrimaryKeyColumnStatement(), FormTemplatesContract.PragmaStatements.SetSchemaVersion(2L) });
+                    Update(connection, true, new[] { FormTemplatesContract.ActiveFormMetadataTable.DeleteMasterMetadataStatement(), FormTemplatesContract.ActiveFormMetadataTable.UpdatePrimaryKeyColumnStatement(), FormTemplatesContract.PragmaStatements.SetSchemaVersion(2L) });
                 }
             }
             catch (Exception e)
@@ -126,8 +126,7 @@ namespace Shared.Forms.Database
         {
             try
             {
-                // ReSharper disable once UnusedVariable
-                var _ = Create(connection, useTransaction: true, sqlList: new[] { FormTemplatesContract.FormTemplateTable.CREATE_TABLE, FormTemplatesContract.FormMetadataTable.CREATE_TABLE, FormTemplatesContract.ActiveFormMetadataTable.CreateTableStatement() });
+                Create(connection, true, new[] { FormTemplatesContract.FormTemplateTable.CREATE_TABLE, FormTemplatesContract.FormMetadataTable.CREATE_TABLE, FormTemplatesContract.ActiveFormMetadataTable.CreateTableStatement() });
             }
             catch (Exception e)
             {
@@ -140,7 +139,7 @@ namespace Shared.Forms.Database
             try
             {
                 // ReSharper disable once UnusedVariable
-                var _ = Delete(connection, useTransaction: true, sqlList: new[] { FormTemplatesContract.FormTemplateTable.DROP_TABLE, FormTemplatesContract.FormMetadataTable.DROP_TABLE, FormTemplatesContract.ActiveFormMetadataTable.DROP_TABLE });
+                var _ = Delete(connection, true, new[] { FormTemplatesContract.FormTemplateTable.DROP_TABLE, FormTemplatesContract.FormMetadataTable.DROP_TABLE, FormTemplatesContract.ActiveFormMetadataTable.DROP_TABLE });
             }
             catch (Exception e)
             {
@@ -152,7 +151,7 @@ namespace Shared.Forms.Database
         {
             var tableNames = new List<string> { "form_template", "form_metadata", "active_form_metadata" };
 
-            return SelectScalar<long>(connection, sqlCommands: "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name != 'android_metadata' AND name != 'sqlite_sequence'").FirstOrDefault() == tableNames.Count;
+            return SelectScalar<long>(connection, "SELECT COUNT(*) FROM sqlite_master WHERE type = 'table' AND name != 'android_metadata' AND name != 'sqlite_sequence'").FirstOrDefault() == tableNames.Count;
         }
 
         public void InsertTemplate(SqliteConnection connection, PartiallyDeserializedFormTemplate template)
@@ -161,7 +160,7 @@ namespace Shared.Forms.Database
             {
                 var templateAsJsonStr = JsonConvert.SerializeObject(template, settings: _serializerSettings);
                 // ReSharper disable once UnusedVariable
-                var _ = Insert(connection, useTransaction: true, sqlList: FormTemplatesContract.FormTemplateTable.InsertStatement(template.Id, template.FormTemplateId, templateAsJsonStr, template.CompatibilityNumber));
+                var _ = Insert(connection, true, FormTemplatesContract.FormTemplateTable.InsertStatement(template.Id, template.FormTemplateId, templateAsJsonStr, template.CompatibilityNumber));
             }
             catch (Exception e)
             {
@@ -175,7 +174,7 @@ namespace Shared.Forms.Database
 
             try
             {
-                using (var reader = SelectData(connection, sqlCommands: FormTemplatesContract.ActiveFormMetadataTable.DistinctProfileCodesQuery).FirstOrDefault())
+                using (var reader = SelectData(connection, FormTemplatesContract.ActiveFormMetadataTable.DistinctProfileCodesQuery).FirstOrDefault())
                 {
                     if (reader != null)
                     {
@@ -212,7 +211,7 @@ namespace Shared.Forms.Database
             List<String> versionIds = new List<string>();
             try
             {
-                using (var reader = SelectData(connection, sqlCommands: FormTemplatesContract.FormTemplateTable.SelectAllVersionIdsStatement).FirstOrDefault())
+                using (var reader = SelectData(connection, FormTemplatesContract.FormTemplateTable.SelectAllVersionIdsStatement).FirstOrDefault())
                 {
                     if (reader != null)
                     {
@@ -250,7 +249,7 @@ namespace Shared.Forms.Database
             {
                 var metadataAsJsonStr = JsonConvert.SerializeObject(metadata, settings: _serializerSettings);
                 // ReSharper disable once UnusedVariable
-                var _ = Insert(connection, useTransaction: true, sqlList: FormTemplatesContract.FormMetadataTable.InsertOrReplaceStatement(metadata.Id, metadataAsJsonStr));
+                var _ = Insert(connection, true, FormTemplatesContract.FormMetadataTable.InsertOrReplaceStatement(metadata.Id, metadataAsJsonStr));
             }
             catch (Exception e)
             {
@@ -272,7 +271,7 @@ namespace Shared.Forms.Database
                 statements.AddRange(activeFormTemplateIds.Select(id => FormTemplatesContract.ActiveFormMetadataTable.InsertStatement(id, profileCode)));
 
                 // ReSharper disable once UnusedVariable
-                var _ = Update(connection, useTransaction: true, sqlList: statements.ToArray());
+                var _ = Update(connection, true, statements.ToArray());
             }
             catch (Exception e)
             {
@@ -284,7 +283,7 @@ namespace Shared.Forms.Database
 
         public FormTemplateVersionDTO SelectTemplate(SqliteConnection connection, string versionId)
         {
-            var templateJson = SelectScalar<string>(connection, sqlCommands: FormTemplatesContract.FormTemplateTable.SelectTemplateVersionIdStatement(versionId)).FirstOrDefault();
+            var templateJson = SelectScalar<string>(connection, FormTemplatesContract.FormTemplateTable.SelectTemplateVersionIdStatement(versionId)).FirstOrDefault();
 
             try
             {
@@ -299,7 +298,7 @@ namespace Shared.Forms.Database
 
         public FormMetaData SelectMetadata(SqliteConnection connection, string templateId)
         {
-            var metadataStr = SelectScalar<string>(connection, sqlCommands: FormTemplatesContract.FormMetadataTable.SelectMetadataStrQuery(templateId)).FirstOrDefault();
+            var metadataStr = SelectScalar<string>(connection, FormTemplatesContract.FormMetadataTable.SelectMetadataStrQuery(templateId)).FirstOrDefault();
             try
             {
                 return metadataStr == null ? null : JsonConvert.DeserializeObject<FormMetaData>(metadataStr, settings: _serializerSettings);
@@ -319,12 +318,12 @@ namespace Shared.Forms.Database
                 return 0;
             }
 
-            return SelectScalar<int>(connection, sqlCommands: FormTemplatesContract.FormTemplateTable.SelectCompatibiltyNumberStatement(metadata.ActiveVersionId)).FirstOrDefault();
+            return SelectScalar<int>(connection, FormTemplatesContract.FormTemplateTable.SelectCompatibiltyNumberStatement(metadata.ActiveVersionId)).FirstOrDefault();
         }
 
         public int SelectCompatibilityNumberOfTemplateVersion(SqliteConnection connection, string versionId)
         {
-            return SelectScalar<int>(connection, sqlCommands: FormTemplatesContract.FormTemplateTable.SelectCompatibiltyNumberStatement(versionId)).FirstOrDefault();
+            return SelectScalar<int>(connection, FormTemplatesContract.FormTemplateTable.SelectCompatibiltyNumberStatement(versionId)).FirstOrDefault();
         }
 
         public FormTemplateVersionDTO SelectActiveTemplate(SqliteConnection connection, string templateId)
@@ -335,7 +334,7 @@ namespace Shared.Forms.Database
                 return null;
             }
 
-            var templateJson = SelectScalar<string>(connection, sqlCommands: FormTemplatesContract.FormTemplateTable.SelectTemplateVersionIdStatement(metadata.ActiveVersionId)).FirstOrDefault();
+            var templateJson = SelectScalar<string>(connection, FormTemplatesContract.FormTemplateTable.SelectTemplateVersionIdStatement(metadata.ActiveVersionId)).FirstOrDefault();
             try
             {
                 return JsonConvert.DeserializeObject<FormTemplateVersionDTO>(templateJson, settings: _serializerSettings);
@@ -353,7 +352,7 @@ namespace Shared.Forms.Database
 
             try
             {
-                using (var reader = SelectData(connection, sqlCommands: FormTemplatesContract.ActiveFormMetadataTable.SelectSelectionTemplatesTemplateIds(profileCode)).FirstOrDefault())
+                using (var reader = SelectData(connection, FormTemplatesContract.ActiveFormMetadataTable.SelectSelectionTemplatesTemplateIds(profileCode)).FirstOrDefault())
                 {
                     if (reader != null)
                     {
@@ -381,17 +380,17 @@ namespace Shared.Forms.Database
 
         public bool IsTemplateCached(SqliteConnection connection, string versionId)
         {
-            return SelectScalar<string>(connection, sqlCommands: FormTemplatesContract.FormTemplateTable.SelectTemplateVersionIdStatement(versionId)).FirstOrDefault() != null;
+            return SelectScalar<string>(connection, FormTemplatesContract.FormTemplateTable.SelectTemplateVersionIdStatement(versionId)).FirstOrDefault() != null;
         }
 
         public bool IsAnyVersionOfTemplateCached(SqliteConnection connection, string templateId)
         {
-            return SelectScalar<string>(connection, sqlCommands: FormTemplatesContract.FormTemplateTable.SelectAllTemplateStrsWithTemplateIdStatement(templateId)).FirstOrDefault() != null;
+            return SelectScalar<string>(connection, FormTemplatesContract.FormTemplateTable.SelectAllTemplateStrsWithTemplateIdStatement(templateId)).FirstOrDefault() != null;
         }
 
         public long GetActiveTemplateMetadataCount(SqliteConnection connection, string profileCode)
         {
-            var result = SelectScalar<long>(connection, sqlCommands: FormTemplatesContract.ActiveFormMetadataTable.SelectSelectionTemplatesCountQuery(profileCode));
+            var result = SelectScalar<long>(connection, FormTemplatesContract.ActiveFormMetadataTable.SelectSelectionTemplatesCountQuery(profileCode));
             return result?.FirstOrDefault() ?? 0;
         }
     }

@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using Fendanex.Interface.ITables.ProjDoc;
 
 namespace Shared.Forms.Interface
 {

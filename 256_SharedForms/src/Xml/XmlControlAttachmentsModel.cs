@@ -35,7 +35,7 @@ namespace Shared.Forms.Xml
                 }
                 return
                     (from doc in ((ProjectDoc)Model.EstData.EstimateDoc).Images.Items.Where(doc => doc.FilterID == _question.ImageFolderId).Cast<ProjImageDoc>()
-                        select ((ImageDoc) doc).GetImageFile(CreateAttachmentOptions.None, null)).ToList();
+                        select ((ImageDoc) doc).GetImageFile(false)).ToList();
             }
             set
             {

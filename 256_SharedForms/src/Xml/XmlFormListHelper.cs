@@ -10,6 +10,8 @@ using Ixrerio.Interface.ITables;
 
 namespace Shared.Forms.Xml
 {
+#if false // Called only by CombinedFormList (which only the Android app, 275, creates). Its XML forms take a general
+          // data provider: EstData and Xm8EstimateOperations hold none here (063's Xm8GeneralDataProvider stays out).
     /// <summary>
     /// Lists, creates, loads, deletes and saves the XML forms kept in the estimate's FormsInfo
     /// text.
@@ -29,7 +31,7 @@ namespace Shared.Forms.Xml
             _xm8Operations = new Xm8EstimateOperations(_estData.Xm8State);
             // Parses the stored forms XML once; all later changes go to this in-memory copy until
             // SaveForms writes it back.
-            XmlFormsData = new Ixrerio.Data.Forms.Xml.XmlFormsData(_estData.EstimateDoc.FormsInfo.XmlText, _estData.EstimateDoc.GetDOM(), _estData.GetGeneralDataProvider(), TranslationHelper);
+            XmlFormsData = new Ixrerio.Data.Forms.Xml.XmlFormsData(_estData.EstimateDoc.CustomFormsInfo.XmlText, _estData.EstimateDoc.GetDOM(), _estData.GetGeneralDataProvider(), TranslationHelper);
         }
 
         public IEnumerable<IAddedFormSelectionItem> GetAddedForms()
@@ -122,7 +124,7 @@ namespace Shared.Forms.Xml
         {
             // Serializes the whole document, so every pending in-memory change is saved, not only
             // one form's.
-            _estData.EstimateDoc.FormsInfo.XmlText = XmlFormsData.XDocument.ToString();
+            _estData.EstimateDoc.CustomFormsInfo.XmlText = XmlFormsData.XDocument.ToString();
         }
 
         private string TranslationHelper(TranslateEnum type, string text)
@@ -150,4 +152,5 @@ namespace Shared.Forms.Xml
             }
         }
     }
+#endif
 }

@@ -3,8 +3,9 @@ namespace Shared.Project.ItemEntry {
 	using System.Collections.Generic;
 	using System.Linq;
 	using Core.Data;
-	using Core.Data.CalculatorData;
+	using static Core.Data.CalculatorData;
 	using Core.Sys;
+	using EvalHandler = Core.Sys.EvalHandler;
 	using Jalterel.Core.Project;
 	using Jalterel.Core.Project.Busi;
 	using Jalterel.Core.Project.Calculations;
@@ -12,7 +13,7 @@ namespace Shared.Project.ItemEntry {
 	using Ixrerio.Busi.Transfer;
 	using Ixrerio.Data.Forms;
 	using Ixrerio.Data.ProjPLShared;
-	using Xm8Operations;
+	using global::Xm8Operations;
 
 	public class CalculatorModel {
 		private const string AbsoluteValue = "ABS";

@@ -1,4 +1,3 @@
-using Shared.Project.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Ixrerio.Busi.Transfer;
+using Jalterel.Core.Project.Busi.Transfer;
 using Ixrerio.Busi.EstimateData;
 using Xm8Operations;
-using Ixrerio.Busi.DataTransfer.Imports;
 using Ixrerio.Data.ProjDoc;
 using Core.Data;
 using Core.Interface.ITables;
@@ -43,7 +43,7 @@ namespace Shared.Project.ItemEntry
         public bool IsMetric { get { return _xm8ItemEntryOperations.IsMetric; } }
 
         public TransferItemDoc TransferItem { get { return _transferItem; } }
-        public string TranslatedCatSel { get { return _translator.ItemCodeToDisplay(_transferItem.GetCode(), _xm8ItemEntryOperations.EDPL.ED.EstimateDoc.EmbeddedPL.NonEnglishBased); } }
+        public string TranslatedCatSel { get { return _translator.ItemCodeToDisplay(_transferItem.GetCode()); } }
         public Translator Translator { get { return _translator; } }
 
         public ItemAdvancedPropertiesModel(TransferItemDoc transferItem, IXm8ItemEntryOperations itemEntryOperations, IXm8EstimateOperations xm8Ops)
@@ -65,7 +65,7 @@ namespace Shared.Project.ItemEntry
             var dictOptions = _transferItem.SketchOptionsList;
             foreach (var optionData in _transferItem.ItemDef.ItemOptionsData)
             {
-                var newOption = new OptionData(optionData);
+                var newOption = new OptionData((OptionData)optionData);
                 // Add throws if the item definition lists two options with the same name.
                 _itemOptions.Add(optionData.Name, newOption);
                 string val;

@@ -92,13 +92,13 @@ namespace Shared.Project.ItemEntry
             if (itemsToReplace == null || !itemsToReplace.Any())
                 return;
 
-            var itemIds = itemsToReplace.Select(transferItem => transferItem.PriceListID)
+            var itemIds = itemsToReplace.Select(transferItem => transferItem.PricelistEvolutionItemId)
                                         .Where(itemId => !string.IsNullOrWhiteSpace(itemId))
                                         .ToList();
 
             List<SuperItem> superItems = new List<SuperItem>();
             if (itemIds.Any())
-                superItems = _superItems.GetSuperItemSelectionItems(_culture, itemIds);
+                superItems = _superItems.GetSuperItemSelectionItems(_culture, itemIds, searchTermFilter: null);
 
             var tupleList = superItems.SelectMany(superItem => superItem.Items, (superItem, item) => (item.ItemId, superItem));
 
@@ -124,7 +124,7 @@ namespace Shared.Project.ItemEntry
 
             foreach (var item in itemsToReplace)
             {
-                if (string.IsNullOrEmpty(item.PriceListID) || !itemIdMap.TryGetValue(item.PriceListID, out SuperItem superItem))
+                if (string.IsNullOrEmpty(item.PricelistEvolutionItemId) || !itemIdMap.TryGetValue(item.PricelistEvolutionItemId, out SuperItem superItem))
                 {
                     // We either couldn't find a SuperItem for this item OR we can't find a Super Item and search on a non-existent PriceListID, so just use the original item
                     _items.Add(item);
@@ -132,7 +132,7 @@ namespace Shared.Project.ItemEntry
                 else
                 {
                     // To keep the existing logic, the item result is only valid if this item is the default attribute
-                    if (item.PriceListID.Equals(superItem.Items.First().ItemId))
+                    if (item.PricelistEvolutionItemId.Equals(superItem.Items.First().ItemId))
                     {
                         _items.Add(new SuperItemSearchResult()
                         {

@@ -158,7 +158,7 @@ namespace Shared.Project.Macros
 
             foreach (TransferItemDoc transferItem in items)
             {
-                bool isAttachedNote = transferItem.Type == TransferItemType.NOTE && transferItem.Attached;
+                bool isAttachedNote = transferItem.Type == TransferItemType.Note && transferItem.Attached;
 
                 if (isAttachedNote)
                 {
@@ -190,7 +190,7 @@ namespace Shared.Project.Macros
         {
             // Notes are matched by description text alone, so any added note with the same text
             // counts as added.
-            if (item.Type == TransferItemType.NOTE)
+            if (item.Type == TransferItemType.Note)
             {
                 return _addedItemsManager.AddedItems.Any(x => x.Desc == item.Desc);
             }

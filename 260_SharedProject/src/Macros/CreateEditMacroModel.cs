@@ -177,7 +177,7 @@ namespace Shared.Project.Macros
             if (trItem != null && !trItem.IsFromMIL)
             {
                 // Only sketch items and notes become macro lines; every other type yields null.
-                if (trItem.Type == TransferItemType.SKETCH || trItem.Type == TransferItemType.NOTE)
+                if (trItem.Type == TransferItemType.SKETCH || trItem.Type == TransferItemType.Note)
                 {
                     returnedMacroLineItem = new MacroLineItemDoc();
                     UpdateMacroLineItem(trItem, returnedMacroLineItem);
@@ -230,7 +230,7 @@ namespace Shared.Project.Macros
 
         private static void UpdateMacroLineItem(TransferItemDoc trItem, MacroLineItemDoc macroLineItemDoc)
         {
-            macroLineItemDoc.IsNote = (trItem.Type == TransferItemType.NOTE);
+            macroLineItemDoc.IsNote = (trItem.Type == TransferItemType.Note);
             // A line counts as a component when the item's container gives a non-empty division.
             macroLineItemDoc.IsComponent = !string.IsNullOrEmpty(trItem.GetDiv(trItem.Container));
             macroLineItemDoc.Cat = trItem.Cat;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Shared.Data.Macro;
 using Xm8Operations;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.Transfer;
@@ -161,7 +160,7 @@ namespace Shared.Project.Macros
 				// Lines and unattached notes each start a new detail entry; attached notes then
 				// hang off the entry built most recently, so item order from the source decides
 				// which line owns each note.
-				if ((item.Type == Jalterel.Core.Project.TransferItemType.Line) ||
+				if ((item.Type == Jalterel.Core.Project.TransferItemType.Item) ||
 					(item.Type == Jalterel.Core.Project.TransferItemType.Note && !item.Attached))
 				{
 					MacroDetailItem macroDetailItem = new MacroDetailItem();

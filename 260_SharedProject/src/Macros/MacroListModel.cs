@@ -1,4 +1,3 @@
-using Shared.Data.Macro;
 using System.Collections.Generic;
 using System.Linq;
 using Jalterel.Core.Pricelist;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Core.Sys.GalteTras;
 using Shared.Data;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Extensions.ProjDoc;

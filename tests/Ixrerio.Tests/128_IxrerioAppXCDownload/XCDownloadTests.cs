@@ -31,6 +31,7 @@ namespace Ixrerio.Tests
         {
             string reason;
             ApplicationData.SetApplicationInfo(_previousApplication, _previousComputerName, out reason);
+            Paths.ResetCache();
             Paths.DataPath = _previousDataPath;
             foreach (var folder in _fetchedFolders.Append(_dir))
                 if (Directory.Exists(folder))
@@ -93,6 +94,9 @@ namespace Ixrerio.Tests
             Directory.CreateDirectory(Path.Combine(data, "db"));
             File.WriteAllText(Path.Combine(data, "core", "data.ini"), "[System Settings]\r\nXC Web Services URL=http://localhost:" + port + "\r\n");
             File.WriteAllText(Path.Combine(data, "core", "paths.xml"), "<PATHS><PATH name=\"Common Data\" path=\"" + data + "\"/></PATHS>");
+            // The paths below the data path (core/data.ini's folder, ...) are cached apart from it; the service
+            // starts with none, so those another test left are dropped first.
+            Paths.ResetCache();
             Paths.DataPath = data;
             var settings = new Core.Sys.Settings(data, false)
             {

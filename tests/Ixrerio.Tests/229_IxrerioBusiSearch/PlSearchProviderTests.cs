@@ -18,7 +18,7 @@ using ItemTypeEnum = Core.Data.PaletteItemDoc.ItemTypeEnum;
 
 namespace Ixrerio.Tests
 {
-    public class PlSearchProviderTests
+    public class PlSearchProviderTests : IDisposable
     {
         /// <summary>
         /// The database's tables as the price-list search meets them: GlobalData keeps what is added or
@@ -81,6 +81,15 @@ namespace Ixrerio.Tests
         }
 
         static readonly object PathsLock = new object();
+
+        private readonly string _previousDataPath = Paths.GetDataPath();
+
+        /// <summary>The program's paths go back to the data path they had (the paths below it are cached apart).</summary>
+        public void Dispose()
+        {
+            Paths.ResetCache();
+            Paths.DataPath = _previousDataPath;
+        }
 
         static readonly string DataRoot = Path.Combine(Path.GetTempPath(), "ixrerio-229-" + Guid.NewGuid().ToString("N"));
 

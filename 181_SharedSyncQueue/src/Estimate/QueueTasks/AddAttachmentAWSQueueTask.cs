@@ -19,7 +19,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
     {
         private readonly IFileSystem _fileSystem;
         private readonly IS3Client _s3Client;
-        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.AddAttachmentToCloudStorage;
+        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.AddAttachmentAWSQueueTask;
         public string ProjectGUID { get; set; }
         public string AttachmentGUID { get; set; }
         public AttachmentTypeEnum AttachmentType { get; set; }
@@ -71,7 +71,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
             var result = new EstimateQueueTaskResult
             {
-                Type = EstimateQueueBridgeResult.Processed
+                Type = EstimateQueueBridgeResult.Success
             };
 
             return result;
@@ -112,7 +112,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             if (!_fileSystem.File.Exists(uri))
             {
                 string errorMessage = $"{uri} does not exist on the file system!";
-                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.NilFile, errorMessage);
+                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.AttachmentURINotFound, errorMessage);
             }
         }
     }

@@ -46,11 +46,11 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 var preference = FactoryManager.PreferenceFactory.Create();
 
                 var uri = "";
-                if (AttachmentType == AttachmentTypeEnum.Photo)
+                if (AttachmentType == AttachmentTypeEnum.Image)
                 {
                     uri = ProjectModel.GetFullPhotosPath(ProjectGUID);
                 }
-                else if (AttachmentType == AttachmentTypeEnum.Voice)
+                else if (AttachmentType == AttachmentTypeEnum.Sound)
                 {
                     uri = ProjectModel.GetFullVoiceNotesPath(ProjectGUID);
                 }
@@ -63,7 +63,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         public string UserCode { get; set; }
         public long UserXid { get; set; }
 
-        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.AddAttachment;
+        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.AddAttachmentQueueTask;
 
         public AddAttachmentQueueTask(
             IXm8EstimateOperations xm8Operations,
@@ -98,7 +98,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 DeleteBrokenFile();
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.InternalError,
+                    Type = EstimateQueueBridgeResult.DeleteAttachmentTask,
                     InnerException = e
                 };
             }
@@ -107,7 +107,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 LogError(e);
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.InternalError,
+                    Type = EstimateQueueBridgeResult.DeleteAttachmentTask,
                     InnerException = e
                 };
             }
@@ -125,7 +125,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             // returned as a failed result.
             if (!result)
             {
-                throw new NetworkTaskException(NetworkTaskException.ErrorType.ServerError,
+                throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown,
                     "An unhandled error occured while uploading an attachment.");
             }
 
@@ -138,7 +138,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         private void LogError(Exception e)
         {
             var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-            logger.Log(MessageLevel.Warning, MessageSensitivity.Debug,
+            logger.Log(MessageLevel.Warning, MessageSensitivity.Anonymous,
                 $"Attempted to process an attachment project id: {ProjectGUID} attachment id: {AttachmentGUID}");
             logger.LogException(e);
         }
@@ -152,7 +152,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             catch (Exception e)
             {
                 var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-                logger.Log(MessageLevel.Warning, MessageSensitivity.Debug, "Failed to delete file");
+                logger.Log(MessageLevel.Warning, MessageSensitivity.Anonymous, "Failed to delete file");
                 logger.LogException(e);
             }
         }
@@ -199,7 +199,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             if (!_fileSystem.File.Exists(uri))
             {
                 var errorString = string.Format("{0} does not exist on the file system!", uri);
-                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.FileSystemError, errorString);
+                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.AttachmentURINotFound, errorString);
             }
         }
     }

@@ -35,7 +35,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         public string UserCode => _xm8Operations.Xm8State.UserCode;
         public long UserXid => _xm8Operations.Xm8State.UserXid;
         public bool BypassWifiOnly { get; set; }
-        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.Checkin;
+        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.CheckInQueueTask;
 
         public CheckInQueueTask(IXm8EstimateOperations xm8Operations,
             INetworkErrorBridge<IProjectApi> bridge)
@@ -63,10 +63,10 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 }
 
                 var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-                logger.Log(MessageLevel.Warning, MessageSensitivity.Debug, $"Attempted to process a {Type} while there were other items in the queue. ProjectGuid:{ProjectGUID}, TypesInQueue: {currentAttemptedTasks}");
+                logger.Log(MessageLevel.Warning, MessageSensitivity.Anonymous, $"Attempted to process a {Type} while there were other items in the queue. ProjectGuid:{ProjectGUID}, TypesInQueue: {currentAttemptedTasks}");
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.NeedsProcessing
+                    Type = EstimateQueueBridgeResult.SaveAndReenqueue
                 };
             }
 
@@ -87,10 +87,10 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
             if (_xm8Operations.IsResponseWriteLockFailure(response))
             {
-                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.ServerLockError, response.ErrorMessage);
+                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.Dequeue, response.ErrorMessage);
             }
 
-            if (response.ErrorCode == ServerResponseCode.MobileAttachmentLimitHit)
+            if (response.ErrorCode == ErrorCode.AttachmentAddFailed)
             {
                 throw new ServerErrorCodeException(response.ErrorCode, response.ErrorMessage);
             }
@@ -98,19 +98,19 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             string profileCode, projectCode;
             _xm8Operations.GetProfileAndProjectCodes(ProjectGUID, out profileCode, out projectCode);
 
-            if (response.ProjectStatus == ProjectStatus.StatusBroken)
+            if (response.ProjectStatus == ProjectStatus.LockBroken)
             {
-                _xm8Operations.SetBrokenLockProjectStatus(profileCode, projectCode);
+                _xm8Operations.SetBrokenLockProjectStatus(_xm8Operations.GetEstKey(profileCode, projectCode));
                 throw new ProjectStatusBrokenException(response.ErrorMessage);
             }
 
             if (!string.IsNullOrWhiteSpace(response.ErrorMessage))
             {
-                throw new NetworkTaskException(NetworkTaskException.ErrorType.ServerError, response.ErrorMessage);
+                throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, response.ErrorMessage);
             }
 
             // The local estimate is deleted only when no check above has thrown.
-            _xm8Operations.DeleteEstimateFromDB(profileCode, projectCode);
+            _xm8Operations.DeleteEstimateFromDB(_xm8Operations.GetEstKey(profileCode, projectCode));
         }
 
         private void ValidateFields()

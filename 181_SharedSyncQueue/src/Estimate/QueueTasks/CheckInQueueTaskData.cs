@@ -33,7 +33,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         /// <summary>
         /// Type is fixed to CheckIn and cannot be set.
         /// </summary>
-        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.CheckIn;
+        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.CheckInQueueTask;
 
         /// <summary>
         /// InstanceId, UserCode and UserXid are all set here, and BypassWifiOnly keeps its default

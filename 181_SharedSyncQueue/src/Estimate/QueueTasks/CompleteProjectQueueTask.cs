@@ -35,7 +35,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         /// Type has a setter: setting it to CompleteWithFieldAssignment makes the completion also
         /// request a field assignment.
         /// </summary>
-        public EstimateQueueTaskType Type { get; set; } = EstimateQueueTaskType.CompleteProject;
+        public EstimateQueueTaskType Type { get; set; } = EstimateQueueTaskType.CompleteProjectQueueTask;
 
         public CompleteProjectQueueTask(
             IXm8EstimateOperations xm8Operations,
@@ -64,23 +64,23 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 }
 
                 var logger = IoCContainer.Instance.Resolve<IMobileLogger>();
-                logger.Log(MessageLevel.Warning, MessageSensitivity.Debug, $"Attempted to process a {Type} while there were other items in the queue. ProjectGuid:{ProjectGUID}, TypesInQueue: {currentAttemptedTasks}");
+                logger.Log(MessageLevel.Warning, MessageSensitivity.Anonymous, $"Attempted to process a {Type} while there were other items in the queue. ProjectGuid:{ProjectGUID}, TypesInQueue: {currentAttemptedTasks}");
                 return new EstimateQueueTaskResult
                 {
-                    Type = EstimateQueueBridgeResult.NeedsProcessing
+                    Type = EstimateQueueBridgeResult.SaveAndReenqueue
                 };
             }
-            var createFieldAssignment = Type == EstimateQueueTaskType.CompleteWithFieldAssignment;
-            var response = await _bridge.Execute(api => api.Complete(createFieldAssignment, ProjectGUID, InstanceId), progress);
+            var createFieldAssignment = Type == EstimateQueueTaskType.CompleteProjectCreateFieldAssignmentTask;
+            var response = await _bridge.Execute(api => api.Complete(createFieldAssignment, false, ProjectGUID, InstanceId), progress);
 
             // Same order as check-in: lock failure, attachment limit, broken status (recorded
             // locally first), then a generic error message.
             if (_xm8Operations.IsResponseWriteLockFailure(response))
             {
-                throw new SyncQueueTaskException(ErrorType.ServerLockError, response.ErrorMessage);
+                throw new SyncQueueTaskException(ErrorType.Dequeue, response.ErrorMessage);
             }
 
-            if (response.ErrorCode == ServerResponseCode.MobileAttachmentLimitHit)
+            if (response.ErrorCode == ErrorCode.AttachmentAddFailed)
             {
                 throw new ServerErrorCodeException(response.ErrorCode, response.ErrorMessage);
             }
@@ -89,9 +89,9 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             string projectCode;
             _xm8Operations.GetProfileAndProjectCodes(ProjectGUID, out profileCode, out projectCode);
 
-            if (response.ProjectStatus == ProjectStatus.StatusBroken)
+            if (response.ProjectStatus == ProjectStatus.LockBroken)
             {
-                _xm8Operations.SetBrokenLockProjectStatus(profileCode, projectCode);
+                _xm8Operations.SetBrokenLockProjectStatus(_xm8Operations.GetEstKey(profileCode, projectCode));
                 throw new ProjectStatusBrokenException(response.ErrorMessage);
             }
 
@@ -99,11 +99,11 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             // deleted.
             if (string.IsNullOrWhiteSpace(response.ErrorMessage))
             {
-                _xm8Operations.DeleteEstimateFromDB(profileCode, projectCode);
+                _xm8Operations.DeleteEstimateFromDB(_xm8Operations.GetEstKey(profileCode, projectCode));
             }
             else
             {
-                throw new NetworkTaskException(NetworkTaskException.ErrorType.ServerError, response.ErrorMessage);
+                throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, response.ErrorMessage);
             }
 
             return new EstimateQueueTaskResult

@@ -4,7 +4,6 @@ using System.IO.Abstractions;
 using System.Linq;
 using System.Threading.Tasks;
 using Core.Sys;
-using Core.Sys.Marshalling;
 using Core.Sys.XactDocs;
 using Shared.Logging;
 using Shared.Project;
@@ -24,7 +23,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         private IFileSystem _fileSystem;
         private IXm8EstimateOperations _xm8Operations;
         public string ProjectGUID { get; set; }
-        public EstimateQueueTaskType Type => EstimateQueueTaskType.MissingImageCheck;
+        public EstimateQueueTaskType Type => EstimateQueueTaskType.MissingImageCheckQueueTask;
         public int InstanceId { get; set; }
         public string UserCode { get; set; }
         public long UserXid { get; set; }
@@ -103,7 +102,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 // next pass should find nothing missing and return Success.
                 return Task.FromResult(new EstimateQueueTaskResult()
                 {
-                    Type = EstimateQueueBridgeResult.NeedsProcessing
+                    Type = EstimateQueueBridgeResult.SaveAndReenqueue
                 });
             }
 
@@ -116,7 +115,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         /// <summary>
         /// Matches by file name only, case-sensitively, against the names the estimate references.
         /// </summary>
-        private IList<FileInfoBase> GetMissingPhotos(Ixrerio.Data.ProjDoc.EstimateDoc estimateDoc)
+        private IList<IFileInfo> GetMissingPhotos(Ixrerio.Data.ProjDoc.EstimateDoc estimateDoc)
         {
             var photosOnDisk = GetPhotosOnDisk();
             var estimatePhotos = GetPhotosFromEstimate(estimateDoc);
@@ -124,7 +123,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             return photosOnDisk.Where(x => !estimatePhotos.Contains(x.Name)).ToList();
         }
 
-        private IEnumerable<FileInfoBase> GetPhotosOnDisk()
+        private IEnumerable<IFileInfo> GetPhotosOnDisk()
         {
             var estimateDocPhotosPath = ProjectModel.GetFullPhotosPath(ProjectGUID);
             var dirInfo = _fileSystem.DirectoryInfo.FromDirectoryName(estimateDocPhotosPath);
@@ -163,11 +162,11 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             _xm8Operations.GetProfileAndProjectCodes(ProjectGUID, out profileCode, out projectCode);
 
             string errorMsg;
-            var estimateData =_xm8Operations.LoadEstDataFromTable(profileCode, projectCode, out errorMsg);
+            var estimateData =_xm8Operations.LoadEstDataFromTable(_xm8Operations.GetEstKey(profileCode, projectCode), out errorMsg);
 
             if (estimateData == null)
             {
-                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.Unknown, errorMsg);
+                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.CouldNotLoadProject, errorMsg);
             }
 
             return estimateData;

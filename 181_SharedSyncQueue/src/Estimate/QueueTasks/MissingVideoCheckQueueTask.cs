@@ -24,7 +24,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
         public EstimateQueueTaskType Type
         {
-            get { return EstimateQueueTaskType.HealthCheck; }
+            get { return EstimateQueueTaskType.MissingVideoCheckQueueTask; }
         }
 
         public int InstanceId { get; set; }
@@ -86,13 +86,13 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 var saver = new Xm8EstimateOperationsEstimateSaver(_xm8Operations, estimateData);
                 saver.SaveEstimate();
 
-                return Task.FromResult(new EstimateQueueTaskResult { Type = EstimateQueueBridgeResult.VideoCheckRanWithFixes });
+                return Task.FromResult(new EstimateQueueTaskResult { Type = EstimateQueueBridgeResult.SaveAndReenqueue });
             }
 
             return Task.FromResult(new EstimateQueueTaskResult { Type = EstimateQueueBridgeResult.Success });
         }
 
-        private IList<FileInfoBase> GetMissingVideos(EstimateDoc estimateDoc)
+        private IList<IFileInfo> GetMissingVideos(EstimateDoc estimateDoc)
         {
             var videosOnDisk = GetVideosOnDisk();
             var estimateVideos = GetVideosFromEstimate(estimateDoc);
@@ -100,7 +100,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             return videosOnDisk.Where(x => !estimateVideos.Contains(x.Name)).ToList();
         }
 
-        private IEnumerable<FileInfoBase> GetVideosOnDisk()
+        private IEnumerable<IFileInfo> GetVideosOnDisk()
         {
             var viidesPath = ProjectModel.GetFullVideosPath(ProjectGUID);
             var localFiles = _fileSystem.DirectoryInfo.FromDirectoryName(viidesPath).GetFiles();
@@ -122,11 +122,11 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             _xm8Operations.GetProfileAndProjectCodes(ProjectGUID, out profileCode, out projectCode);
 
             string message;
-            var estimateData = _xm8Operations.LoadEstDataFromTable(profileCode, projectCode, out message);
+            var estimateData = _xm8Operations.LoadEstDataFromTable(_xm8Operations.GetEstKey(profileCode, projectCode), out message);
 
             if (estimateData == null)
             {
-                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.GenericException, message);
+                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.CouldNotLoadProject, message);
             }
 
             return estimateData;

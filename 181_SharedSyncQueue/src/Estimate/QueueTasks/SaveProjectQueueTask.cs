@@ -7,7 +7,6 @@ using Shared.Networking.Bridge;
 using Shared.Networking.Errors;
 using Shared.Project;
 using Shared.Project.Sync;
-using Shared.Project.Sync.Messages;
 using Shared.SyncQueue.Interfaces.Estimate;
 using Shared.SyncQueue.Interfaces.Shared;
 using Shared.Util;
@@ -69,31 +68,31 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             string projectCode;
             _xm8Operations.GetProfileAndProjectCodes(ProjectGUID, out profileCode, out projectCode);
             
-            if (response.ProjectStatus == ProjectStatus.Broken)
+            if (response.ProjectStatus == ProjectStatus.LockBroken)
             {
-                _xm8Operations.SetBrokenLockProjectStatus(profileCode, projectCode);
+                _xm8Operations.SetBrokenLockProjectStatus(_xm8Operations.GetEstKey(profileCode, projectCode));
                 throw new ProjectStatusBrokenException(response.ErrorMessage);
             }
 
             if (response.ProjectStatus == ProjectStatus.Closed)
             {
-                _xm8Operations.SetClosedProjectStatus(profileCode, projectCode);
+                _xm8Operations.SetClosedProjectStatus(_xm8Operations.GetEstKey(profileCode, projectCode));
                 throw new ProjectStatusClosedException(response.ErrorMessage);
             }
 
-            if (response.ProjectStatus == ProjectStatus.ReAssigned)
+            if (response.ProjectStatus == ProjectStatus.Reassigned)
             {
                 throw new ProjectStatusReassignedException(response.ErrorMessage);
             }
 
-            if (response.ErrorCode == 704)
+            if ((int)response.ErrorCode == 704)
             {
                 throw new ProjectSaveFailedException(response.ErrorMessage);
             }
 
             if (!string.IsNullOrEmpty(response.ErrorMessage))
             {
-                throw new NetworkTaskException(NetworkTaskException.ErrorType.GenericException, response.ErrorMessage);
+                throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, response.ErrorMessage);
             }
 
             return response;
@@ -114,7 +113,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             if (response.ProjectEstData != null)
             {
                 var returnedEstData = new EstData(_xm8Operations.Xm8State);
-                returnedEstData.EstimateDoc.Load(response.ProjectEstData);
+                returnedEstData.EstimateDoc.Load(response.ProjectEstData, true);
 
                 wasClaimNumberChanged = returnedEstData.EstimateDoc.Info.ProjCode != projectCode;
                 wasGuidChanged = returnedEstData.EstimateDoc.Info.ProjectGUID != ProjectGUID;
@@ -137,7 +136,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                     var wasSaved = _xm8Operations.SaveEstimate(returnedEstData);
                     if (!wasSaved)
                     {
-                        throw new NetworkTaskException(NetworkTaskException.ErrorType.GenericException, "An unhandled error occured while processing a queue item.");
+                        throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, "An unhandled error occured while processing a queue item.");
                     }
 
                     _messageHub.PublishAsync(new ProjectUpdatedMessage(this, ProjectGUID, projectCode, profileCode));
@@ -146,7 +145,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
             if (!wasClaimNumberChanged && !wasGuidChanged)
             {
-                _xm8Operations.UpdateEstimateRecord(profileCode, projectCode, response.CheckedOutBy, response.DateTimeLastSynced);
+                _xm8Operations.UpdateEstimateRecord(_xm8Operations.GetEstKey(profileCode, projectCode), response.CheckedOutBy, response.DateTimeLastSynced);
             }
         }
 
@@ -167,11 +166,11 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         {
             try
             {
-                return _xm8Operations.LoadEstBytesFromTable(profileCode, projectCode);
+                return _xm8Operations.LoadEstBytesFromTable(_xm8Operations.GetEstKey(profileCode, projectCode));
             }
             catch (InvalidOperationException ex)
             {
-                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.GenericException, ex.Message, ex);
+                throw new SyncQueueTaskException(SyncQueueTaskException.ErrorType.CouldNotLoadProject, ex.Message, ex);
             }
         }
 

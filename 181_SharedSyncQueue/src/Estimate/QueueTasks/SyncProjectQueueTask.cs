@@ -31,7 +31,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         public long UserXid => _xm8EstimateOperations.Xm8State.UserXid;
         public bool BypassWifiOnly { get; set; }
 
-        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.Sync;
+        public EstimateQueueTaskType Type { get; } = EstimateQueueTaskType.SyncProjectQueueTask;
 
         public SyncProjectQueueTask(IXm8EstimateOperations xm8EstimateOperations, INetworkErrorBridge<ISyncApi> bridge)
         {
@@ -50,7 +50,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
             if (!string.IsNullOrEmpty(response.ErrorMessage))
             {
-                throw new NetworkTaskException(NetworkTaskException.ErrorType.GenericException, response.ErrorMessage);
+                throw new NetworkTaskException(NetworkTaskException.ErrorType.Unknown, response.ErrorMessage);
             }
             
             return new EstimateQueueTaskResult {Type = EstimateQueueBridgeResult.Success};
@@ -77,7 +77,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         private void SyncedCompleted(ProjectResponse response, string projectGuid)
         {
             // Required due to how ixrerio api returns error code '701' for an estimate that doesn't exist
-            if (response.ErrorCode == 701)
+            if ((int)response.ErrorCode == 701)
             {
                 throw new ServerErrorCodeException(response.ErrorCode, response.ErrorMessage);
             }
@@ -90,37 +90,37 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             {
                 if (response.ProjectEstData != null)
                 {
-                    _xm8EstimateOperations.SyncProjectDoc(response.ProjectEstData, projectGuid);
+                    _xm8EstimateOperations.SyncProjectDoc(response.ProjectEstData, _xm8EstimateOperations.GetEstKey(projectGuid));
                     _messageHub.PublishAsync(new ProjectUpdatedMessage(this, projectGuid, projectCode, profileCode));
                 }
             }
             else if (response.ProjectStatus == ProjectStatus.Closed)
             {
-                _xm8EstimateOperations.SetClosedProjectStatus(profileCode, projectCode);
+                _xm8EstimateOperations.SetClosedProjectStatus(_xm8EstimateOperations.GetEstKey(profileCode, projectCode));
 
                 var exception = new ProjectStatusClosedException(response.ErrorMessage);
-                var errorMessage = new ProjectErrorMessage(this, response.ErrorMessage, projectGuid, exception);
+                var errorMessage = new ProjectErrorMessage(this, response.ErrorMessage, new Ixrerio.Interface.ITables.EstimateKeyPlus(InstanceId, profileCode, projectCode, projectGuid), exception);
 
                 _messageHub.PublishAsync(errorMessage);
             }
-            else if (response.ProjectStatus == ProjectStatus.Broken)
+            else if (response.ProjectStatus == ProjectStatus.LockBroken)
             {
-                _xm8EstimateOperations.SetBrokenLockProjectStatus(profileCode, projectCode);
+                _xm8EstimateOperations.SetBrokenLockProjectStatus(_xm8EstimateOperations.GetEstKey(profileCode, projectCode));
 
                 var exception = new ProjectStatusBrokenException(response.ErrorMessage);
-                var errorMessage = new ProjectErrorMessage(this, response.ErrorMessage, projectGuid, exception);
+                var errorMessage = new ProjectErrorMessage(this, response.ErrorMessage, new Ixrerio.Interface.ITables.EstimateKeyPlus(InstanceId, profileCode, projectCode, projectGuid), exception);
 
                 _messageHub.PublishAsync(errorMessage);
 
                 return;
             }
-            else if (response.ProjectStatus == ProjectStatus.ReAssigned)
+            else if (response.ProjectStatus == ProjectStatus.Reassigned)
             {
                 throw new ProjectStatusReassignedException(response.ErrorMessage);
             }
             
             //We need to publish this event to let the Client Interface know.
-            _messageHub.PublishAsync(new ProjectEndedMessage(this, projectGuid));
+            _messageHub.PublishAsync(new ProjectEndedMessage(this, new Ixrerio.Interface.ITables.EstimateKeyPlus(InstanceId, profileCode, projectCode, projectGuid)));
         }
 
         public bool Equals(IEstimateQueueTaskData other)

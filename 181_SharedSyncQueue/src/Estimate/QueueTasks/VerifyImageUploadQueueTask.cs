@@ -13,7 +13,6 @@ using Shared.Networking.Api;
 using Shared.Networking.DataModel;
 using Shared.Networking.S3;
 using Shared.Project;
-using Shared.Storage;
 using Shared.SyncQueue.Interfaces.Estimate;
 using Shared.SyncQueue.Interfaces.Shared;
 using Ixrerio.Data.NetworkingModels;
@@ -57,7 +56,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
         /// <summary>Gets the estimate queue task type.</summary>
         /// <value>The type.</value>
-        public EstimateQueueTaskType Type => EstimateQueueTaskType.VerifyImagesUpload;
+        public EstimateQueueTaskType Type => EstimateQueueTaskType.VerifyImageUploadQueueTask;
 
         public VerifyImageUploadQueueTask(IXm8EstimateOperations xm8Operations, IFileSystem fileSystem,
             VerifiedFileCache<string> verifiedImageCache)
@@ -106,7 +105,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 {
                     return new EstimateQueueTaskResult
                     {
-                        Type = EstimateQueueBridgeResult.ApiFailureOtherThanNoConnection
+                        Type = EstimateQueueBridgeResult.RetryItem
                     };
                 }
 
@@ -145,7 +144,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
                 // Any unverifiable attachment fails the whole check, because it cannot be classed
                 // as either present or missing.
-                if (response.ErrorCode != ErrorCode.Success || response.UnverifiableAttachments != null && response.UnverifiableAttachments.Any())
+                if (response.ErrorCode != ErrorCode.NoError || response.UnverifiableAttachments != null && response.UnverifiableAttachments.Any())
                     return null;
 
                 if (response.MissingAttachments != null)
@@ -176,7 +175,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
                 if (resu)
                 {
-                    result = EstimateQueueBridgeResult.Success_CreatedMissingQueueProcess;
+                    result = EstimateQueueBridgeResult.Success;
                 }
             }
 
@@ -208,7 +207,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             var builder = IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
 
             builder.ProjectGUID = ProjectGUID;
-            builder.AddAttachmentTask(fileName, AttachmentTypeEnum.Normal, false);
+            builder.AddAttachmentTask(fileName, AttachmentTypeEnum.Image, false);
             var item = builder.Build();
             queue.Enqueue(item);
         }
@@ -245,12 +244,12 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             _xm8Operations.GetProfileAndProjectCodes(ProjectGUID, out profileCode, out projectCode);
 
             var message = String.Empty;
-            var estimate = _xm8Operations.LoadEstDataFromTable(profileCode, projectCode, out message);
+            var estimate = _xm8Operations.LoadEstDataFromTable(_xm8Operations.GetEstKey(profileCode, projectCode), out message);
 
             if (estimate == null)
             {
                 throw new SyncQueueTaskException(
-                    SyncQueueTaskException.ErrorType.FailedToLoadEstimate, message);
+                    SyncQueueTaskException.ErrorType.CouldNotLoadProject, message);
             }
             return estimate.EstimateDoc;
         }

@@ -7,16 +7,12 @@ using System.IO.Abstractions;
 using System.Linq;
 using System.Threading.Tasks;
 using Core.Data;
-using Core.Interface.Services;
 using Core.Sys.Extensions;
 using Shared.IoC;
 using Shared.Logging;
 using Shared.Managers;
-using Shared.Networking.Attachment;
-using Shared.Networking.CookComms;
 using Shared.Networking.S3;
 using Shared.Project;
-using Shared.Storage;
 using Shared.SyncQueue.Interfaces.Estimate;
 using Shared.SyncQueue.Interfaces.Shared;
 using Jalterel.Core.Project.ProjDoc;
@@ -34,7 +30,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
         private readonly IFileSystem _fileSystem;
         private readonly IXm8EstimateOperations _xm8Operations;
         private readonly IS3Client _s3Client;
-        private readonly Interfaces.IPreferences _preferences;
+        private readonly global::Shared.Interfaces.IPreferences _preferences;
         private readonly VerifiedFileCache<S3AttachmentKey> _verifiedVideoCache;
 
         /// <summary>Gets or sets the project unique identifier.</summary>
@@ -61,7 +57,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
         /// <summary>Gets the estimate queue task type.</summary>
         /// <value>The type.</value>
-        public EstimateQueueTaskType Type => EstimateQueueTaskType.VerifyVideosUpload;
+        public EstimateQueueTaskType Type => EstimateQueueTaskType.VerifyVideoUploadQueueTask;
 
         public VerifyVideoUploadQueueTask(IXm8EstimateOperations xm8Operations, IFileSystem fileSystem,
             IS3Client s3Client, VerifiedFileCache<S3AttachmentKey> verifiedVideoCache)
@@ -109,7 +105,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
                 {
                     return new EstimateQueueTaskResult
                     {
-                        Type = EstimateQueueBridgeResult.ApiFailureOtherThanNoConnection
+                        Type = EstimateQueueBridgeResult.RetryItem
                     };
                 }
 
@@ -181,7 +177,7 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
 
                 if (resu)
                 {
-                    result = EstimateQueueBridgeResult.Success_CreatedMissingQueueProcess;
+                    result = EstimateQueueBridgeResult.Success;
                 }
             }
 
@@ -236,12 +232,12 @@ namespace Shared.SyncQueue.Estimate.QueueTasks
             _xm8Operations.GetProfileAndProjectCodes(ProjectGUID, out profileCode, out projectCode);
 
             var message = String.Empty;
-            var estimate = _xm8Operations.LoadEstDataFromTable(profileCode, projectCode, out message);
+            var estimate = _xm8Operations.LoadEstDataFromTable(_xm8Operations.GetEstKey(profileCode, projectCode), out message);
 
             if (estimate == null)
             {
                 throw new SyncQueueTaskException(
-                    SyncQueueTaskException.ErrorType.FailedToLoadEstimate, message);
+                    SyncQueueTaskException.ErrorType.CouldNotLoadProject, message);
             }
             return estimate.EstimateDoc;
         }

@@ -113,12 +113,12 @@ namespace Shared.SyncQueue.Migration.V1
         
         private static Dictionary<QueueTaskTypeV1,EstimateQueueTaskType> _enumMap = new Dictionary<QueueTaskTypeV1,EstimateQueueTaskType>()
         {
-            {QueueTaskTypeV1.AddAttachmentQueueTask, EstimateQueueTaskType.AddAttachment},
-            {QueueTaskTypeV1.CheckInQueueTask, EstimateQueueTaskType.CheckIn},
-            {QueueTaskTypeV1.CompleteProjectCreateFieldAssignmentTask, EstimateQueueTaskType.SaveAsProfile},
-            {QueueTaskTypeV1.CompleteProjectQueueTask, EstimateQueueTaskType.SendCompleteProject},
-            {QueueTaskTypeV1.SaveProjectQueueTask, EstimateQueueTaskType.SaveEstimate},
-            {QueueTaskTypeV1.SyncProjectQueueTask, EstimateQueueTaskType.SendSyncProject}
+            {QueueTaskTypeV1.AddAttachmentQueueTask, EstimateQueueTaskType.AddAttachmentQueueTask},
+            {QueueTaskTypeV1.CheckInQueueTask, EstimateQueueTaskType.CheckInQueueTask},
+            {QueueTaskTypeV1.CompleteProjectCreateFieldAssignmentTask, EstimateQueueTaskType.CompleteProjectCreateFieldAssignmentTask},
+            {QueueTaskTypeV1.CompleteProjectQueueTask, EstimateQueueTaskType.CompleteProjectQueueTask},
+            {QueueTaskTypeV1.SaveProjectQueueTask, EstimateQueueTaskType.SaveProjectQueueTask},
+            {QueueTaskTypeV1.SyncProjectQueueTask, EstimateQueueTaskType.SyncProjectQueueTask}
         };
     }
 }

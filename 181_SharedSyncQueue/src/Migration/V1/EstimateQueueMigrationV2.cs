@@ -1,4 +1,4 @@
-using System.Data.SQLite;
+using Mono.Data.Sqlite;
 using System.IO;
 using Shared.Data;
 using Shared.SyncQueue.Interfaces.Estimate;
@@ -34,10 +34,10 @@ namespace Shared.SyncQueue.Migration.V1
             }
 
             // The connection is never disposed, so the file stays open after this method returns.
-            var connection = new SQLiteConnection($"Data Source={_filePath}");
+            var connection = new SqliteConnection($"Data Source={_filePath}");
             connection.Open();
 
-            using (SQLiteCommand command = connection.CreateCommand())
+            using (SqliteCommand command = connection.CreateCommand())
             {
                 // determine that the database is not empty
                 command.CommandText = "SELECT name FROM sqlite_master WHERE type='table' AND name='EstimateQueue'";
@@ -50,7 +50,7 @@ namespace Shared.SyncQueue.Migration.V1
                 }
             }
 
-            using (SQLiteCommand command = connection.CreateCommand())
+            using (SqliteCommand command = connection.CreateCommand())
             {
                 command.CommandText = "PRAGMA user_version";
                 // A version that cannot be parsed also counts as migrated; 0 or 1 goes on to the
@@ -62,7 +62,7 @@ namespace Shared.SyncQueue.Migration.V1
                 }
             }
 
-            using (SQLiteCommand command = connection.CreateCommand())
+            using (SqliteCommand command = connection.CreateCommand())
             {
                 // The version is written only after this succeeds, so a failure here makes the
                 // next run try the ALTER again.
@@ -70,7 +70,7 @@ namespace Shared.SyncQueue.Migration.V1
                 command.ExecuteNonQuery();
             }
 
-            using (SQLiteCommand command = connection.CreateCommand())
+            using (SqliteCommand command = connection.CreateCommand())
             {
                 // Gives the next step in the chain its starting point; this step is skipped once
                 // the value is 2.

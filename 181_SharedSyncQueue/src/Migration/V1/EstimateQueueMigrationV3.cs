@@ -1,6 +1,6 @@
 using System;
 using System.Data.Common;
-using System.Data.SQLite;
+using Mono.Data.Sqlite;
 using System.IO;
 using Shared.SyncQueue.Interfaces.Estimate;
 using Shared.SyncQueue.Interfaces.Persistence.Migration;
@@ -36,7 +36,7 @@ namespace Shared.SyncQueue.Migration.V1
                 return;
             }
             
-            using (var connection = new SQLiteConnection("Data Source=" + _filePath))
+            using (var connection = new SqliteConnection("Data Source=" + _filePath))
             {
                 connection.Open();
                 
@@ -69,7 +69,7 @@ namespace Shared.SyncQueue.Migration.V1
                 }
 
                 //Add Attachment Type column
-                using (SQLiteCommand command = connection.CreateCommand())
+                using (SqliteCommand command = connection.CreateCommand())
                 {
                     // Existing rows get -1 as their AttachmentType through the column default.
                     command.CommandText = $"ALTER TABLE EstimateQueue ADD AttachmentType INTEGER DEFAULT -1";
@@ -77,7 +77,7 @@ namespace Shared.SyncQueue.Migration.V1
                 }
                 
                 //Update Schema Version
-                using (SQLiteCommand command = connection.CreateCommand())
+                using (SqliteCommand command = connection.CreateCommand())
                 {
                     // The version is raised only after the column exists, so if the ALTER throws,
                     // the next run tries again.

@@ -1,6 +1,6 @@
 using System;
 using System.Data.Common;
-using System.Data.SQLite;
+using Mono.Data.Sqlite;
 using System.IO;
 using Shared.SyncQueue.Interfaces.CRUD;
 using Shared.SyncQueue.Interfaces.Estimate;
@@ -37,7 +37,7 @@ namespace Shared.SyncQueue.Migration.V1
                 return;
             }
             
-            using (var connection = new SQLiteConnection("Data Source=" + _filePath))
+            using (var connection = new SqliteConnection("Data Source=" + _filePath))
             {
                 connection.Open();
                 
@@ -69,7 +69,7 @@ namespace Shared.SyncQueue.Migration.V1
                 }
 
                 //Add Bypass Wifi Only column
-                using (SQLiteCommand command = connection.CreateCommand())
+                using (SqliteCommand command = connection.CreateCommand())
                 {
                     // There is no default, so rows that already exist read this column as NULL.
                     command.CommandText = $"ALTER TABLE EstimateQueue ADD BypassWifiOnly BOOLEAN";
@@ -77,7 +77,7 @@ namespace Shared.SyncQueue.Migration.V1
                 }
                 
                 //Update Schema Version
-                using (SQLiteCommand command = connection.CreateCommand())
+                using (SqliteCommand command = connection.CreateCommand())
                 {
                     // Written after the ALTER, so a failed ALTER leaves the version at 3 and the
                     // step runs again.

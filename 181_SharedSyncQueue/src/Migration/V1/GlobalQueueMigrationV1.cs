@@ -71,7 +71,7 @@ namespace Shared.SyncQueue.Migration.V1
             {
                 // Only ProjectCheckout items are carried over; items of every other type are
                 // dropped.
-                if (item.Type == QueueTaskTypeV1.ProjectCheckout)
+                if (item.Type == QueueTaskTypeV1.CheckOutEstimate)
                 {
                     var queueItem = factory.CreateCheckoutEstimateQueueItem(item.Id, item.ProfileCode);
                     saver.Insert(queueItem);

@@ -1,16 +1,3 @@
-using Shared.SyncQueue.AccessLayer.Tables.NotificationQueue;
-using Shared.SyncQueue.AccessLayer.Tables.DispatchQueue;
-using Shared.SyncQueue.AccessLayer.Tables.DownloadQueue;
-using Shared.SyncQueue.AccessLayer.Tables.EstimateQueue;
-using Shared.SyncQueue.AccessLayer.Tables.ProjectQueue;
-using Shared.SyncQueue.AccessLayer.Tables.UploadQueue;
-using Shared.SyncQueue.AccessLayer.Tables.ProjectQueue.Tasks;
-using Shared.SyncQueue.AccessLayer.Tables.ServiceQueue;
-using Shared.SyncQueue.AccessLayer.Tables.XA4Queue;
-using Shared.SyncQueue.AccessLayer.Tables.ServiceQueue.Tasks.ProjectTasks;
-using Core.Interface.SyncStructures;
-using Shared.SyncQueue.Collection;
-using Shared.SyncQueue.Includes;
 
 namespace Shared.SyncQueue.Migration.V1
 {
