@@ -89,11 +89,11 @@ namespace Ixrerio.Rpt.ProjAB
 
         /// <summary>Gets the value in the specified ABPair</summary>
         /// <param name="filter">the ABPair holding the current values</param>
-        /// <returns>the answer status, is this value is not ABStatus.Answer the string value should be ignored</returns>
+        /// <returns>the answer status, is this value is not ABStatus.OK the string value should be ignored</returns>
         protected override ABStatus GetValue([NotNull] ABPair filter)
         {
             var result = GetValue2(filter);
-            if (result == ABStatus.BadQuestion || result == ABStatus.BadAnswer)
+            if (result == ABStatus.NotHandled || result == ABStatus.InvalidAnswer)
             {
                 // Anything this class cannot route, because it is not a bid comparison question or
                 // its answer is malformed, is passed to the estimate's project answerer, so
@@ -106,11 +106,11 @@ namespace Ixrerio.Rpt.ProjAB
 
         /// <summary>Gets the value in the specified ABPair</summary>
         /// <param name="filter">the ABPair holding the current values</param>
-        /// <returns>the answer status, is this value is not ABStatus.Answer the string value should be ignored</returns>
+        /// <returns>the answer status, is this value is not ABStatus.OK the string value should be ignored</returns>
         private ABStatus GetValue2([NotNull] ABPair filter)
         {
             var result = TopLevelFilterCheck(filter);
-            if (result != ABStatus.Answer)
+            if (result != ABStatus.OK)
             {
                 return result;
             }
@@ -120,7 +120,7 @@ namespace Ixrerio.Rpt.ProjAB
             var next = filter.Next;
             if (next == null)
             {
-                return ABStatus.BadAnswer;
+                return ABStatus.InvalidAnswer;
             }
 
             var topQ = (ABID)filter.AnswerID;
@@ -130,7 +130,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromBidComparison(next);
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -144,12 +144,12 @@ namespace Ixrerio.Rpt.ProjAB
             // is told there are multiple answers.
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.MultipleAnswers;
+                return ABStatus.WildcardNotSupported;
             }
 
             if (filter.Question.QuestionID != (int)ABID.QID_BidCompItemCategoiesForCategory)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             switch ((ABID)filter.AnswerID)
@@ -160,7 +160,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromGeneral(filter.Next);
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -178,21 +178,21 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.QID_ClientName:
                         _answer = EstData.Contacts.Client.Name;
-                        return ABStatus.Answer;
+                        return ABStatus.OK;
 
                     case ABID.QID_ProjCode:
                         _answer = EstData.Info.ProjCode;
-                        return ABStatus.Answer;
+                        return ABStatus.OK;
 
                     case ABID.QID_LaborCostModel:
                         _answer = (int)EstData.GetEffectiveLaborCostModel();
-                        return ABStatus.Answer;
+                        return ABStatus.OK;
 
                     case ABID.QID_CompareWOType:
                         _answer = EstData.Xm8State.IsAvailable(AvailableEnum.HasCompareWOType);
-                        return ABStatus.Answer;
+                        return ABStatus.OK;
                     default:
-                        return ABStatus.BadQuestion;
+                        return ABStatus.NotHandled;
                 }
             }
 
@@ -214,13 +214,13 @@ namespace Ixrerio.Rpt.ProjAB
 
                     if (found)
                     {
-                        return ContactAB.GetValueFromAddr(addr, filter, _question, ref _answer);
+                        return ContactAB.GetValueFromAddr(addr, filter, _question, out _answer);
                     }
 
                     // A client with none of these addresses gets an empty answer rather than an
                     // error, so reports print a blank.
                     _answer = string.Empty;
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_BidCompWorkOrderForCompare:
                     return GetValueFromGeneralWorkOrder(filter);
@@ -229,7 +229,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromTotalGraph(filter);
 
                 default:
-                    return ABStatus.BadQuestion;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -283,40 +283,40 @@ namespace Ixrerio.Rpt.ProjAB
                                 _answer = accum.Total;
                             }
 
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
                         case ABID.QID_Name:
                             _answer = data.WorkOrderInfo.Name;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
 
                         case ABID.QID_CompareWOSetupAddon3:
                             // When the availability flag is set and the setup is not a margin
                             // setup, Addon2 is reported in place of Addon1.
                             _answer = data.IsAvailable(AvailableEnum.CompareWOSetupAddon3) && !data.WorkOrderInfo.SetupInfo.IsMargin ?
                                 data.WorkOrderInfo.SetupInfo.Addon2 : data.WorkOrderInfo.SetupInfo.Addon1;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
 
                         case ABID.QID_CompareWOSetupAddon4:
                             _answer = data.WorkOrderInfo.SetupInfo.Addon2;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
 
                         case ABID.QID_CompareWOSetupCumlOP:
                             _answer = data.WorkOrderInfo.SetupInfo.CumulativeOP;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
 
                         case ABID.QID_CompareWOSetupIsMargin:
                             _answer = data.WorkOrderInfo.SetupInfo.IsMargin;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
 
                         case ABID.QID_CompareWOSetupTaxes:
                             _answer = data.WorkOrderInfo.SetupInfo.Taxes;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
 
                         case ABID.QID_CompareWOSetupOTDTHM:
                             _answer = data.WorkOrderInfo.SetupInfo.LaborMinimums;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
                     }
 
-                    return ABStatus.BadQuestion;
+                    return ABStatus.NotHandled;
 
                 // A contractor question hands the rest of the chain to the contact answerer, which
                 // resolves the contractor's fields.
@@ -325,10 +325,10 @@ namespace Ixrerio.Rpt.ProjAB
                         data.WorkOrderInfo.SetupInfo.Contractor,
                         next,
                         _question,
-                        ref _answer);
+                        out _answer);
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Question.QuestionID != (int)ABID.QID_BidCompCategoryForCategoryAnswer)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             string cat = filter.Answer.GetString();
@@ -351,7 +351,7 @@ namespace Ixrerio.Rpt.ProjAB
                     {
                         case ABID.QID_BidCompCategoryForCategoryQuery:
                             _answer = EstData.Translator.CatCodeToDisplay(cat);
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
 
                         case ABID.QID_ItemCategoryDescForCategory:
                             // A category code unknown to the accumulator ends enumeration with
@@ -359,23 +359,23 @@ namespace Ixrerio.Rpt.ProjAB
                             BidCompCategory bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
                             if (bcat is null)
                             {
-                                return ABStatus.MaximumValueExceeded;
+                                return ABStatus.NotFound;
                             }
 
                             _answer = EstData.Translator.CatDescToDisplay(cat, bcat.Desc);
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
                         case ABID.QID_BidCompCategoryForAllWOsTotalQuery:
                             BidCompCategory bcat2 = (BidCompCategory)_bidAccum.GetCategory(cat);
                             if (bcat2 is null)
                             {
-                                return ABStatus.MaximumValueExceeded;
+                                return ABStatus.NotFound;
                             }
 
                             _answer = bcat2.EstimateTotal;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
                     }
 
-                    return ABStatus.BadQuestion;
+                    return ABStatus.NotHandled;
 
                 case { Question: { QuestionID: (int)ABID.QID_BidCompWorkOrderForCompare } } next2:
                     return GetValueFromCategoryWorkOrder(cat, next2);
@@ -387,7 +387,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromCategoryGraph(cat, next4);
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -400,7 +400,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Question.QuestionID != (int)ABID.QID_BidCompWorkOrderForCompare)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             // This must be the last pair in the filter; any deeper chain is not a question this
@@ -408,13 +408,13 @@ namespace Ixrerio.Rpt.ProjAB
             switch (filter.Next)
             {
                 case { }:
-                    return ABStatus.BadQuestion;
+                    return ABStatus.NotHandled;
             }
 
             BidCompCategory bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
             if (bcat is null)
             {
-                return ABStatus.MaximumValueExceeded;
+                return ABStatus.NotFound;
             }
 
             switch (QuestionID)
@@ -426,13 +426,13 @@ namespace Ixrerio.Rpt.ProjAB
                     if (bcat.GetCompTotal(at, out var total))
                     {
                         _answer = total;
-                        return ABStatus.Answer;
+                        return ABStatus.OK;
                     }
 
-                    return ABStatus.MaximumValueExceeded;
+                    return ABStatus.NotFound;
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -446,7 +446,7 @@ namespace Ixrerio.Rpt.ProjAB
             // filter is on the Cat
             if (filter.Question.QuestionID != (int)ABID.QID_BidCompItemForCategory)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             // filter is on the item
@@ -456,7 +456,7 @@ namespace Ixrerio.Rpt.ProjAB
             BidCompCategory bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
             if (bcat is null)
             {
-                return ABStatus.MaximumValueExceeded;
+                return ABStatus.NotFound;
             }
 
             switch (filter.Next)
@@ -468,7 +468,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromItemWorkOrder((BidCompItem)bcat.GetItem(at), next);
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -482,19 +482,19 @@ namespace Ixrerio.Rpt.ProjAB
             // our filter is on WorkOrder
             if (filter.Question.QuestionID != (int)ABID.QID_BidCompWorkOrderForCompare)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             if (item is null)
             {
-                return ABStatus.MaximumValueExceeded;
+                return ABStatus.NotFound;
             }
 
             // our filter has a WorkOrderID
             switch (filter.Next)
             {
                 case { }:
-                    return ABStatus.BadQuestion;
+                    return ABStatus.NotHandled;
             }
 
             int compID = filter.Answer.GetInt();
@@ -503,27 +503,27 @@ namespace Ixrerio.Rpt.ProjAB
             ItemAmts amts = item.GetCompAmts(compID);
             if (amts is null)
             {
-                return ABStatus.MaximumValueExceeded;
+                return ABStatus.NotFound;
             }
 
             switch (QuestionID)
             {
                 case ABID.QID_ItemQty:
                     _answer = amts.Qty;
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemUnit:
                     string unit = amts.Unit;
                     _answer = EstData.Translator.UnitCodeToDisplay(unit);
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemPrice:
                     _answer = amts.UnitPrice;
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemExtPriceForItem:
                     _answer = amts.ExtPrice;
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ExtPricePercentDeltaForItem:
                     // hold answer as a percent, this handles the divide by zero case
@@ -534,22 +534,22 @@ namespace Ixrerio.Rpt.ProjAB
                     double baseExtPrice = baseAmts?.ExtPrice ?? 0;
                     _answer = SysMath.CompareDoubles(baseExtPrice, 0) != 0 ? (
                         amts.ExtPrice / baseExtPrice) * 100 : 0;
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_HasPriceNote:
                     _answer = !string.IsNullOrEmpty(amts.PriceNote);
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_PriceNote:
                     _answer = amts.PriceNote;
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_QtyIsLumpSum:
                     _answer = amts.IsLumpSum;
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -561,31 +561,31 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (item is null)
             {
-                return ABStatus.MaximumValueExceeded;
+                return ABStatus.NotFound;
             }
 
             switch (QuestionID)
             {
                 case ABID.QID_ItemCat:
                     _answer = EstData.Translator.CatCodeToDisplay(item.Cat);
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemSel:
                     _answer = EstData.Translator.SelCodeToDisplay(item.RealCat, item.Sel);
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemAct:
                     _answer = EstData.Translator.ActCodeToDisplay(item.Act);
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemDesc:
                     _answer = EstData.Translator.ItemDescToDisplay(item.RealCat, item.Sel, item.Desc);
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemActDesc:
                     // the activity desc can change based on translations so we do not store it in the BidCompItem, but rather look it up on demand
                     _answer = $"{EstData.Translator.ActDescToDisplay(item.Act, Act.GetActivityDescription(item.Act))}  {EstData.Translator.ItemDescToDisplay(item.RealCat, item.Sel, item.Desc)}";
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemQty:
                     // An item can exist only in the work orders, with no estimate line; each
@@ -599,7 +599,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = 0.0;
                     }
 
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemUnit:
                     if (item.EstimateAmts != null)
@@ -612,7 +612,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = string.Empty;
                     }
 
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemPrice:
                     if (item.EstimateAmts != null)
@@ -624,7 +624,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = 0.0;
                     }
 
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_ItemExtPriceForItem:
                     if (item.EstimateAmts != null)
@@ -636,7 +636,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = 0.0;
                     }
 
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_HasPriceNote:
                     if (item.EstimateAmts != null)
@@ -648,7 +648,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = false;
                     }
 
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
 
                 case ABID.QID_PriceNote:
                     if (item.EstimateAmts != null)
@@ -660,10 +660,10 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = string.Empty;
                     }
 
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -676,7 +676,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Question.QuestionID != (int)ABID.QID_BidCompGraphAllWO)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             var f = filter.Next;
@@ -684,7 +684,7 @@ namespace Ixrerio.Rpt.ProjAB
             // type as the question and nothing after height.
             if (f is null || f.Question.QuestionID != (int)ABID.QID_GraphWidth)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             var width = f.Answer.GetInt();
@@ -692,7 +692,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             if (f is null || f.Question.QuestionID != (int)ABID.QID_GraphHeight)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             var height = f.Answer.GetInt();
@@ -700,13 +700,13 @@ namespace Ixrerio.Rpt.ProjAB
 
             if (f is { } || (ABID)QuestionID != ABID.QID_BidCompGraphType)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             BidCompCategory bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
             if (bcat is null)
             {
-                return ABStatus.MaximumValueExceeded;
+                return ABStatus.NotFound;
             }
 
             double estTotal = 0.0;
@@ -744,7 +744,7 @@ namespace Ixrerio.Rpt.ProjAB
                 ms.Close();
             }
 
-            return ABStatus.Answer;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -756,27 +756,27 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Question.QuestionID != (int)ABID.QID_BidCompGraphAllWO)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             var f = filter.Next;
             if (f is null || f.Question.QuestionID != (int)ABID.QID_GraphWidth)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             int width = f.Answer.GetInt();
             f = f.Next;
             if (f is null || f.Question.QuestionID != (int)ABID.QID_GraphHeight)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             int height = f.Answer.GetInt();
             f = f.Next;
             if (f != null || (ABID)QuestionID != ABID.QID_BidCompGraphType)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             ActBDCalcSumValues calcValues = new ActBDCalcSumValues
@@ -806,22 +806,22 @@ namespace Ixrerio.Rpt.ProjAB
                 ms.Close();
             }
 
-            return ABStatus.Answer;
+            return ABStatus.OK;
         }
 
         /// <summary>Gets the Next value in the specified ABPair</summary>
         /// <param name="filter">the ABPair holding the current values</param>
-        /// <returns>the answer status, is this value is not ABStatus.Answer the string value should be ignored</returns>
+        /// <returns>the answer status, is this value is not ABStatus.OK the string value should be ignored</returns>
         protected override ABStatus GetNextValue([NotNull] ABPair filter)
         {
             var result = GetNextValue2(filter);
-            if (result == ABStatus.BadQuestion || result == ABStatus.BadAnswer)
+            if (result == ABStatus.NotHandled || result == ABStatus.InvalidAnswer)
             {
                 // Same fallback as in GetValue: questions this class does not handle are
                 // enumerated by the estimate's project answerer, using the shared enumerator and
                 // answer.
-                result = _estProjAB.GetNextValue(filter, _question, _abEnum, ref _answer);
-                if (result == ABStatus.Answer)
+                result = _estProjAB.GetNextValue(filter, _question, _abEnum, out _answer);
+                if (result == ABStatus.OK)
                 {
                     // The fallback project answerer advances the enumerator's item number when it
                     // answers; stepping it back by one keeps the shared position in step with this
@@ -835,11 +835,11 @@ namespace Ixrerio.Rpt.ProjAB
 
         /// <summary>Gets the Next value in the specified ABPair</summary>
         /// <param name="filter">the ABPair holding the current values</param>
-        /// <returns>the answer status, is this value is not ABStatus.Answer the string value should be ignored</returns>
+        /// <returns>the answer status, is this value is not ABStatus.OK the string value should be ignored</returns>
         private ABStatus GetNextValue2([NotNull] ABPair filter)
         {
             var result = TopLevelFilterCheck(filter);
-            if (result != ABStatus.Answer)
+            if (result != ABStatus.OK)
             {
                 return result;
             }
@@ -851,7 +851,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetNextValueFromBidComparison(filter);
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -865,13 +865,13 @@ namespace Ixrerio.Rpt.ProjAB
             if (filter.Question.QuestionID !=
                 (int)ABID.QID_BidCompItemCategoiesForCategory)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             var next = filter.Next;
             if (next is null)
             {
-                return ABStatus.BadAnswer;
+                return ABStatus.InvalidAnswer;
             }
 
             // the answer is the next thing
@@ -884,7 +884,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetNextValueFromGeneral(next);
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -906,18 +906,18 @@ namespace Ixrerio.Rpt.ProjAB
                     if (itemNum < _bidAccum.WorkOrderCount)
                     {
                         _answer = itemNum;
-                        return ABStatus.Answer;
+                        return ABStatus.OK;
                     }
 
-                    return ABStatus.MaximumValueExceeded;
+                    return ABStatus.NotFound;
                 }
 
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             // our next bit is a workorder
             return next.Question.QuestionID == (int)ABID.QID_BidCompWorkOrderForCompare ?
-                GetNextValueFromWorkOrder(next) : ABStatus.BadQuestion;
+                GetNextValueFromWorkOrder(next) : ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -930,7 +930,7 @@ namespace Ixrerio.Rpt.ProjAB
             var next = filter.Next;
             if (next is null)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             WorkOrderData data;
@@ -938,10 +938,10 @@ namespace Ixrerio.Rpt.ProjAB
             if (next.Question.QuestionID == (int)ABID.QID_ContractorName)
             {
                 data = _bidAccum.GetWorkOrderData(filter.Answer.GetInt());
-                return ContactAB.GetNextValueFromContractor(data.WorkOrderInfo.SetupInfo.Contractor, next, _question, _abEnum, ref _answer);
+                return ContactAB.GetNextValueFromContractor(data.WorkOrderInfo.SetupInfo.Contractor, next, _question, _abEnum, out _answer);
             }
 
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -965,20 +965,20 @@ namespace Ixrerio.Rpt.ProjAB
                         BidCompCategory bcat = (BidCompCategory)_bidAccum.GetNextCategory(cat);
                         if (bcat is null)
                         {
-                            return ABStatus.MaximumValueExceeded;
+                            return ABStatus.NotFound;
                         }
 
                         _answer = bcat.Cat;
                         // Stored so the next call continues from this category.
                         _abEnum.LastAnswer = _answer;
-                        return ABStatus.Answer;
+                        return ABStatus.OK;
                 }
 
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             // our next bit is a category
-            return next.Question.QuestionID == (int)ABID.QID_BidCompCategoryForCategoryAnswer ? GetNextValueFromCategory(next.Answer.GetString(), next) : ABStatus.BadQuestion;
+            return next.Question.QuestionID == (int)ABID.QID_BidCompCategoryForCategoryAnswer ? GetNextValueFromCategory(next.Answer.GetString(), next) : ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -1001,23 +1001,23 @@ namespace Ixrerio.Rpt.ProjAB
                         bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
                         if (bcat is null)
                         {
-                            return ABStatus.BadState;
+                            return ABStatus.Error;
                         }
 
                         int itemNum = _abEnum.ItemNum;
                         if (itemNum < bcat.Count)
                         {
                             _answer = itemNum;
-                            return ABStatus.Answer;
+                            return ABStatus.OK;
                         }
 
-                        return ABStatus.MaximumValueExceeded;
+                        return ABStatus.NotFound;
 
                     case ABID.QID_BidCompWorkOrderForCompare:
                         bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
                         if (bcat is null)
                         {
-                            return ABStatus.BadState;
+                            return ABStatus.Error;
                         }
 
                         // On the first call there is no previous answer, so -1 asks GetNextCompID
@@ -1035,24 +1035,24 @@ namespace Ixrerio.Rpt.ProjAB
                         nextSeqID = bcat.GetNextCompID(lastSeqID);
                         if (nextSeqID < 0)
                         {
-                            return ABStatus.MaximumValueExceeded;
+                            return ABStatus.NotFound;
                         }
 
                         _answer = nextSeqID;
                         _abEnum.LastAnswer = _answer;
-                        return ABStatus.Answer;
+                        return ABStatus.OK;
                 }
 
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
             // our next bit is another part of the filter
             if (next.Next != null)
             {
-                return ABStatus.BadQuestion;
+                return ABStatus.NotHandled;
             }
 
-            return next.Question.QuestionID == (int)ABID.QID_BidCompItemForCategory ? GetNextValueFromCategoryItem(cat, next.Answer.GetInt()) : ABStatus.BadQuestion;
+            return next.Question.QuestionID == (int)ABID.QID_BidCompItemForCategory ? GetNextValueFromCategoryItem(cat, next.Answer.GetInt()) : ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -1069,13 +1069,13 @@ namespace Ixrerio.Rpt.ProjAB
                     BidCompCategory bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
                     if (bcat is null)
                     {
-                        return ABStatus.BadState;
+                        return ABStatus.Error;
                     }
 
                     BidCompItem item = (BidCompItem)bcat.GetItem(itemIdx);
                     if (item is null)
                     {
-                        return ABStatus.MaximumValueExceeded;
+                        return ABStatus.NotFound;
                     }
 
                     int lastSeqID;
@@ -1093,16 +1093,16 @@ namespace Ixrerio.Rpt.ProjAB
                     int nextSeqID = item.GetNextCompID(lastSeqID);
                     if (nextSeqID < 0)
                     {
-                        return ABStatus.MaximumValueExceeded;
+                        return ABStatus.NotFound;
                     }
 
                     _answer = nextSeqID;
                     _abEnum.LastAnswer = _answer;
-                    return ABStatus.Answer;
+                    return ABStatus.OK;
             }
 
             // we have no way to finish this question, return BadQuestion
-            return ABStatus.BadQuestion;
+            return ABStatus.NotHandled;
         }
     }
 }

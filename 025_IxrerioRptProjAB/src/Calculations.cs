@@ -4,7 +4,6 @@ using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Busi.EstimateData;
 using Core.Sys;
 using Core.Rpt.Print;
-using Core.Busi.ThirdPartyApps;
 using Ixrerio.Rpt.ContactAB;
 using Core.Data.ThirdPartyApps;
 using Core.Data.Res;

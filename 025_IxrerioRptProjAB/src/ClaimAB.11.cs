@@ -29,7 +29,7 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			var claimInfo = _estData.ClaimInfo;
 
-			ABStatus status = ABStatus.Invalid;
+			ABStatus status = ABStatus.NotHandled;
 
 			// The helpers below read the question from this field rather than taking it as a
 			// parameter, so it must be set before any of them runs.
@@ -83,13 +83,13 @@ namespace Ixrerio.Rpt.ProjAB
 				if (item != null)
 				{
 					_answer = abEnum.ItemNum;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
 				// A missing item gives Empty rather than Invalid, which lets the caller tell the
 				// end of the list apart from a question this list cannot answer.
-				return ABStatus.Empty;
+				return ABStatus.NoAnswer;
 			}
-			return ABStatus.Invalid;
+			return ABStatus.NotHandled;
 		}
 		ABStatus GetNextValueFromContentsWks([NotNull] ContentsWksDoc doc, [NotNull] ABPair filter, [NotNull] ABEnum abEnum)
 		{
@@ -99,11 +99,11 @@ namespace Ixrerio.Rpt.ProjAB
 				if (item != null)
 				{
 					_answer = abEnum.ItemNum;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
-				return ABStatus.Empty;
+				return ABStatus.NoAnswer;
 			}
-			return ABStatus.Invalid;
+			return ABStatus.NotHandled;
 		}
 		/// <summary>
 		/// Unlike the worksheet helpers, a missing entry here leaves the status Invalid; Empty is
@@ -111,7 +111,7 @@ namespace Ixrerio.Rpt.ProjAB
 		/// </summary>
 		ABStatus GetNextValueFromFinalRpt([NotNull] FinalRptDoc doc, [NotNull] ABPair filter, [NotNull] ABEnum abEnum)
 		{
-			ABStatus status = ABStatus.Invalid;
+			ABStatus status = ABStatus.NotHandled;
 
 			var next = filter.Next;
 			if (next == null)
@@ -123,7 +123,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (ploss != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 
@@ -132,7 +132,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (alter != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 				}
@@ -141,7 +141,7 @@ namespace Ixrerio.Rpt.ProjAB
 		}
 		ABStatus GetNextValueFromNarrativeRpt([NotNull] NarrativeRptDoc doc, [NotNull] ABPair filter, [NotNull] ABEnum abEnum)
 		{
-			ABStatus status = ABStatus.Invalid;
+			ABStatus status = ABStatus.NotHandled;
 
 			var next = filter.Next;
 			if (next == null)
@@ -153,7 +153,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (encl != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 
@@ -162,7 +162,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (item != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 
@@ -171,7 +171,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (sect != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 				}
@@ -180,7 +180,7 @@ namespace Ixrerio.Rpt.ProjAB
 		}
 		ABStatus GetNextValueFromActivity([NotNull] ActivitiesDoc doc, [NotNull] ABPair filter, [NotNull] ABEnum abEnum)
 		{
-			ABStatus status = ABStatus.Invalid;
+			ABStatus status = ABStatus.NotHandled;
 
 			var next = filter.Next;
 			if (next == null)
@@ -192,7 +192,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (actDoc != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 				}
@@ -208,7 +208,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (expenseDoc != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 				}
@@ -217,7 +217,7 @@ namespace Ixrerio.Rpt.ProjAB
 		}
 		ABStatus GetNextValueFromDayCard([NotNull] EvvezoDayCardDoc doc, [NotNull] ABPair filter, [NotNull] ABEnum abEnum)
 		{
-			ABStatus status = ABStatus.Invalid;
+			ABStatus status = ABStatus.NotHandled;
 
 			var next = filter.Next;
 			if (next == null)
@@ -229,7 +229,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (expense != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 				}
@@ -238,7 +238,7 @@ namespace Ixrerio.Rpt.ProjAB
 		}
 		ABStatus GetNextValueFromGeneralLossNotes([NotNull] GeneralLossRptDoc doc, [NotNull] ABPair filter, [NotNull] ABEnum abEnum)
 		{
-			ABStatus status = ABStatus.Invalid;
+			ABStatus status = ABStatus.NotHandled;
 
 			var next = filter.Next;
 			if (next == null)
@@ -250,7 +250,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (glNote != null)
 						{
 							_answer = abEnum.ItemNum;
-							status = ABStatus.Success;
+							status = ABStatus.OK;
 						}
 						break;
 				}

@@ -8,14 +8,9 @@ using Core.Rpt.Data;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjAccum;
-using Ixrerio.Busi.Settings;
 using Ixrerio.Data;
-using Ixrerio.Data.Check;
-using Ixrerio.Data.Client;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Payment;
-using Ixrerio.Data.PL;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.WorkOrderDoc;
 using Ixrerio.Rpt.ContactAB;
@@ -36,7 +31,7 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			// Day Card
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 
 			if (doc == null) // if no answer, return with empty value
 				return ABStatus.NoAnswer;
@@ -55,52 +50,52 @@ namespace Ixrerio.Rpt.ProjAB
 						if (next.Answer.Answer is int)
 							return GetValueFromDayCardExpense(doc[next.Answer.GetInt()], next);
 						else
-							return ABStatus.NotSupported;	
+							return ABStatus.NotHandled;	
 				}
 			}
 			else
 			{
 				switch ((ABID)_question.QuestionID)
 				{
-					case ABID.Amount:
+					case ABID.AMOUNT:
 						_answer = doc.TotalAmount;
-						return ABStatus.Success;
-					case ABID.Date:
+						return ABStatus.OK;
+					case ABID.DATE:
 						_answer = doc.StartDate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.DateCompleted:
 						_answer = doc.FinishDate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimTotalMiles:
 						_answer = doc.TotalMiles;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimTotalHours:
 						_answer = doc.TotalHours;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimActivityDayReport:
 						// The activity-day text is built from the short date strings of the start
 						// and finish dates, so its format follows the current culture's short date
 						// pattern.
 						_answer = Ixrerio.Data.Res.RS.PRAB_ACT_DAY_RPT(doc.StartDate.ToShortDateString(), doc.FinishDate.ToShortDateString());
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimTotalHoursTimesRate:
 						_answer = doc.TotalHours_X_Rate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimDayCardEmployeeNumber:
 						_answer = doc.EmployeeNumber;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimDayCardEmployeeName:
 						_answer = doc.EmployeeName;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimDayCardBranchNumber:
 						_answer = doc.BranchNumber;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 
 			// Reached for an unknown question ID or for a nested question other than
 			// ClaimDayCardDetails.
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -111,7 +106,7 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetValueFromDayCardExpense(ClaimDoc.DayCardExpenseDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 
 			if (doc == null) // if no answer, return with empty value
 				return ABStatus.NoAnswer;
@@ -125,50 +120,50 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					case ABID.ActivityCode:
 						_answer = doc.ActivityCode;
-						return ABStatus.Success;
-					case ABID.Amount:
+						return ABStatus.OK;
+					case ABID.AMOUNT:
 						_answer = doc.Amount;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.DateCompleted:
 						_answer = doc.CompletedDate;
-						return ABStatus.Success;
-					case ABID.Code:
+						return ABStatus.OK;
+					case ABID.CODE:
 						_answer = doc.Code;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.File:
 						_answer = doc.FileNumber;
-						return ABStatus.Success;
-					case ABID.Hours:
+						return ABStatus.OK;
+					case ABID.HOURS:
 						_answer = doc.Hours;
-						return ABStatus.Success;
-					case ABID.Miles:
+						return ABStatus.OK;
+					case ABID.MILES:
 						_answer = doc.Miles;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ObjectCode:
 						_answer = doc.ObjectCode;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.PersonalCarUsed:
 						_answer = doc.PersonalCar;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimDayCardExpensePaidByEmployee:
 						_answer = doc.PaidByEmployee;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.LastUpdated:
 						_answer = doc.Updated;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimTotalHoursTimesRate:
 						_answer = doc.Hours_X_Rate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimDayCardExpenseWorkType:
 						_answer = doc.WorkType;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimDayCardExpenseWorkTypeCode:
 						_answer = doc.WorkTypeCode;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -180,7 +175,7 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetValueFromAdminInfo(ClaimDoc.AdminInfoDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 			
 			// AdminInfo
 			ABPair next = filter.Next;
@@ -189,34 +184,34 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch ((ABID)_question.QuestionID)
 				{
-					case ABID.Branch:
+					case ABID.BRANCH:
 						_answer = doc.Branch;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.CaseCoverage:
 						_answer = doc.Coverage;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimAdjusterName:
 						_answer = doc.Name;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimAdjusterNumber:
 						_answer = doc.AdjusterNumber;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimCaseOrigin:
 						_answer = doc.Origin;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimCaseType:
 						_answer = doc.Type;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimCaseReceivedHour:
 						_answer = doc.CaseCreationHour;
-						return ABStatus.Success;
-					case ABID.Hours:
+						return ABStatus.OK;
+					case ABID.HOURS:
 						// Hours reads the hour of the date of loss, not a field of the admin doc.
 						_answer = GetHourTextFromInt(_estData.Adm.DateOfLoss);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimThirdPartyClaimant:
 						_answer = doc.ThirdPartyClaimant;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimThirdPartyPhone:
 						// Phone number and extension are formatted together with the default
 						// separator. The style follows the phone-format setting and the
@@ -225,68 +220,68 @@ namespace Ixrerio.Rpt.ProjAB
 															  doc.ThirdPartyExt,
 															  RS.DEFAULT_PHONE_EXT_SEP,
 															  false,
-															  (PhoneFormatting.Format) GetPhoneFormat(),
+															  GetPhoneFormat(),
 															  _estData.Xm8State.
 																  IsAvailable(
 																	  (AvailableEnum.
 																		  REL_PHONE_FORMAT)));
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimReason:
 						_answer = doc.Reason;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimOriginalBranch:
 						_answer = doc.OrigBranch;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimOriginalFile:
 						_answer = doc.OrigFileNumber;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimAccessName:
 						_answer = doc.AccessName;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimAccessPhone:
 						_answer = PhoneFormatting.FormatPhone(doc.AccessPhone,
 															  doc.AccessPhoneExt,
 															  RS.DEFAULT_PHONE_EXT_SEP,
 															  false,
-															  (PhoneFormatting.Format) GetPhoneFormat(),
+															  GetPhoneFormat(),
 															  _estData.Xm8State.
 																  IsAvailable(
 																	  (AvailableEnum.
 																		  REL_PHONE_FORMAT)));
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimAccessPhoneExt:
 						_answer = doc.AccessPhoneExt;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimAccessBillingArrang:
 						_answer = doc.BillingArrang;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimTelephoneCharge:
 						_answer = doc.TelephoneCharge;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimReferralDate:
 						_answer = doc.ReferralDate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.DateOfLoss:
 						_answer = _estData.Adm.DateOfLoss;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					// Both morning and afternoon are false when the date of loss carries no time.
 					// Hour 11 counts as morning, and 12 or later counts as afternoon.
 					case ABID.ClaimIsMorning: // morning
 						_answer = _estData.Adm.DateOfLoss.SavesTime && _estData.Adm.DateOfLoss.Hour < 12;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimIsAfternoon: // noon or after noon
 						_answer = _estData.Adm.DateOfLoss.SavesTime && _estData.Adm.DateOfLoss.Hour >= 12;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimAmPmText:
 						{
 							// The AM/PM text is empty when no time is saved, which matches the
 							// morning and afternoon flags.
 							_answer = _estData.Adm.DateOfLoss.SavesTime ? GetAMPMTextFromDate(_estData.Adm.DateOfLoss) : string.Empty;
-							return ABStatus.Success;
+							return ABStatus.OK;
 						}
 					case ABID.ClaimHourlyRate:
 						_answer = doc.HourlyRate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 			else
@@ -303,7 +298,7 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 			}
 
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 
@@ -315,7 +310,7 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetValueFromAdminInfoInsClient(ClaimDoc.ClientInfoDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 
 			ABPair next = filter.Next;
 
@@ -325,14 +320,14 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					case ABID.ClaimClientIDMult:
 						_answer = doc.ClientDesc;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 
-				return ContactAB.GetValueFromCompany(doc, filter, _question, ref _answer);
+				return ContactAB.GetValueFromCompany(doc, filter, _question, out _answer);
 			}
 
 			// Client Ins Contact
-			return ContactAB.GetValueFromCompany(doc, filter, _question, ref _answer);
+			return ContactAB.GetValueFromCompany(doc, filter, _question, out _answer);
 		}
 
 		/// <summary>
@@ -343,52 +338,52 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetValueFromAmounts(ClaimDoc.AmountsDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 			
 			switch ((ABID)_question.QuestionID)
 			{
 				// Amounts
 				case ABID.ClaimAmountsContents:
 					_answer = doc.Contents;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAmountsOther:
 					_answer = doc.Other;
-					return ABStatus.Success;
-				case ABID.Total:
+					return ABStatus.OK;
+				case ABID.TOTAL:
 					_answer = doc.Total;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAmountsALE:
 				{
 					AmountsExDoc ald = doc as AmountsExDoc;
 					if (ald != null)
 					{
 						_answer = ald.ALE;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
-					return ABStatus.NotSupported;
+					return ABStatus.NotHandled;
 				}
 				case ABID.ClaimAmountsAPS:
 					_answer = doc.APS;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				// The building amount is keyed by the COLCauseImporperWall ID. That ID also
 				// selects ImproperBuilding in the cause-of-loss resolver, so the meaning depends
 				// on which document the chain reached.
 				case ABID.COLCauseImporperWall:
 					_answer = doc.Building;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAmountsFRV:
 				{
 					AmountsExDoc frvOther = doc as AmountsExDoc;
 					if (frvOther != null)
 					{
 						_answer = frvOther.FRV;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
-					return ABStatus.NotSupported;
+					return ABStatus.NotHandled;
 				}
 			}
 
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -398,7 +393,7 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetValueFromAssignReferralRpt(ClaimDoc.AssignmentReferralDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 			
 			ABPair next = filter.Next;
 			if (next != null)
@@ -409,7 +404,7 @@ namespace Ixrerio.Rpt.ProjAB
 						return GetValueFromARREturnProdPref(doc.ReturnProductPreference, next);
 				}
 			}
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -420,135 +415,135 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetValueFromARREturnProdPref(ClaimDoc.ARReturnProductPreference doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 			
 			switch ((ABID)_question.QuestionID)
 			{
 				case ABID.ClaimAssignReferralContInfo:
 					_answer = doc.EmailAddress;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAssignReferralVoiceMail:
 					_answer = PhoneFormatting.FormatPhone(doc.FaxPhone,
 														  doc.FaxPhoneExt,
 														  RS.DEFAULT_PHONE_EXT_SEP,
 														  false,
-														  (PhoneFormatting.Format) GetPhoneFormat(),
+														  GetPhoneFormat(),
 														  _estData.Xm8State.
 															  IsAvailable((AvailableEnum.REL_PHONE_FORMAT)));
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAssignReferralVMExt:
 					_answer = doc.FaxPhoneExt;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAssignmentReferralDeliverToLordevex:
 					_answer = doc.Lordevex;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAssignmentReferralDeliverByFax:
 					_answer = doc.Fax;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAssignmentReferralDeliverToPostalMail:
 					_answer = doc.PostalMail;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAssignmentReferralDeliverByEmail:
 					_answer = doc.Email;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimAssignmentReferralFaxPhone:
 					_answer = PhoneFormatting.FormatPhone(doc.FaxPhone,
 														  string.Empty,
 														  RS.DEFAULT_PHONE_EXT_SEP,
 														  false,
-														  (PhoneFormatting.Format) GetPhoneFormat(),
+														  GetPhoneFormat(),
 														  _estData.Xm8State.
 															  IsAvailable((AvailableEnum.REL_PHONE_FORMAT)));
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
 
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 		// building
 		private ABStatus GetValueFromBuildingWks(ClaimDoc.BuildingWksDoc wks, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 
 			ABPair next = filter.Next;
 			if (!(next == null || _question.QuestionID == (int)ABID.BuildingSketchLevelIndexMult))
 			{
 				if (next.Question.QuestionID != (int)ABID.ClaimWksBldgItemMult)
-					return ABStatus.NotSupported;
+					return ABStatus.NotHandled;
 
 				if (next.Answer.Answer is int)
 					return GetValueFromWksItem(wks.Items[next.Answer.GetInt()], next);
 				
-				return ABStatus.RequireIndividual;
+				return ABStatus.WildcardNotSupported;
 			}
 
 			switch ((ABID)_question.QuestionID)
 			{
-				case ABID.Age:
+				case ABID.AGE:
 					_answer = wks.Age;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimActCashVal:
 					// Actual cash value is derived as replacement cost minus depreciation. For
 					// example, 120000 - 30000 gives 90000.
 					_answer = wks.EstReplCost - wks.Depreciation;
-					return ABStatus.Success;
-				case ABID.Baths:
+					return ABStatus.OK;
+				case ABID.BATHS:
 					_answer = wks.Baths;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.BuildingType:
 					// Building type, basement, foundation and wall answers come from the
 					// preliminary report when the new flood-form UI is in use. Otherwise they come
 					// from the worksheet's own fields.
 					_answer = GetValueFromBuildingType();
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.DateVisited:
 					_answer = wks.ReportDate;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimDepreciation:
 					_answer = wks.Depreciation;
-					return ABStatus.Success;
-				case ABID.Dimensions:
+					return ABStatus.OK;
+				case ABID.DIMENSIONS:
 					_answer = wks.Dimensions;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.BuildingExteriorWall:
 					_answer = GetValueFromExteriorWallConst(true);
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimWksBldgFinishedBasement:
 					_answer = GetValueFromFinishedBasement();
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.BuildingFoundation:
 					_answer = GetValueFromFoundationType(true);
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.BuildingInterior:
 					_answer = GetValueFromInteriorWallConst(true);
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.ClaimWksBldgRiskNumber:
 					_answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.BuildingReplCost:
 					_answer = wks.EstReplCost;
-					return ABStatus.Success;
-				case ABID.Rooms:
+					return ABStatus.OK;
+				case ABID.ROOMS:
 					_answer = wks.Rooms;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.SquareFeet:
 					_answer = wks.SquareFeet;
-					return ABStatus.Success;
-				case ABID.Stories:
+					return ABStatus.OK;
+				case ABID.STORIES:
 					_answer = wks.Stories;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.BuildingSketchLevelIndexMult:
 					string callbackParams = null;
 					if (GetValueFromSketchLevel(filter, out callbackParams))
 					{
 						_answer = callbackParams;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 					return ABStatus.NoAnswer;
 			}
 
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -656,7 +651,7 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetValueFromCauseOfLoss(ClaimDoc.CauseOfLossDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 			
 			ABPair next = filter.Next;
 
@@ -666,16 +661,16 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					case ABID.COLFurtherInvestigation:
 						_answer = doc.FurtherInvestigation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimCOLStateInvestigation:
 						_answer = doc.StateInvestigation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimWksBldgRiskNumber:
 						_answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimCOLLimitingStatues:
 						_answer = doc.LimitingStatutes;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 			else
@@ -694,107 +689,107 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 			}
 
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 		
 		private ABStatus GetValueFromCauseOfLossCause(ClaimDoc.COLCauseDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 			
 			switch ((ABID)_question.QuestionID)
 			{
 				case ABID.COLCauseImporperWall:
 					_answer = doc.ImproperBuilding;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseExcessiveDamRelease:
 					_answer = doc.ExcessiveDamWaterRelease;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseDebrisAccumulation:
 					_answer = doc.DebrisAccumulation;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseImproperDiversion:
 					_answer = doc.ImproperDiversionOfWater;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseExplanation:
 					_answer = doc.Explanation;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseNonFloodplainMgmnt:
 					_answer = doc.IgnoringFloodplainManagement;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseImproperGrading:
 					_answer = doc.ImproperGrading;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				// The ClaimAmountsOther ID is reused here to mean other contributing factors.
 				case ABID.ClaimAmountsOther:
 					_answer = doc.OtherFactors;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseInadequatePumps:
 					_answer = doc.InadequatePumps;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseInadequateSewer:
 					_answer = doc.InadequateSewerLines;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseNegligentSewer:
 					_answer = doc.NegligentMaintenanceOfSewerLines;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseFailureToUsePumps:
 					_answer = doc.FailureToUsePumps;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLCauseExcessiveWaterRelease:
 					_answer = doc.ExcessiveWaterRelease;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromCauseOfLossInsured(ClaimDoc.COLInsuredDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 			
 			switch ((ABID)_question.QuestionID)
 			{
 				case ABID.COLInsuredAdvised:
 					_answer = doc.Advised;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLInsuredAttorney:
 					_answer = doc.Attorney;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.DateVisited:
 					_answer = doc.DateAdvised;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLInsuredHasAttorney:
 					_answer = doc.HasAttorney;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromCauseOfLossParty(ClaimDoc.COLPartyDoc doc, ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.NotSupported;
+				return ABStatus.WildcardNotSupported;
 			
 			switch ((ABID)_question.QuestionID)
 			{
 				case ABID.COLPartyAddress:
 					_answer = doc.Address;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				// Here the COLInsured ID answers whether the party is insured. At the parent level
 				// the same ID selects the insured section.
 				case ABID.COLInsured:
 					_answer = doc.IsInsured;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.COLPartyInsuredBy:
 					_answer = doc.InsuredBy;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				// The ClaimAdjusterName ID is reused to mean the causing party's name.
 				case ABID.ClaimAdjusterName:
 					_answer = doc.Name;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotSupported;
+			return ABStatus.NotHandled;
 		}
 		#endregion
 	}

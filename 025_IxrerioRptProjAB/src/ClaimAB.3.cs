@@ -16,7 +16,7 @@ namespace Ixrerio.Rpt.ProjAB
             // A request for every answer at this level is passed back to the caller to loop over,
             // so no single value is produced here.
             if (filter.Answer.AllAnswers)
-                return ABStatus.LoopAllWithSentinel;
+                return ABStatus.WildcardNotSupported;
 
             var pNext = filter.Next;
             if (pNext == null)
@@ -25,10 +25,10 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.att_ReportDate:
                         _answer = wks.ReportDate;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.att_InsurersStateID:
                         _answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                 }
             }
             else if (pNext.Question.QuestionID == 123)		// Item
@@ -41,9 +41,9 @@ namespace Ixrerio.Rpt.ProjAB
                     var item = wks.Items[pNext.Answer.GetInt()];
                     return GetValueFromWksItem(item, pNext);
                 }
-                return ABStatus.RequestAnswers;
+                return ABStatus.IncompleteFilter;
             }
-            return ABStatus.LoopAllWithSentinel;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -53,25 +53,25 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromWksItem(BuildingWksItemDoc doc, [NotNull]ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.LoopAllWithSentinel;
+                return ABStatus.WildcardNotSupported;
 
             if (doc == null)
-                return ABStatus.StatusNotKnown;
+                return ABStatus.NotHandled;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.att_Repair:
                     _answer = doc.RepairCost;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_WksItemDeprec:
                     _answer = doc.Depreciation;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_WksItemDescription:
                     _answer = doc.Description;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Qty:
                     _answer = doc.Quantity;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Age:
                 {
                     // Age exists only on contents items. Building items take the fallback status
@@ -80,16 +80,16 @@ namespace Ixrerio.Rpt.ProjAB
                     if (c != null)
                     {
                         _answer = c.Age;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.LoopAllWithSentinel;
+                    return ABStatus.WildcardNotSupported;
                 }
                 case ABID.att_FloodLoss:
                     _answer = doc.FloodLoss;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_WindLoss:
                     _answer = doc.WindLoss;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Loss:
                 {
                     // The loss amount is read the same way as age: only contents items carry it,
@@ -98,30 +98,30 @@ namespace Ixrerio.Rpt.ProjAB
                     if (c != null)
                     {
                         _answer = c.LossOrDamage;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.LoopAllWithSentinel;
+                    return ABStatus.WildcardNotSupported;
                 }
             }
-            return ABStatus.LoopAllWithSentinel;
+            return ABStatus.WildcardNotSupported;
         }
 
 
         private ABStatus GetValueFromEnclosure(EnclosureDoc doc, [NotNull]ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.LoopAllWithSentinel;
+                return ABStatus.WildcardNotSupported;
 
             if (doc == null)
-                return ABStatus.StatusNotKnown;
+                return ABStatus.NotHandled;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.att_Encl1Name:
                     _answer = doc.Name;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
-            return ABStatus.LoopAllWithSentinel;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace Ixrerio.Rpt.ProjAB
             EnsureFinalRptAmountsConfigured();
 
             if (filter.Answer.AllAnswers)
-                return ABStatus.LoopAllWithSentinel;
+                return ABStatus.WildcardNotSupported;
 
             var pNext = filter.Next;
             if (pNext == null)
@@ -146,42 +146,42 @@ namespace Ixrerio.Rpt.ProjAB
                     {
                         case ABID.att_Cause:
                             _answer = doc.Cause;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_TotalBldgClaim:
                             _answer = GetTotalBuildingClaim(doc.QualifiesForRC);
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_ReportDate:
                             _answer = doc.ReportDate;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_DtBuilt:
                             _answer = doc.DateConstructed;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_InsurersStateID:
                             _answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_QualifiesForRC:
                             _answer = doc.QualifiesForRC;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         // The three flags are exclusive. For a Yes, No or NotApplicable value,
                         // exactly one of them is true, which lets a form tick one box of three.
                         case ABID.att_QualifiesForRCYes:
                             _answer = doc.QualifiesForRC == YesNoNaEnum.Yes;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_QualifiesForRCNo:
                             _answer = doc.QualifiesForRC == YesNoNaEnum.No;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_QualifiesForRCNa:
-                            _answer = doc.QualifiesForRC == YesNoNaEnum.NotApplicable;
-                            return ABStatus.Success;
+                            _answer = doc.QualifiesForRC == YesNoNaEnum.NA;
+                            return ABStatus.OK;
                         case ABID.att_InsuredAtPremisesDate:
                             _answer = doc.InsuredAtPremiseDate;
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_RCClaimTotal:
                             _answer = GetValueFromRCClaim();
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                         case ABID.att_BldgMainRCV1:	// FEMA, try this first.
                             _answer = GetValueFromMainBuildingRCV();
-                            return ABStatus.Success;
+                            return ABStatus.OK;
                     }
                 }
             }
@@ -197,15 +197,15 @@ namespace Ixrerio.Rpt.ProjAB
                             var item = doc.Alterations[pNext.Answer.GetInt()];
                             return GetValueFromFinalRptAlteration(item, pNext);
                         }
-                        return ABStatus.RequestAnswers;
+                        return ABStatus.IncompleteFilter;
                     case ABID.att_TotFRBldgMain:
-                        return GetValueFromFinalRptCovValueDoc(doc.BldgMain, pNext, FinalRptCovType.BldgMain);
+                        return GetValueFromFinalRptCovValueDoc(doc.BldgMain, pNext, FinalRptCovType.BuildingMain);
                     case ABID.att_TotFRBldgUnit:
-                        return GetValueFromFinalRptCovValueDoc(doc.BldgUnit, pNext, FinalRptCovType.BldgUnit);
+                        return GetValueFromFinalRptCovValueDoc(doc.BldgUnit, pNext, FinalRptCovType.BuildingUnit);
                     case ABID.att_TotFRCntsMain:
-                        return GetValueFromFinalRptCovValueDoc(doc.CntsMain, pNext, FinalRptCovType.CntsMain);
+                        return GetValueFromFinalRptCovValueDoc(doc.CntsMain, pNext, FinalRptCovType.ContentsMain);
                     case ABID.att_TotFRCntsUnit:
-                        return GetValueFromFinalRptCovValueDoc(doc.CntsUnit, pNext, FinalRptCovType.CntsUnit);
+                        return GetValueFromFinalRptCovValueDoc(doc.CntsUnit, pNext, FinalRptCovType.ContentsUnit);
                     case ABID.att_WksDocuments:
                         return GetValueFromDocuments(doc.Documents, pNext);
                     case ABID.att_Excluded:
@@ -216,7 +216,7 @@ namespace Ixrerio.Rpt.ProjAB
                             var item = doc.PriorLosses[pNext.Answer.GetInt()];
                             return GetValueFromFinalRptLoss(item, pNext);
                         }
-                        return ABStatus.RequestAnswers;
+                        return ABStatus.IncompleteFilter;
                     case ABID.att_Habitable:
                         return GetValueFromFinalRptHabitable(doc, pNext);
                     case ABID.att_OtherInsurance:
@@ -225,7 +225,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return GetValueFromFinalRptCovValueTotals(doc, pNext);
                 }
             }
-            return ABStatus.LoopAllWithSentinel;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -236,7 +236,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (!_estData.ClaimInfo.UseNewFloodFormUI)
                 return _estData.ClaimInfo.FinalRpt.MainBuildingRCV;
-            return GetRCVFromCoverage(FinalRptCovType.BldgMain);
+            return GetRCVFromCoverage(FinalRptCovType.BuildingMain);
         }
 
         /// <summary>
@@ -265,48 +265,48 @@ namespace Ixrerio.Rpt.ProjAB
             if (!_estData.ClaimInfo.UseNewFloodFormUI)
                 return _estData.ClaimInfo.FinalRpt.TotalBuildingClaim;
             double rc = qualifiesForRc == YesNoNaEnum.Yes ? GetValueFromRCClaim() : 0.0;
-            return GetClaimPayableFromCoverage(FinalRptCovType.BldgMain) + GetClaimPayableFromCoverage(FinalRptCovType.BldgUnit) + rc;
+            return GetClaimPayableFromCoverage(FinalRptCovType.BuildingMain) + GetClaimPayableFromCoverage(FinalRptCovType.BuildingUnit) + rc;
         }
 
         private ABStatus GetValueFromFinalRptAlteration(AlterationDoc doc, [NotNull]ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.LoopAllWithSentinel;
+                return ABStatus.WildcardNotSupported;
 
             if (doc == null)
-                return ABStatus.StatusNotKnown;
+                return ABStatus.NotHandled;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.att_Cost:
                     _answer = doc.Cost;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Date:
                     _answer = doc.Date;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Description:
                     _answer = doc.Description;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_AlterationAddition:
                     _answer = doc.Type == AlterationTypeEnum.Addition;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_AlterationBetter:
                     _answer = doc.Type == AlterationTypeEnum.Better;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_AlterationOther:
                     _answer = doc.Type == AlterationTypeEnum.Other;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Substantial:
                     _answer = doc.Substantial;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Type:
                     _answer = doc.Type;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_MarketValue1:
                     _answer = doc.MarketValue;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
-            return ABStatus.LoopAllWithSentinel;
+            return ABStatus.WildcardNotSupported;
         }
 
 
@@ -318,54 +318,54 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromDocuments([NotNull]DocumentsDoc doc, [NotNull]ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.LoopAllWithSentinel;
+                return ABStatus.WildcardNotSupported;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.att_BldgWksItmPage:
                     _answer = doc.BuildingWorksheets > 0;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_ContWksItmPage:
                     _answer = doc.ContentsWorksheets > 0;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Photos:
                     _answer = doc.Photographs > 0;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_WksDocs:
                     _answer = doc.BuildingWorksheets;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_WksContents:
                     _answer = doc.ContentsWorksheets;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Narratives:
                     _answer = doc.Narratives > 0;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_NarrNumber:
                     _answer = doc.Narratives;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Other1MD:
                     _answer = doc.Other1.Length > 0;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Other1Name:
                     _answer = doc.Other1;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Other2MD:
                     _answer = doc.Other2.Length > 0;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Other2Name:
                     _answer = doc.Other2;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Photograph:
                     _answer = doc.Photographs;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_ProofOfLoss:
                     _answer = doc.ProofOfLoss;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_RCProof:
                     _answer = doc.RCProof;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
-            return ABStatus.LoopAllWithSentinel;
+            return ABStatus.WildcardNotSupported;
         }
 
 
@@ -378,45 +378,45 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromFinalRptCovValueDoc([NotNull]CovValueDoc doc, [NotNull]ABPair filter, FinalRptCovType covType)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.LoopAllWithSentinel;
+                return ABStatus.WildcardNotSupported;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.att_ACV:
                     _answer = GetACVFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_ClaimPayable:
                     _answer = GetClaimPayableFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Deduct:
                     _answer = GetLessDeductibleFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Excess:
                     _answer = GetExcessFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Damage:
                     _answer = GetDamageFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_GrossLoss:
                     _answer = GetGrossLossFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_OtherCause:
                     _answer = doc.FromOtherCause;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Removal:
                     _answer = doc.Removal;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_Less:
                     _answer = GetLessSalvageFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_TotalLoss:
                     _answer = GetTotalLossFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
                 case ABID.att_WksRC:
                     _answer = GetRCVFromCoverage(covType);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
-            return ABStatus.LoopAllWithSentinel;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -433,24 +433,24 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (covType)
             {
-                case FinalRptCovType.BldgMain:
+                case FinalRptCovType.BuildingMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.RCV;
                     var s = c.GetFirstStructural();
                     return s == null ? 0 : s.LossRecapData.ValRCV;
 
-                case FinalRptCovType.BldgUnit:
+                case FinalRptCovType.BuildingUnit:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.RCV;
                     var osa = c.GetFirstOtherStructures();
                     return osa == null ? 0 : osa.LossRecapData.ValRCV;
 
-                case FinalRptCovType.CntsMain:
+                case FinalRptCovType.ContentsMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.RCV;
                     var cts = c.GetFirstContents();
                     return cts == null ? 0 : cts.LossRecapData.ValRCV;
 
                 // CntsUnit has no recap counterpart, so it always reads the saved report in both
                 // modes.
-                case FinalRptCovType.CntsUnit:
+                case FinalRptCovType.ContentsUnit:
                     return _estData.ClaimInfo.FinalRpt.CntsUnit.RCV;
             }
             return 0.0;
@@ -464,22 +464,22 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (covType)
             {
-                case FinalRptCovType.BldgMain:
+                case FinalRptCovType.BuildingMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.ACV;
                     var s = c.GetFirstStructural();
                     return s == null ? 0 : s.LossRecapData.ValACV;
 
-                case FinalRptCovType.BldgUnit:
+                case FinalRptCovType.BuildingUnit:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.ACV;
                     var osa = c.GetFirstOtherStructures();
                     return osa == null ? 0 : osa.LossRecapData.ValACV;
 
-                case FinalRptCovType.CntsMain:
+                case FinalRptCovType.ContentsMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.ACV;
                     var cts = c.GetFirstContents();
                     return cts == null ? 0 : cts.LossRecapData.ValACV;
 
-                case FinalRptCovType.CntsUnit:
+                case FinalRptCovType.ContentsUnit:
                     return _estData.ClaimInfo.FinalRpt.CntsUnit.ACV;
 
                 default:
@@ -499,22 +499,22 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (covType)
             {
-                case FinalRptCovType.BldgMain:
+                case FinalRptCovType.BuildingMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.GrossLoss;
                     var s = c.GetFirstStructural();
                     return s == null ? 0 : s.LossRecapData.RCL;
 
-                case FinalRptCovType.BldgUnit:
+                case FinalRptCovType.BuildingUnit:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.GrossLoss;
                     var osa = c.GetFirstOtherStructures();
                     return osa == null ? 0 : osa.LossRecapData.RCL;
 
-                case FinalRptCovType.CntsMain:
+                case FinalRptCovType.ContentsMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.GrossLoss;
                     var cts = c.GetFirstContents();
                     return cts == null ? 0 : cts.LossRecapData.RCL;
 
-                case FinalRptCovType.CntsUnit:
+                case FinalRptCovType.ContentsUnit:
                     return _estData.ClaimInfo.FinalRpt.CntsUnit.GrossLoss;
             }
             return 0.0;
@@ -533,22 +533,22 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (covType)
             {
-                case FinalRptCovType.BldgMain:
+                case FinalRptCovType.BuildingMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.Damage;
                     var s = c.GetFirstStructural();
                     return s == null ? 0.0 : s.LossRecapData.ACVLoss;
 
-                case FinalRptCovType.BldgUnit:
+                case FinalRptCovType.BuildingUnit:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.Damage;
                     var osa = c.GetFirstOtherStructures();
                     return osa == null ? 0.0 : osa.LossRecapData.ACVLoss;
 
-                case FinalRptCovType.CntsMain:
+                case FinalRptCovType.ContentsMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.Damage;
                     var cts = c.GetFirstContents();
                     return cts == null ? 0.0 : cts.LossRecapData.ACVLoss;
 
-                case FinalRptCovType.CntsUnit:
+                case FinalRptCovType.ContentsUnit:
                     return _estData.ClaimInfo.FinalRpt.CntsUnit.Damage;
             }
             return 0.0;
@@ -566,20 +566,20 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (covType)
             {
-                case FinalRptCovType.BldgMain:
+                case FinalRptCovType.BuildingMain:
                     if (!isNewFloodFormUi) return r.BldgMain.TotalLoss;
-                    return GetDamageFromCoverage(FinalRptCovType.BldgMain) + r.BldgMain.Removal;
+                    return GetDamageFromCoverage(FinalRptCovType.BuildingMain) + r.BldgMain.Removal;
 
-                case FinalRptCovType.BldgUnit:
+                case FinalRptCovType.BuildingUnit:
                     if (!isNewFloodFormUi) return r.BldgUnit.TotalLoss;
-                    return GetDamageFromCoverage(FinalRptCovType.BldgUnit) + r.BldgUnit.Removal;
+                    return GetDamageFromCoverage(FinalRptCovType.BuildingUnit) + r.BldgUnit.Removal;
 
-                case FinalRptCovType.CntsMain:
+                case FinalRptCovType.ContentsMain:
                     if (!isNewFloodFormUi) return r.CntsMain.TotalLoss;
-                    return GetDamageFromCoverage(FinalRptCovType.CntsMain) + r.CntsMain.Removal;
+                    return GetDamageFromCoverage(FinalRptCovType.ContentsMain) + r.CntsMain.Removal;
 
                 // CntsUnit always uses the saved total, in both modes.
-                case FinalRptCovType.CntsUnit:
+                case FinalRptCovType.ContentsUnit:
                     return r.CntsUnit.TotalLoss;
             }
             return 0.0;
@@ -597,22 +597,22 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (covType)
             {
-                case FinalRptCovType.BldgMain:
+                case FinalRptCovType.BuildingMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgMain.Salvage;
                     var s = c.GetFirstStructural();
                     return s == null ? 0.0 : s.LossRecapData.Salvage;
 
-                case FinalRptCovType.BldgUnit:
+                case FinalRptCovType.BuildingUnit:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.BldgUnit.Salvage;
                     var osa = c.GetFirstOtherStructures();
                     return osa == null ? 0.0 : osa.LossRecapData.Salvage;
 
-                case FinalRptCovType.CntsMain:
+                case FinalRptCovType.ContentsMain:
                     if (!isNewFloodFormUi) return _estData.ClaimInfo.FinalRpt.CntsMain.Salvage;
                     var cts = c.GetFirstContents();
                     return cts == null ? 0.0 : cts.LossRecapData.Salvage;
 
-                case FinalRptCovType.CntsUnit:
+                case FinalRptCovType.ContentsUnit:
                     return _estData.ClaimInfo.FinalRpt.CntsUnit.Salvage;
             }
             return 0.0;

@@ -40,7 +40,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 // Main structure maps to the first structural coverage only. Any further
                 // structural coverages are not counted here.
-                case FinalRptCovType.MainStructure:
+                case FinalRptCovType.BuildingMain:
                     if (UseNewFloodFormUI == false)
                         return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgMain.Deductible;
                     firstStructural = Coverages.GetFirstStructural();
@@ -51,7 +51,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                 // Unit structure maps to the first "other structures" coverage, not to a separate
                 // unit coverage.
-                case FinalRptCovType.UnitStructure:
+                case FinalRptCovType.BuildingUnit:
                     if (UseNewFloodFormUI == false)
                         return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgUnit.Deductible;
                     firstUnit = Coverages.GetFirstOtherStructures();
@@ -60,7 +60,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                     return firstUnit.LossRecapData.DeductApplied;
 
-                case FinalRptCovType.MainContents:
+                case FinalRptCovType.ContentsMain:
                     if (UseNewFloodFormUI == false)
                         return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsMain.Deductible;
                     firstContents = Coverages.GetFirstContents();
@@ -71,7 +71,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                 // Unit contents always comes from the FinalRpt figure, whatever the
                 // UseNewFloodFormUI flag. No coverage has been mapped to this slot.
-                case FinalRptCovType.UnitContents:
+                case FinalRptCovType.ContentsUnit:
                     return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsUnit.Deductible;
 
                 // Unknown coverage types contribute nothing, so any sum over the four slots stays
@@ -94,24 +94,24 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (covType)
             {
-                case FinalRptCovType.MainStructure:
+                case FinalRptCovType.BuildingMain:
                     if (UseNewFloodFormUI == false)
                         return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgMain.Excess;
                     return FinalRptAmounts.StructExcess;
 
-                case FinalRptCovType.UnitStructure:
+                case FinalRptCovType.BuildingUnit:
                     if (UseNewFloodFormUI == false)
                         return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgUnit.Excess;
                     return FinalRptAmounts.OtherStructExcess;
 
-                case FinalRptCovType.MainContents:
+                case FinalRptCovType.ContentsMain:
                     if (UseNewFloodFormUI == false)
                         return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsMain.Excess;
                     return FinalRptAmounts.ContentsExcess;
 
                 // As with the deductible, unit contents ignores the flag and always reads the
                 // FinalRpt value.
-                case FinalRptCovType.UnitContents:
+                case FinalRptCovType.ContentsUnit:
                     return ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsUnit.Excess;
 
                 default:
@@ -135,7 +135,7 @@ namespace Ixrerio.Rpt.ProjAB
             CoverageDoc firstStructural, firstUnit, firstContents;
             switch (covType)
             {
-                case FinalRptCovType.MainStructure:
+                case FinalRptCovType.BuildingMain:
                     // In old-form mode the stored ClaimPayable is taken as entered. It still
                     // passes through the clamp at the end, so a negative stored value is reported
                     // as 0.
@@ -148,13 +148,13 @@ namespace Ixrerio.Rpt.ProjAB
                     // This guard matches the deductible getter's null case, so a missing coverage
                     // yields 0 payable instead of a negative excess-only figure.
                     if (firstStructural != null)
-                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.MainStructure) -
-                                GetLessSalvageFromCoverage(FinalRptCovType.MainStructure) -
-                                GetLessDeductibleFromCoverage(FinalRptCovType.MainStructure) -
-                                GetExcessFromCoverage(FinalRptCovType.MainStructure);
+                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.BuildingMain) -
+                                GetLessSalvageFromCoverage(FinalRptCovType.BuildingMain) -
+                                GetLessDeductibleFromCoverage(FinalRptCovType.BuildingMain) -
+                                GetExcessFromCoverage(FinalRptCovType.BuildingMain);
                     break;
 
-                case FinalRptCovType.UnitStructure:
+                case FinalRptCovType.BuildingUnit:
                     if (UseNewFloodFormUI == false)
                     {
                         ClaimPayable = ((ProjectDoc)_estData).ClaimInfo.FinalRpt.BldgUnit.ClaimPayable;
@@ -162,13 +162,13 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     firstUnit = Coverages.GetFirstOtherStructures();
                     if (firstUnit != null)
-                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.UnitStructure) -
-                                GetLessSalvageFromCoverage(FinalRptCovType.UnitStructure) -
-                                GetLessDeductibleFromCoverage(FinalRptCovType.UnitStructure) -
-                                GetExcessFromCoverage(FinalRptCovType.UnitStructure);
+                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.BuildingUnit) -
+                                GetLessSalvageFromCoverage(FinalRptCovType.BuildingUnit) -
+                                GetLessDeductibleFromCoverage(FinalRptCovType.BuildingUnit) -
+                                GetExcessFromCoverage(FinalRptCovType.BuildingUnit);
                     break;
 
-                case FinalRptCovType.MainContents:
+                case FinalRptCovType.ContentsMain:
                     if (UseNewFloodFormUI == false)
                     {
                         ClaimPayable = ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsMain.ClaimPayable;
@@ -176,14 +176,14 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     firstContents = Coverages.GetFirstContents();
                     if (firstContents != null)
-                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.MainContents) -
-                                GetLessSalvageFromCoverage(FinalRptCovType.MainContents) -
-                                GetLessDeductibleFromCoverage(FinalRptCovType.MainContents) -
-                                GetExcessFromCoverage(FinalRptCovType.MainContents);
+                        ClaimPayable = GetTotalLossFromCoverage(FinalRptCovType.ContentsMain) -
+                                GetLessSalvageFromCoverage(FinalRptCovType.ContentsMain) -
+                                GetLessDeductibleFromCoverage(FinalRptCovType.ContentsMain) -
+                                GetExcessFromCoverage(FinalRptCovType.ContentsMain);
                     break;
 
                 // Unit contents has no derived form and always uses the stored value.
-                case FinalRptCovType.UnitContents:
+                case FinalRptCovType.ContentsUnit:
                     ClaimPayable = ((ProjectDoc)_estData).ClaimInfo.FinalRpt.CntsUnit.ClaimPayable;
                     break;
             }
@@ -202,7 +202,7 @@ namespace Ixrerio.Rpt.ProjAB
         ABStatus GetValueFromFinalRptCovValueTotals([NotNull] FinalRptDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             switch ((ABID)_question.QuestionID)
             {
@@ -210,26 +210,26 @@ namespace Ixrerio.Rpt.ProjAB
                     {
                         // The summed deductible of all four slots. Each getter already returns 0
                         // for a missing coverage.
-                        _answer = GetLessDeductibleFromCoverage(FinalRptCovType.MainStructure) + GetLessDeductibleFromCoverage(FinalRptCovType.UnitStructure) + GetLessDeductibleFromCoverage(FinalRptCovType.MainContents) + GetLessDeductibleFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetLessDeductibleFromCoverage(FinalRptCovType.BuildingMain) + GetLessDeductibleFromCoverage(FinalRptCovType.BuildingUnit) + GetLessDeductibleFromCoverage(FinalRptCovType.ContentsMain) + GetLessDeductibleFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_167: // RCV
                     {
-                        _answer = GetRCVFromCoverage(FinalRptCovType.MainStructure) + GetRCVFromCoverage(FinalRptCovType.UnitStructure) + GetRCVFromCoverage(FinalRptCovType.MainContents) + GetRCVFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetRCVFromCoverage(FinalRptCovType.BuildingMain) + GetRCVFromCoverage(FinalRptCovType.BuildingUnit) + GetRCVFromCoverage(FinalRptCovType.ContentsMain) + GetRCVFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_374: // ACV
                     {
-                        _answer = GetACVFromCoverage(FinalRptCovType.MainStructure) + GetACVFromCoverage(FinalRptCovType.UnitStructure) + GetACVFromCoverage(FinalRptCovType.MainContents) + GetACVFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetACVFromCoverage(FinalRptCovType.BuildingMain) + GetACVFromCoverage(FinalRptCovType.BuildingUnit) + GetACVFromCoverage(FinalRptCovType.ContentsMain) + GetACVFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_378: // Excess
                     {
-                        _answer = GetExcessFromCoverage(FinalRptCovType.MainStructure) + GetExcessFromCoverage(FinalRptCovType.UnitStructure) + GetExcessFromCoverage(FinalRptCovType.MainContents) + GetExcessFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetExcessFromCoverage(FinalRptCovType.BuildingMain) + GetExcessFromCoverage(FinalRptCovType.BuildingUnit) + GetExcessFromCoverage(FinalRptCovType.ContentsMain) + GetExcessFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_705: // ClaimPayable
@@ -237,14 +237,14 @@ namespace Ixrerio.Rpt.ProjAB
                         // Each slot is clamped at 0 before summing. This total can therefore be
                         // larger than total loss minus the summed deductions when any slot would
                         // have gone negative.
-                        _answer = GetClaimPayableFromCoverage(FinalRptCovType.MainStructure) + GetClaimPayableFromCoverage(FinalRptCovType.UnitStructure) + GetClaimPayableFromCoverage(FinalRptCovType.MainContents) + GetClaimPayableFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetClaimPayableFromCoverage(FinalRptCovType.BuildingMain) + GetClaimPayableFromCoverage(FinalRptCovType.BuildingUnit) + GetClaimPayableFromCoverage(FinalRptCovType.ContentsMain) + GetClaimPayableFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_703: // TotalLoss
                     {
-                        _answer = GetTotalLossFromCoverage(FinalRptCovType.MainStructure) + GetTotalLossFromCoverage(FinalRptCovType.UnitStructure) + GetTotalLossFromCoverage(FinalRptCovType.MainContents) + GetTotalLossFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetTotalLossFromCoverage(FinalRptCovType.BuildingMain) + GetTotalLossFromCoverage(FinalRptCovType.BuildingUnit) + GetTotalLossFromCoverage(FinalRptCovType.ContentsMain) + GetTotalLossFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_715: // Excluded from Other
@@ -252,36 +252,36 @@ namespace Ixrerio.Rpt.ProjAB
                         // These totals are read directly from the FinalRptDoc passed in, not
                         // through the flood-form switch. They ignore UseNewFloodFormUI.
                         _answer = doc.BldgMain.FromOtherCause + doc.BldgUnit.FromOtherCause + doc.CntsMain.FromOtherCause + doc.CntsUnit.FromOtherCause;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_731: // Estimated Damage
                     {
-                        _answer = GetDamageFromCoverage(FinalRptCovType.MainStructure) + GetDamageFromCoverage(FinalRptCovType.UnitStructure) + GetDamageFromCoverage(FinalRptCovType.MainContents) + GetDamageFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetDamageFromCoverage(FinalRptCovType.BuildingMain) + GetDamageFromCoverage(FinalRptCovType.BuildingUnit) + GetDamageFromCoverage(FinalRptCovType.ContentsMain) + GetDamageFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_732: // Gross Loss
                     {
-                        _answer = GetGrossLossFromCoverage(FinalRptCovType.MainStructure) + GetGrossLossFromCoverage(FinalRptCovType.UnitStructure) + GetGrossLossFromCoverage(FinalRptCovType.MainContents) + GetGrossLossFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetGrossLossFromCoverage(FinalRptCovType.BuildingMain) + GetGrossLossFromCoverage(FinalRptCovType.BuildingUnit) + GetGrossLossFromCoverage(FinalRptCovType.ContentsMain) + GetGrossLossFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_733: // Removal
                     {
                         // Removal is also read directly from the document for all four slots.
                         _answer = doc.BldgMain.Removal + doc.BldgUnit.Removal + doc.CntsMain.Removal + doc.CntsUnit.Removal;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     }
 
                 case ABID.AB_HOCC1_1_734: // Salvage
                     {
-                        _answer = GetLessSalvageFromCoverage(FinalRptCovType.MainStructure) + GetLessSalvageFromCoverage(FinalRptCovType.UnitStructure) + GetLessSalvageFromCoverage(FinalRptCovType.MainContents) + GetLessSalvageFromCoverage(FinalRptCovType.UnitContents);
-                        return ABStatus.Success;
+                        _answer = GetLessSalvageFromCoverage(FinalRptCovType.BuildingMain) + GetLessSalvageFromCoverage(FinalRptCovType.BuildingUnit) + GetLessSalvageFromCoverage(FinalRptCovType.ContentsMain) + GetLessSalvageFromCoverage(FinalRptCovType.ContentsUnit);
+                        return ABStatus.OK;
                     }
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -291,7 +291,7 @@ namespace Ixrerio.Rpt.ProjAB
         ABStatus GetValueFromFinalRptExcluded([NotNull] ExcludedDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             #region Damage Category
             {
@@ -316,7 +316,7 @@ namespace Ixrerio.Rpt.ProjAB
             }
             #endregion
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -342,7 +342,7 @@ namespace Ixrerio.Rpt.ProjAB
         ABStatus GetValueFromFinalRptExcludedDetails(AmountRangeEnum type, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             if (filter.Next == null)
             {
@@ -350,41 +350,41 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.AB_HOCC1_1_205: // Excluded Type
                         _answer = type;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1121: // Type = Minimal damage
                         _answer = (type == AmountRangeEnum.Minimal);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1122: // Type = Affected area under US$2500
                         _answer = (type == AmountRangeEnum.Under2500);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1123: // Type = Considerable area
                         _answer = (type == AmountRangeEnum.Considerable);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1124: // Type = Split level house
                         _answer = (type == AmountRangeEnum.SplitLevelHouse);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1125: // Type = Basement
                         _answer = (type == AmountRangeEnum.Basement);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1126: // Type = Fence
                         _answer = (type == AmountRangeEnum.Fence);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                 }
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         ABStatus GetValueFromFinalRptHabitable([NotNull] FinalRptDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             // The same 1121–1125 IDs here test the uninhabitable duration bands instead of
             // excluded types.
@@ -394,31 +394,31 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.AB_HOCC1_1_708: // Uninhabitable (Duration)
                         _answer = doc.Uninhabitable;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1121:
                         _answer = (doc.Uninhabitable == DurationEnum.ZeroToTwoMonths);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1122:
                         _answer = (doc.Uninhabitable == DurationEnum.TwoToFourMonths);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1123:
                         _answer = (doc.Uninhabitable == DurationEnum.FourToSixMonths);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1124:
                         _answer = (doc.Uninhabitable == DurationEnum.SixToEightMonths);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
 
                     case ABID.AB_HOCC1_1_1125:
                         _answer = (doc.Uninhabitable == DurationEnum.OverEightMonths);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                 }
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -428,80 +428,80 @@ namespace Ixrerio.Rpt.ProjAB
         ABStatus GetValueFromFinalRptLoss(LossDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             if (doc == null)
-                return ABStatus.NotApplicable;
+                return ABStatus.NotFound;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.AB_4011_10_1_2: // Date Of Loss
                     _answer = doc.Date;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_270: // Amount
                     _answer = doc.Amount;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 // Owner occupied is tri-state. The Yes, No and Unset questions each return a bool,
                 // and question 1194 returns the raw enum.
                 case ABID.AB_HOCC1_1_684: // Owner Occupied = No
-                    _answer = doc.Insured == InsuredEnum.No;
-                    return ABStatus.Success;
+                    _answer = doc.Insured == InsuredEnum.NotInsured;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_1192: // Owner Occupied = Yes
-                    _answer = doc.Insured == InsuredEnum.Yes;
-                    return ABStatus.Success;
+                    _answer = doc.Insured == InsuredEnum.Insured;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_1194: // Owner Occupied 
                     _answer = doc.Insured;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_1193: // Owner Occupied = Unset
-                    _answer = doc.Insured == InsuredEnum.Unset;
-                    return ABStatus.Success;
+                    _answer = doc.Insured == InsuredEnum.Unknown;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_729: // Repaired
                     _answer = doc.Repaired;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         ABStatus GetValueFromFinalRptOtherInsurance([NotNull] OtherInsuranceDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.AB_HOCC1_1_444: // Company
                     _answer = doc.Company;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_730: // Covers Flood
                     _answer = doc.CoversFlood;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_158: // Policy
                     _answer = doc.Policy;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_205: // Type
                     _answer = doc.Type;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_686: // Structure coverage
                     _answer = doc.BldgCov;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_45: // UPP coverage
                     _answer = doc.UPPCov;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -512,7 +512,7 @@ namespace Ixrerio.Rpt.ProjAB
         ABStatus GetValueFromGeneralLoss([NotNull] GeneralLossRptDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             #region SubCategory
             {
@@ -529,7 +529,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                         case ABID.AB_HOCC1_1_742: // Enclosures
                             _answer = Calculations.GetGeneralLossEnclosureString(doc.NewEnclosures);
-                            return ABStatus.Success;
+                            return ABStatus.OK;
 
                         case ABID.AB_HOCC1_1_743: // Notes
                             // The note index is taken from p's answer, but the type test is made
@@ -547,7 +547,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return GetValueFromGeneralLossStatement(doc.Statement, p);
 
                         default:
-                            return ABStatus.Undefined;
+                            return ABStatus.NotHandled;
                     }
                 }
             }
@@ -560,11 +560,11 @@ namespace Ixrerio.Rpt.ProjAB
                     // True only when the recommended amount type is exactly "ACV". The comparison
                     // is case-sensitive and ordinal.
                     _answer = doc.Recommend.AmountType == "ACV";
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_167: // RCV
                     _answer = doc.Recommend.AmountType == "RCV";
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 // True if any depreciation component is strictly positive. Zero and negative
                 // values count as no depreciation.
@@ -580,15 +580,15 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     else
                         _answer = false;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_742: // Enclosures
                     _answer = Calculations.GetGeneralLossEnclosureString(doc.NewEnclosures);
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_4011_9_1_11: // Report Updated (General Loss Report)
                     _answer = doc.ReportUpdated;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 // Builds a label from the admin flags. Supplement takes precedence over
                 // reinspection, and Final or Status is always appended. Examples: supplement and
@@ -607,89 +607,89 @@ namespace Ixrerio.Rpt.ProjAB
                         value += "Status";
 
                     _answer = value;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_1919: // Enclosures - Statement of Loss (General Loss Report)
                     _answer = doc.NewEnclosures.StatementOfLoss;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
             #endregion
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         ABStatus GetValueFromGeneralLossAdmin([NotNull] GLAdminDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.AB_HOCC1_1_704: // Final
                     _answer = doc.IsFinal;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_747: // No.
                     _answer = doc.ReportNumber;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_748: // Supplement
                     _answer = doc.IsSupplement;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_833: // Attention
                     _answer = doc.Attention;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         ABStatus GetValueFromGeneralLossCoverage([NotNull] GLCoverageDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.AB_HOCC1_1_749: // Coinsurance
                     _answer = doc.CoinsuranceApplies;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_750: // A Structural
                     _answer = doc.A;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_751: // B Other Structures
                     _answer = doc.B;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_752: // C Contents
                     _answer = doc.C;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_753: // D Loss of Use
                     _answer = doc.D;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_656: // End
                     _answer = doc.ToDate;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_657: // Start
                     _answer = doc.FromDate;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_754: // Forms
                     _answer = doc.Forms;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_755: // Mortgagee Name
                     _answer = doc.Mortgagee;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         /// <summary>
@@ -698,60 +698,60 @@ namespace Ixrerio.Rpt.ProjAB
         ABStatus GetValueFromGeneralLossNote(GLNoteDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             if (doc == null)
-                return ABStatus.NotApplicable;
+                return ABStatus.NotFound;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.AB_HOCC1_1_756: // Heading
                     _answer = doc.Heading;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_757: // Text
                     _answer = doc.Text;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
 
         ABStatus GetValueFromGeneralLossRecommend([NotNull] GLRecommendDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Undefined;
+                return ABStatus.WildcardNotSupported;
 
             switch ((ABID)_question.QuestionID)
             {
                 case ABID.AB_HOCC1_1_758: // Amount Type
                     _answer = doc.AmountType;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_149: // Other
                     _answer = doc.Other;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_759: // Payment To
                     _answer = doc.PaymentTo;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_744: // Recommend
                     _answer = doc.Recommend;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 case ABID.AB_HOCC1_1_757: // (indirectly) from Text
                     _answer = doc.GetRecommendText();
-                    return ABStatus.Success;
+                    return ABStatus.OK;
 
                 // Inside the recommendation subsection, "report updated" always answers true,
                 // unlike the Category case, which reads doc.ReportUpdated.
                 case ABID.AB_4011_9_1_11: // Report Updated (General Loss Report)
                     _answer = true;
-                    return ABStatus.Success;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.Undefined;
+            return ABStatus.WildcardNotSupported;
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Ixrerio.Rpt.ProjAB {
 			// An all-answers filter stops the walk before any property is read. The same early
 			// exit opens every reader in this file.
 			if (filter.Answer.AllAnswers) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			} 
 
 			ABPair nextFilter = filter.Next;
@@ -39,25 +39,25 @@ namespace Ixrerio.Rpt.ProjAB {
 				switch ( (ABID) _question.QuestionID ) {
 					case ABID.GeneralLossAdvances:
 						_answer = doc.Advances;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.GeneralLossDueInsured:
 						_answer = doc.DueInsured;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.GeneralLossNetClaim:
 						_answer = doc.NetClaim;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.Depreciations:
 						_answer = doc.NonrecoverableDepreciation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.ClaimPayable:
 						_answer = doc.ClaimPayable;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.GeneralLossExplanation:
 						_answer = doc.UserSetExplanation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.RealtimeRecoverableDepreciation:
 						_answer = doc.RecoverableDepreciation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.RecoverableDepreciation:
 						 // This value subtracts over-limit totals from the document's recoverable
 						 // depreciation and rounds to two places, while
@@ -65,34 +65,34 @@ namespace Ixrerio.Rpt.ProjAB {
 						 // example, 1250.456 minus 200.10 gives 1050.356, which is stored as
 						 // 1050.36.
 						 _answer = SysMath.Round(doc.RecoverableDepreciation - _estData.Adm.CoverageLossInfo.Total_OverLimits(),2);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.CheckBoxDeductible:
 						_answer = doc.Deductible;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.Recoverable_Depreciation:
 						// The null argument is passed to the total-recap calls here and below;
 						// whatever filtering it controls lives in the called code.
 						_answer = _estData.Adm.CoverageLossInfo.Total_LossRecapRCL(null);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.Betterment:
 						_answer = _estData.Adm.CoverageLossInfo.Total_LossRecapBetterment(null);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.TotalOverLimits:
 						_answer = _estData.Adm.CoverageLossInfo.Total_OverLimits();
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.LossRecapACVLoss:
 						_answer = _estData.Adm.CoverageLossInfo.Total_LossRecapACVLoss(null);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.Tax:
 						// This branch always answers true and never reads the document.
 						_answer = true;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 
 				
@@ -103,7 +103,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return GetValueFromAmounts( doc.ACV, nextFilter );
 					case ABID.LossTotalDepreciation:
 						return GetValueFromAmounts( doc.Depreciation, nextFilter );
-					case ABID.Limit:
+					case ABID.LIMIT:
 						return GetValueFromAmounts( doc.Limit, nextFilter );
 					case ABID.RCV:
 						return GetValueFromAmounts( doc.RCV, nextFilter );
@@ -111,7 +111,7 @@ namespace Ixrerio.Rpt.ProjAB {
 			}
 			// Questions with no matching case fall through to All rather than failing, so an
 			// unknown ID yields no specific answer.
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -121,7 +121,7 @@ namespace Ixrerio.Rpt.ProjAB {
 		private ABStatus GetValueFromLossInfo( [NotNull] LossInfoDoc doc,
 														   [NotNull] ABPair filter ) {
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			} 
 
 			ABPair nextFilter = filter.Next;
@@ -138,34 +138,34 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.AutoTransTankEmptying:
 					case ABID.AutoTransToiletRental:
 					case ABID.AutoTransWaterTesting:
-						return ABStatus.All;
+						return ABStatus.WildcardNotSupported;
 					case ABID.ALE:
 						_answer = doc.ALE;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.LossInfo:
 						_answer = doc.DescLossInfo;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.FRV:
 						_answer = doc.FRV;
-						return ABStatus.Success;
-					case ABID.ProbableAmountLoss:
+						return ABStatus.OK;
+					case ABID.PROBABLE_AMOUNT_LOSS:
 						_answer = doc.ProbableAmountLoss;
-						return ABStatus.Success;
-					case ABID.PoliceReported:
+						return ABStatus.OK;
+					case ABID.POLICE_REPORTED:
 						_answer = doc.PoliceReported;
-						return ABStatus.Success;
-					case ABID.ReceivedBy:
+						return ABStatus.OK;
+					case ABID.RECEIVED_BY:
 						_answer = doc.ReceivedBy;
-						return ABStatus.Success;
-					case ABID.ReferredBy:
+						return ABStatus.OK;
+					case ABID.REFERRED_BY:
 						_answer = doc.ReferredBy;
-						return ABStatus.Success;
-					case ABID.ReferredByPhone:
+						return ABStatus.OK;
+					case ABID.REFERRED_BY_PHONE:
 						// The referred-by phone number and its extension are formatted together.
 						// Canadian availability and the configured phone format decide the layout.
 						_answer = PhoneFormatting.FormatPhone( doc.ReferredByPhone, doc.ReferredByPhoneExt, RS.DEFAULT_PHONE_EXT_SEP, false, GetPhoneFormat(),
 							((ICoreState) _estData.Xm8State).IsAvailable( AvailableEnum.Canadian ) );
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 
 				
@@ -176,15 +176,15 @@ namespace Ixrerio.Rpt.ProjAB {
 						return GetValueFromAmounts( doc.ACV, nextFilter );
 					case ABID.LossTotalDepreciation:
 						return GetValueFromAmounts( doc.Depreciation, nextFilter );
-					case ABID.Excess:
+					case ABID.EXCESS:
 						return GetValueFromAmounts( doc.Excess, nextFilter );
 					case ABID.CoverageCLoss:
 						return GetValueFromAmounts( doc.Loss, nextFilter );
 					case ABID.RealtimeRecoverableDepreciation:
 						return GetValueFromAmounts( doc.RecoverableDepreciation, nextFilter );
-					case ABID.Removal:
+					case ABID.REMOVAL:
 						return GetValueFromAmounts( doc.Removal, nextFilter );
-					case ABID.Salvage:
+					case ABID.SALVAGE:
 						return GetValueFromAmounts( doc.Salvage, nextFilter );
 
 					case ABID.ClaimANSACVTotal:
@@ -197,7 +197,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return GetValueFromAmounts( doc.RCVClaim, nextFilter );
 				}
 			}
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -207,7 +207,7 @@ namespace Ixrerio.Rpt.ProjAB {
 		private ABStatus GetValueFromNarrative( [NotNull] NarrativeRptDoc doc, 
 		                                                    [NotNull] Core.Sys.ABPair filter ) {
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			} 
 
 			ABPair nextFilter = filter.Next;
@@ -216,54 +216,54 @@ namespace Ixrerio.Rpt.ProjAB {
 				// Finally we've reached the property
 
 				switch ( (ABID) _question.QuestionID ) {
-					case ABID.Adjuster:
+					case ABID.ADJUSTER:
 						_answer = doc.AdjusterName;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.AggregatedCC:
 						_answer = doc.CC;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.DateTitle:
 						_answer = doc.ReportDate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.HeadingTitle:
 						_answer = doc.ReportHeading;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.NarrativeNotes:
 						_answer = doc.Notes;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.OpeningStatement:
 						_answer = doc.OpeningStatement;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.ReportTitle:
+					case ABID.REPORT_TITLE:
 						_answer = doc.Title;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.NarrativeTotalInsurance:
 						_answer = doc.Items.TotalInsurance;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.NarrativeNetClaim:
 						_answer = doc.Items.TotalEstimatedLoss;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.AmountPaid:
 						_answer = doc.Items.TotalAmountPaid;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.NFIPHeaderCheckBox:
 					case ABID.NarrativeNFIPFloodHeaderFrom:
 						_answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.Attention:
+					case ABID.ATTENTION:
 						_answer = doc.Attention;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.CheckboxPrintTranslationSheet:
 						// The translation sheet is marked only when the narrative has notes text
 						// or at least one item. This assumes Notes is not null.
@@ -272,37 +272,37 @@ namespace Ixrerio.Rpt.ProjAB {
 						} else {
 							_answer = false;
 						}
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 
 				
 			} else {
 
 				switch ( (ABID) nextFilter.Question.QuestionID ) {
-					case ABID.Enclosure:
+					case ABID.ENCLOSURE:
 						// Only an Int32 answer counts as an index. Any other answer type means the
 						// question does not apply and gives NotApplicable. The index itself is not
 						// range-checked here.
 						if ( nextFilter.Answer.Answer is Int32 ) {
 							return GetValueFromEnclosure( doc.Enclosures[nextFilter.Answer.GetInt()], nextFilter );
 						}
-						return ABStatus.NotApplicable;
+						return ABStatus.NotFound;
 
 					case ABID.NarrativeItemCounter:
 						if ( nextFilter.Answer.Answer is Int32 ) {
 							return GetValueFromNarrativeItem( doc.Items[nextFilter.Answer.GetInt()], nextFilter );
 						}
-						return ABStatus.NotApplicable;
+						return ABStatus.NotFound;
 
 					case ABID.NarrativeSection:
 						if ( nextFilter.Answer.Answer is Int32 ) {
 							return GetValueFromNarrativeSections( doc.Sections[nextFilter.Answer.GetInt()], nextFilter );
 						}
-						return ABStatus.NotApplicable;
+						return ABStatus.NotFound;
 
 				}
 			}
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 
 		}
 
@@ -314,32 +314,32 @@ namespace Ixrerio.Rpt.ProjAB {
 		                                                        [NotNull] Core.Sys.ABPair filter ) {
 
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			}
 
 
 			// The all-answers check runs before the null check, so an all-answers filter returns
 			// All even when the item is missing.
 			if ( doc == null ) {
-				return ABStatus.Invalid;
+				return ABStatus.NotHandled;
 			}
 
 			switch ( (ABID) _question.QuestionID ) {
 				case ABID.AmountPaid:
 					_answer = doc.AmountPaid;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.Description:
 					_answer = doc.Description;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.NarrativeNetClaim:
 					_answer = doc.EstimatedLoss;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.NarrativeTotalInsurance:
 					_answer = doc.Insurance;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
 
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -350,29 +350,29 @@ namespace Ixrerio.Rpt.ProjAB {
 														[NotNull] ABPair filter ) {
 
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			}
 
 
 			if ( doc == null ) {
-				return ABStatus.Invalid;
+				return ABStatus.NotHandled;
 			}
 
 			switch ( (ABID) _question.QuestionID ) {
 				case ABID.NarrativeSectionName:
 					_answer = doc.Name;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
-				case ABID.SectionTitle:
+				case ABID.SECTION_TITLE:
 					_answer = doc.Text;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.NarrativeSectionInstructions:
 					_answer = doc.Instructions;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
 
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -384,7 +384,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			}
 
 			ABPair nextFilter = filter.Next;
@@ -396,67 +396,67 @@ namespace Ixrerio.Rpt.ProjAB {
 
 					case ABID.DateTitle:
 						_answer = doc.ReportDate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.MortgageeAddress:
 						_answer = doc.MortgageeAddress;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.NFIPHeaderCheckBox:
 						_answer = _estData.ClaimInfo.GetPrintNFIPHeader( _estData.Info.IsFemaFlood );
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.CatSerialNo:
 						_answer = doc.CatSerialNo;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.CatZone:
+					case ABID.CAT_ZONE:
 						_answer = doc.CatZone;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.Copy1:
+					case ABID.COPY1:
 						_answer = doc.Copy1;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.Copy2:
+					case ABID.COPY2:
 						_answer = doc.Copy2;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.Copy3:
+					case ABID.COPY3:
 						_answer = doc.Copy3;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.ECAdjuster:
 						_answer = doc.ECAdjuster;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.NarrativeNetClaim:
 						_answer = doc.EstimatedLoss;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.NFIPFloodZoneCheckBox:
 						_answer = doc.Flood;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.ForwardedAdjuster:
 						_answer = doc.ForwardedAdjuster;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.MudslideZoneCheckBox:
 						_answer = doc.Mudslide;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.ProbableLoss:
 						_answer = doc.ProbableLoss;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.LossLocation:
 						_answer = doc.PropertyLocation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.Remarks:
+					case ABID.REMARKS:
 						_answer = doc.Remarks;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 				}
 
@@ -467,7 +467,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.EnclosureBuilding:
 						return GetValueFromNoticeOfLoss( doc.Building, nextFilter);
 
-					case ABID.Contents:
+					case ABID.CONTENTS:
 						// Contents is cast to NOLBuildingDoc so it reaches the same overload as
 						// the building. The overload then uses its NOLContentsDoc type to expose
 						// InBuilding.
@@ -478,7 +478,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				}
 			}
 
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 
@@ -491,14 +491,14 @@ namespace Ixrerio.Rpt.ProjAB {
 
 
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			}
 
 
 			switch ( (ABID) _question.QuestionID ) {
-				case ABID.Basement:
+				case ABID.BASEMENT:
 					_answer = doc.HasBasement;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				// InBuilding exists only on the contents document. For a plain building document
 				// this case breaks out and the method returns All.
@@ -506,23 +506,23 @@ namespace Ixrerio.Rpt.ProjAB {
 					var nolContentsDoc = doc as NOLContentsDoc;
 					if ( nolContentsDoc != null ) {
 						_answer = nolContentsDoc.InBuilding;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 					break;
-				case ABID.Construction:
+				case ABID.CONSTRUCTION:
 					_answer = doc.Construction;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
-				case ABID.Families:
+				case ABID.FAMILIES:
 					_answer = doc.Families;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
-				case ABID.Stories:
+				case ABID.STORIES:
 					_answer = doc.Stories;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 			}
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -534,29 +534,29 @@ namespace Ixrerio.Rpt.ProjAB {
 
 
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			}
 
 
 			switch ( (ABID) _question.QuestionID ) {
 				case ABID.Description:
 					_answer = doc.Description;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.EnclosureBuilding:
 					_answer = doc.Building;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.OtherInsApplicable:
 					_answer = doc.Any;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
-				case ABID.Contents:
+				case ABID.CONTENTS:
 					_answer = doc.Contents;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 			}
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -568,7 +568,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			}
 
 
@@ -580,19 +580,19 @@ namespace Ixrerio.Rpt.ProjAB {
 				switch ( (ABID) _question.QuestionID ) {
 					case ABID.DateTitle:
 						_answer = doc.ReportDate;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.NFIPHeaderCheckBox:
 						_answer = _estData.ClaimInfo.GetPrintNFIPHeader( _estData.Info.IsFemaFlood );
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.BodyWaterName:
 						_answer = doc.BodyOfWater;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.GageLocation:
 						_answer = doc.Distance;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 
 				
@@ -602,7 +602,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.GeneralLossAdvances:
 						return GetValueFromPreliminaryRptAdvance( doc.AdvancePayment, nextFilter );
 
-					case ABID.Basement:
+					case ABID.BASEMENT:
 						return GetValueFromPreliminaryRptBasement( doc.Basement, nextFilter );
 
 					case ABID.EditionInformation:
@@ -631,7 +631,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.EnclosureBuilding:
 						return GetValueFromPreliminaryRptBuilding( doc.Building, nextFilter );
 
-					case ABID.Contents:
+					case ABID.CONTENTS:
 						return GetValueFromPreliminaryRptContents( doc.Contents, nextFilter );
 
 					case ABID.Enclosures:
@@ -640,13 +640,13 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.ExteriorWalls:
 						return GetValueFromPreliminaryRptExtWall( doc.ExteriorWalls, nextFilter );
 
-					case ABID.Foundation:
+					case ABID.FOUNDATION:
 						return GetValueFromPreliminaryRptFoundation( doc.Foundation, nextFilter );
 
 				}
 			}
 
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -657,7 +657,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				   [NotNull] Core.Sys.ABPair filter ) {
 
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			}
 
 
@@ -669,76 +669,76 @@ namespace Ixrerio.Rpt.ProjAB {
 				switch ( (ABID) _question.QuestionID ) {
 					case ABID.NFIPHeaderCheckBox:
 						_answer = _estData.ClaimInfo.GetPrintNFIPHeader( _estData.Info.IsFemaFlood );
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminaryFICONumber:
 						_answer = doc.FICONumber;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminarySecondCoverageARepairCost:
 						// The second-coverage-A repair cost question reads RepairCost1st, not a
 						// field named for the second entry.
 						_answer = doc.RepairCost1st;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminarySecondName:
 						_answer = doc.Insured2nd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminarySecondPropertyAddressLine1:
 						_answer = doc.Street2nd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminarySecondPropertyAddressLine2:
 						_answer = doc.CityStZip2nd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminarySecondPolicyNumber:
 						_answer = doc.PolicyNo2nd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminarySecondERCRepairCost:
 						_answer = doc.RepairCost2nd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminarySecondERCRCV:
 						_answer = doc.RCV2nd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminarySecondERCACV:
 						_answer = doc.ACV2nd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminaryThirdName:
 						_answer = doc.Insured3rd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminaryThirdPropertyAddressLine1:
 						_answer = doc.Street3rd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminaryThirdPropertyAddressLine2:
 						_answer = doc.CityStZip3rd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminaryThirdPolicyNumber:
 						_answer = doc.PolicyNo3rd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminaryThirdERCRepairCost:
 						_answer = doc.RepairCost3rd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminaryThirdERCRCV:
 						_answer = doc.RCV3rd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PreliminaryThirdERCACV:
 						_answer = doc.ACV3rd;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 		/// <summary>
 		/// Reads the advance payment part of a preliminary report: the building and contents
@@ -748,25 +748,25 @@ namespace Ixrerio.Rpt.ProjAB {
 				   [NotNull] Core.Sys.ABPair filter ) {
 
 					if ( filter.Answer.AllAnswers ) {
-						return ABStatus.All;
+						return ABStatus.WildcardNotSupported;
 					}
 
 
 					switch ( (ABID) _question.QuestionID ) {
-						case ABID.Contents:
+						case ABID.CONTENTS:
 							_answer = doc.Contents;
-							return ABStatus.Success;
+							return ABStatus.OK;
 
 						case ABID.EnclosureBuilding:
 							_answer = doc.Building;
-							return ABStatus.Success;
+							return ABStatus.OK;
 
 						case ABID.AmountRequested:
 							_answer = doc.Requested;
-							return ABStatus.Success;
+							return ABStatus.OK;
 
 					}
-					return ABStatus.All;
+					return ABStatus.WildcardNotSupported;
 				}
 
 		/// <summary>
@@ -777,7 +777,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				   [NotNull] Core.Sys.ABPair filter ) {
 
 			if ( filter.Answer.AllAnswers ) {
-				return ABStatus.All;
+				return ABStatus.WildcardNotSupported;
 			}
 
 
@@ -787,18 +787,18 @@ namespace Ixrerio.Rpt.ProjAB {
 				// Finally we've reached the property
 
 				switch ( (ABID) _question.QuestionID ) {
-					case ABID.Elevated:
+					case ABID.ELEVATED:
 						_answer = doc.Elevated;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.Floodproofed:
+					case ABID.FLOODPROOFED:
 						_answer = doc.Floodproofed;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 
 			} else {
 				switch ( (ABID) nextFilter.Question.QuestionID ) {
-					case ABID.Enclosure:
+					case ABID.ENCLOSURE:
 						return GetValueFromPreliminaryRptBasementEnclosure( doc );
 
 					case ABID.GenericTypeU5EData:
@@ -806,7 +806,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				}
 			}
 
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -816,30 +816,30 @@ namespace Ixrerio.Rpt.ProjAB {
 		private ABStatus GetValueFromPreliminaryRptBasementEnclosure( [NotNull] BasementDoc doc ) {
 
 			switch ( (ABID) _question.QuestionID ) {
-				case ABID.Enclosure:
+				case ABID.ENCLOSURE:
 					_answer = doc.Enclosure;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.FireDepartment:
 					_answer = doc.Enclosure == BasementEnclosureEnum.FireDept;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				// The None question is answered by comparison with the None enclosure value. It
 				// does not test for an absent enclosure.
-				case ABID.None:
+				case ABID.NONE:
 					_answer = doc.Enclosure == BasementEnclosureEnum.None;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.PoliceDepartment:
 					_answer = doc.Enclosure == BasementEnclosureEnum.PoliceDept;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.Wall:
 					_answer = doc.Enclosure == BasementEnclosureEnum.Wall;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 			}
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		/// <summary>
@@ -851,22 +851,22 @@ namespace Ixrerio.Rpt.ProjAB {
 			switch ( (ABID) _question.QuestionID ) {
 					case ABID.GenericTypeU5EData:
 					_answer = doc.Type;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 					case ABID.FireDepartment:
 					_answer = doc.Type == BasementTypeEnum.FireDept;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 					case ABID.PoliceDepartment:
 					_answer = doc.Type == BasementTypeEnum.PoliceDept;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 					case ABID.Wall:
 					_answer = doc.Type == BasementTypeEnum.Wall;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				}
-			return ABStatus.All;
+			return ABStatus.WildcardNotSupported;
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace Ixrerio.Rpt.ProjAB {
 			// When the filter asks for all answers, this method reports NotExist before reading
 			// anything. Each section reader below starts with the same guard, so such a filter
 			// never yields a value from the preliminary report.
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			var next = filter.Next;
 			// With no further filter step, the current question is matched directly against the
 			// building's own fields. Otherwise the next step's question picks a sub-section, and
@@ -27,23 +27,23 @@ namespace Ixrerio.Rpt.ProjAB {
 				{
 					case ABID.MngBuildingMake:
 						_answer = doc.Make;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngBuildingModel:
 						_answer = doc.Model;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngBuildingSerialNo:
 						_answer = doc.SerialNo;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngBuildingSource:
 						_answer = doc.SourceOfVerification;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngBuildingTitleVerified:
 						_answer = doc.TitleVerified;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 				// Any question not listed for this level leaves _answer untouched and reports
 				// NotExist.
-				return ABStatus.NotExist;
+				return ABStatus.NotHandled;
 			}
 			// Routing keys on the next filter step's question ID, not on _question. The sub-reader
 			// then switches on _question, so both IDs must agree for a value to come back.
@@ -62,7 +62,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				case ABID.MngBldgFirm:
 					return GetValueFromPreliminaryRptFIRM(doc);
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -77,21 +77,21 @@ namespace Ixrerio.Rpt.ProjAB {
 			{
 				case ABID.MngBuildingPriorCondition:
 					_answer = doc.PriorCondition;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgPriorOperConf:
 					_answer = doc.PriorCondition == PriorConditionEnum.OperativeConform;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgPriorOperNoConf:
 					_answer = doc.PriorCondition == PriorConditionEnum.OperativeNotConform;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgPriorInopConf:
 					_answer = doc.PriorCondition == PriorConditionEnum.InoperativeConform;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgPriorInopNoConf:
 					_answer = doc.PriorCondition == PriorConditionEnum.InoperativeNotConform;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromPreliminaryRptBldgConst([NotNull] BuildingDoc doc)
@@ -100,18 +100,18 @@ namespace Ixrerio.Rpt.ProjAB {
 			{
 				case ABID.MngBldgUnderConstruction:
 					_answer = doc.UnderConstruction;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgUnderConstYes:
 					_answer = doc.UnderConstruction == UnderConstructionEnum.Yes;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgUnderConstNo:
 					_answer = doc.UnderConstruction == UnderConstructionEnum.No;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgUnderConstWindows:
 					_answer = doc.UnderConstruction == UnderConstructionEnum.NotInUntilWindows;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				default:
-					return ABStatus.NotExist;
+					return ABStatus.NotHandled;
 			}
 		}
 		
@@ -121,21 +121,21 @@ namespace Ixrerio.Rpt.ProjAB {
 			{
 				case ABID.MngBldgOccupancy:
 					_answer = doc.Occupancy;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgOccupancyVacant:
 					_answer = doc.Occupancy == OccupancyEnum.Vacant;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgOccupancyOccupied:
 					_answer = doc.Occupancy == OccupancyEnum.Occupied;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgOccupancyOther:
 					_answer = doc.Occupancy == OccupancyEnum.Other;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgOccupancyPartial:
 					_answer = doc.Occupancy == OccupancyEnum.Partial;
-					return ABStatus.Success;
+					return ABStatus.OK;
                     }
-            return ABStatus.NotExist;
+            return ABStatus.NotHandled;
         }
 		private ABStatus GetValueFromPreliminaryRptBldgResidency([NotNull] BuildingDoc doc)
 		{
@@ -143,15 +143,15 @@ namespace Ixrerio.Rpt.ProjAB {
 			{
 				case ABID.MngBuildingResidency:
 					_answer = doc.Residency;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgPermanent:
 					_answer = doc.Residency == ResidencyEnum.Permanent;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgTemporary:
 					_answer = doc.Residency == ResidencyEnum.Temporary;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		private ABStatus GetValueFromPreliminaryRptBldgType([NotNull] BuildingDoc doc)
 		{
@@ -159,30 +159,30 @@ namespace Ixrerio.Rpt.ProjAB {
 			{
 				case ABID.MngBldgType:
 					_answer = doc.Type;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgTypeMfgHome:
 					_answer = doc.Type == BuildingTypeEnum.MfgHome;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgTypeMobileHome:
-					_answer = doc.Type == BuildingTypeEnum.MobileHome;
-					return ABStatus.Success;
+					_answer = doc.Type == BuildingTypeEnum.Mobile;
+					return ABStatus.OK;
 				case ABID.MngBldgTypeModularDwell:
 					_answer = doc.Type == BuildingTypeEnum.ModularDwell;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgTypeModularOther:
 					_answer = doc.Type == BuildingTypeEnum.ModularNotDwell;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgTypeOther:
 					_answer = doc.Type == BuildingTypeEnum.Other;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgTypeSingle:
-					_answer = doc.Type == BuildingTypeEnum.Single;
-					return ABStatus.Success;
+					_answer = doc.Type == BuildingTypeEnum.SingleFamily;
+					return ABStatus.OK;
 				case ABID.MngBldgTypeSingleAtt:
 					_answer = doc.Type == BuildingTypeEnum.SingleAtt;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		/// <summary>
 		/// Pre- and post-FIRM values are returned as two separate stored fields. Nothing here keeps
@@ -194,15 +194,15 @@ namespace Ixrerio.Rpt.ProjAB {
 			{
 				case ABID.MngBldgPostFirm:
 					_answer = doc.PostFirm;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgPreFirm:
 					_answer = doc.PreFirm;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngBldgFirmDate:
 					_answer = doc.FirmDate;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				default:
-					return ABStatus.NotExist;
+					return ABStatus.NotHandled;
 			}
 		}
 		/// <summary>
@@ -210,7 +210,7 @@ namespace Ixrerio.Rpt.ProjAB {
 		/// gives NotExist.
 		/// </summary>
 		private ABStatus GetValueFromPreliminaryRptContents([NotNull] ContentsDoc doc, [NotNull] ABPair filter) {
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			var next = filter.Next;
 			// Only the prior-condition, location and type sub-sections are reachable from
 			// contents.
@@ -224,7 +224,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return GetValueFromPreliminaryRptContentsType(doc);
 				}
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		
@@ -236,33 +236,33 @@ namespace Ixrerio.Rpt.ProjAB {
 			switch ((ABID)_question.QuestionID) {
 				case ABID.MngContentsBasement:
 					_answer = doc.Basement;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngContentsBsmtAndFirst:
 					_answer = doc.BasementAndFirstFloor;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngContentsFirst:
 					_answer = doc.FirstFloor;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngContentsFirstAndAbove:
 					_answer = doc.FirstFloorAndAbove;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngContentsSecondAndAbove:
 					_answer = doc.SecondFloorAndAbove;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromPreliminaryRptContentsType([NotNull] ContentsDoc doc) {
 			switch ((ABID)_question.QuestionID) {
 				case ABID.MngBldgOther:
 					_answer = doc.OtherThanHousehold;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngContentsHousehold:
 					_answer = doc.Household;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		
@@ -276,18 +276,18 @@ namespace Ixrerio.Rpt.ProjAB {
 			{
 				case ABID.MngPreliminaryRptEdition:
 					_answer = doc.Edition;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngPrelimRptEditionECF:
 					_answer = doc.Edition == EditionEnum.Ecf;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngPrelimRptEditionLastYear:
 					_answer = doc.Edition == EditionEnum.LastYear;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngPrelimRptEditionZA:
 					_answer = doc.Edition == EditionEnum.ZeroAge;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -296,65 +296,65 @@ namespace Ixrerio.Rpt.ProjAB {
 		/// </summary>
 		private ABStatus GetValueFromPreliminaryRptExtStruct([NotNull] ExtStructDoc doc, [NotNull] ABPair filter)
 		{
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			switch ((ABID)_question.QuestionID) {
 				case ABID.MngExtStructBrick:
 					_answer = doc.BrickOrStone;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtStructBlock:
 					_answer = doc.ConcreteBlock;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtStructDescription:
 					_answer = doc.Description;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtStructOther:
 					_answer = doc.Other;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtStructConcrete:
 					_answer = doc.ReinforcedConcrete;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtStructSteel:
 					_answer = doc.SteelAndGlass;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtStructWood:
 					_answer = doc.WoodStud;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		
 		/// <summary>
 		/// Like the exterior structure, walls take no sub-step and match the question directly.
 		/// </summary>
 		private ABStatus GetValueFromPreliminaryRptExtWall([NotNull] ExtWallsDoc doc, [NotNull] ABPair filter) {
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			switch ((ABID)_question.QuestionID) {
 				case ABID.MngExtWallMetal:
 					_answer = doc.MetalSiding;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtWallDesc:
 					_answer = doc.Description;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtWallStoneBrickVeneer:
 					_answer = doc.StoneBrickVeneer;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtWallOther:
 					_answer = doc.Other;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtWallStucco:
 					_answer = doc.Stucco;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtWallUnfin:
 					_answer = doc.Unfinished;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtWallVinyl:
 					_answer = doc.VinylSiding;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngExtWallWoodSiding:
 					_answer = doc.WoodSiding;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		
@@ -365,31 +365,31 @@ namespace Ixrerio.Rpt.ProjAB {
 			switch ((ABID)_question.QuestionID) {
 				case ABID.MngPreliminaryRptForm:
 					_answer = doc.Form;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.AdmAdmFormNum:
 					// For flood projects the form flag comes from the policy type in the coverage
 					// and loss info, and the form recorded on the report is ignored. For any other
 					// project type the report's own Form decides. A flood claim on a condominium
 					// policy answers true here even when doc.Form is FormTwo.
-					_answer = _estData.Info.ProjType == ProjectType.Flood ?
+					_answer = _estData.Info.ProjType == ProjectType.FemaFlood ?
 						         _estData.Adm.CoverageLossInfo.PolicyType == CovLossInfoDoc.PolicyTypeEnum.Condominium
 						         : doc.Form == FormEnum.FormOne;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngPrelimRptForm2:
 					// Same split as the form-one flag: a Dwelling policy on a flood project
 					// answers true, whatever form the report names.
-					_answer = _estData.Info.ProjType == ProjectType.Flood ?
+					_answer = _estData.Info.ProjType == ProjectType.FemaFlood ?
 						         _estData.Adm.CoverageLossInfo.PolicyType == CovLossInfoDoc.PolicyTypeEnum.Dwelling
 						         : doc.Form == FormEnum.FormTwo;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngPrelimRptForm3:
 					// Same split again: on a flood project only a General policy answers true.
-					_answer = _estData.Info.ProjType == ProjectType.Flood ? 
+					_answer = _estData.Info.ProjType == ProjectType.FemaFlood ? 
 						         _estData.Adm.CoverageLossInfo.PolicyType == CovLossInfoDoc.PolicyTypeEnum.General 
 						         : doc.Form == FormEnum.FormThree;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		
 		/// <summary>
@@ -398,7 +398,7 @@ namespace Ixrerio.Rpt.ProjAB {
 		/// </summary>
 		private ABStatus GetValueFromPreliminaryRptFoundation([NotNull] FoundationDoc doc, [NotNull] ABPair filter)
 		{
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			var next = filter.Next;
 			if (next == null)
 			{
@@ -406,9 +406,9 @@ namespace Ixrerio.Rpt.ProjAB {
 				{
 					case ABID.MngFoundationDesc:
 						_answer = doc.Description;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
-				return ABStatus.NotExist;
+				return ABStatus.NotHandled;
 			}
 			switch ((ABID)next.Question.QuestionID)
 			{
@@ -421,7 +421,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				case ABID.MngFoundationWall:
 					return GetValueFromPreliminaryRptFoundationWalls(doc.Walls, next); // Wall
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		
@@ -431,91 +431,91 @@ namespace Ixrerio.Rpt.ProjAB {
 		/// </summary>
 		private ABStatus GetValueFromPreliminaryRptFoundationPiers([NotNull]FoundationPiersDoc doc, [NotNull] ABPair filter)
 		{
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			switch ((ABID)_question.QuestionID)
 			{
 				case ABID.MngFoundationPiersBrick:
 					_answer = doc.Brick;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPiersOther:
 					_answer = doc.Other;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPiersReinforcedBlock:
 					_answer = doc.ReinforcedBlock;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPiersReinforcedConcrete:
 					_answer = doc.ReinforcedConcrete;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPiersUnreinforcedBlock:
 					_answer = doc.UnreinforcedBlock;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPiersOtherDesc:
 					_answer = doc.OtherDesc;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromPreliminaryRptFoundationPiles([NotNull] FoundationPilesDoc doc, [NotNull] ABPair filter)
 		{
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			switch ((ABID)_question.QuestionID)
 			{
 				case ABID.MngFoundationPilesConcrete:
 					_answer = doc.Concrete;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPilesConcreteSlab:
 					// These two answers are read from the report's Foundation.Other section
 					// through _estData, not from the piles document passed in. They therefore
 					// answer the same whichever piles document the caller supplies.
 					_answer = _estData.ClaimInfo.PreliminaryRpt.Foundation.Other.ConcreteSlab;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPilesSteel:
 					_answer = doc.Steel;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPilesWood:
 					_answer = doc.Wood;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPilesWoodPosts:
 					_answer = _estData.ClaimInfo.PreliminaryRpt.Foundation.Other.WoodPosts;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPilesOther:
 					_answer = doc.Other;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationPilesOtherDesc:
 					_answer = doc.OtherDesc;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		
 		private ABStatus GetValueFromPreliminaryRptFoundationWalls([NotNull] FoundationWallsDoc doc, [NotNull] ABPair filter) {
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			switch ((ABID)_question.QuestionID)
 			{
 				case ABID.MngFoundationWallBlock:
 					_answer = doc.Block;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationWallBrick:
 					_answer = doc.Brick;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationWallReinforcedConcreteShear:
 					_answer = doc.ReinforcedConcreteShear;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationWallOther:
 					_answer = doc.Other;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationWallOtherDesc:
 					_answer = doc.OtherDesc;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationWallTreatedPlywood:
 					_answer = doc.TreatedPlywood;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngFoundationWallConcrete:
 					_answer = doc.ReinforcedConcrete;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		
 		/// <summary>
@@ -523,30 +523,30 @@ namespace Ixrerio.Rpt.ProjAB {
 		/// floors is reachable only through the floors sub-step.
 		/// </summary>
 		private ABStatus GetValueFromPreliminaryRptOccupancy([NotNull] OccupancyDoc doc, [NotNull] ABPair filter) {
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			var next = filter.Next;
 			if (next == null) {
 				switch ((ABID)_question.QuestionID) {
 					case ABID.MngOccupancyBasement:
 						_answer = doc.Basement;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOccupancyFirst:
 						_answer = doc.First;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOccupancySecond:
 						_answer = doc.Second;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOccupancySplit:
 						_answer = doc.SplitLevel;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
-				return ABStatus.NotExist;
+				return ABStatus.NotHandled;
 			}
 			// Floors is the only sub-step recognised here; any other next step reports NotExist.
 			if (next.Question.QuestionID == (int)ABID.MngOccupancyFloors) {
 				return GetValueFromPreliminaryRptOccupancyFloors(doc);
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		
 		/// <summary>
@@ -557,18 +557,18 @@ namespace Ixrerio.Rpt.ProjAB {
 			switch ((ABID)_question.QuestionID) {
 				case ABID.MngOccupancyFloors:
 					_answer = doc.Floors;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOccupancyFloorsOne:
 					_answer = doc.Floors == NumberOfFloorsEnum.One;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOccupancyFloorsTwo:
 					_answer = doc.Floors == NumberOfFloorsEnum.Two;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOccupancyFloorsThree:
-					_answer = doc.Floors == NumberOfFloorsEnum.Three;
-					return ABStatus.Success;
+					_answer = doc.Floors == NumberOfFloorsEnum.ThreeOrMore;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		
 		/// <summary>
@@ -577,7 +577,7 @@ namespace Ixrerio.Rpt.ProjAB {
 		/// </summary>
 		private ABStatus GetValueFromPreliminaryRptOrigin([NotNull] OriginDoc doc, [NotNull] ABPair filter)
 		{
-			if (filter.Answer.AllAnswers) return ABStatus.NotExist;
+			if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 			var next = filter.Next;
 			if (next == null)
 			{
@@ -588,33 +588,33 @@ namespace Ixrerio.Rpt.ProjAB {
 						// returned as the stored number. Callers receive text here, while the
 						// other origin answers keep their stored types.
 						_answer = FloodFormUtils.GetInchesString(doc.ApptExterior);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOriginApptInterior:
 						_answer = FloodFormUtils.GetInchesString(doc.ApptInterior);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOriginDamFail:
 						_answer = doc.DamFailure;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOriginEntered:
 						_answer = doc.Entered;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOriginReceeded:
 						_answer = doc.Receeded;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOriginRemained:
 						_answer = doc.WaterRemained;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOriginMainExterior:
 						_answer = FloodFormUtils.GetInchesString(doc.MainExterior);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOriginMainInterior:
 						_answer = FloodFormUtils.GetInchesString(doc.MainInterior);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.MngOriginNatural:
 						_answer = doc.UnnaturalCause;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
-				return ABStatus.NotExist;
+				return ABStatus.NotHandled;
 			}
 			// Each origin sub-reader switches on _question, so the next step only selects which
 			// group of IDs is recognised.
@@ -626,7 +626,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				case ABID.MngOriginFlooding:
 					return GetValueFromPreliminaryRptOriginFlooding(doc);
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromPreliminaryRptOriginCause([NotNull] OriginDoc doc) {
@@ -640,21 +640,21 @@ namespace Ixrerio.Rpt.ProjAB {
 					// The raw cause is returned without the flooding check, so it can be non-empty
 					// while every cause flag below is false.
 					_answer = cause;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginCauseFLD:
 					_answer = flooding && cause == CauseEnum.Riverine;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginCauseHural:
 					_answer = flooding && cause == CauseEnum.Oceanic;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginCauseLandMud:
 					_answer = flooding && cause == CauseEnum.LandOrMudslide;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginCauseUn:
 					_answer = flooding && cause == CauseEnum.Unknown;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromPreliminaryRptOriginCharacteristics([NotNull] OriginDoc doc)
@@ -668,24 +668,24 @@ namespace Ixrerio.Rpt.ProjAB {
 				case ABID.MngOriginFloodCharacteristics:
 					// Returned as stored, with no flooding check, unlike the flags that follow.
 					_answer = characteristics;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginHtBasement:
 					_answer = flooding && characteristics == CharacteristicEnum.Flood;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginHtFirstFloor:
 					_answer = flooding && characteristics == CharacteristicEnum.FlashFlood;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginHtTidal:
 					_answer = flooding && characteristics == CharacteristicEnum.TidalWave;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginHtTsunami:
 					_answer = flooding && characteristics == CharacteristicEnum.Tsunami;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginHtUn:
 					_answer = flooding && characteristics == CharacteristicEnum.Unknown;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -698,15 +698,15 @@ namespace Ixrerio.Rpt.ProjAB {
 			{
 				case ABID.MngOriginFlooding:
 					_answer = doc.Flooding;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginHisFlooded:
 					_answer = doc.Flooding == FloodingEnum.History;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				case ABID.MngOriginOmFlooding:
 					_answer = doc.Flooding == FloodingEnum.Flooding;
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
-			return ABStatus.NotExist;
+			return ABStatus.NotHandled;
 		}
 		#endregion
 	}

@@ -28,7 +28,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// before any field is read.
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.Fail;
+				return ABStatus.WildcardNotSupported;
 			}
 			#endregion
 
@@ -65,10 +65,10 @@ namespace Ixrerio.Rpt.ProjAB
 						break;
 
 					default:
-						return ABStatus.Fail;
+						return ABStatus.NotHandled;
 				}
 
-				return ABStatus.Success;
+				return ABStatus.OK;
 			}
 			#endregion
 
@@ -83,7 +83,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#endregion
 
 			// Any filter other than claim_Reserve fails.
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -95,7 +95,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#region *** Verify if Report Data is Valid ***
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.Fail;
+				return ABStatus.WildcardNotSupported;
 			}
 			#endregion
 
@@ -120,10 +120,10 @@ namespace Ixrerio.Rpt.ProjAB
 						break;
 
 					default:
-						return ABStatus.Fail;
+						return ABStatus.NotHandled;
 				}
 
-				return ABStatus.Success;
+				return ABStatus.OK;
 			}
 			#endregion
 
@@ -167,7 +167,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#endregion
 
 			// Filters other than claim_CoverageSol fail.
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -179,7 +179,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#region *** Verify if Report Data is Valid ***
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.Fail;
+				return ABStatus.WildcardNotSupported;
 			}
 			#endregion
 
@@ -213,10 +213,10 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
 			#endregion
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -229,7 +229,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// Coverage D honours the all-answers check but otherwise ignores the filter.
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.Fail;
+				return ABStatus.WildcardNotSupported;
 			}
 			#endregion
 
@@ -241,10 +241,10 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
 			#endregion
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -256,7 +256,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#region *** Verify if Report Data is Valid ***
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.Fail;
+				return ABStatus.WildcardNotSupported;
 			}
 			#endregion
 
@@ -290,10 +290,10 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
 			#endregion
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -305,7 +305,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#region *** Verify if Report Data is Valid ***
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.Fail;
+				return ABStatus.WildcardNotSupported;
 			}
 			#endregion
 
@@ -421,10 +421,10 @@ namespace Ixrerio.Rpt.ProjAB
 						break;
 
 					default:
-						return ABStatus.Fail;
+						return ABStatus.NotHandled;
 				}
 
-				return ABStatus.Success;
+				return ABStatus.OK;
 			}
 			#endregion
 
@@ -442,7 +442,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#endregion
 
 			// Filters other than the incurred and normal status ones fail.
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -564,10 +564,10 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -689,10 +689,10 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		private ABStatus GetValueFromAppraisalPlusRpt([NotNull] EstData doc, [NotNull] ABPair filter)
@@ -704,7 +704,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#region *** Verify if Report Data is Valid ***
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.Fail;
+				return ABStatus.WildcardNotSupported;
 			}
 			#endregion
 
@@ -781,12 +781,12 @@ namespace Ixrerio.Rpt.ProjAB
 						return GetValueFromAppraisalLossRecap(doc.ClaimInfo.AppraisalPlus.LossRecap);
 				}
 
-				return ABStatus.Success;
+				return ABStatus.OK;
 			}
 			#endregion
 
 			// The appraisal reports accept no filters. Any filter fails.
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromAppraisalRecapRpt([NotNull] EstData doc, [NotNull] ABPair filter)
@@ -798,7 +798,7 @@ namespace Ixrerio.Rpt.ProjAB
 			#region *** Verify if Report Data is Valid ***
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.Fail;
+				return ABStatus.WildcardNotSupported;
 			}
 			#endregion
 
@@ -840,12 +840,12 @@ namespace Ixrerio.Rpt.ProjAB
 						return GetValueFromAppraisalLossRecap(doc.ClaimInfo.AppraisalRecap.LossRecap);
 				}
 				
-				return ABStatus.Success;
+				return ABStatus.OK;
 			}
 			#endregion
 
 			// Any filter on the appraisal recap fails.
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromAppraisalLossRecap([NotNull] AppraisalLossRecap doc)
@@ -924,10 +924,10 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
 			
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 	
 		#endregion Private Methods

@@ -27,7 +27,7 @@ namespace Ixrerio.Rpt.ProjAB
             // A filter that asks for all answers cannot be met with the single value this method
             // returns, so it is reported as unavailable rather than answered with one field.
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unavailable;
+                return ABStatus.WildcardNotSupported;
             ABPair next = filter.Next;
             if (next == null)
             {
@@ -37,15 +37,15 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.BillingSheet__INVOICE_DATE:
                         _answer = doc.InvoiceDateFrom;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__INVOICE_DATE_TO:
                         _answer = doc.InvoiceDateTo;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__INVOICE_DATE_TO30:
                         // The due date is the end of the invoice period plus 30 days, so an
                         // invoice ending on the 1st of a month gives the 31st of that month.
                         _answer = doc.InvoiceDateTo.AddDays(30);
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     // The billing total follows the fee method in priority order: time and
                     // expense, then flat rate, then the NFIP fee schedule, and percent of loss
                     // only when none of those is checked. If more than one box is checked, the
@@ -64,68 +64,68 @@ namespace Ixrerio.Rpt.ProjAB
                         }
                         else
                             _answer = doc.PctOfLoss.Total;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__FLAT_RATE_CHECKED:
                         _answer = doc.FlatRate.IsChecked;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__FLAT_RATE:
                         _answer = doc.FlatRate.Fee;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__BS_FLAT_RATE_IS_TAXABLE:
                         _answer = doc.FlatRate.IsTaxable;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__PHONE_CHECKED:
                         _answer = doc.Phone.IsChecked;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__BS_PHONE_IS_TAXABLE:
                         _answer = doc.Phone.IsTaxable;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__TAXES_CHECKED:
                         _answer = doc.TaxesChecked;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__BS_TAX_PERCENT:
                         _answer = doc.TaxesPercent;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__TAX_ON_EXPENSES:
                         _answer = doc.TaxOnExpenses;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__TAX_ON_SERVICES:
                         _answer = doc.TaxOnServices;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__TAX_AMOUNT:
                         _answer = doc.TaxAmount;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__II_SERVICES_SUBTOTAL:
                         _answer = doc.ServicesSubtotal;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__II_SERVICES_TOTAL:
                         _answer = doc.ServicesTotal;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__EXPENSES_SUBTOTAL:
                         _answer = doc.ExpensesSubtotal;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__BS_EXPENSES_TOTAL:
                         _answer = doc.ExpensesTotal;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__TOTAL:
                         _answer = doc.Total;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__ATTENTION:
                         _answer = doc.Attention;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__PHONE_TOTAL:
                         _answer = doc.Phone.Total;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__INVOICE_NUM:
                         _answer = doc.InvoiceNum;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__EXPLANATION_OF_CHARGES:
                         _answer = doc.ExplanationOfCharges;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     // A question this sheet does not carry is reported as unavailable so the
                     // caller can try another source.
                     default:
-                        return ABStatus.Unavailable;
+                        return ABStatus.NotHandled;
                 }
             }
             // When the chain continues, the next pair names the section, and each section method
@@ -156,7 +156,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromBSAdminFee(doc.AdminFeeWithFlatFee, next);
                 // Sections not listed here have no reader, so the question is unavailable.
                 default:
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -167,7 +167,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromBSAdminFee([NotNull] BSNewAdminFeeDoc doc, [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unavailable;
+                return ABStatus.WildcardNotSupported;
             ABPair next = filter.Next;
             // Only the last pair in a chain is answered here; a deeper chain has nothing under the
             // admin fee to descend into, so it falls through to unavailable.
@@ -179,15 +179,15 @@ namespace Ixrerio.Rpt.ProjAB
                         // The percent total is used only when the percent box is checked;
                         // otherwise the flat fee is the total, even when the flat fee is zero.
                         _answer = doc.PercentChecked ? doc.PercentFee.Total : doc.FlatRate.Fee;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.BillingSheet__SERVICES_CHECKED:
                         _answer = doc.IsChecked;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     default:
-                        return ABStatus.Unavailable;
+                        return ABStatus.NotHandled;
                 }
             }
-            return ABStatus.Unavailable;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -200,23 +200,23 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.TAndE__IS_TAXABLE:
                     this._answer = (object)pctOfLoss.IsTaxable;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__TOTAL:
                     this._answer = (object)pctOfLoss.Total;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__PctOfLoss:
                     this._answer = (object)pctOfLoss.Percent;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__SERVICES_CHECKED:
                     // Whether the section is checked is decided by the shared helper from the
                     // whole sheet, not from the section's own flag.
                     this._answer = (object)FloodFormUtils.IsBillingSheetPctOfLossChecked(billingSheet);
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.RcvProofOfLoss__ACV_LOSS:
                     this._answer = (object)pctOfLoss.Loss;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -230,19 +230,19 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.TAndE__IS_TAXABLE:
                     this._answer = (object)doc.IsTaxable;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.TAndE__RATE:
                     this._answer = (object)doc.Rate;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.TAndE__HOURS:
                     this._answer = (object)doc.Hours;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__TOTAL:
                     this._answer = (object)doc.Total;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__SERVICES_CHECKED:
                     this._answer = (object)doc.IsChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 default:
                     // The common fields are tried first; the clerical and amount fields are
                     // checked only when the section really is a time and expense section, so other
@@ -253,19 +253,19 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             case ABID.AdditionalServices__CLERICAL_RATE:
                                 this._answer = (object)tAndEDoc.ClericalRate;
-                                return ABStatus.Yes;
+                                return ABStatus.OK;
                             case ABID.AdditionalServices__CLERICAL_HOURS:
                                 this._answer = (object)tAndEDoc.ClericalHours;
-                                return ABStatus.Yes;
+                                return ABStatus.OK;
                             case ABID.TAndE__CLERICAL_TOTAL:
                                 this._answer = (object)tAndEDoc.ClericalTotal;
-                                return ABStatus.Yes;
+                                return ABStatus.OK;
                             case ABID.TAndE__TOTAL_AMOUNT:
                                 this._answer = (object)tAndEDoc.TotalAmount;
-                                return ABStatus.Yes;
+                                return ABStatus.OK;
                         }
                     }
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -279,10 +279,10 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.BillingSheet__SERVICES_CHECKED:
                     _answer = doc.IsChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.TAndE__IS_TAXABLE:
                     _answer = doc.IsTaxable;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__ITEM_DESCRIPTION:
                     // Only the two special fee types have a description; every other fee type
                     // gives an empty string rather than a missing value.
@@ -290,26 +290,26 @@ namespace Ixrerio.Rpt.ProjAB
                               NfipFeeType.ClosedWithoutPayment ? RS.NFIP_FEE_TYPE_CLOSED_WITHOUT_PAYMENT :
                               doc.FeeType ==
                               NfipFeeType.ErroneousAssignment ? RS.NFIP_FEE_TYPE_ERRONEOUS_ASSIGNMENT : "";
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.IICSRForms__NFIP_FEE_TYPE:
                     _answer = doc.FeeType;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__TOTAL:
                     // Uses the same calculation as the sheet-level total, so both questions always
                     // give the same NFIP fee.
                     _answer = FloodFormUtils.GetNfipFee(_estData, ProjAmounts, BSAmounts);
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__BS_RCV_AMOUNT:
                     _answer = BSAmounts.TotalRCV;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__BS_OVERAGE_AMOUNT:
                     _answer = BSAmounts.TotalOverage;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__BS_BILLABLE_AMOUNT:
                     _answer = BSAmounts.TotalBillableAmount;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -322,31 +322,31 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.BillingSheet__TOTAL:
                     this._answer = (object)doc.Total;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__SERVICES_CHECKED:
                     this._answer = (object)doc.IsChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__ITEM_QUANTITY:
                     // The quantity is returned as the calculated display string, not as a number.
                     this._answer = (object)doc.QtyCalcString;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.Photo__FREE_PHOTOS:
                     this._answer = (object)doc.Free;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__UNIT_PRICE:
                     this._answer = (object)doc.Price;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.OtherExpensesSection__TOTAL_OF_OTHER_EXPENSES:
                     this._answer = (object)doc.TotalExpense;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.TAndE__IS_TAXABLE:
                     this._answer = (object)doc.IsTaxable;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__NET_TOTAL:
                     this._answer = (object)doc.NetTotal;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -359,18 +359,18 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.BillingSheet__ITEM_DESCRIPTION:
                     this._answer = (object)doc.Desc;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__TOTAL:
                     this._answer = (object)doc.Total;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.TAndE__IS_TAXABLE:
                     this._answer = (object)doc.IsTaxable;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__SERVICES_CHECKED:
                     this._answer = (object)doc.IsChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -384,41 +384,41 @@ namespace Ixrerio.Rpt.ProjAB
           [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unavailable;
+                return ABStatus.WildcardNotSupported;
             switch ((ABID)this._question.QuestionID)
             {
                 case ABID.FIELD__BuildingChecked:
                     this._answer = (object)doc.BuildingChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.FIELD__FrvChecked:
                     this._answer = (object)doc.FRVChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.OtherExpenses__OTHER:
                     this._answer = (object)doc.OtherChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.Components__OTHER_STRUCT_CHECKED:
                     this._answer = (object)doc.OtherStructChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__TOTAL:
                     // When the claim updates coverage automatically, the total comes from the
                     // checked coverage lines of the estimate; otherwise the report works it out
                     // from the given reserves.
                     this._answer = this._estData.ClaimInfo.AutoUpdateCM ? (object)this._estData.Adm.CoverageLossInfo.Total_ProgressReportCheckedValues() : (object)doc.GetTotalEstimatedLoss(reserves);
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__CONTACT_INSPECTION_CUR_PERIOD:
                     this._answer = (object)doc.ContactInspection;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ProgressReport__NUM_DAYS:
                     this._answer = (object)doc.NumDays;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.Section__UppChecked:
                     this._answer = (object)doc.UPPChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.Section__LossOfUseChecked:
                     this._answer = (object)doc.LossOfUseChecked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -431,68 +431,68 @@ namespace Ixrerio.Rpt.ProjAB
           [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unavailable;
+                return ABStatus.WildcardNotSupported;
             switch ((ABID)this._question.QuestionID)
             {
-                case ABID.Date_:
+                case ABID.DATE:
                     this._answer = (object)doc.Date;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__OurFile:
                     this._answer = (object)doc.OurFile;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__Estimate:
                     this._answer = (object)doc.Estimate;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.Photo__Photo:
                     this._answer = (object)doc.Photos;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__ExpertsReport:
                     this._answer = (object)doc.ExpertsReport;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__Information:
                     this._answer = (object)doc.Information;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__Appraisal:
                     this._answer = (object)doc.Appraisal;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__Inventory:
                     this._answer = (object)doc.Inventory;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__ValuationWks:
                     this._answer = (object)doc.ValuationWks;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__FireReport:
                     this._answer = (object)doc.FireReport;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.BillingSheet__II_SERVICES_SUBTOTAL:
                     this._answer = (object)doc.ServiceInvoice;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__ISOCS:
                     this._answer = (object)doc.ISOCS;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__OtherAtt1Checked:
                     this._answer = (object)doc.OtherAtt1Checked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__OtherAtt2Checked:
                     this._answer = (object)doc.OtherAtt2Checked;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__Correspondence:
                     this._answer = (object)doc.Correspondence;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__OtherAtt1Text:
                     this._answer = (object)doc.OtherAtt1Text;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.Correspondence__Insurable:
                     this._answer = (object)doc.Insurable;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.CorresAttSect__OtherAtt2Text:
                     this._answer = (object)doc.OtherAtt2Text;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ProgressReport__GENERAL_COMMENTS:
                     this._answer = (object)doc.Comments;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -505,7 +505,7 @@ namespace Ixrerio.Rpt.ProjAB
                     [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unavailable;
+                return ABStatus.WildcardNotSupported;
             if (filter.Next == null)
             {
                 RCVProofOfLossDoc rcvProofOfLoss = ((ProjectDoc)estData).ClaimInfo.RCVProofOfLoss;
@@ -513,51 +513,51 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.SUB_FORM__KEY_DEDUCTIBLE:
                         this._answer = rcvProofOfLoss.Deductibles;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.OtherExpenses__OTHER:
                         this._answer = rcvProofOfLoss.OtherPerson;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RcvProofOfLoss__FULL_REPLAC_COST:
                         this._answer = rcvProofOfLoss.FullReplacementCost;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RcvProofOfLoss__DEPRECIATION:
                         this._answer = rcvProofOfLoss.Depreciation;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RcvProofOfLoss__REPAIR_COST:
                         this._answer = rcvProofOfLoss.RepairCost;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RcvProofOfLoss__ACV_LOSS:
                         this._answer = rcvProofOfLoss.ACVLoss;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RCVProofOfLoss__ACV:
                         this._answer = rcvProofOfLoss.ACVClaim;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.ProgressReport__NUM_DAYS:
                         this._answer = rcvProofOfLoss.NumberOfDays;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RCVProofOfLoss__LOSS_COUNTY:
                         this._answer = rcvProofOfLoss.County;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RCVProofOfLoss__LOSS_STATE:
                         this._answer = rcvProofOfLoss.State;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RcvProofOfLoss__PORLS:
                         this._answer = rcvProofOfLoss.Changes;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RcvProofOfLoss__SUPPLEMENTAL_CLAIM:
                         this._answer = rcvProofOfLoss.SupplementalClaim;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                     case ABID.RcvProofOfLoss__LOSS_TYPE:
                         this._answer = rcvProofOfLoss.LossType;
-                        return ABStatus.Yes;
+                        return ABStatus.OK;
                 }
                 ABStatus valueFromProofOfLoss = this.GetValueFromProofOfLoss(rcvProofOfLoss, filter);
                 // An unavailable result there falls through to the same unavailable result below,
                 // so only real answers are returned early.
-                if (valueFromProofOfLoss != ABStatus.Unavailable)
+                if (valueFromProofOfLoss != ABStatus.NotHandled)
                     return valueFromProofOfLoss;
             }
-            return ABStatus.Unavailable;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -569,118 +569,118 @@ namespace Ixrerio.Rpt.ProjAB
           [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unavailable;
+                return ABStatus.WildcardNotSupported;
             switch ((ABID)this._question.QuestionID)
             {
                 case ABID.ICCAdjusterReport__ACV_DAMAGES:
                     this._answer = (object)doc.ACVDamages;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__AMOUNT_PAID_UNDER_ICC:
                     this._answer = (object)doc.AmountPaidUnderICC;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__BLDG_PAYMENT:
                     this._answer = (object)doc.BldgPayment;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__COMMUNITY_NAME:
                     this._answer = (object)doc.CommunityName;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__CURRENT_VAL_BY_OFFICIAL:
                     this._answer = (object)doc.CurrentValByOfficial;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__DATE_OF_DECLARATION:
                     this._answer = (object)doc.DateOfDeclaration;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__DATE_OF_VAL:
                     this._answer = (object)doc.DateOfVal;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__DATE_PRIOR_VALUATION:
                     this._answer = (object)doc.DatePriorValuation;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__DATE_PRIOR_CLAIM:
                     this._answer = (object)doc.DatePriorClaim;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__FLOOD_ZONE:
                     this._answer = doc.FloodZone;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__FULL_COST_NOT_LIMITED:
                     this._answer = (object)doc.FullCostNotLimited;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__INSURER:
                     this._answer = (object)doc.Insurer;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__LOCAL_OFFICIAL:
                     this._answer = (object)doc.LocalOfficial;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__LOCAL_OFFICIAL_PHONE:
                     this._answer = (object)doc.LocalOfficialPhone;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__MIT_DEMO_ELEV_FFP:
                     this._answer = (object)doc.MitDemoElevFP;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__MIT_DEMOLITION:
                     this._answer = (object)doc.MitDemolition;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__MIT_ELEVATION:
                     this._answer = (object)doc.MitElevation;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__MIT_FLOOD_PROOFING:
                     this._answer = (object)doc.MitFloodProofing;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__MIT_RELOC_ELEV_FP:
                     this._answer = (object)doc.MitRelocElevFP;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__MIT_RELOCATION:
                     this._answer = (object)doc.MitRelocation;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__NFIP_ACC_REQUIREMENT:
                     this._answer = (object)doc.NFIPACCRequirement;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__NEW_ADDR:
                     this._answer = (object)doc.NewAddr;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__NEW_FLOOD_RISK_ZONE:
                     this._answer = (object)doc.NewFloodRiskZone;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__OCCUPANCY:
                     // Occupancy can come from a different form depending on which flood form
                     // layout the claim uses.
                     this._answer = (object)this.GetOccupancyValueFromICCAdjusterRpt();
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__POLICY_NUMBER:
                     this._answer = (object)doc.PolicyNumber;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__PRIOR_VAL_BASIS:
                     this._answer = (object)doc.PriorValBasis;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__PROVISION:
                     this._answer = (object)doc.Provision;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__RCV_DAMAGES:
                     this._answer = (object)doc.RCVDamages;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__TOLD_BY_OFFICIAL:
                     this._answer = (object)doc.ToldByOfficial;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__VAL_BASIS:
                     this._answer = (object)doc.ValBasis;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__VAL_OF_STRUCT_PRIOR:
                     this._answer = (object)doc.ValOfStructPrior;
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 // Provision A and B are given as separate yes or no answers, one for each check
                 // box.
                 case ABID.ICCAdjusterReport__PROV_A:
                     this._answer = (object)(doc.Provision == ICCAdjusterProvisionEnum.A);
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.ICCAdjusterReport__PROV_B:
                     this._answer = (object)(doc.Provision == ICCAdjusterProvisionEnum.B);
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 case ABID.USER_DATA__NFIP_FORM_TYPE:
                     // The form header depends on whether the estimate is a FEMA flood job.
                     this._answer = (object)this._estData.ClaimInfo.GetPrintNFIPHeader(this._estData.Info.IsFemaFlood);
-                    return ABStatus.Yes;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Partial;
+                    return ABStatus.NotHandled;
             }
         }
 

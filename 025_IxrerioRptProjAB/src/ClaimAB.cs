@@ -18,6 +18,7 @@ namespace Ixrerio.Rpt.ProjAB {
     using Ixrerio.Interface.ITables;
     using Ixrerio.Rpt.ContactAB;
     using Translator = Ixrerio.Interface.ITables.Translator;
+    using RS = Ixrerio.Data.Res.RS;
 
     public partial class ClaimAB {
         private ABQuestion _question;
@@ -50,7 +51,7 @@ namespace Ixrerio.Rpt.ProjAB {
                     // afterwards before the fallback is built.
                     EnsureLossRecapUpdated();
                     if (_projAmounts == null) {
-                        return new ProjAmounts(_estData, ProjAmountsIgnore.All);
+                        return new ProjAmounts(_estData, ProjAmountsIgnore.IgnoreAll);
                     }
                 }
                 return _projAmounts;
@@ -135,11 +136,11 @@ namespace Ixrerio.Rpt.ProjAB {
             ABPair next = filter.Next;
             if (next == null) {
                 switch ((ABID)_question.QuestionID) {
-                    case ABID.Notes:
+                    case ABID.NOTES:
                         _answer = _estData.ClaimInfo.Notes;
                         status = ABStatus.OK;
                         break;
-                    case ABID.AutoUpdateCM:
+                    case ABID.AUTO_UPDATE_CM:
                         _answer = _estData.ClaimInfo.AutoUpdateCM;
                         status = ABStatus.OK;
                         break;
@@ -153,7 +154,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 }
             } else {
                 switch ((ABID)next.Question.QuestionID) {
-                    case ABID.ContactLetter: {
+                    case ABID.CONTACT_LETTER: {
                             status = GetValueFromContactLetter(_estData.ClaimInfo.ContactLetter, next);
                             break;
                         }
@@ -163,7 +164,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.DayCard: {
+                    case ABID.DAYCARD: {
                             status = GetValueFromDayCard(_estData.ClaimInfo.Daycard, next);
                             break;
                         }
@@ -199,7 +200,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.BuildingWks: {
+                    case ABID.BUILDING_WKS: {
                             status = GetValueFromBuildingWks(_estData.ClaimInfo.BuildingWks, next);
                             break;
                         }
@@ -209,7 +210,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.ContentsWks: {
+                    case ABID.CONTENTS_WKS: {
                             status = GetValueFromContentsWks(_estData.ClaimInfo.ContentsWks, next);
                             break;
                         }
@@ -229,7 +230,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.GeneralLoss: {
+                    case ABID.GENERAL_LOSS: {
                             status = GetValueFromGeneralLoss(_estData.ClaimInfo.GeneralLossRpt, next);
                             break;
                         }
@@ -239,7 +240,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.Narrative: {
+                    case ABID.NARRATIVE: {
                             status = GetValueFromNarrative(_estData.ClaimInfo.NarrativeRpt, next);
                             break;
                         }
@@ -261,7 +262,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.PropertyAdjTrans: {
+                    case ABID.PROPERTY_ADJ_TRANS: {
                             status = GetValueFromPropertyAdjTrans(_estData.ClaimInfo.PropertyAdjTrans, next);
                             break;
                         }
@@ -276,12 +277,12 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.Reinspection: {
+                    case ABID.REINSPECTION: {
                             status = GetValueFromReinspection(_estData.ClaimInfo.ReinspectionPlus, next);
                             break;
                         }
 
-                    case ABID.ServiceHistory: {
+                    case ABID.SERVICE_HISTORY: {
                             status = GetValueFromServiceHistory(_estData.ClaimInfo.ServiceHistory, next);
                             break;
                         }
@@ -301,7 +302,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.PropertyReport: {
+                    case ABID.PROPERTY_REPORT: {
                             status = GetValueFromPropertyReport(_estData.ClaimInfo.PropertyReport, next);
                             break;
                         }
@@ -327,7 +328,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.MobileHomeWorksheet: {
+                    case ABID.MOBILE_HOME_WORKSHEET: {
                             status = GetValueFromMobileHomeWorksheet(_estData.ClaimInfo.MobileHomeWorksheet, next);
                             break;
                         }
@@ -570,7 +571,7 @@ namespace Ixrerio.Rpt.ProjAB {
                     status = GetValueFromActivity(doc[next.Answer.GetInt()], next);
                 }
                 else {
-                    status = ABStatus.Unknown;
+                    status = ABStatus.NotHandled;
                 }
             }
             else {
@@ -605,7 +606,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 return ABStatus.NotFound;
             }
             if (doc == null) {
-                return ABStatus.OutOfRange;
+                return ABStatus.EndOfList;
             }
             ABPair next = filter.Next;
             if (next == null) {
@@ -690,7 +691,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 return ABStatus.NotFound;
             }
             if (doc == null) {
-                return ABStatus.OutOfRange;
+                return ABStatus.EndOfList;
             }
             ABPair next = filter.Next;
             if (next == null) {

@@ -13,7 +13,6 @@ using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.WorkOrder;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
-using Ixrerio.Data.ContactTableAdapters;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;

@@ -24,7 +24,7 @@ namespace Ixrerio.Rpt.ProjAB
             var localTaxesDoc = estData.Prm.SalesTaxes; // Estimate data sales taxes
 
             int taxIndex = 0;
-            foreach (var localTaxDoc in localTaxesDoc)
+            foreach (Ixrerio.Data.ProjPLShared.SalesTaxDoc localTaxDoc in localTaxesDoc)
             {
                 var jvTaxDoc = new JVSalesTaxDoc();
                 jvTaxDoc.Desc = localTaxDoc.Type; // Description

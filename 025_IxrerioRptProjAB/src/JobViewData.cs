@@ -31,7 +31,7 @@ namespace Ixrerio.Rpt.ProjAB
         public string BuildExportXML(bool byCategory, string dataPath, bool existingCustomer,
             string customerNameOrID, bool existingJob, string jobName, string jobID, bool transferPropInfo)
         {
-            var ab = new ProjAB(_estData, ProjAmountsIgnore.None);
+            var ab = new ProjAB(_estData, ProjAmountsIgnore.IgnoreNone);
             ab.AccumulateProjAmounts();
 
             var exportDoc = new JobViewExportDoc();
@@ -138,7 +138,7 @@ namespace Ixrerio.Rpt.ProjAB
         private void BuildCategoryList([NotNull] JobViewExportDoc exportDoc, [NotNull] ProjAB ab, bool byCategory)
         {
             SummaryItemInfo summaryItemInfo;
-            foreach (var sumItemDoc in _estData.SumItems)
+            foreach (Ixrerio.Data.ProjDoc.SumItemDoc sumItemDoc in _estData.SumItems)
             {
                 // Summary items with no accumulated amounts are skipped.
                 if (ab.ProjAmounts.SummaryItemList.TryGetValue(sumItemDoc.ID, out summaryItemInfo))

@@ -71,31 +71,31 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			switch (typeToAdd)
 			{
-				case MBDef.CostDivTypeEnum.Hours:
+				case MBDef.CostDivTypeEnum.HOURS:
 					_hoursAmt +=  val;
 					break;
-				case MBDef.CostDivTypeEnum.Material:
+				case MBDef.CostDivTypeEnum.MATERIAL:
 					_matAmt +=  val;
 					break;
-				case MBDef.CostDivTypeEnum.Labor:
+				case MBDef.CostDivTypeEnum.LABOR:
 					_labAmt +=  val;
 					break;
-				case MBDef.CostDivTypeEnum.Equipment:
+				case MBDef.CostDivTypeEnum.EQUIP:
 					_equipAmt +=  val;
 					break;
-				case MBDef.CostDivTypeEnum.Other:
+				case MBDef.CostDivTypeEnum.OTHER:
 					_otherAmt +=  val;
 					break;
-				case MBDef.CostDivTypeEnum.MaterialNCS:
+				case MBDef.CostDivTypeEnum.MATERIAL_NCS:
 					_matAmtNCS +=  val;
 					break;
-				case MBDef.CostDivTypeEnum.LaborNCS:
+				case MBDef.CostDivTypeEnum.LABOR_NCS:
 					_labAmtNCS +=  val;
 					break;
-				case MBDef.CostDivTypeEnum.EquipmentNCS:
+				case MBDef.CostDivTypeEnum.EQUIP_NCS:
 					_equipAmtNCS +=  val;
 					break;
-				case MBDef.CostDivTypeEnum.OtherNCS:
+				case MBDef.CostDivTypeEnum.OTHER_NCS:
 					_otherAmtNCS +=  val;
 					break;
 				default:
@@ -124,23 +124,23 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			switch (typeToGet)
 			{
-				case MBDef.CostDivTypeEnum.Hours:
+				case MBDef.CostDivTypeEnum.HOURS:
 					return _hoursAmt;
-				case MBDef.CostDivTypeEnum.Labor:
+				case MBDef.CostDivTypeEnum.LABOR:
 					return _labAmt;
-				case MBDef.CostDivTypeEnum.Material:
+				case MBDef.CostDivTypeEnum.MATERIAL:
 					return _matAmt;
-				case MBDef.CostDivTypeEnum.Equipment:
+				case MBDef.CostDivTypeEnum.EQUIP:
 					return _equipAmt;
-				case MBDef.CostDivTypeEnum.Other:
+				case MBDef.CostDivTypeEnum.OTHER:
 					return _otherAmt;
-				case MBDef.CostDivTypeEnum.LaborNCS:
+				case MBDef.CostDivTypeEnum.LABOR_NCS:
 					return _labAmtNCS;
-				case MBDef.CostDivTypeEnum.MaterialNCS:
+				case MBDef.CostDivTypeEnum.MATERIAL_NCS:
 					return _matAmtNCS;
-				case MBDef.CostDivTypeEnum.EquipmentNCS:
+				case MBDef.CostDivTypeEnum.EQUIP_NCS:
 					return _equipAmtNCS;
-				case MBDef.CostDivTypeEnum.OtherNCS:
+				case MBDef.CostDivTypeEnum.OTHER_NCS:
 					return _otherAmtNCS;
 				default:
 					return 0;

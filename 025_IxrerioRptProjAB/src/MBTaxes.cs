@@ -56,22 +56,22 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			switch (type)
 			{
-				case MBDef.CostDivTypeEnum.Material:
+				case MBDef.CostDivTypeEnum.MATERIAL:
 				{
 					_applyMat = isTaxable;
 					break;
 				}
-				case MBDef.CostDivTypeEnum.Labor:
+				case MBDef.CostDivTypeEnum.LABOR:
 				{
 					_applyLab = isTaxable;
 					break;
 				}
-				case MBDef.CostDivTypeEnum.Equipment:
+				case MBDef.CostDivTypeEnum.EQUIP:
 				{
 					_applyEquip = isTaxable;
 					break;
 				}
-				case MBDef.CostDivTypeEnum.Other:
+				case MBDef.CostDivTypeEnum.OTHER:
 				{
 					_applyOther = isTaxable;
 					break;
@@ -91,8 +91,8 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			switch(type)
 			{
-				case MBDef.CostDivTypeEnum.Material:
-				case MBDef.CostDivTypeEnum.MaterialNCS:
+				case MBDef.CostDivTypeEnum.MATERIAL:
+				case MBDef.CostDivTypeEnum.MATERIAL_NCS:
 				{
 					if(_applyMat)
 					{
@@ -100,8 +100,8 @@ namespace Ixrerio.Rpt.ProjAB
 					}
 					break;
 				}
-				case MBDef.CostDivTypeEnum.Labor:
-				case MBDef.CostDivTypeEnum.LaborNCS:
+				case MBDef.CostDivTypeEnum.LABOR:
+				case MBDef.CostDivTypeEnum.LABOR_NCS:
 				{
 					if(_applyLab)
 					{
@@ -109,8 +109,8 @@ namespace Ixrerio.Rpt.ProjAB
 					}
 					break;
 				}
-				case MBDef.CostDivTypeEnum.Equipment:
-				case MBDef.CostDivTypeEnum.EquipmentNCS:
+				case MBDef.CostDivTypeEnum.EQUIP:
+				case MBDef.CostDivTypeEnum.EQUIP_NCS:
 				{
 					if(_applyEquip)
 					{
@@ -118,8 +118,8 @@ namespace Ixrerio.Rpt.ProjAB
 					}
 					break;
 				}
-				case MBDef.CostDivTypeEnum.Other:
-				case MBDef.CostDivTypeEnum.OtherNCS:
+				case MBDef.CostDivTypeEnum.OTHER:
+				case MBDef.CostDivTypeEnum.OTHER_NCS:
 				{
 					if(_applyOther)
 					{

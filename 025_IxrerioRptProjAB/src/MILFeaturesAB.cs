@@ -20,7 +20,7 @@ namespace Ixrerio.Rpt.ProjAB
 		protected override ABStatus GetValue([NotNull] ABPair filter)
 		{
 			var topLevelFilterCheck = TopLevelFilterCheck(filter);
-			if (topLevelFilterCheck != ABStatus.Ok) return topLevelFilterCheck;
+			if (topLevelFilterCheck != ABStatus.OK) return topLevelFilterCheck;
 			ABPair nextFilter = filter.Next;
 			switch ((ABID) filter.AnswerID)
 			{
@@ -32,13 +32,13 @@ namespace Ixrerio.Rpt.ProjAB
 						if (QuestionID == ABID.MILFeaturesNumMilItemsHasValue)
 						{
 							_answer = _milFeaturesAccum.Item2 != null;
-							return ABStatus.Ok;
+							return ABStatus.OK;
 						}
-						return ABStatus.Invalid;
+						return ABStatus.NotHandled;
 					}
 					return GetValueFromMilItem(nextFilter);
 				case ABID.MILFeaturesFeaturesListID: return GetValueFromFeatures(nextFilter);
-				default: return ABStatus.Invalid;
+				default: return ABStatus.NotHandled;
 			}
 		}
 
@@ -50,39 +50,39 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.MILFeaturesMilItem1ID: milItem = _milFeaturesAccum.Item1; break;
 				case ABID.MILFeaturesMilItem2ID: milItem = _milFeaturesAccum.Item2; break;
 				// An unknown slot or an unloaded product yields ShortAnswer rather than Invalid.
-				default: return ABStatus.ShortAnswer;
+				default: return ABStatus.InvalidAnswer;
 			}
-			if (milItem == null) return ABStatus.ShortAnswer;
-			if (filter.Next != null) return ABStatus.Invalid;
+			if (milItem == null) return ABStatus.InvalidAnswer;
+			if (filter.Next != null) return ABStatus.NotHandled;
 			switch (QuestionID)
 			{
-				case ABID._M2MILFeaturesItemDescr: _answer = milItem.Desc; return ABStatus.Ok;
-				case ABID.MILFeaturesItemModel: _answer = milItem.Model; return ABStatus.Ok;
-				case ABID.MILFeaturesItemBrand: _answer = milItem.Brand; return ABStatus.Ok;
-				case ABID.MILFeaturesItemStore: _answer = milItem.Store; return ABStatus.Ok;
-				case ABID.MILFeaturesItemStoreURL: _answer = milItem.GetRTFFormattedStoreURL(); return ABStatus.Ok;
-				case ABID.MILFeaturesItemStoreAndURL: _answer = milItem.GetRTFFormatedStoreAndURL(); return ABStatus.Ok;
-				case ABID.MILFeaturesItemPrice: _answer = milItem.Price; return ABStatus.Ok;
-				case ABID.MILFeaturesItemFeatureHeader: _answer = milItem.FeatureHeader; return ABStatus.Ok;
-				default: return ABStatus.Invalid;
+				case ABID._M2MILFeaturesItemDescr: _answer = milItem.Desc; return ABStatus.OK;
+				case ABID.MILFeaturesItemModel: _answer = milItem.Model; return ABStatus.OK;
+				case ABID.MILFeaturesItemBrand: _answer = milItem.Brand; return ABStatus.OK;
+				case ABID.MILFeaturesItemStore: _answer = milItem.Store; return ABStatus.OK;
+				case ABID.MILFeaturesItemStoreURL: _answer = milItem.GetRTFFormattedStoreURL(); return ABStatus.OK;
+				case ABID.MILFeaturesItemStoreAndURL: _answer = milItem.GetRTFFormatedStoreAndURL(); return ABStatus.OK;
+				case ABID.MILFeaturesItemPrice: _answer = milItem.Price; return ABStatus.OK;
+				case ABID.MILFeaturesItemFeatureHeader: _answer = milItem.FeatureHeader; return ABStatus.OK;
+				default: return ABStatus.NotHandled;
 			}
 		}
 
 		private ABStatus GetValueFromFeatures(ABPair filter)
 		{
-			if ((ABID) filter.Question.QuestionID != ABID.MILFeaturesFeaturesListID) return ABStatus.Invalid;
+			if ((ABID) filter.Question.QuestionID != ABID.MILFeaturesFeaturesListID) return ABStatus.NotHandled;
 			// The answer value is the feature's zero-based index into the accumulated list.
 			int item = filter.Answer.GetInt();
 			MilFeatureAccumed thisFeature = _milFeaturesAccum.GetFeature(item);
-			if (thisFeature == null) return ABStatus.ShortAnswer;
+			if (thisFeature == null) return ABStatus.InvalidAnswer;
 			ABPair nextFilter = filter.Next;
-			if (nextFilter != null) return ABStatus.Invalid;
+			if (nextFilter != null) return ABStatus.NotHandled;
 			switch (QuestionID)
 			{
-				case ABID._M2MILFeaturesItemDescr: _answer = thisFeature.Desc; return ABStatus.Ok;
-				case ABID.MILFeaturesMilItem1ID: _answer = thisFeature.Item1Value; return ABStatus.Ok;
-				case ABID.MILFeaturesMilItem2ID: _answer = thisFeature.Item2Value; return ABStatus.Ok;
-				default: return ABStatus.Invalid;
+				case ABID._M2MILFeaturesItemDescr: _answer = thisFeature.Desc; return ABStatus.OK;
+				case ABID.MILFeaturesMilItem1ID: _answer = thisFeature.Item1Value; return ABStatus.OK;
+				case ABID.MILFeaturesMilItem2ID: _answer = thisFeature.Item2Value; return ABStatus.OK;
+				default: return ABStatus.NotHandled;
 			}
 		}
 
@@ -93,19 +93,19 @@ namespace Ixrerio.Rpt.ProjAB
 		protected override ABStatus GetNextValue([NotNull] ABPair filter)
 		{
 			var topLevelFilterCheck = TopLevelFilterCheck(filter);
-			if (topLevelFilterCheck != ABStatus.Ok) return topLevelFilterCheck;
-			if (filter.Next != null) return ABStatus.Invalid;
+			if (topLevelFilterCheck != ABStatus.OK) return topLevelFilterCheck;
+			if (filter.Next != null) return ABStatus.NotHandled;
 			if ((ABID) filter.AnswerID == ABID.MILFeaturesFeaturesListID)
 			{
 				int nextItem = _abEnum.ItemNum;
 				if (nextItem < _milFeaturesAccum.FeatureCount)
 				{
 					_answer = nextItem;
-					return ABStatus.Ok;
+					return ABStatus.OK;
 				}
-				return ABStatus.ShortAnswer;
+				return ABStatus.InvalidAnswer;
 			}
-			return ABStatus.Invalid;
+			return ABStatus.NotHandled;
 		}
 
 	}

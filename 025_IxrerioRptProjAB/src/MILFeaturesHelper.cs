@@ -8,7 +8,8 @@ using Ixrerio.Interface.ITables;
 
 using Core.Data;
 using Core.Busi;
-using Core.Busi.GlobalXCMILSearch;
+using MILUtils = Core.Busi.MILUtils;
+using static Core.Busi.GlobalXCMILSearch;
 
 namespace Ixrerio.Rpt.ProjAB
 {

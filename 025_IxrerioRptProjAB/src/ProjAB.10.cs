@@ -7,7 +7,6 @@ using Ixrerio.Data;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.ProjAccum;
-using Ixrerio.Busi.Utility;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Interface;
 using Ixrerio.Interface.ITables;
@@ -38,7 +37,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		if (filter.Answer.AllAnswers)
 		{
 			// Let the parent collection know that there is more than one row requested.
-			return ABStatus.AllInfoRowsNeeded;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		// Account for an older zero based summary item.
@@ -48,7 +47,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			// Are the only concerned anyway.
 			if (filter.Next == null)
 			{
-				return ABStatus.Failure;
+				return ABStatus.Error;
 			}
 			// Skip the zero-based marker pair. The actual summary number is in the pair after it.
 			filter = filter.Next;
@@ -94,12 +93,12 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			TransferItemDoc tempItemDoc;
 
 			// See if we can get the line item from the summary item number
-			if (!LaborMinimumVirtualizor.GetTransferItemFromSum(sumID, activity, ItemFlags.DEFAULT
+			if (!LaborMinimumVirtualizor.GetTransferItemFromSum(sumID, activity, ItemFlags.SumFill
 			    , out tempItemDoc /* out data object*/))
 			{
 				// On a failed lookup the cached fields are left as they were, so the previous item
 				// remains the cached one.
-				return ABStatus.NoneFound;
+				return ABStatus.NotFound;
 			}
 
 			// The cache fields are set before the settlement deductions run, so the item is
@@ -119,18 +118,18 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 					if (_accumSettings.MarkedCats.Contains("DMO"))
 					{
 						// Deduct the item for individual toal metrics
-						if (!_accumSettings.MinusAccumsWithCat && _cachedSumTrItem.GetFromSum(_estData, sumID, "-", ItemFlags.DEFAULT) != ErrorStatus.NO_ERROR)
+						if (!_accumSettings.MinusAccumsWithCat && _cachedSumTrItem.GetFromSum(_estData, sumID, "-", ItemFlags.SumFill) != ErrorStatus.Success)
 						{
-							return ABStatus.NoneFound;
+							return ABStatus.NotFound;
 						}
 					}
 				}
 				else if (!_accumSettings.MarkedCats.Contains("DMO"))
 				{
 					// Deduct the item for individual toal metrics
-					if (!_accumSettings.MinusAccumsWithCat && _cachedSumTrItem.GetFromSum(_estData, sumID, "+", ItemFlags.DEFAULT) != ErrorStatus.NO_ERROR)
+					if (!_accumSettings.MinusAccumsWithCat && _cachedSumTrItem.GetFromSum(_estData, sumID, "+", ItemFlags.SumFill) != ErrorStatus.Success)
 					{
-						return ABStatus.NoneFound;
+						return ABStatus.NotFound;
 					}
 				}
 			}
@@ -176,7 +175,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 					return GetValueFromActivityBreakdown(baseSItem.SumTotals, next);
 				}
 				// Now MIGHT want to just say no info found
-				return ABStatus.Failure;
+				return ABStatus.Error;
 
 			case (Int32)ABID.PROJ_SUMMARY_UNIT:
 				return GetValueFromSummaryUnit(next);
@@ -191,7 +190,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				return GetValueFromItemFlagsString(next, _cachedSumTrItem);
 
 			default:
-				return ABStatus.Failure;
+				return ABStatus.NotHandled;
 			}
 		}
 		// Otherwise, look at the query condition and return the answer
@@ -254,7 +253,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				SummaryItemInfo qtyBaseSItem;
 				if (!_projAmounts.SummaryItemList.TryGetValue(_cachedSumID, out qtyBaseSItem))
 				{
-					return ABStatus.NoneFound;
+					return ABStatus.NotFound;
 				}
 				_answer = qtyBaseSItem.Qty;
 				break;
@@ -306,7 +305,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				{
 					// An empty updated price string is reported as no data rather than as an empty
 					// answer.
-					return ABStatus.NoneFound;
+					return ABStatus.NotFound;
 				}
 				break;
 
@@ -343,11 +342,11 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				if (_estData.SalesTaxes.ContainsMultTaxJobTypes)
 				{
 					// Attach whichever letter is correct.
-					if (_cachedSumTrItem.TaxJobType == TransferItemDoc.TaxJobTypeEnum.Construction)
+					if (_cachedSumTrItem.TaxJobType == 0)
 					{
 						_answer = _answer + _estData.SalesTaxes.TaxCode1;
 					}
-					else if (_cachedSumTrItem.TaxJobType == TransferItemDoc.TaxJobTypeEnum.Equipment)
+					else if (_cachedSumTrItem.TaxJobType == 1)
 					{
 						_answer = _answer + _estData.SalesTaxes.TaxCode2;
 					}
@@ -385,7 +384,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				SummaryItemInfo baseSItem2;
 				if (!_projAmounts.SummaryItemList.TryGetValue(_cachedSumID, out baseSItem2))
 				{
-					return ABStatus.NoneFound;
+					return ABStatus.NotFound;
 				}
 				// Extended cost of the non-component material rounded to 2 decimals, for example
 				// 3.125 per unit × 4 units gives 12.50.
@@ -396,26 +395,26 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			case ABID.PROJ_SUMMARY_TOTAL_ACV:
 				// These totals are keyed by summary number and the item's own activity, not the
 				// activity from the label.
-				_answer = _projAmounts.ItemDistributedAmounts.GetSumTotalACV(_cachedSumID, _cachedSumTrItem.Act);
+				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.ACV ?? 0.0;
 				break;
 			case ABID.PROJ_SUMMARY_TOTAL_DEPR:
-				_answer = _projAmounts.ItemDistributedAmounts.GetSumTotalNonRecDepr(_cachedSumID, _cachedSumTrItem.Act);
+				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.NonRecDepreciation ?? 0.0;
 				break;
 			case ABID.PROJ_SUMMARY_ADDON:
-				_answer = _projAmounts.ItemDistributedAmounts.GetSumTotalAddons(_cachedSumID, _cachedSumTrItem.Act);
+				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.Addons ?? 0.0;
 				break;
 			case ABID.PROJ_SUMMARY_TOTAL_RCV:
-				_answer = _projAmounts.ItemDistributedAmounts.GetSumTotalRCV(_cachedSumID, _cachedSumTrItem.Act);
+				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.RCV ?? 0.0;
 				break;
 			case ABID.PROJ_SUMMARY_TOTAL_MAX_DED:
-				_answer = _projAmounts.ItemDistributedAmounts.GetSumTotalMaxAddlAmt(_cachedSumID, _cachedSumTrItem.Act);
+				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.MaxAddlAmt ?? 0.0;
 				break;
 
 			default:
-				return ABStatus.Dormant;
+				return ABStatus.NotHandled;
 			}
 		}
-		return ABStatus.NoError;
+		return ABStatus.OK;
 	}
 
 	private ABStatus GetValueFromSummaryUnit([NotNull]ABPair filter)
@@ -486,7 +485,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				displayAct = activity;
 			}
 			_cachedSumUnitExtPrice.GetFromTransferItem(_projAmounts.Settings.ExtPriceCalc, _cachedSumTrItem, _estData.Prm.UsingTaxableDefaultsPricelist, displayAct, true, true, true, true, _estData.LaborEfficienciesType
-				, ref defaultActivity);
+				, out defaultActivity);
 			// Restores the summary quantity saved at 442, so later queries on the cached item see
 			// the real quantity again.
 			_cachedSumTrItem.Qty = sumItemExt;
@@ -500,7 +499,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		SummaryItemInfo baseSItem;
 		if (!_projAmounts.SummaryItemList.TryGetValue(_cachedSumID, out baseSItem))
 		{
-			return ABStatus.NoneFound;
+			return ABStatus.NotFound;
 		}
 		ActivityBreakdown actBD = baseSItem.SumTotals;
 
@@ -511,7 +510,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		values.epType = ExtPriceType.Net;
 		_answer = actBD.CalculateSum(values);
 		
-		return ABStatus.NoError;
+		return ABStatus.OK;
 	}
 
 	private ABStatus GetValueFromSummaryPrice()
@@ -524,7 +523,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		Double qty, extPrice;
 		LaborMinimumVirtualizor.GetExtendedSummaryInfo(_cachedSumID, getAct, out itemCount, out qty, out extPrice);
 		_answer = extPrice;
-		return ABStatus.NoError;
+		return ABStatus.OK;
 	}
 
 	private ABStatus GetValueFromRemoveSummaryPrice()
@@ -543,14 +542,14 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		{
 			_answer = 0.0;
 		}
-		return ABStatus.NoError;
+		return ABStatus.OK;
 	}
 
 	private ABStatus GetValueFromSummaryAct([NotNull]ABPair filter, Int32 sumID)
 	{
 		if (filter.Answer.AllAnswers)
 		{
-			return ABStatus.AllInfoRowsNeeded;
+			return ABStatus.WildcardNotSupported;
 		}
 		if (!(filter.Answer.Answer is String))
 		{
@@ -570,7 +569,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		// A missing entry and a null entry are treated alike, as no data for that activity.
 		if (!trItemActs.Get(activity, out trItemAct) || trItemAct == null)
 		{
-			return ABStatus.NoneFound;
+			return ABStatus.NotFound;
 		}
 
 		// Store off the sub-node for the next question
@@ -585,7 +584,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			case ABID.PROJ_SUMMARY_ASSEMBLY:
 				return GetValueFromSummaryAsm(trItemAct.ItemAssemblies, next);
 			default:
-				return ABStatus.Failure;
+				return ABStatus.NotHandled;
 			}
 		}
 
@@ -611,7 +610,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			// Return the rest of the query was a successful call to the component base.
 			return GetValueFromItemAct(trItemAct);
 		}
-		return ABStatus.NoError;
+		return ABStatus.OK;
 	}
 
 
@@ -639,7 +638,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 	{
 		if (filter.Answer.AllAnswers)
 		{
-			return ABStatus.AllInfoRowsNeeded;
+			return ABStatus.WildcardNotSupported;
 		}
 		Int32 asmID;
 		if (!filter.GetInt(out asmID))
@@ -652,20 +651,20 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		// An assembly is always a leaf. A further pair below it fails.
 		if (next != null)
 		{
-			return ABStatus.Failure;
+			return ABStatus.Error;
 		}
 
 		// If there is no next filter, look for what has value directly from the Assembly doc.
 		if (itemAsms == null)
 		{
-			return ABStatus.NoneFound;
+			return ABStatus.NotFound;
 		}
 		// The assembly is looked up by the number given in the answer. A null result counts as no
 		// data.
 		TransferItemAssemblyDoc itemAsm = itemAsms[asmID];
 		if (itemAsm == null)
 		{
-			return ABStatus.NoneFound;
+			return ABStatus.NotFound;
 		}
 		return GetValueFromItemAsm(itemAsm, _cachedSumTrItem.Homeowner);
 	}
@@ -693,7 +692,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		case ABID.PROJ_COMPONENTITERATION:
 			return GetValueFromCmp(filter);
 		default:
-			return ABStatus.Failure;
+			return ABStatus.NotHandled;
 		}
 	}
 
@@ -702,7 +701,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 	{
 		if (QuestionID != ABID.COMPONENTITERATION_DIVISION)
 		{
-			return ABStatus.Failure;
+			return ABStatus.Error;
 		}
 		String division = filter.Answer.GetString();
 		// L, H, M and E are the only letters handled. Anything else, including a different letter
@@ -711,18 +710,18 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		{
 		case "L":
 			_answer = _estData.Components.ContractorLabComponents.Count;
-			return ABStatus.NoError;
+			return ABStatus.OK;
 		case "H":
 			_answer = _estData.Components.HomeownerLabComponents.Count;
-			return ABStatus.NoError;
+			return ABStatus.OK;
 		case "M":
 			_answer = _estData.Components.MatComponents.Count;
-			return ABStatus.NoError;
+			return ABStatus.OK;
 		case "E":
 			_answer = _estData.Components.EquComponents.Count;
-			return ABStatus.NoError;
+			return ABStatus.OK;
 		}
-		return ABStatus.Failure;
+		return ABStatus.Error;
 	}
 
 	private ABStatus GetValueFromBsc([NotNull]ABPair filter)
@@ -730,7 +729,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		// If all helps are requested, return the answered with allAnswersNeeded
 		if (filter.Answer.AllAnswers)
 		{
-			return ABStatus.AllInfoRowsNeeded;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		Boolean isFakeBscCredit;
@@ -750,7 +749,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			// component.
 			return GetValueFromActivityBreakdown(ProjAmounts.BSC, filter);
 		}
-		return ABStatus.Failure;
+		return ABStatus.Error;
 	}
 
 	// Helper function which determines what type of component request has been submitted to use
@@ -758,7 +757,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 	{
 		if (filter.Answer.AllAnswers)
 		{
-			return ABStatus.AllInfoRowsNeeded;
+			return ABStatus.WildcardNotSupported;
 		}
 
 		// Return the properties required by the filter
@@ -781,14 +780,14 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		// Only Continue if the component was accumulated
 		if (cmpInfo == null)
 		{
-			return ABStatus.NoneFound;
+			return ABStatus.NotFound;
 		}
 		// If there is a filter to grind with, then use that
 		if (filter != null)
 		{
 			if (!wasAccumed)
 			{
-				return ABStatus.Dormant;
+				return ABStatus.NotHandled;
 			}
 
 			switch ((ABID)filter.Question.QuestionID)
@@ -810,12 +809,12 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				// number.
 				if (!_projAmounts.BSCList.TryGetValue(cmpInfo.CmpID, out actBD))
 				{
-					return ABStatus.NoneFound;
+					return ABStatus.NotFound;
 				}
 				return GetValueFromActivityBreakdown(actBD, filter);
 			}
 			// Wtf, who put this here.
-			return ABStatus.Failure;
+			return ABStatus.Error;
 		}
 
 		// Otherwise, display the answer.

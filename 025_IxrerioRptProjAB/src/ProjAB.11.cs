@@ -21,10 +21,10 @@ using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.WorkOrderDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Rpt.ContactAB.Code;
 using Ixrerio.Busi.PL;
 using System.Dynamic;
 using Ixrerio.Data.PLDoc;
+using ComponentDoc = Ixrerio.Data.ProjDoc.ComponentDoc;
 
 namespace Ixrerio.Rpt.ProjAB
     {
@@ -96,7 +96,7 @@ namespace Ixrerio.Rpt.ProjAB
                         // Return early because none of the rest of the code depends on the component existing.
                         // Returning early has the advantage of not returning Unavailable below which would be useless.
                         // It is so useless that it messes up reports so we cannot do it.
-                        return ABStatus.IsNA;
+                        return ABStatus.NotFound;
                         }
 
                     switch (QuestionID)
@@ -110,7 +110,7 @@ namespace Ixrerio.Rpt.ProjAB
                                 return ABStatus.OK;
                                 }
 
-                            return ABStatus.Unavailable;
+                            return ABStatus.NotHandled;
                         case ABID.CmpBscIsPwiOnly_32:
                             _answer = cmpInfo.BscIsPwiOnly;
                             return ABStatus.OK;
@@ -145,12 +145,12 @@ namespace Ixrerio.Rpt.ProjAB
                         default:
                             // Unhandled question.
                             Debug.Assert(false);
-                            return ABStatus.InvalidQuestion;
+                            return ABStatus.NotHandled;
                         }
                 default:
                     // Unhandled question.
                     Debug.Assert(false);
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
                 }   // End switch.
 
             // All cases after this point actually require the ComponentDoc so it is not being left NULL anywhere.
@@ -221,7 +221,7 @@ namespace Ixrerio.Rpt.ProjAB
             else
                 {
                 // Covers both a null cmpInfo (cmpID is -1) and an id that has no document.
-                return ABStatus.Unavailable;
+                return ABStatus.NotHandled;
                 }
 
             return ABStatus.OK;
@@ -246,7 +246,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return ABStatus.OK;
                     }
                 }
-            return ABStatus.Unavailable;
+            return ABStatus.NotHandled;
             }
 
         /// <summary>
@@ -259,7 +259,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                 // Corruption or something changed.
                 Debug.Assert(false);
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
                 }
 
             int covID;
@@ -310,7 +310,7 @@ namespace Ixrerio.Rpt.ProjAB
                             }
                         else
                             {
-                            return ABStatus.Unavailable;
+                            return ABStatus.NotHandled;
                             }
                         break;
                         }
@@ -320,7 +320,7 @@ namespace Ixrerio.Rpt.ProjAB
                     default:
                         // Corrupted or changed.
                         Debug.Assert(false);
-                        return ABStatus.InvalidQuestion;
+                        return ABStatus.NotHandled;
                     }
                 }
             else if (firstFilterInSeries.Question.QuestionID == (int)ABID.BscDiv_3)
@@ -339,13 +339,13 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromActivityBreakdown(activityBreakdown, filter.Next);
                     }
 
-                return ABStatus.Unavailable;
+                return ABStatus.NotHandled;
                 }
             else
                 {
                 // Corrupted or changed.
                 Debug.Assert(false);
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
                 }
 
             return ABStatus.OK;
@@ -413,7 +413,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                 // Corruption or something changed.
                 Debug.Assert(false);
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
                 }
 
             ABID compsToUse = (ABID)filter.AnswerID;
@@ -429,7 +429,7 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
                 }
 
-            return ABStatus.InvalidQuestion;
+            return ABStatus.NotHandled;
             }
 
         /// <summary>
@@ -458,12 +458,12 @@ namespace Ixrerio.Rpt.ProjAB
                         break;
                         }
 
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
                 case ABID.CmpLaborUnits_36:
                     return GetCmpLaborUnits(cmpInfo.CmpID, cmpInfo, nonPwi, !nonPwi);
                 default:
                     // Corruption or something changed.
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
                 }
 
             return ABStatus.OK;
@@ -481,7 +481,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                 // AB not yet supported.
                 Debug.Assert(false);
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
                 }
 
 	        // A session or owner question needs one specific number, so "all answers" cannot be
@@ -490,7 +490,7 @@ namespace Ixrerio.Rpt.ProjAB
 	            {
                 // Invalid question.
 	            Debug.Assert(false);
-	            return ABStatus.InvalidQuestion;
+	            return ABStatus.NotHandled;
 	            }
 
             switch ((ABID)filter.Question.QuestionID)
@@ -502,7 +502,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     // Invalid question.
                     Debug.Assert(false);
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
 	            }
 	        }
 
@@ -521,7 +521,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             if (_cachedSessionDoc == null)
                 {
-                return ABStatus.Unavailable;
+                return ABStatus.NotHandled;
                 }
 
             switch (QuestionID)
@@ -566,7 +566,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     // Invalid question.
                     Debug.Assert(false);
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
                 }
 
             return ABStatus.OK;
@@ -585,7 +585,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // again on the next call.
                 if (!EstData.SessionStats.GetNthOwner(ownershipNum, out _cachedOwnershipStartDoc, out _cachedOwnershipEndDoc))
                     {
-                    return ABStatus.Unavailable;
+                    return ABStatus.NotHandled;
                     }
                 _cachedOwnershipNum = ownershipNum;
                 }
@@ -622,7 +622,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     // Invalid question.
                     Debug.Assert(false);
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
                 }
 
             return ABStatus.OK;
@@ -648,7 +648,7 @@ namespace Ixrerio.Rpt.ProjAB
                 result = result.ToUniversalTime();
 
                 TimeSpan ts = new TimeSpan();
-                EstData.GetTimeSpan(timeZoneID, ref ts);
+                EstData.GetTimeSpan(timeZoneID, out ts);
                 result = result.Add(ts);
 
                 if (canAdjust)
@@ -663,7 +663,7 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                 }
 
-            return new XWDateTime(result, SaveFormat.UtcIso);
+            return new XWDateTime(result, SaveFormat.Utc);
             }
 
         /// <summary>
@@ -678,14 +678,14 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                 // AB not yet supported.
                 Debug.Assert(false);
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
                 }
 
             if (filter.Answer.AllAnswers)
                 {
                 // AB not yet supported.
                 Debug.Assert(false);
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
                 }
 
             // The audit filter must select an entry number. That number is also used as the cache
@@ -694,7 +694,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                 // AB not yet supported.
                 Debug.Assert(false);
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
                 }
 
             int auditNum = filter.Answer.GetInt();
@@ -706,7 +706,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             if (_cachedAuditDoc == null)
                 {
-                return ABStatus.Unavailable;
+                return ABStatus.NotHandled;
                 }
 
             switch (QuestionID)
@@ -756,7 +756,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     // Invalid question.
                     Debug.Assert(false);
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
                 }
 
             return ABStatus.OK;
@@ -816,7 +816,7 @@ namespace Ixrerio.Rpt.ProjAB
                     default:
                         // Invalid question.
                         Debug.Assert(false);
-                        return ABStatus.InvalidQuestion;
+                        return ABStatus.NotHandled;
                     }
                 }
             else
@@ -844,7 +844,7 @@ namespace Ixrerio.Rpt.ProjAB
                     default:
                         // Invalid question.
                         Debug.Assert(false);
-                        return ABStatus.InvalidQuestion;
+                        return ABStatus.NotHandled;
                     }
                 }
 

@@ -102,9 +102,9 @@ namespace Ixrerio.Rpt.ProjAB
                         if (GetProjImages(out proj_images) && proj_images != null && GetRoofOverheadImage(proj_images, _estData.Info.AerialImages, out doc) && doc != null)
                             return GetValueFromImage(doc);
                         else
-                            return ABStatus.InvalidQuestion;
+                            return ABStatus.NotHandled;
                 }
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
             }
             // simple (no detail or extra info needed)
             switch ((ABID)this.QuestionID)
@@ -232,10 +232,10 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
 
                 default:
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.Valid;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -245,9 +245,9 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromSketchDocs([NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.AnswerAllAnswer;
+                return ABStatus.WildcardNotSupported;
             if (!(filter.Answer.Answer is int))
-                return ABStatus.InvalidAnswerFormat;
+                return ABStatus.WildcardNotSupported;
 
             int docIdx = filter.Answer.GetInt();
 
@@ -268,9 +268,9 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = _estData.SketchDocument.UsingExistingProposed(docIdx);
                         break;
                     default:
-                        return ABStatus.InvalidQuestion;
+                        return ABStatus.NotHandled;
                 }
-                return ABStatus.Valid;
+                return ABStatus.OK;
             }
 
             switch ((ABID)next.Question.QuestionID)
@@ -288,7 +288,7 @@ namespace Ixrerio.Rpt.ProjAB
                     // could have two be two qualifiers for material within a sketch document (by matIdx) e.x. UsingMatCuts(Doc(N).FirstFlooringMat)
                     return GetValueFromSketchFlooringMaterial(next, docIdx, next.Answer.GetInt());
             }
-            return ABStatus.InvalidQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -305,14 +305,14 @@ namespace Ixrerio.Rpt.ProjAB
                 IStructure proposed = _estData.GetSketchProposedStructure(docIdx);
 
                 if (proposed != null)
-                    result = proposed.ID;
+                    result = (long)proposed.ID;
             }
             else if ((next.Answer.Answer is string) && (0 == String.Compare(next.Answer.GetString(), "E", true)))
             {
                 IStructure existing = _estData.GetSketchExistingStructure(docIdx);
 
                 if (existing != null)
-                    result = existing.ID;
+                    result = (long)existing.ID;
             }
             else
                 result = next.Answer.GetLong();
@@ -331,7 +331,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (next == null)
             {
                 // UsingSketches/SketchDocuments(Doc(a)).FlooringMatByIndex(n).Image
-                if ((ABID)this.QuestionID == ABID.Image)
+                if ((ABID)this.QuestionID == ABID.IMAGE)
                     return GetValueFromSketchImage(_estData.SketchDocument, filter, ABID.SketchFlooringMatByIndex, matIdx, -1, docIdx);
 
                 // simple (no detail or extra info needed)
@@ -359,9 +359,9 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = _estData.SketchDocument.GetFlooringMaterialSqYardsOrMeters(docIdx, matIdx);
                         break;
                     default:
-                        return ABStatus.InvalidQuestion;
+                        return ABStatus.NotHandled;
                 }
-                return ABStatus.Valid;
+                return ABStatus.OK;
             }
 
             switch ((ABID)next.Question.QuestionID)
@@ -374,14 +374,14 @@ namespace Ixrerio.Rpt.ProjAB
                     int pageIdx = next.Answer.GetInt();
                     return GetValueFromSketchImage(_estData.SketchDocument, next, ABID.SketchFlooringMatFloorPlan, matIdx, pageIdx, docIdx);
             }
-            return ABStatus.InvalidQuestion;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromSketchMaterialCuts([NotNull] ABPair filter, int docIdx, int matIdx)
         {
             ABPair next = filter.Next;
             if (next != null)
-                return ABStatus.Valid;
+                return ABStatus.OK;
 
             // The takeoff is refreshed before reading cut data. The cut index comes from this
             // filter's answer.
@@ -403,9 +403,9 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = answerStr;
                     break;
                 default:
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.Valid;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -415,35 +415,35 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromSketchStructure([NotNull] ABPair filter, int docIdx, long structID)
         {
             if (!_estData.SketchHasStructID(docIdx, structID))
-                return ABStatus.UnansweredValue;
+                return ABStatus.NoAnswer;
             ABPair next = filter.Next;
             if (next == null)
             {
                 switch ((ABID)filter.Question.QuestionID)
                 {
                     case ABID.SketchStructureTitle:
-                        IStructure structure = _estData.SketchDocument.GetStructureByID(docIdx, structID);
+                        IStructure structure = _estData.SketchDocument.GetStructureByID(docIdx, (SktID)structID);
                         if (structure != null)
                         {
                             string grpDesc = structure.Name;
                             // The structure name is translated for display rather than returned as
                             // stored.
                             _answer = Translator.GrpDescToDisplay(grpDesc);
-                            return ABStatus.Valid;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.UnansweredValue;
+                        return ABStatus.NoAnswer;
 
                     case ABID.IsRoof:
-                        IStructure skt_struct = _estData.SketchDocument.GetStructureByID(docIdx, structID);
+                        IStructure skt_struct = _estData.SketchDocument.GetStructureByID(docIdx, (SktID)structID);
                         if (skt_struct != null)
                         {
-                            _answer = skt_struct.StructureType == StructureTypeEnum.Roof;
-                            return ABStatus.Valid;
+                            _answer = skt_struct.StructureType == StructureType.Roof;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.UnansweredValue;
+                        return ABStatus.NoAnswer;
 
                     default:
-                        return ABStatus.InvalidQuestion;
+                        return ABStatus.NotHandled;
                 }
             }
             else if (next.Question.QuestionID == (int)ABID.SketchLevelInfo)
@@ -451,7 +451,7 @@ namespace Ixrerio.Rpt.ProjAB
                 long levelID = next.Answer.GetLong();
                 return GetValueFromSketchLevel(next, docIdx, structID, levelID);
             }
-            return ABStatus.InvalidQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -462,7 +462,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromSketchLevel([NotNull] ABPair filter, int docIdx, long structID, long levelID)
         {
             if (!_estData.SketchHasLevelID(docIdx, structID, levelID))
-                return ABStatus.UnansweredValue;
+                return ABStatus.NoAnswer;
             ABPair next = filter.Next;
             if (next == null)
             {
@@ -498,7 +498,7 @@ namespace Ixrerio.Rpt.ProjAB
                         }
                         break;
 
-                    case ABID.Image:
+                    case ABID.IMAGE:
                         return GetValueFromSketchImage(_estData.SketchDocument, filter, ABID.SketchLevelInfo, levelID, -1, docIdx);
 
                     case ABID.SketchLevelRoofAreaTotal:
@@ -546,9 +546,9 @@ namespace Ixrerio.Rpt.ProjAB
                         break;
 
                     default:
-                        return ABStatus.InvalidQuestion;
+                        return ABStatus.NotHandled;
                 }
-                return ABStatus.Valid;
+                return ABStatus.OK;
             }
             // else
             switch ((ABID)next.Question.QuestionID)
@@ -582,21 +582,21 @@ namespace Ixrerio.Rpt.ProjAB
             // A wall index at or past the level's wall count is unanswered. Walls are only
             // available as images.
             if (level == null || wallID >= level.GetWallCount())
-                return ABStatus.UnansweredValue;
+                return ABStatus.NoAnswer;
 
             switch ((ABID)this.QuestionID)
             {
-                case ABID.Image:
+                case ABID.IMAGE:
                     return GetValueFromSketchImage(level, filter, ABID.SketchWallInfo, wallID, -1, docIdx);
             }
-            return ABStatus.InvalidQuestion;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromSketchRoofFace([NotNull] ABPair filter, int docIdx, long structID, long levelID)
         {
             ABPair next = filter.Next;
             if (next != null)
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
 
             // The face index is the filter's answer. It is checked against the refreshed face list
             // of this level.
@@ -606,13 +606,13 @@ namespace Ixrerio.Rpt.ProjAB
             UpdateLevelRoofInfoIfNeeded(sketchLevel, docIdx, structID);
 
             if (sketchLevel == null || faceIndex >= _cachedSktLevelRoofInfo.Faces.Count)
-                return ABStatus.UnansweredValue;
+                return ABStatus.NoAnswer;
 
             RoofAnnotationFaceInfo faceInfo;
             // Lookup failure is reported as unanswered as well, covering indices the count check
             // does not catch.
-            if (!_cachedSktLevelRoofInfo.Faces.GetByIndex(faceIndex, out faceInfo))
-                return ABStatus.UnansweredValue;
+            if ((faceInfo = _cachedSktLevelRoofInfo.Faces.Values.ElementAtOrDefault(faceIndex)) == null)
+                return ABStatus.NoAnswer;
 
             switch ((ABID)this.QuestionID)
             {
@@ -629,10 +629,10 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = faceInfo.Slope;
                     break;
                 default:
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.Valid;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromSketchView([NotNull] ABPair filter, int docIdx)
@@ -640,19 +640,19 @@ namespace Ixrerio.Rpt.ProjAB
             string viewName = filter.Answer.GetString();
             // A missing view name reports HasFilter instead of an answer.
             if (string.IsNullOrEmpty(viewName))
-                return ABStatus.HasFilter;
+                return ABStatus.IncompleteFilter;
 
             switch ((ABID)this.QuestionID)
             {
                 case ABID.SketchViewName:
                     _answer = viewName;
                     break;
-                case ABID.Image:
+                case ABID.IMAGE:
                     return GetValueFromSketchImage(_estData.SketchDocument, filter, ABID.SketchViewByName, _estData.GetSketchViewByName(docIdx, viewName), -1, docIdx);
                 default:
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.Valid;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromSketchRoofRpt([NotNull] ABPair filter, int docIdx, long levelID)
@@ -663,7 +663,7 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair next = filter.Next;
 
             if (next == null)
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
 
             switch ((ABID)next.Question.QuestionID)
             {
@@ -673,7 +673,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.SketchRoofFaceCount:
                     return GetValueFromSketchImage(_estData.SketchDocument, next, ABID.SketchRoofFaceCount, levelID, pageIdx, docIdx);
             }
-            return ABStatus.InvalidQuestion;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -684,7 +684,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             ABPair next = filter.Next;
             if (next != null)
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
 
             Double result = 0;
             switch ((ABID)this.QuestionID)
@@ -708,11 +708,11 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
 
                 default:
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
             }
 
             _answer = result;
-            return ABStatus.Valid;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -723,7 +723,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             ABPair next = filter.Next;
             if (next != null)
-                return ABStatus.InvalidQuestion;
+                return ABStatus.NotHandled;
 
             Double result = 0;
             switch ((ABID)this.QuestionID)
@@ -745,11 +745,11 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
 
                 default:
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
             }
 
             _answer = result;
-            return ABStatus.Valid;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -766,13 +766,13 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)p.Question.QuestionID)
                 {
-                    case ABID.SketchPrintWidth:
+                    case ABID.SKETCH_PRINT_WIDTH:
                         sketchPrintWidth = p.Answer.GetInt();
                         break;
-                    case ABID.SketchPrintHeight:
+                    case ABID.SKETCH_PRINT_HEIGHT:
                         sketchPrintHeight = p.Answer.GetInt();
                         break;
-                    case ABID.SketchPrintFlags:
+                    case ABID.SKETCH_PRINT_FLAGS:
                         uint printFlags;
                         // Flags arrive as text. An unparsable value keeps the previous flags
                         // instead of failing the request.
@@ -790,7 +790,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromSketchImage(IDocumentObject docObj, [NotNull] ABPair filter, ABID imageType, long itemID, int pageIdx, int docIdx)
         {
             if (docObj == null)
-                return ABStatus.UnansweredValue;
+                return ABStatus.NoAnswer;
 
             // these are filled out from filter
             int sketchPrintWidth;
@@ -800,7 +800,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)this.QuestionID)
             {
-                case ABID.Image:
+                case ABID.IMAGE:
                     // Only wall images carry a structure ID, taken from the earlier
                     // structure-qualifier step. All other image types send -1.
                     long structID = imageType == ABID.SketchWallInfo ? _sketchStructureID : -1;
@@ -815,10 +815,10 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
 
                 default:
-                    return ABStatus.InvalidQuestion;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.Valid;
+            return ABStatus.OK;
         }
     }
 }

@@ -9,7 +9,6 @@ using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.ProjAccum;
-using Ixrerio.Contact;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
@@ -60,14 +59,14 @@ namespace Ixrerio.Rpt.ProjAB {
                 return;
             // An imageType that matches none of these cases draws nothing and raises no error.
             switch ((ABID)imageType) {
-                case ABID.ABID_SKETCH_VIEW:
-                    ((IDocument)sketchPage).GetViewPrintPDF(docIdx, rect, itemID, sketchFlags, dc, dcu);
+                case ABID.SKETCH_VIEW:
+                    ((IDocument)sketchPage).GetViewPrintPDF(docIdx, rect, (SktID)itemID, sketchFlags, dc, dcu);
                     break;
-                case ABID.ABID_SKETCH_LEVEL:
-                    ((IDocument)sketchPage).GetLevelPrintPDF(docIdx, rect, itemID, sketchFlags, true, dc,
+                case ABID.SKETCH_LEVEL:
+                    ((IDocument)sketchPage).GetLevelPrintPDF(docIdx, rect, (SktID)itemID, sketchFlags, true, dc,
                         dcu);
                     break;
-                case ABID.ABID_SKETCH_WALL:
+                case ABID.SKETCH_WALL:
                     // Wall images depend on takeoff data, so the takeoff is refreshed before the
                     // wall is drawn.
                     UpdateTakeoffIfNeeded();
@@ -87,11 +86,11 @@ namespace Ixrerio.Rpt.ProjAB {
                     break;
                 case ABID.ABID_SKETCH_ROOF:
                     /// Per case 153999, need to limit print of roof report to 2 feet per segment for all report instances
-                    ((IDocument)sketchPage).GetRoofReportPDF(docIdx, rect, 2, (long)itemID, pageIdx, false, true, dc, dcu);
+                    ((IDocument)sketchPage).GetRoofReportPDF(docIdx, rect, 2, (SktID)itemID, null, pageIdx, false, true, false, dc, dcu);
                     break;
                 case ABID.ABID_SKETCH_FRAMING:
                     /// Per case 153999, need to limit print of roof report to 2 feet per segment for all report instances
-                    ((IDocument)sketchPage).GetRoofReportPDF(docIdx, rect, 2, (long)itemID, pageIdx, true, false, dc, dcu);
+                    ((IDocument)sketchPage).GetRoofReportPDF(docIdx, rect, 2, (SktID)itemID, null, pageIdx, true, false, false, dc, dcu);
                     break;
                 case ABID.ABID_SKETCH_GROUPING:
                     ((IDocument)sketchPage).GetSketchGroupingPDF(rect, docIdx, pageIdx, sketchFlags, dc,
@@ -122,7 +121,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 case SubroomTypeEnum.Box:
                     return DimImages.BoxDimControl;
 
-                case SubroomTypeEnum.Intersecting:
+                case SubroomTypeEnum.IntersectingCubes:
                     return DimImages.IsectCuDimControl;
 
                 case SubroomTypeEnum.NoDormer:
@@ -143,7 +142,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 case SubroomTypeEnum.Gabled:
                     return DimImages.HiRoBoDimControl;
 
-                case SubroomTypeEnum.Peak:
+                case SubroomTypeEnum.Peaked:
                     return DimImages.PeakDimControl;
 
                 case SubroomTypeEnum.LSlopedCeiling:
@@ -152,7 +151,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 case SubroomTypeEnum.Stairway:
                     return DimImages.StairwayDimControl;
 
-                case SubroomTypeEnum.Trapezoidal:
+                case SubroomTypeEnum.Trapezoid:
                     return DimImages.TrapDimControl;
 
                 case SubroomTypeEnum.Tray:
@@ -176,7 +175,7 @@ namespace Ixrerio.Rpt.ProjAB {
         private ABStatus GetValueFromSketchTakeOff([NotNull] ABPair filter, TakeOff takeOffType) {
             ABPair nextFilter = filter.Next;
             if (nextFilter == null)
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
             if ((ABID)nextFilter.Question.QuestionID == ABID.ABID_Q_TEMPLATE_CATEGORY_LIST) {
                 // When the category filter is set to all answers, "*" is passed so every division
                 // is taken.
@@ -184,13 +183,13 @@ namespace Ixrerio.Rpt.ProjAB {
                     ? GetValueFromTakeoffComponent(nextFilter, takeOffType, nextFilter.Answer.GetString()) 
                     : GetValueFromTakeoffComponent(nextFilter, takeOffType, "*");
             }
-            return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromTakeoffComponent([NotNull] ABPair filter, TakeOff type, string div) {
             // Only "*", "E", "M" and "L" are accepted; any other division string is unsupported.
             if (div != "*" && div != "E" && div != "M" && div != "L")
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
 
             // continue with the filter
             ABPair nextFilter = filter.Next;
@@ -201,13 +200,13 @@ namespace Ixrerio.Rpt.ProjAB {
                 // takeoff components for this type and division could be produced.
                 if (QuestionID == ABID.ABID_Q_RPT_BOM_COUNT && CheckTakeoffCompGeneration(type, div)) {
                     _answer = _takeoff.Components.Count;
-                    return ABStatus.ERR_SUCCESS;
+                    return ABStatus.OK;
                 }
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
             }
 
             if ((ABID)nextFilter.Question.QuestionID != ABID.ABID_Q_RPT_BOM_CMP_LIST)
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
 
             // The index is not range-checked here; an index beyond Components.Count throws from
             // the list indexer.
@@ -217,15 +216,15 @@ namespace Ixrerio.Rpt.ProjAB {
             switch (QuestionID) {
                 case ABID.ABID_Q_RPT_BOM_CMP_ITEM:
                     _answer = component._desc;
-                    return ABStatus.ERR_SUCCESS;
+                    return ABStatus.OK;
                 case ABID.ABID_Q_RPT_BOM_CMP_QTY:
                     _answer = component._qty;
-                    return ABStatus.ERR_SUCCESS;
+                    return ABStatus.OK;
                 case ABID.ABID_Q_RPT_BOM_CMP_UNIT:
                     _answer = component._unit;
-                    return ABStatus.ERR_SUCCESS;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -236,7 +235,7 @@ namespace Ixrerio.Rpt.ProjAB {
         private ABStatus GetValueFromPrintSettings([NotNull] ABPair filter) {
             ABPair nextFilter = filter.Next;
             if (nextFilter != null) {
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
             }
 
             switch (QuestionID) {
@@ -287,9 +286,9 @@ namespace Ixrerio.Rpt.ProjAB {
                         : string.Empty;
                     break;
                 default:
-                    return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.ERR_SUCCESS;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromVariation([NotNull] ABPair filter) {
@@ -300,45 +299,45 @@ namespace Ixrerio.Rpt.ProjAB {
                 switch (QuestionID) {
                     case ABID.ABID_Q_RPT_VA_BSC_TOTAL_PRICE_LIST:
                         _answer = _variationAmounts.PriceListSubtotal;
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_BSC_DIFF_COUNT:
                         _answer = _variationAmounts.NumberOfBSCDifferences;
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_PRICE_LIST_DIFF_TOTAL:
                         // Positive when the report subtotal exceeds the price list subtotal, e.g.
                         // 1200 - 1000 gives 200.
                         _answer = _projAmounts.ReportTots.SubtotalTotal - _variationAmounts.PriceListSubtotal;
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_ESTIMATE_SUBTOTAL:
                         _answer = _variationAmounts.EstimateSubtotal;
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_VARIATION_COUNT_TOTAL:
                         // These total questions are answered from the Replacement variation type.
                         _answer = _variationAmounts.GetNumberOfVariations(VariationTypeEnum.Replacement);
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_VARIATION_COUNT_ADD:
                         _answer = _variationAmounts.GetNumberOfVariations(VariationTypeEnum.Addition);
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_VARIATION_COUNT_MIL:
                         _answer = _variationAmounts.GetNumberOfVariations(VariationTypeEnum.MandatoryInterior);
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_VARIATION_COUNT_REM:
                         _answer = _variationAmounts.GetNumberOfVariations(VariationTypeEnum.Removal);
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_AMOUNT_TOTAL:
                         _answer = _variationAmounts.GetVariationTotal(VariationTypeEnum.Replacement);
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_AMOUNT_ADD:
                         _answer = _variationAmounts.GetVariationTotal(VariationTypeEnum.Addition);
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_AMOUNT_MIL:
                         _answer = _variationAmounts.GetVariationTotal(VariationTypeEnum.MandatoryInterior);
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_AMOUNT_REM:
                         _answer = _variationAmounts.GetVariationTotal(VariationTypeEnum.Removal);
-                        return ABStatus.ERR_SUCCESS;
+                        return ABStatus.OK;
                     default:
-                        return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                        return ABStatus.NotHandled;
                 }
             }
             // handle subquestion lists
@@ -352,14 +351,14 @@ namespace Ixrerio.Rpt.ProjAB {
                 case ABID.ABID_Q_VARIATION_LABOR_MIN_LIST:
                     return GetValueFromVariationLaborMinimum(nextFilter);
                 default:
-                    return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                    return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromVariationItem([NotNull] ABPair filter) {
             // make sure that the filter has a value;
             if (filter.Answer.AllAnswers)
-                return ABStatus.ERR_ANSWER_REQUIRED_BUT_NOT_PROVIDED;
+                return ABStatus.WildcardNotSupported;
             int i = filter.Answer.GetInt();
 
             VariationUsageItem usageItem = null;
@@ -368,7 +367,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 usageItem = _variationAmounts.Items[i];
 
             if (usageItem == null)
-                return ABStatus.ERR_ANSWER_NOT_IN_LIST;
+                return ABStatus.InvalidAnswer;
 
             // continue with the filter
             ABPair nextFilter = filter.Next;
@@ -385,7 +384,7 @@ namespace Ixrerio.Rpt.ProjAB {
                     case ABID.ABID_Q_RPT_VA_CLASI_NOTES:
                         return GetValueFromVariationItemNote(nextFilter, usageItem);
                     default:
-                        return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                        return ABStatus.NotHandled;
                 }
             }
             switch (QuestionID) {
@@ -464,9 +463,9 @@ namespace Ixrerio.Rpt.ProjAB {
                     _answer = usageItem.Is2ndPartOfRemoveAndReplace;
                     break;
                 default:
-                    return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.ERR_SUCCESS;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -477,7 +476,7 @@ namespace Ixrerio.Rpt.ProjAB {
             // continue with the filter
             ABPair nextFilter = filter.Next;
             if (nextFilter != null) {
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
             }
 
             switch (QuestionID) {
@@ -515,9 +514,9 @@ namespace Ixrerio.Rpt.ProjAB {
                     _answer = unitPriceInfo.HomeOwnerAdjustments;
                     break;
                 default:
-                    return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.ERR_SUCCESS;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -528,7 +527,7 @@ namespace Ixrerio.Rpt.ProjAB {
             // continue with the filter
             ABPair nextFilter = filter.Next;
             if (nextFilter != null) {
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
             }
 
             VariationUnitPriceInfo variation = usageItem.UnitPriceInfo;
@@ -564,26 +563,26 @@ namespace Ixrerio.Rpt.ProjAB {
                     _answer = variation.MarketConditions - priceList.MarketConditions;
                     break;
                 default:
-                    return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.ERR_SUCCESS;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromVariationItemNote([NotNull] ABPair filter, [NotNull] VariationUsageItem usageItem) {
             // continue with the filter
             ABPair nextFilter = filter.Next;
             if (nextFilter != null) {
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
             }
 
             if (QuestionID != ABID.ABID_Q_RPT_VA_CLASI_NOTES_LIST) {
-                return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                return ABStatus.NotHandled;
             }
 
             // The answer must already be a boxed int; other answer types are rejected before
             // GetInt is called.
             if (!(filter.Answer.Answer is int))
-                return ABStatus.ERR_ANSWER_IS_INVALID;
+                return ABStatus.InvalidAnswer;
 
             int i = filter.Answer.GetInt();
 
@@ -593,10 +592,10 @@ namespace Ixrerio.Rpt.ProjAB {
                 string text = usageItem.Notes[i];
                 if (text != null) {
                     _answer = text;
-                    return ABStatus.ERR_SUCCESS;
+                    return ABStatus.OK;
                 }
             }
-            return ABStatus.ERR_ANSWER_NOT_IN_LIST;
+            return ABStatus.InvalidAnswer;
         }
 
         private ABStatus GetValueFromVariationBSC([NotNull] ABPair filter) {
@@ -612,7 +611,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 bscItem = _variationAmounts.BaseServiceCharges[i];
 
             if (bscItem == null)
-                return ABStatus.ERR_ANSWER_NOT_IN_LIST;
+                return ABStatus.InvalidAnswer;
 
             switch (QuestionID) {
                 case ABID.ABID_Q_RPT_VA_BSC_CODE:
@@ -657,9 +656,9 @@ namespace Ixrerio.Rpt.ProjAB {
                     _answer = bscItem.PriceListQuantity;
                     break;
                 default:
-                    return ABStatus.ERR_QUESTION_NOT_SUPPORTED;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.ERR_SUCCESS;
+            return ABStatus.OK;
         }
     }
 }

@@ -13,6 +13,7 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Rpt.ContactAB;
 using Ixrerio.Busi.EDPL;
+using Ixrerio.Data.Contact;
 using VariationTypeEnum = Ixrerio.Data.VariationTypeEnum;
 #pragma warning disable 122
 
@@ -34,7 +35,7 @@ namespace Ixrerio.Rpt.ProjAB
             VariationTypeEnum? type;
             switch (family)
             {
-                case ABID.All:
+                case ABID.ALL:
                     type = null;
                     break;
                 case ABID.Add:
@@ -50,29 +51,29 @@ namespace Ixrerio.Rpt.ProjAB
                     type = VariationTypeEnum.UpgradeHighCategory;
                     break;
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
 
             switch (QuestionID)
             {
                 case ABID.VariationTotal_Count:
                     _answer = _variationAmounts.GetNumberOfVariations(type);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 case ABID.VariationTotal_LabMinCount:
                     _answer = _variationAmounts.GetNumberOfLaborMinimumVariations(type);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 case ABID.VariationTotal_RawAmount:
                     _answer = _variationAmounts.GetRawVariationTotal(type);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 case ABID.VariationTotal_UpgradedItemAmount:
                     _answer = _variationAmounts.GetUpgradedItemVariationTotal(type);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 case ABID.VariationTotal_VariationAmount:
                     _answer = _variationAmounts.GetVariationTotal(type);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 default:
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -89,7 +90,7 @@ namespace Ixrerio.Rpt.ProjAB
             // Missing.
             if (index >= _variationAmounts.LaborMinimums.Count
                 || !_variationAmounts.LaborMinimums.GetByIndex(index, out variationLaborMin))
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             var next = filter.Next;
             if (next == null)
@@ -98,29 +99,29 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.VariationLabMin_Code:
                         _answer = variationLaborMin.Code;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     case ABID.VariationLabMin_ChangeTypeID:
                         _answer = (int)variationLaborMin.VariationType;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     case ABID.VariationLabMin_VariationAmount:
                         _answer = variationLaborMin.GetVariationAmount();
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     case ABID.VariationLabMin_ExistsInPriceList:
                         _answer = variationLaborMin.ExistsInPriceList;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     case ABID.VariationLabMin_SameAsPriceList:
                         _answer = variationLaborMin.SameAsPriceList();
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     case ABID.VariationLabMin_SameDescAsPriceList:
                         _answer = variationLaborMin.SameDescriptionAsPriceList();
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     default:
-                        return ABStatus.NotImplemented;
+                        return ABStatus.NotHandled;
                 }
             }
             // Only a single LabMin_Info child is supported below a labor minimum.
             if (next.Question.QuestionID != (int)ABID.VariationLabMin_Info)
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
 
             return GetValueFromVariationLabMinInfo(next, variationLaborMin);
         }
@@ -130,14 +131,14 @@ namespace Ixrerio.Rpt.ProjAB
             [NotNull] VariationLaborMin varLaborMin)
         {
             if (filter.Next != null)
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
 
             var infoType = (ABID)filter.AnswerID;
             // Base reads the estimate's own values. PriceList reads the price-list values used for
             // comparison.
             if (infoType != ABID.VariationLabMinInfo_Base
                 && infoType != ABID.VariationLabMinInfo_PriceList)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
             bool priceListLabMinInfo = infoType == ABID.VariationLabMinInfo_PriceList;
 
@@ -145,15 +146,15 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.VariationLabMin_Desc:
                     _answer = priceListLabMinInfo? varLaborMin.PriceListDescription : varLaborMin.Description;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 case ABID.VariationLabMin_BaseAmount:
                     _answer = priceListLabMinInfo ? varLaborMin.PriceListBaseAmount : varLaborMin.BaseAmount;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 case ABID.VariationLabMin_AdjustedAmount:
                     _answer = priceListLabMinInfo ? varLaborMin.GetPriceListAdjustedAmount() : varLaborMin.AdjustedAmount;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -161,13 +162,13 @@ namespace Ixrerio.Rpt.ProjAB
             [NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.Unexpected;
+                return ABStatus.WildcardNotSupported;
             if (filter.Question.QuestionID != (int)ABID.PCA)
-                return ABStatus.NotImplemented;
+                return ABStatus.WildcardNotSupported;
 
             var next = filter.Next;
             if (next != null)
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
 
             // The answer is expected as "itemID,reconID". A missing comma or a leading comma gives
             // Missing. Non-numeric parts throw from Convert.ToInt32 rather than returning a
@@ -175,7 +176,7 @@ namespace Ixrerio.Rpt.ProjAB
             var field = filter.Answer.GetString();
             var commaIndex = field.IndexOf(',');
             if (commaIndex < 1)
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             var itemID = Convert.ToInt32(field.Substring(0, commaIndex));
             var reconID = Convert.ToInt32(field.Substring(commaIndex + 1));
@@ -183,26 +184,26 @@ namespace Ixrerio.Rpt.ProjAB
             SumItemDoc sumItem;
             if (!LaborMinimumVirtualizor.Get(itemID, out sumItem)
                 || sumItem == null)
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             PCAReconDoc recon;
             if ((recon = sumItem.PCARecons[reconID]) == null)
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             switch (QuestionID)
             {
                 case ABID.PCA_Desc:
                     string pcaDescAnswer = Translator.ItemDescToDisplay(sumItem.Cat, sumItem.Sel, sumItem.Desc);
                     _answer = pcaDescAnswer;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.PCA_ReconValue:
                     _answer = recon.RCV;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.PCA_ACV:
                     _answer = recon.RCV - recon.Deprec;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.PCA_Depre:
                     {
@@ -213,7 +214,7 @@ namespace Ixrerio.Rpt.ProjAB
                         if (!recon.Recoverable)
                             stringDepreciation = "<" + stringDepreciation + ">";
                         _answer = stringDepreciation;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     }
 
                 case ABID.PCA_Recoverable:
@@ -228,7 +229,7 @@ namespace Ixrerio.Rpt.ProjAB
                         if (recon.Note.Length > 0)
                         {
                             _answer = recoverableDep;
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         }
                         double incurred = recon.Incurred;
                         double allowed = recon.Allowed;
@@ -265,21 +266,21 @@ namespace Ixrerio.Rpt.ProjAB
                         // amount to PCA_DepreAmount. Keep this mapping in step with the report
                         // templates that ask these questions.
                         _answer = QuestionID == ABID.PCA_DepreAmount? recoverableDep : nonrecoverableDep;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     }
 
                 case ABID.PCA_IncurredAmt:
                     // When a note is present it replaces the incurred amount, which the
                     // depreciation cases above also rely on.
                     _answer = recon.Note.Length == 0? recon.Incurred.ToString("N") : recon.Note;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.PCARRAmt:
                     _answer = recon.Allowed;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.NotImplemented;
+            return ABStatus.NotHandled;
         }
 
         #endregion
@@ -289,57 +290,57 @@ namespace Ixrerio.Rpt.ProjAB
             [NotNull] ABPair filter)
         {
             ABStatus retval = TopLevelFilterCheck(filter);
-            if (retval != ABStatus.Ok)
+            if (retval != ABStatus.OK)
                 return retval;
 
             var next = filter.Next;
             switch ((ABID)filter.AnswerID)
             {                
-                case ABID.Estimate:
+                case ABID.ESTIMATE:
                     return GetNextValueFromEstimate(filter);
-                case ABID.Grouping:
-                    return GetNextValueFromGrouping(filter);
-                case ABID.Activity:
+                case ABID.GROUPING:
+                    return GetNextValueFromGrouping(filter, null, null);
+                case ABID.ACTIVITY:
                     return GetNextValueFromActivity(filter);
-                case ABID.Category:
+                case ABID.CATEGORY:
                     return GetNextValueFromCategory(filter);
-                case ABID.Tag:
+                case ABID.TAG:
                     return GetNextValueFromTag(filter);
-                case ABID.Phase:
+                case ABID.PHASE:
                     return GetNextValueFromPhase(filter);
-                case ABID.Item:
+                case ABID.ITEM:
                     return GetNextValueFromItem(filter);
-                case ABID.ItemImage:
+                case ABID.ITEM_IMAGE:
                     return GetNextValueFromItemImage(filter);
-                case ABID.Image:
+                case ABID.IMAGE:
                     return GetNextValueFromImage(filter);
-                case ABID.ItemNote:
+                case ABID.ITEM_NOTE:
                     return GetNextValueFromItemNote(filter);
                 case ABID.SumItem:
-                    return GetNextValueFromSummaryItem(filter);
+                    return GetNextValueFromSummaryItem(filter, null, null);
                 case ABID.Stat:
                     return GetNextValueFromStats(filter);
-                case ABID.Audit:
+                case ABID.AUDIT:
                     return GetNextValueFromAudit();
-                case ABID.Component:
+                case ABID.COMPONENT:
                     return GetNextValueFromComponent(filter);
-                case ABID.VariationItem:
+                case ABID.VARIATION_ITEM:
                     return GetNextValueFromVariationItem(filter);
-                case ABID.Sketch:
+                case ABID.SKETCH:
                     return GetNextValueFromSketch(filter);
-                case ABID.Claim:
+                case ABID.CLAIM:
                     return ClaimAB.GetNextValueFromClaimInfo(filter, _question, _abEnum, out _answer);
                 case ABID.PCA:
                     return GetNextValueFromPCA(filter);
-                case ABID.PaymentTracker:
+                case ABID.PAYMENT_TRACKER:
                     return GetNextValueFromPaymentTracker(filter, _estData.PaymentTracker);
-                case ABID.CorrosionMitigation:
+                case ABID.CORROSION_MITIGATION:
                     return GetNextValueFromCorrosionMitigation(filter);
-                case ABID.VendorInvoice:
+                case ABID.VENDOR_INVOICE:
                     return GetNextValueFromVendorInvoice(filter);
                 case ABID.PermitsFees:
                     return GetNextValueFromPermitsAndFees(filter);
-                case ABID.CustomItems:
+                case ABID.CUSTOM_ITEMS:
                     return GetNextValueFromCustomItems(next);
                 case ABID.ReportQualityReview:
                 case ABID.QualityReviewMisc:
@@ -356,20 +357,20 @@ namespace Ixrerio.Rpt.ProjAB
                     // pair. For the header and misc IDs, it is given this pair itself.
                     ABPair qrFilter = filter.AnswerID == (int) ABID.ReportQualityReview? next : filter;
                     ABStatus returnStatus = QualityReviewAnswerBase.GetNextValue(qrFilter,
-                        _question, _abEnum, ref _answer);
+                        _question, _abEnum, out _answer);
                     // The item counter is stepped back after a successful answer, so the
                     // quality-review answerer's own enumeration lines up with the caller's advance
                     // of ItemNum.
-                    if (returnStatus == ABStatus.Ok)
+                    if (returnStatus == ABStatus.OK)
                         _abEnum.ItemNum--;
                     return returnStatus;
                 }
                 case ABID.DiscountItems:
                     return GetNextValueFromDiscountedItems(filter);
-                case ABID.ItemsByAge:
+                case ABID.ITEMS_BY_AGE:
                     return GetNextValueFromItemsByAge(filter);
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -383,9 +384,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.SalesTax:
+                    case ABID.SALES_TAX:
                         return GetNextValueFromSalesTax(next);
-                    case ABID.Coverage:
+                    case ABID.COVERAGE:
                         return GetNextValueFromCoverage(next);
                     case ABID.SumComponent_SalesTaxWithOPOnTax:
                         return GetNextValueFromSalesTaxWithOrWithoutOPOnTax(true);
@@ -396,32 +397,32 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.SumComponent_SalesTaxWithoutOPOnTax:
                         return GetNextValueFromSalesTaxWithOrWithoutOPOnTax(false);
                     default:
-                        return ABStatus.NotImplemented;
+                        return ABStatus.NotHandled;
                 }
             }
             switch ((ABID) next.Question.QuestionID)
             {
-                case ABID.Client:
+                case ABID.CLIENT:
                     return GetNextValueFromClient(next);
-                case ABID.ClaimRep:
+                case ABID.CLAIM_REP:
                     return GetNextValueFromClaimRep(next);
-                case ABID.Estimator:
+                case ABID.ESTIMATOR:
                     return GetNextValueFromEstimator(next);
-                case ABID.SalesRep:
+                case ABID.SALES_REP:
                     return GetNextValueFromSalesRep(next);
-                case ABID.Reference:
+                case ABID.REFERENCE:
                     return GetNextValueFromReference(next);
-                case ABID.Contractor:
+                case ABID.CONTRACTOR:
                     return GetNextValueFromContractor(next);
-                case ABID.PropertyContact:
+                case ABID.PROPERTY_CONTACT:
                     return GetNextValueFromPropertyContact(next);
                 case ABID.Estimate_ReportTotals:
                     return GetNextValueFromReportTotals(next);
-                case ABID.Coverage:
+                case ABID.COVERAGE:
                     return GetNextValueFromCoverage(next);
-                case ABID.SalesTax:
+                case ABID.SALES_TAX:
                     return GetNextValueFromSalesTax(next);
-                case ABID.UnderwritingChecklist:
+                case ABID.UNDERWRITING_CHECKLIST:
                     return GetNextValueFromUnderwritingChecklist(next.Next);
                 case ABID.Est_XpertVar:
                     var xpertVarFilter = next.Next;
@@ -430,11 +431,11 @@ namespace Ixrerio.Rpt.ProjAB
                     var pair = new ABPair(_question, new ABAnswer(0));
                     if (!_estData.Info.XpertVars.GetIndexedAnswer(
                         xpertVarFilter, _abEnum.ItemNum, pair))
-                        return ABStatus.Missing;
+                        return ABStatus.NotFound;
                     _answer = pair.Answer.Answer;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -445,14 +446,14 @@ namespace Ixrerio.Rpt.ProjAB
             // Missing.
             if (!_estData.Get(cmpID, out component)
                 || component.Div != "L")
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             var burden = component.BurdenTaxes[_abEnum.ItemNum];
             if (burden == null)
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             _answer = burden.Type;
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromSalesTax([CanBeNull] ABPair filter)
@@ -464,29 +465,29 @@ namespace Ixrerio.Rpt.ProjAB
                 // the tax itself.
                 salesTax = _estData.SalesTaxes[_abEnum.ItemNum];
                 if (salesTax == null)
-                    return ABStatus.Missing;
+                    return ABStatus.NotFound;
 
                 _answer = _abEnum.ItemNum;
-                return ABStatus.Ok;
+                return ABStatus.OK;
             }
 
             if (filter.Next != null
                 || QuestionID != ABID.SalesTaxExceptionAmount)
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
 
             int taxID = filter.Answer.GetInt();
             salesTax = _estData.SalesTaxes[taxID];
             if (salesTax == null)
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             // The exceptions of the chosen tax are enumerated, and the exception's position is
             // answered.
             ExceptionDoc exception = salesTax.Exceptions[_abEnum.ItemNum];
             if (exception == null)
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             _answer = _abEnum.ItemNum;
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromSalesTaxWithOrWithoutOPOnTax(bool withOPOnTax)
@@ -508,7 +509,7 @@ namespace Ixrerio.Rpt.ProjAB
                         if (filteredItemCount == _abEnum.ItemNum)
                         {
                             _answer = currentTaxItem;
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         }
                         filteredItemCount++;
                     }
@@ -516,7 +517,7 @@ namespace Ixrerio.Rpt.ProjAB
                 } while (salesTaxes.GetNext(ref salesTax));
             }
 
-            return ABStatus.Missing;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromSFPO()
@@ -525,10 +526,10 @@ namespace Ixrerio.Rpt.ProjAB
             if (purchaseOrderComponent != null)
             {
                 _answer = _estData.SFPurchaseOrder.Components[_abEnum.ItemNum].ID;
-                return ABStatus.Ok;
+                return ABStatus.OK;
             }
 
-            return ABStatus.Missing;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromCoverage(
@@ -544,25 +545,25 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)next.Question.QuestionID)
                 {
-                    case ABID.Grouping:
-                        return GetNextValueFromGrouping(filter, GetOfficialCoverageID(filter.Answer.GetInt()));
-                    case ABID.Sublimit:
+                    case ABID.GROUPING:
+                        return GetNextValueFromGrouping(filter, GetOfficialCoverageID(filter.Answer.GetInt()), null);
+                    case ABID.SUBLIMIT:
                         return GetNextValueFromSublimit(next, GetOfficialCoverageID(filter.Answer.GetInt()));
                     default:
-                        return ABStatus.NotImplemented;
+                        return ABStatus.NotHandled;
                 }
             }
 
             switch (QuestionID)
             {
-                case ABID.Grouping:
+                case ABID.GROUPING:
                 {
-                    return GetNextValueFromGrouping(filter, GetOfficialCoverageID(filter.Answer.GetInt()));
+                    return GetNextValueFromGrouping(filter, GetOfficialCoverageID(filter.Answer.GetInt()), null);
                 }
-                case ABID.SalesTax:
+                case ABID.SALES_TAX:
                     return GetNextValueFromSalesTax(null);
 
-                case ABID.Sublimit:
+                case ABID.SUBLIMIT:
                     return GetNextSublimit(filter);
 
                 case ABID.Coverage_SalesTaxWithOPOnTax:
@@ -575,7 +576,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.Coverage_Additional:
                     return GetNextValueFromAdditionalCov(filter);
                 default:
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -588,7 +589,7 @@ namespace Ixrerio.Rpt.ProjAB
             coverages.GetByID(oCovID, out coverage);
 
             if (coverage == null)
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             int itemNum = _abEnum.ItemNum;
             SOLItemDoc statementOfLoss = coverage.SOLData[itemNum];
@@ -598,9 +599,9 @@ namespace Ixrerio.Rpt.ProjAB
                 // The item number is stored as LastAnswer for consistency with the other coverage
                 // enumerations. Unlike sublimits, lookup here stays positional.
                 _abEnum.LastAnswer = itemNum;
-                return ABStatus.Ok;
+                return ABStatus.OK;
             }
-            return ABStatus.Missing;
+            return ABStatus.NotFound;
         }
 
 
@@ -610,12 +611,12 @@ namespace Ixrerio.Rpt.ProjAB
             var next = filter.Next;
             if (next != null)
             {
-                if (next.Question.QuestionID != (int)ABID.Grouping)
-                    return ABStatus.NotImplemented;
+                if (next.Question.QuestionID != (int)ABID.GROUPING)
+                    return ABStatus.NotHandled;
                 return GetNextValueFromGrouping(filter, covID, slimitID);
             }
-            if (QuestionID != ABID.Grouping)
-                return ABStatus.NotImplemented;
+            if (QuestionID != ABID.GROUPING)
+                return ABStatus.NotHandled;
 
             return GetNextValueFromGrouping(filter, covID, slimitID);
         }
@@ -625,19 +626,19 @@ namespace Ixrerio.Rpt.ProjAB
             int oCoverageID = GetOfficialCoverageID(filter.Answer.GetInt());
             CoverageDoc coverage;
             if (!_estData.Adm.CoverageLossInfo.Coverages.GetByID(oCoverageID, out coverage))
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             // This is checked early so that ItemNum beyond the list ends enumeration as Missing
             // before any walk.
             if (_abEnum.ItemNum >= coverage.SubLimits.Count)
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             int subLimitItemID = 0;
             if (_abEnum.ItemNum == 0)
             {
                 SubLimitDoc subLimit;
                 if (!coverage.SubLimits.GetFirst(out subLimit))
-                    return ABStatus.Missing;
+                    return ABStatus.NotFound;
                 subLimitItemID = subLimit.ID;
             }
             else
@@ -654,7 +655,7 @@ namespace Ixrerio.Rpt.ProjAB
                         if (item.ID == prevID)
                         {
                             if (!subLimits.GetNext(ref item))
-                                return ABStatus.Missing;
+                                return ABStatus.NotFound;
                             subLimitItemID = item.ID;
                             break;
                         }
@@ -669,7 +670,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             _answer = subLimitItemID;
             _abEnum.LastAnswer = subLimitItemID;
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromAdditionalCov([NotNull] ABPair filter)
@@ -678,7 +679,7 @@ namespace Ixrerio.Rpt.ProjAB
             CoveragesDoc coverages = _estData.Adm.CoverageLossInfo.Coverages;
             CoverageDoc coverage;
             if (!coverages.GetByID(oCoverageID, out coverage))
-                return ABStatus.Missing;
+                return ABStatus.NotFound;
 
             CoverageDoc additionalCoverage;
             // The first call starts from the additional coverages of the base coverage. Later
@@ -698,7 +699,7 @@ namespace Ixrerio.Rpt.ProjAB
                         oCoverageID = coverage.AssociatedCoverageID;
                     }
                     if (!coverages.GetFirstAdditionalCoverage(oCoverageID, out additionalCoverage))
-                        return ABStatus.Missing;
+                        return ABStatus.NotFound;
 
                     _abEnum.LastAnswer = additionalCoverage.ID;
                     getfirstAddCov = false;
@@ -709,7 +710,7 @@ namespace Ixrerio.Rpt.ProjAB
                     if (coverages.GetByID(prevID, out additionalCoverage))
                     {
                         if (!coverages.GetNextAdditionalCoverage(additionalCoverage.AssociatedCoverageID, ref additionalCoverage))
-                            return ABStatus.Missing;
+                            return ABStatus.NotFound;
 
                         _abEnum.LastAnswer = additionalCoverage.ID;
                     }
@@ -719,7 +720,7 @@ namespace Ixrerio.Rpt.ProjAB
             } while (!CoverageIsInFilter(additionalCoverage));
             
             _answer = additionalCoverage.ID;
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         private bool GetProjImages(out ProjImagesDoc images)
@@ -748,7 +749,7 @@ namespace Ixrerio.Rpt.ProjAB
                     {
                         _answer = image.ID;
                         _abEnum.LastAnswer = index;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     }
                     // When not all images are wanted, only images whose FilterID is in the
                     // configured set are reported.
@@ -756,18 +757,18 @@ namespace Ixrerio.Rpt.ProjAB
                     {
                         _answer = image.ID;
                         _abEnum.LastAnswer = index;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     }
                 }
             }
-            return ABStatus.Missing;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromClient(
             ABPair filter)
         {
             return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromContact(_estData.Client,
-                filter, _question, _abEnum, ref _answer); 
+                filter, _question, _abEnum, out _answer); 
         }
 
         private ABStatus GetNextValueFromClaimRep(
@@ -779,7 +780,7 @@ namespace Ixrerio.Rpt.ProjAB
             claimRep.CloneReferenceFrom(_estData.Contacts.ClaimRep);
 
             return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromEstimator(claimRep,
-                filter, _question, _abEnum, ref _answer);
+                filter, _question, _abEnum, out _answer);
         }
 
         private ABStatus GetNextValueFromSalesRep(
@@ -788,35 +789,35 @@ namespace Ixrerio.Rpt.ProjAB
             var salesRep = new EstimatorDoc();
             salesRep.CloneReferenceFrom(_estData.Contacts.SalesRep);
             return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromEstimator(salesRep,
-                filter, _question, _abEnum, ref _answer);
+                filter, _question, _abEnum, out _answer);
         }
 
         private ABStatus GetNextValueFromEstimator(
             ABPair filter)
         {
             return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromEstimator(_estData.Contacts.Estimator,
-                filter, _question, _abEnum, ref _answer);
+                filter, _question, _abEnum, out _answer);
         }
 
         private ABStatus GetNextValueFromPropertyContact(
             ABPair filter)
         {
             return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromPropertyContact(_estData.Contacts.PropertyContact,
-                filter, _question, _abEnum, ref _answer); 
+                filter, _question, _abEnum, out _answer); 
         }
 
         private ABStatus GetNextValueFromReference(
            ABPair filter)
         {
             return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromReference(_estData.Contacts.Reference,
-                filter, _question, _abEnum, ref _answer); 
+                filter, _question, _abEnum, out _answer); 
         }
 
         private ABStatus GetNextValueFromContractor(
             ABPair filter)
         {
             return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromContractor(_estData.Contacts.Contractor,
-                filter, _question, _abEnum, ref _answer); 
+                filter, _question, _abEnum, out _answer); 
         }
         #endregion
     }

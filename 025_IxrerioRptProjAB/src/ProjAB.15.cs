@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core.Busi.Par;
-using Core.Busi.TandM;
 using Core.Data;
 using Core.Rpt.Data;
 using Core.Sys;
@@ -15,6 +13,9 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Interface.ITables;
+using CategoryInfo = Ixrerio.Busi.ProjAccum.CategoryInfo;
+using ActivityInfo = Core.Data.ActivityInfo;
+using Phase = Ixrerio.Data.ProjPLShared.Phase;
 
 namespace Ixrerio.Rpt.ProjAB
 {
@@ -25,36 +26,36 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter != null)
             {
-                if (QuestionID == ABID.CoverageType)
+                if (QuestionID == ABID.COVERAGE_TYPE)
                 {
                     return GetNextValueFromCoverageTypeCov(filter);
                 }
                 // We can't handle ANY other parents and actually the parent of this
                 // particular question should always be null
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
             // A null filter means this is the top-level coverage-type question. ItemNum 0 starts
             // the walk and later calls resume from LastAnswer.
             CovBaseType covBaseType = default(CovBaseType);
             if (_abEnum.ItemNum == 0)
             {
-                if (_projAmounts.ReportTots.TotalsByCoverageBaseType.GetFirstCovBaseType(ref covBaseType))
+                if (_projAmounts.ReportTots.TotalsByCoverageBaseType.GetFirstCovBaseType(out covBaseType))
                 {
                     // LastAnswer holds the enum as an int, so the next call can cast it back and
                     // ask for its successor.
                     _abEnum.LastAnswer = _answer = (int)covBaseType;
-                    return ABStatus.InfoRetrieved;
+                    return ABStatus.OK;
                 }
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
             // we know answer is not null here
             covBaseType = (CovBaseType)_abEnum.LastAnswer;
             if (_projAmounts.ReportTots.TotalsByCoverageBaseType.GetNextCovBaseType(ref covBaseType))
             {
                 _abEnum.LastAnswer = _answer = (int)covBaseType;
-                return ABStatus.InfoRetrieved;
+                return ABStatus.OK;
             }
-            return ABStatus.NoMoreValues;
+            return ABStatus.EndOfList;
         }
 
         /// <summary>
@@ -65,7 +66,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Next != null)
             {
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
             // The parent's answer is the coverage base type stored as an int.
             CovBaseType cbt = (CovBaseType)filter.Answer.GetInt();
@@ -76,9 +77,9 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _abEnum.LastAnswer = covID;
                     _answer = covID;
-                    return ABStatus.InfoRetrieved;
+                    return ABStatus.OK;
                 }
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
             // The previous coverage ID is the cursor. GetNextCoverageID moves it forward in place
             // through the ref.
@@ -87,9 +88,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 _abEnum.LastAnswer = lastCovID;
                 _answer = lastCovID;
-                return ABStatus.InfoRetrieved;
+                return ABStatus.OK;
             }
-            return ABStatus.NoMoreValues;
+            return ABStatus.EndOfList;
         }
 
         /// <summary>
@@ -101,20 +102,20 @@ namespace Ixrerio.Rpt.ProjAB
             // never read or written here.
             ABPair next = filter.Next;
             // currently activity cannot be a child
-            if (next != null || QuestionID != ABID.Activity)
+            if (next != null || QuestionID != ABID.ACTIVITY)
             {
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
             ActivityInfo[] acts = Act.LegalActivityList;
             // Once ItemNum passes the end of the legal activity list, the enumeration ends. An
             // empty list ends it on the first call.
             if (_abEnum.ItemNum >= acts.Length)
             {
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
             // The answer is the activity code at this position, not the index.
             _answer = acts[_abEnum.ItemNum].Act;
-            return ABStatus.InfoRetrieved;
+            return ABStatus.OK;
         }
 
         // Question #62, can be used for all the Tag info
@@ -126,18 +127,18 @@ namespace Ixrerio.Rpt.ProjAB
             if (next == null)
             {
                 // a tag question must have a child element
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
 
             // Make sure the child question is a Tag element
-            if (next.Question.QuestionID != (int)ABID.Tag)
+            if (next.Question.QuestionID != (int)ABID.TAG)
             {
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
             // Make sure the answer is a string
             if (!(next.Answer.Answer is string))
             {
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
 
             // With no grandchild, this call lists tag-item indexes. With a grandchild, the request
@@ -188,19 +189,19 @@ namespace Ixrerio.Rpt.ProjAB
                     // read it back with GetInt.
                     _abEnum.LastAnswer = loop;
                     _answer = loop;
-                    return ABStatus.InfoRetrieved;
+                    return ABStatus.OK;
                 }
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
             // Now grandchild should be the start of an abenum chain..see if it's one of the following
             switch (QuestionID)
             {
-                case ABID.Component:
+                case ABID.COMPONENT:
                     return GetNextValueFromTagItemsComponent(next);
-                case ABID.Item:
+                case ABID.ITEM:
                     return GetNextValueFromTagItemsItem(next);
                 default:
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -212,7 +213,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             // store a filter for the Line Type
             string filterStr = "*";
-            if (filter.Question.QuestionID == (int)ABID.Tag)
+            if (filter.Question.QuestionID == (int)ABID.TAG)
             {
                 filterStr = filter.Answer.GetString();
             }
@@ -270,20 +271,20 @@ namespace Ixrerio.Rpt.ProjAB
                             // component question reads back as the grandchild answer.
                             _abEnum.LastAnswer = loop;
                             _answer = loop;
-                            return ABStatus.InfoRetrieved;
+                            return ABStatus.OK;
                         }
                     }
                 }
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
 
             // A deeper chain is accepted only for components of the chosen item.
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.Component:
+                case ABID.COMPONENT:
                     return GetNextValueFromTagItemsComponent(grandChild);
                 default:
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -296,11 +297,11 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair next = filter.Next;
             if (next == null)
             {
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
             // Get the answer that was already retrieved
             string divFilter = "*";
-            if (filter.Question.QuestionID == (int)ABID.Tag)
+            if (filter.Question.QuestionID == (int)ABID.TAG)
             {
                 divFilter = filter.Answer.GetString();
             }
@@ -315,7 +316,7 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair grandChild = next.Next;
             if (grandChild == null)
             {
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
             // we already have the answer
             int ilastItemComp = grandChild.Answer.GetInt();
@@ -350,10 +351,10 @@ namespace Ixrerio.Rpt.ProjAB
                     // it's ok to provde this record
                     _abEnum.LastAnswer = loop;
                     _answer = loop;
-                    return ABStatus.InfoRetrieved;
+                    return ABStatus.OK;
                 }
             }
-            return ABStatus.NoMoreValues;
+            return ABStatus.EndOfList;
         } // end GetNextValueFromTagItemsComponent
 
         private ABStatus GetNextValueFromCategory([NotNull]ABPair filter)
@@ -387,16 +388,16 @@ namespace Ixrerio.Rpt.ProjAB
                     do
                     {
                         last = GetNextValueFromCategory2(ref lastAnswerStr);
-                        if (last != ABStatus.InfoRetrieved)
+                        if (last != ABStatus.OK)
                         {
                             return last;
                         }
                     } while (!_projAmounts.CategoryList.TryGetValue(lastAnswerStr, out catInfo));
                     _abEnum.LastAnswer = lastAnswerStr;
                     _answer = lastAnswerStr;
-                    return ABStatus.InfoRetrieved;
+                    return ABStatus.OK;
                 }
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
 
             }
             // The parent's answer is the category code. The child's question, or the grandchild's
@@ -406,7 +407,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.SummaryItem:
+                    case ABID.SUMMARY_ITEM:
                         // The summary-item lookup reads its own chain from next, so this branch
                         // passes the same arguments whether or not a grandchild exists.
                         return GetNextValueFromSummaryItem(next, catCode, null);
@@ -415,13 +416,13 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.CategorySelector:
                         return GetNextValueFromCatSel(next, catCode);
                     default:
-                        return ABStatus.GetNextValueFailed;
+                        return ABStatus.NotHandled;
                 }
             }
             // we need some grandchild actions
             switch ((ABID)next.Next.Question.QuestionID)
             {
-                case ABID.SummaryItem:
+                case ABID.SUMMARY_ITEM:
                     return GetNextValueFromSummaryItem(next, catCode, null);
                 case ABID.CategoryCoverage:
                     // The coverage handler is given the coverage pair, so its child is the summary
@@ -438,10 +439,10 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             return GetNextValueFromCatAddonType(next.Next, catInfo);
                         }
-                        return ABStatus.NoMoreValues;
+                        return ABStatus.EndOfList;
                     }
                 default:
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -460,7 +461,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 if (!LaborMinimumVirtualizor.GetFirstCategory(out catDoc))
                 {
-                    return ABStatus.NoMoreValues;
+                    return ABStatus.EndOfList;
                 }
             }
             else
@@ -492,13 +493,13 @@ namespace Ixrerio.Rpt.ProjAB
                         }
                         if (!foundMore)
                         {
-                            return ABStatus.NoMoreValues;
+                            return ABStatus.EndOfList;
                         }
                     }
                     else
                     {
                         // unexpected problem
-                        return ABStatus.ErrLaborMinVirt;
+                        return ABStatus.Error;
                     }
                 }
                 else
@@ -524,9 +525,9 @@ namespace Ixrerio.Rpt.ProjAB
                             && _projAmounts.CategoryList.TryGetValue("DMO", out cache))
                         {
                             catCode = "DMO";
-                            return ABStatus.InfoRetrieved;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.NoMoreValues;
+                        return ABStatus.EndOfList;
                     }
                 }
                 originalCat = catCode;
@@ -543,7 +544,7 @@ namespace Ixrerio.Rpt.ProjAB
                 newCatCode = "DMO";
             }
             catCode = newCatCode;
-            return ABStatus.InfoRetrieved;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -557,7 +558,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 if (QuestionID != ABID.CategoryCoverage)
                 {
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
                 }
                 return GetNextCoverageID();
             }
@@ -567,7 +568,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // only supports SummaryItem child questions
                 return GetNextValueFromSummaryItem(child, catCode, child.Answer.GetInt());
             }
-            return ABStatus.GetNextValueFailed;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextValueFromCatSel([NotNull] ABPair filter, string catCode)
@@ -575,7 +576,7 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair child = filter.Next;
             if (child != null)
             {
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
             // Question can have no child, just one property but there could be multiple selectors
             CategorySelectorInfo selectInfo;
@@ -583,7 +584,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 if (!CatSelList.GetFirst(catCode, out selectInfo))
                 {
-                    return ABStatus.NoMoreValues;
+                    return ABStatus.EndOfList;
                 }
             }
             else
@@ -591,12 +592,12 @@ namespace Ixrerio.Rpt.ProjAB
                 string lastAnswer = _abEnum.LastAnswer.ToString();
                 if (!CatSelList.GetNext(catCode, lastAnswer, out selectInfo))
                 {
-                    return ABStatus.NoMoreValues;
+                    return ABStatus.EndOfList;
                 }
             }
             _abEnum.LastAnswer = selectInfo.Selector;
             _answer = selectInfo.Selector;
-            return ABStatus.InfoRetrieved;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -618,42 +619,42 @@ namespace Ixrerio.Rpt.ProjAB
                     infoByAddonType = catInfo.CategoryTandMInfo.Both;
                     break;
                 default:
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
             }
 
             ABPair next = filter.Next;
             // this one has a child
-            if (next == null || next.Question.QuestionID != (int)ABID.Tag || next.Next != null)
+            if (next == null || next.Question.QuestionID != (int)ABID.TAG || next.Next != null)
             {
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
             string divFilter = next.Answer.GetString();
             switch (QuestionID)
             {
-                case ABID.Component:
+                case ABID.COMPONENT:
                     // This fills the cached component list for the category and division. The
                     // answer is just the position in that list, so ItemNum alone drives the walk.
                     CheckCompsByCatByDiv(catInfo.CatCode, divFilter, infoByAddonType.CompList);
                     if (_abEnum.ItemNum < _cachedCompsByCatByDiv.Count)
                     {
                         _answer = _abEnum.ItemNum;
-                        return ABStatus.InfoRetrieved;
+                        return ABStatus.OK;
                     }
                     break;
-                case ABID.NonComponent:
+                case ABID.NON_COMPONENT:
                     // Non-components are counted the same way, by position in the list filtered by
                     // division.
                     var nextNonComp = infoByAddonType.GetNonCompInfoListByDiv(divFilter);
                     if (_abEnum.ItemNum < nextNonComp.Count)
                     {
                         _answer = _abEnum.ItemNum;
-                        return ABStatus.InfoRetrieved;
+                        return ABStatus.OK;
                     }
                     break;
                 default:
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.NoMoreValues;
+            return ABStatus.EndOfList;
         }
 
         /// <summary>
@@ -692,7 +693,7 @@ namespace Ixrerio.Rpt.ProjAB
             do
             {
                 last = GetNextSumIDSimple2(catCode, covID, ref answer, out sumItem);
-                if (last != ABStatus.InfoRetrieved)
+                if (last != ABStatus.OK)
                 {
                     return last;
                 }
@@ -701,7 +702,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             _answer = answer;
             _abEnum.LastAnswer = answer;
-            return ABStatus.InfoRetrieved;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -715,9 +716,9 @@ namespace Ixrerio.Rpt.ProjAB
             string foundActual = null;
             if (ans == null)
             {
-                if (!LaborMinimumVirtualizor.GetFirstSum(catCode, null, null, covID, SumType.Any, out sumItem))
+                if (!LaborMinimumVirtualizor.GetFirstSum(catCode, null, null, covID, SumType.All, out sumItem))
                 {
-                    return ABStatus.NoMoreValues;
+                    return ABStatus.EndOfList;
                 }
             }
             else
@@ -738,7 +739,7 @@ namespace Ixrerio.Rpt.ProjAB
                 SumItemDoc current;
                 if (!LaborMinimumVirtualizor.Get(useID, out current) || current == null)
                 {
-                    return ABStatus.ErrLaborMinVirt;
+                    return ABStatus.Error;
                 }
 
                 // After the "-" half of a split item, the same item is returned again so that its
@@ -749,9 +750,9 @@ namespace Ixrerio.Rpt.ProjAB
                 }
                 else
                 {
-                    if (!LaborMinimumVirtualizor.GetNextSum(catCode, null, null, covID, SumType.Any, current, ref sumItem))
+                    if (!LaborMinimumVirtualizor.GetNextSum(catCode, null, null, covID, SumType.All, current, out sumItem))
                     {
-                        return ABStatus.NoMoreValues;
+                        return ABStatus.EndOfList;
                     }
                     foundActual = null;
                 }
@@ -772,7 +773,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 ans = sumItem.ID + insPos;
             }
-            return ABStatus.InfoRetrieved;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -792,7 +793,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // If we only get the "DMO Category" sum items we won't find ones with BOTH.
                 // We want to find sum items in EVERY category that don't have a specific category
                 // plus ones that "share" with the DMO category
-                if (LaborMinimumVirtualizor.GetFirstSum(null, null, null, covID, SumType.Any, out sumItem))
+                if (LaborMinimumVirtualizor.GetFirstSum(null, null, null, covID, SumType.All, out sumItem))
                 {
                     do
                     {
@@ -801,22 +802,22 @@ namespace Ixrerio.Rpt.ProjAB
                             && _projAmounts.SummaryItemList.TryGetValue(sumItem.ID, out cache)
                             && (tempTrItem = TransferItemDoc.Create()).GetFromSum(_estData, sumItem, "-") == ErrorStatus.Success
                             && ProjAmounts.IsItemInFilter(tempTrItem, ProjAmounts.Settings,
-                            ref onlyZeroQty, ref checkMinQty, ref onlyNotAllowed))
+                            out onlyZeroQty, out checkMinQty, out onlyNotAllowed))
                         {
                             retList.Add(sumItem.ID + "-");
                         }
-                    } while (LaborMinimumVirtualizor.GetNextSum(null, null, null, covID, SumType.Any, sumItem, ref sumItem));
+                    } while (LaborMinimumVirtualizor.GetNextSum(null, null, null, covID, SumType.All, sumItem, out sumItem));
                 }
             }
             else if (catCode != null)
             {
-                if (LaborMinimumVirtualizor.GetFirstSum(catCode, null, null, covID, SumType.Any, out sumItem)
+                if (LaborMinimumVirtualizor.GetFirstSum(catCode, null, null, covID, SumType.All, out sumItem)
                     && sumItem != null)
                 {
                     do
                     {
                         AddSumItemIDAndActToList(retList, sumItem);
-                        if (!LaborMinimumVirtualizor.GetNextSum(catCode, null, null, covID, SumType.Any, sumItem, ref sumItem))
+                        if (!LaborMinimumVirtualizor.GetNextSum(catCode, null, null, covID, SumType.All, sumItem, out sumItem))
                         {
                             break;
                         }
@@ -826,7 +827,7 @@ namespace Ixrerio.Rpt.ProjAB
             else
             {
                 bool foundDMO = false;
-                if (LaborMinimumVirtualizor.GetFirstSum(null, null, null, covID, SumType.Any, out sumItem) && sumItem != null)
+                if (LaborMinimumVirtualizor.GetFirstSum(null, null, null, covID, SumType.All, out sumItem) && sumItem != null)
                 {
                     do
                     {
@@ -842,7 +843,7 @@ namespace Ixrerio.Rpt.ProjAB
                             foundDMO = true;
                         }
                         AddSumItemIDAndActToList(retList, sumItem);
-                    } while (LaborMinimumVirtualizor.GetNextSum(null, null, null, covID, SumType.Any, sumItem, ref sumItem) && sumItem != null);
+                    } while (LaborMinimumVirtualizor.GetNextSum(null, null, null, covID, SumType.All, sumItem, out sumItem) && sumItem != null);
                 }
                 // The normal sum item filter would've skipped the DMO Category because it's handled another way,
                 // so we need to add the DMO category to the end!
@@ -895,10 +896,10 @@ namespace Ixrerio.Rpt.ProjAB
             int next = _abEnum.ItemNum;
             if (next >= _sumIDsConsiderDMOList.Count)
             {
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
             _answer = _sumIDsConsiderDMOList[next];
-            return ABStatus.InfoRetrieved;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromPhase([NotNull] ABPair filter)
@@ -908,7 +909,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 if (QuestionID != ABID.PhaseInfo)
                 {
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
                 }
                 // For phases, LastAnswer holds the position in the description-ordered phase list,
                 // not the phase ID. Position 0 is the start.
@@ -929,7 +930,7 @@ namespace Ixrerio.Rpt.ProjAB
                 do
                 {
                     last = GetNextValueFromPhase2(ref lastAnswer, out phaseID);
-                    if (last != ABStatus.InfoRetrieved)
+                    if (last != ABStatus.OK)
                     {
                         return last;
                     }
@@ -937,7 +938,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                 _abEnum.LastAnswer = lastAnswer;
                 _answer = phaseID;
-                return ABStatus.InfoRetrieved;
+                return ABStatus.OK;
 
             }
             // make sure the child question is valid
@@ -947,27 +948,27 @@ namespace Ixrerio.Rpt.ProjAB
                 // in this case no need to pass another answer
                 switch (QuestionID)
                 {
-                    case ABID.SummaryItem:
+                    case ABID.SUMMARY_ITEM:
                         // The phase pair's answer is the phase ID.
                         return GetNextValueFromPhaseSummaryItem(next, next.Answer.GetInt(), null);
                     case ABID.CategoryCoverage:
                         return GetNextValueFromPhaseCoverage(next, next.Answer.GetInt());
                     default:
-                        return ABStatus.GetNextValueFailed;
+                        return ABStatus.NotHandled;
                 }
 
             }
 
             switch ((ABID)child.Question.QuestionID)
             {
-                case ABID.SummaryItem:
+                case ABID.SUMMARY_ITEM:
                     return GetNextValueFromPhaseSummaryItem(next, next.Answer.GetInt(), null);
                 case ABID.CategoryCoverage:
                     return GetNextValueFromPhaseCoverage(next, next.Answer.GetInt());
                 case ABID.PhaseInfoSplitRRSumItem:
                     return GetNextValueFromPhaseSplitRRSumItem(child, next.Answer.GetInt(), null);
                 default:
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -980,10 +981,10 @@ namespace Ixrerio.Rpt.ProjAB
             phaseID = Phase.GetNthPhaseCodeOrderedByDescription(pos);
             if (phaseID == 0)
             {
-                return ABStatus.NoMoreValues;
+                return ABStatus.EndOfList;
             }
             pos++;
-            return ABStatus.InfoRetrieved;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -1005,7 +1006,7 @@ namespace Ixrerio.Rpt.ProjAB
             }
             switch (nextID)
             {
-                case ABID.SummaryItem:
+                case ABID.SUMMARY_ITEM:
                     // SplitR_R is forced on for this call only and restored before returning.
                     bool oldSplitR_R = _settings.SplitR_R;
                     _settings.SplitR_R = true;
@@ -1015,7 +1016,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     break;
             }
-            return ABStatus.GetNextValueFailed;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextValueFromPhaseSummaryItem([NotNull] ABPair filter, int phaseID, int? covID)
@@ -1024,14 +1025,14 @@ namespace Ixrerio.Rpt.ProjAB
             if (grandChild == null)
             {
                 // we only support the ID child of a summary item
-                if ((int)QuestionID == (int)ABID.SummaryItem)
+                if ((int)QuestionID == (int)ABID.SUMMARY_ITEM)
                 {
                     SumActivityDoc sumActDoc;
                     if (_abEnum.ItemNum == 0)
                     {
                         if (!LaborMinimumVirtualizor.GetFirstSumActUsingPhase(phaseID, covID, out sumActDoc))
                         {
-                            return ABStatus.NoMoreValues;
+                            return ABStatus.EndOfList;
                         }
                     }
                     else
@@ -1046,15 +1047,15 @@ namespace Ixrerio.Rpt.ProjAB
                         SumItemDoc sum;
                         if (!LaborMinimumVirtualizor.Get(useID, out sum) || sum == null)
                         {
-                            return ABStatus.ErrLaborMinVirt;
+                            return ABStatus.Error;
                         }
                         if (!sum.SumActivities.Get(act, out sumActDoc) || sumActDoc == null)
                         {
-                            return ABStatus.ErrLaborMinVirt;
+                            return ABStatus.Error;
                         }
-                        if (!LaborMinimumVirtualizor.GetNextSumActUsingPhase(phaseID, covID, sumActDoc, ref sumActDoc))
+                        if (!LaborMinimumVirtualizor.GetNextSumActUsingPhase(phaseID, covID, sumActDoc, out sumActDoc))
                         {
-                            return ABStatus.NoMoreValues;
+                            return ABStatus.EndOfList;
                         }
                     }
                     SumItemDoc newSumItem;
@@ -1065,9 +1066,9 @@ namespace Ixrerio.Rpt.ProjAB
                     var newAnswer = newSumItem.ID + sumActDoc.Act;
                     _answer = newAnswer;
                     _abEnum.LastAnswer = newAnswer;
-                    return ABStatus.InfoRetrieved;
+                    return ABStatus.OK;
                 }
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
             int intAns;
             string insPos;
@@ -1079,7 +1080,7 @@ namespace Ixrerio.Rpt.ProjAB
             }
             else
             {
-                return ABStatus.FunctionError;
+                return ABStatus.Error;
             }
 
             // The transfer item is rebuilt only when the sum ID or activity changes. Rebuilding it
@@ -1087,9 +1088,9 @@ namespace Ixrerio.Rpt.ProjAB
             if (_cachedSumTrItem == null || _cachedSumID != intAns || _cachedSumAct != insPos)
             {
                 TransferItemDoc tempTrItem;
-                if (!LaborMinimumVirtualizor.GetTransferItemFromSum(intAns, insPos, ItemFlags.TransferAllFlags, out tempTrItem))
+                if (!LaborMinimumVirtualizor.GetTransferItemFromSum(intAns, insPos, ItemFlags.SumFill, out tempTrItem))
                 {
-                    return ABStatus.NoMoreValues;
+                    return ABStatus.EndOfList;
                 }
 
                 _cachedSumID = intAns;
@@ -1103,12 +1104,12 @@ namespace Ixrerio.Rpt.ProjAB
                 _cachedSumUnitExtPrice = null;
             }
 
-            if (grandChild.Next == null && QuestionID == ABID.Item)
+            if (grandChild.Next == null && QuestionID == ABID.ITEM)
             {
                 // we only support the Item ID child of a summary item
                 return GetNextItemIDFromSum(_cachedSumID);
             }
-            return ABStatus.GetNextValueFailed;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextValueFromPhaseCoverage([NotNull] ABPair filter, int phaseID)
@@ -1119,13 +1120,13 @@ namespace Ixrerio.Rpt.ProjAB
                 // we only support the ID child of a summary item
                 if (QuestionID != ABID.CategoryCoverage)
                 {
-                    return ABStatus.GetNextValueFailed;
+                    return ABStatus.NotHandled;
                 }
                 return GetNextCoverageID();
             }
             if (child.Question.QuestionID != (int)ABID.CategoryCoverage)
             {
-                return ABStatus.GetNextValueFailed;
+                return ABStatus.NotHandled;
             }
 
             // When no question sits below the coverage pair, the current question decides what is
@@ -1133,18 +1134,18 @@ namespace Ixrerio.Rpt.ProjAB
             ABID type = child.Next == null ? QuestionID : (ABID)child.Next.Question.QuestionID;
             switch (type)
             {
-                case ABID.SummaryItem:
+                case ABID.SUMMARY_ITEM:
                     return GetNextValueFromPhaseSummaryItem(child, phaseID, child.Answer.GetInt());
                 case ABID.PhaseInfoSplitRRSumItem:
                     if (child.Next == null)
                     {
-                        return ABStatus.GetNextValueFailed;
+                        return ABStatus.NotHandled;
                     }
                     return GetNextValueFromPhaseSplitRRSumItem(child.Next, phaseID, child.Answer.GetInt());
                 default:
                     break;
             }
-            return ABStatus.GetNextValueFailed;
+            return ABStatus.NotHandled;
         }
     }
 }

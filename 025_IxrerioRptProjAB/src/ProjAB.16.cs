@@ -1,18 +1,13 @@
 using System;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.Lib;
 using Core.Rpt.Data;
 using Core.Sys;
-using Core.Xml;
 using Sketch.Interface;
-using Ver = Sketch.Interface.GroupingElementVersioner;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Data.Estimation;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.ProjDoc.PL;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
@@ -55,7 +50,7 @@ namespace Ixrerio.Rpt.ProjAB
 					// Limits the descent to MaxDepth + 1 grouping links, so a malformed chain
 					// cannot nest deeper than any grouping can.
 					if (groupDepth > Data.ProjDoc.GroupingDoc.MaxDepth + 1)
-						return ABStatus.InvalidAns;
+						return ABStatus.InvalidAnswer;
 					p = p.Next;
 					continue;
 				case (int)ABID.GroupingGroupPart:
@@ -68,7 +63,7 @@ namespace Ixrerio.Rpt.ProjAB
 					// Items are enumerated only within a selected grouping, so at least one
 					// grouping link must come first.
 					if (groupDepth == 0)
-						return ABStatus.InvalidAns;
+						return ABStatus.InvalidAnswer;
 					if (covID != null)
 						return GetNextValueFromGroupingCoverageItem(p, covID.Value, sublimitID, grpID);
 					return GetNextValueFromGroupingItem(p, grpID);
@@ -85,7 +80,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (xpertVars.GetIndexedAnswer(varFilter, _abEnum.ItemNum, pair))
 						{
 							_answer = pair.Answer.Answer;
-							return ABStatus.Valid;
+							return ABStatus.OK;
 						}
 						return ABStatus.Error;
 					}
@@ -98,7 +93,7 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 				// Any question ID not handled above ends the chain as invalid; later links are not
 				// examined.
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 			}
 
 			// There was no filter. We will use the default Filters as listed in the AnswerValues table for each QuestionID
@@ -111,7 +106,7 @@ namespace Ixrerio.Rpt.ProjAB
 				return GetNextValueFromGroupingAreaTotals(p, grpID);
 			case ABID.GroupingItem:
 				if (groupDepth == 0)
-					return ABStatus.InvalidAns;
+					return ABStatus.InvalidAnswer;
 				if (covID != null)
 					return GetNextValueFromGroupingCoverageItem(p, covID.Value, sublimitID, grpID);
 				return GetNextValueFromGroupingItem(p, grpID);
@@ -123,7 +118,7 @@ namespace Ixrerio.Rpt.ProjAB
 				return GetNextValueFromItemsByGroupingAndCoverageSublimit(grpID, p);
 			}
 
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 		/// <summary>
@@ -135,7 +130,7 @@ namespace Ixrerio.Rpt.ProjAB
 			if (_abEnum.ItemNum == 0 && parentGrpID == 0)
 			{
 				_answer = _estData.RootGroup.ID;
-				return ABStatus.Valid;
+				return ABStatus.OK;
 			}
 
 			GroupingDoc parentGroup;
@@ -145,7 +140,7 @@ namespace Ixrerio.Rpt.ProjAB
 			if (!LaborMinimumVirtualizor.GetGroupNthChild(parentGroup, _abEnum.ItemNum, out group)) return ABStatus.Error;
 
 			_answer = group.ID;
-			return ABStatus.Valid;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -178,7 +173,7 @@ namespace Ixrerio.Rpt.ProjAB
 				if (group.ID == _estData.RootGroup.ID && _abEnum.ItemNum == 0)
 				{
 					_answer = group.ID;
-					return ABStatus.Valid;
+					return ABStatus.OK;
 				}
 
 				GroupingDoc parent;
@@ -209,7 +204,7 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 
 				_answer = parent.ID;
-				return ABStatus.Valid;
+				return ABStatus.OK;
 			}
 
 			return ABStatus.Error;
@@ -219,11 +214,11 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			// Verify there is no further filter
 			if (filter.Next != null)
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 
 			// Verify Group Part ID is valid
 			if (QuestionID != ABID.GroupRsmGroupPartIdentifier)
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 
 			// Get current list
 			GroupInfo currentGroupInfo;
@@ -240,7 +235,7 @@ namespace Ixrerio.Rpt.ProjAB
 			case (int) ABID.GroupingGroupTotals:
 				return GetNextValueFromRestoredMaterial(currentGroupInfo.GroupTotals.RestoredMaterials, null);
 			default:
-				return ABStatus.InvalidAns;
+				return ABStatus.NotHandled;
 			}
 		}
 
@@ -259,7 +254,7 @@ namespace Ixrerio.Rpt.ProjAB
 				return ABStatus.Error;
 
 			_answer = _abEnum.ItemNum;
-			return ABStatus.Valid;
+			return ABStatus.OK;
 		}
 
 		private ABStatus GetNextValueFromSubroom(ABPair filter, int grpID)
@@ -312,7 +307,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 				// Store off current index
 				_answer = i;
-				return ABStatus.Valid;
+				return ABStatus.OK;
 			}
 
 			// Subroom filtering
@@ -333,7 +328,7 @@ namespace Ixrerio.Rpt.ProjAB
 						if (_abEnum.ItemNum < sr.Dimensions.MissingWallCount)
 						{
 							_answer = _abEnum.ItemNum;
-							return ABStatus.Valid;
+							return ABStatus.OK;
 						}
 					}
 					return ABStatus.Error;
@@ -344,7 +339,7 @@ namespace Ixrerio.Rpt.ProjAB
 					if (_abEnum.ItemNum < m.Dim[subroomIndex].MissingWalls.Count)
 					{
 						_answer = _abEnum.ItemNum;
-						return ABStatus.Valid;
+						return ABStatus.OK;
 					}
 
 					return ABStatus.Error;
@@ -379,7 +374,7 @@ namespace Ixrerio.Rpt.ProjAB
 				int covID = GetOfficialCoverageID(filter.Answer.GetInt());
 				return GetNextValueFromGroupingCoverageItem(filter.Next, covID, null, grpID);
 			}
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 		private ABStatus GetNextValueFromGroupingSplitRR([NotNull] ABPair filter, int grpID, int? covID)
@@ -407,7 +402,7 @@ namespace Ixrerio.Rpt.ProjAB
 						return retval;
 					}
 			}
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 
@@ -422,7 +417,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				if (QuestionID == ABID.GroupingCoverage)
 					return GetNextValueFromCoverage(null);
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 			}
 
 			int linID;
@@ -436,21 +431,21 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				status = GetNextItemIDFromGrouping(null, null, grpID, isFirst, ref linID, ref act, out item);
 				isFirst = false;
-				if (status == ABStatus.Valid && item != null)
+				if (status == ABStatus.OK && item != null)
 				{
 					if (!IsItemInFilter(item, linID, act, true))
 						continue;
 					if (item.ItemAutoCreated == ItemAutoCreatedType.EstimateEffectsLabnor)
 						continue;
 
-					if (item.Type == ItemType.Normal)
+					if (item.Type == ItemType.SummaryRef)
 						_grpLineItemCounter++;
-					return ABStatus.Valid;
+					return ABStatus.OK;
 				}
 
 				// If not at end, then loop again until GetItemID()
 				// determines that next item is okay.
-				if (status != ABStatus.ACertIDNotFound)
+				if (status != ABStatus.NotFound)
 					break;
 			}
 			return status;
@@ -462,11 +457,11 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				if (QuestionID == ABID.GroupingCoverage)
 					return GetNextValueFromCoverage(null);
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 			}
 
 			if (QuestionID != ABID.GroupingItem)
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 
 			int linID;
 			string act;
@@ -477,19 +472,19 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				status = GetNextItemIDFromGrouping(covID, sublimitID, grpID, isFirst, ref linID, ref act, out item);
 				isFirst = false;
-				if (status == ABStatus.Valid && item != null)
+				if (status == ABStatus.OK && item != null)
 				{
 					if (!IsItemInFilter(item, linID, act, true))
 						continue;
 					if (item.ItemAutoCreated == ItemAutoCreatedType.EstimateEffectsLabnor)
 						continue;
 
-					return ABStatus.Valid;
+					return ABStatus.OK;
 				}
 
 				// If not at end, then loop again until GetItemID()
 				// determines that next item is okay.
-				if (status != ABStatus.ACertIDNotFound)
+				if (status != ABStatus.NotFound)
 					break;
 			}
 			return status;
@@ -525,7 +520,7 @@ namespace Ixrerio.Rpt.ProjAB
 				prevAct = act;
 				ItemDoc lastItem;
 				if (!LaborMinimumVirtualizor.Get(linID, out lastItem) || lastItem == null)
-					return ABStatus.InvalidAnsItemNotFound;
+					return ABStatus.InvalidAnswer;
 
 				// special case - if we're splitting off the RR items, and this is  an R&R row, we need to return it again.
 				// fancy calculations in the answer driver will show the proper tax structure on each row
@@ -554,7 +549,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				if (QuestionID == ABID.GroupingItem)
 					return GetNextItemIDFromSum(0);
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 			}
 
 			// Gather the line item ID
@@ -566,7 +561,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				// Get the transfer item, reset cache ID for line
 				if (!LaborMinimumVirtualizor.GetTransferItem(linID, null, out tTrItem))
-					return ABStatus.LineIDNotFound;
+					return ABStatus.NotFound;
 				_cachedLinID = linID;
 
 				// Adjust the item based on the Accumulation Settings
@@ -581,7 +576,7 @@ namespace Ixrerio.Rpt.ProjAB
 			switch (itemPair.Question.QuestionID)
 			{
 				case ((int)ABID.EsmtDataItemXpertVar):
-					if (_cachedLinTrItem.Type == Core.Data.Estimation.ItemType.Loss)
+					if (_cachedLinTrItem.Type == Jalterel.Core.Project.TransferItemType.Item)
 					{
 						ABSymbolTree3Doc daVars;
 						// The variable tree is built once at ItemNum 0 and stored in LastAnswer.
@@ -598,13 +593,13 @@ namespace Ixrerio.Rpt.ProjAB
 						if (daVars.GetIndexedAnswer(itemPair.Next, _abEnum.ItemNum, pair))
 						{
 							_answer = pair.Answer.Answer;
-							return ABStatus.Valid;
+							return ABStatus.OK;
 						}
 						return ABStatus.Error;
 					}
 					break;
 			}
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 		private ABStatus GetNextValueFromItemImage([NotNull] ABPair filter)
@@ -624,17 +619,17 @@ namespace Ixrerio.Rpt.ProjAB
 					// LastAnswer holds the item ID returned by the previous step. This is how the
 					// position in the image chain is recovered.
 					int lastEstDocID = (int)_abEnum.LastAnswer;
-					if (!_estData.Get(lastEstDocID, out item)) return ABStatus.EstIDNotFound;
+					if (!_estData.Get(lastEstDocID, out item)) return ABStatus.NotFound;
 					ItemImageDoc image;
 					if (!item.GetImage(out image) || image == null) return ABStatus.Error;
 					if (!_estData.GetNextImageItem(image, out itemImage)) return ABStatus.Error;
 				}
-				itemImage.GetItem(ref item);
+				itemImage.GetItem(out item);
 				_abEnum.LastAnswer = item.ID;
 				_answer = item.ID;
-				return ABStatus.Valid;
+				return ABStatus.OK;
 			}
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 		private ABStatus GetNextValueFromImage([NotNull] ABPair filter)
@@ -650,24 +645,24 @@ namespace Ixrerio.Rpt.ProjAB
 					if (_abEnum.ItemNum >= _cachedImages.Count)
 						return ABStatus.Error;
 					_answer = _abEnum.ItemNum;
-					return ABStatus.Valid;
+					return ABStatus.OK;
 				case ABID.AerialRoofImageID:
 					if (_abEnum.ItemNum >= AerialRoofImageIDs.Count)
 						return ABStatus.Error;
 					_answer = AerialRoofImageIDs[_abEnum.ItemNum];
-					return ABStatus.Valid;
+					return ABStatus.OK;
 				default:
-					return ABStatus.InvalidAns;
+					return ABStatus.NotHandled;
 				}
 			}
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 		private ABStatus GetNextValueFromItemNote([NotNull] ABPair filter)
 		{
 			var p = filter.Next;
 			ItemDoc item = default(ItemDoc);
-			if (p == null && QuestionID == ABID.ItemNote)
+			if (p == null && QuestionID == ABID.ITEM_NOTE)
 			{
 				// Grab the previous indexed Estimate Doc
 				ItemNoteDoc itemNote;
@@ -680,17 +675,17 @@ namespace Ixrerio.Rpt.ProjAB
 					// LastAnswer holds the previous item ID, which is used to find that item's
 					// note and then the next note.
 					int lastEstDocID = (int)_abEnum.LastAnswer;
-					if (!_estData.Get(lastEstDocID, out item)) return ABStatus.EstIDNotFound;
+					if (!_estData.Get(lastEstDocID, out item)) return ABStatus.NotFound;
 					ItemNoteDoc note;
 					if (!item.GetNote(out note) || note == null) return ABStatus.Error;
 					if (!_estData.GetNextItemNote(note, true, true, out itemNote)) return ABStatus.Error;
 				}
-				itemNote.GetItem(ref item);
+				itemNote.GetItem(out item);
 				_abEnum.LastAnswer = item.ID;
 				_answer = item.ID;
-				return ABStatus.Valid;
+				return ABStatus.OK;
 			}
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 		private ABStatus GetNextValueFromSummaryItem([NotNull] ABPair filter, [CanBeNull] string catCode, [CanBeNull] int? covID)
@@ -700,7 +695,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				if (QuestionID == ABID.SumSumID)
 					return GetNextSumID(catCode, covID);
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 			}
 
 			if (p.Question.QuestionID == (int)ABID.GroupingSplitRR)
@@ -708,7 +703,7 @@ namespace Ixrerio.Rpt.ProjAB
 				if (p.Next == null)
 				{
 					if (QuestionID != ABID.SumSumID)
-						return ABStatus.InvalidAns;
+						return ABStatus.InvalidAnswer;
 					return GetNextSumIDSplitRR(catCode, covID);
 				}
 				p = p.Next;
@@ -722,7 +717,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				var s = p.Answer.GetString();
 				if (String.Compare(s, "C", true) == 0)
-					return ABStatus.InvalidAns;
+					return ABStatus.InvalidAnswer;
 				sumID = Convert.ToInt32(s.Substring(0, s.Length - 1));
 			}
 			else
@@ -735,7 +730,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				// Get Transfer Item for sum
 				TransferItemDoc tTransferItem;
-				if (!LaborMinimumVirtualizor.GetTransferItemFromSum(sumID, null, ItemFlags.Loss | ItemFlags.NonRA | ItemFlags.Summary, out tTransferItem))
+				if (!LaborMinimumVirtualizor.GetTransferItemFromSum(sumID, null, ItemFlags.SumFill, out tTransferItem))
 					return ABStatus.Error;
 				_cachedSumID = sumID; // Cache sum
 
@@ -752,11 +747,11 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				if (QuestionID == ABID.GroupingItem)
 					return GetNextItemIDFromSum(_cachedSumID);
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 			}
 
 			// Check child object
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 		/// <summary>
@@ -776,17 +771,17 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				status = GetNextItemIDFromSum2(sumID, isFirst, ref linID, ref act, out item);
 				isFirst = false;
-				if (status == ABStatus.Valid && item != null)
+				if (status == ABStatus.OK && item != null)
 				{
 					if (!IsItemInFilter(item, linID, act, true))
 						continue;
 					if (item.ItemAutoCreated == ItemAutoCreatedType.EstimateEffectsLabnor)
 						continue;
-					return ABStatus.Valid;
+					return ABStatus.OK;
 				}
 				// If not at end, then loop again until GetItemID()
 				// determines that next item is okay.
-				if (status != ABStatus.ACertIDNotFound)
+				if (status != ABStatus.NotFound)
 					break;
 			}
 			return status;
@@ -832,7 +827,7 @@ namespace Ixrerio.Rpt.ProjAB
 				prevAct = act;
 				ItemDoc lastItem;
 				if (!LaborMinimumVirtualizor.Get(linID, out lastItem) || lastItem == null)
-					return ABStatus.InvalidAnsItemNotFound;
+					return ABStatus.InvalidAnswer;
 
 				// special case - if we're splitting off the RR items, and this is  an R&R row, we need to return it again.
 				// fancy calculations in the answer driver will show the proper tax structure on each row
@@ -859,17 +854,17 @@ namespace Ixrerio.Rpt.ProjAB
 
 			// Judge if out of filter
 			if (_settings.SplitR_R)
-				if (item.Type == ItemType.Normal)
+				if (item.Type == ItemType.SummaryRef)
 				{
 					// Determine act for the summary item if it was normal
 					ItemSummaryRefDoc summaryRef;
 					if (!item.GetSummaryRef(out summaryRef))
-						return ABStatus.ACertIDNotFound;
+						return ABStatus.NotFound;
 
 					// Get the Summary item.
 					SumItemDoc sumItem;
 					if (!LaborMinimumVirtualizor.Get(summaryRef.SumRef, out sumItem) || sumItem == null)
-						return ABStatus.ACertIDNotFound;
+						return ABStatus.NotFound;
 
 					// Determine the act
 					if (sumItem.Act == "&")
@@ -888,7 +883,7 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 
 			// Valid next item
-			return ABStatus.Valid;
+			return ABStatus.OK;
 		}
 
 		private ABStatus GetNextValueFromAudit()
@@ -897,7 +892,7 @@ namespace Ixrerio.Rpt.ProjAB
 			if (_abEnum.ItemNum < list.Count)
 			{
 				_answer = _abEnum.ItemNum;
-				return ABStatus.Valid;
+				return ABStatus.OK;
 			}
 			return ABStatus.Error;
 		}
@@ -906,7 +901,7 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			var p = filter.Next;
 			if (p != null)
-				return ABStatus.InvalidAns;
+				return ABStatus.InvalidAnswer;
 
 			switch (QuestionID)
 			{
@@ -924,7 +919,7 @@ namespace Ixrerio.Rpt.ProjAB
 								return GetNextValueFromStats(filter);
 							}
 							_answer = _abEnum.ItemNum;
-							return ABStatus.Valid;
+							return ABStatus.OK;
 						}
 						return ABStatus.Error;
 					}
@@ -934,12 +929,12 @@ namespace Ixrerio.Rpt.ProjAB
 						if (_estData.SessionStats.GetNthOwner(_abEnum.ItemNum, out users, out segments))
 						{
 							_answer = _abEnum.ItemNum;
-							return ABStatus.Valid;
+							return ABStatus.OK;
 						}
 						return ABStatus.Error;
 					}
 			}
-			return ABStatus.InvalidAns;
+			return ABStatus.InvalidAnswer;
 		}
 
 		#endregion Private Methods ==============================

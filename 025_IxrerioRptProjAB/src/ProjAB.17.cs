@@ -2,57 +2,32 @@
 
 using System;
 
-using Core.Cfg;
-using Core.InsCoss;
 using Core.Data;
-using Core.Map;
-using Core.ReferenceData.Q;
-using Core.Res;
 using Core.Rpt.Data;
 using Core.Rpt.Print;
 using Core.Rpt.Res;
-using Core.Sketch;
 using Core.Sys;
-using Core.Sys.Context;
 using Core.Sys.Drawing;
 using Sketch.Interface;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjAccum;
-using Ixrerio.Busi.ProjAccum.Interface;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Monetary;
-using Ixrerio.Busi.Sketch;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Cfg;
 using Ixrerio.Data;
-using Ixrerio.Data.Claim;
-using Ixrerio.Data.EDI;
-using Ixrerio.Data.EDI.Q;
-using Ixrerio.Data.LineItem;
-using Ixrerio.Data.Process;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.Res.QuickEsts;
-using Ixrerio.Data.Res.QuickEsts.ReferenceData.Q;
-using Ixrerio.Data.SketchOpt;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Contact.Q;
-using Ixrerio.Data.Contact.UI;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
-using Ixrerio.Data.SketchOpt;
 using Ixrerio.Data.WorkOrderDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Properties;
 using Ixrerio.Rpt.ContactAB;
-using Ixrerio.Standards;
-using Ixrerio.Standards.Structures;
-using Ixrerio.Sys.Reader;
-using Ixrerio.Rpt.Lib;
-using ABQuestions;
 using ItemAgeGroup = Ixrerio.Busi.ProjAccum.ItemAgeGroupCollection.ItemAgeGroup;
+using ComponentDoc = Ixrerio.Data.ProjDoc.ComponentDoc;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
 
 #endregion
 
@@ -80,7 +55,7 @@ namespace Ixrerio.Rpt.ProjAB
 						// its first-level branch.
 						return GetNextValueFromBSC(nextFilter);
 					default:
-						return ABStatus.DONE;
+						return ABStatus.NotHandled;
 				}
 			}
 
@@ -92,7 +67,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.PCC_BSC_ID:
 					return GetNextValueFromBSC(nextFilter);
 				default:
-					return ABStatus.DONE;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -131,11 +106,11 @@ namespace Ixrerio.Rpt.ProjAB
 								else if (divID == "E")
 									compDoc = compDivider.EquComponents[idx];
 								else
-									return ABStatus.DONE;
+									return ABStatus.NotHandled;
 								// A null entry marks the end of the chosen list, so the walk stops
 								// with FAIL.
 								if (null == compDoc)
-									return ABStatus.FAIL;
+									return ABStatus.Error;
 
 								//if this component is not in the _prjAmts object, skip it.
 								ComponentInfo compInfo;
@@ -149,12 +124,12 @@ namespace Ixrerio.Rpt.ProjAB
 									// The index is stored rather than the component ID, because
 									// the next call resumes from the list position.
 									_abEnum.LastAnswer = idx;
-									return ABStatus.SUCCESS;
+									return ABStatus.OK;
 								}
 							} while (true);
 						}
 					default:
-						return ABStatus.DONE; //this file does not have anything else it can do
+						return ABStatus.NotHandled; //this file does not have anything else it can do
 				}
 			}
 
@@ -172,11 +147,11 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.COV_LETTER_ID:
 						return GetNextValueFromCoverage(null);
 					default:
-						return ABStatus.DONE;
+						return ABStatus.NotHandled;
 				}
 			}
 
-			return ABStatus.DONE;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -209,7 +184,7 @@ namespace Ixrerio.Rpt.ProjAB
 					//_prevItem should be a PCC component doc
 					if (false == contractorComponentsDiv.Get(prevCmpID, out compDoc))
 					{
-						return ABStatus.FAIL;
+						return ABStatus.Error;
 					}
 					// A component whose BSC is only upgraded, and which has a fake credit entry,
 					// is answered twice. First it is answered as its plain ID, then as "ID-". The
@@ -225,14 +200,14 @@ namespace Ixrerio.Rpt.ProjAB
 						string buf = prevCmpID + "-";
 						_answer = buf;
 						_abEnum.LastAnswer = buf;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					}
 					contractorComponentsDiv.GetNext(ref compDoc);
 				}
 
 				if (null == compDoc)
 				{
-					return ABStatus.FAIL;
+					return ABStatus.Error;
 				}
 
 				_projAmounts.ComponentList.TryGetValue(compDoc.ID, out compInfo);
@@ -243,19 +218,19 @@ namespace Ixrerio.Rpt.ProjAB
 					if (false == contractorComponentsDiv.GetNext(ref compDoc)
 						|| null == compDoc)
 					{
-						return ABStatus.FAIL;
+						return ABStatus.Error;
 					}
 					_projAmounts.ComponentList.TryGetValue(compDoc.ID, out compInfo);
 				}
 				//Only PCC Line Items with extended amounts, are shown in the PCC Summary report.
 				_answer = compInfo.CmpID;
 				_abEnum.LastAnswer = compInfo.CmpID;
-				return ABStatus.SUCCESS;
+				return ABStatus.OK;
 			}
 			// Any filter other than a lone PCC_BSC_ID pair is not handled here.
 			if ((ABID)filter.Question.QuestionID != ABID.PCC_BSC_ID || filter.Next != null)
 			{
-				return ABStatus.DONE; //this file does not have anything else it can do
+				return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
 
 			switch (QuestionID)
@@ -268,7 +243,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.COV_LETTER_ID:
 					return GetNextValueFromCoverage(null);
 				default:
-					return ABStatus.DONE; //this file does not have anything else it can do
+					return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
 		}
 
@@ -301,13 +276,13 @@ namespace Ixrerio.Rpt.ProjAB
 						// The item number doubles as the sketch document index, so the walk ends
 						// once it reaches the document count.
 						if (_abEnum.ItemNum >= _estData.SketchDocument.DocCount)
-							return ABStatus.FAIL;
+							return ABStatus.Error;
 
 						_answer = _abEnum.ItemNum;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 
 					default:
-						return ABStatus.DONE; //this file does not have anything else it can do
+						return ABStatus.NotHandled; //this file does not have anything else it can do
 				}
 			}
 
@@ -330,7 +305,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.TAKE_OFF_CUSTOM_ID:
 					return GetNextValueFromTakeoff(nextFilter, TakeOff.CUSTOM);
 				default:
-					return ABStatus.DONE; //this file does not have anything else it can do
+					return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
 		}
 
@@ -339,9 +314,9 @@ namespace Ixrerio.Rpt.ProjAB
 			// An all-answers filter is passed up as ALL_ANSWERS. A filter that is not an int index
 			// is an ANSWER_ERROR, because every branch below needs the document index.
 			if (filter.Answer.AllAnswers)
-				return ABStatus.ALL_ANSWERS;
+				return ABStatus.WildcardNotSupported;
 			if (!(filter.Answer.Answer is int))
-				return ABStatus.ANSWER_ERROR;
+				return ABStatus.WildcardNotSupported;
 			int sketchDocIdx = filter.Answer.GetInt();
 
 			ABPair nextFilter = filter.Next;
@@ -362,7 +337,7 @@ namespace Ixrerio.Rpt.ProjAB
 								// list, not its position within this document. GetNth and GetNext
 								// resume from that position.
 								_abEnum.LastAnswer = settingIndex;
-								return ABStatus.SUCCESS;
+								return ABStatus.OK;
 							}
 						}
 						else
@@ -375,11 +350,11 @@ namespace Ixrerio.Rpt.ProjAB
 								{
 									_answer = sketchOptSetting.Name;
 									_abEnum.LastAnswer = nextIdx;
-									return ABStatus.SUCCESS;
+									return ABStatus.OK;
 								}
 							}
 						}
-						return ABStatus.FAIL;
+						return ABStatus.Error;
 					case ABID.FIN_FLOOR_MAT_ID:
 						UpdateTakeoffIfNeeded();
 
@@ -387,10 +362,10 @@ namespace Ixrerio.Rpt.ProjAB
 						// numbers 0, 1 and 2 succeed and 3 fails.
 						if (_abEnum.ItemNum > _estData.SketchDocument.GetFlooringMaterialCount(sketchDocIdx) - 1)
 						{
-							return ABStatus.FAIL;
+							return ABStatus.Error;
 						}
 						_answer = _abEnum.ItemNum;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					case ABID.SKT_STRUCT_ID:
 						long structID = _estData.GetSketchNthStructureID(sketchDocIdx, _abEnum.ItemNum);
 						// A structure ID of 0 means there is no Nth structure, so the walk ends
@@ -398,11 +373,11 @@ namespace Ixrerio.Rpt.ProjAB
 						if (0 != structID)
 						{
 							_answer = structID;
-							return ABStatus.SUCCESS;
+							return ABStatus.OK;
 						}
-						return ABStatus.DONE;
+						return ABStatus.NotHandled;
 					default:
-						return ABStatus.DONE; //this file does not have anything else it can do
+						return ABStatus.NotHandled; //this file does not have anything else it can do
 				}
 			}
 
@@ -414,7 +389,7 @@ namespace Ixrerio.Rpt.ProjAB
 					long structID = GetSketchStructID(nextFilter, sketchDocIdx);
 					return GetNextValueFromSketchStructure(nextFilter, sketchDocIdx, structID);
 				default:
-					return ABStatus.DONE; //this file does not have anything else it can do
+					return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
 		}
 
@@ -423,7 +398,7 @@ namespace Ixrerio.Rpt.ProjAB
 			ABPair nextFilter = filter.Next;
 			if (nextFilter != null)
 			{
-				return ABStatus.DONE; //no nested filters for flooring materials (yet)
+				return ABStatus.NotHandled; //no nested filters for flooring materials (yet)
 			}
 
 			switch (QuestionID)
@@ -435,21 +410,21 @@ namespace Ixrerio.Rpt.ProjAB
 					// cuts, indices 0 to 2 succeed.
 					if (_abEnum.ItemNum > _estData.SketchDocument.GetFlooringMaterialCutCount(docIdx, materialIdx))
 					{
-						return ABStatus.FAIL;
+						return ABStatus.Error;
 					}
 					_answer = _abEnum.ItemNum;
-					return ABStatus.SUCCESS;
+					return ABStatus.OK;
 				case ABID.FLOOR_PAGE_ID:
 					materialIdx = filter.Answer.GetInt();
 					if (_abEnum.ItemNum >
 							_estData.SketchDocument.GetFlooringPagesForMaterial(docIdx, materialIdx, NUM_FEET_PER_PAGE) - 1)
 					{
-						return ABStatus.FAIL;
+						return ABStatus.Error;
 					}
 					_answer = _abEnum.ItemNum;
-					return ABStatus.SUCCESS;
+					return ABStatus.OK;
 				default:
-					return ABStatus.DONE; //this file does not have anything else it can do
+					return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
 		}
 
@@ -458,12 +433,12 @@ namespace Ixrerio.Rpt.ProjAB
 			var nextFilter = filter.Next;
 			if (nextFilter == null)
 			{
-				return ABStatus.DONE; //we could add another layer of answer here, but there is no use case for it
+				return ABStatus.NotHandled; //we could add another layer of answer here, but there is no use case for it
 			}
 
 			if ((ABID)nextFilter.Question.QuestionID != ABID.COMP_DIV_ID)
 			{
-				return ABStatus.DONE; //this file does not have anything else it can do
+				return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
 
 			string divID;
@@ -486,23 +461,23 @@ namespace Ixrerio.Rpt.ProjAB
 			var nextFilter = filter.Next;
 			if (nextFilter != null)
 			{
-				return ABStatus.DONE;
+				return ABStatus.NotHandled;
 			}
 
 			// This generates or refreshes _takeoff for this type and division before it is
 			// indexed. The Count check below relies on it.
 			if (!CheckTakeoffCompGeneration(type, div))
 			{
-				return ABStatus.FAIL;
+				return ABStatus.Error;
 			}
 
 			if (_abEnum.ItemNum < _takeoff.Components.Count)
 			{
 				_answer = _abEnum.ItemNum;
-				return ABStatus.SUCCESS;
+				return ABStatus.OK;
 			}
 
-			return ABStatus.FAIL;
+			return ABStatus.Error;
 		}
 
 		private ABStatus GetNextValueFromSketchStructure([NotNull] ABPair filter, int docIdx, long structID)
@@ -511,7 +486,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// structure ID fails instead of reaching the level lookups.
 			if (!_estData.SketchHasStructID(docIdx, structID))
 			{
-				return ABStatus.FAIL;
+				return ABStatus.Error;
 			}
 
 			ABPair nextFilter = filter.Next;
@@ -528,17 +503,17 @@ namespace Ixrerio.Rpt.ProjAB
 						if (0 != levelID)
 						{
 							_answer = levelID;
-							return ABStatus.SUCCESS;
+							return ABStatus.OK;
 						}
-						return ABStatus.DONE;
+						return ABStatus.NotHandled;
 					default:
-						return ABStatus.DONE; //this file does not have anything else it can do
+						return ABStatus.NotHandled; //this file does not have anything else it can do
 				}
 			}
 
 			if ((ABID)nextFilter.Question.QuestionID != ABID.SKT_LEVEL_ID)
 			{
-				return ABStatus.DONE; //this file does not have anything else it can do
+				return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
 
 			levelID = nextFilter.Answer.GetLong();
@@ -549,7 +524,7 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			if (!_estData.SketchHasLevelID(docIdx, structID, levelID))
 			{
-				return ABStatus.FAIL;
+				return ABStatus.Error;
 			}
 
 			ABPair nextFilter = filter.Next;
@@ -560,10 +535,10 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.PCC_WALL_ID:
 						if (_abEnum.ItemNum >= _estData.GetSketchLevel(docIdx, structID, levelID).GetWallCount())
 						{
-							return ABStatus.FAIL;
+							return ABStatus.Error;
 						}
 						_answer = _abEnum.ItemNum;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					case ABID.ROOF_FACE_ID:
 						ILevel level = _estData.GetSketchLevel(docIdx, structID, levelID);
 						// This refreshes _cachedSktLevelRoofInfo for this level before its face
@@ -572,23 +547,23 @@ namespace Ixrerio.Rpt.ProjAB
 						UpdateLevelRoofInfoIfNeeded(level, docIdx, structID);
 						if (_abEnum.ItemNum >= _cachedSktLevelRoofInfo.Faces.Count)
 						{
-							return ABStatus.FAIL;
+							return ABStatus.Error;
 						}
 						_answer = _abEnum.ItemNum;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					case ABID.ROOF_REPORT_IMG_ID:
-						if (_abEnum.ItemNum >= _estData.SketchDocument.GetRoofReportImagesCount(docIdx, new SketchRect(), 1, levelID))
+						if (_abEnum.ItemNum >= _estData.SketchDocument.GetRoofReportImagesCount(docIdx, new SketchRect(), 1, (SktID)levelID, null))
 						{
-							return ABStatus.FAIL;
+							return ABStatus.Error;
 						}
 						_answer = _abEnum.ItemNum;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					default:
-						return ABStatus.DONE; //this file does not have anything else it can do
+						return ABStatus.NotHandled; //this file does not have anything else it can do
 				}
 			}
 
-			return ABStatus.DONE;//no nested filters yet for Levels (yet)
+			return ABStatus.NotHandled;//no nested filters yet for Levels (yet)
 		}
 		#endregion
 
@@ -606,18 +581,18 @@ namespace Ixrerio.Rpt.ProjAB
 						SysSortedList<VariationUsageItem> usageItems = _variationAmounts.Items;
 						// A null entry at the index ends the walk just as running past Count does.
 						if (i >= usageItems.Count || null == usageItems[i])
-							return ABStatus.FAIL; //no more answers
+							return ABStatus.Error; //no more answers
 
 						_answer = i;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					case ABID.PCC_BSC_ID:
 						i = _abEnum.ItemNum;
 						SysSortedList<VariationBSCItem> bscItems = _variationAmounts.BaseServiceCharges;
 						if (i >= bscItems.Count || null == bscItems[i])
-							return ABStatus.FAIL; //no more answers
+							return ABStatus.Error; //no more answers
 
 						_answer = i;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					case ABID.LABOR_MIN_DIV:
 						i = _abEnum.ItemNum;
 						SysSortedList<string, VariationLaborMin> laborMins = _variationAmounts.LaborMinimums;
@@ -625,12 +600,12 @@ namespace Ixrerio.Rpt.ProjAB
 						// Labour minimums are keyed by string but walked by index. The answer is
 						// the position, not the key.
 						if (i >= laborMins.Count || !laborMins.GetByIndex(i, out laborMin) || null == laborMin)
-							return ABStatus.FAIL; //no more answers
+							return ABStatus.Error; //no more answers
 
 						_answer = i;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					default:
-						return ABStatus.DONE; //this file does not have anything else it can do
+						return ABStatus.NotHandled; //this file does not have anything else it can do
 				}
 			}
 
@@ -640,7 +615,7 @@ namespace Ixrerio.Rpt.ProjAB
 			}
 
 			//next filter is unknown
-			return ABStatus.DONE;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetNextValueFromVariationItemItem([NotNull] ABPair filter)
@@ -648,11 +623,11 @@ namespace Ixrerio.Rpt.ProjAB
 			ABPair nextFilter = filter.Next;
 			if (nextFilter != null || (ABID)filter.Question.QuestionID != ABID.ITM_ID)
 			{
-				return ABStatus.DONE; //this file does not have anything else it can do with this filter pair, more nested filters are not supported yet
+				return ABStatus.NotHandled; //this file does not have anything else it can do with this filter pair, more nested filters are not supported yet
 			}
 
 			if (filter.Answer.AllAnswers)
-				return ABStatus.ALL_ANSWERS;
+				return ABStatus.WildcardNotSupported;
 
 			// Only the note question on an int item index is answered. Other questions under an
 			// item filter return DONE.
@@ -669,15 +644,15 @@ namespace Ixrerio.Rpt.ProjAB
 						if (noteIndex < usageItem.Notes.Count && null != usageItem.Notes[noteIndex])
 						{
 							_answer = noteIndex;
-							return ABStatus.SUCCESS;
+							return ABStatus.OK;
 						}
 					}
 				}
 
-				return ABStatus.FAIL;
+				return ABStatus.Error;
 			}
 
-			return ABStatus.DONE; //we don't know what this filter is yet.
+			return ABStatus.NotHandled; //we don't know what this filter is yet.
 		}
 
 		#endregion
@@ -693,7 +668,7 @@ namespace Ixrerio.Rpt.ProjAB
 			if (null != filter || QuestionID != ABID.ITM_ID)
 			{
 				//nested filter is not supported
-				return ABStatus.DONE;
+				return ABStatus.NotHandled;
 			}
 
 			const char SEPARATOR = ',';
@@ -702,7 +677,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				//first time.
 				if (false == _estData.GetFirstPCARecon(-1, out nextRecon))
-					return ABStatus.FAIL; //there's no recon object here
+					return ABStatus.Error; //there's no recon object here
 			}
 			else
 			{
@@ -712,7 +687,7 @@ namespace Ixrerio.Rpt.ProjAB
 				// The separator must follow at least one digit. A missing separator, or one in
 				// first place, ends the walk.
 				if (sepIdx < 1)
-					return ABStatus.FAIL;
+					return ABStatus.Error;
 				int sumIdx = Convert.ToInt32(lastAnswer.Substring(0, sepIdx));
 				int reconIdx = Convert.ToInt32(lastAnswer.Substring(sepIdx + 1));
 
@@ -720,21 +695,21 @@ namespace Ixrerio.Rpt.ProjAB
 				// A sum item or recon that can no longer be found is an ERROR, unlike the normal
 				// end of the list, which is a FAIL.
 				if (false == _estData.Get(sumIdx, out thissum))
-					return ABStatus.ERROR;
+					return ABStatus.Error;
 				PCAReconDoc thisrecon = thissum.PCARecons[reconIdx];
 				if (null == thisrecon)
-					return ABStatus.ERROR;
+					return ABStatus.Error;
 				if (false == _estData.GetNextPCARecon(-1, thisrecon, out nextRecon))
-					return ABStatus.FAIL;//there's no next recon
+					return ABStatus.Error;//there's no next recon
 			}
 
 			SumItemDoc nextsum;
 			if (false == nextRecon.GetSumItem(out nextsum))
-				return ABStatus.FAIL;   //recon item does not have sum parent item ("should" never happen)
+				return ABStatus.Error;   //recon item does not have sum parent item ("should" never happen)
 
 			string ans = "" + nextsum.ID + SEPARATOR + nextRecon.PosOfSelf;
 			_answer = ans;
-			return ABStatus.SUCCESS;
+			return ABStatus.OK;
 		}
 		#endregion
 		#region Corrosion Mitigation Hierarchical data
@@ -755,24 +730,24 @@ namespace Ixrerio.Rpt.ProjAB
 						}
 						if (_abEnum.ItemNum >= _corrosionMitInfo.NumGroups)
 						{
-							return ABStatus.FAIL;
+							return ABStatus.Error;
 						}
 						_answer = _abEnum.ItemNum;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					}
-					return ABStatus.DONE;
+					return ABStatus.NotHandled;
 				case ABID.ITM_ID:
 					if (null == nextFilter)
 					{
-						return ABStatus.DONE;//not supported
+						return ABStatus.NotHandled;//not supported
 					}
 					if ((ABID)nextFilter.Question.QuestionID != ABID.CORROSION_GROUP)
 					{
-						return ABStatus.DONE;//not supported
+						return ABStatus.NotHandled;//not supported
 					}
 					if (null != nextFilter.Next)
 					{
-						return ABStatus.DONE;//double nesting not supported
+						return ABStatus.NotHandled;//double nesting not supported
 					}
 
 					if (null == _corrosionMitInfo)
@@ -786,14 +761,14 @@ namespace Ixrerio.Rpt.ProjAB
 					{
 						if (_abEnum.ItemNum >= nthGroup.NumItems)
 						{
-							return ABStatus.FAIL;
+							return ABStatus.Error;
 						}
 						_answer = _abEnum.ItemNum;
-						return ABStatus.SUCCESS;
+						return ABStatus.OK;
 					}
-					return ABStatus.FAIL;
+					return ABStatus.Error;
 				default:
-					return ABStatus.DONE;//not supported
+					return ABStatus.NotHandled;//not supported
 			}
 		}
 		#endregion
@@ -803,15 +778,15 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			if (null != filter || QuestionID != ABID.CUST_ITM_ID)
 			{
-				return ABStatus.DONE; //nested filters not supported
+				return ABStatus.NotHandled; //nested filters not supported
 			}
 
 			if (_abEnum.ItemNum < _estData.CustomItems.Count)
 			{
 				_answer = _abEnum.ItemNum;
-				return ABStatus.SUCCESS;
+				return ABStatus.OK;
 			}
-			return ABStatus.FAIL;
+			return ABStatus.Error;
 		}
 		#endregion
 
@@ -822,7 +797,7 @@ namespace Ixrerio.Rpt.ProjAB
 			ABPair nextFilter = filter.Next;
 			if (nextFilter != null)
 			{
-				return ABStatus.DONE;
+				return ABStatus.NotHandled;
 			}
 
 			switch (QuestionID)
@@ -832,7 +807,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.SALES_TAX_ID:
 					return GetNextValueFromSalesTax(null);
 				default:
-					return ABStatus.DONE;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -844,10 +819,10 @@ namespace Ixrerio.Rpt.ProjAB
 			// be fetched still ends the walk.
 			if (index >= DiscountedAmounts.NumberOfItems || !DiscountedAmounts.GetItemByIndex(index, out discountInfo))
 			{
-				return ABStatus.FAIL;
+				return ABStatus.Error;
 			}
 			_answer = index;
-			return ABStatus.SUCCESS;
+			return ABStatus.OK;
 		}
 		#endregion
 
@@ -855,7 +830,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 		private ABStatus GetNextValueFromItemsByAge([NotNull] ABPair filter)
 		{
-			ABStatus status = ABStatus.DONE;
+			ABStatus status = ABStatus.NotHandled;
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null)
 			{
@@ -878,7 +853,7 @@ namespace Ixrerio.Rpt.ProjAB
 		/// </summary>
 		private ABStatus GetNextAgeGroup()
 		{
-			ABStatus status = ABStatus.FAIL;
+			ABStatus status = ABStatus.Error;
 			int lastAnswer = -1;
 			if (null != _abEnum.LastAnswer)
 			{
@@ -887,7 +862,7 @@ namespace Ixrerio.Rpt.ProjAB
 			int nextAgeGroupIndex = _projAmounts.ItemAgeGroups.GetNextNonEmptyAgeGroupIndex(lastAnswer);
 			if (-1 < nextAgeGroupIndex)
 			{
-				status = ABStatus.SUCCESS;
+				status = ABStatus.OK;
 			}
 			_answer = nextAgeGroupIndex;
 			_abEnum.LastAnswer = nextAgeGroupIndex;
@@ -896,7 +871,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 		private ABStatus HandleAgeGroupPair([NotNull] ABPair ageGroupPair)
 		{
-			ABStatus status = ABStatus.DONE;
+			ABStatus status = ABStatus.NotHandled;
 			ABPair nextFilter = ageGroupPair.Next;
 			if (nextFilter == null && (ABID)_question.QuestionID == ABID.ITM_ID)
 			{
@@ -917,7 +892,7 @@ namespace Ixrerio.Rpt.ProjAB
 		/// </summary>
 		private ABStatus GetNextItemID([NotNull] ItemAgeGroup ageGroup)
 		{
-			ABStatus status = ABStatus.FAIL;
+			ABStatus status = ABStatus.Error;
 			int nextItemID;
 			bool isValidNextItemID;
 			if (null != _abEnum.LastAnswer)
@@ -930,7 +905,7 @@ namespace Ixrerio.Rpt.ProjAB
 			}
 			if (isValidNextItemID)
 			{
-				status = ABStatus.SUCCESS;
+				status = ABStatus.OK;
 				_answer = nextItemID;
 				_abEnum.LastAnswer = _answer;
 			}
@@ -943,7 +918,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 		private ABStatus GetNextValueFromItemsByGroupingAndCoverageSublimit(int groupingID, ABPair coverageSublimitPair)
 		{
-			ABStatus status = ABStatus.DONE;
+			ABStatus status = ABStatus.NotHandled;
 			if (coverageSublimitPair == null)
 			{
 				if (QuestionID == ABID.COV_SUBLIMIT_ID)
@@ -960,7 +935,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 		private ABStatus GetNextCoverageSublimitIndex(int groupingID)
 		{
-			ABStatus status = ABStatus.FAIL;
+			ABStatus status = ABStatus.Error;
 			int nextIndex = -1;
 			CoverageSublimitItemCollection grouping = _projAmounts.GroupingCoverageSublimitItemGroups[groupingID];
 			if (null != grouping)
@@ -971,7 +946,7 @@ namespace Ixrerio.Rpt.ProjAB
 				if (lastAnswer < grouping.Count - 1)
 				{
 					nextIndex = lastAnswer + 1;
-					status = ABStatus.SUCCESS;
+					status = ABStatus.OK;
 				}
 			}
 			_answer = nextIndex;
@@ -981,7 +956,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 		private ABStatus GetNextGroupingCoverageSublimitItemID(int groupingID, ABPair coverageSublimitPair)
 		{
-			ABStatus status = ABStatus.DONE;
+			ABStatus status = ABStatus.NotHandled;
 			if (coverageSublimitPair != null && (ABID)_question.QuestionID == ABID.ITM_ID)
 			{
 				ABPair nextFilter = coverageSublimitPair.Next;
@@ -1003,7 +978,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 		private ABStatus GetNextItemID(ItemCollection items)
 		{
-			ABStatus status = ABStatus.FAIL;
+			ABStatus status = ABStatus.Error;
 			if (items != null)
 			{
 				bool getNextItem;
@@ -1035,7 +1010,7 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 				if (getNextItem)
 				{
-					status = ABStatus.SUCCESS;
+					status = ABStatus.OK;
 					_answer = item.ID;
 					_abEnum.LastAnswer = _answer;
 				}
@@ -1057,7 +1032,7 @@ namespace Ixrerio.Rpt.ProjAB
 					// permits are walked. Without a coverage filter, -1 is passed instead.
 					return GetNextValueFromPermitOrFee(nextFilter, GetOfficialCoverageID(nextFilter.Answer.GetInt()));
 				}
-				return ABStatus.DONE;
+				return ABStatus.NotHandled;
 			}
 			switch (QuestionID)
 			{
@@ -1066,7 +1041,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.PERMITS_AND_FEE_ID:
 					return GetNextValueFromPermitOrFee(filter, -1);
 				default:
-					return ABStatus.DONE;
+					return ABStatus.NotHandled;
 			}
 		}
 		#endregion

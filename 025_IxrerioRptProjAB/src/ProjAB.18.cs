@@ -14,7 +14,7 @@ namespace Ixrerio.Rpt.ProjAB {
             // Only valid as the last filter level and only for the permit-or-fee question;
             // anything else is left to other handlers.
             if (filter.Next != null || QuestionID != ABID.PermitOrFeeID) {
-                return ABStatus.NotApplicable;
+                return ABStatus.NotFound;
             }
             // Resumes one past the index answered last time; the first item always starts at 0, so
             // LastAnswer must hold an int index here.
@@ -45,7 +45,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 if (covID == -1 || checkCov || !pdoc.IsCalcTypeThatHasACovID || pdoc.KnownCoverageID == covID) {
                     _answer = index;
                     _abEnum.LastAnswer = index;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
                 index++;
             } while (true);
@@ -69,7 +69,7 @@ namespace Ixrerio.Rpt.ProjAB {
                         // the position is lost, so the caller is asked to reset instead of
                         // guessing where to continue.
                         if (!(this.UwChecklistDoc.Get((_abEnum.LastAnswer).ToString(), out oHeadDoc))) {
-                            return ABStatus.NeedsReset;
+                            return ABStatus.CantFindPrevious;
                         }
                         if (!(this.UwChecklistDoc.GetNext(ref oHeadDoc))) {
                             return ABStatus.NotFound;
@@ -77,13 +77,13 @@ namespace Ixrerio.Rpt.ProjAB {
                     }
                     _answer = oHeadDoc.ID;
                     _abEnum.LastAnswer = _answer;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
             }
             else if ((ABID)filter.Question.QuestionID == ABID.UnderwritingOuterHeading) {
                 return GetNextValueFromUwOuterHeading(filter);
             }
-            return ABStatus.NotApplicable;
+            return ABStatus.NotFound;
         }
 
         /// <summary>
@@ -110,7 +110,7 @@ namespace Ixrerio.Rpt.ProjAB {
                         // Same resume rule as the outer level: a stale last line ID gives
                         // NeedsReset, and running off the end gives NotFound.
                         if (!(headingsDoc.Get((_abEnum.LastAnswer).ToString(), out hdoc))) {
-                            return ABStatus.NeedsReset;
+                            return ABStatus.CantFindPrevious;
                         }
                         if (!(headingsDoc.GetNext(ref hdoc))) {
                             return ABStatus.NotFound;
@@ -118,13 +118,13 @@ namespace Ixrerio.Rpt.ProjAB {
                     }
                     _answer = hdoc.ID;
                     _abEnum.LastAnswer = _answer;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
             }
             else if ((ABID)abPair.Question.QuestionID == ABID.UnderwritingLineID) {
                 return GetNextValueFromUwHeading(abPair, headingsDoc);
             }
-            return ABStatus.NotApplicable;
+            return ABStatus.NotFound;
         }
         /// <summary>
         /// Deepest underwriting level. It yields question attributes for the line chosen by the
@@ -132,7 +132,7 @@ namespace Ixrerio.Rpt.ProjAB {
         /// </summary>
         private ABStatus GetNextValueFromUwHeading([NotNull] ABPair filter, [NotNull] UnderwritingHeadingsDoc headings) {
             if (filter.Next != null || QuestionID != ABID.UwAttribute) {
-                return ABStatus.NotApplicable;
+                return ABStatus.NotFound;
             }
             String lineID = filter.Answer.GetString();
             UnderwritingHeadingDoc lineDoc;
@@ -148,7 +148,7 @@ namespace Ixrerio.Rpt.ProjAB {
             }
             else {
                 if (!(questDoc.Get((_abEnum.LastAnswer).ToString(), out hdoc))) {
-                    return ABStatus.NeedsReset;
+                    return ABStatus.CantFindPrevious;
                 }
                 if (!(questDoc.GetNext(ref hdoc))) {
                     return ABStatus.NotFound;
@@ -158,7 +158,7 @@ namespace Ixrerio.Rpt.ProjAB {
             // on the next call. Attributes therefore need to be usable as lookup keys in questDoc.
             _answer = hdoc.Attribute;
             _abEnum.LastAnswer = _answer;
-            return ABStatus.Okay;
+            return ABStatus.OK;
         }
         /// <summary>
         /// Answers a question about one grouping chosen by the filter. Deeper filters are
@@ -168,7 +168,7 @@ namespace Ixrerio.Rpt.ProjAB {
         private ABStatus GetValueFromGrouping([NotNull] ABPair filter, Int32? covID, Int32? sublimitID = default(Int32?)) {
             // An "all answers" filter cannot pick a single grouping.
             if (filter.Answer.AllAnswers) {
-                return ABStatus.AttributeMismatch;
+                return ABStatus.WildcardNotSupported;
             }
             Int32 grpID = filter.Answer.GetInt();
             // Records the grouping so that nested item and coverage lookups can refer back to it.
@@ -219,11 +219,11 @@ namespace Ixrerio.Rpt.ProjAB {
                         ABSymbolTree3Doc xVars = grpDoc.XpertVars;
                         if (xVars.GetAnswer(varItem, tmpPair)) {
                             _answer = tmpPair.Answer.Answer;
-                            return ABStatus.Okay;
+                            return ABStatus.OK;
                         }
                         return ABStatus.NotFound;
                 }
-                return ABStatus.NotApplicable;
+                return ABStatus.NotFound;
             }
 
             // Looked up before the switch. It may be null for groupings without replaced items,
@@ -242,9 +242,9 @@ namespace Ixrerio.Rpt.ProjAB {
                 case ABID.CoverageAmount: {
                     // Reads the grouping variable named after the question. UKSquareYards then
                     // adjusts the answer for this question type.
-                    if (_estData.GetVariableValueForGrp(grpID, 0, GetVarNameFromQuest(QuestionID), ref _answer, false)) {
+                    if (_estData.GetVariableValueForGrp(grpID, 0, GetVarNameFromQuest(QuestionID), out _answer, false)) {
                         UKSquareYards(QuestionID);
-                        return ABStatus.Okay;
+                        return ABStatus.OK;
                     }
                     return ABStatus.NotFound;
                 }
@@ -252,12 +252,12 @@ namespace Ixrerio.Rpt.ProjAB {
                 case ABID.PLTotalAmt: {
                     // True only for the virtual labor-minimum grouping.
                     _answer = grpID == LaborMinimumVirtualizor.LaborMinimumGroupId;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
 
                 case ABID.IsRootGrouping: {
                     _answer = grpID == _estData.RootGroup.ID;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
 
                 case ABID.GroupingCode:
@@ -324,7 +324,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             Int32 index = 0;
                             // Sketch groupings count subrooms from cached sketch dimensions; other
                             // groupings count their own dimensions.
-                            if (grpDoc.Source == GroupingSource.Sketch4x) {
+                            if (grpDoc.Source == GroupingSource.Sketch) {
                                 if (CachbrimeRelGrpWithDims(grpID)) {
                                     index = _cachedSketchGrpWithDims.Dimensions.Subrooms.Count;
                                 }
@@ -354,7 +354,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
                         case ABID.WasSubrooms: {
-                            _answer = grpDoc.Source == GroupingSource.Sketch4x;
+                            _answer = grpDoc.Source == GroupingSource.Sketch;
                             break;
                         }
                         case ABID.SubroomListAccumulated: {
@@ -389,7 +389,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
                     }
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
 
                 case ABID.GroupsWithVirtualKeyDemosChecked: {
@@ -399,12 +399,12 @@ namespace Ixrerio.Rpt.ProjAB {
                         isMarked = markedGrps.IsMarked(grpID);
                     }
                     _answer = isMarked;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
 
                 case ABID.GroupingIDForCurrentGrp: {
                     _answer = grpID;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
 
                 case ABID.ReplacedInfoLineItemCount:
@@ -412,15 +412,15 @@ namespace Ixrerio.Rpt.ProjAB {
                     // summary. The estimate-wide summary below is used without a null check.
                     if (replacedItemSummary == null) return ABStatus.NotFound;
                     _answer = replacedItemSummary.LineItemCount;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 case ABID.ReplacedInfoTax:
                     if (replacedItemSummary == null) return ABStatus.NotFound;
                     _answer = replacedItemSummary.GetTaxes();
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 case ABID.ReplacedInfoRCV:
                     if (replacedItemSummary == null) return ABStatus.NotFound;
                     _answer = replacedItemSummary.GetRCV();
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
 
                 case ABID.EstimateWideReplaceInfoTax:
                 case ABID.EstimateWideReplaceInfoRCV:
@@ -428,7 +428,7 @@ namespace Ixrerio.Rpt.ProjAB {
                     _answer = QuestionID == ABID.EstimateWideReplaceInfoTax
                         ? replacedItemSummary.GetTaxes()
                         : replacedItemSummary.GetRCV();
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
 
                 case ABID.GroupingHasCoverage: {
                     GroupInfo grp;
@@ -436,7 +436,7 @@ namespace Ixrerio.Rpt.ProjAB {
                     // false answer, not a failure.
                     if (!(_projAmounts.GroupList.TryGetValue(grpID, out grp))) {
                         _answer = false;
-                        return ABStatus.Okay;
+                        return ABStatus.OK;
                     }
 
                     // When empty groups are suppressed, coverage needs a nonzero item count in
@@ -445,13 +445,13 @@ namespace Ixrerio.Rpt.ProjAB {
                         if (Core.Sys.SysMath.CompareDoubles(grp.RoomTotals.ItemCount.GetAmountByID(covID ?? -1), 0.0) == 0) {
                             if (Core.Sys.SysMath.CompareDoubles(grp.GroupTotals.ItemCount.GetAmountByID(covID ?? -1), 0.0) == 0) {
                                 _answer = false;
-                                return ABStatus.Okay;
+                                return ABStatus.OK;
                             }
                         }
                     }
 
                     _answer = true;
-                    return ABStatus.Okay;
+                    return ABStatus.OK;
                 }
 
                 case ABID.GroupingCoverageHasData: {
@@ -474,11 +474,11 @@ namespace Ixrerio.Rpt.ProjAB {
                         if (!UKNumSquares(_question.Question)) {
                             _answer = tmpAD.Answer.Answer;
                         }
-                        return ABStatus.Okay;
+                        return ABStatus.OK;
                     }
-                    if (_estData.GetVariableValueForGrp(grpID, 0, this._question.Question, ref _answer, true)) {
+                    if (_estData.GetVariableValueForGrp(grpID, 0, this._question.Question, out _answer, true)) {
                         UKNumSquares(_question.Question);
-                        return ABStatus.Okay;
+                        return ABStatus.OK;
                     }
                     return ABStatus.NotFound;
                 }
@@ -561,7 +561,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 if (grp.ID == _estData.RootGrpID)
                     break;
 
-                if (!(grp.GetGroupParent(ref value))) {
+                if (!(grp.GetGroupParent(out value))) {
                     notFound = true;
                     return false;
                 }

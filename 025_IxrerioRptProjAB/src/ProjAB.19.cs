@@ -213,7 +213,7 @@ namespace Ixrerio.Rpt.ProjAB {
             } else {
                 // A specific answer is required here; 0 means nothing was chosen.
                 if (filter.AnswerID == 0) {
-                    return ABStatus.WrongAnswer;
+                    return ABStatus.InvalidAnswer;
                 }
                 switch (filter.AnswerID) {
                     // Room-only scope: unchained questions are delegated to
@@ -327,7 +327,7 @@ namespace Ixrerio.Rpt.ProjAB {
                     }
                 }
             }
-            return ABStatus.NotAvailable;
+            return ABStatus.NotFound;
         }
 
         /// <summary>
@@ -486,7 +486,7 @@ namespace Ixrerio.Rpt.ProjAB {
                     }
                     _answer = true;
                     break;
-                } else if(status != ABStatus.EOF) {
+                } else if(status != ABStatus.EndOfList) {
                     _answer = false;
                     break;
                 }

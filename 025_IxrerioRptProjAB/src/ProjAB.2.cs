@@ -9,7 +9,6 @@ using Sketch.Interface;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.ProjAccum;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Busi.EstimateData;
@@ -149,7 +148,7 @@ namespace Ixrerio.Rpt.ProjAB
 					var blnProgressLockProject = info.ProgressLock;
 
 					string strStatus = Ixrerio.Data.ProjDoc.ProjInfoDoc.ProjectStatusString(
-						info.Status, blnAssignmentExists, reviewedSourceChosen:  false, blnIsNotIn, 
+						info.Status, blnAssignmentExists, false, blnIsNotIn, 
 						blnCollaborate, blnProgressLockProject);
 					_answer = strStatus;
 					break;
@@ -315,7 +314,7 @@ namespace Ixrerio.Rpt.ProjAB
 					// that is Addon1, otherwise Addon2, so one category can count in one mode and
 					// not the other.
 					var cnt = 0;
-					foreach (var item in prm.CategoryAddons)
+					foreach (CategoryAddonDoc item in prm.CategoryAddons)
 					{
 						if (prm.IsMargin)
 						{
@@ -582,13 +581,13 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = prm.DefaultRecoverable;
 					break;
 				case ABID.ClaimRecapActualCashValueLoss:
-					_answer = claim.Total_LossRecapACVLoss();
+					_answer = claim.Total_LossRecapACVLoss(null);
 					break;
 				case ABID.ClaimRecapAllCovInsuredAmount:
-					_answer = claim.Total_LossRecapDeductible();
+					_answer = claim.Total_LossRecapDeductible(null);
 					break;
 				case ABID.ClaimRecapAllCovPolicyLimit:
-					_answer = claim.Total_LossRecapRCL();
+					_answer = claim.Total_LossRecapRCL(null);
 					break;
 				case ABID.ClaimRecapRecovDeprecLoss:
 					_answer = claim.Total_LossRecapRecDeprec();
@@ -603,10 +602,10 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = claim.Total_LossRecapRCClaim();
 					break;
 				case ABID.ClaimRecapPotSuppClaim:
-					_answer = claim.Total_LossRecapPotSuppClaim();
+					_answer = claim.Total_LossRecapPotSuppClaim(null);
 					break;
 				case ABID.ClaimRecapBettermentClaim:
-					_answer = claim.Total_LossRecapBetterment();
+					_answer = claim.Total_LossRecapBetterment(null);
 					break;
 				case ABID.ClaimRecapActualCashValueValuation:
 					_answer = claim.Total_LossRecapACVValuation();
@@ -664,7 +663,7 @@ namespace Ixrerio.Rpt.ProjAB
 						return ABStatus.Error;
 					}
 					break;
-				case ABID.FirstContentsRCL:
+				case ABID.FIRST_CONTENTS_RCL:
 					_answer = coverages.GetFirstContentsRCL();
 					break;
 				case ABID.FirstStructuralReserve:
@@ -803,7 +802,7 @@ namespace Ixrerio.Rpt.ProjAB
 				default: return ABStatus.NotFound;
 			}
 
-			return ABStatus.NoError;
+			return ABStatus.OK;
 		}
     }
 }

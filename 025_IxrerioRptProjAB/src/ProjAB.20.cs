@@ -58,7 +58,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetItemRCV(out Double itemRCV)
         {
             itemRCV = 0;
-            ABStatus stat = ABStatus.NotSupported;
+            ABStatus stat = ABStatus.NotHandled;
 
             if (_currentItemID > -1)
             {
@@ -72,7 +72,7 @@ namespace Ixrerio.Rpt.ProjAB
                     var answer = _answer;
                     _question = new ABQuestion((Int32) ABID.LaborWorksheet_Replacement_Cost_Value);
                     stat = GetValueFromItem(dataPath, _currentCoverageID);
-                    if (stat == ABStatus.Value)
+                    if (stat == ABStatus.OK)
                     {
                         // Read before _answer is restored; after the restore it holds the caller's
                         // answer again.
@@ -107,7 +107,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // The question can be restored right away, but _answer must first be read when the
                 // status is Value and only then restored.
                 _question = question;
-                if (stat == ABStatus.Value)
+                if (stat == ABStatus.OK)
                 {
                     // The stored quantity is a Double and Convert.ToInt32 rounds it to the nearest
                     // integer (banker's rounding), so a fractional quantity such as 2.5 becomes 2.
@@ -122,7 +122,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetItemTotal(out Double itemTotal)
         {
             itemTotal = 0;
-            ABStatus stat = ABStatus.NotSupported;
+            ABStatus stat = ABStatus.NotHandled;
 
             if (_currentItemID > -1)
             {
@@ -134,7 +134,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _question = new ABQuestion((Int32)ABID.LaborWorksheet_Total);
                     stat = GetValueFromItem(dataPath, _currentCoverageID);
                     _question = question;
-                    if (stat == ABStatus.Value)
+                    if (stat == ABStatus.OK)
                     {
                         itemTotal = (Double)_answer;
                     }
@@ -231,7 +231,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = String.Format("{{\\rtf1{{\\ul {0}}}{1}}}", sublimitDesc.ToUpper(), continuedTag);
                 }
             }
-            return ABStatus.Value;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.CannotAllAnswer;
+                return ABStatus.WildcardNotSupported;
             }
 
             GroupingDoc grp;
@@ -251,7 +251,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (!LaborMinimumVirtualizor.Get(grpID, out grp))
             {
                 // didn't get a valid group id
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             }
             if (grp.Source == GroupingSource.Sketch)
             {
@@ -276,7 +276,7 @@ namespace Ixrerio.Rpt.ProjAB
                     if (LaborMinimumVirtualizor.GetFirstChild(grp, out item))
                     {
                         // there are no child labor items for subroom 0, so we won't display anything
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                     }
 
                     // From here on subroom is null while isVirtualSubroom0 is set. Every branch
@@ -288,7 +288,7 @@ namespace Ixrerio.Rpt.ProjAB
                 else
                 {
                     // this subroom doesn't exist
-                    return ABStatus.NoData;
+                    return ABStatus.NotFound;
                 }
             }
 
@@ -307,7 +307,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.SubroomLevel_DimXpert:
                         return GetValueFromDimXpert(subroom, nextPair);
                     default:
-                        return ABStatus.NotSupported;
+                        return ABStatus.NotHandled;
                 }
             }
 
@@ -327,15 +327,15 @@ namespace Ixrerio.Rpt.ProjAB
                         name = Translator.SubroomDescToDisplay(name);
                     }
                     _answer = name;
-                    return ABStatus.Value;
+                    return ABStatus.OK;
                 case ABID.SubroomLevel_Code:
                     _answer = (object) subNum;
-                    return ABStatus.Value;
+                    return ABStatus.OK;
                 case ABID.Price_List_Source:
                     // For virtual subroom 0, subroom is null. The graphic method then falls back
                     // to the sketch group or returns null.
                     _answer = GetGraphicForSubroom(grpID, subroom);
-                    return ABStatus.Value;
+                    return ABStatus.OK;
                 case ABID.SubroomLevel_Num_And_Desc:
                     if (subNum == 0)
                     {
@@ -347,17 +347,17 @@ namespace Ixrerio.Rpt.ProjAB
                         name = Translator.SubroomDescToDisplay(name);
                     }
                     _answer = RS.SUBROOM_NUM_AND_DESC(subNum, name);
-                    return ABStatus.Value;
+                    return ABStatus.OK;
                 case ABID.SubroomLevel_Missing_Wall_Count:
                     // This reads subroom without checking isVirtualSubroom0.
                     _answer = subroom.MissingWalls.Count;
-                    return ABStatus.Value;
+                    return ABStatus.OK;
                 case ABID.SubroomLevel_Type:
                 case ABID.Subroom_Dimensions_String:
                     if (isVirtualSubroom0)
                     {
                         _answer = string.Empty;
-                        return ABStatus.Value;
+                        return ABStatus.OK;
                     }
                     // A blank document is created only to reach its subroom type list, which maps
                     // the enum to the stored code.
@@ -380,7 +380,7 @@ namespace Ixrerio.Rpt.ProjAB
                                                           subroom.PrintableDimensions);
                         }
                     }
-                    return ABStatus.Value;
+                    return ABStatus.OK;
                 case ABID.SubroomLevel_DimSqYd:
                 case ABID.SubroomLevel_DimSF:
                 case ABID.SubroomLevel_DimSq:
@@ -401,26 +401,26 @@ namespace Ixrerio.Rpt.ProjAB
                         var stat = _projAmounts.GroupList.TryGetValue(grpID, out var virtualTotalsDoc);
                         if (!stat)
                         {
-                            return ABStatus.NoData;
+                            return ABStatus.NotFound;
                         }
                         return GetValueFromRoomTotals(virtualTotalsDoc.RoomTotals, grpID, covID);
                     }
                     if (_estData.GetVariableValueForSubroom(grpID, subNum, GetVarNameFromQuest(base.QuestionID),
-                                                            ref _answer))
+                                                            out _answer))
                     {
                         // UKSquareYards works on _answer after the variable has been loaded, so it
                         // has to run after the fetch succeeds.
                         UKSquareYards(base.QuestionID);
-                        return ABStatus.Value;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.NoData;
+                    return ABStatus.NotFound;
                 default:
                     if (isVirtualSubroom0)
                     {
                         var stat = _projAmounts.GroupList.TryGetValue(grpID, out var virtualTotalsDoc);
                         if (!stat)
                         {
-                            return ABStatus.NoData;
+                            return ABStatus.NotFound;
                         }
                         return GetValueFromRoomTotals(virtualTotalsDoc.RoomTotals, grpID, covID);
                     }
@@ -436,9 +436,9 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             _answer = symbol.Answer.Answer;
                         }
-                        return ABStatus.Value;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.NoData;
+                    return ABStatus.NotFound;
             }
         }
 
@@ -489,7 +489,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (null == subroom)
             {
                 // this subroom doesn't exist
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             }
 
             // do we have real dims
@@ -505,7 +505,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.SubroomLevel_Missing_Wall_Info:
                         return GetValueFromSketchMissingWall(subroom.Dimensions, nextPair);
                     default:
-                        return ABStatus.NotSupported;
+                        return ABStatus.NotHandled;
                 }
             }
             //FUNCTION_BLOCK:GetValueFromSketchSubroom
@@ -523,18 +523,18 @@ namespace Ixrerio.Rpt.ProjAB
                         name = Translator.SubroomDescToDisplay(name);
                     }
                     _answer = name;
-                    return ABStatus.Value;
+                    return ABStatus.OK;
 
                 case ABID.SubroomLevel_Code:
                     // The sketch subroom ID is reported only for real rooms; other subrooms report
                     // 0.
                     _answer = (object)(useDims ? subroom.ID : 0);
-                    return ABStatus.Value;
+                    return ABStatus.OK;
 
                 case ABID.Price_List_Source:
                     // -1 asks for the whole group graphic instead of one subroom.
                     _answer = GetGraphicForSketchGroup(grpID, useDims ? subroom.ID : -1);
-                    return ABStatus.Value;
+                    return ABStatus.OK;
 
                 case ABID.SubroomLevel_Num_And_Desc:
                     if (subNum == 0)
@@ -547,19 +547,19 @@ namespace Ixrerio.Rpt.ProjAB
                         name = Translator.SubroomDescToDisplay(name);
                     }
                     _answer = RS.SKETCH_SUBROOM_NUM_AND_DESC(name, subroom.ID);
-                    return ABStatus.Value;
+                    return ABStatus.OK;
 
                 case ABID.SubroomLevel_Missing_Wall_Count:
                     _answer = subroom.Dimensions.MissingWallCount;
-                    return ABStatus.Value;
+                    return ABStatus.OK;
 
                 case ABID.SubroomLevel_Type:
                     _answer = string.Empty;
-                    return ABStatus.Value;
+                    return ABStatus.OK;
 
                 case ABID.Subroom_Dimensions_String:
                     _answer = useDims ? RS.PROJ_CEILING_HEIGHT(subroom.Dimensions.PrintableCeilingHeight) : string.Empty;
-                    return ABStatus.Value;
+                    return ABStatus.OK;
 
                 case ABID.SubroomLevel_DimSqYd:
                 case ABID.SubroomLevel_DimSF:
@@ -579,7 +579,7 @@ namespace Ixrerio.Rpt.ProjAB
                         var stat = _projAmounts.GroupList.TryGetValue(grpID, out var virtualTotalsDoc);
                         if (!stat)
                         {
-                            return ABStatus.NoData;
+                            return ABStatus.NotFound;
                         }
                         return GetValueFromRoomTotals(virtualTotalsDoc.RoomTotals, grpID, covID);
                     }
@@ -594,9 +594,9 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             _answer = (Double) value;
                         }
-                        return ABStatus.Value;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.NoData;
+                    return ABStatus.NotFound;
 
                 default:
 
@@ -605,7 +605,7 @@ namespace Ixrerio.Rpt.ProjAB
                         var stat = _projAmounts.GroupList.TryGetValue(grpID, out var virtualTotalsDoc);
                         if (!stat)
                         {
-                            return ABStatus.NoData;
+                            return ABStatus.NotFound;
                         }
                         return GetValueFromRoomTotals(virtualTotalsDoc.RoomTotals, grpID, covID);
                     }
@@ -615,7 +615,7 @@ namespace Ixrerio.Rpt.ProjAB
             }
             //END_FUNCTION_BLOCK:GetValueFromSketchSubroom
 
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         /// <summary>
@@ -625,7 +625,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (subroom == null)
             {
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             }
 
             ABStatus stat;
@@ -644,7 +644,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (mwDoc == null)
             {
                 // this subroom doesn't exist
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             }
 
             //FUNCTION_BLOCK:GetValueFromMissingWall
@@ -718,11 +718,11 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = 3;
                     break;
                 default:
-                    return ABStatus.NotSupported;
+                    return ABStatus.NotHandled;
             }
             //END_FUNCTION_BLOCK:GetValueFromMissingWall
 
-            return ABStatus.Value;
+            return ABStatus.OK;
         }
         /// <summary>
         /// The sketch version of the missing-wall answers. Sketch openings carry no quantity or
@@ -742,7 +742,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (mw == null)
             {
                 // this subroom doesn't exist
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             }
 
             //FUNCTION_BLOCK:GetValueFromSketchMissingWall
@@ -789,11 +789,11 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = 3;
                     break;
                 default:
-                    return ABStatus.NotSupported;
+                    return ABStatus.NotHandled;
             }
             //END_FUNCTION_BLOCK:GetValueFromSketchMissingWall
 
-            return ABStatus.Value;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -808,13 +808,13 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (wt)
             {
-                case WOPTypeID.Standard:
+                case WOPTypeID.SKT_WOP_STANDARD:
                     openingString = SktRC.GetString("SKT_WOP_STANDARD");
                     break;
-                case WOPTypeID.Door:
+                case WOPTypeID.SKT_WOP_DOOR:
                     openingString = SktRC.GetString("SKETCH_DOOR");
                     break;
-                case WOPTypeID.Window:
+                case WOPTypeID.SKT_WOP_WINDOW:
                     openingString = SktRC.GetString("SKETCH_WINDOW");
                     break;
                 default:
@@ -822,9 +822,9 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
             }
 
-            if (wt != WOPTypeID.Door)
+            if (wt != WOPTypeID.SKT_WOP_DOOR)
             {
-                if (wt == WOPTypeID.Window)
+                if (wt == WOPTypeID.SKT_WOP_WINDOW)
                 {
                     if (mw.OpensToCeil && mw.OpensToFloor)
                     {
@@ -862,21 +862,21 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (subroom == null)
             {
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             }
 
             // As with subrooms, a DimXpert value needs one specific subroom, so an all-answers
             // filter is refused.
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.CannotAllAnswer;
+                return ABStatus.WildcardNotSupported;
             }
 
             // do not support second level filtering
             var next = filter.Next;
             if (next != null)
             {
-                return ABStatus.NotSupported;
+                return ABStatus.NotHandled;
             }
 
             var symbolTree = subroom.XpertVars;
@@ -885,10 +885,10 @@ namespace Ixrerio.Rpt.ProjAB
             if (symbolTree.GetAnswer(answerPair))
             {
                 _answer = answerPair.Answer.Answer;
-                return ABStatus.Value;
+                return ABStatus.OK;
             }
 
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
 

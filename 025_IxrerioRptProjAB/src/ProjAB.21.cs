@@ -3,6 +3,7 @@ using System.Linq;
 using Core.Data;
 using Core.Data.Res;
 using Core.Sys;
+using Core.Rpt.Data;
 using Core.Busi;
 using Core.Interface.ITables;
 using Ixrerio.Data.ProjDoc;
@@ -36,39 +37,39 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					case ABID.PayTracker_Supplement_Number:
 						_answer = _estData.PaymentTracker.SupplementNum;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.PayTracker_Coverage_ID:
 						// The stored current coverage index is zero-based while reports show it
 						// one-based, so an index of 0 is reported as coverage 1.
 						_answer = _estData.CurrentPaymentTrackerCov + 1;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.PayTracker_Is_Moisture_Abatement:
 						_answer = pt.Type == PaymentTrackerType.IsMA;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.PayTracker_Payment_Number:
 						// Same zero-based to one-based shift as the coverage ID: payment index 2
 						// is reported as payment 3.
 						_answer = _estData.CurrentPaymentTrackerPayment + 1;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.PayTracker_Is_Data_Current:
 						_answer = PayTrackInfo.IsDataCurrent;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.Diff_TotalACV:
 						// Both difference totals recompute the full difference list against the
 						// filtered coverages; the boolean flags must stay the same in both cases
 						// so TotalACV and TotalRCV describe the same comparison.
 						_answer = PTInfo.GetListOfDifferences(PayTrackInfo.PaymentTracker, PayTrackInfo, TokenSerializer.FilteredCoverageIDList, true, false, false, false).TotalACV;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					case ABID.Diff_TotalRCV:
 						_answer = PTInfo.GetListOfDifferences(PayTrackInfo.PaymentTracker, PayTrackInfo, TokenSerializer.FilteredCoverageIDList, true, false, false, false).TotalRCV;
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 			else
 			{
 				switch (filter.Question.QuestionID)
 				{
-					case ABID.Coverage_ID:
+					case (int)ABID.COVERAGE_ID:
 					{
 						// Coverage selector encoding: -1 means all coverages, -2 means the
 						// filtered coverage list, "C" means the current coverage, and any other
@@ -89,20 +90,20 @@ namespace Ixrerio.Rpt.ProjAB
 						// Only the two sentinels may be below 1; a mapped official ID of 0 or
 						// negative is rejected as Invalid rather than treated as all or filtered.
 						if ((covID < 1) && (covID != -1) && (covID != -2))
-							return ABStatus.Invalid;
+							return ABStatus.NotHandled;
 
 						return GetValueFromPaymentTrackerCov(filter, covID, pt, wsAmounts, isForPayment);
 					}
 
-					case ABID.PayTracker_Payments:
+					case (int)ABID.PayTracker_Payments:
 						return GetValueFromPaymentTrackerPayments(filter);
 
-					case ABID.PayTracker_Header:
+					case (int)ABID.PayTracker_Header:
 						return GetValueFromPaymentTrackerHeader(filter, TokenSerializer.FilteredCoverageIDList, FilteredCategoryList);
 				}
 			}
 
-			return ABStatus.Noop;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -144,106 +145,106 @@ namespace Ixrerio.Rpt.ProjAB
 						// With the sentinels -1 or -2 this is a lookup of the sentinel value
 						// itself, not of the coverages it stands for.
 						_answer = TokenSerializer.FilteredCoverageIDList.Contains(covID);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Base_Amount:
-						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Base_Amount, covIDList);
-						return ABStatus.Success;
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.BaseAmount, covIDList);
+						return ABStatus.OK;
 
 					case ABID.PayTracker_BSC_Amount:
-						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.BSC_Amount, covIDList);
-						return ABStatus.Success;
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.BSC, covIDList);
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Add_ons:
-						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Add_ons, covIDList);
-						return ABStatus.Success;
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Addons, covIDList);
+						return ABStatus.OK;
 
 					case ABID.PayTracker_MatSalesTax_Amount:
-						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Mat_Sales_Tax, covIDList);
-						return ABStatus.Success;
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.SalesTax, covIDList);
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Replacement_Cost:
 						// With a category filter the value is recomputed from the tracker per
 						// category, since the precomputed worksheet amounts cover all categories;
 						// the same split applies to the depreciation and ACV cases below.
 						if (FilteredCategoryList.Count == 0)
-							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Replacement_Cost, covIDList, sublimitIDList);
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, covIDList, sublimitIDList);
 						else
 							_answer = pt.GetReplacementCost(covIDList, sublimitIDList, FilteredCategoryList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Permits_and_Fees:
 						_answer = pt.GetPermitsAndFees((ProjectDoc)_estData, covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Recoverable_Dep:
 						if (FilteredCategoryList.Count == 0)
-							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Recoverable_Dep, covIDList, sublimitIDList);
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.RecoverableDepreciation, covIDList, sublimitIDList);
 						else
 							_answer = pt.GetRecoverableDepreciation(covIDList, sublimitIDList, FilteredCategoryList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Non_Recoverable_Dep:
 						if (FilteredCategoryList.Count == 0)
-							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Non_Recoverable_Dep, covIDList, sublimitIDList);
+							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecoverableDepreciation, covIDList, sublimitIDList);
 						else
 							_answer = pt.GetNonRecoverableDepreciation(covIDList, sublimitIDList, FilteredCategoryList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV:
 						if (FilteredCategoryList.Count == 0)
 							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.ACV, covIDList, sublimitIDList);
 						else
 							_answer = pt.GetACV(covIDList, sublimitIDList, FilteredCategoryList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV_Total:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVTotal(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Coinsurance_ACV:
 						_answer = pt.GetCoinsuranceACV(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Amount_Over_Limits_ACV:
 						_answer = pt.GetAmountOverLimitsACV(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Deductible:
 						_answer = pt.GetDeduct(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Salvage_Insured:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetSalvageInsured(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_ACV_Settlement:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalAcvSettlement(covIDList, sublimitIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Adjusted_ACV:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Adjusted_ACV, covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Adjusted_ACV_Settlement:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetAdjACVSet(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Adjusted_Replacement_Cost:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Adjusted_Replacement_Cost, covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Advances_Paid:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetAdvancesPaid(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV_Payments:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVPaid(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV_Payments_AFFD:
 						_answer = pt.GetACVPaymentsAFFD(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Deferred_Payment_Adjustment:
 						// isForPayment chooses between the supplied worksheet amounts and the
@@ -253,36 +254,36 @@ namespace Ixrerio.Rpt.ProjAB
 							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetDeferredPaymentAdjustment(covIDList);
 						else
 							_answer = PayTrackAffdAmounts.WSAmounts.GetDeferredPaymentAdjustment(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV_Paid:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVPaid(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Outstanding_ACV_Settlement:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetOutstandingACVSettlementCov(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Effective_Outstanding_ACV_Settlement_Cov:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetEffectiveOutstandingACVSettlementCov(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Effective_Outstanding_ACV_Settlement:
 						if (isForPayment)
 							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetEffectiveOutstandingACVSettlement(covIDList, sublimitIDList);
 						else
 							_answer = PayTrackAffdAmounts.WSAmounts.GetEffectiveOutstandingACVSettlement(covIDList, sublimitIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Est_Total:
-						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCB_Est_Total, covIDList);
-						return ABStatus.Success;
+						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCBEstimatedTotal, covIDList);
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Paid:
 						// Unlike its neighbours this call takes the single covID, so the sentinels
 						// -1 and -2 are passed through as they are.
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCPaid(covID);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Paid_Deleted_Items:
 						// The flag check picks between the reduced and the total RCB paid on
@@ -292,59 +293,59 @@ namespace Ixrerio.Rpt.ProjAB
 							: _estData.IsDefect50982FlagSet()
 								? wsAmounts.GetReducedRCBPaidOfDeletedItems(covIDList, -1)
 								: wsAmounts.GetTotalRCBPaidOfDeletedItems(covIDList, -1);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Est_Rem:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCBEstRem(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Deferred_Payment:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCBDeferredPaymentCov(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_ALE_Payments:
-						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.AdditionalLivingExpenses);
-						return ABStatus.Success;
+						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.ALE);
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_FRV_Payments:
-						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.FairRentalValue);
-						return ABStatus.Success;
+						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.FairRental);
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_Rental_Income_Payments:
 						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.RentalIncome);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_LOU_Paid:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotLOUPaid(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_Non_LOU_Paid:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotNonLOUPaid(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_Payments:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalPayments(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_Payment_Pending:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalPaymentPending(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Supplements_RCV:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Savings_Recovered, covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Total_Indemnity_Costs:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalIndemnityCosts(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Overpayment:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetOverpayment(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.DollarsBelowLimits:
 						_answer = pt.GetSettlementFactor(covIDList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV_FirstNonEmpty:
 					{
@@ -356,12 +357,12 @@ namespace Ixrerio.Rpt.ProjAB
 						// A null category list is passed when all categories are selected,
 						// otherwise only the marked categories are used.
 						_answer = pt.Worksheet.GetFirstNonEmpty(out _, singleCovIDList, (_accumSettings.AllCategories ? null : _accumSettings.MarkedCats), true, true);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 					case ABID.PayTracker_ACV_FirstNonEmpty_NoAffd:
 						_answer = pt.Worksheet.GetFirstNonEmpty(out _, covIDList, (_accumSettings.AllCategories ? null : _accumSettings.MarkedCats), false, false);
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 			else
@@ -370,16 +371,16 @@ namespace Ixrerio.Rpt.ProjAB
 				// answers use the same coverage set chosen above.
 				switch (m.Question.QuestionID)
 				{
-					case ABID.PayTracker_Worksheets:
-					case ABID.PayTracker_Worksheet:
+					case (int)ABID.PayTracker_Worksheets:
+					case (int)ABID.PayTracker_Worksheet:
 						return GetValueFromPaymentTrackerWorksheet(m, covIDList);
 
-					case ABID.PayTracker_LossOfUses:
+					case (int)ABID.PayTracker_LossOfUses:
 						return GetValueFromPaymentTrackerLossOfUse(m, covIDList);
 				}
 			}
 
-			return ABStatus.Noop;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -393,17 +394,17 @@ namespace Ixrerio.Rpt.ProjAB
 			var m = filter.Next;
 
 			if (m == null)
-				return ABStatus.Noop;
+				return ABStatus.NotHandled;
 
 			switch (m.Question.QuestionID)
 			{
-				case ABID.PayTracker_Header:
+				case (int)ABID.PayTracker_Header:
 					// No category list is passed from the worksheet path, so header totals here
 					// cover all categories, unlike the direct header path which passes
 					// FilteredCategoryList.
 					return GetValueFromPaymentTrackerHeader(m, covIDList, null);
 				default:
-					return ABStatus.Noop;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -420,7 +421,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// Only the return value of Get is checked here; item and activity lookups below also
 			// test the returned object for null.
 			if (_estData.Get(filter.Answer.GetInt(), out hdr) == false)
-				return ABStatus.Failure;
+				return ABStatus.Error;
 
 			var m = filter.Next;
 			var sublimitIDList = new SubLimitIDList();
@@ -434,75 +435,75 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					case ABID.Name:
 						_answer = hdr.Name;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Base_Amount:
 						_answer = hdr.GetBaseAmount(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_BSC_Amount:
 						_answer = hdr.GetBSC(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Add_ons:
 						_answer = hdr.GetAddons(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_MatSalesTax_Amount:
 						_answer = hdr.GetSalesTax(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Replacement_Cost:
 						_answer = hdr.GetReplacementCost(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Recoverable_Dep:
 						_answer = hdr.GetRecoverableDepreciation(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Non_Recoverable_Dep:
 						_answer = hdr.GetNonRecoverableDepreciation(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV:
 						_answer = hdr.GetACV(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Salvage_Insured:
 						_answer = hdr.GetSalvageInsured(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Adjusted_ACV:
 						_answer = hdr.GetAdjustedTotal(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV_Paid:
 						_answer = hdr.GetACVPaid(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Adjusted_Replacement_Cost:
 						_answer = hdr.GetARC(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Est_Total:
 						_answer = hdr.GetRCBEstimatedTotal(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Paid:
 						_answer = hdr.GetRCBPaid(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Est_Rem:
 						_answer = hdr.GetRCBEstimatedRemaining(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Deferred_Payment:
 						_answer = hdr.GetRCBDeferredPayment(covIDList, sublimitIDList, catList);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV_FirstNonEmpty:
 						_answer = hdr.GetFirstNonEmpty(out _, covIDList, catList, true, true);
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 			else
@@ -511,13 +512,13 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					// The filter's answer is the item ID; lookup and its failure are handled in
 					// the item method.
-					case ABID.PayTracker_Item:
+					case (int)ABID.PayTracker_Item:
 						var itemID = m.Answer.GetInt();
 						return GetValueFromPaymentTrackerItem(m, itemID);
 				}
 			}
 
-			return ABStatus.Noop;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -532,7 +533,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			if ((_estData.Get(itemID, out item) == false) ||
 				(item == null))
-				return ABStatus.Failure;
+				return ABStatus.Error;
 
 			var m = filter.Next;
 
@@ -542,36 +543,36 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					case ABID.PayTracker_Category:
 						_answer = item.Cat;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Worksheet_ID:
 						// The worksheet ID question answers with the item's category value, the
 						// same as the category question.
 						_answer = item.Cat;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Item_Desc:
 						_answer = _estData.Xm8State.Translator.ItemDescToDisplay(item.Cat, item.Sel, item.Desc);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Translated_ItemDesc:
 						// Passing null as the activity gives the item-level translated
 						// description; the activity-level call passes its Act instead.
 						_answer = PayTrackInfo.GetTranslatedItemDesc(itemID, null, item.IsPWI, false);
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 			else
 			{
 				switch (m.Question.QuestionID)
 				{
-					case ABID.PayTracker_Act:
+					case (int)ABID.PayTracker_Act:
 						var itemActID = m.Answer.GetInt();
 						return GetValueFromPaymentTrackerItemAct(m, item, itemActID);
 				}
 			}
 
-			return ABStatus.Noop;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -586,7 +587,7 @@ namespace Ixrerio.Rpt.ProjAB
 			PTItemActDoc itemAct;
 			if ((_estData.Get(itemActID, out itemAct) == false) ||
 				(itemAct == null))
-				return ABStatus.Failure;
+				return ABStatus.Error;
 
 			var m = filter.Next;
 
@@ -599,109 +600,109 @@ namespace Ixrerio.Rpt.ProjAB
 						// activity, unlike the item level where PayTracker_Item_Desc returns the
 						// display description.
 						_answer = PayTrackInfo.GetTranslatedItemDesc(item.ID, itemAct.Act, itemAct.IsPWI, false);
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_WoLine:
 						_answer = itemAct.LineNumber;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Supplement_Number:
 						_answer = itemAct.SupplementNum;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Act:
 						_answer = itemAct.Act;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Base_Amount:
 						_answer = itemAct.BaseAmount;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_BSC_Amount:
 						_answer = itemAct.BSCAmount;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Add_ons:
 						_answer = itemAct.Addons;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_MatSalesTax_Amount:
 						_answer = itemAct.SalesTax;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Replacement_Cost:
 						_answer = itemAct.ReplacementCost;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Recoverable_Dep:
 						_answer = itemAct.RecDepreciation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Non_Recoverable_Dep:
 						_answer = itemAct.NonRecDepreciation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_ACV:
 						_answer = itemAct.ACV;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Salvage_Insured:
 						_answer = itemAct.SalvageInsured;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Adjusted_ACV:
 						_answer = itemAct.AdjustedTotal;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Adjusted_Replacement_Cost:
 						_answer = itemAct.ARC;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Est_Total:
 						_answer = itemAct.RCBEstimatedTotal;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Paid:
 						_answer = itemAct.RCBPaid;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Est_Rem:
 						_answer = itemAct.RCBEstimatedRemaining;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Deferred_Payment:
 						_answer = itemAct.RCBDeferredPayment;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_RCB_Deferred_Note:
 						_answer = itemAct.RCBDeferredNote;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
-					case ABID.Deleted:
+					case ABID.DELETED:
 						_answer = itemAct.Deleted;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Quantity:
 						_answer = itemAct.Quantity;
-						return ABStatus.Success;
+						return ABStatus.OK;
 
 					case ABID.PayTracker_Has_Receipts:
 						// A terminal Has_Receipts question returns the boolean; if the chain goes
 						// on, the receipts method answers instead.
 						_answer = itemAct.HasReceipts();
-						return ABStatus.Success;
+						return ABStatus.OK;
 				}
 			}
 			else
 			{
 				switch (m.Question.QuestionID)
 				{
-					case ABID.PayTracker_Has_Receipts:
+					case (int)ABID.PayTracker_Has_Receipts:
 						return GetValueFromPaymentTrackerItemActReceipts(m, itemAct);
 				}
 			}
 
-			return ABStatus.Noop;
+			return ABStatus.NotHandled;
 		}
 	}
 }

@@ -39,38 +39,38 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.Qst_PaymentTrackerItemActReceiptQty:
                         _answer = PTItemActDoc.GetQuantityReplaced(receipts);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerItemActReceiptTotal:
                         _answer = PTItemActDoc.GetTotalReceiptsTotal(receipts);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerItemActReceiptACVTotal:
                         _answer = itemAct.GetACVTotal(receipts);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerItemActReceiptAmountAllowedTotal:
                         _answer = itemAct.GetTotalAllowedTotal(receipts);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerItemActReceiptRepRedTotal:
                         _answer = itemAct.GetRCBenefitsTotal(receipts);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     // Quantity not replaced and the RC benefits left for it are worked out from
                     // the whole receipt list, so they are only answered at this aggregate level.
                     case ABID.Qst_PaymentTrackerItemActQuantityNotReplaced:
                         _answer = itemAct.GetQuantityNotReplaced(receipts);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerItemActRCBenefitsForNotReplaced:
                         _answer = itemAct.GetRemainingRCBenefits(receipts);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     // A question with no aggregate meaning here is reported as Invalid, not Error,
                     // so the caller can tell an unsupported question from bad data.
                     default:
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                 }
             }
 
@@ -82,7 +82,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromPaymentTrackerItemActReceipt(next, itemAct, next.Answer.GetInt());
 
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -102,7 +102,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             if (next != null)
             {
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
             }
 
             var receipts = itemAct.Receipts;
@@ -125,41 +125,41 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.Qst_PaymentTrackerItemActReceiptDescription:
                     _answer = receipt.Desc;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptQty:
                     _answer = receipt.Qty;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptTotal:
                     _answer = receipt.ReceiptTotal;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 // Allowed amount, ACV and RC benefits depend on the item act as well as on the
                 // receipt, so they go through the item act and not through receipt fields.
                 case ABID.Qst_PaymentTrackerItemActReceiptAmountAllowed:
                     _answer = itemAct.GetTotalAllowed(receipt);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptACV:
                     _answer = itemAct.GetACV(receipt);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptRepRed:
                     _answer = itemAct.GetRCBenefits(receipt);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptPurchaseDate:
                     _answer = receipt.Date;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptNote:
                     _answer = receipt.Note;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptHasImage:
                     _answer = receipt.HasImage;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptImageName:
                     // Image questions need an attached image, and a receipt without one answers
@@ -174,7 +174,7 @@ namespace Ixrerio.Rpt.ProjAB
                     // receipt image collection, and its file is then fetched as an attachment.
                     _estData.PaymentTracker.ReceiptImages.GetFromID(receipt.ImageID, out image);
                     _answer = _estData.GetAttachmentSync(image.GetImageFile(false));
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerItemActReceiptImageID:
                     if (!receipt.HasImage)
@@ -183,10 +183,10 @@ namespace Ixrerio.Rpt.ProjAB
                     }
 
                     _answer = receipt.ImageID;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
         }
         #endregion
 
@@ -208,7 +208,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.Qst_PaymentTrackerPaymentNum:
                         _answer = _estData.PaymentTracker.Payments.Count;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerTotalPayments:
                         // The total of payments is always worked out over every coverage of the
@@ -216,7 +216,7 @@ namespace Ixrerio.Rpt.ProjAB
                         var coverageIdList = new CoverageIDList();
                         coverageIdList.SetAllCoverages((ProjectDoc)_estData);
                         _answer = _estData.PaymentTracker.GetTotalPayments(_estData, coverageIdList);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     // The payments total key is only good as an intermediate pair, so asking it as
                     // the final question gives Error.
@@ -234,13 +234,13 @@ namespace Ixrerio.Rpt.ProjAB
                     // Unsupported, which keeps it apart from a missing payment found later.
                     if (!GetPaymentNum(next, out paymentNum))
                     {
-                        return ABStatus.Unsupported;
+                        return ABStatus.NotHandled;
                     }
 
                     return GetValueFromPaymentTrackerPayment(next, paymentNum);
             }
 
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -297,19 +297,19 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.Qst_PaymentTrackerPaymentPaytype:
                         _answer = payment.PaymentType;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentSuppNum:
                         _answer = payment.SupplementNum;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentVoid:
                         _answer = payment.Voided;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentRecutNum:
                         _answer = payment.Recut;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentStatus:
                         string fullStatus;
@@ -317,32 +317,32 @@ namespace Ixrerio.Rpt.ProjAB
                         // and the long text status from the same call is thrown away here.
                         PTPayTypeFlags flags = PTInfo.GetPaymentFlags(PayTrackInfo,
                             payment.PTPaymentDists.GetCoverageIDList(), payment, out fullStatus);
-                        _answer = ((flags & PTPayTypeFlags.PTP_Unknown) > 0 ||
-                            (flags & PTPayTypeFlags.PTP_Supplement) > 0);
-                        return ABStatus.Ok;
+                        _answer = ((flags & PTPayTypeFlags.None) > 0 ||
+                            (flags & PTPayTypeFlags.Supplement) > 0);
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentStatusLong:
                         string status;
                         PTInfo.GetPaymentFlags(PayTrackInfo, payment.PTPaymentDists.GetCoverageIDList(), payment,
                             out status);
                         _answer = status;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentDate:
                         _answer = payment.Date;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentTotal:
                         _answer = payment.Amount;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentTotalRCB:
                         _answer = payment.RCDeferredAmount;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentTotalACV:
                         _answer = payment.ACVAmount;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentRCBCurrent:
                         // When this payment has no worksheet amounts, the current RCB comes from
@@ -351,12 +351,12 @@ namespace Ixrerio.Rpt.ProjAB
                             ? wsAmounts.GetRCBCurrentPayment(payment.PTPaymentDists.GetCoverageIDList())
                             : PayTrackInfo.Amounts.WSAmounts.GetRCBCurrentPayment(
                                 payment.PTPaymentDists.GetCoverageIDList());
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentSummedACVDiffsCovs:
                         _answer = payment.PaymentTrackerSnapShot.GetSummedACVOfItemsPaid(
                             payment.PTPaymentDists.GetCoverageIDList());
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentPriorUnpaidAdded:
                         // When the payment amount equals the RC deferred amount the whole payment
@@ -372,7 +372,7 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             _answer = 0.0;
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentPriorUnusedDeductible:
                         // Prior unused deductible for this payment's coverages, plus any residual
@@ -380,7 +380,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = PTInfo.GetPriorUnusedDeductible(payment.PaymentTrackerSnapShot,
                                       payment.PTPaymentDists.GetCoverageIDList(), true) +
                                   PayTrackInfo.GetResDedFromPayment(payment);
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentPriorUnpaidDeletions:
                     // Additions and deletions come from the same list of differences, and the
@@ -391,11 +391,11 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             var covList = payment.PTPaymentDists.GetCoverageIDList();
                             var diffs = PTInfo.GetListOfDifferences(payment.PaymentTrackerSnapShot, PayTrackInfo,
-                                covList);
+                                covList, false, false, false, false);
 
                             double additionsACV;
                             double deletionsACV;
-                            diffs.GetACVAdditionsAndDeletions(out additionsACV, out deletionsACV);
+                            diffs.GetACVAdditionsAndDeletions(out additionsACV, out deletionsACV, false);
 
                             _answer = QuestionID == ABID.Qst_PaymentTrackerPaymentPriorUnpaidAdditions
                                 ? additionsACV
@@ -405,7 +405,7 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             _answer = 0.0;
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentPriorUnpaidCoIns:
                         // This fills the cached adjustments for the payment number, and the
@@ -425,7 +425,7 @@ namespace Ixrerio.Rpt.ProjAB
                         }
 
                         _answer = priorCoIns;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentPriorUnpaidExcess:
                         // Same pattern as coinsurance: the cached excess RC is rounded to cents,
@@ -442,36 +442,36 @@ namespace Ixrerio.Rpt.ProjAB
                         }
 
                         _answer = priorExcess;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentDeferredNotes:
                         _answer = payment.DeferredNotes;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentComment:
                         _answer = payment.Note;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentPayerID:
                         _answer = payment.UserID;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentCheckNum:
                         _answer = payment.CheckNumber;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentOverpayment:
                         GetPTPmtAdj(paymentNum);
                         _answer = _cachedPTPmtAdj.OverPayment;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentNumPaymentDists:
                         _answer = payment.PTPaymentDists.Count;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentNumPaymentRefs:
                         _answer = payment.PTPaymentRefs.Count;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentNumGrpReceipts:
                         PTPaymentGrpReceipts grpReceipts;
@@ -480,17 +480,17 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = GetPTPmtGrpReceipts(paymentNum, out grpReceipts)
                             ? grpReceipts.Count
                             : 0;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     case ABID.Qst_PaymentTrackerPaymentGrpReceiptsContainsNonRecurringDep:
                         PTPaymentGrpReceipts grpReceipts2;
                         _answer = GetPTPmtGrpReceipts(paymentNum, out grpReceipts2)
                             ? grpReceipts2.HasNonRecDep
                             : false;
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
 
                     default:
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                 }
             }
 
@@ -514,7 +514,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromPaymentTrackerPaymentRef(next, paymentNum, refIdx);
 
                 case ABID.Qst_PaymentTrackerPaymentLOU:
-                    return GetValueFromPaymentTrackerPaymentLossOfUse(next, payment);
+                    return GetValueFromPaymentTrackerPaymentLossOfUse(next, payment, null, null);
 
                 case ABID.Qst_PaymentTrackerPaymentGrpReceipt:
                     return GetValueFromPTPmtGrpReceipt(next, paymentNum);
@@ -523,7 +523,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromPTPaymentTotalPayments(next, paymentNum, payment, wsAmounts);
             }
 
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -567,7 +567,7 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             var coverageTypeIDList = new CoverageIDList {covID};
                             var diffs = PTInfo.GetListOfDifferences(payment.PaymentTrackerSnapShot, PayTrackInfo,
-                                coverageTypeIDList);
+                                coverageTypeIDList, false, false, false, false);
 
                             // Deductions are only taken for a coverage whose snapshot diff adds
                             // positive ACV.
@@ -620,7 +620,7 @@ namespace Ixrerio.Rpt.ProjAB
             var type = PTInfo.GetPaymentFlags(PayTrackInfo, paymentCoverageIdList, payment, out all);
 
             // Only supplement payments can have supplement ACV adjustments.
-            if ((type & PTPayTypeFlags.PTP_Supplement) > 0)
+            if ((type & PTPayTypeFlags.Supplement) > 0)
             {
                 //Compile list of all supp covs that are NOT in covsWithPriorACV list
                 PTPaymentDistDoc paymentDist;
@@ -699,7 +699,7 @@ namespace Ixrerio.Rpt.ProjAB
             // Totals are a leaf level, so a further filter pair is Invalid.
             if (next != null)//no next qstId for this
             {
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
             }
 
             double rcbEstRem;
@@ -715,48 +715,48 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = wsAmounts != null
                         ? wsAmounts.GetWorksheetDataPiece(PTDataPiece.TotalPayments, AllCoverageIDList)
                         : 0.0;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerSummedACVPaidForPaymentsCover:
                     _answer = payment.PaymentTrackerSnapShot.GetSummedACVOfItemsPaid(AllCoverageIDList);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalCoins:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.CoInsRC;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 case ABID.Qst_PaymentTrackerPaymentTotalCoinsACV:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.CoInsACV;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalTXPs:
                     _answer = GetPaymentTotalRCBCoins(payment.PaymentTrackerSnapShot, out rcbEstRem);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalDeductibles:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.Deduct;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalResDed:
                     _answer = PayTrackInfo.GetResDedFromPayment(payment);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalExcessACV:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.ExcessACV;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalExcessRCB:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.ExcessRC;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalSalvage:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.Salvage;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalPriorUnpaidDeductions:
                     // Prior deductions are the ACV and advances paid over all coverages, plus the
@@ -768,15 +768,15 @@ namespace Ixrerio.Rpt.ProjAB
                         payment.PTPaymentDists.GetCoverageIDList(), false);//Ded on pymt
                     _answer = priorACV + priorUnusedDed +
                                 PayTrackInfo.GetResDedFromPayment(payment);//Resdeds on pymt
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalPaidTowardsReplacement:
                     _answer = wsAmounts != null ? wsAmounts.GetRCPaid(AllCoverageIDList) : 0.0;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalPriorUnpaid:
                     _answer = payment.PaymentTrackerSnapShot.GetRCBEstimatedRemainingUnadjusted(AllCoverageIDList);
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalCurrentNPunpaid:
                     // Current unpaid amount is the unadjusted RCB estimate remaining, less the
@@ -785,24 +785,24 @@ namespace Ixrerio.Rpt.ProjAB
                     rcbCoIns = GetPaymentTotalRCBCoins(payment.PaymentTrackerSnapShot, out estRemAdj);
                     _answer = payment.PaymentTrackerSnapShot.GetRCBEstimatedRemainingUnadjusted(AllCoverageIDList) -
                                 estRemAdj - rcbCoIns;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalOverPayment:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.OverPayment;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalRecRepairSettlement:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.SettlementFactor;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
 
                 case ABID.Qst_PaymentTrackerPaymentTotalRCBEstRem:
                     _answer = wsAmounts != null ? wsAmounts.GetRCBEstRem(AllCoverageIDList) : 0.0;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
             }
 
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>

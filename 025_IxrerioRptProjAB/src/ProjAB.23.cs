@@ -32,7 +32,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// Leaf step: any pair after the filter is a SyntaxError.
 			ABPair next = filter.Next;
 			if (next != null)
-				return ABStatus.SyntaxError;
+				return ABStatus.NotHandled;
 
 			// The receipt index comes from the filter's answer, not from the enumeration position.
 			int receiptIdx = filter.Answer.GetInt();
@@ -57,7 +57,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = row.Amount;
 					break;
 
-				case ABID.Allowed:
+				case ABID.ALLOWED:
 					_answer = row.Allowed;
 					break;
 
@@ -69,14 +69,14 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = row.PriorDeferred;
 					break;
 
-				case ABID.Subtotal:
+				case ABID.SUBTOTAL:
 					// A negative subtotal is shown as 0, so -25.00 becomes 0 while 40.00 stays
 					// 40.00.
 					_answer = System.Math.Max(row.Subtotal, 0);
 					break;
 
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 
 			return ABStatus.OK;
@@ -94,7 +94,7 @@ namespace Ixrerio.Rpt.ProjAB
 			ABPair			next = filter.Next;
 
 			if (next != null)
-				return ABStatus.SyntaxError;
+				return ABStatus.NotHandled;
 
 			// A null coverage entry at this position gives NotFound.
 			PTPaymentDistDoc dist = payment.PTPaymentDists[num];
@@ -119,7 +119,7 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 
 			return ABStatus.OK;
@@ -150,7 +150,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = loInfo.GetAmountToPay(covType, expType);
 						return ABStatus.OK;
 
-					case ABID.PaidToDate:
+					case ABID.PAID_TO_DATE:
 						_answer = loInfo.GetPaidToDate(	covType, expType);
 						return ABStatus.OK;
 
@@ -172,10 +172,10 @@ namespace Ixrerio.Rpt.ProjAB
 							_answer = PaymentTrackerDoc.GetLossOfUseCoverageTypeName(covType.Value);
 							return ABStatus.OK;
 						}
-						return ABStatus.SyntaxError;
+						return ABStatus.NotHandled;
 
 					default:
-						return ABStatus.SyntaxError;
+						return ABStatus.NotHandled;
 				}
 			}
 
@@ -193,7 +193,7 @@ namespace Ixrerio.Rpt.ProjAB
 				// type.
 				return GetValueFromPaymentTrackerPaymentLossOfUse(next, payment, covType, expType);
 			default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -209,7 +209,7 @@ namespace Ixrerio.Rpt.ProjAB
 			ABPair			next = filter.Next;
 
 			if (next != null)
-				return ABStatus.SyntaxError;
+				return ABStatus.NotHandled;
 
 			PTPaymentDoc	payment;
 
@@ -235,7 +235,7 @@ namespace Ixrerio.Rpt.ProjAB
 					break;
 
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 
 			return ABStatus.OK;
@@ -263,7 +263,7 @@ namespace Ixrerio.Rpt.ProjAB
 						covIDList);
 					return ABStatus.OK;
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 				}
 			}
 	
@@ -273,7 +273,7 @@ namespace Ixrerio.Rpt.ProjAB
 				covType = (LossOfUseCoverageType) next.Answer.GetInt();
 				return GetValueFromPaymentTrackerLossOfUseCov(next, covIDList, covType);
 			default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -304,7 +304,7 @@ namespace Ixrerio.Rpt.ProjAB
 						covIDList, covType);
 					return ABStatus.OK;
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 				}
 			}
 	
@@ -314,7 +314,7 @@ namespace Ixrerio.Rpt.ProjAB
 				expType = (LossOfUseExpenseType) next.Answer.GetInt();
 				return GetValueFromPaymentTrackerLossOfUseExpense(next, covType, expType);
 			default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -332,7 +332,7 @@ namespace Ixrerio.Rpt.ProjAB
 			ABPair			next = filter.Next;
 
 			if (next != null)
-				return ABStatus.SyntaxError;
+				return ABStatus.NotHandled;
 			
 			switch(QuestionID)
 			{
@@ -347,7 +347,7 @@ namespace Ixrerio.Rpt.ProjAB
 				_answer = paid;
 				return ABStatus.OK;
 			default:
-				return ABStatus.SyntaxError;
+				return ABStatus.NotHandled;
 			}
 		}
 
@@ -366,7 +366,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch(QuestionID)
 				{
-				case ABID.CoverageID:
+				case ABID.COVERAGE_ID:
 					status = GetNextCoverageID();
 
 					// Only a successful answer is remembered as the current coverage, so a later
@@ -380,13 +380,13 @@ namespace Ixrerio.Rpt.ProjAB
 					// filtered coverage list and does not require receipts.
 					return GetNextValueFromPaymentTrackerWorksheet(filter, pt, TokenSerializer.FilteredCoverageIDList, false);
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 				}
 			}
 
 			switch ((ABID) next.Question.QuestionID)
 			{
-				case ABID.CoverageID:
+				case ABID.COVERAGE_ID:
 					int	cov;
 
 					// A "C" answer, matched without regard to case so "c" also works, means the
@@ -408,7 +408,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_estData.CurrentPaymentTrackerPayment = oldPayment;
 						return GetNextValueFromPaymentTrackerCov(next, cov, pt);
 					}
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 
 				case ABID.PaymentSequence:
 					return GetNextValueFromPaymentTrackerPayments(next);
@@ -417,7 +417,7 @@ namespace Ixrerio.Rpt.ProjAB
 					return GetNextValueFromPaymentTrackerWorksheet(filter, pt, TokenSerializer.FilteredCoverageIDList, false);
 				case ABID.pmtdist_Sequence:
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -444,17 +444,17 @@ namespace Ixrerio.Rpt.ProjAB
 
 			// A coverage filter must be followed by a worksheet pair.
 			if (next == null)
-				return ABStatus.SyntaxError;
+				return ABStatus.NotHandled;
 
 			switch ((ABID) next.Question.QuestionID)
 			{
-				case ABID.Worksheet:
+				case ABID.WORKSHEET:
 					return GetNextValueFromPaymentTrackerWorksheet(next, pt, covIDList, false);
 				case ABID.AllWorksheetSequence:
 					// Only this branch requires each item to have a receipt.
 					return GetNextValueFromPaymentTrackerWorksheet(next, pt, covIDList, true);
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -488,7 +488,7 @@ namespace Ixrerio.Rpt.ProjAB
 					{
 						// No previous value from this enumeration. Get first.
 
-						if (!worksheet.GetFirstNonEmpty(out header, covIDList, null, mustHaveReceipt))
+						if (!worksheet.GetFirstNonEmpty(out header, covIDList, null, mustHaveReceipt, mustHaveReceipt))
 							return ABStatus.NotFound;
 						headerID = header.ID;
 					}
@@ -501,9 +501,9 @@ namespace Ixrerio.Rpt.ProjAB
 						// The stored ID is looked up again to resume. Failing to find it is a
 						// RunTimeError, not an end of list.
 						if (!_estData.Get(headerID, out header))
-							return ABStatus.RunTimeError;
+							return ABStatus.Error;
 
-						if (!worksheet.GetNextNonEmpty(ref header, covIDList, null, mustHaveReceipt))
+						if (!worksheet.GetNextNonEmpty(ref header, covIDList, null, mustHaveReceipt, mustHaveReceipt))
 							return ABStatus.NotFound;
 						headerID = header.ID;
 					}
@@ -513,7 +513,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = headerID;
 					return ABStatus.OK;
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 				}
 			}
 
@@ -524,7 +524,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 				return GetNextValueFromPaymentTrackerHeader(next, itemID, covIDList, mustHaveReceipt);
 			default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -558,7 +558,7 @@ namespace Ixrerio.Rpt.ProjAB
 					{
 						// No previous value from this enumeration. Get first.
 
-						if (!header.GetFirstNonEmpty(out item, covIDList, _accumSettings.AllCategories ? null : _accumSettings.MarkedCats, mustHaveReceipt))
+						if (!header.GetFirstNonEmpty(out item, covIDList, _accumSettings.AllCategories ? null : _accumSettings.MarkedCats, mustHaveReceipt, mustHaveReceipt))
 							return ABStatus.NotFound;
 						itemID = item.ID;
 					}
@@ -569,9 +569,9 @@ namespace Ixrerio.Rpt.ProjAB
 						itemID = (int) _abEnum.LastAnswer;
 
  						if (!_estData.Get(itemID, out item))
- 							return ABStatus.RunTimeError;
+ 							return ABStatus.Error;
 
-						if (!header.GetNextNonEmpty(ref item, covIDList, _accumSettings.AllCategories ? null : _accumSettings.MarkedCats, mustHaveReceipt))
+						if (!header.GetNextNonEmpty(ref item, covIDList, _accumSettings.AllCategories ? null : _accumSettings.MarkedCats, mustHaveReceipt, mustHaveReceipt))
 							return ABStatus.NotFound;
 						itemID = item.ID;
  					}
@@ -579,7 +579,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = itemID;
 					return ABStatus.OK;
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 				}
 			}
 
@@ -589,7 +589,7 @@ namespace Ixrerio.Rpt.ProjAB
 				itemID = next.Answer.GetInt();
 				return GetNextValueFromPaymentTrackerItem(next, itemID, mustHaveReceipt);
 			default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -632,7 +632,7 @@ namespace Ixrerio.Rpt.ProjAB
 						itemAct = (int) _abEnum.LastAnswer;
 
  						if (!_estData.Get(itemAct, out act))
- 							return ABStatus.RunTimeError;
+ 							return ABStatus.Error;
 
 						if (!item.GetNextNonEmpty(ref act, mustHaveReceipt))
 							return ABStatus.NotFound;
@@ -644,7 +644,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = itemAct;
 					return ABStatus.OK;
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 				}
 			}
 
@@ -657,7 +657,7 @@ namespace Ixrerio.Rpt.ProjAB
 				// next, then exactly one more pair and nothing after.
 				return GetNextValueFromPaymentTrackerReceiptsItemAct(next, next.Answer.GetInt());
 			default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -675,13 +675,13 @@ namespace Ixrerio.Rpt.ProjAB
 			PTReceiptsDoc		receipts;
 
 			if (next == null)
-				return ABStatus.SyntaxError;
+				return ABStatus.NotHandled;
 
 			// Exactly two pairs must follow the filter: none gives SyntaxError at 628, and a third
 			// gives SyntaxError here.
 			next = next.Next;
 			if (next != null)
-				return ABStatus.SyntaxError;
+				return ABStatus.NotHandled;
 
 			switch (QuestionID)
 			{
@@ -698,7 +698,7 @@ namespace Ixrerio.Rpt.ProjAB
 					return ABStatus.OK;
 				
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -738,13 +738,13 @@ namespace Ixrerio.Rpt.ProjAB
 					if (GetPaymentNum(next, out plIndex))
 						return GetNextValueFromPaymentTrackerPayment(next, plIndex);
 					// A payment number that cannot be read gives NoMatchingData, not NotFound.
-					return ABStatus.NoMatchingData;
+					return ABStatus.NotFound;
 
-				case ABID.LossOfUse:
+				case ABID.LOSS_OF_USE:
 					return GetNextValueFromPaymentTrackerLossOfUse(next);
 
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -806,11 +806,11 @@ namespace Ixrerio.Rpt.ProjAB
 					// the same rules as the live tracker.
 					return GetNextValueFromPaymentTracker(next, payment.PaymentTrackerSnapShot);
 
-				case ABID.LossOfUse:
+				case ABID.LOSS_OF_USE:
 					return GetNextValueFromPaymentTrackerLossOfUse(next);
 
 				default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 
@@ -847,7 +847,7 @@ namespace Ixrerio.Rpt.ProjAB
 			case ABID.LossOfUse_CoverageType:
 				return GetNextValueFromPaymentTrackerLossOfUseCov(next);
 			default:
-					return ABStatus.SyntaxError;
+					return ABStatus.NotHandled;
 			}
 		}
 

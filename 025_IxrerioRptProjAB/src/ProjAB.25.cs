@@ -62,13 +62,13 @@ namespace Ixrerio.Rpt.ProjAB
 	           // CALCULATED CASES
 
 	           if (filter.Answer.AllAnswers)
-		            return ABStatus.Calculated;
+		            return ABStatus.OK;
 
 	           int covId = GetOfficialCoverageID(filter.Answer.GetInt());
 
 	           // A negative ID means the answer could not be mapped to an official coverage.
 	           if (covId < 0)
-		            return ABStatus.PermanentError;
+		            return ABStatus.Error;
 
 	           ABPair nextFilter = filter.Next;
 

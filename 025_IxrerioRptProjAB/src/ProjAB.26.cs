@@ -39,7 +39,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.Depreciation:
 						return GetValueFromReportTotalsDeprec(covID, filter);
 
-					case ABID.Taxes:
+					case ABID.TAXES:
 						return GetValueFromReportTotalsTaxes(covID, filter);
 
 					case ABID.DepreciationNoTaxes:
@@ -51,7 +51,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.DepreciationWithAddons:
 						return GetValueFromReportTotalsDeprecWithAddons(covID, filter);
 
-					case ABID.Addons:
+					case ABID.ADDONS:
 						return GetValueFromReportTotalsAddons(covID, filter);
 
 					case ABID.AmountByCoverage:
@@ -66,19 +66,19 @@ namespace Ixrerio.Rpt.ProjAB {
 				switch (this.QuestionID) {
 
 					#region Totals
-					case ABID.ItemTotal:
+					case ABID.ITEM_TOTAL:
 						_answer = totals.GetItemTotalByCov(covID);
 						break;
 
-					case ABID.ItemTotalPWI:
+					case ABID.ITEM_TOTAL_PWI:
 						_answer = totals.GetItemTotalPWIByCov(covID);
 						break;
 
-					case ABID.ItemTotalNoPWI:
+					case ABID.ITEM_TOTAL_NO_PWI:
 						_answer = totals.GetItemTotalNoPWIByCov(covID);
 						break;
 
-					case ABID.ItemTotalReplServ:
+					case ABID.ITEM_TOTAL_REPL_SERV:
 						_answer = totals.GetItemTotalReplServByCov(covID);
 						break;
 
@@ -147,15 +147,15 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region SubTotals
-					case ABID.Subtotal:
+					case ABID.SUBTOTAL:
 						_answer = totals.GetSubtotalByCov(covID);
 						break;
 
-					case ABID.SubtotalPWI:
+					case ABID.SUBTOTAL_PWI:
 						_answer = totals.GetSubtotalPWIByCov(covID);
 						break;
 
-					case ABID.SubtotalNoPWI:
+					case ABID.SUBTOTAL_NO_PWI:
 						_answer = totals.GetSubtotalNoPWIByCov(covID);
 						break;
 
@@ -178,11 +178,11 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region RCV
-					case ABID.RCVNoTaxesNoAddons:
+					case ABID.RCV_NO_TAXES_NO_ADDONS:
 						_answer = totals.GetRCVNoTaxesNoAddonsByCov(covID);
 						break;
 
-					case ABID.RCVNoTaxesNoAddonsNoPwi:
+					case ABID.RCV_NO_TAXES_NO_ADDONS_NO_PWI:
 						_answer = totals.GetRCVNoTaxesNoAddonsNoPwiByCov(covID);
 						break;
 
@@ -194,7 +194,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetRCVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, false);
 						break;
 
-					case ABID.RCVReplServ:
+					case ABID.RCV_REPL_SERV:
 						_answer = totals.GetRCVReplServByCov(covID);
 						break;
 
@@ -202,11 +202,11 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetRCVByCov(covID);
 						break;
 
-					case ABID.RCVPWI:
+					case ABID.RCV_PWI:
 						_answer = totals.GetRCVPWIByCov(covID);
 						break;
 
-					case ABID.RCVNoPWI:
+					case ABID.RCV_NO_PWI:
 						_answer = totals.GetRCVNoPWIByCov(covID);
 						break;
 
@@ -247,7 +247,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						break;
 
 					// These three question IDs all return the same permits-and-fees amount.
-					case ABID.PermitAndFees:
+					case ABID.PERMIT_AND_FEES:
 					case ABID.PermitAndFeesSubtotal:
 					case ABID.PermitAndFeesAmount:
 						_answer = totals.GetPermitAndFeesByCov(covID);
@@ -261,23 +261,23 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region ACV
-					case ABID.ACVNoBSC:
+					case ABID.ACV_NO_BSC:
 						_answer = totals.GetACVNoBSCByCov(covID);
 						break;
 
-					case ABID.ACVSubtotal:
+					case ABID.ACV_SUBTOTAL:
 						_answer = totals.GetACVSubtotalByCov(covID);
 						break;
 
-					case ABID.ACVSubtotalNoPWI:
+					case ABID.ACV_SUBTOTAL_NO_PWI:
 						_answer = totals.GetACVSubtotalNoPWIByCov(covID);
 						break;
 
-					case ABID.ACVNoTaxesNoAddons:
+					case ABID.ACV_NO_TAXES_NO_ADDONS:
 						_answer = totals.GetACVNoTaxesNoAddonsByCov(covID);
 						break;
 
-					case ABID.ACVNoTaxesNoAddonsNoPwi:
+					case ABID.ACV_NO_TAXES_NO_ADDONS_NO_PWI:
 						_answer = totals.GetACVNoTaxesNoAddonsNoPwiByCov(covID);
 						break;
 
@@ -317,7 +317,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetACVWithAddonsNoBSCByCov(covID);
 						break;
 
-					case ABID.ACVSettlement:
+					case ABID.ACV_SETTLEMENT:
 						_answer = totals.GetACVSettlementByCov(covID);
 						break;
 
@@ -349,11 +349,11 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Coinsurance
-					case ABID.Coinsurance:
+					case ABID.COINSURANCE:
 						_answer = totals.GetCoinsuranceByCov(covID);
 						break;
 
-					case ABID.CoinsuranceAdjusted:
+					case ABID.COINSURANCE_ADJUSTED:
 						_answer = totals.GetCoinsuranceAdjustedByCov(covID);
 						break;
 
@@ -364,7 +364,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						// A coverage ID that cannot be found returns Failed, not NotUsed, and
 						// leaves _answer unchanged.
 						if (!_estData.Adm.CoverageLossInfo.Coverages.GetByID(covID, out cov)) {
-							return ABStatus.Failed;
+							return ABStatus.NotHandled;
 						}
 						actualValue = totals.GetACVWithPFAndAddonsByCov(covID);
 						minValue = cov.LossRecapData.ValACV;
@@ -464,16 +464,16 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetSalvRetACVAdjustedByCov(covID);
 						break;
 
-					case ABID.SRFullResidual:
+					case ABID.SR_FULL_RESIDUAL:
 						_answer = totals.GetSRFullResidualByCov(covID);
 						break;
 
-					case ABID.SRResidual:
+					case ABID.SR_RESIDUAL:
 						_answer = totals.GetSRResidualByCov(covID);
 						break;
 
 					// SalvageInsured and SalvageInsuredAmount return the same value.
-					case ABID.SalvageInsured:
+					case ABID.SALVAGE_INSURED:
 					case ABID.SalvageInsuredAmount:
 						_answer = totals.GetSalvageInsuredByCov(covID);
 						break;
@@ -502,7 +502,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetNACVPNoPWIWithAddonsByCov(covID);
 						break;
 
-					case ABID.FactoredTotal:
+					case ABID.FACTORED_TOTAL:
 						_answer = totals.GetFactoredTotalByCov(covID);
 						break;
 
@@ -510,7 +510,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetFactorDeductionByCov(covID);
 						break;
 
-					case ABID.NetClaim:
+					case ABID.NET_CLAIM:
 						_answer = totals.GetNetClaimByCov(covID);
 						break;
 
@@ -532,7 +532,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Additional Amounts
-					case ABID.AddlAmt:
+					case ABID.ADDL_AMT:
 						_answer = totals.GetAddlAmtByCov(covID);
 						break;
 
@@ -556,13 +556,13 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Taxes On Cont Improv AII PWI Net
-					case ABID.TAOCIIPWINeg:
+					case ABID.TAOCII_PWI_NEG:
 						_answer = totals.GetTAOCIIPWINegByCov(covID);
 						break;
 					#endregion
 
 					#region Taxes On Cont Improv AII PWI
-					case ABID.TAOCIIPWI:
+					case ABID.TAOCII_PWI:
 						_answer = totals.GetTAOCIIPWIByCov(covID);
 						break;
 					case ABID.TAOCIIPWINegCanadian:
@@ -574,11 +574,11 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Inspection
-					case ABID.TotalContractorCosts:
+					case ABID.TOTAL_CONTRACTOR_COSTS:
 						_answer = totals.GetTotalContractorCostsByCov(covID);
 						break;
 
-					case ABID.NetContractorPayment:
+					case ABID.NET_CONTRACTOR_PAYMENT:
 						_answer = totals.GetNetContractorPaymentByCov(covID);
 						break;
 					#endregion
@@ -612,7 +612,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Cash Settlement Option
-					case ABID.CashSettlement:
+					case ABID.CASH_SETTLEMENT:
 						_answer = totals.CashSettlementTotals.GetCashSettlementByCov(covID);
 						break;
 
@@ -698,11 +698,11 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Coinsurance
-					case ABID.CoinsurancePWI:
+					case ABID.COINSURANCE_PWI:
 						_answer = totals.GetCoinsurancePWIByCov(covID);
 						break;
 
-					case ABID.CoinsurancePWIAdj:
+					case ABID.COINSURANCE_PWI_ADJ:
 						_answer = totals.GetCoinsurancePWIAdjByCov(covID);
 						break;
 					#endregion
@@ -718,21 +718,21 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Deductible
-					case ABID.DeductResidualPWI:
+					case ABID.DEDUCT_RESIDUAL_PWI:
 						_answer = totals.GetDeductResidualPWIByCov(covID);
 						break;
 
-					case ABID.DeductResidualPWIAdj:
+					case ABID.DEDUCT_RESIDUAL_PWI_ADJ:
 						_answer = totals.GetDeductResidualPWIAdjByCov(covID);
 						break;
 					#endregion
 
 					#region Salvage
-					case ABID.SRResidualPWIAdj:
+					case ABID.SR_RESIDUAL_PWI_ADJ:
 						_answer = totals.GetSRResidualPWIAdjByCov(covID);
 						break;
 
-					case ABID.SRResidualPWI:
+					case ABID.SR_RESIDUAL_PWI:
 						_answer = totals.GetSRResidualPWIByCov(covID);
 						break;
 					#endregion
@@ -760,14 +760,14 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetActualPWIAvailableByCov(covID);
 						break;
 					default:
-						return ABStatus.NotUsed;
+						return ABStatus.NotHandled;
 				}
 
 				return ABStatus.OK;
 			}
 			// This is reached only when a filter was given but its question did not match any case
 			// above.
-			return ABStatus.NotUsed;
+			return ABStatus.NotHandled;
 		}
 	}
 }

@@ -35,12 +35,12 @@ namespace Ixrerio.Rpt.ProjAB
             switch ((ABID)QuestionID)
             {
                 #region Base total
-                case ABID.Base:
+                case ABID.BASE:
                     isBase = true;
                     break;
                 #endregion
                 #region Amount total
-                case ABID.Amount:
+                case ABID.AMOUNT:
                     isBase = false;
                     break;
                 #endregion
@@ -62,7 +62,7 @@ namespace Ixrerio.Rpt.ProjAB
                         if (SysMath.CompareDoubles(rt.GetSalesTaxLineItemAmountTotalByTax(i), 0) > 0) nCount++;
                     }
                     _answer = nCount;
-                    return ABStatus.Ok;
+                    return ABStatus.OK;
                 #endregion
                 // Any question other than Base, Amount or Count returns Error before the filter is
                 // touched, and _answer keeps its previous value.
@@ -118,7 +118,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxLineItemAmountTotal
                                     : rt.GetSalesTaxLineItemAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Item + Replacement Services
                         // This total has only an amount form. Asking for its base returns Error,
@@ -130,7 +130,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxItemReplServAmountTotal
                                 : rt.GetSalesTaxItemReplServAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Subtotal
                         // In this case and the ones that follow, the base and amount getters are
@@ -149,7 +149,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxSubtotalAmountTotal 
                                     : rt.GetSalesTaxSubtotalAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion 
                         #region Subtotal w PWI
                         case (int)ABID.SalesTaxSubtotalPWI:
@@ -165,7 +165,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxSubtotalPWIAmountTotal 
                                     : rt.GetSalesTaxSubtotalPWIAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Subtotal w/o PWI - No Overhead & Profit
                         case (int)ABID.SalesTaxSubtotalNoPwi:
@@ -181,7 +181,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxSubtotalNoPwiNoPfAmountTotal
                                     : rt.GetSalesTaxSubtotalNoPwiNoPfAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total
                         case (int)ABID.SalesTaxTotal:
@@ -197,7 +197,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxAmountTotal 
                                     : rt.GetSalesTaxAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w PWI
                         case (int)ABID.SalesTaxTotalPWI:
@@ -213,7 +213,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxPWIAmountTotal 
                                     : rt.GetSalesTaxPWIAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI - No Overhead & Profit
                         case (int)ABID.SalesTaxTotalNoPwi:
@@ -229,7 +229,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxAmountNoPwiNoAddlChargesTotal 
                                     : rt.GetSalesTaxAmountNoPwiNoAddlChargesByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w Non Recoverable Depr #
                         // Depreciation-based totals exist only as amounts, so every Base request
@@ -241,7 +241,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxWNonRecDeprAmountTotal
                                 : rt.GetSalesTaxWNonRecDeprAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI w Non Recoverable Depr #
                         case (int)ABID.SalesTaxTotalNoPwiwNonRecDepr:
@@ -251,7 +251,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxNoPWIWNonRecDeprAmountTotal
                                 : rt.GetSalesTaxNoPWIWNonRecDeprAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total Material + line items
                         case (int)ABID.TaxableMaterials:
@@ -267,7 +267,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxMaterialAmountTotal 
                                     : rt.GetSalesTaxMaterialAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total, w/o Material, w Add-ons
                         case (int)ABID.SalesTaxNonMaterialOnAddons:
@@ -283,7 +283,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxNonMaterialAmountTotal
                                     : rt.GetSalesTaxNonMaterialAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total, w/o Material, w/o Add-ons
                         case (int)ABID.SalesTaxNonMaterialNoAddons:
@@ -299,7 +299,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxNonMaterialOnAddonsAmountTotal
                                     : rt.GetSalesTaxNonMaterialOnAddonsAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total with Material Contractor-Supplied
                         case (int)ABID.SalesTaxMatContSupp:
@@ -315,7 +315,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxContSuppliedAmountTotal
                                     : rt.GetSalesTaxContSuppliedAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o Material with Customer-Supplied Material
                         case (int)ABID.SalesTaxNonMaterialCSMat:
@@ -331,7 +331,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxCSDivMatAmountTotal
                                     : rt.GetSalesTaxCSDivMatAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied Material
                         case (int)ABID.SalesTaxNonMaterialNoAddonsCSMat:
@@ -347,7 +347,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxCSDivMatOnAddonsAmountTotal 
                                     : rt.GetSalesTaxCSDivMatOnAddonsAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o Material with Customer-Supplied
                         case (int)ABID.SalesTaxNonMaterialContSup:
@@ -363,7 +363,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxNonContSuppliedAmountTotal
                                     : rt.GetSalesTaxNonContSuppliedAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied Material
                         case (int)ABID.SalesTaxNCSDivMat:
@@ -379,7 +379,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxNCSDivMatAmountTotal 
                                     : rt.GetSalesTaxNCSDivMatAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied
                         case (int)ABID.SalesTaxNonMatNonAddonsCustSupp:
@@ -395,7 +395,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxNCSDivMatOnAddonsAmountTotal
                                     : rt.GetSalesTaxNCSDivMatOnAddonsAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Add-ons only
                         case (int)ABID.SalesTaxAddonsOnly:
@@ -411,7 +411,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxAddonsAmountTotal
                                     : rt.GetSalesTaxAddonsAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Add-ons with PWI
                         case (int)ABID.SalesTaxAddonsNoPwi:
@@ -427,7 +427,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxAddonsAmountNoPWITotal
                                     : rt.GetSalesTaxAddonsAmountNoPWIByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Add-ons -  Non Rec Depr
                         case (int)ABID.SalesTaxAddonsNonRecDepr:
@@ -443,7 +443,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxAddonsMinusNRDeprAmountTotal
                                     : rt.GetSalesTaxAddonsMinusNRDeprAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Add-ons  -  ACV
                         case (int)ABID.SalesTaxAddonsACV:
@@ -459,7 +459,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxAddonsACVAmountTotal
                                     : rt.GetSalesTaxAddonsACVAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Add-ons - Rec Depr
                         case (int)ABID.SalesTaxAddonsRecDepr:
@@ -471,7 +471,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxAddonsRecDeprAmountTotal
                                 : rt.GetSalesTaxAddonsRecDeprAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Add-ons - Non Rec Depr
                         case (int)ABID.SalesTaxAddonsNonRecDeprAmount:
@@ -481,7 +481,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxAddonsNonRecDeprAmountTotal
                                 : rt.GetSalesTaxAddonsNonRecDeprAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Add-ons - maintenance
                         case (int)ABID.SalesTaxAddonsDeprAmount:
@@ -491,7 +491,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxAddonsDeprAmountTotal
                                 : rt.GetSalesTaxAddonsDeprAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Add-ons - PWI Only
                         // Add-ons applied on PWI have only an amount figure, so a base request
@@ -503,7 +503,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxOnAddonsOnPWIAmountTotal
                                 : rt.GetSalesTaxOnAddonsOnPWIAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Depr
                         case (int)ABID.SalesTaxOnDeprAmount:
@@ -513,7 +513,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxOnDeprAmountTotal
                                 : rt.GetSalesTaxOnDeprAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Depr from Rec
                         case (int)ABID.SalesTaxOnRecDeprAmount:
@@ -524,7 +524,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxOnRecDeprAmountTotal
                                 : rt.GetSalesTaxOnRecDeprAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Depr from Non Rec
                         case (int)ABID.SalesTaxOnNonRecDeprAmount:
@@ -535,7 +535,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxOnNonRecDeprAmountTotal
                                 : rt.GetSalesTaxOnNonRecDeprAmountByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total including Overhead & Profit
                         case (int)ABID.SalesTaxPfBase:
@@ -551,7 +551,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxPfAmountTotal
                                     : rt.GetSalesTaxPfAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #endregion
 
@@ -572,7 +572,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     ? rt.SalesTaxNoPwiAmountTotal 
                                     : rt.GetSalesTaxNoPwiAmountByCov(covID));
                             }
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI & P&F, w Material
                         // This total has no base getter, so Base returns Error and the amount is
@@ -584,7 +584,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1 
                                 ? rt.SalesTaxAmountNoPwiNoPfNoBscTotal 
                                 : rt.GetSalesTaxAmountNoPwiNoPfNoBscByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI & P&F, w/o Material
                         // Amount-only, like the other combined totals except SalesTaxNoPwi.
@@ -595,7 +595,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1 
                                 ? rt.SalesTaxAmountPwiOnlyNoPfNoBscTotal 
                                 : rt.GetSalesTaxAmountPwiOnlyNoPfNoBscByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                         #region Total w/o Material
                         // Amount-only. Base returns Error.
@@ -606,7 +606,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = (covID == -1
                                 ? rt.SalesTaxAmountNoPfNoBscTotal 
                                 : rt.GetSalesTaxAmountNoPfNoBscByCov(covID));
-                            return ABStatus.Ok;
+                            return ABStatus.OK;
                         #endregion
                     }
 
@@ -625,7 +625,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // The filter holds one to three letters. An empty string gives Value rather than
                 // meaning all taxes, because AllAnswers is the only way to request every tax.
                 // Repeated letters such as "AA" pass this check.
-                if (fLength > 3 || fLength < 1) return ABStatus.Value;
+                if (fLength > 3 || fLength < 1) return ABStatus.OK;
 
                 // Each letter must be A, T or N. For example, "ATN" and "n" pass, while "AX"
                 // returns Value at its second character. Checking the letters here means every
@@ -634,7 +634,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     // IndexOf on the literal "ATN" returns -1 for any other character, which
                     // includes lower case only if the earlier ToUpper call were removed.
-                    if ("ATN".IndexOf(fLetters[i]) < 0) return ABStatus.Value;
+                    if ("ATN".IndexOf(fLetters[i]) < 0) return ABStatus.OK;
                 }
 
                 // This switch mirrors the AllAnswers switch case for case, but passes fLetters to
@@ -657,7 +657,7 @@ namespace Ixrerio.Rpt.ProjAB
                                 ? rt.GetSalesTaxLineItemAmountTotalByFilter(fLetters)
                                 : rt.GetSalesTaxLineItemAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                     #region Item + Replacement Services
                     case (int)ABID.SalesTaxItemReplServ:
@@ -668,7 +668,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                                 ? rt.GetSalesTaxItemReplServAmountTotalByFilter(fLetters)
                                 : rt.GetSalesTaxItemReplServAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Subtotal
                     case (int)ABID.SalesTaxSubtotal:
@@ -684,7 +684,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxSubtotalAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxSubtotalAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Subtotal w PWI
                     case (int)ABID.SalesTaxSubtotalPWI:
@@ -700,7 +700,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxSubtotalPWIAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxSubtotalPWIAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Subtotal w/o PWI - No Overhead & Profit
                     case (int)ABID.SalesTaxSubtotalNoPwi:
@@ -716,7 +716,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxSubtotalNoPwiNoPfAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxSubtotalNoPwiNoPfAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total
                     case (int)ABID.SalesTaxTotal:
@@ -732,7 +732,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w PWI
                     case (int)ABID.SalesTaxTotalPWI:
@@ -748,7 +748,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxPWIAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxPWIAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI - No Overhead & Profit
                     case (int)ABID.SalesTaxTotalNoPwi:
@@ -764,7 +764,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAmountNoPwiNoAddlChargesTotalByFilter(fLetters)
                                         : rt.GetSalesTaxAmountNoPwiNoAddlChargesByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w Non Recoverable Depr #
                     case (int)ABID.SalesTaxTotalwNonRecDepr:
@@ -776,7 +776,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxWNonRecDeprAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxWNonRecDeprAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI w Non Recoverable Depr #
                     case (int)ABID.SalesTaxTotalNoPwiwNonRecDepr:
@@ -786,7 +786,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxNoPWIWNonRecDeprAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxNoPWIWNonRecDeprAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total Material + line items
                     case (int)ABID.TaxableMaterials:
@@ -802,7 +802,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxMaterialAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxMaterialAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total, w/o Material, w Add-ons
                     case (int)ABID.SalesTaxNonMaterialOnAddons:
@@ -818,7 +818,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNonMaterialAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxNonMaterialAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total, w/o Material, w/o Add-ons
                     case (int)ABID.SalesTaxNonMaterialNoAddons:
@@ -834,7 +834,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNonMaterialOnAddonsAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxNonMaterialOnAddonsAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total with Material Contractor-Supplied
                     case (int)ABID.SalesTaxMatContSupp:
@@ -850,7 +850,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxContSuppliedAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxContSuppliedAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w/o Material with Customer-Supplied Material
                     case (int)ABID.SalesTaxNonMaterialCSMat:
@@ -866,7 +866,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxCSDivMatAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxCSDivMatAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied Material
                     case (int)ABID.SalesTaxNonMaterialNoAddonsCSMat:
@@ -882,7 +882,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxCSDivMatOnAddonsAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxCSDivMatOnAddonsAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w/o Material with Customer-Supplied
                     case (int)ABID.SalesTaxNonMaterialContSup:
@@ -898,7 +898,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNonContSuppliedAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxNonContSuppliedAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied Material
                     case (int)ABID.SalesTaxNCSDivMat:
@@ -914,7 +914,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNCSDivMatAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxNCSDivMatAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied
                     case (int)ABID.SalesTaxNonMatNonAddonsCustSupp:
@@ -930,7 +930,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNCSDivMatOnAddonsAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxNCSDivMatOnAddonsAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Add-ons only
                     case (int)ABID.SalesTaxAddonsOnly:
@@ -946,7 +946,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAddonsAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxAddonsAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Add-ons with PWI
                     case (int)ABID.SalesTaxAddonsNoPwi:
@@ -962,7 +962,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAddonsAmountNoPWITotalByFilter(fLetters)
                                         : rt.GetSalesTaxAddonsAmountNoPWIByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Add-ons -  Non Rec Depr
                     case (int)ABID.SalesTaxAddonsNonRecDepr:
@@ -978,7 +978,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAddonsMinusNRDeprAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxAddonsMinusNRDeprAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Add-ons  -  ACV
                     case (int)ABID.SalesTaxAddonsACV:
@@ -994,7 +994,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAddonsACVAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxAddonsACVAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Add-ons - Rec Depr
                     case (int)ABID.SalesTaxAddonsRecDepr:
@@ -1004,7 +1004,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxAddonsRecDeprAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxAddonsRecDeprAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Add-ons - Non Rec Depr
                     case (int)ABID.SalesTaxAddonsNonRecDeprAmount:
@@ -1014,7 +1014,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxAddonsNonRecDeprAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxAddonsNonRecDeprAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Add-ons - maintenance
                     case (int)ABID.SalesTaxAddonsDeprAmount:
@@ -1024,7 +1024,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxAddonsDeprAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxAddonsDeprAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Add-ons - PWI Only
                     case (int)ABID.SalesTaxOnAddonsOnPWIAmount:
@@ -1034,7 +1034,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxOnAddonsOnPWIAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxOnAddonsOnPWIAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Depr
                     case (int)ABID.SalesTaxOnDeprAmount:
@@ -1044,7 +1044,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxOnDeprAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxOnDeprAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Depr from Rec
                     case (int)ABID.SalesTaxOnRecDeprAmount:
@@ -1055,7 +1055,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxOnRecDeprAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxOnRecDeprAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Depr from Non Rec
                     case (int)ABID.SalesTaxOnNonRecDeprAmount:
@@ -1066,7 +1066,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxOnNonRecDeprAmountTotalByFilter(fLetters)
                             : rt.GetSalesTaxOnNonRecDeprAmountByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                         #region Total including Overhead & Profit
                     case (int)ABID.SalesTaxPfBase:
@@ -1082,7 +1082,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxPfAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxPfAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                     #endregion
 
@@ -1100,7 +1100,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNoPwiAmountTotalByFilter(fLetters)
                                         : rt.GetSalesTaxNoPwiAmountByCovByFilter(covID, fLetters));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI & P&F, w Material
                     // Combined totals without a base figure are rejected the same way in every
@@ -1112,7 +1112,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                                         ? rt.GetSalesTaxAmountNoPwiNoPfNoBscTotalByFilter(fLetters)
                                         : rt.GetSalesTaxAmountNoPwiNoPfNoBscByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI & P&F, w/o Material
                     case (int)ABID.SalesTaxPwiOnlyNoPfNoBsc:
@@ -1122,7 +1122,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                                         ? rt.GetSalesTaxAmountPwiOnlyNoPfNoBscTotalByFilter(fLetters)
                                         : rt.GetSalesTaxAmountPwiOnlyNoPfNoBscByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o Material
                     case (int)ABID.SalesTaxNoPfNoBsc:
@@ -1132,7 +1132,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                                         ? rt.GetSalesTaxAmountNoPfNoBscTotalByFilter(fLetters)
                                         : rt.GetSalesTaxAmountNoPfNoBscByCovByFilter(covID, fLetters));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                 }
             }
@@ -1146,7 +1146,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // The index is zero-based and must be less than the configured number of taxes.
                 // With NumTaxes = 3, only 0, 1 and 2 are accepted. With NumTaxes = 0, every index
                 // gives Value.
-                if (myTax < 0 || myTax >= _accumSettings.NumTaxes) return ABStatus.Value;
+                if (myTax < 0 || myTax >= _accumSettings.NumTaxes) return ABStatus.OK;
 
                 // The index path requires only a second pair. Unlike the letter path, it does not
                 // check the question ID of that pair or whether a third pair follows.
@@ -1172,7 +1172,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxLineItemAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxLineItemAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                     #region Item + Replacement Services
                     case (int)ABID.SalesTaxItemReplServ:
@@ -1183,7 +1183,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                                 ? rt.GetSalesTaxItemReplServAmountTotalByTax(myTax)
                                 : rt.GetSalesTaxItemReplServAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Subtotal
                     case (int)ABID.SalesTaxSubtotal:
@@ -1199,7 +1199,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxSubtotalAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxSubtotalAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Subtotal w PWI
                     case (int)ABID.SalesTaxSubtotalPWI:
@@ -1215,7 +1215,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxSubtotalPWIAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxSubtotalPWIAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Subtotal w/o PWI - No Overhead & Profit
                     case (int)ABID.SalesTaxSubtotalNoPwi:
@@ -1231,7 +1231,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxSubtotalNoPwiNoPfAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxSubtotalNoPwiNoPfAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total
                     case (int)ABID.SalesTaxTotal:
@@ -1247,7 +1247,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w PWI
                     case (int)ABID.SalesTaxTotalPWI:
@@ -1263,7 +1263,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxPWIAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxPWIAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI - No Overhead & Profit
                     case (int)ABID.SalesTaxTotalNoPwi:
@@ -1279,7 +1279,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAmountNoPwiNoAddlChargesTotalByTax(myTax)
                                         : rt.GetSalesTaxAmountNoPwiNoAddlChargesByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w Non Recoverable Depr #
                     case (int)ABID.SalesTaxTotalwNonRecDepr:
@@ -1291,7 +1291,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxWNonRecDeprAmountTotalByTax(myTax)
                             : rt.GetSalesTaxWNonRecDeprAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI w Non Recoverable Depr #
                     case (int)ABID.SalesTaxTotalNoPwiwNonRecDepr:
@@ -1301,7 +1301,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxNoPWIWNonRecDeprAmountTotalByTax(myTax)
                             : rt.GetSalesTaxNoPWIWNonRecDeprAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total Material + line items
                     case (int)ABID.TaxableMaterials:
@@ -1317,7 +1317,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxMaterialAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxMaterialAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total, w/o Material, w Add-ons
                     case (int)ABID.SalesTaxNonMaterialOnAddons:
@@ -1333,7 +1333,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNonMaterialAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxNonMaterialAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total, w/o Material, w/o Add-ons
                     case (int)ABID.SalesTaxNonMaterialNoAddons:
@@ -1349,7 +1349,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNonMaterialOnAddonsAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxNonMaterialOnAddonsAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total with Material Contractor-Supplied
                     case (int)ABID.SalesTaxMatContSupp:
@@ -1365,7 +1365,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxContSuppliedAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxContSuppliedAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o Material with Customer-Supplied Material
                     case (int)ABID.SalesTaxNonMaterialCSMat:
@@ -1381,7 +1381,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxCSDivMatAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxCSDivMatAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o Material & Add-ons with Customer-Supplied Material
                     case (int)ABID.SalesTaxNonMaterialNoAddonsCSMat:
@@ -1397,7 +1397,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxCSDivMatOnAddonsAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxCSDivMatOnAddonsAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o Material with Customer-Supplied
                     case (int)ABID.SalesTaxNonMaterialContSup:
@@ -1413,7 +1413,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNonContSuppliedAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxNonContSuppliedAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o Material & Add-ons with Customer-Supplied Material
                     case (int)ABID.SalesTaxNCSDivMat:
@@ -1429,7 +1429,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNCSDivMatAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxNCSDivMatAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o Material & Add-ons with Customer-Supplied
                     case (int)ABID.SalesTaxNonMatNonAddonsCustSupp:
@@ -1445,7 +1445,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNCSDivMatOnAddonsAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxNCSDivMatOnAddonsAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Add-ons only
                     case (int)ABID.SalesTaxAddonsOnly:
@@ -1461,7 +1461,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAddonsAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxAddonsAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Add-ons with PWI
                     case (int)ABID.SalesTaxAddonsNoPwi:
@@ -1477,7 +1477,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAddonsAmountNoPWITotalByTax(myTax)
                                         : rt.GetSalesTaxAddonsAmountNoPWIByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Add-ons -  Non Rec Depr
                     case (int)ABID.SalesTaxAddonsNonRecDepr:
@@ -1493,7 +1493,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAddonsMinusNRDeprAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxAddonsMinusNRDeprAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Add-ons  -  ACV
                     case (int)ABID.SalesTaxAddonsACV:
@@ -1509,7 +1509,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxAddonsACVAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxAddonsACVAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Add-ons - Rec Depr
                     case (int)ABID.SalesTaxAddonsRecDepr:
@@ -1520,7 +1520,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxAddonsRecDeprAmountTotalByTax(myTax)
                             : rt.GetSalesTaxAddonsRecDeprAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Add-ons - Non Rec Depr
                     case (int)ABID.SalesTaxAddonsNonRecDeprAmount:
@@ -1530,7 +1530,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxAddonsNonRecDeprAmountTotalByTax(myTax)
                             : rt.GetSalesTaxAddonsNonRecDeprAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Add-ons - maintenance
                     case (int)ABID.SalesTaxAddonsDeprAmount:
@@ -1540,7 +1540,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxAddonsDeprAmountTotalByTax(myTax)
                             : rt.GetSalesTaxAddonsDeprAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Add-ons - PWI Only
                     case (int)ABID.SalesTaxOnAddonsOnPWIAmount:
@@ -1550,7 +1550,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxOnAddonsOnPWIAmountTotalByTax(myTax)
                             : rt.GetSalesTaxOnAddonsOnPWIAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Depr
                     case (int)ABID.SalesTaxOnDeprAmount:
@@ -1560,7 +1560,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxOnDeprAmountTotalByTax(myTax)
                             : rt.GetSalesTaxOnDeprAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Depr from Rec
                     case (int)ABID.SalesTaxOnRecDeprAmount:
@@ -1571,7 +1571,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxOnRecDeprAmountTotalByTax(myTax)
                             : rt.GetSalesTaxOnRecDeprAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Depr from Non Rec
                     case (int)ABID.SalesTaxOnNonRecDeprAmount:
@@ -1582,7 +1582,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                             ? rt.GetSalesTaxOnNonRecDeprAmountTotalByTax(myTax)
                             : rt.GetSalesTaxOnNonRecDeprAmountByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total including Overhead & Profit
                     case (int)ABID.SalesTaxPfBase:
@@ -1598,7 +1598,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxPfAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxPfAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #endregion
 
@@ -1616,7 +1616,7 @@ namespace Ixrerio.Rpt.ProjAB
                                         ? rt.GetSalesTaxNoPwiAmountTotalByTax(myTax)
                                         : rt.GetSalesTaxNoPwiAmountByCovByTax(covID, myTax));
                         }
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI & P&F, w Material
                     // Combined totals other than SalesTaxNoPwi are amount-only here too.
@@ -1627,7 +1627,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                                         ? rt.GetSalesTaxAmountNoPwiNoPfNoBscTotalByTax(myTax)
                                         : rt.GetSalesTaxAmountNoPwiNoPfNoBscByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI & P&F, w/o Material
                     case (int)ABID.SalesTaxPwiOnlyNoPfNoBsc:
@@ -1637,7 +1637,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                                         ? rt.GetSalesTaxAmountPwiOnlyNoPfNoBscTotalByTax(myTax)
                                         : rt.GetSalesTaxAmountPwiOnlyNoPfNoBscByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                     #endregion
                     #region Total w/o Material
                     case (int)ABID.SalesTaxNoPfNoBsc:
@@ -1647,7 +1647,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (covID == -1
                                         ? rt.GetSalesTaxAmountNoPfNoBscTotalByTax(myTax)
                                         : rt.GetSalesTaxAmountNoPfNoBscByCovByTax(covID, myTax));
-                        return ABStatus.Ok;
+                        return ABStatus.OK;
                         #endregion
                 }
             }

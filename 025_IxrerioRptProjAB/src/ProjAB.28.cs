@@ -39,10 +39,10 @@ namespace Ixrerio.Rpt.ProjAB {
       _answer = rt.GetTotalDeprecNoTaxesByCov(covID);
       break;
 
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
 
-      return ABStatus.Success;
+      return ABStatus.OK;
     }
     
     private ABStatus GetValueFromReportTotalsDeprecWithAddonsOnTaxTaxes(
@@ -66,10 +66,10 @@ namespace Ixrerio.Rpt.ProjAB {
       _answer = rt.GetRecDeprecWithAddonsOnTaxTaxesByCov(covID);
       break;
       
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
 
-      return ABStatus.Success;
+      return ABStatus.OK;
     }
     #endregion
     
@@ -96,10 +96,10 @@ namespace Ixrerio.Rpt.ProjAB {
       _answer = rt.GetNonRecoverableDeprecByCov(covID);
       break;
 
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
 
-      return ABStatus.Success;
+      return ABStatus.OK;
     }
     
     private ABStatus GetValueFromReportTotalsDeprecWithAddons(
@@ -129,10 +129,10 @@ namespace Ixrerio.Rpt.ProjAB {
       _answer = rt.GetEBRCBRecDepreciationByCov(covID);
       break;
       
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
 
-      return ABStatus.Success;
+      return ABStatus.OK;
     }
     #endregion
     
@@ -147,7 +147,7 @@ namespace Ixrerio.Rpt.ProjAB {
     ) {
       var next = filter.Next;
       
-      if (next == null) return ABStatus.Failed;
+      if (next == null) return ABStatus.NotHandled;
       
       switch ((ABID)next.Question.QuestionID) {      
       case ABID.GEN_ADDONS_TYPE:
@@ -157,7 +157,7 @@ namespace Ixrerio.Rpt.ProjAB {
       return GetValueFromReportTotalsAddonsCategory(covID, filter);
 
       default:
-      return ABStatus.Failed;
+      return ABStatus.NotHandled;
       }
     }
     
@@ -166,14 +166,14 @@ namespace Ixrerio.Rpt.ProjAB {
     ) {
       var next = filter.Next;
       
-      if (next == null) return ABStatus.Failed;
+      if (next == null) return ABStatus.NotHandled;
       
       // With all add-on types selected, the addons-1 and addons-2 values are summed. Addons 1 is
       // read first, and its value is kept in a local before addons 2 overwrites _answer. Swapping
       // the two calls or dropping the local would lose the first amount.
       if (filter.Answer.AllAnswers) {
         var firstStatus = GetValueFromReportTotalsAddons1(covID, filter);
-        if (firstStatus != ABStatus.Success)
+        if (firstStatus != ABStatus.OK)
           return firstStatus;
         
         // A margin-and-calculation answer is a string, not a number, so it cannot be summed. In
@@ -185,13 +185,13 @@ namespace Ixrerio.Rpt.ProjAB {
           var first = (double)_answer;
 
           var secondStatus = GetValueFromReportTotalsAddons2(covID, filter);
-          if (secondStatus != ABStatus.Success)
+          if (secondStatus != ABStatus.OK)
             return secondStatus;
           
           _answer = (double)_answer + first;
         }
         
-        return ABStatus.Success;
+        return ABStatus.OK;
       }
       
       switch ((ABID)filter.Answer.AnswerID) {
@@ -203,7 +203,7 @@ namespace Ixrerio.Rpt.ProjAB {
       case ABID.GEN_ADDONS_2:
       return GetValueFromReportTotalsAddons2(covID, filter);
       
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
     }
     
@@ -212,7 +212,7 @@ namespace Ixrerio.Rpt.ProjAB {
     ) {
       var next = filter.Next;
       
-      if (next == null) return ABStatus.Failed;
+      if (next == null) return ABStatus.NotHandled;
       
       ABStatus status;
       bool isBase;
@@ -392,7 +392,7 @@ namespace Ixrerio.Rpt.ProjAB {
       // This answer has no base figure and no margin string, so only the total-items amount is
       // served.
       if (QuestionID == ABID.GEN_MARGIN_AND_CALCULATION || isBase)
-        return ABStatus.Failed;
+        return ABStatus.NotHandled;
       _answer = rt.GetAddons1NoPWIAmountByCov(covID);
       break;
 
@@ -407,7 +407,7 @@ namespace Ixrerio.Rpt.ProjAB {
           break;
         }
       }
-      return ABStatus.Failed;
+      return ABStatus.NotHandled;
 
       case ABID.GEN_ADDONS_PWI_ONLY:
       if (QuestionID != ABID.GEN_MARGIN_AND_CALCULATION) {
@@ -418,7 +418,7 @@ namespace Ixrerio.Rpt.ProjAB {
           break;
         }
       }
-      return ABStatus.Failed;
+      return ABStatus.NotHandled;
 
       case ABID.GEN_ADDONS_PERMIT_AND_FEES:
       if (QuestionID != ABID.GEN_MARGIN_AND_CALCULATION) {
@@ -429,7 +429,7 @@ namespace Ixrerio.Rpt.ProjAB {
           break;
         }
       }
-      return ABStatus.Failed;
+      return ABStatus.NotHandled;
 
       case ABID.REP_BASE_GENERAL_ADDITIONAL_CHARGES_RI:
       if (QuestionID != ABID.GEN_MARGIN_AND_CALCULATION) {
@@ -440,12 +440,12 @@ namespace Ixrerio.Rpt.ProjAB {
           break;
         }
       }
-      return ABStatus.Failed;
+      return ABStatus.NotHandled;
 
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
 
-      return ABStatus.Success;
+      return ABStatus.OK;
     }
     
     /// <summary>
@@ -463,7 +463,7 @@ namespace Ixrerio.Rpt.ProjAB {
       if (CheckFilter(filter, true, false, out status) == false) return false;
       
       if (filter.Question.QuestionID != (int) ABID.GEN_ADDONS_TYPE) {
-        status = ABStatus.Failed;
+        status = ABStatus.NotHandled;
         return false;
       }
       
@@ -472,11 +472,11 @@ namespace Ixrerio.Rpt.ProjAB {
         !isBase && QuestionID != ABID.GEN_TOTAL_ITEMS &&
           QuestionID != ABID.GEN_MARGIN_AND_CALCULATION
       ) {
-        status = ABStatus.Failed;
+        status = ABStatus.NotHandled;
         return false;
       }
       
-      status = ABStatus.Success;
+      status = ABStatus.OK;
       return true;
     }
     
@@ -485,7 +485,7 @@ namespace Ixrerio.Rpt.ProjAB {
     ) {
       var next = filter.Next;
       
-      if (next == null) return ABStatus.Failed;
+      if (next == null) return ABStatus.NotHandled;
       
       ABStatus status;
       bool isBase;
@@ -494,7 +494,7 @@ namespace Ixrerio.Rpt.ProjAB {
       
       // Addons 2 never produces a margin-and-calculation string, so that question fails here,
       // before any report totals are read.
-      if (QuestionID == ABID.GEN_MARGIN_AND_CALCULATION) return ABStatus.Failed;
+      if (QuestionID == ABID.GEN_MARGIN_AND_CALCULATION) return ABStatus.NotHandled;
       
       var rt = _projAmounts.ReportTots;
 
@@ -578,7 +578,7 @@ namespace Ixrerio.Rpt.ProjAB {
       break;
 
       case ABID.GEN_ADDONS_1_STEP_1_MODE_AND_MARK:
-      if (isBase) return ABStatus.Failed;
+      if (isBase) return ABStatus.NotHandled;
       _answer = rt.GetAddons2NoPWIAmountByCov(covID);
       break;
 
@@ -588,7 +588,7 @@ namespace Ixrerio.Rpt.ProjAB {
           covID
         );
       }
-      else return ABStatus.Failed;
+      else return ABStatus.NotHandled;
       break;
 
       case ABID.GEN_ADDONS_PWI_ONLY:
@@ -597,7 +597,7 @@ namespace Ixrerio.Rpt.ProjAB {
           covID
         );
       }
-      else return ABStatus.Failed;
+      else return ABStatus.NotHandled;
       break;
 
       case ABID.GEN_ADDONS_PERMIT_AND_FEES:
@@ -606,7 +606,7 @@ namespace Ixrerio.Rpt.ProjAB {
           covID
         );
       }
-      else return ABStatus.Failed;
+      else return ABStatus.NotHandled;
       break;
 
       case ABID.REP_BASE_GENERAL_ADDITIONAL_CHARGES_RI:
@@ -615,13 +615,13 @@ namespace Ixrerio.Rpt.ProjAB {
           covID
         );
       }
-      else return ABStatus.Failed;
+      else return ABStatus.NotHandled;
       break;
       
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
 
-      return ABStatus.Success;
+      return ABStatus.OK;
     }
     
     /// <summary>
@@ -637,13 +637,13 @@ namespace Ixrerio.Rpt.ProjAB {
           type != ABID.GEN_ADDONS_1_STEP_1 &&
             type != ABID.GEN_ADDONS_1_STEP_1_RI &&
               type != ABID.GEN_ADDONS_1_STEP_1_NRI
-      ) return ABStatus.Failed;
+      ) return ABStatus.NotHandled;
       
       var next = filter.Next;
-      if (next == null) return ABStatus.Failed;
+      if (next == null) return ABStatus.NotHandled;
 
       if (next.Question.QuestionID != (int) ABID.GEN_ADDONS_CATEGORY)
-        return ABStatus.Failed;
+        return ABStatus.NotHandled;
       
       // This makes sure the cached add-on-by-category table exists before epdac is read from it.
       CheckAddonsByCatEPD();
@@ -666,7 +666,7 @@ namespace Ixrerio.Rpt.ProjAB {
       // When the category cannot be resolved, the answer is NotApplicable rather than Failed, so
       // an unknown or out-of-range category shows as an empty value.
       if (string.IsNullOrEmpty(category))
-        return ABStatus.NotApplicable;
+        return ABStatus.NotFound;
 
       var ec = _projAmounts.Settings.ExtPriceCalc;
       var rt = _projAmounts.ReportTots;
@@ -674,7 +674,7 @@ namespace Ixrerio.Rpt.ProjAB {
       switch (QuestionID) {
       case ABID.REP_BASE_ADDONS_1_CATEGORIES:
       _answer = ((Translator)this.Translator).CatCodeToDisplay(category);
-      return ABStatus.Success;
+      return ABStatus.OK;
 
       case ABID.REP_BASE_ADDONS_1_CATEGORIES_DESC:
       // category is already known to be non-empty after the check above, so this test always
@@ -684,20 +684,20 @@ namespace Ixrerio.Rpt.ProjAB {
         if (LaborMinimumVirtualizor.Get(category, out d)) {
           _answer = ((Translator)this.Translator).CatDescToDisplay(
             category, d.Desc);
-          return ABStatus.Success;
+          return ABStatus.OK;
         }
         else if (category == "DMO") {
           _answer = ((Translator)this.Translator).CatDescToDisplay(
             category, Ixrerio.Data.Res.RS.PRAB_GEN_DMO);
-          return ABStatus.Success;
+          return ABStatus.OK;
         }
-        return ABStatus.NotApplicable;
+        return ABStatus.NotFound;
       }
-      return ABStatus.NotApplicable;
+      return ABStatus.NotFound;
 
       case ABID.REP_BASE_PERCENT_PER_CATEGORY:
       _answer = ec.Addons.GetPercentPerCategory(category);
-      return ABStatus.Success;
+      return ABStatus.OK;
 
       default:
       // A covID of -1 selects totals across all coverages. Any other value selects the
@@ -706,19 +706,19 @@ namespace Ixrerio.Rpt.ProjAB {
         switch (QuestionID) {
         case ABID.GEN_BASE_ITEMS:
         _answer = rt.GetAddons1BaseByCategory(addonNum);
-        return ABStatus.Success;
+        return ABStatus.OK;
 
         case ABID.REP_REN_ADDONS_1_TOT:
         _answer = rt.GetAddons1BaseTotalByCategory(addonNum);
-        return ABStatus.Success;
+        return ABStatus.OK;
 
         case ABID.GEN_TOTAL_ITEMS:
         _answer = rt.GetAddons1AmountByCategory(addonNum);
-        return ABStatus.Success;
+        return ABStatus.OK;
 
         case ABID.REP_REN_DEPREC_ALL:
         _answer = rt.GetAddons1AmountTotalByCategory(addonNum);
-        return ABStatus.Success;
+        return ABStatus.OK;
 
         // A margin string is produced only for the RI step-1 variant. It pairs the category base
         // with that category's percent.
@@ -728,9 +728,9 @@ namespace Ixrerio.Rpt.ProjAB {
             rt.GetAddons1BaseByCategory(addonNum), 
             ec.Addons.GetPercentPerCategory(category)
           );
-          return ABStatus.Success;
+          return ABStatus.OK;
         }
-        return ABStatus.Failed;
+        return ABStatus.NotHandled;
         
         // Same as the margin case, but it uses the category base total instead of the category
         // base.
@@ -740,31 +740,31 @@ namespace Ixrerio.Rpt.ProjAB {
             rt.GetAddons1BaseTotalByCategory(addonNum), 
             ec.Addons.GetPercentPerCategory(category)
           );
-          return ABStatus.Success;
+          return ABStatus.OK;
         }
-        return ABStatus.Failed;
+        return ABStatus.NotHandled;
 
 
-        default: return ABStatus.Failed;
+        default: return ABStatus.NotHandled;
         }
       }
       else {
         switch (QuestionID) {
         case ABID.GEN_BASE_ITEMS:
         _answer = rt.GetAddons1BaseByCategoryByCov(addonNum, covID);
-        return ABStatus.Success;
+        return ABStatus.OK;
 
         case ABID.REP_REN_ADDONS_1_TOT:
         _answer = rt.GetAddons1BaseTotalByCategoryByCov(addonNum, covID);
-        return ABStatus.Success;
+        return ABStatus.OK;
 
         case ABID.GEN_TOTAL_ITEMS:
         _answer = rt.GetAddons1AmountByCategoryByCov(addonNum, covID);
-        return ABStatus.Success;
+        return ABStatus.OK;
 
         case ABID.REP_REN_DEPREC_ALL:
         _answer = rt.GetAddons1AmountTotalByCategoryByCov(addonNum, covID);
-        return ABStatus.Success;
+        return ABStatus.OK;
 
         case ABID.GEN_MARGIN_AND_CALCULATION:
         if (filter.Answer.AnswerID == (int) ABID.GEN_ADDONS_1_STEP_1_RI) {
@@ -772,9 +772,9 @@ namespace Ixrerio.Rpt.ProjAB {
             rt.GetAddons1BaseByCategoryByCov(addonNum, covID), 
             ec.Addons.GetPercentPerCategory(category)
           );
-          return ABStatus.Success;
+          return ABStatus.OK;
         }
-        return ABStatus.Failed;
+        return ABStatus.NotHandled;
 
         case ABID.GEN_SUBTOTAL1:
         if (filter.Answer.AnswerID == (int) ABID.GEN_ADDONS_1_STEP_1_RI) {
@@ -782,11 +782,11 @@ namespace Ixrerio.Rpt.ProjAB {
             rt.GetAddons1BaseTotalByCategoryByCov(addonNum, covID), 
             ec.Addons.GetPercentPerCategory(category)
           );
-          return ABStatus.Success;
+          return ABStatus.OK;
         }
-        return ABStatus.Failed;
+        return ABStatus.NotHandled;
 
-        default: return ABStatus.Failed;
+        default: return ABStatus.NotHandled;
         }
       }
       }
@@ -800,12 +800,12 @@ namespace Ixrerio.Rpt.ProjAB {
     ) {
       // A category total is looked up by its code string. Any other answer type is reported as
       // Invalid, not Failed.
-      if (filter.Answer.Answer is string == false) return ABStatus.Invalid;
+      if (filter.Answer.Answer is string == false) return ABStatus.NotHandled;
       var category = filter.Answer.GetString();
 
       var crti = _projAmounts.ReportTots.CategoryTotals[category];      
       // A category with no report totals is treated as NotApplicable.
-      if (crti == null) return ABStatus.NotApplicable;
+      if (crti == null) return ABStatus.NotFound;
 
       var next = filter.Next;
       // With no further filter, the question is about the category's own item totals rather than
@@ -824,15 +824,15 @@ namespace Ixrerio.Rpt.ProjAB {
         _answer = crti.ItemTotalNoPwi;
         break;
 
-        default: return ABStatus.Failed;
+        default: return ABStatus.NotHandled;
         }
-        return ABStatus.Success;
+        return ABStatus.OK;
       }
       switch ((ABID)next.Question.QuestionID) {
       case ABID.REP_BASE_CATEGORY_ADDONS:
       return GetValueFromReportTotalsCategoryAddons(next, crti);
 
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
     }
     
@@ -842,7 +842,7 @@ namespace Ixrerio.Rpt.ProjAB {
       var next = filter.Next;
       // The category add-ons pair must be the last one in the filter chain. Any further pair makes
       // the request fail.
-      if (next != null) return ABStatus.Failed;
+      if (next != null) return ABStatus.NotHandled;
 
       switch ((ABID) filter.Answer.AnswerID) {
       case ABID.GEN_ADDONS_1_STEP_1:
@@ -855,7 +855,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
       // An unrecognized add-on type here yields Invalid, unlike the coverage paths, which yield
       // Failed.
-      default: return ABStatus.Invalid;
+      default: return ABStatus.NotHandled;
       }
     }
 
@@ -865,9 +865,9 @@ namespace Ixrerio.Rpt.ProjAB {
       switch (QuestionID) {
       case ABID.GEN_TOTAL_ITEMS:
       _answer = crti.Addons1;
-      return ABStatus.Success;
+      return ABStatus.OK;
       
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
     }
     
@@ -877,9 +877,9 @@ namespace Ixrerio.Rpt.ProjAB {
       switch (QuestionID) {
       case ABID.GEN_TOTAL_ITEMS:
       _answer = crti.Addons2;
-      return ABStatus.Success;
+      return ABStatus.OK;
       
-      default: return ABStatus.Failed;
+      default: return ABStatus.NotHandled;
       }
     }
     #endregion
@@ -924,10 +924,10 @@ namespace Ixrerio.Rpt.ProjAB {
         return GetValueFromReportTotalsTradeSummaryRowInfo(
           rt.TradeSummary.Total);
         
-        default: return ABStatus.Failed;
+        default: return ABStatus.NotHandled;
         }
       }
-      return ABStatus.Failed;
+      return ABStatus.NotHandled;
     }
     #endregion
     #endregion

@@ -16,7 +16,6 @@ using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
 using SketchAB = Sketch.Interface;
-using Core.Sys.Collections;
 using Sketch.Interface;
 using ValueType = Ixrerio.Busi.ProjAccum.ValueType;
 
@@ -47,7 +46,7 @@ namespace Ixrerio.Rpt.ProjAB
                 }
             }
 
-            return ABStatus.InvalidFilter;
+            return ABStatus.IncompleteFilter;
         }
 
         /// <summary>
@@ -82,7 +81,7 @@ namespace Ixrerio.Rpt.ProjAB
                 }
             }
 
-            return ABStatus.InvalidFilter;
+            return ABStatus.IncompleteFilter;
         }
 
         /// <summary>
@@ -94,18 +93,18 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Next != null)
             {
-                return ABStatus.InvalidFilter;
+                return ABStatus.IncompleteFilter;
             }
 
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.InvalidFilterAnswer;
+                return ABStatus.WildcardNotSupported;
             }
 
             int covID = GetOfficialCoverageID(filter.Answer.GetInt());
             if (covID < 0)
             {
-                return ABStatus.InvalidFilterUsage;
+                return ABStatus.IncompleteFilter;
             }
 
             TradeSummaryCoverageInfo coverageInfo = rowWithCovInfo.GetCoverageInfo(covID);
@@ -133,9 +132,9 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = coverageInfo.RcvWithAddonsOnTaxTaxNoPwiPercent;
                     break;
                 default:
-                    return ABStatus.InvalidFilter;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromReportTotalsTradeSummaryTaxes([NotNull] ABPair filter, [NotNull] TradeSummaryByOP tradeSumByOP)
@@ -154,7 +153,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // taxes the valid numbers are 0 to 2.
                 if (taxNum < 0 || taxNum >= _accumSettings.NumTaxes)
                 {
-                    return ABStatus.InvalidFilterUsage;
+                    return ABStatus.IncompleteFilter;
                 }
 
                 TradeSummaryRowWithCovInfo rowWithCovInfo = tradeSumByOP.GetTaxInfo(taxNum);
@@ -172,7 +171,7 @@ namespace Ixrerio.Rpt.ProjAB
                 }
             }
 
-            return ABStatus.InvalidFilter;
+            return ABStatus.IncompleteFilter;
         }
 
         /// <summary>
@@ -184,7 +183,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Next != null)
             {
-                return ABStatus.InvalidFilter;
+                return ABStatus.IncompleteFilter;
             }
 
             double sum = 0.0;
@@ -192,7 +191,7 @@ namespace Ixrerio.Rpt.ProjAB
             foreach (TradeSummaryRowWithCovInfo rowWithCovInfo in infoList)
             {
                 ABStatus status = GetValueFromReportTotalsTradeSummaryRowInfo(rowWithCovInfo.RowInfo);
-                if (status != ABStatus.Success)
+                if (status != ABStatus.OK)
                 {
                     return status;
                 }
@@ -203,14 +202,14 @@ namespace Ixrerio.Rpt.ProjAB
 
             _answer = sum;
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromReportTotalsTradeSummaryAddons([NotNull] ABPair filter, [NotNull] TradeSummaryByOP tradeSumByOP)
         {
             if (filter.Next != null)
             {
-                return ABStatus.InvalidFilter;
+                return ABStatus.IncompleteFilter;
             }
 
             // For all addons, Addon1 must give a value, while an Addon2 that has no value or
@@ -221,21 +220,21 @@ namespace Ixrerio.Rpt.ProjAB
                 double sum = 0.0;
 
                 ABStatus status = GetValueFromReportTotalsTradeSummaryRowInfo(tradeSumByOP.Addon1);
-                if (status != ABStatus.Success)
+                if (status != ABStatus.OK)
                 {
                     return status;
                 }
 
                 sum += (double)_answer;
 
-                if (GetValueFromReportTotalsTradeSummaryRowInfo(tradeSumByOP.Addon2) == ABStatus.Success)
+                if (GetValueFromReportTotalsTradeSummaryRowInfo(tradeSumByOP.Addon2) == ABStatus.OK)
                 {
                     sum += (double)_answer;
                 }
 
                 _answer = sum;
 
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
             else
             {
@@ -254,7 +253,7 @@ namespace Ixrerio.Rpt.ProjAB
                 }
             }
 
-            return ABStatus.InvalidFilter;
+            return ABStatus.IncompleteFilter;
         }
 
         /// <summary>
@@ -265,7 +264,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (rowInfo == null)
             {
-                return ABStatus.NoValues;
+                return ABStatus.NotFound;
             }
 
             switch (QuestionID)
@@ -304,10 +303,10 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rowInfo.AcvWithAddonsOnTaxTaxNoPwi;
                     break;
                 default:
-                    return ABStatus.InvalidFilter;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -319,7 +318,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Next != null)
             {
-                return ABStatus.InvalidFilter;
+                return ABStatus.IncompleteFilter;
             }
 
             bool nonPWI;
@@ -333,7 +332,7 @@ namespace Ixrerio.Rpt.ProjAB
                     nonPWI = true;
                     break;
                 default:
-                    return ABStatus.InvalidFilter;
+                    return ABStatus.NotHandled;
             }
 
             switch (QuestionID)
@@ -375,9 +374,9 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ReportTotalsTakeoffComponentsRetailLabor:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.ComponentList.RetailLaborTotal + _projAmounts.ComponentList.HomeownerLaborTotal);
                 default:
-                    return ABStatus.InvalidFilter;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -388,7 +387,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Next != null)
             {
-                return ABStatus.InvalidFilter;
+                return ABStatus.IncompleteFilter;
             }
 
             bool nonPWI;
@@ -402,7 +401,7 @@ namespace Ixrerio.Rpt.ProjAB
                     nonPWI = true;
                     break;
                 default:
-                    return ABStatus.InvalidFilter;
+                    return ABStatus.NotHandled;
             }
 
             switch (QuestionID)
@@ -420,9 +419,9 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = nonPWI ? _projAmounts.ReportTots.GetHomeOwnerLaborHoursTotalNoPwiByCov(covID) : _projAmounts.ReportTots.GetHomeOwnerLaborHoursTotalPwiByCov(covID);
                     break;
                 default:
-                    return ABStatus.InvalidFilter;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.Success;
+            return ABStatus.OK;
         }
 
 		/// <summary>
@@ -444,7 +443,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.searchbarCoverageType:
                         return GetNextValueFromCoverageType(next);
 					default:
-						return ABStatus.InvalidFilter;
+						return ABStatus.NotHandled;
 				}
 			}
 			else
@@ -461,9 +460,9 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             return GetNextValueFromRestoredMaterial(groupInfo.RoomTotals.RestoredMaterials, groupInfo.GroupTotals.RestoredMaterials);
                         }
-						return ABStatus.NoValues;
+						return ABStatus.NotFound;
 					default:
-						return ABStatus.InvalidFilter;
+						return ABStatus.NotHandled;
 				}
 			}
 		}
@@ -483,11 +482,11 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.ReportTotalsTradeSummaryAddons:
                         return GetNextValueFromReportTotalsAddons(next);
                     default:
-                        return ABStatus.InvalidFilter;
+                        return ABStatus.NotHandled;
                 }
             }
 
-            return ABStatus.InvalidFilter;
+            return ABStatus.IncompleteFilter;
 		}
 
 		private ABStatus GetNextValueFromReportTotalsAddons([NotNull] ABPair filter)
@@ -502,12 +501,12 @@ namespace Ixrerio.Rpt.ProjAB
                 // then returns NoValues to end the enumeration.
                 if (_abEnum.ItemNum >= count)
                 {
-                    return ABStatus.NoValues;
+                    return ABStatus.NotFound;
                 }
                 _answer = _abEnum.ItemNum;
-				return ABStatus.Success;
+				return ABStatus.OK;
 			}
-			return ABStatus.InvalidFilter;
+			return ABStatus.IncompleteFilter;
 		}
 
         /// <summary>
@@ -519,23 +518,23 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter == null)
             {
-                status = ABStatus.InvalidFilter;
+                status = ABStatus.IncompleteFilter;
                 return false;
             }
 
             if (nextMustBeNull && filter.Next != null)
             {
-                status = ABStatus.InvalidFilter;
+                status = ABStatus.IncompleteFilter;
                 return false;
             }
 
             if (!filterCanHaveAllAnswers && filter.Answer.AllAnswers)
             {
-                status = ABStatus.InvalidFilterAnswer;
+                status = ABStatus.IncompleteFilter;
                 return false;
             }
 
-            status = ABStatus.Success;
+            status = ABStatus.OK;
             return true;
         }
 
@@ -548,11 +547,11 @@ namespace Ixrerio.Rpt.ProjAB
             if (_abEnum.ItemNum < count)
             {
                 _answer = _abEnum.ItemNum;
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
             else
             {
-                return ABStatus.NoValues;
+                return ABStatus.NotFound;
             }
         }
 
@@ -656,13 +655,13 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (skLevel == null)
             {
-                _cachedSktLevelRoofInfo = new LevelRoofAnnotationInfo {LevelID = -1};
+                _cachedSktLevelRoofInfo = new LevelRoofAnnotationInfo {LevelID = (SktID)(-1)};
             }
             else
             {
                 if (_cachedSktLevelRoofInfo != null
                     && _cachedSktLevelRoofInfo.DocumentIdx == docIdx
-                    && _cachedSktLevelRoofInfo.StructureID == structID
+                    && (long)_cachedSktLevelRoofInfo.StructureID == structID
                     && _cachedSktLevelRoofInfo.LevelID == skLevel.ID
                     )
                 {
@@ -675,7 +674,7 @@ namespace Ixrerio.Rpt.ProjAB
             // The key fields are written after either branch so the next call can compare against
             // them.
             _cachedSktLevelRoofInfo.DocumentIdx = docIdx;
-            _cachedSktLevelRoofInfo.StructureID = structID;
+            _cachedSktLevelRoofInfo.StructureID = (SktID)structID;
         }
 
         private ABStatus FillActBDCalcSumValuesFromFilter([NotNull] ActBDCalcSumValues cValues, [NotNull] ABPair filter)
@@ -733,19 +732,19 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.ActBDCalcSumValuesQuestionReplServices:
                         if (next.Answer.AllAnswers)
                         {
-                            cValues.replServType = ReplServicesBreakdown.Type.All;
+                            cValues.replServType = ReplServicesBreakdown.Type.Both;
                         }
                         else
                         {
                             if (Convert.ToBoolean(next.Answer.Answer))
                             {
-                                cValues.replServType = ReplServicesBreakdown.Type.Yes;
+                                cValues.replServType = ReplServicesBreakdown.Type.ReplServ;
                             }
                             else
                             {
                                 if (!Convert.ToBoolean(next.Answer.Answer))
                                 {
-                                    cValues.replServType = ReplServicesBreakdown.Type.No;
+                                    cValues.replServType = ReplServicesBreakdown.Type.NoReplServ;
                                 }
                             }
                         }
@@ -778,7 +777,7 @@ namespace Ixrerio.Rpt.ProjAB
                         break;
                     case ABID.ActBDCalcSumValuesQuestionCompNum:
                         cValues.labCompNum = Convert.ToInt32(next.Answer.Answer);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     // Sublimit pairs are skipped here because GetCoveragesAndSublimits reads the
                     // sublimit that follows a coverage-factor pair.
                     case ABID.ConfigSublimit:
@@ -825,10 +824,10 @@ namespace Ixrerio.Rpt.ProjAB
                         cValues.vType = ValueType.AllCols;
                         break;
                     default:
-                        return ABStatus.InvalidFilter;
+                        return ABStatus.NotHandled;
                 }
 
-                return ABStatus.Success;
+                return ABStatus.OK;
             }
             else
             {
@@ -836,7 +835,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // advancing, so "next" is normally that O&P pair here.
                 if (next == null)
                 {
-                    return ABStatus.InvalidFilter;
+                    return ABStatus.IncompleteFilter;
                 }
 
                 bool isService = false;
@@ -867,11 +866,11 @@ namespace Ixrerio.Rpt.ProjAB
                         next = next.Next;
                         if (next == null)
                         {
-                            return ABStatus.InvalidFilter;
+                            return ABStatus.IncompleteFilter;
                         }
                         break;
                     default:
-                        return ABStatus.InvalidFilter;
+                        return ABStatus.NotHandled;
                 }
 
                 // Past this point "next" must be the profit-category pair. It turns the O&P or
@@ -879,7 +878,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // pair keeps the overall total.
                 if (next.Question.QuestionID != (int)ABID.ReportTotalsProfitCategory)
                 {
-                    return ABStatus.InvalidFilter;
+                    return ABStatus.IncompleteFilter;
                 }
 
                 if (next.Answer.AllAnswers)
@@ -897,7 +896,7 @@ namespace Ixrerio.Rpt.ProjAB
                             cValues.vType = isService ? ValueType.ReplacementServiceTaxableTotals : ValueType.TaxableTotals;
                             break;
                         default:
-                            return ABStatus.InvalidFilter;
+                            return ABStatus.NotHandled;
                     }
                 }
             }

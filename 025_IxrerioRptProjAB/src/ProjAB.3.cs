@@ -110,15 +110,15 @@ namespace Ixrerio.Rpt.ProjAB
           return GetValueFromEstimateKey(QuestionID);
 
         default:
-          return ABStatus.Invalid;
+          return ABStatus.NotHandled;
       }
 
-      return ABStatus.Ok;
+      return ABStatus.OK;
     }
 
     ABStatus GetValueFromEstimateKey(ABID keyValue)
     {
-      var status = ABStatus.Invalid;
+      var status = ABStatus.NotHandled;
 
       switch (keyValue)
       {
@@ -127,7 +127,7 @@ namespace Ixrerio.Rpt.ProjAB
           // settings, not the estimate's.
           _answer = RS.RES_TOK_18615(RegionInfo.CurrentRegion.CurrencySymbol);
 
-          status = ABStatus.Ok;
+          status = ABStatus.OK;
           break;
       }
       return status;
@@ -141,19 +141,19 @@ namespace Ixrerio.Rpt.ProjAB
         if (QuestionID == ABID.PurchaseOrderClientAddressStreets)
         {
           _answer = doc.ClientAddress.AllStreets("\n");
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
 
         if (QuestionID == ABID.PurchaseOrderClientAddress2)
         {
           _answer = doc.ClientAddress.CityStatePostal;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
 
         if (QuestionID == ABID.PurchaseOrderClaimNumber)
         {
           _answer = doc.ClaimNum;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
 
         // With no deeper pair and no header question matched, the filter's answer is read as a
@@ -167,7 +167,7 @@ namespace Ixrerio.Rpt.ProjAB
         }
       }
 
-      return ABStatus.Invalid;
+      return ABStatus.NotHandled;
     }
 
     ABStatus GetValueFromPurchaseOrderItem([NotNull] PurchaseOrderItemDoc doc, [NotNull] ABPair filter)
@@ -182,7 +182,7 @@ namespace Ixrerio.Rpt.ProjAB
 
           // Quantity and display unit are joined with one space, e.g. 12 and "EA" give "12 EA".
           _answer = doc.Quantity + " " + unit;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
 
         if (QuestionID == ABID.PurchaseOrderItemUnit)
@@ -191,34 +191,34 @@ namespace Ixrerio.Rpt.ProjAB
           unit = Translator.UnitCodeToDisplay(unit);
 
           _answer = unit;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
 
         if (QuestionID == ABID.Description)
         {
           _answer = doc.Description;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
 
         if (QuestionID == ABID.PurchaseOrderItemSKUNumber)
         {
           _answer = doc.SKUNumber;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
 
         if (QuestionID == ABID.PurchaseOrderItemUnitCost)
         {
           _answer = doc.Price;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
 
         if (QuestionID == ABID.Comment)
         {
           _answer = doc.Comment;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
       }
-      return ABStatus.Invalid;
+      return ABStatus.NotHandled;
     }
 
     /// <summary>
@@ -233,14 +233,14 @@ namespace Ixrerio.Rpt.ProjAB
         {
           case ABID.UnderWritingChecklistContainsNoOuterTitle:
             _answer = UwChecklistDoc.ContainsNonEmptyOuterHeadingTitle();
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.Comment:
             _answer = EstData.Checklist.Comments;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           default:
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
         }
       }
 
@@ -249,7 +249,7 @@ namespace Ixrerio.Rpt.ProjAB
         return GetValueFromUwOuterHeading(filter);
       }
 
-      return ABStatus.Invalid;
+      return ABStatus.NotHandled;
     }
 
     /// <summary>
@@ -273,9 +273,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
           var ab = outerHeading.Description;
           _answer = Translator.MiscStrToDisplay(ab);
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
-        return ABStatus.Invalid;
+        return ABStatus.NotHandled;
       }
 
       if (filter.Next.Question.QuestionID == (int)ABID.UnderwritingChecklistForSpecificHeading)
@@ -283,7 +283,7 @@ namespace Ixrerio.Rpt.ProjAB
         return GetValueFromUwHeading(filter.Next, outerHeading.Headings);
       }
 
-      return ABStatus.Invalid;
+      return ABStatus.NotHandled;
     }
 
     ABStatus GetValueFromUwHeading([NotNull] ABPair filter, [CanBeNull] UnderwritingHeadingsDoc headings)
@@ -301,9 +301,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
           var ab = headingTitle.Description;
           _answer = Translator.MiscStrToDisplay(ab);
-          return ABStatus.Ok;
+          return ABStatus.OK;
         }
-        return ABStatus.Invalid;
+        return ABStatus.NotHandled;
       }
 
       if (filter.Next.Question.QuestionID == (int)ABID.UnderWritingChecklistQuestionsArray)
@@ -311,7 +311,7 @@ namespace Ixrerio.Rpt.ProjAB
         return GetValueFromUwQuestion(filter.Next, headingTitle.Questions);
       }
 
-      return ABStatus.Invalid;
+      return ABStatus.NotHandled;
     }
 
     ABStatus GetValueFromUwQuestion([NotNull] ABPair filter, [CanBeNull] UnderwritingQuestionsDoc questions)
@@ -328,7 +328,7 @@ namespace Ixrerio.Rpt.ProjAB
       // A question is the deepest level, so a further pair in the path is Invalid.
       if (filter.Next != null)
       {
-        return ABStatus.Invalid;
+        return ABStatus.NotHandled;
       }
 
       switch (QuestionID)
@@ -336,11 +336,11 @@ namespace Ixrerio.Rpt.ProjAB
         case ABID.Description:
           var ab = question.Description;
           _answer = Translator.MiscStrToDisplay(ab);
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.LineNumber:
           _answer = question.LineNumber;
-          return ABStatus.Ok;
+          return ABStatus.OK;
         
         default:
           // Any other question ID is treated as asking about the stored answer.
@@ -362,23 +362,23 @@ namespace Ixrerio.Rpt.ProjAB
       {
         case ABID.UnderWritingChecklistQuestionAnswerYes:
           _answer = answer == "Yes";
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.UnderWritingChecklistQuestionAnswerNo:
           _answer = answer == "No";
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.UnderWritingChecklistQuestionAnswerNotApplicable:
           _answer = answer == "N/A";
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.UnderWritingChecklistQuestionIsTextAnswer:
           _answer = question.IsTextAnswer;
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.UnderWritingChecklistQuestionDefaultAnswer:
           _answer = answer;
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.UnderWritingChecklistQuestionComment:
           // Text answers are stored with a "|Text=|" prefix. Only such answers produce a comment,
@@ -392,9 +392,9 @@ namespace Ixrerio.Rpt.ProjAB
           {
             _answer = String.Empty;
           }
-          return ABStatus.Ok;
+          return ABStatus.OK;
       }
-      return ABStatus.Invalid;
+      return ABStatus.NotHandled;
     }
 
     ABStatus GetValueFromCoverageInfo([NotNull] ABPair filter)
@@ -403,7 +403,7 @@ namespace Ixrerio.Rpt.ProjAB
       // iterated.
       if (filter.Answer.AllAnswers)
       {
-        return ABStatus.Invalid;
+        return ABStatus.WildcardNotSupported;
       }
 
       int id;
@@ -435,20 +435,20 @@ namespace Ixrerio.Rpt.ProjAB
         {
           case ABID.LineNumber:
             _answer = id;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.Name:
           case ABID.CoverageInfoNameForAssociatedCoverage:
             _answer = _estData.GetCovDisplayName(cov);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoType:
             _answer = (int)cov.Type;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoTypeDesc:
             _answer = Coverage.GetDescriptionFromType(cov.Type);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoPolicyLimit:
             // A coverage linked to a combined coverage reports the combined policy limit. If that
@@ -471,11 +471,11 @@ namespace Ixrerio.Rpt.ProjAB
               _answer = EstData.GetPolicyLimitAmount(cov);
             }
 
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoDeductible:
             _answer = _projAmounts.ReportTots.GetDeductByCov(id);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoDeductibleForProjAccumulators:
             // Under this accumulator setting the deductible is reported as zero, whatever amount
@@ -483,93 +483,93 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = _projAmounts.Settings.TreatRecDeprLikeNonRecPwiLikeNonPwiAndDeductLikeZero
               ? 0.0
               : cov.Deductible;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoIsApplyToBuilding:
             _answer = cov.GetApplyTo() == CovApplyTo.Building;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoIsApplyToItems:
             _answer = cov.GetApplyTo() == CovApplyTo.Rooms;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoIsApplyToPersProp:
             _answer = cov.GetApplyTo() == CovApplyTo.PersonalProperty;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoUsesOLPLimit:
             _answer = _projAmounts.ReportTots.GetCoverageApplyTo(id) == CovApplyTo.Building;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoClaimBillable:
             // Indexes CovsAmounts directly by coverage ID, so the claim amounts are expected to
             // already contain an entry for this ID.
             _answer = _claimAB.BSAmounts.CovsAmounts[id].BillableAmount;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoClaimOverage:
             _answer = _claimAB.BSAmounts.CovsAmounts[id].Overage;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoCoInsuranceSave:
             _answer = cov.CoInsurancePercent;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoReserveAmount:
             _answer = cov.ReserveAmount;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoMinItemLossValue:
             _answer = SysConvert.MleAndHtmlToRtf(cov.Note);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoRemovalProtection:
             _answer = cov.IsRemovalProtection;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoOtherProgessPayRequest:
             _answer = cov.ProgressItem.Amount;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoOtherProgessPayReleased:
             _answer = cov.ProgressItem.Checked;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoCoverageLabel:
             _answer = cov.SOLData.CoverageLabel;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
-          case ABID.HasItems:
+          case ABID.HAS_ITEMS:
             LimitInfo linf2;
             _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(id, out linf2)
                       && linf2.HasSublimitsThatHaveItems();
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoCauseOfLoss:
             _answer = cov.CauseOfLoss;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.Description:
             // A coverage with neither site nor coverage code gets an empty description, while Name
             // always returns the display name.
             _answer = (cov.Site.Length == 0) && (cov.CoverageCode.Length == 0) ? "" : _estData.GetCovDisplayName(cov);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoDollarDepreciationAssignedToCoverage:
             _answer = _projAmounts.CoverageItemsWithAge.GetAmountByID(id);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoIsInUseByItems:
             _answer = _estData.CoverageInUseByItems(id, true, true, true, true);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoACV:
             _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(id, out linf2) ? linf2.GetSublimitACVAmount() : 0.0;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoRCV:
             _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(id, out linf2) ? linf2.GetSublimitRCAmount() : 0.0;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoOverage:
             LimitInfo linf;
@@ -581,7 +581,7 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(id, out linf)
                       ? linf.GetSublimitOverageAmount(limit)
                       : 0.0;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoSummedAdditionalCovACV:
           case ABID.CoverageInfoSummedAdditionalCovRC:
@@ -590,33 +590,33 @@ namespace Ixrerio.Rpt.ProjAB
 
           case ABID.CoverageInfoIsAdditionalUpgradeCoverage:
             _answer = cov.IsAdditionalUpgradeCoverage;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoAdditionalCoverageType:
             _answer = (int)cov.AdditionalCoverageType;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoReferenceTextForAdditionalCoverageType:
             _answer = Coverage.GetDescriptionFromType(cov.AdditionalCoverageType);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoAdditionalCoverageSubjectToPrimaryCoverageLimit:
             _answer = cov.AdditionalCoverageSubjectToPrimaryCoverageLimit;
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoIsLastAdditionalCov:
             _answer = IsLastAdditionalCov(cov);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoPolicyLimitText:
             _answer = _estData.GetPolicyLimitString(cov);
-            return ABStatus.Ok;
+            return ABStatus.OK;
 
           case ABID.CoverageInfoTaxPercentageFactor:
             _answer = cov.Factor;
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
-        return ABStatus.Invalid;
+        return ABStatus.NotHandled;
       }
 
       switch ((ABID)next.Question.QuestionID)
@@ -660,7 +660,7 @@ namespace Ixrerio.Rpt.ProjAB
           next = next.Next;
           return GetValueFromReportTotalsCov(next, id);
       }
-      return ABStatus.Invalid;
+      return ABStatus.NotHandled;
     }
 
     /// <summary>
@@ -728,14 +728,14 @@ namespace Ixrerio.Rpt.ProjAB
               // The building flag comes from the primary coverage's apply-to setting, not from
               // each additional coverage's own setting.
               bool ot = _projAmounts.ReportTots.GetCoverageApplyTo(cov.ID) == CovApplyTo.Building;
-              value += linf.GetOverageAmount(ot, false);
+              value += linf.GetOverageAmount(ot, false, null);
               continue;
           }
         }
       }
 
       _answer = value;
-      return ABStatus.Ok;
+      return ABStatus.OK;
     }
 
     bool IsLastAdditionalCov([NotNull] CoverageDoc cov)
@@ -778,7 +778,7 @@ namespace Ixrerio.Rpt.ProjAB
     {
       if (filter.Answer.AllAnswers)
       {
-        return ABStatus.Invalid;
+        return ABStatus.WildcardNotSupported;
       }
 
       // this answer is the sublimitID
@@ -795,7 +795,7 @@ namespace Ixrerio.Rpt.ProjAB
           case ABID.CoverageInfoClassNum:
             return GetValueFromGrouping(next, cov.ID, sublimitID);
         }
-        return ABStatus.Invalid;
+        return ABStatus.NotHandled;
       }
 
       SubLimitDoc sublimit;
@@ -808,15 +808,15 @@ namespace Ixrerio.Rpt.ProjAB
       {
         case ABID.Name:
           _answer = Translator.CoverageDescToDisplay(sublimit.Feature);
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.CoverageInfoSublimitSingleAmount:
           _answer = sublimit.SingleAmount;
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.CoverageInfoSublimitAggregateAmount:
           _answer = sublimit.AggregateAmount;
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         // The ACV, RCV, overage and HasItems questions default to 0.0 or false when the project
         // amounts have no limit info for this coverage and sublimit, so they never give NoAnswer.
@@ -829,7 +829,7 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = sinf.GetOverageAmount(restrictToItemsTotal);
           }
 
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.CoverageInfoSublimitACV:
           _answer = 0.0;
@@ -839,7 +839,7 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = linf.ACV;
           }
 
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.CoverageInfoSublimitRCV:
           _answer = 0.0;
@@ -849,9 +849,9 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = minf.RCV;
           }
 
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
-        case ABID.HasItems:
+        case ABID.HAS_ITEMS:
           _answer = false;
           SingleAndAggLimitInfo sn;
           if (GetSublimitInfo(cov.ID, sublimit.ID, out sn))
@@ -859,13 +859,13 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = sn.HasItems();
           }
 
-          return ABStatus.Ok;
+          return ABStatus.OK;
 
         case ABID.ItemSublimitCoverageCodeAndFeatureID:
           _answer = GetCovAndSublimitID(cov.ID, sublimit.ID);
-          return ABStatus.Ok;
+          return ABStatus.OK;
       }
-      return ABStatus.Invalid;
+      return ABStatus.NotHandled;
     }
 
     /// <summary>

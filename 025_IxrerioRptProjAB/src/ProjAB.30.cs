@@ -194,7 +194,7 @@ namespace Ixrerio.Rpt.ProjAB
                     // the filter invalid, and taxNum has already been set by then.
                     if (subPair.Next != null)
                     {
-                        return ABStatus.Warning;
+                        return ABStatus.FoundWithProblems;
                     }
 
                     // A tax sub-pair turns every question into a Tax price type, and the question
@@ -263,17 +263,17 @@ namespace Ixrerio.Rpt.ProjAB
                             break;
 
                         default:
-                            return ABStatus.Warning;
+                            return ABStatus.NotHandled;
                     }
 
-                    return ABStatus.Normal;
+                    return ABStatus.OK;
                 }
 
                 // Any sub-pair other than the tax-number question is not a valid end filter.
-                return ABStatus.Warning;
+                return ABStatus.FoundWithProblems;
             }
 
-            return ABStatus.Normal;
+            return ABStatus.OK;
         }
 
         private void FillCachedImages()
@@ -319,7 +319,7 @@ namespace Ixrerio.Rpt.ProjAB
             // ItemNum walks the filtered coverage list; reaching its count ends the enumeration.
             if (_abEnum.ItemNum >= FilteredOrderedCoverages.Count)
             {
-                return ABStatus.EndOfEnum;
+                return ABStatus.EndOfList;
             }
 
             var covID = FilteredOrderedCoverages[_abEnum.ItemNum];
@@ -328,7 +328,7 @@ namespace Ixrerio.Rpt.ProjAB
             // Setting the current coverage here lets later questions in the same pass answer for
             // this coverage.
             _estData.Adm.CoverageLossInfo.Coverages.CurrentCoverage = covID;
-            return ABStatus.Normal;
+            return ABStatus.OK;
         }
 
         private bool CoverageIsInFilter([NotNull] CoverageDoc cov)
@@ -375,7 +375,7 @@ namespace Ixrerio.Rpt.ProjAB
                 out addIn,
                 out includeTypeH))
             {
-                if (item.Type == ItemType.Line)
+                if (item.Type == ItemType.SummaryRef)
                 {
                     // For a line item that is subtracted out or added in, the item's own activity
                     // must agree with that direction, else it is dropped.
@@ -508,7 +508,7 @@ namespace Ixrerio.Rpt.ProjAB
             //all activities, first one is all coverages, second is some coverages
             var filter = new ABPairSet();
             // The head pair marks this set as a multi-value sum request and becomes its handler.
-            var pair = new ABPair((ulong)ABID.CALCGETMULTVALUE, (int)ABID.ACTBDCALCSUMVALUES);
+            var pair = new ABPair((int)ABID.CALCGETMULTVALUE, (int)ABID.ACTBDCALCSUMVALUES);
             filter.AddPairToHead(pair);
             filter.HandlerPair = pair;
             filter.ResetWorkingHandler();
@@ -539,7 +539,7 @@ namespace Ixrerio.Rpt.ProjAB
         public double GetRCVTreeAnswer(int coverage, ABID answerRequested)
         {
             var filter = GetCoverageFilter(coverage);
-            var pairR = new ABPair((ulong)ABID.ORDINARYTREE, (int)ABID.ORDINARYRCVTREE);
+            var pairR = new ABPair((int)ABID.ORDINARYTREE, (int)ABID.ORDINARYRCVTREE);
             filter.AddPairToTail(pairR);
 
             object answer;
@@ -755,7 +755,7 @@ namespace Ixrerio.Rpt.ProjAB
             string age, life;
             // Age and life text exist only for line items; other item types give an empty result
             // and false.
-            if (_cachedLinTrItem.Type == Estimation.ItemType.Line &&
+            if (_cachedLinTrItem.Type == Jalterel.Core.Project.TransferItemType.Item &&
                 GetAgeString(yrDesignation, out age) &&
                 GetLifeString(yrDesignation, postAppend, out life))
             {
@@ -772,7 +772,7 @@ namespace Ixrerio.Rpt.ProjAB
             var doAage = false;
             ageString = string.Empty;
 
-            if (_cachedLinTrItem.Type == Estimation.ItemType.Line)
+            if (_cachedLinTrItem.Type == Jalterel.Core.Project.TransferItemType.Item)
             {
                 ageString = string.Format("{0}{1}", _cachedLinTrItem.Age, yearDesignation);
 
@@ -787,7 +787,7 @@ namespace Ixrerio.Rpt.ProjAB
             var doLife = false;
             lifeString = string.Empty;
 
-            if (_cachedLinTrItem.Type == Estimation.ItemType.Line)
+            if (_cachedLinTrItem.Type == Jalterel.Core.Project.TransferItemType.Item)
             {
                 var life = _cachedLinTrItem.GetLifeExpectancy();
                 // A life expectancy of 0 or less prints as not applicable and does not get the
@@ -807,26 +807,26 @@ namespace Ixrerio.Rpt.ProjAB
             var doUse = false;
             useString = string.Empty;
 
-            if (_cachedLinTrItem.Type == Estimation.ItemType.Line)
+            if (_cachedLinTrItem.Type == Jalterel.Core.Project.TransferItemType.Item)
             {
                 doUse = true;
 
                 // Any use value not listed, including normal, prints as the normal-use text.
                 switch (_cachedLinTrItem.DeprecUse)
                 {
-                    case Estimation.DeprecUse.Heavy:
+                    case Core.Data.Estimation.DeprecUse.Heavy:
                         useString = RS.DEPREC_USE_HEAVY;
                         break;
 
-                    case Estimation.DeprecUse.InsReplaced:
+                    case Core.Data.Estimation.DeprecUse.InsReplaced:
                         useString = RS.DEPREC_USE_INS_REPLACED_ABBR;
                         break;
 
-                    case Estimation.DeprecUse.Light:
+                    case Core.Data.Estimation.DeprecUse.Light:
                         useString = RS.DEPREC_USE_LIGHT;
                         break;
 
-                    case Estimation.DeprecUse.New:
+                    case Core.Data.Estimation.DeprecUse.New:
                         useString = RS.DEPREC_USE_NEW;
                         break;
 

@@ -34,7 +34,7 @@ namespace Ixrerio.Rpt.ProjAB {
       /// <returns>The status of the getting the value</returns>
       ABStatus GetValueFromVendorInvoice([NotNull] ABPair filter) {
          if(filter.Question.QuestionID != (int)ABID.ProjVendorInvoiceID) {
-            return ABStatus.QuestionInvalid;
+            return ABStatus.NotHandled;
          }
 
          string invoiceGUID = filter.Answer.GetString();
@@ -48,48 +48,48 @@ namespace Ixrerio.Rpt.ProjAB {
             switch(QuestionID) {
                case ABID.ProjInvoiceDate:                      // Invoice Date
                   _answer = _cachedVInvDoc.InvoiceDate;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjInvoiceCreationDate:              // Invoice Creation Date
                   _answer = _cachedVInvDoc.InvoiceCreationDate;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjVISupplementEstimate:             // Supplement Of
                   _answer = _cachedVInvDoc.SupplementOf;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.VendorVendorAndCompany:               // Vendor Company
                   _answer = _cachedVInvDoc.VendorCompany;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjEventNumber:                      // Storm Number
                   _answer = _cachedVInvDoc.StormNumber;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjPolicyType:                       // Policy Type
                   _answer = _cachedVInvDoc.PolicyType;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.CarrierAdjusterLicenseNumber:         // Adjuster ID
                   _answer = _cachedVInvDoc.AdjusterID;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.CarrierAdjusterName:                  // Adjuster Name
                   _answer = _cachedVInvDoc.AdjusterName;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjGrossAmount:                      // Gross Loss
                   _answer = _cachedVInvDoc.GrossLoss;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjFeeType:                          // Adjustment Fee Type
                   _answer = _cachedVInvDoc.AdjustmentFeeType;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjVendorInvoiceAgedAdjBasis:        // Adjustment Fee Amount
                   _answer = _cachedVInvDoc.AdjustmentFeeAmount;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjServiceFee:                       // Service Fee
                   // Service Fee reports only the add-on subtotal. Administrative fees are reported
                   // separately under ProjAdminFee.
                   _answer = _cachedVInvDoc.ServiceFees.GetAddonsSubtotal();
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjAdminFee:                         // Administrative Fee
                   _answer = _cachedVInvDoc.ServiceFees.GetAdminFeesSubtotal();
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjDailyRate:                        // Daily Rate
                   _answer = _cachedVInvDoc.DailyRate;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjVIRoofSlopeTotalPct:              // Final Rate
                   // Final Rate is the sum of the adjustment fee, the add-on subtotal, the extra
                   // mileage charge and the admin fee subtotal. Each part is rounded to 2 places
@@ -104,12 +104,12 @@ namespace Ixrerio.Rpt.ProjAB {
                   dFinalRate += SysMath.Round(_cachedVInvDoc.ServiceFees.ExtraMileageQty * _cachedVInvDoc.ServiceFees.ExtraMileagePrice, 2);
                   dFinalRate += SysMath.Round(_cachedVInvDoc.ServiceFees.GetAdminFeesSubtotal(), 2);
                   _answer = dFinalRate;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjVendorInvoiceLastViewedDate:      // Last Viewed Date
                   _answer = _cachedVInvDoc.LastViewedDate;
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                default:
-                  return ABStatus.QuestionInvalid;
+                  return ABStatus.NotHandled;
             }
          }
 
@@ -123,7 +123,7 @@ namespace Ixrerio.Rpt.ProjAB {
             case ABID.ProjVendorInvoiceRoofItem:
                return GetValueFromRoof(filter.Next);
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
       }
 
@@ -137,7 +137,7 @@ namespace Ixrerio.Rpt.ProjAB {
          // A service fee pair must be the last in the chain, so any further pair makes the
          // question invalid.
          if(filter.Next != null) {
-            return ABStatus.QuestionInvalid;
+            return ABStatus.NotHandled;
          }
 
          switch(QuestionID) {
@@ -155,7 +155,7 @@ namespace Ixrerio.Rpt.ProjAB {
             case ABID.ProjVendorInvoiceExtPrice:			// Price
                return GetValueFromServiceFeeExtPrice((ABID)filter.Answer.AnswerID);
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
       }
 
@@ -198,9 +198,9 @@ namespace Ixrerio.Rpt.ProjAB {
                _answer = _cachedVInvDoc.ServiceFees.MultFarmsteadLocationQty;
                break;
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Ok;
+         return ABStatus.OK;
       }
 
 
@@ -227,9 +227,9 @@ namespace Ixrerio.Rpt.ProjAB {
                _answer = _cachedVInvDoc.ServiceFees.MiscFee;
                break;
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Ok;
+         return ABStatus.OK;
       }
 
 
@@ -286,9 +286,9 @@ namespace Ixrerio.Rpt.ProjAB {
                _answer = _cachedVInvDoc.ServiceFees.MiscPrice;
                break;
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Ok;
+         return ABStatus.OK;
       }
 
 
@@ -353,9 +353,9 @@ namespace Ixrerio.Rpt.ProjAB {
                _answer = sFees.MiscFee ? sFees.MiscPrice : 0;
                break;
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Ok;
+         return ABStatus.OK;
       }
 
 
@@ -413,9 +413,9 @@ namespace Ixrerio.Rpt.ProjAB {
                   _answer = _cachedVInvDoc.ClaimSummary.SupplementEstimate;
                   break;
                default:
-                  return ABStatus.QuestionInvalid;
+                  return ABStatus.NotHandled;
             }
-            return ABStatus.Ok;
+            return ABStatus.OK;
          }
 
          // A further pair selects a claim summary sub-document. For coverage details,
@@ -430,7 +430,7 @@ namespace Ixrerio.Rpt.ProjAB {
             case ABID.ProjVIClaimSummaryDetails:
                return GetValueFromVICoverage(filter.Next);
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
       }
 
@@ -444,18 +444,18 @@ namespace Ixrerio.Rpt.ProjAB {
          // Check all answers			
          if(filter.Answer.AllAnswers) {
             // A risk review needs one named category, so the all-answers form is rejected.
-            return ABStatus.AllAnswersInvalid;
+            return ABStatus.WildcardNotSupported;
          }
 
          // Get the coverage answer
          if((!(filter.Answer.Answer is string))) {
-            return ABStatus.AnswerWrongType;
+            return ABStatus.InvalidAnswerType;
          }
          string			category = filter.Answer.GetString();
          PropertyRiskCategoryDoc riskCat;
          // Boy, this sure makes you want to test for (null==)
          if(!_cachedVInvDoc.ClaimSummary.RiskReview.Get(category, out riskCat)||riskCat==null) {
-            return ABStatus.ItemNotFound;
+            return ABStatus.NotFound;
          }
 
          // No more Pairs after this?
@@ -465,12 +465,12 @@ namespace Ixrerio.Rpt.ProjAB {
                case ABID.ProjVIRiskCategory:						// Category/Item Name		
                   // The stored name is passed through GetDisplayRiskCatAndItem before it is shown.
                   _answer = ProjectDoc.GetDisplayRiskCatAndItem(riskCat.Name);
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                case ABID.ProjVIRiskCatHasData:					// Category Has Data
                   _answer = GetRiskCatHasData(riskCat);
-                  return ABStatus.Ok;
+                  return ABStatus.OK;
                default:
-                  return ABStatus.QuestionInvalid;
+                  return ABStatus.NotHandled;
             }
          }
 
@@ -481,7 +481,7 @@ namespace Ixrerio.Rpt.ProjAB {
             return GetValueFromRiskReviewItem(filter.Next, riskCat);         
          }
 
-         return ABStatus.QuestionInvalid;
+         return ABStatus.NotHandled;
       }
 
 
@@ -495,12 +495,12 @@ namespace Ixrerio.Rpt.ProjAB {
          // More Pairs after this?
          if(filter.Next != null) {
             // An item pair must be last in the chain.
-            return ABStatus.QuestionInvalid;
+            return ABStatus.NotHandled;
          }
 
          // Get the item answer
          if(!(filter.Answer.Answer is string)) {
-            return ABStatus.AnswerWrongType;
+            return ABStatus.InvalidAnswerType;
          }
          string			itemName = filter.Answer.GetString();
          PropertyRiskDoc	riskItem;
@@ -512,7 +512,7 @@ namespace Ixrerio.Rpt.ProjAB {
                riskItem = new PropertyRiskDoc { Name = itemName, IsPresent = true };
                isOtherItem = true;
             }else{
-               return ABStatus.ItemNotFound;
+               return ABStatus.NotFound;
             }
          }
 
@@ -531,9 +531,9 @@ namespace Ixrerio.Rpt.ProjAB {
                _answer = GetRiskCatHasData(riskCat);
                break;
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Ok;
+         return ABStatus.OK;
       }
 
 
@@ -556,9 +556,9 @@ namespace Ixrerio.Rpt.ProjAB {
                   _answer = _cachedVInvDoc.ClaimSummary.Subrogation.RTFData;
                   break;
                default:
-                  return ABStatus.QuestionInvalid;
+                  return ABStatus.NotHandled;
             }
-            return ABStatus.Ok;
+            return ABStatus.OK;
          }
          
          // Get the address
@@ -569,7 +569,7 @@ namespace Ixrerio.Rpt.ProjAB {
             // _answer.
             return ContactAB.GetValueFromAddresses(subrogationDoc.Addresses,
                subrogationDoc.Name, subrogationDoc.ContactMethods, addressPair, _question,
-               ref _answer);
+               out _answer);
          }
 
          // Get the contact
@@ -577,10 +577,10 @@ namespace Ixrerio.Rpt.ProjAB {
             // Contact method questions are likewise handed to the shared contact code, which
             // writes through ref _answer.
             return ContactAB.GetValueFromContactMethods(
-               _cachedVInvDoc.ClaimSummary.Subrogation.ContactMethods, addressPair, _question, ref _answer);
+               _cachedVInvDoc.ClaimSummary.Subrogation.ContactMethods, addressPair, _question, out _answer);
          }
 
-         return ABStatus.QuestionInvalid;
+         return ABStatus.NotHandled;
       }
 
 
@@ -593,20 +593,20 @@ namespace Ixrerio.Rpt.ProjAB {
       	// No more Pairs after this?
       	if(filter.Next != null){
       		// A coverage detail pair must be last in the chain.
-      		return ABStatus.QuestionInvalid;
+      		return ABStatus.NotHandled;
       	}
       			
       	// Get the coverage answer
       	if(!(filter.Answer.Answer is int)){
       		// The coverage answer must be an int index, not a name.
-      		return ABStatus.AnswerWrongType;
+      		return ABStatus.InvalidAnswerType;
       	}
       	int				cov = filter.Answer.GetInt();
       	VIClaimSummaryDetailDoc      details;
       	// When the index is out of range, GetNth returns false and the result is AnswerInvalid,
       	// not ItemNotFound.
       	if(!_cachedVInvDoc.ClaimSummary.ClaimSummaryDetails.GetNth(cov, out details)) {
-      		return ABStatus.AnswerInvalid;
+      		return ABStatus.InvalidAnswer;
       	}
 
          switch(QuestionID){
@@ -641,9 +641,9 @@ namespace Ixrerio.Rpt.ProjAB {
                _answer = details.DraftHold;
                break;
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Ok;
+         return ABStatus.OK;
    	}
 
 
@@ -656,13 +656,13 @@ namespace Ixrerio.Rpt.ProjAB {
          // Get the answer
          if(!(filter.Answer.Answer is int)) {
             // The roof is selected by its int position in Roofs.
-            return ABStatus.AnswerWrongType;
+            return ABStatus.InvalidAnswerType;
          }
          int			roofNumber = filter.Answer.GetInt();
          VIRoofDoc      roofDoc;
          // A roof may be present at the index but null; this is treated the same as a bad index.
          if(!_cachedVInvDoc.Roofs.GetNth(roofNumber, out roofDoc) || roofDoc==null) {
-            return ABStatus.AnswerInvalid;
+            return ABStatus.InvalidAnswer;
          }
          // itemPair is read only after the null check below confirms a further pair exists.
          ABPair		itemPair =			filter.Next;
@@ -711,9 +711,9 @@ namespace Ixrerio.Rpt.ProjAB {
                   _answer = (roofNumber + 1).ToString();
                   break;
                default:
-                  return ABStatus.QuestionInvalid;
+                  return ABStatus.NotHandled;
             }
-            return ABStatus.Ok;
+            return ABStatus.OK;
          }
          
          switch((ABID)itemPair.Question.QuestionID){
@@ -724,7 +724,7 @@ namespace Ixrerio.Rpt.ProjAB {
             case ABID.ProjVIRoofSlopes:                     // Roof Slopes
                return GetValueFromRoofSlope(itemPair, roofDoc.RoofSlopes);
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
       }
 
@@ -738,13 +738,13 @@ namespace Ixrerio.Rpt.ProjAB {
       ABStatus GetValueFromRoofDeprItem([NotNull] VIRoofDoc roofDoc, [NotNull] ABPair filter) {
       	// No more Pairs after this?
       	if(filter.Next != null){
-      		return ABStatus.QuestionInvalid;
+      		return ABStatus.NotHandled;
       	}
       					
       	// Check all answers			
       	if(filter.Answer.AllAnswers){
       		// A depreciation item needs one specific index, so the all-answers form is rejected.
-      		return ABStatus.AllAnswersInvalid;
+      		return ABStatus.WildcardNotSupported;
       	}
       	
       	// Get the coverage answer
@@ -752,12 +752,12 @@ namespace Ixrerio.Rpt.ProjAB {
       	if(filter.Answer.Answer is int){
       		item =  filter.Answer.GetInt();
       	}else{
-      		return ABStatus.AnswerWrongType;
+      		return ABStatus.InvalidAnswerType;
       	}
       	VIDeprItemDoc   deprDoc;
       	// When the item index is past the end of DeprItems, the result is AnswerInvalid.
       	if(!roofDoc.DeprItems.GetNth(item, out deprDoc)){
-      		return ABStatus.AnswerInvalid;
+      		return ABStatus.InvalidAnswer;
       	}
 
          switch(QuestionID){
@@ -782,9 +782,9 @@ namespace Ixrerio.Rpt.ProjAB {
                _answer = deprDoc.RDF;
                break;
             default:
-               return ABStatus.QuestionInvalid;
+               return ABStatus.NotHandled;
          }
-      	return ABStatus.Ok;
+      	return ABStatus.OK;
       }
 
       #endregion // getValue methods

@@ -1,16 +1,11 @@
 using System;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Data.ProjComparison;
-using Ixrerio.Rpt.Monetary.ExtensionMethods;
-using Core.Rpt.Sys;
 using Core.Sys;
 using Core.Rpt.Data;
 using Core.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Sys;
 using Ixrerio.Rpt.ContactAB;
-using Ixrerio.Rpt.ProjAB.ExtensionMethods;
 using Ixrerio.Data.WorkOrderDoc;
 
 namespace Ixrerio.Rpt.ProjAB
@@ -26,9 +21,9 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetValueFromRoofSlope([NotNull] ABPair filter, [NotNull] VIRoofSlopesDoc slopes)
 		{
 			if (filter.Next != null)
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 
-			if (filter.Answer.AllAnswers) { return ABStatus.CantDoAllAnswers; }
+			if (filter.Answer.AllAnswers) { return ABStatus.WildcardNotSupported; }
 
 			if (!(filter.Answer.Answer is Int32)) { return ABStatus.InvalidAnswerType; }
 
@@ -38,43 +33,43 @@ namespace Ixrerio.Rpt.ProjAB
 			// items so the caller's loop stops.
 			if (!slopes.GetNth(nth, out roofSlope))
 			{
-				return ABStatus.NoMoreItems;
+				return ABStatus.EndOfList;
 			}
 
 			switch (QuestionID)
 			{
 				case ABID.RoofSlopeFace:
 					_answer = roofSlope.SlopeFacing;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.RoofSlopeQty:
 					_answer = roofSlope.TotalCount;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.RoofSlopeQtySF:
 					_answer = roofSlope.SFPerSlope;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.RoofHailHits:
 					_answer = roofSlope.HailHits;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.RoofFootFall:
 					_answer = roofSlope.FootFall;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.RoofSlope85:
 					_answer = roofSlope.ReplacementThreshold;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.RoofPercTotal:
 					// Percent of the whole roof uses the square footage summed across all slopes
 					// in this collection, not just this slope.
 					_answer = roofSlope.GetPercentTotalRoof((double)slopes.TotalSquareFootage);
-					return ABStatus.Success;
+					return ABStatus.OK;
 			}
 
-			return ABStatus.InvalidQuestion;
+			return ABStatus.NotHandled;
 		}
 		#endregion
 
@@ -116,18 +111,18 @@ namespace Ixrerio.Rpt.ProjAB
 					{
 						_answer = vInvDoc.GetID();
 						_abEnum.LastAnswer = _answer;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
-					return ABStatus.NoMoreItems;
+					return ABStatus.EndOfList;
 				}
 
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 			}
 
 			if (next.Question.QuestionID != (int)ABID.VendorInvoices)
 			{
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 			}
 
 			// Every deeper question is scoped to one invoice, loaded once into _cachedVInvDoc; the
@@ -135,7 +130,7 @@ namespace Ixrerio.Rpt.ProjAB
 			if (!CheckCachedVendorInvDoc(next.Answer.GetString()))
 			{
 				// A missing invoice ends the enumeration instead of reporting an invalid question.
-				return ABStatus.NoMoreItems;   // special semantics for no-more-vinvs
+				return ABStatus.EndOfList;   // special semantics for no-more-vinvs
 			}
 
 			next = next.Next;
@@ -148,7 +143,7 @@ namespace Ixrerio.Rpt.ProjAB
 					return GetNextValueBasedOnEnumItemNum(_cachedVInvDoc.Roofs.Count);
 				}
 				
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 			}
 			
 			switch (next.Question.QuestionID)
@@ -160,7 +155,7 @@ namespace Ixrerio.Rpt.ProjAB
 					return GetNextValueFromVIRoof(next);
 			}
 
-			return ABStatus.InvalidQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetNextValueFromVIClaimSummary([NotNull] ABPair filter)
@@ -200,14 +195,14 @@ namespace Ixrerio.Rpt.ProjAB
 							{
 								_answer = pRiskCatDoc.Name;
 								_abEnum.LastAnswer = _answer;
-								return ABStatus.Success;
+								return ABStatus.OK;
 							}
 
-							return ABStatus.NoMoreItems;
+							return ABStatus.EndOfList;
 						}
 				}
 
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 			}
 			
 			switch (next.Question.QuestionID)
@@ -222,7 +217,7 @@ namespace Ixrerio.Rpt.ProjAB
 					return GetNextValueFromVIClaimSalvage(next);
 			}
 
-			return ABStatus.InvalidQuestion;
+			return ABStatus.NotHandled;
 		}
 
 
@@ -230,7 +225,7 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			if (filter.Next != null || QuestionID != ABID.ItemDescriptionN)
 			{
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 			}
 
 			// The category filter is matched by name, so its answer must be a string.
@@ -243,7 +238,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// An unknown category name yields no items rather than an error.
 			if (!_cachedVInvDoc.ClaimSummary.RiskReview.Get(filter.Answer.GetString(), out pRiskCatDoc))
 			{
-				return ABStatus.NoMoreItems;
+				return ABStatus.EndOfList;
 			}
 
 			bool found = false;
@@ -270,7 +265,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				_answer = propertyRisk.Name;
 				_abEnum.LastAnswer = _answer;
-				return ABStatus.Success;
+				return ABStatus.OK;
 			}
 			else						// See if we need to add "Other"
 			{
@@ -279,18 +274,18 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					_answer = pRiskCatDoc.OtherText;
 					_abEnum.LastAnswer = _answer;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
 			}
 
-			return ABStatus.NoMoreItems;
+			return ABStatus.EndOfList;
 		}
 
 		private ABStatus GetNextValueFromVIClaimSubrogation([NotNull] ABPair filter)
 		{
 			if (filter.Next != null) 
 			{
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 			}
 
 			switch (QuestionID)
@@ -298,21 +293,21 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ContactAddresses:
 					// Subrogation addresses and phones share the contact enumerators, which
 					// advance the same _abEnum and write into _answer.
-					return ContactAB.GetNextValueFromAddresses(_cachedVInvDoc.ClaimSummary.Subrogation.Addresses, _abEnum, ref _answer);
+					return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromAddresses(_cachedVInvDoc.ClaimSummary.Subrogation.Addresses, _abEnum, out _answer);
 
 				case ABID.ContactPhones:
-					return ContactAB.GetNextValueFromContactMethods(
-						_cachedVInvDoc.ClaimSummary.Subrogation.ContactMethods, _abEnum, ref _answer);
+					return Ixrerio.Rpt.ContactAB.ContactAB.GetNextValueFromContactMethods(
+						_cachedVInvDoc.ClaimSummary.Subrogation.ContactMethods, _abEnum, out _answer);
 			}
 
-			return ABStatus.InvalidQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetNextValueFromVIClaimSalvage([NotNull] ABPair filter)
 		{
 			if (filter.Next != null || QuestionID != ABID.ItemDescriptionN)
 			{
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 			}
 
 			bool found = false;
@@ -322,7 +317,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				// Salvage items come from the estimate data as a whole, not from the cached
 				// invoice, and the walk starts from the first summed item.
-				if (_estData.GetFirstItemForSum(0, ref itemDoc, true))
+				if (_estData.GetFirstItemForSum(0, out itemDoc, true))
 				{
 					found = true;
 				}
@@ -337,7 +332,7 @@ namespace Ixrerio.Rpt.ProjAB
 				if (_estData.Get((int)_abEnum.LastAnswer, out curItemDoc) &&
 					curItemDoc != null)
 				{
-					if (_estData.GetNextItemForSum(0, curItemDoc, ref itemDoc, true))
+					if (_estData.GetNextItemForSum(0, curItemDoc, out itemDoc, true))
 					{
 						found = true;
 					}
@@ -348,10 +343,10 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				_answer = itemDoc.ID;
 				_abEnum.LastAnswer = _answer;
-				return ABStatus.Success;
+				return ABStatus.OK;
 			}
 
-			return ABStatus.NoMoreItems;
+			return ABStatus.EndOfList;
 		}
 
 		private ABStatus GetNextValueFromVIRoof([NotNull] ABPair filter)
@@ -365,7 +360,7 @@ namespace Ixrerio.Rpt.ProjAB
 			VIRoofDoc roof;
 			if (!_cachedVInvDoc.Roofs.GetNth(nth, out roof))
 			{
-				return ABStatus.NoMoreItems;
+				return ABStatus.EndOfList;
 			}
 
 			ABPair next = filter.Next;
@@ -379,11 +374,11 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.RoofSlopes:
 						return GetNextValueBasedOnEnumItemNum(roof.RoofSlopes.Count);
 				}
-				return ABStatus.InvalidQuestion;
+				return ABStatus.NotHandled;
 			}
 
 			// A roof filter followed by further links is not supported.
-			return ABStatus.InvalidQuestion;
+			return ABStatus.NotHandled;
 		}
 
 		#endregion

@@ -17,6 +17,7 @@ using Ixrerio.Busi.Monetary;
 using Ixrerio.Rpt.ContactAB;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.ProjPLShared;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Rpt.ProjAB
 {
@@ -29,14 +30,14 @@ namespace Ixrerio.Rpt.ProjAB
       {
          // Verify there's no extra filter and we have a specific answer.
          if (filter.Answer.AllAnswers || filter.Next != null)
-            return ABStatus.Invalid;
+            return ABStatus.WildcardNotSupported;
 
          // Look up the coverage by 'ID'.
          CoverageDoc cDoc;
          // An ID that resolves to a primary coverage is treated as missing data, not as an invalid
          // question.
          if (!_estData.Get(filter.Answer.GetInt(), out cDoc) || !cDoc.IsAdditionalCoverage)
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
 
          switch (QuestionID)
          {
@@ -67,12 +68,12 @@ namespace Ixrerio.Rpt.ProjAB
                _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(cDoc.ID, out LimitInfo lmtCoverageInfo) ? lmtCoverageInfo.GetRCAmount(false) : 0.0;
                break;
             case ABID.AdditionalGeneralExpire:            // 1679
-               _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(cDoc.ID, out LimitInfo coverageInfo) ? coverageInfo.GetOverageAmount(true, false) : 0.0;
+               _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(cDoc.ID, out LimitInfo coverageInfo) ? coverageInfo.GetOverageAmount(true, false, null) : 0.0;
                break;
             default:
-               return ABStatus.Invalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Valid;
+         return ABStatus.OK;
       }
 
       // ===============================================================================
@@ -81,7 +82,7 @@ namespace Ixrerio.Rpt.ProjAB
          var lRecDoc = cDoc.LossRecapData;
 
          if (filter.Answer.AllAnswers)
-            return ABStatus.Invalid;
+            return ABStatus.WildcardNotSupported;
 
          // Refresh Loss Recap if it's outdated.
          if (!_projAmounts.LossRecapHasBeenUpdated)
@@ -119,9 +120,9 @@ namespace Ixrerio.Rpt.ProjAB
                   var insuredValueRCV = Math.Round(lRecDoc.RCVInsCarried, 0);
                   var insuredValueACV = Math.Round(lRecDoc.ACVInsCarried, 0);
                   applyTo = cDoc.GetApplyTo();
-                  if (applyTo == CovApplyTo.ApplyToACV)
+                  if (applyTo == CovApplyTo.ACV)
                      _answer = insuredValueACV.ToString();
-                  else if (applyTo == CovApplyTo.ApplyToRCV)
+                  else if (applyTo == CovApplyTo.RCV)
                      _answer = insuredValueRCV.ToString();
                   else
                      _answer = insuredValueRCV + " | " + insuredValueACV;
@@ -142,11 +143,11 @@ namespace Ixrerio.Rpt.ProjAB
                   applyTo = cDoc.GetApplyTo();
                   // When the coverage applies to both RCV and ACV, the larger claim is reported.
                   // For any other ApplyTo value the answer is left as it was.
-                  if (applyTo == CovApplyTo.ApplyToRCV)
+                  if (applyTo == CovApplyTo.RCV)
                      _answer = lRecDoc.RCVClaim;
-                  else if (applyTo == CovApplyTo.ApplyToACV)
+                  else if (applyTo == CovApplyTo.ACV)
                      _answer = lRecDoc.ACVClaim;
-                  else if (applyTo == CovApplyTo.ApplyToRCVandACV)
+                  else if (applyTo == CovApplyTo.BOTH)
                      _answer = lRecDoc.ACVClaim > lRecDoc.RCVClaim ? lRecDoc.ACVClaim : lRecDoc.RCVClaim;
                   break;
                case ABID.Lrecap_OriginalJobRCVForInsCarried:
@@ -181,13 +182,13 @@ namespace Ixrerio.Rpt.ProjAB
                   _answer = _estData.GetGeneralLossPolicyLimitString(cDoc, _estData.GetCovsSharingPolicyLimitWith(cDoc));
                   break;
                default:
-                  return ABStatus.Invalid;
+                  return ABStatus.NotHandled;
             }
-            return ABStatus.Valid;
+            return ABStatus.OK;
          }
 
          // A further filter below a loss recap coverage is not supported.
-         return ABStatus.Invalid;
+         return ABStatus.NotHandled;
       }
 
       // ===============================================================================
@@ -195,10 +196,10 @@ namespace Ixrerio.Rpt.ProjAB
       {
          switch ((ABID)_question.QuestionID)
          {
-            case ABID.Desc:
+            case ABID.DESC:
                _answer = doc.Description;
                break;
-            case ABID.Value:
+            case ABID.VALUE:
                _answer = doc.Value;
                break;
             case ABID.Bold:
@@ -218,14 +219,14 @@ namespace Ixrerio.Rpt.ProjAB
                break;
             case ABID.StatementOfLossAmount:    // 704
                // This question is recognised but deliberately yields no value at item level.
-               return ABStatus.Invalid;
+               return ABStatus.NotHandled;
             case ABID.StatementOfLossPolicyLimit:
                _answer = doc.PolicyLimit;
                break;
             default:
-               return ABStatus.Invalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Valid;
+         return ABStatus.OK;
       }
 
       // ===============================================================================
@@ -251,10 +252,10 @@ namespace Ixrerio.Rpt.ProjAB
                   } while (priorPayments == false && covs.GetNext(true, ref cov));
                }
                _answer = priorPayments;
-               return ABStatus.Valid;
+               return ABStatus.OK;
             }
          }
-         return ABStatus.Invalid;
+         return ABStatus.NotHandled;
       }
 
       // ===============================================================================
@@ -266,7 +267,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (QuestionID == ABID.StatementOfLossPriorPayments) // 908
             {
                _answer = SysMath.CompareDoubles(cov.LossRecapData.PriorPayments, 0.0) > 0;
-               return ABStatus.Valid;
+               return ABStatus.OK;
             }
 
             // Get a single Statement of Loss Item.
@@ -277,11 +278,11 @@ namespace Ixrerio.Rpt.ProjAB
             {
                SOLItemDoc sol_doc = cov.SOLData[sol_id];
                if (sol_doc == null)
-                  return ABStatus.NoData;
+                  return ABStatus.NotFound;
                return GetValueFromSOLItem(sol_doc);
             }
          }
-         return ABStatus.Invalid;
+         return ABStatus.NotHandled;
       }
 
       // ===============================================================================
@@ -302,9 +303,9 @@ namespace Ixrerio.Rpt.ProjAB
                break;
             default:
                var c = _estData.Client;
-               return ContactAB.GetValueFromContact(c, filter, _question, ref _answer);
+               return ContactAB.GetValueFromContact(c, filter, _question, out _answer);
          }
-         return ABStatus.Valid;
+         return ABStatus.OK;
       }
 
       // ===============================================================================
@@ -314,7 +315,7 @@ namespace Ixrerio.Rpt.ProjAB
          // The contact is copied into a new document so that answer lookups work on a copy and not
          // on the shared contact.
          e.CloneReferenceFrom(_estData.Contacts.ClaimRep);
-         return ContactAB.GetValueFromEstimator(e, filter, _question, ref _answer);
+         return ContactAB.GetValueFromEstimator(e, filter, _question, out _answer);
       }
 
       // ===============================================================================
@@ -322,7 +323,7 @@ namespace Ixrerio.Rpt.ProjAB
       {
          var c = new ClaimantDoc();
          c.CloneReferenceFrom(_estData.Contacts.Claimant);
-         return ContactAB.GetValueFromContact(c, filter, _question, ref _answer);
+         return ContactAB.GetValueFromContact(c, filter, _question, out _answer);
       }
 
       // ===============================================================================
@@ -330,48 +331,48 @@ namespace Ixrerio.Rpt.ProjAB
       {
          var c = new EstimatorDoc();
          c.CloneReferenceFrom(_estData.Contacts.SalesRep);
-         return ContactAB.GetValueFromEstimator(c, filter, _question, ref _answer);
+         return ContactAB.GetValueFromEstimator(c, filter, _question, out _answer);
       }
 
       // ===============================================================================
       private ABStatus GetValueFromEstimator(ABPair filter)
       {
-         return ContactAB.GetValueFromEstimator(_estData.Contacts.Estimator, filter, _question, ref _answer);
+         return ContactAB.GetValueFromEstimator(_estData.Contacts.Estimator, filter, _question, out _answer);
       }
 
       // ===============================================================================
       private ABStatus GetValueFromReference(ABPair filter)
       {
-         return ContactAB.GetValueFromReference(_estData.Contacts.Reference, filter, _question, ref _answer);
+         return ContactAB.GetValueFromReference(_estData.Contacts.Reference, filter, _question, out _answer);
       }
 
       // ===============================================================================
       private ABStatus GetValueFromContractor(ABPair filter)
       {
-         return ContactAB.GetValueFromContractor(_estData.Contacts.Contractor, filter, _question, ref _answer);
+         return ContactAB.GetValueFromContractor(_estData.Contacts.Contractor, filter, _question, out _answer);
       }
 
       // ===============================================================================
       private ABStatus GetValueFromPropertyContact(ABPair filter)
       {
-         return ContactAB.GetValueFromPropertyContact(_estData.Contacts.PropertyContact, filter, _question, ref _answer);
+         return ContactAB.GetValueFromPropertyContact(_estData.Contacts.PropertyContact, filter, _question, out _answer);
       }
 
       // ===============================================================================
       private ABStatus GetValueFromAgency(ABPair filter)
       {
-         return ContactAB.GetValueFromCompany(_estData.Contacts.Agency, filter, _question, ref _answer);
+         return ContactAB.GetValueFromCompany(_estData.Contacts.Agency, filter, _question, out _answer);
       }
 
       // ===============================================================================
       private ABStatus GetValueFromReportTotalsRestoredMaterial([NotNull] ABPair filter)
       {
          if (filter.Next != null)
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
 
          // Verify the group exists.
          if (!_projAmounts.GroupList.TryGetValue(_estData.RootGrpID, out GroupInfo grpInfo) || grpInfo == null)
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
          return GetValueFromCombinedRestoredMaterial(filter, grpInfo);
       }
 
@@ -379,13 +380,13 @@ namespace Ixrerio.Rpt.ProjAB
       private ABStatus GetValueFromRestoredMaterial([NotNull] ABPair filter, [NotNull] RestoredMaterialList materials)
       {
          if (filter.Next != null)
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
 
          // Verify the Restored Material exists.
          int matID = filter.Answer.GetInt();
          // Only the upper bound is checked; the index is taken as is from the filter answer.
          if (matID >= materials.Count)
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
          RestoredMaterialInfo matInfo = materials.Values[matID];
          switch (QuestionID)
          {
@@ -402,9 +403,9 @@ namespace Ixrerio.Rpt.ProjAB
                _answer = matInfo.GetPercentRestored();
                break;
             default:
-               return ABStatus.Invalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Valid;
+         return ABStatus.OK;
       }
 
       // ===============================================================================
@@ -414,7 +415,7 @@ namespace Ixrerio.Rpt.ProjAB
          ABStatus status = GetValueFromRestoredMaterial(filter, grpInfo.RoomTotals.RestoredMaterials);
          // If the room totals lack this material, the group totals alone decide the result,
          // including its failure status.
-         if (status != ABStatus.Valid)
+         if (status != ABStatus.OK)
             return GetValueFromRestoredMaterial(filter, grpInfo.GroupTotals.RestoredMaterials);
 
          // The original room total value.
@@ -424,10 +425,10 @@ namespace Ixrerio.Rpt.ProjAB
          status = GetValueFromRestoredMaterial(filter, grpInfo.GroupTotals.RestoredMaterials);
          // The room value was found but the group one was not, so the saved room answer is
          // restored, since the failed call may have changed _answer.
-         if (status != ABStatus.Valid)
+         if (status != ABStatus.OK)
          {
             _answer = room;
-            return ABStatus.Valid;
+            return ABStatus.OK;
          }
 
          // Only numeric answers are combined; text answers such as the material description keep
@@ -458,18 +459,18 @@ namespace Ixrerio.Rpt.ProjAB
                _answer = (double)_answer + (double)room;
          }
 
-         return ABStatus.Valid;
+         return ABStatus.OK;
       }
 
       // ===============================================================================
       private ABStatus GetValueFromLabBrdTax(int cmpID, [NotNull] ABPair filter)
       {
          if (filter.Next != null)
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
 
          // Verify the number of the component.
          if (!_estData.Get(cmpID, out ComponentDoc c))
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
 
 
          // Asking for all answers returns the accumulated burden rate of the component as a
@@ -482,7 +483,7 @@ namespace Ixrerio.Rpt.ProjAB
                   _answer = c.BurdenTaxes.AccumulatedRate * 100.0;
                   break;
                default:
-                  return ABStatus.UnsupportedQuestion;
+                  return ABStatus.NotHandled;
             }
          }
          else if (filter.Answer.Answer is string)
@@ -497,30 +498,30 @@ namespace Ixrerio.Rpt.ProjAB
                case ABID.GroupsRate:   // 166
                   var bts = c.BurdenTaxes;
                   if (!bts.Get(name, out BurdenTaxDoc bt))
-                     return ABStatus.NoData;
+                     return ABStatus.NotFound;
                   _answer = bt.Percent;
                   break;
                default:
-                  return ABStatus.Invalid;
+                  return ABStatus.NotHandled;
             }
          }
          else  // LBTtid is an integer
-            return ABStatus.WrongAnswer;
-         return ABStatus.Valid;
+            return ABStatus.InvalidAnswer;
+         return ABStatus.OK;
       }
 
       // ===============================================================================
       private ABStatus GetValueFromSalesTax([NotNull] ABPair filter)
       {
          if (filter.Answer.AllAnswers)
-            return ABStatus.Invalid;
+            return ABStatus.WildcardNotSupported;
 
          // answer is an integer, Array Index
          int taxID = Convert.ToInt32(filter.Answer.Answer);
          SalesTaxesDoc sts = _estData.SalesTaxes;
          SalesTaxDoc st = sts[taxID];
          if (st == null)
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
 
          ABPair next = filter.Next;
          if (next == null)
@@ -530,23 +531,23 @@ namespace Ixrerio.Rpt.ProjAB
                case ABID.IDC: // 140
                   string s = Translator.SalesTaxDescToDisplay(st.Type);
                   _answer = s;
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxBase: // 12
                   string s1 = Translator.SalesTaxBaseToDisplay(st.Base);
                   _answer = s1;
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxMaterialOnly:  // 1485
                   _answer = st.IsMaterialOnlyTax();
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxRate: // 166
                   _answer = st.Rate;
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxTaxOP:   // 201
                   _answer = st.TaxOP == SalesTaxDoc.TaxOPType.OPOnTax;  // 201
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxOPTax:   // 264
                   _answer = st.TaxOP == SalesTaxDoc.TaxOPType.TaxOnOP;  // 264
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxMMTax:   // 205
                   if (st.TaxOP == SalesTaxDoc.TaxOPType.OPOnTax)
                      _answer = _useMarginMarkup ? RS.PLD_TAX_MM : RS.PLD_TAX_OP;
@@ -554,7 +555,7 @@ namespace Ixrerio.Rpt.ProjAB
                      _answer = _useMarginMarkup ? RS.PLD_MM_ON_TAX : RS.PLD_OP_TAX;
                   else
                      _answer = RS.PLD_NEITHER;
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxTaxMethod:  // 926
                   // Numeric tax method codes: 1 means O&P on tax, 2 means tax on O&P, 0 means
                   // neither.
@@ -564,33 +565,33 @@ namespace Ixrerio.Rpt.ProjAB
                      _answer = 2;
                   else // TaxAndOP == SalesItemDoc.TAX_NOTAPPLY
                      _answer = 0;
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxResult:  // 181
                   _answer = st.Result;
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                case ABID.SalesTaxDescAndPercent:
                   _answer = RS.CMB_TAX_DESC_AND_PCT(Translator.SalesTaxDescToDisplay(st.Type), st.Rate);
-                  return ABStatus.Valid;
+                  return ABStatus.OK;
                default:
-                  return ABStatus.Invalid;
+                  return ABStatus.NotHandled;
             }
          }
          // A following filter is handled only when it asks for a tax exception.
          if (next.Question.QuestionID == 2310)   // Tax Exception
             return GetValueFromTaxException(next, st);
-         return ABStatus.Invalid;
+         return ABStatus.NotHandled;
       }
 
       ABStatus GetValueFromTaxException([NotNull] ABPair filter, [NotNull] SalesTaxDoc tax)
       {
          if (filter.Next != null)
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
 
          // answer is an integer, Array Index
          int exceptID = filter.Answer.GetInt();
          ExceptionDoc exc = tax.Exceptions[exceptID];
          if (exc == null)
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
 
          switch (QuestionID)
          {
@@ -617,15 +618,15 @@ namespace Ixrerio.Rpt.ProjAB
                   case ExceptionDoc.TaxableType.Taxable:
                      _answer = RS.PLD_TAXABLE;
                      break;
-                  case ExceptionDoc.TaxableType.TaxIfGreaterThan:
+                  case ExceptionDoc.TaxableType.TaxableOnlyIf:
                      _answer = GetFormattedTaxableOnlyIfAttributes(exc);
                      break;
                }
                break;
             default:
-               return ABStatus.Invalid;
+               return ABStatus.NotHandled;
          }
-         return ABStatus.Valid;
+         return ABStatus.OK;
       }
 
       [NotNull]
@@ -633,7 +634,7 @@ namespace Ixrerio.Rpt.ProjAB
       {
          // The threshold amount is formatted as currency for the current culture. The suffix tells
          // whether only the excess or the full amount is taxed.
-         return RS.TAXABLE_ONLY_IF_GREATER_THAN(exception.Amount.ToString("C"), exception.PortionTaxable == ExceptionDoc.PortionTaxableType.Excess ? RS.ST_EXCESS : RS.ST_FULL);
+         return RS.TAXABLE_ONLY_IF_GREATER_THAN(exception.Amount.ToString("C"), exception.PortionTaxable == ExceptionDoc.PortionTaxableType.OnlyAmountInExcess ? RS.ST_EXCESS : RS.ST_FULL);
       }
 
       // ===============================================================================
@@ -669,7 +670,7 @@ namespace Ixrerio.Rpt.ProjAB
                 image.FilterID.Length > prefix && 
                 image.FilterID.Substring(0, prefix) == PersonalGroupingDoc.IDPrefix && 
                 int.TryParse(image.FilterID.Substring(prefix), out int id) &&
-                EstData.Get(id, ref groupingDoc);
+                EstData.Get(id, out groupingDoc);
       }
 
       // ===============================================================================

@@ -3,7 +3,6 @@ using Core.Data;
 using Core.Data.Res;
 using Core.Rpt.Data;
 using Core.Sys;
-using Ixrerio.Busi.MobileInterface;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.SystemDoc;
@@ -17,9 +16,9 @@ using Core.Sys.Drawing;
 using Ixrerio.Busi.PL;
 using Ixrerio.Interface.ITables;
 using iTextSharp.text.pdf;
-using Core.Busi.Sync.Scripts.Reports.AnswerBases.EstAB;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Data.ClaimDoc;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Rpt.ProjAB
 {
@@ -38,7 +37,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.AllAnswers;
+                return ABStatus.WildcardNotSupported;
             }
             if (filter.Next != null)
             {
@@ -51,14 +50,14 @@ namespace Ixrerio.Rpt.ProjAB
             ProjImageDoc projImage;
             if (!GetProjImages(out projImagesCont) || !projImagesCont.GetFromID(imageID, out projImage))
             {
-                return ABStatus.Exception;
+                return ABStatus.Error;
             }
             // The position question is answered from the container rather than the image, because
             // position depends on the image's place in the collection.
             if (QuestionID == ABID.EstImagePosition)
             {
                 _answer = projImagesCont.GetPosition(projImage);
-                return ABStatus.Ok;
+                return ABStatus.OK;
             }
             return GetValueFromImage(projImage);
         }
@@ -71,7 +70,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.AllAnswers;
+                return ABStatus.WildcardNotSupported;
             }
             if (filter.Next != null)
             {
@@ -97,7 +96,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (QuestionID == ABID.QtyPhoto)
             {
                 _answer = AerialRoofImageIDs.Count;
-                return ABStatus.Ok;
+                return ABStatus.OK;
             }
 
             // Unlike the estimate image path, an unresolvable ID here returns NotFound, not
@@ -125,7 +124,7 @@ namespace Ixrerio.Rpt.ProjAB
             // an index past the end or a null slot returns Exception.
             if(index >= _cachedImages.Count || _cachedImages[index] == null)
             {
-                return ABStatus.Exception;
+                return ABStatus.Error;
             }
 
             // The concrete type is tested before the call so each kind reaches GetValueFromImage
@@ -154,13 +153,13 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (image == null)
             {
-                return ABStatus.Exception;
+                return ABStatus.Error;
             }
 
             ABStatus result = ABStatus.NotFound;
             switch (QuestionID)
             {
-                case ABID.Type:
+                case ABID.TYPE:
                     {
                         // Item images give a null projImage here; grouping then depends on what
                         // GetImageGroupingPath returns for null, and only a true result with a
@@ -174,14 +173,14 @@ namespace Ixrerio.Rpt.ProjAB
                         groupingPath = useGrouping ? (groupingPath + GROUPING_HIERARCHY_DESC_DELIMITER) : "";
 
                         _answer = groupingPath + image.Type;
-                        result = ABStatus.Ok;
+                        result = ABStatus.OK;
                         break;
                     }
-                case ABID.Desc:
+                case ABID.DESC:
                     // The description is stored as RTF with tokens: tokens are expanded first,
                     // then RTF is stripped, so the template gets plain text.
                     _answer = RtfParser.PlainTextFromRtf(TokenSerializer.ConvertRtfwTokensToString(image.Desc, null));
-                    result = ABStatus.Ok;
+                    result = ABStatus.OK;
                     break;
                 case ABID.ImageObject:
                     {
@@ -202,26 +201,26 @@ namespace Ixrerio.Rpt.ProjAB
                                 {
                                     var annotationBytes = _estData.GetAttachmentSync(annotationFilename);
                                     var compositeBytes = XImage.GetAnnotatedImageBytes(imageBytes, annotationBytes);
-                                    _answer = new ABLargeObject(ABLargeObjectType.AnnotatedImage, compositeBytes);
+                                    _answer = new ABLargeObject(ABLargeObjectType.ImageNotToCompress, compositeBytes);
                                 }
                                 else
                                 {
-                                    _answer = new ABLargeObject(ABLargeObjectType.Image, imageBytes);
+                                    _answer = new ABLargeObject(ABLargeObjectType.ImageToCompress, imageBytes);
                                 }
                             }
                             else
                             {
                                 _answer = null;
                             }
-                            result = ABStatus.Ok;
+                            result = ABStatus.OK;
                         }
                         else if (image is ItemImageDoc)
                         {
                             var filename = image.GetImageFile(false);
                             var imageBytes = _estData.GetAttachmentSync(filename);
 
-                            _answer = new ABLargeObject(ABLargeObjectType.Image, imageBytes);
-                            result = ABStatus.Ok;
+                            _answer = new ABLargeObject(ABLargeObjectType.ImageToCompress, imageBytes);
+                            result = ABStatus.OK;
                         }
                         // An ImageDoc that is neither a project nor an item image leaves result
                         // NotFound for ImageObject.
@@ -229,19 +228,19 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                 case ABID.ImageLat:
                     _answer = image.Latitude;
-                    result = ABStatus.Ok;
+                    result = ABStatus.OK;
                     break;
                 case ABID.ImageLng:
                     _answer = image.Longitude;
-                    result = ABStatus.Ok;
+                    result = ABStatus.OK;
                     break;
                 case ABID.ImageDateTaken:
                     _answer = image.DateTaken;
-                    result = ABStatus.Ok;
+                    result = ABStatus.OK;
                     break;
                 case ABID.CreatedBy:
                     _answer = image.TakenBy;
-                    result = ABStatus.Ok;
+                    result = ABStatus.OK;
                     break;
             }
 
@@ -253,7 +252,7 @@ namespace Ixrerio.Rpt.ProjAB
                 if (projImage != null && QuestionID == ABID.IsGeneric)
                 {
                     _answer = projImage.IsGeneric;
-                    result = ABStatus.Ok;
+                    result = ABStatus.OK;
                 }
             }
 
@@ -273,7 +272,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.AllAnswers;
+                return ABStatus.WildcardNotSupported;
             }
 
             var nextQuestionFilter = filter.Next;
@@ -302,12 +301,12 @@ namespace Ixrerio.Rpt.ProjAB
                     default:
                         return ABStatus.NotFound;
                 }
-                return ABStatus.Ok;
+                return ABStatus.OK;
             }
 
             // Only a Group filter may follow the root; a filter that goes straight to Item is
             // NotFound.
-            if ((ABID)nextQuestionFilter.Question.QuestionID == ABID.Group)
+            if ((ABID)nextQuestionFilter.Question.QuestionID == ABID.GROUP)
             {
                 return GetValueFromCorrosionMitigationGrouping(nextQuestionFilter);
             }
@@ -319,7 +318,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.AllAnswers;
+                return ABStatus.WildcardNotSupported;
             }
 
             CorrosionMitigationGrp group;
@@ -327,7 +326,7 @@ namespace Ixrerio.Rpt.ProjAB
             // null group is Exception.
             if (!_corrosionMitInfo.GetNthGroup(filter.Answer.GetInt(), out group) || group == null)
             {
-                return ABStatus.Exception;
+                return ABStatus.Error;
             }
 
             var nextQuestionFilter = filter.Next;
@@ -335,7 +334,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.Desc:
+                    case ABID.DESC:
                         _answer = group.Description;
                         break;
                     case ABID.CorrosionExtendedAll:
@@ -359,12 +358,12 @@ namespace Ixrerio.Rpt.ProjAB
                     default:
                         return ABStatus.NotFound;
                 }
-                return ABStatus.Ok;
+                return ABStatus.OK;
             }
 
             // Passes the resolved group on, so the item index is read relative to that group and
             // not across all groups.
-            if ((ABID)nextQuestionFilter.Question.QuestionID == ABID.Item)
+            if ((ABID)nextQuestionFilter.Question.QuestionID == ABID.ITEM)
             {
                 return GetValueFromCorrosionMitigationItem(nextQuestionFilter, group);
             }
@@ -376,14 +375,14 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.AllAnswers;
+                return ABStatus.WildcardNotSupported;
             }
 
             CorrosionMitigationItm item;
             // An item index out of range in this group is Exception, matching the group level.
             if (!grp.GetNthItem(filter.Answer.GetInt(), out item))
             {
-                return ABStatus.Exception;
+                return ABStatus.Error;
             }
 
             var nextQuestionFilter = filter.Next;
@@ -395,13 +394,13 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.Cat:
+                case ABID.CAT:
                     _answer = item.Category;
                     break;
-                case ABID.Sel:
+                case ABID.SEL:
                     _answer = item.Selector;
                     break;
-                case ABID.Desc:
+                case ABID.DESC:
                     _answer = item.Description;
                     break;
                 case ABID.CorrosionExtendedAll:
@@ -426,7 +425,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return ABStatus.NotFound;
             }
 
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         #endregion Corrosion Mitigation
@@ -467,14 +466,14 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID._48Quantum:
                     _answer = _estData.Forty8HrInspectionDoc.Quantum;
                     break;
-                case ABID.Notes:
+                case ABID.NOTES:
                     _answer = _estData.Forty8HrInspectionDoc.AdditionalComments;
                     break;
                 default:
                     return ABStatus.NotFound;
             }
 
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         #endregion 48HrInspection Doc
@@ -516,7 +515,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = teldafenID;
                         break;
                     }
-                case ABID.Cat:
+                case ABID.CAT:
                     _answer = _estData.CustomItems.CatCode;
                     break;
                 case ABID.CustomItemExpress:
@@ -553,7 +552,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.InsBldrCityStateZip:
                     _answer = _estData.CustomItems.GetCityStateZip();
                     break;
-                case ABID.Insurance:
+                case ABID.INSURANCE:
                     _answer = _estData.CustomItems.InsuranceCompany;
                     break;
                 case ABID.CustomItemClaimOffice:
@@ -566,7 +565,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     return ABStatus.NotFound;
             }
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromCustomItemsContact([NotNull]ABPair filter)
@@ -579,7 +578,7 @@ namespace Ixrerio.Rpt.ProjAB
             // third-party contact selector.
             switch ((ABID) filter.Answer.AnswerID)
             {
-                case ABID.Adjuster:
+                case ABID.ADJUSTER:
                     return GetValueFromCustomItemsContactAdjuster();
                 case ABID.Has3rdParty:
                     return GetValueFromCustomItemsContact3rdParty();
@@ -606,7 +605,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     return ABStatus.NotFound;
             }
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromCustomItemsContact3rdParty()
@@ -633,7 +632,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     return ABStatus.NotFound;
             }
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromCustomItemsItem([NotNull]ABPair filter)
@@ -651,14 +650,14 @@ namespace Ixrerio.Rpt.ProjAB
             // depends on the CustomItems indexer.
             if (index < 0 || _estData.CustomItems[index] == null)
             {
-                return ABStatus.Exception;
+                return ABStatus.Error;
             }
 
             var customItem = _estData.CustomItems[index];
 
             switch (QuestionID)
             {
-                case ABID.Type:
+                case ABID.TYPE:
                     _answer = (int)customItem.SampleType;
                     break;
                 case ABID.CustomItemSampleTypeDesc:
@@ -673,7 +672,7 @@ namespace Ixrerio.Rpt.ProjAB
                                   Translator.UnitCodeToDisplay(unit);
                         break;
                     }
-                case ABID.Labor:
+                case ABID.LABOR:
                     {
                         var unit = customItem.Unit;
                         // Currency with two decimals followed by the per-unit text, e.g. 3.2 gives
@@ -682,10 +681,10 @@ namespace Ixrerio.Rpt.ProjAB
                                   RS.PROJAB_PER_UNIT(Translator.UnitCodeToDisplay(unit));
                         break;
                     }
-                case ABID.Room:
+                case ABID.ROOM:
                     _answer = customItem.Room;
                     break;
-                case ABID.Notes:
+                case ABID.NOTES:
                     _answer = customItem.Note;
                     break;
                 case ABID.CustomItemLanneraID:
@@ -702,7 +701,7 @@ namespace Ixrerio.Rpt.ProjAB
                 default:
                     return ABStatus.NotFound;
             }
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         #endregion CustomItems
@@ -722,9 +721,9 @@ namespace Ixrerio.Rpt.ProjAB
             }
             switch ((ABID)nextQuestionFilter.Question.QuestionID)
             {
-                case ABID.Item:
+                case ABID.ITEM:
                     return GetValueFromDiscountedItem(nextQuestionFilter);
-                case ABID.ItemTotal:
+                case ABID.ITEM_TOTAL:
                     // Totals pass true and per-item amounts pass false to
                     // GetValueFromNormalAndDiscounted; the same flag convention must be kept for
                     // new cases.
@@ -744,7 +743,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.AllAnswers;
+                return ABStatus.WildcardNotSupported;
             }
 
             // The filter answer is a position in DiscountedAmounts; an index with no item is
@@ -753,7 +752,7 @@ namespace Ixrerio.Rpt.ProjAB
             DiscountedItemInfo info;
             if (!DiscountedAmounts.GetItemByIndex(index, out info))
             {
-                return ABStatus.Exception;
+                return ABStatus.Error;
             }
 
             var nextQuestionFilter = filter.Next;
@@ -776,7 +775,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.Cat:
+                case ABID.CAT:
                     {
                         var code = info.CategoryCode;
                         // A null category code passes through as null, so the translator is never
@@ -784,13 +783,13 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = (code == null) ? code : Translator.CatCodeToDisplay(code);
                         break;
                     }
-                case ABID.Sel:
+                case ABID.SEL:
                     _answer = Translator.SelCodeToDisplay(info.CategoryCode, info.SelectorCode);
                     break;
-                case ABID.Activity:
+                case ABID.ACTIVITY:
                     _answer = Translator.ActCodeToDisplay(info.ActivityCode);
                     break;
-                case ABID.Desc:
+                case ABID.DESC:
                     {
                         var desc = info.Description;
                         // A null description is returned as null without translation.
@@ -799,7 +798,7 @@ namespace Ixrerio.Rpt.ProjAB
                             : Translator.ItemDescToDisplay(info.CategoryCode, info.SelectorCode, desc);
                         break;
                     }
-                case ABID.Unit:
+                case ABID.UNIT:
                     {
                         var unit = info.Unit;
                         _answer = Translator.UnitCodeToDisplay(unit);
@@ -808,13 +807,13 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.Is2ndPartOfRemoveAndReplace:
                     _answer = info.Is2ndPartOfRemoveAndReplace;
                     break;
-                case ABID.Qty:
+                case ABID.QTY:
                     _answer = info.Quantity;
                     break;
                 default:
                     return ABStatus.NotFound;
             }
-            return ABStatus.Ok;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -834,11 +833,11 @@ namespace Ixrerio.Rpt.ProjAB
             var questionAnswerFilter = (ABID)filter.AnswerID;
             switch (QuestionID)
             {
-                case ABID.Labor:
+                case ABID.LABOR:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.Labor, discounted.Labor);
-                case ABID.Material:
+                case ABID.MATERIAL:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.Material, discounted.Material);
-                case ABID.Equipment:
+                case ABID.EQUIPMENT:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.Equipment, discounted.Equipment);
                 case ABID.LaborExtended:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.LaborBase, discounted.LaborBase);

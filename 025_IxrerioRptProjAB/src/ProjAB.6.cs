@@ -9,11 +9,11 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Core.Data.Res;
 using Core.Sys;
-using Core.Data.Types;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.Transfer;
 using ValueType = Ixrerio.Busi.ProjAccum.ValueType;
+using ActivityInfo = Core.Data.ActivityInfo;
 
 namespace Ixrerio.Rpt.ProjAB
 {
@@ -40,17 +40,17 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				case ABID.DiscountedCostBreakdown_NormalItemCost:
 					_answer = normal;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.DiscountedCostBreakdown_DiscountedItemCost:
 					_answer = discounted;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.DiscountedCostBreakdown_ItemDiscount:
 					// The discount is derived from the two amounts. For example, normal 100.00 and
 					// discounted 85.00 give 15.00.
 					_answer = normal - discounted;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		/// <summary>
@@ -60,36 +60,36 @@ namespace Ixrerio.Rpt.ProjAB
 		ABStatus GetValueFromNormalAndDiscounted([NotNull] ABPair filter, NormalAndDiscounted normalAndDiscounted, bool roundPiecesBeforeCalcDiscount)
 		{
 			if (filter.Next != null)
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 
 			// A missing amount object answers 0 with NoError, not NoData.
 			if (normalAndDiscounted == null)
 			{
 				_answer = 0.0;
-				return ABStatus.NoError;
+				return ABStatus.OK;
 			}
 
 			switch (QuestionID)
 			{
 				case ABID.DiscountedCostBreakdown_NormalItemCost:
 					_answer = normalAndDiscounted.Normal;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.DiscountedCostBreakdown_DiscountedItemCost:
 					// Only the discounted cost is rounded, to 2 decimals, and only when the caller
 					// asks for it. Normal cost and discount come back unrounded.
 					_answer = roundPiecesBeforeCalcDiscount ? normalAndDiscounted.GetDiscountRounded(2) : normalAndDiscounted.Discounted;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.DiscountedCostBreakdown_ItemDiscount:
 					_answer = normalAndDiscounted.Discount;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromDiscountedItemsSalesTax([NotNull] ABPair filter)
 		{
 			if (filter.Next != null)
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			int index = filter.Answer.GetInt();
 
 			// The description reads the sales tax at the filter index. Every other question goes
@@ -99,9 +99,9 @@ namespace Ixrerio.Rpt.ProjAB
 				SalesTaxDoc salesTaxDoc = _estData.SalesTaxes[index];
 				// A null sales tax entry gives NoData.
 				if (salesTaxDoc == null)
-					return ABStatus.NoData;
+					return ABStatus.NotFound;
 				_answer = Translator.SalesTaxDescToDisplay(salesTaxDoc.Type);
-				return ABStatus.NoError;
+				return ABStatus.OK;
 			}
 
 			// Sales tax totals always ask for the rounded discounted cost.
@@ -111,32 +111,32 @@ namespace Ixrerio.Rpt.ProjAB
 		ABStatus GetValueFromAppraisalForm([NotNull] ABPair filter)
 		{
 			if (filter.Next != null)
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			switch (QuestionID)
 			{
 				case ABID.AppraisalForm_Reference:
 					_answer = _estData.AppraisalFormDoc.Reference;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.AppraisalForm_TestForAsbestosRequired:
 					_answer = AppraisalFormDoc.YesNoEnumToDisplay(_estData.AppraisalFormDoc.TestForAsbestosRequired);
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.AppraisalForm_InspectionType:
 					_answer = AppraisalFormDoc.InspectionTypeEnumToDisplay(_estData.AppraisalFormDoc.InspectionType);
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.AppraisalForm_CauseOfDamage:
 					_answer = _estData.AppraisalFormDoc.CauseOfDamage;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.AppraisalForm_Note:
 					_answer = _estData.AppraisalFormDoc.Notes;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.AppraisalForm_MethodOfSettlement:
 					_answer = AppraisalFormDoc.MethodOfSettlementEnumToDisplay(_estData.AppraisalFormDoc.MethodOfSettlement);
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.AppraisalForm_ClaimValidity:
 					_answer = AppraisalFormDoc.ClaimValidityEnumToDisplay(_estData.AppraisalFormDoc.ClaimValidity);
-					return ABStatus.NoError;
+					return ABStatus.OK;
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		/// <summary>
@@ -145,7 +145,7 @@ namespace Ixrerio.Rpt.ProjAB
 		/// </summary>
 		ABStatus GetValueFromItemsByAge([NotNull] ABPair ageGroupPair)
 		{
-			var retVal = ABStatus.InterfaceError;
+			var retVal = ABStatus.Error;
 			ABPair itemForAgeGroup = ageGroupPair.Next;
 
 			if (itemForAgeGroup == null)
@@ -170,11 +170,11 @@ namespace Ixrerio.Rpt.ProjAB
 
 		ABStatus GetAgeGroupDescription(int ageGroupIndex)
 		{
-			var retVal = ABStatus.NoData;
+			var retVal = ABStatus.NotFound;
 			// Indexes outside the age group list give NoData and leave _answer untouched.
 			if (ageGroupIndex > -1 && ageGroupIndex < _projAmounts.ItemAgeGroups.Count)
 			{
-				retVal = ABStatus.NoError;
+				retVal = ABStatus.OK;
 				_answer = _projAmounts.ItemAgeGroups[ageGroupIndex].Description;
 			}
 			return retVal;
@@ -182,10 +182,10 @@ namespace Ixrerio.Rpt.ProjAB
 
 		ABStatus GetAgeGroupRCV(int ageGroupIndex)
 		{
-			var retVal = ABStatus.NoData;
+			var retVal = ABStatus.NotFound;
 			if (ageGroupIndex > -1 && ageGroupIndex < _projAmounts.ItemAgeGroups.Count)
 			{
-				retVal = ABStatus.NoError;
+				retVal = ABStatus.OK;
 				_answer = _projAmounts.ItemAgeGroups[ageGroupIndex].GetRCV();
 			}
 			return retVal;
@@ -193,10 +193,10 @@ namespace Ixrerio.Rpt.ProjAB
 
 		ABStatus GetAgeGroupACV(int ageGroupIndex)
 		{
-			var retVal = ABStatus.NoData;
+			var retVal = ABStatus.NotFound;
 			if (ageGroupIndex > -1 && ageGroupIndex < _projAmounts.ItemAgeGroups.Count)
 			{
-				retVal = ABStatus.NoError;
+				retVal = ABStatus.OK;
 				_answer = _projAmounts.ItemAgeGroups[ageGroupIndex].GetACV();
 			}
 			return retVal;
@@ -208,12 +208,12 @@ namespace Ixrerio.Rpt.ProjAB
 
 			// The salvage filter must end with exactly one linear index pair.
 			if (trItemPair == null || trItemPair.Question.QuestionID != (int) ABID.ValueReport_LinearIndex || trItemPair.Next != null)
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			if (trItemPair.Answer.AllAnswers)
-				return ABStatus.AllAnswers_NotSupported;
+				return ABStatus.WildcardNotSupported;
 			// The linear index must already be an int, and is not converted.
 			if (!(trItemPair.Answer.Answer is int))
-				return ABStatus.Conversion_Error;
+				return ABStatus.InvalidAnswerType;
 			int trItemID = trItemPair.Answer.GetInt();
 			// The transfer item is loaded and adjusted once per linear ID. Repeated questions for
 			// the same item reuse it, so AdjustBasedOnAccumSettings is not applied twice.
@@ -221,8 +221,8 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				_cachedLinID = trItemID;
 				_cachedLinTrItem = TransferItemDoc.Create();
-				if (_cachedLinTrItem.GetFromLinObj(_estData, trItemID) != ErrorStatus.NoError)
-					return ABStatus.NoData;
+				if (_cachedLinTrItem.GetFromLinObj(_estData, trItemID) != ErrorStatus.Success)
+					return ABStatus.NotFound;
 
 				_projAmounts.AdjustBasedOnAccumSettings(_cachedLinTrItem);
 			}
@@ -235,32 +235,32 @@ namespace Ixrerio.Rpt.ProjAB
 					// cached item.
 					var csv = new ActBDCalcSumValues{vType = ValueType.Amount, epType = ExtPriceType.Actual, roundPiecesInAcvCalculation = _estData.IsDefect28ResetRepriceFlagSet()};
 					_answer = actBD.CalculateSum(csv);
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.Salvage_ExtPrice:
 					_answer = _cachedLinTrItem.SalvageAmount;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.Salvage_Sel_Cat:
 					// The answer joins Cat and then Sel.
 					_answer = _cachedLinTrItem.Cat + _cachedLinTrItem.Sel;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.LinearItem_SoldToSalvage:
 					_answer = _cachedLinTrItem.SalvageType == SalvageType.Sold;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.LinearItem_ReturnedToInsured:
 					_answer = _cachedLinTrItem.SalvageType == SalvageType.ReturnToInsured;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.LinearItem_NotSalvage:
 					_answer = _cachedLinTrItem.SalvageType == SalvageType.None;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromPermitsAndFees([NotNull] ABPair filter)
 		{
 			// Permits and fees answer one filter value at a time, not all answers.
 			if (filter.Answer.AllAnswers)
-				return ABStatus.AllAnswers_NotSupported;
+				return ABStatus.WildcardNotSupported;
 			ABPair filterPair = filter.Next;
 
 			// With no further pair, only the overall total and the fees note can be answered.
@@ -271,12 +271,12 @@ namespace Ixrerio.Rpt.ProjAB
 				{
 					case ABID.PermitsAndFees_Total:
 						_answer = _projAmounts.ReportTots.PermitAndFeesTotal;
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					case ABID.PermitsAndFees_Note:
 						_answer = _estData.Prm.FeesNote;
-						return ABStatus.NoError;
+						return ABStatus.OK;
 				}
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			}	
 			switch ((ABID)filterPair.Question.QuestionID)
 			{
@@ -289,14 +289,14 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ActivityBreakdown:
 					return GetValueFromActivityBreakdown(_projAmounts.PermitsAndFees, filterPair);
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromPermitsFeesCovInfo([NotNull] ABPair filter)
 		{
 			ABPair filterPair = filter.Next;
 			if (filterPair == null)
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			// The coverage ID comes from the filter's answer through GetOfficialCoverageID. -1
 			// means no coverage.
 			int covID = GetOfficialCoverageID(filter.Answer.GetInt());
@@ -312,7 +312,7 @@ namespace Ixrerio.Rpt.ProjAB
 						SetCoverageType(covID, filterPair);
 					return GetValueFromActivityBreakdown(_projAmounts.PermitsAndFees, filterPair);
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromPermitOrFee([NotNull] ABPair filter, int covID)
@@ -328,7 +328,7 @@ namespace Ixrerio.Rpt.ProjAB
 				index -= _estData.Prm.PermitsAndFees.Count;
 				permitOrFee = _estData.Prm.PLFees[index];
 				if (permitOrFee == null)
-					return ABStatus.NoData;
+					return ABStatus.NotFound;
 			}
 			var plFee = permitOrFee as PLFeeDoc;
 			var permFee = permitOrFee as PermitFeeDoc;
@@ -346,34 +346,34 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.PermitOrFee_Description:
 						var desc = permitOrFee.Description;
 						_answer = Translator.AdditionalChargesDescToDisplay(desc);
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					case ABID.PermitOrFee_Type:
 						if (isPLFee)
 							_answer = (int) plFee.CalculationType;
 						else
 							_answer = (int) permFee.CalculationType;
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					case ABID.PermitOrFeeAmount:
 						// Basic permit fees have no base amount or fee amount, so they report
 						// IndexOutOfBounds. PL fees always pass this check.
 						if (!isPLFee && permFee.CalculationType == PermitFeeCalcType.Basic)
-							return ABStatus.IndexOutOfBounds;
+							return ABStatus.EndOfList;
 						// The fee is present in the estimate but has no accumulated amounts, so
 						// this gives NoData.
 						if (!_projAmounts.PermitAndFeeList.ContainsKey(key))
-							return ABStatus.NoData;
+							return ABStatus.NotFound;
 						_answer = _projAmounts.PermitAndFeeList[key].BaseAmount;
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					case ABID.PermitOrFee_Amount:
 						if (!isPLFee && permFee.CalculationType == PermitFeeCalcType.Basic)
-							return ABStatus.IndexOutOfBounds;
+							return ABStatus.EndOfList;
 						_answer = permitOrFee.Amount;
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					case ABID.PermitOrFee_ExtPrice:
 						if (!_projAmounts.PermitAndFeeList.ContainsKey(key))
-							return ABStatus.NoData;
+							return ABStatus.NotFound;
 						_answer = _projAmounts.PermitAndFeeList[key].GetExtendedAmountByCoverage(covID);
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					// PL fees carry no item list and answer an empty string.
 					case ABID.PermitOrFee_ItemList:
 						if (!isPLFee)
@@ -384,7 +384,7 @@ namespace Ixrerio.Rpt.ProjAB
 						{
 							_answer = string.Empty;
 						}
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					// PL fees never apply to contents.
 					case ABID.PermitsOrFee_AppliesToOffContents:
 						if (!isPLFee)
@@ -395,24 +395,24 @@ namespace Ixrerio.Rpt.ProjAB
 						{
 							_answer = false;
 						}
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					case ABID.PermitOrFee_FeeIsFromPL:
 						_answer = isPLFee;
-						return ABStatus.NoError;
+						return ABStatus.OK;
 				}
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			}
 			if (filterPair.Question.QuestionID == (int) ABID.ActivityBreakdown)
 			{
 				// The breakdown is that of the fee's extended amount, not of all permits and fees.
 				if (!_projAmounts.PermitAndFeeList.ContainsKey(key))
-					return ABStatus.NoData;
+					return ABStatus.NotFound;
 				if (covID != -1)
 					SetCoverageType(covID, filterPair);
 				return GetValueFromActivityBreakdown(_projAmounts.PermitAndFeeList[key].ExtendedAmountBD,
 				                                     filterPair);
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromActivityBreakdown([NotNull] ActivityBreakdown actBD, [NotNull] ABPair filter)
@@ -434,28 +434,28 @@ namespace Ixrerio.Rpt.ProjAB
 			// price type.
 			ActBDCalcSumValues csv = new ActBDCalcSumValues { roundPiecesInAcvCalculation = _estData.IsDefect28ResetRepriceFlagSet() };
 			ABStatus status = FillActBDCalcSumValuesFromFilter(csv, filter);
-			if (status != ABStatus.NoError)
+			if (status != ABStatus.OK)
 				return status; 
 			double amt = actBD.CalculateSum(csv);
 			_answer = amt;
-			return ABStatus.NoError;
+			return ABStatus.OK;
 		}
 
 		ABStatus GetValueFromCoveragePer([NotNull] ActivityBreakdown actBD, [NotNull] ABPair filter)
 		{
 			ActBDCalcSumValues csv = new ActBDCalcSumValues { roundPiecesInAcvCalculation = _estData.IsDefect28ResetRepriceFlagSet() };
 			ABStatus status = FillActBDCalcSumValuesFromFilter(csv, filter);
-			if (status != ABStatus.NoError)
+			if (status != ABStatus.OK)
 				return status; 
 			_answer = actBD.CalculateCoveragePercent(csv, _accumSettings.EstData);
-			return ABStatus.NoError;
+			return ABStatus.OK;
 		}
 		ABStatus GetValueFromLaborComponents([NotNull] ActivityBreakdown actBD, [NotNull] ABPair filter)
 		{
 			//take pwi out of account:
 			ActBDCalcSumValues csv = new ActBDCalcSumValues { roundPiecesInAcvCalculation = false };
 			ABStatus status = FillActBDCalcSumValuesFromFilter(csv, filter);
-			if (status != ABStatus.NoError)
+			if (status != ABStatus.OK)
 				return status; 
 			LaborComponentList colllabCompDocPARENTaccToTL = new LaborComponentList();
 			actBD.AccumLabCompList(csv, colllabCompDocPARENTaccToTL);
@@ -470,9 +470,9 @@ namespace Ixrerio.Rpt.ProjAB
 					if (QuestionID == ABID.LaborComponent_Hours)
 					{
 						_answer = 0.0;
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					}
-					return ABStatus.NoData;
+					return ABStatus.NotFound;
 				}
 				LaborComponentInfo lStructToGiveToEachComponentOfMainList = colllabCompDocPARENTaccToTL.Values[csv.labCompNum];
 
@@ -481,7 +481,7 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.LaborComponent_Code:
 						_answer = Translator.CmpCodeToDisplay("L",
 						                                      lStructToGiveToEachComponentOfMainList.Code);
-						return ABStatus.NoError;
+						return ABStatus.OK;
 
 					case ABID.LaborComponent_TransferItemID:
 						ComponentDoc cD;
@@ -490,44 +490,44 @@ namespace Ixrerio.Rpt.ProjAB
 						if (_estData.Get(lStructToGiveToEachComponentOfMainList.ID, out cD))
 						{
 							_answer = lStructToGiveToEachComponentOfMainList.ID;
-							return ABStatus.NoError;
+							return ABStatus.OK;
 						}
-						return ABStatus.NoData;
+						return ABStatus.NotFound;
 					case ABID.LaborComponent_Hours:
 						_answer = lStructToGiveToEachComponentOfMainList.Hours;
-						return ABStatus.NoError;
+						return ABStatus.OK;
 					case ABID.LaborComponent_HoursAsCmpLabUnits:
 						// Hours are converted to component labor units using the configured units
 						// per hour.
 						_answer = Calculate.CmpLabUnits(lStructToGiveToEachComponentOfMainList.Hours, (double)_accumSettings.UnitsPerHour);
-						return ABStatus.NoError;
+						return ABStatus.OK;
 				}
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			}
 			switch (QuestionID)
 			{
 				case ABID.LaborComponent_NumberOfComponents:
 					_answer = colllabCompDocPARENTaccToTL.Count;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.LaborComponent_Hours:
 					_answer = colllabCompDocPARENTaccToTL.CalculateLabCompHrs();
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.LaborComponent_HoursAsCmpLabUnits:
 					_answer = Calculate.CmpLabUnits(
 						colllabCompDocPARENTaccToTL.CalculateLabCompHrs(),
 						 (double)_accumSettings.UnitsPerHour);
-					return ABStatus.NoError;
+					return ABStatus.OK;
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromActivity([NotNull] ABPair filter)
 		{
 			if (filter.Answer.AllAnswers)
-				return ABStatus.AllAnswers_NotSupported;
+				return ABStatus.WildcardNotSupported;
 			// The activity code must already be a string.
 			if (!(filter.Answer.Answer is string))
-				return ABStatus.Conversion_Error;
+				return ABStatus.InvalidAnswerType;
 			string actCode = (string) filter.Answer.Answer;
 			ActivityInfo actInfo;
 			// Any failure to look up the code is reported as NoData.
@@ -537,7 +537,7 @@ namespace Ixrerio.Rpt.ProjAB
 			}
 			catch
 			{
-				return ABStatus.NoData;
+				return ABStatus.NotFound;
 			}
 
 			switch (QuestionID)
@@ -545,9 +545,9 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.Activity_Code_Desc:
 					string desc = Translator.ActDescToDisplay(actCode, actInfo.Desc);
 					_answer = desc;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromTagItem([NotNull] ABPair filter)
@@ -555,18 +555,18 @@ namespace Ixrerio.Rpt.ProjAB
 			// The tag filter must start with a division pair. Its answer is the division code used
 			// when counting components.
 			if (filter.Question.QuestionID != (int) ABID.ActivityTotals_Division)
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			if (filter.Answer.AllAnswers)
-				return ABStatus.AllAnswers_NotSupported;
+				return ABStatus.WildcardNotSupported;
 			string div = filter.Answer.GetString();
 			ABPair filterPair = filter.Next;
 			var ti = (int) filterPair.Answer.Answer;
 			if (ti >= _projAmounts.ComponentList.Tags.TagItems.Count)
-				return ABStatus.NoData;
+				return ABStatus.NotFound;
 			// A null slot, or a slot without a tag, gives NoData.
 			TagItems tItems = _projAmounts.ComponentList.Tags.TagItems[ti];
 			if (tItems == null || tItems.Tag == null)
-				return ABStatus.NoData;
+				return ABStatus.NotFound;
 			var tag = new Tag(tItems.Tag);
 
 			// A further pair asks about a single item or about split amounts. Without one, the
@@ -581,34 +581,34 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.Tag_Amts:
 						return GetValueFromTagItemAmounts(itemsOrAmtsPair, tItems);
 				}
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 			}
 			switch (QuestionID)
 			{
 				case ABID.ActTotals_LaborTotalAmt:
 					_answer = tItems.LaborTotal.Total;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.ActTotals_MatTotalAmt:
 					_answer = tItems.MaterialTotal.Total;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.ActTotals_EquipmentTotalAmt:
 					_answer = tItems.EquipmentTotal.Total;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.ActTotals_FeeTotalAmt:
 					_answer = tItems.FeeTotal.Total;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 				case ABID.Tag_StringValue:
 					_answer = tag.TagStringValue;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromTagItemAmounts([NotNull] ABPair filter, [NotNull] TagItems tagItems)
 		{
 			// The amount type pair must be the last in the chain.
 			if (filter.Next != null || filter.Question.QuestionID != (int) ABID.AmtType_NonPwiPwi)
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 
 			switch (QuestionID)
 			{
@@ -621,7 +621,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ActTotals_FeeTotalAmt:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.FeeTotal);
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromTagItemsItem([NotNull] ABPair filter, [NotNull] TagItems tItems, string div)
@@ -630,10 +630,10 @@ namespace Ixrerio.Rpt.ProjAB
 			// The item index is converted from whatever type the answer holds, and must lie within
 			// the tag's item list.
 			if (index < 0 || index >= tItems.ItemComponentInfos.Count)
-				return ABStatus.NoData;
+				return ABStatus.NotFound;
 			ItemComponentInfo itemCmpInfo = tItems.ItemComponentInfos[index];
 			if (itemCmpInfo == null)
-				return ABStatus.NoData;
+				return ABStatus.NotFound;
 
 			ABPair componentDivOrAmountsPair = filter.Next;
 			if (componentDivOrAmountsPair != null)
@@ -665,16 +665,16 @@ namespace Ixrerio.Rpt.ProjAB
 							count++;
 					}
 					_answer = count;
-					return ABStatus.NoError;
+					return ABStatus.OK;
 			}
 
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 
 		ABStatus GetValueFromTagItemsItemDivAmounts([NotNull] ABPair filter, [NotNull] ItemComponentInfo itemCmpInfo)
 		{
 			if (filter.Next != null || filter.Question.QuestionID != (int) ABID.AmtType_NonPwiPwi)
-				return ABStatus.InterfaceError;
+				return ABStatus.Error;
 
 			switch (QuestionID)
 			{
@@ -687,7 +687,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ActTotals_FeeTotalAmt:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.FeeTotal);
 			}
-			return ABStatus.InterfaceError;
+			return ABStatus.Error;
 		}
 		#endregion Getters
 		#region Setters

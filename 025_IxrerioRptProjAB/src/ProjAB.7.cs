@@ -10,6 +10,8 @@ namespace Ixrerio.Rpt.ProjAB
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.ProjPLShared;
     using Ixrerio.Interface.ITables;
+    using Phase = Ixrerio.Data.ProjPLShared.Phase;
+    using CategoryInfo = Ixrerio.Busi.ProjAccum.CategoryInfo;
 
     public partial class ProjAB : AnswerBase, IEstDataAB
     {
@@ -19,7 +21,7 @@ namespace Ixrerio.Rpt.ProjAB
             // A null amounts object gives MissingData, so the switch always reads a non-null
             // source.
             if (amts == null)
-                return ABStatus.MissingData;
+                return ABStatus.NotFound;
 
             switch ((ABID)answer.AnswerID)
             {
@@ -35,7 +37,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = amts.NonPwiAmount;
                     break;
                 default:
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
             }
 
             return ABStatus.OK;
@@ -46,7 +48,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             // The tag choice must be a single answer. It is used directly as an index into
             // ComponentInfos, without a bounds check.
-            Debug.Assert(filter.Answer.IsOneAnswer);
+            Debug.Assert(!filter.Answer.AllAnswers);
             var iChoice = filter.Answer.GetInt();
             return GetValueFromComponent(filter.Next, tagComponent.ComponentInfos[iChoice], true, false);
         }
@@ -57,12 +59,12 @@ namespace Ixrerio.Rpt.ProjAB
             // A filter that selects all answers cannot be narrowed to a single category, so it
             // returns NotCapable.
             if (filter.Answer.AllAnswers)
-                return ABStatus.NotCapable;
+                return ABStatus.WildcardNotSupported;
 
             // Category codes are strings. Any other answer type is a prototype mismatch rather
             // than missing data.
             if (!(filter.Answer.Answer is string))
-                return ABStatus.PrototypeMismatch;
+                return ABStatus.InvalidAnswerType;
 
             var catCode = (string)filter.Answer.Answer;
 
@@ -92,7 +94,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return GetValueFromCatAddonType(next, catInfo.CategoryTandMInfo.Both, catInfo.CatCode);
                     }
 
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
                 }
             }
 
@@ -103,7 +105,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjWbsNumber: // 61
                     if (!LaborMinimumVirtualizor.GetCategoryDescription(catCode, out var catDesc))
-                        return ABStatus.MissingData;
+                        return ABStatus.NotFound;
                     _answer = Translator.CatDescToDisplay(catCode, catDesc);
                     return ABStatus.OK;
                 case ABID.ProjItemCount: // 124
@@ -122,23 +124,23 @@ namespace Ixrerio.Rpt.ProjAB
                     if (_cachedSFTradeSummary == null)
                         _cachedSFTradeSummary = _projAmounts.GetSFTradeSummary();
                     if (!_cachedSFTradeSummary.TryGetValue(catCode, out var sfTrade))
-                        return ABStatus.MissingData;
+                        return ABStatus.NotFound;
                     // One cached summary entry serves five questions. The question ID picks the
                     // field: sales tax total maps to rcv, the ACV total to acv, max additional to
                     // maxAddlAmt, non-recoverable depreciation to nonRecDepr, and the addon total
                     // to addons.
-                    if (base.QuestionID == (ushort)ABID.ProjSalesTaxTotal)
+                    if (base.QuestionID == ABID.ProjSalesTaxTotal)
                         _answer = sfTrade.rcv;
-                    else if (base.QuestionID == (ushort)ABID.ProjFloatCatAcvTotal)
+                    else if (base.QuestionID == ABID.ProjFloatCatAcvTotal)
                         _answer = sfTrade.acv;
-                    else if (base.QuestionID == (ushort)ABID.ProjFloatCatMaxAddlTotal)
+                    else if (base.QuestionID == ABID.ProjFloatCatMaxAddlTotal)
                         _answer = sfTrade.maxAddlAmt;
-                    else if (base.QuestionID == (ushort)ABID.ProjFloatCatNonRecDepreciationSubtotal)
+                    else if (base.QuestionID == ABID.ProjFloatCatNonRecDepreciationSubtotal)
                         _answer = sfTrade.nonRecDepr;
-                    else if (base.QuestionID == (ushort)ABID.ProjFloatCatAddonTotal)
+                    else if (base.QuestionID == ABID.ProjFloatCatAddonTotal)
                         _answer = sfTrade.addons;
                     else
-                        return ABStatus.NotImplemented;
+                        return ABStatus.NotHandled;
                     return ABStatus.OK;
                 case ABID.ProjShowCategory: // 493
                     if (_accumSettings.AllCategories)
@@ -150,18 +152,18 @@ namespace Ixrerio.Rpt.ProjAB
                     // The DMO code is shown by name even when LaborMinimumVirtualizor has no entry
                     // for it. Any other code without an entry gives MissingData.
                     if (!LaborMinimumVirtualizor.Get(catCode, out _) && catCode != "DMO")
-                        return ABStatus.MissingData;
+                        return ABStatus.NotFound;
                     _answer = Translator.CatCodeToDisplay(catCode);
                     return ABStatus.OK;
             }
 
-            return ABStatus.NotImplemented;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromCatOrPhaseCoverage([NotNull] ABPair filter, int phaseID)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.NotCapable;
+                return ABStatus.WildcardNotSupported;
             // The raw choice is converted to the official coverage ID before any lookup, and both
             // branches below use the converted value.
             var officialCoverageID = GetOfficialCoverageID(filter.Answer.GetInt());
@@ -178,7 +180,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = LaborMinimumVirtualizor.GetSummaryItemCountForPhase(phaseID, officialCoverageID);
                         break;
                     default:
-                        return ABStatus.NotImplemented;
+                        return ABStatus.NotHandled;
                 }
             }
             else switch ((ABID)next.Question.QuestionID)
@@ -191,7 +193,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromSumSplitRR(phaseID, next, null, officialCoverageID);
 
                 default:
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
             }
 
             return ABStatus.OK;
@@ -200,30 +202,30 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromCatSel([NotNull] ABPair filter, string catCode)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.NotCapable;
+                return ABStatus.WildcardNotSupported;
 
             string catSelID = filter.Answer.GetString();
             // An unknown selector for this category gives MissingData before any question is
             // handled.
             if (!CatSelList.Get(catCode, catSelID, out CategorySelectorInfo catSel))
-                return ABStatus.MissingData;
+                return ABStatus.NotFound;
 
             var next = filter.Next;
             if (next == null)
             {
-                if (base.QuestionID == (ushort)ABID.ProjWbsNumber)
+                if (base.QuestionID == ABID.ProjWbsNumber)
                 {
                     _answer = catSel.Description;
                     return ABStatus.OK;
                 }
 
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
             }
 
             if (next.Question.QuestionID == (ushort)ABID.ProjActivityInstanceBreakdown)
                 return GetValueFromActivityBreakdown(catSel.Totals, next);
 
-            return ABStatus.NotImplemented;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromCatAddonType([NotNull] ABPair filter, [NotNull] InfoByAddonType info, string cat)
@@ -261,7 +263,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = info.NonContSuppMaterial;
                         break;
                     default:
-                        return ABStatus.NotImplemented;
+                        return ABStatus.NotHandled;
                 }
 
                 return ABStatus.OK;
@@ -270,12 +272,12 @@ namespace Ixrerio.Rpt.ProjAB
             // Below an addon type, only a division filter is followed. It must in turn be followed
             // by a component filter or a breakdown filter.
             if (next.Question.QuestionID != (ushort) ABID.ProjDivisionID)
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
 
             var div = next.Answer.GetString();
             next = next.Next;
             if (next == null)
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
 
             switch ((ABID)next.Question.QuestionID)
             {
@@ -287,14 +289,14 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromCatAddonTypeNonComp(next, info.GetNonCompInfoListByDiv(div));
             }
 
-            return ABStatus.NotImplemented;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromCatAddonTypeComponent([NotNull] ABPair filter, string div, string cat, [NotNull] ComponentList compList)
         {
             // A component is the last level of the filter, so any deeper filter is not supported.
             if (filter.Next != null)
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
 
             int iChoice = filter.Answer.GetInt();
 
@@ -305,7 +307,7 @@ namespace Ixrerio.Rpt.ProjAB
             // A choice past the end of the list gives MissingData rather than throwing. A negative
             // choice is not checked here.
             if (iChoice >= _cachedCompsByCatByDiv.Count)
-                return ABStatus.MissingData;
+                return ABStatus.NotFound;
 
             var compInfo = _cachedCompsByCatByDiv[iChoice];
 
@@ -317,7 +319,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjComponentTaxable:
                 case ABID.ProjComponentUnit:
                     if (!_estData.Get(compInfo.CmpID, out doc) || doc == null)
-                        return ABStatus.MissingData;
+                        return ABStatus.NotFound;
 
                     switch ((ABID)base.QuestionID)
                     {
@@ -338,22 +340,22 @@ namespace Ixrerio.Rpt.ProjAB
                             // The Taxable question here returns whether the component has a
                             // rounding issue against the current unit price from the component
                             // document.
-                            _answer = compInfo.HasRoundingIssue(EstData.GetComponentUnitPrice(doc));
+                            _answer = compInfo.HasRoundingIssue(EstData.GetComponentUnitPrice(doc), true, true, false);
                             break;
 
                         default:
-                            return ABStatus.NotImplemented;
+                            return ABStatus.NotHandled;
                     }
 
                     break;
                 case ABID.ProjComponentQuantity:
-                    _answer = compInfo.GetQty();
+                    _answer = compInfo.GetQty(true, true, false);
                     break;
                 case ABID.ProjComponentExtendedPrice: // 470
                     _answer = compInfo.ExtendedAmount;
                     break;
                 default:
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
             }
 
             return ABStatus.OK;
@@ -364,18 +366,18 @@ namespace Ixrerio.Rpt.ProjAB
             // A non-component row is the last level of the filter, so any deeper filter is not
             // supported.
             if (filter.Next != null)
-                return ABStatus.NotImplemented;
+                return ABStatus.NotHandled;
 
             var iChoice = filter.Answer.GetInt();
 
             // An index at or beyond Count gives MissingData. A null entry in the list also gives
             // MissingData.
             if (iChoice >= nonCmpInfoList.Count)
-                return ABStatus.MissingData;
+                return ABStatus.NotFound;
 
             var nonCmpInfo = nonCmpInfoList[iChoice];
             if (nonCmpInfo == null)
-                return ABStatus.MissingData;
+                return ABStatus.NotFound;
 
             switch ((ABID)base.QuestionID)
             {
@@ -401,7 +403,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = nonCmpInfo.ExtendedCost;
                     break;
                 default:
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
             }
 
             return ABStatus.OK;
@@ -411,7 +413,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromPhase([NotNull] ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.NotCapable;
+                return ABStatus.WildcardNotSupported;
 
             var phaseCode = filter.Answer.GetInt();
 
@@ -439,14 +441,14 @@ namespace Ixrerio.Rpt.ProjAB
                             return GetValueFromSumSplitRR(phaseCode, next, null, null);
                     }
 
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
                 }
 
                 // The item count is answered only when the phase has data and no further filter
                 // follows.
-                if (base.QuestionID == (ushort)ABID.ProjItemCount) // 124
+                if (base.QuestionID == ABID.ProjItemCount) // 124
                 {
-                    _answer = LaborMinimumVirtualizor.GetSummaryItemCountForPhase(phaseCode);
+                    _answer = LaborMinimumVirtualizor.GetSummaryItemCountForPhase(phaseCode, null);
                     return ABStatus.OK;
                 }
             }
@@ -466,7 +468,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return ABStatus.OK;
             }
 
-            return ABStatus.NotImplemented;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromSumSplitRR(int phaseCode, [NotNull] ABPair next, int? sumItmCovID, int? cntCovID)
@@ -477,13 +479,13 @@ namespace Ixrerio.Rpt.ProjAB
                 // A further filter is allowed only when it is the summary amount question.
                 // Otherwise the split answers only the item count.
                 if (nextNext.Question.QuestionID != (ushort)ABID.ProjLaborMinimumAmount) // 195
-                    return ABStatus.NotImplemented;
+                    return ABStatus.NotHandled;
 
                 return GetValueFromSummary(nextNext, sumItmCovID);
             }
 
-            if (base.QuestionID != (ushort)ABID.ProjItemCount) // 124
-                return ABStatus.NotImplemented;
+            if (base.QuestionID != ABID.ProjItemCount) // 124
+                return ABStatus.NotHandled;
 
             // SplitR_R is forced on only for this count and put back afterwards, so later answers
             // see the caller's setting. If the count call throws, the flag is not put back,

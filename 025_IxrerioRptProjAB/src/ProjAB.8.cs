@@ -10,6 +10,7 @@ namespace Ixrerio.Rpt.ProjAB {
 	using Ixrerio.Busi.Transfer;
 	using Ixrerio.Data.ProjDoc;
 	using Ixrerio.Data.Res;
+	using ItemType = Jalterel.Core.Project.TransferItemType;
 
 	public partial class ProjAB : AnswerBase, IEstDataAB {
 		/// <summary>
@@ -30,7 +31,7 @@ namespace Ixrerio.Rpt.ProjAB {
 			// A request for all answers is not handled per item here; the item is skipped rather
 			// than treated as a failure.
 			if (filter.Answer.AllAnswers) {
-				return ABStatus.ItemSkipped;
+				return ABStatus.WildcardNotSupported;
 			}
 
 			//else process the answer(s) for filter.Answer.Answer
@@ -63,7 +64,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 				// if not running all cats, check for minus accums making it into +/DMO reports or vice versa.
 				// if we do find an issue, cancel this transfer (we still set the cached item).
-				if (_cachedLinTrItem.Type == ItemType.Standard
+				if (_cachedLinTrItem.Type == ItemType.Item
 						&& (!_accumSettings.AllCategories && _cachedLinTrItem.Act == "&")) {
 					// Only standard "&" items are re-fetched, and only when not all categories are
 					// reported and minus accumulations are not reported with their category. A
@@ -71,11 +72,11 @@ namespace Ixrerio.Rpt.ProjAB {
 					// with "DMO" reloads it as "-".
 					if (_accumSettings.MarkedCats.Contains(_cachedLinTrItem.Cat)) {
 						if (!_accumSettings.MarkedCats.Contains("DMO") && !_accumSettings.MinusAccumsWithCat
-								 && (_cachedLinTrItem.GetFromLinObj(_estData, linID, "+") != ErrorStatus.OK)) {
+								 && (_cachedLinTrItem.GetFromLinObj(_estData, linID, "+") != ErrorStatus.Success)) {
 							return ABStatus.Error;
 						}
 					} else if (_accumSettings.MarkedCats.Contains("DMO") && !_accumSettings.MinusAccumsWithCat
-								 && (_cachedLinTrItem.GetFromLinObj(_estData, linID, "-") != ErrorStatus.OK)) {
+								 && (_cachedLinTrItem.GetFromLinObj(_estData, linID, "-") != ErrorStatus.Success)) {
 						return ABStatus.Error;
 					}
 				}
@@ -114,7 +115,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					// Only image items can be converted; any other type reports Failure instead of
 					// an empty answer.
 					if (_cachedLinTrItem.Type != ItemType.Image) {
-						return ABStatus.Failure;
+						return ABStatus.Error;
 					}
 
 					return GetValueFromItemImage(next);
@@ -122,7 +123,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				case ABID.ABIDlinXpertVar: {								//linXpertVar
 						// Only standard items carry variables; other types break to the
 						// Unsupported return after the switch.
-						if (_cachedLinTrItem.Type == ItemType.Standard) {
+						if (_cachedLinTrItem.Type == ItemType.Item) {
 							ABPair nextLinXpertVar = next.Next;
 							// The variable lookup writes into a throwaway pair under the current
 							// question, and only its answer value is copied out.
@@ -130,7 +131,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 							if (_cachedLinTrItem.LinXpertVars.GetAnswer(nextLinXpertVar, linXpertVarResult)) {
 								_answer = linXpertVarResult.Answer.Answer;
-								return ABStatus.Success;
+								return ABStatus.OK;
 							}
 
 							return ABStatus.Error;
@@ -138,17 +139,17 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						break;
 					}
-				case ABID.ABIDGrouping:                          // Grouping
+				case ABID.GROUPING:                          // Grouping
 					return GetValueFromGrouping(next, covID, null);
 				case ABID.ABIDlinAdjFlags:			            // linAdjFlags
 					return GetValueFromItemFlagsString(next, _cachedLinTrItem);
 				case ABID.ABIDtagInfo:                          // tagInfo
 					return this.GetValueFromTag(next);
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 				}
 
-				return ABStatus.Unsupported;
+				return ABStatus.NotHandled;
 			}
 
 
@@ -158,18 +159,18 @@ namespace Ixrerio.Rpt.ProjAB {
 				#region Default item settings
 				case ABID.ABIDlinItemID: { //linItemID
 					_answer = _cachedLinID;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
 				case ABID.ABIDlinBold: { //linBold
 
 					_answer = _cachedLinTrItem.Bold;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				}
 				case ABID.ABIDlinUnderline: { //linUnderline
 
 					_answer = _cachedLinTrItem.Underline;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				}
 				case ABID.ABIDlinExcluded: { //: linExcluded
@@ -183,7 +184,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = !(LaborMinimumVirtualizor.DoesItemAccumulate(_cachedLinTrItem.RefItemID));
 					}
 
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
 				case ABID.ABIDlinAccumulatesInInitialSettlement: {
 					if (_cachedLinTrItem.Attached) {
@@ -198,11 +199,11 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = LaborMinimumVirtualizor.DoesItemAccumulateInInitialSettlement(_cachedLinTrItem.RefItemID);
 					}
 
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
 				case ABID.ABIDlinAttached: { //linAttached
 					_answer = _cachedLinTrItem.Attached;
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
 				case ABID.ABIDlinCatID:
 				case ABID.ABIDlinSelID:
@@ -264,14 +265,14 @@ namespace Ixrerio.Rpt.ProjAB {
 					}
 
 
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
 
 				#endregion
 
 				case ABID.ABIDlinCatDesc:
 				case ABID.ABIDlinCatDesc_LPCSR: {                                //linCatDesc, lpItemCostReport
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						// Non-standard items break out and get Failure, so reports skip the field
@@ -284,35 +285,35 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						_answer = display;
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinSelDesc: {                                 //linSelDesc
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						string display = Translator.SelCodeToDisplay(_cachedLinTrItem.Cat, _cachedLinTrItem.Sel);
 						_answer = display;
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinActDesc: {                               //linActDesc
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						string display = Translator.ActCodeToDisplay(_cachedLinTrItem.Act);
 						_answer = display;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinItemNoteAllProds: {                        //linItemNoteAllProds
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						string display = Translator.ItemDescToDisplay(_cachedLinTrItem.Cat, _cachedLinTrItem.Sel, _cachedLinTrItem.Desc);
 						_answer = display;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinItemNote:								        //lpAdminClaimSummary
@@ -325,7 +326,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				case ABID.ABIDlinDesc:
 				case ABID.ABIDlinItemNoteWithSubLimit:
 					{
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						ItemDoc linAsDoc;
@@ -376,95 +377,95 @@ namespace Ixrerio.Rpt.ProjAB {
 							display = PrefixWithLineNum(display, ".  ", (ABID)_question.QuestionID == ABID.ABIDlinItemNoteAndLineNum ? "00" : "n0");
 
 						_answer = display;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinCalc: { //lpAdminClaimSummary
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						string tmpCalc = _cachedLinTrItem.Calc;
 						tmpCalc = Translator.CalcToDisplay(tmpCalc);
 						_answer = tmpCalc;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinQty: { //lpItemCostReport
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = _cachedLinTrItem.Qty;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinUnitDesc: { //lpItemCostReport
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						string origUnit = _cachedLinTrItem.Unit;
 						origUnit = Translator.UnitCodeToDisplay(origUnit);
 						_answer = origUnit;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinLineNumber: { //lpItemCostReport
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.LineNumber);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinLineNumberByGrp: { //linLineNumber
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						// This is the per-group counter kept by the answer object, not the item's
 						// own line number.
 						_answer = (_grpLineItemCounter);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinDeprec: { //linDeprec
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						// One field holds both meanings: the age for age-based depreciation,
 						// otherwise the depreciation value.
 						_answer = (_cachedLinTrItem.DeprecType == DeprecType.Age) ? _cachedLinTrItem.Age : _cachedLinTrItem.Deprec;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinDeprecType: { //linDeprecType
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = ((int)_cachedLinTrItem.DeprecType);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinMaxDeprecPercent: { //linMaxDeprecPercent
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.MaxDeprecPercent);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinAnnualDeprPercent: { //linAnnualDeprPercent
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetAnnualDeprPercentFromLifeExpectancy());
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinLifeExpectancy: { //linLifeExpectancy
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetLifeExpectancy());
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinAge: { //linAge
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.Age);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinAgeLife: { //linAgeLife
 						string ageLife;
@@ -474,7 +475,7 @@ namespace Ixrerio.Rpt.ProjAB {
 							break;
 
 						_answer = ageLife;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinAgeLifeYears: {
 						string ageLife;
@@ -482,12 +483,12 @@ namespace Ixrerio.Rpt.ProjAB {
 							break;
 
 						_answer = ageLife;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinSalvageAmount: { //linSalvageAmount
-						if (_cachedLinTrItem.Type == ItemType.Standard) {
+						if (_cachedLinTrItem.Type == ItemType.Item) {
 							_answer = (_cachedLinTrItem.SalvageAmount);
-							return ABStatus.Success;
+							return ABStatus.OK;
 						} else if (_cachedLinTrItem.Type == ItemType.Furniture) {
 							ItemSummaryRefDoc suRef;
 
@@ -498,14 +499,14 @@ namespace Ixrerio.Rpt.ProjAB {
 								break;
 
 							_answer = (suRef.SalvageAmount);
-							return ABStatus.Success;
+							return ABStatus.OK;
 						}
 						break;
 					}
 				case ABID.ABIDlinSalvageType: {
-						if (_cachedLinTrItem.Type == ItemType.Standard) {
+						if (_cachedLinTrItem.Type == ItemType.Item) {
 							_answer = ((int)_cachedLinTrItem.SalvageType);
-							return ABStatus.Success;
+							return ABStatus.OK;
 						} else if (_cachedLinTrItem.Type == ItemType.Furniture) {
 							ItemSummaryRefDoc suRef;
 
@@ -514,46 +515,46 @@ namespace Ixrerio.Rpt.ProjAB {
 								break;
 
 							_answer = (suRef.SalvageType);
-							return ABStatus.Success;
+							return ABStatus.OK;
 						}
 						break;
 					}
 				case ABID.ABIDlinNotRecoverable: { //linNotRecoverable
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (!_cachedLinTrItem.Recoverable);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinTax: { //linTax
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.Taxable);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinOP: { //linOP
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.OPable);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinHomeowner: { //linHomeowner
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.Homeowner);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinCreditItem: { //linCreditItem
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.CreditItem);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinItemType: { //linItemType
 						// Retired tokens throw so templates that still use them fail loudly
@@ -562,14 +563,14 @@ namespace Ixrerio.Rpt.ProjAB {
 					}
 				case ABID.ABIDiftItemType: {
 						_answer = ((int)_cachedLinTrItem.Type);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinIsContents: //linIsContents
 					throw new Exception(@"IS_CONTENTS token removed");
 
 
 				case ABID.ABIDlinUnitPriceExists: { //linUnitPriceExists
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						string unitPrice;
@@ -579,11 +580,11 @@ namespace Ixrerio.Rpt.ProjAB {
 						// decimal places used when printing.
 						_answer = (unitPrice.Length > 0);
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinUnitPrice: { //linUnitPrice
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						string unitPrice;
@@ -593,19 +594,19 @@ namespace Ixrerio.Rpt.ProjAB {
 						// printed blank.
 						if (unitPrice.Length > 0) {
 							_answer = unitPrice;
-							return ABStatus.Success;
+							return ABStatus.OK;
 						}
 
 						break;
 					}
 
 				case ABID.ABIDlinUnitPriceModified: { //linUnitPriceModified
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.UnitPriceModified);
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinAdjFlags: {								//linAdjFlags
@@ -621,64 +622,64 @@ namespace Ixrerio.Rpt.ProjAB {
 							}
 						}
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinSoftCostsModified: { //linSoftCostsModified
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.SoftCostsModified);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinBSCFactoredIn: {
 						_answer = (_cachedLinTrItem.ContainsBSCFactoredIn());
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinBSCDontApply: {
 						_answer = (_cachedLinTrItem.ContainsBSCDontApply());
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinBSCFlags: {
 						_answer = _cachedLinTrItem.GetBSCFlagString(_estData.Prm.LaborCostModel);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDcompLabModified: { //compLabModified
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("L"));
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDcompMatModified: { //compMatModified
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("M"));
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDcompEquipModified: { //compEquipModified
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("E"));
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinDescModified: { //linDescModified
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.DescModified);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDlinUnitModified: { //linUnitModified
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.UnitModified);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDiftSumRef: { //iftSumRef
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						ItemDoc linAsDoc;
@@ -694,7 +695,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						_answer = (sumRef.SumRef);
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				case ABID.ABIDcovType:
 				case ABID.ABIDlinCoverage:
@@ -703,7 +704,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						// Coverage is resolved for these four item types only; other types break
 						// to Failure.
 						switch (_cachedLinTrItem.Type) {
-						case ItemType.Standard:
+						case ItemType.Item:
 						case ItemType.Labor:
 						case ItemType.Image:
 						case ItemType.Furniture:
@@ -718,7 +719,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 				case ABID.ABIDlinChangeNum: {	//linChangeNum
 						_answer = GetChangeNum(_cachedLinTrItem);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDrbLinCompareIsEnabled: { //rbLinCompareIsEnabled
@@ -733,7 +734,7 @@ namespace Ixrerio.Rpt.ProjAB {
 							_answer = _estData.LIN_DoesItemNoteExist(linObjAsDoc);
 						}
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinReplacedEnabled: {                            //linReplacedEnabled
@@ -742,9 +743,9 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						// Enabled only when the replacement lookup succeeds and the relation is an
 						// actual replacement.
-						_answer = (_estData.QuickLookup.GetReplacedBy(linID, ref replBy, ref replType) && replType == ItemReplacedByType.Replaced);
+						_answer = (_estData.QuickLookup.GetReplacedBy(linID, out replBy, out replType) && replType == ItemReplacedByType.ItemReplacedByAnother);
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinCoverageWsCollIsEnabled: {							//linCoverageWsCollIsEnabled
@@ -753,12 +754,12 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						// If the lookup fails or the list is null, _answer is left as it was set
 						// before.
-						if (_estData.QuickLookup.GetReplacedBy(linID, ref replBy, ref replType)) {
+						if (_estData.QuickLookup.GetReplacedBy(linID, out replBy, out replType)) {
 							if (replBy != null)
 								_answer = (replBy.Count > 0);
 						}
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinNoteRef: { //linNoteRef
@@ -771,21 +772,21 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						_answer = SysConvert.MleAndHtmlToRtf(expandedNote);
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinOriginalApplyToExtCoverageLoss: {
 
 						_answer = GetReplacedByNoteForOriginalItem(linID, false);
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinReplacement: {
 
 						_answer = GetReplacedByNoteForOriginalItem(linID, true);
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinAgeUse: { //linAgeUse
@@ -795,7 +796,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						_answer = ageUse;
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinDepreciationAsFactor: {	// linDepreciationAsFactor
@@ -805,7 +806,7 @@ namespace Ixrerio.Rpt.ProjAB {
 							break;
 
 						_answer = deprecNoHTML;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinExtensionOfHomeLossCost: {	//linExtensionOfHomeLossCost
@@ -821,19 +822,19 @@ namespace Ixrerio.Rpt.ProjAB {
 							_answer = (ext - originalExt);
 						}
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinExtensionOfHomeLossPriceOverride: {
 
 						_answer = _cachedLinTrItem.ReportedCost;
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinDepreciation: {         //linDepreciation
 
-						if (_cachedLinTrItem.Type != ItemType.Standard) {
+						if (_cachedLinTrItem.Type != ItemType.Item) {
 							break;
 						}
 
@@ -842,7 +843,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						if (_cachedLinTrItem.DeprecType == DeprecType.Sec ||
 						     (_cachedLinTrItem.Act == "-" && !_estData.Prm.IsDepreciateRemoval)) {
 							_answer = "NA";
-							return ABStatus.Success;
+							return ABStatus.OK;
 						}
 
 						if (_cachedLinTrItem.DeprecType == DeprecType.Age) {
@@ -854,7 +855,7 @@ namespace Ixrerio.Rpt.ProjAB {
 							double val3 = GetDepreciationByPercent();
 							_answer = (SysMath.Round(val3, 2) + "%");
 						}
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinPhysicalDepreciation: {
@@ -864,14 +865,14 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						_answer = deprecVal;
 
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinDepreciationFootnote: //linDepreciationFootnote
 					// Cleared before the type check, so a non-standard item leaves an empty answer
 					// even though it returns Failure.
 					_answer = "";
-					if (_cachedLinTrItem.Type != ItemType.Standard) {
+					if (_cachedLinTrItem.Type != ItemType.Item) {
 						break;
 					}
 
@@ -883,11 +884,11 @@ namespace Ixrerio.Rpt.ProjAB {
 						result = GetAgeDepreciationNotation("M");
 
 						#endregion
-					} else if (_cachedLinTrItem.DeprecType == DeprecType.Pct) {
+					} else if (_cachedLinTrItem.DeprecType == DeprecType.Percent) {
 						result = GetPercentDepreciationNotation("M");
 					}
 					_answer = result;
-					return ABStatus.Success;
+					return ABStatus.OK;
 
 				case ABID.ABIDlinPhysicalDepreciationFootnote: {			//linPhysicalDepreciationFootnote
 
@@ -898,32 +899,32 @@ namespace Ixrerio.Rpt.ProjAB {
 							break;
 
 						_answer = notation;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinExceedsSingleItemLimitAmount:
 					return GetItemExceedsSingleItemLimitAmount();
 
 				case ABID.ABIDlinActIsReplace: {
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.Act == "R");
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinVendor: {
-						if (_cachedLinTrItem.Type != ItemType.Standard)
+						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = _cachedLinTrItem.Vendor;
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinMarkedForReplacement: {
-						if (_cachedLinTrItem.Type == ItemType.Standard) {
+						if (_cachedLinTrItem.Type == ItemType.Item) {
 							_answer = (_cachedLinTrItem.MarkedForReplacement);
-							return ABStatus.Success;
+							return ABStatus.OK;
 						}
 
 						ItemDoc linAsDoc, parentAsDoc;
@@ -937,29 +938,29 @@ namespace Ixrerio.Rpt.ProjAB {
 							break;
 
 						_answer = (parentAsDoc.MarkedForReplacement);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 
 				case ABID.ABIDlinImageFileExists: {
 						// Non-image items answer false with Success rather than being skipped.
 						if (_cachedLinTrItem.Type != ItemType.Image) {
 							_answer = false;
-							return ABStatus.Success;
+							return ABStatus.OK;
 						}
 
 						string imageFile = _cachedLinTrItem.ItemImage.GetImageFile(false);
 						_answer = !string.IsNullOrEmpty(imageFile);
-						return ABStatus.Success;
+						return ABStatus.OK;
 					}
 				default:
-					return ABStatus.Unsupported;
+					return ABStatus.NotHandled;
 			}
 
 			//this means that we didn't response to this question, fall out
 			//  indicate such
 			_currentItemID = -1;        // not related to any coverage (AOB pages)
 			_currentCoverageID = null;
-			return ABStatus.Failure;
+			return ABStatus.Error;
 		}
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using Ixrerio.Data.Res;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Hierarchy;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Busi.Transfer;
@@ -11,10 +10,8 @@ using Ixrerio.Data.ProjDoc;
 using Core.Data;
 using Core.Data.Estimation;
 using Core.Sys;
-using Core.Data.Cust;
 using Core.Rpt.Data;
-using Core.Rpt.Data.SysPrt4Ctc;
-using Core.Data.Hierarchy;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 namespace Ixrerio.Rpt.ProjAB
 {
@@ -50,7 +47,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // Get cached item
                 if (!this.LaborMinimumVirtualizor.Get(this._cachedLinID, out parentItemDoc) || parentItemDoc == null)
                 {
-                    return ABStatus.DataObjectNotFound;
+                    return ABStatus.NotFound;
                 }
                 else 
                 {
@@ -101,7 +98,7 @@ namespace Ixrerio.Rpt.ProjAB
                     var replacedByItemID = itemIDList[i];
 
                     var item = TransferItemDoc.Create();
-                    if (item.GetFromLinObj(this._estData, replacedByItemID) == ErrorStatus.None)
+                    if (item.GetFromLinObj(this._estData, replacedByItemID) == ErrorStatus.Success)
                     {
                         var replacedByCat = item.Cat;
                         var replacedBySel = item.Sel;
@@ -191,10 +188,10 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
 
                 default:
-                    return ABStatus.CantCalculate;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.None;
+            return ABStatus.OK;
         }
 
         #endregion
@@ -216,15 +213,15 @@ namespace Ixrerio.Rpt.ProjAB
                 isBuildingOrExtension = true;
                 switch (this._cachedLinTrItem.DeprecType)
                 {
-                    case DeprecType.ByAge:
+                    case DeprecType.Age:
                         depreciationPercent = this.GetDepreciationByAgeAsPercent();
                         break;
 
-                    case DeprecType.ByAmount:
+                    case DeprecType.Amount:
                         depreciationPercent = this.GetDepreciationByAmountAsPercent();
                         break;
 
-                    case DeprecType.ByPercentage:
+                    case DeprecType.Percent:
                         depreciationPercent = this.GetDepreciationByPercent();
                         break;
                 }
@@ -247,7 +244,7 @@ namespace Ixrerio.Rpt.ProjAB
             // Gets the item total, if there is no error (the above calc uses cached values)
             double temp;
             var depreciationPercent = 0.0;
-            if (GetItemTotal(out temp) == ABStatus.None)
+            if (GetItemTotal(out temp) == ABStatus.OK)
             {
                 // For example, a depreciation of 30 on an item total of 120 gives 25 percent; a
                 // zero total would give infinity or NaN, since the divisor is not checked.
@@ -283,15 +280,15 @@ namespace Ixrerio.Rpt.ProjAB
                 isBuildingOrAddition = true;
                 switch (this._cachedLinTrItem.DeprecType)
                 {
-                    case DeprecType.ByAmount:
+                    case DeprecType.Amount:
                         depreciationNotation = this.GetAmountDepreciationNotation();
                         break;
 
-                    case DeprecType.ByAge:
+                    case DeprecType.Age:
                         depreciationNotation = this.GetAgeDepreciationNotation("^");
                         break;
 
-                    case DeprecType.ByPercentage:
+                    case DeprecType.Percent:
                         depreciationNotation = this.GetPercentDepreciationNotation("^");
                         break;
                 }
@@ -320,14 +317,14 @@ namespace Ixrerio.Rpt.ProjAB
             // Asking for the extended price for activity "C" resolves to the item's own activity;
             // the shared _question is swapped to linep only for this call and restored below,
             // because GetValueFromItemUnit answers whatever _question holds.
-            var status = this.GetValueFromItemUnit(new ABPair(new ABQuestion((int)ABID.act), new ABAnswer("C")));
+            var status = this.GetValueFromItemUnit(new ABPair(new ABQuestion((int)ABID.ACT), new ABAnswer("C")));
 
             // Restore question
             this._question = linQuestion;
 
             // The answer is used only when it is a double; any other result leaves just the
             // currency symbol as the notation.
-            if (status == ABStatus.None && this._answer is double)
+            if (status == ABStatus.OK && this._answer is double)
             {
                 var extPrice = (double)this._answer;
                 var depreciation = this._cachedLinTrItem.Deprec;
@@ -493,7 +490,7 @@ namespace Ixrerio.Rpt.ProjAB
             }
             else
             {
-                return ABStatus.ConvertError;
+                return ABStatus.InvalidAnswerType;
             }
 
             // Recalculate on act changes
@@ -533,7 +530,7 @@ namespace Ixrerio.Rpt.ProjAB
                 this._cachedLinUnitExtPrice = new ExtendedPriceData();
                 this._cachedLinUnitExtPrice.GetFromTransferItem(this._accumSettings.ExtPriceCalc, this._cachedLinTrItem,
                                    this._estData.Prm.UsingTaxableDefaultsPricelist, allAnswers ? null : unitStr,
-                                   true, true, true, true, this._estData.LaborEfficienciesType, ref calcInfo);
+                                   true, true, true, true, this._estData.LaborEfficienciesType, out calcInfo);
 
                 this._cachedLinTrItem.Qty = temp;
             }
@@ -546,31 +543,31 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (extPrice == null)
             {
-                return ABStatus.DataObjectNotFound;
+                return ABStatus.NotFound;
             }
 
             var values = new ActBDCalcSumValues();
             // A failing filter status is passed back unchanged and _answer is left as it was.
             var status = this.FillActBDCalcSumValuesFromEndFilter(values, filter);
-            if (status != ABStatus.None)
+            if (status != ABStatus.OK)
             {
                 return status;
             }
 
             this._answer = ProjAmounts.GetExtPricePiece(extPrice, values);
-            return ABStatus.None;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromItemAct([NotNull] ABPair filter, int itemID)
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.EndOfEnumerator;
+                return ABStatus.WildcardNotSupported;
             }
 
             if (!(filter.Answer.Answer is string))
             {
-                return ABStatus.ConvertError;
+                return ABStatus.InvalidAnswerType;
             }
 
             var act = filter.Answer.GetString();
@@ -583,19 +580,19 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 // We have to get both answers, subtract and add them together, in that order, to preserve text
                 var status = this.GetValueFromItemAct(filter, "-", itemID);
-                if (status != ABStatus.None)
+                if (status != ABStatus.OK)
                 {
                     return status;
                 }
 
                 if (this._answer is string)
                 {
-                    return ABStatus.TypeMismatch;
+                    return ABStatus.InvalidAnswerType;
                 }
 
                 var qty1 = this._answer;
                 status = this.GetValueFromItemAct(filter, "+", itemID);
-                if (status != ABStatus.None)
+                if (status != ABStatus.OK)
                 {
                     return status;
                 }
@@ -612,7 +609,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     this._answer = Ixrerio.Busi.Monetary.Calculate.RemAndReplUnitPrice((double)qty1, (double)this._answer);
                 }
-                return ABStatus.None;
+                return ABStatus.OK;
             }
 
             return this.GetValueFromItemAct(filter, act, itemID);
@@ -627,7 +624,7 @@ namespace Ixrerio.Rpt.ProjAB
             TransferItemActivityDoc itemActDoc;
             if (!this._cachedLinTrItem.ItemActivities.Get(act, out itemActDoc) || itemActDoc == null)
             {
-                return ABStatus.DataObjectNotFound;
+                return ABStatus.NotFound;
             }
 
             var next = filter.Next;
@@ -641,7 +638,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return this.GetValueFromItemAsm(itemActDoc, next);
 
                     default:
-                        return ABStatus.CantCalculate;
+                        return ABStatus.NotHandled;
                 }
             }
             
@@ -656,7 +653,7 @@ namespace Ixrerio.Rpt.ProjAB
                     this._answer = this.GetTaxOrAddonFromItemDistributed(itemAct);
 
 
-                    return ABStatus.None;
+                    return ABStatus.OK;
 
                 // sbss
                 case ABID.sbsamt:
@@ -678,12 +675,12 @@ namespace Ixrerio.Rpt.ProjAB
                         } while (asms.GetNext(ref iasm));
                     }
                     this._answer = sum;
-                    return ABStatus.None;
+                    return ABStatus.OK;
 
                 case ABID.linpta:
                     itemAct = this._projAmounts.ItemDistributedAmounts.GetLinInfo(itemID, act);
                     this._answer = this.GetTaxOrAddonFromItemDistributed(itemAct);
-                    return ABStatus.None;
+                    return ABStatus.OK;
 
                 default:
                     return this.GetValueFromItemAct(itemActDoc);
@@ -730,15 +727,15 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
 
                 default:
-                    return ABStatus.CantCalculate;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.None;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromItemAsm([NotNull] TransferItemActivityDoc itemAct, [NotNull] ABPair filter)
         {
             ABStatus code;
-            if (!this.CheckFilter(filter, true, false, out code))
+            if (!CheckFilter(filter, true, false, out code))
             {
                 return code;
             }
@@ -750,7 +747,7 @@ namespace Ixrerio.Rpt.ProjAB
             var itemAsm = itemAsms[nth];
             if (itemAsm == null)
             {
-                return ABStatus.DataObjectNotFound;
+                return ABStatus.NotFound;
             }
 
             return this.GetValueFromItemAsm(itemAsm, this._cachedLinTrItem.Homeowner);
@@ -823,7 +820,7 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     else
                     {
-                        return ABStatus.CantCalculate;
+                        return ABStatus.Error;
                     }
                     break;
 
@@ -837,7 +834,7 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     else
                     {
-                        return ABStatus.CantCalculate;
+                        return ABStatus.Error;
                     }
                     break;
 
@@ -851,14 +848,14 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     else
                     {
-                        return ABStatus.CantCalculate;
+                        return ABStatus.Error;
                     }
                     break;
 
                 default:
-                    return ABStatus.CantCalculate;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.None;
+            return ABStatus.OK;
         }
 
         #endregion
@@ -869,14 +866,14 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.EndOfEnumerator;
+                return ABStatus.WildcardNotSupported;
             }
 
             var next = filter.Next;
             // Image answers take no further filter; a following pair cannot be calculated.
             if (next != null)
             {
-                return ABStatus.CantCalculate;
+                return ABStatus.Error;
             }
             
             var img = this._cachedLinTrItem.ItemImage;
@@ -900,7 +897,7 @@ namespace Ixrerio.Rpt.ProjAB
                     if (!string.IsNullOrEmpty(sourceString))
                     {
                         var bytes = this._estData.GetAttachmentSync(sourceString);
-                        this._answer = new ABLargeObject(ABLargeObjectType.Image, bytes);
+                        this._answer = new ABLargeObject(ABLargeObjectType.ImageToCompress, bytes);
                     }
                     else
                     {
@@ -912,15 +909,15 @@ namespace Ixrerio.Rpt.ProjAB
                     this._answer = img.DateTaken;
                     break;
 
-                case ABID.TakenBy:
+                case ABID.TAKEN_BY:
                     this._answer = img.TakenBy;
                     break;
                 
                 default:
-                    return ABStatus.CantCalculate;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.None;
+            return ABStatus.OK;
         }
 
         #endregion
@@ -931,13 +928,13 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.EndOfEnumerator;
+                return ABStatus.WildcardNotSupported;
             }
 
             var next = filter.Next;
             if (next != null)
             {
-                return ABStatus.CantCalculate;
+                return ABStatus.Error;
             }
 
             // Single answer
@@ -966,13 +963,13 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     else
                     {
-                        return ABStatus.DataObjectNotFound;
+                        return ABStatus.NotFound;
                     }
                     break;
                 default:
-                    return ABStatus.CantCalculate;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.None;
+            return ABStatus.OK;
         }
 
         #endregion
@@ -984,12 +981,12 @@ namespace Ixrerio.Rpt.ProjAB
             // También debe de tener un filtro, si no sale
             if (filter == null)
             {
-                return ABStatus.CantCalculate;
+                return ABStatus.Error;
             }
 
             if (!(filter.Answer.Answer is string))
             {
-                return ABStatus.CantCalculate;
+                return ABStatus.Error;
             }
 
             var tagName = filter.Answer.GetString();
@@ -1000,7 +997,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (tag.Type)
                 {
-                    case TagTypeEnum.TagDate:
+                    case TagTypeEnum.Date:
                     case TagTypeEnum.TagTime:
                         // Date and time tags both show the short date; time tags add the short
                         // time after a space.
@@ -1015,7 +1012,7 @@ namespace Ixrerio.Rpt.ProjAB
                         break;
 
                     case TagTypeEnum.TagRho:
-                    case TagTypeEnum.TagInteger:
+                    case TagTypeEnum.Number:
                         // The value is cast to double for integer tags too, so the stored value
                         // must already be a double or this cast throws.
                         double numValue = (double)tag.GetValue();
@@ -1027,11 +1024,11 @@ namespace Ixrerio.Rpt.ProjAB
                         this._answer = tag.GetValue();
                         break;
                 }
-                return ABStatus.None;
+                return ABStatus.OK;
             }
             else
             {
-                return ABStatus.DataObjectNotFound;
+                return ABStatus.NotFound;
             }
         }
 
@@ -1049,17 +1046,17 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter.Next != null)
             {
-                return ABStatus.CantCalculate;
+                return ABStatus.Error;
             }
 
             if (filter.Answer.AllAnswers)
             {
-                return ABStatus.EndOfEnumerator;
+                return ABStatus.WildcardNotSupported;
             }
 
             if (!(filter.Answer.Answer is string))
             {
-                return ABStatus.ConvertError;
+                return ABStatus.InvalidAnswerType;
             }
 
             string flagsStr = "";
@@ -1166,7 +1163,7 @@ namespace Ixrerio.Rpt.ProjAB
             }
 
             this._answer = flagsStr;
-            return ABStatus.None;
+            return ABStatus.OK;
         }
 
         #endregion

@@ -4,7 +4,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Drawing.Imaging;
 using System.Linq;
 using Core.Data;
-using Core.Data.Classes;
 using Core.Data.Res;
 using Core.Interface.ITables;
 using Core.Rpt.Data;
@@ -13,9 +12,8 @@ using Core.Sys;
 using Core.Sys.Drawing;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.Busi.EDPL.EstimateProtect.BaseN401_4011_5010;
-using Ixrerio.Busi.EDPL.EstimateProtect.Shared;
 using Ixrerio.Busi.EstimateData;
+using EstimateData = Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Busi.PL;
@@ -32,8 +30,6 @@ using Ixrerio.Data.WorkOrderDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Rpt.ContactAB;
 using Sketch.Interface;
-using Core.Sys.Diagnostics;
-using Ixrerio.Busi.EmailData;
 using Core.Rpt.Print;
 
 namespace Ixrerio.Rpt.ProjAB {
@@ -157,7 +153,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				// and then cached.
 				if (_signatureDoc == null) {
 					var xm8State = _estData.Xm8State;
-					xm8State.CoreTables.GlobalData.Get(GlobalDataType.Signature, xm8State.UserRecord.Xid.ToString(),
+					xm8State.CoreTables.GlobalData.Get(GlobalDataType.SignatureDocument, xm8State.UserRecord.Xid.ToString(),
 						out _, out var doc);
 					_signatureDoc = new SignatureDoc();
 					// A stored signature is copied only for a real user; when the user is faked,
@@ -415,7 +411,7 @@ namespace Ixrerio.Rpt.ProjAB {
 			get {
 				// If the estimate has no checklist, an empty one is created so this property never
 				// returns null.
-				if (_cachedUwChklistDoc == null && _estData.GetUnderwritingChecklistDoc(ref _cachedUwChklistDoc) == false) {
+				if (_cachedUwChklistDoc == null && _estData.GetUnderwritingChecklistDoc(out _cachedUwChklistDoc) == false) {
 					_cachedUwChklistDoc = new UnderwritingChecklistDoc();
 				}
 				return _cachedUwChklistDoc;
@@ -429,7 +425,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				// images from those groups.
 				if (_aerialImageGroupIDs == null) {
 					_aerialImageGroupIDs = new List<int>();
-					foreach (var doc in _estData.Info.AerialImages) {
+					foreach (AerialImageDoc doc in _estData.Info.AerialImages) {
 						_aerialImageGroupIDs.Add(doc.GroupID);
 					}
 				}
@@ -479,7 +475,7 @@ namespace Ixrerio.Rpt.ProjAB {
 		protected override ABStatus GetValue([NotNull] ABPair filter) {
 			// Answer IDs that fail the top-level check return that status before any handler runs.
 			var status = TopLevelFilterCheck(filter);
-			if (status != ABStatus.Acceptable) return status;
+			if (status != ABStatus.OK) return status;
 
 			var sub = filter.Next;
 			switch ((ABID)filter.AnswerID) {
@@ -516,27 +512,27 @@ namespace Ixrerio.Rpt.ProjAB {
 				default:
 					// The handlers below need a sub-filter; without one the question is not
 					// acceptable.
-					if (sub == null) return ABStatus.NotAcceptable;
+					if (sub == null) return ABStatus.NotHandled;
 					switch ((ABID)filter.AnswerID) {
-						case ABID.ItemID: return GetValueFromItem(sub);
+						case ABID.ItemID: return GetValueFromItem(sub, null);
 						case ABID.ItemNoteID: return GetValueFromItemNote(sub);
-						case ABID.GroupingID: return GetValueFromGrouping(sub);
+						case ABID.GroupingID: return GetValueFromGrouping(sub, null);
 						case ABID.ActivityID: return GetValueFromActivity(sub);
 						case ABID.CategoryID: return GetValueFromCategory(sub);
 						case ABID.PhaseID: return GetValueFromPhase(sub);
-						case ABID.SummaryID: return GetValueFromSummary(sub);
+						case ABID.SummaryID: return GetValueFromSummary(sub, null);
 						case ABID.ComponentID: return GetValueFromComponent(sub);
 						case ABID.StatisticID: return GetValueFromStats(sub);
 						case ABID.AuditTrailID: return GetValueFromAuditTrail(sub);
 						case ABID.PermutatedCoverageAmountID: return GetValueFromPCA(sub);
-						case ABID.ImageID: return GetValueFromImage(sub);
+						case ABID.IMAGE_ID: return GetValueFromImage(sub);
 						case ABID.VendorInvoiceID: return GetValueFromVendorInvoice(sub);
 						case ABID.TagItemID: return GetValueFromTagItem(sub);
 						case ABID.ItemsByAgeID: return GetValueFromItemsByAge(sub);
 
 						case ABID.Question_QualityReview_Comment: return QualityReviewAnswerBase.GetValue(sub, _question, out _answer);
 						case ABID.BuildingScopeChecklist_Totals: return GetValueFromBSCTotals(sub);
-						default: return ABStatus.UnknownABID;
+						default: return ABStatus.NotHandled;
 					}
 			}
 		}
@@ -544,38 +540,38 @@ namespace Ixrerio.Rpt.ProjAB {
 		private ABStatus GetValueFromSettings([NotNull] ABPair filter) {
 			var sub = filter.Next;
 			// Settings answers are flat values, so any sub-filter is rejected.
-			if (sub != null) return ABStatus.SubfilterNotAllowed;
+			if (sub != null) return ABStatus.IncompleteFilter;
 
 			switch (QuestionID) {
-				case ABID.GroupMarksOnly: _answer = _accumSettings.GrpMarksOnly; return ABStatus.Acceptable;
-				case ABID.ExcludedID: _answer = _accumSettings.Excluded; return ABStatus.Acceptable;
-				case ABID.PWIid: _answer = _accumSettings.PWI; return ABStatus.Acceptable;
-				case ABID.AllCoveragesID: _answer = _accumSettings.AllCoverages; return ABStatus.Acceptable;
-				case ABID.AllCategoriesID: _answer = _accumSettings.AllCategories; return ABStatus.Acceptable;
+				case ABID.GroupMarksOnly: _answer = _accumSettings.GrpMarksOnly; return ABStatus.OK;
+				case ABID.ExcludedID: _answer = _accumSettings.Excluded; return ABStatus.OK;
+				case ABID.PWIid: _answer = _accumSettings.PWI; return ABStatus.OK;
+				case ABID.AllCoveragesID: _answer = _accumSettings.AllCoverages; return ABStatus.OK;
+				case ABID.AllCategoriesID: _answer = _accumSettings.AllCategories; return ABStatus.OK;
 
-				case ABID.DepreciatedRestRemID: _answer = _accumSettings.EstData.Prm.IsDepreciateRemoval; return ABStatus.Acceptable;
-				case ABID.DepreciatedMatID: _answer = _accumSettings.EstData.Prm.IsDepreciateMaterial; return ABStatus.Acceptable;
-				case ABID.DepreciatedNonMatID: _answer = _accumSettings.EstData.Prm.IsDepreciateNonMaterial; return ABStatus.Acceptable;
-				case ABID.DepreciatedInstallAddOnsID: _answer = _accumSettings.EstData.Prm.IsDepreciateAddOns; return ABStatus.Acceptable;
-				case ABID.DepreciatedTaxesID: _answer = _accumSettings.EstData.Prm.IsDepreciateTaxes; return ABStatus.Acceptable;
-				case ABID.ExcludeDepreciationID: _answer = _accumSettings.ExtPriceCalc.ExcludeDepreciation; return ABStatus.Acceptable;
+				case ABID.DepreciatedRestRemID: _answer = _accumSettings.EstData.Prm.IsDepreciateRemoval; return ABStatus.OK;
+				case ABID.DepreciatedMatID: _answer = _accumSettings.EstData.Prm.IsDepreciateMaterial; return ABStatus.OK;
+				case ABID.DepreciatedNonMatID: _answer = _accumSettings.EstData.Prm.IsDepreciateNonMaterial; return ABStatus.OK;
+				case ABID.DepreciatedInstallAddOnsID: _answer = _accumSettings.EstData.Prm.IsDepreciateAddOns; return ABStatus.OK;
+				case ABID.DepreciatedTaxesID: _answer = _accumSettings.EstData.Prm.IsDepreciateTaxes; return ABStatus.OK;
+				case ABID.ExcludeDepreciationID: _answer = _accumSettings.ExtPriceCalc.ExcludeDepreciation; return ABStatus.OK;
 
-				case ABID.PrefixReplaceID: _answer = _settings.PrefixReplace; return ABStatus.Acceptable;
-				case ABID.PrefixRemoveID: _answer = _settings.PrefixRemove; return ABStatus.Acceptable;
-				case ABID.PrefixResetID: _answer = _settings.PrefixReset; return ABStatus.Acceptable;
-				case ABID.PrefixR_RID: _answer = _settings.PrefixR_R; return ABStatus.Acceptable;
-				case ABID.PrefixRepairID: _answer = _settings.PrefixRepair; return ABStatus.Acceptable;
-				case ABID.PrefixMaterialOnlyID: _answer = _settings.PrefixMaterialOnly; return ABStatus.Acceptable;
-				case ABID.PrefixInstallOnlyID: _answer = _settings.PrefixInstallOnly; return ABStatus.Acceptable;
-				case ABID.SplitR_RID: _answer = _settings.SplitR_R; return ABStatus.Acceptable;
+				case ABID.PrefixReplaceID: _answer = _settings.PrefixReplace; return ABStatus.OK;
+				case ABID.PrefixRemoveID: _answer = _settings.PrefixRemove; return ABStatus.OK;
+				case ABID.PrefixResetID: _answer = _settings.PrefixReset; return ABStatus.OK;
+				case ABID.PrefixR_RID: _answer = _settings.PrefixR_R; return ABStatus.OK;
+				case ABID.PrefixRepairID: _answer = _settings.PrefixRepair; return ABStatus.OK;
+				case ABID.PrefixMaterialOnlyID: _answer = _settings.PrefixMaterialOnly; return ABStatus.OK;
+				case ABID.PrefixInstallOnlyID: _answer = _settings.PrefixInstallOnly; return ABStatus.OK;
+				case ABID.SplitR_RID: _answer = _settings.SplitR_R; return ABStatus.OK;
 
 				//this is here because SOP didn't have the answer id for showing line numbers.  We need it to be the opposite sense of what the condition would normally be, so we can have the option of either showing or hiding the line numbers.
-				case ABID.Question_Estimate_ShowLineNumbers: _answer = !_accumSettings.ExcludeLineNumbers; return ABStatus.Acceptable;
+				case ABID.Question_Estimate_ShowLineNumbers: _answer = !_accumSettings.ExcludeLineNumbers; return ABStatus.OK;
 
-				case ABID.UnitsPerHourID: _answer = _accumSettings.UnitsPerHour; return ABStatus.Acceptable;
+				case ABID.UnitsPerHourID: _answer = _accumSettings.UnitsPerHour; return ABStatus.OK;
 
 				// Unknown setting questions also report SubfilterNotAllowed, not UnknownABID.
-				default: return ABStatus.SubfilterNotAllowed;
+				default: return ABStatus.IncompleteFilter;
 			}
 		}
 

@@ -1,18 +1,14 @@
 using Core.Data;
 using Core.Sys;
-using Core.Sys.Validation;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Busi.ProjComparison;
 using Ixrerio.Busi.PaymentTracker;
-using Ixrerio.Busi.Worksheet;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Data.Note;
 using Ixrerio.Data.ProjDoc;
 using System;
-using Ixrerio.Data.Photo;
 
 namespace Ixrerio.Rpt.ProjAB
 {
@@ -38,7 +34,7 @@ namespace Ixrerio.Rpt.ProjAB
                 if (filter.Answer.Answer is Int32)
                     cov = (CovBaseType)filter.Answer.GetInt();
                 else
-                    return ABStatus.InvalidArguement;
+                    return ABStatus.InvalidAnswer;
             }
 
             ABPair next = filter.Next;
@@ -46,47 +42,47 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (this.QuestionID)
                 {
-                    case ABID.CoverageType:
+                    case ABID.COVERAGE_TYPE:
                         // With all coverages there is no single description, so the answer is an
                         // empty string.
                         _answer = cov.HasValue ? Coverage.GetDescriptionFromType(cov.Value) : String.Empty;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.SummedItemTotalByCovType:
                         _answer = _projAmounts.ReportTots.GetSummedItemTotalByCovType(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.SummedPolicyLimit:
                         _answer = _estData.GetSummedPolicyLimit(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.SummedDeductible:
                         _answer = _estData.Adm.CoverageLossInfo.GetSummedDeductible(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.Deductible_Adjusted:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetDeductibleAdjusted(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.CAller_TotalRecoverableDepreciation:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetRecoverableDepr(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.CAller_TotalNonRecoverableDepreciation:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetNonRecoverableDepr(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.CAller_NetClaim:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetNetClaim(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.RCV:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetRCV(cov); ;
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.ACV:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetACV(cov);
-                        return ABStatus.Success;
-                    case ABID.Overage:
+                        return ABStatus.OK;
+                    case ABID.OVERAGE:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetOverage(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     case ABID.Overage_Adjusted:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetOverageAdjusted(cov);
-                        return ABStatus.Success;
+                        return ABStatus.OK;
                     // Any other question is not a coverage total, so the caller gets Fail.
                     default:
-                        return ABStatus.Fail;
+                        return ABStatus.NotHandled;
                 }
             }
             // For a nested coverage question, the report totals are tried first; only a Fail falls
@@ -94,12 +90,12 @@ namespace Ixrerio.Rpt.ProjAB
             // they are.
             switch (next.Question.QuestionID)
             {
-                case ABID.CoverageInfo:
+                case (int)ABID.CoverageInfo:
                     ABStatus status = GetValueFromReportTotalsCov(next);
-                    return status == ABStatus.Fail ? GetValueFromCoverageInfo(next) : status;
+                    return status == ABStatus.NotHandled ? GetValueFromCoverageInfo(next) : status;
             }
             // A nested question other than CoverageInfo is not handled here.
-            return ABStatus.Fail;
+            return ABStatus.NotHandled;
         }
 
         #endregion

@@ -134,7 +134,7 @@ namespace Ixrerio.Rpt.ProjAB
         protected override ABStatus GetValue([NotNull] ABPair filter)
         {
             ABStatus status = TopLevelFilterCheck(filter);
-            if (status != ABStatus.NoError)
+            if (status != ABStatus.OK)
                 return status;
 
             switch ((ABID)filter.AnswerID)
@@ -166,7 +166,7 @@ namespace Ixrerio.Rpt.ProjAB
             var scparams = _answer as string;
             // Only complete sketch callback parameter strings are rewritten; any other string
             // answer is passed through unchanged.
-            if (status == ABStatus.NoError && scparams != null && SketchCallbackParams.IsFullValidParams(scparams))
+            if (status == ABStatus.OK && scparams != null && SketchCallbackParams.IsFullValidParams(scparams))
                 _answer = SetToUseSecondEstimate(scparams);
             return status;
         }
@@ -179,24 +179,24 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.EstimateProjCode:
                     _answer = projAB.EstData.Info.ProjCode;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.EstimatePriceList:
                     _answer = projAB.EstData.Prm.PriceList;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.EstimateSnapshotName:
                     _answer = projAB.EstData.Info.ProjectSnapshotName;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.EstimateChangeNumber:
                     _answer = projAB.EstData.Info.ProjectSnapshotChangeNum;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromTotals(ABPair filter)
         {
             if (filter == null || (ABID)filter.Question.QuestionID != ABID.ProjCompTotalNum)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             return GetValueFromTotalsCoverage(filter);
         }
 
@@ -214,17 +214,17 @@ namespace Ixrerio.Rpt.ProjAB
                         if (covIdx < _compResults.Coverages.Count && covIdx >= 0)
                         {
                             _answer = _compResults.Coverages[covIdx].Name;
-                            return ABStatus.NoError;
+                            return ABStatus.OK;
                         }
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             // Only a single ProjAmountsAmount pair may follow the coverage index; deeper filters
             // are rejected.
             if ((ABID)nextFilter.Question.QuestionID != ABID.ProjAmountsAmount || nextFilter.Next != null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
 
             switch ((ABID)filter.Next.AnswerID)
             {
@@ -235,7 +235,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompTotalNetChange:
                     return GetValueFromCovNetChange(covIdx);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromEst1CovAmount(int covIdx)
@@ -244,33 +244,33 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsDeductible:
                     _answer = GetDeductible(covIdx, _projAb1.ProjAmounts.ReportTots, true);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompBscNum:
                     _answer = _compResults.BSCs.BaseAmounts.Amounts1.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvCharges:
                     _answer = _compResults.AdditionalCharges.BaseAmounts.Amounts1.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = _compResults.GetGrandTotals(false).Amounts1.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = _compResults.TotalBaseAmountsIncludingIdenticalItems.Amounts1.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvTotal:
                     _answer = GetRcvTotal(_compResults.GetGrandTotals(false).Amounts1.GetRcvByCov(covIdx), covIdx, _projAb1.ProjAmounts.ReportTots, true);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = _compResults.TotalSalesTaxes.Amounts1.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = _compResults.TotalAddons1.Amounts1.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = _compResults.TotalAddons2.Amounts1.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         /// <summary>
@@ -299,33 +299,33 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsDeductible:
                     _answer = GetDeductible(covIdx, _projAb2.ProjAmounts.ReportTots, false);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompBscNum:
                     _answer = _compResults.BSCs.BaseAmounts.Amounts2.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvCharges:
                     _answer = _compResults.AdditionalCharges.BaseAmounts.Amounts2.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = _compResults.GetGrandTotals(false).Amounts2.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = _compResults.TotalBaseAmountsIncludingIdenticalItems.Amounts2.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvTotal:
                     _answer = GetRcvTotal(_compResults.GetGrandTotals(false).Amounts2.GetRcvByCov(covIdx), covIdx, _projAb2.ProjAmounts.ReportTots, false);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = _compResults.TotalSalesTaxes.Amounts2.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = _compResults.TotalAddons1.Amounts2.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = _compResults.TotalAddons2.Amounts2.GetRcvByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromCovNetChange(int covIdx)
@@ -336,43 +336,43 @@ namespace Ixrerio.Rpt.ProjAB
                     // The deductible change is estimate 2 minus estimate 1, matching the sign of
                     // the other net changes.
                     _answer = GetDeductible(covIdx, _projAb2.ProjAmounts.ReportTots, false) - GetDeductible(covIdx, _projAb1.ProjAmounts.ReportTots, true);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompBscNum:
                     _answer = _compResults.BSCs.BaseAmounts.GetRcvNetChangeByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvCharges:
                     _answer = _compResults.AdditionalCharges.BaseAmounts.GetRcvNetChangeByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = _compResults.GetGrandTotals(false).GetRcvNetChangeByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = _compResults.TotalBaseAmountsIncludingIdenticalItems.GetRcvNetChangeByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvTotal:
                     // The net change of the after-deductible total is the difference of the two
                     // clamped totals. Estimate 1 at 800 with a 1000 deductible (0) and estimate 2
                     // at 1500 with the same deductible (500) give 500, not 700.
                     _answer = GetRcvTotal(_compResults.GetGrandTotals(false).Amounts2.GetRcvByCov(covIdx), covIdx, _projAb2.ProjAmounts.ReportTots, false) 
                         - GetRcvTotal(_compResults.GetGrandTotals(false).Amounts1.GetRcvByCov(covIdx), covIdx, _projAb1.ProjAmounts.ReportTots, true);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = _compResults.TotalSalesTaxes.GetRcvNetChangeByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = _compResults.TotalAddons1.GetRcvNetChangeByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = _compResults.TotalAddons2.GetRcvNetChangeByCov(covIdx);
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRooms(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.Question.QuestionID)
             {
                 case ABID.ProjCompRoomNum:
@@ -380,13 +380,13 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjAmountsAmount:
                     return GetValueFromRoomsAmount(filter);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomsAmount([NotNull] ABPair filter)
         {
             if (filter.Next != null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.ProjCompEstimate1:
@@ -396,7 +396,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompTotalNetChange:
                     return GetValueFromRoomsAmountNetChange();
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -408,12 +408,12 @@ namespace Ixrerio.Rpt.ProjAB
                     // Room-level totals leave out identical items and, for the grand total, the
                     // BSC amounts too, so they sum only the rows that the rooms section lists.
                     _answer = _compResults.TotalExcludingIdenticalItemsAndBsc.Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = _compResults.TotalBaseAmountsExcludingIdenticalItems.Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomsAmountEst2()
@@ -422,12 +422,12 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = _compResults.TotalExcludingIdenticalItemsAndBsc.Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = _compResults.TotalBaseAmountsExcludingIdenticalItems.Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomsAmountNetChange()
@@ -436,22 +436,22 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = _compResults.TotalExcludingIdenticalItemsAndBsc.GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = _compResults.TotalBaseAmountsExcludingIdenticalItems.GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoom([NotNull] ABPair filter)
         {
             int groupingIdx = filter.AnswerID;
             if (groupingIdx < 0 || groupingIdx >= _compResults.Groups.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             GroupingComparisonResult grpResult = _compResults.Groups[groupingIdx];
             if (grpResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -460,25 +460,25 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)grpResult.GetComparisonType();
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.XARImageBytes:
                         _answer = GetImageFromType(grpResult.GetComparisonType());
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompVariablesDiffer:
                         _answer = grpResult.VarsDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompRoomNextItemWithDifferences:
                         // checked makes an overflow throw instead of wrapping to a negative start
                         // index. The answer is true when no later room has item differences, which
                         // marks this room as the last one with changes.
                         int nextRoomIdx = checked(groupingIdx + 1);
                         _answer = !GetNextRoomWithItemDifferences(ref nextRoomIdx);
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.SubroomIdx:
                         _answer = grpResult.SubroomResults.HasDifferences();
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             switch ((int)subFilter.Question.QuestionID)
@@ -492,7 +492,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case (int)ABID.SubroomIdx:
                     return GetValueFromSubroom(subFilter, grpResult);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomInfo([NotNull] ABPair filter, [NotNull] GroupingComparisonResult grpResult)
@@ -504,7 +504,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     return GetValueFromGrouping(filter.Next, grpResult.GroupIDs2, _projAb2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromGrouping(ABPair filter, [NotNull] IDRefList grpIDs, [NotNull] ProjAB projAB)
@@ -512,7 +512,7 @@ namespace Ixrerio.Rpt.ProjAB
             // A room missing from one estimate has no group IDs and cannot be queried there. When
             // several IDs are present, only the first is used.
             if (grpIDs.Count == 0)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             ABPairSet projAbFilter = CreateProjAbGroupingFilter(filter, grpIDs[0]);
             return projAB.GetValue(projAbFilter.Head, _question, out _answer);
         }
@@ -520,7 +520,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromRoomAmount([NotNull] ABPair filter, [NotNull] GroupingComparisonResult grpResult)
         {
             if (filter.Next != null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.ProjCompEstimate1:
@@ -530,7 +530,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompTotalNetChange:
                     return GetValueFromRoomAmountNetChange(grpResult.ItemResults);
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -540,21 +540,21 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsRcv:
                     _answer = itemResults.GetTotalBaseAmounts(true).Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = itemResults.GetGrandTotals(true).Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = itemResults.GetTotalAddons1(true).Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = itemResults.GetTotalAddons2(true).Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = itemResults.GetTotalSalesTaxes(true).Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomAmountEst2([NotNull] ItemComparisonResults itemResults)
@@ -563,21 +563,21 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsRcv:
                     _answer = itemResults.GetTotalBaseAmounts(true).Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = itemResults.GetGrandTotals(true).Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = itemResults.GetTotalAddons1(true).Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = itemResults.GetTotalAddons2(true).Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = itemResults.GetTotalSalesTaxes(true).Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomAmountNetChange([NotNull] ItemComparisonResults itemResults)
@@ -586,31 +586,31 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsRcv:
                     _answer = itemResults.GetTotalBaseAmounts(true).GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = itemResults.GetGrandTotals(true).GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = itemResults.GetTotalAddons1(true).GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = itemResults.GetTotalAddons2(true).GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = itemResults.GetTotalSalesTaxes(true).GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomItem([NotNull] ABPair filter, [NotNull] ItemComparisonResults itemResults)
         {
             int itemIdx = filter.AnswerID;
             if (itemIdx < 0 || itemIdx >= itemResults.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             ItemComparisonResult itemResult = itemResults[itemIdx];
             if (itemResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -619,46 +619,46 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)itemResult.GetComparisonType();
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.XARImageBytes:
                         _answer = GetImageFromType(itemResult.GetComparisonType());
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompCategoryDiffer:
                         _answer = itemResult.CategoryDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompSelectorDiffer:
                         _answer = itemResult.SelectorDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompActivityDiffer:
                         _answer = itemResult.ActivityDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompDescriptionDiffer:
                         _answer = itemResult.DescriptionDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompCalcDiffer:
                         _answer = itemResult.CalcDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompQtyDiffer:
                         _answer = itemResult.QtyDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompUnitCodeDiffer:
                         _answer = itemResult.UnitCodeDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompApplyAddonDiffer:
                         _answer = itemResult.ApplyAddonsDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompTaxableDiffer:
                         _answer = itemResult.TaxableDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompFormattedItemDescription:
                         return GetFormattedItemDescription(itemResult);
                     case ABID.ProjCompUnitPriceDiffer:
                         _answer = itemResult.UnitPriceDifferent;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompItemDescription:
                         return GetItemDescription(itemResult);
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             switch ((int)subFilter.Question.QuestionID)
@@ -668,7 +668,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case (int)ABID.ProjAmountsAmount:
                     return GetValueFromRoomItemAmount(subFilter, itemResult);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         [CanBeNull]
@@ -680,7 +680,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return ImageModified;
                 case ComparisonType.Added:
                     return ImageAdded;
-                case ComparisonType.Deleted:
+                case ComparisonType.Removed:
                     return ImageDeleted;
             }
             return null;
@@ -692,7 +692,7 @@ namespace Ixrerio.Rpt.ProjAB
             // This plain description is built from the first estimate's item, while the category,
             // selector and activity text come from the second estimate's translator.
             if (!_projAb1.LaborMinimumVirtualizor.GetTransferItem(itemResult.ItemID1, null, out trItem))
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             string lineNum = GetLineNum(trItem, itemResult.ItemAct1);
             string catDisp = _projAb2.Translator.CatCodeToDisplay(trItem.Cat);
@@ -706,14 +706,14 @@ namespace Ixrerio.Rpt.ProjAB
             _projAb1.EstData.ExpandDescAndTranslate(trItem, out desc);
             _projAb1.PrefixDescription(ref desc, trItem);
             _answer = String.Format("{0}. {1} {2} {3} {4}", lineNum, catDisp, selDisp, actDisp, desc);
-            return ABStatus.NoError;
+            return ABStatus.OK;
         }
 
         private ABStatus GetFormattedItemDescription([NotNull] ItemComparisonResult itemResult)
         {
             TransferItemDoc trItem;
             if (!_projAb2.LaborMinimumVirtualizor.GetTransferItem(itemResult.ItemID2, null, out trItem))
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             string lineNum = GetLineNum(trItem, itemResult.ItemAct2);
             // Added and deleted items are bolded in full; a modified item bolds only the parts
@@ -733,7 +733,7 @@ namespace Ixrerio.Rpt.ProjAB
                 boldIt || itemResult.SelectorDifferent ? BoldIt(selDisp) : selDisp,
                 boldIt || itemResult.ActivityDifferent ? BoldIt(actDisp) : actDisp,
                 boldIt || itemResult.DescriptionDifferent ? BoldIt(desc) : desc);
-            return ABStatus.NoError;
+            return ABStatus.OK;
         }
 
         [CanBeNull]
@@ -763,14 +763,14 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     return GetValueFromProjAbItem(filter.Next, itemResult.ItemID2, itemResult.ItemAct2, _projAb2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromProjAbItem([CanBeNull] ABPair filter, int itemID, [CanBeNull] string act, [NotNull] ProjAB projAB)
         {
             // An item ID of 0 means the item does not exist in that estimate.
             if (itemID == 0)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
 
             // When the comparison carries an activity, the item key is the ID with the activity
             // appended, as a string, rather than the bare integer ID.
@@ -783,7 +783,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromRoomItemAmount([NotNull] ABPair filter, [NotNull] ItemComparisonResult itemResult)
         {
             if (filter.Next != null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.ProjCompEstimate1:
@@ -793,7 +793,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompTotalNetChange:
                     return GetValueFromRoomItemAmountNetChange(itemResult);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomItemAmountEst1([NotNull] ItemComparisonResult itemResult)
@@ -802,21 +802,21 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = itemResult.RcvTotal1;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = itemResult.RCV1;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = itemResult.Addons1.Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = itemResult.Addons2.Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = itemResult.SalesTaxes.Amounts1.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomItemAmountEst2([NotNull] ItemComparisonResult itemResult)
@@ -825,21 +825,21 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = itemResult.RcvTotal2;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = itemResult.RCV2;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = itemResult.Addons1.Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = itemResult.Addons2.Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = itemResult.SalesTaxes.Amounts2.RcvTotal;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromRoomItemAmountNetChange([NotNull] ItemComparisonResult itemResult)
@@ -848,31 +848,31 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjAmountsRcvGrandTotal:
                     _answer = itemResult.GetTotalAmounts().GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsRcv:
                     _answer = itemResult.BaseAmounts.GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon1Total:
                     _answer = itemResult.Addons1.GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = itemResult.Addons2.GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompTaxIndex:
                     _answer = itemResult.SalesTaxes.GetRcvNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromSubroom([NotNull] ABPair filter, [NotNull] GroupingComparisonResult grpResult)
         {
             int subroomIdx = filter.AnswerID;
             if (subroomIdx < 0 || subroomIdx >= grpResult.SubroomResults.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             SubroomComparisonResult subResult = grpResult.SubroomResults[subroomIdx];
             if (subResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -881,71 +881,71 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)subResult.ComparisonType;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.XARImageBytes:
                         _answer = GetImageFromType(subResult.ComparisonType);
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompVariablesDiffer:
                         _answer = subResult.VariablesDiffer();
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompComparisonTypeText:
                         // This answer holds image bytes for the whole room's comparison type, not
                         // text for the subroom, despite the question's name.
                         _answer = GetImageFromType(grpResult.GetComparisonType());
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompWallsDiffer:
                         _answer = subResult.SfWallsDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompCeilingDiffer:
                         _answer = subResult.SfCeilingDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompWallCeilDiffer:
                         _answer = subResult.SfWallsCeilingsDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompFirstSubroomWithDifferences:
                         int subIdx;
                         // True only for the subroom that is the first one with differences in its
                         // room, which lets a report print a heading once.
                         _answer = grpResult.SubroomResults.GetFirstSubroomWithDifferences(out subIdx) && subroomIdx == subIdx;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompFloorDiffer:
                         _answer = subResult.SfFloorDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompSketchSqYdFloorDiffer:
                         _answer = subResult.SyFloorDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompLargePerimeterDiffer:
                         _answer = subResult.LfFloorPerimeterDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompLongWallDiffer:
                         _answer = subResult.SfLongWallDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompShortWallDiffer:
                         _answer = subResult.SfShortWallDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.PrjCompLargePerimeterDiffer:
                         _answer = subResult.LfCeilingPerimeterDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompRoofSurfaceDiffer:
                         _answer = subResult.SfSketchRoofSurfaceDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompRoofDiffer:
                         _answer = subResult.SqSketchRoofDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompRidgeDiffer:
                         _answer = subResult.LfSketchRoofRidgesDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompRoofPerimeterDiffer:
                         _answer = subResult.LfSketchRoofPerimeterDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompHipLengthDiffer:
                         _answer = subResult.LfSketchHipLengthDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompSubroomHasMissing:
                         _answer = subResult.MissingWallResults.HasDifferences();
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             switch ((int)subFilter.Question.QuestionID)
@@ -957,7 +957,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case (int)ABID.MissingWallIndex:
                     return GetValueFromMissingWall(subFilter, grpResult, subResult);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromSubroomInfo([NotNull] ABPair filter, [NotNull] GroupingComparisonResult grpResult, [NotNull] SubroomComparisonResult subroomResult)
@@ -966,25 +966,25 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompEstimate1:
                     if (grpResult.GroupIDs1.Count <= 0)
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                     return GetValueFromProjAbSubroom(filter.Next, grpResult.GroupIDs1[0], subroomResult.SubroomIndex1, _projAb1);
                 case ABID.ProjCompEstimate2:
                     // Whenever the later estimate answers with sketch callback parameters, they
                     // are redirected to the second estimate, as at the top level.
-                    ABStatus status = grpResult.GroupIDs2.Count > 0 ? GetValueFromProjAbSubroom(filter.Next, grpResult.GroupIDs2[0], subroomResult.SubroomIndex2, _projAb2) : ABStatus.NoData;
+                    ABStatus status = grpResult.GroupIDs2.Count > 0 ? GetValueFromProjAbSubroom(filter.Next, grpResult.GroupIDs2[0], subroomResult.SubroomIndex2, _projAb2) : ABStatus.NotFound;
                     var scparams = _answer as string;
-                    if (status == ABStatus.NoError && scparams != null && SketchCallbackParams.IsFullValidParams(scparams))
+                    if (status == ABStatus.OK && scparams != null && SketchCallbackParams.IsFullValidParams(scparams))
                         _answer = SetToUseSecondEstimate(scparams);
                     return status;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromProjAbSubroom([CanBeNull] ABPair filter, int grpID, int? subroomIdx, [NotNull] ProjAB projAB)
         {
             // A null subroom index means the subroom is absent from that estimate.
             if (grpID == 0 || subroomIdx == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             ABPairSet projAbFilter = CreateProjAbSubroomFilter(filter, grpID, subroomIdx.Value);
             return projAB.GetValue(projAbFilter.Head, _question, out _answer);
         }
@@ -994,10 +994,10 @@ namespace Ixrerio.Rpt.ProjAB
             int missingWallIdx = filter.AnswerID;
             MissingWallComparisonResults missingWallResults = subroomResult.MissingWallResults;
             if (missingWallIdx < 0 || missingWallIdx >= missingWallResults.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             MissingWallComparisonResult missingWallResult = missingWallResults[missingWallIdx];
             if (missingWallResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -1006,26 +1006,26 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)missingWallResult.ComparisonType;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.XARImageBytes:
                         _answer = GetImageFromType(missingWallResult.ComparisonType);
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompMissingWallTypeDiffers:
                         // A missing wall that was added or deleted counts as differing in every
                         // attribute; only a modified wall reports the individual flags.
                         _answer = missingWallResult.ComparisonType != ComparisonType.Modified || missingWallResult.TypeDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompQtyDiffer:
                         _answer = missingWallResult.ComparisonType != ComparisonType.Modified || missingWallResult.QuantityDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompDimensionDiffer:
                         _answer = missingWallResult.ComparisonType != ComparisonType.Modified || missingWallResult.DimensionsDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompMissingWallOpensIntoDiffers:
                         _answer = missingWallResult.ComparisonType != ComparisonType.Modified || missingWallResult.OpensIntoDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             switch ((int)subFilter.Question.QuestionID)
@@ -1033,7 +1033,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case (int)ABID.ProjCompInfoNum:
                     return GetValueFromMissingWallInfo(subFilter, grpResult, subroomResult, missingWallResult);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromMissingWallInfo([NotNull] ABPair filter, [NotNull] GroupingComparisonResult grpResult, [NotNull] SubroomComparisonResult subroomResult, [NotNull] MissingWallComparisonResult mwResult)
@@ -1042,20 +1042,20 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompEstimate1:
                     if (grpResult.GroupIDs1.Count <= 0)
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                     return GetValueFromProjAbMissingWall(filter.Next, grpResult.GroupIDs1[0], subroomResult.SubroomIndex1, mwResult.MissingWallIndex1, _projAb1);
                 case ABID.ProjCompEstimate2:
                     if (grpResult.GroupIDs2.Count <= 0)
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                     return GetValueFromProjAbMissingWall(filter.Next, grpResult.GroupIDs2[0], subroomResult.SubroomIndex2, mwResult.MissingWallIndex2, _projAb2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromProjAbMissingWall([CanBeNull] ABPair filter, int grpID, int? subroomIdx, int? mwIdx, [NotNull] ProjAB projAB)
         {
             if (grpID == 0 || subroomIdx == null || mwIdx == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             ABPairSet projAbFilter = CreateProjAbMissingWallFilter(filter, grpID, subroomIdx.Value, mwIdx.Value);
             return projAB.GetValue(projAbFilter.Head, _question, out _answer);
         }
@@ -1065,12 +1065,12 @@ namespace Ixrerio.Rpt.ProjAB
             if (filter == null)
             {
                 if (QuestionID != ABID.ProjCompGroupingDiffers)
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
                 _answer = _compResults.BSCs.HasDifferences();
-                return ABStatus.NoError;
+                return ABStatus.OK;
             }
             if ((int)filter.Question.QuestionID != (int)ABID.ProjCompBscNum)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             return GetValueFromBSC(filter);
         }
 
@@ -1080,7 +1080,7 @@ namespace Ixrerio.Rpt.ProjAB
             // Only the upper bound is checked here, so a negative index is not caught before the
             // list lookup.
             if (bscIdx >= _compResults.BSCs.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             BSCComparisonResult bscResult = _compResults.BSCs[bscIdx];
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -1090,25 +1090,25 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)bscResult.ComparisonType;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.XARImageBytes:
                         _answer = GetImageFromType(bscResult.ComparisonType);
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompBSCApplyDiffers:
                         _answer = bscResult.ApplyDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompLaborHrs:
                         _answer = bscResult.HoursDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompRateDiffer:
                         _answer = bscResult.RateDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             if ((ABID)subFilter.Question.QuestionID != ABID.ProjCompInfoNum)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)subFilter.AnswerID)
             {
                 case ABID.ProjCompEstimate1:
@@ -1116,13 +1116,13 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     return GetValueFromProjAbBSC(subFilter.Next, bscResult.ComponentID2, _projAb2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromProjAbBSC([CanBeNull] ABPair filter, int? cmpID, [NotNull] ProjAB projAB)
         {
             if (cmpID == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             ABPairSet projAbFilter = CreateProjAbComponentFilter(filter, cmpID.Value);
             return projAB.GetValue(projAbFilter.Head, _question, out _answer);
         }
@@ -1130,20 +1130,20 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromSketch(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.Question.QuestionID)
             {
                 case ABID.ProjCompInfoNum:
                     return GetValueFromSketchInfo(filter);
             }
             // Unknown sketch sub-questions give NoData rather than Unsupported.
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetValueFromSketchInfo(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             // The scope-level filter is built with a placeholder ID of 0, and that pair is then
             // removed, leaving only the information-level header in front of the caller's
             // remaining pairs.
@@ -1158,17 +1158,17 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     ABStatus status = _projAb2.GetValue(projAbFilter.Head, _question, out _answer);
                     var scparams = _answer as string;
-                    if (status == ABStatus.NoError && scparams != null && SketchCallbackParams.IsFullValidParams(scparams))
+                    if (status == ABStatus.OK && scparams != null && SketchCallbackParams.IsFullValidParams(scparams))
                         _answer = SetToUseSecondEstimate((string)_answer);
                     return status;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetValueFromCategories(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((int)filter.Question.QuestionID)
             {
                 case (int)ABID.ProjCompCategoryIndex:
@@ -1176,13 +1176,13 @@ namespace Ixrerio.Rpt.ProjAB
                 case (int)ABID.ProjAmountsAmount:
                     return GetValueFromCategoriesAmount(filter);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromCategoriesAmount([NotNull] ABPair filter)
         {
             if (filter.Next != null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.ProjCompEstimate1:
@@ -1192,7 +1192,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompTotalNetChange:
                     return GetValueFromCategoriesNetChange();
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1202,9 +1202,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = _compResults.CategoryResults.GetTotalForEst1();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1214,9 +1214,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = _compResults.CategoryResults.GetTotalForEst2();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1226,9 +1226,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = _compResults.CategoryResults.GetNetChange();
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1236,10 +1236,10 @@ namespace Ixrerio.Rpt.ProjAB
         {
             int catIdx = filter.AnswerID;
             if (catIdx < 0 || catIdx >= _compResults.CategoryResults.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             CategoryComparisonResult catResult = _compResults.CategoryResults[catIdx];
             if (catResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -1248,9 +1248,9 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)catResult.ComparisonType;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     default:
-                        return ABStatus.Unsupported;
+                        return ABStatus.NotHandled;
                 }
             }
 
@@ -1264,7 +1264,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromSummaryItem(subFilter, catResult.SummaryItemResults);
             }
 
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromCategoryInfo([NotNull] ABPair filter, [NotNull] CategoryComparisonResult catResult)
@@ -1277,7 +1277,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     return GetValueFromCategoryInfo(subFilter, _projAb2, catResult.CatCode2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromCategoryInfo([CanBeNull] ABPair filter, [NotNull] ProjAB projAB, [CanBeNull] string catCode)
@@ -1290,7 +1290,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return GetValueFromCategoryDesc(projAB, catCode);
                 }
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromCategoryDesc([NotNull] ProjAB projAB, [CanBeNull] string catCode)
@@ -1298,7 +1298,7 @@ namespace Ixrerio.Rpt.ProjAB
             // Empty codes and codes that lack a display code or a description yield no answer; the
             // text is formatted as "display code - description".
             if (String.IsNullOrEmpty(catCode))
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             string catCodeDisp = projAB.Translator.CatCodeToDisplay(catCode);
             string catDesc;
             if (!String.IsNullOrEmpty(catCodeDisp) && projAB.LaborMinimumVirtualizor.GetCategoryDescription(catCode, out catDesc))
@@ -1307,17 +1307,17 @@ namespace Ixrerio.Rpt.ProjAB
                 if (!String.IsNullOrEmpty(catDescDisp))
                 {
                     _answer = catCodeDisp + " - " + catDescDisp;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
             }
 
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetValueFromCategoryAmount([NotNull] ABPair filter, [NotNull] CategoryComparisonResult catResult)
         {
             if (filter.Next != null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.ProjCompEstimate1:
@@ -1327,7 +1327,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompTotalNetChange:
                     return GetValueFromCategoryAmountNetChange(catResult);
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1337,9 +1337,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = catResult.TotalExcludingIdenticalItems1;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1349,9 +1349,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = catResult.TotalExcludingIdenticalItems2;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1361,9 +1361,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = catResult.NetChange;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1371,10 +1371,10 @@ namespace Ixrerio.Rpt.ProjAB
         {
             int sumItemIdx = filter.AnswerID;
             if (sumItemIdx < 0 || sumItemIdx >= sumItemResults.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             SummaryItemComparisonResult sumItemResult = sumItemResults[sumItemIdx];
             if (sumItemResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -1383,28 +1383,28 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)sumItemResult.ComparisonType;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.XARImageBytes:
                         _answer = GetImageFromType(sumItemResult.ComparisonType);
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompQtyDiffer:
                         _answer = sumItemResult.QuantityDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompUnitCodeDiffer:
                         _answer = sumItemResult.UnitCodeDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompUnitPriceDiffer:
                         _answer = sumItemResult.UnitPriceDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompLaborHrs:
                         _answer = sumItemResult.LaborHoursDiffer;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompCategoryDescription:
                         return GetSumItemDesc(sumItemResult);
                     case ABID.ProjCompFormattedItemDescription:
                         return GetFormattedSumItemDesc(sumItemResult);
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             switch ((int)subFilter.Question.QuestionID)
@@ -1414,18 +1414,18 @@ namespace Ixrerio.Rpt.ProjAB
                 case (int)ABID.ProjCompInfoNum:
                     return GetValueFromSumItemInfo(subFilter, sumItemResult);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetSumItemDesc([NotNull] SummaryItemComparisonResult sumItemResult)
         {
             if (sumItemResult.SumItemID1 == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             TransferItemDoc trItem;
             // The summary item ID is cast from its nullable type only after the null check above;
             // lookups include licensed labour minimum items.
-            if (!_projAb1.LaborMinimumVirtualizor.GetTransferItemFromSum((int)sumItemResult.SumItemID1, null, ItemFlags.LMLDLicensedItems, out trItem))
-                return ABStatus.NoData;
+            if (!_projAb1.LaborMinimumVirtualizor.GetTransferItemFromSum((int)sumItemResult.SumItemID1, null, ItemFlags.SumFill, out trItem))
+                return ABStatus.NotFound;
             string catDispStr = _projAb1.Translator.CatCodeToDisplay(trItem.Cat);
             string selDispStr = _projAb1.Translator.SelCodeToDisplay(trItem.Cat, trItem.Sel);
             string actDispStr = _projAb1.Translator.ActCodeToDisplay(sumItemResult.Act1);
@@ -1433,16 +1433,16 @@ namespace Ixrerio.Rpt.ProjAB
             _projAb1.EstData.ExpandDescAndTranslate(trItem, out descStr);
             _answer = String.Format("{0} {1} {2} {3}",
                                     catDispStr, selDispStr, actDispStr, descStr);
-            return ABStatus.NoError;
+            return ABStatus.OK;
         }
 
         private ABStatus GetFormattedSumItemDesc([NotNull] SummaryItemComparisonResult sumItemResult)
         {
             if (sumItemResult.SumItemID2 == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             TransferItemDoc trItem;
-            if (!_projAb2.LaborMinimumVirtualizor.GetTransferItemFromSum((int)sumItemResult.SumItemID2, null, ItemFlags.LMLDLicensedItems, out trItem))
-                return ABStatus.NoData;
+            if (!_projAb2.LaborMinimumVirtualizor.GetTransferItemFromSum((int)sumItemResult.SumItemID2, null, ItemFlags.SumFill, out trItem))
+                return ABStatus.NotFound;
             bool boldIt = sumItemResult.ComparisonType != ComparisonType.Modified;
             string catDisp = _projAb2.Translator.CatCodeToDisplay(trItem.Cat);
             string selDisp = _projAb2.Translator.SelCodeToDisplay(trItem.Cat, trItem.Sel);
@@ -1461,7 +1461,7 @@ namespace Ixrerio.Rpt.ProjAB
                                     boldIt || sumItemResult.SelDiffers ? BoldIt(selDisp) : selDisp,
                                     boldIt || sumItemResult.ActDiffers ? BoldIt(actDisp) : actDisp,
                                     boldIt || sumItemResult.DescDiffers ? BoldIt(desc) : desc);
-            return ABStatus.NoError;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromSumItemInfo([NotNull] ABPair filter, [NotNull] SummaryItemComparisonResult sumItemResult)
@@ -1472,20 +1472,20 @@ namespace Ixrerio.Rpt.ProjAB
                     // A summary item is queried only when both its ID and its activity exist in
                     // that estimate, because the key is the ID followed by the activity.
                     if (sumItemResult.SumItemID1 == null || String.IsNullOrEmpty(sumItemResult.Act1))
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                     return GetValueFromProjAbSumItem(filter.Next, (int)sumItemResult.SumItemID1, _projAb1, sumItemResult.Act1);
                 case ABID.ProjCompEstimate2:
                     if (sumItemResult.SumItemID2 == null || String.IsNullOrEmpty(sumItemResult.Act2))
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                     return GetValueFromProjAbSumItem(filter.Next, (int)sumItemResult.SumItemID2, _projAb2, sumItemResult.Act2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromProjAbSumItem([CanBeNull] ABPair filter, int sumItemID, [NotNull] ProjAB projAB, [NotNull] string act)
         {
             if (sumItemID == 0)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             ABPairSet projAbFilter = CreateProjAbSumItemFilter(filter, sumItemID, act);
             return projAB.GetValue(projAbFilter.Head, _question, out _answer);
         }
@@ -1493,7 +1493,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromSumItemAmount([NotNull] ABPair filter, [NotNull] SummaryItemComparisonResult sumItemResult)
         {
             if (filter.Next != null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.ProjCompEstimate1:
@@ -1503,7 +1503,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompTotalNetChange:
                     return GetValueFromSumItemAmountNetChange(sumItemResult);
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1513,15 +1513,15 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = sumItemResult.Total1;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompQuantity:
                     _answer = sumItemResult.Quantity1;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompLaborHrs:
                     _answer = sumItemResult.LaborHours1;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1531,15 +1531,15 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = sumItemResult.Total2;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompQuantity:
                     _answer = sumItemResult.Quantity2;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjCompLaborHrs:
                     _answer = sumItemResult.LaborHours2;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1549,9 +1549,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompAmount:
                     _answer = sumItemResult.NetChange;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -1560,12 +1560,12 @@ namespace Ixrerio.Rpt.ProjAB
             if (filter == null)
             {
                 if (QuestionID != ABID.ProjCompGroupingDiffers)
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
                 _answer = _compResults.SalesTaxes.HasDifferences();
-                return ABStatus.NoError;
+                return ABStatus.OK;
             }
             if ((ABID)filter.Question.QuestionID != ABID.ProjCompTaxIndex)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             return GetValueFromSalesTax(filter);
         }
 
@@ -1575,10 +1575,10 @@ namespace Ixrerio.Rpt.ProjAB
             // against the upper bound.
             int taxIdx = filter.Answer.GetInt();
             if (taxIdx >= _compResults.SalesTaxes.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             SalesTaxComparisonResult taxResult = _compResults.SalesTaxes[taxIdx];
             if (taxResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -1587,27 +1587,27 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)taxResult.ComparisonType;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.XARImageBytes:
                         _answer = GetImageFromType(taxResult.ComparisonType);
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompTaxNameDiffer:
                         _answer = taxResult.NameDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompTaxBaseDiffer:
                         _answer = taxResult.BaseDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompAddonsTypeDiffer:
                         _answer = taxResult.AddonsTypeDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompResultDiffer:
                         _answer = taxResult.ResultDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompRateDiffer:
                         _answer = taxResult.RateDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             switch ((ABID)subFilter.Question.QuestionID)
@@ -1617,7 +1617,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompTaxExceptionIndex:
                     return GetValueFromSalesTaxException(subFilter, taxResult);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromSalesTaxInfo([NotNull] ABPair filter, [NotNull] SalesTaxComparisonResult taxResult)
@@ -1629,13 +1629,13 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     return GetValueFromProjAbSalesTax(filter.Next, taxResult.SalesTaxIndex2, _projAb2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromProjAbSalesTax([CanBeNull] ABPair filter, [CanBeNull] int? taxIdx, [NotNull] ProjAB projAB)
         {
             if (taxIdx == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             ABPairSet projAbFilter = CreateProjAbSalesTaxFilter(filter, taxIdx.Value);
             return projAB.GetValue(projAbFilter.Head, _question, out _answer);
         }
@@ -1644,10 +1644,10 @@ namespace Ixrerio.Rpt.ProjAB
         {
             int exceptionIdx = filter.Answer.GetInt();
             if (exceptionIdx >= taxResult.TaxExceptionResults.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             TaxExceptionComparisonResult exceptionResult = taxResult.TaxExceptionResults[exceptionIdx];
             if (exceptionResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -1656,61 +1656,61 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     case ABID.ProjCompComparisonType:
                         _answer = (int)exceptionResult.ComparisonType;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.XARImageBytes:
                         _answer = GetImageFromType(exceptionResult.ComparisonType);
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompTaxNameDiffer:
                         _answer = exceptionResult.NameDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjectTaxableDiffer:
                         _answer = exceptionResult.TaxableDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     // Despite the question ID, this answer is the flag showing that the taxable
                     // threshold amount changed.
                     case ABID.ProjAmountsAmount:
                         _answer = exceptionResult.TaxableThresholdAmountDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompTaxablePortionDiffer:
                         _answer = exceptionResult.TaxablePortionDiffers;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     case ABID.ProjCompFormattedItemDescription:
                         // The formatted exception always describes the second estimate's version
                         // of the tax.
                         return GetFormattedExceptionTaxableAttributes(taxResult.SalesTaxIndex2, exceptionResult);
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             if ((ABID)subFilter.Question.QuestionID != ABID.ProjCompInfoNum)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             return GetValueFromTaxExceptionInfo(subFilter, taxResult, exceptionResult); 
         }
 
         private ABStatus GetFormattedExceptionTaxableAttributes([CanBeNull] int? taxIdx2, [NotNull] TaxExceptionComparisonResult exceptionResult)
         {
             if (taxIdx2 == null || exceptionResult.ExceptionIndex2 == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             // Both indexes come from the comparison results for the second estimate, so they are
             // used to index the second estimate's sales taxes and exceptions directly.
             SalesTaxDoc taxDoc = _projAb2.EstData.SalesTaxes[taxIdx2.Value];
             if (taxDoc == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             ExceptionDoc exceptionDoc = taxDoc.Exceptions[exceptionResult.ExceptionIndex2.Value];
             if (exceptionDoc == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             switch (exceptionDoc.Taxable)
             {
-                case ExceptionDoc.TaxableType.No:
+                case ExceptionDoc.TaxableType.NotTaxable:
                     // When the taxable setting changed, the text is wrapped as a one-line RTF
                     // document so the label can be bold; otherwise the plain resource string is
                     // returned, so callers receive either RTF or plain text.
                     _answer = exceptionResult.TaxableDiffers ? String.Format("{0} {1}}}", @"{\rtf1\ansi\ansicpg1252\uc1 \deff0\deflang1033\deflangfe1033" + "\n", BoldIt(RS.NOT_TAXABLE)) : RS.NOT_TAXABLE;
                     break;
-                case ExceptionDoc.TaxableType.Yes:
+                case ExceptionDoc.TaxableType.Taxable:
                     _answer = exceptionResult.TaxableDiffers ? String.Format("{0} {1}}}", @"{\rtf1\ansi\ansicpg1252\uc1 \deff0\deflang1033\deflangfe1033" + "\n", BoldIt(RS.PLD_TAXABLE)) : RS.PLD_TAXABLE;
                     break;
-                case ExceptionDoc.TaxableType.IfExceeds:
+                case ExceptionDoc.TaxableType.TaxableOnlyIf:
                     if (exceptionResult.TaxableDiffers)
                     {
                         _answer = String.Format("{0} {1}}}",
@@ -1725,7 +1725,7 @@ namespace Ixrerio.Rpt.ProjAB
                         var taxableThresholdAmtDisp = exceptionDoc.Amount.ToString("C");
                         if (exceptionResult.TaxableThresholdAmountDiffers)
                             taxableThresholdAmtDisp = BoldIt(taxableThresholdAmtDisp);
-                        var taxablePortionDisp = (exceptionDoc.PortionTaxable == ExceptionDoc.PortionTaxableType.Excess) ? RS.ST_EXCESS : RS.ST_FULL;
+                        var taxablePortionDisp = (exceptionDoc.PortionTaxable == ExceptionDoc.PortionTaxableType.OnlyAmountInExcess) ? RS.ST_EXCESS : RS.ST_FULL;
                         if (exceptionResult.TaxablePortionDiffers)
                             taxablePortionDisp = BoldIt(taxablePortionDisp);
                         _answer = String.Format("{0} {1}}}", @"{\rtf1\ansi\ansicpg1252\uc1 \deff0\deflang1033\deflangfe1033" + "\n",
@@ -1733,9 +1733,9 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     break;
                 default:
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
             }
-            return ABStatus.NoError;
+            return ABStatus.OK;
         }
 
         private ABStatus GetValueFromTaxExceptionInfo([NotNull] ABPair filter, [NotNull] SalesTaxComparisonResult taxResult, [NotNull] TaxExceptionComparisonResult exceptionResult)
@@ -1747,13 +1747,13 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     return GetValueFromProjAbTaxException(filter.Next, taxResult.SalesTaxIndex2, exceptionResult.ExceptionIndex2, _projAb2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromProjAbTaxException([CanBeNull] ABPair filter, [CanBeNull] int? taxIdx, [CanBeNull] int? exceptionIdx, [NotNull] ProjAB projAB)
         {
             if (taxIdx == null || exceptionIdx == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             ABPairSet projAbFilter = CreateProjAbTaxExceptionFilter(filter, taxIdx.Value, exceptionIdx.Value);
             return projAB.GetValue(projAbFilter.Head, _question, out _answer);
         }
@@ -1761,7 +1761,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromAddons(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch (QuestionID)
             {
                 case ABID.ProjAmountsAddon1Total:
@@ -1770,13 +1770,13 @@ namespace Ixrerio.Rpt.ProjAB
                     // compared is Profit.
                     _answer = SysMath.CompareDoubles(GetAddon1Percent(_projAb1.EstData), GetAddon1Percent(_projAb2.EstData)) != 0
                         || !SysMath.IsZero(_compResults.TotalAddons1.GetRcvNetChangeByCov(-1));
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 case ABID.ProjAmountsAddon2Total:
                     _answer = SysMath.CompareDoubles(_projAb1.EstData.Prm.Profit, _projAb2.EstData.Prm.Profit) != 0
                         || !SysMath.IsZero(_compResults.TotalAddons2.GetRcvNetChangeByCov(-1));
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private static double GetAddon1Percent([NotNull] EstimateData.EstData estData)
@@ -1790,7 +1790,7 @@ namespace Ixrerio.Rpt.ProjAB
         protected override ABStatus GetNextValue([NotNull] ABPair filter)
         {
             ABStatus status = TopLevelFilterCheck(filter);
-            if (status != ABStatus.NoError)
+            if (status != ABStatus.OK)
                 return status;
 
             switch ((ABID)filter.AnswerID)
@@ -1816,14 +1816,14 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetNextValueFromTotals(ABPair filter)
         {
             if (filter != null || QuestionID != ABID.ProjCompTotalNum)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
 
             if (_abEnum.ItemNum < _compResults.Coverages.Count)
             {
                 _answer = _abEnum.ItemNum;
-                return ABStatus.NoError;
+                return ABStatus.OK;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromRooms(ABPair filter)
@@ -1831,7 +1831,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (filter == null)
             {
                 if (QuestionID != ABID.ProjCompRoomNum)
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
                 // On the first call of an enumeration the scan starts at zero; later calls resume
                 // one past the last index handed out. LastAnswer must be stored with each answer
                 // or the next call repeats or skips entries.
@@ -1840,9 +1840,9 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _answer = nextRoomIdx;
                     _abEnum.LastAnswer = nextRoomIdx;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             }
 
             switch ((ABID)filter.Question.QuestionID)
@@ -1850,7 +1850,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompRoomNum:
                     return GetNextValueFromRoom(filter);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private bool GetNextRoomWithItemDifferences(ref int nextRoomIdx)
@@ -1872,10 +1872,10 @@ namespace Ixrerio.Rpt.ProjAB
         {
             int groupingIdx = filter.AnswerID;
             if (groupingIdx < 0 || groupingIdx >= _compResults.Groups.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             GroupingComparisonResult grpResult = _compResults.Groups[groupingIdx];
             if (grpResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -1887,7 +1887,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.SubroomIdx:
                         return GetNextSubroom(grpResult.SubroomResults);
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
 
             switch ((int)subFilter.Question.QuestionID)
@@ -1897,7 +1897,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case (int)ABID.SubroomIdx:
                     return GetNextValueFromSubroom(subFilter, grpResult);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextValueFromRoomInfo([NotNull] ABPair filter, [NotNull] GroupingComparisonResult grpResult)
@@ -1909,12 +1909,12 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     return GetNextValueFromProjAbGrouping(filter.Next, _projAb2, grpResult.GroupIDs2);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextValueFromProjAbGrouping([CanBeNull] ABPair filter, [NotNull] ProjAB projAB, [NotNull] IDRefList grpIDs)
         {
-            return grpIDs.Count == 0 ? ABStatus.Unsupported : GetNextValueFromProjAB(projAB, CreateProjAbGroupingFilter(filter, grpIDs[0]).Head);
+            return grpIDs.Count == 0 ? ABStatus.NotHandled : GetNextValueFromProjAB(projAB, CreateProjAbGroupingFilter(filter, grpIDs[0]).Head);
         }
 
         private ABStatus GetNextRoomItem([NotNull] ItemComparisonResults itemResults)
@@ -1929,11 +1929,11 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _answer = nextItemIdx;
                     _abEnum.LastAnswer = nextItemIdx;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
                 ++nextItemIdx;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextSubroom([NotNull] SubroomComparisonResults subroomResults)
@@ -1946,11 +1946,11 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _answer = nextSubroomIdx;
                     _abEnum.LastAnswer = nextSubroomIdx;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
                 ++nextSubroomIdx;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromSubroom([NotNull] ABPair filter, [NotNull] GroupingComparisonResult grpResult)
@@ -1958,21 +1958,21 @@ namespace Ixrerio.Rpt.ProjAB
             int subroomIdx = filter.AnswerID;
             SubroomComparisonResults subroomResults = grpResult.SubroomResults;
             if (subroomIdx < 0 || subroomIdx >= subroomResults.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             SubroomComparisonResult subroomResult = subroomResults[subroomIdx];
             if (subroomResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
             {
                 if (QuestionID != ABID.MissingWallIndex)
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
                 return GetNextMissingWall(subroomResult.MissingWallResults);
             }
 
             if ((ABID)subFilter.Question.QuestionID != ABID.ProjCompInfoNum)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             return GetNextValueFromSubroomInfo(subFilter, grpResult, subroomResult);
         }
 
@@ -1986,11 +1986,11 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _answer = nextMWIdx;
                     _abEnum.LastAnswer = nextMWIdx;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
                 ++nextMWIdx;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromSubroomInfo([NotNull] ABPair filter, [NotNull] GroupingComparisonResult grpResult, [NotNull] SubroomComparisonResult subroomResult)
@@ -1999,17 +1999,17 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ProjCompEstimate1:
                     if (subroomResult.SubroomIndex1 == null)
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                     // Only the first group ID of the room is used for subroom enumeration.
                     ABPairSet projAbFilter = CreateProjAbSubroomFilter(filter.Next, grpResult.GroupIDs1[0], subroomResult.SubroomIndex1.Value);
                     return GetNextValueFromProjAB(_projAb1, projAbFilter.Head);
                 case ABID.ProjCompEstimate2:
                     if (subroomResult.SubroomIndex2 == null)
-                        return ABStatus.NoData;
+                        return ABStatus.NotFound;
                     projAbFilter = CreateProjAbSubroomFilter(filter.Next, grpResult.GroupIDs2[0], subroomResult.SubroomIndex2.Value);
                     return GetNextValueFromProjAB(_projAb2, projAbFilter.Head);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextValueFromProjAB([NotNull] ProjAB projAB, [CanBeNull] ABPair filter)
@@ -2017,8 +2017,8 @@ namespace Ixrerio.Rpt.ProjAB
             // After the delegated enumeration succeeds, ItemNum is decremented, presumably to undo
             // a count the inner handler has already advanced. Removing this would shift the
             // zero-based "first call" test used by the local scans.
-            ABStatus status = projAB.GetNextValue(filter, _question, _abEnum, ref _answer);
-            if (status == ABStatus.NoError)
+            ABStatus status = projAB.GetNextValue(filter, _question, _abEnum, out _answer);
+            if (status == ABStatus.OK)
                 _abEnum.ItemNum--;
             return status;
         }
@@ -2026,7 +2026,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetNextValueFromBSCs([CanBeNull] ABPair filter)
         {
             if (filter != null || QuestionID != ABID.ProjCompBscNum)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             return GetNextBSC();
         }
 
@@ -2040,29 +2040,29 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _answer = nextBSCIdx;
                     _abEnum.LastAnswer = nextBSCIdx;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
                 ++nextBSCIdx;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromSketch(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             switch ((ABID)filter.Question.QuestionID)
             {
                 case ABID.ProjCompInfoNum:
                     return GetNextValueFromSketchInfo(filter);
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromSketchInfo(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             var projAbFilter = CreateProjAbFilter(ABID.PLLinkScope, 0);
             projAbFilter.RemovePairFromTail();
             AppendFilter(ref projAbFilter, filter.Next);
@@ -2074,7 +2074,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.ProjCompEstimate2:
                     return GetNextValueFromProjAB(_projAb2, projAbFilter.Head);
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromCategories([CanBeNull] ABPair filter)
@@ -2082,7 +2082,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (filter == null)
             {
                 if (QuestionID != ABID.ProjCompCategoryIndex)
-                    return ABStatus.Unsupported;
+                    return ABStatus.NotHandled;
                 int count = _compResults.CategoryResults.Count;
                 int nextCatIdx = _abEnum.ItemNum == 0 ? 0 : (int)_abEnum.LastAnswer + 1;
                 while (nextCatIdx < count)
@@ -2094,11 +2094,11 @@ namespace Ixrerio.Rpt.ProjAB
                     {
                         _answer = nextCatIdx;
                         _abEnum.LastAnswer = nextCatIdx;
-                        return ABStatus.NoError;
+                        return ABStatus.OK;
                     }
                     ++nextCatIdx;
                 }
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             }
 
             switch ((int)filter.Question.QuestionID)
@@ -2106,17 +2106,17 @@ namespace Ixrerio.Rpt.ProjAB
                 case (int)ABID.ProjCompCategoryIndex:
                     return GetNextValueFromCategory(filter);
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextValueFromCategory([NotNull] ABPair filter)
         {
             int catIdx = filter.AnswerID;
             if (catIdx < 0 || catIdx >= _compResults.CategoryResults.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             CategoryComparisonResult catResult = _compResults.CategoryResults[catIdx];
             if (catResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -2126,9 +2126,9 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.SumItemID:
                         return GetNextSummaryItem(catResult.SummaryItemResults);
                 }
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             }
-            return ABStatus.Unsupported;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextSummaryItem([NotNull] SummaryItemComparisonResults sumItemResults)
@@ -2142,21 +2142,21 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _answer = nextSumItemIdx;
                     _abEnum.LastAnswer = nextSumItemIdx;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
                 ++nextSumItemIdx;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromSalesTaxes([CanBeNull] ABPair filter)
         {
             if (filter == null)
             {
-                return QuestionID == ABID.ProjCompTaxIndex ? GetNextSalesTax() : ABStatus.Unsupported;
+                return QuestionID == ABID.ProjCompTaxIndex ? GetNextSalesTax() : ABStatus.NotHandled;
             }
             if ((ABID)filter.Question.QuestionID != ABID.ProjCompTaxIndex)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             return GetNextValueFromSalesTax(filter);
         }
 
@@ -2170,23 +2170,23 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _answer = nextTaxIdx;
                     _abEnum.LastAnswer = nextTaxIdx;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
                 ++nextTaxIdx;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         private ABStatus GetNextValueFromSalesTax([NotNull] ABPair filter)
         {
             if (filter.Next != null || QuestionID != ABID.ProjCompTaxExceptionIndex)
-                return ABStatus.Unsupported;
+                return ABStatus.NotHandled;
             int taxIdx = filter.Answer.GetInt();
             if (taxIdx >= _compResults.SalesTaxes.Count)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
             SalesTaxComparisonResult taxResult = _compResults.SalesTaxes[taxIdx];
             if (taxResult == null)
-                return ABStatus.NoData;
+                return ABStatus.NotFound;
 
             return GetNextTaxException(taxResult.TaxExceptionResults);
         }
@@ -2201,11 +2201,11 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     _answer = nextExceptionIdx;
                     _abEnum.LastAnswer = nextExceptionIdx;
-                    return ABStatus.NoError;
+                    return ABStatus.OK;
                 }
                 ++nextExceptionIdx;
             }
-            return ABStatus.NoData;
+            return ABStatus.NotFound;
         }
 
         [NotNull]

@@ -91,7 +91,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_rules = new QrRulesDoc();
 					XactDoc temp;
 					ICoreTables curTables = _estData.Xm8State.CoreTables;
-					if (curTables != null && curTables.GlobalData.Get(GlobalDataType.GdQrRules, out temp))
+					if (curTables != null && curTables.GlobalData.Get(GlobalDataType.QRRules, out temp))
 						_rules.CloneReferenceFrom(temp);
 				}
 				return _rules;
@@ -209,7 +209,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// Totals are keyed by the numeric value of the result type, written as a string. For
 			// example, a type of value 3 is looked up under "3".
 			if (!_estData.QrData.Totals.Get(((int) type).ToString(), out totalDoc))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			switch (QuestionID) {
 				case ABID.RCV:
@@ -253,7 +253,7 @@ namespace Ixrerio.Rpt.ProjAB
 			int groupRefID = filter.Answer.GetInt();
 			QuestionsByGroup qGrp;
 			if (!QuestionGrps.TryGetValue(groupRefID, out qGrp))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null)
@@ -263,7 +263,7 @@ namespace Ixrerio.Rpt.ProjAB
 						// Notes come from the review data itself.
 						_answer = Rules.QrQuestionGroupRefs.GetQuestionDesc(groupRefID, _cultureCode);
 						break;
-					case ABID.Notes:
+					case ABID.NOTES:
 						_answer = qGrp.Group.Notes;
 						break;
 					default:
@@ -289,7 +289,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// by GetNextValueFromQuestionsGroup.
 			int nth = filter.Answer.GetInt();
 			if (!qGrp.GetNthQuestion(nth, out qDoc))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			switch (QuestionID) {
 				case ABID.Description:
@@ -321,21 +321,21 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.QualityRvwQuestionOption1Selected:
 					// Each OptionNSelected flag is true only for the one option that matches the
 					// stored selection.
-					_answer = (qDoc.Answer == QRQuestionSelection.Opt1Selected);
+					_answer = (qDoc.Answer == QRQuestionSelection.Opt1);
 					break;
 				case ABID.QualityRvwQuestionOption2Selected:
-					_answer = (qDoc.Answer == QRQuestionSelection.Opt2Selected);
+					_answer = (qDoc.Answer == QRQuestionSelection.Opt2);
 					break;
 				case ABID.QualityRvwQuestionOption3Selected:
-					_answer = (qDoc.Answer == QRQuestionSelection.Opt3Selected);
+					_answer = (qDoc.Answer == QRQuestionSelection.Opt3);
 					break;
 				case ABID.QualityRvwQuestionOption4Selected:
-					_answer = (qDoc.Answer == QRQuestionSelection.Opt4Selected);
+					_answer = (qDoc.Answer == QRQuestionSelection.Opt4);
 					break;
 				case ABID.QualityRvwQuestionOption5Selected:
-					_answer = (qDoc.Answer == QRQuestionSelection.Opt5Selected);
+					_answer = (qDoc.Answer == QRQuestionSelection.Opt5);
 					break;
-				case ABID.Notes:
+				case ABID.NOTES:
 					_answer = qDoc.Notes;
 					break;
 				case ABID.QRQuestionSelectAndNotes:
@@ -421,7 +421,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// Rooms are found by group reference ID, which is the value GetNextValueFromRooms
 			// hands out.
 			if (!ItemAccum.Rooms.GetByGroupID(roomGrID, out roomInfo))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null) {
@@ -457,7 +457,7 @@ namespace Ixrerio.Rpt.ProjAB
 			int catID = filter.Answer.GetInt();
 			QRCategoryInfo catInfo;
 			if (!roomInfo.Categories.Get(catID, out catInfo))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null) {
@@ -487,7 +487,7 @@ namespace Ixrerio.Rpt.ProjAB
 			int lineItemID = filter.Answer.GetInt();
 			QRItemInfo itemInfo;
 			if (!catInfo.Items.GetByItemID(lineItemID, out itemInfo))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null)
@@ -514,7 +514,7 @@ namespace Ixrerio.Rpt.ProjAB
 			string activity = filter.Answer.GetString();
 			QRItemActInfo actInfo;
 			if (!itemInfo.Get(activity, out actInfo))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			// The activity lookup runs first, so an unknown activity reports NotAvailable even
 			// when deeper filters are present.
@@ -567,7 +567,7 @@ namespace Ixrerio.Rpt.ProjAB
 					return GetNextValueFromQuestions(nextFilter);
 			}
 
-			retVal = ProjComparisonAB.GetNextValue(filter, _question, _abEnum, ref _answer);
+			retVal = ProjComparisonAB.GetNextValue(filter, _question, _abEnum, out _answer);
 			// When the comparison answers succeed, ItemNum is lowered by one.
 			if (retVal == ABStatus.OK)
 				_abEnum.ItemNum -= 1;
@@ -584,7 +584,7 @@ namespace Ixrerio.Rpt.ProjAB
 				// The count check happens before GetByIndex, so an index past the end ends the
 				// enumeration without calling the lookup.
 				if (_abEnum.ItemNum >= QuestionGrps.Count || !QuestionGrps.GetByIndex(_abEnum.ItemNum, out qGrp))
-					return ABStatus.NotAvailable;
+					return ABStatus.NotFound;
 				_answer = qGrp.Group.ID;
 				return ABStatus.OK;
 			}
@@ -599,7 +599,7 @@ namespace Ixrerio.Rpt.ProjAB
 			int groupRefID = filter.Answer.GetInt();
 			QuestionsByGroup qGrp;
 			if (!QuestionGrps.TryGetValue(groupRefID, out qGrp))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			if (filter.Next != null || QuestionID != ABID.QualityRvwQuestion)
 				return ABStatus.NotFound;
@@ -609,7 +609,7 @@ namespace Ixrerio.Rpt.ProjAB
 				_answer = _abEnum.ItemNum;
 				return ABStatus.OK;
 			}
-			return ABStatus.NotAvailable;
+			return ABStatus.NotFound;
 		}
 
 
@@ -625,7 +625,7 @@ namespace Ixrerio.Rpt.ProjAB
 					return ABStatus.OK;
 				}
 
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 			}
 			
 			return filter.Question.QuestionID == (Int32) ABID.QualityRvwRoom ? GetNextValueFromRoom(filter) : ABStatus.NotFound;
@@ -637,7 +637,7 @@ namespace Ixrerio.Rpt.ProjAB
 			int roomGrpID = filter.Answer.GetInt();
 			QRRoomInfo roomInfo;
 			if (!ItemAccum.Rooms.GetByGroupID(roomGrpID, out roomInfo))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null) {
@@ -647,7 +647,7 @@ namespace Ixrerio.Rpt.ProjAB
 				// Category enumeration treats ItemNum itself as the category ID and returns it.
 				// Enumeration stops at the first ID that has no category.
 				if (!roomInfo.Categories.Get(_abEnum.ItemNum, out catInfo))
-					return ABStatus.NotAvailable;
+					return ABStatus.NotFound;
 				_answer = _abEnum.ItemNum;
 				return ABStatus.OK;
 			}
@@ -660,7 +660,7 @@ namespace Ixrerio.Rpt.ProjAB
 			int catID = filter.Answer.GetInt();
 			QRCategoryInfo catInfo;
 			if (!roomInfo.Categories.Get(catID, out catInfo))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null) {
@@ -668,7 +668,7 @@ namespace Ixrerio.Rpt.ProjAB
 					return ABStatus.NotFound;
 				QRItemInfo itemInfo;
 				if (!catInfo.Items.GetByIndex(_abEnum.ItemNum, out itemInfo))
-					return ABStatus.NotAvailable;
+					return ABStatus.NotFound;
 				_answer = itemInfo.LineItemID;
 				return ABStatus.OK;
 			}
@@ -680,7 +680,7 @@ namespace Ixrerio.Rpt.ProjAB
 			int lineItemID = filter.Answer.GetInt();
 			QRItemInfo itemInfo;
 			if (!catInfo.Items.GetByItemID(lineItemID, out itemInfo))
-				return ABStatus.NotAvailable;
+				return ABStatus.NotFound;
 
 			if (filter.Next != null || QuestionID != ABID.QualityRvwCategoryItemActivity)
 				return ABStatus.NotFound;
@@ -692,7 +692,7 @@ namespace Ixrerio.Rpt.ProjAB
 				return ABStatus.OK;
 			}
 
-			return ABStatus.NotAvailable;
+			return ABStatus.NotFound;
 		}
 
 		/// <summary>

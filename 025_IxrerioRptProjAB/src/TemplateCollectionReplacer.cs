@@ -157,7 +157,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     // A file that fails to add does not stop the loop; reason holds only the last
                     // message from the zipper and is still returned with the zipped bytes.
-                    zipper.AddFile(filePath, ref reason);
+                    zipper.AddFile(filePath, out reason);
                 }
 
                 byte[] zippedBytes;

@@ -88,7 +88,7 @@ namespace Ixrerio.Rpt.ProjAB
             TimeSpan utcDiff = default(TimeSpan);
             // The estimate's time-zone offset is stored on the estimate before the amounts are
             // gathered, so date and time tokens read the updated value.
-            estData.GetZipGmtDiff(ref utcDiff, ref isDaylightSavings);
+            estData.GetZipGmtDiff(out utcDiff, out isDaylightSavings);
 
             estData.Adm.ZipUTCDiff = utcDiff;
 

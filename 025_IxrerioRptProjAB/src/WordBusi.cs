@@ -24,6 +24,7 @@ using File = System.IO.File;
 using VsaFileAttributes = System.IO.FileAttributes;
 using System;
 using Core.Rpt.Print;
+using Section = Microsoft.Office.Interop.Word.Section;
 
 namespace Ixrerio.Rpt.ProjAB {
 	public class WordBusi {
@@ -276,7 +277,7 @@ namespace Ixrerio.Rpt.ProjAB {
             // Activity Accumulation settings
             ab.SetActivityAccumSettingsBasedOnEstimate();
             ab.SetCategoryAccumSettingsBasedOnEstimate();
-            ab.SetCoverageAccumSettingsBasedOnEstimate();
+            ab.SetCoverageAccumSettingsBasedOnEstimate(false);
 
             // The three settings calls must come before accumulation, because they decide what
             // AccumulateProjAmounts gathers.

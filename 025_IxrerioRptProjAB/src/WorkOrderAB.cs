@@ -53,7 +53,7 @@ namespace Ixrerio.Rpt.ProjAB
             // Any sketch document is loaded before the project provider is built from the same
             // estimate data, so that provider sees it.
             _woData.WorkOrderEDPL.ED.LoadSketchDocumentIfExists();
-            _woProjAB = new Rpt.ProjAB.ProjAB(_woData.WorkOrderEDPL.ED);
+            _woProjAB = new Rpt.ProjAB.ProjAB(_woData.WorkOrderEDPL.ED, ProjAmountsIgnore.IgnoreNone);
             // Group marks come from the work order's marked grouping, not from the estimate's own
             // settings, so grouping in the fallback answers follows the work order.
             _woProjAB.ProjAmounts.Settings.GroupMarks = new Busi.EstimateData.GroupMarks(_woData.WorkOrderInfo.EstAttributes.MarkedGrouping);
@@ -92,7 +92,7 @@ namespace Ixrerio.Rpt.ProjAB
             // Invalid and Unhandled both fall through to the general project provider. Its amounts
             // are accumulated only on that first fallback, so queries this class answers never
             // trigger project accumulation.
-            if (status == ABStatus.Invalid || status == ABStatus.Unhandled)
+            if (status == ABStatus.NotHandled || status == ABStatus.NotHandled)
             {
                 AccumulateWOProjAmts();
                 return _woProjAB.GetValue(filter, _question, out _answer);
@@ -103,15 +103,15 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValue2([NotNull] ABPair filter)
         {
             ABStatus status = TopLevelFilterCheck(filter);
-            if (status != ABStatus.Passed) return status;
+            if (status != ABStatus.OK) return status;
             ABPair subFilter = filter.Next;
 
             // A filter with no sub-filter cannot name a work-order field, so it is handed to the
             // fallback provider rather than rejected.
-            if (subFilter == null) return ABStatus.Unhandled;
+            if (subFilter == null) return ABStatus.NotHandled;
             var ansID = (ABID)filter.AnswerID;
-            if (ansID == ABID.WorkOrder) return GetValueFromWorkOrder(subFilter);
-            return ABStatus.Invalid;
+            if (ansID == ABID.WORK_ORDER) return GetValueFromWorkOrder(subFilter);
+            return ABStatus.NotHandled;
         }
 
         //GvaluationOfWorkOrder Object
@@ -119,40 +119,40 @@ namespace Ixrerio.Rpt.ProjAB
         {
             // A request for all answers at this level is answered as the parent object itself, not
             // as a single value.
-            if (filter.Answer.AllAnswers) return ABStatus.ParentObject;
-            if (filter.Question.QuestionID != ABID.GvaluationOfWorkOrder) return ABStatus.Invalid;
+            if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
+            if (filter.Question.QuestionID != (int)ABID.GvaluationOfWorkOrder) return ABStatus.WildcardNotSupported;
             ABPair subFilter = filter.Next;
             if (subFilter != null)
             {
                 switch ((ABID)filter.AnswerID)
                 {
-                    case ABID.General: return GetValueFromGeneral(filter);
+                    case ABID.GENERAL: return GetValueFromGeneral(filter);
                     case ABID.CategoryList: return GetValueFromCategory(subFilter);
                     case ABID.qGroupingListOrID: return GetValueFromGrouping(subFilter);
                     case ABID.gTotals: return GetValueFromTotals(filter);
                     case ABID.CategoryAddons: return GetValueFromCategoryAddons(subFilter);
-                    default: return ABStatus.Invalid;
+                    default: return ABStatus.NotHandled;
                 }
             }
             else
             {
                 var ansID = (ABID)filter.AnswerID;
                 if (ansID == ABID.SettingsObj) return GetValueFromSettings();
-                else if (ansID == ABID.General) return GetValueFromGeneral(filter);
+                else if (ansID == ABID.GENERAL) return GetValueFromGeneral(filter);
             }
 
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetValueFromSettings()
         {
             switch (QuestionID)
             {
-                case ABID.qPrintCatNotes: _answer = _settings.PrintCatNotes; return ABStatus.Passed;
-                case ABID.qPrintRoomNotes: _answer = _settings.PrintRoomNotes; return ABStatus.Passed;
-                case ABID.qNoPrices: _answer = _settings.NoPrices; return ABStatus.Passed;
-                case ABID.qShowClient: _answer = _settings.ShowClient; return ABStatus.Passed;
-                default: return ABStatus.Invalid;
+                case ABID.qPrintCatNotes: _answer = _settings.PrintCatNotes; return ABStatus.OK;
+                case ABID.qPrintRoomNotes: _answer = _settings.PrintRoomNotes; return ABStatus.OK;
+                case ABID.qNoPrices: _answer = _settings.NoPrices; return ABStatus.OK;
+                case ABID.qShowClient: _answer = _settings.ShowClient; return ABStatus.OK;
+                default: return ABStatus.NotHandled;
             }
         }
 
@@ -163,15 +163,15 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.CumulativeOP: _answer = _woData.WorkOrderInfo.SetupInfo.CumulativeOP; return ABStatus.Passed;
-                    case ABID.qEffectiveLaborRate: _answer = (int)_woData.WorkOrderEDPL.ED.GetEffectiveLaborCostModel(); return ABStatus.Passed;
-                    case ABID.IsMargin: _answer = _woData.WorkOrderInfo.SetupInfo.IsMargin; return ABStatus.Passed;
+                    case ABID.CumulativeOP: _answer = _woData.WorkOrderInfo.SetupInfo.CumulativeOP; return ABStatus.OK;
+                    case ABID.qEffectiveLaborRate: _answer = (int)_woData.WorkOrderEDPL.ED.GetEffectiveLaborCostModel(); return ABStatus.OK;
+                    case ABID.IS_MARGIN: _answer = _woData.WorkOrderInfo.SetupInfo.IsMargin; return ABStatus.OK;
                     // The job name is blanked when the client is not to be shown, so hiding the
                     // client also hides the job name.
-                    case ABID.JobName: _answer = _settings.ShowClient ? _woData.WorkOrderInfo.SetupInfo.JobName : ""; return ABStatus.Passed;
-                    case ABID.ProjNo: _answer = _woData.WorkOrderDoc.Info.ProjCode; return ABStatus.Passed;
-                    case ABID.JobInfo: _answer = _woData.WorkOrderInfo.SetupInfo.JobInstructions; return ABStatus.Passed;
-                    case ABID.WoName: _answer = _woData.WorkOrderInfo.Name; return ABStatus.Passed;
+                    case ABID.JobName: _answer = _settings.ShowClient ? _woData.WorkOrderInfo.SetupInfo.JobName : ""; return ABStatus.OK;
+                    case ABID.ProjNo: _answer = _woData.WorkOrderDoc.Info.ProjCode; return ABStatus.OK;
+                    case ABID.JobInfo: _answer = _woData.WorkOrderInfo.SetupInfo.JobInstructions; return ABStatus.OK;
+                    case ABID.WoName: _answer = _woData.WorkOrderInfo.Name; return ABStatus.OK;
                     case ABID.GvaluationTaxRateMargin:
                         // With the feature available and the setup not in margin mode, the first
                         // addon's rate comes from Addon2. Otherwise it comes from Addon1.
@@ -179,49 +179,49 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = _woData.WorkOrderInfo.SetupInfo.Addon2;
                         else
                             _answer = _woData.WorkOrderInfo.SetupInfo.Addon1;
-                        return ABStatus.Passed;
-                    case ABID.GvaluationTaxRate: _answer = _woData.WorkOrderInfo.SetupInfo.Addon2; return ABStatus.Passed;
-                    case ABID.qEstAddonCategoryCount: _answer = _woAccum.CatSpecificAddonCount; return ABStatus.Passed;
-                    case ABID.cuIsWoTimeZoneEnabled: _answer = _woData.WorkOrderEDPL.ED.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.xm8ms_186); return ABStatus.Passed;
-                    default: return ABStatus.Invalid;
+                        return ABStatus.OK;
+                    case ABID.GvaluationTaxRate: _answer = _woData.WorkOrderInfo.SetupInfo.Addon2; return ABStatus.OK;
+                    case ABID.qEstAddonCategoryCount: _answer = _woAccum.CatSpecificAddonCount; return ABStatus.OK;
+                    case ABID.cuIsWoTimeZoneEnabled: _answer = _woData.WorkOrderEDPL.ED.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.xm8ms_186); return ABStatus.OK;
+                    default: return ABStatus.NotHandled;
                 }
             }
 
             switch ((ABID)subFilter.Question.QuestionID)
             {
-                case ABID.JobContractor: return ContactAB.GetValueFromContractor(_woData.WorkOrderInfo.SetupInfo.Contractor, subFilter, _question, ref _answer);
-                case ABID.JobAddress: return ContactAB.GetValueFromAddr(_woData.WorkOrderInfo.SetupInfo.JobAddress, subFilter, _question, ref _answer);
+                case ABID.JobContractor: return ContactAB.GetValueFromContractor(_woData.WorkOrderInfo.SetupInfo.Contractor, subFilter, _question, out _answer);
+                case ABID.JobAddress: return ContactAB.GetValueFromAddr(_woData.WorkOrderInfo.SetupInfo.JobAddress, subFilter, _question, out _answer);
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromCategory(ABPair filter)
         {
-            if (filter.Question.QuestionID != ABID.CategoryList) return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.CategoryList) return ABStatus.NotHandled;
             var cat = filter.Answer.GetString();
             ABPair subFilter = filter.Next;
             if (subFilter == null)
             {
                 switch (QuestionID)
                 {
-                    case ABID.CategoryCD: _answer = _translator.CatCodeToDisplay(cat); return ABStatus.Passed;
+                    case ABID.CategoryCD: _answer = _translator.CatCodeToDisplay(cat); return ABStatus.OK;
                     case ABID.CategoryDesc:
                         {
                             WorkOrderCatDoc attrDoc;
                             // A category without work-order attributes ends the enumeration
                             // instead of producing an empty description.
                             if (!_woData.WorkOrderInfo.EstAttributes.Categories.Get(cat, out attrDoc))
-                                return ABStatus.EndOfEnums;
+                                return ABStatus.EndOfList;
                             _answer = _translator.CatDescToDisplay(cat, attrDoc.Desc);
                         }
-                        return ABStatus.Passed;
+                        return ABStatus.OK;
                     case ABID.CategoryTotal:
                     case ABID.CatPercntGross:
-                    case ABID.Notes:
+                    case ABID.NOTES:
                         {
                             var cInfo = (WorkOrderCategoryInfo)_woAccum.GetCategory(cat);
-                            if (cInfo == null) return ABStatus.EndOfEnums;
+                            if (cInfo == null) return ABStatus.EndOfList;
                             // When prices are suppressed, monetary answers become zero rather than
                             // being omitted, so templates still get a number. Notes follow the
                             // category-note print setting.
@@ -229,9 +229,9 @@ namespace Ixrerio.Rpt.ProjAB
                             else if (QuestionID == ABID.CatPercntGross) _answer = _settings.NoPrices ? 0 : cInfo.Percent;
                             else _answer = _settings.PrintCatNotes ? cInfo.Note : "";
                         }
-                        return ABStatus.Passed;
+                        return ABStatus.OK;
                     default:
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                 }
             }
 
@@ -239,40 +239,40 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.LineItems: return GetValueFromSumItem(cat, subFilter);
                 case ABID.CategoryGraphImage: return GetValueFromCategoryGraph(cat, subFilter);
-                default: return ABStatus.Invalid;
+                default: return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromSumItem(string cat, ABPair filter)
         {
-            if (filter.Question.QuestionID != ABID.LineItems) return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.LineItems) return ABStatus.NotHandled;
             ABPair subFilter = filter.Next;
             // The line-item pair must be the last one in the filter; anything after it makes the
             // query invalid.
-            if (subFilter != null) return ABStatus.Invalid; //success condition, this is the end
+            if (subFilter != null) return ABStatus.NotHandled; //success condition, this is the end
             var wcInfo = (WorkOrderCategoryInfo)_woAccum.GetCategory(cat);
-            if (wcInfo == null) return ABStatus.EndOfEnums;
+            if (wcInfo == null) return ABStatus.EndOfList;
             int num = filter.Answer.GetInt();
-            return GetItemValue(wcInfo.GetItem(num));
+            return GetItemValue((ItemInfo)wcInfo.GetItem(num));
         }
 
         private ABStatus GetValueFromCategoryGraph(string cat, ABPair filter)
         {
-            if (filter.Question.QuestionID != ABID.CategoryGraphImage) return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.CategoryGraphImage) return ABStatus.NotHandled;
             ABPair subFilter = filter.Next;
             // The expected filter order is height, then width, then nothing more, with the
             // question asking for a horizontal bar graph. Any other shape is rejected before any
             // data is accumulated.
-            if (subFilter == null || subFilter.Question.QuestionID != ABID.PixelHeight) return ABStatus.Invalid;
+            if (subFilter == null || subFilter.Question.QuestionID != (int)ABID.PixelHeight) return ABStatus.NotHandled;
             var height = subFilter.Answer.GetInt();
             subFilter = subFilter.Next;
-            if (subFilter == null || subFilter.Question.QuestionID != ABID.PixelWidth) return ABStatus.Invalid;
+            if (subFilter == null || subFilter.Question.QuestionID != (int)ABID.PixelWidth) return ABStatus.NotHandled;
             var width = subFilter.Answer.GetInt();
             subFilter = subFilter.Next;
-            if (subFilter != null || QuestionID != ABID.HorizBarGraph) return ABStatus.Invalid; //success condition, this is the end
+            if (subFilter != null || QuestionID != ABID.HorizBarGraph) return ABStatus.NotHandled; //success condition, this is the end
 
             var cInfoWO = (WorkOrderCategoryInfo)_woAccum.GetCategory(cat);
-            if (cInfoWO == null) return ABStatus.EndOfEnums;
+            if (cInfoWO == null) return ABStatus.EndOfList;
 
             double estTotal = 0;
 
@@ -283,7 +283,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // pay for it.
                 if (_estProjAB == null) //accumulate EST only once when needed
                 {
-                    _estProjAB = new Rpt.ProjAB.ProjAB(_connectedEstData);
+                    _estProjAB = new Rpt.ProjAB.ProjAB(_connectedEstData, ProjAmountsIgnore.IgnoreNone);
                     _estProjAB.ProjAmounts.Accumulate();
                 }
 
@@ -318,7 +318,7 @@ namespace Ixrerio.Rpt.ProjAB
                 ms.Close();
             }
 
-            return ABStatus.Passed;
+            return ABStatus.OK;
         }
 
         public Image GetTestImage(int width, int height)
@@ -332,7 +332,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 if (_estProjAB == null) //accumulate EST only once when needed
                 {
-                    _estProjAB = new Rpt.ProjAB.ProjAB(_connectedEstData);
+                    _estProjAB = new Rpt.ProjAB.ProjAB(_connectedEstData, ProjAmountsIgnore.IgnoreNone);
                     _estProjAB.ProjAmounts.Accumulate();
                 }
 
@@ -357,30 +357,30 @@ namespace Ixrerio.Rpt.ProjAB
 
         private ABStatus GetValueFromGrouping(ABPair filter)
         {
-            if (filter.Question.QuestionID != ABID.qGroupingListOrID) return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.qGroupingListOrID) return ABStatus.NotHandled;
             int grpID = filter.Answer.GetInt();
 
             ABPair subFilter = filter.Next;
             if (subFilter == null)
             {
                 GroupingInfo wgInfo = _woAccum.GetGroup(grpID);
-                if (wgInfo == null) return ABStatus.EndOfEnums;
+                if (wgInfo == null) return ABStatus.EndOfList;
 
                 switch (QuestionID)
                 {
-                    case ABID.Notes: _answer = _settings.PrintRoomNotes ? wgInfo.Note : ""; return ABStatus.Passed;
-                    case ABID.gTotal: _answer = _settings.NoPrices ? 0 : wgInfo.ItemTotal; return ABStatus.Passed;
-                    case ABID.Hours: _answer = wgInfo.ItemHoursTotal; return ABStatus.Passed;
-                    case ABID.GetLineItemCount: _answer = wgInfo.Count; return ABStatus.Passed;
+                    case ABID.NOTES: _answer = _settings.PrintRoomNotes ? wgInfo.Note : ""; return ABStatus.OK;
+                    case ABID.gTotal: _answer = _settings.NoPrices ? 0 : wgInfo.ItemTotal; return ABStatus.OK;
+                    case ABID.HOURS: _answer = wgInfo.ItemHoursTotal; return ABStatus.OK;
+                    case ABID.GetLineItemCount: _answer = wgInfo.Count; return ABStatus.OK;
                     case ABID.gNextGroupHasItems:
                         GroupingInfo nextGroupInfo = _woAccum.GetNextGroup(grpID);
                         // This is true only when a following group exists and has at least one
                         // item, so an empty next group reads as false.
                         _answer = nextGroupInfo != null && nextGroupInfo.Count > 0;
-                        return ABStatus.Passed;
+                        return ABStatus.OK;
                     // Unknown grouping questions return Unhandled, not Invalid, but both reach the
                     // fallback provider the same way.
-                    default: return ABStatus.Unhandled;
+                    default: return ABStatus.NotHandled;
                 }
             }
 
@@ -389,220 +389,220 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.LineItems:
                     return GetValueFromLinItem(grpID, subFilter);
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromLinItem(int grpID, ABPair filter)
         {
-            if (filter.Question.QuestionID != ABID.LineItems) return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.LineItems) return ABStatus.NotHandled;
             ABPair subFilter = filter.Next;
-            if (subFilter != null) return ABStatus.Invalid; //success condition, this is the end
+            if (subFilter != null) return ABStatus.NotHandled; //success condition, this is the end
             GroupingInfo grpInfo = _woAccum.GetGroup(grpID);
-            if (grpInfo == null) return ABStatus.EndOfEnums;
+            if (grpInfo == null) return ABStatus.EndOfList;
             int num = filter.Answer.GetInt();
-            return GetItemValue(grpInfo.GetItem(num));
+            return GetItemValue((ItemInfo)grpInfo.GetItem(num));
         }
 
         private ABStatus GetItemValue(ItemInfo item)
         {
             // A null item ends the enumeration. For non-line items, most questions pass with
             // _answer left unchanged from before.
-            if (item == null) return ABStatus.EndOfEnums;
+            if (item == null) return ABStatus.EndOfList;
 
             switch (QuestionID)
             {
-                case ABID.Category:
-                    if (item.ItemType == ItemType.Line)
+                case ABID.CATEGORY:
+                    if (item.ItemType == ItemType.Item)
                         _answer = _translator.CatCodeToDisplay(item.Cat);
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
-                case ABID.Selection:
-                    if (item.ItemType == ItemType.Line)
+                case ABID.SELECTION:
+                    if (item.ItemType == ItemType.Item)
                         _answer = _translator.SelCodeToDisplay(item.RealCat, item.Sel);
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
-                case ABID.Activity:
-                    if (item.ItemType == ItemType.Line)
+                case ABID.ACTIVITY:
+                    if (item.ItemType == ItemType.Item)
                         _answer = _translator.ActCodeToDisplay(item.Act);
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 case ABID.CategoryDesc:
-                    if (item.ItemType == ItemType.Line)
+                    if (item.ItemType == ItemType.Item)
                         _answer = _translator.ItemDescToDisplay(item.RealCat, item.Sel, item.Desc);
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 case ABID.ActAndItemDescription:
-                    if (item.ItemType == ItemType.Line)
+                    if (item.ItemType == ItemType.Item)
                     {
                         string actDesc = _translator.ActDescToDisplay(item.Act, Core.Data.Act.GetActivityDescription(item.Act));
                         string itemDesc = _translator.ItemDescToDisplay(item.RealCat, item.Sel, item.Desc);
                         _answer = string.Format("{0}  {1}", actDesc, itemDesc);
                     }
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 case ABID.Calculation:
-                    if (item.ItemType == ItemType.Line)
+                    if (item.ItemType == ItemType.Item)
                     {
                         string calc = item.Calc;
                         _answer = _translator.CalcToDisplay(calc);
                     }
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
-                case ABID.Quantity:
-                    if (item.ItemType == ItemType.Line)
+                case ABID.QUANTITY:
+                    if (item.ItemType == ItemType.Item)
                         _answer = item.Qty;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
-                case ABID.Hours:
-                    if (item.ItemType == ItemType.Line)
+                case ABID.HOURS:
+                    if (item.ItemType == ItemType.Item)
                         _answer = item.Hours;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
-                case ABID.Unit:
-                    if (item.ItemType == ItemType.Line)
+                case ABID.UNIT:
+                    if (item.ItemType == ItemType.Item)
                     {
                         string unit = item.Unit;
                         _answer = _translator.UnitCodeToDisplay(unit);
                     }
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
-                case ABID.UnitPrice:
-                    if (item.ItemType == ItemType.Line)
+                case ABID.UNIT_PRICE:
+                    if (item.ItemType == ItemType.Item)
                         _answer = _settings.NoPrices ? 0 : item.UnitPrice;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 case ABID.qHasPriceNote:
-                    if (item.ItemType == ItemType.Line)
+                    if (item.ItemType == ItemType.Item)
                         _answer = !string.IsNullOrEmpty(item.PriceNote);
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 case ABID.PriceNote:
-                    if (item.ItemType == ItemType.Line)
+                    if (item.ItemType == ItemType.Item)
                         _answer = item.PriceNote;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
-                case ABID.ExtPrice:
-                    if (item.ItemType == ItemType.Line)
+                case ABID.EXT_PRICE:
+                    if (item.ItemType == ItemType.Item)
                         _answer = _settings.NoPrices ? 0 : item.ExtPrice;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 case ABID.qIsLumpSum:
                     // Lump-sum status and item type are answered for every item kind, not only for
                     // line items.
                     _answer = item.IsLumpSum;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
-                case ABID.ItemType:
+                case ABID.ITEM_TYPE:
                     _answer = (int)item.ItemType;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 case ABID.ItemRTFNote:
                     // Only note items carry RTF notes; any other kind returns NoValue.
-                    if (item.ItemType != ItemType.Note) return ABStatus.NoValue;
+                    if (item.ItemType != ItemType.Note) return ABStatus.NotFound;
                     _answer = Core.Sys.SysConvert.MleAndHtmlToRtf(item.Note);
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 case ABID.qLineItemCounter:
-                    if (item.ItemType != ItemType.Line) return ABStatus.NoValue;
+                    if (item.ItemType != ItemType.Item) return ABStatus.NotFound;
                     // This returns the running counter from group enumeration rather than a value
                     // stored on the item, so it is only meaningful while enumerating a group. For
                     // category line items it holds whatever the last group enumeration left
                     // behind.
                     _answer = _grpLineItemCounter;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
 
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromTotals(ABPair filter)
         {
             ABPair subFilter = filter.Next;
-            if (subFilter == null) return ABStatus.Unhandled;
+            if (subFilter == null) return ABStatus.NotHandled;
             switch ((ABID)subFilter.Question.QuestionID)
             {
                 case ABID.OriginalTotals: return GetValueFromOriginalTotals(subFilter);
                 case ABID.CurrentTotals: return GetValueFromCurrentTotals(subFilter);
                 case ABID.ChangeTotals: return GetValueFromChangeTotals(subFilter);
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromOriginalTotals(ABPair filter)
         {
             ABPair subFilter = filter.Next;
-            if (subFilter != null) return ABStatus.Invalid;
+            if (subFilter != null) return ABStatus.NotHandled;
             switch (QuestionID)
             {
                 // Original totals report zero for untaxed totals and labor minimums, while the
                 // total and addon totals match the current ones.
-                case ABID.TotalNotTaxed: _answer = 0D; return ABStatus.Passed;
-                case ABID.CategoryTotal: _answer = _woAccum.Total; return ABStatus.Passed;
-                case ABID.TotalTaxRate2: _answer = _woAccum.Addon1Total; return ABStatus.Passed;
-                case ABID.TotalTax2: _answer = _woAccum.Addon2Total; return ABStatus.Passed;
-                case ABID.LaborMins: _answer = 0D; return ABStatus.Passed;
-                default: return ABStatus.Invalid;
+                case ABID.TotalNotTaxed: _answer = 0D; return ABStatus.OK;
+                case ABID.CategoryTotal: _answer = _woAccum.Total; return ABStatus.OK;
+                case ABID.TotalTaxRate2: _answer = _woAccum.Addon1Total; return ABStatus.OK;
+                case ABID.TotalTax2: _answer = _woAccum.Addon2Total; return ABStatus.OK;
+                case ABID.LaborMins: _answer = 0D; return ABStatus.OK;
+                default: return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromCurrentTotals(ABPair filter)
         {
             ABPair subFilter = filter.Next;
-            if (subFilter != null) return ABStatus.Invalid;
+            if (subFilter != null) return ABStatus.NotHandled;
             switch (QuestionID)
             {
-                case ABID.TotalNotTaxed: _answer = _woData.WorkOrderInfo.SetupInfo.Taxes; return ABStatus.Passed;
-                case ABID.CategoryTotal: _answer = _woAccum.Total; return ABStatus.Passed;
-                case ABID.TotalTaxed: _answer = _woAccum.ItemTotalAddon; return ABStatus.Passed;
-                case ABID.TotalTaxRate: _answer = _woAccum.ItemTotalNonAddon; return ABStatus.Passed;
-                case ABID.gTotal: _answer = _woAccum.ItemTotal; return ABStatus.Passed;
-                case ABID.TotalTaxRate2: _answer = _woAccum.Addon1Total; return ABStatus.Passed;
-                case ABID.TotalTax2: _answer = _woAccum.Addon2Total; return ABStatus.Passed;
-                case ABID.LaborMins: _answer = _woData.WorkOrderInfo.SetupInfo.LaborMinimums; return ABStatus.Passed;
-                default: return ABStatus.Invalid;
+                case ABID.TotalNotTaxed: _answer = _woData.WorkOrderInfo.SetupInfo.Taxes; return ABStatus.OK;
+                case ABID.CategoryTotal: _answer = _woAccum.Total; return ABStatus.OK;
+                case ABID.TotalTaxed: _answer = _woAccum.ItemTotalAddon; return ABStatus.OK;
+                case ABID.TotalTaxRate: _answer = _woAccum.ItemTotalNonAddon; return ABStatus.OK;
+                case ABID.gTotal: _answer = _woAccum.ItemTotal; return ABStatus.OK;
+                case ABID.TotalTaxRate2: _answer = _woAccum.Addon1Total; return ABStatus.OK;
+                case ABID.TotalTax2: _answer = _woAccum.Addon2Total; return ABStatus.OK;
+                case ABID.LaborMins: _answer = _woData.WorkOrderInfo.SetupInfo.LaborMinimums; return ABStatus.OK;
+                default: return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromChangeTotals(ABPair filter)
         {
             ABPair subFilter = filter.Next;
-            if (subFilter != null) return ABStatus.Invalid;
+            if (subFilter != null) return ABStatus.NotHandled;
             switch (QuestionID)
             {
                 // All change totals are zero.
-                case ABID.TotalNotTaxed: _answer = 0D; return ABStatus.Passed;
-                case ABID.CategoryTotal: _answer = 0D; return ABStatus.Passed;
-                case ABID.TotalTaxRate2: _answer = 0D; return ABStatus.Passed;
-                case ABID.TotalTax2: _answer = 0D; return ABStatus.Passed;
-                case ABID.LaborMins: _answer = 0D; return ABStatus.Passed;
-                default: return ABStatus.Invalid;
+                case ABID.TotalNotTaxed: _answer = 0D; return ABStatus.OK;
+                case ABID.CategoryTotal: _answer = 0D; return ABStatus.OK;
+                case ABID.TotalTaxRate2: _answer = 0D; return ABStatus.OK;
+                case ABID.TotalTax2: _answer = 0D; return ABStatus.OK;
+                case ABID.LaborMins: _answer = 0D; return ABStatus.OK;
+                default: return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromCategoryAddons(ABPair filter)
         {
             ABPair subFilter = filter.Next;
-            if ((subFilter != null) || (filter.Question.QuestionID != ABID.CategoryAddons)) return ABStatus.Invalid;
+            if ((subFilter != null) || (filter.Question.QuestionID != (int)ABID.CategoryAddons)) return ABStatus.NotHandled;
 
             int id = filter.Answer.GetInt();
 
             WorkOrderCategoryInfo category = _woAccum.GetCatAddon(id);
-            if (category == null) return ABStatus.EndOfEnums;
+            if (category == null) return ABStatus.EndOfList;
 
             switch (QuestionID)
             {
-                case ABID.CategoryCD: _answer = _translator.CatCodeToDisplay(category.Cat); return ABStatus.Passed;
-                case ABID.CategoryDesc: _answer = _translator.CatDescToDisplay(category.Cat, category.Desc); return ABStatus.Passed;
-                case ABID.CatPercntGross: _answer = category.AddonRate; return ABStatus.Passed;
-                case ABID.CatTaxableTotal: _answer = category.AddonBase; return ABStatus.Passed;
-                case ABID.CatTaxTotal: _answer = category.AddonAmount; return ABStatus.Passed;
+                case ABID.CategoryCD: _answer = _translator.CatCodeToDisplay(category.Cat); return ABStatus.OK;
+                case ABID.CategoryDesc: _answer = _translator.CatDescToDisplay(category.Cat, category.Desc); return ABStatus.OK;
+                case ABID.CatPercntGross: _answer = category.AddonRate; return ABStatus.OK;
+                case ABID.CatTaxableTotal: _answer = category.AddonBase; return ABStatus.OK;
+                case ABID.CatTaxTotal: _answer = category.AddonAmount; return ABStatus.OK;
                 // The calculation string is built from the category's own addon base and rate.
-                case ABID.qMarginTaxCalculationString: _answer = ProjAB.GetMarginCalculationString(category.AddonBase, category.AddonRate); return ABStatus.Passed;
+                case ABID.qMarginTaxCalculationString: _answer = ProjAB.GetMarginCalculationString(category.AddonBase, category.AddonRate); return ABStatus.OK;
 
-                default: return ABStatus.Invalid;
+                default: return ABStatus.NotHandled;
             }
         }
 
@@ -610,14 +610,14 @@ namespace Ixrerio.Rpt.ProjAB
         protected override ABStatus GetNextValue([NotNull] ABPair filter)
         {
             ABStatus status = GetNextValue2(filter);
-            if (status == ABStatus.Invalid || status == ABStatus.Unhandled)
+            if (status == ABStatus.NotHandled || status == ABStatus.NotHandled)
             {
                 AccumulateWOProjAmts();
-                status = _woProjAB.GetNextValue(filter, _question, _abEnum, ref _answer);
+                status = _woProjAB.GetNextValue(filter, _question, _abEnum, out _answer);
                 // The fallback provider advances the enumerator itself, but the base enumeration
                 // also advances it, so stepping back one keeps the item number from moving twice
                 // per answer.
-                if (status == ABStatus.Passed) _abEnum.ItemNum--;
+                if (status == ABStatus.OK) _abEnum.ItemNum--;
             }
             return status;
         }
@@ -625,24 +625,24 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetNextValue2([NotNull] ABPair filter)
         {
             ABStatus status = TopLevelFilterCheck(filter);
-            if (status != ABStatus.Passed) return status;
+            if (status != ABStatus.OK) return status;
             ABPair subFilter = filter.Next;
             var ansID = (ABID)filter.AnswerID;
-            if (ansID == ABID.WorkOrder) return GetNextValueFromWorkOrder(subFilter);
-            return ABStatus.Invalid;
+            if (ansID == ABID.WORK_ORDER) return GetNextValueFromWorkOrder(subFilter);
+            return ABStatus.NotHandled;
         }
 
         private ABStatus GetNextValueFromWorkOrder(ABPair filter)
         {
-            if (filter.Question.QuestionID != ABID.GvaluationOfWorkOrder) return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.GvaluationOfWorkOrder) return ABStatus.NotHandled;
             ABPair subFilter = filter.Next;
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.General: return GetNextValueFromGeneral(subFilter);
+                case ABID.GENERAL: return GetNextValueFromGeneral(subFilter);
                 case ABID.CategoryList: return GetNextValueFromCategory(filter);
                 case ABID.qGroupingListOrID: return GetNextValueFromGrouping(filter);
                 case ABID.CategoryAddons: return GetNextValueFromCategoryAddons(filter);
-                default: return ABStatus.Invalid;
+                default: return ABStatus.NotHandled;
             }
         }
 
@@ -650,9 +650,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.Question.QuestionID)
             {
-                case ABID.JobContractor: return Rpt.ContactAB.ContactAB.GetNextValueFromContractor(_woData.WorkOrderInfo.SetupInfo.Contractor, filter, _question, _abEnum, ref _answer);
+                case ABID.JobContractor: return Rpt.ContactAB.ContactAB.GetNextValueFromContractor(_woData.WorkOrderInfo.SetupInfo.Contractor, filter, _question, _abEnum, out _answer);
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -668,21 +668,21 @@ namespace Ixrerio.Rpt.ProjAB
                     // resumes after it.
                     var lastCat = (string)_abEnum.LastAnswer;
                     WorkOrderCategoryInfo woInfo = (WorkOrderCategoryInfo)_woAccum.GetNextCategory(lastCat);
-                    if (woInfo == null) return ABStatus.EndOfEnums;
+                    if (woInfo == null) return ABStatus.EndOfList;
                     _answer = woInfo.Cat;
                     _abEnum.LastAnswer = _answer;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
                 }
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
             }
             switch ((ABID)subFilter.Question.QuestionID)
             {
                 case ABID.CategoryList:
-                    if (subFilter.Next != null) return ABStatus.Invalid;
+                    if (subFilter.Next != null) return ABStatus.NotHandled;
                     var cat = subFilter.Answer.GetString();
                     return GetNextValueFromCategory(cat);
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -693,17 +693,17 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.LineItems:
                     var wcInfo = (WorkOrderCategoryInfo)_woAccum.GetCategory(cat);
                     // An unknown category returns NoValue instead of EndOfEnums.
-                    if (wcInfo == null) return ABStatus.NoValue;
+                    if (wcInfo == null) return ABStatus.NotFound;
                     // The answer is the zero-based item index; the caller then fetches each item
                     // by that index through GetValue.
                     if (_abEnum.ItemNum < wcInfo.Count)
                     {
                         _answer = _abEnum.ItemNum;
-                        return ABStatus.Passed;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.EndOfEnums;
+                    return ABStatus.EndOfList;
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -721,22 +721,22 @@ namespace Ixrerio.Rpt.ProjAB
                     if (_abEnum.ItemNum != 0)
                         grpID = (int)_abEnum.LastAnswer;
                     GroupingInfo grp = _woAccum.GetNextGroup(grpID);
-                    if (grp == null) return ABStatus.EndOfEnums;
+                    if (grp == null) return ABStatus.EndOfList;
                     _answer = grp.GrpID;
                     _abEnum.LastAnswer = _answer;
-                    return ABStatus.Passed;
+                    return ABStatus.OK;
                 }
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
             }
 
             switch ((ABID)subFilter.Question.QuestionID)
             {
                 case ABID.qGroupingListOrID:
-                    if (subFilter.Next != null) return ABStatus.Invalid;
+                    if (subFilter.Next != null) return ABStatus.NotHandled;
                     var grpID = subFilter.Answer.GetInt();
                     return GetNextValueFromGrouping(grpID);
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -746,7 +746,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.LineItems:
                     GroupingInfo grp = _woAccum.GetGroup(grpID);
-                    if (grp == null) return ABStatus.NoValue;
+                    if (grp == null) return ABStatus.NotFound;
                     int lineNum = _abEnum.ItemNum;
                     // The counter only restarts when enumeration of a group begins at item zero,
                     // so it numbers line items consecutively across one group and skips note
@@ -756,32 +756,32 @@ namespace Ixrerio.Rpt.ProjAB
                     if (lineNum < grp.Count)
                     {
                         _answer = lineNum;
-                        var currrentItem = grp.GetItem(lineNum);
-                        if (currrentItem != null && currrentItem.ItemType == ItemType.Line)
+                        var currrentItem = grp.GetItem(lineNum) as ItemInfo;
+                        if (currrentItem != null && currrentItem.ItemType == ItemType.Item)
                             _grpLineItemCounter++;
-                        return ABStatus.Passed;
+                        return ABStatus.OK;
                     }
-                    return ABStatus.EndOfEnums;
+                    return ABStatus.EndOfList;
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetNextValueFromCategoryAddons(ABPair filter)
         {
             ABPair subFilter = filter.Next;
-            if (subFilter != null) return ABStatus.Invalid;
+            if (subFilter != null) return ABStatus.NotHandled;
 
             if (QuestionID == ABID.CategoryAddons)
             {
                 // Addon categories are enumerated by index from zero up to CatSpecificAddonCount.
                 // GetCatAddon resolves each index.
-                if (_abEnum.ItemNum >= _woAccum.CatSpecificAddonCount) return ABStatus.EndOfEnums;
+                if (_abEnum.ItemNum >= _woAccum.CatSpecificAddonCount) return ABStatus.EndOfList;
                 _answer = _abEnum.ItemNum;
-                return ABStatus.Passed;
+                return ABStatus.OK;
             }
 
-            return ABStatus.Invalid;
+            return ABStatus.NotHandled;
         }
     }
 }

@@ -14,6 +14,10 @@ namespace Ixrerio.Interface.ITables {
     /// </summary>
     public interface IXm8State : ICoreState {
         IXm8Tables Xm8Tables { get; }
+        /// <summary>The device's settings document (the global-data DeviceSettings row), read once and cached.</summary>
+        DeviceSettingsDoc DeviceSettings { get; }
+        /// <summary>Stores the device's settings document back in the global data.</summary>
+        bool SaveDeviceSettingsDoc(out string reason);
 
         /// <summary>
         /// Gives tables for another profile without changing ProfileCode.

@@ -99,6 +99,8 @@ namespace Ixrerio.Interface.ITables
 
 		/// <summary>Ixrerio data tables.</summary>
     public IXm8Tables Xm8Tables { get { return Xm8StateBase.Xm8Tables; } }
+    public DeviceSettingsDoc DeviceSettings { get { return Xm8StateBase.DeviceSettings; } }
+    public bool SaveDeviceSettingsDoc(out string reason) { return Xm8StateBase.SaveDeviceSettingsDoc(out reason); }
 
 		/// <summary>Like Xm8Tables, but within the stratified ICoreTables family.</summary>
     public override ITableManagerCollection TableManagerCollection { get { return Xm8StateBase.TableManagerCollection; } }

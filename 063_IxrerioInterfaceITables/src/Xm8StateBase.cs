@@ -81,6 +81,35 @@ namespace Ixrerio.Interface.ITables
 
         public IXm8Tables Xm8Tables { get { return _xm8Tables; } }
 
+        // Written for 130 (Ixrerio.MP.Global), whose device settings read and write this document through the state.
+        private DeviceSettingsDoc _deviceSettings;
+
+        public DeviceSettingsDoc DeviceSettings
+        {
+            get
+            {
+                if (_deviceSettings == null)
+                {
+                    // A missing or empty row gives an empty document, kept as well.
+                    var settings = new DeviceSettingsDoc();
+                    XactDoc doc;
+                    if (CoreTables.GlobalData.Get(GlobalDataType.DeviceSettings, out doc) && doc != null)
+                        settings.CloneReferenceFrom(doc);
+                    _deviceSettings = settings;
+                }
+                return _deviceSettings;
+            }
+        }
+
+        public bool SaveDeviceSettingsDoc(out string reason)
+        {
+            reason = null;
+            if (CoreTables.GlobalData.AddOrUpdate(null, GlobalDataType.DeviceSettings, DeviceSettings))
+                return true;
+            reason = "Device Settings Doc";
+            return false;
+        }
+
         #endregion
 
         #region IDatabase

@@ -36,6 +36,23 @@ namespace Core.Busi
             SwitchTableUpdated = 17,
             THREAD = 18,
             UserInterfaceRequested = 19,
+            // Named by 130 (Ixrerio.MP.Global), which no version of the enum held; added at the end, no number moved.
+            Add = 20,
+            AddItem = 21,
+            ArchiveSL = 22,
+            ClearParams = 23,
+            Delete = 24,
+            DeleteItem = 25,
+            Filter = 26,
+            List = 27,
+            Modify = 28,
+            NewInformation = 29,
+            ProjectFilter = 30,
+            RefreshButton = 31,
+            RefreshReasonAdd = 32,
+            RefreshReasonDelete = 33,
+            RefreshReasonRefresh = 34,
+            Updated = 35,
         }
 
         public RefreshPagedDataEventArgs(RefreshReason reason, IEnumerable<IPagedSmartListRow> rowCollection)

@@ -101,7 +101,10 @@ namespace Core.Sys.Windows {
 			PropertyChanged = null;
 		}
 
-		public void OnChange(string name) {
+		/// <summary>
+		/// Called with no name from a property's setter, it names that property.
+		/// </summary>
+		public void OnChange([System.Runtime.CompilerServices.CallerMemberName] string name = null) {
 			if (PropertyChanged != null) {
 				PropertyChanged(this, new PropertyChangedEventArgs(name));
 			}

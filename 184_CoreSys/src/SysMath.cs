@@ -198,6 +198,14 @@ namespace Core.Sys
 			return Math.Round(num + DBL_SNAP_FUDGE, places);
 		}
 
+		/// <summary>
+		/// Rounds an amount to cents (two places), as Ixrerio.Rpt.DataReports' totals call it with no place count.
+		/// </summary>
+		public static double Round(double num)
+		{
+			return Round(num, 2);
+		}
+
 		public static int RoundDoubleToInt(double d)
 		{
 			// Rounds half away from zero. The checked cast throws OverflowException when the

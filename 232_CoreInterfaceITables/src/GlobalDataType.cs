@@ -48,9 +48,6 @@ namespace Core.Interface.ITables
 		/// </summary>
 		SignatureDocument
 		, NFIPSchedules
-		, WhatsNewFeatures,
-		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
-		GdQrRules = 35,
-		Signature = 36,
+		, WhatsNewFeatures
 	}
 }

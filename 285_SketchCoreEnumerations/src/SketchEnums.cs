@@ -99,7 +99,9 @@ namespace Sketch.CoreEnumerations
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
     Structural,
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-    Set
+    Set,
+    // Named by 025, which no version of the enum held; added at the end, no number moved.
+    Roof
   };
 
   public enum TakeOff

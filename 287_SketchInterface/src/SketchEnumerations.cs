@@ -271,10 +271,7 @@ namespace Sketch.Interface
         byPass
     };
 
-    public enum StructureTypeEnum { Proposed, Existing, None,
- // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
- Roof = 3,
- };
+    public enum StructureTypeEnum { Proposed, Existing, None };
 
     /// <summary>
     /// Positions encode lumber size, load-bearing and spacing; code indexing by position breaks if

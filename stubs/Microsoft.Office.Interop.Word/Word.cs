@@ -170,6 +170,25 @@ namespace Microsoft.Office.Interop.Word
     }
 
     /// <summary>
+    /// The COM class behind Document, which Ixrerio.Rpt.ProjAB's WordBusi casts a document to before closing it.
+    /// Only Word makes documents, and Word is not here, so nothing derives from it.
+    /// </summary>
+    public abstract class DocumentClass : Document
+    {
+        public abstract Range Content { get; }
+        public abstract Fields Fields { get; }
+        public abstract Sections Sections { get; }
+        public abstract Shapes Shapes { get; }
+        public abstract Comments Comments { get; }
+        public abstract Footnotes Footnotes { get; }
+        public abstract object BuiltInDocumentProperties { get; }
+        public abstract bool Saved { get; set; }
+        public abstract void Activate();
+        public abstract void Save();
+        public abstract void Close(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument);
+    }
+
+    /// <summary>
     /// Document.SaveAs, as an extension: a Document only comes from Word, which is not here, so no document
     /// can be saved (the call fails as Word's unregistered class does). Kept off the interface so that the
     /// test documents that implement it need not.
