@@ -24,28 +24,28 @@ namespace Ixrerio.Rpt.XVAB
 				if (QuestionID == ABID.RoomTotalsTotalNumberOfStandards)
 				{
 					_answer = GetNumberOfStandardRooms();
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			// Room filters must be a single pair; a chained filter is rejected rather than partly
 			// used.
 			if (filter.Next != null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
-			if (filter.Question.QuestionID != ABID.RoomGroupingNumber)
+			if (filter.Question.QuestionID != (int)ABID.RoomGroupingNumber)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			// The grouping number must arrive as a boxed int; any other answer type is reported
 			// separately from a plain failure so the caller can tell the two apart.
 			if (!(filter.Answer.Answer is int))
 			{
-				return ABStatus.WrongAnswerType;
+				return ABStatus.InvalidAnswerType;
 			}
 
 			int groupingNum = filter.Answer.GetInt();
@@ -77,7 +77,7 @@ namespace Ixrerio.Rpt.XVAB
 					_answer = GetRoomFeatures(grp);
 					break;
 
-				case ABID.RoomQuality:
+				case ABID.ROOM_QUALITY:
 					_answer = GetRoomQuality(grp);
 					break;
 
@@ -106,9 +106,9 @@ namespace Ixrerio.Rpt.XVAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace Ixrerio.Rpt.XVAB
 		{
 			if (filter == null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			// Because a chained filter is rejected here, filter.Next is always null when passed on
@@ -127,17 +127,17 @@ namespace Ixrerio.Rpt.XVAB
 			// looked up here is not passed on.
 			if (filter.Next != null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
-			if (filter.Question.QuestionID != ABID.AttachedGroupingNumber)
+			if (filter.Question.QuestionID != (int)ABID.AttachedGroupingNumber)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (!(filter.Answer.Answer is int))
 			{
-				return ABStatus.WrongAnswerType;
+				return ABStatus.InvalidAnswerType;
 			}
 
 			int groupingNum = filter.Answer.GetInt();
@@ -149,16 +149,16 @@ namespace Ixrerio.Rpt.XVAB
 
 			switch (QuestionID)
 			{
-				case ABID.AttachedDeck:
+				case ABID.ATTACHED_DECK:
 					return GetValueFromAttachedDecks(filter.Next);
 
-				case ABID.AttachedPorch:
+				case ABID.ATTACHED_PORCH:
 					return GetValueFromAttachedPorches(filter.Next);
 
-				case ABID.AttachedOther:
+				case ABID.ATTACHED_OTHER:
 					return GetValueFromAttachedOthers(filter.Next);
 			}
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 
@@ -170,22 +170,22 @@ namespace Ixrerio.Rpt.XVAB
 		{
 			if (filter == null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (filter.Next != null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
-			if (filter.Question.QuestionID != ABID.AttachedFilterID)
+			if (filter.Question.QuestionID != (int)ABID.AttachedFilterID)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (!(filter.Answer.Answer is int))
 			{
-				return ABStatus.WrongAnswerType;
+				return ABStatus.InvalidAnswerType;
 			}
 
 			int groupingNum = filter.Answer.GetInt();
@@ -238,9 +238,9 @@ namespace Ixrerio.Rpt.XVAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -251,19 +251,19 @@ namespace Ixrerio.Rpt.XVAB
 		{
 			if (filter == null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			ABPair extendedFilter = filter.Next;
 
-			if (filter.Question.QuestionID != ABID.SiteBuiltAttachmentGroupingNumber)
+			if (filter.Question.QuestionID != (int)ABID.SiteBuiltAttachmentGroupingNumber)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (!(filter.Answer.Answer is int))
 			{
-				return ABStatus.WrongAnswerType;
+				return ABStatus.InvalidAnswerType;
 			}
 
 			int groupingNum = filter.Answer.GetInt();
@@ -327,9 +327,9 @@ namespace Ixrerio.Rpt.XVAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -352,9 +352,9 @@ namespace Ixrerio.Rpt.XVAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -365,22 +365,22 @@ namespace Ixrerio.Rpt.XVAB
 		{
 			if (filter == null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (filter.Next != null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
-			if (filter.Question.QuestionID != ABID.AttachedPorchExtID)
+			if (filter.Question.QuestionID != (int)ABID.AttachedPorchExtID)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (!(filter.Answer.Answer is int))
 			{
-				return ABStatus.WrongAnswerType;
+				return ABStatus.InvalidAnswerType;
 			}
 
 			int groupingNum = filter.Answer.GetInt();
@@ -413,9 +413,9 @@ namespace Ixrerio.Rpt.XVAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 
@@ -427,22 +427,22 @@ namespace Ixrerio.Rpt.XVAB
 		{
 			if (filter == null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (filter.Next != null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
-			if (filter.Question.QuestionID != ABID.AttachedOtherGuidID)
+			if (filter.Question.QuestionID != (int)ABID.AttachedOtherGuidID)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (!(filter.Answer.Answer is int))
 			{
-				return ABStatus.WrongAnswerType;
+				return ABStatus.InvalidAnswerType;
 			}
 
 			int groupingNum = filter.Answer.GetInt();
@@ -471,9 +471,9 @@ namespace Ixrerio.Rpt.XVAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -487,24 +487,24 @@ namespace Ixrerio.Rpt.XVAB
 				if (QuestionID == ABID.AdditionsTotalNumberOfAdditions)
 				{
 					_answer = GetAdditionsFormattedString();
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (filter.Next != null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
-			if (filter.Question.QuestionID != ABID.AdditionsAdditionID)
+			if (filter.Question.QuestionID != (int)ABID.AdditionsAdditionID)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			if (!(filter.Answer.Answer is int))
 			{
-				return ABStatus.WrongAnswerType;
+				return ABStatus.InvalidAnswerType;
 			}
 
 			int additionID = filter.Answer.GetInt();
@@ -516,7 +516,7 @@ namespace Ixrerio.Rpt.XVAB
 			// An unknown addition ID returns Fail, not NotFound as the grouping handlers do.
 			if (!adds.Get(additionID, out add))
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			switch(QuestionID)
@@ -538,9 +538,9 @@ namespace Ixrerio.Rpt.XVAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -568,7 +568,7 @@ namespace Ixrerio.Rpt.XVAB
 					}
 					// N0 adds group separators and no decimals, so 1200 is shown as 1,200.
 					str += addSF.ToString("N0") + " " + XVRS._SQDOT_FTDOT_ + " " + readableProfile;
-				} while (adds.GetNext(add, ref add));
+				} while (adds.GetNext(add, out add));
 				return str;
 			}
 			return XVRS.NONE;
@@ -585,12 +585,12 @@ namespace Ixrerio.Rpt.XVAB
 				if (QuestionID == ABID.FireplacesTotalNumberOfFireplaces)
 				{
 					_answer = GetFireplacesFormattedStringForDetails();
-					return ABStatus.Success;
+					return ABStatus.OK;
 				}
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -642,7 +642,7 @@ namespace Ixrerio.Rpt.XVAB
 					// Each fireplace line already ends in a newline, and the separator added above
 					// puts another before every fireplace after the first.
 					str += Translate(fpType) + ": " + s + "\n";
-				} while (fps.GetNext(fp, ref fp));
+				} while (fps.GetNext(fp, out fp));
 				return str;
 			}
 			return XVRS.NONE;
@@ -682,9 +682,9 @@ namespace Ixrerio.Rpt.XVAB
 		/// </summary>
 		private ABStatus GetNextValueFromAgricultural(ABPair filter)
 		{
-			if (filter.Question.QuestionID != ABID.QuestionIDAgricultural)
+			if (filter.Question.QuestionID != (int)ABID.QuestionIDAgricultural)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 			ABPair extendedFilter = filter.Next;
 			ABID subfilterValue = (ABID)filter.AnswerID;
@@ -696,16 +696,16 @@ namespace Ixrerio.Rpt.XVAB
 				case ABID.AgriculturalAll:
 					return GetNextValueFromCostBreakdownsAllElse(extendedFilter);
 
-				case ABID.CostBreakdownsSTF:
+				case ABID.COST_BREAKDOWNS_STF:
 					return GetNextValueFromCostBreakdownsSTF(extendedFilter);
 
-				case ABID.CostBreakdownsFE:
+				case ABID.COST_BREAKDOWNS_FE:
 					return GetNextValueFromCostBreakdownsFE(extendedFilter);
 
-				case ABID.SecondaryOccupancy:
+				case ABID.SECONDARY_OCCUPANCY:
 					return GetNextValueFromSecondaryOccupancies(extendedFilter);
 			}
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 		/// <summary>
@@ -717,11 +717,11 @@ namespace Ixrerio.Rpt.XVAB
 			LoadAgriculturalOtherFeatures();
 			if (filter != null)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 			if (QuestionID != ABID.AgriculturalOtherFeatureName)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 			// The enumerator's item number walks the loaded feature names; once it reaches the
 			// count the enumeration reports NotFound to end.
@@ -730,7 +730,7 @@ namespace Ixrerio.Rpt.XVAB
 				return ABStatus.NotFound;
 			}
 			_answer = _abEnum.ItemNum;
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>
@@ -760,11 +760,11 @@ namespace Ixrerio.Rpt.XVAB
 		{
 			if (filter.Answer.AllAnswers)
 			{
-				return ABStatus.AllAnswers;
+				return ABStatus.WildcardNotSupported;
 			}
-			if (filter.Question.QuestionID != ABID.QuestionIDAgricultural)
+			if (filter.Question.QuestionID != (int)ABID.QuestionIDAgricultural)
 			{
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			ABPair extendedFilter = filter.Next;
@@ -777,13 +777,13 @@ namespace Ixrerio.Rpt.XVAB
 					case ABID.AgriculturalGeneral:
 						return GetValueFromAgriculturalGeneral();
 
-					case ABID.Commercial:
+					case ABID.COMMERCIAL:
 						return GetValueFromCommercialConstruction();
 
 					case ABID.UserDefinedFeatures:
 						return GetValueFromUserDefFeatures();
 				}
-				return ABStatus.Fail;
+				return ABStatus.NotHandled;
 			}
 
 			ABID subfilterValue = (ABID)filter.AnswerID;
@@ -795,16 +795,16 @@ namespace Ixrerio.Rpt.XVAB
 				case ABID.AgriculturalAll:
 					return GetValueFromCostBreakdownsAllElse(extendedFilter);
 
-				case ABID.CostBreakdownsSTF:
+				case ABID.COST_BREAKDOWNS_STF:
 					return GetValueFromCostBreakdownsSTF(extendedFilter);
 
-				case ABID.CostBreakdownsFE:
+				case ABID.COST_BREAKDOWNS_FE:
 					return GetValueFromCostBreakdownsFE(extendedFilter);
 
-				case ABID.SecondaryOccupancy:
+				case ABID.SECONDARY_OCCUPANCY:
 					return GetValueFromSecondaryOccupancies(extendedFilter);
 			}
-			return ABStatus.Fail;
+			return ABStatus.NotHandled;
 		}
 
 		private ABStatus GetValueFromAgriculturalGeneral()
@@ -839,11 +839,11 @@ namespace Ixrerio.Rpt.XVAB
 					_answer = GetPrimaryFeaturesExist();
 					break;
 
-				case ABID.CostBreakdownsSTFExist:
+				case ABID.COST_BREAKDOWNS_STF_EXIST:
 					_answer = GetCostBreakdownsSTFExist();
 					break;
 
-				case ABID.CostBreakdownsFEExist:
+				case ABID.COST_BREAKDOWNS_FE_EXIST:
 					_answer = GetCostBreakdownsFEExist();
 					break;
 
@@ -864,7 +864,7 @@ namespace Ixrerio.Rpt.XVAB
 					// when neither switch knows the question ID.
 					return GetValueFromGeneralSwitch();
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		private ABStatus GetValueFromGeneralSwitch()
@@ -927,7 +927,7 @@ namespace Ixrerio.Rpt.XVAB
 					_answer = GetPrimaryBelowGradeUse();
 					break;
 
-				case ABID.BasementQuality:
+				case ABID.BASEMENT_QUALITY:
 					_answer = GetBasementQuality();
 					break;
 
@@ -948,9 +948,9 @@ namespace Ixrerio.Rpt.XVAB
 					break;
 
 				default:
-					return ABStatus.Fail;
+					return ABStatus.NotHandled;
 			}
-			return ABStatus.Success;
+			return ABStatus.OK;
 		}
 
 		/// <summary>

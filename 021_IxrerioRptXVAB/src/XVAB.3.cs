@@ -3,14 +3,13 @@ using Core.Data;
 using Core.Sys;
 
 using Core.Rpt.Data;
-using Core.Xml.RegData;
 
 using Ixrerio.Data;
-using Ixrerio.Data.EstimateData;
+using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.ProjAccum.ABInterface;
-using Ixrerio.ProjAB;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Rpt.ProjAB;
 
 namespace Ixrerio.Rpt.XVAB
 {
@@ -169,20 +168,20 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromCostBreakdownsAllElse(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             // A longer filter chain is rejected rather than ignored.
             if (next != null)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.COST_BREAKDOWN_LIST_ALLELSE)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.COST_BREAKDOWN)
+                return ABStatus.NotHandled;
 
             // A non-integer answer, such as an all-answers request, is reported as unanswered
             // rather than invalid.
             if (!(filter.Answer.Answer is int))
-                return ABStatus.Unanswered;
+                return ABStatus.NoAnswer;
 
             // The index is not range-checked here. It must be within the description and amount
             // lists, which are expected to hold the same number of entries.
@@ -192,16 +191,16 @@ namespace Ixrerio.Rpt.XVAB
             {
                 // Description and price read parallel lists at the same index, so those lists must
                 // stay aligned.
-                case (ABID)QuestionIDs.DESCRIPTION:
+                case ABID.COST_BREAKDOWN_DESC:
                     _answer = _costBreakdownsAllElseDesc[filterIndex];
                     return ABStatus.OK;
 
-                case (ABID)QuestionIDs.PRICE:
+                case ABID.COST_BREAKDOWN_AMOUNT:
                     _answer = _costBreakdownsAllElseAmount[filterIndex];
                     return ABStatus.OK;
 
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -216,17 +215,17 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromCostBreakdownsAddtl(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             if (next != null)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.COST_BREAKDOWN_LIST_ADDITIONAL_CBWI)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.COST_BREAKDOWN_ADDTL)
+                return ABStatus.NotHandled;
 
             if (!(filter.Answer.Answer is int))
-                return ABStatus.Unanswered;
+                return ABStatus.NoAnswer;
 
             // The index is used without a bounds check against the additional description and
             // amount lists.
@@ -234,16 +233,16 @@ namespace Ixrerio.Rpt.XVAB
 
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.DESCRIPTION:
+                case ABID.COST_BREAKDOWN_DESC:
                     _answer = _costBreakdownsAddtlDesc[filterIndex];
                     return ABStatus.OK;
 
-                case (ABID)QuestionIDs.PRICE:
+                case ABID.COST_BREAKDOWN_AMOUNT:
                     _answer = _costBreakdownsAddtlAmount[filterIndex];
                     return ABStatus.OK;
 
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
         #endregion Additional Cost Breakdown Routines
@@ -257,32 +256,32 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromCostBreakdownsSTF(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             if (next != null)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.COST_BREAKDOWN_LIST_STF)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.COST_BREAKDOWN_STF)
+                return ABStatus.NotHandled;
 
             if (!(filter.Answer.Answer is int))
-                return ABStatus.Unanswered;
+                return ABStatus.NoAnswer;
 
             int filterIndex = filter.Answer.GetInt();
 
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.DESCRIPTION:
+                case ABID.COST_BREAKDOWN_DESC:
                     _answer = _costBreakdownsSTFDesc[filterIndex];
                     return ABStatus.OK;
 
-                case (ABID)QuestionIDs.PRICE:
+                case ABID.COST_BREAKDOWN_AMOUNT:
                     _answer = _costBreakdownsSTFAmount[filterIndex];
                     return ABStatus.OK;
 
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
         #endregion STF Cost Breakdown Routines
@@ -295,32 +294,32 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromCostBreakdownsFE(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             if (next != null)
-                return ABStatus.Invalid;
+                return ABStatus.NotHandled;
 
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.COST_BREAKDOWN_LIST_FE)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.COST_BREAKDOWN_FE)
+                return ABStatus.NotHandled;
 
             if (!(filter.Answer.Answer is int))
-                return ABStatus.Unanswered;
+                return ABStatus.NoAnswer;
 
             int filterIndex = filter.Answer.GetInt();
 
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.DESCRIPTION:
+                case ABID.COST_BREAKDOWN_DESC:
                     _answer = _costBreakdownsFEDesc[filterIndex];
                     return ABStatus.OK;
 
-                case (ABID)QuestionIDs.PRICE:
+                case ABID.COST_BREAKDOWN_AMOUNT:
                     _answer = _costBreakdownsFEAmount[filterIndex];
                     return ABStatus.OK;
 
                 default:
-                    return ABStatus.Invalid;
+                    return ABStatus.NotHandled;
             }
         }
         #endregion FE Cost Breakdown Routines
@@ -337,55 +336,55 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetNextValueFromManufactured(ABPair filter)
         {
             // The filter is read without a null check, so callers must always supply one.
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.OCCUPANCY_LIST)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.OCCUPANCY_LIST)
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             switch ((ABID)filter.AnswerID)
             {
-                case (ABID)AnswerIDs.MANUFACTURED_OCCUP:
+                case ABID.MANUFACTURED_OCCUP:
                     {
                         return GetNextValueFromRooms(next);
                     }
-                case (ABID)AnswerIDs.GARAGES:
+                case ABID.GARAGES:
                     {
                         return GetNextValueFromGarages(next);
                     }
-                case (ABID)AnswerIDs.ATTACHED:
+                case ABID.ATTACHED:
                     {
                         return GetNextValueFromAttached(next);
                     }
-                case (ABID)AnswerIDs.ADDITIONS:
+                case ABID.ADDITIONS:
                     {
                         return GetNextValueFromAdditions(next);
                     }
-                case (ABID)AnswerIDs.COST_BREAKDOWNS:
+                case ABID.COST_BREAKDOWNS:
                     {
                         return GetNextValueFromCostBreakdowns(next);
                     }
-                case (ABID)AnswerIDs.OCCUP_ATTACHED_SITE_BUILT:
+                case ABID.OCCUP_ATTACHED_SITE_BUILT:
                     {
                         return GetNextValueFromSiteBuiltAttachments(next);
                     }
-                case (ABID)AnswerIDs.AUXILIARY_STRUCTURES:
+                case ABID.AUX_STRUCTURES:
                     {
                         return GetNextValueFromAuxiliaryStructures(next);
                     }
-                case (ABID)AnswerIDs.ATTACHED_DECKS:
+                case ABID.ATTACHED_DECKS:
                     {
                         return GetNextValueFromAttachedDecks(next);
                     }
-                case (ABID)AnswerIDs.ATTACHED_PORCHES:
+                case ABID.ATTACHED_PORCHES:
                     {
                         return GetNextValueFromAttachedPorches(next);
                     }
-                case (ABID)AnswerIDs.ATTACHED_OTHER:
+                case ABID.ATTACHED_OTHERS:
                     {
                         return GetNextValueFromAttachedOthers(next);
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }
@@ -397,33 +396,33 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromManufactured(ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.MultipleAnswers;
+                return ABStatus.WildcardNotSupported;
 
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.OCCUPANCY_LIST)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.OCCUPANCY_LIST)
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             switch ((ABID)filter.AnswerID)
             {
                 // General, exterior and interior take no further filter and answer straight from
                 // the estimate. The other sections receive the remaining chain.
-                case (ABID)AnswerIDs.MANUFACTURED_GENERAL:
+                case ABID.GENERAL:
                     {
                         return GetValueFromManufacturedGeneral();
                     }
-                case (ABID)AnswerIDs.MANUFACTURED_EXTERIOR:
+                case ABID.EXTERIOR:
                     {
                         return GetValueFromManufacturedExterior();
                     }
-                case (ABID)AnswerIDs.MANUFACTURED_INTERIOR:
+                case ABID.INTERIOR:
                     {
                         return GetValueFromManufacturedInterior();
                     }
-                case (ABID)AnswerIDs.OCCUP_ATTACHED_SITE_BUILT:
+                case ABID.OCCUP_ATTACHED_SITE_BUILT:
                     {
                         return GetValueFromSiteBuiltAttachments(next);
                     }
-                case (ABID)AnswerIDs.AUXILIARY_STRUCTURES:
+                case ABID.AUX_STRUCTURES:
                     {
                         return GetValueFromAuxiliaryStructures(next);
                     }
@@ -444,17 +443,17 @@ namespace Ixrerio.Rpt.XVAB
         {
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.COST_APPROACH_MANUFACTURED:
+                case ABID.COST_APPROACH_MANUFACTURED:
                     {
                         _answer = GetUseManACV();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.AUX_STRUCT_EXIST:
+                case ABID.AUX_STRUCT_EXIST:
                     {
                         _answer = GetAuxiliaryStructuresExist();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.AUX_STRUCT_SUBTOTAL:
+                case ABID.AUX_STRUCT_SUBTOTAL:
                     {
                         _answer = GetAuxilaryStructuresTotal();
                         return ABStatus.OK;
@@ -476,110 +475,110 @@ namespace Ixrerio.Rpt.XVAB
             {
                 #region HOAB_LEGACY
 
-                case (ABID)QuestionIDs.MANUFACTURER:
+                case ABID.MANUFACTURER:
                     {
                         _answer = GetManufacturer();
                         return ABStatus.OK;
                     }
                 #endregion HOAB_LEGACY
-                case (ABID)QuestionIDs.COST_BREAKDOWNS_EXIST:
+                case ABID.COST_BREAKDOWNS_EXIST:
                     {
                         _answer = GetCostBreakdownsExist();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONFIGURATION:
+                case ABID.CONFIGURATION:
                     {
                         _answer = GetConfiguration();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.GARAGES_EXIST:
+                case ABID.GARAGES_EXIST:
                     {
                         _answer = GaragesExist();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.DECKS_EXIST:
+                case ABID.DECKS_EXIST:
                     {
                         _answer = DecksExist();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.PORCHES_EXIST:
+                case ABID.PORCHES_EXIST:
                     {
                         _answer = PorchesExist();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.ATTACHED_OTHER_EXIST:
+                case ABID.OTHER_ATTACHED_EXIST:
                     {
                         _answer = OtherAttachedExist();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.ADDITIONS_EXIST:
+                case ABID.ADDITIONS_EXIST:
                     {
                         _answer = AdditionsExist();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.SOLVELIO:
+                case ABID.SOLVELIO:
                     {
                         _answer = IsSolveLio();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.SQUARE_FEET:
+                case ABID.SquareFeet:
                     {
                         _answer = GetSF();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.YEAR_BUILT:
+                case ABID.YEAR_BUILT:
                     {
                         _answer = GetYearBuilt();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.QUALITY:
+                case ABID.QUALITY:
                     {
                         _answer = GetQuality();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.STYLE:
+                case ABID.STYLE:
                     {
                         _answer = GetStyle();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.PURPOSE_OF_RESIDENCE:
+                case ABID.PURPOSE:
                     {
                         _answer = GetResidentialPurpose();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.PRIMARY_RESIDENCE_PROFILE:
+                case ABID.PROFILE:
                     {
                         _answer = GetPrimaryProfile();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.SUBTOTAL_FIN_COST_APP:
+                case ABID.SUBTOTAL_FIN_COST_APP:
                     {
                         _answer = GetACVTotal();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.PRICE_PER_FIN_SF:
+                case ABID.COST_PER_FIN_SF:
                     {
                         _answer = GetPricePerFinSF();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.EST_REPLACEMENT_COST:
+                case ABID.EST_REPLACEMENT_COST:
                     {
                         _answer = GetEstimatedReplacementCost();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.MANUFACTURED_CALCULATED_DATE:
+                case ABID.MANUFACTURED_CALCULATED_DATE:
                     {
                         _answer = GetDateCalculated();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.BASEMENT_QUALITY:
+                case ABID.BASEMENT_QUALITY:
                     {
                         _answer = GetBasementQuality();
                         return ABStatus.OK;
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }
@@ -588,39 +587,39 @@ namespace Ixrerio.Rpt.XVAB
         {
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.AVE_WALL_HEIGHT:
+                case ABID.AVE_WALL_HEIGHT:
                     {
                         _answer = GetAveWallHeight();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.INTERIOR_WALL_MATERIALS:
+                case ABID.INTERIOR_WALL_MATERIALS:
                     {
                         _answer = GetInteriorWallMaterials();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.INTERIOR_FEATURES:
+                case ABID.INTERIOR_FEATURES:
                     {
                         _answer = GetManufacturedInteriorFeatures();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.KITCHENS_BATHROOMS:
+                case ABID.KITCHENS_BATHROOMS:
                     {
                         _answer = GetManufacturedKitchensBathrooms();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.FLOOR_COVERING:
+                case ABID.FLOOR_COV:
                     {
                         _answer = GetManufacturedFloorCoverings();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.SYSTEMS:
+                case ABID.SYSTEMS:
                     {
                         _answer = GetManufacturedSystems();
                         return ABStatus.OK;
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }
@@ -629,29 +628,29 @@ namespace Ixrerio.Rpt.XVAB
         {
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.ROOF_TYPE:
+                case ABID.ROOF_TYPE:
                     {
                         _answer = GetRoofType();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.ROOF_MATERIALS:
+                case ABID.ROOF_MAT:
                     {
                         _answer = GetRoofMaterials();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.ROOF_NUM_DORMERS:
+                case ABID.NUM_DORMERS:
                     {
                         _answer = GetRoofNumDormers();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.EXTERIOR_FEATURES:
+                case ABID.EXTERIOR_FEATURES:
                     {
                         _answer = GetManufacturedExteriorFeatures();
                         return ABStatus.OK;
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }
@@ -749,47 +748,47 @@ namespace Ixrerio.Rpt.XVAB
         /// </summary>
         private ABStatus GetNextValueFromCondoBWI(ABPair filter)
         {
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.OCCUPANCY_LIST)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.OCCUPANCY_LIST)
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             switch ((ABID)filter.AnswerID)
             {
-                case (ABID)AnswerIDs.MANUFACTURED_OCCUP:
+                case ABID.MANUFACTURED_OCCUP:
                     {
                         return GetNextValueFromRooms(next);
                     }
-                case (ABID)AnswerIDs.GARAGES:
+                case ABID.GARAGES:
                     {
                         return GetNextValueFromGarages(next);
                     }
-                case (ABID)AnswerIDs.ATTACHED:
+                case ABID.ATTACHED:
                     {
                         return GetNextValueFromAttached(next);
                     }
-                case (ABID)AnswerIDs.ADDITIONS:
+                case ABID.ADDITIONS:
                     {
                         return GetNextValueFromAdditions(next);
                     }
-                case (ABID)AnswerIDs.COST_BREAKDOWNS:
+                case ABID.COST_BREAKDOWNS:
                     {
                         return GetNextValueFromCostBreakdowns(next);
                     }
-                case (ABID)AnswerIDs.ATTACHED_DECKS:
+                case ABID.ATTACHED_DECKS:
                     {
                         return GetNextValueFromAttachedDecks(next);
                     }
-                case (ABID)AnswerIDs.ATTACHED_PORCHES:
+                case ABID.ATTACHED_PORCHES:
                     {
                         return GetNextValueFromAttachedPorches(next);
                     }
-                case (ABID)AnswerIDs.ATTACHED_OTHER:
+                case ABID.ATTACHED_OTHERS:
                     {
                         return GetNextValueFromAttachedOthers(next);
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }
@@ -802,23 +801,23 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromCondoBWI(ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.MultipleAnswers;
+                return ABStatus.WildcardNotSupported;
 
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.OCCUPANCY_LIST)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.OCCUPANCY_LIST)
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             switch ((ABID)filter.AnswerID)
             {
-                case (ABID)AnswerIDs.MANUFACTURED_GENERAL:
+                case ABID.GENERAL:
                     {
                         return GetValueFromCondoBWIGeneral();
                     }
-                case (ABID)AnswerIDs.MANUFACTURED_EXTERIOR:
+                case ABID.EXTERIOR:
                     {
                         return GetValueFromCondoBWIExterior();
                     }
-                case (ABID)AnswerIDs.MANUFACTURED_INTERIOR:
+                case ABID.INTERIOR:
                     {
                         return GetValueFromCondoBWIInterior();
                     }
@@ -837,79 +836,79 @@ namespace Ixrerio.Rpt.XVAB
         {
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.COST_APPROACH_MANUFACTURED:
+                case ABID.COST_APPROACH_MANUFACTURED:
                     {
                         _answer = GetUseCBWIACV();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.SITE_BUILT_ATTACHMENTS_EXIST:
+                case ABID.SITE_BUILT_ATTACHMENTS_EXIST:
                     {
                         // The check is made against the root group of the estimate, so it covers
                         // the whole estimate and not just one grouping.
                         _answer = SiteBuiltAttachmentsExist(_estData.RootGroup);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_OTHER_ATTACHED_STRUCTURES:
+                case ABID.CONDO_INCLUDES_OTHER_ATTACHED_STRUCTURES:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_OTHER_ATTACHED_STRUCTURES);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_CABINETS_COUNTERTOPS:
+                case ABID.CONDO_INCLUDES_CABINETS_COUNTERTOPS:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_CABINETS_AND_COUNTERTOPS);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_APPLIANCES:
+                case ABID.CONDO_INCLUDES_APPLIANCES:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_APPLIANCES);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_INTERIOR_WALL_MATERIALS:
+                case ABID.CONDO_INCLUDES_INTERIOR_WALL_MATERIALS:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_INTERIOR_WALL_MATERIALS);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_EXTERIOR_DOORS:
+                case ABID.CONDO_INCLUDES_EXTERIOR_DOORS:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_EXTERIOR_DOORS);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_INTERIOR_DOORS_MOLDING:
+                case ABID.CONDO_INCLUDES_INTERIOR_DOORS_MOLDING:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_INTERIOR_DOORS_AND_MOLDING);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_LIGHT_FIXTURES:
+                case ABID.CONDO_INCLUDES_LIGHT_FIXTURES:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_LIGHT_FIXTURES);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_WINDOWS:
+                case ABID.CONDO_INCLUDES_WINDOWS:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_WINDOWS);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_GARAGE_FINISHES:
+                case ABID.CONDO_INCLUDES_GARAGE_FINISHES:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_GARAGE_FINISHES);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_PLUMBING_FIXTURES:
+                case ABID.CONDO_INCLUDES_PLUMBING_FIXTURES:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_PLUMBING_FIXTURES);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_ELECTRICAL_ROUGH_INS:
+                case ABID.CONDO_INCLUDES_ELECTRICAL_ROUGH_INS:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_ELECTRICAL_ROUGH_IN);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_HEATING_ROUGH_INS:
+                case ABID.CONDO_INCLUDES_HEATING_ROUGH_INS:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_HEATING_ROUGH_IN);
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CONDO_INCLUDES_PLUMBING_ROUGH_INS:
+                case ABID.CONDO_INCLUDES_PLUMBING_ROUGH_INS:
                     {
                         _answer = GetCondoBWIItemIncluded(TAG_CONDO_INCLUDES_PLUMBING_ROUGH_IN);
                         return ABStatus.OK;
@@ -941,49 +940,49 @@ namespace Ixrerio.Rpt.XVAB
         {
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.AVE_WALL_HEIGHT:
+                case ABID.AVE_WALL_HEIGHT:
                     {
                         _answer = GetAveWallHeight();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.INTERIOR_WALL_MATERIALS:
+                case ABID.INTERIOR_WALL_MATERIALS:
                     {
                         _answer = GetInteriorWallMaterials();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.INTERIOR_FEATURES:
+                case ABID.INTERIOR_FEATURES:
                     {
                         _answer = GetCondoBWIInteriorFeatures();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.KITCHENS_BATHROOMS:
+                case ABID.KITCHENS_BATHROOMS:
                     {
                         _answer = GetCondoBWIKitchensBathrooms();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.FLOOR_COVERING:
+                case ABID.FLOOR_COV:
                     {
                         _answer = GetCondoBWIFloorCoverings();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.INTERIOR_WALL_FINISHES:
+                case ABID.WALL_FIN:
                     {
                         _answer = GetInteriorWallFinishes();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.CEILING_FINISHES:
+                case ABID.CEIL_FIN:
                     {
                         _answer = GetCeilingFinishes();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.SYSTEMS:
+                case ABID.SYSTEMS:
                     {
                         _answer = GetCondoBWISystems();
                         return ABStatus.OK;
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }
@@ -992,29 +991,29 @@ namespace Ixrerio.Rpt.XVAB
         {
             switch (QuestionID)
             {
-                case (ABID)QuestionIDs.ROOF_TYPE:
+                case ABID.ROOF_TYPE:
                     {
                         _answer = GetRoofType();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.ROOF_MATERIALS:
+                case ABID.ROOF_MAT:
                     {
                         _answer = GetRoofMaterials();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.ROOF_NUM_DORMERS:
+                case ABID.NUM_DORMERS:
                     {
                         _answer = GetRoofNumDormers();
                         return ABStatus.OK;
                     }
-                case (ABID)QuestionIDs.EXTERIOR_FEATURES:
+                case ABID.EXTERIOR_FEATURES:
                     {
                         _answer = GetCondoBWIExteriorFeatures();
                         return ABStatus.OK;
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }
@@ -1054,23 +1053,23 @@ namespace Ixrerio.Rpt.XVAB
         /// </summary>
         private ABStatus GetNextValueFromCondoAB(ABPair filter)
         {
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.OCCUPANCY_LIST)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.OCCUPANCY_LIST)
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             switch ((ABID)filter.AnswerID)
             {
-                case (ABID)AnswerIDs.COST_BREAKDOWNS:
+                case ABID.COST_BREAKDOWNS:
                     {
                         return GetNextValueFromCondoABCostBreakdowns(next);
                     }
-                case (ABID)AnswerIDs.KITCHEN_NOTES:
+                case ABID.KITCHEN_NOTES:
                     {
                         return GetNextValueFromKitchenNotes(next);
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }
@@ -1082,29 +1081,29 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromCondoAB(ABPair filter)
         {
             if (filter.Answer.AllAnswers)
-                return ABStatus.MultipleAnswers;
+                return ABStatus.WildcardNotSupported;
 
-            if (filter.Question.QuestionID != (ABID)QuestionIDs.OCCUPANCY_LIST)
-                return ABStatus.Invalid;
+            if (filter.Question.QuestionID != (int)ABID.OCCUPANCY_LIST)
+                return ABStatus.NotHandled;
 
             ABPair next = filter.Next;
             switch ((ABID)filter.AnswerID)
             {
-                case (ABID)AnswerIDs.MANUFACTURED_GENERAL:
+                case ABID.GENERAL:
                     {
                         return GetValueFromCondoABGeneral();
                     }
-                case (ABID)AnswerIDs.COST_BREAKDOWNS:
+                case ABID.COST_BREAKDOWNS:
                     {
                         return GetValueFromCondoABCostBreakdowns(next);
                     }
-                case (ABID)AnswerIDs.KITCHEN_NOTES:
+                case ABID.KITCHEN_NOTES:
                     {
                         return GetValueFromKitchenNotes(next);
                     }
                 default:
                     {
-                        return ABStatus.Invalid;
+                        return ABStatus.NotHandled;
                     }
             }
         }

@@ -3,9 +3,7 @@ using System.Collections.Generic;
 
 using Core.Data;
 using Core.Sys;
-using Core.Rpt.Util;
 using Core.Rpt.Data;
-using Core.Rpt.Intf;
 
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjAccum;
@@ -35,20 +33,20 @@ namespace Ixrerio.Rpt.XVAB
         case ABID.EXTERIOR_NOTES: _answer = GetExteriorNotes(); break;
         case ABID.COST_BREAKDOWNS_EXIST: _answer = GetCondoABCostBreakdownsExist(); break;
         case ABID.IS_SOLVELIO: _answer = IsSolveLio(); break;
-        default: return ABStatus.ALL_ANSWERS_INVALID;
+        default: return ABStatus.WildcardNotSupported;
       }
       return ABStatus.OK;
     }
 
     private ABStatus GetValueFromCondoABCostBreakdowns(ABPair filter)
 		{
-			if (filter == null) return ABStatus.ALL_ANSWERS_INVALID;
-			if (filter.Next != null) return ABStatus.ALL_ANSWERS_INVALID;
-			if (filter.Question.QuestionID != ABID.CONDOAB) return ABStatus.ALL_ANSWERS_INVALID;
+			if (filter == null) return ABStatus.WildcardNotSupported;
+			if (filter.Next != null) return ABStatus.WildcardNotSupported;
+			if (filter.Question.QuestionID != (int)ABID.CONDOAB) return ABStatus.WildcardNotSupported;
 
       // The filter must carry one integer row index; anything else, such as an all-answers filter,
       // cannot pick out a single row.
-      if (!(filter.Answer.Answer is Int32)) return ABStatus.FILTER_AMBIGUOUS;
+      if (!(filter.Answer.Answer is Int32)) return ABStatus.IncompleteFilter;
       int itemNumber = filter.Answer.GetInt();
 
       switch (QuestionID)
@@ -61,15 +59,15 @@ namespace Ixrerio.Rpt.XVAB
 				case (ABID.COST_BREAKDOWN_ORIGINAL_COST): _answer = _abResultItems[itemNumber].OriginalCost; break;
 				case (ABID.COST_BREAKDOWN_REPLACEMENT_ITEM): _answer = _abResultItems[itemNumber].ReplacementItem; break;
 				case (ABID.COST_BREAKDOWN_REPLACEMENT_COST): _answer = _abResultItems[itemNumber].ReplacementCost; break;
-				default: return ABStatus.ALL_ANSWERS_INVALID;
+				default: return ABStatus.WildcardNotSupported;
 			}
 			return ABStatus.OK;
 		}
 
     private ABStatus GetNextValueFromKitchenNotes(ABPair filter)
     {
-      if (filter != null) return ABStatus.ALL_ANSWERS_INVALID;
-      if (QuestionID != ABID.KITCHEN_NOTES) return ABStatus.ALL_ANSWERS_INVALID;
+      if (filter != null) return ABStatus.WildcardNotSupported;
+      if (QuestionID != ABID.KITCHEN_NOTES) return ABStatus.WildcardNotSupported;
 
       XVDoc doc = XVDoc.NewFromProjDoc(_estData);
       KitchensDoc kitchensDoc = doc.AsBuiltDoc.KitchensDoc;
@@ -89,7 +87,7 @@ namespace Ixrerio.Rpt.XVAB
         rval = kitchensDoc.GetNth(nextIndex, out kitchenDoc);
       }
       // GetNth failing past the last kitchen ends the enumeration.
-      if (!rval) return ABStatus.NO_MORE;
+      if (!rval) return ABStatus.EndOfList;
 
       // The answer is the kitchen index, which is later passed back as the filter of
       // GetValueFromKitchenNotes.
@@ -100,18 +98,18 @@ namespace Ixrerio.Rpt.XVAB
 
     private ABStatus GetValueFromKitchenNotes(ABPair filter)
     {
-      if (filter == null) return ABStatus.ALL_ANSWERS_INVALID;
-      if (filter.Next != null) return ABStatus.ALL_ANSWERS_INVALID;
-      if (filter.Question.QuestionID != ABID.KITCHEN_NOTES) return ABStatus.ALL_ANSWERS_INVALID;
+      if (filter == null) return ABStatus.WildcardNotSupported;
+      if (filter.Next != null) return ABStatus.WildcardNotSupported;
+      if (filter.Question.QuestionID != (int)ABID.KITCHEN_NOTES) return ABStatus.WildcardNotSupported;
 
-      if (!(filter.Answer.Answer is Int32)) return ABStatus.FILTER_AMBIGUOUS;
+      if (!(filter.Answer.Answer is Int32)) return ABStatus.IncompleteFilter;
       int kitchenIndex = filter.Answer.GetInt();
       XVDoc doc = XVDoc.NewFromProjDoc(_estData);
       KitchensDoc kitchensDoc = doc.AsBuiltDoc.KitchensDoc;
       KitchenItemDoc kitchenDoc;
       // An index that no longer names a kitchen rejects every answer rather than returning blank
       // notes.
-      if (!kitchensDoc.GetNth(kitchenIndex, out kitchenDoc)) return ABStatus.ALL_ANSWERS_INVALID;
+      if (!kitchensDoc.GetNth(kitchenIndex, out kitchenDoc)) return ABStatus.WildcardNotSupported;
       switch (QuestionID)
       {
         case (ABID.COST_BREAKDOWN_CATEGORY):
@@ -122,7 +120,7 @@ namespace Ixrerio.Rpt.XVAB
         case (ABID.NOTES):
           _answer = Translate(kitchenDoc.Notes);
           break;
-        default: return ABStatus.ALL_ANSWERS_INVALID;
+        default: return ABStatus.WildcardNotSupported;
       }
       return ABStatus.OK;
     }
@@ -131,12 +129,12 @@ namespace Ixrerio.Rpt.XVAB
     {
       // Loads before the filter checks so the list exists even when the request is then rejected.
       LoadCondoABCostBreakdowns();
-      if (filter != null) return ABStatus.ALL_ANSWERS_INVALID;
-      if (QuestionID != ABID.CONDOAB) return ABStatus.ALL_ANSWERS_INVALID;
+      if (filter != null) return ABStatus.WildcardNotSupported;
+      if (QuestionID != ABID.CONDOAB) return ABStatus.WildcardNotSupported;
 
       // ItemNum runs from zero; once it reaches Count there are no rows left, so an empty list
       // ends the enumeration at once.
-      if (_abEnum.ItemNum >= _abResultItems.Count) return ABStatus.NO_MORE;
+      if (_abEnum.ItemNum >= _abResultItems.Count) return ABStatus.EndOfList;
       
       // The answer is the row index itself, which later comes back as the filter value in
       // GetValueFromCondoABCostBreakdowns.
@@ -416,7 +414,7 @@ namespace Ixrerio.Rpt.XVAB
           else displayItem.ReplacementCost = GetCostString(replCost);
           _abResultItems.Add(displayItem);
 
-        } while (pUDFsDoc.GetNext(udfDoc, ref udfDoc));
+        } while (pUDFsDoc.GetNext(udfDoc, out udfDoc));
       }
     }
 
@@ -487,7 +485,7 @@ namespace Ixrerio.Rpt.XVAB
           }
 
           _abResultItems.Add(displayItem);
-        } while (pReplItems.GetNext(item, ref item));
+        } while (pReplItems.GetNext(item, out item));
       }
     }
 
@@ -518,7 +516,7 @@ namespace Ixrerio.Rpt.XVAB
           displayItem.ReplacementItem = Translate(item.Desc);
           displayItem.ReplacementCost = GetCostString(item.ReplacementCost);
           _abResultItems.Add(displayItem);
-        } while (pNewFeatures.GetNext(item, ref item));
+        } while (pNewFeatures.GetNext(item, out item));
       }      
     }
 
@@ -584,9 +582,9 @@ namespace Ixrerio.Rpt.XVAB
     private ABStatus GetValueFromCommercial(ABPair filter)
     {
       // this question can only be asked with a single value
-      if (filter.Answer.AllAnswers) return ABStatus.FILTER_INVALID;
+      if (filter.Answer.AllAnswers) return ABStatus.WildcardNotSupported;
 
-      if (filter.Question.QuestionID != ABID.QUESTION) return ABStatus.ALL_ANSWERS_INVALID;
+      if (filter.Question.QuestionID != (int)ABID.QUESTION) return ABStatus.WildcardNotSupported;
 
       // if this is the last pair in the chain, try the general questions
       ABPair next = filter.Next;
@@ -599,7 +597,7 @@ namespace Ixrerio.Rpt.XVAB
           case ABID.WEI_BLDG_TYPE: return GetValueFromCommercialGeneral();
           case ABID.QUESTION_CONSTRUCTION_QUALITY_COST_ADJ: return GetValueFromCommercialConstruction();
           case ABID.USER_DEF_FEATURE_EXTRA: return GetValueFromUserDefFeatures();
-          default: return ABStatus.ALL_ANSWERS_INVALID;
+          default: return ABStatus.WildcardNotSupported;
         }
       }
       switch ((ABID)filter.AnswerID)
@@ -609,7 +607,7 @@ namespace Ixrerio.Rpt.XVAB
         case ABID.COST_BREAKDOWNS: return GetValueFromCostBreakdownsAllElse(next);
         case ABID.ABROUTE_ACV_MATRIX_COST: return GetValueFromCostBreakdownsAddtl(next);
         case ABID.QUESTION_AUX_NOT_ATTACHED: return GetValueFromAuxiliaryStructures(next);
-        default: return ABStatus.ALL_ANSWERS_INVALID;
+        default: return ABStatus.WildcardNotSupported;
       }
     }
 

@@ -67,10 +67,10 @@ namespace Ixrerio.Rpt.XVAB
                     break;
 
                 default:
-                    return ABStatus.eNoResults;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -81,13 +81,13 @@ namespace Ixrerio.Rpt.XVAB
         {
             ABPair fNext = filter.Next;
             if (fNext != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (filter.Question.QuestionID != (int)ABID.QuestionCommercialOtherIndex)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (!(filter.Answer.Answer is Int32))
-                return ABStatus.eInvalidRequest;
+                return ABStatus.NotHandled;
 
             // The index is used directly on the feature lists and is not range-checked, so it must
             // fall within the loaded list's count.
@@ -95,9 +95,9 @@ namespace Ixrerio.Rpt.XVAB
 
             // The lists are loaded on first use. Valuation types other than commercial and
             // agricultural leave them as they are.
-            if (valType == ValuationType.XVVT_COMMERCIAL)
+            if (valType == ValuationType.Commercial)
                 LoadCommercialOtherFeatures();
-            else if (valType == ValuationType.XVVT_AGRICULTURAL)
+            else if (valType == ValuationType.Agricultural)
                 LoadAgriculturalOtherFeatures();
 
             switch ((ABID)_question.QuestionID)
@@ -111,10 +111,10 @@ namespace Ixrerio.Rpt.XVAB
                     break;
 
                 default:
-                    return ABStatus.eNoResults;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -146,17 +146,17 @@ namespace Ixrerio.Rpt.XVAB
         #endregion
 
         /// <summary>
-        /// Tries this class's own answer lookup first; any status other than eSuccess or
-        /// eSuccessDefault hands the request to the general project answer source.
+        /// Tries this class's own answer lookup first; any status other than OK hands the request
+        /// to the general project answer source.
         /// </summary>
         protected override ABStatus GetNextValue([NotNull] ABPair filter)
         {
             ABStatus status = GetNextValue2(filter);
-            if (status == ABStatus.eSuccess || status == ABStatus.eSuccessDefault)
+            if (status == ABStatus.OK)
                 return status;
             else
             {
-                status = _projAB.GetNextValue(filter, _question, _abEnum, ref _answer);
+                status = _projAB.GetNextValue(filter, _question, _abEnum, out _answer);
                 // After the fallback call the enumerator's item number is stepped back by one, so
                 // the next call here sees the same position it would have seen had no fallback
                 // run.
@@ -177,7 +177,7 @@ namespace Ixrerio.Rpt.XVAB
             // no valuation type is recorded.
             ABStatus status = TopLevelFilterCheck(filter);
 
-            if (status != ABStatus.eSuccess)
+            if (status != ABStatus.OK)
                 return status;
 
             ABPair nextFilter = filter.Next;
@@ -185,31 +185,31 @@ namespace Ixrerio.Rpt.XVAB
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.AProjectResidential:
-                    valType = ValuationType.XVVT_RESIDENTIAL;
+                    valType = ValuationType.Residential;
                     return GetNextValueFromResidential(nextFilter);
 
                 case ABID.AProjectCommercial:
-                    valType = ValuationType.XVVT_COMMERCIAL;
+                    valType = ValuationType.Commercial;
                     return GetNextValueFromCommercial(nextFilter);
 
                 case ABID.AProjectAgricultural:
-                    valType = ValuationType.XVVT_AGRICULTURAL;
+                    valType = ValuationType.Agricultural;
                     return GetNextValueFromAgricultural(nextFilter);
 
                 case ABID.AProjectManufacturedHome:
-                    valType = ValuationType.XVVT_MANUFACTURED;
+                    valType = ValuationType.ManufacturedHome;
                     return GetNextValueFromManufactured(nextFilter);
 
                 case ABID.AProjectCondominiumAsBuilt:
-                    valType = ValuationType.XVVT_CONDO_BWI;
+                    valType = ValuationType.CondoBareWallsIn;
                     return GetNextValueFromCondoBWI(nextFilter);
 
                 case ABID.AProjectCondominiumConforming:
-                    valType = ValuationType.XVVT_CONDO_AB;
+                    valType = ValuationType.CondoAsBuilt;
                     return GetNextValueFromCondoAB(nextFilter);
 
                 default:
-                    return ABStatus.eNoResults;
+                    return ABStatus.NotHandled;
             }
         }
 
@@ -224,10 +224,10 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetNextValueFromGarages(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (_question.QuestionID != (int)ABID.QuestionXV31PorchesGaragesGarageID)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
             bool success;
             int answer;
             if (_abEnum.ItemNum == 0)
@@ -243,22 +243,22 @@ namespace Ixrerio.Rpt.XVAB
                 success = GetNextGarageID(ref answer);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = answer;
             _abEnum.LastAnswer = answer;
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
         #endregion
         #region Rooms
         private ABStatus GetNextValueFromRooms(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (_question.QuestionID != (int)ABID.QuestionRoomGridStandardRoomID)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
             bool success;
             int answer;
             if (_abEnum.ItemNum == 0)
@@ -272,12 +272,12 @@ namespace Ixrerio.Rpt.XVAB
                 success = GetNextStandardRoomID(ref answer);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = answer;
             _abEnum.LastAnswer = answer;
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
         #endregion
 
@@ -286,10 +286,10 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetNextValueFromAttached(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (_question.QuestionID != (int)ABID.QuestionRoomGridAttachedID)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
             bool success;
             int answer;
             if (_abEnum.ItemNum == 0)
@@ -303,21 +303,21 @@ namespace Ixrerio.Rpt.XVAB
                 success = GetNextAttachedRoomID(ref answer);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = answer;
             _abEnum.LastAnswer = answer;
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromAttachedDecks(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (_question.QuestionID != (int)ABID.QuestionRoomGridAttachedDecksID)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
             bool success;
             int answer;
             if (_abEnum.ItemNum == 0)
@@ -331,21 +331,21 @@ namespace Ixrerio.Rpt.XVAB
                 success = GetNextAttachedDeckID(ref answer);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = answer;
             _abEnum.LastAnswer = answer;
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromSiteBuiltAttachments(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (_question.QuestionID != (int)ABID.QuestionXVSBRoomDecksID)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
             bool success;
             int answer;
             if (_abEnum.ItemNum == 0)
@@ -359,21 +359,21 @@ namespace Ixrerio.Rpt.XVAB
                 success = GetNextSiteBuiltAttachmentID(ref answer);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = answer;
             _abEnum.LastAnswer = answer;
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromAttachedPorches(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (_question.QuestionID != (int)ABID.QuestionRoomGridAttachedPorchesID)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
             bool success;
             int answer;
             if (_abEnum.ItemNum == 0)
@@ -387,21 +387,21 @@ namespace Ixrerio.Rpt.XVAB
                 success = GetNextAttachedPorchID(ref answer);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = answer;
             _abEnum.LastAnswer = answer;
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         private ABStatus GetNextValueFromAttachedOthers(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (_question.QuestionID != (int)ABID.QuestionRoomGridAttachedOthersID)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
             bool success;
             int answer;
             if (_abEnum.ItemNum == 0)
@@ -415,12 +415,12 @@ namespace Ixrerio.Rpt.XVAB
                 success = GetNextAttachedOtherID(ref answer);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = answer;
             _abEnum.LastAnswer = answer;
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
         #endregion
 
@@ -434,10 +434,10 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetNextValueFromAdditions(ABPair filter)
         {
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if (_question.QuestionID != (int)ABID.QuestionXV1xAdditionalAdditionsIndex)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             bool success;
             int index;
@@ -455,11 +455,11 @@ namespace Ixrerio.Rpt.XVAB
                 success = additionsDoc.Get(index, out addDoc);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = index;
             _abEnum.LastAnswer = index;
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         #endregion
@@ -477,7 +477,7 @@ namespace Ixrerio.Rpt.XVAB
             // Only the unfiltered form is enumerated. Any further filter gives eNoResults so that
             // the caller falls back to the project answer source.
             if (filter != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             bool success;
             int index;
@@ -495,11 +495,11 @@ namespace Ixrerio.Rpt.XVAB
                 success = auxiliaryStructuresDoc.Get(index, out auxDoc);
             }
             if (!success)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = index;
             _abEnum.LastAnswer = index;
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         #endregion
@@ -532,11 +532,11 @@ namespace Ixrerio.Rpt.XVAB
                     success = secondaryOccupancies.Get(index, secDoc);
                 }
                 if (!success)
-                    return ABStatus.eSuccessNoMoreData;
+                    return ABStatus.EndOfList;
 
                 _answer = index;
                 _abEnum.LastAnswer = index;
-                return ABStatus.eSuccess;
+                return ABStatus.OK;
             }
 
             ABPair nextFilter = filter.Next;
@@ -549,7 +549,7 @@ namespace Ixrerio.Rpt.XVAB
                 }
             }
 
-            return ABStatus.eNoResults;
+            return ABStatus.NotFound;
         }
 
         /// <summary>
@@ -560,7 +560,7 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetNextValueFromSecondaryCommonFixtures(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             // The filter's answer is used as the secondary occupancy key without an Int32 type
             // check.
@@ -569,18 +569,18 @@ namespace Ixrerio.Rpt.XVAB
             // Loads the feature lists for this occupancy only when the valuation type is
             // commercial or agricultural. For other types, the lists left by an earlier load are
             // read as they stand.
-            if (valType == ValuationType.XVVT_COMMERCIAL)
+            if (valType == ValuationType.Commercial)
                 LoadSecondaryCommercialOtherFeatures(secondaryKey);
-            else if (valType == ValuationType.XVVT_AGRICULTURAL)
+            else if (valType == ValuationType.Agricultural)
                 LoadSecondaryAgriculturalOtherFeatures(secondaryKey);
 
             // Compared against the name list; the name list and the detail list are filled
             // together and stay the same length.
             if ((int)_abEnum.ItemNum >= _secondaryOtherFeaturesName.Count)
-                return ABStatus.eSuccessNoMoreData;
+                return ABStatus.EndOfList;
 
             _answer = _abEnum.ItemNum;
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         #endregion
@@ -595,13 +595,13 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromAuxiliaryStructures(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             ABPair fNext = filter.Next;
             if (fNext == null)
             {
                 if (!(filter.Answer.Answer is Int32))
-                    return ABStatus.eInvalidRequest;
+                    return ABStatus.NotHandled;
 
                 int auxiliaryStructureKey = filter.Answer.GetInt();
 
@@ -609,7 +609,7 @@ namespace Ixrerio.Rpt.XVAB
                 XVAuxiliaryStructuresDoc auxiliaryStructuresDoc = doc.AuxiliaryStructures;
                 XVAuxiliaryStructureDoc auxDoc;
                 if (!auxiliaryStructuresDoc.Get(auxiliaryStructureKey, out auxDoc))
-                    return ABStatus.eNoResults;
+                    return ABStatus.NotFound;
 
                 switch ((ABID)_question.QuestionID)
                 {
@@ -626,14 +626,14 @@ namespace Ixrerio.Rpt.XVAB
                         break;
 
                     default:
-                        return ABStatus.eNoResults;
+                        return ABStatus.NotHandled;
                 }
 
-                return ABStatus.eSuccess;
+                return ABStatus.OK;
 
             }
 
-            return ABStatus.eNoResults;
+            return ABStatus.NotFound;
         }
 
         #endregion
@@ -670,13 +670,13 @@ namespace Ixrerio.Rpt.XVAB
         private ABStatus GetValueFromSecondaryOccupancies(ABPair filter)
         {
             if (filter == null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             ABPair fNext = filter.Next;
             if (fNext == null)
             {
                 if (!(filter.Answer.Answer is Int32))
-                    return ABStatus.eInvalidRequest;
+                    return ABStatus.NotHandled;
 
                 int secondaryKey = filter.Answer.GetInt();
 
@@ -684,7 +684,7 @@ namespace Ixrerio.Rpt.XVAB
                 XVSecondaryOccupanciesDoc secondaryOccupanciesDoc = doc.SecondaryOccupancies;
                 XVSecondaryOccupancyDoc secDoc = new XVSecondaryOccupancyDoc();
                 if (!secondaryOccupanciesDoc.Get(secondaryKey, secDoc))
-                    return ABStatus.eNoResults;
+                    return ABStatus.NotFound;
 
                 switch ((ABID)_question.QuestionID)
                 {
@@ -815,10 +815,10 @@ namespace Ixrerio.Rpt.XVAB
                         break;
 
                     default:
-                        return ABStatus.eNoResults;
+                        return ABStatus.NotHandled;
                 }
 
-                return ABStatus.eSuccess;
+                return ABStatus.OK;
             }
             else
             {
@@ -828,7 +828,7 @@ namespace Ixrerio.Rpt.XVAB
                 }
             }
 
-            return ABStatus.eNoResults;
+            return ABStatus.NotFound;
         }
 
         /// <summary>
@@ -839,17 +839,17 @@ namespace Ixrerio.Rpt.XVAB
         {
             ABPair fNext = filter.Next;
             if (fNext.Next != null)
-                return ABStatus.eNoResults;
+                return ABStatus.NotFound;
 
             if ((!(filter.Answer.Answer is Int32)) || (!(fNext.Answer.Answer is Int32)))
-                return ABStatus.eInvalidRequest;
+                return ABStatus.NotHandled;
 
             int index = fNext.Answer.GetInt();
             int secondaryKey = filter.Answer.GetInt();
 
-            if (valType == ValuationType.XVVT_COMMERCIAL)
+            if (valType == ValuationType.Commercial)
                 LoadSecondaryCommercialOtherFeatures(secondaryKey);
-            else if (valType == ValuationType.XVVT_AGRICULTURAL)
+            else if (valType == ValuationType.Agricultural)
                 LoadSecondaryAgriculturalOtherFeatures(secondaryKey);
 
 
@@ -864,10 +864,10 @@ namespace Ixrerio.Rpt.XVAB
                     break;
 
                 default:
-                    return ABStatus.eNoResults;
+                    return ABStatus.NotHandled;
             }
 
-            return ABStatus.eSuccess;
+            return ABStatus.OK;
         }
 
         /// <summary>
@@ -876,9 +876,9 @@ namespace Ixrerio.Rpt.XVAB
         /// </summary>
         private bool GetSecondaryCommonFixturesExist(int secondaryKey)
         {
-            if (valType == ValuationType.XVVT_COMMERCIAL)
+            if (valType == ValuationType.Commercial)
                 LoadSecondaryCommercialOtherFeatures(secondaryKey);
-            else if (valType == ValuationType.XVVT_AGRICULTURAL)
+            else if (valType == ValuationType.Agricultural)
                 LoadSecondaryAgriculturalOtherFeatures(secondaryKey);
             return _secondaryOtherFeaturesName.Count > 0;
         }

@@ -683,41 +683,41 @@ public partial class XVAB:AnswerBase
 	private ABStatus GetValueFromCostBreakdowns(ABPair filter)
 	{
 		if (filter == null)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+			return ABStatus.InvalidAnswer;
 
 		ABPair next = filter.Next;
 
 		if (next != null)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+			return ABStatus.InvalidAnswer;
 
-		if (filter.Question.QuestionID !=  XVRQ.COST_BD)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		if (filter.Question.QuestionID !=  (int)ABID.COST_BREAKDOWN)
+			return ABStatus.InvalidAnswer;
 
 
 		if (!(filter.Answer.Answer is Int32))
-			return ABStatus.STATUS_FAILED;
+			return ABStatus.InvalidAnswerType;
 
 		int indexer = filter.Answer.GetInt();
 
 		switch (QuestionID)
 		{
-			case (XVRQ.COST_BD_DESC):
+			case (ABID.COST_BREAKDOWN_DESC):
 			{
 				_answer = _costBreakdownsDesc[indexer];
 				break;
 			}
-			case (XVRQ.COST_BD_AMT):
+			case (ABID.COST_BREAKDOWN_AMOUNT):
 			{
 				_answer = _costBreakdownsAmount[indexer];
 				break;
 			}
 
 			default:
-				return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+				return ABStatus.NotHandled;
 
 		}
 
-		return ABStatus.STATUS_OK;
+		return ABStatus.OK;
 	}
 
 	/// <summary>
@@ -729,17 +729,17 @@ public partial class XVAB:AnswerBase
 	{
 		LoadCostBreakdowns();
 		if (filter != null)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+			return ABStatus.InvalidAnswer;
 
-		if (QuestionID != XVRQ.COST_BD)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		if (QuestionID != ABID.COST_BREAKDOWN)
+			return ABStatus.InvalidAnswer;
 
 		if (_abEnum.ItemNum >= _costBreakdownsDesc.Count)
-			return ABStatus.STATUS_NO_MORE_ANSWERS;
+			return ABStatus.EndOfList;
 
 		_answer = _abEnum.ItemNum;
 
-		return ABStatus.STATUS_OK;
+		return ABStatus.OK;
 	}
 
 	/// <summary>
@@ -751,66 +751,66 @@ public partial class XVAB:AnswerBase
 	{
 		LoadCostBreakdowns();
 		if (filter != null)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+			return ABStatus.InvalidAnswer;
 
-		if (QuestionID != XVRQ.COST_BD)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		if (QuestionID != ABID.COST_BREAKDOWN)
+			return ABStatus.InvalidAnswer;
 
 		if (_abEnum.ItemNum >= _costBreakdownsAllElseDesc.Count)
-			return ABStatus.STATUS_NO_MORE_ANSWERS;
+			return ABStatus.EndOfList;
 
 		_answer = _abEnum.ItemNum;
 
-		return ABStatus.STATUS_OK;
+		return ABStatus.OK;
 	}
 
 	private ABStatus GetNextValueFromCostBreakdownsAddtl(ABPair filter)
 	{
 		LoadCostBreakdowns();
 		if (filter != null)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+			return ABStatus.InvalidAnswer;
 
-		if (QuestionID != XVRQ.COST_BD_ADDTL)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		if (QuestionID != ABID.COST_BREAKDOWN_ADDTL)
+			return ABStatus.InvalidAnswer;
 
 		if (_abEnum.ItemNum >= _costBreakdownsAddtlDesc.Count)
-			return ABStatus.STATUS_NO_MORE_ANSWERS;
+			return ABStatus.EndOfList;
 
 		_answer = _abEnum.ItemNum;
 
-		return ABStatus.STATUS_OK;
+		return ABStatus.OK;
 	}
 	private ABStatus GetNextValueFromCostBreakdownsSTF(ABPair filter)
 	{
 		LoadCostBreakdowns();
 		if (filter != null)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+			return ABStatus.InvalidAnswer;
 
-		if (QuestionID != XVRQ.COST_BD_STF)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		if (QuestionID != ABID.COST_BREAKDOWN_STF)
+			return ABStatus.InvalidAnswer;
 
 		if (_abEnum.ItemNum >= _costBreakdownsSTFDesc.Count)
-			return ABStatus.STATUS_NO_MORE_ANSWERS;
+			return ABStatus.EndOfList;
 
 		_answer = _abEnum.ItemNum;
 
-		return ABStatus.STATUS_OK;
+		return ABStatus.OK;
 	}
 	private ABStatus GetNextValueFromCostBreakdownsFE(ABPair filter)
 	{
 		LoadCostBreakdowns();
 		if (filter != null)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+			return ABStatus.InvalidAnswer;
 
-		if (QuestionID != XVRQ.COST_BD_FE)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		if (QuestionID != ABID.COST_BREAKDOWN_FE)
+			return ABStatus.InvalidAnswer;
 
 		if (_abEnum.ItemNum >= _costBreakdownsFEDesc.Count)
-			return ABStatus.STATUS_NO_MORE_ANSWERS;
+			return ABStatus.EndOfList;
 
 		_answer = _abEnum.ItemNum;
 
-		return ABStatus.STATUS_OK;
+		return ABStatus.OK;
 	}
 	/// <summary>
 	/// Routes a commercial objects question by the answer ID of its first filter pair; the rest of
@@ -818,37 +818,37 @@ public partial class XVAB:AnswerBase
 	/// </summary>
 	private ABStatus GetNextValueFromCommercial(ABPair filter)
 	{	
-		if (filter.Question.QuestionID != XVRQ.COMMERCIAL_OBJECTS)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		if (filter.Question.QuestionID != (int)ABID.COMMERCIAL_OBJECTS)
+			return ABStatus.InvalidAnswer;
 
 		ABPair next = filter.Next;
 
 		switch ((ABID)filter.AnswerID)
 		{
-			case XVRA.COM_MISC_FEATURES:
+			case ABID.COM_MISC_FEATURES:
 			{
 				return GetNextValueFromCommercialOther(next);
 			}
 
-			case XVRA.ALIAS_COMMERCIAL_SECONDARY_OCCUPANCY:
+			case ABID.ALIAS_COMMERCIAL_SECONDARY_OCCUPANCY:
 			{
 				return GetNextValueFromSecondaryOccupancies(next);
 			}
-			case XVRA.ALIAS_ADDITIONAL_COST:
+			case ABID.ALIAS_ADDITIONAL_COST:
 			{
 				return GetNextValueFromCostBreakdownsAllElse(next);
 			}
-			case XVRA.ADDITIONAL_FEATURES_COMMERCIAL:
+			case ABID.ADDITIONAL_FEATURES_COMMERCIAL:
 			{
 				return GetNextValueFromCostBreakdownsAddtl(next);
 			}
-			case XVRA.AUXILIARY_STR_FOR_COMMERCIAL:
+			case ABID.AUXILIARY_STR_FOR_COMMERCIAL:
 			{
 				return GetNextValueFromAuxiliaryStructures(next);
 			}
 		}
 
-		return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		return ABStatus.InvalidAnswer;
 
 	}
 	private ABStatus GetNextValueFromCommercialOther(ABPair filter)
@@ -856,17 +856,17 @@ public partial class XVAB:AnswerBase
 		LoadCommercialOtherFeatures();
 		
 		if (filter != null)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+			return ABStatus.InvalidAnswer;
 		
-		if (QuestionID != XVRQ.COMMERCIAL_OTHER_FEATURES)
-			return ABStatus.STATUS_QUESTION_ANSWERED_INCORRECTLY;
+		if (QuestionID != ABID.COMMERCIAL_OTHER_FEATURES)
+			return ABStatus.InvalidAnswer;
 		
 		if (_abEnum.ItemNum >= _otherFeaturesName.Count)
-			return ABStatus.STATUS_NO_MORE_ANSWERS;
+			return ABStatus.EndOfList;
 		
 		_answer = _abEnum.ItemNum;
 		
-		return ABStatus.STATUS_OK;
+		return ABStatus.OK;
 	}
 
 	private string GetBasementQuality()

@@ -9,8 +9,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.XVRes;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Rpt.ProjAB;
-using Ixrerio.Busi.EstimateData.Estimation;
-using Core.Data.Err;
+using Ixrerio.Busi.EstimateData;
 
 namespace Ixrerio.Rpt.XVAB {
    /// <summary>
@@ -94,7 +93,7 @@ namespace Ixrerio.Rpt.XVAB {
          if (container.GetFirst(out auxStructureDoc)) {
             do {
                total += auxStructureDoc.Total;
-            } while (container.GetNext(auxStructureDoc, ref auxStructureDoc));
+            } while (container.GetNext(auxStructureDoc, out auxStructureDoc));
          }
 
          // User-defined features are added on top of the structure totals.
@@ -277,7 +276,7 @@ namespace Ixrerio.Rpt.XVAB {
          GroupingDoc grp = ((ProjectDoc)_estData).RootGroup;
          if (grp.Type == GroupingType.Attic ||
              grp.Type == GroupingType.Porte_Cochere ||
-             grp.Type == GroupingType.Sun_Room ||
+             grp.Type == GroupingType.Sunroom ||
              grp.Type == GroupingType.Basement_Walkout ||
              grp.Type == GroupingType.Winter_Garden)
             return true;
@@ -287,7 +286,7 @@ namespace Ixrerio.Rpt.XVAB {
             do {
                if (childGrp.Type == GroupingType.Attic ||
                    childGrp.Type == GroupingType.Porte_Cochere ||
-                   childGrp.Type == GroupingType.Sun_Room ||
+                   childGrp.Type == GroupingType.Sunroom ||
                    childGrp.Type == GroupingType.Basement_Walkout ||
                    childGrp.Type == GroupingType.Winter_Garden)
                   return true;
@@ -739,7 +738,7 @@ namespace Ixrerio.Rpt.XVAB {
       /// </summary>
       /// <returns></returns>
       private string GetBedroomCountAndSizes() {
-         string val = GetRoomCountAndSizes(GroupingType.Bedroom);
+         string val = GetRoomCountAndSizes(GroupingType.Bed);
 
          if (val.Length == 0)
             val = XVRS.NONE;

@@ -23,7 +23,7 @@ namespace Ixrerio.Rpt.XVAB
 
         private static bool GetAttachedOtherID(GroupingDoc grp, ref int grpID, ref bool getNextOneFound)
         {
-            if ((grp.Type == GroupingType.UtilityMisc) ||
+            if ((grp.Type == GroupingType.Util) ||
                 (grp.Type == GroupingType.GarageOrCarport) ||
                 (grp.Type == GroupingType.Porch) ||
                 (grp.Type == GroupingType.ExteriorRooms) ||
@@ -1069,16 +1069,16 @@ namespace Ixrerio.Rpt.XVAB
                 // Bath special cases
                 switch (type)
                 {
-                    case GroupingType.Half:
+                    case GroupingType.BathHalf:
                         return RSXVRes._1_2_BATH;
 
-                    case GroupingType.ThreeQuarter:
+                    case GroupingType.Bath3Q:
                         return RSXVRes._3_4_BATH;
 
-                    case GroupingType.Full:
+                    case GroupingType.BathFull:
                         return RSXVRes.FULL_BATH;
 
-                    case GroupingType.ThreeHalf:
+                    case GroupingType.Bath_1_5:
                         return RSXVRes._1DOT5_BATH;
                 }
             }

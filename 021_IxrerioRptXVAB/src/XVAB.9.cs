@@ -97,10 +97,10 @@ namespace Ixrerio.Rpt.XVAB
         {
             switch (grp.Type)
             {
-                case GroupingType.Half: counts[0]++; break;
-                case GroupingType.ThreeQuarter: counts[1]++; break;
-                case GroupingType.Full: counts[2]++; break;
-                case GroupingType.OneHalf: counts[3]++; break;
+                case GroupingType.BathHalf: counts[0]++; break;
+                case GroupingType.Bath3Q: counts[1]++; break;
+                case GroupingType.BathFull: counts[2]++; break;
+                case GroupingType.Bath_1_5: counts[3]++; break;
             }
             GroupingDoc child;
             if (grp.GetFirst(out child))
@@ -278,9 +278,9 @@ namespace Ixrerio.Rpt.XVAB
             {
                 // The three totals cover the whole array, so they need no filter. That is why a
                 // null filter is allowed.
-                case Core.Data.ABID.TOTAL_BEFORE_AMT: _answer = _infoArray.BeforeAmt; break;
-                case Core.Data.ABID.TOTAL_AFTER_AMT: _answer = _infoArray.AfterAmt; break;
-                case Core.Data.ABID.TOTAL_NET_CHANGE_AMT: _answer = _infoArray.NetChangeAmt; break;
+                case ABID.TOTAL_BEFORE_AMT: _answer = _infoArray.BeforeAmt; break;
+                case ABID.TOTAL_AFTER_AMT: _answer = _infoArray.AfterAmt; break;
+                case ABID.TOTAL_NET_CHANGE_AMT: _answer = _infoArray.NetChangeAmt; break;
 
                 default:
                     // Per-estimate answers need one chosen item, so an all-answers filter cannot
@@ -288,7 +288,7 @@ namespace Ixrerio.Rpt.XVAB
                     if (filter.Answer.AllAnswers)
                         return ABStatus.Error;       // currently, every question except for FILTER_ARRAY_INDEX requires a
 
-                    if (filter.Question.QuestionID != (int)Core.Data.ABID.FILTER_ARRAY_INDEX)
+                    if (filter.Question.QuestionID != (int)ABID.FILTER_ARRAY_INDEX)
                         return ABStatus.Error;
 
                     // The index comes from GetNextValue, which only yields indexes in the range 0
@@ -298,15 +298,15 @@ namespace Ixrerio.Rpt.XVAB
                     switch (this.QuestionID)
                     {
                         // The enumeration index is 0-based, but the displayed number starts at 1.
-                        case Core.Data.ABID.INDEX: _answer = index + 1; break;
-                        case Core.Data.ABID.POINTER_ESTCODE: _answer = info.estCode; break;
-                        case Core.Data.ABID.CUSTOMER_ONLY_NAME: _answer = info.insured; break;
-                        case Core.Data.ABID.POINTER_POLICY_NO: _answer = info.policyNum; break;
-                        case Core.Data.ABID.ESTIMATE_BEFORE_AMT: _answer = info.before; break;
-                        case Core.Data.ABID.ESTIMATE_AFTER_AMT: _answer = info.after; break;
-                        case Core.Data.ABID.ESTIMATE_NET_CHANGE_AMT: _answer = info.after - info.before; break;
-                        case Core.Data.ABID.REPRICE_RESULT: _answer = info.result; break;
-                        case Core.Data.ABID.REPRICE_NOTES: _answer = info.notes; break;
+                        case ABID.INDEX: _answer = index + 1; break;
+                        case ABID.POINTER_ESTCODE: _answer = info.estCode; break;
+                        case ABID.CUSTOMER_ONLY_NAME: _answer = info.insured; break;
+                        case ABID.POINTER_POLICY_NO: _answer = info.policyNum; break;
+                        case ABID.ESTIMATE_BEFORE_AMT: _answer = info.before; break;
+                        case ABID.ESTIMATE_AFTER_AMT: _answer = info.after; break;
+                        case ABID.ESTIMATE_NET_CHANGE_AMT: _answer = info.after - info.before; break;
+                        case ABID.REPRICE_RESULT: _answer = info.result; break;
+                        case ABID.REPRICE_NOTES: _answer = info.notes; break;
                         default: return ABStatus.Error;
                     }
                     break;
@@ -317,12 +317,12 @@ namespace Ixrerio.Rpt.XVAB
         protected override Core.Sys.ABStatus GetNextValue([NotNull] Core.Sys.ABPair filter)
         {
             // Since this is a single level, this can only return one item.
-            if (QuestionID != Core.Data.ABID.FILTER_ARRAY_INDEX)            // FILTER_ARRAY_INDEX is the array used by this class
+            if (QuestionID != ABID.FILTER_ARRAY_INDEX)            // FILTER_ARRAY_INDEX is the array used by this class
                 return ABStatus.Error;
             // Yields indexes 0 through Count-1 in turn. An empty array ends the enumeration at
             // once.
             if (_abEnum.ItemNum >= _infoArray.Count)
-                return ABStatus.EndOfEnumeration;
+                return ABStatus.EndOfList;
             else
             {
                 _answer = _abEnum.ItemNum;

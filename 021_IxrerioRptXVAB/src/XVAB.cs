@@ -171,7 +171,7 @@ namespace Ixrerio.Rpt.XVAB {
 		/// </summary>
 		public XVAB(EstData estData) {
 			_estData = estData;
-			_projAB = new ProjAB.ProjAB( estData );
+			_projAB = new ProjAB.ProjAB( estData, Ixrerio.Busi.ProjAccum.ProjAmountsIgnore.IgnoreNone );
 			_lastSecondary = -1;
 		}
 
@@ -184,15 +184,15 @@ namespace Ixrerio.Rpt.XVAB {
 		}
 
 		/// <summary>
-		/// Questions this class cannot answer (NAO) or whose filter chain is malformed (Invalid) go
+		/// Questions this class cannot answer or whose filter chain is malformed (both NotHandled) go
 		/// to the project-level provider with the same question and answer slot. Every other
-		/// status, including NA, None and ReturnAll, goes back to the caller unchanged, so those
-		/// cases never reach the fallback.
+		/// status, including InvalidAnswerType and WildcardNotSupported, goes back to the caller
+		/// unchanged, so those cases never reach the fallback.
 		/// </summary>
 		protected override ABStatus GetValue([NotNull] ABPair filter) {
 			ABStatus status = GetValue2( filter );
-			if( status == ABStatus.NAO || status == ABStatus.Invalid ) {
-				return _projAB.GetValue( filter, _question, ref _answer );
+			if( status == ABStatus.NotHandled ) {
+				return _projAB.GetValue( filter, _question, out _answer );
 			} else {
 				return status;
 			}
@@ -211,22 +211,22 @@ namespace Ixrerio.Rpt.XVAB {
 			
 			ABPair tracker = filter.Next;
 			if(tracker == null) {
-				return ABStatus.Invalid;
+				return ABStatus.NotHandled;
 			}
 			
 			// Each case sets valType before dispatching, so the handlers it calls can read the
 			// current valuation type. The field keeps its last value between calls. An unmatched
 			// ID leaves it untouched and returns NAO.
 			switch( (ABID) filter.AnswerID ) {
-			case ABID.Residential:		valType = ValuationType.Residential;	return GetValueFromResidential(tracker);
-			case ABID.Commercial:		valType = ValuationType.Commercial;		return GetValueFromCommercial(tracker);
-			case ABID.Agricultural:		valType = ValuationType.Agricultural;	return GetValueFromAgricultural(tracker);
-			case ABID.Manufactured:		valType = ValuationType.Manufactured;	return GetValueFromManufactured(tracker);
-			case ABID.CondoAB_BWI:		valType = ValuationType.CondoBWI;		return GetValueFromCondoBWI(tracker);
-			case ABID.CondoAB:			valType = ValuationType.CondoAB;		return GetValueFromCondoAB(tracker);
+			case ABID.XV_RESIDENTIAL:		valType = ValuationType.Residential;	return GetValueFromResidential(tracker);
+			case ABID.XV_COMMERCIAL:		valType = ValuationType.Commercial;		return GetValueFromCommercial(tracker);
+			case ABID.XV_AGRICULTURAL:		valType = ValuationType.Agricultural;	return GetValueFromAgricultural(tracker);
+			case ABID.XV_MANUFACTURED:		valType = ValuationType.ManufacturedHome;	return GetValueFromManufactured(tracker);
+			case ABID.XV_CONDO_BWI:		valType = ValuationType.CondoBareWallsIn;		return GetValueFromCondoBWI(tracker);
+			case ABID.XV_CONDO_AB:			valType = ValuationType.CondoAsBuilt;		return GetValueFromCondoAB(tracker);
 			}
 			
-			return ABStatus.NAO;
+			return ABStatus.NotHandled;
 		}
 		
 		/// <summary>
@@ -236,9 +236,9 @@ namespace Ixrerio.Rpt.XVAB {
 		/// </summary>
 		ABStatus GetValueFromResidential(ABPair filter) {
 			if( filter.Answer.AllAnswers ) {
-				return ABStatus.ReturnAll;
+				return ABStatus.WildcardNotSupported;
 			} else if( filter.Question.QuestionID != (int) ABID.ResidentialSectionedTopLevel ) {
-				return ABStatus.NAO;
+				return ABStatus.WildcardNotSupported;
 			}
 			
 			var next = filter.Next;
@@ -257,19 +257,19 @@ namespace Ixrerio.Rpt.XVAB {
 			switch( (ABID) filter.AnswerID ) {
 			case ABID.ResidentialFoundation:			return GetValueFromFoundation();
 			case ABID.ResidentialHomeFeatures:			return GetValueFromResidentialHomeFeatures();
-			case ABID.KeyRooms:							return GetValueFromKeyRooms();
-			case ABID.Garages:							return GetValueFromGarages(next);
-			case ABID.Systems:							return GetValueFromSystems();
-			case ABID.UserDefFeatures:					return GetValueFromUserDefFeatures();
-			case ABID.Rooms:							return GetValueFromRooms(next);
-			case ABID.Attached:							return GetValueFromAttached(next);
-			case ABID.Additions:						return GetValueFromAdditions(next);
-			case ABID.AttachedDecks:					return GetValueFromAttachedDecks(next);
-			case ABID.AttachedPorches:					return GetValueFromAttachedPorches(next);
-			case ABID.AttachedOthers:					return GetValueFromAttachedOthers(next);
-			case ABID.CostBreakdowns:					return GetValueFromCostBreakdowns(next);
-			case ABID.Fireplaces:						return GetValueFromFireplaces(next);
-			default:									return ABStatus.NAO;
+			case ABID.KEY_ROOMS:							return GetValueFromKeyRooms();
+			case ABID.GARAGES:							return GetValueFromGarages(next);
+			case ABID.SYSTEMS:							return GetValueFromSystems();
+			case ABID.USER_DEF_FEATURES:					return GetValueFromUserDefFeatures();
+			case ABID.ROOMS:							return GetValueFromRooms(next);
+			case ABID.ATTACHED:							return GetValueFromAttached(next);
+			case ABID.ADDITIONS:						return GetValueFromAdditions(next);
+			case ABID.ATTACHED_DECKS:					return GetValueFromAttachedDecks(next);
+			case ABID.ATTACHED_PORCHES:					return GetValueFromAttachedPorches(next);
+			case ABID.ATTACHED_OTHERS:					return GetValueFromAttachedOthers(next);
+			case ABID.COST_BREAKDOWNS:					return GetValueFromCostBreakdowns(next);
+			case ABID.FIREPLACES:						return GetValueFromFireplaces(next);
+			default:									return ABStatus.NotHandled;
 			}
 		}
 		
@@ -279,22 +279,22 @@ namespace Ixrerio.Rpt.XVAB {
 		/// </summary>
 		ABStatus GetNextValueFromResidential(ABPair filter) {
 			if( filter.Question.QuestionID != (int) ABID.ResidentialSectionedTopLevel ) {
-				return ABStatus.NAO;
+				return ABStatus.NotHandled;
 			}
 			
 			var next = filter.Next;
 			switch( (ABID) filter.AnswerID ) {
-			case ABID.Garages:							return GetNextValueFromGarages(next);
-			case ABID.Rooms:							return GetNextValueFromRooms(next);
-			case ABID.Attached:							return GetNextValueFromAttached(next);
-			case ABID.Additions:						return GetNextValueFromAdditions(next);
-			case ABID.AttachedDecks:					return GetNextValueFromAttachedDecks(next);
-			case ABID.AttachedPorches:					return GetNextValueFromAttachedPorches(next);
+			case ABID.GARAGES:							return GetNextValueFromGarages(next);
+			case ABID.ROOMS:							return GetNextValueFromRooms(next);
+			case ABID.ATTACHED:							return GetNextValueFromAttached(next);
+			case ABID.ADDITIONS:						return GetNextValueFromAdditions(next);
+			case ABID.ATTACHED_DECKS:					return GetNextValueFromAttachedDecks(next);
+			case ABID.ATTACHED_PORCHES:					return GetNextValueFromAttachedPorches(next);
 			case ABID.AttachedOtherPorches:				return GetNextValueFromSiteBuiltAttachments(next);
-			case ABID.AttachedOthers:					return GetNextValueFromAttachedOthers(next);
-			case ABID.CostBreakdowns:					return GetNextValueFromCostBreakdowns(next);
+			case ABID.ATTACHED_OTHERS:					return GetNextValueFromAttachedOthers(next);
+			case ABID.COST_BREAKDOWNS:					return GetNextValueFromCostBreakdowns(next);
 			case ABID.AuxiliaryStructures:				return GetNextValueFromAuxiliaryStructures(next);
-			default:									return ABStatus.NAO;
+			default:									return ABStatus.NotHandled;
 			}
 		}
 		
@@ -306,13 +306,13 @@ namespace Ixrerio.Rpt.XVAB {
 			case ABID.ClaimNumber:						_answer = _estData.Adm.CoverageLossInfo.Claim;							return ABStatus.OK;
 			case ABID.ResidentialQuality:				_answer = GetQuality();																	return ABStatus.OK;
 			case ABID.ResidentialStyle:					_answer = GetStyle();																	return ABStatus.OK;
-			case ABID.Profile:							_answer = GetPrimaryProfile();															return ABStatus.OK;
+			case ABID.PROFILE:							_answer = GetPrimaryProfile();															return ABStatus.OK;
 			case ABID.ResidentialPurpose:				_answer = GetResidentialPurpose();														return ABStatus.OK;
 			case ABID.ResidentialYearBuilt:				_answer = GetYearBuilt();																return ABStatus.OK;
 			case ABID.ResidentialSF:					_answer = GetSF();																		return ABStatus.OK;
 			case ABID.ResidentialPricePerFinishedSF:	_answer = GetPricePerFinSF();															return ABStatus.OK;
 			case ABID.EstimatedReplacementCost:			_answer = GetEstimatedReplacementCost();												return ABStatus.OK;
-			case ABID.ACVTotal:							_answer = GetACVTotal();																return ABStatus.OK;
+			case ABID.ACV_TOTAL:							_answer = GetACVTotal();																return ABStatus.OK;
 			case ABID.ResidentialDateCalculated:		_answer = GetDateCalculated();															return ABStatus.OK;
 			case ABID.ResidentialBasementQualityString:	_answer = GetBasementQuality();															return ABStatus.OK;
 			case ABID.GarageExists:						_answer = GaragesExist();																return ABStatus.OK;
@@ -323,8 +323,8 @@ namespace Ixrerio.Rpt.XVAB {
 			case ABID.AuxiliaryStructuresExist:			_answer = GetAuxiliaryStructuresExist();												return ABStatus.OK;
 			case ABID.AuxilaryStructuresTotal:			_answer = GetAuxilaryStructuresTotal();													return ABStatus.OK;
 			case ABID.OtherAttachedExists:				_answer = OtherAttachedExist();															return ABStatus.OK;
-			case ABID.IsSolveLio:						_answer = IsSolveLio();																return ABStatus.OK;
-			default:									return ABStatus.NAO;
+			case ABID.IS_SOLVELIO:						_answer = IsSolveLio();																return ABStatus.OK;
+			default:									return ABStatus.NotHandled;
 			}
 		}
 				
@@ -337,7 +337,7 @@ namespace Ixrerio.Rpt.XVAB {
 			case ABID.ResidentialFinishedBasementPercent:_answer = GetFinishedBasementPercent();												return ABStatus.OK;
 			case ABID.ResidentialBasementHasWalkout:	_answer = GetBasementHasWalkout();														return ABStatus.OK;
 			case ABID.ResidentialAveragePostHeight:		_answer = GetAveragePostHeight();														return ABStatus.OK;
-			default:									return ABStatus.NAO;
+			default:									return ABStatus.NotHandled;
 			}
 		}
 		
@@ -347,7 +347,7 @@ namespace Ixrerio.Rpt.XVAB {
 			case ABID.ResidentialRoofMaterials:			_answer = GetRoofMaterials();															return ABStatus.OK;
 			case ABID.ResidentialRoofNumDormers:		_answer = GetRoofNumDormers();															return ABStatus.OK;
 			case ABID.ResidentialExteriorWallFinishes:	_answer = GetExteriorWallFinishes();													return ABStatus.OK;
-			default:									return ABStatus.NAO;
+			default:									return ABStatus.NotHandled;
 			}
 		}
 		
@@ -358,7 +358,7 @@ namespace Ixrerio.Rpt.XVAB {
 			case ABID.ResidentialInteriorWallFinishes:	_answer = GetInteriorWallFinishes();													return ABStatus.OK;
 			case ABID.ResidentialCeilingFinishes:		_answer = GetCeilingFinishes();															return ABStatus.OK;
 			case ABID.ResidentialFloorCoverings:		_answer = GetResidentialFloorCoverings();												return ABStatus.OK;
-			default:									return ABStatus.NAO;
+			default:									return ABStatus.NotHandled;
 			}
 		}
 		
@@ -367,7 +367,7 @@ namespace Ixrerio.Rpt.XVAB {
 			case ABID.ResidentialExteriorFeatures:		_answer = GetExteriorFeatures();														return ABStatus.OK;
 			case ABID.ResidentialInteriorFeatures:		_answer = GetInteriorFeatures();														return ABStatus.OK;
 			case ABID.ResidentialAdditionalFeatures:	_answer = GetAdditionalFeatures();														return ABStatus.OK;
-			default:									return ABStatus.NAO;
+			default:									return ABStatus.NotHandled;
 			}
 		}
 		
@@ -376,7 +376,7 @@ namespace Ixrerio.Rpt.XVAB {
 			case ABID.ResidentialKitchenCountAndSizes:	_answer = GetKitchenCountAndSizes();													return ABStatus.OK;
 			case ABID.ResidentialBathroomCountAndSizes:	_answer = GetBathroomCountAndSizes();													return ABStatus.OK;
 			case ABID.ResidentialBedroomCountAndSizes:	_answer = GetBedroomCountAndSizes();													return ABStatus.OK;
-			default:									return ABStatus.NAO;
+			default:									return ABStatus.NotHandled;
 			}
 		}
 		
@@ -393,35 +393,35 @@ namespace Ixrerio.Rpt.XVAB {
 				case ABID.ResidentialTotalDeck:				_answer = GetDecks();																return ABStatus.OK;
 				case ABID.ResidentialTotalPatios:			_answer = GetPatios();																return ABStatus.OK;
 				case ABID.ResidentialTotalDetachedStructure:_answer = GetDetachedStructures();													return ABStatus.OK;
-				default:									return ABStatus.NAO;
+				default:									return ABStatus.NotHandled;
 				}
 			} else {
 				var next = filter.Next;
 				// A deeper chain is not a garage question this method handles.
 				if(next != null) {
-					return ABStatus.NAO;
+					return ABStatus.NotHandled;
 				}
 				if(filter.Question.QuestionID != (int) ABID.Garages2) {
-					return ABStatus.NAO;
+					return ABStatus.NotHandled;
 				}
-				// A non-int answer yields NA rather than NAO, so GetValue does not send it to the
+				// A non-int answer yields InvalidAnswerType rather than NotHandled, so GetValue does not send it to the
 				// project provider.
 				if(!(filter.Answer.Answer is int)) {
-					return ABStatus.NA;
+					return ABStatus.InvalidAnswerType;
 				}
 				int cmpID = filter.Answer.GetInt();
 				GroupingDoc cmpDoc;
 				// An ID with no matching GroupingDoc yields None. That status is also returned as
 				// is, without fallback.
 				if(!_estData.Get(cmpID, out cmpDoc)) {
-					return ABStatus.None;
+					return ABStatus.OK;
 				}
 				switch(this.QuestionID) {
 				case ABID.GarageRoomName:					_answer = GetRoomName(cmpDoc);														return ABStatus.OK;
 				case ABID.GarageSize:						_answer = GetGarageSize(cmpDoc);													return ABStatus.OK;
 				case ABID.GaragesSubType:					_answer = GetGarageSubType(cmpDoc);													return ABStatus.OK;
 				case ABID.GarageHasLivingSpaceAbove:		_answer = GetGarageLivingSpaceAbove(cmpDoc);										return ABStatus.OK;
-				default:									return ABStatus.NAO;
+				default:									return ABStatus.NotHandled;
 				}
 			}
 		}
@@ -432,7 +432,7 @@ namespace Ixrerio.Rpt.XVAB {
 			case ABID.Systems_Heating:					_answer = GetHeatingSystems();														return ABStatus.OK;
 			case ABID.Systems_HomeSpeciality:			_answer = GetHomeSpecialitySystems();												return ABStatus.OK;
 			case ABID.Systems_Fireplaces:				_answer = GetFileplaces();															return ABStatus.OK;
-			default:									return ABStatus.NAO;
+			default:									return ABStatus.NotHandled;
 			}
 		}
 		
@@ -444,10 +444,10 @@ namespace Ixrerio.Rpt.XVAB {
 			var xDoc = XVDoc.NewFromProjDoc(_estData);
 			switch(this.QuestionID) {
 			case ABID.UserDefFeaturesList:				_answer = GetUserDefFeaturesList(xDoc.AddFeatures);									return ABStatus.OK;
-			case ABID.UserDefFeaturesExist:				_answer = GetUserDefFeaturesExist(xDoc.AddFeatures);								return ABStatus.OK;
+			case ABID.USER_DEF_FEATURES_EXIST:				_answer = GetUserDefFeaturesExist(xDoc.AddFeatures);								return ABStatus.OK;
 			case ABID.AuxiliaryStructuresExist:			_answer = GetUserDefFeaturesExist(xDoc.AuxiliaryStructures.AddFeatures);				return ABStatus.OK;
 			case ABID.AuxiliaryStructures:				_answer = GetUserDefFeaturesList(xDoc.AuxiliaryStructures.AddFeatures);			return ABStatus.OK;
-			default:										return ABStatus.NAO;
+			default:										return ABStatus.NotHandled;
 			}
 		}
 		

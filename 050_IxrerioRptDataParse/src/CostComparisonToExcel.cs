@@ -12,6 +12,7 @@ using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Rpt.ProjAB;

@@ -15,7 +15,7 @@ namespace Ixrerio.Rpt.DataParse
 {
     #region Delegates and Delegate Classes
 
-    public delegate void ConfigureParseTemplateEventHandler(ParseTemplate parse);
+    // ConfigureParseTemplateEventHandler stands in PreviewRpt.cs (the same delegate).
 
     #endregion
 

@@ -14,7 +14,7 @@ using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using Color = iTextSharp.text.Color;
+using Color = iTextSharp.text.BaseColor;
 using Image = iTextSharp.text.Image;
 
 #endregion
@@ -391,7 +391,7 @@ namespace Ixrerio.Rpt.DataParse
                 {
                     var color = backgroundAsSolidColor.Color;
                     backgroundColor = color;
-                    content.SetColorFill(new iTextSharp.text.Color(color.R, color.G, color.B, color.A));
+                    content.SetColorFill(new iTextSharp.text.BaseColor(color.R, color.G, color.B, color.A));
                 }
                 else
                 {
@@ -411,7 +411,7 @@ namespace Ixrerio.Rpt.DataParse
                         // Any brush that is neither solid nor gradient, including null, gets a
                         // fully transparent fill. Only the shape's border shows.
                         backgroundColor = System.Windows.Media.Color.FromArgb(0, 0, 0, 0);
-                        content.SetColorFill(new iTextSharp.text.Color(255, 255, 255, 0));
+                        content.SetColorFill(new iTextSharp.text.BaseColor(255, 255, 255, 0));
                     }
                 }
 
@@ -421,13 +421,13 @@ namespace Ixrerio.Rpt.DataParse
                 if (borderAsSolidColor != null)
                 {
                     windowsBorderColor = borderAsSolidColor.Color;
-                    borderColor = new iTextSharp.text.Color(windowsBorderColor.R, windowsBorderColor.G, windowsBorderColor.B, windowsBorderColor.A);
+                    borderColor = new iTextSharp.text.BaseColor(windowsBorderColor.R, windowsBorderColor.G, windowsBorderColor.B, windowsBorderColor.A);
                 }
                 else
                 {
                     // A border brush that is not a solid colour gets a transparent stroke.
                     windowsBorderColor = System.Windows.Media.Color.FromArgb(0, 0, 0, 0);
-                    borderColor = new iTextSharp.text.Color(0, 0, 0, 0);
+                    borderColor = new iTextSharp.text.BaseColor(0, 0, 0, 0);
                 }
 
                 content.SetColorStroke(borderColor);

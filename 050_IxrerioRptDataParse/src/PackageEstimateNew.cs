@@ -6,6 +6,7 @@ namespace Ixrerio.Rpt.DataParse
     using Core.Interface.ITables;
     using Core.Sys;
     using Core.Sys.NoRes;
+    using NotNullAttribute = Core.Sys.NoRes.NotNullAttribute;
     using Core.Sys.Windows;
     using Core.Sys.XactDocs;
     using ICSharpCode.SharpZipLib.Zip;
@@ -25,6 +26,7 @@ namespace Ixrerio.Rpt.DataParse
     using Jalterel.Core.Project;
     using Jalterel.Core.Project.AnswerBase;
     using Jalterel.Core.Project.Busi;
+    using TagFilterCollection = Jalterel.Core.Project.TagFilterCollection;
     using Jalterel.Core.Project.CustomForms;
     using Jalterel.Core.Project.Extensions;
     using Jalterel.Core.Project.Extensions.ChecklistDoc;

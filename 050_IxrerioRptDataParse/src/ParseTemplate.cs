@@ -10,7 +10,7 @@ namespace Ixrerio.Rpt.DataParse
 
 	using Core.Busi;
 	using Core.Data;
-	using Core.Data.UsageCounts;
+	using static Core.Data.UsageCounts;
 	using Core.Interface.ITables;
 	using Core.Rpt.Data;
 	using Core.Rpt.Print;

@@ -6,6 +6,7 @@ using System.Globalization;
 using Jalterel.Core.Project;
 using Core.Sys;
 using Core.Sys.Windows;
+using NotifyPropertyChanged = Core.Sys.Windows.NotifyPropertyChanged;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Res;

@@ -702,11 +702,11 @@ namespace Ixrerio.UI.Low {
             if ((this._instance == null)) {
                 Ixrerio.MP.Low.Model.SketchImagePopupModel model = new Ixrerio.MP.Low.Model.SketchImagePopupModel();
                 this._presenter = new Ixrerio.MP.Low.Presenter.SketchImagePopupPresenter(model);
-                this._presenter.WindowClosedEvent += new Core.Sys.Windows.Presenter<Ixrerio.MP.Low.Model.SketchImagePopupModel>.ClosedAction(this.InstanceClosed);
+                this._presenter.WindowClosedEvent += new Core.Sys.Presenter<Ixrerio.MP.Low.Model.SketchImagePopupModel>.ClosedAction(this.InstanceClosed);
                 this._instance = new SketchImagePopupView();
                 this._instance.Initialize(this._presenter);
             }
-            this._instance.ModelessDisplayInit(loc, imageBytes);
+            this._instance.Display(loc, imageBytes);
         }
 
         /// <summary>
@@ -729,7 +729,7 @@ namespace Ixrerio.UI.Low {
 
         private void InstanceClosed(Ixrerio.MP.Low.Model.SketchImagePopupModel model) {
             if ((this._presenter != null)) {
-                this._presenter.WindowClosedEvent -= new Core.Sys.Windows.Presenter<Ixrerio.MP.Low.Model.SketchImagePopupModel>.ClosedAction(this.InstanceClosed);
+                this._presenter.WindowClosedEvent -= new Core.Sys.Presenter<Ixrerio.MP.Low.Model.SketchImagePopupModel>.ClosedAction(this.InstanceClosed);
             }
             this._instance = null;
         }

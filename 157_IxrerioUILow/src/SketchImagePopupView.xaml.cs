@@ -38,15 +38,23 @@ namespace Ixrerio.UI.Low
                 Instance.Initialize(presenter);
             }
 
+            Instance.Display(loc, imageBytes);
+        }
+
+        /// <summary>
+        /// Shows this window with the image at loc (SketchImagePopupViewManager's window too).
+        /// </summary>
+        internal void Display(Point loc, byte[] imageBytes)
+        {
             // The image, size, topmost state and position are reset on every call, including
             // reuse.
-            Instance._presenter.Image = imageBytes;
-            Instance.Topmost = true;
-            Instance._zoomBox.Height = 600;
-            Instance._zoomBox.Width = 600;
-            Instance.SetLocation(loc);
-            Instance.Focus();
-            Instance.Show();
+            _presenter.Image = imageBytes;
+            Topmost = true;
+            _zoomBox.Height = 600;
+            _zoomBox.Width = 600;
+            SetLocation(loc);
+            Focus();
+            Show();
         }
 
         public static void CloseDisplay()

@@ -18,6 +18,8 @@ namespace Ixrerio.UI.Low
     using Telerik.Windows.Controls;
     using Data.ProjDoc;
     using Core.UI;
+    // Core.UI has a Line control too; the strip draws WPF shape lines.
+    using Line = System.Windows.Shapes.Line;
 
     /// <summary>
     ///   Navigation control.

@@ -233,7 +233,7 @@ namespace Ixrerio.UI.Low
             // The total is rebuilt from DoAction on every measure instead of being kept across
             // passes.
             this.TotalSize = 0;
-            foreach (var department in departments)
+            foreach (XCMILDepartmentDoc department in departments)
                 {
                 if (department.DoAction)
                     this.TotalSize += department.FileLength;

@@ -3,7 +3,6 @@ namespace Ixrerio.UI.Low
     using Core.Interface.ITables;
     using Core.Sys;
     using Core.UI;
-    using Core.UI.Design;
     using Ixrerio.Interface.ITables;
     using System.Diagnostics.CodeAnalysis;
     using System.Diagnostics;
@@ -24,7 +23,7 @@ namespace Ixrerio.UI.Low
             // but give a place to stop in the debugger.
             if ((disposing) && (! DesignMode))
             {
-                if (DesignTime.IsInDesigner) { }  // Just here for breakpointing
+                if (Design.DesignTime) { }  // Just here for breakpointing
             }
 
             base.Dispose(disposing);

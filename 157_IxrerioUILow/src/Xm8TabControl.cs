@@ -1,7 +1,6 @@
 namespace Ixrerio.UI.Low
 {
     using Core.Interface.ITables;
-    using Core.UI.Design;
     using Ixrerio.Interface.ITables;
     using System.Diagnostics.CodeAnalysis;
     using System.Windows.Forms;
@@ -19,7 +18,7 @@ namespace Ixrerio.UI.Low
         {
             // Clearing the state only happens on an explicit dispose outside the designer, since
             // designer instances never received a real state.
-            if ((disposing) && (! DesignMode) && (! DesignTime.IsInDesigner))
+            if ((disposing) && (! DesignMode) && (! Core.UI.Design.DesignTime))
             {
                 Xm8State = null;  // Remove event handlers
             }

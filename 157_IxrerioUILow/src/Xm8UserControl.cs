@@ -2,7 +2,6 @@ namespace Ixrerio.UI.Low
 {
     using Core.Interface.ITables;
     using Core.UI;
-    using Core.UI.Design;
     using Ixrerio.Interface.ITables;
     using System.ComponentModel;
     using System.Diagnostics.CodeAnalysis;
@@ -23,7 +22,7 @@ namespace Ixrerio.UI.Low
         {
             // Clearing the state only happens on an explicit dispose outside the designer, since
             // designer instances never received a real state.
-            if ((disposing) && (! DesignMode) && (! DesignTime.IsInDesigner))
+            if ((disposing) && (! DesignMode) && (! Design.DesignTime))
             {
                 Xm8State = null;  // Remove event handlers
             }

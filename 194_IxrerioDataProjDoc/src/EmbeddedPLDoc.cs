@@ -41,6 +41,19 @@ namespace Ixrerio.Data.ProjDoc
 
 		private static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag("EMBEDDED_PL");
 
+		// Named by Ixrerio.Rpt.DataReports (VendorSummaryXml, the code and description translation) and
+		// Jalterel.Core.Project's IEmbeddedPLDoc; written on an attribute named after the member, as PLDoc's.
+		private static readonly XMLTag ATTR_NON_ENGLISH_BASED = XMLTagStrings.GetTag("nonEnglishBased");
+
+		/// <summary>
+		/// Whether the embedded price list is based on a language other than English.
+		/// </summary>
+		public bool NonEnglishBased
+		{
+			get { return this.ReadBool(ATTR_NON_ENGLISH_BASED); }
+			set { this.Write(ATTR_NON_ENGLISH_BASED, value); }
+		}
+
 		public void Assign([NotNull]EmbeddedPLDoc peer)
 		{
 			base.Assign(peer);

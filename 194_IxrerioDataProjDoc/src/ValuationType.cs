@@ -19,5 +19,7 @@ namespace Ixrerio.Data.ProjDoc
 		Substantiation = 9,
 		BYSF = 10,
 		MANUAL = 11,
+		// Named by 021 (Ixrerio.Rpt.XVAB), which no version of the enum held; added at the end, no number moved.
+		Replacement = 12,
 	}
 }

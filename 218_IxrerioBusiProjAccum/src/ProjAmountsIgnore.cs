@@ -47,5 +47,12 @@ namespace Ixrerio.Busi.ProjAccum
         Contingencies = 0x200000,
         LossRecap = 0x400000,
         Paid = 0x800000,
+        // Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved; read by no accumulation either.
+        ignore_ClaimFilters = 0x1000000,
+        Sketches = 0x2000000,
+        SpecificationNotesAndOutlierPricing = 0x4000000,
+        TransferError = 0x8000000,
+        CalculationVersion = 0x10000000,
+        UNITPRICE = 0x20000000,
     }
 }

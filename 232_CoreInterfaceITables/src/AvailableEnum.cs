@@ -876,5 +876,17 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		WORKORDER_SUPPORT = 842,
 		WRITE_INSPECTORMODULE = 843,
 		XMContentsItemData = 844,
+		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+		ClientSpecific_US_ClaimBehavior = 845,
+		CompactFileNumber = 846,
+		DevelopmentDefinedOne = 847,
+		DiscountedItems = 848,
+		EDR_ChangeHistoryNarrative = 849,
+		FileNumbers = 850,
+		Payments = 851,
+		ShowDateAssigned = 852,
+		ShowDateEntered = 853,
+		ShowDateInspected = 854,
+		ULFloodOne = 855,
 	}
 }

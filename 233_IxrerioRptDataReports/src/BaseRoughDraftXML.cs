@@ -61,7 +61,7 @@ namespace Ixrerio.Rpt.DataReports
             if (_estData.PaymentTracker.Generated)
             {
                 _ptInfo = new PTInfo(_estData);
-                _ptInfo.Amounts.AccumulateAll();
+                _ptInfo.Amounts.AccumulateAll(true);
             }
         }
 
@@ -85,34 +85,34 @@ namespace Ixrerio.Rpt.DataReports
                 areaDimVars.LFCeilingPerim = SysMath.Round(roomDimVars.PC + groupDimVars.PC, 2);
 
                 // Sketch Package Var : "F" - Largest Floor
-                areaDimVars.SFSketchFloor = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "F"), 2);
+                areaDimVars.SFSketchFloor = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "F", false, true), 2);
 
                 // Sketch Package Var : "TSF" - SF Floor
-                areaDimVars.SFSketchTotalFloor = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "TSF"), 2);
+                areaDimVars.SFSketchTotalFloor = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "TSF", false, true), 2);
 
                 // Sketch Package Var : "IW" - Interior Wall
-                areaDimVars.SFSketchInteriorWall = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "IW"), 2);
+                areaDimVars.SFSketchInteriorWall = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "IW", false, true), 2);
 
                 // Sketch Package Var : "EW" - Exterior Wall
-                areaDimVars.SFSketchExteriorWall = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "EW"), 2);
+                areaDimVars.SFSketchExteriorWall = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "EW", false, true), 2);
 
                 // Sketch Package Var : "EPW" - Exterior Wall Perimeter
-                areaDimVars.LFSketchExtWallPerim = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "EPW"), 2);
+                areaDimVars.LFSketchExtWallPerim = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "EPW", false, true), 2);
 
                 // Sketch Package Var : "SF" - Roofing SF
-                areaDimVars.SFSketchRoof = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "SF"), 2);
+                areaDimVars.SFSketchRoof = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "SF", false, true), 2);
 
                 // Sketch Package Var : "SQ" - Roofing SQ
-                areaDimVars.SketchRoofSquares = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "SQ"), 2);
+                areaDimVars.SketchRoofSquares = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "SQ", false, true), 2);
 
                 // Sketch Package Var : "P" - Roofing Perimeter
-                areaDimVars.LFSketchRoofPerimeter = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "P"), 2);
+                areaDimVars.LFSketchRoofPerimeter = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "P", false, true), 2);
 
                 // Sketch Package Var : "R" - Roofing Ridge
-                areaDimVars.LFSketchRoofRidge = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "R"), 2);
+                areaDimVars.LFSketchRoofRidge = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "R", false, true), 2);
 
                 // Sketch Package Var : "HIP" - Roofing Hip
-                areaDimVars.LFSketchRoofHip = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "HIP"), 2);
+                areaDimVars.LFSketchRoofHip = SysMath.Round(_estData.GetSketchVariableForGroup(groupInfo.ID, "HIP", false, true), 2);
             }
         }
 
@@ -121,7 +121,7 @@ namespace Ixrerio.Rpt.DataReports
             if (_ptInfo != null)
             {
                 var payments = rdPayTrackTotals.Payments;
-                rdPayTrackTotals.ALEPaid = _ptInfo.Amounts.WSAmounts.GetTotLOUPaid();
+                rdPayTrackTotals.ALEPaid = _ptInfo.Amounts.WSAmounts.GetTotLOUPaid(-1);
 
                 int numPmts = 0;
                 RDPayTrackPaymentDoc rdPayTrackPaymentDoc;
@@ -176,7 +176,7 @@ namespace Ixrerio.Rpt.DataReports
                     details.SingleItemLimit = subLimit.SingleAmount;
                     details.AggregateLimit = subLimit.AggregateAmount;
 
-                    if (limInfo != null && limInfo.GetSublimitInfoByID(subLimit.ID, ref aggInfo))
+                    if (limInfo != null && limInfo.GetSublimitInfoByID(subLimit.ID, out aggInfo))
                     {
                         details.ACV = aggInfo.ACV;
                         details.RC = aggInfo.RCV;
@@ -268,7 +268,7 @@ namespace Ixrerio.Rpt.DataReports
 
             var vars = new ActBDCalcSumValues
             {
-                vType = ValueType.Subtotal,
+                vType = ValueType.RCV,
             };
             // Labor hours are summed from labor components at the subtotal value type; no activity
             // filter is set.
@@ -282,26 +282,26 @@ namespace Ixrerio.Rpt.DataReports
         {
             // Each query filter starts with a grouping-to-group ID handler pair, and the tail
             // pairs narrow it. The "*" line item code matches every item.
-            ABPairSet foo = this.CreateFilter(ABID.L_GROUPING, ABID.L_GROUPID);
-            this.AddPairToTail(ref foo, ABID.L_GROUPID, grpID); 
-            this.AddPairToTail(ref foo, ABID.L_GROUPPART, grpPart); 
-            this.AddPairToTail(ref foo, ABID.L_LINEITEMCODE, "*");
+            ABPairSet foo = this.CreateFilter(ABID.GROUPING, ABID.GROUP);
+            this.AddPairToTail(ref foo, ABID.GROUP, grpID); 
+            this.AddPairToTail(ref foo, ABID.GROUP_PART, grpPart); 
+            this.AddPairToTail(ref foo, ABID.CODE, "*");
             // Excluding paid-if-incurred items is done by requiring their flag to be 0; when they
             // are included, no condition is added, so both kinds match.
             if (!includePWI)
-                foo.AddPairToTail(new ABPair((int) ABID.L_LINEITEMPAIDIFINCURREDFLAG, 0));
+                foo.AddPairToTail(new ABPair((int) ABID.PWI, 0));
             // A negative covID means all coverages: no coverage pair is added.
             if (covID > -1)
-                this.AddPairToTail(ref foo, ABID.L_COVERAGEID, covID);
-            this.AddPairToTail(ref foo, ABID.L_LINEITEMTYPE, ABID.L_LINEITEMTYPE_L);
-            return (SysMath.Round(this.GetDoubleAnswer(foo, ABID.L_ITEMSUBTOTAL), 2));
+                this.AddPairToTail(ref foo, ABID.COV, covID);
+            this.AddPairToTail(ref foo, ABID.LIN_TYPE, ABID.L_LINEITEMTYPE_L);
+            return (SysMath.Round(this.GetDoubleAnswer(foo, ABID.SUBTOTAL), 2));
         }
 
         protected double GetGroupingAcvTotal(int grpID, object grpPart, int covID, bool includePWI)
         {
             // The ACV total passes an ACV total ID as the line item type rather than a type code,
             // so it is answered from that ID.
-            return GetGroupingTotal(grpID, grpPart, covID, ABID.L_L_ACV_TOT, includePWI); 
+            return GetGroupingTotal(grpID, grpPart, covID, ABID.ACV_TOTAL, includePWI); 
         }
 
         protected double GetGroupingRcvTotal(int grpID, object grpPart, int covID, bool includePWI)
@@ -316,46 +316,46 @@ namespace Ixrerio.Rpt.DataReports
 
         protected double GetGroupingTotal(int grpID, object grpPart, int covID, ABID type, bool includePWI)
         {
-            ABPairSet foo = this.CreateFilter(ABID.L_GROUPING, ABID.L_GROUPID);
-            this.AddPairToTail(ref foo, ABID.L_GROUPID, grpID); 
-            this.AddPairToTail(ref foo, ABID.L_GROUPPART, grpPart); 
-            this.AddPairToTail(ref foo, ABID.L_LINEITEMCODE, "*");
+            ABPairSet foo = this.CreateFilter(ABID.GROUPING, ABID.GROUP);
+            this.AddPairToTail(ref foo, ABID.GROUP, grpID); 
+            this.AddPairToTail(ref foo, ABID.GROUP_PART, grpPart); 
+            this.AddPairToTail(ref foo, ABID.CODE, "*");
             if (!includePWI)
-                foo.AddPairToTail(new ABPair((int) ABID.L_LINEITEMPAIDIFINCURREDFLAG, 0));
+                foo.AddPairToTail(new ABPair((int) ABID.PWI, 0));
             if (covID > -1)
-                this.AddPairToTail(ref foo, ABID.L_COVERAGEID, covID);
-            this.AddPairToTail(ref foo, ABID.L_LINEITEMTYPE, type);
-            return (SysMath.Round(this.GetDoubleAnswer(foo, ABID.L_LINEITEMEXTENDED), 2));
+                this.AddPairToTail(ref foo, ABID.COV, covID);
+            this.AddPairToTail(ref foo, ABID.LIN_TYPE, type);
+            return (SysMath.Round(this.GetDoubleAnswer(foo, ABID.EXT_PRICE), 2));
         }
 
         protected double GetGroupingAddons(int grpID, object grpPart, int covID, ABID type, bool includePWI)
         {
-            ABPairSet foo = this.CreateFilter(ABID.L_GROUPING, ABID.L_GROUPID);
-            this.AddPairToTail(ref foo, ABID.L_GROUPID, grpID); 
-            this.AddPairToTail(ref foo, ABID.L_GROUPPART, grpPart); 
-            this.AddPairToTail(ref foo, ABID.L_LINEITEMCODE, "*");
+            ABPairSet foo = this.CreateFilter(ABID.GROUPING, ABID.GROUP);
+            this.AddPairToTail(ref foo, ABID.GROUP, grpID); 
+            this.AddPairToTail(ref foo, ABID.GROUP_PART, grpPart); 
+            this.AddPairToTail(ref foo, ABID.CODE, "*");
             if (!includePWI)
-                foo.AddPairToTail(new ABPair((int) ABID.L_LINEITEMPAIDIFINCURREDFLAG, 0));
+                foo.AddPairToTail(new ABPair((int) ABID.PWI, 0));
             if (covID > -1)
-                this.AddPairToTail(ref foo, ABID.L_COVERAGEID, covID);
-            this.AddPairToTail(ref foo, ABID.L_LINEITEMTYPE, type);
-            return (SysMath.Round(this.GetDoubleAnswer(foo, ABID.L_LINEITEMADDONS), 2));
+                this.AddPairToTail(ref foo, ABID.COV, covID);
+            this.AddPairToTail(ref foo, ABID.LIN_TYPE, type);
+            return (SysMath.Round(this.GetDoubleAnswer(foo, ABID.ADDONS), 2));
         }
 
         protected double GetGroupingTaxes(int grpID, object grpPart, int covID, ABID type, bool includePWI)
         {
-            ABPairSet foo = this.CreateFilter(ABID.L_GROUPING, ABID.L_GROUPID);
-            this.AddPairToTail(ref foo, ABID.L_GROUPID, grpID); 
-            this.AddPairToTail(ref foo, ABID.L_GROUPPART, grpPart); 
-            this.AddPairToTail(ref foo, ABID.L_LINEITEMCODE, "*");
+            ABPairSet foo = this.CreateFilter(ABID.GROUPING, ABID.GROUP);
+            this.AddPairToTail(ref foo, ABID.GROUP, grpID); 
+            this.AddPairToTail(ref foo, ABID.GROUP_PART, grpPart); 
+            this.AddPairToTail(ref foo, ABID.CODE, "*");
             if (!includePWI)
-                foo.AddPairToTail(new ABPair((int) ABID.L_LINEITEMPAIDIFINCURREDFLAG, 0));
+                foo.AddPairToTail(new ABPair((int) ABID.PWI, 0));
             if (covID > -1)
-                this.AddPairToTail(ref foo, ABID.L_COVERAGEID, covID);
-            this.AddPairToTail(ref foo, ABID.L_LINEITEMTYPE, type);
+                this.AddPairToTail(ref foo, ABID.COV, covID);
+            this.AddPairToTail(ref foo, ABID.LIN_TYPE, type);
             // The "*" tax flag pair limits the sum to items that carry a tax flag answer.
-            this.AddPairToTail(ref foo, ABID.L_TAXFLAG, "*");
-            return (SysMath.Round(this.GetDoubleAnswer(foo, ABID.L_LINEITEMEXTENDED), 2));
+            this.AddPairToTail(ref foo, ABID.IS_TAXABLE, "*");
+            return (SysMath.Round(this.GetDoubleAnswer(foo, ABID.EXT_PRICE), 2));
         }
         protected string PrefixString(string act, string desc)
         {
@@ -495,7 +495,7 @@ namespace Ixrerio.Rpt.DataReports
             var status = _projAB.GetValue(filter.Head, new ABQuestion((int) question), out answer);
             // A failed lookup or an answer that cannot convert yields 0, so a missing total cannot
             // be told apart from a true zero.
-            if (status == ABStatus.noErr)
+            if (status == ABStatus.OK)
             {
                 try
                 {
@@ -516,7 +516,7 @@ namespace Ixrerio.Rpt.DataReports
             object answer;
             var status = _projAB.GetValue(filter.Head, new ABQuestion((int) question), out answer);
             // Non-string answers give an empty string, never null.
-            if (status == ABStatus.noErr && answer is string)
+            if (status == ABStatus.OK && answer is string)
                 return answer.ToString();
             return string.Empty;
         }
@@ -524,13 +524,13 @@ namespace Ixrerio.Rpt.DataReports
         protected void PopulateRecapOverheadTotal([NotNull] RDRecapAddonDoc overhead, bool includePWI)
         {
             overhead.Rate = _estData.Prm.Overhead;
-            overhead.Amount = includePWI ? _rt.GetAddons1WithPermitAndFeesAmountByCov() : _rt.GetAddons1WithPermitAndFeesNoPwiAmountByCov();
+            overhead.Amount = includePWI ? _rt.GetAddons1WithPermitAndFeesAmountByCov(-1) : _rt.GetAddons1WithPermitAndFeesNoPwiAmountByCov(-1);
         }
 
         protected void PopulateRecapProfitTotal([NotNull] RDRecapAddonDoc profit, bool includePWI)
         {
             profit.Rate = _estData.Prm.Profit;
-            profit.Amount = includePWI ? _rt.GetAddons2WithPermitAndFeesAmountByCov() : _rt.GetAddons2WithPermitAndFeesNoPwiAmountByCov();
+            profit.Amount = includePWI ? _rt.GetAddons2WithPermitAndFeesAmountByCov(-1) : _rt.GetAddons2WithPermitAndFeesNoPwiAmountByCov(-1);
         }
 
         protected void PopulateRecapTaxTotals([NotNull] TaxDetailsContainerDoc taxes, bool includePWI)
@@ -560,17 +560,17 @@ namespace Ixrerio.Rpt.DataReports
             // are reported separately below. The flag switches between non-PWI items and PWI items
             // only.
             if (!pwiOnly)
-                return _rt.GetAddons1NoPwiNoPermitAndFeesNoBscAmountByCov();
+                return _rt.GetAddons1NoPwiNoPermitAndFeesNoBscAmountByCov(-1);
             else
-                return _rt.GetAddons1PwiOnlyNoPermitAndFeesNoBscAmountByCov();
+                return _rt.GetAddons1PwiOnlyNoPermitAndFeesNoBscAmountByCov(-1);
         }
 
         protected double GetLineItemProfitAmt(bool pwiOnly)
         {
             if (!pwiOnly)
-                return _rt.GetAddons2NoPwiNoPermitAndFeesNoBscAmountByCov();
+                return _rt.GetAddons2NoPwiNoPermitAndFeesNoBscAmountByCov(-1);
             else
-                return _rt.GetAddons2PwiOnlyNoPermitAndFeesNoBscAmountByCov();
+                return _rt.GetAddons2PwiOnlyNoPermitAndFeesNoBscAmountByCov(-1);
         }
 
         protected void PopulateRecapLineItemTaxes([NotNull] TaxesDoc taxes, bool pwiOnly)
@@ -611,11 +611,11 @@ namespace Ixrerio.Rpt.DataReports
             var addlCharges = _projAB.ProjAmounts.PermitsAndFees;
             var vars = new ActBDCalcSumValues
             {
-                vType = ValueType.Piece,
-                epType = ExtPriceType.AddonsOverhead
+                vType = ValueType.RCV,
+                epType = ExtPriceType.Overhead
             };
             if (!includePWI)
-                vars.piiType = PaidIfIncurredBreakdown.Type.NonPiiItemsOnly;
+                vars.piiType = PaidIfIncurredBreakdown.Type.No;
             return SysMath.Round(addlCharges.CalculateSum(vars), 2);
         }
 
@@ -624,11 +624,11 @@ namespace Ixrerio.Rpt.DataReports
             var addlCharges = _projAB.ProjAmounts.PermitsAndFees;
             var vars = new ActBDCalcSumValues
             {
-                vType = ValueType.Piece,
-                epType = ExtPriceType.AddonsProfit
+                vType = ValueType.RCV,
+                epType = ExtPriceType.Profit
             };
             if (!includePWI)
-                vars.piiType = PaidIfIncurredBreakdown.Type.NonPiiItemsOnly;
+                vars.piiType = PaidIfIncurredBreakdown.Type.No;
             return SysMath.Round(addlCharges.CalculateSum(vars), 2);
         }
 
@@ -656,13 +656,13 @@ namespace Ixrerio.Rpt.DataReports
             var addlCharges = _projAB.ProjAmounts.PermitsAndFees;
             var vars = new ActBDCalcSumValues
                            {
-                vType = ValueType.Piece,
-                epType = ExtPriceType.TaxAmt,
+                vType = ValueType.RCV,
+                epType = ExtPriceType.Taxes,
                 taxNum = taxIdx,
-                eptType = ExtPriceTaxType.Homeowner
+                eptType = ExtPriceTaxType.Total
                            };
             if (!includePWI)
-                vars.piiType = PaidIfIncurredBreakdown.Type.NonPiiItemsOnly;
+                vars.piiType = PaidIfIncurredBreakdown.Type.No;
             return SysMath.Round(addlCharges.CalculateSum(vars), 2);
         }
 
@@ -673,11 +673,11 @@ namespace Ixrerio.Rpt.DataReports
             var bsc = _projAB.ProjAmounts.BSC;
             var vars = new ActBDCalcSumValues
             {
-                vType = ValueType.Piece,
-                epType = ExtPriceType.AddonsOverhead
+                vType = ValueType.RCV,
+                epType = ExtPriceType.Overhead
             };
             if (!includePWI)
-                vars.piiType = PaidIfIncurredBreakdown.Type.NonPiiItemsOnly;
+                vars.piiType = PaidIfIncurredBreakdown.Type.No;
             return SysMath.Round(bsc.CalculateSum(vars), 2);
         }
 
@@ -686,11 +686,11 @@ namespace Ixrerio.Rpt.DataReports
             var bsc = _projAB.ProjAmounts.BSC;
             var vars = new ActBDCalcSumValues
             {
-                vType = ValueType.Piece,
-                epType = ExtPriceType.AddonsProfit
+                vType = ValueType.RCV,
+                epType = ExtPriceType.Profit
             };
             if (!includePWI)
-                vars.piiType = PaidIfIncurredBreakdown.Type.NonPiiItemsOnly;
+                vars.piiType = PaidIfIncurredBreakdown.Type.No;
             return SysMath.Round(bsc.CalculateSum(vars), 2);
         }
 
@@ -718,13 +718,13 @@ namespace Ixrerio.Rpt.DataReports
             var bsc = _projAB.ProjAmounts.BSC;
             var vars = new ActBDCalcSumValues
             {
-                vType = ValueType.Piece,
-                epType = ExtPriceType.TaxAmt,
+                vType = ValueType.RCV,
+                epType = ExtPriceType.Taxes,
                 taxNum = taxIdx,
-                eptType = ExtPriceTaxType.Homeowner
+                eptType = ExtPriceTaxType.Total
             };
             if (!includePWI)
-                vars.piiType = PaidIfIncurredBreakdown.Type.NonPiiItemsOnly;
+                vars.piiType = PaidIfIncurredBreakdown.Type.No;
             return SysMath.Round(bsc.CalculateSum(vars), 2);
         }
     }

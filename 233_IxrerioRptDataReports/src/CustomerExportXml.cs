@@ -42,7 +42,7 @@ namespace Ixrerio.Rpt.DataReports {
         AppraisalForm = new AppraisalFormDoc(_estData.AppraisalFormDoc),
         SurveyDate = _estData.Adm.DateInspected,
         LossDate = _estData.Adm.DateOfLoss,
-        ExcessAmount = _estData.Adm.CoverageLossInfo.GetSummedDeductible(CovBaseType.Dwelling),
+        ExcessAmount = _estData.Adm.CoverageLossInfo.GetSummedDeductible(CovBaseType.Structural),
         InsuredEmail = _estData.Client.ContactMethods.Email.Address
       };
 

@@ -10,6 +10,7 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
 using Core.Sys;
+using ScaledXML = Core.Sys.ScaledXML;
 using Core.Data;
 using Core.Data.Estimation;
 using Core.Interface.ITables;
@@ -190,7 +191,7 @@ public class EstimateDataTxt
   {
     ReportTotals rptTots = projAmounts.ReportTots;
     int covID = cn._covID;
-    cn._applyToRC = rptTots.GetCoverageApplyTo( covID ) == CovApplyTo.RC;
+    cn._applyToRC = rptTots.GetCoverageApplyTo( covID ) == CovApplyTo.RCV;
     // Labor minimums are taken out of the item total because the minimum adjustment is reported in
     // its own attribute. Example: items 1250.00 with minimums 50.00 give a line-item total of
     // 1200.00.
@@ -239,7 +240,7 @@ public class EstimateDataTxt
     CoverageDoc covDoc;
     if ( ((ProjectDoc)_estData).Get( covID, out covDoc ) )
     {
-      covFilter.Add( covDoc.Name, covDoc.Type, covDoc.IsAdditionalCoverage ? covDoc.AdditionalCoverageType : AdditionalCovType.Invalid );
+      covFilter.Add( covDoc.Name, covDoc.Type, covDoc.IsAdditionalCoverage ? covDoc.AdditionalCoverageType : AdditionalCovType.None );
     }
     else
     {
@@ -279,8 +280,8 @@ public class EstimateDataTxt
       
       ActBDCalcSumValues sumValsForOandP = new ActBDCalcSumValues
       {
-        vType = ValueType.PriceAndFive,
-        epType = ExtPriceType.OandPIfNonRecov,
+        vType = ValueType.RCV,
+        epType = ExtPriceType.Overhead,
         CoveragesAndSublimits = new CoverageAndSublimitCollection( 1 ) { {covID, null}}
       };
 
@@ -288,7 +289,7 @@ public class EstimateDataTxt
       
       // The same sum values are reused, and only the price type changes from the non-recoverable
       // overhead and profit to the recoverable part.
-      sumValsForOandP.epType = ExtPriceType.OandPRecoverable;
+      sumValsForOandP.epType = ExtPriceType.Profit;
       cn._sfRecoverableAddons2 = SysMath.Round( projAmounts.Totals.CalculateSum(sumValsForOandP), 2 );
 
       // Both depreciation totals here are report-wide and are not narrowed to this coverage.
@@ -328,7 +329,7 @@ public class EstimateDataTxt
         ProcessLineItem( item, projAmts.ItemDistributedAmounts,
           ref variantItemCnt, ref nonPLItemCnt,
           ref deviation, ref nonPLDeviation, ref lineItemTotal, ref plItemTotal );
-      } while ( ((ProjectDoc)_estData).GetNextItemForSum( 0, item, ref item ) && item != null );
+      } while ( ((ProjectDoc)_estData).GetNextItemForSum( 0, item, out item ) && item != null );
     }
   }
 
@@ -345,7 +346,7 @@ public class EstimateDataTxt
     }
 
     TransferItemDoc transferItem = TransferItemDoc.Create();
-    if ( transferItem.GetFromLinObj( (ProjectDoc)_estData, item ) != ErrorStatus.Ok )
+    if ( transferItem.GetFromLinObj( (ProjectDoc)_estData, item ) != ErrorStatus.Success )
     {
       return;
     }
@@ -365,7 +366,7 @@ public class EstimateDataTxt
     // The line-item total is built from distributed base prices, without the markup.
     lineItemTotal += linInfoBasePrice;
 
-    ErrorStatus plStat = ErrorStatus.InvalidSel;
+    ErrorStatus plStat = ErrorStatus.ItemNotFound;
 
     if ( _checkPointPL != null )
     {
@@ -378,7 +379,7 @@ public class EstimateDataTxt
     // An item that can't be found in the reference list, or any item when no reference list is
     // given, counts as both a variant and a non-list item. Its whole base price goes into the
     // deviation, the non-list deviation and the list total.
-    if ( plStat != ErrorStatus.Ok )
+    if ( plStat != ErrorStatus.Success )
     {
       variantItemCnt++;
       nonPLItemCnt++;
@@ -439,7 +440,7 @@ public class EstimateDataTxt
     {
       covEle.WriteAttributeEmptyIsSig( ATTR_MINIMUM_ADJUSTMENT, cn._bsc );
     }
-    else if ( lcmChoice == LCMChoice.Lab )
+    else if ( lcmChoice == LCMChoice.LaborMinimums )
     {
       covEle.WriteAttributeEmptyIsSig( ATTR_MINIMUM_ADJUSTMENT, cn._labMins );
     }
@@ -552,9 +553,9 @@ public class EstimateDataTxt
       ele.WriteAttributeEmptyIsSig( ATTR_AGG_LIMIT, sublimit.AggregateAmount );
       // The overage attributes are written only when limit-excess information exists for both the
       // coverage and this sublimit. The same info value is refilled on each pass.
-      if ( hasLimitInfo && limitInfo.GetSublimitInfoByID( sublimit.ID, ref info ) )
+      if ( hasLimitInfo && limitInfo.GetSublimitInfoByID( sublimit.ID, out info ) )
       {
-        bool applyToRC = prjAmts.ReportTots.GetCoverageApplyTo( covDoc ) == CovApplyTo.RC;
+        bool applyToRC = prjAmts.ReportTots.GetCoverageApplyTo( covDoc ) == CovApplyTo.RCV;
         ele.WriteAttributeEmptyIsSig( ATTR_OVERAGE, SysMath.Round( info.GetOverageAmount( applyToRC ), 2 ) );
         ele.WriteAttributeEmptyIsSig( ATTR_SINGLE_ITEM_OVERAGE, SysMath.Round( info.GetSingleLimitOverageAmount( applyToRC ), 2 ) );
       }
@@ -723,12 +724,12 @@ public class EstimateDataTxt
       if ( CanGroupBeProcessed( prjAmts, grp.ID ) )
       {
         WriteLineItemsToXML( doc, itemsEle, labMinsEle, grp.Items, prjAmts);
-        if ( prjAmts.LaborMinimumVirtualizor.GetFirstChild( grp, ref child ) && child != null )
+        if ( prjAmts.LaborMinimumVirtualizor.GetFirstChild( grp, out child ) && child != null )
         {
           WriteLineItemsToXML( doc, itemsEle, labMinsEle, child, prjAmts);
         }
       }
-    } while ( prjAmts.LaborMinimumVirtualizor.GetNextSibling( grp, ref grp ) );
+    } while ( prjAmts.LaborMinimumVirtualizor.GetNextSibling( grp, out grp ) );
   }
 
 
@@ -741,7 +742,7 @@ public class EstimateDataTxt
       return;
     }
 
-    Settings settings = prjAmts.Settings;
+    Ixrerio.Busi.ProjAccum.Settings settings = prjAmts.Settings;
     TransferItemDoc tItem = null;
     do
     {
@@ -752,7 +753,7 @@ public class EstimateDataTxt
         continue;
       }
 
-      if ( tItem.Type != ItemType.Line )
+      if ( tItem.Type != Jalterel.Core.Project.TransferItemType.Item )
       {
         continue;
       }
@@ -806,12 +807,12 @@ public class EstimateDataTxt
     if ( recoverable )
     {
       ele = doc.CreateElement( ELE_RECOV_DEPR );
-      vType = ValueType.TotDeprAmt;
+      vType = ValueType.RecoverableDeprec;
     }
     else
     {
       ele = doc.CreateElement( ELE_NON_RECOV_DEPR );
-      vType = ValueType.NonRecTotDeprAmt;
+      vType = ValueType.NonRecoverableDeprec;
     }
 
 
@@ -825,7 +826,7 @@ public class EstimateDataTxt
     double mat = actBD.CalculateSum(sumValues);
     ele.WriteAttributeEmptyIsSig( ATTR_MATERIAL, SysMath.Round( mat, 4 ) );
 
-    sumValues.epType = ExtPriceType.Main;
+    sumValues.epType = ExtPriceType.Subtotal;
     double extendedPrice = actBD.CalculateSum(sumValues);
 
     // Non-material is worked out from the main extended price and the material sum, both found
@@ -842,9 +843,9 @@ public class EstimateDataTxt
     }
     else
     {
-      sumValues.epType = ExtPriceType.OandPIfNonRecov;
+      sumValues.epType = ExtPriceType.Overhead;
       double addons = SysMath.Round(actBD.CalculateSum(sumValues),4);
-      sumValues.epType = ExtPriceType.OandPRecoverable;
+      sumValues.epType = ExtPriceType.Profit;
       addons += SysMath.Round(actBD.CalculateSum(sumValues),4);
       ele.WriteAttributeEmptyIsSig(ATTR_ADDONS, SysMath.Round(addons, 4));
     }
@@ -877,7 +878,7 @@ public class EstimateDataTxt
       double remMat = actBD.CalculateSum(sumValues);
       ele.WriteAttributeEmptyIsSig(ATTR_REMOVAL_MATERIAL, SysMath.Round(remMat, 4));
 
-      sumValues.epType = ExtPriceType.Main;
+      sumValues.epType = ExtPriceType.Subtotal;
       double remExtendedPrice = actBD.CalculateSum(sumValues);
       ele.WriteAttributeEmptyIsSig(ATTR_REMOVAL_NON_MATERIAL, SysMath.Round(Busi.Monetary.Calculate.NonMat(remExtendedPrice, remMat), 4));
 

@@ -116,7 +116,7 @@ namespace Ixrerio.Rpt.DataReports{
             // It is skipped along with the coversheet, because the type is written into the
             // coversheet's EstimateInfo.
             if (!_restrictBasedOnSysSettings || (_sysDoc.ProjectXMLExportCoversheet &&
-                _estData.Xm8State.IsAvailable(Available.XML_Export_Coversheet)))
+                _estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportCoversheet)))
             {
                 // Now set EstimateInfo's EstType
                 //But first, if either one doesn't exist, check the other one
@@ -127,7 +127,7 @@ namespace Ixrerio.Rpt.DataReports{
                     // filtered line items instead, so the type reflects the estimate and does not
                     // fall through to the default. Without the restriction the line item section
                     // is always built, so no recount is needed.
-                    if (!_sysDoc.ProjectXMLExportLineItems || !_estData.Xm8State.IsAvailable(Available.XML_Export_LineItemDetail))
+                    if (!_sysDoc.ProjectXMLExportLineItems || !_estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportLineItems))
                     {
                         SetCoverageCounts();
                     }
@@ -139,7 +139,7 @@ namespace Ixrerio.Rpt.DataReports{
                 if (_covOtherCount > 0 || (_covContCount > 0 && _covDwellCount > 0))
                 {
                     //BSI - "Consolidation"
-                    _doc.Coversheet.EstimateInfo.EstType = RDGenEstimateInfoDoc.EstTypeEnum.Consolidation;
+                    _doc.Coversheet.EstimateInfo.EstType = RDGenEstimateInfoDoc.EstTypeEnum.Mixed;
                 }
                 else if (_covContCount > 0)
                 {
@@ -149,18 +149,18 @@ namespace Ixrerio.Rpt.DataReports{
                 else if (_covDwellCount > 0)
                 {
                     //BSI - "Dwelling"
-                    _doc.Coversheet.EstimateInfo.EstType = RDGenEstimateInfoDoc.EstTypeEnum.Dwelling;
+                    _doc.Coversheet.EstimateInfo.EstType = RDGenEstimateInfoDoc.EstTypeEnum.Structural;
                 }
                 else
                 {
                     // No counted line items at all, such as an empty estimate or one where every
                     // item is filtered out, also gives Consolidation.
-                    _doc.Coversheet.EstimateInfo.EstType = RDGenEstimateInfoDoc.EstTypeEnum.Consolidation;
+                    _doc.Coversheet.EstimateInfo.EstType = RDGenEstimateInfoDoc.EstTypeEnum.Mixed;
                 }
             }
             // The closing statement is copied only when the feature is licensed and the text is
             // non-empty, so an unlicensed or blank statement leaves the element unset.
-            if (_estData.Xm8State.IsAvailable(Available.ClosingStatement_Available) && _estData.Prm.ClosingStatement.Length > 0)
+            if (_estData.Xm8State.IsAvailable(AvailableEnum.ClosingStatement) && _estData.Prm.ClosingStatement.Length > 0)
             {
                 _doc.ClosingStatement = _estData.Prm.ClosingStatement;
             }
@@ -184,7 +184,7 @@ namespace Ixrerio.Rpt.DataReports{
             // The header is skipped only under the restriction, when either the setting or the
             // license is off.
             if (_restrictBasedOnSysSettings && (!_sysDoc.ProjectXMLExportHeader ||
-                !_estData.Xm8State.IsAvailable(Available.XML_Export_Header)))
+                !_estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportHeader)))
             {
                 return;
             }
@@ -196,7 +196,7 @@ namespace Ixrerio.Rpt.DataReports{
 
             if (_collectUsageCounts) 
             { 
-                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.Export_MMSHeader, _estData.Xm8State.ProfileCode); 
+                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjXmlExportHeader, _estData.Xm8State.ProfileCode); 
             }
         }//AddHeaderElement
 
@@ -210,7 +210,7 @@ namespace Ixrerio.Rpt.DataReports{
         private void AddCoversheetElement()
         {
             if (_restrictBasedOnSysSettings && (!_sysDoc.ProjectXMLExportCoversheet ||
-                !_estData.Xm8State.IsAvailable(Available.XML_Export_Coversheet)))
+                !_estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportCoversheet)))
             {
                 return;
             }
@@ -255,7 +255,7 @@ namespace Ixrerio.Rpt.DataReports{
             rdEstInfo.EstimatedOnsite = adm.EstimatedOnsite;
             rdEstInfo.IsTotalLoss = lossInfo.IsTotalLoss;
             rdEstInfo.AdjustingFieldOffice = lossInfo.AdjustingFieldOffice;
-            rdEstInfo.AltaBexImported = _estData.AuditEntries.Contains(AuditType.AltaBexImported);
+            rdEstInfo.AltaBexImported = _estData.AuditEntries.Contains(AuditType.AltaBexImport);
             rdEstInfo.RecipientXactNetAddress = _estData.XNetInfo.RecipientAddress;
             rdEstInfo.RotationTrade = _estData.XNetInfo.RotationTrade;
             rdEstInfo.ProfileCompanyCode = _estData.XNetInfo.ProfileCompanyCode;
@@ -327,10 +327,10 @@ namespace Ixrerio.Rpt.DataReports{
             RDGenContactDoc contactEle = null;
             // The contacts are added under fixed role names in this order. contactEle is only an
             // out slot that each call reuses.
-            rdCoversheet.Contacts.Add("ClaimRep", contacts.ClaimRep, ref contactEle);
-            rdCoversheet.Contacts.Add("Estimator", contacts.Estimator, ref contactEle);
-            rdCoversheet.Contacts.Add("Reference", contacts.Reference, ref contactEle);
-            rdCoversheet.Contacts.Add("Contractor", contacts.Contractor, ref contactEle);
+            rdCoversheet.Contacts.Add("ClaimRep", contacts.ClaimRep, out contactEle);
+            rdCoversheet.Contacts.Add("Estimator", contacts.Estimator, out contactEle);
+            rdCoversheet.Contacts.Add("Reference", contacts.Reference, out contactEle);
+            rdCoversheet.Contacts.Add("Contractor", contacts.Contractor, out contactEle);
 
             // Populate Coversheet > Dates
             RDGenDatesDoc rdDates = rdCoversheet.Dates;
@@ -348,7 +348,7 @@ namespace Ixrerio.Rpt.DataReports{
             
             if (_collectUsageCounts) 
             { 
-                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.Export_Coversheet, _estData.Xm8State.ProfileCode); 
+                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjXmlExportCovrSheet, _estData.Xm8State.ProfileCode); 
             }
         }//AddCoversheetElement
 
@@ -375,7 +375,7 @@ namespace Ixrerio.Rpt.DataReports{
         private void AddCoveragesElement()
         {
             if (!_restrictBasedOnSysSettings || (_sysDoc.ProjectXMLExportCoverages &&
-                _estData.Xm8State.IsAvailable(Available.XML_Export_Coverages)))
+                _estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportCoverages)))
             {
                 // Populate the Coverages element
                 RDGenCoveragesDoc rdCoverages = _doc.Coverages;
@@ -395,7 +395,7 @@ namespace Ixrerio.Rpt.DataReports{
                         // Add to our list
                         rdCoverages.Add(null, rdCov);
                         int covID = cov.ID;
-                        if (coverages.GetFirstAdditionalCoverage(covID, ref addlCov))
+                        if (coverages.GetFirstAdditionalCoverage(covID, out addlCov))
                         {
                             do
                             {
@@ -411,7 +411,7 @@ namespace Ixrerio.Rpt.DataReports{
                     while (coverages.GetNext(false, ref cov));
                     if (_collectUsageCounts) 
                     { 
-                        UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.Export_Coverages, _estData.Xm8State.ProfileCode); 
+                        UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjXmlExportCoverages, _estData.Xm8State.ProfileCode); 
                     }
                 }//for each cov
             }
@@ -449,7 +449,7 @@ namespace Ixrerio.Rpt.DataReports{
             double bscTotal = _rt.GetBSCNoPWIByCov(covID);
             // The base service charge total is written only when the labor cost model is on, the
             // labor efficiency is BaseServiceCharge, and the amount is nonzero.
-            if (_estData.Prm.LaborCostModel == LCMChoice.On && lei == LaborEfficienciesType.BaseServiceCharge &&
+            if (_estData.Prm.LaborCostModel == LCMChoice.BSC && lei == LaborEfficienciesType.BaseServiceCharge &&
                 !SysMath.IsZero(bscTotal))
             {
                 rdCovTots.BSCTotal = bscTotal;
@@ -563,9 +563,9 @@ namespace Ixrerio.Rpt.DataReports{
                 rdCovAmts.EstimatedRemaining = wsAmounts.GetRCBEstRem(covIDs);
                 // The estimated value is the worksheet estimate amount plus the coverage's permits
                 // and fees.
-                rdCovAmts.EstimatedValue = wsAmounts.GetWorksheetDataPiece(PTDataPiece.EstAmt, covIDs) + wsAmounts.GetPermitsAndFees(covID);
-                rdCovAmts.NonRecoverableDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecovDep, covIDs);
-                rdCovAmts.RecoverableDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RecovDep, covIDs);
+                rdCovAmts.EstimatedValue = wsAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, covIDs) + wsAmounts.GetPermitsAndFees(covID);
+                rdCovAmts.NonRecoverableDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecoverableDepreciation, covIDs);
+                rdCovAmts.RecoverableDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RecoverableDepreciation, covIDs);
                 rdCovAmts.NumItemActs = wsAmounts.GetNumItemActs(covID);
                 rdCovAmts.ItemsWithRemaining = wsAmounts.GetNumActsWithRemaining(covID);
                 rdCovAmts.NumItemOverrides = wsAmounts.GetNumOverrideActs(covID);
@@ -576,7 +576,7 @@ namespace Ixrerio.Rpt.DataReports{
             PopulateSublimitRecap(cov, rdCovTots);
 
             // Signature
-            RDGenSignatureDoc rdSig = rdCovSum.Signature;
+            RDGenSignatureDoc rdSig = rdCovTots.Signature;
             ContactBaseDoc estimator = _estData.Contacts.Estimator;
             rdSig.Estimator = estimator.Name;
             rdSig.EstimatorTitle = estimator.Position;
@@ -678,16 +678,16 @@ namespace Ixrerio.Rpt.DataReports{
                     RDSalesTaxDoc sTaxDocItem = new RDSalesTaxDoc {  Description = description, Amount = amount };
                     switch (taxEle.TaxOP)
                     {
-                        case SalesTaxDoc.TaxOPType.OPSubT:
-                            sTaxDocItem.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.OPSubT;
+                        case SalesTaxDoc.TaxOPType.OPOnTax:
+                            sTaxDocItem.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.OPOnTax;
                             rdSalesTaxes.Add(sTaxDocItem); // add OP/subtotal to XML doc here
                             break;
-                        case SalesTaxDoc.TaxOPType.OP:
-                            sTaxDocItem.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.OP;
+                        case SalesTaxDoc.TaxOPType.TaxOnOP:
+                            sTaxDocItem.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.TaxOnOP;
                             orderedOPSalesTaxes.Add(sTaxDocItem); // hold the op taxes add last
                             break;
-                        case SalesTaxDoc.TaxOPType.NonOP:
-                            sTaxDocItem.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.NotOP;
+                        case SalesTaxDoc.TaxOPType.Neither:
+                            sTaxDocItem.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.Neither;
                             orderedOPSalesTaxes.Add(sTaxDocItem); // hold the non op taxes add last
                             break;
                     }
@@ -716,7 +716,7 @@ namespace Ixrerio.Rpt.DataReports{
             if (pwiOnly)
             {
                 // for subtotal needs special case
-                if (taxType == SalesTaxDoc.TaxOPType.OPSubT)
+                if (taxType == SalesTaxDoc.TaxOPType.OPOnTax)
                 {
                     amount = _rt.GetSalesTaxSubtotalPWIAmountByCovByTax(covID, taxID);
                 }
@@ -742,7 +742,7 @@ namespace Ixrerio.Rpt.DataReports{
         private void AddLineItemDetailElement(bool splitRandRItems)
         {
             if (_restrictBasedOnSysSettings && (!_sysDoc.ProjectXMLExportLineItems || 
-                !_estData.Xm8State.IsAvailable(Available.XML_Export_LineItemDetail)))
+                !_estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportLineItems)))
             {
                 return;
             }
@@ -760,7 +760,7 @@ namespace Ixrerio.Rpt.DataReports{
 
             if (_collectUsageCounts)
             {
-                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.Export_LineItemDetail, _estData.Xm8State.ProfileCode);
+                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjXmlExportLineItems, _estData.Xm8State.ProfileCode);
             }
 
             // Bug 3059 Include the area/dimension variables
@@ -768,7 +768,7 @@ namespace Ixrerio.Rpt.DataReports{
 
 
             // Show labor costs onlyd if labor costs are enabled
-            if (_estData.Prm.LaborCostModel == LCMChoice.On)
+            if (_estData.Prm.LaborCostModel == LCMChoice.BSC)
             {
                 AddBscItemsElement(rdLID);
             }//if bsc
@@ -785,7 +785,7 @@ namespace Ixrerio.Rpt.DataReports{
 
             // CoverageBreakdown (removed lic for task 12289)
             if ((!_restrictBasedOnSysSettings || (_sysDoc.ProjectXMLExportCoverages && 
-                _estData.Xm8State.IsAvailable(Available.XML_Export_Coverages))) && _estData.NumberOfCoverages > 1)
+                _estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportCoverages))) && _estData.NumberOfCoverages > 1)
             {
                 LICovBrkDownDoc covBrkDwnEle = rdLID.BreakDown;
                 // Both grand totals are stored already rounded. The per-coverage percentages are
@@ -803,7 +803,7 @@ namespace Ixrerio.Rpt.DataReports{
                     {
                         AddLineItemCovEle(covBrkDwnEle, cov);
                         int covID = cov.ID;
-                        if (coverages.GetFirstAdditionalCoverage(covID, ref addlCov))
+                        if (coverages.GetFirstAdditionalCoverage(covID, out addlCov))
                         {
                             do
                             {
@@ -835,7 +835,7 @@ namespace Ixrerio.Rpt.DataReports{
             for (int i = 0; i < count; i++)
             {
                 ComponentInfo compInfo = components.Values[i];
-                if(_estData.Get(compInfo.CmpID, ref comp) && comp.Div == "L")
+                if(_estData.Get(compInfo.CmpID, out comp) && comp.Div == "L")
                 {
                     double amt = compInfo.GetBscAmt(_projAB.ProjAmounts.Settings);
                     GenLIBSCItemDoc bscItem = new GenLIBSCItemDoc();
@@ -852,7 +852,7 @@ namespace Ixrerio.Rpt.DataReports{
                         {
                             if (factoredIn)
                             {
-                                bscItem.AppliesType = GenLIBSCItemDoc.BSCAppliesType.YesAndFactoredIn;
+                                bscItem.AppliesType = GenLIBSCItemDoc.BSCAppliesType.FactoredIn;
                             }
                             else
                             {
@@ -866,7 +866,7 @@ namespace Ixrerio.Rpt.DataReports{
                     }
                     else
                     {
-                        bscItem.AppliesType = GenLIBSCItemDoc.BSCAppliesType.NoLCM;
+                        bscItem.AppliesType = GenLIBSCItemDoc.BSCAppliesType.NotApplicable;
                     }//else bsc not supported
 
                     // Only populate entries with an amount
@@ -896,7 +896,7 @@ namespace Ixrerio.Rpt.DataReports{
                                 {
                                     AddBscCovEle(compInfo, amt, cov, covBreakDwn);
                                     int covID = cov.ID;
-                                    if (coverages.GetFirstAdditionalCoverage(covID, ref addlCov))
+                                    if (coverages.GetFirstAdditionalCoverage(covID, out addlCov))
                                     {
                                         do
                                         {
@@ -999,7 +999,7 @@ namespace Ixrerio.Rpt.DataReports{
                 // total is set from its own items. A group with children gets a description, its
                 // own items without a total, its children, and then totals over the whole subtree
                 // ("*").
-                if (!_projAB.LaborMinimumVirtualizor.GetFirstChild(grp, ref firstChild))
+                if (!_projAB.LaborMinimumVirtualizor.GetFirstChild(grp, out firstChild))
                 {
                     AddSubrooms(grpToAdd, grp);
                     AddItems(grpToAdd, grp.ID, grp.Items, true, splitRandRItems);
@@ -1025,7 +1025,7 @@ namespace Ixrerio.Rpt.DataReports{
                 // The current element has now been appended or written into, so every sibling
                 // needs a new element of its own.
                 grpToAdd = new LIGenGroupDoc();
-            } while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, ref grp));
+            } while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, out grp));
         }//AddGroupElement
 
 
@@ -1169,7 +1169,7 @@ namespace Ixrerio.Rpt.DataReports{
         private void AddEstDimVars(LIRoomDimVarsDoc dvEle, GroupInfo grpInfo, bool isSketch)
         {
             // The values come from the accumulated room totals, not from a single subroom.
-            DimVars dimVars = grpInfo.RoomTotals.DimVars;
+            Ixrerio.Busi.ProjAccum.DimVars dimVars = grpInfo.RoomTotals.DimVars;
             //set area sq ft of walls
             dvEle.SFWalls = SysMath.Round(dimVars.W, 2);
             //set area sq ft of ceiling
@@ -1369,11 +1369,11 @@ namespace Ixrerio.Rpt.DataReports{
                     switch (trItem.Type)
                     {
                         // Line items
-                        case ItemType.LineItem:
+                        case Jalterel.Core.Project.TransferItemType.Item:
                             // IsItemInFilter also sets minus and plus. For a remove-and-replace
                             // item ("&"), these say which half or halves pass the filter, and the
                             // two blocks below depend on them.
-                            if (!_projAB.ProjAmounts.IsItemInFilter(trItem, ref minus, ref plus, ref calcField))
+                            if (!_projAB.ProjAmounts.IsItemInFilter(trItem, out minus, out plus, out calcField))
                             {
                                 break;
                             }
@@ -1397,7 +1397,7 @@ namespace Ixrerio.Rpt.DataReports{
                                     // written in its place either.
                                     randItem = true;
                                     trItem = TransferItemDoc.Create();
-                                    if (trItem.GetFromLinObj(_estData, item.ID, "-") == ErrorStatus.OK)
+                                    if (trItem.GetFromLinObj(_estData, item.ID, "-") == ErrorStatus.Success)
                                     {
                                         string suffix =splitRandRItems ?  "a" : "";
                                         AddItem(lidItems, trItem, grpID, suffix);
@@ -1410,7 +1410,7 @@ namespace Ixrerio.Rpt.DataReports{
                                 {
                                     randItem = true;
                                     trItem = TransferItemDoc.Create();
-                                    if (trItem.GetFromLinObj(_estData, item.ID, "+") == ErrorStatus.OK)
+                                    if (trItem.GetFromLinObj(_estData, item.ID, "+") == ErrorStatus.Success)
                                     {
                                         string suffix = splitRandRItems ? "b" : "";
                                         AddItem(lidItems, trItem, grpID, suffix);
@@ -1432,7 +1432,7 @@ namespace Ixrerio.Rpt.DataReports{
                         // set in normal core code.  It's only ever set for our notes that we add to the mix if the Restrict flag is set to
                         // false (i.e. if this is being done for a PT).  If the Restrict Flag is set to true, this will never be set (it would
                         // have to be deliberately set, which we don't do).
-                        case ItemType.Notes:
+                        case Jalterel.Core.Project.TransferItemType.Note:
                             // Notes auto-created as pad items are left out of the export. All
                             // other notes go through token expansion, then RTF-to-plain-text
                             // conversion, then expansion of the percentage expressions against the
@@ -1452,10 +1452,10 @@ namespace Ixrerio.Rpt.DataReports{
                 }//if CreateAndLoadTransferItem
             } while (items.GetNext(ref item));
 
-            // The group totals come from the accumulated amounts for the group (ABID.ItemTotal),
+            // The group totals come from the accumulated amounts for the group (ABID.ITEM_TOTAL),
             // not from summing the elements written above. Filtered-out items therefore still
             // count wherever the accumulation included them.
-            double itemSubtotal = GetGroupingRcvSubtotal(grpID, ABID.ItemTotal, -1, false);
+            double itemSubtotal = GetGroupingRcvSubtotal(grpID, ABID.ITEM_TOTAL, -1, false);
             lidItems.LineItemsTotal = itemSubtotal;
             if (printTotal)
             {
@@ -1466,12 +1466,12 @@ namespace Ixrerio.Rpt.DataReports{
             LIGenGroupDoc origGrpEle = grpEle as LIGenGroupDoc;
             if (origGrpEle != null)
             {
-                origGrpEle.AcvTotal = GetGroupingAcvTotal(grpID, ABID.ItemTotal, -1, false);
-                origGrpEle.RcvTotal = GetGroupingRcvTotal(grpID, ABID.ItemTotal, -1, false);
-                origGrpEle.DeprTotal = GetGroupingDeprTotal(grpID, ABID.ItemTotal, -1, false);
-                origGrpEle.Addons = GetGroupingAddons(grpID, ABID.ItemTotal, -1, ABID.Item_s_PRICE, false);
+                origGrpEle.AcvTotal = GetGroupingAcvTotal(grpID, ABID.ITEM_TOTAL, -1, false);
+                origGrpEle.RcvTotal = GetGroupingRcvTotal(grpID, ABID.ITEM_TOTAL, -1, false);
+                origGrpEle.DeprTotal = GetGroupingDeprTotal(grpID, ABID.ITEM_TOTAL, -1, false);
+                origGrpEle.Addons = GetGroupingAddons(grpID, ABID.ITEM_TOTAL, -1, ABID.Item_s_PRICE, false);
                 //taxes are unique because they need to account for calcfield ones as well
-                origGrpEle.Tax = GetGroupingTaxes(grpID, ABID.ItemTotal, -1, ABID.Item_s_PRICE, false);
+                origGrpEle.Tax = GetGroupingTaxes(grpID, ABID.ITEM_TOTAL, -1, ABID.Item_s_PRICE, false);
             }
         }//AddItems
 
@@ -1500,7 +1500,7 @@ namespace Ixrerio.Rpt.DataReports{
             // restriction applies.
             bool restrictBasedOnSysSettingsAndLineItemBreakdownIsRequired = 
                 !_restrictBasedOnSysSettings || (_sysDoc.ProjectXMLExportLineItemBreakdown &&
-                _estData.Xm8State.IsAvailable(Available.XML_Export_LineItemBreakdown));
+                _estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportLineItemBreakdown));
                 //only include LIBDown if syssettings enabled AND available
             string act = trItem.Act;
             // The "n0" format inserts the current culture's group separators. For example, line
@@ -1542,7 +1542,7 @@ namespace Ixrerio.Rpt.DataReports{
                 string actForReplace = act == "M" || act == "I" ? act : "+";
                 itemEle.Replace = trItem.GetUnitPrice(actForReplace, pricePrec);
             }//else note.Length == 0
-            itemEle.Total = GetItemAmount(trItem, null, ValueType.CumulativeValue);
+            itemEle.Total = GetItemAmount(trItem, null, ValueType.RCV);
             itemEle.ACV = GetItemAmount(trItem, null, ValueType.ACV);
                 //bug 10485
             itemEle.DeprecType = trItem.DeprecType;
@@ -1557,11 +1557,11 @@ namespace Ixrerio.Rpt.DataReports{
             itemEle.Depreciation = GetItemAmount(trItem, null, ValueType.Deprec);
             //Line Item Breakdown element
             ActivityBreakdown itemAB = GetActivityBreakdown(trItem);
-            itemEle.Addons = base.GetItemAmount(itemAB,null,ValueType.CumulativeValue,ExtPriceType.AddonsAmount);
-            itemEle.Tax = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.SalesTax);
-            itemEle.AcvTotal = base.GetItemAmount(itemAB, null, ValueType.ACV, ExtPriceType.GrandTotal);
-            itemEle.DeprTotal = base.GetItemAmount(itemAB, null, ValueType.Deprec, ExtPriceType.GrandTotal);
-            itemEle.RcvTotal = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.GrandTotal);
+            itemEle.Addons = base.GetItemAmount(itemAB,null,ValueType.RCV,ExtPriceType.Addons);
+            itemEle.Tax = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.TaxTotal);
+            itemEle.AcvTotal = base.GetItemAmount(itemAB, null, ValueType.ACV, ExtPriceType.Total);
+            itemEle.DeprTotal = base.GetItemAmount(itemAB, null, ValueType.Deprec, ExtPriceType.Total);
+            itemEle.RcvTotal = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.Total);
 
             int refID = trItem.RefItemID;
             ItemDoc referenceItem;
@@ -1572,14 +1572,14 @@ namespace Ixrerio.Rpt.DataReports{
 
             if (restrictBasedOnSysSettingsAndLineItemBreakdownIsRequired)
             {
-                itemEle.LaborTotal = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.LaborAmount);
-                itemEle.LaborBase = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.BaseLaborAmount);
-                itemEle.LaborBurden = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.BurdenAmount);
-                itemEle.LaborMarkup = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.LaborMarkupAmount);
+                itemEle.LaborTotal = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.Labor);
+                itemEle.LaborBase = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.LabBase);
+                itemEle.LaborBurden = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.LabBurden);
+                itemEle.LaborMarkup = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.LabMarkup);
                 itemEle.LaborHours = GetItemLaborHours(itemAB);
-                itemEle.Material = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.MaterialsAmount);
-                itemEle.Equipment = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.EquipmentAmount);
-                itemEle.MarketCond = base.GetItemAmount(itemAB, null, ValueType.CumulativeValue, ExtPriceType.MarketConditionAmount);
+                itemEle.Material = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.Material);
+                itemEle.Equipment = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.Equipment);
+                itemEle.MarketCond = base.GetItemAmount(itemAB, null, ValueType.RCV, ExtPriceType.MarketConditions);
 
                 itemEle.IsExempt = !trItem.Taxable;
                 itemEle.IsNonOP = !trItem.OPable;
@@ -1608,7 +1608,7 @@ namespace Ixrerio.Rpt.DataReports{
                 if (_collectUsageCounts && !_itemBDUsageCountIncremented)
                 {
                     _itemBDUsageCountIncremented = true;
-                    UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.Export_LineItemBreakdown, _estData.Xm8State.ProfileCode); 
+                    UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjXmlExportLineItemBD, _estData.Xm8State.ProfileCode); 
                 }
             }
         } //AddItemAttributes
@@ -1650,18 +1650,18 @@ namespace Ixrerio.Rpt.DataReports{
 
             ActivityBreakdown newItemAB = GetActivityBreakdown(newTrItem);
 
-            itemAct.LaborUnit = GetItemAmount(newItemAB, act, ValueType.CumulativeValue, ExtPriceType.LaborAmount);
-            itemAct.MaterialUnit = GetItemAmount(newItemAB, act, ValueType.CumulativeValue, ExtPriceType.MaterialsAmount);
-            itemAct.EquipmentUnit = GetItemAmount(newItemAB, act, ValueType.CumulativeValue, ExtPriceType.EquipmentAmount);
-            itemAct.MarketCondUnit = GetItemAmount(newItemAB, act, ValueType.CumulativeValue, ExtPriceType.MarketConditionAmount);
+            itemAct.LaborUnit = GetItemAmount(newItemAB, act, ValueType.RCV, ExtPriceType.Labor);
+            itemAct.MaterialUnit = GetItemAmount(newItemAB, act, ValueType.RCV, ExtPriceType.Material);
+            itemAct.EquipmentUnit = GetItemAmount(newItemAB, act, ValueType.RCV, ExtPriceType.Equipment);
+            itemAct.MarketCondUnit = GetItemAmount(newItemAB, act, ValueType.RCV, ExtPriceType.MarketConditions);
 
             if (multipleActivities)
             {
-                itemAct.Addons = GetItemAmount(newItemAB, act, ValueType.CumulativeValue, ExtPriceType.AddonsAmount);
-                itemAct.Tax = GetItemAmount(newItemAB, act, ValueType.CumulativeValue, ExtPriceType.SalesTax);
-                itemAct.AcvTotal = GetItemAmount(newItemAB, act, ValueType.ACV, ExtPriceType.GrandTotal);
-                itemAct.DeprTotal = GetItemAmount(newItemAB, act, ValueType.Deprec, ExtPriceType.GrandTotal);
-                itemAct.RcvTotal = GetItemAmount(newItemAB, act, ValueType.CumulativeValue, ExtPriceType.GrandTotal);
+                itemAct.Addons = GetItemAmount(newItemAB, act, ValueType.RCV, ExtPriceType.Addons);
+                itemAct.Tax = GetItemAmount(newItemAB, act, ValueType.RCV, ExtPriceType.TaxTotal);
+                itemAct.AcvTotal = GetItemAmount(newItemAB, act, ValueType.ACV, ExtPriceType.Total);
+                itemAct.DeprTotal = GetItemAmount(newItemAB, act, ValueType.Deprec, ExtPriceType.Total);
+                itemAct.RcvTotal = GetItemAmount(newItemAB, act, ValueType.RCV, ExtPriceType.Total);
             }
 
             TransferItemActivityDoc ia;
@@ -1711,7 +1711,7 @@ namespace Ixrerio.Rpt.DataReports{
         private void AddRecapByRoom()
         {
             if (_restrictBasedOnSysSettings && (!_sysDoc.ProjectXMLExportRecapByRoom || 
-                !_estData.Xm8State.IsAvailable(Available.XML_Export_RecapByRoom)))
+                !_estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportRecapByRoom)))
             {
                 return;
             }
@@ -1732,7 +1732,7 @@ namespace Ixrerio.Rpt.DataReports{
 
             //following will loop all rooms:
             //Bug 1988 Restore One View of Labor and Material activities (for now anyway)
-            double items = GetGroupingRcvSubtotal(grpDoc.ID, ABID.ItemTotal, -1, false);
+            double items = GetGroupingRcvSubtotal(grpDoc.ID, ABID.ITEM_TOTAL, -1, false);
             rbrVRoot.Items = items;
             if (totalIsNonZero)
             {
@@ -1759,7 +1759,7 @@ namespace Ixrerio.Rpt.DataReports{
             GroupingDoc childGrp = null;
             // The root subtotal (all descendants, "*") and the room entries exist only when the
             // root has child groups.
-            if (_projAB.LaborMinimumVirtualizor.GetFirstChild(grpDoc, ref childGrp))
+            if (_projAB.LaborMinimumVirtualizor.GetFirstChild(grpDoc, out childGrp))
             {
                 //bug 28969
                 double subtotalPlusOH = GetGroupingRcvSubtotal(grpDoc.ID, "*", -1, false);
@@ -1780,7 +1780,7 @@ namespace Ixrerio.Rpt.DataReports{
 
             if (_collectUsageCounts)
             {
-                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.Export_RecapByRoom, _estData.Xm8State.ProfileCode);
+                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjXmlExportRecapRoom, _estData.Xm8State.ProfileCode);
             }
         } //AddRecapByRoom
 
@@ -1810,7 +1810,7 @@ namespace Ixrerio.Rpt.DataReports{
                     }
                     grpEle.Desc = description;
 
-                    double groupItemTotal = GetGroupingRcvSubtotal(grp.ID, ABID.ItemTotal, -1, false);
+                    double groupItemTotal = GetGroupingRcvSubtotal(grp.ID, ABID.ITEM_TOTAL, -1, false);
                     grpEle.Items = groupItemTotal;
                     if (SysMath.CompareDoubles(totalForPrcntCalc, 0) != 0)
                     {
@@ -1820,7 +1820,7 @@ namespace Ixrerio.Rpt.DataReports{
 
                     // The subtotal and coverage split over the subtree are written only for groups
                     // that have children.
-                    if (_projAB.LaborMinimumVirtualizor.GetFirstChild(grp, ref firstKid))
+                    if (_projAB.LaborMinimumVirtualizor.GetFirstChild(grp, out firstKid))
                     {
 
                         double groupSubtotal = GetGroupingRcvSubtotal(grp.ID, "*", -1, false);
@@ -1837,7 +1837,7 @@ namespace Ixrerio.Rpt.DataReports{
 
                     }
                 }
-            } while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, ref grp));
+            } while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, out grp));
         } //AddRecapGroup
 
         /// <summary>
@@ -1863,7 +1863,7 @@ namespace Ixrerio.Rpt.DataReports{
                     {
                         AddRecapGroupCoverage(cov, grpID, subtotal, totalForPrcntCalc, recapGrpDoc);
                         int covID = cov.ID;
-                        if (coverages.GetFirstAdditionalCoverage(covID, ref addlCov))
+                        if (coverages.GetFirstAdditionalCoverage(covID, out addlCov))
                         {
                             do
                             {
@@ -1881,8 +1881,8 @@ namespace Ixrerio.Rpt.DataReports{
         {
             int covID = coverage.ID;
             // The cast to object gives both branches of the conditional one type. "*" covers the
-            // whole subtree, and ABID.ItemTotal covers only the group's own items.
-            double covGroupItemTotal = GetGroupingRcvSubtotal(grpID, subtotal ? "*" : (object)ABID.ItemTotal, covID, false);
+            // whole subtree, and ABID.ITEM_TOTAL covers only the group's own items.
+            double covGroupItemTotal = GetGroupingRcvSubtotal(grpID, subtotal ? "*" : (object)ABID.ITEM_TOTAL, covID, false);
             // Coverages with a zero amount for this group are left out. A zero base total leaves
             // the rate unset while the amount is still written.
             if (!SysMath.IsZero(covGroupItemTotal))
@@ -1930,7 +1930,7 @@ namespace Ixrerio.Rpt.DataReports{
                  {
                      AddRecapSingleCoverageInfo(getCoverageRCV, cov, total, covInfo);
                      int covID = cov.ID;
-                     if (coverages.GetFirstAdditionalCoverage(covID, ref addlCov))
+                     if (coverages.GetFirstAdditionalCoverage(covID, out addlCov))
                      {
                          do
                          {
@@ -1988,7 +1988,7 @@ namespace Ixrerio.Rpt.DataReports{
         private void AddRecapByCategory()
         {
             if (_restrictBasedOnSysSettings && (!_sysDoc.ProjectXMLExportRecapByCategory ||
-                !_estData.Xm8State.IsAvailable(Available.XML_Export_RecapByCategory)))
+                !_estData.Xm8State.IsAvailable(AvailableEnum.ProjectXmlExportRecapByCategory)))
             {
                 return;
             }
@@ -2033,7 +2033,7 @@ namespace Ixrerio.Rpt.DataReports{
                 rBC.SubtotalACV = SysMath.Round(_rt.TradeSummary.SubTotal.ACVMinusPWI,2);
             }
 
-            if (_collectUsageCounts) { UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.Export_RecapByCategory, _estData.Xm8State.ProfileCode); }
+            if (_collectUsageCounts) { UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjXmlExportRecapCat, _estData.Xm8State.ProfileCode); }
         }//AddRecapByCategory
 
         private void AddRecapByCategoryItems(RDGRecapCatItems itemsDoc, TradeSummaryByOP tradeSummaryOPorNonOPDoc, bool showDeprec, double prcntCalcTotal)
@@ -2128,7 +2128,7 @@ namespace Ixrerio.Rpt.DataReports{
                 {
                     AddRecapByCategorySingleCovInfo(row, cov, covInfoDoc);
                     int covID = cov.ID;
-                    if (coverages.GetFirstAdditionalCoverage(covID, ref addlCov))
+                    if (coverages.GetFirstAdditionalCoverage(covID, out addlCov))
                     {
                         do
                         {
@@ -2311,7 +2311,7 @@ namespace Ixrerio.Rpt.DataReports{
         private void SetCoverageCounts()
         {
             SumItemDoc sumItem;
-            if (_projAB.LaborMinimumVirtualizor.GetFirstSum(null, null, null, null, SumType.AllSums, out sumItem))
+            if (_projAB.LaborMinimumVirtualizor.GetFirstSum(null, null, null, null, SumType.All, out sumItem))
             {
                 if (sumItem != null)
                 {
@@ -2324,15 +2324,15 @@ namespace Ixrerio.Rpt.DataReports{
                         //do the full look up for items only and see if they are in filter
                         if (_projAB.LaborMinimumVirtualizor.GetTransferItemFromSum(sumItem, null, out trItem))
                         {
-                            if (trItem.Type == ItemType.LineItem)
+                            if (trItem.Type == Jalterel.Core.Project.TransferItemType.Item)
                             {
-                                if (_projAB.ProjAmounts.IsItemInFilter(trItem, ref minus, ref plus, ref calcField))
+                                if (_projAB.ProjAmounts.IsItemInFilter(trItem, out minus, out plus, out calcField))
                                 {
                                     IncrementCoverageTypeCount(trItem.CoverageBaseType);
                                 }
                             }
                         }
-                    } while (_projAB.LaborMinimumVirtualizor.GetNextSum(null, null, null, null, SumType.AllSums, sumItem, ref sumItem) && sumItem != null);
+                    } while (_projAB.LaborMinimumVirtualizor.GetNextSum(null, null, null, null, SumType.All, sumItem, out sumItem) && sumItem != null);
                 }//if sumItem exists
             }//if first sum exists
         }//SetCoverageCounts
@@ -2344,7 +2344,7 @@ namespace Ixrerio.Rpt.DataReports{
         private void IncrementCoverageTypeCount(CovBaseType covBaseType){
             switch (covBaseType)
             {
-                case CovBaseType.Dwelling:
+                case CovBaseType.Structural:
                     _covDwellCount++;
                     break;
                 case CovBaseType.Contents:

@@ -120,7 +120,7 @@ namespace Ixrerio.Rpt.DataReports
 
 		#region Fields
 		private EstData _estData;
-		private ProjAB _projAB;
+		private Ixrerio.Rpt.ProjAB.ProjAB _projAB;
 		private ReportTotals _rt;
 		private ProjAmounts _projAmounts;
 
@@ -145,7 +145,7 @@ namespace Ixrerio.Rpt.DataReports
 			_estData = estData;
 			// Sketches and specification notes/outlier pricing are left out of the accumulated
 			// amounts, so every total in this report excludes them.
-			_projAB = new ProjAB(_estData, ProjAmountsIgnore.Sketches | ProjAmountsIgnore.SpecificationNotesAndOutlierPricing);
+			_projAB = new Ixrerio.Rpt.ProjAB.ProjAB(_estData, ProjAmountsIgnore.Sketches | ProjAmountsIgnore.SpecificationNotesAndOutlierPricing);
 			// Prefix settings must be applied before accumulation, and they drive the description
 			// prefix added in ExportItem.
 			_projAB.SetPrefixSettingsBasedOnEstimate();
@@ -185,7 +185,7 @@ namespace Ixrerio.Rpt.DataReports
 			CovLossInfoDoc covLossInfo = _estData.Adm.CoverageLossInfo;
 			// The deductible is taken from the first coverage only; other coverages' deductibles
 			// are not reported.
-			_deductible = _rt.GetDeductByCov(covLossInfo.Coverages.GetFirstID());
+			_deductible = _rt.GetDeductByCov(covLossInfo.Coverages.GetFirstID(null, true));
 		}
 
 		private static string ConvertDateFormat(XWDateTime dt)
@@ -385,7 +385,7 @@ namespace Ixrerio.Rpt.DataReports
 							ExportItem(sumItem, sumInfo, sumItem.Act);
 						}
 					}
-				} while (_projAmounts.LaborMinimumVirtualizor.GetNextSum(null, null, null, null, 0, sumItem, ref sumItem) && sumItem != null);
+				} while (_projAmounts.LaborMinimumVirtualizor.GetNextSum(null, null, null, null, 0, sumItem, out sumItem) && sumItem != null);
 			}
 
 			// The section total comes from the subtotal accumulator, not from summing the exported
@@ -471,7 +471,7 @@ namespace Ixrerio.Rpt.DataReports
 			{
 				do
 				{
-					if (item != null && this._estData.QuickLookup.GetReplacedBy(item.ID, ref origItems, ref replType) 
+					if (item != null && this._estData.QuickLookup.GetReplacedBy(item.ID, out origItems, out replType) 
 						&& origItems != null && origItems.Count > 0)
 					{
 						if (lineItemsElement == null)
@@ -480,7 +480,7 @@ namespace Ixrerio.Rpt.DataReports
                         }
 						this.ExportLineItem(item.ID, lineItemsElement);
                     }
-				} while(item != null && _projAB.LaborMinimumVirtualizor.GetNextItemForSum(sumItem.ID, item, ref item));
+				} while(item != null && _projAB.LaborMinimumVirtualizor.GetNextItemForSum(sumItem.ID, item, out item));
 			}
 		}
 
@@ -705,7 +705,7 @@ namespace Ixrerio.Rpt.DataReports
             double dblBscTotal = _rt.BSCTotal;
             // BSCs are reported only under the Universal labor cost model and when their total is
             // positive; otherwise no BSC_ITEMS element exists and _bscsElement stays unset.
-            if (_estData.Prm.LaborCostModel == LCMChoice.Universal && dblBscTotal > 0)
+            if (_estData.Prm.LaborCostModel == LCMChoice.BSC && dblBscTotal > 0)
             {
                 _bscsElement = CreateElement(_laborElement, ELE_BASE_SERVICE_CHARGE_ITEMS);
 
@@ -746,7 +746,7 @@ namespace Ixrerio.Rpt.DataReports
 				            }
 				        }
 				    }
-				} while (_projAmounts.LaborMinimumVirtualizor.GetNextSum(null, null, null, null, 0, sumItem, ref sumItem) && sumItem != null);
+				} while (_projAmounts.LaborMinimumVirtualizor.GetNextSum(null, null, null, null, 0, sumItem, out sumItem) && sumItem != null);
 			}
 		}
 
@@ -807,7 +807,7 @@ namespace Ixrerio.Rpt.DataReports
 			object objValue;
 
 			status = _projAB.GetValue(filter, question, out objValue);
-			if (status == ABStatus.Ok)
+			if (status == ABStatus.OK)
 			{
 				val = (double) objValue;
 			}
@@ -861,7 +861,7 @@ namespace Ixrerio.Rpt.DataReports
 			ABPair actAccum = new ABPair(new ABQuestion((int)ABID.A_1), new ABAnswer(ACT.TAX_AMT_ACCUM));
 			AddToEnd(actAccum, new ABPair(new ABQuestion((int)ABID.A_COMP_TYPE), new ABAnswer { AllAnswers = true }));
 			AddToEnd(actAccum, new ABPair(new ABQuestion((int)ABID.A_SUBTOT_ACCUM_FILTER), new ABAnswer((int)ABRptSubtotAccumFilter.IgnoreUnarchiveableData)));
-			AddToEnd(actAccum, new ABPair(new ABQuestion((int)ABID.T_TAX_ID), new ABAnswer(taxIndex)));
+			AddToEnd(actAccum, new ABPair(new ABQuestion((int)ABID.TAX_ID), new ABAnswer(taxIndex)));
 
 			return GetValue(actAccum, new ABQuestion((int)RB.T_TAX_NCS_AMT_PER_TAX));
 		}

@@ -1,6 +1,7 @@
 using System;
 using Core.Data;
 using Core.Sys;
+using ScaledXML = Core.Sys.ScaledXML;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
@@ -25,16 +26,16 @@ namespace Ixrerio.Rpt.DataReports
             // Create the appropriate doc.
             switch (xmlToUpload)
             {
-                case FloodReportXmlToUpload.FinalReport:
+                case FloodReportXmlToUpload.Final:
                     doc = GenerateFinalFloodReport(estData);
                     break;
-                case FloodReportXmlToUpload.PreliminaryReport:
+                case FloodReportXmlToUpload.Prelim:
                     doc = GeneratePreliminaryFloodReport(estData);
                     break;
                 case FloodReportXmlToUpload.ProofOfLoss:
                     doc = GenerateProofOfLossFloodReport(estData);
                     break;
-                case FloodReportXmlToUpload.AdvancePaymentRequest:
+                case FloodReportXmlToUpload.Advance:
                     doc = GenerateAdvancePaymentRequestReport(estData);
                     break;
                 // None and any unknown value yield null, so callers must check for null before
@@ -67,16 +68,16 @@ namespace Ixrerio.Rpt.DataReports
             string floodXmlFileName = "";
             switch (xmlToUpload)
             {
-                case FloodReportXmlToUpload.FinalReport:
+                case FloodReportXmlToUpload.Final:
                     floodXmlFileName = "FINAL.xml";
                     break;
-                case FloodReportXmlToUpload.PreliminaryReport:
+                case FloodReportXmlToUpload.Prelim:
                     floodXmlFileName = "PRELIM.xml";
                     break;
                 case FloodReportXmlToUpload.ProofOfLoss:
                     floodXmlFileName = "PROOF_OF_LOSS.xml";
                     break;
-                case FloodReportXmlToUpload.AdvancePaymentRequest:
+                case FloodReportXmlToUpload.Advance:
                     floodXmlFileName = "ADVANCE.xml";
                     break;
             }
@@ -333,7 +334,7 @@ namespace Ixrerio.Rpt.DataReports
                 {
                     AddToSum(prelimDoc, coverageDoc);
                     int id = coverageDoc.ID;
-                    if (coveragesDoc.GetFirstAdditionalCoverage(id, ref additionalCoverage))
+                    if (coveragesDoc.GetFirstAdditionalCoverage(id, out additionalCoverage))
                     {
                         do
                         {

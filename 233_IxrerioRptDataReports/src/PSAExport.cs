@@ -111,7 +111,7 @@ namespace Ixrerio.Rpt.DataReports
                     return;
                 }
 
-                estData.ProjectAuditTrail(AuditType.XNetMisc, RS.AUDIT_EXPORTED_TO_PSARC);
+                estData.ProjectAuditTrail(AuditType.ExportedToPsaRestorationContractor, RS.AUDIT_EXPORTED_TO_PSARC);
 
                 resultContainer.Result = PSAExportResult.Success;
             }
@@ -189,7 +189,7 @@ namespace Ixrerio.Rpt.DataReports
 
             SysAction.RunAction(infoHandler, RS.PSA_EXPORT_SUCCESS);
 
-            estData.ProjectAuditTrail(AuditType.XNetMisc, RS.AUDIT_EXPORTED_TO_PSARC);
+            estData.ProjectAuditTrail(AuditType.ExportedToPsaRestorationContractor, RS.AUDIT_EXPORTED_TO_PSARC);
             return PSAExportResult.Success;
         }
 

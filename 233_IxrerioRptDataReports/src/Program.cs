@@ -10,7 +10,7 @@ namespace Ixrerio.Rpt.DataReports
 {
     public class JobCostXML
     {
-        public static void Run(string filename, ProjAB ab, EstData estData, bool uploaded, SystemSettingsDoc sysDoc)
+        public static void Run(string filename, Ixrerio.Rpt.ProjAB.ProjAB ab, EstData estData, bool uploaded, SystemSettingsDoc sysDoc)
         {
             JobCostDoc jobCost = MakeJobCostDoc(ab, estData, uploaded, sysDoc);
             if (!estData.Xm8State.IRMSInstalled())
@@ -33,7 +33,7 @@ namespace Ixrerio.Rpt.DataReports
             return encryptedBytes;
         }
 
-        public static JobCostDoc MakeJobCostDoc(ProjAB ab, EstData estData, bool uploaded, SystemSettingsDoc sysDoc)
+        public static JobCostDoc MakeJobCostDoc(Ixrerio.Rpt.ProjAB.ProjAB ab, EstData estData, bool uploaded, SystemSettingsDoc sysDoc)
         {
             JobCostDoc jobCost = new JobCostDoc();
             // generate the data
@@ -56,7 +56,7 @@ namespace Ixrerio.Rpt.DataReports
 
                 if (!uploaded)
                 {
-                    UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.XmlExportReportTotalsFile, estData.Xm8State.ProfileCode);
+                    UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjXmlExportReportTotals, estData.Xm8State.ProfileCode);
                 }
             }
 

@@ -223,7 +223,7 @@ namespace Ixrerio.Rpt.DataReports {
                     // element is added without naming a sibling to position it against.
                     covsEle.Add((RDSFCoverageDoc) null, GenerateCoverageElement(curCov));
                     int curCovID = curCov.ID;
-                    if (covs.GetFirstAdditionalCoverage(curCovID, ref addlCov)) {
+                    if (covs.GetFirstAdditionalCoverage(curCovID, out addlCov)) {
                         do {
                             covsEle.Add((RDSFCoverageDoc) null, GenerateCoverageElement(addlCov));
                         } while (covs.GetNextAdditionalCoverage(curCovID, ref addlCov));
@@ -328,11 +328,11 @@ namespace Ixrerio.Rpt.DataReports {
             // amount lookups are indexed by the tax's position in the container.
             int i = 0;
             foreach (SalesTaxDoc salesTax in salesTaxContainer) {
-                if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.LineItems) {
+                if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.Neither) {
                     var newElement = new RDSalesTaxDoc();
                     newElement.Description = _projAB.Translator.SalesTaxDescToDisplay(salesTax.Type);
                     newElement.Amount = SysMath.Round(_rt.GetSalesTaxAmountNoPwiNoAddlChargesByCovByTax(covID, i), 2);
-                    newElement.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.LineItems;
+                    newElement.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.Neither;
                     taxesEle.Add(newElement);
                 }
                 i++;
@@ -343,13 +343,13 @@ namespace Ixrerio.Rpt.DataReports {
             // positional lookup as the first pass.
             i = 0;
             foreach (SalesTaxDoc salesTax in salesTaxContainer) {
-                if (salesTax.TaxOP != SalesTaxDoc.TaxOPType.LineItems) {
+                if (salesTax.TaxOP != SalesTaxDoc.TaxOPType.Neither) {
                     var newElement = new RDSalesTaxDoc();
                     newElement.Description = _projAB.Translator.SalesTaxDescToDisplay(salesTax.Type);
-                    if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.LineItemsOverheadProfit) {
-                        newElement.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.LineItemsOP;
+                    if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.TaxOnOP) {
+                        newElement.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.TaxOnOP;
                     } else {
-                        newElement.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.Taxes;
+                        newElement.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.OPOnTax;
                     }
                     newElement.Amount = SysMath.Round(_rt.GetSalesTaxAmountNoPwiNoAddlChargesByCovByTax(covID, i), 2);
                     if (isCanada) {
@@ -466,13 +466,13 @@ namespace Ixrerio.Rpt.DataReports {
                 // to match the per-tax lookup indexing.
                 int idx = 0;
                 foreach (SalesTaxDoc salesTax in salesTaxContainer) {
-                    if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.LineItems) {
+                    if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.Neither) {
                         double salesTaxPWIAmount = SysMath.Round(_rt.GetSalesTaxSubtotalPWIAmountByCovByTax(covID, idx), 2);
                         if (salesTaxPWIAmount > 0) {
                             var salesTaxEle = new RDSalesTaxDoc();
                             salesTaxEle.Description = _projAB.Translator.SalesTaxDescToDisplay(salesTax.Type);
                             salesTaxEle.Amount = salesTaxPWIAmount;
-                            salesTaxEle.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.LineItems;
+                            salesTaxEle.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.Neither;
                             salesTaxesPWIEle.Add(salesTaxEle);
                         }
                     }
@@ -481,16 +481,16 @@ namespace Ixrerio.Rpt.DataReports {
 
                 idx = 0;
                 foreach (SalesTaxDoc salesTax in salesTaxContainer) {
-                    if (salesTax.TaxOP != SalesTaxDoc.TaxOPType.LineItems) {
+                    if (salesTax.TaxOP != SalesTaxDoc.TaxOPType.Neither) {
                         double salesTaxPWIAmount = SysMath.Round(_rt.GetSalesTaxPWIAmountByCovByTax(covID, idx), 2);
                         if (salesTaxPWIAmount > 0) {
                             var salesTaxEle = new RDSalesTaxDoc();
                             salesTaxEle.Description = _projAB.Translator.SalesTaxDescToDisplay(salesTax.Type);
                             salesTaxEle.Amount = salesTaxPWIAmount;
-                            if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.LineItemsOverheadProfit) {
-                                salesTaxEle.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.LineItemsOP;
+                            if (salesTax.TaxOP == SalesTaxDoc.TaxOPType.TaxOnOP) {
+                                salesTaxEle.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.TaxOnOP;
                             } else {
-                                salesTaxEle.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.Taxes;
+                                salesTaxEle.TaxOPType = RDSalesTaxDoc.TaxOPTypeEnum.OPOnTax;
                             }
                             salesTaxesPWIEle.Add(salesTaxEle);
                         }
@@ -596,7 +596,7 @@ namespace Ixrerio.Rpt.DataReports {
                 ComponentDoc cmp = null;
                 for (int i = 0; i < cmpCount; i++) {
                     ComponentInfo cmpInfo = cl.Values[i];
-                    if (_estData.Get(cmpInfo.CmpID, ref cmp)) {
+                    if (_estData.Get(cmpInfo.CmpID, out cmp)) {
                         double amt = cmpInfo.GetBscAmt(_projAB.ProjAmounts.Settings);
                         if (amt > 0 || cmp.BscQtyModified) {
                             var itemEle = new LIBSCItemDoc();
@@ -657,7 +657,7 @@ namespace Ixrerio.Rpt.DataReports {
                     do {
                         AddCovBreakdownEle(covBreakdownEle, cov, itemsTotal, acvTotal);
                         int mainCoverageID = cov.ID;
-                        if (covs.GetFirstAdditionalCoverage(mainCoverageID, ref subCoverage)) {
+                        if (covs.GetFirstAdditionalCoverage(mainCoverageID, out subCoverage)) {
                             do {
                                 AddCovBreakdownEle(covBreakdownEle, subCoverage, itemsTotal, acvTotal);
                             } while (covs.GetNextAdditionalCoverage(mainCoverageID, ref subCoverage));
@@ -701,7 +701,7 @@ namespace Ixrerio.Rpt.DataReports {
 
                     // A leaf group gets its room dimensions and items. A group with children gets
                     // its own items, then its recursed children, then area variables.
-                    if (!_projAB.LaborMinimumVirtualizor.GetFirstChild(grp, ref childGroup)) { // leaf node found
+                    if (!_projAB.LaborMinimumVirtualizor.GetFirstChild(grp, out childGroup)) { // leaf node found
                         int count = grp.Dim.Count;
                         int i = 0;
                         do {
@@ -718,13 +718,13 @@ namespace Ixrerio.Rpt.DataReports {
                         // The first Total is set before the children are recursed. It is then
                         // replaced by the "*" subtotal, which is read after the children have been
                         // added.
-                        grpEle.Total = GetGroupingRcvSubtotal(grp.ID);
+                        grpEle.Total = GetGroupingRcvSubtotal(grp.ID, ABID.ITEM_TOTAL, -1, false);
                         AddGroupElement(childGroup, grpEle);
                         AddAreaDimVars(grp, grpEle);
-                        grpEle.Total = GetGroupingRcvSubtotal(grp.ID, "*");
+                        grpEle.Total = GetGroupingRcvSubtotal(grp.ID, "*", -1, false);
                     }
                 }
-            } while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, ref grp));
+            } while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, out grp));
         }
 
         private void AddSubroom(LIGroupDoc grpEle, GroupingDoc grp, int srNum, int lastSrNum) {
@@ -745,7 +745,7 @@ namespace Ixrerio.Rpt.DataReports {
                 LIRoomInfoDoc roomInfoDoc = grpEle.RoomInfo;
                 AddSketchThumbnail(roomInfoDoc, grp.ID);
             } else {
-                SubroomTypeEnum shape = subroom == null ? SubroomTypeEnum.Rectangle : subroom.Type;
+                SubroomTypeEnum shape = subroom == null ? SubroomTypeEnum.Box : subroom.Type;
                 string roomDims = subroom == null ? "" : subroom.PrintableDimensions;
 
                 if (srNum == 0) {
@@ -772,7 +772,7 @@ namespace Ixrerio.Rpt.DataReports {
             if (srNum == lastSrNum) {
                 LIRoomDimVarsDoc roomdimVariablesEle = grpEle.RoomDimVariables;
                 GroupInfo gi = _projAB.ProjAmounts.GroupList[grp.ID];
-                DimVars dvs = gi.RoomTotals.DimVars;
+                Ixrerio.Busi.ProjAccum.DimVars dvs = gi.RoomTotals.DimVars;
 
                 roomdimVariablesEle.SFWalls = SysMath.Round(dvs.W, 2);
                 roomdimVariablesEle.SFCeiling = SysMath.Round(dvs.C, 2);
@@ -825,9 +825,9 @@ namespace Ixrerio.Rpt.DataReports {
                 do {
                     // A transfer item is fetched with a fixed flag mask. Items that fail to
                     // resolve are skipped but still walked past.
-                    if (_projAB.LaborMinimumVirtualizor.GetTransferItem(i, (ItemFlags) 5119, ref trItem)) {
+                    if (_projAB.LaborMinimumVirtualizor.GetTransferItem(i, (ItemFlags) 5119, out trItem)) {
                         switch (trItem.Type) {
-                            case ItemType.Normal: {
+                            case Jalterel.Core.Project.TransferItemType.Item: {
                                     var itemEle = new LISFItemDoc();
 
                                     itemEle.Type = "I";
@@ -836,7 +836,7 @@ namespace Ixrerio.Rpt.DataReports {
 
                                     break;
                                 }
-                            case ItemType.NoteLine: {
+                            case Jalterel.Core.Project.TransferItemType.Note: {
                                     // do not add addon notes since they will appear in a later section of the coversheet
                                     if (i.ItemAutoCreated == ItemAutoCreatedType.AddonNote)
                                         break;
@@ -848,7 +848,7 @@ namespace Ixrerio.Rpt.DataReports {
 
                                     break;
                                 }
-                            case ItemType.Image: {
+                            case Jalterel.Core.Project.TransferItemType.Image: {
                                     var rdImageDoc = new RDImage();
                                     ImageDoc img = trItem.ItemImage;
                                     rdImageDoc.Type = img.Type;
@@ -868,7 +868,7 @@ namespace Ixrerio.Rpt.DataReports {
                     }
                 } while (items.GetNext(ref i));
 
-                double itemSubtotal = GetGroupingRcvSubtotal(grpID);
+                double itemSubtotal = GetGroupingRcvSubtotal(grpID, ABID.ITEM_TOTAL, -1, false);
                 itemsEle.LineItemsTotal = itemSubtotal;
                 if (printTotal) {
                     grpEle.Total = itemSubtotal;
@@ -956,7 +956,7 @@ namespace Ixrerio.Rpt.DataReports {
                                       !itemEle.RemoveChanged &&
                                       !itemEle.ReplaceChanged;
             if (itemEle.DeprecType != DeprecType.None) {
-                itemEle.Depreciation = GetItemAmount(trItem, null, ValueType.Depreciation);
+                itemEle.Depreciation = GetItemAmount(trItem, null, ValueType.Deprec);
             }
         }
 
@@ -967,8 +967,8 @@ namespace Ixrerio.Rpt.DataReports {
             ItemReplacedByType replacedByType = default(ItemReplacedByType);
             // An item is struck out only when it is replaced by all change orders and does not
             // accumulate in the initial settlement.
-            bool replaced = _estData.QuickLookup.GetReplacedBy(trItem.RefItemID, ref replacedByKey, ref replacedByType) &&
-                            replacedByType == ItemReplacedByType.AllCO;
+            bool replaced = _estData.QuickLookup.GetReplacedBy(trItem.RefItemID, out replacedByKey, out replacedByType) &&
+                            replacedByType == ItemReplacedByType.ItemReplacedByAnother;
 
             return !isAccumItem && replaced;
         }

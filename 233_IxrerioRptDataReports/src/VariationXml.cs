@@ -185,14 +185,14 @@ namespace Ixrerio.Rpt.DataReports
 
             // The overall variation total is written whatever the profile; only the per-type split
             // depends on it.
-            varTotals.AmountDifferent = SysMath.Round(varAmounts.GetVariationTotal(), 2);
+            varTotals.AmountDifferent = SysMath.Round(varAmounts.GetVariationTotal(null), 2);
 
             if (includeVarTypeColumn)
             {
                 varTotals.BasicTotal = SysMath.Round(varAmounts.GetVariationTotal(VariationTypeEnum.Basic), 2);
-                varTotals.NFCPTotal = SysMath.Round(varAmounts.GetVariationTotal(VariationTypeEnum.NotFromChkPt), 2);
-                varTotals.NotInPLTotal = SysMath.Round(varAmounts.GetVariationTotal(VariationTypeEnum.NotInPriceList), 2);
-                varTotals.ItemZeroTotal = SysMath.Round(varAmounts.GetVariationTotal(VariationTypeEnum.ItemZero), 2);
+                varTotals.NFCPTotal = SysMath.Round(varAmounts.GetVariationTotal(VariationTypeEnum.NFCP), 2);
+                varTotals.NotInPLTotal = SysMath.Round(varAmounts.GetVariationTotal(VariationTypeEnum.NotInPL), 2);
+                varTotals.ItemZeroTotal = SysMath.Round(varAmounts.GetVariationTotal(VariationTypeEnum.ItemZeroInPL), 2);
             }
 
             varVariation.Totals = varTotals;

@@ -28,6 +28,10 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Interface.ITables;
 using ValueType = Jalterel.Core.Project.Accumulation.ValueType;
+using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
+using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
+using NotNullAttribute = Core.Sys.NotNullAttribute;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 #endregion
 
 namespace Ixrerio.Rpt.DataReports
@@ -38,7 +42,7 @@ namespace Ixrerio.Rpt.DataReports
         #region Members
 
         private readonly EstData _estData;
-        private ProjAB _projAB;
+        private Ixrerio.Rpt.ProjAB.ProjAB _projAB;
         private VendorEstSummaryDoc _doc;
         #endregion
 
@@ -52,7 +56,7 @@ namespace Ixrerio.Rpt.DataReports
         }
 
         
-        public VendorSummaryXml(EstData estData, ProjAB projAb, string vendorCulture)
+        public VendorSummaryXml(EstData estData, Ixrerio.Rpt.ProjAB.ProjAB projAb, string vendorCulture)
         {
             _estData = estData;
             _projAB = projAb;
@@ -262,7 +266,7 @@ namespace Ixrerio.Rpt.DataReports
             {
                 ComponentInfo cmpInfo = cmps.Values[i];
                 IComponentDoc cmp = null;
-                if (((ProjectDoc) _estData.EstimateDoc).Get(cmpInfo.CmpID, ref cmp) && cmp.IsContractorLabor())
+                if (((ProjectDoc) _estData.EstimateDoc).Get(cmpInfo.CmpID, out cmp) && cmp.IsContractorLabor())
                 {
                     bscs.Add(new VenBscDoc
                         {
@@ -364,7 +368,7 @@ namespace Ixrerio.Rpt.DataReports
             {
                 ComponentInfo cmpInfo = cmps.Values[i];
                 IComponentDoc cmp = null;
-                if (((ProjectDoc)_estData.EstimateDoc).Get(cmpInfo.CmpID, ref cmp))
+                if (((ProjectDoc)_estData.EstimateDoc).Get(cmpInfo.CmpID, out cmp))
                 {
                     VenCompDoc venCmp = GetCompDoc(cmpInfo, cmp);
                     // The checks are tried in order, so each component lands in at most one list.
@@ -456,12 +460,12 @@ namespace Ixrerio.Rpt.DataReports
                 GetStructLevelRoom(grp.ID, ref structure, ref level, ref currentRoom);                
                 AddLineItems(grp, structure, level, currentRoom, grp.ID);
 
-                if (_projAB.LaborMinimumVirtualizor.GetFirstChild(grp, ref firstChild) && firstChild != null)
+                if (_projAB.LaborMinimumVirtualizor.GetFirstChild(grp, out firstChild) && firstChild != null)
                 {                    
                     AddLineItemsFromGroup(firstChild, structure, level);
                 }
             }            
-            while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, ref grp));
+            while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, out grp));
         }
 
         private void AddLineItems(IGroupingDoc group, string structure, string level, string room, int grpId)
@@ -487,8 +491,8 @@ namespace Ixrerio.Rpt.DataReports
 
                 switch (trItem.Type)
                 {
-                    case TransferItemType.ACTIVITY:
-                        if (ProjAmnts.IsItemInFilter(trItemCntnr, ref remAddAsNonModItem, ref repAddAsNonModItem, ref modifiedItem))
+                    case TransferItemType.Item:
+                        if (ProjAmnts.IsItemInFilter(trItemCntnr, out remAddAsNonModItem, out repAddAsNonModItem, out modifiedItem))
                         {
                             bool isSplit = false;
                             // An "&" (remove and replace) item can be written as two rows, a "-"
@@ -543,7 +547,7 @@ namespace Ixrerio.Rpt.DataReports
                             }
                         }
                         break;
-                    case TransferItemType.NOTE:
+                    case TransferItemType.Note:
                         // Notes auto-created for reason codes are never written.
                         if (item.ItemAutoCreated != ItemAutoCreatedType.REASON_CODE)
                         {
@@ -610,14 +614,14 @@ namespace Ixrerio.Rpt.DataReports
                 Remove = act == "-" ? unitPrice : 0,
                 Replace = act == "+" ? unitPrice : 0,
                 Total = SysMath.Round(linActBD.RCV, 2),
-                LaborTotal = GetItemAmount(linItemActBD, ExtPriceType.LABOR_TOTAL),
-                LaborBase = GetItemAmount(linItemActBD, ExtPriceType.LABOR_BASE),
-                LaborBurden = GetItemAmount(linItemActBD, ExtPriceType.LABOR_TOTAL_BURDEN),
-                LaborMarkup = GetItemAmount(linItemActBD, ExtPriceType.LABOR_TOTAL_MARK),
+                LaborTotal = GetItemAmount(linItemActBD, ExtPriceType.Labor),
+                LaborBase = GetItemAmount(linItemActBD, ExtPriceType.LabBase),
+                LaborBurden = GetItemAmount(linItemActBD, ExtPriceType.LabBurden),
+                LaborMarkup = GetItemAmount(linItemActBD, ExtPriceType.LabMarkup),
                 LaborHours = GetItemLaborHours(linItemActBD),
-                Material = GetItemAmount(linItemActBD, ExtPriceType.MATERIAL_TOTAL),
-                Equipment = GetItemAmount(linItemActBD, ExtPriceType.EQUIPMENT_TOTAL),
-                MarketCond = GetItemAmount(linItemActBD, ExtPriceType.MARKET_COND_TOTAL),
+                Material = GetItemAmount(linItemActBD, ExtPriceType.Material),
+                Equipment = GetItemAmount(linItemActBD, ExtPriceType.Equipment),
+                MarketCond = GetItemAmount(linItemActBD, ExtPriceType.MarketConditions),
                 Assemblies = GetAssemblies(trItemContainer),
             };
             VenLineItemTaxesDoc taxesDoc = GetTaxes(trItem, act, linItemActBD);
@@ -679,9 +683,9 @@ namespace Ixrerio.Rpt.DataReports
         {
             var values = new ActBDCalcSumValues
             {
-                vType = ValueType.EXTENDED_PRICE,
+                vType = ValueType.RCV,
                 epType = extPriceType,
-                roundPiecesInAcvCalculation = ((ProjectDoc) _estData.EstimateDoc).UseFixedCodeForDefect(DefectFlags.ROUND)
+                roundPiecesInAcvCalculation = ((ProjectDoc) _estData.EstimateDoc).IsDefect28ResetRepriceFlagSet()
             };
             return SysMath.Round(linActBD.CalculateSum(values), 2);
         }
@@ -691,11 +695,11 @@ namespace Ixrerio.Rpt.DataReports
         {
             var values = new ActBDCalcSumValues
             {
-                vType = ValueType.EXTENDED_PRICE,
-                epType = ExtPriceType.SALES_TAX,
-                eptType = ExtPriceTaxType.TOTAL,
+                vType = ValueType.RCV,
+                epType = ExtPriceType.Taxes,
+                eptType = ExtPriceTaxType.Total,
                 taxNum = taxNum,
-                roundPiecesInAcvCalculation = ((ProjectDoc) _estData.EstimateDoc).UseFixedCodeForDefect(DefectFlags.ROUND)
+                roundPiecesInAcvCalculation = ((ProjectDoc) _estData.EstimateDoc).IsDefect28ResetRepriceFlagSet()
             };
             return SysMath.Round(linActBD.CalculateSum(values), 2);
         }
@@ -705,7 +709,7 @@ namespace Ixrerio.Rpt.DataReports
         {
             var values = new ActBDCalcSumValues
             {
-                vType = ValueType.LABOR_HOURS
+                vType = ValueType.Hours
             };
             var hours = new LaborComponentList();
             linActBD.AccumLabCompList(values, hours);

@@ -7,7 +7,6 @@ using Ixrerio.Data;
 using Core.Sys;
 using Core.Data;
 using Core.Rpt.Data;
-using Ixrerio.Data.PaymentTracker;
 using Ixrerio.Busi.PaymentTracker;
 
 namespace Ixrerio.Rpt.DataParse.PaymentTracker

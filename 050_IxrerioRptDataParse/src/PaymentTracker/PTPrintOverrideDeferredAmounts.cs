@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 
-using Ixrerio.Data.PaymentTracker;
 
 using Core.Rpt.Data;
 using Core.Sys;

@@ -4,15 +4,11 @@ using System.Drawing;
 using System.Globalization;
 using System.IO;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.Presets;
 using Ixrerio.Busi.PaymentTracker;
-using Ixrerio.Busi.Presets;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Rpt.PLAB;
-using Ixrerio.Rpt.XVAB.Res;
-using Ixrerio.Busi.DocProcessing.Import;
 using Core.Data.Estimation;
 using Core.Interface.ITables;
 using Core.Rpt.Data;
@@ -21,10 +17,7 @@ using Core.Rpt.Res;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Data.ProjPLShared;
-using Ixrerio.Rpt.PLAB.Constants;
 using Ixrerio.Rpt.ProjAB;
-using Core.Interface.Print;
-using Core.Interface.Print.Data;
 
 namespace Ixrerio.Rpt.DataParse.PaymentTracker
 {

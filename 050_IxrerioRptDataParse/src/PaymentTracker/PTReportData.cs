@@ -3,7 +3,6 @@ using System;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.Rate;
 
 using Core.Rpt.Data  ;
 using Core.Rpt.Res;

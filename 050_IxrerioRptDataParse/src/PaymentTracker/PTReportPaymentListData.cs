@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.Rate;
 
 using Core.Rpt.Data;
 using Core.Rpt.Res;

@@ -6,12 +6,8 @@ using Core.Rpt.Res;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PaymentTracker;
-using Ixrerio.Busi.Security;
-using Ixrerio.Busi.XssCalc;
-using Ixrerio.Data.Estimate;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
-using Ixrerio.Data.Rate;
 
 namespace Ixrerio.Rpt.DataParse.PaymentTracker
 {

@@ -2,9 +2,7 @@ using System;
 
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PaymentTracker;
-using Ixrerio.Data.Estimate;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.Rate;
 
 
 using Core.Rpt.Data  ;

@@ -306,6 +306,25 @@ namespace Core.Data.Estimation
 		WorkRoom,
 		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
 		Normal,
+		// Named by 021 (Ixrerio.Rpt.XVAB), which no version of the enum held; added at the end, no number moved.
+		[System.ComponentModel.Browsable(false)]
+		Attic,
+		[System.ComponentModel.Browsable(false)]
+		Porte_Cochere,
+		[System.ComponentModel.Browsable(false)]
+		Basement_Walkout,
+		[System.ComponentModel.Browsable(false)]
+		Winter_Garden,
+		[System.ComponentModel.Browsable(false)]
+		GarageOrCarport,
+		[System.ComponentModel.Browsable(false)]
+		ExteriorRooms,
+		[System.ComponentModel.Browsable(false)]
+		ExteriorOpenings,
+		[System.ComponentModel.Browsable(false)]
+		Detached,
+		[System.ComponentModel.Browsable(false)]
+		Level,
 	}
 
 	/// <summary>

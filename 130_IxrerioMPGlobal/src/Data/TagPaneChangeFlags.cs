@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Shared;
 using Ixrerio.MP.Global.Presenter;
 

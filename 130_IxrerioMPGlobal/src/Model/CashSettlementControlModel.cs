@@ -4,7 +4,7 @@ using System.Linq;
 using Ixrerio.Data;
 using Core.Sys;
 using Ixrerio.Interface.ITables;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 
 namespace Ixrerio.MP.Global.Model
 {

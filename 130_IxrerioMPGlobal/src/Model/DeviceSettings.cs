@@ -3,12 +3,12 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using Core.Busi;
+using Urls = Core.Busi.Urls;
 using Core.Data;
-using Core.Data.Models;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.NoRes;
-using Core.Sys.RegionLanguage;
+using static Core.Sys.RegionLanguage;
 using Shared.Data;
 using Shared.Interfaces;
 using Shared.IoC;
@@ -246,7 +246,7 @@ namespace Ixrerio.MP.Global.Model
             get { return Xm8State.DeviceSettings.LastSmartObjectTime.DateTime; }
             set
             {
-                Xm8State.DeviceSettings.LastSmartObjectTime = new XWDateTime(value, SaveFormat.DATE_TIME);
+                Xm8State.DeviceSettings.LastSmartObjectTime = new XWDateTime(value, SaveFormat.DateTime);
                 Save();
             }
         }
@@ -376,13 +376,13 @@ namespace Ixrerio.MP.Global.Model
         public DateTime LastConnected
         {
             get { return Xm8State.DeviceSettings.LastConnected.DateTime; }
-            set { Xm8State.DeviceSettings.LastConnected = new XWDateTime(value, SaveFormat.DATE_TIME); Save(); }
+            set { Xm8State.DeviceSettings.LastConnected = new XWDateTime(value, SaveFormat.DateTime); Save(); }
         }
 
         public DateTime LastLicenseCheck
         {
             get { return Xm8State.DeviceSettings.LastLicenseCheck.DateTime; }
-            set { Xm8State.DeviceSettings.LastLicenseCheck = new XWDateTime(value, SaveFormat.DATE_TIME); Save(); }
+            set { Xm8State.DeviceSettings.LastLicenseCheck = new XWDateTime(value, SaveFormat.DateTime); Save(); }
         }
 
         public string AuthToken
@@ -841,8 +841,49 @@ namespace Ixrerio.MP.Global.Model
         public bool IsSandbox { get { return false; } }
         public int CommonItemsDatabaseVersion { get; set; }
         public string LastCreatedProjectProfileCode { get; set; }
-        public Core.Project.ProjectType LastCreatedProjectType { get; set; }
+        public Ixrerio.Data.ProjDoc.ProjectType LastCreatedProjectType { get; set; }
         public string LastCreatedProjectTypeOfLossCode { get; set; }
+        public int? FormsCompatibilityNumberOverride { get; set; }
+        public int RedownloadedFormTemplatesCount { get; set; }
+        public bool IsCustomBaseUrl { get; set; }
+        public bool IsXactContentsInstance { get; set; }
+        public DateTime LastSyncedSuperItems { get; set; }
+        public string SuperItemsCountryCode { get; set; }
+        public string LocalProjectPropertyNameToSortOn { get; set; }
+
+        public string VolatileStorageDir
+        {
+            get { return Path.Combine(DataDir, "volatile"); }
+        }
+
+        public string JsonFormTemplatesDir
+        {
+            get { return Path.Combine(DataDir, "formTemplates"); }
+        }
+
+        public string SuperItemsDir
+        {
+            get { return Path.Combine(DataDir, "superItems"); }
+        }
+
+        public string RecentlyUsedContentsItemsFile
+        {
+            get { return Path.Combine(DataDir, "RecentlyUsedContentsItems.json"); }
+        }
+
+        // New project guid -> the guid of the project it was duplicated from.
+        private readonly System.Collections.Generic.Dictionary<string, string> _duplicatedProjectGuids = new System.Collections.Generic.Dictionary<string, string>();
+
+        public string GetGuidBeingUsedToDuplicateProject(string projectGuid)
+        {
+            string originalGuid;
+            return projectGuid != null && _duplicatedProjectGuids.TryGetValue(projectGuid, out originalGuid) ? originalGuid : projectGuid;
+        }
+
+        public void SetGuidBeingUsedToDuplicateProject(string duplicatedProjectGuid, string originalProjectGuid)
+        {
+            _duplicatedProjectGuids[duplicatedProjectGuid] = originalProjectGuid;
+        }
         public string ApplicationIdentifier { get { return "jalterel_mobile_windows"; } }
         public string LastVersionCreated { get; set; }
         public int ProjectCreatedCount { get; set; }

@@ -708,7 +708,7 @@ namespace Ixrerio.MP.Global.Model {
 
 				TimeSpan zipUtcDiff = new TimeSpan();
 				bool isSuccess = false;
-				estData.GetZipGmtDiff(ref zipUtcDiff, ref isSuccess);
+				estData.GetZipGmtDiff(out zipUtcDiff, out isSuccess);
 				newEstData.Adm.ZipUTCDiff = zipUtcDiff;
 				return newEstData;
 			}

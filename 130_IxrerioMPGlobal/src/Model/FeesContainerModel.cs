@@ -1,6 +1,6 @@
 namespace Ixrerio.MP.Global.Model
 {
-    using Core.Data.PreferenceChanges;
+    using static Core.Data.PreferenceChanges;
     using Core.Interface.ITables;
     using Core.MP.Model;
     using Core.Sys;
@@ -606,7 +606,7 @@ namespace Ixrerio.MP.Global.Model
                     if (ShowMessage != null)
                         ShowMessage(true, feeDesc, (Result result, MessageBoxModel messageBoxModel) =>
                         {
-                            ValidationMessageWasYes = result == Result.YES;
+                            ValidationMessageWasYes = result == Result.Yes;
                         }, i);
                     // This reads the answer right after ShowMessage returns, so the result only
                     // counts when the message box closes and calls back before returning.
@@ -650,7 +650,7 @@ namespace Ixrerio.MP.Global.Model
                     {
                         // The next fee is fetched before the current one may be removed, because
                         // after removal the current fee can no longer be used to step forward.
-                        keepGoing = fees.GetNext(current, ref next);
+                        keepGoing = fees.GetNext(current, out next);
                         // A fee is empty when it has no description, or when it is counted by
                         // number of items but has no item list.
                         if (current.Description.Length == 0 || (current.CalculationType == PermitFeeCalcType.CALC_TYPE_NUM_OF_ITEMS && current.ItemList.Length == 0))
@@ -710,7 +710,7 @@ namespace Ixrerio.MP.Global.Model
 
                         // The coverage base type comes from the numeric text in Desc. If the text
                         // does not parse, covSystemInt may keep the value from the previous item.
-                        SysConvert.StringToInt(item.Desc, ref covSystemInt);
+                        SysConvert.StringToInt(item.Desc, out covSystemInt);
                         var covType = (CovBaseType)covSystemInt;
                         var covText = code;
                         // When a code appears more than once, only its first entry is kept.

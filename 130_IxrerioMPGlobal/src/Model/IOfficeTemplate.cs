@@ -9,9 +9,6 @@ using Ixrerio.Interface.ITables;
 using Core.Interface.ITables;
 
 using Ixrerio.Rpt.DataParse;
-using Ixrerio.Transfer.Processing.TransferMap;
-using Ixrerio.Xml;
-using Core.Attach.Sys;
 
 namespace Ixrerio.MP.Global.Model
 {

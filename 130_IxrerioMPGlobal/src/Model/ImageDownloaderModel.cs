@@ -1,3 +1,4 @@
+using SysMathExt = Core.Sys.SysMathExt;
 using System;
 using System.Collections.Generic;
 using System.Linq;

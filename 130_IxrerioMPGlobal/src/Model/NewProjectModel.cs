@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading;
 using Core.Data;
-using Core.Data.LabelColor;
+using static Core.Data.LabelColor;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.Sys;

@@ -6,6 +6,7 @@ using Core.Sys;
 using System.Collections.ObjectModel;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.Interface.ITables;
 using Core.Data;
 using Core.Interface.ITables;

@@ -18,7 +18,7 @@ using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.MioPtrXeoptr;
+using static Ixrerio.Busi.MioPtrXeoptr;
 using Ixrerio.Busi.ProjMerge;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
@@ -488,7 +488,7 @@ namespace Ixrerio.MP.Global.Model {
 
         ActivityReportMenu = new ContextMenuController(ACTIVITY_REPORT_MENU, RS.ACTIVITY_REPORT, ShowActivityReport) { IsVisible = false };
         InsertContextMenuItem(ActivityReportMenu, SEND_TO_MENU);
-        Xm8State.AnyProfilesWithAvailableAsync(AvailableEnum.ACTIVITY_REPORT, isAvailable => {
+        Xm8State.AnyProfilesWithAvailableAsync(AvailableEnum.ActivityReport, isAvailable => {
           ActivityReportMenu.IsVisible = isAvailable;
         });
         if (!Xm8State.IsAvailable(AvailableEnum.DM4_DATA_TRANSFER)) {
@@ -931,7 +931,7 @@ namespace Ixrerio.MP.Global.Model {
     private void SetupCaches() {
       // Company descriptions are loaded only after the claim manager profiles arrive, so the two
       // requests run in sequence.
-      Xm8State.GetProfilesWithAvailableAsync(AvailableEnum.CLAIM_MANAGER, profiles => {
+      Xm8State.GetProfilesWithAvailableAsync(AvailableEnum.ClaimManager, profiles => {
         if (profiles != null) {
           _profilesAllowingClaimManager.Clear();
           _profilesAllowingClaimManager.AddRange(profiles);
@@ -1857,11 +1857,11 @@ namespace Ixrerio.MP.Global.Model {
         IXm8State estState = Xm8State, archivedState = estState;
         // Archives go to the remote state when it can switch to the project's profile. Otherwise
         // they go to the local archive table.
-        if (RemoteXm8State != null && RemoteXm8State.SetUserAndProfile(estState.UserCode, profileCode, ref failure)) {
+        if (RemoteXm8State != null && RemoteXm8State.SetUserAndProfile(estState.UserCode, profileCode, out failure)) {
           archivedState = RemoteXm8State;
         }
         var estimate = new EstData(estState);
-        if (estState.Xm8Tables.Estimate.ArchiveEstimate(profileCode, projCode, archivedState.Xm8Tables.ArchivedEstimate, estimate, ref failure)) {
+        if (estState.Xm8Tables.Estimate.ArchiveEstimate(profileCode, projCode, archivedState.Xm8Tables.ArchivedEstimate, estimate, out failure)) {
           archivedCount++;
         }
       }
@@ -2175,7 +2175,7 @@ namespace Ixrerio.MP.Global.Model {
       if (GetKeys(registryPath, out keyNames)) {
         foreach (var keyName in keyNames) {
           if (type == MAP_TYPE_STREETS) {
-            SysConvert.StringToDouble(keyName, ref doubleResult);
+            SysConvert.StringToDouble(keyName, out doubleResult);
             // Streets subkeys are read as numbers. A key such as "9.0" counts as installed because
             // it is 8 or higher. A key that does not parse leaves doubleResult at its earlier
             // value.
@@ -2185,7 +2185,7 @@ namespace Ixrerio.MP.Global.Model {
           } else if (type == MAP_TYPE_ATLAS_USA && keyName.StartsWith(ATLAS_USA_NAME_NEW)) {
             // An Atlas key must start with "SA" and carry a number of at least 2003. "SA2004"
             // qualifies and "SA2002" does not.
-            SysConvert.StringToInt(keyName.Replace(ATLAS_USA_NAME_NEW, ""), ref intResult);
+            SysConvert.StringToInt(keyName.Replace(ATLAS_USA_NAME_NEW, ""), out intResult);
             if (intResult >= 2003) {
               return true;
             }
@@ -2402,7 +2402,7 @@ namespace Ixrerio.MP.Global.Model {
       var latestKeyName = string.Empty;
       var doubleResult = 0.0;
       foreach (var keyName in keyNames) {
-        SysConvert.StringToDouble(keyName, ref doubleResult);
+        SysConvert.StringToDouble(keyName, out doubleResult);
         // Keeps the key text of the highest numeric version. If no key parses above 0, an empty
         // key name is returned.
         if (doubleResult > latestVersion) {

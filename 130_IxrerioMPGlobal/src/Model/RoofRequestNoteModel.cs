@@ -203,7 +203,7 @@ namespace Ixrerio.MP.Global.Model
 				 && contactDoc != null)
 				{
 					// If serialization fails the property returns null.
-					if (!((XactDoc)contactDoc).SaveToString(ref asXML, false))
+					if (!((XactDoc)contactDoc).SaveToString(out asXML, false))
 					{
 						return null;
 					}
@@ -243,7 +243,7 @@ namespace Ixrerio.MP.Global.Model
 					
 					addr.Assign(Address);
 					
-					if (!addr.SaveToString(ref asXML, false))
+					if (!addr.SaveToString(out asXML, false))
 					{
 						asXML = null;
 					}

@@ -4,7 +4,6 @@ using Core.Interface.IDatabase;
 using Core.MP.Model;
 using Core.Sys.ButtonControllers;
 using Core.Sys.ScaledXML;
-using Ixrerio.Data.Rows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.Res;
 using Core.Sys;

@@ -6,6 +6,7 @@ using Core.Data;
 using Core.Data.Res;
 using Shared.Data;
 using Shared.Util;
+using Encryption = Shared.Util.Encryption;
 using Ixrerio.Data;
 using Ixrerio.Db.Windows.Records;
 using Ixrerio.Db.Windows.Tables;

@@ -46,7 +46,7 @@ namespace Ixrerio.MP.Global.Model
 
             FendanexIdColumn = new SmartListColumn(UserRow.FENDANEXID_COL, "Fendanex ID", typeof(string), true, true, false, true, true, true) { Width = 150 };
             // The user code column is hidden only when this is the Ixrerio build.
-            CodeColumn = new SmartListColumn(UserRow.CODE_COL, RS.XS_USER, typeof(string), true, true, false, true, !(BuildType.Product == BuildProductEnum.Ixrerio), true) { Width = 100 };
+            CodeColumn = new SmartListColumn(UserRow.CODE_COL, RS.XS_USER, typeof(string), true, true, false, true, !(BuildType.Product == BuildProductEnum.ixrerio), true) { Width = 100 };
 
             ColumnsList.Add(CodeColumn);
             ColumnsList.Add(FendanexIdColumn);

@@ -29,7 +29,7 @@ namespace Ixrerio.MP.Global.Presenter
 
         public void NoClick_Handler()
         {
-            _model.DialogResult = Result.CANCEL;
+            _model.DialogResult = Result.Cancel;
             _model.DialogAccepted = false;
             CloseWindow();
         }

@@ -313,7 +313,7 @@ namespace Ixrerio.MP.Global.Presenter
                     string cat = null, sel = null;
                     do
                     {
-                        Item.ExtractCodePieces(filterItem.CatCode, ref cat, ref sel);
+                        Item.ExtractCodePieces(filterItem.CatCode, out cat, out sel);
                         string catDisplay = _model.Xm8State.Translator.CatCodeToDisplay(cat);
                         selectedTreeNodes.Add(string.Join(" ", catDisplay, filterItem.CatCode), true);
                     } while (phase.GetNext(ref filterItem));
@@ -340,8 +340,8 @@ namespace Ixrerio.MP.Global.Presenter
             {
                 do
                 {
-                    Item.ExtractCodePieces(filterItem.CatCode, ref cat, ref sel);
-                    if (pl.GetItem(cat, sel, ref item))
+                    Item.ExtractCodePieces(filterItem.CatCode, out cat, out sel);
+                    if (pl.GetItem(cat, sel, out item))
                     {
                         string defactivity = item.DefaultActivity;
                         // Only "+", "R" and "-" are accepted as default activities. Anything else
@@ -353,7 +353,7 @@ namespace Ixrerio.MP.Global.Presenter
                         }
 
                         Ixrerio.Data.PLDoc.ItemActivityDoc act = null;
-                        if (item.Get(defactivity, ref act) || item.Get("+", ref act) || item.Get("R", ref act) || item.Get("-", ref act))
+                        if (item.Get(defactivity, out act) || item.Get("+", out act) || item.Get("R", out act) || item.Get("-", out act))
                         {
                             int id = act.PhaseID;
                             PhaseItem phaseItem;

@@ -1,7 +1,6 @@
 using System.Windows;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
-using Core.Win32.Dialog;
 using Ixrerio.MP.Global.Model;
 
 namespace Ixrerio.MP.Global.Presenter

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 namespace Ixrerio.MP.Global.Presenter
 {
     using Core.Data;
-    using Core.Data.LabelColor;
+    using static Core.Data.LabelColor;
     using Core.Data.Res;
     using Core.MP.ViewModel;
     using Core.Sys;

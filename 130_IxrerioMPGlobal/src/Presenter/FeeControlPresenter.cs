@@ -6,7 +6,7 @@ namespace Ixrerio.MP.Global.Presenter
 {
     using Core.Sys;
     using Core.Interface.ITables;
-    using Data;
+    using Ixrerio.Data;
     using Interface.ITables;
     using Model;
 

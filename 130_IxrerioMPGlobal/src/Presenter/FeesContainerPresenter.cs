@@ -9,7 +9,6 @@ using System.Windows;
 using System.ComponentModel;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
-using Ixrerio.MP.Global.View.UI.Extended;
 
 namespace Ixrerio.MP.Global.Presenter
 {

@@ -56,7 +56,7 @@ namespace Ixrerio.MP.Global.Presenter
 
         public void CancelClicked()
         {
-            _model.DialogResult = Result.CANCEL;
+            _model.DialogResult = Result.Cancel;
             CloseWindow();
         }
 

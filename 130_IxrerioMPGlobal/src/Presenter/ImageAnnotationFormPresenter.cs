@@ -11,7 +11,6 @@ using Ixrerio.MP.Global.Model;
 using Colors = System.Windows.Media.Colors;
 using System.Windows.Media.Imaging;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Rpt.DataReports.Interface.ITables;
 
 namespace Ixrerio.MP.Global.Presenter
 {

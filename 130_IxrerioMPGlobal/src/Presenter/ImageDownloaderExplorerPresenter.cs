@@ -6,8 +6,6 @@ using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 using Core.MP.Model.UI;
 using Core.MP.Presenter.UI;
-using Core.MP.View;
-using Core.MP.View.UI;
 using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Jalterel.Core.Calculations;

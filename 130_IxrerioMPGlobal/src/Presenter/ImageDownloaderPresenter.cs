@@ -1,5 +1,6 @@
 #region
 
+using CountryCode = Core.Sys.CountryCode;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -10,8 +11,8 @@ using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.ScaledXML;
 using Core.Sys.Windows;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 using Core.Sys.XactDocs;
-using Jalterel.Core.Calculations;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Contact;
@@ -31,7 +32,7 @@ namespace Ixrerio.MP.Global.Presenter
 	/// Presenter for the Image Downloader
 	///</summary>
 	///<seealso cref="PresenterDialog{TModel}"/>>
-	public class ImageDownloaderPresenter : PresenterDialog<ImageDownloaderModel>
+	public class ImageDownloaderPresenter : Core.Sys.Windows.PresenterDialog<ImageDownloaderModel>
 	{
 		#region Events
 		public Action ShowMoreInfo;

@@ -10,7 +10,6 @@ using Core.MP.Presenter;
 using Core.MP.ViewModel;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.Contact.View;
 using Ixrerio.MP.Global.Model;
 using System.Windows;
 

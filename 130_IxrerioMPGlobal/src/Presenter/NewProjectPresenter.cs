@@ -350,7 +350,7 @@ namespace Ixrerio.MP.Global.Presenter
 
       // The default is CANCEL, so closing the window any way other than a successful OK reports
       // CANCEL.
-      _model.DialogResult = Result.CANCEL;
+      _model.DialogResult = Result.Cancel;
 
       //loading
       DoInitialize(originalProjectCode, originalProfileCode);
@@ -388,7 +388,7 @@ namespace Ixrerio.MP.Global.Presenter
 
     private void OnCommandCancel()
     {
-      _model.DialogResult = Result.CANCEL;
+      _model.DialogResult = Result.Cancel;
       Cancel();
     }
 
@@ -610,9 +610,8 @@ namespace Ixrerio.MP.Global.Presenter
 
     public bool ValidateAllExceptProjectName()
     {
-      // Combined with ||: the first check that passes short-circuits the rest. The profile check
-      // has side effects, a warning and a last-used write.
-      return ValidateSelectedProfile() || ValidateSelectedProjectType() || ValidateSelectedCompanyType() || ValidateSelectedValuationType();
+      // The profile check has side effects, a warning and a last-used write.
+      return ValidateSelectedProfile() && ValidateSelectedProjectType() && ValidateSelectedCompanyType() && ValidateSelectedValuationType();
     }
 
     public void ValidateProjectName([NotNull] Action<bool> onComplete)
@@ -637,7 +636,7 @@ namespace Ixrerio.MP.Global.Presenter
                                                        State,
                                                        (status, newProject, reason) =>
                                                        {
-                                                         if (status == ProjectNameStatusEnum.OK)
+                                                         if (status == ProjectNameStatusEnum.Ok)
                                                          {
                                                            onComplete(true);
                                                          }
@@ -663,7 +662,7 @@ namespace Ixrerio.MP.Global.Presenter
         {
           if (onComplete != null)
           {
-            if (status == ProjectNameStatusEnum.OK)
+            if (status == ProjectNameStatusEnum.Ok)
             {
               onComplete(true, projCode, reason);
             }

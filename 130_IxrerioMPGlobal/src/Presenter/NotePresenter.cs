@@ -4,7 +4,6 @@ using Core.MP.Presenter.UI;
 using Core.MP.Presenter.UI.Extended;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
-using Ixrerio.MP.Global.View;
 
 namespace Ixrerio.MP.Global.Presenter
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Core.Interface.ITables;
+using Ixrerio.Interface.ITables;
 using Core.Sys;
 using Core.MP.Model;
 using Core.MP.Presenter;

@@ -1,3 +1,4 @@
+using Core.Sys;
 using Ixrerio.MP.Global.Model;
 
 namespace Ixrerio.MP.Global.Presenter

@@ -14,7 +14,6 @@ using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.Global.Model;
-using Ixrerio.MP.Global.View;
 using Ixrerio.Data.Res;
 using Core.Interface.ITables;
 
@@ -249,7 +248,7 @@ namespace Ixrerio.MP.Global.Presenter
 			: base(model)
 		{
 			//	Handle   our   forms   INotifyPropertyChanged   events
-			_model.PropertyChanged += base.OnChange;
+			_model.PropertyChanged += (sender, e) => base.OnChange(e.PropertyName);
 
 			//	Do   some   initialization   that    we   know   we   need
 			UserIDs = new ObservableCollection<ProjFilterUserItem>();

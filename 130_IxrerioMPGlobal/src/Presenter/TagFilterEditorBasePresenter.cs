@@ -53,7 +53,7 @@ namespace Ixrerio.MP.Global.Presenter
                 {
                     foreach (TagCollection tc in AllTags)
                     {
-                        if (tc.GetTagByName(tagName, ref tag))
+                        if (tc.GetTagByName(tagName, out tag))
                         {
                             return tag.Type;
                         }
@@ -98,7 +98,7 @@ namespace Ixrerio.MP.Global.Presenter
                     {
                         // If the target name is in no collection, the current tag selection is
                         // kept.
-                        if (tc.GetTagByName(value.TargetName, ref tag))
+                        if (tc.GetTagByName(value.TargetName, out tag))
                         {
                             TagsSelectedItem = tag.Name;
                             break;
@@ -163,7 +163,7 @@ namespace Ixrerio.MP.Global.Presenter
                         foreach (TagCollection tc in AllTags)
                         {
                             Tag tag = new Tag();
-                            if (tc.GetTagByName(tagName, ref tag))
+                            if (tc.GetTagByName(tagName, out tag))
                             {
                                 TagChanged();
                                 break;

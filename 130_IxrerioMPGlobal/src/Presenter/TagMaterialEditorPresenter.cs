@@ -1,5 +1,6 @@
 #region
 
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -26,7 +27,7 @@ namespace Ixrerio.MP.Global.Presenter
     /// Editor for one tag value on a material; equality and hashing go by tag name, so two editors
     /// with the same name count as equal.
     /// </summary>
-    public class TagMaterialEditorPresenter : Presenter<TagMaterialEditorModel>
+    public class TagMaterialEditorPresenter : Core.Sys.Windows.Presenter<TagMaterialEditorModel>
     {
         /// <summary>
         /// Callbacks wired by the owner; each is invoked through RunAction/RunFunc and nulled in
@@ -40,7 +41,7 @@ namespace Ixrerio.MP.Global.Presenter
 
         public TagMaterialEditorPresenter(TagMaterialEditorModel model) : base(model)
         {
-            RemoveCommand   = new RelayCommand<TagMaterialEditorPresenter>(OnRemove);
+            RemoveCommand   = new Core.Sys.Windows.RelayCommand<TagMaterialEditorPresenter>(OnRemove);
             ShowContactSl   = new RelayCommand(OnShowContactsSl);
             ShowTagsSl      = new RelayCommand(OnShowTagsSl);
 

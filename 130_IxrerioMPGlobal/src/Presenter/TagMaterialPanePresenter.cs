@@ -1,5 +1,6 @@
 #region
 
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,7 +19,7 @@ namespace Ixrerio.MP.Global.Presenter
     /// <summary>
     /// Holds the list of tag editors for a material and controls when a new one may be added.
     /// </summary>
-    public class TagMaterialPanePresenter : Presenter<TagMaterialPaneModel>
+    public class TagMaterialPanePresenter : Core.Sys.Windows.Presenter<TagMaterialPaneModel>
     {
         public Action<ContactSmartListPresenter>    ShowContactSmartList
         {

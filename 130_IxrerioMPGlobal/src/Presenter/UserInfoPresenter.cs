@@ -1,3 +1,5 @@
+using EmailFormatting = Core.Data.EmailFormatting;
+using InstanceType = Core.Data.InstanceType;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -10,8 +12,8 @@ using System.Windows;
 using System.Windows.Input;
 using Core.Data;
 using Core.Interface.ITables;
-using Core.MP.Model.MessageBoxModel;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Busi.ContentsScope;

@@ -12,7 +12,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Core.Sys;
 using Ixrerio.Interface.ITables;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Model.SecurityGroups;
 using Ixrerio.MP.Global.Presenter.SecurityGroups;

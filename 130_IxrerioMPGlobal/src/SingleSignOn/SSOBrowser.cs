@@ -47,7 +47,7 @@ namespace Ixrerio.MP.Global.SingleSignOn
             Closed?.Invoke();
         }
 
-        public async Task<BrowserResult> InvokeAsync(BrowserOptions options)
+        public async Task<BrowserResult> InvokeAsync(BrowserOptions options, System.Threading.CancellationToken cancellationToken = default)
         {
             // Defaults to UserCancel so a close or early release without a match reports a cancel.
             var result = new BrowserResult

@@ -13,7 +13,11 @@ namespace Ixrerio.MP.Global.ViewModel
     using Core.Sys.NoRes;
     using Core.Sys.Windows;
     using Core.Sys.Windows.MVVM;
-    using Data.Res;
+    using Ixrerio.Data.Res;
+    using NotNullAttribute = Core.Sys.NoRes.NotNullAttribute;
+    using CanBeNullAttribute = Core.Sys.NoRes.CanBeNullAttribute;
+    using RelayCommand = Core.Sys.Windows.RelayCommand;
+    using Mail = Core.Sys.Windows.Mail;
     using Ixrerio.Interface.ITables;
 
     /// <summary>
@@ -58,7 +62,7 @@ namespace Ixrerio.MP.Global.ViewModel
             // constructed on the UI thread.
             _currentDispatcher = Dispatcher.CurrentDispatcher;
             Devices = new BatchObservableCollection<DeviceInfo>(_currentDispatcher);
-            UnregisterCommand = new RelayCommand<DeviceInfo>(UnregisterDevice);
+            UnregisterCommand = new Core.Sys.Windows.RelayCommand<DeviceInfo>(UnregisterDevice);
             RegisterCommand = new RelayCommand(Register);
         }
 
@@ -117,7 +121,7 @@ namespace Ixrerio.MP.Global.ViewModel
             }
         }
 
-        public RelayCommand<DeviceInfo> UnregisterCommand { get; private set; }
+        public Core.Sys.Windows.RelayCommand<DeviceInfo> UnregisterCommand { get; private set; }
         public RelayCommand RegisterCommand { get; private set; }
 
         public bool IsRegisterEnabled

@@ -53,16 +53,16 @@ namespace Ixrerio.MP.Global.ViewModel
                     queryParams.OrderBy = PriceListOrderByEnum.PROFILE;
                     break;
                 case DESCRIPTION:
-                    queryParams.OrderBy = PriceListOrderByEnum.DESCRIPTION;
+                    queryParams.OrderBy = PriceListOrderByEnum.Description;
                     break;
                 case FENDANEXPRICING:
-                    queryParams.OrderBy = PriceListOrderByEnum.FENDANEXPRICING;
+                    queryParams.OrderBy = PriceListOrderByEnum.FendanexPricing;
                     break;
                 case CREATED:
                     queryParams.OrderBy = PriceListOrderByEnum.CREATED;
                     break;
                 case MODIFIED:
-                    queryParams.OrderBy = PriceListOrderByEnum.MODIFIED;
+                    queryParams.OrderBy = PriceListOrderByEnum.Modified;
                     break;
                 // Unknown or empty sort columns order by name, so a price-list query never goes
                 // out unordered.

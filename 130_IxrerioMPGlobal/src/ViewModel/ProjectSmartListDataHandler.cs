@@ -49,7 +49,7 @@ namespace Ixrerio.MP.Global.ViewModel
             switch (SortColumn)
             {
                 case "Name":
-                    queryParams.OrderBy = EstimateOrderByEnum.NAME;
+                    queryParams.OrderBy = EstimateOrderByEnum.Name;
                     break;
                 case "ClaimNum":
                     queryParams.OrderBy = EstimateOrderByEnum.CLAIMNUM;
@@ -67,16 +67,16 @@ namespace Ixrerio.MP.Global.ViewModel
                     queryParams.OrderBy = EstimateOrderByEnum.PROJECT_TYPE_DISPLAY;
                     break;
                 case "LineItemTotal":
-                    queryParams.OrderBy = EstimateOrderByEnum.TOTALLINEITEMS;
+                    queryParams.OrderBy = EstimateOrderByEnum.TotalLineItems;
                     break;
                 case "GrandTotal":
-                    queryParams.OrderBy = EstimateOrderByEnum.GRAND_TOTAL;
+                    queryParams.OrderBy = EstimateOrderByEnum.GrandTotal;
                     break;
                 case "ID":
                     queryParams.OrderBy = EstimateOrderByEnum.ESTIMATOR;
                     break;
                 case "Profile":
-                    queryParams.OrderBy = EstimateOrderByEnum.PROFILE;
+                    queryParams.OrderBy = EstimateOrderByEnum.Profile;
                     break;
                 case "CreationDate":
                     queryParams.OrderBy = EstimateOrderByEnum.CREATIONDATE;

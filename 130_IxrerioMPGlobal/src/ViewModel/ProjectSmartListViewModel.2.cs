@@ -137,22 +137,22 @@ namespace Ixrerio.MP.Global.ViewModel {
 		}
 
 		/// <summary>
-		/// Runs whenever the selection changes: it raises the change notice, runs the optional qv
-		/// action, reports the first selected row through qw, then re-evaluates the commands and
+		/// Runs whenever the selection changes: it raises the change notice, runs the optional SelectedRowsChanged
+		/// action, reports the first selected row through SelectionChanged, then re-evaluates the commands and
 		/// menu items.
 		/// </summary>
 		private void RefreshSelectedRows() {
 			OnChange("SelectedRows");
-			if (qv != null) {
-				SysAction.RunAction(qv);
+			if (SelectedRowsChanged != null) {
+				SysAction.RunAction(SelectedRowsChanged);
 			}
 			// Only the first selected row is reported; the cast assumes every row in this list is
 			// a ProjectSLRow, and an empty selection reports nothing.
 			if (SelectedRows.Count > 0) {
 				var projectRow = SelectedRows[0] as ProjectSLRow;
-				if (qw != null) {
+				if (SelectionChanged != null) {
 					// The third event argument is always passed as an empty string here.
-					SysAction.RunAction(qw, this, new ProjectSLSelectionChangedEventArgs(projectRow.Name, projectRow.ProfileCode, ""));
+					SysAction.RunAction(SelectionChanged, this, new ProjectSLSelectionChangedEventArgs(projectRow.Name, projectRow.ProfileCode, ""));
 				}
 			}
 			EnableDisableContextMenuAndButtons();

@@ -1,3 +1,4 @@
+using XfrStatus = Ixrerio.Busi.DataTransfer.XfrStatus;
 using GalaSoft.MvvmLight.Command;
 using System;
 using System.Collections.Generic;
@@ -9,9 +10,7 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using Core.Busi;
-using Core.Busi.File;
 using Core.Data;
-using Core.Data.File;
 using Core.Data.Res;
 using Core.MP;
 using Core.MP.Model;
@@ -19,27 +18,20 @@ using Core.MP.ViewModel;
 using Core.Sys;
 using Core.Win32;
 using Ixrerio.Busi;
-using Ixrerio.Busi.ClaimData;
-using Ixrerio.Busi.Data;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.ProjMerge;
-using Ixrerio.Busi.Report;
 using Ixrerio.Data;
-using Ixrerio.Data.Global;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.Rpt.ProjAB;
-using Ixrerio.Data.Global;
 using Ixrerio.MP.Global;
-using MessageBox=Core.MP.Model.MessageBox;
-using Mode=Ixrerio.Busi.ProjMerge.Mode;
-using Resources = Ixrerio.MP.Global.Properties.Resources;
 using Core.Interface.ITables;
 
 namespace Ixrerio.MP.Global.ViewModel
@@ -390,7 +382,7 @@ namespace Ixrerio.MP.Global.ViewModel
             _projFilterSlModel.ProjFilterSLClosed += projFilterSlModel_ProjFilterSLClosed;
             ProjFilterSLPresenter presenter = new ProjFilterSLPresenter(_projFilterSlModel);
 
-            var handler = OnOpenProjectFilterSL;
+            var handler = OpenProjectFilterSL;
             if (handler != null) handler(presenter);
         }
 
@@ -590,7 +582,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 // 
                 // explorer files
                 // 
-                var columns = OnDropDraggedFiles;
+                var columns = DropDraggedFile;
                 if (columns != null) columns(fileInfo);
             }
             else
@@ -632,7 +624,7 @@ namespace Ixrerio.MP.Global.ViewModel
                     }
 
                     // Import the files
-                    var columns = OnDropDraggedFiles;
+                    var columns = DropDraggedFile;
                     // The handler gets the temp copies and runs before they are removed below, so
                     // it must read the files during this call.
                     if (columns != null) columns(files.ToArray());

@@ -10,7 +10,7 @@ using Core.MP.Model;
 using Core.Sys;
 using Core.Win32;
 
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
@@ -436,9 +436,9 @@ namespace Ixrerio.MP.Global.ViewModel
                     // ProjectInfoClosed re-enables EditCommand when the dialog closes.
                     presenter.WindowClosedEvent += ProjectInfoClosed;
 
-					if (qn != null)
+					if (DisplayProjectInfo != null)
                     {
-                        qn(presenter);
+                        DisplayProjectInfo(presenter);
                     }
                     else
                     {
@@ -613,9 +613,9 @@ namespace Ixrerio.MP.Global.ViewModel
             string msg = numAssignments > 0 ? RS.GLOBAL_PROJ_SL_DELETE_INCL_ASSIGN(numAssignments.ToString()) :
                                               RS.GLOBAL_PROJ_SL_DELETE_ITEMS;
 
-            if (qr != null)
+            if (DisplayYesNoQuestion != null)
             {
-                qr(msg, (result) =>
+                DisplayYesNoQuestion(msg, (result) =>
                 {
                     if (result == Result.Yes)
                     {

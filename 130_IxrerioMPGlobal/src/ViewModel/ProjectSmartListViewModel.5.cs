@@ -6,19 +6,12 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Core.Busi;
-using Core.Busi.ClaimClone;
-using Core.Busi.DataDelivery;
-using Core.Busi.ProjClone;
-using Core.Busi.PropertyClone;
-using Core.Busi.PropertyXaUrl;
-using Core.Busi.Validation.Result;
 using Core.Data;
-using Core.Data.Files;
-using Core.Data.ImgDesc;
+using Urls = Core.Data.Urls;
 using Core.Interface.ITables;
 using Core.MP;
 using Core.MP.Model;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Core.MP.ViewModel;
 using Core.Sys;
 using Core.Win32;
@@ -154,14 +147,14 @@ namespace Ixrerio.MP.Global.ViewModel
 
         protected void DisplayWarningMessage(string msg)
         {
-            var handler = qp;
+            var handler = DisplayWarning;
             if (handler != null)
                 handler(msg);
         }
 
         protected void DisplaySeriousErrorMessage(string errorMessage)
         {
-            var handler = qq;
+            var handler = DisplaySeriousError;
             if (handler != null)
                 handler(errorMessage);
         }
@@ -173,7 +166,7 @@ namespace Ixrerio.MP.Global.ViewModel
 
         protected void DisplayInfoMessage(string message, string detail, string showAgainText, MessageBoxDialogClosed messageBoxDialogClosed)
         {
-            var handler = qo;
+            var handler = InfoMessage;
             if (handler != null)
                 handler(message, detail, showAgainText, messageBoxDialogClosed);
         }
@@ -183,7 +176,7 @@ namespace Ixrerio.MP.Global.ViewModel
         #region INotifyPropertyChanged Members
         protected void OnChange(string name)
         {
-            var handler = qi;
+            var handler = PropertyChanged;
             if (handler != null)
                 handler(this, new PropertyChangedEventArgs(name));
         }
@@ -367,7 +360,7 @@ namespace Ixrerio.MP.Global.ViewModel
             // reverse selection order. The report handler runs once, after the last check.
             var notesStack = new Stack<ProjectSLRow>(SelectedRows.Cast<ProjectSLRow>());
             var validProjects = new ObservableCollection<SmartListRow>();
-            var handler = ra;
+            var handler = ShowNotes;
             if (notesStack.Count == 0 || handler == null)
                 return;
             var xm8State = ((IBaseState)Xm8State).ConstructICopy() as IXm8State;
@@ -411,7 +404,7 @@ namespace Ixrerio.MP.Global.ViewModel
 
         public void OnResetColumns()
         {
-            SysAction.RunAction(qh);
+            SysAction.RunAction(ResetColumns);
         }
 
         private void ResetQRProject()
@@ -425,7 +418,7 @@ namespace Ixrerio.MP.Global.ViewModel
             // the index.
             if (project == null || project.AsgnName != "QR" || ProjInfoDoc.IsStatusCompleted((ProjectStatus)project.Status) || project.ProgressLock)
                 return;
-            var yesNoHandler = qr;
+            var yesNoHandler = DisplayYesNoQuestion;
             if (yesNoHandler == null)
                 return;
             yesNoHandler(RS.RESET_QR_CONTIUNE_MSG, result =>
@@ -651,7 +644,7 @@ namespace Ixrerio.MP.Global.ViewModel
                     if (!Xm8State.IsAvailable(AvailableEnum.CheckOutOverride) && Xm8State.UserCode != estRec.CheckedOutBy)
                         return;
                     var msg = RS.BREAK_CHECKED_OUT_STATUS_QUESTION(project.Name, estRec.CheckedOutBy, estRec.LastTimeSynced.ToShortDateString() + " " + estRec.LastTimeSynced.ToShortTimeString());
-                    var handler = qr;
+                    var handler = DisplayYesNoQuestion;
                     if (handler != null)
                         handler(msg, YesNoHandler);
                 });
@@ -684,14 +677,14 @@ namespace Ixrerio.MP.Global.ViewModel
         }
         private static bool GetKeys([NotNull]string str, out string[] keys)
         {
-            keys = Registry.GetSubKeyNames(RegistryRootEnum.LOCAL_MACHINE, str);
+            keys = Registry.GetSubKeyNames(RegistryRootEnum.LocalMachine, str);
             // A null key list or an empty one both count as not found.
             return keys != null && keys.Length > 0;
         }
 
         private static bool GetRegistryValue(string str, string regEntryName, out string regEntryValue)
         {
-            regEntryValue = Registry.GetValue(RegistryRootEnum.LOCAL_MACHINE, str, regEntryName);
+            regEntryValue = Registry.GetValue(RegistryRootEnum.LocalMachine, str, regEntryName);
             return regEntryValue != null;
         }
 

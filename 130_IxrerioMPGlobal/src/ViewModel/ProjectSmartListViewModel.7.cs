@@ -8,30 +8,18 @@ using Core.Data;
 using Core.Data.Res;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.MP.Controller;
 using Core.Busi;
-using Core.Busi.SentryActivityFactory;
-using Core.WPF.Bud;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Rpt.DataReports;
 using Ixrerio.MP.Contact;
-using Core.Data.About;
 using Ixrerio.Data;
-using Ixrerio.Data.TelDoc;
-using Core.Busi.Res;
-using Core.MP.View;
 using Ixrerio.Data.SystemDoc;
-using Core.Data.SysDoc;
-using Core.MP.Util;
 using Ixrerio.Busi.ProjMerge;
-using Ixrerio.Data.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ClaimDoc;
 using Core.MP.Model;
-using Ixrerio.Busi.MioPtrXeoptr;
-using Core.WPF.Dialog;
-using Ixrerio.Busi.Mobile;
+using static Ixrerio.Busi.MioPtrXeoptr;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
@@ -180,8 +168,8 @@ namespace Ixrerio.MP.Global.ViewModel {
         /// read it itself.
         /// </summary>
         private void EncryptProjects() {
-            if (ql != null) {
-                ql(Xm8State);
+            if (Encrypt != null) {
+                Encrypt(Xm8State);
             }
         }
 
@@ -211,9 +199,9 @@ namespace Ixrerio.MP.Global.ViewModel {
 
             // Nothing happens when no decrypt handler is attached, even though the profile was
             // already saved above.
-            if (qk != null) {
+            if (Decrypt != null) {
                 // 12974 - OdtCpye default
-                qk(profileName, projList, OdtCpye.Undefined, Xm8State);
+                Decrypt(profileName, projList, OdtCpye.Undefined, Xm8State);
             }
         }
 
@@ -289,15 +277,15 @@ namespace Ixrerio.MP.Global.ViewModel {
         }
 
         private void OnPrintSmartList() {
-            SafeDelegateCall(qs, EventArgs.Empty);
+            SafeDelegateCall(PrintMenuClick, EventArgs.Empty);
         }
 
         private void OnPrintSmartListPreview() {
-            SafeDelegateCall(qt, EventArgs.Empty);
+            SafeDelegateCall(PrintPreviewMenuClick, EventArgs.Empty);
         }
 
         private void OnSmartListToExcel() {
-            SafeDelegateCall(qu, EventArgs.Empty);
+            SafeDelegateCall(ExcelMenuClick, EventArgs.Empty);
         }
 
         /// <summary>

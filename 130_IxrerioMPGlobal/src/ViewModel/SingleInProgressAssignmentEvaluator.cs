@@ -1,6 +1,6 @@
 using System.Collections;
 
-using Jalterel.Core.Project;
+using Ixrerio.Data.ProjDoc;
 
 namespace Ixrerio.MP.Global.ViewModel
 {

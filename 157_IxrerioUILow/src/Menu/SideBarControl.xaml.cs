@@ -8,7 +8,6 @@ using Core.Data;
 using Ixrerio.MP.Low.Data;
 using Ixrerio.MP.Low.Menu;
 using Ixrerio.MP.Low.Menu.MenuItemBases;
-using Ixrerio.MP.Low.Messages;
 using Ixrerio.MP.Low.Model;
 using MenuItem = Ixrerio.MP.Low.Menu.MenuItem;
 
@@ -85,10 +84,10 @@ namespace Ixrerio.UI.Low.Menu
             {
 
                 _bottomMenu.Items.Add(new ExitItem(
-                    new MenuItemData(null, menu.Xm8State)
+                    new MenuItemData(null, menu.Xm8State, 0))
                     {
                         OverrideClickEventAction = menu.SaveExitCommand.Execute
-                    }));
+                    });
             }
 
             HookupMessageActions();
@@ -129,6 +128,15 @@ namespace Ixrerio.UI.Low.Menu
         protected void HookupMessageActions()
         {
             MessageController?.HookupMessageActions(this, ShowSnackbar);
+        }
+
+        /// <summary>
+        /// Shows a message the controller's actions send; the side bar has no snackbar area, so it is
+        /// an information box that closes with the user's OK.
+        /// </summary>
+        private void ShowSnackbar(string message)
+        {
+            Core.UI.MessageBoxNew.Info(this, message, null);
         }
 
         protected void SetPathTesterVisibility(Visibility value)

@@ -4,8 +4,6 @@ using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Busi.DataTransfer;
-using Ixrerio.MP.DataTransfer.Properties;
-using Ixrerio.MP.DataTransfer.View;
 using Ixrerio.MP.Global;
 
 namespace Ixrerio.MP.DataTransfer.Presenter

@@ -2,6 +2,7 @@ using Core.Busi.XactNet;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.XactNet.Presenter;
+using Core.MP.VelmeRo.Presenter;
 using Core.Sys;
 using System;
 using System.Collections.Generic;

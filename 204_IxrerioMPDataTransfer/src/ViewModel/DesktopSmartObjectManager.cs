@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Core.Busi.SmartObjects;
-using Core.Data.ApplicationData;
+using Core.Data;
 using Core.Data.Res;
 using Core.Interface.ITables;
 using Core.Sys;

@@ -3,7 +3,6 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels {
   using System.Linq;
   using System.Text.RegularExpressions;
   using Core.Sys;
-  using Utilities;
   using WebResources;
   using Jalterel.Core.Project;
 

@@ -5,9 +5,8 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels {
   using Busi.EstimateData;
   using Calculators;
   using Calculators.Fees;
-  using Calculators.SalesTax;
+  using Calculators.Taxes;
   using Core.Sys;
-  using Utilities;
   using Jalterel.Core.Project;
   using Jalterel.Core.Project.Extensions.ProjDoc;
   using Jalterel.Core.Project.ProjDoc;

@@ -1,6 +1,7 @@
 namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels {
   using Busi.EstimateData;
   using Jalterel.Core.Project.Busi;
+  using LaborMinimumVirtualizor = Jalterel.Core.Project.Busi.LaborMinimumVirtualizor;
 
   /// <summary>
   /// Makes a class that contains a few common bits that need to get passed around.

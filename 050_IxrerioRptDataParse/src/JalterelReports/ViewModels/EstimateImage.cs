@@ -7,7 +7,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels {
   using Jalterel.Core.Project.ProjDoc;
   using Ixrerio.Data.ProjDoc;
   using Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.Calculators;
-  using Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.Calculators.SalesTax;
+  using Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.Calculators.Taxes;
   using Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.Calculators.Fees;
   using Fee = Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.Fee;
   using Jalterel.Core.Project;

@@ -5,7 +5,6 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels {
   using Calculators;
   using Calculators.Fees;
   using Core.Sys;
-  using Utilities;
   using Jalterel.Core.Project;
   using Jalterel.Core.Project.ProjDoc;
   using Ixrerio.Data.ProjDoc;

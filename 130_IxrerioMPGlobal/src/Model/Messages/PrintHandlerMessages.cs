@@ -54,6 +54,6 @@ namespace Ixrerio.MP.Global.Model.Messages
 		/// <summary>
 		/// Shared static messenger so print requests flow separately from the default messenger.
 		/// </summary>
-		public static readonly MvvmLight.Messaging.Messenger PrintMessenger = new MvvmLight.Messaging.Messenger();
+		public static readonly GalaSoft.MvvmLight.Messaging.Messenger PrintMessenger = new GalaSoft.MvvmLight.Messaging.Messenger();
 	}
 }

@@ -9,7 +9,6 @@ using Ixrerio.Interface.ITables;
 
 using Core.Sys;
 using Core.Data;
-using Core.Data.Misc;
 using Core.Interface.ITables;
 using Core.MP.Presenter;
 using Core.MP.Model;

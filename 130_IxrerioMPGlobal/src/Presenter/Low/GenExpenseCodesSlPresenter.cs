@@ -1,5 +1,4 @@
 using Core.Data;
-using Core.Data.Misc;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.MP.Presenter;

@@ -394,7 +394,7 @@ namespace Ixrerio.MP.Global.Presenter.MergeWizard
         /// When opening fails and a reason is given, it is logged and shown; a failure without a
         /// reason is not reported.
         /// </summary>
-        public void OpenProjectAsync(string profileCode, string projCode, Data.ProjDoc.ProjectType projectType, Data.ProjDoc.ValuationType valuationType, string valuationId, string user)
+        public void OpenProjectAsync(string profileCode, string projCode, Ixrerio.Data.ProjDoc.ProjectType projectType, Ixrerio.Data.ProjDoc.ValuationType valuationType, string valuationId, string user)
         {
             ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync( profileCode
                                                               , projCode

@@ -5,7 +5,6 @@ namespace Ixrerio.MP.Global.Presenter.MergeWizard
     using Core.Sys;
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Busi.ProjMerge;
-    using Ixrerio.Busi.Res;
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.Res;
     using Ixrerio.Interface.ITables;
@@ -20,7 +19,6 @@ namespace Ixrerio.MP.Global.Presenter.MergeWizard
     using Core.Data;
     using Presenter;
     using Presenter.Low;
-    using Ixrerio.MP.Global.Model.LowLevel;
 
     public class ProjectsControlPresenter : Presenter<ProjectsControlModel>
     {
@@ -426,7 +424,7 @@ namespace Ixrerio.MP.Global.Presenter.MergeWizard
                     if (model.DialogResult == Result.OK && model.SelectedRows.Count > 0)
                     {
                         List<EstNameProfName> list = new List<EstNameProfName>();
-                        bool canMergeCompleted = Xm8State.IsAvailable(AvailableEnum.MergeCompletedProjects);
+                        bool canMergeCompleted = Xm8State.IsAvailable(AvailableEnum.MergeCompletedProject);
                         foreach (IPagedSmartListRow row in model.SelectedRows)
                         {
                             var projectRow = row as ProjectSLRow;

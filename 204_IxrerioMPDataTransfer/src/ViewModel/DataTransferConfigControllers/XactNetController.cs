@@ -1,5 +1,4 @@
 using Ixrerio.Busi.DataTransfer;
-using Ixrerio.MP.DataTransfer.Config;
 using Ixrerio.MP.DataTransfer.Presenter;
 using Core.Sys;
 

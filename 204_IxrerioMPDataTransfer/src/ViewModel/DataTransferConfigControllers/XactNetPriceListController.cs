@@ -1,6 +1,5 @@
 using Ixrerio.MP.DataTransfer.Presenter;
 using Ixrerio.Busi.DataTransfer;
-using Ixrerio.MP.DataTransfer.Config;
 
 namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferConfigControllers
 {

@@ -74,6 +74,15 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
         public string Profile { get; private set; }
 
         public XfrItem XfrItem { get; private set; }
+
+        /// <summary>
+        /// The grid sorts the cached rows by the name it shows.
+        /// </summary>
+        public int CompareTo(object obj)
+        {
+            var rhs = obj as CachedGridRow;
+            return rhs == null ? 1 : string.Compare(Name, rhs.Name, StringComparison.CurrentCultureIgnoreCase);
+        }
     }
 
     public class CachedGridRowConverter : TypeConverter

@@ -8,6 +8,8 @@ using Ixrerio.Data.Res;
 
 namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
 {
+	// Ixrerio.Busi.Windows declares a web-service ValidationResult in the global namespace, which would hide WPF's.
+	using ValidationResult = System.Windows.Controls.ValidationResult;
 	/// <summary>
 	/// DependencyObject so the list of existing names can be bound in XAML, because a
 	/// ValidationRule itself cannot hold bindings.

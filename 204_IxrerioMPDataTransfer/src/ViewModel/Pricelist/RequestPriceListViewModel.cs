@@ -13,10 +13,11 @@ using Core.Sys.Windows.MVVM;
 using Core.UI;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.DataTransfer.ViewModel.Windows;
 
 namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
 {
+	// Ixrerio.Busi.Windows declares a web-service ValidationResult in the global namespace, which would hide WPF's.
+	using ValidationResult = System.Windows.Controls.ValidationResult;
 	/// <summary>
 	/// Dialog model for requesting a price list by name, city and region, or postal code; the view
 	/// listens to CloseEvent and NewPriceListAdded.
