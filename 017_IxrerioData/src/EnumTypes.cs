@@ -67,6 +67,8 @@ namespace Ixrerio.Data
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		LossOfUse = 7,
 		Mandatory = 8,
+		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+		Invalid = 9,
 	}
 
 	#endregion (AdditionalCovType)
@@ -222,6 +224,10 @@ namespace Ixrerio.Data
 		CommercialPersPropCov = 21,
 		ContentCov = 22,
 		OtherStructureCov = 23,
+		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+		Main = 24,
+		Unit = 25,
+		Invalid = 26,
 	};
 	#endregion (CovBaseType)
 
@@ -343,6 +349,9 @@ namespace Ixrerio.Data
 		MinimumOnly = 13,
 		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
 		CSV = 14,
+		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+		Normal = 15,
+		Takeoff = 16,
 	}
 
 	#endregion (LaborEfficienciesType)

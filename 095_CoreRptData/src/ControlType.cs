@@ -6,5 +6,10 @@ namespace Core.Rpt.Data {
     public enum ControlType {
         Begin,
         End,
+        // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+        EnforceSectionTopLine,
+        EnforceHeaderFooter,
+        KeepToBottomAfter,
+        KeepToBottomEnd
     }
 }

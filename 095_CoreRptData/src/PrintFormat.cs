@@ -30,6 +30,12 @@ namespace Core.Rpt.Data {
 
       // Named by 011 (Core.Rpt.Print), which no version of the enum held; added at the end, no number moved.
       PDF_LEDGER,
-      PDF_LEDGER_NO_DETAIL
+      PDF_LEDGER_NO_DETAIL,
+      // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+      Html,
+      PDF_PREVIEW,
+      PDF_SAVE,
+      XAML,
+      XPS,
    }
 }

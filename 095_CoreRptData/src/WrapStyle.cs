@@ -15,7 +15,11 @@ namespace Core.Rpt.Data {
         /// <summary>
         /// Wrap token - size should change on page.
         /// </summary>
-        Wrap
+        Wrap,
+        // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+        ToFit,
+        Row,
+        Dynamic
     }
 
 }

@@ -325,6 +325,7 @@ namespace Ixrerio.Busi.ProjMan
             return true;
         }
 
-        public enum RowType { Normal, Top, Multi }
+        // Add and Deduct: named by 050 (Ixrerio.Rpt.DataParse: the Gantt chart's PDF pages), which no version of the enum held; added at the end, no number moved.
+        public enum RowType { Normal, Top, Multi, Add, Deduct }
     }
 }

@@ -12,7 +12,16 @@ namespace Ixrerio.Busi.ProjMan
         Left,
         Center,
         Button,
-        LeftAndButton
+        LeftAndButton,
+        // Named by 050 (Ixrerio.Rpt.DataParse: the Gantt chart's PDF pages), which no version of the enum held; added at the end, no number moved.
+        Excluded,
+        RowHeader,
+        Row,
+        Header,
+        HeaderRow,
+        FloatingHeader,
+        Add,
+        Deduct
     }
 
     /// <summary>

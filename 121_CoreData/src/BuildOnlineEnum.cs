@@ -113,5 +113,7 @@ namespace Core.Data
         Val = 65,
         // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
         EstimateUKTwo = 66,
+        // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+        ClassicAcclaim = 67,
     }
 }

@@ -79,5 +79,7 @@ namespace Core.Data
         // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
         GeneralContractors = 428,
         VENDOR_MANAGEMENT = 429,
+        // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+        EAGLE_CASE = 430,
 	}
 }

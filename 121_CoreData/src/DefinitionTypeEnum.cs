@@ -14,5 +14,11 @@ namespace Core.Data
         Image,
         BidComparison,
         MergedEstimateClaimManager,
+        // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+        JalterelEstimate,
+        ProjectAX,
+        ProjectMT,
+        Pairing,
+        FromOldData,
     }
 }

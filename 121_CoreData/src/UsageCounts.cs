@@ -218,7 +218,11 @@ namespace Core.Data
             // Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
             Calendar = 236,
             // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
-            CollabNew = 237
+            CollabNew = 237,
+            // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+            Over500LineItems = 238,
+            Over1000LineItems = 239,
+            Over2000LineItems = 240,
         }
 
         /// <summary>

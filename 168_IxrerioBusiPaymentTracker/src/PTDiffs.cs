@@ -338,7 +338,9 @@ namespace Ixrerio.Busi.PaymentTracker
 		Removed,
 		Modified,
 		DeletedRCBpaid,
-		DirectReplacement
+		DirectReplacement,
+		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+		Deferred
 	};
 
 	public class PTDiffItemInfo

@@ -157,6 +157,9 @@ namespace Ixrerio.Data.ProjDoc
 		VisionRequest = 1032,
 		// Named by 281 (Shared: the project duplicator and the price-list change) for members this enum holds under another name; added at the end as the same numbers, no number moved.
 		DUPLICATED = Duplicated,
-		PriceListChanged = Pl
+		PriceListChanged = Pl,
+		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+		ReceiveACVPmt = 1033,
+		PayLOU = 1034,
 	}
 }

@@ -16,6 +16,9 @@ namespace Ixrerio.Data.ProjDoc
 		Loss = 7,
 		PersonalProperty = 8,
 		Rooms = 9,
+		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+		None = 10,
+		UpTo = 11,
 	}
 
 }

@@ -53,5 +53,9 @@ namespace Ixrerio.Data.ProjDoc
         // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
         EstimateEffectsLabnor = 34,
         LumpSum = 35,
+        // Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+        AddonNote = 36,
+        PadItem = 37,
+        REASON_CODE = 38,
     }
 }

@@ -35,5 +35,7 @@ namespace Ixrerio.Data.ProjDoc
         Adjusted_Replacement_Cost = 25,
         Savings_Recovered = 26,
         TotalPayments = 27,
+        // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+        P_LABOR_DEPRECIATION,
     }
 }

@@ -12,6 +12,9 @@ namespace Ixrerio.Data.ProjDoc
 		ACV = 0x01,
 		Supplement = 0x02,
 		Deferred = 0x04,
-		PrintSupp = 0x08
+		PrintSupp = 0x08,
+		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+		ACVOnly = 0x10,
+		Final = 0x20,
 	}
 }

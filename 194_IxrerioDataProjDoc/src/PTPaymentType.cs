@@ -12,5 +12,7 @@ namespace Ixrerio.Data.ProjDoc
 		Indemnity = 3,
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		ReleaseDeferred = 4,
+		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+		Direct = 5,
 	}
 }

@@ -14,5 +14,7 @@ namespace Ixrerio.Data.ProjDoc
 		MainScope = 4,
 		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
 		IsMA = 5,
+		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+		Direct = 6,
     }
 }

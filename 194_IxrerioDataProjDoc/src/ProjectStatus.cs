@@ -93,6 +93,8 @@ namespace Ixrerio.Data.ProjDoc
 		ReAssigned = Reassigned,
 		OPEN = Open,
 		BrokenCheckedOut = LockBroken,
-		Opened = Open
+		Opened = Open,
+		// Named by 050 (Ixrerio.Rpt.DataParse: the upload package), which no version of the enum held; added at the end, no number moved.
+		Job = Exported + 1
     }
 }

@@ -37,6 +37,9 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 281 (Shared: roof-measurement requests and the duplicate-name check), which no version of the enum held; added at the end, no number moved.
 		Assignment = 23,
 		SalvageAssignment = 24,
-		Moveout = 25
+		Moveout = 25,
+		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+		Jalterel = 26,
+		DESK_ADJ = 27,
 	}
 }

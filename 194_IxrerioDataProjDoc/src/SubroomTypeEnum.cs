@@ -31,5 +31,7 @@ namespace Ixrerio.Data.ProjDoc
 		GabledWindow = 18,
 		LSlopedCeiling = 19,
 		NoDormer = 20,
+		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+		CustomW = 21,
     }
 }

@@ -21,5 +21,11 @@ namespace Ixrerio.Data.ProjDoc
 		MANUAL = 11,
 		// Named by 021 (Ixrerio.Rpt.XVAB), which no version of the enum held; added at the end, no number moved.
 		Replacement = 12,
+		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+		AGREED_VALUE = 13,
+		FACTORY_MUTUAL = 14,
+		LEGAL_VALUE = 15,
+		CAT_VALUE = 16,
+		NORMAL_VALUE = 17,
 	}
 }

@@ -47,5 +47,7 @@ namespace Ixrerio.Busi.ProjAccum
         ProfitNonTax = 36,
         RoofsNonTax = 37,
         RoofsTax = 38,
+        // Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+        SalesTaxIfTaxableTotal = 39,
     }
 }

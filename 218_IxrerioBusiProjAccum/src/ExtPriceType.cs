@@ -79,5 +79,9 @@ namespace Ixrerio.Busi.ProjAccum
         SubContractor = 63,
         Tax = 64,
         TodaysPriceList = 65,
+        // Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
+        UndiscountedRepair = 66,
+        SalesTaxIfTaxable = 67,
+        UndiscountedRepairTotal = 68,
     }
 }

@@ -479,7 +479,22 @@ namespace Core.Interface.ITables
         XactNote = 405,
         Xda = 406,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
-        Note = 407
+        Note = 407,
+        // Named by 050 (Ixrerio.Rpt.DataParse: the upload package's smart objects), which no version of the enum held; added at the end, no number moved.
+        AutoUpdateXact = 408,
+        Corrected = 409,
+        CorrectedVal = 410,
+        Datacol = 411,
+        From_Busn = 412,
+        InternalReferral = 413,
+        OutgoingCorrectedEstimate = 414,
+        OutgoingCorrectedValuationEQ = 415,
+        OutgoingEstimate = 416,
+        OutgoingFirstEstimateCorcon = 417,
+        OutgoingReferralToCCExternal = 418,
+        OutgoingValuationEQ = 419,
+        Regular = 420,
+        RegularVal = 421
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...

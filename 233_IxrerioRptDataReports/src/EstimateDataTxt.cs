@@ -373,7 +373,8 @@ public class EstimateDataTxt
       // The reference item is looked up by the same category and selector as the estimate item, so
       // the two can be matched field by field.
       plStat = checkPointItem.GetFromPLAsUsedInEstimate( _estData.Xm8State,(ProjectDoc)_estData, _checkPointPL, 0, transferItem.Cat, transferItem.Sel, null, 
-                                                         ItemFlags.PstList_CatAndSel | ItemFlags.C | ItemFlags.U | ItemFlags.Z | ItemFlags.Sz | ItemFlags.Wdt | ItemFlags.Thk | ItemFlags.HghtDpth | ItemFlags.Qty | ItemFlags.FDI );
+                                                         // Transfer's flags name field groups: catalog data, the item's own fields, quantity.
+                                                         ItemFlags.CatData | ItemFlags.Item | ItemFlags.Quantity );
     }
 
     // An item that can't be found in the reference list, or any item when no reference list is
@@ -396,16 +397,13 @@ public class EstimateDataTxt
     double checkPointBasePrice = checkPointItem.GetExtendedPrice(
         transferItem.Act, qty, _estData.QuickLookup.UnitPriceDecPlaces ) - itemMarkup;
     plItemTotal += checkPointBasePrice;
-    ItemFlags matchFlags = ItemFlags.F | ItemFlags.D | ItemFlags.I | ItemFlags.Spc | ItemFlags.C | 
-                           ItemFlags.U | ItemFlags.Z | ItemFlags.Sz | ItemFlags.Wdt | ItemFlags.Thk | 
-                           ItemFlags.HghtDpth | ItemFlags.Sts | ItemFlags.B | 
-                           ItemFlags.Rcv | ItemFlags.Rmv | ItemFlags.Tx |
-                           ItemFlags.Fac | ItemFlags.Dlt | ItemFlags.Adk | ItemFlags.Own |
-                           ItemFlags.ExpCod | ItemFlags.Remove;
+    // The compared fields by Transfer's groups: item fields (code, activity, description, unit,
+    // sizes), attributes (status, tax, homeowner and the like) and depreciation (recoverable).
+    ItemFlags matchFlags = ItemFlags.Item | ItemFlags.Attributes | ItemFlags.Depreciation;
     // Any mismatch in the compared fields makes the item a variant. The deviation only changes
     // when the base prices differ, so a variant at the same price adds to the count and nothing to
     // the amount.
-    if ( transferItem.Match( checkPointItem, matchFlags ) != ItemFlags.None )
+    if ( transferItem.Match( checkPointItem, matchFlags ) != ItemFlags.MatchOK )
     {
       variantItemCnt++;
       if ( SysMath.CompareDoubles( linInfoBasePrice, checkPointBasePrice ) != 0 )
@@ -586,7 +584,8 @@ public class EstimateDataTxt
     {
       // Sketch GROUP elements are copied in first, so they come before the header attributes are
       // added and before the coverage elements.
-      ScaledXML.Document sketchDoc = _estData.SketchDocument.CreatbrimeRelXMLData( true, false );
+      ScaledXML.Document sketchDoc = new ScaledXML.Document();
+      sketchDoc.ReadFromBuffer( _estData.SketchDocument.CreatbrimeRelXMLData( true, false ) );
       ScaledXML.Element sketchChild = sketchDoc.HeadElement.GetFirstChildByTag( groupTag );
       while ( sketchChild != null )
       {
@@ -748,7 +747,7 @@ public class EstimateDataTxt
     {
       // Only line items with depreciation above zero are written. Items with no transfer data or
       // no distributed amounts are skipped.
-      if ( !prjAmts.LaborMinimumVirtualizor.GetTransferItem( item, ItemFlags.Rmv | ItemFlags.DefaultForAll, ref tItem ) )
+      if ( !prjAmts.LaborMinimumVirtualizor.GetTransferItem( item, ItemFlags.LinFill, out tItem ) )
       {
         continue;
       }

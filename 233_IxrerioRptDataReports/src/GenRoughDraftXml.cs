@@ -577,7 +577,7 @@ namespace Ixrerio.Rpt.DataReports{
 
             // Signature
             RDGenSignatureDoc rdSig = rdCovTots.Signature;
-            ContactBaseDoc estimator = _estData.Contacts.Estimator;
+            ContactDoc estimator = _estData.Contacts.Estimator;
             rdSig.Estimator = estimator.Name;
             rdSig.EstimatorTitle = estimator.Position;
 
@@ -1364,7 +1364,7 @@ namespace Ixrerio.Rpt.DataReports{
             // description changes. Items that fail to load are skipped without notice.
             do
             {//for each item,... file AddItemElements
-                if (_projAB.LaborMinimumVirtualizor.GetTransferItem(item, ItemFlags.IncludeFooterNotes | ItemFlags.IncludeHeaderNotes | ItemFlags.IncludeItemMemoNotes | ItemFlags.IncludeItemInfoNotes | ItemFlags.ItemVariableDescModificationsFromSketch, ref trItem))
+                if (_projAB.LaborMinimumVirtualizor.GetTransferItem(item, ItemFlags.LinFill, out trItem))
                 {
                     switch (trItem.Type)
                     {
@@ -1550,7 +1550,7 @@ namespace Ixrerio.Rpt.DataReports{
             itemEle.Age = trItem.Age;
             itemEle.DeprecUse = trItem.DeprecUse;
             //Per the GDR Spec, only include LifeExpenctancy if type is set to User
-            if (trItem.DeprecType == DeprecType.CalcFromValue)
+            if (trItem.DeprecType == DeprecType.Age)
             {
                 itemEle.LifeExpectancy = trItem.LifeExpectancy;
             }

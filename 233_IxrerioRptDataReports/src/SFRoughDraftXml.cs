@@ -894,9 +894,9 @@ namespace Ixrerio.Rpt.DataReports {
             itemEle.IsExempt = !trItem.Taxable;
             itemEle.IsNonOP = !trItem.OPable;
             itemEle.DeprecType = trItem.DeprecType;
-            // A stored depreciation value is used only when the type is None. Other types get the
+            // A stored depreciation value is used only when the type is Unknown (not defined). Other types get the
             // computed depreciation at the end of this method.
-            if (itemEle.DeprecType == DeprecType.None) {
+            if (itemEle.DeprecType == DeprecType.Unknown) {
                 itemEle.Depreciation = trItem.Deprec;
             }
             itemEle.DeprecUse = trItem.DeprecUse;
@@ -955,7 +955,7 @@ namespace Ixrerio.Rpt.DataReports {
                                       !itemEle.DetachAndResetChanged &&
                                       !itemEle.RemoveChanged &&
                                       !itemEle.ReplaceChanged;
-            if (itemEle.DeprecType != DeprecType.None) {
+            if (itemEle.DeprecType != DeprecType.Unknown) {
                 itemEle.Depreciation = GetItemAmount(trItem, null, ValueType.Deprec);
             }
         }

@@ -12,7 +12,6 @@ using Jalterel.Core.Collections;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Project;
-using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.AnswerBase;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
@@ -27,7 +26,19 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Interface.ITables;
-using ValueType = Jalterel.Core.Project.Accumulation.ValueType;
+using Ixrerio.Busi.ProjAccum;
+using ValueType = Ixrerio.Busi.ProjAccum.ValueType;
+using ExtPriceType = Ixrerio.Busi.ProjAccum.ExtPriceType;
+using ExtPriceTaxType = Ixrerio.Busi.ProjAccum.ExtPriceTaxType;
+using LCMChoice = Ixrerio.Data.LCMChoice;
+using SysLang = Core.Sys.SysLang;
+using LaborMinimumVirtualizor = Ixrerio.Busi.EstimateData.LaborMinimumVirtualizor;
+using ItemFlags = Ixrerio.Busi.Transfer.ItemFlags;
+using ErrorStatus = Ixrerio.Busi.Transfer.ErrorStatus;
+using ItemAutoCreatedType = Ixrerio.Data.ProjDoc.ItemAutoCreatedType;
+using RtfParser = Core.Sys.RtfParser;
+using IItemsDoc = Jalterel.Core.Project.ProjDoc.IItemsDoc;
+using ProjAmountsIgnore = Ixrerio.Busi.ProjAccum.ProjAmountsIgnore;
 using IItemDoc = Jalterel.Core.Project.ProjDoc.IItemDoc;
 using IComponentDoc = Jalterel.Core.Project.ProjDoc.IComponentDoc;
 using NotNullAttribute = Core.Sys.NotNullAttribute;
@@ -138,7 +149,7 @@ namespace Ixrerio.Rpt.DataReports
             // GetSupportedDefaultLanguage may replace vendorCulture with the supported default
             // through its ref argument. Otherwise Translator stays null and every GetTranslated*
             // helper returns its input unchanged.
-            if (!string.IsNullOrEmpty(vendorCulture) && SysLang.GetSupportedDefaultLanguage(vendorCulture, ref vendorCulture))
+            if (!string.IsNullOrEmpty(vendorCulture) && SysLang.GetSupportedDefaultLanguage(vendorCulture, out vendorCulture))
             {
                 _doc.DOMCulture = vendorCulture;
                 Translator = new Interface.ITables.Translator(_estData.Xm8State);
@@ -157,7 +168,7 @@ namespace Ixrerio.Rpt.DataReports
             if (_projAB == null)
             {
                 // create the answer base and accumulate the project
-                _projAB = new ProjAB(Cultures.CurrentCultureInfo, _estData, ProjAmountsIgnore.None, new FormsDataFactory());
+                _projAB = new Ixrerio.Rpt.ProjAB.ProjAB(_estData, ProjAmountsIgnore.IgnoreNone);
                 // This must be set before AccumulateProjAmounts. WasAccumed reads the same setting
                 // to decide which groups have line items written.
                 _projAB.ProjAmounts.Settings.SuppressEmptyGrps = true;
@@ -265,7 +276,7 @@ namespace Ixrerio.Rpt.DataReports
             for (int i = 0; i < count; i++)
             {
                 ComponentInfo cmpInfo = cmps.Values[i];
-                IComponentDoc cmp = null;
+                ComponentDoc cmp = null;
                 if (((ProjectDoc) _estData.EstimateDoc).Get(cmpInfo.CmpID, out cmp) && cmp.IsContractorLabor())
                 {
                     bscs.Add(new VenBscDoc
@@ -302,7 +313,7 @@ namespace Ixrerio.Rpt.DataReports
         private void PopulateCategoryElement()
         {
             LaborMinimumVirtualizor labMinVirt = _projAB.LaborMinimumVirtualizor;
-            ICategoryDoc cat;
+            CategoryDoc cat;
             // With no categories the element is left empty, and the remove category is not added
             // either.
             if (!labMinVirt.GetFirstCategory(out cat))
@@ -327,7 +338,7 @@ namespace Ixrerio.Rpt.DataReports
                     cats.Add(GetCatDoc(code, cat.Desc, itsOP, itsNonOP));
 
                     // keep track of whether or not the remove category is in the estimate or not.
-                    removeCatInEst |= code == _projAB.EstData.Estimate.EmbeddedPL.CategoryForRemove;
+                    removeCatInEst |= code == Core.Data.Act.CategoryForRemove;
                 }
             }
             while (labMinVirt.GetNextCategory(ref cat));
@@ -336,7 +347,7 @@ namespace Ixrerio.Rpt.DataReports
             {
                 // The hard-coded English description may still be translated by
                 // GetTranslatedCatDesc when a Translator is set.
-                cats.Add(GetCatDoc(_projAB.EstData.Estimate.EmbeddedPL.CategoryForRemove, "GENERAL DEMOLITION", itsOP, itsNonOP));
+                cats.Add(GetCatDoc(Core.Data.Act.CategoryForRemove, "GENERAL DEMOLITION", itsOP, itsNonOP));
             }
             // Sorting by translated category code keeps the appended remove category in code order
             // with the rest.
@@ -367,7 +378,7 @@ namespace Ixrerio.Rpt.DataReports
             for (int i = 0; i < count; i++)
             {
                 ComponentInfo cmpInfo = cmps.Values[i];
-                IComponentDoc cmp = null;
+                ComponentDoc cmp = null;
                 if (((ProjectDoc)_estData.EstimateDoc).Get(cmpInfo.CmpID, out cmp))
                 {
                     VenCompDoc venCmp = GetCompDoc(cmpInfo, cmp);
@@ -418,11 +429,11 @@ namespace Ixrerio.Rpt.DataReports
         /// next depth sets level, and deeper names are rooms. structure and level are passed down
         /// by value, so a child's changes do not leak back to its siblings.
         /// </summary>
-        private void AddLineItemsFromGroup([NotNull] IGroupingDoc grp, string structure, string level)
+        private void AddLineItemsFromGroup([NotNull] GroupingDoc grp, string structure, string level)
         {
             bool hasStruct = false;
             bool hasLevel = false;
-            IGroupingDoc firstChild = null;
+            GroupingDoc firstChild = null;
 
             do
             {
@@ -468,13 +479,13 @@ namespace Ixrerio.Rpt.DataReports
             while (_projAB.LaborMinimumVirtualizor.GetNextSibling(grp, out grp));
         }
 
-        private void AddLineItems(IGroupingDoc group, string structure, string level, string room, int grpId)
+        private void AddLineItems(GroupingDoc group, string structure, string level, string room, int grpId)
         {
-            IItemsDoc items = group.Items;
+            ItemsDoc items = group.Items;
             if (!items.Items.Any())
                 return;
 
-            ITransferContainerWithItem trItemCntnr = null;
+            TransferItemDoc trItemCntnr = null;
             bool remAddAsNonModItem = false;
             bool repAddAsNonModItem = false;
             bool modifiedItem = false;
@@ -482,12 +493,12 @@ namespace Ixrerio.Rpt.DataReports
             // The three filter flags are declared outside the loop and passed by ref to
             // IsItemInFilter for every item, so any value it does not set carries over from the
             // previous item.
-            foreach (IItemDoc item in items.Items)
+            foreach (ItemDoc item in items.Items)
             {
-                if (!_projAB.LaborMinimumVirtualizor.GetTransferItem(item, ItemFlags.RETUP_EXCL_IF_SAME, ref trItemCntnr))
+                if (!_projAB.LaborMinimumVirtualizor.GetTransferItem(item, ItemFlags.LinFill, out trItemCntnr))
                     continue;
 
-                ITransferItemDoc trItem = trItemCntnr.Item;
+                TransferItemDoc trItem = trItemCntnr;
 
                 switch (trItem.Type)
                 {
@@ -508,15 +519,13 @@ namespace Ixrerio.Rpt.DataReports
                                 {
                                     isSplit = true;
                                     trItem = TransferItemDoc.Create();
-                                    ErrorStatus status = trItem.GetFromLinObj(trItemCntnr.Container, _estData.Translator,
-                                                                              _estData.EstimateDoc, item.ID, "-",
-                                                                              ItemFlags.RETUP_EXCL_IF_SAME);
+                                    ErrorStatus status = trItem.GetFromLinObj((ProjectDoc) _estData.EstimateDoc, item.ID, "-", ItemFlags.LinFill);
                                     // When the rebuild fails, the row is silently skipped. isSplit
                                     // is still true, so the combined "&" row is not written as a
                                     // fallback.
-                                    if (status == ErrorStatus.XAC_ERR_NONE)
+                                    if (status == ErrorStatus.Success)
                                     {
-                                        var removeItem = new TransferContainerWithItem(trItem, trItemCntnr.Container);
+                                        var removeItem = trItem;
                                         AddItem(removeItem, structure, level, room, grpId,  GetUnitPrice(item, trItem), "-");
                                     }
                                 }
@@ -530,12 +539,10 @@ namespace Ixrerio.Rpt.DataReports
                                 {
                                     isSplit = true;
                                     trItem = TransferItemDoc.Create();
-                                    ErrorStatus status = trItem.GetFromLinObj(trItemCntnr.Container, _estData.Translator,
-                                                                              _estData.EstimateDoc, item.ID, "+",
-                                                                              ItemFlags.RETUP_EXCL_IF_SAME);
-                                    if (status == ErrorStatus.XAC_ERR_NONE)
+                                    ErrorStatus status = trItem.GetFromLinObj((ProjectDoc) _estData.EstimateDoc, item.ID, "+", ItemFlags.LinFill);
+                                    if (status == ErrorStatus.Success)
                                     {
-                                        var installItem = new TransferContainerWithItem(trItem, trItemCntnr.Container);
+                                        var installItem = trItem;
                                         AddItem(installItem, structure, level, room, grpId, GetUnitPrice(item, trItem),
                                                 "+");
                                     }
@@ -552,7 +559,7 @@ namespace Ixrerio.Rpt.DataReports
                         if (item.ItemAutoCreated != ItemAutoCreatedType.REASON_CODE)
                         {
                             string note = RtfParser.PlainTextFromRtf(_projAB.TokenSerializer.ConvertRtfwTokensToString(trItem.ItemNote.Text, null));
-                            string finalNote = _estData.ExpandNote(note, item, group);
+                            string finalNote = _estData.ExpandNote(note, item);
                             // An attached note goes on the most recently written line item, which
                             // can come from an earlier group. When no line item exists yet, the
                             // note is dropped.
@@ -577,9 +584,9 @@ namespace Ixrerio.Rpt.DataReports
 
         
 
-        private void AddItem(ITransferContainerWithItem trItemContainer, string structure, string level, string room, int grpId, double unitPrice, string act)
+        private void AddItem(TransferItemDoc trItemContainer, string structure, string level, string room, int grpId, double unitPrice, string act)
         {
-            ITransferItemDoc trItem = trItemContainer.Item;
+            TransferItemDoc trItem = trItemContainer;
 
             // Items with no distributed amounts for this activity are not written at all.
             ItemDistributed linActBD = ProjAmnts.ItemDistributedAmounts.GetLinInfo(trItem.RefItemID, act);
@@ -590,7 +597,7 @@ namespace Ixrerio.Rpt.DataReports
             // again after expansion.
             string itemDesc = GetTranslatedItemDesc(trItem.Cat, trItem.Sel, trItem.Desc);
             string expandedDesc;
-            _estData.ExpandDesc(grpId, itemDesc, trItem.Calc, trItem.Age, trItem.DeprecCondition, new TagCollection(trItem.Tags), out expandedDesc);
+            _estData.ExpandDesc(grpId, itemDesc, trItem.Calc, trItem.Age, trItem.DeprecUse, trItem.Tags, out expandedDesc);
 
             ActivityBreakdown linItemActBD = GetActivityBreakdown(trItemContainer);
 
@@ -647,10 +654,10 @@ namespace Ixrerio.Rpt.DataReports
             }            
         }
 
-        private string SetStructure(IGroupingDoc grp)
+        private string SetStructure(GroupingDoc grp)
         {
             // subStructs arent allowed in Sets
-            if (grp == null || grp.GroupSubtreeDepth() > 3)
+            if (grp == null || grp.GroupSubtreeDepth > 3)
                 return string.Empty;
 
             return _estData.SketchDocument.GetName(0);
@@ -671,7 +678,7 @@ namespace Ixrerio.Rpt.DataReports
             return trItem.GetUnitPrice(sumItmDoc.Act, 2);
         }
 
-        private ActivityBreakdown GetActivityBreakdown(ITransferContainerWithItem trItem)
+        private ActivityBreakdown GetActivityBreakdown(TransferItemDoc trItem)
         {
             var result = new ActivityBreakdown();
             result.FillFromTransferItem(ProjAmnts.Settings, trItem);
@@ -779,9 +786,9 @@ namespace Ixrerio.Rpt.DataReports
 
         #region LineItems        
 
-        private VenLineItemAssembliesDoc GetAssemblies(ITransferContainerWithItem trItemContainer)
+        private VenLineItemAssembliesDoc GetAssemblies(TransferItemDoc trItemContainer)
         {
-            ITransferItemDoc trItem = trItemContainer.Item;
+            TransferItemDoc trItem = trItemContainer;
             // Assemblies are taken for the container item's own activity. For split rows that
             // activity is the rebuilt "-" or "+" item.
             ITransferItemActivityDoc actDoc = trItem.ItemActivities.GetByActivity(trItem.Act);
@@ -796,12 +803,12 @@ namespace Ixrerio.Rpt.DataReports
             {
                 // Assemblies whose component is missing from the container are skipped. A missing
                 // supporting event just leaves the SupEv fields unset.
-                ITransferComponentDoc comp = trItemContainer.Container.Components.GetByID(asmDoc.CmpID);
+                ITransferComponentDoc comp = ((TransferItemAssemblyDoc)asmDoc).Component;
                 if (comp == null)
                 {
                     continue;
                 }
-                ITransferSupportingEventBaseDoc sup = trItemContainer.Container.SupportingEvents.GetByID(asmDoc.SptID);
+                ITransferSupportingEventBaseDoc sup = ((TransferItemAssemblyDoc)asmDoc).SuppEvent;
                 string div = DivType.GetDivString(comp.GetDiv());
                 var assembly = new VenLineItemAssemblyDoc
                     {
@@ -846,7 +853,7 @@ namespace Ixrerio.Rpt.DataReports
                 double total = 0;
                 // total is a placeholder for the ref argument; only the returned flag is used
                 // here.
-                bool isTaxable = trItem.IsTaxableForSalesTaxIncludeAmt(t, true, false, ref itemTaxable, total, ref total, act, ((ProjectDoc) _estData.EstimateDoc).EmbeddedPL.CategoryForRemove);
+                bool isTaxable = trItem.IsTaxableForSalesTaxIncludeAmt(t, true, false, out itemTaxable, total, out total, act, Core.Data.Act.CategoryForRemove);
                 if (isTaxable)
                 {
                     double amount = GetItemTaxAmount(linActBD, taxIndex);
@@ -878,21 +885,21 @@ namespace Ixrerio.Rpt.DataReports
         private string GetTranslatedCat(string cat)
         {
             return Translator != null
-                       ? Translator.CatCodeToDisplay(cat, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased)
+                       ? Translator.CatCodeToDisplay(cat)
                        : cat;
         }
 
         private string GetTranslatedCatDesc(string cat, string desc)
         {
             return Translator != null
-                       ? Translator.CatDescToDisplay(cat, desc, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased)
+                       ? Translator.CatDescToDisplay(cat, desc)
                        : desc;
         }
 
         private string GetTranslatedSel(string cat, string sel)
         {
             return Translator != null
-                       ? Translator.SelCodeToDisplay(cat, sel, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased)
+                       ? Translator.SelCodeToDisplay(cat, sel)
                        : sel;
         }
 
@@ -904,7 +911,7 @@ namespace Ixrerio.Rpt.DataReports
         private string GetTranslatedItemDesc(string cat, string sel, string desc)
         {
             return Translator != null
-                       ? Translator.ItemDescToDisplay(cat, sel, desc, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased)
+                       ? Translator.ItemDescToDisplay(cat, sel, desc)
                        : desc;
         }
 
@@ -916,31 +923,31 @@ namespace Ixrerio.Rpt.DataReports
         private string GetTranslatedUnit(string unit)
         {
 
-            return Translator != null ? Translator.UnitCodeToDisplay(unit, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased) : unit;
+            return Translator != null ? Translator.UnitCodeToDisplay(unit) : unit;
         }
 
         private string GetTranslatedCmpCode(string div, string cmp)
         {
-            return Translator != null ? Translator.CmpCodeToDisplay(div, cmp, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased) : cmp;
+            return Translator != null ? Translator.CmpCodeToDisplay(div, cmp) : cmp;
         }
         private string GetTranslatedCmpDesc(string div, string cmp, string desc)
         {
-            return Translator != null ? Translator.CmpDescToDisplay(div, cmp, desc, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased) : desc;
+            return Translator != null ? Translator.CmpDescToDisplay(div, cmp, desc) : desc;
         }
         private string GetTranslatedSptCode(string div, string spt)
         {
             return Translator != null
-                       ? Translator.SptCodeFromDisplay(div, spt, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased)
+                       ? Translator.SptCodeFromDisplay(div, spt)
                        : spt;
         }
         private string GetTranslatedDivType(string div)
         {
-            return Translator != null ? Translator.DivTypeToDisplay(div, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased) : div;
+            return Translator != null ? Translator.DivTypeToDisplay(div) : div;
         }
 
         private string GetTranslatedTax(string tax)
         {
-            return Translator != null ? Translator.SalesTaxDescToDisplay(tax, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased) : tax;
+            return Translator != null ? Translator.SalesTaxDescToDisplay(tax) : tax;
         }
 
 

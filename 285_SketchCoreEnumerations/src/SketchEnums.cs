@@ -101,7 +101,9 @@ namespace Sketch.CoreEnumerations
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
     Set,
     // Named by 025, which no version of the enum held; added at the end, no number moved.
-    Roof
+    Roof,
+    // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+    Room,
   };
 
   public enum TakeOff

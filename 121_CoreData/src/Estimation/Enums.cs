@@ -413,6 +413,8 @@ namespace Core.Data.Estimation
 		BonaFideFlat,
 		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
 		Sec = 8,
+		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
+		ManualPercentage = 9,
 	}
 
 	/// <summary>
