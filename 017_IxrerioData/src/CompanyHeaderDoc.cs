@@ -12,7 +12,7 @@ namespace Ixrerio.Data
     ///     Info: Additional address information.
     /// </summary>
     [ClassCertified(NoMonetaryCalculations=true)] 
-    public class CompanyHeaderDoc : XactDoc
+    public partial class CompanyHeaderDoc : XactDoc
     {
         /// <summary>
         /// Upper limit for Name length; not enforced by the setter shown here.

@@ -13,6 +13,9 @@ namespace Ixrerio.Data
 
     public partial class CashSettlementRateDoc : ICashSettlementRateDoc { }
 
+    // Joined for 050 (Ixrerio.Rpt.DataParse: the handlebars reports' company header).
+    public partial class CompanyHeaderDoc : ICompanyHeaderDoc { }
+
     public partial class CashSettlementRatesDoc : ICashSettlementRatesDoc
     {
         public IList<ICashSettlementRateDoc> Items => new XactDocList<ICashSettlementRateDoc, CashSettlementRateDoc>(this);

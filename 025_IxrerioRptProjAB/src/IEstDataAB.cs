@@ -10,6 +10,6 @@ namespace Ixrerio.Rpt.ProjAB
 	public interface IEstDataAB
 	{
 		EstData EstData { get; }
-		string TranslatorCulture { get; }
+		string TranslatorCulture { get; set; }
 	}
 }

@@ -19,6 +19,8 @@ using Ixrerio.Rpt.ProjAB;
 using Ixrerio.Busi;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Busi.Transfer;
+// SalesTaxDoc stands in PLDoc and ProjPLShared; the price list's SalesTaxes hand out ProjPLShared's.
+using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
 
 namespace Ixrerio.Rpt.DataParse
 {
@@ -226,7 +228,7 @@ public class CostComparisonToExcel
                 lineData[++col] = GetOrigDescNote(item);
                 lineData[++col] = transferItem.Desc;
                 Tag vendorName = default(Tag);
-                lineData[++col] = transferItem.Tags.GetTagByName("Vendor Name", ref vendorName)
+                lineData[++col] = transferItem.Tags.GetTagByName("Vendor Name", out vendorName)
                         ? vendorName.TagStringValue : string.Empty;
 
                 lineData[++col] = transferItem.Qty;
@@ -306,7 +308,7 @@ public class CostComparisonToExcel
                 _totalRepCost = _totalRepCost + totalRepCost;
 
                 _results.Add(lineData);
-            } while (LaborMinimumVirtualizor.GetNextItemForSum(0, item, ref item) && item != null);
+            } while (LaborMinimumVirtualizor.GetNextItemForSum(0, item, out item) && item != null);
         }
 
         // With no qualifying item lines, nothing is exported. Coverage and tax data are then never
@@ -325,7 +327,7 @@ public class CostComparisonToExcel
         {
             _coverages.Add(new string[] {coverage.Name, _estData.GetPolicyLimitString(coverage)});
             SubLimitDoc subLimit = null;
-            coverage.SubLimits.GetFirst(ref subLimit);
+            coverage.SubLimits.GetFirst(out subLimit);
             while (subLimit != null)
             {
                 // Sublimits and additional coverages are indented by three spaces under their
@@ -336,7 +338,7 @@ public class CostComparisonToExcel
 
             var origID = coverage.ID;
             CoverageDoc addCov = null;
-            if (coverageDocs.GetFirstAdditionalCoverage(origID, ref addCov))
+            if (coverageDocs.GetFirstAdditionalCoverage(origID, out addCov))
             {
                 do
                 {
@@ -356,7 +358,7 @@ public class CostComparisonToExcel
         _estData.Prm.SalesTaxes.GetFirst(out tax);
         _taxTotal = 0;
         ProjAmounts amounts;
-        ProjAccumUtils.CalculateProjAmounts(_estData, ProjAmountsIgnore.Nothing, out amounts);
+        ProjAccumUtils.CalculateProjAmounts(_estData, ProjAmountsIgnore.IgnoreNone, out amounts);
         // i is the sales tax's position in the list. It must stay in step with the index that
         // ReportTots uses, so taxes are walked in list order and i is incremented even when the
         // amount is skipped.
@@ -403,7 +405,7 @@ public class CostComparisonToExcel
 
         string adjusterStreet = string.Empty;
         string adjusterCityState = string.Empty;
-        if (_estData.ClaimInfo.AdminInfo.ClientDoc.Addresses.GetPrimary(ref addressDoc))
+        if (_estData.ClaimInfo.AdminInfo.ClientDoc.Addresses.GetPrimary(out addressDoc))
         {
             adjusterStreet = addressDoc.Street;
             adjusterCityState = addressDoc.CityStatePostal;
@@ -422,7 +424,7 @@ public class CostComparisonToExcel
         }
 
         string adjusterPh = string.Empty;
-        if (_estData.ClaimInfo.AdminInfo.ClientDoc.ContactMethods.GetPrimaryPhone(ref phoneDoc))
+        if (_estData.ClaimInfo.AdminInfo.ClientDoc.ContactMethods.GetPrimaryPhone(out phoneDoc))
         {
             adjusterPh = phoneDoc.GetFullPhoneNumber(showCountryCodes);
         }
@@ -473,10 +475,10 @@ public class CostComparisonToExcel
         fields[13, 3] = adjusterPh;
 
         var columnsInfo = new List<ExcelColInfo>(4);
-        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String)));
-        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String)));
-        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String)));
-        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String)));
+        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String), false, null));
+        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String), false, null));
+        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String), false, null));
+        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String), false, null));
         ExcelData res = new ExcelData(fields, columnsInfo);
         return res;
     }
@@ -501,25 +503,25 @@ public class CostComparisonToExcel
         }
 
         var columnsInfo = new List<ExcelColInfo>(columnsCount);
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_ITEM, new ExcelField(ExcelFormatType.String)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_ORIGINAL_ITEM_DESCRIPTION, new ExcelField(ExcelFormatType.String)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPLACEMENT_ITEM_DESCRIPTION, new ExcelField(ExcelFormatType.String)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_SOURCE, new ExcelField(ExcelFormatType.String)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_QUANTITY, new ExcelField(ExcelFormatType.QtyDecimal, 0, false)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_UNIT, new ExcelField(ExcelFormatType.String, 0, false)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_AGE, new ExcelField(ExcelFormatType.DateTime, 0, false)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPORTED_UNIT_COST, new ExcelField(ExcelFormatType.Number, 2, false)));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_ITEM, new ExcelField(ExcelFormatType.String), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_ORIGINAL_ITEM_DESCRIPTION, new ExcelField(ExcelFormatType.String), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPLACEMENT_ITEM_DESCRIPTION, new ExcelField(ExcelFormatType.String), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_SOURCE, new ExcelField(ExcelFormatType.String), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_QUANTITY, new ExcelField(ExcelFormatType.Number, 0, false), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_UNIT, new ExcelField(ExcelFormatType.String, 0, false), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_AGE, new ExcelField(ExcelFormatType.Date, 0, false), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPORTED_UNIT_COST, new ExcelField(ExcelFormatType.Number, 2, false), false, null));
 
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPORTED_TOTAL_COST, new ExcelField(ExcelFormatType.Number, 2, false), showTotal: true, summary: _totalRepCost));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPLACEMENT_UNIT_COST, new ExcelField(ExcelFormatType.Number, 2, false)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_TOTAL_RCV, new ExcelField(ExcelFormatType.Number, 2, false), showTotal: true, summary: _totalRCV));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_DIFFERENCE, new ExcelField(ExcelFormatType.Number, 2, false), showTotal: true, summary: _totalDiff));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_DEPRECIATION_PERCENT, new ExcelField(ExcelFormatType.Percent, 2, false)));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_DEPRECIATION_AMOUNT, new ExcelField(ExcelFormatType.Number, 2, false), showTotal: true, summary: _totalDeprec));
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_ACTUAL_CASH_VALUE, new ExcelField(ExcelFormatType.Number, 2, false), showTotal: true, summary: _totalACV));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPORTED_TOTAL_COST, new ExcelField(ExcelFormatType.Number, 2, false), total: true, totalValue: _totalRepCost));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPLACEMENT_UNIT_COST, new ExcelField(ExcelFormatType.Number, 2, false), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_TOTAL_RCV, new ExcelField(ExcelFormatType.Number, 2, false), total: true, totalValue: _totalRCV));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_DIFFERENCE, new ExcelField(ExcelFormatType.Number, 2, false), total: true, totalValue: _totalDiff));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_DEPRECIATION_PERCENT, new ExcelField(ExcelFormatType.Percentage, 2, false), false, null));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_DEPRECIATION_AMOUNT, new ExcelField(ExcelFormatType.Number, 2, false), total: true, totalValue: _totalDeprec));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_ACTUAL_CASH_VALUE, new ExcelField(ExcelFormatType.Number, 2, false), total: true, totalValue: _totalACV));
         if (_showReplacement)
         {
-            columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPLACEMENT, new ExcelField(ExcelFormatType.Number, 2, false), showTotal: true, summary: _totalReplacement));
+            columnsInfo.Add(new ExcelColInfo(RS.CCTE_REPLACEMENT, new ExcelField(ExcelFormatType.Number, 2, false), total: true, totalValue: _totalReplacement));
         }
 
         var res = new ExcelData(fields, columnsInfo);
@@ -543,11 +545,11 @@ public class CostComparisonToExcel
         }
 
         var columnsInfo = new List<ExcelColInfo>(3);
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_TAX_TYPE, new ExcelField(ExcelFormatType.String)));
-        var percentageInfo = new ExcelColInfo(RS.CCTE_PERCENTAGE, new ExcelField(ExcelFormatType.Percent, 3, true));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_TAX_TYPE, new ExcelField(ExcelFormatType.String), false, null));
+        var percentageInfo = new ExcelColInfo(RS.CCTE_PERCENTAGE, new ExcelField(ExcelFormatType.Percentage, 3, true), false, null);
         percentageInfo.ColumnAlignment = ColumnAlignment.Right;
         columnsInfo.Add(percentageInfo);
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_TOTAL, new ExcelField(ExcelFormatType.Number), showTotal: true, summary: _taxTotal));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_TOTAL, new ExcelField(ExcelFormatType.Number), total: true, totalValue: _taxTotal));
         return new ExcelData(taxInfo, columnsInfo);
     }
 
@@ -564,8 +566,8 @@ public class CostComparisonToExcel
         total[1, 0] = RS.CCTE_TOTAL_RCV;
         total[1, 1] = _totalRCV;
         var columnsInfo = new List<ExcelColInfo>(2);
-        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String)));
-        var amountInfo = new ExcelColInfo("", new ExcelField(ExcelFormatType.Number));
+        columnsInfo.Add(new ExcelColInfo("", new ExcelField(ExcelFormatType.String), false, null));
+        var amountInfo = new ExcelColInfo("", new ExcelField(ExcelFormatType.Number), false, null);
         amountInfo.ColumnAlignment = ColumnAlignment.Right;
         columnsInfo.Add(amountInfo);
         return new ExcelData(total, columnsInfo);
@@ -587,8 +589,8 @@ public class CostComparisonToExcel
         }
 
         var columnsInfo = new List<ExcelColInfo>(2);
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_COVERAGES, new ExcelField(ExcelFormatType.String)));
-        var limitField = new ExcelColInfo(RS.CCTE_LIMITS, new ExcelField(ExcelFormatType.String));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_COVERAGES, new ExcelField(ExcelFormatType.String), false, null));
+        var limitField = new ExcelColInfo(RS.CCTE_LIMITS, new ExcelField(ExcelFormatType.String), false, null);
         limitField.ColumnAlignment = ColumnAlignment.Right;
         columnsInfo.Add(limitField);
         return new ExcelData(cov, columnsInfo);
@@ -620,8 +622,8 @@ public class CostComparisonToExcel
         summary[6, 0] = RS.CCTE_NET_CLAIM;
         summary[6, 1] = net;
         var columnsInfo = new List<ExcelColInfo>(2);
-        columnsInfo.Add(new ExcelColInfo(RS.CCTE_SUMMARY, new ExcelField(ExcelFormatType.String)));
-        var amountInfo = new ExcelColInfo("", new ExcelField(ExcelFormatType.Number));
+        columnsInfo.Add(new ExcelColInfo(RS.CCTE_SUMMARY, new ExcelField(ExcelFormatType.String), false, null));
+        var amountInfo = new ExcelColInfo("", new ExcelField(ExcelFormatType.Number), false, null);
         amountInfo.ColumnAlignment = ColumnAlignment.Right;
         columnsInfo.Add(amountInfo);
         return new ExcelData(summary, columnsInfo);
@@ -642,7 +644,7 @@ public class CostComparisonToExcel
         }
 
         var columnsInfo = new List<ExcelColInfo>(1);
-        var statementCol = new ExcelColInfo("", new ExcelField(ExcelFormatType.DateTime));
+        var statementCol = new ExcelColInfo("", new ExcelField(ExcelFormatType.Date), false, null);
         statementCol.AutoFitColumn = false;
         columnsInfo.Add(statementCol);
         return new ExcelData(fields, columnsInfo);
@@ -674,7 +676,7 @@ public class CostComparisonToExcel
                     break;
                 }
 
-                if (siblingItem.ItemAutoCreated == ItemAutoCreatedType.OriginalDescription)
+                if (siblingItem.ItemAutoCreated == ItemAutoCreatedType.OrigDescItemNote)
                 {
                     ItemNoteDoc noteDoc;
                     siblingItem.GetNote(out noteDoc);

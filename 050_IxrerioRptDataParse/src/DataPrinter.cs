@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
+using Sketch.CoreEnumerations;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Rpt.Data;
@@ -104,12 +106,12 @@ namespace Ixrerio.Rpt.DataParse
             // A missing template leaves _resultTemplate null, and the result is then false with
             // nothing rendered.
             return _resultTemplate == null ? false :
-                PrintEngine(_estData.Translator.Culture, LetterHeadEnum.Default, false);
+                PrintEngine(_estData.Translator.Culture, LetterHeadEnum.Plain, false);
         }
 
         public bool RunPrintEngine(bool accumulate, [NotNull] IEstDataAB ab, string currentUICulture)
         {
-            return RunPrintEngine(accumulate, ab, LetterHeadEnum.Default, currentUICulture, false);
+            return RunPrintEngine(accumulate, ab, LetterHeadEnum.Plain, currentUICulture, false);
         }
 
         public bool RunPrintEngine(bool accumulate, [NotNull] IEstDataAB ab, LetterHeadEnum letterHead, string currentUICulture, bool stripEmbeddedPdfs)
@@ -157,7 +159,7 @@ namespace Ixrerio.Rpt.DataParse
             string renderedFile;
             PrintStatus status = Core.Rpt.Print.Print.RenderReports(_estData.Xm8State, reports, _printFormat, culture, false, stripEmbeddedPdfs,
                     null, null, null, sketchImageHandler, sketchImageTagsHandler, null, null, null, out renderedFile);
-            if (status == PrintStatus.Success)
+            if (status == PrintStatus.Ok)
             {
                 // File.Move throws if _printFileName already exists.
                 File.Move(renderedFile, _printFileName);
@@ -185,7 +187,7 @@ namespace Ixrerio.Rpt.DataParse
             cleaner.Clean();
             Report report = cleaner.GetReport();
             report.IsSketch = isSketch;
-            if (letterHead != LetterHeadEnum.NoLetterHead || isFirstDoc)
+            if (letterHead != LetterHeadEnum.Plain || isFirstDoc)
             {
                 report.LetterHeadOption = letterHead;
             }
@@ -226,11 +228,11 @@ namespace Ixrerio.Rpt.DataParse
                     // Short-circuit evaluation stops at the first takeoff kind that has data and
                     // is enabled. One such kind is enough to add the takeoff pages.
                     if ((sktDoc.GetTakeOff(TakeOff.Deck, ref takeoffs) && sksettings.PrintDeckFramingTakeoff) ||
-                        (sktDoc.GetTakeOff(TakeOff.FloorJoist, ref takeoffs) && sksettings.PrintFloorFramingTakeoff) ||
+                        (sktDoc.GetTakeOff(TakeOff.FramingFloor, ref takeoffs) && sksettings.PrintFloorFramingTakeoff) ||
                         (sktDoc.GetTakeOff(TakeOff.Flooring, ref takeoffs) && sksettings.PrintFlooringTakeoff) ||
-                        (sktDoc.GetTakeOff(TakeOff.FtgFndTakeoff, ref takeoffs) && sksettings.PrintFtgsFoundationTakeoff) ||
-                        (sktDoc.GetTakeOff(TakeOff.Roof, ref takeoffs) && sksettings.PrintRoofFramingTakeoff) ||
-                        (sktDoc.GetTakeOff(TakeOff.Stairs, ref takeoffs) && sksettings.PrintStaircaseFramingTakeoff) ||
+                        (sktDoc.GetTakeOff(TakeOff.Foundation, ref takeoffs) && sksettings.PrintFtgsFoundationTakeoff) ||
+                        (sktDoc.GetTakeOff(TakeOff.FramingRoof, ref takeoffs) && sksettings.PrintRoofFramingTakeoff) ||
+                        (sktDoc.GetTakeOff(TakeOff.Staircase, ref takeoffs) && sksettings.PrintStaircaseFramingTakeoff) ||
                         (sktDoc.GetTakeOff(TakeOff.Wall, ref takeoffs) && sksettings.PrintWallFramingTakeoff))
                     {
                         _resultTemplate.FromTakeoffDocExt = new ReportDocExt(Template.GetReportDoc("TAKEOFFS"));

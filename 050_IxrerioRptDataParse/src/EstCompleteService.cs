@@ -11,6 +11,7 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Ixrerio.Busi.PL;
 
 namespace Ixrerio.Rpt.DataParse
@@ -59,7 +60,7 @@ namespace Ixrerio.Rpt.DataParse
                 ProjInfoDoc info = ED.Info;
                 XWDateTime origCompletedTime = ED.Adm.DateProjectCompleted;
                 // The original date is kept so a failed archive can put it back.
-                XWDateTime completedTime = new XWDateTime(true, SaveFormat.Std);
+                XWDateTime completedTime = new XWDateTime(true, SaveFormat.DateTime);
                 ED.Adm.DateProjectCompleted = completedTime;
 
                 if (isFieldEstimate)

@@ -76,7 +76,7 @@ namespace Ixrerio.Rpt.DataParse
                 if (var == evalTok.Name)
                 {
                     // Return syntax result if NOT value.
-                    if ((_flags & EvaluatorFlags.Syntax) > 0)
+                    if ((_flags & EvaluatorFlags.TestSyntaxOnly) > 0)
                     {
                         GetSyntaxResult(evalTok.Type, out retValue);
                         return true;
@@ -102,7 +102,7 @@ namespace Ixrerio.Rpt.DataParse
                             }
                         }
                     }
-                    else if (evalTok.Type == TokenType.Logical)
+                    else if (evalTok.Type == TokenType.Check)
                     {
                         // Logical text is read as an integer and any non-zero value is true; empty
                         // text is false.

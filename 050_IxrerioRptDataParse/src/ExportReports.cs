@@ -7,6 +7,9 @@ using System.Linq;
 using Jalterel.Core.Project;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
+// XactZip stands in Core.Sys and Core.Sys.Zip (Core.Sys's reads an entry by index); Xm8State.IsAvailable takes Core.Interface.ITables's AvailableEnum.
+using XactZip = Core.Sys.XactZip;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.Rpt.DataParse
 {
@@ -27,7 +30,7 @@ namespace Ixrerio.Rpt.DataParse
 				foreach (IniFile.Section section in iniFile.Sections)
 				{
 					// The first section that holds the key wins; later sections are not read.
-					if (!iniFile.GetValue(section.Name, INI_KEY, ref value, ref comment))
+					if (!iniFile.GetValue(section.Name, INI_KEY, ref value, out comment))
 					{
 						continue;
 					}
@@ -57,8 +60,8 @@ namespace Ixrerio.Rpt.DataParse
 				string projCode = estData.EstimateDoc.Info.ProjCode;
 				// Only the last PDF attachment is exported; attachments of other types are skipped
 				// even when they come later.
-				AttachedDocument attachedDoc = estData.EstimateDoc.AttachedDocs.LastOrDefault<AttachedDocument>((AttachedDocument doc) => doc.MemorializedType == MemorializedTypeEnum.PDF);
-				if (attachedDoc != null && !string.IsNullOrEmpty(attachedDoc.Filename) && attachedDoc.MemorializedType == MemorializedTypeEnum.PDF)
+				AttachedDocument attachedDoc = estData.EstimateDoc.AttachedDocs.LastOrDefault<AttachedDocument>((AttachedDocument doc) => doc.MemorializedType == MemorializedTypeEnum.CUSTOMER_COPY);
+				if (attachedDoc != null && !string.IsNullOrEmpty(attachedDoc.Filename) && attachedDoc.MemorializedType == MemorializedTypeEnum.CUSTOMER_COPY)
 				{
 					estData.GetAttachment(attachedDoc.GetExistingAttachmentFile(), (byte[] bytes) => ExportReports.WriteFile(bytes, exportPath, attachedDoc.Filename, projCode));
 				}

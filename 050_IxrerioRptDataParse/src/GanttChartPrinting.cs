@@ -30,7 +30,7 @@ namespace Ixrerio.Rpt.DataParse
             /// <summary>
             /// The PDF font
             /// </summary>
-            private static readonly Font PdfFont = FontFactory.GetFont("Times-Roman", 10.0f, Color.BLACK);
+            private static readonly Font PdfFont = FontFactory.GetFont("Times-Roman", 10.0f, Color.Black);
 
             /// <summary>
             /// Padding added to measured text sizes.
@@ -415,7 +415,7 @@ namespace Ixrerio.Rpt.DataParse
                     }
                 }
 
-                Color borderColor = Color.BLACK;
+                Color borderColor = Color.Black;
                 System.Windows.Media.Color windowsBorderColor = Colors.Black;
                 var borderAsSolidColor = element.BorderBrush as SolidColorBrush;
                 if (borderAsSolidColor != null)
@@ -589,7 +589,7 @@ namespace Ixrerio.Rpt.DataParse
 
                 switch (chartType)
                 {
-                    case GanttChartType.Detailed:
+                    case GanttChartType.Detail:
                         {
                             helper = new GanttChartDetailHelper(ganttChartData);
                             helper.InitializeResources();
@@ -624,12 +624,12 @@ namespace Ixrerio.Rpt.DataParse
                             // default time range unchanged.
                             if (DateTime.TryParse(startTime, out startDateTime))
                             {
-                                helper.Data.StartTime = new XWDateTime(startDateTime, SaveFormat.UtcSql);
+                                helper.Data.StartTime = new XWDateTime(startDateTime, SaveFormat.Utc);
                             }
                             DateTime endDateTime;
                             if (DateTime.TryParse(endTime, out endDateTime))
                             {
-                                helper.Data.EndTime = new XWDateTime(endDateTime, SaveFormat.UtcSql);
+                                helper.Data.EndTime = new XWDateTime(endDateTime, SaveFormat.Utc);
                             }
                             helper.SchedulesSelected(selectedSchedules, () => { });
                             break;

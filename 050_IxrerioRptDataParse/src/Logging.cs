@@ -20,9 +20,9 @@ namespace Ixrerio.Rpt.DataParse {
     /// <param name="functionName">The name of the function where the error occured</param>
     /// <param name="argumentName">The name of the null argument</param>
     public static void LogNullArgument(string functionName, string argumentName) {
-      // Logged at Notice level only and nothing is thrown, so callers carry on with the null
+      // Logged at Info level only and nothing is thrown, so callers carry on with the null
       // value.
-      Logger?.Log(MessageLevel.Notice, $"The function {functionName} was called with a null {argumentName} argument.");
+      Logger?.Log(MessageLevel.Info, $"The function {functionName} was called with a null {argumentName} argument.");
     }
 
     /// <summary>

@@ -56,7 +56,7 @@ namespace Ixrerio.Rpt.DataParse
 			// Vertical Line Decorator			
 			LineToken vertLine = (LineToken)horizLine.Copy();
 			vertLine.Name = "VERT_LINE";
-			vertLine.Direction = LineDirection.TopDown;
+			vertLine.Direction = LineDirection.Vertical;
 			vertLine.Width = LINE_WIDTH;
 			// FillSection makes each vertical rule run the full section height, whatever the final
 			// row count.
@@ -157,7 +157,7 @@ namespace Ixrerio.Rpt.DataParse
 			currentRow += SPACING + sectionHeading.Height;			
 
 			// Go through the diffs to create the diff section
-			PTDiffType currItemType = PTDiffType.Add;
+			PTDiffType currItemType = PTDiffType.Added;
 			bool totalBoxNeeded = false;
 			bool summaryBoxNeeded = false;
 			// There are three passes in a fixed order: Add, then Remove, then Modify. currItemType
@@ -237,9 +237,9 @@ namespace Ixrerio.Rpt.DataParse
 					// Add Change Value
 					numTok.Left = CHANGE_LEFT;
 					numTok.Top = currentRow;
-					if (currItemType == PTDiffType.Add)
+					if (currItemType == PTDiffType.Added)
 						numTok.CurrentValue = diffs.TotalItemsAddedACV.ToString(System.Globalization.CultureInfo.InvariantCulture);
-					else if (currItemType == PTDiffType.Remove)
+					else if (currItemType == PTDiffType.Removed)
 						numTok.CurrentValue = (-1 * diffs.TotalItemsRemovedACV).ToString(System.Globalization.CultureInfo.InvariantCulture);
 					else
 						numTok.CurrentValue = diffs.TotalItemsModifiedACV.ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -253,12 +253,12 @@ namespace Ixrerio.Rpt.DataParse
 				if (type == 0)
 				{
 					headerTok.CurrentValue = RS.PTD_DEL;
-					currItemType = PTDiffType.Remove;
+					currItemType = PTDiffType.Removed;
 				}
 				else if (type == 1)
 				{
 					headerTok.CurrentValue = RS.PTD_CHG;
-					currItemType = PTDiffType.Modify;
+					currItemType = PTDiffType.Modified;
 				}
 			}
 
@@ -291,10 +291,10 @@ namespace Ixrerio.Rpt.DataParse
 			}
 
 			// Add Deleted Payment Section
-			AddLittleSection(sectionHeading, suppDetailSection, itemTok, numTok, boldNumTok, horizLine, ref currentRow, PTDiffType.DeleteRCBPay, RS.PTD_DEF_PAY_DEL, diffs, -diffs.DeletedRCBPaid);
+			AddLittleSection(sectionHeading, suppDetailSection, itemTok, numTok, boldNumTok, horizLine, ref currentRow, PTDiffType.DeletedRCBpaid, RS.PTD_DEF_PAY_DEL, diffs, -diffs.DeletedRCBPaid);
 
 			// Add Direct Replacement
-			AddLittleSection(sectionHeading, suppDetailSection, itemTok, numTok, boldNumTok, horizLine, ref currentRow, PTDiffType.AddDirectReplace, RS.PTD_DIRECT_REPLACEMENT, diffs, diffs.TotalDirectReplacementACV);			
+			AddLittleSection(sectionHeading, suppDetailSection, itemTok, numTok, boldNumTok, horizLine, ref currentRow, PTDiffType.DirectReplacement, RS.PTD_DIRECT_REPLACEMENT, diffs, diffs.TotalDirectReplacementACV);			
 
 			// Add Other Changes heading
 			sectionHeading.Font = FontCache.GetFont("Times New Roman", 10f, FontStyle.Bold);

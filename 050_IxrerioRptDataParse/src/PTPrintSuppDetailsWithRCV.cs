@@ -242,7 +242,7 @@ namespace Ixrerio.Rpt.DataParse
             #region Sort and Add Supp Diffs
             // Used only as scratch by the Has* checks below. Its value is never printed.
             double regTot = 0;
-            PTDiffType type = PTDiffType.Add;
+            PTDiffType type = PTDiffType.Added;
             bool isFirst;
 
             #region First run - Add Sub Lines
@@ -318,13 +318,13 @@ namespace Ixrerio.Rpt.DataParse
                     NumericToken rcvNum = (NumericToken)numTok.Copy();
                     rcvNum.Left = CHANGE_RCV_LEFT;
 
-                    if (type == PTDiffType.Add)
+                    if (type == PTDiffType.Added)
                     {
                         headerTok.CurrentValue = RS.PTD_SUB_ADDED;
                         numTok.CurrentValue = diffs.TotalItemsAddedACV.ToString(System.Globalization.CultureInfo.InvariantCulture);
                         rcvNum.CurrentValue = diffs.TotalItemsAddedRCV.ToString(System.Globalization.CultureInfo.InvariantCulture);
                     }
-                    else if (type == PTDiffType.Delete)
+                    else if (type == PTDiffType.Removed)
                     {
                         headerTok.CurrentValue = RS.PTD_SUB_DELETED;
                         // Removed totals are negated so they read as reductions, for example
@@ -368,12 +368,12 @@ namespace Ixrerio.Rpt.DataParse
                 if (i == 0)
                 {
                     headerTok.CurrentValue = RS.PTD_DEL;
-                    type = PTDiffType.Delete;
+                    type = PTDiffType.Removed;
                 }
                 else if (i == 1)
                 {
                     headerTok.CurrentValue = RS.PTD_CHG;
-                    type = PTDiffType.Modify;
+                    type = PTDiffType.Modified;
                 }
             }
             #endregion
@@ -386,12 +386,12 @@ namespace Ixrerio.Rpt.DataParse
                 // adjustment. Otherwise the single subtotal already shows the total. The ||
                 // evaluation stops at the first true condition, so later checks may not run.
                 if (isUnpaid || diffs.HasDeferredItems() ||
-                    diffs.HasPermitOrFeeDifference(ref regTot) ||
-                    diffs.HasDeductibleDifference(ref regTot) ||
-                    diffs.HasSalvageDifference(ref regTot) ||
-                    diffs.HasSettlementFactorDifference(ref regTot) ||
-                    diffs.HasAdvancePayments(ref regTot) ||
-                    diffs.HasACVPayments(ref regTot))
+                    diffs.HasPermitOrFeeDifference(out regTot) ||
+                    diffs.HasDeductibleDifference(out regTot) ||
+                    diffs.HasSalvageDifference(out regTot) ||
+                    diffs.HasSettlementFactorDifference(out regTot) ||
+                    diffs.HasAdvancePayments(out regTot) ||
+                    diffs.HasACVPayments(out regTot))
                 {
                     // This is the total line for items changed.
                     curTop += 0.02f;
@@ -496,7 +496,7 @@ namespace Ixrerio.Rpt.DataParse
             string label;
             bool hasAnySub = false;
 
-            if (diffs.HasPermitOrFeeDifference(ref subChgTot))
+            if (diffs.HasPermitOrFeeDifference(out subChgTot))
             {
                 hasAnySub = true;
                 AddSuppLine(RS.PTD_PERM_FEE, false,
@@ -509,7 +509,7 @@ namespace Ixrerio.Rpt.DataParse
 
             supChgTot += subChgTot;
 
-            if (diffs.HasSettlementFactorDifference(ref subChgTot))
+            if (diffs.HasSettlementFactorDifference(out subChgTot))
             {
                 hasAnySub = true;
                 label = isTorsarix ? RS.SOL_RPS : RS.PTD_SETTLEMENT_FACTOR;
@@ -523,7 +523,7 @@ namespace Ixrerio.Rpt.DataParse
 
             supChgTot -= subChgTot;
 
-            if (diffs.HasDeductibleDifference(ref subChgTot))
+            if (diffs.HasDeductibleDifference(out subChgTot))
             {
                 hasAnySub = true;
                 AddSuppLine(RS.PTD_D, false,
@@ -536,7 +536,7 @@ namespace Ixrerio.Rpt.DataParse
 
             supChgTot -= subChgTot;
 
-            if (diffs.HasSalvageDifference(ref subChgTot))
+            if (diffs.HasSalvageDifference(out subChgTot))
             {
                 hasAnySub = true;
                 AddSuppLine(RS.PTD_LUMP_SAL, false,
@@ -549,7 +549,7 @@ namespace Ixrerio.Rpt.DataParse
 
             supChgTot -= subChgTot;
 
-            if (diffs.HasAdvancePayments(ref subChgTot))
+            if (diffs.HasAdvancePayments(out subChgTot))
             {
                 hasAnySub = true;
                 AddSuppLine(RS.PTD_ADV_PAY_MADE, false,
@@ -561,7 +561,7 @@ namespace Ixrerio.Rpt.DataParse
 
             supChgTot -= subChgTot;
 
-            if (diffs.HasACVPayments(ref subChgTot))
+            if (diffs.HasACVPayments(out subChgTot))
             {
                 hasAnySub = true;
                 AddSuppLine(RS.PTD_ACV_PAY_MADE, false,

@@ -13,6 +13,7 @@ using Core.Rpt.Data;
 using Core.Rpt.Print;
 using Core.Sys;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Collaboration;
 using Ixrerio.Busi.EDPL;
@@ -29,6 +30,16 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.Rpt.DataParse.PaymentTracker;
 using Ixrerio.Rpt.DataReports;
 using Ixrerio.Rpt.ProjAB;
+// Names standing in two imported namespaces, bound where the members this file's callers take them from are.
+using SmartObjectTypeEnum = Core.Interface.ITables.SmartObjectTypeEnum;
+using WaitIndicator = Core.Sys.WaitIndicator;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
+using CompanyTypeEnum = Core.Data.CompanyTypeEnum;
+using ValuationType = Ixrerio.Data.ProjDoc.ValuationType;
+using SysLang = Core.Sys.SysLang;
+using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
+using CovBaseType = Ixrerio.Data.CovBaseType;
+using ScaledXML = Core.Sys.ScaledXML;
 
 namespace Ixrerio.Rpt.DataParse
 {
@@ -172,7 +183,7 @@ namespace Ixrerio.Rpt.DataParse
         ActivitiesDoc activities = estDataForZipping.ClaimInfo.Activities;
         if (activities != null && activities.Count > 0)
         {
-          TokenSerializer tokenSerializer = new TokenSerializer(estDataForZipping, new ProjAmounts(estDataForZipping, ProjAmountsIgnore.None));
+          TokenSerializer tokenSerializer = new TokenSerializer(estDataForZipping, new ProjAmounts(estDataForZipping, ProjAmountsIgnore.IgnoreNone));
           foreach (ActivityDoc activityDoc in activities)
           {
             if (activityDoc != null && activityDoc.LongDescription != null)
@@ -233,7 +244,7 @@ namespace Ixrerio.Rpt.DataParse
       // on _estData, not on this clone.
       if (info.CorrectedCnt == 0)
         ++info.CorrectedCnt;
-      info.DateTimeUpload = new XWDateTime(true, SaveFormat.XWDocument);
+      info.DateTimeUpload = new XWDateTime(true, SaveFormat.DateTime);
       ++info.CorrectedCnt;
       // The clone is saved to the temp file first. It is then copied under the archive name chosen
       // below, and the temp file is removed.
@@ -364,7 +375,7 @@ namespace Ixrerio.Rpt.DataParse
       if (this._progress != null)
         this._progress.SetN(++num);
       // The contents summary is added only when some item actually uses a primary coverage.
-      if ((!nullable.HasValue || nullable.Value) && this._estData.CoverageTypeInUseByItems(CovBaseType.PrimaryCoverage, true, true, true, true) && this._rptsDoc.RunEstReport("CTS", UploadReportFormat.PDF, out reportName, out desc))
+      if ((!nullable.HasValue || nullable.Value) && this._estData.CoverageTypeInUseByItems(CovBaseType.Contents, true, true, true, true) && this._rptsDoc.RunEstReport("CTS", UploadReportFormat.PDF, out reportName, out desc))
         nullable = new bool?(this.CreateCollabContentsPdfReport(fileInfos, "XCCREP", reportFileDirectory, reportName, desc));
       // The files are folded into comma-joined lists. For example, files A and B give "A,B" for
       // the temp paths and the matching display names, which is the format ZipReportFiles expects.
@@ -533,7 +544,7 @@ namespace Ixrerio.Rpt.DataParse
       CoverageDoc coverageDoc;
       for (this._estData.Adm.CoverageLossInfo.Coverages.GetFirst(true, out coverageDoc); coverageDoc != null; this._estData.Adm.CoverageLossInfo.Coverages.GetNext(true, ref coverageDoc))
       {
-        if (coverageDoc.Type == CovBaseType.PrimaryCoverage)
+        if (coverageDoc.Type == CovBaseType.Contents)
           coverageTypes.CoveragePrintFilters.Add(((BaseCoverageDoc) coverageDoc).Name, coverageDoc.Type, coverageDoc.IsAdditionalCoverage ? coverageDoc.AdditionalCoverageType : AdditionalCovType.None);
       }
       coverageTypes.CoverageSelect = true;
@@ -612,7 +623,7 @@ namespace Ixrerio.Rpt.DataParse
               this._progress.SetN(++num);
             // Each referral ID is matched against the full filter list. More than one matching
             // entry would each produce a package.
-            if (filter.GetFirst(ref referralDoc))
+            if (filter.GetFirst(out referralDoc))
             {
               do
               {
@@ -628,8 +639,8 @@ namespace Ixrerio.Rpt.DataParse
                   // The referral copy is reset to raw status. Its notes become the
                   // referral-specific note if one exists, otherwise the assignment notes when they
                   // are included, otherwise empty. The loss description is cleared.
-                  info.Status = ProjectStatus.RawStatus;
-                  info.CCNotes = !info.ReferralNotes.Get(referralDoc.ID, ref referralNoteDoc) ? (info.IncludeAssnNotes ? info.Notes : "") : referralNoteDoc.Note;
+                  info.Status = ProjectStatus.Job;
+                  info.CCNotes = !info.ReferralNotes.Get(referralDoc.ID, out referralNoteDoc) ? (info.IncludeAssnNotes ? info.Notes : "") : referralNoteDoc.Note;
                   info.Notes = info.CCNotes;
                   estDataProject.ClaimInfo.LossInfo.DescLossInfo = "";
                   info.IncludeAssnNotes = false;
@@ -652,7 +663,7 @@ namespace Ixrerio.Rpt.DataParse
                     while (flag2)
                     {
                       List<int> intList = new List<int>();
-                      if (estDataProject.SumItems.GetFirst(ref sumItemDoc))
+                      if (estDataProject.SumItems.GetFirst(out sumItemDoc))
                       {
                         do
                         {
@@ -776,7 +787,7 @@ namespace Ixrerio.Rpt.DataParse
       {
         ProfileSettingsDoc profileSettingsDoc = new ProfileSettingsDoc();
         XactDoc doc;
-        if (!this._estData.Xm8State.CoreTables.GlobalData.Get(GlobalDataType.ProfileSettingsDoc, out doc) || doc == null)
+        if (!this._estData.Xm8State.CoreTables.GlobalData.Get(GlobalDataType.ProfileSettings, out doc) || doc == null)
         {
           this.ErrorMsg = RS.PROFILE_SETTINGS_NOT_FOUND;
           return false;
@@ -825,7 +836,7 @@ namespace Ixrerio.Rpt.DataParse
         if (transferItem != null)
           return transferItem;
       }
-      groupingDoc.GetNextSibling(ref subGroupingDoc);
+      groupingDoc.GetNextSibling(out subGroupingDoc);
       if (subGroupingDoc != null)
       {
         TransferItemDoc transferItem = this.GetTransferItem(subGroupingDoc, sumItemID);
@@ -862,7 +873,7 @@ namespace Ixrerio.Rpt.DataParse
       bool accumVariationAB,
       bool isContents)
     {
-      ProjAB.ProjAB projAB = new ProjAB.ProjAB(estData, ProjAmountsIgnore.None);
+      ProjAB.ProjAB projAB = new ProjAB.ProjAB(estData, ProjAmountsIgnore.IgnoreNone);
       ParseTemplate.SetUpProjAB(ref projAB, true, true, true, true, accumVariationAB, isContents);
       return projAB;
     }
@@ -872,7 +883,7 @@ namespace Ixrerio.Rpt.DataParse
     /// </summary>
     private static ProjAB.ProjAB CreateContentsProjAB(EstData estData)
     {
-      ProjAB.ProjAB projAb = new ProjAB.ProjAB(estData, ProjAmountsIgnore.None);
+      ProjAB.ProjAB projAb = new ProjAB.ProjAB(estData, ProjAmountsIgnore.IgnoreNone);
       projAb.SetCoverageAccumSettingsBasedOnEstimate(true);
       ParseTemplate.SetUpProjAB(ref projAb, true, true, false, true, false, true);
       return projAb;
@@ -917,10 +928,10 @@ namespace Ixrerio.Rpt.DataParse
       bool inProgressUpload)
     {
       bool enabled = true;
-      bool flag1 = this._rptsDoc.RunDataXML(UploadEstType.Regular);
+      bool flag1 = this._rptsDoc.RunDataXML(UploadEstType.Estimate);
       bool flag2 = this._rptsDoc.RunEstAudit;
       bool flag3 = this._rptsDoc.RunEstXML;
-      bool flag4 = this._rptsDoc.RunPDF(UploadEstType.Regular);
+      bool flag4 = this._rptsDoc.RunPDF(UploadEstType.Estimate);
       int num1 = 0;
       int num2 = 0;
       // The step count is the number of enabled sets. For example, data XML plus PDF gives 2. With
@@ -994,7 +1005,7 @@ namespace Ixrerio.Rpt.DataParse
       // An in-progress update of a raw-status project becomes an auto-update object. Otherwise any
       // count above zero marks it corrected, which is always the case after
       // ArchiveEstimateNoWaitIndicator has run.
-      if (uploadUpdate && info.Status == ProjectStatus.RawStatus)
+      if (uploadUpdate && info.Status == ProjectStatus.Job)
         objType = SmartObjectTypeEnum.AutoUpdateXact;
       else
         objType = info.CorrectedCnt > 0 ? SmartObjectTypeEnum.Corrected : SmartObjectTypeEnum.Regular;
@@ -1020,11 +1031,11 @@ namespace Ixrerio.Rpt.DataParse
       files.Add(new AttachedFile(reportFiles[0], "ZIP", "001", true, false));
       if (isAsgn && !info.RoofVendor)
       {
-        if (this._rptsDoc.RunAudit(UploadEstType.Regular))
+        if (this._rptsDoc.RunAudit(UploadEstType.Estimate))
           files.Add(new AttachedFile(reportFiles[1], "AUD", "003", true, false));
-        if (this._rptsDoc.RunXML(UploadEstType.Regular))
+        if (this._rptsDoc.RunXML(UploadEstType.Estimate))
           files.Add(new AttachedFile(reportFiles[2], "XML", "004", true, false));
-        if (this._rptsDoc.RunPDF(UploadEstType.Regular))
+        if (this._rptsDoc.RunPDF(UploadEstType.Estimate))
           files.Add(new AttachedFile(reportFiles[3], "PDF", "006", true, false));
       }
       string str4 = info.ProfileCode + "-" + this._estData.Xm8Tables.ProfileName;
@@ -1056,12 +1067,12 @@ namespace Ixrerio.Rpt.DataParse
         properties.Add(new Property(PropertyID.Special1, "COLLABORATE"));
       if (info.IsQRAsgn)
         properties.Add(new Property(PropertyID.Special1, "QR"));
-      properties.SetValue(PropertyID.OrderOnlineUrl, this._estData.Prm.OrderOnlineURL, false);
+      properties.SetValue(PropertyID.OrderOnlineURL, this._estData.Prm.OrderOnlineURL, false);
       // A carrier assignment with a system ID that is not a field estimate and is not the XCORESTX
       // code is flagged as a recipient change.
       if (this._estData.Xm8State.CompanyType == CompanyTypeEnum.Carrier && isAsgn && info.SystemID.Length != 0 && (!this._isFieldEstimate && asgnCode.CompareTo("XCORESTX") != 0))
         properties.Add(new Property(PropertyID.Special1, "Recipient Change"));
-      if (smartObject.Create(DirectoryType.Xact, this._estData.Xm8Tables.Core))
+      if (smartObject.Create(DirectoryType.Outbox, this._estData.Xm8Tables.Core))
       {
         // On success, any pending mini-update object is deleted. A full upload also replaces the
         // previous regular object, while an update upload only records its own stamp.
@@ -1146,8 +1157,8 @@ namespace Ixrerio.Rpt.DataParse
         properties.SetValue(PropertyID.ServiceType, "Referral", true);
       if (info.ReturnCompletedReferral)
         properties.Add(new Property(PropertyID.Special1, "Return To Sender"));
-      properties.SetValue(PropertyID.OrderOnlineUrl, estData.Prm.OrderOnlineURL, false);
-      bool flag = smartObject.Create(DirectoryType.Xact, estData.Xm8Tables.Core);
+      properties.SetValue(PropertyID.OrderOnlineURL, estData.Prm.OrderOnlineURL, false);
+      bool flag = smartObject.Create(DirectoryType.Outbox, estData.Xm8Tables.Core);
       // The stamp is read even if Create returned false. The returned flag carries the outcome.
       info.SmartObjFilename = ((SmartObjectSelectionItem) smartObject.Record).Stamp;
       return flag;
@@ -1180,7 +1191,7 @@ namespace Ixrerio.Rpt.DataParse
       smartObject.Recipients.Add(SmartObject.FendanexHome);
       smartObject.Sender = this._dataColAddress;
       smartObject.SourceApplication = "Jalterel";
-      smartObject.Create(DirectoryType.XactDatacol, this._estData.Xm8Tables.Core);
+      smartObject.Create(DirectoryType.Collect, this._estData.Xm8Tables.Core);
       this.SmartObjName = ((SmartObjectSelectionItem) smartObject.Record).Stamp;
       File.Delete(reportFiles[0]);
       File.Delete(reportFiles[1]);
@@ -1216,7 +1227,7 @@ namespace Ixrerio.Rpt.DataParse
       bool inProgressUpload)
     {
       StringBuilder reportFilenames;
-      if (this._rptsDoc.RunDataXML(UploadEstType.Regular))
+      if (this._rptsDoc.RunDataXML(UploadEstType.Estimate))
       {
         // The .ED2 file was written earlier by CreateEstimateDataReportXml under the same base
         // name, so it seeds the list.
@@ -1292,7 +1303,7 @@ namespace Ixrerio.Rpt.DataParse
       // The sample estimate document is attached only on the first upload (count 0) of a final
       // upload for that CAT group, when the attached document file exists. It is copied in, not
       // printed.
-      if (flag1 && this._rptsDoc.RunEstReport("SER", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.XNetInfo.IsBraveBexCATGroup && !inProgressUpload) && (this._estData.Info.CorrectedCnt == 0 && this._estData.Xm8State.Xm8Tables.ProfileData.Get(ProfileDataTypes.AttachedDocument, reportName, ref attachedDocFile, ref attachedDoc) && File.Exists(attachedDocFile)))
+      if (flag1 && this._rptsDoc.RunEstReport("SER", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.XNetInfo.IsBraveBexCATGroup && !inProgressUpload) && (this._estData.Info.CorrectedCnt == 0 && this._estData.Xm8State.Xm8Tables.ProfileData.Get(ProfileDataTypes.AttachedDocument, reportName, out attachedDocFile, out attachedDoc) && File.Exists(attachedDocFile)))
       {
         XwFilename filename = new XwFilename(tmpFile, "SER", profilePath);
         File.Copy(attachedDocFile, filename.ToString(), true);
@@ -1326,11 +1337,11 @@ namespace Ixrerio.Rpt.DataParse
       if (flag1 && this._rptsDoc.RunEstReport("PHO", UploadReportFormat.PDF, out reportName, out desc))
         flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "PHO", desc);
       UnderwritingChecklistDoc checkListDoc = null;
-      if (flag1 && this._rptsDoc.RunEstReport("UWC", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.GetUnderwritingChecklistDoc(ref checkListDoc) && this._estData.Checklist.AnyQuestionsAnswered(checkListDoc)))
+      if (flag1 && this._rptsDoc.RunEstReport("UWC", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.GetUnderwritingChecklistDoc(out checkListDoc) && this._estData.Checklist.AnyQuestionsAnswered(checkListDoc)))
         flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "UWC", desc);
       // Contents reports share one contents accumulator. Each of the three runs only if
       // configured.
-      if (flag1 && this._estData.CoverageTypeInUseByItems(CovBaseType.PrimaryCoverage, true, true, true, true))
+      if (flag1 && this._estData.CoverageTypeInUseByItems(CovBaseType.Contents, true, true, true, true))
       {
         ProjAB.ProjAB contentsProjAb = PackageEstimate.CreateContentsProjAB(this._estData);
         flag1 = this.CreateContentsReportPDF("CTA", tmpFile, profilePath, reportFilenames, reportNames, contentsProjAb);
@@ -1356,12 +1367,12 @@ namespace Ixrerio.Rpt.DataParse
         flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "XAD", desc);
       // The changed flag is cleared before generating, so a failed attempt does not resend the
       // invoices next time.
-      if (flag1 && this._estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoice) && this._estData.VendorInvoices.DocsHaveChanged)
+      if (flag1 && this._estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoices) && this._estData.VendorInvoices.DocsHaveChanged)
       {
         this._estData.VendorInvoices.DocsHaveChanged = false;
         flag1 = this.CreateVendorInvoiceReports(profilePath, tmpFile, reportFilenames, reportNames);
       }
-      if (flag1 && this._estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoice) && (this._estData.RoofsDoc.Count > 0 && this._rptsDoc.RunEstReport("VIE", UploadReportFormat.PDF, out reportName, out desc)))
+      if (flag1 && this._estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoices) && (this._estData.RoofsDoc.Count > 0 && this._rptsDoc.RunEstReport("VIE", UploadReportFormat.PDF, out reportName, out desc)))
         flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "VIE", desc);
       if (flag1 && this._rptsDoc.RunEstReport("MDI", UploadReportFormat.PDF, out reportName, out desc))
         flag1 = this.CreatePdfReport(tmpFile, profilePath, reportFilenames, reportNames, projAB, true, reportName, "MDI", desc);
@@ -1371,7 +1382,7 @@ namespace Ixrerio.Rpt.DataParse
       EstData secondEstData = null;
       // The change report needs two snapshots and the estimate data for both. If any of these is
       // missing, the report is skipped without failing the upload.
-      if (flag1 && this._rptsDoc.RunEstReport("CHG", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.ProjectSnapshots.GetSnapShotsForUploadingChangeReport(ref firstSnapshot, ref secondSnapshot) && this._estData.GetSnapshotEstData(firstSnapshot, ref firstEstData) && this._estData.GetSnapshotEstData(secondSnapshot, ref secondEstData)))
+      if (flag1 && this._rptsDoc.RunEstReport("CHG", UploadReportFormat.PDF, out reportName, out desc) && (this._estData.ProjectSnapshots.GetSnapShotsForUploadingChangeReport(out firstSnapshot, out secondSnapshot) && this._estData.GetSnapshotEstData(firstSnapshot, out firstEstData) && this._estData.GetSnapshotEstData(secondSnapshot, out secondEstData)))
       {
         ProjComparisonAB projComparisonAb = new ProjComparisonAB(firstEstData, secondEstData);
         projComparisonAb.Accumulate();
@@ -1425,7 +1436,7 @@ namespace Ixrerio.Rpt.DataParse
     private bool IsPaymentTrackerEstReport(string rptName)
     {
       ReportTemplateRec recRet;
-      return this._estData.Xm8Tables.Core.ReportTemplate.Get(rptName, out recRet) && ((ReportTemplateSelectionItem) recRet.DocRec).Type == TemplateTypeEnum.PaymentTracker;
+      return this._estData.Xm8Tables.Core.ReportTemplate.Get(rptName, out recRet) && ((ReportTemplateSelectionItem) recRet.DocRec).Type == TemplateTypeEnum.PAYMENT_TRACKER;
     }
 
     /// <summary>
@@ -1560,7 +1571,7 @@ namespace Ixrerio.Rpt.DataParse
       CoverageDoc coverageDoc;
       for (this._estData.Adm.CoverageLossInfo.Coverages.GetFirst(true, out coverageDoc); coverageDoc != null; this._estData.Adm.CoverageLossInfo.Coverages.GetNext(true, ref coverageDoc))
       {
-        if (coverageDoc.Type == CovBaseType.PrimaryCoverage)
+        if (coverageDoc.Type == CovBaseType.Contents)
           coverageTypes.CoveragePrintFilters.Add(((BaseCoverageDoc) coverageDoc).Name, coverageDoc.Type, coverageDoc.IsAdditionalCoverage ? coverageDoc.AdditionalCoverageType : AdditionalCovType.None);
       }
       coverageTypes.CoverageSelect = true;
@@ -1670,11 +1681,11 @@ namespace Ixrerio.Rpt.DataParse
                 string paymentRpt = PTReport.GetPaymentRpt(ptPaymentDoc, projAB.PayTrackInfo, out orientation);
                 if (paymentRpt.Length != 0)
                 {
-                  DataPrinter dataPrinter = new DataPrinter(this._estData, PrintFormat.Printer, paymentRpt, "")
+                  DataPrinter dataPrinter = new DataPrinter(this._estData, PrintFormat.Print, paymentRpt, "")
                   {
                     Orientation = orientation
                   };
-                  dataPrinter.RunPrintEngine(true, projAB, LetterHeadEnum.None, currentUICulture, true);
+                  dataPrinter.RunPrintEngine(true, projAB, LetterHeadEnum.Plain, currentUICulture, true);
                   Report mainResultDoc = dataPrinter.GetMainResultDoc();
                   if (mainResultDoc != null)
                   {
@@ -1683,7 +1694,7 @@ namespace Ixrerio.Rpt.DataParse
                       mainResultDoc
                     };
                     string reportFile;
-                    if (Print.RenderReports(this._estData.Xm8State, reports, PrintFormat.PDF, projAB.Translator.Culture, false, true, (PrintProgressInit) null, (PrintProgressHandler) null, (PrintProgressHandler) null, (SketchImageHandler) null, (SketchImageHandler) null, (List<TopSectionInfo>) null, (string) null, (string) null, out reportFile) == PrintStatus.Successful)
+                    if (Print.RenderReports(this._estData.Xm8State, reports, PrintFormat.PDF, projAB.Translator.Culture, false, true, (PrintProgressInit) null, (PrintProgressHandler) null, (PrintProgressHandler) null, (SketchImageHandler) null, (SketchImageHandler) null, (List<TopSectionInfo>) null, (string) null, (string) null, out reportFile) == PrintStatus.Ok)
                       stringList.Add(reportFile);
                   }
                 }
@@ -1965,7 +1976,7 @@ namespace Ixrerio.Rpt.DataParse
         ab.TranslatorCulture = cultureName;
         if (projAB != null)
           projAB.SetPrefixSettingsBasedOnEstimate();
-        bool flag = dataPrinter.RunPrintEngine(true, ab, LetterHeadEnum.None, name, true);
+        bool flag = dataPrinter.RunPrintEngine(true, ab, LetterHeadEnum.Plain, name, true);
         if (flag && !dataPrinter.IsPagesRenderedEmpty)
         {
           if (reportNames.Length != 0)
@@ -2388,7 +2399,7 @@ namespace Ixrerio.Rpt.DataParse
       // add one.
       if (info.CorrectedCnt == 0)
         ++info.CorrectedCnt;
-      info.DateTimeUpload = new XWDateTime(true, SaveFormat.XWDocument);
+      info.DateTimeUpload = new XWDateTime(true, SaveFormat.DateTime);
       ++info.CorrectedCnt;
       projectDoc.Save(filename1.ToString(), true);
       string tempPath = Paths.TempPath;
@@ -2506,7 +2517,7 @@ namespace Ixrerio.Rpt.DataParse
       string valuationRptName = string.Empty;
       switch (this._estData.Info.ValuationType)
       {
-        case ValuationType.Regular:
+        case ValuationType.Residential:
           valuationRptName = "XV_REPORT";
           break;
         case ValuationType.Commercial:
@@ -2515,13 +2526,13 @@ namespace Ixrerio.Rpt.DataParse
         case ValuationType.Agricultural:
           valuationRptName = "XV_AGR_REPORT";
           break;
-        case ValuationType.Cabinetry:
+        case ValuationType.CondoAsBuilt:
           valuationRptName = "XV_CAB_REPORT";
           break;
-        case ValuationType.ContentsManual:
+        case ValuationType.CondoBareWallsIn:
           valuationRptName = "XV_CBWI_REPORT";
           break;
-        case ValuationType.Manual:
+        case ValuationType.ManufacturedHome:
           valuationRptName = "XV_MAN_REPORT";
           break;
       }
@@ -2581,7 +2592,7 @@ namespace Ixrerio.Rpt.DataParse
       filename1.SetExtension("XML");
       XwFilename filename2 = new XwFilename(reportFiles[2]);
       filename2.SetExtension("PDF");
-      XWDateTime now = new XWDateTime(true, SaveFormat.XWDocument);
+      XWDateTime now = new XWDateTime(true, SaveFormat.DateTime);
       this.AttachValuationCollectedReport(filename1.ToString(), "XML", "004", nextAvailId, now);
       this.AttachValuationCollectedReport(filename2.ToString(), "PDF", "006", nextAvailId, now);
       projReportCols.RemovePrevNotNeededReports(nextAvailId);
@@ -2599,7 +2610,7 @@ namespace Ixrerio.Rpt.DataParse
       string xactnetAddr = info.XactnetAddr = info.XactnetAddr.Trim();
       string str1 = xactnetAddr.Trim();
       SmartObjectTypeEnum objType;
-      if (info.Status == ProjectStatus.RawStatus)
+      if (info.Status == ProjectStatus.Job)
         objType = SmartObjectTypeEnum.AutoUpdateXact;
       else
         objType = info.CorrectedCnt > 0 ? SmartObjectTypeEnum.CorrectedVal : SmartObjectTypeEnum.RegularVal;
@@ -2670,11 +2681,11 @@ namespace Ixrerio.Rpt.DataParse
       // The FLD service type is left off for Galtavex company types.
       if (!CoreStateBase.IsGaltavexCompanyType(this._estData.Xm8State) && objType != SmartObjectTypeEnum.Corrected && objType != SmartObjectTypeEnum.CorrectedVal)
         properties.SetValue(PropertyID.ServiceType, "FLD", true);
-      properties.SetValue(PropertyID.OrderOnlineUrl, this._estData.Prm.OrderOnlineURL, false);
+      properties.SetValue(PropertyID.OrderOnlineURL, this._estData.Prm.OrderOnlineURL, false);
       string asgnCode = info.AsgnCode;
       if (this._estData.Xm8State.CompanyType == CompanyTypeEnum.Carrier && info.IsAsgn && (info.SystemID.Length != 0 && !info.IsFieldAsgn) && asgnCode.CompareTo("XCORESTX") != 0)
         properties.Add(new Property(PropertyID.Special1, "Recipient Change"));
-      smartObject.Create(DirectoryType.Xact, this._estData.Xm8Tables.Core);
+      smartObject.Create(DirectoryType.Outbox, this._estData.Xm8Tables.Core);
       info.SmartObjFilename = ((SmartObjectSelectionItem) smartObject.Record).Stamp;
       this._estData.XMLChanged = true;
       return true;
@@ -2716,7 +2727,7 @@ namespace Ixrerio.Rpt.DataParse
       smartObject.Recipients.Add(SmartObject.FendanexHome);
       smartObject.Sender = this._dataColAddress;
       smartObject.SourceApplication = "Jalterel";
-      smartObject.Create(DirectoryType.XactDatacol, this._estData.Xm8Tables.Core);
+      smartObject.Create(DirectoryType.Collect, this._estData.Xm8Tables.Core);
       this.SmartObjName = ((SmartObjectSelectionItem) smartObject.Record).Stamp;
       File.Delete(reportFiles[0]);
       File.Delete(reportFiles[1]);
@@ -2783,7 +2794,7 @@ namespace Ixrerio.Rpt.DataParse
       projDoc.DoubleZip = false;
       projDoc.Save(newTempFilename.ToString(), true);
       smartObject.Files.Add(new AttachedFile(newTempFilename.ToString(), "ZIP", "001", true, false));
-      smartObject.Create(DirectoryType.Xact, this._estData.Xm8Tables.Core);
+      smartObject.Create(DirectoryType.Outbox, this._estData.Xm8Tables.Core);
       // The old mini-update is deleted before the new stamp is stored, so the new object is not
       // the one removed.
       this.RemoveAutoUpdateSmartObjects(false);

@@ -175,13 +175,13 @@ namespace Ixrerio.Rpt.DataParse
 
 			// The estimate data must load first, because the ProjAB below is built from it.
 			this.Init(doc, xm8State, currentUICulture);
-			this.Init(new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.None), rptDocExt, ((ICoreState)xm8State).CultureCode, currentUICulture);
+			this.Init(new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.IgnoreNone), rptDocExt, ((ICoreState)xm8State).CultureCode, currentUICulture);
 		}
 
 		public ParseTemplate(EstimateDoc doc, ReportDocExt rptDocExt, IXm8State xm8State, string currentUICulture)
 		{
 			this.Init(doc, xm8State, currentUICulture);
-			this.Init(new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.None), rptDocExt, ((ICoreState)xm8State).CultureCode, currentUICulture);
+			this.Init(new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.IgnoreNone), rptDocExt, ((ICoreState)xm8State).CultureCode, currentUICulture);
 		}
 
 		public ParseTemplate(EstData estData, ReportDocExt rptDocExt, bool useCurrentCulture, string currentUICulture)
@@ -196,7 +196,7 @@ namespace Ixrerio.Rpt.DataParse
 			this._estData.LoadSketchDocumentIfExists();
 			this._docType = rptDocExt.DefinitionDocType;
 
-			if (this._docType == DefinitionTypeEnum.Undefined)
+			if (this._docType == DefinitionTypeEnum.None)
 			{
 				if (this._estData.Info.ProjType == ProjectType.Jalterel)
 				{
@@ -205,7 +205,7 @@ namespace Ixrerio.Rpt.DataParse
 				}
 				else
 				{
-					this.AB = new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.None);
+					this.AB = new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.IgnoreNone);
 					this._docType = DefinitionTypeEnum.ProjectAX;
 				}
 
@@ -220,15 +220,15 @@ namespace Ixrerio.Rpt.DataParse
 					case DefinitionTypeEnum.FromOldData:
 						break;
 					case DefinitionTypeEnum.ProjectAX:
-						this.AB = new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.None);
+						this.AB = new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.IgnoreNone);
 						this._fromDocExt = new ReportDocExt(rptDocExt);
 						break;
-					case DefinitionTypeEnum.Images:
-						this.AB = new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.None);
+					case DefinitionTypeEnum.Image:
+						this.AB = new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.IgnoreNone);
 						this._fromImagesDocExt = new ReportDocExt(rptDocExt);
 						break;
 					case DefinitionTypeEnum.Sketch:
-						this.AB = new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.None);
+						this.AB = new ProjAB.ProjAB(this._estData, ProjAmountsIgnore.IgnoreNone);
 						this._fromSketchDocExt = new ReportDocExt(rptDocExt);
 						break;
 					case DefinitionTypeEnum.JalterelEstimate:
@@ -254,7 +254,7 @@ namespace Ixrerio.Rpt.DataParse
 			this._estData.LoadSketchDocumentIfExists();
 			this._docType = rptDocExt.DefinitionDocType;
 
-			if (this._docType == DefinitionTypeEnum.Undefined)
+			if (this._docType == DefinitionTypeEnum.None)
 			{
 				this._docType = this._estData.Info.ProjType == ProjectType.Jalterel ? DefinitionTypeEnum.JalterelEstimate : DefinitionTypeEnum.ProjectAX;
 				this._fromDocExt = new ReportDocExt(rptDocExt);
@@ -270,7 +270,7 @@ namespace Ixrerio.Rpt.DataParse
 					case DefinitionTypeEnum.ProjectAX:
 						this._fromDocExt = new ReportDocExt(rptDocExt);
 						break;
-					case DefinitionTypeEnum.Images:
+					case DefinitionTypeEnum.Image:
 						this._fromImagesDocExt = new ReportDocExt(rptDocExt);
 						break;
 					case DefinitionTypeEnum.Sketch:
@@ -335,14 +335,14 @@ namespace Ixrerio.Rpt.DataParse
 		{
 			string version = null;
 
-			if ((doc == null) || (xm8State == null) || !EstData.LoadFromDoc(doc, xm8State, ref this._estData, ref version) || (this._estData == null))
+			if ((doc == null) || (xm8State == null) || !EstData.LoadFromDoc(doc, xm8State, out this._estData, out version) || (this._estData == null))
 			{
 				return;
 			}
 
 			TimeSpan tsZipToGmt = TimeSpan.Zero;
 			bool bDaylightSav = false;
-			this._estData.GetZipGmtDiff(ref tsZipToGmt, ref bDaylightSav);
+			this._estData.GetZipGmtDiff(out tsZipToGmt, out bDaylightSav);
 			this._estData.Adm.ZipUTCDiff = tsZipToGmt;
 
 			this._printCulture = Cultures.Current;
@@ -606,7 +606,7 @@ namespace Ixrerio.Rpt.DataParse
 					{
 						now = DateTime.UtcNow;
 						TimeSpan offsetSpan = new TimeSpan();
-						EstData.GetTimeSpan(zipCode, ref offsetSpan);
+						EstData.GetTimeSpan(zipCode, out offsetSpan);
 						now = now.Add(offsetSpan);
 
 						if (day && TimeZoneInfo.FindSystemTimeZoneById(TimeZonesInfo.GetTimeZoneID(zipCode, true)).IsDaylightSavingTime(DateTime.UtcNow))
@@ -614,7 +614,7 @@ namespace Ixrerio.Rpt.DataParse
 							now = now.Add(new TimeSpan(1, 0, 0));
 						}
 					}
-					XWDateTime currentDateTime = new XWDateTime(now, SaveFormat.DateAndTime);
+					XWDateTime currentDateTime = new XWDateTime(now, SaveFormat.DateTime);
 					this._currentDateTime = XWDateTime.ToDb(currentDateTime);
 				}
 
@@ -628,7 +628,7 @@ namespace Ixrerio.Rpt.DataParse
 			{
 				if (this._dumpRptsDateTime == null)
 				{
-					XWDateTime dumpRptsDateTime = new XWDateTime(1776, 07, 04, 14, 25, 25, SaveFormat.None);
+					XWDateTime dumpRptsDateTime = new XWDateTime(1776, 07, 04, 14, 25, 25, SaveFormat.DateTime);
 					this._dumpRptsDateTime = XWDateTime.ToDb(dumpRptsDateTime);
 				}
 
@@ -652,7 +652,7 @@ namespace Ixrerio.Rpt.DataParse
 					else
 					{
 						this._ptInfo = new PTInfo(this._estData);
-						this._ptInfo.Amounts.AccumulateAll(addIncludedFeeItems: false);
+						this._ptInfo.Amounts.AccumulateAll(genItems: false);
 					}
 				}
 
@@ -1338,13 +1338,13 @@ namespace Ixrerio.Rpt.DataParse
 					bool isThisIterative = false;
 					bool outBool = false;
 
-					if (child.GetBoolAttribute(ATTR_ITERATIVE, ref outBool))
+					if (child.GetBoolAttribute(ATTR_ITERATIVE, out outBool))
 					{
 						isItIterative = outBool;
 					}
 					else if (child.Tag == ELE_TOKEN)
 					{
-						if (node.GetBoolAttribute(ATTR_ITERATIVE, ref outBool))
+						if (node.GetBoolAttribute(ATTR_ITERATIVE, out outBool))
 						{
 							isThisIterative = outBool;
 						}
@@ -1534,7 +1534,7 @@ namespace Ixrerio.Rpt.DataParse
 							if (tokList.Count != 0 && onlyIf.Length != 0)
 							{
 								string evalStr = Report.GetDisplayString(onlyIf, this._printCulture);
-								TokenHandler handler = new TokenHandler(tokList);
+								TokenHandler handler = new TokenHandler(tokList, EvaluatorFlags.NoFlags);
 								object retObj = null;
 								try
 								{
@@ -1782,7 +1782,7 @@ namespace Ixrerio.Rpt.DataParse
 			if (tokList.Count != 0 && onlyIf.Length != 0)
 			{
 				string evalStr = Report.GetDisplayString(onlyIf, this._printCulture);
-				TokenHandler handler = new TokenHandler(tokList);
+				TokenHandler handler = new TokenHandler(tokList, EvaluatorFlags.NoFlags);
 				object retObj = null;
 				try
 				{
@@ -1952,7 +1952,7 @@ namespace Ixrerio.Rpt.DataParse
 			// skipPrintOnly below.
 			if (typeStr == "NUMERIC")
 			{
-				if (!node.GetBoolAttribute(ATTR_PRINT_IF_ZERO, ref printItIfZero))
+				if (!node.GetBoolAttribute(ATTR_PRINT_IF_ZERO, out printItIfZero))
 				{
 					printItIfZero = true;
 				}
@@ -2501,11 +2501,11 @@ namespace Ixrerio.Rpt.DataParse
 							bool hasAnswers = false;
 							object retObj = null;
 							// On each pass GetNextValue returns the next answer. Any status other
-							// than OkToContinue means this answer is the last one.
+							// than OK means this answer is the last one.
 							while (true)
 							{
-								ABStatus code = this.AB.GetNextValue(abParam.Head, q, iterativeSecAbEnum, ref retObj);
-								if (code != ABStatus.OkToContinue)
+								ABStatus code = this.AB.GetNextValue(abParam.Head, q, iterativeSecAbEnum, out retObj);
+								if (code != ABStatus.OK)
 								{
 									// A null result on the final call is flagged with LIS, so the
 									// layout knows the last repeat carries no data.
@@ -2519,7 +2519,7 @@ namespace Ixrerio.Rpt.DataParse
 									// is set, tokens that have a data path are not resolved (see
 									// EvaluateToken). The flag also stops the section result from
 									// being popped.
-									if (node.GetBoolAttribute(ATTR_FILLPAGE, ref fillPage))
+									if (node.GetBoolAttribute(ATTR_FILLPAGE, out fillPage))
 									{
 										// Section will only show 1 time
 										if (fillPage && !this.hasFillPageSec)
@@ -2772,7 +2772,7 @@ namespace Ixrerio.Rpt.DataParse
 						if (retVal != null || param == ANSWER_DATA_ENG_GENERATED || param == ANSWER_ALL_COUNTER)
 						{
 							bool useAbCode = false;
-							if (node.GetBoolAttribute(ATTR_USE_CODES, ref useAbCode))
+							if (node.GetBoolAttribute(ATTR_USE_CODES, out useAbCode))
 							{
 								if (useAbCode)
 								{
@@ -2836,7 +2836,7 @@ namespace Ixrerio.Rpt.DataParse
 											if (DateTime.TryParse(val, out dtm))
 											{
 												DateTime updatedDt = dtm;
-												XWDateTime convertedDt = new XWDateTime(updatedDt, SaveFormat.DateAndTime);
+												XWDateTime convertedDt = new XWDateTime(updatedDt, SaveFormat.DateTime);
 												retStr = XWDateTime.ToDb(convertedDt);
 											}
 											else
@@ -2912,7 +2912,7 @@ namespace Ixrerio.Rpt.DataParse
 										if (obj != null)
 										{
 											imgData = (byte[])obj.Data;
-											compressed = (obj.Type == ABLargeObjectType.Compressed);
+											compressed = (obj.Type == ABLargeObjectType.ImageToCompress);
 										}
 										else if (retVal is byte[])
 										{
@@ -3392,7 +3392,7 @@ namespace Ixrerio.Rpt.DataParse
 					ABQuestion q = ParseTemplate.GetQuestion("154");
 					object value;
 					ABStatus returnCode = this.AB.GetValue(optSet.Head, q, out value);
-					if (returnCode == ABStatus.Success)
+					if (returnCode == ABStatus.OK)
 					{
 						this._tableContentPLName = value.ToString();
 					}
@@ -3410,7 +3410,7 @@ namespace Ixrerio.Rpt.DataParse
 				ABQuestion qry = ParseTemplate.GetQuestion("28");
 				object retObj;
 				ABStatus status = this.AB.GetValue(abSet.Head, qry, out retObj);
-				if (status == ABStatus.Success)
+				if (status == ABStatus.OK)
 				{
 					tableContent += retObj.ToString();
 				}
@@ -3423,7 +3423,7 @@ namespace Ixrerio.Rpt.DataParse
 
 				qry = ParseTemplate.GetQuestion("61");
 				status = this.AB.GetValue(abSet.Head, qry, out retObj);
-				if (status == ABStatus.Success)
+				if (status == ABStatus.OK)
 				{
 					tableContent += retObj.ToString();
 				}

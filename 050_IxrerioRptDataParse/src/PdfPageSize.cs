@@ -21,10 +21,10 @@ namespace Ixrerio.Rpt.DataParse {
     /// </summary>
     /// <param name="applicationRegionEnum">The application region to get the page size from.</param>
     /// <returns>The page size of the PDF.</returns>
-    public static PageSize FromApplicationRegion(ApplicationRegionEnum applicationRegionEnum) {
-      // Only the Us region gets Letter paper; every other region, including any value added to the
+    public static PageSize FromApplicationRegion(Core.Data.ApplicationRegionEnum applicationRegionEnum) {
+      // Only the NorthAmerica region gets Letter paper; every other region, including any value added to the
       // enum later, falls through to A4.
-      return applicationRegionEnum == ApplicationRegionEnum.Us
+      return applicationRegionEnum == Core.Data.ApplicationRegionEnum.NorthAmerica
         ? PageSize.Letter
         : PageSize.A4;
     }

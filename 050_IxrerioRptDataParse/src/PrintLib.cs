@@ -120,7 +120,7 @@ namespace Ixrerio.Rpt.DataParse
             {
                 if (estData.Info.ProfileCode == "6F" || estData.Info.ProfileCode == "9O")
                 {
-                    if (!ReportUtils.IsPmtTrackerLMSupplementRptAvailable(estData))
+                    if (!Ixrerio.Busi.ReportUtils.IsPmtTrackerLMSupplementRptAvailable(estData))
                     {
                         eRFilter.DisallowName("PT_SUPP_PAYMENT_DETAILS_6F");
                     }
@@ -136,7 +136,7 @@ namespace Ixrerio.Rpt.DataParse
             };
             // Valuation projects allow only the template type that matches their valuation type,
             // and then get the payment tracker items on top.
-            if (estData.Info.ProjType != ProjectType.VALUATION)
+            if (estData.Info.ProjType != ProjectType.Valuation)
             {
                 GetNonValuationEstimateReportFilterAsync(estData, forRptMacro, setPTAndRptMacroOptionsAndComplete);
             }
@@ -398,7 +398,7 @@ namespace Ixrerio.Rpt.DataParse
 
                 if (resultTemplate.ResultDocExt != null)
                 {
-                    if (resultTemplate.ResultDocExt.DefinitionDocType == DefinitionTypeEnum.PRICE_LIST) { options.PLType = true; }
+                    if (resultTemplate.ResultDocExt.DefinitionDocType == DefinitionTypeEnum.PriceList) { options.PLType = true; }
                 }
 
                 // This is set after every template is parsed and before anything is rendered.
@@ -436,7 +436,7 @@ namespace Ixrerio.Rpt.DataParse
             // With FIRST_PAGE letterhead, only the first document gets the option. Every other
             // setting is applied to all documents. The flag is cleared after any non-null
             // document, so a null document does not use up the first slot.
-            if (options.LetterHead != LetterHeadEnum.FIRST_PAGE || isFirstDoc)
+            if (options.LetterHead != LetterHeadEnum.PageOneLetterHead || isFirstDoc)
             {
                 r.LetterHeadOption = options.LetterHead;
             }
@@ -488,7 +488,7 @@ namespace Ixrerio.Rpt.DataParse
             options.PrintFile = newPrintFile;
             // Success needs both a Successful status and a print file that is not empty. Any other
             // case returns false, and only NoPages and PrintFailed tell the user.
-            if (options.PrintFile.Length > 0 && printResult == PrintStatus.Successful)
+            if (options.PrintFile.Length > 0 && printResult == PrintStatus.Ok)
             {
                 return true;
             }
@@ -505,7 +505,7 @@ namespace Ixrerio.Rpt.DataParse
                             : Ixrerio.Data.Res.RS.PRINT_UI_NO_PAGES, options);
                 }
             }
-            else if (printResult == PrintStatus.PrintFailed)
+            else if (printResult == PrintStatus.Error)
             {
                 if (options.ErrorHandler != null) { options.ErrorHandler(Ixrerio.Data.Res.RS.PRINT_UI_PRINT_FAILED, options); }
             }
@@ -598,7 +598,7 @@ namespace Ixrerio.Rpt.DataParse
                 options.AddTemplate(resultTemplate);
 
                 options.Format = PrintFormat.PDF_SAVE;
-                options.LetterHead = LetterHeadEnum.OFF;
+                options.LetterHead = LetterHeadEnum.Plain;
                 options.Xm8State = estData.Xm8State;
                 options.Culture = estData.Xm8State.CultureCode;
                 options.ProfileCode = estData.Xm8State.ProfileCode;
@@ -906,7 +906,7 @@ namespace Ixrerio.Rpt.DataParse
         public static EstimateReportFilter GetEstimateReportFilter(EstData estData)
         {
             EstimateReportFilter rtnRptFilter;
-            if (estData.Info.ProjType != ProjectType.VALUATION)
+            if (estData.Info.ProjType != ProjectType.Valuation)
             {
                 rtnRptFilter = GetEstimateReportFilter(estData, false);
             }
@@ -918,7 +918,7 @@ namespace Ixrerio.Rpt.DataParse
 
             if (estData.Info.ProfileCode == "6F" || estData.Info.ProfileCode == "9O")
             {
-                if (!ReportUtils.IsPmtTrackerLMSupplementRptAvailable(estData))
+                if (!Ixrerio.Busi.ReportUtils.IsPmtTrackerLMSupplementRptAvailable(estData))
                 {
                     rtnRptFilter.DisallowName("PT_SUPP_PAYMENT_DETAILS_6F");
                 }

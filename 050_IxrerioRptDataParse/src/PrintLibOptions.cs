@@ -61,7 +61,7 @@ namespace Ixrerio.Rpt.DataParse
             ProgressCloseHandler = null;
             Xm8State = null;
             // Defaults to every letterhead until the caller picks one.
-            LetterHead = LetterHeadEnum.All;
+            LetterHead = LetterHeadEnum.LetterHead;
 
             // A null or empty culture falls back to the UI culture of the calling thread at
             // construction time, not at print time.

@@ -104,10 +104,10 @@ namespace Ixrerio.Rpt.DataParse
         {
             // Each PDF gets its own accumulator bound to one invoice ID, so report totals cover
             // just that invoice.
-            Ixrerio.Rpt.ProjAB.ProjAB ab = new Ixrerio.Rpt.ProjAB.ProjAB(ed, ProjAmountsIgnore.Normal);
+            Ixrerio.Rpt.ProjAB.ProjAB ab = new Ixrerio.Rpt.ProjAB.ProjAB(ed, ProjAmountsIgnore.IgnoreNone);
             ab.SetCurrentVendorInvoiceID(invoiceID);
 
-            DataPrinter printerObj = new DataPrinter(ed, Core.Rpt.Data.PrintFormat.Pdf, reportName, fileName);
+            DataPrinter printerObj = new DataPrinter(ed, Core.Rpt.Data.PrintFormat.PDF, reportName, fileName);
 
             return printerObj.RunPrintEngine(false, ab, null);
         }

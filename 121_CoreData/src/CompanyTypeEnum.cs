@@ -81,5 +81,8 @@ namespace Core.Data
         VENDOR_MANAGEMENT = 429,
         // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
         EAGLE_CASE = 430,
+        // Named by 050 (Ixrerio.Rpt.DataParse: the upload package and the completion service), which no version of the enum held; added at the end, no number moved.
+        Carrier = 431,
+        MobileEstimationTool = 432,
 	}
 }

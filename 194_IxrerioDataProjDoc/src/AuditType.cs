@@ -161,5 +161,7 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
 		ReceiveACVPmt = 1033,
 		PayLOU = 1034,
+		// Named by 050 (Ixrerio.Rpt.DataParse: the completion service sending the checkpoint), which no version of the enum held; added at the end, no number moved.
+		NAS_ArchiveChkPtNA = 1035,
 	}
 }

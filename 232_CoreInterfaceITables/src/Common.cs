@@ -815,7 +815,9 @@ namespace Core.Interface.ITables
         ProjectMgmtProjectDurationTypeList = 69,
         TaskList = 70,
         TimelineInstanceSchedule = 71,
-        WS_HOME = 72
+        WS_HOME = 72,
+        // Named by 050 (Ixrerio.Rpt.DataParse: the completion service), which no version of the enum held; added at the end, no number moved.
+        WiringTemplate = 73
     }
     #endregion //IInstanceData
 

@@ -116,7 +116,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             dateDoc.Font = col.Font;
             dateDoc.Height = col.Height;
             dateDoc.CurrentValue = doc.DatePaid.ToString();
-            dateDoc.SetPrintDateFormat(Cultures.Current, Core.Rpt.Data.DateFormat.MM_DD_YYYY);
+            dateDoc.SetPrintDateFormat(Cultures.Current, Core.Rpt.Data.DateFormat.MM_DD_YYYY_SLASH_SEPERATED);
             sec.Add(dateDoc);
 
             col.CurrentValue = Ixrerio.Data.Res.RS.PTD_PAY_AMT;

@@ -161,9 +161,9 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
       {
         // Phone choice: use the primary phone if it exists and is non-empty. Otherwise use the
         // first non-empty phone in list order. Otherwise show no phone cells at all.
-        if (!contactMethods.GetPrimaryPhone(ref phone) || phone == null || phone.IsPhoneEmpty())
+        if (!contactMethods.GetPrimaryPhone(out phone) || phone == null || phone.IsPhoneEmpty())
         {
-          if (contactMethods.GetFirstPhone(ref phone))
+          if (contactMethods.GetFirstPhone(out phone))
           {
             while (phone == null || phone.IsPhoneEmpty())
             {
@@ -408,14 +408,14 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 
         _numTk.Width = RCV_COLUMN_WIDTH;
         _numTk.Left = _numTk.Left + (LIMIT_COLUMN_WIDTH + COVERAGES_COLUMN_MARGIN);
-        _numTk.CurrentValue = wsAmounts.GetWorksheetDataPiece(PTDataPiece.P_RCV,
+        _numTk.CurrentValue = wsAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost,
            covIdList).ToString(System.Globalization.CultureInfo.InvariantCulture);
         _sec.Add(_numTk.Copy());
 
         _numTk.Width = DEPRECIATION_COLUMN_WIDTH;
         _numTk.Left = _numTk.Left + (RCV_COLUMN_WIDTH + COVERAGES_COLUMN_MARGIN);
         // Shown depreciation is material plus labor depreciation. For example, 400 + 150 = 550.
-        _numTk.CurrentValue = (wsAmounts.GetWorksheetDataPiece(PTDataPiece.P_DEPRECIATION,
+        _numTk.CurrentValue = (wsAmounts.GetWorksheetDataPiece(PTDataPiece.Depreciation,
                                   covIdList) +
              wsAmounts.GetWorksheetDataPiece(PTDataPiece.P_LABOR_DEPRECIATION,
                                  covIdList)).ToString(System.Globalization.CultureInfo.InvariantCulture);
@@ -551,13 +551,13 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
       // column stays blank.
       _numTk.Left = (COVERAGES_LEFT + COVERAGE_COLUMN_WIDTH + COVERAGES_COLUMN_MARGIN +
           LIMIT_COLUMN_WIDTH + COVERAGES_COLUMN_MARGIN);
-      _numTk.CurrentValue = wsAmounts.GetWorksheetDataPiece(PTDataPiece.P_RCV,
+      _numTk.CurrentValue = wsAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost,
           covIdList).ToString(System.Globalization.CultureInfo.InvariantCulture);
       _sec.Add(_numTk.Copy());
 
       _numTk.Width = DEPRECIATION_COLUMN_WIDTH;
       _numTk.Left = _numTk.Left + (RCV_COLUMN_WIDTH + COVERAGES_COLUMN_MARGIN);
-      _numTk.CurrentValue = (wsAmounts.GetWorksheetDataPiece(PTDataPiece.P_DEPRECIATION,
+      _numTk.CurrentValue = (wsAmounts.GetWorksheetDataPiece(PTDataPiece.Depreciation,
            covIdList) +
       wsAmounts.GetWorksheetDataPiece(PTDataPiece.P_LABOR_DEPRECIATION,
           covIdList)).ToString(System.Globalization.CultureInfo.InvariantCulture);

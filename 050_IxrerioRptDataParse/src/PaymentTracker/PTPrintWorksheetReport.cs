@@ -1427,7 +1427,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 			headerHeight += EXTRA_ROOM_FOR_RC_LABEL;
 			var sHeader = new Section { Name = "SECTION_HEADER", Width = _width };
 			float columnLblTop = 0;
-			var lblTk = new TextToken { Font = FontCache.GetFont("Times New Roman", _fontSize, FontStyle.Bold), Alignment = TextAlign.Left, WrappingStyle = WrapStyle.NoWrap };
+			var lblTk = new TextToken { Font = FontCache.GetFont("Times New Roman", _fontSize, FontStyle.Bold), Alignment = TextAlign.Left, WrappingStyle = WrapStyle.NoWrapping };
 			// These are null when benefits sit within coverage, because the payment columns were
 			// never added to the row. Every use below is guarded by the same flag.
 			Column paid = _ptBenefitsWithinCoverage ? null : _row.GetColumn(PAID);

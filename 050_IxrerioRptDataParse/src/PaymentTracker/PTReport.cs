@@ -446,7 +446,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             var wsData = new PTReportWorksheetHeaderData();
             wsData._desc = laborMinGroup.Name;
 
-            if (laborMinGroup.GetFirst(ref item))
+            if (laborMinGroup.GetFirst(out item))
             {
               int currProcessGroupID = _groupID;
               if (_groupID > 0)
@@ -504,14 +504,14 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
               int lastGroupID = reportGroupIDs[reportGroupIDs.Count - 1];
               ProcessSkippedGroupsForUnattachedNotes(workParams, reportGroupIDs, previousProcessGroupID, lastGroupID, previousProcessGroupID != lastGroupID);
             }
-            else if ((onlyLaborMinimumGroupActive) && (_ptInfo.EstData.Get(_groupID, ref gDoc)) &&
+            else if ((onlyLaborMinimumGroupActive) && (_ptInfo.EstData.Get(_groupID, out gDoc)) &&
                     (gDoc != null))
             {
               AddHeaderWithUnattachedNotes(workParams, gDoc);
             }
           }
         }
-        else if (printNotesForCurrentGroup && reportGroupIDs.Count > 0 && _ptInfo.EstData.Get(_groupID, ref gDoc) && (gDoc != null)) // No items
+        else if (printNotesForCurrentGroup && reportGroupIDs.Count > 0 && _ptInfo.EstData.Get(_groupID, out gDoc) && (gDoc != null)) // No items
         {
           AddHeaderWithUnattachedNotes(workParams, gDoc);
         }
@@ -535,7 +535,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             var grpID = groupIDs[prevGrp];
             // Only groups that contain nothing but unattached notes get a notes-only header,
             // because groups with items already got their notes when their header was processed.
-            if ( _ptInfo.EstData.Get(grpID, ref gDoc) && gDoc.OnlyContainsUnattachedNotes())
+            if ( _ptInfo.EstData.Get(grpID, out gDoc) && gDoc.OnlyContainsUnattachedNotes())
             {
               AddHeaderWithUnattachedNotes(workParams, gDoc);
             }
@@ -584,12 +584,12 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
           ItemDoc itemDoc;
           TransferItemDoc transItem;
           if (LaborMinVirtualizor.Get(item, out itemDoc) && (itemDoc != null) &&
-              LaborMinVirtualizor.GetTransferItem(itemDoc, ItemFlags.Amounts | ItemFlags.Unit | ItemFlags.Price, out transItem))
+              LaborMinVirtualizor.GetTransferItem(itemDoc, ItemFlags.PriceDetails | ItemFlags.Item | ItemFlags.UnitPrice, out transItem))
           {
             // Update Coverage List.
             GetCoverages(worksheet, item);
             // Get Unit Price in a separate rounding mode than the one used to calculate amounts, it should be straight rounding (not HD as in case of calculation).
-            transItem.GetUnitPrice(act.Act, ref unitPriceNote, estData.QuickLookup.UnitPriceDecPlaces);
+            transItem.GetUnitPrice(act.Act, out unitPriceNote, estData.QuickLookup.UnitPriceDecPlaces);
             // Check the print filter on the estimate to see if we should skip this item.
             if (workParams._usePrintFilters)
             {
@@ -1021,7 +1021,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
       public static CoverageIDList GetCovIDListFromPayment(PTPaymentDoc payment)
       {
         var list = new CoverageIDList();
-        foreach (var dist in payment.PTPaymentDists)
+        foreach (PTPaymentDistDoc dist in payment.PTPaymentDists)
         {
           list.Add(dist.CoverageID);
         }
@@ -1037,7 +1037,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         PTItemDoc i = null;
         while (item != null)
         {
-          item.GetFirst(ref i);
+          item.GetFirst(out i);
           while (i != null)
           {
             PTItemActDoc act;
@@ -1073,7 +1073,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             }
 
             // If coverage incorrectly defined as a subcoverage in filters
-            if (estData.Adm.CoverageLossInfo.Coverages.GetCoverageContainingSublimit(item.CovName, ref dummy))
+            if (estData.Adm.CoverageLossInfo.Coverages.GetCoverageContainingSublimit(item.CovName, out dummy))
             {
               private_list.Add(dummy.ID);
             }
@@ -1130,7 +1130,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         if (ws2.GetFirst(out dh))
           do
           {
-            if (dh.GetFirst(ref d))
+            if (dh.GetFirst(out d))
               do
               {
                 if (covIDList.Contains(d.CoverageID))
@@ -1309,7 +1309,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
           // because the report relies on the old value to find acts whose ARC changed.
           foreach (int id in fixARCAtLastPayment)
           {
-            if (ptInfo.EstData.Get(id, ref act))
+            if (ptInfo.EstData.Get(id, out act))
             {
               act.ARCAtLastPayment = act.ARC;
               // Cleared after ARCAtLastPayment is updated so the flag matches the new baseline.
@@ -1345,7 +1345,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
           CoverageDoc cov = null;
           foreach (var id in covIDList)
           {
-            if (estData.Adm.CoverageLossInfo.Coverages.GetByID(id, ref cov))
+            if (estData.Adm.CoverageLossInfo.Coverages.GetByID(id, out cov))
             {
               var add = cov.IsAdditionalCoverage ? cov.AdditionalCoverageType : Ixrerio.Data.AdditionalCovType.None;
               covTypeSetting.CoveragePrintFilters.Add(cov.Name, cov.Type, add);
@@ -1396,7 +1396,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         if (ws.GetFirst(out header))
           do
           {
-            if (header.GetFirst(ref item))
+            if (header.GetFirst(out item))
               do
               {
                 if (covs.Contains(item.CoverageID))
@@ -1406,7 +1406,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
                     do
                     {
                       var receipts = act.Receipts;
-                      if (receipts.GetFirst(ref receipt))
+                      if (receipts.GetFirst(out receipt))
                         do
                         {
                           // Only receipts that are not yet stamped with a check (0) get this
@@ -1427,7 +1427,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         foreach(var id in recIDs)
         {
           // Group receipts use a negative value for unpaid, unlike item receipts, which use 0.
-          if(ptInfo.EstData.Get(id, ref grpRec) && grpRec.PaidOnCheck < 0)
+          if(ptInfo.EstData.Get(id, out grpRec) && grpRec.PaidOnCheck < 0)
             grpRec.PaidOnCheck = checkPos;
         }
       }
@@ -1445,7 +1445,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
         if (wsBeforeSnapshot.GetFirst(out i) && wsAfterSnapshot.GetFirst(out j))
           do
           {
-            if (i.GetFirst(ref k) && j.GetFirst(ref m))
+            if (i.GetFirst(out k) && j.GetFirst(out m))
               do
               {
                 PTItemActDoc a, b;
@@ -2009,7 +2009,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             if (!dummy.Voided && dummy.PaymentType == PTPaymentType.Direct && SysMath.CompareDoubles(dummy.ACVAmount, 0) != 0 && dummy.SupplementNum > 0)
             {
               payments.Add(PrintPTSuppDetails(ptInfo, baseSection, dummy));
-              foreach (var dist in dummy.PTPaymentDists)
+              foreach (PTPaymentDistDoc dist in dummy.PTPaymentDists)
               {
                 if (!tempCovIDList.Contains(dist.CoverageID))
                   tempCovIDList.Add(dist.CoverageID);
@@ -2526,7 +2526,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
             GenerateSuppDetailsCovSection(ptInfo, baseSection, mainSection, cov, ref grndTotalRCVDiff, ref grndTotalACVDiff, ref covCount, ref bottom, title, forceRCVShare);
 
             var id = cov.ID;
-            var ok = covsDoc.GetFirstAdditionalCoverage(id, ref altCov);
+            var ok = covsDoc.GetFirstAdditionalCoverage(id, out altCov);
             if (ok)
               do
               {

@@ -119,7 +119,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 			_adjuster = estData.Info.UserName;
 
 			// The claim, policy, time-of-loss description and date of loss all come from Adm.
-			PolicyBaseDoc pb = estData.Adm;
+			AdmDoc pb = estData.Adm;
 
 			_claimNumber = pb.CoverageLossInfo.Claim;
 			_policyNumber = pb.CoverageLossInfo.Policy;

@@ -676,14 +676,14 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 				acvPaymentAmount = payment.ACVAmount;
 
 			_supplementNum = pt.SupplementNum;
-			_estimateAmount = wsAmounts.GetWorksheetDataPiece(PTDataPiece.XactEstimateTotal, covIDList);
+			_estimateAmount = wsAmounts.GetWorksheetDataPiece(PTDataPiece.BaseAmount, covIDList);
 			_BSC = wsAmounts.GetWorksheetDataPiece(PTDataPiece.BSC, covIDList);
 			_addons = wsAmounts.GetWorksheetDataPiece(PTDataPiece.Addons, covIDList);
-			_taxes = wsAmounts.GetWorksheetDataPiece(PTDataPiece.Taxes, covIDList);
-			_replacementCost = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCTotal, covIDList);
+			_taxes = wsAmounts.GetWorksheetDataPiece(PTDataPiece.SalesTax, covIDList);
+			_replacementCost = wsAmounts.GetWorksheetDataPiece(PTDataPiece.ReplacementCost, covIDList);
 			_permitsAndFees = pt.GetPermitsAndFees(ptInfo.EstData, covIDList);
-			_recDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RecDepTotal, covIDList);
-			_nonRecDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.NRecDepTotal, covIDList);
+			_recDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RecoverableDepreciation, covIDList);
+			_nonRecDeprec = wsAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecoverableDepreciation, covIDList);
 			_ACV = wsAmounts.GetACVTotal(covIDList);
 			_acvITV = pt.GetACVITV(ptInfo.EstData, covIDList);
 			_deductible = pt.GetDeduct(covIDList);
@@ -706,7 +706,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 			// Sums OutstandingACV over the requested coverages from the coverage list, not from a
 			// worksheet data piece.
 			_outstandingACVSettlement = GetOutstandingAcvSettlement(wsAmounts, covIDList);
-			_estimatedTotalRCBenefits = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCBTot, covIDList);
+			_estimatedTotalRCBenefits = wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCBEstimatedTotal, covIDList);
 			_rcITV = pt.GetRCITV(ptInfo.EstData, covIDList);
 			_rcOverLimits = pt.GetRCOverLimits(ptInfo.EstData, covIDList);
 			_deferredPaymentsMade = wsAmounts.GetRCPaid(covIDList);
@@ -715,7 +715,7 @@ namespace Ixrerio.Rpt.DataParse.PaymentTracker
 			_diffs = PTInfo.GetListOfDifferences(pt, ptInfo, covIDList, false, false, false, false);
 			// Passing false asks only for ACV additions and deletions. Both values are written
 			// through ref into the fields.
-			_diffs.GetACVAdditionsAndDeletions(ref _additions, ref _deletions, false); // Reports only care about ACV additions and deletions
+			_diffs.GetACVAdditionsAndDeletions(out _additions, out _deletions, false); // Reports only care about ACV additions and deletions
 			_totalPaymentsPending = wsAmounts.GetTotalPaymentPending(covIDList);
 			_lossOfUsePayments = wsAmounts.GetTotLOUPaid(covIDList);
 			_nonLossOfUsePayments = wsAmounts.GetTotNonLOUPaid(covIDList);

@@ -19,7 +19,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.DataAccess
 				return new PrecompiledHandlebarsTemplate[0];
 			}
 
-			Logging.Log(Shared.Logging.MessageLevel.MESSAGE, $"Trying to get Handlebars templates with these Ids: {string.Join(", ", compiledTemplateIds)}.");
+			Logging.Log(Shared.Logging.MessageLevel.Info, $"Trying to get Handlebars templates with these Ids: {string.Join(", ", compiledTemplateIds)}.");
 
 			var templatesTable = new PrecompiledHandlebarsTemplateTable();
 

@@ -25,7 +25,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.DataAccess
 				return result;
 			}
 
-			Logging.Log(Shared.Logging.MessageLevel.MESSAGE, $"Tried to get a Reports Collection with an id of {reportCollectionId}, but there wasn't one.");
+			Logging.Log(Shared.Logging.MessageLevel.Info, $"Tried to get a Reports Collection with an id of {reportCollectionId}, but there wasn't one.");
 
 			return Result<ReportsCollection>.Fail("not found");
 		}
@@ -47,7 +47,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.DataAccess
 			var reportsCollectionTable = new ReportsCollectionTable();
 			if (!reportsCollectionTable.AddOrUpdate(collectionId, reportsCollection.Serialize()))
 			{
-				Logging.Log(Shared.Logging.MessageLevel.MESSAGE, $"Failed trying to set the Reports Collection with Id {collectionId}");
+				Logging.Log(Shared.Logging.MessageLevel.Info, $"Failed trying to set the Reports Collection with Id {collectionId}");
 			}
 		}
 	}

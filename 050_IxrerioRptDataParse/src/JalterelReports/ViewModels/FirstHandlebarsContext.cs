@@ -25,7 +25,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels
             this.CurrencySymbol = cultureInfo.NumberFormat.CurrencySymbol;
             this.EstimateSummary = new EstimateSummary(cultureInfo, calculator.EstimateSummaryCalculator, estimateBaggage);
             this.ResourcesRoot = resourceFactory.ResourcesRoot;
-            this.Sketch = new SketchData(resourceFactory, estimateBaggage?.EstData?.EstimateDoc?.SketchDocument);
+            this.Sketch = new SketchData(resourceFactory, estimateBaggage?.EstData?.SketchDocument);
             this.EstimateImages = EstimateImage.GetEstimateImages(resourceFactory, estimateBaggage.EstData).ToArray();
         }
 

@@ -35,12 +35,12 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels
 
         private Acc.ProjAmounts MakeProjAmounts(EstData estData)
         {
-            // ProjAmountsIgnore.None keeps every amount category in the computed totals.
+            // ProjAmountsIgnore.IgnoreNone keeps every amount category in the computed totals.
             Acc.ProjAccumUtils.CalculateProjAmounts(
                 estData,
                 estData.GetGeneralDataProvider(),
                 estData.GetGeneralDataProvider().GetCompanyType(),
-                Jalterel.Core.Project.ProjAmountsIgnore.None,
+                Jalterel.Core.Project.ProjAmountsIgnore.IgnoreNone,
                 out Acc.ProjAmounts projAmounts);
             return projAmounts;
         }

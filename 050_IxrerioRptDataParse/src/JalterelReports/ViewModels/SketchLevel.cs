@@ -39,7 +39,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels
 
         /// <summary>
         /// Walks rooms with the level's cursor API: GetFirstRoom gives null on an empty level,
-        /// which yields nothing, and GetNextRoom advances the ref argument until it returns false.
+        /// which yields nothing, and GetNextRoom moves the passed room wrapper on until it returns false.
         /// </summary>
         private IEnumerable<SketchGroupingThumbnail> MakeGroupingThumbnails(
             Func<IRoom, Core.Sys.Result<byte[]>> makeThumbnail,
@@ -52,7 +52,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels
                 var src = this.MakeImageResource(makeThumbnail, resourceFactory, room);
                 yield return new SketchGroupingThumbnail { ThumbnailImageSrc = src };
 
-                while (level.GetNextRoom(ref room))
+                while (level.GetNextRoom(room))
                 {
                     src = this.MakeImageResource(makeThumbnail, resourceFactory, room);
                     yield return new SketchGroupingThumbnail { ThumbnailImageSrc = src };

@@ -56,9 +56,9 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels
                 var taxDoc = allTaxes[index];
                 var taxData = MakeTaxData(cultureInfo, calculator, index, taxDoc);
 
-                // Only OandPOnTax goes to the second list; every other TaxOP value is treated as
+                // Only OPOnTax goes to the second list; every other TaxOP value is treated as
                 // O&P being taxed.
-                if (taxDoc.TaxOP == TaxOPType.OandPOnTax)
+                if (taxDoc.TaxOP == TaxOPType.OPOnTax)
                 {
                     tempWithOandPonTax.Add(taxData);
                     continue;

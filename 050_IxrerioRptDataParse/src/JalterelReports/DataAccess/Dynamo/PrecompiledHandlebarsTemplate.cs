@@ -33,7 +33,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.DataAccess.Dynamo
 			}
 			catch (System.Exception e)
 			{
-				Logging.Log(Shared.Logging.MessageLevel.MESSAGE, $"Tried to parse a Handlebars template and failed. This was the string:{System.Environment.NewLine}{entityTemplate}");
+				Logging.Log(Shared.Logging.MessageLevel.Info, $"Tried to parse a Handlebars template and failed. This was the string:{System.Environment.NewLine}{entityTemplate}");
 				Logging.LogException(e);
 				return Result<PrecompiledHandlebarsTemplate>.Fail();
 			}

@@ -19,7 +19,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.DataAccess.Dynamo
 			}
 			catch (System.Exception e)
 			{
-				Logging.Log(Shared.Logging.MessageLevel.MESSAGE, $"Tried to parse a ReportsCollection, but failed. This was the string:{System.Environment.NewLine}{reportsCollection}");
+				Logging.Log(Shared.Logging.MessageLevel.Info, $"Tried to parse a ReportsCollection, but failed. This was the string:{System.Environment.NewLine}{reportsCollection}");
 				Logging.LogException(e);
 				return Result<ReportsCollection>.Fail();
 			}

@@ -31,15 +31,15 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.Calculators
 
         public double MarketTotalForGrouping(int groupingId)
         {
-            return CalculateRoomTotal(ExtPriceType.Market, groupingId);
+            return CalculateRoomTotal(ExtPriceType.MarketConditions, groupingId);
         }
 
         /// <summary>
-        /// The ExtPrice type gives the full line item total for the grouping.
+        /// The Total price type gives the full line item total for the grouping.
         /// </summary>
         public double LineItemTotalForGrouping(int groupingId)
         {
-            return CalculateRoomTotal(ExtPriceType.ExtPrice, groupingId);
+            return CalculateRoomTotal(ExtPriceType.Total, groupingId);
         }
 
         /// <summary>
@@ -62,12 +62,12 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.Calculators
 
         public double MarketTotalForGroupingTree(int rootGroupingId)
         {
-            return CalculateTreeTotal(ExtPriceType.Market, rootGroupingId);
+            return CalculateTreeTotal(ExtPriceType.MarketConditions, rootGroupingId);
         }
 
         public double LineItemTotalForGroupingTree(int rootGroupingId)
         {
-            return CalculateTreeTotal(ExtPriceType.ExtPrice, rootGroupingId);
+            return CalculateTreeTotal(ExtPriceType.Total, rootGroupingId);
         }
 
         public double LineItemTotal
@@ -133,7 +133,7 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels.Calculators
             {
                 return new ActBDCalcSumValues
                 {
-                    vType = ValueType.Estimate
+                    vType = ValueType.RCV
                 };
             }
         }
