@@ -210,7 +210,8 @@ public class CostComparisonToExcel
             do
             {
                 TransferItemDoc transferItem;
-                if (!LaborMinimumVirtualizor.GetTransferItem(item, ItemFlags.AllItems, out transferItem))
+                // No version of ItemFlags holds AllItems; LinFill is the full line fill GetTransferItem uses by default.
+                if (!LaborMinimumVirtualizor.GetTransferItem(item, ItemFlags.LinFill, out transferItem))
                 {
                     continue;
                 }

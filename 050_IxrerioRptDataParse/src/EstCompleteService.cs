@@ -190,10 +190,10 @@ namespace Ixrerio.Rpt.DataParse
                 {
                     estData.SketchDocument = Hook.GetDocModule().CreateAppDocument(new StateVariables
                     {
-                        CoreState = xm8State,
+                        // Sketch.CoreInterface's StateVariables, which CreateAppDocument takes, holds no core state or
+                        // translator (EstData's own sketch document is made the same way).
                         ProfileCode = xm8State.ProfileCode,
-                        UserPrefs = xm8State.SketchOptions,
-                        Translator = xm8State.Translator
+                        UserPrefs = (Dictionary<string, object>)xm8State.SketchOptions
                     }, estData.SketchHost);
                 }
 

@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using System.Linq;
 using Jalterel.Core.Project;
+using Jalterel.Core.Project.Extensions.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 // XactZip stands in Core.Sys and Core.Sys.Zip (Core.Sys's reads an entry by index); Xm8State.IsAvailable takes Core.Interface.ITables's AvailableEnum.
@@ -63,7 +64,8 @@ namespace Ixrerio.Rpt.DataParse
 				AttachedDocument attachedDoc = estData.EstimateDoc.AttachedDocs.LastOrDefault<AttachedDocument>((AttachedDocument doc) => doc.MemorializedType == MemorializedTypeEnum.CUSTOMER_COPY);
 				if (attachedDoc != null && !string.IsNullOrEmpty(attachedDoc.Filename) && attachedDoc.MemorializedType == MemorializedTypeEnum.CUSTOMER_COPY)
 				{
-					estData.GetAttachment(attachedDoc.GetExistingAttachmentFile(), (byte[] bytes) => ExportReports.WriteFile(bytes, exportPath, attachedDoc.Filename, projCode));
+					// The attachment path provider is read only when a file is created, which GetExistingAttachmentFile never does.
+					estData.GetAttachment(attachedDoc.GetExistingAttachmentFile(null), (byte[] bytes) => ExportReports.WriteFile(bytes, exportPath, attachedDoc.Filename, projCode));
 				}
 			}
 		}

@@ -1540,7 +1540,7 @@ namespace Ixrerio.Rpt.DataParse
       if (inProgressUpload)
       {
         bool updatedInfo = false;
-        EstData updatedTempEstData = ReportUtils.GetTempEstDataWithUpdatedPTInfo(this._estData, ref updatedInfo);
+        EstData updatedTempEstData = Ixrerio.Busi.ReportUtils.GetTempEstDataWithUpdatedPTInfo(this._estData, ref updatedInfo);
         ptRptProjAB = updatedInfo ? PackageEstimate.CreateProjAB(updatedTempEstData, false, false) : projAB;
       }
       else

@@ -148,5 +148,40 @@ namespace Ixrerio.Data.Res
 		// RS held; looked up like the others.
 		[NotNull]
 		public static string CLOSE_OUTLOOK_DIALOG { get { return RC.GetStr("CLOSE_OUTLOOK_DIALOG"); } }
+
+		// Named by Ixrerio.Rpt.DataParse (050: the auto-export of reports), which no version of RS held; looked up
+		// like the others taking an argument.
+		[NotNull]
+		public static string AUTO_EXPORT_REPORTS_ERROR([NotNull] object arg0) { return RC.GetStr("AUTO_EXPORT_REPORTS_ERROR", arg0); }
+
+		// Named by Ixrerio.MP.Global (130: the Contents Mobile device list and the page shown after a single sign-on
+		// sign-in or sign-out), which no version of RS held; looked up like the others.
+		[NotNull]
+		public static string CM_LOADING_DEVICES { get { return RC.GetStr("CM_LOADING_DEVICES"); } }
+		[NotNull]
+		public static string CM_UNREGISTERING_DEVICE { get { return RC.GetStr("CM_UNREGISTERING_DEVICE"); } }
+		[NotNull]
+		public static string SSO_COMPLETED { get { return RC.GetStr("SSO_COMPLETED"); } }
+		[NotNull]
+		public static string SSO_COMPLETED_UNSUCCESSFULLY { get { return RC.GetStr("SSO_COMPLETED_UNSUCCESSFULLY"); } }
+		[NotNull]
+		public static string SSO_LOGOUT_COMPLETED { get { return RC.GetStr("SSO_LOGOUT_COMPLETED"); } }
+		[NotNull]
+		public static string SSO_LOGOUT_COMPLETED_UNSUCCESSFULLY { get { return RC.GetStr("SSO_LOGOUT_COMPLETED_UNSUCCESSFULLY"); } }
+
+		// Named by Ixrerio.MP.Global (130: the aerial image downloader when a location has no images, and the tag
+		// material editor's refusal of a tag name another editor holds), which no version of RS held; looked up like
+		// the others.
+		[NotNull]
+		public static string PROJ_UI_AERIAL_IMAGES_NOT_AVAILABLE { get { return RC.GetStr("PROJ_UI_AERIAL_IMAGES_NOT_AVAILABLE"); } }
+		[NotNull]
+		public static string TAG_NAME_ALREADY_IN_USE([NotNull] object arg0) { return RC.GetStr("TAG_NAME_ALREADY_IN_USE", arg0); }
+
+		// Named by Ixrerio.MP.Global (130: the tag material pane's notice after one or more tags are removed), which no
+		// version of RS held; looked up like the others taking an argument.
+		[NotNull]
+		public static string TAG_WAS_REMOVED([NotNull] object arg0) { return RC.GetStr("TAG_WAS_REMOVED", arg0); }
+		[NotNull]
+		public static string TAGS_WERE_REMOVED([NotNull] object arg0) { return RC.GetStr("TAGS_WERE_REMOVED", arg0); }
 	}
 }

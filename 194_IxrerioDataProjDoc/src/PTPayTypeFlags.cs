@@ -16,5 +16,6 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
 		ACVOnly = 0x10,
 		Final = 0x20,
+		NPay_LI = 0x40,
 	}
 }

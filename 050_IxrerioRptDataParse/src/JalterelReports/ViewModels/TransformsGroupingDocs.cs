@@ -25,7 +25,8 @@ namespace Ixrerio.Rpt.DataParse.JalterelReports.ViewModels
             }
 
 
-            IEstimateDoc estimateDoc = estimateBaggage.EstData?.EstimateDoc;
+            // 194's EstimateDoc is no IEstimateDoc (see the project file): it reads here as a missing estimate document.
+            IEstimateDoc estimateDoc = estimateBaggage.EstData?.EstimateDoc as IEstimateDoc;
             if (estimateDoc == null)
             {
                 Logging.LogNullArgument("GetAllGroups", nameof(estimateDoc));
