@@ -18,7 +18,10 @@ namespace Ixrerio.Data.NetworkingModels
 
             Uk = 2,
 
-            Enterprise = 3
+            Enterprise = 3,
+
+            // Named by 130, which no version of the enum held; added at the end, no number moved.
+            SIGNIN = 4
         }
 
         /// <summary>

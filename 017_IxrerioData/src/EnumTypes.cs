@@ -579,7 +579,12 @@ namespace Ixrerio.Data
 	public enum RequestItemType
 	{
 		Global = 0,
-		Estimate = 1
+		Estimate = 1,
+		// Named by 112 (Ixrerio.MP.XactNet: its request forms), which no version of the enum held; added at the end, no number moved.
+		Assignment = 2,
+		CreateNewClaim = 3,
+		Profile = 4,
+		VerifyProfile = 5
 	};
 
 	#endregion (RequestItemType)
@@ -1042,6 +1047,40 @@ namespace Ixrerio.Data
 		ltpff,
 		[EnumMember]
 		lttef,
+		// Named by 204 (Ixrerio.MP.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		[EnumMember]
+		CompanyGroup,
+		[EnumMember]
+		ContactGroup,
+		[EnumMember]
+		ContractorGroup,
+		[EnumMember]
+		ReferenceGroup,
+		[EnumMember]
+		SketchLibrary,
+		[EnumMember]
+		PhotoPackage,
+		[EnumMember]
+		Image,
+		[EnumMember]
+		ImageLibrary,
+		[EnumMember]
+		StylesLibrary,
+		[EnumMember]
+		HoverLibrary,
+		[EnumMember]
+		MacroLibrary,
+		[EnumMember]
+		Symbol,
+		[EnumMember]
+		XMLib,
+		[EnumMember]
+		XfrGeodata,
+		[EnumMember]
+		ATTACHMENT,
+		// Named by 112 (Ixrerio.MP.XactNet), which no version of the enum held; added at the end, no number moved.
+		[EnumMember]
+		LorURS,
 	};
 
 	#endregion (XfrDataType)

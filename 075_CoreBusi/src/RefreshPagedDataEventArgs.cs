@@ -53,6 +53,10 @@ namespace Core.Busi
             RefreshReasonDelete = 33,
             RefreshReasonRefresh = 34,
             Updated = 35,
+            // Named by 112 (Ixrerio.MP.XactNet), which no version of the enum held; added at the end, no number moved.
+            Cancel = 36,
+            Unknown = 37,
+            Sync = 38,
         }
 
         public RefreshPagedDataEventArgs(RefreshReason reason, IEnumerable<IPagedSmartListRow> rowCollection)

@@ -144,7 +144,9 @@ namespace Ixrerio.Busi.DataTransfer
 
     public enum ResultEnum
     {
-        OK, Cancel, Yes, No
+        OK, Cancel, Yes, No,
+        // Named by 204, which no version of the enum held; added at the end, no number moved.
+        NA
     }
 
     public enum SetProfileSameActionForEnum

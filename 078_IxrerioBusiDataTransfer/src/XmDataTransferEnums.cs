@@ -40,7 +40,9 @@ namespace Ixrerio.Busi.DataTransfer
         ProjMgmtResource,
         ProjMgmtSchedule,
         Tag,
-        SystemTables
+        SystemTables,
+        // Named by 204, which no version of the enum held; added at the end, no number moved.
+        UnitCost
     }
 
     public enum DataTypesToIncludeEnum

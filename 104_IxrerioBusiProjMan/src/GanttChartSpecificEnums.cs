@@ -46,6 +46,9 @@ namespace Ixrerio.Busi.ProjMan
     public enum GanttChartType
     {
         Detail,
-        Summary
+        Summary,
+        // Named by 005 (Ixrerio.MP.ProjMan: the schedule uploaded to XactAnalysis), which no version of the enum held; added
+        // at the end, no number moved.
+        Timeline
     }
 }

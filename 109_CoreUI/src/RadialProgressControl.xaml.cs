@@ -157,7 +157,6 @@ namespace Core.UI
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-#if false // RadialProgressPresenter (Core.MP) stands nowhere in the tree, so no DataContext is one.
             RadialProgressPresenter viewModel = this.DataContext as RadialProgressPresenter;
 
             if (viewModel == null)
@@ -166,7 +165,6 @@ namespace Core.UI
             // Assignment replaces any earlier handler; only a RadialProgressPresenter context is
             // hooked up.
             viewModel.ValuesChanged = ForceUiToUpdate;
-#endif
         }
 
         private static void OnCurrentInfoChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -205,14 +203,12 @@ namespace Core.UI
                 _dotAnimation = null;
             }
 
-#if false // RadialProgressPresenter (Core.MP) stands nowhere in the tree, so no DataContext is one.
             RadialProgressPresenter viewModel = this.DataContext as RadialProgressPresenter;
 
             if (viewModel == null)
                 return;
 
             viewModel.ValuesChanged = null;
-#endif
         }
 
         private void UpdateIndeterminateState()

@@ -115,5 +115,9 @@ namespace Core.Data
         EstimateUKTwo = 66,
         // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
         ClassicAcclaim = 67,
+        // Named by 130 (Ixrerio.MP.Global's project list), which no version of the enum held; added at the end, no number moved.
+        SurvXPunch_SC = 68,
+        ePLDocsOnline = 69,
+        Base = 70,
     }
 }

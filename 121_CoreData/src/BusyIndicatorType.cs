@@ -21,5 +21,7 @@ namespace Core.Data
         // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
         CONFIRM_DELETE = 9,
         SMARTLIST = 10,
+        // Named by 005 (Ixrerio.MP.ProjMan), which no version of the enum held; added at the end, no number moved.
+        Searching = 11,
     }
 }

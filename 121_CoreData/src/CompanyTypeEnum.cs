@@ -84,5 +84,19 @@ namespace Core.Data
         // Named by 050 (Ixrerio.Rpt.DataParse: the upload package and the completion service), which no version of the enum held; added at the end, no number moved.
         Carrier = 431,
         MobileEstimationTool = 432,
+        // Named by 130 (Ixrerio.MP.Global: the user roles list, whose key column a marine company labels as the user), which no version of the enum held; added at the end, no number moved.
+        MARINE = 433,
+        // Named by 130, which no version of the enum held; added at the end, no number moved.
+        Xc8 = 434,
+        // Named by 130 (Ixrerio.MP.Global's project list: the remote panel and the desktop-only filter), which no version of the enum held; added at the end, no number moved.
+        Remote = 435,
+        Desktop = 436,
+        // Named by 204 (Ixrerio.MP.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Web = 437,
+        FieldMSP = 438,
+        // Named by 199 (Ixrerio.MP.Print), which no version of the enum held; added at the end, no number moved.
+        IntIns = 439,
+        Administrator = 440,
+        SDCP = 441,
 	}
 }

@@ -17,5 +17,7 @@ namespace Core.Data
         // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
         NotEqualTo = 8,
         EqualTo = Equals,
+        // Named by 130, which no version of the enum held; added at the end, no number moved.
+        DoesNotContain = 9,
     }
 }

@@ -168,6 +168,14 @@ namespace Core.Data
 		Collector = 60,
 		// Named by 108 (the XactNet license agreement view), which no version of the enum held; added at the end, no number moved.
 		GarroNiaLicenseAgreement = 61,
+		// Named by 130, which no version of the enum held; added at the end, no number moved.
+		CyvotiaCo = 62,
+		ChangeXm8Password = 63,
+		PROFILE_SETUP_ADDITIONAL_INSTALL = 64,
+		PROFILE_SETUP_INITIAL_INSTALL = 65,
+		// Named by 130 (Ixrerio.MP.Global's project list: the XID sign-in and the XactNet project link), which no version of the enum held; added at the end, no number moved.
+		Xid = 66,
+		Exposure = 67,
 	}
 
 	/// <summary>
@@ -177,7 +185,12 @@ namespace Core.Data
 	/// </summary>
 	public enum UrlPrefixEnum { None, HTTP, HTTPS,
 		// Named by 109 (Core.UI) for a member this enum holds under another name; added at the end as the same number, no number moved.
-		Normal = None, };
+		Normal = None,
+		// Named by 130, which no version of the enum held; added at the end, no number moved.
+		WWW = 3,
+		Content = 4,
+		// Named by 130 (Ixrerio.MP.Global's project list: the XactNet project link), which no version of the enum held; added at the end, no number moved.
+		Exp = 5, };
 
 	/// <summary>
 	/// The delegate is called when a web item is selected in the main menu page or the login

@@ -19,7 +19,9 @@ namespace Core.Data
 
 		private readonly string _errPath;
 
-		private readonly int _level;
+		private int _level;
+
+		private readonly int _constructedLogLevel;
 
 		private readonly string _path;
 
@@ -93,7 +95,7 @@ namespace Core.Data
 				directoryName = appLogPath;
 			}
 			this._errPath = Path.Combine(directoryName, "IXRERIO_QA");
-			this._level = DebugMode.AppLogLevel;
+			this._level = this._constructedLogLevel = DebugMode.AppLogLevel;
 			this._path = DebugMode.AppLogPath;
 			bool flag3 = !string.IsNullOrEmpty(additionalFolder);
 			if (flag3)
@@ -313,6 +315,21 @@ namespace Core.Data
 					}
 				}
 			}
+		}
+		/// <summary>
+		/// Messages below the given level are dropped from now on.
+		/// </summary>
+		public void SetLogLevel(LogLevel level)
+		{
+			this._level = (int)level;
+		}
+
+		/// <summary>
+		/// Goes back to the level the logger was created with (the application's log level).
+		/// </summary>
+		public void RevertLogLevelToConstructed()
+		{
+			this._level = this._constructedLogLevel;
 		}
 		/// <summary>
 		/// Returns null below the configured level, which tells WriteLog to skip the entry.

@@ -24,5 +24,7 @@ namespace Core.Data {
         System = 13,
         // Named by 109 (Core.UI), which no version of the enum held; added at the end, no number moved.
         DLL = 14,
+        // Named by 130, which no version of the enum held; added at the end, no number moved.
+        All = 15,
 	}
 }

@@ -103,6 +103,22 @@ namespace Core.Data
 		}
 
 		/// <summary>
+		/// Sets the level below which messages are no longer written.
+		/// </summary>
+		public static void SetLogLevel(LogLevel level)
+		{
+			_logger.SetLogLevel(level);
+		}
+
+		/// <summary>
+		/// Restores the application's log level after SetLogLevel.
+		/// </summary>
+		public static void RevertLogLevelToConstructed()
+		{
+			_logger.RevertLogLevelToConstructed();
+		}
+
+		/// <summary>
 		/// Log's the detailed information of an exception
 		/// </summary>
 		/// <param name="e"> Exception to be processed</param>

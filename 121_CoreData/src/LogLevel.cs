@@ -17,5 +17,7 @@ namespace Core.Data
         Info = Message,
         // Named by 219 (DatabaseMaintenance), which no version of the enum held; added at the end, no number moved.
         Exception = None + 1,
+        // Named by 130 (Ixrerio.MP.Global: the single sign-on login), which no version of the enum held; added at the end, no number moved.
+        Fatal,
     };
 }

@@ -722,8 +722,8 @@ namespace Core.Data
                         bool val2 = ( bool )property.GetValue( other, null );
                         // OR can only set flags and never clears them. For example, if this has A
                         // = true, B = false and other has A = false, B = true, then both A and B
-                        // are true afterwards. Resetting after a save therefore needs a new
-                        // instance or explicit assignments.
+                        // are true afterwards. Resetting after a save therefore needs
+                        // ResetFlags.
                         val1 |= val2;
                         property.SetValue( this, val1, null );
                     }
@@ -755,6 +755,21 @@ namespace Core.Data
                     }
                 }
                 return false;
+            }
+
+            /// <summary>
+            /// Sets every change flag back to false, as after a save.
+            /// </summary>
+            public void ResetFlags()
+            {
+                Type boolType = typeof( bool );
+                foreach( PropertyInfo property in GetType().GetProperties() )
+                {
+                    if( property.CanWrite && boolType == property.PropertyType )
+                    {
+                        property.SetValue( this, false, null );
+                    }
+                }
             }
 
             public T ShallowCopy()

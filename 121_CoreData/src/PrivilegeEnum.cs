@@ -79,5 +79,11 @@ namespace Core.Data
         CanStart = 63,
         CanViewEmails = 64,
         CanEditCustomers = 65,
+        // Named by 130 (Ixrerio.MP.Global: the security group dialog marks these as online privileges), which no version of the enum held; added at the end, no number moved.
+        EnterOnlineData = 66,
+        View3D = 67,
+        PanelView = 68,
+        Timer = 69,
+        ViewRevisions = 70,
     };
 }

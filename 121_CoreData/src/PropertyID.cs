@@ -274,5 +274,9 @@ namespace Core.Data
 		Special1 = 253,
 		UsersProperty1 = 254,
 		UsersProperty2 = 255,
+		// Named by 112 (Ixrerio.MP.XactNet), which no version of the enum held; added at the end, no number moved.
+		ClaimType = 256,
+		MsgFor = 257,
+		OrderState = 258,
     };
 }

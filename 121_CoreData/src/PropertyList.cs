@@ -462,6 +462,11 @@ namespace Core.Data
             {PropertyID.Special1, "Special1" },
             {PropertyID.UsersProperty1, "UsrProp1" },
             {PropertyID.UsersProperty2, "UsrProp2" },
+            // The header names of the members Ixrerio.MP.XactNet (112) added: the tree holds none of them, so they
+            // are chosen in the style of the names above.
+            {PropertyID.ClaimType, "ClmType" },
+            {PropertyID.MsgFor, "MsgFor" },
+            {PropertyID.OrderState, "OrdState" },
 		};
 
         static private Dictionary<String, PropertyID> _names = new Dictionary<String, PropertyID>();

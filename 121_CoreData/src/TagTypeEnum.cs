@@ -21,5 +21,8 @@ namespace Core.Data
         // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
         TagRho = 11,
         TagTime = 12,
+        // Named by 130, which no version of the enum held; added at the end, no number moved.
+        AlphaNumeric = 13,
+        Range = 14,
     }
 }

@@ -85,5 +85,20 @@ namespace Core.Data
         NORMAL_VALUE,
         STANDARD_VALUATION,
         COLLECTED_DATA_ONLY,
+        // Named by 204 (Ixrerio.MP.DataTransfer: Word report templates), which no version of the enum held; added at the end, no number moved.
+        Doc,
+        DocX,
+        // Named by 199 (Ixrerio.MP.Print: its report lists, macros and comparison reports), which no version of the enum held; added at the end, no number moved.
+        BaseEstimateReport,
+        PropertyReport,
+        CommonReport,
+        MemorializedClaimDocument,
+        APPStorageInvoice,
+        PartialAmounts,
+        SubmittedAmount,
+        SnapshotTotalsComparisonReport,
+        SnapshotCategoryComparisonReport,
+        YearToYear,
+        StandardBaselineComparison,
     }
 }

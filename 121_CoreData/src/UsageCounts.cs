@@ -223,6 +223,8 @@ namespace Core.Data
             Over500LineItems = 238,
             Over1000LineItems = 239,
             Over2000LineItems = 240,
+            // Named by 130, which no version of the enum held; added at the end, no number moved.
+            TagNew = 241,
         }
 
         /// <summary>

@@ -13,6 +13,18 @@ namespace Core.Data
 		public static char[] COMMA = new char[] { ',' };
 
 		/// <summary>
+		/// The file name's extension without its dot ("pdf" for "a.pdf"); empty when it has none, null for a null name.
+		/// Named by Ixrerio.MP.Print (199) for attachment options, which take the extension in that form.
+		/// </summary>
+		public static string GetExtensionWithoutDot(this string fileName)
+		{
+			if (fileName == null)
+				return null;
+			string ext = System.IO.Path.GetExtension(fileName);
+			return string.IsNullOrEmpty(ext) ? string.Empty : ext.Substring(1);
+		}
+
+		/// <summary>
 		/// Adds a code to a comma separated list - requires a trailing comma
 		/// </summary>
 		/// <param name="code"></param>

@@ -122,6 +122,8 @@ namespace Core.Sys.Windows
         Print_PrintFormView_BadPdf,
         Request_Data_Results,
         Login_LoginView_MissingWritePermissions,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        NeedToAutoFillRequiredInfo,
     }
 
     /// <summary>

@@ -33,7 +33,7 @@ namespace Core.Sys.Windows {
 		/// Every Show helper is a no-op when the view has not subscribed, so calls made before the
 		/// view attaches are silently dropped.
 		/// </summary>
-		protected void ShowMessageBox(MessageType type, string message, MessageBoxInfo info, MessageBoxAutoId autoId) {
+		protected void ShowMessageBox(MessageType type, string message, MessageBoxInfo info = null, MessageBoxAutoId autoId = default(MessageBoxAutoId)) {
 			if (ShowMessage != null) {
 				ShowMessage(type, message, info, autoId);
 			}

@@ -1,11 +1,13 @@
 // ProductivityStatistics: the tree lacks the class. Written from its callers in this part (EstData's line-item
 // insert and unit-cost change), which report each line item added, with how it was added, and each automatched
 // item priced, each item once; listeners that keep productivity statistics subscribe to its events.
+// Not static: 041's estimate status bar holds one per estimate (ProductivityStatistics-typed property and parameter);
+// the per-estimate members its callers name (CreateNew, Dispatcher, SaveStats, UnhookEvents) are not written yet.
 using System;
 
 namespace Ixrerio.Busi.EstimateData
 {
-    public static class ProductivityStatistics
+    public class ProductivityStatistics
     {
         /// <summary>
         /// Raised for each line item added to an estimate, with how it was added.

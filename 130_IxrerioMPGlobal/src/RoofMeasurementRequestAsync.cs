@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Text;
+using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
@@ -43,12 +44,12 @@ namespace Ixrerio.MP.Global
 
                 // This is reassigned on every pass, but once it is false it stays false.
                 // Non-assignment requests are only honoured when the caller asks for them and the
-                // state grants AllowNonAsgnRM.
-                allowNonAsgn = allowNonAsgn && state.IsAvailable(AvailableEnum.AllowNonAsgnRM);
+                // state grants RoofMsrNonAssign.
+                allowNonAsgn = allowNonAsgn && state.IsAvailable(AvailableEnum.RoofMsrNonAssign);
 
                 // project must be an assignment to be sent to roof measurement.
                 if ((!allowNonAsgn && esi.AssignmentName.Length <= 0) ||
-                    (esi.ProjectType != ProjectType.Estimate && esi.ProjectType != ProjectType.Claim))
+                    (esi.ProjectType != ProjectType.Standard && esi.ProjectType != ProjectType.Quote))
                 {
                     // An ineligible project adds only this message and is never locked or loaded.
                     resultMsgs.Add(projCode + " : " + RS.NOT_AN_ASSIGNMENT);
@@ -107,11 +108,11 @@ namespace Ixrerio.MP.Global
             string projCode = esi.Name;
             string profileCode = esi.Profile;
 
-            allowNonAsgn = allowNonAsgn && state.IsAvailable(AvailableEnum.AllowNonAsgnRM);
+            allowNonAsgn = allowNonAsgn && state.IsAvailable(AvailableEnum.RoofMsrNonAssign);
 
             // project must be an assignment to be sent to roof measurement.
             if ((!allowNonAsgn && esi.AssignmentName.Length <= 0) ||
-                (esi.ProjectType != ProjectType.Estimate && esi.ProjectType != ProjectType.Claim))
+                (esi.ProjectType != ProjectType.Standard && esi.ProjectType != ProjectType.Quote))
             {
                 resultMsgs.Add(projCode + " : " + RS.NOT_AN_ASSIGNMENT);
                 SysAction.RunAction(onComplete, requestedCount, resultMsgs);
@@ -219,9 +220,9 @@ namespace Ixrerio.MP.Global
             // insDoc stays null and the missing-info check reports it.
             if (null == insDoc)
             {
-                if (state.IsAvailable(AvailableEnum.LnkCldSrvcUpgd))
+                if (state.IsAvailable(AvailableEnum.AgentRoofMeasurement))
                     insDoc = estData.Contacts.ClaimRep;
-                else if (state.IsAvailable(AvailableEnum.EstDirectUpgrade))
+                else if (state.IsAvailable(AvailableEnum.RoofMsrSendToRes))
                     insDoc = estData.Contacts.Estimator;
             }
 
@@ -229,7 +230,7 @@ namespace Ixrerio.MP.Global
             // claim number.
             if (claimNumber == null)
             {
-                if (state.IsAvailable(AvailableEnum.FNolChgFN))
+                if (state.IsAvailable(AvailableEnum.SePolDataInEst))
                     claimNumber = estData.Adm.CoverageLossInfo.Claim;
                 else
                     claimNumber = estData.Adm.FileNumber;
@@ -239,7 +240,7 @@ namespace Ixrerio.MP.Global
 
             var table = state.Xm8Tables;
 
-            allowNonAsgn = allowNonAsgn && state.IsAvailable(AvailableEnum.AllowNonAsgnRM);
+            allowNonAsgn = allowNonAsgn && state.IsAvailable(AvailableEnum.RoofMsrNonAssign);
 
             // The GeoEstimator path has its own checks: a transaction ID unless non-assignments
             // are allowed, a matching referral rule, and an existing checkpoint price list. The

@@ -352,7 +352,10 @@ namespace Core.Busi.VelmeRo
         // Named by 078, which no version of the enum held; added at the end, no number moved.
         WorkerOrClaim = 5,
         // Named by 078, which no version of the enum held; added at the end, no number moved.
-        YourMessagesOnly = 6
+        YourMessagesOnly = 6,
+        // Named by 112 (Ixrerio.MP.XactNet), which no version of the enum held; added at the end, no number moved.
+        ConnectIfNoOutbox = 7,
+        OriginalOutboxProcessing = 8
     }
 
     /// <summary>

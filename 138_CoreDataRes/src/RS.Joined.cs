@@ -27,5 +27,9 @@ namespace Core.Data.Res
     [Core.Sys.NotNull] public static string RSP_MULTIPLE { get { return RC.GetStr("RSP_MULTIPLE"); } }
     // Named by the menu items' title status (175 MenuItemBase, set by 136's EstimateWriterMenuCreator); no copy declares it.
     [Core.Sys.NotNull] public static string SAVED { get { return RC.GetStr("SAVED"); } }
+    // Named by Ixrerio.MP.Global (130: the e-mail subscription labels of the user info dialog); no copy declares them.
+    [Core.Sys.NotNull] public static string EMAIL_SUBSCRIPTION { get { return RC.GetStr("EMAIL_SUBSCRIPTION"); } }
+    [Core.Sys.NotNull] public static string NEW_RELEASE_COMMA_TIPS_AND_TRICKS_NOTIFICATIONS { get { return RC.GetStr("NEW_RELEASE_COMMA_TIPS_AND_TRICKS_NOTIFICATIONS"); } }
+    [Core.Sys.NotNull] public static string DOWNTIME_AND_SYSTEM_ALERTS { get { return RC.GetStr("DOWNTIME_AND_SYSTEM_ALERTS"); } }
   }
 }

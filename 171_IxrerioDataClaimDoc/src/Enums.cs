@@ -377,7 +377,12 @@ namespace Ixrerio.Data.ClaimDoc
         CostPlus = 1,
         FlatRate = 2,
         LimitedAssignment = 3,
-        TimeAndExpenses = 4
+        TimeAndExpenses = 4,
+        // Named by 130, which no version of the enum held; added at the end, no number moved.
+        OTHER_WORK_BETWEEN_RATE_FINAL = 5,
+        OTHER_WORK_WHILE_RATE_FINAL = 6,
+        PRIOR_RATE_RESTORATION_WORK = 7,
+        SET_UP_COSTS = 8
     }
 
     public enum YesNoNaEnum

@@ -11,6 +11,8 @@ namespace Ixrerio.Busi
         Ellipse,
         Text,
         Clear,
-        ImageLayer
+        ImageLayer,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        NoSelection
     }
 }

@@ -12,6 +12,8 @@ namespace Ixrerio.Busi {
         Incomplete,
         Invalid,
         CouldNotChangeProfile,
-        Ok
+        Ok,
+        // Named by 130, which no version of the enum held; added at the end, no number moved.
+        NO_CONNECTION
     }
 }

@@ -183,5 +183,24 @@ namespace Ixrerio.Data.Res
 		public static string TAG_WAS_REMOVED([NotNull] object arg0) { return RC.GetStr("TAG_WAS_REMOVED", arg0); }
 		[NotNull]
 		public static string TAGS_WERE_REMOVED([NotNull] object arg0) { return RC.GetStr("TAGS_WERE_REMOVED", arg0); }
+
+		// Named by Ixrerio.MP.Print (199: the print dialog's tabs, report macros, custom forms and template documents),
+		// which no version of RS held; looked up like the others.
+		[NotNull]
+		public static string CONVERT_TO_PDF { get { return RC.GetStr("CONVERT_TO_PDF"); } }
+		[NotNull]
+		public static string CUSTOM_FORMS { get { return RC.GetStr("CUSTOM_FORMS"); } }
+		[NotNull]
+		public static string EMAIL_CLAIM_REP { get { return RC.GetStr("EMAIL_CLAIM_REP"); } }
+		[NotNull]
+		public static string FILE_CANT_BE_IMPORTED { get { return RC.GetStr("FILE_CANT_BE_IMPORTED"); } }
+		[NotNull]
+		public static string IXRERIO_MACRO_NAME { get { return RC.GetStr("IXRERIO_MACRO_NAME"); } }
+		[NotNull]
+		public static string NET_ACT { get { return RC.GetStr("NET_ACT"); } }
+		[NotNull]
+		public static string TEMPLATE_DOC_LOST { get { return RC.GetStr("TEMPLATE_DOC_LOST"); } }
+		[NotNull]
+		public static string YOU_NEED_TO_SET_UP_A { get { return RC.GetStr("YOU_NEED_TO_SET_UP_A"); } }
 	}
 }

@@ -8,9 +8,9 @@ namespace Core.Sys
     /// Sends mail through Simple MAPI (MAPI32.DLL), the mail program the system has: Logon opens a
     /// session, Attach and AddRecip collect the files and addresses, Send hands the message to the
     /// mail program and Logoff ends the session. Where no mail program is installed, Logon gives
-    /// false.
+    /// false. Disposing ends the session, as Logoff does (005's task mail uses the object in a using block).
     /// </summary>
-    public class Mapi
+    public class Mapi : IDisposable
     {
         private const int SUCCESS_SUCCESS = 0;
         private const int MAPI_LOGON_UI = 0x00000001;
@@ -115,6 +115,11 @@ namespace Core.Sys
             {
             }
             _session = IntPtr.Zero;
+        }
+
+        public void Dispose()
+        {
+            Logoff();
         }
 
         [DllImport("MAPI32.DLL", CharSet = CharSet.Ansi)]

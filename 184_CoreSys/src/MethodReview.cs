@@ -45,6 +45,8 @@ namespace Core.Sys
 		TR2332 = 0x00040000,
 		// Named by 192, which no version of the enum held; added at the end, no number moved.
 		Attention = 0x00080000,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Approved = 0x00100000,
 	}
 	// ReSharper restore InconsistentNaming
 }

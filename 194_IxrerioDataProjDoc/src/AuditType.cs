@@ -163,5 +163,7 @@ namespace Ixrerio.Data.ProjDoc
 		PayLOU = 1034,
 		// Named by 050 (Ixrerio.Rpt.DataParse: the completion service sending the checkpoint), which no version of the enum held; added at the end, no number moved.
 		NAS_ArchiveChkPtNA = 1035,
+		// Named by 199 (Ixrerio.MP.Print: printing in another culture than the estimate's), which no version of the enum held; added at the end, no number moved.
+		PrintCultureChanged = 1036,
 	}
 }

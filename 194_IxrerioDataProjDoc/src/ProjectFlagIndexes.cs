@@ -12,6 +12,8 @@ namespace Ixrerio.Data.ProjDoc
 		RoofVendor,
 		SentToAltaBex,
 		InspectionInProgress,
-		InspectionViolation
+		InspectionViolation,
+		// Named by 130 (Ixrerio.MP.Global's project list), which no version of the enum held; added at the end, no number moved.
+		LockedFor311
 	}
 }

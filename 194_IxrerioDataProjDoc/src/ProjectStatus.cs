@@ -95,6 +95,16 @@ namespace Ixrerio.Data.ProjDoc
 		BrokenCheckedOut = LockBroken,
 		Opened = Open,
 		// Named by 050 (Ixrerio.Rpt.DataParse: the upload package), which no version of the enum held; added at the end, no number moved.
-		Job = Exported + 1
+		Job = Exported + 1,
+		// Named by 130, which no version of the enum held; added at the end, no number moved.
+		ASGNEXISTINGREPORT = Job + 1,
+		ASGNQREXISTINGREPORT,
+		ASGNUPDATEREQUEST,
+		ASGNUPDATEINPROGRESS,
+		// Named by 130 (Ixrerio.MP.Global's project list), which no version of the enum held; added at the end, no number moved.
+		Em,
+		Qr,
+		Canceled,
+		Tendered
     }
 }

@@ -41,5 +41,13 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
 		Jalterel = 26,
 		DESK_ADJ = 27,
+		// Named by 130, which no version of the enum held; added at the end, no number moved.
+		SHOWSTYPE = 28,
+		// Named by 130 (Ixrerio.MP.Global's project list), which no version of the enum held; added at the end, no number moved.
+		ToDo = 29,
+		AdvancedQueue = 30,
+		// Named by 199 (Ixrerio.MP.Print: fire estimates' print options, large-loss filters), which no version of the enum held; added at the end, no number moved.
+		Fire = 31,
+		LARGE_LOSS = 32,
 	}
 }

@@ -27,5 +27,7 @@ namespace Ixrerio.Data.ProjDoc
 		LEGAL_VALUE = 15,
 		CAT_VALUE = 16,
 		NORMAL_VALUE = 17,
+		// Named by 130, which no version of the enum held; added at the end, no number moved.
+		ENGINEERING = 18,
 	}
 }

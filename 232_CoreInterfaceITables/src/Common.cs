@@ -56,7 +56,9 @@ namespace Core.Interface.ITables
         InsuredName = 11,
         FileNumber = 12,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
-        ComplexColumn = 13
+        ComplexColumn = 13,
+        // Named by 112 (Ixrerio.MP.XactNet: the grid's File column), which no version of the enum held; added at the end, no number moved.
+        FileName = 14
     }
 
     /// <summary>
@@ -494,7 +496,31 @@ namespace Core.Interface.ITables
         OutgoingReferralToCCExternal = 418,
         OutgoingValuationEQ = 419,
         Regular = 420,
-        RegularVal = 421
+        RegularVal = 421,
+        // Named by 112 (Ixrerio.MP.XactNet: the payment, ISO, pack-out and assignment-sheet items its boxes sort), which no
+        // version of the enum held; added at the end, no number moved.
+        Invoice = 422,
+        ESTLV2 = 423,
+        ESTLV3 = 424,
+        Check = 425,
+        IsoEA = 426,
+        IsoJob = 427,
+        IsoTransaction = 428,
+        Payment = 429,
+        SourceDocument = 430,
+        ManuallyEntryScheduledPayment = 431,
+        TransactionDeclined = 432,
+        TransactionCancelled = 433,
+        TransactionExpired = 434,
+        TransactionRefund = 435,
+        TransactionError = 436,
+        GaltavexAssignment = 437,
+        ProjectAttributes = 438,
+        MeridianOrderPackOut = 439,
+        DxBlock = 440,
+        AssignmentSheet = 441,
+        Accepted = 442,
+        Project = 443
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -904,7 +930,11 @@ namespace Core.Interface.ITables
         Unknown = 23,
         Url = 24,
         User = 25,
-        Write = 26
+        Write = 26,
+        // Named by 005 (Ixrerio.MP.ProjMan: the schedule and resource locks), which no version of the enum held; added at the
+        // end, no number moved.
+        Permanent = 27,
+        Temporary = 28
     }
     #endregion //Locking
 

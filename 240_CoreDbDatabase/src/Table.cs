@@ -154,7 +154,7 @@ namespace Core.Db.Database
         public IBlobFilesBase BlobFiles { get; set; }
         public bool HasBlobStoragePath => BlobFiles != null;
         public String _blobStoragePath;
-        public String BlobStoragePath => _blobStoragePath;
+        public String BlobStoragePath { get => _blobStoragePath; set => _blobStoragePath = value; }
         public bool _dontNullOutFileSystemBlobColumn;
         [NoRes.CanBeNull]
         private XConnection PreWriteConnection { get; set; }

@@ -59,6 +59,12 @@ string
    FullIdentity
 {get ;}
 
+// Named by 112 (Ixrerio.MP.XactNet: an upload to a server points the remote estimate table's blob storage at the
+// server's data folder), as the other version of this interface (222) has it; Core.Db.Database's Table holds it.
+string
+   BlobStoragePath
+{get ; set ;}
+
 /// <summary>
 /// Get or set the recycle bin
 /// </summary>

@@ -24,5 +24,7 @@ namespace Core.Sys {
         // Named by 281 (Shared's notifications: a notification's created and sent dates), which no version of the enum held; added at the end, no number moved.
         ExternalJSON = 12,
         UserFormat = 13,
+        // Named by 130, which no version of the enum held; added at the end, no number moved.
+        TwoDigitsMilliseconds = 14,
     }
 }

@@ -19,6 +19,8 @@ namespace Sketch.CoreEnumerations
     [SketchResID("FRAMED")]
       Framed=1,
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-    ConcreteLanding
+    ConcreteLanding,
+    // Named by 041 (the staircase preference page), which no version of the enum held; added at the end, no number moved.
+    stcPlatform
   }
   }

@@ -160,5 +160,13 @@ namespace Core.Data.EnvironmentConfig
 		{
 			throw new System.NotSupportedException("the decryption key is not in the tree");
 		}
+		/// <summary>
+		/// Encrypts a value with the environment config's key and gives it as Base64 (130's single
+		/// sign-on logs its client id and secret only this way). The key is not in the tree either.
+		/// </summary>
+		public static string EncryptToBase64String(string value)
+		{
+			throw new System.NotSupportedException("the encryption key is not in the tree");
+		}
 	}
 }

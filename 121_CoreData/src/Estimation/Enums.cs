@@ -353,6 +353,8 @@ namespace Core.Data.Estimation
 		// Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
 		Aerial = 5,
 		EnteredInIXRERIO = 6,
+		// Named by 130, which no version of the enum held; added at the end, no number moved.
+		FromDataTransfer = 7,
 	}
 
 	/// <summary>

@@ -459,6 +459,8 @@ namespace Core.Data.XactNet
 		/// A contents mobile project was sent down with a Project ID that was marked as
 		/// completed on the client.
 		/// </summary>
-		RecievedContentsMobileSmartObjectButProjectIsCompleted = 3
+		RecievedContentsMobileSmartObjectButProjectIsCompleted = 3,
+		// Named by 112 (Ixrerio.MP.XactNet), which no version of the enum held; added at the end, no number moved.
+		ErrorRequestErrorReceived = 4
 	}
 }

@@ -264,7 +264,7 @@ namespace Ixrerio.MP.Global.Model
                 _rates = Xm8State.ProfileProjDefaults.MideViaRates;
             }
 
-            Core.Data.CountryInfo country = Core.Data.State.GetCountryInfo(CountryType.Canada);
+            Core.Data.CountryInfo country = Core.Data.State.GetCountryInfo(CountryType.CANADA);
 
             CashSettlementRateDoc pr;
             // Every province gets an entry. A province missing from the rates gets a blank

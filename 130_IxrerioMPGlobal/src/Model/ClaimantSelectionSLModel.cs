@@ -116,7 +116,7 @@ namespace Ixrerio.MP.Global.Model
                     GetAddress(client.Addresses)));
 
                 // b. claim client has claimant as [ContactDoc]
-                foreach (var item in client.Claimants)
+                foreach (ContactDoc item in client.Claimants)
                 {
                     claimantSelectionRows.Add(new ClaimantSelectionRow(
                         EstData.Translator.MiscStrToDisplay(item.CarrierContactType),
@@ -190,7 +190,7 @@ namespace Ixrerio.MP.Global.Model
             else
             {
                 // b.claim client has claimant as [ContactDoc]
-                foreach (var item in client.Claimants)
+                foreach (ContactDoc item in client.Claimants)
                 {
                     if(string.Compare(item.Name, nameRow.Name) == 0 && string.Compare(GetAddress(item.Addresses), nameRow.Address) == 0 
                         && string.Compare(EstData.Translator.MiscStrFromDisplay(nameRow.Participant), item.CarrierContactType) == 0)

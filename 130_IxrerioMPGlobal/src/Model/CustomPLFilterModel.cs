@@ -213,15 +213,15 @@ namespace Ixrerio.MP.Global.Model
             // PLFilterDoc.
             if (this.CustomPLContainsContents && this.CustomPLContainsStructural)
             {
-                this.CustomPlFilterXML.Type = PLFilterTypeEnum.Both;    
+                this.CustomPlFilterXML.Type = PLFilterTypeEnum.StructuralAndContents;    
             }
             else if (this.CustomPLContainsContents)
             {
-                this.CustomPlFilterXML.Type = PLFilterTypeEnum.Contents;
+                this.CustomPlFilterXML.Type = PLFilterTypeEnum.ContentsOnly;
             }
             else if (this.CustomPLContainsStructural)
             {
-                this.CustomPlFilterXML.Type = PLFilterTypeEnum.Structural;
+                this.CustomPlFilterXML.Type = PLFilterTypeEnum.StructuralOnly;
             }
         }
 

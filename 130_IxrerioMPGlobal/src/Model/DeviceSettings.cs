@@ -108,7 +108,7 @@ namespace Ixrerio.MP.Global.Model
                     {
                         // The callback writes StoredUrl, and that saves the document. Later reads
                         // then skip the lookup, even after a restart.
-                        Urls.GetUrlAsync(UrlEnum.WEB_API_BASE, UrlPrefixEnum.NONE, Xm8State, url =>
+                        Urls.GetUrlAsync(UrlEnum.API, UrlPrefixEnum.None, Xm8State, url =>
                         {
                             _baseUrl = url;
                             StoredUrl = _baseUrl;
@@ -184,7 +184,7 @@ namespace Ixrerio.MP.Global.Model
             set { UserDeviceSettings.XidTicketTicks = value; }
         }
 
-        public Platform Platform { get { return Platform.WINDOWS_NET_APP; } }
+        public Platform Platform { get { return Platform.Desktop; } }
         public bool IsForcedOffline { get { return Core.Data.DebugMode.IsForcedOffline; } }
 
         public bool HasCarrierProfile
@@ -429,7 +429,7 @@ namespace Ixrerio.MP.Global.Model
                 {
                     if (string.IsNullOrEmpty(StoredSSOUrl))
                     {
-                        Urls.GetUrlAsync(UrlEnum.SINGLE_SIGNON_AUTHORITY, UrlPrefixEnum.NONE, Xm8State, sso =>
+                        Urls.GetUrlAsync(UrlEnum.SingleSignOn, UrlPrefixEnum.None, Xm8State, sso =>
                         {
                             StoredSSOUrl = sso;
                             _ssoAuthorityUrl = sso;
@@ -719,7 +719,7 @@ namespace Ixrerio.MP.Global.Model
 
         public string AppBuild
         {
-            get { return ApplicationData.BuildRevision; }
+            get { return BuildNo.BUILD_REVISION; }
         }
 
         public Translator Translator { get; protected set; }
@@ -897,12 +897,12 @@ namespace Ixrerio.MP.Global.Model
         private DeviceSettings(IXm8State xm8State)
             : base(xm8State)
         {
-            Translator = new Translator(Xm8State.CoreTables.GlobalData);
+            Translator = new Translator(Xm8State);
             Translator.SetCulture(Xm8State.Translator.Culture);
             // Both defaults are resolved once, at construction. ResetUrl uses the
             // additional-install URL and CreateUrl uses the initial-install URL.
-            DefaultResetUrl = Urls.GetUrl(Xm8State, UrlEnum.PROFILE_SETUP_ADDITIONAL_INSTALL, UrlPrefixEnum.NONE);
-            DefaultCreateUrl = Urls.GetUrl(Xm8State, UrlEnum.PROFILE_SETUP_INITIAL_INSTALL, UrlPrefixEnum.NONE);
+            DefaultResetUrl = Urls.GetUrl(Xm8State, UrlEnum.PROFILE_SETUP_ADDITIONAL_INSTALL, UrlPrefixEnum.None);
+            DefaultCreateUrl = Urls.GetUrl(Xm8State, UrlEnum.PROFILE_SETUP_INITIAL_INSTALL, UrlPrefixEnum.None);
         }
 
         public void SetBoolValue(string key, bool value)

@@ -123,7 +123,7 @@ namespace Ixrerio.MP.Global.Model
 
             switch (ItemsToCopy)
             {
-                case PLItemsToCopyEnum.SelectCategories:
+                case PLItemsToCopyEnum.Categories:
                     if (CategoriesToRemove != null)
                     {
                         foreach (string code in CategoriesToRemove)
@@ -132,7 +132,7 @@ namespace Ixrerio.MP.Global.Model
                         }
                     }
                     break;
-                case PLItemsToCopyEnum.SelectItems:
+                case PLItemsToCopyEnum.Items:
                     existingModel.RemoveItems(ItemsToRemove, true);
                     break;
                 default:

@@ -273,8 +273,8 @@ namespace Ixrerio.MP.Global.Model {
 				// assigned statuses fall through to the ownership rights check.
 				if (_isAsgn) {
 					switch (EstRec.ProjectStatus) {
-						case ProjectStatus.ASGNCOMPLETED:
-						case ProjectStatus.ASGNFINALIZED:
+						case ProjectStatus.Completed:
+						case ProjectStatus.Finalized:
 						case ProjectStatus.ASGNEXISTINGREPORT:
 						case ProjectStatus.ASGNQREXISTINGREPORT:
 						case ProjectStatus.ASGNUPDATEREQUEST:
@@ -354,7 +354,7 @@ namespace Ixrerio.MP.Global.Model {
 		public string PolicyType {
 			get {
 				switch (EstRec.ValuationType) {
-					case ValuationType.COMMERCIAL:
+					case ValuationType.Commercial:
 					case ValuationType.ENGINEERING:
 						return RS.COMMERCIAL;
 					default:
@@ -487,7 +487,7 @@ namespace Ixrerio.MP.Global.Model {
 
 
 			IProfileLists proflistTable = Xm8State.CoreTables.ProfileLists;
-			proflistTable.GetSelectionItemsAsync(Xm8State.ProfileCode, ProfileListType.COMPANIES, true, items => {
+			proflistTable.GetSelectionItemsAsync(Xm8State.ProfileCode, ProfileListType.ProfileCompany, true, items => {
 				if (items != null) {
 					foreach (ProfileListsSelectionItem item in items) {
 						if (item.Code != null) {
@@ -600,7 +600,7 @@ namespace Ixrerio.MP.Global.Model {
 					EstRec.User = UserIDs[SelectedUserIDIndex];
 				}
 
-				EstRec.Modified = new XWDateTime(XWDateTime.NowDateTime(true));
+				EstRec.Modified = new XWDateTime(true);
 				EstRec.IsTest = TestFlag;
 			}
 
@@ -632,13 +632,13 @@ namespace Ixrerio.MP.Global.Model {
 
 			string newProjCode = ProjectCode;
 
-			ProjectNameValidation.ValidateProjectNameAsync(EstRec.ProjectType == ProjectType.PROJECTTYPE, newProjCode,
+			ProjectNameValidation.ValidateProjectNameAsync(EstRec.ProjectType == ProjectType.Valuation, newProjCode,
 				Xm8State.ProfileCode, Xm8State, (status, projCode, reason) => {
 				if (onComplete != null) {
 					// A missing connection is accepted so the dialog still works offline, and an
 					// in-use result for the unchanged old code is accepted because the project is
 					// only finding itself.
-					if (status == ProjectNameStatusEnum.NO_CONNECTION || (status == ProjectNameStatusEnum.INUSECODE && projCode == OldProjCode)) {
+					if (status == ProjectNameStatusEnum.NO_CONNECTION || (status == ProjectNameStatusEnum.Duplicate && projCode == OldProjCode)) {
 						onComplete(true, string.Empty);
 					} else {
 						onComplete(false, reason);
@@ -737,7 +737,7 @@ namespace Ixrerio.MP.Global.Model {
 		}
 
 		public void UpdateSatelliteImageUsageCount() {
-			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.VIEWIMAGEPLUS, Xm8State.ProfileCode);
+			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ViewSatelliteImg, Xm8State.ProfileCode);
 		}
 		
 		[NotNull]

@@ -460,7 +460,7 @@ namespace Ixrerio.MP.Global.Model
             {
                 // The tag replaces the items box only for PersonDay. For other types TagVisible
                 // stays false.
-                this.TagVisible = fee.CalculationType == PermitFeeCalcType.PersonDay;
+                this.TagVisible = fee.CalculationType == PermitFeeCalcType.PerPersonDay;
 
                 this.PopulateTags(tags, this._translator.TagTypeDescToDisplay(fee.TagName));
 
@@ -1212,7 +1212,7 @@ namespace Ixrerio.MP.Global.Model
             PermitFeeCalcType calcType = this.CalcTypeConverter(this.CalcTypeItem);
             // A tag name is saved only for PersonDay. Every other calc type stores an empty
             // string.
-            return calcType != PermitFeeCalcType.PersonDay
+            return calcType != PermitFeeCalcType.PerPersonDay
                        ? string.Empty
                        : this.XState.Translator.TagTypeDescFromDisplay(this.SelectedTagName);
         }
@@ -1342,7 +1342,7 @@ namespace Ixrerio.MP.Global.Model
             // Each non-Flat type is offered when ExportLH is available, or when the fee already
             // uses that type, so an existing fee always finds its own type in the list. Otherwise
             // CalcTypeConverter would map it to "" and then to Flat.
-            if (showLHCT || this._fee.CalculationType == PermitFeeCalcType.Percentage)
+            if (showLHCT || this._fee.CalculationType == PermitFeeCalcType.PercentOfCoverage)
             {
                 // With this availability set, Percentage is never offered, not even for a fee
                 // already using it. Such a fee then shows as Flat.
@@ -1353,23 +1353,23 @@ namespace Ixrerio.MP.Global.Model
                                           : RS.FEE_CALC_TYPE_EST;
 
                     tempValues.Add(
-                        new KeyValuePair<PermitFeeCalcType, string>(PermitFeeCalcType.Percentage, descText));
+                        new KeyValuePair<PermitFeeCalcType, string>(PermitFeeCalcType.PercentOfCoverage, descText));
                 }
             }
 
-            if (showLHCT || this._fee.CalculationType == PermitFeeCalcType.ItemQuantity)
+            if (showLHCT || this._fee.CalculationType == PermitFeeCalcType.PercentOfItems)
             {
                 tempValues.Add(
                     new KeyValuePair<PermitFeeCalcType, string>(
-                        PermitFeeCalcType.ItemQuantity,
+                        PermitFeeCalcType.PercentOfItems,
                         RS.FEE_CALC_TYPE_ITEMS));
             }
 
-            if (showLHCT || this._fee.CalculationType == PermitFeeCalcType.PersonDay)
+            if (showLHCT || this._fee.CalculationType == PermitFeeCalcType.PerPersonDay)
             {
                 tempValues.Add(
                     new KeyValuePair<PermitFeeCalcType, string>(
-                        PermitFeeCalcType.PersonDay,
+                        PermitFeeCalcType.PerPersonDay,
                         RS.FEE_CALC_TYPE_PERSON_DAY));
             }
 
@@ -1407,7 +1407,7 @@ namespace Ixrerio.MP.Global.Model
 
             // The field is set directly, without notification. The single AmountFormat change
             // raised after the ranges are set covers it, so the view sees one update.
-            this._amountFormat = NumberBoxFormat.Amount;
+            this._amountFormat = NumberBoxFormat.Currency;
 
             bool found = false;
             foreach (var calcType in this.CalcTypeList)
@@ -1430,7 +1430,7 @@ namespace Ixrerio.MP.Global.Model
             // instead of the value just overwritten.
             bool showItemsOrTag = this.ItemsVisible || this.TagVisible;
 
-            if (ct == PermitFeeCalcType.Percentage || ct == PermitFeeCalcType.ItemQuantity)
+            if (ct == PermitFeeCalcType.PercentOfCoverage || ct == PermitFeeCalcType.PercentOfItems)
             {
                 // Percentage and ItemQuantity amounts are rates, limited to -999.99..999.99 and
                 // shown as a percent. A flat amount of 5000 therefore cannot survive a switch to
@@ -1463,7 +1463,7 @@ namespace Ixrerio.MP.Global.Model
 
                 if (isLaborHours)
                 {
-                    this._amountFormat = NumberBoxFormat.Hours;
+                    this._amountFormat = NumberBoxFormat.Number;
                 }
             }
 
@@ -1477,7 +1477,7 @@ namespace Ixrerio.MP.Global.Model
             this.OnChange("Amount");
 
             // items is only for the ItemQty calc type.
-            if (ct != PermitFeeCalcType.ItemQuantity)
+            if (ct != PermitFeeCalcType.PercentOfItems)
             {
                 // clear this out when it is not for use, so that no save can occur.
                 this.ItemsText = string.Empty;
@@ -1488,7 +1488,7 @@ namespace Ixrerio.MP.Global.Model
 
                 // unlike the others, we use visibility over items visibility due to the rules
                 // in the configure method.
-                if (ct == PermitFeeCalcType.PersonDay)
+                if (ct == PermitFeeCalcType.PerPersonDay)
                 {
                     // Items is hidden only for PersonDay, where the tag takes its place. For Flat,
                     // Percentage and LaborHours the box stays visible but disabled.
@@ -1505,7 +1505,7 @@ namespace Ixrerio.MP.Global.Model
             }
 
             // Tag Visibility is conditional based on the calc type & the showing checks.
-            if (ct == PermitFeeCalcType.PersonDay)
+            if (ct == PermitFeeCalcType.PerPersonDay)
             {
                 this.TagEnabled = true;
                 // Goes through SelectedTagName so that a remembered tag missing from TagList is
@@ -1518,7 +1518,7 @@ namespace Ixrerio.MP.Global.Model
                 // clear this out when it is not for use, so that no save can occur.
                 this.TagItem = null;
                 this.TagEnabled = false;
-                if (ct == PermitFeeCalcType.ItemQuantity)
+                if (ct == PermitFeeCalcType.PercentOfItems)
                 {
                     // if this is ItemQty, we want to show Items, not Tag, even if
                     // tag was a valid thing to show.
@@ -1560,7 +1560,7 @@ namespace Ixrerio.MP.Global.Model
         {
             // Only Flat and Percentage select a coverage. It is restored from _lastCovID or
             // _lastCovName, which EnsureLastCovIsSet guarantees where a coverage exists.
-            if (calcType == PermitFeeCalcType.Flat || calcType == PermitFeeCalcType.Percentage)
+            if (calcType == PermitFeeCalcType.Flat || calcType == PermitFeeCalcType.PercentOfCoverage)
             {
                 this.CoverageEnabled = true;
 

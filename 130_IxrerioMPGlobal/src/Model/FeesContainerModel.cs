@@ -351,7 +351,7 @@ namespace Ixrerio.MP.Global.Model
                 {
                     // Any fee that is not a percent calculation needs both the items and max
                     // columns.
-                    if (fee.CalculationType != PermitFeeCalcType.CALC_TYPE_PERCENT)
+                    if (fee.CalculationType != PermitFeeCalcType.PercentOfCoverage)
                     {
                         _hideItems = false;
                         _hideMax = false;
@@ -359,7 +359,7 @@ namespace Ixrerio.MP.Global.Model
 
                     if (fee.Max != 0) { _hideMax = false; }
 
-                    if (fee.TaxAsType != PermitFeeTaxAsType.TAX_AS_NONE)
+                    if (fee.TaxAsType != PermitFeeTaxAsType.None)
                         _hideTaxAs = false;
                 }
                 while (_fees.GetNext(ref fee));
@@ -494,7 +494,7 @@ namespace Ixrerio.MP.Global.Model
             // the meantime sees an empty list.
             Tags = new SysDictionary<string>();
 
-            XState.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TAGS, true,
+            XState.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true,
                 items => {   PopulateTags(items);
                              SysAction.RunAction(OnComplete);   });
         }
@@ -599,7 +599,7 @@ namespace Ixrerio.MP.Global.Model
             for (var i = 0; i < FeeModels.Count; i++)
             {
                 var feeModel = FeeModels[i];
-                if (feeModel.PermitFeeType == PermitFeeCalcType.CALC_TYPE_NUM_OF_ITEMS &&
+                if (feeModel.PermitFeeType == PermitFeeCalcType.PercentOfItems &&
                     feeModel.ItemList.Length == 0)
                 {
                     var feeDesc = RS.FEE_ITEM_LIST_EMPTY(feeModel.Description);
@@ -653,7 +653,7 @@ namespace Ixrerio.MP.Global.Model
                         keepGoing = fees.GetNext(current, out next);
                         // A fee is empty when it has no description, or when it is counted by
                         // number of items but has no item list.
-                        if (current.Description.Length == 0 || (current.CalculationType == PermitFeeCalcType.CALC_TYPE_NUM_OF_ITEMS && current.ItemList.Length == 0))
+                        if (current.Description.Length == 0 || (current.CalculationType == PermitFeeCalcType.PercentOfItems && current.ItemList.Length == 0))
                             fees.Remove(current);
                         // The current reference is overwritten with the next fee's data, so the
                         // loop walks by copying values into one reused object rather than by
@@ -698,7 +698,7 @@ namespace Ixrerio.MP.Global.Model
         public static void CreateCoverageListAsync(IXm8State xm8State, System.Action<SysSortedList<string, CoverageData>> onComplete)
         {
             xm8State.CoreTables.ProfileLists.GetSelectionItemsAsync(
-                ProfileListType.COVERAGE_SYSTEM,
+                ProfileListType.Coverage,
                 list =>
                 {
                     var ans = xm8State.Translator;

@@ -178,6 +178,7 @@ namespace Ixrerio.MP.Global.Model
             this.UIDispatch = Dispatcher.CurrentDispatcher;
         }
 
+#if false // No caller; Ixrerio.Busi's AerialImageDownloader takes an IP address where this passes a UrlHelper, and Core.Data's BuildProductEnum.
         /// <summary>
         /// Initializes a new instance of the <see cref="ImageDownloaderModel" /> class.
         /// </summary>
@@ -229,6 +230,7 @@ namespace Ixrerio.MP.Global.Model
             this.LoadZoomLevels();
             this.UIDispatch = Dispatcher.CurrentDispatcher;
         }
+#endif
 
         /// <summary>
         /// Initializes the model with start up information.
@@ -326,7 +328,7 @@ namespace Ixrerio.MP.Global.Model
                 // Stored before posting so later requests reuse the same authenticated downloader.
                 this.AerialDownloader = aerialDownloader;
                 this.AerialDownloader.GetAuthenticationUrl(out var url, out var data);
-                AerialImageDownloader.PostAsync(getAuthenticationComplete, url, data);
+                AerialImageDownloader.PostAsync(getAuthenticationComplete, url, data, null);
             });
         }
     }

@@ -289,7 +289,7 @@ namespace Ixrerio.MP.Global.Model
                 // global data is no longer synced.
                 instance.LastSyncFailed = true;
 
-                instances.GetNext(instance, ref instance);
+                instances.GetNext(instance, out instance);
             }
 
             return wasSynced;

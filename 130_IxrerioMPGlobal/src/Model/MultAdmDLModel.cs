@@ -45,7 +45,7 @@ namespace Ixrerio.MP.Global.Model {
 
             // Remove buttons
             RemoveButtons(
-                relatedButton: new List<ButtonController>() { 
+                buttonsToRemove: new List<ButtonController>() { 
                     this.OpenButton, 
                     this.OkButton, 
                     this.ViewButton,

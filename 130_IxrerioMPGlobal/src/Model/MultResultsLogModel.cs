@@ -59,7 +59,7 @@ namespace Ixrerio.MP.Global.Model
         {
             get
             {
-                return State != null && !State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ProjectMP);
+                return State != null && !State.IsAvailable(Core.Interface.ITables.AvailableEnum.ProjectMP);
             }
         }
     }

@@ -338,17 +338,17 @@ namespace Ixrerio.MP.Global.Model
             // available; otherwise the list is empty.
             if (!this.ValuationsOnly)
             {
-                types.Add(ProjectTypeItem.FromProjectType(ProjectType.PT_ESTIMATE));
+                types.Add(ProjectTypeItem.FromProjectType(ProjectType.Standard));
                 if (this._hasValuations)
-                    types.Add(ProjectTypeItem.FromProjectType(ProjectType.PT_VALUATION));
+                    types.Add(ProjectTypeItem.FromProjectType(ProjectType.Valuation));
                 if (this._hasValuations360)
-                    types.Add(ProjectTypeItem.FromProjectType(ProjectType.PT_VALUATION360));
+                    types.Add(ProjectTypeItem.FromProjectType(ProjectType.Valuation360));
                 if (this._hasFemaFloods)
-                    types.Add(ProjectTypeItem.FromProjectType(ProjectType.PT_FEMAFLOOD));
+                    types.Add(ProjectTypeItem.FromProjectType(ProjectType.FemaFlood));
             }
             else if (this._hasValuations)
             {
-                types.Add(ProjectTypeItem.FromProjectType(ProjectType.PT_VALUATION));
+                types.Add(ProjectTypeItem.FromProjectType(ProjectType.Valuation));
             }
 
             this.ProjectTypes.Clear();
@@ -364,7 +364,7 @@ namespace Ixrerio.MP.Global.Model
         {
             if (this.State.IsAvailable(AvailableEnum.BIT_ESTIMATE_COMPANY_LIST))
             {
-                this.State.CoreTables.ProfileLists.GetSelectionItemsAsync(ProfileListType.ES_COMPANY,
+                this.State.CoreTables.ProfileLists.GetSelectionItemsAsync(ProfileListType.ProfileCompany,
                                                                           items =>
                                                                           {
                                                                               if (items != null)
@@ -407,26 +407,26 @@ namespace Ixrerio.MP.Global.Model
                 if (this._hasValuations)
                 {
                     if (methods.HasAgriculturalValuations)
-                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.VT_AGRICULTURAL));
+                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.Agricultural));
                     if (methods.HasCommercialValuations)
-                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.VT_COMMERCIAL));
+                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.Commercial));
                     if (methods.HasCondoBWIValuations)
-                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.VT_CONDOBWI));
+                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.CondoBareWallsIn));
                     if (methods.HasCondoABValuations)
-                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.VT_CONDOAB));
+                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.CondoAsBuilt));
                     if (methods.HasManHomeValuations)
-                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.VT_MANHOME));
+                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.ManufacturedHome));
                     if (methods.HasResidentialValuations)
-                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.VT_RESIDENTIAL));
+                        this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.Residential));
                 }
                 // The 360 option adds the residential valuation type on its own, so with both
                 // features it can appear twice.
                 if (this._hasValuations360)
-                    this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.VT_RESIDENTIAL));
+                    this.ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.Residential));
             }
 
             // remove VALUATION360 if it exists and there are no valuation types
-            ProjectTypeItem type360 = ProjectTypeItem.FromProjectType(ProjectType.PT_VALUATION360);
+            ProjectTypeItem type360 = ProjectTypeItem.FromProjectType(ProjectType.Valuation360);
             // Relies on ProjectTypeItem equality matching the instance added in
             // PopulateProjectTypes; with no valuation types the 360 project type cannot be used.
             if (this.ValuationTypes.Count == 0 && this.ProjectTypes.Contains(type360))
@@ -551,7 +551,7 @@ namespace Ixrerio.MP.Global.Model
                 }
 
                 if (this.LabelColors != null)
-                    this.SelectedLabelColor = this.LabelColors.FirstOrDefault(item => item == ColorEnum.BLACK);
+                    this.SelectedLabelColor = this.LabelColors.FirstOrDefault(item => item == ColorEnum.None);
             }
         }
 
@@ -559,7 +559,7 @@ namespace Ixrerio.MP.Global.Model
         {
             ProjectTypeItem projectType = this.SelectedProjectType;
             // Only the plain valuation project type asks for the valuation-style code mask.
-            bool equivalent = projectType != null && projectType.Type == ProjectType.PT_VALUATION;
+            bool equivalent = projectType != null && projectType.Type == ProjectType.Valuation;
             this.ProjectMask = ProjectUtils.GetProjCodeMask(equivalent, this.State.IsAvailable(AvailableEnum.BIT_PROJECTHEADERDELIMITER));
         }
     }

@@ -62,9 +62,9 @@ namespace Ixrerio.MP.Global.Model
 			List<GlobalProfileDataKey> keyList2;
 			GetKeyLists(selectedTemplates, out keyList, out keyList2);
 			var templateCollectionReplacer = new TemplateCollectionReplacer(estData, xm8Tables.ProfileData, xm8Tables.GlobalProfileData);
-			// The same text variable carries in the selection message and carries out replacement
-			// errors, so any non-empty value after this call is treated as failure.
-			byte[] result = templateCollectionReplacer.ReplaceCollection(keyList, keyList2, ref text);
+			// The text variable carries out the replacement errors, so any non-empty value after this
+			// call is treated as failure.
+			byte[] result = templateCollectionReplacer.ReplaceCollection(keyList, keyList2, out text);
 			
 			if (!string.IsNullOrEmpty(text))
 			{

@@ -86,7 +86,7 @@ namespace Ixrerio.MP.Global.Model
 
                     // Global keys are only deleted for profiles that have the modify-templates
                     // right; the rest are silently dropped and so never appear in the result.
-                    _state.GetProfilesWithAvailableAsync(DataAvail.IXRERIO_GLOB_MODIFY_TEMPLATES, profileThatCanDelete =>
+                    _state.GetProfilesWithAvailableAsync(AvailableEnum.ModifyGlobalOfficeTemplates, profileThatCanDelete =>
                         {
                            // Only add those GlobalProfileDataKeys that can be deleted
                            List<GlobalProfileDataKey> gpdKeys = new List<GlobalProfileDataKey>();
@@ -129,26 +129,26 @@ namespace Ixrerio.MP.Global.Model
 
             // Add anything that is not country/state specific
             // Get for ALL (and PROFILE)
-            ProfileDataType pdType = new ProfileDataType(ProfileDataTypeEnum.Doc_CustomTemplate);
+            ProfileDataType pdType = new ProfileDataType(ProfileDataTypeEnum.CustomDocument);
             // Each key type is queried for both the current profile and "--", so a state with no
             // filter yields 4 keys and one with a state yields 8.
-            pdKeys.Add(new ProfileDataKey(PROFILE, pdType));
-            pdKeys.Add(new ProfileDataKey("--", pdType));
+            pdKeys.Add(new ProfileDataKey(PROFILE, pdType, null));
+            pdKeys.Add(new ProfileDataKey("--", pdType, null));
 
-            GlobalProfileDataType gpdType = new GlobalProfileDataType(GlobalProfileDataTypeEnum.Doc_CustomTemplate);
-            gpdKeys.Add(new GlobalProfileDataKey(PROFILE, gpdType));
-            gpdKeys.Add(new GlobalProfileDataKey("--", gpdType));
+            GlobalProfileDataType gpdType = new GlobalProfileDataType(GlobalProfileDataTypeEnum.CustomDocument);
+            gpdKeys.Add(new GlobalProfileDataKey(PROFILE, gpdType, null));
+            gpdKeys.Add(new GlobalProfileDataKey("--", gpdType, null));
 
             // Get documents that are specific to the requested state
             if (!string.IsNullOrEmpty(state))
             {
-                pdType = new ProfileDataType(ProfileDataTypeEnum.Doc_CustomTemplate, state);
-                pdKeys.Add(new ProfileDataKey(PROFILE, pdType));
-                pdKeys.Add(new ProfileDataKey("--", pdType));
+                pdType = new ProfileDataType(ProfileDataTypeEnum.CustomDocument, state);
+                pdKeys.Add(new ProfileDataKey(PROFILE, pdType, null));
+                pdKeys.Add(new ProfileDataKey("--", pdType, null));
 
-                gpdType = new GlobalProfileDataType(GlobalProfileDataTypeEnum.Doc_CustomTemplate, state);
-                gpdKeys.Add(new GlobalProfileDataKey(PROFILE, gpdType));
-                gpdKeys.Add(new GlobalProfileDataKey("--", gpdType));
+                gpdType = new GlobalProfileDataType(GlobalProfileDataTypeEnum.CustomDocument, state);
+                gpdKeys.Add(new GlobalProfileDataKey(PROFILE, gpdType, null));
+                gpdKeys.Add(new GlobalProfileDataKey("--", gpdType, null));
             }
 
             // Global items are queried first, so they come before profile items in the returned
@@ -312,7 +312,7 @@ namespace Ixrerio.MP.Global.Model
                     IXm8State xm8State = coreState as IXm8State;
                     // Local saves are always allowed. Global saves need the modify-templates
                     // right, unless the state is not an IXm8State.
-                    bool canModify = global == false || xm8State == null || coreState.IsAvailable(DataAvail.IXRERIO_GLOB_MODIFY_TEMPLATES);
+                    bool canModify = global == false || xm8State == null || coreState.IsAvailable(AvailableEnum.ModifyGlobalOfficeTemplates);
 
                     foreach (FileInfo file in files)
                     {
@@ -331,8 +331,8 @@ namespace Ixrerio.MP.Global.Model
         private static void SaveOneTemplateAsync(bool global, [CanBeNull]string profile, [CanBeNull]string countryState, 
             [NotNull]FileInfo file, bool canModify, [NotNull]IXm8State xm8State, [NotNull]Action<bool, TemplateItem> onTemplateSaved)
         {
-            GlobalProfileDataType globPdt = global ? new GlobalProfileDataType(GlobalProfileDataTypeEnum.Doc_CustomTemplate, countryState) : null;
-            ProfileDataType pdt = global ? null : new ProfileDataType(ProfileDataTypeEnum.Doc_CustomTemplate, countryState);
+            GlobalProfileDataType globPdt = global ? new GlobalProfileDataType(GlobalProfileDataTypeEnum.CustomDocument, countryState) : null;
+            ProfileDataType pdt = global ? null : new ProfileDataType(ProfileDataTypeEnum.CustomDocument, countryState);
             string desc = file.Name;
 
             // The item is always marked non-global, even when it is saved to GlobalProfileData.

@@ -33,7 +33,7 @@ namespace Ixrerio.MP.Global.Model
         internal PLFilterData PlFilterData { get; private set; }
 
         public PLFilterSLModel([NotNull] IXm8State xm8State, string selVal, [NotNull] SLFlags flags, bool showOkCancel)
-            : base(SmartListIDEnum.SLID_PLREPORT_FILTER)
+            : base(SmartListIDEnum.XM8PriceListFilterID)
         {
             this.Xm8State = xm8State;
 
@@ -47,13 +47,13 @@ namespace Ixrerio.MP.Global.Model
             this.PlFilterData = new PLFilterData(xm8State, null);
 
             // set flags BEFORE initializing VM so that SmartListVM correctly handles selection buttons state (i.e. calls SelectionChangedCommand())
-            this.Flags = flags | SLFlags.HIDE_EDIT_BUTTON | SLFlags.HIDE_INACTIVES;
+            this.Flags = flags | SLFlags.SL_NO_EDIT | SLFlags.HIDE_INACTIVES;
 
             // The edit button is always removed; OK and Cancel stay only when showOkCancel is set.
             if (showOkCancel)
-                this.RemoveButtons(this.EditButton);
+                this.RemoveButtons(new List<ButtonController> { this.EditButton });
             else
-                this.RemoveButtons(this.EditButton, this.OkButton, this.CancelButton);
+                this.RemoveButtons(new List<ButtonController> { this.EditButton, this.OkButton, this.CancelButton });
 
             // Copy, cut, paste and duplicate menu options are removed from this list.
             this.RemoveOptions(new List<ContextMenuController>

@@ -20,7 +20,7 @@ namespace Ixrerio.MP.Global.Model {
         #region Constructors
 
         public PriceListFilterSLModel(PLFilterData plFilterData, string selections, IXm8State state) :
-            this(plFilterData, selections, SLFlags.Ixrerio | SLFlags.MultipleSelection, true, state) { }
+            this(plFilterData, selections, SLFlags.Ixrerio | SLFlags.SL_OK_MULTIPLE, true, state) { }
 
         public PriceListFilterSLModel(PLFilterData plFilterData, string initialSelections,
             SLFlags? flags, bool selectMultiple, IXm8State state) {
@@ -42,10 +42,10 @@ namespace Ixrerio.MP.Global.Model {
             ShowButtonsPanel = true;
             ShowSearchPanel = true;
             ShowRowIndicator = false;
-            // Flags passed in replace the default, and MultipleSelection is added afterwards
+            // Flags passed in replace the default, and SL_OK_MULTIPLE is added afterwards
             // whenever selectMultiple is true, even if the caller's flags leave it out.
             Flags = flags ?? SLFlags.Ixrerio;
-            if (selectMultiple) Flags |= SLFlags.MultipleSelection;
+            if (selectMultiple) Flags |= SLFlags.SL_OK_MULTIPLE;
 
             RefreshData();
         }

@@ -32,7 +32,7 @@ namespace Ixrerio.MP.Global.Model {
         /// Best constructor for use with dependency injection.
         /// </summary>
         /// <param name="xm8State">Reference to a IXm8State class.</param>
-        public ProjFilterSLModel(IXm8State xm8State) : base(SmartListIDEnum.XTProjFilterSL) {
+        public ProjFilterSLModel(IXm8State xm8State) : base(SmartListIDEnum.XM8ProjectFilterSmartListID) {
             // CommonInit must run before InitSmartList, because InitSmartList starts the data load
             // through Xm8State.
             CommonInit(xm8State);
@@ -135,7 +135,7 @@ namespace Ixrerio.MP.Global.Model {
 
             // Lets the user close with no row selected, which OkButtonClicked accepts as "no
             // filter" and NoneLinkClicked allows directly.
-            Flags |= SLFlags.PredefinedWithNoneAllowed;
+            Flags |= SLFlags.SL_OK_NONE_SELECTED;
 
             // remove context menu
             SetContextMenu();
@@ -245,7 +245,7 @@ namespace Ixrerio.MP.Global.Model {
                 case 0:
                     // With no row selected this is refused only when the none option is off;
                     // InitSmartList turns that option on, so here it is normally accepted.
-                    if (SysMath.IsFlagOff((ulong)Flags, (ulong)SLFlags.PredefinedWithNoneAllowed)) {
+                    if (SysMath.IsFlagOff((ulong)Flags, (ulong)SLFlags.SL_OK_NONE_SELECTED)) {
                         msg = RS.PL_UI_SEL_AT_LEAST_1_PL;
                         doAccept = false;
                     }
@@ -255,7 +255,7 @@ namespace Ixrerio.MP.Global.Model {
                 default: // more than 1
                     // Several rows are refused unless multi-select is allowed; then msg holds the
                     // warning text and the form stays open.
-                    if (SysMath.IsFlagOff((ulong)Flags, (ulong)SLFlags.MultipleRowsSelectionAllowed)) {
+                    if (SysMath.IsFlagOff((ulong)Flags, (ulong)SLFlags.SL_OK_MULTIPLE)) {
                         msg = RS.PL_UI_SEL_ONLY_1_PL;
                         doAccept = false;
                     }

@@ -471,7 +471,7 @@ namespace Ixrerio.MP.Global.Model {
         };
         InsertContextMenuItem(InfoRenameMenu, DUPLICATE_MENU);
 
-        PrintMenu = new ContextMenuController(PRINT_MENU, RS.PRINT);
+        PrintMenu = new ContextMenuController(PRINT_MENU, RS.PRINT, (string)null);
         InsertContextMenuItem(PrintMenu, SEND_TO_MENU);
 
         PrintProjectMenu = new ContextMenuController(PRINT_PROJECT_MENU, RS.PRINT_PROJECT, PrintProject) { IsEnabled = false };
@@ -508,7 +508,7 @@ namespace Ixrerio.MP.Global.Model {
         QRResetMenu = new ContextMenuController(QR_RESET_MENU, RS.RESET_QR, ResetQRProject) { IsEnabled = false };
         InsertContextMenuItem(QRResetMenu, SEND_TO_MENU);
 
-        RoofMeasurementMenu = new ContextMenuController(ROOF_MEASUREMENT_MENU, RS.EW2_REQ_ROOF_MEASUREMENTS) { IsEnabled = true };
+        RoofMeasurementMenu = new ContextMenuController(ROOF_MEASUREMENT_MENU, RS.EW2_REQ_ROOF_MEASUREMENTS, (string)null) { IsEnabled = true };
         InsertContextMenuItem(RoofMeasurementMenu, SEND_TO_MENU);
 
         if (_hasAnyValuation) {
@@ -608,7 +608,7 @@ namespace Ixrerio.MP.Global.Model {
       if (selectedRows != null) {
         foreach (ProjectSLRow projectRow in selectedRows) {
           if (selectedGreaterThenZero) {
-            valOrWorkorder &= (projectRow.ProjectType == (int)ProjectType.Estimate || projectRow.ProjectType == (int)ProjectType.Fema);
+            valOrWorkorder &= (projectRow.ProjectType == (int)ProjectType.Standard || projectRow.ProjectType == (int)ProjectType.FemaFlood);
           }
 
           isMOBCat |= (projectRow.Status == (int)ProjectStatus.Uploaded);
@@ -661,7 +661,7 @@ namespace Ixrerio.MP.Global.Model {
 
       if (DeleteMenu != null) {
         DeleteMenu.IsEnabled = selectedGreaterThenZero;
-        DeleteMenu.IsVisible = SysMath.IsFlagOff((ulong)Flags, (ulong)SLFlags.ReadOnly);
+        DeleteMenu.IsVisible = SysMath.IsFlagOff((ulong)Flags, (ulong)SLFlags.SL_READ_ONLY);
       }
 
       if (MergeMenu != null) {
@@ -752,7 +752,7 @@ namespace Ixrerio.MP.Global.Model {
     }
 
     private void GetProjectFilterItems(Action<IEnumerable<SmartItem>> OnComplete) {
-      var userDataTypes = new List<UserDataType> { UserDataType.ProjectFilterType };
+      var userDataTypes = new List<UserDataType> { UserDataType.ProjectFilter };
       Xm8State.CoreTables.UserData.GetSelectionItemsAsync(Xm8State.UserCode, userDataTypes, (items) => {
         var listSmartItemToReturn = new List<SmartItem>();
         if (items != null) {
@@ -848,7 +848,7 @@ namespace Ixrerio.MP.Global.Model {
         return String.Empty;
       }
 
-      var phoneFormat = PhoneFormats.Generic;
+      var phoneFormat = PhoneFormats.FreeForm;
       if (xm8State.IsAvailable(AvailableEnum.NORTH_AMERICA_SURVECOST)) {
         phoneFormat = PhoneFormats.NorthAmerica;
       }
@@ -895,11 +895,11 @@ namespace Ixrerio.MP.Global.Model {
     public static String GetTypeDisplay(ProjectType type, ValuationType valuationType) {
       var typeDisplay = String.Empty;
       switch (type) {
-        case ProjectType.Estimate:
+        case ProjectType.Standard:
           typeDisplay = RS.ESTIMATE;
           break;
         case ProjectType.Valuation:
-        case ProjectType.XNetWorkSheet:
+        case ProjectType.Valuation360:
         {
           var projInfoDoc = new ProjInfoDoc();
           typeDisplay = projInfoDoc.ValuationTypeList.GetDisplayText(valuationType) + " " + RS.VALUATION_SHORT;
@@ -911,7 +911,7 @@ namespace Ixrerio.MP.Global.Model {
         case ProjectType.PricingTask:
           typeDisplay = RS.PRICING_TASK;
           break;
-        case ProjectType.Fema:
+        case ProjectType.FemaFlood:
           typeDisplay = RS.GLOBAL_FEMA_FLOOD;
           break;
       }
@@ -948,7 +948,7 @@ namespace Ixrerio.MP.Global.Model {
     }
 
     private void SetupCompanyDescHash() {
-      Xm8State.CoreTables.ProfileLists.GetSelectionItemsAsync(null, ProfileListType.CompDesc, true, selectionItems => {
+      Xm8State.CoreTables.ProfileLists.GetSelectionItemsAsync(null, ProfileListType.ProfileCompany, true, selectionItems => {
         if (selectionItems != null) {
           foreach (var selectionItem in selectionItems) {
             // Add throws on a duplicate code, so each company code must appear once in the list.
@@ -1210,7 +1210,7 @@ namespace Ixrerio.MP.Global.Model {
         // succeeded.
         _skipRefresh = true;
 
-        EstimateManager.AddProjectAsync(profileCode, projCode, false, ProjectType.Estimate, ValuationType.NotValuation, true, false, null,
+        EstimateManager.AddProjectAsync(profileCode, projCode, false, ProjectType.Standard, ValuationType.Unknown, true, false, null,
           (profile, newProjName, valType, valuationId, success) => {
             _skipRefresh = false;
           });
@@ -1233,7 +1233,7 @@ namespace Ixrerio.MP.Global.Model {
         .Cast<ProjectSLRow>()
         .Select(row => new { row, type = (ProjectType)row.ProjectType })
         .Select(a => a.row.AsgnName.Length > 0 &&
-                     (a.type == ProjectType.Estimate || a.type == ProjectType.Valuation || a.type == ProjectType.Fema))
+                     (a.type == ProjectType.Standard || a.type == ProjectType.Valuation || a.type == ProjectType.FemaFlood))
         .Count(isAssignment => isAssignment);
 
       var deleteSub = numberOfAssignments > 0 ?
@@ -1301,7 +1301,7 @@ namespace Ixrerio.MP.Global.Model {
         return;
 
       // A project open in the same profile cannot be duplicated.
-      if (Xm8State.Xm8Tables.Estimate.IsLocked(projectRow.ProfileCode, projectRow.Name, LockTypeEnum.OpenSameProfile)) {
+      if (Xm8State.Xm8Tables.Estimate.IsLocked(projectRow.ProfileCode, projectRow.Name, LockTypeEnum.Modify)) {
         DisplayWarningMessage(RS.PROJECT_DUPLICATION_WARNING);
         return;
       }
@@ -1387,10 +1387,10 @@ namespace Ixrerio.MP.Global.Model {
 
       ProjectNameValidation.ValidateProjectNameAsync(project.ProjectType == (int) ProjectType.Valuation,
         project.Name, project.ProfileCode, xm8State, (status, projCode, reason) => {
-          // A project counts as valid only when its name and code can be initialized or a code can
-          // be generated.
-          handler((status == ProjectNameStatusEnum.NameAndCodeValidToInitialize) ||
-                  (status == ProjectNameStatusEnum.NameValidAndGeneratedCode));
+          // A project counts as valid when its name is valid, for a new record (Ok) or an existing
+          // one (Duplicate).
+          handler((status == ProjectNameStatusEnum.Ok) ||
+                  (status == ProjectNameStatusEnum.Duplicate));
         });
     }
 
@@ -1429,7 +1429,7 @@ namespace Ixrerio.MP.Global.Model {
       foreach (ProjectSLRow projectRow in selectedRows) {
         // Any row that is neither an estimate nor a FEMA flood stops the merge before the wizard
         // opens.
-        if (projectRow.ProjectType != (int)ProjectType.Estimate && projectRow.ProjectType != (int)ProjectType.Fema) {
+        if (projectRow.ProjectType != (int)ProjectType.Standard && projectRow.ProjectType != (int)ProjectType.FemaFlood) {
           if (WarningMessage != null) {
             var text = Xm8State.IsAvailable(AvailableEnum.RSA_FLOOD_PROFILES) ? RS.MERGE_ONLY_ESTIMATES_AND_FEMAFLOODS(ApplicationData.GetApplicationForDisplay()) : RS.MERGE_ONLY_ESTIMATES(ApplicationData.GetApplicationForDisplay());
             WarningMessage(text);
@@ -1437,9 +1437,9 @@ namespace Ixrerio.MP.Global.Model {
           return;
         }
 
-        if (projectRow.ProjectType == (int)ProjectType.Estimate) {
+        if (projectRow.ProjectType == (int)ProjectType.Standard) {
           estimateCount++;
-        } else if (projectRow.ProjectType == (int)ProjectType.Fema) {
+        } else if (projectRow.ProjectType == (int)ProjectType.FemaFlood) {
           femaCount++;
         }
       }
@@ -1476,7 +1476,7 @@ namespace Ixrerio.MP.Global.Model {
           var projectType = (ProjectType)projectRow.ProjectType;
           var user = projectRow.ID;
 
-          EstimateManager.OpenProjectAsync(profileCode, projCode, projectType, projectRow.ValuationType, projectRow.ValuationId, user, false, false, EWDestination.ActivityReport,
+          EstimateManager.OpenProjectAsync(profileCode, projCode, projectType, projectRow.ValuationType, projectRow.ValuationId, user, false, false, EWDestination.Activity,
             (wasAdded, reason) => {
               if (!wasAdded && !String.IsNullOrEmpty(reason)) {
                 DisplayWarningMessage(reason);
@@ -1510,7 +1510,7 @@ namespace Ixrerio.MP.Global.Model {
             string[] users;
             // The project is edited only when the lock is obtained. Otherwise the row is skipped
             // silently.
-            if (estimate.Lock(projRow.ProfileCode, projRow.Name, LockTypeEnum.OpenSameProfile, null, out users)) {
+            if (estimate.Lock(projRow.ProfileCode, projRow.Name, LockTypeEnum.Modify, null, out users)) {
               var data = new EstData(Xm8State);
               string message;
               if (estimate.SelectDoc(projRow.ProfileCode, projRow.Name, data, true, out message)) {
@@ -1575,7 +1575,7 @@ namespace Ixrerio.MP.Global.Model {
         var projCode = projRow.Name;
         var estimate = Xm8State.Xm8Tables.Estimate;
         string[] users;
-        if (estimate.Lock(profileCode, projCode, LockTypeEnum.OpenSameProfile, null, out users)) {
+        if (estimate.Lock(profileCode, projCode, LockTypeEnum.Modify, null, out users)) {
           string message;
           var data = new EstData(Xm8State);
           if (estimate.SelectDoc(profileCode, projCode, data, true, out message)) {
@@ -1671,7 +1671,7 @@ namespace Ixrerio.MP.Global.Model {
             }
             return;
           }
-          EstimateManager.AddProjectAsync(profileCode, projCode, false, ProjectType.Valuation, ValuationType.NotValuation, false, false, null, (profile, newProjName, valType, valuationId, result) => {
+          EstimateManager.AddProjectAsync(profileCode, projCode, false, ProjectType.Valuation, ValuationType.Unknown, false, false, null, (profile, newProjName, valType, valuationId, result) => {
             // Once the application is shutting down, the new project is not filled in or saved.
             if (EstimateManager.XnetConnectResults.ShuttingDown) {
               return;
@@ -1773,7 +1773,7 @@ namespace Ixrerio.MP.Global.Model {
           } else {
             corruptProjs.Add(projCode);
             // Each profile with a bad path is listed once, however many of its projects failed.
-            if (status == PSAExportResult.PathEmpty && !existingProf.Contains(profileCode)) {
+            if (status == PSAExportResult.InvalidPath && !existingProf.Contains(profileCode)) {
               existingProf.Add(profileCode);
             }
           }
@@ -1810,7 +1810,7 @@ namespace Ixrerio.MP.Global.Model {
         return;
 
       var originalProfile = SaveProfile();
-      const OdtCpye odtCpie = OdtCpye.Estimate;
+      const OdtCpye odtCpie = OdtCpye.Seitamet;
 
       var keys = selectedRows.Cast<ProjectSLRow>().Select(project => new EstimateKeyItem {
         Profile = project.ProfileCode,
@@ -1961,7 +1961,7 @@ namespace Ixrerio.MP.Global.Model {
       if (selectedOnlyOne) {
         if (selectedRows[0] is ProjectSLRow) {
           var projectRow = (ProjectSLRow)selectedRows[0];
-          workOrder = (projectRow.ProjectType == (int)ProjectType.Estimate);
+          workOrder = (projectRow.ProjectType == (int)ProjectType.Standard);
         }
       }
 
@@ -2079,12 +2079,12 @@ namespace Ixrerio.MP.Global.Model {
             missingAvailableStr = RS.GLOBAL_ITV_AGRICULTURAL;
           }
           break;
-        case ValuationType.CondoBWI:
+        case ValuationType.CondoBareWallsIn:
           if (!coreProfMethods.HasCondoBWIValuations) {
             missingAvailableStr = RS.GLOBAL_ITV_CONDO_BWI;
           }
           break;
-        case ValuationType.CondoAB:
+        case ValuationType.CondoAsBuilt:
           if (!coreProfMethods.HasCondoABValuations) {
             missingAvailableStr = RS.GLOBAL_ITV_CONDO_AB;
           }
@@ -2130,12 +2130,12 @@ namespace Ixrerio.MP.Global.Model {
 
     private static bool GetKeys([NotNull] string str, out string[] keys) {
       // Registry lookups read the local machine hive.
-      keys = Registry.GetSubKeyNames(RegistryRootEnum.HKLocalMachine, str);
+      keys = Registry.GetSubKeyNames(RegistryRootEnum.LocalMachine, str);
       return (keys != null && keys.Length > 0);
     }
 
     private static bool GetRegistryValue(string str, string regEntryName, out string regEntryValue) {
-      regEntryValue = Registry.GetValue(RegistryRootEnum.HKLocalMachine, str, regEntryName);
+      regEntryValue = Registry.GetValue(RegistryRootEnum.LocalMachine, str, regEntryName);
       return (regEntryValue != null);
     }
 
@@ -2238,7 +2238,7 @@ namespace Ixrerio.MP.Global.Model {
         var projCode = projItem.ProjCode;
         var estimate = Xm8State.Xm8Tables.Estimate;
         string[] users;
-        if (estimate.Lock(profileCode, projCode, LockTypeEnum.OpenSameProfile, null, out users)) {
+        if (estimate.Lock(profileCode, projCode, LockTypeEnum.Modify, null, out users)) {
           var data = new EstData(Xm8State);
           string reason;
           if (estimate.SelectDoc(profileCode, projCode, data, true, out reason)) {
@@ -2508,7 +2508,7 @@ namespace Ixrerio.MP.Global.Model {
       somethingDoc.ShowNone();
       somethingDoc.UseSearch = true;
       somethingDoc.FilterData = searchStr;
-      somethingDoc.FilterType = ProjFilterTypeEnum.ProjName;
+      somethingDoc.FilterType = ProjFilterTypeEnum.ProjectName;
 
       Xm8State.Xm8Tables.Estimate.FilterDoc = somethingDoc;
       Xm8State.Xm8Tables.Estimate.Filter = true;
@@ -2529,7 +2529,7 @@ namespace Ixrerio.MP.Global.Model {
     internal PSAExportResult DoPSAExport([NotNull] EstData estData, bool showMessages) {
       var exportPath = estData.Xm8State.ThirdParty.PSAExportPath;
       if (!CheckPSAExportPath(exportPath, showMessages)) {
-        return PSAExportResult.PathEmpty;
+        return PSAExportResult.InvalidPath;
       }
 
       var projCode = estData.Info.ProjCode;
@@ -2547,13 +2547,13 @@ namespace Ixrerio.MP.Global.Model {
         if (showMessages && sendToWarning != null) {
           sendToWarning(RS.PSA_EXPORT_FAILED(projCode));
         }
-        return PSAExportResult.Failed;
+        return PSAExportResult.XMLGenerationFailed;
       }
       if (showMessages && sendToWarning != null) {
         sendToWarning(RS.PSA_EXPORT_FAILED(projCode));
       }
 
-      estData.ProjectAuditTrail(AuditType.Xm8ExportedPsa, RS.AUDIT_EXPORTED_TO_PSARC, string.Empty, string.Empty, string.Empty);
+      estData.ProjectAuditTrail(AuditType.ExportedToPsaRestorationContractor, RS.AUDIT_EXPORTED_TO_PSARC, string.Empty, string.Empty, string.Empty);
       return PSAExportResult.Success;
     }
 
@@ -2613,7 +2613,7 @@ namespace Ixrerio.MP.Global.Model {
         ActivateFilterAndRefresh(estimate);
       } else {
         Xm8State.CoreTables.UserData.GetAsync(Xm8State.UserCode,
-          UserDataType.ProjectFilterType, filterCode, userDataObj => {
+          UserDataType.ProjectFilter, filterCode, userDataObj => {
             // If the saved filter cannot be loaded, the previous filter document stays in place
             // and is still activated.
             if (userDataObj.Result) {
@@ -2661,7 +2661,7 @@ namespace Ixrerio.MP.Global.Model {
     private void projFilterSlModel_ProjFilterSLClosed(Result result, String selectedFilterCode) {
       GetProjectFilterItems(items => {
         RefreshSmartComboBox(items);
-        if (result == Result.Ok) {
+        if (result == Result.OK) {
           SmartComboBoxSelectedValue = GetSmartItem(selectedFilterCode);
           SmartComboBoxSelectionChanged(SmartComboBoxSelectedValue.Content, _prevSelectedFilter);
         } else {
@@ -2684,7 +2684,7 @@ namespace Ixrerio.MP.Global.Model {
           var profileCode = row.ProfileCode;
           var projCode = row.Name;
           // A single locked project cancels the whole drag.
-          if (Xm8State.Xm8Tables.Estimate.IsLocked(profileCode, projCode, LockTypeEnum.OpenSameProfile)) {
+          if (Xm8State.Xm8Tables.Estimate.IsLocked(profileCode, projCode, LockTypeEnum.Modify)) {
             DisplayWarningMessage(RS.PROJECT_DRAG_DROP_WARNING);
             return false;
           }
@@ -2719,7 +2719,7 @@ namespace Ixrerio.MP.Global.Model {
 
         var conflictActions = new ConflictActions();
         var xfrData = new XfrData(Ixrerio.Data.XfrDataType.Project, Xm8State, Xm8State, null, conflictActions, null, null) {
-          Action = XfrAction.Dump,
+          Action = XfrAction.Send,
           Path = temporaryPath,
           Items = new XfrItems(),
         };
@@ -2744,7 +2744,7 @@ namespace Ixrerio.MP.Global.Model {
           xfrData.Items.Add(xfrItem);
 
           var engine = new XfrEngine(xfrData.SourceXm8State, xfrData.TargetXm8State, conflictActions);
-          if (engine.DoTransfer(xfrData) == XfrStatus.OkAndRefreshXm8State) {
+          if (engine.DoTransfer(xfrData) == XfrStatus.Success) {
             var zipFile = xfrItem.GetFilename(xfrData.Path);
             allFiles.Add(zipFile);
           }

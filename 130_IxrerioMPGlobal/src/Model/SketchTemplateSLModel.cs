@@ -61,8 +61,8 @@ namespace Ixrerio.MP.Global.Model
             Xm8State = xm8State;
             FilterSystem = false;
 
-            // IgnoreUsage is added to whatever flags are passed, so callers cannot switch it on.
-            Flags = flags | SLFlags.IgnoreUsage;
+            // SL_NO_IN_USE_CHECK is added to whatever flags are passed, so callers cannot switch it off.
+            Flags = flags | SLFlags.SL_NO_IN_USE_CHECK;
             if (showOkCancel)
             {
                 // Edit is always removed; OK and Cancel are kept only when the list runs as a

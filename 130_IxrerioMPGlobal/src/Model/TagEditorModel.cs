@@ -184,7 +184,7 @@ namespace Ixrerio.MP.Global.Model
 
 		public void AvailableTagsChanged(Action onComplete)
 		{
-			Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.eTag, true, (items =>
+			Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, (items =>
 			{
 				GetSelectionItemsCallback(items);
 				SysAction.RunAction(onComplete);
@@ -315,7 +315,7 @@ namespace Ixrerio.MP.Global.Model
 		{
 			IInstanceData instanceData = Xm8State.CoreTables.InstanceData;
 			
-			instanceData.GetSelectionItemsAsync(InstanceDataType.eTag, true, (tagData =>
+			instanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, (tagData =>
 			{
 				TagDoc tdForName = null;
 				// Uses the first stored tag whose name matches; with none, nothing is saved.
@@ -337,9 +337,9 @@ namespace Ixrerio.MP.Global.Model
 				{
 					tdForName.PushEntry(newEntry);
 					byte[] modifiedBytes;
-					if ( tdForName.Save(out modifiedBytes) )
+					if ( XactDoc.Save(tdForName, out modifiedBytes) )
 					{
-						instanceData.UpdateAsync(InstanceDataType.eTag, tagName, "", modifiedBytes, null);
+						instanceData.UpdateAsync(InstanceDataType.TagData, tagName, "", modifiedBytes, null);
 					}
 				}
 			}));

@@ -23,7 +23,7 @@ namespace Ixrerio.MP.Global.Model
         private readonly DefaultTagChangeFlags _changeFlags;
         private Tag _currTag;
         private readonly Tag _origTag;
-        private readonly XWDateTime _minDate = new XWDateTime(DateTime.MinValue, XDateParser.SaveFormat);
+        private readonly XWDateTime _minDate = new XWDateTime(DateTime.MinValue, SaveFormat.DateTime);
         private readonly Dictionary<String, Tag> _dbTags;
 
         internal Action TagChanged;
@@ -229,7 +229,7 @@ namespace Ixrerio.MP.Global.Model
             {
                 switch (this.Type)
                 {
-                    case TagTypeEnum.Time:
+                    case TagTypeEnum.DateTime:
                         // An empty time falls back to the minimum date value.
                         return this.GetDateTime() ?? this._minDate;
                     default:
@@ -240,7 +240,7 @@ namespace Ixrerio.MP.Global.Model
             {
                 switch (this.Type)
                 {
-                    case TagTypeEnum.Time:
+                    case TagTypeEnum.DateTime:
                     {
                         this.SetDateTimeTag(this.SelectedDate, value);
                         this.TagValueHasChanged();
@@ -294,7 +294,7 @@ namespace Ixrerio.MP.Global.Model
                 switch (this.Type)
                 {
                     case TagTypeEnum.Date:
-                    case TagTypeEnum.Time:
+                    case TagTypeEnum.DateTime:
                         return true;
                     default:
                         return false;
@@ -328,7 +328,7 @@ namespace Ixrerio.MP.Global.Model
                 switch (this.Type)
                 {
                     case TagTypeEnum.Text:
-                    case TagTypeEnum.Pick:
+                    case TagTypeEnum.PickList:
                         return true;
                     default:
                         return false;
@@ -341,7 +341,7 @@ namespace Ixrerio.MP.Global.Model
         /// </summary>
         internal Boolean IsTime
         {
-            get { return this.Type == TagTypeEnum.Time; }
+            get { return this.Type == TagTypeEnum.DateTime; }
         }
 
         public TagMaterialEditorModel(Tag tag, IXm8State xm8State, DefaultTagChangeFlags changeFlags)
@@ -418,7 +418,7 @@ namespace Ixrerio.MP.Global.Model
             var tag = this._currTag;
             if (this.IsDate && !tag.TagStringValue.IsNullOrEmpty())
             {
-                return new XWDateTime(tag.GetValueDateTime(), XDateParser.SaveFormat);
+                return XWDateTime.FromDb(tag.TagStringValue).WithSaveFormat(SaveFormat.DateTime);
             }
 
             return null;
@@ -506,7 +506,7 @@ namespace Ixrerio.MP.Global.Model
         {
             var instanceData = this.Xm8State.CoreTables.InstanceData;
             // Updates the stored tag asynchronously; the in-memory list is already updated.
-            instanceData.GetSelectionItemsAsync(InstanceDataType.Tags, true, tagData =>
+            instanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, tagData =>
             {
                 TagDoc tagCopy = null;
 
@@ -533,7 +533,7 @@ namespace Ixrerio.MP.Global.Model
                 tagCopy.PushEntry(newEntry);
                 if (TagDoc.Save(tagCopy, out var bits))
                 {
-                    instanceData.UpdateAsync(InstanceDataType.Tags, tagName, String.Empty, bits, null);
+                    instanceData.UpdateAsync(InstanceDataType.TagData, tagName, String.Empty, bits, null);
                 }
             });
         }

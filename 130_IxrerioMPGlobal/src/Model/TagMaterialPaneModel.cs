@@ -108,7 +108,7 @@ namespace Ixrerio.MP.Global.Model
                 tag = new Tag
                 {
                     Name = "",
-                    Type = TagTypeEnum.None,
+                    Type = TagTypeEnum.Unspecified,
                 };
             }
 

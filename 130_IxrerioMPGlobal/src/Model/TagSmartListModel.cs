@@ -32,7 +32,7 @@ namespace Ixrerio.MP.Global.Model
             RemoveButtons(new List<Core.Sys.ButtonControllers.ButtonController> { OpenButton, ViewButton });
             RemoveOptions(new List<ContextMenuController> { CutMni, CopyMni, PasteMni, DuplicateMni });
 
-            _tagList.GetSelectionItemsAsync(InstanceDataType.Tag, true, tagData =>
+            _tagList.GetSelectionItemsAsync(InstanceDataType.TagData, true, tagData =>
                 {
                     OnTagsInitiallyRetrieved(tagData);
                 });
@@ -58,7 +58,7 @@ namespace Ixrerio.MP.Global.Model
                         {
                             TagSmartListRow tagRow = new TagSmartListRow(
                                 _xm8State.Translator.TagTypeDescToDisplay(data.Code),
-                                TagTypeText.GetTypeText(doc.Tag.Type), Tag.ChoicesToDisplayString(doc.Tag.Choices), doc.System);
+                                TagTypeText.GetTypeText(doc.Tag.Type), Tag.ChoicesToDisplayString(doc.Tag.Choices), doc.System) { Tag = doc.Tag };
                             tempTagList.Add(tagRow);
                         }
                     }
@@ -92,6 +92,11 @@ namespace Ixrerio.MP.Global.Model
 
 
         public Boolean DialogAccepted { get; protected internal set; }
+        /// <summary>
+        /// Set once a tag has been added, renamed or deleted in the list, so the caller knows to
+        /// reload its tags even when the dialog is cancelled.
+        /// </summary>
+        public Boolean DataChanged { get; private set; }
         public Boolean IsProjMan { get; private set; }
 
         /// <summary>
@@ -137,7 +142,7 @@ namespace Ixrerio.MP.Global.Model
             }
             // Delete comes before add, so if the add fails the old tag is already gone and
             // onComplete gets false.
-            _tagList.DeleteAsync(InstanceDataType.Tag, selectedCode, (success) =>
+            _tagList.DeleteAsync(InstanceDataType.TagData, selectedCode, (success) =>
                 {
                     if(success)
                     {
@@ -159,6 +164,7 @@ namespace Ixrerio.MP.Global.Model
                                             break;
                                         }
                                     }
+                                    DataChanged = true;
                                     SysAction.RunAction(onComplete, true);
                                 }
                                 else
@@ -200,8 +206,10 @@ namespace Ixrerio.MP.Global.Model
                     AddTag(code, tagType, isSystem, choiceList,
                             (b) =>
                                 {
-                                    TagSmartListRow tagSmartListItem = new TagSmartListRow(code, TagTypeText.GetTypeText(tagType), Tag.ChoicesToDisplayString(choiceList), isSystem);
+                                    TagSmartListRow tagSmartListItem = new TagSmartListRow(code, TagTypeText.GetTypeText(tagType), Tag.ChoicesToDisplayString(choiceList), isSystem)
+                                        { Tag = new Tag { Name = code, Type = tagType, Choices = choiceList } };
                                     ListData.Add(tagSmartListItem);
+                                    DataChanged = true;
                                     SysAction.RunAction(onComplete, true);
                                 });
                 });
@@ -226,7 +234,7 @@ namespace Ixrerio.MP.Global.Model
                 callback.Invoke(false);
                 return;
             }
-            _tagList.AddAsync(InstanceDataType.Tag, tagName, String.Empty, data, callback);
+            _tagList.AddAsync(InstanceDataType.TagData, tagName, String.Empty, data, callback);
             // Counted once the add is requested, before its result is known.
             UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.TagNew);
         }
@@ -243,7 +251,7 @@ namespace Ixrerio.MP.Global.Model
         {
             if (_tagList != null)
             {
-                _tagList.ExistsAsync(InstanceDataType.Tag, code, (exists) =>
+                _tagList.ExistsAsync(InstanceDataType.TagData, code, (exists) =>
                     {
                         SysAction.RunAction(onComplete, exists ? RS.TAG_FORM_DUPLICATE_NAME : String.Empty);
                     });
@@ -292,9 +300,10 @@ namespace Ixrerio.MP.Global.Model
             if (row != null)
             {
                 String tagCode = _xm8State.Translator.TagTypeDescFromDisplay(row.TagCode);
-                _tagList.DeleteAsync(InstanceDataType.Tag, tagCode, success =>
+                _tagList.DeleteAsync(InstanceDataType.TagData, tagCode, success =>
                     {
                         ListData.Remove(row);
+                        DataChanged = true;
                     });
             }
         }

@@ -87,6 +87,11 @@ namespace Ixrerio.MP.Global.Model
         }
 
         /// <summary>
+        /// The stored tag the row shows (its previous entries among them); the tag material editor reads it.
+        /// </summary>
+        public Tag Tag { get; set; }
+
+        /// <summary>
         /// Unknown column names throw, so any new column needs a case here.
         /// </summary>
         public override object GetColVal(string columnName)

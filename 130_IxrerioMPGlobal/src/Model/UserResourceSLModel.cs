@@ -122,7 +122,7 @@ namespace Ixrerio.MP.Global.Model
                 // The codes are captured here, so the callback gets exactly the codes that were
                 // sent.
                 List<string> codes = rows.OfType<UserRow>().Select((r, i) => r.Code).ToList();
-                UserAdmin userAdmin = new UserAdmin(State);
+                Core.Busi.UserAdmin userAdmin = new Core.Busi.UserAdmin(State);
                 userAdmin.RemoveUsersAsync(codes, (s) =>
                 {
                     DeleteRowsComplete(codes);

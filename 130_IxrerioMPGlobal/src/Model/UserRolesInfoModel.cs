@@ -190,7 +190,7 @@ namespace Ixrerio.MP.Global.Model
 
                 // The final false asks GetApplicationDoc not to create a mobile doc. A record
                 // without one, or with Use off, loads no roles.
-                if (rec.Roles.GetApplicationDoc(ApplicationEnum.Xm8Mobile, out applicaitonDoc, false) && applicaitonDoc.Roles.Use)
+                if (rec.Roles.GetApplicationDoc(ApplicationEnum.JalterelMobile, out applicaitonDoc, false) && applicaitonDoc.Roles.Use)
                 {
                     this.AddRoles(applicaitonDoc.Roles);
                 }
@@ -245,7 +245,7 @@ namespace Ixrerio.MP.Global.Model
         {
             if (rolesDoc != null)
             {
-                foreach (var role in rolesDoc)
+                foreach (RoleDoc role in rolesDoc)
                 {
                     var roleCode = role.Code;
 
@@ -301,7 +301,7 @@ namespace Ixrerio.MP.Global.Model
         {
             ApplicationRoleDoc applicationDoc;
 
-            if (!rec.Roles.GetApplicationDoc(ApplicationEnum.Xm8Mobile, out applicationDoc, true))
+            if (!rec.Roles.GetApplicationDoc(ApplicationEnum.JalterelMobile, out applicationDoc, true))
             {
                 return false;
             }

@@ -151,8 +151,8 @@ namespace Ixrerio.MP.Global.Model
         }
 
         /// <summary>
-        /// Joins the role codes of the SET application with commas, for example "ADM,EST". Returns
-        /// an empty string when the record is null, has no SET document, or its roles are not in
+        /// Joins the role codes of the mobile application with commas, for example "ADM,EST". Returns
+        /// an empty string when the record is null, has no mobile document, or its roles are not in
         /// use.
         /// </summary>
         public static string RolesToDisplay([CanBeNull] UserRolesRecord rec)
@@ -160,9 +160,9 @@ namespace Ixrerio.MP.Global.Model
             List<string> list = new List<string>();
 
             ApplicationRoleDoc doc;
-            if (rec != null && rec.Roles.GetApplicationDoc(ApplicationEnum.SET, out doc, false) && doc.Roles.Use)
+            if (rec != null && rec.Roles.GetApplicationDoc(ApplicationEnum.JalterelMobile, out doc, false) && doc.Roles.Use)
             {
-                foreach (var r in doc.Roles)
+                foreach (RoleDoc r in doc.Roles)
                 {
                     list.Add(r.Code);
                 }
@@ -228,7 +228,7 @@ namespace Ixrerio.MP.Global.Model
         private void OnPublishComplete(bool result, string reason)
         {
             // On failure the message shows the reason text returned by the service.
-            DisplayInfoMessage(result ? RS.PUBLISH_SUCCEEDED : reason);
+            DisplayInfoMessage(result ? RS.PUBLISH_SUCCEEDED : reason, string.Empty, string.Empty, null);
         }
 
         #endregion

@@ -360,7 +360,7 @@ namespace Ixrerio.MP.Global.Presenter
 
         private void InitExpenseCode()
         {
-            Xm8State.CoreTables.Lists.ConstructFilteredCopy(ListsType.EXPENSE).GetSelectionItemsAsync(ListsType.EXPENSE,
+            Xm8State.CoreTables.Lists.ConstructFilteredCopy(ListsType.ExpenseCodes).GetSelectionItemsAsync(ListsType.ExpenseCodes,
                 (items) =>
                 {
                     // Replaces the whole list on each load, so calling this again, for example

@@ -192,7 +192,7 @@ namespace Ixrerio.MP.Global.Presenter
 
                     var phaseNode = new PlFilterNode(null)
                     {
-                        Type = PlFilterNodeType.Category,
+                        Type = PlFilterNodeType.Phase,
                         Id = _model.Xm8State.Translator.CatCodeToDisplay(phase.ID),
                         Description = _model.Xm8State.Translator.CatDescToDisplay(phase.ID, phase.Desc),
                         IsCategory = _model.ViewByCat,
@@ -220,7 +220,7 @@ namespace Ixrerio.MP.Global.Presenter
                 {
                     var divisionNode = new PlFilterNode(null)
                     {
-                        Type = PlFilterNodeType.Division,
+                        Type = PlFilterNodeType.ZENLELIX,
                         Id = zenlelix.ID
                     };
                     try
@@ -255,7 +255,7 @@ namespace Ixrerio.MP.Global.Presenter
 
                                 var phase = new PlFilterNode(divisionNode)
                                 {
-                                    Type = PlFilterNodeType.Category,
+                                    Type = PlFilterNodeType.Phase,
                                     Id = phaseDoc.ID,
                                     Description = phaseDesc,
                                     IsCategory = _model.ViewByCat

@@ -258,7 +258,7 @@ namespace Ixrerio.MP.Global.Presenter
                         return ITEMS_CATEGORIES;
                     case PLItemsToCopyEnum.Items:
                         return ITEMS_ITEMS;
-                    case PLItemsToCopyEnum.AllItems:
+                    case PLItemsToCopyEnum.All:
                     default:
                         return ITEMS_ALL;
                 }
@@ -275,7 +275,7 @@ namespace Ixrerio.MP.Global.Presenter
                 }
                 else
                 {
-                    ItemsToCopy = PLItemsToCopyEnum.AllItems;
+                    ItemsToCopy = PLItemsToCopyEnum.All;
                 }
             }
         }
@@ -379,7 +379,7 @@ namespace Ixrerio.MP.Global.Presenter
                         }
                         SelectEnabled = true;
                         break;
-                    case PLItemsToCopyEnum.AllItems:
+                    case PLItemsToCopyEnum.All:
                     default:
                         // In all-items mode the list is null and selection is disabled; the
                         // handlers treat a null list as nothing to do.
@@ -444,14 +444,14 @@ namespace Ixrerio.MP.Global.Presenter
             IsBusy = false;
             switch (status)
             {
-                case DBOperationStatus.OK:
+                case DBOperationStatus.Success:
                     CloseCommandAction();
                     break;
-                case DBOperationStatus.DuplicateAreNotAllowed:
+                case DBOperationStatus.DuplicateKey:
                     _model.NewPlDoc = null;
                     SendWarning(RS.GLOBAL_DUPLICATES_NOT_ALLOWED);
                     break;
-                case DBOperationStatus.Failed:
+                case DBOperationStatus.Error:
                 default:
                     _model.NewPlDoc = null;
                     SendWarning(RS.PL_UNABLE_TO_COPY);

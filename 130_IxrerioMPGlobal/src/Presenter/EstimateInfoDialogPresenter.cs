@@ -850,7 +850,7 @@ namespace Ixrerio.MP.Global.Presenter
                 if (_colors == null)
                 {
                     _colors = new System.Collections.ObjectModel.ObservableCollection<ColorEnum>();
-                    foreach (var color in SysEnum<ColorEnum>.GetValues(typeof(ColorEnum)))
+                    foreach (ColorEnum color in SysEnum<ColorEnum>.GetValues(typeof(ColorEnum)))
                     {
                         _colors.Add(color);
                     }

@@ -199,7 +199,7 @@ namespace Ixrerio.MP.Global
             item.ItemExpanded = true;
             switch (doc.Source)
             {
-                case GroupingSource.FromDimension:
+                case GroupingSource.Sketch:
                     // Dimension groups that have children show as folders; those without children
                     // show as sketches.
                     if (doc.Count > 0)

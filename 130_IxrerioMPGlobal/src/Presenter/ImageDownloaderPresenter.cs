@@ -449,9 +449,9 @@ namespace Ixrerio.MP.Global.Presenter
 			// USA addresses also need a state and Canadian addresses a county, which is used in
 			// the state slot.
 			bool formatRestrictions =
-				(addressDoc.Format == AddressFormats.USA && string.IsNullOrEmpty(addressDoc.State))
+				(addressDoc.Format == Core.Data.AddressFormats.NorthAmerica && string.IsNullOrEmpty(addressDoc.State))
 				||
-				(addressDoc.Format == AddressFormats.Canada && string.IsNullOrEmpty(addressDoc.County));
+				(addressDoc.Format == Core.Data.AddressFormats.CanadaFormat && string.IsNullOrEmpty(addressDoc.County));
 
 			//If the address doesn't fit some minimum businesses requirements than check for the geocode
 			//since we can still use that to get a picture
@@ -632,12 +632,12 @@ namespace Ixrerio.MP.Global.Presenter
 				city = addressDoc.City;
 
 				// Canadian addresses keep the province in County, so it is sent as the state.
-				state = addressDoc.Format == AddressFormats.Canada ? addressDoc.County : addressDoc.State;
+				state = addressDoc.Format == Core.Data.AddressFormats.CanadaFormat ? addressDoc.County : addressDoc.State;
 
 				postal = addressDoc.Postal;
 				// The country is sent as a two-letter code.
 				country = CountryCode.GetCode2(addressDoc.Country);
-				formattedAddress = addressDoc.FullyFormatted(false, Jalterel.Core.Project.Busi.Country.GetName(addressDoc.Country));
+				formattedAddress = addressDoc.FullyFormatted(false, Core.Data.Country.GetName(addressDoc.Country));
 			}
 			else
 			{
@@ -956,7 +956,7 @@ namespace Ixrerio.MP.Global.Presenter
 					}
 
 					//update the download location
-					DownloadLocation = IsAddress ? _model.Address.FullyFormatted(false, Jalterel.Core.Project.Busi.Country.GetName(_model.Address.Country)) : RS.PROJ_UI_AERIAL_LAT_LON(Latitude, Longitude);
+					DownloadLocation = IsAddress ? _model.Address.FullyFormatted(false, Core.Data.Country.GetName(_model.Address.Country)) : RS.PROJ_UI_AERIAL_LAT_LON(Latitude, Longitude);
 					if (PreviewImageUpdatedEvent != null)
 					{
 						PreviewImageUpdatedEvent();

@@ -155,7 +155,7 @@ namespace Ixrerio.MP.Global.Presenter
 					IsBusy = false;
 					return;
 				}
-				_model.AdminDownloadHandler.Download(rows, OnDownloadComplete, createSummaries: false, isMultipleAdminDownload: true);
+				_model.AdminDownloadHandler.Download(rows, OnDownloadComplete, openAfter: false, fillEstimate: true);
 			}
 		}
 
@@ -171,7 +171,7 @@ namespace Ixrerio.MP.Global.Presenter
 					IsBusy = false;
 					return;
 				}
-				_model.AdminDownloadHandler.Download(_model.ListDataAsECSDownloadDictionary, OnDownloadComplete, createSummaries: false, isMultipleAdminDownload: true);
+				_model.AdminDownloadHandler.Download(_model.ListDataAsECSDownloadDictionary, OnDownloadComplete, openAfter: false, fillEstimate: true);
 			}
 		}
 

@@ -525,8 +525,8 @@ namespace Ixrerio.MP.Global.Presenter
 
     private void UpdateValuationTypesVisibility()
     {
-      // Valuation types are shown only for PriceList and PriceListLabor project types.
-      ValuationTypesVisibility = SelectedProjectType != null && (SelectedProjectType.Type == ProjectType.PriceList || SelectedProjectType.Type == ProjectType.PriceListLabor)
+      // Valuation types are shown only for the Valuation and Valuation360 project types.
+      ValuationTypesVisibility = SelectedProjectType != null && (SelectedProjectType.Type == ProjectType.Valuation || SelectedProjectType.Type == ProjectType.Valuation360)
                                    ? Visibility.Visible
                                    : Visibility.Collapsed;
     }
@@ -552,7 +552,7 @@ namespace Ixrerio.MP.Global.Presenter
                               {
                                 lastUsed.ProjectType = (int) SelectedProjectType.Type;
 
-                                if (SelectedProjectType.Type == ProjectType.PriceList || SelectedProjectType.Type == ProjectType.PriceListLabor)
+                                if (SelectedProjectType.Type == ProjectType.Valuation || SelectedProjectType.Type == ProjectType.Valuation360)
                                 {
                                   // This reads SelectedValuationType.Type without a null check,
                                   // because the property is declared NotNull.
@@ -629,8 +629,8 @@ namespace Ixrerio.MP.Global.Presenter
       }
       else
       {
-        // Valuation mode is passed only for PriceList, not for PriceListLabor.
-        ProjectNameValidation.ValidateProjectNameAsync(SelectedProjectType.Type == ProjectType.PriceList,
+        // Valuation mode is passed only for Valuation, not for Valuation360.
+        ProjectNameValidation.ValidateProjectNameAsync(SelectedProjectType.Type == ProjectType.Valuation,
                                                        project,
                                                        SelectedProfile.ProfileCode,
                                                        State,

@@ -458,7 +458,7 @@ namespace Ixrerio.MP.Global.Presenter
 			ProjFilterDoc filter = this._model.GetFilter();
 			IUserData userDataTable = this._model.Xm8State.CoreTables.UserData;
 
-			userDataTable.LockAsync(userCode, UserDataType.PROJECT_FILTER, this._model.Xm8State.Translator.PLFilterExactCodeFromDisplay(this.FilterName), LockTypeEnum.NEW_RECORD, Core.Data.ApplicationData.OSUser, (lockSuccessful, lockedBy) =>
+			userDataTable.LockAsync(userCode, UserDataType.ProjectFilter, this._model.Xm8State.Translator.PLFilterExactCodeFromDisplay(this.FilterName), LockTypeEnum.Exclusive, Core.Data.ApplicationData.OSUser, (lockSuccessful, lockedBy) =>
 			{
 				// If the lock fails, nothing is written and the dialog reports that it could not
 				// save.
@@ -475,7 +475,7 @@ namespace Ixrerio.MP.Global.Presenter
 						this.DoAddUpdate(userCode, filter, onSaveComplete);
 					else
 					{
-						userDataTable.ExistsAsync(userCode, UserDataType.PROJECT_FILTER, this.FilterName, existed =>
+						userDataTable.ExistsAsync(userCode, UserDataType.ProjectFilter, this.FilterName, existed =>
 						{
 							if (!existed)
 								this.DoAddUpdate(userCode, filter, onSaveComplete);
@@ -486,7 +486,7 @@ namespace Ixrerio.MP.Global.Presenter
 									if (answer)
 										this.DoAddUpdate(userCode, filter, onSaveComplete);
 									else
-										userDataTable.UnlockAsync(userCode, UserDataType.PROJECT_FILTER, this.FilterName, wasUnlocked =>
+										userDataTable.UnlockAsync(userCode, UserDataType.ProjectFilter, this.FilterName, wasUnlocked =>
 										{
 											onSaveComplete.RunAction(false);
 										});
@@ -510,13 +510,13 @@ namespace Ixrerio.MP.Global.Presenter
 			IUserData userDataTable = this._model.Xm8State.CoreTables.UserData;
 
 			byte[] r;
-			if (!filter.Save(out r)) {
+			if (!XactDoc.Save(filter, out r)) {
 				if (onSaveComplete != null)
 					onSaveComplete(false);
 			} else {
-				userDataTable.AddOrUpdateAsync(null, userCode, UserDataType.PROJECT_FILTER, FilterName, String.Empty, r, wasAdded =>
+				userDataTable.AddOrUpdateAsync(null, userCode, UserDataType.ProjectFilter, FilterName, String.Empty, r, wasAdded =>
 				{
-					userDataTable.UnlockAsync(userCode, UserDataType.PROJECT_FILTER, this._model.Xm8State.Translator.PLFilterExactCodeFromDisplay(this.FilterName), wasUnlocked =>
+					userDataTable.UnlockAsync(userCode, UserDataType.ProjectFilter, this._model.Xm8State.Translator.PLFilterExactCodeFromDisplay(this.FilterName), wasUnlocked =>
 					{
 						if (onSaveComplete != null)
 							onSaveComplete(wasAdded);
@@ -525,7 +525,7 @@ namespace Ixrerio.MP.Global.Presenter
 						// old name is deleted only after the new one has been written. This avoids
 						// losing the filter if the write fails. The delete result is not checked.
 						if (wasAdded && !this._model.Add && (this._model.OldFilterName != this._model.FilterName))
-							userDataTable.DeleteAsync(userCode, UserDataType.PROJECT_FILTER, this._model.OldFilterName, wasDeleted =>
+							userDataTable.DeleteAsync(userCode, UserDataType.ProjectFilter, this._model.OldFilterName, wasDeleted =>
 							{
 							});
 					});

@@ -55,7 +55,7 @@ namespace Ixrerio.MP.Global.Presenter
 		/// </summary>
 		public override void DialogClosed()
 		{
-			_model.Closed(base.DialogResult.GetValueOrDefault(false) ? Result.OkClicked : Result.CancelClicked);
+			_model.Closed(base.DialogResult.GetValueOrDefault(false) ? Result.OK : Result.Cancel);
 
 			base.DialogClosed();
 		}
@@ -107,7 +107,7 @@ namespace Ixrerio.MP.Global.Presenter
 		{
 			this.DialogResult = dialogresult;
 			CloseWindow();
-			this._model.Closed(dialogresult ? Result.OkClicked : Result.CancelClicked);
+			this._model.Closed(dialogresult ? Result.OK : Result.Cancel);
 		}
 		public void AddButtonClicked()
 		{

@@ -83,7 +83,7 @@ namespace Ixrerio.MP.Global.Presenter
 				// The single address of the note is wrapped in a list because the address model
 				// works on a list of addresses.
 				multiAddressListHack.Add(model.Address);
-				MultiAddressModel = new MultiAddressModel(multiAddressListHack, "", model.Xm8State)
+				MultiAddressModel = new MultiAddressModel(multiAddressListHack, "", model.Xm8State, null)
 				{
 					ShowGPSCoordinates = false,
 					EnableAddressModifications = true 
@@ -209,7 +209,7 @@ namespace Ixrerio.MP.Global.Presenter
 			}
 
 			// A relative primary link is joined onto the site address to form the full link.
-			string siteUrl = Urls.GetURL(UrlEnum.CyvotiaCo, UrlPrefixEnum.WWW, BuildProductEnum.undefined);
+			string siteUrl = Urls.GetURL(UrlEnum.CyvotiaCo, UrlPrefixEnum.WWW, BuildProductEnum.Unknown);
 			string url = Urls.Combine(siteUrl, pricingUrl);
 
 			return url;

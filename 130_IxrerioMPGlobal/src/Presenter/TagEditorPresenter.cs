@@ -188,8 +188,8 @@ namespace Ixrerio.MP.Global.Presenter
             }
 
             var t = SelectedTag;
-            if (t.Type == TagTypeEnum.tteDateTime ||
-                t.Type == TagTypeEnum.tteDate)
+            if (t.Type == TagTypeEnum.DateTime ||
+                t.Type == TagTypeEnum.Date)
             {
                 DateTime d = date.GetValueOrDefault();
 
@@ -213,8 +213,8 @@ namespace Ixrerio.MP.Global.Presenter
         private XWDateTime GetDateTime()
         {
             var t = SelectedTag;
-            if (t.Type == TagTypeEnum.tteDateTime ||
-                t.Type == TagTypeEnum.tteDate)
+            if (t.Type == TagTypeEnum.DateTime ||
+                t.Type == TagTypeEnum.Date)
             {
                 // An empty string value means no date is set, so null is returned rather than
                 // whatever GetValue yields.
@@ -240,9 +240,9 @@ namespace Ixrerio.MP.Global.Presenter
             if (_contactSLPresenter == null)
             {
                 string[] names = new[] { "" };
-                var cModel = new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.sliContactAD);
+                var cModel = new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.Administrative_List);
 
-                cModel.Initialize(ContactTypeEnum.ContactName, xState,
+                cModel.Initialize(ContactTypeEnum.Contact, xState,
                     xState.Translator, names, SmartListModel.SLFlags.Placeholder);
 
                 _contactSLPresenter = new Ixrerio.MP.Contact.Presenter.ContactSmartListPresenter(cModel);
@@ -266,11 +266,11 @@ namespace Ixrerio.MP.Global.Presenter
                 _model.SetSelectedTagValue(value);
 
                 OnChange(() => TagValue);
-                if (SelectedTag.Type == TagTypeEnum.tteDate ||
-                    SelectedTag.Type == TagTypeEnum.tteDateTime)
+                if (SelectedTag.Type == TagTypeEnum.Date ||
+                    SelectedTag.Type == TagTypeEnum.DateTime)
                 {
                     OnChange(() => Date);
-                    if (SelectedTag.Type == TagTypeEnum.tteDateTime)
+                    if (SelectedTag.Type == TagTypeEnum.DateTime)
                     {
                         OnChange(() => Time);
                     }
@@ -288,11 +288,11 @@ namespace Ixrerio.MP.Global.Presenter
 
         public bool ContactVisible
         {
-            get { return (_model.SelectedTag.Type == TagTypeEnum.tteContact) && _model.IsValueVisible; }
+            get { return (_model.SelectedTag.Type == TagTypeEnum.Contact) && _model.IsValueVisible; }
         }
         public bool CurrencyVisible
         {
-            get { return (_model.SelectedTag.Type == TagTypeEnum.tteCurrency) && _model.IsValueVisible; }
+            get { return (_model.SelectedTag.Type == TagTypeEnum.Currency) && _model.IsValueVisible; }
         }
 
         #region DateTimePicker stuff
@@ -311,10 +311,10 @@ namespace Ixrerio.MP.Global.Presenter
                 if (value != null)
                 {
                     Tag t = SelectedTag;
-                    if (t.Type == TagTypeEnum.tteDateTime)
+                    if (t.Type == TagTypeEnum.DateTime)
                         SetDateTimeTag(value, Time);
-                    if (t.Type == TagTypeEnum.tteDate)
-                        t.SetValue(new XWDateTime((DateTime)value, SaveFormat.ExcludeTime));
+                    if (t.Type == TagTypeEnum.Date)
+                        t.SetValue(new XWDateTime((DateTime)value, SaveFormat.Date));
 
                     // Self-assignment after SetValue raises change notices for TagValue, Date and
                     // Time, since SetValue alone notifies no bindings.
@@ -329,7 +329,7 @@ namespace Ixrerio.MP.Global.Presenter
             get 
             {
                 TagTypeEnum t = _model.SelectedTag.Type;
-                return ((t == TagTypeEnum.tteDate) || (t == TagTypeEnum.tteDateTime)) && _model.IsValueVisible;
+                return ((t == TagTypeEnum.Date) || (t == TagTypeEnum.DateTime)) && _model.IsValueVisible;
             }
         }
 
@@ -337,25 +337,25 @@ namespace Ixrerio.MP.Global.Presenter
         {
             // Unlike the other visibility flags, this one ignores IsValueVisible. DateVisible
             // still hides the date when values are hidden.
-            get { return _model.SelectedTag.Type == TagTypeEnum.tteDateTime; }
+            get { return _model.SelectedTag.Type == TagTypeEnum.DateTime; }
         }
         #endregion
 
         public bool NumberVisible
         {
-            get { return (_model.SelectedTag.Type == TagTypeEnum.tteInteger) && _model.IsValueVisible; }
+            get { return (_model.SelectedTag.Type == TagTypeEnum.Number) && _model.IsValueVisible; }
         }
         public bool PropsVisible
         {
             get 
             { 
                 TagTypeEnum type = _model.SelectedTag.Type;
-                return ((type == TagTypeEnum.tteLabor) || (TagTypeEnum.tteNoType == type)) && _model.IsValueVisible; 
+                return ((type == TagTypeEnum.Resource) || (TagTypeEnum.Unspecified == type)) && _model.IsValueVisible; 
             }
         }
         public bool PickListVisible
         {
-            get { return (_model.SelectedTag.Type == TagTypeEnum.tteChoice) && _model.IsValueVisible; }
+            get { return (_model.SelectedTag.Type == TagTypeEnum.PickList) && _model.IsValueVisible; }
         }
         #endregion
         #region Display choices

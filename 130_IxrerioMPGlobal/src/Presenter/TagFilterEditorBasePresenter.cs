@@ -40,7 +40,7 @@ namespace Ixrerio.MP.Global.Presenter
         }
         /// <summary>
         /// Looks the selected name up across every collection and takes the type from the first
-        /// match. Undefined is returned when nothing is selected or the name is in no collection.
+        /// match. Unspecified is returned when nothing is selected or the name is in no collection.
         /// </summary>
         public TagTypeEnum SelectedTagType
         {
@@ -59,7 +59,7 @@ namespace Ixrerio.MP.Global.Presenter
                         }
                     }
                 }
-                return TagTypeEnum.Undefined;
+                return TagTypeEnum.Unspecified;
             }
         }
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
@@ -446,7 +446,7 @@ namespace Ixrerio.MP.Global.Presenter
             switch (SelectedTagType)
             {
                 case TagTypeEnum.Date:
-                case TagTypeEnum.Updated:
+                case TagTypeEnum.DateTime:
                     {
                         // XWDateTime.MinValue marks an unset date, and only the visible date
                         // fields are required.
@@ -454,19 +454,19 @@ namespace Ixrerio.MP.Global.Presenter
                             return false;
                         break;
                     }
-                case TagTypeEnum.Customer:
+                case TagTypeEnum.Contact:
                     {
                         if (string.IsNullOrEmpty(ContactField1Text))
                             return false;
                         break;
                     }
-                case TagTypeEnum.List:
+                case TagTypeEnum.PickList:
                     {
                         if (string.IsNullOrEmpty(TextField1Text))
                             return false;
                         break;
                     }
-                case TagTypeEnum.Undefined:
+                case TagTypeEnum.Unspecified:
                     {
                         if (ComboFieldsVisible && string.IsNullOrEmpty(ComboField1Selected))
                             return false;
@@ -522,7 +522,7 @@ namespace Ixrerio.MP.Global.Presenter
         }
         private void SetFilterTypeComboBoxValues()
         {
-            ComparisonEnum saveFilterTypeSelection = ComparisonEnum.Equal;
+            ComparisonEnum saveFilterTypeSelection = ComparisonEnum.Equals;
             bool resetOldFilterType = false;
             // The current comparison is remembered only if it differs from the first entry.
             // Otherwise the first entry of the new list is taken anyway.
@@ -533,7 +533,7 @@ namespace Ixrerio.MP.Global.Presenter
             }
             switch (SelectedTagType)
             {
-                case TagTypeEnum.Updated:
+                case TagTypeEnum.DateTime:
                 case TagTypeEnum.Date:
                 case TagTypeEnum.Currency:
                 case TagTypeEnum.Number:
@@ -542,22 +542,22 @@ namespace Ixrerio.MP.Global.Presenter
                         // comparisons.
                         List<string> compEnumsDate = new List<string>
                     {
-                        TagTypeText.GetFilterComparisonText(ComparisonEnum.GreaterThanEqual),
-                        TagTypeText.GetFilterComparisonText(ComparisonEnum.LessThanEqual),
-                        TagTypeText.GetFilterComparisonText(ComparisonEnum.Equal),
+                        TagTypeText.GetFilterComparisonText(ComparisonEnum.GreaterThan),
+                        TagTypeText.GetFilterComparisonText(ComparisonEnum.LessThan),
+                        TagTypeText.GetFilterComparisonText(ComparisonEnum.Equals),
                         TagTypeText.GetFilterComparisonText(ComparisonEnum.Between)
                     };
                         SetFilterTypes(compEnumsDate);
                         break;
                     }
-                case TagTypeEnum.Customer:
+                case TagTypeEnum.Contact:
                 default:
                     {
                         List<string> compEnumsText = new List<string>
                     {
-                        TagTypeText.GetFilterComparisonText(ComparisonEnum.Starts),
+                        TagTypeText.GetFilterComparisonText(ComparisonEnum.BeginsWith),
                         TagTypeText.GetFilterComparisonText(ComparisonEnum.Contains),
-                        TagTypeText.GetFilterComparisonText(ComparisonEnum.Equal),
+                        TagTypeText.GetFilterComparisonText(ComparisonEnum.Equals),
                         TagTypeText.GetFilterComparisonText(ComparisonEnum.DoesNotContain)
                     };
                         SetFilterTypes(compEnumsText);
@@ -586,12 +586,12 @@ namespace Ixrerio.MP.Global.Presenter
                         Criteria2Visible = true;
                         break;
                     }
-                case ComparisonEnum.Starts:
+                case ComparisonEnum.BeginsWith:
                 case ComparisonEnum.Contains:
-                case ComparisonEnum.Equal:
+                case ComparisonEnum.Equals:
                 case ComparisonEnum.DoesNotContain:
-                case ComparisonEnum.GreaterThanEqual:
-                case ComparisonEnum.LessThanEqual:
+                case ComparisonEnum.GreaterThan:
+                case ComparisonEnum.LessThan:
                     {
                         // SetupCriteria hides everything, so the visibility flags must be set
                         // after it.
@@ -626,12 +626,12 @@ namespace Ixrerio.MP.Global.Presenter
                         break;
                     }
                 case TagTypeEnum.Date: /*Tag Date*/
-                case TagTypeEnum.Updated:
+                case TagTypeEnum.DateTime:
                     {
                         DateFieldsVisible = true;
                         break;
                     }
-                case TagTypeEnum.Customer: /*Tag Client*/
+                case TagTypeEnum.Contact: /*Tag Client*/
                     {
                         ContactFieldsVisible = true;
                         break;
@@ -640,7 +640,7 @@ namespace Ixrerio.MP.Global.Presenter
                     {
                         // An Equal comparison on an untyped tag offers a combo of the distinct
                         // string values that tag holds. Any other comparison uses free text.
-                        if (_model.FilterSelectedItem == ComparisonEnum.Equal)
+                        if (_model.FilterSelectedItem == ComparisonEnum.Equals)
                         {
                             ComboFieldsVisible = true;
                             ComboField1Items.Clear();
@@ -685,17 +685,17 @@ namespace Ixrerio.MP.Global.Presenter
                         return NumberField1Val;
                     }
                 case TagTypeEnum.Date: /*Tag Date*/
-                case TagTypeEnum.Updated:
+                case TagTypeEnum.DateTime:
                     {
                         return DateField1Selection;
                     }
-                case TagTypeEnum.Customer: /*Tag Client*/
+                case TagTypeEnum.Contact: /*Tag Client*/
                     {
                         return ContactField1Text;
                     }
                 default: /*Everything Else*/
                     {
-                        if (_model.FilterSelectedItem == ComparisonEnum.Equal)
+                        if (_model.FilterSelectedItem == ComparisonEnum.Equals)
                         {
                             return ComboField1Selected;
                         }
@@ -720,7 +720,7 @@ namespace Ixrerio.MP.Global.Presenter
                     }
 
                 case TagTypeEnum.Date: /*Tag Date*/
-                case TagTypeEnum.Updated:
+                case TagTypeEnum.DateTime:
                     {
                         // A date returns an empty string as the second criterion unless Between
                         // made it visible.
@@ -730,7 +730,7 @@ namespace Ixrerio.MP.Global.Presenter
                         }
                         return "";
                     }
-                case TagTypeEnum.Customer: /*Tag Client*/
+                case TagTypeEnum.Contact: /*Tag Client*/
                 default: /*Everything Else*/
                     // Text and customer filters have no second criterion.
                     return string.Empty;
@@ -751,12 +751,12 @@ namespace Ixrerio.MP.Global.Presenter
                         break;
                     }
                 case TagTypeEnum.Date: /*Tag Date*/
-                case TagTypeEnum.Updated:
+                case TagTypeEnum.DateTime:
                     {
                         DateField1Selection = (XWDateTime)val;
                         break;
                     }
-                case TagTypeEnum.Customer:
+                case TagTypeEnum.Contact:
                     {
                         ContactField1Text = (string)val;
                         break;
@@ -765,7 +765,7 @@ namespace Ixrerio.MP.Global.Presenter
                     {
                         // The choice between combo and text depends on the comparison, so
                         // FilterSelectedItem must be set before this runs.
-                        if (_model.FilterSelectedItem == ComparisonEnum.Equal)
+                        if (_model.FilterSelectedItem == ComparisonEnum.Equals)
                         {
                             ComboField1Selected = (string)val; 
                         }
@@ -792,13 +792,13 @@ namespace Ixrerio.MP.Global.Presenter
                         break;
                     }
                 case TagTypeEnum.Date: /*Tag Date*/
-                case TagTypeEnum.Updated:
+                case TagTypeEnum.DateTime:
                     {
                         DateField2Selection = (XWDateTime)val;
                         break;
                     }
                 // Text and customer filters ignore any second criterion.
-                case TagTypeEnum.Customer:
+                case TagTypeEnum.Contact:
                 default:
                     break;
             }

@@ -178,15 +178,15 @@ namespace Ixrerio.MP.Global.Presenter
             // not the name, is stored.
             if (!slModel.DialogAccepted) { return; }
             if (slModel.SelectedName.IsNullOrEmpty()) { return; }
-            SelectedContact = slModel.SelectedCode;
+            SelectedContact = slModel.SelectedType;
         }
 
         private AdministrativeSmartlistModel GetAdminSlModel()
         {
-            var model = new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.Admin);
+            var model = new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.Administrative_List);
             // The single empty string and the NoFilter flag load the full contact list, covering
             // both contact types.
-            model.Initialize(ContactTypeEnum.Both, _model.Xm8State, _model.Xm8State.Translator, new[] {""}, SmartListModel.SLFlags.NoFilter);
+            model.Initialize(ContactTypeEnum.All, _model.Xm8State, _model.Xm8State.Translator, new[] {""}, SmartListModel.SLFlags.NoFilter);
             return model;
         }
 
@@ -207,7 +207,7 @@ namespace Ixrerio.MP.Global.Presenter
 
         private void OnShowContactsSl()
         {
-            var pres = new ContactSmartListPresenter(GetAdminSlModel(), false);
+            var pres = new ContactSmartListPresenter(GetAdminSlModel());
             pres.WindowClosedEvent += ContactSlClosed;
             ShowContactSmartList.RunAction(pres);
         }

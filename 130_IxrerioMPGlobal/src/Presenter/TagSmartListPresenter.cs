@@ -322,7 +322,7 @@ namespace Ixrerio.MP.Global.Presenter
 			{
 				// In project-management mode the Datetime and Number types are left out of the
 				// combo; otherwise every enum value is listed.
-				if ((!_model.IsProjMan) || (tagType != TagTypeEnum.Datetime && tagType != TagTypeEnum.Number))
+				if ((!_model.IsProjMan) || (tagType != TagTypeEnum.DateTime && tagType != TagTypeEnum.Number))
 				{					
 					TagTypeList.Add(TagTypeText.GetTypeText(tagType));					
 				}

@@ -414,14 +414,14 @@ namespace Ixrerio.MP.Global.Presenter {
             codes.Add(tr.SecurityGrpCodeFromDisplay(sgTranslated));
          }
 
-         SLFlags flags = SLFlags.GridCheckbox | SLFlags.AllowCancel;
+         SLFlags flags = SLFlags.ShowCheckBoxes | SLFlags.AllowCancel;
          if (SecurityGroupsReadOnly) {
-            flags |= SLFlags.ReadOnly;
+            flags |= SLFlags.SL_READ_ONLY;
          }
          // Users without the SecurityGroupAdmin right get a read-only picker that can still be
          // cancelled.
          if (!appInfo.IsAvailable(AvailableEnum.SecurityGroupAdmin)) {
-            flags |= SLFlags.ReadOnlyWithCancel;
+            flags |= SLFlags.SL_READ_ONLY;
          }
 
          // "--" is the same application-role filter that OkCommandHandler passes to

@@ -304,7 +304,7 @@ namespace Ixrerio.MP.Global.Presenter
             {
                 initSelectionCodes.Add(translator.SecurityGrpCodeFromDisplay(code));
             }
-            var flags = SLFlags.IsSelection;
+            var flags = SLFlags.CanSelect;
 
             var items = state.CoreTables.Role.GetSelectionItems(state.Application, new List<string> { "--" });
             var sgSLModel = new SecurityGroupSLModel(state, flags, initSelectionCodes, new ObservableCollection<RolesSelectionItem>(items));

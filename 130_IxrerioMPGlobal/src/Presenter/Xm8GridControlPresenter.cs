@@ -172,8 +172,8 @@ namespace Ixrerio.MP.Global.Presenter
 								Width = col.Width,
 								Visible = !col.Hidden,
 								VisibleIndex = col.VisibleIndex,
-								IsSorted = col.SortOrder != SortColOrder.Unsorted,
-								SortAsc = col.SortOrder == SortColOrder.Ascending
+								IsSorted = col.SortOrder != (int)ColumnsDoc.SortDirectionEnum.None,
+								SortAsc = col.SortOrder == (int)ColumnsDoc.SortDirectionEnum.Ascending
 							};
 							list.Add(colAttributes);
 						}
@@ -215,9 +215,9 @@ namespace Ixrerio.MP.Global.Presenter
 						VisibleIndex = colAttributes.VisibleIndex,
 						Width = Convert.ToInt32(colAttributes.Width),
 						Hidden = !colAttributes.Visible,
-						SortOrder = colAttributes.IsSorted
-										? (colAttributes.SortAsc ? SortColOrder.Ascending : SortColOrder.Descending)
-										: SortColOrder.Unsorted
+						SortOrder = (int)(colAttributes.IsSorted
+										? (colAttributes.SortAsc ? ColumnsDoc.SortDirectionEnum.Ascending : ColumnsDoc.SortDirectionEnum.Descending)
+										: ColumnsDoc.SortDirectionEnum.None)
 					};
 					docs.Add(col);
 				}

@@ -71,7 +71,7 @@ namespace Ixrerio.MP.Global.ViewModel {
                     queryParams.OrderBy = CompanyHeaderOrderByEnum.Code;
                     break;
                 case COMPANY:
-                    queryParams.OrderBy = CompanyHeaderOrderByEnum.CompanyName;
+                    queryParams.OrderBy = CompanyHeaderOrderByEnum.Name;
                     break;
             }
 

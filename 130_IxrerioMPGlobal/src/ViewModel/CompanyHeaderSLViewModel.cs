@@ -346,7 +346,7 @@ namespace Ixrerio.MP.Global.ViewModel
             ObservableCollection<CompanyHeaderKey> eData = new ObservableCollection<CompanyHeaderKey>(SelectedRows.Cast<CompanyHeaderPagedSlRow>().Select(r => new CompanyHeaderKey(r.Profile, r.Code)));
             ObservableCollection<string> profiles = new ObservableCollection<string>(SelectedRows.Cast<CompanyHeaderPagedSlRow>().Select(r => r.ProfileCode));
             SmartObjectService dataTransferService = new SmartObjectService(_state);
-            dataTransferService.PublishCompanyHeaders(profiles, eData, true, true, (s, r) => ShowInfoWithNoParent(s ? Data.Res.RS.PUBLISH_SUCCEEDED : r) );
+            dataTransferService.PublishCompanyHeaders(profiles, eData, true, true, (s, r) => ShowInfoWithNoParent(s ? Ixrerio.Data.Res.RS.PUBLISH_SUCCEEDED : r) );
         }
 
         private void OnAddCompanyHeader()

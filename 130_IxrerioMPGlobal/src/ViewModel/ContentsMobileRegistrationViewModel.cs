@@ -242,7 +242,7 @@ namespace Ixrerio.MP.Global.ViewModel
 
             // On a timeout the loading state is still cleared. The unable-to-connect flag is set
             // and is never cleared again here.
-            if (status == RegistrationServiceStatus.RequestTimeout)
+            if (status == RegistrationServiceStatus.CommunicationError)
             {
                 IsUnableToConnect = true;
             }
@@ -257,7 +257,7 @@ namespace Ixrerio.MP.Global.ViewModel
             }
             else
             {
-                ShowMessageBox(MessageType.Error, RS.XCC_CREATE_INVALID_EMAIL);
+                ShowMessageBox(MessageType.Error, RS.XCC_CREATE_INVALID_EMAIL, null, default(MessageBoxAutoId));
             }
         }
 
@@ -273,11 +273,11 @@ namespace Ixrerio.MP.Global.ViewModel
             // nothing.
             switch (status)
             {
-                case RegistrationServiceStatus.NoError:
+                case RegistrationServiceStatus.Success:
                     SysAction.RunAction(RegisterComplete);
                     break;
-                case RegistrationServiceStatus.RequestTimeout:
-                    ShowMessageBox(MessageType.Error, RS.CM_COMMUNICATION_ERROR);
+                case RegistrationServiceStatus.CommunicationError:
+                    ShowMessageBox(MessageType.Error, RS.CM_COMMUNICATION_ERROR, null, default(MessageBoxAutoId));
                     break;
             }
         }
@@ -288,7 +288,7 @@ namespace Ixrerio.MP.Global.ViewModel
             {
                 ClosedEvent = (result, model) =>
                 {
-                    if (result == Result.OK)
+                    if (result == Result.Ok)
                     {
                         LoadingMessage = RS.CM_UNREGISTERING_DEVICE;
                         IsLoading = true;
@@ -297,7 +297,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 }
             };
 
-            ShowMessageBox(MessageType.Confirmation, RS.EW_ARE_YOU_SURE_QMARK, box);
+            ShowMessageBox(MessageType.OkCancel, RS.EW_ARE_YOU_SURE_QMARK, box, default(MessageBoxAutoId));
         }
 
         private void OnUnregisterComplete(RegistrationServiceStatus status, string deviceId)
@@ -312,8 +312,8 @@ namespace Ixrerio.MP.Global.ViewModel
             {
                 // A device the server no longer knows is treated as removed, so the list and the
                 // server agree.
-                case RegistrationServiceStatus.NoError:
-                case RegistrationServiceStatus.ErrorDeviceNotFound:
+                case RegistrationServiceStatus.Success:
+                case RegistrationServiceStatus.DeviceDoesNotExist:
                 {
                     // The device is looked up by the ID that the service returns, not by the
                     // instance the user clicked.
@@ -327,8 +327,8 @@ namespace Ixrerio.MP.Global.ViewModel
                     break;
                 }
 
-                case RegistrationServiceStatus.RequestTimeout:
-                    ShowMessageBox(MessageType.Error, RS.CM_COMMUNICATION_ERROR);
+                case RegistrationServiceStatus.CommunicationError:
+                    ShowMessageBox(MessageType.Error, RS.CM_COMMUNICATION_ERROR, null, default(MessageBoxAutoId));
                     break;
             }
         }

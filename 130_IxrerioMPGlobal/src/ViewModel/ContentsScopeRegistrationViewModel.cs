@@ -238,14 +238,14 @@ namespace Ixrerio.MP.Global.ViewModel {
 
             // On a connection error the list still receives whatever devices came back, and the
             // error flag is set as well.
-            if(status == RegistrationServiceStatus.ConnectionError) {
+            if(status == RegistrationServiceStatus.CommunicationError) {
                 IsUnableToConnect = true;
             }
         }
 
         void Register() {
             // An invalid address shows an error and never reaches the service.
-            if(RegisterEmail.IsEmailValid()) {
+            if(Mail.IsEmailValid(RegisterEmail)) {
                 IsSendingRegistration = true;
 
                 _cloudService.RegisterDevice(
@@ -267,11 +267,11 @@ namespace Ixrerio.MP.Global.ViewModel {
 
             // Statuses other than success and connection error end the send without any message.
             switch (status) {
-                case RegistrationServiceStatus.Successful:
+                case RegistrationServiceStatus.Success:
                     RegisterComplete.RunAction();
                     break;
 
-                case RegistrationServiceStatus.ConnectionError:
+                case RegistrationServiceStatus.CommunicationError:
                     ShowError(RS.CS_COMMUNICATION_ERROR);
                     break;
             }
@@ -302,8 +302,8 @@ namespace Ixrerio.MP.Global.ViewModel {
             IsLoading = false;
 
             switch (status) {
-                case RegistrationServiceStatus.Successful:
-                case RegistrationServiceStatus.DeviceAlreadyUnregistered:
+                case RegistrationServiceStatus.Success:
+                case RegistrationServiceStatus.DeviceDoesNotExist:
                     var device = Devices.FirstOrDefault(d => d.DeviceId == deviceId);
                     // If the id is no longer in the list, nothing is removed and no notice is
                     // raised.
@@ -313,7 +313,7 @@ namespace Ixrerio.MP.Global.ViewModel {
                     }
                     break;
 
-                case RegistrationServiceStatus.ConnectionError:
+                case RegistrationServiceStatus.CommunicationError:
                     ShowError(RS.CS_COMMUNICATION_ERROR);
                     break;
             }

@@ -103,8 +103,10 @@ namespace Ixrerio.MP.Global.ViewModel
                 StatusDisplay = ProjectSmartListModel.GetProjectStatus(item.ProjectStatus, item.AssignmentName, item.Collaborate, item.ProgressLock),
                 ProjectType = (int)item.ProjectType,
                 ProjectTypeDisplay = ProjectSmartListModel.GetTypeDisplay(item.ProjectType, item.ValuationType),
+#if false // No version of EstimateSelectionItem or ProjectSLRow holds the type-of-loss group; nothing creates this handler.
                 TOLGroup = (int)item.TOLGroup,
                 TOLGroupDisplay = TypeOfLossGroup.GroupToDisplay(item.TOLGroup),
+#endif
                 LCMType = (int)item.LCMType,
                 JobType = item.JobType,
                 LineItemTotal = item.TotalLineItems,
@@ -126,7 +128,9 @@ namespace Ixrerio.MP.Global.ViewModel
                 IsUnOpened = item.Unopened,
                 ValuationType = item.ValuationType,
                 ValuationId = item.ValuationId,
+#if false // No version of EstimateSelectionItem or ProjectSLRow holds it; nothing creates this handler.
                 ValuationIsSquareFootageUse = item.ValuationIsSquareFootageUse,
+#endif
             };
         }
     }

@@ -96,7 +96,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 
                 // Setting a project reloads the template list. The value must not be null, because
                 // its name and profile code are read here and again when the callback runs.
-                _xm8State.Xm8Tables.Estimate.SelectEstimateDocAsync(new Data.ProjDoc.EstimateDoc(),SelectedProject.ProjectName,SelectedProject.ProfileCode,true,
+                _xm8State.Xm8Tables.Estimate.SelectEstimateDocAsync(new Ixrerio.Data.ProjDoc.EstimateDoc(),SelectedProject.ProjectName,SelectedProject.ProfileCode,true,
                     (success, estDoc, errorMsg) => 
                     {
                         if (success)
@@ -106,7 +106,7 @@ namespace Ixrerio.MP.Global.ViewModel
                             // state "TX" give "USTX". With no such address the filter is empty.
                             if (!_stateFilterPassedIn)
                             {
-                                Data.Contact.AddressDoc mailAddress;
+                                Ixrerio.Data.Contact.AddressDoc mailAddress;
                                 estDoc.Contacts.Client.Addresses.Get("Property", out mailAddress);
                                 _stateFilter = mailAddress != null ? mailAddress.Country + mailAddress.State : string.Empty;
                             }
@@ -529,7 +529,7 @@ namespace Ixrerio.MP.Global.ViewModel
             {
                 // A state restriction needs both a country and a state. The default country key is
                 // treated as "none chosen".
-                if (SelectedCountryRestriction.Key == CountryType.None || SelectedStateRestriction == null)
+                if (SelectedCountryRestriction.Key == CountryType.UNKNOWN || SelectedStateRestriction == null)
                 {
                     UploadToAllStates = true;
                 }

@@ -196,7 +196,7 @@ namespace Ixrerio.MP.Global.ViewModel
             var profiles = this._xm8State.CoreTables.GetValidProfiles();
             // Profiles are sorted by display name so the list reads alphabetically; a null profile
             // would sort under the empty string.
-            Profiles = new System.Collections.ObjectModel.ObservableCollection<Data.ProfileItem>(
+            Profiles = new System.Collections.ObjectModel.ObservableCollection<Ixrerio.Data.ProfileItem>(
                 profiles.Select(
                 code=>new
                 {

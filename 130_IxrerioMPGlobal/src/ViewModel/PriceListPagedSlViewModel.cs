@@ -855,7 +855,7 @@ namespace Ixrerio.MP.Global.ViewModel
 
         // When no reader lock is held, the data is loaded and an original copy is attached once,
         // so later comparisons have the state as it was loaded.
-        if (!pl.IsLocked(_plCode, LockTypeEnum.Reader))
+        if (!pl.IsLocked(_plCode, LockTypeEnum.Shared))
         {
           plData = GetPlData(_plCode, plObj);
           if (plData != null && !plData.PL.PLDoc.PLInfo.ContainsOriginalCopy)
@@ -866,7 +866,7 @@ namespace Ixrerio.MP.Global.ViewModel
           ChangeProfile();
           return plData;
         }
-        else if (pl.IsLocked(_plCode, LockTypeEnum.Writer))
+        else if (pl.IsLocked(_plCode, LockTypeEnum.Modify))
         {
           string reason = RS.PL_UI_EXT_PL_BEING_MODIFIED(_plCode);
           SendWarning(RS.PL_UI_EXT_CANT_OPEN_PL_REASON(_plCode, reason));
@@ -962,7 +962,7 @@ namespace Ixrerio.MP.Global.ViewModel
 
     private void CanViewPL([CanBeNull] string name, [CanBeNull] Action<bool, string> onLockComplete)
     {
-      LockAsync(name, LockTypeEnum.Reader, onLockComplete);
+      LockAsync(name, LockTypeEnum.Shared, onLockComplete);
     }
 
     private void UnlockAsync([NotNull] string name, [CanBeNull] Action<bool> onUnlockFinished)
@@ -1087,7 +1087,7 @@ namespace Ixrerio.MP.Global.ViewModel
       }
 
       //Attempts to lock for writing, one at a time
-      LockAsync(name, LockTypeEnum.Writer, onCanEditComplete);
+      LockAsync(name, LockTypeEnum.Modify, onCanEditComplete);
     }
 
     private void EnableDisableContextMenu()
@@ -1180,17 +1180,17 @@ namespace Ixrerio.MP.Global.ViewModel
       ProfileUtils.SwitchProfile(profileCode, _state);
 
       ConflictActions cActions = new ConflictActions();
-      XfrData data = new XfrData(Ixrerio.Data.XfrDataType.PriceList,
+      XfrData data = new XfrData(Ixrerio.Data.XfrDataType.PL,
                                     _state, _state, null, cActions, null, null)
       {
-        Action = XfrAction.Export2,
+        Action = XfrAction.Export,
         Path = tempPath,
         Items = new XfrItems()
       };
 
       // The item is built before the try so that a failure at any step below leaves allFiles
       // unchanged; only a transfer that returns Success adds a file name.
-      var item = new XfrItem(Ixrerio.Data.XfrDataType.PriceList, profileCode, code, null); // No Desc (use List comparison)
+      var item = new XfrItem(Ixrerio.Data.XfrDataType.PL, profileCode, code, null); // No Desc (use List comparison)
       try
       {
         // ReSharper disable SuspiciousTypeConversion.Global

@@ -47,10 +47,10 @@ namespace Ixrerio.MP.Global.ViewModel
             switch (SortColumn)
             {
                 case NAME:
-                    queryParams.OrderBy = PriceListOrderByEnum.NAME;
+                    queryParams.OrderBy = PriceListOrderByEnum.Name;
                     break;
                 case PROFILE:
-                    queryParams.OrderBy = PriceListOrderByEnum.PROFILE;
+                    queryParams.OrderBy = PriceListOrderByEnum.Profile;
                     break;
                 case DESCRIPTION:
                     queryParams.OrderBy = PriceListOrderByEnum.Description;
@@ -59,7 +59,7 @@ namespace Ixrerio.MP.Global.ViewModel
                     queryParams.OrderBy = PriceListOrderByEnum.FendanexPricing;
                     break;
                 case CREATED:
-                    queryParams.OrderBy = PriceListOrderByEnum.CREATED;
+                    queryParams.OrderBy = PriceListOrderByEnum.Created;
                     break;
                 case MODIFIED:
                     queryParams.OrderBy = PriceListOrderByEnum.Modified;
@@ -67,7 +67,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 // Unknown or empty sort columns order by name, so a price-list query never goes
                 // out unordered.
                 default:
-                    queryParams.OrderBy = PriceListOrderByEnum.NAME;
+                    queryParams.OrderBy = PriceListOrderByEnum.Name;
                     break;
             }
             return queryParams;
@@ -79,7 +79,7 @@ namespace Ixrerio.MP.Global.ViewModel
             _pricelistTable.GetPagedSelectionItemsAsync(
                 _profileRestrictions,
                 string.IsNullOrEmpty(MostRecentQuery.SearchString) ? null : MostRecentQuery.SearchString,
-                PLSelectionRestriction.ALL, 
+                PLSelectionRestriction.None, 
                 (PriceListPagedQueryParams)MostRecentQuery,
                 (ObservableCollection<PriceListSelectionItem> plSelectionItems, PriceListPagedQueryParams returnedParams) =>
                 {

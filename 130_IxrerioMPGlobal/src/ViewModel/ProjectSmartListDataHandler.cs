@@ -52,19 +52,19 @@ namespace Ixrerio.MP.Global.ViewModel
                     queryParams.OrderBy = EstimateOrderByEnum.Name;
                     break;
                 case "ClaimNum":
-                    queryParams.OrderBy = EstimateOrderByEnum.CLAIMNUM;
+                    queryParams.OrderBy = EstimateOrderByEnum.Extra;
                     break;
                 case "Phone":
-                    queryParams.OrderBy = EstimateOrderByEnum.HOMEPHONE;
+                    queryParams.OrderBy = EstimateOrderByEnum.Extra2;
                     break;
                 case "Desc":
-                    queryParams.OrderBy = EstimateOrderByEnum.DESC;
+                    queryParams.OrderBy = EstimateOrderByEnum.Description;
                     break;
                 case "Status":
-                    queryParams.OrderBy = EstimateOrderByEnum.STATUSDISPLAY;
+                    queryParams.OrderBy = EstimateOrderByEnum.Status;
                     break;
                 case "ProjectType":
-                    queryParams.OrderBy = EstimateOrderByEnum.PROJECT_TYPE_DISPLAY;
+                    queryParams.OrderBy = EstimateOrderByEnum.ProjectType;
                     break;
                 case "LineItemTotal":
                     queryParams.OrderBy = EstimateOrderByEnum.TotalLineItems;
@@ -73,21 +73,21 @@ namespace Ixrerio.MP.Global.ViewModel
                     queryParams.OrderBy = EstimateOrderByEnum.GrandTotal;
                     break;
                 case "ID":
-                    queryParams.OrderBy = EstimateOrderByEnum.ESTIMATOR;
+                    queryParams.OrderBy = EstimateOrderByEnum.User;
                     break;
                 case "Profile":
                     queryParams.OrderBy = EstimateOrderByEnum.Profile;
                     break;
                 case "CreationDate":
-                    queryParams.OrderBy = EstimateOrderByEnum.CREATIONDATE;
+                    queryParams.OrderBy = EstimateOrderByEnum.Created;
                     break;
                 case "LastModified":
-                    queryParams.OrderBy = EstimateOrderByEnum.LASTMODIFIED;
+                    queryParams.OrderBy = EstimateOrderByEnum.Modified;
                     break;
                 // Unmatched columns give NONE, which the recent-projects load later turns into
                 // newest-modified first.
                 default:
-                    queryParams.OrderBy = EstimateOrderByEnum.NONE;
+                    queryParams.OrderBy = EstimateOrderByEnum.Default;
                     break;
             }
 
@@ -134,9 +134,9 @@ namespace Ixrerio.MP.Global.ViewModel
 
                         // With no sort chosen, recent projects order by last modified, newest
                         // first, and that ordering is saved as the current query.
-                        if (searchParams.OrderBy == EstimateOrderByEnum.NONE)
+                        if (searchParams.OrderBy == EstimateOrderByEnum.Default)
                         {
-                            searchParams.OrderBy = EstimateOrderByEnum.LASTMODIFIED;
+                            searchParams.OrderBy = EstimateOrderByEnum.Modified;
                             searchParams.Descending = true;
                             MostRecentQuery = searchParams;
                         }

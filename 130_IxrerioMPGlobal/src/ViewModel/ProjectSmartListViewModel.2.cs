@@ -451,7 +451,7 @@ namespace Ixrerio.MP.Global.ViewModel {
 
 		public bool ShowAddrMapMSOption {
 			// Hidden for the ePLDocsOnline build and for insurance-type companies.
-			get { return BuildType.Product != BuildProductEnum.ePLDocsOnline && Xm8State.CompanyType != CompanyTypeEnum.Insurance; }
+			get { return BuildType.Product != BuildProductEnum.ePLDocsOnline && Xm8State.CompanyType != CompanyTypeEnum.Carrier; }
 		}
 
 		/// <summary>

@@ -63,7 +63,7 @@ namespace Ixrerio.MP.Global.ViewModel
             //
             // Print Project Controller
             //
-            _printMenu = new ContextMenuController("Print", RS.PRINT);
+            _printMenu = new ContextMenuController("Print", RS.PRINT, (string)null);
             ContextMenuController printProjectMenuItem = new ContextMenuController("Print Project....", RS.PRINT_PROJECT, PrintProject);
             _printMenu.AddMenuItem(printProjectMenuItem);
 
@@ -173,7 +173,7 @@ namespace Ixrerio.MP.Global.ViewModel
             // 
             // Print / Preview / Excel Controller
             // 
-            ContextMenuController sendListToMain = new ContextMenuController("_SendListTo", RS.SEND_LIST_TO);
+            ContextMenuController sendListToMain = new ContextMenuController("_SendListTo", RS.SEND_LIST_TO, (string)null);
             ContextMenuController printerMenuItem = new ContextMenuController("Printer", RS.PRINTER, OnPrintSmartList);
             sendListToMain.AddMenuItem(printerMenuItem);
             ContextMenuController printPreviewMenuItem = new ContextMenuController("Print Preview", RS.GANTT_PRINT_PREVIEW_WINDOW, OnPrintSmartListPreview);
@@ -740,7 +740,7 @@ namespace Ixrerio.MP.Global.ViewModel
                         // A single locked project cancels the whole drag. The callback is given
                         // false and no payload is set, although transfer files for earlier rows
                         // may already have been written.
-                        if (Xm8State.Xm8Tables.Estimate.IsLocked(profileCode, projCode, LockTypeEnum.Regular) == true)
+                        if (Xm8State.Xm8Tables.Estimate.IsLocked(profileCode, projCode, LockTypeEnum.Modify) == true)
                         {
                             DisplayWarningMessage(RS.PROJECT_DRAG_DROP_WARNING);
                             setPayloadCallback.RunAction(false);
@@ -824,7 +824,7 @@ namespace Ixrerio.MP.Global.ViewModel
                     xd.Items.Add(projitem);
 
                     XfrEngine xe = new XfrEngine(xd.SourceXm8State, xd.TargetXm8State, ca);
-                    if (xe.DoTransfer(xd) == XfrStatus.OK)
+                    if (xe.DoTransfer(xd) == XfrStatus.Success)
                     {
                         string file = projitem.GetFullXferFilename();
                         allFiles.Add(file);

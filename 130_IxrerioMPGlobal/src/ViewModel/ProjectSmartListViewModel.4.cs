@@ -92,7 +92,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 }
 
             var estMgr = ControlCenterSingleton.Instance.EstimateManager;
-            estMgr.OpenProjectAsync(profileCode, projCode, projectType, valuationType, valuationId, user, false, openModal, EWDestination.Default, (wasAdded, reason) =>
+            estMgr.OpenProjectAsync(profileCode, projCode, projectType, valuationType, valuationId, user, false, openModal, EWDestination.None, (wasAdded, reason) =>
                 {
                     // A failed open with an empty reason is neither logged nor shown.
                     if (!wasAdded)
@@ -125,7 +125,7 @@ namespace Ixrerio.MP.Global.ViewModel
         /// </summary>
         public void DataTransfer()
         {
-            XnetCommunication xnetComm = ControlCenterSingleton.Instance.XnetCommunication;
+            IXnetCommunication xnetComm = ControlCenterSingleton.Instance.XnetCommunication;
             if (xnetComm != null)
             {
                 IEnumerable<IPagedSmartListRow> selectedRows = SelectedRows;
@@ -142,7 +142,7 @@ namespace Ixrerio.MP.Global.ViewModel
         //. called when need to update from online
         private void TransferToOnline()
         {
-            XnetCommunication xnetComm = ControlCenterSingleton.Instance.XnetCommunication;
+            IXnetCommunication xnetComm = ControlCenterSingleton.Instance.XnetCommunication;
             if (xnetComm != null)
             {
                 IEnumerable<IPagedSmartListRow> selectedRows = SelectedRows;
@@ -172,9 +172,9 @@ namespace Ixrerio.MP.Global.ViewModel
             int numEstimates = 0, numFloodEstimates = 0;
             foreach (ProjectSLRow project in selObjs)
             {
-                if (project.ProjectType != (int)ProjectType.Estimate && project.ProjectType != (int)ProjectType.FloodEstimate)
+                if (project.ProjectType != (int)ProjectType.Standard && project.ProjectType != (int)ProjectType.FemaFlood)
                 {
-					if (Xm8State.IsAvailable(AvailableEnum.FEMAFloods))
+					if (Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.AVAIL_FEMA_FLOODS))
 					{
 						DisplayWarningMessage(RS.MERGE_ONLY_ESTIMATES_AND_FEMAFLOODS(Core.Data.ApplicationData.GetApplicationForDisplay()));
 						return;
@@ -184,10 +184,10 @@ namespace Ixrerio.MP.Global.ViewModel
                 }
                 switch (project.ProjectType)
                 {
-                    case (int)ProjectType.Estimate:
+                    case (int)ProjectType.Standard:
                         numEstimates++;
                         break;
-                    case (int)ProjectType.FloodEstimate:
+                    case (int)ProjectType.FemaFlood:
                         numFloodEstimates++;
                         break;
                 }
@@ -275,7 +275,7 @@ namespace Ixrerio.MP.Global.ViewModel
 
                     // The open is only started here. Its result arrives later in the callback, so
                     // the loop queues one report export per selected row.
-                    ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(profileCode, projCode, projectType, projectRow.ValuationType, projectRow.ValuationId, user, false, false, EWDestination.ReportExport, 
+                    ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(profileCode, projCode, projectType, projectRow.ValuationType, projectRow.ValuationId, user, false, false, EWDestination.Print, 
                         (wasAdded, reason) =>
                             {
                                 if (!wasAdded)
@@ -381,7 +381,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 var project = selObjs[0] as ProjectSLRow;
                 if (project != null)
                 {
-                    selRowIsEstOnly = project.ProjectType == (int)ProjectType.Estimate;
+                    selRowIsEstOnly = project.ProjectType == (int)ProjectType.Standard;
                 }
             }
             return selRowsIsOneRow && selRowIsEstOnly;
@@ -569,7 +569,7 @@ namespace Ixrerio.MP.Global.ViewModel
 				string valProject = string.Empty;
                 // -1 cast to ValuationType is passed in and also checked in the callback as the
                 // value meaning no valuation type.
-                ControlCenterSingleton.Instance.EstimateManager.AddProjectAsync(valProfile, valProject, valOnly, ProjectType.Estimate, (ValuationType)(-1), true, openModal, estData, (newProfile, newProject, valutionType, valuationId, success) =>
+                ControlCenterSingleton.Instance.EstimateManager.AddProjectAsync(valProfile, valProject, valOnly, ProjectType.Standard, (ValuationType)(-1), true, openModal, estData, (newProfile, newProject, valutionType, valuationId, success) =>
                 {
 					bool shuttingDown = ControlCenterSingleton.Instance.EstimateManager.XnetConnectResults.ShuttingDown;
                     if (success)
@@ -577,7 +577,7 @@ namespace Ixrerio.MP.Global.ViewModel
 	                    // A returned valuation type of -1 makes the new row an Estimate. Any other
 	                    // value makes it a Valuation.
 	                    var projectType = (int) valutionType == -1
-		                                  ? ProjectType.Estimate
+		                                  ? ProjectType.Standard
 		                                  : ProjectType.Valuation;
                         // Only the new row is passed along with AddItem, so the lists can insert
                         // it without a full reload.
@@ -607,8 +607,8 @@ namespace Ixrerio.MP.Global.ViewModel
             // assignment names and one has an empty AsgnName, give 2, and the prompt mentions two
             // assignments. Every selected row is cast to ProjectSLRow.
             int numAssignments = (from row in SelectedRows.Cast<ProjectSLRow>()
-                                  select new { row, type = (ProjectType)row.ProjectType }).Select(a => a.row.AsgnName.Length > 0 && (a.type == ProjectType.Estimate ||
-                                                                                                                                     a.type == ProjectType.FloodEstimate ||
+                                  select new { row, type = (ProjectType)row.ProjectType }).Select(a => a.row.AsgnName.Length > 0 && (a.type == ProjectType.Standard ||
+                                                                                                                                     a.type == ProjectType.FemaFlood ||
                                                                                                                                      a.type == ProjectType.Valuation)).Count(isAssignment => isAssignment);
             string msg = numAssignments > 0 ? RS.GLOBAL_PROJ_SL_DELETE_INCL_ASSIGN(numAssignments.ToString()) :
                                               RS.GLOBAL_PROJ_SL_DELETE_ITEMS;
@@ -698,7 +698,7 @@ namespace Ixrerio.MP.Global.ViewModel
 					{
 						// This differs from OpenProject only in the flag passed after user, which
 						// is true here and false there.
-						ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(profile, projCode, projectType, row.ValuationType, row.ValuationId, user, true, false, EWDestination.Default, 
+						ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(profile, projCode, projectType, row.ValuationType, row.ValuationId, user, true, false, EWDestination.None, 
 							(wasAdded, reason) =>
 						{
 							if (!wasAdded)

@@ -66,13 +66,13 @@ namespace Ixrerio.MP.Global.ViewModel
                         string_info = RS.GLOBAL_ITV_AGRICULTURAL;
                     }
                     break;
-                case ValuationType.CondoBWI:
+                case ValuationType.CondoBareWallsIn:
                     if (!profile.HasCondoBWIValuations)
                     {
                         string_info = RS.GLOBAL_ITV_CONDO_BWI;
                     }
                     break;
-                case ValuationType.CondoAB:
+                case ValuationType.CondoAsBuilt:
                     if (!profile.HasCondoABValuations)
                     {
                         string_info = RS.GLOBAL_ITV_CONDO_AB;
@@ -98,15 +98,15 @@ namespace Ixrerio.MP.Global.ViewModel
 
         private bool ProjectTypeEnabled(EstimateRecordEx record)
         {
-            // Non-Symbility projects always pass; only Symbility projects need a valuation module.
-            return record.ProjectType != ProjectType.Symbility || CheckValuationAvailable(record.ProjectID, record.ValuationType);
+            // Non-valuation projects always pass; only valuations need a valuation module.
+            return record.ProjectType != ProjectType.Valuation || CheckValuationAvailable(record.ProjectID, record.ValuationType);
         }
         private bool ProjectTypeEnabled(string profile, string projCode)
         {
             EstimateRecord record;
             // The record is read through the state's current tables, whatever profile is active.
             Xm8State.Xm8Tables.Estimate.Get(profile, projCode, out record);
-            return record.ProjectType != ProjectType.Symbility || CheckValuationAvailable(projCode, record.ValuationType);
+            return record.ProjectType != ProjectType.Valuation || CheckValuationAvailable(projCode, record.ValuationType);
         }
 
         private string SaveProfile()
@@ -257,7 +257,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 return;
 
             // A project held under an edit lock cannot be duplicated.
-            if (Xm8State.Xm8Tables.Estimate.IsLocked(selected.ProfileCode, selected.Name, LockTypeEnum.Edit))
+            if (Xm8State.Xm8Tables.Estimate.IsLocked(selected.ProfileCode, selected.Name, LockTypeEnum.Modify))
             {
                 DisplayWarningMessage(RS.PROJECT_DUPLICATION_WARNING);
                 return;
@@ -272,7 +272,7 @@ namespace Ixrerio.MP.Global.ViewModel
                     // When the duplicate's codes are missing, the lists are fully refreshed
                     // instead of being given the new row.
                     if (newProjectCode == null || newProfileCode == null)
-                        RefreshAllProjectLists(RefreshPagedDataEventArgs.RefreshReason.NewInformation);
+                        RefreshAllProjectLists(RefreshPagedDataEventArgs.RefreshReason.NewInformation, null);
                     else
                     {
                         List<ProjectSLRow> newRow = new List<ProjectSLRow>()
@@ -316,7 +316,7 @@ namespace Ixrerio.MP.Global.ViewModel
                             return;
                         xact.CloneReferenceFrom(newEstimate);
 
-                        if (xact.Info.ProjType != ProjectType.Symbility || CheckValuationAvailable(projCode, xact.Info.ValuationType))
+                        if (xact.Info.ProjType != ProjectType.Valuation || CheckValuationAvailable(projCode, xact.Info.ValuationType))
                         {
                             Action<bool> doPrint = ( sucess => ControlCenterSingleton.Instance.EstimateManager.PrintProjectFromEstimate(xact));
                             var prm = xact.Prm;
@@ -397,9 +397,9 @@ namespace Ixrerio.MP.Global.ViewModel
             Action<bool> handler = onComplete;
             if (handler == null)
                 return;
-            // The first argument tells the validator whether the project is a Symbility project.
-            ProjectNameValidation.ValidateProjectNameAsync(project.ProjectType == (int)ProjectType.Symbility, project.Name
-                , project.ProfileCode, xm8State, (status, projCode, reason) => handler(status == ProjectNameStatusEnum.NameValidNewRecord || status == ProjectNameStatusEnum.NameValidExistingRecord));
+            // The first argument tells the validator whether the project is a valuation.
+            ProjectNameValidation.ValidateProjectNameAsync(project.ProjectType == (int)ProjectType.Valuation, project.Name
+                , project.ProfileCode, xm8State, (status, projCode, reason) => handler(status == ProjectNameStatusEnum.Ok || status == ProjectNameStatusEnum.Duplicate));
         }
 
         public void OnResetColumns()
@@ -433,7 +433,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 // An edit lock is needed before rewriting the doc; if it cannot be taken, the
                 // reset stops and nothing is unlocked. Every exit after this point must call
                 // Unlock, including the failure returns below.
-                if (!estimateMethods.Lock(profile, projCode, LockTypeEnum.Edit, null, out conflictModules)) 
+                if (!estimateMethods.Lock(profile, projCode, LockTypeEnum.Modify, null, out conflictModules)) 
                     return;
                 string reason;
                 var current = new EstData(Xm8State);
@@ -534,7 +534,7 @@ namespace Ixrerio.MP.Global.ViewModel
                         return;
                     }
                     // A valuation type of -1 is passed as the starting valuation type.
-                    ControlCenterSingleton.Instance.EstimateManager.AddProjectAsync(profile, projName, true, ProjectType.Symbility, (ValuationType) (-1), false, false, null
+                    ControlCenterSingleton.Instance.EstimateManager.AddProjectAsync(profile, projName, true, ProjectType.Valuation, (ValuationType) (-1), false, false, null
                         , (profileCode, projectName, valuationType, info, uploaded) =>
                         {
                             Xm8State.LastUsedProjectsDoc.UpdateRecentProjectsList(profileCode, projectName);
@@ -542,8 +542,8 @@ namespace Ixrerio.MP.Global.ViewModel
                                          {
                                              ProfileCode = profileCode,
                                              Name = projectName,
-                                             ProjectType = (int)ProjectType.Symbility,
-                                             ProjectTypeDisplay = ProjectSmartListModel.GetTypeDisplay(ProjectType.Symbility, valuationType),
+                                             ProjectType = (int)ProjectType.Valuation,
+                                             ProjectTypeDisplay = ProjectSmartListModel.GetTypeDisplay(ProjectType.Valuation, valuationType),
                                          };
                             RefreshAllProjectLists(RefreshPagedDataEventArgs.RefreshReason.NewInformation, new List<ProjectSLRow>() {newRow});
                         });

@@ -65,7 +65,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 // A view lock is required before loading the estimate. Projects that cannot be
                 // locked are counted as selected but not converted, which lowers the "collected x
                 // of y" figures shown afterwards.
-                if (!estSel.Lock(profile, projCode, LockTypeEnum.View, null, out errMsg))
+                if (!estSel.Lock(profile, projCode, LockTypeEnum.Shared, null, out errMsg))
                     continue;
 
                 EstData estData = new EstData(this.Xm8State);
@@ -388,7 +388,7 @@ namespace Ixrerio.MP.Global.ViewModel
                             _psaFailedProjects.Add(projCode);
                             // A missing path is recorded per profile, not per project, so the
                             // summary names each bad profile only once.
-                            if (resultContainer.Result == PSAExportResult.PathNotFound && !_psaBadPathProfiles.Contains(profile))
+                            if (resultContainer.Result == PSAExportResult.InvalidPath && !_psaBadPathProfiles.Contains(profile))
                                 _psaBadPathProfiles.Add(profile);
                         }
                         SendToPsaAsync(OnComplete);
@@ -441,7 +441,7 @@ namespace Ixrerio.MP.Global.ViewModel
             {
                 if (someProj)
                 {
-                    onlyEstimates &= row.ProjectType == (int)ProjectType.Estimate;
+                    onlyEstimates &= row.ProjectType == (int)ProjectType.Standard;
                     onlyEstimatesOrWorkOrders |= row.ProjectType == (int)ProjectType.WorkOrder;
                     onlyToDoMinors |= row.ProjectType == (int)ProjectType.ToDo;
                     isFromAdvancedQueue |= row.ProjectType == (int)ProjectType.AdvancedQueue;

@@ -100,7 +100,7 @@ namespace Ixrerio.MP.Global.ViewModel {
             // written and the result is FileOrDirectoryDoesNotExist.
             string path = estData.Xm8State.ThirdParty.PSAExportPath;
             if (!CheckPSAExportPath(path, warningHandler)) {
-                return PSAExportResult.FileOrDirectoryDoesNotExist;
+                return PSAExportResult.InvalidPath;
             }
 
             // get target file name
@@ -118,7 +118,7 @@ namespace Ixrerio.MP.Global.ViewModel {
             var genXml = new GenRoughDraftXml(estData, true, false, null);
             if (genXml.Run(Path.Combine(path, fileName), true) == false) {
                 SysAction.RunAction(warningHandler, RS.PSA_EXPORT_FAILED(estData.Info.ProjCode));
-                return PSAExportResult.ExportFilesFailed;
+                return PSAExportResult.XMLGenerationFailed;
             }
 
             // The success message goes out before the audit entry is written, so it still shows
@@ -126,7 +126,7 @@ namespace Ixrerio.MP.Global.ViewModel {
             SysAction.RunAction(infoHandler, RS.PSA_EXPORT_SUCCESS);
 
             // Log to audit event table
-            estData.ProjectAuditTrail(AuditType.ExportedToPSARC, RS.AUDIT_EXPORTED_TO_PSARC);
+            estData.ProjectAuditTrail(AuditType.ExportedToPsaRestorationContractor, RS.AUDIT_EXPORTED_TO_PSARC);
 
             return PSAExportResult.Success;
         }
@@ -201,7 +201,7 @@ namespace Ixrerio.MP.Global.ViewModel {
             // already saved above.
             if (Decrypt != null) {
                 // 12974 - OdtCpye default
-                Decrypt(profileName, projList, OdtCpye.Undefined, Xm8State);
+                Decrypt(profileName, projList, default(OdtCpye), Xm8State);
             }
         }
 

@@ -5,7 +5,8 @@ using Core.Sys;
 namespace Core.MP.Model
 {
     /// <summary>Navigation menubar item</summary>
-    public abstract class NavigationMenuBarItemPresenter<M> : Presenter<M>, INavigationMenuBarItem, INotifyPropertyChanged
+    /// <remarks>A Core.Sys.Windows presenter: its tabs (Ixrerio.MP.Print's) override Refresh and show message boxes.</remarks>
+    public abstract class NavigationMenuBarItemPresenter<M> : Core.Sys.Windows.Presenter<M>, INavigationMenuBarItem, INotifyPropertyChanged
         where M : IModel
     {
         #region Properties

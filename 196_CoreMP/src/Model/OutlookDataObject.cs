@@ -11,7 +11,7 @@ namespace Core.MP.Model
     /// "FileContents" entries of the drop's COM data object (one per name of the
     /// "FileGroupDescriptor"), which DataObject.GetData cannot pick by index.
     /// </summary>
-    internal class OutlookDataObject
+    public class OutlookDataObject
     {
         private readonly ComTypes.IDataObject _comDataObject;
 

@@ -20,5 +20,7 @@ namespace Core.MP.Model
         // Named by 209 (Ixrerio.MP.Contact), which no version of the enum held; added at the end, no number moved.
         Delete = 11,
         None = 12,
+        // Named by 130, which no version of the enum held; added at the end, no number moved.
+        NoLink = 13,
     }
 }

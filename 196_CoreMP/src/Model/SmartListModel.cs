@@ -274,6 +274,44 @@ namespace Core.MP.Model
             SL_EDIT_AS_INFO = 0x100000000000,
             NoAutoCombo = 0x200000000000,
             NoSpine = 0x400000000000,
+            // Named by 204 (Ixrerio.MP.DataTransfer), which no version of the enum held; added at the end, no number moved.
+            SearchPanel = 0x800000000000,
+            SuppressKey = 0x1000000000000,
+            SuppressBlank = 0x2000000000000,
+            RemoveOptions = 0x4000000000000,
+            CanSelect = 0x8000000000000,
+            // Named by 005 (Ixrerio.MP.ProjMan), which no version of the enum held; added at the end, no number moved.
+            ColumnsCanBeResized = 0x10000000000000,
+            DisplayEditButton = 0x20000000000000,
+            ShowMenuOptions = 0x40000000000000,
+            // Named by 130 (Ixrerio.MP.Global's project list), which no version of the enum held; added at the end, no number moved.
+            ShowSelectRow = 0x80000000000000,
+            DoNotDefaultSelect = 0x100000000000000,
+            // Named by 130 (Ixrerio.MP.Global's models), which no version of the enum held; added at the end, no number moved.
+            SearchAllColumns = 0x200000000000000,
+            HasFilterRows = 0x400000000000000,
+            ShowCheckBoxes = 0x800000000000000,
+            HIDE_INACTIVES = 0x1000000000000000,
+            // Also named by 130's models; the ulong has too few free bits for every name 130 gives, and nothing reads
+            // these three, so they set no bit of their own.
+            BUTTON_BIT_ONE = SL_NONE,
+            AllowOpenAbsent = SL_NONE,
+            Ixrerio = SL_NONE,
+            // Named by 130 (Ixrerio.MP.Global's presenters: the activity import, tag editor, tag material editor and user
+            // info pickers), which no version of the enum held; like the three above, nothing reads them and the ulong has
+            // too few free bits, so they set no bit of their own.
+            HideColumnChooserButton = SL_NONE,
+            ShowExportButton = SL_NONE,
+            Placeholder = SL_NONE,
+            NoFilter = SL_NONE,
+            AllowCancel = SL_NONE,
+            // Named by 199 (Ixrerio.MP.Print's tag filter and report macro lists), which no version of the enum held; like
+            // the ones above, nothing reads them and the ulong has too few free bits, so they set no bit of their own
+            // (the tag filter list removes its cut, copy and paste menu items itself).
+            DisableCopy = SL_NONE,
+            DisableCut = SL_NONE,
+            DisablePaste = SL_NONE,
+            PreserveRowSelectionOnSort = SL_NONE,
         }
 
 
@@ -391,6 +429,8 @@ namespace Core.MP.Model
             REAL = 254,
             VENDOR_ADDRESS = 255,
             _MISC_CONTACT = 256,
+            // Named by 130 (Ixrerio.MP.Global's tag list), which no version of the enum held; added at the end, no number moved.
+            TagsSelection = 257,
         }
 
         private static void OnErase()

@@ -15,6 +15,9 @@ namespace Core.MP.Model
         IsLessThan,
         IsLessThanOrEqualTo,
         IsNotEqualTo,
-        StartsWith
+        StartsWith,
+        // Named by 005 (Ixrerio.MP.ProjMan: its task lists' category filters), which no version of the enum held; added at the
+        // end, no number moved.
+        None
     }
 }

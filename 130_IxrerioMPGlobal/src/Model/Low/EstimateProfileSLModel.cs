@@ -120,14 +120,14 @@ namespace Ixrerio.MP.Global.Model.Low
         [NotNull]
         private static List<ViewFilter> InitializeTaskTypeFilters(bool hasFemaFlood)
         {
-            var showAlTasks = new ViewFilter { Operator = ViewFilterOperator.Equal, CaseSensitive = true, DisplayName = RS.SHOW_ALL_TEXT };
-            var showCurrentUserTasks = new ViewFilter { Operator = ViewFilterOperator.Equal, CaseSensitive = true, DisplayName = RS.SHOW_CURRENT_USER_TEXT };
+            var showAlTasks = new ViewFilter { Operator = ViewFilterOperator.IsEqualTo, CaseSensitive = true, DisplayName = RS.SHOW_ALL_TEXT };
+            var showCurrentUserTasks = new ViewFilter { Operator = ViewFilterOperator.IsEqualTo, CaseSensitive = true, DisplayName = RS.SHOW_CURRENT_USER_TEXT };
 
             var filters = new List<ViewFilter> { showAlTasks, showCurrentUserTasks };
 
             if (hasFemaFlood)
             {
-                var showFemaFloodTasks = new ViewFilter { Operator = ViewFilterOperator.Equal, CaseSensitive = true, DisplayName = RS.SHOW_FEMA_FLOOD_TEXT };
+                var showFemaFloodTasks = new ViewFilter { Operator = ViewFilterOperator.IsEqualTo, CaseSensitive = true, DisplayName = RS.SHOW_FEMA_FLOOD_TEXT };
                 filters.Add(showFemaFloodTasks);
             }
 

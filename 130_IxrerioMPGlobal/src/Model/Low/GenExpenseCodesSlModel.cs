@@ -24,7 +24,7 @@ public class GenExpenseCodesSlModel : Core.MP.Model.SmartListModel {
         if (isGaltavex) {
             // Galtavex workgroup repair level details
             RemoveButtons(
-                relatedButton: new List<ButtonController>() {
+                buttonsToRemove: new List<ButtonController>() {
                     this.AddButton,
                     this.EditButton,
                     this.DeleteButton,
@@ -36,7 +36,7 @@ public class GenExpenseCodesSlModel : Core.MP.Model.SmartListModel {
         } else {
             // etimating workgroup repair level details
             RemoveButtons(
-                relatedButton: new List<ButtonController>() {
+                buttonsToRemove: new List<ButtonController>() {
                     this.OpenButton,
                     this.EditButton,
                     this.ViewButton

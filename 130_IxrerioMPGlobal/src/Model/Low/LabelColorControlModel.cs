@@ -12,7 +12,7 @@ public class LabelColorControlModel : IModel {
     }
 
     private void InitializeProperties() {
-        this.ColorValue = LabelColor.ColorEnum.Black;
+        this.ColorValue = LabelColor.ColorEnum.None;
     }
 
     public event System.EventHandler ValueChanged;

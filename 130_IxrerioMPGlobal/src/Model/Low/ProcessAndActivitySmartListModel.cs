@@ -17,14 +17,14 @@ public class ProcessAndActivitySmartListModel : Core.MP.Model.SmartListModel {
                                             [CanBeNull]string process,
                                             [NotNull]bool isGaltavex) {
         // A null process selects the Activities list, and any non-null process selects Processes.
-        this.ListType = process == null ? ListTypeEnum.Activities: ListTypeEnum.Processes;
+        this.ListType = process == null ? ListTypeEnum.Activity: ListTypeEnum.Process;
         this.Process = process;
         this.IsGaltavex = isGaltavex;
         this.Xm8State = xm8State;
 
         // Restrict Operations
         RemoveButtons( 
-            relatedButton: new List<ButtonController>() {
+            buttonsToRemove: new List<ButtonController>() {
                 this.AddButton,
                 this.EditButton,
                 this.DeleteButton,

@@ -49,7 +49,7 @@ public class ScenarioSLModel : SmartListModel {
         // The estimate data has to be stored before this call, because setup loads the rows
         // straight away through GetData.
         this.InitializeSmartList(useNone);
-        this.DialogResult = Result.Close;
+        this.DialogResult = Result.Cancel;
     } // ctor 
 
     public ScenarioSLModel(EstData estData) : this(estData, false) {
@@ -58,7 +58,7 @@ public class ScenarioSLModel : SmartListModel {
     private void InitializeSmartList(bool useNone) {
         // useNone adds a "no scenario" entry at the top of the list.
         if (useNone) {
-            this.Flags |= SLFlags.AddNone;
+            this.Flags |= SLFlags.SL_USE_NONE_ITEM;
             this.NoneItemText = RS.NO_SCENARIO;
         }
 
@@ -77,15 +77,15 @@ public class ScenarioSLModel : SmartListModel {
 
     private void CreateColumns() {
         CodeColumn = new SmartListColumn(
-                            colName: "Code",
-                            header: RS.CODE_COLUMN,
-                            dataType: typeof(string),
-                            allowUserDisplay: true,
-                            minAutoSize: false, 
-                            maxAutoSize: false, 
-                            globalEdit: true,
-                            lockedGroup: true,
-                            lockedUI: true
+                            "Code",
+                            RS.CODE_COLUMN,
+                            typeof(string),
+                            true,
+                            false, 
+                            false, 
+                            true,
+                            true,
+                            true
                         ) {AutoWidth = true};
         ColumnsList.Add(CodeColumn);
     } // CreateColumns
@@ -94,7 +94,7 @@ public class ScenarioSLModel : SmartListModel {
 
     private void InitializeSmartListButtons() {
         RemoveButtons(
-            relatedButton: new List<ButtonController>() {
+            buttonsToRemove: new List<ButtonController>() {
                 this.EditButton,
                 this.AddButton,
                 this.ViewButton,

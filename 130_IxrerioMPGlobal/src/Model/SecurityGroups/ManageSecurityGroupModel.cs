@@ -56,7 +56,7 @@ namespace Ixrerio.MP.Global.Model.SecurityGroups {
 
             foreach (PrivilegeGrouping<PrivilegeEnum> grp in privGrps) {
                 var privGrp = new CheckableTreeViewNode<Privilege>(grp.GroupName, null, null);
-                foreach (PrivilegeEnum priv in grp.PrivilegeList) {
+                foreach (PrivilegeEnum priv in grp.PrivilegeList.ConvertAll(p => p.Privilege)) {
                     string name = privConverter.PrivilegeToName(priv);
 
                     string displayName = privConverter.PrivilegeToDisplayName(priv);

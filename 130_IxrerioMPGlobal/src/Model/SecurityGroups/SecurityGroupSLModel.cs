@@ -40,7 +40,7 @@ namespace Ixrerio.MP.Global.Model.SecurityGroups
         /// Convenience constructor with no flags and no pre-selected codes.
         /// </summary>
         public SecurityGroupSLModel([NotNull] IXm8State state, [NotNull] ObservableCollection<RolesSelectionItem> groupList) 
-            : this(state, SLFlags.None, null, groupList) { }
+            : this(state, SLFlags.SL_NONE, null, groupList) { }
         /// <summary>
         /// The list data is built immediately from groupList, so the collection must already be
         /// filled when this runs.

@@ -60,14 +60,14 @@ namespace Ixrerio.MP.Global.Presenter.Low
                 // IsBusy is raised before each asynchronous call so the view can block input. It
                 // is cleared only on the add error path, because success closes the window.
                 IsBusy = true;
-                lists.AddItemIfNotExistAsync(ListsType.GenExpenseCodes,
+                lists.AddItemIfNotExistAsync(ListsType.ExpenseCodes,
                      code,
                      displayDesc,
                      (addResults) =>
                          {
                              // An Error result is reported as an existing code, and the dialog
                              // stays open so the code can be changed.
-                             if (addResults == ListsAddResults.Error)
+                             if (addResults == ListsAddResults.AddError)
                              {
                                  SendWarning(RS.XC_UI_GEN_EXP_ENTER_CODE_EXISTS);
                                  IsBusy = false;
@@ -90,7 +90,7 @@ namespace Ixrerio.MP.Global.Presenter.Low
                 IsBusy = true;
                 // The code is passed as both old and new key, so editing never renames a code. The
                 // callback closes the dialog whatever the result value.
-                lists.UpdateItemAsync(ListsType.GenExpenseCodes,
+                lists.UpdateItemAsync(ListsType.ExpenseCodes,
                     code,
                     code,
                      displayDesc,

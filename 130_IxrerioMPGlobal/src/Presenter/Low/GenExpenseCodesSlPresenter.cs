@@ -118,7 +118,7 @@ namespace Ixrerio.MP.Global.Presenter.Low
             var lists = this._model.Xm8State.CoreTables.Lists;
             // Edit is allowed only when none of the selected codes is non-deletable, though only
             // the first selected row is then edited.
-            lists.AreNonDeleteableAsync(ListsType.GenExpenseCodes, CodesToCheck, ContinueAfterIsEditableCheck);
+            lists.AreNonDeleteableAsync(ListsType.ExpenseCodes, CodesToCheck, ContinueAfterIsEditableCheck);
         }
 
         private void ContinueAfterIsEditableCheck(ObservableCollection<string> nonDeletableCodes)
@@ -167,7 +167,7 @@ namespace Ixrerio.MP.Global.Presenter.Low
                 }
 
             var lists = this._model.Xm8State.CoreTables.Lists;
-            lists.AreNonDeleteableAsync(ListsType.GenExpenseCodes,
+            lists.AreNonDeleteableAsync(ListsType.ExpenseCodes,
                 _selectedCodes, ContinueAfterIsDeletableCheck);
         }
 
@@ -198,7 +198,7 @@ namespace Ixrerio.MP.Global.Presenter.Low
             foreach (string code in _selectedCodes)
             {
                 count++;
-                lists.DeleteItemAsync(ListsType.GenExpenseCodes,
+                lists.DeleteItemAsync(ListsType.ExpenseCodes,
                      code,
                      (wasDeleted) =>
                          {

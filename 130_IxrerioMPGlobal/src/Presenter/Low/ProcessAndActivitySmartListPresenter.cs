@@ -26,7 +26,7 @@ namespace Ixrerio.MP.Global.Presenter.Low
                 {
                 // The IsGaltavex flag only switches which captions are used for the same two list
                 // types.
-                if (_model.ListType == ProcessAndActivitySmartListModel.ListTypeEnum.Process)
+                if (_model.ListType == ListTypeEnum.Process)
                     {
                     if (_model.IsGaltavex == false)
                         {
@@ -115,7 +115,7 @@ namespace Ixrerio.MP.Global.Presenter.Low
                 return;
                 } // if (SLPresenter ==
 
-            if (_model.ListType == ProcessAndActivitySmartListModel.ListTypeEnum.Process)
+            if (_model.ListType == ListTypeEnum.Process)
                 {
                 GetProcessDataAndRefresh();
                 } // if (_model.ListType

@@ -73,14 +73,9 @@ namespace Ixrerio.MP.Global.Presenter.Low
         private void RefreshSmartList()
         {
             SLPresenter.ColumnsList.Clear();
-            SLPresenter.ColumnsList.Add(new SmartListColumn("Profile", RS.IXRERIO_PROFILE, typeof(string),
-                                                            isEmbedded: false, wideColumn: false, multiWordColumn: false, displayed: true, displayable: true, sortable: true));
-            SLPresenter.ColumnsList.Add(new SmartListColumn("Name", RS.NAME, typeof(string),
-                                                            isEmbedded: false, wideColumn: false, multiWordColumn: false,
-                                                            displayed: true, displayable: true, sortable: true));
-            SLPresenter.ColumnsList.Add(new SmartListColumn("Desc", RS.DESCRIPTION, typeof(string),
-                                                            isEmbedded: false, wideColumn: false, multiWordColumn: false,
-                                                            displayed: true, displayable: true, sortable: true));
+            SLPresenter.ColumnsList.Add(new SmartListColumn("Profile", RS.IXRERIO_PROFILE, typeof(string)));
+            SLPresenter.ColumnsList.Add(new SmartListColumn("Name", RS.NAME, typeof(string)));
+            SLPresenter.ColumnsList.Add(new SmartListColumn("Desc", RS.DESCRIPTION, typeof(string)));
             SLPresenter.ListData.Clear();
             // Stays true until the asynchronous callback runs, even when it returns no items.
             _model.WaitingForData = true;

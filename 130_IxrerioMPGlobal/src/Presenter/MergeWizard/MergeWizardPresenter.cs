@@ -101,8 +101,8 @@ namespace Ixrerio.MP.Global.Presenter.MergeWizard
 
         private void SetupNavList()
         {
-            NavTreeItems.Add(new TreeNodeController(RS.INSTRUCTIONS, RS.INSTRUCTIONS) { CommandParameter = MergeTask.Instructions });
-            NavTreeItems.Add(new TreeNodeController(RS.GLOBAL_ESTIMATES, RS.GLOBAL_ESTIMATES) { CommandParameter = MergeTask.Estimates });
+            NavTreeItems.Add(new TreeNodeController(RS.INSTRUCTIONS, RS.INSTRUCTIONS, null) { CommandParameter = MergeTask.Instructions });
+            NavTreeItems.Add(new TreeNodeController(RS.GLOBAL_ESTIMATES, RS.GLOBAL_ESTIMATES, null) { CommandParameter = MergeTask.Estimates });
             SelectedNavItem = NavTreeItems[0];
         }
 

@@ -386,7 +386,7 @@ namespace Ixrerio.MP.Global.Presenter.MergeWizard
                 {
                     // A completed source cannot be merged into. The output is forced to a new
                     // estimate and the "merge to source" option is disabled.
-                    if (rec != null && rec.ProjectStatus == ProjectStatus.Complete)
+                    if (rec != null && rec.ProjectStatus == ProjectStatus.Completed)
                     {
                         MergeToNewChecked = true;
                         MergeToSourceChecked = false;
@@ -537,7 +537,7 @@ namespace Ixrerio.MP.Global.Presenter.MergeWizard
                             // the same type as the source, not already listed and not the source
                             // itself, and finally a compatible labour cost model. The first check
                             // that fails gives its own warning.
-                            if (estDoc.Info.ProjType == ProjectType.Estimate || estDoc.Info.ProjType == ProjectType.FemaFlood)
+                            if (estDoc.Info.ProjType == ProjectType.Standard || estDoc.Info.ProjType == ProjectType.FemaFlood)
                             {
                                 if (estDoc.Info.ProjType == doc.Info.ProjType)
                                 {
