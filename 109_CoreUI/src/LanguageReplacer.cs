@@ -76,6 +76,17 @@ namespace Core.UI {
 
         public static string OutputDir { get; set; }
 
+        /// <summary>
+        /// The English text a XAML element shows (Ixrerio.UI.Global's fee views set it beside Text): the original that
+        /// the element's entry in the language file is written for.
+        /// </summary>
+        public static readonly DependencyProperty ReplaceTextProperty =
+            DependencyProperty.RegisterAttached("ReplaceText", typeof(string), typeof(LanguageReplacer), new PropertyMetadata(null));
+
+        public static string GetReplaceText(DependencyObject element) { return (string)element.GetValue(ReplaceTextProperty); }
+
+        public static void SetReplaceText(DependencyObject element, string value) { element.SetValue(ReplaceTextProperty, value); }
+
         public static void Replace([NotNull] object obj) {
             Replace(obj.GetType().ToString(), obj);
         }

@@ -87,6 +87,17 @@ namespace Core.UI
 			PerformStep();
 		}
 
+		/// <summary>
+		/// Sets the bar to amount out of totalSteps (for 165's merge wizard, 093's claim printing and 102's merge, as
+		/// StepToCallBack reports it); stepNum is the step the caller is on, which the bar does not show apart.
+		/// </summary>
+		public void StepTo(int amount, int stepNum, int totalSteps)
+		{
+			_progressBar.Maximum = Math.Max(1, totalSteps);
+			_progressBar.Value = Math.Max(0, Math.Min(amount, _progressBar.Maximum));
+			ShowStatus();
+		}
+
 		private void ShowStatus()
 		{
 			_statusLbl.Text = ShowProcessedCount

@@ -100,5 +100,7 @@ namespace Core.Data
         SnapshotCategoryComparisonReport,
         YearToYear,
         StandardBaselineComparison,
+        InvoiceReport,
+        ContentsAuditReport,
     }
 }

@@ -6,6 +6,7 @@ namespace Ixrerio.Busi
 	using System.Linq;
 	using System.Windows;
 	using System.Windows.Media;
+	using Core.Data;
 
 	/// <summary>
 	/// A bindable drawing annotation with shape, line, fill, opacity, text and font settings.
@@ -21,6 +22,7 @@ namespace Ixrerio.Busi
 		private double _opacity;
 		private int _fontSize;
 	    private string _fontName;
+	    private Color _fontColor;
 	    /// <summary>
 	    /// Shared by all instances. Only these names can be set as FontName.
 	    /// </summary>
@@ -39,6 +41,8 @@ namespace Ixrerio.Busi
             FontSize = 11;
             // Defaults to the first listed font, Arial.
             FontName = FontCollection.First();
+            // Black, as 041's annotation editor reads stored settings that have no font colour.
+            FontColor = Colors.Black;
 		}
 
 		/// <summary>
@@ -59,6 +63,56 @@ namespace Ixrerio.Busi
             FontName = annotation.FontName;
 
             Text = annotation.Text;
+            FontColor = annotation.FontColor;
+		}
+		/// <summary>
+		/// Reads the settings stored in the user's last-used annotation settings (written for 041's annotation editor:
+		/// the tree lacks it). Colours are stored as RGB in the low 24 bits, read back opaque (as the photo annotations
+		/// of 041's ImageViewerControlModel); the font colour only when one is stored.
+		/// </summary>
+		public Annotation(AnnotationDoc doc) : this()
+		{
+			DrawType = (AnnotationDrawType)doc.DrawType;
+			StartPoint = new Point(doc.StartX, doc.StartY);
+			EndPoint = new Point(doc.EndX, doc.EndY);
+			Opacity = doc.Opacity;
+			Fill = ColorFromUInt(doc.FillColor);
+			Stroke = ColorFromUInt(doc.StrokeColor);
+			StrokeThickness = doc.StrokeThickness;
+			FontSize = doc.FontSize;
+			FontName = doc.FontName;
+			Text = doc.Text;
+			if (doc.HasFontColor)
+				FontColor = ColorFromUInt(doc.FontColor.Value);
+		}
+
+		/// <summary>Writes these settings into the document and returns it.</summary>
+		public AnnotationDoc FillAnnotationDoc(AnnotationDoc doc)
+		{
+			doc.DrawType = (int)DrawType;
+			doc.StartX = StartPoint.X;
+			doc.StartY = StartPoint.Y;
+			doc.EndX = EndPoint.X;
+			doc.EndY = EndPoint.Y;
+			doc.Opacity = Opacity;
+			doc.FillColor = UIntFromColor(Fill);
+			doc.StrokeColor = UIntFromColor(Stroke);
+			doc.StrokeThickness = StrokeThickness;
+			doc.FontSize = FontSize;
+			doc.FontName = FontName;
+			doc.Text = Text;
+			doc.FontColor = UIntFromColor(FontColor);
+			return doc;
+		}
+
+		private static Color ColorFromUInt(uint color)
+		{
+			return Color.FromArgb(255, (byte)((color >> 16) & 0xFF), (byte)((color >> 8) & 0xFF), (byte)(color & 0xFF));
+		}
+
+		private static uint UIntFromColor(Color color)
+		{
+			return (uint)(color.R << 16) | (uint)(color.G << 8) | color.B;
 		}
 
 		public AnnotationDrawType DrawType { get; set; }
@@ -144,6 +198,19 @@ namespace Ixrerio.Busi
 	        }
 	    }
 
+	    public Color FontColor
+	    {
+	        get { return _fontColor; }
+	        set
+	        {
+	            _fontColor = value;
+	            OnChange("FontColor");
+	        }
+	    }
+
+	    /// <summary>Called after any change of a setting (041's annotation editor marks the image changed).</summary>
+	    public System.Action AnnotationChanged { get; set; }
+
 	    public static ICollection<string> FontCollection
 	    {
             get { return _fonts; }
@@ -164,6 +231,7 @@ namespace Ixrerio.Busi
 			{
 				PropertyChanged(this, new PropertyChangedEventArgs(name));
 			}
+			AnnotationChanged?.Invoke();
 		}
 
 		#endregion

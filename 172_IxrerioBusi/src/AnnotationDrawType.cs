@@ -13,6 +13,8 @@ namespace Ixrerio.Busi
         Clear,
         ImageLayer,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
-        NoSelection
+        NoSelection,
+        Hand,
+        Delete
     }
 }

@@ -54,5 +54,9 @@ namespace Ixrerio.Busi.ProjAccum
         TransferError = 0x8000000,
         CalculationVersion = 0x10000000,
         UNITPRICE = 0x20000000,
+        // Named by 199 (Ixrerio.MP.Print: the EBRCB tab's partial accumulation), which no version of the enum held; added at the end, no number moved.
+        // No accumulation reads them and the int has too few free bits, so they set no bit of their own.
+        sIgnoreSubs = IgnoreNone,
+        sIgnoreGroups = IgnoreNone,
     }
 }

@@ -942,5 +942,7 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		QnA = 901,
 		WELVEDEX_XCTJOBCOST = 902,
 		XN8DFT_DualisLProjPrtNonEng = 903,
+		// Named by 204 (Ixrerio.MP.DataTransfer: the price-list request), which no version of the enum held; added at the end, no number moved.
+		PLNation = 904,
 	}
 }

@@ -240,6 +240,99 @@ namespace Telerik.Windows.Controls
 
         public string PathSeparator { get; set; } = "\\";
 
+        // For Ixrerio.UI.Global's (002) grouping tree and check-box trees: the option elements (check boxes) setting, the
+        // selected items, PreviewSelectionChanged (handled cancels the selection), Selected/Unselected and ExpandAll.
+        public bool IsOptionElementsEnabled { get; set; }
+
+        public ObservableCollection<object> SelectedItems { get; } = new ObservableCollection<object>();
+
+        public static readonly RoutedEvent PreviewSelectionChangedEvent =
+            EventManager.RegisterRoutedEvent("PreviewSelectionChanged", RoutingStrategy.Tunnel, typeof(SelectionChangedEventHandler), typeof(RadTreeView));
+
+        public event SelectionChangedEventHandler PreviewSelectionChanged
+        {
+            add { AddHandler(PreviewSelectionChangedEvent, value); }
+            remove { RemoveHandler(PreviewSelectionChangedEvent, value); }
+        }
+
+        public static readonly RoutedEvent SelectedEvent =
+            EventManager.RegisterRoutedEvent("Selected", RoutingStrategy.Bubble, typeof(RadRoutedEventHandler), typeof(RadTreeView));
+
+        public event RadRoutedEventHandler Selected
+        {
+            add { AddHandler(SelectedEvent, value); }
+            remove { RemoveHandler(SelectedEvent, value); }
+        }
+
+        public static readonly RoutedEvent UnselectedEvent =
+            EventManager.RegisterRoutedEvent("Unselected", RoutingStrategy.Bubble, typeof(RadRoutedEventHandler), typeof(RadTreeView));
+
+        public event RadRoutedEventHandler Unselected
+        {
+            add { AddHandler(UnselectedEvent, value); }
+            remove { RemoveHandler(UnselectedEvent, value); }
+        }
+
+        public RadTreeView()
+        {
+            AddHandler(TreeViewItem.SelectedEvent, new RoutedEventHandler(OnItemSelected));
+            AddHandler(TreeViewItem.UnselectedEvent, new RoutedEventHandler(OnItemUnselected));
+        }
+
+        private void OnItemSelected(object sender, RoutedEventArgs e)
+        {
+            var container = e.OriginalSource as TreeViewItem;
+            if (container == null)
+                return;
+            object item = ItemContainerGenerator.ItemFromContainer(container);
+            if (item == DependencyProperty.UnsetValue)
+                item = container.DataContext ?? container;
+            var preview = new SelectionChangedEventArgs(PreviewSelectionChangedEvent, SelectedItems.ToArray(), new[] { item });
+            RaiseEvent(preview);
+            if (preview.Handled)
+            {
+                container.IsSelected = false;
+                return;
+            }
+            SelectedItems.Clear();
+            SelectedItems.Add(item);
+            RaiseEvent(new RadRoutedEventArgs(SelectedEvent, this));
+        }
+
+        private void OnItemUnselected(object sender, RoutedEventArgs e)
+        {
+            if (SelectedItem == null)
+                SelectedItems.Clear();
+            RaiseEvent(new RadRoutedEventArgs(UnselectedEvent, this));
+        }
+
+        /// <summary>Expands every item of the tree.</summary>
+        public void ExpandAll()
+        {
+            foreach (object item in Items)
+            {
+                var container = item as TreeViewItem ?? ItemContainerGenerator.ContainerFromItem(item) as TreeViewItem;
+                container?.ExpandSubtree();
+            }
+        }
+
+        // A double click on one of the tree's items (for 165's and 149's page navigators), raised from WPF's MouseDoubleClick.
+        public static readonly RoutedEvent ItemDoubleClickEvent =
+            EventManager.RegisterRoutedEvent("ItemDoubleClick", RoutingStrategy.Bubble, typeof(RadRoutedEventHandler), typeof(RadTreeView));
+
+        public event RadRoutedEventHandler ItemDoubleClick
+        {
+            add { AddHandler(ItemDoubleClickEvent, value); }
+            remove { RemoveHandler(ItemDoubleClickEvent, value); }
+        }
+
+        protected override void OnMouseDoubleClick(System.Windows.Input.MouseButtonEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            if (SelectedItem != null)
+                RaiseEvent(new RadRoutedEventArgs(ItemDoubleClickEvent, this));
+        }
+
         protected override void OnSelectedItemChanged(RoutedPropertyChangedEventArgs<object> e)
         {
             base.OnSelectedItemChanged(e);

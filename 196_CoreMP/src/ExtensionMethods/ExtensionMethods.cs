@@ -72,5 +72,15 @@ namespace Core.MP.ExtensionMethods
       foreach (T item in collection)
         list.Add(item);
     }
+
+    /// <summary>
+    /// Adds the items one at a time, so each raises its own change notification. Written from its callers in
+    /// Ixrerio.MP.DataTransfer (204), which import this namespace for it.
+    /// </summary>
+    public static void AddRange<T>([NotNull] this ObservableCollection<T> collection, [NotNull] IEnumerable<T> items)
+    {
+      foreach (T item in items)
+        collection.Add(item);
+    }
   }
 }

@@ -2100,7 +2100,7 @@ namespace Core.MP.Model
         /// </summary>
         /// <param name="rowCount">The row count.</param>
         /// <returns></returns>
-        private void CanDelete(int rowCount, Action<bool> canDeleteAnswer)
+        protected void CanDelete(int rowCount, Action<bool> canDeleteAnswer)
         {
             if (rowCount > 0)
             {

@@ -20,11 +20,11 @@ namespace Ixrerio.MP.DataTransfer.Model
             [NotNull] string selProfile, 
             [NotNull] string selVal,
             SLFlags flags) : 
-            base(SmartListIDEnum.ArchivedProjectLib)
+            base(SmartListIDEnum.XM8XfrCachesArchivedProjectID)
         {
             Xm8State = xm8State;
             // Button and option removal are always forced on, whatever flags the caller passes.
-            Flags |= flags | SLFlags.RemoveButtons | SLFlags.RemoveOptions;
+            Flags |= flags | SLFlags.SL_READ_ONLY | SLFlags.RemoveOptions;
 
             // Selected keys are stored as value then profile, in that order.
             SelectedKeys.Add(new[] {selVal, selProfile});

@@ -70,7 +70,7 @@ namespace Ixrerio.MP.DataTransfer.Model
         {
             int estCount = 0;
 
-            IEnumerable<JoinedProfileRecord> profs = _xm8State.CoreTables.GetInstalledProfileRecs(ApplicationEnum.IXRERIO, true);
+            IEnumerable<JoinedProfileRecord> profs = _xm8State.CoreTables.GetInstalledProfileRecs(ApplicationEnum.Ixrerio, true, false);
 
             if (GetInfo())
             {
@@ -145,10 +145,12 @@ namespace Ixrerio.MP.DataTransfer.Model
             _estFilterTbl = _xm8State.Xm8Tables.Estimate.ConstructFilteredCopy(_xm8State.EstimateFilter);
             _estFilterTbl.Filter = true;
 
-            if (_estFilterTbl.Count() == 0)
+            if (_estFilterTbl.Count(_xm8State.ProfileCode, null, 1) == 0)
                 return false;
 
+#if false // PricingFeedback (the feedback uploader) stands in no part of the tree.
             _profile = PricingFeedback.GetProfileNameForFeedbackSmartObject(_xm8State.ProfileCode,_xm8State);
+#endif
 
             return true;
         }
@@ -162,9 +164,9 @@ namespace Ixrerio.MP.DataTransfer.Model
         {
             // The non-short-circuit | means every one of these fields is read, even when an
             // earlier test already fails.
-            if (estRec.ProjectStatus != ProjectStatus.EST |
+            if (estRec.ProjectStatus != ProjectStatus.Completed |
                 estRec.AssignmentName.Length > 0 | //can't be an assignment
-                estRec.ProjectType != ProjectType.Project) //can't be an RFQ
+                estRec.ProjectType != ProjectType.Standard) //can't be an RFQ
                 return false;
 
             if (estRec.Modified < estRec.Feedback)
@@ -209,7 +211,11 @@ namespace Ixrerio.MP.DataTransfer.Model
                 return false;
             }
 
+#if false // PricingFeedback (the feedback uploader) stands in no part of the tree; nothing is sent.
             return PricingFeedback.DoFeedback(cs, _fromAddr, _profile);
+#else
+            return false;
+#endif
         }
         /// <summary>
         /// Do collect, but only for the current profile and filter.
@@ -247,7 +253,7 @@ namespace Ixrerio.MP.DataTransfer.Model
 
                     // An estimate that cannot be locked is skipped but still counts toward the
                     // progress n.
-                    if (_estFilterTbl.Lock(estRec.Profile, pn, LockTypeEnum.FullSharedLock, null, ref dependencies))
+                    if (_estFilterTbl.Lock(estRec.Profile, pn, LockTypeEnum.Shared, null, out dependencies))
                     {
                         prog.CurrentObject = pn;
                         prog.N = n;

@@ -26,7 +26,7 @@ namespace Ixrerio.MP.DataTransfer.Model
       // single-select.
       if (slType == PLCatSLType.City)
       {
-        Flags |= SLFlags.MultiSelect;
+        Flags |= SLFlags.SL_OK_MULTIPLE;
         AllowMultipleSelection = true;
       }
 

@@ -47,7 +47,7 @@ namespace Ixrerio.MP.DataTransfer.Model
     #region Construction
 
     public PLSelectListModel([NotNull]IXm8State xm8State, [CanBeNull]IPriceList plTable, SmartListModel.SLFlags flags, PLSelectionRestriction restriction, [CanBeNull]string profileCode, bool showOKCancel)
-      : base(SmartListIDEnum.XfrPriceList)
+      : base(SmartListIDEnum.XM8XfrCachesPriceListID)
     {
       Xm8State = xm8State;
       PlTable = plTable;

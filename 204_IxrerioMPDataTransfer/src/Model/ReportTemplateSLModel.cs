@@ -48,7 +48,7 @@ namespace Ixrerio.MP.DataTransfer.Model
     }
 
     public ReportTemplateSLModel([NotNull]IXm8State xm8State, SmartListModel.SLFlags flags, bool includeSystemReport, bool currentProfile)
-      : base(SmartListIDEnum.ReportTemplates)
+      : base(SmartListIDEnum.XM8XfrCachesReportTemplateID)
     {
       Initialize(xm8State, flags, includeSystemReport, currentProfile);
     }
@@ -59,7 +59,7 @@ namespace Ixrerio.MP.DataTransfer.Model
     private void Initialize([NotNull]IXm8State xm8State, SmartListModel.SLFlags flags, bool includeSystemReport, bool currentProfile)
     {
       Xm8State = xm8State;
-      Flags = flags | SLFlags.AllowMultipleSelection;
+      Flags = flags | SLFlags.SL_OK_MULTIPLE;
 
       IncludeSystemReport = includeSystemReport;
       TemplateTbl = xm8State.CoreTables.ReportTemplate;

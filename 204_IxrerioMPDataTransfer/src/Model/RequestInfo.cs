@@ -50,7 +50,7 @@ namespace Ixrerio.MP.DataTransfer.Model
       Automatic = false;
       XactDoc doc;
       // The catalog is read from global data and may be missing.
-      coreTables.GlobalData.Get(GlobalDataType.PriceListDocCat, out doc);
+      coreTables.GlobalData.Get(GlobalDataType.PriceListCatalog, out doc);
       var plCatDoc = new PLCatalogDoc();
 
       // With no stored catalog, the request keeps an empty document instead of null.

@@ -44,7 +44,7 @@ namespace Ixrerio.MP.DataTransfer.Model
         /// </summary>
         /// <param name="xm8State">The main app state.</param>
         public ResourcesSmartListModel([NotNull]IXm8State xm8State, SmartListModel.SLFlags flags, bool allowFilter)
-            : base(SmartListIDEnum.ReportTemplates)
+            : base(SmartListIDEnum.XM8XfrCachesReportTemplateID)
         {
             Initialize(xm8State, flags, allowFilter);
         }
@@ -56,7 +56,7 @@ namespace Ixrerio.MP.DataTransfer.Model
         {
             Xm8State = xm8State;
             // Multiple selection is always added on top of the caller's flags.
-            Flags = flags | SLFlags.AllowMultipleSelection;
+            Flags = flags | SLFlags.SL_OK_MULTIPLE;
 
             AllowFilter = allowFilter;
             // The translator comes from the app state and may be null.

@@ -44,7 +44,7 @@ namespace Ixrerio.MP.DataTransfer.Model
 
     #region Construction
     public TemplateSLModel([NotNull]IXm8State xm8State, [NotNull]string startSel, SmartListModel.SLFlags flags, bool isProjMan)
-      : base(SmartListIDEnum.TemplateSchedule)
+      : base(SmartListIDEnum.ScheduleTemplates)
     {
       Xm8State = xm8State;
       // The selection is cleared first so only startSel is selected.

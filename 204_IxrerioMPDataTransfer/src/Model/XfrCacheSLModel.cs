@@ -109,7 +109,7 @@ namespace Ixrerio.MP.DataTransfer.Model
             // Macros and schedulable resources show the converted display description, so the raw
             // description column is hidden; every other type hides the display description column
             // instead.
-            bool isSchedulableRes = (XferDataType == XfrDataType.Macro || XferDataType == XfrDataType.SchedResource);
+            bool isSchedulableRes = (XferDataType == XfrDataType.Macro || XferDataType == XfrDataType.ProjMgmtResource);
             if (isSchedulableRes)
             {
                 ColumnsList[FOLDER_DESC_COLUMN_INDEX].IsVisible = false; // We don't want to show hide description column
@@ -279,7 +279,7 @@ namespace Ixrerio.MP.DataTransfer.Model
                     string macDesc = item.Desc;
                     desc = Xm8State.Translator.MacroDescToDisplay(macCode, macDesc);
                     break;
-                case XfrDataType.SchedResource:
+                case XfrDataType.ProjMgmtResource:
                     int index;
                     string plannerDisplayDesc;
                     string shortDesc;
@@ -345,6 +345,7 @@ namespace Ixrerio.MP.DataTransfer.Model
         {
             switch (xfrType)
             {
+#if false // Unit-cost cache types no version of XfrDataType or SmartListIDEnum holds.
                 case XfrDataType.Department:
                     return SmartListIDEnum.XFRCacheDepartmentID;
                 case XfrDataType.Equipment:
@@ -359,10 +360,12 @@ namespace Ixrerio.MP.DataTransfer.Model
                     return SmartListIDEnum.XFRCacheOutputID;
                 case XfrDataType.Union:
                     return SmartListIDEnum.XFRCacheUnionID;
+#endif
                 case XfrDataType.Macro:
-                    return SmartListIDEnum.XFRCacheMacroID;
-                case XfrDataType.SchedResource:
-                    return SmartListIDEnum.XFRCacheSchedResourceID;
+                    return SmartListIDEnum.XM8XfrCachesMacroID;
+                case XfrDataType.ProjMgmtResource:
+                    return SmartListIDEnum.XM8XfrCachesResourcesID;
+#if false // Unit-cost, supplier, shocking-class and multi-resource cache types no version of XfrDataType or SmartListIDEnum holds.
                 case XfrDataType.PLDef:
                     return SmartListIDEnum.XFRCachePLDefinitionID;
                 case XfrDataType.Supplier:
@@ -389,8 +392,9 @@ namespace Ixrerio.MP.DataTransfer.Model
                     return SmartListIDEnum.XFRCacheShockingClassMethodID;
                 case XfrDataType.SCTransportMethod:
                     return SmartListIDEnum.XFRCacheShockingClassTransportMethodID;
+#endif
                 default:
-                    return SmartListIDEnum.XFRCacheID;
+                    return SmartListIDEnum.XM8XfrCachesID;
             }
         }
 

@@ -107,7 +107,7 @@ namespace Ixrerio.MP.DataTransfer.Model
 
                 default:
                     // If the name ends in V then we are dealing with the valuations project.
-                    if (Xm8State.IsAvailable(AvailableEnum.Valuations) && !String.IsNullOrEmpty(itemName) && (itemName[itemName.Length - 1] == 'V')) {
+                    if (Xm8State.IsAvailable(AvailableEnum.ValuationModules) && !String.IsNullOrEmpty(itemName) && (itemName[itemName.Length - 1] == 'V')) {
                         // IsValuation is set here but never cleared, so it only changes from false
                         // to true across calls. The ProcessActivity branch never sets it.
                         IsValuation = true;
@@ -142,74 +142,74 @@ namespace Ixrerio.MP.DataTransfer.Model
                 case XfrDataGroupEnum.Project: // Must be the valuation project since the RENAME operation doesn't apply to IXRERIO projects.
                     // Project groups replace the generic mask with the project code mask, which
                     // depends on IsValuation set in Initialize.
-                    NewNameMask = ProjectUtils.GetProjCodeMask(IsValuation, Xm8State.IsAvailable(AvailableEnum.Valuations));
+                    NewNameMask = ProjectUtils.GetProjCodeMask(IsValuation, Xm8State.IsAvailable(AvailableEnum.ValuationModules));
                     name = RS.DATA_XFER_REN_PROJECT;
                     break;
                 case XfrDataGroupEnum.ArchivedProject: // Must be the valuation project since the RENAME operation doesn't apply to IXRERIO projects.
-                    NewNameMask = ProjectUtils.GetProjCodeMask(IsValuation, Xm8State.IsAvailable(AvailableEnum.Valuations));
+                    NewNameMask = ProjectUtils.GetProjCodeMask(IsValuation, Xm8State.IsAvailable(AvailableEnum.ValuationModules));
                     name = RS.DATA_XFER_REN_ARCHIVED_PROJECT;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_P_LIST:
+                case XfrDataGroupEnum.PL:
                     name = RS.DATA_XFER_REN_PL;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_PL_ARC:
+                case XfrDataGroupEnum.ArchivedPriceList:
                     name = RS.DATA_XFER_REN_ARCHIVED_PRICELIST;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_COMP_HEADER:
+                case XfrDataGroupEnum.CompanyHeader:
                     name = RS.DATA_XFER_REN_COMP_HEADER;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_TEMPLATE:
+                case XfrDataGroupEnum.ReportTemplate:
                     name = RS.DATA_XFER_REN_TEMPLATE;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_DEFINITION:
+                case XfrDataGroupEnum.ReportDefinition:
                     name = RS.DATA_XFER_REN_DEFINITION;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_WORKORDER:
+                case XfrDataGroupEnum.WorkOrder:
                     name = RS.DATA_XFER_REN_WORKORDER;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_MACRO:
+                case XfrDataGroupEnum.Macro:
                     name = RS.DATA_XFER_REN_MACRO;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_MOD_STATE:
+                case XfrDataGroupEnum.ModelOpenStatement:
                     name = RS.DATA_XFER_REN_MOD_STATE;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_P_LIST_FILTER:
+                case XfrDataGroupEnum.PLFilter:
                     name = RS.DATA_XFER_REN_PL_FILTER;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_P_ACTIVITY:
+                case XfrDataGroupEnum.ProcessActivity:
                     name = RS.DATA_XFER_REN_PROCESS_ACTIVITY;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_A_CLAIMREP:
+                case XfrDataGroupEnum.ClaimRep:
                     name = RS.DATA_XFER_REN_CLAIMREP;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_A_CONTACT:
+                case XfrDataGroupEnum.Contact:
                     name = RS.DATA_XFER_REN_CONTACT;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_A_REF:
+                case XfrDataGroupEnum.Reference:
                     name = RS.DATA_XFER_REN_REFERENCE;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_A_AGENCY:
+                case XfrDataGroupEnum.Agency:
                     name = RS.DATA_XFER_REN_AGENCY;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_A_COMPANY:
+                case XfrDataGroupEnum.Company:
                     name = RS.DATA_XFER_REN_COMPANY;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_A_CONTRACTOR:
+                case XfrDataGroupEnum.Contractor:
                     name = RS.DATA_XFER_REN_CONTRACTOR;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_S_TEMPLATE:
+                case XfrDataGroupEnum.SketchTemplate:
                     name = RS.SKETCH_TEMPLATE;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_CMP_MEMO_TEMPLATE:
+                case XfrDataGroupEnum.NoteTemplate:
                     name = RS.DATA_XFER_REN_NOTE_TEMPLATE;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_PROJ_MGMT_TEMPLATE:
+                case XfrDataGroupEnum.ProjMgmtTemplate:
                     name = RS.DATA_XFER_REN_PROJ_MGMT_TEMPLATE;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_PROJ_MGMT_RESOURCE:
+                case XfrDataGroupEnum.ProjMgmtResource:
                     name = RS.DATA_XFER_REN_PROJ_MGMT_RESOURCE;
                     break;
-                case XfrDataGroupEnum.XFR_DAT_PROJ_MGMT_TASK:
+                case XfrDataGroupEnum.ProjMgmtSchedule:
                     name = RS.DATA_XFER_REN_PROJ_MGMT_SCHEDULE; // Note that we don't have a similar name for tasks.
                     break;
                 default:

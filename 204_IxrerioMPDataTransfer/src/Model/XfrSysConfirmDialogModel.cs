@@ -34,7 +34,7 @@ namespace Ixrerio.MP.DataTransfer.Model
         public XfrSysConfirmDialogModel([NotNull] string message, bool showMerge)
         {
             MessageText = message;
-            ConfirmFlag = XfrConfirmFlag.Diff;
+            ConfirmFlag = XfrConfirmFlag.Continue;
             MergeOpt = Visibility.Visible;
             if (!showMerge) MergeOpt = Visibility.Hidden;             
         }

@@ -44,7 +44,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 			// This instance only lives until InitializeSmartList, which replaces SLPresenter with
 			// a new one, so columns added by InitializeColumns are not on the presenter that ends
 			// up shown.
-			SLPresenter = new SmartListPresenter(model, isFilterControlVisible:false);
+			SLPresenter = new SmartListPresenter(model) { ShowComboBox = false };
 
 			InitializeColumns();
 			InitializeSmartList();
@@ -73,7 +73,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 
 		private void InitializeSmartList()
 		{
-			SLPresenter = new SmartListPresenter(_model, isFilterControlVisible: false);
+			SLPresenter = new SmartListPresenter(_model) { ShowComboBox = false };
 			SLPresenter.EditButtonClick += new SmartListModel.SelectedRowEventHandler(EditButtonClick);
 			SLPresenter.NoneItemText = RS.PL_UI_NO_PL;
 			_model.WaitingForData = true;

@@ -28,7 +28,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 
 		public ReportTemplateSLPresenter([NotNull] ReportTemplateSLModel model) : base(model)
 		{
-			SLPresenter = new SmartListPresenter(model, isFilterControlVisible:false);
+			SLPresenter = new SmartListPresenter(model) { ShowComboBox = false };
 			InitializeSmartList();
 
 			// Subscribe to event

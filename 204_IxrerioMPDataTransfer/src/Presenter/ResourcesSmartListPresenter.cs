@@ -35,7 +35,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 
 		public ResourcesSmartListPresenter([NotNull] ResourcesSmartListModel model) : base(model)
 		{
-			SLPresenter = new SmartListPresenter(model, isFilterControlVisible: false); 
+			SLPresenter = new SmartListPresenter(model) { ShowComboBox = false }; 
 			// Columns are built before loading starts, so filtering follows AllowFilter as it is
 			// at construction.
 			CreateSL(AllowFilter);
@@ -45,7 +45,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 			SchedulableResources = new SchedulableResourcesDoc();
 			// Resources load first and days second, and the resources cache is filled only after
 			// both return; WaitingForData stays set until then.
-			Xm8State.Xm8Tables.Core.InstanceData.GetAsync(InstanceDataType.XResources, (wasResourcesRetrieved, resourcesBytes) =>
+			Xm8State.Xm8Tables.Core.InstanceData.GetAsync(InstanceDataType.SchedulableResources, (wasResourcesRetrieved, resourcesBytes) =>
 				{
 					// If the resources are not retrieved, the empty document created above stays,
 					// and the list then ends up empty.
@@ -54,7 +54,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 
 					SchedulableDaysDoc = new SchedulableDaysDoc();
 
-					Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.SchedulableDaysData, (wasDaysRetrieved, daysBytes) =>
+					Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.SchedulableDays, (wasDaysRetrieved, daysBytes) =>
 					{
 						// The days data is loaded whatever wasDaysRetrieved reports.
 						SchedulableDaysDoc.Load(daysBytes, true);

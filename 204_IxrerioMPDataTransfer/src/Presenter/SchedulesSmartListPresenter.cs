@@ -26,7 +26,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 
 		public SchedulesSmartListPresenter([NotNull] SchedulesSmartListModel model) : base (model)
 		{
-			SLPresenter = new SmartListPresenter(model, isFilterControlVisible: false);
+			SLPresenter = new SmartListPresenter(model) { ShowComboBox = false };
 			PrepareSmartlist();
 			FillSmartList();
 		}

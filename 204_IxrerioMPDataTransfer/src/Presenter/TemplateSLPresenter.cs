@@ -70,7 +70,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
       // WaitingForData stays true until OnGetSelectionItemsComplete runs, since the items arrive
       // through a callback after the constructor returns.
       _model.WaitingForData = true;
-      Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.XfrScheduleTemplate, OnGetSelectionItemsComplete);
+      Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.ScheduleTemplate, OnGetSelectionItemsComplete);
     }
     /// <summary>
     /// Items may be null here; FillRows then leaves the list empty instead of failing.
@@ -125,7 +125,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
     public void RefreshRows()
     {
       // Unlike the initial load, this completion also restores the selection to _scheduleDocName.
-      Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.XfrScheduleTemplate, OnGetItemsComplete);
+      Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.ScheduleTemplate, OnGetItemsComplete);
     }
     private void SetDefaults()
     {
@@ -177,8 +177,8 @@ namespace Ixrerio.MP.DataTransfer.Presenter
       {
         // Editing first takes the template lock; read-only viewing skips locking entirely.
         Xm8State.CoreTables.InstanceData.LockAsync(
-          InstanceDataType.XfrScheduleTemplate, 
-          LockTypeEnum.Lock, 
+          InstanceDataType.ScheduleTemplate, 
+          LockTypeEnum.Modify, 
           null, 
           delegate (bool locked, ObservableCollection<string> lockedBy) 
           { 
@@ -231,7 +231,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
       {
         // The unlock runs in finally so the lock is released even if the editor call throws.
         if (locked)
-          Xm8State.CoreTables.InstanceData.UnlockAsync(InstanceDataType.XfrScheduleTemplate, success => { });
+          Xm8State.CoreTables.InstanceData.UnlockAsync(InstanceDataType.ScheduleTemplate, success => { });
       }
     }
 
@@ -245,7 +245,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
       {
         List<SmartListRow> templates = _model.GetSelectedRows != null ? _model.GetSelectedRows() : null;
         Dictionary<XfrDataType, IEnumerable<ISmartListRow>> items = new Dictionary<XfrDataType, IEnumerable<ISmartListRow>>();
-        items.Add(XfrDataType.Template, templates);
+        items.Add(XfrDataType.ProjMgmtTemplate, templates);
         ControlCenterSingleton.Instance.XnetCommunication.DataTransfer(Xm8State, items, TransferSelectionEnum.TemplateAdmin, null, false);
         // Refreshes after the transfer call, which may have changed the stored templates.
         RefreshRows();
@@ -277,7 +277,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
       }
       foreach (InstanceDataSelectionItem temp in list)
       {
-        Xm8State.CoreTables.InstanceData.DeleteAsync(InstanceDataType.XfrScheduleTemplate, temp.Code, delegate (bool complete)
+        Xm8State.CoreTables.InstanceData.DeleteAsync(InstanceDataType.ScheduleTemplate, temp.Code, delegate (bool complete)
           {
             // Counts every completion, successful or not; the rows are rebuilt only when the last
             // delete reports success, e.g. three deletes rebuild on the third callback if it

@@ -97,7 +97,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
             ListOfUsers.Add(userDesc);
           }
         }
-        while (users.GetNext(out user));
+        while (users.GetNext(ref user));
       }
       // The list is changed in place, so listeners need an explicit change notification.
       OnChange("ListOfUsers");

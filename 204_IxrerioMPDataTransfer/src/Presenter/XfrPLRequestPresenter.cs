@@ -89,7 +89,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                 // state and ZIP have been applied in the callback.
                 IsBusy = true;
                 Core.Interface.ITables.IGlobalData globalData = _model.Xm8State.CoreTables.GlobalData;
-                const GlobalDataType plCatalogDataType = GlobalDataType.PlCatalogCache;
+                const GlobalDataType plCatalogDataType = GlobalDataType.PriceListCatalog;
                 globalData.GetAsync(plCatalogDataType, (bytes) =>
                 {
                     // Countries are only loaded when there are cached bytes and they load into the
@@ -113,10 +113,10 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 
                 ObservableCollection<string> downloadTypes = new ObservableCollection<string>
                     {
-                        XfrEnumConversions.XfrPLRequestTypeToDisplay(XfrPLRequestType.Fendanex),
-                        XfrEnumConversions.XfrPLRequestTypeToDisplay(XfrPLRequestType.Regional),
-                        XfrEnumConversions.XfrPLRequestTypeToDisplay(XfrPLRequestType.Custom),
-                        XfrEnumConversions.XfrPLRequestTypeToDisplay(XfrPLRequestType.CustomReplace)
+                        XfrEnumConversions.XfrPLRequestTypeToDisplay(XfrPLRequestType.FendanexCurrent),
+                        XfrEnumConversions.XfrPLRequestTypeToDisplay(XfrPLRequestType.FendanexOld),
+                        XfrEnumConversions.XfrPLRequestTypeToDisplay(XfrPLRequestType.FendanexByName),
+                        XfrEnumConversions.XfrPLRequestTypeToDisplay(XfrPLRequestType.ProfileByName)
                     };
 
                 _model.DownloadTypes = downloadTypes;
@@ -153,14 +153,14 @@ namespace Ixrerio.MP.DataTransfer.Presenter
             XfrPLRequestType downloadType = GetSelectedDownloadType();
             // CustomReplace lists only profiles available for editing; every other type asks for
             // the AllX3 set.
-            _model.Xm8State.GetProfilesWithAvailableAsync(downloadType == XfrPLRequestType.CustomReplace ? AvailableEnum.Edit : AvailableEnum.AllX3, profileCodes =>
+            _model.Xm8State.GetProfilesWithAvailableAsync(downloadType == XfrPLRequestType.ProfileByName ? AvailableEnum.EditPriceLists : AvailableEnum.ViewPriceLists, profileCodes =>
                 {
                     if (profileCodes != null)
                     {
                         // An empty code stands for "no specific profile". It is offered only for
                         // types other than CustomReplace, and it is always removed so it never
                         // goes through the name-and-code sorting below.
-                        bool allowNoSpecific = downloadType != XfrPLRequestType.CustomReplace && profileCodes.Contains("");
+                        bool allowNoSpecific = downloadType != XfrPLRequestType.ProfileByName && profileCodes.Contains("");
                         profileCodes.Remove("");
                         string [] profileDescriptions = new string[profileCodes.Count];
                         for (int i = 0; i < profileCodes.Count; ++i)
@@ -228,7 +228,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                 var countryType = Core.Data.Country.GetFromName(Core.Data.Country.GetNameFromCode(CountryText));
                 // US ZIP+4 values are cut to the five-digit ZIP; for example "12345-6789" becomes
                 // "12345".
-                if (countryType == CountryType.US && zipCode.Length > 5)
+                if (countryType == CountryType.USA && zipCode.Length > 5)
                 {
                     ZipText = zipCode.Substring(0, 5);
                 }
@@ -292,7 +292,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
         {
             if (ValidateForm())
             {
-                IXactnetClient xactnetClient = ControlCenterSingleton.Instance.XfrDelegates.GetXactNetClient();
+                Core.Busi.VelmeRo.IVelmeroClient xactnetClient = XfrDelegates.GetXactNetClient(ControlCenterSingleton.Instance.XfrDelegates);
                 if (xactnetClient == null)
                 {
                     // With no client available the request is abandoned without a message, and the
@@ -303,17 +303,17 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                 var type = GetSelectedDownloadType();
                 switch (type)
                 {
-                    case XfrPLRequestType.Custom:
-                    case XfrPLRequestType.CustomReplace:
+                    case XfrPLRequestType.FendanexByName:
+                    case XfrPLRequestType.ProfileByName:
                         xactnetClient.CreateCustomPlRequest(GetSelectedProfile(), PLAreaText, _model.Xm8State.CultureCode, OnCreateComplete, UpdateConnectionStatus);
                         break;
-                    case XfrPLRequestType.Regional:
-                    case XfrPLRequestType.Fendanex:
+                    case XfrPLRequestType.FendanexOld:
+                    case XfrPLRequestType.FendanexCurrent:
                         {
                             var strDate = Core.Busi.SmartObjects.PriceListRequest.GetItemDateValue(Date);
                             // The date is sent only for Regional requests; Fendanex requests pass
                             // null.
-                            var fendaNexDate = type == XfrPLRequestType.Regional ? strDate : null;
+                            var fendaNexDate = type == XfrPLRequestType.FendanexOld ? strDate : null;
                             // City mode sends the selected city list with state and country;
                             // otherwise the request is made by ZIP and country.
                             if (IsCityChecked)
@@ -578,7 +578,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
             // the region. A type outside these four passes.
             switch (GetSelectedDownloadType())
             {
-                case XfrPLRequestType.Fendanex:
+                case XfrPLRequestType.FendanexCurrent:
                     {
                         if (!ValidateRegion())
                         {
@@ -586,7 +586,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                         }
                         break;
                     }
-                case XfrPLRequestType.Regional:
+                case XfrPLRequestType.FendanexOld:
                     {
                         if (!ValidateDate())
                         {
@@ -598,13 +598,13 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                         }
                         break;
                     }
-                case XfrPLRequestType.Custom:
+                case XfrPLRequestType.FendanexByName:
                     if (!ValidateName())
                     {
                         return false;
                     }
                     break;
-                case XfrPLRequestType.CustomReplace:
+                case XfrPLRequestType.ProfileByName:
                     if (!ValidateName())
                     {
                         return false;
@@ -628,25 +628,27 @@ namespace Ixrerio.MP.DataTransfer.Presenter
         private void ChangeZipMask(string countryCode)
         {
             // Countries not listed below keep the previous ZIP mask.
-            CountryType code = Core.Sys.CountryCode.GetFromCodeX(countryCode ?? "");
+            CountryType code = Core.Sys.CountryCode.GetFromCode(countryCode ?? "");
 
             switch (code)
             {
-                case CountryType.US:
-                    ZipMaskType = MaskType.E_ZipCode;
+                case CountryType.USA:
+                    ZipMaskType = MaskType.ZipCode9;
                     break;
-                case CountryType.CA:
-                    ZipMaskType = MaskType.F_ZipCode;
+                case CountryType.CANADA:
+                    ZipMaskType = MaskType.ZipCodeCanadian;
                     break;
-                case CountryType.GB:
-                    ZipMaskType = MaskType.G_ZipCode;
+                case CountryType.UK:
+                    ZipMaskType = MaskType.ZipCodeUnitedKingdom;
                     break;
+#if false // India and Mexico: no version of CountryType or MaskType holds them, and CountryCode never gives them.
                 case CountryType.IN:
                     ZipMaskType = MaskType.N_ZipCode;
                     break;
                 case CountryType.MX:
                     ZipMaskType = MaskType.O_ZipCode;
                     break;
+#endif
             }
         }
 
@@ -993,9 +995,9 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                     var downType = XfrEnumConversions.XfrPLRequestTypeFromDisplay(DownloadTypes[value]);
                     // Custom and CustomReplace show the name panel; the region panel is shown for
                     // every other type.
-                    IsCustomStackPanel = downType == XfrPLRequestType.CustomReplace || downType == XfrPLRequestType.Custom;
+                    IsCustomStackPanel = downType == XfrPLRequestType.ProfileByName || downType == XfrPLRequestType.FendanexByName;
                     IsFendanexStackPanel = !IsCustomStackPanel;
-                    IsDateVisible = downType == XfrPLRequestType.Regional;
+                    IsDateVisible = downType == XfrPLRequestType.FendanexOld;
                     InitProfileList();
                 }
                 if (ResizeFrame != null)

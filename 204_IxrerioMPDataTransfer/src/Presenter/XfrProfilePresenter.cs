@@ -135,7 +135,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
             {
                 _model.ProfileSelectedItem = value;
                 SetStates();
-                OnChange();
+                OnChange("ProfileSelectedItem");
             }
         }
 
@@ -226,7 +226,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
             // previous value alone.
             LastProfileSelectedItem = ProfileSelectedItem;
             DialogResult = true;
-            _model.DialogResult = Result.Ok;
+            _model.DialogResult = Result.OK;
             CloseWindow();
         }
 

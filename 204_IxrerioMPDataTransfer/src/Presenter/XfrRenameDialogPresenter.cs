@@ -133,10 +133,10 @@ namespace Ixrerio.MP.DataTransfer.Presenter
         return;
       }
 
-      if (Type == XfrDataType.CarrierProject || Type == XfrDataType.CarrierEstimate)
+      if (Type == XfrDataType.Project || Type == XfrDataType.ArchivedProject)
       {
         // A project name is accepted only when no project with that name exists yet.
-        ProjectNameValidation.ValidateProjectNameAsync(IsValuation, NewName, Xm8State.ProfileCode, Xm8State, (status, projCode, reason) => handler(status == ProjectNameStatusEnum.NotExisting, reason));
+        ProjectNameValidation.ValidateProjectNameAsync(IsValuation, NewName, Xm8State.ProfileCode, Xm8State, (status, projCode, reason) => handler(status == ProjectNameStatusEnum.Ok, reason));
       }
       else
       {

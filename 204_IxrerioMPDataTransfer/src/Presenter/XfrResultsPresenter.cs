@@ -42,21 +42,21 @@ namespace Ixrerio.MP.DataTransfer.Presenter
         public string WindowTitle
         {
             get { return _model.WindowTitle; }
-            set { _model.WindowTitle = value; OnChange(); }
+            set { _model.WindowTitle = value; OnChange("WindowTitle"); }
         }
 
         [NotNull]
         public ButtonListModel ButtonList
         {
             get { return _buttonList; }
-            set { _buttonList = value; OnChange(); }
+            set { _buttonList = value; OnChange("ButtonList"); }
         }
 
         [CanBeNull]
         public DataTable DataGridItems
         {
             get { return _dataGridItems; }
-            set { _dataGridItems = value; OnChange(); }
+            set { _dataGridItems = value; OnChange("DataGridItems"); }
         }
 
         [NotNull]
@@ -148,8 +148,8 @@ namespace Ixrerio.MP.DataTransfer.Presenter
 
             _buttonList = new ButtonListModel { ListOrientation = Orientation.Horizontal };
 
-            _buttonList.CreateButton(new ButtonController(true, RS.GENERIC_SAVE_LOG_BUTTON, SaveLogClick, true));
-            _buttonList.CreateButton(new ButtonController(true, RS.GENERIC_CLOSE_BUTTON, CloseWindow, true));
+            _buttonList.CreateButton(new ButtonController(true, RS.GENERIC_SAVE_LOG_BUTTON, SaveLogClick, true, null));
+            _buttonList.CreateButton(new ButtonController(true, RS.GENERIC_CLOSE_BUTTON, CloseWindow, true, null));
             #endregion
 
             OnChange("ButtonList");

@@ -29,14 +29,14 @@ namespace Ixrerio.MP.DataTransfer.Presenter
         public string MessageText
         {
             get { return _model.MessageText; }
-            set { _model.MessageText = value; OnChange(); }
+            set { _model.MessageText = value; OnChange("MessageText"); }
         }
 
         [NotNull]
         public Visibility MergeOpt
         {
             get { return _model.MergeOpt; }
-            set { _model.MergeOpt = value; OnChange(); }
+            set { _model.MergeOpt = value; OnChange("MergeOpt"); }
         }
 
 
@@ -62,7 +62,7 @@ namespace Ixrerio.MP.DataTransfer.Presenter
                     ConfirmFlag = XfrConfirmFlag.Overwrite;
                     break;
                 case "Merge":
-                    ConfirmFlag = XfrConfirmFlag.Merge;
+                    ConfirmFlag = XfrConfirmFlag.MergeOrRename;
                     break;
             }
             CloseWindow();

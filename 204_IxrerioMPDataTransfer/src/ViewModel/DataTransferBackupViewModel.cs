@@ -66,7 +66,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
         public string Profiles
         {
             get{ return _profiles;}
-            set { _profiles = value; OnChange(); }
+            set { _profiles = value; OnChange("Profiles"); }
         }
 
         public bool RetrieveChecked
@@ -171,7 +171,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
         private void InitializeProfiles()
         {
             // Profiles are loaded asynchronously, so Profiles is empty until the callback runs;
-            // only the two Jalterel application types are listed, sorted, and joined with ", ".
+            // only Jalterel profiles are listed, sorted, and joined with ", ".
             _xm8State.CoreTables.GetInstalledProfileRecsAsync(ApplicationEnum.All, true, false,
                 recs =>
                 {
@@ -179,7 +179,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     foreach (var rec in recs)
                     {
                         var application = rec.Profile.Application;
-                        if (application == ApplicationEnum.WIN_JALTEREL || application == ApplicationEnum.UNIX_JALTEREL)
+                        if (application == ApplicationEnum.Jalterel)
                         {
                             codes.Add(ProfileUtils.GetProfileName(rec.Profile.Code, _xm8State.CoreTables));
                         }
@@ -203,12 +203,12 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             // Both directions start visible, and each is hidden when the feature is not available.
             SendVisible = RetrieveVisible = true;
 
-            if (!_xm8State.IsAvailable(AvailableEnum.SendToBackup))
+            if (!_xm8State.IsAvailable(AvailableEnum.DataTransferBackupRestore))
             {
                 SendVisible = false;
             }
 
-            if (!_xm8State.IsAvailable(AvailableEnum.RetrieveFromBackup))
+            if (!_xm8State.IsAvailable(AvailableEnum.DataTransferBackupRestore))
             {
                 RetrieveVisible = false;
             }
@@ -233,7 +233,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 return;
             }
 
-            Result = Core.MP.Model.Result.Ok;
+            Result = Core.MP.Model.Result.OK;
             SysAction.RunAction(OkAction);
         }
 

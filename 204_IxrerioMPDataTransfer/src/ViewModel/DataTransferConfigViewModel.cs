@@ -234,11 +234,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             // so they are not ready when the constructor returns.
             if (_xm8State.Application == ApplicationEnum.Estimating) //All privileges are on for xe, so no need to determine.
             {
-                _hasSendPrivileges = _xm8State.IsAvailable(AvailableEnum.DataTransferOnline);
-                _hasReceivePrivileges = _xm8State.IsAvailable(AvailableEnum.XactNetMenu);
+                _hasSendPrivileges = _xm8State.IsAvailable(AvailableEnum.TransferToXactnet);
+                _hasReceivePrivileges = _xm8State.IsAvailable(AvailableEnum.XactNet);
                 _hasSendToXAPrivileges = _xm8State.IsAvailable(AvailableEnum.PasteXM7XactData);
                 IsBusy = true;
-                _xm8State.GetProfilesWithAvailableAsync(AvailableEnum.XactNetRequestPriceList, (profiles) =>
+                _xm8State.GetProfilesWithAvailableAsync(AvailableEnum.RequestDataFromXNet, (profiles) =>
                 {
                     // Job-limited windows never offer price-list requests.
                     _hasPriceListRequestPrivileges = profiles.Count > 0 && _typeToLimitTo != TransferSelectionEnum.Job;
@@ -412,7 +412,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
         private void OnContactSmartlistClick()
         {
-            var vm = new ContactManagerPagedSlViewModel(_xm8State, isForJobSelection: true);
+            var vm = new ContactManagerPagedSlViewModel(_xm8State, okAndCancelvisible: true);
             SysAction.RunAction(ShowContactSmartlist, vm);
         }
 
@@ -485,18 +485,18 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 {
                     case TransferSelectionEnum.Job:
                         bool multi1 = _prePickedItems != null &&
-                                      _prePickedItems.ContainsKey(XfrDataType.Estimate) &&
-                                      _prePickedItems[XfrDataType.Estimate] != null &&
-                                      _prePickedItems[XfrDataType.Estimate].Count() > 1;
+                                      _prePickedItems.ContainsKey(XfrDataType.Project) &&
+                                      _prePickedItems[XfrDataType.Project] != null &&
+                                      _prePickedItems[XfrDataType.Project].Count() > 1;
 
                         return string.Format("{0} {1}",
                                              RS.DATA_TRANS_DATA_TRANSFER,
                                              multi1 ? RS.DATA_TRANS_PROJECT_PLURAL : RS.DATA_TRANS_PROJECT);
                     case TransferSelectionEnum.PriceList:
                         bool multi2 = _prePickedItems != null &&
-                                      _prePickedItems.ContainsKey(XfrDataType.PriceList) &&
-                                      _prePickedItems[XfrDataType.PriceList] != null &&
-                                      _prePickedItems[XfrDataType.PriceList].Count() > 1;
+                                      _prePickedItems.ContainsKey(XfrDataType.PL) &&
+                                      _prePickedItems[XfrDataType.PL] != null &&
+                                      _prePickedItems[XfrDataType.PL].Count() > 1;
                         return string.Format("{0} {1}",
                                              RS.DATA_TRANS_DATA_TRANSFER,
                                              multi2 ? RS.DATA_TRANS_PL_PLURAL : RS.DATA_TRANS_PL);
@@ -806,12 +806,12 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 {
                     // Only these data types are checked for existing cloud copies. Each is checked
                     // as a pair of profile code and renamed code.
-                    if (item.DataType == XfrDataType.Estimate
+                    if (item.DataType == XfrDataType.Project
                         || item.DataType == XfrDataType.Symbol
-                        || item.DataType == XfrDataType.PriceList
-                        || item.DataType == XfrDataType.AssignmentSheet
+                        || item.DataType == XfrDataType.PL
+                        || item.DataType == XfrDataType.Assignment
                         || item.DataType == XfrDataType.LaborEfficiency
-                        || item.DataType == XfrDataType.ReportTemplateItem
+                        || item.DataType == XfrDataType.ReportTemplate
                         || item.DataType == XfrDataType.XMLib)
                     {
                         checkForExistedJobs.Add(new Tuple<string, string>(item.ProfileCode, item.RenamedCode));
@@ -841,11 +841,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                                 // even if other items are valid.
                                 CloseWindow();
                             }
-                            else if (existedType == ExistedType.Job)
+                            else if (existedType == ExistedType.CurrentUserCheckedOut)
                             {
                                 DoTheTransfer(selectedItems, action, destinationType, objTblOverride);
                             }
-                            else if (existedType == ExistedType.NotExits)
+                            else if (existedType == ExistedType.DidntExist)
                             {
                                 // Nothing exists in the cloud yet, so no conflict resolution is
                                 // sent with the transfer.
@@ -890,7 +890,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                             SendWarning(RS.INVALID_PROFILE_TO_CLOUD(InvalidProfilesAsString(invalidProfiles)));
                             CloseWindow();
                         }
-                        else if (existedType == ExistedType.NotExits)
+                        else if (existedType == ExistedType.DidntExist)
                         {
                             dtm.ConflictAction = ConflictActionEnum.None;
                             DoTheTransfer(selectedItems, action, destinationType, objTblOverride);
@@ -957,8 +957,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                         {
                             foreach (var xfr in result.AllItems)
                             {
-                                if (result.DataType == XfrDataType.Estimate
-                                    && xfr.Status == XfrStatus.Success)
+                                if (result.DataType == XfrDataType.Project
+                                    && xfr.Status == Ixrerio.Busi.DataTransfer.XfrStatus.Success)
                                 {
                                     _xm8State.Xm8Tables.Estimate.DeleteAsync(xfr.ProfileCode, xfr.Code, (wasDeleted) =>
                                         {

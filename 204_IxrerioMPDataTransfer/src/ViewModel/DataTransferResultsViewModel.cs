@@ -90,7 +90,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 				// order.
 				return string.Format("{0}_{1}",
 					Regex.Replace(RS.DATA_TRANS_DATA_TRANSFER, "[" + Regex.Escape(new string(Path.GetInvalidPathChars()) + " ") + "]", string.Empty),
-					_transferDate.DateTimeSortable());
+					SysFormat.DateTimeSortable(_transferDate));
 			}
 		}
 

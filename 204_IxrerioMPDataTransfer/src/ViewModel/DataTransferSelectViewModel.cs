@@ -191,7 +191,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 {
                     var dataType = controller.DataType;
                     var selectedRows = controller.SelectedRows;
-                    if (dataType == XfrDataType.Estimate && selectedRows != null && selectedRows.Count() > 0)
+                    if (dataType == XfrDataType.Project && selectedRows != null && selectedRows.Count() > 0)
                     {
                         this.SendWarning(RS.PROJ_DATA_TRAN_XNET_NOT_ALLOW);
                         return;
@@ -220,7 +220,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
         private void OnCancel()
         {
             this.CloseHandled = true;
-            this.ForceFinish();
+            this.ForceFinish(null);
         }
 
         /// <summary>

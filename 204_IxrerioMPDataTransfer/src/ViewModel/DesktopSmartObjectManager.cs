@@ -103,7 +103,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
     private ApplicationData.BoolEnum SmartObjectManager_LaunchProfileVersionManager(string spversion)
     {
       // NG stands for "no answer" when no profile manager is attached.
-      return SysFunc.RunFunc(ShowProfileManager, _xm8State, _xfrDelegates, spversion, ApplicationData.BoolEnum.NG);
+      return SysFunc.RunFunc(ShowProfileManager, _xm8State, _xfrDelegates, spversion, ApplicationData.BoolEnum.Unknown);
     }
 
 
@@ -125,7 +125,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
     private bool SmartObjectManager_ArchiveProgressInit(Object sender, [NotNull]ArchiveProgressArgs e)
     {
-      ProgressBegin(e.Action, e.Total, AllowCancelEnum.Cancel);
+      ProgressBegin(e.Action, e.Total, AllowCancelEnum.Yes);
       return true;
     }
 
@@ -144,7 +144,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
     /// </summary>
     private static XfrConfirmFlag SmartObjectManager_ConfirmMergeOperation(Object sender, ConfirmMergeEventArgs e)
     {
-      return XfrConfirmFlag.AcceptAll;
+      return XfrConfirmFlag.Overwrite;
     }
 
     private ResultEnum SmartObjectManager_MessageBox(Object sender, string msg, ButtonEnum buttons, ResultEnum resultifsilent, int defaultbutton)
@@ -216,7 +216,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
     private XfrConfirmFlag SmartObjectManager_XfrConfirm(XfrData xfrdata, out ConflictSameActionForEnum sameactionfor)
     {
       // With no handler, the result is DoNotAcceptAll and NoIndicate.
-      return SysFunc.RunFunc(ShowXfrConfirm, xfrdata, out sameactionfor, ConflictSameActionForEnum.NoIndicate, XfrConfirmFlag.DoNotAcceptAll);
+      return SysFunc.RunFunc(ShowXfrConfirm, xfrdata, out sameactionfor, ConflictSameActionForEnum.ThisItemOnly, XfrConfirmFlag.Skip);
     }
 
     /// <summary>
@@ -227,7 +227,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
       [NotNull] IXm8State targetXm8State, ref string selectedProfileCode, out SetProfileSameActionForEnum setProfileAction)
     {
       // Set up front because the out parameter must be assigned on every return path.
-      setProfileAction = SetProfileSameActionForEnum.NoIndicate;
+      setProfileAction = SetProfileSameActionForEnum.ThisItemOnly;
 
       var presenter = new XfrProfilePresenter(new XfrProfileModel(targetXm8State, allowedProfiles)) {Instructions = messageText ?? string.Empty, CurProfileName = currentProfileName};
       SysAction.RunAction(ShowXfrProfileView, presenter);
@@ -244,7 +244,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
           // No.
           if (presenter.ItemOnlyChecked == false)
           {
-            setProfileAction = presenter.AllItemsOfSameProfileChecked ? SetProfileSameActionForEnum.Yes : SetProfileSameActionForEnum.No;
+            setProfileAction = presenter.AllItemsOfSameProfileChecked ? SetProfileSameActionForEnum.ThisProfileOnly : SetProfileSameActionForEnum.AllProfiles;
           }
           return true;
         }
@@ -252,7 +252,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
       if (presenter.ItemOnlyChecked == false)
       {
-        setProfileAction = presenter.AllItemsOfSameProfileChecked ? SetProfileSameActionForEnum.Yes : SetProfileSameActionForEnum.No;
+        setProfileAction = presenter.AllItemsOfSameProfileChecked ? SetProfileSameActionForEnum.ThisProfileOnly : SetProfileSameActionForEnum.AllProfiles;
       }
 
       return false;
@@ -265,20 +265,20 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
         return ShowXfrRename(xfrdata);
       }
       // With no handler attached, a rename falls back to Copy.
-      return RenameActionEnum.Copy;
+      return RenameActionEnum.Rename;
     }
 
     private bool SmartObjectManager_XfrSelectDoBackupSend(string path)
     {
       // A null path becomes an empty string before the backup engine gets it.
       var backupEngine = new XfrBackupEngine(path ?? string.Empty, null, _xm8State, _xfrDelegates, null, false);
-      return backupEngine.DoBackupSend();
+      return backupEngine.DoBackupSend(null);
     }
 
     private ApplicationData.BoolEnum SmartObjectManager_YesNoQuestion(string question, bool defaultyes)
     {
       // NG is also returned when no handler is attached, whatever defaultyes says.
-      return SysFunc.RunFunc(AskYesNoQuestion, question, defaultyes, ApplicationData.BoolEnum.NG);
+      return SysFunc.RunFunc(AskYesNoQuestion, question, defaultyes, ApplicationData.BoolEnum.Unknown);
     }
 
     #region DynamicProgress methods

@@ -110,7 +110,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 var sourceActions = new ConflictActions();
                 // Only the target state is set here, and the override below is applied to the
                 // target, as this direction writes into the local database.
-                var data = new XfrData(XfrDataType.Undefined, _xm8State, null, _xm8State, sourceActions, null);
+                var data = new XfrData(XfrDataType.None, _xm8State, null, _xm8State, sourceActions, null);
                 data.Action = XfrAction.Retrieve;
                 data.DestType = XfrDestinationType.File;
                 data.Path = path;
@@ -135,7 +135,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 JalterelMessage.Instance().RefreshContactManagerList();
                 JalterelMessage.Instance().RefreshPriceList();
                 JalterelMessage.Instance().RefreshProjectSL();
-                JalterelMessage.Instance().RefreshVelmeRo();                
+                JalterelMessage.Instance().RefreshXactNet();                
             }
             catch (IOException)
             {
@@ -161,9 +161,9 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             {
                 var sourceActions = new ConflictActions();
                 // Only the source state is set here, unlike Retrieve, which sets only the target.
-                var data = new XfrData(XfrDataType.Undefined, _xm8State, _xm8State, null, sourceActions, null);
+                var data = new XfrData(XfrDataType.None, _xm8State, _xm8State, null, sourceActions, null);
                 data.Action = XfrAction.Send;
-                data.DestType = XfrDestinationType.Database;
+                data.DestType = XfrDestinationType.Folder;
                 data.Path = path;
                 data.Prog = tracker.Prog;
                 data.LogFunction = new XfrData.LogHandler(tracker.WriteLog);
@@ -180,7 +180,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 JalterelMessage.Instance().RefreshContactManagerList();
                 JalterelMessage.Instance().RefreshPriceList();
                 JalterelMessage.Instance().RefreshProjectSL();
-                JalterelMessage.Instance().RefreshVelmeRo();
+                JalterelMessage.Instance().RefreshXactNet();
             }
             catch (IOException)
             {
@@ -206,7 +206,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             try
             {
                 var sourceActions = new ConflictActions();
-                var data = new XfrData(XfrDataType.Undefined, _xm8State, _xm8State, null, sourceActions, null);
+                var data = new XfrData(XfrDataType.None, _xm8State, _xm8State, null, sourceActions, null);
                 data.Action = XfrAction.Delete;
                 data.DestType = XfrDestinationType.Database;
                 data.Path = path;
@@ -215,7 +215,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
                 // The confirmation state is carried from one group to the next, starting as
                 // Undefined, so an answer given while deleting one group is passed into the next.
-                ApplicationData.BoolEnum previousDeleteConfirmed = ApplicationData.BoolEnum.Undefined;
+                ApplicationData.BoolEnum previousDeleteConfirmed = ApplicationData.BoolEnum.Unknown;
                 foreach (var xfrData in XfrDataListByType(data, deleteItems))
                 {
                     xfrData.DeleteConfirmed = previousDeleteConfirmed;
@@ -227,7 +227,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 JalterelMessage.Instance().RefreshContactManagerList();
                 JalterelMessage.Instance().RefreshPriceList();
                 JalterelMessage.Instance().RefreshProjectSL();
-                JalterelMessage.Instance().RefreshVelmeRo();
+                JalterelMessage.Instance().RefreshXactNet();
             }
             catch (IOException)
             {
@@ -256,7 +256,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     // Skipped or Failed on its own, so one failing item does not stop the rest.
                     if (xfrData.GetFirstItem(out xfrItem, true))
                     {
-                        var dataType = XfrDataType.Undefined;
+                        var dataType = XfrDataType.None;
                         do
                         {
                             // The item's type is kept here and written back in the finally block,
@@ -270,7 +270,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                                 // The file is deleted only when ExistsInFolder reports it and the
                                 // user confirms. Otherwise the item is skipped with errMsg as the
                                 // reason.
-                                if (xfrData.ExistsInFolder(ref exists, ref filename, ref errMsg))
+                                if (xfrData.ExistsInFolder(out exists, out filename, out errMsg))
                                     SysAction.RunAction(ConfirmDelete, xfrData, (userConfirmed) =>
                                     {
                                         if (userConfirmed)
@@ -456,10 +456,10 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                                 MaximumSelectableRows = SelectionHandlerBase.MAX_SELECTABLE_ROWS
                             },
                             new NonPagedGridController<CompanyHeaderRow>(Xm8State,XfrDataType.CompanyHeader,dataRetriever, InstanceToRetrieveFrom),
-                            new NonPagedGridController<ModelStatementRow>(Xm8State,XfrDataType.StatementTemplate,dataRetriever, InstanceToRetrieveFrom),
+                            new NonPagedGridController<ModelStatementRow>(Xm8State,XfrDataType.ModelStatement,dataRetriever, InstanceToRetrieveFrom),
                             new NonPagedGridController<MacroSLRow>(Xm8State,XfrDataType.Macro,dataRetriever, InstanceToRetrieveFrom),
                             new NonPagedGridController<SketchTemplateSLRow>(Xm8State,XfrDataType.SketchTemplate,dataRetriever, InstanceToRetrieveFrom),
-                            new NonPagedGridController<ReportTemplateSLRow>(Xm8State,XfrDataType.POReportTemplate,dataRetriever, InstanceToRetrieveFrom),
+                            new NonPagedGridController<ReportTemplateSLRow>(Xm8State,XfrDataType.ReportTemplate,dataRetriever, InstanceToRetrieveFrom),
                             new PagedDataTransferGridController(Xm8State, new ClaimRepTransferDataHandler(dataRetriever,Xm8State, InstanceToRetrieveFrom)),
                             new PagedDataTransferGridController(Xm8State, new ContactTransferDataHandler(dataRetriever, Xm8State, InstanceToRetrieveFrom)),
                             new PagedDataTransferGridController(Xm8State, new ReferenceTransferDataHandler(dataRetriever, Xm8State, InstanceToRetrieveFrom)),
@@ -469,15 +469,15 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                             new NonPagedGridController<ActivityImportSLRow>(Xm8State,XfrDataType.ActivityImport,dataRetriever, InstanceToRetrieveFrom),
                             new PagedDataTransferGridController(Xm8State, new ContractorTransferDataHandler(dataRetriever,Xm8State, InstanceToRetrieveFrom)),
                             new SystemGridController(Xm8State, XfrDataType.System, dataRetriever, InstanceToRetrieveFrom),
-                            new NonPagedGridController<XfrNoteTemplateSLRow>(Xm8State, XfrDataType.XfrNoteTemplate, dataRetriever, InstanceToRetrieveFrom),
+                            new NonPagedGridController<XfrNoteTemplateSLRow>(Xm8State, XfrDataType.NoteTemplate, dataRetriever, InstanceToRetrieveFrom),
                         };
 
                         // Template, resource and schedule grids are added only when estimate data
                         // is available, and they come after all the other grids.
-                        if (Xm8State.IsAvailable(AvailableEnum.Xm8EstimateData))
+                        if (Xm8State.IsAvailable(AvailableEnum.ProjectManagement))
                         {
-                            gridController.Add(new NonPagedGridController<TemplateSLRow>(Xm8State, XfrDataType.Template, dataRetriever, InstanceToRetrieveFrom));
-                            gridController.Add(new NonPagedGridController<ResourcesSLRow>(Xm8State, XfrDataType.Resources, dataRetriever, InstanceToRetrieveFrom));
+                            gridController.Add(new NonPagedGridController<TemplateSLRow>(Xm8State, XfrDataType.ProjMgmtTemplate, dataRetriever, InstanceToRetrieveFrom));
+                            gridController.Add(new NonPagedGridController<ResourcesSLRow>(Xm8State, XfrDataType.ProjMgmtResource, dataRetriever, InstanceToRetrieveFrom));
                             gridController.Add(new NonPagedGridController<SchedulesSLRow>(Xm8State, XfrDataType.Schedule, dataRetriever, InstanceToRetrieveFrom));
                         }
 

@@ -44,11 +44,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             switch (SelectionFilter)
             {
                 case TransferSelectionEnum.EstimatesOnly:
-                    this.AddIfNotEmpty(result, XfrDataType.Estimate);
+                    this.AddIfNotEmpty(result, XfrDataType.Project);
                     break;
 
                 case TransferSelectionEnum.PricelistsOnly:
-                    this.AddIfNotEmpty(result, XfrDataType.PriceList);
+                    this.AddIfNotEmpty(result, XfrDataType.PL);
                     break;
 
                 case TransferSelectionEnum.SketchLibrariesOnly:
@@ -62,16 +62,16 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 // The order of these calls is the order of the controllers in the returned
                 // collection, and so the order the types are listed on screen.
                 default:
-                    this.AddIfNotEmpty(result, XfrDataType.Estimate);
-                    this.AddIfNotEmpty(result, XfrDataType.PriceList);
+                    this.AddIfNotEmpty(result, XfrDataType.Project);
+                    this.AddIfNotEmpty(result, XfrDataType.PL);
                     this.AddIfNotEmpty(result, XfrDataType.PhotoPackage);
                     this.AddIfNotEmpty(result, XfrDataType.Image);
                     this.AddIfNotEmpty(result, XfrDataType.ImageLibrary);
-                    this.AddIfNotEmpty(result, XfrDataType.Template);
+                    this.AddIfNotEmpty(result, XfrDataType.ProjMgmtTemplate);
                     
                     this.AddIfNotEmpty(result, XfrDataType.ReportTemplate);
 
-                    this.AddIfNotEmpty(result, XfrDataType.SBClaimRepresentative);
+                    this.AddIfNotEmpty(result, XfrDataType.ClaimRep);
                     this.AddIfNotEmpty(result, XfrDataType.Contact);
 
                     this.AddIfNotEmpty(result, XfrDataType.Reference);
@@ -88,7 +88,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
                     // The styles, hover and macro libraries are offered only when this
                     // availability flag is on.
-                    if (this.Xm8State.IsAvailable(AvailableEnum.ShowDataTransferMenuItems))
+                    if (this.Xm8State.IsAvailable(AvailableEnum.DataTransfer))
                     {
                         this.AddIfNotEmpty(result, XfrDataType.StylesLibrary);
                         this.AddIfNotEmpty(result, XfrDataType.HoverLibrary);

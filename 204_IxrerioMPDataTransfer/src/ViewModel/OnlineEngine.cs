@@ -37,7 +37,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             // Send and the destination is Online.
             var defaultData = new XfrData(XfrDataType.None, _xm8State, _xm8State, null, new ConflictActions(), null,
                 XfrAction.Send, XfrDestinationType.Online, string.Empty, null);
-            defaultData.AddToConflictActions(_conflictAction);
+            defaultData.AddToConflictActions(_conflictAction, ConflictSameActionForEnum.AllTypesAllProfiles);
             defaultData.Prog = colTrack.Prog;
             defaultData.LogFunction = colTrack.WriteLog;
             defaultData.Path = string.Empty;
@@ -76,7 +76,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                                 // then carries on.
                                 foreach (var data in xfrDataList)
                                     foreach (var item in data.Items)
-                                    { item.Status = XfrStatus.XmError; item.Reason = log; }
+                                    { item.Status = Ixrerio.Busi.DataTransfer.XfrStatus.Fail; item.Reason = log; }
                                 DoTransferSend(instanceToRetrieveFrom, xfrEngine, xfrDataList, xfrTracker, finished, onComplete);
                             }
                         });
@@ -88,8 +88,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 if (finished) OnSendComplete(xfrDataList, xfrTracker, onComplete);
                 else
                 {
-                    // The engine sets finished through the ref argument when no work remains.
-                    xfrEngine.DoTransferAll(xfrDataList, ref finished);
+                    // The engine sets finished through the out argument when no work remains.
+                    xfrEngine.DoTransferAll(xfrDataList, out finished);
                     DoTransferSend(instanceToRetrieveFrom, xfrEngine, xfrDataList, xfrTracker, finished, onComplete);
                 }
             }
@@ -135,7 +135,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
             var currentIndex = 0;
             // The progress total counts data types (dictionary entries), not individual items.
-            ProgressHelpers.Begin(colTrack.Prog, RS.GLOBAL_RETRIEVE, itemsToTransfer.Count(), AllowCancelEnum.AllCancel);
+            ProgressHelpers.Begin(colTrack.Prog, RS.GLOBAL_RETRIEVE, itemsToTransfer.Count(), AllowCancelEnum.Yes);
 
 			var listTransferred = new List<XfrData>();
             try

@@ -89,7 +89,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 					            MaximumSelectableRows = MAX_ONLINE_SELECTABLE_ROWS
 				            },
 
-				            new NonPagedGridController<CompanyHeaderRow>(Xm8State, XfrDataType.CompanyRepr, selectionRetriever, InstanceToRetrieveFrom),
+				            new NonPagedGridController<CompanyHeaderRow>(Xm8State, XfrDataType.CompanyHeader, selectionRetriever, InstanceToRetrieveFrom),
 				            new NonPagedGridController<ModelStatementRow>(Xm8State, XfrDataType.ModelStatement, selectionRetriever, InstanceToRetrieveFrom),
 				            new NonPagedGridController<MacroSLRow>(Xm8State, XfrDataType.Macro, selectionRetriever, InstanceToRetrieveFrom),
 				            new NonPagedGridController<SketchTemplateSLRow>(Xm8State, XfrDataType.SketchTemplate, selectionRetriever, InstanceToRetrieveFrom),
@@ -99,8 +99,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 				            new PagedDataTransferGridController(Xm8State, new ReferenceTransferDataHandler(selectionRetriever, Xm8State, InstanceToRetrieveFrom)),
 				            new PagedDataTransferGridController(Xm8State, new AgencyTransferDataHandler(selectionRetriever, Xm8State, InstanceToRetrieveFrom)),
 				            new PagedDataTransferGridController(Xm8State, new CompanyTransferDataHandler(selectionRetriever, Xm8State, InstanceToRetrieveFrom)),
-				            new NonPagedGridController<PLFilterSLRow>(Xm8State, XfrDataType.PriceListFilter, selectionRetriever, InstanceToRetrieveFrom),
-				            new NonPagedGridController<ActivityImportSLRow>(Xm8State, XfrDataType.Activity, selectionRetriever, InstanceToRetrieveFrom),
+				            new NonPagedGridController<PLFilterSLRow>(Xm8State, XfrDataType.PLFilter, selectionRetriever, InstanceToRetrieveFrom),
+				            new NonPagedGridController<ActivityImportSLRow>(Xm8State, XfrDataType.ActivityImport, selectionRetriever, InstanceToRetrieveFrom),
 				            new PagedDataTransferGridController(Xm8State, new ContractorTransferDataHandler(selectionRetriever, Xm8State, InstanceToRetrieveFrom)),	
 				            new SystemGridController(Xm8State, XfrDataType.System, selectionRetriever, InstanceToRetrieveFrom),
 				            new NonPagedGridController<XfrNoteTemplateSLRow>(Xm8State, XfrDataType.NoteTemplate, selectionRetriever, InstanceToRetrieveFrom)
@@ -108,13 +108,13 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
 			            // These three template-related grids appear only when the state reports
 			            // external template access.
-			            if (Xm8State.IsAvailable(AvailableEnum.ExternalTemplateAccess))
+			            if (Xm8State.IsAvailable(AvailableEnum.ProjectManagement))
 			            {
-				            output.Add(new NonPagedGridController<TemplateSLRow>(Xm8State, XfrDataType.ExternalTemplate, selectionRetriever,
+				            output.Add(new NonPagedGridController<TemplateSLRow>(Xm8State, XfrDataType.ProjMgmtTemplate, selectionRetriever,
 					            InstanceToRetrieveFrom));
-				            output.Add(new NonPagedGridController<ResourcesSLRow>(Xm8State, XfrDataType.Resources, selectionRetriever,
+				            output.Add(new NonPagedGridController<ResourcesSLRow>(Xm8State, XfrDataType.ProjMgmtResource, selectionRetriever,
 					            InstanceToRetrieveFrom));
-				            output.Add(new NonPagedGridController<SchedulesSLRow>(Xm8State, XfrDataType.Schedules, selectionRetriever,
+				            output.Add(new NonPagedGridController<SchedulesSLRow>(Xm8State, XfrDataType.ProjMgmtSchedule, selectionRetriever,
 					            InstanceToRetrieveFrom));
 			            }
 

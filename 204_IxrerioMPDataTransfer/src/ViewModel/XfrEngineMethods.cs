@@ -33,7 +33,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             // without renaming this item.
             if (showRename == null)
             {
-                return RenameActionEnum.Skipped;
+                return RenameActionEnum.Skip;
             }
             else
             {
@@ -60,7 +60,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     // (closed without either) counts as a skip.
                     if (presenter.DialogResult == false)
                     {
-                        return RenameActionEnum.Cancel;
+                        return RenameActionEnum.Abort;
                     }
                     else if (presenter.DialogResult == true)
                     {
@@ -68,7 +68,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     }
                     else
                     {
-                        return RenameActionEnum.Skipped;
+                        return RenameActionEnum.Skip;
                     }
 
                     // If the name is unchanged, tryAgain stays true and the dialog opens again, so
@@ -83,7 +83,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     }
                 }
 
-                return RenameActionEnum.Renamed;
+                return RenameActionEnum.Rename;
             }
         }
 
@@ -103,11 +103,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
         {
             // The out value has to be set before any return, so it starts as Unknown and is only
             // replaced when the user confirms.
-            sameActionFor = ConflictSameActionForEnum.Unknown;
+            sameActionFor = ConflictSameActionForEnum.ThisItemOnly;
             if (showConfirm == null)
             {
                 // With no dialog to show, an existing item is updated.
-                return XfrConfirmFlag.Update;
+                return XfrConfirmFlag.Overwrite;
             }
             XfrConfirmDialogModel m;
 
@@ -126,11 +126,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 switch (m.Action)
                 {
                     case ConflictActionEnum.Update:
-                        return XfrConfirmFlag.Update;
+                        return XfrConfirmFlag.Overwrite;
                     case ConflictActionEnum.UpdatePartial:
-                        return XfrConfirmFlag.UpdatePartial;
+                        return XfrConfirmFlag.MergeOrRename;
                     case ConflictActionEnum.Rename:
-                        return XfrConfirmFlag.Rename;
+                        return XfrConfirmFlag.MergeOrRename;
                 }
             }
 

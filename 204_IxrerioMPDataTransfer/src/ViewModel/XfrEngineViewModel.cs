@@ -179,7 +179,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             try
             {
                 // If no login handler is attached, the result is false and reason stays empty.
-                return SysFunc.RunFunc(ShowGenericLoginFormEvent, xfrdata, xm8state, user, out reason, false);
+                return SysFunc.RunFunc(ShowGenericLoginFormEvent, xfrdata, xm8state, user, out reason, string.Empty, false);
             }
             finally
             {
@@ -221,11 +221,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
         {
             // This repeats XfrEngineMethods.ShowConfirmDialog, except that the dialog is shown
             // through ShowConfirmEvent. Unlike the other dialogs here, the wait is not timed.
-            sameActionFor = ConflictSameActionForEnum.Unknown;
+            sameActionFor = ConflictSameActionForEnum.ThisItemOnly;
             if (ShowConfirmEvent == null)
             {
                 // With nobody listening, an existing item is updated without asking.
-                return XfrConfirmFlag.Update;
+                return XfrConfirmFlag.Overwrite;
             }
             XfrConfirmDialogModel m = new XfrConfirmDialogModel(xfrData);
 
@@ -242,11 +242,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 switch (m.Action)
                 {
                     case ConflictActionEnum.Update:
-                        return XfrConfirmFlag.Update;
+                        return XfrConfirmFlag.Overwrite;
                     case ConflictActionEnum.UpdatePartial:
-                        return XfrConfirmFlag.UpdatePartial;
+                        return XfrConfirmFlag.MergeOrRename;
                     case ConflictActionEnum.Rename:
-                        return XfrConfirmFlag.Rename;
+                        return XfrConfirmFlag.MergeOrRename;
                 }
             }
 
@@ -271,7 +271,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
             // By default the profile choice applies to this item only; this is changed only when
             // the "item only" box is unchecked.
-            setProfileAction = SetProfileSameActionForEnum.ClearProfileAction;
+            setProfileAction = SetProfileSameActionForEnum.ThisItemOnly;
 
             try
             {
@@ -299,8 +299,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                         {
                             setProfileAction = 
                                 profilePresenter.AllItemsOfSameProfileChecked
-                                ? SetProfileSameActionForEnum.AssignToAllWithSameProfile
-                                : SetProfileSameActionForEnum.AssignToAllSelected;
+                                ? SetProfileSameActionForEnum.ThisProfileOnly
+                                : SetProfileSameActionForEnum.AllProfiles;
                         }
 
                         return true;
@@ -313,8 +313,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                 {
                     setProfileAction =
                         profilePresenter.AllItemsOfSameProfileChecked
-                        ? SetProfileSameActionForEnum.AssignToAllWithSameProfile
-                        : SetProfileSameActionForEnum.AssignToAllSelected;
+                        ? SetProfileSameActionForEnum.ThisProfileOnly
+                        : SetProfileSameActionForEnum.AllProfiles;
                 }
 
             }
@@ -339,7 +339,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
             // ShowRenameEvent.
             if (ShowRenameEvent == null)
             {
-                return RenameActionEnum.Skipped;
+                return RenameActionEnum.Skip;
             }
             else
             {
@@ -361,7 +361,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
                     if (presenter.DialogResult == false)
                     {
-                        return RenameActionEnum.Cancel;
+                        return RenameActionEnum.Abort;
                     }
                     else if (presenter.DialogResult == true)
                     {
@@ -369,7 +369,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     }
                     else
                     {
-                        return RenameActionEnum.Skipped;
+                        return RenameActionEnum.Skip;
                     }
 
                     // OK with an unchanged name keeps tryAgain true, so the dialog appears again.
@@ -381,7 +381,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     }
                 }
 
-                return RenameActionEnum.Renamed;
+                return RenameActionEnum.Rename;
             }
         }
 

@@ -32,7 +32,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
 
             int count = 0;
             // Cancel is turned off, so the user cannot stop a send partway through.
-            ProgressHelpers.Begin(tracker.Prog, RS.SEND, sendItems.Count(), AllowCancelEnum.Disabled);
+            ProgressHelpers.Begin(tracker.Prog, RS.SEND, sendItems.Count(), AllowCancelEnum.No);
             List<XfrData> xfrDataList = new List<XfrData>();
             try
             {
@@ -48,7 +48,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel
                     LogFunction = tracker.WriteLog
                 };
 
-                string xnetAddress = XactNetUtils.GetCurrentUserXactnetAddress(_xm8State);
+                bool isTemporaryAddress;
+                string xnetAddress = _xm8State.GetXactNetAddressWithUserCode(out isTemporaryAddress);
                 if (xnetAddress.Length > 0)
                 {
                     xfrData.FromXNetAddr = xnetAddress;

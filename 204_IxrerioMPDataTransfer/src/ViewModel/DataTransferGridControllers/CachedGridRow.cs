@@ -32,12 +32,12 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
         {
             switch (XfrItem.DataType)
             {
-                case XfrDataType.MacroCmd:
+                case XfrDataType.Macro:
                     string code = XfrItem.Code;
                     string desc = XfrItem.Desc;
                     Description = xm8State.Translator.MacroDescToDisplay(code, desc);
                     break;
-                case XfrDataType.SchedulableResources:
+                case XfrDataType.ProjMgmtResource:
                     string name;
                     string cmdType;
 

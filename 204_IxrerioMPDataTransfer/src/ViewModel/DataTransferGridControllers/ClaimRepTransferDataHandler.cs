@@ -16,7 +16,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
         #region Constructors and Destructors
 
         public ClaimRepTransferDataHandler(IDataTransferSelectionRetriever dataRetriever, IXm8State xm8State, int instanceToRetrieveFrom)
-            : base(XfrDataType.SBClaimRepresentative, dataRetriever, xm8State, instanceToRetrieveFrom)
+            : base(XfrDataType.ClaimRep, dataRetriever, xm8State, instanceToRetrieveFrom)
         {
         }
 

@@ -16,7 +16,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
         #region Constructors and Destructors
 
         public CompanyTransferDataHandler(IDataTransferSelectionRetriever dataRetriever, IXm8State xm8State, int instanceToRetrieveFrom)
-            : base(XfrDataType.CompanyGroup, dataRetriever, xm8State, instanceToRetrieveFrom)
+            : base(XfrDataType.Company, dataRetriever, xm8State, instanceToRetrieveFrom)
         {
         }
 

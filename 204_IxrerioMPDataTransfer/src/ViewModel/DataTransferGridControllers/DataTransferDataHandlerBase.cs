@@ -91,14 +91,14 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
             if (string.Compare(value, RS.SHOW_ALL_TEXT) == 0)
             {
                 _projectFilterDoc = null;
-                Refresh(RefreshPagedDataEventArgs.RefreshReason.FilterOption);
+                Refresh(RefreshPagedDataEventArgs.RefreshReason.FilterChanged);
             }
             else if (value == RS.SHOW_CURRENT_USER_TEXT)
             {
                 _projectFilterDoc = new ProjFilterDoc();
                 // Restricts results to items owned by the signed-in user code.
                 _projectFilterDoc.RestrictForRemote(_xm8State.UserCode);
-                Refresh(RefreshPagedDataEventArgs.RefreshReason.FilterOption);
+                Refresh(RefreshPagedDataEventArgs.RefreshReason.FilterChanged);
             }
         }
 

@@ -19,10 +19,10 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
             XfrAction action,
             [NotNull] string path) : base(xm8State, type)
         {
-            XfrItems items = XfrItems.GetXfrCacheFromFolder(type, action, xm8State, false, DataTypesToIncludeEnum.CacheableOnly, path);
+            XfrItems items = XfrItems.GetXfrCacheFromFolder(type, action, xm8State, false, DataTypesToIncludeEnum.Both, path);
             GetData(items, xm8State);
             // Profile column only for profile data that is not in the schedulable group.
-            ShowProfile =  XfrData.IsProfileData(type) && XfrData.GetDataGroup(type) != XfrDataGroupEnum.Schedulable;
+            ShowProfile =  XfrData.IsProfileData(type) && XfrData.GetDataGroup(type) != XfrDataGroupEnum.ProjMgmtResource;
         }
 
         private void GetData(XfrItems items, IXm8State xm8State)

@@ -16,7 +16,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
         #region Constructors and Destructors
 
         public PricelistTransferDataHandler(IDataTransferSelectionRetriever dataRetriever, IXm8State xm8State, int instanceToRetrieveFrom)
-            : base(XfrDataType.PriceList, dataRetriever, xm8State, instanceToRetrieveFrom)
+            : base(XfrDataType.PL, dataRetriever, xm8State, instanceToRetrieveFrom)
         {
         }
 

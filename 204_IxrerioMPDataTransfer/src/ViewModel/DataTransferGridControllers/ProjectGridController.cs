@@ -64,7 +64,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
             : base(xm8State, new ProjectTransferDataHandler(dataRetriever, xm8State, instanceToRetrieveFrom))
         {
             this._xm8State = xm8State;
-            this.ClientName = xm8State.IsAvailable(AvailableEnum.Client) ? RS.GLOBAL_CLIENT : RS.GLOBAL_INSURED;
+            this.ClientName = xm8State.IsAvailable(AvailableEnum.ClientInfoInsteadOfInsuredInfo) ? RS.GLOBAL_CLIENT : RS.GLOBAL_INSURED;
 
             var filterTextBase = RS.SHOW_CURRENT_USER_TEXT;
             var filterTextAll = RS.SHOW_ALL_TEXT;
@@ -178,7 +178,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
         {
             // A missing or non-numeric instance id reaches the handler as -1.
             this.DataHandler.SetInstance(this.SelectedItemIndex);
-            this.DataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataLoad);
+            this.DataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataChanged);
         }
 
         private void OnRetrieveFromOnline()

@@ -15,7 +15,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
         #region Constructors and Destructors
 
         public ProjectTransferDataHandler(IDataTransferSelectionRetriever dataRetriever, IXm8State xm8State, int instanceToRetrieveFrom)
-            : base(XfrDataType.Estimate, dataRetriever, xm8State, instanceToRetrieveFrom)
+            : base(XfrDataType.Project, dataRetriever, xm8State, instanceToRetrieveFrom)
         {
         }
 
@@ -44,15 +44,15 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers
                     break;
 
                 case "ID":
-                    result.OrderBy = EstimateOrderByEnum.Id;
+                    result.OrderBy = EstimateOrderByEnum.Default;
                     break;
 
                 case "LastModified":
-                    result.OrderBy = EstimateOrderByEnum.LastModified;
+                    result.OrderBy = EstimateOrderByEnum.Modified;
                     break;
 
                 case "LineItemTotal":
-                    result.OrderBy = EstimateOrderByEnum.LineItemTotal;
+                    result.OrderBy = EstimateOrderByEnum.TotalLineItems;
                     break;
 
                 case "Name":

@@ -92,7 +92,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
         /// </summary>
         public string GetCurrentCountry()
         {
-            if (_currentCountry == CountryType.NA)
+            if (_currentCountry == CountryType.Unknown)
                 _currentCountry = GetWindowsRegion();
 
             switch (_currentCountry)
@@ -115,7 +115,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
         /// </summary>
         public CountryType GetCurrentCountryType()
         {
-            return _currentCountry == CountryType.NA ? GetWindowsRegion() : _currentCountry;
+            return _currentCountry == CountryType.Unknown ? GetWindowsRegion() : _currentCountry;
         }
 
         private CountryType GetWindowsRegion()
@@ -131,7 +131,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
                 .Select(x => new RegionInfo(x.ToString()))
                 .FirstOrDefault(r => r.GeoId == int.Parse(geoID))?.TwoLetterISORegionName;
 
-            return region != null ? CountryCode.GetFromCode2(region) : CountryType.NA;
+            return region != null ? CountryCode.GetFromCode2(region) : CountryType.Unknown;
         }
 
         private bool ValidateState(PLCatalogCountryDoc country, string stateName, out PLCatalogStateDoc state)
@@ -269,7 +269,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
             {
                 // The callback sets the loaded flag only when bytes arrive and parse; until then
                 // ValidateCatalog reports false.
-                data.GetAsync(GlobalDataType.PLCatalog, 
+                data.GetAsync(GlobalDataType.PriceListCatalog, 
                     bytes => _catalogLoaded = bytes != null && _catalog.Load(bytes, true));
             }
 

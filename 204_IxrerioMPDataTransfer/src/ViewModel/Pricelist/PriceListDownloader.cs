@@ -18,7 +18,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
     {
         public static async Task<string> DownloadPlByNameAsync(Func<PLDoc, bool> plLoader, string name, string profile, string language)
         {
-            return await DownloadPl(plLoader, api => api.GetPriceList(name, profile: profile, language: language));
+            return await DownloadPl(plLoader, api => api.GetPriceList(name, language, profile, language));
         }
 
         public static async Task<string> DownloadPlByCityStateAsync(Func<PLDoc, bool> plLoader, string country, string state, string city, string profile, string language)
@@ -35,9 +35,9 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
 
         private static async Task<string> DownloadPl(Func<PLDoc, bool> plLoader, Func<IPriceListApi, Task<PLResponse>> executionCommand)
         {
-            // A null command is reported as a KeyNotFound error rather than thrown.
+            // A null command is reported as a NotFound error rather than thrown.
             if (executionCommand == null)
-                return GetErrorText(NetworkTaskException.ErrorType.KeyNotFound);
+                return GetErrorText(NetworkTaskException.ErrorType.NotFound);
 
             try
             {
@@ -54,12 +54,12 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
         {
             switch (error)
             {
-                case NetworkTaskException.ErrorType.NoConnection:
+                case NetworkTaskException.ErrorType.LostInternet:
                     return RS.INTERNET_CONNECTION_LOST;
                 case NetworkTaskException.ErrorType.NotFound:
                     return RS.EWD2_PL_NOT_FOUND;
-                case NetworkTaskException.ErrorType.ServerException:
-                    return RS.PL_WAITING_ON_SERVICES_OR_NOT_AVAILABLE;
+                case NetworkTaskException.ErrorType.PriceListRequested:
+                    return RS.EW2_PL_REQUESTED;
                 default:
                     // Unmapped error types still produce a message that includes the error value.
                     return RS.ADMDL_DOWNLOAD_FAILED(error);

@@ -130,7 +130,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
                 // Completes when the request is issued; names arrive later through the callback,
                 // so the list may still be filling when readers are released.
                 await Task.Run(() =>
-                    state.GetPriceListProfilesAsync(false, profileRestrictions => state.Xm8Tables.PriceList.GetSelectionItemsAsync(null,
+                    state.GetPriceListProfilesAsync(false, profileRestrictions => state.Xm8Tables.PriceList.GetSelectionItemsAsync(null, null, PLSelectionRestriction.None,
                         items =>
                         {
                             lock (_listLock)

@@ -18,6 +18,8 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
 {
 	// Ixrerio.Busi.Windows declares a web-service ValidationResult in the global namespace, which would hide WPF's.
 	using ValidationResult = System.Windows.Controls.ValidationResult;
+	// RelayCommand stands in Core.Sys and in Core.Sys.Windows; this view model means the WPF one (Core.Sys.Windows.MVVM).
+	using RelayCommand = Core.Sys.Windows.RelayCommand;
 	/// <summary>
 	/// Dialog model for requesting a price list by name, city and region, or postal code; the view
 	/// listens to CloseEvent and NewPriceListAdded.
@@ -62,15 +64,17 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
 			switch (_listHelper.GetCurrentCountryType())
 			{
 				case Jalterel.Core.Project.CountryType.Canada:
-					StateBasedOnLocation = RS.PROVINCE_NO_COLON;
+					StateBasedOnLocation = RS.PROVINCE;
 					break;
 				case Jalterel.Core.Project.CountryType.US:
 					StateBasedOnLocation = RS.STATE;
 					break;
 				case Jalterel.Core.Project.CountryType.UK:
-				case Jalterel.Core.Project.CountryType.AU:
+				case Jalterel.Core.Project.CountryType.Australia:
 				case Jalterel.Core.Project.CountryType.Mexico:
+#if false // No version of CountryType holds the Mexican islands.
 				case Jalterel.Core.Project.CountryType.MexicoIslands:
+#endif
 					StateBasedOnLocation = RS.CONTACT_STATE;
 					break;
 				default:
@@ -83,7 +87,7 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
 				ProfileOptions.AddRange(_listHelper.GetAvailableProfilesAsync(_xState));
 			}
 
-			if (_xState.IsAvailable(Jalterel.Core.Project.AvailableEnum.PLNation))
+			if (_xState.IsAvailable(Core.Interface.ITables.AvailableEnum.PLNation))
 			{
 				// ProfileOptions[0] is read even when the list is empty, so the controller must
 				// return at least one profile or this throws. With the PLNation feature, the
@@ -378,11 +382,11 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
 			ErrorText = error;
 			if (_usesSnackbar)
 			{
-				ShowSnackbar(isValid ? RS.ADMDL_DOWNLOAD_SUCCEEDED : RS.PL_NOT_DOWNLOADED);
+				ShowSnackbar(isValid ? RS.ADMDL_DOWNLOAD_SUCCEEDED : RS.PLS_NOT_DOWNLOADED);
 			}
 			else
 			{
-				MessageBoxNew.Show(MessageType.Information_OK, isValid ? RS.ADMDL_DOWNLOAD_SUCCEEDED : RS.PL_NOT_DOWNLOADED, GetMessageBoxInfo?.Invoke());
+				ShowMessageBox(MessageType.Info, isValid ? RS.ADMDL_DOWNLOAD_SUCCEEDED : RS.PLS_NOT_DOWNLOADED, GetMessageBoxInfo?.Invoke(), default(MessageBoxAutoId));
 			}
 
 			return isValid;
@@ -400,14 +404,14 @@ namespace Ixrerio.MP.DataTransfer.ViewModel.Pricelist
 		}
 
 		/// <summary>
-		/// Callback given to the downloader for each downloaded list; it stores the list under the
-		/// current instance, its name and the culture code, and returns what AddOrUpdate returns.
+		/// Callback given to the downloader for each downloaded list; it stores the list under its
+		/// name and returns what AddOrUpdateDoc returns.
 		/// </summary>
 		private bool LoadPriceListHandler(Data.PLDoc.PLDoc pl)
 		{
 			var instance = _xState.Instance;
 			var pd = pl.ToData(instance);
-			return _xState.Xm8Tables.PriceList.AddOrUpdate(null, new PriceListKey(instance, pd.Name, _xState.CultureCode), pd);
+			return _xState.Xm8Tables.PriceList.AddOrUpdateDoc(null, pd.Name, pl);
 		}
 
 		public enum RequestPriceListSelectionOption

@@ -30,6 +30,8 @@ using Core.Busi.SmartObjects;
 using System.IO.Compression;
 using System.IO;
 using System.Data;
+// RelayCommand stands in Core.Sys and in Core.Sys.Windows; this view model means the WPF one (Core.Sys.Windows.MVVM).
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace  Ixrerio.MP.Global.ViewModel
 {
@@ -176,9 +178,9 @@ namespace  Ixrerio.MP.Global.ViewModel
                 OnChange("Profiles");
             }
         }
-        ObservableCollection<Data.ProfileItem> _profiles;
+        ObservableCollection<Ixrerio.Data.ProfileItem> _profiles;
 
-        public Data.ProfileItem SelectedProfile
+        public Ixrerio.Data.ProfileItem SelectedProfile
         {
             get { return _selectedProfile; }
             set
@@ -188,7 +190,7 @@ namespace  Ixrerio.MP.Global.ViewModel
                 SetOKCommandEnableState();
             }
         }
-        Data.ProfileItem _selectedProfile;
+        Ixrerio.Data.ProfileItem _selectedProfile;
 
         public ObservableCollection<EstimateSelectionItem> Projects
         {
@@ -525,10 +527,10 @@ namespace  Ixrerio.MP.Global.ViewModel
             {
                 // Importing into a locked or closed estimate changes its status, so the user must
                 // confirm before the import starts.
-                if (SelectedItem.ProjectStatus == Jalterel.Core.Project.ProjectStatus.Locked || SelectedItem.ProjectStatus == Jalterel.Core.Project.ProjectStatus.Closed)
+                if (SelectedItem.ProjectStatus == Ixrerio.Data.ProjDoc.ProjectStatus.CheckedOut || SelectedItem.ProjectStatus == Ixrerio.Data.ProjDoc.ProjectStatus.Closed)
                 {
                     MessageBoxInfo info = new MessageBoxInfo() { ClosedEvent = (result, model) => { if (result == Result.Ok) StartImport(); } };
-                    ShowMessageBox(MessageType.Confirm, RS.SMOBJ_ACCEPT_WILL_CHANGE_STATUS("", SelectedItem.Name ?? "<null>"), info);
+                    ShowMessageBox(MessageType.OkCancel, RS.SMOBJ_ACCEPT_WILL_CHANGE_STATUS("", SelectedItem.Name ?? "<null>"), info, default(MessageBoxAutoId));
                 }
                 else
                     StartImport();
@@ -579,7 +581,7 @@ namespace  Ixrerio.MP.Global.ViewModel
                             IsViewOpen = false;
                         }
                         else
-                            ShowMessageBox(MessageType.Ok, result);
+                            ShowMessageBox(MessageType.Info, result, null, default(MessageBoxAutoId));
                     }));
 
                     IsBusy = false;

@@ -1,0 +1,28 @@
+// Stand-ins for the Telerik controls that Ixrerio.UI.Global's (002) XAML names beyond those of the parts below it:
+// the radio button (a plain WPF RadioButton) and the property grid of the annotation view, a plain control holding
+// the property definitions (display name and binding of each edited property) that the XAML lists.
+using System.Collections.ObjectModel;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Data;
+
+namespace Telerik.Windows.Controls
+{
+    public class RadRadioButton : RadioButton { }
+
+    /// <summary>One property the grid edits: the name it shows and the binding to the edited object's member.</summary>
+    public class PropertyDefinition : DependencyObject
+    {
+        public string DisplayName { get; set; }
+
+        public BindingBase Binding { get; set; }
+    }
+
+    /// <summary>A plain control that holds the property definitions of the object it edits.</summary>
+    public class RadPropertyGrid : Control
+    {
+        public bool AutoGeneratePropertyDefinitions { get; set; } = true;
+
+        public ObservableCollection<PropertyDefinition> PropertyDefinitions { get; } = new ObservableCollection<PropertyDefinition>();
+    }
+}
