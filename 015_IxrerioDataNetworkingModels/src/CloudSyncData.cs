@@ -54,7 +54,12 @@ namespace Ixrerio.Data.NetworkingModels
             Silent,
             Unarchive,
             // Named by 145 (Shared.Project's checkout: the profile sync before a project checkout), which no version of the enum held; added at the end, no number moved.
-            Project
+            Project,
+            // Named by 041, which no version of the enum held; added at the end, no number moved.
+            Claim,
+            Photos,
+            Pricelist,
+            SketchPref,
         }
 
         /// <summary>

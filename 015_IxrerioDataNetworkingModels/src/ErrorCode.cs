@@ -122,6 +122,8 @@ namespace Ixrerio.Data.NetworkingModels
         None = NoError,
         // Named by 281 (Shared's ProjectStatusModel: a throttled project lock counts as an ownership change), which no
         // version of the enum held; added at the end, no number moved.
-        LockTrottled = 2003
+        LockTrottled = 2003,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Ixrerio_EstimateProcess_LockException = 2004,
     }
 }

@@ -379,6 +379,8 @@ namespace Ixrerio.Data
 		LCM3142 = 9,
 		PWI = 10,
 		Regional = 11,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		LCM_PraxisUniformerPayroll = 12,
 	}
 
 	#endregion (LCMChoice)

@@ -162,6 +162,13 @@ namespace Ixrerio.Data
 
 		public PrintOptionSelection([NotNull] PrintOptionSelection peer) : base(peer) { }
 
+		/// <summary>Display texts of the options the print tab lists beside the report's sections.</summary>
+		public DbUIList PrintOptionList = new DbUIList(new[]
+		{
+			new DbUI("Images", Ixrerio.Data.Res.RS.IMAGES),
+			new DbUI("Sketch", Ixrerio.Data.Res.RS.SKETCH),
+		});
+
 		protected override XMLTag EleTag { get { return TAG_ID; } }
 
 		public string Desc

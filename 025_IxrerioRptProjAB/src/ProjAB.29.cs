@@ -840,14 +840,14 @@ namespace Ixrerio.Rpt.ProjAB
 
                 bool isService = false;
 
-                // The O&P answer picks the base value type. Total maps to retail totals, ACV to
+                // The O&P answer picks the base value type. Total maps to RCV, ACV to
                 // replacement services, and depreciation moves on to the profit-category pair. An
                 // ACV answer may be followed by a depreciation pair, and only then does it fall
                 // through to the profit-category check with the service variants.
                 switch ((ABID)next.Answer.AnswerID)
                 {
                     case ABID.ReportTotalsTradeSummaryTotal:
-                        cValues.vType = ValueType.RetailTotals;
+                        cValues.vType = ValueType.RCV;
                         return FillActBDCalcSumValuesFromEndFilter(cValues, next);
                     case ABID.ReportTotalsTradeSummaryAcv: 
                         cValues.vType = ValueType.ReplacementServicesTotal;

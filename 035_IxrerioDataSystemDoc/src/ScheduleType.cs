@@ -8,5 +8,8 @@ namespace Ixrerio.Data.SystemDoc
         CATStaff = 0,
         Daily = 1,
         Unknown = 2,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Single = 3,
+        Multiple = 4,
     }
 }

@@ -37,5 +37,7 @@ namespace Core.Rpt.Data {
       PDF_SAVE,
       XAML,
       XPS,
+      // Named by 041, which no version of the enum held; added at the end, no number moved.
+      Mail,
    }
 }

@@ -72,7 +72,29 @@ namespace Core.UI
 
         public virtual void CleanUpControl()
         {
+            OnDetachEvents();
             DetachControlBaseEvents();
+        }
+
+        /// <summary>
+        /// Panels unhook their presenter's events here when they are cleaned up.
+        /// </summary>
+        protected virtual void OnDetachEvents()
+        {
+        }
+
+        /// <summary>
+        /// Shows a message for this panel in Core.Sys.Windows' terms (the signature of its presenters' ShowMessage
+        /// event); the panel owns the message box unless the info names an owner.
+        /// </summary>
+        public void ShowMessage(Core.Sys.Windows.MessageType type, string message, [CanBeNull] Core.Sys.Windows.MessageBoxInfo info = null,
+            Core.Sys.Windows.MessageBoxAutoId relativeAutoIdOffset = default(Core.Sys.Windows.MessageBoxAutoId))
+        {
+            if (info == null)
+                info = new Core.Sys.Windows.MessageBoxInfo();
+            if (info.Owner == null)
+                info.Owner = this;
+            MessageBoxNew.Show(type, message, info, relativeAutoIdOffset);
         }
 
         protected virtual void ValidationEventHandler(object sender, ValidationErrorEventArgs args)

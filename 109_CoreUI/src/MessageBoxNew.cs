@@ -256,6 +256,27 @@ namespace Core.UI
         #region Info
 
         /// <summary>
+        /// Shows a message asked for in Core.Sys.Windows' terms (what its presenters' ShowMessage hands a view): the
+        /// info's owner, title (the application's name when empty), default button, show-again text and closed
+        /// handler go to this dialog. The button sets and results have the same order in both families; a Custom
+        /// type shows as Info, as this dialog has no custom buttons. The automation id names no part of it.
+        /// </summary>
+        public static void Show(Core.Sys.Windows.MessageType type, string text, [CanBeNull]Core.Sys.Windows.MessageBoxInfo info = null, Core.Sys.Windows.MessageBoxAutoId autoId = default(Core.Sys.Windows.MessageBoxAutoId))
+        {
+            info = info ?? new Core.Sys.Windows.MessageBoxInfo();
+            MessageType mbType = type == Core.Sys.Windows.MessageType.Custom ? MessageType.Info : (MessageType)(int)type;
+            // Core.Sys.Windows numbers its buttons from 1 (None is 0); this dialog from 0.
+            DefaultButton defButton = info.DefButton.HasValue && info.DefButton.Value != Core.Sys.Windows.DefaultButton.None
+                ? (DefaultButton)((int)info.DefButton.Value - 1) : DefaultButton.Button1;
+            var closed = info.ClosedEvent;
+            MessageBoxModel.MessageBoxDialogClosed closedEvent = null;
+            if (closed != null)
+                closedEvent = (result, model) => closed((Core.Sys.Windows.Result)(int)result, model);
+            string caption = string.IsNullOrEmpty(info.Title) ? ApplicationData.GetApplicationForDisplay() : info.Title;
+            ShowMessage(closedEvent, info.Owner, mbType, text, null, caption, defButton, info.ShowAgainText);
+        }
+
+        /// <summary>
         /// Shows an informational message box if ApplicationData.Silent == false
         /// </summary>
         /// <param name="owner"> the window that owns the MB.  Can be null</param>

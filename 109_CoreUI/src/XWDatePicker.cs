@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Controls;
+using Core.Data.Res;
 
 namespace Core.UI {
 	/// <summary>
@@ -8,15 +9,15 @@ namespace Core.UI {
 	/// </summary>
 	public class XWDatePicker : DatePicker {
 		/// <summary>
-		/// True when the box is empty or holds a date; otherwise false, with a warning naming the date
-		/// (dateDesc, the label the view shows for it).
+		/// True when the box is empty or holds a date; otherwise false, with the message Core.UI.Extended's
+		/// DropDownDateEditor gives for a date of no valid format, naming the date (dateDesc, the label the view shows).
 		/// </summary>
 		public bool ValidateDate(string dateDesc, out string errorMessage) {
 			errorMessage = null;
 			DateTime parsed;
 			if (string.IsNullOrWhiteSpace(Text) || DateTime.TryParse(Text, out parsed))
 				return true;
-			errorMessage = string.Format("{0}: '{1}' is not a valid date.", dateDesc, Text);
+			errorMessage = RS.THE_DATEDESC_MESSAGE(dateDesc, RS.DOES_NOT_HAVE_A_VALID_FORMAT);
 			return false;
 		}
 	}

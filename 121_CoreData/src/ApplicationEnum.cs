@@ -114,6 +114,8 @@ namespace Core.Data
         // Named by 085 (XCDownloadApplet), which no version of the enum held; added at the end, no number moved.
         CustomXact = 464,
         // Named by 128 (XCDownload), which no version of the enum held; added at the end, no number moved.
-        XcDownload = 465
+        XcDownload = 465,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Explorer = 466,
     }
 }

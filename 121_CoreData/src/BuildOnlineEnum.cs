@@ -119,5 +119,7 @@ namespace Core.Data
         SurvXPunch_SC = 68,
         ePLDocsOnline = 69,
         Base = 70,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Contractor = 71,
     }
 }

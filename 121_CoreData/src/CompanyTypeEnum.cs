@@ -98,5 +98,9 @@ namespace Core.Data
         IntIns = 439,
         Administrator = 440,
         SDCP = 441,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Production = 442,
+        Custom = 443,
+        Xcelerated = 444,
 	}
 }

@@ -54,5 +54,7 @@ namespace Core.Data
         overrideWasteLimit          = 1 << 25,
         AutoAllocateWasteEnterprise = 1 << 26,
         SetTo_IgnoreUnresolved      = 1 << 27,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        MasterInspectEngine = 1 << 28,
     }
 }

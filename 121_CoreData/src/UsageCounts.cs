@@ -225,6 +225,8 @@ namespace Core.Data
             Over2000LineItems = 240,
             // Named by 130, which no version of the enum held; added at the end, no number moved.
             TagNew = 241,
+            // Named by 041, which no version of the enum held; added at the end, no number moved.
+            Accumulated_Payments = 242,
         }
 
         /// <summary>

@@ -202,5 +202,24 @@ namespace Ixrerio.Data.Res
 		public static string TEMPLATE_DOC_LOST { get { return RC.GetStr("TEMPLATE_DOC_LOST"); } }
 		[NotNull]
 		public static string YOU_NEED_TO_SET_UP_A { get { return RC.GetStr("YOU_NEED_TO_SET_UP_A"); } }
+
+		// Named by Ixrerio.MP.Proj (041: its ECS list, uninstall sync, remote-server defaults and grand total adjustment),
+		// which no version of RS held; looked up like the others.
+		[NotNull]
+		public static string IXRERIO_RETRIEVING { get { return RC.GetStr("IXRERIO_RETRIEVING"); } }
+		[NotNull]
+		public static string SYNCING_DATA_BEFORE_UNINSTALLING { get { return RC.GetStr("SYNCING_DATA_BEFORE_UNINSTALLING"); } }
+		[NotNull]
+		public static string ADDITIONAL_ECS { get { return RC.GetStr("ADDITIONAL_ECS"); } }
+		[NotNull]
+		public static string CANCELED { get { return RC.GetStr("CANCELED"); } }
+		[NotNull]
+		public static string DOWNLOADED_PREVIOUS { get { return RC.GetStr("DOWNLOADED_PREVIOUS"); } }
+		[NotNull]
+		public static string HOMEOWNER_AND_CONTRACTOR { get { return RC.GetStr("HOMEOWNER_AND_CONTRACTOR"); } }
+		[NotNull]
+		public static string COULD_NOT_FIND_DIRECTORY([NotNull] object arg0) { return RC.GetStr("COULD_NOT_FIND_DIRECTORY", arg0); }
+		[NotNull]
+		public static string PRICING_COLON([NotNull] object arg0) { return RC.GetStr("PRICING_COLON", arg0); }
 	}
 }

@@ -39,6 +39,11 @@ namespace Core.Sys
         Japan = 26,
         Russia = 27,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
-        CN = 28
+        CN = 28,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        CAD_Imperial = 41,
+        CAD_Metric = 42,
+        US_Imperial = 43,
+        US_Metric = 44,
     }
 }

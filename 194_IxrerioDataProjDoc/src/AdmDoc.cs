@@ -165,7 +165,15 @@ namespace Ixrerio.Data.ProjDoc
         {
             // Stored dates are read as GMT and shifted into the site's zone; an empty value is
             // returned as is, so no offset is ever added to a missing date.
-            XWDateTime xDt = this.ReadGMTDateTime(dateStr);
+            return ConvertDateTimePerZipCode(this.ReadGMTDateTime(dateStr));
+        }
+
+        /// <summary>
+        /// Shifts a GMT date and time into the site's zone as ReadZipCodeUTCDateTime reads the stored dates.
+        /// </summary>
+        [NotNull]
+        public XWDateTime ConvertDateTimePerZipCode([NotNull]XWDateTime xDt)
+        {
             if (xDt.IsEmpty)
             {
                 return xDt;

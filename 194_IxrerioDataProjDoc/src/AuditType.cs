@@ -165,5 +165,7 @@ namespace Ixrerio.Data.ProjDoc
 		NAS_ArchiveChkPtNA = 1035,
 		// Named by 199 (Ixrerio.MP.Print: printing in another culture than the estimate's), which no version of the enum held; added at the end, no number moved.
 		PrintCultureChanged = 1036,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		PaymentTracker_PaymentVoided = 1037,
 	}
 }

@@ -5,6 +5,8 @@ namespace Ixrerio.Data.ProjDoc
 	/// </summary>
 	public enum ComponentMaxType
 	{
-		Equipment = 0
+		Equipment = 0,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		cmpMaxType_HOHM = 1,
     }
 }

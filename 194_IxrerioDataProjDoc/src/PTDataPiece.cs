@@ -37,5 +37,8 @@ namespace Ixrerio.Data.ProjDoc
         TotalPayments = 27,
         // Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
         P_LABOR_DEPRECIATION,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        IndemnityGross,
+        ClosingGross,
     }
 }

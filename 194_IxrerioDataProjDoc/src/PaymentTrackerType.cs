@@ -16,5 +16,7 @@ namespace Ixrerio.Data.ProjDoc
 		IsMA = 5,
 		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
 		Direct = 6,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Insurance = 7,
     }
 }

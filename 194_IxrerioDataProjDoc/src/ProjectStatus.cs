@@ -105,6 +105,10 @@ namespace Ixrerio.Data.ProjDoc
 		Em,
 		Qr,
 		Canceled,
-		Tendered
+		Tendered,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Migrating,
+		MigrationCompleted,
+		CloudCorrection,
     }
 }

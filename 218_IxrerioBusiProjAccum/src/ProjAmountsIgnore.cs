@@ -58,5 +58,16 @@ namespace Ixrerio.Busi.ProjAccum
         // No accumulation reads them and the int has too few free bits, so they set no bit of their own.
         sIgnoreSubs = IgnoreNone,
         sIgnoreGroups = IgnoreNone,
+        // Named by 041 (Ixrerio.MP.Proj: the status bar's and the vendor invoice list's accumulation), which no version of the enum held; added at the end, no number moved.
+        // Like 199's above they set no bit of their own: no accumulation reads them and the int has too few free bits.
+        TaxableFlags = IgnoreNone,
+        LinePricesByCategow = IgnoreNone,
+        Mdrc = IgnoreNone,
+        DepreciationSummaryLineItems = IgnoreNone,
+        OtherForms = IgnoreNone,
+        OverridesAndCategories = IgnoreNone,
+        SalvageInsured = IgnoreNone,
+        SupRetAmount = IgnoreNone,
+        TaxableInfo = IgnoreNone,
     }
 }

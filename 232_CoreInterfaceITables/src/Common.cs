@@ -698,6 +698,9 @@ namespace Core.Interface.ITables
         // Named by 281 (Shared's project filter: saved under the one, read back under the other) for a member this enum holds under another name; added at the end as the same number, no number moved.
         Udtypeprojectfilter = ProjectFilter,
         FilterModel = ProjectFilter,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        PreferencesIndFile = 34,
+        JalterelUIDoc = 35,
     }
     #endregion //IUserData related...
     #region IListsData related...
@@ -843,7 +846,9 @@ namespace Core.Interface.ITables
         TimelineInstanceSchedule = 71,
         WS_HOME = 72,
         // Named by 050 (Ixrerio.Rpt.DataParse: the completion service), which no version of the enum held; added at the end, no number moved.
-        WiringTemplate = 73
+        WiringTemplate = 73,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        FeatureSwitches = 74,
     }
     #endregion //IInstanceData
 

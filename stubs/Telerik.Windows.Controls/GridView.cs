@@ -220,13 +220,6 @@ namespace Telerik.Windows.Controls
         public bool ShowGroupPanel { get { return (bool)GetValue(ShowGroupPanelProperty); } set { SetValue(ShowGroupPanelProperty, value); } }
     }
 
-    /// <summary>Args of RowActivated.</summary>
-    public class RowEventArgs : RadRoutedEventArgs
-    {
-        public RowEventArgs(RoutedEvent routedEvent, object source, GridViewRowItem row) : base(routedEvent, source) { Row = row; }
-        public GridViewRowItem Row { get; private set; }
-    }
-
     /// <summary>Args of SelectionChanged.</summary>
     public class SelectionChangeEventArgs : RadRoutedEventArgs
     {
@@ -364,6 +357,13 @@ namespace Telerik.Windows.Controls
 
 namespace Telerik.Windows.Controls.GridView
 {
+    /// <summary>Args of RowActivated (Telerik declares it in Telerik.Windows.Controls.GridView).</summary>
+    public class RowEventArgs : RadRoutedEventArgs
+    {
+        public RowEventArgs(RoutedEvent routedEvent, object source, GridViewRowItem row) : base(routedEvent, source) { Row = row; }
+        public GridViewRowItem Row { get; private set; }
+    }
+
     /// <summary>The base of the grid: a plain MultiSelector with Telerik's columns, selection events and sorting.</summary>
     public class GridViewDataControl : MultiSelector
     {

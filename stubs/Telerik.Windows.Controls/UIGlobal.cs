@@ -1,6 +1,8 @@
 // Stand-ins for the Telerik controls that Ixrerio.UI.Global's (002) XAML names beyond those of the parts below it:
 // the radio button (a plain WPF RadioButton) and the property grid of the annotation view, a plain control holding
-// the property definitions (display name and binding of each edited property) that the XAML lists.
+// the property definitions (display name and binding of each edited property) that the XAML lists; the combo box
+// item (a ComboBoxItem) and the parameters of RadWindow.Alert.
+using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -9,6 +11,23 @@ using System.Windows.Data;
 namespace Telerik.Windows.Controls
 {
     public class RadRadioButton : RadioButton { }
+
+    public class RadComboBoxItem : ComboBoxItem { }
+
+    /// <summary>What a RadWindow dialog shows: its content and header, its owner, the OK button's text and what runs once it closes.</summary>
+    public class DialogParameters
+    {
+        public object Content { get; set; }
+        public object Header { get; set; }
+        public ContentControl Owner { get; set; }
+        public object OkButtonContent { get; set; }
+        public EventHandler<WindowClosedEventArgs> Closed { get; set; }
+    }
+
+    public class WindowClosedEventArgs : EventArgs
+    {
+        public bool? DialogResult { get; set; }
+    }
 
     /// <summary>One property the grid edits: the name it shows and the binding to the edited object's member.</summary>
     public class PropertyDefinition : DependencyObject

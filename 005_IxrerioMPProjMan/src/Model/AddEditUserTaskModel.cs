@@ -487,7 +487,7 @@ namespace Ixrerio.MP.ProjMan.Model
             SimpleItemsDoc itemsDoc = new SimpleItemsDoc();
             this.Xm8State.Translator.SimpleItemsDescToDisplayAsync(
                 this.Xm8State.CoreTables.InstanceData, 
-                InstanceDataType.GlobalSchedTask, 
+                InstanceDataType.ScheduleTasks, 
                 itemsDoc, 
                 completed =>
                 {

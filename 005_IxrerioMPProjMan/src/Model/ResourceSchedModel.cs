@@ -36,10 +36,10 @@ namespace Ixrerio.MP.ProjMan.Model
       if (schedResDoc != null)
       {
         var ts = new TimeSpan(schedDaysDoc.NumPriorDays, 0, 0, 0);
-        var xmlDate = new XWDateTime(DateTime.Now, SaveFormat.XML);
+        var xmlDate = new XWDateTime(DateTime.Now, SaveFormat.DateTime);
         var currentDate = xmlDate.Subtract(ts);
         
-        foreach (var schedTask in schedResDoc.ScheduleTasks)
+        foreach (ScheduleTask schedTask in schedResDoc.ScheduleTasks)
         {
           if (schedDaysDoc.NumPriorDays == 0 || schedTask.FinishDate >= currentDate)
           {
@@ -70,24 +70,18 @@ namespace Ixrerio.MP.ProjMan.Model
     {
       var colList = new List<SmartListColumn>
       {
-          new SmartListColumn(ResourceSchedRow.COL_SCHEDULE, RS.GLOBAL_SCHEDULE, typeof(string), isEditable: true,
-                            isFixedWidth: false,
-                            showRowErrors: false, showVerticalGridlines: true, showSearchButton: true, showSortingButtons: true),
-        new SmartListColumn(ResourceSchedRow.COL_NAME, RS.TASK_NAME, typeof(string), isEditable: true,
-                            isFixedWidth: false,
-                            showRowErrors: false, showVerticalGridlines: true, showSearchButton: true, showSortingButtons: true),
-        new SmartListColumn(ResourceSchedRow.COL_START, RS.GLOBAL_START, typeof(string), isEditable: true,
-                            isFixedWidth: false,
-                            showRowErrors: false, showVerticalGridlines: true, showSearchButton: true, showSortingButtons: true),
-        new SmartListColumn(ResourceSchedRow.COL_DELAY, RS.GLOBAL_DELAY, typeof(string), isEditable: true,
-                            isFixedWidth: false,
-                            showRowErrors: false, showVerticalGridlines: true, showSearchButton: true, showSortingButtons: true),
-        new SmartListColumn(ResourceSchedRow.COL_FINISH, RS.GLOBAL_FINISH, typeof(string), isEditable: true,
-                            isFixedWidth: false,
-                            showRowErrors: false, showVerticalGridlines: true, showSearchButton: true, showSortingButtons: true),
-        new SmartListColumn(ResourceSchedRow.COL_WORK_HOURS, RS.WORK_HOURS, typeof(string), isEditable: true,
-                            isFixedWidth: false,
-                            showRowErrors: false, showVerticalGridlines: true, showSearchButton: true, showSortingButtons: true)
+          new SmartListColumn(ResourceSchedRow.COL_SCHEDULE, RS.GLOBAL_SCHEDULE, typeof(string), isSortable: true, isGroupable: false,
+                            isFilterable: true, isResizable: true, isVisible: true, isReadOnly: false),
+        new SmartListColumn(ResourceSchedRow.COL_NAME, RS.TASK_NAME, typeof(string), isSortable: true, isGroupable: false,
+                            isFilterable: true, isResizable: true, isVisible: true, isReadOnly: false),
+        new SmartListColumn(ResourceSchedRow.COL_START, RS.GLOBAL_START, typeof(string), isSortable: true, isGroupable: false,
+                            isFilterable: true, isResizable: true, isVisible: true, isReadOnly: false),
+        new SmartListColumn(ResourceSchedRow.COL_DELAY, RS.GLOBAL_DELAY, typeof(string), isSortable: true, isGroupable: false,
+                            isFilterable: true, isResizable: true, isVisible: true, isReadOnly: false),
+        new SmartListColumn(ResourceSchedRow.COL_FINISH, RS.GLOBAL_FINISH, typeof(string), isSortable: true, isGroupable: false,
+                            isFilterable: true, isResizable: true, isVisible: true, isReadOnly: false),
+        new SmartListColumn(ResourceSchedRow.COL_WORK_HOURS, RS.WORK_HOURS, typeof(string), isSortable: true, isGroupable: false,
+                            isFilterable: true, isResizable: true, isVisible: true, isReadOnly: false)
       };
       return colList;
     }

@@ -9,7 +9,6 @@ using Ixrerio.Interface.ITables;
 using Core.Data;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
-using Ixrerio.Busi.ProjMan.ButtonControllers;
 
 namespace Ixrerio.MP.ProjMan.Model
 {
@@ -69,7 +68,7 @@ namespace Ixrerio.MP.ProjMan.Model
         private static List<ResourcesSmartListRow> FillData([NotNull] IXm8State state, [NotNull] SchedulableResourcesDoc documents)
         {
             List<ResourcesSmartListRow> list = new List<ResourcesSmartListRow>();
-            foreach (var doc in documents)
+            foreach (SchedulableResourceDoc doc in documents)
             {
                 // Capabilities is indexed before its count is checked, so every document here is
                 // expected to have at least one entry.

@@ -144,7 +144,7 @@ namespace Ixrerio.MP.ProjMan.Model
 				ListData.Add(new SchedulePhaseRow(phase));	
 				// This save is started without waiting, and its callback does nothing, so save
 				// results are ignored.
-				Xm8State.Translator.SimpleItemsSaveDescFromDisplayAsync(Xm8State.CoreTables.InstanceData, Core.Interface.ITables.InstanceDataType.PHASE_IMPORT, SimpleItemsDoc, p => { });
+				Xm8State.Translator.SimpleItemsSaveDescFromDisplayAsync(Xm8State.CoreTables.InstanceData, Core.Interface.ITables.InstanceDataType.SchedulePhases, SimpleItemsDoc, p => { });
 			}
 		}
 
@@ -155,7 +155,7 @@ namespace Ixrerio.MP.ProjMan.Model
 
             if(SimpleItemsDoc.AddUnique(newValue))
             {
-				Xm8State.Translator.SimpleItemsSaveDescFromDisplayAsync(Xm8State.CoreTables.InstanceData, Core.Interface.ITables.InstanceDataType.PHASE_IMPORT, SimpleItemsDoc, p => { });
+				Xm8State.Translator.SimpleItemsSaveDescFromDisplayAsync(Xm8State.CoreTables.InstanceData, Core.Interface.ITables.InstanceDataType.SchedulePhases, SimpleItemsDoc, p => { });
             }
         }
 
@@ -170,7 +170,7 @@ namespace Ixrerio.MP.ProjMan.Model
 			    ListData.Remove(smartListRow);
 		    }
 		    
-			Xm8State.Translator.SimpleItemsSaveDescFromDisplayAsync(Xm8State.CoreTables.InstanceData, Core.Interface.ITables.InstanceDataType.PHASE_IMPORT, SimpleItemsDoc, p => { });
+			Xm8State.Translator.SimpleItemsSaveDescFromDisplayAsync(Xm8State.CoreTables.InstanceData, Core.Interface.ITables.InstanceDataType.SchedulePhases, SimpleItemsDoc, p => { });
         }
         #endregion 
     }

@@ -25,7 +25,7 @@ namespace Ixrerio.MP.ProjMan.Model
             ShowRowIndicator = false;
             ShowComboBox = false;
             AllowMultipleSelection = true;
-            Flags = SLFlags.MultipleItems;
+            Flags = SLFlags.SL_OK_MULTIPLE;
             
             // Buttons and menu items are removed before the column list is built; the base model
             // must already have created them.

@@ -240,7 +240,7 @@ namespace Ixrerio.MP.ProjMan.Model
             if (tasks.Count == 0)
             {
                 var itemsDoc = new SimpleItemsDoc();
-                Xm8State.Translator.SimpleItemsDescToDisplayAsync(Xm8State.CoreTables.InstanceData, InstanceDataType.TaskDescriptor, itemsDoc, completed => InitializeGlobalTasks(itemsDoc));
+                Xm8State.Translator.SimpleItemsDescToDisplayAsync(Xm8State.CoreTables.InstanceData, InstanceDataType.ScheduleTasks, itemsDoc, completed => InitializeGlobalTasks(itemsDoc));
             }
         }
         
@@ -258,7 +258,7 @@ namespace Ixrerio.MP.ProjMan.Model
             if (tasks.Count == 0)
             {
                 var scheduleTasks = new List<ScheduleTask>();
-                foreach (var doc in itemsDoc)
+                foreach (SimpleItemDoc doc in itemsDoc)
                 {
                     // Global tasks take only the item name and an empty type.
                     var task = new ScheduleTask
@@ -284,13 +284,13 @@ namespace Ixrerio.MP.ProjMan.Model
         {
             // Checks that user data exists before reading it; each branch sets the flag so this
             // load always finishes.
-            Xm8State.CoreTables.UserData.ExistsAsync(Xm8State.UserCode, UserDataType.ScheduleTaskMilestoneUser,
+            Xm8State.CoreTables.UserData.ExistsAsync(Xm8State.UserCode, UserDataType.ScheduleTask,
                 string.Empty, exists =>
                                   {
                                       if (exists)
                                       {
                                           Xm8State.CoreTables.UserData.GetAsync(Xm8State.UserCode,
-                                                                                UserDataType.ScheduleTaskMilestoneUser,
+                                                                                UserDataType.ScheduleTask,
                                                                                 string.Empty,
                                                                                 userDataObject =>
                                                                                     {
@@ -370,7 +370,7 @@ namespace Ixrerio.MP.ProjMan.Model
         /// </summary>
         private void InitializeImportPhases([NotNull] SimpleItemsDoc itemsDoc)
         {
-            foreach (var item in itemsDoc)
+            foreach (SimpleItemDoc item in itemsDoc)
             {
                 ImportPhases.Add(item.ItemName);
             }

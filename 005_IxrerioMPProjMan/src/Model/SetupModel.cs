@@ -45,7 +45,7 @@ namespace Ixrerio.MP.ProjMan.Model {
 			// The stored setup goes into _OriginalDaysDoc. If there is no data, or it fails to
 			// load, defaults from a fresh document are used, so UpdateTheSetupModel always has a
 			// document to copy.
-			_xm8State.CoreTables.InstanceData.GetAsync( InstanceDataType.Setup, ( bool b, byte[] bytes ) => {
+			_xm8State.CoreTables.InstanceData.GetAsync( InstanceDataType.SchedulableDays, ( bool b, byte[] bytes ) => {
 				if ( bytes == null || !_OriginalDaysDoc.Load( bytes, true ) ){
 					_OriginalDaysDoc = new SchedulableDaysDoc();
 				}
@@ -269,7 +269,7 @@ namespace Ixrerio.MP.ProjMan.Model {
 
 			// This load is asynchronous, so the collections are filled later, in
 			// OnGetSimpleItemsComplete.
-			_xm8State.Translator.SimpleItemsDescToDisplayAsync( _xm8State.CoreTables.InstanceData, InstanceDataType.PhaseOfConstruction, _itemsDoc,  this.OnGetSimpleItemsComplete );
+			_xm8State.Translator.SimpleItemsDescToDisplayAsync( _xm8State.CoreTables.InstanceData, InstanceDataType.SchedulePhases, _itemsDoc,  this.OnGetSimpleItemsComplete );
 		}
 
 		/// <summary>
@@ -286,7 +286,8 @@ namespace Ixrerio.MP.ProjMan.Model {
 			SavePhases();
 
 			#region Save statements below here
-			bool isExisting = XactDoc.IsDifferent( _OriginalDaysDoc, _WorkingDaysDoc );
+			// Whether a setup is stored yet is looked up by the table: a changed document says nothing about it.
+			bool? isExisting = null;
 			byte[] data;
 
 			// If serialising gives nothing to write, the caller is still told the save succeeded,
@@ -297,7 +298,7 @@ namespace Ixrerio.MP.ProjMan.Model {
 			}
 
 			_xm8State.CoreTables.InstanceData.AddOrUpdateAsync( isExisting,
-															InstanceDataType.Setup,
+															InstanceDataType.SchedulableDays,
 															String.Empty,
 															String.Empty,
 															data,
@@ -329,7 +330,7 @@ namespace Ixrerio.MP.ProjMan.Model {
 			}
 
 			Xm8State.Translator.SimpleItemsSaveDescFromDisplayAsync( Xm8State.CoreTables.InstanceData,
-																  InstanceDataType.PhaseOfConstruction,
+																  InstanceDataType.SchedulePhases,
 																  this._itemsDoc,
 																  ( bool success ) => { return; } );
 		}

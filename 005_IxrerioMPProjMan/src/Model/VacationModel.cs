@@ -44,7 +44,7 @@ namespace Ixrerio.MP.ProjMan.Model
 
             // Each vacation doc gets its own wrapper carrying the container's read-only flag;
             // later changes to ReadOnly do not reach existing wrappers.
-            foreach (var vacationDoc in vacations)
+            foreach (VacationDoc vacationDoc in vacations)
             {
                 VacationCollection.Add(
                     new ResourceVacation(vacationDoc){IsReadOnly = readOnly});
@@ -138,7 +138,7 @@ namespace Ixrerio.MP.ProjMan.Model
 
                 // Start is replaced by a new value rather than modified in place, and saved with
                 // the date format.
-                VacationDocument.Start = new XWDateTime(newDateTime, SaveFormat.DateFormat);
+                VacationDocument.Start = new XWDateTime(newDateTime, SaveFormat.Date);
                 OnChange("VacationStartDate");
             }
         }
@@ -161,7 +161,7 @@ namespace Ixrerio.MP.ProjMan.Model
                     value.Minute,
                     value.Second);
                 
-                VacationDocument.Start = new XWDateTime(newDateTime, SaveFormat.DateFormat);
+                VacationDocument.Start = new XWDateTime(newDateTime, SaveFormat.Date);
                 OnChange("VacationStartTime");
             }
         }
@@ -182,7 +182,7 @@ namespace Ixrerio.MP.ProjMan.Model
                     VacationDocument.Stop.Minute,
                     VacationDocument.Stop.Second);
 
-                VacationDocument.Stop = new XWDateTime(newDateTime, SaveFormat.DateFormat);
+                VacationDocument.Stop = new XWDateTime(newDateTime, SaveFormat.Date);
                 OnChange("VacationEndDate");
             }
         }
@@ -204,7 +204,7 @@ namespace Ixrerio.MP.ProjMan.Model
                     value.Minute,
                     value.Second);
                 // No check keeps Stop after Start; either setter can make the range inverted.
-                VacationDocument.Stop = new XWDateTime(newDateTime, SaveFormat.DateFormat);
+                VacationDocument.Stop = new XWDateTime(newDateTime, SaveFormat.Date);
                 OnChange("VacationEndTime");
             }
         }

@@ -15,6 +15,7 @@ using Ixrerio.MP.ProjMan.Model;
 using Core.Data.Res;
 using RS = Ixrerio.Data.Res.RS;
 using RC = Ixrerio.Data.Res.RC;
+using EmailFormatting = Core.Data.EmailFormatting;
 
 namespace Ixrerio.MP.ProjMan.Presenter
 {
@@ -90,7 +91,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             ObservableCollection<Tag> temp = new ObservableCollection<Tag>();
             // The tag editor is built only when this callback runs, so until then TagValue and
             // TagName return empty strings and the DataChanged getter must not be read.
-            Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.SchedulableResourceTag, true, 
+            Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, 
                                                              (ObservableCollection<InstanceDataSelectionItem> items) =>
             {
                 var translator = _model.Xm8State.Translator;
@@ -105,8 +106,8 @@ namespace Ixrerio.MP.ProjMan.Presenter
                         Tag tag = tagDoc.Tag;
                         // Choice and option-list tags are left out of the picker; only the other
                         // tag types are offered as resource tags.
-                        if (tag.Type != TagTypeEnum.SelectMXListChoice &&
-                            tag.Type != TagTypeEnum.SelectOptionListItem)
+                        if (tag.Type != TagTypeEnum.MultipleSelection &&
+                            tag.Type != TagTypeEnum.PickList)
                         {
                             // Names are shown in display form; SaveTagInfo turns the chosen name
                             // back with TagTypeDescFromDisplay before storing it.
@@ -253,10 +254,10 @@ namespace Ixrerio.MP.ProjMan.Presenter
         {
             switch (_model.ViewMode)
             {
-                case AddEditResourceModel.Mode.Add:
+                case Mode.Add:
                     WindowTitle = RS.ADD_RESOURCE;
                     break;
-                case AddEditResourceModel.Mode.Edit:
+                case Mode.Edit:
                     WindowTitle = RS.EDIT_RESOURCE;
                     if (ReadOnly)
                         WindowTitle += string.Format(" ({0})", RS.PL_UI_READ_ONLY);
@@ -285,7 +286,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 return false;
             }
             
-            var tag = new Tag {TagStringValue= value,Name =name,Type = TagTypeEnum.String,Choices=null,PreviousEntries=new String [0]};
+            var tag = new Tag {TagStringValue= value,Name =name,Type = TagTypeEnum.Text,Choices=null,PreviousEntries=new String [0]};
 
             // The duplicate check is skipped when the tag equals the one the resource was opened
             // with.
@@ -312,7 +313,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             byte[] buffer;
             if (currTagDoc.PushEntry(value) && XactDoc.Save(currTagDoc, out buffer))
             {
-                Xm8State.CoreTables.InstanceData.UpdateAsync(InstanceDataType.SchedulableResourceTag, tag.Name, string.Empty,
+                Xm8State.CoreTables.InstanceData.UpdateAsync(InstanceDataType.TagData, tag.Name, string.Empty,
                      buffer, 
                      (bool b) =>
                      {
@@ -324,7 +325,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             SchedResDoc.CrewSize = CrewSize;
             // A new resource gets its ID from the current clock ticks, and only while the ID is
             // still zero, so an ID given by the caller is kept.
-            if (_model.ViewMode == AddEditResourceModel.Mode.Add && SchedResDoc.ID == 0L)
+            if (_model.ViewMode == Mode.Add && SchedResDoc.ID == 0L)
                 SchedResDoc.ID = DateTime.Now.Ticks;
             return true;
         }

@@ -158,7 +158,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             // Uniqueness is checked by looking the name up as a Template; a found document means a
             // duplicate.
             coreTables.InstanceData.GetAsync(
-                Core.Interface.ITables.InstanceDataType.Template, 
+                Core.Interface.ITables.InstanceDataType.ScheduleTemplate, 
                 TemplateName, 
                 (completed, description, xactDoc) =>
                     {

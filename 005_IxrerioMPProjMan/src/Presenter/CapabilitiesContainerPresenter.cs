@@ -127,12 +127,12 @@ namespace Ixrerio.MP.ProjMan.Presenter
             var itemsDoc = new SimpleItemsDoc();
             Xm8State.Translator.SimpleItemsDescToDisplayAsync(
                 Xm8State.CoreTables.InstanceData,
-                Core.Interface.ITables.InstanceDataType.CapabilityTask,
+                Core.Interface.ITables.InstanceDataType.ScheduleTasks,
                 itemsDoc,
                 (doc) =>
                 {
                     // The callback reads the itemsDoc filled by the call, not its own parameter.
-                    foreach (var simpleItemDoc in itemsDoc)
+                    foreach (SimpleItemDoc simpleItemDoc in itemsDoc)
                     {
                         TaskNames.Add(simpleItemDoc.ItemName);
                     }

@@ -279,7 +279,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
 		{
 			if (element != null)
 			{
-				UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PrintPreview);
+				UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjManPrint);
 				string pdfPath = GeneratePdf();
 				ShowPdfPrintPreview(pdfPath);
 			}

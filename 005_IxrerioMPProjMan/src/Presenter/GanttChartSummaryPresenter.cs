@@ -8,13 +8,10 @@ using System.Windows.Media.Animation;
 
 using Core.Sys;
 using Core.Data;
-using Core.MP.Avalon.DataTransfer;
 
 using Ixrerio.Data;
-using Ixrerio.Data.Global;
 using Ixrerio.Busi.ProjMan;
 using Ixrerio.MP.ProjMan.Model;
-using Ixrerio.MP.ProjMan.View;
 
 namespace Ixrerio.MP.ProjMan.Presenter
 {

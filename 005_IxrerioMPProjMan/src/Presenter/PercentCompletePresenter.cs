@@ -1,10 +1,8 @@
 using System;
 using System.Globalization;
 using Core.Sys;
-using Core.MP.Avalon.DataTransfer;
 
 using Ixrerio.MP.ProjMan.Model;
-using Ixrerio.MP.ProjMan.View;
 
 namespace Ixrerio.MP.ProjMan.Presenter
 {

@@ -6,11 +6,8 @@ using System.Windows.Media.Animation;
 
 using Core.Sys;
 using Core.Data;
-using Core.MP.Avalon.DataTransfer;
 using Ixrerio.Data;
-using Ixrerio.Data.Global;
 using Ixrerio.MP.ProjMan.Model;
-using Ixrerio.MP.ProjMan.View;
 
 namespace Ixrerio.MP.ProjMan.Presenter
 {

@@ -503,7 +503,7 @@ namespace Ixrerio.MP.ProjMan.Presenter {
                     // If the lock is not obtained, the in-memory Add or Update stays applied, but
                     // nothing is stored and the list is not reloaded.
                     if(lockObtained) {
-                        Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, Core.Interface.ITables.InstanceDataType.ScheduleProjectResources, string.Empty, string.Empty, data, delegate(bool success){
+                        Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, Core.Interface.ITables.InstanceDataType.SchedulableResources, string.Empty, string.Empty, data, delegate(bool success){
                             if(success) {
                                 LoadResources();
                             }
@@ -583,7 +583,7 @@ namespace Ixrerio.MP.ProjMan.Presenter {
                     qualifiedResourceTags.Add(resourceAbility.Resource.TagInfo.Tag.ToString());
                 }
 
-                foreach (var resource in SchedulableResourceDocuments) {
+                foreach (SchedulableResourceDoc resource in SchedulableResourceDocuments) {
                     if (!qualifiedResourceTags.Contains(resource.TagInfo.Tag.ToString())) {
                         qualifiedResourceTags.Add(resource.TagInfo.Tag.ToString());
                     }
@@ -591,7 +591,7 @@ namespace Ixrerio.MP.ProjMan.Presenter {
 
                 foreach (string tag in qualifiedResourceTags) {
                     SchedulableResourceDoc resource = null;
-                    if (SchedulableResourceDocuments.Get(tag, ref resource)) {
+                    if (SchedulableResourceDocuments.Get(tag, out resource)) {
                         AddResourceToCollection(resource);
                     }
                 }

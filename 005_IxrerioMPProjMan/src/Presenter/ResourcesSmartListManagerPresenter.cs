@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Windows.Media;
 using Ixrerio.MP.ProjMan.Model;
-using Ixrerio.MP.ProjMan.View;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
@@ -137,7 +136,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             // Both documents are loaded in parallel, and each callback sets its own flag before
             // calling OnComplete, so IsBusy is cleared only after both loads have finished, in
             // whichever order they arrive.
-            _model.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.SchedulableDaysXmlFile, (success, bytes) =>
+            _model.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.SchedulableDays, (success, bytes) =>
                                                                            { if (!success || bytes == null || !DaysDoc.Load(bytes, true))
                                                                                DaysDoc = new SchedulableDaysDoc();
                                                                                _initializeSchedulableDays = true;
@@ -145,7 +144,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 // Unlike the days load, a failed read here leaves the freshly created empty
                 // container in place and does not refresh the list. The flag is still set, so the
                 // busy state always ends.
-                _model.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.SchedulableResourcesXmlFile, (success, bytes) =>
+                _model.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.SchedulableResources, (success, bytes) =>
                                                                            {
                                                                                if (success)
                                                                                {
@@ -232,7 +231,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 // The lock is only a probe. If it is obtained it is released straight away, and
                 // the edit window opens without holding it. If it is refused, the entry is
                 // switched to read-only and the user is asked whether to open it anyway.
-                _model.Xm8State.CoreTables.Locks.LockAsync("SCR", "USE", LockTypeEnum.SimpleLock, null, (lockObtained, list) =>
+                _model.Xm8State.CoreTables.Locks.LockAsync("SCR", "USE", LockTypeEnum.Normal, null, (lockObtained, list) =>
                 {
                     if (!lockObtained)
                     {
@@ -276,7 +275,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             // memory, but the store keeps the old data.
             if (!SchedulableResourcesDoc.Save(ResourcesDocContainer, out bytes))
                 return;
-            _model.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResourcesXmlFile, string.Empty, string.Empty, bytes, b => { });
+            _model.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResources, string.Empty, string.Empty, bytes, b => { });
         }
 
         private void ResourceViewButtonClick([Core.Sys.NotNull]object sender, [Core.Sys.NotNull]EventArgs e)
@@ -342,13 +341,13 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 return;
 
             // Check to see if anyone has locked it, including ourselves.
-            _model.Xm8State.CoreTables.Locks.LockAsync("SCR", "USE", LockTypeEnum.SimpleLock, null, (lockObtained, list) =>
+            _model.Xm8State.CoreTables.Locks.LockAsync("SCR", "USE", LockTypeEnum.Normal, null, (lockObtained, list) =>
                 {
                     if (lockObtained)
                     {
                         // The lock is released in every completion of the store write, whether it
                         // succeeded or failed. The list is redrawn only on success.
-                        _model.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResourcesXmlFile, string.Empty, string.Empty, bytes, success =>
+                        _model.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResources, string.Empty, string.Empty, bytes, success =>
                                                                                                                                                                         {
                                                                                                                                                                             if (success)
                                                                                                                                                                                 _resourcesSmartListModel.ShowRefreshData(ResourcesDocContainer, true);

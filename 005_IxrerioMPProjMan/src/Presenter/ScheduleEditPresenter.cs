@@ -415,8 +415,8 @@ namespace Ixrerio.MP.ProjMan.Presenter
     {
       // Usage is counted only for new items. Opened items have a non-empty CodeName.
       if (string.IsNullOrEmpty(this.CodeName))
-        UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ScheduleSave);
-      this._model.DialogResult = new bool?(true);
+        UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjManNewSchedule);
+      this._model.DialogResult = true;
       this.DialogResult = new bool?(true);
       this.CloseWindow();
     }
@@ -431,7 +431,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
       if (this._scheduleAsyncComplete && this._schedulableResourcesComplete)
       {
         if (!string.IsNullOrEmpty(this.CodeName) && this.CodeName != this.ScheduleName)
-          this.Xm8State.CoreTables.InstanceData.DeleteAsync(InstanceDataType.ProjManSchedule, this.CodeName, (Action<bool>) (complete => SaveComplete()));
+          this.Xm8State.CoreTables.InstanceData.DeleteAsync(InstanceDataType.Schedule, this.CodeName, (Action<bool>) (complete => SaveComplete()));
         else
           SaveComplete();
       }
@@ -510,7 +510,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
       this.BusyTextType = BusyIndicatorType.Searching;
       if (this.ModeSchedule == ScheduleMode.Schedule)
       {
-        this.Xm8State.CoreTables.InstanceData.ExistsAsync(InstanceDataType.ProjManSchedule, this.ScheduleName, (Action<bool>) (exists =>
+        this.Xm8State.CoreTables.InstanceData.ExistsAsync(InstanceDataType.Schedule, this.ScheduleName, (Action<bool>) (exists =>
         {
           this.IsBusy = false;
           // Another entry already holds the typed name, and it is not this document's current
@@ -546,7 +546,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
               // first, then the resources write.
               this._scheduleAsyncComplete = false;
               this._schedulableResourcesComplete = false;
-              this.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(new bool?(exists), InstanceDataType.ProjManSchedule, this.ScheduleName, delimitedString, bytes, (Action<bool>) (complete =>
+              this.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(new bool?(exists), InstanceDataType.Schedule, this.ScheduleName, delimitedString, bytes, (Action<bool>) (complete =>
               {
                 this._scheduleAsyncComplete = true;
                 if (!XactDoc.Save((XactDoc) this.SchedulableResourceDocuments, out bytes))
@@ -557,7 +557,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 {
                   // The resources are saved as a single shared record with no name or description,
                   // not one record per schedule.
-                  this.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(new bool?(), InstanceDataType.ProjManSchedulableResources, string.Empty, string.Empty, bytes, (Action<bool>) (completed =>
+                  this.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(new bool?(), InstanceDataType.SchedulableResources, string.Empty, string.Empty, bytes, (Action<bool>) (completed =>
                   {
                     this._schedulableResourcesComplete = true;
                     this.OnComplete(SaveComplete);
@@ -572,7 +572,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
       {
         if (this.ModeSchedule != ScheduleMode.Template)
           return;
-        this.Xm8State.CoreTables.InstanceData.ExistsAsync(InstanceDataType.ProjManTemplate, this.ScheduleName, (Action<bool>) (exists =>
+        this.Xm8State.CoreTables.InstanceData.ExistsAsync(InstanceDataType.ScheduleTemplate, this.ScheduleName, (Action<bool>) (exists =>
         {
           this.IsBusy = false;
           if (exists && this.ScheduleName != null && !this.ScheduleName.Equals(this.ScheduleDocument.Name))
@@ -598,13 +598,13 @@ namespace Ixrerio.MP.ProjMan.Presenter
             }
             else
             {
-              this.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(new bool?(exists), InstanceDataType.ProjManTemplate, this.ScheduleName, this.TemplateDescription, bytes, (Action<bool>) (complete =>
+              this.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(new bool?(exists), InstanceDataType.ScheduleTemplate, this.ScheduleName, this.TemplateDescription, bytes, (Action<bool>) (complete =>
               {
                 this._templateComplete = true;
                 // A renamed template removes its old entry only after the new one has been
                 // written, so a failed write does not lose the data.
                 if (this.CodeName != null && this.CodeName != this.ScheduleName)
-                  this.Xm8State.CoreTables.InstanceData.DeleteAsync(InstanceDataType.ProjManTemplate, this.CodeName, (Action<bool>) (b => this.OnComplete(SaveComplete)));
+                  this.Xm8State.CoreTables.InstanceData.DeleteAsync(InstanceDataType.ScheduleTemplate, this.CodeName, (Action<bool>) (b => this.OnComplete(SaveComplete)));
                 else
                   this.OnComplete(SaveComplete);
               }));
@@ -632,7 +632,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         this.CloseWindow();
       }
       else
-        this.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(new bool?(), InstanceDataType.ProjManSchedulableResources, string.Empty, string.Empty, bytes, (Action<bool>) (completed =>
+        this.Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(new bool?(), InstanceDataType.SchedulableResources, string.Empty, string.Empty, bytes, (Action<bool>) (completed =>
         {
           this.DialogResult = new bool?(false);
           this.CloseWindow();
@@ -657,7 +657,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         this.CodeName = this._model.ScheduleDocument.Name;
         // The upload window pads the schedule by five days on each side. For example, a schedule
         // running from the 10th to the 20th is shown from the 5th to the 25th.
-        UploadToXAData uploadToXaData = new UploadToXAData() { ScheduleNames = new List<string>() { this._model.ScheduleDocument.Name }, GanttChartType = GanttChartType.Timeline, TopHeaderDisplay = TopHeaderDisplay.Weeks, StartTime = this._model.ScheduleDocument.StartDate.AddDays(-5.0), EndTime = this._model.ScheduleDocument.FinishDate.AddDays(5.0) };
+        UploadToXAData uploadToXaData = new UploadToXAData() { ScheduleNames = new List<string>() { this._model.ScheduleDocument.Name }, GanttChartType = GanttChartType.Timeline, TopHeaderDisplay = TopHeaderDisplay.Weeks, StartTime = this._model.ScheduleDocument.StartDate.AddDays(-5), EndTime = this._model.ScheduleDocument.FinishDate.AddDays(5) };
         UploadToXAPresenter toXaPresenter = new UploadToXAPresenter(new UploadToXAModel(this._model.Xm8State, new List<ScheduleDoc>() { this._model.ScheduleDocument }, uploadToXaData, this._model.SchedulableResourceDocuments, this._model.ScheduleDaysDoc));
         Action<UploadToXAPresenter> showUploadToXaView = this.ShowUploadToXAView;
         if (showUploadToXaView == null)
@@ -700,14 +700,14 @@ namespace Ixrerio.MP.ProjMan.Presenter
       // The two loads run in parallel and each sets its own flag. InitDocsComplete goes on to
       // LoadData only after both have finished, whichever order they finish in. Missing or
       // unreadable data leaves an empty document.
-      this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.ProjManSchedulableDays, (Action<bool, byte[]>) ((complete, bytes) =>
+      this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.SchedulableDays, (Action<bool, byte[]>) ((complete, bytes) =>
       {
         if (bytes == null || !this.SchedDaysDoc.Load(bytes, new bool?(true)))
           this.SchedDaysDoc = new SchedulableDaysDoc();
         this._isSchedulableDaysComplete = true;
         this.InitDocsComplete();
       }));
-      this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.ProjManSchedulableResources, (Action<bool, byte[]>) ((complete, bytes) =>
+      this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.SchedulableResources, (Action<bool, byte[]>) ((complete, bytes) =>
       {
         if (bytes == null || !this.SchedulableResourceDocuments.Load(bytes, new bool?(true)))
           this.SchedulableResourceDocuments = new SchedulableResourcesDoc();
@@ -750,7 +750,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
     {
       if (!string.IsNullOrEmpty(this.CodeName))
       {
-        this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.ProjManSchedule, this.CodeName, (Action<bool, string, byte[]>) ((loaded, description, bytes) =>
+        this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.Schedule, this.CodeName, (Action<bool, string, byte[]>) ((loaded, description, bytes) =>
         {
           // ScheduleName is set before the document loads. Its setter also refreshes the window
           // title.
@@ -767,7 +767,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
     {
       if (!string.IsNullOrEmpty(this.CodeName))
       {
-        this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.ProjManTemplate, this.CodeName, (Action<bool, string, byte[]>) ((loaded, description, bytes) =>
+        this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.ScheduleTemplate, this.CodeName, (Action<bool, string, byte[]>) ((loaded, description, bytes) =>
         {
           this.ScheduleName = this.CodeName;
           this.TemplateDescription = description;

@@ -526,7 +526,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         {
             // Plan mode hides the filters and the schedule column and builds no action list, so
             // ActionItems stays null in that mode.
-            if (ModeSchedule == ScheduleMode.Plan)
+            if (ModeSchedule == ScheduleMode.Schedule)
             {
                 ControlsFiltersVisibility = Visibility.Collapsed;
                 IsScheduleColumnVisible = false;
@@ -603,7 +603,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             // The grid build and the form enabling happen inside this callback, even when no
             // template data comes back, so the first grid fill always waits for this fetch.
             Xm8State.CoreTables.UserData.GetAsync(Xm8State.UserCode,
-                UserDataType.Xm8UserScheduleTemplates, string.Empty,
+                UserDataType.ScheduleTask, string.Empty,
                 userDataObject =>
                 {
                     if (userDataObject != null && userDataObject.Doc != null)
@@ -900,7 +900,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             byte[] docBytes;
             if (XactDoc.Save(transportScheduleDoc, out docBytes))
             {
-                instanceData.AddOrUpdateAsync(null, InstanceDataType.Templates, model.TemplateName, model.TemplateDescription, docBytes,
+                instanceData.AddOrUpdateAsync(null, InstanceDataType.ScheduleTemplate, model.TemplateName, model.TemplateDescription, docBytes,
                                               completed => { });
             }
         }
@@ -1010,7 +1010,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         {
             if (isImported)
             {
-                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ScheduleImportEstimate);
+                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ProjManImportEstimate);
                 OnEstimateImported(estimateDoc);
                 RescheduleAndUpdateGrid(AdjustSchedule.GetAllTaskIDs(ScheduleDocument));
 
@@ -1059,7 +1059,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         {
             var row = (TemplatesRow) model.CurrentItem;
             // A template that is missing or fails to load merges as an empty ScheduleDoc.
-            Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.Templates, row.Name,
+            Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.ScheduleTemplate, row.Name,
                 (completed, description, bytes) =>
                     {
                         ScheduleDoc doc = new ScheduleDoc();

@@ -51,7 +51,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         {
             // The list arrives through a callback, so the smart list is built there rather than
             // after this call returns.
-            this._model.Xm8State.Translator.SimpleItemsDescToDisplayAsync(this._model.Xm8State.CoreTables.InstanceData, InstanceDataType.PhaseList,
+            this._model.Xm8State.Translator.SimpleItemsDescToDisplayAsync(this._model.Xm8State.CoreTables.InstanceData, InstanceDataType.SchedulePhases,
             new Core.Data.SimpleItemsDoc(),
             delegate(Core.Sys.XactDoc doc)
             {

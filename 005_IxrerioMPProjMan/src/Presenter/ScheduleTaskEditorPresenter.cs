@@ -14,8 +14,6 @@ namespace Ixrerio.MP.ProjMan.Presenter
    using Core.Data;
    using Core.Data.Res;
    using Core.Interface.ITables;
-   using Core.Interface.ITables.Use;
-   using Core.MP.Sys;
    using Core.Sys;
 
    using Ixrerio.Busi.ProjMan;
@@ -24,6 +22,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
    using Ixrerio.Interface.ITables;
    using Ixrerio.MP.Global;
    using Ixrerio.MP.ProjMan.Model;
+   using RS = Ixrerio.Data.Res.RS;
 
    #endregion
 
@@ -208,9 +207,9 @@ namespace Ixrerio.MP.ProjMan.Presenter
          // Create the DateTimeEditor
          TimeSpan availableTime = AdjustSchedule.ConvertHoursDoubleToTimeSpan(
             _currentScheduleTask.WorkHours);
-         var scheduleStart = new XWDateTime(_model.ScheduleDoc.StartDate.DateTime, SaveFormat.DateTimeSort);
-         var currentStartDate = new XWDateTime(_currentScheduleTask.StartDate.DateTime, SaveFormat.DateTimeSort);
-         var currentFinishDate = new XWDateTime(_currentScheduleTask.FinishDate.DateTime, SaveFormat.DateTimeSort);
+         var scheduleStart = new XWDateTime(_model.ScheduleDoc.StartDate.DateTime, SaveFormat.DateTime);
+         var currentStartDate = new XWDateTime(_currentScheduleTask.StartDate.DateTime, SaveFormat.DateTime);
+         var currentFinishDate = new XWDateTime(_currentScheduleTask.FinishDate.DateTime, SaveFormat.DateTime);
 
          // The editor works in End mode, so the date it returns is treated as the finish date in
          // DateTimePresenterOnWindowClosedEvent.
@@ -400,7 +399,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
          {
             // Adjust the start date and see if it effects any of its successors
 
-            AdjustSchedule.ChangeStartDate(_model.ScheduleDoc, _model.ScheduleDaysDoc, new XWDateTime(value, SaveFormat.DateTimeSort), _model.ScheduleTask.ID);
+            AdjustSchedule.ChangeStartDate(_model.ScheduleDoc, _model.ScheduleDaysDoc, new XWDateTime(value, SaveFormat.DateTime), _model.ScheduleTask.ID);
             // ChangeStartDate only moves this task. The rebuild then pushes the change out to
             // dependent tasks and recomputes percent complete, and only after that do the
             // sub-editors refresh from the updated task.
@@ -431,7 +430,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
          {
             // Adjust the maximum finish date and see if it effects any of its successors
             AdjustSchedule.ChangeFinishDate(_model.ScheduleDoc, _model.ScheduleDaysDoc, _model.ScheduleResourcesDocs,
-                                            new XWDateTime(value, SaveFormat.DateTimeSort), _model.ScheduleTask.ID);
+                                            new XWDateTime(value, SaveFormat.DateTime), _model.ScheduleTask.ID);
             // This setter raises only FinishTime. A finish change is not assumed to move the
             // start.
             Reschedule();
@@ -843,7 +842,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
          // The result is read from globalTasks, which the translator fills. The doc argument of
          // the callback is not used.
          Xm8State.Translator.SimpleItemsDescToDisplayAsync(Xm8State.CoreTables.InstanceData,
-                                                           InstanceDataType.TaskType,
+                                                           InstanceDataType.ScheduleTasks,
                                                            globalTasks,
                                                            doc =>
                                                            {
@@ -1160,7 +1159,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
          // UpdateUserTasks.
          var tempUserSchedTasks = userScheduleTasks;
 
-         Xm8State.CoreTables.UserData.GetAsync(Xm8State.UserCode, UserDataType.UserScheduleTasks, string.Empty,
+         Xm8State.CoreTables.UserData.GetAsync(Xm8State.UserCode, UserDataType.ScheduleTask, string.Empty,
                                                userDataObject =>
                                                {
                                                   if (userDataObject != null && userDataObject.Doc != null)
@@ -1187,7 +1186,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                                                      ScheduleMisc.UpdateUserTasks(TaskNameText, SelectedTaskTypeItem, ref userScheduleTasks);
                                                      byte[] updateResult;
                                                      XactDoc.Save(userScheduleTasks, out updateResult);
-                                                     Xm8State.CoreTables.UserData.AddOrUpdateAsync(exists, this.Xm8State.UserCode, UserDataType.UserScheduleTasks, updateResult, completed =>
+                                                     Xm8State.CoreTables.UserData.AddOrUpdateAsync(exists, this.Xm8State.UserCode, UserDataType.ScheduleTask, updateResult, completed =>
                                                      {
                                                         // The completed flag from the write is not checked,
                                                         // so the flow goes on even if the write failed.
@@ -1199,7 +1198,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                                                   else
                                                   {
                                                      // The choice already exists in the tasks list
-                                                     ScheduleMisc.GetUserTaskType(userScheduleTasks, TaskNameText, ref this._tempTaskType);
+                                                     ScheduleMisc.GetUserTaskType(userScheduleTasks, TaskNameText, out this._tempTaskType);
                                                      _isTaskChecked = true;
                                                      CheckTagInfoAndAdjustSchedule();
                                                   }
@@ -1650,11 +1649,11 @@ namespace Ixrerio.MP.ProjMan.Presenter
                                            schedResourcesDoc.GetResourceByTagDoc(ResourcePresenter.TagDocResult).ID);
          }
 
-         var startDateTime = new XWDateTime(StartTime, SaveFormat.DateTimeSort);
+         var startDateTime = new XWDateTime(StartTime, SaveFormat.DateTime);
          // The current start and finish are applied again through the same calls the setters use,
          // so the rebuild below starts from a consistent state.
          AdjustSchedule.ChangeStartDate(scheduleDoc, schedDaysDoc, startDateTime, taskID);
-         startDateTime = new XWDateTime(FinishTime, SaveFormat.DateTimeSort);
+         startDateTime = new XWDateTime(FinishTime, SaveFormat.DateTime);
          AdjustSchedule.ChangeFinishDate(scheduleDoc, schedDaysDoc, schedResourcesDoc, startDateTime, taskID);
          this.SaveWorkHours();
 
@@ -1691,7 +1690,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             return;
          }
          // The schedule is stored under its own name, with a delimited description string.
-         Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.ScheduleDoc, scheduleDoc.Name, scheduleName, scheduleDocByte,
+         Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.Schedule, scheduleDoc.Name, scheduleName, scheduleDocByte,
                                        OnCompleteSchedule);
       }
 
@@ -1718,7 +1717,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
 
          // The resources doc is saved only after the schedule save succeeds, and both use the same
          // add-or-update call.
-         Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResourcesDoc, string.Empty, string.Empty,
+         Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResources, string.Empty, string.Empty,
                                        schedResourcesData, OnCompleteSchedulableResources);
       }
 

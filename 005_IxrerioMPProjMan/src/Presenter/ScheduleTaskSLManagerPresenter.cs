@@ -12,7 +12,6 @@ using Ixrerio.Busi.ProjMan;
 using Core.MP.Presenter;
 using Core.Interface.ITables;
 using Ixrerio.Data.Res;
-using XactDoc = Core.Sys.XactDoc;
 using SmartListModel = Core.MP.Model.SmartListModel;
 
 #endregion
@@ -165,7 +164,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     // warning, so the in-memory removal stays.
                     _model.Xm8State.CoreTables.UserData.AddOrUpdateAsync(null,
                                                               _model.Xm8State.UserCode,
-                                                              UserDataType.ProjMan,
+                                                              UserDataType.ScheduleTask,
                                                               data, 
                                                               (completed) =>
                                                                          {
@@ -483,7 +482,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             {
                 _model.Xm8State.CoreTables.UserData.AddOrUpdateAsync(null,
                                                           _model.Xm8State.UserCode,
-                                                          UserDataType.ProjMan,
+                                                          UserDataType.ScheduleTask,
                                                           data, 
                                                           (completed) =>
                                                                      {

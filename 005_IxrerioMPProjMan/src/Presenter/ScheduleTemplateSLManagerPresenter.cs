@@ -120,7 +120,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         private void GetSelectionItems()
         {
             Xm8State.CoreTables.InstanceData
-                    .GetSelectionItemsAsync(InstanceDataType.OceScheduleTemplateModel,
+                    .GetSelectionItemsAsync(InstanceDataType.ScheduleTemplate,
                                       collection =>
                                           {
                                               if(collection != null)
@@ -146,7 +146,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     // Copy captured by the callback, so each completion removes its own row.
                     var tempRow = row;
                     Xm8State.CoreTables.InstanceData
-                            .DeleteAsync(InstanceDataType.OceScheduleTemplateModel,
+                            .DeleteAsync(InstanceDataType.ScheduleTemplate,
                                     name,
                                     onComplete => { if(onComplete) _schedTemplateSLModel.ListData.Remove(tempRow); });
                 }
@@ -224,7 +224,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         {
             if(model.DialogResult)
                 Xm8State.CoreTables.InstanceData
-                        .GetSelectionItemsAsync(InstanceDataType.OceScheduleTemplateModel,
+                        .GetSelectionItemsAsync(InstanceDataType.ScheduleTemplate,
                                           items =>
                                               {
                                                   if(items != null)

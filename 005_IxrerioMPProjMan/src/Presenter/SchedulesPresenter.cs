@@ -77,7 +77,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             resourceDocsLoaded = false;
 
             // Start loading the instance data
-            Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Schedules, items =>
+            Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Schedule, items =>
             {
                 _items = items;
                 schedulesLoaded = true;
@@ -329,7 +329,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             if (item == null)
             {
                 IsBusy = true;
-                Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Schedules, items =>
+                Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Schedule, items =>
                     {
                         _items = items;
                         item = _items.FirstOrDefault(x => x.Code == name);
@@ -360,7 +360,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
         private void UpdateSchedules(string scheduleName)
         {
             IsBusy = true;
-            Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Schedules, items =>
+            Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Schedule, items =>
                 {
                     IsBusy = false;
                     _items = items;
@@ -414,7 +414,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             IInstanceData data = Xm8State.CoreTables.InstanceData;
 
             // Call for schedule first to load schedulableDays, schedulableResources and schedule
-            data.GetAsync(InstanceDataType.Schedules, scheduleName, (completed, description, sBytes) =>
+            data.GetAsync(InstanceDataType.Schedule, scheduleName, (completed, description, sBytes) =>
             {
                 var schedule = new ScheduleDoc();
 
@@ -460,7 +460,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                 return;
             }
 
-            data.AddOrUpdateAsync(true, InstanceDataType.Schedules, schedule.Name, desc, scheduleBytes,
+            data.AddOrUpdateAsync(true, InstanceDataType.Schedule, schedule.Name, desc, scheduleBytes,
                 scheduleSaved =>
                 {
                     CreateScheduleEditWindow(false, schedule.Name, false);
@@ -524,7 +524,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
                     Xm8State.CoreTables.InstanceData.AddOrUpdateAsync(null, InstanceDataType.SchedulableResources, string.Empty, string.Empty, schedulableResourceBytes,
                                     completed =>
                                     {
-                                        Xm8State.CoreTables.InstanceData.DeleteAsync(InstanceDataType.Schedules, scheduleCode,
+                                        Xm8State.CoreTables.InstanceData.DeleteAsync(InstanceDataType.Schedule, scheduleCode,
                                             success =>
                                             {
                                                 if (!success)

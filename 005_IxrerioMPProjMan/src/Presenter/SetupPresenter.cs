@@ -444,7 +444,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             if (_profilesWithAvailable == null)
             {
                 IsBusy = true;
-                _model.Xm8State.GetProfilesWithAvailableAsync(AvailableEnum.CompanyHeader, chProfiles =>
+                _model.Xm8State.GetProfilesWithAvailableAsync(AvailableEnum.ModifyCompanyHeader, chProfiles =>
                     {
                         IsBusy = false;
                         _profilesWithAvailable = new HashSet<String>(chProfiles); 

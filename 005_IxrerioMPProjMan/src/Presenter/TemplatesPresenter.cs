@@ -41,7 +41,7 @@ namespace Ixrerio.MP.ProjMan.Presenter
             // Set up flags for what options we want for behavior.
             SmartListModel.SLFlags flags = 0;
             // Configure the smart list to disable adding files and show the menu options.
-            flags |= SmartListModel.SLFlags.DisableFileAdd | SmartListModel.SLFlags.ShowMenuOptions;
+            flags |= SmartListModel.SLFlags.SL_NO_ADD | SmartListModel.SLFlags.ShowMenuOptions;
 
             // The list model gets an empty string argument, flags that block file adds and show
             // menu options, and a true argument.

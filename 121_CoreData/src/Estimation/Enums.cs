@@ -417,6 +417,8 @@ namespace Core.Data.Estimation
 		Sec = 8,
 		// Named by 050 (Ixrerio.Rpt.DataParse), which no version of the enum held; added at the end, no number moved.
 		ManualPercentage = 9,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		PercentageEQ = 10,
 	}
 
 	/// <summary>

@@ -19,7 +19,7 @@ namespace Ixrerio.MP.Global.Model
     /// <summary>
     /// Model class to handle interactions with the downloader.
     /// </summary>
-    public class ImageDownloaderModel : IModel
+    public class ImageDownloaderModel : Core.Sys.IModel
     {
         /// <summary>
         /// The maximum value for the zoom level, if changed remember to change on the web server.

@@ -30,7 +30,7 @@ namespace Ixrerio.MP.Global.Model
     /// Model for a dialog listing the results of several tasks. Results and Log are not set by the
     /// constructor.
     /// </summary>
-    public class MultResultsLogModel : IModel
+    public class MultResultsLogModel : Core.Sys.IModel
     {
         public MultResultsLogModel([NotNull]string title, [NotNull]string subTitle, [NotNull] IXm8State state)
         {

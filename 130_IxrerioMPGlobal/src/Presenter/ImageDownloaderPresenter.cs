@@ -32,7 +32,7 @@ namespace Ixrerio.MP.Global.Presenter
 	/// Presenter for the Image Downloader
 	///</summary>
 	///<seealso cref="PresenterDialog{TModel}"/>>
-	public class ImageDownloaderPresenter : Core.Sys.Windows.PresenterDialog<ImageDownloaderModel>
+	public class ImageDownloaderPresenter : Core.Sys.PresenterDialog<ImageDownloaderModel>
 	{
 		#region Events
 		public Action ShowMoreInfo;

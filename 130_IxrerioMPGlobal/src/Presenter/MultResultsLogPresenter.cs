@@ -11,7 +11,7 @@ namespace Ixrerio.MP.Global.Presenter
     /// <summary>
     /// Dialog listing batch transfer results, with an optional connect button.
     /// </summary>
-    public class MultResultsLogPresenter : PresenterDialog<Model.MultResultsLogModel>
+    public class MultResultsLogPresenter : Core.Sys.PresenterDialog<Model.MultResultsLogModel>
     {
 
         public MultResultsLogPresenter([NotNull]Model.MultResultsLogModel model) : base(model)

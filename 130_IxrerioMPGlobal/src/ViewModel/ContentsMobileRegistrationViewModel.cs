@@ -12,7 +12,7 @@ namespace Ixrerio.MP.Global.ViewModel
     using Core.Sys;
     using Core.Sys.NoRes;
     using Core.Sys.Windows;
-    using Core.Sys.Windows.MVVM;
+    using Core.Sys.MVVM;
     using Ixrerio.Data.Res;
     using NotNullAttribute = Core.Sys.NoRes.NotNullAttribute;
     using CanBeNullAttribute = Core.Sys.NoRes.CanBeNullAttribute;
@@ -257,7 +257,7 @@ namespace Ixrerio.MP.Global.ViewModel
             }
             else
             {
-                ShowMessageBox(MessageType.Error, RS.XCC_CREATE_INVALID_EMAIL, null, default(MessageBoxAutoId));
+                ShowError(RS.XCC_CREATE_INVALID_EMAIL);
             }
         }
 
@@ -277,27 +277,22 @@ namespace Ixrerio.MP.Global.ViewModel
                     SysAction.RunAction(RegisterComplete);
                     break;
                 case RegistrationServiceStatus.CommunicationError:
-                    ShowMessageBox(MessageType.Error, RS.CM_COMMUNICATION_ERROR, null, default(MessageBoxAutoId));
+                    ShowError(RS.CM_COMMUNICATION_ERROR);
                     break;
             }
         }
 
         private void UnregisterDevice(DeviceInfo device)
         {
-            var box = new MessageBoxInfo
-            {
-                ClosedEvent = (result, model) =>
+            AskYesNoQuestion(RS.EW_ARE_YOU_SURE_QMARK, yes =>
                 {
-                    if (result == Result.Ok)
+                    if (yes)
                     {
                         LoadingMessage = RS.CM_UNREGISTERING_DEVICE;
                         IsLoading = true;
                         _registrationService.UnregisterDevice(device, OnUnregisterComplete);
                     }
-                }
-            };
-
-            ShowMessageBox(MessageType.OkCancel, RS.EW_ARE_YOU_SURE_QMARK, box, default(MessageBoxAutoId));
+                });
         }
 
         private void OnUnregisterComplete(RegistrationServiceStatus status, string deviceId)
@@ -328,7 +323,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 }
 
                 case RegistrationServiceStatus.CommunicationError:
-                    ShowMessageBox(MessageType.Error, RS.CM_COMMUNICATION_ERROR, null, default(MessageBoxAutoId));
+                    ShowError(RS.CM_COMMUNICATION_ERROR);
                     break;
             }
         }

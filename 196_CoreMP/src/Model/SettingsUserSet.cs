@@ -7,6 +7,9 @@ namespace Core.MP.Model
     {
         CurrentUser = 0,
         NewUsers,
-        AllUsers
+        AllUsers,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        AllDefaults,
+        CompanyDefaults,
     }
 }

@@ -31,7 +31,9 @@ namespace Shared.SyncQueue.Interfaces.Estimate
     RemoveAttachmentFromCloudStorage,
     AssignedItems,
     ItemDeletion,
-    MoveItem
+    MoveItem,
+    // Named by 041, which no version of the enum held; added at the end, no number moved.
+    Download,
   }
   
 }

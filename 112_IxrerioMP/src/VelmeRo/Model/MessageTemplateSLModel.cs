@@ -28,12 +28,12 @@ namespace Ixrerio.MP.VelmeRo.Model
         {
             State = state;
 
-            DescriptionColumn = new SmartListColumn(MessageTemplateRow.DESC_COL, MessageTemplateRow.DESC_COL)
+            DescriptionColumn = new SmartListColumn(MessageTemplateRow.DESC_COL, MessageTemplateRow.DESC_COL, typeof(string))
                                     {
                                         AutoWidth = true
                                     };
 
-            NameColumn = new SmartListColumn(MessageTemplateRow.NAME_COL, MessageTemplateRow.NAME_COL)
+            NameColumn = new SmartListColumn(MessageTemplateRow.NAME_COL, MessageTemplateRow.NAME_COL, typeof(string))
                              {
                                  AutoWidth = true
                              };

@@ -55,7 +55,7 @@ namespace Ixrerio.MP.VelmeRo.Model
             Label = string.Empty;
             Mask = string.Empty;
             // Only previous-carrier forms start with the blank claim mask; all others start empty.
-            RequestData = ProfileType == ProfileType.PrevCarrier ? FORMATTED_CLAIM_DEFAULT_TEXT : string.Empty;
+            RequestData = ProfileType == ProfileType.Formatted ? FORMATTED_CLAIM_DEFAULT_TEXT : string.Empty;
             Title = string.Empty;
         }
 

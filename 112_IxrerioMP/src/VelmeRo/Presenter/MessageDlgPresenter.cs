@@ -540,7 +540,7 @@ namespace Ixrerio.MP.VelmeRo.Presenter
 
         public string RcHomePage
             {
-            get { return Urls.GetURL(UrlEnum.VelmeroHome, UrlPrefixEnum.HTTPS); }
+            get { return Urls.GetURL(UrlEnum.LordeVex, UrlPrefixEnum.HTTPS); }
             }
 
         public string RcMustContainLetter

@@ -160,7 +160,7 @@ namespace Ixrerio.MP.VelmeRo.Presenter
         private bool HasRegistered(out string address)
             {
             bool isRegistered;
-            address = IniFileRecord.GetVelmeRoAddress(this._model.State.CoreTables, out isRegistered);
+            address = IniFileRecord.GetXactNetAddress(this._model.State.CoreTables, out isRegistered);
 
             if (isRegistered || string.IsNullOrEmpty(address))
                 {
@@ -262,10 +262,10 @@ namespace Ixrerio.MP.VelmeRo.Presenter
                     {
                     // Only inbox messages not yet read are marked read, and only after the viewing
                     // dialog closes.
-                    if (rec.Status != MessageStatus.READ
+                    if (rec.Status != MessageStatus.Opened
                         && rec.Inbox)
                         {
-                        rec.Status = MessageStatus.READ;
+                        rec.Status = MessageStatus.Opened;
                         this._model.UpdateRecord(rec);
                         }
                     this._model.Processing = false;

@@ -141,21 +141,21 @@ namespace Ixrerio.MP.VelmeRo.Presenter
             // them unset.
             switch (_model.Type)
             {
-                case Core.Data.RequestObjectType.Estimate:
+                case Core.Data.RequestObjectType.CompletedEstimateRequest:
                     {
                         Mask = ProjectUtils.GetProjCodeMask(false, formatted, 30, "C");
                         Label = RS.ENTER_REQUESTED_ESTIMATE_CLAIM;
                         Title = RS.COMPLETED_ESTIMATE_REQUEST;                        
                         break;
                     }
-                case Core.Data.RequestObjectType.QR_Estimate:
+                case Core.Data.RequestObjectType.CompletedQREstimateRequest:
                     {
                         Mask = ProjectUtils.GetProjCodeMask(false, formatted, 30, "C");
                         Label = RS.ENTER_REQUESTED_QR_ESTIMATE_CLAIM;
                         Title = RS.COMPLETED_QR_ESTIMATE_REQUEST;                        
                         break;
                     }
-                case Core.Data.RequestObjectType.Valuation:
+                case Core.Data.RequestObjectType.CompletedValuationRequest:
                     {
                         // Valuation is the only type that passes true as the first argument and
                         // uses 20 instead of 30.
@@ -175,7 +175,7 @@ namespace Ixrerio.MP.VelmeRo.Presenter
                         Title = RS.COMPLETED_VALUATION_REQUEST;                                              
                         break;
                     }
-                case Core.Data.RequestObjectType.Assignment:
+                case Core.Data.RequestObjectType.CollaborateAsgnRequest:
                     {
                         Mask = ProjectUtils.GetProjCodeMask(false, formatted, 30, "C");
                         // Assignment reuses the estimate-claim label but has its own title.

@@ -6,7 +6,7 @@ using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.VelmeRo.InterfaceModel;
+using Ixrerio.MP.XactNet.InterfaceModel;
 using Ixrerio.MP.VelmeRo.Model;
 using Ixrerio.MP.VelmeRo.Presenter;
 using System;
@@ -46,8 +46,8 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
 
         #region Constructor
 
-            public MessageSmartObjectViewModel(VelmeRoCommunicationsInterfaceModel interfaceModel, RelayCommand activateRegisterConnectCommand)
-                : base(RS.XC_UI_SO_SL_ALL_MSGS, MESSAGES_ICON, LordeVexBoxType.VelmeRoControlCenter, activateRegisterConnectCommand, interfaceModel)
+            public MessageSmartObjectViewModel(XactNetCommunicationsInterfaceModel interfaceModel, RelayCommand activateRegisterConnectCommand)
+                : base(RS.XC_UI_SO_SL_ALL_MSGS, MESSAGES_ICON, LordeVexBoxType.Messages, activateRegisterConnectCommand, interfaceModel)
             {
                 // Without an interface model nothing is wired up: no handler, no sub-folders and
                 // no commands, so those members stay null.
@@ -110,15 +110,15 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
             {
                 base.OnSelectedFilterChanged();
 
-                IsAddVisible = _interfaceModel.Xm8State.IsAvailable(AvailableEnum.Messages);
+                IsAddVisible = _interfaceModel.Xm8State.IsAvailable(AvailableEnum.AllowMessages);
                 // Reply only applies to received messages and resend only to sent ones, and both
                 // need the Messages feature to be available.
-                IsReplyVisible = SelectedFilter == LordeVexFilterType.FromCommunicationsServer && _interfaceModel.Xm8State.IsAvailable(AvailableEnum.Messages);
-                IsResendVisible = SelectedFilter == LordeVexFilterType.ToCommunicationsServer && _interfaceModel.Xm8State.IsAvailable(AvailableEnum.Messages);
+                IsReplyVisible = SelectedFilter == LordeVexFilterType.From && _interfaceModel.Xm8State.IsAvailable(AvailableEnum.AllowMessages);
+                IsResendVisible = SelectedFilter == LordeVexFilterType.To && _interfaceModel.Xm8State.IsAvailable(AvailableEnum.AllowMessages);
                 // With no folder filter both the From and To columns show; each folder hides the
                 // column that would always hold the own company.
-                IsFromVisible = SelectedFilter != LordeVexFilterType.ToCommunicationsServer;
-                IsToVisible = SelectedFilter != LordeVexFilterType.FromCommunicationsServer;
+                IsFromVisible = SelectedFilter != LordeVexFilterType.To;
+                IsToVisible = SelectedFilter != LordeVexFilterType.From;
 
                 SetFilterOnPagedDataHandler();
             }
@@ -131,9 +131,9 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                     // Null means no folder filter, so both received and sent messages are listed;
                     // true means received only and false means sent only.
                     bool? inBox = null;
-                    if (SelectedFilter != LordeVexFilterType.None)
+                    if (SelectedFilter != LordeVexFilterType.All)
                     {
-                        inBox = SelectedFilter == LordeVexFilterType.FromCommunicationsServer;
+                        inBox = SelectedFilter == LordeVexFilterType.From;
                     }
 
                     bool boxChanged = inBox != handler.Inbox;
@@ -152,7 +152,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                     // change just sets Inbox on the handler, and the later query reads it.
                     if (userChanged) // yes... userFilter is not a typo
                     {
-                        Refresh(RefreshPagedDataEventArgs.RefreshReason.Search);
+                        Refresh(RefreshPagedDataEventArgs.RefreshReason.SearchChanged);
                     }
             }
             }
@@ -171,7 +171,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
             {
             // The bool asks for resale-user counts; results are keyed by folder path and handed to
             // SetCounts.
-            _interfaceModel.GetCounts(SelectedUserFilter == LordeVexUserFilterType.RESALE, "MESSAGES", results => { SetCounts(results); });
+            _interfaceModel.GetCounts(SelectedUserFilter == LordeVexUserFilterType.Current, "MESSAGES", results => { SetCounts(results); });
             }
 
             /// <summary>
@@ -271,8 +271,8 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
 
             private void BuildChildren()
             {
-                SubCategories.Add(new VelmeRoController(RS.XC_UI_MSG_SL_FROM_COMM, FOLDER_ICON, LordeVexBoxType.VelmeRoControlCenter, LordeVexFilterType.FromCommunicationsServer));
-                SubCategories.Add(new VelmeRoController(RS.XC_UI_MSG_SL_TO_COMM, FOLDER_ICON, LordeVexBoxType.VelmeRoControlCenter, LordeVexFilterType.ToCommunicationsServer));
+                SubCategories.Add(new VelmeRoController(RS.XC_UI_MSG_SL_FROM_COMM, FOLDER_ICON, LordeVexBoxType.Messages, LordeVexFilterType.From));
+                SubCategories.Add(new VelmeRoController(RS.XC_UI_MSG_SL_TO_COMM, FOLDER_ICON, LordeVexBoxType.Messages, LordeVexFilterType.To));
             }
 
             private void OnAdd()
@@ -387,7 +387,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                                                 // The status is changed on the local record before
                                                 // the update is sent; the list is refreshed only
                                                 // when the update succeeds.
-                                                _interfaceModel.Xm8State.Xm8Tables.Message.UpdateAsync(_interfaceModel.Xm8State.UserCode, rec.Inbox, rec.Name, rec, b => { if (b) { Refresh(RefreshPagedDataEventArgs.RefreshReason.Update); } });
+                                                _interfaceModel.Xm8State.Xm8Tables.Message.UpdateAsync(_interfaceModel.Xm8State.UserCode, rec.Inbox, rec.Name, rec, b => { if (b) { Refresh(RefreshPagedDataEventArgs.RefreshReason.Updated); } });
                                             }
                                         };
                                     SysAction.RunAction(ShowMessageDlg, presenter);
@@ -421,7 +421,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                     {
                         // fileName is passed by ref and set by ReadFile to the name of entry num
                         // before the attachment is added.
-                        var bytes = zip.ReadFile(num, ref fileName);
+                        var bytes = zip.ReadFile(num, out fileName);
                     
                         Attachment attachment;
                         string errMessage2;
@@ -467,9 +467,9 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
             /// </summary>
             private class MessagePagedDataHandler : PagedSmartListDataHandler
             {
-                private readonly VelmeRoCommunicationsInterfaceModel _interfaceModel;
+                private readonly XactNetCommunicationsInterfaceModel _interfaceModel;
 
-                public MessagePagedDataHandler(VelmeRoCommunicationsInterfaceModel interfaceModel)
+                public MessagePagedDataHandler(XactNetCommunicationsInterfaceModel interfaceModel)
                 {
                     _interfaceModel = interfaceModel;
                 }
@@ -482,7 +482,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                     // Works on a copy of the latest query, so the callback's updated parameters do
                     // not change the stored query.
                     var queryParams = new MessagePagedQueryParams((MessagePagedQueryParams)base.MostRecentQuery);
-                    _interfaceModel.GetPagedMessages(UserFilter == LordeVexUserFilterType.RESALE, Inbox, queryParams, (data, updatedQueryParams) =>
+                    _interfaceModel.GetPagedMessages(UserFilter == LordeVexUserFilterType.Current, Inbox, queryParams, (data, updatedQueryParams) =>
                         {
                             // A null result becomes an empty page instead of an error.
                             var rows = data == null ? new System.Collections.ObjectModel.ObservableCollection<IPagedSmartListRow>() : new System.Collections.ObjectModel.ObservableCollection<IPagedSmartListRow>(data.Select(message => new MessageRow
@@ -506,9 +506,9 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                 {
                     switch (status)
                     {
-                        case MessageStatus.New: return RS.VELMERO_STATUS_NEW;
-                        case MessageStatus.Opened: return RS.VELMERO_STATUS_OPENED;
-                        case MessageStatus.Sent: return RS.VELMERO_STATUS_SENT;
+                        case MessageStatus.New: return RS.XACTNET_STATUS_NEW;
+                        case MessageStatus.Opened: return RS.XACTNET_STATUS_OPENED;
+                        case MessageStatus.Sent: return RS.XACTNET_STATUS_SENT;
                     }
                 return string.Empty;
                 }
@@ -526,19 +526,19 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                         break;
 
                         case "From":
-                            queryParams.OrderBy = MessageOrderByEnum.FromAsc;
+                            queryParams.OrderBy = MessageOrderByEnum.From;
                         break;
 
                         case "To":
-                            queryParams.OrderBy = MessageOrderByEnum.ToAsc;
+                            queryParams.OrderBy = MessageOrderByEnum.To;
                         break;
 
                         case "Subject":
-                            queryParams.OrderBy = MessageOrderByEnum.SubjectAsc;
+                            queryParams.OrderBy = MessageOrderByEnum.Subject;
                         break;
 
                         case "Date":
-                            queryParams.OrderBy = MessageOrderByEnum.Acceptance;
+                            queryParams.OrderBy = MessageOrderByEnum.Date;
                         break;
                     }
 

@@ -7,7 +7,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.DataTransfer.ViewModel;
-using Ixrerio.MP.VelmeRo.InterfaceModel;
+using Ixrerio.MP.XactNet.InterfaceModel;
 
 namespace Ixrerio.MP.VelmeRo.ViewModels
 {
@@ -31,8 +31,8 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
             /// Without an interface model the constructor returns early, so the handler and all
             /// commands stay null.
             /// </summary>
-            public OutboxSmartObjectViewModel(VelmeRoCommunicationsInterfaceModel interfaceModel, RelayCommand activateRegisterConnectCommand, RelayCommand requestAssignmentCommand)
-                : base(RS.XC_UI_MSG_SL_OUTBOX, OUTBOX_ICON, LordeVexBoxType.TeslaOutbox, activateRegisterConnectCommand, requestAssignmentCommand, interfaceModel)
+            public OutboxSmartObjectViewModel(XactNetCommunicationsInterfaceModel interfaceModel, RelayCommand activateRegisterConnectCommand, RelayCommand requestAssignmentCommand)
+                : base(RS.XC_UI_MSG_SL_OUTBOX, OUTBOX_ICON, LordeVexBoxType.Outbox, activateRegisterConnectCommand, requestAssignmentCommand, interfaceModel)
             {
                 if (_interfaceModel == null)
                 {
@@ -79,7 +79,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
 
             public override void UpdateCountInformation()
             {
-                _interfaceModel.GetCounts(SelectedUserFilter == LordeVexUserFilterType.RESALE, "OUTBOX", results => { SetCounts(results); });
+                _interfaceModel.GetCounts(SelectedUserFilter == LordeVexUserFilterType.Current, "OUTBOX", results => { SetCounts(results); });
             }
 
             /// <summary>
@@ -129,7 +129,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
 
             private class OutboxPagedDataHandler : SmartObjectPagedDataHandler
             {
-                public OutboxPagedDataHandler(VelmeRoCommunicationsInterfaceModel interfaceModel)
+                public OutboxPagedDataHandler(XactNetCommunicationsInterfaceModel interfaceModel)
                     : base(interfaceModel, "O")
                 {
                 }

@@ -8,7 +8,7 @@ using Core.Busi.SmartObjects;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using Ixrerio.MP.VelmeRo.InterfaceModel;
+using Ixrerio.MP.XactNet.InterfaceModel;
 using Ixrerio.MP.VelmeRo.Model;
 using Ixrerio.MP.VelmeRo.Presenter;
 using Sing = Core.Interface.ITables.SmartObjectInfo;
@@ -18,7 +18,7 @@ using Ixrerio.Data.Res;
 
 namespace Ixrerio.MP.VelmeRo.ViewModels
 {
-    public abstract class SmartObjectBaseViewModel : VelmeRoSmartObjectBaseViewModel<VelmeRoSmartObjectGridRow>, ISmartObjectBaseViewModel
+    public abstract class SmartObjectBaseViewModel : VelmeRoSmartObjectBaseViewModel<XactNetSmartObjectGridRow>, ISmartObjectBaseViewModel
     {
         #region Members and Properties
 
@@ -37,16 +37,16 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
         #region Constructors
         protected SmartObjectBaseViewModel(string path, string imagePath, LordeVexBoxType boxType,
                                            RelayCommand activateRegisterConnectCommand, 
-                                           RelayCommand requestAssignmentCommand, 
-                                           VelmeRoCommunicationsInterfaceModel interfaceModel)
+                                           RelayCommand requestAssignmentCommand = null, 
+                                           XactNetCommunicationsInterfaceModel interfaceModel = null)
             : base(path, imagePath, boxType, activateRegisterConnectCommand, interfaceModel)
         {
             RequestAssignmentCommand = requestAssignmentCommand;
             BuildChildren(boxType);
 
-            ClientName = _interfaceModel.IsAvailable(AvailableEnum.UseInsCoName) ? RS.GLOBAL_CLIENT : RS.XC_UI_SO_SL_INSURED;
+            ClientName = _interfaceModel.IsAvailable(AvailableEnum.ClientInfoInsteadOfInsuredInfo) ? RS.GLOBAL_CLIENT : RS.XC_UI_SO_SL_INSURED;
             IsGaltavex = _interfaceModel.Profile == "8H";
-            NotRemodeler = !_interfaceModel.IsAvailable(AvailableEnum.AllowRemodel);
+            NotRemodeler = !_interfaceModel.IsAvailable(AvailableEnum.Remodeler);
         }
         #endregion
 
@@ -63,7 +63,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                 return false;
             }
 
-            foreach (VelmeRoSmartObjectGridRow row in SelectedRows)
+            foreach (XactNetSmartObjectGridRow row in SelectedRows)
             {
                 // A null entry in the selection is treated as not deletable rather than skipped.
                 if (row == null)
@@ -89,7 +89,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                 // Outbox rows from another user are blocked unless the server is consolidated.
                 // Rows with an empty From, or without an "@", count as not created by this user
                 // unless the user code is "SUPER".
-                if (box == "O" && !ObjectCreatedBySameUser(from) && !_interfaceModel.IsAvailable(AvailableEnum.ServerConsolidated))
+                if (box == "O" && !ObjectCreatedBySameUser(from) && !_interfaceModel.IsAvailable(AvailableEnum.ViewSmartObjectsAll))
                 {
                     return false;
                 }
@@ -153,7 +153,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
             {
                 if (answer)
                 {
-                    _interfaceModel.DeleteSmartObject(SelectedRows.Cast<VelmeRoSmartObjectGridRow>().Select(item => item.Stamp),
+                    _interfaceModel.DeleteSmartObject(SelectedRows.Cast<XactNetSmartObjectGridRow>().Select(item => item.Stamp),
                                                       ConfirmDelete, 
                                                       OnDeleteComplete);
                 }
@@ -179,7 +179,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
         private void BuildChildren(LordeVexBoxType boxType)
         {
             SubCategories.Add(new VelmeRoController(RS.XC_UI_SO_SL_ALL_ASSIGN, FOLDER_ICON, boxType, LordeVexFilterType.Assignment));
-            SubCategories.Add(new VelmeRoController(RS.XC_UI_SO_SL_ALL_PL, FOLDER_ICON, boxType, LordeVexFilterType.PriceList));
+            SubCategories.Add(new VelmeRoController(RS.XC_UI_SO_SL_ALL_PL, FOLDER_ICON, boxType, LordeVexFilterType.PriceLists));
             SubCategories.Add(new VelmeRoController(RS.XC_UI_SO_SL_ALL_MSGS, FOLDER_ICON, boxType, LordeVexFilterType.Messages));
         }
 
@@ -283,7 +283,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                 // type filter alone is stored without refreshing here.
                 if (!filterMatched)
                 {
-                    Refresh(RefreshPagedDataEventArgs.RefreshReason.Filtered);
+                    Refresh(RefreshPagedDataEventArgs.RefreshReason.FilterChanged);
                 }
             }
         }
@@ -333,13 +333,13 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                 case LordeVexFilterType.Assignment:
                     return Sing.ProjectTypes;
 
-                case LordeVexFilterType.PriceList:
+                case LordeVexFilterType.PriceLists:
                     return Sing.PriceListTypes;
 
                 case LordeVexFilterType.Messages:
                     return Sing.MessageTypes;
 
-                case LordeVexFilterType.AllItems:
+                case LordeVexFilterType.All:
                 default:
                     return null;
             }
@@ -352,10 +352,10 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
         /// </summary>
         protected abstract class SmartObjectPagedDataHandler : PagedSmartListDataHandler
         {
-            protected VelmeRoCommunicationsInterfaceModel _interfaceModel;
+            protected XactNetCommunicationsInterfaceModel _interfaceModel;
             protected String _type;
 
-            protected SmartObjectPagedDataHandler(VelmeRoCommunicationsInterfaceModel interfaceModel, String type)
+            protected SmartObjectPagedDataHandler(XactNetCommunicationsInterfaceModel interfaceModel, String type)
             {
                 _interfaceModel = interfaceModel;
                 _type = type;
@@ -373,7 +373,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                 switch (SortColumn)
                 {
                     case "Send":
-                        queryParams.OrderBy = SmartObjectColumnEnum.SendDateAsDateTime;
+                        queryParams.OrderBy = SmartObjectColumnEnum.Send;
                         break;
                     case "Type":
                         queryParams.OrderBy = SmartObjectColumnEnum.Type;
@@ -382,11 +382,11 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                         queryParams.OrderBy = SmartObjectColumnEnum.From;
                         break;
                     case "Date":
-                        queryParams.OrderBy = SmartObjectColumnEnum.Date;
+                        queryParams.OrderBy = SmartObjectColumnEnum.DateTime;
                         break;
                     case "Size":
 
-                        queryParams.OrderBy = SmartObjectColumnEnum.ItemSize;
+                        queryParams.OrderBy = SmartObjectColumnEnum.Size;
                         break;
                     case "To":
                         queryParams.OrderBy = SmartObjectColumnEnum.To;
@@ -395,10 +395,10 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                         queryParams.OrderBy = SmartObjectColumnEnum.FileName;
                         break;
                     case "Insured":
-                        queryParams.OrderBy = SmartObjectColumnEnum.Insured;
+                        queryParams.OrderBy = SmartObjectColumnEnum.InsuredName;
                         break;
                     case "Name":
-                        queryParams.OrderBy = SmartObjectColumnEnum.Name;
+                        queryParams.OrderBy = SmartObjectColumnEnum.DisplayName;
                         break;
                     case "Profile":
                         queryParams.OrderByProperty = PropertyID.Profile;
@@ -407,7 +407,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                         queryParams.OrderByProperty = PropertyID.BranchNum;
                         break;
                     case "ClaimNum":
-                        queryParams.OrderBy = SmartObjectColumnEnum.ClaimNum;
+                        queryParams.OrderBy = SmartObjectColumnEnum.ClaimNumber;
                         break;
                 }
                 return queryParams;
@@ -430,7 +430,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                         {
                             foreach (InventoryRecord item in items)
                             {
-                                VelmeRoSmartObjectGridRow row = new VelmeRoSmartObjectGridRow
+                                XactNetSmartObjectGridRow row = new XactNetSmartObjectGridRow
                                 {
                                     Slot = item.ID,
                                     Name = item.Description,
@@ -453,7 +453,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                     smartObjectQueryParams.OrderBy = sortParams.OrderBy;
                     smartObjectQueryParams.OrderByProperty = sortParams.OrderByProperty;
 
-                    _interfaceModel.GetPagedSmartObjects(_type, Filter, UserFilter == LordeVexUserFilterType.MyObject, smartObjectQueryParams, (items, resultParams) => 
+                    _interfaceModel.GetPagedSmartObjects(_type, Filter, UserFilter == LordeVexUserFilterType.Current, smartObjectQueryParams, (items, resultParams) => 
                     {
                         ObservableCollection<IPagedSmartListRow> rows = new ObservableCollection<IPagedSmartListRow>();
                         if (items != null)
@@ -466,9 +466,9 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                                 // Otherwise the row's error is left empty.
                                 if (doc.Load(item.DocBytes, true))
                                 {
-                                    velmeRoExceptionMessage = doc.VelmeRoExceptionMessage;
+                                    velmeRoExceptionMessage = doc.XactNetExceptionMessage;
                                 }
-                                var row = new VelmeRoSmartObjectGridRow()
+                                var row = new XactNetSmartObjectGridRow()
                                 {
                                     Box = item.Box,
                                     BranchNumber = item.BranchNum,
@@ -486,7 +486,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels
                                     To = item.To,
                                     Type = item.Type,
                                     TypeInt = item.TypeInt,
-                                    VelmeRoError = velmeRoExceptionMessage,
+                                    XactNetError = velmeRoExceptionMessage,
                                     SmrtObj = _interfaceModel.Xm8State.CoreTables.SmartObject
                                 };
                                 rows.Add(row);

@@ -9,7 +9,7 @@ using Core.Sys;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.VelmeRo.InterfaceModel;
+using Ixrerio.MP.XactNet.InterfaceModel;
 
 namespace Ixrerio.MP.VelmeRo.ViewModels {
     /// <summary>
@@ -28,7 +28,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels {
         private List<string> _userFiltersTranslated;
         private LordeVexFilterType _selectedFilter;
         private ObservableCollection<IPagedSmartListRow> _selectedRows;
-        protected VelmeRoCommunicationsInterfaceModel _interfaceModel;
+        protected XactNetCommunicationsInterfaceModel _interfaceModel;
 
         public event Action UpdateAllCounts;
         public event Action<string, Action<bool>> AskYesNoQuestion;
@@ -43,20 +43,32 @@ namespace Ixrerio.MP.VelmeRo.ViewModels {
 
         public virtual void Cleanup() {}
 
+        // Written from the derived view models' base(path, imagePath, boxType, command, interfaceModel) calls:
+        // the tree lacks it. A box starts unfiltered; Delete waits for a selection.
+        protected VelmeRoSmartObjectBaseViewModel(string path, string imagePath, LordeVexBoxType boxType,
+                                                  RelayCommand activateRegisterConnectCommand,
+                                                  XactNetCommunicationsInterfaceModel interfaceModel)
+            : base(path, imagePath, boxType, LordeVexFilterType.All) {
+            _interfaceModel = interfaceModel;
+            ActivateRegisterConnectCommand = activateRegisterConnectCommand;
+            DeleteCommand = new RelayCommand(OnDelete) { IsEnabled = false };
+            SubCategories = new ObservableCollection<VelmeRoController>();
+        }
+
         public string ActivateRegisterConnectText {
             get {
                 if (_interfaceModel != null) {
                     // Activate wins when the model is available; otherwise an unregistered user is
                     // offered registration and a registered one a connect.
                     return
-                    _interfaceModel.IsAvailable(AvailableEnum.AVAILABLE)
-                        ? RS.VELMERO_ACTIVATE
+                    _interfaceModel.IsAvailable(AvailableEnum.ACTIVATE)
+                        ? RS.XACTNET_ACTIVATE
                         : !_interfaceModel.IsRegistered()
-                              ? RS.REGISTER_WITH_VELMERO
-                              : RS.VELMERO_CONNECT;
+                              ? RS.REGISTER_WITH_XACTNET
+                              : RS.XACTNET_CONNECT;
                 }
                 // With no interface model the text falls back to connect.
-                return RS.VELMERO_CONNECT;
+                return RS.XACTNET_CONNECT;
             }
         }
 
@@ -66,7 +78,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels {
             get {
                 // Checks availability for the next step: connect once registered, register before
                 // that.
-                return _interfaceModel == null ? false : _interfaceModel.IsAvailable(_interfaceModel.IsRegistered() ? AvailableEnum.VELMERO_CONNECT : AvailableEnum.VELMERO_REGISTER);
+                return _interfaceModel == null ? false : _interfaceModel.IsAvailable(_interfaceModel.IsRegistered() ? AvailableEnum.XactNet : AvailableEnum.RegisterWithXactNet);
             }
         }
 
@@ -116,8 +128,8 @@ namespace Ixrerio.MP.VelmeRo.ViewModels {
                 if(_userFilters == null) {
                     _userFilters = new List<LordeVexUserFilterType>();
                     // Order here fixes the order shown in the user filter list.
-                    _userFilters.Add(LordeVexUserFilterType.CURRENT);
-                    _userFilters.Add(LordeVexUserFilterType.ALL);
+                    _userFilters.Add(LordeVexUserFilterType.Current);
+                    _userFilters.Add(LordeVexUserFilterType.All);
                 }
 
                 return _userFilters;
@@ -126,17 +138,17 @@ namespace Ixrerio.MP.VelmeRo.ViewModels {
 
         public string SelectedUserFilterName {
             get {
-                return (SelectedUserFilter == LordeVexUserFilterType.CURRENT)
+                return (SelectedUserFilter == LordeVexUserFilterType.Current)
                     ? RS.SHOW_CURRENT_USER_TEXT
                     : RS.SHOW_ALL_TEXT;
             }
             set {
                 // Any string other than the current-user text, including null, selects ALL.
                 if(value == RS.SHOW_CURRENT_USER_TEXT) {
-                    SelectedUserFilter = LordeVexUserFilterType.CURRENT;
+                    SelectedUserFilter = LordeVexUserFilterType.Current;
                 }
                 else {
-                    SelectedUserFilter = LordeVexUserFilterType.ALL;
+                    SelectedUserFilter = LordeVexUserFilterType.All;
                 }
             }
         }
@@ -181,7 +193,7 @@ namespace Ixrerio.MP.VelmeRo.ViewModels {
             // entries at the end.
             var stamps = new string[SelectedRows.Count];
             foreach(var row in SelectedRows) {
-                var smartObject = row as VelmeRoSmartObjectGridRow;
+                var smartObject = row as XactNetSmartObjectGridRow;
                 if(smartObject != null) {
                     stamps[index] = smartObject.Stamp;
                     index++;
@@ -226,9 +238,9 @@ namespace Ixrerio.MP.VelmeRo.ViewModels {
 
         protected string UserTypeToString(LordeVexUserFilterType type) {
             switch(type) {
-                case LordeVexUserFilterType.CURRENT:
+                case LordeVexUserFilterType.Current:
                     return RS.SHOW_CURRENT_USER_TEXT;
-                case LordeVexUserFilterType.ALL:
+                case LordeVexUserFilterType.All:
                     return RS.SHOW_ALL_TEXT;
             }
 

@@ -62,7 +62,7 @@ namespace Ixrerio.MP.XactNet.Model
 
             // The null check on data comes after SaveFile, so SaveFile sees a null array first;
             // the fallback messages apply only when SaveFile left error empty.
-            if (StorageHandler == null || !StorageHandler.SaveFile(data, fileName, ref error) || data == null)
+            if (StorageHandler == null || !StorageHandler.SaveFile(data, fileName, out error) || data == null)
             {
                 if (string.IsNullOrEmpty(error))
                 {
@@ -129,14 +129,14 @@ namespace Ixrerio.MP.XactNet.Model
             foreach (var i in Attachments)
             {
                 byte[] data = null;
-                if (!SysFile.IsValidZipFileName(i.FileName, ref error2))
+                if (!SysFile.IsValidZipFileName(i.FileName, out error2))
                 {
                     error = "Invalid zip file";
 
                     zip.Close(true);
                     return false;
                 }
-                if (StorageHandler == null || !StorageHandler.LoadFile(i.FileName, ref data, ref error))
+                if (StorageHandler == null || !StorageHandler.LoadFile(i.FileName, out data, out error))
                 {
                     zip.Close(true);
                     return false;
@@ -149,7 +149,7 @@ namespace Ixrerio.MP.XactNet.Model
             // without an Attach payload.
             if (flag)
             {
-                zip.SaveToByteArray(false, ref item);
+                zip.SaveToByteArray(false, out item);
             }
             zip.Close(true);
             if (SmartObjectHelper != null)
@@ -199,7 +199,7 @@ namespace Ixrerio.MP.XactNet.Model
                 try
                 {
                     byte[] fileBytes = null;
-                    if (StorageHandler == null || !StorageHandler.LoadFile(SelectedAttachments[0].FileName, ref fileBytes, ref error)||fileBytes == null)
+                    if (StorageHandler == null || !StorageHandler.LoadFile(SelectedAttachments[0].FileName, out fileBytes, out error)||fileBytes == null)
                     {
                         return false;
                     }

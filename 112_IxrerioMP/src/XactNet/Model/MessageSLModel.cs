@@ -111,7 +111,7 @@ namespace Ixrerio.MP.XactNet.Model
                 for (var i = 0; i < xactZip.Count; i++)
                 {
                     string filename = null;
-                    byte[] data = xactZip.ReadFile(i, ref filename);
+                    byte[] data = xactZip.ReadFile(i, out filename);
                     Attachment attach;
                     // A failed attachment leaves its message in error, but later attachments keep
                     // overwriting it, so only the last outcome is reported.

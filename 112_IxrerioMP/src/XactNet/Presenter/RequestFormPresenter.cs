@@ -59,16 +59,16 @@ namespace Ixrerio.MP.XactNet.Presenter
 			switch (requestName)
 			{
 				case "XC_UI_REQ_FORM_COMP_EST":
-					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.XC_UI_REQ_FORM_COMP_EST, RequestObjectType.DemandEstimate));
+					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.XC_UI_REQ_FORM_COMP_EST, RequestObjectType.CompletedEstimateRequest));
 					break;
 				case "XC_UI_REQ_FORM_COLLABORATE_ASGN":
-					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.XC_UI_REQ_FORM_COLLABORATE_ASGN, RequestObjectType.CollaborateStatus));
+					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.XC_UI_REQ_FORM_COLLABORATE_ASGN, RequestObjectType.CollaborateAsgnRequest));
 					break;
 				case "XC_UI_REQ_FORM_COMP_VAL":
-					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.XC_UI_REQ_FORM_COMP_VAL, RequestObjectType.ValuationCompleted));
+					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.XC_UI_REQ_FORM_COMP_VAL, RequestObjectType.CompletedValuationRequest));
 					break;
 				case "PREV_LOSS":
-					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.PREV_LOSS, RequestObjectType.PreviousLoss));
+					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.PREV_LOSS, RequestObjectType.PrevLoss));
 					break;
 				case "LANNERA":
 					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.LANNERA, RequestObjectType.LANNERA));
@@ -80,7 +80,7 @@ namespace Ixrerio.MP.XactNet.Presenter
 					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.PROPERTY_MEASUREMENTS, RequestObjectType.PropertyMeasurements));
 					break;
 				case "XC_UI_REQ_FORM_COMP_QR":
-					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.XC_UI_REQ_FORM_COMP_QR, RequestObjectType.QualityReviewCompleted));
+					DataList.Add(new KeyValuePair<string, RequestObjectType>(Ixrerio.Data.Res.RS.XC_UI_REQ_FORM_COMP_QR, RequestObjectType.CompletedQREstimateRequest));
 					break;
 			}
 		}
@@ -124,18 +124,18 @@ namespace Ixrerio.MP.XactNet.Presenter
 			var selectedItem = DataList[DataListSelectedIndex];
 			switch (selectedItem.Value)
 			{
-				case RequestObjectType.DemandEstimate:
-				case RequestObjectType.CollaborateStatus:
-				case RequestObjectType.ValuationCompleted:
-				case RequestObjectType.QualityReviewCompleted:
+				case RequestObjectType.CompletedEstimateRequest:
+				case RequestObjectType.CollaborateAsgnRequest:
+				case RequestObjectType.CompletedValuationRequest:
+				case RequestObjectType.CompletedQREstimateRequest:
 					var profStruct = Profiles[SelectedProfileIndex];
 					// Any profile code other than "2T" is treated as Fendanex.
-					var profType = profStruct.Code == "2T" ? ProfileType.TwoT : ProfileType.Fendanex;
+					var profType = profStruct.Code == "2T" ? ProfileType.Formatted : ProfileType.Other;
 					var requestModel = new RequestDataFormModel(profType, selectedItem.Value);
 					// Valuation requests for "2T" key on the claim number, and for every other
 					// profile on the policy number; OnRequestDataClosed stores the entered value
 					// under the same rule.
-					if (selectedItem.Value == RequestObjectType.ValuationCompleted)
+					if (selectedItem.Value == RequestObjectType.CompletedValuationRequest)
 					{
 						if (profStruct.Code == "2T")
 						{
@@ -161,7 +161,7 @@ namespace Ixrerio.MP.XactNet.Presenter
 				case RequestObjectType.LANNERA:
 				case RequestObjectType.RoofMeasurements:
 				case RequestObjectType.PropertyMeasurements:
-				case RequestObjectType.PreviousLoss:
+				case RequestObjectType.PrevLoss:
 					if (_model.EstData != null)
 					{
 						_model.ClaimNumber = _model.EstData.Adm.CoverageLossInfo.Claim;
@@ -287,7 +287,7 @@ namespace Ixrerio.MP.XactNet.Presenter
 					if (isEstimate)
 					{
 						AddDataList("XC_UI_REQ_FORM_COMP_EST");
-                        if (_model.State.IsAvailable(AvailableEnum.CollaborativeEstimator))
+                        if (_model.State.IsAvailable(AvailableEnum.CollaborateAsgn))
 						{
 							AddDataList("XC_UI_REQ_FORM_COLLABORATE_ASGN");
 						}
@@ -339,7 +339,7 @@ namespace Ixrerio.MP.XactNet.Presenter
 			}
 			if (model.DialogResult && DataListSelectedIndex >= 0 && DataListSelectedIndex < DataList.Count)
 			{
-				if (DataList[DataListSelectedIndex].Value == RequestObjectType.ValuationCompleted)
+				if (DataList[DataListSelectedIndex].Value == RequestObjectType.CompletedValuationRequest)
 				{
 					if (profStruct.Code == "2T")
 					{

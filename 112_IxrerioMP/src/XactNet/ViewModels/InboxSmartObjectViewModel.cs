@@ -101,7 +101,7 @@ namespace Ixrerio.MP.XactNet.ViewModels {
 		public override void UpdateCountInformation() {
 			// The flag asks for counts limited to items assigned to the current user when that
 			// filter is selected.
-			_interfaceModel.GetCounts(SelectedUserFilter == LordeVexUserFilterType.OnlyAssignedToMeSmartObjects, @"INBOX", (counts) =>
+			_interfaceModel.GetCounts(SelectedUserFilter == LordeVexUserFilterType.Current, @"INBOX", (counts) =>
 				SetCounts(counts)
 			);
 		}
@@ -172,7 +172,7 @@ namespace Ixrerio.MP.XactNet.ViewModels {
 				case SmartObjectTypeEnum.ProjectAttributes:
 					// For a Galtavex company type, these types can be rejected only when their
 					// form is a referral.
-					if (properties.GetValue(PropertyID.Form) != @"Referral" && _interfaceModel.Xm8State.IsGaltavexCompanyType())
+					if (properties.GetValue(PropertyID.Form) != @"Referral" && CoreStateBase.IsGaltavexCompanyType(_interfaceModel.Xm8State))
 						return false;
 					break;
 				}
@@ -228,7 +228,7 @@ namespace Ixrerio.MP.XactNet.ViewModels {
 			if (stamps.Any())
 				_interfaceModel.AcceptSmartObjects(stamps, (success, error, errorType, errorStamp) => {
 					if (success) {
-						Refresh(RefreshPagedDataEventArgs.RefreshReason.NewDataAdded);
+						Refresh(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded);
 						JalterelMessage.Instance().RefreshProjectSL();
 						JalterelMessage.Instance().RefreshPriceList();
 						IsBusy = false;
@@ -236,20 +236,20 @@ namespace Ixrerio.MP.XactNet.ViewModels {
 						OnAskYesNoQuestion(error, (shouldMarkCompleteAndAccept) => {
 							if (shouldMarkCompleteAndAccept) {
 								_interfaceModel.AcceptUpdateSmartObjectsForCompletedProject(errorStamp, (markCompleteAndAcceptSuccess, markCompleteAndAcceptError) => {
-									Refresh(RefreshPagedDataEventArgs.RefreshReason.NewDataAdded);
+									Refresh(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded);
 									JalterelMessage.Instance().RefreshProjectSL();
 									if (!markCompleteAndAcceptSuccess)
 										SendWarning(markCompleteAndAcceptError);
 									IsBusy = false;
 								});
 							} else {
-								Refresh(RefreshPagedDataEventArgs.RefreshReason.NewDataAdded);
+								Refresh(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded);
 								JalterelMessage.Instance().RefreshProjectSL();
 								IsBusy = false;
 							}
 						});
 					} else {
-						Refresh(RefreshPagedDataEventArgs.RefreshReason.NewDataAdded);
+						Refresh(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded);
 						JalterelMessage.Instance().RefreshProjectSL();
 						if (!String.IsNullOrWhiteSpace(error))
 							SendWarning(error);
@@ -291,7 +291,7 @@ namespace Ixrerio.MP.XactNet.ViewModels {
 									   select row.Stamp).ToArray();
 					_interfaceModel.RejectSmartObject(stamps, model.Info, refresh => {
 						if (refresh) {
-							Refresh(RefreshPagedDataEventArgs.RefreshReason.NewDataAdded);
+							Refresh(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded);
 						}
 					});
 				}

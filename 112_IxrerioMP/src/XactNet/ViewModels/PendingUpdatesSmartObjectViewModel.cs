@@ -82,7 +82,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
             {
                 // Refresh runs whether or not the accept succeeded, so the grid always reflects
                 // the server's current state.
-                this.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataUpdated);
+                this.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataChanged);
 
                 JalterelMessage.Instance().RefreshProjectSL();
                 JalterelMessage.Instance().RefreshPriceList();
@@ -119,7 +119,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
         {
             // Asks for all counts rather than inbound only, so that the pending-updates key is
             // included.
-            _interfaceModel.GetCounts(getInboundOnly: false, smartObjectType: null, onComplete: this.SetCounts);
+            _interfaceModel.GetCounts(false, null, this.SetCounts);
         }
 
         /// <summary>

@@ -21,8 +21,8 @@ namespace Ixrerio.MP.XactNet.ViewModels
         #region Private Variables
         private XactNetCommunicationsInterfaceModel _interfaceModel;
         private String _lastConnectedText;
-        private XactNetController _selectedController;
-        private VelroFenNetSmartObjectController _smartObjectViewModel;
+        private VelmeRoController _selectedController;
+        private IVelmeRoSmartObjectController _smartObjectViewModel;
         #endregion
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
             }
             else
             {
-                ControlCenterSingleton.Instance.XnetCommunication.DoConnect(RequestForUsersEnum.MineOnly);
+                ControlCenterSingleton.Instance.XnetCommunication.DoConnect(RequestForUsersEnum.CurrentOnly);
             }
         }
 
@@ -85,7 +85,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
                 this.LastConnectedText = returnedLastConnectedText;
 
                 // Refresh the current active view
-                _smartObjectViewModel.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataUpdated);
+                _smartObjectViewModel.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataChanged);
             });
         }
 
@@ -95,9 +95,9 @@ namespace Ixrerio.MP.XactNet.ViewModels
         /// </summary>
         private void SetSmartObjectViewModel()
         {
-            if (_selectedController is VelroFenNetSmartObjectController)
+            if (_selectedController is IVelmeRoSmartObjectController)
             {
-                this.SmartObjectViewModel = _selectedController as VelroFenNetSmartObjectController;
+                this.SmartObjectViewModel = _selectedController as IVelmeRoSmartObjectController;
             }
             else if (this.TreeNodes != null && _selectedController != null)
             {
@@ -122,7 +122,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
                 // the box itself.
                 if (sameBoxType && filterTypeUpdated)
                 {
-                    this.SmartObjectViewModel.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataUpdated);
+                    this.SmartObjectViewModel.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataChanged);
                 }
             }
         }
@@ -134,7 +134,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
             RelayCommand activateRegisterConnectCommand = new RelayCommand(this.OnActivateRegisterConnect);
             RelayCommand requestAssignmentCommand = new RelayCommand(this.OnRequestAssignment);
 
-            this.TreeNodes = new ObservableCollection<VelroFenNetSmartObjectController>()
+            this.TreeNodes = new ObservableCollection<IVelmeRoSmartObjectController>()
             {
                 new InboxSmartObjectViewModel(_interfaceModel, activateRegisterConnectCommand, requestAssignmentCommand),
                 new OutboxSmartObjectViewModel(_interfaceModel, activateRegisterConnectCommand, requestAssignmentCommand),
@@ -229,9 +229,9 @@ namespace Ixrerio.MP.XactNet.ViewModels
         }
 
         /// <summary>
-        /// XactNetController that is currently selected in the navigation pane.
+        /// VelmeRoController that is currently selected in the navigation pane.
         /// </summary>
-        public XactNetController SelectedController
+        public VelmeRoController SelectedController
         {
             get { return _selectedController; }
             set
@@ -246,7 +246,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
         /// <summary>
         /// The viewmodel associated with the SmartObjectViewModel inside the SmartObject View
         /// </summary>
-        public VelroFenNetSmartObjectController SmartObjectViewModel
+        public IVelmeRoSmartObjectController SmartObjectViewModel
         {
             get { return _smartObjectViewModel; }
             set
@@ -257,9 +257,9 @@ namespace Ixrerio.MP.XactNet.ViewModels
         }
 
         /// <summary>
-        /// Collection of XactNetController's that make up the navigation tree.
+        /// Collection of VelmeRoController's that make up the navigation tree.
         /// </summary>
-        public ObservableCollection<VelroFenNetSmartObjectController> TreeNodes { get; private set; }
+        public ObservableCollection<IVelmeRoSmartObjectController> TreeNodes { get; private set; }
         #endregion
 
         #region Public Methods

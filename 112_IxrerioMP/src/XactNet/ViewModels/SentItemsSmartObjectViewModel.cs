@@ -23,7 +23,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
         #endregion
 
         public SentItemsSmartObjectViewModel(XactNetCommunicationsInterfaceModel interfaceModel, RelayCommand activateRegisterConnectCommand)
-            : base(RS.XC_UI_MSG_SL_SENT_ITEMS, SENT_ITEMS_ICON, LordeVexBoxType.Sent, activateRegisterConnectCommand, interfaceModel: interfaceModel)
+            : base(RS.XC_UI_MSG_SL_SENT_ITEMS, SENT_ITEMS_ICON, LordeVexBoxType.SentItems, activateRegisterConnectCommand, interfaceModel: interfaceModel)
         {
             _pagedDataHandler = new SentItemsPagedDataHandler(interfaceModel);
             _pagedDataHandler.GetPagedDataCompleted += new EventHandler<GetPagedDataCompletedEventArgs>(this.HandleGetPagedDataCompleted);
@@ -41,7 +41,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
         public override void UpdateCountInformation()
         {
             // The request is inbound-only exactly when the company user filter is selected.
-            _interfaceModel.GetCounts(SelectedUserFilter == LordeVexUserFilterType.Company, "SENT", this.SetCounts);
+            _interfaceModel.GetCounts(SelectedUserFilter == LordeVexUserFilterType.Current, "SENT", this.SetCounts);
         }
 
         /// <summary>

@@ -21,8 +21,8 @@ namespace Ixrerio.MP.XactNet.ViewModels
         #region Private Variables
         private XactNetCommunicationsInterfaceModel _interfaceModel;
         private String _lastConnectedText;
-        private XactNetController _selectedController;
-        private VelroFenNetSmartObjectController _smartObjectViewModel;
+        private VelmeRoController _selectedController;
+        private IVelmeRoSmartObjectController _smartObjectViewModel;
         #endregion
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
             }
             else if (!_interfaceModel.IsRegistered())
             {
-                if (_interfaceModel.IsAvailable(AvailableEnum.REGISTER))
+                if (_interfaceModel.IsAvailable(AvailableEnum.RegisterWithXactNet))
                 {
                     ControlCenterSingleton.Instance.XnetCommunication.DoRegister();
                 }
@@ -66,16 +66,16 @@ namespace Ixrerio.MP.XactNet.ViewModels
             else
             {
                 // Default connection type is for incoming and outgoing
-                var requestForUsersEnum = RequestForUsersEnum.Both;
+                var requestForUsersEnum = RequestForUsersEnum.All;
 
                 // Check if the user only wants their personal updates
                 var smartList = this.SmartObjectViewModel as SmartObjectBaseViewModel;
                 // Both directions are requested unless the active box is a smart list with the
                 // Personal filter; a box of another type also gets both.
-                if (smartList != null && smartList.SelectedUserFilter == LordeVexUserFilterType.Personal)
+                if (smartList != null && smartList.SelectedUserFilter == LordeVexUserFilterType.Current)
                 {
                     // Connect with only personal updates
-                    requestForUsersEnum = RequestForUsersEnum.MineOnly;
+                    requestForUsersEnum = RequestForUsersEnum.CurrentOnly;
                 }
 
                 ControlCenterSingleton.Instance.XnetCommunication.DoConnect(requestForUsersEnum);
@@ -99,15 +99,15 @@ namespace Ixrerio.MP.XactNet.ViewModels
                 LastConnectedText = returnedLastConnectedText;
 
                 // Refresh the current active view
-                _smartObjectViewModel.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataUpdated);
+                _smartObjectViewModel.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataChanged);
             });
         }
 
         private void SetSmartObjectViewModel()
         {
-            if (_selectedController is VelroFenNetSmartObjectController)
+            if (_selectedController is IVelmeRoSmartObjectController)
             {
-                this.SmartObjectViewModel = _selectedController as VelroFenNetSmartObjectController;
+                this.SmartObjectViewModel = _selectedController as IVelmeRoSmartObjectController;
             }
             else if (this.TreeNodes != null && _selectedController != null)
             {
@@ -127,7 +127,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
 
                 if (sameBoxType && filterTypeUpdated)
                 {
-                    this.SmartObjectViewModel.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataUpdated);
+                    this.SmartObjectViewModel.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataChanged);
                 }
             }
         }
@@ -137,7 +137,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
             RelayCommand activateRegisterConnectCommand = new RelayCommand(this.OnActivateRegisterConnect);
             RelayCommand requestAssignmentCommand = new RelayCommand(this.OnRequestAssignment);
 
-            this.TreeNodes = new ObservableCollection<VelroFenNetSmartObjectController>()
+            this.TreeNodes = new ObservableCollection<IVelmeRoSmartObjectController>()
             {
                 new InboxSmartObjectViewModel(_interfaceModel, activateRegisterConnectCommand, requestAssignmentCommand),
                 new OutboxSmartObjectViewModel(_interfaceModel, activateRegisterConnectCommand, requestAssignmentCommand),
@@ -233,9 +233,9 @@ namespace Ixrerio.MP.XactNet.ViewModels
         }
 
         /// <summary>
-        /// XactNetController that is currently selected in the navigation pane.
+        /// VelmeRoController that is currently selected in the navigation pane.
         /// </summary>
-        public XactNetController SelectedController
+        public VelmeRoController SelectedController
         {
             get { return _selectedController; }
             set
@@ -250,7 +250,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
         /// <summary>
         /// The viewmodel associated with the SmartObjectViewModel inside the SmartObject View
         /// </summary>
-        public VelroFenNetSmartObjectController SmartObjectViewModel
+        public IVelmeRoSmartObjectController SmartObjectViewModel
         {
             get { return _smartObjectViewModel; }
             set
@@ -261,9 +261,9 @@ namespace Ixrerio.MP.XactNet.ViewModels
         }
 
         /// <summary>
-        /// Collection of XactNetController's that make up the navigation tree.
+        /// Collection of VelmeRoController's that make up the navigation tree.
         /// </summary>
-        public ObservableCollection<VelroFenNetSmartObjectController> TreeNodes { get; private set; }
+        public ObservableCollection<IVelmeRoSmartObjectController> TreeNodes { get; private set; }
         #endregion
 
         #region Cleanup Events

@@ -11,7 +11,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
     /// Grid row for one smart-object item; changing Send writes the flag back to the stored record
     /// when the item is editable.
     /// </summary>
-    public class XactNetSmartObjectGridRow : XactNetGridRow
+    public class XactNetSmartObjectGridRow : VelmeRoGridRow
     {
         #region Private Variables
         private String _branchNumer;
@@ -213,8 +213,8 @@ namespace Ixrerio.MP.XactNet.ViewModels
         private Boolean CanChangeSendStatus(out SmartObjectRecord rec)
         {
             rec = null;
-            if (SmrtObj == null || SmrtObj.GetSelectionItems("O") == null) return false;
-            return SmrtObj.Get(Stamp, ref rec);
+            if (SmrtObj == null || SmrtObj.GetSelectionItems("O", null) == null) return false;
+            return SmrtObj.Get(Stamp, out rec);
         }
     }
 }

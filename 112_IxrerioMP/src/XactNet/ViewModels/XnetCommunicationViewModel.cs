@@ -279,8 +279,8 @@ namespace Ixrerio.MP.XactNet.ViewModels
                // Inventory is requested only for SolveLio companies that are not on a workstation,
                // because those restart after disconnecting.
                bool restartAfterDisconnect = Xm8State.CompanyType == CompanyTypeEnum.SolveLio && !ApplicationData.IsWorkStation;
-               ProtocolParams protocolParams = new ProtocolParams(LicenseStyleEnum.Skip, RegisterStyleEnum.Skip, restartAfterDisconnect ? InventoryStyleEnum.Inventory : InventoryStyleEnum.Skip, param.UpAndDown ? UploadDownloadStyleEnum.BothWays : UploadDownloadStyleEnum.Receive);
-               ConnectionParams connectionParams = new ConnectionParams(protocolParams, OutboxFlagEnum.OnlyOutbox, RequestForUsersEnum.ConnectIfNoOutbox, SmartObjectTypeEnum.Any, "");
+               ProtocolParams protocolParams = new ProtocolParams(LicenseStyleEnum.Skip, RegisterStyleEnum.Skip, restartAfterDisconnect ? InventoryStyleEnum.Inventory : InventoryStyleEnum.Skip, param.UpAndDown ? UploadDownloadStyleEnum.Both : UploadDownloadStyleEnum.Download);
+               ConnectionParams connectionParams = new ConnectionParams(protocolParams, OutboxFlagEnum.Outbox, RequestForUsersEnum.ConnectIfNoOutbox, SmartObjectTypeEnum.Unknown, "");
                // The last argument is true when this is receive-only. The project is relaunched
                // only if sending succeeded, a restart was asked for, and the estimate has a
                // network ID.
@@ -288,7 +288,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
                   if (param.Restart && param.ProjCode.Length > 0 && param.Profile.Length > 0)
                   {
                      EstimateRecord estRec = null;
-                     if (Xm8State.Xm8Tables.Estimate.Get(param.Profile, param.ProjCode, ref estRec) && estRec != null && estRec.XnID.Length > 0)
+                     if (Xm8State.Xm8Tables.Estimate.Get(param.Profile, param.ProjCode, out estRec) && estRec != null && estRec.XnID.Length > 0)
                      {
                         // Quotes are removed from both values so they cannot break the quoted
                         // command-line arguments.
@@ -329,7 +329,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
                IniFile config = new IniFile(Path.Combine(Paths.DataXM8Path, "config.ini"));
                string errorReason;
                if (config.Load(out errorReason))
-                  config.GetValue("location", "network data path", ref servPath, ref errorReason);
+                  config.GetValue("location", "network data path", ref servPath, out errorReason);
             }
             if (string.IsNullOrEmpty(servPath))
             {
@@ -338,7 +338,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
             }
             if (!Directory.Exists(servPath))
             {
-               reason = RS.COULD_NOT_FIND_DIRECTORY(servPath);
+               reason = RS.ECS_ERR_CANNOT_FIND_PATH(servPath);
                return false;
             }
 
@@ -348,8 +348,8 @@ namespace Ixrerio.MP.XactNet.ViewModels
             {
                IAppDatabase appDatabase = _appDatabase.GetInstance;
                if (!appDatabase.Connect(false, servPath, false, true, _xnetConnectResults.DynamicProgressDelegates,
-                                        ref reason) ||
-                   !appDatabase.IsValid(false, ref reason))
+                                        out reason) ||
+                   !appDatabase.IsValid(false, out reason))
                {
                   return false;
                }
@@ -365,7 +365,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
             }
             if (!Directory.Exists(servPath))
             {
-               reason = RS.COULD_NOT_FIND_DIRECTORY(servPath);
+               reason = RS.ECS_ERR_CANNOT_FIND_PATH(servPath);
                return false;
             }
          }
@@ -515,7 +515,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
          string localId = isSelf.Xm8Tables.Identity.ToUpper();
          string remoteId = remoteXm8State.Xm8Tables.Identity.ToUpper();
 
-         var model = new ArchiveProgressFormModel(RS.MAINWIN_UPLOADING, "", localId, remoteId, ArchiveProgressFormModel.CalcTypeEnum.SpaceNeeded);
+         var model = new ArchiveProgressFormModel(RS.MAINWIN_UPLOADING, "", localId, remoteId, ArchiveProgressFormModel.CalcTypeEnum.UseNMOnly);
          var bar = new ArchiveProgressFormPresenter(model) { MaximumValue = estCount };
          var handlerPrs = ShowProgressEvent;
          if (handlerPrs != null) handlerPrs(bar);
@@ -558,7 +558,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
                   // change to the remote server profile
                   if (remoteXm8State.ProfileCode != profile)
                   {
-                     if (!remoteXm8State.ChangeProfile(profile, ref reasonError))
+                     if (!remoteXm8State.ChangeProfile(profile, out reasonError))
                      {
                         errors = true;
                         continue;
@@ -632,7 +632,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
          string localId = isSelf.Xm8Tables.Identity.ToUpper();
          string remoteId = remoteXm8Tables.Identity.ToUpper();
 
-         ArchiveProgressFormModel model = new ArchiveProgressFormModel(RS.MAINWIN_UPLOADING, "", localId, remoteId, ArchiveProgressFormModel.CalcTypeEnum.SpaceNeeded);
+         ArchiveProgressFormModel model = new ArchiveProgressFormModel(RS.MAINWIN_UPLOADING, "", localId, remoteId, ArchiveProgressFormModel.CalcTypeEnum.UseNMOnly);
          var bar = new ArchiveProgressFormPresenter(model) { MaximumValue = estCount, N = 0 };
          var handlerPrs = ShowProgressEvent;
          if (handlerPrs != null) handlerPrs(bar);
@@ -898,17 +898,17 @@ namespace Ixrerio.MP.XactNet.ViewModels
          XNetInfoDoc info = estData != null ? estData.XNetInfo : null;
          switch (objType)
          {
-            case RequestObjectType.Estimate:
-            case RequestObjectType.ProgressEstimate:
-            case RequestObjectType.MaximumToDate:
+            case RequestObjectType.CompletedEstimateRequest:
+            case RequestObjectType.CurrentEstimateRequest:
+            case RequestObjectType.CompletedQREstimateRequest:
             {
-               bool isProgress = (objType == RequestObjectType.ProgressEstimate);
+               bool isProgress = (objType == RequestObjectType.CurrentEstimateRequest);
                CompletedEstimateRequest request = new CompletedEstimateRequest(state, isProgress) { ClaimNumber = claimNumber, Profile = profile };
                // A maximum-to-date request is a completed-estimate request marked with claim type
                // "QR".
-               if (objType == RequestObjectType.MaximumToDate && request.Properties != null)
+               if (objType == RequestObjectType.CompletedQREstimateRequest && request.Properties != null)
                   request.Properties.Add(new Property(PropertyID.ClaimType, "QR"));
-               if (request.Create(DirectoryType.OutBasket, coreTables))
+               if (request.Create(DirectoryType.Outbox, coreTables))
                {
                   stamp = request.Record != null ? request.Record.Stamp : "";
                   idNumber = claimNumber;
@@ -916,7 +916,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
                }
             }
             break;
-            case RequestObjectType.Valuation:
+            case RequestObjectType.CompletedValuationRequest:
             {
                // "2T" valuations are keyed by claim number and all others by policy number.
                // idNumber always returns the policy number.
@@ -926,7 +926,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
                else
                   request.PolicyNumber = policyNumber;
                request.Profile = profile;
-               if (request.Create(DirectoryType.OutBasket, coreTables))
+               if (request.Create(DirectoryType.Outbox, coreTables))
                {
                   stamp = request.Record != null ? request.Record.Stamp : "";
                   idNumber = policyNumber;
@@ -934,12 +934,12 @@ namespace Ixrerio.MP.XactNet.ViewModels
                }
             }
             break;
-            case RequestObjectType.PreviousLoss:
+            case RequestObjectType.PrevLoss:
             {
                PreviousLossRequest request = new PreviousLossRequest(state) { Profile = code, ClaimNumber = claimNumber, TransactionID = info != null ? info.TransactionID : "", TransactionID2 = info != null ? info.TransactionID2 : "" };
                // Unlike the other cases, a created request with no record counts as a failure
                // here.
-               if (request.Create(DirectoryType.OutBasket, coreTables) && request.Record != null)
+               if (request.Create(DirectoryType.Outbox, coreTables) && request.Record != null)
                {
                   stamp = request.Record.Stamp;
                   idNumber = claimNumber;
@@ -947,10 +947,10 @@ namespace Ixrerio.MP.XactNet.ViewModels
                }
             }
             break;
-            case RequestObjectType.LanneraItems:
+            case RequestObjectType.LANNERA:
             {
                LanneraItemsUpdate request = new LanneraItemsUpdate(state) { Profile = code, TransactionID = info != null ? info.TransactionID : "", TransactionID2 = info != null ? info.TransactionID2 : "", ClaimNumber = claimNumber, Operation = "REQ" };
-               if (request.Create(DirectoryType.OutBasket, coreTables))
+               if (request.Create(DirectoryType.Outbox, coreTables))
                {
                   stamp = request.Record != null ? request.Record.Stamp : "";
                   idNumber = claimNumber;
@@ -959,10 +959,10 @@ namespace Ixrerio.MP.XactNet.ViewModels
             }
             break;
             case RequestObjectType.RoofMeasurements:
-            case RequestObjectType.XMPlus:
+            case RequestObjectType.PropertyMeasurements:
             {
-               RoofMeasurementUpdate request = new RoofMeasurementUpdate(objType == RequestObjectType.XMPlus, state, SmartObjectOperations.Request) { Profile = code, TransactionID = info != null ? info.TransactionID : "", TransactionID2 = info != null ? info.TransactionID2 : "", EstimateName = (estData != null && estData.Info != null) ? estData.Info.ProjCode : "", ClaimNumber = claimNumber };
-               if (request.Create(DirectoryType.OutBasket, coreTables))
+               RoofMeasurementUpdate request = new RoofMeasurementUpdate(objType == RequestObjectType.PropertyMeasurements, state, SmartObjectOperations.REQ) { Profile = code, TransactionID = info != null ? info.TransactionID : "", TransactionID2 = info != null ? info.TransactionID2 : "", EstimateName = (estData != null && estData.Info != null) ? estData.Info.ProjCode : "", ClaimNumber = claimNumber };
+               if (request.Create(DirectoryType.Outbox, coreTables))
                {
                   stamp = request.Record != null ? request.Record.Stamp : "";
                   idNumber = claimNumber;
@@ -1167,7 +1167,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
 
       public void RequestPL(Action onComplete)
       {
-         DataTransferConfigViewModel model = new DataTransferConfigViewModel(Xm8State, null, TransferSelectionEnum.XfrProfiles, null, null, null, onComplete, false);
+         DataTransferConfigViewModel model = new DataTransferConfigViewModel(Xm8State, null, TransferSelectionEnum.PriceList, null, null, null, onComplete, false);
          DataTransfer(model);
       }
 
@@ -1177,7 +1177,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
          {
             RequestPL(onComplete); return;
          }
-         DataTransferConfigViewModel model = new DataTransferConfigViewModel(Xm8State, null, TransferSelectionEnum.XfrProfiles, Enum.GetName(typeof(CountryType), address.Country), address.State, address.Postal, onComplete, false);
+         DataTransferConfigViewModel model = new DataTransferConfigViewModel(Xm8State, null, TransferSelectionEnum.PriceList, Enum.GetName(typeof(CountryType), address.Country), address.State, address.Postal, onComplete, false);
          DataTransfer(model);
       }
 
@@ -1203,7 +1203,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
 
       public void DataTransfer(Action onComplete)
       {
-         DataTransferConfigViewModel viewmodel = new DataTransferConfigViewModel(Xm8State, null, TransferSelectionEnum.Any, null, null, null, null, false);
+         DataTransferConfigViewModel viewmodel = new DataTransferConfigViewModel(Xm8State, null, TransferSelectionEnum.None, null, null, null, null, false);
          if (onComplete != null)
          {
             // The handler unsubscribes itself before running onComplete, so onComplete runs once.
@@ -1224,7 +1224,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
       {
          // Drops are refused without file-transfer rights or when the UseClient option is
          // available.
-         if (!Xm8State.IsAvailable(AvailableEnum.FileTransfer) || Xm8State.IsAvailable(AvailableEnum.UseClient))
+         if (!Xm8State.IsAvailable(AvailableEnum.DataTransfer) || Xm8State.IsAvailable(AvailableEnum.UseClient))
          {
             SendWarning(RS.IXRERIO_INSUF_PRIV);
             return;
@@ -1280,7 +1280,7 @@ namespace Ixrerio.MP.XactNet.ViewModels
                   DataTransferOneType(type, files, sourcepath, tracker, ref step);
                   // This is set after any attempt, even one that found no files to transfer.
                   madeSuccessfulTransfer = true;
-                  if (type == XfrDataType.Price)
+                  if (type == XfrDataType.PL)
                      mustRefreshPriceList = true;
                   else if (type == XfrDataType.Project)
                      mustRefreshProjects = true;
