@@ -60,6 +60,12 @@ namespace Ixrerio.Data.NetworkingModels
             Photos,
             Pricelist,
             SketchPref,
+            // Named by 041, which no version of the enum held; added at the end, no number moved.
+            General,
+            Reference,
+            ItemHierarchy,
+            MiscFiles,
+            Qxml,
         }
 
         /// <summary>

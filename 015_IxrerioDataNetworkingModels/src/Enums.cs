@@ -127,6 +127,8 @@ namespace Ixrerio.Data.NetworkingModels
         CompanyTermDateExpired,
         NoSubExpiredOnDateUNUSED,
         PasswordIncorrectUNUSED,
-        UserNameNotFoundUNUSED
+        UserNameNotFoundUNUSED,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        NoProductionVersions,
     }
 }

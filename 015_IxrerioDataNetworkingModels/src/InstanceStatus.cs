@@ -20,6 +20,8 @@ namespace Ixrerio.Data.NetworkingModels
         RecordInUse = 503,
         Locked = 504,
         NoOnlineLicense = 505,
-        NoLicense = 506
+        NoLicense = 506,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        InstanceMenuItem = 507,
     }
 }

@@ -228,6 +228,8 @@ namespace Ixrerio.Data
 		Main = 24,
 		Unit = 25,
 		Invalid = 26,
+		// Named by 093, which no version of the enum held; added at the end, no number moved.
+		Liability = 27,
 	};
 	#endregion (CovBaseType)
 

@@ -16,6 +16,8 @@ namespace Ixrerio.Rpt.DataParse
         /// </summary>
         ReportMacro,       // Engine is running a macro (RPT).
         UploadedDoc,         // Print out desktop uploaded documents.
+        // Named by 093, which no version of the enum held; added at the end, no number moved.
+        CustomForms,
     }
 
 

@@ -54,5 +54,7 @@ namespace Ixrerio.Interface.ITables
     REAL = 21,
     REFERENCE = 22,
     St0 = 23,
+    // Named by 002 (Ixrerio.UI.Global's tag filter editor), which no version of the enum held; added at the end, no number moved.
+    Administrative = 24,
   }
 }

@@ -20,7 +20,12 @@ namespace Ixrerio.Interface.ITables
 		public enum TypeEnum
 		{
 			PriceListItem		= 0,
-			MIL                 = 3
+			MIL                 = 3,
+			// Named by 041, which no version of the enum held; added at the end, no number moved.
+			DEFINITION = 4,
+			Item = 5,
+			TASK_IN_IRG = 6,
+			XCONT = 7,
 		};
 
 

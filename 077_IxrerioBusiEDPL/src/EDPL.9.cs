@@ -127,6 +127,12 @@ namespace Ixrerio.Busi.EDPL
             Text = jurisdiction;
         }
 
+        /// <summary>
+        /// The id of the jurisdiction's price list, as Ixrerio.MP.Proj's tax jurisdiction rows store it;
+        /// not part of equality.
+        /// </summary>
+        public string JurisdictionId { get; set; }
+
         [NotNull]
         public String Text
         {

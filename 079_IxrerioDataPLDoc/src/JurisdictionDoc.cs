@@ -12,6 +12,7 @@ namespace Ixrerio.Data.PLDoc
         internal static readonly XMLTag TAG_NAME = XMLTagStrings.GetTag( "JURISDICTION" );
         private static readonly XMLTag ATTR_NAME = XMLTagStrings.GetTag( "name" );
         private static readonly XMLTag ATTR_IS_PRIMARY = XMLTagStrings.GetTag( "isPrimary" );
+        private static readonly XMLTag ATTR_PL_ID = XMLTagStrings.GetTag( "plID" );
 
 
         public JurisdictionDoc()
@@ -37,6 +38,12 @@ namespace Ixrerio.Data.PLDoc
         }
 
         public string Name => ReadString( ATTR_NAME );
+
+        /// <summary>
+        /// The price list's id (named by Ixrerio.MP.Proj's tax jurisdiction list; read from "plID", as
+        /// PLInfoDoc keeps it).
+        /// </summary>
+        public string PLId => ReadString( ATTR_PL_ID );
 
         /// <summary>
         /// Renames this jurisdiction and keeps siblings sorted; an unchanged name returns before

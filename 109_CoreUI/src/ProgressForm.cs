@@ -98,6 +98,19 @@ namespace Core.UI
 			ShowStatus();
 		}
 
+		/// <summary>
+		/// Set when the user cancels (093's report-macro expansion sets it from its Cancel handler and stops at the
+		/// next step it reports).
+		/// </summary>
+		public bool ManualCancel { get; set; }
+
+		/// <summary>Shows step as the status line and sets the bar to stepNum out of totalSteps.</summary>
+		public void SetStepAndProgress(string step, int stepNum, int totalSteps)
+		{
+			_currentStep = step ?? "";
+			StepTo(stepNum, stepNum, totalSteps);
+		}
+
 		private void ShowStatus()
 		{
 			_statusLbl.Text = ShowProcessedCount

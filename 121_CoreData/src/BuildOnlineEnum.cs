@@ -121,5 +121,7 @@ namespace Core.Data
         Base = 70,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         Contractor = 71,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        STARSweb = 72,
     }
 }

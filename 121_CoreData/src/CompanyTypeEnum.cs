@@ -102,5 +102,10 @@ namespace Core.Data
         Production = 442,
         Custom = 443,
         Xcelerated = 444,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        AlmeLio = 445,
+        External = 446,
+        Hired3 = 447,
+        Xm = 448,
 	}
 }

@@ -176,6 +176,16 @@ namespace Core.Data
 		// Named by 130 (Ixrerio.MP.Global's project list: the XID sign-in and the XactNet project link), which no version of the enum held; added at the end, no number moved.
 		Xid = 66,
 		Exposure = 67,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		FENDANEX_MOBILE_USAGE_AGREEMENT = 68,
+		FendanexIdDontKnowURL = 69,
+		HomePage = 70,
+		ReferenceProduct = 71,
+		SERVICE_PACK_SWITCHING_GUIDE = 72,
+		ServerUrl = 73,
+		Support = 74,
+		Version = 75,
+		Xact = 76,
 	}
 
 	/// <summary>
@@ -190,7 +200,12 @@ namespace Core.Data
 		WWW = 3,
 		Content = 4,
 		// Named by 130 (Ixrerio.MP.Global's project list: the XactNet project link), which no version of the enum held; added at the end, no number moved.
-		Exp = 5, };
+		Exp = 5,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Help = 6,
+		Support4 = 7,
+		Xact4 = 8,
+		XactInfo = 9, };
 
 	/// <summary>
 	/// The delegate is called when a web item is selected in the main menu page or the login

@@ -49,5 +49,7 @@ namespace Core.Data
         PH_AU = Custom + 1,
         // Named by 182 (Core.UI.WinForms' SelectionGrid: its search box, which then takes a 500-character mask of the same kind) for the member this enum holds as Default (any characters, "256c"); added at the end as the same number, no number moved.
         SaneString = Default,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        InstanceData7Char,
     }
 }

@@ -52,6 +52,11 @@ namespace Core.Data
         Overwrite = 37,
         X = 38,
         // Named by 281 (Shared's SilentSync, through ApplicationData.Sync), as 001's copy holds it; added at the end, no number moved.
-        Sync = 39
+        Sync = 39,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        EstimateData = 40,
+        PlData = 41,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        NoAutoUpdate = 42,
     };
 }

@@ -1375,6 +1375,9 @@ namespace Core.Data
             public bool PSAExportPathChanged { get; set; }
             [DataMember]
             public bool SketchExportPathChanged { get; set; }
+            // Named by Ixrerio.MP.Proj's desktop preferences (copies MBCompany when set), which this class did not hold.
+            [DataMember]
+            public bool MasterBuilderCompanyChanged { get; set; }
         }
         public class VendorDefaultsChangeFlags : ChangeFlagsBase<VendorDefaultsChangeFlags>
         {

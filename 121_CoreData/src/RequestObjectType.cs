@@ -26,6 +26,8 @@ namespace Core.Data
         FlexAnalysis = 12,
         LanneraItemsUpdate = 13,
         PrivateEstimateRequest = 14,
-        ReplaceLowPitchedRoof = 15
+        ReplaceLowPitchedRoof = 15,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Estimate = 16,
     }
 }

@@ -102,5 +102,7 @@ namespace Core.Data
         StandardBaselineComparison,
         InvoiceReport,
         ContentsAuditReport,
+        // Named by 093, which no version of the enum held; added at the end, no number moved.
+        LevelOfRepair,
     }
 }

@@ -227,6 +227,9 @@ namespace Core.Data
             TagNew = 241,
             // Named by 041, which no version of the enum held; added at the end, no number moved.
             Accumulated_Payments = 242,
+            // Named by 041, which no version of the enum held; added at the end, no number moved.
+            ClockUpdate = 243,
+            Tokens = 244,
         }
 
         /// <summary>

@@ -33,6 +33,31 @@ namespace Ixrerio.Busi.EstimateData
             return false;
         }
 
+        /// <summary>
+        /// Hands onComplete the region of the given name (matched on Name, as the region settings page's rollback
+        /// matches it) from the container, or from the stored profile or user settings when no container is given;
+        /// null when no region has that name. Named by Ixrerio.MP.Proj's region properties; it answers at once.
+        /// </summary>
+        public static void GetRegionSettingsDocAsync([NotNull] IXm8State xm8State, [NotNull] string regionName, bool isSystem,
+            [CanBeNull] RegionSettingsContainerDoc container, [NotNull] System.Action<RegionSettingsDoc> onComplete)
+        {
+            RegionSettingsDoc doc;
+            if (container == null)
+                container = GetRegionSettingsContainerDoc(xm8State, isSystem);
+            if (container.GetFirst(out doc))
+            {
+                do
+                {
+                    if (doc.Name == regionName)
+                    {
+                        onComplete(doc);
+                        return;
+                    }
+                } while (container.GetNext(ref doc));
+            }
+            onComplete(null);
+        }
+
         public static RegionSettingsDoc GetDefaultRegionSettingsDoc([NotNull] IXm8State xm8State)
         {
             bool isSystem = IsSystem(xm8State);

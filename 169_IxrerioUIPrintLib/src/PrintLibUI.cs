@@ -70,10 +70,10 @@ namespace Ixrerio.UI.PrintLib
         public static bool GenerateReport(IXm8State xm8State, string reportName, AnswerBase ab, PrintFormat format, IWin32Window owner, string fileName, bool showProgressForm, bool isPriceListRpt, string currentUICulture)
         {
             using var WaitInd = new WaitIndicator();
-            ReportTemplateRec tmp = default;
+            ReportTemplateRec tmp;
             // When the template name is not found, the run goes straight to the failure warning
             // below.
-            if (xm8State.CoreTables.ReportTemplate.Get(reportName, ref tmp))
+            if (xm8State.CoreTables.ReportTemplate.Get(reportName, out tmp))
             {
                 var doc = tmp.DocRec.Doc;
                 var rpt = new ReportDocExt(doc);
@@ -81,7 +81,7 @@ namespace Ixrerio.UI.PrintLib
                 {
                     // Setting the price list type before Run lets the parse treat the definition
                     // as a price list document.
-                    rpt.DefinitionDocType = DefinitionTypeEnum.PriceListDoc;
+                    rpt.DefinitionDocType = DefinitionTypeEnum.PriceList;
                 }
                 var template = new ParseTemplate(ab, rpt, xm8State.CultureCode, currentUICulture);
 
@@ -100,7 +100,7 @@ namespace Ixrerio.UI.PrintLib
                     {
                         // Run produces a new result document, so the price list type is set on it
                         // again, after the run.
-                        template.ResultDocExt.DefinitionDocType = DefinitionTypeEnum.PriceListDoc;
+                        template.ResultDocExt.DefinitionDocType = DefinitionTypeEnum.PriceList;
                     }
 
                     var options = new PrintLibOptions(new[] { template }, xm8State, currentUICulture)
@@ -191,7 +191,7 @@ namespace Ixrerio.UI.PrintLib
                 var options = new PrintLibOptions(ptList, xm8State, currentUICulture)
                 {
                     Format = format,
-                    LetterHead = LetterHeadEnum.DefaultLH,
+                    LetterHead = LetterHeadEnum.LetterHead,
                     WindowOwner = win,
                     PreviewHandler = PrintPreview,
                     PrinterHandler = PrintToPrinter,
@@ -245,7 +245,7 @@ namespace Ixrerio.UI.PrintLib
                 var options = new PrintLibOptions(new[] { pt }, estData.Xm8State, currentUICulture)
                 {
                     Format = format,
-                    LetterHead = LetterHeadEnum.DefaultLH,
+                    LetterHead = LetterHeadEnum.LetterHead,
                     WindowOwner = win,
                     PreviewHandler = PrintPreview,
                     PrinterHandler = PrintToPrinter,
@@ -373,7 +373,7 @@ namespace Ixrerio.UI.PrintLib
                 fileName = dlg.FileName;
                 // An existing file at the chosen path is deleted up front. If it is open elsewhere
                 // it cannot be removed, so the export is refused with a message.
-                if (SysFile.SafeDeleteFile(fileName) == SysFile.SafeDeleteFileStatus.AlreadyExistsInUse)
+                if (SysFile.SafeDeleteFile(fileName) == SysFile.SafeDeleteFileStatus.Failed)
                 {
                     MessageBoxOld.Info(parent, RS.DATA_TRANS_ITEM_IN_USE(fileName));
                     return false;
@@ -406,7 +406,7 @@ namespace Ixrerio.UI.PrintLib
 
             // Quarter-inch margins on every side, portrait, default letterhead.
             doc.CreateTemplateDoc(reportName, reportName, false, false, false, 0.25f, 0.25f, 0.25f, 0.25f,
-                PaperOrientation.Portrait, Core.Data.LetterHeadEnum.DefaultLH, 0, XWDateTime.MinValue);
+                PaperOrientation.Portrait, Core.Data.LetterHeadEnum.LetterHead, 0, XWDateTime.MinValue);
 
             var head = doc.Doc.HeadElement;
 
@@ -428,7 +428,7 @@ namespace Ixrerio.UI.PrintLib
             var report = rec.GetReport();
             var options = new PrintLibOptions(currentUICulture)
             {
-                Format = PrintFormat.Printer,
+                Format = PrintFormat.Print,
                 Culture = xm8State.Translator.Culture,
                 ProfileCode = xm8State.ProfileCode,
                 Xm8State = xm8State,
@@ -452,7 +452,7 @@ namespace Ixrerio.UI.PrintLib
             {
                 //check if the viewer supports adding Signature Button
                 if (options.Xm8State != null && options.SignatureHandler != null && !string.IsNullOrEmpty(options.Xm8State.ProfileCode)
-                    && options.Xm8State.IsAvailable(AvailableEnum.cobyesignature))
+                    && options.Xm8State.IsAvailable(AvailableEnum.SignatureCapture))
                 {
                     // is there a template that requires signing?
                     var reports = options.CompleteReports;

@@ -38,7 +38,7 @@ namespace Ixrerio.UI.PrintLib
 
             PLDoc orig_plDoc = null;
 
-            if (!pl.PLDoc.PLInfo.GetOriginalCopy(ref orig_plDoc) || orig_plDoc == null)
+            if (!pl.PLDoc.PLInfo.GetOriginalCopy(out orig_plDoc) || orig_plDoc == null)
             {
                 orig_plDoc = new PLDoc(pl.PLDoc);
             }

@@ -14,6 +14,9 @@ namespace Ixrerio.Busi {
         CouldNotChangeProfile,
         Ok,
         // Named by 130, which no version of the enum held; added at the end, no number moved.
-        NO_CONNECTION
+        NO_CONNECTION,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        MaxLength,
+        Validating,
     }
 }

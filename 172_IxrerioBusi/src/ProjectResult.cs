@@ -5,6 +5,10 @@ namespace Ixrerio.Busi {
     public enum ProjectResult {
         NewProject,
         ExistingProject,
-        PartialNameFilterSL
+        PartialNameFilterSL,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Undefined,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        QUIET,
     }
 }

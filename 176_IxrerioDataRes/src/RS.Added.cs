@@ -221,5 +221,12 @@ namespace Ixrerio.Data.Res
 		public static string COULD_NOT_FIND_DIRECTORY([NotNull] object arg0) { return RC.GetStr("COULD_NOT_FIND_DIRECTORY", arg0); }
 		[NotNull]
 		public static string PRICING_COLON([NotNull] object arg0) { return RC.GetStr("PRICING_COLON", arg0); }
+
+		// Named by Ixrerio.UI.Global (002: the attachment-caching progress window), which no version of RS held;
+		// looked up like the others.
+		[NotNull]
+		public static string XCI_CONFIRM_ABORT_CACHING { get { return RC.GetStr("XCI_CONFIRM_ABORT_CACHING"); } }
+		[NotNull]
+		public static string XCI_CACHING_MESSAGE { get { return RC.GetStr("XCI_CACHING_MESSAGE"); } }
 	}
 }

@@ -82,5 +82,7 @@ namespace Core.Sys
 		Document = 15,
 		Custom = 16,
 		Centimeter = Centimeters,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		kFeetAndInches = 17,
 	}
 }

@@ -1427,7 +1427,9 @@ namespace Core.Sys
 			Meters,
 			Centimeters,
 			// Named by 194_IxrerioDataProjDoc, which no version of the enum held; added at the end, no number moved.
-			OptomizeForEstimate
+			OptomizeForEstimate,
+			// Named by 041, which no version of the enum held; added at the end, no number moved.
+			DecFt
 		}
 
 		/// <summary>

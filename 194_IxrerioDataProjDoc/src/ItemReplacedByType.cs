@@ -9,6 +9,8 @@ namespace Ixrerio.Data.ProjDoc
         ItemReplacedByAnother = 1,
         UpgradedUseForSettlement = 2,
         UpgradedDoNotUseForSettlement = 3,
-        ItemPotentiallyReplacedByAnother = 4
+        ItemPotentiallyReplacedByAnother = 4,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        IncreasedQtyReplaced = 5
     }
 }

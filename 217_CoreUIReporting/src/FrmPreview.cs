@@ -180,6 +180,39 @@ namespace Core.UI.Reporting {
         }
 
         /// <summary>
+        /// True when the last Init of the print views' form opened its document; false, with OpenDocumentException,
+        /// when the file could not be read (a damaged PDF), so the caller can say why.
+        /// </summary>
+        public bool SuccessfullyOpenedDocument { get; private set; }
+
+        public Exception OpenDocumentException { get; private set; }
+
+        /// <summary>
+        /// Initialises the Preview window as Ixrerio.UI.Print's views ask: Save As as with the privilege, the page
+        /// fitted on load when zoomToFit (unless a saved zoom is restored), the pages in one scrolling column when
+        /// continuousPages. A document that cannot be opened is reported through SuccessfullyOpenedDocument.
+        /// </summary>
+        public void Init(ICoreState coreState, List<string> fileNames, List<string> reportDescs, bool zoomToFit, bool continuousPages) {
+            _defaultZoom = zoomToFit;
+            try {
+                Init(coreState, fileNames, reportDescs, true);
+                SuccessfullyOpenedDocument = true;
+                OpenDocumentException = null;
+            } catch (Exception e) {
+                SuccessfullyOpenedDocument = false;
+                OpenDocumentException = e;
+                return;
+            }
+            if (continuousPages) {
+                _pageViewer.PageLayout = TallComponents.Interaction.WinForms.PageLayout.OneColumn;
+            }
+        }
+
+        public void Init(ICoreState coreState, string fileName, string reportDesc, bool zoomToFit, bool continuousPages) {
+            Init(coreState, new List<string> { fileName }, new List<string> { reportDesc }, zoomToFit, continuousPages);
+        }
+
+        /// <summary>
         /// Returns the PDF print settings.
         /// </summary>
         public PrintSettingsWrapper PdfPrintSettings {

@@ -565,7 +565,10 @@ namespace Core.Interface.ITables
         Client = 3,
         XML = 4,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
-        ProgramExchange = 5
+        ProgramExchange = 5,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Core = 6,
+        Fendanex = 7,
     }
 
     /// <summary>
@@ -601,7 +604,9 @@ namespace Core.Interface.ITables
         InOutbox = 18,
         InUse = 19,
         NotInUse = 20,
-        Processed = 21
+        Processed = 21,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Default = 22,
     }
     #endregion //IInventory related...
     #region IUser related...
@@ -701,6 +706,11 @@ namespace Core.Interface.ITables
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         PreferencesIndFile = 34,
         JalterelUIDoc = 35,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        DB_DESKTOP_UIDATA = 36,
+        Xm8Settings = 37,
+        XmUIDocument = 38,
+        XmUIVersionHistory = 39,
     }
     #endregion //IUserData related...
     #region IListsData related...

@@ -104,6 +104,8 @@ namespace Core.Interface.ITables
         RequestIni = 85,
         SharedPricelist = 86,
         // Named by 281 (Shared's CountryModel), which no version of the enum held; added at the end, no number moved.
-        CatalogLinkingCountry = 87
+        CatalogLinkingCountry = 87,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        EMAIL_ACCOUNT = 88,
     }
 }

@@ -2,7 +2,6 @@
 // the radio button (a plain WPF RadioButton) and the property grid of the annotation view, a plain control holding
 // the property definitions (display name and binding of each edited property) that the XAML lists; the combo box
 // item (a ComboBoxItem) and the parameters of RadWindow.Alert.
-using System;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
@@ -14,19 +13,11 @@ namespace Telerik.Windows.Controls
 
     public class RadComboBoxItem : ComboBoxItem { }
 
-    /// <summary>What a RadWindow dialog shows: its content and header, its owner, the OK button's text and what runs once it closes.</summary>
+    /// <summary>What a RadWindow dialog shows, and the window it is shown over.</summary>
     public class DialogParameters
     {
         public object Content { get; set; }
-        public object Header { get; set; }
         public ContentControl Owner { get; set; }
-        public object OkButtonContent { get; set; }
-        public EventHandler<WindowClosedEventArgs> Closed { get; set; }
-    }
-
-    public class WindowClosedEventArgs : EventArgs
-    {
-        public bool? DialogResult { get; set; }
     }
 
     /// <summary>One property the grid edits: the name it shows and the binding to the edited object's member.</summary>

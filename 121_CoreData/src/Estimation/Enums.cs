@@ -325,6 +325,9 @@ namespace Core.Data.Estimation
 		Detached,
 		[System.ComponentModel.Browsable(false)]
 		Level,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		[System.ComponentModel.Browsable(false)]
+		All,
 	}
 
 	/// <summary>
@@ -519,6 +522,11 @@ namespace Core.Data.Estimation
 		TEMP_REPAIR = 28,
 		UpgradeForABC = 29,
 		WTBundled = 30,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Downgrade = 31,
+		DowngradeNoITS = 32,
+		ReplaceNoITS = 33,
+		UpgradeNoITS = 34,
 	}
 
 	/// <summary>

@@ -12,7 +12,7 @@ namespace Ixrerio.MP.Global.ViewModel
     using Core.Sys;
     using Core.Sys.NoRes;
     using Core.Sys.Windows;
-    using Core.Sys.MVVM;
+    using Core.Sys.Windows.MVVM;
     using Ixrerio.Data.Res;
     using NotNullAttribute = Core.Sys.NoRes.NotNullAttribute;
     using CanBeNullAttribute = Core.Sys.NoRes.CanBeNullAttribute;
@@ -257,7 +257,7 @@ namespace Ixrerio.MP.Global.ViewModel
             }
             else
             {
-                ShowError(RS.XCC_CREATE_INVALID_EMAIL);
+                ShowMessageBox(MessageType.Error, RS.XCC_CREATE_INVALID_EMAIL, null, default(MessageBoxAutoId));
             }
         }
 
@@ -277,22 +277,27 @@ namespace Ixrerio.MP.Global.ViewModel
                     SysAction.RunAction(RegisterComplete);
                     break;
                 case RegistrationServiceStatus.CommunicationError:
-                    ShowError(RS.CM_COMMUNICATION_ERROR);
+                    ShowMessageBox(MessageType.Error, RS.CM_COMMUNICATION_ERROR, null, default(MessageBoxAutoId));
                     break;
             }
         }
 
         private void UnregisterDevice(DeviceInfo device)
         {
-            AskYesNoQuestion(RS.EW_ARE_YOU_SURE_QMARK, yes =>
+            var box = new MessageBoxInfo
+            {
+                ClosedEvent = (result, model) =>
                 {
-                    if (yes)
+                    if (result == Result.Ok)
                     {
                         LoadingMessage = RS.CM_UNREGISTERING_DEVICE;
                         IsLoading = true;
                         _registrationService.UnregisterDevice(device, OnUnregisterComplete);
                     }
-                });
+                }
+            };
+
+            ShowMessageBox(MessageType.OkCancel, RS.EW_ARE_YOU_SURE_QMARK, box, default(MessageBoxAutoId));
         }
 
         private void OnUnregisterComplete(RegistrationServiceStatus status, string deviceId)
@@ -323,7 +328,7 @@ namespace Ixrerio.MP.Global.ViewModel
                 }
 
                 case RegistrationServiceStatus.CommunicationError:
-                    ShowError(RS.CM_COMMUNICATION_ERROR);
+                    ShowMessageBox(MessageType.Error, RS.CM_COMMUNICATION_ERROR, null, default(MessageBoxAutoId));
                     break;
             }
         }

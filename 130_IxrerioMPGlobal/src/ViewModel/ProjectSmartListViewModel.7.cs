@@ -54,6 +54,8 @@ namespace Ixrerio.MP.Global.ViewModel {
             CopyFromProject = 2,
             SelectProject = 3,
             DataTransfer = 4,
+            // Named by 002, which no version of the enum held; added at the end, no number moved.
+            SendProjectEstimatesToOnline = 5,
         }
 
         public delegate void RefreshXactNetDelegate();

@@ -22,5 +22,7 @@ namespace Core.MP.Model
         None = 12,
         // Named by 130, which no version of the enum held; added at the end, no number moved.
         NoLink = 13,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Continue = 14,
     }
 }

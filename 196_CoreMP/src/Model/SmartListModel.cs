@@ -431,6 +431,8 @@ namespace Core.MP.Model
             _MISC_CONTACT = 256,
             // Named by 130 (Ixrerio.MP.Global's tag list), which no version of the enum held; added at the end, no number moved.
             TagsSelection = 257,
+            // Named by 002 (Ixrerio.UI.Global's tag filter editor), which no version of the enum held; added at the end, no number moved.
+            Adhoc_Contact_Filters = 258,
         }
 
         private static void OnErase()

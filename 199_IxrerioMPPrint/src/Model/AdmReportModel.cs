@@ -21,7 +21,7 @@ namespace Ixrerio.MP.Print.Model
 
         public PrintControl PrintType
         {
-            get { return PrintControl.CurrentTab; }
+            get { return PrintControl.AdmReport; }
         }
 
         public AdmReportSmartListModel ReportSmartListModel { get; private set; }

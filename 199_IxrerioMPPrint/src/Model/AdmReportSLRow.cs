@@ -66,7 +66,7 @@ namespace Ixrerio.MP.Print.Model
         /// <summary>
         /// Unknown column names throw instead of returning null.
         /// </summary>
-        public override object GetColumnValue(string columnName)
+        public override object GetColVal(string columnName)
         {
             switch (columnName)
             {

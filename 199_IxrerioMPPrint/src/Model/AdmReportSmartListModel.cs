@@ -105,7 +105,7 @@ namespace Ixrerio.MP.Print.Model
         {
             // The list is for choosing reports only, so editing and dialog buttons are removed and
             // Open starts disabled.
-            RemoveButtons<ButtonController>(new ButtonController[] { OkButton, CancelButton, AddButton, EditButton, DeleteButton });
+            RemoveButtons(new[] { OkButton, CancelButton, AddButton, EditButton, DeleteButton });
             ViewButton.ButtonName = "Info";
             OpenButton.IsEnabled = false;
 
@@ -123,7 +123,7 @@ namespace Ixrerio.MP.Print.Model
         /// <summary>
         /// Turns report items into rows; null input gives null, not an empty list.
         /// </summary>
-        private IEnumerable<SmartListRow> GetRowsFromItems(IEnumerable<IReportTemplateSelectionItem> items)
+        private IEnumerable<SmartListRow> GetRowsFromItems(IEnumerable<ReportTemplateSelectionItem> items)
         {
             if (items == null)
             {
@@ -146,7 +146,7 @@ namespace Ixrerio.MP.Print.Model
             return result;
         }
 
-        private AdmReportSLRow RowFromReportItem(IReportTemplateSelectionItem item)
+        private AdmReportSLRow RowFromReportItem(ReportTemplateSelectionItem item)
         {
             return new AdmReportSLRow
                    {
@@ -184,7 +184,7 @@ namespace Ixrerio.MP.Print.Model
         /// <summary>
         /// Loads asynchronously; onComplete gets the report document once loading finishes.
         /// </summary>
-        internal void GetReportDoc(string rptName, Action<IReportDoc> onComplete)
+        internal void GetReportDoc(string rptName, Action<Core.Data.ReportDoc> onComplete)
         {
             Xm8State.CoreTables.ReportTemplate.GetReportDocAsync(rptName, onComplete);
         }

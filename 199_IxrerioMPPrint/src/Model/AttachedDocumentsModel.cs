@@ -9,7 +9,6 @@ using System.Linq;
 
 using Core.Data;
 using Core.Sys;
-using Core.Sys.Xm;
 using Jalterel.Core.Project.ProjDoc;
 using Core.Sys.XactDocs;
 using Jalterel.Core.Project.Extensions.ProjDoc;
@@ -94,9 +93,9 @@ namespace Ixrerio.MP.Print.Model
 					//	Copy each file into attachments
 					var num = 0;
 					var path = default(string);
-					// The extension is taken from the filename with its leading character cut off;
-					// a name with no extension yields null here instead of throwing.
-					EstData.EstimateDoc.AttachedDocs.AddAlreadyInXss(doc, ref num, ref path, new CreateAttachmentOptions(EstData.Estimate.Info.ProjectGUID) { Extension = doc.Filename.GetExtensionWithoutDot()?.Substring(1) });
+					// Ixrerio.Data.ProjDoc's list has no add-already-in-storage form: the file's bytes are added under a
+					// unique name (its extension taken from the filename).
+					EstData.EstimateDoc.AttachedDocs.Add(doc.Attachment, doc.Filename, out num, out path);
 
 				} while (docs.GetNext(ref doc));
 			}

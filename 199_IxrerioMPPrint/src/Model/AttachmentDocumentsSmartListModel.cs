@@ -60,7 +60,7 @@ namespace Ixrerio.MP.Print.Model
 		public void LoadFromSelectionItems(IEnumerable<IAttachmentDoc> items)
 		{
 			var rows = new List<SmartListRow>();
-			var admDoc = new AdmDoc(EstData.EstimateDoc.Adm, EstData.GetCorrectDateTimeZone);
+			var admDoc = EstData.EstimateDoc.Adm;
 
 			// A null item list still clears the grid, because SetListData is called with the empty
 			// row list.
@@ -73,7 +73,7 @@ namespace Ixrerio.MP.Print.Model
 					new AttachmentDocumentRow(
 						item.ID,
 						item.Name,
-						admDoc.ConvertDateTimePerZipCode(new XWDateTime(item.DateTime, SaveFormat.Full)).DateTime,
+						admDoc.ConvertDateTimePerZipCode(new XWDateTime(item.DateTime, SaveFormat.DateTime)).DateTime,
 						item.Type)));
 			}
 			//	Update items

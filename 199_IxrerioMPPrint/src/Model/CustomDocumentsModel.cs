@@ -1,6 +1,5 @@
 using Core.Sys.NoRes;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Rpt.DataReports.Data;
 
 namespace Ixrerio.MP.Print.Model
 {

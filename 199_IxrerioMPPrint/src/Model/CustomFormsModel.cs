@@ -1,7 +1,6 @@
 namespace Ixrerio.MP.Print.Model
 {
     using Core.Interface.ITables;
-    using Core.Services;
     using Core.Sys;
     using Core.Sys.Windows;
     using Jalterel.Core.Report;

@@ -6,10 +6,7 @@ using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Report;
 using System;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Rpt.DataReports.Data;
 using ARes = Ixrerio.Data.Res.RS;
-using AM = Core.Sys.Xm.AppMisc;
-using Core.Sys.Xm;
 using Ixrerio.Interface.ITables;
 using Jalterel.Core.Project.Accumulation;
 using Jalterel.Core.Project.Report;
@@ -129,33 +126,33 @@ namespace Ixrerio.MP.Print.Model
 			if (IsEBRCBAvailable)
 			{
 				// Perform a subset of Coverages and Loss Recap accumulation to check for filters which disable coverage
-				ProjAmounts projAmounts = new ProjAmounts(_estData, _estData.GetGeneralDataProvider(), (_estData.Xm8State as ICoreState).CompanyType, ProjAmountsIgnore.sIgnoreSubs | ProjAmountsIgnore.sIgnoreGroups);
-				TokenSerializer tokenSerializer = new TokenSerializer(_estData, projAmounts);
+				Ixrerio.Busi.ProjAccum.ProjAmounts projAmounts = new Ixrerio.Busi.ProjAccum.ProjAmounts(_estData, ProjAmountsIgnore.sIgnoreSubs | ProjAmountsIgnore.sIgnoreGroups);
+				Ixrerio.Busi.TokenSerializer tokenSerializer = new Ixrerio.Busi.TokenSerializer(_estData, projAmounts);
 				// The serializer must be built before Accumulate so it reads the accumulated
 				// amounts through the shared ProjAmounts.
 				projAmounts.Settings.SuppressEmptyGrps = true;
 
 				// if Activities are marked, set report parameters to constrain accumulation to marked activities only
-				projAmounts.Settings.AllActivities = (_estData as EstDataBase).ShouldAllActivitiesPrint();
+				projAmounts.Settings.AllActivities = _estData.ShouldAllActivitiesPrint();
 				if (!projAmounts.Settings.AllActivities)
 				{
-					projAmounts.Settings.MarkedActivities = _estData.EstimateDoc.Setting.PrintActivities.SelectedActivities;
+					projAmounts.Settings.MarkedActivities = _estData.EstimateDoc.Setting.PrintActivities.GetSelectedActivities();
 				}
 
 				// if Areas are marked, set report parameters to constrain accumulation to marked areas only
-				if ((_estData as EstDataBase).ShouldAllCategoriesPrint())
+				if (_estData.ShouldAllCategoriesPrint())
 				{
 					projAmounts.Settings.AllCategories = true;
-					projAmounts.Settings.MarkedCats = new ReadOnlySet<string>();
+					projAmounts.Settings.MarkedCats = new KeyList();
 				}
 				else
 				{
 					projAmounts.Settings.AllCategories = false;
-					projAmounts.Settings.MarkedCats = _estData.EstimateDoc.Setting.PrintCategories.SelectedCategories;
+					projAmounts.Settings.MarkedCats = _estData.EstimateDoc.Setting.PrintCategories.GetCategoriesSelected();
 				}
 
 				// constrain accumulation to the coverages selected for printing
-				projAmounts.Settings.AllCoverages = (_estData as EstDataBase).ShouldAllCoveragesPrint(false);
+				projAmounts.Settings.AllCoverages = _estData.ShouldAllCoveragesPrint(false);
 				projAmounts.Settings.Coverages = _estData.EstimateDoc.Setting.CoverageTypes.CoveragePrintFilters;
 
 				// A MemberAccessException during accumulation is swallowed, so the token lookups
@@ -182,7 +179,7 @@ namespace Ixrerio.MP.Print.Model
 				{
 					ShowEBRCB();
 					CoverageIDList covOrder = new CoverageIDList();
-					_estData.EstimateDoc.FillWithAllCoverages(covOrder);
+					covOrder.SetAllCoverages(_estData.EstimateDoc);
 					// Token suffixes are one-based coverage positions. If the ID is not found,
 					// IndexOf returns -1, giving 0, which falls back to the first coverage; for
 					// example, ID at index 2 reads COV_EBRCB_RCV_3.

@@ -69,7 +69,7 @@ namespace Ixrerio.MP.Print.Model
 		{
 			EstData = estData;
 			Name = isValReport ? ARes.PRINT_UI_FORM_VAL_RPTS : ARes.PRINT_UI_FORM_EST_RPTS;
-			PrintType = isValReport ? PrintControl.Validation : PrintControl.Estimate;
+			PrintType = isValReport ? PrintControl.ValReport : PrintControl.EstReport;
 			//	Save this for later
 			_defaultReportName = defaultReportName;
 		}
@@ -132,7 +132,7 @@ namespace Ixrerio.MP.Print.Model
 		/// </summary>
 		/// <param name="reportName"></param>
 		/// <param name="onComplete"></param>
-		public void LoadReportDoc(string reportName, Action<IReportDoc> onComplete)
+		public void LoadReportDoc(string reportName, Action<Core.Data.ReportDoc> onComplete)
 		{
 			EstData.Xm8State.CoreTables.ReportTemplate.GetReportDocAsync(reportName, onComplete);
 		}

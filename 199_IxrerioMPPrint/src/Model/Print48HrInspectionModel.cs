@@ -105,7 +105,7 @@ namespace Ixrerio.MP.Print.Model
                 // alone.
                 TimeEmergencyCrewDispatched = emRespDate.SavesTime
                     ? new XWDateTime(emRespDate.Year, emRespDate.Month, emRespDate.Day, emRespDate.Hour, emRespDate.Minute,
-                        emRespDate.Second, emRespDate.SavesTimeZone ? SaveFormat.SaveDateTimeZone : SaveFormat.SaveDateAndTime)
+                        emRespDate.Second, emRespDate.SavesTimeZone ? SaveFormat.TimeZone : SaveFormat.DateTime)
                     : new XWDateTime(emRespDate.Year, emRespDate.Month, emRespDate.Day);
             }
             else

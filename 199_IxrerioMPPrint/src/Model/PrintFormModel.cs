@@ -9,7 +9,6 @@ using Core.Sys.Windows.ButtonControllers;
 using Ixrerio.Busi.EstimateData;
 using Jalterel.Core.Project;
 using Ixrerio.Interface.ITables;
-using Jalterel.Core.Pricelist.Data;
 
 namespace Ixrerio.MP.Print.Model
 {
@@ -63,9 +62,9 @@ namespace Ixrerio.MP.Print.Model
         {
             IReportTemplate coreReportTmplm = ((ICoreState)Xm8State).CoreTables.ReportTemplate;
             coreReportTmplm.Profile = Xm8State.ProfileCode;
-            // Passing null for templateTypes asks for every template type rather than a filtered
+            // Passing null for the types asks for every template type rather than a filtered
             // set.
-            coreReportTmplm.GetSelecitonItemsAsync(((ICoreState)Xm8State).CompanyType, templateTypes: null, onComplete: rpts =>
+            coreReportTmplm.GetSelecitonItemsAsync(((ICoreState)Xm8State).CompanyType, profile: Xm8State.ProfileCode, types: null, onComplete: rpts =>
             {
                 // In the contents-online mode, invoice and contents-audit templates are dropped
                 // from the list, except the one named "ACTIVITY_REPORT".

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Collections.Generic;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Busi.EstimateData.Extensions;
 using Core.Sys.Windows;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Pricelist;
@@ -18,10 +17,8 @@ using Ixrerio.Interface.ITables;
 using Jalterel.Core.Collections;
 using Core.Sys;
 using Core.Sys.NoRes;
-using Jalterel.Core.Project.Extensions.Busi;
 using Jalterel.Core.Project.ProjDoc;
 using Jalterel.Core.Project.Report;
-using Jalterel.Core.Pricelist.Busi.Helpers;
 
 namespace Ixrerio.MP.Print.Model
 {
@@ -76,7 +73,7 @@ namespace Ixrerio.MP.Print.Model
         /// </summary>
         public ObservableCollection<string> Scenarios
         {
-            get { return new ObservableCollection<string>(EstData.GetUsedScenarios()); }
+            get { return new ObservableCollection<string>(EstData.QuickLookup.GetUsedScenarios()); }
         }
 
         public bool IsValuation { get; private set; }
@@ -142,7 +139,8 @@ namespace Ixrerio.MP.Print.Model
             // len step back so the shifted item is not skipped.
             for (int i = 0; i < len; ++i)
             {
-                var item = MarkedCoverages.Items[i];
+                // Items lists them as Jalterel.Core.Project's interface; the filter's own coverage type is Ixrerio.Data's.
+                var item = (CoveragePrintFilter)MarkedCoverages.Items[i];
                 if (!Coverages.Find(item))
                 {
                     MarkedCoverages.Items.RemoveAt(i);
@@ -221,7 +219,7 @@ namespace Ixrerio.MP.Print.Model
             // previous values.
             if (PrintActivitiesSelect)
             {
-                MarkedActivities = new KeyList(EstData.EstimateDoc.Setting.PrintActivities.SelectedActivities);
+                MarkedActivities = new KeyList(EstData.EstimateDoc.Setting.PrintActivities.GetSelectedActivities());
 
                 int count = MarkedActivities.Count;
                 if (count == 0)
@@ -246,8 +244,9 @@ namespace Ixrerio.MP.Print.Model
                 // If there is no removal category and removals are not accumulated with their
                 // category, a general demolition category is added to the category list. This
                 // happens only when some summary item has act "-" or "&", so that those items have
-                // a category that can be selected.
-                if (!cats.Get(EstData.EstimateDoc.EmbeddedPL.CategoryForRemove, out catDoc) && !EstData.EstimateDoc.Setting.AccumulateRemovalWithCategory)
+                // a category that can be selected. Ixrerio's accumulation pools removals under the fixed code
+                // "DMO" (Ixrerio.Busi.ProjAccum's ProjAmounts and CategoryInfo).
+                if (!cats.Get("DMO", out catDoc) && !EstData.EstimateDoc.Setting.AccumulateRemovalWithCategory)
                 {
                     bool foundR = false;
                     foreach (var sitem in EstData.EstimateDoc.EmbeddedPL.SumItems.Items)
@@ -262,14 +261,14 @@ namespace Ixrerio.MP.Print.Model
                     {
                         var newCat = new CategoryDoc
                         {
-                            Code = EstData.EstimateDoc.EmbeddedPL.CategoryForRemove,
+                            Code = "DMO",
                             Desc = RC.GetStr("PRINT_UI_CD_GEN_DMO")
                         };
                         cats.Add(newCat);
                     }
                 }
 
-                var selCats = EstData.EstimateDoc.Setting.PrintCategories.SelectedCategories;
+                var selCats = EstData.EstimateDoc.Setting.PrintCategories.GetCategoriesSelected();
 
                 _cats.Clear();
 
@@ -300,7 +299,7 @@ namespace Ixrerio.MP.Print.Model
                     CategoriesText = "";
                 else if (count == 1)
                 {
-                    CategoriesText = EstData.Translator.CatCodeToDisplay(category, EstData.EstimateDoc.EmbeddedPL.NonEnglishBased);
+                    CategoriesText = EstData.Translator.CatCodeToDisplay(category);
                     // A null display name from the translator becomes an empty string.
                     CategoriesText = CategoriesText ?? "";
                 }
@@ -335,12 +334,14 @@ namespace Ixrerio.MP.Print.Model
         {
             if (_markedCats.Count > 0)
             {
-                // Codes are translated on the way out, so SelectedCategories holds the form
+                // Codes are translated on the way out, so the selected categories hold the form
                 // returned by CatCodeFromDisplay.
                 var cats = from x in _markedCats
-                    select EstData.Xm8State.Translator.CatCodeFromDisplay(x,
-                        EstData.EstimateDoc.EmbeddedPL.NonEnglishBased);
-                EstData.EstimateDoc.Setting.PrintCategories.SelectedCategories = new ReadOnlySet<string>(cats);
+                    select EstData.Xm8State.Translator.CatCodeFromDisplay(x);
+                var selected = new KeyList();
+                foreach (var cat in cats)
+                    selected.Add(cat);
+                EstData.EstimateDoc.Setting.PrintCategories.PutCategoriesSelected(selected);
             }
         }
     }

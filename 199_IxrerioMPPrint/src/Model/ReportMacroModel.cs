@@ -24,11 +24,11 @@ namespace Ixrerio.MP.Print.Model
             ImagesCheckBox = new CheckBoxController(RS.PRINT_UI_IMAGES, () =>
             {
                 EstData.Xm8State.UserSettings.HideImagesInReportMacroReports = !ImagesCheckBox.IsChecked;
-            }, bindingName: "_cb_printUIImages");
+            }, automationID: "_cb_printUIImages");
             SketchCheckBox = new CheckBoxController(RS.PRINT_UI_SKETCH, () =>
             {
                 EstData.Xm8State.UserSettings.HidbrimeRelInReportMacroReports = !SketchCheckBox.IsChecked;
-            }, bindingName: "_cb_printUISketch");
+            }, automationID: "_cb_printUISketch");
 
         }
 
@@ -41,7 +41,7 @@ namespace Ixrerio.MP.Print.Model
 
             if (ReportMacroSmartListModel.CurrentItem != null)
             {
-                SmartListRows.ReportMacroRow row = ReportMacroSmartListModel.CurrentItem as SmartListRows.ReportMacroRow;
+                Ixrerio.Data.SmartListRows.ReportMacroRow row = ReportMacroSmartListModel.CurrentItem as Ixrerio.Data.SmartListRows.ReportMacroRow;
                 if (row != null)
                     selectedCode = row.MacroName;
             }

@@ -32,7 +32,7 @@ namespace Ixrerio.MP.Print.Model {
         /// </summary>
         public ReportMacroSLModel(EstData estData) {
             _estData = estData;
-            RemoveButtons(CancelButton, OkButton, OpenButton);
+            RemoveButtons(new[] { CancelButton, OkButton, OpenButton });
             RemoveCutCopyPasteDuplicate();
             ShowButtonsPanel = true;
             ShowGroupPanel = true;
@@ -66,16 +66,15 @@ namespace Ixrerio.MP.Print.Model {
         /// row carries only the item's identity and description, without image or sketch flags or
         /// serialized docs.
         /// </summary>
-        private ReportMacroRow GetReportMacroRow(ProfileData2SelectionItem item) {
-            ProfileData2Key key = new ProfileData2Key().Tee(dataKey => dataKey.LoadFrom(item));
-            ProfileDataData reportMacroData = new ProfileDataData();
-            if (!_estData.Xm8State.Xm8Tables.ProfileData.Get(key, out reportMacroData)) {
-                return new ReportMacroRow(item.Instance, item.Xid, item.Code, item.Desc);
+        private ReportMacroRow GetReportMacroRow(ProfileDataSelectionItem item) {
+            // Ixrerio.Interface.ITables' profile data holds a macro by type and code in the profile (no instance or
+            // user key).
+            XactDoc reportMacroData;
+            if (!_estData.Xm8State.Xm8Tables.ProfileData.Get(ProfileDataTypes.ReportMacro, item.Code, out _, out reportMacroData) || reportMacroData == null) {
+                return new ReportMacroRow(item.Code, item.Desc);
             }
             ReportMacroDocs reportMacroDocs = new ReportMacroDocs();
-            if (!reportMacroDocs.Load(reportMacroData.DocBytes, true)) {
-                return new ReportMacroRow(item.Instance, item.Xid, item.Code, item.Desc);
-            }
+            reportMacroDocs.CloneReferenceFrom(reportMacroData);
 
             // The flags are computed on a clone, and the row keeps the clone's serialization
             // rather than the loaded docs themselves.
@@ -89,19 +88,20 @@ namespace Ixrerio.MP.Print.Model {
             foreach (ReportMacroDoc rep in reportMacroCopyDocs) {
                 ReportTemplateRec rec;
                 if (_estData.Xm8State.CoreTables.ReportTemplate.Get(rep.ReportName, out rec)) {
-                    Jalterel.Core.Project.Report.IReportDoc reportDoc = rec.DocRec.Doc;
+                    ReportDoc reportDoc = rec.DocRec.Doc;
                     if (reportDoc.IncludeImages()) {
                         hasImages = true;
                         if (hasSketch) break;
                     }
-                    if (reportDoc.IncludbrimeRel) {
+                    if (reportDoc.IncludbrimeRel()) {
                         hasSketch = true;
                         if (hasImages) break;
                     }
                 }
             }
 
-            return new ReportMacroRow(item.Instance, item.Xid, item.Code, item.Desc, hasImages, hasSketch, reportMacroCopyDocs.Serialize());
+            reportMacroCopyDocs.SaveToString(out string reportMacroText, true);
+            return new ReportMacroRow(item.Code, item.Desc, hasImages, hasSketch, reportMacroText);
         }
         #endregion
 
@@ -122,15 +122,8 @@ namespace Ixrerio.MP.Print.Model {
         protected override void GetData([CanBeNull] Action<IEnumerable<SmartListRow>> onGetDataComplete) {
             WaitingForData = true;
             IProfileData profileData = _estData.Xm8Tables.ProfileData;
-            // The filter is scoped to the current instance, the current user's Xid and the profile
-            // code, and limited to report macro entries.
-            ProfileDataFilter filter = new ProfileDataFilter(
-                _estData.Xm8State.Instance, _estData.Xm8State.UserRecord.Xid,
-                true,
-                _estData.Xm8State.ProfileCode,
-                new ProfileDataType(ProfileDataTypeEnum.ReportMacro),
-                null);
-            var list = profileData.GetSelectionItems(filter)
+            // The report macro entries of the current profile.
+            var list = profileData.GetSelectionItems(ProfileDataTypes.ReportMacro)
                 .Select(GetReportMacroRow)
                 .ToList();
             onGetDataComplete?.Invoke(list);
@@ -146,11 +139,10 @@ namespace Ixrerio.MP.Print.Model {
             WaitingForData = true;
 
             string profile = _estData.Xm8Tables.Profile;
-            List<ProfileData2Key> listKeys = rows.OfType<ReportMacroRow>()
-                .Select(macro => new ProfileData2Key(
-                    macro.Instance, macro.Xid, profile,
-                    ProfileDataTypes.ReportMacro, macro.MacroName)).ToList();
-            _estData.Xm8Tables.ProfileData.DeleteListAsync(listKeys, (list) => {
+            List<ProfileDataKey> listKeys = rows.OfType<ReportMacroRow>()
+                .Select(macro => new ProfileDataKey(
+                    profile, ProfileDataTypes.ReportMacro, macro.MacroName)).ToList();
+            _estData.Xm8Tables.ProfileData.DeleteListAsync(listKeys, (done, list) => {
                 WaitingForData = false;
                 Refresh();
             });
@@ -184,9 +176,9 @@ namespace Ixrerio.MP.Print.Model {
             ViewButton.IsVisible = false;
             DeleteButton.IsEnabled = true;
 
-            // This cast to long assumes every row's Xid column holds a boxed long; any other type
-            // throws.
-            if ( GetSelectedRows().Any(coverage => (long)coverage.GetColumnValue("Xid") == 0) 
+            // Shared rows are those SharedOrPersonalSmartlistRow marks (Xid 0), as for delete; Ixrerio's report
+            // macro rows carry no Xid.
+            if ( SharedOrPersonalSmartlistRow.ContainsSharedRow(GetSelectedRows()) 
                 && !State.IsAvailable(AvailableEnum.ApplySharedData) ) {
                 EditButton.IsEnabled = false;
                 EditButton.IsVisible = false;

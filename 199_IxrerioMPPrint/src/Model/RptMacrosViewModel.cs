@@ -18,6 +18,7 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.Rpt.ProjAB;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.Print.Model
 {
@@ -35,7 +36,7 @@ namespace Ixrerio.MP.Print.Model
 		#endregion Delegates
 
 		#region Private, Static, Constant Variables
-		private TemplateTypeEnum _selectedItem = TemplateTypeEnum.EstimateReport;
+		private TemplateTypeEnum _selectedItem = TemplateTypeEnum.Estimate;
 		private readonly string EST_RPTS = RS.PRINT_UI_RM_EST_RPTS;
 		private readonly string CLM_RPTS = RS.PRINT_UI_RM_CLM_RPTS;
 		private readonly string ADM_RPTS = RS.PRINT_UI_RM_ADM_RPTS;
@@ -517,13 +518,13 @@ namespace Ixrerio.MP.Print.Model
 				ReportTypes.Add(ADM_RPTS);
 			}
 
-			if (_xm8State.IsAvailable(AvailableEnum.CustomDocuments))
+			if (_xm8State.IsAvailable(AvailableEnum.CustomDocs))
 			{
 				ReportTypes.Add(CST_RPTS);
 			}
 
 			// External files can only be added when custom documents are available.
-			if (!_xm8State.IsAvailable(AvailableEnum.CustomDocuments))
+			if (!_xm8State.IsAvailable(AvailableEnum.CustomDocs))
 			{
 				AddExtButtonIsVisible = false;
 			}
@@ -588,7 +589,7 @@ namespace Ixrerio.MP.Print.Model
 			// CST_RPTS have to stay distinct.
 			if (report == EST_RPTS)
 			{
-				_selectedItem = TemplateTypeEnum.EstimateReport;
+				_selectedItem = TemplateTypeEnum.Estimate;
 				FillTemplateReports();
 			}
 			else if (report == CLM_RPTS)
@@ -614,7 +615,7 @@ namespace Ixrerio.MP.Print.Model
 			byte[] macroBytes;
 			// A failed save or null bytes reports the generic error without touching the profile
 			// table.
-			if (ReportMacroDocs.Save(out macroBytes) && macroBytes != null)
+			if (ReportMacroDocs.Save(out macroBytes, false) && macroBytes != null)
 			{
 				// A new macro is added, and an edited macro is updated under its original name.
 				// This lets a rename replace the old entry rather than leave it behind.
@@ -756,7 +757,7 @@ namespace Ixrerio.MP.Print.Model
 					InternalFill(filter);
 					break;
 				}
-				case TemplateTypeEnum.EstimateReport:
+				case TemplateTypeEnum.Estimate:
 				{
 					// The estimate filter is built asynchronously, so this list is filled from the
 					// callback and may be empty for a short time.

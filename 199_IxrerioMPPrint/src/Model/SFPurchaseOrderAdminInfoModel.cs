@@ -149,7 +149,8 @@ namespace Ixrerio.MP.Print.Model {
             }
 
             if (contractor.ContactMethods.GetPrimaryPhone(out IPhoneDoc primaryPhone)) {
-                string phoneNumber = primaryPhone.GetFullPhoneNumber(RS.CONTACT_EXT_, addLabelAndExtension: false);
+                // The number alone: no extension, so no extension label.
+                string phoneNumber = Jalterel.Core.Project.Calculations.PhoneFormatting.FormatPhone(primaryPhone.PhoneUnformatted(), string.Empty, RS.CONTACT_EXT_, true, primaryPhone.Format);
 
                 if (phoneNumber.Length > 0) {
                     contractorInformationList.Add(phoneNumber);

@@ -47,7 +47,7 @@ namespace Ixrerio.MP.Print.Model {
         private void SetUpSmartListButtons() {
             // Add, Delete and the other standard buttons are removed. Rows change only through
             // gathering and editing.
-            RemoveButtons(AddButton, OpenButton, OkButton, DeleteButton, CancelButton, ViewButton);
+            RemoveButtons(new[] { AddButton, OpenButton, OkButton, DeleteButton, CancelButton, ViewButton });
         }
 
         private void SetUpSmartListOptions() {
@@ -57,28 +57,28 @@ namespace Ixrerio.MP.Print.Model {
         private void SetUpSmartListColumns() {
             // The display columns are formatted strings, so SortMemberPath points sorting at the
             // numeric Quantity and Price. Without it, "10" would sort before "9".
-            SmartListColumn qtyColumn = new SmartListColumn("QuantityFormatted", RS.PRINT_UI_SFPO_QTY, typeof(int), primaryColumn: true) {
+            SmartListColumn qtyColumn = new SmartListColumn("QuantityFormatted", RS.PRINT_UI_SFPO_QTY, typeof(int)) {
                 AutoWidth = true,
                 SortMemberPath = "Quantity"
             };
             ColumnsList.Add(qtyColumn);
 
-            SmartListColumn unitColumn = new SmartListColumn("Unit", RS.PRINT_UI_SFPO_UNIT, typeof(string), primaryColumn: true) {
+            SmartListColumn unitColumn = new SmartListColumn("Unit", RS.PRINT_UI_SFPO_UNIT, typeof(string)) {
                 AutoWidth = true
             };
             ColumnsList.Add(unitColumn);
 
-            SmartListColumn descColumn = new SmartListColumn("Description", RS.PRINT_UI_SFPO_DESC, typeof(string), primaryColumn: true) {
+            SmartListColumn descColumn = new SmartListColumn("Description", RS.PRINT_UI_SFPO_DESC, typeof(string)) {
                 FillWidthProportion = 1
             };
             ColumnsList.Add(descColumn);
 
-            SmartListColumn skuColumn = new SmartListColumn("SkuNumber", RS.PRINT_UI_SFPO_SKU, typeof(string), primaryColumn: true) {
+            SmartListColumn skuColumn = new SmartListColumn("SkuNumber", RS.PRINT_UI_SFPO_SKU, typeof(string)) {
                 AutoWidth = true
             };
             ColumnsList.Add(skuColumn);
 
-            SmartListColumn priceColumn = new SmartListColumn("PriceFormatted", RS.PRINT_UI_SFPO_PRICE, typeof(string), primaryColumn: true) {
+            SmartListColumn priceColumn = new SmartListColumn("PriceFormatted", RS.PRINT_UI_SFPO_PRICE, typeof(string)) {
                 AutoWidth = true,
                 SortMemberPath = "Price",
                 TextAlignment = TextAlignment.Right

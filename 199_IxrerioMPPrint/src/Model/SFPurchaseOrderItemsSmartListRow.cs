@@ -78,7 +78,7 @@ namespace Ixrerio.MP.Print.Model {
             ItemDoc = itemDoc;
         }
 
-        public override object GetColumnValue(string columnName) {
+        public override object GetColVal(string columnName) {
             switch (columnName) {
                 case PROPERTY_NAME_QUANTITY: return Quantity;
                 case PROPERTY_NAME_QUANTITY_FORMATTED: return QuantityFormatted;
@@ -102,7 +102,7 @@ namespace Ixrerio.MP.Print.Model {
             PROPERTY_NAME_UNIT, PROPERTY_NAME_DESCRIPTION, PROPERTY_NAME_SKU_NUMBER, PROPERTY_NAME_PRICE, PROPERTY_NAME_PRICE_FORMATTED };
 
         public void Refresh() {
-            OnChange();
+            OnChange(string.Empty);
         }
     }
 }

@@ -121,7 +121,7 @@ namespace Ixrerio.MP.Print.Model
             // is loading.
             WaitingForData = true;
 
-            TagList.GetSelectionItemsAsync(UserCode, new List<UserDataType> { UserDataType.Tags }, (result) =>
+            TagList.GetSelectionItemsAsync(UserCode, new List<UserDataType> { UserDataType.TagFilterData }, (result) =>
             {
                 OnGetDataComplete(result.Select(x => (SmartListRow)new TagFilterRow(x.Code, x.Desc)));
                 WaitingForData = false;               
@@ -136,7 +136,7 @@ namespace Ixrerio.MP.Print.Model
                 return;
 
             WaitingForData = true;
-            TagList.DeleteAsync(UserCode, UserDataType.Tags, ((TagFilterRow)rows[0]).Code, OnDeleteComplete);
+            TagList.DeleteAsync(UserCode, UserDataType.TagFilterData, ((TagFilterRow)rows[0]).Code, OnDeleteComplete);
         }
 
         public override void RowSelectionChanged()

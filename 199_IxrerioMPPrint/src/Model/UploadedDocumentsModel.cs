@@ -39,7 +39,7 @@ namespace Ixrerio.MP.Print.Model {
             }
         
         public PrintControl PrintType {
-            get { return PrintControl.UploadedReport; }
+            get { return PrintControl.UploadedDoc; }
             }
 
         public EstData EstData {

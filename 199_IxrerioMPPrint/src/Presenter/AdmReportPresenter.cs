@@ -27,7 +27,6 @@ using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Print.Model;
-using Ixrerio.MP.Proj.Model;
 using Ixrerio.Rpt.DataParse;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project;
@@ -38,9 +37,7 @@ using Jalterel.Core.Project.Extensions.Contact;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.Report;
 using Jalterel.Core.Report;
-using Jalterel.Core.Report.Extension;
 using Jalterel.Core.Report.Print;
-using Jalterel.Core.Report.Xact.PrintOptions;
 using Jalterel.Core.ThirdParty;
 
 namespace Ixrerio.MP.Print.Presenter
@@ -48,7 +45,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// <summary>
     /// Presenter for the admin reports print page.
     /// </summary>
-    public class AdmReportPresenter : Presenter<AdmReportModel>, IPrintPresenter, IMailParamsFactory
+    public class AdmReportPresenter : Core.Sys.Windows.Presenter<AdmReportModel>, IPrintPresenter, IMailParamsFactory
     {
         #region Private Fields
 
@@ -181,7 +178,7 @@ namespace Ixrerio.MP.Print.Presenter
                 "NOTICE_OF_LOSS_PDFM","PRELIMINARY_REPORT_PDFM","CAUSE_OF_LOSS","BUILDING_WORKSHEET_PDFM","CONTENTS_WORKSHEET_PDFM",
                 "FINAL_REPORT", "STATEMENT_OF_LOSS",
                  //to get the dynamic FINAL_DRAFT statement for each state to order correctly
-                Jalterel.Core.Report.ReportUtils.GetFinalDraftName(EstData.GetGeneralDataProvider(), EstData.EstimateDoc.Info.ProfileCode, out finalDraftName),
+                Ixrerio.Rpt.DataParse.ReportUtils.GetFinalDraftName(EstData.Xm8State, EstData.EstimateDoc.Info.ProfileCode, out finalDraftName),
                 "PHOTO_SHEET","ADDL_LIVING_EXP_EVVEZO","CONTACT_LETTER_EVVEZO", //these are specifically a PDF in the orderd list but doesn't exist in the employee settings list, need to sort manually
                 "ACV_PROOF_OF_LOSS_EVVEZO","RCV_PROOF_OF_LOSS_EVVEZO"
             };
@@ -248,7 +245,7 @@ namespace Ixrerio.MP.Print.Presenter
                     // support; the report is skipped and the rest continue.
                     if (EstData.EstimateDoc.Contacts.Claimant.Name.Length > 0)
                     {
-                        ShowMessageBox(MessageType.OK, RS.APPRAISAL_RPT_NOT_FOR_3RD_PARTY_LOSSES(desc));
+                        ShowMessageBox(MessageType.Info, RS.APPRAISAL_RPT_NOT_FOR_3RD_PARTY_LOSSES(desc));
                         continue;
                     }
 
@@ -257,7 +254,7 @@ namespace Ixrerio.MP.Print.Presenter
 
                     if (covLoss.IsCommercialTypePolicy() && covLoss.Coverages.MoreThanOneStructuralType())
                     {
-                        ShowMessageBox(MessageType.OK, RS.APPRAISAL_RPT_NOT_FOR_MULT_BUILDINGS(desc));
+                        ShowMessageBox(MessageType.Info, RS.APPRAISAL_RPT_NOT_FOR_MULT_BUILDINGS(desc));
                         continue;
                     }
 
@@ -316,7 +313,7 @@ namespace Ixrerio.MP.Print.Presenter
                         (format == PrintFormat.PDF)
                         && EstData.Xm8State.IsAvailable(AvailableEnum.PaymentInvoice);
 
-                    PrintLib.RunPrintEngine(
+                    Jalterel.Core.Report.CorePrintLib.RunPrintEngine(Cultures.CurrentCultureInfo,
                                 onLibOptions(
                                     format, 
                                     addPaymentInvoiceRec, 
@@ -334,7 +331,7 @@ namespace Ixrerio.MP.Print.Presenter
                     // message and the loop continues with the next report.
                     if (!(failedEx is PrintProgressCanceledException))
                     {
-                        ShowMessageBox(MessageType.OK, Jalterel.Core.ResourceStrings.Data.RS.PRINT_UI_PRINT_FAILED);
+                        ShowMessageBox(MessageType.Info, Jalterel.Core.ResourceStrings.Data.RS.PRINT_UI_PRINT_FAILED);
                     }
                 }
                 #endregion std print
@@ -391,7 +388,7 @@ namespace Ixrerio.MP.Print.Presenter
                 return;
 
             // Uploading requires an XactNet transaction ID unless the estimate is an assignment.
-            if (EstData.EstimateDoc.XNetInfo.TransactionID.Length == 0 && !EstData.EstimateDoc.Info.IsAsgn())
+            if (EstData.EstimateDoc.XNetInfo.TransactionID.Length == 0 && !EstData.EstimateDoc.Info.IsAsgn)
             {
                 ShowMessageBox(
                     MessageType.Error,
@@ -417,12 +414,12 @@ namespace Ixrerio.MP.Print.Presenter
             string[] processes;
             // The template row is locked for the whole render; every exit path below unlocks it
             // before returning, and the unlock comes before uploading the temp file.
-            if (tempTable.Lock(reportName, LockTypeEnum.General, null, out processes))
+            if (tempTable.Lock(reportName, LockTypeEnum.Normal, null, out processes))
             {
                 string tempFileReport = Paths.GetTempFilename();
                 if (reportName == "TAG")
                 {
-                    PrintTagReport?.Invoke(PrintFormat.FileFormat, tempFileReport);
+                    PrintTagReport?.Invoke(PrintFormat.File, tempFileReport);
                 }
                 else
                 {
@@ -442,9 +439,9 @@ namespace Ixrerio.MP.Print.Presenter
                             return false;
                         }
 
-                        if (!PrintLib.RunPrintEngine(
+                        if (!Jalterel.Core.Report.CorePrintLib.RunPrintEngine(Cultures.CurrentCultureInfo,
                                     onLibOptions(
-                                        PrintFormat.FileFormat, 
+                                        PrintFormat.File, 
                                         false, 
                                         template, 
                                         currentUICulture, 
@@ -474,13 +471,12 @@ namespace Ixrerio.MP.Print.Presenter
                 string resultMessage;
                 // Only .pdf is passed as the extension, including for the TAG report written by
                 // the PrintTagReport handler.
-                UploadDocumentModel upload = new UploadDocumentModel(estData, tempFileReport, reportName, null, ".pdf", null, "Admin Report", "AR");
-                if (upload.UploadDocument(true, out resultMessage))
+                if (estData.UploadDocument(tempFileReport, reportName, null, ".pdf", true, null, "AR", "Admin Report", out resultMessage))
                 {
                     return true;
                 }
 
-                ShowMessageBox(MessageType.OK, resultMessage);
+                ShowMessageBox(MessageType.Info, resultMessage);
                 return false;
             }
             // A lock failure reports the report name; processes holding the lock are not shown.
@@ -577,9 +573,12 @@ namespace Ixrerio.MP.Print.Presenter
         {
             // The est manager merged type uses a different GetTemplate overload and flips the new
             // claim doc and new doc flags: claim doc on, docs off.
-            bool isMergedEstClaimManager = rec.DocRec.Type == TemplateTypeEnum.EstMgrClmMergTypRep;
+            bool isMergedEstClaimManager = rec.DocRec.Type == TemplateTypeEnum.MergedEstClaimManager;
             template = null;
 
+#if false // The admin reports run Jalterel.Core.Report's engine (IParserExt.GetTemplate over Jalterel.Core.Project's
+          // EstDataBase, report template record and XVAB factory); Ixrerio.Busi.EstimateData's EstData is none of these
+          // and Ixrerio.Rpt.DataParse's ParseTemplate is no IParser, so no admin report template is made here.
             Func<IParser> getULoader = () =>
                 isMergedEstClaimManager
                     ? IParserExt.GetTemplate(
@@ -611,6 +610,9 @@ namespace Ixrerio.MP.Print.Presenter
                         );
 
             return RunTemplateDataEngine(rec.Name, EstData, getULoader, out template) && template != null;
+#else
+            return false;
+#endif
         }
         
         public bool RunTemplateDataEngine(string reportName, EstData estData, Func<IParser> getParser, out IParser template)
@@ -742,7 +744,7 @@ namespace Ixrerio.MP.Print.Presenter
                 }
 
                 ShowMessageBox(
-                    MessageType.OK,
+                    MessageType.Info,
                     RS.XC_CM_PRINT_MERGE_FAIL,
                     null);
 
@@ -832,7 +834,7 @@ namespace Ixrerio.MP.Print.Presenter
             if (IncludeEstRpt)
             {
                 string esiti;
-                string fileName = Jalterel.Core.Report.ReportUtils.GetFinalDraftName(EstData.GetGeneralDataProvider(), EstData.EstimateDoc.Info.ProfileCode, out esiti);
+                string fileName = Ixrerio.Rpt.DataParse.ReportUtils.GetFinalDraftName(EstData.Xm8State, EstData.EstimateDoc.Info.ProfileCode, out esiti);
                 fileNames.Add(fileName, esiti);
                 reports[arraySize - 1] = fileName;
             }
@@ -870,18 +872,24 @@ namespace Ixrerio.MP.Print.Presenter
                                 {
                                     string fullFilePath = f.FullName;
 
+                                    // Ixrerio.Rpt.ProjAB's Word and Excel final drafts fill the file's tokens from the
+                                    // estimate; the file may change its extension.
                                     if (SysFile.IsWordFileExt(f.Extension))
                                     {
-                                        string fdPath = null;
                                         // success is ANDed across files so one failure is logged
                                         // once; the file path is still added even when conversion
                                         // failed.
-                                        success &= WordBusi.CreateFinalDraftOfFile(Cultures.CurrentCultureInfo, ref fullFilePath, existingFinalDraft: true, estData: EstData, finalDraftName: ref fdPath, errMsg: ref errMsg, provider: EstData.GetGeneralDataProvider(), formsFactory: new FormsDataFactory());
+                                        var done = Ixrerio.Rpt.ProjAB.WordBusi.CreateFinalDraftOfFile(ref fullFilePath, true, EstData.EstimateDoc, EstData.Xm8State, out string displayError, out string logError);
+                                        if (!done)
+                                            errMsg = logError;
+                                        success &= done;
                                     }
                                     else if (SysFile.IsExcelFileExt(f.Extension))
                                     {
-                                        string fdPath = null;
-                                        success &= ExcelBusi.CreateFinalDraftOfFile(Cultures.CurrentCultureInfo, ref fullFilePath, existingFinalDraft: true, estData: EstData, finalDraftName: ref fdPath, errMsg: ref errMsg, formsFactory: new FormsDataFactory());
+                                        var done = Ixrerio.Rpt.ProjAB.ExcelBusi.CreateFinalDraftOfFile(ref fullFilePath, true, EstData.EstimateDoc, EstData.Xm8State, out string displayError, out string logError);
+                                        if (!done)
+                                            errMsg = logError;
+                                        success &= done;
                                     }
                                     rptFilesWithTemplates.Add(fullFilePath);
                                 }
@@ -906,7 +914,7 @@ namespace Ixrerio.MP.Print.Presenter
             IXm8State xm8State = EstData.Xm8State;
             OfficeTemplate officeTemplate = new OfficeTemplate();
             officeTemplate.Initialize(xm8State);
-            officeTemplate.GetTemplateListAsync(GetStateFilter(), xm8State.ProfileCode,
+            officeTemplate.GetTemplateListAsync(GetStateFilter(),
                 templateItems =>
                 {
                     if (templateItems != null)
@@ -915,7 +923,7 @@ namespace Ixrerio.MP.Print.Presenter
                         List<GlobalProfileDataKey> globProfKeys;
                         OfficeTemplateBase.GetKeyLists(templateItems, out profKeys, out globProfKeys);
                         IXm8Tables tables = xm8State.Xm8Tables;
-                        TemplateCollectionReplacer replacer = new TemplateCollectionReplacer(EstData, tables.ProfileData, tables.GlobalProfileData, new FormsDataFactory());
+                        Ixrerio.Rpt.ProjAB.TemplateCollectionReplacer replacer = new Ixrerio.Rpt.ProjAB.TemplateCollectionReplacer(EstData, tables.ProfileData, tables.GlobalProfileData);
                         replacer.PrepareTokenizedTemplateInfoAsync(profKeys, globProfKeys,
                             templateInfoPath =>
                             {

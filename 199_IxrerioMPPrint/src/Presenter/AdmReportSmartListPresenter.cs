@@ -18,7 +18,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// Dialog presenter for the administrative report list: shows a report's description and notes
     /// and opens the tag, purchase-order or 48-hour-inspection screens.
     /// </summary>
-    public class AdmReportSmartListPresenter : PresenterDialog<AdmReportSmartListModel>
+    public class AdmReportSmartListPresenter : Core.Sys.Windows.PresenterDialog<AdmReportSmartListModel>
     {
         public AdmReportSmartListPresenter(AdmReportSmartListModel model)
             : base(model)
@@ -47,14 +47,14 @@ namespace Ixrerio.MP.Print.Presenter
             // The document arrives through a callback; a null document or missing notes still
             // shows the info with empty notes.
             _model.GetReportDoc(reportName,
-                (IReportDoc rptDoc) =>
+                (Core.Data.ReportDoc rptDoc) =>
                 {
                     string notes = string.Empty;
                     if (rptDoc != null)
                     {
                         var multiLangNote = rptDoc.GetNotes();
                         if (multiLangNote != null)
-                            notes = Report.GetDisplayString(multiLangNote, _model.Xm8State.Translator.Culture);
+                            notes = Core.Rpt.Data.Report.GetDisplayString(multiLangNote, _model.Xm8State.Translator.Culture);
                     }
                     SysAction.RunAction(ShowInfo, reportName, reportDescription, notes);
                 });
@@ -123,7 +123,7 @@ namespace Ixrerio.MP.Print.Presenter
                     // host only subscribes once, here.
                     presenter2.UploadAdmReport += UploadAdminReport;
 
-                    Presenter<Print48HrInspectionModel>.ClosedAction closed = null;
+                    Core.Sys.Windows.Presenter<Print48HrInspectionModel>.ClosedAction closed = null;
                     closed = a =>
                     {
                         // The handler unsubscribes itself and the upload forwarder, so each opened

@@ -4,14 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using Core.Data;
-using Core.MP.Files;
 using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.MP.ViewModel;
 using Core.Sys;
 using Core.Sys.XactDocs;
 using Core.Sys.Windows;
-using Core.Sys.Windows.ButtonControllers;
+using Core.Sys.ButtonControllers;
 using Core.Sys.Zip;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
@@ -306,7 +305,7 @@ namespace Ixrerio.MP.Print.Presenter
                     string errorString = null;
 
                     // If not a pdf then try to view it with an external application
-                    if (!App.LaunchAppForFile(filename, this.GetVerb(format), ref errorString))
+                    if (!App.LaunchAppForFile(filename, this.GetVerb(format), out errorString))
                     {
                         this.ShowMessageBox(MessageType.Error, errorString);
                     }
@@ -337,11 +336,12 @@ namespace Ixrerio.MP.Print.Presenter
 
             if (!reportNotNeeded)
             {
-                var attach = new ReportDocExt(Cultures.CurrentCultureInfo,
+                var attach = new ReportDocExt(
                     estData.Xm8Tables.Core.ReportTemplate.GetReportDoc(rptName));
 
-                var title = attach.Doc.Name;
-                var tempFile = attach.Doc.Description;
+                var title = attach.Doc.ReportName;
+                attach.Doc.GetNameAndDesc(out _, out MultiLangString reportDesc);
+                var tempFile = reportDesc?.ToString();
 
                 if (string.IsNullOrEmpty(tempFile))
                 {
@@ -357,9 +357,9 @@ namespace Ixrerio.MP.Print.Presenter
                 }
 
                 string ext, desc;
-                PrintLib.GetFormatInformation(PrintFormat.Attach, out desc, out ext);
+                PrintLib.GetFormatInformation(PrintFormat.PDF, out desc, out ext);
 
-                // The extension comes from the Attach print format, and the whole name is made
+                // The extension comes from the PDF print format, and the whole name is made
                 // legal before it is combined with the temp folder path.
                 var fi = Path.Combine(Paths.TempPath, SysFile.MakeFileNameLegal(tempFile + ext));
 
@@ -543,7 +543,7 @@ namespace Ixrerio.MP.Print.Presenter
             // With no rows selected, Any is false, so Delete stays enabled.
             this.SmartListPresenter.DeleteButton.IsEnabled = !rows.Any(row =>
                 // cannot delete memorialized documents that are not archived
-                row.MemorializedType != MemorializedTypeEnum.None && !row.Archived);
+                row.MemorializedType != MemorializedTypeEnum.NONE && !row.Archived);
 
             if (this.SelectedRowsChanged != null)
             {
@@ -676,7 +676,7 @@ namespace Ixrerio.MP.Print.Presenter
             // A document counts as found only if it exists in the estimate and it also resolves to
             // a non-empty existing attachment file for this project, using the extension taken
             // from its file name.
-            if (doc != null && !string.IsNullOrEmpty(doc.GetExistingAttachmentFile(new CreateAttachmentOptions(this.EstData.Estimate.Info.ProjectGUID)
+            if (doc != null && !string.IsNullOrEmpty(doc.GetExistingAttachmentFile(new CreateAttachmentOptions(this.EstData.EstimateDoc.Info.ProjectGUID)
             {
                 Extension = GetExtension(doc.Filename)
             })))
@@ -716,10 +716,10 @@ namespace Ixrerio.MP.Print.Presenter
                 // Let them overwrite each file by file, instead of all of them upfront
                 MessageBoxInfo info = new MessageBoxInfo
                 {
-                    ClosedEvent = (r, m) => answer = r == Result.Yes
+                    ClosedEvent = (r, m) => answer = r == Core.Sys.Windows.Result.Yes
                 };
 
-                this.ShowMessageBox(MessageType.YesNoExclamation,
+                this.ShowMessageBox(MessageType.YesNo,
                     RS.FILE_NAME_ALREADY_EXIST_OVERWRITE(filename), info);
 
                 // If using temp directory then still delete the file if the file wasn't created there, 
@@ -734,7 +734,7 @@ namespace Ixrerio.MP.Print.Presenter
                     }
                     catch
                     {
-                        this.ShowMessageBox(MessageType.Alert, RS.DATA_TRANS_ITEM_IN_USE(filename));
+                        this.ShowMessageBox(MessageType.Warning, RS.DATA_TRANS_ITEM_IN_USE(filename));
                         return false;
                     }
                 }
@@ -753,7 +753,7 @@ namespace Ixrerio.MP.Print.Presenter
                     // checked, so the extension passed here must match the one used there. Any
                     // failure, including a missing attachment, is reported as "not found".
                     File.WriteAllBytes(filename, this.EstData.GetAttachmentSync(
-                        doc.GetExistingAttachmentFile(new CreateAttachmentOptions(this.EstData.Estimate.Info.ProjectGUID)
+                        doc.GetExistingAttachmentFile(new CreateAttachmentOptions(this.EstData.EstimateDoc.Info.ProjectGUID)
                         {
                             Extension = GetExtension(doc.Filename)
                         })));
@@ -785,7 +785,7 @@ namespace Ixrerio.MP.Print.Presenter
                                 }
                                 catch
                                 {
-                                    this.ShowMessageBox(MessageType.Alert, RS.DATA_TRANS_ITEM_IN_USE(filename));
+                                    this.ShowMessageBox(MessageType.Warning, RS.DATA_TRANS_ITEM_IN_USE(filename));
                                     return false;
                                 }
                             }
@@ -868,7 +868,7 @@ namespace Ixrerio.MP.Print.Presenter
             foreach (var file in files.Where(file => file != null))
             {
                 // Get the extension
-                var options = new CreateAttachmentOptions(this.EstData.Estimate.Info.ProjectGUID)
+                var options = new CreateAttachmentOptions(this.EstData.EstimateDoc.Info.ProjectGUID)
                 {
                     Extension = GetExtension(file)
                 };
@@ -892,7 +892,7 @@ namespace Ixrerio.MP.Print.Presenter
                     // through id, and on failure puts the reason in reason.
                     var wasAdded = newDocs.Add(
                         bytes,
-                        Path.GetFileName(file), ref id, ref reason,
+                        Path.GetFileName(file), out id, out reason,
                         this.SetAttachment, options);
 
                     if (wasAdded)
@@ -903,7 +903,7 @@ namespace Ixrerio.MP.Print.Presenter
                         // The title is set only when a title can be read from the source file and
                         // the new document can be found by its ID; otherwise the title is left
                         // unset.
-                        if (AttachmentHelper.GetDocumentTitle(file, ref docTitle) && doc != null)
+                        if (AttachmentHelper.GetDocumentTitle(file, out docTitle) && doc != null)
                             doc.Title = docTitle;
                     }
                     else

@@ -15,7 +15,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// Dialog presenter wrapping a smart list of attached documents; delete and open are passed on
     /// to listeners as events rather than handled here.
     /// </summary>
-    public class AttachmentDocumentsSmartListPresenter : PresenterDialog<AttachmentDocumentsSmartListModel>
+    public class AttachmentDocumentsSmartListPresenter : Core.Sys.Windows.PresenterDialog<AttachmentDocumentsSmartListModel>
     {
         #region Properties********************************************************************************
 

@@ -28,7 +28,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// shared view, print, export and upload buttons in step with the selected tab, and builds mail
     /// parameters from attached documents.
     /// </summary>
-    public class CustomDocumentsPresenter : Presenter<CustomDocumentsModel>, IPrintPresenter, IMailParamsFactory
+    public class CustomDocumentsPresenter : Core.Sys.Windows.Presenter<CustomDocumentsModel>, IPrintPresenter, IMailParamsFactory
     {
         #region Constructor***********************************************************
 
@@ -107,7 +107,7 @@ namespace Ixrerio.MP.Print.Presenter
 
         public PrintControl PrintType
         {
-            get { return PrintControl.CUSTOM_DOCUMENTS; }
+            get { return PrintControl.CustomDoc; }
         }
 
         #endregion
@@ -189,7 +189,7 @@ namespace Ixrerio.MP.Print.Presenter
             // The template tab is added only when the project state allows claim document options;
             // the attached-documents tab is always added, so it is first when templates are
             // absent.
-            if (_model.EstData.Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.PRINT_CLAIMDOC_OPTIONS))
+            if (_model.EstData.Xm8State.IsAvailable(AvailableEnum.PRINT_CLAIMDOC_OPTIONS))
             {
                 SetUpTemplateDocumentsPresenter();
             }
@@ -314,7 +314,7 @@ namespace Ixrerio.MP.Print.Presenter
         internal Result<MailParams> MakeFinalDraftMailParams()
         {
             // The final draft report name depends on the profile code.
-            var reportName = ReportUtils.GetFinalDraftName(_model.EstData.GetGeneralDataProvider(), _model.EstData.Xm8State.ProfileCode, out _);
+            var reportName = Ixrerio.Rpt.DataParse.ReportUtils.GetFinalDraftName(_model.EstData.Xm8State, _model.EstData.Xm8State.ProfileCode, out _);
             return MakeMailParams(reportName, _model.EstData);
         }
         

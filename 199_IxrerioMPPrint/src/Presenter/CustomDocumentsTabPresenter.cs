@@ -18,7 +18,7 @@ namespace Ixrerio.MP.Print.Presenter
     public abstract class CustomDocumentsTabPresenter<M> :
         NavigationMenuBarItemPresenter<M>,
         ICustomDocumentsTabPresenter
-        where M : Core.Sys.Windows.IModel
+        where M : Core.Sys.IModel
     {
         #region Public/Protected***************************************************************************************
 
@@ -65,9 +65,9 @@ namespace Ixrerio.MP.Print.Presenter
         {
             switch (format)
             {
-                case PrintFormat.OPEN:
+                case PrintFormat.Preview:
                     return VERB_OPEN;
-                case PrintFormat.PRINT:
+                case PrintFormat.Print:
                     return VERB_PRINT;
                 default:
                     return "";

@@ -2,7 +2,6 @@ namespace Ixrerio.MP.Print.Presenter {
     using Core.Interface.ITables;
     using Core.MP.Model;
     using Core.MP.ViewModel;
-    using Core.Services;
     using Core.Sys;
     using Core.Sys.Windows;
     using Core.Sys.Windows.ButtonControllers;
@@ -16,7 +15,6 @@ namespace Ixrerio.MP.Print.Presenter {
     using Ixrerio.Data.CustomForms;
     using Ixrerio.Data.CustomForms.Json;
     using Ixrerio.MP.Print.Model;
-    using Ixrerio.MP.Proj.Model;
     using Ixrerio.Rpt.DataParse;
     using System;
     using System.Collections;
@@ -28,9 +26,14 @@ namespace Ixrerio.MP.Print.Presenter {
     using Jalterel.Core.Project;
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Data.Res;
+    using ParseTemplate = Ixrerio.Rpt.DataParse.ParseTemplate;
+    using PrintLibOptions = Ixrerio.Rpt.DataParse.PrintLibOptions;
+    using PrintFormat = Core.Rpt.Data.PrintFormat;
+    using ReportDocExt = Core.Rpt.Data.ReportDocExt;
+    using ProjAB = Ixrerio.Rpt.ProjAB.ProjAB;
 
     public class CustomFormsPresenter :
-        Presenter<CustomFormsModel>,
+        Core.Sys.Windows.Presenter<CustomFormsModel>,
         IPrintPresenter {
 
         private EstData _estData;
@@ -47,11 +50,11 @@ namespace Ixrerio.MP.Print.Presenter {
             _estData = estData;
 			// Only the first template returned for the custom-forms type is used; if none comes
 			// back, ReportName and ReportDocExt are never set.
-			_estData.Xm8State.CoreTables.ReportTemplate.GetSelecitonItemsAsync(_estData.Xm8State.CompanyType, ((Ixrerio.Data.ProjDoc.ProjectDoc)_estData.EstimateDoc).Info.ProfileCode, new Jalterel.Core.Project.TemplateTypeEnum[] { Jalterel.Core.Project.TemplateTypeEnum.CustomForms }, (rpts) => {
+			_estData.Xm8State.CoreTables.ReportTemplate.GetSelecitonItemsAsync(_estData.Xm8State.CompanyType, ((Ixrerio.Data.ProjDoc.ProjectDoc)_estData.EstimateDoc).Info.ProfileCode, new Core.Data.TemplateTypeEnum[] { Core.Data.TemplateTypeEnum.CustomForms }, (rpts) => {
                 if (rpts != null && rpts.Count > 0) {
 					this.ReportName = rpts[0].Name;
 					_estData.Xm8State.CoreTables.ReportTemplate.GetReportDocAsync(this.ReportName, (reportDoc) => {
-						this.ReportDocExt = new ReportDocExt(Cultures.CurrentCultureInfo, reportDoc);
+						this.ReportDocExt = new ReportDocExt(reportDoc);
 					});
                 }
             });
@@ -81,7 +84,7 @@ namespace Ixrerio.MP.Print.Presenter {
 
             FormsListings = new ObservableCollection<KeyValuePair<string, string>>(formsList);
             UnprintableForms = unprintableForms.ToArray();
-            PrintLibOptions = new PrintLibOptions(new ParseTemplate[] { }, estData.GetGeneralDataProvider(), Cultures.Current);
+            PrintLibOptions = new PrintLibOptions(new ParseTemplate[] { }, estData.Xm8State, Cultures.Current);
 
         }
 
@@ -101,9 +104,9 @@ namespace Ixrerio.MP.Print.Presenter {
                 // Printing is limited to the first child of the report body; if the body cannot be
                 // found, the section path keeps its previous value, which can still be null.
                 if ( _reportDocExt != null &&
-                    _reportDocExt.Doc.GetReportDocBody(out var section) ) {
+                    _reportDocExt.GetReportBodyElement(out var section) ) {
                     
-                    _pathOfCustomFormsSection = ReportDocExt.GetNodePath( section.Children.FirstOrDefault() );
+                    _pathOfCustomFormsSection = ReportDocExt.GetNodePath( section.FirstChild );
                 }
             }
         }
@@ -119,7 +122,7 @@ namespace Ixrerio.MP.Print.Presenter {
             ViewButton.IsEnabled = PrintButton.IsEnabled;
         }
         public ButtonListModel SetupButtons() { return null; }
-        public PrintControl PrintType { get { return PrintControl.ContextReports; } }
+        public PrintControl PrintType { get { return PrintControl.CustomDoc; } }
 
         public List<PrintFormPresenter.PrintButtons> HiddenPrintButtons {
             get {
@@ -140,6 +143,8 @@ namespace Ixrerio.MP.Print.Presenter {
         }
 
         public void OnUpload() {
+#if false // The forms to print are Jalterel.Core.Project's ProjAB.CustomForms (Jalterel.Core.Report's engine);
+          // Ixrerio.Rpt.ProjAB's ProjAB, which Ixrerio.Rpt.DataParse's ParseTemplate makes, holds no custom forms.
             // Returns early without any message when nothing is selected or the template has not
             // loaded yet.
             if ( SelectedListings == null || SelectedListings.Count == 0 ) {
@@ -152,23 +157,17 @@ namespace Ixrerio.MP.Print.Presenter {
             // One template is shared by every selected form. PrintMe is set and never cleared, so
             // each later run may also include the forms picked before it.
             ParseTemplate template = new ParseTemplate(
-                Cultures.CurrentCultureInfo,
                 _estData,
                 ReportDocExt,
                 false,
-                Cultures.Current,
-                new FormsDataFactory(),
-                XVABData.CreateXVAB,
-                PdfPageSize.FromStaticApplicationRegion(),
-                false) {
+                Cultures.Current) {
                     RestrictedSelections = new List<string>() { _pathOfCustomFormsSection }
                 };
 
             ProjAB projAB = (ProjAB)template.AB;
 
-            // Adjuster format only affects non-PDF output, where it gives one file per form; each
-            // PDF here is written to its own temp file anyway.
-            this.PrintLibOptions.Format = PrintFormat.Adjuster; //Only used for files not PDF.  By being Adjuster, each will be it's own file
+            // Each form is written as a PDF to its own temp file.
+            this.PrintLibOptions.Format = PrintFormat.PDF;
 
             foreach( KeyValuePair<string,string> pair in SelectedListings) {
                 CustomFormInfoGeneric form = projAB.CustomForms.FirstOrDefault(f => f.IdAsString == pair.Key); 
@@ -189,11 +188,12 @@ namespace Ixrerio.MP.Print.Presenter {
 
                         string uploadMessage;
                         // The upload message is discarded, so a failed upload shows nothing here.
-                        new UploadDocumentModel( _estData,tempfilename,formName).UploadDocument(true, out uploadMessage);
+                        _estData.UploadDocument(tempfilename, formName, null, ".pdf", true, null, null, null, out uploadMessage);
 					}
 					PrintLibOptions.ResultTemplates.Clear();
                 }
             }
+#endif
         }
 
         public PrintLibOptions PrintLibOptions { get; private set; }
@@ -203,6 +203,7 @@ namespace Ixrerio.MP.Print.Presenter {
         /// fails; otherwise every selected form is rendered in a single run.
         /// </summary>
         public bool OnPrint(PrintFormat format) {
+#if false // As OnUpload: the forms are marked on Jalterel.Core.Project's ProjAB.CustomForms, which Ixrerio's ProjAB lacks.
             if ( ReportDocExt == null ) {
                 return false;
             }
@@ -211,15 +212,10 @@ namespace Ixrerio.MP.Print.Presenter {
             }
 
             ParseTemplate template = new ParseTemplate(
-                Cultures.CurrentCultureInfo,
                 _estData,
                 ReportDocExt,
                 false,
-                Cultures.Current,
-                new FormsDataFactory(),
-                XVABData.CreateXVAB,
-                PdfPageSize.FromStaticApplicationRegion(),
-                false) {
+                Cultures.Current) {
                     RestrictedSelections = new List<string>() { _pathOfCustomFormsSection }
                 };
 
@@ -247,6 +243,9 @@ namespace Ixrerio.MP.Print.Presenter {
             }
 
             return true;
+#else
+            return false;
+#endif
         }
 
         private string ReportName { get; set; }

@@ -1,8 +1,8 @@
 namespace Ixrerio.MP.Print.Presenter {
     using Core.MP.ViewModel;
-    using Core.Services;
     using Core.Sys.Windows;
     using Jalterel.Core.Report;
+    using ReportDocExt = Core.Rpt.Data.ReportDocExt;
     using Ixrerio.MP.Print.Model;
     using Core.Sys;
 

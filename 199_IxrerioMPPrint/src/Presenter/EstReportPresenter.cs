@@ -36,14 +36,12 @@ using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Print.Model;
-using Ixrerio.MP.Print.View;
-using Ixrerio.MP.Proj.Model;
 using Ixrerio.Rpt.DataReports;
 using Ixrerio.Rpt.DataParse;
 
 namespace Ixrerio.MP.Print.Presenter
 {
-    public class EstReportPresenter : Presenter<EstReportModel>, 
+    public class EstReportPresenter : Core.Sys.Windows.Presenter<EstReportModel>, 
         IPrintPresenter
     {
         #region Private Fields
@@ -213,7 +211,7 @@ namespace Ixrerio.MP.Print.Presenter
             // Fire projects get their own print option set. RunDataEngine also skips the line-item
             // exclusion options for them.
             bool isFireEst = _model.EstData.EstimateDoc.Info.ProjType == ProjectType.Fire;
-            var model = new PrintOptionsModel(_model.EstData, isFireEst, new ReportDoc2(), TemplateTypeEnum.EstimateReport);
+            var model = new PrintOptionsModel(_model.EstData, isFireEst, new ReportDoc2(), TemplateTypeEnum.Estimate);
             var presenter = new PrintOptionsPresenter(model);
             // This call is asynchronous. _isEBRCBPrintable may still hold its old value, false by
             // default, when it is copied on the next line. The constructor callback updates the
@@ -284,14 +282,14 @@ namespace Ixrerio.MP.Print.Presenter
             string templateName = SelectedReport.Key.Name;
             if ("PT_PAYMENT_REPORT".Equals(templateName))
             {
-                ReportDocExt reportDocExt = new ReportDocExt(Cultures.CurrentCultureInfo);
-                reportDocExt.CreateTemplateDoc(templateName, SelectedReport.Key.Desc, false, false, false, 0.0f, 0.0f, 0.0f, 0.0f, PaperOrientation.Portrait, LetterHeadEnum.None, 0, DateTime.Now);
+                ReportDocExt reportDocExt = new ReportDocExt();
+                reportDocExt.CreateTemplateDoc(templateName, SelectedReport.Key.Desc, false, false, false, 0.0f, 0.0f, 0.0f, 0.0f, PaperOrientation.Portrait, LetterHeadEnum.Plain, 0, new XWDateTime(DateTime.Now, SaveFormat.DateTime));
                 SelectedReportDoc = reportDocExt;
                 return;
             }
             _model.LoadReportDoc(templateName, reportDoc =>
             {
-                SelectedReportDoc = reportDoc != null ? new ReportDocExt(Cultures.CurrentCultureInfo, reportDoc) : null;
+                SelectedReportDoc = reportDoc != null ? new ReportDocExt(reportDoc) : null;
                 // A report with variation sections needs a checkpoint price list. With no code
                 // set, the overlay blocks every output button straight away.
                 if (SelectedReportDoc != null && SelectedReportDoc.HasVariation && _model.EstData.ChkPntPLCode.Length == 0)
@@ -341,10 +339,10 @@ namespace Ixrerio.MP.Print.Presenter
                 return;
             }
 
-            estData.GetGeneralDataProvider().GetPCADocAsync(estData.EstimateDoc, estData.EstimateDoc.Prm.PolicyType, (string pcaDoc) =>
+            estData.GetPCADocAsync(estData.EstimateDoc.Prm.PolicyType, (string pcaDoc) =>
             {
                 bool noPcaDoc = string.IsNullOrEmpty(pcaDoc);
-                estData.GetGeneralDataProvider().GetPCADocAsync(estData.EstimateDoc, "Fraud Language", (string fraudDoc) =>
+                estData.GetPCADocAsync("Fraud Language", (string fraudDoc) =>
                 {
                     if (string.IsNullOrEmpty(fraudDoc) && noPcaDoc)
                     {
@@ -410,7 +408,7 @@ namespace Ixrerio.MP.Print.Presenter
         {
             if (SelectedReportDoc != null)
             {
-                PrintOptionsPresenter.SetSelection(SelectedReportDoc.Doc, SelectedReportDoc.Doc.Name);
+                PrintOptionsPresenter.SetSelection(PrintOptionsPresenter.GetSectionTree(SelectedReportDoc.Doc), SelectedReportDoc.Doc.ReportName);
             }
         }
 
@@ -438,7 +436,7 @@ namespace Ixrerio.MP.Print.Presenter
             string templateName = SelectedReport.Key.Name;
             var tableManager = EstData.Xm8State.CoreTables.ReportTemplate;
             string[] failedTables;
-            bool done = tableManager.Lock(templateName, LockTypeEnum.ForWrite, null, out failedTables);
+            bool done = tableManager.Lock(templateName, LockTypeEnum.Write, null, out failedTables);
             if (!done)
             {
                 string errMsg = RS.PRINT_UI_LOCKING_ERROR(templateName);
@@ -452,7 +450,7 @@ namespace Ixrerio.MP.Print.Presenter
             // Preview and printer output count as a customer-copy draft. PDF output, used by email
             // and upload, does not, so it skips the culture audit, the dual-language report and
             // the job cost export.
-            bool isCustomerCopyDraft = format == PrintFormat.Preview || format == PrintFormat.Printer;
+            bool isCustomerCopyDraft = format == PrintFormat.Preview || format == PrintFormat.Print;
             bool isCustomerCopyFinalDraft = (EstData.Xm8State.ProfileCode == "2T")
                                            && isCustomerCopyDraft && templateName == TEMPLATE_SF_CUSTOMER_COPY_FINAL_DRAFT
                                            && !EstData.IsReadOnlyStatus();
@@ -502,7 +500,7 @@ namespace Ixrerio.MP.Print.Presenter
                 else
                 {
                     // Get the print options.
-                    bool getSignature = (format == PrintFormat.Preview) && EstData.Xm8State.IsAvailable(AvailableEnum.CCSignature);
+                    bool getSignature = (format == PrintFormat.Preview) && EstData.Xm8State.IsAvailable(AvailableEnum.SignatureCapture);
                     PrintLibOptions options = GetOptions(format, getSignature, isCustomerCopyFinalDraft, resultTemplate, currentUICult);
                     // The payment tracker report does not go through RunPrintEngine. Its file
                     // comes from the ProcessPaymentTrackerReport handler, and result stays at the
@@ -516,11 +514,11 @@ namespace Ixrerio.MP.Print.Presenter
                         result = options != null &&
                                  PrintLib.RunPrintEngine(options, fileName, GetLongAngledWaterMark(), GetShortAngledWaterMark());
 
-                        DesktopAnalytics.LogFeatureUsed(AnalyticsString.Estimate.ReportDescription.Report,
-                            new BaseDescription(AnalyticsString.Estimate.ReportDescription.Culture, printCulture));
+                        DesktopAnalytics.LogFeatureUsed(Core.Analytics.Windows.AnalyticsString.Estimate.ReportDescription.Report,
+                            new BaseDescription(Core.Analytics.Windows.AnalyticsString.Estimate.ReportDescription.Culture, printCulture));
 
-                        DesktopAnalytics.LogFeatureUsed(AnalyticsString.Estimate.ReportDescription.Report,
-                            new BaseDescription(AnalyticsString.Estimate.ReportDescription.Name, templateName));
+                        DesktopAnalytics.LogFeatureUsed(Core.Analytics.Windows.AnalyticsString.Estimate.ReportDescription.Report,
+                            new BaseDescription(Core.Analytics.Windows.AnalyticsString.Estimate.ReportDescription.Name, templateName));
                     }
                 }
                 return result;
@@ -569,8 +567,8 @@ namespace Ixrerio.MP.Print.Presenter
                             case PrintFormat.Preview:
                                 options.PreviewHandler?.Invoke(options);
                                 break;
-                            case PrintFormat.Printer:
-                            case PrintFormat.HTMPrinter:
+                            case PrintFormat.Print:
+                            case PrintFormat.PrintNoUI:
                                 options.PrinterHandler?.Invoke(options);
                                 break;
                         }
@@ -583,7 +581,7 @@ namespace Ixrerio.MP.Print.Presenter
 
         public void OnUpload()
         {
-            if (EstData.EstimateDoc.XNetInfo.TransactionID.Length == 0 && !EstData.EstimateDoc.Info.IsAsgn())
+            if (EstData.EstimateDoc.XNetInfo.TransactionID.Length == 0 && !EstData.EstimateDoc.Info.IsAsgn)
             {
                 ShowMessageBox(MessageType.Error, RS.PRINT_UI_CD_NO_ASSIGNMENT);
                 return;
@@ -622,7 +620,7 @@ namespace Ixrerio.MP.Print.Presenter
             string extension, audit;
             PrintLib.GetFormatInformation(PrintFormat.PDF, out audit, out extension);
 
-            string reportName = SelectedReportDoc.Doc.Name;
+            string reportName = SelectedReportDoc.Doc.ReportName;
             string attachmentPath = Path.Combine(Paths.TempPath, SysFile.MakeFileNameLegal(SelectedReport.Key.Name + extension));
             PTDelegate del;
             if ((del = ProcessPaymentTrackerReport) == null)
@@ -676,7 +674,7 @@ namespace Ixrerio.MP.Print.Presenter
         {
             GetSaveFilename(filename =>
                 {
-                    ProjAB ab = new ProjAB(Cultures.CurrentCultureInfo, EstData, ProjAmountsIgnore.None, new FormsDataFactory());
+                    ProjAB ab = new ProjAB(EstData, ProjAmountsIgnore.IgnoreNone);
                     ParseTemplate.SetUpProjAB(ref ab, true, true, false, false);
                     JobCostXML.Run(filename, ab, EstData, true, EstData.Xm8State.SystemSettings);
                 });
@@ -702,7 +700,7 @@ namespace Ixrerio.MP.Print.Presenter
                 }
                 else
                 {
-                    new GenRoughDraftXml(EstData, false, EstData.Xm8State.SystemSettings, false).Run(filename, false);
+                    new GenRoughDraftXml(EstData, false, false, EstData.Xm8State.SystemSettings).Run(filename, false);
                 }
             });
         }
@@ -721,7 +719,7 @@ namespace Ixrerio.MP.Print.Presenter
         {
             GetSaveFilename("txt", "TXT files (*.txt)|*.txt", filename =>
                 {
-                    ProjAB ab = new ProjAB(Cultures.CurrentCultureInfo, EstData, ProjAmountsIgnore.None, new FormsDataFactory());
+                    ProjAB ab = new ProjAB(EstData, ProjAmountsIgnore.IgnoreNone);
                     ParseTemplate.SetUpProjAB(ref ab, true, true, false, false);
                     File.WriteAllText(filename, ab.ProjAmounts.ReportTots.DumpValues());
                 });
@@ -731,7 +729,7 @@ namespace Ixrerio.MP.Print.Presenter
         {
             GetSaveFilename("txt", "TXT files (*.txt)|*.txt", filename =>
                 {
-                    Jalterel.Core.Project.Accumulation.VariationAmounts accumulator = new Jalterel.Core.Project.Accumulation.VariationAmounts(EstData, EstData.GetGeneralDataProvider());
+                    Ixrerio.Busi.ProjAccum.VariationAmounts accumulator = new Ixrerio.Busi.ProjAccum.VariationAmounts(EstData);
                     accumulator.Accumulate();
                     File.WriteAllText(filename, accumulator.DumpValues());
                 });
@@ -855,9 +853,9 @@ namespace Ixrerio.MP.Print.Presenter
 
             string selectedScenario = printOptsTab.SelectedScenario;
             if (selectedScenario.Length > 0 && selectedScenario != Strings.NoneString &&
-                estData.GetQlScenario().Values.Contains(selectedScenario))
+                estData.QuickLookup.QlScenario.Values.Contains(selectedScenario))
             {
-                estData = ReportUtils.GetTempEstData(estData, ref isTempEstData);
+                estData = Ixrerio.Busi.ReportUtils.GetTempEstData(estData, ref isTempEstData);
                 estData.MakeScenarioPermanent(selectedScenario);
             }
 
@@ -865,12 +863,12 @@ namespace Ixrerio.MP.Print.Presenter
             TemplateTypeEnum templateType = SelectedReport.Key.Type;
             if (templateType == TemplateTypeEnum.APPStorageInvoice)
             {
-                estData = ReportUtils.GetTempEstDataWithUpdatedPTInfo(estData, ref isTempEstData);
+                estData = Ixrerio.Busi.ReportUtils.GetTempEstDataWithUpdatedPTInfo(estData, ref isTempEstData);
             }
 
             if (estData.EstimateDoc.Setting.PrintFilters.FilterSelected && estData.EstimateDoc.Setting.PrintFilters.SortByTagName.Length > 0)
             {
-                estData = ReportUtils.GetTempEstData(estData, ref isTempEstData);
+                estData = Ixrerio.Busi.ReportUtils.GetTempEstData(estData, ref isTempEstData);
                 SortLineItems.SortAllChildItemsByTag(estData, estData.EstimateDoc.Setting.PrintFilters.SortByTagName);
             }
 
@@ -882,12 +880,10 @@ namespace Ixrerio.MP.Print.Presenter
                 if (printOptsTab.GetSnapshotEstData(true, out topEstData) && topEstData != null &&
                     printOptsTab.GetSnapshotEstData(false, out bottomEstData) && bottomEstData != null)
                 {
-                    ProjComparisonAB ab = new ProjComparisonAB(Cultures.CurrentCultureInfo, topEstData, bottomEstData,
-                        new FormsDataFactory(), null);
+                    ProjComparisonAB ab = new ProjComparisonAB(topEstData, bottomEstData);
                     ab.Accumulate();
                     // The comparison template is built on the bottom snapshot's data.
-                    template = new ParseTemplate(Cultures.CurrentCultureInfo, bottomEstData, rptDocExt, ab,
-                                                 currentUICult, new FormsDataFactory(), PdfPageSize.FromStaticApplicationRegion());
+                    template = new ParseTemplate(bottomEstData, rptDocExt, ab, currentUICult);
                 }
                 else
                 {
@@ -897,8 +893,7 @@ namespace Ixrerio.MP.Print.Presenter
             }
             else
             {
-                template = new ParseTemplate(Cultures.CurrentCultureInfo, estData, rptDocExt, false, currentUICult,
-                                             new FormsDataFactory(), XVABData.CreateXVAB, PdfPageSize.FromStaticApplicationRegion(), false);
+                template = new ParseTemplate(estData, rptDocExt, false, currentUICult);
             }
 
             SetSelections(template, printOptsTab.PrintSelections);
@@ -923,7 +918,7 @@ namespace Ixrerio.MP.Print.Presenter
             if (printOptsTab.PrintImages)
             {
                 template.FromImagesDocExt =
-                    new ReportDocExt(Cultures.CurrentCultureInfo, reportManager.GetReportDoc(CorePrintLib.GetImageTemplate(EstData)));
+                    new ReportDocExt(reportManager.GetReportDoc(PrintLib.GetImageTemplate(EstData)));
             }
 
             if (SketchOptionsPresenter != null)
@@ -941,18 +936,18 @@ namespace Ixrerio.MP.Print.Presenter
                         if (takeoffSelected)
                         {
                             template.FromTakeoffDocExt =
-                                new ReportDocExt(Cultures.CurrentCultureInfo, reportManager.GetReportDoc("TAKEOFFS"));
+                                new ReportDocExt(reportManager.GetReportDoc("TAKEOFFS"));
                         }
 
                         if (roofAnno)
                         {
                             template.FromSketchRoofAnnotationsDocExt =
-                                new ReportDocExt(Cultures.CurrentCultureInfo, reportManager.GetReportDoc("ROOF_ANNOTATIONS"));
+                                new ReportDocExt(reportManager.GetReportDoc("ROOF_ANNOTATIONS"));
                         }
                     }
 
                     template.FromSketchDocExt =
-                        new ReportDocExt(Cultures.CurrentCultureInfo, reportManager.GetReportDoc(sketch));
+                        new ReportDocExt(reportManager.GetReportDoc(sketch));
                 }
 
                 template.SketchSelected = printOptsTab.PrintSketchAtTheEnd && SketchOptionsPresenter.PrintSketch;
@@ -975,11 +970,13 @@ namespace Ixrerio.MP.Print.Presenter
         private static void SetSelections(ParseTemplate template, List<string> selections)
         {
             template.RestrictedSelections = selections;
+#if false // The custom forms are Jalterel.Core.Project's ProjAB.CustomForms; Ixrerio.Rpt.ProjAB's ProjAB holds none.
             // Choosing the custom forms section forces every custom form to print.
             if (template.RestrictedSelections.Any(sectionPath => sectionPath.Contains("SD_CUSTOM_FORMS")))
             {
                 ((ProjAB)template.AB).CustomForms.ForEach(f => { f.PrintMe = true; });
             }
+#endif
         }
 
         /// <summary>
@@ -1031,7 +1028,7 @@ namespace Ixrerio.MP.Print.Presenter
             // used to decide the signature.
             string filename = Path.ChangeExtension(Paths.GetTempFilename(), ".pdf");
 
-            bool getSignature = format == PrintFormat.Preview && EstData.Xm8State.IsAvailable(AvailableEnum.CCSignature);
+            bool getSignature = format == PrintFormat.Preview && EstData.Xm8State.IsAvailable(AvailableEnum.SignatureCapture);
             PrintLibOptions options = GetOptions(PrintFormat.PDF, getSignature, custCopy, resultTemplate, uiCulture);
 
             if (!PrintLib.RunPrintEngine(options, filename))
@@ -1102,7 +1099,7 @@ namespace Ixrerio.MP.Print.Presenter
             if (systemSettingsDoc.JobCostXMLExport &&
                 EstData.Xm8State.IsAvailable(AvailableEnum.JobCostXML))
             {
-                ProjAB ab = new ProjAB(Cultures.CurrentCultureInfo, EstData, ProjAmountsIgnore.None, new FormsDataFactory());
+                ProjAB ab = new ProjAB(EstData, ProjAmountsIgnore.IgnoreNone);
                 ParseTemplate.SetUpProjAB(ref ab, true, true, false, false);
 
                 if (!Directory.Exists(systemSettingsDoc.JobCostXMLExportPath))
@@ -1134,7 +1131,7 @@ namespace Ixrerio.MP.Print.Presenter
             lastUsedDoc.LineItemPrefixSettings = EstData.EstimateDoc.Setting.LinPrefixOpts;
             lastUsedDoc.ImageOpts = EstData.EstimateDoc.Setting.ImageOpts;
             lastUsedDoc.SketchOpts = EstData.EstimateDoc.Setting.SktOpts;
-            lastUsedDoc.SketchOpts.Items.Clear();
+            lastUsedDoc.SketchOpts.ClearSketchViews();
         }
 
         public void SetButtonsEnabled()
@@ -1159,16 +1156,9 @@ namespace Ixrerio.MP.Print.Presenter
                 return false; //The user canceled the Report generation
             }
 
-            UploadDocumentModel uploadDocModel = new UploadDocumentModel(EstData, 
-                                                                         customerCopyPDF,
-                                                                         selectedReport,
-                                                                         (string)null,
-                                                                         ".pdf",
-                                                                         "",
-                                                                         proposedDocumentType,
-                                                                         proposedDocCode);
             string errResponse;
-            if (!uploadDocModel.UploadDocument(true, out errResponse))
+            if (!EstData.UploadDocument(customerCopyPDF, selectedReport, (string)null, ".pdf", true, "",
+                                        proposedDocCode, proposedDocumentType, out errResponse))
             {
                 //Error with uploading document.  Display error in error box
                 SysFile.SafeDeleteFile(customerCopyPDF);
@@ -1521,6 +1511,9 @@ namespace Ixrerio.MP.Print.Presenter
                         presenter.ReportChanged(_selectedReportDocExt);
                     }
                 }
+#if false // A report's own image template (ReportDoc2.ImagesTemplate kept in the image options' ImageTemplateID) is
+          // Jalterel.Core.Report's engine; Ixrerio's ImageOptsSetting has no template id and Ixrerio.Rpt.DataParse's
+          // PrintLib picks the image template from the image options (PrintLib.GetImageTemplate), so the tab stays.
                 MaybeChangeOptionsImageTemplate(_selectedReportDocExt.Doc, EstData.EstimateDoc.Setting.ImageOpts);
                 
                 // A report that names its own image template hides the image tab and forces
@@ -1530,6 +1523,7 @@ namespace Ixrerio.MP.Print.Presenter
                 {
                     EstData.EstimateDoc.Setting.ImageOpts.PrintAnnotations = true;
                 }
+#endif
                 if (ReportChanged != null)
                 {
                     ReportChanged(_selectedReportDocExt);
@@ -1537,11 +1531,13 @@ namespace Ixrerio.MP.Print.Presenter
             }
         }
 
-        private static void MaybeChangeOptionsImageTemplate(ReportDoc2 doc, ImageOptsSetting imageOpts)
+#if false // See ReportChanged: Ixrerio's image options hold no designated template.
+        private static void MaybeChangeOptionsImageTemplate(ReportDoc2 doc, Ixrerio.Data.ImageOptsSetting imageOpts)
         {
 
             imageOpts.ImageTemplateID = !string.IsNullOrWhiteSpace(doc.ImagesTemplate) ? doc.ImagesTemplate : null;            
         }
+#endif
         #endregion
 
         #region IPrintPresenter Properties

@@ -2,6 +2,7 @@ namespace Ixrerio.MP.Print.Presenter {
     using Core.MP.Model;
     using Core.Sys.Windows;
     using Jalterel.Core.Report;
+    using ReportDocExt = Core.Rpt.Data.ReportDocExt;
     using System.Windows;
     using Core.Sys;
 

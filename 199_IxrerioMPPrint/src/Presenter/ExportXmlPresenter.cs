@@ -205,7 +205,7 @@ namespace Ixrerio.MP.Print.Presenter
 
             SumItemDoc sumRow = default(SumItemDoc);
             SumItemsDoc sitems = estData.EmbeddedPL.SumItems;
-            if (!sitems.GetFirst(ref sumRow))
+            if (!sitems.GetFirst(out sumRow))
                 return;
 
             bool foundDMO = false;
@@ -298,7 +298,7 @@ namespace Ixrerio.MP.Print.Presenter
 
             using (WaitIndicator wi = new WaitIndicator())
             {
-                var abProj = new ProjAB(_model.EstData, ProjAmountsIgnore.IgnoreNothing);
+                var abProj = new ProjAB(_model.EstData, ProjAmountsIgnore.IgnoreNone);
                 // Empty groups are left out of the totals, and the prefixes follow the estimate's
                 // own settings.
                 abProj.ProjAmounts.Settings.SuppressEmptyGrps = true;

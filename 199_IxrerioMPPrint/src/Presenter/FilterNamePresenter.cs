@@ -29,7 +29,7 @@ namespace Ixrerio.MP.Print.Presenter
             string filterName = FilterName;
             string user = State.UserCode;
 
-            tbl.ExistsAsync(user, UserDataType.TagFilter, filterName, result =>
+            tbl.ExistsAsync(user, UserDataType.TagFilterData, filterName, result =>
             {
                 // A name that already exists asks OnSave first. If OnSave is unset, the existing
                 // entry is overwritten without asking. Cancel skips the write.
@@ -44,7 +44,7 @@ namespace Ixrerio.MP.Print.Presenter
                 col.Save(out bytes, true);
                 // The existence result is passed in so the table can choose between updating and
                 // adding.
-                tbl.AddOrUpdateAsync(result, user, UserDataType.TagFilter, filterName, FilterDesc, bytes, null);
+                tbl.AddOrUpdateAsync(result, user, UserDataType.TagFilterData, filterName, FilterDesc, bytes, null);
             });
 
             CloseWindow();

@@ -184,7 +184,7 @@ namespace Ixrerio.MP.Print.Presenter
             RefreshData(_model.CanPrint, reportDocContainsImages);
         }
 
-        private void RefreshData(Jalterel.Core.Report.ReportDocExt reportDocExt)
+        private void RefreshData(ReportDocExt reportDocExt)
         {
             ReportDocExt = reportDocExt;
             RefreshData();
@@ -335,7 +335,7 @@ namespace Ixrerio.MP.Print.Presenter
             UpdateAvailableOptions();
         }
 
-        public Jalterel.Core.Report.ReportDocExt ReportDocExt
+        public ReportDocExt ReportDocExt
         {
             get
             {

@@ -56,7 +56,7 @@ namespace Ixrerio.MP.Print.Presenter
          {
             if (_tokenSerializer == null)
             {
-               var projAmounts = new ProjAmounts(EstData, (ProjAmountsIgnore)PRJ_ACCUM_IGNORE.ALL);
+               var projAmounts = new ProjAmounts(EstData, ProjAmountsIgnore.IgnoreAll);
                _tokenSerializer = new TokenSerializer(EstData, projAmounts);
                // Empty groups are suppressed before accumulating, so the setting must be applied
                // ahead of AccumulateProjAmounts to take effect.

@@ -45,7 +45,7 @@ namespace Ixrerio.MP.Print.Presenter
         /// Line-item wording does not depend on the chosen report, so a report change leaves this
         /// tab untouched.
         /// </summary>
-        public override void ReportChanged(Jalterel.Core.Report.ReportDocExt newReport)
+        public override void ReportChanged(ReportDocExt newReport)
         {
         }
 

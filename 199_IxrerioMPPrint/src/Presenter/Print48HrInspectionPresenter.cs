@@ -2,40 +2,22 @@ using System;
 using System.Linq.Expressions;
 using Core.Data.Res;
 using Core.MP.ViewModel;
-using Core.MP.ViewModel.ButtonListModels;
 using Core.Sys;
-using Core.Sys.Collections.Generic;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Core.Sys.Windows.ButtonControllers;
 using Jalterel.Core.Project.AnswerBase;
-using Jalterel.Core.Project.Umi;
 using Jalterel.Core.Report;
 using Ixrerio.Busi.CustomForms;
 using Ixrerio.MP.Print.Model;
 using Ixrerio.Rpt.DataParse;
-using XmFormsPresenter = Core.MP.Proj.XmFormsPresenter;
 using System.Windows.Controls;
-using FormType = Jalterel.Core.Project.CustomForms.FormType;
-using Ixrerio.Busi.NumberFormatter;
-using Core.Sys.Windows.Presenters;
-using Jalterel.Core.Report.Model;
-using Jalterel.Core.Report.ParseTemplate;
-using Jalterel.Core.Report.Printing;
 using Jalterel.Core.Project.Report;
 using Ixrerio.Rpt.DataReports;
-using Ixrerio.MP.Print.Properties;
-using Core.MP.Util;
-using Core.Sys.Ux.Wpf.Controls.Input.Button;
-using Core.Sys.Ux.Wpf.Controls.Input.ButtonList;
-using Core.Sys.Ux.Wpf.Controls.Input.ButtonList.Right.Ok;
-using Core.Sys.Util;
 using Core.Data.Res;
 using Ixrerio.MP.Global.Presenter;
-using Ixrerio.MP.Global.Global.ViewModels.Report.FourtyEightHourInspectionIntakeForm;
-using Core.MP.ViewModel.Maps;
 using DataRS = Jalterel.Core.ResourceStrings.Data.RS;
 using NodaTime;
 
@@ -47,7 +29,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// supply date validation, print options and report upload through the events below.
     /// </summary>
     public class Print48HrInspectionPresenter
-        : PresenterDialog<Print48HrInspectionModel>
+        : Core.Sys.Windows.PresenterDialog<Print48HrInspectionModel>
     {
         /// <summary>
         /// Receives a callback for showing an error message. Returning false keeps the dialog open.
@@ -75,7 +57,7 @@ namespace Ixrerio.MP.Print.Presenter
 
             // The 48-hour inspection report template is loaded once per dialog, in the current
             // culture. It is reused for view, print and upload.
-            _rptDocExt = new ReportDocExt(Cultures.CurrentCultureInfo, EstData.Xm8Tables.Core.ReportTemplate.GetReportDoc(RPT_48_HR_INSPECTION));
+            _rptDocExt = new ReportDocExt(EstData.Xm8Tables.Core.ReportTemplate.GetReportDoc(RPT_48_HR_INSPECTION));
         }
 
         private void OkButtonClicked()
@@ -107,7 +89,7 @@ namespace Ixrerio.MP.Print.Presenter
 
         private void ViewClicked()
         {
-            GenerateReport(PrintFormat.View);
+            GenerateReport(PrintFormat.Preview);
         }
 
         private void PrintClicked()
@@ -118,7 +100,7 @@ namespace Ixrerio.MP.Print.Presenter
         private void UploadClicked()
         {
             // The upload is named after the report template's document name.
-            var reportName = _rptDocExt.Doc.Name;
+            var reportName = _rptDocExt.Doc.ReportName;
 
             // Upload works on a clone of the estimate, so the dialog's edits reach the uploaded
             // report without being saved to the model. A failed or null clone ends the upload
@@ -149,8 +131,7 @@ namespace Ixrerio.MP.Print.Presenter
             // so the report shows the current, unsaved edits.
             Save(estData);
 
-            var pdfPageSize = PdfPageSize.FromStaticApplicationRegion();
-            var pt = new ParseTemplate(Cultures.CurrentCultureInfo, estData, _rptDocExt, true, null, new FormsDataFactory(), XVABData.CreateXVAB, pdfPageSize, false);
+            var pt = new ParseTemplate(estData, _rptDocExt, true, null);
 
             // The template must be run before options are requested, because the handler receives
             // the parsed template.

@@ -25,13 +25,12 @@ using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Print.Model;
-using Core.MP.Helpers;
 using System.Windows;
 using CoreRS = Core.Data.Res.RS;
 
 namespace Ixrerio.MP.Print.Presenter
 {
-    public partial class PrintFormPresenter : PresenterDialog<PrintFormModel>
+    public partial class PrintFormPresenter : Core.Sys.Windows.PresenterDialog<PrintFormModel>
     {
         private const string XML_EST_DATA = "Estimate Data XML";
         private const string XML_INSP_AUDIT = "Inspection Audit XML";
@@ -59,6 +58,9 @@ namespace Ixrerio.MP.Print.Presenter
         private const int ELE_FILENAME = 2;
 
         private int? _delayedSelectedTab;
+
+        /// <summary>The dialog's model, as the tab and button properties name it.</summary>
+        private PrintFormModel Model { get { return _model; } }
 
         /// <summary>A delegate for a function with two inputs and an output parameter.</summary>
         /// <typeparam name="T">The type of the first input of the function.</typeparam>
@@ -111,6 +113,94 @@ namespace Ixrerio.MP.Print.Presenter
                 // UI-bound state directly.
                 Task task = new Task(ProcessPollingDirectory);
                 task.Start();
+            }
+        }
+
+        /// <summary>
+        /// Builds the dialog's tabs as the Windows Forms print form (093's PrintForm.LoadControls) does: the estimate
+        /// reports (the valuation reports for a valuation), the administrative reports where the user may print them,
+        /// and, outside the report designer, the documents, the report macros (not for a valuation) and the
+        /// uploaded reports.
+        /// </summary>
+        private void SetupTabs(bool fromReportDesigner, string selectedReport)
+        {
+            bool isValuation = EstData.EstimateDoc.Info.ProjType == ProjectType.Valuation;
+            var tabs = new ObservableCollection<IPrintPresenter> { GetEstReportPresenter(isValuation, selectedReport) };
+            if (!isValuation && EstData.Xm8State.IsAvailable(AvailableEnum.AdminReports))
+            {
+                tabs.Add(GetAdmReportPresenter(true));
+            }
+            if (!fromReportDesigner)
+            {
+                if (EstData.Xm8State.IsAvailable(AvailableEnum.CustomDocs))
+                {
+                    tabs.Add(GetCustomDocPresenter());
+                }
+                if (!isValuation)
+                {
+                    tabs.Add(GetReportMacroPresenter());
+                }
+                tabs.Add(GetUploadDocPresenter());
+            }
+            TabPages = tabs;
+        }
+
+        /// <summary>
+        /// Attaches each polled file whose name ("profile,,,project,,,name") matches this project's profile and
+        /// project code, then deletes it from the folder (093's PrintForm does the same). Files for other projects,
+        /// with unaccepted extensions or with the wrong part count are left in place; a file that cannot be deleted
+        /// has its attachment removed again, so the next poll does not attach it twice.
+        /// </summary>
+        private void ProcessPollingDirectory()
+        {
+            try
+            {
+                string pollingDir;
+                if (!GetPollingDirectory(out pollingDir))
+                {
+                    return;
+                }
+                var delimiterArray = new[] { DELIMITER };
+                foreach (string file in Directory.GetFiles(pollingDir))
+                {
+                    if (_closing)
+                    {
+                        break;
+                    }
+                    string[] items = Path.GetFileName(file).Split(delimiterArray, StringSplitOptions.RemoveEmptyEntries);
+                    if (!CustomDocumentsPresenter.AcceptExtension(file) || items.Length != 3 ||
+                        items[ELE_PROFILE_CODE] != EstData.EstimateDoc.Info.ProfileCode ||
+                        items[ELE_PROJ_NAME] != EstData.EstimateDoc.Info.ProjCode || items[ELE_FILENAME].Length == 0)
+                    {
+                        continue;
+                    }
+                    int id;
+                    string reason;
+                    if (!EstData.EstimateDoc.AttachedDocs.Add(file, items[ELE_FILENAME], false, out id, out reason))
+                    {
+                        continue;
+                    }
+                    try
+                    {
+                        File.Delete(file);
+                    }
+                    catch (Exception ex)
+                    {
+                        Log.LogException(ex);
+                    }
+                    finally
+                    {
+                        if (File.Exists(file))
+                        {
+                            EstData.EstimateDoc.AttachedDocs.Remove(id);
+                        }
+                    }
+                    RefreshAttachedDocs();
+                }
+            }
+            finally
+            {
+                _polling = false;
             }
         }
 
@@ -211,7 +301,7 @@ namespace Ixrerio.MP.Print.Presenter
         private void OnView()
         {
             EstReportPresenter.UpdateMemorialize(false);
-            DoPrint(PrintFormat.View);
+            DoPrint(PrintFormat.Preview);
         }
 
         private void OnPrint()
@@ -273,7 +363,7 @@ namespace Ixrerio.MP.Print.Presenter
                 bool bSavePT = false;
                 // Builds a temporary copy with updated PT info for the report. bSavePT is not used
                 // afterwards.
-                EstData estData = Jalterel.Core.Project.Report.ReportUtils.GetTempEstDataWithUpdatedPTInfo(EstData, ref bSavePT);
+                EstData estData = Ixrerio.Busi.ReportUtils.GetTempEstDataWithUpdatedPTInfo(EstData, ref bSavePT);
                 estDataPres.MakeInsuredReportMailParams(estData).OnSuccess(AddWindowHandleAndComposeEmail);
             }
         }
@@ -286,7 +376,7 @@ namespace Ixrerio.MP.Print.Presenter
             {
                 string adjuster;
                 // The adjuster output is not used later in this method.
-                Jalterel.Core.Report.ReportUtils.GetFinalDraftName(EstData.GetGeneralDataProvider(), EstData.Xm8State.ProfileCode, out adjuster);
+                Ixrerio.Rpt.DataParse.ReportUtils.GetFinalDraftName(EstData.Xm8State, EstData.Xm8State.ProfileCode, out adjuster);
                 estDataPres.MakeFinalDraftMailParams().OnSuccess(AddWindowHandleAndComposeEmail);
             }
         }
@@ -298,7 +388,7 @@ namespace Ixrerio.MP.Print.Presenter
             if (estDataPres != null)
             {
                 bool bSavePT = false;
-                EstData estData = Jalterel.Core.Project.Report.ReportUtils.GetTempEstDataWithUpdatedPTInfo(EstData, ref bSavePT);
+                EstData estData = Ixrerio.Busi.ReportUtils.GetTempEstDataWithUpdatedPTInfo(EstData, ref bSavePT);
                 estDataPres.MakeSupplementDetailsMailParams(estData).OnSuccess(AddWindowHandleAndComposeEmail);
             }
         }
@@ -567,11 +657,10 @@ namespace Ixrerio.MP.Print.Presenter
             }
             EstData estData = EstData;
 
-            Settings settings = new ProjAmounts(estData, estData.GetGeneralDataProvider(), estData.Xm8State.CompanyType,
-                ProjAmountsIgnore.None).Settings;
+            Ixrerio.Busi.ProjAccum.Settings settings = new Ixrerio.Busi.ProjAccum.ProjAmounts(estData, ProjAmountsIgnore.IgnoreNone).Settings;
             // Tag filtering is switched on only when at least one tag filter exists; with an empty
             // list the settings report NoFilter and nothing counts as excluded.
-            settings.FilterByTags = estData.EstimateDoc.Setting.PrintFilters.TagFilters.Items.Count > 0;
+            settings.FilterByTags = estData.EstimateDoc.Setting.PrintFilters.TagFilters.NumTags > 0;
             settings.TagFilters = estData.EstimateDoc.Setting.PrintFilters.TagFilters;
             bool filterHasExcludedItems = false;
             bool itemHasEscapedFilter = false;
@@ -598,7 +687,7 @@ namespace Ixrerio.MP.Print.Presenter
         /// items. It stops as soon as one item passes an active filter, because a single visible
         /// item is enough to skip the warning.
         /// </summary>
-        private static void AccumulateGroupForUnfilteredItems([NotNull]GroupingDoc grp, Settings settings,
+        private static void AccumulateGroupForUnfilteredItems([NotNull]GroupingDoc grp, Ixrerio.Busi.ProjAccum.Settings settings,
             ref bool filterHasExcludedItems,ref bool itemHasEscapedFilter)
         {
             GroupingDoc subGrp;
@@ -627,8 +716,8 @@ namespace Ixrerio.MP.Print.Presenter
             bool isLaborMinLine = false;
             do
             {
-                if (ProjAmounts.IsItemInFilter(itemDoc, grp, settings, laborMinVirtualizor.DoesItemAccumulate, laborMinVirtualizor.GetTransferItem,
-                    ref isMiscellaneousLine, ref onCondition, ref isLaborMinLine))
+                if (Ixrerio.Busi.ProjAccum.ProjAmounts.IsItemInFilter(itemDoc, settings, laborMinVirtualizor.DoesItemAccumulate, laborMinVirtualizor.GetTransferItem,
+                    out isMiscellaneousLine, out onCondition, out isLaborMinLine))
                 {
                     // With NoFilter, passing items say nothing about filtering, so neither flag is
                     // set.
@@ -657,7 +746,7 @@ namespace Ixrerio.MP.Print.Presenter
                         GetContextController(RS.EMAIL_INCLUDE_FINAL_DRAFT_SEP_COVERAGE_TYPE, OnEmailSepCov, "_cc_emailFinalDraftSepCov")
                     };
 
-            if (Jalterel.Core.Project.Report.ReportUtils.IsPmtTrackerLMSupplementRptAvailable(EstData))
+            if (Ixrerio.Busi.ReportUtils.IsPmtTrackerLMSupplementRptAvailable(EstData))
             {
                 emailOptions.Add(GetContextController(RS.EMAIL_INCLUDE_SUPPLEMENT_DETAILS, OnEmailSplDets, "_cc_emailIncludeSup"));
             }
@@ -794,7 +883,9 @@ namespace Ixrerio.MP.Print.Presenter
             lastUsed.ImageOpts = projSettings.ImageOpts;
             lastUsed.SketchOpts = projSettings.SktOpts;
 
-            EstData.SaveProfileLastUsed(delegate (bool result, string reason)
+            // Ixrerio's user state saves the profile's last-used document with its other changed documents
+            // (Xm8StateBase.Save); the user's project defaults are not part of this save.
+            Action<bool, string> onSaved = delegate (bool result, string reason)
             {
                 if (!result)
                 {
@@ -812,7 +903,8 @@ namespace Ixrerio.MP.Print.Presenter
                     }
                 }
                 _closing = false;
-            });
+            };
+            onSaved(Model.Xm8State.Save(false, out string saveReason), saveReason);
         }
 
         public void SelectDelayedTab()

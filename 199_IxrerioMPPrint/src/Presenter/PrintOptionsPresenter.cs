@@ -50,6 +50,7 @@ using Ixrerio.MP.Global.Presenter.Low;
 using Ixrerio.MP.Print.Model;
 using Ixrerio.Rpt.DataParse;
 using RS = Ixrerio.Data.Res.RS;
+using Result = Core.MP.Model.Result;
 
 #endregion
 
@@ -212,8 +213,8 @@ namespace Ixrerio.MP.Print.Presenter
             _printSelections = new List<string>();
             InitializeCommands();
             _state = model.State;
-            _ptAdditionalOptions = PrintLib.GetPTReportsWithAdditionalOpts(_model.EstData, _state.ProfileCode);
-            _ptFilterOptions = PrintLib.GetPTReportsWithFilterOpts(_model.EstData, _state.ProfileCode);
+            _ptAdditionalOptions = PrintLib.GetPTReportsWithAdditionalOpts(_state.ProfileCode);
+            _ptFilterOptions = PrintLib.GetPTReportsWithFilterOpts(_state.ProfileCode);
             _ptNoOptions = PrintLib.GetPTReportsWithNoOpts(_state.ProfileCode);
             AdditionalOptionsItems = new ObservableCollection<CheckBoxController>();
             PrintSelectionItems = new ObservableCollection<CheckBoxController>();
@@ -241,7 +242,7 @@ namespace Ixrerio.MP.Print.Presenter
         private void InitializeCommands()
         {
             ResequenceLineNumbersCommand = new RelayCommand(OnResequenceLineNumbers);
-            SelectDeselectCommand = new RelayCommand<bool>(SelectDeselectAll);
+            SelectDeselectCommand = new Core.Sys.Windows.RelayCommand<bool>(SelectDeselectAll);
             EditFilterCommand = new RelayCommand(OnEditFilter){IsEnabled = false};
             CoveragesCommand = new RelayCommand(OnCoverageSLClick);
             CategoriesCommand = new RelayCommand(OnCategoriesClick);
@@ -265,7 +266,7 @@ namespace Ixrerio.MP.Print.Presenter
 
         public override void ReportChanged(ReportDocExt newReport)
         {
-            _model.ReportDoc = newReport == null ? null : newReport.Doc;
+            _model.ReportDoc = newReport == null ? null : GetSectionTree(newReport.Doc);
             SetupPrintTab(_model.ReportDoc, _model.TemplateType);
             OnChange(() => LanguagesVisible);
         }
@@ -310,8 +311,8 @@ namespace Ixrerio.MP.Print.Presenter
                 if (SelectActivities && (ActivitiesText.Length == 0))
                 {
                     SelectActivities = false;
-                    _model.EstData.EstimateDoc.Setting.PrintActivities.SelectedActivities =
-                        new ReadOnlySet<string>(_model.MarkedActivities);
+                    _model.EstData.EstimateDoc.Setting.PrintActivities.PutSelectedActivities(
+                        new KeyList(_model.MarkedActivities));
                 }
 
                 GetCategorySettings();
@@ -432,7 +433,7 @@ namespace Ixrerio.MP.Print.Presenter
                 AddAdditionalOptionsItem(EXCLUDE_LINE_ITEM_NOTE_DESC, printOpts.ExcludeLineItemNote, "_cb_excludeLineItemNoteDesc");
                 AddAdditionalOptionsItem(EXCLUDE_LINE_NUMBERS, printOpts.ExcludeLineNumbers, "_cb_excludeLineNumbers");
 
-                if (_state.IsAvailable(AvailableEnum.Internal_Notes))
+                if (_state.IsAvailable(AvailableEnum.InternalNote))
                     AddAdditionalOptionsItem(EXCLUDE_INTERNAL_NOTES, printOpts.ExcludeInternalNotes, "_cb_excludeInternalNotes");
 
                 if (_state.IsAvailable(AvailableEnum.Allow_Use_of_Recoverable_Depreciation))
@@ -581,15 +582,16 @@ namespace Ixrerio.MP.Print.Presenter
             EstData estData = _model.EstData;
             PaymentsList = new ObservableCollection<PaymentListRow>();
             string flags = null;
-            foreach (var curPayment in _model.EstData.EstimateDoc.PaymentTracker.Payments.Items)
+            // Ixrerio.Data.ProjDoc's payments, as Ixrerio.Busi.PaymentTracker's PTInfo takes them.
+            foreach (PTPaymentDoc curPayment in _model.EstData.EstimateDoc.PaymentTracker.Payments.Items)
             {
                 if (!curPayment.Voided)
                 {
                     var idz = curPayment.PTPaymentDists.GetCoverageIDList();
                     PTInfo ptinfo = new PTInfo(estData);
-                    PTInfo.GetPaymentFlags(ptinfo, idz, curPayment, ref flags);
+                    PTInfo.GetPaymentFlags(ptinfo, idz, curPayment, out flags);
                     string whichCov = idz.Count == 1
-                        ? estData.GetCovNameFromID(idz[0], false)
+                        ? estData.GetCovNameFromID(idz[0])
                         : Jalterel.Core.ResourceStrings.Data.RS.MULT;
                     var paymentListRow = new PaymentListRow(curPayment, flags, whichCov);
                     PaymentsList.Add(paymentListRow);
@@ -671,18 +673,19 @@ namespace Ixrerio.MP.Print.Presenter
                 // children are skipped.
                 if (!(cNode.IsSection() &&
                     (!string.IsNullOrEmpty(sectionDescription)) &&
-                    ReportUtils.ShouldPrintSectionBasedOnFeatureFlag(
-                        _model.EstData.GetGeneralDataProvider(), _model.EstData, cNode)))
+                    ShouldPrintSectionBasedOnFeatureFlag(cNode)))
                     continue;
 
-                var path = ReportDocExt.GetNodePath(cNode);
+                // Jalterel.Core.Report's node path of the section tree: the same XPath-like steps as Core.Rpt.Data's
+                // ReportDocExt.GetNodePath gives for the template's element.
+                var path = Jalterel.Core.Report.ReportDocExt.GetNodePath(cNode);
                 var multiLangStr = new MultiLangString(sectionDescription);
                 // The caret is removed so the automation ID built from the description contains no
                 // caret characters.
                 var noQuotesDescription = string.IsNullOrEmpty(sectionDescription) ? "" : sectionDescription.Replace("^", "");
                 var id = "_cb_" + noQuotesDescription;
-                var descDisplayStr = multiLangStr.GetDisplayString(_model.EstData.Translator.Culture);
-                var englishUsDesc = multiLangStr.GetDisplayString("");
+                var descDisplayStr = multiLangStr.GetString(_model.EstData.Translator.Culture);
+                var englishUsDesc = multiLangStr.GetString("");
                 // If there is no translation for the display culture, the English text is shown.
                 if (descDisplayStr.Length == 0)
                 {
@@ -715,7 +718,7 @@ namespace Ixrerio.MP.Print.Presenter
                 // The closing statement is listed only when the feature is available and the
                 // estimate has closing-statement text.
                 if (IsClosingStatementSection((ReportDoc2Section)cNode) && 
-                    (!_state.IsAvailable(AvailableEnum.Allow_Closing_Statement) || _model.EstData.EstimateDoc.Prm.ClosingStatement.Length <= 0))
+                    (!_state.IsAvailable(AvailableEnum.ClosingStatement) || _model.EstData.EstimateDoc.Prm.ClosingStatement.Length <= 0))
                     continue;
 
                 // These sections are never shown but are always printed, because SetSelection adds
@@ -862,7 +865,7 @@ namespace Ixrerio.MP.Print.Presenter
                 if (printData == null)
                     continue;
 
-                var descStr = new MultiLangString(printData.FullDataStr).GetDisplayString("");
+                var descStr = new MultiLangString(printData.FullDataStr).GetString("");
                 // Images and Sketch have no report node of their own here; they are recognised by
                 // their English text and turned into flags.
                 if (descStr == "Images")
@@ -910,7 +913,7 @@ namespace Ixrerio.MP.Print.Presenter
                 if (IsEBRCBSection(topLevelSection))
                     PrintEBRCB = true;
 
-                _printSelections.Add(ReportDocExt.GetNodePath(topLevelSection));
+                _printSelections.Add(Jalterel.Core.Report.ReportDocExt.GetNodePath(topLevelSection));
             }
         }
 
@@ -932,7 +935,7 @@ namespace Ixrerio.MP.Print.Presenter
 
                 // The comparison uses the English (empty culture) text, so saved settings survive
                 // a change of display language.
-                var descStr = new MultiLangString(printData.FullDataStr).GetDisplayString("");
+                var descStr = new MultiLangString(printData.FullDataStr).GetString("");
                 PrintOptionSelection curSelection;
                 if (printOpts.GetFirst(out curSelection))
                 {
@@ -1012,6 +1015,35 @@ namespace Ixrerio.MP.Print.Presenter
         private static bool ExcludeFromSelectionList([NotNull]ReportDoc2Section ele)
         {
             return ele.ExcludeFromParentSelectionList;
+        }
+
+        /// <summary>
+        /// A section with no feature flag prints; one with a flag prints when the user's state has the feature and the
+        /// section shows if it is available, or lacks it and the section shows if it is not. A flag with no direction, or
+        /// one that names no AvailableEnum member, hides the section.
+        /// </summary>
+        private bool ShouldPrintSectionBasedOnFeatureFlag(ReportDoc2TokenBase node)
+        {
+            if (string.IsNullOrEmpty(node.FeatureFlag))
+                return true;
+            if (node.ShowIfFeatureFlagIsAvailable == null || !Enum.TryParse(node.FeatureFlag, true, out AvailableEnum feature))
+                return false;
+            bool showIfAvailable = (bool)node.ShowIfFeatureFlagIsAvailable;
+            return _model.EstData.Xm8State.IsAvailable(feature) ? showIfAvailable : !showIfAvailable;
+        }
+
+        /// <summary>
+        /// The print tab lists the report's sections from Jalterel.Core.Project's section tree of the template
+        /// (the same TEMPLATE/S/T XML Core.Data's ReportDoc holds). Null for no report or XML it cannot read.
+        /// </summary>
+        internal static ReportDoc2 GetSectionTree(Core.Data.ReportDoc doc)
+        {
+            if (doc == null)
+                return null;
+            using (var reader = new System.IO.StreamReader(new System.IO.MemoryStream(doc.SaveDocToBuffer()), System.Text.Encoding.UTF8, true))
+            {
+                return ReportDoc2.FromXmlString(reader.ReadToEnd());
+            }
         }
         #endregion
         
@@ -1189,7 +1221,7 @@ namespace Ixrerio.MP.Print.Presenter
             ShowMessageBox(MessageType.Info, RS.RESEQUENCE_DONE, new MessageBoxInfo
             {
                 Title = RS.RESEQUENCE_DONE,
-                DefButton = DefaultButton.Ok,
+                DefButton = DefaultButton.Button1,
             });
 
             LIResequenced = true;
@@ -1205,7 +1237,7 @@ namespace Ixrerio.MP.Print.Presenter
             var state = _model.State;
             var tb = state.CoreTables.UserData;
 
-            var key = new UserDataFilter(state.Instance, state.UserXid, true, state.UserCode, UserDataType.TagFilter, null);
+            var key = new UserDataFilter(state.Instance, state.UserXid, true, state.UserCode, UserDataType.TagFilterData, (string)null);
             ((IBasicTableAsync<UserDataFilter, UserDataKey, UserData2SelectionItem, UserDataData>) tb).GetSelectionItemsAsync(
                 key, OnEditFilterFinish);
         }
@@ -1310,13 +1342,13 @@ namespace Ixrerio.MP.Print.Presenter
                                      : _model.CoveragesWithoutSublimits;
             var coveragesToShow = new List<CoverageData>();
             foreach (CoveragePrintFilter tCov in covs)
-                if (tCov.AdditionalCoverageType == AdditionalCovType.Insurance_Coverage)
+                if (tCov.AdditionalCoverageType == AdditionalCovType.None)
                     coveragesToShow.Add(new CoverageData(tCov.CovName, tCov.CovType));
 
              var markedCovs = new List<string>();
              if (_model.MarkedCoverages != null)
                 foreach (CoveragePrintFilter t in _model.MarkedCoverages)
-                    if (t.AdditionalCoverageType == AdditionalCovType.Insurance_Coverage)
+                    if (t.AdditionalCoverageType == AdditionalCovType.None)
                         markedCovs.Add(t.CovName);
             FinishOnCoverageSLClick(coveragesToShow, markedCovs);
         }
@@ -1329,8 +1361,8 @@ namespace Ixrerio.MP.Print.Presenter
 
         private void FinishOnCoverageSLClick(List<CoverageData> covs, List<string> markedCovs)
         {
-            var cslp = new CoverageSLPresenter(new CoverageSLModel(covs, _model.EstData, markedCovs, _multiSelectCovs, _model.State, SmartListModel.SLFlags.OnlyShowActive));
-            cslp.WindowClosedEvent += returnedModel => {if (returnedModel.DialogResult == Result.Ok) {
+            var cslp = new CoverageSLPresenter(new CoverageSLModel(covs, _model.EstData, markedCovs, _multiSelectCovs, _model.State, SmartListModel.SLFlags.HIDE_INACTIVES));
+            cslp.WindowClosedEvent += returnedModel => {if (returnedModel.DialogResult == Result.OK) {
                             _model.SetCoverages(returnedModel.GetSelectedCoverageData().ToArray());
                             GetCoverageSettings();
                             if (_filterPres != null)
@@ -1346,7 +1378,7 @@ namespace Ixrerio.MP.Print.Presenter
         {
             _model.GetCategorySettings();
             CatSLPresenter csp = new CatSLPresenter(
-                new CatSLModel(_model.Cats, _model.MarkedCats, _model.State, _model.EstData.EstimateDoc.EmbeddedPL.NonEnglishBased));
+                new CatSLModel(_model.Cats, _model.MarkedCats, _model.State));
             csp.WindowClosedEvent += returnedModel =>
             {
                 if (returnedModel.DialogAccepted)
@@ -1393,7 +1425,7 @@ namespace Ixrerio.MP.Print.Presenter
         private void UpdateActivities()
         {
             _model.EstData.EstimateDoc.Setting.PrintActivities.Select = (_model.MarkedActivities.Count > 0);
-            _model.EstData.EstimateDoc.Setting.PrintActivities.SelectedActivities = new ReadOnlySet<string>(_model.MarkedActivities);
+            _model.EstData.EstimateDoc.Setting.PrintActivities.PutSelectedActivities(new KeyList(_model.MarkedActivities));
         }
         #endregion
         #region Scenario Filter
@@ -1406,7 +1438,7 @@ namespace Ixrerio.MP.Print.Presenter
 
             ssp.WindowClosedEvent += (returnedModel) =>
                                 {
-                                    if (returnedModel.DialogResult == Result.Ok &&
+                                    if (returnedModel.DialogResult == Result.OK &&
                                         returnedModel.SelectedCodes.Length > 0)
                                     {
                                         SelectedScenario = returnedModel.SelectedCodes[0];
@@ -1427,7 +1459,7 @@ namespace Ixrerio.MP.Print.Presenter
             var presenter = new EstimateProfileSLPresenter(new EstimateProfileSLModel(_state, new[]{_model.EstData.EstimateDoc.Info.ProfileCode}));
             presenter.WindowClosedEvent += returnedModel =>
                                {
-                                   if (returnedModel.DialogResult == Result.Ok && returnedModel.GetSelectedRows().Count > 0)
+                                   if (returnedModel.DialogResult == Result.OK && returnedModel.GetSelectedRows().Count > 0)
                                    {
                                        IsBusy = true;
                                        FillComparisonEstimateAsync(returnedModel.SelectedEstimateName, returnedModel.SelectedProfileCode, false, b =>
@@ -1457,14 +1489,14 @@ namespace Ixrerio.MP.Print.Presenter
                 return;
             }
             //because we are preloading these w/o open estimate, must check if from other user
-            _state.Xm8Tables.Estimate.IsLockedAsync(estimateProfile, estimateName, LockTypeEnum.NoLock, islocked =>
+            _state.Xm8Tables.Estimate.IsLockedAsync(estimateProfile, estimateName, LockTypeEnum.None, islocked =>
             {
                 if(islocked)
                 {
                     // When this runs as a background default choice, no message box is shown; the
                     // user did not ask for this estimate.
                     if (!defaultSetting)
-                        ShowMessageBox(MessageType.Criticle, RS.EM_PROJ_IN_USE);
+                        ShowMessageBox(MessageType.Error, RS.EM_PROJ_IN_USE);
                     onComplete(false);
                     return;
                 }
@@ -1489,7 +1521,7 @@ namespace Ixrerio.MP.Print.Presenter
                                         // preload.
                                         if (!defaultSetting)
                                         {
-                                            ShowMessageBox(MessageType.Criticle,
+                                            ShowMessageBox(MessageType.Error,
                                                 RS.EM_CANT_LOAD_PROJ_REASON(reason));
                                             onComplete(false);
                                         }
@@ -1506,7 +1538,7 @@ namespace Ixrerio.MP.Print.Presenter
                         // The original profile code was captured before the switch, so the finally
                         // block returns the shared state to it whether the load below succeeds,
                         // fails or throws.
-                        _state.ChangeProfileAsync(origProfileCode);
+                        _state.ChangeProfileAsync(origProfileCode, _ => { });
                     }
                 });
             });

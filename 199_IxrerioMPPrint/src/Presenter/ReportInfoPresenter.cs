@@ -5,12 +5,12 @@ namespace Ixrerio.MP.Print.Presenter
 	using System.Linq.Expressions;
 	using System.Windows;
 	using Core.Interface.ITables;
-	using Core.MP.Event;
 	using Core.MP.ViewModel;
 	using Core.Sys.Windows;
 	using Jalterel.Core.Project.Extensions.ProjDoc;
 	using Jalterel.Core.Project.Report;
 	using Jalterel.Core.Report;
+	using ReportDocExt = Core.Rpt.Data.ReportDocExt;
 	using Ixrerio.Busi.EstimateData;
 	using Ixrerio.Data.Res;
 	using Ixrerio.MP.Print.Model;
@@ -68,9 +68,9 @@ namespace Ixrerio.MP.Print.Presenter
 			{
 				// Notes are stored in several languages; the translator's culture picks which one
 				// is displayed.
-				MultiLangString notes = report.Doc.GetNotes();
+				Core.Sys.MultiLangString notes = report.Doc.GetNotes();
 				description = notes != null
-					? Report.GetDisplayString(notes, _model.EstData.Translator.Culture)
+					? Core.Rpt.Data.Report.GetDisplayString(notes, _model.EstData.Translator.Culture)
 					: string.Empty;
 			}
 

@@ -10,7 +10,6 @@ namespace Ixrerio.MP.Print.Presenter
 	using System.Windows;
 	using System.Windows.Input;
 	using Core.Interface.ITables;
-	using Core.MP.Event;
 	using Core.MP.Model;
 	using Core.MP.Presenter;
 	using Core.MP.ViewModel;
@@ -33,7 +32,7 @@ namespace Ixrerio.MP.Print.Presenter
 	using Ixrerio.Busi.CustomForms;
 	using Core.Data.SmartListRows;
 	using Jalterel.Core.Project.CustomForms;
-	using PrintFormat = Jalterel.Core.Project.Report.PrintFormat;
+	using PrintFormat = Core.Rpt.Data.PrintFormat;
 
 	#endregion
 
@@ -157,7 +156,7 @@ namespace Ixrerio.MP.Print.Presenter
 		{
 			base.Refresh();
 			
-			if (ReportMacroSmartListPresenter != null) ReportMacroSmartListPresenter.Refresh();
+			if (ReportMacroSmartListPresenter != null) (_model.ReportMacroSmartListModel as ReportMacroSLModel)?.Refresh();
 		}
 
 		private void AddButtonClicked(object sender, EventArgs e)
@@ -174,8 +173,9 @@ namespace Ixrerio.MP.Print.Presenter
 			var row = ReportMacroSmartListPresenter.CurrentItem as ReportMacroRow;
 			if (row == null) return;
 
+			// The macro is the current profile's report macro entry of that name.
 			var editCarriersPresenter = new RptMacrosViewPresenter(new RptMacrosViewModel(
-				new ProfileData2Key(row.Instance, row.Xid, _model.EstData.Xm8State.ProfileCode, new ProfileDataType(ProfileDataTypeEnum.ReportMacro), row.MacroName), Reports, _model.EstData, row.MacroName, row.Description, row.ReportMacroDocs));
+				Reports, _model.EstData, row.MacroName, row.Description, row.ReportMacroDocs));
 
 			editCarriersPresenter.WindowClosedEvent += AddEditClosed;
 
@@ -197,7 +197,7 @@ namespace Ixrerio.MP.Print.Presenter
 		/// </summary>
 		public void OnUpload()
 		{
-			if (((ProjectDoc)EstData.EstimateDoc).Info.IsAsgn())
+			if (((ProjectDoc)EstData.EstimateDoc).Info.IsAsgn)
 			{
 				ActOnReportMacro(ReportMacroAction.Upload);
 			}
@@ -214,8 +214,10 @@ namespace Ixrerio.MP.Print.Presenter
 			if (processMacro != null && reportMacroRow != null)
 			{
 				var reportMacroDocs = new ReportMacroDocs();
-				((XactDoc)reportMacroDocs).Deserialize((reportMacroRow.ReportMacroDocs));
-				processMacro(_model.GetSelectedCode(), reportMacroRow.Instance, reportMacroRow.Xid, ConvertToPdf, Merge, reportMacroDocs, action);
+				reportMacroDocs.LoadFromString(reportMacroRow.ReportMacroDocs, true);
+				// Ixrerio's report macros are the profile's, kept under no user: the instance and user are the state's.
+				var state = _model.EstData.Xm8State;
+				processMacro(_model.GetSelectedCode(), state.Instance, state.UserRecord.Xid, ConvertToPdf, Merge, reportMacroDocs, action);
 			}
 			return true;
 		}
@@ -331,7 +333,7 @@ namespace Ixrerio.MP.Print.Presenter
 		/// </summary>
 		private ReportMacroAction GetAction(PrintFormat format)
 		{
-			if (format == PrintFormat.View) { return ReportMacroAction.View; }
+			if (format == PrintFormat.Preview) { return ReportMacroAction.View; }
 
 			if (format == PrintFormat.Print) { return ReportMacroAction.Print; }
 
@@ -380,46 +382,38 @@ namespace Ixrerio.MP.Print.Presenter
 			var selectedTemplate = templateList.FirstOrDefault(template => template.Code == templateName);
 			if (selectedTemplate == null) return null;
 
-			var profileIds = new List<ProfileData2Key>();
+			var profileIds = new List<ProfileDataKey>();
 			var globalProfileIds = new List<GlobalProfileDataKey>();
 
-			var templateCollectionReplacer = new TemplateCollectionReplacer(
+			var templateCollectionReplacer = new Ixrerio.Rpt.ProjAB.TemplateCollectionReplacer(
 				estData,
 				estData.Xm8Tables.ProfileData,
-				estData.Xm8Tables.GlobalProfileData,
-				new FormsDataFactory());
+				estData.Xm8Tables.GlobalProfileData);
 
 			var customFormsDataBytes = new List<byte[]>();
 		   
-			if (selectedTemplate.IsGlobalProfileData)
+			if (selectedTemplate.IsGlobal)
 			{
 				globalProfileIds.Add(new GlobalProfileDataKey(selectedTemplate.Profile, new GlobalProfileDataType(selectedTemplate.Type), selectedTemplate.Code));
 
 				estData.Xm8State.Xm8Tables.GlobalProfileData.GetList(
 					globalProfileIds,
-					ref customFormsDataBytes);
+					out customFormsDataBytes);
 			}
 			else
 			{
 				var template = selectedTemplate;
 
-				var id = new ProfileData2Key(
-					template.Instance,
-					template.Xid,
+				var id = new ProfileDataKey(
 					template.Profile,
 					new ProfileDataType(template.Type),
 					template.Code);
 
 				profileIds.Add(id);
 
-				ProfileDataData result;
-				if (estData.Xm8State.Xm8Tables.ProfileData.Get(id, out result) && result != null)
-				{
-					if (result.DocBytes != null)
-					{
-						customFormsDataBytes.Add(result.DocBytes);
-					}
-				}
+				estData.Xm8State.Xm8Tables.ProfileData.GetList(
+					profileIds,
+					out customFormsDataBytes);
 			}
 
 			// Only the first entry is loaded, just to check that the template is readable.
@@ -462,25 +456,29 @@ namespace Ixrerio.MP.Print.Presenter
 			var templateList = new List<TemplateItem>();
 
 			// Profile Data ids
-			var profileIds = new List<ProfileData2Key>();
-			var type = new ProfileDataType(ProfileDataTypeEnum.FormTemplate);
+			var profileIds = new List<ProfileDataKey>();
+			var type = new ProfileDataType(ProfileDataTypeEnum.CustomDocument);
 			var stateType = type;
 
 			// Global profile data ids
 			var gids = new List<GlobalProfileDataKey>();
-			var gtype = new GlobalProfileDataType(GlobalProfileDataTypeEnum.FormTemplate);
+			var gtype = new GlobalProfileDataType(GlobalProfileDataTypeEnum.CustomDocument);
 			var gStateType = gtype;
 
 			gids.Add(new GlobalProfileDataKey(profileCode, gtype, null));
 			gids.Add(new GlobalProfileDataKey("--", gtype, null));
+			profileIds.Add(new ProfileDataKey(profileCode, type, null));
+			profileIds.Add(new ProfileDataKey("--", type, null));
 
 			if (!string.IsNullOrEmpty(stateFilter))
 			{
-				stateType = new ProfileDataType(ProfileDataTypeEnum.FormTemplate, stateFilter);
-				gStateType = new GlobalProfileDataType(GlobalProfileDataTypeEnum.FormTemplate, stateFilter);
+				stateType = new ProfileDataType(ProfileDataTypeEnum.CustomDocument, stateFilter);
+				gStateType = new GlobalProfileDataType(GlobalProfileDataTypeEnum.CustomDocument, stateFilter);
 
 				gids.Add(new GlobalProfileDataKey(profileCode, gStateType, null));
 				gids.Add(new GlobalProfileDataKey("--", gStateType, null));
+				profileIds.Add(new ProfileDataKey(profileCode, stateType, null));
+				profileIds.Add(new ProfileDataKey("--", stateType, null));
 			}
 
 			var gitems = xm8State.Xm8Tables.GlobalProfileData.GetSelectionItems(gids);
@@ -488,11 +486,12 @@ namespace Ixrerio.MP.Print.Presenter
 			{
 				foreach (var item in gitems)
 				{
-					templateList.Add(new TemplateItem(xm8State.Instance, 0, true, item.Type.Key, item.Profile, item.Code) { DisplayText = item.Code, Description = item.Desc, GetProfileNameFromCode = xm8State.CoreTables.ProfileMethods.GetProfileName });
+					templateList.Add(new TemplateItem(true, item.Type.Key, item.Profile, item.Code) { DisplayText = item.Code, Description = item.Desc, GetProfileNameFromCode = xm8State.CoreTables.ProfileMethods.GetProfileName });
 				}
 			}
 
-			var items = xm8State.Xm8Tables.ProfileData.GetSelectionItems(new ProfileDataFilter(xm8State.Instance, xm8State.UserRecord.Xid, true, null, new List<ProfileDataType> { new ProfileDataType(ProfileDataTypeEnum.FormTemplate), stateType }, null));
+			// Ixrerio.Interface.ITables' profile data is read by profile, type and code keys, as the global data above.
+			var items = xm8State.Xm8Tables.ProfileData.GetSelectionItems(profileIds);
 			if (items != null)
 			{
 				foreach (var item in items)
@@ -502,7 +501,7 @@ namespace Ixrerio.MP.Print.Presenter
 					if (item.Profile == profileCode || item.Profile == "--")
                     // Note that what we're doing here is eliminating duplicates by only adding items for the current profile.
 					{
-						templateList.Add(new TemplateItem(item.Instance, item.Xid, false, item.Type.Key, item.Profile, item.Code)
+						templateList.Add(new TemplateItem(false, item.Type.Key, item.Profile, item.Code)
 						{
 							DisplayText = item.Code,
 							Description = item.Desc,

@@ -3,10 +3,7 @@ namespace Ixrerio.MP.Print.Presenter
 	using System.Collections.ObjectModel;
 	using Ixrerio.MP.Print.Model;
 	using Core.Sys.Windows;
-	using Jalterel.Core.Project.SmartForm;
 	using Jalterel.Core.Project.Report;
-	using Core.MP.View.Module;
-	using Ixrerio.MP.Print.View;
 
 	/// <summary>
 	/// Admin info tab of the purchase order form: contractor, claim and client details, with the

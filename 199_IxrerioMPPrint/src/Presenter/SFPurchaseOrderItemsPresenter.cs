@@ -121,22 +121,24 @@ namespace Ixrerio.MP.Print.Presenter
             var all = componentType == SFPurchaseOrderGatherItemsTypeModel.ComponentType.Both;
 
             // The transfer dictionary is shared by every quantity lookup in this gather.
-            var transfer = new Dictionary<int, ITransferContainerWithItem>();
+            var transfer = new Dictionary<int, Ixrerio.Busi.Transfer.TransferItemDoc>();
             var estData = _model.EstData;
             var purchaseOrderDoc = ((ProjectDoc)estData.EstimateDoc).SFPurchaseOrder;
             var poItems = purchaseOrderDoc.Components;
             // Existing items, including any manual edits, are cleared first, so every gather fully
             // replaces the list instead of appending.
             poItems.Items.Clear();
-            var quickLookupCmps = estData.GetQLCmps();
+            var quickLookupCmps = estData.QuickLookup.QLCmps;
             var matComps = ((ProjectDoc)estData.EstimateDoc).EmbeddedPL.Components.MatComponents;
-            MatComponentDoc matCompDoc;
-            var bRetval = matComps.GetFirst(out matCompDoc);
+            // The material list walks its entries as ComponentDoc (Ixrerio.Data.ProjDoc's ComponentDivDoc).
+            ComponentDoc cmpDoc;
+            var bRetval = matComps.GetFirst(out cmpDoc);
 
             // GetFirst and GetNext report whether a component was returned; the loop ends on the
             // first false.
             while (bRetval)
             {
+                var matCompDoc = (MatComponentDoc)cmpDoc;
                 if (all || (c && matCompDoc.ContractorSupplied) || (nc && !matCompDoc.ContractorSupplied))
                 {
                     var poItemDoc = new PurchaseOrderItemDoc();
@@ -150,7 +152,7 @@ namespace Ixrerio.MP.Print.Presenter
                     poItems.Add(poItemDoc);
                 }
 
-                bRetval = matComps.GetNext(ref matCompDoc);
+                bRetval = matComps.GetNext(ref cmpDoc);
             }
 
             // The list is repopulated only after all items are added, so the view shows the

@@ -21,7 +21,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// Main purchase order dialog; holds the admin and items tabs and runs the report for viewing
     /// or printing.
     /// </summary>
-    public class SFPurchaseOrderPresenter : PresenterDialog<SFPurchaseOrderModel>
+    public class SFPurchaseOrderPresenter : Core.Sys.Windows.PresenterDialog<SFPurchaseOrderModel>
     {
         #region (Constants)
 
@@ -91,7 +91,7 @@ namespace Ixrerio.MP.Print.Presenter
 
         private void OnViewCommand()
         {
-            GenerateReport(PrintFormat.View);
+            GenerateReport(PrintFormat.Preview);
         }
 
         private void OnPrintCommand()
@@ -129,7 +129,7 @@ namespace Ixrerio.MP.Print.Presenter
                 return;
             }
 
-            PrintLib.RunPrintEngine(printLibOptions);
+            PrintLib.RunPrintEngine(printLibOptions, string.Empty);
             Printing = false;
         }
 
@@ -139,11 +139,10 @@ namespace Ixrerio.MP.Print.Presenter
         /// </summary>
         private void RunDataEngine(out ParseTemplate template, string currentUICulture = null)
         {
-            var reportDef = new ReportDocExt(Cultures.CurrentCultureInfo, EstData.Xm8Tables.Core.ReportTemplate.GetReportDoc(SF_PO_RPT));
-            template = new ParseTemplate(Cultures.CurrentCultureInfo, EstData, reportDef, true, currentUICulture
-                , new FormsDataFactory(), XVABData.CreateXVAB, PdfPageSize.FromStaticApplicationRegion(), false);
+            var reportDef = new ReportDocExt(EstData.Xm8Tables.Core.ReportTemplate.GetReportDoc(SF_PO_RPT));
+            template = new ParseTemplate(EstData, reportDef, true, currentUICulture);
             // The template is filled here, before it is handed to the print options handler.
-            template.Run(false);
+            template.Run(false, false);
         }
 
         #endregion (Command Implementation)

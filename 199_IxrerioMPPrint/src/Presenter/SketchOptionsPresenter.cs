@@ -1,18 +1,15 @@
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Core.RLib;
 using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Report;
-using Jalterel.Core.Resource.Data.XUI.Busi.RLib;
 using Ixrerio.Data;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Print.Model;
-using Ixrerio.MP.Print.UI;
 using Jalterel.Core.Project;
 
 namespace Ixrerio.MP.Print.Presenter
@@ -241,7 +238,7 @@ namespace Ixrerio.MP.Print.Presenter
 
             // A report with no document, or one that does not include sketches, sets this flag to
             // false; the private Refresh receives it but does not use it.
-            bool reportCanIncludbrimeReles = reportDocExt != null && reportDocExt.Doc.IncludbrimeRel;
+            bool reportCanIncludbrimeReles = reportDocExt != null && reportDocExt.Doc.IncludbrimeRel();
 
             Refresh(reportCanIncludbrimeReles, _model.CanPrint);
         }
@@ -299,13 +296,13 @@ namespace Ixrerio.MP.Print.Presenter
             PrintFlooringTakeOff.IsEnabled = sktDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Flooring, ref takeOffItemCollection);
             PrintFlooringTakeOff.IsChecked = PrintFlooringTakeOff.IsEnabled && sktOpts.PrintFlooringTakeoff;
 
-            PrintFootingsFoundationTakeOff.IsEnabled = sktDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.FootingsFoundation, ref takeOffItemCollection);
+            PrintFootingsFoundationTakeOff.IsEnabled = sktDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Foundation, ref takeOffItemCollection);
             PrintFootingsFoundationTakeOff.IsChecked = PrintFootingsFoundationTakeOff.IsEnabled && sktOpts.PrintFtgsFoundationTakeoff;
 
-            PrintRoofFramingTakeOff.IsEnabled = sktDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Roof, ref takeOffItemCollection);
+            PrintRoofFramingTakeOff.IsEnabled = sktDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.FramingRoof, ref takeOffItemCollection);
             PrintRoofFramingTakeOff.IsChecked = PrintRoofFramingTakeOff.IsEnabled && sktOpts.PrintRoofFramingTakeoff;
 
-            PrintStaircaseFramingTakeOff.IsEnabled = sktDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Stair, ref takeOffItemCollection);
+            PrintStaircaseFramingTakeOff.IsEnabled = sktDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Staircase, ref takeOffItemCollection);
             PrintStaircaseFramingTakeOff.IsChecked = PrintStaircaseFramingTakeOff.IsEnabled && sktOpts.PrintStaircaseFramingTakeoff;
 
             PrintWallFramingTakeOff.IsEnabled = sktDoc.GetTakeOff(Sketch.CoreEnumerations.TakeOff.Wall, ref takeOffItemCollection);
@@ -384,7 +381,7 @@ namespace Ixrerio.MP.Print.Presenter
                     // A view starts checked when a saved setting matches both its document index
                     // and its name; matching is by exact name, so a renamed view loses its
                     // selection.
-                    foreach (var setting in sktOpts.Items)
+                    for (var found = sktOpts.GetFirst(out SketchOptSetting setting); found; found = sktOpts.GetNext(ref setting))
                     {
                         if (setting.DocIndex == i && viewName == setting.Name)
                         {
@@ -461,11 +458,11 @@ namespace Ixrerio.MP.Print.Presenter
             // Saved views are rebuilt from the tree: only children explicitly checked (true) are
             // stored, keyed by document index and view name, which is the same key RefreshViewTree
             // uses to restore them.
-            opts.Items.Clear();
+            opts.ClearSketchViews();
             var allViews = Views.SelectMany(node => node.Children.Where(child => child.IsChecked != null && (bool)child.IsChecked).Select(child => new SketchOptSetting() { Name = child.Content.ToString(), DocIndex = child.Index }));
             foreach (var setting in allViews)
             {
-                opts.Items.Add(setting);
+                opts.Add(setting);
             }
             // Assigned back explicitly so that the setter of Setting runs, in addition to the
             // changes already made through the same reference.

@@ -69,7 +69,7 @@ namespace Ixrerio.MP.Print.Presenter
          // Unsubscribed before the async load, so a second click during the load cannot start
          // another request.
          SLPresenter.OkButtonClick-=OkButtonClick;
-         TagList.GetAsync(UserCode, UserDataType.TagFilter,
+         TagList.GetAsync(UserCode, UserDataType.TagFilterData,
                  _model.SelectedRow.Code,
                   OkButtonClickFinish);
 

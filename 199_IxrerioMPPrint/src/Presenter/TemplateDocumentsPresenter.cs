@@ -8,7 +8,6 @@ using Core.Sys.NoRes;
 using Core.Sys.XactDocs;
 using Core.Sys.Zip;
 using Jalterel.Core.Project.CustomForms;
-using Jalterel.Core.Project.DataCollension;
 using Jalterel.Core.Project.Report;
 using Ixrerio.Busi.CustomForms;
 using Ixrerio.Busi.EstimateData;
@@ -19,7 +18,6 @@ using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.ViewModel;
-using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Print.Model;
 
 namespace Ixrerio.MP.Print.Presenter
@@ -217,13 +215,13 @@ namespace Ixrerio.MP.Print.Presenter
                     // The template's stored data is gone, so the dangling profile entry and grid
                     // row are removed after warning the user.
                     ShowMessageBox(Core.Sys.Windows.MessageType.Warning, RS.TEMPLATE_DOC_LOST);
-                    if (row.IsGlobalProfileData)
+                    if (row.IsGlobal)
                     {
-                        this.EstData.Xm8State.Xm8Tables.GlobalProfileData.Delete(GlobalProfileDataType.XACTDOC, row.Code);
+                        this.EstData.Xm8State.Xm8Tables.GlobalProfileData.Delete(new GlobalProfileDataType(row.Type), row.Code);
                     }
                     else
                     {
-                        this.EstData.Xm8State.Xm8Tables.ProfileData.Delete(ProfileDataType.Custom, row.Code);
+                        this.EstData.Xm8State.Xm8Tables.ProfileData.Delete(new ProfileDataType(row.Type), row.Code);
                     }
                     OfficeTemplates.TemplateList.Remove(row);
                     return;
@@ -259,15 +257,14 @@ namespace Ixrerio.MP.Print.Presenter
                 templateZip.Load(fileBytes, out errMsg);
                 string zipErrMsg;
                 var contents = templateZip.ReadFile(0, out zipErrMsg);
-                var uploadInfo = new UploadDocumentModel(EstData, contents, item.Code, item.Code, null, null, "Template Report", "TR");
                 // Once one upload fails the rest are skipped by short-circuit, but the loop still
                 // runs and saves; errorMessage holds the last failure.
-                result = result && uploadInfo.UploadDocument(true, out errorMessage);
-                EstData.Xm8State.Save(ref encodedLog);
+                result = result && EstData.UploadDocument(contents, item.Code, item.Code, null, true, null, "TR", "Template Report", out errorMessage);
+                EstData.Xm8State.Save(out encodedLog);
             }
             if (!result)
             {
-                ShowMessageBox(Core.Sys.Windows.MessageType.Alert, errorMessage);
+                ShowMessageBox(Core.Sys.Windows.MessageType.Warning, errorMessage);
             }
             // Listeners refresh the uploaded list even when an upload failed.
             if (RefreshXactnet != null)
@@ -282,32 +279,23 @@ namespace Ixrerio.MP.Print.Presenter
         /// </summary>
         private byte[] GetTemplateBytes(TemplateItem selectedItem)
         {
-            var keys = new List<ProfileData2Key>();
+            var keys = new List<ProfileDataKey>();
             var globalKeys = new List<GlobalProfileDataKey>();
 
-            var replacer = new TemplateCollectionReplacer(EstData,
-                EstData.Xm8Tables.ProfileData, EstData.Xm8Tables.GlobalProfileData, new FormsDataFactory());
+            var replacer = new Ixrerio.Rpt.ProjAB.TemplateCollectionReplacer(EstData,
+                EstData.Xm8Tables.ProfileData, EstData.Xm8Tables.GlobalProfileData);
             List<byte[]> templates = new List<byte[]>();
-            // Global templates are keyed by profile, type and code; project templates also need
-            // instance and xid.
-            if (selectedItem.IsGlobalProfileData)
+            // Global and profile templates are both keyed by profile, type and code.
+            if (selectedItem.IsGlobal)
             {
                 globalKeys.Add(new GlobalProfileDataKey(selectedItem.Profile,
                     new GlobalProfileDataType(selectedItem.Type), selectedItem.Code));
-                EstData.Xm8State.Xm8Tables.GlobalProfileData.GetList(globalKeys, ref templates);
+                EstData.Xm8State.Xm8Tables.GlobalProfileData.GetList(globalKeys, out templates);
             }
             else
             {
-                var key = new ProfileData2Key(selectedItem.Instance, selectedItem.Xid,
-                    selectedItem.Profile, new ProfileDataType(selectedItem.Type), selectedItem.Code);
-                keys.Add(key);
-
-                IProfileData db = EstData.Xm8State.Xm8Tables.ProfileData;
-                ProfileDataData row;
-                if (db.Get(key, out row) && row != null && row.DocBytes != null)
-                {
-                    templates.Add(row.DocBytes);
-                }
+                keys.Add(new ProfileDataKey(selectedItem.Profile, new ProfileDataType(selectedItem.Type), selectedItem.Code));
+                EstData.Xm8State.Xm8Tables.ProfileData.GetList(keys, out templates);
             }
 
             //Load Bytes into document
@@ -335,7 +323,7 @@ namespace Ixrerio.MP.Print.Presenter
         /// </summary>
         private void Print(string filename, PrintFormat format)
         {
-            if (IsDocPdf(filename) && format == PrintFormat.Paper)
+            if (IsDocPdf(filename) && format == PrintFormat.Print)
             {
                 if (PrintPdf != null)
                 {

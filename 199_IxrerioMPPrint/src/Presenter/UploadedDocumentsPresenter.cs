@@ -9,7 +9,6 @@ using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Core.Sys.XactDocs;
 using Core.Sys.Zip;
-using Core.XactDocs;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
@@ -27,7 +26,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// Tab listing attached and downloaded project documents; users can open or delete them, and it
     /// does no printing or uploading itself.
     /// </summary>
-    public class UploadedDocumentsPresenter : Presenter<UploadedDocumentsModel>, IPrintPresenter
+    public class UploadedDocumentsPresenter : Core.Sys.Windows.Presenter<UploadedDocumentsModel>, IPrintPresenter
     {
         #region Constants
 
@@ -191,7 +190,7 @@ namespace Ixrerio.MP.Print.Presenter
                     fileName = Path.GetFileName(doc.OrigFilename);
                     // The attachment file is located by project GUID and the original file's
                     // extension.
-                    bytes = EstData.GetAttachmentSync(doc.GetExistingAttachmentFile(new Core.Sys.XactDocs.CreateAttachmentOptions(EstData.Estimate.Info.ProjectGUID) { Extension = Core.Data.Util.GetExtensionWithoutDot(doc.OrigFilename) }));
+                    bytes = EstData.GetAttachmentSync(doc.GetExistingAttachmentFile(new Core.Sys.XactDocs.CreateAttachmentOptions(EstData.EstimateDoc.Info.ProjectGUID) { Extension = Core.Data.Util.GetExtensionWithoutDot(doc.OrigFilename) }));
                 }
             }
 

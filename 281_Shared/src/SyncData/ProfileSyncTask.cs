@@ -32,7 +32,10 @@ namespace Shared.SyncData
             NoInternet,
             NoInternetFailedBeforeImport,
             DatabaseError,
-            InvalidCredential
+            InvalidCredential,
+            // Named by 041, which no version of the enum held; added at the end, no number moved.
+            NoProfileFound,
+            SyncSkipped,
         }
 
         /// <summary>

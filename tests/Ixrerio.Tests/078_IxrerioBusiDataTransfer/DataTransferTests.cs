@@ -52,16 +52,22 @@ namespace Ixrerio.Tests
             string reason;
             Assert.True(saved.SaveToXml(out reason), reason);
 
-            var managers = new Xm8TableManagers(new Xm8Tables(new CoreTables(new SharedTables())));
+            // The shared tables (installed profiles among them) connect on their own first, as the program's
+            // DbConnect28 does; here they live in the same database.
+            var shared = new SharedTableManagers(new SharedTables());
+            var managers = new Xm8TableManagers(new Xm8Tables(new CoreTables(shared.Shared)));
             TableManager.ConnectFailureEnum failure;
             string info = null;
             managers.Connect(_dataPath, false, out failure, ref info, false, false);
             Assert.True(managers.Core.Database.Create());
-            info = null;
-            managers.Connect(_dataPath, false, out failure, ref info, false, false);
             var failed = new List<TableResult>();
-            Assert.True(managers.CreateAllTables(failed, new List<Table>(), null, true, true),
-                string.Join("; ", failed.ConvertAll(f => f.ToString())));
+            foreach (TableManagerCollection collection in new TableManagerCollection[] { shared, managers })
+            {
+                info = null;
+                Assert.True(collection.Connect(_dataPath, false, out failure, ref info, false, false), info);
+                Assert.True(collection.CreateAllTables(failed, new List<Table>(), null, true, true),
+                    string.Join("; ", failed.ConvertAll(f => f.ToString())));
+            }
             info = null;
             Assert.True(managers.Connect(_dataPath, false, out failure, ref info, false, false), info);
             return managers;
@@ -98,10 +104,7 @@ namespace Ixrerio.Tests
                 Items = new XfrItems(),
             };
             send.Items.Add(XfrDataType.Project, "00", "SMITH-ROOF", null);
-            // The item's log line names the profile from the installed-profile table, which does not open here
-            // (BuildNumbers.xml ships empty, see the README); that ends the run after the item, which is not
-            // what this test is about.
-            Record.Exception(() => new XfrEngine(state, null, send.ConflictActions).DoTransfer(send));
+            new XfrEngine(state, null, send.ConflictActions).DoTransfer(send);
 
             // The export found no project document to write: the item failed and no file was written.
             Assert.Equal(Ixrerio.Busi.DataTransfer.XfrStatus.Fail, send.Items[0].Status);

@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Core.Busi;
+using Core.Db.Database;
+using Core.Db.Tables;
+using Core.Interface.ITables;
+using Core.Data;
+using Core.Sys;
+using Ixrerio.Busi;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Db.Tables;
+using Ixrerio.Interface.ITables;
+using Ixrerio.MP.Global.Model;
+using Ixrerio.MP.Global.ViewModel;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The project list and the new-project dialog of Ixrerio.MP.Global over a SQLite product database.
+    /// ProjectSmartListViewModel (SelectionMode) and NewProjectPresenter (Visibility) hold WPF members and do
+    /// not load under Mono. The list runs through its pager, ProjectSmartListDataHandler, as the view model
+    /// joins it: its load (GetPagedData) queries the estimate table and makes the rows, each naming its profile
+    /// from the installed profiles. Opening a project goes on in 227's EstimateManager, which is not built; the
+    /// test goes as far as the project read back by the row's key. The new project goes through NewProjectModel, which
+    /// fills the dialog once the profiles are read, and the name check its OK button runs before the project
+    /// is added.
+    /// </summary>
+    public class ProjectListTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "ProjectListTests-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_dataPath))
+                Directory.Delete(_dataPath, true);
+        }
+
+        private Xm8State NewState()
+        {
+            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
+            string databaseFolder = Path.Combine(_dataPath, "db");
+            Directory.CreateDirectory(databaseFolder);
+            Directory.CreateDirectory(Path.Combine(_dataPath, "core"));
+            var saved = new Settings(_dataPath, false)
+            {
+                // A name of its own: the shared tables' caches are kept per database name and instance.
+                Driver = DriverEnum.SQLite, Server = databaseFolder, Database = "projectlist",
+                Owner = "", User = "", Password = Server.Encrypt(""),
+            };
+            string reason;
+            Assert.True(saved.SaveToXml(out reason), reason);
+            // The shared tables (installed profiles among them) connect on their own first, as the program's
+            // DbConnect28 does; here they live in the same database.
+            var shared = new SharedTableManagers(new SharedTables());
+            var managers = new Xm8TableManagers(new Xm8Tables(new CoreTables(shared.Shared)));
+            TableManager.ConnectFailureEnum failure;
+            string info = null;
+            managers.Connect(_dataPath, false, out failure, ref info, false, false);
+            Assert.True(managers.Core.Database.Create());
+            var failed = new List<TableResult>();
+            foreach (TableManagerCollection collection in new TableManagerCollection[] { shared, managers })
+            {
+                info = null;
+                Assert.True(collection.Connect(_dataPath, false, out failure, ref info, false, false), info);
+                Assert.True(collection.CreateAllTables(failed, new List<Table>(), null, true, true),
+                    string.Join("; ", failed.ConvertAll(f => f.ToString())));
+            }
+            info = null;
+            Assert.True(managers.Connect(_dataPath, false, out failure, ref info, false, false), info);
+            Xm8Tables tables = managers.Ixrerio;
+            tables.Instance = 3;
+            tables.SetProfile("00");
+            InstallProfile(tables.CoreTables, 101, "XM");
+            return new Xm8State(tables);
+        }
+
+        private static void AddProject(Xm8State state, string profile, string name, string claim)
+        {
+            bool existed;
+            Assert.True(state.Xm8Tables.Estimate.AddIfNotExist(profile, name, state.UserCode, out existed));
+            Assert.False(existed);
+            var record = new EstimateRecord { Profile = profile, Name = name, User = state.UserCode, Extra = claim };
+            Assert.True(state.Xm8Tables.Estimate.UpdateRec(profile, name, record));
+        }
+
+        /// <summary>
+        /// A profile as the program's install leaves it in the tables: its profile row and its installed-profile row
+        /// for this version (the program writes the latter when the licence server grants the profile, which
+        /// no server here does; this is test data, no licence key).
+        /// </summary>
+        private static void InstallProfile(ICoreTables core, int id, string code)
+        {
+            Assert.True(core.Profile.Add(new ProfileRecord { ID = id, Application = ApplicationEnum.Normal, Code = code, Name = "Profile " + code, Folder = code }));
+            Assert.True(core.InstalledProfile.Add(new InstalledProfileRecord { ID = id, ExpirationDate = new XWDateTime(true).AddDays(1) }));
+        }
+
+        /// <summary>One load of the list's pager as the list view model runs it, the rows it hands on.</summary>
+        private static List<ProjectSLRow> Load(ProjectSmartListDataHandler handler)
+        {
+            List<ProjectSLRow> rows = null;
+            EventHandler<GetPagedDataCompletedEventArgs> completed = (s, e) => rows = e.ReturnRows.Cast<ProjectSLRow>().ToList();
+            handler.GetPagedDataCompleted += completed;
+            handler.GetPagedData();
+            handler.GetPagedDataCompleted -= completed;
+            Assert.NotNull(rows);
+            return rows;
+        }
+
+        [Fact]
+        public void TheListListsFiltersAndOpensTheProjectsOfTheDatabase()
+        {
+            Xm8State state = NewState();
+            AddProject(state, "XM", "ALPHA-1", "C-2");
+            AddProject(state, "XM", "BETA-2", "C-1");
+            var handler = new ProjectSmartListDataHandler(state, null, null) { SortColumn = "ClaimNum" };
+
+            // The projects tab lists the projects of the installed profiles, in the order of the chosen column.
+            List<ProjectSLRow> rows = Load(handler);
+            Assert.Equal(new[] { "BETA-2", "ALPHA-1" }, rows.Select(r => r.Name));
+            Assert.Equal(new[] { "C-1", "C-2" }, rows.Select(r => r.ClaimNum));
+            Assert.All(rows, r => Assert.Equal("XM", r.ProfileCode));
+
+            // The recent-projects view with a search typed in lists the projects that match it.
+            handler.ViewType = ProjectSmartListViewModel.ProjectSmartListViewType.RecentProjects;
+            handler.SetFilter("ALPHA");
+            ProjectSLRow found = Assert.Single(Load(handler));
+            Assert.Equal("ALPHA-1", found.Name);
+
+            // Opening the row reads its project by the row's key (profile and name), as the list model's open does
+            // before it hands the project to the estimate manager (227, not built).
+            EstimateRecord record;
+            Assert.True(state.Xm8Tables.Estimate.Get(found.ProfileCode, found.Name, out record));
+            Assert.Equal("C-2", record.Extra);
+        }
+
+        [Fact]
+        public void ANewProjectIsAddedUnderTheDialogsProfileAndName()
+        {
+            Xm8State state = NewState();
+            var model = new NewProjectModel(state, false, false, null);
+            // The profile list as the dialog reads it from the installed profiles.
+            model.Profiles.Add(new Ixrerio.Data.ProfileItem("Profile 00", "00"));
+            var initialized = new ManualResetEventSlim();
+            model.Initialize(false, initialized.Set);
+            Assert.True(initialized.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal("00", model.SelectedProfile.ProfileCode);
+            Assert.Equal(ProjectType.Standard, model.SelectedProjectType.Type);
+
+            model.Project = "GAMMA";
+            // What the project manager does with the dialog's choices on OK: the estimate is added under the
+            // chosen profile and the name without its mask.
+            bool existed;
+            Assert.True(state.Xm8Tables.Estimate.AddIfNotExist(model.SelectedProfile.ProfileCode, model.StripMask(model.Project), state.UserCode, out existed));
+            Assert.False(existed);
+
+            Assert.True(state.Xm8Tables.Estimate.Exists("00", "GAMMA"));
+        }
+    }
+}
