@@ -176,15 +176,15 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.QID_ClientName:
+                    case ABID.CLIENT:
                         _answer = EstData.Contacts.Client.Name;
                         return ABStatus.OK;
 
-                    case ABID.QID_ProjCode:
+                    case ABID.EST_NAME:
                         _answer = EstData.Info.ProjCode;
                         return ABStatus.OK;
 
-                    case ABID.QID_LaborCostModel:
+                    case ABID.MODEL:
                         _answer = (int)EstData.GetEffectiveLaborCostModel();
                         return ABStatus.OK;
 
@@ -222,10 +222,10 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = string.Empty;
                     return ABStatus.OK;
 
-                case ABID.QID_BidCompWorkOrderForCompare:
+                case ABID.WORK_ORDER:
                     return GetValueFromGeneralWorkOrder(filter);
 
-                case ABID.QID_BidCompGraphAllWO:
+                case ABID.GRAPH:
                     return GetValueFromTotalGraph(filter);
 
                 default:
@@ -377,13 +377,13 @@ namespace Ixrerio.Rpt.ProjAB
 
                     return ABStatus.NotHandled;
 
-                case { Question: { QuestionID: (int)ABID.QID_BidCompWorkOrderForCompare } } next2:
+                case { Question: { QuestionID: (int)ABID.WORK_ORDER } } next2:
                     return GetValueFromCategoryWorkOrder(cat, next2);
 
                 case { Question: { QuestionID: (int)ABID.QID_BidCompItemForCategory } } next3:
                     return GetValueFromSumItem(cat, next3);
 
-                case { Question: { QuestionID: (int)ABID.QID_BidCompGraphAllWO } } next4:
+                case { Question: { QuestionID: (int)ABID.GRAPH } } next4:
                     return GetValueFromCategoryGraph(cat, next4);
             }
 
@@ -398,7 +398,7 @@ namespace Ixrerio.Rpt.ProjAB
         /// <returns>the answer status</returns>
         private ABStatus GetValueFromCategoryWorkOrder(string cat, ABPair filter)
         {
-            if (filter.Question.QuestionID != (int)ABID.QID_BidCompWorkOrderForCompare)
+            if (filter.Question.QuestionID != (int)ABID.WORK_ORDER)
             {
                 return ABStatus.NotHandled;
             }
@@ -464,7 +464,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case null:
                     return GetItemValue((BidCompItem)bcat.GetItem(at));
 
-                case { Question: { QuestionID: (int)ABID.QID_BidCompWorkOrderForCompare } } next:
+                case { Question: { QuestionID: (int)ABID.WORK_ORDER } } next:
                     return GetValueFromItemWorkOrder((BidCompItem)bcat.GetItem(at), next);
             }
 
@@ -480,7 +480,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromItemWorkOrder(BidCompItem item, ABPair filter)
         {
             // our filter is on WorkOrder
-            if (filter.Question.QuestionID != (int)ABID.QID_BidCompWorkOrderForCompare)
+            if (filter.Question.QuestionID != (int)ABID.WORK_ORDER)
             {
                 return ABStatus.NotHandled;
             }
@@ -508,7 +508,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.QID_ItemQty:
+                case ABID.QTY:
                     _answer = amts.Qty;
                     return ABStatus.OK;
 
@@ -517,11 +517,11 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = EstData.Translator.UnitCodeToDisplay(unit);
                     return ABStatus.OK;
 
-                case ABID.QID_ItemPrice:
+                case ABID.UNIT_PRICE:
                     _answer = amts.UnitPrice;
                     return ABStatus.OK;
 
-                case ABID.QID_ItemExtPriceForItem:
+                case ABID.EXT_PRICE:
                     _answer = amts.ExtPrice;
                     return ABStatus.OK;
 
@@ -536,7 +536,7 @@ namespace Ixrerio.Rpt.ProjAB
                         amts.ExtPrice / baseExtPrice) * 100 : 0;
                     return ABStatus.OK;
 
-                case ABID.QID_HasPriceNote:
+                case ABID.HAS_PRC_NOTE:
                     _answer = !string.IsNullOrEmpty(amts.PriceNote);
                     return ABStatus.OK;
 
@@ -587,7 +587,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = $"{EstData.Translator.ActDescToDisplay(item.Act, Act.GetActivityDescription(item.Act))}  {EstData.Translator.ItemDescToDisplay(item.RealCat, item.Sel, item.Desc)}";
                     return ABStatus.OK;
 
-                case ABID.QID_ItemQty:
+                case ABID.QTY:
                     // An item can exist only in the work orders, with no estimate line; each
                     // question below then answers zero, blank or false.
                     if (item.EstimateAmts != null)
@@ -614,7 +614,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                     return ABStatus.OK;
 
-                case ABID.QID_ItemPrice:
+                case ABID.UNIT_PRICE:
                     if (item.EstimateAmts != null)
                     {
                         _answer = item.EstimateAmts.UnitPrice;
@@ -626,7 +626,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                     return ABStatus.OK;
 
-                case ABID.QID_ItemExtPriceForItem:
+                case ABID.EXT_PRICE:
                     if (item.EstimateAmts != null)
                     {
                         _answer = item.EstimateAmts.ExtPrice;
@@ -638,7 +638,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                     return ABStatus.OK;
 
-                case ABID.QID_HasPriceNote:
+                case ABID.HAS_PRC_NOTE:
                     if (item.EstimateAmts != null)
                     {
                         _answer = !string.IsNullOrEmpty(item.EstimateAmts.PriceNote);
@@ -674,7 +674,7 @@ namespace Ixrerio.Rpt.ProjAB
         /// <returns>the answer status</returns>
         private ABStatus GetValueFromCategoryGraph(string cat, ABPair filter)
         {
-            if (filter.Question.QuestionID != (int)ABID.QID_BidCompGraphAllWO)
+            if (filter.Question.QuestionID != (int)ABID.GRAPH)
             {
                 return ABStatus.NotHandled;
             }
@@ -754,7 +754,7 @@ namespace Ixrerio.Rpt.ProjAB
         /// <returns>the answer status</returns>
         private ABStatus GetValueFromTotalGraph(ABPair filter)
         {
-            if (filter.Question.QuestionID != (int)ABID.QID_BidCompGraphAllWO)
+            if (filter.Question.QuestionID != (int)ABID.GRAPH)
             {
                 return ABStatus.NotHandled;
             }
@@ -898,7 +898,7 @@ namespace Ixrerio.Rpt.ProjAB
             if (next is null)
             {
                 var ID = QuestionID;
-                if (ID == ABID.QID_BidCompWorkOrderForCompare)
+                if (ID == ABID.WORK_ORDER)
                 {
                     var itemNum = _abEnum.ItemNum;
                     // Work orders are enumerated by index: ItemNum 0 yields 0, and so on, until
@@ -916,7 +916,7 @@ namespace Ixrerio.Rpt.ProjAB
             }
 
             // our next bit is a workorder
-            return next.Question.QuestionID == (int)ABID.QID_BidCompWorkOrderForCompare ?
+            return next.Question.QuestionID == (int)ABID.WORK_ORDER ?
                 GetNextValueFromWorkOrder(next) : ABStatus.NotHandled;
         }
 
@@ -1013,7 +1013,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                         return ABStatus.NotFound;
 
-                    case ABID.QID_BidCompWorkOrderForCompare:
+                    case ABID.WORK_ORDER:
                         bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
                         if (bcat is null)
                         {
@@ -1065,7 +1065,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.QID_BidCompWorkOrderForCompare:
+                case ABID.WORK_ORDER:
                     BidCompCategory bcat = (BidCompCategory)_bidAccum.GetCategory(cat);
                     if (bcat is null)
                     {

@@ -63,7 +63,7 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.DATE:
 						_answer = doc.StartDate;
 						return ABStatus.OK;
-					case ABID.DateCompleted:
+					case ABID.D_FINISH:
 						_answer = doc.FinishDate;
 						return ABStatus.OK;
 					case ABID.ClaimTotalMiles:
@@ -81,10 +81,10 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.ClaimTotalHoursTimesRate:
 						_answer = doc.TotalHours_X_Rate;
 						return ABStatus.OK;
-					case ABID.ClaimDayCardEmployeeNumber:
+					case ABID.EMP_NUMBER:
 						_answer = doc.EmployeeNumber;
 						return ABStatus.OK;
-					case ABID.ClaimDayCardEmployeeName:
+					case ABID.EMP_NAME:
 						_answer = doc.EmployeeName;
 						return ABStatus.OK;
 					case ABID.ClaimDayCardBranchNumber:
@@ -118,19 +118,19 @@ namespace Ixrerio.Rpt.ProjAB
 
 				switch (questionID)
 				{
-					case ABID.ActivityCode:
+					case ABID.ACTIVITY:
 						_answer = doc.ActivityCode;
 						return ABStatus.OK;
 					case ABID.AMOUNT:
 						_answer = doc.Amount;
 						return ABStatus.OK;
-					case ABID.DateCompleted:
+					case ABID.D_FINISH:
 						_answer = doc.CompletedDate;
 						return ABStatus.OK;
 					case ABID.CODE:
 						_answer = doc.Code;
 						return ABStatus.OK;
-					case ABID.File:
+					case ABID.FILE_NO:
 						_answer = doc.FileNumber;
 						return ABStatus.OK;
 					case ABID.HOURS:
@@ -139,22 +139,22 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.MILES:
 						_answer = doc.Miles;
 						return ABStatus.OK;
-					case ABID.ObjectCode:
+					case ABID.PROCESS:
 						_answer = doc.ObjectCode;
 						return ABStatus.OK;
-					case ABID.PersonalCarUsed:
+					case ABID.PERS_CAR:
 						_answer = doc.PersonalCar;
 						return ABStatus.OK;
-					case ABID.ClaimDayCardExpensePaidByEmployee:
+					case ABID.EMP_PAID:
 						_answer = doc.PaidByEmployee;
 						return ABStatus.OK;
-					case ABID.LastUpdated:
+					case ABID.LAST_MODIFIED:
 						_answer = doc.Updated;
 						return ABStatus.OK;
 					case ABID.ClaimTotalHoursTimesRate:
 						_answer = doc.Hours_X_Rate;
 						return ABStatus.OK;
-					case ABID.ClaimDayCardExpenseWorkType:
+					case ABID.WORK_TYPE:
 						_answer = doc.WorkType;
 						return ABStatus.OK;
 					case ABID.ClaimDayCardExpenseWorkTypeCode:
@@ -187,29 +187,29 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.BRANCH:
 						_answer = doc.Branch;
 						return ABStatus.OK;
-					case ABID.CaseCoverage:
+					case ABID.COVERAGE:
 						_answer = doc.Coverage;
 						return ABStatus.OK;
-					case ABID.ClaimAdjusterName:
+					case ABID.NAME:
 						_answer = doc.Name;
 						return ABStatus.OK;
-					case ABID.ClaimAdjusterNumber:
+					case ABID.ADJUSTER_NUMBER:
 						_answer = doc.AdjusterNumber;
 						return ABStatus.OK;
-					case ABID.ClaimCaseOrigin:
+					case ABID.ORIGIN:
 						_answer = doc.Origin;
 						return ABStatus.OK;
-					case ABID.ClaimCaseType:
+					case ABID.TYPE:
 						_answer = doc.Type;
 						return ABStatus.OK;
-					case ABID.ClaimCaseReceivedHour:
+					case ABID.CASE_CREATION:
 						_answer = doc.CaseCreationHour;
 						return ABStatus.OK;
 					case ABID.HOURS:
 						// Hours reads the hour of the date of loss, not a field of the admin doc.
 						_answer = GetHourTextFromInt(_estData.Adm.DateOfLoss);
 						return ABStatus.OK;
-					case ABID.ClaimThirdPartyClaimant:
+					case ABID.THIRD_PARTY_CLAIMANT:
 						_answer = doc.ThirdPartyClaimant;
 						return ABStatus.OK;
 					case ABID.ClaimThirdPartyPhone:
@@ -226,16 +226,16 @@ namespace Ixrerio.Rpt.ProjAB
 																	  (AvailableEnum.
 																		  REL_PHONE_FORMAT)));
 						return ABStatus.OK;
-					case ABID.ClaimReason:
+					case ABID.REASON:
 						_answer = doc.Reason;
 						return ABStatus.OK;
-					case ABID.ClaimOriginalBranch:
+					case ABID.ORIG_BRANCH:
 						_answer = doc.OrigBranch;
 						return ABStatus.OK;
-					case ABID.ClaimOriginalFile:
+					case ABID.ORIG_FILE_NUMBER:
 						_answer = doc.OrigFileNumber;
 						return ABStatus.OK;
-					case ABID.ClaimAccessName:
+					case ABID.ACCESS_NAME:
 						_answer = doc.AccessName;
 						return ABStatus.OK;
 					case ABID.ClaimAccessPhone:
@@ -249,19 +249,19 @@ namespace Ixrerio.Rpt.ProjAB
 																	  (AvailableEnum.
 																		  REL_PHONE_FORMAT)));
 						return ABStatus.OK;
-					case ABID.ClaimAccessPhoneExt:
+					case ABID.ACCESS_PHONE_EXT:
 						_answer = doc.AccessPhoneExt;
 						return ABStatus.OK;
-					case ABID.ClaimAccessBillingArrang:
+					case ABID.BILLING_ARRANG:
 						_answer = doc.BillingArrang;
 						return ABStatus.OK;
-					case ABID.ClaimTelephoneCharge:
+					case ABID.PHONE_CHARGE:
 						_answer = doc.TelephoneCharge;
 						return ABStatus.OK;
-					case ABID.ClaimReferralDate:
+					case ABID.REFERRAL_DATE:
 						_answer = doc.ReferralDate;
 						return ABStatus.OK;
-					case ABID.DateOfLoss:
+					case ABID.TIME_OF_LOSS:
 						_answer = _estData.Adm.DateOfLoss;
 						return ABStatus.OK;
 					// Both morning and afternoon are false when the date of loss carries no time.
@@ -279,7 +279,7 @@ namespace Ixrerio.Rpt.ProjAB
 							_answer = _estData.Adm.DateOfLoss.SavesTime ? GetAMPMTextFromDate(_estData.Adm.DateOfLoss) : string.Empty;
 							return ABStatus.OK;
 						}
-					case ABID.ClaimHourlyRate:
+					case ABID.HOURLY_RATE:
 						_answer = doc.HourlyRate;
 						return ABStatus.OK;
 				}
@@ -289,7 +289,7 @@ namespace Ixrerio.Rpt.ProjAB
 				switch ((ABID)next.Question.QuestionID)
 				{
 					// Company
-					case ABID.ClaimInsuredClientInsContactMult:
+					case ABID.CLIENT:
 						return GetValueFromAdminInfoInsClient(doc.ClientDoc, next);
 					// Currency
 					case ABID.DefaultCurrency:
@@ -343,16 +343,16 @@ namespace Ixrerio.Rpt.ProjAB
 			switch ((ABID)_question.QuestionID)
 			{
 				// Amounts
-				case ABID.ClaimAmountsContents:
+				case ABID.CONTENTS:
 					_answer = doc.Contents;
 					return ABStatus.OK;
-				case ABID.ClaimAmountsOther:
+				case ABID.OTHER:
 					_answer = doc.Other;
 					return ABStatus.OK;
 				case ABID.TOTAL:
 					_answer = doc.Total;
 					return ABStatus.OK;
-				case ABID.ClaimAmountsALE:
+				case ABID.ALE:
 				{
 					AmountsExDoc ald = doc as AmountsExDoc;
 					if (ald != null)
@@ -362,13 +362,13 @@ namespace Ixrerio.Rpt.ProjAB
 					}
 					return ABStatus.NotHandled;
 				}
-				case ABID.ClaimAmountsAPS:
+				case ABID.APS:
 					_answer = doc.APS;
 					return ABStatus.OK;
 				// The building amount is keyed by the COLCauseImporperWall ID. That ID also
 				// selects ImproperBuilding in the cause-of-loss resolver, so the meaning depends
 				// on which document the chain reached.
-				case ABID.COLCauseImporperWall:
+				case ABID.BUILDING:
 					_answer = doc.Building;
 					return ABStatus.OK;
 				case ABID.ClaimAmountsFRV:
@@ -419,7 +419,7 @@ namespace Ixrerio.Rpt.ProjAB
 			
 			switch ((ABID)_question.QuestionID)
 			{
-				case ABID.ClaimAssignReferralContInfo:
+				case ABID.EMAIL_ADDR:
 					_answer = doc.EmailAddress;
 					return ABStatus.OK;
 				case ABID.ClaimAssignReferralVoiceMail:
@@ -431,19 +431,19 @@ namespace Ixrerio.Rpt.ProjAB
 														  _estData.Xm8State.
 															  IsAvailable((AvailableEnum.REL_PHONE_FORMAT)));
 					return ABStatus.OK;
-				case ABID.ClaimAssignReferralVMExt:
+				case ABID.FAX_PHONE_EXT:
 					_answer = doc.FaxPhoneExt;
 					return ABStatus.OK;
-				case ABID.ClaimAssignmentReferralDeliverToLordevex:
+				case ABID.LORDEVEX:
 					_answer = doc.Lordevex;
 					return ABStatus.OK;
-				case ABID.ClaimAssignmentReferralDeliverByFax:
+				case ABID.FAX:
 					_answer = doc.Fax;
 					return ABStatus.OK;
 				case ABID.ClaimAssignmentReferralDeliverToPostalMail:
 					_answer = doc.PostalMail;
 					return ABStatus.OK;
-				case ABID.ClaimAssignmentReferralDeliverByEmail:
+				case ABID.EMAIL:
 					_answer = doc.Email;
 					return ABStatus.OK;
 				case ABID.ClaimAssignmentReferralFaxPhone:
@@ -497,7 +497,7 @@ namespace Ixrerio.Rpt.ProjAB
 					// from the worksheet's own fields.
 					_answer = GetValueFromBuildingType();
 					return ABStatus.OK;
-				case ABID.DateVisited:
+				case ABID.DATE:
 					_answer = wks.ReportDate;
 					return ABStatus.OK;
 				case ABID.ClaimDepreciation:
@@ -659,16 +659,16 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch ((ABID)_question.QuestionID)
 				{
-					case ABID.COLFurtherInvestigation:
+					case ABID.FURTHER:
 						_answer = doc.FurtherInvestigation;
 						return ABStatus.OK;
-					case ABID.ClaimCOLStateInvestigation:
+					case ABID.INVEST:
 						_answer = doc.StateInvestigation;
 						return ABStatus.OK;
 					case ABID.ClaimWksBldgRiskNumber:
 						_answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
 						return ABStatus.OK;
-					case ABID.ClaimCOLLimitingStatues:
+					case ABID.STATUTES:
 						_answer = doc.LimitingStatutes;
 						return ABStatus.OK;
 				}
@@ -678,13 +678,13 @@ namespace Ixrerio.Rpt.ProjAB
 				switch ((ABID)next.Question.QuestionID)
 				{
 					//Cause of Loss
-					case ABID.COLCause:
+					case ABID.CAUSE:
 						return GetValueFromCauseOfLossCause(doc.Cause, next);
 					// About Insured
-					case ABID.COLInsured:
+					case ABID.INSURED:
 						return GetValueFromCauseOfLossInsured(doc.Insured, next);
 					// Party Causing
-					case ABID.COLParty:
+					case ABID.PARTY:
 						return GetValueFromCauseOfLossParty(doc.Party, next);
 				}
 			}
@@ -699,44 +699,44 @@ namespace Ixrerio.Rpt.ProjAB
 			
 			switch ((ABID)_question.QuestionID)
 			{
-				case ABID.COLCauseImporperWall:
+				case ABID.BUILDING:
 					_answer = doc.ImproperBuilding;
 					return ABStatus.OK;
-				case ABID.COLCauseExcessiveDamRelease:
+				case ABID.DAM_WATER:
 					_answer = doc.ExcessiveDamWaterRelease;
 					return ABStatus.OK;
-				case ABID.COLCauseDebrisAccumulation:
+				case ABID.DEBRIS:
 					_answer = doc.DebrisAccumulation;
 					return ABStatus.OK;
-				case ABID.COLCauseImproperDiversion:
+				case ABID.DIVERSION:
 					_answer = doc.ImproperDiversionOfWater;
 					return ABStatus.OK;
-				case ABID.COLCauseExplanation:
+				case ABID.EXPLANATION:
 					_answer = doc.Explanation;
 					return ABStatus.OK;
-				case ABID.COLCauseNonFloodplainMgmnt:
+				case ABID.FLOODPLAIN:
 					_answer = doc.IgnoringFloodplainManagement;
 					return ABStatus.OK;
-				case ABID.COLCauseImproperGrading:
+				case ABID.GRADING:
 					_answer = doc.ImproperGrading;
 					return ABStatus.OK;
 				// The ClaimAmountsOther ID is reused here to mean other contributing factors.
-				case ABID.ClaimAmountsOther:
+				case ABID.OTHER:
 					_answer = doc.OtherFactors;
 					return ABStatus.OK;
-				case ABID.COLCauseInadequatePumps:
+				case ABID.PUMPS:
 					_answer = doc.InadequatePumps;
 					return ABStatus.OK;
-				case ABID.COLCauseInadequateSewer:
+				case ABID.SEWER:
 					_answer = doc.InadequateSewerLines;
 					return ABStatus.OK;
-				case ABID.COLCauseNegligentSewer:
+				case ABID.SEWER_MAINT:
 					_answer = doc.NegligentMaintenanceOfSewerLines;
 					return ABStatus.OK;
-				case ABID.COLCauseFailureToUsePumps:
+				case ABID.USE_PUMPS:
 					_answer = doc.FailureToUsePumps;
 					return ABStatus.OK;
-				case ABID.COLCauseExcessiveWaterRelease:
+				case ABID.WATER:
 					_answer = doc.ExcessiveWaterRelease;
 					return ABStatus.OK;
 			}
@@ -750,16 +750,16 @@ namespace Ixrerio.Rpt.ProjAB
 			
 			switch ((ABID)_question.QuestionID)
 			{
-				case ABID.COLInsuredAdvised:
+				case ABID.ADVISED:
 					_answer = doc.Advised;
 					return ABStatus.OK;
-				case ABID.COLInsuredAttorney:
+				case ABID.ATTORNEY:
 					_answer = doc.Attorney;
 					return ABStatus.OK;
-				case ABID.DateVisited:
+				case ABID.DATE:
 					_answer = doc.DateAdvised;
 					return ABStatus.OK;
-				case ABID.COLInsuredHasAttorney:
+				case ABID.HAS_ATTY:
 					_answer = doc.HasAttorney;
 					return ABStatus.OK;
 			}
@@ -773,19 +773,19 @@ namespace Ixrerio.Rpt.ProjAB
 			
 			switch ((ABID)_question.QuestionID)
 			{
-				case ABID.COLPartyAddress:
+				case ABID.ADDRESS:
 					_answer = doc.Address;
 					return ABStatus.OK;
 				// Here the COLInsured ID answers whether the party is insured. At the parent level
 				// the same ID selects the insured section.
-				case ABID.COLInsured:
+				case ABID.INSURED:
 					_answer = doc.IsInsured;
 					return ABStatus.OK;
-				case ABID.COLPartyInsuredBy:
+				case ABID.INSURED_BY:
 					_answer = doc.InsuredBy;
 					return ABStatus.OK;
 				// The ClaimAdjusterName ID is reused to mean the causing party's name.
-				case ABID.ClaimAdjusterName:
+				case ABID.NAME:
 					_answer = doc.Name;
 					return ABStatus.OK;
 			}

@@ -23,7 +23,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)_question.QuestionID)
                 {
-                    case ABID.att_ReportDate:
+                    case ABID.DATE:
                         _answer = wks.ReportDate;
                         return ABStatus.OK;
                     case ABID.att_InsurersStateID:
@@ -147,39 +147,39 @@ namespace Ixrerio.Rpt.ProjAB
                         case ABID.att_Cause:
                             _answer = doc.Cause;
                             return ABStatus.OK;
-                        case ABID.att_TotalBldgClaim:
+                        case ABID.CLAIM:
                             _answer = GetTotalBuildingClaim(doc.QualifiesForRC);
                             return ABStatus.OK;
-                        case ABID.att_ReportDate:
+                        case ABID.DATE:
                             _answer = doc.ReportDate;
                             return ABStatus.OK;
-                        case ABID.att_DtBuilt:
+                        case ABID.D_CONSTRUCT:
                             _answer = doc.DateConstructed;
                             return ABStatus.OK;
                         case ABID.att_InsurersStateID:
                             _answer = _estData.ClaimInfo.GetPrintNFIPHeader(_estData.Info.IsFemaFlood);
                             return ABStatus.OK;
-                        case ABID.att_QualifiesForRC:
+                        case ABID.QUALIFIES_TYPE:
                             _answer = doc.QualifiesForRC;
                             return ABStatus.OK;
                         // The three flags are exclusive. For a Yes, No or NotApplicable value,
                         // exactly one of them is true, which lets a form tick one box of three.
-                        case ABID.att_QualifiesForRCYes:
+                        case ABID.QUALIFIES:
                             _answer = doc.QualifiesForRC == YesNoNaEnum.Yes;
                             return ABStatus.OK;
-                        case ABID.att_QualifiesForRCNo:
+                        case ABID.DOES_NOT_QUALIFY:
                             _answer = doc.QualifiesForRC == YesNoNaEnum.No;
                             return ABStatus.OK;
-                        case ABID.att_QualifiesForRCNa:
+                        case ABID.NA:
                             _answer = doc.QualifiesForRC == YesNoNaEnum.NA;
                             return ABStatus.OK;
-                        case ABID.att_InsuredAtPremisesDate:
+                        case ABID.DT_POLICY_START:
                             _answer = doc.InsuredAtPremiseDate;
                             return ABStatus.OK;
-                        case ABID.att_RCClaimTotal:
+                        case ABID.RC:
                             _answer = GetValueFromRCClaim();
                             return ABStatus.OK;
-                        case ABID.att_BldgMainRCV1:	// FEMA, try this first.
+                        case ABID.RCV:	// FEMA, try this first.
                             _answer = GetValueFromMainBuildingRCV();
                             return ABStatus.OK;
                     }
@@ -198,17 +198,17 @@ namespace Ixrerio.Rpt.ProjAB
                             return GetValueFromFinalRptAlteration(item, pNext);
                         }
                         return ABStatus.IncompleteFilter;
-                    case ABID.att_TotFRBldgMain:
+                    case ABID.BLDG_MAIN:
                         return GetValueFromFinalRptCovValueDoc(doc.BldgMain, pNext, FinalRptCovType.BuildingMain);
-                    case ABID.att_TotFRBldgUnit:
+                    case ABID.BLDG_UNIT:
                         return GetValueFromFinalRptCovValueDoc(doc.BldgUnit, pNext, FinalRptCovType.BuildingUnit);
-                    case ABID.att_TotFRCntsMain:
+                    case ABID.CNTS_MAIN:
                         return GetValueFromFinalRptCovValueDoc(doc.CntsMain, pNext, FinalRptCovType.ContentsMain);
-                    case ABID.att_TotFRCntsUnit:
+                    case ABID.CNTS_UNIT:
                         return GetValueFromFinalRptCovValueDoc(doc.CntsUnit, pNext, FinalRptCovType.ContentsUnit);
-                    case ABID.att_WksDocuments:
+                    case ABID.DOCUMENTS:
                         return GetValueFromDocuments(doc.Documents, pNext);
-                    case ABID.att_Excluded:
+                    case ABID.EXCLUDED:
                         return GetValueFromFinalRptExcluded(doc.Excluded, pNext);
                     case ABID.att_Loss:
                         if (pNext.Answer.Answer is Int32)
@@ -217,11 +217,11 @@ namespace Ixrerio.Rpt.ProjAB
                             return GetValueFromFinalRptLoss(item, pNext);
                         }
                         return ABStatus.IncompleteFilter;
-                    case ABID.att_Habitable:
+                    case ABID.HABITABLE:
                         return GetValueFromFinalRptHabitable(doc, pNext);
-                    case ABID.att_OtherInsurance:
+                    case ABID.OTHER_INS:
                         return GetValueFromFinalRptOtherInsurance(doc.OtherInsurance, pNext);
-                    case ABID.att_TotFRGrandTotal:
+                    case ABID.TOTALS:
                         return GetValueFromFinalRptCovValueTotals(doc, pNext);
                 }
             }
@@ -278,13 +278,13 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.att_Cost:
+                case ABID.COST:
                     _answer = doc.Cost;
                     return ABStatus.OK;
-                case ABID.att_Date:
+                case ABID.DATE:
                     _answer = doc.Date;
                     return ABStatus.OK;
-                case ABID.att_Description:
+                case ABID.DESC:
                     _answer = doc.Description;
                     return ABStatus.OK;
                 case ABID.att_AlterationAddition:
@@ -296,10 +296,10 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.att_AlterationOther:
                     _answer = doc.Type == AlterationTypeEnum.Other;
                     return ABStatus.OK;
-                case ABID.att_Substantial:
+                case ABID.SUBSTANTIAL:
                     _answer = doc.Substantial;
                     return ABStatus.OK;
-                case ABID.att_Type:
+                case ABID.TYPE:
                     _answer = doc.Type;
                     return ABStatus.OK;
                 case ABID.att_MarketValue1:
@@ -322,13 +322,13 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.att_BldgWksItmPage:
+                case ABID.BUILDING_WKS:
                     _answer = doc.BuildingWorksheets > 0;
                     return ABStatus.OK;
-                case ABID.att_ContWksItmPage:
+                case ABID.CONTENTS_WKS:
                     _answer = doc.ContentsWorksheets > 0;
                     return ABStatus.OK;
-                case ABID.att_Photos:
+                case ABID.PHOTO:
                     _answer = doc.Photographs > 0;
                     return ABStatus.OK;
                 case ABID.att_WksDocs:
@@ -337,28 +337,28 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.att_WksContents:
                     _answer = doc.ContentsWorksheets;
                     return ABStatus.OK;
-                case ABID.att_Narratives:
+                case ABID.NARRATIVE:
                     _answer = doc.Narratives > 0;
                     return ABStatus.OK;
                 case ABID.att_NarrNumber:
                     _answer = doc.Narratives;
                     return ABStatus.OK;
-                case ABID.att_Other1MD:
+                case ABID.OTHER1:
                     _answer = doc.Other1.Length > 0;
                     return ABStatus.OK;
-                case ABID.att_Other1Name:
+                case ABID.OTHER_DESC1:
                     _answer = doc.Other1;
                     return ABStatus.OK;
-                case ABID.att_Other2MD:
+                case ABID.OTHER2:
                     _answer = doc.Other2.Length > 0;
                     return ABStatus.OK;
-                case ABID.att_Other2Name:
+                case ABID.OTHER_DESC2:
                     _answer = doc.Other2;
                     return ABStatus.OK;
                 case ABID.att_Photograph:
                     _answer = doc.Photographs;
                     return ABStatus.OK;
-                case ABID.att_ProofOfLoss:
+                case ABID.PROOF_LOSS:
                     _answer = doc.ProofOfLoss;
                     return ABStatus.OK;
                 case ABID.att_RCProof:
@@ -382,37 +382,37 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.att_ACV:
+                case ABID.ACV:
                     _answer = GetACVFromCoverage(covType);
                     return ABStatus.OK;
-                case ABID.att_ClaimPayable:
+                case ABID.CLAIM:
                     _answer = GetClaimPayableFromCoverage(covType);
                     return ABStatus.OK;
-                case ABID.att_Deduct:
+                case ABID.DEDUCT:
                     _answer = GetLessDeductibleFromCoverage(covType);
                     return ABStatus.OK;
-                case ABID.att_Excess:
+                case ABID.EXCESS:
                     _answer = GetExcessFromCoverage(covType);
                     return ABStatus.OK;
-                case ABID.att_Damage:
+                case ABID.DAMAGE:
                     _answer = GetDamageFromCoverage(covType);
                     return ABStatus.OK;
-                case ABID.att_GrossLoss:
+                case ABID.GROSS:
                     _answer = GetGrossLossFromCoverage(covType);
                     return ABStatus.OK;
-                case ABID.att_OtherCause:
+                case ABID.OTHER_CAUSE:
                     _answer = doc.FromOtherCause;
                     return ABStatus.OK;
-                case ABID.att_Removal:
+                case ABID.REMOVAL:
                     _answer = doc.Removal;
                     return ABStatus.OK;
-                case ABID.att_Less:
+                case ABID.SALVAGE:
                     _answer = GetLessSalvageFromCoverage(covType);
                     return ABStatus.OK;
-                case ABID.att_TotalLoss:
+                case ABID.LOSS:
                     _answer = GetTotalLossFromCoverage(covType);
                     return ABStatus.OK;
-                case ABID.att_WksRC:
+                case ABID.RCV:
                     _answer = GetRCVFromCoverage(covType);
                     return ABStatus.OK;
             }

@@ -206,7 +206,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.AB_HOCC1_1_56: // Deductible
+                case ABID.DEDUCT: // Deductible
                     {
                         // The summed deductible of all four slots. Each getter already returns 0
                         // for a missing coverage.
@@ -214,25 +214,25 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_167: // RCV
+                case ABID.RCV: // RCV
                     {
                         _answer = GetRCVFromCoverage(FinalRptCovType.BuildingMain) + GetRCVFromCoverage(FinalRptCovType.BuildingUnit) + GetRCVFromCoverage(FinalRptCovType.ContentsMain) + GetRCVFromCoverage(FinalRptCovType.ContentsUnit);
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_374: // ACV
+                case ABID.ACV: // ACV
                     {
                         _answer = GetACVFromCoverage(FinalRptCovType.BuildingMain) + GetACVFromCoverage(FinalRptCovType.BuildingUnit) + GetACVFromCoverage(FinalRptCovType.ContentsMain) + GetACVFromCoverage(FinalRptCovType.ContentsUnit);
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_378: // Excess
+                case ABID.EXCESS: // Excess
                     {
                         _answer = GetExcessFromCoverage(FinalRptCovType.BuildingMain) + GetExcessFromCoverage(FinalRptCovType.BuildingUnit) + GetExcessFromCoverage(FinalRptCovType.ContentsMain) + GetExcessFromCoverage(FinalRptCovType.ContentsUnit);
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_705: // ClaimPayable
+                case ABID.CLAIM: // ClaimPayable
                     {
                         // Each slot is clamped at 0 before summing. This total can therefore be
                         // larger than total loss minus the summed deductions when any slot would
@@ -241,13 +241,13 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_703: // TotalLoss
+                case ABID.LOSS: // TotalLoss
                     {
                         _answer = GetTotalLossFromCoverage(FinalRptCovType.BuildingMain) + GetTotalLossFromCoverage(FinalRptCovType.BuildingUnit) + GetTotalLossFromCoverage(FinalRptCovType.ContentsMain) + GetTotalLossFromCoverage(FinalRptCovType.ContentsUnit);
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_715: // Excluded from Other
+                case ABID.OTHER_CAUSE: // Excluded from Other
                     {
                         // These totals are read directly from the FinalRptDoc passed in, not
                         // through the flood-form switch. They ignore UseNewFloodFormUI.
@@ -255,26 +255,26 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_731: // Estimated Damage
+                case ABID.DAMAGE: // Estimated Damage
                     {
                         _answer = GetDamageFromCoverage(FinalRptCovType.BuildingMain) + GetDamageFromCoverage(FinalRptCovType.BuildingUnit) + GetDamageFromCoverage(FinalRptCovType.ContentsMain) + GetDamageFromCoverage(FinalRptCovType.ContentsUnit);
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_732: // Gross Loss
+                case ABID.GROSS: // Gross Loss
                     {
                         _answer = GetGrossLossFromCoverage(FinalRptCovType.BuildingMain) + GetGrossLossFromCoverage(FinalRptCovType.BuildingUnit) + GetGrossLossFromCoverage(FinalRptCovType.ContentsMain) + GetGrossLossFromCoverage(FinalRptCovType.ContentsUnit);
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_733: // Removal
+                case ABID.REMOVAL: // Removal
                     {
                         // Removal is also read directly from the document for all four slots.
                         _answer = doc.BldgMain.Removal + doc.BldgUnit.Removal + doc.CntsMain.Removal + doc.CntsUnit.Removal;
                         return ABStatus.OK;
                     }
 
-                case ABID.AB_HOCC1_1_734: // Salvage
+                case ABID.SALVAGE: // Salvage
                     {
                         _answer = GetLessSalvageFromCoverage(FinalRptCovType.BuildingMain) + GetLessSalvageFromCoverage(FinalRptCovType.BuildingUnit) + GetLessSalvageFromCoverage(FinalRptCovType.ContentsMain) + GetLessSalvageFromCoverage(FinalRptCovType.ContentsUnit);
                         return ABStatus.OK;
@@ -300,16 +300,16 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     switch ((ABID)p.Question.QuestionID)
                     {
-                        case ABID.AB_HOCC1_1_735: // Excluded Damage to the building
+                        case ABID.BLDG_DMG: // Excluded Damage to the building
                             return GetValueFromFinalRptExcludedDetails(doc.BuildingDamage, p);
 
-                        case ABID.AB_HOCC1_1_736: // Excluded Value of the building
+                        case ABID.BLDG_VAL: // Excluded Value of the building
                             return GetValueFromFinalRptExcludedDetails(doc.BuildingValue, p);
 
-                        case ABID.AB_HOCC1_1_737: // Excluded Damage to contents
+                        case ABID.CNTS_DMG: // Excluded Damage to contents
                             return GetValueFromFinalRptExcludedDetails(doc.ContentsDamage, p);
 
-                        case ABID.AB_HOCC1_1_738: // Excluded Value of the contents
+                        case ABID.CNTS_VAL: // Excluded Value of the contents
                             return GetValueFromFinalRptExcludedDetails(doc.ContentsValue, p);
                     }
                 }
@@ -348,7 +348,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)_question.QuestionID)
                 {
-                    case ABID.AB_HOCC1_1_205: // Excluded Type
+                    case ABID.TYPE: // Excluded Type
                         _answer = type;
                         return ABStatus.OK;
 
@@ -392,7 +392,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)_question.QuestionID)
                 {
-                    case ABID.AB_HOCC1_1_708: // Uninhabitable (Duration)
+                    case ABID.HABITABLE: // Uninhabitable (Duration)
                         _answer = doc.Uninhabitable;
                         return ABStatus.OK;
 
@@ -435,25 +435,25 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.AB_4011_10_1_2: // Date Of Loss
+                case ABID.DATE: // Date Of Loss
                     _answer = doc.Date;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_270: // Amount
+                case ABID.AMOUNT: // Amount
                     _answer = doc.Amount;
                     return ABStatus.OK;
 
                 // Owner occupied is tri-state. The Yes, No and Unset questions each return a bool,
                 // and question 1194 returns the raw enum.
-                case ABID.AB_HOCC1_1_684: // Owner Occupied = No
+                case ABID.NOT_INSURED: // Owner Occupied = No
                     _answer = doc.Insured == InsuredEnum.NotInsured;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_1192: // Owner Occupied = Yes
+                case ABID.INSURED: // Owner Occupied = Yes
                     _answer = doc.Insured == InsuredEnum.Insured;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_1194: // Owner Occupied 
+                case ABID.INSURED_TYPE: // Owner Occupied 
                     _answer = doc.Insured;
                     return ABStatus.OK;
 
@@ -476,23 +476,23 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.AB_HOCC1_1_444: // Company
+                case ABID.COMPANY: // Company
                     _answer = doc.Company;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_730: // Covers Flood
+                case ABID.COVERS_FLOOD: // Covers Flood
                     _answer = doc.CoversFlood;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_158: // Policy
+                case ABID.POLICY_NUM: // Policy
                     _answer = doc.Policy;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_205: // Type
+                case ABID.TYPE: // Type
                     _answer = doc.Type;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_686: // Structure coverage
+                case ABID.BUILDING: // Structure coverage
                     _answer = doc.BldgCov;
                     return ABStatus.OK;
 
@@ -521,13 +521,13 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     switch ((ABID)p.Question.QuestionID)
                     {
-                        case ABID.AB_HOCC1_1_740: // Administration
+                        case ABID.ADMIN: // Administration
                             return GetValueFromGeneralLossAdmin(doc.Admin, p);
 
-                        case ABID.AB_HOCC1_1_741: // Coverage
+                        case ABID.COVERAGE: // Coverage
                             return GetValueFromGeneralLossCoverage(doc.Coverage, p);
 
-                        case ABID.AB_HOCC1_1_742: // Enclosures
+                        case ABID.ENCLOSURE: // Enclosures
                             _answer = Calculations.GetGeneralLossEnclosureString(doc.NewEnclosures);
                             return ABStatus.OK;
 
@@ -540,7 +540,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                             return ABStatus.Error;
 
-                        case ABID.AB_HOCC1_1_744: // Recommend
+                        case ABID.RECOMMEND: // Recommend
                             return GetValueFromGeneralLossRecommend(doc.Recommend, p);
 
                         case ABID.AB_HOCC1_1_745: // Statement
@@ -556,19 +556,19 @@ namespace Ixrerio.Rpt.ProjAB
             #region Category
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.AB_HOCC1_1_374: // Actual Cash Value
+                case ABID.ACV: // Actual Cash Value
                     // True only when the recommended amount type is exactly "ACV". The comparison
                     // is case-sensitive and ordinal.
                     _answer = doc.Recommend.AmountType == "ACV";
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_167: // RCV
+                case ABID.RCV: // RCV
                     _answer = doc.Recommend.AmountType == "RCV";
                     return ABStatus.OK;
 
                 // True if any depreciation component is strictly positive. Zero and negative
                 // values count as no depreciation.
-                case ABID.AB_HOCC1_1_58: // Depreciation is not 0.
+                case ABID.DEPREC: // Depreciation is not 0.
                     if (doc.Statement.Depreciation.APS > 0 ||
                         doc.Statement.Depreciation.Building > 0 ||
                         doc.Statement.Depreciation.Contents > 0 ||
@@ -582,18 +582,18 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = false;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_742: // Enclosures
+                case ABID.ENCLOSURE: // Enclosures
                     _answer = Calculations.GetGeneralLossEnclosureString(doc.NewEnclosures);
                     return ABStatus.OK;
 
-                case ABID.AB_4011_9_1_11: // Report Updated (General Loss Report)
+                case ABID.REPORT_UPDATED: // Report Updated (General Loss Report)
                     _answer = doc.ReportUpdated;
                     return ABStatus.OK;
 
                 // Builds a label from the admin flags. Supplement takes precedence over
                 // reinspection, and Final or Status is always appended. Examples: supplement and
                 // final gives "Supplement - Final"; neither flag and not final gives "Status".
-                case ABID.AB_HOCC1_1_410: // Report Type
+                case ABID.SECTION_TITLE: // Report Type
                     string value = "";
 
                     if (doc.Admin.IsSupplement)
@@ -609,7 +609,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = value;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_1919: // Enclosures - Statement of Loss (General Loss Report)
+                case ABID.ENC_SOL: // Enclosures - Statement of Loss (General Loss Report)
                     _answer = doc.NewEnclosures.StatementOfLoss;
                     return ABStatus.OK;
             }
@@ -625,15 +625,15 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.AB_HOCC1_1_704: // Final
+                case ABID.FINAL: // Final
                     _answer = doc.IsFinal;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_747: // No.
+                case ABID.NUMBER: // No.
                     _answer = doc.ReportNumber;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_748: // Supplement
+                case ABID.SUPPLEMENT: // Supplement
                     _answer = doc.IsSupplement;
                     return ABStatus.OK;
 
@@ -652,35 +652,35 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.AB_HOCC1_1_749: // Coinsurance
+                case ABID.COINSURANCE: // Coinsurance
                     _answer = doc.CoinsuranceApplies;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_750: // A Structural
+                case ABID.COV_A: // A Structural
                     _answer = doc.A;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_751: // B Other Structures
+                case ABID.COV_B: // B Other Structures
                     _answer = doc.B;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_752: // C Contents
+                case ABID.COV_C: // C Contents
                     _answer = doc.C;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_753: // D Loss of Use
+                case ABID.COV_D: // D Loss of Use
                     _answer = doc.D;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_656: // End
+                case ABID.D_FINISH: // End
                     _answer = doc.ToDate;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_657: // Start
+                case ABID.D_START: // Start
                     _answer = doc.FromDate;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_754: // Forms
+                case ABID.FORMS: // Forms
                     _answer = doc.Forms;
                     return ABStatus.OK;
 
@@ -705,11 +705,11 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.AB_HOCC1_1_756: // Heading
+                case ABID.HEADING: // Heading
                     _answer = doc.Heading;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_757: // Text
+                case ABID.TEXT: // Text
                     _answer = doc.Text;
                     return ABStatus.OK;
             }
@@ -724,29 +724,29 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.AB_HOCC1_1_758: // Amount Type
+                case ABID.AMT_TYPE: // Amount Type
                     _answer = doc.AmountType;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_149: // Other
+                case ABID.OTHER: // Other
                     _answer = doc.Other;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_759: // Payment To
+                case ABID.PAY_TO: // Payment To
                     _answer = doc.PaymentTo;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_744: // Recommend
+                case ABID.RECOMMEND: // Recommend
                     _answer = doc.Recommend;
                     return ABStatus.OK;
 
-                case ABID.AB_HOCC1_1_757: // (indirectly) from Text
+                case ABID.TEXT: // (indirectly) from Text
                     _answer = doc.GetRecommendText();
                     return ABStatus.OK;
 
                 // Inside the recommendation subsection, "report updated" always answers true,
                 // unlike the Category case, which reads doc.ReportUpdated.
-                case ABID.AB_4011_9_1_11: // Report Updated (General Loss Report)
+                case ABID.REPORT_UPDATED: // Report Updated (General Loss Report)
                     _answer = true;
                     return ABStatus.OK;
             }

@@ -37,25 +37,25 @@ namespace Ixrerio.Rpt.ProjAB {
 				
 
 				switch ( (ABID) _question.QuestionID ) {
-					case ABID.GeneralLossAdvances:
+					case ABID.ADVANCES:
 						_answer = doc.Advances;
 						return ABStatus.OK;
-					case ABID.GeneralLossDueInsured:
+					case ABID.DUE:
 						_answer = doc.DueInsured;
 						return ABStatus.OK;
-					case ABID.GeneralLossNetClaim:
+					case ABID.NET:
 						_answer = doc.NetClaim;
 						return ABStatus.OK;
-					case ABID.Depreciations:
+					case ABID.NON_RECOVERABLE:
 						_answer = doc.NonrecoverableDepreciation;
 						return ABStatus.OK;
-					case ABID.ClaimPayable:
+					case ABID.PAYABLE:
 						_answer = doc.ClaimPayable;
 						return ABStatus.OK;
-					case ABID.GeneralLossExplanation:
+					case ABID.EXPLANATION:
 						_answer = doc.UserSetExplanation;
 						return ABStatus.OK;
-					case ABID.RealtimeRecoverableDepreciation:
+					case ABID.RECOVERABLE:
 						_answer = doc.RecoverableDepreciation;
 						return ABStatus.OK;
 					case ABID.RecoverableDepreciation:
@@ -67,7 +67,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						 _answer = SysMath.Round(doc.RecoverableDepreciation - _estData.Adm.CoverageLossInfo.Total_OverLimits(),2);
 						return ABStatus.OK;
 
-					case ABID.CheckBoxDeductible:
+					case ABID.DEDUCT:
 						_answer = doc.Deductible;
 						return ABStatus.OK;
 
@@ -89,7 +89,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = _estData.Adm.CoverageLossInfo.Total_LossRecapACVLoss(null);
 						return ABStatus.OK;
 
-					case ABID.Tax:
+					case ABID.REPORT_UPDATED:
 						// This branch always answers true and never reads the document.
 						_answer = true;
 						return ABStatus.OK;
@@ -101,7 +101,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				switch ( (ABID) nextFilter.Question.QuestionID ) {
 					case ABID.ACV:
 						return GetValueFromAmounts( doc.ACV, nextFilter );
-					case ABID.LossTotalDepreciation:
+					case ABID.DEPREC:
 						return GetValueFromAmounts( doc.Depreciation, nextFilter );
 					case ABID.LIMIT:
 						return GetValueFromAmounts( doc.Limit, nextFilter );
@@ -142,7 +142,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.ALE:
 						_answer = doc.ALE;
 						return ABStatus.OK;
-					case ABID.LossInfo:
+					case ABID.LOSS:
 						_answer = doc.DescLossInfo;
 						return ABStatus.OK;
 					case ABID.FRV:
@@ -174,26 +174,26 @@ namespace Ixrerio.Rpt.ProjAB {
 				switch ( (ABID) nextFilter.Question.QuestionID ) {
 					case ABID.ACV:
 						return GetValueFromAmounts( doc.ACV, nextFilter );
-					case ABID.LossTotalDepreciation:
+					case ABID.DEPREC:
 						return GetValueFromAmounts( doc.Depreciation, nextFilter );
 					case ABID.EXCESS:
 						return GetValueFromAmounts( doc.Excess, nextFilter );
-					case ABID.CoverageCLoss:
+					case ABID.LOSS:
 						return GetValueFromAmounts( doc.Loss, nextFilter );
-					case ABID.RealtimeRecoverableDepreciation:
+					case ABID.RECOVERABLE:
 						return GetValueFromAmounts( doc.RecoverableDepreciation, nextFilter );
 					case ABID.REMOVAL:
 						return GetValueFromAmounts( doc.Removal, nextFilter );
 					case ABID.SALVAGE:
 						return GetValueFromAmounts( doc.Salvage, nextFilter );
 
-					case ABID.ClaimANSACVTotal:
+					case ABID.ACV_CLAIM:
 						return GetValueFromAmounts( doc.ACVClaim, nextFilter );
-					case ABID.GeneralLossAdvances:
+					case ABID.ADVANCES:
 						return GetValueFromAmounts( doc.Advances, nextFilter );
-					case ABID.ClaimBRepairTotal:
+					case ABID.EST_REPL_COST:
 						return GetValueFromAmounts( doc.EstimatedReplacementCost, nextFilter );
-					case ABID.ClaimCMGTotal:
+					case ABID.RCV_CLAIM:
 						return GetValueFromAmounts( doc.RCVClaim, nextFilter );
 				}
 			}
@@ -220,23 +220,23 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = doc.AdjusterName;
 						return ABStatus.OK;
 
-					case ABID.AggregatedCC:
+					case ABID.CC:
 						_answer = doc.CC;
 						return ABStatus.OK;
 
-					case ABID.DateTitle:
+					case ABID.DATE:
 						_answer = doc.ReportDate;
 						return ABStatus.OK;
 
-					case ABID.HeadingTitle:
+					case ABID.HEADING:
 						_answer = doc.ReportHeading;
 						return ABStatus.OK;
 
-					case ABID.NarrativeNotes:
+					case ABID.NOTES:
 						_answer = doc.Notes;
 						return ABStatus.OK;
 
-					case ABID.OpeningStatement:
+					case ABID.OPN_STAT:
 						_answer = doc.OpeningStatement;
 						return ABStatus.OK;
 
@@ -248,11 +248,11 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = doc.Items.TotalInsurance;
 						return ABStatus.OK;
 
-					case ABID.NarrativeNetClaim:
+					case ABID.EST_LOSS:
 						_answer = doc.Items.TotalEstimatedLoss;
 						return ABStatus.OK;
 
-					case ABID.AmountPaid:
+					case ABID.AMOUNT:
 						_answer = doc.Items.TotalAmountPaid;
 						return ABStatus.OK;
 
@@ -325,13 +325,13 @@ namespace Ixrerio.Rpt.ProjAB {
 			}
 
 			switch ( (ABID) _question.QuestionID ) {
-				case ABID.AmountPaid:
+				case ABID.AMOUNT:
 					_answer = doc.AmountPaid;
 					return ABStatus.OK;
 				case ABID.Description:
 					_answer = doc.Description;
 					return ABStatus.OK;
-				case ABID.NarrativeNetClaim:
+				case ABID.EST_LOSS:
 					_answer = doc.EstimatedLoss;
 					return ABStatus.OK;
 				case ABID.NarrativeTotalInsurance:
@@ -359,7 +359,7 @@ namespace Ixrerio.Rpt.ProjAB {
 			}
 
 			switch ( (ABID) _question.QuestionID ) {
-				case ABID.NarrativeSectionName:
+				case ABID.NAME:
 					_answer = doc.Name;
 					return ABStatus.OK;
 
@@ -394,7 +394,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 				switch ( (ABID) _question.QuestionID ) {
 
-					case ABID.DateTitle:
+					case ABID.DATE:
 						_answer = doc.ReportDate;
 						return ABStatus.OK;
 
@@ -430,7 +430,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = doc.ECAdjuster;
 						return ABStatus.OK;
 
-					case ABID.NarrativeNetClaim:
+					case ABID.EST_LOSS:
 						_answer = doc.EstimatedLoss;
 						return ABStatus.OK;
 
@@ -578,7 +578,7 @@ namespace Ixrerio.Rpt.ProjAB {
 				// Finally we've reached the property
 
 				switch ( (ABID) _question.QuestionID ) {
-					case ABID.DateTitle:
+					case ABID.DATE:
 						_answer = doc.ReportDate;
 						return ABStatus.OK;
 
@@ -599,7 +599,7 @@ namespace Ixrerio.Rpt.ProjAB {
 			} else {
 
 				switch ( (ABID) nextFilter.Question.QuestionID ) {
-					case ABID.GeneralLossAdvances:
+					case ABID.ADVANCES:
 						return GetValueFromPreliminaryRptAdvance( doc.AdvancePayment, nextFilter );
 
 					case ABID.BASEMENT:

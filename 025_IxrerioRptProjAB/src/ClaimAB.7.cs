@@ -67,7 +67,7 @@ namespace Ixrerio.Rpt.ProjAB
 					case (int)ABID.DISCLAIMER:              _answer = string.IsNullOrEmpty(doc.Disclaimer)? _estData.Xm8State.ProjDefaults.Disclaimer
 																									: doc.Disclaimer;       return ABStatus.OK;
 					case (int)ABID.POLPartialAmount:        _answer = doc.PartialAmount;                                    return ABStatus.OK;
-					case (int)ABID.CauseOfLoss:
+					case (int)ABID.CAUSE_LOSS:
 							var causeOfLoss = doc.CauseOfLoss;
 							// An empty cause of loss falls back to the claim's loss info, and the
 							// OTHER entry is replaced by the free-text other cause.
@@ -140,7 +140,7 @@ namespace Ixrerio.Rpt.ProjAB
 					case (int)ABID.AllPropertyACV:         _answer = doc.AllPropertyACV;              return ABStatus.OK;
 					case (int)ABID.Coverage_ACV:           _answer = doc.BuildingACV;                 return ABStatus.OK;
 					case (int)ABID.RepairCost:             _answer = doc.RepairCost;                  return ABStatus.OK;
-					case (int)ABID.Depreciation:           _answer = doc.Depreciation;                return ABStatus.OK;
+					case (int)ABID.DEPREC:           _answer = doc.Depreciation;                return ABStatus.OK;
 					case (int)ABID.Deductibles:            _answer = doc.Deductibles;                 return ABStatus.OK;
 					case (int)ABID.Coverage_ContentsACV:   _answer = doc.ContentsACV;                 return ABStatus.OK;
 					case (int)ABID.Coverage_ACVLoss:       _answer = doc.ACVLoss;                     return ABStatus.OK;
@@ -175,7 +175,7 @@ namespace Ixrerio.Rpt.ProjAB
 					case (int)ABID.Coverage_ContentsACV:_answer = doc.ACV.Contents;                                                                                                         return ABStatus.OK;
 					case (int)ABID.Coverage_ACV:        _answer = doc.ACV.Building;                                                                                                         return ABStatus.OK;
 					case (int)ABID.RepairCost:          _answer = doc.RepairCost.Total(doc.Blanket);                                                                                        return ABStatus.OK;
-					case (int)ABID.Depreciation:        _answer = doc.Depreciation.Total(doc.Blanket);                                                                                      return ABStatus.OK;
+					case (int)ABID.DEPREC:        _answer = doc.Depreciation.Total(doc.Blanket);                                                                                      return ABStatus.OK;
 					// A negative ACV loss, where depreciation exceeds repair cost, is reported as
 					// 0. Example: repair 5000 and depreciation 6000 give 0.
 					case (int)ABID.Coverage_ACVLoss:    double acvLoss = doc.RepairCost.Total(doc.Blanket) - doc.Depreciation.Total(doc.Blanket);	_answer = (acvLoss > 0)? acvLoss : 0;return ABStatus.OK;
@@ -209,7 +209,7 @@ namespace Ixrerio.Rpt.ProjAB
 				// These question IDs act as selectors for the matching amount block here, not as
 				// questions to answer.
 				case (int)ABID.AllPropertyACV:	return GetValueFromPOLAmounts(doc.ACV, nextFilter);
-				case (int)ABID.Depreciation:	return GetValueFromPOLAmounts(doc.Depreciation, nextFilter);
+				case (int)ABID.DEPREC:	return GetValueFromPOLAmounts(doc.Depreciation, nextFilter);
 				case (int)ABID.RepairCost:		return GetValueFromPOLAmounts(doc.RepairCost, nextFilter);
 			}
 			return ABStatus.NotHandled;
@@ -292,7 +292,7 @@ namespace Ixrerio.Rpt.ProjAB
 					case (int)ABID.AllPropertyACV:         double structAndContAcv = _estData.Adm.CoverageLossInfo.Coverages.GetFirstStructuralACVValuation(includeOtherStructure);
 																structAndContAcv += _estData.Adm.CoverageLossInfo.Coverages.GetFirstContentsACVValuation();
 																_answer = structAndContAcv;                                                                 return ABStatus.OK;
-					case (int)ABID.Depreciation:           double totalBetterment = _estData.Adm.CoverageLossInfo.Coverages.GetFirstStructuralBetterment(includeOtherStructure, isFema);
+					case (int)ABID.DEPREC:           double totalBetterment = _estData.Adm.CoverageLossInfo.Coverages.GetFirstStructuralBetterment(includeOtherStructure, isFema);
 																totalBetterment += _estData.Adm.CoverageLossInfo.Coverages.GetFirstContentsBetterment(isFema);
 																_answer = totalBetterment;                                                                  return ABStatus.OK;
 					case (int)ABID.Coverage_ACVLoss:       var coverages = _estData.Adm.CoverageLossInfo.Coverages;

@@ -40,7 +40,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch ((ABID)_question.QuestionID)
 				{
-					case ABID.claim_ACVLoss:
+					case ABID.ACV:
 						_answer = doc.ACVLoss;
 						break;
 
@@ -56,7 +56,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = doc.Status;
 						break;
 
-					case ABID.claim_RCVLoss:
+					case ABID.RCV:
 						_answer = doc.RCVLoss;
 						break;
 
@@ -188,7 +188,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// consulted.
 			switch ((ABID)_question.QuestionID)
 			{
-				case ABID.claim_ACVLoss:
+				case ABID.ACV:
 					_answer = doc.ACV;
 					break;
 
@@ -208,7 +208,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = doc.PriorPayment;
 					break;
 				
-				case ABID.claim_RCVLoss:
+				case ABID.RCV:
 					_answer = doc.RCV;
 					break;
 
@@ -317,45 +317,45 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch ((ABID)_question.QuestionID)
 				{
-					case ABID.ale_AddrPol:
+					case ABID.STREET:
 						_answer = doc.FamilyInfo.TempAddr1;
 						break;
 
-					case ABID.ale_AddrPolTotal:
+					case ABID.STREET_CSZ:
 						// The two address lines are always joined with a single space. For
 						// example, "12 Oak St" and "Unit 4" give "12 Oak St Unit 4".
 						_answer = doc.FamilyInfo.TempAddr1 + " " + doc.FamilyInfo.TempAddr2;
 						break;
 
-					case ABID.claim_ACVLoss:
+					case ABID.ACV:
 						_answer = doc.Circumstances.ACV;
 						break;
 
-					case ABID.claim_RCVLoss:
+					case ABID.RCV:
 						_answer = doc.Circumstances.RCV;
 						break;
 
-					case ABID.claim_InsCarried:
+					case ABID.INSURANCE:
 						_answer = doc.Circumstances.InsCarried;
 						break;
 
-					case ABID.claim_NumRooms:
+					case ABID.ROOMS:
 						_answer = doc.Circumstances.NumRooms;
 						break;
 
-					case ABID.claim_Contents:
+					case ABID.CONTENTS:
 						_answer = doc.Circumstances.Contents;
 						break;
 
-					case ABID.claim_EstLoss:
+					case ABID.EST_LOSS:
 						_answer = doc.Circumstances.EstimatedLoss;
 						break;
 
-					case ABID.claim_InsAgreed:
+					case ABID.INSURED:
 						_answer = doc.Circumstances.InsuredAgreed;
 						break;
 
-					case ABID.claim_ContAgreed:
+					case ABID.CONTRACTOR:
 						_answer = doc.Circumstances.ContAgreed;
 						break;
 
@@ -365,19 +365,19 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = doc.Loss;
 						break;
 
-					case ABID.claim_AddrRep:
+					case ABID.CSZ:
 						_answer = doc.FamilyInfo.TempAddr2;
 						break;
 
-					case ABID.claim_OccupationIns:
+					case ABID.INSURED_OCCUPATION:
 						_answer = doc.FamilyInfo.InsuredOccupation;
 						break;
 
-					case ABID.claim_OccupationSpouse:
+					case ABID.SPOUSE_OCCUPATION:
 						_answer = doc.FamilyInfo.SpouseOccupation;
 						break;
 
-					case ABID.claim_FamilyIncome:
+					case ABID.FAMILY_INCOME:
 						_answer = doc.FamilyInfo.FamilyIncome;
 						break;
 
@@ -402,21 +402,21 @@ namespace Ixrerio.Rpt.ProjAB
 							AvailableEnum.PreserveCountryInPhoneExt)));
 						break;
 
-					case ABID.claim_ResidenceType:
+					case ABID.RESIDENCE_TYPE:
 						_answer = doc.Circumstances.ResidenceTypeAsString;
 						break;
 
-					case ABID.claim_RentalValue:
+					case ABID.RENTAL_VAL:
 						_answer = doc.Circumstances.RentalValue;
 						break;
 
-					case ABID.claim_Occupancy:
+					case ABID.OCCUPANCY:
 						// claim_Occupancy here reports the number of occupants. In the
 						// appraisal-plus report the same ID reads a different field.
 						_answer = doc.Circumstances.NumOccupants;
 						break;
 
-					case ABID.claim_TimeToRestore:
+					case ABID.RESTORE_TIME:
 						_answer = doc.Circumstances.TimeToRestore;
 						break;
 
@@ -431,12 +431,12 @@ namespace Ixrerio.Rpt.ProjAB
 			#region *** 1 Filter ***
 			switch ((ABID)filter1.Question.QuestionID)
 			{
-				case ABID.claim_IncurredStatusOnly:
+				case ABID.INCURRED:
 					// The filter's question ID alone picks the column. Its answer value and any
 					// later filters are not examined.
 					return GetValueFromALERptIncurred(doc);
 				
-				case ABID.claim_NormalLivingStatusOnly:
+				case ABID.NORMAL:
 					return GetValueFromALERptNormal(doc);
 			}
 			#endregion
@@ -455,107 +455,107 @@ namespace Ixrerio.Rpt.ProjAB
 			// text as the normal column, because descriptions are not split by column.
 			switch ((ABID)_question.QuestionID)
 			{
-				case ABID.ale_Housing:
+				case ABID.HOUSE:
 					_answer = doc.Housing.Incurred;
 					break;
 
-				case ABID.ale_HousingTemp:
+				case ABID.TMP_HOUSE_RECPT:
 					_answer = doc.Housing.TempIncurred;
 					break;
 
-				case ABID.ale_HousingOther:
+				case ABID.HOUSE_OTHER:
 					_answer = doc.Housing.OtherIncurred;
 					break;
 
-				case ABID.ale_HousingDesc:
+				case ABID.HOUSE_OTHER_DESC:
 					_answer = doc.Housing.OtherDesc;
 					break;
 
-				case ABID.ale_Utilities:
+				case ABID.UTIL:
 					_answer = doc.Utilities.Incurred;
 					break;
 
-				case ABID.ale_UtilitiesHeat:
+				case ABID.UTIL_HEAT:
 					_answer = doc.Utilities.HeatIncurred;
 					break;
 
-				case ABID.ale_UtilitiesGas:
+				case ABID.UTIL_ELEC:
 					_answer = doc.Utilities.GasIncurred;
 					break;
 
-				case ABID.ale_UtilitiesWater:
+				case ABID.UTIL_WATER:
 					_answer = doc.Utilities.WaterIncurred;
 					break;
 
-				case ABID.ale_UtilitiesPhone:
+				case ABID.UTIL_TEL:
 					_answer = doc.Utilities.PhoneIncurred;
 					break;
 
-				case ABID.ale_UtilitiesOther:
+				case ABID.UTIL_OTHER:
 					_answer = doc.Utilities.OtherIncurred;
 					break;
 
-				case ABID.ale_UtilitiesDesc:
+				case ABID.UTIL_OTHER_DESC:
 					_answer = doc.Utilities.OtherDesc;
 					break;
 
-				case ABID.ale_Food:
+				case ABID.FOOD:
 					_answer = doc.Food.Incurred;
 					break;
 
-				case ABID.ale_FoodCost:
+				case ABID.FOOD_RES:
 					_answer = doc.Food.CostIncurred;
 					break;
 
-				case ABID.ale_FoodMotel:
+				case ABID.FOOD_MOTEL:
 					_answer = doc.Food.MotelIncurred;
 					break;
 
-				case ABID.ale_FoodOther:
+				case ABID.FOOD_OTHER:
 					_answer = doc.Food.OtherIncurred;
 					break;
 
-				case ABID.ale_FoodDesc:
+				case ABID.FOOD_OTHER_DESC:
 					_answer = doc.Food.OtherDesc;
 					break;
 
-				case ABID.ale_Services:
+				case ABID.SVC:
 					_answer = doc.Services.Incurred;
 					break;
 
-				case ABID.ale_ServicesLaundry:
+				case ABID.SVC_LAUNDRY:
 					_answer = doc.Services.LaundryIncurred;
 					break;
 
-				case ABID.ale_ServicesDryclean:
+				case ABID.SVC_CLEAN:
 					_answer = doc.Services.DryCleanIncurred;
 					break;
 
-				case ABID.ale_ServicesOther:
+				case ABID.SVC_OTHER:
 					_answer = doc.Services.OtherIncurred;
 					break;
 
-				case ABID.ale_ServicesDesc:
+				case ABID.SVC_OTHER_DESC:
 					_answer = doc.Services.OtherDesc;
 					break;
 
-				case ABID.ale_Transportation:
+				case ABID.TRANS:
 					_answer = doc.Transportation.Incurred;
 					break;
 
-				case ABID.ale_TransportationAuto:
+				case ABID.TRANS_AUTO:
 					_answer = doc.Transportation.AutoIncurred;
 					break;
 
-				case ABID.ale_TransportationTaxi:
+				case ABID.TRANS_TAXI:
 					_answer = doc.Transportation.TaxiIncurred;
 					break;
 
-				case ABID.ale_TransportationOther:
+				case ABID.TRANS_OTHER:
 					_answer = doc.Transportation.OtherIncurred;
 					break;
 
-				case ABID.ale_TransportationDesc:
+				case ABID.TRANS_OTHER_DESC:
 					_answer = doc.Transportation.OtherDesc;
 					break;
 
@@ -580,107 +580,107 @@ namespace Ixrerio.Rpt.ProjAB
 			// Keep both switches in step when adding a question.
 			switch ((ABID)_question.QuestionID)
 			{
-				case ABID.ale_Housing:
+				case ABID.HOUSE:
 					_answer = doc.Housing.Normal;
 					break;
 
-				case ABID.ale_HousingTemp:
+				case ABID.TMP_HOUSE_RECPT:
 					_answer = doc.Housing.TempNormal;
 					break;
 
-				case ABID.ale_HousingOther:
+				case ABID.HOUSE_OTHER:
 					_answer = doc.Housing.OtherNormal;
 					break;
 
-				case ABID.ale_HousingDesc:
+				case ABID.HOUSE_OTHER_DESC:
 					_answer = doc.Housing.OtherDesc;
 					break;
 
-				case ABID.ale_Utilities:
+				case ABID.UTIL:
 					_answer = doc.Utilities.Normal;
 					break;
 
-				case ABID.ale_UtilitiesHeat:
+				case ABID.UTIL_HEAT:
 					_answer = doc.Utilities.HeatNormal;
 					break;
 
-				case ABID.ale_UtilitiesGas:
+				case ABID.UTIL_ELEC:
 					_answer = doc.Utilities.GasNormal;
 					break;
 
-				case ABID.ale_UtilitiesWater:
+				case ABID.UTIL_WATER:
 					_answer = doc.Utilities.WaterNormal;
 					break;
 
-				case ABID.ale_UtilitiesPhone:
+				case ABID.UTIL_TEL:
 					_answer = doc.Utilities.PhoneNormal;
 					break;
 
-				case ABID.ale_UtilitiesOther:
+				case ABID.UTIL_OTHER:
 					_answer = doc.Utilities.OtherNormal;
 					break;
 
-				case ABID.ale_UtilitiesDesc:
+				case ABID.UTIL_OTHER_DESC:
 					_answer = doc.Utilities.OtherDesc;
 					break;
 
-				case ABID.ale_Food:
+				case ABID.FOOD:
 					_answer = doc.Food.Normal;
 					break;
 
-				case ABID.ale_FoodCost:
+				case ABID.FOOD_RES:
 					_answer = doc.Food.CostNormal;
 					break;
 
-				case ABID.ale_FoodMotel:
+				case ABID.FOOD_MOTEL:
 					_answer = doc.Food.MotelNormal;
 					break;
 
-				case ABID.ale_FoodOther:
+				case ABID.FOOD_OTHER:
 					_answer = doc.Food.OtherNormal;
 					break;
 
-				case ABID.ale_FoodDesc:
+				case ABID.FOOD_OTHER_DESC:
 					_answer = doc.Food.OtherDesc;
 					break;
 
-				case ABID.ale_Services:
+				case ABID.SVC:
 					_answer = doc.Services.Normal;
 					break;
 
-				case ABID.ale_ServicesLaundry:
+				case ABID.SVC_LAUNDRY:
 					_answer = doc.Services.LaundryNormal;
 					break;
 
-				case ABID.ale_ServicesDryclean:
+				case ABID.SVC_CLEAN:
 					_answer = doc.Services.DryCleanNormal;
 					break;
 
-				case ABID.ale_ServicesOther:
+				case ABID.SVC_OTHER:
 					_answer = doc.Services.OtherNormal;
 					break;
 
-				case ABID.ale_ServicesDesc:
+				case ABID.SVC_OTHER_DESC:
 					_answer = doc.Services.OtherDesc;
 					break;
 
-				case ABID.ale_Transportation:
+				case ABID.TRANS:
 					_answer = doc.Transportation.Normal;
 					break;
 
-				case ABID.ale_TransportationAuto:
+				case ABID.TRANS_AUTO:
 					_answer = doc.Transportation.AutoNormal;
 					break;
 
-				case ABID.ale_TransportationTaxi:
+				case ABID.TRANS_TAXI:
 					_answer = doc.Transportation.TaxiNormal;
 					break;
 
-				case ABID.ale_TransportationOther:
+				case ABID.TRANS_OTHER:
 					_answer = doc.Transportation.OtherNormal;
 					break;
 
-				case ABID.ale_TransportationDesc:
+				case ABID.TRANS_OTHER_DESC:
 					_answer = doc.Transportation.OtherDesc;
 					break;
 
@@ -718,27 +718,27 @@ namespace Ixrerio.Rpt.ProjAB
 
 				switch ((ABID)_question.QuestionID)
 				{
-					case ABID.claim_ACVLoss:
+					case ABID.ACV:
 						// Only the first out value is used. The other two are computed and
 						// discarded.
 						Calculations.GetAdjustersReportValues(doc, out x, out y, out z);
 						_answer = x;
 						break;
 
-					case ABID.claim_RCVLoss:
+					case ABID.RCV:
 						Calculations.GetAdjustersReportValues(doc, out x, out y, out z);
 						_answer = y;
 						break;
 
-					case ABID.claim_CausOfLoss:
+					case ABID.CAUSE_LOSS:
 						_answer = doc.ClaimInfo.AppraisalPlus.CauseOfLoss;
 						break;
 
-					case ABID.claim_Deductible:
+					case ABID.DEDUCT:
 						_answer = doc.ClaimInfo.AppraisalPlus.Deductible;
 						break;
 
-					case ABID.claim_ActualCashValue:
+					case ABID.VALUE:
 						// GetAdjustersReportValues fills its three out parameters in order.
 						// Passing z, y, x here puts the third value into x. So
 						// claim_ActualCashValue returns the third value, claim_ACVLoss the first
@@ -748,27 +748,27 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = x;
 						break;
 
-					case ABID.claim_OtherInsurance:
+					case ABID.OTHER_INS:
 						_answer = doc.ClaimInfo.AppraisalPlus.OtherInsurance;
 						break;
 
-					case ABID.claim_Salvage:
+					case ABID.SALVAGE:
 						_answer = doc.ClaimInfo.AppraisalPlus.Salvage;
 						break;
 
-					case ABID.claim_Exclusions:
+					case ABID.EXCLUDED:
 						_answer = doc.ClaimInfo.AppraisalPlus.Exclusions;
 						break;
 
-					case ABID.claim_Construction:
+					case ABID.CONSTRUCTION:
 						_answer = doc.ClaimInfo.AppraisalPlus.Construction;
 						break;
 
-					case ABID.claim_Occupancy:
+					case ABID.OCCUPANCY:
 						_answer = doc.ClaimInfo.AppraisalPlus.Occupancy;
 						break;
 
-					case ABID.claim_InsCarried:
+					case ABID.INSURANCE:
 						// Insurance carried is computed from the estimate rather than read from
 						// AppraisalPlus.
 						_answer = Calculations.GetInsuranceRequired(doc);
@@ -808,7 +808,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch ((ABID)_question.QuestionID)
 				{
-					case ABID.claim_ActualCashValue:
+					case ABID.VALUE:
 						double x;
 						double y;
 						double z;
@@ -818,19 +818,19 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = z;
 						break;
 
-					case ABID.claim_CausOfLoss:
+					case ABID.CAUSE_LOSS:
 						_answer = doc.ClaimInfo.AppraisalRecap.CauseOfLoss;
 						break;
 
-					case ABID.claim_Salvage:
+					case ABID.SALVAGE:
 						_answer = doc.ClaimInfo.AppraisalRecap.Salvage;
 						break;
 
-					case ABID.claim_Exclusions:
+					case ABID.EXCLUDED:
 						_answer = doc.ClaimInfo.AppraisalRecap.Exclusions;
 						break;
 
-					case ABID.claim_Deductible:
+					case ABID.DEDUCT:
 						_answer = doc.ClaimInfo.AppraisalRecap.Deductible;
 						break;
 

@@ -35,13 +35,13 @@ namespace Ixrerio.Rpt.ProjAB
                 // because the filter chain has ended here.
                 switch ((ABID)_question.QuestionID)
                 {
-                    case ABID.BillingSheet__INVOICE_DATE:
+                    case ABID.FROM_DATE:
                         _answer = doc.InvoiceDateFrom;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__INVOICE_DATE_TO:
+                    case ABID.TO_DATE:
                         _answer = doc.InvoiceDateTo;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__INVOICE_DATE_TO30:
+                    case ABID.DUE:
                         // The due date is the end of the invoice period plus 30 days, so an
                         // invoice ending on the 1st of a month gives the 31st of that month.
                         _answer = doc.InvoiceDateTo.AddDays(30);
@@ -65,25 +65,25 @@ namespace Ixrerio.Rpt.ProjAB
                         else
                             _answer = doc.PctOfLoss.Total;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__FLAT_RATE_CHECKED:
+                    case ABID.FLAT_RATE_CHECKED:
                         _answer = doc.FlatRate.IsChecked;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__FLAT_RATE:
+                    case ABID.FLAT_RATE:
                         _answer = doc.FlatRate.Fee;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__BS_FLAT_RATE_IS_TAXABLE:
+                    case ABID.FLAT_RATE_TAXABLE:
                         _answer = doc.FlatRate.IsTaxable;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__PHONE_CHECKED:
+                    case ABID.PHONE:
                         _answer = doc.Phone.IsChecked;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__BS_PHONE_IS_TAXABLE:
+                    case ABID.PHONE_TAXABLE:
                         _answer = doc.Phone.IsTaxable;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__TAXES_CHECKED:
+                    case ABID.TAXES:
                         _answer = doc.TaxesChecked;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__BS_TAX_PERCENT:
+                    case ABID.TAX_PERCENT:
                         _answer = doc.TaxesPercent;
                         return ABStatus.OK;
                     case ABID.BillingSheet__TAX_ON_EXPENSES:
@@ -95,7 +95,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.BillingSheet__TAX_AMOUNT:
                         _answer = doc.TaxAmount;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__II_SERVICES_SUBTOTAL:
+                    case ABID.SERVICES:
                         _answer = doc.ServicesSubtotal;
                         return ABStatus.OK;
                     case ABID.BillingSheet__II_SERVICES_TOTAL:
@@ -107,16 +107,16 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.BillingSheet__BS_EXPENSES_TOTAL:
                         _answer = doc.ExpensesTotal;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__TOTAL:
+                    case ABID.TOTAL:
                         _answer = doc.Total;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__ATTENTION:
+                    case ABID.ATTENTION:
                         _answer = doc.Attention;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__PHONE_TOTAL:
+                    case ABID.PHONE_CHARGE:
                         _answer = doc.Phone.Total;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__INVOICE_NUM:
+                    case ABID.INVOICE_NUM:
                         _answer = doc.InvoiceNum;
                         return ABStatus.OK;
                     case ABID.BillingSheet__EXPLANATION_OF_CHARGES:
@@ -132,27 +132,27 @@ namespace Ixrerio.Rpt.ProjAB
             // then answers the original question from that section alone.
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.TAndE__TAndE:
+                case ABID.TE:
                     return GetValueFromBSRptServicesAndTE(doc.TAndE);
                 // The percent-of-loss section gets the whole sheet because whether it is checked
                 // depends on more than the section itself.
-                case ABID.BillingSheet__PctOfLoss:
+                case ABID.PERCENT:
                     return GetValueFromBSRptFees(doc);
-                case ABID.DrivingTime__DrivingTime:
+                case ABID.DRIVING_TIME:
                     return GetValueFromBSRptServicesAndTE(doc.DrivingTime);
-                case ABID.AdditionalServices__ADD_SERVICES:
+                case ABID.ADDL_SERVICES:
                     return GetValueFromBSRptServicesAndTE(doc.AddlServices);
-                case ABID.Mileage__MILES:
+                case ABID.MILES:
                     return GetValueFromBSRptExpenses(doc.Miles);
-                case ABID.Photo__Photo:
+                case ABID.PHOTO:
                     return GetValueFromBSRptExpenses(doc.Photos);
-                case ABID.OtherExpenses__OTHER:
+                case ABID.OTHER:
                     return GetValueFromBSRptOther(doc.OtherExpenses);
-                case ABID.IICSRForms__NFIP_FEE_SCHED:
+                case ABID.NFIP:
                     return GetValueFromBSRptServicesAndNfip(doc.NfipFeeSchedule);
                 // The admin fee section also gets the next pair so it can continue the same filter
                 // chain.
-                case ABID.BillingSheet__NEW_ADMIN_FEE:
+                case ABID.ADMIN_FEE:
                     return GetValueFromBSAdminFee(doc.AdminFeeWithFlatFee, next);
                 // Sections not listed here have no reader, so the question is unavailable.
                 default:
@@ -175,12 +175,12 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)_question.QuestionID)
                 {
-                    case ABID.BillingSheet__TOTAL:
+                    case ABID.TOTAL:
                         // The percent total is used only when the percent box is checked;
                         // otherwise the flat fee is the total, even when the flat fee is zero.
                         _answer = doc.PercentChecked ? doc.PercentFee.Total : doc.FlatRate.Fee;
                         return ABStatus.OK;
-                    case ABID.BillingSheet__SERVICES_CHECKED:
+                    case ABID.IS_CHECKED:
                         _answer = doc.IsChecked;
                         return ABStatus.OK;
                     default:
@@ -198,16 +198,16 @@ namespace Ixrerio.Rpt.ProjAB
             BSPctOfLossDoc pctOfLoss = billingSheet.PctOfLoss;
             switch ((ABID)this._question.QuestionID)
             {
-                case ABID.TAndE__IS_TAXABLE:
+                case ABID.IS_TAXABLE:
                     this._answer = (object)pctOfLoss.IsTaxable;
                     return ABStatus.OK;
-                case ABID.BillingSheet__TOTAL:
+                case ABID.TOTAL:
                     this._answer = (object)pctOfLoss.Total;
                     return ABStatus.OK;
-                case ABID.BillingSheet__PctOfLoss:
+                case ABID.PERCENT:
                     this._answer = (object)pctOfLoss.Percent;
                     return ABStatus.OK;
-                case ABID.BillingSheet__SERVICES_CHECKED:
+                case ABID.IS_CHECKED:
                     // Whether the section is checked is decided by the shared helper from the
                     // whole sheet, not from the section's own flag.
                     this._answer = (object)FloodFormUtils.IsBillingSheetPctOfLossChecked(billingSheet);
@@ -228,19 +228,19 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)this._question.QuestionID)
             {
-                case ABID.TAndE__IS_TAXABLE:
+                case ABID.IS_TAXABLE:
                     this._answer = (object)doc.IsTaxable;
                     return ABStatus.OK;
-                case ABID.TAndE__RATE:
+                case ABID.RATE:
                     this._answer = (object)doc.Rate;
                     return ABStatus.OK;
-                case ABID.TAndE__HOURS:
+                case ABID.HOURS:
                     this._answer = (object)doc.Hours;
                     return ABStatus.OK;
-                case ABID.BillingSheet__TOTAL:
+                case ABID.TOTAL:
                     this._answer = (object)doc.Total;
                     return ABStatus.OK;
-                case ABID.BillingSheet__SERVICES_CHECKED:
+                case ABID.IS_CHECKED:
                     this._answer = (object)doc.IsChecked;
                     return ABStatus.OK;
                 default:
@@ -251,10 +251,10 @@ namespace Ixrerio.Rpt.ProjAB
                     {
                         switch ((ABID)this._question.QuestionID)
                         {
-                            case ABID.AdditionalServices__CLERICAL_RATE:
+                            case ABID.CLERICAL_RATE:
                                 this._answer = (object)tAndEDoc.ClericalRate;
                                 return ABStatus.OK;
-                            case ABID.AdditionalServices__CLERICAL_HOURS:
+                            case ABID.CLERICAL_HOURS:
                                 this._answer = (object)tAndEDoc.ClericalHours;
                                 return ABStatus.OK;
                             case ABID.TAndE__CLERICAL_TOTAL:
@@ -277,13 +277,13 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)_question.QuestionID)
             {
-                case ABID.BillingSheet__SERVICES_CHECKED:
+                case ABID.IS_CHECKED:
                     _answer = doc.IsChecked;
                     return ABStatus.OK;
-                case ABID.TAndE__IS_TAXABLE:
+                case ABID.IS_TAXABLE:
                     _answer = doc.IsTaxable;
                     return ABStatus.OK;
-                case ABID.BillingSheet__ITEM_DESCRIPTION:
+                case ABID.DESC:
                     // Only the two special fee types have a description; every other fee type
                     // gives an empty string rather than a missing value.
                     _answer = doc.FeeType ==
@@ -291,18 +291,18 @@ namespace Ixrerio.Rpt.ProjAB
                               doc.FeeType ==
                               NfipFeeType.ErroneousAssignment ? RS.NFIP_FEE_TYPE_ERRONEOUS_ASSIGNMENT : "";
                     return ABStatus.OK;
-                case ABID.IICSRForms__NFIP_FEE_TYPE:
+                case ABID.ADJ_FEE_TYPE:
                     _answer = doc.FeeType;
                     return ABStatus.OK;
-                case ABID.BillingSheet__TOTAL:
+                case ABID.TOTAL:
                     // Uses the same calculation as the sheet-level total, so both questions always
                     // give the same NFIP fee.
                     _answer = FloodFormUtils.GetNfipFee(_estData, ProjAmounts, BSAmounts);
                     return ABStatus.OK;
-                case ABID.BillingSheet__BS_RCV_AMOUNT:
+                case ABID.RCV_W_PF_AND_ADDONS_NO_PWI:
                     _answer = BSAmounts.TotalRCV;
                     return ABStatus.OK;
-                case ABID.BillingSheet__BS_OVERAGE_AMOUNT:
+                case ABID.OVERAGE:
                     _answer = BSAmounts.TotalOverage;
                     return ABStatus.OK;
                 case ABID.BillingSheet__BS_BILLABLE_AMOUNT:
@@ -320,26 +320,26 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)this._question.QuestionID)
             {
-                case ABID.BillingSheet__TOTAL:
+                case ABID.TOTAL:
                     this._answer = (object)doc.Total;
                     return ABStatus.OK;
-                case ABID.BillingSheet__SERVICES_CHECKED:
+                case ABID.IS_CHECKED:
                     this._answer = (object)doc.IsChecked;
                     return ABStatus.OK;
                 case ABID.BillingSheet__ITEM_QUANTITY:
                     // The quantity is returned as the calculated display string, not as a number.
                     this._answer = (object)doc.QtyCalcString;
                     return ABStatus.OK;
-                case ABID.Photo__FREE_PHOTOS:
+                case ABID.FREE:
                     this._answer = (object)doc.Free;
                     return ABStatus.OK;
-                case ABID.BillingSheet__UNIT_PRICE:
+                case ABID.UNIT_PRICE:
                     this._answer = (object)doc.Price;
                     return ABStatus.OK;
                 case ABID.OtherExpensesSection__TOTAL_OF_OTHER_EXPENSES:
                     this._answer = (object)doc.TotalExpense;
                     return ABStatus.OK;
-                case ABID.TAndE__IS_TAXABLE:
+                case ABID.IS_TAXABLE:
                     this._answer = (object)doc.IsTaxable;
                     return ABStatus.OK;
                 case ABID.BillingSheet__NET_TOTAL:
@@ -357,16 +357,16 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)this._question.QuestionID)
             {
-                case ABID.BillingSheet__ITEM_DESCRIPTION:
+                case ABID.DESC:
                     this._answer = (object)doc.Desc;
                     return ABStatus.OK;
-                case ABID.BillingSheet__TOTAL:
+                case ABID.TOTAL:
                     this._answer = (object)doc.Total;
                     return ABStatus.OK;
-                case ABID.TAndE__IS_TAXABLE:
+                case ABID.IS_TAXABLE:
                     this._answer = (object)doc.IsTaxable;
                     return ABStatus.OK;
-                case ABID.BillingSheet__SERVICES_CHECKED:
+                case ABID.IS_CHECKED:
                     this._answer = (object)doc.IsChecked;
                     return ABStatus.OK;
                 default:
@@ -387,34 +387,34 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.WildcardNotSupported;
             switch ((ABID)this._question.QuestionID)
             {
-                case ABID.FIELD__BuildingChecked:
+                case ABID.BUILDING:
                     this._answer = (object)doc.BuildingChecked;
                     return ABStatus.OK;
-                case ABID.FIELD__FrvChecked:
+                case ABID.FRV:
                     this._answer = (object)doc.FRVChecked;
                     return ABStatus.OK;
-                case ABID.OtherExpenses__OTHER:
+                case ABID.OTHER:
                     this._answer = (object)doc.OtherChecked;
                     return ABStatus.OK;
-                case ABID.Components__OTHER_STRUCT_CHECKED:
+                case ABID.OTHER_STRUCT:
                     this._answer = (object)doc.OtherStructChecked;
                     return ABStatus.OK;
-                case ABID.BillingSheet__TOTAL:
+                case ABID.TOTAL:
                     // When the claim updates coverage automatically, the total comes from the
                     // checked coverage lines of the estimate; otherwise the report works it out
                     // from the given reserves.
                     this._answer = this._estData.ClaimInfo.AutoUpdateCM ? (object)this._estData.Adm.CoverageLossInfo.Total_ProgressReportCheckedValues() : (object)doc.GetTotalEstimatedLoss(reserves);
                     return ABStatus.OK;
-                case ABID.BillingSheet__CONTACT_INSPECTION_CUR_PERIOD:
+                case ABID.CONTACT:
                     this._answer = (object)doc.ContactInspection;
                     return ABStatus.OK;
-                case ABID.ProgressReport__NUM_DAYS:
+                case ABID.DAYS:
                     this._answer = (object)doc.NumDays;
                     return ABStatus.OK;
-                case ABID.Section__UppChecked:
+                case ABID.UPP:
                     this._answer = (object)doc.UPPChecked;
                     return ABStatus.OK;
-                case ABID.Section__LossOfUseChecked:
+                case ABID.LOSS_OF_USE:
                     this._answer = (object)doc.LossOfUseChecked;
                     return ABStatus.OK;
                 default:
@@ -437,55 +437,55 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.DATE:
                     this._answer = (object)doc.Date;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__OurFile:
+                case ABID.FILE_NO:
                     this._answer = (object)doc.OurFile;
                     return ABStatus.OK;
                 case ABID.CorresAttSect__Estimate:
                     this._answer = (object)doc.Estimate;
                     return ABStatus.OK;
-                case ABID.Photo__Photo:
+                case ABID.PHOTO:
                     this._answer = (object)doc.Photos;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__ExpertsReport:
+                case ABID.REPORT:
                     this._answer = (object)doc.ExpertsReport;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__Information:
+                case ABID.INFO:
                     this._answer = (object)doc.Information;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__Appraisal:
+                case ABID.APPRAISAL:
                     this._answer = (object)doc.Appraisal;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__Inventory:
+                case ABID.INVENTORY:
                     this._answer = (object)doc.Inventory;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__ValuationWks:
+                case ABID.VAL_WKS:
                     this._answer = (object)doc.ValuationWks;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__FireReport:
+                case ABID.FIRE:
                     this._answer = (object)doc.FireReport;
                     return ABStatus.OK;
-                case ABID.BillingSheet__II_SERVICES_SUBTOTAL:
+                case ABID.SERVICES:
                     this._answer = (object)doc.ServiceInvoice;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__ISOCS:
+                case ABID.ISOCS:
                     this._answer = (object)doc.ISOCS;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__OtherAtt1Checked:
+                case ABID.OTHER1:
                     this._answer = (object)doc.OtherAtt1Checked;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__OtherAtt2Checked:
+                case ABID.OTHER2:
                     this._answer = (object)doc.OtherAtt2Checked;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__Correspondence:
+                case ABID.CORRESPONDENCE:
                     this._answer = (object)doc.Correspondence;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__OtherAtt1Text:
+                case ABID.OTHER_DESC1:
                     this._answer = (object)doc.OtherAtt1Text;
                     return ABStatus.OK;
-                case ABID.Correspondence__Insurable:
+                case ABID.INSURABLE:
                     this._answer = (object)doc.Insurable;
                     return ABStatus.OK;
-                case ABID.CorresAttSect__OtherAtt2Text:
+                case ABID.OTHER_DESC2:
                     this._answer = (object)doc.OtherAtt2Text;
                     return ABStatus.OK;
                 case ABID.ProgressReport__GENERAL_COMMENTS:
@@ -514,7 +514,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.SUB_FORM__KEY_DEDUCTIBLE:
                         this._answer = rcvProofOfLoss.Deductibles;
                         return ABStatus.OK;
-                    case ABID.OtherExpenses__OTHER:
+                    case ABID.OTHER:
                         this._answer = rcvProofOfLoss.OtherPerson;
                         return ABStatus.OK;
                     case ABID.RcvProofOfLoss__FULL_REPLAC_COST:
@@ -532,7 +532,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.RCVProofOfLoss__ACV:
                         this._answer = rcvProofOfLoss.ACVClaim;
                         return ABStatus.OK;
-                    case ABID.ProgressReport__NUM_DAYS:
+                    case ABID.DAYS:
                         this._answer = rcvProofOfLoss.NumberOfDays;
                         return ABStatus.OK;
                     case ABID.RCVProofOfLoss__LOSS_COUNTY:

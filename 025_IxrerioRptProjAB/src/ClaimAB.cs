@@ -144,7 +144,7 @@ namespace Ixrerio.Rpt.ProjAB {
                         _answer = _estData.ClaimInfo.AutoUpdateCM;
                         status = ABStatus.OK;
                         break;
-                    case ABID.AdvancePaymentRequestText:
+                    case ABID.ADVANCED_PAYMENTS:
                         // The reference name and total may each be replaced by blank underscore
                         // lines when missing, so the request text always has something to print in
                         // both places.
@@ -159,7 +159,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.Activities: {
+                    case ABID.ACTIVITY: {
                             status = GetValueFromActivities(_estData.ClaimInfo.Activities, next);
                             break;
                         }
@@ -169,33 +169,33 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.AdminInfo: {
+                    case ABID.ADMIN: {
                             status = GetValueFromAdminInfo(_estData.ClaimInfo.AdminInfo, next);
                             break;
                         }
 
-                    case ABID.ALERpt: {
+                    case ABID.ALE: {
                             status = GetValueFromALERpt(_estData.ClaimInfo.AddlLivingExpenses, next);
                             break;
                         }
 
-                    case ABID.AppraisalPlusRpt: {
+                    case ABID.APPRAISAL_PLUS: {
                             status = GetValueFromAppraisalPlusRpt(_estData, next);
                             break;
                         }
 
-                    case ABID.AppraisalRecapRpt: {
+                    case ABID.APPRAISAL_RECAP: {
                             status = GetValueFromAppraisalRecapRpt(_estData, next);
                             break;
                         }
 
-                    case ABID.AssignRefRpt: {
+                    case ABID.AR: {
                             status = GetValueFromAssignReferralRpt(
                                 _estData.ClaimInfo.AssignmentReferral, next);
                             break;
                         }
 
-                    case ABID.BSRpt: {
+                    case ABID.BS: {
                             status = GetValueFromBSRpt(_estData.ClaimInfo.BillingSheet, next);
                             break;
                         }
@@ -205,7 +205,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.CauseOfLoss: {
+                    case ABID.CAUSE_LOSS: {
                             status = GetValueFromCauseOfLoss(_estData.ClaimInfo.CauseOfLoss, next);
                             break;
                         }
@@ -225,7 +225,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.FinalRpt: {
+                    case ABID.FINAL: {
                             status = GetValueFromFinalRpt(_estData.ClaimInfo.FinalRpt, next);
                             break;
                         }
@@ -235,7 +235,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.LossInfo: {
+                    case ABID.LOSS: {
                             status = GetValueFromLossInfo(_estData.ClaimInfo.LossInfo, next);
                             break;
                         }
@@ -255,7 +255,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.ProgressRpt: {
+                    case ABID.PROGRESS: {
                             // The progress report also needs the reserve from service history, so
                             // both are passed.
                             status = GetValueFromProgressRpt(_estData.ClaimInfo.ProgressRpt, _estData.ClaimInfo.ServiceHistory.Reserve, next);
@@ -287,12 +287,12 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.StatementOfLossRpt: {
+                    case ABID.STATEMENT: {
                             status = GetValueFromStatementOfLossRpt(_estData.ClaimInfo.StatementOfLoss, next);
                             break;
                         }
 
-                    case ABID.TagRpt: {
+                    case ABID.TAG: {
                             status = GetValueFromTagRpt(_estData.ClaimInfo.TagRpt, next);
                             break;
                         }
@@ -317,12 +317,12 @@ namespace Ixrerio.Rpt.ProjAB {
                             break;
                         }
 
-                    case ABID.AgreedAppraisal_Rpt: {
+                    case ABID.AGREED_APPRAISAL: {
                             status = GetValueFromAgreedAppraisal(_estData, next);
                             break;
                         }
 
-                    case ABID.InsuredCorrespondenceLetter: {
+                    case ABID.INSURED_CORRESPONDENCE: {
                             status = GetValueFromInsuredCorrespondence(_estData.ClaimInfo.InsuredCorrespondence,
                                                             _estData.Contacts.Claimant.Name, next);
                             break;
@@ -526,7 +526,7 @@ namespace Ixrerio.Rpt.ProjAB {
             ABPair next = filter.Next;
             if (next == null) {
                 switch ((ABID)_question.QuestionID) {
-                    case ABID.ContactLetterAddressTo: {
+                    case ABID.ATTENTION: {
                             _answer = doc.AddressTo;
                             return ABStatus.OK;
                         }
@@ -536,12 +536,12 @@ namespace Ixrerio.Rpt.ProjAB {
                             return ABStatus.OK;
                         }
 
-                    case ABID.ContactLetterCityStatePostal: {
+                    case ABID.CSZ: {
                             _answer = doc.Address.CityStatePostal;
                             return ABStatus.OK;
                         }
 
-                    case ABID.ContactLetterCountry: {
+                    case ABID.COUNTRY: {
                             _answer = Country.GetName(doc.Address.Country);
                             return ABStatus.OK;
                         }
@@ -611,37 +611,37 @@ namespace Ixrerio.Rpt.ProjAB {
             ABPair next = filter.Next;
             if (next == null) {
                 switch ((ABID)_question.QuestionID) {
-                    case ABID.ActActivity: {
+                    case ABID.ACTIVITY: {
                             _answer = Translator.ProcessActivityToDisplay(doc.Process, doc.Activity);
                             return ABStatus.OK;
                         }
 
-                    case ABID.ActDescription: {
+                    case ABID.DESC: {
                             _answer = Translator.ProcessActivityDescToDisplay(doc.Description);
                             return ABStatus.OK;
                         }
 
-                    case ABID.ActIsCompleted: {
+                    case ABID.D_FINISH: {
                             _answer = doc.Completed;
                             return ABStatus.OK;
                         }
 
-                    case ABID.ActIsDue: {
+                    case ABID.D_START: {
                             _answer = doc.Due;
                             return ABStatus.OK;
                         }
 
-                    case ABID.ActLongDescription: {
+                    case ABID.LONG_DESC: {
                             _answer = doc.LongDescription;
                             return ABStatus.OK;
                         }
 
-                    case ABID.ActProcess: {
+                    case ABID.PROCESS: {
                             _answer = doc.Process;
                             return ABStatus.OK;
                         }
 
-                    case ABID.ActStatusChanged: {
+                    case ABID.DT_MODIFY: {
                             _answer = doc.LastUpdated;
                             return ABStatus.OK;
                         }
@@ -760,7 +760,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             return ABStatus.OK;
                         }
 
-                    case ABID.ActDescription: {
+                    case ABID.DESC: {
                             _answer = doc.Description;
                             return ABStatus.OK;
                         }

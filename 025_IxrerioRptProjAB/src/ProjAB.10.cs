@@ -157,11 +157,11 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			switch (next.Question.QuestionID)
 			{
 			// If the inquiry ID is for the summary block
-			case (Int32)ABID.PROJ_SUMMARY_BLOCK: /* 3 */
+			case (Int32)ABID.ACT_ACCUM: /* 3 */
 				// AutoBSC summaries have a summary block with no amounts.....so here we go
 				if (_projAmounts.SummaryItemList.TryGetValue(_cachedSumID, out baseSItem))
 				{
-					if (activity != null && next.Question.QuestionID == (Int32)ABID.PROJ_SUMMARY_BLOCK)
+					if (activity != null && next.Question.QuestionID == (Int32)ABID.ACT_ACCUM)
 					{
 						// Passes the activity taken from the label down to the summary block, so
 						// the breakdown is read for that activity.
@@ -222,13 +222,13 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				_answer = unit;
 				break;
 
-			case ABID.PROJ_ITEM_PRICE:
+			case ABID.COST:
 				return GetValueFromSummaryPrice();
 
-			case ABID.PROJ_SUMMARY_DEPRECIATION:
+			case ABID.DEPREC:
 				return GetValueFromSummaryDepreciation();
 
-			case ABID.PROJ_SUMMARY_REMOVE_PRICE:
+			case ABID.PR_REMOVE:
 				return GetValueFromRemoveSummaryPrice();
 
 			case ABID.PROJ_ITEM_CATEGORY:
@@ -249,7 +249,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				_answer = act;
 				break;
 
-			case ABID.PROJ_ITEM_QTY:
+			case ABID.QTY:
 				SummaryItemInfo qtyBaseSItem;
 				if (!_projAmounts.SummaryItemList.TryGetValue(_cachedSumID, out qtyBaseSItem))
 				{
@@ -258,7 +258,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				_answer = qtyBaseSItem.Qty;
 				break;
 
-			case ABID.PROJ_ITEM_TAXABLE:
+			case ABID.IS_TAXABLE:
 				_answer = _cachedSumTrItem.Taxable;
 				break;
 
@@ -266,23 +266,23 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				_answer = _cachedSumTrItem.OPable;
 				break;
 
-			case ABID.PROJ_ITEM_HOMEOWNER_ITEM:
+			case ABID.IS_HOMEOWNER:
 				_answer = _cachedSumTrItem.Homeowner;
 				break;
 
-			case ABID.PROJ_ITEM_CREDIT_REMOVE_ITEM:
+			case ABID.IS_CREDIT:
 				_answer = _cachedSumTrItem.CreditItem;
 				break;
 
 			// Report Changes for Values Categories
 			// Item "COVERAGE" is now an answer regardless of which type of item it is.
 			// the item type is no longer an answer.
-			case ABID.PROJ_ITEM_COVERAGE:
+			case ABID.ITEM_TYPE:
 				// This ID always throws. Coverage is asked for through the coverage ID and
 				// component coverage queries instead.
 				throw new Exception("ITEM_TYPE replaced with COVERAGE");
 
-			case ABID.PROJ_ITEM_COV_ID:
+			case ABID.COVERAGE:
 				Int32 CoverageID, VendorID;
 				_estData.ResolveCoverageIDs(_cachedSumTrItem, false, out CoverageID, out VendorID);
 				_answer = CoverageID;
@@ -310,28 +310,28 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				break;
 
 			// In transition to new value categories.
-			case ABID.UNIT_PRICE_CHANGED:
+			case ABID.PRICE_CHANGED:
 				_answer = _cachedSumTrItem.UnitPriceModified;
 				break;
 
-			case ABID.ESTIMATE_DETAILS_MODIFIED:
+			case ABID.SC_CHANGED:
 				_answer = _cachedSumTrItem.SoftCostsModified;
 				break;
-			case ABID.COMPONENTS_CHANGED_LAB:
+			case ABID.LAB_COMP_CHANGED:
 				_answer = _cachedSumTrItem.GetComponentTypePriceChanged("L");
 				break;
-			case ABID.COMPONENTS_CHANGED_MAT:
+			case ABID.MAT_COMP_CHANGED:
 				_answer = _cachedSumTrItem.GetComponentTypePriceChanged("M");
 				break;
-			case ABID.COMPONENTS_CHANGED_EQU:
+			case ABID.EQU_COMP_CHANGED:
 				_answer = _cachedSumTrItem.GetComponentTypePriceChanged("E");
 				break;
 
-			case ABID.PROJ_ITEM_DESC_CHANGED:
+			case ABID.DESC_CHANGED:
 				_answer = _cachedSumTrItem.DescModified;
 				break;
 
-			case ABID.PROJ_ITEM_UNIT_CHANGED:
+			case ABID.UNIT_CHANGED:
 				_answer = _cachedSumTrItem.UnitModified;
 				break;
 
@@ -353,11 +353,11 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				}
 				break;
 
-			case ABID.PROJ_ITEM_BSC_STRING:
+			case ABID.BSC_FLAGS_STRING:
 				_answer = _cachedSumTrItem.GetBSCFlagString(_estData.Prm.LaborCostModel);
 				break;
 
-			case ABID.PROJ_ITEM_IS_NS_PAID:
+			case ABID.IS_USED_IN_SETTLEMENT:
 				// A paid-if-incurred item on a job where IsNonSFPWI holds is never reported as
 				// paid. Otherwise it is paid unless the whole summary item is settlement type.
 				if (_cachedSumTrItem.PaidIfIncurred && _estData.IsNonSFPWI())
@@ -380,7 +380,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 				_answer = (_estData.Prm.LaborCostModel == LCMChoice.LCM3142 && _cachedSumTrItem.ContainsBSCDontApply());
 				break;
 
-			case ABID.PROJ_NON_COMP_MAT_UNIT_COST:
+			case ABID.NON_CMP_NCS_MAT:
 				SummaryItemInfo baseSItem2;
 				if (!_projAmounts.SummaryItemList.TryGetValue(_cachedSumID, out baseSItem2))
 				{
@@ -392,21 +392,21 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 
 				break;
 
-			case ABID.PROJ_SUMMARY_TOTAL_ACV:
+			case ABID.ACV_TOTAL:
 				// These totals are keyed by summary number and the item's own activity, not the
 				// activity from the label.
 				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.ACV ?? 0.0;
 				break;
-			case ABID.PROJ_SUMMARY_TOTAL_DEPR:
+			case ABID.NON_REC_DEPREC:
 				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.NonRecDepreciation ?? 0.0;
 				break;
-			case ABID.PROJ_SUMMARY_ADDON:
+			case ABID.ADDONS:
 				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.Addons ?? 0.0;
 				break;
-			case ABID.PROJ_SUMMARY_TOTAL_RCV:
+			case ABID.RCV_TOTAL:
 				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.RCV ?? 0.0;
 				break;
-			case ABID.PROJ_SUMMARY_TOTAL_MAX_DED:
+			case ABID.ADDL_AMT:
 				_answer = _projAmounts.ItemDistributedAmounts.GetSumInfo(_cachedSumID, _cachedSumTrItem.Act)?.MaxAddlAmt ?? 0.0;
 				break;
 
@@ -594,14 +594,14 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		{
 			
 		case ABID.PROJ_SUMMARY_TAX:
-		case ABID.PROJ_SUMMARY_ADDON:
+		case ABID.ADDONS:
 			// Tax and add-ons come from the distributed amounts for this summary and activity, not
 			// from the activity document.
 			ItemDistributed itemDist = _projAmounts.ItemDistributedAmounts.GetSumInfo(sumID, activity);
 			_answer = GetTaxOrAddonFromItemDistributed(itemDist);
 			break;
 
-		case ABID.PROJ_SUMMARY_HOMEOWNER_LAB:
+		case ABID.LABOR_UNIT_PRICE:
 			// If there is no next, this is medium.....
 			_answer = trItemAct.GetLabTotal(_cachedSumTrItem.Homeowner);
 			break;
@@ -626,7 +626,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 					ans += itemDist.Tax;
 					break;
 
-				case ABID.PROJ_SUMMARY_ADDON:
+				case ABID.ADDONS:
 					ans += itemDist.Addons;
 					break;
 			}
@@ -685,11 +685,11 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			// count of that division is returned.
 			return GetValueFromCmpDivision(filter);
 
-		case ABID.PROJ_RPT_BSC:
+		case ABID.BSC:
 			return GetValueFromBsc(filter);
 
 		// Recursive component call
-		case ABID.PROJ_COMPONENTITERATION:
+		case ABID.COMPONENT:
 			return GetValueFromCmp(filter);
 		default:
 			return ABStatus.NotHandled;
@@ -744,7 +744,7 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 		ABID byID = (ABID)filter.Question.QuestionID;
 		switch (byID)
 		{
-		case ABID.PROJ_SUMMARY_BLOCK:
+		case ABID.ACT_ACCUM:
 			// BSC totals are read from the project-wide BSC breakdown, not from any single
 			// component.
 			return GetValueFromActivityBreakdown(ProjAmounts.BSC, filter);
@@ -793,17 +793,17 @@ public partial class ProjAB : AnswerBase, IEstDataAB
 			switch ((ABID)filter.Question.QuestionID)
 			{
 
-			case ABID.PROJ_COMPONENTITERATION_LABBRDTAX:
+			case ABID.LAB_BRD_TAX:
 				// VENDORS RELY ON THIS VALUE!!!
 				return GetValueFromLabBrdTax(cmpInfo.CmpID, filter);
 
-			case ABID.PROJ_COMPONENTITERATION_COVERAGE:
+			case ABID.COV:
 				return GetValueFromComponentCov(cmpInfo, filter, isFakeCreditBsc);
 
 			case ABID.PROJ_COMPONENTITERATION_AMOUNTS:
 				return GetValueFromComponentAmounts(cmpInfo, filter, isFakeCreditBsc);
 
-			case ABID.PROJ_SUMMARY_BLOCK:
+			case ABID.ACT_ACCUM:
 				ActivityBreakdown actBD;
 				// The summary block for a component is its own BSC breakdown, keyed by component
 				// number.

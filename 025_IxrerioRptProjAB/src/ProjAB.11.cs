@@ -65,28 +65,28 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.CmpCode_28:
                 case ABID.CmpDesc_61:
                 case ABID.CmpUnit_206:
-                case ABID.CmpUnitPrice_208:
-                case ABID.CmpTaxable_120:
-                case ABID.CmpContractorSupplied_393:
-                case ABID.CmpPriceModified_239:
-                case ABID.CmpBscQty_495:
+                case ABID.UNIT_PRICE:
+                case ABID.IS_TAXABLE:
+                case ABID.IS_CONT_SUPP:
+                case ABID.PRICE_CHANGED:
+                case ABID.BSC_QTY:
                 case ABID.CmpRcvdPrm_496:
-                case ABID.CmpBscDesc_605:
-                case ABID.CmpBscQtyModified_613:
-                case ABID.BscNameEx_2308:
-                case ABID.BscApplyType_2309:
+                case ABID.BSC_DESC:
+                case ABID.BSC_QTY_CHANGED:
+                case ABID.APPLY_TEXT:
+                case ABID.APPLY:
                     // Simple things that can be returned regardless of whether or not the cmpInfo is NULL.
                     break;
                 // These questions read from cmpInfo itself, so they cannot be answered when it is
                 // null.
-                case ABID.CmpRoundingOcurred_26:
-                case ABID.CmpBscIsPwiOnly_32:
-                case ABID.CmpLaborUnits_36:
-                case ABID.CmpBscAmt_137:
-                case ABID.CmpQty_165:
+                case ABID.EXT_PRICE_DIFF:
+                case ABID.BSC_IS_PWI_ONLY:
+                case ABID.LABOR_UNITS:
+                case ABID.BSC_AMT:
+                case ABID.QTY:
                 case ABID.CmpExtendedAmount_270:
-                case ABID.CmpUnadjustedQty_498:
-                case ABID.CmpBscIsOP_499:
+                case ABID.UNADJ_QTY:
+                case ABID.BSC_IS_OP:
                 case ABID.CmpBscFactoredInCoveragesAmounts_2317:
                 case ABID.CmpBscUnfactoredInCoveragesAmounts_2318:
                     // Returns IsNA rather than Unavailable when the component is absent, because
@@ -101,7 +101,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                     switch (QuestionID)
                         {
-                        case ABID.CmpRoundingOcurred_26:
+                        case ABID.EXT_PRICE_DIFF:
                             if (EstData.Get(cmpID, out cmpDoc))
                                 {
                                 // The three flags passed here are the same ones CmpQty_165 uses
@@ -111,15 +111,15 @@ namespace Ixrerio.Rpt.ProjAB
                                 }
 
                             return ABStatus.NotHandled;
-                        case ABID.CmpBscIsPwiOnly_32:
+                        case ABID.BSC_IS_PWI_ONLY:
                             _answer = cmpInfo.BscIsPwiOnly;
                             return ABStatus.OK;
-                        case ABID.CmpLaborUnits_36:
+                        case ABID.LABOR_UNITS:
                             return GetCmpLaborUnits(cmpID, cmpInfo, true, true);
-                        case ABID.CmpBscAmt_137:
+                        case ABID.BSC_AMT:
                             _answer = cmpInfo.GetBscAmt(_projAmounts.Settings);
                             return ABStatus.OK;
-                        case ABID.CmpQty_165:
+                        case ABID.QTY:
                             _answer = cmpInfo.GetQty(true, true, false);
                             return ABStatus.OK;
                         case ABID.CmpExtendedAmount_270:
@@ -128,10 +128,10 @@ namespace Ixrerio.Rpt.ProjAB
                             // the raw extended amount.
                             _answer = !isFakeCreditBsc ? amt : Calculate.CreditAmount(amt);
                             return ABStatus.OK;
-                        case ABID.CmpUnadjustedQty_498:
+                        case ABID.UNADJ_QTY:
                             _answer = cmpInfo.GetUnadjustedQty(true, true, false);
                             return ABStatus.OK;
-                        case ABID.CmpBscIsOP_499:
+                        case ABID.BSC_IS_OP:
                             _answer = cmpInfo.BscIsOP;
                             return ABStatus.OK;
                         case ABID.CmpBscFactoredInCoveragesAmounts_2317:
@@ -175,7 +175,7 @@ namespace Ixrerio.Rpt.ProjAB
                         displayUnits = Translator.UnitCodeToDisplay(displayUnits);
                         _answer = displayUnits;
                         break;
-                    case ABID.CmpUnitPrice_208:
+                    case ABID.UNIT_PRICE:
                         {
                         double unitAmount = EstData.GetComponentUnitPrice(cmpDoc);
                         // Same credit conversion as the extended amount, so the unit price and the
@@ -183,28 +183,28 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = !isFakeCreditBsc ? unitAmount : Calculate.CreditAmount(unitAmount);
                         }
                         break;
-                    case ABID.CmpTaxable_120:
+                    case ABID.IS_TAXABLE:
                         _answer = cmpDoc.Taxable;
                         break;
-                    case ABID.CmpContractorSupplied_393:
+                    case ABID.IS_CONT_SUPP:
                         _answer = cmpDoc.ContractorSupplied;
                         break;
-                    case ABID.CmpPriceModified_239:
+                    case ABID.PRICE_CHANGED:
                         _answer = cmpDoc.PriceModified;
                         break;
-                    case ABID.CmpBscQty_495:
+                    case ABID.BSC_QTY:
                         _answer = cmpDoc.BscQty;
                         break;
-                    case ABID.CmpBscDesc_605:
+                    case ABID.BSC_DESC:
                         _answer = cmpDoc.BscDesc;
                         break;
-                    case ABID.CmpBscQtyModified_613:
+                    case ABID.BSC_QTY_CHANGED:
                         _answer = cmpDoc.BscQtyModified;
                         break;
-                    case ABID.BscApplyType_2309:
+                    case ABID.APPLY:
                         _answer = ((int)EstData.GetBscApplyType(cmpDoc));
                         break;
-                    case ABID.BscNameEx_2308:
+                    case ABID.APPLY_TEXT:
                         _answer = EstData.GetBscApplyTextForDisplay(cmpDoc);
                         break;
                     case ABID.CmpRcvdPrm_496:
@@ -283,12 +283,12 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.CmpCovID_202:
                         _answer = covID;
                         break;
-                    case ABID.CmpQuantity_99:
+                    case ABID.FIRST_NON_ZERO:
                         return GetFirstNonZero(cmpInfo, covID, null);
-                    case ABID.CmpQty_165:
+                    case ABID.QTY:
                         _answer = cmpInfo.GetQty(covID, true, true, false);
                         break;
-                    case ABID.CmpUnadjustedQty_498:
+                    case ABID.UNADJ_QTY:
                         _answer = cmpInfo.GetUnadjustedQty(covID, true, true, false);
                         break;
                     case ABID.CmpBscIsPrimary_2366:
@@ -296,10 +296,10 @@ namespace Ixrerio.Rpt.ProjAB
                         // Primary asks for a factored coverage and secondary for an unfactored
                         // one. Both use the first-nonzero rule in GetFirstNonZero.
                         return GetFirstNonZero(cmpInfo, covID, QuestionID == ABID.CmpBscIsPrimary_2366);
-                    case ABID.CmpBscAmt_137:
+                    case ABID.BSC_AMT:
                         _answer = cmpInfo.GetBscAmt(covID, _projAmounts.Settings);
                         break;
-                    case ABID.CmpBscQty_495:
+                    case ABID.BSC_QTY:
                         {
                         int cmpIDToUseForBscQty = !isFakeCreditBsc ? cmpInfo.CmpID : cmpInfo.FakeCmpOrigID;
                         if (EstData.Get(cmpIDToUseForBscQty, out cmpDoc))
@@ -419,9 +419,9 @@ namespace Ixrerio.Rpt.ProjAB
             ABID compsToUse = (ABID)filter.AnswerID;
             switch (compsToUse)
                 {
-                case ABID.CmpCovsPwi_977:
+                case ABID.PWI:
                     return GetValueFromComponentAmount(cmpInfo, -1, false, isFakeCreditBsc);
-                case ABID.CmpCovsPwiFactored_2101:
+                case ABID.NON_PWI:
                     return GetValueFromComponentAmount(cmpInfo, -1, true, isFakeCreditBsc);
                 default:
                     // Corruption or something changed.
@@ -440,17 +440,17 @@ namespace Ixrerio.Rpt.ProjAB
             {
             switch (QuestionID)
                 {
-                case ABID.CmpQty_165:
+                case ABID.QTY:
                     _answer = cmpInfo.GetQty(covID, nonPwi, !nonPwi, false);
                     break;
-                case ABID.CmpUnadjustedQty_498:
+                case ABID.UNADJ_QTY:
                     _answer = cmpInfo.GetUnadjustedQty(covID, nonPwi, !nonPwi, false);
                     break;
                 case ABID.CmpExtendedAmount_270:
                     double amt = cmpInfo.GetExtendedAmount(covID, nonPwi, !nonPwi, false);
                     _answer = !isFakeCreditBsc ? amt : Calculate.CreditAmount(amt);
                     break;
-                case ABID.CmpRoundingOcurred_26:
+                case ABID.EXT_PRICE_DIFF:
                     ComponentDoc cmpDoc;
                     if (EstData.Get(cmpInfo.CmpID, out cmpDoc) && cmpDoc != null)
                         {
@@ -459,7 +459,7 @@ namespace Ixrerio.Rpt.ProjAB
                         }
 
                     return ABStatus.NotHandled;
-                case ABID.CmpLaborUnits_36:
+                case ABID.LABOR_UNITS:
                     return GetCmpLaborUnits(cmpInfo.CmpID, cmpInfo, nonPwi, !nonPwi);
                 default:
                     // Corruption or something changed.
@@ -495,9 +495,9 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)filter.Question.QuestionID)
 	            {
-                case ABID.Session_1698:
+                case ABID.SESSION:
                     return GetValueFromSession(filter);
-                case ABID.Owner_1701:
+                case ABID.OWNERSHIP:
                     return GetValueFromOwnership(filter);
                 default:
                     // Invalid question.
@@ -538,24 +538,24 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = "(" + _cachedSessionDoc.UserID + ") " + _cachedSessionDoc.UserName;
                         }
                     break;
-                case ABID.SessionFirm_582:
+                case ABID.USER_NAME:
                     _answer = _cachedSessionDoc.UserName;
                     break;
-                case ABID.SessionDuration_340:
+                case ABID.HOURS:
                     _answer = _cachedSessionDoc.GetDurationInHours();
                     break;
-                case ABID.SessionStartTime_1699:
+                case ABID.START_TIME:
                     XWDateTime retTime = GetEstTimeZoneConverted(_cachedSessionDoc.StartTime);
                     _answer = retTime;
                     break;
-                case ABID.SessionEndTime_1700:
+                case ABID.END_TIME:
                     retTime = GetEstTimeZoneConverted(_cachedSessionDoc.EndTime);
                     _answer = retTime;
                     break;
-                case ABID.SessionItemCount_124:
+                case ABID.ITEM_COUNT:
                     _answer = _cachedSessionDoc.EndItemCount;
                     break;
-                case ABID.SessionAmount_270:
+                case ABID.AMOUNT:
                     _answer = _cachedSessionDoc.EndAmount;
                     break;
                 case ABID.SessionIsSameDay_1713:
@@ -602,21 +602,21 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = "(" + _cachedOwnershipStartDoc.UserID + ") " + _cachedOwnershipStartDoc.UserName;
                         }
                     break;
-                case ABID.SessionFirm_582:
+                case ABID.USER_NAME:
                     _answer = _cachedOwnershipStartDoc.UserName;
                     break;
-                case ABID.SessionStartTime_1699:
+                case ABID.START_TIME:
                     XWDateTime retTime = GetEstTimeZoneConverted(_cachedOwnershipStartDoc.StartTime);
                     _answer = retTime;
                     break;
-                case ABID.SessionEndTime_1700:
+                case ABID.END_TIME:
                     retTime = GetEstTimeZoneConverted(_cachedOwnershipEndDoc.EndTime);
                     _answer = retTime;
                     break;
-                case ABID.SessionItemCount_124:
+                case ABID.ITEM_COUNT:
                     _answer = _cachedOwnershipEndDoc.EndItemCount;
                     break;
-                case ABID.SessionAmount_270:
+                case ABID.AMOUNT:
                     _answer = _cachedOwnershipEndDoc.EndAmount;
                     break;
                 default:
@@ -810,7 +810,7 @@ namespace Ixrerio.Rpt.ProjAB
                         TakeOffItemCollection takeOff4 = new TakeOffItemCollection();
                         _answer = _estData.SketchDocument.GetTakeOff(TakeOff.WallCeiling, ref takeOff4);
                         break;
-                    case ABID.SketchHasRoof_2028:
+                    case ABID.HAS_ROOF:
                         _answer = _estData.SketchDocument.HasRoof();
                         break;
                     default:
@@ -823,7 +823,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                 switch ((ABID)nextFilter.Question.QuestionID)
                     {
-                    case ABID.SketchDoc_713:
+                    case ABID.DOCUMENTS:
                         return GetValueFromSketchDocs(nextFilter);
                     case ABID.SketchTakeOffFloor_1069:
                         return GetValueFromSketchTakeOff(nextFilter, TakeOff.Floor);
@@ -839,7 +839,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return GetValueFromSketchTakeOff(nextFilter, TakeOff.Soffit);
                     case ABID.SketchSoffit_1754:
                         return GetValueFromSketchTakeOff(nextFilter, TakeOff.ExSoffit);
-                    case ABID.SketchShapeTypeFromRoofRpt_2305:
+                    case ABID.ROOF_RPT:
                         return GetValueFromSketchDocRoofRpt(nextFilter);
                     default:
                         // Invalid question.

@@ -109,7 +109,7 @@ namespace Ixrerio.Rpt.ProjAB
             // simple (no detail or extra info needed)
             switch ((ABID)this.QuestionID)
             {
-                case ABID.SketchDocTotalPerimeter:
+                case ABID.PERIMETER:
                     Double perimSum = 0;
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
@@ -125,7 +125,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = perimSum;
 
                     break;
-                case ABID.SketchDocTotalRidge:
+                case ABID.R:
                     Double ridgeSum = 0;
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
@@ -141,7 +141,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = ridgeSum;
 
                     break;
-                case ABID.SketchDocTotalHip:
+                case ABID.HIP:
                     Double hipSum = 0;
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
@@ -157,7 +157,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = hipSum;
 
                     break;
-                case ABID.SketchDocTotalValley:
+                case ABID.VALLEYS:
                     Double valleySum = 0;
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
@@ -173,7 +173,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = valleySum;
 
                     break;
-                case ABID.SketchDocTotalArea:
+                case ABID.ROOF_FACE_AREA:
                     Double areaSum = 0;
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
@@ -189,7 +189,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = areaSum;
 
                     break;
-                case ABID.SketchDocTotalSquares:
+                case ABID.SQUARES:
                     Double squaresSum = 0;
                     for (int i = 0; i < _estData.SketchDocument.DocCount; ++i)
                     {
@@ -257,7 +257,7 @@ namespace Ixrerio.Rpt.ProjAB
                 // simple (no detail or extra info needed)
                 switch ((ABID)this.QuestionID)
                 {
-                    case ABID.UsingGenSketch:
+                    case ABID.HAS_FLOORING_DIAGRAMS:
                         // The takeoff must be current before reading flooring materials, or the
                         // material count may be stale.
                         UpdateTakeoffIfNeeded();
@@ -275,16 +275,16 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.SketchViewByName:
+                case ABID.SKETCH_VIEW:
                     return GetValueFromSketchView(next, docIdx);
 
-                case ABID.SketchStructureInfo:                  // structure/level qualifier
+                case ABID.SKETCH_STRUCTURE:                  // structure/level qualifier
                     // GetSketchStructID also records the structure ID in _sketchStructureID. Wall
                     // images read it later, so this call must come before any wall lookup.
                     long structID = GetSketchStructID(next, docIdx);
                     return GetValueFromSketchStructure(next, docIdx, structID);
 
-                case ABID.SketchFlooringMatByIndex:
+                case ABID.FLOORING_MATERIAL:
                     // could have two be two qualifiers for material within a sketch document (by matIdx) e.x. UsingMatCuts(Doc(N).FirstFlooringMat)
                     return GetValueFromSketchFlooringMaterial(next, docIdx, next.Answer.GetInt());
             }
@@ -332,16 +332,16 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 // UsingSketches/SketchDocuments(Doc(a)).FlooringMatByIndex(n).Image
                 if ((ABID)this.QuestionID == ABID.IMAGE)
-                    return GetValueFromSketchImage(_estData.SketchDocument, filter, ABID.SketchFlooringMatByIndex, matIdx, -1, docIdx);
+                    return GetValueFromSketchImage(_estData.SketchDocument, filter, ABID.FLOORING_MATERIAL, matIdx, -1, docIdx);
 
                 // simple (no detail or extra info needed)
                 UpdateTakeoffIfNeeded();
                 switch ((ABID)this.QuestionID)
                 {
-                    case ABID.SketchFlooringMatCode:
+                    case ABID.MATERIAL:
                         _answer = (_estData.SketchDocument.GetFlooringMaterialCode(docIdx, matIdx));
                         break;
-                    case ABID.SketchFlooringMatSqFeet:
+                    case ABID.SQ_FEET:
                         _answer = _estData.SketchDocument.GetFlooringMaterialSqFeet(docIdx, matIdx);
                         break;
                     case ABID.SketchFlooringMatWasteRate:
@@ -349,13 +349,13 @@ namespace Ixrerio.Rpt.ProjAB
                         // becomes 15.
                         _answer = _estData.SketchDocument.GetFlooringMaterialWasteRate(docIdx, matIdx) * 100;
                         break;
-                    case ABID.SketchFlooringMatRollSize:
+                    case ABID.SIZE:
                         _answer = _estData.SketchDocument.GetFlooringMaterialRollSize(docIdx, matIdx);
                         break;
                     case ABID.SketchFlooringMatCutCount:
                         _answer = _estData.SketchDocument.GetFlooringMaterialCutCount(docIdx, matIdx);
                         break;
-                    case ABID.SketchFlooringMatSqYardsOrMeters:
+                    case ABID.SQ_YARDS:
                         _answer = _estData.SketchDocument.GetFlooringMaterialSqYardsOrMeters(docIdx, matIdx);
                         break;
                     default:
@@ -366,7 +366,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.SketchMatCutInfo: // material cut qualifier
+                case ABID.MATERIAL_CUTS: // material cut qualifier
                     return GetValueFromSketchMaterialCuts(next, docIdx, matIdx);
                 case ABID.SketchFlooringMatFloorPlan:
                     // The qualifier answer here is a page index. It goes into the image request in
@@ -390,15 +390,15 @@ namespace Ixrerio.Rpt.ProjAB
             string answerStr = "";
             switch ((ABID)this.QuestionID)
             {
-                case ABID.SketchMatCutLetter:
+                case ABID.CUT_IDX:
                     _estData.SketchDocument.GetFlooringMaterialCutLetter(docIdx, matIdx, cutIdx, ref answerStr);
                     _answer = answerStr;
                     break;
-                case ABID.SketchMatCutDim:
+                case ABID.DIMENSIONS:
                     _estData.SketchDocument.GetFlooringMaterialCutDimensions(docIdx, matIdx, cutIdx, ref answerStr);
                     _answer = answerStr;
                     break;
-                case ABID.SketchMatCutRoom:
+                case ABID.ROOM:
                     _estData.SketchDocument.GetFlooringMaterialCutRoom(docIdx, matIdx, cutIdx, ref answerStr);
                     _answer = answerStr;
                     break;
@@ -421,7 +421,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)filter.Question.QuestionID)
                 {
-                    case ABID.SketchStructureTitle:
+                    case ABID.SKETCH_STRUCTNAME:
                         IStructure structure = _estData.SketchDocument.GetStructureByID(docIdx, (SktID)structID);
                         if (structure != null)
                         {
@@ -468,7 +468,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)this.QuestionID)
                 {
-                    case ABID.SketchLevelName:
+                    case ABID.SKETCH_LVL_NAME:
                         string levelName = _estData.GetSketchLevelName(docIdx, structID, levelID);
                         // The document name is prefixed only when there is more than one sketch
                         // document. Level names then stay distinct across documents.
@@ -477,14 +477,14 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = levelName;
                         break;
 
-                    case ABID.IsSlabOnGrade:
+                    case ABID.HAS_WALL_IMAGES:
                         UpdateTakeoffIfNeeded();
                         // The answer is true exactly when the level has at least one wall after
                         // the takeoff update.
                         _answer = _estData.GetSketchLevel(docIdx, structID, levelID).GetWallCount() > 0;
                         break;
 
-                    case ABID.IsLevelEmpty:
+                    case ABID.IS_EMPTY:
                         ILevel lvl = _estData.GetSketchLevel(docIdx, structID, levelID);
                         if (lvl != null)
                         {
@@ -501,42 +501,42 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.IMAGE:
                         return GetValueFromSketchImage(_estData.SketchDocument, filter, ABID.SketchLevelInfo, levelID, -1, docIdx);
 
-                    case ABID.SketchLevelRoofAreaTotal:
+                    case ABID.ROOF_FACE_AREA:
                         // The update must precede the read below, or the cache could still hold
                         // figures for a previously queried level.
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.AreaTotal;
                         break;
-                    case ABID.SketchLevelRoofSquaresTotal:
+                    case ABID.SQUARES:
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.SquaresTotal;
                         break;
 
-                    case ABID.SketchLevelRoofPerimeterTotal:
+                    case ABID.PERIMETER:
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.PerimeterTotal;
                         break;
-                    case ABID.SketchLevelRoofAvgSlope:
+                    case ABID.SLOPE:
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.AverageSlope;
                         break;
-                    case ABID.SketchLevelRoofFaceCount:
+                    case ABID.ROOF_FACE_COUNT:
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.Faces.Count;
                         break;
-                    case ABID.SketchLevelRoofRidgeTotal:
+                    case ABID.R:
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.RidgeLengthTotal;
                         break;
-                    case ABID.SketchLevelRoofHipTotal:
+                    case ABID.HIP:
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.HipLengthTotal;
                         break;
-                    case ABID.SketchLevelRoofValleyTotal:
+                    case ABID.VALLEYS:
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.ValleyTotal;
                         break;
-                    case ABID.SketchLevelRoofEaveTotal:
+                    case ABID.ROOF_EAVE:
                         UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                         _answer = _cachedSktLevelRoofInfo.EaveTotal;
                         break;
@@ -553,17 +553,17 @@ namespace Ixrerio.Rpt.ProjAB
             // else
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.SketchWallInfo:
+                case ABID.SKETCH_WALL:
                     int wallID = next.Answer.GetInt();
                     return GetValueFromSketchWall(next, docIdx, structID, levelID, wallID);
 
-                case ABID.SketchRoofFaceInfo:
+                case ABID.ROOF_FACE:
                     return GetValueFromSketchRoofFace(next, docIdx, structID, levelID);
 
-                case ABID.SketchRoofRpt:
+                case ABID.ROOF_RPT:
                     return GetValueFromSketchRoofRpt(next, docIdx, levelID);
 
-                case ABID.SketchLevelAreaWasteRate:
+                case ABID.WASTE:
                     return GetValueFromSketchAreaWaste(next, docIdx, structID, levelID);
 
                 case ABID.SketchLevelAreaWasteTotal:
@@ -587,7 +587,7 @@ namespace Ixrerio.Rpt.ProjAB
             switch ((ABID)this.QuestionID)
             {
                 case ABID.IMAGE:
-                    return GetValueFromSketchImage(level, filter, ABID.SketchWallInfo, wallID, -1, docIdx);
+                    return GetValueFromSketchImage(level, filter, ABID.SKETCH_WALL, wallID, -1, docIdx);
             }
             return ABStatus.NotHandled;
         }
@@ -616,16 +616,16 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)this.QuestionID)
             {
-                case ABID.FaceName:
+                case ABID.NAME:
                     _answer = faceInfo.Face;
                     break;
-                case ABID.SketchRoofFaceArea:
+                case ABID.AREA:
                     _answer = faceInfo.Area;
                     break;
-                case ABID.SketchRoofFaceSquares:
+                case ABID.SQUARES:
                     _answer = faceInfo.Squares;
                     break;
-                case ABID.SketchRoofFaceSlope:
+                case ABID.SLOPE:
                     _answer = faceInfo.Slope;
                     break;
                 default:
@@ -648,7 +648,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = viewName;
                     break;
                 case ABID.IMAGE:
-                    return GetValueFromSketchImage(_estData.SketchDocument, filter, ABID.SketchViewByName, _estData.GetSketchViewByName(docIdx, viewName), -1, docIdx);
+                    return GetValueFromSketchImage(_estData.SketchDocument, filter, ABID.SKETCH_VIEW, _estData.GetSketchViewByName(docIdx, viewName), -1, docIdx);
                 default:
                     return ABStatus.NotHandled;
             }
@@ -667,11 +667,11 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.SketchRoofFaceArea:
-                    return GetValueFromSketchImage(_estData.SketchDocument, next, ABID.SketchRoofFaceArea, levelID, pageIdx, docIdx);
+                case ABID.AREA:
+                    return GetValueFromSketchImage(_estData.SketchDocument, next, ABID.AREA, levelID, pageIdx, docIdx);
 
-                case ABID.SketchRoofFaceCount:
-                    return GetValueFromSketchImage(_estData.SketchDocument, next, ABID.SketchRoofFaceCount, levelID, pageIdx, docIdx);
+                case ABID.PERIMETER:
+                    return GetValueFromSketchImage(_estData.SketchDocument, next, ABID.PERIMETER, levelID, pageIdx, docIdx);
             }
             return ABStatus.NotHandled;
         }
@@ -689,7 +689,7 @@ namespace Ixrerio.Rpt.ProjAB
             Double result = 0;
             switch ((ABID)this.QuestionID)
             {
-                case ABID.SketchLevelRoofAreaTotal: // add wastage amount, not total =
+                case ABID.ROOF_FACE_AREA: // add wastage amount, not total =
                     UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                     result = _cachedSktLevelRoofInfo.AreaTotal;
 
@@ -699,7 +699,7 @@ namespace Ixrerio.Rpt.ProjAB
                     result *= wasteRate;
                     break;
 
-                case ABID.SketchLevelRoofSquaresTotal:	// convert wastage amount to squares to show
+                case ABID.SQUARES:	// convert wastage amount to squares to show
                     UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                     result = _cachedSktLevelRoofInfo.SquaresTotal;
 
@@ -728,7 +728,7 @@ namespace Ixrerio.Rpt.ProjAB
             Double result = 0;
             switch ((ABID)this.QuestionID)
             {
-                case ABID.SketchLevelRoofAreaTotal:
+                case ABID.ROOF_FACE_AREA:
                     UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                     result = _cachedSktLevelRoofInfo.AreaTotal;
 
@@ -736,7 +736,7 @@ namespace Ixrerio.Rpt.ProjAB
                     result = (result * wasteRate) + result;
                     break;
 
-                case ABID.SketchLevelRoofSquaresTotal:
+                case ABID.SQUARES:
                     UpdateLevelRoofInfoIfNeeded(_estData.GetSketchLevel(docIdx, structID, levelID), docIdx, structID);
                     result = _cachedSktLevelRoofInfo.SquaresTotal;
 
@@ -803,10 +803,10 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.IMAGE:
                     // Only wall images carry a structure ID, taken from the earlier
                     // structure-qualifier step. All other image types send -1.
-                    long structID = imageType == ABID.SketchWallInfo ? _sketchStructureID : -1;
+                    long structID = imageType == ABID.SKETCH_WALL ? _sketchStructureID : -1;
                     // For wall images the page slot carries the level's ID, since docObj is the
                     // level. Any page index passed in is discarded.
-                    if ((int)imageType == (int)ABID.SketchWallInfo)
+                    if ((int)imageType == (int)ABID.SKETCH_WALL)
                         pageIdx = (int)docObj.ID;
 
                     // we convert the relevant args into a string answer; these will have to be decoded by the report type print processors...

@@ -214,13 +214,13 @@ namespace Ixrerio.Rpt.ProjAB {
             TakeoffComponent component = _takeoff.Components[i];
 
             switch (QuestionID) {
-                case ABID.ABID_Q_RPT_BOM_CMP_ITEM:
+                case ABID.DESC:
                     _answer = component._desc;
                     return ABStatus.OK;
-                case ABID.ABID_Q_RPT_BOM_CMP_QTY:
+                case ABID.QTY:
                     _answer = component._qty;
                     return ABStatus.OK;
-                case ABID.ABID_Q_RPT_BOM_CMP_UNIT:
+                case ABID.UNIT:
                     _answer = component._unit;
                     return ABStatus.OK;
                 default:
@@ -239,43 +239,43 @@ namespace Ixrerio.Rpt.ProjAB {
             }
 
             switch (QuestionID) {
-                case ABID.ABID_Q_RPT_PRNSET_PRT_EXIST_LEV_IMGS:
+                case ABID.PRINT_EXISTING:
                     _answer = _estData.Setting.SktOpts.PrintExistLevImgs;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_PROPOSED_LEV_IMGS:
+                case ABID.PRINT_PROPOSED:
                     _answer = _estData.Setting.SktOpts.PrintProposedLevImgs;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_WF_IMGS:
+                case ABID.PRINT_WALL_FRAMING:
                     _answer = _estData.Setting.SktOpts.PrintWFImgs;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_CARP_ROLL_CUT:
+                case ABID.PRINT_ROLL_CUT:
                     _answer = _estData.Setting.SktOpts.PrintCarpetRollCut;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_WO_DIMS:
+                case ABID.PRINT_WITHOUT_DIMENSIONS:
                     _answer = _estData.Setting.SktOpts.PrintWithoutDimensions;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_FLOOR_FR_TO:
+                case ABID.TAKEOFF_FRAMING_FLOOR:
                     _answer = _estData.Setting.SktOpts.PrintFloorFramingTakeoff;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_FTGS_FOUND_TO:
+                case ABID.TAKEOFF_MASONRY:
                     _answer = _estData.Setting.SktOpts.PrintFtgsFoundationTakeoff;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_ROOF_FR_TO:
+                case ABID.TAKEOFF_FRAMING_ROOF:
                     _answer = _estData.Setting.SktOpts.PrintRoofFramingTakeoff;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_WALL_FR_TO:
+                case ABID.TAKEOFF_FRAMING_WALL:
                     _answer = _estData.Setting.SktOpts.PrintWallFramingTakeoff;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_SORT_BY_TAG_NAME:
+                case ABID.TAG:
                     _answer = _estData.Setting.PrintFilters.SortByTagName;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_FLOORING_TAKEOFF:
+                case ABID.TAKEOFF_FLOORING:
                     _answer = _estData.Setting.SktOpts.PrintFlooringTakeoff;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_DECK_FR_TO:
+                case ABID.TAKEOFF_DECK:
                     _answer = _estData.Setting.SktOpts.PrintDeckFramingTakeoff;
                     break;
-                case ABID.ABID_Q_RPT_PRNSET_PRT_STAIRWAY_FR_TO:
+                case ABID.TAKEOFF_STAIRCASE:
                     _answer = _estData.Setting.SktOpts.PrintStaircaseFramingTakeoff;
                     break;
                 case ABID.ABID_Q_RPT_PRNSET_PRT_APPLIED_TAG_FILTERS:
@@ -297,18 +297,18 @@ namespace Ixrerio.Rpt.ProjAB {
             if (nextFilter == null) {
                 // handle values with no filters
                 switch (QuestionID) {
-                    case ABID.ABID_Q_RPT_VA_BSC_TOTAL_PRICE_LIST:
+                    case ABID.PL_SUBTOTAL:
                         _answer = _variationAmounts.PriceListSubtotal;
                         return ABStatus.OK;
-                    case ABID.ABID_Q_RPT_VA_BSC_DIFF_COUNT:
+                    case ABID.BSC_DIFFERENCE_COUNT:
                         _answer = _variationAmounts.NumberOfBSCDifferences;
                         return ABStatus.OK;
-                    case ABID.ABID_Q_RPT_VA_PRICE_LIST_DIFF_TOTAL:
+                    case ABID.SUBTOTAL_DIFF:
                         // Positive when the report subtotal exceeds the price list subtotal, e.g.
                         // 1200 - 1000 gives 200.
                         _answer = _projAmounts.ReportTots.SubtotalTotal - _variationAmounts.PriceListSubtotal;
                         return ABStatus.OK;
-                    case ABID.ABID_Q_RPT_VA_ESTIMATE_SUBTOTAL:
+                    case ABID.SUBTOTAL:
                         _answer = _variationAmounts.EstimateSubtotal;
                         return ABStatus.OK;
                     case ABID.ABID_Q_RPT_VA_VARIATION_COUNT_TOTAL:
@@ -342,13 +342,13 @@ namespace Ixrerio.Rpt.ProjAB {
             }
             // handle subquestion lists
             switch ((ABID)nextFilter.Question.QuestionID) {
-                case ABID.ABID_Q_CLASI:
+                case ABID.ITEM:
                     return GetValueFromVariationItem(nextFilter);
-                case ABID.ABID_Q_CLASI_BSC:
+                case ABID.BSC:
                     return GetValueFromVariationBSC(nextFilter);
-                case ABID.ABID_Q_VARIATION_NOTE_LIST:
+                case ABID.TOTAL:
                     return GetValueFromVariationTotal(nextFilter);
-                case ABID.ABID_Q_VARIATION_LABOR_MIN_LIST:
+                case ABID.LAB_MINS:
                     return GetValueFromVariationLaborMinimum(nextFilter);
                 default:
                     return ABStatus.NotHandled;
@@ -375,13 +375,13 @@ namespace Ixrerio.Rpt.ProjAB {
             // fields below.
             if (nextFilter != null) {
                 switch ((ABID)nextFilter.Question.QuestionID) {
-                    case ABID.ABID_Q_RPT_VA_PRICE_INFO:
+                    case ABID.UNIT_PRICE:
                         return GetValueFromVariationItemUnitPriceInfo(nextFilter, usageItem.UnitPriceInfo);
-                    case ABID.ABID_Q_RPT_VA_PRICE_LIST_PRICE_INFO:
+                    case ABID.PL_UNIT_PRICE:
                         return GetValueFromVariationItemUnitPriceInfo(nextFilter, usageItem.PriceListUnitPriceInfo);
-                    case ABID.ABID_Q_RPT_VA_PRICE_INFO_DIFF:
+                    case ABID.UNIT_PRICE_DIFF:
                         return GetValueFromVariationItemUnitPriceDiff(nextFilter, usageItem);
-                    case ABID.ABID_Q_RPT_VA_CLASI_NOTES:
+                    case ABID.NOTE:
                         return GetValueFromVariationItemNote(nextFilter, usageItem);
                     default:
                         return ABStatus.NotHandled;
@@ -393,7 +393,7 @@ namespace Ixrerio.Rpt.ProjAB {
                     // translator.
                     _answer = usageItem.CategoryCode == null ? null : Translator.CatCodeToDisplay(usageItem.CategoryCode);
                     break;
-                case ABID.ABID_Q_ACT:
+                case ABID.ACT:
                     _answer = Translator.ActCodeToDisplay(usageItem.ActivityCode);
                     break;
                 case ABID.ABID_Q_RPT_CLASIFICATION_SELECTOR:
@@ -404,17 +404,17 @@ namespace Ixrerio.Rpt.ProjAB {
                     // using the item's category and selector codes.
                     _answer = usageItem.Description == null ? null : Translator.ItemDescToDisplay(usageItem.CategoryCode, usageItem.SelectorCode, usageItem.Description);
                     break;
-                case ABID.ABID_Q_RPT_DES_TYPE:
+                case ABID.TYPE:
                     _answer = usageItem.VariationType.ToString();
                     break;
                 case ABID.ABID_Q_RPT_DES_UNIT:
                     string unit = usageItem.Unit;
                     _answer = Translator.UnitCodeToDisplay(unit);
                     break;
-                case ABID.ABID_Q_RPT_DES_UNIT_PRICE:
+                case ABID.UNIT_PRICE:
                     _answer = usageItem.UnitPrice;
                     break;
-                case ABID.ABID_Q_RPT_DES_EXTEN_PRICE:
+                case ABID.EXT_PRICE:
                     _answer = usageItem.ExtendedPrice;
                     break;
                 case ABID.ABID_Q_RPT_PRICE_LIST_DES_DESC:
@@ -424,42 +424,42 @@ namespace Ixrerio.Rpt.ProjAB {
                     string plUnit = usageItem.PriceListUnit;
                     _answer = Translator.UnitCodeToDisplay(plUnit);
                     break;
-                case ABID.ABID_Q_RPT_PRICE_LIST_DES_UNIT_PRICE:
+                case ABID.PL_UNIT_PRICE:
                     _answer = usageItem.PriceListUnitPrice;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_LIST_DES_EXTEN_PRICE:
+                case ABID.PL_EXT_PRICE:
                     _answer = usageItem.PriceListExtendedPrice;
                     break;
-                case ABID.ABID_Q_RPT_DES_COUNT:
+                case ABID.ITEM_COUNT:
                     _answer = usageItem.Count;
                     break;
-                case ABID.ABID_Q_RPT_DES_QTY:
+                case ABID.QTY:
                     _answer = usageItem.Quantity;
                     break;
-                case ABID.ABID_Q_RPT_VA_PRICE_RECONCIlIATION:
+                case ABID.EXT_PRICE_DIFF:
                     // Estimate extended price minus price list extended price, e.g. 55.00 - 50.00
                     // gives 5.00.
                     _answer = usageItem.ExtendedPrice - usageItem.PriceListExtendedPrice;
                     break;
-                case ABID.ABID_Q_RPT_VA_PRICE_LIST_EXISTS:
+                case ABID.EXISTS_IN_PL:
                     _answer = usageItem.ExistsInPriceList;
                     break;
-                case ABID.ABID_Q_RPT_VA_IS_MIL:
+                case ABID.IS_MIL:
                     _answer = usageItem.IsMIL;
                     break;
-                case ABID.ABID_Q_RPT_VA_MATCH_PRICE_LIST:
+                case ABID.SAME_AS_PL:
                     _answer = usageItem.SameAsPriceList;
                     break;
-                case ABID.ABID_Q_RPT_VA_MATCH_PRICE_LIST_DESC:
+                case ABID.SAME_DESC_AS_PL:
                     _answer = usageItem.SameDescriptionAsPriceList;
                     break;
-                case ABID.ABID_Q_RPT_VA_ROUNDING_ISSUE:
+                case ABID.ROUNDING_DIFF:
                     _answer = usageItem.RoundingIssue();
                     break;
-                case ABID.ABID_Q_RPT_VA_PRICE_LIST_ROUNDING_ISSUE:
+                case ABID.PL_ROUNDING_DIFF:
                     _answer = usageItem.PLRoundingIssue();
                     break;
-                case ABID.ABID_Q_RPT_VA_IS_2ND_RR:
+                case ABID.IS_2ND_OF_RR:
                     _answer = usageItem.Is2ndPartOfRemoveAndReplace;
                     break;
                 default:
@@ -480,37 +480,37 @@ namespace Ixrerio.Rpt.ProjAB {
             }
 
             switch (QuestionID) {
-                case ABID.ABID_Q_RPT_PRICE_INFO_LABOR:
+                case ABID.LABOR:
                     _answer = unitPriceInfo.Labor;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_EQUIPMENT:
+                case ABID.EQUIPMENT:
                     _answer = unitPriceInfo.Equipment;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_MATERIAL:
+                case ABID.MATERIAL:
                     _answer = unitPriceInfo.Material;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_LABOR_BASE:
+                case ABID.LAB_BASE:
                     _answer = unitPriceInfo.LaborBase;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_LABOR_BURDEN:
+                case ABID.LAB_BURDEN:
                     _answer = unitPriceInfo.LaborBurden;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_LABOR_MARKUP:
+                case ABID.LAB_OVERHEAD:
                     _answer = unitPriceInfo.LaborMarkup;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_CONTRACTOR_SUPPLID_MATERIAL:
+                case ABID.CONT_SUPPLY:
                     _answer = unitPriceInfo.ContractorSuppliedMaterial;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_NON_CONTRACTOR_SUPPLID_MATERIAL:
+                case ABID.NON_CONT_SUPPLY:
                     _answer = unitPriceInfo.NonContractorSuppliedMaterial;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_SOFT_COST:
+                case ABID.SOFTCOSTS:
                     _answer = unitPriceInfo.SoftCosts;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_MARKET_CONDITIONS:
+                case ABID.MKT_CONDITIONS:
                     _answer = unitPriceInfo.MarketConditions;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_HOME_OWNER_ADJUSTMENTS:
+                case ABID.HO_ADJUSTMENTS:
                     _answer = unitPriceInfo.HomeOwnerAdjustments;
                     break;
                 default:
@@ -535,31 +535,31 @@ namespace Ixrerio.Rpt.ProjAB {
             // Soft costs and homeowner adjustments have no difference question here and fall to
             // unsupported.
             switch (QuestionID) {
-                case ABID.ABID_Q_RPT_PRICE_INFO_LABOR:
+                case ABID.LABOR:
                     _answer = variation.Labor - priceList.Labor;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_EQUIPMENT:
+                case ABID.EQUIPMENT:
                     _answer = variation.Equipment - priceList.Equipment;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_MATERIAL:
+                case ABID.MATERIAL:
                     _answer = variation.Material - priceList.Material;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_LABOR_BASE:
+                case ABID.LAB_BASE:
                     _answer = variation.LaborBase - priceList.LaborBase;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_LABOR_BURDEN:
+                case ABID.LAB_BURDEN:
                     _answer = variation.LaborBurden - priceList.LaborBurden;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_LABOR_MARKUP:
+                case ABID.LAB_OVERHEAD:
                     _answer = variation.LaborMarkup - priceList.LaborMarkup;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_CONTRACTOR_SUPPLID_MATERIAL:
+                case ABID.CONT_SUPPLY:
                     _answer = variation.ContractorSuppliedMaterial - priceList.ContractorSuppliedMaterial;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_NON_CONTRACTOR_SUPPLID_MATERIAL:
+                case ABID.NON_CONT_SUPPLY:
                     _answer = variation.NonContractorSuppliedMaterial - priceList.NonContractorSuppliedMaterial;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_INFO_MARKET_CONDITIONS:
+                case ABID.MKT_CONDITIONS:
                     _answer = variation.MarketConditions - priceList.MarketConditions;
                     break;
                 default:
@@ -626,33 +626,33 @@ namespace Ixrerio.Rpt.ProjAB {
                     string bscUnit = bscItem.Unit;
                     _answer = Translator.UnitCodeToDisplay(bscUnit);
                     break;
-                case ABID.ABID_Q_RPT_DES_UNIT_PRICE:
+                case ABID.UNIT_PRICE:
                     _answer = bscItem.UnitPrice;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_LIST_DES_UNIT_PRICE:
+                case ABID.PL_UNIT_PRICE:
                     _answer = bscItem.PriceListUnitPrice;
                     break;
-                case ABID.ABID_Q_RPT_DES_EXTEN_PRICE:
+                case ABID.EXT_PRICE:
                     _answer = bscItem.ExtendedPrice;
                     break;
-                case ABID.ABID_Q_RPT_PRICE_LIST_DES_EXTEN_PRICE:
+                case ABID.PL_EXT_PRICE:
                     _answer = bscItem.PriceListExtendedPrice;
                     break;
-                case ABID.ABID_Q_RPT_VA_PRICE_RECONCIlIATION:
+                case ABID.EXT_PRICE_DIFF:
                     // Estimate extended price minus price list extended price for the service
                     // charge, e.g. 80.00 - 75.00 gives 5.00.
                     _answer = bscItem.ExtendedPrice - bscItem.PriceListExtendedPrice;
                     break;
-                case ABID.ABID_Q_RPT_VA_ROUNDING_ISSUE:
+                case ABID.ROUNDING_DIFF:
                     _answer = bscItem.RoundingIssue();
                     break;
-                case ABID.ABID_Q_RPT_VA_PRICE_LIST_ROUNDING_ISSUE:
+                case ABID.PL_ROUNDING_DIFF:
                     _answer = bscItem.PLRoundingIssue();
                     break;
-                case ABID.ABID_Q_RPT_BSC_QTY:
+                case ABID.BSC_QTY:
                     _answer = bscItem.Quantity;
                     break;
-                case ABID.ABID_Q_RPT_BSC_PRICE_LIST_QTY:
+                case ABID.PL_BSC_QTY:
                     _answer = bscItem.PriceListQuantity;
                     break;
                 default:

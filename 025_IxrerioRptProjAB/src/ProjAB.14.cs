@@ -56,19 +56,19 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.VariationTotal_Count:
+                case ABID.COUNT:
                     _answer = _variationAmounts.GetNumberOfVariations(type);
                     return ABStatus.OK;
-                case ABID.VariationTotal_LabMinCount:
+                case ABID.LM_COUNT:
                     _answer = _variationAmounts.GetNumberOfLaborMinimumVariations(type);
                     return ABStatus.OK;
-                case ABID.VariationTotal_RawAmount:
+                case ABID.SUBTOTAL_DIFF:
                     _answer = _variationAmounts.GetRawVariationTotal(type);
                     return ABStatus.OK;
-                case ABID.VariationTotal_UpgradedItemAmount:
+                case ABID.UPGRADED_ITEM:
                     _answer = _variationAmounts.GetUpgradedItemVariationTotal(type);
                     return ABStatus.OK;
-                case ABID.VariationTotal_VariationAmount:
+                case ABID.DIFF:
                     _answer = _variationAmounts.GetVariationTotal(type);
                     return ABStatus.OK;
 
@@ -97,22 +97,22 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.VariationLabMin_Code:
+                    case ABID.CODE:
                         _answer = variationLaborMin.Code;
                         return ABStatus.OK;
-                    case ABID.VariationLabMin_ChangeTypeID:
+                    case ABID.TYPE:
                         _answer = (int)variationLaborMin.VariationType;
                         return ABStatus.OK;
-                    case ABID.VariationLabMin_VariationAmount:
+                    case ABID.DIFF:
                         _answer = variationLaborMin.GetVariationAmount();
                         return ABStatus.OK;
-                    case ABID.VariationLabMin_ExistsInPriceList:
+                    case ABID.EXISTS_IN_PL:
                         _answer = variationLaborMin.ExistsInPriceList;
                         return ABStatus.OK;
-                    case ABID.VariationLabMin_SameAsPriceList:
+                    case ABID.SAME_AS_PL:
                         _answer = variationLaborMin.SameAsPriceList();
                         return ABStatus.OK;
-                    case ABID.VariationLabMin_SameDescAsPriceList:
+                    case ABID.SAME_DESC_AS_PL:
                         _answer = variationLaborMin.SameDescriptionAsPriceList();
                         return ABStatus.OK;
                     default:
@@ -144,13 +144,13 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.VariationLabMin_Desc:
+                case ABID.DESC:
                     _answer = priceListLabMinInfo? varLaborMin.PriceListDescription : varLaborMin.Description;
                     return ABStatus.OK;
-                case ABID.VariationLabMin_BaseAmount:
+                case ABID.BASE:
                     _answer = priceListLabMinInfo ? varLaborMin.PriceListBaseAmount : varLaborMin.BaseAmount;
                     return ABStatus.OK;
-                case ABID.VariationLabMin_AdjustedAmount:
+                case ABID.AMOUNT:
                     _answer = priceListLabMinInfo ? varLaborMin.GetPriceListAdjustedAmount() : varLaborMin.AdjustedAmount;
                     return ABStatus.OK;
                 default:
@@ -197,15 +197,15 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = pcaDescAnswer;
                     return ABStatus.OK;
 
-                case ABID.PCA_ReconValue:
+                case ABID.RCV:
                     _answer = recon.RCV;
                     return ABStatus.OK;
 
-                case ABID.PCA_ACV:
+                case ABID.ACV:
                     _answer = recon.RCV - recon.Deprec;
                     return ABStatus.OK;
 
-                case ABID.PCA_Depre:
+                case ABID.DEP_FLAG:
                     {
                         double depreciation = recon.Deprec;
                         string stringDepreciation = depreciation.ToString("N");
@@ -269,13 +269,13 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     }
 
-                case ABID.PCA_IncurredAmt:
+                case ABID.INCURRED:
                     // When a note is present it replaces the incurred amount, which the
                     // depreciation cases above also rely on.
                     _answer = recon.Note.Length == 0? recon.Incurred.ToString("N") : recon.Note;
                     return ABStatus.OK;
 
-                case ABID.PCARRAmt:
+                case ABID.ALLOWED:
                     _answer = recon.Allowed;
                     return ABStatus.OK;
             }
@@ -316,11 +316,11 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetNextValueFromImage(filter);
                 case ABID.ITEM_NOTE:
                     return GetNextValueFromItemNote(filter);
-                case ABID.SumItem:
+                case ABID.SUMMARY_ITEM:
                     return GetNextValueFromSummaryItem(filter, null, null);
-                case ABID.Stat:
+                case ABID.STATS:
                     return GetNextValueFromStats(filter);
-                case ABID.AUDIT:
+                case ABID.AUDIT_TRAIL:
                     return GetNextValueFromAudit();
                 case ABID.COMPONENT:
                     return GetNextValueFromComponent(filter);
@@ -328,7 +328,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetNextValueFromVariationItem(filter);
                 case ABID.SKETCH:
                     return GetNextValueFromSketch(filter);
-                case ABID.CLAIM:
+                case ABID.CLAIM_INFO:
                     return ClaimAB.GetNextValueFromClaimInfo(filter, _question, _abEnum, out _answer);
                 case ABID.PCA:
                     return GetNextValueFromPCA(filter);
@@ -338,7 +338,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetNextValueFromCorrosionMitigation(filter);
                 case ABID.VENDOR_INVOICE:
                     return GetNextValueFromVendorInvoice(filter);
-                case ABID.PermitsFees:
+                case ABID.PERMIT:
                     return GetNextValueFromPermitsAndFees(filter);
                 case ABID.CUSTOM_ITEMS:
                     return GetNextValueFromCustomItems(next);
@@ -365,7 +365,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _abEnum.ItemNum--;
                     return returnStatus;
                 }
-                case ABID.DiscountItems:
+                case ABID.DISCOUNTED_ITEMS:
                     return GetNextValueFromDiscountedItems(filter);
                 case ABID.ITEMS_BY_AGE:
                     return GetNextValueFromItemsByAge(filter);
@@ -388,13 +388,13 @@ namespace Ixrerio.Rpt.ProjAB
                         return GetNextValueFromSalesTax(next);
                     case ABID.COVERAGE:
                         return GetNextValueFromCoverage(next);
-                    case ABID.SumComponent_SalesTaxWithOPOnTax:
+                    case ABID.SALES_TAX_W_OP_ON_TAX:
                         return GetNextValueFromSalesTaxWithOrWithoutOPOnTax(true);
-                    case ABID.Image_Est:
+                    case ABID.EST_IMAGE:
                         return GetNextValueFromEstImage();
-                    case ABID.SumComponent_SFPO:
+                    case ABID.SF_PURCHASE_ORDER:
                         return GetNextValueFromSFPO();
-                    case ABID.SumComponent_SalesTaxWithoutOPOnTax:
+                    case ABID.SALES_TAX_WO_OP_ON_TAX:
                         return GetNextValueFromSalesTaxWithOrWithoutOPOnTax(false);
                     default:
                         return ABStatus.NotHandled;
@@ -416,7 +416,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetNextValueFromContractor(next);
                 case ABID.PROPERTY_CONTACT:
                     return GetNextValueFromPropertyContact(next);
-                case ABID.Estimate_ReportTotals:
+                case ABID.REPORT_TOTALS:
                     return GetNextValueFromReportTotals(next);
                 case ABID.COVERAGE:
                     return GetNextValueFromCoverage(next);
@@ -424,7 +424,7 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetNextValueFromSalesTax(next);
                 case ABID.UNDERWRITING_CHECKLIST:
                     return GetNextValueFromUnderwritingChecklist(next.Next);
-                case ABID.Est_XpertVar:
+                case ABID.XPERT_VARS:
                     var xpertVarFilter = next.Next;
                     // This is a scratch pair that receives the indexed variable answer for the
                     // current item number.
@@ -566,14 +566,14 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.SUBLIMIT:
                     return GetNextSublimit(filter);
 
-                case ABID.Coverage_SalesTaxWithOPOnTax:
+                case ABID.SALES_TAX_W_OP_ON_TAX:
                     return GetNextValueFromSalesTaxWithOrWithoutOPOnTax(true);
-                case ABID.Coverage_SalesTaxWithoutOPOnTax:
+                case ABID.SALES_TAX_WO_OP_ON_TAX:
                     return GetNextValueFromSalesTaxWithOrWithoutOPOnTax(false);
 
-                case ABID.Loss_Statement:
+                case ABID.STATEMENTOFLOSS:
                     return GetNextValueFromStatementOfLoss(filter);
-                case ABID.Coverage_Additional:
+                case ABID.ADDL_COV:
                     return GetNextValueFromAdditionalCov(filter);
                 default:
                     return ABStatus.NotHandled;

@@ -411,7 +411,7 @@ namespace Ixrerio.Rpt.ProjAB
                         // The summary-item lookup reads its own chain from next, so this branch
                         // passes the same arguments whether or not a grandchild exists.
                         return GetNextValueFromSummaryItem(next, catCode, null);
-                    case ABID.CategoryCoverage:
+                    case ABID.COV:
                         return GetNextValueFromCatCoverage(next, catCode);
                     case ABID.CategorySelector:
                         return GetNextValueFromCatSel(next, catCode);
@@ -424,13 +424,13 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.SUMMARY_ITEM:
                     return GetNextValueFromSummaryItem(next, catCode, null);
-                case ABID.CategoryCoverage:
+                case ABID.COV:
                     // The coverage handler is given the coverage pair, so its child is the summary
                     // item.
                     return GetNextValueFromCatCoverage(next.Next, catCode);
-                case ABID.OandPAddon:
-                case ABID.NonOandPAddon:
-                case ABID.CategoryOAndPAddon:
+                case ABID.OP:
+                case ABID.NON_OP:
+                case ABID.BOTH:
                     {
                         CategoryInfo catInfo;
                         // Addon listings need the category's cached totals. A category with no
@@ -556,14 +556,14 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair child = filter.Next;
             if (child == null)
             {
-                if (QuestionID != ABID.CategoryCoverage)
+                if (QuestionID != ABID.COV)
                 {
                     return ABStatus.NotHandled;
                 }
                 return GetNextCoverageID();
             }
 
-            if (child.Question.QuestionID == (int)ABID.CategoryCoverage)
+            if (child.Question.QuestionID == (int)ABID.COV)
             {
                 // only supports SummaryItem child questions
                 return GetNextValueFromSummaryItem(child, catCode, child.Answer.GetInt());
@@ -609,13 +609,13 @@ namespace Ixrerio.Rpt.ProjAB
             InfoByAddonType infoByAddonType;
             switch (filter.Question.QuestionID)
             {
-                case (int)ABID.OandPAddon:
+                case (int)ABID.OP:
                     infoByAddonType = catInfo.CategoryTandMInfo.OandP;
                     break;
-                case (int)ABID.NonOandPAddon:
+                case (int)ABID.NON_OP:
                     infoByAddonType = catInfo.CategoryTandMInfo.NonOandP;
                     break;
-                case (int)ABID.CategoryOAndPAddon:
+                case (int)ABID.BOTH:
                     infoByAddonType = catInfo.CategoryTandMInfo.Both;
                     break;
                 default:
@@ -951,7 +951,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.SUMMARY_ITEM:
                         // The phase pair's answer is the phase ID.
                         return GetNextValueFromPhaseSummaryItem(next, next.Answer.GetInt(), null);
-                    case ABID.CategoryCoverage:
+                    case ABID.COV:
                         return GetNextValueFromPhaseCoverage(next, next.Answer.GetInt());
                     default:
                         return ABStatus.NotHandled;
@@ -963,9 +963,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.SUMMARY_ITEM:
                     return GetNextValueFromPhaseSummaryItem(next, next.Answer.GetInt(), null);
-                case ABID.CategoryCoverage:
+                case ABID.COV:
                     return GetNextValueFromPhaseCoverage(next, next.Answer.GetInt());
-                case ABID.PhaseInfoSplitRRSumItem:
+                case ABID.SPLIT_R_R:
                     return GetNextValueFromPhaseSplitRRSumItem(child, next.Answer.GetInt(), null);
                 default:
                     return ABStatus.NotHandled;
@@ -1118,13 +1118,13 @@ namespace Ixrerio.Rpt.ProjAB
             if (child == null)
             {
                 // we only support the ID child of a summary item
-                if (QuestionID != ABID.CategoryCoverage)
+                if (QuestionID != ABID.COV)
                 {
                     return ABStatus.NotHandled;
                 }
                 return GetNextCoverageID();
             }
-            if (child.Question.QuestionID != (int)ABID.CategoryCoverage)
+            if (child.Question.QuestionID != (int)ABID.COV)
             {
                 return ABStatus.NotHandled;
             }
@@ -1136,7 +1136,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.SUMMARY_ITEM:
                     return GetNextValueFromPhaseSummaryItem(child, phaseID, child.Answer.GetInt());
-                case ABID.PhaseInfoSplitRRSumItem:
+                case ABID.SPLIT_R_R:
                     if (child.Next == null)
                     {
                         return ABStatus.NotHandled;

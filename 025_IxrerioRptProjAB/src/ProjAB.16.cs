@@ -43,7 +43,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (p.Question.QuestionID)
 				{
-				case (int)ABID.GroupingItemNumNotZero:
+				case (int)ABID.GROUPING:
 					grpID = p.Answer.GetInt();
 					_currentGroupID = grpID;
 					groupDepth++;
@@ -53,13 +53,13 @@ namespace Ixrerio.Rpt.ProjAB
 						return ABStatus.InvalidAnswer;
 					p = p.Next;
 					continue;
-				case (int)ABID.GroupingGroupPart:
+				case (int)ABID.GROUP_PART:
 					return GetNextValueFromGroupPart(p, grpID);
-				case (int)ABID.GroupingSubroom:
+				case (int)ABID.SUBROOM:
 					return GetNextValueFromSubroom(p, grpID);
-				case (int)ABID.GroupingAreaTotals:
+				case (int)ABID.AREA_TOTALS:
 					return GetNextValueFromGroupingAreaTotals(p, grpID);
-				case (int)ABID.GroupingItem:
+				case (int)ABID.ITEM:
 					// Items are enumerated only within a selected grouping, so at least one
 					// grouping link must come first.
 					if (groupDepth == 0)
@@ -67,7 +67,7 @@ namespace Ixrerio.Rpt.ProjAB
 					if (covID != null)
 						return GetNextValueFromGroupingCoverageItem(p, covID.Value, sublimitID, grpID);
 					return GetNextValueFromGroupingItem(p, grpID);
-				case (int)ABID.GroupingXpertVar:
+				case (int)ABID.XPERT_VARS:
 					{
 						var varFilter = p.Next;
 						// The answer is written into this scratch pair; it is copied to _answer
@@ -84,11 +84,11 @@ namespace Ixrerio.Rpt.ProjAB
 						}
 						return ABStatus.Error;
 					}
-				case (int)ABID.GroupingCoverage:
+				case (int)ABID.COV:
 					return GetNextValueFromGroupingCoverage(p, grpID);
-				case (int)ABID.GroupingItemsByGroupingAndCoverageSublimit:
+				case (int)ABID.COVS_SUBS:
 					return GetNextValueFromItemsByGroupingAndCoverageSublimit(grpID, p);
-				case (int)ABID.GroupingSplitRR:
+				case (int)ABID.SPLIT_R_R:
 					return GetNextValueFromGroupingSplitRR(p, grpID, covID);
 				}
 				// Any question ID not handled above ends the chain as invalid; later links are not
@@ -99,22 +99,22 @@ namespace Ixrerio.Rpt.ProjAB
 			// There was no filter. We will use the default Filters as listed in the AnswerValues table for each QuestionID
 			switch (QuestionID)
 			{
-			case ABID.GroupingItemNumNotZero:
+			case ABID.GROUPING:
 				// At this point grpID is still 0, so the enumeration starts from the root group.
 				return GetNextValueFromGrouping(grpID);
-			case ABID.GroupingAreaTotals:
+			case ABID.AREA_TOTALS:
 				return GetNextValueFromGroupingAreaTotals(p, grpID);
-			case ABID.GroupingItem:
+			case ABID.ITEM:
 				if (groupDepth == 0)
 					return ABStatus.InvalidAnswer;
 				if (covID != null)
 					return GetNextValueFromGroupingCoverageItem(p, covID.Value, sublimitID, grpID);
 				return GetNextValueFromGroupingItem(p, grpID);
-			case ABID.GroupingSubroom:
+			case ABID.SUBROOM:
 				return GetNextValueFromSubroom(p, grpID);
-			case ABID.GroupingCoverage:
+			case ABID.COV:
 				return GetNextValueFromGroupingCoverage(p, grpID);
-			case ABID.GroupingItemsByGroupingAndCoverageSublimit:
+			case ABID.COVS_SUBS:
 				return GetNextValueFromItemsByGroupingAndCoverageSublimit(grpID, p);
 			}
 
@@ -230,9 +230,9 @@ namespace Ixrerio.Rpt.ProjAB
 				return GetNextValueFromRestoredMaterial(currentGroupInfo.RoomTotals.RestoredMaterials, currentGroupInfo.GroupTotals.RestoredMaterials);
 			switch (filter.Answer.AnswerID)
 			{
-			case (int) ABID.GroupingRoomTotals:
+			case (int) ABID.ROOM:
 				return GetNextValueFromRestoredMaterial(currentGroupInfo.RoomTotals.RestoredMaterials, null);
-			case (int) ABID.GroupingGroupTotals:
+			case (int) ABID.GROUP:
 				return GetNextValueFromRestoredMaterial(currentGroupInfo.GroupTotals.RestoredMaterials, null);
 			default:
 				return ABStatus.NotHandled;
@@ -362,12 +362,12 @@ namespace Ixrerio.Rpt.ProjAB
 			// coverage, and the items within it are enumerated.
 			if (filter == null)
 			{
-				if (QuestionID == ABID.GroupingCoverage)
+				if (QuestionID == ABID.COV)
 				{
 					return GetNextCoverageID();
 				}
 			}
-			else if (filter.Question.QuestionID == (int)ABID.GroupingCoverage)
+			else if (filter.Question.QuestionID == (int)ABID.COV)
 			{
 				// The filter value is mapped through GetOfficialCoverageID before the items are
 				// looked up.
@@ -383,7 +383,7 @@ namespace Ixrerio.Rpt.ProjAB
 			var nextval = p == null ? (int)QuestionID : p.Question.QuestionID;
 			switch (nextval)
 			{
-				case ((int)ABID.GroupingItem):
+				case ((int)ABID.ITEM):
 					{
 						// SplitR_R is forced on only for this one call and is then put back, so
 						// later questions see the caller's setting.
@@ -393,7 +393,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_settings.SplitR_R = saved;
 						return retval;
 					}
-				case ((int)ABID.GroupingCoverage):
+				case ((int)ABID.COV):
 					{
 						var saved = _settings.SplitR_R;
 						_settings.SplitR_R = true; // Force import of R&R items.
@@ -415,7 +415,7 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			if (filter != null)
 			{
-				if (QuestionID == ABID.GroupingCoverage)
+				if (QuestionID == ABID.COV)
 					return GetNextValueFromCoverage(null);
 				return ABStatus.InvalidAnswer;
 			}
@@ -455,12 +455,12 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			if (filter != null)
 			{
-				if (QuestionID == ABID.GroupingCoverage)
+				if (QuestionID == ABID.COV)
 					return GetNextValueFromCoverage(null);
 				return ABStatus.InvalidAnswer;
 			}
 
-			if (QuestionID != ABID.GroupingItem)
+			if (QuestionID != ABID.ITEM)
 				return ABStatus.InvalidAnswer;
 
 			int linID;
@@ -547,7 +547,7 @@ namespace Ixrerio.Rpt.ProjAB
 			var itemPair = filter.Next;
 			if (itemPair == null)
 			{
-				if (QuestionID == ABID.GroupingItem)
+				if (QuestionID == ABID.ITEM)
 					return GetNextItemIDFromSum(0);
 				return ABStatus.InvalidAnswer;
 			}
@@ -646,7 +646,7 @@ namespace Ixrerio.Rpt.ProjAB
 						return ABStatus.Error;
 					_answer = _abEnum.ItemNum;
 					return ABStatus.OK;
-				case ABID.AerialRoofImageID:
+				case ABID.ROOF:
 					if (_abEnum.ItemNum >= AerialRoofImageIDs.Count)
 						return ABStatus.Error;
 					_answer = AerialRoofImageIDs[_abEnum.ItemNum];
@@ -698,7 +698,7 @@ namespace Ixrerio.Rpt.ProjAB
 				return ABStatus.InvalidAnswer;
 			}
 
-			if (p.Question.QuestionID == (int)ABID.GroupingSplitRR)
+			if (p.Question.QuestionID == (int)ABID.SPLIT_R_R)
 			{
 				if (p.Next == null)
 				{
@@ -745,7 +745,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// Get the item
 			if (p == null)
 			{
-				if (QuestionID == ABID.GroupingItem)
+				if (QuestionID == ABID.ITEM)
 					return GetNextItemIDFromSum(_cachedSumID);
 				return ABStatus.InvalidAnswer;
 			}

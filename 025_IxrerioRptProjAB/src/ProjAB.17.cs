@@ -50,7 +50,7 @@ namespace Ixrerio.Rpt.ProjAB
 				//there's no extra filter.
 				switch (QuestionID)
 				{
-					case ABID.PCC_BSC_ID:
+					case ABID.BSC:
 						// nextFilter is null on this path, which makes GetNextValueFromBSC take
 						// its first-level branch.
 						return GetNextValueFromBSC(nextFilter);
@@ -62,9 +62,9 @@ namespace Ixrerio.Rpt.ProjAB
 			//handle all filters
 			switch ((ABID)nextFilter.Question.QuestionID)
 			{
-				case ABID.COMP_DIV_ID:
+				case ABID.DIV:
 					return GetNextValueFromComponentDiv(nextFilter);
-				case ABID.PCC_BSC_ID:
+				case ABID.BSC:
 					return GetNextValueFromBSC(nextFilter);
 				default:
 					return ABStatus.NotHandled;
@@ -142,9 +142,9 @@ namespace Ixrerio.Rpt.ProjAB
 				//there is no use case, so I made it much simpler
 				switch (QuestionID)
 				{
-					case ABID.BSC_ID:
+					case ABID.LAB_BRD_TAX:
 						return GetNextValueFromLabBrdTax(nextFilter.Answer.GetInt());
-					case ABID.COV_LETTER_ID:
+					case ABID.COV:
 						return GetNextValueFromCoverage(null);
 					default:
 						return ABStatus.NotHandled;
@@ -228,19 +228,19 @@ namespace Ixrerio.Rpt.ProjAB
 				return ABStatus.OK;
 			}
 			// Any filter other than a lone PCC_BSC_ID pair is not handled here.
-			if ((ABID)filter.Question.QuestionID != ABID.PCC_BSC_ID || filter.Next != null)
+			if ((ABID)filter.Question.QuestionID != ABID.BSC || filter.Next != null)
 			{
 				return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
 
 			switch (QuestionID)
 			{
-				case ABID.BSC_ID:
+				case ABID.LAB_BRD_TAX:
 					bool ownFakeCreditBsc;
 					// The filter answer may carry the "-" credit form. It is reduced to the plain
 					// component ID either way, and the flag is not used.
 					return GetNextValueFromLabBrdTax(GetCmpIdFromBscIteration(filter.Answer.Answer, out ownFakeCreditBsc));
-				case ABID.COV_LETTER_ID:
+				case ABID.COV:
 					return GetNextValueFromCoverage(null);
 				default:
 					return ABStatus.NotHandled; //this file does not have anything else it can do
@@ -272,7 +272,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (QuestionID)
 				{
-					case ABID.SKT_DOC_ID:
+					case ABID.DOCUMENTS:
 						// The item number doubles as the sketch document index, so the walk ends
 						// once it reaches the document count.
 						if (_abEnum.ItemNum >= _estData.SketchDocument.DocCount)
@@ -288,7 +288,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch ((ABID)nextFilter.Question.QuestionID)
 			{
-				case ABID.SKT_DOC_ID:
+				case ABID.DOCUMENTS:
 					return GetNextValueFromSketchDocs(nextFilter);
 				case ABID.TAKE_OFF_ID:
 					return GetNextValueFromTakeoff(nextFilter, TakeOff.CEILING);
@@ -355,7 +355,7 @@ namespace Ixrerio.Rpt.ProjAB
 							}
 						}
 						return ABStatus.Error;
-					case ABID.FIN_FLOOR_MAT_ID:
+					case ABID.FLOORING_MATERIAL:
 						UpdateTakeoffIfNeeded();
 
 						// Material indices run from 0 to count - 1. With a count of 3, item
@@ -366,7 +366,7 @@ namespace Ixrerio.Rpt.ProjAB
 						}
 						_answer = _abEnum.ItemNum;
 						return ABStatus.OK;
-					case ABID.SKT_STRUCT_ID:
+					case ABID.SKETCH_STRUCTURE:
 						long structID = _estData.GetSketchNthStructureID(sketchDocIdx, _abEnum.ItemNum);
 						// A structure ID of 0 means there is no Nth structure, so the walk ends
 						// with DONE rather than FAIL.
@@ -383,9 +383,9 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch ((ABID)nextFilter.Question.QuestionID)
 			{
-				case ABID.FIN_FLOOR_MAT_ID:
+				case ABID.FLOORING_MATERIAL:
 					return GetNextValueFromFlooringMaterial(nextFilter, sketchDocIdx);
-				case ABID.SKT_STRUCT_ID:
+				case ABID.SKETCH_STRUCTURE:
 					long structID = GetSketchStructID(nextFilter, sketchDocIdx);
 					return GetNextValueFromSketchStructure(nextFilter, sketchDocIdx, structID);
 				default:
@@ -403,7 +403,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (QuestionID)
 			{
-				case ABID.FLOOR_CUT_ID:
+				case ABID.MATERIAL_CUTS:
 					int materialIdx = filter.Answer.GetInt();
 					// This check uses > rather than the >= used for pages. It lets the item number
 					// equal the cut count, so one more index than the count is answered; with 2
@@ -436,7 +436,7 @@ namespace Ixrerio.Rpt.ProjAB
 				return ABStatus.NotHandled; //we could add another layer of answer here, but there is no use case for it
 			}
 
-			if ((ABID)nextFilter.Question.QuestionID != ABID.COMP_DIV_ID)
+			if ((ABID)nextFilter.Question.QuestionID != ABID.DIV)
 			{
 				return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
@@ -496,7 +496,7 @@ namespace Ixrerio.Rpt.ProjAB
 				ABID questionID = QuestionID;
 				switch (questionID)
 				{
-					case ABID.SKT_LEVEL_ID:
+					case ABID.SKETCH_LEVEL:
 						// A level ID of 0 means there is no Nth level, which ends the walk with
 						// DONE.
 						levelID = _estData.GetSketchNthLevelID(docIdx, structID, _abEnum.ItemNum);
@@ -511,7 +511,7 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 			}
 
-			if ((ABID)nextFilter.Question.QuestionID != ABID.SKT_LEVEL_ID)
+			if ((ABID)nextFilter.Question.QuestionID != ABID.SKETCH_LEVEL)
 			{
 				return ABStatus.NotHandled; //this file does not have anything else it can do
 			}
@@ -532,7 +532,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (base.QuestionID)
 				{
-					case ABID.PCC_WALL_ID:
+					case ABID.SKETCH_WALL:
 						if (_abEnum.ItemNum >= _estData.GetSketchLevel(docIdx, structID, levelID).GetWallCount())
 						{
 							return ABStatus.Error;
@@ -576,7 +576,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (QuestionID)
 				{
-					case ABID.ITM_ID:
+					case ABID.ITEM:
 						int i = _abEnum.ItemNum;
 						SysSortedList<VariationUsageItem> usageItems = _variationAmounts.Items;
 						// A null entry at the index ends the walk just as running past Count does.
@@ -585,7 +585,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 						_answer = i;
 						return ABStatus.OK;
-					case ABID.PCC_BSC_ID:
+					case ABID.BSC:
 						i = _abEnum.ItemNum;
 						SysSortedList<VariationBSCItem> bscItems = _variationAmounts.BaseServiceCharges;
 						if (i >= bscItems.Count || null == bscItems[i])
@@ -609,7 +609,7 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 			}
 
-			if ((ABID)nextFilter.Question.QuestionID == ABID.ITM_ID)
+			if ((ABID)nextFilter.Question.QuestionID == ABID.ITEM)
 			{
 				return GetNextValueFromVariationItemItem(nextFilter);
 			}
@@ -621,7 +621,7 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetNextValueFromVariationItemItem([NotNull] ABPair filter)
 		{
 			ABPair nextFilter = filter.Next;
-			if (nextFilter != null || (ABID)filter.Question.QuestionID != ABID.ITM_ID)
+			if (nextFilter != null || (ABID)filter.Question.QuestionID != ABID.ITEM)
 			{
 				return ABStatus.NotHandled; //this file does not have anything else it can do with this filter pair, more nested filters are not supported yet
 			}
@@ -665,7 +665,7 @@ namespace Ixrerio.Rpt.ProjAB
 		/// </summary>
 		private ABStatus GetNextValueFromPCA(ABPair filter)
 		{
-			if (null != filter || QuestionID != ABID.ITM_ID)
+			if (null != filter || QuestionID != ABID.ITEM)
 			{
 				//nested filter is not supported
 				return ABStatus.NotHandled;
@@ -736,7 +736,7 @@ namespace Ixrerio.Rpt.ProjAB
 						return ABStatus.OK;
 					}
 					return ABStatus.NotHandled;
-				case ABID.ITM_ID:
+				case ABID.ITEM:
 					if (null == nextFilter)
 					{
 						return ABStatus.NotHandled;//not supported
@@ -802,9 +802,9 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (QuestionID)
 			{
-				case ABID.ITM_ID:
+				case ABID.ITEM:
 					return GetNextValueFromDiscountedItem();
-				case ABID.SALES_TAX_ID:
+				case ABID.SALES_TAX:
 					return GetNextValueFromSalesTax(null);
 				default:
 					return ABStatus.NotHandled;
@@ -873,7 +873,7 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			ABStatus status = ABStatus.NotHandled;
 			ABPair nextFilter = ageGroupPair.Next;
-			if (nextFilter == null && (ABID)_question.QuestionID == ABID.ITM_ID)
+			if (nextFilter == null && (ABID)_question.QuestionID == ABID.ITEM)
 			{
 				// The age group is chosen by the filter's AnswerID. A missing group leaves the
 				// status as DONE rather than FAIL.
@@ -957,7 +957,7 @@ namespace Ixrerio.Rpt.ProjAB
 		private ABStatus GetNextGroupingCoverageSublimitItemID(int groupingID, ABPair coverageSublimitPair)
 		{
 			ABStatus status = ABStatus.NotHandled;
-			if (coverageSublimitPair != null && (ABID)_question.QuestionID == ABID.ITM_ID)
+			if (coverageSublimitPair != null && (ABID)_question.QuestionID == ABID.ITEM)
 			{
 				ABPair nextFilter = coverageSublimitPair.Next;
 				if (nextFilter == null)
@@ -1026,7 +1026,7 @@ namespace Ixrerio.Rpt.ProjAB
 			ABPair nextFilter = filter.Next;
 			if (nextFilter != null)
 			{
-				if ((ABID)nextFilter.Question.QuestionID == ABID.COV_ID)
+				if ((ABID)nextFilter.Question.QuestionID == ABID.COV_INFO)
 				{
 					// The coverage answer is turned into its official coverage ID before the
 					// permits are walked. Without a coverage filter, -1 is passed instead.
@@ -1036,9 +1036,9 @@ namespace Ixrerio.Rpt.ProjAB
 			}
 			switch (QuestionID)
 			{
-				case ABID.COV_ID:
+				case ABID.COV_INFO:
 					return GetNextCoverageID();
-				case ABID.PERMITS_AND_FEE_ID:
+				case ABID.PERMIT:
 					return GetNextValueFromPermitOrFee(filter, -1);
 				default:
 					return ABStatus.NotHandled;

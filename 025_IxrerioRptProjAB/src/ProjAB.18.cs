@@ -190,7 +190,7 @@ namespace Ixrerio.Rpt.ProjAB {
                         return GetValue(subFilter);
                     case ABID.ItemLvlOfThisItem:
                         return GetValueFromItem(subFilter, covID);
-                    case ABID.GroupingCoverage:
+                    case ABID.COV:
                         return GetValueFromGroupingCoverage(subFilter, grpID);
                     case ABID.GroupingCoverageSublimit:
                         return GetValueFromGroupingCoverageSublimit(subFilter, grpID);
@@ -200,7 +200,7 @@ namespace Ixrerio.Rpt.ProjAB {
                             switch ((ABID) itemFilter.Question.QuestionID) {
                                 case ABID.ItemLvlOfThisItem:
                                     return GetValueFromItem(itemFilter, covID);
-                                case ABID.GroupingCoverage:
+                                case ABID.COV:
                                     return GetValueFromGroupingCoverage(itemFilter, grpID);
                             }
                         }

@@ -22,27 +22,27 @@ namespace Ixrerio.Rpt.ProjAB {
             if (filter.Answer.AllAnswers) {
                 if (next == null) {
                     switch (QuestionID) {
-                        case ABID.ProjCommon_grouping_itemCount:
+                        case ABID.ITEM_COUNT:
                             // Integer counts are summed under checked so that an overflow throws
                             // instead of wrapping to a negative count.
                             _answer = checked(grpInfo.RoomTotals.ItemCount.GetAmountByID(covID ?? -1) +
                             grpInfo.GroupTotals.ItemCount.GetAmountByID(covID ?? -1));
                             return ABStatus.OK;
-                        case ABID.ProjCommon_grouping_lineItemCount:
+                        case ABID.LINE_ITEM_COUNT:
                             _answer = checked(grpInfo.RoomTotals.LineItemCount.GetAmountByID(covID ?? -1) +
                             grpInfo.GroupTotals.LineItemCount.GetAmountByID(covID ?? -1));
                             return ABStatus.OK;
-                        case ABID.ProjCommon_grouping_noteCount:
+                        case ABID.NOTE_COUNT:
                             _answer = checked(grpInfo.RoomTotals.NoteCount.GetAmountByID(covID ?? -1) +
                             grpInfo.GroupTotals.NoteCount.GetAmountByID(covID ?? -1));
                             return ABStatus.OK;
-                        case ABID.ProjCommon_grouping_restoredMaterialsCount:
+                        case ABID.MATERIAL_COUNT:
                             _answer = checked(grpInfo.RoomTotals.RestoredMaterials.Count +
                                       grpInfo.GroupTotals.RestoredMaterials.Count);
                             return ABStatus.OK;
-                        case ABID.ProjCommon_grouping_restoredMaterialTotalAmount:
-                        case ABID.ProjCommon_grouping_restoredMaterialTotalQuantity:
-                        case ABID.ProjCommon_grouping_restoredMaterialTotalPercentage: {
+                        case ABID.EXTRACTED:
+                        case ABID.RESTORED:
+                        case ABID.PERCENT: {
                             // Both restored-material lists are merged into one list before totals
                             // are taken, so the percentage comes from the combined materials
                             // rather than from two separate percentages added together.
@@ -50,48 +50,48 @@ namespace Ixrerio.Rpt.ProjAB {
                             lst.Add(grpInfo.RoomTotals.RestoredMaterials);
                             lst.Add(grpInfo.GroupTotals.RestoredMaterials);
                             var rlst = lst;
-                            if (QuestionID == ABID.ProjCommon_grouping_restoredMaterialTotalAmount) {
+                            if (QuestionID == ABID.EXTRACTED) {
                                 _answer = rlst.GetMaterialTotal(true);
-                            } else if (QuestionID == ABID.ProjCommon_grouping_restoredMaterialTotalQuantity) {
+                            } else if (QuestionID == ABID.RESTORED) {
                                 _answer = rlst.GetMaterialTotal(false);
                             } else {
                                 _answer = rlst.GetRestoredPercent();
                             }
                             return ABStatus.OK;
                         }
-                        case ABID.ProjCommon_grouping_reportedCost_cpu:
+                        case ABID.REPORTED_COST:
                             _answer = grpInfo.RoomTotals.ReportedCostPerUnit +
                             grpInfo.GroupTotals.ReportedCostPerUnit;
                             return ABStatus.OK;
-                        case ABID.ProjCommon_grouping_reportedCost_etd_diff:
+                        case ABID.REPORTED_COST_DIFF:
                             _answer = grpInfo.RoomTotals.ReportedCostExtendedAmountDiff +
                             grpInfo.GroupTotals.ReportedCostExtendedAmountDiff;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_C:
+                        case ABID.C:
                             _answer = grpInfo.RoomTotals.DimVars.C +
                             grpInfo.GroupTotals.DimVars.C;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_W:
+                        case ABID.W:
                             _answer = grpInfo.RoomTotals.DimVars.W +
                             grpInfo.GroupTotals.DimVars.W;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_WC:
+                        case ABID.WC:
                             _answer = grpInfo.RoomTotals.DimVars.WC +
                             grpInfo.GroupTotals.DimVars.WC;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_F:
+                        case ABID.F:
                             _answer = grpInfo.RoomTotals.DimVars.F +
                             grpInfo.GroupTotals.DimVars.F;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_PC:
+                        case ABID.PC:
                             _answer = grpInfo.RoomTotals.DimVars.PC +
                             grpInfo.GroupTotals.DimVars.PC;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_PF:
+                        case ABID.PF:
                             _answer = grpInfo.RoomTotals.DimVars.PF +
                             grpInfo.GroupTotals.DimVars.PF;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_SY:
+                        case ABID.SY:
                             // When _isUK is set, SY is always reported as 0, whatever the stored
                             // room and group values are.
                             _answer = this._isUK
@@ -99,26 +99,26 @@ namespace Ixrerio.Rpt.ProjAB {
                                           : grpInfo.RoomTotals.DimVars.SY +
                                             grpInfo.GroupTotals.DimVars.SY;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_LW:
+                        case ABID.LW:
                             _answer = grpInfo.RoomTotals.DimVars.LW +
                             grpInfo.GroupTotals.DimVars.LW;
                             return ABStatus.OK;
-                        case ABID.System_DimVar_SW:
+                        case ABID.SW:
                             _answer = grpInfo.RoomTotals.DimVars.SW +
                             grpInfo.GroupTotals.DimVars.SW;
                             return ABStatus.OK;
                         // True when either the room side or the group side reports factored
                         // coverage items.
-                        case ABID.ProjAB_Group_ContainsFactoredCoverage:
+                        case ABID.FACTORED:
                             _answer = grpInfo.RoomTotals.ContainsFactoredCovItems ||
                             grpInfo.GroupTotals.ContainsFactoredCovItems;
                             return ABStatus.OK;
-                        case ABID.ProjAb_Group_ItemsWithoutCoverageID: {
+                        case ABID.UNFACTORED: {
                             _answer = grpInfo.RoomTotals.ContainsUnfactoredCovItems ||
                             grpInfo.GroupTotals.ContainsUnfactoredCovItems;
                             return ABStatus.OK;
                         }
-                        case ABID.ProjCommon_grouping_OrphanedNoteWithNoCoverageReference: {
+                        case ABID.UNATTACHED_NO_COV_NOTE_CNT: {
                             _answer = checked(grpInfo.RoomTotals.UnattachedNoteWithNoCoverageCount + 
                                         grpInfo.GroupTotals.UnattachedNoteWithNoCoverageCount);
                             return ABStatus.OK;
@@ -127,7 +127,7 @@ namespace Ixrerio.Rpt.ProjAB {
                         // zero on both the room side and the group side, and every listed sketch
                         // variable for the group is also zero. A single nonzero value makes the
                         // answer false.
-                        case ABID.ProjCommon_grouping_dimVarsEmpty: {
+                        case ABID.ALL_ZERO: {
                             int grpID = grpInfo.ID;
                             DimVars roomDv = grpInfo.RoomTotals.DimVars;
                             DimVars groupDv = grpInfo.GroupTotals.DimVars;
@@ -168,7 +168,7 @@ namespace Ixrerio.Rpt.ProjAB {
                 // material. Every other question returns Error.
                 switch ((ABID) next.Question.QuestionID) {
                     // Grouping-0003: Activity Breakdown
-                    case ABID.ProjCommon_grouping_activityBreakdown: {
+                    case ABID.ACT_ACCUM: {
                         // The coverage type is applied to the next filter before either breakdown
                         // call, so both halves are computed for the same coverage.
                         if (covID.HasValue) {
@@ -201,7 +201,7 @@ namespace Ixrerio.Rpt.ProjAB {
                         return ABStatus.OK;
                     }
                     // Grouping-0643: Restored Material
-                    case ABID.ProjCommon_grouping_restoredMaterial: {
+                    case ABID.RESTORED_MATERIAL: {
                         // Restored material under AllAnswers merges both sides inside the callee,
                         // so grpInfo is passed whole.
                         return GetValueFromCombinedRestoredMaterial(next, grpInfo);
@@ -224,12 +224,12 @@ namespace Ixrerio.Rpt.ProjAB {
                             return GetValueFromRoomTotals(roomInfo, grpInfo.ID, covID);
                         }
                         switch ((ABID) next.Question.QuestionID) {
-                            case ABID.ProjCommon_grouping_activityBreakdown:
+                            case ABID.ACT_ACCUM:
                                 if (covID.HasValue) {
                                     SetCoverageType(covID.Value, next);
                                 }
                                 return GetValueFromActivityBreakdown(roomInfo.RoomTotals, next);
-                            case ABID.ProjCommon_grouping_restoredMaterial:
+                            case ABID.RESTORED_MATERIAL:
                                 return GetValueFromRestoredMaterial(next, roomInfo.RestoredMaterials);
                             default:
                                 return ABStatus.Error;
@@ -241,69 +241,69 @@ namespace Ixrerio.Rpt.ProjAB {
                         RoomInfo groupInfo = grpInfo.GroupTotals;
                         if (next == null) {
                             switch (QuestionID) {
-                                case ABID.ProjCommon_grouping_itemCount:
+                                case ABID.ITEM_COUNT:
                                     _answer = groupInfo.ItemCount.GetAmountByID(covID ?? -1);
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_lineItemCount:
+                                case ABID.LINE_ITEM_COUNT:
                                     _answer = groupInfo.LineItemCount.GetAmountByID(covID ?? -1);
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_noteCount:
+                                case ABID.NOTE_COUNT:
                                     _answer = groupInfo.NoteCount.GetAmountByID(covID ?? -1);
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_restoredMaterialsCount:
+                                case ABID.MATERIAL_COUNT:
                                     _answer = groupInfo.RestoredMaterials.Count;
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_restoredMaterialTotalAmount:
+                                case ABID.EXTRACTED:
                                     _answer = groupInfo.RestoredMaterials.GetMaterialTotal(true);
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_restoredMaterialTotalQuantity:
+                                case ABID.RESTORED:
                                     _answer = groupInfo.RestoredMaterials.GetMaterialTotal(false);
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_restoredMaterialTotalPercentage:
+                                case ABID.PERCENT:
                                     _answer = groupInfo.RestoredMaterials.GetRestoredPercent();
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_reportedCost_cpu:
+                                case ABID.REPORTED_COST:
                                     _answer = groupInfo.ReportedCostPerUnit;
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_reportedCost_etd_diff:
+                                case ABID.REPORTED_COST_DIFF:
                                     _answer = groupInfo.ReportedCostExtendedAmountDiff;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_C:
+                                case ABID.C:
                                     _answer = groupInfo.DimVars.C;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_W:
+                                case ABID.W:
                                     _answer = groupInfo.DimVars.W;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_WC:
+                                case ABID.WC:
                                     _answer = groupInfo.DimVars.WC;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_F:
+                                case ABID.F:
                                     _answer = groupInfo.DimVars.F;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_PC:
+                                case ABID.PC:
                                     _answer = groupInfo.DimVars.PC;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_PF:
+                                case ABID.PF:
                                     _answer = groupInfo.DimVars.PF;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_SY:
+                                case ABID.SY:
                                     // The SY value is zeroed for UK here as well, matching the
                                     // other two scopes.
                                     _answer = this._isUK ? 0D : groupInfo.DimVars.SY;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_LW:
+                                case ABID.LW:
                                     _answer = groupInfo.DimVars.LW;
                                     return ABStatus.OK;
-                                case ABID.System_DimVar_SW:
+                                case ABID.SW:
                                     _answer = groupInfo.DimVars.SW;
                                     return ABStatus.OK;
-                                case ABID.ProjAB_Group_ContainsFactoredCoverage:
+                                case ABID.FACTORED:
                                     _answer = groupInfo.ContainsFactoredCovItems;
                                     return ABStatus.OK;
-                                case ABID.ProjAb_Group_ItemsWithoutCoverageID:
+                                case ABID.UNFACTORED:
                                     _answer = groupInfo.ContainsUnfactoredCovItems;
                                     return ABStatus.OK;
-                                case ABID.ProjCommon_grouping_OrphanedNoteWithNoCoverageReference:
+                                case ABID.UNATTACHED_NO_COV_NOTE_CNT:
                                     _answer = groupInfo.UnattachedNoteWithNoCoverageCount;
                                     return ABStatus.OK;
                                 default:
@@ -314,12 +314,12 @@ namespace Ixrerio.Rpt.ProjAB {
                             }
                         }
                         switch ((ABID) next.Question.QuestionID) {
-                            case ABID.ProjCommon_grouping_activityBreakdown:
+                            case ABID.ACT_ACCUM:
                                 if (covID.HasValue) {
                                     SetCoverageType(covID.Value, next);
                                 }
                                 return GetValueFromActivityBreakdown(groupInfo.RoomTotals, next);
-                            case ABID.ProjCommon_grouping_restoredMaterial:
+                            case ABID.RESTORED_MATERIAL:
                                 return GetValueFromRestoredMaterial(next, groupInfo.RestoredMaterials);
                             default:
                                 return ABStatus.Error;
@@ -340,67 +340,67 @@ namespace Ixrerio.Rpt.ProjAB {
             int? covId)
         {
             switch (QuestionID) {
-                case ABID.ProjCommon_grouping_itemCount:
+                case ABID.ITEM_COUNT:
                     _answer = roomTotals.ItemCount.GetAmountByID(covId ?? -1);
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_lineItemCount:
+                case ABID.LINE_ITEM_COUNT:
                     _answer = roomTotals.LineItemCount.GetAmountByID(covId ?? -1);
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_noteCount:
+                case ABID.NOTE_COUNT:
                     _answer = roomTotals.NoteCount.GetAmountByID(covId ?? -1);
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_restoredMaterialsCount:
+                case ABID.MATERIAL_COUNT:
                     _answer = roomTotals.RestoredMaterials.Count;
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_restoredMaterialTotalAmount:
+                case ABID.EXTRACTED:
                     _answer = roomTotals.RestoredMaterials.GetMaterialTotal(true);
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_restoredMaterialTotalQuantity:
+                case ABID.RESTORED:
                     _answer = roomTotals.RestoredMaterials.GetMaterialTotal(false);
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_restoredMaterialTotalPercentage:
+                case ABID.PERCENT:
                     _answer = roomTotals.RestoredMaterials.GetRestoredPercent();
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_reportedCost_cpu:
+                case ABID.REPORTED_COST:
                     _answer = roomTotals.ReportedCostPerUnit;
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_reportedCost_etd_diff:
+                case ABID.REPORTED_COST_DIFF:
                     _answer = roomTotals.ReportedCostExtendedAmountDiff;
                     return ABStatus.OK;
-                case ABID.System_DimVar_C:
+                case ABID.C:
                     _answer = roomTotals.DimVars.C;
                     return ABStatus.OK;
-                case ABID.System_DimVar_W:
+                case ABID.W:
                     _answer = roomTotals.DimVars.W;
                     return ABStatus.OK;
-                case ABID.System_DimVar_WC:
+                case ABID.WC:
                     _answer = roomTotals.DimVars.WC;
                     return ABStatus.OK;
-                case ABID.System_DimVar_F:
+                case ABID.F:
                     _answer = roomTotals.DimVars.F;
                     return ABStatus.OK;
-                case ABID.System_DimVar_PC:
+                case ABID.PC:
                     _answer = roomTotals.DimVars.PC;
                     return ABStatus.OK;
-                case ABID.System_DimVar_PF:
+                case ABID.PF:
                     _answer = roomTotals.DimVars.PF;
                     return ABStatus.OK;
-                case ABID.System_DimVar_SY:
+                case ABID.SY:
                     _answer = this._isUK ? 0D : roomTotals.DimVars.SY;
                     return ABStatus.OK;
-                case ABID.System_DimVar_LW:
+                case ABID.LW:
                     _answer = roomTotals.DimVars.LW;
                     return ABStatus.OK;
-                case ABID.System_DimVar_SW:
+                case ABID.SW:
                     _answer = roomTotals.DimVars.SW;
                     return ABStatus.OK;
-                case ABID.ProjAB_Group_ContainsFactoredCoverage:
+                case ABID.FACTORED:
                     _answer = roomTotals.ContainsFactoredCovItems;
                     return ABStatus.OK;
-                case ABID.ProjAb_Group_ItemsWithoutCoverageID:
+                case ABID.UNFACTORED:
                     _answer = roomTotals.ContainsUnfactoredCovItems;
                     return ABStatus.OK;
-                case ABID.ProjCommon_grouping_OrphanedNoteWithNoCoverageReference:
+                case ABID.UNATTACHED_NO_COV_NOTE_CNT:
                     _answer = roomTotals.UnattachedNoteWithNoCoverageCount;
                     return ABStatus.OK;
                 default:
@@ -426,7 +426,7 @@ namespace Ixrerio.Rpt.ProjAB {
             ABPair next = filter.Next;
             if (next == null) {
                 switch (QuestionID) {
-                    case ABID.ProjCommon_grouping_coverage_description:
+                    case ABID.DESC:
                         retVal = GetGroupingCoverageDescription(covId);
                         break;
                     case ABID.ProjCommon_grouping_coverage_hasData:
@@ -514,10 +514,10 @@ namespace Ixrerio.Rpt.ProjAB {
             this._cachedSublimitID = this._projAmounts.GroupingCoverageSublimitItemGroups[groupingID].ConvertCoverageSublimitIndexToSublimitID(filter.Answer.GetInt());
             if (next == null) {
                 switch (this.QuestionID) {
-                    case ABID.ProjCommon_grouping_coverage_description:
+                    case ABID.DESC:
                         retVal = GetCoverageSublimitDescription(false);
                         break;
-                    case ABID.ProjAB_CoverageID_CoverageSublimitAmounts_ResultLabel: {
+                    case ABID.OTHER_DESC1: {
                         retVal = GetCoverageSublimitDescription(true);
                         break;
                     }
@@ -539,7 +539,7 @@ namespace Ixrerio.Rpt.ProjAB {
         {
             ABStatus retVal;
             switch (QuestionID) {
-                case ABID.ProjAB_CoverageID_ItemExceedsSublimitAggregateLimit:
+                case ABID.EXCEEDING_LIMITS_RAW:
                     retVal = GetCoverageOrSublimitAggregateLimitExceeded();
                     break;
                 default:

@@ -43,27 +43,27 @@ namespace Ixrerio.Rpt.ProjAB
 			switch (QuestionID)
 			{
 
-				case ABID.ReportAdmClientProjType:
+				case ABID.PROJECT_TYPE:
 					_answer = (int)info.ProjType;
 					break;
 
-				case ABID.ReportAdmClientProjCode:
+				case ABID.EST_NAME:
 					_answer = info.ProjCode;
 					break;
 
-				case ABID.ReportAdmClaimCertOfCompletion:
+				case ABID.CERT_COMPLETION:
 					_answer = Res.PRAB_CERT_COMPLETION(prm.CompanyHeader.Name);
 					break;
 
-				case ABID.ReportAdmClientBranch:
+				case ABID.CLIENT_NAME:
 					_answer = adm.AssignmentReferralClientName;
 					break;
 
-				case ABID.ReportAdmClientEstType:
+				case ABID.DATA_TYPE:
 					_answer = (int)info.ValuationType;
 					break;
 
-				case ABID.ReportAdmClientProfile:
+				case ABID.PROFILE:
 					_answer = info.ProfileCode;
 					break;
 
@@ -112,7 +112,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = Cultures.Current == "es-MX";
 					break;
 
-				case ABID.ReportAdmClientAcctRep:
+				case ABID.USER_ID:
 					_answer = info.User;
 					break;
 
@@ -123,18 +123,18 @@ namespace Ixrerio.Rpt.ProjAB
 						user.Name : info.UserName);
 					break;
 
-				case ABID.SignatureAgreementRtf:
+				case ABID.AGREEMENT:
 					// Every signature question returns null when there is no signature data, so
 					// the report can leave those fields blank.
 					_answer = _estData.SignatureData == null ? null : _estData.SignatureData.AgreementRtf;
 					break;
-				case ABID.SignatureImage:
+				case ABID.SIGNATURE:
 					_answer = _estData.SignatureData == null ? null : _estData.SignatureData.WashedSignatureImage;
 					break;
 				case ABID.SignatureDateDisplay:
 					_answer = _estData.SignatureData == null ? null : new XWDateTime(_estData.SignatureData.CommittedOn);
 					break;
-				case ABID.SignatureSignersName:
+				case ABID.SIGNER:
 					_answer = _estData.SignatureData == null ? null : _estData.SignatureData.SignersName;
 					break;	
 					
@@ -153,55 +153,55 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = strStatus;
 					break;
 
-				case ABID.ReportAdmClientIsAssignment:
+				case ABID.IS_ASSIGN:
 					_answer = info.IsAsgn;
 					break;
 				case ABID.ReportAdmClientIsMetric:
 					_answer = _isMetric;
 					break;
-				case ABID.ReportAdmClientValuationAddedItems:
+				case ABID.VAL_ADDED_ITEMS:
                     _answer = info.ValuationAddedItems;
 					break;
-				case ABID.ReportAdmClientNotes:
+				case ABID.NOTES:
 					_answer = info.Notes;
 					break;
-				case ABID.ReportAdmClientDateTimeCreated:
+				case ABID.DT_CREATE:
 					_answer = info.DateTimeCreated;
 					break;
-				case ABID.ReportAdmClientDateTimeLastModified:
+				case ABID.DT_MODIFY:
 					_answer = info.DateTimeLastModified;
 					break;
-				case ABID.ReportAdmClientDateTimeLastArchived:
+				case ABID.DT_ARCHIVE:
 					_answer = info.DateTimeLastArchived;
 					break;
-				case ABID.ReportAdmClientDateTimeLastFeedback:
+				case ABID.DT_FEEDBCK:
 					_answer = info.DateTimeLastFeedback;
 					break;
-				case ABID.ReportAdmClientDateTimeDownload:
+				case ABID.DT_DOWN:
 					_answer = info.DateTimeDownload;
 					break;
-				case ABID.ReportAdmClientDateTimeUpload:
+				case ABID.DT_UP:
 					_answer = info.DateTimeUpload;
 					break;
-				case ABID.ReportAdmClientDateTimeReassigned:
+				case ABID.DT_REASSGN:
 					_answer = info.DateTimeReassigned;
 					break;
-				case ABID.Details_BranchOps_FilterSummaries:
+				case ABID.F_GROUPING:
 					_answer = _estData.UI.FilterSumOnGrouping;
 					break;
-				case ABID.Details_BranchOps_ShowExcluded:
+				case ABID.F_EXCLUDED:
 					_answer = _estData.UI.ShowExcluded;
 					break;
 				case ABID.ReportAdmClientName:
 					_answer = _estData.Client.Name;
 					break;
-				case ABID.ReportAdmClaimDateEntered:
+				case ABID.D_ENTERED:
 					_answer = adm.DateEntered;
 					break;
-				case ABID.ReportAdmClaimDateCompleted:
+				case ABID.D_COMPLETE:
 					_answer = adm.DateProjectCompleted;
 					break;
-				case ABID.ReportAdmClaimPriceList:
+				case ABID.PL_CODE:
 					_answer = prm.PriceList;
 					break;
 				case ABID.ReportAdmClaimPriceListDesc:
@@ -218,10 +218,10 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = QuestionID == ABID.ReportAdmClaimCheckPointPriceList ?
 						plName : GetPLDesc(plName);
 					break;
-				case ABID.ReportAdmClaimPriceListModified:
+				case ABID.DT_PL_MOD:
 					_answer = prm.PriceListModified;
 					break;
-				case ABID.ReportAdmClaimOpeningStatement:
+				case ABID.OPN_STAT:
 					_answer = SysConvert.MleAndHtmlToRtf(prm.OpeningStatement);
 					break;
 				case ABID.ReportAdmClaimClosingStatement:
@@ -239,13 +239,13 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportAdmClaimScopeItems:
 					_answer = _estData.Xm8State.IsAvailable(AvailableEnum.RPT_ESTSMRY_SCOPE);
 					break;
-				case ABID.ReportAdmClaimHeaderCode:
+				case ABID.CH_CODE:
 					_answer = prm.CompanyHeader.Code;
 					break;
-				case ABID.ReportAdmClaimHeaderName:
+				case ABID.COMP_NAME:
 					_answer = prm.CompanyHeader.Name;
 					break;
-				case ABID.ReportAdmClaimHeaderInfo:
+				case ABID.COMP_INFO:
 					_answer = prm.CompanyHeader.Info;
 					break;
 				case ABID.ReportAdmClaimHeaderImage:
@@ -291,22 +291,22 @@ namespace Ixrerio.Rpt.ProjAB
 					// The flag is sent as 1 or 0 rather than as a bool.
 					_answer = _useMarginMarkup ? 1 : 0;
 					break;
-				case ABID.ReportAdmClaimOverhead:
+				case ABID.OVERHEAD:
 					_answer = prm.Overhead;
 					break;
-				case ABID.ReportAdmClaimProfit:
+				case ABID.PROFIT:
 					_answer = prm.Profit;
 					break;
-				case ABID.ReportAdmClaimCumulativeOP:
+				case ABID.CUM_OP:
 					_answer = prm.CumulativeOP;
 					break;
-				case ABID.ReportAdmClaimIsMargin:
+				case ABID.IS_MARGIN:
 					_answer = prm.IsMargin;
 					break;
-				case ABID.ReportAdmClaimMargin:
+				case ABID.MARGIN:
 					_answer = prm.Margin;
 					break;
-				case ABID.ReportAdmClaimMarkup:
+				case ABID.MARKUP:
 					_answer = prm.Markup;
 					break;
 				case ABID.ReportAdmClaimCategoryAddon:
@@ -327,7 +327,7 @@ namespace Ixrerio.Rpt.ProjAB
 					}
 					_answer = cnt;
 					break;
-				case ABID.ReportAdmClaimLaborEfficiency:
+				case ABID.LAB_MIN_TYPE:
 					_answer = (int)prm.LaborEfficienciesTypeValue;
 					break;
 				case ABID.ReportAdmClaimLaborEfficiencyLabel:
@@ -336,31 +336,31 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportAdmClaimLaborEfficiencyLabelSummary:
 					_answer = Busi.PL.LaborEfficienciesParam.GetLabelText(prm.LaborEfficienciesTypeValue, false, _estData.Xm8State);
 					break;
-				case ABID.ReportAdmClaimSalvageRetention:
+				case ABID.SALV_RET:
 					_answer = prm.SalvageRetention;
 					break;
 				case ABID.ReportAdmClaimCashSettlement:
 					_answer = _estData.Xm8State.IsAvailable(AvailableEnum.SHOW_CASH_SETTLEMENT);
 					break;
-				case ABID.ReportAdmClaimDepreciateRemoval:
+				case ABID.DEP_REMOVE:
 					_answer = prm.IsDepreciateRemoval;
 					break;
-				case ABID.ReportAdmClaimDepreciateAddOns:
+				case ABID.DEP_ADDONS:
 					_answer = prm.IsDepreciateAddOns;
 					break;
-				case ABID.ReportAdmClaimDepreciateMaterial:
+				case ABID.DEP_MAT:
 					_answer = prm.IsDepreciateMaterial;
 					break;
-				case ABID.ReportAdmClaimDepreciateNonMaterial:
+				case ABID.DEP_NON_MAT:
 					_answer = prm.IsDepreciateNonMaterial;
 					break;
-				case ABID.ReportAdmClaimDepreciateTaxes:
+				case ABID.DEP_TAXES:
 					_answer = prm.IsDepreciateTaxes;
 					break;
-				case ABID.ReportAdmClaimSubLimitUse:
+				case ABID.SUBLIMIT_USED:
 					_answer = _projAmounts.SublimitUsedByItem;
 					break;
-				case ABID.ReportAdmClaimAccumSettingsCoverages:
+				case ABID.NUM_COVERAGES:
 					_answer = _accumSettings.NumCoverages;
 					break;
 				case ABID.ReportAdmClaimAccumSettingsCoveragesCount:
@@ -372,7 +372,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportAdmClaimAccumSettingsCoverageNoFree:
 					_answer = NumUnfactoredCoveragesUsed;
 					break;
-				case ABID.ReportAdmClaimAccumSettingsTaxes:
+				case ABID.NUM_TAXES:
 					_answer = _accumSettings.NumTaxes;
 					break;
 				case ABID.ReportAdmClaimAccumSettingsTaxesIgnore:
@@ -398,10 +398,10 @@ namespace Ixrerio.Rpt.ProjAB
 					}
 					_answer = taxCount;
 					break;
-				case ABID.ReportAdmClaimDateOfLossLabel:
+				case ABID.GROSS:
 					_answer = prm.GrossLivingArea;
 					break;
-				case ABID.ReportAdmClaimDateOfLossLabelCat:
+				case ABID.D_LOSS:
 					_answer = adm.DateOfLoss;
 					break;
 				case ABID.ReportAdmClaimDateOfLossLabelCatAndCode:
@@ -416,49 +416,49 @@ namespace Ixrerio.Rpt.ProjAB
 					}
 					_answer = displayDate + claim.TOLCode;
 					break;
-				case ABID.ReportAdmClaimDateInspected:
+				case ABID.D_INSPECT:
 					_answer = adm.DateInspected;
 					break;
-				case ABID.ReportAdmClaimDateAssigned:
+				case ABID.D_RECEIVE:
 					_answer = adm.DateReceived;
 					break;
-				case ABID.ReportAdmClaimDateContacted:
+				case ABID.D_CONTACT:
 					_answer = adm.DateContacted;
 					break;
-				case ABID.ReportAdmClaimAgent:
+				case ABID.AGENT:
 					_answer = adm.AgentCode;
 					break;
 				case ABID.HasGaltavexCompanyType:
 					_answer = CoreStateBase.IsGaltavexCompanyType(_estData.Xm8State);
 					break;
-				case ABID.ReportAdmClaimPruco:
+				case ABID.PRUDENTIAL_COMP_CODE1:
 					_answer = _estData.XNetInfo.Prudential.PrudentialCompanyCode;
 					break;
-				case ABID.ReportAdmClaimSecondarypolicy:
+				case ABID.PRUDENTIAL_COMP_CODE2:
 					_answer = _estData.XNetInfo.Prudential.SecondaryCompanyCode;
 					break;
-				case ABID.ReportAdmClaimLossStartDate:
+				case ABID.D_ASSIGNED:
 					_answer = adm.DateAssigned;
 					break;
-				case ABID.ReportAdmClaimLossCompDate:
+				case ABID.D_JOB_COM:
 					_answer = adm.DateJobCompleted;
 					break;
 				case ABID.ReportAdmClaimContactName:
 					_answer = _estData.Client.Company.PrimaryContact;
 					break;
-				case ABID.ReportAdmClaimCustomerNum:
+				case ABID.FILE_NO:
 					_answer = adm.FileNumber;
 					break;
-				case ABID.ReportAdmClaimCustomerBranch:
+				case ABID.BRANCH_NUMBER:
 					_answer = adm.BranchNumber;
 					break;
-				case ABID.ReportAdmClaimCustomerCode:
+				case ABID.CLIENT_NUMBER:
 					_answer = adm.ClientCode;
 					break;
 				// A branch number, when there is one, goes before the file number with a hyphen,
 				// e.g. branch "12" and file "3456" give "12-3456". With no branch number the
 				// result is just "3456".
-				case ABID.ReportAdmClaimRefNum:
+				case ABID.BRANCH_DASH_FILE:
 					_answer = "";
 					if (adm.BranchNumber.Length > 0)
 					{
@@ -471,10 +471,10 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = info.ProfileCode == "2T" && _estData.Xm8State.CompanyType ==
 						CompanyTypeEnum.VENDOR_MANAGEMENT;
 					break;
-				case ABID.ReportAdmClaimProjStart:
+				case ABID.DT_PROJECTED_START:
 					_answer = adm.DateProjectedStart;
 					break;
-				case ABID.ReportAdmClaimProjComp:
+				case ABID.DT_PROJECTED_END:
 					_answer = adm.DateProjectedComplete;
 					break;
 				case ABID.ReportAdmClaimFraudDisclaimer:
@@ -492,7 +492,7 @@ namespace Ixrerio.Rpt.ProjAB
 					else
 						_answer = false;
 					break;
-				case ABID.ReportImagePrintedItemImagesExist:
+				case ABID.LIN_IMAGE_EXISTS:
 					_answer = _estData.ItemImagesExist();
 					break;
 				case ABID.ReportEstimateTotalItems:
@@ -501,7 +501,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportEstimateTotalItemsInGroups:
 					_answer = _estData.RootGroup.RecursiveCountSubrooms;
 					break;
-				case ABID.ReportAdmClaimClaim:
+				case ABID.CLAIM_NUM:
 					_answer = claim.Claim;
 					break;
 				case ABID.ReportAdmClaimProgClaim:
@@ -510,10 +510,10 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportAdmClaimProgClaimLR:
 					_answer = claim.ClaimLRNum;
 					break;
-				case ABID.ReportAdmClaimProgPolicy:
+				case ABID.POLICY_NUM:
 					_answer = claim.Policy;
 					break;
-				case ABID.ReportAdmClaimCat:
+				case ABID.CAT:
 					_answer = claim.Catastrophe;
 					break;
 				case ABID.ReportAdmClaimTOLCode:
@@ -541,16 +541,16 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportAdmOtherCause:
 					_answer = claim.OtherCause;
 					break;
-				case ABID.ReportAdmClaimLossStart:
+				case ABID.DT_POLICY_START:
 					_answer = claim.PolicyStart;
 					break;
-				case ABID.ReportAdmClaimLossEnd:
+				case ABID.DT_POLICY_END:
 					_answer = claim.PolicyEnd;
 					break;
-				case ABID.ReportAdmClaimDateInitCoverage:
+				case ABID.D_COVERAGE:
 					_answer = claim.DateInitCoverage;
 					break;
-				case ABID.ReportAdmClaimCoverageFormList:
+				case ABID.FORM_NUMBER:
 					_answer = claim.Forms.FormWithOutDateList();
 					break;
 				case ABID.ReportAdmClaimLossOfUseCovLimitValuation:
@@ -562,7 +562,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.LossOfUseLimitRCLHeader:
 					_answer = coverages.LossOfUseCovLimit;
 					break;
-				case ABID.LossOfUseRCLTotal:
+				case ABID.LOSS_OF_USE_LOSS:
 					_answer = coverages.LossOfUseTotal;
 					break;
 				case ABID.ReportAdmCredMortessMortgageeNames:
@@ -571,13 +571,13 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportAdmCredLossPayeeLPayeeNames:
 					_answer = _estData.Client.LossPayees.GetLossPayeeList();
 					break;
-				case ABID.ReportAdmClaimCommercial:
+				case ABID.COMMERCIAL:
 					_answer = claim.IsCommercialTypePolicy;
 					break;
-				case ABID.ReportAdmClaimCommercialCP:
+				case ABID.COMMERCIAL_CP:
 					_answer = claim.IsCommercialCP();
 					break;
-				case ABID.ReportAdmClaimDefaultRecoverable:
+				case ABID.RECOVERABLE:
 					_answer = prm.DefaultRecoverable;
 					break;
 				case ABID.ClaimRecapActualCashValueLoss:
@@ -613,13 +613,13 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ClaimRecapReplacementCostValuation:
 					_answer = claim.Total_LossRecapRCVValuation();
 					break;
-				case ABID.FirstStructuralACVValuation:
+				case ABID.FIRST_STRUCT_ACV_VAL:
 					_answer = coverages.GetFirstStructuralACVValuation();
 					break;
-				case ABID.FirstStructuralRCVValuation:
+				case ABID.FIRST_STRUCT_RCV_VAL:
 					_answer = coverages.GetFirstStructuralRCVValuation();
 					break;
-				case ABID.FirstStructuralPolicyLimit:
+				case ABID.FIRST_STRUCT_LIMIT:
 					_answer = _estData.GetFirstStructuralPolicyLimit();
 					break;
 				case ABID.FirstStructuralPolicyLimitString:
@@ -635,19 +635,19 @@ namespace Ixrerio.Rpt.ProjAB
 						return ABStatus.Error;
 					}
 					break;
-				case ABID.FirstStructuralRCL:
+				case ABID.FIRST_STRUCT_RCL:
 					_answer = coverages.GetFirstStructuralRCL();
 					break;
-				case ABID.FirstStructuralValuationDeprec:
+				case ABID.FIRST_STRUCT_VAL_DEPREC:
 					_answer = coverages.GetFirstStructuralValuationDeprec();
 					break;
-				case ABID.FirstContentsACVValuation:
+				case ABID.FIRST_CONTENTS_ACV_VAL:
 					_answer = coverages.GetFirstContentsACVValuation();
 					break;
-				case ABID.FirstContentsRCVValuation:
+				case ABID.FIRST_CONTENTS_RCV_VAL:
 					_answer = coverages.GetFirstContentsRCVValuation();
 					break;
-				case ABID.FirstContentsPolicyLimit:
+				case ABID.FIRST_CONTENTS_LIMIT:
 					_answer = _estData.GetFirstContentsPolicyLimit();
 					break;
 				case ABID.FirstContentsPolicyLimitString:
@@ -666,46 +666,46 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.FIRST_CONTENTS_RCL:
 					_answer = coverages.GetFirstContentsRCL();
 					break;
-				case ABID.FirstStructuralReserve:
+				case ABID.FIRST_STRUCT_RESERVE:
 					_answer = coverages.GetFirstStructuralReserve();
 					break;
-				case ABID.FirstContentReserve:
+				case ABID.FIRST_CONTENTS_RESERVE:
 					_answer = coverages.GetFirstContentReserve();
 					break;
-				case ABID.FirstStructuralDeduct:
+				case ABID.FIRST_STRUCT_DEDUCT:
 					_answer = coverages.GetFirstStructuralDeduct();
 					break;
-				case ABID.FirstContentDeduct:
+				case ABID.FIRST_CONTENTS_DEDUCT:
 					_answer = coverages.GetFirstContentDeduct();
 					break;
 				case ABID.FirstStructuralLOULimit:
 					_answer = Calculate.PolicyLimitSum(coverages.GetPolicyLimits(), coverages.LossOfUseCovLimit);
 					break;
-				case ABID.FirstStructuralLOUInsAmount:
+				case ABID.TOTAL_DEDUCT:
 					_answer = Calculate.DeductibleSum(coverages.GetDeductibles());
 					break;
-				case ABID.FirstStructuralBetterment:
+				case ABID.FIRST_STRUCT_TOTAL_DEPREC:
 					_answer = coverages.GetFirstStructuralBetterment();
 					break;
-				case ABID.FirstStructuralACV:
+				case ABID.FIRST_STRUCT_ACV_LOSS:
 					_answer = coverages.GetFirstStructuralACV();
 					break;
 				case ABID.ReportAdmClaim:
 					_answer = claim.Total_LossRecapTotalNetClaim();
 					break;
-				case ABID.ReportAdmClaimCoverageNotes:
+				case ABID.COVERAGE_DESC:
 					_answer = claim.CoverageNotes;
 					break;
-				case ABID.ReportAdmClaimStatementOfLossTotalClaim:
+				case ABID.TOTAL_SOL_CLAIM:
 					_answer = claim.StatementOfLossTotalClaim;
 					break;
-				case ABID.ReportAdmClaimStatementOfLossTotalLoss:
+				case ABID.TOTAL_SOL_LOSS:
 					_answer = claim.StatementOfLossTotalLoss;
 					break;
-				case ABID.ReportAdmClaimStatementOfLossTotalRecDeprec:
+				case ABID.TOTAL_SOL_REC_DEPREC:
 					_answer = claim.StatementOfLossTotalRecDeprec;
 					break;
-				case ABID.ReportAdmClientSalesTaxProvince:
+				case ABID.CASH_SETTLEMENT_VALID_PROVINCE:
 					// This is reported as the inverse of the missing-province flag, so true means
 					// a province code is present.
 					_answer = !_projAmounts.ReportTots.CashSettlementTotals.MissingProvinceCode;
@@ -731,7 +731,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = (_estData.Xm8State.IsAvailable(AvailableEnum.GLOBAL_LABOR_RATES) && 
 						_estData.Prm.LaborCostModel == LCMChoice.Regional);
 					break;
-				case ABID.ReportAdmClaimStoryActivities:
+				case ABID.RESET:
 					// The answer is whatever ResetActivityUsedByItem returns, so asking this
 					// question also calls that reset.
 					_answer = _estData.ResetActivityUsedByItem();
@@ -742,7 +742,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportAdmClaimNonFactoredCoverage:
 					_answer = UnfactoredCoverages.Count > 0;
 					break;
-				case ABID.LossCoverUsed:
+				case ABID.USER_SIGNATURE:
 					// The default signature is given only when UseByDefault is set; otherwise the
 					// answer is null.
 					_answer = SignatureDoc.UseByDefault ? SignatureDoc.Signature : null;
@@ -792,10 +792,10 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.ReportAdmClaimCEDISAvailable:
 					_answer = _estData.Xm8State.IsAvailable(AvailableEnum.RPT_CEDIS);
 					break;
-				case ABID.ReportAdmClientPTBenefitsWithinCoverage:
+				case ABID.PT_BENEFITS_WITHIN_COVERAGE:
 					_answer = info.PTBenefitsWithinCoverage;
 					break;
-				case ABID.ReportAdmClaimRoofDamageType:
+				case ABID.ROOF_DAMAGE:
 					_answer = (int)claim.RoofDamageType;
 					break;
 

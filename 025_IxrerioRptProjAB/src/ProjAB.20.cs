@@ -301,10 +301,10 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)nextPair.Question.QuestionID)
                 {
-                    case ABID.SubroomLevel_Missing_Wall_Info:
+                    case ABID.MISS_WALL:
                         // For virtual subroom 0, subroom is null and the handler returns NoData.
                         return GetValueFromMissingWall(subroom, nextPair);
-                    case ABID.SubroomLevel_DimXpert:
+                    case ABID.XPERT_VARS:
                         return GetValueFromDimXpert(subroom, nextPair);
                     default:
                         return ABStatus.NotHandled;
@@ -313,7 +313,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID) base.QuestionID)
             {
-                case ABID.SubroomLevel_Name:
+                case ABID.DESC:
                     string name;
                     if (subNum == 0)
                     {
@@ -328,15 +328,15 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     _answer = name;
                     return ABStatus.OK;
-                case ABID.SubroomLevel_Code:
+                case ABID.NUMBER:
                     _answer = (object) subNum;
                     return ABStatus.OK;
-                case ABID.Price_List_Source:
+                case ABID.GRAPHIC:
                     // For virtual subroom 0, subroom is null. The graphic method then falls back
                     // to the sketch group or returns null.
                     _answer = GetGraphicForSubroom(grpID, subroom);
                     return ABStatus.OK;
-                case ABID.SubroomLevel_Num_And_Desc:
+                case ABID.NUMBER_AND_DESC:
                     if (subNum == 0)
                     {
                         name = LaborMinimumVirtualizor.GetSubroom0Desc(grpID);
@@ -348,7 +348,7 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     _answer = RS.SUBROOM_NUM_AND_DESC(subNum, name);
                     return ABStatus.OK;
-                case ABID.SubroomLevel_Missing_Wall_Count:
+                case ABID.NUM_MW_REC:
                     // This reads subroom without checking isVirtualSubroom0.
                     _answer = subroom.MissingWalls.Count;
                     return ABStatus.OK;
@@ -502,7 +502,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)nextPair.Question.QuestionID)
                 {
-                    case ABID.SubroomLevel_Missing_Wall_Info:
+                    case ABID.MISS_WALL:
                         return GetValueFromSketchMissingWall(subroom.Dimensions, nextPair);
                     default:
                         return ABStatus.NotHandled;
@@ -511,7 +511,7 @@ namespace Ixrerio.Rpt.ProjAB
             //FUNCTION_BLOCK:GetValueFromSketchSubroom
             switch ((ABID)base.QuestionID)
             {
-                case ABID.SubroomLevel_Name:
+                case ABID.DESC:
                     string name;
                     if (subNum == 0)
                     {
@@ -525,18 +525,18 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = name;
                     return ABStatus.OK;
 
-                case ABID.SubroomLevel_Code:
+                case ABID.NUMBER:
                     // The sketch subroom ID is reported only for real rooms; other subrooms report
                     // 0.
                     _answer = (object)(useDims ? subroom.ID : 0);
                     return ABStatus.OK;
 
-                case ABID.Price_List_Source:
+                case ABID.GRAPHIC:
                     // -1 asks for the whole group graphic instead of one subroom.
                     _answer = GetGraphicForSketchGroup(grpID, useDims ? subroom.ID : -1);
                     return ABStatus.OK;
 
-                case ABID.SubroomLevel_Num_And_Desc:
+                case ABID.NUMBER_AND_DESC:
                     if (subNum == 0)
                     {
                         name = LaborMinimumVirtualizor.GetSubroom0Desc(grpID);
@@ -549,7 +549,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = RS.SKETCH_SUBROOM_NUM_AND_DESC(name, subroom.ID);
                     return ABStatus.OK;
 
-                case ABID.SubroomLevel_Missing_Wall_Count:
+                case ABID.NUM_MW_REC:
                     _answer = subroom.Dimensions.MissingWallCount;
                     return ABStatus.OK;
 
@@ -653,21 +653,21 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.MissingWallArea:
                     _answer = mwDoc.GetAreaConvert(_isMetric);
                     break;
-                case ABID.MissingWallHeight:
+                case ABID.HT_FT:
                     _answer = mwDoc.GetHeightConvert(_isMetric);
                     break;
-                case ABID.MissingWallLength:
+                case ABID.LN_FT:
                     _answer = mwDoc.GetLengthConvert(_isMetric);
                     break;
-                case ABID.MissingWallIDNumber:
+                case ABID.OPENS_INTO:
                     // The code is "E" for an opening to the exterior; otherwise it is the number
                     // of the room the opening leads into.
                     _answer = mwDoc.OpensIntoExterior ? "E" : Convert.ToString(mwDoc.OpensInto);
                     break;
-                case ABID.MissingWallQty:
+                case ABID.MW_COUNT:
                     _answer = mwDoc.Qty;
                     break;
-                case ABID.MissingWallGoesToDescA:
+                case ABID.OPENS_INTO_TEXT:
                 {
                     string roomName;
                     if (mwDoc.OpensIntoExterior)
@@ -704,7 +704,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.MissingWallOpeningDimensions:
                     _answer = mwDoc.GetDimensionString( _isMetric );
                     break;
-                case ABID.MissingWallGoesTo_Code:
+                case ABID.TYPE:
                     // The codes are 0 for floor to ceiling, 1 for floor only, 2 for ceiling only
                     // and 3 for neither. The sketch path uses the same mapping, so keep the two in
                     // step.
@@ -757,28 +757,28 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.MissingWallArea:
                     _answer = 0D;
                     break;
-                case ABID.MissingWallLength:
+                case ABID.LN_FT:
                     // Sketch lengths are in sketch units and are converted to the report's unit
                     // system here.
                     _answer = DimUtil.FromSKU(mw.Length, _isMetric);
                     break;
-                case ABID.MissingWallHeight:
+                case ABID.HT_FT:
                     _answer = DimUtil.FromSKU(mw.Height, _isMetric);
                     break;
-                case ABID.MissingWallIDNumber:
+                case ABID.OPENS_INTO:
                     _answer = mw.OpensIntoExterior ? "E" : mw.OpensInto;
                     break;
-                case ABID.MissingWallGoesToDescA:
+                case ABID.OPENS_INTO_TEXT:
                     _answer = mw.OpensIntoExterior ? RS.MW_EXTERIOR : mw.OpensInto;
                     break;
-                case ABID.MissingWallQty:
+                case ABID.MW_COUNT:
                     _answer = 1;
                     break;
                 case ABID.MissingWallGoesTo_Description:
                 case ABID.MissingWallGoesTo_Location:
                     _answer = GeneratbrimeRelOpeningString(mw);
                     break;
-                case ABID.MissingWallGoesTo_Code:
+                case ABID.TYPE:
                     if (mw.OpensToCeil && mw.OpensToFloor)
                         _answer = 0;
                     else if (mw.OpensToFloor)

@@ -35,10 +35,10 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (QuestionID)
 				{
-					case ABID.PayTracker_Supplement_Number:
+					case ABID.SUPPLEMENT:
 						_answer = _estData.PaymentTracker.SupplementNum;
 						return ABStatus.OK;
-					case ABID.PayTracker_Coverage_ID:
+					case ABID.CURRENT_COV:
 						// The stored current coverage index is zero-based while reports show it
 						// one-based, so an index of 0 is reported as coverage 1.
 						_answer = _estData.CurrentPaymentTrackerCov + 1;
@@ -46,21 +46,21 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.PayTracker_Is_Moisture_Abatement:
 						_answer = pt.Type == PaymentTrackerType.IsMA;
 						return ABStatus.OK;
-					case ABID.PayTracker_Payment_Number:
+					case ABID.CURRENT_PAYMENT:
 						// Same zero-based to one-based shift as the coverage ID: payment index 2
 						// is reported as payment 3.
 						_answer = _estData.CurrentPaymentTrackerPayment + 1;
 						return ABStatus.OK;
-					case ABID.PayTracker_Is_Data_Current:
+					case ABID.IS_PAYMENT_TRACKER_CURRENT:
 						_answer = PayTrackInfo.IsDataCurrent;
 						return ABStatus.OK;
-					case ABID.Diff_TotalACV:
+					case ABID.NET_SUPPLEMENTAL_ACV_CHANGE:
 						// Both difference totals recompute the full difference list against the
 						// filtered coverages; the boolean flags must stay the same in both cases
 						// so TotalACV and TotalRCV describe the same comparison.
 						_answer = PTInfo.GetListOfDifferences(PayTrackInfo.PaymentTracker, PayTrackInfo, TokenSerializer.FilteredCoverageIDList, true, false, false, false).TotalACV;
 						return ABStatus.OK;
-					case ABID.Diff_TotalRCV:
+					case ABID.NET_SUPPLEMENTAL_RCV_CHANGE:
 						_answer = PTInfo.GetListOfDifferences(PayTrackInfo.PaymentTracker, PayTrackInfo, TokenSerializer.FilteredCoverageIDList, true, false, false, false).TotalRCV;
 						return ABStatus.OK;
 				}
@@ -95,10 +95,10 @@ namespace Ixrerio.Rpt.ProjAB
 						return GetValueFromPaymentTrackerCov(filter, covID, pt, wsAmounts, isForPayment);
 					}
 
-					case (int)ABID.PayTracker_Payments:
+					case (int)ABID.PAYMENTS:
 						return GetValueFromPaymentTrackerPayments(filter);
 
-					case (int)ABID.PayTracker_Header:
+					case (int)ABID.HEADER:
 						return GetValueFromPaymentTrackerHeader(filter, TokenSerializer.FilteredCoverageIDList, FilteredCategoryList);
 				}
 			}
@@ -141,29 +141,29 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (QuestionID)
 				{
-					case ABID.PayTracker_Is_In_Filtered_Coverages:
+					case ABID.FILTER:
 						// With the sentinels -1 or -2 this is a lookup of the sentinel value
 						// itself, not of the coverages it stands for.
 						_answer = TokenSerializer.FilteredCoverageIDList.Contains(covID);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Base_Amount:
+					case ABID.BASE:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.BaseAmount, covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_BSC_Amount:
+					case ABID.BSC:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.BSC, covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Add_ons:
+					case ABID.ADDONS:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Addons, covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_MatSalesTax_Amount:
+					case ABID.SALES_TAX:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.SalesTax, covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Replacement_Cost:
+					case ABID.REPLACEMENT_COST:
 						// With a category filter the value is recomputed from the tracker per
 						// category, since the precomputed worksheet amounts cover all categories;
 						// the same split applies to the depreciation and ACV cases below.
@@ -173,25 +173,25 @@ namespace Ixrerio.Rpt.ProjAB
 							_answer = pt.GetReplacementCost(covIDList, sublimitIDList, FilteredCategoryList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Permits_and_Fees:
+					case ABID.PERMIT_AND_FEES:
 						_answer = pt.GetPermitsAndFees((ProjectDoc)_estData, covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Recoverable_Dep:
+					case ABID.REC_DEPREC:
 						if (FilteredCategoryList.Count == 0)
 							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.RecoverableDepreciation, covIDList, sublimitIDList);
 						else
 							_answer = pt.GetRecoverableDepreciation(covIDList, sublimitIDList, FilteredCategoryList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Non_Recoverable_Dep:
+					case ABID.NON_REC_DEPREC:
 						if (FilteredCategoryList.Count == 0)
 							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.NonRecoverableDepreciation, covIDList, sublimitIDList);
 						else
 							_answer = pt.GetNonRecoverableDepreciation(covIDList, sublimitIDList, FilteredCategoryList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_ACV:
+					case ABID.ACV:
 						if (FilteredCategoryList.Count == 0)
 							_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.ACV, covIDList, sublimitIDList);
 						else
@@ -202,19 +202,19 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVTotal(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Coinsurance_ACV:
+					case ABID.COINSURANCE:
 						_answer = pt.GetCoinsuranceACV(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Amount_Over_Limits_ACV:
+					case ABID.EXCEEDING_LIMITS:
 						_answer = pt.GetAmountOverLimitsACV(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Deductible:
+					case ABID.DEDUCT:
 						_answer = pt.GetDeduct(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Salvage_Insured:
+					case ABID.SALVAGE_INSURED:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetSalvageInsured(covIDList);
 						return ABStatus.OK;
 
@@ -222,7 +222,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetTotalAcvSettlement(covIDList, sublimitIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Adjusted_ACV:
+					case ABID.ADJUSTED_ACV:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Adjusted_ACV, covIDList);
 						return ABStatus.OK;
 
@@ -230,7 +230,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetAdjACVSet(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Adjusted_Replacement_Cost:
+					case ABID.ACTUAL_REPL_COST:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.Adjusted_Replacement_Cost, covIDList);
 						return ABStatus.OK;
 
@@ -242,7 +242,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVPaid(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_ACV_Payments_AFFD:
+					case ABID.ACV_PMTS_IGNORE_LAST_PMT:
 						_answer = pt.GetACVPaymentsAFFD(covIDList);
 						return ABStatus.OK;
 
@@ -256,7 +256,7 @@ namespace Ixrerio.Rpt.ProjAB
 							_answer = PayTrackAffdAmounts.WSAmounts.GetDeferredPaymentAdjustment(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_ACV_Paid:
+					case ABID.ACV_PAID:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetACVPaid(covIDList);
 						return ABStatus.OK;
 
@@ -275,11 +275,11 @@ namespace Ixrerio.Rpt.ProjAB
 							_answer = PayTrackAffdAmounts.WSAmounts.GetEffectiveOutstandingACVSettlement(covIDList, sublimitIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Est_Total:
+					case ABID.RCB_ESTIMATED_TOTAL:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetWorksheetDataPiece(PTDataPiece.RCBEstimatedTotal, covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Paid:
+					case ABID.RCB_PAID:
 						// Unlike its neighbours this call takes the single covID, so the sentinels
 						// -1 and -2 are passed through as they are.
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCPaid(covID);
@@ -295,19 +295,19 @@ namespace Ixrerio.Rpt.ProjAB
 								: wsAmounts.GetTotalRCBPaidOfDeletedItems(covIDList, -1);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Est_Rem:
+					case ABID.RCB_ESTIMATED_REMAINING:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCBEstRem(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Deferred_Payment:
+					case ABID.RCB_DEFERRED_PAYMENT:
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetRCBDeferredPaymentCov(covIDList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Total_ALE_Payments:
+					case ABID.ALE_PAYMENTS:
 						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.ALE);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Total_FRV_Payments:
+					case ABID.FAIR_RENTAL_PAYMENTS:
 						_answer = pt.GetTotalLossOfUsePayments((ProjectDoc)_estData, covIDList, LossOfUseCoverageType.FairRental);
 						return ABStatus.OK;
 
@@ -343,7 +343,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = wsAmounts == null ? 0.000 : wsAmounts.GetOverpayment(covIDList);
 						return ABStatus.OK;
 
-					case ABID.DollarsBelowLimits:
+					case ABID.SETTLEMENT:
 						_answer = pt.GetSettlementFactor(covIDList);
 						return ABStatus.OK;
 
@@ -375,7 +375,7 @@ namespace Ixrerio.Rpt.ProjAB
 					case (int)ABID.PayTracker_Worksheet:
 						return GetValueFromPaymentTrackerWorksheet(m, covIDList);
 
-					case (int)ABID.PayTracker_LossOfUses:
+					case (int)ABID.LOSS_OF_USE:
 						return GetValueFromPaymentTrackerLossOfUse(m, covIDList);
 				}
 			}
@@ -398,7 +398,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (m.Question.QuestionID)
 			{
-				case (int)ABID.PayTracker_Header:
+				case (int)ABID.HEADER:
 					// No category list is passed from the worksheet path, so header totals here
 					// cover all categories, unlike the direct header path which passes
 					// FilteredCategoryList.
@@ -437,67 +437,67 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = hdr.Name;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Base_Amount:
+					case ABID.BASE:
 						_answer = hdr.GetBaseAmount(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_BSC_Amount:
+					case ABID.BSC:
 						_answer = hdr.GetBSC(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Add_ons:
+					case ABID.ADDONS:
 						_answer = hdr.GetAddons(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_MatSalesTax_Amount:
+					case ABID.SALES_TAX:
 						_answer = hdr.GetSalesTax(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Replacement_Cost:
+					case ABID.REPLACEMENT_COST:
 						_answer = hdr.GetReplacementCost(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Recoverable_Dep:
+					case ABID.REC_DEPREC:
 						_answer = hdr.GetRecoverableDepreciation(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Non_Recoverable_Dep:
+					case ABID.NON_REC_DEPREC:
 						_answer = hdr.GetNonRecoverableDepreciation(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_ACV:
+					case ABID.ACV:
 						_answer = hdr.GetACV(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Salvage_Insured:
+					case ABID.SALVAGE_INSURED:
 						_answer = hdr.GetSalvageInsured(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Adjusted_ACV:
+					case ABID.ADJUSTED_ACV:
 						_answer = hdr.GetAdjustedTotal(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_ACV_Paid:
+					case ABID.ACV_PAID:
 						_answer = hdr.GetACVPaid(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Adjusted_Replacement_Cost:
+					case ABID.ACTUAL_REPL_COST:
 						_answer = hdr.GetARC(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Est_Total:
+					case ABID.RCB_ESTIMATED_TOTAL:
 						_answer = hdr.GetRCBEstimatedTotal(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Paid:
+					case ABID.RCB_PAID:
 						_answer = hdr.GetRCBPaid(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Est_Rem:
+					case ABID.RCB_ESTIMATED_REMAINING:
 						_answer = hdr.GetRCBEstimatedRemaining(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Deferred_Payment:
+					case ABID.RCB_DEFERRED_PAYMENT:
 						_answer = hdr.GetRCBDeferredPayment(covIDList, sublimitIDList, catList);
 						return ABStatus.OK;
 
@@ -566,7 +566,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (m.Question.QuestionID)
 				{
-					case (int)ABID.PayTracker_Act:
+					case (int)ABID.ACT:
 						var itemActID = m.Answer.GetInt();
 						return GetValueFromPaymentTrackerItemAct(m, item, itemActID);
 				}
@@ -602,79 +602,79 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = PayTrackInfo.GetTranslatedItemDesc(item.ID, itemAct.Act, itemAct.IsPWI, false);
 						return ABStatus.OK;
 
-					case ABID.PayTracker_WoLine:
+					case ABID.LINE_ITEM_NUM:
 						_answer = itemAct.LineNumber;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Supplement_Number:
+					case ABID.SUPPLEMENT:
 						_answer = itemAct.SupplementNum;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Act:
+					case ABID.ACT:
 						_answer = itemAct.Act;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Base_Amount:
+					case ABID.BASE:
 						_answer = itemAct.BaseAmount;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_BSC_Amount:
+					case ABID.BSC:
 						_answer = itemAct.BSCAmount;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Add_ons:
+					case ABID.ADDONS:
 						_answer = itemAct.Addons;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_MatSalesTax_Amount:
+					case ABID.SALES_TAX:
 						_answer = itemAct.SalesTax;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Replacement_Cost:
+					case ABID.REPLACEMENT_COST:
 						_answer = itemAct.ReplacementCost;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Recoverable_Dep:
+					case ABID.REC_DEPREC:
 						_answer = itemAct.RecDepreciation;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Non_Recoverable_Dep:
+					case ABID.NON_REC_DEPREC:
 						_answer = itemAct.NonRecDepreciation;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_ACV:
+					case ABID.ACV:
 						_answer = itemAct.ACV;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Salvage_Insured:
+					case ABID.SALVAGE_INSURED:
 						_answer = itemAct.SalvageInsured;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Adjusted_ACV:
+					case ABID.ADJUSTED_ACV:
 						_answer = itemAct.AdjustedTotal;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Adjusted_Replacement_Cost:
+					case ABID.ACTUAL_REPL_COST:
 						_answer = itemAct.ARC;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Est_Total:
+					case ABID.RCB_ESTIMATED_TOTAL:
 						_answer = itemAct.RCBEstimatedTotal;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Paid:
+					case ABID.RCB_PAID:
 						_answer = itemAct.RCBPaid;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Est_Rem:
+					case ABID.RCB_ESTIMATED_REMAINING:
 						_answer = itemAct.RCBEstimatedRemaining;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Deferred_Payment:
+					case ABID.RCB_DEFERRED_PAYMENT:
 						_answer = itemAct.RCBDeferredPayment;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_RCB_Deferred_Note:
+					case ABID.RCB_DEFERRED_NOTE:
 						_answer = itemAct.RCBDeferredNote;
 						return ABStatus.OK;
 
@@ -682,11 +682,11 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = itemAct.Deleted;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Quantity:
+					case ABID.QTY:
 						_answer = itemAct.Quantity;
 						return ABStatus.OK;
 
-					case ABID.PayTracker_Has_Receipts:
+					case ABID.RECEIPTS:
 						// A terminal Has_Receipts question returns the boolean; if the chain goes
 						// on, the receipts method answers instead.
 						_answer = itemAct.HasReceipts();
@@ -697,7 +697,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (m.Question.QuestionID)
 				{
-					case (int)ABID.PayTracker_Has_Receipts:
+					case (int)ABID.RECEIPTS:
 						return GetValueFromPaymentTrackerItemActReceipts(m, itemAct);
 				}
 			}

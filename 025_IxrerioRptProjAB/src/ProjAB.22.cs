@@ -37,11 +37,11 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.Qst_PaymentTrackerItemActReceiptQty:
+                    case ABID.QTY:
                         _answer = PTItemActDoc.GetQuantityReplaced(receipts);
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerItemActReceiptTotal:
+                    case ABID.AMOUNT:
                         _answer = PTItemActDoc.GetTotalReceiptsTotal(receipts);
                         return ABStatus.OK;
 
@@ -59,7 +59,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                     // Quantity not replaced and the RC benefits left for it are worked out from
                     // the whole receipt list, so they are only answered at this aggregate level.
-                    case ABID.Qst_PaymentTrackerItemActQuantityNotReplaced:
+                    case ABID.QTY_NOT_REPLACED:
                         _answer = itemAct.GetQuantityNotReplaced(receipts);
                         return ABStatus.OK;
 
@@ -78,7 +78,7 @@ namespace Ixrerio.Rpt.ProjAB
             // used as the receipt index.
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.Qst_PaymentTrackerItemActKey:
+                case ABID.RECEIPT:
                     return GetValueFromPaymentTrackerItemActReceipt(next, itemAct, next.Answer.GetInt());
 
                 default:
@@ -123,15 +123,15 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.Qst_PaymentTrackerItemActReceiptDescription:
+                case ABID.DESC:
                     _answer = receipt.Desc;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerItemActReceiptQty:
+                case ABID.QTY:
                     _answer = receipt.Qty;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerItemActReceiptTotal:
+                case ABID.AMOUNT:
                     _answer = receipt.ReceiptTotal;
                     return ABStatus.OK;
 
@@ -141,7 +141,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = itemAct.GetTotalAllowed(receipt);
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerItemActReceiptACV:
+                case ABID.ACV:
                     _answer = itemAct.GetACV(receipt);
                     return ABStatus.OK;
 
@@ -149,15 +149,15 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = itemAct.GetRCBenefits(receipt);
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerItemActReceiptPurchaseDate:
+                case ABID.DATE:
                     _answer = receipt.Date;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerItemActReceiptNote:
+                case ABID.NOTE:
                     _answer = receipt.Note;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerItemActReceiptHasImage:
+                case ABID.IMAGE_EXISTS:
                     _answer = receipt.HasImage;
                     return ABStatus.OK;
 
@@ -176,7 +176,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = _estData.GetAttachmentSync(image.GetImageFile(false));
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerItemActReceiptImageID:
+                case ABID.IMAGE_ID:
                     if (!receipt.HasImage)
                     {
                         return ABStatus.Error;
@@ -210,7 +210,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = _estData.PaymentTracker.Payments.Count;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerTotalPayments:
+                    case ABID.TOTAL_PAYMENTS:
                         // The total of payments is always worked out over every coverage of the
                         // project, never over a subset.
                         var coverageIdList = new CoverageIDList();
@@ -228,7 +228,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.Qst_PaymentTrackerPaymentKey:
+                case ABID.PAYMENT:
                     int paymentNum;
                     // A payment number that cannot be resolved or is out of range gives
                     // Unsupported, which keeps it apart from a missing payment found later.
@@ -295,19 +295,19 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.Qst_PaymentTrackerPaymentPaytype:
+                    case ABID.TYPE:
                         _answer = payment.PaymentType;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentSuppNum:
+                    case ABID.SUPPLEMENT:
                         _answer = payment.SupplementNum;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentVoid:
+                    case ABID.VOIDED:
                         _answer = payment.Voided;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentRecutNum:
+                    case ABID.RECUT:
                         _answer = payment.Recut;
                         return ABStatus.OK;
 
@@ -321,14 +321,14 @@ namespace Ixrerio.Rpt.ProjAB
                             (flags & PTPayTypeFlags.Supplement) > 0);
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentStatusLong:
+                    case ABID.TYPE_TEXT:
                         string status;
                         PTInfo.GetPaymentFlags(PayTrackInfo, payment.PTPaymentDists.GetCoverageIDList(), payment,
                             out status);
                         _answer = status;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentDate:
+                    case ABID.DATE:
                         _answer = payment.Date;
                         return ABStatus.OK;
 
@@ -336,15 +336,15 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = payment.Amount;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentTotalRCB:
+                    case ABID.RCD_AMOUNT:
                         _answer = payment.RCDeferredAmount;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentTotalACV:
+                    case ABID.ACV:
                         _answer = payment.ACVAmount;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentRCBCurrent:
+                    case ABID.RCB_DEFERRED_PAYMENT:
                         // When this payment has no worksheet amounts, the current RCB comes from
                         // the tracker-wide worksheet amounts for the same coverages.
                         _answer = wsAmounts != null
@@ -353,7 +353,7 @@ namespace Ixrerio.Rpt.ProjAB
                                 payment.PTPaymentDists.GetCoverageIDList());
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentSummedACVDiffsCovs:
+                    case ABID.ACV_PAID:
                         _answer = payment.PaymentTrackerSnapShot.GetSummedACVOfItemsPaid(
                             payment.PTPaymentDists.GetCoverageIDList());
                         return ABStatus.OK;
@@ -374,7 +374,7 @@ namespace Ixrerio.Rpt.ProjAB
                         }
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentPriorUnusedDeductible:
+                    case ABID.DEDUCT_ADJUSTED:
                         // Prior unused deductible for this payment's coverages, plus any residual
                         // deductible drawn from this payment.
                         _answer = PTInfo.GetPriorUnusedDeductible(payment.PaymentTrackerSnapShot,
@@ -407,7 +407,7 @@ namespace Ixrerio.Rpt.ProjAB
                         }
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentPriorUnpaidCoIns:
+                    case ABID.COINSURANCE:
                         // This fills the cached adjustments for the payment number, and the
                         // coinsurance RC read from them is rounded to cents before the ACV part is
                         // added.
@@ -427,7 +427,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = priorCoIns;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentPriorUnpaidExcess:
+                    case ABID.EXCEEDING_LIMITS:
                         // Same pattern as coinsurance: the cached excess RC is rounded to cents,
                         // and then the ACV excess from prior unpaid or supplement payments is
                         // added when it applies.
@@ -444,23 +444,23 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = priorExcess;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentDeferredNotes:
+                    case ABID.DEFERRED_NOTES:
                         _answer = payment.DeferredNotes;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentComment:
+                    case ABID.NOTE:
                         _answer = payment.Note;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentPayerID:
+                    case ABID.USER_ID:
                         _answer = payment.UserID;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentCheckNum:
+                    case ABID.CHECK_NUM:
                         _answer = payment.CheckNumber;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentOverpayment:
+                    case ABID.OVERAGE:
                         GetPTPmtAdj(paymentNum);
                         _answer = _cachedPTPmtAdj.OverPayment;
                         return ABStatus.OK;
@@ -473,7 +473,7 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = payment.PTPaymentRefs.Count;
                         return ABStatus.OK;
 
-                    case ABID.Qst_PaymentTrackerPaymentNumGrpReceipts:
+                    case ABID.PMT_GRP_RECEIPTS_CNT:
                         PTPaymentGrpReceipts grpReceipts;
                         // When the grouped receipts cannot be fetched the count answers 0 and the
                         // flag answers false, rather than giving an error status.
@@ -498,28 +498,28 @@ namespace Ixrerio.Rpt.ProjAB
             // of use, grouped receipts or totals, and anything else is Invalid.
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.Qst_PaymentTrackerPaymentCovListKey:
+                case ABID.PAYMENT_TRACKER:
                     // The coverage list key answers from the tracker snapshot kept with this
                     // payment and skips its own pair, so the question that follows it is passed
                     // on.
                     return GetValueFromPaymentTracker(next.Next, payment.PaymentTrackerSnapShot,
                         wsAmounts, true);
 
-                case ABID.Qst_PaymentTrackerPaymentPaymentDistKey:
+                case ABID.PAYMENT_DIST:
                     int paymentDistIdx = next.Answer.GetInt();
                     return GetValueFromPaymentTrackerPaymentDist(next, payment, paymentDistIdx);
 
-                case ABID.Qst_PaymentTrackerPaymentPaymentRefKey:
+                case ABID.PAYMENT_REF:
                     int refIdx = next.Answer.GetInt();
                     return GetValueFromPaymentTrackerPaymentRef(next, paymentNum, refIdx);
 
-                case ABID.Qst_PaymentTrackerPaymentLOU:
+                case ABID.LOSS_OF_USE:
                     return GetValueFromPaymentTrackerPaymentLossOfUse(next, payment, null, null);
 
-                case ABID.Qst_PaymentTrackerPaymentGrpReceipt:
+                case ABID.GROUP_RECEIPT:
                     return GetValueFromPTPmtGrpReceipt(next, paymentNum);
 
-                case ABID.Qst_PaymentTrackerTotalPayments:
+                case ABID.TOTAL_PAYMENTS:
                     return GetValueFromPTPaymentTotalPayments(next, paymentNum, payment, wsAmounts);
             }
 
@@ -717,15 +717,15 @@ namespace Ixrerio.Rpt.ProjAB
                         : 0.0;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerSummedACVPaidForPaymentsCover:
+                case ABID.ACV_PAID:
                     _answer = payment.PaymentTrackerSnapShot.GetSummedACVOfItemsPaid(AllCoverageIDList);
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalCoins:
+                case ABID.COINS_RC:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.CoInsRC;
                     return ABStatus.OK;
-                case ABID.Qst_PaymentTrackerPaymentTotalCoinsACV:
+                case ABID.COINS_ACV:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.CoInsACV;
                     return ABStatus.OK;
@@ -734,26 +734,26 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = GetPaymentTotalRCBCoins(payment.PaymentTrackerSnapShot, out rcbEstRem);
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalDeductibles:
+                case ABID.DEDUCT:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.Deduct;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalResDed:
+                case ABID.DEDUCT_ADJUSTED:
                     _answer = PayTrackInfo.GetResDedFromPayment(payment);
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalExcessACV:
+                case ABID.OVER_LIMITS_ACV:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.ExcessACV;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalExcessRCB:
+                case ABID.OVER_LIMITS_RC:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.ExcessRC;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalSalvage:
+                case ABID.SALVAGE:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.Salvage;
                     return ABStatus.OK;
@@ -770,11 +770,11 @@ namespace Ixrerio.Rpt.ProjAB
                                 PayTrackInfo.GetResDedFromPayment(payment);//Resdeds on pymt
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalPaidTowardsReplacement:
+                case ABID.RC_PAYMENTS:
                     _answer = wsAmounts != null ? wsAmounts.GetRCPaid(AllCoverageIDList) : 0.0;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalPriorUnpaid:
+                case ABID.RCB_ESTIMATED_REMAINING:
                     _answer = payment.PaymentTrackerSnapShot.GetRCBEstimatedRemainingUnadjusted(AllCoverageIDList);
                     return ABStatus.OK;
 
@@ -787,17 +787,17 @@ namespace Ixrerio.Rpt.ProjAB
                                 estRemAdj - rcbCoIns;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalOverPayment:
+                case ABID.OVERAGE:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.OverPayment;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalRecRepairSettlement:
+                case ABID.SETTLEMENT:
                     GetPTPmtAdjAllCovs(paymentNum);
                     _answer = _cachedPTPmtAdjAllCovs.SettlementFactor;
                     return ABStatus.OK;
 
-                case ABID.Qst_PaymentTrackerPaymentTotalRCBEstRem:
+                case ABID.RCB_ESTIMATED_REMAINING_ADJ:
                     _answer = wsAmounts != null ? wsAmounts.GetRCBEstRem(AllCoverageIDList) : 0.0;
                     return ABStatus.OK;
             }

@@ -53,7 +53,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = row.Description;
 					break;
 
-				case ABID.AmountToPay:
+				case ABID.AMOUNT:
 					_answer = row.Amount;
 					break;
 
@@ -61,11 +61,11 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = row.Allowed;
 					break;
 
-				case ABID.PreviousACV:
+				case ABID.PRIOR_ACV:
 					_answer = row.PriorACV;
 					break;
 
-				case ABID.PreviousDeferred:
+				case ABID.PRIOR_PMT:
 					_answer = row.PriorDeferred;
 					break;
 
@@ -104,7 +104,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (QuestionID)
 			{
-				case ABID.pmtdist_CoverageID:
+				case ABID.COVERAGE:
 					_answer = dist.CoverageID;
 					break;
 
@@ -114,7 +114,7 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = _estData.Translator.CoverageDescToDisplay(covName);
 					break;
 
-				case ABID.AmountToPay:
+				case ABID.AMOUNT:
 					_answer = dist.Amount;
 					break;
 
@@ -146,7 +146,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 				switch (QuestionID)
 				{
-					case ABID.AmountToPay:
+					case ABID.AMOUNT:
 						_answer = loInfo.GetAmountToPay(covType, expType);
 						return ABStatus.OK;
 
@@ -154,11 +154,11 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = loInfo.GetPaidToDate(	covType, expType);
 						return ABStatus.OK;
 
-					case ABID.TotalPaid:
+					case ABID.TOTAL:
 						_answer = loInfo.GetTotalPaid(covType, expType);
 						return ABStatus.OK;
 
-					case ABID.COVEXPTYPE_ExpenseType:
+					case ABID.NAME:
 						// When both types are known the expense name wins; with only a coverage
 						// type its name is used; with neither the question cannot be answered.
 						if (expType.HasValue)
@@ -182,12 +182,12 @@ namespace Ixrerio.Rpt.ProjAB
 			// Each nested pair narrows the selection and recurses until no pair is left.
 			switch((ABID) next.Question.QuestionID)
 			{
-			case ABID.LossOfUse_CoverageType:
+			case ABID.LOU_COV_TYPE:
 				covType = (LossOfUseCoverageType) next.Answer.GetInt();
 				// Choosing a coverage clears any expense type, so a following expense filter
 				// applies within this coverage.
 				return GetValueFromPaymentTrackerPaymentLossOfUse(next, payment, covType, null);
-    		case ABID.LossOfUse_ExpenseType:
+    		case ABID.EXPENSE_TYPE:
 				expType = (LossOfUseExpenseType) next.Answer.GetInt();
 				// The coverage type chosen earlier, or null, is kept alongside the new expense
 				// type.
@@ -226,7 +226,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (QuestionID)
 			{
-				case ABID.AmountToPay:
+				case ABID.AMOUNT:
 					_answer = pmtRef.Amount;
 					break;
 
@@ -256,7 +256,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch(QuestionID)
 				{
-				case ABID.AmountToPay:
+				case ABID.AMOUNT:
 					// With no further pair the total covers every loss of use type within the
 					// coverage ID list.
 					_answer = PayTrackInfo.PaymentTracker.GetTotalLossOfUsePayments(_estData,
@@ -269,7 +269,7 @@ namespace Ixrerio.Rpt.ProjAB
 	
 			switch((ABID) next.Question.QuestionID)
 			{
-			case ABID.LossOfUse_CoverageType:
+			case ABID.LOU_COV_TYPE:
 				covType = (LossOfUseCoverageType) next.Answer.GetInt();
 				return GetValueFromPaymentTrackerLossOfUseCov(next, covIDList, covType);
 			default:
@@ -294,12 +294,12 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch(QuestionID)
 				{
-				case ABID.COVEXPTYPE_ExpenseType:
+				case ABID.NAME:
 					// At coverage level the expense-type question answers with the coverage type's
 					// name.
 					_answer = PaymentTrackerDoc.GetLossOfUseCoverageTypeName(covType);
 					return ABStatus.OK;
-				case ABID.AmountToPay:
+				case ABID.AMOUNT:
 					_answer = PayTrackInfo.PaymentTracker.GetTotalLossOfUsePayments(_estData,
 						covIDList, covType);
 					return ABStatus.OK;
@@ -310,7 +310,7 @@ namespace Ixrerio.Rpt.ProjAB
 	
 			switch((ABID) next.Question.QuestionID)
 			{
-			case ABID.LossOfUse_ExpenseType:
+			case ABID.EXPENSE_TYPE:
 				expType = (LossOfUseExpenseType) next.Answer.GetInt();
 				return GetValueFromPaymentTrackerLossOfUseExpense(next, covType, expType);
 			default:
@@ -336,10 +336,10 @@ namespace Ixrerio.Rpt.ProjAB
 			
 			switch(QuestionID)
 			{
-			case ABID.COVEXPTYPE_ExpenseType:
+			case ABID.NAME:
 				_answer = PaymentTrackerDoc.GetLossOfUseExpenseTypeName(expType);
 				return ABStatus.OK;
-			case ABID.AmountToPay:
+			case ABID.AMOUNT:
 				// Built without a payment, unlike the per-payment path at 139, and answers with
 				// the paid to date amount for the coverage and expense type.
 				PTLossOfUseInfo	loInfo = new PTLossOfUseInfo(PayTrackInfo);
@@ -375,7 +375,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_estData.CurrentPaymentTrackerCov = (int) _answer;
 					return status;
 
-				case ABID.WorksheetSequence:
+				case ABID.HEADER:
 					// With no further pair, the worksheet enumeration uses the serializer's
 					// filtered coverage list and does not require receipts.
 					return GetNextValueFromPaymentTrackerWorksheet(filter, pt, TokenSerializer.FilteredCoverageIDList, false);
@@ -410,10 +410,10 @@ namespace Ixrerio.Rpt.ProjAB
 					}
 					return ABStatus.NotHandled;
 
-				case ABID.PaymentSequence:
+				case ABID.PAYMENTS:
 					return GetNextValueFromPaymentTrackerPayments(next);
 
-				case ABID.WorksheetSequence:
+				case ABID.HEADER:
 					return GetNextValueFromPaymentTrackerWorksheet(filter, pt, TokenSerializer.FilteredCoverageIDList, false);
 				case ABID.pmtdist_Sequence:
 				default:
@@ -450,7 +450,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				case ABID.WORKSHEET:
 					return GetNextValueFromPaymentTrackerWorksheet(next, pt, covIDList, false);
-				case ABID.AllWorksheetSequence:
+				case ABID.RECEIPTS:
 					// Only this branch requires each item to have a receipt.
 					return GetNextValueFromPaymentTrackerWorksheet(next, pt, covIDList, true);
 				default:
@@ -479,7 +479,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch(QuestionID)
 				{
-				case ABID.WorksheetSequence:
+				case ABID.HEADER:
 					worksheet = pt.Worksheet;
 
 					// ItemNum 0 marks the first call of this enumeration. Later calls resume from
@@ -519,7 +519,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch((ABID) next.Question.QuestionID)
 			{
-			case ABID.WorksheetSequence:
+			case ABID.HEADER:
 				int		itemID = next.Answer.GetInt();
 
 				return GetNextValueFromPaymentTrackerHeader(next, itemID, covIDList, mustHaveReceipt);
@@ -549,7 +549,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch(QuestionID)
 				{
-				case ABID.PLHeaderID:
+				case ABID.ITEM:
 					if (!_estData.Get(headerID, out header))
 						return ABStatus.NotFound;
 
@@ -585,7 +585,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch((ABID) next.Question.QuestionID)
 			{
-			case ABID.PLHeaderID:
+			case ABID.ITEM:
 				itemID = next.Answer.GetInt();
 				return GetNextValueFromPaymentTrackerItem(next, itemID, mustHaveReceipt);
 			default:
@@ -612,7 +612,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch(QuestionID)
 				{
-				case ABID.PLIActID:
+				case ABID.ACT:
 					if (!_estData.Get(itemID, out item))
 						return ABStatus.NotFound;
 
@@ -652,7 +652,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// ID. Next must therefore have a following pair for this to be reached.
 			switch((ABID) next.Next.Question.QuestionID)
 			{
-			case ABID.AllWorksheetSequence:
+			case ABID.RECEIPTS:
 				// The receipts step skips two pairs past its filter, so this chain is filter,
 				// next, then exactly one more pair and nothing after.
 				return GetNextValueFromPaymentTrackerReceiptsItemAct(next, next.Answer.GetInt());
@@ -716,7 +716,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (QuestionID)
 				{
-					case ABID.CoveragePayments:
+					case ABID.PAYMENT:
 						int numPayments = _abEnum.ItemNum;
 
 						// Payments are listed by position, from 0 up to the payment count minus
@@ -734,7 +734,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch ((ABID) next.Question.QuestionID)
 			{
-				case ABID.CoveragePayments:
+				case ABID.PAYMENT:
 					if (GetPaymentNum(next, out plIndex))
 						return GetNextValueFromPaymentTrackerPayment(next, plIndex);
 					// A payment number that cannot be read gives NoMatchingData, not NotFound.
@@ -784,7 +784,7 @@ namespace Ixrerio.Rpt.ProjAB
 						_answer = plIndex;
 						return ABStatus.OK;
 
-					case ABID.pmtgrp_Receipt:
+					case ABID.GROUP_RECEIPT:
 						PTPaymentGrpReceipts		receipts;
 
 						if (GetPTPmtGrpReceipts(paymentNum, out receipts) && plIndex < receipts.Count)
@@ -801,7 +801,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch ((ABID) next.Question.QuestionID)
 			{
-				case ABID.PaymentShapshot:
+				case ABID.PAYMENT_TRACKER:
 					// The snapshot of the payment tracker stored with this payment is walked with
 					// the same rules as the live tracker.
 					return GetNextValueFromPaymentTracker(next, payment.PaymentTrackerSnapShot);
@@ -828,7 +828,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch(QuestionID)
 				{
-				case ABID.LossOfUse_CoverageType:
+				case ABID.LOU_COV_TYPE:
 					// The enumeration yields positions 0 up to the number of coverage types minus
 					// one; these positions are later cast to the coverage type enum.
 					numCoverages = Enum.GetValues(typeof(LossOfUseCoverageType)).Length;
@@ -844,7 +844,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch((ABID) next.Question.QuestionID)
 			{
-			case ABID.LossOfUse_CoverageType:
+			case ABID.LOU_COV_TYPE:
 				return GetNextValueFromPaymentTrackerLossOfUseCov(next);
 			default:
 					return ABStatus.NotHandled;
@@ -867,7 +867,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch(QuestionID)
 			{
-			case ABID.LossOfUse_ExpenseType:
+			case ABID.EXPENSE_TYPE:
 				// Same as for coverages: positions run from 0 to the number of expense types minus
 				// one.
 				numExpenses = Enum.GetValues(typeof(LossOfUseExpenseType)).Length;

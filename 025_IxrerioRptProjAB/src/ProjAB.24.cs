@@ -37,41 +37,41 @@ namespace Ixrerio.Rpt.ProjAB
 
                 switch (x)
                 {
-                    case ABID.ReportTotalsAmount:
+                    case ABID.AMOUNT:
                         return GetValueFromReportTotalsAmount(tp);
 
-                    case ABID.ReportTotalsCategory:
+                    case ABID.CATEGORY:
                         return GetValueFromReportTotalsCategory(tp);
 
-                    case ABID.ReportTotalsCoverageType:
+                    case ABID.COVERAGE_TYPE:
                         return GetValueFromReportTotalsCovType(tp);
 
-                    case ABID.ReportTotalsDeprec:
+                    case ABID.DEPREC:
                         // The same -1 first argument goes to each breakdown that takes one
                         // (Deprec, DeprecNoTaxes, DeprecWithAddonsOnTaxTaxes, Taxes,
                         // DeprecWithAddons, Addons). A change to it for one case should be weighed
                         // against the others.
                         return GetValueFromReportTotalsDeprec(-1, tp);
 
-                    case ABID.ReportTotalsDeprecNoTaxes:
+                    case ABID.DEPREC_NO_TAXES:
                         return GetValueFromReportTotalsDeprecNoTaxes(-1, tp);
 
-                    case ABID.ReportTotalsDeprecWithAddonsOnTaxTaxes:
+                    case ABID.DEPREC_W_OP_ON_TAX:
                         return GetValueFromReportTotalsDeprecWithAddonsOnTaxTaxes(-1, tp);
 
-                    case ABID.ReportTotalsTaxes:
+                    case ABID.TAXES:
                         return GetValueFromReportTotalsTaxes(-1, tp);
 
-                    case ABID.ReportTotalsCov:
+                    case ABID.COV_INFO:
                         return GetValueFromReportTotalsCov(tp);
 
-                    case ABID.ReportTotalsDeprecWithAddons:
+                    case ABID.DEPREC_W_ADDONS:
                         return GetValueFromReportTotalsDeprecWithAddons(-1, tp);
 
-                    case ABID.ReportTotalsAddons:
+                    case ABID.ADDONS:
                         return GetValueFromReportTotalsAddons(-1, tp);
 
-                    case ABID.ReportTotalsTradeSummary:
+                    case ABID.TRADE_SUMMARY:
                         return GetValueFromReportTotalsTradeSummary(tp);
 
                     case ABID.ReportTotalsRestoredMaterial:
@@ -108,125 +108,125 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rt.ItemTotalReplServ;
                     return ABStatus.OK;
 
-                case ABID.ItemTotalWithAddons:
+                case ABID.ITEM_TOTAL_W_ADDONS:
                     _answer = rt.ItemTotalWithAddons;
                     return ABStatus.OK;
 
-                case ABID.ItemTotalWithTaxes:
+                case ABID.ITEM_TOTAL_W_TAXES:
                     _answer = rt.ItemTotalWithTaxes;
                     return ABStatus.OK;
 
-                case ABID.ItemTotalReplServWithTaxes:
+                case ABID.ITEM_TOTAL_REPL_SERV_W_TAXES:
                     _answer = rt.ItemTotalReplServWithTaxes;
                     return ABStatus.OK;
 
-                case ABID.ItemTotalWithPermitsAndFees:
+                case ABID.ITEM_TOTAL_W_FEES:
                     _answer = rt.ItemTotalWithPermitsAndFees;
                     return ABStatus.OK;
 
-                case ABID.ItemTotalNoPwiWithPermitsAndFees:
+                case ABID.ITEM_TOTAL_NO_PWI_W_FEES:
                     _answer = rt.ItemTotalNoPwiWithPermitsAndFees;
                     return ABStatus.OK;
 
-                case ABID.ItemTotalWithAddonsOnTaxTaxesPwi:
+                case ABID.ITEM_TOTAL_W_OP_ON_TAX_TAX_PWI:
                     _answer = rt.ItemTotalWithAddonsOnTaxTaxesPwi;
                     return ABStatus.OK;
 
-                case ABID.ItemTotalWithAddonsOnTaxTaxesNoPwi:
+                case ABID.ITEM_TOTAL_W_OP_ON_TAX_TAX_NO_PWI:
                     _answer = rt.ItemTotalWithAddonsOnTaxTaxesNoPwi;
                     return ABStatus.OK;
 
-                case ABID.NonContSuppliedTotalWithTax:
+                case ABID.NCS_TOTAL_W_TAX:
                     _answer = rt.NonContSuppliedTotalWithTax;
                     return ABStatus.OK;
 
-                case ABID.BSCTotal:
+                case ABID.BSC_AMT:
                     _answer = rt.BSCTotal;
                     return ABStatus.OK;
 
-                case ABID.BSCPWITotal:
+                case ABID.BSC_PWI_AMT:
                     _answer = rt.BSCPWITotal;
                     return ABStatus.OK;
 
-                case ABID.BSCNoPWITotal:
+                case ABID.BSC_NO_PWI_AMT:
                     _answer = rt.BSCNoPWITotal;
                     return ABStatus.OK;
 
-                case ABID.BSCNoPWIFactoredTotal:
+                case ABID.BSC_NO_PWI_FAC_AMT:
                     _answer = rt.BSCNoPWIFactoredTotal;
                     return ABStatus.OK;
 
-                case ABID.BSCNoPWIUnfactoredTotal:
+                case ABID.BSC_NO_PWI_UNFAC_AMT:
                     _answer = rt.BSCNoPWIUnfactoredTotal;
                     return ABStatus.OK;
 
-                case ABID.BSCWithAddonsAndTaxTotal:
+                case ABID.BSC_W_ADDONS_AND_TAX:
                     _answer = rt.BSCWithAddonsAndTaxTotal;
                     return ABStatus.OK;
 
-                case ABID.BscWithAddonsOnTaxTaxPwiTotal:
+                case ABID.BSC_PWI_W_OP_ON_TAX_TAX:
                     _answer = rt.BscWithAddonsOnTaxTaxPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.BscWithAddonsOnTaxTaxNoPwiTotal:
+                case ABID.BSC_NO_PWI_W_OP_ON_TAX_TAX:
                     _answer = rt.BscWithAddonsOnTaxTaxNoPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.MatTaxPercentTotal:
+                case ABID.MAT_TAX_PERCENT:
                     // The material tax percent is obtained through a method call on rt, not read
                     // from a stored property like its neighbours.
                     _answer = rt.GetMatTaxPercentTotal();
                     return ABStatus.OK;
 
-                case ABID.SubtotalTotal:
+                case ABID.SUBTOTAL:
                     _answer = rt.SubtotalTotal;
                     return ABStatus.OK;
 
-                case ABID.SubtotalPWITotal:
+                case ABID.SUBTOTAL_PWI:
                     _answer = rt.SubtotalPWITotal;
                     return ABStatus.OK;
 
-                case ABID.SubtotalNoPWITotal:
+                case ABID.SUBTOTAL_NO_PWI:
                     _answer = rt.SubtotalNoPWITotal;
                     return ABStatus.OK;
 
-                case ABID.SubtotalWithAddonsTotal:
+                case ABID.SUBTOTAL_W_ADDONS:
                     _answer = rt.SubtotalWithAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.SubtotalWithAddonsOnTaxTaxesTotal:
+                case ABID.SUBTOTAL_W_TAX:
                     _answer = rt.SubtotalWithAddonsOnTaxTaxesTotal;
                     return ABStatus.OK;
 
-                case ABID.SubtotalWithAddonsOnTaxTaxesNoPWITotal:
+                case ABID.SUBTOTAL_NO_PWI_W_TAX:
                     _answer = rt.SubtotalWithAddonsOnTaxTaxesNoPWITotal;
                     return ABStatus.OK;
 
-                case ABID.SubtotalWithAddonsOnTaxTaxesPWITotal:
+                case ABID.SUBTOTAL_PWI_W_TAX:
                     _answer = rt.SubtotalWithAddonsOnTaxTaxesPWITotal;
                     return ABStatus.OK;
 
-                case ABID.RCVNoTaxesNoAddonsTotal:
+                case ABID.RCV_NO_TAXES_NO_ADDONS:
                     _answer = rt.RCVNoTaxesNoAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVNoTaxesNoAddonsNoPwiTotal:
+                case ABID.RCV_NO_TAXES_NO_ADDONS_NO_PWI:
                     _answer = rt.RCVNoTaxesNoAddonsNoPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVNoTaxesNoAddonsNoPwiFactoredTotal:
+                case ABID.RCV_NO_TAXES_NO_ADDONS_NO_PWI_FAC:
                     _answer = rt.RCVNoTaxesNoAddonsNoPwiFactoredTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVNoTaxesNoAddonsNoPwiUnfactoredTotal:
+                case ABID.RCV_NO_TAXES_NO_ADDONS_NO_PWI_UNFAC:
                     _answer = rt.RCVNoTaxesNoAddonsNoPwiUnfactoredTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVReplServTotal:
+                case ABID.RCV_REPL_SERV:
                     _answer = rt.RCVReplServTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVReplServOwedByInsuredTotal:
+                case ABID.RCV_REPL_SERV_OWED:
                     _answer = rt.RCVReplServOwedByInsuredTotal;
                     return ABStatus.OK;
 
@@ -234,59 +234,59 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rt.RCVTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVTotalPWI:
+                case ABID.RCV_PWI:
                     _answer = rt.RCVTotalPWI;
                     return ABStatus.OK;
 
-                case ABID.RCVTotalNoPWI:
+                case ABID.RCV_NO_PWI:
                     _answer = rt.RCVTotalNoPWI;
                     return ABStatus.OK;
 
-                case ABID.PWITotalWithRecDeprTotal:
+                case ABID.TOTAL_PWI_TOTAL_DEPR:
                     _answer = rt.PWITotalWithRecDeprTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithTaxesAndAddonsNoPFTotal:
+                case ABID.RCV_W_ADDONS:
                     _answer = rt.RCVWithTaxesAndAddonsNoPFTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithAddonsNoBSCTotal:
+                case ABID.RCV_W_ADDONS_NO_BSC:
                     _answer = rt.RCVWithAddonsNoBSCTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithAddonsNoBscPwiTotal:
+                case ABID.RCV_W_ADDONS_NO_BSC_PWI:
                     _answer = rt.RCVWithAddonsNoBscPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithAddonsNoBscNoPwiTotal:
+                case ABID.RCV_W_ADDONS_NO_BSC_NO_PWI:
                     _answer = rt.RCVWithAddonsNoBscNoPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithAddonsNoPWITotal:
+                case ABID.RCV_W_ADDONS_NO_PWI:
                     _answer = rt.RCVWithAddonsNoPWITotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithAddonsPWITotal:
+                case ABID.RCV_W_ADDONS_PWI:
                     _answer = rt.RCVWithAddonsPWITotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithPermitAndFeesTotal:
+                case ABID.RCV_W_PMT_AND_FEES:
                     _answer = rt.RCVWithPermitAndFeesTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithPermitAndFeesNoPwiTotal:
+                case ABID.RCV_W_PMT_AND_FEES_NO_PWI:
                     _answer = rt.RCVWithPermitAndFeesNoPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithPFAndAddonsTotal:
+                case ABID.RCV_W_PF_AND_ADDONS:
                     _answer = rt.RCVWithPFAndAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithPFAndAddonsNoPwiTotal:
+                case ABID.RCV_W_PF_AND_ADDONS_NO_PWI:
                     _answer = rt.RCVWithPFAndAddonsNoPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.RCVWithAddonsAndPriceListFeesNoPwiTotal:
+                case ABID.RCV_W_PL_FEES_AND_ADDONS_NO_PWI:
                     _answer = rt.RCVWithAddonsAndPriceListFeesNoPwiTotal;
                     return ABStatus.OK;
 
@@ -305,7 +305,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rt.PermitAndFeesWithAddonsAndTaxesTotal;
                     return ABStatus.OK;
 
-                case ABID.PriceListFeesTotal:
+                case ABID.PL_FEE:
                     _answer = rt.PriceListFeesTotal;
                     return ABStatus.OK;
 
@@ -321,31 +321,31 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rt.ACVSubtotalNoPWI;
                     return ABStatus.OK;
 
-                case ABID.ACVNoTaxesNoAddonsTotal:
+                case ABID.ACV_NO_TAXES_NO_ADDONS:
                     _answer = rt.ACVNoTaxesNoAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVNoTaxesNoAddonsNoPwiTotal:
+                case ABID.ACV_NO_TAXES_NO_ADDONS_NO_PWI:
                     _answer = rt.ACVNoTaxesNoAddonsNoPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVNoTaxesNoAddonsNoPwiFactoredTotal:
+                case ABID.ACV_NO_TAXES_NO_ADDONS_NO_PWI_FAC:
                     _answer = rt.ACVNoTaxesNoAddonsNoPwiFactoredTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVNoTaxesNoAddonsNoPwiUnfactoredTotal:
+                case ABID.ACV_NO_TAXES_NO_ADDONS_NO_PWI_UNFAC:
                     _answer = rt.ACVNoTaxesNoAddonsNoPwiUnfactoredTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVNonRecWithPFAndAddonsTotal:
+                case ABID.ACV_NR_W_PF_AND_ADDONS:
                     _answer = rt.ACVNonRecWithPFAndAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVWithPFAndAddonsTotal:
+                case ABID.ACV_W_PF_AND_ADDONS:
                     _answer = rt.ACVWithPFAndAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVWithPFAndAddonsNoPwiTotal:
+                case ABID.ACV_W_PF_AND_ADDONS_NO_PWI:
                     _answer = rt.ACVWithPFAndAddonsNoPwiTotal;
                     return ABStatus.OK;
 
@@ -353,75 +353,75 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rt.ACVTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVNoPWITotal:
+                case ABID.ACV_MINUS_PWI:
                     _answer = rt.ACVNoPWITotal;
                     return ABStatus.OK;
 
-                case ABID.ACVWithAddonsTotal:
+                case ABID.ACV_W_ADDONS:
                     _answer = rt.ACVWithAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVWithAddonsNoBSCTotal:
+                case ABID.ACV_W_ADDONS_NO_BSC:
                     _answer = rt.ACVWithAddonsNoBSCTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVWithAddonsNoBscNoPwiTotal:
+                case ABID.ACV_W_ADDONS_NO_BSC_NO_PWI:
                     _answer = rt.ACVWithAddonsNoBscNoPwiTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVSettlementTotal:
+                case ABID.ACV_SETTLEMENT:
                     _answer = rt.ACVSettlementTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVTSettlementTotal:
+                case ABID.ACV_TOTAL_SETTLEMENT:
                     _answer = rt.ACVTSettlementTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVNoPWIWithAddonsTotal:
+                case ABID.ACV_MINUS_PWI_W_ADDONS:
                     _answer = rt.ACVNoPWIWithAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.AdvancePaymentsTotal:
+                case ABID.ADV_PMTS:
                     _answer = rt.AdvancePaymentsTotal;
                     return ABStatus.OK;
 
-                case ABID.AdvancePaymentsAdjustedTotal:
+                case ABID.ADV_PMTS_ADJ:
                     _answer = rt.AdvancePaymentsAdjustedTotal;
                     return ABStatus.OK;
 
-                case ABID.AdvancePaymentsResidualTotal:
+                case ABID.ADV_PMTS_RESIDUAL:
                     _answer = rt.AdvancePaymentsResidualTotal;
                     return ABStatus.OK;
 
-                case ABID.AdvancePaymentsResidualAdjustedTotal:
+                case ABID.ADV_PMTS_RESIDUAL_ADJ:
                     _answer = rt.AdvancePaymentsResidualAdjustedTotal;
                     return ABStatus.OK;
 
-                case ABID.AdvancePaymentsResidualPWITotal:
+                case ABID.ADV_PMTS_RESIDUAL_PWI:
                     _answer = rt.AdvancePaymentsResidualPWITotal;
                     return ABStatus.OK;
 
-                case ABID.AdvancePaymentsResidualPWIAdjTotal:
+                case ABID.ADV_PMTS_RESIDUAL_PWI_ADJ:
                     _answer = rt.AdvancePaymentsResidualPWIAdjTotal;
                     return ABStatus.OK;
 
-                case ABID.CoinsuranceTotal:
+                case ABID.COINSURANCE:
                     _answer = rt.CoinsuranceTotal;
                     return ABStatus.OK;
 
-                case ABID.CoinsuranceAdjustedTotal:
+                case ABID.COINSURANCE_ADJUSTED:
                     _answer = rt.CoinsuranceAdjustedTotal;
                     return ABStatus.OK;
 
-                case ABID.CoinsurancePWITotal:
+                case ABID.COINSURANCE_PWI:
                     _answer = rt.CoinsurancePWITotal;
                     return ABStatus.OK;
 
-                case ABID.CoinsurancePWIAdjTotal:
+                case ABID.COINSURANCE_PWI_ADJ:
                     _answer = rt.CoinsurancePWIAdjTotal;
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsAssistanceTotal:
+                case ABID.EXCEEDING_LIMITS_RAW:
                     // This answer is worked out from the policy-limit excess info on each request
                     // instead of being read from a stored total. The two
                     // AmountOverLimitsAssistance questions differ only in the boolean passed here,
@@ -429,39 +429,39 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = _projAmounts.PolicyLimitExcessInfo.GetOverageAmount( rt, false );
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsAssistanceTotalAdj:
+                case ABID.EXCEEDING_LIMITS_RAW_W_SUBLMTS:
                     _answer = _projAmounts.PolicyLimitExcessInfo.GetOverageAmount( rt, true );
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsFullTotal:
+                case ABID.EXCEEDING_LIMITS_FULL_TTL:
                     _answer = rt.AmountOverLimitsFullTotal;
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsTotal:
+                case ABID.EXCEEDING_LIMITS_FULL:
                     _answer = rt.AmountOverLimitsTotal;
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsAdjTotal:
+                case ABID.EXCEEDING_LIMITS:
                     _answer = rt.AmountOverLimitsAdjTotal;
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsResidualTotal:
+                case ABID.RC_EXCEEDING_LIMITS_RES:
                     _answer = rt.AmountOverLimitsResidualTotal;
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsResidualAdjTotal:
+                case ABID.RC_EXCEEDING_LIMITS_RES_ADJ:
                     _answer = rt.AmountOverLimitsResidualAdjTotal;
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsResidualPWITotal:
+                case ABID.AMOUNT_OVER_LIMITS_PWI:
                     _answer = rt.AmountOverLimitsResidualPWITotal;
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsResidualPWIAdjTotal:
+                case ABID.AMOUNT_OVER_LIMITS_PWI_ADJ:
                     _answer = rt.AmountOverLimitsResidualPWIAdjTotal;
                     return ABStatus.OK;
 
-                case ABID.AmountOverLimitsRCDifferenceTotal:
+                case ABID.OVER_LIMITS_RC:
                     _answer = rt.AmountOverLimitsRCDifferenceTotal;
                     return ABStatus.OK;
 
@@ -475,43 +475,43 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rt.DeductTotal;
                     return ABStatus.OK;
 
-                case ABID.DeductACVAdjustedTotal:
+                case ABID.DEDUCT_ADJUSTED:
                     _answer = rt.DeductACVAdjustedTotal;
                     return ABStatus.OK;
 
-                case ABID.DeductFullResidualTotal:
+                case ABID.DEDUCT_FULL_RESIDUAL:
                     _answer = rt.DeductFullResidualTotal;
                     return ABStatus.OK;
 
-                case ABID.DeductResidualTotal:
+                case ABID.DEDUCT_RESIDUAL:
                     _answer = rt.DeductResidualTotal;
                     return ABStatus.OK;
 
-                case ABID.DeductFullResidualPWITotal:
+                case ABID.DEDUCT_RESIDUAL_PWI:
                     _answer = rt.DeductFullResidualPWITotal;
                     return ABStatus.OK;
 
-                case ABID.DeductResidualPWIAdjTotal:
+                case ABID.DEDUCT_RESIDUAL_PWI_ADJ:
                     _answer = rt.DeductResidualPWIAdjTotal;
                     return ABStatus.OK;
 
-                case ABID.SalvRetACVAdjustedTotal:
+                case ABID.SR_ADJUSTED:
                     _answer = rt.SalvRetACVAdjustedTotal;
                     return ABStatus.OK;
 
-                case ABID.SRFullResidualTotal:
+                case ABID.SR_FULL_RESIDUAL:
                     _answer = rt.SRFullResidualTotal;
                     return ABStatus.OK;
 
-                case ABID.SRResidualTotal:
+                case ABID.SR_RESIDUAL:
                     _answer = rt.SRResidualTotal;
                     return ABStatus.OK;
 
-                case ABID.SRResidualPWIAdjTotal:
+                case ABID.SR_RESIDUAL_PWI:
                     _answer = rt.SRResidualPWIAdjTotal;
                     return ABStatus.OK;
 
-                case ABID.SRResidualPWITotal:
+                case ABID.SR_RESIDUAL_PWI_ADJ:
                     _answer = rt.SRResidualPWITotal;
                     return ABStatus.OK;
 
@@ -523,7 +523,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rt.SalvageInsuredTotal;
                     return ABStatus.OK;
 
-                case ABID.ACVTNoSalvTotal:
+                case ABID.ACV_TOTAL_NO_SALV:
                     _answer = rt.ACVTNoSalvTotal;
                     return ABStatus.OK;
 
@@ -551,107 +551,107 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = rt.FactoredTotal;
                     return ABStatus.OK;
 
-                case ABID.FactorDeductionTotal:
+                case ABID.FACTOR:
                     _answer = rt.FactorDeductionTotal;
                     return ABStatus.OK;
 
-                case ABID.NetClaimTotal:
+                case ABID.NET_CLAIM:
                     _answer = rt.NetClaimTotal;
                     return ABStatus.OK;
 
-                case ABID.NetClaimWithRecoverableTotal:
+                case ABID.NET_CLAIM_W_RECOVERABLE:
                     _answer = rt.NetClaimWithRecoverableTotal;
                     return ABStatus.OK;
 
-                case ABID.NetClaimWithPWITotal:
+                case ABID.NET_CLAIM_W_RECOVERABLE_PWI:
                     _answer = rt.NetClaimWithPWITotal;
                     return ABStatus.OK;
 
-                case ABID.ActualPWIAvailableTotal:
+                case ABID.TOTAL_PWI_ADJUSTED:
                     _answer = rt.ActualPWIAvailableTotal;
                     return ABStatus.OK;
 
-                case ABID.ActualRecDeprecWithAddonsTotal:
+                case ABID.RECOVERABLE:
                     _answer = rt.ActualRecDeprecWithAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.RestrictedContractorFeeTotal:
+                case ABID.SF_SUMMARY_REC_DEPR:
                     // This ID is answered through a method call taking -1, the same argument
                     // passed to the by-coverage breakdowns above, not from a stored total.
                     _answer = rt.GetSolveLioSummaryRecDeprByCov( -1 );
                     return ABStatus.OK;
 
-                case ABID.AddlAmtTotal:
+                case ABID.ADDL_AMT:
                     _answer = rt.AddlAmt;
                     return ABStatus.OK;
 
-                case ABID.AddlAmtSubtotalNoPWIWithAddonsTotal:
+                case ABID.ADDL_AMT_SUBTTL_NO_PWI_W_ADDONS:
                     _answer = rt.AddlAmtSubtotalNoPWIWithAddons;
                     return ABStatus.OK;
 
-                case ABID.AddlAmtSubtotalNoPWIWithAddonsCanadianTotal:
+                case ABID.ADDL_AMT_SUBTTL_NO_PWI_W_ADDONS_CAN_P_GST:
                     _answer = rt.AddlAmtSubtotalNoPWIWithAddonsCanadian;
                     return ABStatus.OK;
 
-                case ABID.TMAAAIIPWIWithAddonsTotal:
+                case ABID.TMAAAII_PWI_W_ADDONS:
                     _answer = rt.TMAAAIIPWIWithAddonsTotal;
                     return ABStatus.OK;
 
-                case ABID.TMAAAIIPWIWithAddonsCanadianTotal:
+                case ABID.TMAAAII_PWI_W_ADDONS_CAN_P_GST:
                     _answer = rt.TMAAAIIPWIWithAddonsCanadianTotal;
                     return ABStatus.OK;
 
-                case ABID.TAOCIIPWINegTotal:
+                case ABID.TAOCII_PWI_NEG:
                     _answer = rt.TAOCIIPWINegTotal;
                     return ABStatus.OK;
 
-                case ABID.TAOCIIPWITotal:
+                case ABID.TAOCII_PWI:
                     _answer = rt.TAOCIIPWITotal;
                     return ABStatus.OK;
 
-                case ABID.TAOCIIPWINegCanadianTotal:
+                case ABID.TAOCII_PWI_NO_TAX_ON_OP_NEG:
                     _answer = rt.TAOCIIPWINegCanadianTotal;
                     return ABStatus.OK;
 
-                case ABID.TAOCIIPWICanadianTotal:
+                case ABID.TAOCII_PWI_NO_TAX_ON_OP:
                     _answer = rt.TAOCIIPWICanadianTotal;
                     return ABStatus.OK;
 
-                case ABID.TotalContractorCostsTotal:
+                case ABID.TOTAL_CONTRACTOR_COSTS:
                     _answer = rt.TotalContractorCostsTotal;
                     return ABStatus.OK;
 
-                case ABID.NetContractorPaymentTotal:
+                case ABID.NET_CONTRACTOR_PAYMENT:
                     _answer = rt.NetContractorPaymentTotal;
                     return ABStatus.OK;
 
-                case ABID.LaborHoursTotal:
+                case ABID.HOURS:
                     _answer = rt.LaborHoursTotal;
                     return ABStatus.OK;
 
-                case ABID.UnAdjLaborHoursTotal:
+                case ABID.UNADJUSTED_HOURS:
                     _answer = rt.UnAdjLaborHoursTotal;
                     return ABStatus.OK;
 
-                case ABID.HomeOwnerLaborHoursTotal:
+                case ABID.HO_HOURS:
                     _answer = rt.HomeOwnerLaborHoursTotal;
                     return ABStatus.OK;
 
-                case ABID.LaborUnitsTotal:
+                case ABID.LABOR_UNITS:
                     _answer = rt.LaborUnitsTotal;
                     return ABStatus.OK;
 
-                case ABID.NonCmpRetailLabTotal:
+                case ABID.NON_CMP_RLAB:
                     // The non-component and component totals in this block come from _projAmounts
                     // directly and not from the report totals object rt.
                     _answer = _projAmounts.NonComponentRetailLabor.Total;
                     return ABStatus.OK;
 
-                case ABID.NonCmpHomeownerLabTotal:
+                case ABID.NON_CMP_HLAB:
                     _answer = _projAmounts.NonComponentHomeownerLabor.Total;
                     return ABStatus.OK;
 
-                case ABID.NonCmpLabTotal:
+                case ABID.NON_CMP_LAB:
                     // Whole-project non-component labour is the plain sum of the retail and
                     // homeowner parts. The component counterpart below goes through
                     // Calculate.CmpLab instead, so the two labour totals are not built the same
@@ -659,19 +659,19 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = _projAmounts.NonComponentRetailLabor.Total + _projAmounts.NonComponentHomeownerLabor.Total;
                     return ABStatus.OK;
 
-                case ABID.NonCmpMatTotal:
+                case ABID.NON_CMP_MAT:
                     _answer = _projAmounts.NonComponentMaterial.Total;
                     return ABStatus.OK;
 
-                case ABID.NonCmpEqTotal:
+                case ABID.NON_CMP_EQU:
                     _answer = _projAmounts.NonComponentEquipment.Total;
                     return ABStatus.OK;
 
-                case ABID.CmpRetailLabTotal:
+                case ABID.CMP_RLAB:
                     _answer = _projAmounts.ComponentList.RetailLaborTotal.Total;
                     return ABStatus.OK;
 
-                case ABID.CmpHomeownerLabTotal:
+                case ABID.CMP_HLAB:
                     _answer = _projAmounts.ComponentList.HomeownerLaborTotal.Total;
                     return ABStatus.OK;
 
@@ -681,61 +681,61 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = Calculate.CmpLab( _projAmounts.ComponentList.RetailLaborTotal.Total, _projAmounts.ComponentList.HomeownerLaborTotal.Total );
                     return ABStatus.OK;
 
-                case ABID.CmpMatTotal:
+                case ABID.CMP_MAT:
                     _answer = _projAmounts.ComponentList.MaterialTotal.Total;
                     return ABStatus.OK;
 
-                case ABID.CmpEqTotal:
+                case ABID.CMP_EQU:
                     _answer = _projAmounts.ComponentList.EquipmentTotal.Total;
                     return ABStatus.OK;
 
-                case ABID.LaborNoFeesTotal:
+                case ABID.LAB_NO_FEE:
                     _answer = rt.LaborNoFees;
                     return ABStatus.OK;
 
-                case ABID.LaborNoFeesNoPwiTotal:
+                case ABID.LAB_NO_FEE_NO_PWI:
                     _answer = rt.LaborNoFeesNoPwi;
                     return ABStatus.OK;
 
-                case ABID.MaterialNoFeesTotal:
+                case ABID.MAT_NO_FEE:
                     _answer = rt.MaterialNoFees;
                     return ABStatus.OK;
 
-                case ABID.MaterialNoFeesNoPwiTotal:
+                case ABID.MAT_NO_FEE_NO_PWI:
                     _answer = rt.MaterialNoFeesNoPwi;
                     return ABStatus.OK;
 
-                case ABID.EquipmentNoFeesTotal:
+                case ABID.EQP_NO_FEE:
                     _answer = rt.EquipmentNoFees;
                     return ABStatus.OK;
 
-                case ABID.EquipmentNoFeesNoPwiTotal:
+                case ABID.EQP_NO_FEE_NO_PWI:
                     _answer = rt.EquipmentNoFeesNoPwi;
                     return ABStatus.OK;
 
-                case ABID.SoftCostsNoFeesTotal:
+                case ABID.SC_NO_FEE:
                     _answer = rt.SoftCostsNoFees;
                     return ABStatus.OK;
 
-                case ABID.SoftCostsNoFeesNoPwiTotal:
+                case ABID.SC_NO_FEE_NO_PWI:
                     _answer = rt.SoftCostsNoFeesNoPwi;
                     return ABStatus.OK;
 
-                case ABID.IncludesMultipleCoverages:
+                case ABID.MULT_COVERAGES:
                     // This is the one branch that returns the helper's status directly. The helper
                     // decides whether _answer is set, so this question can come back Unassigned
                     // even though its ID is handled.
                     return IncludesMultipleCoverages( rt );
 
-                case ABID.RestoredMaterialExtractedTotal:
+                case ABID.EXTRACTED:
                     _answer = rt.RestoredMaterialExtracted;
                     return ABStatus.OK;
 
-                case ABID.RestoredMaterialRestoredTotal:
+                case ABID.RESTORED:
                     _answer = rt.RestoredMaterialRestored;
                     return ABStatus.OK;
 
-                case ABID.RestoredMaterialSalvagedTotal:
+                case ABID.PERCENT:
                     // Restored material as a percentage of extracted material, for example 30
                     // restored of 120 extracted gives 30 / 120 * 100 = 25. The IsZero guard
                     // returns 0 instead of dividing when nothing was extracted, so an empty
@@ -743,7 +743,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = SysMath.IsZero( rt.RestoredMaterialExtracted ) ? 0 : ( rt.RestoredMaterialRestored / rt.RestoredMaterialExtracted ) * 100;
                     return ABStatus.OK;
 
-                case ABID.CashSettlementTotal:
+                case ABID.CASH_SETTLEMENT:
                     // The cash settlement total lives on a nested totals object of rt rather than
                     // on rt itself.
                     _answer = rt.CashSettlementTotals.CashSettlementTotal;

@@ -36,19 +36,19 @@ namespace Ixrerio.Rpt.ProjAB {
 
 			if (filter != null) {
 				switch ((ABID)filter.Question.QuestionID) {
-					case ABID.Depreciation:
+					case ABID.DEPREC:
 						return GetValueFromReportTotalsDeprec(covID, filter);
 
 					case ABID.TAXES:
 						return GetValueFromReportTotalsTaxes(covID, filter);
 
-					case ABID.DepreciationNoTaxes:
+					case ABID.DEPREC_NO_TAXES:
 						return GetValueFromReportTotalsDeprecNoTaxes(covID, filter);
 
-					case ABID.DepreciationWithAddonsOnTaxTaxes:
+					case ABID.DEPREC_W_OP_ON_TAX:
 						return GetValueFromReportTotalsDeprecWithAddonsOnTaxTaxes(covID, filter);
 
-					case ABID.DepreciationWithAddons:
+					case ABID.DEPREC_W_ADDONS:
 						return GetValueFromReportTotalsDeprecWithAddons(covID, filter);
 
 					case ABID.ADDONS:
@@ -82,29 +82,29 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetItemTotalReplServByCov(covID);
 						break;
 
-					case ABID.ItemTotalWithAddons:
+					case ABID.ITEM_TOTAL_W_ADDONS:
 						_answer = totals.GetItemTotalWithAddonsByCov(covID);
 						break;
 
-					case ABID.ItemTotalWithTaxes:
+					case ABID.ITEM_TOTAL_W_TAXES:
 						_answer = totals.GetItemTotalWithTaxesByCov(covID);
 						break;
 
-					case ABID.ItemTotalReplServWithTaxes:
+					case ABID.ITEM_TOTAL_REPL_SERV_W_TAXES:
 						_answer = totals.GetItemTotalReplServWithTaxesByCov(covID);
 						break;
 
-					case ABID.ItemTotalWithPermitsAndFees:
+					case ABID.ITEM_TOTAL_W_FEES:
 						_answer = totals.GetItemTotalWithPermitsAndFeesByCov(covID);
 						break;
 
-					case ABID.ItemTotalNoPwiWithPermitsAndFees:
+					case ABID.ITEM_TOTAL_NO_PWI_W_FEES:
 						_answer = totals.GetItemTotalNoPwiWithPermitsAndFeesByCov(covID);
 						break;
 					#endregion
 
 					#region Non Contractor Supplied
-					case ABID.NonContSuppliedTotalWithTax:
+					case ABID.NCS_TOTAL_W_TAX:
 						_answer = totals.GetNonContSuppliedTotalWithTaxByCov(covID);
 						break;
 					#endregion
@@ -114,26 +114,26 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetBSCByCov(covID);
 						break;
 
-					case ABID.BSCPWI:
+					case ABID.BSC_PWI_AMT:
 						_answer = totals.GetBSCPWIByCov(covID);
 						break;
 
-					case ABID.BSCNoPWI:
+					case ABID.BSC_NO_PWI_AMT:
 						_answer = totals.GetBSCNoPWIByCov(covID);
 						break;
 
 					// The bool argument selects the factored (true) or unfactored (false) variant.
 					// The same pattern is used for the RCV and ACV factored and unfactored cases
 					// below.
-					case ABID.BSCNoPWIFactored:
+					case ABID.BSC_NO_PWI_FAC_AMT:
 						_answer = totals.GetBSCNoPWIFactoredOrUnfactoredByCov(covID, true);
 						break;
 
-					case ABID.BSCNoPWIUnfactored:
+					case ABID.BSC_NO_PWI_UNFAC_AMT:
 						_answer = totals.GetBSCNoPWIFactoredOrUnfactoredByCov(covID, false);
 						break;
 
-					case ABID.BSCWithAddonsAndTax:
+					case ABID.BSC_W_ADDONS_AND_TAX:
 						_answer = totals.GetBSCWithAddonsAndTaxByCov(covID);
 						break;
 					#endregion
@@ -141,7 +141,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					#region Mat Taxes %
 					// This value is a single percentage total and does not take covID into
 					// account.
-					case ABID.MatTaxPercentTotal:
+					case ABID.MAT_TAX_PERCENT:
 						_answer = totals.GetMatTaxPercentTotal();
 						break;
 					#endregion
@@ -159,19 +159,19 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetSubtotalNoPWIByCov(covID);
 						break;
 
-					case ABID.SubtotalWithAddons:
+					case ABID.SUBTOTAL_W_ADDONS:
 						_answer = totals.GetSubtotalWithAddonsByCov(covID);
 						break;
 
-					case ABID.SubtotalWithAddonsOnTaxTaxes:
+					case ABID.SUBTOTAL_W_TAX:
 						_answer = totals.GetSubtotalWithAddonsOnTaxTaxesByCov(covID);
 						break;
 
-					case ABID.SubtotalWithAddonsOnTaxTaxesNoPWI:
+					case ABID.SUBTOTAL_NO_PWI_W_TAX:
 						_answer = totals.GetSubtotalWithAddonsOnTaxTaxesNoPWIByCov(covID);
 						break;
 
-					case ABID.SubtotalWithAddonsOnTaxTaxesPWI:
+					case ABID.SUBTOTAL_PWI_W_TAX:
 						_answer = totals.GetSubtotalWithAddonsOnTaxTaxesPWIByCov(covID);
 						break;
 
@@ -186,11 +186,11 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetRCVNoTaxesNoAddonsNoPwiByCov(covID);
 						break;
 
-					case ABID.RCVNoTaxesNoAddonsNoPwiFactored:
+					case ABID.RCV_NO_TAXES_NO_ADDONS_NO_PWI_FAC:
 						_answer = totals.GetRCVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, true);
 						break;
 
-					case ABID.RCVNoTaxesNoAddonsNoPwiUnfactored:
+					case ABID.RCV_NO_TAXES_NO_ADDONS_NO_PWI_UNFAC:
 						_answer = totals.GetRCVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, false);
 						break;
 
@@ -210,39 +210,39 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetRCVNoPWIByCov(covID);
 						break;
 
-					case ABID.PWITotalWithRecDeprTotal:
+					case ABID.TOTAL_PWI_TOTAL_DEPR:
 						_answer = totals.GetPWITotalWithRecDeprTotalByCov(covID);
 						break;
 
-					case ABID.RCVWithTaxesAndAddonsNoPF:
+					case ABID.RCV_W_ADDONS:
 						_answer = totals.GetRCVWithTaxesAndAddonsNoPFByCov(covID);
 						break;
 
-					case ABID.RCVWithAddonsNoBSC:
+					case ABID.RCV_W_ADDONS_NO_BSC:
 						_answer = totals.GetRCVWithAddonsNoBSCByCov(covID);
 						break;
 
-					case ABID.RCVWithAddonsNoPWI:
+					case ABID.RCV_W_ADDONS_NO_PWI:
 						_answer = totals.GetRCVWithAddonsNoPWIByCov(covID);
 						break;
 
-					case ABID.RCVWithAddonsPWI:
+					case ABID.RCV_W_ADDONS_PWI:
 						_answer = totals.GetRCVWithAddonsPWIByCov(covID);
 						break;
 
-					case ABID.RCVWithPermitAndFees:
+					case ABID.RCV_W_PMT_AND_FEES:
 						_answer = totals.GetRCVWithPermitAndFeesByCov(covID);
 						break;
 
-					case ABID.RCVWithPermitAndFeesNoPwi:
+					case ABID.RCV_W_PMT_AND_FEES_NO_PWI:
 						_answer = totals.GetRCVWithPermitAndFeesNoPwiByCov(covID);
 						break;
 
-					case ABID.RCVWithPFAndAddons:
+					case ABID.RCV_W_PF_AND_ADDONS:
 						_answer = totals.GetRCVWithPFAndAddonsByCov(covID);
 						break;
 
-					case ABID.RCVWithPFAndAddonsNoPwi:
+					case ABID.RCV_W_PF_AND_ADDONS_NO_PWI:
 						_answer = totals.GetRCVWithPFAndAddonsNoPwiByCov(covID);
 						break;
 
@@ -281,23 +281,23 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetACVNoTaxesNoAddonsNoPwiByCov(covID);
 						break;
 
-					case ABID.ACVNoTaxesNoAddonsNoPwiFactored:
+					case ABID.ACV_NO_TAXES_NO_ADDONS_NO_PWI_FAC:
 						_answer = totals.GetACVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, true);
 						break;
 
-					case ABID.ACVNoTaxesNoAddonsNoPwiUnfactored:
+					case ABID.ACV_NO_TAXES_NO_ADDONS_NO_PWI_UNFAC:
 						_answer = totals.GetACVNoTaxesNoAddonsNoPwiFactoredOrUnfactoredByCov(covID, false);
 						break;
 
-					case ABID.ACVNonRecWithPFAndAddons:
+					case ABID.ACV_NR_W_PF_AND_ADDONS:
 						_answer = totals.GetACVNonRecWithPFAndAddonsByCov(covID);
 						break;
 
-					case ABID.ACVWithPFAndAddons:
+					case ABID.ACV_W_PF_AND_ADDONS:
 						_answer = totals.GetACVWithPFAndAddonsByCov(covID);
 						break;
 
-					case ABID.ACVWithPFAndAddonsNoPwi:
+					case ABID.ACV_W_PF_AND_ADDONS_NO_PWI:
 						_answer = totals.GetACVWithPFAndAddonsNoPwiByCov(covID);
 						break;
 
@@ -305,15 +305,15 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetACVByCov(covID);
 						break;
 
-					case ABID.ACVNoPWI:
+					case ABID.ACV_MINUS_PWI:
 						_answer = totals.GetACVNoPWIByCov(covID);
 						break;
 
-					case ABID.ACVWithAddons:
+					case ABID.ACV_W_ADDONS:
 						_answer = totals.GetACVWithAddonsByCov(covID);
 						break;
 
-					case ABID.ACVWithAddonsNoBSC:
+					case ABID.ACV_W_ADDONS_NO_BSC:
 						_answer = totals.GetACVWithAddonsNoBSCByCov(covID);
 						break;
 
@@ -321,29 +321,29 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetACVSettlementByCov(covID);
 						break;
 
-					case ABID.ACVTSettlement:
+					case ABID.ACV_TOTAL_SETTLEMENT:
 						_answer = totals.GetACVTSettlementByCov(covID);
 						break;
 
-					case ABID.ACVNoPWIWithAddons:
+					case ABID.ACV_MINUS_PWI_W_ADDONS:
 						_answer = totals.GetACVNoPWIWithAddonsByCov(covID);
 						break;
 					#endregion
 
 					#region Advance Payments
-					case ABID.AdvancePayments:
+					case ABID.ADV_PMTS:
 						_answer = totals.GetAdvancePaymentsByCov(covID);
 						break;
 
-					case ABID.AdvancePaymentsAdjusted:
+					case ABID.ADV_PMTS_ADJ:
 						_answer = totals.GetAdvancePaymentsAdjustedByCov(covID);
 						break;
 
-					case ABID.AdvancePaymentsResidual:
+					case ABID.ADV_PMTS_RESIDUAL:
 						_answer = totals.GetAdvancePaymentsResidualByCov(covID);
 						break;
 
-					case ABID.AdvancePaymentsResidualAdjusted:
+					case ABID.ADV_PMTS_RESIDUAL_ADJ:
 						_answer = totals.GetAdvancePaymentsResidualAdjustedByCov(covID);
 						break;
 					#endregion
@@ -414,27 +414,27 @@ namespace Ixrerio.Rpt.ProjAB {
 						}
 						break;
 
-					case ABID.AmountOverLimitsFull:
+					case ABID.EXCEEDING_LIMITS_FULL_TTL:
 						_answer = totals.GetAmountOverLimitsFullByCov(covID);
 						break;
 
-					case ABID.AmountOverLimits:
+					case ABID.EXCEEDING_LIMITS_FULL:
 						_answer = totals.GetAmountOverLimitsByCov(covID);
 						break;
 
-					case ABID.AmountOverLimitsAdj:
+					case ABID.EXCEEDING_LIMITS:
 						_answer = totals.GetAmountOverLimitsAdjByCov(covID);
 						break;
 
-					case ABID.AmountOverLimitsResidual:
+					case ABID.RC_EXCEEDING_LIMITS_RES:
 						_answer = totals.GetAmountOverLimitsResidualByCov(covID);
 						break;
 
-					case ABID.AmountOverLimitsResidualAdj:
+					case ABID.RC_EXCEEDING_LIMITS_RES_ADJ:
 						_answer = totals.GetAmountOverLimitsResidualAdjByCov(covID);
 						break;
 
-					case ABID.AmountOverLimitsRCDifference:
+					case ABID.OVER_LIMITS_RC:
 						_answer = totals.GetAmountOverLimitsRCDifferenceByCov(covID);
 						break;
 
@@ -448,19 +448,19 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetDeductByCov(covID);
 						break;
 
-					case ABID.DeductibleACVAdjusted:
+					case ABID.DEDUCT_ADJUSTED:
 						_answer = totals.GetDeductACVAdjustedByCov(covID);
 						break;
 
-					case ABID.DeductibleFullResidual:
+					case ABID.DEDUCT_FULL_RESIDUAL:
 						_answer = totals.GetDeductFullResidualByCov(covID);
 						break;
 
-					case ABID.DeductibleResidual:
+					case ABID.DEDUCT_RESIDUAL:
 						_answer = totals.GetDeductResidualByCov(covID);
 						break;
 
-					case ABID.SalvRetACVAdjusted:
+					case ABID.SR_ADJUSTED:
 						_answer = totals.GetSalvRetACVAdjustedByCov(covID);
 						break;
 
@@ -478,7 +478,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetSalvageInsuredByCov(covID);
 						break;
 
-					case ABID.ACVTNoSalv:
+					case ABID.ACV_TOTAL_NO_SALV:
 						_answer = totals.GetACVTNoSalvByCov(covID);
 						break;
 
@@ -506,7 +506,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetFactoredTotalByCov(covID);
 						break;
 
-					case ABID.FactorDeduction:
+					case ABID.FACTOR:
 						_answer = totals.GetFactorDeductionByCov(covID);
 						break;
 
@@ -514,19 +514,19 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetNetClaimByCov(covID);
 						break;
 
-					case ABID.NetClaimWithRecoverable:
+					case ABID.NET_CLAIM_W_RECOVERABLE:
 						_answer = totals.GetNetClaimWithRecoverableByCov(covID);
 						break;
 
-					case ABID.ActualRecDeprecWithAddons:
+					case ABID.RECOVERABLE:
 						_answer = totals.GetActualRecDeprecWithAddonsByCov(covID);
 						break;
 
-					case ABID.NetClaimRC:
+					case ABID.RCV_CLAIM:
 						_answer = totals.GetNetClaimRCByCov(covID);
 						break;
 
-					case ABID.NetClaimACV:
+					case ABID.ACV_CLAIM:
 						_answer = totals.GetNetClaimACVByCov(covID);
 						break;
 					#endregion
@@ -536,21 +536,21 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = totals.GetAddlAmtByCov(covID);
 						break;
 
-					case ABID.AddlAmtSubtotalNoPWIWithAddons:
+					case ABID.ADDL_AMT_SUBTTL_NO_PWI_W_ADDONS:
 						_answer = totals.GetAddlAmtSubtotalNoPWIWithAddonsByCov(covID);
 						break;
 
-					case ABID.AddlAmtSubtotalNoPWIWithAddonsCanadian:
+					case ABID.ADDL_AMT_SUBTTL_NO_PWI_W_ADDONS_CAN_P_GST:
 						_answer = totals.GetAddlAmtSubtotalNoPWIWithAddonsCanadianByCov(covID);
 						break;
 					#endregion
 
 					#region Total minus All Additional AIIs PWI
-					case ABID.TMAAAIIPWIWithAddons:
+					case ABID.TMAAAII_PWI_W_ADDONS:
 						_answer = totals.GetTMAAAIIPWIWithAddonsByCov(covID);
 						break;
 
-					case ABID.TMAAAIIPWIWithAddonsCanadian:
+					case ABID.TMAAAII_PWI_W_ADDONS_CAN_P_GST:
 						_answer = totals.GetTMAAAIIPWIWithAddonsCanadianByCov(covID);
 						break;
 					#endregion
@@ -565,10 +565,10 @@ namespace Ixrerio.Rpt.ProjAB {
 					case ABID.TAOCII_PWI:
 						_answer = totals.GetTAOCIIPWIByCov(covID);
 						break;
-					case ABID.TAOCIIPWINegCanadian:
+					case ABID.TAOCII_PWI_NO_TAX_ON_OP_NEG:
 						_answer = totals.GetTAOCIIPWINegCanadianByCov(covID);
 						break;
-					case ABID.TAOCIIPWICanadian:
+					case ABID.TAOCII_PWI_NO_TAX_ON_OP:
 						_answer = totals.GetTAOCIIPWICanadianByCov(covID);
 						break;
 					#endregion
@@ -584,29 +584,29 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Labor
-					case ABID.LaborHoursTotal:
+					case ABID.HOURS:
 						_answer = totals.GetLaborHoursTotalByCov(covID);
 						break;
 
-					case ABID.UnAdjLaborHoursTotal:
+					case ABID.UNADJUSTED_HOURS:
 						_answer = totals.GetUnAdjLaborHoursTotalByCov(covID);
 						break;
 
-					case ABID.HomeOwnerLaborHoursTotal:
+					case ABID.HO_HOURS:
 						_answer = totals.GetHomeOwnerLaborHoursTotalByCov(covID);
 						break;
 
-					case ABID.LaborUnitsTotal:
+					case ABID.LABOR_UNITS:
 						_answer = totals.GetLaborUnitsTotalByCov(covID);
 						break;
 					#endregion
 
 					#region Recoverable/Non-recoverable Depr
-					case ABID.NonRecoverableDeprec:
+					case ABID.NON_REC_DEPREC:
 						_answer = totals.GetNonRecoverableDeprecByCov(covID);
 						break;
 
-					case ABID.RecoverableDeprec:
+					case ABID.REC_DEPREC:
 						_answer = totals.GetRecoverableDeprecByCov(covID);
 						break;
 					#endregion
@@ -640,59 +640,59 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Totals
-					case ABID.ItemTotalWithAddonsOnTaxTaxesPwi:
+					case ABID.ITEM_TOTAL_W_OP_ON_TAX_TAX_PWI:
 						_answer = totals.GetItemTotalWithAddonsOnTaxTaxesPwiByCov(covID);
 						break;
 
-					case ABID.ItemTotalWithAddonsOnTaxTaxesNoPwi:
+					case ABID.ITEM_TOTAL_W_OP_ON_TAX_TAX_NO_PWI:
 						_answer = totals.GetItemTotalWithAddonsOnTaxTaxesNoPwiByCov(covID);
 						break;
 
-					case ABID.BscWithAddonsOnTaxTaxPwi:
+					case ABID.BSC_PWI_W_OP_ON_TAX_TAX:
 						_answer = totals.GetBscWithAddonsOnTaxTaxPwiByCov(covID);
 						break;
 
-					case ABID.BscWithAddonsOnTaxTaxNoPwi:
+					case ABID.BSC_NO_PWI_W_OP_ON_TAX_TAX:
 						_answer = totals.GetBscWithAddonsOnTaxTaxNoPwiByCov(covID);
 						break;
 					#endregion
 
 					#region Replacement Services
-					case ABID.RCVReplServOwedByInsured:
+					case ABID.RCV_REPL_SERV_OWED:
 						_answer = totals.GetRCVReplServOwedByInsuredByCov(covID);
 						break;
 
-					case ABID.RCVWithAddonsNoBscPwi:
+					case ABID.RCV_W_ADDONS_NO_BSC_PWI:
 						_answer = totals.GetRCVWithAddonsNoBscPwiByCov(covID);
 						break;
 
-					case ABID.RCVWithAddonsNoBscNoPwi:
+					case ABID.RCV_W_ADDONS_NO_BSC_NO_PWI:
 						_answer = totals.GetRCVWithAddonsNoBscNoPwiByCov(covID);
 						break;
 					#endregion
 
 					#region Price List Fees
-					case ABID.RCVWithAddonsAndPriceListFeesNoPWI:
+					case ABID.RCV_W_PL_FEES_AND_ADDONS_NO_PWI:
 						_answer = totals.GetRCVWithAddonsAndPriceListFeesNoPWIByCov(covID);
 						break;
 
-					case ABID.PriceListFees:
+					case ABID.PL_FEE:
 						_answer = totals.GetPriceListFeesByCov(covID);
 						break;
 					#endregion
 
 					#region ACV
-					case ABID.ACVWithAddonsNoBscNoPwi:
+					case ABID.ACV_W_ADDONS_NO_BSC_NO_PWI:
 						_answer = totals.GetACVWithAddonsNoBscNoPwiByCov(covID);
 						break;
 					#endregion
 
 					#region Advance Payments
-					case ABID.AdvancePaymentsResidualPWI:
+					case ABID.ADV_PMTS_RESIDUAL_PWI:
 						_answer = totals.GetAdvancePaymentsResidualPWIByCov(covID);
 						break;
 
-					case ABID.AdvancePaymentsResidualPWIAdj:
+					case ABID.ADV_PMTS_RESIDUAL_PWI_ADJ:
 						_answer = totals.GetAdvancePaymentsResidualPWIAdjByCov(covID);
 						break;
 					#endregion
@@ -708,11 +708,11 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Amount Over Limits
-					case ABID.AmountOverLimitsResidualPWI:
+					case ABID.AMOUNT_OVER_LIMITS_PWI:
 						_answer = totals.GetAmountOverLimitsResidualPWIByCov(covID);
 						break;
 
-					case ABID.AmountOverLimitsResidualPWIAdj:
+					case ABID.AMOUNT_OVER_LIMITS_PWI_ADJ:
 						_answer = totals.GetAmountOverLimitsResidualPWIAdjByCov(covID);
 						break;
 					#endregion
@@ -738,25 +738,25 @@ namespace Ixrerio.Rpt.ProjAB {
 					#endregion
 
 					#region Net Claim
-					case ABID.NetClaimPWI:
+					case ABID.NET_CLAIM_W_RECOVERABLE_PWI:
 						_answer = totals.GetNetClaimPWIByCov(covID);
 						break;
 					#endregion
 
-					case ABID.SummaryRecDepr:
+					case ABID.SF_SUMMARY_REC_DEPR:
 						_answer = totals.GetSolveLioSummaryRecDeprByCov(covID);
 						break;
 
 					// The count comes from the permit-and-fee list, not from the report totals.
-					case ABID.AdditionalChargesCount:
+					case ABID.ADDL_CHARGES_NON_ZERO_COUNT:
 						_answer = _projAmounts.PermitAndFeeList.CoverageAdditionalChargesCount(covID);
 						break;
 
-					case ABID.AdditionalCharges:
+					case ABID.ADDL_CHARGES_AMT:
 						_answer = totals.GetAdditionalChargesByCov(covID);
 						break;
 
-					case ABID.ActualPWIAvailable:
+					case ABID.TOTAL_PWI_ADJUSTED:
 						_answer = totals.GetActualPWIAvailableByCov(covID);
 						break;
 					default:

@@ -105,7 +105,7 @@ namespace Ixrerio.Rpt.ProjAB
                         // project-wide property, and any other value is passed to the matching
                         // by-coverage getter. This method does not range-check covID, so
                         // validating it is up to that getter.
-                        case (int)ABID.SalesTaxLineItem:
+                        case (int)ABID.ITEM:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -123,7 +123,7 @@ namespace Ixrerio.Rpt.ProjAB
                         #region Item + Replacement Services
                         // This total has only an amount form. Asking for its base returns Error,
                         // and _answer is left unchanged.
-                        case (int)ABID.SalesTaxItemReplServ:
+                        case (int)ABID.ITEM_TOTAL_REPL_SERV:
                             if (isBase)
                                 return ABStatus.Error;
 
@@ -136,7 +136,7 @@ namespace Ixrerio.Rpt.ProjAB
                         // In this case and the ones that follow, the base and amount getters are
                         // paired by name. When adding a new total, both forms must be wired, or
                         // the amount-only Error guard must be used.
-                        case (int)ABID.SalesTaxSubtotal:
+                        case (int)ABID.SUBTOTAL:
                             if (isBase)
                             {
                                 _answer = (covID == -1 
@@ -152,7 +152,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion 
                         #region Subtotal w PWI
-                        case (int)ABID.SalesTaxSubtotalPWI:
+                        case (int)ABID.SUBTOTAL_PWI:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -168,7 +168,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Subtotal w/o PWI - No Overhead & Profit
-                        case (int)ABID.SalesTaxSubtotalNoPwi:
+                        case (int)ABID.SUBTOTAL_NO_PWI_NO_PF:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -184,7 +184,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total
-                        case (int)ABID.SalesTaxTotal:
+                        case (int)ABID.TOTAL:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -200,7 +200,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total w PWI
-                        case (int)ABID.SalesTaxTotalPWI:
+                        case (int)ABID.TOTAL_PWI:
                             if (isBase)
                             {
                                 _answer = (covID == -1 
@@ -216,7 +216,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI - No Overhead & Profit
-                        case (int)ABID.SalesTaxTotalNoPwi:
+                        case (int)ABID.TOTAL_NO_PWI_NO_PF:
                             if (isBase)
                             {
                                 _answer = (covID == -1 
@@ -234,7 +234,7 @@ namespace Ixrerio.Rpt.ProjAB
                         #region Total w Non Recoverable Depr #
                         // Depreciation-based totals exist only as amounts, so every Base request
                         // for them is rejected the same way in all three branches.
-                        case (int)ABID.SalesTaxTotalwNonRecDepr:
+                        case (int)ABID.W_NON_RECOVERABLE:
                             if (isBase)
                                 return ABStatus.Error;   // There's no Base total for Non recoverable depreciation
 
@@ -244,7 +244,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI w Non Recoverable Depr #
-                        case (int)ABID.SalesTaxTotalNoPwiwNonRecDepr:
+                        case (int)ABID.NO_PWI_W_NON_RECOVERABLE:
                             if (isBase)
                                 return ABStatus.Error;   // There's no Base total for Non recoverable depreciation
 
@@ -254,7 +254,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total Material + line items
-                        case (int)ABID.TaxableMaterials:
+                        case (int)ABID.MATERIAL:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -270,7 +270,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total, w/o Material, w Add-ons
-                        case (int)ABID.SalesTaxNonMaterialOnAddons:
+                        case (int)ABID.NON_MATERIAL:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -286,7 +286,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total, w/o Material, w/o Add-ons
-                        case (int)ABID.SalesTaxNonMaterialNoAddons:
+                        case (int)ABID.NON_MATERIAL_ON_ADDONS:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -302,7 +302,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total with Material Contractor-Supplied
-                        case (int)ABID.SalesTaxMatContSupp:
+                        case (int)ABID.CONT_SUPPLY:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -318,7 +318,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total w/o Material with Customer-Supplied Material
-                        case (int)ABID.SalesTaxNonMaterialCSMat:
+                        case (int)ABID.CONT_SUPPLY_DIV_MAT:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -334,7 +334,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied Material
-                        case (int)ABID.SalesTaxNonMaterialNoAddonsCSMat:
+                        case (int)ABID.CONT_SUPPLY_DIV_MAT_ON_OP:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -350,7 +350,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total w/o Material with Customer-Supplied
-                        case (int)ABID.SalesTaxNonMaterialContSup:
+                        case (int)ABID.NON_CONT_SUPPLY:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -366,7 +366,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied Material
-                        case (int)ABID.SalesTaxNCSDivMat:
+                        case (int)ABID.NON_CONT_SUPPLY_DIV_MAT:
                             if (isBase)
                             {
                                 _answer = (covID == -1 
@@ -382,7 +382,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied
-                        case (int)ABID.SalesTaxNonMatNonAddonsCustSupp:
+                        case (int)ABID.NON_CONT_SUPPLY_DIV_MAT_ON_OP:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -398,7 +398,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Add-ons only
-                        case (int)ABID.SalesTaxAddonsOnly:
+                        case (int)ABID.ADDONS:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -414,7 +414,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Add-ons with PWI
-                        case (int)ABID.SalesTaxAddonsNoPwi:
+                        case (int)ABID.ADDONS_NO_PWI:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -430,7 +430,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Add-ons -  Non Rec Depr
-                        case (int)ABID.SalesTaxAddonsNonRecDepr:
+                        case (int)ABID.ADDONS_MINUS_NR_DEPR:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -446,7 +446,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Add-ons  -  ACV
-                        case (int)ABID.SalesTaxAddonsACV:
+                        case (int)ABID.ACV_ADDONS:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -462,7 +462,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Add-ons - Rec Depr
-                        case (int)ABID.SalesTaxAddonsRecDepr:
+                        case (int)ABID.TAX_ON_ADDONS_ON_REC_DEPR:
                             // Recoverable depreciation follows the same amount-only rule as
                             // non-recoverable depreciation.
                             if (isBase)
@@ -474,7 +474,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Add-ons - Non Rec Depr
-                        case (int)ABID.SalesTaxAddonsNonRecDeprAmount:
+                        case (int)ABID.TAX_ON_ADDONS_ON_NREC_DEPR:
                             if (isBase)
                                 return ABStatus.Error;   // There's no Base total for Non recoverable depreciation
 
@@ -484,7 +484,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Add-ons - maintenance
-                        case (int)ABID.SalesTaxAddonsDeprAmount:
+                        case (int)ABID.TAX_ON_ADDONS_ON_DEPR:
                             if (isBase)
                                 return ABStatus.Error;   // There's no Base total for Maintenance depreciation
 
@@ -496,7 +496,7 @@ namespace Ixrerio.Rpt.ProjAB
                         #region Add-ons - PWI Only
                         // Add-ons applied on PWI have only an amount figure, so a base request
                         // returns Error.
-                        case (int)ABID.SalesTaxOnAddonsOnPWIAmount:
+                        case (int)ABID.TAX_ON_ADDONS_ON_PWI:
                             if (isBase)
                                 return ABStatus.Error;   // There's no Base total for Add-ons - PWI Only
 
@@ -506,7 +506,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Depr
-                        case (int)ABID.SalesTaxOnDeprAmount:
+                        case (int)ABID.ON_DEPREC:
                             if (isBase)
                                 return ABStatus.Error;   // There's no Base total for Maintenance depreciation
 
@@ -516,7 +516,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Depr from Rec
-                        case (int)ABID.SalesTaxOnRecDeprAmount:
+                        case (int)ABID.REC_DEPREC:
                             if (isBase)
                                 return ABStatus.Error;
                                  // There's no Base total for Recoverable depreciation
@@ -527,7 +527,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Depr from Non Rec
-                        case (int)ABID.SalesTaxOnNonRecDeprAmount:
+                        case (int)ABID.NON_REC_DEPREC:
                             if (isBase)
                                 return ABStatus.Error;
                                  // There's no Base total for Non Recoverable depreciation
@@ -538,7 +538,7 @@ namespace Ixrerio.Rpt.ProjAB
                             return ABStatus.OK;
                         #endregion
                         #region Total including Overhead & Profit
-                        case (int)ABID.SalesTaxPfBase:
+                        case (int)ABID.PERMIT_AND_FEES:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -559,7 +559,7 @@ namespace Ixrerio.Rpt.ProjAB
                         // The combined totals below mix more than one component. Only
                         // SalesTaxNoPwi has a base form. The other three are amount-only and
                         // return Error for Base.
-                        case (int)ABID.SalesTaxNoPwi:
+                        case (int)ABID.TOTAL_NO_PWI:
                             if (isBase)
                             {
                                 _answer = (covID == -1
@@ -577,7 +577,7 @@ namespace Ixrerio.Rpt.ProjAB
                         #region Total w/o PWI & P&F, w Material
                         // This total has no base getter, so Base returns Error and the amount is
                         // read directly.
-                        case (int)ABID.SalesTaxNoPwiNoPfNoBsc:
+                        case (int)ABID.TOTAL_NO_PWI_NO_PF_NO_BSC:
                             if (isBase)
                                 return ABStatus.Error;
 
@@ -588,7 +588,7 @@ namespace Ixrerio.Rpt.ProjAB
                         #endregion
                         #region Total w/o PWI & P&F, w/o Material
                         // Amount-only, like the other combined totals except SalesTaxNoPwi.
-                        case (int)ABID.SalesTaxPwiOnlyNoPfNoBsc:
+                        case (int)ABID.TOTAL_PWI_ONLY_NO_PF_NO_BSC:
                             if (isBase)
                                 return ABStatus.Error;
 
@@ -599,7 +599,7 @@ namespace Ixrerio.Rpt.ProjAB
                         #endregion
                         #region Total w/o Material
                         // Amount-only. Base returns Error.
-                        case (int)ABID.SalesTaxNoPfNoBsc:
+                        case (int)ABID.TOTAL_NO_PF_NO_BSC:
                             if (isBase)
                                 return ABStatus.Error;
 
@@ -644,7 +644,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     #region Tax <<NOT COMBINED>>
                     #region Line Item
-                    case (int)ABID.SalesTaxLineItem:
+                    case (int)ABID.ITEM:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -660,7 +660,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                     #region Item + Replacement Services
-                    case (int)ABID.SalesTaxItemReplServ:
+                    case (int)ABID.ITEM_TOTAL_REPL_SERV:
                         // Same amount-only rule as in the AllAnswers branch.
                         if (isBase)
                             return ABStatus.Error;
@@ -671,7 +671,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Subtotal
-                    case (int)ABID.SalesTaxSubtotal:
+                    case (int)ABID.SUBTOTAL:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -687,7 +687,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Subtotal w PWI
-                    case (int)ABID.SalesTaxSubtotalPWI:
+                    case (int)ABID.SUBTOTAL_PWI:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -703,7 +703,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Subtotal w/o PWI - No Overhead & Profit
-                    case (int)ABID.SalesTaxSubtotalNoPwi:
+                    case (int)ABID.SUBTOTAL_NO_PWI_NO_PF:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -719,7 +719,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total
-                    case (int)ABID.SalesTaxTotal:
+                    case (int)ABID.TOTAL:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -735,7 +735,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w PWI
-                    case (int)ABID.SalesTaxTotalPWI:
+                    case (int)ABID.TOTAL_PWI:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -751,7 +751,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI - No Overhead & Profit
-                    case (int)ABID.SalesTaxTotalNoPwi:
+                    case (int)ABID.TOTAL_NO_PWI_NO_PF:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -767,7 +767,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w Non Recoverable Depr #
-                    case (int)ABID.SalesTaxTotalwNonRecDepr:
+                    case (int)ABID.W_NON_RECOVERABLE:
                         // Non-recoverable depreciation has no base figure in the letter-filtered
                         // form either.
                         if (isBase)
@@ -779,7 +779,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w/o PWI w Non Recoverable Depr #
-                    case (int)ABID.SalesTaxTotalNoPwiwNonRecDepr:
+                    case (int)ABID.NO_PWI_W_NON_RECOVERABLE:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Non recoverable depreciation
 
@@ -789,7 +789,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total Material + line items
-                    case (int)ABID.TaxableMaterials:
+                    case (int)ABID.MATERIAL:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -805,7 +805,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total, w/o Material, w Add-ons
-                    case (int)ABID.SalesTaxNonMaterialOnAddons:
+                    case (int)ABID.NON_MATERIAL:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -821,7 +821,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total, w/o Material, w/o Add-ons
-                    case (int)ABID.SalesTaxNonMaterialNoAddons:
+                    case (int)ABID.NON_MATERIAL_ON_ADDONS:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -837,7 +837,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total with Material Contractor-Supplied
-                    case (int)ABID.SalesTaxMatContSupp:
+                    case (int)ABID.CONT_SUPPLY:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -853,7 +853,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w/o Material with Customer-Supplied Material
-                    case (int)ABID.SalesTaxNonMaterialCSMat:
+                    case (int)ABID.CONT_SUPPLY_DIV_MAT:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -869,7 +869,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied Material
-                    case (int)ABID.SalesTaxNonMaterialNoAddonsCSMat:
+                    case (int)ABID.CONT_SUPPLY_DIV_MAT_ON_OP:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -885,7 +885,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w/o Material with Customer-Supplied
-                    case (int)ABID.SalesTaxNonMaterialContSup:
+                    case (int)ABID.NON_CONT_SUPPLY:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -901,7 +901,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied Material
-                    case (int)ABID.SalesTaxNCSDivMat:
+                    case (int)ABID.NON_CONT_SUPPLY_DIV_MAT:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -917,7 +917,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total w/o Material & Add-ons with Customer-Supplied
-                    case (int)ABID.SalesTaxNonMatNonAddonsCustSupp:
+                    case (int)ABID.NON_CONT_SUPPLY_DIV_MAT_ON_OP:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -933,7 +933,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Add-ons only
-                    case (int)ABID.SalesTaxAddonsOnly:
+                    case (int)ABID.ADDONS:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -949,7 +949,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Add-ons with PWI
-                    case (int)ABID.SalesTaxAddonsNoPwi:
+                    case (int)ABID.ADDONS_NO_PWI:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -965,7 +965,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Add-ons -  Non Rec Depr
-                    case (int)ABID.SalesTaxAddonsNonRecDepr:
+                    case (int)ABID.ADDONS_MINUS_NR_DEPR:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -981,7 +981,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Add-ons  -  ACV
-                    case (int)ABID.SalesTaxAddonsACV:
+                    case (int)ABID.ACV_ADDONS:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -997,7 +997,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Add-ons - Rec Depr
-                    case (int)ABID.SalesTaxAddonsRecDepr:
+                    case (int)ABID.TAX_ON_ADDONS_ON_REC_DEPR:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Recoverable depreciation
 
@@ -1007,7 +1007,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Add-ons - Non Rec Depr
-                    case (int)ABID.SalesTaxAddonsNonRecDeprAmount:
+                    case (int)ABID.TAX_ON_ADDONS_ON_NREC_DEPR:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Non recoverable depreciation
 
@@ -1017,7 +1017,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Add-ons - maintenance
-                    case (int)ABID.SalesTaxAddonsDeprAmount:
+                    case (int)ABID.TAX_ON_ADDONS_ON_DEPR:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Maintenance depreciation
 
@@ -1027,7 +1027,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Add-ons - PWI Only
-                    case (int)ABID.SalesTaxOnAddonsOnPWIAmount:
+                    case (int)ABID.TAX_ON_ADDONS_ON_PWI:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Add-ons - PWI Only
 
@@ -1037,7 +1037,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Depr
-                    case (int)ABID.SalesTaxOnDeprAmount:
+                    case (int)ABID.ON_DEPREC:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Maintenance depreciation
 
@@ -1047,7 +1047,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Depr from Rec
-                    case (int)ABID.SalesTaxOnRecDeprAmount:
+                    case (int)ABID.REC_DEPREC:
                         if (isBase)
                             return ABStatus.Error;
                              // There's no Base total for Recoverable depreciation
@@ -1058,7 +1058,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Depr from Non Rec
-                    case (int)ABID.SalesTaxOnNonRecDeprAmount:
+                    case (int)ABID.NON_REC_DEPREC:
                         if (isBase)
                             return ABStatus.Error;
                              // There's no Base total for Non Recoverable depreciation
@@ -1069,7 +1069,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                         #region Total including Overhead & Profit
-                    case (int)ABID.SalesTaxPfBase:
+                    case (int)ABID.PERMIT_AND_FEES:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1087,7 +1087,7 @@ namespace Ixrerio.Rpt.ProjAB
                     #endregion
 
                     #region Total with Material <<COMBINED>>
-                    case (int)ABID.SalesTaxNoPwi:
+                    case (int)ABID.TOTAL_NO_PWI:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1105,7 +1105,7 @@ namespace Ixrerio.Rpt.ProjAB
                     #region Total w/o PWI & P&F, w Material
                     // Combined totals without a base figure are rejected the same way in every
                     // filter mode.
-                    case (int)ABID.SalesTaxNoPwiNoPfNoBsc:
+                    case (int)ABID.TOTAL_NO_PWI_NO_PF_NO_BSC:
                         if (isBase)
                             return ABStatus.Error;
 
@@ -1115,7 +1115,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI & P&F, w/o Material
-                    case (int)ABID.SalesTaxPwiOnlyNoPfNoBsc:
+                    case (int)ABID.TOTAL_PWI_ONLY_NO_PF_NO_BSC:
                         if (isBase)
                             return ABStatus.Error;
 
@@ -1125,7 +1125,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o Material
-                    case (int)ABID.SalesTaxNoPfNoBsc:
+                    case (int)ABID.TOTAL_NO_PF_NO_BSC:
                         if (isBase)
                             return ABStatus.Error;
 
@@ -1159,7 +1159,7 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     #region Tax <<NOT COMBINED>>
                     #region Line Item
-                    case (int)ABID.SalesTaxLineItem:
+                    case (int)ABID.ITEM:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1175,7 +1175,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                         #endregion
                     #region Item + Replacement Services
-                    case (int)ABID.SalesTaxItemReplServ:
+                    case (int)ABID.ITEM_TOTAL_REPL_SERV:
                         // Amount-only, as in the other two filter modes.
                         if (isBase)
                             return ABStatus.Error;
@@ -1186,7 +1186,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Subtotal
-                    case (int)ABID.SalesTaxSubtotal:
+                    case (int)ABID.SUBTOTAL:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1202,7 +1202,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Subtotal w PWI
-                    case (int)ABID.SalesTaxSubtotalPWI:
+                    case (int)ABID.SUBTOTAL_PWI:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1218,7 +1218,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Subtotal w/o PWI - No Overhead & Profit
-                    case (int)ABID.SalesTaxSubtotalNoPwi:
+                    case (int)ABID.SUBTOTAL_NO_PWI_NO_PF:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1234,7 +1234,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total
-                    case (int)ABID.SalesTaxTotal:
+                    case (int)ABID.TOTAL:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1250,7 +1250,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w PWI
-                    case (int)ABID.SalesTaxTotalPWI:
+                    case (int)ABID.TOTAL_PWI:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1266,7 +1266,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI - No Overhead & Profit
-                    case (int)ABID.SalesTaxTotalNoPwi:
+                    case (int)ABID.TOTAL_NO_PWI_NO_PF:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1282,7 +1282,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w Non Recoverable Depr #
-                    case (int)ABID.SalesTaxTotalwNonRecDepr:
+                    case (int)ABID.W_NON_RECOVERABLE:
                         // A single tax has no base figure for non-recoverable depreciation, so
                         // Base returns Error.
                         if (isBase)
@@ -1294,7 +1294,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI w Non Recoverable Depr #
-                    case (int)ABID.SalesTaxTotalNoPwiwNonRecDepr:
+                    case (int)ABID.NO_PWI_W_NON_RECOVERABLE:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Non recoverable depreciation
 
@@ -1304,7 +1304,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total Material + line items
-                    case (int)ABID.TaxableMaterials:
+                    case (int)ABID.MATERIAL:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1320,7 +1320,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total, w/o Material, w Add-ons
-                    case (int)ABID.SalesTaxNonMaterialOnAddons:
+                    case (int)ABID.NON_MATERIAL:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1336,7 +1336,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total, w/o Material, w/o Add-ons
-                    case (int)ABID.SalesTaxNonMaterialNoAddons:
+                    case (int)ABID.NON_MATERIAL_ON_ADDONS:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1352,7 +1352,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total with Material Contractor-Supplied
-                    case (int)ABID.SalesTaxMatContSupp:
+                    case (int)ABID.CONT_SUPPLY:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1368,7 +1368,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o Material with Customer-Supplied Material
-                    case (int)ABID.SalesTaxNonMaterialCSMat:
+                    case (int)ABID.CONT_SUPPLY_DIV_MAT:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1384,7 +1384,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o Material & Add-ons with Customer-Supplied Material
-                    case (int)ABID.SalesTaxNonMaterialNoAddonsCSMat:
+                    case (int)ABID.CONT_SUPPLY_DIV_MAT_ON_OP:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1400,7 +1400,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o Material with Customer-Supplied
-                    case (int)ABID.SalesTaxNonMaterialContSup:
+                    case (int)ABID.NON_CONT_SUPPLY:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1416,7 +1416,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o Material & Add-ons with Customer-Supplied Material
-                    case (int)ABID.SalesTaxNCSDivMat:
+                    case (int)ABID.NON_CONT_SUPPLY_DIV_MAT:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1432,7 +1432,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o Material & Add-ons with Customer-Supplied
-                    case (int)ABID.SalesTaxNonMatNonAddonsCustSupp:
+                    case (int)ABID.NON_CONT_SUPPLY_DIV_MAT_ON_OP:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1448,7 +1448,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Add-ons only
-                    case (int)ABID.SalesTaxAddonsOnly:
+                    case (int)ABID.ADDONS:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1464,7 +1464,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Add-ons with PWI
-                    case (int)ABID.SalesTaxAddonsNoPwi:
+                    case (int)ABID.ADDONS_NO_PWI:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1480,7 +1480,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Add-ons -  Non Rec Depr
-                    case (int)ABID.SalesTaxAddonsNonRecDepr:
+                    case (int)ABID.ADDONS_MINUS_NR_DEPR:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1496,7 +1496,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Add-ons  -  ACV
-                    case (int)ABID.SalesTaxAddonsACV:
+                    case (int)ABID.ACV_ADDONS:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1512,7 +1512,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Add-ons - Rec Depr
-                    case (int)ABID.SalesTaxAddonsRecDepr:
+                    case (int)ABID.TAX_ON_ADDONS_ON_REC_DEPR:
                         // Recoverable depreciation is amount-only for a single tax as well.
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Recoverable depreciation
@@ -1523,7 +1523,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Add-ons - Non Rec Depr
-                    case (int)ABID.SalesTaxAddonsNonRecDeprAmount:
+                    case (int)ABID.TAX_ON_ADDONS_ON_NREC_DEPR:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Non recoverable depreciation
 
@@ -1533,7 +1533,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Add-ons - maintenance
-                    case (int)ABID.SalesTaxAddonsDeprAmount:
+                    case (int)ABID.TAX_ON_ADDONS_ON_DEPR:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Maintenance depreciation
 
@@ -1543,7 +1543,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Add-ons - PWI Only
-                    case (int)ABID.SalesTaxOnAddonsOnPWIAmount:
+                    case (int)ABID.TAX_ON_ADDONS_ON_PWI:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Add-ons - PWI Only
 
@@ -1553,7 +1553,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Depr
-                    case (int)ABID.SalesTaxOnDeprAmount:
+                    case (int)ABID.ON_DEPREC:
                         if (isBase)
                             return ABStatus.Error;   // There's no Base total for Maintenance depreciation
 
@@ -1563,7 +1563,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Depr from Rec
-                    case (int)ABID.SalesTaxOnRecDeprAmount:
+                    case (int)ABID.REC_DEPREC:
                         if (isBase)
                             return ABStatus.Error;
                              // There's no Base total for Recoverable depreciation
@@ -1574,7 +1574,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Depr from Non Rec
-                    case (int)ABID.SalesTaxOnNonRecDeprAmount:
+                    case (int)ABID.NON_REC_DEPREC:
                         if (isBase)
                             return ABStatus.Error;
                              // There's no Base total for Non Recoverable depreciation
@@ -1585,7 +1585,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total including Overhead & Profit
-                    case (int)ABID.SalesTaxPfBase:
+                    case (int)ABID.PERMIT_AND_FEES:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1603,7 +1603,7 @@ namespace Ixrerio.Rpt.ProjAB
                     #endregion
 
                     #region Total with Material <<COMBINED>>
-                    case (int)ABID.SalesTaxNoPwi:
+                    case (int)ABID.TOTAL_NO_PWI:
                         if (isBase)
                         {
                             _answer = (covID == -1
@@ -1620,7 +1620,7 @@ namespace Ixrerio.Rpt.ProjAB
                     #endregion
                     #region Total w/o PWI & P&F, w Material
                     // Combined totals other than SalesTaxNoPwi are amount-only here too.
-                    case (int)ABID.SalesTaxNoPwiNoPfNoBsc:
+                    case (int)ABID.TOTAL_NO_PWI_NO_PF_NO_BSC:
                         if (isBase)
                             return ABStatus.Error;
 
@@ -1630,7 +1630,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o PWI & P&F, w/o Material
-                    case (int)ABID.SalesTaxPwiOnlyNoPfNoBsc:
+                    case (int)ABID.TOTAL_PWI_ONLY_NO_PF_NO_BSC:
                         if (isBase)
                             return ABStatus.Error;
 
@@ -1640,7 +1640,7 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.OK;
                     #endregion
                     #region Total w/o Material
-                    case (int)ABID.SalesTaxNoPfNoBsc:
+                    case (int)ABID.TOTAL_NO_PF_NO_BSC:
                         if (isBase)
                             return ABStatus.Error;
 

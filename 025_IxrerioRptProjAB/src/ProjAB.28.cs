@@ -27,15 +27,15 @@ namespace Ixrerio.Rpt.ProjAB {
       var rt = _projAmounts.ReportTots;
       
       switch (QuestionID) {
-      case ABID.REP_REN_DEPREC_REC:
+      case ABID.RECOVERABLE:
       _answer = rt.GetRecDeprecNoTaxesByCov(covID);
       break;
       
-      case ABID.REP_REN_DEPREC_NON_REC:
+      case ABID.NON_RECOVERABLE:
       _answer = rt.GetNonRecDeprecNoTaxesByCov(covID);
       break;
 
-      case ABID.REP_REN_DEPREC_ALL:
+      case ABID.TOTAL:
       _answer = rt.GetTotalDeprecNoTaxesByCov(covID);
       break;
 
@@ -54,15 +54,15 @@ namespace Ixrerio.Rpt.ProjAB {
       var rt = _projAmounts.ReportTots;
 
       switch (QuestionID) {
-      case ABID.REP_REN_DEPREC_NON_REC:
+      case ABID.NON_RECOVERABLE:
       _answer = rt.GetNonRecDeprecWithAddonsOnTaxTaxesByCov(covID);
       break;
       
-      case ABID.REP_REN_DEPREC_ALL:
+      case ABID.TOTAL:
       _answer = rt.GetTotalDeprecWithAddonsOnTaxTaxesByCov(covID);
       break;
       
-      case ABID.REP_REN_DEPREC_REC:
+      case ABID.RECOVERABLE:
       _answer = rt.GetRecDeprecWithAddonsOnTaxTaxesByCov(covID);
       break;
       
@@ -84,15 +84,15 @@ namespace Ixrerio.Rpt.ProjAB {
       var rt = _projAmounts.ReportTots;
 
       switch (QuestionID) {
-      case ABID.REP_REN_DEPREC_REC:
+      case ABID.RECOVERABLE:
       _answer = rt.GetRecoverableDeprecByCov(covID);
       break;
 
-      case ABID.REP_REN_DEPREC_ALL:
+      case ABID.TOTAL:
       _answer = rt.GetTotalDeprecByCov(covID);
       break;
 
-      case ABID.REP_REN_DEPREC_NON_REC:
+      case ABID.NON_RECOVERABLE:
       _answer = rt.GetNonRecoverableDeprecByCov(covID);
       break;
 
@@ -111,21 +111,21 @@ namespace Ixrerio.Rpt.ProjAB {
       var rt = _projAmounts.ReportTots;
 
       switch (QuestionID) {
-      case ABID.REP_REN_DEPREC_ALL:
+      case ABID.TOTAL:
       _answer = rt.GetTotalDeprecWithAddonsByCov(covID);
       break;
       
-      case ABID.REP_REN_DEPREC_REC:
+      case ABID.RECOVERABLE:
       _answer = rt.GetRecoverableDeprecWithAddonsByCov(covID);
       break;
       
-      case ABID.REP_REN_DEPREC_NON_REC:
+      case ABID.NON_RECOVERABLE:
       _answer = rt.GetNonRecoverableDeprecWithAddonsByCov(covID);
       break;
       
       // The EBRCB recoverable depreciation is served only by this with-add-ons variant, not by the
       // plain or tax variants.
-      case ABID.REP_REN_ADDONS_REC_EBRCB:
+      case ABID.EBRCB_RECOVERABLE:
       _answer = rt.GetEBRCBRecDepreciationByCov(covID);
       break;
       
@@ -150,10 +150,10 @@ namespace Ixrerio.Rpt.ProjAB {
       if (next == null) return ABStatus.NotHandled;
       
       switch ((ABID)next.Question.QuestionID) {      
-      case ABID.GEN_ADDONS_TYPE:
+      case ABID.TYPE:
       return GetValueFromReportTotalsAddonsType(covID, filter);
 
-      case ABID.GEN_ADDONS_CATEGORY:
+      case ABID.CATEGORY:
       return GetValueFromReportTotalsAddonsCategory(covID, filter);
 
       default:
@@ -200,7 +200,7 @@ namespace Ixrerio.Rpt.ProjAB {
       case ABID.GEN_ADDONS_1_STEP_1_NRI:
       return GetValueFromReportTotalsAddons1(covID, filter);
 
-      case ABID.GEN_ADDONS_2:
+      case ABID.PROFIT:
       return GetValueFromReportTotalsAddons2(covID, filter);
       
       default: return ABStatus.NotHandled;
@@ -245,7 +245,7 @@ namespace Ixrerio.Rpt.ProjAB {
       }
       break;
 
-      case ABID.REP_REN_DEPREC_REC:
+      case ABID.RECOVERABLE:
       if (QuestionID == ABID.GEN_MARGIN_AND_CALCULATION) {
         _answer = GetMarginCalculationString(
           rt.GetAddons1RecoverableBaseByCov(covID)
@@ -258,7 +258,7 @@ namespace Ixrerio.Rpt.ProjAB {
       }
       break;
 
-      case ABID.REP_REN_DEPREC_NON_REC:
+      case ABID.NON_RECOVERABLE:
       if (QuestionID == ABID.GEN_MARGIN_AND_CALCULATION) {
         _answer = GetMarginCalculationString(
           rt.GetAddons1NonRecoverableBaseByCov(covID)
@@ -388,7 +388,7 @@ namespace Ixrerio.Rpt.ProjAB {
       }
       break;
 
-      case ABID.GEN_ADDONS_1_STEP_1_MODE_AND_MARK:
+      case ABID.ITEMS_TAXES_NO_PWI:
       // This answer has no base figure and no margin string, so only the total-items amount is
       // served.
       if (QuestionID == ABID.GEN_MARGIN_AND_CALCULATION || isBase)
@@ -396,7 +396,7 @@ namespace Ixrerio.Rpt.ProjAB {
       _answer = rt.GetAddons1NoPWIAmountByCov(covID);
       break;
 
-      case ABID.GEN_ADDONS_PWI:
+      case ABID.NO_PF_NO_PWI_NO_BSC:
       // PWI, PWI-only, permit-and-fees and additional-charges answers exist only as amounts.
       // Margin requests and base requests fall through to Failed.
       if (QuestionID != ABID.GEN_MARGIN_AND_CALCULATION) {
@@ -409,7 +409,7 @@ namespace Ixrerio.Rpt.ProjAB {
       }
       return ABStatus.NotHandled;
 
-      case ABID.GEN_ADDONS_PWI_ONLY:
+      case ABID.NO_PF_PWI_ONLY_NO_BSC:
       if (QuestionID != ABID.GEN_MARGIN_AND_CALCULATION) {
         if (!isBase) {
           _answer = rt.GetAddons1PwiOnlyNoPermitAndFeesNoBscAmountByCov(
@@ -420,7 +420,7 @@ namespace Ixrerio.Rpt.ProjAB {
       }
       return ABStatus.NotHandled;
 
-      case ABID.GEN_ADDONS_PERMIT_AND_FEES:
+      case ABID.NO_PF_NO_BSC:
       if (QuestionID != ABID.GEN_MARGIN_AND_CALCULATION) {
         if (!isBase) {
           _answer = rt.GetAddons1NoPermitAndFeesNoBscAmountByCov(
@@ -431,7 +431,7 @@ namespace Ixrerio.Rpt.ProjAB {
       }
       return ABStatus.NotHandled;
 
-      case ABID.REP_BASE_GENERAL_ADDITIONAL_CHARGES_RI:
+      case ABID.ADDL_CHARGES:
       if (QuestionID != ABID.GEN_MARGIN_AND_CALCULATION) {
         if (!isBase) {
           _answer = rt.GetAddons1AdditionalChargesAmountByCov(
@@ -462,14 +462,14 @@ namespace Ixrerio.Rpt.ProjAB {
       isBase = false;
       if (CheckFilter(filter, true, false, out status) == false) return false;
       
-      if (filter.Question.QuestionID != (int) ABID.GEN_ADDONS_TYPE) {
+      if (filter.Question.QuestionID != (int) ABID.TYPE) {
         status = ABStatus.NotHandled;
         return false;
       }
       
       isBase = QuestionID == ABID.GEN_BASE_ITEMS;
       if (
-        !isBase && QuestionID != ABID.GEN_TOTAL_ITEMS &&
+        !isBase && QuestionID != ABID.AMOUNT &&
           QuestionID != ABID.GEN_MARGIN_AND_CALCULATION
       ) {
         status = ABStatus.NotHandled;
@@ -511,13 +511,13 @@ namespace Ixrerio.Rpt.ProjAB {
       ): rt.GetAddons2NoPWIWithDeprecBaseByCov(covID);
       break;
 
-      case ABID.REP_REN_DEPREC_REC:
+      case ABID.RECOVERABLE:
       _answer = isBase == false? rt.GetAddons2RecoverableAmountByCov(
         covID
       ): rt.GetAddons2RecoverableBaseByCov(covID);
       break;
 
-      case ABID.REP_REN_DEPREC_NON_REC:
+      case ABID.NON_RECOVERABLE:
       _answer = isBase == false? rt.GetAddons2NonRecoverableAmountByCov(
         covID
       ): rt.GetAddons2NonRecoverableBaseByCov(covID);
@@ -577,12 +577,12 @@ namespace Ixrerio.Rpt.ProjAB {
       ): rt.GetAddons2BSCBaseByCov(covID);
       break;
 
-      case ABID.GEN_ADDONS_1_STEP_1_MODE_AND_MARK:
+      case ABID.ITEMS_TAXES_NO_PWI:
       if (isBase) return ABStatus.NotHandled;
       _answer = rt.GetAddons2NoPWIAmountByCov(covID);
       break;
 
-      case ABID.GEN_ADDONS_PWI:
+      case ABID.NO_PF_NO_PWI_NO_BSC:
       if (!isBase) {
         _answer = rt.GetAddons2NoPwiNoPermitAndFeesNoBscAmountByCov(
           covID
@@ -591,7 +591,7 @@ namespace Ixrerio.Rpt.ProjAB {
       else return ABStatus.NotHandled;
       break;
 
-      case ABID.GEN_ADDONS_PWI_ONLY:
+      case ABID.NO_PF_PWI_ONLY_NO_BSC:
       if (!isBase) {
         _answer = rt.GetAddons2PwiOnlyNoPermitAndFeesNoBscAmountByCov(
           covID
@@ -600,7 +600,7 @@ namespace Ixrerio.Rpt.ProjAB {
       else return ABStatus.NotHandled;
       break;
 
-      case ABID.GEN_ADDONS_PERMIT_AND_FEES:
+      case ABID.NO_PF_NO_BSC:
       if (!isBase) {
         _answer = rt.GetAddons2NoPermitAndFeesNoBscAmountByCov(
           covID
@@ -609,7 +609,7 @@ namespace Ixrerio.Rpt.ProjAB {
       else return ABStatus.NotHandled;
       break;
 
-      case ABID.REP_BASE_GENERAL_ADDITIONAL_CHARGES_RI:
+      case ABID.ADDL_CHARGES:
       if (!isBase) {
         _answer = rt.GetAddons2AdditionalChargesAmountByCov(
           covID
@@ -642,7 +642,7 @@ namespace Ixrerio.Rpt.ProjAB {
       var next = filter.Next;
       if (next == null) return ABStatus.NotHandled;
 
-      if (next.Question.QuestionID != (int) ABID.GEN_ADDONS_CATEGORY)
+      if (next.Question.QuestionID != (int) ABID.CATEGORY)
         return ABStatus.NotHandled;
       
       // This makes sure the cached add-on-by-category table exists before epdac is read from it.
@@ -712,11 +712,11 @@ namespace Ixrerio.Rpt.ProjAB {
         _answer = rt.GetAddons1BaseTotalByCategory(addonNum);
         return ABStatus.OK;
 
-        case ABID.GEN_TOTAL_ITEMS:
+        case ABID.AMOUNT:
         _answer = rt.GetAddons1AmountByCategory(addonNum);
         return ABStatus.OK;
 
-        case ABID.REP_REN_DEPREC_ALL:
+        case ABID.TOTAL:
         _answer = rt.GetAddons1AmountTotalByCategory(addonNum);
         return ABStatus.OK;
 
@@ -758,11 +758,11 @@ namespace Ixrerio.Rpt.ProjAB {
         _answer = rt.GetAddons1BaseTotalByCategoryByCov(addonNum, covID);
         return ABStatus.OK;
 
-        case ABID.GEN_TOTAL_ITEMS:
+        case ABID.AMOUNT:
         _answer = rt.GetAddons1AmountByCategoryByCov(addonNum, covID);
         return ABStatus.OK;
 
-        case ABID.REP_REN_DEPREC_ALL:
+        case ABID.TOTAL:
         _answer = rt.GetAddons1AmountTotalByCategoryByCov(addonNum, covID);
         return ABStatus.OK;
 
@@ -812,11 +812,11 @@ namespace Ixrerio.Rpt.ProjAB {
       // its add-ons.
       if (next == null) {
         switch (QuestionID) {
-        case ABID.GEN_ITEM_TOTAL:
+        case ABID.SUBTOTAL:
         _answer = crti.ItemTotal;
         break;
         
-        case ABID.REP_BASE_ADDONS_DIV_ITEM:
+        case ABID.SUBTOTAL_W_ADDONS:
         _answer = crti.GetItemTotalWithAddons();
         break;
         
@@ -829,7 +829,7 @@ namespace Ixrerio.Rpt.ProjAB {
         return ABStatus.OK;
       }
       switch ((ABID)next.Question.QuestionID) {
-      case ABID.REP_BASE_CATEGORY_ADDONS:
+      case ABID.ADDONS:
       return GetValueFromReportTotalsCategoryAddons(next, crti);
 
       default: return ABStatus.NotHandled;
@@ -850,7 +850,7 @@ namespace Ixrerio.Rpt.ProjAB {
       case ABID.GEN_ADDONS_1_STEP_1_NRI:
       return GetValueFromReportTotalsCategoryAddons1(crti);
 
-      case ABID.GEN_ADDONS_2:
+      case ABID.PROFIT:
       return GetValueFromReportTotalsCategoryAddons2(crti);
 
       // An unrecognized add-on type here yields Invalid, unlike the coverage paths, which yield
@@ -863,7 +863,7 @@ namespace Ixrerio.Rpt.ProjAB {
       [NotNull] ReportTotalsInstance crti
     ) {
       switch (QuestionID) {
-      case ABID.GEN_TOTAL_ITEMS:
+      case ABID.AMOUNT:
       _answer = crti.Addons1;
       return ABStatus.OK;
       
@@ -875,7 +875,7 @@ namespace Ixrerio.Rpt.ProjAB {
       [NotNull] ReportTotalsInstance crti
     ) {
       switch (QuestionID) {
-      case ABID.GEN_TOTAL_ITEMS:
+      case ABID.AMOUNT:
       _answer = crti.Addons2;
       return ABStatus.OK;
       
@@ -900,27 +900,27 @@ namespace Ixrerio.Rpt.ProjAB {
 
       if (next != null) {
         switch ((ABID) next.Question.QuestionID) {
-        case ABID.REP_BASE_HO:
+        case ABID.HOMEOWNER:
         return GetValueFromReportTotalsTradeSummaryByOP(
           next, rt.TradeSummary.Homeowner);
 
-        case ABID.GEN_ITEM_TOTAL:
+        case ABID.SUBTOTAL:
         return GetValueFromReportTotalsTradeSummaryRowInfo(
           rt.TradeSummary.SubTotal);
 
-        case ABID.REP_BASE_ITEMSOP:
+        case ABID.OP:
         return GetValueFromReportTotalsTradeSummaryByOP(
           next, rt.TradeSummary.OP);
 
-        case ABID.REP_BASE_ITEMSNONOP:
+        case ABID.NON_OP:
         return GetValueFromReportTotalsTradeSummaryByOP(
           next, rt.TradeSummary.NonOP);
 
-        case ABID.REP_BASE_TOTAL_ITEMS:
+        case ABID.BOTH:
         return GetValueFromReportTotalsTradeSummaryByOP(
           next, rt.TradeSummary.OPAndNonOP);
 
-        case ABID.REP_REN_DEPREC_ALL:
+        case ABID.TOTAL:
         return GetValueFromReportTotalsTradeSummaryRowInfo(
           rt.TradeSummary.Total);
         

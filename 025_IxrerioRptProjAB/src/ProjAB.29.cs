@@ -33,13 +33,13 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)next.Question.QuestionID)
                 {
-                    case ABID.ReportTotalsTradeSummaryCat:
+                    case ABID.CAT:
                         return GetValueFromReportTotalsTradeSummaryCat(next, tradeSumByOP);
-                    case ABID.ReportTotalsTradeSummaryTaxes:
+                    case ABID.TAXES:
                         return GetValueFromReportTotalsTradeSummaryTaxes(next, tradeSumByOP);
-                    case ABID.ReportTotalsTradeSummaryAddons:
+                    case ABID.ADDONS:
                         return GetValueFromReportTotalsTradeSummaryAddons(next, tradeSumByOP);
-                    case ABID.ReportTotalsTradeSummarySubtotal:
+                    case ABID.SUBTOTAL:
                         return GetValueFromReportTotalsTradeSummaryRowInfo(tradeSumByOP.Subtotal);
                     default:
                         break;
@@ -70,7 +70,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                 if (next != null)
                 {
-                    if (next.Question.QuestionID == (int)ABID.ConfigCoverage)
+                    if (next.Question.QuestionID == (int)ABID.COV_INFO)
                     {
                         return GetValueFromReportTotalsTradeSummaryCovInfo(next, rowWithCovInfo);
                     }
@@ -113,22 +113,22 @@ namespace Ixrerio.Rpt.ProjAB
             // outside this list are rejected.
             switch (QuestionID)
             {
-                case ABID.ReportTotalsTradeSummaryTotal:
+                case ABID.RCV:
                     _answer = coverageInfo.RCV;
                     break;
-                case ABID.ReportTotalsTradeSummary:
+                case ABID.PERCENT:
                     _answer = coverageInfo.Percent;
                     break;
-                case ABID.ReportTotalsTradeSummaryNcrTotal:
+                case ABID.RCV_MINUS_PWI:
                     _answer = coverageInfo.RcvMinusPwi;
                     break;
-                case ABID.ReportTotalsTradeSummaryNcr:
+                case ABID.MINUS_PWI_PERCENT:
                     _answer = coverageInfo.MinusPwiPercent;
                     break;
-                case ABID.ReportTotalsTradeSummaryNcraoptTotal:
+                case ABID.SUBTOTAL_W_OP_ON_TAX_TAX:
                     _answer = coverageInfo.RcvWithAddonsOnTaxTaxNoPwi;
                     break;
-                case ABID.ReportTotalsTradeSummaryNcraopt:
+                case ABID.SUBTOTAL_W_OP_ON_TAX_TAX_PERCENT:
                     _answer = coverageInfo.RcvWithAddonsOnTaxTaxNoPwiPercent;
                     break;
                 default:
@@ -160,7 +160,7 @@ namespace Ixrerio.Rpt.ProjAB
 
                 if (next != null)
                 {
-                    if (next.Question.QuestionID == (int)ABID.ConfigCoverage)
+                    if (next.Question.QuestionID == (int)ABID.COV_INFO)
                     {
                         return GetValueFromReportTotalsTradeSummaryCovInfo(next, rowWithCovInfo);
                     }
@@ -246,7 +246,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.ReportTotalsTradeSummaryAddOneDescr:
                     case ABID.ReportTotalsTradeSummaryAddOnePercent:
                         return GetValueFromReportTotalsTradeSummaryRowInfo(tradeSumByOP.Addon1);
-                    case ABID.ReportTotalsTradeSummaryAddTwoName:
+                    case ABID.PROFIT:
                         return GetValueFromReportTotalsTradeSummaryRowInfo(tradeSumByOP.Addon2);
                     default:
                         break;
@@ -269,37 +269,37 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.ReportTotalsTradeSummaryTotal:
+                case ABID.RCV:
                     _answer = rowInfo.RCV;
                     break;
-                case ABID.ReportTotalsTradeSummaryPwi:
+                case ABID.PWI:
                     _answer = rowInfo.PWI;
                     break;
-                case ABID.ReportTotalsTradeSummaryNcrTotal:
+                case ABID.RCV_MINUS_PWI:
                     _answer = rowInfo.RCVMinusPWI;
                     break;
-                case ABID.ReportTotalsTradeSummaryDepreciation:
+                case ABID.DEPREC:
                     _answer = rowInfo.Deprec;
                     break;
-                case ABID.ReportTotalsTradeSummaryAcv:
+                case ABID.ACV:
                     _answer = rowInfo.ACV;
                     break;
-                case ABID.ReportTotalsTradeSummaryAcvWor:
+                case ABID.ACV_MINUS_PWI:
                     _answer = rowInfo.ACVMinusPWI;
                     break;
-                case ABID.ReportTotalsTradeSummaryNcraoptTotal:
+                case ABID.SUBTOTAL_W_OP_ON_TAX_TAX:
                     _answer = rowInfo.RcvWithAddonsOnTaxTaxNoPwi;
                     break;
-                case ABID.ReportTotalsTradeSummaryActDeprecationTotal:
+                case ABID.DEPR_W_OP_ON_TAX_TAX:
                     _answer = rowInfo.DeprecWithAddonsOnTaxTax;
                     break;
-                case ABID.ReportTotalsRecoverableDepreciation:
+                case ABID.REC_DEPREC:
                     _answer = rowInfo.RecDeprec;
                     break;
-                case ABID.ReportTotalsNonRecoverableDepreciation:
+                case ABID.NON_REC_DEPREC:
                     _answer = rowInfo.NonRecDeprec;
                     break;
-                case ABID.ReportTotalsTradeSummaryAcvNcraopt:
+                case ABID.ACV_W_OP_ON_TAX_TAX:
                     _answer = rowInfo.AcvWithAddonsOnTaxTaxNoPwi;
                     break;
                 default:
@@ -325,7 +325,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ReportTotalsTradeSummaryPwi:
+                case ABID.PWI:
                     nonPWI = false;
                     break;
                 case ABID.ReportTotalsNoPWI:
@@ -337,41 +337,41 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.ReportTotalsLaborUnits:
+                case ABID.LABOR_UNITS:
                     _answer = nonPWI ? _projAmounts.ReportTots.LaborUnitsTotalNoPwi : _projAmounts.ReportTots.LaborUnitsTotalPwi;
                     break;
-                case ABID.ReportTotalsUnadjLaborHours:
+                case ABID.UNADJUSTED_HOURS:
                     _answer = nonPWI ? _projAmounts.ReportTots.UnAdjLaborHoursTotalNoPwi : _projAmounts.ReportTots.UnAdjLaborHoursTotalPwi;
                     break;
-                case ABID.ReportTotalsLaborHours:
+                case ABID.HOURS:
                     _answer = nonPWI ? _projAmounts.ReportTots.LaborHoursTotalNoPwi : _projAmounts.ReportTots.LaborHoursTotalPwi;
                     break;
-                case ABID.ReportTotalsLabHomeowner:
+                case ABID.HO_HOURS:
                     _answer = nonPWI ? _projAmounts.ReportTots.HomeOwnerLaborHoursTotalNoPwi : _projAmounts.ReportTots.HomeOwnerLaborHoursTotalPwi;
                     break;
-                case ABID.ReportTotalsNonComponentsRetailLabor:
+                case ABID.NON_CMP_RLAB:
                     // These amounts hold both variants, and GetValueFromNonPwiAndPwiAmts selects
                     // one from the same filter answer.
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.NonComponentRetailLabor);
-                case ABID.ReportTotalsNonComponentsHomeonwerLabor:
+                case ABID.NON_CMP_HLAB:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.NonComponentHomeownerLabor);
-                case ABID.ReportTotalsNonComponentsMaterial:
+                case ABID.NON_CMP_MAT:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.NonComponentMaterial);
-                case ABID.ReportTotalsNonComponentsEquipment:
+                case ABID.NON_CMP_EQU:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.NonComponentEquipment);
-                case ABID.ReportTotalsComponentsRetailLabor:
+                case ABID.CMP_RLAB:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.ComponentList.RetailLaborTotal);
-                case ABID.ReportTotalsComponentsHomeonwerLabor:
+                case ABID.CMP_HLAB:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.ComponentList.HomeownerLaborTotal);
-                case ABID.ReportTotalsComponentsMaterial:
+                case ABID.CMP_MAT:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.ComponentList.MaterialTotal);
-                case ABID.ReportTotalsComponentsEquipment:
+                case ABID.CMP_EQU:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.ComponentList.EquipmentTotal);
-                case ABID.ReportTotalsRetailLabor:
+                case ABID.NON_CMP_LAB:
                     // Retail labor here is the sum of retail and homeowner labor, and the same
                     // holds for takeoff components below.
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.NonComponentRetailLabor + _projAmounts.NonComponentHomeownerLabor);
-                case ABID.ReportTotalsTakeoffComponentsRetailLabor:
+                case ABID.CMP_LAB:
                     return GetValueFromNonPwiAndPwiAmts(filter.Answer, _projAmounts.ComponentList.RetailLaborTotal + _projAmounts.ComponentList.HomeownerLaborTotal);
                 default:
                     return ABStatus.NotHandled;
@@ -394,7 +394,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ReportTotalsTradeSummaryPwi:
+                case ABID.PWI:
                     nonPWI = false;
                     break;
                 case ABID.ReportTotalsNoPWI:
@@ -406,16 +406,16 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.ReportTotalsLaborUnits:
+                case ABID.LABOR_UNITS:
                     _answer = nonPWI ? _projAmounts.ReportTots.GetLaborUnitsTotalNoPwiByCov(covID) : _projAmounts.ReportTots.GetLaborUnitsTotalPwiByCov(covID);
                     break;
-                case ABID.ReportTotalsUnadjLaborHours:
+                case ABID.UNADJUSTED_HOURS:
                     _answer = nonPWI ? _projAmounts.ReportTots.GetUnAdjLaborHoursTotalNoPwiByCov(covID) : _projAmounts.ReportTots.GetUnAdjLaborHoursTotalPwiByCov(covID);
                     break;
-                case ABID.ReportTotalsLaborHours:
+                case ABID.HOURS:
                     _answer = nonPWI ? _projAmounts.ReportTots.GetLaborHoursTotalNoPwiByCov(covID) : _projAmounts.ReportTots.GetLaborHoursTotalPwiByCov(covID);
                     break;
-                case ABID.ReportTotalsLabHomeowner:
+                case ABID.HO_HOURS:
                     _answer = nonPWI ? _projAmounts.ReportTots.GetHomeOwnerLaborHoursTotalNoPwiByCov(covID) : _projAmounts.ReportTots.GetHomeOwnerLaborHoursTotalPwiByCov(covID);
                     break;
                 default:
@@ -436,11 +436,11 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch ((ABID)next.Question.QuestionID)
 				{
-					case ABID.ConfigCoverage:
+					case ABID.COV_INFO:
 						return GetNextValueFromReportTotalsCov(next);
-                    case ABID.ReportTotalsTradeSummaryAddons:
+                    case ABID.ADDONS:
                         return GetNextValueFromReportTotalsAddons(next);
-                    case ABID.searchbarCoverageType:
+                    case ABID.COVERAGE_TYPE:
                         return GetNextValueFromCoverageType(next);
 					default:
 						return ABStatus.NotHandled;
@@ -450,7 +450,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (QuestionID)
 				{
-                    case ABID.searchbarCoverageType:
+                    case ABID.COVERAGE_TYPE:
 						return GetNextValueFromCoverageType(next);
 					case ABID.ReportTotalsFiberBlendResult:
                         GroupInfo groupInfo;
@@ -479,7 +479,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)next.Question.QuestionID)
                 {
-                    case ABID.ReportTotalsTradeSummaryAddons:
+                    case ABID.ADDONS:
                         return GetNextValueFromReportTotalsAddons(next);
                     default:
                         return ABStatus.NotHandled;
@@ -564,7 +564,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (_cachedAddonsByCatEPD == null)
             {
-                var sumValues = new ActBDCalcSumValues { vType = ValueType.RetailTotals};
+                var sumValues = new ActBDCalcSumValues { vType = ValueType.RCV};
 
                 GroupInfo gInfo;
                 ActivityBreakdown actBD;
@@ -690,7 +690,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)next.Question.QuestionID)
                 {
-                    case ABID.ActBDCalcSumValuesQuestionRepairedBy:
+                    case ABID.REPAIR_BY:
                         if (next.Answer.AllAnswers)
                         {
                             cValues.rbType = RepairedByBreakdown.Type.All;
@@ -699,17 +699,17 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             switch ((ABID)next.Answer.AnswerID)
                             {
-                                case ABID.ActBDCalcSumValuesAnswerRepairedByYes:
-                                    cValues.rbType = RepairedByBreakdown.Type.Yes;
+                                case ABID.CONTRACTOR:
+                                    cValues.rbType = RepairedByBreakdown.Type.Contractor;
                                     break;
-                                case ABID.ActBDCalcSumValuesAnswerRepairedByNo:
-                                    cValues.rbType = RepairedByBreakdown.Type.No;
+                                case ABID.HOMEOWNER:
+                                    cValues.rbType = RepairedByBreakdown.Type.Homeowner;
                                     break;
                                 default: break;
                             }
                         }
                         break;
-                    case ABID.ActBDCalcSumValuesQuestionPaidIfIncurred:
+                    case ABID.PAID_IF_INCURRED:
                         if (next.Answer.AllAnswers)
                         {
                             cValues.piiType = PaidIfIncurredBreakdown.Type.All;
@@ -729,7 +729,7 @@ namespace Ixrerio.Rpt.ProjAB
                             }
                         }
                         break;
-                    case ABID.ActBDCalcSumValuesQuestionReplServices:
+                    case ABID.REPLACEMENT_SERVICE:
                         if (next.Answer.AllAnswers)
                         {
                             cValues.replServType = ReplServicesBreakdown.Type.Both;
@@ -749,7 +749,7 @@ namespace Ixrerio.Rpt.ProjAB
                             }
                         }
                         break;
-                    case ABID.ConfigOP:
+                    case ABID.OP_TYPE:
                         if (next.Answer.AllAnswers)
                         {
                             cValues.opType = OPBreakdown.Type.All;
@@ -758,29 +758,29 @@ namespace Ixrerio.Rpt.ProjAB
                         {
                             switch ((ABID)next.Answer.AnswerID)
                             {
-                                case ABID.ExportSettingsPWI:
-                                    cValues.opType = OPBreakdown.Type.Labor;
+                                case ABID.OP:
+                                    cValues.opType = OPBreakdown.Type.OP;
                                     break;
-                                case ABID.ExportSettingsMarkup:
-                                    cValues.opType = OPBreakdown.Type.Service;
+                                case ABID.NON_OP:
+                                    cValues.opType = OPBreakdown.Type.NonOP;
                                     break;
                                 default: break;
                             }
                         }
                         break;
-                    case ABID.ActBDCalcSumValuesQuestionCoverageFactor:
+                    case ABID.COV:
                         cValues.CoveragesAndSublimits = GetCoveragesAndSublimits(next);
                         break;
-                    case ABID.ActBDCalcSumValuesQuestionOP:
+                    case ABID.VAL_TYPE:
                         opWasSpecified = true;
                         abortFilter = true;
                         break;
-                    case ABID.ActBDCalcSumValuesQuestionCompNum:
+                    case ABID.COMPONENT:
                         cValues.labCompNum = Convert.ToInt32(next.Answer.Answer);
                         return ABStatus.OK;
                     // Sublimit pairs are skipped here because GetCoveragesAndSublimits reads the
                     // sublimit that follows a coverage-factor pair.
-                    case ABID.ConfigSublimit:
+                    case ABID.SUBLIMIT:
                         break;
                     default:
                         abortFilter = true;
@@ -793,7 +793,7 @@ namespace Ixrerio.Rpt.ProjAB
                 }
             }
 
-            // With no O&P pair, the value type comes from the question being answered rather than
+            // With no value-type pair, the value type comes from the question being answered rather than
             // from the filter. A question not listed here is rejected.
             if (!opWasSpecified)
             {
@@ -808,7 +808,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.ReplServ:
                         cValues.vType = ValueType.ReplServTotals;
                         break;
-                    case ABID.ReportTotalsLaborHours:
+                    case ABID.HOURS:
                         cValues.vType = ValueType.LaborHoursTotals;
                         break;
                     case ABID.CovFactored:
@@ -831,8 +831,8 @@ namespace Ixrerio.Rpt.ProjAB
             }
             else
             {
-                // Only the O&P question sets opWasSpecified, and it stops the walk before
-                // advancing, so "next" is normally that O&P pair here.
+                // Only the value-type question sets opWasSpecified, and it stops the walk before
+                // advancing, so "next" is normally that value-type pair here.
                 if (next == null)
                 {
                     return ABStatus.IncompleteFilter;
@@ -840,29 +840,29 @@ namespace Ixrerio.Rpt.ProjAB
 
                 bool isService = false;
 
-                // The O&P answer picks the base value type. Total maps to RCV, ACV to
-                // replacement services, and depreciation moves on to the profit-category pair. An
+                // The value-type answer picks the base value type. RCV ends the chain, ACV sets the ACV
+                // variants, and depreciation moves on to the recoverable-type pair. An
                 // ACV answer may be followed by a depreciation pair, and only then does it fall
-                // through to the profit-category check with the service variants.
+                // through to the recoverable-type check with the ACV variants.
                 switch ((ABID)next.Answer.AnswerID)
                 {
-                    case ABID.ReportTotalsTradeSummaryTotal:
+                    case ABID.RCV:
                         cValues.vType = ValueType.RCV;
                         return FillActBDCalcSumValuesFromEndFilter(cValues, next);
-                    case ABID.ReportTotalsTradeSummaryAcv: 
-                        cValues.vType = ValueType.ReplacementServicesTotal;
+                    case ABID.ACV: 
+                        cValues.vType = ValueType.ACV;
                         isService = true;
                         if (next.Next == null)
                         {
                             return FillActBDCalcSumValuesFromEndFilter(cValues, next);
                         }
                         next = next.Next;
-                        if (next.Answer.AnswerID != (int)ABID.ReportTotalsTradeSummaryDepreciation)
+                        if (next.Answer.AnswerID != (int)ABID.DEPREC)
                         {
                             return FillActBDCalcSumValuesFromEndFilter(cValues, next);
                         }
                         break;
-                    case ABID.ReportTotalsTradeSummaryDepreciation:
+                    case ABID.DEPREC:
                         next = next.Next;
                         if (next == null)
                         {
@@ -873,27 +873,27 @@ namespace Ixrerio.Rpt.ProjAB
                         return ABStatus.NotHandled;
                 }
 
-                // Past this point "next" must be the profit-category pair. It turns the O&P or
-                // service total into its general-conditions or taxable variant, and an all-answers
-                // pair keeps the overall total.
-                if (next.Question.QuestionID != (int)ABID.ReportTotalsProfitCategory)
+                // Past this point "next" must be the recoverable-type pair. It turns ACV or depreciation
+                // into its recoverable or non-recoverable part, and an all-answers
+                // pair keeps the whole ACV or depreciation.
+                if (next.Question.QuestionID != (int)ABID.TYPE)
                 {
                     return ABStatus.IncompleteFilter;
                 }
 
                 if (next.Answer.AllAnswers)
                 {
-                    cValues.vType = isService ? ValueType.ReplacementServicesTotal : ValueType.OAndPTotal;
+                    cValues.vType = isService ? ValueType.ACV : ValueType.Deprec;
                 }
                 else
                 {
                     switch ((ABID)next.Answer.AnswerID)
                     {
-                        case ABID.searchbarProfitCategoryGeneral:
-                            cValues.vType = isService ? ValueType.ReplacementServiceGeneralConditionsTotal : ValueType.GeneralConditionsTotal;
+                        case ABID.RECOVERABLE:
+                            cValues.vType = isService ? ValueType.ACVOnlySubtractRecoverable : ValueType.RecoverableDeprec;
                             break;
-                        case ABID.ReportTotalsProfitCategoryTax:
-                            cValues.vType = isService ? ValueType.ReplacementServiceTaxableTotals : ValueType.TaxableTotals;
+                        case ABID.NON_RECOVERABLE:
+                            cValues.vType = isService ? ValueType.ACVOnlySubtractNonRecoverable : ValueType.NonRecoverableDeprec;
                             break;
                         default:
                             return ABStatus.NotHandled;
@@ -901,7 +901,7 @@ namespace Ixrerio.Rpt.ProjAB
                 }
             }
 
-            // Each successful O&P path ends with the end-filter step on the pair it stopped at.
+            // Each successful value-type path ends with the end-filter step on the pair it stopped at.
             return FillActBDCalcSumValuesFromEndFilter(cValues, next);
         }
 
@@ -933,7 +933,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             // The collection gets a sublimit list only when the next pair is a sublimit with one
             // chosen answer. Otherwise the coverage is added with a null sublimit list.
-            if (sublimitFilter != null && sublimitFilter.Question.QuestionID == (int)ABID.ConfigSublimit)
+            if (sublimitFilter != null && sublimitFilter.Question.QuestionID == (int)ABID.SUBLIMIT)
             {
                 ABAnswer compSublimitAnswer = sublimitFilter.Answer;
                 if (!compSublimitAnswer.AllAnswers)

@@ -38,58 +38,58 @@ namespace Ixrerio.Rpt.ProjAB
     {
       switch ((ABID)filter.Question.QuestionID)
       {
-        case ABID.EstimateClient:
+        case ABID.CLIENT:
           return GetValueFromClient(filter);
 
-        case ABID.EstimateClaimRep:
+        case ABID.CLAIM_REP:
           return GetValueFromClaimRep(filter);
 
-        case ABID.EstimateCoverageInfo:
+        case ABID.COV_INFO:
           return GetValueFromCoverageInfo(filter);
 
-        case ABID.EstimateEstimator:
+        case ABID.ESTIMATOR:
           return GetValueFromEstimator(filter);
 
-        case ABID.EstimateSalesRep:
+        case ABID.SALES_REP:
           return GetValueFromSalesRep(filter);
 
-        case ABID.EstimateReference:
+        case ABID.REFERENCE:
           return GetValueFromReference(filter);
 
-        case ABID.EstimateAgency:
+        case ABID.AGENCY:
           return GetValueFromAgency(filter);
 
-        case ABID.EstimateClaimant:
+        case ABID.CLAIMANT:
           return GetValueFromClaimant(filter);
 
-        case ABID.EstimateContractor:
+        case ABID.CONTRACTOR:
           return GetValueFromContractor(filter);
 
-        case ABID.EstimatePropertyOwnerContact:
+        case ABID.PROPERTY_CONTACT:
           return GetValueFromPropertyContact(filter);
 
-        case ABID.EstimateReportTots:
+        case ABID.REPORT_TOTALS:
           return GetValueFromReportTotals(filter);
 
-        case ABID.EstimateSalesTaxPercent:
+        case ABID.SALES_TAX:
           return GetValueFromSalesTax(filter);
 
-        case ABID.EstimateImage:
+        case ABID.EST_IMAGE:
           return GetValueFromEstImage(filter);
 
-        case ABID.EstimateActivityBreakdown:
+        case ABID.ACT_ACCUM:
           return GetValueFromActivityBreakdown(_projAmounts.Totals, filter);
 
-        case ABID.EstimatePO:
+        case ABID.SF_PURCHASE_ORDER:
           return GetValueFromPurchaseOrder(EstData.SFPurchaseOrder, filter);
 
-        case ABID.EstimateUnderwritingChecklist:
+        case ABID.UNDERWRITING_CHECKLIST:
           return GetValueFromUnderwritingChecklist(filter.Next);
 
-        case ABID.EstimateStatementOfLossArray:
+        case ABID.STATEMENTOFLOSS:
           return GetValueFromStatementOfLoss(filter);
 
-        case ABID.EstimateXpertAssistantsArray:
+        case ABID.XPERT_VARS:
           // Xpert assistant variables answer from the rest of the path. A fresh pair seeded with
           // answer 0 receives the result, and _answer is set only when a value is found.
           var next = filter.Next;
@@ -104,7 +104,7 @@ namespace Ixrerio.Rpt.ProjAB
           }
           break;
 
-        case ABID.EstimateEstimateKey:
+        case ABID.KEY:
           // The estimate-key branch switches on the requested QuestionID, not on the filter's
           // answer. Only the currency-symbol key is answered; any other gives Invalid.
           return GetValueFromEstimateKey(QuestionID);
@@ -122,7 +122,7 @@ namespace Ixrerio.Rpt.ProjAB
 
       switch (keyValue)
       {
-        case ABID.EllipsisCurrencySymbol:
+        case ABID.DEPR_SPECIFIED_AMOUNT:
           // Uses the machine's current region, so the symbol follows the printing computer's
           // settings, not the estimate's.
           _answer = RS.RES_TOK_18615(RegionInfo.CurrentRegion.CurrencySymbol);
@@ -231,7 +231,7 @@ namespace Ixrerio.Rpt.ProjAB
       {
         switch (QuestionID)
         {
-          case ABID.UnderWritingChecklistContainsNoOuterTitle:
+          case ABID.HAS_DATA:
             _answer = UwChecklistDoc.ContainsNonEmptyOuterHeadingTitle();
             return ABStatus.OK;
 
@@ -372,7 +372,7 @@ namespace Ixrerio.Rpt.ProjAB
           _answer = answer == "N/A";
           return ABStatus.OK;
 
-        case ABID.UnderWritingChecklistQuestionIsTextAnswer:
+        case ABID.TYPE_TEXT:
           _answer = question.IsTextAnswer;
           return ABStatus.OK;
 
@@ -380,7 +380,7 @@ namespace Ixrerio.Rpt.ProjAB
           _answer = answer;
           return ABStatus.OK;
 
-        case ABID.UnderWritingChecklistQuestionComment:
+        case ABID.TEXT:
           // Text answers are stored with a "|Text=|" prefix. Only such answers produce a comment,
           // with every occurrence of the marker removed; for instance "|Text=|Roof ok" gives "Roof
           // ok". Any other answer, including Yes or No, gives an empty comment.
@@ -442,11 +442,11 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = _estData.GetCovDisplayName(cov);
             return ABStatus.OK;
 
-          case ABID.CoverageInfoType:
+          case ABID.TYPE:
             _answer = (int)cov.Type;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoTypeDesc:
+          case ABID.TYPE_OF_POLICY:
             _answer = Coverage.GetDescriptionFromType(cov.Type);
             return ABStatus.OK;
 
@@ -473,7 +473,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             return ABStatus.OK;
 
-          case ABID.CoverageInfoDeductible:
+          case ABID.DEDUCT:
             _answer = _projAmounts.ReportTots.GetDeductByCov(id);
             return ABStatus.OK;
 
@@ -501,51 +501,51 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = _projAmounts.ReportTots.GetCoverageApplyTo(id) == CovApplyTo.Building;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoClaimBillable:
+          case ABID.B_AMOUNT:
             // Indexes CovsAmounts directly by coverage ID, so the claim amounts are expected to
             // already contain an entry for this ID.
             _answer = _claimAB.BSAmounts.CovsAmounts[id].BillableAmount;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoClaimOverage:
+          case ABID.OVERAGE:
             _answer = _claimAB.BSAmounts.CovsAmounts[id].Overage;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoCoInsuranceSave:
+          case ABID.COINSURANCE:
             _answer = cov.CoInsurancePercent;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoReserveAmount:
+          case ABID.RESERVE:
             _answer = cov.ReserveAmount;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoMinItemLossValue:
+          case ABID.NOTE:
             _answer = SysConvert.MleAndHtmlToRtf(cov.Note);
             return ABStatus.OK;
 
-          case ABID.CoverageInfoRemovalProtection:
+          case ABID.REMOVAL:
             _answer = cov.IsRemovalProtection;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoOtherProgessPayRequest:
+          case ABID.PROGRESS_AMOUNT:
             _answer = cov.ProgressItem.Amount;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoOtherProgessPayReleased:
+          case ABID.PROGRESS_CHECKED:
             _answer = cov.ProgressItem.Checked;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoCoverageLabel:
+          case ABID.SOL_CATEGORY_LABEL:
             _answer = cov.SOLData.CoverageLabel;
             return ABStatus.OK;
 
-          case ABID.HAS_ITEMS:
+          case ABID.SUBLIMIT_USED:
             LimitInfo linf2;
             _answer = _projAmounts.PolicyLimitExcessInfo.GetLimitInfoByCov(id, out linf2)
                       && linf2.HasSublimitsThatHaveItems();
             return ABStatus.OK;
 
-          case ABID.CoverageInfoCauseOfLoss:
+          case ABID.CAUSE_LOSS:
             _answer = cov.CauseOfLoss;
             return ABStatus.OK;
 
@@ -555,11 +555,11 @@ namespace Ixrerio.Rpt.ProjAB
             _answer = (cov.Site.Length == 0) && (cov.CoverageCode.Length == 0) ? "" : _estData.GetCovDisplayName(cov);
             return ABStatus.OK;
 
-          case ABID.CoverageInfoDollarDepreciationAssignedToCoverage:
+          case ABID.AGE:
             _answer = _projAmounts.CoverageItemsWithAge.GetAmountByID(id);
             return ABStatus.OK;
 
-          case ABID.CoverageInfoIsInUseByItems:
+          case ABID.HAS_ITEMS:
             _answer = _estData.CoverageInUseByItems(id, true, true, true, true);
             return ABStatus.OK;
 
@@ -583,32 +583,32 @@ namespace Ixrerio.Rpt.ProjAB
                       : 0.0;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoSummedAdditionalCovACV:
-          case ABID.CoverageInfoSummedAdditionalCovRC:
+          case ABID.ADDL_COV_ACV:
+          case ABID.ADDL_COV_RC:
           case ABID.CoverageInfoSummedAdditionalCovOverage:
             return GetSummedAdditionalCovAmountForCoverage(cov);
 
-          case ABID.CoverageInfoIsAdditionalUpgradeCoverage:
+          case ABID.ADDL_UPGRADE_COV:
             _answer = cov.IsAdditionalUpgradeCoverage;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoAdditionalCoverageType:
+          case ABID.ADDL_COV_TYPE:
             _answer = (int)cov.AdditionalCoverageType;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoReferenceTextForAdditionalCoverageType:
+          case ABID.ADDL_COV_TYPE_DESC:
             _answer = Coverage.GetDescriptionFromType(cov.AdditionalCoverageType);
             return ABStatus.OK;
 
-          case ABID.CoverageInfoAdditionalCoverageSubjectToPrimaryCoverageLimit:
+          case ABID.ADDL_COV_NOT_ADDL:
             _answer = cov.AdditionalCoverageSubjectToPrimaryCoverageLimit;
             return ABStatus.OK;
 
-          case ABID.CoverageInfoIsLastAdditionalCov:
+          case ABID.LAST_ADDL_COV:
             _answer = IsLastAdditionalCov(cov);
             return ABStatus.OK;
 
-          case ABID.CoverageInfoPolicyLimitText:
+          case ABID.LIMIT_STRING:
             _answer = _estData.GetPolicyLimitString(cov);
             return ABStatus.OK;
 
@@ -621,13 +621,13 @@ namespace Ixrerio.Rpt.ProjAB
 
       switch ((ABID)next.Question.QuestionID)
       {
-        case ABID.CoverageInfoSublimitsArray:
+        case ABID.SUBLIMIT:
           return GetValueFromSublimit(next, cov);
 
-        case ABID.EstimateCoverageInfoADDL:
+        case ABID.ADDL_COV:
           return GetValueFromAdditionalCov(next);
 
-        case ABID.EstimateCoverageInfoPrimaryOnADDLCoverage:
+        case ABID.ASSOC_COV_INFO:
           // Answers about the primary coverage of an additional coverage by rebuilding the filter
           // around AssociatedCoverageID and recursing. A primary coverage has no such parent and
           // gives NoAnswer.
@@ -640,21 +640,21 @@ namespace Ixrerio.Rpt.ProjAB
           // replaced, so the deeper path is resolved against the primary coverage.
           ABPair newFilter = new ABPair(next);
           newFilter.Assign(next);
-          newFilter.Question = new ABQuestion((int)ABID.EstimateCoverageInfoPrimaryOnADDLCoverage);
+          newFilter.Question = new ABQuestion((int)ABID.ASSOC_COV_INFO);
           newFilter.Answer = new ABAnswer(cov.AssociatedCoverageID);
 
           return GetValueFromCoverageInfo(newFilter);
 
-        case ABID.CoverageInfoClassNum:
+        case ABID.GROUPING:
           return GetValueFromGrouping(next, id);
 
-        case ABID.EstimateCoverageInfoLossRecapLossInfo:
+        case ABID.LOSS_RECAP:
           return GetValueFromLossRecapLossDoc(cov, next);
 
-        case ABID.EstimateStatementOfLossArray:
+        case ABID.STATEMENTOFLOSS:
           return GetValueFromStatementOfLoss(cov, next);
 
-        case ABID.EstimateCoverageReportTots:
+        case ABID.TOTALS:
           // Skips the report-totals marker pair itself. The pair after it, which may be null, is
           // what GetValueFromReportTotalsCov reads.
           next = next.Next;
@@ -716,11 +716,11 @@ namespace Ixrerio.Rpt.ProjAB
           // nothing, and the method still answers 0.0 with Ok.
           switch (QuestionID)
           {
-            case ABID.CoverageInfoSummedAdditionalCovACV:
+            case ABID.ADDL_COV_ACV:
               value += linf.GetACVAmount(false);
               continue;
 
-            case ABID.CoverageInfoSummedAdditionalCovRC:
+            case ABID.ADDL_COV_RC:
               value += linf.GetRCAmount(false);
               continue;
 
@@ -788,11 +788,11 @@ namespace Ixrerio.Rpt.ProjAB
       {
         switch ((ABID)next.Question.QuestionID)
         {
-          case ABID.EstimateActivityBreakdown:
+          case ABID.ACT_ACCUM:
             SetCoverageAndSublimit(next, cov.ID, sublimitID);
             return GetValueFromActivityBreakdown(_projAmounts.Totals, next);
             
-          case ABID.CoverageInfoClassNum:
+          case ABID.GROUPING:
             return GetValueFromGrouping(next, cov.ID, sublimitID);
         }
         return ABStatus.NotHandled;
@@ -810,11 +810,11 @@ namespace Ixrerio.Rpt.ProjAB
           _answer = Translator.CoverageDescToDisplay(sublimit.Feature);
           return ABStatus.OK;
 
-        case ABID.CoverageInfoSublimitSingleAmount:
+        case ABID.SINGLE:
           _answer = sublimit.SingleAmount;
           return ABStatus.OK;
 
-        case ABID.CoverageInfoSublimitAggregateAmount:
+        case ABID.AGGREGATE:
           _answer = sublimit.AggregateAmount;
           return ABStatus.OK;
 
@@ -861,7 +861,7 @@ namespace Ixrerio.Rpt.ProjAB
 
           return ABStatus.OK;
 
-        case ABID.ItemSublimitCoverageCodeAndFeatureID:
+        case ABID.COV_SUBLIMIT_ID:
           _answer = GetCovAndSublimitID(cov.ID, sublimit.ID);
           return ABStatus.OK;
       }

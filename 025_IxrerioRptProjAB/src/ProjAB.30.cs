@@ -52,7 +52,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ORDINARYONLYMAT:
+                    case ABID.MATERIAL:
                         cValues.epType = ExtPriceType.Material;
                         break;
 
@@ -76,7 +76,7 @@ namespace Ixrerio.Rpt.ProjAB
                         cValues.epType = ExtPriceType.LaborOnly;
                         break;
 
-                    case ABID.ORDINARYMARKETCONDITIONS:
+                    case ABID.MKT_CONDITIONS:
                         cValues.epType = ExtPriceType.MarketConditions;
                         break;
 
@@ -116,7 +116,7 @@ namespace Ixrerio.Rpt.ProjAB
                         cValues.epType = ExtPriceType.EquipmentOnly;
                         break;
 
-                    case ABID.ORDINARYHOMEOSHABOVE:
+                    case ABID.OVERHEAD:
                         cValues.epType = ExtPriceType.Overhead;
                         break;
 
@@ -124,11 +124,11 @@ namespace Ixrerio.Rpt.ProjAB
                         cValues.epType = ExtPriceType.OtherCat;
                         break;
 
-                    case ABID.SYSGETPROFITRESULT:
+                    case ABID.PROFIT:
                         cValues.epType = ExtPriceType.Profit;
                         break;
 
-                    case ABID.ORDINARYBETWEENLABOR:
+                    case ABID.LABOR:
                         cValues.epType = ExtPriceType.Labor;
                         break;
 
@@ -164,8 +164,8 @@ namespace Ixrerio.Rpt.ProjAB
                         cValues.epType = ExtPriceType.Retainage;
                         break;
 
-                    case ABID.ORDINARYADDONSONTAXTYPE:
-                        cValues.epType = ExtPriceType.AddonsOnTaxType;
+                    case ABID.SUBTOTAL_W_OP_ON_TAX_TAX:
+                        cValues.epType = ExtPriceType.SubtotalWithAddonsOnTaxTypeTax;
                         // Only this price type needs the tax numbers carried along, so they are
                         // copied into cValues for the later calculation.
                         cValues.AddonsOnTaxTypeTaxNums = AddonsOnTaxTypeTaxNums;
@@ -175,7 +175,7 @@ namespace Ixrerio.Rpt.ProjAB
             else
             {
                 // sub pair
-                if (subPair.Question.QuestionID == (int)ABID.ORDINARYTAXNUMBERASK)
+                if (subPair.Question.QuestionID == (int)ABID.TAX_NUM)
                 {
                     // AllAnswers maps to a tax number of -1, which stands for every tax number
                     // rather than one.
@@ -199,14 +199,14 @@ namespace Ixrerio.Rpt.ProjAB
 
                     // A tax sub-pair turns every question into a Tax price type, and the question
                     // then only selects which tax type; questions with no tax type give Warning.
-                    cValues.epType = ExtPriceType.Tax;
+                    cValues.epType = ExtPriceType.Taxes;
                     switch (QuestionID)
                     {
-                        case ABID.ORDINARYONLYMAT:
-                            cValues.eptType = ExtPriceTaxType.MaterialTax;
+                        case ABID.MATERIAL:
+                            cValues.eptType = ExtPriceTaxType.Material;
                             break;
 
-                        case ABID.ORDINARYBETWEENLABOR:
+                        case ABID.LABOR:
                             cValues.eptType = ExtPriceTaxType.LaborTax;
                             break;
 
@@ -226,24 +226,24 @@ namespace Ixrerio.Rpt.ProjAB
                             cValues.eptType = ExtPriceTaxType.OtherCatAllowanceNonTax;
                             break;
 
-                        case ABID.ORDINARYHOMEOSHABOVE:
-                            cValues.eptType = ExtPriceTaxType.OverheadNonTax;
+                        case ABID.OVERHEAD:
+                            cValues.eptType = ExtPriceTaxType.Overhead;
                             break;
 
                         case ABID.ORDINARYONLYOTHERCAT:
                             cValues.eptType = ExtPriceTaxType.OtherCatTax;
                             break;
 
-                        case ABID.SYSGETPROFITRESULT:
-                            cValues.eptType = ExtPriceTaxType.ProfitNonTax;
+                        case ABID.PROFIT:
+                            cValues.eptType = ExtPriceTaxType.Profit;
                             break;
 
                         case ABID.ORDINARYBETWEENLABORTAX:
                             cValues.eptType = ExtPriceTaxType.LaborAdditionalTax;
                             break;
 
-                        case ABID.ORDINARYONLYTOTAL:
-                            cValues.eptType = ExtPriceTaxType.GrandTotalTax;
+                        case ABID.TOTAL:
+                            cValues.eptType = ExtPriceTaxType.Total;
                             break;
 
                         case ABID.SYSGETROOFARERDC:
@@ -553,40 +553,40 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (questID)
             {
-                case ABID.SYSGETBASESUMOVERHEADAMOUNT:
+                case ABID.C:
                     return "C";
 
-                case ABID.SYSGETBASESUMPROFITAMOUNT:
+                case ABID.F:
                     return "F";
 
-                case ABID.SYSGETBASESUMCONTINGENCYAMOUNT:
+                case ABID.PC:
                     return "PC";
 
-                case ABID.SYSGETBASESUMCONSTRUCTIONINCENTIVEAMOUNT:
+                case ABID.PF:
                     return "PF";
 
-                case ABID.SYSGETWALLAREADRC:
+                case ABID.SY:
                     return "SY";
 
-                case ABID.SYSGETBASESUMWALLSHIEGHT:
+                case ABID.LW:
                     return "LW";
 
-                case ABID.SYSGETBASESUMSTORYHEIGHT:
+                case ABID.SW:
                     return "SW";
 
-                case ABID.SYSGETWALLLENGTH:
+                case ABID.LL:
                     return "LL";
 
-                case ABID.SYSGETHOOPLENGTH:
+                case ABID.HH:
                     return "HH";
 
-                case ABID.SYSGETWALLAREARDC:
+                case ABID.W:
                     return "W";
 
-                case ABID.SYSGETWALLSANDCEILINGAREA:
+                case ABID.WC:
                     return "WC";
 
-                case ABID.SYSGETWALLWIDTH:
+                case ABID.WW:
                     return "WW";
 
                 case ABID.SYSGETSQUARE:
@@ -902,7 +902,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             // Without the UK square feature the wall area answer is forced to 0, and true tells
             // the caller the answer is already set.
-            if (!_estData.Xm8State.IsAvailable(AvailableEnum.UKSquare) && question == ABID.SYSGETWALLAREADRC)
+            if (!_estData.Xm8State.IsAvailable(AvailableEnum.UKSquare) && question == ABID.SY)
             {
                 _answer = 0.0;
                 return true;

@@ -46,51 +46,51 @@ namespace Ixrerio.Rpt.ProjAB {
          // No more Pairs after this?
          if(filter.Next == null){
             switch(QuestionID) {
-               case ABID.ProjInvoiceDate:                      // Invoice Date
+               case ABID.INVOICE_DT:                      // Invoice Date
                   _answer = _cachedVInvDoc.InvoiceDate;
                   return ABStatus.OK;
-               case ABID.ProjInvoiceCreationDate:              // Invoice Creation Date
+               case ABID.DT_CREATE:              // Invoice Creation Date
                   _answer = _cachedVInvDoc.InvoiceCreationDate;
                   return ABStatus.OK;
-               case ABID.ProjVISupplementEstimate:             // Supplement Of
+               case ABID.SUPPLEMENT:             // Supplement Of
                   _answer = _cachedVInvDoc.SupplementOf;
                   return ABStatus.OK;
-               case ABID.VendorVendorAndCompany:               // Vendor Company
+               case ABID.COMPANY:               // Vendor Company
                   _answer = _cachedVInvDoc.VendorCompany;
                   return ABStatus.OK;
-               case ABID.ProjEventNumber:                      // Storm Number
+               case ABID.STORM_NUM:                      // Storm Number
                   _answer = _cachedVInvDoc.StormNumber;
                   return ABStatus.OK;
-               case ABID.ProjPolicyType:                       // Policy Type
+               case ABID.POLICY_TYPE:                       // Policy Type
                   _answer = _cachedVInvDoc.PolicyType;
                   return ABStatus.OK;
-               case ABID.CarrierAdjusterLicenseNumber:         // Adjuster ID
+               case ABID.ADJUSTER_NUMBER:         // Adjuster ID
                   _answer = _cachedVInvDoc.AdjusterID;
                   return ABStatus.OK;
-               case ABID.CarrierAdjusterName:                  // Adjuster Name
+               case ABID.ADJUSTER:                  // Adjuster Name
                   _answer = _cachedVInvDoc.AdjusterName;
                   return ABStatus.OK;
-               case ABID.ProjGrossAmount:                      // Gross Loss
+               case ABID.GROSS:                      // Gross Loss
                   _answer = _cachedVInvDoc.GrossLoss;
                   return ABStatus.OK;
-               case ABID.ProjFeeType:                          // Adjustment Fee Type
+               case ABID.ADJ_FEE_TYPE:                          // Adjustment Fee Type
                   _answer = _cachedVInvDoc.AdjustmentFeeType;
                   return ABStatus.OK;
-               case ABID.ProjVendorInvoiceAgedAdjBasis:        // Adjustment Fee Amount
+               case ABID.ADJUSTMENT:        // Adjustment Fee Amount
                   _answer = _cachedVInvDoc.AdjustmentFeeAmount;
                   return ABStatus.OK;
-               case ABID.ProjServiceFee:                       // Service Fee
+               case ABID.ADDONS:                       // Service Fee
                   // Service Fee reports only the add-on subtotal. Administrative fees are reported
                   // separately under ProjAdminFee.
                   _answer = _cachedVInvDoc.ServiceFees.GetAddonsSubtotal();
                   return ABStatus.OK;
-               case ABID.ProjAdminFee:                         // Administrative Fee
+               case ABID.VENDOR_SERVICE_FEES:                         // Administrative Fee
                   _answer = _cachedVInvDoc.ServiceFees.GetAdminFeesSubtotal();
                   return ABStatus.OK;
                case ABID.ProjDailyRate:                        // Daily Rate
                   _answer = _cachedVInvDoc.DailyRate;
                   return ABStatus.OK;
-               case ABID.ProjVIRoofSlopeTotalPct:              // Final Rate
+               case ABID.TOTAL:              // Final Rate
                   // Final Rate is the sum of the adjustment fee, the add-on subtotal, the extra
                   // mileage charge and the admin fee subtotal. Each part is rounded to 2 places
                   // before it is added, so the total matches the rounded figures printed on the
@@ -105,7 +105,7 @@ namespace Ixrerio.Rpt.ProjAB {
                   dFinalRate += SysMath.Round(_cachedVInvDoc.ServiceFees.GetAdminFeesSubtotal(), 2);
                   _answer = dFinalRate;
                   return ABStatus.OK;
-               case ABID.ProjVendorInvoiceLastViewedDate:      // Last Viewed Date
+               case ABID.DT_VIEWED:      // Last Viewed Date
                   _answer = _cachedVInvDoc.LastViewedDate;
                   return ABStatus.OK;
                default:
@@ -141,18 +141,18 @@ namespace Ixrerio.Rpt.ProjAB {
          }
 
          switch(QuestionID) {
-            case ABID.ProjVendorInvoicePriceChecked:		// Quantity
+            case ABID.QTY:		// Quantity
                // The answer ID names the fee row. Quantity-based rows are keyed by their Qty IDs,
                // and flat fees by their Fee IDs. The quantity, unit price and extended price
                // lookups all share these same keys.
                return GetValueFromServiceFeeQty((ABID)filter.Answer.AnswerID);
-            case ABID.ProjVendorInvoiceCharged:				// Checked
+            case ABID.IS_CHECKED:				// Checked
                // Only flat fees answer Checked, with the bool flag. Quantity-based rows return
                // QuestionInvalid here.
                return GetValueFromServiceFeeChecked((ABID)filter.Answer.AnswerID);
-            case ABID.ProjVendorInvoiceListPrice:			// Rate
+            case ABID.UNIT_PRICE:			// Rate
                return GetValueFromServiceFeeUnitPrice((ABID)filter.Answer.AnswerID);
-            case ABID.ProjVendorInvoiceExtPrice:			// Price
+            case ABID.EXT_PRICE:			// Price
                return GetValueFromServiceFeeExtPrice((ABID)filter.Answer.AnswerID);
             default:
                return ABStatus.NotHandled;
@@ -167,34 +167,34 @@ namespace Ixrerio.Rpt.ProjAB {
       /// <returns>Status of getting the value</returns>
       ABStatus GetValueFromServiceFeeQty(ABID fee) {
          switch(fee){
-            case ABID.ProjVIAddlMultipleStoryChargeQty:
+            case ABID.ADDL_MULT_STORIES:
                _answer = _cachedVInvDoc.ServiceFees.AddlMultipleStoryChargeQty;
                break;
-            case ABID.ProjVIResOutBldgQty:
+            case ABID.RESIDENTIAL:
                _answer = _cachedVInvDoc.ServiceFees.ResOutBldgInspectionQty;
                break;
-            case ABID.ProjVIExtraMileageQty:
+            case ABID.MILES:
                _answer = _cachedVInvDoc.ServiceFees.ExtraMileageQty;
                break;
-            case ABID.ProjVIWoodRoofQty:
+            case ABID.WOOD:
                _answer = _cachedVInvDoc.ServiceFees.WoodRoofInspectionQty;
                break;
-            case ABID.ProjVIMultipleStoryChargeQty:
+            case ABID.MULT_STORIES:
                _answer = _cachedVInvDoc.ServiceFees.MultipleStoryChargeQty;
                break;
-            case ABID.ProjVISteepChargeQty:
+            case ABID.STEEP:
                _answer = _cachedVInvDoc.ServiceFees.SteepChargeQty;
                break;
-            case ABID.ProjVIInteriorDamageQty:
+            case ABID.INTERIOR:
                _answer = _cachedVInvDoc.ServiceFees.InteriorDamageQty;
                break;
-            case ABID.ProjVIAddlSteepChargeQty:
+            case ABID.ADDL_STEEP:
                _answer = _cachedVInvDoc.ServiceFees.AddlSteepChargeQty;
                break;
-            case ABID.ProjVIFarmOutBldgQty:
+            case ABID.FARM:
                _answer = _cachedVInvDoc.ServiceFees.FarmOutBldgInspectionQty;
                break;
-            case ABID.ProjVIMultFarmsteadLocationQty:
+            case ABID.MULT_FARM:
                _answer = _cachedVInvDoc.ServiceFees.MultFarmsteadLocationQty;
                break;
             default:
@@ -211,19 +211,19 @@ namespace Ixrerio.Rpt.ProjAB {
       /// <returns>Status of getting the value</returns>
       ABStatus GetValueFromServiceFeeChecked(ABID fee) {
          switch(fee){
-            case ABID.ProjVISiteManagedFee:
+            case ABID.SITE_MANAGED:
                _answer = _cachedVInvDoc.ServiceFees.SiteManagedAdminFee;
                break;
-            case ABID.ProjVIRemoteManagedFee:
+            case ABID.REMOTE_MANAGED:
                _answer = _cachedVInvDoc.ServiceFees.RemoteManagedAdminFee;
                break;
-            case ABID.ProjVIJalterelUploadFee:
+            case ABID.UPLOAD:
                _answer = _cachedVInvDoc.ServiceFees.JalterelUploadFee;
                break;
-            case ABID.ProjVIDenialLetterFee:
+            case ABID.DENIAL:
                _answer = _cachedVInvDoc.ServiceFees.DenialLetterFee;
                break;
-            case ABID.ProjVIMiscFee:
+            case ABID.MISC:
                _answer = _cachedVInvDoc.ServiceFees.MiscFee;
                break;
             default:
@@ -240,49 +240,49 @@ namespace Ixrerio.Rpt.ProjAB {
       /// <returns>Status of getting the value</returns>
       ABStatus GetValueFromServiceFeeUnitPrice(ABID  fee) {
          switch(fee){
-            case ABID.ProjVIAddlMultipleStoryChargeQty:
+            case ABID.ADDL_MULT_STORIES:
                _answer = _cachedVInvDoc.ServiceFees.AddlMultipleStoryChargePrice;
                break;
-            case ABID.ProjVIResOutBldgQty:
+            case ABID.RESIDENTIAL:
                _answer = _cachedVInvDoc.ServiceFees.ResOutBldgInspectionPrice;
                break;
-            case ABID.ProjVIExtraMileageQty:
+            case ABID.MILES:
                _answer = _cachedVInvDoc.ServiceFees.ExtraMileagePrice;
                break;
-            case ABID.ProjVIWoodRoofQty:
+            case ABID.WOOD:
                _answer = _cachedVInvDoc.ServiceFees.WoodRoofInspectionPrice;
                break;
-            case ABID.ProjVIMultipleStoryChargeQty:
+            case ABID.MULT_STORIES:
                _answer = _cachedVInvDoc.ServiceFees.MultipleStoryChargePrice;
                break;
-            case ABID.ProjVISteepChargeQty:
+            case ABID.STEEP:
                _answer = _cachedVInvDoc.ServiceFees.SteepChargePrice;
                break;
-            case ABID.ProjVIInteriorDamageQty:
+            case ABID.INTERIOR:
                _answer = _cachedVInvDoc.ServiceFees.InteriorDamagePrice;
                break;
-            case ABID.ProjVIAddlSteepChargeQty:
+            case ABID.ADDL_STEEP:
                _answer = _cachedVInvDoc.ServiceFees.AddlSteepChargePrice;
                break;
-            case ABID.ProjVIFarmOutBldgQty:
+            case ABID.FARM:
                _answer = _cachedVInvDoc.ServiceFees.FarmOutBldgInspectionPrice;
                break;
-            case ABID.ProjVIMultFarmsteadLocationQty:
+            case ABID.MULT_FARM:
                _answer = _cachedVInvDoc.ServiceFees.MultFarmsteadLocationPrice;
                break;
-            case ABID.ProjVISiteManagedFee:
+            case ABID.SITE_MANAGED:
                _answer = _cachedVInvDoc.ServiceFees.SiteManagedAdminFeePrice;
                break;
-            case ABID.ProjVIRemoteManagedFee:
+            case ABID.REMOTE_MANAGED:
                _answer = _cachedVInvDoc.ServiceFees.RemoteManagedAdminFeePrice;
                break;
-            case ABID.ProjVIJalterelUploadFee:
+            case ABID.UPLOAD:
                _answer = _cachedVInvDoc.ServiceFees.JalterelUploadFeePrice;
                break;
-            case ABID.ProjVIDenialLetterFee:
+            case ABID.DENIAL:
                _answer = _cachedVInvDoc.ServiceFees.DenialLetterFeePrice;
                break;
-            case ABID.ProjVIMiscFee:
+            case ABID.MISC:
                _answer = _cachedVInvDoc.ServiceFees.MiscPrice;
                break;
             default:
@@ -302,54 +302,54 @@ namespace Ixrerio.Rpt.ProjAB {
          // same fee document.
          ServiceFeesDoc		sFees = _cachedVInvDoc.ServiceFees;
          switch(fee){
-            case ABID.ProjVIAddlMultipleStoryChargeQty:
+            case ABID.ADDL_MULT_STORIES:
                // For a quantity-based row, the extended price is quantity times unit price, with
                // no rounding. For example, 3 x 45.5 = 136.5, and a quantity of 0 gives 0.
                _answer = sFees.AddlMultipleStoryChargeQty * sFees.AddlMultipleStoryChargePrice;
                break;
-            case ABID.ProjVIResOutBldgQty:
+            case ABID.RESIDENTIAL:
                _answer = sFees.ResOutBldgInspectionQty * sFees.ResOutBldgInspectionPrice;
                break;
-            case ABID.ProjVIExtraMileageQty:
+            case ABID.MILES:
                _answer = sFees.ExtraMileageQty * sFees.ExtraMileagePrice;
                break;
-            case ABID.ProjVIWoodRoofQty:
+            case ABID.WOOD:
                _answer = sFees.WoodRoofInspectionQty * sFees.WoodRoofInspectionPrice;
                break;
-            case ABID.ProjVIMultipleStoryChargeQty:
+            case ABID.MULT_STORIES:
                _answer = sFees.MultipleStoryChargeQty * sFees.MultipleStoryChargePrice;
                break;
-            case ABID.ProjVISteepChargeQty:
+            case ABID.STEEP:
                _answer = sFees.SteepChargeQty * sFees.SteepChargePrice;
                break;
-            case ABID.ProjVIInteriorDamageQty:
+            case ABID.INTERIOR:
                _answer = sFees.InteriorDamageQty * sFees.InteriorDamagePrice;
                break;
-            case ABID.ProjVIAddlSteepChargeQty:
+            case ABID.ADDL_STEEP:
                _answer = sFees.AddlSteepChargeQty * sFees.AddlSteepChargePrice;
                break;
-            case ABID.ProjVIFarmOutBldgQty:
+            case ABID.FARM:
                _answer = sFees.FarmOutBldgInspectionQty * sFees.FarmOutBldgInspectionPrice;
                break;
-            case ABID.ProjVIMultFarmsteadLocationQty:
+            case ABID.MULT_FARM:
                _answer = sFees.MultFarmsteadLocationQty * sFees.MultFarmsteadLocationPrice;
                break;
-            case ABID.ProjVISiteManagedFee:
+            case ABID.SITE_MANAGED:
                // A flat fee counts toward the extended price only when its box is checked;
                // otherwise the price is 0. The unit price lookup returns the price whether or not
                // the box is checked.
                _answer = sFees.SiteManagedAdminFee ? sFees.SiteManagedAdminFeePrice : 0;
                break;
-            case ABID.ProjVIRemoteManagedFee:
+            case ABID.REMOTE_MANAGED:
                _answer = sFees.RemoteManagedAdminFee ? sFees.RemoteManagedAdminFeePrice : 0;
                break;
-            case ABID.ProjVIJalterelUploadFee:
+            case ABID.UPLOAD:
                _answer = sFees.JalterelUploadFee ? sFees.JalterelUploadFeePrice : 0;
                break;
-            case ABID.ProjVIDenialLetterFee:
+            case ABID.DENIAL:
                _answer = sFees.DenialLetterFee ? sFees.DenialLetterFeePrice : 0;
                break;
-            case ABID.ProjVIMiscFee:
+            case ABID.MISC:
                _answer = sFees.MiscFee ? sFees.MiscPrice : 0;
                break;
             default:
@@ -368,48 +368,48 @@ namespace Ixrerio.Rpt.ProjAB {
          // No more Pairs after this?
          if(filter.Next == null){
             switch(QuestionID){
-               case ABID.ProjDraftRequested:                // Draft Request
+               case ABID.DRAFT:                // Draft Request
                   _answer = _cachedVInvDoc.ClaimSummary.DraftRequest;
                   break;
-               case ABID.ProjVIAdditionalPayee:             // Additional Payee
+               case ABID.PAYEE:             // Additional Payee
                   _answer = _cachedVInvDoc.ClaimSummary.AdditionalPayee;
                   break;
-               case ABID.ProjVIShingleType:                 // Letter Type
+               case ABID.TYPE:                 // Letter Type
                   _answer = _cachedVInvDoc.ClaimSummary.Notes.LetterType;
                   break;
-               case ABID.ProjVILienHolder:                  // Lien Holder
+               case ABID.LIEN:                  // Lien Holder
                   _answer = _cachedVInvDoc.ClaimSummary.LienHolder;
                   break;
-               case ABID.ProjVILienHolder2:                 // 2nd Lien Holder
+               case ABID.ADDITIONAL:                 // 2nd Lien Holder
                   _answer = _cachedVInvDoc.ClaimSummary.SecondLienHolder;
                   break;
                case ABID.ProjVIProjACV:                     // ACV Total
                   _answer = _cachedVInvDoc.ClaimSummary.ClaimSummaryDetails.GetACVTotal();
                   break;
-               case ABID.ProjVIFoodLossOnlyClaim:         // Food Loss Only
+               case ABID.FOOD:         // Food Loss Only
                   _answer = _cachedVInvDoc.ClaimSummary.FoodLossOnlyClaim;
                   break;
-               case ABID.ProjVIClaimSummaryNotes:           // Notes
+               case ABID.LETTER:           // Notes
                   _answer = _cachedVInvDoc.ClaimSummary.Notes.RTFData;
                   break;
-               case ABID.ProjVIClaimSummaryDetailNotes:     // Detail Notes
+               case ABID.NOTES:     // Detail Notes
                   _answer = _cachedVInvDoc.ClaimSummary.DetailNotes;
                   break;
-               case ABID.ProjVIRiskReviewComments:          // Risk Review Comments
+               case ABID.RISK_REVIEW_NOTES:          // Risk Review Comments
                   _answer = _cachedVInvDoc.ClaimSummary.RiskReviewComments;
                   break;
-               case ABID.ProjVIRiskReviewNotProcessed:      // Risk Review
+               case ABID.RISK:      // Risk Review
                   // The document stores negative flags (NoRiskReview, NoSubrogation, NoSalvage).
                   // The answer is inverted, so true means the item was processed.
                   _answer = !_cachedVInvDoc.ClaimSummary.NoRiskReview;
                   break;
-               case ABID.ProjVISubrogationNotProcessed:     // Subrogation Processed
+               case ABID.SUBROGATION:     // Subrogation Processed
                   _answer = !_cachedVInvDoc.ClaimSummary.NoSubrogation;
                   break;
-               case ABID.ProjVISalvageNotProcessed:         // Salvage Processed
+               case ABID.SALVAGE:         // Salvage Processed
                   _answer = !_cachedVInvDoc.ClaimSummary.NoSalvage;
                   break;
-               case ABID.ProjVISupplementEstimate:          // Supplement Estimate
+               case ABID.SUPPLEMENT:          // Supplement Estimate
                   _answer = _cachedVInvDoc.ClaimSummary.SupplementEstimate;
                   break;
                default:
@@ -421,11 +421,11 @@ namespace Ixrerio.Rpt.ProjAB {
          // A further pair selects a claim summary sub-document. For coverage details,
          // ProjVIClaimSummaryDetails is the selector.
          switch((ABID)filter.Next.Question.QuestionID){
-            case ABID.ProjVIRiskReviewNotProcessed:
+            case ABID.RISK:
                return GetValueFromRiskReview(filter.Next);
-            case ABID.ProjVISubrogationNotProcessed:
+            case ABID.SUBROGATION:
                return GetValueFromSubrogation(filter.Next);
-            case ABID.ProjVISalvageNotProcessed:
+            case ABID.SALVAGE:
                return GetValueFromSalvage(filter.Next);
             case ABID.ProjVIClaimSummaryDetails:
                return GetValueFromVICoverage(filter.Next);
@@ -475,7 +475,7 @@ namespace Ixrerio.Rpt.ProjAB {
          }
 
          // Get the item answer
-         if(filter.Next.Question.QuestionID == (int)ABID.ProjVICategoryName) {
+         if(filter.Next.Question.QuestionID == (int)ABID.ITEM) {
             // Only an item pair may follow a category. Any other question after a category is
             // invalid.
             return GetValueFromRiskReviewItem(filter.Next, riskCat);         
@@ -522,7 +522,7 @@ namespace Ixrerio.Rpt.ProjAB {
                // formatting.
                _answer = isOtherItem ? riskItem.Name : ProjectDoc.GetDisplayRiskCatAndItem(riskItem.Name);
                break;
-            case ABID.ProjVendorInvoiceCharged:				// Present
+            case ABID.IS_CHECKED:				// Present
                _answer = riskItem.IsPresent;
                break;
             case ABID.ProjVIRiskCatHasData:					// Category Has Data
@@ -549,10 +549,10 @@ namespace Ixrerio.Rpt.ProjAB {
          // No more Pairs after this?
          if(filter.Next == null) {
             switch (base.QuestionID){
-               case ABID.ProjVISubrogation:						// Subrogation Provider/Indep Adj	
+               case ABID.NAME:						// Subrogation Provider/Indep Adj	
                   _answer = _cachedVInvDoc.ClaimSummary.Subrogation.Name;
                   break;
-               case ABID.ProjVISubrogationNotesText:        // Subrogation Notes	
+               case ABID.EXPLANATION:        // Subrogation Notes	
                   _answer = _cachedVInvDoc.ClaimSummary.Subrogation.RTFData;
                   break;
                default:
@@ -625,7 +625,7 @@ namespace Ixrerio.Rpt.ProjAB {
             case ABID.ProjVIRiskDeducible:                  // Deductible
                _answer = details.Deductible;
                break;
-            case ABID.ProjVISalvageNotProcessed:            // Salvage
+            case ABID.SALVAGE:            // Salvage
                _answer = details.Salvage;
                break;
             case ABID.ProjVISettlementACV:                  // ACV
@@ -634,10 +634,10 @@ namespace Ixrerio.Rpt.ProjAB {
             case ABID.ProjVIPayableToInsured:               // Pay To Insured
                _answer = details.PayToInsured;
                break;
-            case ABID.ProjVILienHolder:                     // Pay To Lien Holder
+            case ABID.LIEN:                     // Pay To Lien Holder
                _answer = details.PayToLienHolder;
                break;
-            case ABID.ProjDraftRequested:                   // Draft/Hold
+            case ABID.DRAFT:                   // Draft/Hold
                _answer = details.DraftHold;
                break;
             default:
@@ -673,16 +673,16 @@ namespace Ixrerio.Rpt.ProjAB {
                case ABID.ProjVIRoofName:						// Name/Location		
                   _answer = roofDoc.RoofName;
                   break;
-               case ABID.ProjVIShingleType:					// Shingle Type
+               case ABID.TYPE:					// Shingle Type
                   _answer = roofDoc.ShingleType;
                   break;
                case ABID.ProjVIDepreciationRoofPitch:		// Pitch
                   _answer = roofDoc.Pitch;
                   break;
-               case ABID.ProjVIRoofSlopeTotalSF:			// Total SF
+               case ABID.SF:			// Total SF
                   _answer = roofDoc.RoofSlopes.TotalSquareFootage;
                   break;
-               case ABID.ProjVIRoofSlopeTotalPct:			// Total Pct
+               case ABID.TOTAL:			// Total Pct
                   // The total percent is computed from the slopes by GetTotalPercent, unlike total
                   // square footage, which is read straight from RoofSlopes.
                   _answer = roofDoc.RoofSlopes.GetTotalPercent();
@@ -717,11 +717,11 @@ namespace Ixrerio.Rpt.ProjAB {
          }
          
          switch((ABID)itemPair.Question.QuestionID){
-            case ABID.ProjVICategoryName:                   // Depreciation Schedule
+            case ABID.ITEM:                   // Depreciation Schedule
                // Depreciation items and roof slopes are both resolved against this roof, so the
                // roof index answer applies to them as well.
                return GetValueFromRoofDeprItem(roofDoc, itemPair);
-            case ABID.ProjVIRoofSlopes:                     // Roof Slopes
+            case ABID.SLOPE:                     // Roof Slopes
                return GetValueFromRoofSlope(itemPair, roofDoc.RoofSlopes);
             default:
                return ABStatus.NotHandled;
@@ -770,7 +770,7 @@ namespace Ixrerio.Rpt.ProjAB {
             case ABID.ProjVILife:                 // Useful Life
                _answer = deprDoc.LifeExp;
                break;
-            case ABID.ProjVendorInvoiceAgedAdjBasis:  // Aged Adj. Basis
+            case ABID.ADJUSTMENT:  // Aged Adj. Basis
                // Aged Adj. Basis is answered as formatted text from GetDeprAdjBasisText, not as a
                // number.
                _answer = deprDoc.GetDeprAdjBasisText();

@@ -38,7 +38,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (QuestionID)
 			{
-				case ABID.RoofSlopeFace:
+				case ABID.DESC:
 					_answer = roofSlope.SlopeFacing;
 					return ABStatus.OK;
 
@@ -46,19 +46,19 @@ namespace Ixrerio.Rpt.ProjAB
 					_answer = roofSlope.TotalCount;
 					return ABStatus.OK;
 
-				case ABID.RoofSlopeQtySF:
+				case ABID.SF:
 					_answer = roofSlope.SFPerSlope;
 					return ABStatus.OK;
 
-				case ABID.RoofHailHits:
+				case ABID.HAIL:
 					_answer = roofSlope.HailHits;
 					return ABStatus.OK;
 
-				case ABID.RoofFootFall:
+				case ABID.FALL:
 					_answer = roofSlope.FootFall;
 					return ABStatus.OK;
 
-				case ABID.RoofSlope85:
+				case ABID.THRESHOLD:
 					_answer = roofSlope.ReplacementThreshold;
 					return ABStatus.OK;
 
@@ -171,7 +171,7 @@ namespace Ixrerio.Rpt.ProjAB
 					case ABID.VIClaimSummaries:
 						return GetNextValueBasedOnEnumItemNum(_cachedVInvDoc.ClaimSummary.ClaimSummaryDetails.Count);
 
-					case ABID.VIClaimRiskCategory:
+					case ABID.RISK:
 						{
 							found = false;
 							PropertyRiskCategoryDoc pRiskCatDoc;
@@ -207,13 +207,13 @@ namespace Ixrerio.Rpt.ProjAB
 			
 			switch (next.Question.QuestionID)
 			{
-				case (int)ABID.VIClaimRiskCategory:
+				case (int)ABID.RISK:
 					return GetNextValueFromVIClaimRisk(next);
 
-				case (int)ABID.VIClaimSubrogation:
+				case (int)ABID.SUBROGATION:
 					return GetNextValueFromVIClaimSubrogation(next);
 
-				case (int)ABID.VIClaimSalvage:
+				case (int)ABID.SALVAGE:
 					return GetNextValueFromVIClaimSalvage(next);
 			}
 

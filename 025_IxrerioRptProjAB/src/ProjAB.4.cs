@@ -45,22 +45,22 @@ namespace Ixrerio.Rpt.ProjAB
             case ABID.AdditionalGeneralCaption:
                _answer = _estData.GetCovDisplayName(cDoc);
                break;
-            case ABID.AdditionalGeneralIsUC:              // 2073
+            case ABID.ADDL_UPGRADE_COV:              // 2073
                _answer = cDoc.IsAdditionalUpgradeCoverage;
                break;
-            case ABID.AdditionalGeneralType:              // 2070
+            case ABID.ADDL_COV_TYPE:              // 2070
                _answer = (int)cDoc.AdditionalCoverageType;
                break;
-            case ABID.AdditionalGeneralTypeDesc:          // 2074
+            case ABID.ADDL_COV_TYPE_DESC:          // 2074
                _answer = Coverage.GetDescriptionFromType(cDoc.AdditionalCoverageType);
                break;
-            case ABID.AdditionalGeneralSingleItemLimit:   // 1158
+            case ABID.SINGLE:   // 1158
                _answer = cDoc.AdditionalCoverageSingleItemLimit;
                break;
-            case ABID.AdditionalGeneralPolicyLimit:       // 510
+            case ABID.AGGREGATE:       // 510
                _answer = _estData.GetPolicyLimitAmount(cDoc);
                break;
-            case ABID.AdditionalGeneralSubjectCovLimit:   // 2125
+            case ABID.ADDL_COV_NOT_ADDL:   // 2125
                _answer = cDoc.AdditionalCoverageSubjectToPrimaryCoverageLimit;
                break;
             case ABID.AdditionalGeneralRCExpire:          // 167
@@ -156,7 +156,7 @@ namespace Ixrerio.Rpt.ProjAB
                case ABID.Lrecap_OriginalJobACVForInsCarried:
                   _answer = lRecDoc.ValACV;
                   break;
-               case ABID.StatementOfLossPolicyLimit:
+               case ABID.LIMIT:
                   // A fresh dictionary is handed in by ref for the limit lookup; it is not read
                   // afterwards.
                   apCovLimit = new SysDictionary<int>();
@@ -202,25 +202,25 @@ namespace Ixrerio.Rpt.ProjAB
             case ABID.VALUE:
                _answer = doc.Value;
                break;
-            case ABID.Bold:
+            case ABID.IS_BOLD:
                _answer = doc.Bold;
                break;
-            case ABID.StatementOfLossRCDetail:  // 1381
+            case ABID.RC_DETAIL:  // 1381
                _answer = doc.RCDetail;
                break;
-            case ABID.StatementOfLossACVDetail: // 1382
+            case ABID.ACV_DETAIL: // 1382
                _answer = doc.ACVDetail;
                break;
-            case ABID.StatementOfLossClaim:     // 705
+            case ABID.CLAIM:     // 705
                _answer = doc.Claim;
                break;
-            case ABID.StatementOfLossLoss:      // 703
+            case ABID.LOSS:      // 703
                _answer = doc.Loss;
                break;
             case ABID.StatementOfLossAmount:    // 704
                // This question is recognised but deliberately yields no value at item level.
                return ABStatus.NotHandled;
-            case ABID.StatementOfLossPolicyLimit:
+            case ABID.LIMIT:
                _answer = doc.PolicyLimit;
                break;
             default:
@@ -390,16 +390,16 @@ namespace Ixrerio.Rpt.ProjAB
          RestoredMaterialInfo matInfo = materials.Values[matID];
          switch (QuestionID)
          {
-            case ABID.TableValue:   // 61
+            case ABID.DESC:   // 61
                _answer = RestoredMaterialDoc.GetDescriptionsFromType(matInfo.MaterialType);
                break;
-            case ABID.QtyExtracted: // 645
+            case ABID.EXTRACTED: // 645
                _answer = matInfo.QtyExtracted;
                break;
-            case ABID.QtyRestored:  // 644
+            case ABID.RESTORED:  // 644
                _answer = matInfo.QtyRestored;
                break;
-            case ABID.PercentRestored:  // 979
+            case ABID.PERCENT:  // 979
                _answer = matInfo.GetPercentRestored();
                break;
             default:
@@ -435,7 +435,7 @@ namespace Ixrerio.Rpt.ProjAB
          // the group total value read last.
          if (room is double)
          {
-            if (QuestionID == ABID.PercentRestored)
+            if (QuestionID == ABID.PERCENT)
             {
                int matID = filter.Answer.GetInt();
 
@@ -536,10 +536,10 @@ namespace Ixrerio.Rpt.ProjAB
                   string s1 = Translator.SalesTaxBaseToDisplay(st.Base);
                   _answer = s1;
                   return ABStatus.OK;
-               case ABID.SalesTaxMaterialOnly:  // 1485
+               case ABID.IS_MATERIAL_ONLY:  // 1485
                   _answer = st.IsMaterialOnlyTax();
                   return ABStatus.OK;
-               case ABID.SalesTaxRate: // 166
+               case ABID.RATE: // 166
                   _answer = st.Rate;
                   return ABStatus.OK;
                case ABID.SalesTaxTaxOP:   // 201
@@ -566,7 +566,7 @@ namespace Ixrerio.Rpt.ProjAB
                   else // TaxAndOP == SalesItemDoc.TAX_NOTAPPLY
                      _answer = 0;
                   return ABStatus.OK;
-               case ABID.SalesTaxResult:  // 181
+               case ABID.RESULT:  // 181
                   _answer = st.Result;
                   return ABStatus.OK;
                case ABID.SalesTaxDescAndPercent:

@@ -78,9 +78,9 @@ namespace Ixrerio.Rpt.ProjAB
             }
             switch ((ABID)filter.Question.QuestionID)
             {
-                case ABID.ImageObject:
+                case ABID.IMAGE:
                     return GetValueFromAllImage(filter);
-                case ABID.AerialRoofImage:
+                case ABID.ROOF:
                     return GetValueFromRoofImage(filter);
                 default:
                     return ABStatus.NotFound;
@@ -182,7 +182,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = RtfParser.PlainTextFromRtf(TokenSerializer.ConvertRtfwTokensToString(image.Desc, null));
                     result = ABStatus.OK;
                     break;
-                case ABID.ImageObject:
+                case ABID.IMAGE:
                     {
                         var projImage = image as ProjImageDoc;
                         if (projImage != null)
@@ -226,7 +226,7 @@ namespace Ixrerio.Rpt.ProjAB
                         // NotFound for ImageObject.
                         break;
                     }
-                case ABID.ImageLat:
+                case ABID.LATITUDE:
                     _answer = image.Latitude;
                     result = ABStatus.OK;
                     break;
@@ -234,7 +234,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = image.Longitude;
                     result = ABStatus.OK;
                     break;
-                case ABID.ImageDateTaken:
+                case ABID.DT_TAKEN:
                     _answer = image.DateTaken;
                     result = ABStatus.OK;
                     break;
@@ -289,7 +289,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.ReplacementExtendedAll:
                         _answer = _corrosionMitInfo.ReplacementCost;
                         break;
-                    case ABID.TotalAll:
+                    case ABID.TOTAL:
                         _answer = _corrosionMitInfo.TotalCost;
                         break;
                     case ABID.ReplacementValueExtendedAll:
@@ -346,7 +346,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.ReplacementExtendedAll:
                         _answer = group.ReplacementCost;
                         break;
-                    case ABID.TotalAll:
+                    case ABID.TOTAL:
                         _answer = group.TotalCost;
                         break;
                     case ABID.ReplacementValueExtendedAll:
@@ -409,7 +409,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.CleaningExtendedAll:
                     _answer = item.CleaningExtendedAmt;
                     break;
-                case ABID.TotalAll:
+                case ABID.TOTAL:
                     _answer = item.TotalAmount;
                     break;
                 case ABID.ReplacementValueExtendedAll:
@@ -491,9 +491,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)nextQuestionFilter.Question.QuestionID)
                 {
-                    case ABID.CustomItemContactGrouping:
+                    case ABID.CONTACT:
                         return GetValueFromCustomItemsContact(nextQuestionFilter);
-                    case ABID.CustomItemGrouping:
+                    case ABID.CUSTOM_ITEM:
                         return GetValueFromCustomItemsItem(nextQuestionFilter);
                     default:
                         return ABStatus.NotFound;
@@ -502,7 +502,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch (QuestionID)
             {
-                case ABID.CustomItemXNetTransID:
+                case ABID.BARCODE:
                     {
                         var teldafenID = _estData.XNetInfo.TransactionID;
                         // The prefix is added only to a non-empty ID, so a missing transaction
@@ -518,26 +518,26 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.CAT:
                     _answer = _estData.CustomItems.CatCode;
                     break;
-                case ABID.CustomItemExpress:
+                case ABID.SAME_DAY:
                     _answer = _estData.CustomItems.Express;
                     break;
-                case ABID.CustomItemToday:
+                case ABID.DATE:
                     _answer = _estData.CustomItems.TodaysDate;
                     break;
-                case ABID.CustomItemDateOfLoss:
+                case ABID.D_LOSS:
                     _answer = _estData.CustomItems.DateOfLoss;
                     break;
                 case ABID.CustomItemInvoiceType:
                     // Reported as a boolean: true only when the location type is Work.
                     _answer = (_estData.CustomItems.LocationType == LANNERALocationType.Work);
                     break;
-                case ABID.CustomItemHasInsInvoice:
+                case ABID.INV_INSURANCE:
                     _answer = _estData.CustomItems.InvoiceToInsurance;
                     break;
-                case ABID.Has3rdParty:
+                case ABID.THIRD_PARTY_CLAIMANT:
                     _answer = _estData.CustomItems.InvoiceToThirdParty;
                     break;
-                case ABID.CustomItemClaimID:
+                case ABID.CLAIM_NUM:
                     _answer = _estData.CustomItems.ClaimNumber;
                     break;
                 case ABID.CustomItemClaimType:
@@ -546,16 +546,16 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.CustomItemCompletedBy:
                     _answer = _estData.CustomItems.GetCompletedByDesc();
                     break;
-                case ABID.CustomItemInsured:
+                case ABID.INSURED:
                     _answer = _estData.CustomItems.InsuredName;
                     break;
-                case ABID.InsBldrCityStateZip:
+                case ABID.CITY_STATE_ZIP:
                     _answer = _estData.CustomItems.GetCityStateZip();
                     break;
                 case ABID.INSURANCE:
                     _answer = _estData.CustomItems.InsuranceCompany;
                     break;
-                case ABID.CustomItemClaimOffice:
+                case ABID.OFFICE:
                     _answer = _estData.CustomItems.ClaimOffice;
                     break;
                 case ABID.CustomItemNumberRemaining:
@@ -580,7 +580,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 case ABID.ADJUSTER:
                     return GetValueFromCustomItemsContactAdjuster();
-                case ABID.Has3rdParty:
+                case ABID.THIRD_PARTY_CLAIMANT:
                     return GetValueFromCustomItemsContact3rdParty();
             }
             return ABStatus.NotFound;
@@ -590,16 +590,16 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ContactName:
+                case ABID.NAME:
                     _answer = _estData.CustomItems.Adjuster;
                     break;
-                case ABID.ContactPhone:
+                case ABID.PHONE:
                     _answer = _estData.CustomItems.AdjusterPhone;
                     break;
-                case ABID.ContactFax:
+                case ABID.FAX:
                     _answer = _estData.CustomItems.AdjusterFax;
                     break;
-                case ABID.ContactEmail:
+                case ABID.EMAIL:
                     _answer = _estData.CustomItems.AdjusterEmail;
                     break;
                 default:
@@ -612,10 +612,10 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ContactName:
+                case ABID.NAME:
                     _answer = _estData.CustomItems.ThirdParty;
                     break;
-                case ABID.ContactPhone:
+                case ABID.PHONE:
                     _answer = _estData.CustomItems.ThirdPartyPhone;
                     break;
                 // The third-party company name is answered under Description; the adjuster has no
@@ -623,10 +623,10 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.Description:
                     _answer = _estData.CustomItems.ThirdPartyCompany;
                     break;
-                case ABID.ContactFax:
+                case ABID.FAX:
                     _answer = _estData.CustomItems.ThirdPartyFax;
                     break;
-                case ABID.ContactEmail:
+                case ABID.EMAIL:
                     _answer = _estData.CustomItems.ThirdPartyEmail;
                     break;
                 default:
@@ -660,7 +660,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.TYPE:
                     _answer = (int)customItem.SampleType;
                     break;
-                case ABID.CustomItemSampleTypeDesc:
+                case ABID.TYPE_TEXT:
                     _answer = CustomItemDoc.GetSampleTypeDesc(customItem.SampleType);
                     break;
                 case ABID.AreaOfLoss:
@@ -690,7 +690,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.CustomItemLanneraID:
                     _answer = customItem.LanneraID;
                     break;
-                case ABID.CustomItemColor:
+                case ABID.COLOR:
                     // An empty color is replaced by a single space, so the template gets a
                     // non-empty value.
                     _answer = customItem.Color.Length > 0 ? customItem.Color : " ";
@@ -728,11 +728,11 @@ namespace Ixrerio.Rpt.ProjAB
                     // GetValueFromNormalAndDiscounted; the same flag convention must be kept for
                     // new cases.
                     return GetValueFromNormalAndDiscounted(nextQuestionFilter, DiscountedAmounts.ItemTotal, true);
-                case ABID.TaxTotal:
+                case ABID.SALES_TAX:
                     return GetValueFromDiscountedItemsSalesTax(nextQuestionFilter);
-                case ABID.OAndPTotal:
+                case ABID.ADDONS:
                     return GetValueFromNormalAndDiscounted(nextQuestionFilter, DiscountedAmounts.OandPTotal, true);
-                case ABID.TotalAll:
+                case ABID.TOTAL:
                     return GetValueFromNormalAndDiscounted(nextQuestionFilter, DiscountedAmounts.GetTotals(), true);
                 default:
                     return ABStatus.NotFound;
@@ -762,11 +762,11 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     // A nested filter picks a per-item price; the normal and discounted figures
                     // are then chosen by GetValueFromNormalAndDiscounted.
-                    case ABID.CostUnit:
+                    case ABID.UNIT_PRICE:
                         return GetValueFromNormalAndDiscounted(nextQuestionFilter, info.UnitPrice, false);
-                    case ABID.VariationUnitPriceInfo:
+                    case ABID.COST_BREAKDOWN:
                         return GetValueFromDiscountedItemCostBreakdown(nextQuestionFilter, info.UnitPriceInfo, info.DiscountedUnitPriceInfo);
-                    case ABID.EstimateActTotal:
+                    case ABID.EXT_PRICE:
                         return GetValueFromNormalAndDiscounted(nextQuestionFilter, info.ExtendedPrice, false);
                     default:
                         return ABStatus.NotFound;
@@ -839,21 +839,21 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.Material, discounted.Material);
                 case ABID.EQUIPMENT:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.Equipment, discounted.Equipment);
-                case ABID.LaborExtended:
+                case ABID.LAB_BASE:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.LaborBase, discounted.LaborBase);
-                case ABID.BurdenExtended:
+                case ABID.LAB_BURDEN:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.LaborBurden, discounted.LaborBurden);
-                case ABID.MarkupExtended:
+                case ABID.LAB_OVERHEAD:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.LaborMarkup, discounted.LaborMarkup);
-                case ABID.RemodelMatAmt:
+                case ABID.CONT_SUPPLY:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.ContractorSuppliedMaterial, discounted.ContractorSuppliedMaterial);
-                case ABID.OpenMatAmt:
+                case ABID.NON_CONT_SUPPLY:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.NonContractorSuppliedMaterial, discounted.NonContractorSuppliedMaterial);
-                case ABID.SubtotalAmt:
+                case ABID.SOFTCOSTS:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.SoftCosts, discounted.SoftCosts);
-                case ABID.MarketConditionAmt:
+                case ABID.MKT_CONDITIONS:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.MarketConditions, discounted.MarketConditions);
-                case ABID.HomeownerAmt:
+                case ABID.HO_ADJUSTMENTS:
                     return GetValueFromDiscountedItemCostBreakdown(questionAnswerFilter, normal.HomeOwnerAdjustments, discounted.HomeOwnerAdjustments);
             }
             // A component question with no matching case falls through to NotFound.

@@ -38,10 +38,10 @@ namespace Ixrerio.Rpt.ProjAB
 		{
 			switch (question)
 			{
-				case ABID.DiscountedCostBreakdown_NormalItemCost:
+				case ABID.NORMAL:
 					_answer = normal;
 					return ABStatus.OK;
-				case ABID.DiscountedCostBreakdown_DiscountedItemCost:
+				case ABID.DISCOUNTED:
 					_answer = discounted;
 					return ABStatus.OK;
 				case ABID.DiscountedCostBreakdown_ItemDiscount:
@@ -71,10 +71,10 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (QuestionID)
 			{
-				case ABID.DiscountedCostBreakdown_NormalItemCost:
+				case ABID.NORMAL:
 					_answer = normalAndDiscounted.Normal;
 					return ABStatus.OK;
-				case ABID.DiscountedCostBreakdown_DiscountedItemCost:
+				case ABID.DISCOUNTED:
 					// Only the discounted cost is rounded, to 2 decimals, and only when the caller
 					// asks for it. Normal cost and discount come back unrounded.
 					_answer = roundPiecesBeforeCalcDiscount ? normalAndDiscounted.GetDiscountRounded(2) : normalAndDiscounted.Discounted;
@@ -152,10 +152,10 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch (QuestionID)
 				{
-					case ABID.Item_AgeGroup:
+					case ABID.DESC:
 						retVal = GetAgeGroupDescription((int) ageGroupPair.Answer.Answer);
 						break;
-					case ABID.Item_AgeGroupRCV:
+					case ABID.RCV:
 						retVal = GetAgeGroupRCV((int) ageGroupPair.Answer.Answer);
 						break;
 					case ABID.Item_AgeGroupACV:
@@ -280,13 +280,13 @@ namespace Ixrerio.Rpt.ProjAB
 			}	
 			switch ((ABID)filterPair.Question.QuestionID)
 			{
-				case ABID.PermitsAndFees_CoverageInfo:
+				case ABID.COV_INFO:
 					return GetValueFromPermitsFeesCovInfo(filterPair);
-				case ABID.PermitsOrFee:
+				case ABID.PERMIT:
 					// -1 means no official coverage, so the extended price is not limited to a
 					// coverage.
 					return GetValueFromPermitOrFee(filterPair, -1);
-				case ABID.ActivityBreakdown:
+				case ABID.ACT_ACCUM:
 					return GetValueFromActivityBreakdown(_projAmounts.PermitsAndFees, filterPair);
 			}
 			return ABStatus.Error;
@@ -303,9 +303,9 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch ((ABID) filterPair.Question.QuestionID)
 			{
-				case ABID.PermitsOrFee:
+				case ABID.PERMIT:
 					return GetValueFromPermitOrFee(filterPair, covID);
-				case ABID.ActivityBreakdown:
+				case ABID.ACT_ACCUM:
 					// The coverage type is set on the breakdown filter only when there is an
 					// official coverage.
 					if (covID != -1)
@@ -402,7 +402,7 @@ namespace Ixrerio.Rpt.ProjAB
 				}
 				return ABStatus.Error;
 			}
-			if (filterPair.Question.QuestionID == (int) ABID.ActivityBreakdown)
+			if (filterPair.Question.QuestionID == (int) ABID.ACT_ACCUM)
 			{
 				// The breakdown is that of the fee's extended amount, not of all permits and fees.
 				if (!_projAmounts.PermitAndFeeList.ContainsKey(key))
@@ -421,7 +421,7 @@ namespace Ixrerio.Rpt.ProjAB
 			// question is summed.
 			switch (QuestionID)
 			{
-				case ABID.CoveragePercent:
+				case ABID.COV_PER:
 					return GetValueFromCoveragePer(actBD, filter);
 				case ABID.LaborComponent_Code:
 				case ABID.LaborComponent_TransferItemID:
@@ -576,25 +576,25 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch ((ABID) itemsOrAmtsPair.Question.QuestionID)
 				{
-					case ABID.Tag_Item:
+					case ABID.ITEM:
 						return GetValueFromTagItemsItem(itemsOrAmtsPair, tItems, div);
-					case ABID.Tag_Amts:
+					case ABID.AMOUNT:
 						return GetValueFromTagItemAmounts(itemsOrAmtsPair, tItems);
 				}
 				return ABStatus.Error;
 			}
 			switch (QuestionID)
 			{
-				case ABID.ActTotals_LaborTotalAmt:
+				case ABID.LABOR:
 					_answer = tItems.LaborTotal.Total;
 					return ABStatus.OK;
-				case ABID.ActTotals_MatTotalAmt:
+				case ABID.MATERIAL:
 					_answer = tItems.MaterialTotal.Total;
 					return ABStatus.OK;
-				case ABID.ActTotals_EquipmentTotalAmt:
+				case ABID.EQUIPMENT:
 					_answer = tItems.EquipmentTotal.Total;
 					return ABStatus.OK;
-				case ABID.ActTotals_FeeTotalAmt:
+				case ABID.FEES:
 					_answer = tItems.FeeTotal.Total;
 					return ABStatus.OK;
 				case ABID.Tag_StringValue:
@@ -612,13 +612,13 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (QuestionID)
 			{
-				case ABID.ActTotals_LaborTotalAmt:
+				case ABID.LABOR:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.LaborTotal);
-				case ABID.ActTotals_MatTotalAmt:
+				case ABID.MATERIAL:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.MaterialTotal);
-				case ABID.ActTotals_EquipmentTotalAmt:
+				case ABID.EQUIPMENT:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.EquipmentTotal);
-				case ABID.ActTotals_FeeTotalAmt:
+				case ABID.FEES:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, tagItems.FeeTotal);
 			}
 			return ABStatus.Error;
@@ -640,7 +640,7 @@ namespace Ixrerio.Rpt.ProjAB
 			{
 				switch ((ABID) componentDivOrAmountsPair.Question.QuestionID)
 				{
-					case ABID.ActTotals_ItemComponentsInDivision:
+					case ABID.COMPONENT:
 						return GetValueFromTagItemsComponent(componentDivOrAmountsPair, itemCmpInfo);
 					case ABID.ActTotals_Amts:
 						return GetValueFromTagItemsItemDivAmounts(componentDivOrAmountsPair, itemCmpInfo);
@@ -678,13 +678,13 @@ namespace Ixrerio.Rpt.ProjAB
 
 			switch (QuestionID)
 			{
-				case ABID.ActTotals_LaborTotalAmt:
+				case ABID.LABOR:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.LaborTotal);
-				case ABID.ActTotals_MatTotalAmt:
+				case ABID.MATERIAL:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.MaterialTotal);
-				case ABID.ActTotals_EquipmentTotalAmt:
+				case ABID.EQUIPMENT:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.EquipmentTotal);
-				case ABID.ActTotals_FeeTotalAmt:
+				case ABID.FEES:
 					return GetValueFromNonPwiAndPwiAmts(filter.Answer, itemCmpInfo.FeeTotal);
 			}
 			return ABStatus.Error;

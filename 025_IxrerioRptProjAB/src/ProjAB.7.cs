@@ -76,19 +76,19 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     switch ((ABID)next.Question.QuestionID)
                     {
-                        case ABID.ProjActivityInstanceBreakdown: // 3
+                        case ABID.ACT_ACCUM: // 3
                             return GetValueFromActivityBreakdown(catInfo.CatTotals, next);
-                        case ABID.ProjCategoryPLDetailLine: // 187
+                        case ABID.SEL: // 187
                             return GetValueFromCatSel(next, catCode);
-                        case ABID.ProjLaborMinimumAmount: // 195
+                        case ABID.SUMMARY_ITEM: // 195
                             return GetValueFromSummary(next, null);
-                        case ABID.ProjTaxOfPayment: // 202
+                        case ABID.COV: // 202
                             // A category has no phase, so -1 is passed as the phase ID to the
                             // coverage handler.
                             return GetValueFromCatOrPhaseCoverage(next, -1);
-                        case ABID.ProjCategoryInfoLineOAndPAmount: // 389
+                        case ABID.OP: // 389
                             return GetValueFromCatAddonType(next, catInfo.CategoryTandMInfo.OandP, catInfo.CatCode);
-                        case ABID.ProjCategoryInfoLineNonOAndPAmount: // 390
+                        case ABID.NON_OP: // 390
                             return GetValueFromCatAddonType(next, catInfo.CategoryTandMInfo.NonOandP, catInfo.CatCode);
                         case ABID.ProjPwiOtherLess2YearsSum: // 1920
                             return GetValueFromCatAddonType(next, catInfo.CategoryTandMInfo.Both, catInfo.CatCode);
@@ -103,7 +103,7 @@ namespace Ixrerio.Rpt.ProjAB
             // labour hours cases fall back to zero.
             switch ((ABID)base.QuestionID)
             {
-                case ABID.ProjWbsNumber: // 61
+                case ABID.DESC: // 61
                     if (!LaborMinimumVirtualizor.GetCategoryDescription(catCode, out var catDesc))
                         return ABStatus.NotFound;
                     _answer = Translator.CatDescToDisplay(catCode, catDesc);
@@ -172,7 +172,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch ((ABID)base.QuestionID)
                 {
-                    case ABID.ProjWbsNumber:
+                    case ABID.DESC:
                         var name = _estData.GetCovNameFromID(officialCoverageID);
                         _answer = _estData.Translator.CoverageDescToDisplay(name);
                         break;
@@ -185,9 +185,9 @@ namespace Ixrerio.Rpt.ProjAB
             }
             else switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.ProjLaborMinimumAmount: // 195
+                case ABID.SUMMARY_ITEM: // 195
                     return GetValueFromSummary(next, officialCoverageID);
-                case ABID.ProjSummarySplitRR: //936
+                case ABID.SPLIT_R_R: //936
                     // The coverage limits the item count only. The summary amount is taken without
                     // a coverage.
                     return GetValueFromSumSplitRR(phaseID, next, null, officialCoverageID);
@@ -213,7 +213,7 @@ namespace Ixrerio.Rpt.ProjAB
             var next = filter.Next;
             if (next == null)
             {
-                if (base.QuestionID == ABID.ProjWbsNumber)
+                if (base.QuestionID == ABID.DESC)
                 {
                     _answer = catSel.Description;
                     return ABStatus.OK;
@@ -222,7 +222,7 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             }
 
-            if (next.Question.QuestionID == (ushort)ABID.ProjActivityInstanceBreakdown)
+            if (next.Question.QuestionID == (ushort)ABID.ACT_ACCUM)
                 return GetValueFromActivityBreakdown(catSel.Totals, next);
 
             return ABStatus.NotHandled;
@@ -281,9 +281,9 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)next.Question.QuestionID)
             {
-                case ABID.ProjComponentID: // 29
+                case ABID.COMPONENT: // 29
                     return GetValueFromCatAddonTypeComponent(next, div, cat, info.CompList);
-                case ABID.ProjCategoryAddinFromCategoryBreakdownID: // 1959
+                case ABID.NON_COMPONENT: // 1959
                     // Non-component rows are looked up by division only. The category is already
                     // fixed by the InfoByAddonType that was passed in.
                     return GetValueFromCatAddonTypeNonComp(next, info.GetNonCompInfoListByDiv(div));
@@ -314,9 +314,9 @@ namespace Ixrerio.Rpt.ProjAB
             ComponentDoc doc;
             switch ((ABID)base.QuestionID)
             {
-                case ABID.ProjCmpUnitPrice:
+                case ABID.UNIT_PRICE:
                 case ABID.ProjComponentDescription:
-                case ABID.ProjComponentTaxable:
+                case ABID.EXT_PRICE_DIFF:
                 case ABID.ProjComponentUnit:
                     if (!_estData.Get(compInfo.CmpID, out doc) || doc == null)
                         return ABStatus.NotFound;
@@ -328,7 +328,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = Translator.UnitCodeToDisplay(unit);
                             break;
 
-                        case ABID.ProjCmpUnitPrice:
+                        case ABID.UNIT_PRICE:
                             _answer = EstData.GetComponentUnitPrice(doc);
                             break;
 
@@ -336,7 +336,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = Translator.CmpDescToDisplay(doc.Div, doc.Code, doc.Desc);
                             break;
 
-                        case ABID.ProjComponentTaxable:
+                        case ABID.EXT_PRICE_DIFF:
                             // The Taxable question here returns whether the component has a
                             // rounding issue against the current unit price from the component
                             // document.
@@ -348,10 +348,10 @@ namespace Ixrerio.Rpt.ProjAB
                     }
 
                     break;
-                case ABID.ProjComponentQuantity:
+                case ABID.QTY:
                     _answer = compInfo.GetQty(true, true, false);
                     break;
-                case ABID.ProjComponentExtendedPrice: // 470
+                case ABID.EXT_PRICE: // 470
                     _answer = compInfo.ExtendedAmount;
                     break;
                 default:
@@ -382,7 +382,7 @@ namespace Ixrerio.Rpt.ProjAB
             switch ((ABID)base.QuestionID)
             {
                 // Same mapping as for components: the Taxable question reports RoundingIssue.
-                case ABID.ProjComponentTaxable: // actually it's a rounding issue, whatever
+                case ABID.EXT_PRICE_DIFF: // actually it's a rounding issue, whatever
                     _answer = nonCmpInfo.RoundingIssue;
                     break;
                 case ABID.ProjComponentDescription:
@@ -393,13 +393,13 @@ namespace Ixrerio.Rpt.ProjAB
                     var unit = nonCmpInfo.Unit;
                     _answer = Translator.UnitCodeToDisplay(unit);
                     break;
-                case ABID.ProjCmpUnitPrice: // 208
+                case ABID.UNIT_PRICE: // 208
                     _answer = nonCmpInfo.UnitCost;
                     break;
-                case ABID.ProjComponentQuantity: // 165
+                case ABID.QTY: // 165
                     _answer = nonCmpInfo.Quantity;
                     break;
-                case ABID.ProjComponentExtendedPrice: // 470;
+                case ABID.EXT_PRICE: // 470;
                     _answer = nonCmpInfo.ExtendedCost;
                     break;
                 default:
@@ -426,16 +426,16 @@ namespace Ixrerio.Rpt.ProjAB
                 {
                     switch ((ABID)next.Question.QuestionID)
                     {
-                        case ABID.ProjActivityInstanceBreakdown: // 3
+                        case ABID.ACT_ACCUM: // 3
                             return GetValueFromActivityBreakdown(phaseInfo.phaseTotals, next);
 
-                        case ABID.ProjLaborMinimumAmount: // 195
+                        case ABID.SUMMARY_ITEM: // 195
                             return GetValueFromSummary(next, null);
 
-                        case ABID.ProjTaxOfPayment: // 202
+                        case ABID.COV: // 202
                             return GetValueFromCatOrPhaseCoverage(next, phaseCode);
 
-                        case ABID.ProjSummarySplitRR: // 936
+                        case ABID.SPLIT_R_R: // 936
                             // On the phase path, no coverage is passed for either the summary or
                             // the count.
                             return GetValueFromSumSplitRR(phaseCode, next, null, null);
@@ -455,13 +455,13 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)base.QuestionID)
             {
-                case ABID.ProjWbsNumber: // 61
+                case ABID.DESC: // 61
                     var phase = Phase.GetDescFromID(phaseCode);
                     phase = Translator.PhaseDescToDisplay(phaseCode, phase);
                     _answer = phase;
                     return ABStatus.OK;
 
-                case ABID.ProjPhaseNameAndNumber: // 414
+                case ABID.RAW_DESC: // 414
                     phase = Phase.GetDescFromID(phaseCode);
                     phase = Translator.PhaseDescToDisplayStripID(phaseCode, phase);
                     _answer = phase;
@@ -478,7 +478,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 // A further filter is allowed only when it is the summary amount question.
                 // Otherwise the split answers only the item count.
-                if (nextNext.Question.QuestionID != (ushort)ABID.ProjLaborMinimumAmount) // 195
+                if (nextNext.Question.QuestionID != (ushort)ABID.SUMMARY_ITEM) // 195
                     return ABStatus.NotHandled;
 
                 return GetValueFromSummary(nextNext, sumItmCovID);

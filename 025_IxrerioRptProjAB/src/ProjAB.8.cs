@@ -100,18 +100,18 @@ namespace Ixrerio.Rpt.ProjAB {
 			// below is not reached.
 			if (next != null) {
 				switch ((ABID)next.Question.QuestionID) {
-				case ABID.ABIDlinAmt:									//linAmt
+				case ABID.ACT_ACCUM:									//linAmt
 					// Regular and upgrade amounts keep separate caches, passed by ref so the
 					// helper can fill them once per cached item.
 					return this.GetValueFromItemThroughActAccum(covID, next, false, ref _cachedLinActBD);
-				case ABID.ABIDlinUpgradeAmt:                            //linUpgradeAmt
+				case ABID.ACT_ACCUM_UPGRADE:                            //linUpgradeAmt
 					return this.GetValueFromItemThroughActAccum(covID, next, true, ref _cachedUpgradeLinActBD);
-				case ABID.ABIDlinUnit: {								//linUnit
+				case ABID.UNIT_ACCUM: {								//linUnit
 						return GetValueFromItemUnit(next);
 					}
-				case ABID.ABIDlinAct:									//linAct
+				case ABID.ACT_INFO:									//linAct
 					return GetValueFromItemAct(next, _cachedLinID);
-				case ABID.ABIDcnvtImageFileToGIF:						//cnvtImageFileToGIF
+				case ABID.LIN_IMAGE_INFO:						//cnvtImageFileToGIF
 					// Only image items can be converted; any other type reports Failure instead of
 					// an empty answer.
 					if (_cachedLinTrItem.Type != ItemType.Image) {
@@ -120,7 +120,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 					return GetValueFromItemImage(next);
 
-				case ABID.ABIDlinXpertVar: {								//linXpertVar
+				case ABID.LIN_XPERT_VARS: {								//linXpertVar
 						// Only standard items carry variables; other types break to the
 						// Unsupported return after the switch.
 						if (_cachedLinTrItem.Type == ItemType.Item) {
@@ -141,9 +141,9 @@ namespace Ixrerio.Rpt.ProjAB {
 					}
 				case ABID.GROUPING:                          // Grouping
 					return GetValueFromGrouping(next, covID, null);
-				case ABID.ABIDlinAdjFlags:			            // linAdjFlags
+				case ABID.ITEM_FLAGS_STRING:			            // linAdjFlags
 					return GetValueFromItemFlagsString(next, _cachedLinTrItem);
-				case ABID.ABIDtagInfo:                          // tagInfo
+				case ABID.TAG:                          // tagInfo
 					return this.GetValueFromTag(next);
 				default:
 					return ABStatus.NotHandled;
@@ -161,19 +161,19 @@ namespace Ixrerio.Rpt.ProjAB {
 					_answer = _cachedLinID;
 					return ABStatus.OK;
 				}
-				case ABID.ABIDlinBold: { //linBold
+				case ABID.IS_BOLD: { //linBold
 
 					_answer = _cachedLinTrItem.Bold;
 					return ABStatus.OK;
 
 				}
-				case ABID.ABIDlinUnderline: { //linUnderline
+				case ABID.IS_UNDERLINE: { //linUnderline
 
 					_answer = _cachedLinTrItem.Underline;
 					return ABStatus.OK;
 
 				}
-				case ABID.ABIDlinExcluded: { //: linExcluded
+				case ABID.IS_EXCLUDED: { //: linExcluded
 					if (_cachedLinTrItem.Attached) {
 						ItemDoc linObjAsDoc;
 						// For attached items the estimate data decides, and a missing item counts
@@ -186,7 +186,7 @@ namespace Ixrerio.Rpt.ProjAB {
 
 					return ABStatus.OK;
 				}
-				case ABID.ABIDlinAccumulatesInInitialSettlement: {
+				case ABID.IS_USED_IN_SETTLEMENT: {
 					if (_cachedLinTrItem.Attached) {
 						ItemDoc linObjAsDoc;
 						// For attached items a missing item defaults to accumulating.
@@ -201,13 +201,13 @@ namespace Ixrerio.Rpt.ProjAB {
 
 					return ABStatus.OK;
 				}
-				case ABID.ABIDlinAttached: { //linAttached
+				case ABID.IS_ATTACHED: { //linAttached
 					_answer = _cachedLinTrItem.Attached;
 					return ABStatus.OK;
 				}
-				case ABID.ABIDlinCatID:
-				case ABID.ABIDlinSelID:
-				case ABID.ABIDlinFromSketch: {
+				case ABID.GROUPING:
+				case ABID.GROUP_DESC:
+				case ABID.SK_CREATED: {
 					ItemDoc linAsDoc;
 
 					// Fails with Error, not Failure, when the underlying item document cannot be
@@ -219,12 +219,12 @@ namespace Ixrerio.Rpt.ProjAB {
 					// Only the three outer case labels reach this switch, so the linActID and
 					// iftParentID branches are never taken from here.
 					switch ((ABID)_question.QuestionID) {
-					case ABID.ABIDlinCatID: {
+					case ABID.GROUPING: {
 							val = linAsDoc.GrpID;
 							_answer = val;
 							break;
 						}
-					case ABID.ABIDlinSelID: {
+					case ABID.GROUP_DESC: {
 							GroupingDoc grpAsDoc;
 
 							if (!LaborMinimumVirtualizor.Get(linAsDoc.GrpID, out grpAsDoc))
@@ -246,18 +246,18 @@ namespace Ixrerio.Rpt.ProjAB {
 
 							break;
 						}
-					case ABID.ABIDlinActID: {
+					case ABID.GROUPING_HIERARCHY_DESC: {
 							grpId = linAsDoc.GrpID;
 							_answer = LaborMinimumVirtualizor.BuildGroupPath(grpId, true, grpId == _estData.RootGrpID, GROUPING_HIERARCHY_DESC_DELIMITER);
 							break;
 						}
 
-					case ABID.ABIDiftParentID: {
+					case ABID.IS_XPERT: {
 							_answer = false; //what is this useful for on a one way trip?
 							break;
 						}
 
-					case ABID.ABIDlinFromSketch: {
+					case ABID.SK_CREATED: {
 							_answer = !(linAsDoc.SketchAlgorithmType == 0);
 							break;
 						}
@@ -270,8 +270,8 @@ namespace Ixrerio.Rpt.ProjAB {
 
 				#endregion
 
-				case ABID.ABIDlinCatDesc:
-				case ABID.ABIDlinCatDesc_LPCSR: {                                //linCatDesc, lpItemCostReport
+				case ABID.CAT:
+				case ABID.CAT_WITH_LINE_NUM: {                                //linCatDesc, lpItemCostReport
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -280,7 +280,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						string display = Translator.CatCodeToDisplay(_cachedLinTrItem.Cat);
 
 						//(Needed to print the line number when descriptions are numbered)
-						if ((ABID)_question.QuestionID == ABID.ABIDlinCatDesc_LPCSR)
+						if ((ABID)_question.QuestionID == ABID.CAT_WITH_LINE_NUM)
 							display = PrefixWithLineNum(display, ". ", "n0");
 
 						_answer = display;
@@ -288,7 +288,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinSelDesc: {                                 //linSelDesc
+				case ABID.SEL: {                                 //linSelDesc
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -298,7 +298,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinActDesc: {                               //linActDesc
+				case ABID.ACT: {                               //linActDesc
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -307,7 +307,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinItemNoteAllProds: {                        //linItemNoteAllProds
+				case ABID.RAW_DESC: {                        //linItemNoteAllProds
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -316,15 +316,15 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinItemNote:								        //lpAdminClaimSummary
-				case ABID.ABIDlinItemNoteWithLineNum:
-				case ABID.ABIDlinItemNoteAsProduced:                            //lpItemCostReport
-				case ABID.ABIDlinItemNoteAndLineNum:							// lpClmItemListSpecific
-				case ABID.ABIDlinItemNoteAsProduced_AttachDataFile: 			// lpGlassRptData
-				case ABID.ABIDlinItemDesc:
-				case ABID.ABIDlinItemNoteNoPrefix:
-				case ABID.ABIDlinDesc:
-				case ABID.ABIDlinItemNoteWithSubLimit:
+				case ABID.DESC:								        //lpAdminClaimSummary
+				case ABID.PREFIXED_DESC_NO_LINE_NUM:
+				case ABID.PREFIXED_DESC_W_PRC_NOTE:                            //lpItemCostReport
+				case ABID.PREFIXED_DESC_W_2_DIGIT_LIN_NUM:							// lpClmItemListSpecific
+				case ABID.PREFIXED_DESC_W_LIN_NUM_AND_PRC_NOTE: 			// lpGlassRptData
+				case ABID.PREFIXED_DESC_W_LIN_NUM:
+				case ABID.DESC_W_LIN_NUM:
+				case ABID.PREFIXED_DESC:
+				case ABID.PREFIXED_DESC_W_SUBLIMIT:
 					{
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
@@ -346,8 +346,8 @@ namespace Ixrerio.Rpt.ProjAB {
 						// prefix, then line number.
 						_estData.ExpandDescAndTranslate(_cachedLinTrItem, out display);
 
-						if ((ABID)_question.QuestionID == ABID.ABIDlinItemNoteAsProduced
-								|| (ABID)_question.QuestionID == ABID.ABIDlinItemNoteAsProduced_AttachDataFile) {
+						if ((ABID)_question.QuestionID == ABID.PREFIXED_DESC_W_PRC_NOTE
+								|| (ABID)_question.QuestionID == ABID.PREFIXED_DESC_W_LIN_NUM_AND_PRC_NOTE) {
 							string unitPrice;
 							_cachedLinTrItem.GetUnitPrice(_cachedLinTrItem.Act, out unitPrice, _estData.QuickLookup.UnitPriceDecPlaces);
 							// An empty unit price string means no price, so the bracketed suffix
@@ -359,28 +359,28 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						// The coverage reference is appended only when the item has a named
 						// sub-limit.
-						if ((ABID)_question.QuestionID == ABID.ABIDlinItemNoteWithSubLimit && _cachedLinTrItem.SubLimitCoverageName.Length > 0) {
+						if ((ABID)_question.QuestionID == ABID.PREFIXED_DESC_W_SUBLIMIT && _cachedLinTrItem.SubLimitCoverageName.Length > 0) {
 							int covId = _estData.GetCoverageID(_cachedLinTrItem.CoverageName);
 							int subLimitCovId = _estData.GetSubCovID(covId, _cachedLinTrItem.SubLimitCoverageName);
 							display += " " + GetCovAndSublimitID(covId, subLimitCovId);
 						}
 
 						// Plain item notes and the no-prefix variant skip the description prefix.
-						if (((ABID)_question.QuestionID != ABID.ABIDlinItemNote) && (ABID)_question.QuestionID != ABID.ABIDlinItemNoteNoPrefix) {
+						if (((ABID)_question.QuestionID != ABID.DESC) && (ABID)_question.QuestionID != ABID.DESC_W_LIN_NUM) {
 							PrefixDescription(ref display, _cachedLinTrItem);
 						}
 
 						// Despite its name, the WithLineNum variant is the only one without a
 						// line-number prefix. AndLineNum pads to two digits with "00"; the others
 						// use plain "n0" formatting.
-						if ((ABID)_question.QuestionID != ABID.ABIDlinItemNoteWithLineNum)
-							display = PrefixWithLineNum(display, ".  ", (ABID)_question.QuestionID == ABID.ABIDlinItemNoteAndLineNum ? "00" : "n0");
+						if ((ABID)_question.QuestionID != ABID.PREFIXED_DESC_NO_LINE_NUM)
+							display = PrefixWithLineNum(display, ".  ", (ABID)_question.QuestionID == ABID.PREFIXED_DESC_W_2_DIGIT_LIN_NUM ? "00" : "n0");
 
 						_answer = display;
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinCalc: { //lpAdminClaimSummary
+				case ABID.CALC: { //lpAdminClaimSummary
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -389,14 +389,14 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = tmpCalc;
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinQty: { //lpItemCostReport
+				case ABID.QTY: { //lpItemCostReport
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = _cachedLinTrItem.Qty;
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinUnitDesc: { //lpItemCostReport
+				case ABID.UNIT: { //lpItemCostReport
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -405,14 +405,14 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = origUnit;
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinLineNumber: { //lpItemCostReport
+				case ABID.CONTINUOUS_LINE_ITEM_NUM: { //lpItemCostReport
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.LineNumber);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinLineNumberByGrp: { //linLineNumber
+				case ABID.LINE_ITEM_NUM: { //linLineNumber
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -421,7 +421,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = (_grpLineItemCounter);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinDeprec: { //linDeprec
+				case ABID.DEP_VALUE: { //linDeprec
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -431,7 +431,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinDeprecType: { //linDeprecType
+				case ABID.DEP_FLAG: { //linDeprecType
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -439,35 +439,35 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinMaxDeprecPercent: { //linMaxDeprecPercent
+				case ABID.MAX: { //linMaxDeprecPercent
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.MaxDeprecPercent);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinAnnualDeprPercent: { //linAnnualDeprPercent
+				case ABID.ANNUAL: { //linAnnualDeprPercent
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetAnnualDeprPercentFromLifeExpectancy());
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinLifeExpectancy: { //linLifeExpectancy
+				case ABID.LIFE: { //linLifeExpectancy
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetLifeExpectancy());
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinAge: { //linAge
+				case ABID.AGE: { //linAge
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.Age);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinAgeLife: { //linAgeLife
+				case ABID.AGE_LIFE_Y: { //linAgeLife
 						string ageLife;
 						// A false result means no age/life string applies, so the field is
 						// skipped.
@@ -477,7 +477,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = ageLife;
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinAgeLifeYears: {
+				case ABID.AGE_LIFE: {
 						string ageLife;
 						if (!GetAgeLifeString("", "/", " " + RS.AGE_LIFE_YEARS, out ageLife))
 							break;
@@ -485,7 +485,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						_answer = ageLife;
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinSalvageAmount: { //linSalvageAmount
+				case ABID.SALVAGE: { //linSalvageAmount
 						if (_cachedLinTrItem.Type == ItemType.Item) {
 							_answer = (_cachedLinTrItem.SalvageAmount);
 							return ABStatus.OK;
@@ -503,7 +503,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						}
 						break;
 					}
-				case ABID.ABIDlinSalvageType: {
+				case ABID.SALVAGE_TYPE: {
 						if (_cachedLinTrItem.Type == ItemType.Item) {
 							_answer = ((int)_cachedLinTrItem.SalvageType);
 							return ABStatus.OK;
@@ -519,7 +519,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						}
 						break;
 					}
-				case ABID.ABIDlinNotRecoverable: { //linNotRecoverable
+				case ABID.IS_NONREC_DEP: { //linNotRecoverable
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -527,21 +527,21 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinTax: { //linTax
+				case ABID.IS_TAXABLE: { //linTax
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.Taxable);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinOP: { //linOP
+				case ABID.IS_OP: { //linOP
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.OPable);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinHomeowner: { //linHomeowner
+				case ABID.IS_HOMEOWNER: { //linHomeowner
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -549,27 +549,27 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinCreditItem: { //linCreditItem
+				case ABID.IS_CREDIT: { //linCreditItem
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.CreditItem);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinItemType: { //linItemType
+				case ABID.ITEM_TYPE: { //linItemType
 						// Retired tokens throw so templates that still use them fail loudly
 						// instead of printing blanks.
 						throw new Exception(@"ITEM_TYPE replaced with COVERAGE");
 					}
-				case ABID.ABIDiftItemType: {
+				case ABID.LIN_TYPE: {
 						_answer = ((int)_cachedLinTrItem.Type);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinIsContents: //linIsContents
+				case ABID.IS_CONTENTS: //linIsContents
 					throw new Exception(@"IS_CONTENTS token removed");
 
 
-				case ABID.ABIDlinUnitPriceExists: { //linUnitPriceExists
+				case ABID.HAS_PRC_NOTE: { //linUnitPriceExists
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -583,7 +583,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinUnitPrice: { //linUnitPrice
+				case ABID.PRC_NOTE: { //linUnitPrice
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -600,7 +600,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						break;
 					}
 
-				case ABID.ABIDlinUnitPriceModified: { //linUnitPriceModified
+				case ABID.PRICE_CHANGED: { //linUnitPriceModified
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -609,7 +609,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinAdjFlags: {								//linAdjFlags
+				case ABID.ITEM_FLAGS_STRING: {								//linAdjFlags
 						// No item-type check here; every item type gets its attribute string.
 						_answer = _cachedLinTrItem.GetItemAttribString(_estData.Prm.LaborCostModel);
 
@@ -624,61 +624,61 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinSoftCostsModified: { //linSoftCostsModified
+				case ABID.SC_CHANGED: { //linSoftCostsModified
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.SoftCostsModified);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinBSCFactoredIn: {
+				case ABID.BSC_FACTORED_IN: {
 						_answer = (_cachedLinTrItem.ContainsBSCFactoredIn());
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinBSCDontApply: {
+				case ABID.BSC_DONT_APPLY: {
 						_answer = (_cachedLinTrItem.ContainsBSCDontApply());
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinBSCFlags: {
+				case ABID.BSC_FLAGS_STRING: {
 						_answer = _cachedLinTrItem.GetBSCFlagString(_estData.Prm.LaborCostModel);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDcompLabModified: { //compLabModified
+				case ABID.LAB_COMP_CHANGED: { //compLabModified
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("L"));
 						return ABStatus.OK;
 					}
-				case ABID.ABIDcompMatModified: { //compMatModified
+				case ABID.MAT_COMP_CHANGED: { //compMatModified
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("M"));
 						return ABStatus.OK;
 					}
-				case ABID.ABIDcompEquipModified: { //compEquipModified
+				case ABID.EQU_COMP_CHANGED: { //compEquipModified
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.GetComponentTypePriceChanged("E"));
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinDescModified: { //linDescModified
+				case ABID.DESC_CHANGED: { //linDescModified
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.DescModified);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDlinUnitModified: { //linUnitModified
+				case ABID.UNIT_CHANGED: { //linUnitModified
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
 						_answer = (_cachedLinTrItem.UnitModified);
 						return ABStatus.OK;
 					}
-				case ABID.ABIDiftSumRef: { //iftSumRef
+				case ABID.SUMMARY_ITEM: { //iftSumRef
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -697,10 +697,10 @@ namespace Ixrerio.Rpt.ProjAB {
 
 						return ABStatus.OK;
 					}
-				case ABID.ABIDcovType:
-				case ABID.ABIDlinCoverage:
-				case ABID.ABIDlinSubLimitCoverage:
-				case ABID.ABIDlinCoverageSub: {
+				case ABID.COVERAGE:
+				case ABID.LIMIT:
+				case ABID.COVERAGE_DESC:
+				case ABID.FACTOR: {
 						// Coverage is resolved for these four item types only; other types break
 						// to Failure.
 						switch (_cachedLinTrItem.Type) {
@@ -717,12 +717,12 @@ namespace Ixrerio.Rpt.ProjAB {
 						break;
 					}
 
-				case ABID.ABIDlinChangeNum: {	//linChangeNum
+				case ABID.CHANGE: {	//linChangeNum
 						_answer = GetChangeNum(_cachedLinTrItem);
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDrbLinCompareIsEnabled: { //rbLinCompareIsEnabled
+				case ABID.ITEM_NOTE: { //rbLinCompareIsEnabled
 
 						ItemDoc linObjAsDoc;
 
@@ -748,7 +748,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinCoverageWsCollIsEnabled: {							//linCoverageWsCollIsEnabled
+				case ABID.HAS_UPGRADE_ITEMS: {							//linCoverageWsCollIsEnabled
 						IDRefList replBy = null;
 						ItemReplacedByType replType = default(ItemReplacedByType);
 
@@ -762,7 +762,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinNoteRef: { //linNoteRef
+				case ABID.LIN_NOTE: { //linNoteRef
 						if (_cachedLinTrItem.Type != ItemType.Furniture) {
 							break;
 						}
@@ -775,21 +775,21 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinOriginalApplyToExtCoverageLoss: {
+				case ABID.REPLACED_BY_NOTE_CAT_SEL: {
 
 						_answer = GetReplacedByNoteForOriginalItem(linID, false);
 
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinReplacement: {
+				case ABID.REPLACED_BY_NOTE_DESC: {
 
 						_answer = GetReplacedByNoteForOriginalItem(linID, true);
 
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinAgeUse: { //linAgeUse
+				case ABID.USE_CONDITION: { //linAgeUse
 						string ageUse;
 						if (!GetUseString(out ageUse))
 							break;
@@ -799,7 +799,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinDepreciationAsFactor: {	// linDepreciationAsFactor
+				case ABID.AGE_CONDITION_LIFE: {	// linDepreciationAsFactor
 
 						string deprecNoHTML;
 						if (!GetAgeUseLifeString(" y", " / ", out deprecNoHTML))
@@ -809,7 +809,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinExtensionOfHomeLossCost: {	//linExtensionOfHomeLossCost
+				case ABID.REPORTED_COST_DIFF: {	//linExtensionOfHomeLossCost
 
 						_answer = 0;
 
@@ -825,14 +825,14 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinExtensionOfHomeLossPriceOverride: {
+				case ABID.REPORTED_COST: {
 
 						_answer = _cachedLinTrItem.ReportedCost;
 
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinDepreciation: {         //linDepreciation
+				case ABID.AGE_LIFE_PERCT: {         //linDepreciation
 
 						if (_cachedLinTrItem.Type != ItemType.Item) {
 							break;
@@ -858,7 +858,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinPhysicalDepreciation: {
+				case ABID.DEPRECIATION_AS_PERCENT: {
 						double deprecVal;
 						if (!GetDepreciationAsPercent(out deprecVal))
 							break;
@@ -868,7 +868,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinDepreciationFootnote: //linDepreciationFootnote
+				case ABID.AGE_LIFE_NOTATION: //linDepreciationFootnote
 					// Cleared before the type check, so a non-standard item leaves an empty answer
 					// even though it returns Failure.
 					_answer = "";
@@ -890,7 +890,7 @@ namespace Ixrerio.Rpt.ProjAB {
 					_answer = result;
 					return ABStatus.OK;
 
-				case ABID.ABIDlinPhysicalDepreciationFootnote: {			//linPhysicalDepreciationFootnote
+				case ABID.DEPRECIATION_NOTATION: {			//linPhysicalDepreciationFootnote
 
 						_answer = string.Empty;
 
@@ -902,10 +902,10 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinExceedsSingleItemLimitAmount:
+				case ABID.SINGLE:
 					return GetItemExceedsSingleItemLimitAmount();
 
-				case ABID.ABIDlinActIsReplace: {
+				case ABID.RESET: {
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -913,7 +913,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinVendor: {
+				case ABID.VENDOR: {
 						if (_cachedLinTrItem.Type != ItemType.Item)
 							break;
 
@@ -921,7 +921,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinMarkedForReplacement: {
+				case ABID.MAKE_REPLACEMENT: {
 						if (_cachedLinTrItem.Type == ItemType.Item) {
 							_answer = (_cachedLinTrItem.MarkedForReplacement);
 							return ABStatus.OK;
@@ -941,7 +941,7 @@ namespace Ixrerio.Rpt.ProjAB {
 						return ABStatus.OK;
 					}
 
-				case ABID.ABIDlinImageFileExists: {
+				case ABID.HAS_LIN_IMAGE: {
 						// Non-image items answer false with Success rather than being skipped.
 						if (_cachedLinTrItem.Type != ItemType.Image) {
 							_answer = false;

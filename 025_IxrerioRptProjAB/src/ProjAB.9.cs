@@ -156,17 +156,17 @@ namespace Ixrerio.Rpt.ProjAB
             switch (QuestionID)
             {
                 // Coverage Type
-                case ABID.itcovt:
+                case ABID.COVERAGE:
                     _answer = covID;
                     break;
 
                 // Coverage display name
-                case ABID.dispcovname:
+                case ABID.COVERAGE_DESC:
                     _answer = this._estData.GetCovDisplayName(covID);
                     break;
 
                 // Coverage Amount
-                case ABID.itcova:
+                case ABID.LIMIT:
                     CoverageDoc covDoc;
                     SubLimitDoc subLimitDoc;
                     if (this._estData.Adm.CoverageLossInfo.Coverages.GetByID(covID, out covDoc) &&
@@ -183,7 +183,7 @@ namespace Ixrerio.Rpt.ProjAB
                     break;
 
                 // Factored coverage
-                case ABID.dispafesdicov:
+                case ABID.FACTOR:
                     _answer = this._projAmounts.FactoredCoverages.Contains(covID);
                     break;
 
@@ -634,7 +634,7 @@ namespace Ixrerio.Rpt.ProjAB
                 switch (nextAvid)
                 {
                     // sbsr
-                    case ABID.aqnt:
+                    case ABID.ASM_INFO:
                         return this.GetValueFromItemAsm(itemActDoc, next);
 
                     default:
@@ -881,7 +881,7 @@ namespace Ixrerio.Rpt.ProjAB
             switch (QuestionID)
             {
                 // Image type
-                case ABID.imlt:
+                case ABID.TYPE:
                     this._answer = img.Type;
                     break;
 
@@ -905,7 +905,7 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     break;
 
-                case ABID.DateTaken:
+                case ABID.DT_TAKEN:
                     this._answer = img.DateTaken;
                     break;
 

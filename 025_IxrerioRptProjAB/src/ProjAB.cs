@@ -479,26 +479,26 @@ namespace Ixrerio.Rpt.ProjAB {
 
 			var sub = filter.Next;
 			switch ((ABID)filter.AnswerID) {
-				case ABID.SettingsID: return GetValueFromSettings(filter);
-				case ABID.EstimateID: return GetValueFromEstimate(filter);
-				case ABID.PermitandFeeID:
-				case ABID.PermitandFeeItemID:
+				case ABID.ACCUM_PARAMS: return GetValueFromSettings(filter);
+				case ABID.ESTIMATE: return GetValueFromEstimate(filter);
+				case ABID.PERMIT:
+				case ABID.FEES:
 					return GetValueFromPermitsAndFees(filter);
-				case ABID.SketchID: return GetValueFromSketch(filter);
-				case ABID.PrintSettingsID: return GetValueFromPrintSettings(filter);
-				case ABID.VariationID: return GetValueFromVariation(filter);
+				case ABID.SKETCH: return GetValueFromSketch(filter);
+				case ABID.PRINT_SETTINGS: return GetValueFromPrintSettings(filter);
+				case ABID.VARIATION_ITEM: return GetValueFromVariation(filter);
 				// Claim info and quality review questions are handed to their own answer bases,
 				// which write _answer directly.
-				case ABID.ClaimInfoID: return ClaimAB.GetValueFromClaimInfo(filter, _question, out _answer);
+				case ABID.CLAIM_INFO: return ClaimAB.GetValueFromClaimInfo(filter, _question, out _answer);
 				// Wholesaler paid amounts pass the sub-filter on, not the whole filter, together
 				// with the wholesaler amounts.
-				case ABID.WholesalerPaid: return GetValueFromPaymentTracker(sub, _estData.PaymentTracker, PayTrackInfo.Amounts.WSAmounts, false);
-				case ABID.CorrosionMitigationID: return GetValueFromCorrosionMitigation(filter);
+				case ABID.PAYMENT_TRACKER: return GetValueFromPaymentTracker(sub, _estData.PaymentTracker, PayTrackInfo.Amounts.WSAmounts, false);
+				case ABID.CORROSION_MITIGATION: return GetValueFromCorrosionMitigation(filter);
 
-				case ABID.Inspection48ID: return GetValueFrom48HrInspection(filter);
-				case ABID.CustomItemID: return GetValueFromCustomItems(filter);
-				case ABID.DiscountedItemID: return GetValueFromDiscountedItems(filter);
-				case ABID.AppraisalFormID: return GetValueFromAppraisalForm(filter);
+				case ABID.FORTY8_HR_INSPECTION: return GetValueFrom48HrInspection(filter);
+				case ABID.CUSTOM_ITEMS: return GetValueFromCustomItems(filter);
+				case ABID.DISCOUNTED_ITEMS: return GetValueFromDiscountedItems(filter);
+				case ABID.APPRAISAL_FORM: return GetValueFromAppraisalForm(filter);
 				case ABID.Question_QualityReview_CanSeeSectionAtAll:
 				case ABID.Question_QualityReview_ReviewableWhenRemoved:
 				case ABID.Question_QualityReview_ReviewableWhenExcluded:
@@ -514,24 +514,24 @@ namespace Ixrerio.Rpt.ProjAB {
 					// acceptable.
 					if (sub == null) return ABStatus.NotHandled;
 					switch ((ABID)filter.AnswerID) {
-						case ABID.ItemID: return GetValueFromItem(sub, null);
-						case ABID.ItemNoteID: return GetValueFromItemNote(sub);
-						case ABID.GroupingID: return GetValueFromGrouping(sub, null);
-						case ABID.ActivityID: return GetValueFromActivity(sub);
-						case ABID.CategoryID: return GetValueFromCategory(sub);
-						case ABID.PhaseID: return GetValueFromPhase(sub);
-						case ABID.SummaryID: return GetValueFromSummary(sub, null);
-						case ABID.ComponentID: return GetValueFromComponent(sub);
-						case ABID.StatisticID: return GetValueFromStats(sub);
-						case ABID.AuditTrailID: return GetValueFromAuditTrail(sub);
-						case ABID.PermutatedCoverageAmountID: return GetValueFromPCA(sub);
-						case ABID.IMAGE_ID: return GetValueFromImage(sub);
-						case ABID.VendorInvoiceID: return GetValueFromVendorInvoice(sub);
-						case ABID.TagItemID: return GetValueFromTagItem(sub);
-						case ABID.ItemsByAgeID: return GetValueFromItemsByAge(sub);
+						case ABID.ITEM: return GetValueFromItem(sub, null);
+						case ABID.ITEM_NOTE: return GetValueFromItemNote(sub);
+						case ABID.GROUPING: return GetValueFromGrouping(sub, null);
+						case ABID.ACTIVITY: return GetValueFromActivity(sub);
+						case ABID.CATEGORY: return GetValueFromCategory(sub);
+						case ABID.PHASE: return GetValueFromPhase(sub);
+						case ABID.SUMMARY_ITEM: return GetValueFromSummary(sub, null);
+						case ABID.COMPONENT: return GetValueFromComponent(sub);
+						case ABID.STATS: return GetValueFromStats(sub);
+						case ABID.AUDIT_TRAIL: return GetValueFromAuditTrail(sub);
+						case ABID.PCA: return GetValueFromPCA(sub);
+						case ABID.IMAGE: return GetValueFromImage(sub);
+						case ABID.VENDOR_INVOICE: return GetValueFromVendorInvoice(sub);
+						case ABID.TAG: return GetValueFromTagItem(sub);
+						case ABID.ITEMS_BY_AGE: return GetValueFromItemsByAge(sub);
 
 						case ABID.Question_QualityReview_Comment: return QualityReviewAnswerBase.GetValue(sub, _question, out _answer);
-						case ABID.BuildingScopeChecklist_Totals: return GetValueFromBSCTotals(sub);
+						case ABID.BSC: return GetValueFromBSCTotals(sub);
 						default: return ABStatus.NotHandled;
 					}
 			}
@@ -543,32 +543,32 @@ namespace Ixrerio.Rpt.ProjAB {
 			if (sub != null) return ABStatus.IncompleteFilter;
 
 			switch (QuestionID) {
-				case ABID.GroupMarksOnly: _answer = _accumSettings.GrpMarksOnly; return ABStatus.OK;
-				case ABID.ExcludedID: _answer = _accumSettings.Excluded; return ABStatus.OK;
-				case ABID.PWIid: _answer = _accumSettings.PWI; return ABStatus.OK;
-				case ABID.AllCoveragesID: _answer = _accumSettings.AllCoverages; return ABStatus.OK;
-				case ABID.AllCategoriesID: _answer = _accumSettings.AllCategories; return ABStatus.OK;
+				case ABID.F_GROUPING: _answer = _accumSettings.GrpMarksOnly; return ABStatus.OK;
+				case ABID.F_EXCLUDED: _answer = _accumSettings.Excluded; return ABStatus.OK;
+				case ABID.F_PWI: _answer = _accumSettings.PWI; return ABStatus.OK;
+				case ABID.F_ALL_COVERAGES: _answer = _accumSettings.AllCoverages; return ABStatus.OK;
+				case ABID.F_ALL_CAT: _answer = _accumSettings.AllCategories; return ABStatus.OK;
 
-				case ABID.DepreciatedRestRemID: _answer = _accumSettings.EstData.Prm.IsDepreciateRemoval; return ABStatus.OK;
-				case ABID.DepreciatedMatID: _answer = _accumSettings.EstData.Prm.IsDepreciateMaterial; return ABStatus.OK;
-				case ABID.DepreciatedNonMatID: _answer = _accumSettings.EstData.Prm.IsDepreciateNonMaterial; return ABStatus.OK;
-				case ABID.DepreciatedInstallAddOnsID: _answer = _accumSettings.EstData.Prm.IsDepreciateAddOns; return ABStatus.OK;
-				case ABID.DepreciatedTaxesID: _answer = _accumSettings.EstData.Prm.IsDepreciateTaxes; return ABStatus.OK;
-				case ABID.ExcludeDepreciationID: _answer = _accumSettings.ExtPriceCalc.ExcludeDepreciation; return ABStatus.OK;
+				case ABID.DEP_REMOVE: _answer = _accumSettings.EstData.Prm.IsDepreciateRemoval; return ABStatus.OK;
+				case ABID.DEP_MAT: _answer = _accumSettings.EstData.Prm.IsDepreciateMaterial; return ABStatus.OK;
+				case ABID.DEP_NON_MAT: _answer = _accumSettings.EstData.Prm.IsDepreciateNonMaterial; return ABStatus.OK;
+				case ABID.DEP_ADDONS: _answer = _accumSettings.EstData.Prm.IsDepreciateAddOns; return ABStatus.OK;
+				case ABID.DEP_TAXES: _answer = _accumSettings.EstData.Prm.IsDepreciateTaxes; return ABStatus.OK;
+				case ABID.EXCLUDE_DEP: _answer = _accumSettings.ExtPriceCalc.ExcludeDepreciation; return ABStatus.OK;
 
-				case ABID.PrefixReplaceID: _answer = _settings.PrefixReplace; return ABStatus.OK;
-				case ABID.PrefixRemoveID: _answer = _settings.PrefixRemove; return ABStatus.OK;
-				case ABID.PrefixResetID: _answer = _settings.PrefixReset; return ABStatus.OK;
-				case ABID.PrefixR_RID: _answer = _settings.PrefixR_R; return ABStatus.OK;
-				case ABID.PrefixRepairID: _answer = _settings.PrefixRepair; return ABStatus.OK;
-				case ABID.PrefixMaterialOnlyID: _answer = _settings.PrefixMaterialOnly; return ABStatus.OK;
-				case ABID.PrefixInstallOnlyID: _answer = _settings.PrefixInstallOnly; return ABStatus.OK;
-				case ABID.SplitR_RID: _answer = _settings.SplitR_R; return ABStatus.OK;
+				case ABID.PR_REPLACE: _answer = _settings.PrefixReplace; return ABStatus.OK;
+				case ABID.PR_REMOVE: _answer = _settings.PrefixRemove; return ABStatus.OK;
+				case ABID.PR_RESET: _answer = _settings.PrefixReset; return ABStatus.OK;
+				case ABID.PR_R_R: _answer = _settings.PrefixR_R; return ABStatus.OK;
+				case ABID.PR_REPAIR: _answer = _settings.PrefixRepair; return ABStatus.OK;
+				case ABID.PR_MAT_ONLY: _answer = _settings.PrefixMaterialOnly; return ABStatus.OK;
+				case ABID.PR_INST_ONLY: _answer = _settings.PrefixInstallOnly; return ABStatus.OK;
+				case ABID.SPLIT_R_R: _answer = _settings.SplitR_R; return ABStatus.OK;
 
 				//this is here because SOP didn't have the answer id for showing line numbers.  We need it to be the opposite sense of what the condition would normally be, so we can have the option of either showing or hiding the line numbers.
-				case ABID.Question_Estimate_ShowLineNumbers: _answer = !_accumSettings.ExcludeLineNumbers; return ABStatus.OK;
+				case ABID.SHOW_LINE_NUMBERS: _answer = !_accumSettings.ExcludeLineNumbers; return ABStatus.OK;
 
-				case ABID.UnitsPerHourID: _answer = _accumSettings.UnitsPerHour; return ABStatus.OK;
+				case ABID.UNITS_PER_HOUR: _answer = _accumSettings.UnitsPerHour; return ABStatus.OK;
 
 				// Unknown setting questions also report SubfilterNotAllowed, not UnknownABID.
 				default: return ABStatus.IncompleteFilter;

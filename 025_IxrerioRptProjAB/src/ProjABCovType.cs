@@ -47,22 +47,22 @@ namespace Ixrerio.Rpt.ProjAB
                         // empty string.
                         _answer = cov.HasValue ? Coverage.GetDescriptionFromType(cov.Value) : String.Empty;
                         return ABStatus.OK;
-                    case ABID.SummedItemTotalByCovType:
+                    case ABID.ITEM_TOTAL:
                         _answer = _projAmounts.ReportTots.GetSummedItemTotalByCovType(cov);
                         return ABStatus.OK;
-                    case ABID.SummedPolicyLimit:
+                    case ABID.LIMIT:
                         _answer = _estData.GetSummedPolicyLimit(cov);
                         return ABStatus.OK;
-                    case ABID.SummedDeductible:
+                    case ABID.DEDUCT:
                         _answer = _estData.Adm.CoverageLossInfo.GetSummedDeductible(cov);
                         return ABStatus.OK;
-                    case ABID.Deductible_Adjusted:
+                    case ABID.DEDUCT_ADJUSTED:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetDeductibleAdjusted(cov);
                         return ABStatus.OK;
-                    case ABID.CAller_TotalRecoverableDepreciation:
+                    case ABID.REC_DEPREC:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetRecoverableDepr(cov);
                         return ABStatus.OK;
-                    case ABID.CAller_TotalNonRecoverableDepreciation:
+                    case ABID.NON_REC_DEPREC:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetNonRecoverableDepr(cov);
                         return ABStatus.OK;
                     case ABID.CAller_NetClaim:
@@ -77,7 +77,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.OVERAGE:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetOverage(cov);
                         return ABStatus.OK;
-                    case ABID.Overage_Adjusted:
+                    case ABID.EXCEEDING_LIMITS:
                         _answer = _projAmounts.ReportTots.TotalsByCoverageBaseType.GetOverageAdjusted(cov);
                         return ABStatus.OK;
                     // Any other question is not a coverage total, so the caller gets Fail.

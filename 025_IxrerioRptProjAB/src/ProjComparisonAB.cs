@@ -143,17 +143,17 @@ namespace Ixrerio.Rpt.ProjAB
                     return GetValueFromEstimate(filter.Next, _projAb1);
                 case ABID.ProjCompSecondEstimate:
                     return GetValueFromEstimate(filter.Next, _projAb2);
-                case ABID.ProjCompTotal:
+                case ABID.PC_TOTALS:
                     return GetValueFromTotals(filter.Next);
-                case ABID.ProjCompRoom:
+                case ABID.PC_ROOMS:
                     return GetValueFromRooms(filter.Next);
-                case ABID.ProjCompBsc:
+                case ABID.PC_BSC:
                     return GetValueFromBSCs(filter.Next);
-                case ABID.ProjCompSketch:
+                case ABID.PC_SKETCH:
                     return GetValueFromSketch(filter.Next);
-                case ABID.ProjCompCategory:
+                case ABID.PC_CATEGORY:
                     return GetValueFromCategories(filter.Next);
-                case ABID.ProjCompSalesTax:
+                case ABID.PC_SALES_TAX:
                     return GetValueFromSalesTaxes(filter.Next);
                 case ABID.ProjCompAddon:
                     return GetValueFromAddons(filter.Next);
@@ -177,16 +177,16 @@ namespace Ixrerio.Rpt.ProjAB
                 return projAB.GetValue(filter, _question, out _answer);
             switch (QuestionID)
             {
-                case ABID.EstimateProjCode:
+                case ABID.EST_NAME:
                     _answer = projAB.EstData.Info.ProjCode;
                     return ABStatus.OK;
-                case ABID.EstimatePriceList:
+                case ABID.PL_CODE:
                     _answer = projAB.EstData.Prm.PriceList;
                     return ABStatus.OK;
-                case ABID.EstimateSnapshotName:
+                case ABID.SNAPSHOT:
                     _answer = projAB.EstData.Info.ProjectSnapshotName;
                     return ABStatus.OK;
-                case ABID.EstimateChangeNumber:
+                case ABID.CHANGE:
                     _answer = projAB.EstData.Info.ProjectSnapshotChangeNum;
                     return ABStatus.OK;
             }
@@ -223,16 +223,16 @@ namespace Ixrerio.Rpt.ProjAB
 
             // Only a single ProjAmountsAmount pair may follow the coverage index; deeper filters
             // are rejected.
-            if ((ABID)nextFilter.Question.QuestionID != ABID.ProjAmountsAmount || nextFilter.Next != null)
+            if ((ABID)nextFilter.Question.QuestionID != ABID.AMOUNT || nextFilter.Next != null)
                 return ABStatus.NotHandled;
 
             switch ((ABID)filter.Next.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromEst1CovAmount(covIdx);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromEst2CovAmount(covIdx);
-                case ABID.ProjCompTotalNetChange:
+                case ABID.NET_CHANGE:
                     return GetValueFromCovNetChange(covIdx);
             }
             return ABStatus.NotHandled;
@@ -242,31 +242,31 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsDeductible:
+                case ABID.DEDUCT:
                     _answer = GetDeductible(covIdx, _projAb1.ProjAmounts.ReportTots, true);
                     return ABStatus.OK;
-                case ABID.ProjCompBscNum:
+                case ABID.BSC:
                     _answer = _compResults.BSCs.BaseAmounts.Amounts1.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvCharges:
+                case ABID.ADDITIONAL:
                     _answer = _compResults.AdditionalCharges.BaseAmounts.Amounts1.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = _compResults.GetGrandTotals(false).Amounts1.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = _compResults.TotalBaseAmountsIncludingIdenticalItems.Amounts1.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvTotal:
+                case ABID.RCV_TOTAL:
                     _answer = GetRcvTotal(_compResults.GetGrandTotals(false).Amounts1.GetRcvByCov(covIdx), covIdx, _projAb1.ProjAmounts.ReportTots, true);
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = _compResults.TotalSalesTaxes.Amounts1.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = _compResults.TotalAddons1.Amounts1.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = _compResults.TotalAddons2.Amounts1.GetRcvByCov(covIdx);
                     return ABStatus.OK;
             }
@@ -297,31 +297,31 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsDeductible:
+                case ABID.DEDUCT:
                     _answer = GetDeductible(covIdx, _projAb2.ProjAmounts.ReportTots, false);
                     return ABStatus.OK;
-                case ABID.ProjCompBscNum:
+                case ABID.BSC:
                     _answer = _compResults.BSCs.BaseAmounts.Amounts2.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvCharges:
+                case ABID.ADDITIONAL:
                     _answer = _compResults.AdditionalCharges.BaseAmounts.Amounts2.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = _compResults.GetGrandTotals(false).Amounts2.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = _compResults.TotalBaseAmountsIncludingIdenticalItems.Amounts2.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvTotal:
+                case ABID.RCV_TOTAL:
                     _answer = GetRcvTotal(_compResults.GetGrandTotals(false).Amounts2.GetRcvByCov(covIdx), covIdx, _projAb2.ProjAmounts.ReportTots, false);
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = _compResults.TotalSalesTaxes.Amounts2.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = _compResults.TotalAddons1.Amounts2.GetRcvByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = _compResults.TotalAddons2.Amounts2.GetRcvByCov(covIdx);
                     return ABStatus.OK;
             }
@@ -332,37 +332,37 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsDeductible:
+                case ABID.DEDUCT:
                     // The deductible change is estimate 2 minus estimate 1, matching the sign of
                     // the other net changes.
                     _answer = GetDeductible(covIdx, _projAb2.ProjAmounts.ReportTots, false) - GetDeductible(covIdx, _projAb1.ProjAmounts.ReportTots, true);
                     return ABStatus.OK;
-                case ABID.ProjCompBscNum:
+                case ABID.BSC:
                     _answer = _compResults.BSCs.BaseAmounts.GetRcvNetChangeByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvCharges:
+                case ABID.ADDITIONAL:
                     _answer = _compResults.AdditionalCharges.BaseAmounts.GetRcvNetChangeByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = _compResults.GetGrandTotals(false).GetRcvNetChangeByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = _compResults.TotalBaseAmountsIncludingIdenticalItems.GetRcvNetChangeByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvTotal:
+                case ABID.RCV_TOTAL:
                     // The net change of the after-deductible total is the difference of the two
                     // clamped totals. Estimate 1 at 800 with a 1000 deductible (0) and estimate 2
                     // at 1500 with the same deductible (500) give 500, not 700.
                     _answer = GetRcvTotal(_compResults.GetGrandTotals(false).Amounts2.GetRcvByCov(covIdx), covIdx, _projAb2.ProjAmounts.ReportTots, false) 
                         - GetRcvTotal(_compResults.GetGrandTotals(false).Amounts1.GetRcvByCov(covIdx), covIdx, _projAb1.ProjAmounts.ReportTots, true);
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = _compResults.TotalSalesTaxes.GetRcvNetChangeByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = _compResults.TotalAddons1.GetRcvNetChangeByCov(covIdx);
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = _compResults.TotalAddons2.GetRcvNetChangeByCov(covIdx);
                     return ABStatus.OK;
             }
@@ -375,9 +375,9 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.Question.QuestionID)
             {
-                case ABID.ProjCompRoomNum:
+                case ABID.ROOM:
                     return GetValueFromRoom(filter);
-                case ABID.ProjAmountsAmount:
+                case ABID.AMOUNT:
                     return GetValueFromRoomsAmount(filter);
             }
             return ABStatus.NotHandled;
@@ -389,11 +389,11 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromRoomsAmountEst1();
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromRoomsAmountEst2();
-                case ABID.ProjCompTotalNetChange:
+                case ABID.NET_CHANGE:
                     return GetValueFromRoomsAmountNetChange();
                 default:
                     return ABStatus.NotHandled;
@@ -404,12 +404,12 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     // Room-level totals leave out identical items and, for the grand total, the
                     // BSC amounts too, so they sum only the rows that the rooms section lists.
                     _answer = _compResults.TotalExcludingIdenticalItemsAndBsc.Amounts1.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = _compResults.TotalBaseAmountsExcludingIdenticalItems.Amounts1.RcvTotal;
                     return ABStatus.OK;
             }
@@ -420,10 +420,10 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = _compResults.TotalExcludingIdenticalItemsAndBsc.Amounts2.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = _compResults.TotalBaseAmountsExcludingIdenticalItems.Amounts2.RcvTotal;
                     return ABStatus.OK;
             }
@@ -434,10 +434,10 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = _compResults.TotalExcludingIdenticalItemsAndBsc.GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = _compResults.TotalBaseAmountsExcludingIdenticalItems.GetRcvNetChange();
                     return ABStatus.OK;
             }
@@ -458,13 +458,13 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)grpResult.GetComparisonType();
                         return ABStatus.OK;
-                    case ABID.XARImageBytes:
+                    case ABID.IMAGE:
                         _answer = GetImageFromType(grpResult.GetComparisonType());
                         return ABStatus.OK;
-                    case ABID.ProjCompVariablesDiffer:
+                    case ABID.VARS_DIFF:
                         _answer = grpResult.VarsDiffer;
                         return ABStatus.OK;
                     case ABID.ProjCompRoomNextItemWithDifferences:
@@ -474,7 +474,7 @@ namespace Ixrerio.Rpt.ProjAB
                         int nextRoomIdx = checked(groupingIdx + 1);
                         _answer = !GetNextRoomWithItemDifferences(ref nextRoomIdx);
                         return ABStatus.OK;
-                    case ABID.SubroomIdx:
+                    case ABID.SUBROOM:
                         _answer = grpResult.SubroomResults.HasDifferences();
                         return ABStatus.OK;
                 }
@@ -483,13 +483,13 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((int)subFilter.Question.QuestionID)
             {
-                case (int)ABID.ProjCompInfoNum:
+                case (int)ABID.INFO:
                     return GetValueFromRoomInfo(subFilter, grpResult);
-                case (int)ABID.ItemID:
+                case (int)ABID.ITEM:
                     return GetValueFromRoomItem(subFilter, grpResult.ItemResults);
-                case (int)ABID.ProjAmountsAmount:
+                case (int)ABID.AMOUNT:
                     return GetValueFromRoomAmount(subFilter, grpResult);
-                case (int)ABID.SubroomIdx:
+                case (int)ABID.SUBROOM:
                     return GetValueFromSubroom(subFilter, grpResult);
             }
             return ABStatus.NotHandled;
@@ -499,9 +499,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromGrouping(filter.Next, grpResult.GroupIDs1, _projAb1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromGrouping(filter.Next, grpResult.GroupIDs2, _projAb2);
             }
             return ABStatus.NotHandled;
@@ -523,11 +523,11 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromRoomAmountEst1(grpResult.ItemResults);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromRoomAmountEst2(grpResult.ItemResults);
-                case ABID.ProjCompTotalNetChange:
+                case ABID.NET_CHANGE:
                     return GetValueFromRoomAmountNetChange(grpResult.ItemResults);
                 default:
                     return ABStatus.NotHandled;
@@ -538,19 +538,19 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = itemResults.GetTotalBaseAmounts(true).Amounts1.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = itemResults.GetGrandTotals(true).Amounts1.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = itemResults.GetTotalAddons1(true).Amounts1.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = itemResults.GetTotalAddons2(true).Amounts1.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = itemResults.GetTotalSalesTaxes(true).Amounts1.RcvTotal;
                     return ABStatus.OK;
             }
@@ -561,19 +561,19 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = itemResults.GetTotalBaseAmounts(true).Amounts2.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = itemResults.GetGrandTotals(true).Amounts2.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = itemResults.GetTotalAddons1(true).Amounts2.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = itemResults.GetTotalAddons2(true).Amounts2.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = itemResults.GetTotalSalesTaxes(true).Amounts2.RcvTotal;
                     return ABStatus.OK;
             }
@@ -584,19 +584,19 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = itemResults.GetTotalBaseAmounts(true).GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = itemResults.GetGrandTotals(true).GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = itemResults.GetTotalAddons1(true).GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = itemResults.GetTotalAddons2(true).GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = itemResults.GetTotalSalesTaxes(true).GetRcvNetChange();
                     return ABStatus.OK;
             }
@@ -617,42 +617,42 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)itemResult.GetComparisonType();
                         return ABStatus.OK;
-                    case ABID.XARImageBytes:
+                    case ABID.IMAGE:
                         _answer = GetImageFromType(itemResult.GetComparisonType());
                         return ABStatus.OK;
-                    case ABID.ProjCompCategoryDiffer:
+                    case ABID.CAT_CHANGED:
                         _answer = itemResult.CategoryDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompSelectorDiffer:
+                    case ABID.SEL_CHANGED:
                         _answer = itemResult.SelectorDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompActivityDiffer:
+                    case ABID.ACT_CHANGED:
                         _answer = itemResult.ActivityDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompDescriptionDiffer:
+                    case ABID.DESC_CHANGED:
                         _answer = itemResult.DescriptionDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompCalcDiffer:
+                    case ABID.CALC_CHANGED:
                         _answer = itemResult.CalcDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompQtyDiffer:
+                    case ABID.QTY_CHANGED:
                         _answer = itemResult.QtyDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompUnitCodeDiffer:
+                    case ABID.UNIT_CHANGED:
                         _answer = itemResult.UnitCodeDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompApplyAddonDiffer:
+                    case ABID.ADDONS_CHANGED:
                         _answer = itemResult.ApplyAddonsDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompTaxableDiffer:
+                    case ABID.TAXABLE_CHANGED:
                         _answer = itemResult.TaxableDifferent;
                         return ABStatus.OK;
-                    case ABID.ProjCompFormattedItemDescription:
+                    case ABID.FORMATTED_DESC:
                         return GetFormattedItemDescription(itemResult);
-                    case ABID.ProjCompUnitPriceDiffer:
+                    case ABID.UNIT_PRICE_DIFF:
                         _answer = itemResult.UnitPriceDifferent;
                         return ABStatus.OK;
                     case ABID.ProjCompItemDescription:
@@ -663,9 +663,9 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((int)subFilter.Question.QuestionID)
             {
-                case (int)ABID.ProjCompInfoNum:
+                case (int)ABID.INFO:
                     return GetValueFromRoomItemInfo(subFilter, itemResult);
-                case (int)ABID.ProjAmountsAmount:
+                case (int)ABID.AMOUNT:
                     return GetValueFromRoomItemAmount(subFilter, itemResult);
             }
             return ABStatus.NotHandled;
@@ -758,9 +758,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromProjAbItem(filter.Next, itemResult.ItemID1, itemResult.ItemAct1, _projAb1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromProjAbItem(filter.Next, itemResult.ItemID2, itemResult.ItemAct2, _projAb2);
             }
             return ABStatus.NotHandled;
@@ -786,11 +786,11 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromRoomItemAmountEst1(itemResult);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromRoomItemAmountEst2(itemResult);
-                case ABID.ProjCompTotalNetChange:
+                case ABID.NET_CHANGE:
                     return GetValueFromRoomItemAmountNetChange(itemResult);
             }
             return ABStatus.NotHandled;
@@ -800,19 +800,19 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = itemResult.RcvTotal1;
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = itemResult.RCV1;
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = itemResult.Addons1.Amounts1.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = itemResult.Addons2.Amounts1.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = itemResult.SalesTaxes.Amounts1.RcvTotal;
                     return ABStatus.OK;
             }
@@ -823,19 +823,19 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = itemResult.RcvTotal2;
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = itemResult.RCV2;
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = itemResult.Addons1.Amounts2.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = itemResult.Addons2.Amounts2.RcvTotal;
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = itemResult.SalesTaxes.Amounts2.RcvTotal;
                     return ABStatus.OK;
             }
@@ -846,19 +846,19 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjAmountsRcvGrandTotal:
+                case ABID.RCV:
                     _answer = itemResult.GetTotalAmounts().GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjAmountsRcv:
+                case ABID.ITEM_TOTAL:
                     _answer = itemResult.BaseAmounts.GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     _answer = itemResult.Addons1.GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = itemResult.Addons2.GetRcvNetChange();
                     return ABStatus.OK;
-                case ABID.ProjCompTaxIndex:
+                case ABID.SALES_TAX:
                     _answer = itemResult.SalesTaxes.GetRcvNetChange();
                     return ABStatus.OK;
             }
@@ -879,69 +879,69 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)subResult.ComparisonType;
                         return ABStatus.OK;
-                    case ABID.XARImageBytes:
+                    case ABID.IMAGE:
                         _answer = GetImageFromType(subResult.ComparisonType);
                         return ABStatus.OK;
-                    case ABID.ProjCompVariablesDiffer:
+                    case ABID.VARS_DIFF:
                         _answer = subResult.VariablesDiffer();
                         return ABStatus.OK;
-                    case ABID.ProjCompComparisonTypeText:
+                    case ABID.ROOM_IMAGE:
                         // This answer holds image bytes for the whole room's comparison type, not
                         // text for the subroom, despite the question's name.
                         _answer = GetImageFromType(grpResult.GetComparisonType());
                         return ABStatus.OK;
-                    case ABID.ProjCompWallsDiffer:
+                    case ABID.W:
                         _answer = subResult.SfWallsDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompCeilingDiffer:
+                    case ABID.C:
                         _answer = subResult.SfCeilingDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompWallCeilDiffer:
+                    case ABID.WC:
                         _answer = subResult.SfWallsCeilingsDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompFirstSubroomWithDifferences:
+                    case ABID.FIRST:
                         int subIdx;
                         // True only for the subroom that is the first one with differences in its
                         // room, which lets a report print a heading once.
                         _answer = grpResult.SubroomResults.GetFirstSubroomWithDifferences(out subIdx) && subroomIdx == subIdx;
                         return ABStatus.OK;
-                    case ABID.ProjCompFloorDiffer:
+                    case ABID.F:
                         _answer = subResult.SfFloorDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompSketchSqYdFloorDiffer:
+                    case ABID.SY:
                         _answer = subResult.SyFloorDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompLargePerimeterDiffer:
+                    case ABID.PF:
                         _answer = subResult.LfFloorPerimeterDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompLongWallDiffer:
+                    case ABID.LW:
                         _answer = subResult.SfLongWallDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompShortWallDiffer:
+                    case ABID.SW:
                         _answer = subResult.SfShortWallDiffer;
                         return ABStatus.OK;
-                    case ABID.PrjCompLargePerimeterDiffer:
+                    case ABID.PC:
                         _answer = subResult.LfCeilingPerimeterDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompRoofSurfaceDiffer:
+                    case ABID.SF:
                         _answer = subResult.SfSketchRoofSurfaceDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompRoofDiffer:
+                    case ABID.SQ:
                         _answer = subResult.SqSketchRoofDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompRidgeDiffer:
+                    case ABID.R:
                         _answer = subResult.LfSketchRoofRidgesDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompRoofPerimeterDiffer:
+                    case ABID.P:
                         _answer = subResult.LfSketchRoofPerimeterDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompHipLengthDiffer:
+                    case ABID.HIP:
                         _answer = subResult.LfSketchHipLengthDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompSubroomHasMissing:
+                    case ABID.MW_DIFF:
                         _answer = subResult.MissingWallResults.HasDifferences();
                         return ABStatus.OK;
                 }
@@ -950,11 +950,11 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((int)subFilter.Question.QuestionID)
             {
-                case (int)ABID.ProjCompRoomNum:
+                case (int)ABID.ROOM:
                     return GetValueFromRoomInfo(subFilter, grpResult);
-                case (int)ABID.ProjCompInfoNum:
+                case (int)ABID.INFO:
                     return GetValueFromSubroomInfo(subFilter, grpResult, subResult);
-                case (int)ABID.MissingWallIndex:
+                case (int)ABID.MISS_WALL:
                     return GetValueFromMissingWall(subFilter, grpResult, subResult);
             }
             return ABStatus.NotHandled;
@@ -964,11 +964,11 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     if (grpResult.GroupIDs1.Count <= 0)
                         return ABStatus.NotFound;
                     return GetValueFromProjAbSubroom(filter.Next, grpResult.GroupIDs1[0], subroomResult.SubroomIndex1, _projAb1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     // Whenever the later estimate answers with sketch callback parameters, they
                     // are redirected to the second estimate, as at the top level.
                     ABStatus status = grpResult.GroupIDs2.Count > 0 ? GetValueFromProjAbSubroom(filter.Next, grpResult.GroupIDs2[0], subroomResult.SubroomIndex2, _projAb2) : ABStatus.NotFound;
@@ -1004,10 +1004,10 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)missingWallResult.ComparisonType;
                         return ABStatus.OK;
-                    case ABID.XARImageBytes:
+                    case ABID.IMAGE:
                         _answer = GetImageFromType(missingWallResult.ComparisonType);
                         return ABStatus.OK;
                     case ABID.ProjCompMissingWallTypeDiffers:
@@ -1015,7 +1015,7 @@ namespace Ixrerio.Rpt.ProjAB
                         // attribute; only a modified wall reports the individual flags.
                         _answer = missingWallResult.ComparisonType != ComparisonType.Modified || missingWallResult.TypeDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompQtyDiffer:
+                    case ABID.QTY_CHANGED:
                         _answer = missingWallResult.ComparisonType != ComparisonType.Modified || missingWallResult.QuantityDiffers;
                         return ABStatus.OK;
                     case ABID.ProjCompDimensionDiffer:
@@ -1030,7 +1030,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((int)subFilter.Question.QuestionID)
             {
-                case (int)ABID.ProjCompInfoNum:
+                case (int)ABID.INFO:
                     return GetValueFromMissingWallInfo(subFilter, grpResult, subroomResult, missingWallResult);
             }
             return ABStatus.NotHandled;
@@ -1040,11 +1040,11 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     if (grpResult.GroupIDs1.Count <= 0)
                         return ABStatus.NotFound;
                     return GetValueFromProjAbMissingWall(filter.Next, grpResult.GroupIDs1[0], subroomResult.SubroomIndex1, mwResult.MissingWallIndex1, _projAb1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     if (grpResult.GroupIDs2.Count <= 0)
                         return ABStatus.NotFound;
                     return GetValueFromProjAbMissingWall(filter.Next, grpResult.GroupIDs2[0], subroomResult.SubroomIndex2, mwResult.MissingWallIndex2, _projAb2);
@@ -1069,7 +1069,7 @@ namespace Ixrerio.Rpt.ProjAB
                 _answer = _compResults.BSCs.HasDifferences();
                 return ABStatus.OK;
             }
-            if ((int)filter.Question.QuestionID != (int)ABID.ProjCompBscNum)
+            if ((int)filter.Question.QuestionID != (int)ABID.BSC)
                 return ABStatus.NotHandled;
             return GetValueFromBSC(filter);
         }
@@ -1088,32 +1088,32 @@ namespace Ixrerio.Rpt.ProjAB
                 ABID curID = QuestionID;
                 switch (curID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)bscResult.ComparisonType;
                         return ABStatus.OK;
-                    case ABID.XARImageBytes:
+                    case ABID.IMAGE:
                         _answer = GetImageFromType(bscResult.ComparisonType);
                         return ABStatus.OK;
-                    case ABID.ProjCompBSCApplyDiffers:
+                    case ABID.APPLY:
                         _answer = bscResult.ApplyDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompLaborHrs:
+                    case ABID.HOURS:
                         _answer = bscResult.HoursDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompRateDiffer:
+                    case ABID.RATE:
                         _answer = bscResult.RateDiffers;
                         return ABStatus.OK;
                 }
                 return ABStatus.NotHandled;
             }
 
-            if ((ABID)subFilter.Question.QuestionID != ABID.ProjCompInfoNum)
+            if ((ABID)subFilter.Question.QuestionID != ABID.INFO)
                 return ABStatus.NotHandled;
             switch ((ABID)subFilter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromProjAbBSC(subFilter.Next, bscResult.ComponentID1, _projAb1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromProjAbBSC(subFilter.Next, bscResult.ComponentID2, _projAb2);
             }
             return ABStatus.NotHandled;
@@ -1133,7 +1133,7 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.Question.QuestionID)
             {
-                case ABID.ProjCompInfoNum:
+                case ABID.INFO:
                     return GetValueFromSketchInfo(filter);
             }
             // Unknown sketch sub-questions give NoData rather than Unsupported.
@@ -1153,9 +1153,9 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return _projAb1.GetValue(projAbFilter.Head, _question, out _answer);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     ABStatus status = _projAb2.GetValue(projAbFilter.Head, _question, out _answer);
                     var scparams = _answer as string;
                     if (status == ABStatus.OK && scparams != null && SketchCallbackParams.IsFullValidParams(scparams))
@@ -1171,9 +1171,9 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((int)filter.Question.QuestionID)
             {
-                case (int)ABID.ProjCompCategoryIndex:
+                case (int)ABID.CATEGORY:
                     return GetValueFromCategory(filter);
-                case (int)ABID.ProjAmountsAmount:
+                case (int)ABID.AMOUNT:
                     return GetValueFromCategoriesAmount(filter);
             }
             return ABStatus.NotHandled;
@@ -1185,11 +1185,11 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromCategoriesAmountEst1();
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromCategoriesAmountEst2();
-                case ABID.ProjCompTotalNetChange:
+                case ABID.NET_CHANGE:
                     return GetValueFromCategoriesNetChange();
                 default:
                     return ABStatus.NotHandled;
@@ -1200,7 +1200,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = _compResults.CategoryResults.GetTotalForEst1();
                     return ABStatus.OK;
                 default:
@@ -1212,7 +1212,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = _compResults.CategoryResults.GetTotalForEst2();
                     return ABStatus.OK;
                 default:
@@ -1224,7 +1224,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = _compResults.CategoryResults.GetNetChange();
                     return ABStatus.OK;
                 default:
@@ -1246,7 +1246,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)catResult.ComparisonType;
                         return ABStatus.OK;
                     default:
@@ -1256,11 +1256,11 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((int)subFilter.Question.QuestionID)
             {
-                case (int)ABID.ProjAmountsAmount:
+                case (int)ABID.AMOUNT:
                     return GetValueFromCategoryAmount(subFilter, catResult);
-                case (int)ABID.ProjCompInfoNum:
+                case (int)ABID.INFO:
                     return GetValueFromCategoryInfo(subFilter, catResult);
-                case (int)ABID.SumItemID:
+                case (int)ABID.SUMMARY_ITEM:
                     return GetValueFromSummaryItem(subFilter, catResult.SummaryItemResults);
             }
 
@@ -1272,9 +1272,9 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair subFilter = filter.Next;
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromCategoryInfo(subFilter, _projAb1, catResult.CatCode1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromCategoryInfo(subFilter, _projAb2, catResult.CatCode2);
             }
             return ABStatus.NotHandled;
@@ -1286,7 +1286,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompCategoryDescription:
+                    case ABID.DESC:
                         return GetValueFromCategoryDesc(projAB, catCode);
                 }
             }
@@ -1320,11 +1320,11 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromCategoryAmountEst1(catResult);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromCategoryAmountEst2(catResult);
-                case ABID.ProjCompTotalNetChange:
+                case ABID.NET_CHANGE:
                     return GetValueFromCategoryAmountNetChange(catResult);
                 default:
                     return ABStatus.NotHandled;
@@ -1335,7 +1335,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = catResult.TotalExcludingIdenticalItems1;
                     return ABStatus.OK;
                 default:
@@ -1347,7 +1347,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = catResult.TotalExcludingIdenticalItems2;
                     return ABStatus.OK;
                 default:
@@ -1359,7 +1359,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = catResult.NetChange;
                     return ABStatus.OK;
                 default:
@@ -1381,27 +1381,27 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)sumItemResult.ComparisonType;
                         return ABStatus.OK;
-                    case ABID.XARImageBytes:
+                    case ABID.IMAGE:
                         _answer = GetImageFromType(sumItemResult.ComparisonType);
                         return ABStatus.OK;
-                    case ABID.ProjCompQtyDiffer:
+                    case ABID.QTY_CHANGED:
                         _answer = sumItemResult.QuantityDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompUnitCodeDiffer:
+                    case ABID.UNIT_CHANGED:
                         _answer = sumItemResult.UnitCodeDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompUnitPriceDiffer:
+                    case ABID.UNIT_PRICE_DIFF:
                         _answer = sumItemResult.UnitPriceDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompLaborHrs:
+                    case ABID.HOURS:
                         _answer = sumItemResult.LaborHoursDiffer;
                         return ABStatus.OK;
-                    case ABID.ProjCompCategoryDescription:
+                    case ABID.DESC:
                         return GetSumItemDesc(sumItemResult);
-                    case ABID.ProjCompFormattedItemDescription:
+                    case ABID.FORMATTED_DESC:
                         return GetFormattedSumItemDesc(sumItemResult);
                 }
                 return ABStatus.NotHandled;
@@ -1409,9 +1409,9 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((int)subFilter.Question.QuestionID)
             {
-                case (int)ABID.ProjAmountsAmount:
+                case (int)ABID.AMOUNT:
                     return GetValueFromSumItemAmount(subFilter, sumItemResult);
-                case (int)ABID.ProjCompInfoNum:
+                case (int)ABID.INFO:
                     return GetValueFromSumItemInfo(subFilter, sumItemResult);
             }
             return ABStatus.NotHandled;
@@ -1468,13 +1468,13 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     // A summary item is queried only when both its ID and its activity exist in
                     // that estimate, because the key is the ID followed by the activity.
                     if (sumItemResult.SumItemID1 == null || String.IsNullOrEmpty(sumItemResult.Act1))
                         return ABStatus.NotFound;
                     return GetValueFromProjAbSumItem(filter.Next, (int)sumItemResult.SumItemID1, _projAb1, sumItemResult.Act1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     if (sumItemResult.SumItemID2 == null || String.IsNullOrEmpty(sumItemResult.Act2))
                         return ABStatus.NotFound;
                     return GetValueFromProjAbSumItem(filter.Next, (int)sumItemResult.SumItemID2, _projAb2, sumItemResult.Act2);
@@ -1496,11 +1496,11 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromSumItemAmountEst1(sumItemResult);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromSumItemAmountEst2(sumItemResult);
-                case ABID.ProjCompTotalNetChange:
+                case ABID.NET_CHANGE:
                     return GetValueFromSumItemAmountNetChange(sumItemResult);
                 default:
                     return ABStatus.NotHandled;
@@ -1511,13 +1511,13 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = sumItemResult.Total1;
                     return ABStatus.OK;
-                case ABID.ProjCompQuantity:
+                case ABID.QTY:
                     _answer = sumItemResult.Quantity1;
                     return ABStatus.OK;
-                case ABID.ProjCompLaborHrs:
+                case ABID.HOURS:
                     _answer = sumItemResult.LaborHours1;
                     return ABStatus.OK;
                 default:
@@ -1529,13 +1529,13 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = sumItemResult.Total2;
                     return ABStatus.OK;
-                case ABID.ProjCompQuantity:
+                case ABID.QTY:
                     _answer = sumItemResult.Quantity2;
                     return ABStatus.OK;
-                case ABID.ProjCompLaborHrs:
+                case ABID.HOURS:
                     _answer = sumItemResult.LaborHours2;
                     return ABStatus.OK;
                 default:
@@ -1547,7 +1547,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.ProjCompAmount:
+                case ABID.TOTAL:
                     _answer = sumItemResult.NetChange;
                     return ABStatus.OK;
                 default:
@@ -1564,7 +1564,7 @@ namespace Ixrerio.Rpt.ProjAB
                 _answer = _compResults.SalesTaxes.HasDifferences();
                 return ABStatus.OK;
             }
-            if ((ABID)filter.Question.QuestionID != ABID.ProjCompTaxIndex)
+            if ((ABID)filter.Question.QuestionID != ABID.SALES_TAX)
                 return ABStatus.NotHandled;
             return GetValueFromSalesTax(filter);
         }
@@ -1585,25 +1585,25 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)taxResult.ComparisonType;
                         return ABStatus.OK;
-                    case ABID.XARImageBytes:
+                    case ABID.IMAGE:
                         _answer = GetImageFromType(taxResult.ComparisonType);
                         return ABStatus.OK;
-                    case ABID.ProjCompTaxNameDiffer:
+                    case ABID.NAME:
                         _answer = taxResult.NameDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompTaxBaseDiffer:
+                    case ABID.BASE:
                         _answer = taxResult.BaseDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompAddonsTypeDiffer:
+                    case ABID.TAX_OP_TYPE:
                         _answer = taxResult.AddonsTypeDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompResultDiffer:
+                    case ABID.RESULT:
                         _answer = taxResult.ResultDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompRateDiffer:
+                    case ABID.RATE:
                         _answer = taxResult.RateDiffers;
                         return ABStatus.OK;
                 }
@@ -1612,9 +1612,9 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)subFilter.Question.QuestionID)
             {
-                case ABID.ProjCompInfoNum:
+                case ABID.INFO:
                     return GetValueFromSalesTaxInfo(subFilter, taxResult);
-                case ABID.ProjCompTaxExceptionIndex:
+                case ABID.EXCEPTION:
                     return GetValueFromSalesTaxException(subFilter, taxResult);
             }
             return ABStatus.NotHandled;
@@ -1624,9 +1624,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.Answer.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromProjAbSalesTax(filter.Next, taxResult.SalesTaxIndex1, _projAb1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromProjAbSalesTax(filter.Next, taxResult.SalesTaxIndex2, _projAb2);
             }
             return ABStatus.NotHandled;
@@ -1654,27 +1654,27 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ProjCompComparisonType:
+                    case ABID.TYPE:
                         _answer = (int)exceptionResult.ComparisonType;
                         return ABStatus.OK;
-                    case ABID.XARImageBytes:
+                    case ABID.IMAGE:
                         _answer = GetImageFromType(exceptionResult.ComparisonType);
                         return ABStatus.OK;
-                    case ABID.ProjCompTaxNameDiffer:
+                    case ABID.NAME:
                         _answer = exceptionResult.NameDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjectTaxableDiffer:
+                    case ABID.IS_TAXABLE:
                         _answer = exceptionResult.TaxableDiffers;
                         return ABStatus.OK;
                     // Despite the question ID, this answer is the flag showing that the taxable
                     // threshold amount changed.
-                    case ABID.ProjAmountsAmount:
+                    case ABID.AMOUNT:
                         _answer = exceptionResult.TaxableThresholdAmountDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompTaxablePortionDiffer:
+                    case ABID.PORTION:
                         _answer = exceptionResult.TaxablePortionDiffers;
                         return ABStatus.OK;
-                    case ABID.ProjCompFormattedItemDescription:
+                    case ABID.FORMATTED_DESC:
                         // The formatted exception always describes the second estimate's version
                         // of the tax.
                         return GetFormattedExceptionTaxableAttributes(taxResult.SalesTaxIndex2, exceptionResult);
@@ -1682,7 +1682,7 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             }
 
-            if ((ABID)subFilter.Question.QuestionID != ABID.ProjCompInfoNum)
+            if ((ABID)subFilter.Question.QuestionID != ABID.INFO)
                 return ABStatus.NotHandled;
             return GetValueFromTaxExceptionInfo(subFilter, taxResult, exceptionResult); 
         }
@@ -1742,9 +1742,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.Answer.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetValueFromProjAbTaxException(filter.Next, taxResult.SalesTaxIndex1, exceptionResult.ExceptionIndex1, _projAb1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetValueFromProjAbTaxException(filter.Next, taxResult.SalesTaxIndex2, exceptionResult.ExceptionIndex2, _projAb2);
             }
             return ABStatus.NotHandled;
@@ -1764,14 +1764,14 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch (QuestionID)
             {
-                case ABID.ProjAmountsAddon1Total:
+                case ABID.ADDON1:
                     // Add-on 1 counts as changed when its percentage differs between the estimates
                     // or its all-coverage net amount is not zero. For add-on 2 the percentage
                     // compared is Profit.
                     _answer = SysMath.CompareDoubles(GetAddon1Percent(_projAb1.EstData), GetAddon1Percent(_projAb2.EstData)) != 0
                         || !SysMath.IsZero(_compResults.TotalAddons1.GetRcvNetChangeByCov(-1));
                     return ABStatus.OK;
-                case ABID.ProjAmountsAddon2Total:
+                case ABID.ADDON2:
                     _answer = SysMath.CompareDoubles(_projAb1.EstData.Prm.Profit, _projAb2.EstData.Prm.Profit) != 0
                         || !SysMath.IsZero(_compResults.TotalAddons2.GetRcvNetChangeByCov(-1));
                     return ABStatus.OK;
@@ -1795,17 +1795,17 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompTotal:
+                case ABID.PC_TOTALS:
                     return GetNextValueFromTotals(filter.Next);
-                case ABID.ProjCompRoom:
+                case ABID.PC_ROOMS:
                     return GetNextValueFromRooms(filter.Next);
-                case ABID.ProjCompBsc:
+                case ABID.PC_BSC:
                     return GetNextValueFromBSCs(filter.Next);
-                case ABID.ProjCompSketch:
+                case ABID.PC_SKETCH:
                     return GetNextValueFromSketch(filter.Next);
-                case ABID.ProjCompCategory:
+                case ABID.PC_CATEGORY:
                     return GetNextValueFromCategories(filter.Next);
-                case ABID.ProjCompSalesTax:
+                case ABID.PC_SALES_TAX:
                     return GetNextValueFromSalesTaxes(filter.Next);
             }
             // Any top-level answer not handled above is enumerated against the second, later
@@ -1830,7 +1830,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter == null)
             {
-                if (QuestionID != ABID.ProjCompRoomNum)
+                if (QuestionID != ABID.ROOM)
                     return ABStatus.NotHandled;
                 // On the first call of an enumeration the scan starts at zero; later calls resume
                 // one past the last index handed out. LastAnswer must be stored with each answer
@@ -1847,7 +1847,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)filter.Question.QuestionID)
             {
-                case ABID.ProjCompRoomNum:
+                case ABID.ROOM:
                     return GetNextValueFromRoom(filter);
             }
             return ABStatus.NotHandled;
@@ -1882,9 +1882,9 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.ItemID:
+                    case ABID.ITEM:
                         return GetNextRoomItem(grpResult.ItemResults);
-                    case ABID.SubroomIdx:
+                    case ABID.SUBROOM:
                         return GetNextSubroom(grpResult.SubroomResults);
                 }
                 return ABStatus.NotHandled;
@@ -1892,9 +1892,9 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((int)subFilter.Question.QuestionID)
             {
-                case (int)ABID.ProjCompInfoNum:
+                case (int)ABID.INFO:
                     return GetNextValueFromRoomInfo(subFilter, grpResult);
-                case (int)ABID.SubroomIdx:
+                case (int)ABID.SUBROOM:
                     return GetNextValueFromSubroom(subFilter, grpResult);
             }
             return ABStatus.NotHandled;
@@ -1904,9 +1904,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetNextValueFromProjAbGrouping(filter.Next, _projAb1, grpResult.GroupIDs1);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetNextValueFromProjAbGrouping(filter.Next, _projAb2, grpResult.GroupIDs2);
             }
             return ABStatus.NotHandled;
@@ -1966,12 +1966,12 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair subFilter = filter.Next;
             if (subFilter == null)
             {
-                if (QuestionID != ABID.MissingWallIndex)
+                if (QuestionID != ABID.MISS_WALL)
                     return ABStatus.NotHandled;
                 return GetNextMissingWall(subroomResult.MissingWallResults);
             }
 
-            if ((ABID)subFilter.Question.QuestionID != ABID.ProjCompInfoNum)
+            if ((ABID)subFilter.Question.QuestionID != ABID.INFO)
                 return ABStatus.NotHandled;
             return GetNextValueFromSubroomInfo(subFilter, grpResult, subroomResult);
         }
@@ -1997,13 +1997,13 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     if (subroomResult.SubroomIndex1 == null)
                         return ABStatus.NotFound;
                     // Only the first group ID of the room is used for subroom enumeration.
                     ABPairSet projAbFilter = CreateProjAbSubroomFilter(filter.Next, grpResult.GroupIDs1[0], subroomResult.SubroomIndex1.Value);
                     return GetNextValueFromProjAB(_projAb1, projAbFilter.Head);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     if (subroomResult.SubroomIndex2 == null)
                         return ABStatus.NotFound;
                     projAbFilter = CreateProjAbSubroomFilter(filter.Next, grpResult.GroupIDs2[0], subroomResult.SubroomIndex2.Value);
@@ -2025,7 +2025,7 @@ namespace Ixrerio.Rpt.ProjAB
 
         private ABStatus GetNextValueFromBSCs([CanBeNull] ABPair filter)
         {
-            if (filter != null || QuestionID != ABID.ProjCompBscNum)
+            if (filter != null || QuestionID != ABID.BSC)
                 return ABStatus.NotHandled;
             return GetNextBSC();
         }
@@ -2053,7 +2053,7 @@ namespace Ixrerio.Rpt.ProjAB
                 return ABStatus.NotHandled;
             switch ((ABID)filter.Question.QuestionID)
             {
-                case ABID.ProjCompInfoNum:
+                case ABID.INFO:
                     return GetNextValueFromSketchInfo(filter);
             }
             return ABStatus.NotFound;
@@ -2069,9 +2069,9 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)filter.AnswerID)
             {
-                case ABID.ProjCompEstimate1:
+                case ABID.EST1:
                     return GetNextValueFromProjAB(_projAb1, projAbFilter.Head);
-                case ABID.ProjCompEstimate2:
+                case ABID.EST2:
                     return GetNextValueFromProjAB(_projAb2, projAbFilter.Head);
             }
             return ABStatus.NotFound;
@@ -2081,7 +2081,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter == null)
             {
-                if (QuestionID != ABID.ProjCompCategoryIndex)
+                if (QuestionID != ABID.CATEGORY)
                     return ABStatus.NotHandled;
                 int count = _compResults.CategoryResults.Count;
                 int nextCatIdx = _abEnum.ItemNum == 0 ? 0 : (int)_abEnum.LastAnswer + 1;
@@ -2103,7 +2103,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((int)filter.Question.QuestionID)
             {
-                case (int)ABID.ProjCompCategoryIndex:
+                case (int)ABID.CATEGORY:
                     return GetNextValueFromCategory(filter);
             }
             return ABStatus.NotHandled;
@@ -2123,7 +2123,7 @@ namespace Ixrerio.Rpt.ProjAB
             {
                 switch (QuestionID)
                 {
-                    case ABID.SumItemID:
+                    case ABID.SUMMARY_ITEM:
                         return GetNextSummaryItem(catResult.SummaryItemResults);
                 }
                 return ABStatus.NotHandled;
@@ -2153,9 +2153,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
             if (filter == null)
             {
-                return QuestionID == ABID.ProjCompTaxIndex ? GetNextSalesTax() : ABStatus.NotHandled;
+                return QuestionID == ABID.SALES_TAX ? GetNextSalesTax() : ABStatus.NotHandled;
             }
-            if ((ABID)filter.Question.QuestionID != ABID.ProjCompTaxIndex)
+            if ((ABID)filter.Question.QuestionID != ABID.SALES_TAX)
                 return ABStatus.NotHandled;
             return GetNextValueFromSalesTax(filter);
         }
@@ -2179,7 +2179,7 @@ namespace Ixrerio.Rpt.ProjAB
 
         private ABStatus GetNextValueFromSalesTax([NotNull] ABPair filter)
         {
-            if (filter.Next != null || QuestionID != ABID.ProjCompTaxExceptionIndex)
+            if (filter.Next != null || QuestionID != ABID.EXCEPTION)
                 return ABStatus.NotHandled;
             int taxIdx = filter.Answer.GetInt();
             if (taxIdx >= _compResults.SalesTaxes.Count)
@@ -2211,13 +2211,13 @@ namespace Ixrerio.Rpt.ProjAB
         [NotNull]
         private static ABPairSet CreateProjAbGroupingFilter([CanBeNull] ABPair filter, int grpID)
         {
-            return CreateProjAbFilter(filter, ABID.GroupingID, grpID);
+            return CreateProjAbFilter(filter, ABID.GROUPING, grpID);
         }
 
         [NotNull]
         private static ABPairSet CreateProjAbItemFilter([CanBeNull] ABPair filter, object itemID)
         {
-            return CreateProjAbFilter(filter, ABID.ItemID, itemID);
+            return CreateProjAbFilter(filter, ABID.ITEM, itemID);
         }
 
         [NotNull]
@@ -2225,14 +2225,14 @@ namespace Ixrerio.Rpt.ProjAB
         {
             // The summary item key is the numeric ID followed immediately by the activity, as one
             // string.
-            return CreateProjAbFilter(filter, ABID.SumItemID, sumItemID + act);
+            return CreateProjAbFilter(filter, ABID.SUMMARY_ITEM, sumItemID + act);
         }
 
         [NotNull]
         private static ABPairSet CreateProjAbSubroomFilter([CanBeNull] ABPair filter, int grpID, int subroomIdx)
         {
-            ABPairSet subroomFilter = CreateProjAbFilter(ABID.GroupingID, grpID);
-            subroomFilter.AddPairToTail(new ABPair((int)ABID.SubroomIdx, subroomIdx));
+            ABPairSet subroomFilter = CreateProjAbFilter(ABID.GROUPING, grpID);
+            subroomFilter.AddPairToTail(new ABPair((int)ABID.SUBROOM, subroomIdx));
             AppendFilter(ref subroomFilter, filter);
             return subroomFilter;
         }
@@ -2240,9 +2240,9 @@ namespace Ixrerio.Rpt.ProjAB
         [NotNull]
         private static ABPairSet CreateProjAbMissingWallFilter([CanBeNull] ABPair filter, int grpID, int subroomIdx, int mwIdx)
         {
-            ABPairSet missingWallFilter = CreateProjAbFilter(ABID.GroupingID, grpID);
-            missingWallFilter.AddPairToTail(new ABPair((int)ABID.SubroomIdx, subroomIdx));
-            missingWallFilter.AddPairToTail(new ABPair((int)ABID.MissingWallIndex, mwIdx));
+            ABPairSet missingWallFilter = CreateProjAbFilter(ABID.GROUPING, grpID);
+            missingWallFilter.AddPairToTail(new ABPair((int)ABID.SUBROOM, subroomIdx));
+            missingWallFilter.AddPairToTail(new ABPair((int)ABID.MISS_WALL, mwIdx));
             AppendFilter(ref missingWallFilter, filter);
             return missingWallFilter;
         }
@@ -2259,7 +2259,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             // For sales taxes the information level is PLTaxInfoIndex while the index pair itself
             // uses ProjCompTaxIndex.
-            var salesTaxFilter = CreateProjAbFilter(ABID.PLTaxInfoIndex, ABID.ProjCompTaxIndex, taxIdx);
+            var salesTaxFilter = CreateProjAbFilter(ABID.PLTaxInfoIndex, ABID.SALES_TAX, taxIdx);
             AppendFilter(ref salesTaxFilter, filter);
             return salesTaxFilter;
         }
@@ -2267,8 +2267,8 @@ namespace Ixrerio.Rpt.ProjAB
         [NotNull]
         private static ABPairSet CreateProjAbTaxExceptionFilter([CanBeNull] ABPair filter, int taxIdx, int exceptionIdx)
         {
-            var taxExceptionFilter = CreateProjAbFilter(ABID.PLTaxInfoIndex, ABID.ProjCompTaxIndex, taxIdx);
-            taxExceptionFilter.AddPairToTail(new ABPair((int)ABID.ProjCompTaxExceptionIndex, exceptionIdx));
+            var taxExceptionFilter = CreateProjAbFilter(ABID.PLTaxInfoIndex, ABID.SALES_TAX, taxIdx);
+            taxExceptionFilter.AddPairToTail(new ABPair((int)ABID.EXCEPTION, exceptionIdx));
             AppendFilter(ref taxExceptionFilter, filter);
             return taxExceptionFilter;
         }

@@ -128,11 +128,11 @@ namespace Ixrerio.Rpt.ProjAB
 			// Only info, rooms and questions are handled here. Every other answer ID is passed
 			// through to the comparison answers, with the same question and answer slots.
 			switch ((ABID) filter.AnswerID) {
-				case ABID.QualityRvwInfo:
+				case ABID.INFO:
 					return GetValueFromInfo(filter.Next);
-				case ABID.QualityRvwRooms:
+				case ABID.ROOMS:
 					return GetValueFromRooms(filter.Next);
-				case ABID.QualityRvwQuestions:
+				case ABID.QUESTIONS:
 					return GetValueFromQuestions(filter.Next);
 				default:
 					return ProjComparisonAB.GetValue(filter, _question, out _answer);
@@ -145,13 +145,13 @@ namespace Ixrerio.Rpt.ProjAB
 			// filter names which result total to read.
 			if (filter == null) {
 				switch (QuestionID) {
-					case ABID.QRInfoDateReinspected:
+					case ABID.REINSPECTION:
 						_answer = _estData.QrData.DateTimeReinspected;
 						break;
-					case ABID.QRInfoNotes:
+					case ABID.COMMENTS:
 						_answer = _estData.QrData.Notes;
 						break;
-					case ABID.QRInfoReinspector:
+					case ABID.REINSPECTOR:
 						_answer = _estData.QrData.Reinspector;
 						break;
 					default:
@@ -215,7 +215,7 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.RCV:
 					_answer = (!absVal) ? totalDoc.RCV : Math.Abs(totalDoc.RCV);
 					break;
-				case ABID.Depreciation:
+				case ABID.DEPREC:
 					_answer = (!absVal) ? totalDoc.Depreciation : Math.Abs(totalDoc.Depreciation);
 					break;
 				case ABID.ACV:
@@ -227,7 +227,7 @@ namespace Ixrerio.Rpt.ProjAB
 					// exist.
 					_answer = !_estData.Xm8State.IsAvailable(AvailableEnum.MultiNumberedCopyReq);
 					break;
-				case ABID.QualityRvwTextResult:
+				case ABID.REASON:
 					_answer = totalDoc.GetReasonDescription();
 					break;
 				default:
@@ -295,44 +295,44 @@ namespace Ixrerio.Rpt.ProjAB
 				case ABID.Description:
 					_answer = Rules.QrQuestionRefs.GetQuestionDesc(qDoc.Description, _cultureCode);
 					break;
-				case ABID.QualityRvwQuestionSelectedOption:
+				case ABID.ANSWER:
 					_answer = Rules.QrOptionRefs.GetOptionDesc(qDoc.AnswerText, _cultureCode);
 					break;
-				case ABID.QualityRvwQuestionSelectionsPossible:
+				case ABID.NUMBER:
 					// Reports how many of the five option slots are in use, according to the
 					// question document.
 					_answer = qDoc.GetNumberOfAnswerOptions();
 					break;
-				case ABID.QualityRvwQuestionOption1:
+				case ABID.ITEM_DESC1:
 					_answer = Rules.QrOptionRefs.GetOptionDesc(qDoc.Opt1, _cultureCode);
 					break;
-				case ABID.QualityRvwQuestionOption2:
+				case ABID.ITEM_DESC2:
 					_answer = Rules.QrOptionRefs.GetOptionDesc(qDoc.Opt2, _cultureCode);
 					break;
-				case ABID.QualityRvwQuestionOption3:
+				case ABID.ITEM_DESC3:
 					_answer = Rules.QrOptionRefs.GetOptionDesc(qDoc.Opt3, _cultureCode);
 					break;
-				case ABID.QualityRvwQuestionOption4:
+				case ABID.ITEM_DESC4:
 					_answer = Rules.QrOptionRefs.GetOptionDesc(qDoc.Opt4, _cultureCode);
 					break;
-				case ABID.QualityRvwQuestionOption5:
+				case ABID.ITEM_DESC5:
 					_answer = Rules.QrOptionRefs.GetOptionDesc(qDoc.Opt5, _cultureCode);
 					break;
-				case ABID.QualityRvwQuestionOption1Selected:
+				case ABID.ANSWER1:
 					// Each OptionNSelected flag is true only for the one option that matches the
 					// stored selection.
 					_answer = (qDoc.Answer == QRQuestionSelection.Opt1);
 					break;
-				case ABID.QualityRvwQuestionOption2Selected:
+				case ABID.ANSWER2:
 					_answer = (qDoc.Answer == QRQuestionSelection.Opt2);
 					break;
-				case ABID.QualityRvwQuestionOption3Selected:
+				case ABID.ANSWER3:
 					_answer = (qDoc.Answer == QRQuestionSelection.Opt3);
 					break;
-				case ABID.QualityRvwQuestionOption4Selected:
+				case ABID.ANSWER4:
 					_answer = (qDoc.Answer == QRQuestionSelection.Opt4);
 					break;
-				case ABID.QualityRvwQuestionOption5Selected:
+				case ABID.ANSWER5:
 					_answer = (qDoc.Answer == QRQuestionSelection.Opt5);
 					break;
 				case ABID.NOTES:
@@ -386,7 +386,7 @@ namespace Ixrerio.Rpt.ProjAB
 			switch ((ABID) filter.Question.QuestionID) {
 				case ABID.RCV:
 					return GetValueFromItemAccumAmounts(accumTotals.RCV);
-				case ABID.Depreciation:
+				case ABID.DEPREC:
 					return GetValueFromItemAccumAmounts(accumTotals.Depreciation);
 				case ABID.ACV:
 					return GetValueFromItemAccumAmounts(accumTotals.ACV);
@@ -440,7 +440,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			ABStatus retVal;
 			switch ((ABID) nextFilter.Question.QuestionID) {
-				case ABID.QualityRvwRoomCategory:
+				case ABID.CATEGORY:
 					retVal = GetValueFromRoomCategory(nextFilter, roomInfo);
 					break;
 				// Any filter that is not a category is treated as a request for this room's
@@ -467,7 +467,7 @@ namespace Ixrerio.Rpt.ProjAB
 			} else {
 				ABStatus retVal;
 				switch ((ABID) nextFilter.Question.QuestionID) {
-					case ABID.QualityRvwCategoryItem:
+					case ABID.ITEM:
 						retVal = GetValueFromCategoryItem(nextFilter, catInfo);
 						break;
 					// Any filter that is not an item falls back to this category's totals.
@@ -530,13 +530,13 @@ namespace Ixrerio.Rpt.ProjAB
 					// values.
 					_answer = -actInfo.RCV;
 					break;
-				case ABID.Depreciation:
+				case ABID.DEPREC:
 					_answer = -actInfo.Depreciation;
 					break;
 				case ABID.ACV:
 					_answer = -actInfo.ACV;
 					break;
-				case ABID.QualityRvwTextResult:
+				case ABID.REASON:
 					// The reason ID is mapped to text through the reasons table, and that text is
 					// then run through the reason references again for the culture.
 					_answer = Rules.QrReasonRefs.GetReasonDesc(GetQRRulesReasonString(actInfo.Reason), _cultureCode);
@@ -561,9 +561,9 @@ namespace Ixrerio.Rpt.ProjAB
 				return retVal;
 			ABPair nextFilter = filter.Next;
 			switch (filter.AnswerID) {
-				case (Int32) ABID.QualityRvwRooms:
+				case (Int32) ABID.ROOMS:
 					return GetNextValueFromRooms(nextFilter);
-				case (Int32) ABID.QualityRvwQuestions:
+				case (Int32) ABID.QUESTIONS:
 					return GetNextValueFromQuestions(nextFilter);
 			}
 
@@ -641,7 +641,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null) {
-				if (QuestionID != ABID.QualityRvwRoomCategory)
+				if (QuestionID != ABID.CATEGORY)
 					return ABStatus.NotFound;
 				QRCategoryInfo catInfo;
 				// Category enumeration treats ItemNum itself as the category ID and returns it.
@@ -652,7 +652,7 @@ namespace Ixrerio.Rpt.ProjAB
 				return ABStatus.OK;
 			}
 
-			return nextFilter.Question.QuestionID == (Int32) ABID.QualityRvwRoomCategory ? GetNextValueFromRoomCategory(nextFilter, roomInfo) : ABStatus.NotFound;
+			return nextFilter.Question.QuestionID == (Int32) ABID.CATEGORY ? GetNextValueFromRoomCategory(nextFilter, roomInfo) : ABStatus.NotFound;
 		}
 
 		private ABStatus GetNextValueFromRoomCategory(ABPair filter, QRRoomInfo roomInfo)
@@ -664,7 +664,7 @@ namespace Ixrerio.Rpt.ProjAB
 
 			ABPair nextFilter = filter.Next;
 			if (nextFilter == null) {
-				if (QuestionID != ABID.QualityRvwCategoryItem)
+				if (QuestionID != ABID.ITEM)
 					return ABStatus.NotFound;
 				QRItemInfo itemInfo;
 				if (!catInfo.Items.GetByIndex(_abEnum.ItemNum, out itemInfo))
@@ -672,7 +672,7 @@ namespace Ixrerio.Rpt.ProjAB
 				_answer = itemInfo.LineItemID;
 				return ABStatus.OK;
 			}
-			return nextFilter.Question.QuestionID == (Int32) ABID.QualityRvwCategoryItem ? GetNextValueFromCategoryItem(nextFilter, catInfo) : ABStatus.NotFound;
+			return nextFilter.Question.QuestionID == (Int32) ABID.ITEM ? GetNextValueFromCategoryItem(nextFilter, catInfo) : ABStatus.NotFound;
 		}
 
 		private ABStatus GetNextValueFromCategoryItem(ABPair filter, QRCategoryInfo catInfo)

@@ -127,10 +127,10 @@ namespace Ixrerio.Rpt.ProjAB
                 switch ((ABID)filter.AnswerID)
                 {
                     case ABID.GENERAL: return GetValueFromGeneral(filter);
-                    case ABID.CategoryList: return GetValueFromCategory(subFilter);
-                    case ABID.qGroupingListOrID: return GetValueFromGrouping(subFilter);
-                    case ABID.gTotals: return GetValueFromTotals(filter);
-                    case ABID.CategoryAddons: return GetValueFromCategoryAddons(subFilter);
+                    case ABID.CATEGORY: return GetValueFromCategory(subFilter);
+                    case ABID.GROUPING: return GetValueFromGrouping(subFilter);
+                    case ABID.TOTALS: return GetValueFromTotals(filter);
+                    case ABID.CATEGORY_ADDON: return GetValueFromCategoryAddons(subFilter);
                     default: return ABStatus.NotHandled;
                 }
             }
@@ -148,9 +148,9 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.qPrintCatNotes: _answer = _settings.PrintCatNotes; return ABStatus.OK;
-                case ABID.qPrintRoomNotes: _answer = _settings.PrintRoomNotes; return ABStatus.OK;
-                case ABID.qNoPrices: _answer = _settings.NoPrices; return ABStatus.OK;
+                case ABID.PRINT_CAT_NOTES: _answer = _settings.PrintCatNotes; return ABStatus.OK;
+                case ABID.PRINT_ROOM_NOTES: _answer = _settings.PrintRoomNotes; return ABStatus.OK;
+                case ABID.NO_PRICES: _answer = _settings.NoPrices; return ABStatus.OK;
                 case ABID.qShowClient: _answer = _settings.ShowClient; return ABStatus.OK;
                 default: return ABStatus.NotHandled;
             }
@@ -169,7 +169,7 @@ namespace Ixrerio.Rpt.ProjAB
                     // The job name is blanked when the client is not to be shown, so hiding the
                     // client also hides the job name.
                     case ABID.JobName: _answer = _settings.ShowClient ? _woData.WorkOrderInfo.SetupInfo.JobName : ""; return ABStatus.OK;
-                    case ABID.ProjNo: _answer = _woData.WorkOrderDoc.Info.ProjCode; return ABStatus.OK;
+                    case ABID.EST_NAME: _answer = _woData.WorkOrderDoc.Info.ProjCode; return ABStatus.OK;
                     case ABID.JobInfo: _answer = _woData.WorkOrderInfo.SetupInfo.JobInstructions; return ABStatus.OK;
                     case ABID.WoName: _answer = _woData.WorkOrderInfo.Name; return ABStatus.OK;
                     case ABID.GvaluationTaxRateMargin:
@@ -181,7 +181,7 @@ namespace Ixrerio.Rpt.ProjAB
                             _answer = _woData.WorkOrderInfo.SetupInfo.Addon1;
                         return ABStatus.OK;
                     case ABID.GvaluationTaxRate: _answer = _woData.WorkOrderInfo.SetupInfo.Addon2; return ABStatus.OK;
-                    case ABID.qEstAddonCategoryCount: _answer = _woAccum.CatSpecificAddonCount; return ABStatus.OK;
+                    case ABID.NUM_CATEGORY_ADDONS: _answer = _woAccum.CatSpecificAddonCount; return ABStatus.OK;
                     case ABID.cuIsWoTimeZoneEnabled: _answer = _woData.WorkOrderEDPL.ED.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.xm8ms_186); return ABStatus.OK;
                     default: return ABStatus.NotHandled;
                 }
@@ -198,7 +198,7 @@ namespace Ixrerio.Rpt.ProjAB
 
         private ABStatus GetValueFromCategory(ABPair filter)
         {
-            if (filter.Question.QuestionID != (int)ABID.CategoryList) return ABStatus.NotHandled;
+            if (filter.Question.QuestionID != (int)ABID.CATEGORY) return ABStatus.NotHandled;
             var cat = filter.Answer.GetString();
             ABPair subFilter = filter.Next;
             if (subFilter == null)
@@ -237,15 +237,15 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)subFilter.Question.QuestionID)
             {
-                case ABID.LineItems: return GetValueFromSumItem(cat, subFilter);
-                case ABID.CategoryGraphImage: return GetValueFromCategoryGraph(cat, subFilter);
+                case ABID.ITEM: return GetValueFromSumItem(cat, subFilter);
+                case ABID.GRAPH: return GetValueFromCategoryGraph(cat, subFilter);
                 default: return ABStatus.NotHandled;
             }
         }
 
         private ABStatus GetValueFromSumItem(string cat, ABPair filter)
         {
-            if (filter.Question.QuestionID != (int)ABID.LineItems) return ABStatus.NotHandled;
+            if (filter.Question.QuestionID != (int)ABID.ITEM) return ABStatus.NotHandled;
             ABPair subFilter = filter.Next;
             // The line-item pair must be the last one in the filter; anything after it makes the
             // query invalid.
@@ -258,7 +258,7 @@ namespace Ixrerio.Rpt.ProjAB
 
         private ABStatus GetValueFromCategoryGraph(string cat, ABPair filter)
         {
-            if (filter.Question.QuestionID != (int)ABID.CategoryGraphImage) return ABStatus.NotHandled;
+            if (filter.Question.QuestionID != (int)ABID.GRAPH) return ABStatus.NotHandled;
             ABPair subFilter = filter.Next;
             // The expected filter order is height, then width, then nothing more, with the
             // question asking for a horizontal bar graph. Any other shape is rejected before any
@@ -357,7 +357,7 @@ namespace Ixrerio.Rpt.ProjAB
 
         private ABStatus GetValueFromGrouping(ABPair filter)
         {
-            if (filter.Question.QuestionID != (int)ABID.qGroupingListOrID) return ABStatus.NotHandled;
+            if (filter.Question.QuestionID != (int)ABID.GROUPING) return ABStatus.NotHandled;
             int grpID = filter.Answer.GetInt();
 
             ABPair subFilter = filter.Next;
@@ -372,7 +372,7 @@ namespace Ixrerio.Rpt.ProjAB
                     case ABID.gTotal: _answer = _settings.NoPrices ? 0 : wgInfo.ItemTotal; return ABStatus.OK;
                     case ABID.HOURS: _answer = wgInfo.ItemHoursTotal; return ABStatus.OK;
                     case ABID.GetLineItemCount: _answer = wgInfo.Count; return ABStatus.OK;
-                    case ABID.gNextGroupHasItems:
+                    case ABID.NEXT_HAS_ITEMS:
                         GroupingInfo nextGroupInfo = _woAccum.GetNextGroup(grpID);
                         // This is true only when a following group exists and has at least one
                         // item, so an empty next group reads as false.
@@ -386,7 +386,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)subFilter.Question.QuestionID)
             {
-                case ABID.LineItems:
+                case ABID.ITEM:
                     return GetValueFromLinItem(grpID, subFilter);
                 default:
                     return ABStatus.NotHandled;
@@ -395,7 +395,7 @@ namespace Ixrerio.Rpt.ProjAB
 
         private ABStatus GetValueFromLinItem(int grpID, ABPair filter)
         {
-            if (filter.Question.QuestionID != (int)ABID.LineItems) return ABStatus.NotHandled;
+            if (filter.Question.QuestionID != (int)ABID.ITEM) return ABStatus.NotHandled;
             ABPair subFilter = filter.Next;
             if (subFilter != null) return ABStatus.NotHandled; //success condition, this is the end
             GroupingInfo grpInfo = _woAccum.GetGroup(grpID);
@@ -441,7 +441,7 @@ namespace Ixrerio.Rpt.ProjAB
                     }
                     return ABStatus.OK;
 
-                case ABID.Calculation:
+                case ABID.CALC:
                     if (item.ItemType == ItemType.Item)
                     {
                         string calc = item.Calc;
@@ -472,12 +472,12 @@ namespace Ixrerio.Rpt.ProjAB
                         _answer = _settings.NoPrices ? 0 : item.UnitPrice;
                     return ABStatus.OK;
 
-                case ABID.qHasPriceNote:
+                case ABID.HAS_PRC_NOTE:
                     if (item.ItemType == ItemType.Item)
                         _answer = !string.IsNullOrEmpty(item.PriceNote);
                     return ABStatus.OK;
 
-                case ABID.PriceNote:
+                case ABID.PRC_NOTE:
                     if (item.ItemType == ItemType.Item)
                         _answer = item.PriceNote;
                     return ABStatus.OK;
@@ -503,7 +503,7 @@ namespace Ixrerio.Rpt.ProjAB
                     _answer = Core.Sys.SysConvert.MleAndHtmlToRtf(item.Note);
                     return ABStatus.OK;
 
-                case ABID.qLineItemCounter:
+                case ABID.LINE_ITEM_NUM:
                     if (item.ItemType != ItemType.Item) return ABStatus.NotFound;
                     // This returns the running counter from group enumeration rather than a value
                     // stored on the item, so it is only meaningful while enumerating a group. For
@@ -523,9 +523,9 @@ namespace Ixrerio.Rpt.ProjAB
             if (subFilter == null) return ABStatus.NotHandled;
             switch ((ABID)subFilter.Question.QuestionID)
             {
-                case ABID.OriginalTotals: return GetValueFromOriginalTotals(subFilter);
-                case ABID.CurrentTotals: return GetValueFromCurrentTotals(subFilter);
-                case ABID.ChangeTotals: return GetValueFromChangeTotals(subFilter);
+                case ABID.ORIGINAL: return GetValueFromOriginalTotals(subFilter);
+                case ABID.CURRENT: return GetValueFromCurrentTotals(subFilter);
+                case ABID.CHANGE: return GetValueFromChangeTotals(subFilter);
                 default:
                     return ABStatus.NotHandled;
             }
@@ -585,7 +585,7 @@ namespace Ixrerio.Rpt.ProjAB
         private ABStatus GetValueFromCategoryAddons(ABPair filter)
         {
             ABPair subFilter = filter.Next;
-            if ((subFilter != null) || (filter.Question.QuestionID != (int)ABID.CategoryAddons)) return ABStatus.NotHandled;
+            if ((subFilter != null) || (filter.Question.QuestionID != (int)ABID.CATEGORY_ADDON)) return ABStatus.NotHandled;
 
             int id = filter.Answer.GetInt();
 
@@ -600,7 +600,7 @@ namespace Ixrerio.Rpt.ProjAB
                 case ABID.CatTaxableTotal: _answer = category.AddonBase; return ABStatus.OK;
                 case ABID.CatTaxTotal: _answer = category.AddonAmount; return ABStatus.OK;
                 // The calculation string is built from the category's own addon base and rate.
-                case ABID.qMarginTaxCalculationString: _answer = ProjAB.GetMarginCalculationString(category.AddonBase, category.AddonRate); return ABStatus.OK;
+                case ABID.MARGIN_CALC: _answer = ProjAB.GetMarginCalculationString(category.AddonBase, category.AddonRate); return ABStatus.OK;
 
                 default: return ABStatus.NotHandled;
             }
@@ -639,9 +639,9 @@ namespace Ixrerio.Rpt.ProjAB
             switch ((ABID)filter.AnswerID)
             {
                 case ABID.GENERAL: return GetNextValueFromGeneral(subFilter);
-                case ABID.CategoryList: return GetNextValueFromCategory(filter);
-                case ABID.qGroupingListOrID: return GetNextValueFromGrouping(filter);
-                case ABID.CategoryAddons: return GetNextValueFromCategoryAddons(filter);
+                case ABID.CATEGORY: return GetNextValueFromCategory(filter);
+                case ABID.GROUPING: return GetNextValueFromGrouping(filter);
+                case ABID.CATEGORY_ADDON: return GetNextValueFromCategoryAddons(filter);
                 default: return ABStatus.NotHandled;
             }
         }
@@ -661,7 +661,7 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair subFilter = filter.Next;
             if (subFilter == null)
             {
-                if (QuestionID == ABID.CategoryList)
+                if (QuestionID == ABID.CATEGORY)
                 {
                     // LastAnswer is null on the first step, so GetNextCategory has to treat null
                     // as "start at the first category". The answer is then stored so the next step
@@ -677,7 +677,7 @@ namespace Ixrerio.Rpt.ProjAB
             }
             switch ((ABID)subFilter.Question.QuestionID)
             {
-                case ABID.CategoryList:
+                case ABID.CATEGORY:
                     if (subFilter.Next != null) return ABStatus.NotHandled;
                     var cat = subFilter.Answer.GetString();
                     return GetNextValueFromCategory(cat);
@@ -690,7 +690,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.LineItems:
+                case ABID.ITEM:
                     var wcInfo = (WorkOrderCategoryInfo)_woAccum.GetCategory(cat);
                     // An unknown category returns NoValue instead of EndOfEnums.
                     if (wcInfo == null) return ABStatus.NotFound;
@@ -712,7 +712,7 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair subFilter = filter.Next;
             if (subFilter == null)
             {
-                if (QuestionID == ABID.qGroupingListOrID)
+                if (QuestionID == ABID.GROUPING)
                 {
                     int grpID = -1;
                     // The first step of an enumeration starts from -1 so GetNextGroup returns the
@@ -731,7 +731,7 @@ namespace Ixrerio.Rpt.ProjAB
 
             switch ((ABID)subFilter.Question.QuestionID)
             {
-                case ABID.qGroupingListOrID:
+                case ABID.GROUPING:
                     if (subFilter.Next != null) return ABStatus.NotHandled;
                     var grpID = subFilter.Answer.GetInt();
                     return GetNextValueFromGrouping(grpID);
@@ -744,7 +744,7 @@ namespace Ixrerio.Rpt.ProjAB
         {
             switch (QuestionID)
             {
-                case ABID.LineItems:
+                case ABID.ITEM:
                     GroupingInfo grp = _woAccum.GetGroup(grpID);
                     if (grp == null) return ABStatus.NotFound;
                     int lineNum = _abEnum.ItemNum;
@@ -772,7 +772,7 @@ namespace Ixrerio.Rpt.ProjAB
             ABPair subFilter = filter.Next;
             if (subFilter != null) return ABStatus.NotHandled;
 
-            if (QuestionID == ABID.CategoryAddons)
+            if (QuestionID == ABID.CATEGORY_ADDON)
             {
                 // Addon categories are enumerated by index from zero up to CatSpecificAddonCount.
                 // GetCatAddon resolves each index.

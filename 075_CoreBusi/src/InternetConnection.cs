@@ -22,7 +22,9 @@ namespace Core.Busi
 		void StartChecking();
 	}
 
-	public class InternetConnection : IInternetConnection
+	// Also the INetworkState the sync queue takes (Ixrerio.MP.Proj hands it InternetConnection.Current, as the
+	// installer registers it): the same connection, announced through ConnectionEstablished and ConnectionLost too.
+	public class InternetConnection : IInternetConnection, INetworkState
 	{
 		private class RequestState
 		{
@@ -203,6 +205,15 @@ namespace Core.Busi
 		/// </summary>
 		public bool HasPreferredConnection { get; set; } = true;
 
+		// As Shared's InternetConnectionModel: the interface asked about is not told apart.
+		public bool HasConnectionWithInterface(NetworkInterface networkInterface)
+		{
+			return HasPreferredConnection;
+		}
+
+		public event Action ConnectionEstablished;
+		public event Action ConnectionLost;
+
 		public bool HasConnection
 		{ 
 			get { return _hasConnection; }
@@ -215,6 +226,8 @@ namespace Core.Busi
 
 					var ev = StatusChanged;
 					if (ev != null) { ev(value); }
+					var changed = value ? ConnectionEstablished : ConnectionLost;
+					if (changed != null) { changed(); }
 				}
 			}
 		}

@@ -433,6 +433,38 @@ namespace Core.Data
       }
     }
 
+    // Named by Ixrerio.MP.Proj (041's login presenters: logging of the login settings and of every network
+    // request, and the regional overrides easter egg); read like IsForcedOffline, on every access.
+    public static bool LogLoginSettings
+    {
+      get
+      {
+        var value = false;
+        GetRegValue(ref value, "LogLoginSettings");
+        return value;
+      }
+    }
+
+    public static bool ShouldLogAllRequests
+    {
+      get
+      {
+        var value = false;
+        GetRegValue(ref value, "ShouldLogAllRequests");
+        return value;
+      }
+    }
+
+    public static string RegionalOverrides
+    {
+      get
+      {
+        var value = string.Empty;
+        GetRegValue(ref value, "RegionalOverrides");
+        return value;
+      }
+    }
+
     private static void TestCriticalFlags()
     {
       GetRegValue(ref _FormCompatibilityVersionOverride, "FormCompatibilityVersionOverride");

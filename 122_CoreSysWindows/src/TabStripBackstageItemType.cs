@@ -32,8 +32,6 @@ namespace Core.Sys.Windows
         /// <summary>
         ///The item is a tree view.
         /// </summary>
-        TreeView,
-        // Named by 041, which no version of the enum held; added at the end, no number moved.
-        Radio,
+        TreeView
     }
 }

@@ -167,5 +167,7 @@ namespace Ixrerio.Data.ProjDoc
 		PrintCultureChanged = 1036,
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		PaymentTracker_PaymentVoided = 1037,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		ModifiedEstPayment = 1038,
 	}
 }

@@ -11,6 +11,9 @@ namespace Ixrerio.Data.ProjDoc
         UpgradedDoNotUseForSettlement = 3,
         ItemPotentiallyReplacedByAnother = 4,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
-        IncreasedQtyReplaced = 5
+        IncreasedQtyReplaced = 5,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        DETACH = 6,
+        REPLACECHILD = 7,
     }
 }

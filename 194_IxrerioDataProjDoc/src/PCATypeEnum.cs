@@ -12,6 +12,9 @@ namespace Ixrerio.Data.ProjDoc
 		EBRCB = 0,
 		Fraud = 1,
 		PolicyType = 2,
-		SDCP = 3
+		SDCP = 3,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Doc = 4,
+		PcaCalendar = 5,
 	}
 }

@@ -13,6 +13,8 @@ namespace Ixrerio.Data.ProjDoc
         Voided = 2,
         Submitted = 4,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
-        Deferred = 8
+        Deferred = 8,
+        // Named by 041 (the payment tracker's modified-payment audit entries), which no version of the enum held; added at the end, no number moved.
+        Chg = 16
     }
 }

@@ -49,5 +49,9 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 199 (Ixrerio.MP.Print: fire estimates' print options, large-loss filters), which no version of the enum held; added at the end, no number moved.
 		Fire = 31,
 		LARGE_LOSS = 32,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		AGGREGATE = 33,
+		Claim = 34,
+		Closed = 35,
 	}
 }

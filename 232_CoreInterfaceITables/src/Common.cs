@@ -949,7 +949,9 @@ namespace Core.Interface.ITables
         // Named by 005 (Ixrerio.MP.ProjMan: the schedule and resource locks), which no version of the enum held; added at the
         // end, no number moved.
         Permanent = 27,
-        Temporary = 28
+        Temporary = 28,
+        // Named by 093, which no version of the enum held; added at the end, no number moved.
+        AUTOFILL = 29
     }
     #endregion //Locking
 

@@ -527,6 +527,9 @@ namespace Core.Data.Estimation
 		DowngradeNoITS = 32,
 		ReplaceNoITS = 33,
 		UpgradeNoITS = 34,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Replaced = 35,
+		Alternate = 36,
 	}
 
 	/// <summary>

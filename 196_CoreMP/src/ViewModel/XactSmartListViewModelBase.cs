@@ -253,6 +253,20 @@ namespace Core.MP.ViewModel
         public RelayCommand ClosedCommand { get; private set; }
         public bool IsOkCancelVisible { get; set; }
 
+        /// <summary>
+        /// Named by Ixrerio.MP.Proj's price list selection (base(true)); no other member makes the commands. The
+        /// flag says whether the OK and Cancel buttons show; each command runs the handler of its name below.
+        /// </summary>
+        public DialogSmartListViewModelBase(bool isOkCancelVisible)
+        {
+            IsOkCancelVisible = isOkCancelVisible;
+            OKCommand = new RelayCommand(OnOK);
+            CancelCommand = new RelayCommand(OnCancel);
+            NoneCommand = new RelayCommand(OnNone);
+            ClosingCommand = new RelayCommand(OnClose);
+            ClosedCommand = new RelayCommand(OnClosed);
+        }
+
 
 
         public bool DialogResult { get; private set; }
