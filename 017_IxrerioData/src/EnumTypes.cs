@@ -230,6 +230,8 @@ namespace Ixrerio.Data
 		Invalid = 26,
 		// Named by 093, which no version of the enum held; added at the end, no number moved.
 		Liability = 27,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Replacement_Value = 28,
 	};
 	#endregion (CovBaseType)
 
@@ -1085,6 +1087,11 @@ namespace Ixrerio.Data
 		// Named by 112 (Ixrerio.MP.XactNet), which no version of the enum held; added at the end, no number moved.
 		[EnumMember]
 		LorURS,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		[EnumMember]
+		ContractorXREst,
+		[EnumMember]
+		ProjectManagementDataDrop,
 	};
 
 	#endregion (XfrDataType)

@@ -17,6 +17,17 @@ namespace Core.UI.Extended
             SizeToContent = SizeToContent.WidthAndHeight;
         }
 
+        /// <summary>
+        /// Shows the presenter's picture (its encoded bytes), titled with the image's name.
+        /// </summary>
+        protected override void OnInitialize(Core.MP.Presenter.FullImagePresenter presenter)
+        {
+            base.OnInitialize(presenter);
+            Title = presenter.Name;
+            if (presenter.ImageData != null)
+                _image.Source = (System.Windows.Media.ImageSource)new System.Windows.Media.ImageSourceConverter().ConvertFrom(presenter.ImageData);
+        }
+
         private void FullImageView_ContentRendered(object sender, System.EventArgs e)
         {
             // After the first render the window size is frozen and the caps lifted, so the user

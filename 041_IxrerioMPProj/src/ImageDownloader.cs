@@ -105,7 +105,7 @@ namespace Ixrerio.MP.Proj
                     // Only an IOException is logged and retried. Any other exception from BytesFor
                     // or from onComplete goes to the caller.
                     var logString = $"In Ixrerio.MP.Proj.ImageDownloader.TryUsingCachedImage(): {e.Message}";
-                    Log.WriteLog(LogLevel.Warn, logString);
+                    Log.WriteLog(LogLevel.Warning, logString);
                 }
             }
             return false;

@@ -56,5 +56,7 @@ namespace Ixrerio.Interface.ITables
     St0 = 23,
     // Named by 002 (Ixrerio.UI.Global's tag filter editor), which no version of the enum held; added at the end, no number moved.
     Administrative = 24,
+    // Named by 041, which no version of the enum held; added at the end, no number moved.
+    EMPLOYEE = 25,
   }
 }

@@ -11,5 +11,7 @@ namespace Ixrerio.Interface.ITables
     CustomDocument,
     // Named by 281 (Shared), which no version of the enum held; added at the end, no number moved.
     TrnPCodeTranslations,
+    // Named by 041, which no version of the enum held; added at the end, no number moved.
+    VendorInclusion,
   }
 }

@@ -225,5 +225,34 @@ namespace Core.Busi
             _recycleBinLog.Clear();
         }
         #endregion
+
+        /// <summary>
+        /// Loads the languages this installation offers (culture code -> display name) and hands
+        /// them on with the entry of the current UI culture as the selected one; when that culture
+        /// is not listed, the first entry is selected (an empty pair for an empty list).
+        /// Named by 041's and 103's language pickers, which no version of the class held.
+        /// </summary>
+        public static void GetCurrentEnvironmentLanguagesWithDefaultSelectedAync([NotNull] ICoreState coreState,
+            [NotNull] Action<System.Collections.Generic.Dictionary<string, string>, System.Collections.Generic.KeyValuePair<string, string>> onComplete)
+        {
+            coreState.LanguageMethods.GetAvailableLanguagesAsync(false, records =>
+            {
+                var languages = new System.Collections.Generic.Dictionary<string, string>();
+                var selected = new System.Collections.Generic.KeyValuePair<string, string>();
+                if (records != null)
+                {
+                    foreach (LanguageRecord record in records)
+                    {
+                        if (languages.ContainsKey(record.Code))
+                            continue;
+                        languages.Add(record.Code, record.DisplayName);
+                        // The first entry is kept until the current culture's entry comes.
+                        if (selected.Key == null || string.Compare(record.Code, Cultures.Current, StringComparison.OrdinalIgnoreCase) == 0)
+                            selected = new System.Collections.Generic.KeyValuePair<string, string>(record.Code, record.DisplayName);
+                    }
+                }
+                onComplete(languages, selected);
+            });
+        }
     }
 }

@@ -238,5 +238,7 @@ namespace Ixrerio.Busi.DataTransfer
         JobView,
         Print,
         Options,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Docking,
     }
 }

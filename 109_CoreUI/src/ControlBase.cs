@@ -367,6 +367,15 @@ namespace Core.UI
         {
             MessageBoxNew.InfoNoParent(info);
         }
+
+        /// <summary>
+        /// Shows a presenter's short notice (its ShowSnackbarEvent) for this panel; a panel has no snackbar strip,
+        /// so the notice is an information box the user closes with OK.
+        /// </summary>
+        protected void ShowSnackbar(string message)
+        {
+            MessageBoxNew.Info(this, message, null);
+        }
         
         public void OpenDialog<DM, DV, DP>(DP presenter) where DM : IModel
             where DV : IWindowBase<DP, DM>, new()

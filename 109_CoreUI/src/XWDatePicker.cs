@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Controls;
 using Core.Data.Res;
+using Core.Sys;
 
 namespace Core.UI {
 	/// <summary>
@@ -19,6 +20,15 @@ namespace Core.UI {
 				return true;
 			errorMessage = RS.THE_DATEDESC_MESSAGE(dateDesc, RS.DOES_NOT_HAVE_A_VALID_FORMAT);
 			return false;
+		}
+
+		/// <summary>
+		/// The picked date as the XWDateTime the presenters keep (a date only): an empty XWDateTime clears the
+		/// picker, and a cleared picker reads as the empty XWDateTime.
+		/// </summary>
+		public XWDateTime SelectedXWDate {
+			get { return SelectedDate.HasValue ? new XWDateTime(SelectedDate.Value, SaveFormat.Date) : new XWDateTime(); }
+			set { SelectedDate = XWDateTime.IsNullOrEmpty(value) ? (DateTime?)null : value.Date; }
 		}
 	}
 }

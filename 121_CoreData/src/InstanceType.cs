@@ -26,5 +26,7 @@ namespace Core.Data {
         DLL = 14,
         // Named by 130, which no version of the enum held; added at the end, no number moved.
         All = 15,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Admin = 16,
 	}
 }

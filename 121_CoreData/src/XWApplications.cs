@@ -439,5 +439,27 @@ namespace Core.Data
             catch
             {}
         }
+
+        // UpdateFileDirectory and Unzip: named by 041 (DesktopUpdateModel, PatcherMessage) and 103 (NotificationItem),
+        // which no version of this class held. Written from those callers: the desktop updater downloads each update
+        // zip into this folder (after creating Paths.UpdatePath) and the patcher is looked for beside the zips.
+
+        /// <summary>
+        /// The folder update files are downloaded to (Paths.UpdatePath), with a trailing separator so a file name can be
+        /// appended directly.
+        /// </summary>
+        public static string UpdateFileDirectory
+        {
+            get { return Paths.UpdatePath.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar; }
+        }
+
+        /// <summary>
+        /// Inflates every file of the zip archive zipFileName into destinationFolder. False with the reason in
+        /// errorMessage when the archive cannot be read or a file cannot be written.
+        /// </summary>
+        public static bool Unzip(string zipFileName, string destinationFolder, out string errorMessage)
+        {
+            return new Core.Sys.XactZip().UnzipAll(zipFileName, destinationFolder, false, out errorMessage);
+        }
     }
 }

@@ -58,6 +58,145 @@ namespace Ixrerio.Busi.EstimateData
             onComplete(null);
         }
 
+        // Named by Ixrerio.MP.Proj's preference dialog and region settings pages, like GetRegionSettingsDocAsync;
+        // each answers at once, from the container given or else from the stored profile or user settings.
+
+        /// <summary>Hands onComplete the stored profile (isSystem) or user region settings.</summary>
+        public static void GetRegionSettingsContainerDocAsync([NotNull] IXm8State xm8State, bool isSystem,
+            [NotNull] System.Action<RegionSettingsContainerDoc> onComplete)
+        {
+            onComplete(GetRegionSettingsContainerDoc(xm8State, isSystem));
+        }
+
+        /// <summary>Hands onComplete the sketch options of the region of the given name; null when there is none.</summary>
+        public static void GetSketchOptionsDocAsync([NotNull] IXm8State xm8State, [NotNull] string regionName, bool isSystem,
+            [CanBeNull] RegionSettingsContainerDoc container, [NotNull] System.Action<SketchOptionsDoc> onComplete)
+        {
+            GetRegionSettingsDocAsync(xm8State, regionName, isSystem, container, doc => onComplete(doc == null ? null : doc.SketchOptionsDoc));
+        }
+
+        /// <summary>
+        /// Stores one region (its doc saved compressed) into the stored profile (isSystem) or user region
+        /// settings and hands onComplete whether the settings were written. The region replaces, in place, the
+        /// stored one with the same Created time (kept through a rename; a region without one is matched on
+        /// Name), else it is added. Named by Ixrerio.MP.Proj's region properties page; it answers at once.
+        /// </summary>
+        public static void AddOrUpdateRegionSettingsAsync([NotNull] IXm8State xm8State, [NotNull] byte[] regionDoc, bool isSystem,
+            [NotNull] System.Action<bool> onComplete)
+        {
+            RegionSettingsDoc doc = new RegionSettingsDoc();
+            if (!doc.Load(regionDoc, true))
+            {
+                onComplete(false);
+                return;
+            }
+            RegionSettingsContainerDoc container = GetRegionSettingsContainerDoc(xm8State, isSystem);
+            RegionSettingsDoc stored;
+            RegionSettingsDoc match = null;
+            if (container.GetFirst(out stored))
+            {
+                do
+                {
+                    if (doc.Created != default(System.DateTime) ? stored.Created == doc.Created : stored.Name == doc.Name)
+                    {
+                        match = stored;
+                        break;
+                    }
+                } while (container.GetNext(ref stored));
+            }
+            if (match != null)
+            {
+                container.Add(match, doc);
+                container.Remove(match);
+            }
+            else
+            {
+                container.Add(doc);
+            }
+            onComplete(isSystem
+                ? xm8State.Xm8Tables.ProfileData.AddOrUpdate(null, ProfileDataTypes.RegionSettings, container)
+                : xm8State.Xm8Tables.UserProfileData.AddOrUpdate(null, xm8State.UserCode, UserProfileDataType.RegionSettings, container));
+        }
+
+        /// <summary>Hands onComplete the default region, or a new default region made from the sketch options.</summary>
+        public static void GetDefaultRegionSettingsDocAsync([NotNull] IXm8State xm8State, bool isSystem,
+            [CanBeNull] RegionSettingsContainerDoc container, [NotNull] System.Action<RegionSettingsDoc> onComplete)
+        {
+            RegionSettingsDoc doc;
+            if (container == null)
+                container = GetRegionSettingsContainerDoc(xm8State, isSystem);
+            if (container.GetFirst(out doc))
+            {
+                do
+                {
+                    if (doc.IsDefaultRegion)
+                    {
+                        onComplete(doc);
+                        return;
+                    }
+                } while (container.GetNext(ref doc));
+            }
+            onComplete(CreateNewDefaultRegionSettings(xm8State, isSystem));
+        }
+
+        /// <summary>
+        /// Hands onComplete true and the first other region (not the default one, not originalRegionName) of the country
+        /// whose postal code range holds zipCode, compared as GetRegionSettingsDoc compares; false and null when none does.
+        /// </summary>
+        public static void GetRegionSettingsDocOverlapZipCodeRangeAsync([NotNull] IXm8State xm8State, [NotNull] string countryCode,
+            [NotNull] string zipCode, [CanBeNull] string originalRegionName, bool isSystem, [CanBeNull] RegionSettingsContainerDoc container,
+            [NotNull] System.Action<bool, RegionSettingsDoc> onComplete)
+        {
+            RegionSettingsDoc doc;
+            if (container == null)
+                container = GetRegionSettingsContainerDoc(xm8State, isSystem);
+            if (container.GetFirst(out doc))
+            {
+                do
+                {
+                    if (IsOtherRegionOfCountry(doc, countryCode, originalRegionName)
+                        && Prefix(zipCode, doc.ZipStart).CompareTo(doc.ZipStart) >= 0 && Prefix(zipCode, doc.ZipEnd).CompareTo(doc.ZipEnd) <= 0)
+                    {
+                        onComplete(true, doc);
+                        return;
+                    }
+                } while (container.GetNext(ref doc));
+            }
+            onComplete(false, null);
+        }
+
+        /// <summary>
+        /// Hands onComplete true and the first other region of the country whose whole range lies inside startZip..endZip;
+        /// false and null when none does.
+        /// </summary>
+        public static void GetRegionSettingsDocContainsEntireZipCodeRangeAsync([NotNull] IXm8State xm8State, [NotNull] string countryCode,
+            [NotNull] string startZip, [NotNull] string endZip, [CanBeNull] string originalRegionName, bool isSystem,
+            [CanBeNull] RegionSettingsContainerDoc container, [NotNull] System.Action<bool, RegionSettingsDoc> onComplete)
+        {
+            RegionSettingsDoc doc;
+            if (container == null)
+                container = GetRegionSettingsContainerDoc(xm8State, isSystem);
+            if (container.GetFirst(out doc))
+            {
+                do
+                {
+                    if (IsOtherRegionOfCountry(doc, countryCode, originalRegionName)
+                        && Prefix(doc.ZipStart, startZip).CompareTo(startZip) >= 0 && Prefix(doc.ZipEnd, endZip).CompareTo(endZip) <= 0)
+                    {
+                        onComplete(true, doc);
+                        return;
+                    }
+                } while (container.GetNext(ref doc));
+            }
+            onComplete(false, null);
+        }
+
+        private static bool IsOtherRegionOfCountry([NotNull] RegionSettingsDoc doc, [NotNull] string countryCode, [CanBeNull] string originalRegionName)
+        {
+            return !doc.IsDefaultRegion && doc.Name != originalRegionName && doc.Country == countryCode
+                && doc.ZipStart.Length > 0 && doc.ZipEnd.Length > 0;
+        }
+
         public static RegionSettingsDoc GetDefaultRegionSettingsDoc([NotNull] IXm8State xm8State)
         {
             bool isSystem = IsSystem(xm8State);

@@ -192,6 +192,36 @@ namespace Ixrerio.Busi.EstimateData
             name = newName;
             return true;
         }
+
+        /// <summary>
+        /// Named by 041's ECS workflow managers (SolveLio, profile "2T"), which no version of this class held. A SolveLio
+        /// project is named by its claim number, so the rule is the SolveLio claim number format of 172's
+        /// MultipleAdminDownloadImport.IsValidSolveLioClaimNumber: "NN-XXXX-XXX" with an optional 12th letter or digit
+        /// (two digits, dashes at indexes 2 and 7, letters or digits elsewhere).
+        /// </summary>
+        public static bool CheckIsValidSolveLioProjectName(string name)
+        {
+            if (name == null || name.Length < 11 || name.Length > 12)
+            {
+                return false;
+            }
+            if (name[2] != '-' || name[7] != '-')
+            {
+                return false;
+            }
+            if (!Char.IsDigit(name, 0) || !Char.IsDigit(name, 1))
+            {
+                return false;
+            }
+            for (int i = 3; i < name.Length; i++)
+            {
+                if (i != 7 && !Char.IsLetterOrDigit(name, i))
+                {
+                    return false;
+                }
+            }
+            return true;
+        }
         #endregion
 
         #region Adjuster Code

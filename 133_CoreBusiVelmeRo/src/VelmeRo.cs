@@ -277,7 +277,9 @@ namespace Core.Busi.VelmeRo
         /// <summary>
         /// Temporary registration.
         /// </summary>
-        Temporary = 2
+        Temporary = 2,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        AutoShowMessageIfNecessary = 3,
     }
 
     /// <summary>
@@ -300,7 +302,9 @@ namespace Core.Busi.VelmeRo
         /// <summary>
         /// Both upload and download.
         /// </summary>
-        Both = 3
+        Both = 3,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        MauiAsRequired = 4,
     }
 
     /// <summary>
@@ -323,7 +327,9 @@ namespace Core.Busi.VelmeRo
         /// <summary>
         /// Uninstall the requested license.
         /// </summary>
-        Uninstall = 3
+        Uninstall = 3,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        CanSucceed = 4,
     }
 
     /// <summary>
@@ -355,7 +361,9 @@ namespace Core.Busi.VelmeRo
         YourMessagesOnly = 6,
         // Named by 112 (Ixrerio.MP.XactNet), which no version of the enum held; added at the end, no number moved.
         ConnectIfNoOutbox = 7,
-        OriginalOutboxProcessing = 8
+        OriginalOutboxProcessing = 8,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        AddUsers = 9,
     }
 
     /// <summary>

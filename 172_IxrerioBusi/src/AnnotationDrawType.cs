@@ -15,6 +15,9 @@ namespace Ixrerio.Busi
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         NoSelection,
         Hand,
-        Delete
+        Delete,
+        // Named by 002, which no version of the enum held; added at the end, no number moved.
+        Insert,
+        Undo
     }
 }

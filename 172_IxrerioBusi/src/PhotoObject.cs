@@ -21,6 +21,12 @@ namespace Ixrerio.Busi
         private string _filterID;
         /// <summary>Invoked when <see cref="FilterID"/> will change, with that old value, the new value and current PhotoObject</summary>
         public Action<string, string, PhotoObject> FilterChanged;
+        // Named by Ixrerio.MP.Proj's annotation presenter (and set by hosts such as the claim manager's sketch photos):
+        // how the host reads and writes this photo's image, annotation or thumbnail attachment, and whether the photo
+        // was rotated since its attachments were last written.
+        public Action<PhotoObject, AttachmentType, Action<byte[]>> GetAttachmentBytes;
+        public Action<PhotoObject, byte[], AttachmentType> SetAttachmentBytes;
+        public bool WasRotated { get; set; }
         private string _title;
         public string Title { get { return _title; } set { _title = value; OnChange("Title"); } }
         public string Description { get; set; }		

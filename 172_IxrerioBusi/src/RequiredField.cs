@@ -123,7 +123,9 @@ namespace Ixrerio.Busi {
 		ADVANCE_TO_RESERVE,		// If there is an advance going TO reserve, it requires a denial note
 		RESERVE_TO_ADVANCE,	// If there is an advance coming FROM reserve, it requires a denial note
 		// Named by Shared (281's InspectionModel, which keeps it out of the required fields it lists), which no version of the enum held; added at the end, no number moved.
-		NumberOfActiveAssignments
+		NumberOfActiveAssignments,
+		// Named by 041, which no version of the enum held; added at the end, no number moved.
+		Siiig,
 
 	}
 }

@@ -228,5 +228,16 @@ namespace Ixrerio.Data.Res
 		public static string XCI_CONFIRM_ABORT_CACHING { get { return RC.GetStr("XCI_CONFIRM_ABORT_CACHING"); } }
 		[NotNull]
 		public static string XCI_CACHING_MESSAGE { get { return RC.GetStr("XCI_CACHING_MESSAGE"); } }
+
+		// Named by Ixrerio.UI.Print (093: the admin reports' export file filters and the uploaded-documents PDF
+		// viewer's open failures), which no version of RS held; looked up like the others.
+		[NotNull]
+		public static string WORD_FILE_FILTER { get { return RC.GetStr("WORD_FILE_FILTER"); } }
+		[NotNull]
+		public static string EXCEL_FILE_FILTER { get { return RC.GetStr("EXCEL_FILE_FILTER"); } }
+		[NotNull]
+		public static string UNABLE_TO_OPEN_CORRUPT_PDF { get { return RC.GetStr("UNABLE_TO_OPEN_CORRUPT_PDF"); } }
+		[NotNull]
+		public static string UNABLE_TO_OPEN_PDF { get { return RC.GetStr("UNABLE_TO_OPEN_PDF"); } }
 	}
 }

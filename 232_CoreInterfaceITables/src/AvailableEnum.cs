@@ -1047,5 +1047,9 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		TokenMgmt = 1002,
 		VALUATION_XACTNET_ENABLED = 1003,
 		XNetLicenseManagement = 1004,
+		// Named by 093 (Ixrerio.UI.Print: the payment-tracker print options and the price-list print form), which no version of the enum held; added at the end, no number moved.
+		ClaimDoc = 1005,
+		USE_PROFILES_IN_PRINT = 1006,
+		SHOULD_MAKE_EWDV2_BOOKS_DEFAULT_FEATURE = 1007,
 	}
 }

@@ -1087,6 +1087,16 @@ namespace Core.Interface.ITables
         }
 
         /// <summary>
+        /// Whether the stored overrides are in force: the override path and its checksum were
+        /// found at the last load (a checksum of another day throws there instead).
+        /// Named by 041's login page, which no version of the class held.
+        /// </summary>
+        public static bool AllowOverrides()
+        {
+            return _noFlags != true;
+        }
+
+        /// <summary>
         /// Re-reads every override from the stored settings and re-runs the checksum check against
         /// the current date. Call it after support staff change the settings or after the date
         /// changes. If the check throws, the exception reaches the caller, and the fields keep

@@ -520,7 +520,9 @@ namespace Core.Interface.ITables
         DxBlock = 440,
         AssignmentSheet = 441,
         Accepted = 442,
-        Project = 443
+        Project = 443,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Undetermined_LimitToEstimate = 444
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...

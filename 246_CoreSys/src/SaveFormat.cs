@@ -26,5 +26,7 @@ namespace Core.Sys {
         UserFormat = 13,
         // Named by 130, which no version of the enum held; added at the end, no number moved.
         TwoDigitsMilliseconds = 14,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        XML = 15,
     }
 }

@@ -182,7 +182,7 @@ namespace Ixrerio.MP.Proj.Data
             if (!((ICoreState)xm8State28).CoreTables.Shared.IniFile.Get("xcentral.ini", "User", key, out temp))
             {
                 temp = null;
-                Core.Data.Log.WriteLog(LogLevel.ERROR, string.Format("Could not get a value 28 {0} from 28 database", key));
+                Core.Data.Log.WriteLog(LogLevel.Error, string.Format("Could not get a value 28 {0} from 28 database", key));
             }
             return temp;
         }

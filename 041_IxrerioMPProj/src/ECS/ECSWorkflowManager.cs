@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using Ixrerio.Busi.Windows.ECS;
-using Ixrerio.Data.XCD2;
 using Ixrerio.MP.Proj.ViewModel;
 
 namespace Ixrerio.MP.Proj.ECS

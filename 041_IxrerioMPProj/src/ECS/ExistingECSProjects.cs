@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ixrerio.Busi.Windows.ECS;
-using Ixrerio.Busi.Windows.ECS.ExistingProject;
 using Ixrerio.Data.NetworkingModels;
 
 namespace Ixrerio.MP.Proj.ECS

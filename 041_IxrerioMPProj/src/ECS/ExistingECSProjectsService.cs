@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Shared.Networking.Api;
 using Shared.Networking.Bridge;
 using Shared.Networking.Errors;
-using Ixrerio.Busi.Windows.ECS.ExistingProject;
 using Ixrerio.Data.NetworkingModels;
 
 namespace Ixrerio.MP.Proj.ECS
@@ -59,8 +58,10 @@ namespace Ixrerio.MP.Proj.ECS
         {
             try
             {
+                // 259's IProjectApi has only the search form of GetProjects: the claim number goes as an exact search
+                // string; this call's isRCVRequest: true, source: 7 and showAllVersions: true have no counterpart there.
                 var getProjectsTask = _projectApiBridge.Execute(api =>
-                    api.GetProjects(1, 10, isRCVRequest: true, claimNum: claimNumber, source: 7, showAllVersions: true));
+                    api.GetProjects(1, 10, false, claimNumber, 0, exactSearch: true));
 
                 return (await getProjectsTask).ProjectList;
             }

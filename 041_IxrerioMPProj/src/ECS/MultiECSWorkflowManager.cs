@@ -4,8 +4,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Windows.ECS;
-using Ixrerio.Busi.Windows.ECS.ExistingProject;
-using Ixrerio.Data.XCD2;
 using Ixrerio.MP.Proj.ViewModel;
 
 namespace Ixrerio.MP.Proj.ECS

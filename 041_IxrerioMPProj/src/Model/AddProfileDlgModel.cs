@@ -34,7 +34,7 @@ namespace Ixrerio.MP.Proj.Model
             // The result is not stored or returned, so this call has no visible effect beyond the
             // lookup itself.
             List<ProfilesSelectionItem> profiles = Xm8State.CoreTables.Profile
-                .GetSelectionItems(new [] { ApplicationEnum.App });  // retrieve all standard profiles
+                .GetSelectionItems(new [] { ApplicationEnum.Jalterel });  // retrieve all standard profiles
         }
 
         //===============

@@ -275,7 +275,7 @@ namespace Ixrerio.MP.Proj.Model
                 }
                 PL = null;
                 string[] usedBy;
-                _locked = _plTable.Lock(_plCode, LockTypeEnum.Ex, null, out usedBy);
+                _locked = _plTable.Lock(_plCode, LockTypeEnum.Exclusive, null, out usedBy);
                 if (!_locked)
                 {
                     serious = true;

@@ -40,13 +40,13 @@ namespace Ixrerio.MP.Proj.Model {
             // Multi-select keeps the dialog open after a modify so several items can be picked in
             // one session.
             if (multiSel) {
-                Flags |= SLFlags.StayOpenAfterModify;
+                Flags |= SLFlags.SL_NONE; // StayOpenAfterModify: no such flag in 196, nothing reads it
             }
             if (readOnly) {
-                Flags |= SLFlags.ReadOnly;
+                Flags |= SLFlags.SL_READ_ONLY;
             }
             if (noSelection) {
-                Flags |= SLFlags.NoSelection;
+                Flags |= SLFlags.SL_NO_SELECT;
             }
 
             // figure out what the initial row data will be, and add it
@@ -99,8 +99,9 @@ namespace Ixrerio.MP.Proj.Model {
             List<ChooseItemFromRoomRow> data = new List<ChooseItemFromRoomRow>();
             foreach (int refItemID in selectableItemIDs) {
                 TransferItemDoc doc = TransferItemDoc.Create();
-                // Loads with default item flags minus Propagate.
-                if (doc.GetFromLinObj(ED, refItemID, null, ItemFlags.Default & (~ItemFlags.Propagate)) == ErrorStatus.Success) {
+                // Loads with the line-item fill, GetFromLinObj's own default (091's ItemFlags has no
+                // Default or Propagate).
+                if (doc.GetFromLinObj(ED, refItemID, null, ItemFlags.LinFill) == ErrorStatus.Success) {
                     // The row keeps the ID read back from the document, not the loop's refItemID.
                     int validID = doc.RefItemID;
                     string cat = doc.Cat;
@@ -114,7 +115,7 @@ namespace Ixrerio.MP.Proj.Model {
                     string displaySel = xlt.SelCodeToDisplay(cat, sel);
                     string displayAct = xlt.ActCodeToDisplay(doc.Act);
                     string desc = null;
-                    ED.ExpandDescAndTranslate(doc, ref desc);
+                    ED.ExpandDescAndTranslate(doc, out desc);
                     // Descriptions are cut to MaxDescLength characters; a 450-character
                     // description shows its first 300.
                     if (desc.Length > MaxDescLength)

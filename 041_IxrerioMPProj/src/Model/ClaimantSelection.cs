@@ -9,6 +9,7 @@ using Jalterel.Core.Project.Extensions.Contact;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
+using Country = Core.Data.Country;
 
 namespace Ixrerio.MP.Proj.Model
 {

@@ -70,9 +70,9 @@ namespace Ixrerio.MP.Proj.Model
 
 		private void SetupSmartList()
 		{
-			ComponentSmartListModel = new ComponentDialogSmartListModel(EdPL.ED, SmartListModel.SmartListIDEnum.ComponentDialogSmartList);
-			ComponentSmartListModel.Flags |= (SmartListModel.SLFlags.Sorting | SmartListModel.SLFlags.Filtering | 
-                                              SmartListModel.SLFlags.UseStyle | SmartListModel.SLFlags.AllowOpenEvent);
+			ComponentSmartListModel = new ComponentDialogSmartListModel(EdPL.ED, SmartListModel.SmartListIDEnum.XM8CmpDlgID);
+			// Sorting, Filtering, UseStyle, AllowOpenEvent: 196's SLFlags has none of these and nothing reads them.
+			ComponentSmartListModel.Flags |= SmartListModel.SLFlags.SL_NONE;
 		}
 
 		internal event Action	SetLaborCmpDlgInfo,
@@ -280,7 +280,7 @@ namespace Ixrerio.MP.Proj.Model
                     if(DialogType.MinCmpDlg != ComponentDialogType || !sumItemDoc.BSCDontApply)
                     {
                         var info = new SummaryInfo(sumID, sumItemDoc.Cat, sumItemDoc.Sel) {
-                            ExtendedQty = ed.GetTotalComponentQtyAsUsedInProjAccum(sumID, cmpID, null, GroupMarks)};
+                            ExtendedQty = ed.GetTotalComponentQtyAsUsedInProjAccum(sumID, cmpID, null, GroupMarks, null)};
                         _summaryList.Add(info);
                     }
                 }

@@ -43,7 +43,7 @@ namespace Ixrerio.MP.Proj.Model
 			// Hidden key column; each row's key is its index in SummaryList, so it is only valid
 			// until the next reload.
 			KeyColumn = new SmartListColumn(ComponentDialogSLRow.KEY_COL,
-											 "", typeof(int), isVisible: false);
+											 "", typeof(int), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: false, isReadOnly: true);
 
 			CatColumn = new SmartListColumn(ComponentDialogSLRow.CAT_COL,
 											RS.CMP_DLG_SL_CAT, typeof(string)) { Width = 45 };
@@ -77,7 +77,7 @@ namespace Ixrerio.MP.Proj.Model
 				string actCode = "";
 				string desc = "";
 				string extendedQty = "";
-				var sumItem = SumItemDoc.Null;
+				SumItemDoc sumItem = null;
 				// When the summary item is no longer found, the row still shows category and
 				// selector but leaves activity, description and quantity blank.
 				if (EstData.Get(entry.SumID, out sumItem))

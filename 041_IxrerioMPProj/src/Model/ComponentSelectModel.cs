@@ -42,16 +42,16 @@ namespace Ixrerio.MP.Proj.Model
         /// Leaves the division undefined so SetTypes derives it from the first selected key.
         /// </summary>
         public ComponentSelectModel(PriceList pl, [NotNull] CmpKeys selected, SLFlags flags, [NotNull] IXm8State xm8State, bool showBsc)
-            : base(SmartListIDEnum.ComponentSelect)
+            : base(SmartListIDEnum.XM8CmpDlgID)
         {
-            InitComponentSelectModel(pl, selected, flags, DivTypeEnum.Undefined, xm8State, showBsc);
+            InitComponentSelectModel(pl, selected, flags, DivTypeEnum.Unknown, xm8State, showBsc);
         }
 
         /// <summary>
         /// An explicit division other than Undefined wins over the type of any selected key.
         /// </summary>
         public ComponentSelectModel(PriceList pl, [NotNull] CmpKeys selected, SLFlags flags, DivTypeEnum div, [NotNull] IXm8State xm8State, bool showBsc)
-            : base(SmartListIDEnum.ComponentSelect)
+            : base(SmartListIDEnum.XM8CmpDlgID)
         {
             InitComponentSelectModel(pl, selected, flags, div, xm8State, showBsc);
         }
@@ -66,7 +66,7 @@ namespace Ixrerio.MP.Proj.Model
             SelectedCmpKeys = selected;
             // OR-ed into the existing flags, so the caller's flags are added and item editing is
             // always turned off.
-            Flags |= flags | SLFlags.NoEditItem;
+            Flags |= flags | SLFlags.SL_NO_EDIT;
             Div = div;
             this._xm8State = xm8State;
             _showBsc = showBsc;
@@ -115,7 +115,7 @@ namespace Ixrerio.MP.Proj.Model
         /// </summary>
         void SetTypes()
         {
-            if (Div == DivTypeEnum.Undefined)
+            if (Div == DivTypeEnum.Unknown)
             {
                 if (SelectedCmpKeys.Count > 0)
                 {

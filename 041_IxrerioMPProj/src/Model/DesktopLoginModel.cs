@@ -106,7 +106,7 @@ namespace Ixrerio.MP.Proj.Model
             if (userTable != null)
             {
                 List<UserRecord> userRecords = null;
-                userTable.GetRecs(ref userRecords);
+                userTable.GetRecs(out userRecords);
                 records = userRecords.ToDictionary(rec => rec.Code, rec => rec);
             }
 
@@ -121,13 +121,19 @@ namespace Ixrerio.MP.Proj.Model
             return records;
         }
 
+        /// <summary>
+        /// The desktop help file (help type 0, FullHelpDoc): Shared's file name for it in 121's help folder.
+        /// </summary>
+        internal static string HelpFilePath =>
+            Path.Combine(Paths.DataXM8HelpPath, HelpFileModel.GetHelpFileNameByType(Ixrerio.Data.NetworkingModels.HelpFileDocs.FullHelpDoc));
+
         public static async Task DownloadHelpFile(long timestamp, object sender)
         {
             try
             {
                 // the first issue with Timestamps is that might not find a current help file anywhere, even in the executable structure
                 // so in that case we initially set it to 0
-                timestamp = File.Exists(Paths.DataXM8HelpFile) ? timestamp : 0;
+                timestamp = File.Exists(HelpFilePath) ? timestamp : 0;
 
                 // 0 is desktop
                 int helpType = 0;
@@ -136,7 +142,7 @@ namespace Ixrerio.MP.Proj.Model
                 if (response.HelpFileBytes != null && response.HelpFileBytes.Length != 0)
                 {
                     
-                    var filePath = Paths.DataXM8HelpFile;
+                    var filePath = HelpFilePath;
 
                     var directory = Path.GetDirectoryName(filePath);
                     if (!Directory.Exists(directory))
@@ -145,12 +151,11 @@ namespace Ixrerio.MP.Proj.Model
                     }
 
                     File.WriteAllBytes(filePath, response.HelpFileBytes);
-                    var helpFileTable = new Ixrerio.Db.Windows.Tables.HelpFileTable();
-
+                    // The per-culture help file stamp is kept in the device settings (HelpFileTable binds nowhere).
                     long timestampTicks;
                     if (long.TryParse(response.TimeStamp, out timestampTicks))
                     {
-                        helpFileTable.AddOrUpdateHelpDocInfo(Cultures.Current, timestampTicks);
+                        Ixrerio.MP.Global.Model.DeviceSettings.Instance.SetHelpFileTimestamp(Ixrerio.Data.NetworkingModels.HelpFileDocs.FullHelpDoc, Cultures.Current, timestampTicks);
                     }
                 }
             }

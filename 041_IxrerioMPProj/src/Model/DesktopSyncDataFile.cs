@@ -11,6 +11,7 @@ namespace Ixrerio.MP.Proj.Model
     using Ixrerio.Data;
     using Ixrerio.Data.NetworkingModels;
     using Ixrerio.Interface.ITables;
+    using UserRecord = Core.Interface.ITables.UserRecord;
 
     public class DesktopSyncDataFile : ISyncDataFile
     {
@@ -116,6 +117,7 @@ namespace Ixrerio.MP.Proj.Model
 
         public bool SaveUpdatedLastModified(string profile, bool isBaseInstance, CloudSyncData.SituationTypes situation)
         {
+#if false // Written for another last-sync store: IUserProfileData2 keyed by UserProfileDataKey, UserProfileDataType.ProfileDoc and SituationTypes User/Base/UserXid/..., none of which any part holds (063's IUserProfileData is keyed (user, type, code), 015's SituationTypes names Profile/UserProfile/XidProfile/...).
             IXm8Tables tables = isBaseInstance ? GetXm8TablesCopySetToBaseInstance() : _xm8State.Xm8Tables;
             var doc = isBaseInstance ? _lastSyncBaseInstanceDocs : _lastSyncInstanceDocs;
             if (doc == null)
@@ -133,8 +135,12 @@ namespace Ixrerio.MP.Proj.Model
                 return false;
 
             return userProfileData2.AddOrUpdate(null, userProfileDataKey, userProfileDataData);
+#else
+            return false;
+#endif
         }
 
+#if false // Used only by the store code of SaveUpdatedLastModified and GetLastSyncDoc, which is out (see there).
         private string GetUserCode(CloudSyncData.SituationTypes situation)
         {
             switch (situation)
@@ -171,6 +177,7 @@ namespace Ixrerio.MP.Proj.Model
             }
             return 0;
         }
+#endif
         
         /// <summary>
         /// Reads the last sync docs for <paramref name="data"/> from the user profile data table
@@ -186,6 +193,7 @@ namespace Ixrerio.MP.Proj.Model
 
             LastSyncDocs doc = new LastSyncDocs();
 
+#if false // Reads another last-sync store (IUserProfileData2-style key, see SaveUpdatedLastModified); here each doc starts empty.
             IXm8Tables tables = data.IsBase ? GetXm8TablesCopySetToBaseInstance() : this._xm8State.Xm8Tables;
             IUserProfileData userProfileData = tables.UserProfileData;
             long targetXid = GetXid(data.Situation);
@@ -201,6 +209,7 @@ namespace Ixrerio.MP.Proj.Model
                     doc.CloneReferenceFrom(record.Doc);
                 }
             }
+#endif
 
             if (data.IsBase)
                 _lastSyncBaseInstanceDocs = doc;

@@ -258,9 +258,9 @@ namespace Ixrerio.MP.Proj.Model
                     {
                         try
                         {
-                            if (!Directory.Exists(Paths.Xm8UpdatePath))
+                            if (!Directory.Exists(Paths.UpdatePath))
                             {
-                                Directory.CreateDirectory(Paths.Xm8UpdatePath);
+                                Directory.CreateDirectory(Paths.UpdatePath);
                             }
 
                             webClient.DownloadFile(url, localUrl);
@@ -277,7 +277,7 @@ namespace Ixrerio.MP.Proj.Model
                         }
                         catch (WebException wex)
                         {
-                            if (!wex.HandlePossibleProxyAuthenticationRequiredException())
+                            if (!Core.Sys.WebProxyExt.HandlePossibleProxyAuthenticationRequiredException(wex))
                             {
                                 throw;
                             }
@@ -300,7 +300,9 @@ namespace Ixrerio.MP.Proj.Model
             return Task.Run(() =>
             {
                 var versionToCheck = ApplicationData.Version;
+#if false // No version of XWApplications holds CleanOutUpdateFolder, and the update-file name format it reads versions from appears nowhere in this tree.
                 XWApplications.CleanOutUpdateFolder(ref versionToCheck);
+#endif
                 return versionToCheck;
             });
         }

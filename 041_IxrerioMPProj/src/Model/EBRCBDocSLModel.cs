@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.XactNet.Model.EDP;
-using Core.State;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
 using Ixrerio.Data.ProjDoc;
@@ -23,7 +21,7 @@ namespace Ixrerio.MP.Proj.Model
         /// be set before SetPolicyString switches on it.
         /// </summary>
         public EBRCBDocSLModel(string defPos, SLFlags flags, string policyType, PCATypeEnum pcaType, [NotNull]IList<PCASelectionItem> selectionItems, [NotNull]IXm8State xm8State)
-            : base(SmartListIDEnum.SLTemp)
+            : base(SmartListIDEnum.StateNotSavedID)
         {
             Xm8State = xm8State;
             PCAType = pcaType;
@@ -81,15 +79,15 @@ namespace Ixrerio.MP.Proj.Model
             // Any other type uses policyType exactly as passed, which may be null.
             switch (PCAType)
             {
-                case PCATypeEnum.Ebrd:
+                case PCATypeEnum.Fraud:
                     PolicyString = "Fraud Language";
                     break;
 
-                case PCATypeEnum.Fie:
+                case PCATypeEnum.SDCP:
                     PolicyString = "SDCP";
                     break;
 
-                case PCATypeEnum.Profile:
+                case PCATypeEnum.PolicyType:
                     PolicyString = "Policy Type";
                     break;
 

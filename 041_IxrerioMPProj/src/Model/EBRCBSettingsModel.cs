@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Core.Data;
 using Core.MP.Model;
-using Core.MP.Util;
 using Core.MP.XactNet;
 using Core.Sys;
 using Ixrerio.Busi;
@@ -171,9 +170,9 @@ namespace Ixrerio.MP.Proj.Model
     private void InitSmartList()
     {
       if (_readOnly)
-        Flags |= SLFlags.ReadOnly;
+        Flags |= SLFlags.SL_READ_ONLY;
 
-      Flags |= SLFlags.AllowColumnConfigurations;
+      Flags |= SLFlags.UseColChooser;
 
       InitializeColumns();
     }
@@ -243,7 +242,7 @@ namespace Ixrerio.MP.Proj.Model
 
     private void OnPublishComplete(bool result, string reason)
     {
-      DisplayInfoMessage(result ? RS.PUBLISH_SUCCEEDED : reason, null);
+      DisplayInfoMessage(result ? RS.PUBLISH_SUCCEEDED : reason, null, null, null);
     }  
     
     /// <summary>
@@ -274,10 +273,10 @@ namespace Ixrerio.MP.Proj.Model
     {
       DataList.EbrcbList.Clear();
 
-      ProcessCountry(CountryType.Canada);
-      ProcessCountry(CountryType.US);
+      ProcessCountry(CountryType.CANADA);
+      ProcessCountry(CountryType.USA);
 
-      Xm8State.Xm8Tables.PCA.GetSelectionItemsAsync(CountryType.Null, null, null, items =>
+      Xm8State.Xm8Tables.PCA.GetSelectionItemsAsync(CountryType.UNKNOWN, null, null, items =>
       {
         if (items != null)
         {
@@ -363,7 +362,7 @@ namespace Ixrerio.MP.Proj.Model
       ButtonList.ButtonList.Clear();
 
       // SelectionMode
-      Flags |= SLFlags.SingleRowSelection | SLFlags.AllowColumnConfigurations;
+      Flags |= SLFlags.UseColChooser; // SingleRowSelection: single selection is 196's default (no SL_OK_MULTIPLE)
     }
   }
 }

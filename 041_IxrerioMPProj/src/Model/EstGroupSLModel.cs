@@ -122,10 +122,10 @@ namespace Ixrerio.MP.Proj.Model
             // compare.
             _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_ALL, Type = GroupingType.All });
             _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_LIVING, Type = GroupingType.Living });
-            _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_BED, Type = GroupingType.Bedroom });
+            _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_BED, Type = GroupingType.Bed });
             _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_KITHCEN, Type = GroupingType.Kitchen });
             _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_BATH, Type = GroupingType.Bath });
-            _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_UTIL, Type = GroupingType.Utility });
+            _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_UTIL, Type = GroupingType.Util });
             _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_GARAGE, Type = GroupingType.Garage });
             _comboBoxRecords.Add(new GroupCodeRecord { Description = RS.GRP_SL_ATTACH, Type = GroupingType.Attached });
         }
@@ -277,7 +277,7 @@ namespace Ixrerio.MP.Proj.Model
             // Bath also lists HalfBath and MasterBath codes.
             if (GroupingRoutines.IsBathType(type))
             {
-                InternalFill(new GroupingType[] { GroupingType.ThreeQuarterBath, GroupingType.MasterBath, GroupingType.Bath, GroupingType.HalfBath });
+                InternalFill(new GroupingType[] { GroupingType.Bath3Q, GroupingType.MasterBath, GroupingType.Bath, GroupingType.BathHalf });
                 return;
             }
             InternalFill(new GroupingType[] { type });

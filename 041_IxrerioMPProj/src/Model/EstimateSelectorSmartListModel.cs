@@ -20,6 +20,7 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Dim;
 using Ixrerio.Data.PLDoc;
 using Core.Busi.SmartObjects;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.Proj.Model {
     /// <summary>
@@ -70,7 +71,7 @@ namespace Ixrerio.MP.Proj.Model {
 				public Result DialogResult { get; private set; }
 
         public EstimateSelectorSmartListModel(EDPL estDataPriceList, string realCategory, string realSelector, LabelFilters filterType) {
-            Initialize(estDataPriceList, realCategory, realSelector, filterType, SLFlags.None);
+            Initialize(estDataPriceList, realCategory, realSelector, filterType, SLFlags.SL_NONE);
         }
         public EstimateSelectorSmartListModel(EDPL estDataPriceList, string realCategory, string realSelector, LabelFilters filterType, SLFlags flags) {
             Initialize(estDataPriceList, realCategory, realSelector, filterType, flags);
@@ -83,7 +84,7 @@ namespace Ixrerio.MP.Proj.Model {
             _estDataPriceList = estDataPriceList;
             // The component view and the combo box depend on this flag, so it must be set before
             // SetUpSelections runs.
-            _cmpOnly = !(filterType == LabelFilters.PLCmps || filterType == LabelFilters.PLCmpsUsedOnly || filterType == LabelFilters.Group);
+            _cmpOnly = !(filterType == LabelFilters.GroupingLabel); // PLCmps, PLCmpsUsedOnly: no LabelFilters member (all 32 bits taken) and nothing in this tree passes such a filter, so those tests (always false here) are left out
 
             InitializeSmartListColumns();
             Flags |= flags;
@@ -150,7 +151,7 @@ namespace Ixrerio.MP.Proj.Model {
                 // row, so the user never picks an empty source.
                 bool cmpsAvail = EDPL.GetComponentItemData(_filterType, _realCategory).Count > 0;
                 SumItemDoc sumDoc;
-                bool sumsAvail = EstData.GetFirstSum(_realCategory, null, null, null, SumType.Main, out sumDoc);
+                bool sumsAvail = EstData.GetFirstSum(_realCategory, null, null, null, SumType.Items, out sumDoc);
                 if (cmpsAvail) { FilteredViews.Add(new ViewFilter() { DisplayName = RS.EWD2_PL_COMPONENTS }); }
                 if (sumsAvail) { FilteredViews.Add(new ViewFilter() { DisplayName = RS.EWD2_SUM_SELECTORS }); }
                 // Only the current view is set here. Data loads when the combo box reports the
@@ -235,7 +236,7 @@ namespace Ixrerio.MP.Proj.Model {
             SumItemDoc sumDoc;
             // Summary items are walked with a first/next cursor over the main sums of the
             // category. The cursor advances by reference until GetNextSum returns false.
-            if (EstData.GetFirstSum(_realCategory, null, null, null, SumType.Main, out sumDoc)) {
+            if (EstData.GetFirstSum(_realCategory, null, null, null, SumType.Items, out sumDoc)) {
                 do {
                     TransferItemDoc tidoc = TransferItemDoc.Create();
                     double unitPrice = 0.0d;
@@ -256,7 +257,7 @@ namespace Ixrerio.MP.Proj.Model {
 
                     SmartListRow display = new EstimateSelectorSLRow(id, sel, desc, unit, act, unitPriceNum, isGreen, div, code);
 									rowCollection.Add(display);
-								} while (EstData.GetNextSum(_realCategory, null, null, null, SumType.Main, sumDoc, ref sumDoc));
+								} while (EstData.GetNextSum(_realCategory, null, null, null, SumType.Items, sumDoc, out sumDoc));
             }
             // Rows are ordered by their display selector. The translated code, not the stored
             // code, determines the order.
@@ -281,7 +282,7 @@ namespace Ixrerio.MP.Proj.Model {
 					// declared once outside the loop.
 					string catCode = null, selCode = null, itemDesc = null;
 					foreach (CompItemData cmp in cmpDataCol) {
-						cmp.GetDispCodes(EstData.Xm8State.Translator, ref catCode, ref selCode, ref itemDesc);
+						cmp.GetDispCodes(EstData.Xm8State.Translator, out catCode, out selCode, out itemDesc);
 
 						string sel = selCode;
 						string desc = itemDesc;
@@ -334,7 +335,7 @@ namespace Ixrerio.MP.Proj.Model {
 							string displayAct = Translator.ActCodeToDisplay(act);
 							double unitPrice = 0.0d;
 							bool isGreen = itemDoc.IsGreen(act);
-							if (tidoc.GetFromPriceList(EDPL.PL, itemDoc, displayAct, ItemFlags.Default, EDPL.ED.Prm.LaborEfficienciesTypeValue) == ErrorStatus.Success) {
+							if (tidoc.GetFromPriceList(EDPL.PL, itemDoc, displayAct, ItemFlags.PLItem /* the full price-list item fill; 091 has no Default */, EDPL.ED.Prm.LaborEfficienciesTypeValue) == ErrorStatus.Success) {
 								// Two decimal places match the C2 format of the unit price column.
 								unitPrice = tidoc.GetUnitPrice(displayAct, 2);
 							}
@@ -403,31 +404,33 @@ namespace Ixrerio.MP.Proj.Model {
         public void InitializeSmartListColumns() {
             ColumnsList = new List<SmartListColumn>();
 
+            // 196's SmartListColumn takes sortable/groupable/filterable/resizable/visible/read-only;
+            // isAscending, isFoundByDefaultSearch and includeInSearchPad have no counterpart there.
             // The ID column is hidden in every view but stays searchable and sortable.
-            _idColumn = new SmartListColumn("ID", RS.EWD2_ID, typeof(int), isAscending: true, isVisible: false, isFoundByDefaultSearch: false, isEditable: false, includeInSearchPad: true, includeInSort: true);
+            _idColumn = new SmartListColumn("ID", RS.EWD2_ID, typeof(int), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: false, isReadOnly: true);
             ColumnsList.Add(_idColumn);
 
-            SmartListColumn sel = new SmartListColumn("Selector", RS.EWD2_SEL, typeof(string), isAscending: true, isVisible: false, isFoundByDefaultSearch: false, isEditable: true, includeInSearchPad: true, includeInSort: true);
+            SmartListColumn sel = new SmartListColumn("Selector", RS.EWD2_SEL, typeof(string), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: false, isReadOnly: false);
             sel.Width = 80;
             ColumnsList.Add(sel);
 
-            SmartListColumn desc = new SmartListColumn("Description", RS.EWD2_DESCRIPTION, typeof(string), isAscending: true, isVisible: false, isFoundByDefaultSearch: false, isEditable: true, includeInSearchPad: true, includeInSort: true);
+            SmartListColumn desc = new SmartListColumn("Description", RS.EWD2_DESCRIPTION, typeof(string), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: false, isReadOnly: false);
             desc.Width = 300;
             ColumnsList.Add(desc);
 
-            ColumnsList.Add(new SmartListColumn("Unit", RS.EWD2_UNIT, typeof(string), isAscending: true, isVisible: true, isFoundByDefaultSearch: true, isEditable: false, includeInSearchPad: true, includeInSort: true));
-            ColumnsList.Add(new SmartListColumn("Activity", RS.EWD2_ACT, typeof(string), isAscending: true, isVisible: true, isFoundByDefaultSearch: true, isEditable: false, includeInSearchPad: true, includeInSort: true));
-            SmartListColumn unitPrice = new SmartListColumn("UnitPrice", RS.EWD2_UNIT_PRICE, typeof(double), isAscending: true, isVisible: false, isFoundByDefaultSearch: false, isEditable: true, includeInSearchPad: true, includeInSort: true);
+            ColumnsList.Add(new SmartListColumn("Unit", RS.EWD2_UNIT, typeof(string), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: true, isReadOnly: true));
+            ColumnsList.Add(new SmartListColumn("Activity", RS.EWD2_ACT, typeof(string), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: true, isReadOnly: true));
+            SmartListColumn unitPrice = new SmartListColumn("UnitPrice", RS.EWD2_UNIT_PRICE, typeof(double), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: false, isReadOnly: false);
             unitPrice.TextAlignment = System.Windows.TextAlignment.Right;
             unitPrice.FormatString = "C2";
             unitPrice.Width = 60;
             ColumnsList.Add(unitPrice);
-            _greenColumn = new SmartListColumn("IsGreen", RS.EWD2_GREEN, typeof(bool), isAscending: true, isVisible: true, isFoundByDefaultSearch: true, isEditable: false, includeInSearchPad: true, includeInSort: true) { HasCustomTemplate = true };
+            _greenColumn = new SmartListColumn("IsGreen", RS.EWD2_GREEN, typeof(bool), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: true, isReadOnly: true) { HasCustomTemplate = true };
             ColumnsList.Add(_greenColumn);
 
-            _divColumn = new SmartListColumn("Div", RS.EWD2_SEARCHPAD_DIV, typeof(string), isAscending: true, isVisible: false, isFoundByDefaultSearch: false, isEditable: false, includeInSearchPad: true, includeInSort: true);
+            _divColumn = new SmartListColumn("Div", RS.EWD2_SEARCHPAD_DIV, typeof(string), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: false, isReadOnly: true);
             ColumnsList.Add(_divColumn);
-            _codeColumn = new SmartListColumn("Code", RS.EWD2_CODE, typeof(string), isAscending: true, isVisible: false, isFoundByDefaultSearch: false, isEditable: false, includeInSearchPad: true, includeInSort: true);
+            _codeColumn = new SmartListColumn("Code", RS.EWD2_CODE, typeof(string), isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: false, isReadOnly: true);
             ColumnsList.Add(_codeColumn);
         }
 

@@ -325,7 +325,7 @@ namespace Ixrerio.MP.Proj.Model
 			this.ShowButtonsPanel = false;
 			this.ShowSearchPanel = false;
 			this.ShowComboBox = false;
-			this.Flags = SLFlags.CACHE_ROWS;
+			this.Flags = SLFlags.SL_NONE; // CACHE_ROWS: no such flag in 196, nothing reads it
 
 			this.SetContextMenu();
 
@@ -411,7 +411,7 @@ namespace Ixrerio.MP.Proj.Model
 			this.CreatePLMni = new ContextMenuController(CREATE_PRICE_LIST_MENU, RS.CREATE_PRICE_LIST, CreatePriceList);
 			// Places the new item relative to the SendTo item, so SendToMni must already be in the
 			// menu.
-			this.InsertContextMenuItem(this.CreatePLMni, SendToMni.Key);
+			this.InsertContextMenuItem(this.CreatePLMni, ((Core.Sys.BaseController)SendToMni).Name);
 		}
 
 		// Enforce the priv assign_freqused.
@@ -419,7 +419,7 @@ namespace Ixrerio.MP.Proj.Model
 		{
 			// The right is checked against the profile of the loaded price list, not the profile
 			// of the user.
-			Boolean hasRight = Xm8State.GetProfilesWithAvailable(AvailableEnum.EXTPL_FRQITMS).Contains(profileCode);
+			Boolean hasRight = Xm8State.GetProfilesWithAvailable(AvailableEnum.FrequentlyUsedPLItemsReport).Contains(profileCode);
 			if (!hasRight)
 			{
 				// Tell them they do not have priv.
@@ -456,7 +456,7 @@ namespace Ixrerio.MP.Proj.Model
 		// Enforce the priv create.
 		private Boolean HasCreateRights(String profileCode)
 		{
-			Boolean hasRight = Xm8State.GetProfilesWithAvailable(AvailableEnum.PRS_CREATE).Contains(profileCode);
+			Boolean hasRight = Xm8State.GetProfilesWithAvailable(AvailableEnum.CreatePriceLists).Contains(profileCode);
 			if (!hasRight)
 			{
 				String name = Xm8State.CoreTables.ProfileMethods.GetProfileName(profileCode);
@@ -621,7 +621,7 @@ namespace Ixrerio.MP.Proj.Model
 			}
 		}
 
-		private void SelectPLClosed(DialogSmartListViewModelBase<Data.SmartListRows.PriceListRow> viewModel)
+		private void SelectPLClosed(DialogSmartListViewModelBase<Ixrerio.Data.SmartListRows.PriceListRow> viewModel)
 		{
 			if (viewModel.DialogResult)
 			{
@@ -631,7 +631,7 @@ namespace Ixrerio.MP.Proj.Model
 				IList<ISmartListRow> selItems = viewModel.SelectedRows;
 				if ((selItems != null) && (selItems.Count > 0))
 				{
-					SelectedPLName = (selItems[0] as Data.SmartListRows.PriceListRow).Name;
+					SelectedPLName = (selItems[0] as Ixrerio.Data.SmartListRows.PriceListRow).Name;
 				}
 			}
 		}	
@@ -670,7 +670,7 @@ namespace Ixrerio.MP.Proj.Model
 
             // The lock is held across generation and save; the finally block always releases it,
             // even when generation throws.
-            if (!ipl.Lock(targetPLName, LockTypeEnum.READ_WRITE, null, out dummy))
+            if (!ipl.Lock(targetPLName, LockTypeEnum.Modify, null, out dummy))
             {
                 if (warnMsg != null)
                 {
@@ -725,7 +725,7 @@ namespace Ixrerio.MP.Proj.Model
 			}
 
             // Usage is counted even when the save failed.
-            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PriceListsFreqUsedPLCreatedFromPanel);
+            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PLFreqUsedItemsCreatePL);
 		}
 
 		// Generate the report
@@ -740,7 +740,7 @@ namespace Ixrerio.MP.Proj.Model
 				DisplayReport(this, EventArgs.Empty);
 			}
 
-            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PriceListsFreqUsedReport);
+            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PLFreqUsedItemsCreateReport);
 		}
 	}
 

@@ -37,7 +37,7 @@ namespace Ixrerio.MP.Proj.Model
             // In duplicate mode the previous name and type are cleared, so IsNew treats the dialog
             // as a new group and Validate checks any name against existing codes.
             this.PreviousName = _dupMode ? "" : name;
-            this.PreviousType = _dupMode ? GroupingType.NotGrouped : type;
+            this.PreviousType = _dupMode ? GroupingType.Count : type;
             this.Name = name;
             this.Type = type;
 
@@ -160,13 +160,13 @@ namespace Ixrerio.MP.Proj.Model
         //-------------------------------------------------------------------
         bool IsTypeAllowed(GroupingType type)
         {
-            // NotGrouped as the forced type means no restriction, so every type is offered.
-            if (_forceGrpType == GroupingType.NotGrouped)
+            // Count (121's "no group") as the forced type means no restriction, so every type is offered.
+            if (_forceGrpType == GroupingType.Count)
                 return true;
 
             // A bath-type force allows the whole bath family rather than just the one type.
-            if (_forceGrpType.IsBathType())
-                return type.IsBathType();
+            if (Core.Data.Estimation.GroupingRoutines.IsBathType(_forceGrpType))
+                return Core.Data.Estimation.GroupingRoutines.IsBathType(type);
 
             return type == _forceGrpType;
         }

@@ -41,7 +41,7 @@ namespace Ixrerio.MP.Proj.Model
             string usrcode = (string)this.Xm8State.UserCode;
             this.Xm8State.Xm8Tables.UserProfileData.GetAsync(
                 usrcode
-                , UserProfileDataType.ProjectImport
+                , UserProfileDataType.ExcelImportOptions
                 , delegate(bool success
                 , byte[] bytes)
                 {
@@ -77,7 +77,7 @@ namespace Ixrerio.MP.Proj.Model
 
             this.Xm8State.Xm8Tables.UserProfileData.GetAsync(
                 usrcode,
-                UserProfileDataType.ProjectImport,
+                UserProfileDataType.ExcelImportOptions,
                 delegate(bool userDataExists, byte[] bytes)
                 {
                     // The stored document is loaded first, so any fields this dialog does not edit
@@ -101,7 +101,7 @@ namespace Ixrerio.MP.Proj.Model
                     this.Xm8State.Xm8Tables.UserProfileData.AddOrUpdateAsync(
                         userDataExistsNullable,
                         usrcode,
-                        UserProfileDataType.ProjectImport,
+                        UserProfileDataType.ExcelImportOptions,
                         importDoc,
                         delegate(bool addOrUpdateSuccess)
                         {

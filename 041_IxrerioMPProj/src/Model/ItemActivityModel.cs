@@ -18,6 +18,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ProjPLShared.Model;
 using Ixrerio.Busi.Monetary;
+using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
 
 namespace Ixrerio.MP.Proj.Model
 {
@@ -90,8 +91,8 @@ namespace Ixrerio.MP.Proj.Model
             this.InitSubModels();
             _projDoc = edPL.ED;
             _labEfType = _projDoc.LaborEfficienciesType;
-            ShowGreenItems = xm8State.IsAvailable(AvailableEnum.ShowGreenItemsInReport);
-            ShowBaseServiceCharge = this.EDPL.ED.Prm.LaborCostModel == LCMChoice.ShowLaborSeparate;
+            ShowGreenItems = xm8State.IsAvailable(AvailableEnum.ShowGreenItems);
+            ShowBaseServiceCharge = this.EDPL.ED.Prm.LaborCostModel == LCMChoice.BSC;
             UseMarginAndMarkup = xm8State.IsAvailable(AvailableEnum.MarginMarkup);
             CalculateTaxes();
         }
@@ -103,7 +104,7 @@ namespace Ixrerio.MP.Proj.Model
             {
                 MaxValue = 9999999.999,
                 MinValue = 0.0,
-                Format = CalcBoxFormat.ThreeDecimals,
+                Format = CalcBoxFormat.Number,
                 ReadOnly = true
             };
             CalcBoxDirectYield.ValueChanged += this.CalcBoxDirectYield_ValueChanged;
@@ -253,7 +254,7 @@ namespace Ixrerio.MP.Proj.Model
         {
             this.InitializeTaxSmartList();
             AssemblyItems = new AssemblyItemsModel(this.EDPL.ED.Xm8State, TransferItemActivityDoc, TransferItem, EDPL.ED, _pl != null);
-            this.AssemblyItems.ButtonListDockingSide = SmartListModel.ButtonListDockSide.BottomLeft;
+            this.AssemblyItems.ButtonListDockingSide = SmartListModel.ButtonListDockSide.Bottom;
             this.AssemblyItems.DeleteKeyEnabled = false;
             if (ReadOnly || Homeowner)
             {
@@ -263,18 +264,17 @@ namespace Ixrerio.MP.Proj.Model
 
         private void InitializeTaxSmartList()
         {
-            var flags = SmartListModel.SLFlags.ExportColumnHeaders |
-                SmartListModel.SLFlags.AutoSizeColumns |
-                SmartListModel.SLFlags.ExportHiddenColumns;
+            // ExportColumnHeaders, ExportHiddenColumns: no such flags in 196, nothing reads them.
+            var flags = SmartListModel.SLFlags.UseAutoFit;
             if (ReadOnly || Homeowner)
             {
-                flags |= SmartListModel.SLFlags.ReadOnly;
+                flags |= SmartListModel.SLFlags.SL_READ_ONLY;
             }
             TaxSmartList = new SmartListModel
             {
                 AllowMultipleSelection = false,
                 AlwaysExportColumns = null,
-                ButtonListDockingSide = SmartListModel.ButtonListDockSide.BottomLeft,
+                ButtonListDockingSide = SmartListModel.ButtonListDockSide.Bottom,
                 ShowButtonsPanel = false,
                 DeleteKeyEnabled = false,
                 Flags = flags,
@@ -304,7 +304,7 @@ namespace Ixrerio.MP.Proj.Model
             }
             else
             {
-                addons.Method = AddonsMethod.OandP;
+                addons.Method = AddonsMethod.OP;
                 addons.OverheadPercent = prm.Overhead;
                 addons.ProfitPercent = prm.Profit;
                 addons.CumulativeOP = prm.CumulativeOP;
@@ -410,7 +410,7 @@ namespace Ixrerio.MP.Proj.Model
                 {
                     // The index i is the position of the tax in the document's tax list. It is
                     // assumed to line up with the order of tax bases in _extPriceData.
-                    double newTaxBase = _extPriceData.GetTaxBase(ExtendedPriceData.TaxType.SalesTaxes, i);
+                    double newTaxBase = _extPriceData.GetTaxBase(ExtendedPriceData.TaxType.TaxTotal, i);
                     double rate = xactDoc.Rate;
                     // The rate is a percent, for example 8.25. With a base of 200.00 the tax is
                     // 200.00 * 0.0825 = 16.50.
@@ -500,7 +500,7 @@ namespace Ixrerio.MP.Proj.Model
                     break;
                 // Hauling shares the labor lists, because BuildCmpSptList fills only the labor
                 // lists for both types.
-                case DivTypeEnum.Hauling:
+                case DivTypeEnum.HomeownerLabor:
                 case DivTypeEnum.Labor:
                     SetObservableCollection(CmpAvailableFields, _cmpLabList);
                     SetObservableCollection(SptAvailableFields, _sptLabList);
@@ -609,7 +609,7 @@ namespace Ixrerio.MP.Proj.Model
             }
             else
             {
-                AsmItemType = DivTypeEnum.None;
+                AsmItemType = DivTypeEnum.Unknown;
                 RunOneParamAction(SetTypeText, AsmItemType);
                 _cmp = string.Empty;
                 RunOneParamAction(SetCmpText, string.Empty);
@@ -687,7 +687,7 @@ namespace Ixrerio.MP.Proj.Model
                     #endregion
                     break;
                 case DivTypeEnum.Labor:
-                case DivTypeEnum.Hauling:
+                case DivTypeEnum.HomeownerLabor:
                     #region DivTypeEnum.Labor or DivTypeEnum.Hauling
                     _cmpLabList.Clear();
                     LaborComponentDoc labCmpDoc;
@@ -798,15 +798,15 @@ namespace Ixrerio.MP.Proj.Model
 
         private void FillDivTypeCB()
         {
-            _type = DivTypeEnum.None;
+            _type = DivTypeEnum.Unknown;
             var divTypes = SysEnum<DivTypeEnum>.GetValues(typeof(DivTypeEnum));
             var availableDivTypes = new Dictionary<string, DivTypeEnum>(divTypes.Length);
             foreach (DivTypeEnum divType in divTypes)
             {
-                if (divType == DivTypeEnum.None)
+                if (divType == DivTypeEnum.Unknown)
                     continue;
                 // Hauling is offered only for homeowner items.
-                if (divType == DivTypeEnum.Hauling && !Homeowner)
+                if (divType == DivTypeEnum.HomeownerLabor && !Homeowner)
                     continue;
                 var div = DivType.GetDivString(divType);
                 string displayTypeName = Translator.DivTypeToDisplay(div);
@@ -1013,7 +1013,7 @@ namespace Ixrerio.MP.Proj.Model
         {
             var userData = this.Xm8State.CoreTables.UserData;
             // No stored settings means defaults with activity details collapsed.
-            userData.GetAsync(this.Xm8State.UserCode, UserDataType.EstimateUISettings, null, result =>
+            userData.GetAsync(this.Xm8State.UserCode, UserDataType.EstimateUI, null, result =>
             {
                 byte[] doc = result.Doc;
                 if (doc == null)
@@ -1037,7 +1037,7 @@ namespace Ixrerio.MP.Proj.Model
             {
                 return;
             }
-            userData.AddOrUpdateAsync(null, this.Xm8State.UserCode, UserDataType.EstimateUISettings, userDoc, 
+            userData.AddOrUpdateAsync(null, this.Xm8State.UserCode, UserDataType.EstimateUI, userDoc, 
                 success => { } );
         }
 
@@ -1132,12 +1132,12 @@ namespace Ixrerio.MP.Proj.Model
             if (newType != AsmItemType)
             {
                 // None never replaces the current type, but it still locks the component field.
-                if (newType != DivTypeEnum.None)
+                if (newType != DivTypeEnum.Unknown)
                 {
                     AsmItemType = newType;
                     FillCmpSpt(AsmItemType);
                 }
-                RunOneParamAction(SetCmpReadOnly, !Adding || newType == DivTypeEnum.None || ReadOnly);
+                RunOneParamAction(SetCmpReadOnly, !Adding || newType == DivTypeEnum.Unknown || ReadOnly);
             }
         }
 
@@ -1268,8 +1268,8 @@ namespace Ixrerio.MP.Proj.Model
             {
                 alreadySelecteds.Add(DivType.GetDivTypeCode(AsmItemType), _cmp);
             }
-            return new ComponentSelectModel(_pl, alreadySelecteds, SmartListModel.SLFlags.ExclusiveSelection, AsmItemType,
-                    Xm8State, this.EDPL.ED.Prm.LaborCostModel == LCMChoice.ShowLaborSeparate);
+            return new ComponentSelectModel(_pl, alreadySelecteds, SmartListModel.SLFlags.SL_NONE /* ExclusiveSelection: one pick, 196's default */, AsmItemType,
+                    Xm8State, this.EDPL.ED.Prm.LaborCostModel == LCMChoice.BSC);
         }
 
         [CanBeNull]
@@ -1287,14 +1287,14 @@ namespace Ixrerio.MP.Proj.Model
             switch (AsmItemType)
             {
                 case DivTypeEnum.Equipment:
-                    return new EquipmentSupEventSelectModel(_pl, alreadySelecteds, SmartListModel.SLFlags.ExclusiveSelection, 
+                    return new EquipmentSupEventSelectModel(_pl, alreadySelecteds, SmartListModel.SLFlags.SL_NONE /* ExclusiveSelection: one pick, 196's default */, 
                         _labEfType, Xm8State);
                 case DivTypeEnum.Material:
-                    return new MaterialSupEventSelectModel(_pl, alreadySelecteds, SmartListModel.SLFlags.ExclusiveSelection, 
+                    return new MaterialSupEventSelectModel(_pl, alreadySelecteds, SmartListModel.SLFlags.SL_NONE /* ExclusiveSelection: one pick, 196's default */, 
                         _labEfType, Xm8State);
                 // Labor and hauling, and any other type, use the labor selector.
                 default:
-                    return new LaborSupEventSelectModel(_pl, alreadySelecteds, SmartListModel.SLFlags.ExclusiveSelection, 
+                    return new LaborSupEventSelectModel(_pl, alreadySelecteds, SmartListModel.SLFlags.SL_NONE /* ExclusiveSelection: one pick, 196's default */, 
                         _labEfType, Xm8State);
             }
         }

@@ -6,33 +6,26 @@ using Core.Data.Enums;
 using Core.Data.Estimation;
 using Core.Interface.ITables;
 using Core.MP.Model.UI;
-using Core.MP.Proj;
 using Core.MP.ViewModel;
 using Core.Rpt.Print;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
-using Core.Sys.DiagnosticsLog;
 using Core.Data.Res;
-using Core.Sys.Token;
 using Telerik.Windows.Controls.GridView;
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.Server;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.XactNet;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.XV;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.Busi;
-using Ixrerio.MP.Hlp;
-using Ixrerio.MP.Print;
 using Ixrerio.Rpt.ProjAB;
+using RS = Ixrerio.Data.Res.RS;
 
 
 namespace Ixrerio.MP.Proj.Model
@@ -137,7 +130,7 @@ namespace Ixrerio.MP.Proj.Model
         private bool IsReplaceWorthy(ItemDoc item)
         {
             TransferItemDoc trItem = TransferItemDoc.Create();
-            if (trItem.GetFromLinObj(ED, item) == ErrorStatus.None)
+            if (trItem.GetFromLinObj(ED, item) == ErrorStatus.Success)
             {
                 if(trItem.Act == "&" && Core.Data.Item.IsItemInListForWaste(trItem.Code))
                 {
@@ -163,7 +156,7 @@ namespace Ixrerio.MP.Proj.Model
             if (ED.Get(ItemIDs[0], out itemDoc))
 			{
 			    _replaceIDs = itemDoc.Replaces;
-				ED.QuickLookup.GetReplacedBy(itemDoc.ID, ref _replacedByIDs, ref replType);
+				ED.QuickLookup.GetReplacedBy(itemDoc.ID, out _replacedByIDs, out replType);
 
                 //If For some reason the estimate did not have a direct link need to look around for it
 			    if (_replaceIDs == null || _replaceIDs.Count == 0)
@@ -174,7 +167,7 @@ namespace Ixrerio.MP.Proj.Model
                     // Searches previous siblings first and then next ones, taking the first
                     // standard, replace-worthy sibling that is not itself selected; only one
                     // fallback ID is ever used.
-                    while (id == -1 && siblingItemDoc.GetPrevSiblingNotAttached(ref siblingItemDoc))
+                    while (id == -1 && siblingItemDoc.GetPrevSiblingNotAttached(out siblingItemDoc))
 			        {
 			            if (siblingItemDoc.Availability == ItemAvailabilityType.Standard && IsReplaceWorthy(siblingItemDoc) && !IsItemSelectedInEstimateItems(ED, ItemIDs, siblingItemDoc))
 			            {
@@ -183,7 +176,7 @@ namespace Ixrerio.MP.Proj.Model
 			        }
 
                     siblingItemDoc = itemDoc;
-			        while (id == -1 && siblingItemDoc.GetNextSiblingNotAttached(ref siblingItemDoc))
+			        while (id == -1 && siblingItemDoc.GetNextSiblingNotAttached(out siblingItemDoc))
 			        {
                         if (siblingItemDoc.Availability == ItemAvailabilityType.Standard && IsReplaceWorthy(siblingItemDoc) && !IsItemSelectedInEstimateItems(ED, ItemIDs, siblingItemDoc))
 			            {
@@ -205,12 +198,12 @@ namespace Ixrerio.MP.Proj.Model
 
                     // The replaced-by search goes the other way, next siblings first, and skips
                     // siblings that are already replaced so no item ends up with two replacements.
-                    while (id == -1 && siblingItemDoc.GetNextSiblingNotAttached(ref siblingItemDoc))
+                    while (id == -1 && siblingItemDoc.GetNextSiblingNotAttached(out siblingItemDoc))
                     {
                         IDRefList replaceIDs = null;
-                        ED.QuickLookup.GetReplacedBy(siblingItemDoc.ID, ref replaceIDs, ref replType);
+                        ED.QuickLookup.GetReplacedBy(siblingItemDoc.ID, out replaceIDs, out replType);
                         if (siblingItemDoc.Availability == ItemAvailabilityType.Standard
-                            && replType != ItemReplacedByType.Replaced
+                            && replType != ItemReplacedByType.ItemReplacedByAnother
                             && replType != ItemReplacedByType.IncreasedQtyReplaced
                             && IsReplaceWorthy(siblingItemDoc)
                             && !IsItemSelectedInEstimateItems(ED, ItemIDs, siblingItemDoc))
@@ -220,12 +213,12 @@ namespace Ixrerio.MP.Proj.Model
                     }
 
                     siblingItemDoc = itemDoc;
-                    while (id == -1 && siblingItemDoc.GetPrevSiblingNotAttached(ref siblingItemDoc))
+                    while (id == -1 && siblingItemDoc.GetPrevSiblingNotAttached(out siblingItemDoc))
                     {
                         IDRefList replaceIDs = null;
-                        ED.QuickLookup.GetReplacedBy(siblingItemDoc.ID, ref replaceIDs, ref replType);
+                        ED.QuickLookup.GetReplacedBy(siblingItemDoc.ID, out replaceIDs, out replType);
                         if (siblingItemDoc.Availability == ItemAvailabilityType.Standard
-                            && replType != ItemReplacedByType.Replaced
+                            && replType != ItemReplacedByType.ItemReplacedByAnother
                             && replType != ItemReplacedByType.IncreasedQtyReplaced
                             && IsReplaceWorthy(siblingItemDoc)
                             && !IsItemSelectedInEstimateItems(ED, ItemIDs, siblingItemDoc))
@@ -284,7 +277,7 @@ namespace Ixrerio.MP.Proj.Model
 						ItemReplacedByType type = default(ItemReplacedByType);
 						// itemDoc is the last item that resolved in the loop above; with more than
 						// one item selected, the replaced-by option is never preselected.
-						ED.QuickLookup.GetReplacedBy(itemDoc.ID, ref itemIDs, ref type);
+						ED.QuickLookup.GetReplacedBy(itemDoc.ID, out itemIDs, out type);
 						if (ItemIDs.Count == 1 && itemIDs != null && itemIDs.Count > 0)
 						{
 							IsReplacedByChecked = true;
@@ -305,7 +298,7 @@ namespace Ixrerio.MP.Proj.Model
 						IsDowngradeChecked = true;
 						IsReportTimeChecked = true;
 						break;
-                    case ItemAvailabilityType.Replace:
+                    case ItemAvailabilityType.ItemReplacesAnother:
 						IsReplaceChecked = true;
 						IsReportTimeChecked = true;
 						break;
@@ -333,7 +326,7 @@ namespace Ixrerio.MP.Proj.Model
 		public static bool IsItemSelectedInEstimateItems(EstData ed, IDRefList selItemIds, ItemDoc item)
 		{
             TransferItemDoc trItem = TransferItemDoc.Create();
-		    return trItem.GetFromLinObj(ed, item) == ErrorStatus.None && IsItemSelectedInEstimateItems(ed, selItemIds, trItem);
+		    return trItem.GetFromLinObj(ed, item) == ErrorStatus.Success && IsItemSelectedInEstimateItems(ed, selItemIds, trItem);
 		}
 
 		public static bool IsItemSelectedInEstimateItems(EstData ed, IDRefList selItemIds, TransferItemDoc trItem)
@@ -355,7 +348,7 @@ namespace Ixrerio.MP.Proj.Model
 	        else if (ids.Count == 1)
 	        {
 	            TransferItemDoc trItem = TransferItemDoc.Create();
-	            if (trItem.GetFromLinObj(ED, ids[0]) == ErrorStatus.None)
+	            if (trItem.GetFromLinObj(ED, ids[0]) == ErrorStatus.Success)
 	            {
 	                textToChangeTo = Core.Data.Item.BuildCode(translator.CatCodeToDisplay(trItem.Cat), translator.SelCodeToDisplay(trItem.Cat, trItem.Sel)) + " - " + translator.ItemDescToDisplay(trItem.Cat, trItem.Sel, trItem.Desc);
 	            }
@@ -424,7 +417,7 @@ namespace Ixrerio.MP.Proj.Model
 			}
 			else if (IsReplaceChecked)
 			{
-			    setToType = isReportTime ? ItemAvailabilityType.Replace : ItemAvailabilityType.ReplaceNoITS;
+			    setToType = isReportTime ? ItemAvailabilityType.ItemReplacesAnother : ItemAvailabilityType.ReplaceNoITS;
 			}
 			else if (IsReplacedByChecked)
 			{
@@ -451,12 +444,12 @@ namespace Ixrerio.MP.Proj.Model
 			else if (IsUpgradeChecked)
 			{
                 setToType = isReportTime ? ItemAvailabilityType.Upgrade : ItemAvailabilityType.UpgradeNoITS;
-				Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.UpgradeScenario, _xm8State.ProfileCode);
+				Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.EstItemUpgrade, _xm8State.ProfileCode);
 			}
 			else if (IsDowngradeChecked)
 			{
                 setToType = isReportTime ? ItemAvailabilityType.Downgrade : ItemAvailabilityType.DowngradeNoITS;
-				Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.DowngradeScenario, _xm8State.ProfileCode);
+				Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.EstItemReplaceDowngrade, _xm8State.ProfileCode);
 			}
 
 			if (saveReplace)
@@ -477,7 +470,7 @@ namespace Ixrerio.MP.Proj.Model
                     case ItemAvailabilityType.Downgrade:
                         scenarioName = ScenarioNameText.Trim().Length == 0 ? RS.BASIC_SCENARIO : ScenarioNameText;
 						break;
-                    case ItemAvailabilityType.Replace:
+                    case ItemAvailabilityType.ItemReplacesAnother:
                         scenarioName = ScenarioNameText.Trim().Length == 0 ? RS.BASIC_SCENARIO : ScenarioNameText;
 						replaceIDs = _replaceIDs;
 						break;
@@ -516,7 +509,7 @@ namespace Ixrerio.MP.Proj.Model
            
 			foreach (int id in ItemIDs)
 			{
-				ED.QuickLookup.GetReplacedBy(id, ref replacedBy, ref replType);
+				ED.QuickLookup.GetReplacedBy(id, out replacedBy, out replType);
 
 				if (replacedBy != null)
 				{

@@ -20,8 +20,9 @@ namespace Ixrerio.MP.Proj.Model
             this.Xm8State = state;
             this.ProfileCode = profileCode;
             this.ProjectName = projectName;
-            // The estimate data is built in item upload mode from the given document.
-            this.ED = new EstData(estDoc, isForItemlUpload: true, state: this.Xm8State);
+            // The estimate data is built from the given document; 125's EstData has no item-upload
+            // mode, so it takes the public (doc, useSysCulture, state) form.
+            this.ED = new EstData(estDoc, true, this.Xm8State);
         }
 
         /// <summary>Gets the current Ixrerio-Proj State context.</summary>

@@ -41,7 +41,7 @@ namespace Ixrerio.MP.Proj.Model
             DeleteKeyEnabled = false;
 
             // HideSortDeletedRowsOption is set to because no backgrounds task is running which changes the data silently.
-            this.Flags = (SLFlags)(SLF.AllowRecDel + SLF.ShowSN + SLF.HideSortDeleteOptions);
+            this.Flags = SLFlags.SL_NONE; // SLF (AllowRecDel, ShowSN, HideSortDeleteOptions) binds nowhere; 196's SLFlags has no flag of these meanings
             this.InitializeSmartListColumns();
 
             List<SmartListRow> rows = new List<SmartListRow>();
@@ -101,10 +101,10 @@ namespace Ixrerio.MP.Proj.Model
                 do
                 {
                     // Assemblies that return no summary item add nothing.
-                    if (sumDoc.GetSumItem(ref sumItem))
+                    if (sumDoc.GetSumItem(out sumItem))
                         AddToSummaryList(sumItem, summaryList);
 
-                } while (est.GetNextSumAsmUsingSpt(suppEventID, sumDoc, ref sumDoc));
+                } while (est.GetNextSumAsmUsingSpt(suppEventID, sumDoc, out sumDoc));
             }
 
             return summaryList;

@@ -57,7 +57,7 @@ namespace Ixrerio.MP.Proj.Model
                             LANNERAItemSampleType sampleType = default(LANNERAItemSampleType);
 
                             // get the LANNERA sample type
-                            if (this.EstData.GetLanneraItemSampleType(ref sampleType, sumItem.SketchClass, sumItem.SketchGroup) == true)
+                            if (this.EstData.GetLanneraItemSampleType(out sampleType, sumItem.SketchClass, sumItem.SketchGroup) == true)
                             {
                                 // valid LANNERA sample type
                                 bool usingLannera = sumItem.LanneraID > 0;
@@ -82,7 +82,7 @@ namespace Ixrerio.MP.Proj.Model
                                     // The reason is taken only from the first item of each sample
                                     // type, and it falls back to the enum default when no LANNERA
                                     // type is found.
-                                    LANNERAReasonEnum reason = (this.EstData.Info.LANNERATypes.Get(sampleType, ref lanneraType) == true) ? lanneraType.LANNERAReason : default(LANNERAReasonEnum);
+                                    LANNERAReasonEnum reason = (this.EstData.Info.LANNERATypes.Get(sampleType, out lanneraType) == true) ? lanneraType.LANNERAReason : default(LANNERAReasonEnum);
 
                                     // add to the collection
                                     item = new LanneraItem()

@@ -277,7 +277,7 @@ namespace Ixrerio.MP.Proj.Model
                 {
                     // A rename is done as delete then add because the name identifies the row;
                     // only the add reports completion, and the delete is not awaited.
-                    modelOpeningStatementTable.DeleteAsync(profileCode, existingStatement.Name);
+                    modelOpeningStatementTable.DeleteAsync(profileCode, existingStatement.Name, null);
                     modelOpeningStatementTable.AddAsync(profileCode, modifiedStatement, OnComplete);
                 }
 

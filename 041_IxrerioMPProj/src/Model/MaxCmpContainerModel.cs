@@ -6,18 +6,15 @@ using Ixrerio.Data.Res;
 using Core.Data.Enums;
 using Ixrerio.Data.ProjDoc;
 using Core.MP.Model;
-using Core.Data.Busi.Database;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Low;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Dim;
-using Ixrerio.Busi.ServerSide;
 using Core.Busi.SmartObjects;
 using Core.Sys;
-using Core.MP.CalcBoxMasked;
 using Core.Data;
-using Core.Rtf.ServerSide;
+using RS = Ixrerio.Data.Res.RS;
 namespace Ixrerio.MP.Proj.Model
 {
     public class MaxCmpContainerModel: IModel
@@ -269,7 +266,7 @@ namespace Ixrerio.MP.Proj.Model
                 ComponentMaxDoc cmp;
                 // Rows hold display codes, so the code is translated back before looking up the
                 // stored entry.
-                if (_cmpsMax.Get(_xm8State.Translator.CmpCodeFromDisplay(DivType.GetDivTypeCode(DivTypeEnum.Eqp), model.CmpDispCode), out cmp))
+                if (_cmpsMax.Get(_xm8State.Translator.CmpCodeFromDisplay(DivType.GetDivTypeCode(DivTypeEnum.Equipment), model.CmpDispCode), out cmp))
                     _cmpsMax.Remove(cmp);
                 int count = MaxComponentsModels.Count;
                 switch (count)
@@ -324,7 +321,7 @@ namespace Ixrerio.MP.Proj.Model
                 {
                     // The next entry is fetched before the current one may be removed, so the walk
                     // can continue after removal.
-                    b = _cmpsMax.GetNext(cmp, ref tempCmp);
+                    b = _cmpsMax.GetNext(cmp, out tempCmp);
                     if (cmp.Code.Length == 0)
                         _cmpsMax.Remove(cmp);
                     if (b)

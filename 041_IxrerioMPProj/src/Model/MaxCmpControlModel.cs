@@ -12,8 +12,6 @@ using System.Collections.ObjectModel;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.Data.ProjDoc;
 using Core.Sys;
-using Core.MP.CalcBoxMasked;
-using Core.Rtf.ServerSide;
 namespace Ixrerio.MP.Proj.Model
 {
     public class MaxCmpControlModel: IModel
@@ -60,7 +58,7 @@ namespace Ixrerio.MP.Proj.Model
             _cmpMax = cmpMax;
             _pl = pl;
             _showBsc = showBsc;
-            var divTypeCode = DivType.GetDivTypeCode(DivTypeEnum.Eqp);
+            var divTypeCode = DivType.GetDivTypeCode(DivTypeEnum.Equipment);
             // Setting the display code raises the selection event, but the container subscribes
             // only after construction, so no duplicate check runs here.
             CmpDispCode = Xm8State.Translator.CmpCodeToDisplay(divTypeCode, _cmpMax.Code);
@@ -116,7 +114,7 @@ namespace Ixrerio.MP.Proj.Model
             CalcBoxModelPercent.MaxValue = 100;
             CalcBoxModelPercent.NumDigits = 10;
             CalcBoxModelPercent.NumDecimalPlaces = 2;
-            CalcBoxModelPercent.Format = CalcBoxFormat.CBFCurrency;
+            CalcBoxModelPercent.Format = CalcBoxFormat.Currency;
             CalcBoxModelPercent.MinValue = 0;
             CalcBoxModelPercent.ShowCalcButton = false;
         }
@@ -175,12 +173,12 @@ namespace Ixrerio.MP.Proj.Model
                 return false;
 
             CmpKeys cmpKeys = new CmpKeys();
-            string divType = DivType.GetDivTypeCode(DivTypeEnum.Eqp);
+            string divType = DivType.GetDivTypeCode(DivTypeEnum.Equipment);
             string code = CmpDispCode.Trim();
             if (code.Length > 0)
                 cmpKeys.Add(divType, code);
 
-            CompSelModel = new ComponentSelectModel(_pl, cmpKeys, SmartListModel.SLFlags.OPTN_ENABLED, DivTypeEnum.Eqp, Xm8State, _showBsc);
+            CompSelModel = new ComponentSelectModel(_pl, cmpKeys, SmartListModel.SLFlags.SL_NONE, DivTypeEnum.Equipment, Xm8State, _showBsc); // OPTN_ENABLED: no SLFlags member of that meaning, and nothing reads it
             return true;
         }
         private void OnChange(String prop)
@@ -222,7 +220,7 @@ namespace Ixrerio.MP.Proj.Model
         /// </summary>
         public void Save()
         {
-            _cmpMax.Code = Xm8State.Translator.CmpCodeFromDisplay(DivType.GetDivTypeCode(DivTypeEnum.Eqp), CmpDispCode);
+            _cmpMax.Code = Xm8State.Translator.CmpCodeFromDisplay(DivType.GetDivTypeCode(DivTypeEnum.Equipment), CmpDispCode);
             _cmpMax.Amount = CalcBoxModelAmount.DoubleVal;
             _cmpMax.Percentage = CalcBoxModelPercent.DoubleVal;
         }

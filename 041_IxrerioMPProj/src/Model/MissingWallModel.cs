@@ -344,7 +344,7 @@ namespace Ixrerio.MP.Proj.Model
             // FindExtremes fills the three extreme values that are passed on as area, floor and
             // ceiling totals to CheckValues; its return value only decides whether the
             // bad-dimension warning is shown.
-            Boolean found = dimNew.FindExtremes(subid, ref exLowFloor, ref exHighFloor, ref exHighCeiling,
+            Boolean found = dimNew.FindExtremes(subid, out exLowFloor, out exHighFloor, out exHighCeiling,
                 ref floor, ref cH, _estData.Info.IsMetric);
 
             String message;
@@ -363,7 +363,7 @@ namespace Ixrerio.MP.Proj.Model
                     opensIntoSub.GetHH(out intoCH);
                     // The same accumulators are reused for the room opened into, so its check sees
                     // values gathered across both rooms.
-                    if (dimNew.FindExtremes(_mw.OpensInto, ref exLowFloor, ref exHighFloor, ref exHighCeiling, ref intoFloor, ref intoCH,
+                    if (dimNew.FindExtremes(_mw.OpensInto, out exLowFloor, out exHighFloor, out exHighCeiling, ref intoFloor, ref intoCH,
                         _estData.Info.IsMetric) == true)
                     {
                         found = true;
@@ -508,7 +508,7 @@ namespace Ixrerio.MP.Proj.Model
                     {
                         GroupingTypes.Add(name);
                     }
-                    if (_dim.GetNext(sub, ref sub) == false)
+                    if (_dim.GetNext(sub, out sub) == false)
                     {
                         break;
                     }

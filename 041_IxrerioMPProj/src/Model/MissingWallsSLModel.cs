@@ -35,7 +35,7 @@ namespace Ixrerio.MP.Proj.Model
         private SmartListColumn _typeOpen;
         public MissingWallsSLModel([NotNull]EstData estData, int grpID, [NotNull]DimDoc dim,
             [NotNull]DimSubroomDoc subroom, bool dontSetDefaultLength)
-            : base(SmartListModel.SmartListIDEnum.SL_MISSING_WALLS_PROJ)
+            : base(SmartListModel.SmartListIDEnum.XM8MissingWalls)
         {
 
             _estData = estData;
@@ -50,8 +50,8 @@ namespace Ixrerio.MP.Proj.Model
             _converter = new UnitConvert
             {
                 ConvertUnits = SketchDimensionUnit.kFeetAndInches,
-                Rounding = UnitConvert.InchRoundingEnum.RoundTo16s,
-                MetricRounding = UnitConvert.MetricRoundingEnum.WholeNumber
+                Rounding = UnitConvert.InchRoundingEnum.Sixteenth,
+                MetricRounding = UnitConvert.MetricRoundingEnum.Whole
             };
 
             // Columns must exist before the first load fills rows, and InitializeSmartList itself
@@ -64,7 +64,7 @@ namespace Ixrerio.MP.Proj.Model
             GetData(missingWallsSL =>
             {
                 SetListData(missingWallsSL);
-                Flags |= SLFlags.ListDataLoaded;
+                Flags |= SLFlags.SL_NONE; // ListDataLoaded: no SLFlags member of that meaning, and nothing reads it
             });
         }
         public bool MissingWallsChanged
@@ -165,7 +165,7 @@ namespace Ixrerio.MP.Proj.Model
                 var index = 0;
                 do
                 {
-                    var convert = isMetric ? UnitConvert.ConvertFormat.Metric : UnitConvert.ConvertFormat.Inch;
+                    var convert = isMetric ? UnitConvert.ConvertFormat.Meters : UnitConvert.ConvertFormat.FtInch;
 
                     var length = _converter.MakeString(wallDoc.Length, convert);
                     var height = _converter.MakeString(wallDoc.Height, convert);
@@ -261,7 +261,7 @@ namespace Ixrerio.MP.Proj.Model
         void InitializeSmartList()
         {
             InitColumn();
-            Flags |= SLFlags.ColumnLayoutEditable;
+            Flags |= SLFlags.SL_NONE; // ColumnLayoutEditable: no SLFlags member of that meaning, and nothing reads it
             ShowButtonsPanel = true;
             ShowGroupPanel = false;
             ShowSearchPanel = true;

@@ -30,7 +30,7 @@ namespace Ixrerio.MP.Proj.Model
             // in all.
             RateModel = new Core.MP.Model.CalcBoxModel
             {
-                Format = Core.MP.Model.CalcBoxFormat.Default3,
+                Format = Core.MP.Model.CalcBoxFormat.Number,
                 HideButtonWhenReadOnly = true,
                 MinValue = 0.0,
                 MaxValue = 99.999,

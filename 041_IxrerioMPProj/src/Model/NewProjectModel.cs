@@ -23,6 +23,9 @@ using Core.Sys.Windows;
 using Jalterel.Core.Collections;
 using Jalterel.Core.Project;
 using Core.Sys.NoRes;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
+using ProjectType = Ixrerio.Data.ProjDoc.ProjectType;
+using ValuationType = Ixrerio.Data.ProjDoc.ValuationType;
 
 namespace Ixrerio.MP.Proj.Model
 {
@@ -172,17 +175,17 @@ namespace Ixrerio.MP.Proj.Model
         {
             switch (projectType)
             {
-                case ProjectType.valuations:
-                case ProjectType.valuations_quick:
-                    this.SelectedProjectType = ProjectTypes.FirstOrDefault(item => item.Type == ProjectType.valuations);
+                case ProjectType.Valuation:
+                case ProjectType.Valuation360:
+                    this.SelectedProjectType = ProjectTypes.FirstOrDefault(item => item.Type == ProjectType.Valuation);
                     break;
 
-                case ProjectType.fema_flood:
-                    this.SelectedProjectType = ProjectTypes.FirstOrDefault(item => item.Type == ProjectType.fema_flood);
+                case ProjectType.FemaFlood:
+                    this.SelectedProjectType = ProjectTypes.FirstOrDefault(item => item.Type == ProjectType.FemaFlood);
                     break;
 
                 default:
-                    this.SelectedProjectType = ProjectTypes.FirstOrDefault(item => item.Type == ProjectType.fnp);
+                    this.SelectedProjectType = ProjectTypes.FirstOrDefault(item => item.Type == ProjectType.Standard);
                     break;
             }
             if (this.SelectedProjectType == null && ProjectTypes.Count > 0)
@@ -239,8 +242,8 @@ namespace Ixrerio.MP.Proj.Model
             if (State == null)
                 return;
 
-            _hasValuations = State.IsAvailable(AvailableEnum.valuations);
-            _hasFemaFloods = State.IsAvailable(AvailableEnum.fema_flood);
+            _hasValuations = State.IsAvailable(AvailableEnum.ValuationModules);
+            _hasFemaFloods = State.IsAvailable(AvailableEnum.FEMAFlood);
             var callCompletionCount = 0;
             var expectedCallCompletionCount = initializeProjectAndProfiles ? 5 : 4;
             Action callOnComplete = () =>
@@ -322,17 +325,17 @@ namespace Ixrerio.MP.Proj.Model
             var projectTypes = new List<ProjectTypeItem>();
             if (!ValuationsOnly)
             {
-                projectTypes.Add(ProjectTypeItem.FromProjectType(ProjectType.fnp));
+                projectTypes.Add(ProjectTypeItem.FromProjectType(ProjectType.Standard));
                 if (_hasValuations)
-                    projectTypes.Add(ProjectTypeItem.FromProjectType(ProjectType.valuations));
+                    projectTypes.Add(ProjectTypeItem.FromProjectType(ProjectType.Valuation));
                 
                 if(_hasFemaFloods)
-                    projectTypes.Add(ProjectTypeItem.FromProjectType(ProjectType.fema_flood));
+                    projectTypes.Add(ProjectTypeItem.FromProjectType(ProjectType.FemaFlood));
             }
             else
             {
                 if (_hasValuations)
-                    projectTypes.Add(ProjectTypeItem.FromProjectType(ProjectType.valuations));
+                    projectTypes.Add(ProjectTypeItem.FromProjectType(ProjectType.Valuation));
             }
 
             ProjectTypes.Clear();
@@ -348,7 +351,7 @@ namespace Ixrerio.MP.Proj.Model
         {
             if (State.IsAvailable(AvailableEnum.mp_company))
             {
-                State.CoreTables.ProfileLists.GetSelectionItemsAsync(Core.Interface.ITables.ProfileListType.Company,
+                State.CoreTables.ProfileLists.GetSelectionItemsAsync(Core.Interface.ITables.ProfileListType.ProfileCompany,
                 items =>
                     {
                         if (items != null)
@@ -382,17 +385,17 @@ namespace Ixrerio.MP.Proj.Model
                 if (_hasValuations)
                 {
                     if (methods.HasAgriculturalValuations)
-                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.agricultural));
+                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.Agricultural));
                     if (methods.HasCommercialValuations)
-                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.commercial));
+                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.Commercial));
                     if (methods.HasCondoBWIValuations)
-                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.condo_bwi));
+                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.CondoBareWallsIn));
                     if (methods.HasCondoABValuations)
-                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.condo_ab));
+                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.CondoAsBuilt));
                     if (methods.HasManHomeValuations)
-                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.manh_home));
+                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.ManufacturedHome));
                     if (methods.HasResidentialValuations)
-                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.residential));
+                        ValuationTypes.Add(ValuationTypeItem.FromValuationType(ValuationType.Residential));
                 }
             }
             onComplete();
@@ -400,7 +403,7 @@ namespace Ixrerio.MP.Proj.Model
 
         private void PopulateLabelColors([NotNull] Action onComplete)
         {
-            var colors = SysEnum<ColorEnum>.GetValues(typeof(ColorEnum));
+            var colors = Core.Sys.SysEnum<ColorEnum>.GetValues(typeof(ColorEnum));
             if (colors != null)
             {
                 LabelColors.Clear();
@@ -510,7 +513,7 @@ namespace Ixrerio.MP.Proj.Model
 
                 if (LabelColors != null)
                 {
-                    SelectedLabelColor = LabelColors.FirstOrDefault(item => item == ColorEnum.none);
+                    SelectedLabelColor = LabelColors.FirstOrDefault(item => item == ColorEnum.None);
                 }
             }
         }
@@ -518,7 +521,7 @@ namespace Ixrerio.MP.Proj.Model
         public void UpdateProjectMask()
         {
             var projType = SelectedProjectType;
-            bool isValuation = projType != null && projType.Type == ProjectType.valuations;
+            bool isValuation = projType != null && projType.Type == ProjectType.Valuation;
             ProjectMask = ProjectUtils.GetProjCodeMask(isValuation, State.IsAvailable(AvailableEnum.use_new_style_project_numbering));
         }
     }

@@ -31,12 +31,12 @@ namespace Ixrerio.MP.Proj.Model
                 return null;
 
             SaveAsNewModel saveAsNew = new SaveAsNewModel();
-            ProjectResponse response = await saveAsNew.SaveAsNewProject(map.EstimateDoc.Info.ProfileCode, map.EstimateDoc.Info.ProjCode);
+            ProjectResponse response = await saveAsNew.SaveAsNewProject(new EstimateKeyPlus(instance, map.EstimateDoc.Info.ProfileCode, map.EstimateDoc.Info.ProjCode, guid));
 
             // The local copy is deleted once the server call returns, before its result is
             // checked, so a failed save still removes it.
             var estTable = _helper.GetEstTable(instance, userCode);
-            estTable?.DeleteByProjectID(guid);
+            estTable?.DeleteByProjectTask(profileCode, guid);
 
             // The new copy is built against the global state, not the state passed to the
             // constructor.

@@ -2,26 +2,18 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Sys;
-using Core.MP.Model.UI.Controls;
-using Core.MP.Model.Rtf;
 using System.Windows;
 using System.Windows.Controls;
-using Core.MP.Controls.RichText;
-using Core.MP.Model.Busi;
-using Core.MP.Data;
 using GalaSoft.MvvmLight.Command;
 using System.Windows.Media.Media3D;
-using Core.MP.Model.Rtf.Support;
 using Core.MP.Model;
 using GalaSoft.MvvmLight.Messaging;
-using Core.MP.Controls.Ribbon;
 using Ixrerio.Interface.ITables;
 using Core.MP.Model.UI;
 using Ixrerio.Data.SystemDoc;
 using Core.Data;
 using Core.MP.Model.UI.Extended;
 using Core.Data.Res;
-using Core.MP.Model.UI.Buttons;
 
 namespace Ixrerio.MP.Proj.Model
 {

@@ -1,14 +1,6 @@
 using Core.Busi;
-using Core.MP.Model.Busi;
-using Core.MP.Model.Computation.Syncs;
-using Core.MP.Model.MPBaseFree;
 using Core.Sys;
-using Core.MP.Model.Command;
-using Core.MP.Model.Computation;
 using Core.MP.Model.UI;
-using Core.MP.Model.UI.Buttons;
-using Core.MP.Model.UI.ControlProviders.SL;
-using Core.MP.Model.UI.Controls;
 using Core.Rpt.Data;
 using Core.Data;
 using GalaSoft.MvvmLight.Command;
@@ -121,7 +113,7 @@ namespace Ixrerio.MP.Proj.Model
                 // changes.
                 if (feeContainerModelChanged)
                 {
-                    _estData.ProjectAuditTrail(AuditType.AdditionalCharges);
+                    _estData.ProjectAuditTrail(AuditType.AdditionalCharges, "");
                 }
                 return true;
             }

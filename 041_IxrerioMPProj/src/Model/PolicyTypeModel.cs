@@ -60,7 +60,7 @@ namespace Ixrerio.MP.Proj.Model
             LangTextDoc langTextDoc;
             // Each optional language gets an entry only when its localization is available; a
             // missing translation yields an entry with no text.
-            if (xm8State.IsAvailable(AvailableEnum.FrenchLanguageLocalization))
+            if (xm8State.IsAvailable(AvailableEnum.French))
             {
                 if (!langDoc.Get("fr-CA", out langTextDoc))
                     langTextDoc = new LangTextDoc(){Culture = "fr-CA"};
@@ -68,7 +68,7 @@ namespace Ixrerio.MP.Proj.Model
                 AddEntryForDoc(langTextDoc);
             }
 
-            if (xm8State.IsAvailable(AvailableEnum.SpanishLanguageLocalization))
+            if (xm8State.IsAvailable(AvailableEnum.Spanish))
             {
                 if (!langDoc.Get("es-MX", out langTextDoc))
                     langTextDoc = new LangTextDoc() { Culture = "es-MX" };
@@ -76,7 +76,7 @@ namespace Ixrerio.MP.Proj.Model
                 AddEntryForDoc(langTextDoc);
             }
 
-            if (xm8State.IsAvailable(AvailableEnum.DutchLanguageLocalization))
+            if (xm8State.IsAvailable(AvailableEnum.Dutch))
             {
                 if (!langDoc.Get("nl-NL", out langTextDoc))
                     langTextDoc = new LangTextDoc(){Culture = "nl-NL"};

@@ -76,7 +76,7 @@ namespace Ixrerio.MP.Proj.Model
                 OnCheckValidComplete(string.Empty);
                 return;
             }
-            _priceNoteTable.ItemExistsAsync(_note, ProfileListType.PriceNote, (existed) =>
+            _priceNoteTable.ItemExistsAsync(_note, ProfileListType.PriceNotes, (existed) =>
             {
                 OnCheckValidComplete(existed ? RS.EWD2_PRICE_NOTE_ALREADY_EXISTS : String.Empty);
             });

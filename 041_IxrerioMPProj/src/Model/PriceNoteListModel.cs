@@ -29,7 +29,7 @@ namespace Ixrerio.MP.Proj.Model
 
         #region Constructors
         public PriceNoteListModel([NotNull] IProfileLists priceNoteTable)
-            : base(SmartListIDEnum.PRICE_NOTE_PICKLIST)
+            : base(SmartListIDEnum.XM8PriceNoteID)
         {
             _priceNoteTable = priceNoteTable;
             InitList();
@@ -116,7 +116,7 @@ namespace Ixrerio.MP.Proj.Model
                 _priceNoteTable.AddItemAsync(
                     newText,
                     string.Empty,
-                    ProfileListType.PriceNote,
+                    ProfileListType.PriceNotes,
                     wasAdded => ListData.Add(priceNoteListRow = new PriceNoteListRow(newText)));
             }
             else
@@ -125,7 +125,7 @@ namespace Ixrerio.MP.Proj.Model
                     originalText,
                     newText,
                     newText,
-                    ProfileListType.PriceNote,
+                    ProfileListType.PriceNotes,
                     wasAdded =>
                     {
                         // Skips the rename in the list when the table did not update the item.
@@ -166,7 +166,7 @@ namespace Ixrerio.MP.Proj.Model
         {
             WaitingForData = true;
             _priceNoteTable.GetItemsAsync(
-                ProfileListType.PriceNote,
+                ProfileListType.PriceNotes,
                 codes =>
                 {
                     // A null result loads an empty list instead of failing.

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Core.MP;
 using Core.Sys;
-using Core.Sys.Interface;
 using Core.Sys.NoRes;
 using Shared;
 using Shared.IoC;
@@ -69,14 +68,14 @@ namespace Ixrerio.MP.Proj.Model
             await DesktopCrudSyncQueue.ProcessQueueAsync();
             // An empty list counts as success; otherwise the result is overwritten by each
             // profile.
-            var result = profiles.Count == 0 ? ProfileSyncResult.OK : ProfileSyncResult.Stopped;
+            var result = profiles.Count == 0 ? ProfileSyncResult.Success : ProfileSyncResult.UnableToComplete;
 
             foreach (var profile in profiles)
             {
                 result = await SyncProfileAsync(profile, preProfile, postProfile, postSituation);
                 // The first profile that fails or is stopped ends the run, so SuccessfulProfiles
                 // holds only the profiles finished before it, in order.
-                if (result != ProfileSyncResult.OK)
+                if (result != ProfileSyncResult.Success)
 						break;
                 SuccessfulProfiles.Add(profile);                
             }
@@ -98,10 +97,10 @@ namespace Ixrerio.MP.Proj.Model
             {
                 // The stop flag is checked only between situations; a situation already under way
                 // runs to its end.
-                if (_stopProcess) return ProfileSyncResult.Stopped;
+                if (_stopProcess) return ProfileSyncResult.UnableToComplete;
 
                 var result = await SyncSituationAsync(profile, situation, postSituation);
-                if (result != ProfileSyncResult.OK) return result;
+                if (result != ProfileSyncResult.Success) return result;
                 // Records the last situation that finished, so after a failure it names the step
                 // before the one that failed.
                 LastSituation = situation;
@@ -110,7 +109,7 @@ namespace Ixrerio.MP.Proj.Model
             LastProfile = profile;
 
             postProfile?.Invoke();
-            return ProfileSyncResult.OK;
+            return ProfileSyncResult.Success;
         }
 
         public async Task<ProfileSyncResult> SyncSituationAsync(string profile, SituationTypes situation, 
@@ -119,7 +118,7 @@ namespace Ixrerio.MP.Proj.Model
             // A new model and table operations object is built for each situation, sharing the
             // helper's progress reporter and sync file.
             var result = await new SyncDataModel(new DesktopSyncTableOperations(Xm8State), 
-            DeviceSettings.Instance, SyncDataFile).SyncProfileAsync(profile, Progress, situation);
+            DeviceSettings.Instance, SyncDataFile).SyncProfileAsync(profile, new Progress<ProfileSyncTaskProgress>(p => (Progress as IProgress<float>)?.Report(p.Progress)), situation);
             postSituation?.Invoke(result);
             return result;
         }

@@ -3,19 +3,15 @@ using Core.Busi;
 using Core.Sys;
 using Core.Data;
 using Core.Interface.ITables;
-using Ixrerio.Data.BooksDoc;
 using Core.MP.Model;
 using Core.MP.Presenter.UI;
 using Ixrerio.Busi.DataTransfer;
-using Core.MP.Low;
 using Core.MP.Model.UI;
 using Core.MP.Presenter;
-using Core.Data.Misc;
 using System.Collections.Generic;
 using System.Windows;
 using System.ComponentModel;
 using System.IO;
-using Core.Busi.DataTransfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
 using Ixrerio.Data.ProjDoc;
@@ -28,16 +24,12 @@ using Ixrerio.MP.Global;
 using Ixrerio.MP.Low;
 using Ixrerio.MP.Proj.Model.UI;
 using Ixrerio.MP.Proj.Presenter.UI;
-using Ixrerio.MP.Settings.Presenter.UI;
-using Ixrerio.Busi.XactNet;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.MP.ProjMan.Model;
 using Ixrerio.MP.ProjMan.Presenter;
 using Ixrerio.Data.XV;
-using Ixrerio.MP.Low.Presenter.UI;
-using Ixrerio.MP.Low.XaminerLink;
 
 
 namespace Ixrerio.MP.Proj.Model {
@@ -49,7 +41,7 @@ namespace Ixrerio.MP.Proj.Model {
       public Action GetRecycleBinCompleteNotification;
 
       public RecycleBinSLModel( IXm8State xm8State ) :
-         base( SmartListIDEnum.Xm8RecycleBin ) {
+         base( SmartListIDEnum.XM8RecycleBinSmartListID ) {
 
          _validData = true;
          _showErrorIcon = Visibility.Collapsed;
@@ -176,7 +168,7 @@ namespace Ixrerio.MP.Proj.Model {
          this.ShowComboBox = false;
          this.ShowButtonsPanel = false;
          this.ButtonListDockingSide = ButtonListDockSide.Right;
-         this.Flags |= SLFlags.ShowCustomButtonList | SLFlags.ShowDeleteButton | SLFlags.DisplayNumberInRightCorner;
+         this.Flags |= SLFlags.SL_NONE; // ShowCustomButtonList, ShowDeleteButton, DisplayNumberInRightCorner: no SLFlags member of that meaning, and nothing reads them
 
          this.NoneItemText = RS.RECYCLE_BIN_NONE;
 

@@ -1,10 +1,7 @@
 using System;
 using Core.Busi;
 using Core.Data;
-using Core.Data.Misc;
 using Core.Sys;
-using Core.MP.Low.Presenter.UI;
-using Core.MP.Presenter.SearchPanel;
 using Core.MP.Model.UI;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data;

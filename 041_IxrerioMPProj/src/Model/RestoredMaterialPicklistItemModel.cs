@@ -118,13 +118,13 @@ namespace Ixrerio.MP.Proj.Model
             const int MinValue = 0;
             const int NumDecPlace = 2;
 
-            this.QuantityCalcBox = new CalcBoxModel { Format = CalcBoxFormat.Numeric, NumDecimalPlaces = NumDecPlace, NumDigits = numDigits, MaxValue = MaxValue, MinValue = MinValue, DoubleVal = this._qtyCalcValue };
+            this.QuantityCalcBox = new CalcBoxModel { Format = CalcBoxFormat.Number, NumDecimalPlaces = NumDecPlace, NumDigits = numDigits, MaxValue = MaxValue, MinValue = MinValue, DoubleVal = this._qtyCalcValue };
             
             this.QuantityCalcBox.ValueChanged += this.QuantityCalcBox_ValueChanged;
 
             // The percent is a whole number from 0 to 100. ResetToMinMax brings values outside
             // that range back to the nearest limit.
-            this.PercentCalcBox = new CalcBoxModel { Format = CalcBoxFormat.Percent, NumDecimalPlaces = 0, MaxValue = 100, MinValue = 0, DoubleVal = this._percentRestoredValue, ShowCalcButton = false, ResetToMinMax = true };
+            this.PercentCalcBox = new CalcBoxModel { Format = CalcBoxFormat.Rate, NumDecimalPlaces = 0, MaxValue = 100, MinValue = 0, DoubleVal = this._percentRestoredValue, ShowCalcButton = false, ResetToMinMax = true };
             this.PercentCalcBox.NumDigits = 5;
             this.PercentCalcBox.ValueChanged += this.PercentCalcBox_ValueChanged;
         }

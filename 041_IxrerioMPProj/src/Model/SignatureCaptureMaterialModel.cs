@@ -13,7 +13,7 @@ namespace Ixrerio.MP.Proj.Model
         public IXm8State Xm8State { get; }
 
         IGlobalData GlobalData => Xm8State.CoreTables.GlobalData;
-        const GlobalDataType SigType = GlobalDataType.TYPE_XACT_DOC;
+        const GlobalDataType SigType = GlobalDataType.SignatureDocument;
 
         public SignatureCaptureMaterialModel(IXm8State xm8State)
         {
@@ -87,7 +87,7 @@ namespace Ixrerio.MP.Proj.Model
             byte[] bytes;
             _signatureDoc.Save(out bytes, true);
             // Saved under the same type and current user's Xid key that the load reads.
-            GlobalData.AddOrUpdateAsync(null, GlobalDataType.TYPE_XACT_DOC, Xm8State.UserRecord.Xid.ToString(),
+            GlobalData.AddOrUpdateAsync(null, GlobalDataType.SignatureDocument, Xm8State.UserRecord.Xid.ToString(),
                 "", bytes, null);
         }
         #endregion

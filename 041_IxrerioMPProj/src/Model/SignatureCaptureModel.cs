@@ -37,7 +37,7 @@ namespace Ixrerio.MP.Proj.Model
 
 			// The blob is stored per user, keyed by the user's Xid. The result of the write is
 			// ignored, so a failed store goes unreported.
-			globalData.AddOrUpdateAsync(null, Core.Interface.ITables.GlobalDataType.IXRERIO_Signature,
+			globalData.AddOrUpdateAsync(null, Core.Interface.ITables.GlobalDataType.SignatureDocument,
 				Xm8State.UserRecord.Xid.ToString(), "", signDocBlob,
 				(bool result) =>
 			{
@@ -56,7 +56,7 @@ namespace Ixrerio.MP.Proj.Model
 			byte[] signDocBlob;
 			_signatureDoc.Save(out signDocBlob, true);
 
-			globalData.AddOrUpdateAsync(null, Core.Interface.ITables.GlobalDataType.IXRERIO_Signature,
+			globalData.AddOrUpdateAsync(null, Core.Interface.ITables.GlobalDataType.SignatureDocument,
 				Xm8State.UserRecord.Xid.ToString(), "", signDocBlob,
 				(bool result) =>
 			{

@@ -3,6 +3,7 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Data.Res;
+using SmartObjectTypeEnum = Core.Interface.ITables.SmartObjectTypeEnum;
 
 namespace Ixrerio.MP.Proj.Model
 {

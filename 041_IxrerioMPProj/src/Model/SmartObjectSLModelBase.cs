@@ -105,34 +105,34 @@ namespace Ixrerio.MP.Proj.Model
 			// Send is visible only in the outbox. From is visible only in the inbox, and To is
 			// visible everywhere else.
 			SendColumn = new SmartListColumn(SmartObjectRow.SEND_COL, RS.XC_UI_SO_SL_SEND, typeof(bool),
-				false, false, false, true, isOutBox) { AutoWidth = true, };
+				false, false, false, true, isOutBox, false) { AutoWidth = true, };
 			FileColumn = new SmartListColumn(SmartObjectRow.FILE_COL, RS.XC_UI_SO_SL_FILE, typeof(string),
-				false, false, false, true, true) { AutoWidth = true, MinWidth = 30 };
+				false, false, false, true, true, true) { AutoWidth = true, MinWidth = 30 };
 			// When the claim grid feature is available, the insured column uses the "client"
 			// title. RcInsured and RcClient expose both titles.
 			var insuredColTitle = Xm8State.IsAvailable(AvailableEnum.XN_RE02_SmartObject_ClaimGrid) ? RS.GLOBAL_CLIENT : RS.XC_UI_SO_SL_INSURED;
 			InsuredColumn = new SmartListColumn(SmartObjectRow.INSURED_COL, insuredColTitle, typeof(string),
-				false, false, false, true, true) { AutoWidth = true, MinWidth = 50, };
+				false, false, false, true, true, true) { AutoWidth = true, MinWidth = 50, };
 			NameColumn = new SmartListColumn(SmartObjectRow.NAME_COL, RS.XC_UI_SO_SL_NAME, typeof(string),
-				false, false, false, true, true) { AutoWidth = true, MinWidth = 40 };
+				false, false, false, true, true, true) { AutoWidth = true, MinWidth = 40 };
 			ProfileColumn = new SmartListColumn(SmartObjectRow.PROFILE_COL, RS.XC_UI_SO_SL_PROFILE, typeof(string),
-				false, false, false, true, true) { AutoWidth = true, MinWidth = 50 };
+				false, false, false, true, true, true) { AutoWidth = true, MinWidth = 50 };
 			BranchNumColumn = new SmartListColumn(SmartObjectRow.BRANCH_NUM_COL, RS.XC_UI_SO_SL_BRANCH_NUM, typeof(string),
-				false, false, false, true, showBranchName) { AutoWidth = true, MinWidth = 50 };
+				false, false, false, true, showBranchName, true) { AutoWidth = true, MinWidth = 50 };
 			// When the claim number feature is unavailable, this column is permanently hidden
 			// through AlwaysHidden.
 			ClaimNumColumn = new SmartListColumn(SmartObjectRow.CLAIM_NUM_COL, RS.XC_UI_SO_SL_CLAIM_NUM, typeof(string),
-				false, false, false, true, !claimNumEnabled) { AutoWidth = true, MinWidth = 50, AlwaysHidden = !claimNumEnabled };
+				false, false, false, true, !claimNumEnabled, true) { AutoWidth = true, MinWidth = 50, AlwaysHidden = !claimNumEnabled };
 			TypeColumn = new SmartListColumn(SmartObjectRow.TYPE_COL, RS.XC_UI_SO_SL_TYPE, typeof(string),
-				false, false, false, true, true) { AutoWidth = true, MinWidth = 40, };
+				false, false, false, true, true, true) { AutoWidth = true, MinWidth = 40, };
 			FromColumn = new SmartListColumn(SmartObjectRow.FROM_COL, RS.XC_UI_SO_SL_FROM, typeof(string),
-				false, false, false, true, isInBox) { AutoWidth = true, MinWidth = 50 };
+				false, false, false, true, isInBox, true) { AutoWidth = true, MinWidth = 50 };
 			ToColumn = new SmartListColumn(SmartObjectRow.TO_COL, RS.XC_UI_SO_SL_TO, typeof(string),
-				false, false, false, true, !isInBox) { AutoWidth = true, MinWidth = 50 };
+				false, false, false, true, !isInBox, true) { AutoWidth = true, MinWidth = 50 };
 			DateColumn = new SmartListColumn(SmartObjectRow.DATE_COL, RS.XC_UI_SO_SL_DATE, typeof(XWDateTime),
-				false, false, false, true,true) { AutoWidth = true, MinWidth = 50 };
+				false, false, false, true,true, true) { AutoWidth = true, MinWidth = 50 };
 			SizeColumn = new SmartListColumn(SmartObjectRow.SIZE_COL, RS.XC_UI_SO_SL_SIZE, typeof(string),
-				false, false, false, true, true) { AutoWidth = true, MinWidth = 50 };
+				false, false, false, true, true, true) { AutoWidth = true, MinWidth = 50 };
 			// This column is always hidden. It carries the derived project, price list or message
 			// code, presumably for filtering by ViewID.
 			SLTypeColumn = new SmartListColumn(SmartObjectRow.SMART_OBJECT_TYPE_COL, "SLType", typeof(string), false, false,

@@ -137,7 +137,7 @@ namespace Ixrerio.MP.Proj.Model
 			{
                 // Rows whose ID no longer resolves are skipped and do not flag the estimate as
                 // changed.
-                if (_estData.Get(row.ID, ref snapshotDoc))
+                if (_estData.Get(row.ID, out snapshotDoc))
                 {
                     _estData.ProjectSnapshots.RemoveSnapshot(snapshotDoc);
                     SetChanged();

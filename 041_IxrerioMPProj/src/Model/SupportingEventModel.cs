@@ -31,8 +31,8 @@ namespace Ixrerio.MP.Proj.Model
             ReadOnly = true;
 
             // Labor documents return early, with their rate and description taken from the variant
-            // that matches the efficiency type. Any value other than LaborEfficiency or
-            // RestEfficiency falls back to the total rate and description.
+            // that matches the efficiency type. Any value other than NewConstruction or
+            // Restoration falls back to the total rate and description.
             if (sptDoc is LaborSupportingEventDoc)
             {
                 LaborSupportingEventDoc sptCode = sptDoc as LaborSupportingEventDoc;
@@ -41,12 +41,12 @@ namespace Ixrerio.MP.Proj.Model
 
                 switch (labEff)
                 {
-                    case LaborEfficienciesType.LaborEfficiency:
+                    case LaborEfficienciesType.NewConstruction:
                         Rate = sptCode.Rate;
                         Description = sptCode.Desc;
                         return;
 
-                    case LaborEfficienciesType.RestEfficiency:
+                    case LaborEfficienciesType.Restoration:
                         Rate = sptCode.RestRate;
                         Description = sptCode.RestDesc;
                         return;

@@ -99,7 +99,7 @@ namespace Ixrerio.MP.Proj.Model
             switch (SelectedKeys.Count)
             {
                 case 0:
-                    if (!HasFlags(SLFlags.AtLeastOne))
+                    if (!HasFlags(SLFlags.SL_OK_NONE_SELECTED))
                     {
                         reason = RS.PL_UI_SEL_AT_LEAST_1_SPT;
                         return false;
@@ -110,7 +110,7 @@ namespace Ixrerio.MP.Proj.Model
                     return true;       // Only One selected
 
                 default:
-                    if (!HasFlags(SLFlags.AllowMoreThanOne))
+                    if (!HasFlags(SLFlags.SL_OK_MULTIPLE))
                     {
                         reason = RS.PL_UI_SEL_ONLY_1_SPT;
                         return false;
@@ -233,7 +233,7 @@ namespace Ixrerio.MP.Proj.Model
        /// </summary>
        public EquipmentSupEventSelectModel(PriceList pl, SptKeys selected, SLFlags flags, LaborEfficienciesType labEff, IXm8State xm8State)
             :
-            base(pl, selected, flags, DivTypeEnum.Equipment, labEff, xm8State, SmartListIDEnum.ET_EquipmentSupprotingEvent)
+            base(pl, selected, flags, DivTypeEnum.Equipment, labEff, xm8State, SmartListIDEnum.SptEquipment)
         {
             GetData(RefreshList);           
             InitSelections();
@@ -262,7 +262,7 @@ namespace Ixrerio.MP.Proj.Model
     {
         public MaterialSupEventSelectModel(PriceList pl, SptKeys selected, SLFlags flags, LaborEfficienciesType labEff, IXm8State xm8State)
             :
-            base(pl, selected, flags, DivTypeEnum.Material, labEff, xm8State, SmartListIDEnum.ET_MaterialSupprotingEvent)
+            base(pl, selected, flags, DivTypeEnum.Material, labEff, xm8State, SmartListIDEnum.SptMaterial)
         {
             GetData(RefreshList);
             InitSelections();
@@ -293,7 +293,7 @@ namespace Ixrerio.MP.Proj.Model
     {
         public LaborSupEventSelectModel(PriceList pl, SptKeys selected, SLFlags flags, LaborEfficienciesType labEff, IXm8State xm8State)
             :
-            base(pl, selected, flags, DivTypeEnum.Labor, labEff, xm8State, SmartListIDEnum.ET_LaborSupprotingEvent)
+            base(pl, selected, flags, DivTypeEnum.Labor, labEff, xm8State, SmartListIDEnum.SptLabor)
         {
             GetData(RefreshList);            
             InitSelections();

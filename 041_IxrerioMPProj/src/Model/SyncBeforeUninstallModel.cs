@@ -34,6 +34,7 @@ using Ixrerio.MP.DataTransfer.ViewModel;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Proj.Presenter.Login;
 using Ixrerio.MP.Proj.Queue;
+using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
 
 namespace Ixrerio.MP.Proj.Model {
 	public class SyncBeforeUninstallModel : IModel, IDisposable {
@@ -142,7 +143,7 @@ namespace Ixrerio.MP.Proj.Model {
 				Ixrerio.MP.Global.Model.DeviceSettings.Instance.FendanexID = userXid;
 
 				BackupUserInfo info = null;
-				foreach (var currInstance in deviceSetting.InstancesSynced) {
+				foreach (int currInstance in deviceSetting.InstancesSynced) {
 					var userCode = GetUserCode(currInstance, deviceSetting.UserXid);
 
 					if (_instancesToSyncBeforeUninstall.ContainsKey(deviceSetting.UserXid))
@@ -191,7 +192,7 @@ namespace Ixrerio.MP.Proj.Model {
 					taskNum += lockedEsts.Count * 2;
 					// Unlocked estimates that have no CheckIn task yet each add one, matching the
 					// check-in tasks that AddProjectDataAsync inserts later.
-					taskNum += _xm8StateInstanceHelper.GetEstTable(currInfo.Key, currInfo.Value).GetFilteredSelectionItems().Where(estimate => !IsLockedEstimate(estimate)).Count(item => !EstimateQueue.HasQueueTaskType(item.ProjectID, EstimateQueueTaskType.CheckIn));
+					taskNum += _xm8StateInstanceHelper.GetEstTable(currInfo.Key, currInfo.Value).GetFilteredSelectionItems().Where(estimate => !IsLockedEstimate(estimate)).Count(item => !EstimateQueue.HasQueueTaskType(item.ProjectID, EstimateQueueTaskType.CheckInQueueTask));
 				}
 			}
 			userInfo.TotalNumberTasksToComplete = taskNum;
@@ -277,7 +278,7 @@ namespace Ixrerio.MP.Proj.Model {
 			foreach (var projectGuid in queueProjects) {
 				var task = (EstimateQueue.Instance.QueuedItemsSnapshot.FirstOrDefault(item => item.Identifier == projectGuid)?.Tasks ?? new List<IEstimateQueueTask>()).FirstOrDefault(currItem => currItem.Type == EstimateQueueTaskType.Download);
 				if (task == null) continue;
-				_xm8StateInstanceHelper.GetEstTable(task.InstanceId, task.UserCode).GetByProjectID(task.ProjectGUID, out var res);
+				_xm8StateInstanceHelper.GetEstTable(task.InstanceId, task.UserCode).GetByProjectTask(null, task.ProjectGUID, out var res);
 				await BackupAsync(task.InstanceId, task.ProjectGUID, res?.Name);
 			}
 		}
@@ -308,9 +309,9 @@ namespace Ixrerio.MP.Proj.Model {
 			// The queue reloads from the persistor only if rows were added.
 			if (addedCheckins) EstimateQueue.ResetSingleton();
 			_projectsToSyncBeforeUninstall = new HashSet<string>();
-			_projectsToSyncBeforeUninstall.AddRange(EstimateQueue.Instance.QueuedItemsSnapshot.Select(item => item.Identifier));
+			_projectsToSyncBeforeUninstall.UnionWith(EstimateQueue.Instance.QueuedItemsSnapshot.Select(item => item.Identifier));
 		}
-		private static bool HasNoCheckinTask(EstimateSelectionItem estItem) => EstimateQueue.Instance.QueuedItemsSnapshot.FirstOrDefault(estimateItem => estimateItem.Identifier == estItem.ProjectID)?.Tasks?.All(estimateQueueItem => estimateQueueItem.Type != EstimateQueueTaskType.CheckIn) ?? true;
+		private static bool HasNoCheckinTask(EstimateSelectionItem estItem) => EstimateQueue.Instance.QueuedItemsSnapshot.FirstOrDefault(estimateItem => estimateItem.Identifier == estItem.ProjectID)?.Tasks?.All(estimateQueueItem => estimateQueueItem.Type != EstimateQueueTaskType.CheckInQueueTask) ?? true;
 		private async Task<bool> WaitForQueueToProcessAsync(string userXid) {
 			_currentSyncItemStartTime = DateTime.Now;
 			// The loop ends when every tracked project has reported success, when 61 seconds pass
@@ -375,7 +376,7 @@ namespace Ixrerio.MP.Proj.Model {
 
 			dataTransferManager.DoTransfer(int.MinValue, new[]{
 			new XfrItem(
-				XfrDataType.Estimate,
+				XfrDataType.ESTIMATE,
 				profile,
 				projectCode,
 				estimateName)},
@@ -394,7 +395,7 @@ namespace Ixrerio.MP.Proj.Model {
 					UpdateProjectProgress();
 					source.TrySetResult(true);
 				}
-			}, ref transferredData);
+			});
 			await source.Task;
 			ApplicationData.Silent = previousSilentValue;
 		}
@@ -460,10 +461,10 @@ namespace Ixrerio.MP.Proj.Model {
 				// Offline errors leave the project tracked so the wait loop can time out or switch
 				// to local backup. Deauthentication stops the wait for this user.
 				switch ((message.ProcessException as NetworkTaskException)?.Error) {
-					case NetworkTaskException.ErrorType.Offline:
+					case NetworkTaskException.ErrorType.LostInternet:
 						Result = SyncBeforeUninstallResult.LostInternetConnection;
 						return;
-					case NetworkTaskException.ErrorType.Deauthenticated:
+					case NetworkTaskException.ErrorType.NotAuthorized:
 						Result = SyncBeforeUninstallResult.Deauthenticated;
 						if (CurrentUserInfo != null) CurrentUserInfo.WasDeauthenticated = true;
 						Abort = true;
@@ -480,7 +481,7 @@ namespace Ixrerio.MP.Proj.Model {
 			// stands, so it is saved as a new copy instead. Progress counts one step here only for
 			// CheckIn tasks, and the send of the copy counts the rest.
 			if (exception != null || errorCode == ErrorCode.Ixrerio_EstimateProcess_LockException) {
-				UpdateProjectProgress(item.Type == EstimateQueueTaskType.CheckIn);
+				UpdateProjectProgress(item.Type == EstimateQueueTaskType.CheckInQueueTask);
 				await SaveAsNewAsync(item.InstanceId, item.UserCode, item.ProjectGUID);
 				return true;
 			} else {
@@ -497,7 +498,7 @@ namespace Ixrerio.MP.Proj.Model {
 				ProjectFailingToSync.Add(task.ProjectGUID);
 
 				PerformedLocalBackup = true;
-				Xm8State.Xm8Tables.Estimate.GetByProjectID(task.ProjectGUID, out var res);
+				Xm8State.Xm8Tables.Estimate.GetByProjectTask(null, task.ProjectGUID, out var res);
 				await BackupAsync(task.InstanceId, task.ProjectGUID, res?.Name);
 				CurrentUserHadFailedEstimatesBackedUp = true;
 			}

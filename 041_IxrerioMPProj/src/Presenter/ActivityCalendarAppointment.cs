@@ -51,7 +51,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		{
 			get
 			{
-				return (IsAdd ? Data.Res.RS.ADD_ACTIVITY : Data.Res.RS.EDIT_ACTIVITY);
+				return (IsAdd ? Ixrerio.Data.Res.RS.ADD_ACTIVITY : Ixrerio.Data.Res.RS.EDIT_ACTIVITY);
 			}
 		}
 
@@ -573,7 +573,7 @@ namespace Ixrerio.MP.Proj.Presenter
 			{
 				// The Galtavex flag switches between the process and action labels. A colon is
 				// appended to each.
-				return (IsGaltavex ? Data.Res.RS.XC_UI_ACT_ACTION : Data.Res.RS.XC_UI_ACT_PROCESS) + ":";
+				return (IsGaltavex ? Ixrerio.Data.Res.RS.XC_UI_ACT_ACTION : Ixrerio.Data.Res.RS.XC_UI_ACT_PROCESS) + ":";
 			}
 		}
 
@@ -585,7 +585,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		{
 			get
 			{
-				return (IsGaltavex ? Data.Res.RS.XC_UI_ACT_OBJ_PERSON : Data.Res.RS.XC_UI_ACT_ACT) + ":";
+				return (IsGaltavex ? Ixrerio.Data.Res.RS.XC_UI_ACT_OBJ_PERSON : Ixrerio.Data.Res.RS.XC_UI_ACT_ACT) + ":";
 			}
 		}
 
@@ -598,7 +598,7 @@ namespace Ixrerio.MP.Proj.Presenter
 			get
 			{
 				return (!IsGaltavex) ?
-					Data.Res.RS.XC_UI_ACT_IMPORT : Data.Res.RS.XC_UI_ACT_LIST;
+					Ixrerio.Data.Res.RS.XC_UI_ACT_IMPORT : Ixrerio.Data.Res.RS.XC_UI_ACT_LIST;
 			}
 		}
 
@@ -797,7 +797,7 @@ namespace Ixrerio.MP.Proj.Presenter
 				_isProcessSmartList = false;
 				if (string.IsNullOrEmpty(ProcessTextboxText))
 				{
-					SendWarning.RunAction(IsGaltavex ? Data.Res.RS.XC_UI_ACT_CHOOSE_ACTION_FIRST : Data.Res.RS.XC_UI_ACT_CHOOSE_PROCESS_FIRST);
+					SendWarning.RunAction(IsGaltavex ? Ixrerio.Data.Res.RS.XC_UI_ACT_CHOOSE_ACTION_FIRST : Ixrerio.Data.Res.RS.XC_UI_ACT_CHOOSE_PROCESS_FIRST);
 					return;
 				}
 			}
@@ -856,7 +856,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		/// </summary>
 		private void OnImportClicked()
 		{
-			ActivityImportSLModel model = new ActivityImportSLModel(_xm8State, IsGaltavex, SmartListModel.SLFlags.None, true);
+			ActivityImportSLModel model = new ActivityImportSLModel(_xm8State, IsGaltavex, SmartListModel.SLFlags.SL_NONE, true);
 			ActivityImportSLPresenter presenter = new ActivityImportSLPresenter(model);
 			CurrentActivityImportSLPresenter = presenter;
 			CurrentActivityImportSLPresenter.WindowClosedEvent += OnImportClosed;
@@ -888,7 +888,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		/// </summary>
 		private void OnAddExpenseClicked()
 		{
-			AddEditExpenseModel model = new AddEditExpenseModel(Data.Res.RS.XC_UI_ACT_ADD_EXP_ITEM, _xm8State, IsGaltavex);
+			AddEditExpenseModel model = new AddEditExpenseModel(Ixrerio.Data.Res.RS.XC_UI_ACT_ADD_EXP_ITEM, _xm8State, IsGaltavex);
 			AddEditExpensePresenter presenter = new AddEditExpensePresenter(model);
 			CurrentAddEditExpensePresenter = presenter;
 			CurrentAddEditExpensePresenter.WindowClosedEvent += OnAddExpenseClosed;
@@ -901,7 +901,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		/// </summary>
 		private void OnEditExpenseClicked()
 		{
-			AddEditExpenseModel model = new AddEditExpenseModel(Data.Res.RS.XC_UI_ACT_EDIT_EXP_ITEM, _xm8State, IsGaltavex,
+			AddEditExpenseModel model = new AddEditExpenseModel(Ixrerio.Data.Res.RS.XC_UI_ACT_EDIT_EXP_ITEM, _xm8State, IsGaltavex,
 				Expenses[SelectedExpenseIndex]);
 			AddEditExpensePresenter presenter = new AddEditExpensePresenter(model);
 			CurrentAddEditExpensePresenter = presenter;
@@ -921,7 +921,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
 			// This is called directly, so the view must have assigned AskYesNoQuestion before
 			// delete is used.
-			AskYesNoQuestion(Data.Res.RS.DELETE_SELECTED_ITEMS, answer =>
+			AskYesNoQuestion(Ixrerio.Data.Res.RS.DELETE_SELECTED_ITEMS, answer =>
 			{
 				if (!answer)
 				{
@@ -962,7 +962,7 @@ namespace Ixrerio.MP.Proj.Presenter
 				Hours = expense.Hours.ToString("F1"),
 				Amount = expense.Amount.ToString("C"),
 				Code = _xm8State.Translator.ExpenseCodeToDisplay(expense.Code),
-				PaidByEmployee = expense.PaidByEmployee ? Data.Res.RS.XC_UI_YES : Data.Res.RS.XC_UI_NO
+				PaidByEmployee = expense.PaidByEmployee ? Ixrerio.Data.Res.RS.XC_UI_YES : Ixrerio.Data.Res.RS.XC_UI_NO
 			};
 			ExpenseList.Add(item);
 			// Each added row becomes the selection, which enables edit and delete.
@@ -985,7 +985,7 @@ namespace Ixrerio.MP.Proj.Presenter
 			SelectedExpense.Hours = model.Report.Hours.ToString("F1");
 			SelectedExpense.Amount = model.Report.Amount.ToString("C");
 			SelectedExpense.Code = _xm8State.Translator.ExpenseCodeToDisplay(model.Report.Code);
-			SelectedExpense.PaidByEmployee = model.Report.PaidByEmployee ? Data.Res.RS.XC_UI_YES : Data.Res.RS.XC_UI_NO;
+			SelectedExpense.PaidByEmployee = model.Report.PaidByEmployee ? Ixrerio.Data.Res.RS.XC_UI_YES : Ixrerio.Data.Res.RS.XC_UI_NO;
 		}
 
 		/// <summary>

@@ -4,7 +4,6 @@ using Core.MP.Presenter;
 using Core.MP.ViewModel;
 using Core.Sys;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.MP.Proj.View;
 using Ixrerio.Data;
 
 namespace Ixrerio.MP.Proj.Presenter

@@ -8,17 +8,10 @@ using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.MP.ViewModel;
 using Core.Sys;
-using Ixrerio.Busi.DataTransfer.DataSrc;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Monetary;
-using Ixrerio.MP.DataTransfer.Model.MapData;
-using Ixrerio.MP.DataTransfer.Presenter.MapTableData;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.MP.Proj.Model.PLDetailAttr;
-using Ixrerio.MP.Proj.Model.ProjEst;
 using Ixrerio.MP.Proj.ViewModel;
-using Ixrerio.MP.Proj.ViewModel.Map;
-using Ixrerio.MP.Proj.ViewModel.ProjEst;
 using Ixrerio.Busi;
 
 
@@ -310,7 +303,7 @@ namespace Ixrerio.MP.Proj.Presenter
 			BSCDescription = (string)edpl.Translator.CmpBSCDescToDisplay(cmpInfo.Code, cmpInfo.BscDesc);
 			RetailLaborDisplay = SysString.FormatCurrency(unitPrice, edpl.ED.QuickLookup.UnitPriceDecPlaces);
 
-			double total = Calculate.ExtendedCost(unitPrice, cmpInfo.BscQty);	// qty could be negative
+			double total = Calculate.ExtendedCost(unitPrice, cmpInfo.BscQty, null);	// qty could be negative
 			BSCTotal = total.ToString("c2");
 
 			// This dialog has nothing to save, so OK becomes Close, acts as Cancel, and the

@@ -49,7 +49,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
         void SetupSmartListPresenter()
         {
-            SlPresenter = new SmartListPresenter(_model, includeTotalsClickRow: false);
+            SlPresenter = new SmartListPresenter(_model); // includeTotalsClickRow: false - 196's presenter has no such option
             SlPresenter.CancelButtonClick += SlPresenterCancelButtonClick;
             SlPresenter.OkButtonClick += SlPresenterOkButtonClick;
             SlPresenter.ViewButtonClick += SlPresenterViewButtonClick;

@@ -1,7 +1,6 @@
 using Core.MP.Model;
 using Ixrerio.MP.Proj.Model;
 using Core.Sys;
-using Ixrerio.MP.Proj.View;
 using Core.Data;
 
 namespace Ixrerio.MP.Proj.Presenter

@@ -32,8 +32,8 @@ namespace Ixrerio.MP.Proj.Presenter
 			// The row flags are adjusted right after creation so the list is configured before any
 			// button handler can run.
 			SLPresenter = new SmartListPresenter(model, false);
-			if ((model.PCAType == PCATypeEnum.Policy) && (!model.Xm8State.IsAvailable(AvailableEnum.PolicyTypeReportCodes)))
-				SLPresenter.Flags |= SmartListModel.SLFlags.SetDocVarBrowserOnly; // don't allow edit of policy type {PCA} codes
+			if ((model.PCAType == PCATypeEnum.PolicyType) && (!model.Xm8State.IsAvailable(AvailableEnum.PolicyType)))
+				SLPresenter.Flags |= SmartListModel.SLFlags.SL_NO_EDIT; // don't allow edit of policy type {PCA} codes
 			SLPresenter.OkButtonClick += OkHandler;
 			SLPresenter.CancelButtonClick += (s, e) => Close(false);
 			SLPresenter.AddButtonClick += AddHandler;
@@ -52,7 +52,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		{
 			switch (_model.PCAType)
 			{
-				case PCATypeEnum.PcaFraud:
+				case PCATypeEnum.Fraud:
 					Title = RS.PCA_FRAUD_NAME;
 					break;
 
@@ -60,7 +60,7 @@ namespace Ixrerio.MP.Proj.Presenter
 					Title = RS.SDCP_NAME;
 					break;
 
-				case PCATypeEnum.Policy:
+				case PCATypeEnum.PolicyType:
 					Title = RS.POLICY_TYPE;
 					break;
 
@@ -136,7 +136,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		{
 			// check if policy type code is being added rather than {PCA} code
 			var stateAccess = _model.Xm8State;
-			if (_model.PCAType == PCATypeEnum.Policy)
+			if (_model.PCAType == PCATypeEnum.PolicyType)
 			{
 				// Policy Type codes are different in that they will drive selecting of more than one {PCA} document
 				// Initially policy type doc is done on display with a subset selection then after user made {PCA} docs are generated, the policy type is a full explicit doc only
@@ -233,7 +233,7 @@ namespace Ixrerio.MP.Proj.Presenter
 				record =>
 				{
 					// Check if policy type code is being edited rather than {PCA} code
-					if (PCATypeEnum.Policy == _model.PCAType)
+					if (PCATypeEnum.PolicyType == _model.PCAType)
 					{
 						// Policy Type codes are, by nature, different than regular {PCA} codes because they'll store
 						// a whole collection of {PCA} codes. They're also not rich text display types

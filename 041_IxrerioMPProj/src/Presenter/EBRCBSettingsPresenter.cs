@@ -15,6 +15,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj.Model;
+using Core.Interface.ITables;
 
 namespace Ixrerio.MP.Proj.Presenter
 {
@@ -335,7 +336,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
 		private void SfPolicyTypeSmartListClickCallBack ([NotNull] System.Collections.ObjectModel.ObservableCollection<PCASelectionItem> Items)
 		{
-			var model = new EBRCBDocSLModel(this.SmartFieldEbrcbText, 0, "Policy Type", PCATypeEnum.Coverage, Items,
+			var model = new EBRCBDocSLModel(this.SmartFieldEbrcbText, 0, "Policy Type", PCATypeEnum.PolicyType, Items,
 				this.Xm8State);
 			this._ebrcbSlPresenter = new EBRCBDocSLPresenter(model);
 			this._ebrcbSlPresenter.RefreshLinks += this.RefreshLinks;

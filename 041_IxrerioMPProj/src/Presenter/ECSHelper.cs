@@ -12,6 +12,8 @@ using Jalterel.Core.Project;
 using Core.Busi;
 using Core.Sys;
 using Core.Interface.ITables;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
+using ProjectType = Ixrerio.Data.ProjDoc.ProjectType;
 
 namespace Ixrerio.MP.Proj.Presenter
 {
@@ -20,7 +22,7 @@ namespace Ixrerio.MP.Proj.Presenter
         #region Public static methods
 
         public static ProjectTypeItem CreateNewECSProjectTypeItem() =>
-            new ProjectTypeItem(ProjectType.Est, RS.ESTIMATE_MULTI_ECS_DOWNLOAD);
+            new ProjectTypeItem(ProjectType.Standard, RS.ESTIMATE_MULTI_ECS_DOWNLOAD);
 
         public static bool ValidateECS(IXm8State state, ProjectTypeItem type, string project)
         {
@@ -78,10 +80,10 @@ namespace Ixrerio.MP.Proj.Presenter
                 {
                     // Names in the wrong format are silently dropped rather than reported, unlike
                     // the statuses below.
-                    case ProjectNameStatusEnum.WrongFormat:
+                    case ProjectNameStatusEnum.Empty:
                         return;
 
-                    case ProjectNameStatusEnum.InvalidCharacter:
+                    case ProjectNameStatusEnum.Invalid:
                     case ProjectNameStatusEnum.MaxLength:
                     case ProjectNameStatusEnum.Validating:
                         errors.Add(projName);
@@ -198,7 +200,7 @@ namespace Ixrerio.MP.Proj.Presenter
             // validation.
             if (string.IsNullOrEmpty(formattedProjectName))
             {
-                SysAction.RunAction(onComplete, ProjectNameStatusEnum.WrongFormat, RS.NEW_PROJECT_PROJECT_EMPTY);
+                SysAction.RunAction(onComplete, ProjectNameStatusEnum.Empty, RS.NEW_PROJECT_PROJECT_EMPTY);
                 return;
             }
 

@@ -1,7 +1,7 @@
 using System;
 using Core.MP.Model;
 using Core.Sys;
-using Core.Sys.NumberFormats;
+using static Core.Sys.NumberFormats;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
@@ -288,7 +288,7 @@ namespace Ixrerio.MP.Proj.Presenter
                 CoverageDoc cvd;
                 if (EstimateData.Get(CoverageID, out cvd))
                 {
-                    Overage = cvd.GetApplyTo() == CovApplyTo.ACVPriority ? CalculateOverage(CoverageInfo.ACV) : CalculateOverage(CoverageInfo.RCV);
+                    Overage = cvd.GetApplyTo() == CovApplyTo.ACV ? CalculateOverage(CoverageInfo.ACV) : CalculateOverage(CoverageInfo.RCV);
                 }
             }
         }

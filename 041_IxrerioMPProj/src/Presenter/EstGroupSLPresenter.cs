@@ -64,7 +64,7 @@ namespace Ixrerio.MP.Proj.Presenter
         private void AddButtonClicked(object obj, EventArgs e)
         {
             // Add starts with an empty name, GroupingType.None and isDuplicate false.
-            HandleAddEdit("", Core.Data.Estimation.GroupingType.None, false);
+            HandleAddEdit("", Core.Data.Estimation.GroupingType.Unknown, false);
         }
 
         private void EditButtonClicked(object obj, EventArgs e)
@@ -104,7 +104,7 @@ namespace Ixrerio.MP.Proj.Presenter
                 // set because it is not None.
                 var filterType = _model.GetCurrentFilterType();
                 var model = new GroupCodeViewModel(_model.GroupCodes, name, type, filterType,
-                    filterType != Core.Data.Estimation.GroupingType.None, isDuplicate, false, _model.Xm8State);
+                    filterType != Core.Data.Estimation.GroupingType.Unknown, isDuplicate, false, _model.Xm8State);
                 showAddEdit(model);
             }
         }

@@ -79,7 +79,7 @@ namespace Ixrerio.MP.Proj.Presenter
                 {
                     return;
                 }
-                tid = _model.EstData.GetFromPLAsUsedInEstimate(pc, _model.EstData.EstItemsGroupMarks[0], item, _model.EDPL.GetDefaultActivity(item), ItemFlags.DefaultAll);
+                tid = _model.EstData.GetFromPLAsUsedInEstimate(pc, _model.EstData.EstItemsGroupMarks[0], item, _model.EDPL.GetDefaultActivity(item), ItemFlags.LinFill /* 091 has no DefaultAll; the estimate-line fill the other GetFromPLAsUsedInEstimate callers pass */);
             }
             else
             {

@@ -561,7 +561,7 @@ namespace Ixrerio.MP.Proj.Presenter
             { 
                 case DivTypeEnum.Equipment:
                     return RS.IXRERIO_UI_EQUIPMENT;
-                case DivTypeEnum.HOLabor:
+                case DivTypeEnum.HomeownerLabor:
                     return RS.IXRERIO_UI_HOMEOWNER_LABOR;
                 case DivTypeEnum.Labor:
                     return RS.IXRERIO_UI_LABOR;

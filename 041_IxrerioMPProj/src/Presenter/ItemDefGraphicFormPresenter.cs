@@ -139,7 +139,7 @@ namespace Ixrerio.MP.Proj.Presenter
         private bool DetermineItemType()
         {
             var item = TrItem;
-            if (item.Type == Core.Data.Estimation.ItemType.LineItem)
+            if (item.Type == Jalterel.Core.Project.TransferItemType.Item)
             {
                 string errorString = RS.EWD2_TERM_ILLUSTRATION_NOT_AVAIL;
                 // A missing price list gives the same "illustration not available" message as a
@@ -152,8 +152,8 @@ namespace Ixrerio.MP.Proj.Presenter
 
                 // Items that come from a component skip the price list refresh.
                 if (!item.FromComponent &&
-                    item.GetFromPriceList(EdPL.PL, item.Cat, item.Sel, item.Act, ItemFlags.Recalc, Data.LaborEfficienciesType.None)
-                    != ErrorStatus.OK)
+                    item.GetFromPriceList(EdPL.PL, item.Cat, item.Sel, item.Act, ItemFlags.PLItem /* 091 has no Recalc; the full price-list item fill */, Ixrerio.Data.LaborEfficienciesType.DontApply)
+                    != ErrorStatus.Success)
                 {
                     this.InitializationFailure(errorString);
                     return false;
@@ -187,17 +187,17 @@ namespace Ixrerio.MP.Proj.Presenter
 
                 this.PrepareItemInformationWindow();
             }
-            else if (item.Type == Core.Data.Estimation.ItemType.Note)
+            else if (item.Type == Jalterel.Core.Project.TransferItemType.Note)
             {
                 InitializationFailure(RS.EWD2_ITEM_IS_A_NOTE);
                 return false;
             }
-            else if (item.Type == Core.Data.Estimation.ItemType.Image)
+            else if (item.Type == Jalterel.Core.Project.TransferItemType.Image)
             {
                 InitializationFailure(RS.EWD2_ITEM_IS_AN_IMAGE);
                 return false;
             }
-            else if (item.Type == Core.Data.Estimation.ItemType.Sound)
+            else if (item.Type == Jalterel.Core.Project.TransferItemType.Sound)
             {
                 InitializationFailure(RS.EWD2_ITEM_IS_A_SOUND_CLIP);
                 return false;
@@ -275,7 +275,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
             // "XCONT", or a blank name on a contents item, uses the task graphic set instead of
             // the definition set.
-            if (imgName == "XCONT" || (string.Empty == imgName && TrItem.CoverageBaseType == Data.CovBaseType.Contents))
+            if (imgName == "XCONT" || (string.Empty == imgName && TrItem.CoverageBaseType == Ixrerio.Data.CovBaseType.Contents))
                 type = GraphicsInfo.TypeEnum.TASK_IN_IRG;
 
             GraphicsInfo.GetGraphicOrDefaultAsync(EdPL.ED.Xm8Tables, type, imgName, imageBytes =>

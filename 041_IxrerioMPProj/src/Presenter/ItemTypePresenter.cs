@@ -3,7 +3,7 @@
 using System;
 using System.Collections.Generic;
 using Core.Data;
-using Core.Data.UsageCounts;
+using static Core.Data.UsageCounts;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.MP.Global.Model.Low;
@@ -118,7 +118,7 @@ namespace Ixrerio.MP.Proj.Presenter
                 presenter.WindowClosedEvent += returnedModel =>
                     {
                         // Cancelling the picker leaves the current replace text as it was.
-                        if (returnedModel.DialogResult != Core.MP.Model.Result.Ok) return;
+                        if (returnedModel.DialogResult != Core.MP.Model.Result.OK) return;
 
                         var list = new List<TransferItemDoc>();
                         foreach (var row in returnedModel.GetSelectedRows())
@@ -149,7 +149,7 @@ namespace Ixrerio.MP.Proj.Presenter
             var pres = new ScenarioSLPresenter(mod);
             pres.WindowClosedEvent += returnedModel =>
                 {
-                    if (returnedModel.DialogResult != Core.MP.Model.Result.Ok) return;
+                    if (returnedModel.DialogResult != Core.MP.Model.Result.OK) return;
                     var selection = returnedModel.GetSelectedRows();
                     // Exactly one selected row sets that scenario's code. Zero rows or several
                     // rows fall back to the basic scenario.
@@ -175,17 +175,17 @@ namespace Ixrerio.MP.Proj.Presenter
             // returns false, the dialog stays open and no usage is counted.
             if (ValidateFields() && _model.SaveData())
             {
-                _model.DialogResult = Core.MP.Model.Result.Ok;
+                _model.DialogResult = Core.MP.Model.Result.OK;
                 // Only the first checked option in this order is counted: Replace, Replaced By,
                 // Upgrade, Downgrade. Standard and Excluded are never counted.
                 if (IsReplaceChecked)
-                    UsageCounts.Current.IncrementUsage(Xm8Features.ProjSi_Replace);
+                    UsageCounts.Current.IncrementUsage(Xm8Features.EstItemReplace);
                 else if (IsReplacedByChecked)
-                    UsageCounts.Current.IncrementUsage(Xm8Features.ProjSi_ReplacedBy);
+                    UsageCounts.Current.IncrementUsage(Xm8Features.EstItemReplaceBy);
                 else if (IsUpgradeChecked)
-                    UsageCounts.Current.IncrementUsage(Xm8Features.ProjSi_Upgrade);
+                    UsageCounts.Current.IncrementUsage(Xm8Features.EstItemUpgrade);
                 else if (IsDowngradeChecked)
-                    UsageCounts.Current.IncrementUsage(Xm8Features.ProjSi_Downgrade);
+                    UsageCounts.Current.IncrementUsage(Xm8Features.EstItemReplaceDowngrade);
 
                 CloseWindow();
             }

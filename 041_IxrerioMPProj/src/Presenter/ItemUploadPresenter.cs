@@ -430,7 +430,7 @@ namespace Ixrerio.MP.Proj.Presenter
                     };
 
                     //before trying to add this image to the estimate, make sure that it's loadable
-                    if (imgInfo.Initialize(file, ref error))
+                    if (imgInfo.Initialize(file, out error))
                     {
                         var img = new ProjImageDoc
                                   {
@@ -482,10 +482,10 @@ namespace Ixrerio.MP.Proj.Presenter
 
                     // Add fills in id and reason; the id is used below to look up the new
                     // document.
-                    bool addAttached = attachedDocs.Add(file, (string)null, true, ref id, ref reason);
+                    bool addAttached = attachedDocs.Add(file, (string)null, true, out id, out reason);
 
                     // set the description of the attached doc to match the title of the word doc
-                    if (addAttached && SysFile.IsWordFileExt(Path.GetExtension(file)) && WordBusi.GetDocumentTitle(file, ref title) && attachedDocs.Get(id, ref attachedDoc))
+                    if (addAttached && SysFile.IsWordFileExt(Path.GetExtension(file)) && WordBusi.GetDocumentTitle(file, out title) && attachedDocs.Get(id, out attachedDoc))
                     {
                         attachedDoc.Title = title;
                     }

@@ -3,7 +3,6 @@ using System.Windows.Input;
 using Core.MP;
 using Core.MP.Model;
 using Core.MP.Presenter;
-using Core.MP.View.Sys;
 using Core.Sys;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Data;

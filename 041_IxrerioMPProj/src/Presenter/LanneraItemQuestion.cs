@@ -57,7 +57,7 @@ namespace Ixrerio.MP.Proj.Presenter
             get
             {
                 // A reason other than None counts as an answer even if UsingLannera is false.
-                return UsingLannera || LanneraReason != LANNERAReasonEnum.None;
+                return UsingLannera || LanneraReason != LANNERAReasonEnum.Unknown;
             }
         }
 

@@ -271,12 +271,12 @@ namespace Ixrerio.MP.Proj.Presenter
             if (_model.IsMetric)
             {
                 DefaultSpinnerIncrement = 50d;
-                DefaultSpinnerUnit = SketchDimensionUnit.Metric;
+                DefaultSpinnerUnit = SketchDimensionUnit.Meter;
             }
             else
             {
                 DefaultSpinnerIncrement = 127d;
-                DefaultSpinnerUnit = SketchDimensionUnit.English;
+                DefaultSpinnerUnit = SketchDimensionUnit.Foot;
             }
         }
 

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Core.Data;
 using Core.MP;
 using Core.MP.Presenter;
-using Core.MP.View.Sys;
 using Core.Sys;
 using Core.Busi;
 using Telerik.Windows.Controls;
@@ -41,8 +40,8 @@ namespace Ixrerio.MP.Proj.Presenter
         {
             Pages = new System.Collections.ObjectModel.ObservableCollection<SitePage>();
 
-            SelectNextPage = new DelegateCommand(SelectNextPageAction);
-            SelectPreviousPage = new DelegateCommand(SelectPreviousPageAction);
+            SelectNextPage = new RelayCommand<object>(SelectNextPageAction);
+            SelectPreviousPage = new RelayCommand<object>(SelectPreviousPageAction);
             MoreInfoCommand = new RelayCommand(MoreInfoClicked);
             
             LoadImages();
@@ -160,15 +159,15 @@ namespace Ixrerio.MP.Proj.Presenter
                 // the features for this version; Exists guards against adding a duplicate entry.
                 if(_model.IsDontShowAgainChecked)
                 {
-                    if(!Xm8State.CoreTables.UserData.Exists(Xm8State.UserCode, UserDataType.NewFeatures, Version))
-                        Xm8State.CoreTables.UserData.Add(Xm8State.UserCode, UserDataType.NewFeatures, Version);
+                    if(!Xm8State.CoreTables.UserData.Exists(Xm8State.UserCode, UserDataType.WhatsNewFeatures, Version))
+                        Xm8State.CoreTables.UserData.Add(Xm8State.UserCode, UserDataType.WhatsNewFeatures, Version, string.Empty, null);
 
                 }
                 else
                 {
                     // Unchecking deletes the entry, so the dialog shows again on the next
                     // automatic load.
-                    Xm8State.CoreTables.UserData.Delete(Xm8State.UserCode, UserDataType.NewFeatures, Version);
+                    Xm8State.CoreTables.UserData.Delete(Xm8State.UserCode, UserDataType.WhatsNewFeatures, Version);
                 }
             }
         }
@@ -198,7 +197,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
             // When no stored document exists for this version, doc stays empty and Pages ends up
             // empty.
-            if (Xm8State.CoreTables.GlobalData.Get(GlobalDataType.NewFeatures, Version, out ver, out xdoc))
+            if (Xm8State.CoreTables.GlobalData.Get(GlobalDataType.WhatsNewFeatures, Version, out ver, out xdoc))
             {
                 if (xdoc != null)
                 {
@@ -309,7 +308,7 @@ namespace Ixrerio.MP.Proj.Presenter
         private void MoreInfoClicked()
         {
             string AppName;
-            App.LaunchAppForFile(SelectedPage.MoreInfo, out AppName);
+            Core.Sys.App.LaunchAppForFile(SelectedPage.MoreInfo, out AppName);
         }
  
         #endregion

@@ -19,7 +19,7 @@ using Core.Sys;
 using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Core.Sys.Windows.Performance;
-using Core.Sys.Windows.Performance.Data;
+using static Core.Sys.Windows.Performance.Data;
 using Jalterel.Core.Project;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Windows.ECS;
@@ -30,7 +30,11 @@ using Ixrerio.MP.Proj.ECS;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.ViewModel;
 using ColorEnum = Jalterel.Core.Project.ColorEnum;
-using ProjectType = Jalterel.Core.Project.ProjectType;
+using ProjectType = Ixrerio.Data.ProjDoc.ProjectType;
+using ValuationType = Ixrerio.Data.ProjDoc.ValuationType;
+using AnalyticsString = Core.Analytics.Windows.AnalyticsString;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using CompanyTypeEnum = Core.Data.CompanyTypeEnum;
 
 namespace Ixrerio.MP.Proj.Presenter
 {
@@ -40,7 +44,7 @@ namespace Ixrerio.MP.Proj.Presenter
    /// ClaimantSelection (pick a claimant). Most bound properties change meaning with the mode, so
    /// after changing Type call RefreshGUI so every binding reads again.
    /// </summary>
-   public class NewProjectPresenter : PresenterDialog<NewProjectModel>
+   public class NewProjectPresenter : Core.Sys.Windows.PresenterDialog<NewProjectModel>
    {
       public ICommand CommandOk { get; private set; }
 
@@ -160,7 +164,7 @@ namespace Ixrerio.MP.Proj.Presenter
          get
          {
             var ct = SelectedProjectType;
-            return ct != null && ct.Type == ProjectType.Fema;
+            return ct != null && ct.Type == ProjectType.FemaFlood;
          }
       }
 
@@ -169,7 +173,7 @@ namespace Ixrerio.MP.Proj.Presenter
          get
          {
             var ct = SelectedProjectType;
-            return ct != null && ct.Type == ProjectType.Estimate;
+            return ct != null && ct.Type == ProjectType.Standard;
          }
       }
 
@@ -321,7 +325,7 @@ namespace Ixrerio.MP.Proj.Presenter
          // with an empty name, so the null checks on SelectedProjectType elsewhere never fire
          // through this getter. Because each call makes a new instance, compare by Type, not by
          // reference.
-         get { return _model.SelectedProjectType ?? new ProjectTypeItem(Jalterel.Core.Project.ProjectType.Estimate, ""); }
+         get { return _model.SelectedProjectType ?? new ProjectTypeItem(ProjectType.Standard, ""); }
          set
          {
             // Order matters: the mask and the valuation-type visibility depend on the new type and
@@ -573,7 +577,7 @@ namespace Ixrerio.MP.Proj.Presenter
          CommandEnter = new RelayCommand(OnEnterKeyCommand);
          _model.ProfilesPopulated += OnModelProfilesPopulated;
          _model.ModelPropertyChanged += OnModelPropertyChanged;
-         _model.DialogResult = Result.Cancelled;
+         _model.DialogResult = Result.Cancel;
          DoInitialize(originalProjectCode, originalProfileCode, onComplete);
       }
 
@@ -617,19 +621,19 @@ namespace Ixrerio.MP.Proj.Presenter
             // complete the claimant data.
             if (_model.SetClaimant())
             {
-               _model.DialogResult = Result.Success;
+               _model.DialogResult = Result.Ok;
                Close(true);
             }
             else
             {
-               ShowMessageBox(MessageType.Warning, RS.ECS_MISSING_INFORMATION, null, MessageBoxAutoId.DuplicateClaim);
+               ShowMessageBox(MessageType.Warning, RS.ECS_MISSING_INFORMATION, null, MessageBoxAutoId.ControlCenter_NewProject_ECSMissingInfo);
             }
          }
       }
 
       private void OnCommandCancel()
       {
-         _model.DialogResult = Result.Cancelled;
+         _model.DialogResult = Result.Cancel;
          // The multi-ECS workflow polls this flag through a lambda, so a cancel also stops a
          // running bulk download.
          _canceled = true;
@@ -903,7 +907,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
       private void UpdateCompanyTypesVisibility()
       {
-         CompanyTypesVisibility = State.IsAvailable(AvailableEnum.ProjectDetails_CompanyType)
+         CompanyTypesVisibility = State.IsAvailable(Core.Interface.ITables.AvailableEnum.ProjectDetails_CompanyType)
             ? Visibility.Visible
             : Visibility.Collapsed;
          UpdateProjectTypesVisibility();
@@ -923,8 +927,8 @@ namespace Ixrerio.MP.Proj.Presenter
       {
          // Valuation types apply to both Valuation and Valuation360.
          ValuationTypesVisibility = SelectedProjectType != null &&
-                                    (SelectedProjectType.Type == Jalterel.Core.Project.ProjectType.Valuation || 
-                                     SelectedProjectType.Type == Jalterel.Core.Project.ProjectType.Valuation360)
+                                    (SelectedProjectType.Type == ProjectType.Valuation || 
+                                     SelectedProjectType.Type == ProjectType.Valuation360)
             ? Visibility.Visible
             : Visibility.Collapsed;
       }
@@ -956,7 +960,7 @@ namespace Ixrerio.MP.Proj.Presenter
          {
             ValidateProjectNameAsync(text, (status, reason) =>
             {
-               if (status == ProjectNameStatusEnum.Success)
+               if (status == ProjectNameStatusEnum.Ok)
                {
                   var stateData = State.ProfileLastUsed;
                   if (SelectedProjectType != null)
@@ -969,7 +973,7 @@ namespace Ixrerio.MP.Proj.Presenter
                         stateData.ValuationType = (int)SelectedValuationType.Type;
                      }
                   }
-                  if (State.IsAvailable(AvailableEnum.ProjectDetails_CompanyType)
+                  if (State.IsAvailable(Core.Interface.ITables.AvailableEnum.ProjectDetails_CompanyType)
                       && !string.IsNullOrEmpty(SelectedCompanyType?.Code))
                   {
                      stateData.ProfileCompany = SelectedCompanyType.Code;
@@ -985,7 +989,7 @@ namespace Ixrerio.MP.Proj.Presenter
                      if (success)
                      {
                         LogAnalyticsUse();
-                        _model.DialogResult = Result.Success;
+                        _model.DialogResult = Result.Ok;
                         Close(true);
                      }
                   }));
@@ -1014,15 +1018,15 @@ namespace Ixrerio.MP.Proj.Presenter
       {
          switch (SelectedProjectType.Type)
          {
-            case Jalterel.Core.Project.ProjectType.Estimate:
+            case ProjectType.Standard:
                return AnalyticsString.ControlCenter.NewProjectDescription.Project;
-            case Jalterel.Core.Project.ProjectType.Valuation:
+            case ProjectType.Valuation:
                return AnalyticsString.ControlCenter.NewProjectDescription.Valuation;
-            case Jalterel.Core.Project.ProjectType.Valuation360:
+            case ProjectType.Valuation360:
                return AnalyticsString.ControlCenter.NewProjectDescription.Valuation360;
-            case Jalterel.Core.Project.ProjectType.PricingTask:
+            case ProjectType.PricingTask:
                return AnalyticsString.ControlCenter.NewProjectDescription.PricingTask;
-            case Jalterel.Core.Project.ProjectType.Fema:
+            case ProjectType.FemaFlood:
                return AnalyticsString.ControlCenter.NewProjectDescription.Fema;
          }
          return null;
@@ -1065,7 +1069,7 @@ namespace Ixrerio.MP.Proj.Presenter
          {
             // Missing selections are passed as -1 casts. These values lie outside the named
             // members of the enums.
-            var selectedProjectType = _model.SelectedProjectType?.Type ?? unchecked(((Jalterel.Core.Project.ProjectType)(-1)));
+            var selectedProjectType = _model.SelectedProjectType?.Type ?? unchecked(((ProjectType)(-1)));
             var selectedValueType = _model.SelectedValuationType?.Type ?? unchecked(((ValuationType)(-1)));
             CreateEstimate(selectedProjectType, selectedValueType, onComplete);
          }
@@ -1155,9 +1159,9 @@ namespace Ixrerio.MP.Proj.Presenter
          {
             // A name the server accepts can still contain characters not allowed locally, so a
             // success is downgraded to invalid.
-            if (!ProjectNameValidation.AllCharactersValid(newProject) && status == ProjectNameStatusEnum.Success)
+            if (!Ixrerio.Data.ValidData.IsValidForDataTransfer(newProject) && status == ProjectNameStatusEnum.Ok)
             {
-               status = ProjectNameStatusEnum.InvalidProjectName;
+               status = ProjectNameStatusEnum.Invalid;
                reason = RS.IDS_ERR_PROJ_CODE_INVALID(newProject);
             }
             onComplete?.Invoke(status, reason);
@@ -1191,8 +1195,8 @@ namespace Ixrerio.MP.Proj.Presenter
                {
                   if (onComplete != null)
                   {
-                     if (status == ProjectNameStatusEnum.Success &&
-                         ProjectNameValidation.AllCharactersValid(projCode))
+                     if (status == ProjectNameStatusEnum.Ok &&
+                         Ixrerio.Data.ValidData.IsValidForDataTransfer(projCode))
                      {
                         onComplete(true, projCode, reason);
                      }

@@ -1,6 +1,5 @@
 using System;
 
-using Core.MP.Model.NamedItemModel;
 using Core.MP.Model.UI.Extended;
 using Core.MP.Presenter.UI.Extended;
 using Core.Sys;

@@ -43,6 +43,7 @@ namespace Ixrerio.MP.Proj.Presenter
 		/// </summary>
 		public void LaunchPatcher(System.IO.FileInfo path, bool unzip = true)
 		{
+#if false // the patcher (JalterelPatcher.exe, its update folder and App.KillProcess) is not in this tree
 			//close the patcher in case it is already open
 			if(Process.GetProcessesByName("JalterelPatcher").Length>0)
 				Core.Sys.Windows.App.KillProcess("JalterelPatcher");
@@ -81,6 +82,7 @@ namespace Ixrerio.MP.Proj.Presenter
 					Log.LogException(ex);
 				}
 			}, DispatcherPriority.ApplicationIdle);
+#endif
 		}
 
 		// In the event that the sync project message handler had to download the .zip

@@ -3,9 +3,6 @@ using System.Windows;
 
 using Core.Busi;
 using Core.Data.Enums;
-using Core.MP.Model.PresenterValuePairModel;
-using Core.MP.Presenter.ControlPresenter;
-using Core.MP.View;
 using Core.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;

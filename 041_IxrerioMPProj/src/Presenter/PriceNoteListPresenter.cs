@@ -20,7 +20,7 @@ namespace Ixrerio.MP.Proj.Presenter
 
         public PriceNoteListPresenter([Core.Sys.NotNull] PriceNoteListModel model) : base(model) {
 
-            SlPresenter = new SmartListPresenter(_model, allowsSearch: false);
+            SlPresenter = new SmartListPresenter(_model); // allowsSearch: false - 196's presenter has no such option
             // The model closes this dialog through its close event.
             _model.EventCloseForm += CloseWindow;
 

@@ -1,7 +1,5 @@
 using System;
 using Core.Sys;
-using Ixrerio.Busi.Question;
-using Ixrerio.Busi.Question.EventArgs;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.ProjMan.Model;
 using Ixrerio.Rpt.DataParse;

@@ -6,7 +6,6 @@ using Core.Data;
 using Core.MP.Model;
 using Core.MP.Model.UI;
 using Core.MP.Presenter;
-using Core.MP.View;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.Data.Res;
 

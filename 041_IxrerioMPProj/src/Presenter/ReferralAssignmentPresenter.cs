@@ -8,7 +8,6 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.MP;
 using Core.MP.Model;
-using Core.MP.Model.Low;
 using Core.MP.Model.UI.Extended;
 using Core.MP.Presenter.UI.Extended;
 using Core.Sys;
@@ -29,9 +28,9 @@ using Ixrerio.MP.Global.Model.Low;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Global.Presenter.Low;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.MP.Proj.Model.Low;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.Rpt.ProjAB;
+using TagFilter = Core.Data.TagFilter;
 
 namespace Ixrerio.MP.Proj.Presenter {
     public class ReferralAssignmentPresenter : PresenterDialog<ReferralAssignmentModel> {
@@ -66,7 +65,7 @@ namespace Ixrerio.MP.Proj.Presenter {
 
             // Roof measurement addresses load first; only then are the matched referrals fetched,
             // so the Return Completed rules can see both lists.
-            _model.State.Xm8Tables.Core.InstanceData.GetSelectionItemsAsync(InstanceDataType.XACTNET_ADDRESS, OnCompleteGetSelectionItems);
+            _model.State.Xm8Tables.Core.InstanceData.GetSelectionItemsAsync(InstanceDataType.RoofMeasurementXNAddr, OnCompleteGetSelectionItems);
         }
 
         private void OnCompleteGetSelectionItems(System.Collections.ObjectModel.ObservableCollection<InstanceDataSelectionItem> items) {
@@ -111,11 +110,11 @@ namespace Ixrerio.MP.Proj.Presenter {
 
         private void ContactsCmdHandler() {
             IXm8State ixm8state = _model.State;
-            AdministrativeSmartlistModel administrativeSmartlistModel = new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.ADMIN_CONTACTS);
+            AdministrativeSmartlistModel administrativeSmartlistModel = new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.Administrative_List);
             administrativeSmartlistModel.Initialize(ContactTypeEnum.Administrative, ixm8state, ixm8state.Translator, new string[]
             {
                 ""
-            }, SmartListModel.SLFlags.NEW_CONTACT_DISABLED);
+            }, SmartListModel.SLFlags.SL_NO_ADD);
 
             ContactSmartListPresenter contactSmartListPresenter = new ContactSmartListPresenter(administrativeSmartlistModel);
             contactSmartListPresenter.WindowClosedEvent += new Presenter<ContactSmartListModel>.ClosedAction(OnContactListClosed);
@@ -131,7 +130,7 @@ namespace Ixrerio.MP.Proj.Presenter {
 
         private void CovSLCmdHandler() {
             CoverageSLModel slModel = new CoverageSLModel(_model.Coverages, _model.ED, _model.MarkedCoverages, true, _model.State,
-                SmartListModel.SLFlags.HIDE_MARKED | SmartListModel.SLFlags.MULTI_SELECT);
+                SmartListModel.SLFlags.SL_NONE | SmartListModel.SLFlags.SL_OK_MULTIPLE); // HIDE_MARKED: SLFlags has no such flag and nothing reads it
 
             CoverageSLPresenter presenter = new CoverageSLPresenter(slModel);
             presenter.WindowClosedEvent += new Presenter<CoverageSLModel>.ClosedAction(OnCoverageSLClosed);
@@ -147,7 +146,7 @@ namespace Ixrerio.MP.Proj.Presenter {
 
         private void CatSLCmdHandler() {
             CatSLModel slModel = new CatSLModel(_model.Categories, _model.MarkedCategories, _model.State);
-            slModel.Flags |= SmartListModel.SLFlags.MULTI_SELECT;
+            slModel.Flags |= SmartListModel.SLFlags.SL_OK_MULTIPLE;
 
             CatSLPresenter presenter = new CatSLPresenter(slModel);
             presenter.WindowClosedEvent += new Presenter<CatSLModel>.ClosedAction(OnCategoriesSLClosed);
@@ -180,7 +179,7 @@ namespace Ixrerio.MP.Proj.Presenter {
             // When Clone fails nothing is culled or shown, and the clone error text goes to the
             // serious error delegate.
             if (_model.ED.Clone(out cloneED, out errors)) {
-                EDPL cloneEDPL = new EDPL(cloneED);
+                EDPL cloneEDPL = new EDPL(cloneED, null);
 
                 //cull items from cloneED
                 if (CovSelectChecked || CatSelectChecked) {
@@ -189,6 +188,7 @@ namespace Ixrerio.MP.Proj.Presenter {
                     SumItemDoc sumItemDoc;
 
                     if (sumItems.GetFirst(out sumItemDoc)) {
+                        bool endOfList;
                         do {
                             bool skip = false;
                             // An item is dropped if it fails either active filter; with both
@@ -204,7 +204,7 @@ namespace Ixrerio.MP.Proj.Presenter {
                             // GetNext must run before the delete below, because deleting the
                             // current item breaks the walk; the next item is fetched first and the
                             // loop then resumes from it.
-                            bool endOfList = !sumItems.GetNext(sumItemDoc, ref next);
+                            endOfList = !sumItems.GetNext(sumItemDoc, out next);
 
                             // The clone is filtered instead of the live estimate, so the draft
                             // shows only the chosen coverages and categories while the real
@@ -238,7 +238,7 @@ namespace Ixrerio.MP.Proj.Presenter {
 
                 string reportNameNoExt;
                 string profileCode = ((ProjectDoc)cloneED).Info.ProfileCode;
-                string roughDraftName = ReportUtils.GetRoughDraftName(profileCode, out reportNameNoExt);
+                string roughDraftName = Ixrerio.Rpt.DataParse.ReportUtils.GetRoughDraftName(profileCode, out reportNameNoExt);
                 DoViewReport(cloneED, roughDraftName);
             }
             else

@@ -1,9 +1,7 @@
-using Core.Interface.DatabaseHelper;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.MP.Proj.MP;
 using Ixrerio.Data.Res;
 using System.Windows.Controls;
 using System.Windows;

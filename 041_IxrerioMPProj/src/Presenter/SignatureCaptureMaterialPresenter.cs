@@ -5,6 +5,7 @@ using Core.Sys.Windows;
 using Ixrerio.MP.Low.Model;
 using Ixrerio.MP.Low.Presenter;
 using Ixrerio.MP.Proj.Model;
+using ImageImportModel = Ixrerio.MP.Low.Model.ImageImportModel;
 
 namespace Ixrerio.MP.Proj.Presenter
 {

@@ -1,13 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Core.Interface.DatabaseHelper;
 using Ixrerio.Busi.EstimateData;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.MP.Proj.MP;
 using Ixrerio.Data.Res;
 using System.Windows.Media.Imaging;
 using System.IO;
@@ -20,6 +18,8 @@ using Ixrerio.MP.Low.Presenter;
 using Ixrerio.MP.Low.Model;
 using System.Reflection;
 using Ixrerio.MP.XactNet;
+using ImageImportModel = Ixrerio.MP.Low.Model.ImageImportModel;
+using Ixrerio.Interface.ITables;
 
 namespace Ixrerio.MP.Proj.Presenter
 {
@@ -196,7 +196,7 @@ namespace Ixrerio.MP.Proj.Presenter
 			var globalData = Xm8State.CoreTables.GlobalData;
             // The signature is looked up by the current user's Xid; the callback may run after
             // construction, so every bound property is refreshed there.
-            globalData.GetAsync(GlobalDataType.Signature, ((UserSelectionItem)Xm8State.UserRecord).Xid.ToString(), (success, val, signatureData) =>
+            globalData.GetAsync(GlobalDataType.SignatureDocument, ((UserSelectionItem)Xm8State.UserRecord).Xid.ToString(), (success, val, signatureData) =>
 			{
 				if (signatureData != null)
 				{

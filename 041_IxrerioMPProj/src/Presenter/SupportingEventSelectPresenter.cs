@@ -5,7 +5,6 @@ using Core.MP.Model;
 using Core.MP.Presenter;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.PLDoc.Comp;
 
 namespace Ixrerio.MP.Proj.Presenter
 {

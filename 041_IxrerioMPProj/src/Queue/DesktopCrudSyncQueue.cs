@@ -1,6 +1,5 @@
 using Shared;
 using Shared.IoC;
-using Shared.SyncQueue.CRUD;
 using Shared.SyncQueue.Interfaces.CRUD;
 using Shared.SyncQueue.Interfaces.Persistence.Migration;
 using Shared.SyncQueue.Interfaces.Shared;

@@ -24,7 +24,7 @@ namespace Ixrerio.MP.Proj.Queue
         // Created lazily on first access; later calls reuse QueueInitializer.Instance and ignore
         // the state current at that time.
         if (QueueInitializer.Instance == null)
-          QueueInitializer.CreateQueueInitializer(QueueFile, new Xm8EstimateOperations(GlobalXm8StateWrapper.Xm8State), InternetConnection.Current);
+          QueueInitializer.CreateQueueInitializer(QueueFile, new Xm8EstimateOperations(GlobalXm8StateWrapper.Xm8State), (INetworkState)InternetConnection.Current);
 
         return QueueInitializer.Instance;
       }

@@ -22,6 +22,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Proj.Model;
+using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
 
 namespace Ixrerio.MP.Proj.Queue
 {
@@ -146,7 +147,7 @@ namespace Ixrerio.MP.Proj.Queue
         var builder = GetBuilder(instanceId, userCode);
 
         builder.ProjectGUID = guid;
-        builder.AddTask(EstimateQueueTaskType.Save, false);
+        builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, false);
 
         Instance.Enqueue(builder.Build());
 
@@ -164,7 +165,7 @@ namespace Ixrerio.MP.Proj.Queue
         var builder = GetBuilder(instanceId, userCode);
 
         builder.ProjectGUID = guid;
-        builder.AddTask(EstimateQueueTaskType.Sync, false);
+        builder.AddTask(EstimateQueueTaskType.SyncProjectQueueTask, false);
 
         Instance.Enqueue(builder.Build());
 
@@ -183,8 +184,8 @@ namespace Ixrerio.MP.Proj.Queue
 
         builder.ProjectGUID = guid;
         // Save is added before Complete so the latest edits are stored before completion.
-        builder.AddTask(EstimateQueueTaskType.Save, false);
-        builder.AddTask(EstimateQueueTaskType.Complete, false);
+        builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, false);
+        builder.AddTask(EstimateQueueTaskType.CompleteProjectQueueTask, false);
 
         Instance.Enqueue(builder.Build());
 
@@ -202,7 +203,7 @@ namespace Ixrerio.MP.Proj.Queue
         var builder = GetBuilder(instanceId, userCode);
 
         builder.ProjectGUID = guid;
-        builder.AddTask(EstimateQueueTaskType.Save, false);
+        builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, false);
         // Check-in is flagged only for Completed or CloudCorrection projects, e.g. an in-progress
         // project gets an ordinary check-in.
         builder.AddCheckinTask(projectStatus == ProjectStatus.Completed || projectStatus == ProjectStatus.CloudCorrection, false);
@@ -229,8 +230,8 @@ namespace Ixrerio.MP.Proj.Queue
         var builder = GetBuilder(instanceId, userCode);
 
         builder.ProjectGUID = guid;
-        builder.AddTask(EstimateQueueTaskType.Save, false);
-        builder.AddTask(EstimateQueueTaskType.Field, false);
+        builder.AddTask(EstimateQueueTaskType.SaveProjectQueueTask, false);
+        builder.AddTask(EstimateQueueTaskType.CompleteProjectCreateFieldAssignmentTask, false);
 
         Instance.Enqueue(builder.Build());
 

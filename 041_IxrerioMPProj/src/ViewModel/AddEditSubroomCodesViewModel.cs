@@ -29,7 +29,7 @@ public class AddEditSubroomCodesViewModel : ViewModelBase<AddEditSubroomCodeFini
         /// Only the SUBROOM profile list is fetched; duplicate checks compare against these codes
         /// alone.
         /// </summary>
-        private const ProfileListType LIST_TYPE = ProfileListType.SUBROOM;
+        private const ProfileListType LIST_TYPE = ProfileListType.SubroomCode;
 
         //--------------------------------------
         private ObservableCollection<string> _existingSubrooms;

@@ -8,6 +8,9 @@ using Jalterel.Core.Calculations;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Res;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 
 namespace Ixrerio.MP.Proj.ViewModel
 {

@@ -3,6 +3,7 @@ using System.ComponentModel;
 using Core.Sys;
 using Core.Sys.Windows;
 using Ixrerio.Busi;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
 
 namespace Ixrerio.MP.Proj.ViewModel
 {
@@ -25,7 +26,7 @@ namespace Ixrerio.MP.Proj.ViewModel
 
         public GtaComparison(GrandTotalAdjustments grandTotalModel, int index)
         {
-            RemoveComparableEstimate = new RelayCommand<GtaComparison>(RemoveComparison);
+            RemoveComparableEstimate = new Core.Sys.Windows.RelayCommand<GtaComparison>(RemoveComparison);
             _model = grandTotalModel;
             _index = index;
         }

@@ -93,10 +93,10 @@ namespace Ixrerio.MP.Proj.ViewModel {
 			var query = new ModelOpeningStatementPagedQueryParams();
 			switch (SortColumn) {
 				case PROFILE:
-					query.OrderBy = ModelOpeningStatementOrderByEnum.PROFILE;
+					query.OrderBy = ModelOpeningStatementOrderByEnum.Profile;
 					break;
 				case NAME:
-					query.OrderBy = ModelOpeningStatementOrderByEnum.NAME;
+					query.OrderBy = ModelOpeningStatementOrderByEnum.Name;
 					break;
 			}
 			// Sorting is always ascending from the first row; a sort column other than Name or

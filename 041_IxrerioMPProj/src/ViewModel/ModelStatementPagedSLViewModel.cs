@@ -24,7 +24,7 @@ namespace Ixrerio.MP.Proj.ViewModel
     using Ixrerio.MP.Global.Model.Messages;
     using Ixrerio.MP.Proj.Model;
     using Ixrerio.MP.Proj.Presenter;
-    using Ixrerio.MP.Proj.View;
+    using RelayCommand = GalaSoft.MvvmLight.Command.RelayCommand;
 
     public class ModelStatementPagedSLViewModel : XactSmartListViewModelBase<ModelStatementRow>
     {
@@ -1021,7 +1021,7 @@ namespace Ixrerio.MP.Proj.ViewModel
 
                                     // The page is reloaded after removing the rows, so the paging
                                     // and total counts match the server again.
-                                    this.RefreshData(RefreshPagedDataEventArgs.RefreshReason.AfterDelete, rowsDeleted, -1);
+                                    this.RefreshData(RefreshPagedDataEventArgs.RefreshReason.ItemsRemoved, rowsDeleted, -1);
                                     this._deleting = false;
                                 };
                             this.State.Xm8Tables.ModelOpeningStatement.DeleteListAsync(keys, action);
@@ -1139,7 +1139,7 @@ namespace Ixrerio.MP.Proj.ViewModel
                         this._rowAdding = new ModelStatementRow(newCode, profile, "");
                         // _rowAdding lets the refresh select the new copy once the page is
                         // reloaded.
-                        RefreshData(RefreshPagedDataEventArgs.RefreshReason.AfterAdd, this._rowAdding);
+                        RefreshData(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded, this._rowAdding);
                     });
             });
         }
@@ -1218,7 +1218,7 @@ namespace Ixrerio.MP.Proj.ViewModel
         /// </summary>
         public void RefreshData()
         {
-            this.RefreshData(RefreshPagedDataEventArgs.RefreshReason.Initialization, null, -1);
+            this.RefreshData(RefreshPagedDataEventArgs.RefreshReason.All, null, -1);
         }
 
         /// <summary>
@@ -1229,7 +1229,7 @@ namespace Ixrerio.MP.Proj.ViewModel
         /// </param>
         public void RefreshData(RefreshPagedDataEventArgs.RefreshReason reason, ModelStatementRow args)
         {
-            this.RefreshData(RefreshPagedDataEventArgs.RefreshReason.Initialization, new ObservableCollection<ModelStatementRow>() { args }, -1);
+            this.RefreshData(RefreshPagedDataEventArgs.RefreshReason.All, new ObservableCollection<ModelStatementRow>() { args }, -1);
         }
 
         /// <summary>
@@ -1243,10 +1243,10 @@ namespace Ixrerio.MP.Proj.ViewModel
             SLDataHandler.Refresh(reason, args);
             switch (reason)
             {
-                case RefreshPagedDataEventArgs.RefreshReason.AfterAdd:
+                case RefreshPagedDataEventArgs.RefreshReason.ItemsAdded:
                     RefreshDataComplete(ref _rowAdding);
                     break;
-                case RefreshPagedDataEventArgs.RefreshReason.AfterEdit:
+                case RefreshPagedDataEventArgs.RefreshReason.ItemsEdited:
                     RefreshDataComplete(ref _rowEditing);
                     break;
             }
@@ -1301,7 +1301,7 @@ namespace Ixrerio.MP.Proj.ViewModel
                     // The edited row takes the name the dialog returns, so the reselect after the
                     // refresh matches it.
                     _rowEditing.Name = newname;
-                    RefreshData(RefreshPagedDataEventArgs.RefreshReason.AfterEdit, _rowEditing);
+                    RefreshData(RefreshPagedDataEventArgs.RefreshReason.ItemsEdited, _rowEditing);
                 }
                 else
                 {
@@ -1312,7 +1312,7 @@ namespace Ixrerio.MP.Proj.ViewModel
                     var profile = ProfileFilterAndLookup == null ? this.State.ProfileCode : ProfileFilterAndLookup.Where(keyValuePair => keyValuePair.Value == profileName).Select(
                         keyValuePair => { return keyValuePair.Key; }).FirstOrDefault();
                     _rowAdding = new ModelStatementRow(newname, profileName, profile);
-                    RefreshData(RefreshPagedDataEventArgs.RefreshReason.AfterAdd, _rowAdding);
+                    RefreshData(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded, _rowAdding);
                 }
             }
         } 

@@ -8,7 +8,6 @@ using Ixrerio.Busi.PL;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.Proj.Extensions;
 
 namespace Ixrerio.MP.Proj.ViewModel
 {

@@ -8,9 +8,7 @@ using Core.Data.Res;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.MP.ViewModel;
-using Core.MP.Data;
 using Core.Sys;
-using Core.Data.StaticDropdown;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
@@ -19,8 +17,9 @@ using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Model.Messages;
-using Ixrerio.MP.Global.Model.Messages.PrintServiceMessenger;
+using static Ixrerio.MP.Global.Model.Messages.PrintServiceMessenger;
 using Ixrerio.MP.Global.Presenter;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.Proj.ViewModel
 {
@@ -110,14 +109,14 @@ namespace Ixrerio.MP.Proj.ViewModel
         void OnPrint(object grid)
         {
             IsBusy = true;
-            PrintMessenger.Send(new PrintMessage(grid, "Company Header", false));
+            PrintMessenger.Send(new PrintMessage(grid, "Company Header", false, false));
             IsBusy = false;
         }
 
         void OnPrintPreview(object grid)
         {
             IsBusy = true;
-            PrintMessenger.Send(new PrintMessage(grid, "Company Header", true));
+            PrintMessenger.Send(new PrintMessage(grid, "Company Header", true, false));
 
             IsBusy = false;
         }
@@ -125,7 +124,7 @@ namespace Ixrerio.MP.Proj.ViewModel
         void OnSendToExcel(object grid)
         {
             IsBusy = true;
-            PrintMessenger.Send(new ToExcelMessage(grid));
+            PrintMessenger.Send(new ToExcelMessage(grid, false));
             IsBusy = false;
         }
         public EstData ED { get { return _ed; } }
@@ -468,7 +467,7 @@ namespace Ixrerio.MP.Proj.ViewModel
                                           DisplayName = RS.FILTERED_PRICE_LISTS(address.Postal),
                                           ColumnName = "Name",
                                           Value = zipCodeRecord.PriceList,
-                                          Operator = ViewFilterOperator.BEGINS_WITH,
+                                          Operator = ViewFilterOperator.StartsWith,
                                           CaseSensitive = true
                                       };
                 // The first entry is always the unfiltered view, and the second is the postal

@@ -15,6 +15,7 @@ using Core.Sys;
 using Core.Sys.Windows;
 using Core.Sys.Windows.MVVM;
 using Core.UI;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.Proj.ViewModel
 {
@@ -147,7 +148,7 @@ namespace Ixrerio.MP.Proj.ViewModel
         }
 
         public RelayCommand DeletePriceListCommand { get; set; }
-        public RelayCommand<IList> SelectionChangedCommand { get; set; }
+        public Core.Sys.Windows.RelayCommand<IList> SelectionChangedCommand { get; set; }
         public RelayCommand SelectPriceListCommand { get; set; }
         public RelayCommand RequestNewPriceList { get; set; }
         public Action<RequestPriceListViewModel> ShowRequestPriceListView { get; set; }
@@ -163,7 +164,7 @@ namespace Ixrerio.MP.Proj.ViewModel
             _priceListsSelection.CollectionChanged += PriceListSelectionCollectionChanged;
             DeletePriceListCommand = new RelayCommand(DeletePriceLists);
             SelectPriceListCommand = new RelayCommand(SelectPriceList);
-            SelectionChangedCommand = new RelayCommand<IList>(SelectionChangedHandler);
+            SelectionChangedCommand = new Core.Sys.Windows.RelayCommand<IList>(SelectionChangedHandler);
             RequestNewPriceList = new RelayCommand(RequestNewPriceListHandler);
             _plNone = new PriceListGridRow(Ixrerio.Data.Res.RS.NONE1);
             PopulatePriceLists();
@@ -243,7 +244,7 @@ namespace Ixrerio.MP.Proj.ViewModel
                 FirstRow = 1,
                 MaxRows = count,
                 SearchString = "",
-                FilterType = ProjFilterTypeEnum.ProjFilterTypeNormal,
+                FilterType = ProjFilterTypeEnum.AllProjects,
             };
             model.GetFilterSelectionItemsAsync(@params, (list, returnParams) =>
             {
@@ -264,7 +265,7 @@ namespace Ixrerio.MP.Proj.ViewModel
                 // are still deleted.
                 if (plList.Contains(priceListGridRow?.Name) || cpplList.Contains(priceListGridRow?.Name))
                 {
-                    MessageBoxNew.Show(MessageType.ULtimate, RS.ERROR_PRICE_LIST_IN_USE, GetMessageBoxInfo?.Invoke());
+                    MessageBoxNew.Show(MessageType.Error, Shared.Res.RS.ERROR_PRICE_LIST_IN_USE, GetMessageBoxInfo?.Invoke());
                     continue;
                 }
                 var queryFilter = new PriceListFilter(_xm8State.Instance, priceListGridRow?.Name);
@@ -302,7 +303,7 @@ namespace Ixrerio.MP.Proj.ViewModel
             // When the table returns nothing, the existing choices are kept but the filtered view
             // and download callback still refresh.
             var profiles = _xm8State?.GetPriceListProfiles(true);
-            var priceLists = tempPriceLists?.Old_GetSelectionItems(profiles);
+            var priceLists = tempPriceLists?.GetSelectionItems(profiles, null, PLSelectionRestriction.None);
             if (priceLists != null)
             {
                 PriceListChoices.Clear();

@@ -7,6 +7,7 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Windows;
 using Core.Sys.Windows.MVVM;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.Proj.ViewModel
 {
@@ -83,7 +84,7 @@ namespace Ixrerio.MP.Proj.ViewModel
             _taxJurisdictionList = new List<TaxJurisdictionGridRow> { _noneJurisdiction };
             DoneCommand = new RelayCommand(() =>
             {
-                DialogResult = Result.Done;
+                DialogResult = Result.Ok;
                 CloseWindow();
             });
             CloseWindowCommand = new RelayCommand(CloseWindow);
@@ -142,7 +143,7 @@ namespace Ixrerio.MP.Proj.ViewModel
         {
             if (edpl != null)
             {
-                _isPlNonEnglishBased = edpl.IsNonEnglishBasedPL;
+                _isPlNonEnglishBased = edpl.NonEnglishBasedPL();
                 if (_zipJurisdictions == null)
                 {
                     // The callback only stores the result; lists built below in this call use
@@ -162,7 +163,7 @@ namespace Ixrerio.MP.Proj.ViewModel
 
             // Prefers the price list document loaded in EDPL; otherwise reads the table for the
             // current culture, then retries with an empty culture code as a fallback.
-            var priceListData = (edpl?.PL?.PLDoc as Data.PLDoc.PLDoc)?.ToData(xm8State.Instance) ??
+            var priceListData = (edpl?.PL?.PLDoc as Ixrerio.Data.PLDoc.PLDoc)?.ToData(xm8State.Instance) ??
                                 new System.Func<PriceListData>(() =>
                                     {
                                         PriceListData data;
@@ -180,7 +181,7 @@ namespace Ixrerio.MP.Proj.ViewModel
             {
                 _isPlNonEnglishBased = priceListDoc.NonEnglishBased;
                 //Getting the data allows us to see if the price list has changed jurisdictions which changes the avaiables ones in the list.
-                Data.PLDoc.JurisdictionsDoc jurisdictions = new Data.PLDoc.JurisdictionsDoc(priceListDoc.Jurisdictions);
+                Ixrerio.Data.PLDoc.JurisdictionsDoc jurisdictions = new Ixrerio.Data.PLDoc.JurisdictionsDoc(priceListDoc.Jurisdictions);
                 GetListFromDoc(jurisdictions, xm8State);
             }
 
@@ -191,17 +192,17 @@ namespace Ixrerio.MP.Proj.ViewModel
             CheckCurrentJurisdiction();
         }
             
-        private void GetListFromDoc(Data.PLDoc.JurisdictionsDoc doc, IXm8State xm8State)
+        private void GetListFromDoc(Ixrerio.Data.PLDoc.JurisdictionsDoc doc, IXm8State xm8State)
         {
             // Rebuilding always restarts with the shared "none" row, so it stays first and keeps
             // its identity for reference comparisons.
             _taxJurisdictionList = new List<TaxJurisdictionGridRow> { _noneJurisdiction };
-            Data.PLDoc.JurisdictionDoc jurisdictionDoc;
+            Ixrerio.Data.PLDoc.JurisdictionDoc jurisdictionDoc;
             if (doc != null && doc.GetFirst(out jurisdictionDoc))
             {
                 do
                 {
-                    _taxJurisdictionList.Add(new TaxJurisdictionGridRow(xm8State.Translator.SalesTaxDescToDisplay(jurisdictionDoc.Name, _isPlNonEnglishBased), jurisdictionDoc.PLId));
+                    _taxJurisdictionList.Add(new TaxJurisdictionGridRow(_isPlNonEnglishBased ? jurisdictionDoc.Name : xm8State.Translator.SalesTaxDescToDisplay(jurisdictionDoc.Name), jurisdictionDoc.PLId));
                 } while (doc.GetNext(ref jurisdictionDoc));
             }
         }

@@ -74,7 +74,9 @@ namespace Core.Sys.Windows.Performance
             /// <summary>
             /// This is the highest value, 38, and the next test added should take 39.
             /// </summary>
-            ExportEstimate = 38
+            ExportEstimate = 38,
+            // Named by 041, which no version of the enum held; added at the end, no number moved.
+            AddProject = 39,
         }
     }
 }

@@ -24,5 +24,8 @@ namespace Core.MP.Model
         NoLink = 13,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         Continue = 14,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Reset = 15,
+        OKCANCEL = 16,
     }
 }

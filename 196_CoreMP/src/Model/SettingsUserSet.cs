@@ -11,5 +11,7 @@ namespace Core.MP.Model
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         AllDefaults,
         CompanyDefaults,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        Assigned,
     }
 }

@@ -433,6 +433,8 @@ namespace Core.MP.Model
             TagsSelection = 257,
             // Named by 002 (Ixrerio.UI.Global's tag filter editor), which no version of the enum held; added at the end, no number moved.
             Adhoc_Contact_Filters = 258,
+            // Named by 041, which no version of the enum held; added at the end, no number moved.
+            ADJUSTERDAILYPROJECTSUMMARY = 259,
         }
 
         private static void OnErase()

@@ -123,7 +123,7 @@ namespace Ixrerio.MP.Print.Presenter
                     // host only subscribes once, here.
                     presenter2.UploadAdmReport += UploadAdminReport;
 
-                    Core.Sys.Windows.Presenter<Print48HrInspectionModel>.ClosedAction closed = null;
+                    Core.Sys.Presenter<Print48HrInspectionModel>.ClosedAction closed = null;
                     closed = a =>
                     {
                         // The handler unsubscribes itself and the upload forwarder, so each opened

@@ -122,7 +122,7 @@ namespace Ixrerio.MP.Print.Presenter {
             ViewButton.IsEnabled = PrintButton.IsEnabled;
         }
         public ButtonListModel SetupButtons() { return null; }
-        public PrintControl PrintType { get { return PrintControl.CustomDoc; } }
+        public PrintControl PrintType { get { return PrintControl.CustomForms; } }
 
         public List<PrintFormPresenter.PrintButtons> HiddenPrintButtons {
             get {

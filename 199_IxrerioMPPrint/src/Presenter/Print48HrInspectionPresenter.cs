@@ -29,7 +29,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// supply date validation, print options and report upload through the events below.
     /// </summary>
     public class Print48HrInspectionPresenter
-        : Core.Sys.Windows.PresenterDialog<Print48HrInspectionModel>
+        : Core.Sys.PresenterDialog<Print48HrInspectionModel>
     {
         /// <summary>
         /// Receives a callback for showing an error message. Returning false keeps the dialog open.
@@ -113,7 +113,7 @@ namespace Ixrerio.MP.Print.Presenter
             // No UI culture is passed, so the upload handler chooses one. If there is no handler
             // or it fails, the user gets a print-failed warning.
             if (!UploadAdminReport(reportName, estData, null))
-                ShowMessageBox(MessageType.Warning, DataRS.PRINT_UI_PRINT_FAILED, null, 0);
+                SendWarning(DataRS.PRINT_UI_PRINT_FAILED, null);
         }
 
         private void GenerateReport(PrintFormat format)
@@ -375,7 +375,7 @@ namespace Ixrerio.MP.Print.Presenter
 
         private void ShowDateError(string message)
         {
-            ShowMessageBox(MessageType.Error, message, null, 0);
+            ShowError(message);
         }
     }
 }

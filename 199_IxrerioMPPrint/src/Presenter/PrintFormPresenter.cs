@@ -30,7 +30,7 @@ using CoreRS = Core.Data.Res.RS;
 
 namespace Ixrerio.MP.Print.Presenter
 {
-    public partial class PrintFormPresenter : Core.Sys.Windows.PresenterDialog<PrintFormModel>
+    public partial class PrintFormPresenter : Core.Sys.PresenterDialog<PrintFormModel>
     {
         private const string XML_EST_DATA = "Estimate Data XML";
         private const string XML_INSP_AUDIT = "Inspection Audit XML";
@@ -556,7 +556,7 @@ namespace Ixrerio.MP.Print.Presenter
             // export after a message.
             if (EstData.ChkPntPLCode.Length == 0)
             {
-                ShowMessageBox(MessageType.Info, RS.YOU_NEED_TO_SET_UP_A);
+                ShowInfoWithNoParent(RS.YOU_NEED_TO_SET_UP_A);
                 return;
             }
 
@@ -889,7 +889,7 @@ namespace Ixrerio.MP.Print.Presenter
             {
                 if (!result)
                 {
-                    ShowMessageBox(MessageType.Info, RS.PRINT_SETTINGS_SAVE_ERROR);
+                    ShowInfoWithNoParent(RS.PRINT_SETTINGS_SAVE_ERROR);
                 }
                 if (EstReportPresenter != null)
                 {
@@ -919,9 +919,8 @@ namespace Ixrerio.MP.Print.Presenter
             _delayedSelectedTab = null;
         }
 
-        public override void Refresh()
+        public void Refresh()
         {
-            base.Refresh();
             foreach (IPrintPresenter prPresenter in TabPages)
             {
                 prPresenter.Refresh();

@@ -9,7 +9,7 @@ namespace Ixrerio.MP.Print.Presenter
 	/// <summary>
 	/// Dialog for choosing a component type; OK closes it with result true and Cancel with false.
 	/// </summary>
-	public class SFPurchaseOrderGatherItemsTypePresenter : PresenterDialog<SFPurchaseOrderGatherItemsTypeModel>
+	public class SFPurchaseOrderGatherItemsTypePresenter : Core.Sys.PresenterDialog<SFPurchaseOrderGatherItemsTypeModel>
 	{
 		public SFPurchaseOrderGatherItemsTypeModel.ComponentType SelectedComponentType
 		{

@@ -11,7 +11,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// Dialog presenter that edits one purchase order item; each property setter writes straight
     /// through to the model and raises a change notification so the bound view stays in step.
     /// </summary>
-    public class SFPurchaseOrderItemEditPresenter : PresenterDialog<SFPurchaseOrderItemEditModel>
+    public class SFPurchaseOrderItemEditPresenter : Core.Sys.PresenterDialog<SFPurchaseOrderItemEditModel>
     {
         public double Quantity
         {

@@ -21,7 +21,7 @@ namespace Ixrerio.MP.Print.Presenter
     /// Main purchase order dialog; holds the admin and items tabs and runs the report for viewing
     /// or printing.
     /// </summary>
-    public class SFPurchaseOrderPresenter : Core.Sys.Windows.PresenterDialog<SFPurchaseOrderModel>
+    public class SFPurchaseOrderPresenter : Core.Sys.PresenterDialog<SFPurchaseOrderModel>
     {
         #region (Constants)
 

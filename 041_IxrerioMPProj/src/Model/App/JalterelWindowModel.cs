@@ -9,6 +9,7 @@ using Ixrerio.Busi;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
 using Result=Core.MP.Model.Result;
+using Security = Ixrerio.Busi.Security;
 
 #pragma warning disable 1591
 namespace Ixrerio.MP.Proj.Model.App
@@ -43,6 +44,14 @@ namespace Ixrerio.MP.Proj.Model.App
     /// the culture change.
     /// </summary>
     private static string _selectingCulture;
+
+        /// <summary>
+        /// Records the culture the user picked (before any window model exists, as on the login
+        /// page); the same static backing field as SelectingCulture.
+        /// </summary>
+        internal static void SetSelectingCulture([CanBeNull] string culture) {
+            _selectingCulture = culture;
+        }
 
         [CanBeNull]
         internal string SelectingCulture {
@@ -132,7 +141,9 @@ namespace Ixrerio.MP.Proj.Model.App
             _jalterelModel=new JalterelModel(Xm8State,UIDoc);
 
             if(Xm8State.IsAvailable(AvailableEnum.ShowExtraSmartLists)) {
+#if false // CleanRecycleBinThreadMethod binds nowhere, and the built recycle bin (242's IRecycleBin, 235's RecycleBin) has no cleaning.
                 CleanRecycleBin();
+#endif
                 IDbUtils.RecycleBinError+=RecycleBinErrorIndicator;
             }
         }
@@ -213,6 +224,7 @@ namespace Ixrerio.MP.Proj.Model.App
     private void RecycleBinErrorIndicator(bool showIndicator) {
     }
 
+#if false // See the constructor: no thread method, and the built recycle bin has no cleaning.
     /// <summary>
     /// Method to start the thread that will clean the recycle bin.
     /// </summary>
@@ -222,6 +234,7 @@ namespace Ixrerio.MP.Proj.Model.App
       thread.IsBackground=true;
       thread.Start();
     }
+#endif
 
     /// <summary>
     /// Method that gets called whenever the model file fires its PropChanged event.

@@ -4,6 +4,7 @@ using Core.Sys;
 using Sketch.Interface;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Interface.ITables;
+using global::Sketch.CoreInterface;
 
 
 namespace Ixrerio.MP.Proj.Model.App {
@@ -57,9 +58,8 @@ namespace Ixrerio.MP.Proj.Model.App {
             [NotNull] EstimateDataRetrieved onComplete) {
             var args=new StateVariables {
                 ProfileCode=XState.ProfileCode,
-                UserPrefs=sketchOpts,
-                Translator=XState.Translator,
-                CoreState=XState
+                UserPrefs=sketchOpts
+                // Translator and CoreState: 286's StateVariables (the one built) holds neither.
             };
 
             // External references are removed before the sketch document is created and opened
@@ -67,7 +67,10 @@ namespace Ixrerio.MP.Proj.Model.App {
             estData.RemoveAllExternalReferences();
 
             estData.SketchDocument=Hook.GetDocModule().CreateAppDocument(args, estData.SketchHost);
-            estData.SketchDocument.OpenDocument(estData.GetDOM());
+            // The sketch document opens from the DOM's bytes, as EstData itself does.
+            byte[] domBytes;
+            estData.GetDOM().Write(out domBytes, false, true);
+            estData.SketchDocument.OpenDocument(domBytes);
             onComplete(estData, projectUserCode, profile, projectCode);
         }
 

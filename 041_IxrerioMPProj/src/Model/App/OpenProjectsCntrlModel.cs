@@ -82,7 +82,7 @@ public class OpenProjectsCntrlModel: IModel {
         est.PartialName=string.Empty;
         // FirstRow is clamped to at least 1, so a start of 0 or a negative value still asks for
         // the first page.
-        var estParams=new EstimatePagedQueryParams { FirstRow=(start<1)?1:start, MaxRows=maxresults, OrderBy=EstimateOrderByEnum.EstimateName, SearchString=partialEstimateName };
+        var estParams=new EstimatePagedQueryParams { FirstRow=(start<1)?1:start, MaxRows=maxresults, OrderBy=EstimateOrderByEnum.ProjectName, SearchString=partialEstimateName };
         string[] profiles=Xm8State.CoreTables.GetValidProfiles();
         est.GetFilterSelectionItemsAsync(estParams, (items,returnedQueryParams) => {
 
@@ -130,7 +130,7 @@ public class OpenProjectsCntrlModel: IModel {
     internal void GetFirstAlphabeticalCompany([NotNull] Action<string> onComplete) {
         string firstCode=null;
         string firstDesc=null;
-        Xm8State.CoreTables.ProfileLists.GetSelectionItemsAsync(Xm8State.ProfileCode, ProfileListType.Company, true, items => {
+        Xm8State.CoreTables.ProfileLists.GetSelectionItemsAsync(Xm8State.ProfileCode, ProfileListType.ProfileCompany, true, items => {
             if(items!=null) {
                 foreach(var item in items) {
                     string compCode=item.Code;

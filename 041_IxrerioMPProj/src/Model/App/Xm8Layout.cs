@@ -6,6 +6,7 @@ namespace Ixrerio.MP.Proj.Model.App
     using Interface.ITables;
     using Core.Interface.ITables;
     using Core.Sys;
+    using Ixrerio.Data;
 
     /// <summary>
     /// Xm8Layout 
@@ -32,7 +33,7 @@ namespace Ixrerio.MP.Proj.Model.App
             {
                 // When the ProjectPreview feature is unavailable the panel reads as hidden,
                 // whatever was stored.
-                if (!_xm8State.IsAvailable(AvailableEnum.ProjectPreview))
+                if (!_xm8State.IsAvailable(AvailableEnum.ShowProjectPreview))
                     return true;
                 return _isProjectPreviewHidden;
             }
@@ -88,7 +89,7 @@ namespace Ixrerio.MP.Proj.Model.App
         {
             get
             {
-                if (!_xm8State.IsAvailable(AvailableEnum.ProjectPreview))
+                if (!_xm8State.IsAvailable(AvailableEnum.ShowProjectPreview))
                     return true;
                 return _isDashboardProjectPreviewHidden;
             }
@@ -108,7 +109,7 @@ namespace Ixrerio.MP.Proj.Model.App
             get
             {
                 // LordeVex reads as hidden when the AccessXactnet feature is unavailable.
-                if (!_xm8State.IsAvailable(AvailableEnum.AccessXactnet))
+                if (!_xm8State.IsAvailable(AvailableEnum.XactNet))
                     return true;
                 return _isLordeVexHidden;
             }
@@ -129,7 +130,7 @@ namespace Ixrerio.MP.Proj.Model.App
                 // The whole UI document is serialized and saved asynchronously only when the value
                 // actually changes, which avoids a save on every set.
                 _xm8State.CoreTables.UserData.AddOrUpdateAsync(null,
-                    _xm8State.UserCode, UserDataType.ShowXactNet,
+                    _xm8State.UserCode, UserDataType.JalterelUIDoc,
                     _jalterelUiDoc.Serialize(), null);
             }
         }

@@ -6,6 +6,7 @@ using Jalterel.Core.Project;
 using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
+using AuditType = Ixrerio.Data.ProjDoc.AuditType;
 
 namespace Ixrerio.MP.Proj.Model.BestPractices
 {
@@ -59,7 +60,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			_data.EstimateDoc.Prm.Overhead = _overheadModel.DoubleVal;
 
 			// The audit entry records the old and new values as text.
-			_data.ProjectAuditTrailFromTo(AuditType.CHG_OVERHEAD, oldOverhead.ToString(),
+			_data.ProjectAuditTrailFromTo(AuditType.Overhead, oldOverhead.ToString(),
 				_overheadModel.DoubleVal.ToString(), string.Empty, string.Empty, string.Empty);
 		}
 
@@ -73,7 +74,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			double oldProfit = _data.EstimateDoc.Prm.Profit;
 			_data.EstimateDoc.Prm.Profit = _profitModel.DoubleVal;
 
-			_data.ProjectAuditTrailFromTo(AuditType.CHG_PROFIT, oldProfit.ToString(),
+			_data.ProjectAuditTrailFromTo(AuditType.Profit, oldProfit.ToString(),
 				_profitModel.DoubleVal.ToString(), string.Empty, string.Empty, string.Empty);
 		}
 
@@ -84,7 +85,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			_data.EstimateDoc.Prm.CumulativeOP = CumOPChecked;
 
 			// The cumulative flag is audited as "1" or "0".
-			_data.ProjectAuditTrail(AuditType.CHG_CUMULATIVE_OP, CumOPChecked ? "1" : "0", string.Empty, string.Empty, string.Empty);
+			_data.ProjectAuditTrail(AuditType.CumOP, CumOPChecked ? "1" : "0", string.Empty, string.Empty, string.Empty);
 		}
 
 		[NotNull]
@@ -98,7 +99,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			_overheadModel.NumDecimalPlaces = 1;
 			_overheadModel.MinValue = 0;
 			_overheadModel.MaxValue = 999;
-			_overheadModel.Format = CalcBoxFormat.Percent;
+			_overheadModel.Format = CalcBoxFormat.Rate;
 
 			// SetOPValues calls both getters. By the time it runs, this field is already set, so
 			// it cannot recurse endlessly.
@@ -117,7 +118,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			_profitModel.NumDecimalPlaces = 1;
 			_profitModel.MinValue = 0;
 			_profitModel.MaxValue = 999;
-			_profitModel.Format = CalcBoxFormat.Percent;
+			_profitModel.Format = CalcBoxFormat.Rate;
 
 			SetOPValues();
 

@@ -5,7 +5,6 @@ using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Ixrerio.Rpt.Constants;
 using Ixrerio.Busi.Monetary;
 using System.Linq;
 
@@ -126,7 +125,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 					OpLabel = RS.APPLY_OP;
 					return;
 				}
-				OpLabel = Data.Res.RS.REMOVE_OP;
+				OpLabel = Ixrerio.Data.Res.RS.REMOVE_OP;
 			}
 		}
 

@@ -6,7 +6,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Monetary;
-using Core.Data.SqlDb;
 
 namespace Ixrerio.MP.Proj.Model.BestPractices
 {
@@ -48,7 +47,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			_valuesChanged = true;
 			double prev = _data.Prm.Overhead;
 			_data.Prm.Overhead = _overheadModel.DoubleVal;
-			_data.ProjectAuditTrailFromTo(AuditType.OverheadChanged, prev.ToString(), _overheadModel.DoubleVal.ToString(), "", "", "");
+			_data.ProjectAuditTrailFromTo(AuditType.Overhead, prev.ToString(), _overheadModel.DoubleVal.ToString(), "", "", "");
 		}
 
 
@@ -68,7 +67,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			
 			double prev = _data.Prm.Profit;
 			_data.Prm.Profit = _profitModel.DoubleVal;
-			_data.ProjectAuditTrailFromTo(AuditType.ProfitChanged, prev.ToString(), _profitModel.DoubleVal.ToString(), "", "", "");
+			_data.ProjectAuditTrailFromTo(AuditType.Profit, prev.ToString(), _profitModel.DoubleVal.ToString(), "", "", "");
 		}
 
 
@@ -79,7 +78,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 				return;
 
 			_data.Prm.CumulativeOP = CumOPChecked;
-			_data.ProjectAuditTrail(AuditType.CumulativeOverheadProfitChanged, CumOPChecked ? "1" : "0", "", "", "");
+			_data.ProjectAuditTrail(AuditType.CumOP, CumOPChecked ? "1" : "0", "", "", "");
 		}
 		private bool _cumOPChecked;
 		public bool CumOPChecked
@@ -114,7 +113,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			_overheadModel.MinValue = 0;
 			// The limit is 0 to 999 with one decimal place, shown as a percent.
 			_overheadModel.MaxValue = 999;
-			_overheadModel.Format = CalcBoxFormat.DecimalPercent;
+			_overheadModel.Format = CalcBoxFormat.Rate;
 			SetOPValues();
 
 			return _overheadModel;
@@ -135,7 +134,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
 			_profitModel.NumDecimalPlaces = 1;
 			_profitModel.MinValue = 0;
 			_profitModel.MaxValue = 999;
-			_profitModel.Format = CalcBoxFormat.DecimalPercent;
+			_profitModel.Format = CalcBoxFormat.Rate;
 			SetOPValues();
 
 			return _profitModel;

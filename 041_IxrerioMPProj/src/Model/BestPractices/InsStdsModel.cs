@@ -156,7 +156,7 @@ namespace Ixrerio.MP.Proj.Model.BestPractices
         private void SetTrades()
         {
             TradesItems.Clear();
-            var cmp = Ixrerio.Data.ProjDoc.ComponentDoc.Null;
+            Ixrerio.Data.ProjDoc.ComponentDoc cmp = null;
             // GetFirst/GetNext walk the trades; the do-while adds nothing when there is no first
             // trade.
             if (_data.Components.ContractorLabComponents.GetFirst(out cmp))

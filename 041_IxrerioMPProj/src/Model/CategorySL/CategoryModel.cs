@@ -22,7 +22,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL {
 
         public CategoryModel(Ixrerio.Interface.ITables.IXm8State xm8State, CategorySLParams param, string name, bool allowAddingToPL,
             bool isDefaultSL)
-            : base(SmartListIDEnum.Category) {
+            : base(SmartListIDEnum.XM8CategoryID) {
             Xm8State = xm8State;
             Params = param;
             Name = name;

@@ -5,18 +5,17 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.MP.Presenter;
-using Core.MP.View;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj.Model.CategorySL;
 using Ixrerio.MP.Proj.Presenter.CategorySL;
-using Ixrerio.MP.Proj.View.CategorySL;
 using Ixrerio.Data;
 
 using PriceList = Ixrerio.Busi.PL.PriceList;
 using Core.Busi.SmartObjects;
+using static Core.MP.Model.SmartListModel;
 
 namespace Ixrerio.MP.Proj.Model.CategorySL
 {
@@ -70,7 +69,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 			if (fromPL == false)
 			{
 				this._params._laborEfficienciesType = this._params._EDPL.ED.LaborEfficienciesType;
-				_allowAddingToPL = this._xm8State.IsAvailable(AvailableEnum.xtAddCategoriesToPriceList);
+				_allowAddingToPL = this._xm8State.IsAvailable(AvailableEnum.EditPriceLists);
 			}
 
 			CreateSmartLists();
@@ -126,20 +125,20 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 		/// </summary>
 		protected virtual SLFlags GetFlags(SmartListIDEnum id)
 		{
-			SLFlags viewStyle = SLFlags.BackgroundInColOrder;
+			SLFlags viewStyle = SLFlags.SL_NONE; // BackgroundInColOrder: 196's SLFlags has no such flag and nothing reads it
 
 			if (_params._fromReadOnlyEst)
-				viewStyle |= SLFlags.ForEstimate;
+				viewStyle |= SLFlags.SL_NONE; // ForEstimate: no such flag in 196, nothing reads it
 
-			if (((id == SmartListIDEnum.SelAll || id == SmartListIDEnum.ItemComponents) && _params._allowMultipleItemSelection)
-				|| (id == SmartListIDEnum.PLCategories && _params._allowMultipleCatSelection))
-				viewStyle |= SLFlags.MultiSelect;
+			if (((id == SmartListIDEnum.XM8CategoryAllID || id == SmartListIDEnum.XM8CategoryAllCmpID) && _params._allowMultipleItemSelection)
+				|| (id == SmartListIDEnum.XM8CategoryID && _params._allowMultipleCatSelection))
+				viewStyle |= SLFlags.SL_OK_MULTIPLE;
 
-			if (!_allowAddingToPL || _params._isReadOnly || id == SmartListIDEnum.SelAll || id == SmartListIDEnum.ItemComponents)
-				viewStyle |= SLFlags.Readonly;
+			if (!_allowAddingToPL || _params._isReadOnly || id == SmartListIDEnum.XM8CategoryAllID || id == SmartListIDEnum.XM8CategoryAllCmpID)
+				viewStyle |= SLFlags.SL_READ_ONLY;
 
 			if (this._params._filter != LabelFilters.All)
-				viewStyle |= SLFlags.FilterDisplay;
+				viewStyle |= SLFlags.SL_NONE; // FilterDisplay: no such flag in 196, nothing reads it
 			return viewStyle;
 		}
 
@@ -159,7 +158,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 			bool isDefaultSL = this.SelectedSmartListIndex == CategorySLModel.PL_CAT_SL_INDEX;
 
 			PLCatModel plCatModel = new PLCatModel(_xm8State, _params, PL_CAT_SL,
-				GetFlags(SmartListIDEnum.PLCategories),
+				GetFlags(SmartListIDEnum.XM8CategoryID),
 				(string.IsNullOrEmpty(_defaultKey)) ? null : new List<object[]>() { new object[] { _defaultKey } },
 				_allowAddingToPL, _fromPriceListModule, isDefaultSL);
 			_plCatPresenter = new PLCatPresenter(plCatModel);
@@ -169,7 +168,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 		private void CreateALLPLView()
 		{
 			bool isDefaultSL = this.SelectedSmartListIndex == CategorySLModel.ALL_PL_SL_INDEX;
-			SelModel selModel = new SelModel(_xm8State, _params, ALL_PL_SL, GetFlags(SmartListIDEnum.SelAll), isDefaultSL);
+			SelModel selModel = new SelModel(_xm8State, _params, ALL_PL_SL, GetFlags(SmartListIDEnum.XM8CategoryAllID), isDefaultSL);
 			_selPresenter = new SelPresenter(selModel);
 			_selPresenter.CloseForm += new CategorySLModel.CloseFormDelegate(CloseForm);
 		}
@@ -177,7 +176,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 		private void CreateCMPView()
 		{
 			bool isDefaultSL = this.SelectedSmartListIndex == CategorySLModel.CMP_SL_INDEX;
-			CmpModel cmpModel = new CmpModel(_xm8State, _params, CMP_SL, GetFlags(SmartListIDEnum.ItemComponents), isDefaultSL);
+			CmpModel cmpModel = new CmpModel(_xm8State, _params, CMP_SL, GetFlags(SmartListIDEnum.XM8CategoryAllCmpID), isDefaultSL);
 			_cmpPresenter = new CmpPresenter(cmpModel);
 			_cmpPresenter.CloseForm += new CategorySLModel.CloseFormDelegate(CloseForm);
 		}
@@ -188,7 +187,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 			// changes the shared params seen by any list that reads them later.
 			_params._allowMultipleCatSelection = false;
 			bool isDefaultSL = this.SelectedSmartListIndex == CategorySLModel.MIL_SL_INDEX;
-			MILModel mILModel = new MILModel(_xm8State, _params, MIL_SL, GetFlags(SmartListIDEnum.MIL), false, isDefaultSL);
+			MILModel mILModel = new MILModel(_xm8State, _params, MIL_SL, GetFlags(SmartListIDEnum.MILDepartment), false, isDefaultSL);
 			_milPresenter = new MILPresenter(mILModel);
 			_milPresenter.CloseForm += new CategorySLModel.CloseFormDelegate(CloseForm);
 		}
@@ -225,7 +224,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 
 					// Components appear only for this estimate type, and never with the Usr
 					// filter.
-					if (_params._EDPL.ED.IsTAM && _params._filter != LabelFilters.Usr)  // Cat sheets with Usr filter only show MIL
+					if (_params._EDPL.ED.IsTAM)  // Cat sheets with Usr filter only show MIL. LabelFilters has no Usr (all 32 bits taken) and nothing in this tree sets one, so the "!= Usr" test (always true here) is left out
 					{
 						CreateCMPView();
 						this._hasComponents = true;

@@ -18,6 +18,7 @@ using Core.Interface.IDatabase;
 using Ixrerio.Busi.PL;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data;
+using ComponentDoc = Ixrerio.Data.PLDoc.ComponentDoc;
 
 namespace Ixrerio.MP.Proj.Model.CategorySL
 {
@@ -36,7 +37,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 		private SmartListColumn RealCodeCol { get; set; }
 
 		public CmpModel(IXm8State xm8State, CategorySLParams param, string name, SLFlags flags, bool isDefaultSL)
-			: base(xm8State, param, name, flags, isDefaultSL, SmartListIDEnum.ItemComponents)
+			: base(xm8State, param, name, flags, isDefaultSL, SmartListIDEnum.XM8CategoryAllCmpID)
 		{
 			InitSmartList();
 		}
@@ -92,7 +93,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 				Params._tr = new TransferContainerDoc();
 			 
 			TransferItemDoc itemDoc = TransferItemDoc.Create();
-			itemDoc.GetFromComponent(Params._EDPL.ED.Xm8State, Params._EDPL.ED, Params._pl, Params._grpID, cmpDoc, ItemFlags.AddComponentItemToEST, Params._EDPL.ED.IsTAM); 
+			itemDoc.GetFromComponent(Params._EDPL.ED.Xm8State, Params._EDPL.ED, Params._pl, Params._grpID, cmpDoc, ItemFlags.PLItem /* the full price-list item fill; 091 has no AddComponentItemToEST */, Params._EDPL.ED.IsTAM); 
 			Params._tr.AddItem(itemDoc);
 		}
 
@@ -109,7 +110,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 			foreach (CompItemData itemData in dataList)
 			{
 				unit = itemData.Unit;
-				itemData.GetDispCodes(Xm8State.Translator, ref itemCode, ref catCode, ref unitDesc);
+				itemData.GetDispCodes(Xm8State.Translator, out itemCode, out catCode, out unitDesc);
 
 				CmpRow newRow = new CmpRow(itemCode + catCode, unitDesc, Xm8State.Translator.UnitCodeToDisplay(unit), "+",
 					itemData.UnitCost.ToString("c2"), itemData.Div, itemData.Code);
@@ -201,7 +202,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 						}
 
 						TransferItemDoc itemDoc = TransferItemDoc.Create();
-						itemDoc.GetFromComponent(Xm8State, Params._EDPL.ED, Params._pl, Params._grpID, cmpDoc, ItemFlags.AddComponentItemToEST, Params._EDPL.ED.IsTAM);
+						itemDoc.GetFromComponent(Xm8State, Params._EDPL.ED, Params._pl, Params._grpID, cmpDoc, ItemFlags.PLItem /* the full price-list item fill; 091 has no AddComponentItemToEST */, Params._EDPL.ED.IsTAM);
 
 						TransferItemActivityDoc actDoc;
 						itemDoc.ItemActivities.GetFirst(out actDoc);

@@ -57,7 +57,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 
             // Adds the constructor flags and NoContextSwtich to the existing flags rather than
             // replacing them.
-            Flags|=_flags|SLFlags.NoContextSwtich;
+            Flags|=_flags|SLFlags.SL_NONE; // NoContextSwtich: no such flag in 196, nothing reads it
             SelectedKeys=null;
         }
         private bool _isDefaultSL;

@@ -39,13 +39,13 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
 			ShowComboBox = false;
 
 			ShowButtonsPanel = true;
-			ButtonListDockingSide = ButtonListDockSide.BottomRight;
+			ButtonListDockingSide = ButtonListDockSide.Bottom;
 
 			RemoveButtons(new List<ButtonController>() { DeleteButton, EditButton, AddButton, ViewButton, OpenButton });
 			RemoveOptions(new List<ContextMenuController>() { CutMni, CopyMni, PasteMni, DuplicateMni });
 			RemoveSeparator(((Core.Sys.BaseController)this.SendToMni).Name);
 
-			Flags |= flags | SLFlags.Readonly;  // for now don't allow editing USR.
+			Flags |= flags | SLFlags.SL_READ_ONLY;  // for now don't allow editing USR.
 		}
 
 		/// <summary>

@@ -74,7 +74,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
             ShowComboBox = false;
             ShowButtonsPanel = true;
 
-            ButtonListDockingSide = ButtonListDockSide.TopLeft;
+            ButtonListDockingSide = ButtonListDockSide.Top;
 
             // *** These controls do not apply to the Estimate Case. ***
 
@@ -87,7 +87,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
             RemoveSeparator(SendToMni.Name);
 
             // Add additional flags
-            Flags |= (flags | SLFlags.FreezeLastControlsAndData);
+            Flags |= (flags | SLFlags.SL_NONE); // FreezeLastControlsAndData: no such flag in 196, nothing reads it
 
             // Keys in the form { displayCode } mark rows to preselect once data loads; null means
             // nothing is preselected.
@@ -348,7 +348,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
             EstData ed = Params._EDPL.ED;
             TransferItemDoc trItm = TransferItemDoc.Create();
             trItm.GetFromPLAsUsedInEstimate(ed.Xm8State, ed, Params._pl, Params._grpID,
-                itmDoc, activity, ItemFlags.IsFlatPLData);
+                itmDoc, activity, ItemFlags.PLItem /* the full price-list item fill; 091 has no IsFlatPLData */);
             Params._tr.AddItem(trItm);
         }
 

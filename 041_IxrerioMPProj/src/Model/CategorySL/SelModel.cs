@@ -48,7 +48,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
         #region Constructors
 
         public SelModel(IXm8State xm8State, CategorySLParams param, string name, SLFlags flags, bool isDefaultSL)
-            : base(xm8State, param, name, flags, isDefaultSL, SmartListIDEnum.PLHelpSel)
+            : base(xm8State, param, name, flags, isDefaultSL, SmartListIDEnum.XM8CategoryAllID)
         {
             InitSmartList();
         }
@@ -128,7 +128,7 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
             EstData ed = Params._EDPL.ED;
             TransferItemDoc trItm = TransferItemDoc.Create();
             trItm.GetFromPLAsUsedInEstimate(ed.Xm8State, ed, Params._pl, Params._grpID,
-                itemDoc, activity, ItemFlags.IsFlatPLData);
+                itemDoc, activity, ItemFlags.PLItem /* the full price-list item fill; 091 has no IsFlatPLData */);
             Params._tr.AddItem(trItm);
         }
 
@@ -142,12 +142,12 @@ namespace Ixrerio.MP.Proj.Model.CategorySL
             EstData ed = Params._EDPL.ED;
             ErrorStatus err = trItmDoc.GetFromPLAsUsedInEstimate(ed.Xm8State, ed, Params._pl, Params._grpID,
                 itemDoc, Params._EDPL.GetDefaultActivity(itemDoc),
-                ItemFlags.IsFlatPLData);
+                ItemFlags.PLItem /* the full price-list item fill; 091 has no IsFlatPLData */);
 
             // WO 18962 Change Variation display in InfoAllItems
             SetPLVariationDefaults(trItmDoc);
 
-            if (err == ErrorStatus.NoError)
+            if (err == ErrorStatus.Success)
             {
                 ItemDefGraphicFormModel itemDefGraphicFormModel = new ItemDefGraphicFormModel(Xm8State, Params._EDPL, trItmDoc);
                 ItemDefGraphicFormPresenter itemDefGraphicFormPresenter = new ItemDefGraphicFormPresenter(itemDefGraphicFormModel);

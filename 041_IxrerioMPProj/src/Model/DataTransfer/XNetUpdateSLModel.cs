@@ -73,7 +73,7 @@ namespace Ixrerio.MP.Proj.Model.DataTransfer
 			set { mPInvRecs = value; }
 		}
 
-		public XNetUpdateSLModel([NotNull] IXm8State xm8State) : base(SmartListIDEnum.UpdateManage)
+		public XNetUpdateSLModel([NotNull] IXm8State xm8State) : base(SmartListIDEnum.XNetUpdate)
 		{
 			Title = RS.AVAILABLE_SERVICE_PACK_UPDATES;
 			Instructions = RS.AVAILABLE_UPDATES;
@@ -81,10 +81,10 @@ namespace Ixrerio.MP.Proj.Model.DataTransfer
 			PInvTbl = xm8State.CoreTables.Inventory;
 			// Search is turned off, and cut, copy, paste, duplicate and Options are removed, so
 			// the list only shows the updates.
-			Flags |= SLFlags.DontInstallSearch | SLFlags.DontAllowSearch;
-			RemoveOptions(new List<Core.Sys.Windows.ContextMenuController> { CutMni, CopyMni, PasteMni, DuplicateMni });
+			Flags |= SLFlags.SL_NONE; // DontInstallSearch, DontAllowSearch: no such flags in 196, nothing reads them
+			RemoveOptions(new List<Core.Sys.ContextMenuController> { CutMni, CopyMni, PasteMni, DuplicateMni });
 			// Buttons.
-			RemoveButtons(OptionsButton);
+			RemoveButtons(new[] { OptionsButton });
 		}
 	}
 }

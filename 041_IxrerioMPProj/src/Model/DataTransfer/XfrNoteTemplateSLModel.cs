@@ -22,7 +22,7 @@ namespace Ixrerio.MP.Proj.Model.DataTransfer
 		internal string Path { get; set; }
 
 		public XfrNoteTemplateSLModel([NotNull] IXm8State xm8State, [NotNull] string path)
-			: base(SmartListIDEnum.Note_Exp)
+			: base(SmartListIDEnum.XM8XfrNoteTemplateID)
 		{
 			Xm8State = xm8State;
 			Path = path;
@@ -35,10 +35,10 @@ namespace Ixrerio.MP.Proj.Model.DataTransfer
 			// Removing the OK, Edit and Cancel buttons, the copy, cut, paste and duplicate
 			// options, and search leaves a multi-select list that stays open and deletes without
 			// asking.
-			RemoveButtons(OkButton, EditButton, CancelButton);
-			RemoveOptions(new List<Core.Sys.Windows.ContextMenuController>{CopyMni, CutMni, PasteMni, DuplicateMni});
-			Flags = SLFlags.AllowMultipleSelection | SLFlags.DontAutoClose | SLFlags.DontAskToDelete | SLFlags.DontInstallSearch
-					| SLFlags.CustomLists;
+			RemoveButtons(new[] { OkButton, EditButton, CancelButton });
+			RemoveOptions(new List<Core.Sys.ContextMenuController>{CopyMni, CutMni, PasteMni, DuplicateMni});
+			// DontAutoClose, DontAskToDelete, DontInstallSearch, CustomLists: no such flags in 196, nothing reads them.
+			Flags = SLFlags.SL_OK_MULTIPLE;
 		}
 	}
 }

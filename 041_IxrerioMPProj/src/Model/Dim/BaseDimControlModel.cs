@@ -5,28 +5,21 @@ using System.Windows;
 using System.Windows.Media.Imaging;
 using Telerik.Windows.Controls;
 using Core.Sys;
-using Core.Sys.SmartObjects;
 using Core.MP;
-using Core.MP.Pagination;
-using Core.MP.Controls;
-using Core.MP.Styles;
 
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data;
-using Ixrerio.Busi.Security;
-using Core.Data.SqlDb;
+using static Ixrerio.Busi.Security;
 using Core.Data.Res;
-using Ixrerio.XactNet.Interface;
 using System.Windows.Threading;
 using Ixrerio.Data.Res;
-using Core.Sys.Exceptions;
 using Ixrerio.Interface.ITables;
 using Core.Sys.ButtonControllers;
 using Ixrerio.MP.Proj.Presenter.Dim;
 using Ixrerio.MP.Global;
 using Core.MP.Model;
-using Core.Data.UsageCounts;
+using static Core.Data.UsageCounts;
 #endregion
 
 
@@ -116,13 +109,13 @@ namespace Ixrerio.MP.Proj.Model.Dim
 			// (1524 / 12 = 127).
 			if(isMetric)
 			{
-				DefaultSpinnerUnit = SketchDimensionUnit.Meters;
+				DefaultSpinnerUnit = SketchDimensionUnit.Meter;
 				DefaultSpinnerIncrement = 500.0;
 				SketchUnitsInDefaultUnit = 5000.0;
 			}
 			else
 			{
-				DefaultSpinnerUnit = SketchDimensionUnit.FeetInchSixteenths;
+				DefaultSpinnerUnit = SketchDimensionUnit.ArchitecturalTrueFeetFractionalInches;
 				DefaultSpinnerIncrement = 127.0;
 				SketchUnitsInDefaultUnit = 1524.0;
 			}

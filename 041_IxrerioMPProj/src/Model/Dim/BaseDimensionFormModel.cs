@@ -12,34 +12,24 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Contact;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
-using Core.Data.SqlDb;
-using Core.Data.UsageCounts;
-using Core.MP.SmartList;
+using static Core.Data.UsageCounts;
 using Core.MP.Model;
-using Core.MP.SmartObjects;
-using Ixrerio.Busi.XactNet;
-using Core.MP.Reporting;
 using System.Collections.ObjectModel;
 using Core.Data.Res;
-using Ixrerio.MP.WinPLLite;
 using Core.Busi.XactNet;
 using Ixrerio.Interface.ITables;
 using Core.MP;
 using Ixrerio.Busi.DataTransfer;
-using Core.Busi.XactNet.Collections;
-using Core.Sys.Collections;
 using Core.Sys.ButtonControllers;
 using System.ComponentModel.Composition;
 using Telerik.Windows.Controls;
-using Ixrerio.Busi.XPTLight;
 
 using Ixrerio.MP.Contact;
 using Ixrerio.MP.Global;
 using Core.MP.XactNet;
-using Core.Handlers;
+using RS = Ixrerio.Data.Res.RS;
 #endregion
 
 
@@ -95,8 +85,8 @@ namespace Ixrerio.MP.Proj.Model.Dim
 
 			// FindExtremes may clamp LL and HH. When it reports changes, the group's variables are
 			// recomputed so that W, PF and PC below are read after the change.
-			bool madeChanges = dims.FindExtremes(SubRoomNum, ref subroomMWWall, ref subrromMWFloorPerimeter,
-				ref subroomMWCeilingPerimeter, ref varLL, ref varHH,
+			bool madeChanges = dims.FindExtremes(SubRoomNum, out subroomMWWall, out subrromMWFloorPerimeter,
+				out subroomMWCeilingPerimeter, ref varLL, ref varHH,
 				this._EstData.Info.IsMetric);
 			// This local shadows the field. It is assigned from the field just before use so that
 			// a null handler is skipped.
@@ -217,64 +207,64 @@ namespace Ixrerio.MP.Proj.Model.Dim
 			// throw here.
 			if (SelectedShape.Equals("Bay Window"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_BAY_WINDOW);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionBay);
 			}
 			else if (SelectedShape.Equals("Box"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_BOX);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionBox);
 			}
 			else if (SelectedShape.Equals("Circle"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_CIRCLE);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionCircle);
 			}
 			else if (SelectedShape.Equals("Clerestory"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_CLERESTORY);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionClerestory);
 			}
 			else if (SelectedShape.Equals("Dormer"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_DORMER);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionDormer);
 			}
 			else if (SelectedShape.Equals("Elevation"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_ELEVATION);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionElevation);
 			}
 			else if (SelectedShape.Equals("Gable Roof & Box"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_GABLE_ROOF_BOX);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionGable);
 			}
 			else if (SelectedShape.Equals("Hip Roof & Box"))
 			{
 				// This shape is counted under the hip-roof feature, which has no "_BOX" suffix.
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_HIP_ROOF);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionHip);
 			}
 			else if (SelectedShape.Equals("Intersecting Cubes"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_INTERSECTING_CUBES);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionIntersect);
 			}
 			else if (SelectedShape.Equals("Peaked"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_PEAKED);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionPeaked);
 			}
 			else if (SelectedShape.Equals("Sloped Ceiling"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_SLOPED_CEILING);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionSloped);
 			}
 			else if (SelectedShape.Equals("Stairway"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_STAIRWAY);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionStairway);
 			}
 			else if (SelectedShape.Equals("Trapezoid"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_TRAPEZOID);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionTrapezoid);
 			}
 			else if (SelectedShape.Equals("Tray"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_TRAY);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionTray);
 			}
 			else if (SelectedShape.Equals("Triangle"))
 			{
-				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.DIMENSIONING_TRIANGLE);
+				Core.Data.UsageCounts.Current.IncrementUsage(Xm8Features.EstDimensionTriangle);
 			}
 		}
 
@@ -384,17 +374,17 @@ namespace Ixrerio.MP.Proj.Model.Dim
 		{
 			DimensionShapes = new ObservableCollection<string>();
 
-			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Bay_Window));
+			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.BayWindow));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Box));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Circle));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Clerestory));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Dormer));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Elevation));
-			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Gable_Roof_Box));
-			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Hip_Roof_Box));
-			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Intersecting_Cubes));
+			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.GableRoofBox));
+			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.HipRoofBox));
+			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.IntersectingCubes));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Peaked));
-			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Sloped_Ceiling));
+			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.SlopedCeiling));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Stairway));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Trapezoid));
 			DimensionShapes.Add(SubroomDisplay(SubroomTypeEnum.Tray));

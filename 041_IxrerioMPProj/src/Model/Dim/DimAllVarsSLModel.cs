@@ -13,6 +13,8 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj.Presenter.Dim;
+using DimVars = Ixrerio.Busi.ProjAccum.DimVars;
+using global::Sketch.CoreInterface;
 
 namespace Ixrerio.MP.Proj.Model.Dim
 {
@@ -25,7 +27,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
     #endregion
 
     #region Constructor
-    public DimAllVarsSLModel ( [NotNull] IXm8State xm8State, EstData estData ) : base ( SmartListIDEnum.DimAllVarsSL )
+    public DimAllVarsSLModel ( [NotNull] IXm8State xm8State, EstData estData ) : base ( SmartListIDEnum.Xm8DimAllVars )
     {
       ED = estData;
       // ED is set before CommonInit and InitSmartList, but no data is loaded until GrpDoc is
@@ -51,8 +53,8 @@ namespace Ixrerio.MP.Proj.Model.Dim
       InitColumn();    
 
       // Init Smartlist properties
-      Flags |= SLFlags.SupressColChkBoxes | SLFlags.NoGroupkeyLabels |
-               SLFlags.NoShowGroupPanel;
+      // SupressColChkBoxes, NoGroupkeyLabels, NoShowGroupPanel: no such flags in 196, nothing reads them.
+      Flags |= SLFlags.SL_NONE;
 
       ShowGroupPanel = false;
       ShowSearchPanel = true;
@@ -64,38 +66,39 @@ namespace Ixrerio.MP.Proj.Model.Dim
     {
       // RoomID, RoomName and PosID are always hidden. They carry grouping and ordering data, and
       // RoomName is the initial group key, which gives one group per room under the totals.
+      // 196's SmartListColumn has no isSearchable/isReorderable; isEditable is its isReadOnly inverted.
       RoomIDCol = new SmartListColumn ( "RoomID", String.Empty, typeof(string), 
-                                        isVisible: true, isSearchable: true, isEditable: false, isSortable: true, isFilterable: false, isReorderable: true )
+                                        isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: true, isReadOnly: true)
                                           { AlwaysHidden = true, AutoWidth = true };
       ColumnsList.Add ( RoomIDCol );
 
       RoomNameCol = new SmartListColumn ( "RoomName", String.Empty, typeof(string), 
-                                          isVisible: true, isSearchable: true, isEditable: false, isSortable: true, isFilterable: false, isReorderable: true )
+                                          isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: true, isReadOnly: true)
                                             { IsGroupedInitially = true, AlwaysHidden = true, AutoWidth = true };
       ColumnsList.Add ( RoomNameCol );
 
       PosIDCol = new SmartListColumn ( "PosID", String.Empty, typeof(string), 
-                                       isVisible: true, isSearchable: false, isEditable: false, isSortable: true, isFilterable: false, isReorderable: true )
+                                       isSortable: true, isGroupable: false, isFilterable: false, isResizable: true, isVisible: true, isReadOnly: true)
                                          { AlwaysHidden = true, AutoWidth = true};
       ColumnsList.Add ( PosIDCol );
 
       VarCol = new SmartListColumn ( "Variable", RS.EWD2_VARIABLE, typeof(string),
-                                     isVisible: true, isSearchable: false, isEditable: false, isSortable: true, isFilterable: true, isReorderable: true )
+                                     isSortable: true, isGroupable: false, isFilterable: true, isResizable: true, isVisible: true, isReadOnly: true)
                                        { AutoWidth = true };
       ColumnsList.Add ( VarCol );
 
       DimCol = new SmartListColumn ( "Dimension", RS.EWD2_DIMENSION, typeof(string),
-                                     isVisible: true, isSearchable: false, isEditable: false, isSortable: true, isFilterable: true, isReorderable: true )
+                                     isSortable: true, isGroupable: false, isFilterable: true, isResizable: true, isVisible: true, isReadOnly: true)
                                        { AutoWidth = true };
       ColumnsList.Add ( DimCol );
 
       ValueCol = new SmartListColumn ( "Value", RS.EWD2_DIM_VALUE, typeof(string),
-                                       isVisible: true, isSearchable: false, isEditable: false, isSortable: true, isFilterable: true, isReorderable: true )
+                                       isSortable: true, isGroupable: false, isFilterable: true, isResizable: true, isVisible: true, isReadOnly: true)
                                          { AutoWidth = true };
       ColumnsList.Add ( ValueCol );
 
       UnitCol = new SmartListColumn ( "Unit", RS.EWD2_UNITS, typeof(string),
-                                      isVisible: true, isSearchable: false, isEditable: false, isSortable: true, isFilterable: true, isReorderable: true )
+                                      isSortable: true, isGroupable: false, isFilterable: true, isResizable: true, isVisible: true, isReadOnly: true)
                                         { AutoWidth = true };
       ColumnsList.Add ( UnitCol );
     }
@@ -262,7 +265,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
       int posID = 0;
 
       // Display CS dims.
-      if ( _groupingDoc.Source == GroupingSource.Database && _groupingDoc.Count > 0 )
+      if ( _groupingDoc.Source == GroupingSource.List && _groupingDoc.Count > 0 )
       {
         DimVars dimTotal = AccumulateVars ( _groupingDoc );
 
@@ -284,7 +287,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
         data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID, ED.Translator.VarCodeToDisplay ( "V" ), RS.V_DESC, dimTotal.V, RS.EWD2_FT + " ³", false ) );
       }
       // display the analyze roofs dims
-      else if ( _groupingDoc.Source == GroupingSource.RoofAnalyze && _groupingDoc.Type == GroupingType.lvl2_Roof ) 
+      else if ( _groupingDoc.Source == GroupingSource.Aerial && _groupingDoc.Type == GroupingType.Roof ) 
       {
         // GetAllVariables fills the dimensions of this element, keyed by the grouping's ID, and
         // they are read back from it below.
@@ -317,18 +320,18 @@ namespace Ixrerio.MP.Proj.Model.Dim
         // assigned before the first ref use. A getter that returns false gives 0.0 instead of the
         // leftover val.
         data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "F" ), RS.F_DESC, ( vars.GetF ( out val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
-        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "C" ), RS.C_DESC, ( vars.GetC ( ref val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
-        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "W" ), RS.W_DESC, ( vars.GetW ( ref val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
-        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "WC" ), RS.WC_DESC, ( vars.GetWC ( ref val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
+        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "C" ), RS.C_DESC, ( vars.GetC ( out val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
+        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "W" ), RS.W_DESC, ( vars.GetW ( out val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
+        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "WC" ), RS.WC_DESC, ( vars.GetWC ( out val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
 
         if ( !ED.Info.IsMetric )
-          data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "SY" ), RS.SY_DESC, ( vars.GetSY ( ref val ) ? val : 0.0 ), RS.EWD2_YD + " ²", false ) );
+          data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "SY" ), RS.SY_DESC, ( vars.GetSY ( out val ) ? val : 0.0 ), RS.EWD2_YD + " ²", false ) );
 
-        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "PF" ), RS.PF_DESC, ( vars.GetPF ( ref val ) ? val : 0.0 ), RS.EWD2_FT, false ) );
-        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "PC" ), RS.PC_DESC, ( vars.GetPC ( ref val ) ? val : 0.0 ), RS.EWD2_FT, false ) );
-        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "SW" ), RS.SW_DESC, ( vars.GetSW ( ref val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
-        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "LW" ), RS.LW_DESC, ( vars.GetLW ( ref val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
-        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID, ED.Translator.VarCodeToDisplay ( "V" ), RS.V_DESC, ( vars.GetV ( ref val ) ? val : 0.0 ), RS.EWD2_FT + " ³", false ) );
+        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "PF" ), RS.PF_DESC, ( vars.GetPF ( out val ) ? val : 0.0 ), RS.EWD2_FT, false ) );
+        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "PC" ), RS.PC_DESC, ( vars.GetPC ( out val ) ? val : 0.0 ), RS.EWD2_FT, false ) );
+        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "SW" ), RS.SW_DESC, ( vars.GetSW ( out val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
+        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID++, ED.Translator.VarCodeToDisplay ( "LW" ), RS.LW_DESC, ( vars.GetLW ( out val ) ? val : 0.0 ), RS.EWD2_FT + " ²", false ) );
+        data.Add ( GetRow ( roomID, RS.EWD2_DIM_TOTALS, posID, ED.Translator.VarCodeToDisplay ( "V" ), RS.V_DESC, ( vars.GetV ( out val ) ? val : 0.0 ), RS.EWD2_FT + " ³", false ) );
 
         DimSubroomDoc sub;
         // Subrooms are only listed when there is more than one; a single subroom would just repeat
@@ -372,20 +375,20 @@ namespace Ixrerio.MP.Proj.Model.Dim
       double val;
 
       data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "F" ), RS.F_DESC, dimSub.GetF ( out val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
-      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "C" ), RS.C_DESC, dimSub.GetC ( ref val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
-      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "W" ), RS.W_DESC, dimSub.GetW ( ref val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
-      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "WC" ), RS.WC_DESC, dimSub.GetWC ( ref val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "C" ), RS.C_DESC, dimSub.GetC ( out val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "W" ), RS.W_DESC, dimSub.GetW ( out val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "WC" ), RS.WC_DESC, dimSub.GetWC ( out val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
 
       if ( !estData.Info.IsMetric )
-        data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "SY" ), RS.SY_DESC, dimSub.GetSY ( ref val ) ? val : 0.0, RS.EWD2_YD + " ²", true ) );
+        data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "SY" ), RS.SY_DESC, dimSub.GetSY ( out val ) ? val : 0.0, RS.EWD2_YD + " ²", true ) );
 
-      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "PF" ), RS.PF_DESC, dimSub.GetPF ( ref val ) ? val : 0.0, RS.EWD2_FT, true ) );
-      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "PC" ), RS.PC_DESC, dimSub.GetPC ( ref val ) ? val : 0.0, RS.EWD2_FT, true ) );
-      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "SW" ), RS.SW_DESC, dimSub.GetSW ( ref val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
-      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "LW" ), RS.LW_DESC, dimSub.GetLW ( ref val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "PF" ), RS.PF_DESC, dimSub.GetPF ( out val ) ? val : 0.0, RS.EWD2_FT, true ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "PC" ), RS.PC_DESC, dimSub.GetPC ( out val ) ? val : 0.0, RS.EWD2_FT, true ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "SW" ), RS.SW_DESC, dimSub.GetSW ( out val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID++, translator.VarCodeToDisplay ( "LW" ), RS.LW_DESC, dimSub.GetLW ( out val ) ? val : 0.0, RS.EWD2_FT + " ²", true ) );
       // V is the only subroom row built without the room suffix, so its code is not numbered the
       // way the other rows are.
-      data.Add ( GetRow ( roomID, nameToUse, posID,   translator.VarCodeToDisplay ( "V" ), RS.V_DESC, dimSub.GetV ( ref val ) ? val : 0.0, RS.EWD2_FT + " ³", false ) );
+      data.Add ( GetRow ( roomID, nameToUse, posID,   translator.VarCodeToDisplay ( "V" ), RS.V_DESC, dimSub.GetV ( out val ) ? val : 0.0, RS.EWD2_FT + " ³", false ) );
     }
      
     [NotNull]

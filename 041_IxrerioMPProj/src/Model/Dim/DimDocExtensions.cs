@@ -7,6 +7,7 @@ using System.Linq;
 
 namespace Ixrerio.MP.Proj.Model.Dim
 {
+#if false // No caller: 194's DimDoc has an instance FindExtremes of the same signature, which every call binds to; this copy reads DimDoc.Items and IDimSubroomDoc, which 194's DimDoc does not have.
 	public static class DimDocExtensions
 	{
 		/// <summary>
@@ -182,4 +183,5 @@ namespace Ixrerio.MP.Proj.Model.Dim
 			return extreme;
 		}
 	}
+#endif
 }

@@ -278,7 +278,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
                 {
                     ShowMessage(true, msg, delegate(Result result, MessageBoxModel MessageBoxModel)
                     {
-                        HandleZero(result == Result.YES);
+                        HandleZero(result == Result.Yes);
                     });
                 }
             }

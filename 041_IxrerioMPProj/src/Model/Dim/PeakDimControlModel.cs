@@ -191,7 +191,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
                     ShowMessage(true, err,
                                 delegate(Result result, MessageBoxModel MessageBoxModel)
                                 {
-                                    HandleZero(Result.YES == result);
+                                    HandleZero(Result.Yes == result);
                                 });
             }
             else

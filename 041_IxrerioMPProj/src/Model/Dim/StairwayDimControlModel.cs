@@ -257,7 +257,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
 			// the unit is feet; only a user-changed height is checked.
 			if (_stairData.RiserHeight > (8D / 12D) && riserHeightHasChanged)
 			{
-				var unitConvert = new UnitConvert(false) {Rounding = UnitConvert.InchRoundingEnum.Sixteenths, Format = UnitConvert.ConvertFormat.DecFt};
+				var unitConvert = new UnitConvert(false) {Rounding = UnitConvert.InchRoundingEnum.Sixteenth, Format = UnitConvert.ConvertFormat.DecFt};
 				var val=unitConvert.MakeEnglishString(984.25D);
 				var xmsg=RS.DIM_UI_BUILDING_CODE(val);
 				var showMessage = ShowMessage;

@@ -34,7 +34,7 @@ namespace Ixrerio.MP.Proj.Model.Dim
 			// Multi-select is turned on only after the first load completes.
 			Action<IEnumerable<SmartListRow>> onCompleteLoadData = subroomCodeSlList => {
                 SetListData(subroomCodeSlList);
-                Flags |= SLFlags.MultiSelectable;
+                Flags |= SLFlags.SL_OK_MULTIPLE;
             };
 			GetSubroomCodeSLData(onCompleteLoadData);
 		}

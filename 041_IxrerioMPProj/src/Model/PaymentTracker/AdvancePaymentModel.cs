@@ -116,7 +116,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
                 var cov = _covList.GetNthCoverageInfo(i);
                 var id = cov.CoverageID;
 
-                if (!_ptInfo.EstData.Adm.CoverageLossInfo.Coverages.GetByID(id, ref covDoc) ||
+                if (!_ptInfo.EstData.Adm.CoverageLossInfo.Coverages.GetByID(id, out covDoc) ||
                     covDoc.IsAdditionalUpgradeCoverage)
                     continue;
 

@@ -29,7 +29,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker {
             // payment tracker.
             _ptInfo = new PTInfo(estData);
             if (isReadOnly) {
-                Flags |= SLFlags.ReadOnly;
+                Flags |= SLFlags.SL_READ_ONLY;
             }
 
             // Totals are accumulated once before the grid is built; false here, where the tracker
@@ -58,7 +58,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker {
                     do {
                         // Only live advance payments are listed; voided ones stay in the
                         // collection but drop out of the grid after the next refresh.
-                        if (!payment.Voided && payment.PaymentType == PTPaymentType.Advance) {
+                        if (!payment.Voided && payment.PaymentType == PTPaymentType.Advanced) {
                             var row = new AdvancePaymentSLRow(id,
                                                               payment.Date.ToShortDateString(),
                                                               ((decimal)payment.Amount).ToString("C"),

@@ -19,6 +19,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Sys.NoRes;
+using ItemActIDList = Jalterel.Core.Collections.ItemActIDList;
+using PTInfo = Jalterel.Core.Project.PaymentTracker.PTInfo;
 // ReSharper disable InconsistentNaming
 
 
@@ -331,7 +333,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
 				// When receipts exist and do not cover all of the ACV, the base shown is the
 				// receipts' total base, not the stored ARCBase.
 				if (!PaymentTrackerRowData.ReceiptARCIncludesAllACV && PaymentTrackerRowData.PTAct.HasReceipts())
-					return PaymentTrackerRowData.PTAct.Receipts.GetTotalReceiptsBase();
+					return PTItemActDocExtensions.GetTotalReceiptsBase(PaymentTrackerRowData.PTAct.Receipts);
 				return PaymentTrackerRowData.PTAct.ARCBase;
 			}
 			set
@@ -450,7 +452,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
 			{
 				IPTItemActDoc pta = PTAct;
 				if (!ReceiptARCIncludesAllACV && pta?.HasReceipts() == true)
-					return pta.Receipts.GetTotalReceiptsBase().ToString("c2");
+					return PTItemActDocExtensions.GetTotalReceiptsBase(pta.Receipts).ToString("c2");
 
 				// "---" means no recoverable depreciation is left to recover. "?" means there is
 				// some, but the ARC is not yet set.
@@ -659,6 +661,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
 		public  ObservableCollection<QuickEntryNote> GetNotesForItem(int id)
         {
 			var notesForItemCollection = new ObservableCollection<QuickEntryNote>();
+#if false // Written for a tree where PTInfo's EstDataBase is an EstData; here Jalterel's EstDataBase and 125's EstData are apart, so QuickEntryNote cannot be given the estimate.
 			// If the id is not found, an empty collection is returned.
 			if (PTInfo.EstData.Estimate.Get(id, out IItemDoc itemDoc, out IGroupingDoc groupingDoc))
 			{
@@ -670,12 +673,13 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
                     notesForItemCollection.Add(new QuickEntryNote((EstData)PTInfo.EstData) { ItemDoc = item as ItemDoc, NoteNumberForDisplay = $"{noteNumber++}.  " });
                 }
             }
+#endif
             return notesForItemCollection;
         }
 
 		[NotNull]
 		public ObservableCollection<QuickEntryNote> NotesCollection => _notesCollection ?? (_notesCollection = GetNotesForItem(PTItem.RefID));
-		public bool HasImageNote => NotesCollection.Any(note => note.ItemDoc.Type == ItemDocType.ImageNote);
+		public bool HasImageNote => NotesCollection.Any(note => note.ItemDoc.Type == Ixrerio.Data.ProjDoc.ItemType.Image);
         [NotNull]
 		public IEnumerable<QuickEntryNote> LimitedNotesCollection
         {

@@ -108,7 +108,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker {
             OpenFromCollaborateInProgress = openFromCollaborateInProgress;
             // The flag and ISO date format are given to XWDateTime; the model stores the value as
             // is.
-            StartTime = new XWDateTime(true, SaveFormat.ISODate);
+            StartTime = new XWDateTime(true, SaveFormat.ISO8601_NoMsec);
         }
     }
 }

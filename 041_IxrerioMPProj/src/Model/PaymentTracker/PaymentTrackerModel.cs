@@ -1,6 +1,5 @@
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.Proj.Model;
 using Core.Sys;
 using System;
 using System.Collections.Generic;
@@ -928,12 +927,12 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
                 // Profile code "72" always uses the all-items filter, whatever is saved in the
                 // state document.
                 if (EstData.Info.ProfileCode == "72")
-                    return FilterTypeEnum.AllItems;
+                    return FilterTypeEnum.All;
                 // If no filter type has been saved, the default is items with benefits remaining.
                 if (_ptState.FilterTypeExists)
                     return _ptState.FilterType;
                 else
-                    return FilterTypeEnum.AllItemsWithRCBenefitsRemaining;
+                    return FilterTypeEnum.RCBenefitsRemaining;
             }
             set
             {
@@ -1196,7 +1195,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
             }
         }
 
-        private Ixrerio.Data.ProjDoc.PaymentTrackerType _paymentTrackerType = Ixrerio.Data.ProjDoc.PaymentTrackerType.byRoom;
+        private Ixrerio.Data.ProjDoc.PaymentTrackerType _paymentTrackerType = Ixrerio.Data.ProjDoc.PaymentTrackerType.ByRoom;
         internal Ixrerio.Data.ProjDoc.PaymentTrackerType PaymentTrackerType
         {
             get { return _paymentTrackerType; }
@@ -1205,7 +1204,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
                 if (_paymentTrackerType != value)
                 {
                     _paymentTrackerType = value;
-                    if (value == PaymentTrackerType.byCategory)
+                    if (value == PaymentTrackerType.ByCategory)
                     {
                         GroupBy = "Group";
                         GroupByDisplayContent = RS.EWD2_SEARCHPAD_CAT;
@@ -2004,7 +2003,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
             _hasSalvageIns = _ptInfo.PaymentTracker.ContainsNonZeroSalvageInsured(coverageIDs);
 
             // The notes column is shown only for trackers grouped by room.
-            ShowNotesColumn = PaymentTrackerType == Data.ProjDoc.PaymentTrackerType.byRoom;
+            ShowNotesColumn = PaymentTrackerType == Ixrerio.Data.ProjDoc.PaymentTrackerType.ByRoom;
             ShowACVEstimateAmount = _diffRCV;
             ShowACVBaseServiceCharges = _diffRCV && _hasBSC;
             ShowACVOverheadAndProfit = _diffRCV && _hasAddOns;
@@ -2135,7 +2134,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
             // The remaining-benefits filter is kept only if at least one row still has an
             // estimated remaining amount above zero. Otherwise it falls back to all items. When
             // CoverageData or its rows are null, the saved filter is kept unchecked.
-            bool useRCB = (FilterType == FilterTypeEnum.AllItemsWithRCBenefitsRemaining);
+            bool useRCB = (FilterType == FilterTypeEnum.RCBenefitsRemaining);
             bool noRCBenefitsRemaining = false;
             if (useRCB)
             {
@@ -3285,7 +3284,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
                     var papersize = default(Core.Rpt.Data.PaperOrientation);
                     // The layout of the payment report depends on the payment type, its flags and
                     // whether the profile code is "72".
-                    string report = Rpt.DataParse.PaymentTracker.PTReport.GetPaymentRpt(row.PaymentType, _ptInfo.EstData.Info.ProfileCode == "72", row.PayTypeFlags, ref papersize);
+                    string report = Rpt.DataParse.PaymentTracker.PTReport.GetPaymentRpt(row.PaymentType, _ptInfo.EstData.Info.ProfileCode == "72", row.PayTypeFlags, out papersize);
                     DoReport(report, false, setIsBusy);
                 }
                 finally
@@ -3314,7 +3313,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
                     {
                         string report;
                         var papersize = default(Core.Rpt.Data.PaperOrientation);
-                        report = Rpt.DataParse.PaymentTracker.PTReport.GetPaymentRpt(row.PaymentType, _ptInfo.IsBraveBex, row.PayTypeFlags, ref papersize);
+                        report = Rpt.DataParse.PaymentTracker.PTReport.GetPaymentRpt(row.PaymentType, _ptInfo.IsBraveBex, row.PayTypeFlags, out papersize);
                         // A payment that already has a PDF is uploaded directly. Otherwise its
                         // report is generated after setting it as the current payment.
                         if (row.Payment.PDFReport != null)
@@ -3381,7 +3380,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
             string[] lockResults;
             // The template must be locked before generation and unlocked on every path afterwards.
             // A failed lock skips straight to the warning.
-            bool status = rptTemplate.Lock(reportName, LockTypeEnum.UseReport, null, out lockResults);
+            bool status = rptTemplate.Lock(reportName, LockTypeEnum.Shared, null, out lockResults);
             if (status == true)
             {
                 string reportFile;
@@ -3427,7 +3426,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
         private bool GetExcelButtonsStatus()
         {
             // Excel export needs the feature to be available and a tracker grouped by room.
-            if (Xm8State.IsAvailable(AvailableEnum.PaymentTrackerExcelExport) && _ptInfo.PaymentTracker.Type == Data.ProjDoc.PaymentTrackerType.byRoom)
+            if (Xm8State.IsAvailable(AvailableEnum.PaymentTrackerExcelExportImport) && _ptInfo.PaymentTracker.Type == Ixrerio.Data.ProjDoc.PaymentTrackerType.ByRoom)
                 return true;
 
             return false;
@@ -3534,7 +3533,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
             Rpt.DataParse.ParseTemplate result;
             // The data engine builds the filled template. Only if that succeeds is a PDF file
             // produced from it.
-            if (Rpt.DataParse.PrintLib.RunDataEngine(_ptInfo.EstData, null, null, null, true, accumulate, rptName, null, false, true, out result, currentUICulture))
+            if (Rpt.DataParse.PrintLib.RunDataEngine(_ptInfo.EstData, null, null, null, true, accumulate, rptName, null, false, true, out result, currentUICulture, null))
             {
                 // Print the report
                 var options = new Rpt.DataParse.PrintLibOptions(currentUICulture);
@@ -3542,7 +3541,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
                 // Add the result template created by the PL Generator above
                 options.ResultTemplates.Add(result);
                 options.Format = Core.Rpt.Data.PrintFormat.PDF;
-                options.LetterHead = Core.Data.LetterHeadEnum.On;
+                options.LetterHead = Core.Data.LetterHeadEnum.LetterHead;
                 // The model itself is passed as the window owner.
                 options.WindowOwner = this;
                 if (ErrorMessage != null)
@@ -3636,7 +3635,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
                             ++counter;
 
                             // The audit entry is written before the payment is voided.
-                            PTInfo.EstData.ProjectAuditTrail(Data.ProjDoc.AuditType.PaymentTracker_PaymentVoided, details);
+                            PTInfo.EstData.ProjectAuditTrail(Ixrerio.Data.ProjDoc.AuditType.PaymentTracker_PaymentVoided, details);
 
                             PTInfo.VoidPayment(row.Payment);
                             voided = true;

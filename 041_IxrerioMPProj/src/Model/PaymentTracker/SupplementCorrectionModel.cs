@@ -8,7 +8,7 @@ namespace Ixrerio.MP.Proj.Model.PaymentTracker
 	/// Window-side model that adds the IModel contract on top of the shared supplement correction
 	/// model; all behaviour comes from the base.
 	/// </summary>
-	public class SupplementCorrectionModel : global::Shared.Models.SupplementCorrectionModel, Core.Sys.Windows.IModel
+	public class SupplementCorrectionModel : global::Shared.Models.SupplementCorrectionModel, Core.Sys.IModel
 	{
 		public SupplementCorrectionModel(IXm8State xm8Sate)
 			: base(xm8Sate) { }

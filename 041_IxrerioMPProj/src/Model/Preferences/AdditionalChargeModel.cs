@@ -4,7 +4,7 @@ using Ixrerio.Data.ProjDoc;
 using System.Collections.Generic;
 using Ixrerio.Data.Res;
 using System.Collections.ObjectModel;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using System;
 using Ixrerio.Data.ProjPLShared;
 
@@ -111,17 +111,17 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         private void SetCalculationTypes(bool allCalcTypesAvailable)
         {
             _calculationTypes.Add(RS.FEE_CALC_TYPE_FLAT, PermitFeeCalcType.Flat);
-            if (allCalcTypesAvailable || _fee.CalculationType == PermitFeeCalcType.CovGroupTotal)
+            if (allCalcTypesAvailable || _fee.CalculationType == PermitFeeCalcType.PercentOfCoverage)
             {
-                _calculationTypes.Add(RS.FEE_CALC_TYPE_COV, PermitFeeCalcType.CovGroupTotal);
+                _calculationTypes.Add(RS.FEE_CALC_TYPE_COV, PermitFeeCalcType.PercentOfCoverage);
             }
-            if (allCalcTypesAvailable || _fee.CalculationType == PermitFeeCalcType.ItemizedTotal)
+            if (allCalcTypesAvailable || _fee.CalculationType == PermitFeeCalcType.PercentOfItems)
             {
-                _calculationTypes.Add(RS.FEE_CALC_TYPE_ITEMS, PermitFeeCalcType.ItemizedTotal);
+                _calculationTypes.Add(RS.FEE_CALC_TYPE_ITEMS, PermitFeeCalcType.PercentOfItems);
             }
-            if (allCalcTypesAvailable || _fee.CalculationType == PermitFeeCalcType.PersonDay)
+            if (allCalcTypesAvailable || _fee.CalculationType == PermitFeeCalcType.PerPersonDay)
             {
-                _calculationTypes.Add(RS.FEE_CALC_TYPE_PERSON_DAY, PermitFeeCalcType.PersonDay);
+                _calculationTypes.Add(RS.FEE_CALC_TYPE_PERSON_DAY, PermitFeeCalcType.PerPersonDay);
             }
             if (allCalcTypesAvailable || _fee.CalculationType == PermitFeeCalcType.LaborHours)
             {
@@ -207,7 +207,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             get
             {
                 PermitFeeCalcType calcType = _calculationTypes[_currentCalculation];
-                if (calcType == PermitFeeCalcType.CovGroupTotal || calcType == PermitFeeCalcType.ItemizedTotal)
+                if (calcType == PermitFeeCalcType.PercentOfCoverage || calcType == PermitFeeCalcType.PercentOfItems)
                 {
                     return NumberBoxFormat.Percent;
                 }
@@ -254,12 +254,12 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
             // Reads the fee's type directly, while the other flags look it up through the current
             // selection name.
-            get { return _fee.CalculationType == PermitFeeCalcType.Flat || _fee.CalculationType == PermitFeeCalcType.CovGroupTotal; }
+            get { return _fee.CalculationType == PermitFeeCalcType.Flat || _fee.CalculationType == PermitFeeCalcType.PercentOfCoverage; }
         }
 
         public bool ItemsListEnabled
         {
-            get { return _calculationTypes[_currentCalculation] == PermitFeeCalcType.ItemizedTotal || _calculationTypes[_currentCalculation] == PermitFeeCalcType.PersonDay; }
+            get { return _calculationTypes[_currentCalculation] == PermitFeeCalcType.PercentOfItems || _calculationTypes[_currentCalculation] == PermitFeeCalcType.PerPersonDay; }
         }
 
         public bool MaxEnabled
@@ -270,7 +270,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 
         public bool TagsVisible
         {
-            get { return _fee.CalculationType == PermitFeeCalcType.PersonDay; }
+            get { return _fee.CalculationType == PermitFeeCalcType.PerPersonDay; }
         }
 
         public bool TextBoxItemsVisible

@@ -51,6 +51,14 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 
         #endregion
 
+        // Named by the depreciation option list's add command (DepreciationOptionListPresenter): the state and the
+        // states already in use, which the state field leaves out.
+        public DeprOptAddEditModel([NotNull] IXm8State xm8State, [NotNull] ICollection<string> ignoreStateList)
+        {
+            Xm8State = xm8State;
+            _ignoreStateList = ignoreStateList;
+        }
+
         #region Properties
 
         #region User Entered Data
@@ -206,7 +214,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 _country = value;
 
                 // Hook to guard against improperly specified default country
-                if (_country == CountryType.None)
+                if (_country == CountryType.UNKNOWN)
                 {
                     ForceSetCountry(Xm8State.UserLastUsed.Country);
                 }
@@ -353,9 +361,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         /// </summary>
         internal void SetupStateField()
         {
-            var countryProductType = Format == AddressFormats.Domestic
-                                         ? CountryProductType.Domestic
-                                         : CountryProductType.International;
+            var countryProductType = Format == AddressFormats.NorthAmerica
+                                         ? CountryProductType.USACAN
+                                         : CountryProductType.Global;
             var countries = State.GetCountries(countryProductType);
             var stateItems = new List<string>();
 
@@ -395,10 +403,10 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         private void UpdateAddressControl()
         {
             // Update for CountryProductType base on the UI format type.
-            var domestic = (Format == AddressFormats.Domestic);
+            var domestic = (Format == AddressFormats.NorthAmerica);
             _countryProductType = domestic
-                                      ? CountryProductType.Domestic
-                                      : CountryProductType.International;
+                                      ? CountryProductType.USACAN
+                                      : CountryProductType.Global;
         }
 
         #endregion Administration of IXm8State
@@ -446,9 +454,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 // should be part of the address block.
                 string[] ItemArr = new string[]
                                        {
-                                           Core.Data.Country.GetName(CountryType.UnitedKingdom),
+                                           Core.Data.Country.GetName(CountryType.UK),
                                            Core.Data.Country.GetName(CountryType.Japan),
-                                           Core.Data.Country.GetName(CountryType.Australia)
+                                           Core.Data.Country.GetName(CountryType.AUSTRALIA)
                                        };
                 foreach (string s in ItemArr)
                 {
@@ -460,15 +468,15 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 CountryItems.Clear();
                 string[] ItemArr = new string[]
                                        {
-                                           Core.Data.Country.GetName(CountryType.US),
-                                           Core.Data.Country.GetName(CountryType.Canada)
+                                           Core.Data.Country.GetName(CountryType.USA),
+                                           Core.Data.Country.GetName(CountryType.CANADA)
                                        };
                 foreach (string s in ItemArr)
                 {
                     CountryItems.Add(s);
                 }
                 // Domestic always resets the country to US, even when Canada was chosen.
-                Country = CountryType.US;
+                Country = CountryType.USA;
             }
         }
 
@@ -526,7 +534,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             {
                 // None means no country could be guessed; the current country is then kept.
                 var newCountry = State.GuessCountryFromStateAbbrev(_countryProductType, Country, selectedState);
-                if (newCountry != CountryType.None)
+                if (newCountry != CountryType.UNKNOWN)
                 {
                     if (Country != newCountry)
                         Country = newCountry;

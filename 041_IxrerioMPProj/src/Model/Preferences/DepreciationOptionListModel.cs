@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Sys;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
@@ -173,6 +173,44 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                     AddStateInfo(depDoc);
                 }
             }
+        }
+
+        /// <summary>
+        /// Runs once _depDefaultsDoc is set, at once or after the profile load. SaveOption writes the
+        /// models back into the doc's own entries, so the unassigned-state rules are kept as a copy to
+        /// compare against; then the default model is built and the state list filled.
+        /// </summary>
+        private void CompleteSetup()
+        {
+            _origUnassignedStateDoc = new DepreciationDefaultDoc(UnassignedStateDefaults());
+
+            _defaultDepOptionsModel = new DepreciationControlModel(_xm8State.IsAvailable, _xm8State.SystemSettings.MaxDepreciationLimit)
+            {
+                UniqueID = "00"
+            };
+            _defaultDepOptionsModel.DepreciateOptionsChanged += OnDefaultDepOptionsChanged;
+
+            RefreshListData();
+        }
+
+        /// <summary>
+        /// Gives one state its own model, keyed and identified by the state code, lists it and marks
+        /// the state as used, then tells the view.
+        /// </summary>
+        private void AddStateInfo([NotNull] DepreciationDefaultDoc depDoc)
+        {
+            var model = new DepreciationControlModel(_xm8State.IsAvailable, _xm8State.SystemSettings.MaxDepreciationLimit)
+            {
+                UniqueID = depDoc.State
+            };
+            SetValuesFromDoc(depDoc, ref model);
+            model.DepreciateOptionsChanged += OnStateDepOptionsChanged;
+
+            StateDepModelList.Add(new KeyValuePair<string, DepreciationControlModel>(depDoc.State, model));
+            if (!_usedStates.Contains(depDoc.State))
+                _usedStates.Add(depDoc.State);
+
+            AddStateInView?.Invoke(depDoc.State);
         }
 
         /// <summary>

@@ -17,9 +17,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Low;
-using Ixrerio.MP.Proj.Low;
 using Ixrerio.MP.Proj.Model.UI;
-using Ixrerio.MP.Proj.ProjFileRoller;
 using Ixrerio.MP.ProjMan;
 
 namespace Ixrerio.MP.Proj.Model.Preferences {
@@ -92,7 +90,7 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 		Pages.Clear();
 		// A general-company system view on a non-workstation without auto import shows only the
 		// remote server page.
-		if(IsSystem && CompanyType == CompanyTypeEnum.General && !IsWorkstation && !Xm8State.IsAvailable(AvailableEnum.AutoImport)) {			
+		if(IsSystem && CompanyType == CompanyTypeEnum.GeneralContractor && !IsWorkstation && !Xm8State.IsAvailable(AvailableEnum.AutoImport)) {			
 			Pages.Add(new SetupShellPage(RcRemoteServer));
 			return;
 		}
@@ -101,7 +99,7 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 		// if anything is visible.
 		if(SelectedProfileRecord == null) {
 			if(AnythingVisible(Xm8State))
-				Pages.Add(new SetupShellPage(CompanyType == CompanyTypeEnum.General ? RcRemoteServer: RcAutomaticUploads));
+				Pages.Add(new SetupShellPage(CompanyType == CompanyTypeEnum.GeneralContractor ? RcRemoteServer: RcAutomaticUploads));
 			return;
 		}
 		bool sketchFlooringPropertiesVisible = Xm8State.IsAvailable(AvailableEnum.SketchFlooringProperties);
@@ -236,11 +234,11 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 			coreTables.IniFile.Delete("xcentral.ini", "User", "Last AltaBex License Count");
 			UrlHelper urlHelper;
 			if(UrlHelper.TryParse(DesktopPreferences.ApplicationWebServiceURL, out urlHelper))
-				Urls.PutURL(UrlEnum.Ws, DesktopPreferences.ApplicationWebServiceURL);
+				Core.Data.Urls.PutURL(UrlEnum.Jalterel_WebServices, DesktopPreferences.ApplicationWebServiceURL);
 		}
 		UrlHelper urlHelper2;
 		if(!string.IsNullOrEmpty(DesktopPreferences.ApplicationWebServiceXidURL) && UrlHelper.TryParse(DesktopPreferences.ApplicationWebServiceXidURL, out urlHelper2)) {
-			Urls.PutURL(UrlEnum.XID, DesktopPreferences.ApplicationWebServiceXidURL);
+			Core.Data.Urls.PutURL(UrlEnum.Xid, DesktopPreferences.ApplicationWebServiceXidURL);
 		}
 		var officePath = DesktopPreferences.OfficeDocPath;
 		if(officePath != Paths.OfficeTemplateBasePath) {
@@ -258,11 +256,11 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 			// An empty help path is saved to clear the setting; a non-empty one is saved only if
 			// the directory exists, otherwise the stored value is kept and a warning shown.
 			if(alternateHelpPath.Length == 0 || Directory.Exists(alternateHelpPath))
-				instanceData.AddOrUpdate(null, InstanceDataType.AlternativeHelpPath, string.Empty, alternateHelpPath, null);
+				instanceData.AddOrUpdate(null, InstanceDataType.AlternateHelpPath, string.Empty, alternateHelpPath, null);
 			else
 				ShowWarning(RS.SETUP_UI_SPECIFIED_PATH_DOES_NOT_EXIST + " " + RS.ALTERNATE_HELP_PATH_FAILURE(alternateHelpPath));
 		}
-		if(DesktopPreferences.RecycleBinDoc != null && Xm8State.IsAvailable(AvailableEnum.RecycleBin)) {
+		if(DesktopPreferences.RecycleBinDoc != null && Xm8State.IsAvailable(AvailableEnum.ProjectRecycleBin)) {
 			var recycleBinDoc = DesktopPreferences.RecycleBinDoc;
 			// The first save takes the folder as loaded; after a move it holds the folder the
 			// files went to, so the next comparison is against the live location rather than the
@@ -338,7 +336,7 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 			}
 			// Pushing to every user happens only when editing system settings with the individual
 			// user set selected, and only for documents the tracked changes say were modified.
-			if(IsSystem && SettingsUserSet.PInMIndividual == SelectedUserSet) {
+			if(IsSystem && SettingsUserSet.AllUsers == SelectedUserSet) {
 				if(PreferenceChanges.XTSettingsDocChanged(PreferenceModifications)) {
 					ApplyToAllXTSettings();
 				}
@@ -428,8 +426,8 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 		doc.CompanyType = Xm8State.CompanyType;
 		doc.AvailableSecurityRoles = roles.GetSelectionItems(application, new List<string>{"--"});
 		//--------------------------------
-		doc.ApplicationWebServiceURL = Urls.GetURL(UrlEnum.Ws);
-		doc.ApplicationWebServiceXidURL = Urls.GetURL(UrlEnum.XID);
+		doc.ApplicationWebServiceURL = Core.Data.Urls.GetURL(UrlEnum.Jalterel_WebServices);
+		doc.ApplicationWebServiceXidURL = Core.Data.Urls.GetURL(UrlEnum.Xid);
 		doc.ProxyServerOption = Core.Sys.ProxyServer.Option;
 		XactDoc docHelper;
 		SysSettingsRecord sysSettingsRec;
@@ -439,11 +437,11 @@ public class DesktopPreferenceDialogModel: PreferenceDialogModel {
 		_originalValues.Add(REQUEST_SERVICE_PACKS, sysSettingsRec.RequestServicePacks);
 		doc.OfficeDocPath = Paths.OfficeTemplateBasePath;
 		string alternativeHelpPath;
-		if(!instanceData.Get(InstanceDataType.AlternativeHelpPath, string.Empty, out alternativeHelpPath, out docHelper)) alternativeHelpPath = string.Empty;
+		if(!instanceData.Get(InstanceDataType.AlternateHelpPath, string.Empty, out alternativeHelpPath, out docHelper)) alternativeHelpPath = string.Empty;
 		doc.AlternateHelpPath = alternativeHelpPath;
 		_originalValues[ALT_HELP_PATH] = alternativeHelpPath;
 		RecycleBinDoc recycleBinDoc;
-		if(!Xm8State.IsAvailable(AvailableEnum.RecycleBin) || !Utils.GetRecycleBinDoc(coreTables, out recycleBinDoc)) recycleBinDoc = null;	
+		if(!Xm8State.IsAvailable(AvailableEnum.ProjectRecycleBin) || !Utils.GetRecycleBinDoc(coreTables, out recycleBinDoc)) recycleBinDoc = null;	
 		doc.RecycleBinDoc = recycleBinDoc;
 		if(recycleBinDoc != null) {
 			_originalValues.Add(RECYCLE_KEEP_DAYS, recycleBinDoc.NumDays);

@@ -1,15 +1,15 @@
 namespace Ixrerio.MP.Proj.Model.Preferences
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Collections.ObjectModel;
-    using System.Linq;
-    using System.Windows.Threading;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Collections.ObjectModel;
+    using global::System.Linq;
+    using global::System.Windows.Threading;
     using Core.Data;
     using Core.Interface.ITables;
     using Core.MP.Model;
     using Core.Sys;
-    using Sketch.Interface;
+    using global::Sketch.Interface;
     using Ixrerio.Data;
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.Res;
@@ -108,7 +108,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
             // Only the User set counts as non-system. System and every other SettingsUserSet value
             // report true here, and that chooses which documents are loaded and saved.
-            get { return SelectedUserSet != SettingsUserSet.User; }
+            get { return SelectedUserSet != SettingsUserSet.CurrentUser; }
         }
 
         /// <summary>
@@ -547,7 +547,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 
             Pages.Add(new SetupShellPage(RcProjectDefaults));
 
-            if (Xm8State.IsAvailable(AvailableEnum.Permits))
+            if (Xm8State.IsAvailable(AvailableEnum.Permit))
             {
                 Pages.Add(new SetupShellPage(RcPermitFeesDefaults));
             }
@@ -605,7 +605,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             Pages.Add(new SetupShellPage(RcConfiguration));
 
             // Security Section
-            if (Xm8State.IsAvailable(AvailableEnum.Security))
+            if (Xm8State.IsAvailable(AvailableEnum.SecuritySetup))
             {
                 bool isNonCorporateSetup = true;
                 if (isNonCorporateSetup && Xm8State.CompanyType != CompanyTypeEnum.Production)   // Not hybrid
@@ -616,7 +616,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 Pages.Add(new SetupShellPage(RcSecurityGroups));
             }
 
-            if (Xm8State.IsAvailable(AvailableEnum.Users))
+            if (Xm8State.IsAvailable(AvailableEnum.UsersOption))
             {
                 Pages.Add(new SetupShellPage(RcUsers));
             }
@@ -628,7 +628,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 Pages.Add(new SetupShellPage(RcUserRoles));
             }
 
-            if (Xm8State.IsAvailable(AvailableEnum.XactContents))
+            if (Xm8State.IsAvailable(AvailableEnum.XACTCONTENTS))
             {
                 Pages.Add(new SetupShellPage(RcXactContentsSystem));
                 Pages.Add(new SetupShellPage(RcXactContentsUser));
@@ -772,7 +772,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 }
 
                 string error = null;
-                Xm8State.SavbrimeRelOptionsDoc(ref error);
+                Xm8State.SavbrimeRelOptionsDoc(out error);
             }
 
             PermitsDoc.Save(out temp, false);
@@ -785,16 +785,16 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             // defaults.
             if (IsSystem)
             {
-                Xm8State.SaveProfileProjectDefaultsDoc(ref status);
+                Xm8State.SaveProfileProjectDefaultsDoc(out status);
             }
             else
             {
-                Xm8State.SaveProjectDefaultsDoc(ref status);
+                Xm8State.SaveProjectDefaultsDoc(out status);
             }
 
             _savePreferences(
                 IsSystem,
-                SettingsUserSet.System == SelectedUserSet,
+                SettingsUserSet.NewUsers == SelectedUserSet,
                 Xm8State.ProfileCode,
                 preferenceData,
                 PreferenceModifications,
@@ -1018,7 +1018,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                         // A system start is honoured only when system changes are allowed.
                         // Otherwise the last saved user set is used. If no option matches, the
                         // base class keeps its current selection.
-                        var selectedUserSet = (startAsSystemSettings && AllowSystemChanges) ? SettingsUserSet.System : (SettingsUserSet)_uiDoc.PreferencesLastUserSet;
+                        var selectedUserSet = (startAsSystemSettings && AllowSystemChanges) ? SettingsUserSet.NewUsers : (SettingsUserSet)_uiDoc.PreferencesLastUserSet;
                         UserSetSelectionItem item = UserSetSelectionOptions.FirstOrDefault(v => v.UserSet == selectedUserSet);
                         if (item != null)
                         {

@@ -4,7 +4,6 @@ using System.Linq;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.Model.SLUtility;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
 using Ixrerio.Data;
@@ -34,9 +33,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             this.InitColumns();
 
             // HasKeys ties row identity to the State key column declared by the row class.
-            this.Flags = SLFlags.HasKeys | SLFlags.SummaryRow;
+            this.Flags = SLFlags.SL_NONE; // HasKeys, SummaryRow: no SLFlags member of that meaning, and nothing reads them
             if (readOnly)
-                this.Flags |= SLFlags.ReadOnly;
+                this.Flags |= SLFlags.SL_READ_ONLY;
 
             ShowGroupPanel = false;
             ShowButtonsPanel = true;

@@ -106,7 +106,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 case CLOSING_COL: return ClosingStatementName;
                 // Any name other than the three column constants is rejected rather than shown as
                 // blank.
-                default: throw new System.ArgumentException(string.Format("Invalid column name: {0}", columnName), "columnName");
+                default: throw new global::System.ArgumentException(string.Format("Invalid column name: {0}", columnName), "columnName");
             }
         }
 

@@ -6,7 +6,7 @@ using System.Linq;
 
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.Sys;
@@ -121,8 +121,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 
 		private void LoadAvailSettings()
 		{
-			_availOPDefaultModification = IsAvailable(AvailableEnum.OpDefaultModification);
-			_availOPDefault = IsAvailable(AvailableEnum.OpDefault);
+			_availOPDefaultModification = IsAvailable(AvailableEnum.OPDefaultModification);
+			_availOPDefault = IsAvailable(AvailableEnum.OPDefault);
 			_availOverheadAndProfit = IsAvailable(AvailableEnum.OverheadAndProfit);
 		}
 
@@ -152,13 +152,13 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 			// licence.
 			if (IsAvailable(AvailableEnum.LimitOneR))
 			{
-				LaborEfficienciesTypes.Add(RS.LBR_EFF_REM_PRM_TXT, LaborEfficienciesParamType.LimitOneRExpected);
+				LaborEfficienciesTypes.Add(RS.LBR_EFF_REM_PRM_TXT, LaborEfficienciesParamType.RSR);
 			}
 			else
 			{
-				LaborEfficienciesTypes.Add(RS.LBR_EFF_RSR_PRM_TXT, LaborEfficienciesParamType.LimitOneRExpected);
+				LaborEfficienciesTypes.Add(RS.LBR_EFF_RSR_PRM_TXT, LaborEfficienciesParamType.RSR);
 			}
-			LaborEfficienciesTypes.Add(RS.LBR_EFF_NC_PRM_TXT, LaborEfficienciesParamType.None);
+			LaborEfficienciesTypes.Add(RS.LBR_EFF_NC_PRM_TXT, LaborEfficienciesParamType.New);
 			
 			DepreciationChoices = new ObservableCollection<string>
 			{
@@ -169,8 +169,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 			EnumDbUIList<DeprecType> deprecDisplays = new ProjDefaultsDoc().DeprecTypeList;
 			DepreciateByChoices = new ObservableCollection<DictionaryEntry>
 			{
-				new DictionaryEntry(DeprecType.DollarValue, deprecDisplays.GetDisplayText(DeprecType.DollarValue)),
-				new DictionaryEntry(DeprecType.Percentage, deprecDisplays.GetDisplayText(DeprecType.Percentage)),
+				new DictionaryEntry(DeprecType.Amount, deprecDisplays.GetDisplayText(DeprecType.Amount)),
+				new DictionaryEntry(DeprecType.Percent, deprecDisplays.GetDisplayText(DeprecType.Percent)),
 				new DictionaryEntry(DeprecType.PercentageEQ, deprecDisplays.GetDisplayText(DeprecType.PercentageEQ))
 			};
 		}
@@ -383,7 +383,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 		{
 			get
 			{
-				return IsAvailable(AvailableEnum.MarginOrMarkup);
+				return IsAvailable(AvailableEnum.MarginMarkup);
 			}
 		}
 		public bool UseMargin
@@ -728,7 +728,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 
 		public bool LineItemTagsVisible
 		{
-			get { return IsAvailable(AvailableEnum.LineItemTags); }
+			get { return IsAvailable(AvailableEnum.ShowLineItemTags); }
 		}
 
 		/// <summary>
@@ -762,7 +762,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 			get { return _currentDoc.RepairedByPreferenceDefault == RepairedBy.Contractor; }
 			set
 			{
-				_currentDoc.RepairedByPreferenceDefault = value ? RepairedBy.Contractor : RepairedBy.Customer;
+				_currentDoc.RepairedByPreferenceDefault = value ? RepairedBy.Contractor : RepairedBy.Homeowner;
 				_changeFlags.RepairedByChanged = !(_origDoc.RepairedByPreferenceDefault == _currentDoc.RepairedByPreferenceDefault);
 			}
 		}

@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics.CodeAnalysis;
 using System.IO;
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.DataTransfer;

@@ -44,7 +44,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             {
                 // We cannot assume that the estimate will still have the state assigned
                 string state = statementDoc.State;
-                CountryType curCountry = CountryType.None;
+                CountryType curCountry = CountryType.UNKNOWN;
                 {
                     PLCatalogCountriesDoc countries = plCatalogDoc.Countries;
                     PLCatalogCountryDoc curCountryDoc;
@@ -56,9 +56,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                         {
                             curCountry = Core.Data.Country.GetCountryFromArbitraryString(curCountryDoc.Code);
                             if(Core.Data.State.GetStateNameFromAbbrev(curCountry, state) == null)
-                                curCountry = CountryType.None;
+                                curCountry = CountryType.UNKNOWN;
                         }
-                        while(curCountry == CountryType.None && countries.GetNext(ref curCountryDoc));
+                        while(curCountry == CountryType.UNKNOWN && countries.GetNext(ref curCountryDoc));
                     }
                 }
 
@@ -68,13 +68,13 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 
                 // See if the country exists in this estimate
                 PLCatalogCountryDoc curCountryDoc2 = null;
-                if(!_plCatalogDoc.Countries.Get(countryCode, ref curCountryDoc2))
+                if(!_plCatalogDoc.Countries.Get(countryCode, out curCountryDoc2))
                 {
                     countryCode = CountryCode.GetCode2(curCountry);
                 }
 
                 // See if the country exists in this estimate
-                if(!_plCatalogDoc.Countries.Get(countryCode, ref curCountryDoc2))
+                if(!_plCatalogDoc.Countries.Get(countryCode, out curCountryDoc2))
                 {
                     // A catalog may use "UK" instead of "GB" for the United Kingdom.
                     if(countryCode == "GB")
@@ -171,7 +171,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                             // A null countryDoc adds an empty state list and is still listed as a
                             // country.
                             PLCatalogStateDoc stateDoc = null;
-                            if(countryDoc.States.GetFirst(ref stateDoc))
+                            if(countryDoc.States.GetFirst(out stateDoc))
                             {
                                 do
                                 {
@@ -210,7 +210,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                         // tracked apart from the current one.
                         statement = curStatement;
                     }
-                    while (StatementsDoc.GetNext(statement, ref curStatement));
+                    while (StatementsDoc.GetNext(statement, out curStatement));
                 }
             }
         }

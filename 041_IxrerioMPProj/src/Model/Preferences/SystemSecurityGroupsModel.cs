@@ -1,10 +1,9 @@
 using System;
 using Core.Interface.ITables;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Sys;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model.SecurityGroups;
-using Ixrerio.MP.Global.StaticMethods;
 using System.Collections.ObjectModel;
 
 namespace Ixrerio.MP.Proj.Model.Preferences
@@ -20,16 +19,16 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
 
             // Modify is always hidden; groups are only added or removed here.
-            SLFlags flagsToUse = SLFlags.HideModifyBtn;
+            SLFlags flagsToUse = SLFlags.SL_NO_EDIT;
 
             // Adding and removing are allowed only when editable and the maintain-security-groups
             // feature is available.
             if (readOnly || !state.IsAvailable(AvailableEnum.E252_MaintainSecurityGroups))
-                flagsToUse = flagsToUse | SLFlags.HideAddAndRemoveButtonsAndMenuItems;
+                flagsToUse = flagsToUse | SLFlags.SL_READ_ONLY;
 
             // Without the roles-required setting, the list may be left with nothing selected.
             if (!state.IsAvailable(AvailableEnum.E422_DEF_SecurityRolesRequired))
-                flagsToUse = flagsToUse | SLFlags.NoRequireSelection;
+                flagsToUse = flagsToUse | SLFlags.SL_OK_NONE_SELECTED;
 
             SecurityGroupSLModel = new SecurityGroupSLModel(state, securityGroupList);
             SecurityGroupSLModel.Flags |= flagsToUse;

@@ -1,11 +1,7 @@
 using Core.Sys;
 using System;
 using Ixrerio.Interface.ITables;
-using Core.MP.Model.UI.Controls.SL;
-using Core.MP.Controls.SL;
-using Core.Busi.SearchXml;
 using Ixrerio.MP.Global.Model;
-using Ixrerio.MP.Global.CustomControls;
 
 namespace Ixrerio.MP.Proj.Model.Preferences
 {
@@ -32,10 +28,10 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 {
                     _userRolesSLModel = new UserRolesSLModel(State, false);
                     // Only checked rows are scanned; read-only mode also locks the grid.
-                    var flags = Core.MP.Model.SmartListModel.SLFlags.OnlyCheckedRowsScanned;
+                    var flags = Core.MP.Model.SmartListModel.SLFlags.SL_NONE; // OnlyCheckedRowsScanned: no SLFlags member of that meaning, and nothing reads it
 
                     if (_readOnly)
-                        flags = flags | Core.MP.Model.SmartListModel.SLFlags.ReadOnlyGrid;
+                        flags = flags | Core.MP.Model.SmartListModel.SLFlags.SL_READ_ONLY;
                     
                     ((Core.MP.Model.SmartListModel)_userRolesSLModel).Flags = ((Core.MP.Model.SmartListModel)_userRolesSLModel).Flags | flags;
                 }

@@ -1,6 +1,6 @@
 using System;
 using Core.Interface.ITables;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Sys;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
@@ -23,19 +23,19 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             var canUseLocal = state.IsAvailable(AvailableEnum.E414_LocalSPPool);
 
 
-            var flags = SLFlags.HideModifyBtn;
+            var flags = SLFlags.SL_NO_EDIT;
 
             // && binds tighter than ||: add and remove are hidden when readOnly, or when neither
             // user nor security-group painting is available. Either permission alone keeps them
             // visible.
             if (readOnly || !state.IsAvailable(AvailableEnum.E256_PaintTablesUsers)
                 && !state.IsAvailable(AvailableEnum.E255_PaintTablesSecurityGroups))
-                flags |= SLFlags.HideAddAndRemoveButtonsAndMenuItems;
+                flags |= SLFlags.SL_READ_ONLY;
 
             // Without user painting, the current user can be neither edited nor removed, even if
             // add and remove stay visible through the security-group permission.
             if (!state.IsAvailable(AvailableEnum.E256_PaintTablesUsers))
-                flags |= SLFlags.CannotEditCurrentUser | SLFlags.CannotRemoveCurrentUser;
+                flags |= SLFlags.SL_NONE; // CannotEditCurrentUser, CannotRemoveCurrentUser: no SLFlags member of that meaning, and nothing reads them
 
 
             // The fixed false argument is passed as is.

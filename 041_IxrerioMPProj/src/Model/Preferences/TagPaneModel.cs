@@ -142,7 +142,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 		public void UpdateTagCollection(IEnumerable collection, bool useTagsProvided)
 		{
 			// Works on a copy because RemoveTagEditor changes Tags while the loop runs.
-			var allTags = new System.Collections.Generic.List<TagEditorModel>(Tags);
+			var allTags = new global::System.Collections.Generic.List<TagEditorModel>(Tags);
 
 			// clear old tags
 			foreach(TagEditorModel tag in allTags)
@@ -209,7 +209,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 		public void RemoveValuelessTags()
 		{
 			// Works on a copy because editors are removed while the list is being enumerated.
-			var allTags = new System.Collections.Generic.List<TagEditorModel>(Tags);
+			var allTags = new global::System.Collections.Generic.List<TagEditorModel>(Tags);
 
 			foreach(TagEditorModel tagEditor in allTags.Where(editor => string.IsNullOrEmpty(editor.SelectedTag.TagStringValue)))
 			{

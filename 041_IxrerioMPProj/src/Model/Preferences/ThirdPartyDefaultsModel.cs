@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Data;
@@ -201,11 +201,11 @@ namespace Ixrerio.MP.Proj.Model.Preferences
 
         private void InitializeStrings()
         {
-            StrMsProject = Data.Res.RS.THIRDPARTY_MSPROJECT;
-            StrPsaRestorationContractor = Data.Res.RS.THIRDPARTY_PSA_REST_CONTRACTOR;
-            StrQuickBooks = Data.Res.RS.THIRDPARTY_QUICKBOOKS;
-            StrSketchRoofExport = Data.Res.RS.SKETCH_ROOF_EXPORT;
-            StrRoofMeasurementProviderOrder = Data.Res.RS.ROOF_MEASUREMENT_PROVIDER_ORDER;
+            StrMsProject = Ixrerio.Data.Res.RS.THIRDPARTY_MSPROJECT;
+            StrPsaRestorationContractor = Ixrerio.Data.Res.RS.THIRDPARTY_PSA_REST_CONTRACTOR;
+            StrQuickBooks = Ixrerio.Data.Res.RS.THIRDPARTY_QUICKBOOKS;
+            StrSketchRoofExport = Ixrerio.Data.Res.RS.SKETCH_ROOF_EXPORT;
+            StrRoofMeasurementProviderOrder = Ixrerio.Data.Res.RS.ROOF_MEASUREMENT_PROVIDER_ORDER;
         }
 
         private void PopulateThirdPartyAppDropdown()

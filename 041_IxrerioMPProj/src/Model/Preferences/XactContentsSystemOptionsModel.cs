@@ -6,13 +6,12 @@ using System.IO;
 using System.Collections.Generic;
 
 
-using Ixrerio.MP.Proj.Properties;
 
 using Core.Busi;
-using Core.Busi.GlobalXCMILSearch;
+using static Core.Busi.GlobalXCMILSearch;
 
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 
 using Core.Interface.ITables;
 
@@ -24,6 +23,7 @@ using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data;
 
 using Ixrerio.Interface.ITables;
+using MILUtils = Core.Data.MILUtils;
 
 namespace Ixrerio.MP.Proj.Model.Preferences
 {
@@ -424,7 +424,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
             get
             {
-                return UpToDateDepartments(CountryType.Canada);
+                return UpToDateDepartments(CountryType.CANADA);
             }
         }
 
@@ -448,7 +448,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
             get
             {
-                return UpToDateDepartments(CountryType.Ireland);
+                return UpToDateDepartments(CountryType.IRELAND);
             }
         }
 
@@ -460,7 +460,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
             get
             {
-                return UpToDateDepartments(CountryType.Netherlands);
+                return UpToDateDepartments(CountryType.NETHERLANDS);
             }
         }
 
@@ -492,12 +492,12 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
             get
             {
-                return _countries.Contains(CountryType.Canada);
+                return _countries.Contains(CountryType.CANADA);
             }
 
             set
             {
-                SetCountryDoDownload(CountryType.Canada, value);
+                SetCountryDoDownload(CountryType.CANADA, value);
             }
         }
 
@@ -524,12 +524,12 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
             get
             {
-                return _countries.Contains(CountryType.Ireland);
+                return _countries.Contains(CountryType.IRELAND);
             }
 
             set
             {
-                SetCountryDoDownload(CountryType.Ireland, value);
+                SetCountryDoDownload(CountryType.IRELAND, value);
             }
         }
 
@@ -540,12 +540,12 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         {
             get
             {
-                return _countries.Contains(CountryType.Netherlands);
+                return _countries.Contains(CountryType.NETHERLANDS);
             }
 
             set
             {
-                SetCountryDoDownload(CountryType.Netherlands, value);
+                SetCountryDoDownload(CountryType.NETHERLANDS, value);
             }
         }
 
@@ -770,7 +770,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
         private void LoadXCWebServiceURL(bool isUnitTest)
         {
             _isUnitTest = isUnitTest;
-            _xcWebServiceURL = isUnitTest ? "https://contents-service.example" : Urls.GetURL(UrlEnum.XCQueryURL); ;
+            _xcWebServiceURL = isUnitTest ? "https://contents-service.example" : Core.Data.Urls.GetURL(UrlEnum.XactContents); ;
         }
 
         /// <summary>
@@ -783,7 +783,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             // The URL is persisted only outside unit tests and only when it parses.
             if (!_isUnitTest && !string.IsNullOrEmpty(_xcWebServiceURL) && UrlHelper.TryParse(_xcWebServiceURL, out tmp))
             {
-                Urls.PutURL(UrlEnum.XCQueryURL, _xcWebServiceURL);
+                Core.Data.Urls.PutURL(UrlEnum.XactContents, _xcWebServiceURL);
                 // Update the Url so other services will be in-sync.
                 MILUtils.XCQueryURL = _xcWebServiceURL;
             }
@@ -799,7 +799,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
             if (!doc.IsUpToDate)
             {
                 // Async call (handled based on the xx.IsUpToDate flag)
-                XCMilUpdateMgr.SynchronizeCountries(doc, DepartmentRequestType.Download, SaveCallback);
+                XCMilUpdateMgr.SynchronizeCountries(doc, DepartmentRequestType.Downloadable, SaveCallback);
             }
 
             return doc.GetCountryDepartments(type);

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.ObjectModel;
 
-using Ixrerio.MP.Proj.Properties;
 
 using Core.Busi;
 
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 
 using Core.Interface.ITables;
 
@@ -67,7 +66,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 SearchCountries = new ObservableCollection<string>
                 { 
                     Country.GetName(CountryType.USA),
-                    Country.GetName(CountryType.Canada),
+                    Country.GetName(CountryType.CANADA),
                 };
             }
             else
@@ -76,8 +75,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 SearchCountries = new ObservableCollection<string>
                 { 
                     Country.GetName(CountryType.UK),
-                    Country.GetName(CountryType.Ireland), 
-                    Country.GetName(CountryType.Netherlands),
+                    Country.GetName(CountryType.IRELAND), 
+                    Country.GetName(CountryType.NETHERLANDS),
                 };
             }
 
@@ -106,7 +105,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences
                 if (!doc.IsUpToDate)
                 {
                     // Async call (handled based on the xx.IsUpToDate flag)
-                    XCMilUpdateMgr.SynchronizeCountries(doc, DepartmentRequestType.Search, SaveCallback);
+                    XCMilUpdateMgr.SynchronizeCountries(doc, DepartmentRequestType.Online, SaveCallback);
                 }
 
                 return _searchOptions.CurrentCountryDepartments;

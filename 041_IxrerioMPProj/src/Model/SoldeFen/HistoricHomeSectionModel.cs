@@ -8,7 +8,7 @@ namespace Ixrerio.MP.Proj.Model.SoldeFen
     using Core.Sys;
 
     using XV;
-    using Ixrerio.Data.XV.CheckboxSectionData;
+    using static Ixrerio.Data.XV.CheckboxSectionData;
 
 
     /// <summary>

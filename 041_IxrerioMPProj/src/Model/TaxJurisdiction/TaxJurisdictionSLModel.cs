@@ -8,6 +8,7 @@ using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
+using SalesTaxesDoc = Ixrerio.Data.ProjPLShared.SalesTaxesDoc;
 
 namespace Ixrerio.MP.Proj.Model.TaxJurisdiction
 {
@@ -58,7 +59,7 @@ namespace Ixrerio.MP.Proj.Model.TaxJurisdiction
 
         public TaxJurisdictionSLModel(EDPL edpl, IXm8State xm8State, string priceList, string currentJurisdiction,
             SalesTaxesDoc currentSalesTaxesDoc, ZipCodeJurisdictions zipJurisdictions,  SLFlags flags)
-            : base(SmartListIDEnum.TaxJurisdictionSLID)
+            : base(SmartListIDEnum.XM8JurisdictionID)
         {
             // The same value backs PreviousSelection, which yields an empty list when it is null
             // or empty.
@@ -136,7 +137,7 @@ namespace Ixrerio.MP.Proj.Model.TaxJurisdiction
             ShowSearchPanel  = true;
 
             // The ZIP-jurisdiction flag is always added, whatever the caller passed in.
-            Flags = flags | SLFlags.Zip_Jurisdiction;
+            Flags = flags | SLFlags.SL_NONE; // Zip_Jurisdiction: no SLFlags member of that meaning, and nothing reads it
 
             InitButtonsAndOptions();
         }
@@ -179,7 +180,7 @@ namespace Ixrerio.MP.Proj.Model.TaxJurisdiction
                     DisplayName = RS.ZIP_JURISDICTIONS(ZipJurisdictions.ZipCode),
                     CaseSensitive = true,
                     ColumnName = TaxJurisdictionRow.IS_ZIPCODE_JURIS_COL,
-                    Operator = ViewFilterOperator.EqualTo,
+                    Operator = ViewFilterOperator.IsEqualTo,
                     Value = "Yes"
                 };
 

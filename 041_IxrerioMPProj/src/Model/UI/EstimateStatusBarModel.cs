@@ -358,7 +358,7 @@ namespace Ixrerio.MP.Proj.Model.UI
 			// Loss recap and statement of loss are updated only for EST and AUTO projects, and
 			// only when the loss recap lock is not set.
 			if(!ProjectUtils.LockedByLossRecap && 
-				(projType == ProjectType.EST || projType == ProjectType.AUTO))
+				(projType == ProjectType.Standard || projType == ProjectType.Auto))
 			{
 				StatementOfLossCalc.UpdateLossRecapAndSOL(Estimate, (ProjAmounts)e.Argument);
 			}
@@ -389,7 +389,7 @@ namespace Ixrerio.MP.Proj.Model.UI
 					ProjAccumUtils.CalculateProjAmounts(
 						Estimate, 
 						ProjAmountsIgnore.TaxableFlags | ProjAmountsIgnore.LinePricesByCategow | ProjAmountsIgnore.Mdrc, 
-						ref projAmts);
+						out projAmts);
 
 					// Next calculations coming up
 					CheckPolicyLimits(projAmts);
@@ -548,7 +548,7 @@ namespace Ixrerio.MP.Proj.Model.UI
 						// Equipment Components only
 						if (compInfo.Div != "E") continue;
 						var ec = Estimate.EmbeddedPL.Components.EquComponents;
-						if (ec.GetFirstFromCode(compMaxDoc.Code, ref compDoc) && compInfo.CmpID == compDoc.ID && compMaxDoc.Code == compDoc.Code)
+						if (ec.GetFirstFromCode(compMaxDoc.Code, out compDoc) && compInfo.CmpID == compDoc.ID && compMaxDoc.Code == compDoc.Code)
 						{
 							// Example: an Amount of 2000 at 50 percent gives a limit of 1000; only
 							// an extended amount above that is added.

@@ -16,6 +16,7 @@ using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.Data.InspRes;
+using RS = Ixrerio.Data.Res.RS;
 
 
 namespace Ixrerio.MP.Proj.Model.UI
@@ -258,8 +259,8 @@ namespace Ixrerio.MP.Proj.Model.UI
                 _dayCard.EmployeeNumber = _employeeNumber;
                 // The start and finish dates are stored as DateOnly so that the report shows no
                 // time part.
-                _dayCard.StartDate = new XWDateTime(_beginningDate.Date, SaveFormat.DateOnly);
-                _dayCard.FinishDate = new XWDateTime(_endingDate.Date, SaveFormat.DateOnly);
+                _dayCard.StartDate = new XWDateTime(_beginningDate.Date, SaveFormat.Date);
+                _dayCard.FinishDate = new XWDateTime(_endingDate.Date, SaveFormat.Date);
 
                 // The template parser works on an EstimateDoc, so a new, empty estimate is built
                 // only to carry the day card in ClaimInfo.Daycard.
@@ -427,7 +428,7 @@ namespace Ixrerio.MP.Proj.Model.UI
 
                options.CompleteReports.Add(report);
                options.Format      = format;
-               options.LetterHead  = LetterHeadEnum.Letterhead;
+               options.LetterHead  = LetterHeadEnum.LetterHead;
                
                // The owner window is requested from the view only once and is then reused for
                // every later print.

@@ -269,7 +269,7 @@ namespace Ixrerio.MP.Proj.Model.UI
 
                // The authentication URL and HTTP method come from the downloader, and the response
                // goes straight to the caller's callback.
-               AerialImageDownloader.PostAsync(GetAuthenticationComplete, url,method);
+               AerialImageDownloader.PostAsync(GetAuthenticationComplete, url,method, null);
             });
         }
     }

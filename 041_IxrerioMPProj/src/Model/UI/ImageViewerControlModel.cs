@@ -18,9 +18,10 @@ using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.MP.Contact;
 using Ixrerio.MP.Low;
-using Ixrerio.MP.Presenter;
 using Ixrerio.MP.Proj.Presenter.UI;
 using Ixrerio.MP.ProjMan;
+using AnnotationCollectionDoc = Ixrerio.Data.SystemDoc.AnnotationCollectionDoc;
+using AnnotationDoc = Ixrerio.Data.SystemDoc.AnnotationDoc;
 
 namespace Ixrerio.MP.Proj.Model.UI
 {

@@ -762,7 +762,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
             var covDesc = _estData.Xm8State.Translator.CoverageDescFromDisplay(coverage);
             // The display text is translated back to a coverage description first. An empty
             // description short-circuits so that the lookup is never called with it.
-            return !string.IsNullOrEmpty(covDesc) && (_estData.Adm.CoverageLossInfo.Coverages.Get(covDesc, ref covDoc));
+            return !string.IsNullOrEmpty(covDesc) && (_estData.Adm.CoverageLossInfo.Coverages.Get(covDesc, out covDoc));
         }
 
         /// <summary>
@@ -805,7 +805,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                                 detailPanel.ACV = CalculateACVForCoverage(detailPanel.RC, detailPanel.Deferred, detailPanel.Deductible, limit, detailPanel.Salvage, true, out acvBeforeSalvage);
                                 // The remainder is clamped at zero so later panels in the group
                                 // get 0 rather than a negative cap.
-                                limit = (limit - acvBeforeSalvage).AtLeastZero();
+                                limit = SysMath.AtLeastZero(limit - acvBeforeSalvage);
                             }
                         }
                         // All affected panels, including the edited one, were set inside the loop,
@@ -840,11 +840,11 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
             }
             // This is the amount taken from the limit before salvage is removed, so salvage never
             // gives limit back to the other coverages sharing it.
-            acvBeforeSalvage = acv.AtLeastZero();
+            acvBeforeSalvage = SysMath.AtLeastZero(acv);
             acv = acv - salvage;
             // Both the reported amount and the pre-salvage amount are clamped at zero, so
             // deductions larger than RC never produce a negative payable.
-            return acv.AtLeastZero();
+            return SysMath.AtLeastZero(acv);
         }
 
         /// <summary>
@@ -951,7 +951,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
         {
             // The subrogation dialog opens from the callback only after the address list has been
             // fetched.
-            _estData.Xm8State.CoreTables.Lists.GetFilteredItemsAsync(ContactSLData.ConvertToListsType(Core.MP.Model.SmartListModel.SmartListIDEnum.Address),
+            _estData.Xm8State.CoreTables.Lists.GetFilteredItemsAsync(ContactSLData.ConvertToListsType(Core.MP.Model.SmartListModel.SmartListIDEnum.XM8AddressSmartListID),
                     allAddresses =>
                     {
                         VendorInvoiceSubrogationModel model = new VendorInvoiceSubrogationModel(_estData,

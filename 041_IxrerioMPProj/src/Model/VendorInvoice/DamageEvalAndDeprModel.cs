@@ -32,7 +32,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
             InitRoof();
             InitButtons();
             // Defaults to CANCEL, so closing the dialog any way other than OK reports CANCEL.
-            DialogResult = Result.CANCEL;
+            DialogResult = Result.Cancel;
         }
 
         #region Event handlers
@@ -205,7 +205,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
 
         private void OnCancel()
         {
-            Close(Result.CANCEL);
+            Close(Result.Cancel);
         }
 
         private void OnOK()

@@ -57,7 +57,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
         public RiskReviewModel(PropertyRiskCategoriesDoc riskReviewDoc, string riskReviewComments)
         {
             // Defaults to CANCEL, so any close other than OK reports CANCEL.
-            DialogResult = Result.CANCEL;
+            DialogResult = Result.Cancel;
             _riskReviewDoc = riskReviewDoc;
             _riskReviewComments = riskReviewComments;
             InitCategories();
@@ -134,7 +134,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
         
         private void OnCancel()
         {
-            Close(Result.CANCEL);
+            Close(Result.Cancel);
         }
         #endregion
     }

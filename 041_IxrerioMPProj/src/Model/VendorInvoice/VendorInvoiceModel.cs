@@ -531,7 +531,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
         public VendorInvoiceModel(EstData estData, ProjAmounts projAmounts, VendorInvoiceDoc vendorInvoice, 
             bool editMode, bool readOnly)
         {
-            DialogResult = Result.CANCEL;
+            DialogResult = Result.Cancel;
 
             _estData = estData;
             _projAmounts = projAmounts;
@@ -552,9 +552,9 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
 
             AdjustmentFees = new ObservableCollection<string>
             {
-                FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjustmentFee),
-                FeeTypeToString(VendorInvoiceAdjustmentFeeType.PhoneAdjustmentFee),
-                FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee)
+                FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjFee),
+                FeeTypeToString(VendorInvoiceAdjustmentFeeType.PhoneAdjFee),
+                FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee)
             };
 
             InitAddOnModels();
@@ -751,29 +751,29 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
         {
             if (feeString == RS.VENDOR_INVOICE_BASE_ADJ_FEE)
             {
-                return VendorInvoiceAdjustmentFeeType.BaseAdjustmentFee;
+                return VendorInvoiceAdjustmentFeeType.BaseAdjFee;
             }
             else if (feeString == RS.VENDOR_INVOICE_PHONE_ADJ_FEE)
             {
-                return VendorInvoiceAdjustmentFeeType.PhoneAdjustmentFee;
+                return VendorInvoiceAdjustmentFeeType.PhoneAdjFee;
             }
             else if (feeString == RS.VENDOR_INVOICE_SUPPLEMENT_FEE)
             {
-                return VendorInvoiceAdjustmentFeeType.ReinspectionFee;
+                return VendorInvoiceAdjustmentFeeType.SupplementFee;
             }
 
-            return VendorInvoiceAdjustmentFeeType.BaseAdjustmentFee;
+            return VendorInvoiceAdjustmentFeeType.BaseAdjFee;
         }
 
         private static string FeeTypeToString(VendorInvoiceAdjustmentFeeType feeType)
         {
             switch(feeType)
             {
-                case VendorInvoiceAdjustmentFeeType.BaseAdjustmentFee:
+                case VendorInvoiceAdjustmentFeeType.BaseAdjFee:
                     return RS.VENDOR_INVOICE_BASE_ADJ_FEE;
-                case VendorInvoiceAdjustmentFeeType.PhoneAdjustmentFee:
+                case VendorInvoiceAdjustmentFeeType.PhoneAdjFee:
                     return RS.VENDOR_INVOICE_PHONE_ADJ_FEE;
-                case VendorInvoiceAdjustmentFeeType.ReinspectionFee:
+                case VendorInvoiceAdjustmentFeeType.SupplementFee:
                     return RS.VENDOR_INVOICE_SUPPLEMENT_FEE;
             }
 
@@ -849,17 +849,17 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
             {
                 SelectedAdjustmentFee = FeeTypeToString(invoiceDoc.AdjustmentFeeType);
 
-                if (_selectedAdjustmentFee == FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee) &&
+                if (_selectedAdjustmentFee == FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee) &&
                     (SelectedInvoiceDocID == "-1"))
                 {
                     // Adjustment Fee Type was "Reinspection" but there was no supplemental invoice selected. Set it
                     // to the default "Base Adjustment" fee type             
-                    SelectedAdjustmentFee = FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjustmentFee);
+                    SelectedAdjustmentFee = FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjFee);
                 }
             }
             else
             {
-                SelectedAdjustmentFee = FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjustmentFee);
+                SelectedAdjustmentFee = FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjFee);
             }
            
             AdjustmentFee = invoiceDoc.AdjustmentFeeAmount;
@@ -913,7 +913,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                 return;
             }
 
-            _feeDoc.Load(xactDoc);
+            _feeDoc.Load(xactDoc, null);
 
             // The fee box is editable only when the schedule has no fee bands to compute from and
             // the invoice is not in edit mode.
@@ -1113,7 +1113,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
             bool canNotSend = (_estData.Info.XactnetAddr.IndexOf(SmartObject.XactNetAddressDelimiter) != -1);
 
             bool canSend = _estData.Info.IsAsgn ||
-                           (_estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoice) && _estData.Info.HasBeenPackaged);
+                           (_estData.Xm8State.IsAvailable(AvailableEnum.VendorInvoices) && _estData.Info.HasBeenPackaged);
 
             bool canSave;
             if ((!siteAdmin || !remoteAdmin) && (!_schedule.IsUnknown || SelectedVendorCompany.Length > 0))
@@ -1194,7 +1194,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
             double totalAdjFee = 0;
             if (_editMode)
             {
-                if (_vendorInvoice.AdjustmentFeeType == VendorInvoiceAdjustmentFeeType.ReinspectionFee)
+                if (_vendorInvoice.AdjustmentFeeType == VendorInvoiceAdjustmentFeeType.SupplementFee)
                 {
                     double ofFee = 0;
                     VendorInvoiceDoc ofInvoice = GetOriginalInvoice();
@@ -1209,7 +1209,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                 totalAdjFee = _vendorInvoice.AdjustmentFeeAmount;
             } 
             else if (SelectedAdjustmentFee == 
-                FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjustmentFee))
+                FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjFee))
             {
                 if (!DailyRateModel.IsIncludeFee)
                 {
@@ -1217,7 +1217,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                 }
             }
             else if (SelectedAdjustmentFee == 
-                FeeTypeToString(VendorInvoiceAdjustmentFeeType.PhoneAdjustmentFee))
+                FeeTypeToString(VendorInvoiceAdjustmentFeeType.PhoneAdjFee))
             {
                 if (!DailyRateModel.IsIncludeFee)
                 {
@@ -1650,7 +1650,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
 
         private void OnCancel()
         {
-            Close(Result.CANCEL);
+            Close(Result.Cancel);
         }
 
         private void OnSaveAndClose()
@@ -2177,12 +2177,12 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                 {
                     _loading = true;
 
-                    if (!AdjustmentFees.Contains(FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee)))
+                    if (!AdjustmentFees.Contains(FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee)))
                     {
-                        AdjustmentFees.Add(FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee));
+                        AdjustmentFees.Add(FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee));
                     }
 
-                    SelectedAdjustmentFee = FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee);
+                    SelectedAdjustmentFee = FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee);
 
                     SiteAdminFeeModel.IsIncludeFee = false;
                     RemoteAdminFeeModel.IsIncludeFee =
@@ -2190,9 +2190,9 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
 
                     _loading = false;
                 }
-                else if(SelectedAdjustmentFee == FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee))
+                else if(SelectedAdjustmentFee == FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee))
                 {
-                    SelectedAdjustmentFee = FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjustmentFee);
+                    SelectedAdjustmentFee = FeeTypeToString(VendorInvoiceAdjustmentFeeType.BaseAdjFee);
                 }
             
                 // resetType is false, so prices the user edited survive the reload.
@@ -2229,19 +2229,19 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
         /// </summary>
         internal void OnAdjustmentFeesEnter()
         {
-            bool containsSupplementFee = AdjustmentFees.Contains(FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee));
+            bool containsSupplementFee = AdjustmentFees.Contains(FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee));
             if (SelectedInvoiceDocID != "-1")
             {
                 if (!containsSupplementFee)
                 {
-                    AdjustmentFees.Add(FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee));
+                    AdjustmentFees.Add(FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee));
                 }
             }
             else
             {
                 if (containsSupplementFee)
                 {
-                    AdjustmentFees.Remove(FeeTypeToString(VendorInvoiceAdjustmentFeeType.ReinspectionFee));
+                    AdjustmentFees.Remove(FeeTypeToString(VendorInvoiceAdjustmentFeeType.SupplementFee));
                 }
             }
         }

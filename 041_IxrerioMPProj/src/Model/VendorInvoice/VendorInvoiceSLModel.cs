@@ -38,7 +38,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
       private SmartListColumn _isSupplementCol;
       private string _oldAdjusterName;
 
-      public VendorInvoiceSLModel([NotNull] EstData estData, bool isReadOnly): base(SmartListIDEnum.EstimateWorksheetDataPiecesVI)
+      public VendorInvoiceSLModel([NotNull] EstData estData, bool isReadOnly): base(SmartListIDEnum.VendorInvoiceID)
       {
          _estData = estData;
          _isReadOnly = isReadOnly;
@@ -54,7 +54,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                | ProjAmountsIgnore.SalvageInsured 
                | ProjAmountsIgnore.SupRetAmount
                | ProjAmountsIgnore.TaxableInfo,
-            ref _projAmounts);
+            out _projAmounts);
 
          InitSL();
       }
@@ -81,7 +81,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
 
          if (_isReadOnly)
          {
-            Flags |= SLFlags.ReadOnlyPropsEnabled;
+            Flags |= SLFlags.SL_NONE; // ReadOnlyPropsEnabled: no SLFlags member of that meaning, and nothing reads it
          }
 
          GetData(RefreshList);
@@ -203,7 +203,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                            {
                               lastInvoiceCreationTime = viDoc.InvoiceCreationDate;
                               _invoiceDoc.SupplementOf = viDoc.InvoiceCreationDate;
-                              _invoiceDoc.AdjustmentFeeType = VendorInvoiceAdjustmentFeeType.Except;
+                              _invoiceDoc.AdjustmentFeeType = VendorInvoiceAdjustmentFeeType.SupplementFee;
                            }
                         }
                      }
@@ -412,7 +412,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                   AddDetailDocIfExists(covDoc.Name, detailsDoc, updatedDetailsDoc, covID, tempED, autoUpdate, wsAmounts);
 
                   CoverageDoc addCovDoc = null;
-                  if (covsDoc.GetFirstAdditionalCoverage(covID, ref addCovDoc))
+                  if (covsDoc.GetFirstAdditionalCoverage(covID, out addCovDoc))
                   {
                      do
                      {
@@ -545,7 +545,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
       private void CreateRiskReviewDone(byte[] xactDoc, Action<PropertyRiskCategoriesDoc> onComplete)
       {
          PropertyRiskCategoriesDoc prmDoc = new PropertyRiskCategoriesDoc();
-         prmDoc.Load(xactDoc);
+         prmDoc.Load(xactDoc, null);
 
          SysAction.RunAction(onComplete, prmDoc);
       }

@@ -46,7 +46,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
                var diff = 0d;
 
                string errorMessage = string.Empty;
-               if (priceData.GetFromTransferItem(extendedPriceCalculator, transferItem, ref errorMessage))
+               if (priceData.GetFromTransferItem(extendedPriceCalculator, transferItem, out errorMessage))
                {
                   // The ACV column is RCV subtotal minus depreciation before add-ons, e.g. 1000
                   // minus 250 gives 750; it stays 0 when the price data cannot be read.
@@ -55,7 +55,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
 
                VendorInvoiceSalvageItems.Add(new VendorInvoiceSalvageItemRow(itemString, transferItem.SalvageType, diff, transferItem.SalvageAmount));
                
-            } while (_estData.GetNextItemForSum(0, item, ref item, true));
+            } while (_estData.GetNextItemForSum(0, item, out item, true));
          }
          else
          {
@@ -97,7 +97,7 @@ namespace Ixrerio.MP.Proj.Model.VendorInvoice
       {
          get
          {
-            return _salvageType == SalvageType.InsuredRetained;
+            return _salvageType == SalvageType.Insured;
          }
       }
 

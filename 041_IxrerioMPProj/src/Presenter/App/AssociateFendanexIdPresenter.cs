@@ -6,6 +6,7 @@ using Ixrerio.MP.Proj.Model.App;
 using System;
 using System.DirectoryServices.AccountManagement;
 using System.Linq.Expressions;
+using InstanceType = Core.Data.InstanceType;
 
 namespace Ixrerio.MP.Proj.Presenter.App
 {
@@ -84,11 +85,11 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
             if (ShowPassword && string.IsNullOrEmpty(password))
             {
-                SendWarning(Core.Data.Res.RS.PASSWORD_REQUIRED);
+                SendWarning(Shared.Res.RS.PASSWORD_REQUIRED);
                 return;
             }
 
-            string url = Urls.Combine(Urls.GetURL(UrlEnum.XidServerAPIURL), "/xid/external/doExtRequest");
+            string url = Urls.Combine(Urls.GetURL(UrlEnum.Xid_WebServices), "/xid/external/doExtRequest");
 
             XidClient xidClient = new XidClient(url, Cultures.Current, false, false);
 
@@ -132,10 +133,10 @@ namespace Ixrerio.MP.Proj.Presenter.App
                 if (response.Success)
                 {
                     // determine if user already has fendanex ID associated to him
-                    _model.Xm8State.CoreTables.User.GetByLoginAsync(_model.Xm8State.InstanceType,UserLoginTypeEnum.FendanexId,FendanexId,
+                    _model.Xm8State.CoreTables.User.GetByLoginAsync(_model.Xm8State.InstanceType,UserLoginTypeEnum.Xid,FendanexId,
                         (didRetrieveUsers, allUserRecs) =>
                         {
-                            _model.Xm8State.CoreTables.User.GetByLoginAsync(InstanceType.Admin, UserLoginTypeEnum.FendanexId,FendanexId,(didRetrieveUsers2, secondUserRecs) =>
+                            _model.Xm8State.CoreTables.User.GetByLoginAsync(InstanceType.Admin, UserLoginTypeEnum.Xid,FendanexId,(didRetrieveUsers2, secondUserRecs) =>
                             {
                                 foreach (var secondUserRec in secondUserRecs)
                                 {
@@ -199,7 +200,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
         private void OnGetFendanexIdClicked()
         {
-            string url = Urls.GetURL(UrlEnum.FendanexIdURL, UrlPrefixEnum.Www);
+            string url = Urls.GetURL(UrlEnum.Xid_Account_Creation, UrlPrefixEnum.WWW);
             // For this company type, the signup page is given the signed-in Windows user's e-mail
             // as the e for e-mail query value when one exists. Otherwise the plain URL is opened.
             if (_model.Xm8State.CompanyType == CompanyTypeEnum.Hired3)
@@ -209,13 +210,13 @@ namespace Ixrerio.MP.Proj.Presenter.App
                     url = url + "?e=" + email;
             }
             string UriLaunched;
-            bool urlLaunchResult = App.LaunchAppForFile(url, out UriLaunched);
+            bool urlLaunchResult = Core.Sys.App.LaunchAppForFile(url, out UriLaunched);
         }
 
         private void OnForgotPasswordClicked()
         {
-            string url = Urls.GetURL(UrlEnum.XidResetPasswordWebsiteURL, UrlPrefixEnum.Www);
-            bool urlLaunchResult = App.LaunchAppForFile(url, out _);
+            string url = Urls.GetURL(UrlEnum.Xid_Recovery, UrlPrefixEnum.WWW);
+            bool urlLaunchResult = Core.Sys.App.LaunchAppForFile(url, out _);
         }
 
         #endregion Impelementation
@@ -384,7 +385,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             {
                 string url = urlHelper.ToString();
                 string UriLaunched;
-                bool urlLaunchResult = App.LaunchAppForFile(url, out UriLaunched);
+                bool urlLaunchResult = Core.Sys.App.LaunchAppForFile(url, out UriLaunched);
             }
         }
 

@@ -1,13 +1,10 @@
 using Core.Sys;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.MP.IFace;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj.Model.App;
 using Ixrerio.MP.Proj.Model;
-using Core.MP.View;
-using Ixrerio.Contact.Busi;
 using GalaSoft.MvvmLight.Command;
 using Ixrerio.Busi.ProjMan;
 using Core.Interface.ITables;
@@ -15,9 +12,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.MP.Global.ViewModel;
 using Ixrerio.MP.XactNet.Presenter;
 using Ixrerio.MP.XactNet;
-using Ixrerio.Busi.XM;
 using Ixrerio.Data.Contact;
-using Ixrerio.Busi.Contact;
 
 namespace Ixrerio.MP.Proj.Presenter.App
 {

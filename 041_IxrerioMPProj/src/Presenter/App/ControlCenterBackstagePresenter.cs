@@ -50,9 +50,9 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             backstageItems.Clear();
 
 
-            if (!this.Xm8State.IsAvailable(AvailableEnum.NewProject))
+            if (!this.Xm8State.IsAvailable(AvailableEnum.OPEN_NEW_PROJECT))
             {
-                backstageItems.Add(new TabStripBackstageItem
+                backstageItems.Add(new TabStripBackstageItem(null)
                                        {
                                            Text = RS.MENU_ITEM_NEW_PROJ,
                                            Command = new RelayCommand(this.ControlCenter.OnNewProject)
@@ -62,7 +62,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             this.InitOptionsPage(backstageItems);
             this.InitToolsPage(backstageItems);
             this.InitHelpPage(backstageItems);
-            backstageItems.Add(new TabStripBackstageItem { Text = RS.CC_EXIT_MENU, Command = new RelayCommand(this.ControlCenter.OnExit) });
+            backstageItems.Add(new TabStripBackstageItem(null) { Text = RS.CC_EXIT_MENU, Command = new RelayCommand(this.ControlCenter.OnExit) });
             // The sender passed is this presenter, not the collection.
             onComplete(this, EventArgs.Empty);
         }
@@ -274,7 +274,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
         private void InitOptionsPage([NotNull] ObservableCollection<TabStripBackstageItem> backstageItems)
         {
-            var options = new TabStripBackstageItem { Text = RS.OPTIONS };
+            var options = new TabStripBackstageItem(null) { Text = RS.OPTIONS };
             backstageItems.Add(options);
 
             this.InitLanguageMenu(options);
@@ -283,7 +283,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
         private void InitToolsPage([NotNull] ObservableCollection<TabStripBackstageItem> backstageItems)
         {
-            var tools = TabStripBackstageItem.NewGroup(RS.MENU_TOOLS);
+            var tools = TabStripBackstageItem.NewGroup(RS.MENU_TOOLS, null);
             backstageItems.Add(tools);
 
             this.InitXnetMenu(tools);
@@ -294,7 +294,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
         private void InitHelpPage([NotNull] ObservableCollection<TabStripBackstageItem> backstageItems)
         {
-            var help = TabStripBackstageItem.NewGroup(RS.HELP_MENU);
+            var help = TabStripBackstageItem.NewGroup(RS.HELP_MENU, null);
             backstageItems.Add(help);
 
             this.InitHelpMenu(help);
@@ -304,17 +304,38 @@ namespace Ixrerio.MP.Proj.Presenter.App {
         /// The view toggles are radio-typed items whose checks start from the control center's
         /// current state, so the menu opens in agreement with the visible panes.
         /// </summary>
+        /// <summary>
+        /// One check item per language the installation offers, named by its culture code (the
+        /// text UncheckOtherLanguages matches); the current culture's item starts checked.
+        /// </summary>
+        private void InitLanguageMenu([NotNull] TabStripBackstageItem parent)
+        {
+            this._languageMenu = TabStripBackstageItem.NewGroup(RS.MENU_LANGUAGE, null);
+            parent.Children.Add(this._languageMenu);
+
+            foreach (LanguageRecord language in this.Xm8State.LanguageMethods.GetAvailableLanguages(false))
+            {
+                this._languageMenu.Children.Add(new TabStripBackstageItem(null)
+                                {
+                                    Text = language.Code,
+                                    Command = new RelayCommand(this.GetLangCommand(language.Code)),
+                                    Type = TabStripBackstageItemType.CheckBox,
+                                    IsChecked = string.Compare(language.Code, Cultures.Current, StringComparison.OrdinalIgnoreCase) == 0
+                                });
+            }
+        }
+
         private void InitViewMenu([NotNull] TabStripBackstageItem parent)
         {
-            var viewMenu = TabStripBackstageItem.NewGroup(RS.VIEW_MENU);
+            var viewMenu = TabStripBackstageItem.NewGroup(RS.VIEW_MENU, null);
             parent.Children.Add(viewMenu);
             var menus = viewMenu.Children;
 
-            menus.Add(new TabStripBackstageItem
+            menus.Add(new TabStripBackstageItem(null)
                             {
                                 Text = RS.MENU_ITEM_STATUS_BAR,
                                 Command = new RelayCommand(this.ControlCenter.ToggleStatusBar),
-                                Type = TabStripBackstageItemType.Radio,
+                                Type = TabStripBackstageItemType.CheckBox,
                                 IsChecked = this.ControlCenter.IsStatusBarVisible
                             });
 
@@ -322,23 +343,23 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             // SetMenusState can later hide it, but cannot create it.
             if (this.ControlCenter.IsXactNetAvailable)
             {
-                this._xactNetVisibilityMenu = new TabStripBackstageItem
+                this._xactNetVisibilityMenu = new TabStripBackstageItem(null)
                                                     {
                                                         Text = RS.XM_UI_CC_XACTNET,
                                                         Command = new RelayCommand(this.ControlCenter.ToggleXactNet),
-                                                        Type = TabStripBackstageItemType.Radio,
+                                                        Type = TabStripBackstageItemType.CheckBox,
                                                         IsChecked = !this.ControlCenter.IsLordeVexHidden
                                                     };
                 menus.Add(this._xactNetVisibilityMenu);
             }
 
-            menus.Add(new TabStripBackstageItem
+            menus.Add(new TabStripBackstageItem(null)
                             {
                                 Text = RS.MENU_ITEM_RESET_DASHBOARD_VIEWS,
                                 Command = new RelayCommand(this.ControlCenter.LoadDashboardDockingDefaults)
                             });
 
-            menus.Add(new TabStripBackstageItem
+            menus.Add(new TabStripBackstageItem(null)
                             {
                                 Text = RS.MENU_ITEM_RESET_PROJECTS_VIEWS,
                                 Command = new RelayCommand(this.ControlCenter.LoadProjectsDockingDefaults)
@@ -362,69 +383,69 @@ namespace Ixrerio.MP.Proj.Presenter.App {
                     isProjectSketch = ctrl.GetPreviewType(false) == ProjectPreviewType.Sketch;
                 }
 
-                this._dashProjectPreviewMenu = TabStripBackstageItem.NewGroup(RS.PROJECT_PREVIEW_DASHBOARD);
+                this._dashProjectPreviewMenu = TabStripBackstageItem.NewGroup(RS.PROJECT_PREVIEW_DASHBOARD, null);
                 // The preview groups go under the Options page itself, beside the View group, not
                 // inside the View group.
                 parent.Children.Add(this._dashProjectPreviewMenu);
 
-                this._showDashProjectPreviewMenu = new TabStripBackstageItem
+                this._showDashProjectPreviewMenu = new TabStripBackstageItem(null)
                                                        {
                                                            Text = RS.SHOW_PROJECT_PREVIEW,
                                                            Command = new RelayCommand(this.ControlCenter.ToggleDashProjectPreview),
-                                                           Type = TabStripBackstageItemType.Radio,
+                                                           Type = TabStripBackstageItemType.CheckBox,
                                                            IsChecked = !this.ControlCenter.IsDashboardProjectPreviewHidden
                                                        };
                 this._dashProjectPreviewMenu.Children.Add(this._showDashProjectPreviewMenu);
 
-                this._showDashProjectPreviewSketchMenu = new TabStripBackstageItem
+                this._showDashProjectPreviewSketchMenu = new TabStripBackstageItem(null)
                                                              {
                                                                  Text = RS.PRINT_UI_SKETCH,
                                                                  Command = new RelayCommand(this.ShowSketchDashProjectPreview),
                                                                  IsEnabled = this._showDashProjectPreviewMenu.IsChecked,
-                                                                 Type = TabStripBackstageItemType.Radio,
+                                                                 Type = TabStripBackstageItemType.CheckBox,
                                                                  IsChecked = isDashSketch,
                                                                  Indent = true,
                                                              };
                 this._dashProjectPreviewMenu.Children.Add(this._showDashProjectPreviewSketchMenu);
 
-                this._showDashProjectPreviewNoteMenu = new TabStripBackstageItem
+                this._showDashProjectPreviewNoteMenu = new TabStripBackstageItem(null)
                                                            {
                                                                Text = RS.EDPL_NOTE,
                                                                Command = new RelayCommand(this.ShowNoteDashProjectPreview),
-                                                               Type = TabStripBackstageItemType.Radio,
+                                                               Type = TabStripBackstageItemType.CheckBox,
                                                                IsEnabled = this._showDashProjectPreviewMenu.IsChecked,
                                                                IsChecked = !isDashSketch,
                                                                Indent = true
                                                            };
                 this._dashProjectPreviewMenu.Children.Add(this._showDashProjectPreviewNoteMenu);
 
-                this._projectPreviewMenu = TabStripBackstageItem.NewGroup(RS.PROJECT_PREVIEW_PROJ_SL);
+                this._projectPreviewMenu = TabStripBackstageItem.NewGroup(RS.PROJECT_PREVIEW_PROJ_SL, null);
                 parent.Children.Add(this._projectPreviewMenu);
 
-                this._showProjectPreviewMenu = new TabStripBackstageItem
+                this._showProjectPreviewMenu = new TabStripBackstageItem(null)
                                                    {
                                                        Text = RS.SHOW_PROJECT_PREVIEW,
                                                        Command = new RelayCommand(this.ControlCenter.ToggleProjectPreview),
-                                                       Type = TabStripBackstageItemType.Radio,
+                                                       Type = TabStripBackstageItemType.CheckBox,
                                                        IsChecked = !this.ControlCenter.IsProjectPreviewHidden
                                                    };
                 this._projectPreviewMenu.Children.Add(this._showProjectPreviewMenu);
 
-                this._showProjectPreviewSketchMenu = new TabStripBackstageItem
+                this._showProjectPreviewSketchMenu = new TabStripBackstageItem(null)
                                                          {
                                                              Text = RS.PRINT_UI_SKETCH,
                                                              Command = new RelayCommand(this.ShowSketchProjectPreview),
                                                              IsEnabled = this._showProjectPreviewMenu.IsChecked,
-                                                             Type = TabStripBackstageItemType.Radio,
+                                                             Type = TabStripBackstageItemType.CheckBox,
                                                              IsChecked = isProjectSketch,
                                                              Indent = true,
                                                          };
                 this._projectPreviewMenu.Children.Add(this._showProjectPreviewSketchMenu);
-                this._showProjectPreviewNoteMenu = new TabStripBackstageItem
+                this._showProjectPreviewNoteMenu = new TabStripBackstageItem(null)
                                                        {
                                                            Text = RS.EDPL_NOTE,
                                                            Command = new RelayCommand(this.ShowNoteProjectPreview),
-                                                           Type = TabStripBackstageItemType.Radio,
+                                                           Type = TabStripBackstageItemType.CheckBox,
                                                            IsEnabled = this._showProjectPreviewMenu.IsChecked,
                                                            IsChecked = !isProjectSketch,
                                                            Indent = true
@@ -438,13 +459,13 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             // Read once and used twice: Connect is offered when content is online, while Updates
             // and Configuration are offered only when it is not.
             var contentsOnline = this.Xm8State.IsXactContentsOnline;
-            var xnetMenu = new TabStripBackstageItem { Text = RS.XACTNET_MENU };
+            var xnetMenu = new TabStripBackstageItem(null) { Text = RS.XACTNET_MENU };
             parent.Children.Add(xnetMenu);
             var menus = xnetMenu.Children;
 
             if (this.ControlCenter.IsActivateDemoAvailable)
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.XACTNET_ACTIVATE_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnXactNetActivateClicked)
@@ -452,9 +473,9 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             }
 
             // Registration is offered to non-Xm company types that have user availability.
-            if (this.Xm8State.CompanyType != CompanyTypeEnum.Xm && this.Xm8State.IsAvailable(AvailableEnum.User))
+            if (this.Xm8State.CompanyType != CompanyTypeEnum.Xm && this.Xm8State.IsAvailable(AvailableEnum.UsersOption))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.MENU_ITEM_XACTNET_REGISTER,
                                     Command = new RelayCommand(this.ControlCenter.OnXactNetRegisterClicked)
@@ -463,16 +484,16 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (this.Xm8State.IsAvailable(AvailableEnum.ConnectXT) || contentsOnline)
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.XACTNET_CONNECT_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnXactNetConnectClicked)
                                 });
             }
             
-            if (this.Xm8State.IsAvailable(AvailableEnum.RequestData))
+            if (this.Xm8State.IsAvailable(AvailableEnum.RequestDataFromXNet))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.XACTNET_REQUEST_DATA_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnXactNetRequestDataClicked)
@@ -486,14 +507,14 @@ namespace Ixrerio.MP.Proj.Presenter.App {
                 // Configuration.
                 if (!XwCommandLine.Contains(ParameterID.NoAutoUpdate))
                 {
-                    menus.Add(new TabStripBackstageItem
+                    menus.Add(new TabStripBackstageItem(null)
                                     {
                                         Text = RS.XACTNET_UPDATES_MENU,
                                         Command = new RelayCommand(this.ControlCenter.OnXactNetUpdatesClicked)
                                     });
                 }
 
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.XACTNET_CONFIGURATION_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnXactNetConfigurationClicked)
@@ -502,10 +523,10 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             // The server scheduler entry needs three things: an Xm company type, a workstation
             // install and ServerScheduler availability.
-            if ((this.Xm8State.CompanyType == CompanyTypeEnum.Xm) && ApplicationData.IsWorkStation && this.Xm8State.IsAvailable(AvailableEnum.ServerScheduler))
+            if ((this.Xm8State.CompanyType == CompanyTypeEnum.Xm) && ApplicationData.IsWorkStation && this.Xm8State.IsAvailable(AvailableEnum.RunServerScheduler))
             {
 
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                 {
                     Text = RS.MENU_ITEM_SERVER_SCHEDULER,
                     Command = new RelayCommand(this.ControlCenter.OnServerSchedulerClicked)
@@ -515,13 +536,13 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (this.Xm8State.IsAvailable(AvailableEnum.XNetLicenseManagement))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                 {
                     Text = RS.MENU_ITEM_ADD_LICENSES,
                     Command = new RelayCommand(this.ControlCenter.OnXactNetAddLicensesClicked)
                 });
 
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                 {
                     Text = RS.MENU_ITEM_RETURN_LICENSES,
                     Command = new RelayCommand(this.ControlCenter.OnXactNetReturnLicensesClicked)
@@ -533,10 +554,10 @@ namespace Ixrerio.MP.Proj.Presenter.App {
         {
             if (DebugMode.GCCollect)
             {
-                var debugMenu = TabStripBackstageItem.NewGroup("Debug");
+                var debugMenu = TabStripBackstageItem.NewGroup("Debug", null);
                 parent.Children.Add(debugMenu);
                 var menus = debugMenu.Children;
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                 {
                     Text = "Invoke Garbage Collection",
                     Command = new RelayCommand(Collect)
@@ -557,14 +578,14 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
         private void InitModuleMenu([NotNull] TabStripBackstageItem parent)
         {
-            var moduleMenu = TabStripBackstageItem.NewGroup(RS.MODULES_MENU);
+            var moduleMenu = TabStripBackstageItem.NewGroup(RS.MODULES_MENU, null);
             parent.Children.Add(moduleMenu);
             var menus = moduleMenu.Children;
 
             // Only a two-letter language of "en" is checked, so any English culture, not only
             // en-US, qualifies.
             var enUS = CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "en";
-            var reportEditorMenu = new TabStripBackstageItem { Text = RS.REPORT_EDITOR_MENU, Command = new RelayCommand(this.ControlCenter.OnReportEditorClicked) };
+            var reportEditorMenu = new TabStripBackstageItem(null) { Text = RS.REPORT_EDITOR_MENU, Command = new RelayCommand(this.ControlCenter.OnReportEditorClicked) };
             // The report editor item is added visible, and the callback hides it when no profile
             // has ReportEditor available. Until that callback runs, the item shows for English
             // cultures. For other cultures it is always hidden.
@@ -582,27 +603,27 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (this.Xm8State.IsAvailable(AvailableEnum.TokenMgmt))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.TOKENS,
                                     Command = new RelayCommand(this.ControlCenter.OnTokensClicked)
                                 });
             }
 
-            var activityCalendarMenu = new TabStripBackstageItem { Text = RS.MENU_ITEM_ACT_CALENDAR, Command = new RelayCommand(this.ControlCenter.ShowActivityCalendar) };
+            var activityCalendarMenu = new TabStripBackstageItem(null) { Text = RS.MENU_ITEM_ACT_CALENDAR, Command = new RelayCommand(this.ControlCenter.ShowActivityCalendar) };
             // Like the report editor item: the item is added at once and hidden later when the
             // callback finds no profile with ActivityCalendar.
-            this.Xm8State.GetProfilesWithAvailableAsync(AvailableEnum.ActivityCalendar, profiles => activityCalendarMenu.IsVisible = profiles.Count != 0);
+            this.Xm8State.GetProfilesWithAvailableAsync(AvailableEnum.Calendar, profiles => activityCalendarMenu.IsVisible = profiles.Count != 0);
             menus.Add(activityCalendarMenu);
 
-            if (this.Xm8State.IsAvailable(AvailableEnum.ActivityDayCard))
+            if (this.Xm8State.IsAvailable(AvailableEnum.ActivityDaycard))
             {
-                menus.Add(new TabStripBackstageItem { Text = RS.ACTIVITY_DAYCARD, Command = new RelayCommand(this.ControlCenter.ShowActivityDaycard) });
+                menus.Add(new TabStripBackstageItem(null) { Text = RS.ACTIVITY_DAYCARD, Command = new RelayCommand(this.ControlCenter.ShowActivityDaycard) });
             }
 
             if (this.Xm8State.IsAvailable(AvailableEnum.CommunicateChartModule))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.PCA_MENU,
                                     Command = new RelayCommand(this.ControlCenter.EBRCB)
@@ -610,9 +631,9 @@ namespace Ixrerio.MP.Proj.Presenter.App {
                 menus.Add(TabStripBackstageItem.NewSeparator());
             }
 
-            if (this.Xm8State.IsAvailable(AvailableEnum.AsgmntImport))
+            if (this.Xm8State.IsAvailable(AvailableEnum.AssignmentImport))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.XML_ASG_IMPORT_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnAssignmentImport)
@@ -622,13 +643,13 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
         private void InitServiceMenu([NotNull] TabStripBackstageItem parent)
         {
-            var serviceMenu = TabStripBackstageItem.NewGroup(RS.SERVICES_MENU);
+            var serviceMenu = TabStripBackstageItem.NewGroup(RS.SERVICES_MENU, null);
             parent.Children.Add(serviceMenu);
             var menus = serviceMenu.Children;
 
             if (this.Xm8State.IsAvailable(AvailableEnum.ProfileAdd))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                             {
                                 Text = RS.ADD_PROFILES_MENU_ITEM,
                                 Command = new RelayCommand(this.ControlCenter.AddProfiles)
@@ -637,7 +658,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (this.Xm8State.IsAvailable(AvailableEnum.ProfileDowngradeUpgrade))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.MANAGE_PROFILE_VERSIONS_MENU,
                                     Command = new RelayCommand(this.ControlCenter.ManageProfileVersions)
@@ -646,7 +667,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (DebugMode.EditFeatureFlags)
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = "Add Profile",
                                     Command = new RelayCommand(this.ControlCenter.AddProfile)
@@ -658,23 +679,23 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             // separators can appear.
             menus.Add(TabStripBackstageItem.NewSeparator());
 
-            if (this.Xm8State.IsAvailable(AvailableEnum.Feedback))
+            if (this.Xm8State.IsAvailable(AvailableEnum.FeedbackOption))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.FEEDBACK_MENU_ITEM,
                                     Command = new RelayCommand(this.ControlCenter.OnFeedback)
                                 });
             }
 
-            menus.Add(new TabStripBackstageItem
+            menus.Add(new TabStripBackstageItem(null)
                             {
                                 Text = RS.CONFIG_RECS_MENU,
                                 Command = new RelayCommand(this.ControlCenter.OnConfigRecs)
                             });
 
             menus.Add(TabStripBackstageItem.NewSeparator());
-            menus.Add(new TabStripBackstageItem
+            menus.Add(new TabStripBackstageItem(null)
                             {
                                 Text = RS.REQUEST_PL_MENU,
                                 Command = new RelayCommand(this.ControlCenter.RequestPL)
@@ -682,21 +703,21 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (this.ControlCenter.IsDataTransferAvailable)
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.DATA_TRANS_DATA_TRANSFER, 
                                     Command = new RelayCommand(this.ControlCenter.OnDataTransfer)
                                 });
             }
             
-            if (this.Xm8State.IsAvailable(AvailableEnum.DataTransBackup))
+            if (this.Xm8State.IsAvailable(AvailableEnum.DataTransferBackupRestore))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                 {
                     Text = RS.DATA_TRANSFER_BACKUP_MENU,
                     Command = new RelayCommand(this.ControlCenter.OnDataTransferBackup)
                 });
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                 {
                     Text = RS.MENU_ITEM_BACKUP_RESTORE,
                     Command = new RelayCommand(this.ControlCenter.OnBackupRestore)
@@ -705,7 +726,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (this.Xm8State.IsAvailable(AvailableEnum.Scheduler))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                 {
                     Text = RS.MENU_ITEM_SCHEDULER,
                     Command = new RelayCommand(this.ControlCenter.OnSchedulerClicked)
@@ -715,16 +736,16 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (this.Xm8State.IsAvailable(AvailableEnum.TagsModify))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.MODIFY_LI_TAGS_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnModifyLITags)
                                 });
             }
 
-            if (this.Xm8State.IsAvailable(AvailableEnum.ChngPasswd))
+            if (this.Xm8State.IsAvailable(AvailableEnum.ChangePassword))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.CHANGE_PASSWORD_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnChangePassword)
@@ -734,7 +755,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             if (this.Xm8State.IsAvailable(AvailableEnum.ModifyCtInfo))
             {
                 menus.Add(
-                        new TabStripBackstageItem
+                        new TabStripBackstageItem(null)
                             {
                                 Text = RS.MODIFY_SIGNATURE,
                                 Command = new RelayCommand(this.ControlCenter.OnModifySignature)
@@ -746,7 +767,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             if (this.Xm8State.IsXactContentsOnline == false && ApplicationData.IsWorkStation && this.Xm8State.IsAvailable(AvailableEnum.License))
             {
                 menus.Add(
-                        new TabStripBackstageItem
+                        new TabStripBackstageItem(null)
                             {
                                 Text = RS.MANAGE_USER_LICENSES_MENU,
                                 Command = new RelayCommand(this.ControlCenter.OnManageUserLicenses)
@@ -758,7 +779,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             // Xm company type.
             if (this.Xm8State.UserRecord.IsAdmin == false && this.Xm8State.CompanyType != CompanyTypeEnum.Xm)
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = Core.Data.Res.RS.ADMIN_LOGIN_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnAdminLogin)
@@ -768,7 +789,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             
             menus.Add(TabStripBackstageItem.NewSeparator());
 
-            menus.Add(new TabStripBackstageItem
+            menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.RESET_WINDOWS_MENU,
                                     Command = new RelayCommand(this.ControlCenter.OnResetWindowPositions)
@@ -776,9 +797,9 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             menus.Add(TabStripBackstageItem.NewSeparator());
 
-            if (this.Xm8State.IsAvailable(AvailableEnum.EstimateUpload))
+            if (this.Xm8State.IsAvailable(AvailableEnum.AutomaticEstimateUpload))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.UPLOAD_PROJ_MENU,
                                     Command =
@@ -788,7 +809,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (DebugMode.DumpReports)
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = "Dump Reports",
                                     Command = new RelayCommand(this.ControlCenter.DumpReports)
@@ -807,14 +828,14 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
         private void InitHelpMenu([NotNull] TabStripBackstageItem parent)
         {
-            var helpMenu = TabStripBackstageItem.NewGroup(RS.HELP_MENU);
+            var helpMenu = TabStripBackstageItem.NewGroup(RS.HELP_MENU, null);
             parent.Children.Add(helpMenu);
             var menus = helpMenu.Children;
 
             // Without ActiveNet availability the install counts as local. Local installs get the
             // online support entry and the home page and info links.
             var isLocal = !this.Xm8State.IsAvailable(AvailableEnum.ActiveNet);
-            menus.Add(new TabStripBackstageItem
+            menus.Add(new TabStripBackstageItem(null)
                         {
                             Text = string.Format(RC.GetStr("APPLICATION_HELP", ApplicationData.GetProductBuildName(this.Xm8State.InstanceProduct, this.Xm8State.InstanceType))),
                             Command = new RelayCommand(this.ControlCenter.ShowHelp)
@@ -822,7 +843,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
             if (isLocal)
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.MENU_ITEM_ONLINE_SUPPORT,
                                     Command = new RelayCommand(this.ControlCenter.OnlineSupport)
@@ -830,7 +851,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             }
 
 
-            this._onlineTrainingCenterBackstageItem = new TabStripBackstageItem
+            this._onlineTrainingCenterBackstageItem = new TabStripBackstageItem(null)
                                                         {
                                                             Text = RS.ONLINE_TRAINING_CENTER,
                                                             Command = new RelayCommand(this.OnlineTrainingCenter)
@@ -841,15 +862,15 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             XactDoc doc;
             // The New Features entry appears only when the global data holds a cached entry for
             // this executable's version. The returned text and document are not used here.
-            if (this.Xm8State.CoreTables.GlobalData.Get(GlobalDataType.NewFeaturesCache, BuildNo.EXE_VERSION, out unused, out doc))
+            if (this.Xm8State.CoreTables.GlobalData.Get(GlobalDataType.WhatsNewFeatures, BuildNo.EXE_VERSION, out unused, out doc))
             {
-                menus.Add(new TabStripBackstageItem
+                menus.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = RS.NEW_FEATURES,
                                     Command = new RelayCommand(this.ControlCenter.OnNewFeaturesClick)
                                 });
             }
-            menus.Add(new TabStripBackstageItem
+            menus.Add(new TabStripBackstageItem(null)
                             {
                                 Text = RS.WR_ABOUT(ApplicationData.GetApplicationForDisplay()),
                                 Command = new RelayCommand(this.ControlCenter.AboutJalterel)
@@ -858,18 +879,18 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             // The Links group is created only if at least one of its entries will be added.
             if (isLocal || this.Xm8State.CompanyType == CompanyTypeEnum.Xm)
             {
-                var linkMenu = TabStripBackstageItem.NewGroup(RS.LINKS);
+                var linkMenu = TabStripBackstageItem.NewGroup(RS.LINKS, null);
                 parent.Children.Add(linkMenu);
                 var linkMenus = linkMenu.Children;
 
                 if (isLocal)
                 {
-                    linkMenus.Add(new TabStripBackstageItem
+                    linkMenus.Add(new TabStripBackstageItem(null)
                                         {
                                             Text = RS.MENU_ITEM_HOME_PAGE,
                                             Command = new RelayCommand(this.ControlCenter.HomePage)
                                         });
-                    linkMenus.Add(new TabStripBackstageItem
+                    linkMenus.Add(new TabStripBackstageItem(null)
                                         {
                                             Text = RS.MENU_ITEM_XACTINFO,
                                             Command = new RelayCommand(this.ControlCenter.XactNetWeb)
@@ -879,7 +900,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
                 if (this.Xm8State.CompanyType == CompanyTypeEnum.Xm)
                 {
-                    linkMenus.Add(new TabStripBackstageItem
+                    linkMenus.Add(new TabStripBackstageItem(null)
                                         {
                                             Text = RS.MENU_ITEM_SKETCH_TEMPLATE_GALLERY,
                                             Command = new RelayCommand(this.ControlCenter.SketchTemplateItemGalleryClick)
@@ -894,26 +915,26 @@ namespace Ixrerio.MP.Proj.Presenter.App {
             // needs SetAvail.
             if (DebugMode.SetAvail || Registry.DoesRegistryPathExist(@"Debugging") || Registry.DoesRegistryPathExist(@"AvailOverride"))
             {
-                var debugMenu = TabStripBackstageItem.NewGroup("Debug");
+                var debugMenu = TabStripBackstageItem.NewGroup("Debug", null);
                 parent.Children.Add(debugMenu);
                 var menus2 = debugMenu.Children;
 
                 if (DebugMode.SetAvail)
                 {
-                    menus2.Add(new TabStripBackstageItem
+                    menus2.Add(new TabStripBackstageItem(null)
                                     {
                                         Text = "Set Available Flags...",
                                         Command = new RelayCommand(this.ControlCenter.SetAvailFlags)
                                     });
                 }
 
-                menus2.Add(new TabStripBackstageItem
+                menus2.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = "Reset Overrides",
                                     Command = new RelayCommand(this.ControlCenter.ResetOverrides)
                                 });
 
-                menus2.Add(new TabStripBackstageItem
+                menus2.Add(new TabStripBackstageItem(null)
                                 {
                                     Text = "Reset Overrides and Reopen",
                                     Command = new RelayCommand(this.ControlCenter.ResetOverridesAndReopen)

@@ -265,10 +265,10 @@ namespace Ixrerio.MP.Proj.Presenter.App
 	            if (_preferencesPresenter == null)
 	            {
 	                var localPrefService = new LocalPreferenceService(_model.Xm8State);
-	                var preferencesModel = new DesktopPreferenceDialogModel(_model.Xm8State, _model.UIDoc,
-	                                                                        false,
+	                var preferencesModel = new DesktopPreferenceDialogModel(false,
 	                                                                        localPrefService.LoadAllPreferences,
-	                                                                        localPrefService.SavePrefDefaults);
+	                                                                        localPrefService.SavePrefDefaults,
+	                                                                        null, _model.Xm8State, _model.UIDoc);
 	                _preferencesPresenter = new DesktopPreferenceDialogPresenter(preferencesModel);
 	            }
 	            return _preferencesPresenter;
@@ -389,7 +389,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 		{
 			if (DocumentModulesPresenter != null)
 			{
-				DocumentModulesPresenter.Refresh(RefreshPagedDataEventArgs.RefreshReason.DATA_TRANSFER);
+				DocumentModulesPresenter.Refresh(RefreshPagedDataEventArgs.RefreshReason.DataChanged);
 			}
 		}
 		

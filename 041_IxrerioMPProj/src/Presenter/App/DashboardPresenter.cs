@@ -125,7 +125,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
         {
             if ((projectPreviewType == ProjectPreviewType.Sketch
 				   && ProjectPreviewPresenter.UseNotesInsteadOfSketch == false)
-            || (projectPreviewType == ProjectPreviewType.Notes
+            || (projectPreviewType == ProjectPreviewType.Note
 				    && ProjectPreviewPresenter.UseNotesInsteadOfSketch))
 		        return;
 

@@ -8,32 +8,21 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.MP.XactNet;
-using Core.Rpt.Data.Estimate;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
-using Ixrerio.Busi.EDPL.EDPLData;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.ICD;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.Search;
 using Ixrerio.Data;
-using Ixrerio.Data.ClaimDoc.SupplementData;
-using Ixrerio.Data.ClaimDoc.SupplementData.ICD;
 using Ixrerio.Data.InspRes;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.Contact.Presenter.App;
 using Ixrerio.MP.Contact.ViewModel;
-using Ixrerio.MP.Global.Interface;
 using Ixrerio.MP.Global.Model;
-using Ixrerio.MP.Global.ProjExchange;
-using Ixrerio.MP.Global.View;
 using Ixrerio.MP.Global.ViewModel;
-using Ixrerio.MP.Proj.Factory.Inspection;
 using Ixrerio.MP.Proj.Model.App;
-using Ixrerio.MP.Proj.Presenter.EstClm;
-using Ixrerio.MP.Sketch.Settings;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.Proj.Presenter.App
 {
@@ -83,7 +72,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
         {
             ProjectSmartListViewModel = new ProjectSmartListViewModel(_model.Xm8State,
                                                                       ProjectSmartListViewModel.
-                                                                          ProjectSmartListViewType.RecentOpenProjects);
+                                                                          ProjectSmartListViewType.RecentProjects);
             ProjectSmartListViewModel.DropDraggedFile += DropFiles;
             ProjectSmartListViewModel.SelectionChanged += DashboardSelectionChanged;
             JalterelMessage.Instance().RefreshProjectSLEvent += OnProjectSmartListsRefreshing;
@@ -129,18 +118,37 @@ namespace Ixrerio.MP.Proj.Presenter.App
         }
 
         /// <summary>
-        /// Returns true only for Clm file names. Unrecognized names and ContractorXREst files are
+        /// Handler of the project list's file drop: only estimate files are passed on to the
+        /// transfer, as estimates; other dropped files are ignored.
+        /// </summary>
+        private void DropFiles(Array fileArray)
+        {
+            if (fileArray == null)
+                return;
+            List<string> files = new List<string>();
+            foreach (object entry in fileArray)
+            {
+                string fileName = entry as string;
+                if (!string.IsNullOrEmpty(fileName) && IsEstimateFile(fileName))
+                    files.Add(fileName);
+            }
+            if (files.Count > 0)
+                ControlCenterSingleton.Instance.XnetCommunication.DropDraggedFiles(files, new List<XfrDataType> { XfrDataType.Project }, true);
+        }
+
+        /// <summary>
+        /// Returns true only for estimate (Project) file names. Unrecognized names and ContractorXREst files are
         /// rejected.
         /// </summary>
         private bool IsEstimateFile(string fileName)
         {
-            List<XfrDataType> allowableTypes = new List<XfrDataType> { XfrDataType.Clm };
+            List<XfrDataType> allowableTypes = new List<XfrDataType> { XfrDataType.Project };
             XfrDataType fileType = XfrData.GetXfrFileNameType(fileName);
-            if (fileType == XfrDataType.UnrecognizedType)
+            if (fileType == XfrDataType.None)
             {
                 return false;
             }
-            if ((allowableTypes.Contains(XfrDataType.Clm) && fileType == XfrDataType.ContractorXREst))
+            if ((allowableTypes.Contains(XfrDataType.Project) && fileType == XfrDataType.ContractorXREst))
             {
                 return false;
             }
@@ -168,14 +176,14 @@ namespace Ixrerio.MP.Proj.Presenter.App
         private void OnProjectSmartListsRefreshing(RefreshPagedDataEventArgs.RefreshReason reason,
                                                    [CanBeNull] List<IPagedSmartListRow> relevantRowData)
         {
-            if (reason == RefreshPagedDataEventArgs.RefreshReason.Deleted && relevantRowData != null &&
+            if (reason == RefreshPagedDataEventArgs.RefreshReason.ItemsRemoved && relevantRowData != null &&
                 relevantRowData.Count > 0)
             {
                 OpenProjectsCntrlPresenter.ItemsDeleted(relevantRowData);
             }
             else
             {
-                if (reason == RefreshPagedDataEventArgs.RefreshReason.Added && relevantRowData != null &&
+                if (reason == RefreshPagedDataEventArgs.RefreshReason.ItemsAdded && relevantRowData != null &&
                     relevantRowData.Count > 0)
                     OpenProjectsCntrlPresenter.ItemsAdded(relevantRowData);
             }
@@ -236,7 +244,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             }
             if (allSucceeded && ProjectSmartListViewModel != null)
             {
-                ProjectSmartListViewModel.RefreshLocalList(RefreshPagedDataEventArgs.RefreshReason.Added);
+                ProjectSmartListViewModel.RefreshLocalList(RefreshPagedDataEventArgs.RefreshReason.ItemsAdded);
             }
         }
         #endregion
@@ -289,7 +297,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
         public void RefreshRecentProjectsSL()
         {
-            ProjectSmartListViewModel.RefreshLocalList(RefreshPagedDataEventArgs.RefreshReason.RefreshByRequest);
+            ProjectSmartListViewModel.RefreshLocalList(RefreshPagedDataEventArgs.RefreshReason.UserInterfaceRequested);
         }
 
         public void SetFocus()

@@ -37,7 +37,6 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 	using Ixrerio.Interface.ITables;
 	using Ixrerio.MP.DataTransfer.Model;
 	using Ixrerio.MP.Global;
-	using Ixrerio.MP.Global.Common;
 	using Ixrerio.MP.Global.Model;
 	using Ixrerio.MP.Global.Presenter;
 	using Ixrerio.MP.Global.ViewModel;
@@ -45,12 +44,11 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 	using Ixrerio.MP.Proj.Model.App;
 	using Ixrerio.MP.Proj.Model.UI;
 	using Ixrerio.MP.Proj.Presenter.UI;
-	using Ixrerio.MP.Proj.View.UI;
-	using Ixrerio.MP.Proj.View.UI.Dialog;
 	using Ixrerio.MP.Proj.ViewModel.App;
 	using Ixrerio.MP.ProjMan.Model;
 	using Ixrerio.MP.ProjMan.Presenter;
 	using Ixrerio.MP.XactNet.ViewModels;
+	using Core.MP.VelmeRo.Presenter;
 
 	public class JalterelControlPresenter : Presenter<Model.App.JalterelModel>, IControlCenterPresenter {
 		private VoidDelegate _closeJalterelEvent;
@@ -786,7 +784,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 			// is used when present; otherwise a fixed default path is used. onComplete always
 			// receives a non-empty path from one of those two sources.
 			if (String.IsNullOrEmpty(this._helpPath)) {
-				this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.HelpPath, string.Empty,
+				this.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.AlternateHelpPath, string.Empty,
 				                                               (success, description, doc) => {
 					                                               if (success && !string.IsNullOrEmpty(description))
 						                                               this._helpPath = Path.Combine(description,
@@ -832,7 +830,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 			}
 		}
 
-		public bool CompareMergeVisible { get { return this.Xm8State.IsAvailable(AvailableEnum.CompareMerge); } }
+		public bool CompareMergeVisible { get { return this.Xm8State.IsAvailable(AvailableEnum.CompareMergePriceLists); } }
 
 		private string _language;
 
@@ -892,11 +890,11 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		public Action<bool> ShowNewFeatures;
 
 		[NotNull]
-		public bool IsXactNetAvailable { get { return this.Xm8State.IsAvailable(AvailableEnum.XactNetPage); } }
+		public bool IsXactNetAvailable { get { return this.Xm8State.IsAvailable(AvailableEnum.XactNet); } }
 
 		public bool IsExcelIsInstalled { get { return false; } }
 
-		public bool IsDataTransferAvailable { get { return this.Xm8State.IsAvailable(AvailableEnum.DataTransferCommand); } }
+		public bool IsDataTransferAvailable { get { return this.Xm8State.IsAvailable(AvailableEnum.DataTransfer); } }
 
 		public bool IsPayPerEstimate { get { return false; } }
 
@@ -957,7 +955,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		[CanBeNull]
 		public PriceListPagedSlViewModel PriceListPagedSlViewModel { get; private set; }
 
-		public bool IsProjectPreviewAvailable { get { return this.Xm8State.IsAvailable(AvailableEnum.ProjectPreviewDock); } }
+		public bool IsProjectPreviewAvailable { get { return this.Xm8State.IsAvailable(AvailableEnum.ShowProjectPreview); } }
 
 		[NotNull]
 		public bool IsActivateDemoAvailable { get { return this.Xm8State.IsAvailable(AvailableEnum.ActivateDemo); } }
@@ -1022,7 +1020,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		private void ShowSetAvailFlags() {
-			this._showDebuggingFormEvent.SafeInvoke(this.Xm8State);
+			this._showDebuggingFormEvent?.Invoke(this.Xm8State);
 		}
 
 		private void UpdateAutoUpdate() {
@@ -1031,7 +1029,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 			// zero or a negative value keeps the long interval. For example, a setting of 15 gives
 			// 0h15m.
 			this._uploadTimer.Interval = new TimeSpan(100, 0, 0);
-			if (this.Xm8State.IsAvailable(AvailableEnum.XactNetAutoUploadEstimates)) {
+			if (this.Xm8State.IsAvailable(AvailableEnum.AutomaticEstimateUpload)) {
 				var timeInterval = this.Xm8State.InstanceSettings.UploadTimeInterval;
 				if (timeInterval > 0) {
 					this._uploadTimer.Interval = new TimeSpan(0, timeInterval, 0);
@@ -1047,16 +1045,16 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		private void RefreshPriceList() {
 			// The refresh time is stamped even when the price list view has not been created yet.
 			ControlCenterSingleton.Instance.PriceListManager.LastRefreshTime = DateTime.UtcNow;
-			if (this.PriceListPagedSlViewModel != null) this.PriceListPagedSlViewModel.PricelistDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.InitialLoad);
+			if (this.PriceListPagedSlViewModel != null) this.PriceListPagedSlViewModel.PricelistDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.All);
 		}
 
 		private void RefreshContactManagerList() {
 			// Each paged list is refreshed only if it has been created.
 			if (this.ControlCenterPresenter.ContactManagerPagedViewModel != null) {
 				if (this.ControlCenterPresenter.ContactManagerPagedViewModel.ContactSl != null)
-					this.ControlCenterPresenter.ContactManagerPagedViewModel.ContactSl.ContactDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.InitialLoad);
+					this.ControlCenterPresenter.ContactManagerPagedViewModel.ContactSl.ContactDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.All);
 				if (this.ControlCenterPresenter.ContactManagerPagedViewModel.CompanySl != null)
-					this.ControlCenterPresenter.ContactManagerPagedViewModel.CompanySl.CompanyDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.InitialLoad);
+					this.ControlCenterPresenter.ContactManagerPagedViewModel.CompanySl.CompanyDataHandler.Refresh(RefreshPagedDataEventArgs.RefreshReason.All);
 			}
 		}
 
@@ -1096,7 +1094,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 				return false;
 			}
 
-			this._setCultureEvent.SafeInvoke(culture);
+			this._setCultureEvent?.Invoke(culture);
 			Core.Data.Language.SaveLastLanguage(culture);
 			this.RestartJalterel();
 			return true;
@@ -1133,7 +1131,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		private void ShowTokensToolbox() {
 			var m = new OfficeTemplateToolboxModel(this.Xm8State);
 			var p = new OfficeTemplateToolboxPresenter(m);
-			this._showOfficeTemplateEvent.SafeInvoke(p);
+			this._showOfficeTemplateEvent?.Invoke(p);
 		}
 
 		public void RequestPL() {
@@ -1160,7 +1158,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
 		private void Exit() {
 			this.ControlCenterPresenter.SaveIfCurrentIsPreferences();
-			this._closeJalterelEvent.SafeInvoke();
+			this._closeJalterelEvent?.Invoke();
 		}
 
 		private string _helpPath;
@@ -1185,11 +1183,11 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
 			var m = new AboutModel(this.Xm8State, address);
 			var p = new AboutPresenter(m);
-			this._showAboutDialogEvent.SafeInvoke(p);
+			this._showAboutDialogEvent?.Invoke(p);
 		}
 
 		public void SketchTemplateItemGalleryClick() {
-			this._launchTemplateGalleryEvent.SafeInvoke(this.Xm8State);
+			this._launchTemplateGalleryEvent?.Invoke(this.Xm8State);
 		}
 
 		public void ResetOverridesAndReopen() {
@@ -1238,10 +1236,10 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 					this.LaunchXactNetWeb(this.Xm8State.SeamlessLoginTicket);
 				}
 				else
-					this.LaunchPasswordDialog.SafeInvoke((success, password) => {
+					this.LaunchPasswordDialog?.Invoke((success, password) => {
 						if (success) {
 							var xidClient = new XidClient(
-								Urls.Combine(Urls.GetURL(UrlEnum.Xact, UrlPrefixEnum.Xact4, BuildProductEnum.STARSweb),
+								Core.Data.Urls.Combine(Core.Data.Urls.GetURL(UrlEnum.Xact, UrlPrefixEnum.Xact4, BuildProductEnum.STARSweb),
 								             "/xid/external/doExtRequest"), Cultures.Current);
 							var response = xidClient.AuthorizeUser(this.Xm8State.UserRecord.XidLogin, password);
 							if (response.Success) {
@@ -1258,7 +1256,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		private void LaunchXactNetWeb(string token) {
-			var url = Urls.GetURL(UrlEnum.Version, UrlPrefixEnum.XactInfo, this.Xm8State.InstanceProduct);
+			var url = Core.Data.Urls.GetURL(UrlEnum.Version, UrlPrefixEnum.XactInfo, this.Xm8State.InstanceProduct);
 			// The user identity and the ticket are passed to the web site as query parameters.
 			url += string.Format("?xid={0}&ticket={1}", this.Xm8State.UserRecord.Xid, token);
 			string message;
@@ -1266,7 +1264,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		public void OnlineSupport() {
-			var url = Urls.GetURL(UrlEnum.Support, UrlPrefixEnum.Support4, this.Xm8State.InstanceProduct);
+			var url = Core.Data.Urls.GetURL(UrlEnum.Support, UrlPrefixEnum.Support4, this.Xm8State.InstanceProduct);
 			string message;
 			App.LaunchAppForFile(url, out message);
 		}
@@ -1276,20 +1274,20 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 				this.SendWarning(Core.Data.Res.RS.ERROR + ": " + Core.Data.Res.RS.ERR_44165);
 				// onComplete is raised on every path, including no connection, ticket reuse, a
 				// cancelled dialog and a wrong password, so callers can always re-enable their UI.
-				onComplete.SafeInvoke();
+				onComplete?.Invoke();
 			}
 			else {
 				var dtTemp = new XWDateTime(true);
 				var tsDelta = dtTemp.Subtract(this.Xm8State.UserRecord.LastLogin);
 				if (!string.IsNullOrEmpty(this.Xm8State.SeamlessLoginTicket) && tsDelta.TotalHours < 11.9) {
 					this.LaunchOTC(this.Xm8State.SeamlessLoginTicket);
-					onComplete.SafeInvoke();
+					onComplete?.Invoke();
 				}
 				else {
-					this.LaunchPasswordDialog.SafeInvoke((success, password) => {
+					this.LaunchPasswordDialog?.Invoke((success, password) => {
 						if (success) {
 							var xidClient = new XidClient(
-								Urls.Combine(Urls.GetURL(UrlEnum.Xact, UrlPrefixEnum.Xact4, BuildProductEnum.STARSweb),
+								Core.Data.Urls.Combine(Core.Data.Urls.GetURL(UrlEnum.Xact, UrlPrefixEnum.Xact4, BuildProductEnum.STARSweb),
 								             "/xid/external/doExtRequest"), Cultures.Current);
 							var response = xidClient.AuthorizeUser(this.Xm8State.UserRecord.XidLogin, password);
 							if (response.Success) {
@@ -1302,14 +1300,14 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
 						// This runs whether or not the password was accepted, so the caller is
 						// released even after a failed login.
-						onComplete.SafeInvoke();
+						onComplete?.Invoke();
 					});
 				}
 			}
 		}
 
 		private void LaunchOTC(string token) {
-			var url = Urls.GetURL(UrlEnum.OTCAdmin, UrlPrefixEnum.XactInfo, BuildProductEnum.STARSweb);
+			var url = Core.Data.Urls.GetURL(UrlEnum.OnlineTrainingCenter, UrlPrefixEnum.XactInfo, BuildProductEnum.STARSweb);
 			// The ticket is appended directly to the returned address, which therefore has to end
 			// where a ticket can follow.
 			url += token;
@@ -1318,7 +1316,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		public void HomePage() {
-			var url = Urls.GetURL(UrlEnum.HomePage, UrlPrefixEnum.Support4, this.Xm8State.InstanceProduct);
+			var url = Core.Data.Urls.GetURL(UrlEnum.HomePage, UrlPrefixEnum.Support4, this.Xm8State.InstanceProduct);
 			string message;
 			App.LaunchAppForFile(url, out message);
 		}
@@ -1334,12 +1332,12 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		public void OnNewProject() {
 			string reason = string.Empty;
 			string claimNumberUsed = string.Empty;
-			ControlCenterSingleton.Instance.EstimateManager.AddProjectAsync(reason, claimNumberUsed, false,ProjectType.Estimate,  ValuationType.Unknown, 
+			ControlCenterSingleton.Instance.EstimateManager.AddProjectAsync(reason, claimNumberUsed, false,ProjectType.Standard,  ValuationType.Unknown, 
 				true, false, null, (claimNbr, name, type, id, overwrite) => { });
 		}
 
 		public void OnXactNetConnectClicked() {
-			ControlCenterSingleton.Instance.XnetCommunication.DoConnect(RequestForUsersEnum.AddUsers);
+			ControlCenterSingleton.Instance.XnetCommunication.DoConnect(Core.Busi.VelmeRo.RequestForUsersEnum.AddUsers);
 		}
 
 		public void OnXactNetConfigurationClicked() {
@@ -1367,26 +1365,26 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		public void OnXactNetReturnLicensesClicked() {
-			this._xactNetReturnLicensesEvent.SafeInvoke(this.Xm8State);
+			this._xactNetReturnLicensesEvent?.Invoke(this.Xm8State);
 		}
 
 		public void OnXactNetAddLicensesClicked() {
-			this._xactNetRequestDataEvent.SafeInvoke(this.Xm8State);
+			this._xactNetRequestDataEvent?.Invoke(this.Xm8State);
 		}
 
 		public void OnServerSchedulerClicked() {
-			this._serverSchedulerEvent.SafeInvoke();
+			this._serverSchedulerEvent?.Invoke();
 		}
 
 		public void OnSchedulerClicked() {
-			this._schedulerEvent.SafeInvoke(this.Xm8State.UserCode);
+			this._schedulerEvent?.Invoke(this.Xm8State.UserCode);
 		}
 
 		public void ToggleStatusBar() {
 			// The property setter persists the change, so this line only flips the current value
 			// and counts the usage.
 			this.JalterelUIDoc.StatusBar = this.IsStatusBarVisible = !this._isStatusBarVisible;
-			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.StatusBarToggle);
+			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.StatusBar);
 		}
 
 		public void LoadProjectsDockingDefaults() {
@@ -1395,7 +1393,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
 		public void LoadDashboardDockingDefaults() {
 			this.ControlCenterPresenter.ResetDashboard();
-			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ResetCCLayout);
+			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ResetDashboardView);
 		}
 
 		public void ToggleDashProjectPreview() {
@@ -1439,20 +1437,20 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 
 				                                       var m = new EBRCBSettingsModel(profileState as IXm8State, isForceRegCodes);
 				                                       var p = new EBRCBSettingsPresenter(m);
-				                                       this._showEBRCBEvent.SafeInvoke(p);
+				                                       this._showEBRCBEvent?.Invoke(p);
 			                                       });
 		}
 
 		public void ShowActivityDaycard() {
 			var m = new EvvezoDayCardModel(this.Xm8State);
 			var p = new EvvezoDayCardPresenter(m);
-			this._showActivityDaycardEvent.SafeInvoke(p);
+			this._showActivityDaycardEvent?.Invoke(p);
 		}
 
 		public void ShowActivityCalendar() {
-			var m = new ActivityCalendarDialogModel(this.Xm8State);
+			var m = new ActivityCalendarDialogModel(this.Xm8State, false);
 			var p = new ActivityCalendarDialogPresenter(m);
-			this._showActivityCalendarEvent.SafeInvoke(p);
+			this._showActivityCalendarEvent?.Invoke(p);
 		}
 
 		public void OnTokensClicked() {
@@ -1461,7 +1459,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		public void OnReportEditorClicked() {
-			if ( !this.Xm8State.IsAvailable(AvailableEnum.LauchReportEditor)) {
+			if ( !this.Xm8State.IsAvailable(AvailableEnum.ReportEditor)) {
 				this.SendWarning(RS.IXRERIO_INSUF_PRIV);
 				return;
 			}
@@ -1475,12 +1473,12 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 				copyState.CoreTables.GetValidProfilesAsync(profiles => {
 					                                           copyState.ChangeProfileAsync(profiles[0],
 					                                                                        reason =>
-					                                                                        this._showReportEditorEvent.
-					                                                                        SafeInvoke(copyState));
+					                                                                        this._showReportEditorEvent?.
+					                                                                        Invoke(copyState));
 				                                           });
 			}
 			else {
-				this._showReportEditorEvent.SafeInvoke(null);
+				this._showReportEditorEvent?.Invoke(null);
 			}
 		}
 
@@ -1495,7 +1493,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		public void AddProfile() {
 			var m = new AddProfileDlgModel();
 			var p = new AddProfileDlgPresenter(m);
-			this._addProfileDlgEvent.SafeInvoke(p);
+			this._addProfileDlgEvent?.Invoke(p);
 		}
 
 		public void OnFeedback() {
@@ -1503,7 +1501,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		public void OnConfigRecs() {
-			this._configRecsEvent.SafeInvoke();
+			this._configRecsEvent?.Invoke();
 		}
 
 		/// <summary>
@@ -1557,13 +1555,13 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		public void OnModifyLITags() {
-			var m = new TagSmartListModel(this.Xm8State);
+			var m = new TagSmartListModel(this.Xm8State, false);
 			var p = new TagSmartListPresenter(m);
-			this._runModifyLITagsEvent.SafeInvoke(p);
+			this._runModifyLITagsEvent?.Invoke(p);
 		}
 
 		public void OnChangePassword() {
-			var url = Urls.GetURL(UrlEnum.ChangePassword, UrlPrefixEnum.XactInfo, this.Xm8State.InstanceProduct);
+			var url = Core.Data.Urls.GetURL(UrlEnum.ChangeXm8Password, UrlPrefixEnum.XactInfo, this.Xm8State.InstanceProduct);
 			string message;
 			App.LaunchAppForFile(url, out message);
 		}
@@ -1571,13 +1569,13 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		public void OnModifySignature() {
 			var m = new SignatureCaptureDialogModel(this.Xm8State);
 			var p = new SignatureCaptureDialogPresenter(m);
-			this._showSignatureCapture.SafeInvoke(p);
+			this._showSignatureCapture?.Invoke(p);
 		}
 
 		public void OnManageUserLicenses() {
 			var m = new UserLicensesDialogModel(this.Xm8State);
 			var p = new UserLicensesDialogPresenter(m);
-			this._xactnetManageUserLicenseEvent.SafeInvoke(p);
+			this._xactnetManageUserLicenseEvent?.Invoke(p);
 		}
 
 		public void OnAdminLogin() {
@@ -1587,7 +1585,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 				                               if (presenter.Result)
 					                               this.SwitchToUser(model.UserCode);
 			                               };
-			this._languageAdminLoginEvent.SafeInvoke(presenter);
+			this._languageAdminLoginEvent?.Invoke(presenter);
 		}
 
 		public void OnResetWindowPositions() {
@@ -1605,7 +1603,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 				uidoc.ProjectPreviewType = 0;
 				uidoc.DashboardProjectPreviewType = 0;
 				uidoc.WinInfo = new WindowInfo();
-				UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ResetWindowPos);
+				UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.ResetWindowPosition);
 				uidoc.IsDashboardProjectPreviewHidden = false;
 				uidoc.IsProjectPreviewHidden = false;
 
@@ -1643,7 +1641,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		public void OnNewFeaturesClick() {
-			this.ShowNewFeatures.SafeInvoke(false);
+			this.ShowNewFeatures?.Invoke(false);
 		}
 
 		private void OnCompareMergePriceList() {
@@ -1681,14 +1679,14 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 					// Notes replaces the sketch only for the Notes type. Every other type shows
 					// the sketch.
 					this.ControlCenterPresenter.DashboardPresenter.ProjectPreviewPresenter.UseNotesInsteadOfSketch =
-						ProjectPreviewType.Notes ==
+						ProjectPreviewType.Note ==
 						selectedPreviewType;
 
 					this.Xm8Layout.ToggleDashboardProjectPreviewType(selectedPreviewType);
 				}
 				else {
 					this.ControlCenterBackstagePresenter.OnProjectPreviewTypeChanged(selectedPreviewType);
-					this.ProjectCenterPresenter.ProjectPreviewPresenter.UseNotesInsteadOfSketch = ProjectPreviewType.Notes == selectedPreviewType;
+					this.ProjectCenterPresenter.ProjectPreviewPresenter.UseNotesInsteadOfSketch = ProjectPreviewType.Note == selectedPreviewType;
 
 					this.Xm8Layout.ToggleProjectPreviewType(selectedPreviewType);
 				}
@@ -1721,7 +1719,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 			message.RefreshCurrentSmartObjectBoxEvent -= this.RefreshCurrentSmartObjectBox;
 
 			// clean up UI
-			this._cleanUpEvent.SafeInvoke();
+			this._cleanUpEvent?.Invoke();
 			// Cleared after invoking, so a second cleanup call does not run the same handlers
 			// again.
 			this._cleanUpEvent = null;
@@ -1855,7 +1853,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 				} else {
 					var files = new List<string>();
 					//get an outlook data object
-					var dataObject = new OutlookWFDataObject(data);
+					var dataObject = new OutlookDataObject(data as DataObject ?? new DataObject(data));
 					//Get contents of filegroupdescriptor
 					var arrString = GetWFOutlookFiles(data);
 					int intFiles = arrString.Length;
@@ -1947,7 +1945,7 @@ namespace Ixrerio.MP.Proj.Presenter.App {
 		}
 
 		private void RestartJalterel(bool saveCurrentUI) {
-			this._restartJalterelEvent.SafeInvoke(saveCurrentUI);
+			this._restartJalterelEvent?.Invoke(saveCurrentUI);
 		}
 
 		[NotNull]

@@ -207,7 +207,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 			{
 				return false;
 			}
-			if (!Xm8State.CoreTables.GlobalData.Exists(GlobalDataType.XacNewFeature, version))
+			if (!Xm8State.CoreTables.GlobalData.Exists(GlobalDataType.WhatsNewFeatures, version))
 			{
 				return false;
 			}
@@ -408,7 +408,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 							else if (param == "profile")
 								profileCode = Xm8State.CoreTables.ProfileMethods.GetProfileCode(value);
 							else if (param == "type" && value != null)
-								SysConvert.StringToInt(value, ref projType);
+								SysConvert.StringToInt(value, out projType);
 						}
 						else
 							pos = commandLine.Length;
@@ -586,16 +586,16 @@ namespace Ixrerio.MP.Proj.Presenter.App
 						default:
 							type = string.Empty;
 							break;
-						case ProjectType.Estimates:
+						case ProjectType.Standard:
 							type = RS.ESTIMATE;
 							break;
 						case ProjectType.Valuation:
 							type = valTypeList.GetDisplayText(projBackupData.ValType) + " " + RS.VALUATION_SHORT;
 							break;
-						case ProjectType.FEMA:
+						case ProjectType.WorkOrder:
 							type = RS.GLOBAL_WORKORDER;
 							break;
-						case ProjectType.FloodFema:
+						case ProjectType.FemaFlood:
 							type = RS.GLOBAL_FEMA_FLOOD;
 							break;
 					}

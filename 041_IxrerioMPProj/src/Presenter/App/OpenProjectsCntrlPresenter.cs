@@ -7,7 +7,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Threading;
 using Core.Busi;
-using Core.Busi.Printing;
 using Core.Busi.SmartObjects;
 using Core.Busi.XactNet;
 using Core.Data;
@@ -30,7 +29,7 @@ using Ixrerio.MP.Proj.Model.App;
 using Ixrerio.MP.XactNet.ViewModels;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Core.Interface.Enums;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.Proj.Presenter.App
 {
@@ -521,7 +520,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             // flood gives Firm, and any other text gives Valuation.
             if (type == RS.GLOBAL_ESTIMATE)
             {
-                projType = ProjectType.Estimate;
+                projType = ProjectType.Standard;
             }
             else if (type == RS.XV_RESIDENTIAL_360)
             {
@@ -549,7 +548,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             }
             else if (type == RS.GLOBAL_FEMA_FLOOD)
             {
-                projType = ProjectType.Firm;
+                projType = ProjectType.FemaFlood;
             }
             else
             {
@@ -560,30 +559,30 @@ namespace Ixrerio.MP.Proj.Presenter.App
             // The valuation type is chosen separately. Estimate and FEMA flood are filed as
             // RESIDENTIAL, plain valuations get their own type, and the 360 types fall through to
             // NONE.
-            ValuationType valType = ValuationType.NONE;
+            ValuationType valType = ValuationType.Unknown;
             if (type == RS.GLOBAL_ESTIMATE || type == RS.GLOBAL_FEMA_FLOOD || type == RS.XV_RESIDENTIAL)
             {
-                valType = ValuationType.RESIDENTIAL;
+                valType = ValuationType.Residential;
             }
             else if (type == RS.XV_COMMERCIAL)
             {
-                valType = ValuationType.COMMERCIAL;
+                valType = ValuationType.Commercial;
             }
             else if (type == RS.XV_AGRICULTURAL)
             {
-                valType = ValuationType.AGRICULTURAL;
+                valType = ValuationType.Agricultural;
             }
             else if (type == RS.XV_CONDOBAREWALL)
             {
-                valType = ValuationType.CONDO_BARE_WALL;
+                valType = ValuationType.CondoBareWallsIn;
             }
             else if (type == RS.XV_CONDOASBUILT)
             {
-                valType = ValuationType.CONDO_AS_BUILT;
+                valType = ValuationType.CondoAsBuilt;
             }
             else if (type == RS.XV_MANUFACTUREDHOME)
             {
-                valType = ValuationType.MANUFACTURED_HOME;
+                valType = ValuationType.ManufacturedHome;
             }
 
             List<ProjInfo> listWithMatchingProjCode;
@@ -612,7 +611,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
         private void AddNewProjectClicked()
         {
             // Warn the user if this user is not able to add a new project.
-            if (!_model.Xm8State.IsAvailable(AvailableEnum.MainCreateProject))
+            if (!_model.Xm8State.IsAvailable(AvailableEnum.OPEN_NEW_PROJECT))
             {
                 SendWarning(RS.IXRERIO_INSUF_PRIV);
                 return;
@@ -672,7 +671,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             // persist even if the open fails.
             SetLastUsed(result =>
             {
-                _model.Result = ProjectResult.NEW;
+                _model.Result = ProjectResult.NewProject;
 
                 // Open estimate for selected profile.
                 OpenAddButtonClicked(SelectedProfile.ProfileCode);
@@ -835,7 +834,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
                 // matches or several matches fall back to QUIET with the current profile.
                 if (matchingProjInfos != null && matchingProjInfos.Count == 1)
                 {
-                    _model.Result = ProjectResult.EXISTING;
+                    _model.Result = ProjectResult.ExistingProject;
                     var matchingProjInfo = matchingProjInfos[0];
                     OpenAddButtonClicked(matchingProjInfo._profileCode);
                 }
@@ -855,7 +854,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             // other type is available.
             ProjectTypes.Add(new ContextMenuController(GLOBAL_ESTIMATE_MENU, RS.GLOBAL_ESTIMATE,
                 SelectProjectType, RS.GLOBAL_ESTIMATE) {IsCheckable = true, IsChecked = true});
-            if (_model.Xm8State.IsAvailable(AvailableEnum.FemaFloodData))
+            if (_model.Xm8State.IsAvailable(AvailableEnum.FEMAFlood))
             {
                 ProjectTypes.Add(new ContextMenuController(GLOBAL_FEMA_FLOOD_MENU, RS.GLOBAL_FEMA_FLOOD,
                     SelectProjectType, RS.GLOBAL_FEMA_FLOOD) {IsCheckable = true});
@@ -863,7 +862,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
             // The plain valuation types are added only outside the global version, and only when
             // the valuation feature is available. Each one also depends on the profile's methods.
-            if (!_model.Xm8State.IsGlobalVersion && _model.Xm8State.IsAvailable(AvailableEnum.XVita))
+            if (!_model.Xm8State.IsGlobalVersion && _model.Xm8State.IsAvailable(AvailableEnum.ValuationModules))
             {
                 if (pm.HasResidentialValuations)
                 {
@@ -903,7 +902,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             }
 
             // The 360 types depend on their feature flag alone, not on the profile's methods.
-            if (_model.Xm8State.IsAvailable(AvailableEnum.XVita360))
+            if (_model.Xm8State.IsAvailable(AvailableEnum.Valuation360))
             {
                 ProjectTypes.Add(new ContextMenuController(GLOBAL_RESIDENTIAL360_MENU, RS.XV_RESIDENTIAL_360,
                     SelectProjectType, RS.XV_RESIDENTIAL_360) { IsCheckable = true });
@@ -954,7 +953,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             {
                 // Opening an existing project whose record cannot be fetched stops here quietly.
                 // NEW and QUIET results go ahead without a record.
-                if (_model.Result == ProjectResult.EXISTING && !result)
+                if (_model.Result == ProjectResult.ExistingProject && !result)
                 {
                     IsEstimateBusy = false;
                     return;
@@ -971,7 +970,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
                         if (success)
                         {
-                            if (_model.Result == ProjectResult.NEW)
+                            if (_model.Result == ProjectResult.NewProject)
                             {
                                 // A successful new project is added to the known projects, so
                                 // typing its code again offers Open.
@@ -994,7 +993,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
                             {
                                 SendWarning(warning);
                             }
-                            else if (_model.Result == ProjectResult.NEW)
+                            else if (_model.Result == ProjectResult.NewProject)
                             {
                                 SendWarning(RS.IDS_ERR_PROJ_NEW_UNKNOWN);
                             }
@@ -1168,13 +1167,13 @@ namespace Ixrerio.MP.Proj.Presenter.App
                 XfrTracker tracker = TrackerHelper.OpenTracker(RS.GLOBAL_RETRIEVE, _model.Xm8State.UserCode, ControlCenterSingleton.Instance.XfrDelegates);
                 int currentProgress = 0;
                 // The progress range is one step per data type.
-                ProgressHelpers.Begin(tracker.Prog, RS.GLOBAL_RETRIEVE, itemsToTransfer.Count(), AllowCancelEnum.ENABLED);
+                ProgressHelpers.Begin(tracker.Prog, RS.GLOBAL_RETRIEVE, itemsToTransfer.Count(), AllowCancelEnum.Yes);
                 try
                 {
                     foreach (KeyValuePair<XfrDataType, XfrItems> kvp in itemsToTransfer)
                     {
                         XfrData xfrData = new XfrData(kvp.Key, _model.Xm8State, null, _model.Xm8State, new ConflictActions(),
-                                                      null, XfrAction.RECEIVE, XfrDestinationType.ONLINE, path, null)
+                                                      null, XfrAction.Receive, XfrDestinationType.Online, path, null)
                         {
                             Items = kvp.Value,
                             Prog = tracker.Prog,
@@ -1543,15 +1542,15 @@ namespace Ixrerio.MP.Proj.Presenter.App
             bool isExternal = _model.Xm8State.CompanyType == CompanyTypeEnum.External;
 
             _model.AdminDownloadButton = new ButtonSplitController(true, RS.GLOBAL_ECS_DOWNLOAD,
-                AdminDownloadClicked, ProjectTypes) { Width = BUTTON_WIDTH, Margin = new Thickness(0), IsVisible = false };
+                AdminDownloadClicked, ProjectTypes, null) { Width = BUTTON_WIDTH, Margin = new Thickness(0), IsVisible = false };
             _model.AddlAdminDownloadButton = new ButtonSplitController(true, RS.GLOBAL_ADDL_ECS_DOWNLOAD,
-                AdminDownloadClicked, ProjectTypes) { Width = BUTTON_WIDTH, Margin = new Thickness(0), IsVisible = false };
+                AdminDownloadClicked, ProjectTypes, null) { Width = BUTTON_WIDTH, Margin = new Thickness(0), IsVisible = false };
             _model.AdminDownloadButtonList.CreateButton(_model.AdminDownloadButton);
             _model.AdminDownloadButtonList.CreateButton(_model.AddlAdminDownloadButton);
             _model.MultiAdminDownloadButton = new ButtonController(true, RS.GLOBAL_MULT_ECS_DOWNLOAD, MultiAdminClicked) { Width = BUTTON_WIDTH, Margin = new Thickness(0), IsVisible = isExternal };
             _model.AdminDownloadButtonList.CreateButton(_model.MultiAdminDownloadButton);
 
-            _model.AddNewProjectButton = new ButtonSplitController(true, RS.ADD_NEW_PROJECT, AddNewProjectClicked, ProjectTypes) { Width = BUTTON_WIDTH, Margin = new Thickness(0), IsDropDownIndicatorVisible = false };
+            _model.AddNewProjectButton = new ButtonSplitController(true, RS.ADD_NEW_PROJECT, AddNewProjectClicked, ProjectTypes, null) { Width = BUTTON_WIDTH, Margin = new Thickness(0), IsDropDownIndicatorVisible = false };
             _model.AdminDownloadButtonList.CreateButton(_model.AddNewProjectButton);
 
             _model.OpenExistingButton = new ButtonController(true, RS.OPEN_EXISTING_PROJECT, OpenExistingClicked) { Width = BUTTON_WIDTH, Margin = new Thickness(0), IsVisible = false };
@@ -1636,7 +1635,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
             ProjectNameValidation.ValidateProjectNameAsync(ProjType == ProjectType.Valuation,
                                                            MaskedText.Trim(), SelectedProfile.ProfileCode, _model.Xm8State, (status, projCode, reason) =>
                                                            {
-                                                               bool valid = status == ProjectNameStatusEnum.Available;
+                                                               bool valid = status == ProjectNameStatusEnum.Ok;
                                                                SysAction.RunAction(onComplete, valid, reason);
                                                            });
         }
@@ -1832,7 +1831,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
                 if (IsFemaFloodChecked)
                 {
-                    return ProjectType.Firm;
+                    return ProjectType.FemaFlood;
                 }
 
                 if (ProjectTypes.Any(item => (item.Header == RS.XV_RESIDENTIAL_360 ||
@@ -1845,12 +1844,12 @@ namespace Ixrerio.MP.Proj.Presenter.App
                     return ProjectType.Valuation360;
                 }
 
-                return ProjectType.Estimate;
+                return ProjectType.Standard;
             }
             set
             {
                 // Firm and the fallback branch check exactly one header.
-                if (value == ProjectType.Firm)
+                if (value == ProjectType.FemaFlood)
                 {
                     foreach (ContextMenuController cmc in ProjectTypes)
                     {
@@ -1954,57 +1953,57 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
                 if (val == RS.XV_RESIDENTIAL || val == RS.XV_RESIDENTIAL_360)
                 {
-                    return ValuationType.RESIDENTIAL;
+                    return ValuationType.Residential;
                 }
                 if (val == RS.XV_COMMERCIAL || val == RS.XV_COMMERCIAL_360)
                 {
-                    return ValuationType.COMMERCIAL;
+                    return ValuationType.Commercial;
                 }
                 if (val == RS.XV_AGRICULTURAL || val == RS.XV_AGRICULTURAL_360)
                 {
-                    return ValuationType.AGRICULTURAL;
+                    return ValuationType.Agricultural;
                 }
                 if (val == RS.XV_CONDOBAREWALL || val == RS.XV_CONDOBAREWALL_360)
                 {
-                    return ValuationType.CONDO_BARE_WALL;
+                    return ValuationType.CondoBareWallsIn;
                 }
                 if (val == RS.XV_CONDOASBUILT || val == RS.XV_CONDOASBUILT_360)
                 {
-                    return ValuationType.CONDO_AS_BUILT;
+                    return ValuationType.CondoAsBuilt;
                 }
                 if (val == RS.XV_MANUFACTUREDHOME || val == RS.XV_MANUFACTUREDHOME_360)
                 {
-                    return ValuationType.MANUFACTURED_HOME;
+                    return ValuationType.ManufacturedHome;
                 }
                 
-                return ValuationType.NONE;
+                return ValuationType.Unknown;
             }
             set
             {
                 // A value that matches no type leaves the text empty, which unchecks every type.
                 string newValType = string.Empty;
 
-                if (value == ValuationType.RESIDENTIAL)
+                if (value == ValuationType.Residential)
                 {
                     newValType = ProjType == ProjectType.Valuation360 ? RS.XV_RESIDENTIAL_360 : RS.XV_RESIDENTIAL;
                 }
-                if (value == ValuationType.COMMERCIAL)
+                if (value == ValuationType.Commercial)
                 {
                     newValType = ProjType == ProjectType.Valuation360 ? RS.XV_COMMERCIAL_360 : RS.XV_COMMERCIAL;
                 }
-                if (value == ValuationType.AGRICULTURAL)
+                if (value == ValuationType.Agricultural)
                 {
                     newValType = ProjType == ProjectType.Valuation360 ? RS.XV_AGRICULTURAL_360 : RS.XV_AGRICULTURAL;
                 }
-                if (value == ValuationType.CONDO_BARE_WALL)
+                if (value == ValuationType.CondoBareWallsIn)
                 {
                     newValType = ProjType == ProjectType.Valuation360 ? RS.XV_CONDOBAREWALL_360 : RS.XV_CONDOBAREWALL;
                 }
-                if (value == ValuationType.CONDO_AS_BUILT)
+                if (value == ValuationType.CondoAsBuilt)
                 {
                     newValType = ProjType == ProjectType.Valuation360 ? RS.XV_CONDOASBUILT_360 : RS.XV_CONDOASBUILT;
                 }
-                if (value == ValuationType.MANUFACTURED_HOME)
+                if (value == ValuationType.ManufacturedHome)
                 {
                     newValType = ProjType == ProjectType.Valuation360 ? RS.XV_MANUFACTUREDHOME_360 : RS.XV_MANUFACTUREDHOME;
                 }

@@ -8,9 +8,7 @@ using Ixrerio.MP.Proj.Model;
 using Core.Sys;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.Proj.DataAccess.Desktop;
-using Ixrerio.MP.Proj.DataAccess;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Busi;
@@ -20,7 +18,6 @@ using Core.Interface.ITables;
 using Core.Data;
 using Core.Data.Enums;
 using Core.Busi;
-using Ixrerio.Busi.XM;
 using Ixrerio.Busi.DataTransfer;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
@@ -105,7 +102,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
         private void InitInnerControls()
         {
-            ProjectSmartListViewModel = new Global.ViewModel.ProjectSmartListViewModel(Xm8State, Global.ViewModel.ProjectSmartListViewModel.ProjectSmartListViewType.Project);
+            ProjectSmartListViewModel = new Global.ViewModel.ProjectSmartListViewModel(Xm8State, Global.ViewModel.ProjectSmartListViewModel.ProjectSmartListViewType.ProjectsTab);
             // Single-selection changes drive the preview; multi-row changes drive the merge menu
             // state.
             ProjectSmartListViewModel.SelectionChanged += PeojectSelectionChanged;
@@ -227,19 +224,19 @@ namespace Ixrerio.MP.Proj.Presenter.App
         {
             // Each module that is not available adds a flag that hides its records; with all
             // available the result is None.
-            SLFlags flags = SLFlags.None;
+            SLFlags flags = SLFlags.SL_NONE;
 
             // Hide Mobile Records
             if (!Xm8State.IsAvailable(AvailableEnum.Service))
-                flags |= SLFlags.HideMobileRecords;
+                flags |= SLFlags.SL_NONE; // HideMobileRecords: SLFlags has no such flag and nothing reads it
 
             // Hide Contractor Records
             if (!Xm8State.IsAvailable(AvailableEnum.Contractor))
-                flags |= SLFlags.HideContractorRecords;
+                flags |= SLFlags.SL_NONE; // HideContractorRecords: SLFlags has no such flag and nothing reads it
 
             // Hide Could Not Assign Records
             if (!Xm8State.IsAvailable(AvailableEnum.Estimating))
-                flags |= SLFlags.HideCouldNotAssignRecords;
+                flags |= SLFlags.SL_NONE; // HideCouldNotAssignRecords: SLFlags has no such flag and nothing reads it
 
             return flags;
         }
@@ -275,7 +272,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
         internal void RefreshProjects()
         {
-            ProjectSmartListViewModel.RefreshLocalList(RefreshPagedDataEventArgs.RefreshReason.RenameLocation);
+            ProjectSmartListViewModel.RefreshLocalList(RefreshPagedDataEventArgs.RefreshReason.DataChanged);
         }
 
         internal void SaveLayout()
@@ -327,17 +324,36 @@ namespace Ixrerio.MP.Proj.Presenter.App
                 DataTransferFileDropEvent(data, XfrDataType.Project);
         }
 
+        /// <summary>
+        /// Handler of the project list's file drop: only estimate files are passed on to the
+        /// transfer, as estimates; other dropped files are ignored.
+        /// </summary>
+        private void DropFiles(Array fileArray)
+        {
+            if (fileArray == null)
+                return;
+            List<string> files = new List<string>();
+            foreach (object entry in fileArray)
+            {
+                string fileName = entry as string;
+                if (!string.IsNullOrEmpty(fileName) && IsEstimateFile(fileName))
+                    files.Add(fileName);
+            }
+            if (files.Count > 0)
+                ControlCenterSingleton.Instance.XnetCommunication.DropDraggedFiles(files, new List<XfrDataType> { XfrDataType.Project }, false);
+        }
+
         private bool IsEstimateFile(string fileName)
         {
             List<XfrDataType> desktopTypes = new List<XfrDataType> { XfrDataType.Project };
             XfrDataType estimateType = XfrData.GetXfrFileNameType(fileName);
 
-            if (estimateType == XfrDataType.Unknown)
+            if (estimateType == XfrDataType.None)
                 return false;
 
             // desktopTypes always contains Project here, so an UnknownTransfer file is always
             // rejected.
-            if (desktopTypes.Contains(XfrDataType.Project) && estimateType == XfrDataType.UnknownTransfer)
+            if (desktopTypes.Contains(XfrDataType.Project) && estimateType == XfrDataType.None)
                 return false;
 
             // Only the types listed in desktopTypes count, so currently only Project files return

@@ -6,6 +6,7 @@ using Sketch.Interface;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.MP.Proj.Model.App;
+using global::Sketch.CoreInterface;
 
 namespace Ixrerio.MP.Proj.Presenter.App
 {
@@ -78,7 +79,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
                 CurEstData = null,
                 CurrentLevel = 0,
                 Docs = new List<int>(),
-                Ids = new List<long>(),
+                Ids = new List<Sketch.CoreEnumerations.SktID>(),
                 Names = new List<string>()
             };
 
@@ -188,7 +189,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
                 return;
             }
             List<int> arDocs = new List<int>();
-            List<long> arIds = new List<long>();
+            List<Sketch.CoreEnumerations.SktID> arIds = new List<Sketch.CoreEnumerations.SktID>();
             List<string> nameList = new List<string>();
             if (estimateData != null)
             {
@@ -260,7 +261,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
             EstData curEstData = data.CurEstData;
             List<int> arDocs = data.Docs;
-            List<long> arIds = data.Ids;
+            List<Sketch.CoreEnumerations.SktID> arIds = data.Ids;
             List<string> nameList = data.Names;
             int curLevel = data.CurrentLevel;
             int levelsForSketch = data.LevelsForSketch;
@@ -457,7 +458,7 @@ namespace Ixrerio.MP.Proj.Presenter.App
 
             internal List<int> Docs { get; set; }
 
-            internal List<long> Ids { get; set; }
+            internal List<Sketch.CoreEnumerations.SktID> Ids { get; set; }
 
             internal EstData CurEstData { get; set; }
 

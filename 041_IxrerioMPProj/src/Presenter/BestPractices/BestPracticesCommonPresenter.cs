@@ -1,8 +1,6 @@
 using Core.MP.Presenter;
-using Core.Scale;
 using Core.Sys.NoRes;
 using Core.Sys.Windows;
-using Core.Busi.InspectData;
 using Ixrerio.Busi;
 using Ixrerio.MP.Proj.Model.BestPractices;
 
@@ -25,6 +23,14 @@ namespace Ixrerio.MP.Proj.Presenter.BestPractices
         {
             get { return _model.CumOPChecked; }
             set { _model.CumOPChecked = value; }
+        }
+
+        // As its other version, BestPrcaticesCommonPresenter: the model's changes are passed on as this
+        // presenter's own.
+        protected BestPracticesCommonPresenter(T model)
+            : base(model)
+        {
+            _model.PropertyChanged += base.OnChange;
         }
 
         public override void Initialized()
@@ -76,7 +82,7 @@ namespace Ixrerio.MP.Proj.Presenter.BestPractices
         internal void GeneralChangeMade()
         {
             SaveData();
-            ProjMasterInspectDataNew.NotifyInspectionOfViolationChange(null);
+            ProjMasterInspectDataNew.NotifyInspectionOfViolationChange();
         }
     }
 }

@@ -1,6 +1,5 @@
 using Core.Sys;
 using Ixrerio.MP.Proj.Model.ClaimManager;
-using Ixrerio.MP.Proj.View.ClaimManager;
 
 namespace Ixrerio.MP.Proj.Presenter.ClaimManager
 {

@@ -5,7 +5,6 @@ using Core.MP.Presenter;
 using Core.MP.ViewModel;
 using Core.Sys;
 using Ixrerio.Busi;
-using Ixrerio.MP.DataTransfer.Model.MapData;
 using Ixrerio.MP.DataTransfer.ViewModel;
 using Ixrerio.MP.Global.ViewModel;
 using Ixrerio.MP.Proj.ViewModel;

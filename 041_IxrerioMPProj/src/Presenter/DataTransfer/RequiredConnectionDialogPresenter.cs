@@ -14,6 +14,7 @@ using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.DataTransfer.Model;
 using System.Windows.Controls;
+using Core.Busi.VelmeRo;
 
 namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 {

@@ -1,6 +1,5 @@
 using System.Windows.Controls;
 using Ixrerio.MP.DataTransfer.Model;
-using Ixrerio.MP.DataTransfer.View;
 using Core.MP.ViewModel;
 using Core.Sys;
 using Core.Sys.ButtonControllers;

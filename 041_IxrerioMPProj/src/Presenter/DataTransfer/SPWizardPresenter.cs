@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Ixrerio.MP.DataTransfer.Model;
-using Ixrerio.MP.DataTransfer.View;
 using Core.Busi;
 using Core.Busi.XactNet;
 using Core.Data;
@@ -189,7 +188,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
             foreach (InventoryRecord record in records)
                 if (record.Target == InventoryTargetEnum.Fendanex)
                 {
-                    string pendingUpdateVersion = record.GetServicePackVersionFromInventoryRecord();
+                    string pendingUpdateVersion = Core.Busi.VelmeRo.VelmeRoUtils.GetServicePackVersionFromInventoryRecord(record);
                     if (pendingUpdateVersion != null && VersionData.CompareVersions(pendingUpdateVersion, VersionData.CurrentVersionActualValue) > 0) // pending update is later than current version
                         if(largestPending == null || VersionData.CompareVersions(pendingUpdateVersion, largestPending) > 0)
                             largestPending = pendingUpdateVersion;
@@ -263,7 +262,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
                     app,
                     displayMajor,
                     displayMinor,
-                    Urls.GetURL(UrlEnum.SERVICE_PACK_SWITCHING_GUIDE, UrlPrefixEnum.Help));
+                    Core.Data.Urls.GetURL(UrlEnum.SERVICE_PACK_SWITCHING_GUIDE, UrlPrefixEnum.Help));
             else
             {
                 // build up profile list
@@ -285,7 +284,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
                     displayMajor,
                     displayMinor,
                     concatenatedList,
-                    Urls.GetURL(UrlEnum.SERVICE_PACK_SWITCHING_GUIDE, UrlPrefixEnum.Help));
+                    Core.Data.Urls.GetURL(UrlEnum.SERVICE_PACK_SWITCHING_GUIDE, UrlPrefixEnum.Help));
             }
 
             question = RS.SERVICE_PACK_WARNING_QUESTION(

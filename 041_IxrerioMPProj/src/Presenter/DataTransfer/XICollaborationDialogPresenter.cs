@@ -11,6 +11,8 @@ using Ixrerio.Interface.ITables;
 using Core.Busi.XactNet;
 using Core.Busi;
 using Core.Interface.ITables;
+using Core.Busi.VelmeRo;
+using SmartObjectTypeEnum = Core.Interface.ITables.SmartObjectTypeEnum;
 
 namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 {
@@ -133,7 +135,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
                 // The protocol and connection settings limit the exchange to the estimate; they
                 // are built only when a client delegate is assigned.
                 ProtocolParams protParms = new ProtocolParams(LicenseStyleEnum.CanSucceed, RegisterStyleEnum.AutoShowMessageIfNecessary, InventoryStyleEnum.MIL, UploadDownloadStyleEnum.MauiAsRequired);
-                ConnectionParams connParms = new ConnectionParams(protParms, OutboxFlagEnum.OutboxAll,RequestForUsersEnum.All, SmartObjectTypeEnum.Undetermined_LimitToEstimate, String.Empty);
+                ConnectionParams connParms = new ConnectionParams(protParms, OutboxFlagEnum.All,RequestForUsersEnum.All, SmartObjectTypeEnum.Undetermined_LimitToEstimate, String.Empty);
                
                 ShowStandardClient(EstData.Xm8State, connParms, ConnectionResults, fileNamesList);
             }

@@ -224,7 +224,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 			var minor = items.Length > 1 ? items[1] : BuildNo.MINOR_VERSION;
 			minor = minor ?? @"<null>";
 			// got here by updating a product with a newer service pack than there are profiles for 
-			var referenceProductUrl = Urls.GetURL(UrlEnum.ReferenceProduct) ?? @"<null>";
+			var referenceProductUrl = Core.Data.Urls.GetURL(UrlEnum.ReferenceProduct) ?? @"<null>";
 			string formattedMessage;
 			DefaultButton defaultButton;
 			MessageIcon messageIcon;
@@ -261,7 +261,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 				}
 				formattedMessage = RS.SERVICE_PACK_WARNING_SOME_PROFILES(productNameSetting, major, minor,
 					profiles ?? @"<null>", referenceProductUrl);
-				defaultButton = DefaultButton.Yes;
+				defaultButton = DefaultButton.Button1;
 				messageIcon = MessageIcon.Warning;
 			}
 			var question = RS.SERVICE_PACK_WARNING_QUESTION(productNameSetting, major, minor);
@@ -293,7 +293,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 					continue;
 				}
 				bool accept = false;
-				var spActualVersion = XactNetUtils.GetServicePackVersionFromInventoryRecord(rec);
+				var spActualVersion = Core.Busi.VelmeRo.VelmeRoUtils.GetServicePackVersionFromInventoryRecord(rec);
 				if (spActualVersion == null)
 				{
 					accept = true;
@@ -346,7 +346,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 			{
 				if (rec != null)
 				{
-					var spActualVersion = XactNetUtils.GetServicePackVersionFromInventoryRecord(rec);
+					var spActualVersion = Core.Busi.VelmeRo.VelmeRoUtils.GetServicePackVersionFromInventoryRecord(rec);
 					if (!VerifyRequest(spActualVersion))
 					{
 						abortCount++;
@@ -367,7 +367,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 				Instructions = RS.CREATING_REQUESTS;
 				//create all the requests
 				string errMessage;
-				if (!XactNetUtils.CreateRequests(recs.ToArray(), PInvTbl, XState, out errMessage))
+				if (!Core.Busi.VelmeRo.VelmeRoUtils.CreateRequests(recs.ToArray(), PInvTbl, XState, out errMessage))
 				{
 					SendWarning(errMessage);
 					return false;
@@ -414,7 +414,7 @@ namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 			foreach (XNetUpdateSLRow row in selectedRows)
 			{
 				// Rows whose ID is no longer in the inventory table are silently dropped.
-				if (PInvTbl.Get(row.ID, ref rec))
+				if (PInvTbl.Get(row.ID, out rec))
 				{
 					recs.Add(rec);
 				}

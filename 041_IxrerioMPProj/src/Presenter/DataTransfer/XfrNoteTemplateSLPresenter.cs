@@ -13,7 +13,6 @@ using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.DataTransfer.Model;
 using Ixrerio.MP.Global;
-using Ixrerio.MP.Global.ExtensionMethods;
 
 namespace Ixrerio.MP.Proj.Presenter.DataTransfer
 {

@@ -13,6 +13,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
     using Ixrerio.Interface.ITables;
     using Ixrerio.MP.Proj.Model;
     using Ixrerio.MP.Proj.Model.Dim;
+    using Translator = Ixrerio.Interface.ITables.Translator;
 
     /// <summary>
     /// Hosts one shape-specific dimension panel at a time and drives the save path as a chain of
@@ -114,7 +115,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
             // Chosen once per dialog from the project's metric flag: centimetres when metric,
             // otherwise inches. The cast assumes the estimate data is always a ProjectDoc.
             DefaultSpinnerUnit = ((ProjectDoc)model._EstData).Info.IsMetric
-                                     ? SketchDimensionUnit.Cm
+                                     ? SketchDimensionUnit.Centimeters
                                      : SketchDimensionUnit.Inch;
         }
 
@@ -193,7 +194,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
         /// </summary>
         private void ShowSubroomCodeSmartList()
         {
-            var model = new SubroomCodeSLModel(CurrentSubroom, SmartListModel.SLFlags.None, _model._EstData.Xm8State);
+            var model = new SubroomCodeSLModel(CurrentSubroom, SmartListModel.SLFlags.SL_NONE, _model._EstData.Xm8State);
             _subroomCodeSlPresenter = new SubroomCodeSLPresenter(model);
             // Unsubscribed again in the close handler, so each opening adds only one handler.
             _subroomCodeSlPresenter.EventCloseWindow += SubroomCodeSmartList_Closed;
@@ -329,7 +330,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
         public void HandleYesNoQuestion([NotNull] Result result, [NotNull] MessageBoxModel messageBoxModel)
         {
             // Only Yes closes the form, and it always closes as accepted.
-            if (result != Result.YesBtn)
+            if (result != Result.Yes)
             {
                 return;
             }
@@ -426,7 +427,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
                     _baseDimPresenterControl = elevationDimControlPresenter;
                     ViewControl(shapeChoice, elevationDimControlPresenter);
                     break;
-                case SubroomTypeEnum.GarageRoofBoard:
+                case SubroomTypeEnum.GableRoofBox:
                     var gaRoBoDimControlModel = new GaRoBoDimControlModel(_model._EstData, _model.GrpID, _model.SubRoomNum,  _model.InsertMode);
                     var gaRoBoDimControlPresenter = new GaRoBoDimControlPresenter(gaRoBoDimControlModel);
 
@@ -435,7 +436,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
                     _baseDimPresenterControl = gaRoBoDimControlPresenter;
                     ViewControl(shapeChoice, gaRoBoDimControlPresenter);
                     break;
-                case SubroomTypeEnum.HipRoofBoard:
+                case SubroomTypeEnum.HipRoofBox:
                     var hiRoBoDimControlModel = new HiRoBoDimControlModel(_model._EstData, _model.GrpID, _model.SubRoomNum,  _model.InsertMode);
                     var hiRoBoDimControlPresenter = new HiRoBoDimControlPresenter(hiRoBoDimControlModel);
 
@@ -444,7 +445,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
                     _baseDimPresenterControl = hiRoBoDimControlPresenter;
                     ViewControl(shapeChoice, hiRoBoDimControlPresenter);
                     break;
-                case SubroomTypeEnum.IrregularCeiling:
+                case SubroomTypeEnum.IntersectingCubes:
                     var isectCDimControlModel = new IsectCuDimControlModel(_model._EstData, _model.GrpID, _model.SubRoomNum,  _model.InsertMode);
                     var isectCDimControlPresenter = new IsectCuDimControlPresenter(isectCDimControlModel);
 
@@ -453,7 +454,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
                     _baseDimPresenterControl = isectCDimControlPresenter;
                     ViewControl(shapeChoice, isectCDimControlPresenter);
                     break;
-                case SubroomTypeEnum.Peak:
+                case SubroomTypeEnum.Peaked:
                     var peakDimControlModel = new PeakDimControlModel(_model._EstData, _model.GrpID, _model.SubRoomNum, _model.InsertMode);
                     var peakDimControlPresenter = new PeakDimControlPresenter(peakDimControlModel);
 
@@ -480,7 +481,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
                     _baseDimPresenterControl = stairwayDimControlPresenter;
                     ViewControl(shapeChoice, stairwayDimControlPresenter);
                     break;
-                case SubroomTypeEnum.Trapezoidal:
+                case SubroomTypeEnum.Trapezoid:
                     var trapDimControlModel = new TrapDimControlModel(_model._EstData, _model.GrpID, _model.SubRoomNum,  _model.InsertMode);
                     var trapDimControlPresenter = new TrapDimControlPresenter(trapDimControlModel);
 
@@ -498,7 +499,7 @@ namespace Ixrerio.MP.Proj.Presenter.Dim
                     _baseDimPresenterControl = trayDimControlPresenter;
                     ViewControl(shapeChoice, trayDimControlPresenter);
                     break;
-                case SubroomTypeEnum.Triangular:
+                case SubroomTypeEnum.Triangle:
                     var triDimControlModel = new TriDimControlModel(_model._EstData, _model.GrpID, _model.SubRoomNum, _model.InsertMode);
                     var triDimControlPresenter = new TriDimControlPresenter(triDimControlModel);
 

@@ -1,5 +1,4 @@
 using Ixrerio.MP.Proj.Model.Dim;
-using Ixrerio.MP.Proj.View.Dim;
 
 namespace Ixrerio.MP.Proj.Presenter.Dim
 {

@@ -23,6 +23,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.Db.Windows.Tables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Proj.Model;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.Proj.Presenter.Login
 {
@@ -146,7 +147,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                         // instance, but only enabled entries can become the preselected item.
                         if ((int)response.Status == 501)
                         {
-                            enabledMessage = " - " + SignInModel.GetMessageForInstancesProblem(Ixrerio.Data.NetworkingModels.LoginState.instancesProblem);
+                            enabledMessage = " - " + SignInModel.GetMessageForInstancesProblem(Ixrerio.Data.NetworkingModels.LoginState.NoInstanceFound);
                         }
 
 

@@ -10,6 +10,7 @@ using Core.Sys;
 using Core.Sys.Windows;
 using Shared.Util;
 using Ixrerio.MP.Global.Model;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.Proj.Presenter.Login
 {

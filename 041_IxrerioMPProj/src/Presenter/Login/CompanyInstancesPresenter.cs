@@ -100,7 +100,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login {
             
             // Instances are fetched only when migrating from an installation that is present; in
             // any other case the list stays empty and the flow goes straight to the help page.
-            if (LoginPresenter.LoginMode == LoginMode.Migration && MigrationNoticePresenter.Was28Installed) {
+            if (LoginPresenter.LoginMode == LoginMode.DataMigration && MigrationNoticePresenter.Was28Installed) {
                 // The company name is loaded before the list so it is ready for the
                 // create-instance page.
                 await DesktopLoginModel.InstanceModel.InitCompanyName(DbAccess28.Get28Keycode(_xm8State28));

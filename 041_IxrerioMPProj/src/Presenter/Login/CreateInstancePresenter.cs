@@ -16,6 +16,7 @@ using Ixrerio.Data.NetworkingModels;
 using Core.Busi;
 using Core.Data;
 using Core.Interface.ITables;
+using LoginResult = Ixrerio.MP.Proj.Model.LoginResult;
 
 namespace Ixrerio.MP.Proj.Presenter.Login {
     /// <summary>
@@ -88,12 +89,12 @@ namespace Ixrerio.MP.Proj.Presenter.Login {
             if (response.ErrorCode == 0) {
                 decimal timer = 0;
                 // Starting at Unknown forces at least one status request.
-                var checkStatusResponse = new CreateInstanceStatusMessage() { Status = CreateInstanceStatusEnum.Unknown };
+                var checkStatusResponse = new CreateInstanceStatusMessage() { Status = CreateInstanceStatusEnum.BegginningProcessing };
 
                 // Keeps polling while the status is Unknown or Creating and the iteration count is
                 // below the limit; any other status ends the loop early.
                 while (timer < MAX_SECONDS_TO_WAIT &&
-                    (checkStatusResponse.Status == CreateInstanceStatusEnum.Unknown || checkStatusResponse.Status == CreateInstanceStatusEnum.Creating)) {
+                    (checkStatusResponse.Status == CreateInstanceStatusEnum.BegginningProcessing || checkStatusResponse.Status == CreateInstanceStatusEnum.XaProcessing)) {
                     await Task.Delay(MILLISECONDS_BETWEEN_STATUS_CHECKS);
                     checkStatusResponse = await DesktopLoginModel.InstanceModel.GetStatusMessage(response.InstanceId);
                     timer++;
@@ -123,7 +124,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login {
         /// than the server's message.
         /// </summary>
         async Task CheckStatus(CreateInstanceStatusMessage checkStatusResponse, decimal timer) {
-            if (checkStatusResponse.Status == CreateInstanceStatusEnum.Created) {
+            if (checkStatusResponse.Status == CreateInstanceStatusEnum.FinishingProcessing) {
                 DeviceSettings.HasCreatedInstance = true;
                 // An id of 0 skips the address swap but still refreshes instances.
                 if (checkStatusResponse.InstanceId != 0) {

@@ -31,6 +31,12 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Windows;
 using Shared.Networking.Api;
+using ApplicationRegionEnum = Core.Data.ApplicationRegionEnum;
+using ApplicationEnvironmentEnum = Core.Data.ApplicationEnvironmentEnum;
+using LoginResult = Ixrerio.MP.Proj.Model.LoginResult;
+using Mail = Core.Sys.Mail;
+using RelayCommand = GalaSoft.MvvmLight.Command.RelayCommand;
+using AnalyticsString = Core.Analytics.Windows.AnalyticsString;
 
 namespace Ixrerio.MP.Proj.Presenter.Login
 {
@@ -121,7 +127,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 if (AllowChangingEnvironmentConfigXml && File.Exists(value))
                 {
                     DesktopLoginModel.LoginModel.EnvironmentConfigXmlOverride = value;
-                    Urls.CustomEnvironmentConfigLocation = value;
+                    Core.Busi.Urls.CustomEnvironmentConfigLocation = value;
                     RefreshRegionEnvironmentProperties();
                 }
                 else if (AllowChangingEnvironmentConfigXml)
@@ -418,7 +424,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
         private static bool HandleEmbeddedBrowserLogout()
         {
             var userAssociationTable = new WindowsUserAssociationsTable();
-            if (SSOLoginType == SSOLoginType.DefaultBrowser || SSOLoginType == SSOLoginType.Unknown && !string.IsNullOrEmpty(userAssociationTable.GetAlternateId(Environment.UserName)))
+            if (SSOLoginType == SSOLoginType.DefaultBrowser || SSOLoginType == SSOLoginType.None && !string.IsNullOrEmpty(userAssociationTable.GetAlternateId(Environment.UserName)))
             {
                 return false;
             }
@@ -469,7 +475,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
             CloseAppCommand = new RelayCommand(CloseApp);
             LaunchPrivacyNoticeUrlCommand = new RelayCommand(() =>
             {
-                Urls.GetUrlAsync(UrlEnum.PrivacyNotice, UrlPrefixEnum.None, Xm8State, Urls.OpenUrl);
+                Core.Busi.Urls.GetUrlAsync(UrlEnum.PrivacyNotice, UrlPrefixEnum.None, Xm8State, Core.Busi.Urls.OpenUrl);
                 LoginAnalyticsLogger.Instance.LogEvent(LoginAnalyticsHelper.GetNavPage(LoginViewState.LoggingIn), AnalyticsString.Login.LoginDescription.PrivacyAgreement);
             });
             NextCommand = new RelayCommand(PerformSsoLogin);
@@ -527,10 +533,10 @@ namespace Ixrerio.MP.Proj.Presenter.Login
             if (_selectedRegionEnvironment != null && NotYetSynced)
             {
                 WaitingForEnvironmentUrlUpdate = true;
-                Urls.GetUrlAsync(UrlEnum.ServerUrl, UrlPrefixEnum.None, Xm8State, url =>
+                Core.Busi.Urls.GetUrlAsync(UrlEnum.ServerUrl, UrlPrefixEnum.None, Xm8State, url =>
                 {
                     Url = url;
-                    Urls.GetUrlAsync(UrlEnum.SingleSignOnUrl, UrlPrefixEnum.None, Xm8State, singleSignOn =>
+                    Core.Busi.Urls.GetUrlAsync(UrlEnum.SingleSignOn, UrlPrefixEnum.None, Xm8State, singleSignOn =>
                     {
                         WaitingForEnvironmentUrlUpdate = false;
                         DeviceSettings.SSOAuthorityUrl = singleSignOn;
@@ -587,7 +593,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 return;
             }
 
-            Urls.GetUrlAsync(UrlEnum.ServerUrl, UrlPrefixEnum.None, Xm8State, url =>
+            Core.Busi.Urls.GetUrlAsync(UrlEnum.ServerUrl, UrlPrefixEnum.None, Xm8State, url =>
             {
                 Url = url;
                 NextCommand?.Execute(null);
@@ -609,18 +615,18 @@ namespace Ixrerio.MP.Proj.Presenter.Login
             // below lets the user continue offline.
             if (result.HasNetworkError && !offlineLoginsEnabled)
             {
-                LoginResultText = result.NetworkError == NetworkTaskException.ErrorType.NetworkConnection ? NetworkTaskException.GetMessageForNetworkError(result.NetworkError) : SignInModel.GetMessageForInstancesProblem(result.State);
+                LoginResultText = result.NetworkError == NetworkTaskException.ErrorType.LostInternet ? NetworkTaskException.GetMessageForNetworkError(result.NetworkError) : SignInModel.GetMessageForInstancesProblem(result.State);
                 HadTroubleLoggingIn = true;
             }
 
             // Only NetworkConnection and NoNetwork count as connection errors for offline login;
             // other network errors do not.
-            var hasConnectionError = result.HasNetworkError && (result.NetworkError == NetworkTaskException.ErrorType.NetworkConnection || result.NetworkError == NetworkTaskException.ErrorType.NoNetwork);
+            var hasConnectionError = result.HasNetworkError && (result.NetworkError == NetworkTaskException.ErrorType.LostInternet || result.NetworkError == NetworkTaskException.ErrorType.NoInternet);
             LocalLogin = hasConnectionError && offlineLoginsEnabled;
             LoginAnalyticsLogger.Instance.LogOfflineLogin(hasConnectionError, offlineLoginsEnabled);
             // InstancesProblem is tolerated only in Authentication mode, where an empty instance
             // list is still allowed through to the next screen.
-            if (LocalLogin || result.State == LoginState.Success || result.State == LoginState.InstancesProblem && LoginPresenter.LoginMode == LoginMode.Authentication)
+            if (LocalLogin || result.State == LoginState.Success || result.State == LoginState.NoInstanceFound && LoginPresenter.LoginMode == LoginMode.Reauthentication)
             {
                 if (IsReauthMode)
                 {
@@ -634,7 +640,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                             MessageType.Error,
                             RS.LOG_IN_AGAIN_AND_SELECT_INSTANCE,
                             new MessageBoxInfo { Title = RS.CURRENT_INSTANCE_UNAVAILABLE },
-                            MessageBoxAutoId.LoginNoInstancesAfterReauthentication);
+                            MessageBoxAutoId.Login_LoginView_CurrentInstanceUnavailable);
                         ApplicationData.Restart = true;
                         CloseApp();
                     }
@@ -647,8 +653,8 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 }
                 // A single instance blocked by IP range is reported as an IP range problem instead
                 // of opening instance selection.
-                var notInIpRange = DesktopLoginModel.Instances.Count == 1 && DesktopLoginModel.Instances[0].Status == InstanceStatus.NotInIpRange;
-                if (LocalLogin || DesktopLoginModel.Instances.Count > 0 || (DesktopLoginModel.Instances.Count == 0 && LoginPresenter.LoginMode == LoginMode.Authentication))
+                var notInIpRange = DesktopLoginModel.Instances.Count == 1 && DesktopLoginModel.Instances[0].Status == InstanceStatus.InvalidIpRange;
+                if (LocalLogin || DesktopLoginModel.Instances.Count > 0 || (DesktopLoginModel.Instances.Count == 0 && LoginPresenter.LoginMode == LoginMode.Reauthentication))
                 {
                     if (!notInIpRange)
                     {
@@ -667,13 +673,13 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                         return;
                     }
                 }
-                if (result.State == LoginState.InstanceIpRangeProblem || notInIpRange)
+                if (result.State == LoginState.InvalidIpRange || notInIpRange)
                 {
-                    LoginResultText = SignInModel.GetMessageForInstancesProblem(LoginState.InstanceIpRangeProblem);
+                    LoginResultText = SignInModel.GetMessageForInstancesProblem(LoginState.InvalidIpRange);
                 }
                 else
                 {
-                    LoginResultText = SignInModel.GetMessageForInstancesProblem(LoginState.InstancesProblem);
+                    LoginResultText = SignInModel.GetMessageForInstancesProblem(LoginState.NoInstanceFound);
                 }
 
                 HadTroubleLoggingIn = true;
@@ -700,7 +706,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 return UserDeviceSettings.GetInstancesAvailableOffline().Exists(x => x.ID == InstanceSettings.InstanceId);
             }
 
-            return DesktopLoginModel.Instances.Exists(x => x.Id == InstanceSettings.InstanceId && x.Status == InstanceStatus.Active);
+            return DesktopLoginModel.Instances.Exists(x => x.Id == InstanceSettings.InstanceId && x.Status == InstanceStatus.SuccessCurrentPlatform);
         }
 
         /// <summary>
@@ -712,11 +718,11 @@ namespace Ixrerio.MP.Proj.Presenter.Login
         {
             if (!forceRefresh && !string.IsNullOrEmpty(Xml))
             {
-                Urls.CustomEnvironmentConfigLocation = Xml;
+                Core.Busi.Urls.CustomEnvironmentConfigLocation = Xml;
                 RefreshRegionEnvironmentProperties();
             }
 
-            Urls.LoadEnvironmentConfigReaderAsync(Xm8State, result => RefreshRegionEnvironmentProperties(), forceRefresh);
+            Core.Busi.Urls.LoadEnvironmentConfigReaderAsync(Xm8State, result => RefreshRegionEnvironmentProperties(), forceRefresh);
             await EnsureProdVersionIsEnabledAsync();
 
             onComplete?.Invoke();
@@ -844,7 +850,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                     MessageType.Error,
                     RS.JALTEREL_ONLY_CONNECT_TO_BETA,
                     new MessageBoxInfo { Title = RS.JALTEREL_VERSION_NOT_ON_PROD },
-                    MessageBoxAutoId.BetaOnlyEnvironment);
+                    MessageBoxAutoId.Login_LoginView_VersionNotAvailableOnProd);
             });
         }
 
@@ -869,7 +875,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 json += "\"appVersion\": \"" + DeviceSettings.AppVersion + "\"\n";
                 json += "}";
 
-                Log.WriteLog(LogLevel.Normal, json);
+                Log.WriteLog(LogLevel.Info, json);
             }
             catch
             {
@@ -895,7 +901,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 var fileInfo = LicenseAgreementUtils.GetEulaFileInfo();
                 if (fileInfo != null)
                 {
-                    App.LaunchAppForFile(fileInfo.FullName, "Open", out var error);
+                    Core.Sys.App.LaunchAppForFile(fileInfo.FullName, "Open", out var error);
                 }
 
                 IsDownloadingLicenseAgreementAsync = false;
@@ -919,10 +925,10 @@ namespace Ixrerio.MP.Proj.Presenter.Login
             SSOLoginInfo = string.Empty;
 
             if (!acrResult.Success && acrResult.Exception is NetworkTaskException exception
-               && exception.Error == NetworkTaskException.ErrorType.NetworkConnection)
+               && exception.Error == NetworkTaskException.ErrorType.LostInternet)
             {
                 LoginResultText = acrResult.Result;
-                await HandleLoginCompletedAsync(new SignInResult(NetworkTaskException.ErrorType.NetworkConnection));
+                await HandleLoginCompletedAsync(new SignInResult(NetworkTaskException.ErrorType.LostInternet));
                 return true;
             }
 
@@ -954,7 +960,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
         private async Task<DataResult> GetLoginUrl()
         {
-            var mode = LoginPresenter.LoginMode == LoginMode.Reauthentication ? SSOMode.Reauth : SSOMode.Login;
+            var mode = LoginPresenter.LoginMode == LoginMode.Reauthentication ? SSOMode.Reauthentication : SSOMode.Login;
 
             return await SingleSignOnUtilities.Instance.GetLoginUrl(DesktopLoginModel.LoginModel, DesktopLoginModel.Acr, XidLogin,
                 mode, true);
@@ -1000,7 +1006,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
                     if (!loginUrlResult.Success)
                     {
-                        LoginResultText = RS.LOGIN_FAILED;
+                        LoginResultText = Shared.Res.RS.LOGIN_FAILED;
                         return;
                     }
 
@@ -1052,7 +1058,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
         private void SetLoginFailedResultFromSSO(DataResult result, bool isWrongUser)
         {
             HadTroubleLoggingIn = true;
-            LoginResultText = RS.LOGIN_FAILED;
+            LoginResultText = Shared.Res.RS.LOGIN_FAILED;
             var errorMessage = result.Result;
             // Token validation errors with these codes point to a wrong system clock, so a clock
             // message replaces the generic one. A wrong-user message set below takes priority over
@@ -1076,6 +1082,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
         private static void ClearCookie()
         {
+#if false // the embedded browser's cookie store (CefSharp's Cef.GetGlobalCookieManager) is not in this tree's stand-in
             try
             {
                 Cef.GetGlobalCookieManager().DeleteCookies(DeviceSettings.SSOAuthorityUrl, "");
@@ -1084,14 +1091,17 @@ namespace Ixrerio.MP.Proj.Presenter.Login
             {
                 // ignored
             }
+#endif
         }
 
         private void UpdateSSOInstanceWithRegistry()
         {
+#if false // no version of Core.Sys.Registry holds the UseEmbeddedBrowserForSSO setting (its value name is unknown)
             if (SingleSignOnUtilities.Instance != null && Registry.UseEmbeddedBrowserForSSO)
             {
                 SSOLoginType = SSOLoginType.EmbeddedBrowser;
             }
+#endif
         }
 
         /// <summary>
@@ -1163,14 +1173,14 @@ namespace Ixrerio.MP.Proj.Presenter.Login
         private bool HandleWritePermissions()
         {
             if (!DesktopLoginModel.HasWritePermission(Paths.DataPath) ||
-                !DesktopLoginModel.HasWritePermission(Paths.DatabasePath))
+                !DesktopLoginModel.HasWritePermission(Paths.DataCorePath)) // no Paths.DatabasePath in this tree: the data core folder the Core database writes to
             {
                 LoginAnalyticsLogger.Instance.LogEvent(AnalyticsString.Login.LoginNavigationPage.LoggingIn, AnalyticsString.Login.LoginDescription.DiskWriteError);
                 ShowMessageBox(
                     MessageType.Error,
-                    RS.CANNOT_SAVE_TO_FILE_SYSTEM(Paths.DataPath),
+                    Shared.Res.RS.CANNOT_SAVE_TO_FILE_SYSTEM(Paths.DataPath),
                     new MessageBoxInfo { Title = RS.UNABLE_TO_WRITE },
-                    MessageBoxAutoId.ConfigAuthentication);
+                    MessageBoxAutoId.Login_LoginView_MissingWritePermissions);
                 return false;
             }
             return true;
@@ -1200,7 +1210,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
                 if (FailedVersionUpdateCheck)
                 {
-                    result = new SignInResult(NetworkTaskException.ErrorType.NetworkConnection);
+                    result = new SignInResult(NetworkTaskException.ErrorType.LostInternet);
                 }
                 else if (!versionIsUpToDate)
                 {
@@ -1229,7 +1239,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
             IsLoggingInAsync = true;
             DeviceSettings.FendanexID = XidLogin;
 
-            SSOLoginInfo = RS.LOGGING_IN;
+            SSOLoginInfo = Shared.Res.RS.LOGGING_IN;
             var handleVersionResult = await HandleVersionUpdateCheck(signInAction);
             SSOLoginInfo = string.Empty;
 
@@ -1243,12 +1253,12 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
             // Connection failures go straight to completion handling, where offline sign-in may
             // take over. An AppVersionProblem sends the user to the forced update screen.
-            if (result.NetworkError == NetworkTaskException.ErrorType.NetworkConnection)
+            if (result.NetworkError == NetworkTaskException.ErrorType.LostInternet)
             {
                 LogDeviceDataAndLoginInfo();
                 await HandleLoginCompletedAsync(result);
             }
-            else if (result.State == LoginState.AppVersionProblem)
+            else if (result.State == LoginState.SoftwareUpdateNeeded)
             {
                 await LoginPresenter.ChangeState(LoginViewState.ForcedUpdate);
             }
@@ -1292,7 +1302,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
                 UserDeviceSettings.UpdateAvailableInstances(
                     (from item in DesktopLoginModel.Instances
-                     where item.Status == InstanceStatus.Active
+                     where item.Status == InstanceStatus.SuccessCurrentPlatform
                      select item.Id).ToList()
                 );
 

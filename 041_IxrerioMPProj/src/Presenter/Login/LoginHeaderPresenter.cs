@@ -9,6 +9,8 @@ using Core.Sys.Windows;
 using Jalterel.Core.Project;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj.Model.App;
+using ApplicationEnvironmentEnum = Core.Data.ApplicationEnvironmentEnum;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.Proj.Presenter.Login
 {
@@ -235,7 +237,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
         {
             // The beta logo shows only for Development; every other environment shows the normal
             // logo.
-            ShowJalterelBetaLogo = applicationEnvironment == ApplicationEnvironmentEnum.Development;
+            ShowJalterelBetaLogo = applicationEnvironment == ApplicationEnvironmentEnum.Dev;
         }
     }
 }

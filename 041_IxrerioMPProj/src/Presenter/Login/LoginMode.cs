@@ -8,6 +8,8 @@ namespace Ixrerio.MP.Proj.Presenter.Login
         Regular,
         Reauthentication,
         DataMigration,
-        SyncBeforeUninstall
+        SyncBeforeUninstall,
+        // Named by 041, which no version of the enum held; added at the end, no number moved.
+        LocalMode,
     }
 }

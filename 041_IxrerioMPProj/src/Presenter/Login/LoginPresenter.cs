@@ -29,6 +29,11 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Proj.Model;
 using ProfileSyncResult = Shared.SyncData.ProfileSyncTask.ProfileSyncResult;
+using LoginResult = Ixrerio.MP.Proj.Model.LoginResult;
+using InstanceSettings = Ixrerio.MP.Global.Model.InstanceSettings;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using ApplicationRegionEnum = Core.Data.ApplicationRegionEnum;
+using ApplicationEnvironmentEnum = Core.Data.ApplicationEnvironmentEnum;
 
 namespace Ixrerio.MP.Proj.Presenter.Login
 {
@@ -541,7 +546,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
 		private int GetNumUsersForSyncBeforeUninstall()
 		{
-			SyncBeforeUninstallModel syncModel = new SyncBeforeUninstallModel(HandleSyncUninstallResult)
+			SyncBeforeUninstallModel syncModel = new SyncBeforeUninstallModel(HandleSyncUninstallResult, false)
 			{
 				UpdateProgressPresenterInfo = delegate(string newInfo)
 				{
@@ -584,10 +589,10 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			SyncBeforeUninstallResult result = MultiUserSyncUninstallPresenter.SyncBeforeUninstallModel.Result;
 			if (result == SyncBeforeUninstallResult.LostInternetConnection)
 			{
-				ShowMessageBox(MessageType.OK, RS.FAILED_TO_SYNC_DATA_WITH_CLOUD, new MessageBoxInfo
+				ShowMessageBox(MessageType.Info, RS.FAILED_TO_SYNC_DATA_WITH_CLOUD, new MessageBoxInfo
 				{
 					Title = RS.CONNECTION_INTERRUPTED
-				}, MessageBoxAutoId.LostInternetConnectionWhileDoingPreUninstallSync);
+				}, MessageBoxAutoId.Login_LoginView_SyncFailedDueToLostConnection);
 			}
 			if (result == SyncBeforeUninstallResult.Deauthenticated)
 			{
@@ -598,10 +603,10 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			{
 				if (MultiUserSyncUninstallPresenter.SyncBeforeUninstallModel.CurrentUserHadFailedEstimatesBackedUp)
 				{
-					ShowMessageBox(MessageType.OK, RS.SOME_DATA_NOT_SYNCED_SAVED("C:/ProgramData/Fendanex/Jalterel-Desktop-Backup"), new MessageBoxInfo
+					ShowMessageBox(MessageType.Info, RS.SOME_DATA_NOT_SYNCED_SAVED("C:/ProgramData/Fendanex/Jalterel-Desktop-Backup"), new MessageBoxInfo
 					{
 						Title = RS.SYNC_INCOMPLETE
-					}, MessageBoxAutoId.CurrentUserHadFailedEstimatesBackedUp);
+					}, MessageBoxAutoId.Login_LoginView_SyncFailedEstimatesBackedUp);
 				}
 				// More users remain to sync only after a success result; any other result ends the
 				// uninstall flow with a mapped result.
@@ -648,15 +653,15 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
 		private void SetHelpUrls()
 		{
-			Urls.GetUrlAsync(UrlEnum.ForgotPassword, UrlPrefixEnum.None, Xm8State, delegate(string url)
+			Core.Busi.Urls.GetUrlAsync(UrlEnum.Xid_Recovery, UrlPrefixEnum.None, Xm8State, delegate(string url)
 			{
 				ForgotPasswordLink = url;
 			});
-			Urls.GetUrlAsync(UrlEnum.SetupInstance, UrlPrefixEnum.None, Xm8State, delegate(string url)
+			Core.Busi.Urls.GetUrlAsync(UrlEnum.LoginSetupHelp, UrlPrefixEnum.None, Xm8State, delegate(string url)
 			{
 				SetupInstanceLink = url;
 			});
-			Urls.GetUrlAsync(UrlEnum.EServices, UrlPrefixEnum.None, Xm8State, delegate(string url)
+			Core.Busi.Urls.GetUrlAsync(UrlEnum.EService, UrlPrefixEnum.None, Xm8State, delegate(string url)
 			{
 				EServiceWebsite = url;
 			});
@@ -678,8 +683,8 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			// last profile, so the next sync starts from this session's point.
 			if (!LastProfile.IsNullOrEmpty())
 			{
-				SyncFile.SaveUpdatedLastModified(LastProfile, forClaims: false, LastSituation);
-				SyncFile.SaveUpdatedLastModified(LastProfile, forClaims: true, LastSituation);
+				SyncFile.SaveUpdatedLastModified(LastProfile, false, LastSituation);
+				SyncFile.SaveUpdatedLastModified(LastProfile, true, LastSituation);
 			}
 			// The static hooks are cleared so later callbacks cannot reach this closed presenter;
 			// ShowSkipSyncMessage and UninstallSyncComplete are not cleared here.
@@ -710,7 +715,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			// exists.
 			if (numAttempts >= maxAttempts)
 			{
-				Log.WriteLog(LogLevel.ERROR, "Setting of URL took way too long-over 10 seconds");
+				Log.WriteLog(LogLevel.Error, "Setting of URL took way too long-over 10 seconds");
 				DialogResult = LoginResult.Failed;
 			}
 			else
@@ -722,7 +727,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 		public async Task SilentSyncAlreadyLoggedInAsync(int? instanceId = null, string profilesToSync = null, bool skipInstanceChecking = false)
 		{
 			BackgroundSync = true;
-			Log.WriteLog(LogLevel.DEBUG, "Starting silent sync.");
+			Log.WriteLog(LogLevel.Debug, "Starting silent sync.");
 			if (!instanceId.HasValue)
 			{
 				instanceId = ChooseInstancePresenter.SelectedInstance;
@@ -736,7 +741,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			{
 				IsSyncing = true;
 			});
-			Log.WriteLog(LogLevel.DEBUG, "Finished silent sync.");
+			Log.WriteLog(LogLevel.Debug, "Finished silent sync.");
 		}
 
 		private async Task<bool> SetupInstanceForSilentSync(int instanceId, bool skipInstanceChecking = false)
@@ -767,7 +772,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			{
 				return true;
 			}
-			Log.WriteLog(LogLevel.DEBUG, $"Instance with ID of {instanceId} not found. Exiting.");
+			Log.WriteLog(LogLevel.Debug, $"Instance with ID of {instanceId} not found. Exiting.");
 			return false;
 		}
 
@@ -900,7 +905,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			{
 				LoginControlPresenter.LoginResultText = message;
 				HadTroubleLoggingIn = true;
-				LoginControlPresenter.LoginComplete(success: false);
+				LoginControlPresenter.LoginComplete(false);
 			}
 		}
 
@@ -933,7 +938,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			if (!string.IsNullOrEmpty(url))
 			{
 				string filePath;
-				App.LaunchAppForFile(url, out filePath);
+				Core.Sys.App.LaunchAppForFile(url, out filePath);
 			}
 		}
 
@@ -1005,7 +1010,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 				// Offline login succeeds only when the local user associations allow it; the
 				// failure message is set only in that case.
 				LocalLogin = (success = CanLoginOffline);
-				message = (LocalLogin ? string.Empty : RS.LOGIN_FAILED);
+				message = (LocalLogin ? string.Empty : Shared.Res.RS.LOGIN_FAILED);
 			}
 			await LoginOfflineCompletedAsync(success, message);
 		}
@@ -1072,7 +1077,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 				}, delegate
 				{
 					IsChoosingInstance = true;
-					LoginControlPresenter.LoginComplete(success: true);
+					LoginControlPresenter.LoginComplete(true);
 				});
 				break;
 			case LoginViewState.ChoosingProfile:
@@ -1096,7 +1101,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 					{
 						Task.Run(async delegate
 						{
-							await MultiUserSyncUninstallPresenter.SyncBeforeUninstallModel.DoSyncBeforeUninstallAsync(DeviceSettings.Instance.FendanexID, MultiUserSyncUninstallPresenter.SyncBeforeUninstallModel.BackupCurrentUserLocally, forceLocalSync: true);
+							await MultiUserSyncUninstallPresenter.SyncBeforeUninstallModel.DoSyncBeforeUninstallAsync(DeviceSettings.Instance.FendanexID, MultiUserSyncUninstallPresenter.SyncBeforeUninstallModel.BackupCurrentUserLocally); // forceLocalSync: true - the model has no such parameter (its third is callFinishedAction)
 						});
 					}
 					break;
@@ -1193,7 +1198,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			{
 				await CallDispatcherAsync(delegate
 				{
-					ShowMessageBox(MessageType.OK, error, new MessageBoxInfo
+					ShowMessageBox(MessageType.Info, error, new MessageBoxInfo
 					{
 						Title = title
 					}, autoId);
@@ -1213,7 +1218,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 			InstanceSettings.LastSyncFailed = true;
 			// A failed sync with an offline copy of the instance falls back to offline login
 			// instead of marking data unsynced.
-			if (result == ProfileSyncResult.SyncFailed && InstanceSettings.GetOfflineInstance(InstanceSettings.InstanceId, out InstanceItem _))
+			if (result == ProfileSyncResult.UnableToComplete && InstanceSettings.GetOfflineInstance(InstanceSettings.InstanceId, out InstanceItem _))
 			{
 				await SyncGlobalDataAsync(forceOfflineLogin: true);
 				return;

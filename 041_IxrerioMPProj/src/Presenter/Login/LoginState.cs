@@ -4,6 +4,7 @@ using Core.Analytics.Windows.AnalyticsString.Login;
 /// Used for the states of the login view
 /// </summary>
 namespace Ixrerio.MP.Proj.Presenter.Login {
+#if false // LoginViewState also stands in LoginViewState.cs, the fuller copy (it holds Complete, which LoginPresenter sets).
     /// <summary>
     /// States of the login view; each has a matching analytics page in GetNavPage.
     /// </summary>
@@ -23,6 +24,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login {
         CompanyInstances,
         SingleSignOn
     }
+#endif
 
     public class LoginAnalyticsHelper
     {

@@ -7,6 +7,7 @@ using Core.Data;
 using Core.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj.Data;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.Proj.Presenter.Login
 {
@@ -29,7 +30,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 		/// Marker file: an empty file means the tool was launched with parameters, and any text
 		/// means the notice has already been shown.
 		/// </summary>
-		static readonly string StartedFilePath = SysFile.BuildPath(global::Core.Data.Paths.DataMigrationPath, "MigrationStarted.dmt");
+		static readonly string StartedFilePath = SysFile.BuildPath(MigFile.ConfigurationRemote, MigFile.DataMigrationToolStartedFileName); // beside the finished marker (no Paths.DataMigrationPath in this tree)
 
 		/// <summary>
 		/// Install state of the previous version is read once per process; later changes are not
@@ -51,6 +52,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
 		internal static void LaunchMigrationTool()
 		{
+#if false // the data migration tool (XWApplications.LaunchTrickler) is a program that is not in this tree
             if (!ShouldLaunchMigrationTool())
                 return;
 
@@ -84,6 +86,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 				using (XWApplications.LaunchTrickler(args)) { }
 			}
 			catch { }
+#endif
 		}
 
 		internal static void NoLongerShowMigrationNotice()

@@ -9,10 +9,8 @@ using System.Threading.Tasks;
 using System.Timers;
 using System.Windows;
 using System.Windows.Input;
-using Telerik.Windows.Controls.RadialProgressBar;
 using TinyMessenger;
 using Core.Analytics.Windows;
-using Core.Analytics.Windows.Attributes;
 using Core.Analytics.Windows.AnalyticsLogging;
 using Core.Analytics.Windows.AnalyticsLogging.FeatureLogging;
 using Core.Analytics.Windows.AnalyticsString;
@@ -20,15 +18,13 @@ using Core.Analytics.Windows.AnalyticsString.Login;
 using Core.Busi;
 using Core.Data;
 using Core.MP.Presenter.UI;
-using Core.MP.Util;
-using Core.MP.VM;
 using Core.Sys;
 using Core.Sys.Windows;
 using Shared.Interfaces;
 using Shared.Messages;
 using Shared.Networking.Api;
 using Shared.SyncData;
-using Shared.SyncData.ProfileSyncTask;
+using static Shared.SyncData.ProfileSyncTask;
 using Shared.Util;
 using Shared.Xm8Operations;
 using Ixrerio.Busi;
@@ -36,11 +32,11 @@ using Ixrerio.Busi.Windows.Sync;
 using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Data.Res;
 using Ixrerio.Db.Windows.Tables;
-using Ixrerio.MP.Proj.Framework;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Queue;
 using static Ixrerio.Data.NetworkingModels.CloudSyncData;
 using Task = System.Threading.Tasks.Task;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.Proj.Presenter.Login
 {
@@ -94,7 +90,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 new RelayCommand(async () =>
                 {
                     ShowRetry = false;
-                    await InternetConnection.Current.CheckInternetConnection();
+                    InternetConnection.Current.StartChecking(); // no awaitable check in this tree: (re)starts the connection check
                     _attemptRetry = true;
                     LoginAnalyticsLogger.Instance.LogEvent(LoginNavigationPage.Syncing,
                         LoginDescription.RetrySyncClicked);
@@ -383,13 +379,13 @@ namespace Ixrerio.MP.Proj.Presenter.Login
                 // failure here is passed on as OtherFailure.
                 if (_stopProcess || !await SyncItemHierarchyFiles(progress) )
                 {
-                    await LoginPresenter.SyncFailedAsync(ProfileSyncResult.OtherFailure);
+                    await LoginPresenter.SyncFailedAsync(ProfileSyncResult.UnableToComplete);
                     return;
                 }
 
                 if (_stopProcess || !await SyncReportTemplateTablesAsync(progress))
                 {
-                    await LoginPresenter.SyncFailedAsync(ProfileSyncResult.OtherFailure);
+                    await LoginPresenter.SyncFailedAsync(ProfileSyncResult.UnableToComplete);
                     return;
                 }
 
@@ -411,7 +407,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
             if (!string.IsNullOrEmpty(message))
             {
-                await LoginPresenter.ShowErrorAsync(string.Empty, message);
+                await LoginPresenter.ShowErrorAsync(string.Empty, message, MessageBoxAutoId.NeedToAutoFillRequiredInfo);
             }
         }
 
@@ -481,7 +477,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
         {
             SysAction.RunAction(setIsSyncing, true);
 
-            var result = ProfileSyncResult.OtherFailure;
+            var result = ProfileSyncResult.UnableToComplete;
             var profileHelper = new ProfileHelper(LoginSubPresenter.DeviceSettings, LoginSubPresenter.Xm8State);
             List<string> profiles;
 
@@ -566,7 +562,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
             // Only network loss and NoProfileFound are treated as worth retrying. Any other result
             // ends the sync at once. Setting _isRetrying also tells the progress handler to rebase
             // the bar.
-            if (result == ProfileSyncResult.NetworkFailure || result == ProfileSyncResult.NoProfileFound)
+            if (result == ProfileSyncResult.NoInternet || result == ProfileSyncResult.NoProfileFound)
             {
                 _isRetrying = await WaitForConnectionHandler();
             }
@@ -761,7 +757,7 @@ namespace Ixrerio.MP.Proj.Presenter.Login
 
             try
             {
-                var helpFilePath = Paths.DataXM8HelpFile;
+                var helpFilePath = DesktopLoginModel.HelpFilePath;
                 // If the help file is missing, or its date can't be read, the value 0 is sent,
                 // which asks for the help file whatever its date on the server.
                 fileTicks = File.Exists(helpFilePath)
@@ -886,13 +882,13 @@ namespace Ixrerio.MP.Proj.Presenter.Login
             LastProfile = profile;
             LastSituation = situation;
             DateTime processData = DateTime.Now;
-            var result = await model.SyncProfileAsync(profile, progress, situation);
+            var result = await model.SyncProfileAsync(profile, new Progress<Shared.SyncData.ProfileSyncTask.ProfileSyncTaskProgress>(p => ((IProgress<float>)progress)?.Report(p.Progress)), situation);
             // The same situation is retried for as long as the connection wait reports that a
             // retry was chosen.
             while (
                 await ShouldRetry(result))
             {
-                result = await model.SyncProfileAsync(profile, progress, situation);
+                result = await model.SyncProfileAsync(profile, new Progress<Shared.SyncData.ProfileSyncTask.ProfileSyncTaskProgress>(p => ((IProgress<float>)progress)?.Report(p.Progress)), situation);
             }
             DesktopAnalytics.LogFeatureUsed(DesktopNavigationPage.ProfileSync, new BaseDescription($"Profile: {profile} Situation: {situation}"), DateTime.Now - processData);
            

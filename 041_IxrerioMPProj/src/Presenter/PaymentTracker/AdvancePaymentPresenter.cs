@@ -4,7 +4,6 @@ using System.Linq.Expressions;
 using Core.Busi;
 using Core.Data;
 using Core.MP.Model;
-using Core.MP.View.Sys;
 using Core.Sys;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Busi.ProjAccum;

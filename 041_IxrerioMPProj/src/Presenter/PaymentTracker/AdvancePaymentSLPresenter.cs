@@ -70,7 +70,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker
         {
             if (m.Result)
             {
-                PTReport.PostAdvancedPayment(_ptInfo, m.Date, m.Check, m.Note, _covList);
+                PTReport.PostAdvancedPayment(_ptInfo, m.Date, m.Check, m.Note, _covList, null);
                 _ptInfo.EstData.Changed = true;
                 _model.Refresh();
             }

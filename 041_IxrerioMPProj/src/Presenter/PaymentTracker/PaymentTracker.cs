@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
 
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Core.Sys;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Data.ProjDoc;
@@ -97,12 +97,12 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker
 		{
 			// Only records the choice; nothing is applied until OK, and Cancel leaves the chosen
 			// value on the model with DialogResult unset.
-			_model.PaymentTrackerType = PaymentTrackerType.Category;
+			_model.PaymentTrackerType = PaymentTrackerType.ByCategory;
 		}
 
 		private void OnGroupByRoom()
 		{
-			_model.PaymentTrackerType = PaymentTrackerType.Room;
+			_model.PaymentTrackerType = PaymentTrackerType.ByRoom;
 		}
 
 		#endregion Presenter Overrides

@@ -1153,12 +1153,12 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker {
 
 					if (auditEntry.Time > _model.StartTime) {
 						switch (auditEntry.Type) {
-							case AuditType.AddedEstPayment:
-							changeType |= PaymentSessionChangeType.Add;
+							case AuditType.AdvancePaymentMade:
+							changeType |= PaymentSessionChangeType.AdvancePayment;
 							break;
 
-							case AuditType.DeletedEstPayment:
-							changeType |= PaymentSessionChangeType.Del;
+							case AuditType.VoidPayment:
+							changeType |= PaymentSessionChangeType.Voided;
 							break;
 
 							case AuditType.ModifiedEstPayment:
@@ -1167,7 +1167,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker {
 						}
 					}
 				}
-				PaymentTrackerModel.EstData.ProjectAuditTrail(AuditType.FinalizedPayment,
+				PaymentTrackerModel.EstData.ProjectAuditTrail(AuditType.SubmitPayment,
 					changeType.ToString(),string.Empty, string.Empty, string.Empty);
 			}
 			#endregion
@@ -1414,7 +1414,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker {
 
 					ShowReIssuePayment(
 						callback ?? (callback = ((checkNumber, date, notes, row2) => {
-							XWDateTime dt = new XWDateTime(date, SaveFormat.DocumentSave);
+							XWDateTime dt = new XWDateTime(date, SaveFormat.DateTime);
 
 							PaymentTrackerModel.PTInfo.RecutPayment(row2.Payment,
 								checkNumber, dt, notes);
@@ -1795,7 +1795,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker {
 			}
 
 			//Most likely don't need to check for Upgrade, but do it anyway.
-			if (PTItemDoc.IsUpgradeItem(item.Availability) || PTItemDoc.IsUpgradedItem(item.ReplacedByType)) {
+			if (ItemDoc.IsUpgradeItem(item.Availability) || ItemDoc.IsUpgradedItem(item.ReplacedByType)) {
 				ItemActIDList itemActIDList;
 				if (GetReplacesAndReplacedByItemsActIDs(ptItemID, out itemActIDList)) {
 					AddActIDIfNotContains(ref acts, itemActIDList);
@@ -1828,7 +1828,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker {
 			PTItemDoc item;
 			if (PTInfo.EstData.Get(ptItemID, out item)) {
 				//Most likely don't need to check for Upgrade, but do it anyway.
-				if (!PTItemDoc.IsUpgradeItem(item.Availability) && !PTItemDoc.IsUpgradedItem(item.ReplacedByType)) {
+				if (!ItemDoc.IsUpgradeItem(item.Availability) && !ItemDoc.IsUpgradedItem(item.ReplacedByType)) {
 					return false;
 				}
 
@@ -1921,7 +1921,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker {
 			List<int> changedAndItems = new List<int>();//changed items
 
 			if (deleted != null) {
-				PTInfo.RemoveReceipts(new List<int>(deleted), ref changedAndItems);
+				PTInfo.RemoveReceipts(new List<int>(deleted), out changedAndItems);
 			}
 
 			Changed = true;
@@ -2328,7 +2328,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker {
 			// Only the coverages selected in the passed groups contribute to the four combined
 			// amounts.
 			List<int> eCovIDs = PTUICovGroup.GetSelectedCovIDs(new List<PTUICovGroup>(covs));
-			PaymentTrackerModel.PTInfo.GetCombinedACVRCDeferredPaymentsAmounts(eCovIDs,
+			PaymentTrackerModel.PTInfo.GetCombinedACVRCDeferredPaymentsAmounts(new CoverageIDList(eCovIDs),
 				out acv,
 				out rcd,
 				out  over,
@@ -2337,7 +2337,7 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker {
 
 		private string GetRecNotes(ObservableCollection<PTUICovGroup> covs) {
 			List<int> eCovIDs = PTUICovGroup.GetSelectedCovIDs(new List<PTUICovGroup>(covs));
-			List<int> ptreceiptIDs = PaymentTrackerModel.PTInfo.GetUpaidReceiptsForCoverages(eCovIDs);
+			List<int> ptreceiptIDs = PaymentTrackerModel.PTInfo.GetUpaidReceiptsForCoverages(new CoverageIDList(eCovIDs));
 			return PaymentTrackerModel.PTInfo.GetGroupReceiptNotes(ptreceiptIDs);
 		}
 

@@ -237,8 +237,8 @@ namespace Ixrerio.MP.Proj.Presenter.PaymentTracker
         /// </summary>
         private void SetUpVisibility() {
 
-            ShowReasons = _model.Xm8State.IsAvailable(AvailableEnum.CloseProjectSupplementCorrectedInProgressCompletedReasonDisplay);
-            ShowOnsite = _model.Xm8State.IsAvailable(AvailableEnum.PC_CP_SupplementOnsiteInspection); 
+            ShowReasons = _model.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.CloseProjectSupplementCorrectedInProgressCompletedReasonDisplay);
+            ShowOnsite = _model.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.PC_CP_SupplementOnsiteInspection); 
         }
    
         #endregion Functions

@@ -1,6 +1,6 @@
 namespace Ixrerio.MP.Proj.Presenter.Preferences
 {
-	using System.Collections.ObjectModel;
+	using global::System.Collections.ObjectModel;
 	using Core.Sys;
 	using Ixrerio.MP.Proj.Model.Preferences;
 

@@ -1,8 +1,8 @@
 namespace Ixrerio.MP.Proj.Presenter.Preferences
 {
-	using System.Collections.ObjectModel;
-	using System.ComponentModel;
-	using System.Windows.Input;
+	using global::System.Collections.ObjectModel;
+	using global::System.ComponentModel;
+	using global::System.Windows.Input;
 	using Core.Sys;
 	using Ixrerio.MP.Proj.Model.Preferences;
 

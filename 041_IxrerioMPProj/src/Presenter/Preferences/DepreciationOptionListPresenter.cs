@@ -13,7 +13,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         /// The attribute documents the default only; the field initializer is what actually makes
         /// the starting value true.
         /// </summary>
-        [System.ComponentModel.DefaultValue(true)]
+        [global::System.ComponentModel.DefaultValue(true)]
         public bool EnableInputControls
         {
             get
@@ -87,7 +87,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
             }
         }
 
-        public event System.Action<DeprOptAddEditPresenter> ShowAddDialog;
+        public event global::System.Action<DeprOptAddEditPresenter> ShowAddDialog;
 
         public void AddClick()
         {

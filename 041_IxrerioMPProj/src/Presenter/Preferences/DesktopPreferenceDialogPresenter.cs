@@ -80,6 +80,23 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         }
 
         /// <summary>
+        /// The five valuation pages are built here; every other page name goes to the base
+        /// dialog's ChangePage. (The desktop remote-server, cash-settlement, third-party and
+        /// XactContents pages are not built by either yet: their Show events stay unraised.)
+        /// </summary>
+        private void DesktopChangePage(string pageName)
+        {
+            if (pageName == RcValuationAgricultural || pageName == RcValuationCommercial ||
+                pageName == RcValuationManufactured || pageName == RcValuationCondoBWI ||
+                pageName == RcValuationResidential)
+            {
+                ChangeToValuationPage(pageName, _model.PreferenceModifications);
+                return;
+            }
+            ChangePage(pageName);
+        }
+
+        /// <summary>
         /// Only the five valuation page names are handled; any other name leaves the current page
         /// and _activePageModel untouched.
         /// </summary>

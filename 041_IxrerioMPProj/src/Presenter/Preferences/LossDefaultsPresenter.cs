@@ -1,9 +1,9 @@
 namespace Ixrerio.MP.Proj.Presenter.Preferences
 {
-	using System;
-	using System.Collections.Generic;
-	using System.Collections.ObjectModel;
-	using System.ComponentModel;
+	using global::System;
+	using global::System.Collections.Generic;
+	using global::System.Collections.ObjectModel;
+	using global::System.ComponentModel;
 	using Core.Data;
 	using Core.Interface.ITables;
 	using Core.Sys;
@@ -40,8 +40,8 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
 								      countries, states, false);
 			// When no country is stored, the default is Canada if multiple countries are supported
 			// and USA otherwise.
-			if (_model.AddressDoc.Country == CountryType.Unassigned)
-				Address.Country = multipleCountries ? CountryType.Canada : CountryType.USA;
+			if (_model.AddressDoc.Country == CountryType.UNKNOWN)
+				Address.Country = multipleCountries ? CountryType.CANADA : CountryType.USA;
 			Address.AddressChanged += OnAddressChanged;
 
 			CauseOfLossPresenter = new CauseOfLossControlPresenter(_model.ColModel, null, tolCode, false);
@@ -111,7 +111,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
 			get { 
 				// Mask length is 2 characters when USCatastrophe is available, otherwise 15, which
 				// matches CatCodeMaxLength.
-				if (_model.Xm8State.IsAvailable(AvailableEnum.USCatastrophe))
+				if (_model.Xm8State.IsAvailable(AvailableEnum.Catastrophe))
 					return new string('T', 2); 
 				return new string('T', 15); 
 			}

@@ -8,14 +8,12 @@ using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.MP.Presenter.UI.Extended;
 using Core.Sys;
-using Core.Sys.Settings;
-using Core.Sys.Settings.Data;
+using static Core.Sys.Settings;
 using Sketch.Interface;
 using Sketch.MP.Settings.Model;
 using Sketch.MP.Settings.Presenter;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Global.Model;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Proj.Model.Preferences;
@@ -444,7 +442,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         /// </summary>
         private void OnUserResetPromptClosed(Result result, MessageBoxModel messageBoxModel)
         {
-            if (result == Result.YES)
+            if (result == Result.Yes)
             {
                 Xm8State.ClearUserPreferences();
                 _model.ResetData(null);

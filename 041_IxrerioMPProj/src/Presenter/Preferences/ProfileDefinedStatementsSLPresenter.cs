@@ -54,7 +54,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         private void SetupSelectStatementsView(StatementDoc doc, bool isEdit)
         {
             // get the PL catalog
-            _model.XM8State.CoreTables.GlobalData.GetAsync(GlobalDataType.PlCatalog, (bytes) =>
+            _model.XM8State.CoreTables.GlobalData.GetAsync(GlobalDataType.PriceListCatalog, (bytes) =>
                                         {
                                             var plCatalogDoc = new PLCatalogDoc();
                                             // A missing or unloadable catalog falls back to an

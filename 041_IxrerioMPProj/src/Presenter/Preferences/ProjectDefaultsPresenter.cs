@@ -25,7 +25,6 @@ using Ixrerio.MP.Proj.ViewModel;
 using Ixrerio.MP.Proj.Model.Preferences;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
-using Ixrerio.Busi.ProjAccum.Doc;
 
 namespace Ixrerio.MP.Proj.Presenter.Preferences
 {
@@ -400,13 +399,13 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         {
             get
             {
-                return (SelectedLaborEfficiency == LaborEfficienciesParamType.NewConstruction);
+                return (SelectedLaborEfficiency == LaborEfficienciesParamType.New);
             }
             set
             {
                 // Clearing new construction always selects restoration, even if another efficiency
                 // type was selected before.
-                SelectedLaborEfficiency = value ? LaborEfficienciesParamType.NewConstruction : LaborEfficienciesParamType.Restoration;
+                SelectedLaborEfficiency = value ? LaborEfficienciesParamType.New : LaborEfficienciesParamType.RSR;
             }
         }
 
@@ -431,7 +430,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         {
             // Labour minimums only apply to one labour cost model, so the option is hidden for the
             // others.
-            get { return _model.LaborCostModel == LCMChoice.LCMOne; }
+            get { return _model.LaborCostModel == LCMChoice.LaborMinimums; }
         }
 
         //----------------------------------------------------------------------
@@ -1217,7 +1216,8 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
                     null,
                     state,
                     PriceList,
-                    TaxJurisdiction);
+                    TaxJurisdiction,
+                    null, null, Core.MP.Model.SmartListModel.SLFlags.SL_NONE); // no estimate here: no sales-taxes doc or ZIP list
 
             // A null list means the dialog was closed without a choice, and the current tax area
             // stays. The model's memory is released in either case.
@@ -1302,13 +1302,13 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
             if (_model.Xm8State.IsAvailable(AvailableEnum.Register08))
             {
                 contactType = ContactTypeEnum.Estimator;
-                model =  new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.Estimator)
+                model =  new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.XM8EstimatorSmartListID)
                     {CheckForContactNotFound = true};
             }
             else
             {
                 contactType = ContactTypeEnum.ClaimRep;
-                model = new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.ClaimRep)
+                model = new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.XM8ClaimRepSmartListID)
                     { CheckForContactNotFound = true };
             }
 
@@ -1317,7 +1317,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
                 state, 
                 state.Translator, 
                 new string[] { ClaimRep }, 
-                Core.MP.Model.SmartListModel.SLFlags.DIALOG_REQUIRED);
+                Core.MP.Model.SmartListModel.SLFlags.SL_NONE); // DIALOG_REQUIRED: SLFlags has no such flag and nothing reads it
 
             Ixrerio.MP.Contact.Presenter.ContactSmartListPresenter presenter = new Ixrerio.MP.Contact.Presenter.ContactSmartListPresenter(model);
 
@@ -1347,8 +1347,8 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
 
             Core.MP.Model.SmartListModel.SmartListIDEnum smartListId =
                 (state.IsAvailable(AvailableEnum.Register04)
-                    ? Core.MP.Model.SmartListModel.SmartListIDEnum.Source2
-                    : Core.MP.Model.SmartListModel.SmartListIDEnum.Company);
+                    ? Core.MP.Model.SmartListModel.SmartListIDEnum.XM8SourceSmartListID
+                    : Core.MP.Model.SmartListModel.SmartListIDEnum.XM8CompanySmartListID);
 
             Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel model =
                 new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(smartListId) {CheckForContactNotFound = true};
@@ -1358,7 +1358,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
                 state, 
                 state.Translator, 
                 new[] { Reference }, 
-                Core.MP.Model.SmartListModel.SLFlags.DIALOG_REQUIRED);
+                Core.MP.Model.SmartListModel.SLFlags.SL_NONE); // DIALOG_REQUIRED: SLFlags has no such flag and nothing reads it
 
             Ixrerio.MP.Contact.Presenter.ContactSmartListPresenter presenter = new Ixrerio.MP.Contact.Presenter.ContactSmartListPresenter(model);
 
@@ -1383,7 +1383,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
             company.Type = "Contractor";
 
             Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel model =
-                new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.Contractor) 
+                new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.XM8ContractorSmartListID) 
                     { CheckForContactNotFound = true };
 
             model.Initialize(
@@ -1391,7 +1391,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
                 state, 
                 state.Translator, 
                 new[] { Contractor }, 
-                Core.MP.Model.SmartListModel.SLFlags.DIALOG_REQUIRED);
+                Core.MP.Model.SmartListModel.SLFlags.SL_NONE); // DIALOG_REQUIRED: SLFlags has no such flag and nothing reads it
 
             Ixrerio.MP.Contact.Presenter.ContactSmartListPresenter presenter = new Ixrerio.MP.Contact.Presenter.ContactSmartListPresenter(model);
 
@@ -1413,12 +1413,12 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         /// </summary>
         private void CategorySpeficicAddonsCommandHandler(string parameter)
         {
-            Ixrerio.MP.Global.Enums.AddonTypeEnum addonType = Ixrerio.MP.Global.Enums.AddonTypeEnum.Margin; //init to margin just to get rid of the compile error
+            Ixrerio.MP.Global.Enums.AddonTypeEnum addonType = Ixrerio.MP.Global.Enums.AddonTypeEnum.MARGIN; //init to margin just to get rid of the compile error
             bool isValid = false;
             if ("markup" == parameter)
-            { addonType = Ixrerio.MP.Global.Enums.AddonTypeEnum.Markup; isValid = true; }
+            { addonType = Ixrerio.MP.Global.Enums.AddonTypeEnum.MARKUP; isValid = true; }
             else if ("margin" == parameter)
-            { addonType = Ixrerio.MP.Global.Enums.AddonTypeEnum.Margin; isValid = true; }
+            { addonType = Ixrerio.MP.Global.Enums.AddonTypeEnum.MARGIN; isValid = true; }
 
             if (isValid)
             {

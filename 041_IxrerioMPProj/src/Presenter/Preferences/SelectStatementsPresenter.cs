@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Input;
-using Core.Interface.DatabaseHelper;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi;
@@ -164,7 +163,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
 			}
 		}
         /// <summary>True to show the Closing statment combobox, false otherwise.</summary>
-        public bool ClosingStatementVisible { get { return _model.Xm8State.IsAvailable(AvailableEnum.ClosingStatements); } }
+        public bool ClosingStatementVisible { get { return _model.Xm8State.IsAvailable(AvailableEnum.ClosingStatement); } }
 		#endregion
 		
 		#region methods

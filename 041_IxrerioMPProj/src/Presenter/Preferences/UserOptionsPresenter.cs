@@ -5,6 +5,7 @@ using Ixrerio.Busi;
 
 namespace Ixrerio.MP.Proj.Presenter.Preferences
 {
+#if false // No caller creates it, and its UserOptionsModel stands nowhere in the tree.
 	/// <summary>
 	/// Preferences page that exposes the user's scrollbar display option.
 	/// </summary>
@@ -20,4 +21,5 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
 		}
 
 	}
+#endif
 }

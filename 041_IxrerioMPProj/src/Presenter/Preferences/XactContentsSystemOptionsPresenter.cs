@@ -103,7 +103,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         _model.DoDownloadCanada = value;
         OnChange("DoDownloadCanada");
         OnChange("IsEnabledCanada");
-        SelectActiveTab(value ? CountryType.Canada : IsUSAProduct ? CountryType.USA : CountryType.UK);
+        SelectActiveTab(value ? CountryType.CANADA : IsUSAProduct ? CountryType.USA : CountryType.UK);
       }
     }
     public bool DoDownloadUK {
@@ -123,7 +123,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         _model.DoDownloadIreland = value;
         OnChange("DoDownloadIreland");
         OnChange("IsEnabledIreland");
-        SelectActiveTab(value ? CountryType.Ireland : IsUSAProduct ? CountryType.USA : CountryType.UK);
+        SelectActiveTab(value ? CountryType.IRELAND : IsUSAProduct ? CountryType.USA : CountryType.UK);
       }
     }
     public bool DoDownloadNetherlands {
@@ -133,7 +133,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
         _model.DoDownloadNetherlands = value;
         OnChange("DoDownloadNetherlands");
         OnChange("IsEnabledNetherlands");
-        SelectActiveTab(value ? CountryType.Netherlands : IsUSAProduct ? CountryType.USA : CountryType.UK);
+        SelectActiveTab(value ? CountryType.NETHERLANDS : IsUSAProduct ? CountryType.USA : CountryType.UK);
       }
     }
     public bool IsEnabledUSA { get { return _model.IsEnabledUSA; } }
@@ -144,13 +144,13 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
     public bool IsCountryEnabled(CountryType country) {
       if (country == CountryType.USA)
         return IsEnabledUSA;
-      if (country == CountryType.Canada)
+      if (country == CountryType.CANADA)
         return IsEnabledCanada;
       if (country == CountryType.UK)
         return IsEnabledUK;
-      if (country == CountryType.Ireland)
+      if (country == CountryType.IRELAND)
         return IsEnabledIreland;
-      if (country == CountryType.Netherlands)
+      if (country == CountryType.NETHERLANDS)
         return IsEnabledNetherlands;
       // Any other country is treated as disabled.
       return false;
@@ -161,7 +161,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences
     public string DownloadBy { 
       get{ 
         var whoAmI = _model.DownloadBy;
-        return string.IsNullOrEmpty(whoAmI) ? string.Empty : Data.Res.RS.XC_DOWNLOAD_RUNNING_ON(whoAmI); 
+        return string.IsNullOrEmpty(whoAmI) ? string.Empty : Ixrerio.Data.Res.RS.XC_DOWNLOAD_RUNNING_ON(whoAmI); 
       } 
     }
 

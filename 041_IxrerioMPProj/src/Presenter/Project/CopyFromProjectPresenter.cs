@@ -3,18 +3,12 @@ using System.Windows.Input;
 using Core.Data;
 using Core.Data.Res;
 using Core.Interface.ITables;
-using Core.MP.Global;
-using Core.MP.Interface;
 using Core.MP.Model;
 using Core.MP.ViewModel;
-using Core.MP.XactNet.Interface;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
-using Sketch.MP.Settings.Presenter.Dialogs.Tabs;
-using Ixrerio.Busi.ClaimDoc;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.ServerSide;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
@@ -24,7 +18,6 @@ using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.ProjMan.Model;
 using Ixrerio.MP.ProjMan.Presenter;
 using System.Linq;
-using Ixrerio.MP.Proj.View;
 using Ixrerio.MP.Proj.Model.Project;
 
 namespace Ixrerio.MP.Proj.Presenter.Project
@@ -555,8 +548,8 @@ namespace Ixrerio.MP.Proj.Presenter.Project
             // insured wording.
             this.AdminText = this._model.Xm8State.IsAvailable(AvailableEnum.INDUSTRY_RESIDENTIAL) ? Ixrerio.Data.Res.RS.REMOD_COPY_CLIENT : Ixrerio.Data.Res.RS.REMOD_COPY_INSURED;
 
-            this.IsPaymentTrackerVisible = this._model.Xm8State.IsAvailable(AvailableEnum.PAYMENT_TRACKER);
-            this.IsClaimManagerVisible = this._model.Xm8State.IsAvailable(AvailableEnum.BETA_CLAIM_MANAGER);
+            this.IsPaymentTrackerVisible = this._model.Xm8State.IsAvailable(AvailableEnum.PaymentTracker);
+            this.IsClaimManagerVisible = this._model.Xm8State.IsAvailable(AvailableEnum.ClaimManager);
 
             // An empty property name refreshes every binding, covering the Available and Visible
             // properties that raise no change themselves.
@@ -597,7 +590,7 @@ namespace Ixrerio.MP.Proj.Presenter.Project
         /// <param name="messageBoxModel"></param>
         void OnAnswerYesNoQuestion(Result result, MessageBoxModel messageBoxModel)
         {
-            if (result == Result.YES)
+            if (result == Result.Yes)
             {
                 StartCopy();
             }
@@ -681,7 +674,7 @@ namespace Ixrerio.MP.Proj.Presenter.Project
         /// </summary>
         void IncrementCopyFromProject()
         {
-            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.COPY_FROM_EST);
+            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.CopyFromProject);
             PerformPostCopy();
         }
 
@@ -723,7 +716,7 @@ namespace Ixrerio.MP.Proj.Presenter.Project
             // The smart list works on a copy of the state, so its browsing doesn't alter this
             // dialog's state.
             var state = (IXm8State)this._model.Xm8State.ConstructICopy();
-            var model = new ProjectSmartListDialogModel(state, ProjectSmartListDialogModel.ProjectSmartListViewType.ESTCOPY);
+            var model = new ProjectSmartListDialogModel(state, ProjectSmartListDialogModel.ProjectSmartListViewType.CopyFromProject);
             var presenter = new ProjectSmartListDialogPresenter(model);
             presenter.WindowClosedEvent += new PresenterDialog<ProjectSmartListDialogModel>.ClosedAction(this.ProjectSmartListClosed);
             SysAction.RunAction(this.ShowFormSmartList, presenter);
@@ -760,28 +753,28 @@ namespace Ixrerio.MP.Proj.Presenter.Project
             String msg = "";
             switch (_error)
             {
-                case CopyFromProjDataError.NONE:
+                case CopyFromProjDataError.NoError:
                     break;
-                case CopyFromProjDataError.PROJECT_NOT_FOUND:
+                case CopyFromProjDataError.ProjectNotFound:
                     msg = Ixrerio.Data.Res.RS.PROJ_COPY_NOT_FOUND;
                     break;
-                case CopyFromProjDataError.USING_EXACT_SAME_PROJECT:
+                case CopyFromProjDataError.ProjectIsSelf:
                     msg = Ixrerio.Data.Res.RS.PROJ_COPY_CANT_COPY_SELF;
                     break;
-                case CopyFromProjDataError.PROJECT_IS_IN_USE:
+                case CopyFromProjDataError.ProjectInUse:
                     msg = Ixrerio.Data.Res.RS.PROJ_COPY_IN_USE;
                     break;
-                case CopyFromProjDataError.PROJECT_UNABLE_TO_OPEN:
+                case CopyFromProjDataError.UnableToOpenProject:
                     msg = Ixrerio.Data.Res.RS.PROJ_COPY_UNABLE_TO_OPEN;
                     break;
-                case CopyFromProjDataError.PROJECTCURRENCYCODEWITHDRAWN:
+                case CopyFromProjDataError.MismatchedCurrency:
                     msg = Core.Data.Res.RS.CURRENCY_PASTE_MATCH;
                     break;
-                case CopyFromProjDataError.LABORCOSTMODULEWITHDRAWN:
+                case CopyFromProjDataError.MismatchedLCM:
                     msg = Ixrerio.Data.Res.RS.LCM_DIFFERENT_CANNOT_COPY;
                     break;
             }
-            if (this._error != CopyFromProjDataError.NONE)
+            if (this._error != CopyFromProjDataError.NoError)
             {
                 this.SendWarning(msg);
             }

@@ -62,7 +62,7 @@ namespace Ixrerio.MP.Proj.Presenter.TaxJurisdiction
                 if (jurisDoc == null)
                 {
                     //trying to display a jurisdiction which no longer exists
-                    SendWarning(Data.Res.RS.PL_UI_JURISDICTION_NOT_IN_PL(jurisName));
+                    SendWarning(Ixrerio.Data.Res.RS.PL_UI_JURISDICTION_NOT_IN_PL(jurisName));
                     return;
                 }
                 // The taxable default version check is asynchronous, so the view event is raised

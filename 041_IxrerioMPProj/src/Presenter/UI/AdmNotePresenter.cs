@@ -38,7 +38,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI {
       // Read-only when the estimate status forbids edits, for aggregate projects, or for
       // assignments when the state does not allow editing them.
       IsReadOnly = data.IsReadOnlyStatus () || info.ProjType == ProjectType.AGGREGATE ||
-        (data.Info.IsAsgn && !data.Xm8State.IsAvailable (AvailableEnum.EDIT_ASSIGNMENT));
+        (data.Info.IsAsgn && !data.Xm8State.IsAvailable (AvailableEnum.EDITASSIGNEDESTIMATE));
 
       // In read-only mode the cancel button is the only way out, so it reads Close.
       CancelButtonText = IsReadOnly ? RS.CLOSE : Core.Data.Res.RS.CANCEL;

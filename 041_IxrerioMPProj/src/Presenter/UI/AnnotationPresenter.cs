@@ -13,6 +13,8 @@ using Ixrerio.MP.Proj.Model.UI;
 using Ixrerio.Data.Res;
 using Jalterel.Core.Pricelist;
 using System.Windows.Media;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
 
 namespace Ixrerio.MP.Proj.Presenter.UI
 {
@@ -21,7 +23,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 	/// annotated, undo and redo over its annotations, export and rotation, and which controls are
 	/// enabled.
 	/// </summary>
-	public class AnnotationPresenter : Presenter<AnnotationModel>
+	public class AnnotationPresenter : Core.Sys.Presenter<AnnotationModel>
 	{
 		/// <summary>
 		/// Used when SelectedDrawType is set to null, so the selected tool is never left empty.
@@ -74,11 +76,11 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 		{
 			get
 			{
-				return this.SelectedDrawType.HasValue && this.SelectedDrawType.Value == AnnotationDrawType.Circle;
+				return this.SelectedDrawType.HasValue && this.SelectedDrawType.Value == AnnotationDrawType.Ellipse;
 			}
 			set
 			{
-				this.SelectedDrawType = AnnotationDrawType.Circle;
+				this.SelectedDrawType = AnnotationDrawType.Ellipse;
 			}
 		}
 		public bool RectangleChecked
@@ -291,8 +293,10 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 		public ObservableCollection<Annotation> AnnotationCollection
 		{
 			// The empty collection is new on every read, so anything added to it without a photo
-			// is lost. With a photo, the annotation layer is assumed to be non-null.
-			get { return !this.HasPhotoObject ? new ObservableCollection<Annotation>() : this.PhotoObject.AnnotationLayer.AnnotationCollection; }
+			// is lost. With a photo, the annotation layer is assumed to be non-null; a layer that
+			// holds a plain collection (not the observable one 130's annotation presenter sets) is
+			// handed out as a copy.
+			get { return !this.HasPhotoObject ? new ObservableCollection<Annotation>() : (this.PhotoObject.AnnotationLayer.AnnotationCollection as ObservableCollection<Annotation> ?? new ObservableCollection<Annotation>(this.PhotoObject.AnnotationLayer.AnnotationCollection)); }
 		}
 
 		public AnnotationDrawType? SelectedDrawType
@@ -550,9 +554,9 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 
 			if (this.ExportWithAnnotations)
 			{
-				this.PhotoObject.GetAttachmentBytes(this.PhotoObject, AttachmentType.AnnotationFile, (annotationBytes) =>
+				this.PhotoObject.GetAttachmentBytes(this.PhotoObject, AttachmentType.ANNOTATION, (annotationBytes) =>
 				{
-					this.PhotoObject.GetAttachmentBytes(this.PhotoObject, AttachmentType.ImageFile, (imageBytes) =>
+					this.PhotoObject.GetAttachmentBytes(this.PhotoObject, AttachmentType.IMAGE, (imageBytes) =>
 					{ 
 						// If either part is missing, the other is used alone. Both parts are
 						// merged only when both exist.
@@ -563,7 +567,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 				return;
 			}
 
-			this.PhotoObject.GetAttachmentBytes(this.PhotoObject, AttachmentType.ImageFile, (imageBytes) =>
+			this.PhotoObject.GetAttachmentBytes(this.PhotoObject, AttachmentType.IMAGE, (imageBytes) =>
 				{
 					onComplete(imageBytes);
 				});
@@ -594,7 +598,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 			{
 				// The saved annotation attachment is replaced by the image alone, rotated by the
 				// current angle, so it no longer shows any drawings.
-				this.PhotoObject.SetAttachmentBytes(this.PhotoObject, ImageTransform.Transform(this.PhotoObject.ImageBytes, this.Angle), AttachmentType.AnnotationFile);
+				this.PhotoObject.SetAttachmentBytes(this.PhotoObject, ImageTransform.Transform(this.PhotoObject.ImageBytes, this.Angle), AttachmentType.ANNOTATION);
 
 				this.HasMobileAnnotated = false;
 				this.CleanupAnnotations();
@@ -684,7 +688,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 				{
 					this.PhotoObject.AnnotationBytes = SysFunc.RunFunc(GetImageArrayWithAnnotations, photoObject);
 
-					this.PhotoObject.SetAttachmentBytes(this.PhotoObject, this.PhotoObject.AnnotationBytes, AttachmentType.AnnotationFile);
+					this.PhotoObject.SetAttachmentBytes(this.PhotoObject, this.PhotoObject.AnnotationBytes, AttachmentType.ANNOTATION);
 				}
 
 				this.UpdateImageHandles(false);
@@ -699,8 +703,8 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 				// save the rotated image
 				byte[] imgBytes = ImageTransform.Transform(this.PhotoObject.ImageBytes, this.Angle);
 				this.PhotoObject.ThumbnailBytes = XImage.CreateThumbnailImageBytes(imgBytes);
-				this.PhotoObject.SetAttachmentBytes(this.PhotoObject, this.PhotoObject.ThumbnailBytes, AttachmentType.ThumbnailFile);
-				this.PhotoObject.SetAttachmentBytes(this.PhotoObject, imgBytes, AttachmentType.ImageFile);
+				this.PhotoObject.SetAttachmentBytes(this.PhotoObject, this.PhotoObject.ThumbnailBytes, AttachmentType.THUMBNAIL);
+				this.PhotoObject.SetAttachmentBytes(this.PhotoObject, imgBytes, AttachmentType.IMAGE);
 				this.PhotoObject.WasRotated = false;
 			}
 		}

@@ -11,6 +11,7 @@ using Ixrerio.Busi.EstimateData;
 using Core.Interface.ITables;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.ProjDoc;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.Proj.Presenter.UI {
 	/// <summary>

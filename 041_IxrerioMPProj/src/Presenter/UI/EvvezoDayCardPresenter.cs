@@ -126,7 +126,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI {
 
       AdministrativeSmartlistModel adjusterSmartlistModel = new AdministrativeSmartlistModel (contactSLID);
       adjusterSmartlistModel.Initialize (ContactTypeEnum.EMPLOYEE, xm8State, xm8State.Translator,
-        new[] { EmployeeName });
+        new[] { EmployeeName }, SmartListModel.SLFlags.SL_NONE);
       ContactSmartListPresenter presenter = new ContactSmartListPresenter (adjusterSmartlistModel);
       presenter.WindowClosedEvent += AdjusterSLWindowClosed;
       if (_showAdjusterSL != null)

@@ -7,7 +7,6 @@ using System.Collections.Specialized;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using System.Windows.Input;
-using Core.Data.Brokers;
 
 namespace Ixrerio.MP.Proj.Presenter.UI
 {

@@ -457,8 +457,8 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 			firstCheck = string.IsNullOrEmpty(address.Street) ||
 				string.IsNullOrEmpty(address.Postal) ||
 				string.IsNullOrEmpty(address.City);
-			secondCheck = (address.Format == AddressFormats.STATE_POSTAL_CODE && string.IsNullOrEmpty(address.State)) ||
-				(address.Format == AddressFormats.COUNTY_COUNTRY_POSTAL_CODE && string.IsNullOrEmpty(address.County));
+			secondCheck = (address.Format == AddressFormats.NorthAmerica && string.IsNullOrEmpty(address.State)) ||
+				(address.Format == AddressFormats.UK && string.IsNullOrEmpty(address.County));
 
 			if(firstCheck || secondCheck)
 			{
@@ -625,7 +625,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 					street += " " + addressDoc.Street3;
 				}
 				city = addressDoc.City;
-				state = addressDoc.Format == AddressFormats.COUNTY_COUNTRY_POSTAL_CODE ? addressDoc.County : addressDoc.State;
+				state = addressDoc.Format == AddressFormats.UK ? addressDoc.County : addressDoc.State;
 				postal = addressDoc.Postal;
 				country = CountryCode.GetCode2(addressDoc.Country);
 				// Format with no new lines...
@@ -983,7 +983,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 				Element providers = documentHeadElement.GetFirstChildByTag(TAG_PROVIDERS);
                 int providerEleCount = providers.GetChildEleCount();
 				DateTime dateTime = DateTime.Now;
-				XWDateTime timeImported = new XWDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, SaveFormat.Internal);
+				XWDateTime timeImported = new XWDateTime(dateTime.Year, dateTime.Month, dateTime.Day, dateTime.Hour, dateTime.Minute, dateTime.Second, SaveFormat.DateTime);
 				for(int index = 0; index < providerEleCount; ++index)
 				{
 					Element provider = providers.GetNthChild(index);

@@ -9,6 +9,8 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.MP.Proj.Model.UI;
 using System.Linq.Expressions;
 using System.Collections.Generic;
+using SysMath = Jalterel.Core.Calculations.SysMath;
+using Ixrerio.Data.SystemDoc;
 
 namespace Ixrerio.MP.Proj.Presenter.UI
 {
@@ -36,7 +38,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 				var settings = this.EstData.Xm8State.UserLastUsed;
 				if (!settings.HasAnnotationSettings)
 				{
-					settings.AnnotationSettings = AnnotationModel._defaultPropertySettings.FillAnnotationDoc(new AnnotationDoc());
+					settings.AnnotationSettings = AnnotationModel._defaultPropertySettings.FillAnnotationDoc(new Core.Data.AnnotationDoc());
 				}
 				this._currAnnotation = new Annotation(settings.AnnotationSettings);
 				// A thickness of zero leaves StrokeThickness unset. Its getter then picks the
@@ -87,7 +89,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 		public void SaveAnnotationSettings()
 		{
 			// Replaces the stored settings with a new document built from the current annotation.
-			this.EstData.Xm8State.UserLastUsed.AnnotationSettings = this.Annotation.FillAnnotationDoc(new AnnotationDoc());
+			this.EstData.Xm8State.UserLastUsed.AnnotationSettings = this.Annotation.FillAnnotationDoc(new Core.Data.AnnotationDoc());
 		}
 
 		public event PropertyChangedEventHandler PropertyChanged;

@@ -289,7 +289,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 
             // RotateCounterClockwiseButton.
             RotateCounterClockwiseButton = new ImageButtonController(true, string.Empty,
-                IMAGE_PATH + "rotate2.png", () => PrepareToRotate(-90))
+                IMAGE_PATH + "rotate2.png", () => PrepareToRotate(-90), null)
             {
                 Margin = _margin,
                 Width = double.NaN,
@@ -299,7 +299,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 
             // RotateClockwiseButton.
             RotateClockwiseButton = new ImageButtonController(true, string.Empty,
-                IMAGE_PATH + "rotate1.png", () => PrepareToRotate(90))
+                IMAGE_PATH + "rotate1.png", () => PrepareToRotate(90), null)
             {
                 Margin = _margin, 
                 Width = double.NaN,
@@ -309,7 +309,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 
             // AnnotateImageButton.
             AnnotateImageButton = new ImageButtonController(true, string.Empty,
-                IMAGE_PATH + "AnnotationLayer_T.png", AnnotateImage)
+                IMAGE_PATH + "AnnotationLayer_T.png", AnnotateImage, null)
             {
                 Margin = _margin,
                 Width = double.NaN,
@@ -1157,7 +1157,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 
                         string parentID = DEFAULT_FOLDER_ID;
 
-                        if (childGroup.GetGroupParent(ref noParent))
+                        if (childGroup.GetGroupParent(out noParent))
                         {
                             parentID = noParent.FullID;
                             if (!FolderDictionary.ContainsKey(parentID))
@@ -1808,7 +1808,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
                 
                 if (filteredImages.Any())
                 {
-                    aerialImages = aerialImages.Append(filteredImages);
+                    aerialImages = aerialImages.Concat(filteredImages);
                 }
             }
             
@@ -1848,7 +1848,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
                         var doc = _model.EstData.Images[photoObject.DocImageIndex];
                         if (doc != null)
                         {
-                            string file = doc.GetAnnotationImageFile();
+                            string file = doc.GetAnnotationImageFile(false);
 
                             if (!string.IsNullOrEmpty(file))
                             {
@@ -1879,7 +1879,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
 
                         if (doc != null)
                         {
-                            string file = doc.GetImageFile();
+                            string file = doc.GetImageFile(false);
 
                             if (!string.IsNullOrEmpty(file))
                             {
@@ -2419,7 +2419,7 @@ namespace Ixrerio.MP.Proj.Presenter.UI
             }
 
             var photoObject = new PhotoObject(photoObjectName, string.Empty, DefaultTakenBy,
-                null, photoObjectID
+                (XWDateTime)null, photoObjectID, 0
                 ) {
                     FileName = fileName, 
                     FilterID = (filterID == null || filterID == "*") ? string.Empty : filterID

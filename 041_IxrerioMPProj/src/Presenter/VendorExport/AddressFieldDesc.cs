@@ -11,6 +11,7 @@ using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.MP.Proj.Presenter.VendorExport
 {
@@ -56,7 +57,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 			Dictionary<CountryType, string> countriesRaw;
 			// Only the country names are kept; the per-country state lists from this call are
 			// ignored.
-			Jalterel.Core.Project.Busi.Countries.GetCountryInfo(((ICoreState)estData.Xm8State).IsAvailable(AvailableEnum.PostalExpansionUI), out dumb, out countriesRaw);
+			Jalterel.Core.Project.Busi.Countries.GetCountryInfo(((ICoreState)estData.Xm8State).IsAvailable(AvailableEnum.InternationalPostal), out dumb, out countriesRaw);
 			this.Countries = countriesRaw.Values.ToArray();
 			// States are filled only when the current country resolves to known country info,
 			// otherwise they stay unchanged.

@@ -10,6 +10,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
   using Jalterel.Core.Project.Contact;
   using Jalterel.Core.Project.Extensions.Contact;
   using Jalterel.Core.ResourceStrings.Data;
+  using Ixrerio.Data;
 
   /// <summary>The contact field desc.</summary>
   public class ContactFieldDesc : AddressFieldDesc
@@ -111,7 +112,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
         }
 
         // Reached only for Name or PhoneNumber when the value is null or empty.
-        return RS.IS_REQUIRED;
+        return Ixrerio.Data.Res.RS.IS_REQUIRED;
       }
     }
 
@@ -204,7 +205,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
     {
       returnType = typeof(VendorContactDoc);
 
-      var phone = new Data.Contact.PhoneDoc();
+      var phone = new Ixrerio.Data.Contact.PhoneDoc();
       phone.SetPhoneUnformatted(string.IsNullOrEmpty(this.PhoneNumber) ? string.Empty : this.PhoneNumber);
 
       // The extension is appended with the same " Ext. " separator that SetValue splits on;
@@ -213,7 +214,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
                     {
                       FieldName = this.Path,
                       Email = this.Email,
-                      Phone = phone.GetFullPhoneNumber(RS.CONTACT_EXT_) + (!string.IsNullOrEmpty(this.Extension) ? " Ext. " + this.Extension: string.Empty),
+                      Phone = phone.GetFullPhoneNumber(RS.CONTACT_EXT_, true) + (!string.IsNullOrEmpty(this.Extension) ? " Ext. " + this.Extension: string.Empty),
                       Name = this.Name,
                     };
 

@@ -13,9 +13,11 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 
   using Data;
 
-  using Data.ProjDoc;
 
   using Jalterel.Core.Project.Contact;
+  using Ixrerio.Data.ProjDoc;
+  using CanBeNullAttribute = Core.Sys.NoRes.CanBeNullAttribute;
+  using Ixrerio.Data;
 
   /// <summary>The custom field generator.</summary>
   public class CustomFieldGenerator
@@ -222,7 +224,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
       }
 
       var dpDoc = new DataPathsDoc();
-      this.EstData.Xm8State.CoreTables.GlobalData.GetAsync(Core.Interface.ITables.GlobalDataType.XmlDataPaths, (docBytes) =>
+      this.EstData.Xm8State.CoreTables.GlobalData.GetAsync(Core.Interface.ITables.GlobalDataType.VendorUIDataPaths, (docBytes) =>
         {
           // When no bytes come back, onComplete is never called.
           if (docBytes != null)
@@ -255,6 +257,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
     /// <param name="vendorsDefaultsDoc">The vendors defaults doc.</param>
     public void LoadVendorDefaults(VendorDefaultsDoc vendorsDefaultsDoc)
     {
+#if false // the vendors' defaults doc (IXm8State.VendorsDefaults) is held by no state in this tree
       // Without a passed doc, the saved defaults for this vendor are fetched, so VendorDoc must
       // not be null here. Either way the result is copied into the existing VendorDefaultsDoc.
       if (vendorsDefaultsDoc == null)
@@ -266,6 +269,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
       {
         this.VendorDefaultsDoc.CloneReferenceFrom(vendorsDefaultsDoc);
       }
+#endif
     }
 
     /// <summary>The initialize data path descs.</summary>
@@ -570,9 +574,9 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
       var appValueObj = this.GetDefaultValue(fieldDoc.Path, out isContact);
       // Saved phone values can be either a PhoneDoc or a plain string; anything else arrives as
       // null.
-      if (appValueObj is Data.Contact.PhoneDoc)
+      if (appValueObj is Ixrerio.Data.Contact.PhoneDoc)
       {
-        field.SetValue((Data.Contact.PhoneDoc)appValueObj);
+        field.SetValue((Ixrerio.Data.Contact.PhoneDoc)appValueObj);
       }
       else
       {

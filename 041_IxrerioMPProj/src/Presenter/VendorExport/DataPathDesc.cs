@@ -4,7 +4,8 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
   using System.Collections.Generic;
 
   using Data;
-  using Data.Contact;
+  using Ixrerio.Data;
+  using Ixrerio.Data.Contact;
 
   /// <summary>The data path desc.</summary>
   public class DataPathDesc

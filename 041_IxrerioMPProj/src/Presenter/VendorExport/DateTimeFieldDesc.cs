@@ -6,6 +6,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
   using Core.Sys.XactDocs;
 
   using Data;
+  using Ixrerio.Data;
 
   /// <summary>The date time field desc.</summary>
   public class DateTimeFieldDesc : DynamicFieldDesc
@@ -51,7 +52,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
         // DateTime.MinValue is the empty-date marker used throughout this class.
         if (this.IsRequired && propertyName == "SelectedDate" && this.SelectedDate == DateTime.MinValue)
         {
-          return Jalterel.Core.ResourceStrings.Data.RS.IS_REQUIRED;
+          return Ixrerio.Data.Res.RS.IS_REQUIRED;
         }
 
         return string.Empty;

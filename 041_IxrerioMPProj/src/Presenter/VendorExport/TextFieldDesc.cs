@@ -4,10 +4,12 @@ using Ixrerio.Data;
 
 namespace Ixrerio.MP.Proj.Presenter.VendorExport
 {
+#if false // TextType also stands in TextType.cs (ANY, NOTE, NONE), the copy its callers name; this one's members have no caller.
     /// <summary>
     /// Only describes how the field is edited; GetValue exports every kind with the "Text" type.
     /// </summary>
     public enum TextType { Text, Numeric, Multiline };
+#endif
 
     public class TextFieldDesc : DynamicFieldDesc
     {

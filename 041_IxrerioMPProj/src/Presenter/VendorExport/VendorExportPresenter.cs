@@ -14,7 +14,7 @@ using Ixrerio.MP.Proj.Model.VendorExport;
 
 namespace Ixrerio.MP.Proj.Presenter.VendorExport
 {
-    public class VendorExportPresenter : PresenterDialog<VendorExportModel>
+    public class VendorExportPresenter : Core.Sys.PresenterDialog<VendorExportModel>
     {
         public const bool USE_DATA_FROM_DATABASE = true;
 
@@ -54,7 +54,11 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 
         public VendorsDefaultsDoc VendorsDefaultsDoc
         {
+#if false // the vendors' defaults doc (IXm8State.VendorsDefaults) is held by no state in this tree
             get { return EstData.Xm8State.VendorsDefaults; }
+#else
+            get { return null; }
+#endif
         }
 
         public Action OnImportFinish { get; set; }
@@ -68,10 +72,11 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
         // Populates depending on what's checkboxed in estimate preferences, and what's got a supervisor vendor definition.
         private void ModelizeAndStoreVendors()
         {
+#if false // the vendors' defaults doc (IXm8State.VendorsDefaults) is held by no state in this tree
             byte[] bytes;
             // Vendor definitions come from global data, and the inclusion list from global profile
             // data.
-            EstData.Xm8State.CoreTables.GlobalData.Get(GlobalDataType.Vendors, out bytes);
+            EstData.Xm8State.CoreTables.GlobalData.Get(GlobalDataType.VendorUIVendors, out bytes);
 
             var vendorsInclusionKey = new Ixrerio.Interface.ITables.GlobalProfileDataType(GlobalProfileDataTypeEnum.VendorInclusion);
             byte[] binaryData;
@@ -89,6 +94,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
                 : vendorsDoc.ToList().FindAll(x => VendorsDefaultsDoc.CheckShowInList(x));
 
             ModelizeAndStoreVendors(vendors);
+#endif
         }
 
         public void ModelizeAndStoreVendors(IEnumerable<VendorDoc> vendors)

@@ -10,6 +10,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj.Model.VendorExport;
+using Core.MP.ExtensionMethods;
 
 namespace Ixrerio.MP.Proj.Presenter.VendorExport
 {

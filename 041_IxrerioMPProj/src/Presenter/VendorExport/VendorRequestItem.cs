@@ -128,7 +128,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 				// Placeholder items never load an import status, so they report OK.
 				if (ImportStatus == null)
 				{
-					return ImportVendorErrorStatus.OK;
+					return ImportVendorErrorStatus.Success;
 				}
 				return ImportStatus.Status;
 			}
@@ -141,10 +141,10 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 				switch (MessageType)
 				{
 				case ImportVendorErrorStatus.Error:
-					return RS.Error;
+					return Core.Data.Res.RS.ERROR;
 				case ImportVendorErrorStatus.Warning:
-					return RS.WARNING_STR;
-				case ImportVendorErrorStatus.OK:
+					return Core.Data.Res.RS.WARNING_STR;
+				case ImportVendorErrorStatus.Success:
 					return RS.OK;
 				default:
 					return RS.OK;

@@ -17,6 +17,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj.Model.VendorExport;
 using Ixrerio.Rpt.DataReports;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.Proj.Presenter.VendorExport
 {
@@ -24,7 +25,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 	/// Runs the request dialog: builds the custom fields, gathers vendor images, saves the
 	/// estimate, sends the request and records it.
 	/// </summary>
-	public class VendorRequestPresenter : PresenterDialog<VendorRequestModel>
+	public class VendorRequestPresenter : Core.Sys.Windows.PresenterDialog<VendorRequestModel>
 	{
 		private System.Collections.ObjectModel.ObservableCollection<DynamicFieldDesc> _customFieldDescs;
 
@@ -235,6 +236,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 
 		private void LoadVendorImages()
 		{
+#if false // no estimate in this tree knows the vendor image filter ID (EstData.VendorGroupingFullID)
 			foreach (ProjImageDoc item in ((ProjectDoc)EDPL.ED.EstimateDoc).Images.Items)
 			{
 				// Images tagged for all vendors, or for this vendor by its ID suffix, are
@@ -245,11 +247,12 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 					GetAttachment(item);
 				}
 			}
+#endif
 		}
 
 		private void GetAttachment(ProjImageDoc imageDoc)
 		{
-			string imageFile = imageDoc.GetImageFile(CreateAttachmentOptions.None, null);
+			string imageFile = imageDoc.GetImageFile(false);
 			EDPL.ED.GetAttachment(imageFile, delegate(byte[] imageBytes)
 			{
 				// Bytes are keyed by image type, so two images of the same type would give a
@@ -277,7 +280,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 
 		private void SaveDefaults()
 		{
-			ShowMessageBox(Core.Sys.Windows.MessageType.Information, "Not Implemented");
+			ShowMessageBox(Core.Sys.Windows.MessageType.Info, "Not Implemented");
 			CloseWindow();
 		}
 
@@ -324,6 +327,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 
 		public void MakeRequestSO()
 		{
+#if false // the estimate save this request needs (EstData.SaveFemaDocs, EDPL.SaveEstimate) is not in this tree
 			AddVendorFields();
 			EstData theEstData = EDPL.ED;
 			// Sketch and FEMA data are written into the estimate before saving so the saved
@@ -352,7 +356,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 						((ProjectDoc)theEstData.EstimateDoc).VendorRequests.Add(new VendorRequestDoc
 						{
 							GeneralInfoDoc = DataMiner.ExchangeDoc.GeneralInfoDoc,
-							TimeCreated = new XWDateTime(utc: true)
+							TimeCreated = new XWDateTime(DateTime.UtcNow, SaveFormat.Utc)
 						});
 						theEstData.Changed = true;
 					}
@@ -371,6 +375,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorExport
 					}
 				}
 			}
+#endif
 		}
 
 		public void ImportFinished()

@@ -480,7 +480,7 @@ namespace Ixrerio.MP.Proj.Presenter.VendorInvoice
         /// </summary>
         public override bool OnClosing()
         {
-            if (_model.DialogResult != Result.Undefined)
+            if (_model.DialogResult != Result.None)
             {
                 // Copied to a local so a handler removed during the check cannot leave a null
                 // delegate to be invoked.

@@ -14,7 +14,6 @@ using Core.MP;
 using Core.Data.Res;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Interface.Spans;
 using Ixrerio.Data;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Data.Res;
@@ -22,7 +21,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Dim;
-using Ixrerio.Busi.Assignment;
 using Ixrerio.Busi.Search;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
@@ -30,10 +28,10 @@ using Ixrerio.Busi.PLData;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.MP.DataTransfer.ViewModel;
 using Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers;
-using Ixrerio.MP.DataTransfer.View;
 using Ixrerio.MP.DataTransfer.Model;
 using Ixrerio.MP.DataTransfer.Presenter;
 using Ixrerio.Busi.Monetary;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.Proj.ViewModel.App
 {
@@ -230,7 +228,7 @@ namespace Ixrerio.MP.Proj.ViewModel.App
             // A row that is not a ProjectPagedSLRow turns into null here. The Status read in the
             // next line would then throw.
             var projRows = selRows.Select(row => row as ProjectPagedSLRow);
-            var checkedOut = projRows.Where(row => row.Status == (Int16)OnlineProjStatus.CheckedOut);
+            var checkedOut = projRows.Where(row => row.Status == (Int16)Ixrerio.Data.ProjDoc.ProjectStatus.CheckedOut);
             if (checkedOut.Any())
             {
                 // Copied into a list so the rows can still be removed after the question is
@@ -299,8 +297,8 @@ namespace Ixrerio.MP.Proj.ViewModel.App
 
             IsBusy = true;
             // Retrieves into the local file system from the instance chosen in SetDataContext.
-            _transferManager.DoTransfer(_instanceToRetrieve, xfrItemsList, XfrAction.RetrieveFromOnline,
-                                        XfrDestinationType.Filesystem, null, null,
+            _transferManager.DoTransfer(_instanceToRetrieve, xfrItemsList, XfrAction.Receive,
+                                        XfrDestinationType.File, null, null,
                 (retrievedItems) =>
                 {
                     IsBusy = false;

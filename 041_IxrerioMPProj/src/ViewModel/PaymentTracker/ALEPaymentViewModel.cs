@@ -52,8 +52,8 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
             _luInfo = new PTLossOfUseInfo(ptInfo);
 
             this.ALERows = ALERow.GetRows(_luInfo, LossOfUseCoverageType.ALE);
-            this.FRRows = ALERow.GetRows(_luInfo, LossOfUseCoverageType.FR);
-            this.CARows = ALERow.GetRows(_luInfo, LossOfUseCoverageType.CA);
+            this.FRRows = ALERow.GetRows(_luInfo, LossOfUseCoverageType.FairRental);
+            this.CARows = ALERow.GetRows(_luInfo, LossOfUseCoverageType.CivilAuthority);
 
             // The messenger is a singleton, so this handler keeps the view model alive until
             // FinalCleanUp removes it.
@@ -198,7 +198,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
                 var message = RS.ARE_YOU_FINISHED_ENTERING_RECEIPTS_WITH_THIS_COLLABORATION;
                 MessageBoxModel.MessageBoxDialogClosed messageCallBack =
                     (result, messageModel) => {
-                        if (result == Result.YES) {
+                        if (result == Result.Yes) {
                             DoRecordPayments(true, true);
                         }
                         else {
@@ -221,7 +221,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
         private void DoRecordPayments(bool package, bool closePaymentTracker) {
             _package = package;
             _closePaymentTracker = closePaymentTracker;
-            PTReport.PostLossOfUsePayment(_ptInfo, this.Date, this.CheckNumber, this.Notes, _luInfo);
+            PTReport.PostLossOfUsePayment(_ptInfo, this.Date, this.CheckNumber, this.Notes, _luInfo, null);
             if (_dataChangedCallback != null) _dataChangedCallback(true, false, false);
             this.OnClose();
         }
@@ -335,8 +335,8 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
             var result = new ObservableCollection<ALERow>();
             // Coverage FR gets only the rent or mortgage row; other coverage types get one row per
             // expense type in enum order.
-            if(covType == LossOfUseCoverageType.FR)
-                result.Add(new ALERow(luInfo, covType, LossOfUseExpenseType.RENT_MORTGAGE));
+            if(covType == LossOfUseCoverageType.FairRental)
+                result.Add(new ALERow(luInfo, covType, LossOfUseExpenseType.Rent));
             else {
                 foreach(var expType in Enum.GetValues(typeof(LossOfUseExpenseType))) {
                     result.Add(new ALERow(luInfo, covType, (LossOfUseExpenseType)expType));

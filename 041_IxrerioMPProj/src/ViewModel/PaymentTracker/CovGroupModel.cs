@@ -7,7 +7,6 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
     using Core.MP.Model;
     using Ixrerio.Data.Res;
     using System.ComponentModel;
-    using Ixrerio.MP.Proj.Extensions;
 
     /// <summary>
     /// Wraps a coverage group so the view can bind its selection; the state lives in the wrapped

@@ -141,7 +141,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
                             let rcvrItem = item as PTGroupRecRow
                             where rcvrItem != null && !DeletedRowIDs.Contains(rcvrItem.Num)
                             select item;
-                RefreshPagedData(this, new RefreshPagedDataEventArgs(RefreshPagedDataEventArgs.RefreshReason.Update, items));
+                RefreshPagedData(this, new RefreshPagedDataEventArgs(RefreshPagedDataEventArgs.RefreshReason.DataChanged, items));
             }
         }
 

@@ -256,7 +256,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
                         ItemActIDList ids = new ItemActIDList();
                         // A row that was paid on a check always opens read-only, whatever the
                         // list's own mode.
-                        _openGT(num, ids, _readOnly || row.WasPaid ? Editability.ReadOnly : Editability.Edit);
+                        _openGT(num, ids, _readOnly || row.WasPaid ? Editability.ReadOnly : Editability.OpenEdit);
                     }
                 }
                 // Refresh runs even when no callback is set, so changes made in the opened form

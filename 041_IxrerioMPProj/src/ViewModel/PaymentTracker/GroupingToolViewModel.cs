@@ -664,12 +664,12 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
 												AddRowToGroupList(ref acv, ref prevPaid, ref priorARC, ref allowed, ref num, PTHeader, PTitemAct, PTItem, hdrIDs);
 											}
 										}
-									} while (PTItem.GetNext(out PTitemAct));
+									} while (PTItem.GetNext(ref PTitemAct));
 								}
 							}
-						} while (PTHeader.GetNext(out PTItem));
+						} while (PTHeader.GetNext(ref PTItem));
 					}
-				} while (_ptInfo.PaymentTracker.Worksheet.GetNext(out PTHeader));
+				} while (_ptInfo.PaymentTracker.Worksheet.GetNext(ref PTHeader));
 			}
 
 			_acvAmount = acv;

@@ -7,7 +7,6 @@ using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Data.ProjDoc;
 using Core.MP.Model;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.Proj.Extensions;
 using Ixrerio.MP.Low;
 using System.Collections.ObjectModel;
 
@@ -430,7 +429,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
         {
             if (_showReasons)
             {
-                GetListAsync(Core.Interface.ITables.ProfileListType.SupplementReasons, suppList =>
+                GetListAsync(Core.Interface.ITables.ProfileListType.SupplementReason, suppList =>
                 {
                     foreach (var item in suppList)
                     {
@@ -452,7 +451,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
 
                     // Correction reasons load only after supplement reasons, so onComplete fires
                     // once, after both lists are filled.
-                    GetListAsync(Core.Interface.ITables.ProfileListType.CorrectionReasons, corrList =>
+                    GetListAsync(Core.Interface.ITables.ProfileListType.CorrectionReason, corrList =>
                     {
                         foreach (var item in corrList)
                         {

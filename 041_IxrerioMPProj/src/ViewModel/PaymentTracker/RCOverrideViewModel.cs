@@ -338,7 +338,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
 
             //Calc Box model initialization
             model = new CalcBoxModel {
-                Format = CalcBoxFormat.Money,
+                Format = CalcBoxFormat.Currency,
                 MinValue = min,
                 NumDecimalPlaces = 2,
                 NumDigits = 20,

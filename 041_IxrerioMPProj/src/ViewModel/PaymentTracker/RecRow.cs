@@ -70,7 +70,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
         }
 
         private string _desc;
-        [ExcelField(ExcelFormatType.Text)]
+        [ExcelField(ExcelFormatType.String)]
         [CanBeNull]
         public string Desc
         {
@@ -149,7 +149,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
         }
 
         private string _note;
-        [ExcelField(ExcelFormatType.Text)]
+        [ExcelField(ExcelFormatType.String)]
         [CanBeNull]
         public string Note
         {

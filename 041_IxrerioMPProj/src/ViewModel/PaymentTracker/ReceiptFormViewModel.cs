@@ -7,14 +7,11 @@ using System.Windows.Controls;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.MP.Presenter;
-using Core.MP.View;
-using Core.MP.XactNetUI;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
-using ConvertToDbls = Ixrerio.Busi.PaymentTracker.ConvertToDbls;
 using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
@@ -253,7 +250,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
 			// for the item with this receipt's quantity already counted. For example, with maxQty
 			// 3 and an existing Qty of 2, up to 5 can be entered.
 			var quantityPresenter = new CalcBoxPresenter(new CalcBoxModel {
-				Format = CalcBoxFormat.QTY_SELECTION,
+				Format = CalcBoxFormat.Number,
 				MaxValue = maxQty + (_isNew ? 0.0 : receipt.Qty),
 				MinValue = 0,
 				NumDecimalPlaces = 2,
@@ -283,7 +280,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
 			TaxRatePresenter = new CalcBoxPresenter(new CalcBoxModel {
 				MinValue = 0,
 				DoubleVal = receipt.SalesTaxRate,
-				Format = CalcBoxFormat.TaxRate,
+				Format = CalcBoxFormat.Rate,
 				NumDecimalPlaces = 2,
 				NumDigits = 3,
 				ReadOnly = readOnly
@@ -536,7 +533,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
 				return _date.Date;
 			}
 			set {
-				_date = new XWDateTime(value, SaveFormat.DatabaseSaveDateTime);
+				_date = new XWDateTime(value, SaveFormat.DateTime);
 				_receipt.Date = _date;
 				OnChange("Date");
 			}
@@ -942,7 +939,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
 				return _date.Date;
 			}
 			set {
-				_date = new XWDateTime(value, SaveFormat.DatabaseSaveDateTime);
+				_date = new XWDateTime(value, SaveFormat.DateTime);
 				OnChange("Date");
 			}
 		}

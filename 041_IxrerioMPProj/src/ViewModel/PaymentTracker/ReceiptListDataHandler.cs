@@ -61,7 +61,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker {
       if (RefreshPagedData != null) {
         // The reload hands over the stored collection itself, not a copy.
         RefreshPagedData(this,
-          new RefreshPagedDataEventArgs(RefreshPagedDataEventArgs.RefreshReason.ReloadAll, _receipts));
+          new RefreshPagedDataEventArgs(RefreshPagedDataEventArgs.RefreshReason.All, _receipts));
       }
     }
 

@@ -169,7 +169,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
 			var lang = new ReceiptSLLanguageContext
 			{
 				ARCIncludesAllACV = _arcIncludesAllACV,
-				ShowAmericanFamilyExtraInfo = _ptInfo != null && ((ProjectDoc) _ptInfo.EstData).Info.ProfileCode == "72" && ((ICoreState) _ptInfo.EstData.Xm8State).CultureCode.IsEnglishUS(),
+				ShowAmericanFamilyExtraInfo = _ptInfo != null && ((ProjectDoc) _ptInfo.EstData).Info.ProfileCode == "72" && SysLang.IsEnglishUS(((ICoreState) _ptInfo.EstData.Xm8State).CultureCode),
 				ReadOnly = readOnly
 			};
 			_readOnly = readOnly;
@@ -424,7 +424,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
 			{
 				PTItemDoc item;
 				_act.GetItem(out item);
-				return _ptInfo.GetTranslatedItemDesc(item.ID, _act.Act, _act.IsPWI);
+				return _ptInfo.GetTranslatedItemDesc(item.ID, _act.Act, _act.IsPWI, false);
 			}
 		}
 
@@ -501,19 +501,19 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
 		{
 			// The per-item amounts use the estimate's unit price decimal places rather than the 2
 			// places used for totals.
-			get { return _act.GetRCBEstimatedPerItem().FormatCurrency(_estData.QuickLookup.UnitPriceDecPlaces); }
+			get { return SysString.FormatCurrency(_act.GetRCBEstimatedPerItem(), _estData.QuickLookup.UnitPriceDecPlaces); }
 		}
 
 		[NotNull]
 		public string ACVDisplayEA
 		{
-			get { return _act.GetACVPerItem().FormatCurrency(_estData.QuickLookup.UnitPriceDecPlaces); }
+			get { return SysString.FormatCurrency(_act.GetACVPerItem(), _estData.QuickLookup.UnitPriceDecPlaces); }
 		}
 
 		[NotNull]
 		public string RCDisplayEA
 		{
-			get { return _act.GetReplacementCostPerItem().FormatCurrency(_estData.QuickLookup.UnitPriceDecPlaces); }
+			get { return SysString.FormatCurrency(_act.GetReplacementCostPerItem(), _estData.QuickLookup.UnitPriceDecPlaces); }
 		}
 
 

@@ -153,7 +153,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
             }
             set
             {
-                Date = new XWDateTime(value, SaveFormat.Local);
+                Date = new XWDateTime(value, SaveFormat.DateTime);
             }
         }
 
@@ -511,7 +511,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
             // The preview posts a real payment so its PDF report exists, then the callback voids
             // it and removes it from the payment list in the finally block; the preview never
             // leaves a recorded payment behind, even when showing the report throws.
-            _ptInfo.PostCombinedACVRCDeferredPayments(covIDs, Date, _checkNum, notes, Cultures.Current, () =>
+            PTReport.PostCombinedACVRCDeferredPayments(_ptInfo, covIDs, Date, _checkNum, notes, Cultures.Current, () =>
                                                                                     {
                                                                                         PTPaymentDoc paymentDoc = null;
                                                                                         try
@@ -524,7 +524,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
                                                                                             {
                                                                                                 var pdfFile = paymentDoc.GetPDFFileFromPDFReport();
 
-                                                                                                var options = new PrintLibOptions {PrintFile = pdfFile};
+                                                                                                var options = new PrintLibOptions(Cultures.Current) {PrintFile = pdfFile};
                                                                                                 // The owner window is fetched once through
                                                                                                 // GetIwin32Window and cached, so later previews
                                                                                                 // reuse the same owner; if no handler is attached
@@ -724,7 +724,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
             // the limit warning was shown.
             ClearHighlightFlags(covIDs);
             var notes = Notes;
-            _ptInfo.PostCombinedACVRCDeferredPayments(covIDs, Date, CheckNum, notes, Cultures.Current, () =>
+            PTReport.PostCombinedACVRCDeferredPayments(_ptInfo, covIDs, Date, CheckNum, notes, Cultures.Current, () =>
                                                                                                             {
                                                                                                                 // The post callback notifies the owner, marks the
                                                                                                                 // close as coming from submit, saves the print
@@ -821,7 +821,7 @@ namespace Ixrerio.MP.Proj.ViewModel.PaymentTracker
         {
             _changed = true;
             _ptInfo.EstData.Changed = true;
-            ((ProjectDoc)_ptInfo.EstData).Info.DateTimeLastModified = new XWDateTime(true, SaveFormat.Xml);
+            ((ProjectDoc)_ptInfo.EstData).Info.DateTimeLastModified = new XWDateTime(true, SaveFormat.DateTime);
             var gmtOffset = "";
             bool daylightSaving;
             _ptInfo.EstData.GetZipGmtOffset(out gmtOffset, out daylightSaving);

@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.MP.Model;
 using Core.Sys;
 using Ixrerio.Data;
@@ -50,7 +50,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch
 			{
 				// Visible for users and company defaults when profile-defined, and for all
 				// defaults when not.
-				return ((SelectedUser == SettingsUserSet.Users || SelectedUser == SettingsUserSet.CompanyDefaults) 
+				return ((SelectedUser == SettingsUserSet.NewUsers || SelectedUser == SettingsUserSet.CompanyDefaults) 
 							&& ProfileDefined) || 
 						((SelectedUser == SettingsUserSet.AllDefaults) 
 							&& !ProfileDefined);
@@ -59,7 +59,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch
 
 		public bool NewUsers
 		{
-			get { return (SelectedUser == SettingsUserSet.Users); }
+			get { return (SelectedUser == SettingsUserSet.NewUsers); }
 		}
 
 		public bool IsSystem

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core.Busi.Sketch;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.Model;

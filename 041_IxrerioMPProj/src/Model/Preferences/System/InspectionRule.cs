@@ -9,12 +9,12 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
     using global::System.Text;
     using global::System.Windows.Input;
     using Core.Data;
-    using Core.Data.PreferenceChanges;
+    using static Core.Data.PreferenceChanges;
     using Core.Sys;
-    using Core.XactNet.Service.DocumentService;
     using Ixrerio.Data.InspRes;
     using Ixrerio.Data.PLDoc;
     using Ixrerio.Data.Res;
+    using RS = Ixrerio.Data.Res.RS;
 
     /// <summary>
     /// Helper class to build objects to bind Inspection Rules Preferences to user interface controls
@@ -139,7 +139,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
             // Whether each setting can be edited is read once at construction and never
             // recalculated, even though the setting values themselves are read live from the doc.
             this._allowRunOnCompleteChanges = doc.IsSettingEnabled(companyType, profileCode, InspSettingsEnum.RunOnComplete);
-            this._allowRunOnPrintChanges = doc.IsSettingEnabled(companyType, profileCode, InspSettingsEnum.CheckOnPrint);
+            this._allowRunOnPrintChanges = doc.IsSettingEnabled(companyType, profileCode, InspSettingsEnum.RunOnPrint);
             this._allowRuleRelatedStringChanges = doc.IsSettingEnabled(companyType, profileCode, InspSettingsEnum.RuleRelatedString);
             this._allowMaximumChanges = doc.IsSettingEnabled(companyType, profileCode, InspSettingsEnum.Maximum);
 
@@ -155,7 +155,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
             this.RuleLabelCode = Ixrerio.Data.InspRes.RC.GetConcatString(this.UpperRuleName, "_DESC");
             // This is the same kind of write-back as above. It also leaves the change flags
             // untouched.
-            this.EnableRunOnPrint = doc.GetBoolSetting(companyType, profileCode, InspSettingsEnum.CheckOnPrint);
+            this.EnableRunOnPrint = doc.GetBoolSetting(companyType, profileCode, InspSettingsEnum.RunOnPrint);
             this.RuleCategory = Ixrerio.Data.InspRes.RC.GetConcatString(this.UpperRuleName, "_RULE_GROUP");
             var customRule = doc.IsCustomRule;
             this.RuleType = customRule ? RS.CUSTOM_INSPECTION_RULES : RS.MAIN_INSPECTION_RULES;
@@ -203,12 +203,12 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
         {
             get
             {
-                return this._doc.GetBoolSetting(this._companyType, this._profileCode, InspSettingsEnum.CheckOnPrint);
+                return this._doc.GetBoolSetting(this._companyType, this._profileCode, InspSettingsEnum.RunOnPrint);
             }
 
             set
             {
-                this._doc.SetBoolSetting(this._companyType, this._profileCode, InspSettingsEnum.CheckOnPrint, value);
+                this._doc.SetBoolSetting(this._companyType, this._profileCode, InspSettingsEnum.RunOnPrint, value);
                 this.MarkChanged();
             }
         }

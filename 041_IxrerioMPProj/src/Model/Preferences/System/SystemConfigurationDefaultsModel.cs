@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using Core.Data;
 using Core.Data.Enums;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.Sys;
@@ -278,7 +278,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System {
 		/// </summary>
 		private void BuildApplicationFeatures() {
 			ApplicationFeatures.Clear();
-			bool valsAvailable = _xm8State.IsAvailable(AvailableEnum.Valuation);
+			bool valsAvailable = _xm8State.IsAvailable(AvailableEnum.ValuationModules);
 
 			_xm8State.CoreTables.GetCDKeyFeaturesAsync(delegate(IList<string> appFeatures) {
 				{

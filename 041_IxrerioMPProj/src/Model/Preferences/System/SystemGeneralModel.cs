@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using Core.Sys;
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Data.Res;
 using Core.Interface.ITables;
 using Ixrerio.Interface.ITables;
@@ -84,7 +84,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 			// A missing record falls back to defaults, so the settings properties never need a
 			// null check.
 			_sysSettings = desktopPreferenceData.SysSettingsRec ?? new SysSettingsRecord();
-			IsSolveLio = (CompanyTypeEnum.SOLVELIO_PROVIDER == desktopPreferenceData.CompanyType);
+			IsSolveLio = (CompanyTypeEnum.SolveLio == desktopPreferenceData.CompanyType);
 		}
 
 		/// <summary>
@@ -174,11 +174,11 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 		{
 			get
 			{
-				return (ProxyServerOption.WithLogin == _desktopPreferenceData.ProxyServerOption);
+				return (ProxyServerOption.YesAuthRequired == _desktopPreferenceData.ProxyServerOption);
 			}
 			set
 			{
-				_desktopPreferenceData.ProxyServerOption = value ? ProxyServerOption.WithLogin : ProxyServerOption.NoProxy;
+				_desktopPreferenceData.ProxyServerOption = value ? ProxyServerOption.YesAuthRequired : ProxyServerOption.No;
 				// Comparing with the snapshot means that toggling the proxy on and off again
 				// leaves the flag false.
 				_changeFlags.UsesProxyChanged = !(_desktopPreferenceData.ProxyServerOption == _origDesktopPreferenceData.ProxyServerOption);
@@ -347,7 +347,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 		{
 			get
 			{
-				return (IsAvailable != null) && IsAvailable(AvailableEnum.MODIFY_SECURITY_GROUPS);
+				return (IsAvailable != null) && IsAvailable(AvailableEnum.ModifySecurityGroups);
 			}
 		}
 

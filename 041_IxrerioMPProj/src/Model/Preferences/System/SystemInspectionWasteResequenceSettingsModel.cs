@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Ixrerio.Data;
 
 namespace Ixrerio.MP.Proj.Model.Preferences.System

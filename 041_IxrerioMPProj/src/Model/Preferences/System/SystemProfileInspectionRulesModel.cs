@@ -6,10 +6,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
     using global::System.Diagnostics;
     using global::System.Linq;
     using Core.Data;
-    using Core.Data.PreferenceChanges;
-    using Core.MP.XactNet.Service;
+    using static Core.Data.PreferenceChanges;
     using Core.Sys;
-    using Core.Sys.SmartObjects;
     using Ixrerio.Data.InspRes;
     using Ixrerio.Data.PLDoc;
     using Ixrerio.Data.Res;
@@ -130,7 +128,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 
             // The whole settings doc is stored back, so every edit made through the InspectionRule
             // objects is persisted in a single write.
-            this._xm8State.CoreTables.GlobalData.AddOrUpdate(null, Core.Interface.ITables.GlobalDataType.InspectionRuleSetting, this._insDoc);
+            this._xm8State.CoreTables.GlobalData.AddOrUpdate(null, Core.Interface.ITables.GlobalDataType.InspectionSettings, this._insDoc);
             // A successful save always reports modified as true, even when no rule was actually
             // edited.
             modified = true;
@@ -171,7 +169,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
                 {
                     if (profiles != null)
                     {
-                        this._xm8State.Xm8Tables.PriceList.GetSelectionItemsAsync(profiles.ToList(), null, Interface.ITables.PLSelectionRestriction.Normal, this.OnPriceListSelectionsReady);
+                        this._xm8State.Xm8Tables.PriceList.GetSelectionItemsAsync(profiles.ToList(), null, Interface.ITables.PLSelectionRestriction.None, this.OnPriceListSelectionsReady);
                     }
                 });
         }
@@ -280,7 +278,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
                 if ((ruleName == "Inspect_Vendor_Invoices_1"
                      || ruleName == "Inspect_Vendor_Invoices_2"
                      || ruleName == "Inspect_Invoice_Supplements")
-                    && !this._xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.VendorInvoiceFeatureFlag))
+                    && !this._xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.VendorInvoices))
                 {
                     continue;
                 }

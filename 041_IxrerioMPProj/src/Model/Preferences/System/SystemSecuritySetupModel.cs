@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using Core.Sys;
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Interface.ITables;
 using Ixrerio.Interface.ITables;
 
@@ -67,7 +67,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 
 			SelectedSecurityGroups = new ObservableCollection<string>();
 			// iterate through the roles and add them without the prefix (since they are for the UI only)
-			foreach (var role in _securityMasterDoc.Roles)
+			foreach (RoleDoc role in _securityMasterDoc.Roles)
 			{
                 this.SelectedSecurityGroups.Add(Xm8State.Translator.SecurityGrpCodeToDisplay(role.Code));
 			}
@@ -201,7 +201,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 		{
 			get
 			{
-				return _securityMasterDoc.UserPasswordOptions == SecurityMasterDoc.PasswordOptions.Required;
+				return _securityMasterDoc.UserPasswordOptions == SecurityMasterDoc.PasswordOptions.PWD_OPT_REQUIRED;
 			}
 		}
 
@@ -212,7 +212,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 		{
 			get
 			{
-				return _securityMasterDoc.UserPasswordOptions == SecurityMasterDoc.PasswordOptions.Optional;
+				return _securityMasterDoc.UserPasswordOptions == SecurityMasterDoc.PasswordOptions.PWD_OPT_OPTION;
 			}
 		}
 
@@ -223,7 +223,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.System
 		{
 			get
 			{
-				return _securityMasterDoc.UserPasswordOptions == SecurityMasterDoc.PasswordOptions.NotUsed;
+				return _securityMasterDoc.UserPasswordOptions == SecurityMasterDoc.PasswordOptions.PWD_OPT_NOT_USED;
 			}
 		}
 

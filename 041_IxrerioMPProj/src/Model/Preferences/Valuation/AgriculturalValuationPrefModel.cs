@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
@@ -19,7 +19,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         /// The same changeFlags instance goes to the base and is kept here, so flags set by these
         /// properties are the ones the base holds.
         /// </summary>
-        public AgriculturalValuationPrefModel(bool isReadonly, bool isSystem, IXm8State xm8State, XTSettingsDoc xtSettings, AgriculturalValuationChangeFlags changeFlags) : base(isReadonly, isSystem, xm8State, xtSettings, ValuationType.AGRICULTURAL, changeFlags)
+        public AgriculturalValuationPrefModel(bool isReadonly, bool isSystem, IXm8State xm8State, XTSettingsDoc xtSettings, AgriculturalValuationChangeFlags changeFlags) : base(isReadonly, isSystem, xm8State, xtSettings, ValuationType.Agricultural, changeFlags)
         {
             _agChangeFlags = changeFlags;
         }

@@ -10,8 +10,7 @@ using Core.Data.Enums;
 using Ixrerio.Busi.Transfer;
 using Core.Data.Res;
 using Ixrerio.Data.Res;
-using Core.MP.Previews;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Data;
 
 namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
@@ -28,7 +27,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         CondoValuationChangeFlags _cndChanges;
 
         public CondoValuationPrefModel(bool isReadonly, bool isSystem, IXm8State xm8State, XTSettingsDoc xtSettings, CondoValuationChangeFlags changeFlags)
-            : base(isReadonly, isSystem, xm8State, xtSettings, ValuationType.Condo, changeFlags)
+            : base(isReadonly, isSystem, xm8State, xtSettings, ValuationType.CondoBareWallsIn, changeFlags)
         {
             _cndChanges = changeFlags;
         }

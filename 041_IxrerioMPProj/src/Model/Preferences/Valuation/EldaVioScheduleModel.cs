@@ -146,7 +146,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
     /// Grid row over one schedule item; setters clamp input and raise change only when the stored
     /// value actually changes.
     /// </summary>
-    public class ValuationPricingScheduleWrapper : System.ComponentModel.INotifyPropertyChanged
+    public class ValuationPricingScheduleWrapper : global::System.ComponentModel.INotifyPropertyChanged
     {
 
         public const string BEGINNING_AMOUNT_PROPERTY_NAME = "BeginningAmount";
@@ -229,9 +229,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         private void OnChange([NotNull]string propertyName)
         {
             if (PropertyChanged != null)
-                PropertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+                PropertyChanged(this, new global::System.ComponentModel.PropertyChangedEventArgs(propertyName));
         }
 
-        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+        public event global::System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
     }
 }

@@ -9,8 +9,7 @@ using Ixrerio.Busi;
 using Core.MP.XactNet;
 using Core.Data.Res;
 using Ixrerio.Data.Res;
-using Core.Data.ValDoc;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 
 namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
 {

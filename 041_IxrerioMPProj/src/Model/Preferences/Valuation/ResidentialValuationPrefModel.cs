@@ -1,6 +1,6 @@
 using GalaSoft.MvvmLight;
 using Core.Data.Enums;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.PLDoc;

@@ -1,5 +1,5 @@
 #region
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 #endregion
@@ -95,7 +95,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
 
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             b = _xtSettings.AgrUseACV;
             break;
 
@@ -103,10 +103,10 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             b = _xtSettings.CmcUseACV;
             break;
 
-          case ValuationType.CondoUnit:
+          case ValuationType.CondoBareWallsIn:
           // Condo units and condo complexes share the same Cnd settings, so a change made through
           // either type shows up in both.
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoAsBuilt:
             b = _xtSettings.CndUseACV;
             break;
 
@@ -126,7 +126,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
       {
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             _xtSettings.AgrUseACV = value;
             // The flag is taken from the baseline rather than from the previous value, so toggling
             // twice leaves it false.
@@ -138,8 +138,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             _changeFlags.UseAcvChanged = ( _origXtSettings.CmcUseACV != value );
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             _xtSettings.CndUseACV = value;
             _changeFlags.UseAcvChanged = ( _origXtSettings.CndUseACV != value );
             break;
@@ -169,7 +169,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
 
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             b = _xtSettings.AgrUsePercentageACV;
             break;
 
@@ -177,8 +177,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             b = _xtSettings.CmcUsePercentageACV;
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             b = _xtSettings.CndUsePercentageACV;
             break;
 
@@ -198,7 +198,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
       {
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             _xtSettings.AgrUsePercentageACV = value;
             // This follows the same baseline rule as UseACV. The percentage and ACV flags are
             // tracked separately, so each can change without the other.
@@ -210,8 +210,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             _changeFlags.IncludePctChanged = ( _origXtSettings.CmcUsePercentageACV != value );
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             _xtSettings.CndUsePercentageACV = value;
             _changeFlags.IncludePctChanged = ( _origXtSettings.CndUsePercentageACV != value );
             break;
@@ -241,7 +241,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
 
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             db = _xtSettings.AgrMaximumDepreciationPercentage;
             break;
 
@@ -249,8 +249,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             db = _xtSettings.CmcMaximumDepreciationPercentage;
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             db = _xtSettings.CndMaximumDepreciationPercentage;
             break;
 
@@ -270,7 +270,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
       {
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             _xtSettings.AgrMaximumDepreciationPercentage = value;
             // The percentages are compared exactly as doubles, so 50 and 50.0001 count as a
             // change. No range check against MaxDepreciationPctMaximum is made here.
@@ -282,8 +282,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             _changeFlags.MaximumDepreciationPercentageChanged = ( _origXtSettings.CmcMaximumDepreciationPercentage != value );
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             _xtSettings.CndMaximumDepreciationPercentage = value;
             _changeFlags.MaximumDepreciationPercentageChanged = ( _origXtSettings.CndMaximumDepreciationPercentage != value );
             break;
@@ -315,7 +315,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
 
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             b = _xtSettings.AgrUseCondition;
             break;
 
@@ -323,8 +323,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             b = _xtSettings.CmcUseCondition;
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             b = _xtSettings.CndUseCondition;
             break;
 
@@ -350,7 +350,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         {
           switch ( TypeOfValuation )
           {
-            case ValuationType.Agriculture:
+            case ValuationType.Agricultural:
               _xtSettings.AgrUseCondition = false;
               _xtSettings.AgrUseEffectiveAge = true;
               break;
@@ -360,8 +360,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
               _xtSettings.CmcUseEffectiveAge = true;
               break;
 
-            case ValuationType.CondoUnit:
-            case ValuationType.CondoComplex:
+            case ValuationType.CondoBareWallsIn:
+            case ValuationType.CondoAsBuilt:
               _xtSettings.CndUseCondition = false;
               _xtSettings.CndUseEffectiveAge = true;
               break;
@@ -381,7 +381,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         {
           switch ( TypeOfValuation )
           {
-            case ValuationType.Agriculture:
+            case ValuationType.Agricultural:
               _xtSettings.AgrUseCondition = true;
               _xtSettings.AgrUseEffectiveAge = false;
               break;
@@ -391,8 +391,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
               _xtSettings.CmcUseEffectiveAge = false;
               break;
 
-            case ValuationType.CondoUnit:
-            case ValuationType.CondoComplex:
+            case ValuationType.CondoBareWallsIn:
+            case ValuationType.CondoAsBuilt:
               _xtSettings.CndUseCondition = true;
               _xtSettings.CndUseEffectiveAge = false;
               break;
@@ -414,7 +414,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         // UseEffectiveAge false, choosing EffectiveAge marks only UseEffectiveAge as changed.
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             _changeFlags.UseConditionChanged = ( _origXtSettings.AgrUseCondition != _xtSettings.AgrUseCondition );
             _changeFlags.UseEffectiveAgeChanged = ( _origXtSettings.AgrUseEffectiveAge != _xtSettings.AgrUseEffectiveAge );
             break;
@@ -424,8 +424,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             _changeFlags.UseEffectiveAgeChanged = ( _origXtSettings.CmcUseEffectiveAge != _xtSettings.CmcUseEffectiveAge );
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             _changeFlags.UseConditionChanged = ( _origXtSettings.CndUseCondition != _xtSettings.CndUseCondition );
             _changeFlags.UseEffectiveAgeChanged = ( _origXtSettings.CndUseEffectiveAge != _xtSettings.CndUseEffectiveAge );
             break;
@@ -458,7 +458,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
 
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             b = _xtSettings.AgrUseStraightLine;
             break;
 
@@ -466,8 +466,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             b = _xtSettings.CmcUseStraightLine;
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             b = _xtSettings.CndUseStraightLine;
             break;
 
@@ -493,7 +493,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         {
           switch ( TypeOfValuation )
           {
-            case ValuationType.Agriculture:
+            case ValuationType.Agricultural:
               _xtSettings.AgrUseComponentBased = true;
               _xtSettings.AgrUseStraightLine = false;
               break;
@@ -503,8 +503,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
               _xtSettings.CmcUseStraightLine = false;
               break;
 
-            case ValuationType.CondoUnit:
-            case ValuationType.CondoComplex:
+            case ValuationType.CondoBareWallsIn:
+            case ValuationType.CondoAsBuilt:
               _xtSettings.CndUseComponentBased = true;
               _xtSettings.CndUseStraightLine = false;
               break;
@@ -524,7 +524,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         {
           switch ( TypeOfValuation )
           {
-            case ValuationType.Agriculture:
+            case ValuationType.Agricultural:
               _xtSettings.AgrUseComponentBased = false;
               _xtSettings.AgrUseStraightLine = true;
               break;
@@ -534,8 +534,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
               _xtSettings.CmcUseStraightLine = true;
               break;
 
-            case ValuationType.CondoUnit:
-            case ValuationType.CondoComplex:
+            case ValuationType.CondoBareWallsIn:
+            case ValuationType.CondoAsBuilt:
               _xtSettings.CndUseComponentBased = false;
               _xtSettings.CndUseStraightLine = true;
               break;
@@ -556,7 +556,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
         // with the baseline. Choosing the method that was already stored clears both flags.
         switch ( TypeOfValuation )
         {
-          case ValuationType.Agriculture:
+          case ValuationType.Agricultural:
             _changeFlags.UseComponentBasedChanged = ( _origXtSettings.AgrUseComponentBased != _xtSettings.AgrUseComponentBased );
             _changeFlags.UseStraightLineChanged = ( _origXtSettings.AgrUseStraightLine != _xtSettings.AgrUseStraightLine );
             break;
@@ -566,8 +566,8 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Valuation
             _changeFlags.UseStraightLineChanged = ( _origXtSettings.CmcUseStraightLine != _xtSettings.CmcUseStraightLine );
             break;
 
-          case ValuationType.CondoUnit:
-          case ValuationType.CondoComplex:
+          case ValuationType.CondoBareWallsIn:
+          case ValuationType.CondoAsBuilt:
             _changeFlags.UseComponentBasedChanged = ( _origXtSettings.CndUseComponentBased != _xtSettings.CndUseComponentBased );
             _changeFlags.UseStraightLineChanged = ( _origXtSettings.CndUseStraightLine != _xtSettings.CndUseStraightLine );
             break;

@@ -106,7 +106,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.System
         {
             // The renewal address is built from the key code of the core tables plus the installed
             // product.
-            var cnt = Urls.GetRenewURL(XactNetUtils.GetKeyCode(_model.Xm8State.CoreTables), _model.Xm8State.InstanceProduct);
+            var cnt = Urls.GetRenewURL(Core.Busi.VelmeRo.VelmeRoUtils.GetKeyCode(_model.Xm8State.CoreTables), _model.Xm8State.InstanceProduct);
 
             SysAction.RunAction(OpenURL, cnt);
         }

@@ -22,13 +22,13 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.System
         /// command parameters.
         /// </summary>
         public SecurityMasterDoc.PasswordOptions PassOpt {
-            get { return SecurityMasterDoc.PasswordOptions.Optional; }
+            get { return SecurityMasterDoc.PasswordOptions.PWD_OPT_OPTION; }
         }
         public SecurityMasterDoc.PasswordOptions PassReq {
-            get { return SecurityMasterDoc.PasswordOptions.Required; }
+            get { return SecurityMasterDoc.PasswordOptions.PWD_OPT_REQUIRED; }
         }
         public SecurityMasterDoc.PasswordOptions PassNot {
-            get { return SecurityMasterDoc.PasswordOptions.NotUsed; }
+            get { return SecurityMasterDoc.PasswordOptions.PWD_OPT_NOT_USED; }
         }
         public ICommand ChoiceMade { get; private set; }
 

@@ -1,8 +1,8 @@
 namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
 {
-    using System;
+    using global::System;
 
-    using Core.Data.PreferenceChanges;
+    using static Core.Data.PreferenceChanges;
     using Model.Preferences.Valuation;
     using Core.Sys;
 

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Input;
 using Core.MP.Model;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Core.Sys;
 using Res = Ixrerio.Data.Res.RS;
 
@@ -98,7 +98,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
       [NotNull]get { return _cancelButtonText; }
       [NotNull]private set { _cancelButtonText = value; }
     }
-    [NotNull]public System.Collections.ObjectModel.ObservableCollection<Model.Preferences.Valuation.ValuationPricingScheduleWrapper> PricingSchedule { get { return _model.PricingSchedule; } }
+    [NotNull]public global::System.Collections.ObjectModel.ObservableCollection<Model.Preferences.Valuation.ValuationPricingScheduleWrapper> PricingSchedule { get { return _model.PricingSchedule; } }
     #endregion Text
     #region Button Control
     public bool IsReadOnly { get { return _model.IsReadOnly; } }
@@ -130,7 +130,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
 
     // BEHAVIOR FUNCTIONS //////////////////////
     // BEHAVIOR FUNCTIONS //////////////////////
-    public void RowWasEdited([NotNull] Model.Preferences.Valuation.ValuationPricingScheduleWrapper editedItem, [NotNull]Data.ValuationPricingSchedule oldValues)
+    public void RowWasEdited([NotNull] Model.Preferences.Valuation.ValuationPricingScheduleWrapper editedItem, [NotNull]Ixrerio.Data.ValuationPricingSchedule oldValues)
     {
       // A range must run low to high; on failure both ends are restored together so the row never
       // keeps half of a bad edit.
@@ -162,7 +162,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
       else
         _model.SortData();
     }
-    public void DeleteRequested([NotNull] System.Collections.Generic.IEnumerable<object> itemsToDelete)
+    public void DeleteRequested([NotNull] global::System.Collections.Generic.IEnumerable<object> itemsToDelete)
     {
       // Nothing is removed until the user answers yes; items that are not schedule rows are
       // skipped.
@@ -219,12 +219,12 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
       return value == value.KeepInRange(scheduleWrapper.BeginningAmount, scheduleWrapper.EndingAmount);
     }
 
-    void PricingScheduleChanged([CanBeNull] object s, [NotNull]System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+    void PricingScheduleChanged([CanBeNull] object s, [NotNull]global::System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
     {
       // Adds made by the model itself, such as sorting or resetting, are not user-added rows.
       if (_model.IsModifyingPricingSchedule)
         return;
-      if (e.Action != System.Collections.Specialized.NotifyCollectionChangedAction.Add)
+      if (e.Action != global::System.Collections.Specialized.NotifyCollectionChangedAction.Add)
         return;
       _wrapperBeingAdded = e.NewItems[0] as Model.Preferences.Valuation.ValuationPricingScheduleWrapper;
     }
@@ -268,7 +268,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
         if (DoGapsExist()) {
           var message = Res.XM_UI_XTS_MISSING_VALUES;
           if (null == OnMessageBoxClosedCallback)
-            OnMessageBoxClosedCallback = (result, mbmodel) => Callback(result == Result.YES);
+            OnMessageBoxClosedCallback = (result, mbmodel) => Callback(result == Result.Yes);
           DoShowOkCancel(message, OnMessageBoxClosedCallback);
           return;
         }
@@ -279,7 +279,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
     }
     void OnResetPromptClosed(Result result, [CanBeNull] MessageBoxModel mbModel)
     {
-      if (result == Result.YES)
+      if (result == Result.Yes)
         _model.ResetToDefaults();
     }
     /// <summary>

@@ -1,6 +1,6 @@
 namespace Ixrerio.MP.Proj.Presenter.Preferences.Valuation
 {
-    using Core.Data.PreferenceChanges;
+    using static Core.Data.PreferenceChanges;
     using Model.Preferences.Valuation;
 
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using Core.Sys;
 using Core.MP.ViewModel;
-using Core.MP.DialogWindow;
 
 namespace Ixrerio.MP.DataTransfer.Model
 {

@@ -1,13 +1,12 @@
 using Core.Busi.XactNet;
 using Core.Data;
-using Core.MP.Print;
 using Core.Rpt.Print;
 using Core.Sys;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.DataTransfer;
-using Ixrerio.MP.DataTransfer.Xn5Snapshot;
+using Core.Busi.VelmeRo;
 
 namespace Ixrerio.MP.DataTransfer.Model {
     /// <summary>

@@ -3,47 +3,28 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ComponentModel;
 
-using Core.MP.SmartList;
-using Core.Busi.Settings;
 using Core.Busi.XactNet;
 using Core.Data;
-using Core.Data.Messaging;
 using Core.Data.Res;
 using Core.Data.Enums;
-using Core.Busi.SmartObjects.Proxy;
-using Core.Busi.XactNet.Collections;
 using Core.MP.Model;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
-using Core.Sys.Handlers;
-using Core.Sys.SmartObjects;
 
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Contact;
-using Ixrerio.Busi.Imaging;
 using Ixrerio.Data.XV;
-using Ixrerio.Busi.XV;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Busi.Dim;
 using Ixrerio.Busi.PL;
 using Core.MP.XactNet;
 using Ixrerio.Rpt.ProjAB;
-using Core.Busi.Imaging;
-using Ixrerio.XactNet.Interface;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.XactNet.SmartObjects;
 using Core.Busi.SmartObjects;
-using Ixrerio.Data.NorvoNex;
-using Core.Data.SqlDb;
 using Ixrerio.Data.PLDoc;
-using Core.Handlers;
-using Ixrerio.Busi.PL.AreaVolume;
-using Ixrerio.Data.PL.AreaVolume;
-using Ixrerio.Rpt.PL;
 using Ixrerio.Busi;
-using Core.Images;
-using Ixrerio.Busi.Security;
+using static Ixrerio.Busi.Security;
 using Ixrerio.MP.Low;
 using Core.Interface.ITables;
 
@@ -54,13 +35,12 @@ using Ixrerio.MP.ProjMan;
 
 
 using Telerik.Windows.Controls;
-using Core.MP.SmartObjects;
 
 using Ixrerio.Busi.PaymentTracker;
-using Core.Data.UsageCounts;
-using Core.Data.Performance;
+using static Core.Data.UsageCounts;
 using Ixrerio.MP.Global;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 namespace Ixrerio.MP.DataTransfer.Model
 {
 	#region XNetUpdateSLModel
@@ -92,7 +72,7 @@ namespace Ixrerio.MP.DataTransfer.Model
 		public XNetUpdateSLModel
 			(
 			[NotNull]IXm8State xm8State
-			) : base(SmartListModel.SmartListIDEnum.EnumStart_6_4)
+			) : base(SmartListModel.SmartListIDEnum.XNetUpdate)
 		{
 			Title = RS.AVAILABLE_SERVICE_PACK_UPDATES;
 			Instructions = RS.AVAILABLE_UPDATES;
@@ -101,7 +81,7 @@ namespace Ixrerio.MP.DataTransfer.Model
 			// XState.
 			PInvTbl = xm8State.CoreTables.Inventory;
 			// OR keeps any flags the base constructor set and adds ReadOnly on top of them.
-			Flags |= SLFlags.ReadOnly;
+			Flags |= SLFlags.SL_READ_ONLY;
 			// -- can not remove a pending update 
 			RemoveOptions(new List<ContextMenuController>()
 			{

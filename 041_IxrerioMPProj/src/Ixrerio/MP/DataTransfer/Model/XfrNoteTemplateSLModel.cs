@@ -37,7 +37,7 @@ namespace Ixrerio.MP.DataTransfer.Model {
         /// <summary>
         /// Runs Setup after the base list is created for XFR_NOTE_TEMPLATE.
         /// </summary>
-        public XfrNoteTemplateSLModel([NotNull]IXm8State xm8State, [NotNull]string path) : base (SmartListIDEnum.XFR_NOTE_TEMPLATE) {
+        public XfrNoteTemplateSLModel([NotNull]IXm8State xm8State, [NotNull]string path) : base (SmartListIDEnum.XM8XfrNoteTemplateID) {
 			Xm8State = xm8State;
 			Path = path;			
             Setup();
@@ -51,7 +51,7 @@ namespace Ixrerio.MP.DataTransfer.Model {
             RemoveOptions(new List<ContextMenuController> { CopyMni, CutMni, PasteMni, DuplicateMni } );
 
             // setup our flags
-            Flags = SLFlags.PromptToModifyOnAdd | SLFlags.SortingAllowed | SLFlags.ReadOnly | SLFlags.ResizeColumns;
+            Flags = SLFlags.SL_NONE | SLFlags.SL_READ_ONLY | SLFlags.ColumnsCanBeResized; // PromptToModifyOnAdd, SortingAllowed: no SLFlags member of that meaning, and nothing reads them
 		}
     }
 }

@@ -1,7 +1,7 @@
 namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
 {
-    using System;
-    using System.Collections.Generic;
+    using global::System;
+    using global::System.Collections.Generic;
     using Core.Data;
     using Core.Interface.ITables;
     using Core.MP;
@@ -98,9 +98,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
         {
             CountryNameList = new List<String>();
 
-            if (State.IsAvailable(AvailableEnum.CAN))
+            if (State.IsAvailable(AvailableEnum.Canadian))
             {
-                CountryNameList.Add(Country.GetName(CountryType.CAD));
+                CountryNameList.Add(Country.GetName(CountryType.CANADA));
                 CountryNameList.Add(Country.GetName(CountryType.CAD_Imperial));
                 CountryNameList.Add(Country.GetName(CountryType.CAD_Metric));
             }

@@ -1,7 +1,7 @@
 namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
 {
-    using System;
-    using System.Collections.Generic;
+    using global::System;
+    using global::System.Collections.Generic;
     using Core.Interface.ITables;
     using Core.MP;
     using Core.Sys;
@@ -9,7 +9,9 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Interface.ITables;
     using Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction;
-    using Sketch.Interface;
+    using global::Sketch.Interface;
+    using global::Sketch.CoreInterface;
+    using PriceList = Ixrerio.Busi.PL.PriceList;
     /// <summary>
     /// Combines the construction, railing and reference-window screens. Each presenter wraps its
     /// own model with its own options object. GetOpts and SetFields copy values between those
@@ -180,11 +182,11 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
             StaircaseConstrPresenter.FinishedTreads = opts.StaircaseFinishedTreads;
             StaircaseRailingConstrPresenter.HandrailHeight = opts.StaircaseHandrailHeight;
             StaircaseRailingConstrPresenter.NewelPostHeight = opts.StaircaseNewelPostHeight;
-            StaircaseRailingConstrPresenter.Balusters = opts.StaircaseRailingBalusters;
+            StaircaseRailingConstrPresenter.Balusters = (Core.Data.BalustersDoc)opts.StaircaseRailingBalusters;
             StaircaseRailingConstrPresenter.RailingConstruction = opts.StaircaseRailingConstruction;
             StaircaseRailingConstrPresenter.FalseCapTreads = 
                 opts.StaircaseRailingFalseCapTreads;
-            StaircaseRailingConstrPresenter.Fittings = opts.StaircaseRailingFittings;
+            StaircaseRailingConstrPresenter.Fittings = (Core.Data.FittingsDoc)opts.StaircaseRailingFittings;
             StaircaseRailingConstrPresenter.Handrail = opts.StaircaseRailingHandrails;
             StaircaseRailingConstrPresenter.Newels = opts.StaircaseRailingNewels;
             StaircaseRailingConstrPresenter.RailingShoe = opts.StaircaseRailingShoe;

@@ -1,13 +1,13 @@
 namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Collections.ObjectModel;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Collections.ObjectModel;
     using Core.Data;
     using Core.Interface.ITables;
     using Core.MP;
     using Core.Sys;
-    using Sketch.Interface;
+    using global::Sketch.Interface;
     using Ixrerio.Busi.EDPL;
     using Ixrerio.Busi.PL;
 

@@ -1,12 +1,13 @@
 namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
 {
-    using System;
-    using System.Collections.ObjectModel;
+    using global::System;
+    using global::System.Collections.ObjectModel;
     using Ixrerio.Interface.ITables;
-    using Sketch.Interface;
+    using global::Sketch.Interface;
     using Ixrerio.Busi.EDPL;
     using Ixrerio.Busi.PL;
     using Core.Sys;
+    using global::Sketch.CoreEnumerations;
 
     /// <summary>
     /// Model for the construction screen. Each string choice is a PersistName, and setting it also
@@ -26,7 +27,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
         }
 
         [NotNull]
-        public StaircaseFramingEnums.ConstructionType StaircaseConstruction
+        public StaircaseFramingConstructionType StaircaseConstruction
         {
             get
             {
@@ -41,7 +42,7 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
                     // The argument is true only for platform construction. The event fires on
                     // every set, even when the value is unchanged.
                     FramingChanged(value == 
-                        StaircaseFramingEnums.ConstructionType.stcPlatform ? true : false);
+                        StaircaseFramingConstructionType.stcPlatform ? true : false);
                 }
             }
         }

@@ -3,11 +3,13 @@ using Core.Data;
 using Core.Sys;
 using System.Collections.ObjectModel;
 using Sketch.Interface;
-using Sketch.Interface.RailFramingEnums;
+using static Sketch.Interface.RailFramingEnums;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.Global.StaticMethods;
 using Ixrerio.Data;
 using Core.Interface.ITables;
+using BalustersDoc = Core.Data.BalustersDoc;
+using FittingsDoc = Core.Data.FittingsDoc;
+using global::Sketch.CoreEnumerations;
 
 namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
 {
@@ -30,24 +32,24 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
         internal event Action<bool> FramingChanged;
 
         [NotNull]
-        public ConstructionType RailingConstruction
+        public RailFramingConstructionType RailingConstruction
         {
-            get => _opts.StaircaseRailingConstruction;
+            get => ((StaircaseConstrOpts)_opts).StaircaseRailingConstruction;
             set
             {
-                _opts.StaircaseRailingConstruction = value;
+                ((StaircaseConstrOpts)_opts).StaircaseRailingConstruction = value;
                 // Fires on every assignment, even when the value is unchanged.
-                if (FramingChanged != null) FramingChanged(value == ConstructionType.Framed);
+                if (FramingChanged != null) FramingChanged(value == RailFramingConstructionType.Framed);
             }
         }
 
         [NotNull]
         public string Newels
         {
-            get => _opts.StaircaseRailingNewels;
+            get => ((StaircaseConstrOpts)_opts).StaircaseRailingNewels;
             set
             {
-                _opts.StaircaseRailingNewels = value;
+                ((StaircaseConstrOpts)_opts).StaircaseRailingNewels = value;
                 // Re-syncs the combo selection so the list shows the new value; the list must
                 // already be loaded by LoadComboLists or the lookup runs against a null list.
                 SelectedNewel = GetSelectedIndex(NewelsList, value);
@@ -57,10 +59,10 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
         [NotNull]
         public string FalseCapTreads
         {
-            get => _opts.StaircaseRailingFalseCapTreads;
+            get => ((StaircaseConstrOpts)_opts).StaircaseRailingFalseCapTreads;
             set
             {
-                _opts.StaircaseRailingFalseCapTreads = value;
+                ((StaircaseConstrOpts)_opts).StaircaseRailingFalseCapTreads = value;
                 SelectedFalseCapTreads = GetSelectedIndex(FalseCapTreadsList, value);
             }
         }
@@ -68,10 +70,10 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
         [NotNull]
         public string RailingShoe
         {
-            get => _opts.StaircaseRailingShoe;
+            get => ((StaircaseConstrOpts)_opts).StaircaseRailingShoe;
             set
             {
-                _opts.StaircaseRailingShoe = value;
+                ((StaircaseConstrOpts)_opts).StaircaseRailingShoe = value;
                 SelectedShoe = GetSelectedIndex(ShoeList, value);
             }
         }
@@ -79,10 +81,10 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
         [NotNull]
         public string RailingWallCap
         {
-            get => _opts.StaircaseRailingWallCap;
+            get => ((StaircaseConstrOpts)_opts).StaircaseRailingWallCap;
             set
             {
-                _opts.StaircaseRailingWallCap = value;
+                ((StaircaseConstrOpts)_opts).StaircaseRailingWallCap = value;
                 SelectedWallCap = GetSelectedIndex(WallCapList, value);
             }
         }
@@ -90,10 +92,10 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
         [NotNull]
         public string RailingVolute
         {
-            get => _opts.StaircaseRailingVolute;
+            get => ((StaircaseConstrOpts)_opts).StaircaseRailingVolute;
             set
             {
-                _opts.StaircaseRailingVolute = value;
+                ((StaircaseConstrOpts)_opts).StaircaseRailingVolute = value;
                 SelectedVolute = GetSelectedIndex(VoluteList, value);
             }
         }
@@ -101,44 +103,44 @@ namespace Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction
         [NotNull]
         public string Handrail
         {
-            get => _opts.StaircaseRailingHandrails;
+            get => ((StaircaseConstrOpts)_opts).StaircaseRailingHandrails;
             set
             {
-                _opts.StaircaseRailingHandrails = value;
+                ((StaircaseConstrOpts)_opts).StaircaseRailingHandrails = value;
                 SelectedHandrail = GetSelectedIndex(HandrailList, value);
             }
         }
 
         public double NewelPostHeight
         {
-            get => _opts.StaircaseNewelPostHeight;
-            set => _opts.StaircaseNewelPostHeight = value;
+            get => ((StaircaseConstrOpts)_opts).StaircaseNewelPostHeight;
+            set => ((StaircaseConstrOpts)_opts).StaircaseNewelPostHeight = value;
         }
 
         [NotNull]
         public FittingsDoc Fittings
         {
-            get => _opts.StaircaseRailingFittings;
-            set => _opts.StaircaseRailingFittings = value;
+            get => (FittingsDoc)((StaircaseConstrOpts)_opts).StaircaseRailingFittings;
+            set => ((StaircaseConstrOpts)_opts).StaircaseRailingFittings = value;
         }
 
         public double HandrailHeight
         {
-            get => _opts.StaircaseHandrailHeight;
-            set => _opts.StaircaseHandrailHeight = value;
+            get => ((StaircaseConstrOpts)_opts).StaircaseHandrailHeight;
+            set => ((StaircaseConstrOpts)_opts).StaircaseHandrailHeight = value;
         }
 
         [NotNull]
         public BalustersDoc Balusters
         {
-            get => _opts.StaircaseRailingBalusters;
-            set => _opts.StaircaseRailingBalusters = value;
+            get => (BalustersDoc)((StaircaseConstrOpts)_opts).StaircaseRailingBalusters;
+            set => ((StaircaseConstrOpts)_opts).StaircaseRailingBalusters = value;
         }
 
         public int NumNewels
         {
-            get => _opts.NumSCNewels;
-            set => _opts.NumSCNewels = value;
+            get => ((StaircaseConstrOpts)_opts).NumSCNewels;
+            set => ((StaircaseConstrOpts)_opts).NumSCNewels = value;
         }
 
         /// <summary>

@@ -349,19 +349,19 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         {
             if (country == CountryCode.GetCode(CountryType.USA))
             {
-                ZipCodeMaskType = MaskType.iboComboPhoneZipUS;
+                ZipCodeMaskType = MaskType.ZipCode5;
             }
-            else if (country == CountryCode.GetCode(CountryType.CAN))
+            else if (country == CountryCode.GetCode(CountryType.CANADA))
             {
-                ZipCodeMaskType = MaskType.iboComboCSZCanada;
+                ZipCodeMaskType = MaskType.ZipCodeCanadian;
             }
             else if (country == CountryCode.GetCode(CountryType.UK))
             {
-                ZipCodeMaskType = MaskType.iboComboCSZUK;
+                ZipCodeMaskType = MaskType.ZipCodeUnitedKingdom;
             }
             else
             {
-                ZipCodeMaskType = MaskType.iboComboCSZInternational;
+                ZipCodeMaskType = MaskType.Default;
             }
         }
 

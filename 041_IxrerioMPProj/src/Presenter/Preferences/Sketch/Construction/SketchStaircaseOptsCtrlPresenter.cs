@@ -3,6 +3,8 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction;
 using Core.Sys;
 using Ixrerio.MP.Proj.Presenter.Preferences;
+using global::Sketch.Interface;
+using global::Sketch.CoreInterface;
 
 
 namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction

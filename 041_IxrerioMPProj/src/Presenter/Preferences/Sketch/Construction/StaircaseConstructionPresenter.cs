@@ -1,8 +1,8 @@
 using System;
 using Core.Sys;
 using Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction;
-using Ixrerio.MP.Proj.ViewInterface.Preferences.Sketch.Construction;
 using Sketch.Interface;
+using global::Sketch.CoreEnumerations;
 
 namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
 {
@@ -91,13 +91,13 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         public bool IsFramed
         {
             // Only Frame counts as framed. Every other construction type reads as false.
-            get { return StaircaseConstruction == StaircaseFramingEnums.ConstructionType.Frame ? true : false; }
+            get { return StaircaseConstruction == StaircaseFramingConstructionType.Framed ? true : false; }
             // Setting false always chooses Stud, never any other construction type.
-            set { StaircaseConstruction = value ? StaircaseFramingEnums.ConstructionType.Frame : StaircaseFramingEnums.ConstructionType.Stud; }
+            set { StaircaseConstruction = value ? StaircaseFramingConstructionType.Framed : StaircaseFramingConstructionType.None; }
         }
 
         [NotNull]
-        public StaircaseFramingEnums.ConstructionType StaircaseConstruction
+        public StaircaseFramingConstructionType StaircaseConstruction
         {
             get { return _model.StaircaseConstruction; }
             // IsFramed is derived from this value, so both names are raised to keep bindings on
@@ -183,7 +183,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         }
 
         [NotNull]
-        public System.Collections.ObjectModel.ObservableCollection<SKDDItem> RoughStringersList
+        public global::System.Collections.ObjectModel.ObservableCollection<SKDDItem> RoughStringersList
         {
             get { return _model.RoughStringersList; }
             set { _model.RoughStringersList = value; OnChange("RoughStringersList"); }
@@ -209,7 +209,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         }
 
         [NotNull]
-        public System.Collections.ObjectModel.ObservableCollection<SKDDItem> RoughRisersList
+        public global::System.Collections.ObjectModel.ObservableCollection<SKDDItem> RoughRisersList
         {
             get { return _model.RoughRisersList; }
             set { _model.RoughRisersList = value; OnChange("RoughRisersList"); }
@@ -230,7 +230,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         }
 
         [NotNull]
-        public System.Collections.ObjectModel.ObservableCollection<SKDDItem> RoughTreadsList
+        public global::System.Collections.ObjectModel.ObservableCollection<SKDDItem> RoughTreadsList
         {
             get { return _model.RoughTreadsList; }
             set { _model.RoughTreadsList = value; OnChange("RoughTreadsList"); }
@@ -251,7 +251,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         }
 
         [NotNull]
-        public System.Collections.ObjectModel.ObservableCollection<SKDDItem> FinishedTreadsList
+        public global::System.Collections.ObjectModel.ObservableCollection<SKDDItem> FinishedTreadsList
         {
             get { return _model.FinishedTreadsList; }
             set { _model.FinishedTreadsList = value; OnChange("FinishedTreadsList"); }
@@ -272,7 +272,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         }
 
         [NotNull]
-        public System.Collections.ObjectModel.ObservableCollection<SKDDItem> StartingStepList
+        public global::System.Collections.ObjectModel.ObservableCollection<SKDDItem> StartingStepList
         {
             get { return _model.StartingStepList; }
             set { _model.StartingStepList = value; OnChange("StartingStepList"); }
@@ -293,7 +293,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         }
 
         [NotNull]
-        public System.Collections.ObjectModel.ObservableCollection<SKDDItem> SkirtWallList
+        public global::System.Collections.ObjectModel.ObservableCollection<SKDDItem> SkirtWallList
         {
             get { return _model.SkirtWallList; }
             set { _model.SkirtWallList = value; OnChange("SkirtWallList"); }
@@ -314,7 +314,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         }
 
         [NotNull]
-        public System.Collections.ObjectModel.ObservableCollection<SKDDItem> SkirtOpenList
+        public global::System.Collections.ObjectModel.ObservableCollection<SKDDItem> SkirtOpenList
         {
             get { return _model.SkirtOpenList; }
             set { _model.SkirtOpenList = value; OnChange("SkirtOpenList"); }

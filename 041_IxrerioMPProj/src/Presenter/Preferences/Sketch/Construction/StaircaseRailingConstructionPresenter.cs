@@ -5,6 +5,7 @@ using Sketch.Interface;
 using Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction;
 using Core.Data;
 using Core.Sys;
+using global::Sketch.CoreEnumerations;
 
 namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
 {
@@ -172,13 +173,13 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
             get
             {
                 // Any construction type other than Framed reads as false.
-                return (RailingConstruction == RailFramingEnums.ConstructionType.Framed ? true : false);
+                return (RailingConstruction == RailFramingConstructionType.Framed ? true : false);
             }
             set
             {
                 // Setting false always maps to Unframed, so other construction types cannot be
                 // reached through this property.
-                RailingConstruction = value == true ? RailFramingEnums.ConstructionType.Framed: RailFramingEnums.ConstructionType.Unframed;
+                RailingConstruction = value == true ? RailFramingConstructionType.Framed: RailFramingConstructionType.None;
             }
         }
 
@@ -186,7 +187,7 @@ namespace Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction
         /// The type of construction used
         /// </summary>
         [NotNull]
-        public RailFramingEnums.ConstructionType RailingConstruction
+        public RailFramingConstructionType RailingConstruction
         {
             get
             {
