@@ -1,6 +1,8 @@
 using System.Windows;
 using Core.UI;
 using Ixrerio.MP.Global.ViewModel;
+using Ixrerio.MP.Global.Model;
+using Ixrerio.MP.Global.Presenter;
 
 namespace Ixrerio.UI.Global
 {

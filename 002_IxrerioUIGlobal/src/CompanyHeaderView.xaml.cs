@@ -1,5 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using Core.MP.Model;
 using Core.UI;
 using Microsoft.Win32;

@@ -16,6 +16,7 @@ using Ixrerio.UI.Low;
 using Core.Sys;
 using Ixrerio.MP.Proj;
 using Ixrerio.UI.PrintLib;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.UI.Global
 {
@@ -78,7 +79,7 @@ namespace Ixrerio.UI.Global
 			_nameEdit.AddDynamicMaskChar(
 				new_mask_char, 
 				@"[\p{Ll}\p{Lu}\p{Lt}\p{Lo}\p{Nd}<>,_ ]", 
-				MaskCharIndex.LITERAL);
+				MaskCharIndex.Literal);
 			// The mask allows up to 30 of the dynamic mask char, which accepts letters, digits,
 			// '<', '>', ',', '_' and space.
 			_nameEdit.Mask = 30 + new_mask_char.ToString();
@@ -155,7 +156,7 @@ namespace Ixrerio.UI.Global
             this._nameEdit.BorderAdjustX = 1;
             this._nameEdit.BorderAdjustY = 1;
             this._nameEdit.Location = new System.Drawing.Point(100, 440);
-            this._nameEdit.MaskType = Core.Data.MaskType.PL_FILTER;
+            this._nameEdit.MaskType = Core.Data.MaskType.Custom; // the filter-name mask Initialize sets
             this._nameEdit.Name = "_nameEdit";
             this._nameEdit.Size = new System.Drawing.Size(210, 20);
             this._nameEdit.TabIndex = 8;
@@ -555,7 +556,7 @@ namespace Ixrerio.UI.Global
 							do
 							{
 								PlFilterNodeInfo phaseInfo = new PlFilterNodeInfo();
-								phaseInfo._type = PlFilterNodeType.PHASE;
+								phaseInfo._type = PlFilterNodeType.Phase;
 								phaseInfo._id = phaseDoc.ID;
 	
 								string desc = phaseDoc.Desc;
@@ -599,7 +600,7 @@ namespace Ixrerio.UI.Global
 						{
 							// Build the category node
 							PlFilterNodeInfo catInfo = new PlFilterNodeInfo();
-							catInfo._type = PlFilterNodeType.PHASE;
+							catInfo._type = PlFilterNodeType.Phase;
 							catInfo._id = Xm8State.Translator.CatCodeToDisplay(phaseDoc.ID);
 							catInfo._desc = Xm8State.Translator.CatDescToDisplay(phaseDoc.ID, phaseDoc.Desc); 
 
@@ -622,7 +623,7 @@ namespace Ixrerio.UI.Global
 				do
 				{
 					PlFilterNodeInfo itemInfo = new PlFilterNodeInfo();
-					itemInfo._type = PlFilterNodeType.ITEM;
+					itemInfo._type = PlFilterNodeType.Item;
 					string catSel = Item.BuildCode(itemDoc.Category, itemDoc.Selector);
 					string catSelDisplay = Xm8State.Translator.ItemCodeToDisplay(catSel);
 					itemInfo._catCode = catSelDisplay;
@@ -795,14 +796,14 @@ namespace Ixrerio.UI.Global
 			PlFilterNodeInfo nodeInfo = (PlFilterNodeInfo)node.Tag;
 
 			// Update Node State in all children if it's a item or phase node
-			if (nodeInfo._type == PlFilterNodeType.ITEM)
+			if (nodeInfo._type == PlFilterNodeType.Item)
 			{
 				// The parent is updated before the image changes, because UpdateParentNode needs
 				// the old state read from ImageIndex to undo that state's count.
 				UpdateParentNode(node.Parent, (NODE_STATE)node.ImageIndex, state);
 				UpdateImageIndex(node, state);
 			}
-			else if (nodeInfo._type == PlFilterNodeType.PHASE)
+			else if (nodeInfo._type == PlFilterNodeType.Phase)
 			{
 				for (int j = 0; j < node.Nodes.Count; j++)
 				{
@@ -913,7 +914,7 @@ namespace Ixrerio.UI.Global
 		private void UpdateNodeState(TreeNode node)
 		{
 			PlFilterNodeInfo nodeInfo = (PlFilterNodeInfo)node.Tag;
-			if (nodeInfo._type == PlFilterNodeType.PHASE)
+			if (nodeInfo._type == PlFilterNodeType.Phase)
 			{
 				// Because regular phases can be in more than one ZENLELIX code, the check state must be 
 				// checked for, or else the parent node will be continue to toggle
@@ -1074,7 +1075,7 @@ namespace Ixrerio.UI.Global
 			zenlelixInfo		= new PlFilterNodeInfo();
 			phaseInfo	= new PlFilterNodeInfo();
 			zenlelixInfo._type = PlFilterNodeType.ZENLELIX;
-			phaseInfo._type = PlFilterNodeType.PHASE;
+			phaseInfo._type = PlFilterNodeType.Phase;
 			
 			// Guard keeps both Substring calls inside the string: the desc must be longer than
 			// CSICODE_LEN, and the phase text starts after a two-char ZENLELIX code plus one separator,

@@ -8,17 +8,10 @@ using Core.Sys;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Parts;
-using Ixrerio.Services;
-using Ixrerio.Data.Global;
-using Ixrerio.UI.Global.Services;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.UI.ProjMergeWizard.WizardPages;
 using Ixrerio.UI.ProjMergeWizard;
-using Ixrerio.UI.ProjMergeWizard.Tasks;
-using Ixrerio.UI.ProjMergeWizard.WizardPages.Pages;
 
 namespace Ixrerio.UI.Global
 {

@@ -5,13 +5,10 @@ using Core.Data;
 using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.Sys;
-using Core.Sys.Data;
 using Core.UI;
 using Telerik.Windows.Controls;
-using Ixrerio.Data.Global;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
-using Ixrerio.UI.Global.Services;
 
 namespace Ixrerio.UI.Global
 {

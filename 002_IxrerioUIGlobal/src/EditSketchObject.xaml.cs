@@ -6,6 +6,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Telerik.Windows.Controls;
 
 namespace Ixrerio.UI.Global
@@ -220,7 +221,7 @@ namespace Ixrerio.UI.Global
 
             _optDoor.IsChecked = _itemdef2.IsDoor;
             _optWindow.IsChecked = _itemdef2.IsWindow;
-            if (_itemdef2.FlooringType != ItemDef2.FlooringTypeEnum.NONE)
+            if (_itemdef2.FlooringType != ItemDef2.FlooringTypeEnum.None)
             {
                 _optFlooring.IsChecked = true;
             }

@@ -6,23 +6,15 @@ using Core.Data;
 using Core.MP.Model;
 using Core.Rpt.Data;
 using Core.Sys;
-using Core.Sys.Log;
 using Core.UI;
 using Core.UI.Reporting;
-using Core.UI.Reporting.PrintService;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
-using Ixrerio.Parts;
-using Ixrerio.Services;
-using Ixrerio.UI.Global.Services;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.UI.ProjMergeWizard.WizardPages;
 using Ixrerio.UI.ProjMergeWizard;
-using Ixrerio.UI.ProjMergeWizard.Tasks;
-using Ixrerio.UI.ProjMergeWizard.WizardPages.Pages;
 using Ixrerio.UI.PrintLib;
 using System.Windows.Forms;
 
@@ -145,22 +137,15 @@ namespace Ixrerio.UI.Global
         }
 
         /// <summary>
-        /// The viewer is modal and disposed when closed; the photo must be a PhotoObject or the
-        /// cast throws.
+        /// Shows the photo read-only in a modal viewer with no annotations. The WinForms SingleImageViewer is not
+        /// built (it needs a TWAIN library), so 028's full-image viewer shows it.
         /// </summary>
         private void ShowSatelliteImage(Ixrerio.Busi.IPhotoObject photo)
         {
-            using (SingleImageViewer imageViewer = new SingleImageViewer())
-            {
-                imageViewer.Initialize((Ixrerio.Busi.PhotoObject)photo, false);
-                imageViewer.HideImageType();
-                imageViewer.HideAnnotationsButtons();
-                imageViewer.HideExludeFromReportsCheckBox();
-
-                imageViewer.ReadOnly = true;
-
-                imageViewer.ShowDialog(this);
-            }
+            var imageViewer = new Core.UI.Extended.FullImageView();
+            imageViewer.Initialize(new Core.MP.Presenter.FullImagePresenter(new FullImageModel { Name = photo.Title, ImageData = photo.ImageBytes }));
+            imageViewer.SetOwner((Window)this);
+            imageViewer.ShowDialog();
         }
 
         private void _lnkSatImage_Clicked(object sender, RoutedEventArgs e)

@@ -2,12 +2,12 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
+using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Telerik.Windows.Controls;
-using Ixrerio.Data.Global;
 using Core.Data;
 
 namespace Ixrerio.UI.Global

@@ -14,7 +14,6 @@ using System.Windows.Shapes;
 using Telerik.Windows.Controls;
 using Ixrerio.Busi;
 using Ixrerio.MP.Global.Presenter;
-using Ixrerio.UI.Global.Media;
 using Ixrerio.UI.Global.Shapes;
 
 namespace Ixrerio.UI.Global {

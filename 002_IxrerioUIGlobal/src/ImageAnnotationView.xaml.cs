@@ -23,6 +23,7 @@ using Ixrerio.Busi;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.UI.Global.Shapes;
+using Line = System.Windows.Shapes.Line;
 
 namespace Ixrerio.UI.Global
 {
@@ -324,11 +325,11 @@ namespace Ixrerio.UI.Global
         {
             var enumToBool = new EnumToBoolConverter<AnnotationDrawType>();
             DependencyProperty ip = ToggleButton.IsCheckedProperty;
-            _selectButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Select));
-            _deleteSelectedButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Remove));
+            _selectButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.NoSelection));
+            _deleteSelectedButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Delete));
             _lineButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Line));
             _arrowButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Arrow));
-            _circleButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Circle));
+            _circleButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Ellipse));
             _rectangleButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Rectangle));
             _textButton.SetBinding(ip, enumToBool.CreateTwoWayBinding("SelectedDrawType", AnnotationDrawType.Text));
         }
@@ -414,7 +415,7 @@ namespace Ixrerio.UI.Global
 
             // Select and Remove work through the element and handle click handlers, so no new
             // annotation is started here.
-            if (_presenter.SelectedDrawType == AnnotationDrawType.Select || _presenter.SelectedDrawType == AnnotationDrawType.Remove) return;
+            if (_presenter.SelectedDrawType == AnnotationDrawType.NoSelection || _presenter.SelectedDrawType == AnnotationDrawType.Delete) return;
             var canvas = sender as Canvas;
             if (canvas == null) return;
 
@@ -534,7 +535,7 @@ namespace Ixrerio.UI.Global
 
         private void Canvas_MouseMove(object sender, MouseEventArgs e)
         {
-            if (_presenter.SelectedDrawType == AnnotationDrawType.Select || _presenter.SelectedDrawType == AnnotationDrawType.Remove) return;
+            if (_presenter.SelectedDrawType == AnnotationDrawType.NoSelection || _presenter.SelectedDrawType == AnnotationDrawType.Delete) return;
             var canvas = sender as Canvas;
             if (canvas == null) return;
 
@@ -549,7 +550,7 @@ namespace Ixrerio.UI.Global
 
         private void Canvas_MouseUp(object sender, MouseEventArgs e)
         {
-            if (_presenter.SelectedDrawType == AnnotationDrawType.Select || _presenter.SelectedDrawType == AnnotationDrawType.Remove) return;
+            if (_presenter.SelectedDrawType == AnnotationDrawType.NoSelection || _presenter.SelectedDrawType == AnnotationDrawType.Delete) return;
             var canvas = sender as Canvas;
             if (canvas == null) return;
 
@@ -575,13 +576,13 @@ namespace Ixrerio.UI.Global
             var element = sender as FrameworkElement;
             if (element == null) return;
             
-            if (_presenter.SelectedDrawType == AnnotationDrawType.Remove)
+            if (_presenter.SelectedDrawType == AnnotationDrawType.Delete)
             {
                 RemoveAnnotation(element);
                 return;
             }
 
-            if (_presenter.SelectedDrawType == AnnotationDrawType.Select)
+            if (_presenter.SelectedDrawType == AnnotationDrawType.NoSelection)
             {
                 _addElement = element;
                 // Selecting takes the annotation from the element's Tag; the handles are cleared
@@ -645,7 +646,7 @@ namespace Ixrerio.UI.Global
                 ReplaceTextBoxesWithTextBlocks();
             }
 
-            if (_presenter.SelectedDrawType == AnnotationDrawType.Select)
+            if (_presenter.SelectedDrawType == AnnotationDrawType.NoSelection)
             {
                 AddMouseDragElementBehaviors();
             }
@@ -654,7 +655,7 @@ namespace Ixrerio.UI.Global
                 RemoveMouseDragElementBehaviors();
             }
 
-            if (_presenter.SelectedDrawType == AnnotationDrawType.Remove)
+            if (_presenter.SelectedDrawType == AnnotationDrawType.Delete)
             {
                 SetCursorsForRemoveDrawType();
             }
@@ -755,7 +756,7 @@ namespace Ixrerio.UI.Global
             var transform = element.RenderTransform as Transform;
             if (annotation != null && transform != null)
             {
-                if (annotation.DrawType == AnnotationDrawType.Circle
+                if (annotation.DrawType == AnnotationDrawType.Ellipse
                     || annotation.DrawType == AnnotationDrawType.Rectangle
                     || annotation.DrawType == AnnotationDrawType.Text)
                 {
@@ -810,7 +811,7 @@ namespace Ixrerio.UI.Global
             // Select needs no redraw, and any draw type not listed here is left unchanged.
             switch (_addAnnotation.DrawType)
             {
-                case AnnotationDrawType.Select:
+                case AnnotationDrawType.NoSelection:
                     break;
                 case AnnotationDrawType.Line:
                     var line = _addElement as Line;
@@ -831,7 +832,7 @@ namespace Ixrerio.UI.Global
                     }
                     break;
                 case AnnotationDrawType.Rectangle:
-                case AnnotationDrawType.Circle:
+                case AnnotationDrawType.Ellipse:
                 case AnnotationDrawType.Text:
                     HandleTranslateTransform(_addElement, _addAnnotation);
                     break;
@@ -898,7 +899,7 @@ namespace Ixrerio.UI.Global
             var ep = annotation.EndPoint;
             switch (annotation.DrawType)
             {
-                case AnnotationDrawType.Select:
+                case AnnotationDrawType.NoSelection:
                     break;
                 case AnnotationDrawType.Line:
                     element = new Line
@@ -920,7 +921,7 @@ namespace Ixrerio.UI.Global
                     element = new Rectangle();
                     HandleTranslateTransform(element, annotation);
                     break;
-                case AnnotationDrawType.Circle:
+                case AnnotationDrawType.Ellipse:
                     element = new Ellipse();
                     HandleTranslateTransform(element, annotation);
                     break;

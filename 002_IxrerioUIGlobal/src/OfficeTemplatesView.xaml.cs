@@ -99,7 +99,7 @@ namespace Ixrerio.UI.Global {
     /// binds to these properties.
     /// </summary>
     [SuppressMessage ("ReSharper", "InconsistentNaming")]
-    [SuppressMessage ("ReSharper", "UnusedMember.Global"), PublicAPI]
+    [SuppressMessage ("ReSharper", "UnusedMember.Global"), UsedImplicitly]
     public class OfficeTemplatesViewHelper {
         /// <summary>
         /// Exposition of const TemplateName

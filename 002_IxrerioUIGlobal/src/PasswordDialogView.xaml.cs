@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using Core.Sys;
 using Core.Sys.MVVM;
-using Core.UI.UserControls.CustomPassword.Model;
-using Core.UI.UserControls.CustomPassword.ViewModel;
 using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Global.Model;

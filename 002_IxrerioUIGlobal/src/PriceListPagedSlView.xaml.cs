@@ -195,7 +195,7 @@ namespace Ixrerio.UI.Global {
             // dialog.
             if (dlg.ShowDialog () == DialogResult.OK) {
               m_PlListViewModel.SavePL(plData);
-              m_PlListViewModel.PricelistDataHandler.Refresh (Core.Busi.RefreshPagedDataEventArgs.RefreshReason.AssociatedDataChanged);
+              m_PlListViewModel.PricelistDataHandler.Refresh (Core.Busi.RefreshPagedDataEventArgs.RefreshReason.DataChanged);
             }
 
             // The price list is closed whether or not the dialog was confirmed, inside the using

@@ -35,7 +35,7 @@ namespace Ixrerio.UI.Global
 
             // Each feature-gated project type is either made visible or removed from the panel, so
             // a type the license lacks can never be ticked.
-            if (presenter.Xm8State.IsAvailable(AvailableEnum.PRO_Valuation))
+            if (presenter.Xm8State.IsAvailable(AvailableEnum.ValuationModules))
             {
                 _showVal.Visibility = Visibility.Visible;
             }
@@ -44,7 +44,7 @@ namespace Ixrerio.UI.Global
                 projectTypesPanel.Children.Remove(_showVal);
             }
 
-            if (presenter.Xm8State.IsAvailable(AvailableEnum.RSP_Valuation_360))
+            if (presenter.Xm8State.IsAvailable(AvailableEnum.Valuation360))
             {
                 _showVal360.Visibility = Visibility.Visible;
             }

@@ -12,8 +12,7 @@ using Core.UI.Reporting;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.Busi.MioPtr;
-using Ixrerio.Busi.MioPtrXeoptr;
+using static Ixrerio.Busi.MioPtrXeoptr;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Interface.ITables;
 using System.Diagnostics.CodeAnalysis;
@@ -155,12 +154,14 @@ namespace Ixrerio.UI.Global
 
         private static void ShowProjectSmartListFromMergeWizard(MergeWizardView ownerWindow, ProjectSmartListDialogPresenter presenter)
         {
+#if false // ProjectSmartListDialogView is not built: its XAML is in no part of the tree.
             var dialog = new ProjectSmartListDialogView
             {
                 Owner = ownerWindow
             };
             dialog.Initialize(presenter);
             dialog.ShowDialog();
+#endif
         }
 
         /// <summary>
@@ -172,11 +173,8 @@ namespace Ixrerio.UI.Global
             _projects = projects;
             _nextProjIndex = 0;
 
-            PrintLibUI.GenerateReportMultipleEstimates(GetNextEstData,
-                                                       reportName,
-                                                       printWithDialog: true,
-                                                       printForDataCollection: true,
-                                                       owner: Win32Window);
+            PrintLibUI.GenerateReportMultipleEstimates(GetNextEstData, reportName, null, true, true,
+                                                       PrintFormat.Print, Win32Window, "", false, null);
         }
 
         /// <summary>
@@ -201,11 +199,13 @@ namespace Ixrerio.UI.Global
 
         static void Encrypt(IXm8State xm8State)
         {
+#if false // The Encrypt form is in no part of the tree.
             using (var form = new Encrypt())
             {
                 form.Initialize(xm8State);
                 ((FormBase)form).ShowDialog();
             }
+#endif
 
         }
 
@@ -215,6 +215,7 @@ namespace Ixrerio.UI.Global
         /// </summary>
         private void Decrypt(string originalProfile, List<EstimateKeyItem> keys, OdtCpye odtCpye, IXm8State xm8State)
         {
+#if false // The Decrypt form is in no part of the tree; the profile is still restored.
             using (var form = new Decrypt())
             {
                 try
@@ -224,9 +225,12 @@ namespace Ixrerio.UI.Global
                 }
                 finally
                 {
+#endif
                     _viewModel.RestoreProfile(originalProfile);
+#if false
                 }
             }
+#endif
         }
 
         protected override void OnInitialized(EventArgs e)
@@ -259,7 +263,7 @@ namespace Ixrerio.UI.Global
                 return;
             }
 
-            SLGridUtils.SendToExcel(tsl.GridView, showPathDialog: false);
+            SLGridUtils.SendToExcel(tsl.GridView);
         }
 
         /// <summary>
@@ -371,10 +375,12 @@ namespace Ixrerio.UI.Global
 
         public void OnShowRoofRequestResult([NotNull]MultAdmDLImportLogPresenter presenter)
         {
+#if false // MultAdmDLImportLogView is not built: its XAML is in no part of the tree.
             var dialog = new MultAdmDLImportLogView();
             dialog.Initialize(presenter);
             dialog.SetOwnerControl(this);
             dialog.ShowDialog();
+#endif
         }
 
         /// <summary>
@@ -382,9 +388,11 @@ namespace Ixrerio.UI.Global
         /// </summary>
         void _presenter_ShowResultDialog(MultAdmDLImportLogPresenter logPresenter)
         {
+#if false // MultAdmDLImportLogView is not built: its XAML is in no part of the tree.
             var dialog = new MultAdmDLImportLogView();
             dialog.Initialize(logPresenter);
             dialog.ShowDialog();
+#endif
         }
 
         void DisplayProjectInfo(EstimateInfoDialogPresenter presenter)

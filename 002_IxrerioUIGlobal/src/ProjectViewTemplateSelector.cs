@@ -25,11 +25,11 @@ namespace Ixrerio.UI.Global
                 // ProjectSmartListDataHandler.
                 switch (((ProjectSmartListDataHandler)((ProjectSmartListViewModel)item).DataHandler).ViewType)
                 {
-                    case ProjectSmartListViewModel.ProjectSmartListViewType.Recents:
+                    case ProjectSmartListViewModel.ProjectSmartListViewType.RecentProjects:
                         // The template keys must exist in the TemplatedControl's own resources; a
                         // missing key returns null.
                         return templatedControl.Resources["RecentProjectsTemplate"] as ControlTemplate;
-                    case ProjectSmartListViewModel.ProjectSmartListViewType.View:
+                    case ProjectSmartListViewModel.ProjectSmartListViewType.ProjectsTab:
                         return templatedControl.Resources["ProjectTabTemplate"] as ControlTemplate;
                     case ProjectSmartListViewModel.ProjectSmartListViewType.SelectProject:
                         return templatedControl.Resources["SelectProjectTemplate"] as ControlTemplate;

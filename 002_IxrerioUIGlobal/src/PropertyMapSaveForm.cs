@@ -25,11 +25,11 @@ namespace Ixrerio.UI.Global
 			
 			base.ReplaceLanguage();
 
-			_nameCed.MaskType = Core.Data.MaskType.RegularText;
+			_nameCed.MaskType = Core.Data.MaskType.Default;
 			// The free mask char must be registered before Mask is assigned, because the mask
 			// string refers to it. It accepts letters, digits, plus, parentheses and hyphen.
 			Char extraMask = _nameCed.NextAvailableMaskChar;
-			_nameCed.AddDynamicMaskChar( extraMask, "[\\p{Ll}\\p{Lu}\\p{Lt}\\p{Lo}\\p{Nd}+()-]", Core.Data.MaskCharIndex.Ltrs | Core.Data.MaskCharIndex.AlphaLtrs | Core.Data.MaskCharIndex.AlphaMixed | Core.Data.MaskCharIndex.Mixed | Core.Data.MaskCharIndex.MixedPhone);
+			_nameCed.AddDynamicMaskChar( extraMask, "[\\p{Ll}\\p{Lu}\\p{Lt}\\p{Lo}\\p{Nd}+()-]", Core.Data.MaskCharIndex.AlphaNumeric);
 			_nameCed.Mask = "256" + extraMask;
 		}
 		public void Initialize( string name, string path )

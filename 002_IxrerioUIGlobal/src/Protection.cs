@@ -271,7 +271,7 @@ namespace Ixrerio.UI.Global
 			plCtx.SetPassword(this._password.Text);
 
 			this.DialogResult = DialogResult.OK;
-			Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.PL_Protect);
+			Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.PLProtection);
 			this.Close();
 		}
 

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Core.MP.Data;
 using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.Global.Model.SecurityGroups;

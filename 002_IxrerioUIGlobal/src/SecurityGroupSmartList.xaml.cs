@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using Core.MP.Data;
 using Core.Sys;
 using Ixrerio.MP.Global.Model.SecurityGroups;
 using Ixrerio.MP.Global.Presenter.SecurityGroups;

@@ -63,6 +63,7 @@ namespace Ixrerio.UI.Global
 		/// </summary>
 		private void OpenPLInfo(PLInfoPresenter plPresenter)
 		{
+#if false // PLInfoView is not built: its XAML is in no part of the tree.
 			// Instantiate the view
 			PLInfoView plInfoView = new PLInfoView();
 
@@ -72,6 +73,7 @@ namespace Ixrerio.UI.Global
 
 			// Show the dialog
 			plInfoView.ShowDialog();
+#endif
 		}
 		#endregion
 
@@ -94,7 +96,7 @@ namespace Ixrerio.UI.Global
 
 		private void OpenRequestWindow(AddressDoc address, Action callback)
 		{
-			EstimateMessenger estimateMessenger = EstimateMessenger.GetMessenger(_viewModel.ED);
+			var estimateMessenger = EstimateMessenger.GetMessenger(_viewModel.ED);
 			estimateMessenger.Send(new RequestPLMessage(address, callback, this));
 		}
 	}

@@ -27,7 +27,7 @@ namespace Ixrerio.UI.Global
 		private void ShowContFieldSmartList()
 		{
 			Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel abcm = new Ixrerio.MP.Contact.Model.AdministrativeSmartlistModel(Core.MP.Model.SmartListModel.SmartListIDEnum.Adhoc_Contact_Filters);
-			abcm.Initialize( Ixrerio.Interface.ITables.ContactTypeEnum.Administrative, Presenter.State, Presenter.State.Translator, new[]{""}, Core.MP.Model.SmartListModel.SLFlags.NoButtons );
+			abcm.Initialize( Ixrerio.Interface.ITables.ContactTypeEnum.Administrative, Presenter.State, Presenter.State.Translator, new[]{""}, Core.MP.Model.SmartListModel.SLFlags.SL_READ_ONLY );
 
 			_contactSLPresenter = new Ixrerio.MP.Contact.Presenter.ContactSmartListPresenter( abcm );
 			// OK in the smart list copies the selected name into ContactField1Text, which is

@@ -8,6 +8,7 @@ using Core.Sys;
 using Core.Sys.Windows;
 using Core.UI;
 using Jalterel.Core.Calculations;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 using Ixrerio.Busi.Windows;
 using Ixrerio.Data.Res;
 
@@ -38,7 +39,7 @@ namespace Ixrerio.UI.Global
             {
                 MessageBoxInfo info = new MessageBoxInfo
                 {
-                    DefButton = DefaultButton.No,
+                    DefButton = DefaultButton.Button2,
                     Owner = this,
                     ClosedEvent = (result, model) =>
                                   {
@@ -60,7 +61,7 @@ namespace Ixrerio.UI.Global
                                       }
                                   }
                 };
-                MessageBoxNew.Show(MessageType.Confirm, Ixrerio.Data.Res.RS.XCI_CONFIRM_ABORT_CACHING, info);
+                MessageBoxNew.Show(MessageType.YesNo, Ixrerio.Data.Res.RS.XCI_CONFIRM_ABORT_CACHING, info);
             }
             base.OnClosing(e);
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Xceed.Grid;
 using Telerik.Windows.Controls;
 using Ixrerio.MP.Global.Presenter;
 

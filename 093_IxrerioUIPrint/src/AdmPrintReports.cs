@@ -11,7 +11,6 @@ using Core.UI.Reporting;
 using Core.UI.WinForms;
 using Core.Win32;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.Res;
@@ -19,7 +18,6 @@ using Ixrerio.Rpt.DataParse;
 using Ixrerio.Rpt.DataReports;
 using Ixrerio.Rpt.ProjAB;
 using Ixrerio.UI.PrintLib;
-using Core.UI.WinForms.Modeless;
 using Core.Interface.ITables;
 using Ixrerio.Interface.ITables;
 

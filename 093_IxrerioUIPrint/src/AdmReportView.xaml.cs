@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Linq;
 using Core.Data;
 using Core.Interface.ITables;
-using Core.MP.Files;
 using Core.Sys;
 using Core.Sys.Windows;
 using Core.UI;
@@ -26,14 +25,11 @@ using Jalterel.Core.Report;
 using Ixrerio.Busi;
 using Ixrerio.UI.Low;
 using Ixrerio.Data.Res;
-using Ixrerio.UI.Low.Views;
-using Ixrerio.MP.Proj.Model;
 using Ixrerio.Data.ProjDoc;
-using Core.Data.Extensions;
 
 namespace Ixrerio.UI.Print
 {
-	public partial class AdmReportView : ControlBase, IViewControl<AdmReportPresenter, AdmReportModel>
+	public partial class AdmReportView : ControlBase, Core.Sys.Windows.IViewControl<AdmReportPresenter, AdmReportModel>
 	{
 		/// <summary>
 		/// Set in Initialize without a null check; the other handlers assume it is present.
@@ -76,9 +72,11 @@ namespace Ixrerio.UI.Print
 			_presenter.PrintTagReport += PrintTagReport;
 			_presenter.SetupPrintSettingsWrapper += SetupPrintSettingsWrapper;
 			_presenter.CleanUpPrintSettingsWrapper += CleanUpPrintSettingsWrapper;
+#if false // The IParser handlers: see GetPrintLibOptions below.
 			_presenter.AttachProgressHandlers += PrintFormView.AttachProgressHandlers;
 			_presenter.DetachProgressHandlers += PrintFormView.DetachProgressHandlers;
 			_presenter.GetPrintLibOptions += GetPrintLibOptions;
+#endif
 			_presenter.GetFileNames += GetFileNames;
 			_presenter.ExportFiles += ExportFiles;
 			_presenter.RefreshXactnet += RefreshXN;
@@ -100,7 +98,7 @@ namespace Ixrerio.UI.Print
 			// A page range applies to one report only, so it is disabled when several reports go
 			// to the printer together. For example, count 3 with Printer disables it, and count 1
 			// or PDF keeps it.
-			_printSettings.DisablePageRange = (format == PrintFormat.Printer && count > 1);
+			_printSettings.DisablePageRange = (format == PrintFormat.Print && count > 1);
 		}
 
 		private void CleanUpPrintSettingsWrapper()
@@ -108,6 +106,9 @@ namespace Ixrerio.UI.Print
 			_printSettings = null;
 		}
 
+#if false // 199's AdmReportPresenter runs the admin reports on Jalterel.Core.Report's engine (IParser over an EstDataBase,
+          // IPrintLibOptions), which it leaves under #if false: its RunDataEngine makes no template, so these handlers would
+          // never be reached; 125's EstData is no EstDataBase and 050's PrintLib.RunPrintEngine takes 050's PrintLibOptions.
 		private IPrintLibOptions GetPrintLibOptions(PrintFormat format, bool getSig, IParser template, string uiCulture, string rptName, bool usePrintSet)
 		{
 			IPrintLibOptions options = template.GetOptions(_presenter.EstData, uiCulture);
@@ -149,6 +150,7 @@ namespace Ixrerio.UI.Print
 		{
 			return _presenter.RunDataEngine(rec, out resultTemplate);
 		}
+#endif
 
 		private string[] GetFileNames(string[] rpts, Dictionary<string, string> ht)
 		{
@@ -169,9 +171,9 @@ namespace Ixrerio.UI.Print
 				{
 					// The final draft report is produced by the full generator, with its form and
 					// signature, and not by the plain export.
-					if (reportName == ReportUtils.GetFinalDraftName(estData.GetGeneralDataProvider(), ((ProjectDoc)estData.EstimateDoc).Info.ProfileCode, ref genReportName))
+					if (reportName == Ixrerio.Rpt.DataParse.ReportUtils.GetFinalDraftName(estData.Xm8State, ((ProjectDoc)estData.EstimateDoc).Info.ProfileCode, out genReportName))
 					{
-						if (PrintLibUI.GenerateReport(estData, reportName, null, getForm: true, getSig: true, PrintFormat.PDF, base.Win32Window, fileName, continuousPages: false, null, null, null))
+						if (PrintLibUI.GenerateReport(estData, reportName, null, true, true, PrintFormat.PDF, base.Win32Window, fileName, false, Cultures.Current, null))
 						{
 							fileNames[i] = fileName;
 						}
@@ -186,7 +188,7 @@ namespace Ixrerio.UI.Print
 					}
 					else
 					{
-						ShowMessage(MessageType.Information, RS.XC_NO_PAGES_W_REPORT(ht[reportName]));
+						ShowMessage(MessageType.Info, RS.XC_NO_PAGES_W_REPORT(ht[reportName]));
 						fileNames[i] = "";
 					}
 				}
@@ -227,6 +229,7 @@ namespace Ixrerio.UI.Print
 			{
 				return false;
 			}
+#if false // Jalterel.Core.Report's IParser/IPrintLibOptions: see GetPrintLibOptions (the template is always null here).
 			IPrintLibOptions options = resultTemplate.GetOptions(_presenter.EstData, currentUICulture);
 			options.Format = format;
 			options.WindowOwner = this;
@@ -240,13 +243,16 @@ namespace Ixrerio.UI.Print
 				// again for each report.
 				options.PrintSettings = _prevPrintSettings;
 			}
-			bool success = PrintLib.RunPrintEngine(options, printFileName);
+			bool success = Ixrerio.Rpt.DataParse.PrintLib.RunPrintEngine(options, printFileName);
 			if (success)
 			{
 				_prevPrintedReport = true;
 				_prevPrintSettings = (options.PrintSettings as PrintSettingsWrapper);
 			}
 			return success;
+#else
+			return false;
+#endif
 		}
 
 		private void ExportFiles(string[] fileNames)
@@ -278,7 +284,7 @@ namespace Ixrerio.UI.Print
 							// If the target is in use, the temp file is deleted and the whole
 							// export stops. Any later files are left in the temp folder.
 							File.Delete(fileName);
-							ShowMessage(MessageType.Information, RS.DATA_TRANS_ITEM_IN_USE(targetFile), new MessageBoxInfo
+							ShowMessage(MessageType.Info, RS.DATA_TRANS_ITEM_IN_USE(targetFile), new MessageBoxInfo
 							{
 								Owner = this
 							});
@@ -333,9 +339,11 @@ namespace Ixrerio.UI.Print
 				_presenter.PrintTagReport -= PrintTagReport;
 				_presenter.SetupPrintSettingsWrapper -= SetupPrintSettingsWrapper;
 				_presenter.CleanUpPrintSettingsWrapper -= CleanUpPrintSettingsWrapper;
+#if false // The IParser handlers: see GetPrintLibOptions.
 				_presenter.AttachProgressHandlers -= PrintFormView.AttachProgressHandlers;
 				_presenter.DetachProgressHandlers -= PrintFormView.DetachProgressHandlers;
 				_presenter.GetPrintLibOptions -= GetPrintLibOptions;
+#endif
 				_presenter.GetFileNames -= GetFileNames;
 				_presenter.ExportFiles -= ExportFiles;
 				_presenter.RefreshXactnet -= RefreshXN;

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows;
 using Microsoft.Win32;
 using System.Windows.Forms;
-using Core.MP.Files;
 using Core.Sys;
 using Core.Sys.Windows;
 using Core.UI;
@@ -15,12 +14,11 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Print.Model;
 using Ixrerio.MP.Print.Presenter;
-using Ixrerio.UI.Low.Utils;
 using Ixrerio.UI.PrintLib;
 
 namespace Ixrerio.UI.Print
 {
-	public partial class AttachedDocumentsView : ControlBase, IViewControl<AttachedDocumentsPresenter, AttachedDocumentsModel>
+	public partial class AttachedDocumentsView : ControlBase, Core.Sys.Windows.IViewControl<AttachedDocumentsPresenter, AttachedDocumentsModel>
 	{
 		private AttachedDocumentsPresenter _presenter;
 
@@ -95,7 +93,7 @@ namespace Ixrerio.UI.Print
 
 		private bool GenerateReport(string rptName, string filename, EstData estData)
 		{
-			return PrintLibUI.GenerateReport(estData, rptName, null, getForm: true, getSig: true, PrintFormat.PDF, base.Win32Window, filename, continuousPages: false);
+			return PrintLibUI.GenerateReport(estData, rptName, null, true, true, PrintFormat.PDF, base.Win32Window, filename, false, Cultures.Current, null);
 		}
 
 		private string GetSaveFolder(string last)

@@ -83,7 +83,7 @@ namespace Ixrerio.UI.Print
 			{
 				switch (presenter.Tab)
 				{
-					case CustomDocumentsTab.Template:
+					case CustomDocumentsTab.TemplateDocuments:
 						var templatePresenter = presenter as TemplateDocumentsPresenter;
 
 						if (templatePresenter != null)
@@ -101,7 +101,7 @@ namespace Ixrerio.UI.Print
 						}
 						break;
 
-					case CustomDocumentsTab.Attached:
+					case CustomDocumentsTab.AttachedDocuments:
 						var attachedPresenter = presenter as AttachedDocumentsPresenter;
 
 						if (attachedPresenter != null)

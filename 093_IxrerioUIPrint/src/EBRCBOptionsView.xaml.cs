@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Core.UI;
-using Jalterel.Core.ResourceStrings.Classes.Fields;
 using Ixrerio.MP.Print.Model;
 using Ixrerio.MP.Print.Presenter;
 

@@ -10,7 +10,6 @@ using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Core.Sys.XactDocs;
 using Core.UI;
-using Core.UI.Extended.Collections;
 using Core.UI.Reporting;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
@@ -27,7 +26,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.Global.PresenterInterface;
 using Ixrerio.MP.Print.Presenter;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.UI.PrintLib;
@@ -35,7 +33,7 @@ using Ixrerio.UI.PrintLib;
 namespace Ixrerio.UI.Print
 {
     public partial class EstimateReportView : ControlBase,
-        IViewControl<EstReportPresenter, Ixrerio.MP.Print.Model.EstReportModel>
+        Core.Sys.Windows.IViewControl<EstReportPresenter, Ixrerio.MP.Print.Model.EstReportModel>
     {
         #region declare
         internal EventHandler RefreshXactnet;
@@ -57,7 +55,7 @@ namespace Ixrerio.UI.Print
             {
                 return _ptRptsWithAddlOpts ??
                        (_ptRptsWithAddlOpts =
-                           Ixrerio.Rpt.DataParse.PrintLib.GetPTReportsWithAdditionalOpts(_presenter.EstData,
+                           Ixrerio.Rpt.DataParse.PrintLib.GetPTReportsWithAdditionalOpts(
                                _presenter.EstData.EstimateDoc.Info.ProfileCode));
             }
         }
@@ -68,7 +66,7 @@ namespace Ixrerio.UI.Print
             {
                 return _ptRptsWithFilterOpts ??
                        (_ptRptsWithFilterOpts =
-                           Ixrerio.Rpt.DataParse.PrintLib.GetPTReportsWithFilterOpts(_presenter.EstData,
+                           Ixrerio.Rpt.DataParse.PrintLib.GetPTReportsWithFilterOpts(
                                _presenter.EstData.EstimateDoc.Info.ProfileCode));
             }
         }
@@ -163,15 +161,15 @@ namespace Ixrerio.UI.Print
         /// With no presenter it returns false and a null parser, so the signature capture gets no
         /// rendered template.
         /// </summary>
-        private bool RunDataEngine([NotNull] ReportTemplateRec rec, [CanBeNull] out IParser resultTemplate)
+        private bool RunDataEngine([NotNull] ReportDocExt rptDocExt, [CanBeNull] out ParseTemplate resultTemplate)
         {
-            PrintUIProgressHandler uiHandler = new PrintUIProgressHandler();
             if (_presenter != null)
             {
-                return CorePrintLib.RunDataEngine(Cultures.CurrentCultureInfo,
-                    _presenter.EstData, uiHandler.PrintUIProgressBarInit, uiHandler.PrintUIProgressBarStep,
-                    uiHandler.PrintUIProgressBarClose, false, null, rec.DocRec, null, false, out resultTemplate, null,
-                    null, new FormsDataFactory(), XVABData.CreateXVAB, PdfPageSize.FromStaticApplicationRegion());
+                // Ixrerio.Rpt.DataParse's own template run (it makes the XVAB itself), with the progress bar.
+                resultTemplate = new ParseTemplate(_presenter.EstData, rptDocExt, true, Cultures.Current);
+                PrintLibUI.InitProgressHandler(new PrintUIProgressHandler(), resultTemplate);
+                resultTemplate.Run();
+                return true;
             }
             resultTemplate = null;
 
@@ -195,7 +193,7 @@ namespace Ixrerio.UI.Print
 
                 // In preview the copy is saved from the SentToPrinter event, so it happens only if
                 // the user actually prints. In the other formats it is saved right after PrintAll.
-                if (format == PrintFormat.PrintView)
+                if (format == PrintFormat.Preview)
                 {
                     //This happens because the FrmPreview print to custom printer will call this handler
                     //before the custCopy flag is set
@@ -217,7 +215,7 @@ namespace Ixrerio.UI.Print
 
                 // The handler is detached before the form is disposed, so the subscription does
                 // not outlive this dialog.
-                if (format == PrintFormat.PrintView && custCopy)
+                if (format == PrintFormat.Preview && custCopy)
                 {
                     frmPreview.SentToPrinter -= SaveCustomerCopy;
                 }
@@ -240,7 +238,7 @@ namespace Ixrerio.UI.Print
             var reports = new List<string>();
 
             var ean = Paths.GetTempFilename();
-            if (_presenter.OnPrint(PrintFormat.PDFReport, ean))
+            if (_presenter.OnPrint(PrintFormat.PDF, ean))
             {
                 reports.Add(ean);
 
@@ -248,7 +246,7 @@ namespace Ixrerio.UI.Print
                 var currentPrtCulture = _presenter.EstData.EstimateDoc.Setting.PrintOpts.PrintCulture;
                 var engRec = _presenter.EstData.Xm8State.LanguageMethods.DefaultEnglishRec;
                 var engCode = engRec.Code;
-                if (_presenter.EstData.Xm8State.IsAvailable(AvailableEnum.MultiplePrintCulturesActive) &&
+                if (_presenter.EstData.Xm8State.IsAvailable(AvailableEnum.PrintEnWithNonEnCulture) &&
                     currentPrtCulture != engCode)
                 {
                     // The print culture and report culture are switched to English only for this
@@ -260,7 +258,7 @@ namespace Ixrerio.UI.Print
                         PrintLibUI.SetCulture(_presenter.EstData, engCode);
 
                         var age = Paths.GetTempFilename();
-                        if (_presenter.OnPrint(PrintFormat.PDFReport, age))
+                        if (_presenter.OnPrint(PrintFormat.PDF, age))
                         {
                             reports.Add(age);
                         }
@@ -276,6 +274,24 @@ namespace Ixrerio.UI.Print
             // A copy is saved only when at least one PDF was produced.
             if (reports.Count>0){
                 SaveCustomerCopy(reports);
+            }
+        }
+
+        /// <summary>
+        /// Files each printed report as the estimate's customer copy (a file unchanged from the last customer copy is
+        /// not added again) and refreshes the attached documents when one was added.
+        /// </summary>
+        private void SaveCustomerCopy(List<string> fileNames)
+        {
+            var attachedDocs = ((ProjectDoc)_presenter.EstData.EstimateDoc).AttachedDocs;
+            bool added = false;
+            foreach (var fileName in fileNames)
+            {
+                added |= attachedDocs.AddCustomerCopy(fileName);
+            }
+            if (added)
+            {
+                RefreshAttachedDocs?.Invoke();
             }
         }
 
@@ -329,7 +345,7 @@ namespace Ixrerio.UI.Print
             // one comes out through the out argument.
             var sketchImageLarge = template.GetSketchImageHandler(out sketchImageSmall);
 
-            return new PrintLibOptions(new[] { template }, _presenter.EstData.GetGeneralDataProvider(), uiCulture)
+            return new PrintLibOptions(new[] { template }, _presenter.EstData.Xm8State, uiCulture)
                    {
                        Format = format,
                        WindowOwner = this,
@@ -371,14 +387,14 @@ namespace Ixrerio.UI.Print
             }
 
             string destFile;
-            if (!PrintLibUI.GetFileNameForExport(PrintFormat.PDFReport, _presenter.EstData.EstimateDoc.Info.ProjCode, rptName, Win32Window, out destFile))
+            if (!PrintLibUI.GetFileNameForExport(PrintFormat.PDF, _presenter.EstData.EstimateDoc.Info.ProjCode, rptName, Win32Window, out destFile))
             {
                 return;
             }
 
             //Payment Tracker reports have a different way to export the reports to pdf
             string pdfFile;
-            bool success = ProcessPaymentTrackerReport(rptName, PrintFormat.PDFReport, out pdfFile);
+            bool success = ProcessPaymentTrackerReport(rptName, PrintFormat.PDF, out pdfFile);
             if (success && pdfFile != null)
             {
                 // If the payment tracker path gives a file, it is moved into place. Otherwise the
@@ -387,7 +403,7 @@ namespace Ixrerio.UI.Print
             }
             else
             {
-                _presenter.OnPrint(PrintFormat.PDFReport, destFile);
+                _presenter.OnPrint(PrintFormat.PDF, destFile);
             }
 
             ApplicationData.Collect = true;
@@ -421,7 +437,7 @@ namespace Ixrerio.UI.Print
 
                 var estData = _presenter.EstData;
                 string buri = payDoc.GetPDFReportFilename(false,
-                    new CreateAttachmentOptions(estData.Estimate.Info.ProjectGUID) { Extension = "pdf" });
+                    new CreateAttachmentOptions(estData.EstimateDoc.Info.ProjectGUID) { Extension = "pdf" });
                 // An empty file name means no stored PDF exists for this payment, so the report is
                 // rebuilt from the payment data. Otherwise the stored attachment is reused.
                 if (string.IsNullOrEmpty(buri))
@@ -430,31 +446,33 @@ namespace Ixrerio.UI.Print
                     var ptInfo = new PTInfo(estData);
                     string file;
                     // GetPaymentRpt may set orientation, and that value is passed on to the data
-                    // engine. An empty returned path ends with false.
-                    if ((file = PTReport.GetPaymentRpt(payDoc, ptInfo, ref orientation)).Length > 0)
+                    // engine. An empty returned path ends with false. (The payment rows hold
+                    // Ixrerio.Data.ProjDoc's PTPaymentDoc, the type PTReport takes.)
+                    if ((file = Ixrerio.Rpt.DataParse.PaymentTracker.PTReport.GetPaymentRpt((Ixrerio.Data.ProjDoc.PTPaymentDoc)payDoc, ptInfo, out orientation)).Length > 0)
                     {
                         ParseTemplate template;
-                        if (CorePrintLib.RunDataEngine(Cultures.CurrentCultureInfo,
-                            estData, null, null, null, true, false, file, orientation, false, out template, null, null, new FormsDataFactory(), XVABData.CreateXVAB, PdfPageSize.FromStaticApplicationRegion()))
+                        if (Ixrerio.Rpt.DataParse.PrintLib.RunDataEngine(
+                            estData, null, null, null, true, false, file, orientation, false, out template, null, null))
                         {
-                            Report printDoc = PrintLibUI.GetMainResultDoc(template, estData.Xm8State.CultureCode);
+                            Core.Rpt.Data.Report printDoc = PrintLibUI.GetMainResultDoc(template, estData.Xm8State.CultureCode);
                             if (printDoc != null)
                             {
                                 PrintUIProgressHandler ui = new PrintUIProgressHandler();
-                                Jalterel.Core.Report.Print.Print.RenderReports(
-                                        Cultures.CurrentCultureInfo,
-                                        estData.GetGeneralDataProvider(),
+                                Core.Rpt.Print.Print.RenderReports(
+                                        estData.Xm8State,
                                         printDoc,
                                         format,
                                         estData.EstimateDoc.Setting.PrintOpts.PrintCulture,
+                                        false,
+                                        null,
+                                        null,
                                         ui.PrintUIProgressBarClose,
                                         null,
                                         null,
                                         null,
                                         null,
                                         null,
-                                        ref pdfFile,
-                                        PdfPageSize.FromStaticApplicationRegion());
+                                        out pdfFile);
 
 
                                 // pdfFile holds whatever RenderReports wrote through the ref
@@ -477,15 +495,15 @@ namespace Ixrerio.UI.Print
 
 
                     //Open or PrintToPrinter
-                    if (format == PrintFormat.PrintView || format == PrintFormat.PrintToPrinter)
+                    if (format == PrintFormat.Preview || format == PrintFormat.Print)
                     {
 
-                        PrintLibOptions printObject = new PrintLibOptions();
+                        PrintLibOptions printObject = new PrintLibOptions(Cultures.Current);
                         printObject.PrintFile = pdfFile;
                         printObject.WindowOwner = this;
-                        printObject.Provider = estData.GetGeneralDataProvider();
+                        printObject.Xm8State = estData.Xm8State;
                         printObject.ReportDesc = Jalterel.Core.ResourceStrings.Data.RS.PMT_TRACKER_PMNT_DETAIL_REPORT;
-                        if (format == PrintFormat.PrintToPrinter)
+                        if (format == PrintFormat.Print)
                         {
                             PrintLibUI.PrintToPrinter(printObject);
                         }
@@ -495,7 +513,7 @@ namespace Ixrerio.UI.Print
                         }
                         return true;
                     }
-                    if (format == PrintFormat.PDFReport)
+                    if (format == PrintFormat.PDF)
                     {
                         return true;
                     }

@@ -5,7 +5,6 @@ using Core.Sys;
 using Core.UI;
 using Core.UI.WPF;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Input;
 using Ixrerio.MP.Print.Model;
 using Ixrerio.MP.Print.Presenter;
 

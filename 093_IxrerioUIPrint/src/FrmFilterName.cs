@@ -1,5 +1,4 @@
 using System;
-using Core.Global;
 using System.Windows.Forms;
 using Core.UI;
 using Core.Sys;

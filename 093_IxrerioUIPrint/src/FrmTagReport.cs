@@ -53,7 +53,11 @@ namespace Ixrerio.UI.Print
         private System.Windows.Forms.Label    _lblStartRow;
         private SpinnerBase                   _udStartRow;
         private System.Windows.Forms.Label    _lblTopMargin;
+#if false // The report-date field of the settings dialog is Core.UI.Extended's DropDownDateEditor, out of 028 (on a
+          // DropDownBaseEditor/Popup pair no part declares). Only AdmReport (out) shows this form as a dialog; the built
+          // callers print through Initialize/PrintReport/GetPDFFile, which take the date saved in TagReport.ReportDate.
         private Core.UI.Extended.DropDownDateEditor  _dtReportDate;
+#endif
         private System.Windows.Forms.Button   _btnOk;
         private SpinnerBase                   _udTopMargin;
         private System.Windows.Forms.Button   _cancelBtn;
@@ -83,7 +87,9 @@ namespace Ixrerio.UI.Print
                 _txtClientName.Text = estData.Client.Name;
                 _txtFileNumber.Text = estData.Adm.FileNumber;
                 // The date is left empty on a first visit, so the user enters it.
+#if false // _dtReportDate: see its declaration.
                 _dtReportDate.Text = ""; //Default Empty
+#endif
                 _udStartNumber.Value = 1;
                 _udEndNumber.Value = 30;
                 _udStartColumn.Value = 1;
@@ -97,7 +103,9 @@ namespace Ixrerio.UI.Print
                 _udStartNumber.Value = estData.TagReport.StartNumber;
                 _udEndNumber.Value   = estData.TagReport.EndNumber;
                 _udStartColumn.Value = estData.TagReport.StartColumn;
+#if false // _dtReportDate: see its declaration.
                 _dtReportDate.Date =  estData.TagReport.ReportDate;
+#endif
                 _udStartRow.Value    = estData.TagReport.StartRow;
                 _udTopMargin.Value   = estData.TagReport.TopMargin;
             }
@@ -126,7 +134,9 @@ namespace Ixrerio.UI.Print
             this._udEndNumber = new Core.UI.SpinnerBase();
             this._lblStartNumber = new System.Windows.Forms.Label();
             this._udStartNumber = new Core.UI.SpinnerBase();
+#if false // _dtReportDate: see its declaration.
             this._dtReportDate = new Core.UI.Extended.DropDownDateEditor();
+#endif
             this._lblDate = new System.Windows.Forms.Label();
             this._txtFileNumber = new System.Windows.Forms.TextBox();
             this._lblFileNumber = new System.Windows.Forms.Label();
@@ -149,7 +159,9 @@ namespace Ixrerio.UI.Print
             this._gb.Controls.Add(this._udEndNumber);
             this._gb.Controls.Add(this._lblStartNumber);
             this._gb.Controls.Add(this._udStartNumber);
+#if false // _dtReportDate: see its declaration.
             this._gb.Controls.Add(this._dtReportDate);
+#endif
             this._gb.Controls.Add(this._lblDate);
             this._gb.Controls.Add(this._txtFileNumber);
             this._gb.Controls.Add(this._lblFileNumber);
@@ -304,6 +316,7 @@ namespace Ixrerio.UI.Print
             this._udStartNumber.Size = new System.Drawing.Size(80, 20);
             this._udStartNumber.TabIndex = 7;
             this._udStartNumber.Value = 0;
+#if false // _dtReportDate: see its declaration.
             // 
             // _dtReportDate
             // 
@@ -317,6 +330,7 @@ namespace Ixrerio.UI.Print
             this._dtReportDate.Size = new System.Drawing.Size(96, 21);
             this._dtReportDate.TabIndex = 5;
             this._dtReportDate.TreatSpacesAsSpecial = true;
+#endif
             // 
             // _lblDate
             // 
@@ -388,12 +402,14 @@ namespace Ixrerio.UI.Print
         {
             // A report date later than the current date is rejected, and focus moves to the date
             // field.
+#if false // _dtReportDate: see its declaration.
             if (_dtReportDate.Date > new XWDateTime(true))
             {
                 MessageBoxOld.Warning(this, RS.PT_RECEIPT_FUTURE_DATE);
                 _dtReportDate.Focus();
                 return false;
             }
+#endif
 
             // Equal start and end numbers are allowed and produce a single tag.
             if (_udStartNumber.Value > _udEndNumber.Value)
@@ -412,7 +428,9 @@ namespace Ixrerio.UI.Print
             _estData.TagReport.StartColumn = Convert.ToInt32(_udStartColumn.Value);
             _estData.TagReport.StartRow = Convert.ToInt32(_udStartRow.Value);
             _estData.TagReport.TopMargin = Convert.ToDouble(_udTopMargin.Value);
+#if false // _dtReportDate: see its declaration.
             _estData.TagReport.ReportDate = _dtReportDate.Date;
+#endif
             // Marks the settings as saved, so the next Initialize and PrintReport use them instead
             // of the client defaults.
             _estData.TagReport.DocExists = true;
@@ -547,7 +565,8 @@ namespace Ixrerio.UI.Print
             TextToken clientNameVal = new TextToken();
             clientNameVal.Name = "ClientName";
             clientNameVal.CurrentValue = _estData.TagReport.ClientName;
-            clientNameVal.WrappingStyle = WrapStyle.TruncateWithEllipsis;
+            // TruncateWithEllipsis in no version of Core.Rpt.Data's WrapStyle: Chop (fixed size, text cut) is the nearest.
+            clientNameVal.WrappingStyle = WrapStyle.Chop;
             clientNameVal.Font = f;
             clientNameVal.Width = 1.3f;
             clientNameVal.Top = 0.057f;
@@ -560,7 +579,7 @@ namespace Ixrerio.UI.Print
             fileNumVal.Width = 1.3f;
             fileNumVal.Top = 0.29f;
             fileNumVal.Left = valLeft;
-            fileNumVal.WrappingStyle = WrapStyle.TruncateWithEllipsis;
+            fileNumVal.WrappingStyle = WrapStyle.Chop;
 
             DateToken dateVal = new DateToken();
             dateVal.Name = "Date";
@@ -628,7 +647,7 @@ namespace Ixrerio.UI.Print
 
             pl.WindowOwner = window;
 
-            bool retVal = PrintLib.RenderReports(pl);
+            bool retVal = Ixrerio.Rpt.DataParse.PrintLib.RenderReports(pl);
 
             // The caller's print settings are replaced only after a successful render, so a failed
             // or cancelled run keeps the previous settings.
@@ -638,7 +657,7 @@ namespace Ixrerio.UI.Print
             // Returns true only when a target file name is given and the rendered output was moved
             // there. A plain print or preview with an empty name returns false even when rendering
             // succeeded.
-            return (retVal && !String.IsNullOrEmpty(fileName) && PrintLib.MoveReport(pl.PrintFile, fileName, format));
+            return (retVal && !String.IsNullOrEmpty(fileName) && Ixrerio.Rpt.DataParse.PrintLib.MoveReport(pl.PrintFile, fileName, format));
         } // PrintReport
 
         public bool GetPDFFile(string fileName, Translator translator, string currentUICulture)

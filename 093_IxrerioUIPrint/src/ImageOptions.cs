@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Core.Global;
 using System.Windows.Forms;
 using Ixrerio.UI.Low;
 using Ixrerio.Busi.EstimateData;

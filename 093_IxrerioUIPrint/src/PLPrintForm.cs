@@ -212,15 +212,15 @@ namespace Ixrerio.UI.Print
 				List<CovBaseType> list2 = new List<CovBaseType>(3);
 				if (this._cbDwelling.Checked)
 				{
-					list2.Add(CovBaseType.PRIMARY_STRUCT);
+					list2.Add(CovBaseType.Structural);
 				}
 				if (this._cbUPP.Checked)
 				{
-					list2.Add(CovBaseType.CONTENT);
+					list2.Add(CovBaseType.Contents);
 				}
 				if (this._cbOtherStructures.Checked)
 				{
-					list2.Add(CovBaseType.OTHER_STRUCT);
+					list2.Add(CovBaseType.OtherStructures);
 				}
 				settings.Coverages = list2;
 			}
@@ -310,7 +310,7 @@ namespace Ixrerio.UI.Print
 			}
 			ReportTemplateDataTable reportTemplateDataTable = new ReportTemplateDataTable();
 			reportTemplateDataTable.Load(list);
-			string filter = ReportTemplateDataTable.TypeFilterString(TemplateTypeEnum.PL);
+			string filter = ReportTemplateDataTable.TypeFilterString(TemplateTypeEnum.Pricelist);
 			DataView dataView = new DataView(reportTemplateDataTable, filter, "Description", DataViewRowState.CurrentRows);
 			ReportTemplateDataTable.FormatDataViewForCulture(ref dataView);
 			this._cbReport.DataSource = dataView;
@@ -859,7 +859,7 @@ namespace Ixrerio.UI.Print
 			// nested run; they are re-enabled whether or not printing succeeded.
 			this._pbView.Enabled = false;
 			this._ddbExport.Enabled = false;
-			this.Print(PrintFormat.PRINTER_AS_IS);
+			this.Print(PrintFormat.Preview);
 			this._pbView.Enabled = true;
 			this._ddbExport.Enabled = true;
 			this._pbView.Focus();
@@ -869,9 +869,9 @@ namespace Ixrerio.UI.Print
 			this._pbPrint.Enabled = false;
 			this._pbView.Enabled = false;
 			this._ddbExport.Enabled = false;
-			this.Print(PrintFormat.PRINTER_SHOW_DIALOG);
+			this.Print(PrintFormat.Print);
 			// Usage is counted on every Print click, even when printing was refused or cancelled.
-			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PL_PRINT);
+			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PLPrint);
 			this._pbPrint.Enabled = true;
 			this._pbView.Enabled = true;
 			this._ddbExport.Enabled = true;
@@ -987,7 +987,7 @@ namespace Ixrerio.UI.Print
 			// The PDF is written to the temp folder under the price list's name, so each e-mail of
 			// the same list overwrites the previous file.
 			this._printFileName = Path.Combine(Paths.TempPath, this._pl.PLDoc.PLInfo.Name + ".pdf");
-			if (this.Print(PrintFormat.EMAIL_PDF))
+			if (this.Print(PrintFormat.PDF))
 			{
 				// With no preset title the subject is a fixed prefix followed by the price list
 				// name.
@@ -1008,13 +1008,13 @@ namespace Ixrerio.UI.Print
 		private void Export()
 		{
 			SaveFileDialog saveFileDialog = new SaveFileDialog();
-			// Export reuses the EMAIL_PDF format; only the target path differs from the e-mail
+			// Export reuses the PDF format; only the target path differs from the e-mail
 			// attachment flow.
-			PrintLibUI.GetExportFileAttr(this._selectedReport, PrintFormat.EMAIL_PDF, ref saveFileDialog);
+			PrintLibUI.GetExportFileAttr(this._selectedReport, PrintFormat.PDF, ref saveFileDialog);
 			if (WrappedFileDialog.ShowModal(this, saveFileDialog) == DialogResult.OK)
 			{
 				this._printFileName = saveFileDialog.FileName;
-				this.Print(PrintFormat.EMAIL_PDF);
+				this.Print(PrintFormat.PDF);
 			}
 		}
 		private void _tcTabs_SelectedIndexChanged(object sender, EventArgs e)

@@ -72,7 +72,7 @@ namespace Ixrerio.UI.Print
 
 					// flags is passed by ref and reused across iterations, so each row gets the
 					// value left by this call.
-					PTInfo.GetPaymentFlags(new PTInfo(estData), coveragesForPayment, payment, ref flags);
+					PTInfo.GetPaymentFlags(new PTInfo(estData), coveragesForPayment, payment, out flags);
 
 					this._sCboPayments.AddDataRow(new string[]{flags, payment.Date.ToShortDateString(), payment.Amount.ToString("C"), coverageName, payment.CheckNumber});
 					this._payments.Add(payment);

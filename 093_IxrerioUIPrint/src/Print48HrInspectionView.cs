@@ -35,7 +35,7 @@ namespace Ixrerio.UI.Print
 
 		private PrintLibOptions GetPrintLibOptions(ParseTemplate template, PrintFormat format)
 		{
-			var options = new PrintLibOptions(new[] { template }, _presenter.EstData.GetGeneralDataProvider())
+			var options = new PrintLibOptions(new[] { template }, _presenter.EstData.Xm8State, Core.Sys.Cultures.Current)
 			{
 				Format = format,
 				WindowOwner = this,

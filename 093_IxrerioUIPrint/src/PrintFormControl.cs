@@ -46,12 +46,12 @@ namespace Ixrerio.UI.Print
 				item.Header = presenter.Name;
 				switch (presenter.PrintType)
 				{
-					case PrintControl.Estimate:
-					case PrintControl.Diary:
+					case PrintControl.EstReport:
+					case PrintControl.ValReport:
 						{
 							var view = new EstimateReportView();
 							view.SetLogicalOwner(this);
-							view.RefreshVelmero += RefreshXN;
+							view.RefreshXactnet += RefreshXN;
 							view.RefreshAttachedDocs += UpdateAttachedDocs;
 							var estPresenter = presenter as EstReportPresenter;
 							view.Initialize(estPresenter);
@@ -62,39 +62,39 @@ namespace Ixrerio.UI.Print
 							uiElement = view;
 							break;
 						}
-					case PrintControl.Administration:
+					case PrintControl.AdmReport:
 						{
 							// This tab takes the presenter's refresh delegate directly rather than
 							// an event, so there is nothing to unhook on close.
 							var view = new AdmReportView { RefreshAttachedDocs = Presenter.RefreshAttachedDocs };
-							view.RefreshVelmero += RefreshXN;
+							view.RefreshXactnet += RefreshXN;
 							view.Initialize(presenter as AdmReportPresenter);
 
 							uiElement = view;
 							break;
 						}
-					case PrintControl.CustomDocuments:
+					case PrintControl.CustomDoc:
 						{
 							var view = new CustomDocumentsView();
-							view.RefreshVelmero += RefreshXN;
+							view.RefreshXactnet += RefreshXN;
 							view.Initialize(presenter as CustomDocumentsPresenter);
 
 							uiElement = view;
 							break;
 						}
-					case PrintControl.ReportMacros:
+					case PrintControl.ReportMacro:
 						{
 							var view = new ReportMacroView();
-							view.RefreshVelmero += RefreshXN;
+							view.RefreshXactnet += RefreshXN;
 							view.Initialize(presenter as ReportMacroPresenter);
 
 							uiElement = view;
 							break;
 						}
-					case PrintControl.UploadedDocuments:
+					case PrintControl.UploadedDoc:
 
 						var view1 = new UploadedDocumentsView();
-						view1.RefreshVelmero += RefreshXN;
+						view1.RefreshXactnet += RefreshXN;
 						view1.Initialize(presenter as UploadedDocumentsPresenter);
 
 						uiElement = view1;
@@ -130,7 +130,7 @@ namespace Ixrerio.UI.Print
 			var converted = ErrorMessageConverter.ConvertForUser(err)
 				.InCaseOfFailure(() => RS.EMAIL_FAILED_CHECK_HOST);
 
-			ShowMessage(MessageBoxAutoId.OK.ToMessageType(), converted, new MessageBoxInfo { Owner = this });
+			ShowMessage(MessageType.Error, converted, new MessageBoxInfo { Owner = this });
 		}
 
 		void PrintFormViewLoaded(object sender, EventArgs e)
@@ -160,7 +160,7 @@ namespace Ixrerio.UI.Print
 			if (est != null)
 			{
 				Presenter.AllItemsAreFiltered -= est.ShowFilteredItemsMessage;
-				est.RefreshVelmero -= RefreshXN;
+				est.RefreshXactnet -= RefreshXN;
 				est.RefreshAttachedDocs -= UpdateAttachedDocs;
 			}
 			// A dialog closed without a result still saves and refreshes, so edits are kept.

@@ -14,13 +14,11 @@ using Jalterel.Core.Report;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.CovLoss.Model;
 using Ixrerio.MP.CovLoss.Presenter;
-using Ixrerio.MP.Print.EstReport;
 using Ixrerio.MP.Print.Presenter;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.UI.CovLoss;
 using Ixrerio.UI.Global;
 using Ixrerio.UI.Low;
-using Ixrerio.UI.Print.Low;
 using Ixrerio.UI.PrintLib;
 
 namespace Ixrerio.UI.Print
@@ -66,8 +64,8 @@ namespace Ixrerio.UI.Print
           
         switch (presenter.PrintType)
         {
-          case PrintControl.EstimateReport:
-          case PrintControl.TimeCardReport:
+          case PrintControl.EstReport:
+          case PrintControl.ValReport:
             var estReportView = new EstimateReportView();
             LogicalOwnerAttachedProperty.SetLogicalOwner(estReportView, this);
             estReportView.RefreshXactnet += RefreshXN;  //pass from tab up to PrintFormView
@@ -88,7 +86,7 @@ namespace Ixrerio.UI.Print
             errorTab = estReportView;
             break;
 
-          case PrintControl.AdminReport:
+          case PrintControl.AdmReport:
             // The admin view gets the presenter's refresh delegate directly, where the estimate
             // view raises an event that goes through UpdateAttachedDocs.
             var admView = new AdmReportView { RefreshAttachedDocs = _presenter.RefreshAttachedDocs };
@@ -98,7 +96,7 @@ namespace Ixrerio.UI.Print
             break;
 
 
-          case PrintControl.CustomDocuments:
+          case PrintControl.CustomDoc:
             var customDocsView = new CustomDocumentsView();
             customDocsView.RefreshXactnet += RefreshXN;  //pass from tab up to PrintFormView
             customDocsView.Initialize(presenter as CustomDocumentsPresenter);
@@ -112,7 +110,7 @@ namespace Ixrerio.UI.Print
             errorTab = macroView;
             break;
 
-          case PrintControl.UploadedDocuments:
+          case PrintControl.UploadedDoc:
             var upView = new UploadedDocumentsView();
             upView.RefreshXactnet += RefreshXN;  //pass from tab up to PrintFormView
             upView.Initialize(presenter as UploadedDocumentsPresenter);
@@ -169,9 +167,9 @@ namespace Ixrerio.UI.Print
     private void OnCantComposeEmail(String err)
     {
       String message = ErrorMessageConverter.ConvertForUser(err)
-          .InCaseOfFailure<String>(() => RS.EMAIL_FAILED_CHECK_HOST);
+          .InCaseOfFailure(() => RS.EMAIL_FAILED_CHECK_HOST);
 
-      ShowMessage(
+      MessageBoxNew.Show(
           MessageType.Error,
           message,
           new MessageBoxInfo
@@ -240,7 +238,7 @@ namespace Ixrerio.UI.Print
     /// Each parser gets its own progress handler. The handler delegates are stored on the template
     /// so that DetachProgressHandlers can unsubscribe the same instances.
     /// </summary>
-    public static void AttachProgressHandlers(IParser template)
+    public static void AttachProgressHandlers(ParseTemplate template)
     {
       var printProgess = new PrintUIProgressHandler();
 
@@ -260,7 +258,7 @@ namespace Ixrerio.UI.Print
     /// Only the init and step handlers are removed here. The close handler was never subscribed in
     /// AttachProgressHandlers.
     /// </summary>
-    public static void DetachProgressHandlers(IParser template)
+    public static void DetachProgressHandlers(ParseTemplate template)
     {
       template.ProgressInit -= template.ProgressInitHandler;
 

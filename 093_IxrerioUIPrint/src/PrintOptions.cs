@@ -13,8 +13,6 @@ using Core.Rpt.Data;
 using Core.Rpt.Print;
 using Core.Sys;
 using Core.Sys.ScaledXML;
-using Core.Rpt.Print.NativePrinters;
-using Core.Sys.Tracer;
 using Core.UI;
 using Core.UI.Extended;
 using Core.UI.Reporting;
@@ -31,8 +29,6 @@ using Ixrerio.MP.Print.Presenter;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Model.Low;
 using Ixrerio.MP.Global.Presenter.Low;
-using Ixrerio.MP.Print.View;
-using Ixrerio.Rpt.Data;
 using System.Diagnostics;
 
 using Ixrerio.UI.Low;

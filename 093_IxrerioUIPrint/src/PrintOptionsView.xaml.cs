@@ -34,9 +34,9 @@ namespace Ixrerio.UI.Print
       _plainRadio.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty,
                           converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.Plain)); //Plain
       _letterheadRadio.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty,
-                          converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.Letterhead)); //Letterhead
+                          converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.LetterHead)); //Letterhead
       _pageOneLetterheadRadio.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty,
-                          converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.PageOneLetterhead)); //PageOneLetterhead
+                          converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.PageOneLetterHead)); //PageOneLetterhead
 
       //set up onescheck attributes for selectall and deselectall buttons
       _selectAllButton.CommandParameter = true;

@@ -5,7 +5,6 @@ using Core.Sys;
 using Core.UI;
 using Core.MP.Model.UI;
 using Core.MP.Presenter.UI;
-using Core.UI.ErrorReporting;
 using Core.UI.Reporting;
 
 namespace Ixrerio.UI.Print {

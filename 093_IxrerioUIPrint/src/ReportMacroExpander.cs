@@ -6,17 +6,16 @@ using System.Linq;
 using System.Threading;
 using Core.Data;
 using Core.Interface.ITables;
-using Core.ManVer;
 using Core.Rpt.Data;
 using Core.Rpt.Print;
 using Core.Sys;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
+using PageSize = Core.Rpt.Data.PageSize;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Busi.ProjAccum;
-using Ixrerio.Busi.SummaryReports;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
@@ -569,7 +568,7 @@ namespace Ixrerio.UI.Print
                                 // GetNextAvailableFileName keeps a converted file from overwriting
                                 // another PDF of the same name already in the temp folder.
                                 string dest = SysFile.GetNextAvailableFileName(Path.Combine(_tempFolder.Path, Path.GetFileNameWithoutExtension(file.FileName) + ".pdf"));
-                                if (!MicrosoftOfficeUtil.CanConvertToPdf(file.FileName) || MicrosoftOfficeUtil.ConvertOfficeFileToPdf(file.FileName, ref dest) != OfficeError.Success)
+                                if (!MicrosoftOfficeUtil.CanConvertToPdf(file.FileName) || MicrosoftOfficeUtil.ConvertOfficeFileToPdf(file.FileName, ref dest) != PdfConversionResult.Success)
                                 {
                                     // A failed conversion leaves the entry in its original format,
                                     // and merging will then skip it.
@@ -814,7 +813,7 @@ namespace Ixrerio.UI.Print
 					string errorMessage = null;
 					// fiq is passed by ref, so the final draft may end up under a different path
 					// than the one written above.
-					if (WordBusi.CreateFinalDraftOfFile(ref fiq, true, EstimateData, EstimateData.Xm8State, ref dest, ref errorMessage))
+					if (WordBusi.CreateFinalDraftOfFile(ref fiq, true, EstimateData, EstimateData.Xm8State, out dest, out errorMessage))
 					{
 						expandedFile.FileName = fiq;
 					}
@@ -832,7 +831,7 @@ namespace Ixrerio.UI.Print
 					File.WriteAllBytes(fiqu, file.ExternalFileBytes);
 					string dest = null;
 					string errorMessage = null;
-					if (ExcelBusi.CreateFinalDraftOfFile(ref fiqu, true, EstimateData, EstimateData.Xm8State, ref dest, ref errorMessage))
+					if (ExcelBusi.CreateFinalDraftOfFile(ref fiqu, true, EstimateData, EstimateData.Xm8State, out dest, out errorMessage))
 					{
 						expandedFile.FileName = fiqu;
 					}
@@ -882,7 +881,7 @@ namespace Ixrerio.UI.Print
                 var myCoveragesDoc = EstimateData.Adm.CoverageLossInfo.Coverages;
                 CoverageDoc tempCovLossDoc = null;
 
-                if (myCoveragesDoc.GetFirst(true, ref tempCovLossDoc))
+                if (myCoveragesDoc.GetFirst(true, out tempCovLossDoc))
                 {
                     do
                     {
@@ -925,7 +924,7 @@ namespace Ixrerio.UI.Print
     
             PrintLibOptions printLibOptions = new PrintLibOptions(new [] {template}, this.EstimateData.Xm8State, currentUICulture)
             {
-                Format = PrintFormat.StreamPdf,
+                Format = PrintFormat.PDF,
                 WindowOwner = this,
                 PreviewHandler = PrintLibUI.PrintPreview,
                 PrinterHandler = PrintLibUI.PrintToPrinter,
@@ -939,7 +938,7 @@ namespace Ixrerio.UI.Print
             string outputFile = SysFile.GetNextAvailableFileName(Path.Combine(_tempFolder.Path, file.FileName + ".pdf"));
 
             // Run print engine
-            PrintLib.RunPrintEngine(printLibOptions, outputFile);
+            Ixrerio.Rpt.DataParse.PrintLib.RunPrintEngine(printLibOptions, outputFile);
 
             // Add report transaction to the estimate
             TransactionalEstimateAdmin.AddReportTransaction(EstimateData);
@@ -961,7 +960,7 @@ namespace Ixrerio.UI.Print
 			    {
                     // Level-of-repair reports are typed AR, other stock reports ER, and a template
                     // no longer found MR.
-                    result.TypeCode = rec.DocRec.Type == TemplateType.DocType.LevelOfRepair ? "AR" : "ER";
+                    result.TypeCode = rec.DocRec.Type == TemplateTypeEnum.LevelOfRepair ? "AR" : "ER";
 			    }
 			    else
 			    {
@@ -1005,16 +1004,16 @@ namespace Ixrerio.UI.Print
                 bool emptyPaymentTracks = false;
                 // Payment tracker reports print from a temporary copy of the estimate with updated
                 // payment info, not from EstimateData itself.
-                if (templateType == TemplateType.DocType.PaymentTracker)
+                if (templateType == TemplateTypeEnum.PAYMENT_TRACKER)
                 {
-                    estData = ReportUtils.GetTempEstDataWithUpdatedPTInfo(estData, ref emptyPaymentTracks);
+                    estData = Ixrerio.Busi.ReportUtils.GetTempEstDataWithUpdatedPTInfo(estData, ref emptyPaymentTracks);
                 }
                 template = new ParseTemplate(estData, reportDocExt, true, currentUICulture);
                 // The hide flags come from the user settings written by SetHideImagesAndSketch.
                 // They must be set before Expand runs.
                 if (reportDocExt.Doc.IncludeImages() && !EstimateData.Xm8State.UserSettings.HideImagesInReportMacroReports)
                 {
-                    template.FromImagesDocExt = new ReportDocExt(_reportTemplate.GetReportDoc(PrintLib.GetImageTemplate(EstimateData)));
+                    template.FromImagesDocExt = new ReportDocExt(_reportTemplate.GetReportDoc(Ixrerio.Rpt.DataParse.PrintLib.GetImageTemplate(EstimateData)));
                 }
                 if (reportDocExt.Doc.IncludbrimeRel() && !EstimateData.Xm8State.UserSettings.HidbrimeRelInReportMacroReports)
                 {
@@ -1050,11 +1049,11 @@ namespace Ixrerio.UI.Print
 			List<GlobalProfileDataKey> globalKeys = new List<GlobalProfileDataKey>();
 			if (EstimateData.Xm8State.IsGlobalVersion)
 			{
-				globalKeys.Add(new GlobalProfileDataKey(file.ProfileCode, new GlobalProfileDataType(GlobalProfileDataTypeEnum.Template), file.FileName));
+				globalKeys.Add(new GlobalProfileDataKey(file.ProfileCode, new GlobalProfileDataType(GlobalProfileDataTypeEnum.CustomDocument), file.FileName));
 			}
 			else
 			{
-				userKeys.Add(new ProfileDataKey(file.ProfileCode, new ProfileDataType(ProfileDataTypeEnum.Template, string.Empty), ti.Code));
+				userKeys.Add(new ProfileDataKey(file.ProfileCode, new ProfileDataType(ProfileDataTypeEnum.CustomDocument, string.Empty), ti.Code));
 			}
 
             string fique = SysFile.GetNextAvailableFileName(Path.Combine(_tempFolder.Path, file.FileName));
@@ -1074,7 +1073,7 @@ namespace Ixrerio.UI.Print
 					tmpStream.Close();
 					XactZip zip = new XactZip();
 					zip.Load(bytes, out filename2);
-                    zip.Unzip(Path.GetDirectoryName(fique), ref filename2);
+                    zip.Unzip(Path.GetDirectoryName(fique), out filename2);
 					File.Delete(fique);
                     fique = Path.GetDirectoryName(fique) + "\\" + zip.CentralHeaderNames[0];
 				}

@@ -19,14 +19,13 @@ using Core.UI;
 using Core.UI.Reporting;
 using Core.UI.Extended;
 using Telerik.Windows.Controls;
-using Ixrerio.MP.Proj.Model;
 
 namespace Ixrerio.UI.Print
 {
     /// <summary>
     /// Interaction logic for ReportMacroView.xaml
     /// </summary>
-    public partial class ReportMacroView : ControlBase, IViewControl<ReportMacroPresenter, ReportMacroModel>
+    public partial class ReportMacroView : ControlBase, Core.Sys.Windows.IViewControl<ReportMacroPresenter, ReportMacroModel>
     {
         #region Fields
 
@@ -113,9 +112,12 @@ namespace Ixrerio.UI.Print
         /// <param name="presenter">The presenter.</param>
 		private void PresentRptMacrosView(RptMacrosViewPresenter presenter)
 		{
+#if false // The add/edit macro window (RptMacrosView) is in no part: no .cs or .xaml of it is in the tree, and its
+          // callers show only Initialize and ShowDialog, not what the window holds; so the macro add/edit opens nothing.
             RptMacrosView rpt = new RptMacrosView();
             rpt.Initialize(presenter);
             rpt.ShowDialog();
+#endif
 		}
         
         /// <summary>
@@ -134,7 +136,7 @@ namespace Ixrerio.UI.Print
             // Only printing asks for confirmation; view, export and upload start straight away.
             if (action == ReportMacroPresenter.ReportMacroAction.Print)
             {
-                ShowMessage(MessageType.Question, RS.PRINT_UI_RM_PRINT_RM,
+                ShowMessage(MessageType.YesNo, RS.PRINT_UI_RM_PRINT_RM,
                     new MessageBoxInfo
                     {
                         Owner = this,
@@ -289,7 +291,7 @@ namespace Ixrerio.UI.Print
                             };
 
                             tagAuto.Initialize(_presenter.EstData);
-                            tagAuto.PrintReport(Jalterel.Core.Project.Report.PrintFormat.Direct, null, false, this,
+                            tagAuto.PrintReport(PrintFormat.PrintNoUI, null, false, this,
                                                 _presenter.EstData.Translator, ref settingsWrapper, null);
                         }
                         break;
@@ -350,7 +352,7 @@ namespace Ixrerio.UI.Print
             foreach (MacroFile file in macro.Expanded)
             {
                 // Files with no name or no format get no save prompt.
-                if (file != null && file.FileName != null && file.Format != MacroFileFormat.None)
+                if (file != null && file.FileName != null && file.Format != MacroFileFormat.Unknown)
                 {
                     string fileExtension = System.IO.Path.GetExtension(file.FileName);
 
@@ -450,10 +452,9 @@ namespace Ixrerio.UI.Print
                 {
                     // The title is the file name without extension, e.g. "Summary" for
                     // "C:\t\Summary.pdf".
-                    UploadDocumentModel document = new UploadDocumentModel(_presenter.EstData, file.FileName, Path.GetFileNameWithoutExtension(file.FileName), null, ".pdf", string.Empty, type, file.TypeCode);
                     // The same error variable is reused for every file, so it is reset by each
                     // upload call.
-                    if (!document.UploadDocument(true, ref error))
+                    if (!_presenter.EstData.UploadDocument(file.FileName, Path.GetFileNameWithoutExtension(file.FileName), null, ".pdf", true, string.Empty, file.TypeCode, type, out error))
                     {
                         ++count;
                         fileIgnoredList += string.Format("{0} - {1}\n", file.Desc, error);
@@ -587,10 +588,10 @@ namespace Ixrerio.UI.Print
                 if (doc != null)
                 {
                     bool success;
-                    string desc = Jalterel.Core.Report.Report.GetReportDescription(Cultures.GetReportCultureName(), doc.Description);
+                    string desc = Core.Rpt.Data.Report.GetReportDescription(Core.Rpt.Data.Report.GetReportCultureName(), doc.Description);
                     if (doc.ReportName == "TAG")
                     {
-                        success = ret.AddTagReport(desc, instance, xid, doc.ProfileCode, code);
+                        success = ret.AddTagReport(desc);
                     }
                     else if (doc.IsExternalFile)
                     {

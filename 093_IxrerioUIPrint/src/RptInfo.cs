@@ -1,9 +1,7 @@
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Core.Interface.Reporting;
 using Ixrerio.UI.Low;
-using Ixrerio.UI.Low.Extended.Lists;
 
 namespace Ixrerio.UI.Print {
 	/// <summary>

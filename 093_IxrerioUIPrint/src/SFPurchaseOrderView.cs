@@ -103,7 +103,7 @@ namespace Ixrerio.UI.Print
         {
             // Each request wraps a single template together with the estimate's general data
             // provider.
-            var options = new PrintLibOptions(new ParseTemplate[] { template }, _presenter.EstData.GetGeneralDataProvider());
+            var options = new PrintLibOptions(new ParseTemplate[] { template }, _presenter.EstData.Xm8State, Cultures.Current);
             options.Format = format;
             options.WindowOwner = this;
             options.PreviewHandler = PrintLibUI.PrintPreview;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using Core.Sys.Windows;
 
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.TreeView;
 using Ixrerio.MP.Print.Presenter;
 
 namespace Ixrerio.UI.Print

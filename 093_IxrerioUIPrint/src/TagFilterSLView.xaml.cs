@@ -5,8 +5,6 @@ namespace Ixrerio.UI.Print
     using Core.UI;
     using Core.UI.Extended;
     using Core.UI.WPF;
-    using Core.UI.Xaml;
-    using Core.MP.Print.Interface;
     using Core.MP.Model;
     using Core.Sys;
     using MP.Print.Model;

@@ -6,7 +6,6 @@ namespace Ixrerio.UI.Print
     using Core.UI.WPF;
     using MP.Print.Model;
     using MP.Print.Presenter;
-    using Xaml;
 
     /// <summary>
     /// Interaction logic for TagReportView.xaml

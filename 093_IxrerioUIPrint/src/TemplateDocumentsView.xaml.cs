@@ -13,12 +13,9 @@ using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.CustomForms;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.Global.Rpt.Presenter;
-using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Print.Presenter;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.ThirdParty;
-using Ixrerio.MP.Global.Rpt.Model;
 
 namespace Ixrerio.UI.Print
 {
@@ -139,14 +136,14 @@ namespace Ixrerio.UI.Print
                 {
                     Core.Data.Log.WriteLog("Replacing Tokens From Word");
                     //We need to physically replace a ~DRAFT~ report on the hard drive so that embedded report documents (such as word document maps) get displayed in Xactnet
-                    nOpFail = !Jalterel.Core.ThirdParty.WordBusi.CreateFinalDraftOfFile(Core.Sys.Cultures.CurrentCultureInfo, ref customFullName, false, estData, ref strReplaceReport, ref Detail, ((EstDataBase)estData).GetGeneralDataProvider(), new FormsDataFactory());
+                    nOpFail = !Ixrerio.Rpt.ProjAB.WordBusi.CreateFinalDraftOfFile(ref customFullName, false, estData, estData.Xm8State, out strReplaceReport, out Detail);
                     customName = System.IO.Path.GetFileName(customFullName);
                 }
                 else
                 {
                     Core.Data.Log.WriteLog("Replacing Tokens From Excel");
                     //We need to physically replace a ~DRAFT~ report on the hard drive so that embedded report documents (such as word document maps) get displayed in Xactnet
-                    nOpFail = !Jalterel.Core.ThirdParty.ExcelBusi.CreateFinalDraftOfFile(Core.Sys.Cultures.CurrentCultureInfo, ref customFullName, false, estData, ref strReplaceReport, ref Detail, new FormsDataFactory());
+                    nOpFail = !Ixrerio.Rpt.ProjAB.ExcelBusi.CreateFinalDraftOfFile(ref customFullName, false, estData, estData.Xm8State, out strReplaceReport, out Detail);
                     customName = System.IO.Path.GetFileName(customFullName);
                 }
 
@@ -182,10 +179,9 @@ namespace Ixrerio.UI.Print
             if (null == content) return false;
 
             string title = null;
-            AttachmentHelper.GetDocumentTitle(customFullName, ref title);
-            var uploadDocumentModel = new UploadDocumentModel(estData, content, customName, title, string.Empty, null, "CD", "CD");
+            AttachmentHelper.GetDocumentTitle(customFullName, out title);
             // Do the uploading...
-            var successful = uploadDocumentModel.UploadDocument(true, ref reason);
+            var successful = estData.UploadDocument(content, customName, title, string.Empty, true, null, "CD", "CD", out reason);
 
             //Delete the file from the temp folder
             if (bTempDoc)

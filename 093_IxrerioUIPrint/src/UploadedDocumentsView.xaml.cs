@@ -8,7 +8,6 @@ using Core.Sys.Windows;
 using Core.UI;
 using Core.UI.Reporting;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.Global.Rpt.SmartLists;
 using Ixrerio.MP.Print.Presenter;
 
 namespace Ixrerio.UI.Print

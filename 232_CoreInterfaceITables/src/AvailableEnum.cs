@@ -1051,5 +1051,7 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		ClaimDoc = 1005,
 		USE_PROFILES_IN_PRINT = 1006,
 		SHOULD_MAKE_EWDV2_BOOKS_DEFAULT_FEATURE = 1007,
+		// Named by 002 (Ixrerio.UI.Global: the price-list filter's row format), which no version of the enum held; added at the end, no number moved.
+		PRICELISTGRID_FORMAT_ROW_CATEGORY = 1008,
 	}
 }
