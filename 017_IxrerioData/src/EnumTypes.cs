@@ -69,6 +69,8 @@ namespace Ixrerio.Data
 		Mandatory = 8,
 		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
 		Invalid = 9,
+		// Named by 160, which no version of the enum held; added at the end, no number moved.
+		OPTCOV = 10,
 	}
 
 	#endregion (AdditionalCovType)

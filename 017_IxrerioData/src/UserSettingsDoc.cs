@@ -57,6 +57,10 @@ namespace Ixrerio.Data
         // show only the active items
         private static readonly XMLTag ATTR_SHOW_ONLY_ACTIVE_ITEMS = XMLTagStrings.GetTag("showOnlyActiveItems");
 
+        // the user's choice to leave labor minimums out of a filtered estimate (the estimate filter's own tag); read by
+        // the quality review filter (190) for an estimate that has no choice of its own yet
+        private static readonly XMLTag ATTR_EXCLUDE_LABOR_MINIMUMS_IN_FILTER = XMLTagStrings.GetTag("excludeLaborMinimums");
+
         // merge macro report in the main report instead of appending it in separate sheets.
         private static readonly XMLTag ATTR_MERGE_MACRO_REPORTS = XMLTagStrings.GetTag("mergeMacroReports");
 
@@ -347,6 +351,18 @@ namespace Ixrerio.Data
             set
             {
                 Write(ATTR_SHOW_ONLY_ACTIVE_ITEMS, value);
+            }
+        }
+
+        public bool ExcludeLaborMinimumsInFilter
+        {
+            get
+            {
+                return ReadBool(ATTR_EXCLUDE_LABOR_MINIMUMS_IN_FILTER);
+            }
+            set
+            {
+                Write(ATTR_EXCLUDE_LABOR_MINIMUMS_IN_FILTER, value);
             }
         }
     	#endregion

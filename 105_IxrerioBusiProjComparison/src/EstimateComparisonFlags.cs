@@ -20,5 +20,8 @@ namespace Ixrerio.Busi.ProjComparison {
 		MatchSharingItems = 0x200,
 		UseProjAmountsForExtraResults = 0x400,
 		WorksheetCompare = 0x800,
+		// Named by 190 (Ixrerio.MP.QualityReviewWizard), which no version of the enum held; added at the end, no number moved.
+		// The eight options every version of the enum holds.
+		All = 0xFF,
 	}
 }

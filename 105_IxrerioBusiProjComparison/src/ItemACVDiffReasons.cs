@@ -13,6 +13,15 @@ namespace Ixrerio.Busi.ProjComparison {
 		UnitPrice = 8,
 		Depreciation = 16,
 		ItemAdded = 32,
-		ItemRemoved = 64
+		ItemRemoved = 64,
+		// Named by 190 (Ixrerio.MP.QualityReviewWizard: the depreciation reasons of a matched item), which no version of
+		// the enum held; added at the end, no number moved.
+		DepPVFInsufficientCap = 128,
+		DepsSufficientCapButDepRate = 256,
+		DepsInsuffCapAndDepPVF = 512,
+		AgeLifeLifeRemainAge = 1024,
+		PVFPVFOtherThanAgeLife = 2048,
+		DepRateOtherThanLabor = 4096,
+		MFODepPriorRoofJobCalcResult = 8192
 	}
 }

@@ -431,7 +431,7 @@ namespace Ixrerio.UI.PLExtended
                 }
             }
 
-            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PriceListUSuitFactorProduct);
+            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PLFactorComponent);
             Close();
         }
 

@@ -88,7 +88,8 @@ namespace Ixrerio.UI.PLExtended
 			_laborEfficiency.Text = Res.PL_UI_EXT_FACTOR_NOTE(LaborEfficienciesText.GetRSRWithFactor(xm8State));
 			// The wizard variant relabels the O&P option and hides coverage. This must happen
 			// before InitOtherCombos, which fills the combo from these strings.
-			if (xm8State.IsAvailable(AvailableEnum.EstimatingWizard2))
+			// The flag under which the price-list editor (098's GetOPChoices) shows the same M&M wording.
+			if (xm8State.IsAvailable(AvailableEnum.EPICM_2014))
 			{
 				_labelOP.Text = Res.EWD2_M_M;
 				_OPable = Res.EWD2_M_M;
@@ -423,10 +424,11 @@ namespace Ixrerio.UI.PLExtended
 			_comboBoxTaxable.EndUpdate();
 			_comboBoxTaxable.Text = _NoChange;
 
+			// The usage choices of the price-list editor (098's GetUsageChoices), in its order: Structural, Contents, Other Structures.
 			_comboBoxCoverage.Items.Clear();
 			_comboBoxCoverage.BeginUpdate();
-			_comboBoxCoverage.Items.AddRange(new Object[] {_NoChange, Coverage.GetDescriptionFromType(CovBaseType.RetailAdd), 
-				Coverage.GetDescriptionFromType(CovBaseType.LineItemOnly), Coverage.GetDescriptionFromType(CovBaseType.Commission)});
+			_comboBoxCoverage.Items.AddRange(new Object[] {_NoChange, Coverage.GetDescriptionFromType(CovBaseType.Structural), 
+				Coverage.GetDescriptionFromType(CovBaseType.Contents), Coverage.GetDescriptionFromType(CovBaseType.OtherStructures)});
 			_comboBoxCoverage.EndUpdate();
 			_comboBoxCoverage.Text = _NoChange;
 		}
@@ -453,7 +455,7 @@ namespace Ixrerio.UI.PLExtended
 						r["Category"] = c.Code;
 						r["Display"] = _xm8State.Translator.CatCodeToDisplay(c.Code) + " - " + _xm8State.Translator.CatDescToDisplay(c.Code, c.Desc);
 						_dataTableCategories.Rows.Add(r);
-					} while (_pl.PLDoc.Categories.GetNext(out c));
+					} while (_pl.PLDoc.Categories.GetNext(ref c));
 				}
 				
 				_dataTableCategories.EndLoadData();
@@ -658,19 +660,19 @@ namespace Ixrerio.UI.PLExtended
 					didSomething = true;
 				}
 
-				if (_comboBoxCoverage.Text == Coverage.GetDescriptionFromType(CovBaseType.Commission))
+				if (_comboBoxCoverage.Text == Coverage.GetDescriptionFromType(CovBaseType.OtherStructures))
 				{
-					DoChangeCoverage(items, CovBaseType.Commission);
+					DoChangeCoverage(items, CovBaseType.OtherStructures);
 					didSomething = true;
 				}
-				else if (_comboBoxCoverage.Text == Coverage.GetDescriptionFromType(CovBaseType.LineItemOnly))
+				else if (_comboBoxCoverage.Text == Coverage.GetDescriptionFromType(CovBaseType.Contents))
 				{
-					DoChangeCoverage(items, CovBaseType.LineItemOnly);
+					DoChangeCoverage(items, CovBaseType.Contents);
 					didSomething = true;
 				}
-				else if (_comboBoxCoverage.Text == Coverage.GetDescriptionFromType(CovBaseType.RetailAdd))
+				else if (_comboBoxCoverage.Text == Coverage.GetDescriptionFromType(CovBaseType.Structural))
 				{
-					DoChangeCoverage(items, CovBaseType.RetailAdd);
+					DoChangeCoverage(items, CovBaseType.Structural);
 					didSomething = true;
 				}
 			
@@ -688,7 +690,7 @@ namespace Ixrerio.UI.PLExtended
 				}
 			}
 			// Capture the factoring price list Items Usage.
-			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.EFFactoringPriceListItems);
+			UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PLFactorItem);
 			Close();
 		}
 

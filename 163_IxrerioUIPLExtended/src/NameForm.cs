@@ -9,7 +9,6 @@ using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.UI.Low;
 using Core.Data;
-using Ixrerio.UI.Low.UserControls;
 using Core.UI;
 using Core.Interface.ITables;
 using Core.Sys;
@@ -266,7 +265,7 @@ namespace Ixrerio.UI.PLExtended
             {
                 // Ask only if desired, otherwise simply discard.
                 if (askOverwrite && 
-                    xm8State.GetProfilesWithAvailable(AvailableEnum.PriceListOverwrite
+                    xm8State.GetProfilesWithAvailable(AvailableEnum.EditPriceLists
                         ).Contains(item.ProfileCode))
                 {
                     // Overwrite is offered only if the existing list's profile allows overwrite;
@@ -357,7 +356,7 @@ namespace Ixrerio.UI.PLExtended
             _comboBoxProfile.BeginUpdate();
             _comboBoxProfile.Items.Clear();
 
-            List<string> profiles = Xm8State.GetProfilesWithAvailable(AvailableEnum.PriceListWrite);
+            List<string> profiles = Xm8State.GetProfilesWithAvailable(AvailableEnum.CreatePriceLists);
 
             List<string> names = new List<string>();
             bool hasNoSpecificProfile = false;

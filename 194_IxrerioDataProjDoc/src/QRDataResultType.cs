@@ -30,5 +30,13 @@ namespace Ixrerio.Data.ProjDoc
 		ItemsResultTotalRCV = 21,
 		QualityReviewApproverAuthorRevisionsMade = 22,
 		QualityReviewTextResult = 23,
+		// Named by 190 (Ixrerio.MP.QualityReviewWizard), which no version of the enum held; added at the end, no number moved.
+		Group = 24,
+		Category = 25,
+		Line = 26,
+		Activity = 27,
+		Depreciation = 28,
+		RcvTax = 29,
+		TotalAmounts = 30,
 	}
 }

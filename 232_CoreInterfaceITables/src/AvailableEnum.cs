@@ -1053,5 +1053,22 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		SHOULD_MAKE_EWDV2_BOOKS_DEFAULT_FEATURE = 1007,
 		// Named by 002 (Ixrerio.UI.Global: the price-list filter's row format), which no version of the enum held; added at the end, no number moved.
 		PRICELISTGRID_FORMAT_ROW_CATEGORY = 1008,
+		// Named by 160, which no version of the enum held; added at the end, no number moved.
+		LaboursDependFromBase = 1009,
+		Ewd2LabourMaxByBenefitItem = 1010,
+		PLDocES = 1011,
+		PersAndPwiAccessToForms = 1012,
+		WD2 = 1013,
+		FactoringID = 1014,
+		CMFG = 1015,
+		PWIReportMods = 1016,
+		MultiJobType = 1017,
+		TagsOnlyApp = 1018,
+		WC = 1019,
+		LOCAL_IS_EW = 1020,
+		EXT_CORPORATE_COVERAGE = 1021,
+		HOP = 1022,
+		JobCosting = 1023,
+		PriorWorkIndicator = 1024,
 	}
 }

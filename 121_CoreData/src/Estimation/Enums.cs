@@ -422,6 +422,11 @@ namespace Core.Data.Estimation
 		ManualPercentage = 9,
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		PercentageEQ = 10,
+		// Named by 160, which no version of the enum held; added at the end, no number moved.
+		DeprPhysical = 11,
+		DeprMoral = 12,
+		DeprEcon = 13,
+		PaidIfIncurred = 14,
 	}
 
 	/// <summary>

@@ -312,6 +312,9 @@ namespace Core.MP.Model
             DisableCut = SL_NONE,
             DisablePaste = SL_NONE,
             PreserveRowSelectionOnSort = SL_NONE,
+            // Named by 160 (Ixrerio.MP.GlobalChanges' post-wizard category list), which no version of the enum held; like the
+            // ones above, nothing reads it and the ulong has too few free bits, so it sets no bit of its own.
+            CategoriesDialog = SL_NONE,
         }
 
 

@@ -94,6 +94,12 @@ namespace Core.MP.Presenter.UI
 
     #endregion Progress Interface to expose to view
 
+    // Named by 160's RunAutoPresenter when its dialog closes: unhooks the model's notifications, as ProgressIndicatorPresenter does.
+    public void Cleanup()
+    {
+      _model.PropertyChanged -= _model_PropertyChanged;
+    }
+
     private void _model_PropertyChanged(String propertyName)
     {
       OnChange(propertyName);
