@@ -234,6 +234,8 @@ namespace Ixrerio.Data
 		Liability = 27,
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		Replacement_Value = 28,
+		// Named by 062 (Ixrerio.MP.ClaimManager: the loss recap's summary coverage line), which no version of the enum held; added at the end, no number moved.
+		Summary = 29,
 	};
 	#endregion (CovBaseType)
 

@@ -656,6 +656,15 @@ namespace Ixrerio.Busi.EstimateFilter
 			return total;
 		}
 
+		/// <summary>
+		/// Records, once the filter flags are applied, the subtotal of the line items the filter leaves in as the
+		/// quality review's estimate subtotal (read back as OriginalEstTotal by the next filter).
+		/// </summary>
+		public static void RecordSubtotalQRData([NotNull] EstData estData, [NotNull] QrDataDoc qrData, int decimalPlaces)
+		{
+			qrData.EstSubTotalOnStartingQR = CalculateItemTotals(estData.GetAllItems().Where(item => estData.IsLinInFilter(item.RefItemID)), decimalPlaces);
+		}
+
 		private void Alphabatize(SelectableHierarchyItem<FilterItem> hierarchy)
 		{
 			foreach (var child in hierarchy.ChildItems)

@@ -104,5 +104,9 @@ namespace Core.Data
         ContentsAuditReport,
         // Named by 093, which no version of the enum held; added at the end, no number moved.
         LevelOfRepair,
+        // Named by 062 (Ixrerio.MP.ClaimManager: the merge documents' form and letter templates), which no version of the enum held; added at the end, no number moved.
+        Form,
+        FormLetter,
+        Letter,
     }
 }

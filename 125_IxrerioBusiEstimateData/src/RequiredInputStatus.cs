@@ -22,6 +22,8 @@ namespace Ixrerio.Busi.EstimateData
         DATE_OVER_TEN_YEARS_OLD,
         UNANSWERED,
         // Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
-        Missing
+        Missing,
+        // Named by 062 (Ixrerio.MP.ClaimManager: the flood final report's required-input markers), which no version of the enum held; added at the end, no number moved.
+        UNSAT
     }
 }

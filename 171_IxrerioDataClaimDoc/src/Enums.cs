@@ -38,6 +38,13 @@ namespace Ixrerio.Data.ClaimDoc
         Minimal = 10,
         SplitLevelHouse = 11,
         Under2500 = 12,
+        // Named by 062 (Ixrerio.MP.ClaimManager: the flood final report's and the ALE report's choices), which no version of the enum held; added at the end, no number moved.
+        NOT_CLEAR = 13,
+        MIN_COVER = 14,
+        LT_250 = 15,
+        B_250_500 = 16,
+        B_500_1000 = 17,
+        GT_1000 = 18,
     }
 
     public enum BasementEnclosureEnum
@@ -154,6 +161,11 @@ namespace Ixrerio.Data.ClaimDoc
         SixToEightMonths = 8,
         TwoToFourMonths = 9,
         ZeroToTwoMonths = 10,
+        // Named by 062 (Ixrerio.MP.ClaimManager: the flood final report's and the ALE report's choices), which no version of the enum held; added at the end, no number moved.
+        DAY_3_5 = 11,
+        WEEK_2_3 = 12,
+        WEEK_4_6 = 13,
+        GT_6_WEEKS = 14,
     }
 
     public enum EditionEnum
@@ -234,7 +246,11 @@ namespace Ixrerio.Data.ClaimDoc
         Unknown = 0,
         Insured = 1,
         InsuredNoClaim = 2,
-        NotInsured = 3
+        NotInsured = 3,
+        // Named by 062 (Ixrerio.MP.ClaimManager: the flood final report's and the ALE report's choices), which no version of the enum held; added at the end, no number moved.
+        OWNER = 4,
+        RENTER = 5,
+        CONDO_ASSN = 6,
     }
 
     public enum ICCAdjusterProvisionEnum
@@ -322,7 +338,9 @@ namespace Ixrerio.Data.ClaimDoc
         Unknown = 0,
         Family = 1,
         Duplex = 2,
-        Apartment = 3
+        Apartment = 3,
+        // Named by 062 (Ixrerio.MP.ClaimManager: the flood final report's and the ALE report's choices), which no version of the enum held; added at the end, no number moved.
+        OTHER = 4,
     }
 
     public enum ResidencyEnum

@@ -126,6 +126,10 @@ namespace Ixrerio.Busi {
 		NumberOfActiveAssignments,
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		Siiig,
+		// Named by 062 (Ixrerio.MP.ClaimManager: the loss recap's shared building and detached marker and the preliminary report's NFA certifications), which no version of the enum held; added at the end, no number moved.
+		INSPECT_NUMB_UNITS_1_NUMB_UNITS_2,
+		OriginGeneralNfaCountyCert,
+		OriginGeneralNfaStateCert,
 
 	}
 }

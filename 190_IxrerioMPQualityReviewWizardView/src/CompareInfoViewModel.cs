@@ -39,9 +39,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 		readonly ObservableCollection<KeyValuePair<int, string>> _currentRoomMappingOptions;
 
 		// Labels for a room that was removed or added, and for an item that has been mapped
-        private readonly string HAS_BEEN_MAPPED = RS.EWD2_YES;
-        private readonly string REMOVED = RS.GLOBAL_REMOVED; //"Removed"
-        private readonly string ADDED = RS.PTD_ADD;         //"Added"
+        private readonly string HAS_BEEN_MAPPED = Ixrerio.Data.Res.RS.EWD2_YES;
+        private readonly string REMOVED = Ixrerio.Data.Res.RS.GLOBAL_REMOVED; //"Removed"
+        private readonly string ADDED = Ixrerio.Data.Res.RS.PTD_ADD;         //"Added"
 
         // Values to match Xact reason IDs to QR Reasons
         private readonly List<object[]> _qrReasons;
@@ -258,10 +258,10 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     continue;
 
                 // Retrieve the transfer item and make sure is a calculated item
-                if (!virtualizor.GetTransferItem(doc, ItemFlags.ForTransferBasic, ref exItemDoc))
+                if (!virtualizor.GetTransferItem(doc, ItemFlags.LinFill, out exItemDoc))
                     continue;
                 // Only calculated items are listed. Other item types cannot be mapped.
-                if (exItemDoc.Type != ItemType.CalculatedItem)
+                if (exItemDoc.Type != Jalterel.Core.Project.TransferItemType.Item)
                     continue;
 
                 // Format the item description
@@ -286,7 +286,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     ItemGroup gRaw = new ItemGroup(doc.ID, exItemDoc.RefLabMinID, exItemDoc.Act, itemDescRaw, notMappedOption, HAS_BEEN_MAPPED, ItemMappingChanged);
 
                     // Get the dispositions
-                    exItemDoc.GetFromLinObj(virtualizor.EstData, doc, "-", ItemFlags.ForTransferBasic | ItemFlags.Thing);
+                    exItemDoc.GetFromLinObj(virtualizor.EstData, doc, "-", ItemFlags.LinFill | ItemFlags.Item);
                     // The activity slot is replaced with the action that was just loaded, while
                     // category, selector and description are kept.
                     args[2] = translator.ActCodeToDisplay(exItemDoc.Act);
@@ -295,7 +295,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     ItemGroup gDis = new ItemGroup(doc.ID, exItemDoc.RefLabMinID, exItemDoc.Act, itemDescDis, notMappedOption, HAS_BEEN_MAPPED, ItemMappingChanged);
                     gRaw.ItemSubGroup.Add(gDis);
 
-                    exItemDoc.GetFromLinObj(virtualizor.EstData, doc, "+", ItemFlags.ForTransferBasic | ItemFlags.Thing);
+                    exItemDoc.GetFromLinObj(virtualizor.EstData, doc, "+", ItemFlags.LinFill | ItemFlags.Item);
                     args[2] = translator.ActCodeToDisplay(exItemDoc.Act);
 
                     string itemDescNew = string.Format("{0} {1} {2} {3}", args);
@@ -339,7 +339,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         {
             for (; roomDoc != null; _qrEstData.CurrentEstData.QrData.MappedInfo.GetNext(ref roomDoc))
             {
-                if (roomDoc.Type != QRMappedType.Matched)
+                if (roomDoc.Type != QRMappedType.Mapped)
                     continue;
 
                 // Find the rooms to map
@@ -355,10 +355,10 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
                 // Now find the item mappings
                 QrDataMappedItemDoc itemDoc = null;
-                for (roomDoc.GetFirst(ref itemDoc); itemDoc != null; roomDoc.GetNext(ref itemDoc))
+                for (roomDoc.GetFirst(out itemDoc); itemDoc != null; roomDoc.GetNext(ref itemDoc))
                 {
                     // Only deal with matched items since the others would've been handled in FillGroups
-                    if (itemDoc.Type != QRMappedType.Matched)
+                    if (itemDoc.Type != QRMappedType.Mapped)
                         continue;
 
                     // Find the items to map
@@ -683,8 +683,8 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             {
                 currentRoomID = room.ID;
                 originalRoomID = room.MappedToRoom.ID;
-                actionType = QRDataActionType.Mapped;
-                mappedType = QRMappedType.Matched;
+                actionType = QRDataActionType.Matched;
+                mappedType = QRMappedType.Mapped;
             }
             else if (isOriginal)
             {
@@ -715,8 +715,8 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             {
                 currentItem = item;
                 originalItem = item.MappedToItem;
-                actionType = QRDataActionType.Mapped;
-                mappedType = QRMappedType.Matched;
+                actionType = QRDataActionType.Matched;
+                mappedType = QRMappedType.Mapped;
             }
             else if (isOriginal)
             {
@@ -741,7 +741,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         {
             switch (type)
             {
-                case QRMappedType.Matched:
+                case QRMappedType.Mapped:
                     acv = itemResult.ACV1 - itemResult.ACV2;
                     rcv = itemResult.RCV1 - itemResult.RCV2;
                     depreciation = itemResult.RecDeprec1 - itemResult.RecDeprec2;
@@ -813,45 +813,45 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
             // Standard items changes
             ItemComparisonAmounts stdChanges = _comparisonResults.GetTotalBaseAmounts(true).GetTotalChanges();
-            AddQrTotal(QRDataResultType.CalcStdMarket, stdChanges);
+            AddQrTotal(QRDataResultType.SubTotal, stdChanges);
             
             // BSC items
             ItemComparisonAmounts bscTotals = _comparisonResults.BSCs.BaseAmounts.GetTotalChanges();
-            AddQrTotal(QRDataResultType.CalcBSC, bscTotals);
+            AddQrTotal(QRDataResultType.BSC, bscTotals);
 
             // Add all sales taxes
             ItemComparisonAmounts salesTaxTotals = _comparisonResults.TotalSalesTaxes.GetTotalChanges();
-            AddQrTotal(QRDataResultType.CalcSalesTax, salesTaxTotals);
+            AddQrTotal(QRDataResultType.SalesTax, salesTaxTotals);
 
             // Sub1
             ItemComparisonAmounts addon2totals = _comparisonResults.TotalAddons2.GetTotalChanges();
-            AddQrTotal(QRDataResultType.CalcSub1, addon2totals);
+            AddQrTotal(QRDataResultType.Overhead, addon2totals);
 
             // Sub2
             ItemComparisonAmounts addon1totals = _comparisonResults.TotalAddons1.GetTotalChanges();
-            AddQrTotal(QRDataResultType.CalcSub2, addon1totals);
+            AddQrTotal(QRDataResultType.Profit, addon1totals);
 
             // Non-Owned Overwrites (Adds)
             ItemComparisonAmounts overwrites = _comparisonResults.TotalOverwrites; // ACVTotal can be negative
-            AddQrTotal(QRDataResultType.CalcOverwrites, overwrites);
+            AddQrTotal(QRDataResultType.Overwrites, overwrites);
 
             // Non-Owned Underwrites (Deducts)
             ItemComparisonAmounts underwrites = _comparisonResults.TotalUnderwrites; // Values need to be negated for the absolute values
             // Underwrites are stored negated, so an underwrite total of -120 RCV is written as
             // 120.
-            AddQrTotal(QRDataResultType.CalcUnderwrites, -underwrites.RcvTotal, -underwrites.RecDeprecTotal, -underwrites.AcvTotal);
+            AddQrTotal(QRDataResultType.Underwrites, -underwrites.RcvTotal, -underwrites.RecDeprecTotal, -underwrites.AcvTotal);
 
             // Net (Net changes was condensed into just 1 column, the absolute of the overwrites/underwrites is used for the ACV)
             ItemComparisonAmounts netTotals = _comparisonResults.TotalChanges;
-            AddQrTotal(QRDataResultType.CalcNetChanges, netTotals.RcvTotal, netTotals.RecDeprecTotal, (Math.Abs(overwrites.AcvTotal) + Math.Abs(underwrites.AcvTotal)));
+            AddQrTotal(QRDataResultType.Changes, netTotals.RcvTotal, netTotals.RecDeprecTotal, (Math.Abs(overwrites.AcvTotal) + Math.Abs(underwrites.AcvTotal)));
 
 
             // Total Project
             ItemComparisonPair grandTotals = _comparisonResults.GetGrandTotals(false);
-            AddQrTotal(QRDataResultType.CalcGrandTotal, grandTotals.Amounts1);
+            AddQrTotal(QRDataResultType.OrigEstTotal, grandTotals.Amounts1);
 
             // Percentage
-            AddQrTotal(QRDataResultType.CalcPercentage, _comparisonResults.GetTotalRCVErrorPercentage(), _comparisonResults.GetTotalRecDeprecErrorPercentage(), _comparisonResults.GetTotalACVErrorPercentage());
+            AddQrTotal(QRDataResultType.Error, _comparisonResults.GetTotalRCVErrorPercentage(), _comparisonResults.GetTotalRecDeprecErrorPercentage(), _comparisonResults.GetTotalACVErrorPercentage());
         }
 
         // Adds the sub total section data lines to the database
@@ -886,7 +886,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         {
             switch (r)
             {
-                case ItemACVDiffReasons.NoDefaultReason:
+                case ItemACVDiffReasons.None:
                     return QRItemReasonType.NonOwned;
                     
                 case ItemACVDiffReasons.DepPVFInsufficientCap:

@@ -30,7 +30,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
         public FilterTreeViewModel()
         {
-            FilterDropDownItems = new ObservableCollection<SelectableHierarchyItem<FilterItem>>();
+            FilterDropDownItems = new ObservableCollection<Core.Sys.SelectableHierarchyItem<FilterItem>>();
         }
 
         #endregion
@@ -38,7 +38,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         #region Public Properties
 
 
-        public ObservableCollection<SelectableHierarchyItem<FilterItem>> FilterDropDownItems { get; private set; }
+        public ObservableCollection<Core.Sys.SelectableHierarchyItem<FilterItem>> FilterDropDownItems { get; private set; }
 
         /// <summary> Logic for width of the dropdown considering the summary too </summary>
         public int DropdownWidth
@@ -89,13 +89,13 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             // skipping the reset would double the counts on each refresh.
             SelectedCount = 0;
             Count = 0;
-            SelectedToString = GetSelected(new ReadOnlyObservableCollection<SelectableHierarchyItem<FilterItem>>(FilterDropDownItems));
+            SelectedToString = GetSelected(new ReadOnlyObservableCollection<Core.Sys.SelectableHierarchyItem<FilterItem>>(FilterDropDownItems));
 
             OnRefresh?.Invoke();
         }
 
         /// <summary> Gets string of concatenated selections</summary>
-        private string GetSelected(ReadOnlyObservableCollection<SelectableHierarchyItem<FilterItem>> items)
+        private string GetSelected(ReadOnlyObservableCollection<Core.Sys.SelectableHierarchyItem<FilterItem>> items)
         {
             List<object> currentSelections = new List<object>();
             foreach (var item in items)
@@ -139,7 +139,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             return output;
         }
 
-        private List<string> GetExpandedStates(SelectableHierarchyItem<FilterItem> item)
+        private List<string> GetExpandedStates(Core.Sys.SelectableHierarchyItem<FilterItem> item)
         {
             List<string> result = new List<string>();
 
@@ -162,7 +162,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             }
         }
 
-        private void SetExpandedStates(SelectableHierarchyItem<FilterItem> item, string[] expandedList)
+        private void SetExpandedStates(Core.Sys.SelectableHierarchyItem<FilterItem> item, string[] expandedList)
         {
             // This also collapses every node whose id is missing from the list, so the saved list
             // fully decides what is open.
@@ -188,7 +188,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             FilterDropDownItems.Clear();
         }
 
-        public void AddItem(SelectableHierarchyItem<FilterItem> item)
+        public void AddItem(Core.Sys.SelectableHierarchyItem<FilterItem> item)
         {
             // Every node, not just the root, raises OnSelectedChanged, so all of them are wired to
             // recount the selection.

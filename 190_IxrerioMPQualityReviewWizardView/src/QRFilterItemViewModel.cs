@@ -67,11 +67,11 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             {
                 switch (_selectedFilterType)
                 {
-                    case EstFilterSubType.CategoryPickList:
+                    case EstFilterSubType.Category:
                         return RS.CATEGORIES;
-                    case EstFilterSubType.RoomPickList:
-                        return RS.ROOMS2;
-                    case EstFilterSubType.UserPickList:
+                    case EstFilterSubType.Room:
+                        return RS.ROOMS;
+                    case EstFilterSubType.User:
                         return RS.USERS;
                     default:
                         return Jalterel.Core.ResourceStrings.Data.RS.NONE;
@@ -83,9 +83,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             {
                 // Text that matches none of the four strings leaves the current type unchanged.
                 if (value == Jalterel.Core.ResourceStrings.Data.RS.NONE) _selectedFilterType = EstFilterSubType.None;
-                if (value == RS.CATEGORIES) _selectedFilterType = EstFilterSubType.CategoryPickList;
-                if (value == RS.ROOMS2) _selectedFilterType = EstFilterSubType.RoomPickList;
-                if (value == RS.USERS) _selectedFilterType = EstFilterSubType.UserPickList;
+                if (value == RS.CATEGORIES) _selectedFilterType = EstFilterSubType.Category;
+                if (value == RS.ROOMS) _selectedFilterType = EstFilterSubType.Room;
+                if (value == RS.USERS) _selectedFilterType = EstFilterSubType.User;
             }
         }
 
@@ -210,7 +210,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
         public void ReLoadFilter()
         {
-            SelectableHierarchyItem<FilterItem> filterPortion = _estFilter.GetPortionOfCurrentFilter(SelectedFilterType, _resetRootNodeSelection);
+            Core.Sys.SelectableHierarchyItem<FilterItem> filterPortion = _estFilter.GetPortionOfCurrentFilter(SelectedFilterType, _resetRootNodeSelection);
             _resetRootNodeSelection = false;
             // The tree is built only while it is still empty, so later reloads keep the existing
             // nodes and their selection and expansion state.
@@ -240,18 +240,18 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         /// Sums LineItemTotal over the selected nodes only. FilteredLineItemsCount, in the next
         /// method, is summed over every node whether selected or not.
         /// </summary>
-        private double CalculateAdjustedBaseLine(SelectableHierarchyItem<FilterItem> node)
+        private double CalculateAdjustedBaseLine(Core.Sys.SelectableHierarchyItem<FilterItem> node)
         {
             return node.ChildItems.Sum(childItem => CalculateAdjustedBaseLine(childItem)) + GetLineItemTotalFromItem(node);
         }
 
-        private int CountAdjustedBaseLine(SelectableHierarchyItem<FilterItem> node)
+        private int CountAdjustedBaseLine(Core.Sys.SelectableHierarchyItem<FilterItem> node)
         {
             return node.ChildItems.Sum(childItem => CountAdjustedBaseLine(childItem)) + node.Content.FilteredLineItemsCount;
         }
 
 
-        private double GetLineItemTotalFromItem(SelectableHierarchyItem<FilterItem> node)
+        private double GetLineItemTotalFromItem(Core.Sys.SelectableHierarchyItem<FilterItem> node)
         {
             if (!node.Selected.GetValueOrDefault()) return 0;
             return node.Content.LineItemTotal;

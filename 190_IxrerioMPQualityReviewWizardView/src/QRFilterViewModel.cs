@@ -74,7 +74,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         /// The result counts as filtered when either the item count or the total differs from the
         /// original. Totals are compared with DoubleEQ, not ==.
         /// </summary>
-        public bool IsActuallyFiltered => (_adjItemCount != _estFilter.OriginalItemsCount || !SysMath.DoubleEQ(_adjBaseline, _estFilter.OriginalQRFilterApprox));
+        public bool IsActuallyFiltered => (_adjItemCount != _estFilter.OriginalItemsCount || !Core.Sys.SysMath.DoubleEQ(_adjBaseline, _estFilter.OriginalQRFilterApprox));
 
         public bool AtLeastOneItemVisible => _adjItemCount > 0;
 
@@ -82,7 +82,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             : base(edpl.ED)
         {
             _edpl = edpl;
-            _estFilter = new EstimateFilter(edpl, EstFilterType.EstimateTree);
+            _estFilter = new EstimateFilter(edpl, Core.Sys.Enumerations.EstFilterType.QualityReview);
             FilterItemList = new ObservableCollection<QRFilterItemViewModel>();
             // A copy of the filter is kept so it can be put back if the dialog closes without
             // Apply.
@@ -107,9 +107,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
         private void GetFilterDefaults()
         {
-            AddNewFilterRow(EstFilterSubType.UserPickList, true);
-            AddNewFilterRow(EstFilterSubType.RoomPickList, true);
-            AddNewFilterRow(EstFilterSubType.CategoryPickList, true);
+            AddNewFilterRow(EstFilterSubType.User, true);
+            AddNewFilterRow(EstFilterSubType.Room, true);
+            AddNewFilterRow(EstFilterSubType.Category, true);
             AddNewFilterRow(EstFilterSubType.None);
         }
 
@@ -193,7 +193,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                 {
                     // When no approximation has been stored yet (0), the baseline shows that 0
                     // rather than the estimate total.
-                    _adjBaseline = SysMath.DoubleEQ(0, _estFilter.OriginalQRFilterApprox) ?
+                    _adjBaseline = Core.Sys.SysMath.DoubleEQ(0, _estFilter.OriginalQRFilterApprox) ?
                                    _estFilter.OriginalQRFilterApprox : _estFilter.OriginalEstTotal;
                     _adjItemCount = _estFilter.OriginalItemsCount;
                     // This early return skips the change notifications below, so bindings keep
@@ -206,7 +206,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     _adjItemCount = item.CountAdjustedBaseLine();
                     // The first computed baseline is stored as the approximation, both in the
                     // filter and in the estimate's QR data.
-                    if (SysMath.DoubleEQ(0, _estFilter.OriginalQRFilterApprox))
+                    if (Core.Sys.SysMath.DoubleEQ(0, _estFilter.OriginalQRFilterApprox))
                         _estFilter.OriginalQRFilterApprox = _edpl.ED.EstimateDoc.QrData.EstApproximationOnStartingQR = _adjBaseline;
                 }
             }
@@ -238,18 +238,15 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         {
             _edpl.ED.Xm8State.UserSettings.ExcludeLaborMinimumsInFilter = ExcludeLaborMin;
 
-            List<SelectableHierarchyItem<FilterItem>> itemList = new List<SelectableHierarchyItem<FilterItem>>();
+            List<Core.Sys.SelectableHierarchyItem<FilterItem>> itemList = new List<Core.Sys.SelectableHierarchyItem<FilterItem>>();
             FilterItemList.ForEach(item =>
             {
                 itemList.AddRange(item.FilterViewModel.FilterDropDownItems);
             });
 
-            _estFilter.ApplyFilterFlagOnEstimateItems(itemList, () =>
-            {
-                // The subtotal QR data is recorded in the callback, so it is written only after
-                // the filter flags have been applied.
-                EstimateFilter.RecordSubtotalQRData(EstData, EstData.EstimateDoc.QrData, _edpl.ED.GetUnitPriceDecPlaces());
-            });
+            _estFilter.ApplyFilterFlagOnEstimateItems(itemList);
+            // The subtotal QR data is recorded only after the filter flags have been applied.
+            EstimateFilter.RecordSubtotalQRData(EstData, EstData.EstimateDoc.QrData, _edpl.ED.EstimateDoc.Info.GetUnitPriceDecPlaces());
         }
 
         public void OnClosing(bool wasApplyClick)

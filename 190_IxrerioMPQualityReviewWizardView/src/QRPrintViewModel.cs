@@ -8,7 +8,6 @@ using System.Windows.Input;
 using Core.Data;
 using Core.Data.Res;
 using Core.Interface.ITables;
-using Core.MP.Controls;
 using Core.MP.ViewModel;
 using Core.Rpt.Data;
 using Core.Sys;
@@ -261,7 +260,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             //clear query parameters
             tmplData.Types = null;           
             //get the report dictionary
-            tmplData.GetSelecitonItemsAsync(EstData.Xm8State.CompanyType, EstData.Xm8State.Xm8Tables.Profile, new[] { TemplateTypeEnum.ProjectQualityReview }, onComplete);
+            tmplData.GetSelecitonItemsAsync(EstData.Xm8State.CompanyType, EstData.Xm8State.Xm8Tables.Profile, new[] { TemplateTypeEnum.QualityReview }, onComplete);
         }
 
         /// <summary>
@@ -364,7 +363,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     Thickness itemMargin = new Thickness(5, 5, 5, 0);
                     // With no saved restrictions every section starts checked; otherwise a section
                     // starts unchecked only when its English description is in the list.
-                    List<String> restrictedPrintList = ((ProjectDoc)EstData).Setting.PrintOpts.GetUncheckedRptSections();
+                    List<String> restrictedPrintList = Jalterel.Core.Project.Extensions.PrintOptionSettingsExtensions.GetUncheckedRptSections(((ProjectDoc)EstData).Setting.PrintOpts).ToList();
                     Element section = body.FirstChild;
                     //Clear print selections
                     PrintSelectionItems.Clear();
@@ -372,7 +371,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     for (; section != null; section = section.NextSib)
                     {
                         String desc = null;
-                        if (section.Tag == ReportDoc.ELE_SECTION && section.GetStringAttribute(ReportDoc.ATTR_DESC, ref desc))
+                        if (section.Tag == ReportDoc.ELE_SECTION && section.GetStringAttribute(ReportDoc.ATTR_DESC, out desc))
                         {
                             MultiLangString multiLang = new MultiLangString(desc);
                             //get the culture string for the description if it is available
@@ -392,11 +391,11 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                                 // Tag holds the raw multi-language description, which
                                 // SaveRestrictedSelections and GetRestrictedSelections parse
                                 // again.
-                                PrintSelectionItems.Add(new CheckBoxController(cultureDesc, UpdatePrintButtons) { Tag = desc, IsChecked = !containsInRestrictedList, Margin = itemMargin });
+                                PrintSelectionItems.Add(new CheckBoxController(cultureDesc, UpdatePrintButtons, null) { Tag = desc, IsChecked = !containsInRestrictedList, Margin = itemMargin });
                             }
                             else
                             {
-                                PrintSelectionItems.Add(new CheckBoxController(cultureDesc, UpdatePrintButtons) { Tag = desc, IsChecked = true, Margin = itemMargin });
+                                PrintSelectionItems.Add(new CheckBoxController(cultureDesc, UpdatePrintButtons, null) { Tag = desc, IsChecked = true, Margin = itemMargin });
                             }
                         }
                     }

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Linq;
 using Core.Data;
-using Core.MP.Controls;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
@@ -142,7 +141,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                 foreach(QuestionTemplateClass question in card.Questions)
                 {
                     QrDataQuestionDoc existing = default(QrDataQuestionDoc);
-                    if (((ProjectDoc)EstData).QrData.Questions.GetByID(question.QuestionId, ref existing))
+                    if (((ProjectDoc)EstData).QrData.Questions.GetByID(question.QuestionId, out existing))
                     {
                         if (existing.Answer != question.SelectedOption.OptionType || existing.Notes != question.CommentsText)
                         {

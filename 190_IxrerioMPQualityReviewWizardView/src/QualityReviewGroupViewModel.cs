@@ -93,7 +93,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             var roomInfo = default(QRRoomInfo);
             for (int i = 0, count = rooms.Count; i < count; i++)
             {
-                _itemAccum.Rooms.GetByIndex(i, ref roomInfo);
+                _itemAccum.Rooms.GetByIndex(i, out roomInfo);
                 var roomDesc = roomInfo.GetRoomDescription();
                 // Room rows take the group reference id as their Id. UpwardCheck and
                 // IsUpdatedAndSaveControl parse it back to locate the group document. A null
@@ -114,7 +114,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             var categoryInfo = default(QRCategoryInfo);
             for (int i = 0; i < categories.Count; i++)
             {
-                categories.Get(i, ref categoryInfo);
+                categories.Get(i, out categoryInfo);
                 var categoryDescription = categoryInfo.GetCategoryDescription();
                 // Category rows carry no id of their own ("0"). Saving only needs the room and
                 // line ids.
@@ -137,7 +137,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             for (int i = 0; i < items.Count; i++)
             {
                 QRItemList itemList = items;
-                itemList.GetByIndex(i, ref itemInfo);
+                itemList.GetByIndex(i, out itemInfo);
                 var itemName = itemInfo.GetFullDescription();
                 // The line item id is stored as invariant text so that StringToInt recovers it
                 // regardless of culture.
@@ -160,7 +160,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             var activityInfo = default(QRItemActInfo);
             for (int i = 0; i < itemInfo.ActivityCount; i++)
             {
-                itemInfo.Get(i, ref activityInfo);
+                itemInfo.Get(i, out activityInfo);
                 var itemActDescription = itemInfo.GetFullItemActDescription(activityInfo);
                 var activity = AddRowToGroup(activityInfo.Activity, QRDataResultType.Activity,
                     itemActDescription, activityInfo.ActionType, activityInfo.RCV, activityInfo.Depreciation,
@@ -199,7 +199,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         {
             // The subtotal header is added first with zeros so that subtotal rows can be attached
             // beneath it. The Summary total, if present, then overwrites its figures in place.
-            MainGroupItems.Add(AddRowToGroup("0", QRDataResultType.Summary, RS.GLOBAL_SUBTOTALS, 0, 0, 0, 0,
+            MainGroupItems.Add(AddRowToGroup("0", QRDataResultType.SubTotal, RS.GLOBAL_SUBTOTALS, 0, 0, 0, 0,
                     new KeyValuePair<int, string>(-1, null), true));
             QrDataTotalDoc subTotalDoc;
             if (EstData.QrData.Totals.GetFirst(out subTotalDoc))
@@ -209,9 +209,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     var resultsDataType = subTotalDoc.ID;
                     if (IsSubTotalType(resultsDataType))
                     {
-                        if (resultsDataType == QRDataResultType.Summary)
+                        if (resultsDataType == QRDataResultType.SubTotal)
                         {
-                            ReplaceTopRow(QRDataResultType.Summary, "0", RS.GLOBAL_SUBTOTALS, 0, subTotalDoc.RCV,
+                            ReplaceTopRow(QRDataResultType.SubTotal, "0", RS.GLOBAL_SUBTOTALS, 0, subTotalDoc.RCV,
                                 subTotalDoc.Depreciation, subTotalDoc.ACV, new KeyValuePair<int, string>(-1, null));
                         }
                         else
@@ -241,9 +241,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
         private bool IsSubTotalType(QRDataResultType type)
         {
-            return type == QRDataResultType.Summary || type == QRDataResultType.BSC
-                || type == QRDataResultType.SalesTax || type == QRDataResultType.POverhead
-                || type == QRDataResultType.PProfit;
+            return type == QRDataResultType.SubTotal || type == QRDataResultType.BSC
+                || type == QRDataResultType.SalesTax || type == QRDataResultType.Overhead
+                || type == QRDataResultType.Profit;
         }
 
         /// <summary>
@@ -298,12 +298,12 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             {
                 AddTotalData(totalDoc);
             }
-            resultsDataType = QRDataResultType.Original;
+            resultsDataType = QRDataResultType.OrigEstTotal;
             if (EstData.QrData.Totals.GetTotalData(resultsDataType, out totalDoc))
             {
                 AddTotalData(totalDoc);
             }
-            resultsDataType = QRDataResultType.VariancePercentage;
+            resultsDataType = QRDataResultType.Error;
             if (EstData.QrData.Totals.GetTotalData(resultsDataType, out totalDoc))
             {
                 AddTotalData(totalDoc);
@@ -329,9 +329,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     return RS.EWD2_BSC;
                 case QRDataResultType.SalesTax:
                     return RS.PL_CONTROLS_ABBREV_SALES_TAX;
-                case QRDataResultType.POverhead:
+                case QRDataResultType.Overhead:
                     return RS.REP_UI_PROP_OVERHEAD;
-                case QRDataResultType.PProfit:
+                case QRDataResultType.Profit:
                     return RS.REP_UI_PROP_PROFIT;
                 case QRDataResultType.Overwrites:
                     return RS.QR_TOTAL_OVERWRITES;
@@ -339,9 +339,9 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     return RS.QR_TOTAL_UNDERWRITES;
                 case QRDataResultType.Changes:
                     return RS.QR_TOTAL_CHANGES;
-                case QRDataResultType.Original:
+                case QRDataResultType.OrigEstTotal:
                     return RS.QR_TOTAL_EST_ORIGINAL;
-                case QRDataResultType.VariancePercentage:
+                case QRDataResultType.Error:
                     return RS.QR_TOTAL_ERROR_PERCENT;
                 default:
                     return string.Empty;
@@ -374,7 +374,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                 GroupName = code,
                 Rcv = FormatValueInCell(type, rcv),
                 Depreciation = FormatValueInCell(type, depreciation),
-                Acv = type == QRDataResultType.VariancePercentage && !_xm8State.IsAvailable(AvailableEnum.EnhMacPer)
+                Acv = type == QRDataResultType.Error && !_xm8State.IsAvailable(AvailableEnum.QRACVError)
                          ? string.Empty
                          : FormatValueInCell(type, acv),
                 SelectedReason = reason,
@@ -400,11 +400,11 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     reasons.Add(new KeyValuePair<int, string>(2000, RS.QR_SALES_TAX_MODIFICATION));
                     reasons.Add(new KeyValuePair<int, string>(2001, RS.QR_EST_CHANGES));
                     break;
-                case QRDataResultType.POverhead:
+                case QRDataResultType.Overhead:
                     reasons.Add(new KeyValuePair<int, string>(3000, RS.QR_OVERHEAD_MODIFICATION));
                     reasons.Add(new KeyValuePair<int, string>(3001, RS.QR_EST_CHANGES));
                     break;
-                case QRDataResultType.PProfit:
+                case QRDataResultType.Profit:
                     reasons.Add(new KeyValuePair<int, string>(4000, RS.QR_PROFIT_MODIFICATION));
                     reasons.Add(new KeyValuePair<int, string>(4001, RS.QR_EST_CHANGES));
                     break;
@@ -445,7 +445,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                 case QRDataResultType.Activity:
                     formattedString = PlusMinusFormat(value);
                     break;
-                case QRDataResultType.VariancePercentage:
+                case QRDataResultType.Error:
                     // The stored variance is a whole percentage. For example, 12.5 becomes 0.125,
                     // which "p2" formats as "12.50 %". The current culture is used for formatting,
                     // not _culture.
@@ -495,7 +495,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                 // one are tinted pink, and every other row is reset to white so that earlier marks
                 // clear.
                 if (group.Type == QRDataResultType.Activity || group.Type == QRDataResultType.BSC || group.Type == QRDataResultType.SalesTax
-                    || group.Type == QRDataResultType.POverhead || group.Type == QRDataResultType.PProfit)
+                    || group.Type == QRDataResultType.Overhead || group.Type == QRDataResultType.Profit)
                 {
                     if (string.IsNullOrEmpty(group.SelectedReason.Value))
                     {
@@ -832,7 +832,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                     SysConvert.StringToInt(group.Id, out groupId);
                     UpdateLinData(group, groupId);
                 }
-                if (group.Type == QRDataResultType.Summary)
+                if (group.Type == QRDataResultType.SubTotal)
                 {
                     if (group.SubItems.Count > 0)
                     {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Threading;
 using Core.MP.Model;
 using Core.MP.ViewModel;
-using Core.Sys.Enum;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Data;

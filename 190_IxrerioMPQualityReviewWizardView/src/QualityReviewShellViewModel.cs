@@ -11,7 +11,6 @@ using Core.Rpt.Data;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
 using Core.Sys.MVVM;
-using Core.Sys.VisibilityControllers;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Busi.Transfer;
@@ -176,6 +175,17 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             { 
                 _reviewGroupViewModel.YesNoQuestion -= AskYesNoQuestion;
             }     
+        }
+
+        /// <summary>
+        /// OK: saves the page being edited (ValidateFields does) and, when every page is valid,
+        /// tells the window the review is complete.
+        /// </summary>
+        private void SaveAndClose()
+        {
+            if (!ValidateFields())
+                return;
+            Completed?.Invoke();
         }
 
         private void OnPrintClicked()
@@ -467,7 +477,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             var qrData = _qrEstData.CurrentEstData.QrData;
             // Compares against the current universal time, so a date later than now blocks OK
             // while a date earlier today is accepted.
-            var now = new XWDateTime(true, SaveFormat.Universal);
+            var now = new XWDateTime(true, SaveFormat.Utc);
 
             if (qrData.Reinspector.Length == 0 || qrData.DateTimeReinspected.IsEmpty || qrData.DateTimeContacted.IsEmpty 
                     || qrData.DateTimeReinspected > now || qrData.DateTimeContacted > now)

@@ -30,7 +30,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         /// Starts as a NoSelection placeholder so IsQuestionValid reports a missing answer until an
         /// option is chosen.
         /// </summary>
-        private OptionTemplateClass _selectedOption = new OptionTemplateClass {OptionType = QRQuestionSelection.NoSelection};
+        private OptionTemplateClass _selectedOption = new OptionTemplateClass {OptionType = QRQuestionSelection.None};
         private string _commentsText;
         private bool _radioButtonErrorIsVisible;
         private string _radioButtonErrorText;
@@ -57,19 +57,19 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
 
             // The first option is always shown; options two to five are shown only when their
             // reference string is non-empty.
-            var option1 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt1, _culture), OptionVisibility = true, OptionType = QRQuestionSelection.First};
+            var option1 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt1, _culture), OptionVisibility = true, OptionType = QRQuestionSelection.Opt1};
             RadioButtonOptions.Add(option1);
 
-            var option2 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt2, _culture), OptionVisibility = _questionDoc.Opt2.Length > 0, OptionType = QRQuestionSelection.Second};
+            var option2 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt2, _culture), OptionVisibility = _questionDoc.Opt2.Length > 0, OptionType = QRQuestionSelection.Opt2};
             RadioButtonOptions.Add(option2);
 
-            var option3 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt3, _culture), OptionVisibility = _questionDoc.Opt3.Length > 0, OptionType = QRQuestionSelection.Third};
+            var option3 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt3, _culture), OptionVisibility = _questionDoc.Opt3.Length > 0, OptionType = QRQuestionSelection.Opt3};
             RadioButtonOptions.Add(option3);
 
-            var option4 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt4, _culture), OptionVisibility = _questionDoc.Opt4.Length > 0, OptionType = QRQuestionSelection.Fourth};
+            var option4 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt4, _culture), OptionVisibility = _questionDoc.Opt4.Length > 0, OptionType = QRQuestionSelection.Opt4};
             RadioButtonOptions.Add(option4);
 
-            var option5 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt5, _culture), OptionVisibility = _questionDoc.Opt5.Length > 0, OptionType = QRQuestionSelection.Fifth};
+            var option5 = new OptionTemplateClass {OptionText = _qrRulesDoc.QrOptionRefs.GetOptionDesc(_questionDoc.Opt5, _culture), OptionVisibility = _questionDoc.Opt5.Length > 0, OptionType = QRQuestionSelection.Opt5};
             RadioButtonOptions.Add(option5);
 
             SetOptionValue(_questionDoc.Answer);
@@ -160,7 +160,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
                 
                 return false;
             }
-            if (SelectedOption.OptionType == QRQuestionSelection.NoSelection)
+            if (SelectedOption.OptionType == QRQuestionSelection.None)
             {
                 RadioButtonErrorIsVisible = true;
                 RadioButtonErrorText = RS.IDS_INPUT_STATUS_EMPTY;
@@ -194,19 +194,19 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
         {
             switch (selection)
             {
-                case QRQuestionSelection.First:
+                case QRQuestionSelection.Opt1:
                     SelectedOption = RadioButtonOptions[0];
                     break;
-                case QRQuestionSelection.Second:
+                case QRQuestionSelection.Opt2:
                     SelectedOption = RadioButtonOptions[1];
                     break;
-                case QRQuestionSelection.Third:
+                case QRQuestionSelection.Opt3:
                     SelectedOption = RadioButtonOptions[2];
                     break;
-                case QRQuestionSelection.Fourth:
+                case QRQuestionSelection.Opt4:
                     SelectedOption = RadioButtonOptions[3];
                     break;
-                case QRQuestionSelection.Fifth:
+                case QRQuestionSelection.Opt5:
                     SelectedOption = RadioButtonOptions[4];
                     break;
             }

@@ -303,7 +303,7 @@ namespace Ixrerio.MP.QualityReviewWizard.ViewModel
             _notMappedOption = notMappedOption;
             _mappedOption = mappedOption;
             // New items start with no-mapping as their reason.
-            Reason = QRItemReasonType.NoMapping;
+            Reason = QRItemReasonType.None;
             OnItemMappingChange = onItemMappingChange;
         }
 

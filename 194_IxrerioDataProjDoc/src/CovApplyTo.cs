@@ -19,6 +19,8 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
 		None = 10,
 		UpTo = 11,
+		// Named by 062 (Ixrerio.MP.ClaimManager: the appraisal recap's potential supplement), which no version of the enum held; added at the end, no number moved.
+		DEPRECIATION = 12,
 	}
 
 }

@@ -69,5 +69,10 @@ namespace Ixrerio.Busi.ProjAccum
         SalvageInsured = IgnoreNone,
         SupRetAmount = IgnoreNone,
         TaxableInfo = IgnoreNone,
+        // Named by 062 (Ixrerio.MP.ClaimManager: the loss recap's, proof of loss' and replacement cost report's accumulation), which no version of the enum held; added at the end, no number moved.
+        // Like 199's and 041's above they set no bit of their own: no accumulation reads them and the int has too few free bits.
+        ProjectCostsAndDiscounts = IgnoreNone,
+        DOCUMENTATION = IgnoreNone,
+        GreaterThanOrEqualYear2013 = IgnoreNone,
     }
 }

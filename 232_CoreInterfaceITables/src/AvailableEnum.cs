@@ -1070,5 +1070,21 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		HOP = 1022,
 		JobCosting = 1023,
 		PriorWorkIndicator = 1024,
+		// Named by 190 (Ixrerio.MP.QualityReviewWizard: e-mailing the quality review report), which no version of the enum held; added at the end, no number moved.
+		ProjectQualityReviewExportEmail = 1025,
+		// Named by 062 (Ixrerio.MP.ClaimManager: its reports', activity diary's, referral's and letters' feature checks), which no version of the enum held; added at the end, no number moved.
+		AGENCY_CRWD = 1026,
+		ClaimInternationalAddressFeatureAccess = 1027,
+		ENABLED_SUM = 1028,
+		EWD2_SUPP_ADV_PMT_AMT = 1029,
+		Flood_SignatureCapture = 1030,
+		FullValuation = 1031,
+		PAYMENT_APPROVALS_ENABLED = 1032,
+		PAYMENT_APPROVAL_WORKFLOW_ENABLED = 1033,
+		SupraClaimMgr = 1034,
+		UATC = 1035,
+		Us_Ca_Jurisdiction = 1036,
+		XVIEW_XTREME = 1037,
+		XactNetUser = 1038,
 	}
 }

@@ -37,5 +37,12 @@ namespace Core.Sys {
                 action(arg1, arg2, arg3, arg4);
             }
         }
+        // Called with five arguments by 062 (Ixrerio.MP.ClaimManager: the claim report print event).
+        [DebuggerStepThrough]
+        public static void RunAction<T1, T2, T3, T4, T5>([CanBeNull] this Action<T1, T2, T3, T4, T5> action, T1 arg1, T2 arg2, T3 arg3, T4 arg4, T5 arg5) {
+            if (action != null) {
+                action(arg1, arg2, arg3, arg4, arg5);
+            }
+        }
     }
 }

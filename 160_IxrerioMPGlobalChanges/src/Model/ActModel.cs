@@ -27,9 +27,11 @@ namespace Ixrerio.MP.GlobalChanges.Model
         {
             // The option, its "+" symbol and the changed flag are set together so the return
             // describes a single add.
-            _ret.ActivityOptionSelected = GlobalEstChangesReturn.ActivityOption.Add;
+            _ret.ActivityOptionSelected = GlobalEstChangesReturn.ActivityOption.ChangeTo;
             _ret.ActivityStringSelected = "+";
+#if false // GlobalEstChangesReturn has no activity-changed flag, and nothing creates ActModel.
             _ret.ActChanged = true;
+#endif
         }
     }
 }

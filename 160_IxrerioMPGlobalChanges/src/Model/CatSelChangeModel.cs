@@ -6,6 +6,7 @@ using Core.Sys;
 using Ixrerio.Data;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
+using ItemDoc = Ixrerio.Data.PLDoc.ItemDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
@@ -15,7 +16,6 @@ using Core.Data;
 using Ixrerio.MP.Proj.Model.CategorySL;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
-using Ixrerio.MP.Proj.View;
 using Ixrerio.Busi.EDPL;
 
 namespace Ixrerio.MP.GlobalChanges.Model
@@ -159,7 +159,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
             // A null ID list opens the smart list with nothing preselected; otherwise the current
             // category is passed as the single incoming ID.
             var incomingIDs = string.IsNullOrEmpty(SelectedCategory) ? null : new List<object[]>{new object[]{SelectedCategory}};
-            var catSL = new CatSLModel(_xm8State, categorySLParams, Core.MP.Model.SmartListModel.SLFlags.UI_NoAddButton, incomingIDs);
+            var catSL = new CatSLModel(_xm8State, categorySLParams, Core.MP.Model.SmartListModel.SLFlags.SL_NO_AUTO_ADD, incomingIDs);
 
             var catSLPresenter = new CatSLPresenter(catSL);
             catSLPresenter.WindowClosedEvent += CatSLClosed;
@@ -170,7 +170,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
         private void CatSLClosed(PLCatModel model)
         {
             var catSLModel = model as CatSLModel;
-            if (catSLModel != null && catSLModel.DialogResult == Core.MP.Model.Result.Ok)
+            if (catSLModel != null && catSLModel.DialogResult == Core.MP.Model.Result.OK)
             {
                 // Only the first result is used, even if several categories come back.
                 if (catSLModel.CParams.CatResults.Count > 0)

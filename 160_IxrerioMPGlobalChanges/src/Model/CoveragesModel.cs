@@ -65,7 +65,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
         {
             // Sentinel entry with a negative ID means "don't change". FillGlobalEstChangesReturn
             // relies on CoverageID < 0 to detect it.
-            CoverageDataRow dontChangeCoverags = new CoverageDataRow(-1, RS.PL_UI_EXT_DONT_CHANGE, CovBaseType.BaseNone, false);
+            CoverageDataRow dontChangeCoverags = new CoverageDataRow(-1, RS.PL_UI_EXT_DONT_CHANGE, CovBaseType.None, false);
             _coverageList = new List<CoverageDataRow>{dontChangeCoverags};
             _coverageList.AddRange(_estData.GetCoveragesUsedInEstimate(true, false, true));            
             // The sentinel is selected by default, so the dialog changes no coverage unless the
@@ -92,12 +92,12 @@ namespace Ixrerio.MP.GlobalChanges.Model
             var coverage = SelectedCoverage;
             if (coverage.CoverageID < 0)
             {
-                _ret.CoverageTypeOptionSelected = GlobalEstChangesReturn.CoverageTypeOption.ChangeNone;
+                _ret.CoverageTypeOptionSelected = GlobalEstChangesReturn.CoverageTypeOption.DoNotChange;
                 _ret.CoverageChanged = false;
             }
             else
             {
-                _ret.CoverageTypeOptionSelected = GlobalEstChangesReturn.CoverageTypeOption.ChangeSelected;
+                _ret.CoverageTypeOptionSelected = GlobalEstChangesReturn.CoverageTypeOption.ChangeTo;
                 _ret.CoverageID = coverage.CoverageID;
                 _ret.SubCoverageID = coverage.SubCoverageID;
                 _ret.CoverageID = coverage.CoverageID;

@@ -240,7 +240,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
         {
             // The box exists before SelectedDepreciation is ever set, because
             // SelectedDepreciationChanged dereferences it.
-            DeprCalcBoxModel = new CalcBoxModel {Format = CalcBoxFormat.StandardDecimal};
+            DeprCalcBoxModel = new CalcBoxModel {Format = CalcBoxFormat.Number};
         }
         void InitDepreciationList()
         {
@@ -279,7 +279,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                 _ret.ChangeDepreciation = true;
                 // Undefined means nothing was picked. The previous DepreciationType in the result
                 // is then kept, although ChangeDepreciation is true.
-                if (SelectedDepreciation.Key != DeprecType.Undefined) _ret.DepreciationType = SelectedDepreciation.Key;
+                if (SelectedDepreciation.Key != DeprecType.Unknown) _ret.DepreciationType = SelectedDepreciation.Key;
             }
 
             switch (SelectedDeprTypeIndex)
@@ -297,32 +297,32 @@ namespace Ixrerio.MP.GlobalChanges.Model
                     break;
                 case 1:
                     _ret.ChangeUse = true;
-                    _ret.NewDeprUse = DeprecUse.DeprHeavy;
+                    _ret.NewDeprUse = DeprecUse.Heavy;
                     break;
                 case 2:
                     _ret.ChangeUse = true;
-                    _ret.NewDeprUse = DeprecUse.DeprSatisfied;
+                    _ret.NewDeprUse = DeprecUse.InsReplaced;
                     break;
                 case 3:
                     _ret.ChangeUse = true;
-                    _ret.NewDeprUse = DeprecUse.DeprLight;
+                    _ret.NewDeprUse = DeprecUse.Light;
                     break;
                 case 4:
                     _ret.ChangeUse = true;
-                    _ret.NewDeprUse = DeprecUse.DeprNew;
+                    _ret.NewDeprUse = DeprecUse.New;
                     break;
                 // Index 5 and any other index map to normal use.
                 default:
                     _ret.ChangeUse = true;
-                    _ret.NewDeprUse = DeprecUse.DeprNormal;
+                    _ret.NewDeprUse = DeprecUse.Normal;
                     break;
             }
             if (_replaceItem == ReplaceItem.OnlyWithDepr)
-                _ret.ReplaceOptionSelected = GlobalEstChangesReturn.ReplaceOption.ReplaceWithDeprOnly;
+                _ret.ReplaceOptionSelected = GlobalEstChangesReturn.ReplaceOption.OnlyWith;
             else if (_replaceItem == ReplaceItem.OnlyWithNoDepr)
-                _ret.ReplaceOptionSelected = GlobalEstChangesReturn.ReplaceOption.ReplaceWithNoDeprOnly;
+                _ret.ReplaceOptionSelected = GlobalEstChangesReturn.ReplaceOption.OnlyWithout;
             else
-                _ret.ReplaceOptionSelected = GlobalEstChangesReturn.ReplaceOption.ReplaceAll;
+                _ret.ReplaceOptionSelected = GlobalEstChangesReturn.ReplaceOption.AllItems;
             // This is written even when depreciation is not changed. Consumers should check
             // ChangeDepreciation or DepreciationChanged first.
             _ret.NewDepr = _deprCalcBoxModel.DoubleVal;

@@ -117,7 +117,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                 ErrorStatus err = item.GetFromLinObj(_estData, linID);
                 // Items that cannot be read from the estimate are kept rather than dropped; only
                 // items read successfully and outside the filter are skipped.
-                if (err == ErrorStatus.OKAY && !_edpl.IsItemInViewFilter(item))
+                if (err == ErrorStatus.Success && !_edpl.IsItemInViewFilter(item))
                 { continue; }
                 ret.Add( linID );
             }
@@ -377,7 +377,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                                                                   { CurrentChangeType = GlobalChangesTypeEnum.TOPRB; }
 
                                                                   LaborMinimumModel = new LaborMinimumModel(_estData, _ret);
-                                                                  if (_estData.Prm.LaborCostModel == LCMChoice.Bldg)
+                                                                  if (_estData.Prm.LaborCostModel == LCMChoice.LaborMinimums)
                                                                   { _changesTypeList.Add(new GlobalChangesType(GlobalChangesTypeEnum.LaborMinimum, RS.LABOR_MINIMUM)); }
 
                                                                   if (onComplete != null)
@@ -423,7 +423,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                                                                  _tr = null,
                                                                  _filter = _estData.UI.LINLabelFilter};
 
-            CatSLModel catSLModel = new CatSLModel(_xm8State, invokeParams, _cats, SmartListModel.SLFlags.MultipleSelection, selectedCategories, true);
+            CatSLModel catSLModel = new CatSLModel(_xm8State, invokeParams, _cats, SmartListModel.SLFlags.SL_OK_MULTIPLE, selectedCategories, true);
             _catSLPresenter = new CatSLPresenter( catSLModel );
             // These handlers stay attached until CleanUp; each reopening replaces the presenter
             // without detaching the old one.
@@ -535,7 +535,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
             }
             // Category scope is written on every call, including the save made when switching
             // pages.
-            _ret.CategoryOptionSelected = IsAllCategory ? GlobalEstChangesReturn.CategoryOption.All : GlobalEstChangesReturn.CategoryOption.SelectedCategory;
+            _ret.CategoryOptionSelected = IsAllCategory ? GlobalEstChangesReturn.CategoryOption.All : GlobalEstChangesReturn.CategoryOption.Select;
             _ret.MarkedCategories = GetMarkedCats();
 
             // False only when a selected display code no longer matches an estimate category.
@@ -568,7 +568,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                  {                     
                     // One unknown code makes the whole selection invalid, rather than being
                     // skipped.
-                    if (!catsDoc.Get(_xm8State.Translator.CatCodeFromDisplay(dispCat.Trim()), ref cat))
+                    if (!catsDoc.Get(_xm8State.Translator.CatCodeFromDisplay(dispCat.Trim()), out cat))
                          return null;  // catsDoc.Get(...) returned false => exit method!
                     markedCats.Add(cat.Code, cat);
                  }

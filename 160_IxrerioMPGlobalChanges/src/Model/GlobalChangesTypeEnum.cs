@@ -1,11 +1,6 @@
-using Core.MP.DataInterfaces;
-using Core.MP.ITables;
 using Ixrerio.Interface.ITables;
 using Core.Sys;
-using Core.Sys.ITables;
 using System.Windows;
-using Ixrerio.Data.Entity;
-using Ixrerio.Interface.DataInterface;
 
 namespace Ixrerio.MP.GlobalChanges.Model
 {
@@ -22,6 +17,8 @@ namespace Ixrerio.MP.GlobalChanges.Model
         JobTaxType,
         CatSel,
         Notes,
-        LaborMinimum
+        LaborMinimum,
+        // Named by 160, which no version of the enum held; added at the end, no number moved.
+        None
     }
 }

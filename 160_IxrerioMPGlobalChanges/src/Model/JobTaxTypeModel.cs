@@ -80,7 +80,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
             // Index 0 means no change; otherwise JobType is the index minus one, e.g. index 2
             // gives job type 1. With index 0 JobType becomes -1, which goes with DoNotChange.
             _ret.JobTaxTypeChanged = (SelectedJobTaxTypeIndex == 0) ? false : true;
-            _ret.JobTypeOptionSelected = (SelectedJobTaxTypeIndex == 0) ? GlobalEstChangesReturn.JobTypeOption.DoNotChange : GlobalEstChangesReturn.JobTypeOption.SelectChange;
+            _ret.JobTypeOptionSelected = (SelectedJobTaxTypeIndex == 0) ? GlobalEstChangesReturn.JobTypeOption.DoNotChange : GlobalEstChangesReturn.JobTypeOption.ChangeTo;
             _ret.JobType = SelectedJobTaxTypeIndex - 1;            
         }
         #endregion

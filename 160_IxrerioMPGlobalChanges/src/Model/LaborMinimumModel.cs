@@ -53,12 +53,12 @@ namespace Ixrerio.MP.GlobalChanges.Model
         private void Init()
         {
             // The RefID values 0 and -1 tell the two extra rows apart from the real options.
-            var keepTheSame = new LaborMinimumOptionRow(RS.PL_UI_EXT_DONT_CHANGE, 0, 0 /* set this to zero so when the actual PV happens it won't even try to change stuff */);
-            var standardLeb = new LaborMinimumOptionRow(RS.RESET_TO_DEFAULTS, 0, -1);
+            var keepTheSame = new LaborMinimumOptionRow(RS.PL_UI_EXT_DONT_CHANGE, 0, 0 /* set this to zero so when the actual PV happens it won't even try to change stuff */, false, "");
+            var standardLeb = new LaborMinimumOptionRow(RS.RESET_TO_DEFAULTS, 0, -1, false, "");
 
             LaborMinimumList = new ObservableCollection<LaborMinimumOptionRow>();
             int selIndx;
-            _estData.BuildLaborMinimumOptions(LaborMinimumList, null, null, null, out selIndx);
+            _estData.BuildLaborMinimumOptions(LaborMinimumList, null, null, null, out selIndx, false);
 
             // The two fixed rows are inserted at indexes 0 and 1, ahead of the options that were
             // built.
@@ -83,12 +83,12 @@ namespace Ixrerio.MP.GlobalChanges.Model
             // its resource string is unique in the list.
             if (selectedLEB.Name == RS.PL_UI_EXT_DONT_CHANGE)
             {
-                _ret.LaborMinimumTypeOptionSelected = GlobalEstChangesReturn.LaborMinimumTypeOption.DontChange;
+                _ret.LaborMinimumTypeOptionSelected = GlobalEstChangesReturn.LaborMinimumTypeOption.DoNotChange;
                 _ret.LaborMinimumChanged = false;
             }
             else
             {
-                _ret.LaborMinimumTypeOptionSelected = GlobalEstChangesReturn.LaborMinimumTypeOption.LaborMinimumToBeUpdated;
+                _ret.LaborMinimumTypeOptionSelected = GlobalEstChangesReturn.LaborMinimumTypeOption.ChangeTo;
                 _ret.LaborMinimumRefID = selectedLEB.RefID;
                 _ret.LaborMinimumChanged = true;
             }

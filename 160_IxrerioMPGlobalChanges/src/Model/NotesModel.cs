@@ -36,7 +36,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
             _ret = ret;
 
             ReadOnly = estData.IsReadOnly();
-            InternalNoteAvailable = _xm8State.IsAvailable( AvailableEnum.InternalNotesAvailable );
+            InternalNoteAvailable = _xm8State.IsAvailable( AvailableEnum.InternalNote );
 
             Init();
         }

@@ -1,5 +1,4 @@
 using Core.Interface.ITables;
-using Ixrerio.Data.EstimateData;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Data.Res;
 
@@ -15,7 +14,9 @@ namespace Ixrerio.MP.GlobalChanges.Model
         protected override void CommitChangesForCurrentItem()
         {
             // The act change is applied to the item before the base commit runs.
+#if false // GlobalEstChangesItems has no activity change to make, and nothing creates PVActModel.
             ChangeItems.MakeActChangesForCurrentItem();
+#endif
             base.CommitChangesForCurrentItem();
         }
 

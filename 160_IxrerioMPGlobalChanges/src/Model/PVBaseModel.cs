@@ -176,7 +176,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
             CommitChangesForCurrentItem();
             if (!GotoNextValidItem())
             {
-                Close(Result.Ok);
+                Close(Result.OK);
                 return;
             }
 
@@ -189,7 +189,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
             {
                 // Skipping past the last item still closes with Ok, because the items committed
                 // earlier stay applied.
-                Close(Result.Ok);
+                Close(Result.OK);
                 return;
             }
 

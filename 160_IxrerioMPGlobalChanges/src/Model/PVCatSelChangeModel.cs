@@ -7,6 +7,7 @@ using Core.Sys;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
+using ItemDoc = Ixrerio.Data.PLDoc.ItemDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.GlobalChanges.Presenter;

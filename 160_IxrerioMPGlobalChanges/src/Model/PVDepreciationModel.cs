@@ -1,10 +1,8 @@
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.Project;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.MP.Model.UI;
-using Core.MP.View;
 using Core.Sys;
 using System;
 using System.Collections.Generic;
@@ -18,8 +16,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
-using Ixrerio.MP.GlobalChanges.View;
-using Ixrerio.MP.Proj.Menus;
 
 namespace Ixrerio.MP.GlobalChanges.Model
 {
@@ -68,7 +64,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
         {
             _deprList.Clear();
             _deprList.Add( DeprecType.Percent );
-            _deprList.Add( DeprecType.Dollar );
+            _deprList.Add( DeprecType.Amount );
             _deprList.Add( DeprecType.PaidIfIncurred );
 
             // Sets the backing field directly so the setter's change handling does not run before
@@ -257,7 +253,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                     case 1:
                         return DeprecUse.Heavy;
                     case 2:
-                        return DeprecUse.InsuranceReplaced;
+                        return DeprecUse.InsReplaced;
                     case 3:
                         return DeprecUse.Light;
                     case 4:
@@ -275,7 +271,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                         SelectedUseIndex = 1;
                         break;
 
-                    case DeprecUse.InsuranceReplaced:
+                    case DeprecUse.InsReplaced:
                         SelectedUseIndex = 2;
                         break;
 
@@ -498,7 +494,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                                 bgWorker.Dispose();
 
                                 ViewShouldBeClosed = true;
-                                Close( Result.Ok );
+                                Close( Result.OK );
                             } );
             bgWorker.RunWorkerCompleted += doneHandler;
 
@@ -546,11 +542,11 @@ namespace Ixrerio.MP.GlobalChanges.Model
                         DeprCalcBoxModel.DoubleVal = _maxDepr;
                     }
 
-                    EstData.CalculateDeprecPercent( DeprCalcBoxModel.Text, Xm8State, ref deprec, ref errMsg, 
+                    EstData.CalculateDeprecPercent( DeprCalcBoxModel.Text, Xm8State, out deprec, out errMsg, 
                                                     EstData.Prm.MaxDepPercent );
                     break;
 
-                case DeprecType.Dollar:
+                case DeprecType.Amount:
                     DeprCalcBoxModel.MaxValue = Convert.ToDouble( _maxAmt );
 
                     if ( DeprCalcBoxModel.DoubleVal > _maxAmt )
@@ -560,7 +556,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 
                     double theDeprec = DeprCalcBoxModel.DoubleVal;
 
-                    EstData.CalculateDeprecDollar( ChangeItems.NewItem, theDeprec, ref deprec, ref errMsg );
+                    EstData.CalculateDeprecDollar( ChangeItems.NewItem, theDeprec, out deprec, out errMsg );
                     break;
             }
 
@@ -591,7 +587,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 
             if ( EstData != null )
             {
-                IgnoreItemDeprValue = Xm8State.IsAvailable( AvailableEnum.IgnoreItemDepreciationUnder )
+                IgnoreItemDeprValue = Xm8State.IsAvailable( AvailableEnum.IgnoreItemDeprUnder )
                                           ? EstData.Prm.IgnoreItemDeprUnder.ToString( "C" )
                                           : "0.00";
             }
@@ -605,7 +601,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
                     DeprCalcBoxModel.MaxValue = _maxDepr;
                     break;
 
-                case DeprecType.Dollar:
+                case DeprecType.Amount:
                     DeprCalcBoxModel.MaxValue = _maxAmt;
                     break;
             }

@@ -122,7 +122,7 @@ namespace Ixrerio.MP.GlobalChanges.Model {
                 ShowButtonsPanel = false;
                 ShowSearchPanel = false;
                 ShowComboBox = false;
-                Flags = SLFlags.None;
+                Flags = SLFlags.SL_NONE;
 
                 CreateColumns();
             }
@@ -195,8 +195,8 @@ namespace Ixrerio.MP.GlobalChanges.Model {
 
             // Every row offers the same two actions, Add and Subtract.
             ActionList = new List<string>{
-                ActFactoring.ActionType.Add.ToString(),
-                ActFactoring.ActionType.Subtract.ToString()
+                ActFactoring.ActionType.Increase.ToString(),
+                ActFactoring.ActionType.Decrease.ToString()
             };
         }
 

@@ -28,7 +28,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 
         private void Init()
         {
-            var internalNotesAvailable = ChangeItems.EstData.Xm8State.IsAvailable(AvailableEnum.InternalNotesAvailable);
+            var internalNotesAvailable = ChangeItems.EstData.Xm8State.IsAvailable(AvailableEnum.InternalNote);
             // This is a deferred LINQ query, so it is evaluated again on each enumeration and
             // produces new PVNoteModel objects every time.
             AddedNotes = from addedNote in Ret.Notes

@@ -48,9 +48,9 @@ namespace Ixrerio.MP.GlobalChanges.Model
 				NonOP = RS.PL_UI_EXT_NON_O_P;
 			}
 
-			this.IsHomeOwnerVisible = Xm8State.IsAvailable(AvailableEnum.PV_REPAIRED_BY_UI);
+			this.IsHomeOwnerVisible = Xm8State.IsAvailable(AvailableEnum.RepairedBy);
 
-			this.IsPWIVisible = (Xm8State.IsAvailable(AvailableEnum.PV_PAID_WHEN_INCURRED_UI)
+			this.IsPWIVisible = (Xm8State.IsAvailable(AvailableEnum.PaidIfIncurred)
 				&& IsPV);
 
 			SetOnPVisibility();
@@ -432,9 +432,9 @@ namespace Ixrerio.MP.GlobalChanges.Model
 				OldPWIValue = ChangeItems.CurrentPWI;
 
 				// Set the model's valid properties with defaults
-				if (_hasOnPValues || Xm8State.IsAvailable(AvailableEnum.PV_USES_ON_P_UI))
+				if (_hasOnPValues || Xm8State.IsAvailable(AvailableEnum.OverheadAndProfit))
 				{
-					if (this.ChangeItems.NewOP == GlobalEstChangesReturn.OPOption.OnPOn)
+					if (this.ChangeItems.NewOP == GlobalEstChangesReturn.OPOption.OP)
 						this.IsOP = true;
 					else
 						this.IsNonOP = true;
@@ -447,13 +447,13 @@ namespace Ixrerio.MP.GlobalChanges.Model
 
 				// When the home-owner choice is hidden, the contractor option is always selected,
 				// whatever the stored value says.
-				if (!IsHomeOwnerVisible || ChangeItems.NewRepairedBy == GlobalEstChangesReturn.RepairedByOption.RepairedByContractor)
+				if (!IsHomeOwnerVisible || ChangeItems.NewRepairedBy == GlobalEstChangesReturn.RepairedByOption.Contractor)
 					this.IsRepairedByContractor = true;
 				else
 					IsRepairedByHomeOwner = true;
 
 				if (IsPWIVisible)
-					this.IsPaidWhenIncurred = (ChangeItems.NewPWI == GlobalEstChangesReturn.PWIOption.PWIOn);
+					this.IsPaidWhenIncurred = (ChangeItems.NewPWI == GlobalEstChangesReturn.PWIOption.SetPaidWhenIncurred);
 
 
 				string newText;
@@ -463,7 +463,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 				// text instead of an empty one.
 				this._prevNote = newText; // Save last note regardless if we use it
 
-				if (priceNoteResult == GlobalEstChangesReturn.PriceNoteOption.UsePrice)
+				if (priceNoteResult == GlobalEstChangesReturn.PriceNoteOption.Price)
 				{
 					this.IsPrice = true;
 				}
@@ -492,11 +492,11 @@ namespace Ixrerio.MP.GlobalChanges.Model
 			
 			// With no add-on values in the estimate and the O&P UI unavailable, the section is
 			// hidden and the item's O&P is left unchanged.
-			if (!this._hasOnPValues && !Xm8State.IsAvailable(AvailableEnum.PV_USES_ON_P_UI))
+			if (!this._hasOnPValues && !Xm8State.IsAvailable(AvailableEnum.OverheadAndProfit))
 			{
 				this.IsOPSectionVisible = false;
 				_isOP = null;
-				ChangeItems.NewOP = GlobalEstChangesReturn.OPOption.NoEffect;
+				ChangeItems.NewOP = GlobalEstChangesReturn.OPOption.DoNotChange;
 			}
 
 
@@ -509,7 +509,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 				return;
 			}
 
-			var opt = GlobalEstChangesReturn.PriceNoteOption.UsePrice;
+			var opt = GlobalEstChangesReturn.PriceNoteOption.Price;
 			string note = string.Empty;
 
 			// Switching to price stashes the typed note and clears both the stored and shown note.
@@ -525,7 +525,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 				// text are filled together once the async load completes.
 				GetPriceNoteData(() =>
 				{
-					opt = GlobalEstChangesReturn.PriceNoteOption.UseNote;
+					opt = GlobalEstChangesReturn.PriceNoteOption.Note;
 					note = _prevNote;
 					ChangeItems.SetNewPriceNote(opt, note);
 					this.Note = note;
@@ -541,7 +541,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 		/// </summary>
 		private void GetPriceNoteData([NotNull] Action onComplete)
 		{
-			Xm8State.CoreTables.ProfileLists.GetItemsAsync(ProfileListType.PriceNote,
+			Xm8State.CoreTables.ProfileLists.GetItemsAsync(ProfileListType.PriceNotes,
 				items =>
 				{
 					NotesList.Clear();
@@ -575,7 +575,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 				if (model.DialogAccepted)
 				{
 					this.Note = model.SelectedNote;
-					ChangeItems.SetNewPriceNote(GlobalEstChangesReturn.PriceNoteOption.UseNote, model.SelectedNote);
+					ChangeItems.SetNewPriceNote(GlobalEstChangesReturn.PriceNoteOption.Note, model.SelectedNote);
 				}
 
 			});
@@ -587,7 +587,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 			{
 				return;
 			}
-			ChangeItems.NewOP = IsOP ? GlobalEstChangesReturn.OPOption.OnPOn : GlobalEstChangesReturn.OPOption.OnPOff;
+			ChangeItems.NewOP = IsOP ? GlobalEstChangesReturn.OPOption.OP : GlobalEstChangesReturn.OPOption.NonOP;
 		}
 
 		private void TaxExemptChanged()
@@ -610,14 +610,14 @@ namespace Ixrerio.MP.GlobalChanges.Model
 			// to NoEffect.
 			if (IsRepairedByContractor)
 			{
-				ChangeItems.NewRepairedBy = GlobalEstChangesReturn.RepairedByOption.RepairedByContractor;
+				ChangeItems.NewRepairedBy = GlobalEstChangesReturn.RepairedByOption.Contractor;
 				OnPChanged();
 			   
 			}
 			else
 			{
-				ChangeItems.NewRepairedBy = GlobalEstChangesReturn.RepairedByOption.RepairedByOwner;
-				ChangeItems.NewOP = GlobalEstChangesReturn.OPOption.NoEffect;
+				ChangeItems.NewRepairedBy = GlobalEstChangesReturn.RepairedByOption.Homeowner;
+				ChangeItems.NewOP = GlobalEstChangesReturn.OPOption.DoNotChange;
 			}
 
 			// This kicks the notify event
@@ -630,7 +630,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 			{
 				return;
 			}
-			ChangeItems.NewPWI = IsPaidWhenIncurred ? GlobalEstChangesReturn.PWIOption.PWIOn : GlobalEstChangesReturn.PWIOption.PWIOff;
+			ChangeItems.NewPWI = IsPaidWhenIncurred ? GlobalEstChangesReturn.PWIOption.SetPaidWhenIncurred : GlobalEstChangesReturn.PWIOption.UnsetPaidWhenIncurred;
 		}
 
 		private void NoteLostFocus()
@@ -640,7 +640,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 			if (IsNote && Note.Length > 0 && !NotesList.Contains(Note))
 			{
 
-				Xm8State.CoreTables.ProfileLists.ItemExistsAsync(Note, ProfileListType.PriceNote, (exists) =>
+				Xm8State.CoreTables.ProfileLists.ItemExistsAsync(Note, ProfileListType.PriceNotes, (exists) =>
 					{
 						if (!exists)
 							ShowPriceNoteList();

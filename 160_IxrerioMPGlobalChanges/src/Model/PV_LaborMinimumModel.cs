@@ -1,12 +1,10 @@
 using System.Collections.ObjectModel;
 using System.Windows;
 using Core.MP.Model;
-using Core.MP.View;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.GlobalChanges.View;
 
 namespace Ixrerio.MP.GlobalChanges.Model
 {

@@ -387,7 +387,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
       }
 
       // The O&P section is hidden only when every add-on is zero and O&P is not otherwise allowed.
-      if (_estData.IsAddonsAllZero() && !_xm8State.IsAvailable(AvailableEnum.O_P_Allowed))
+      if (_estData.IsAddonsAllZero() && !_xm8State.IsAvailable(AvailableEnum.OverheadAndProfit))
       {
         IsOPSectionVisible = false;
         _isOP = null;
@@ -418,7 +418,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 
     private void GetPriceNoteData()
     {
-      _priceNoteList = _estData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(ProfileListType.PriceNote);
+      _priceNoteList = _estData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(ProfileListType.PriceNotes);
     }
 
     private void ShowPriceNoteList()
@@ -440,7 +440,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
     {
       // Notes are reloaded before the selection is applied, and Note is set only when the dialog
       // was accepted.
-      _priceNoteList.GetItemsAsync(ProfileListType.PriceNote, notes => {
+      _priceNoteList.GetItemsAsync(ProfileListType.PriceNotes, notes => {
 
       NotesList = notes.ToList();
       if (model != null && model.DialogAccepted)
@@ -453,21 +453,21 @@ namespace Ixrerio.MP.GlobalChanges.Model
 
     internal void FillGlobalEstChangesReturn()
     {
-      _ret.OPOptionSelected = IsOP ? GlobalEstChangesReturn.OPOption.OPIncluded:
-                              IsNonOP ? GlobalEstChangesReturn.OPOption.OPExcluded:
-                              GlobalEstChangesReturn.OPOption.OPDoNotChange;
-      _ret.TaxOptionSelected = IsTaxable? GlobalEstChangesReturn.TaxOption.TaxIncluded:
-                              IsExempt? GlobalEstChangesReturn.TaxOption.TaxExcluded:
-                              GlobalEstChangesReturn.TaxOption.TaxDoNotChange;
-      _ret.RepairedByOptionSelected = IsRepairedByContractor? GlobalEstChangesReturn.RepairedByOption.RepairedByContractor:
-                                      IsRepairedByHomeOwner? GlobalEstChangesReturn.RepairedByOption.RepairedByHomeOwner:
-                                      GlobalEstChangesReturn.RepairedByOption.RepairedByDoNotChange;
-      _ret.PWIOptionSelected = SetPWI? GlobalEstChangesReturn.PWIOption.SetPWI:
-                               UnsetPWI? GlobalEstChangesReturn.PWIOption.UnsetPWI:
-                               GlobalEstChangesReturn.PWIOption.PWIDoNotChange;
+      _ret.OPOptionSelected = IsOP ? GlobalEstChangesReturn.OPOption.OP:
+                              IsNonOP ? GlobalEstChangesReturn.OPOption.NonOP:
+                              GlobalEstChangesReturn.OPOption.DoNotChange;
+      _ret.TaxOptionSelected = IsTaxable? GlobalEstChangesReturn.TaxOption.Taxable:
+                              IsExempt? GlobalEstChangesReturn.TaxOption.Exempt:
+                              GlobalEstChangesReturn.TaxOption.DoNotChange;
+      _ret.RepairedByOptionSelected = IsRepairedByContractor? GlobalEstChangesReturn.RepairedByOption.Contractor:
+                                      IsRepairedByHomeOwner? GlobalEstChangesReturn.RepairedByOption.Homeowner:
+                                      GlobalEstChangesReturn.RepairedByOption.DoNotChange;
+      _ret.PWIOptionSelected = SetPWI? GlobalEstChangesReturn.PWIOption.SetPaidWhenIncurred:
+                               UnsetPWI? GlobalEstChangesReturn.PWIOption.UnsetPaidWhenIncurred:
+                               GlobalEstChangesReturn.PWIOption.DoNotChange;
       _ret.PriceNoteOptionSelected = IsPrice ? GlobalEstChangesReturn.PriceNoteOption.Price :
                                      IsNote ? GlobalEstChangesReturn.PriceNoteOption.Note :
-                                     GlobalEstChangesReturn.PriceNoteOption.PriceNoteDoNotChange;
+                                     GlobalEstChangesReturn.PriceNoteOption.DoNotChange;
       if (IsNote)
       {
         _ret.PriceNote = Note;

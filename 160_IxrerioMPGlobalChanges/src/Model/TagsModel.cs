@@ -174,7 +174,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
     private void InitAddTags(bool includeDate, Action onComplete)
     {
       //get the instance data tags first
-      _xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Tag, true,
+      _xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true,
         items => {
 
       var tc = new TagCollection();
@@ -265,11 +265,11 @@ namespace Ixrerio.MP.GlobalChanges.Model
       foreach (int linID in _linIDs)
       {
         // Line IDs that fail to resolve, or items with no summary reference, are skipped silently.
-        if (_estData.Get(linID, ref itemDoc))
+        if (_estData.Get(linID, out itemDoc))
         {
           TagCollection tagList = new TagCollection();
           ItemSummaryRefDoc isrd = null;
-          if (itemDoc.GetSummaryRef(ref isrd))
+          if (itemDoc.GetSummaryRef(out isrd))
           {
             foreach (Tag tag in isrd.Tags)
             {
@@ -316,7 +316,7 @@ namespace Ixrerio.MP.GlobalChanges.Model
 
       foreach (Tag tag in sourceTags)
       {
-        if (targetTags.GetTagByName(tag.Name, ref targetTag))
+        if (targetTags.GetTagByName(tag.Name, out targetTag))
         {
           // A tag whose type differs from the target's keeps the target's version, and the source
           // tag is dropped.

@@ -115,15 +115,15 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 		void InitializeTypeCollection()
 		{
 			TypeCollection = new Dictionary<DeprecType, string>();
-			TypeCollection.Add(DeprecType.DNC, RS.PL_UI_EXT_DONT_CHANGE);
-			TypeCollection.Add(DeprecType.DByAmount, RS.DEPRECIATE_BY_AMOUNT);
-			TypeCollection.Add(DeprecType.DByPercent, RS.DEPRECIATE_BY_PERCENT);
-			TypeCollection.Add(DeprecType.DByAge, RS.DEPRECIATE_BY_AGE);
+			TypeCollection.Add(DeprecType.Unknown, RS.PL_UI_EXT_DONT_CHANGE);
+			TypeCollection.Add(DeprecType.Amount, RS.DEPRECIATE_BY_AMOUNT);
+			TypeCollection.Add(DeprecType.Percent, RS.DEPRECIATE_BY_PERCENT);
+			TypeCollection.Add(DeprecType.Age, RS.DEPRECIATE_BY_AGE);
 
 			// Starting on "don't change" resets age, calculator and checkbox state through the
 			// SelectedDepreciation setter, so a new page changes nothing until the user picks a
 			// type.
-			SelectedDepreciation = TypeCollection.First(x => x.Key == DeprecType.DNC);
+			SelectedDepreciation = TypeCollection.First(x => x.Key == DeprecType.Unknown);
 		}
 
 		public Dictionary<DeprecType, string> TypeCollection { get; private set; }
@@ -141,20 +141,20 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 				_model.SelectedDepreciation = value;
 				switch (value.Key)
 				{
-					case DeprecType.DNC:
+					case DeprecType.Unknown:
 						DoNotChangeAge = true;
 						IsAgeUseEnabled = false;
 						IsDeprCalcBoxVisible = false;
 						IsDepreciateByChecked = false;
 						break;
-					case DeprecType.DByPercent:
-					case DeprecType.DByAmount:
+					case DeprecType.Percent:
+					case DeprecType.Amount:
 						IsDeprCalcBoxVisible = true;
 						IsDepreciateByChecked = true;
 						IsAgeUseEnabled = false;
 						DoNotChangeAge = true;
 						break;
-					case DeprecType.DByAge:
+					case DeprecType.Age:
 						// Unlike the other cases, DoNotChangeAge is left as it was, so switching
 						// to age keeps the user's earlier choice about leaving the age alone.
 						IsDeprCalcBoxVisible = false;

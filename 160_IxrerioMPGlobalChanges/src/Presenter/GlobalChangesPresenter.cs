@@ -433,7 +433,7 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
 				// marked changed and the tree view reloads once for the whole batch.
 				_model.EDPL.ED.UIExchange = _uiExchange;
 				_model.EDPL.ED.Changed = true;
-				_model.EDPL.ED.UIExchange.Refresh(CommunicateMessage.fRefreshTreeView);
+				_model.EDPL.ED.UIExchange.Refresh(CommunicateMessage.RefreshGrouping);
 				SysAction.RunAction(ChangesFinished);
 			}			
 		}

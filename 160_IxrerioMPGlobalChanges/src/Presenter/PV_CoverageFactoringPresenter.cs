@@ -6,6 +6,7 @@ using Core.Sys;
 using Core.Sys.Windows;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Data.Res;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.GlobalChanges.Presenter
 {
@@ -28,7 +29,7 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
             ItemCount = Items.Count;
             
             // OK commits the current item, then advances; when no item is left, AllDone is raised.
-            Action skipCommandDelegate   = ( ) => { Items.CommitChangesForCurrentItem(null); if (CheckAllDone()) RaiseAllDone(); };
+            Action skipCommandDelegate   = ( ) => { Items.CommitChangesForCurrentItem(); if (CheckAllDone()) RaiseAllDone(); };
             // Skip advances without committing the current item.
             Action skipItemDelegate   = ( ) => { if (CheckAllDone()) RaiseAllDone(); };
             // Abort raises AllDone at once and leaves the remaining items untouched.
@@ -37,7 +38,7 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
             Commands = new Dictionary<string, RelayCommand>
                 {
                     { RS.OK,   new RelayCommand      ( skipCommandDelegate  ) },
-                    { RS.SKIP_ITEM,   new RelayCommand ( skipItemDelegate  ) },
+                    { Core.Data.Res.RS.SKIP_ITEM,   new RelayCommand ( skipItemDelegate  ) },
                     { RS.ABORT,  new RelayCommand    ( abortCommandDelegate ) }
                 };
         }

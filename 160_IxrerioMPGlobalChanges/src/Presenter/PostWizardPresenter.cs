@@ -4,19 +4,13 @@ using System.Linq;
 using Ixrerio.MP.Global.Presenter;
 using Core.Sys;
 using Core.MP.Model;
-using Core.MP.ITables;
 using Ixrerio.Interface.ITables;
 using Core.MP.Presenter;
-using Core.Sys.ITables;
 using Ixrerio.Data.Res;
 using System.Windows;
-using Ixrerio.Data.Entity;
 using System.Linq.Expressions;
 using System.Windows.Media;
-using Ixrerio.Data.Sys.Hierarchy;
-using Core.MP.DataInterfaces;
 using Ixrerio.MP.Global.Model;
-using Ixrerio.MP.Global.Strings;
 
 
 namespace Ixrerio.MP.GlobalChanges.Presenter
@@ -25,6 +19,7 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
     {
         bool Run();
     }
+#if false // An older RunAutoPresenter (no constructor, progress bar or OK command); RunAutoPresenter.cs builds.
     /// <summary>
     /// Commits pending item changes one per rendered frame so the progress bar can repaint between
     /// items.
@@ -84,5 +79,6 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
         {
         }
     }
+#endif
    
 }

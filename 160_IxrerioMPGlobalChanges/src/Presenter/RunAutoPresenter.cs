@@ -11,13 +11,14 @@ using Ixrerio.MP.GlobalChanges.Model;
 using Ixrerio.Data.Res;
 using System.Threading;
 using System.Windows.Media;
+using RelayCommand = Core.Sys.RelayCommand;
 
 namespace Ixrerio.MP.GlobalChanges.Presenter
 {
     /// <summary>
     /// This presenter is responsible for running a group of selected items
     /// </summary>
-    public class RunAutoPresenter : PresenterDialog<RunAutoModel>, IPostWizardPresenter
+    public class RunAutoPresenter : Core.Sys.PresenterDialog<RunAutoModel>, IPostWizardPresenter
     {
         public XactProgressBarPresenter XactProgressBarPresenter { get; private set; }
 
@@ -87,9 +88,10 @@ namespace Ixrerio.MP.GlobalChanges.Presenter
                 // to the next item.
                 while (_model.ChangeItems.GotoNextItem())
                 {
-                    // The callback may run later than this call returns; WaitOne below blocks
-                    // until it does, so commits never overlap.
-                    _model.ChangeItems.CommitChangesForCurrentItem(() => waitForCurrentItem.Set());
+                    // The commit is finished when this call returns; WaitOne below then returns
+                    // at once, so commits never overlap.
+                    _model.ChangeItems.CommitChangesForCurrentItem();
+                    waitForCurrentItem.Set();
 
                     waitForCurrentItem.WaitOne();
 

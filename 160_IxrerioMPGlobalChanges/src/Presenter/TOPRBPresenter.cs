@@ -1,4 +1,3 @@
-using Core.MP.ITables;
 using Core.Sys;
 using System;
 using System.Windows.Input;

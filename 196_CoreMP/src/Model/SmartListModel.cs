@@ -315,6 +315,10 @@ namespace Core.MP.Model
             // Named by 160 (Ixrerio.MP.GlobalChanges' post-wizard category list), which no version of the enum held; like the
             // ones above, nothing reads it and the ulong has too few free bits, so it sets no bit of its own.
             CategoriesDialog = SL_NONE,
+            // Named by 062 (Ixrerio.MP.ClaimManager's narrative section and reinspection lists), which no version of the enum held;
+            // like the ones above, nothing reads them and the ulong has too few free bits, so they set no bit of their own.
+            HasPasteNew = SL_NONE,
+            RUN_LOOKUP_STRING = SL_NONE,
         }
 
 
@@ -438,6 +442,8 @@ namespace Core.MP.Model
             Adhoc_Contact_Filters = 258,
             // Named by 041, which no version of the enum held; added at the end, no number moved.
             ADJUSTERDAILYPROJECTSUMMARY = 259,
+            // Named by 062 (Ixrerio.MP.ClaimManager: the reinspection-plus administrative edit list), which no version of the enum held; added at the end, no number moved.
+            AdministrativeEditControl = 260,
         }
 
         private static void OnErase()
