@@ -389,6 +389,10 @@ namespace Ixrerio.Data
 		Regional = 11,
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		LCM_PraxisUniformerPayroll = 12,
+		// Named by 131 (Ixrerio.MP.WorkOrder: the work order's labour-cost-model rows), which no version of the enum held; added at the end, no number moved.
+		FixedLabRateWithLabMinimums = 13,
+		ActualLabCostWithAllLabHours = 14,
+		MaterialBased = 15,
 	}
 
 	#endregion (LCMChoice)

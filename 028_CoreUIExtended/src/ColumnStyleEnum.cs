@@ -27,6 +27,14 @@ namespace Core.UI.Extended
         Right,
         WordWrap,
         WrapText,
-        IgnoreExport
+        IgnoreExport,
+        // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+        Alignment_None,
+        Alignment_Near,
+        Almost_Flexible,
+        Money,
+        Key,
+        AlwaysIncrementForBlanks,
+        RightLine
     }
 }

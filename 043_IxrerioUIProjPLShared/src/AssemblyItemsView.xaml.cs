@@ -5,7 +5,6 @@ using Core.UI;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.ProjPLShared.Model;
 using Ixrerio.MP.ProjPLShared.Presenter;
-using Ixrerio.MP.ProjPLShared.ViewModel;
 using Ixrerio.Data.Res;
 
 namespace Ixrerio.UI.ProjPLShared

@@ -4,7 +4,6 @@ using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.ProjPLShared.Presenter;
 using Ixrerio.MP.ProjPLShared.Model;
-using Ixrerio.MP.ProjPLShared.ViewModel;
 
 namespace Ixrerio.UI.ProjPLShared
 {

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using Core.Sys;
 
 using Ixrerio.Data.Res;
-using Ixrerio.MP.ProjPLShared.ViewModel;
 using Ixrerio.MP.ProjPLShared.Presenter;
 using Ixrerio.MP.ProjPLShared.Model;
 

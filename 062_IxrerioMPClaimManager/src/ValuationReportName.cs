@@ -2,6 +2,7 @@ using Jalterel.Core.Project;
 
 namespace Ixrerio.MP.ClaimManager
 {
+#if false // No caller; the contents valuation types it names are in no version of Jalterel.Core.Project's ValuationType.
     internal class ValuationReportName
     {
         internal static string FromValuationType(ValuationType valuationType)
@@ -25,4 +26,5 @@ namespace Ixrerio.MP.ClaimManager
             }
         }
     }
+#endif
 }

@@ -95,4 +95,9 @@ namespace Core.UI
 	/// Progress callback reporting an amount for step stepNum out of totalSteps.
 	/// </summary>
 	public delegate void StepToCallBack(int amount, int stepNum, int totalSteps);
+
+	/// <summary>
+	/// Starts a new progress step of totalCount steps (ProgressForm.ChangeStep, invoked from 102's worker threads).
+	/// </summary>
+	public delegate void ChangeStepCallBack(string step, int totalCount);
 }

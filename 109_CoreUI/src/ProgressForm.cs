@@ -111,6 +111,37 @@ namespace Core.UI
 			StepTo(stepNum, stepNum, totalSteps);
 		}
 
+		/// <summary>
+		/// Readies the form for a task (102's price-list loading and merge-list filling): step becomes the status line,
+		/// the bar restarts, and once the form is shown task runs on a worker thread, which reports through Invoke and
+		/// closes the form when done.
+		/// </summary>
+		public void Reset(string step, System.Threading.ThreadStart task)
+		{
+			ChangeStep(step, 1);
+			TaskFailed = false;
+			_task = task;
+		}
+		private System.Threading.ThreadStart _task;
+
+		/// <summary>True once the task has called SetTaskFailed; read after the form closes.</summary>
+		public bool TaskFailed { get; private set; }
+
+		/// <summary>Marks the task as failed (called through Invoke from the task before it closes the form).</summary>
+		public void SetTaskFailed()
+		{
+			TaskFailed = true;
+		}
+
+		protected override void OnShown(EventArgs e)
+		{
+			base.OnShown(e);
+			System.Threading.ThreadStart task = _task;
+			_task = null;
+			if (task != null)
+				new System.Threading.Thread(task) { IsBackground = true }.Start();
+		}
+
 		private void ShowStatus()
 		{
 			_statusLbl.Text = ShowProcessedCount

@@ -108,5 +108,7 @@ namespace Core.Data
         Form,
         FormLetter,
         Letter,
+        // Named by 131 (Ixrerio.MP.WorkOrder: the work-order print templates), which no version of the enum held; added at the end, no number moved.
+        ProjPunchList,
     }
 }

@@ -27,7 +27,9 @@ namespace Core.UI.Reporting {
         Grid,
         GridContractOnly,
         // Named by 182 (Core.UI.WinForms' SmartList3, the default of its PrintColScaling), which no version of the enum held; added at the end, no number moved.
-        EqualMinHeader
+        EqualMinHeader,
+        // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+        FitColumnsToPage
     }
 
     public class SLPrinter {

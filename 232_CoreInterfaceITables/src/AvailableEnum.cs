@@ -1086,5 +1086,16 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		Us_Ca_Jurisdiction = 1036,
 		XVIEW_XTREME = 1037,
 		XactNetUser = 1038,
+		// Named by 131 (Ixrerio.MP.WorkOrder: the work order's addon column, its print summary and rows), which no version of the enum held; added at the end, no number moved.
+		USER_IXRERIO = 1039,
+		XM_REBUILD_COST = 1040,
+		PRICE_LST_MKT = 1041,
+		PrintSalesOrderWithProfit = 1042,
+		// Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+		PL_PRICE_LIST_CREATE__MODIFY_ANY = 1043,
+		PL_PRICE_LIST_REPORT__VIEW = 1044,
+		PL_PRICE_LIST_EDIT_ALL_FIELDS = 1045,
+		PL_PRIVILEGE_COMPARE_AND_MERGE = 1046,
+		PL_PRICE_LIST_LABOR_EFFICIENCY_PRICES__BREAK_OUT = 1047,
 	}
 }

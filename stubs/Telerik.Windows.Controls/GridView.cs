@@ -205,6 +205,9 @@ namespace Telerik.Windows.Controls
     /// <summary>A bound data column.</summary>
     public class GridViewDataColumn : GridViewBoundColumnBase { }
 
+    /// <summary>A bound column edited through a combo box (043's sales-tax exception grid names it in XAML only).</summary>
+    public class GridViewComboBoxColumn : GridViewBoundColumnBase { }
+
     /// <summary>A bound column shown as check boxes.</summary>
     public class GridViewCheckBoxColumn : GridViewBoundColumnBase
     {

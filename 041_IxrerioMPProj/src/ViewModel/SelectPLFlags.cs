@@ -25,6 +25,10 @@ namespace Ixrerio.MP.Proj.ViewModel
 		/// <summary>
 		/// Not selectable (entire row selection not allowed, but just descriptions can be edited).
 		/// </summary>
-		NOT_SELECTABLE = 4
+		NOT_SELECTABLE = 4,
+		// Named by 131 (Ixrerio.MP.WorkOrder: choosing the work order's price list), which no version of the enum held; added at the end, no number moved.
+		LockProfile = 8,
+		// Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+		ProfileVisible = 16
 	}
 }

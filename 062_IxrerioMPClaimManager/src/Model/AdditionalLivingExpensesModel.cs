@@ -79,7 +79,7 @@ namespace Ixrerio.MP.ClaimManager.Model
         {
             // Null is left as is. Only a non-null value that fails validation is replaced with
             // null.
-            if (TempPhone != null && !PhoneFormatting.ValidatePhone(PhoneFormats.Unformatted, TempPhone))
+            if (TempPhone != null && !PhoneFormatting.ValidatePhone(PhoneFormats.FreeForm, TempPhone))
                 TempPhone = null;
 
             // Extensions are trimmed but not validated, so any text survives apart from
@@ -87,7 +87,7 @@ namespace Ixrerio.MP.ClaimManager.Model
             if (TempPhoneExt != null)
                 TempPhoneExt = TempPhoneExt.Trim();
 
-            if (SpouseBusinessPhone != null && !PhoneFormatting.ValidatePhone(PhoneFormats.Unformatted, SpouseBusinessPhone))
+            if (SpouseBusinessPhone != null && !PhoneFormatting.ValidatePhone(PhoneFormats.FreeForm, SpouseBusinessPhone))
                 SpouseBusinessPhone = null;
 
             if (SpouseBusinessPhoneExt != null)

@@ -1,6 +1,5 @@
 using System;
 using Core.MP.Model;
-using Core.MP.Ctrl.Libray;
 using Core.Sys;
 using Core.Data;
 using Core.Busi.XactNet;
@@ -9,20 +8,15 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.MigrateV5V6;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.ClaimDoc;
-using Ixrerio.Data.ClaimDoc.Galtavex;
 using Ixrerio.Data.Contact;
-using Ixrerio.Runtime;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.MP.Global;
 using Ixrerio.MP.Contact;
 using Ixrerio.MP.Proj;
-using Ixrerio.IVehicle;
 using Ixrerio.Rpt.XVAB;
-using Ixrerio.Util;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Rpt.DataParse;
 

@@ -1,22 +1,15 @@
 using Core.Data;
-using Core.Data.ClaimManager;
 using Core.MP.Model;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
 using System;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Data.Claim;
 using Ixrerio.Data.ClaimDoc;
-using Ixrerio.Data.ClaimDoc.Galtavex;
-using Ixrerio.Data.ClaimDoc.ELOD.Lists;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.IVehicle;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Runtime;
-using Ixrerio.Util;
 
 namespace Ixrerio.MP.ClaimManager.Model
 {

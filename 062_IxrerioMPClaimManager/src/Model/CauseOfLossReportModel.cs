@@ -15,7 +15,7 @@ namespace Ixrerio.MP.ClaimManager.Model
         /// CauseOfLoss document.
         /// </summary>
         [NotNull]
-        public CauseOfLossDoc CauseLossDoc => ((ProjectDoc)EstData).ClaimInfo.CauseOfLoss;
+        public Ixrerio.Data.ClaimDoc.CauseOfLossDoc CauseLossDoc => ((ProjectDoc)EstData).ClaimInfo.CauseOfLoss;
 
         /// <summary>
         /// The name of the template

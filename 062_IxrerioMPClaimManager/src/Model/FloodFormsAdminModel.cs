@@ -330,7 +330,7 @@ namespace Ixrerio.MP.ClaimManager.Model
             // Compares mapped indexes rather than enum values, so the result follows the same
             // mapping the building type combo box uses.
             return ( FloodFormUtils.GetIndexFromEnum( PreliminaryReport.Building.Type, default( BuildingTypeEnum ) ) == 
-                FloodFormUtils.GetIndexFromEnum( BuildingTypeEnum.MobileHome, default( BuildingTypeEnum ) ) );
+                FloodFormUtils.GetIndexFromEnum( BuildingTypeEnum.Mobile, default( BuildingTypeEnum ) ) );
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace Ixrerio.MP.ClaimManager.Model {
 					AddNewCoverageLine(cov.Name, cov.LossRecapData.RCL, cov.LossRecapData.BettermentDepr, cov.LossRecapData.ACVLoss, EstData.GetGeneralLossPolicyLimitString(cov,
 					                                                                                                                                                             EstData.GetCovsSharingPolicyLimitWith(cov)));
 					var mainCvgID = cov.ID;
-					if (covsDoc.GetFirstAdditionalCoverage(mainCvgID, ref compCvg)) {
+					if (covsDoc.GetFirstAdditionalCoverage(mainCvgID, out compCvg)) {
 						AddNewCoverageLine(compCvg.Name, compCvg.LossRecapData.RCL, compCvg.LossRecapData.BettermentDepr, compCvg.LossRecapData.ACVLoss, EstData.GetGeneralLossPolicyLimitString(compCvg,
 						                                                                                                                                                                             EstData.GetCovsSharingPolicyLimitWith(compCvg)));
 					}

@@ -7,22 +7,14 @@ using System.Collections.Generic;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Monetary;
-using Ixrerio.Busi.Monetary.PassThru;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Global;
-using Ixrerio.Rpt.IPrint;
-using Ixrerio.Rpt.Res;
-using Ixrerio.Util;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Data;
-using Ixrerio.Data.Monetary;
-using Ixrerio.Data.Monetary.PassThru;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Runtime;
-using Ixrerio.Data.Repair;
 
 namespace Ixrerio.MP.ClaimManager.Model
 {

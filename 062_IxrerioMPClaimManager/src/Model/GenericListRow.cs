@@ -6,7 +6,6 @@ using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Runtime;
 
 namespace Ixrerio.MP.ClaimManager.Model
 {

@@ -68,8 +68,8 @@ namespace Ixrerio.MP.ClaimManager.Model
         /// <value>The selected flooding condition.</value>
         public int SelectedFloodingCondition
         {
-            get { return FloodFormUtils.GetIndexFromEnum(PrelimReportDoc.Origin.Flooding, FloodingEnum.BLANK); }
-            set { PrelimReportDoc.Origin.Flooding = FloodFormUtils.GetEnumFromIndex(value, FloodingEnum.BLANK); }
+            get { return FloodFormUtils.GetIndexFromEnum(PrelimReportDoc.Origin.Flooding, FloodingEnum.Unknown); }
+            set { PrelimReportDoc.Origin.Flooding = FloodFormUtils.GetEnumFromIndex(value, FloodingEnum.Unknown); }
         }
 
         /// <summary>
@@ -81,11 +81,11 @@ namespace Ixrerio.MP.ClaimManager.Model
             get
             {
                 string causeString;
-                var causeEnum = CauseEnum.BLANK;
+                var causeEnum = CauseEnum.Unknown;
                 // The cause from the loss info overrides the stored cause only when its text
                 // matches one of the cause enum strings, ignoring case, and converts to an enum;
                 // otherwise the stored cause is left as is.
-                if (LossInfoCauseHasPrelimRptMatch(out causeString) && FloodFormUtils.StringToCauseEnum(causeString, ref causeEnum))
+                if (LossInfoCauseHasPrelimRptMatch(out causeString) && FloodFormUtils.StringToCauseEnum(causeString, out causeEnum))
                 {
                     // A read of this property writes the matched cause back into the doc, so
                     // merely binding it can change the claim and make Save report a modification.
@@ -94,10 +94,10 @@ namespace Ixrerio.MP.ClaimManager.Model
 
                 // The index is relative to the BLANK value, so an unset cause maps to the same
                 // index as BLANK.
-                return FloodFormUtils.GetIndexFromEnum(PrelimReportDoc.Origin.Cause, CauseEnum.BLANK);
+                return FloodFormUtils.GetIndexFromEnum(PrelimReportDoc.Origin.Cause, CauseEnum.Unknown);
             }
 
-            set { PrelimReportDoc.Origin.Cause = FloodFormUtils.GetEnumFromIndex(value, CauseEnum.BLANK); }
+            set { PrelimReportDoc.Origin.Cause = FloodFormUtils.GetEnumFromIndex(value, CauseEnum.Unknown); }
         }
 
         /// <summary>
@@ -106,8 +106,8 @@ namespace Ixrerio.MP.ClaimManager.Model
         /// <value>The selected flood char.</value>
         public int SelectedFloodChar
         {
-            get { return FloodFormUtils.GetIndexFromEnum(PrelimReportDoc.Origin.Characteristics, CharacteristicEnum.BLANK); }
-            set { PrelimReportDoc.Origin.Characteristics = FloodFormUtils.GetEnumFromIndex(value, CharacteristicEnum.BLANK); }
+            get { return FloodFormUtils.GetIndexFromEnum(PrelimReportDoc.Origin.Characteristics, CharacteristicEnum.Unknown); }
+            set { PrelimReportDoc.Origin.Characteristics = FloodFormUtils.GetEnumFromIndex(value, CharacteristicEnum.Unknown); }
         }
 
         #endregion

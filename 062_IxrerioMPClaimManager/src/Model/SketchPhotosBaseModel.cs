@@ -141,6 +141,7 @@ namespace Ixrerio.MP.ClaimManager.Model
             }
         }
 
+#if false // No caller (nothing derives from this model); the photo objects and image documents it drives are another version's: PhotoObject has no Dispatcher/IsInitialized, ProjImageDoc no GetNextExtID nor attachment-path lookups taking CreateAttachmentOptions.
         /// <summary>
         /// In the PI tab, only color images whose measurement ID matches propDocID are added.
         /// Otherwise an image is added unless aerial-only is asked and it is not aerial, or image
@@ -198,20 +199,20 @@ namespace Ixrerio.MP.ClaimManager.Model
             image.GetNextExtID = this.GetNextExtID;
 
             string sourcePath = null;
-            var idOptions = new CreateAttachmentOptions(EstData.Estimate.Info.ProjectGUID)
+            var idOptions = new CreateAttachmentOptions(EstData.EstimateDoc.Info.ProjectGUID)
                             {
                                 Extension = "JPG"
                             };
 
             switch (type)
             {
-                case AttachmentType.Annotation:
+                case AttachmentType.ANNOTATION:
                     sourcePath = image.GetAnnotationImageFile(idOptions);
                     break;
-                case AttachmentType.Image:
+                case AttachmentType.IMAGE:
                     sourcePath = image.GetImageFile(idOptions);
                     break;
-                case AttachmentType.Thumbnail:
+                case AttachmentType.THUMBNAIL:
                     sourcePath = image.GetThumbnailImageFile(idOptions);
                     break;
             }
@@ -240,20 +241,20 @@ namespace Ixrerio.MP.ClaimManager.Model
             lock (_attachSync)
             {
                 string destinationPath;
-                var idOptions = new CreateAttachmentOptions(EstData.Estimate.Info.ProjectGUID)
+                var idOptions = new CreateAttachmentOptions(EstData.EstimateDoc.Info.ProjectGUID)
                                 {
                                     Extension = "JPG"
                                 };
 
                 switch (type)
                 {
-                    case AttachmentType.Annotation:
+                    case AttachmentType.ANNOTATION:
                         destinationPath = image.GetAnnotationImageFile(idOptions);
                         break;
-                    case AttachmentType.Image:
+                    case AttachmentType.IMAGE:
                         destinationPath = image.GetImageFile(idOptions);
                         break;
-                    case AttachmentType.Thumbnail:
+                    case AttachmentType.THUMBNAIL:
                         destinationPath = image.GetThumbnailImageFile(idOptions);
                         break;
                     // An unknown attachment type returns without writing anything.
@@ -267,6 +268,7 @@ namespace Ixrerio.MP.ClaimManager.Model
                 image.MoveToNth(photoObject.OldID);
             }
         }
+#endif
 
         /// <summary>
         /// The first call starts from the estimate's start point, e.g. "EXT12" gives EXT12, then

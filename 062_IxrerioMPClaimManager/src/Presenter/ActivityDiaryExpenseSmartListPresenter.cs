@@ -260,7 +260,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 				return;
 			}
 
-			foreach (var expenseDoc in ExpensesDoc)
+			foreach (ExpenseDoc expenseDoc in ExpensesDoc)
 			{
 				// Passes false because these docs already live in ExpensesDoc; adding them again
 				// would duplicate every expense in the stored data.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using Core.Busi.XactNet;
 using Core.MP.Model;
-using Core.MP.Model.MessageBoxModel;
 using Core.MP.Model.UI.Extended;
 using Core.MP.Presenter.UI.Extended;
 using Core.Sys;
@@ -15,6 +14,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ClaimManager.Model;
+using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Model.Low;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Global.Presenter.Low;
@@ -259,7 +259,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
             set
             {
-                _model.DateDue = value.HasValue ? new XWDateTime((DateTime)value, SaveFormat.DATE_ONLY) : null;
+                _model.DateDue = value.HasValue ? new XWDateTime((DateTime)value, SaveFormat.Date) : null;
                 OnChange(PROPERTY_NAME_DATE_DUE);
                 if (value > DateTime.Today.AddDays(1))
                     DateCompleted = null;
@@ -277,7 +277,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             }
             set
             {
-                _model.DateCompleted = value.HasValue ? new XWDateTime((DateTime)value, SaveFormat.DATE_ONLY) : null;
+                _model.DateCompleted = value.HasValue ? new XWDateTime((DateTime)value, SaveFormat.Date) : null;
                 OnChange(PROPERTY_NAME_DATE_COMPLETED);
             }
         }
@@ -373,7 +373,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             if (returnedModel.DialogResult)
             {
                 var selectedItem = (ProcessAndActivitySlRow)returnedModel.GetSelectedRows()[0];
-                if (returnedModel.ListType == ListTypeEnum.PROCESS)
+                if (returnedModel.ListType == ListTypeEnum.Process)
                     Process = selectedItem.Code;
                 else
                     Activity = selectedItem.Code;
@@ -509,7 +509,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                         string warningstr = RS.UPLOAD_ACTIVITY_DIARY;
                         ShowYesNo(warningstr, (result, msgmodel) =>
                             {
-                                if (result == Result.IDYES)
+                                if (result == Result.Yes)
                                     UploadReport();
                             });
                     }
@@ -573,7 +573,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             }
 
             if (dirty)
-                _model.EstData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.DT);
+                _model.EstData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.DateTime);
 
             ProcessSmartListPresenter.RemoveRows(selectedRows);
 
@@ -589,7 +589,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         private void ProcessSmartlistPresenterImportButtonClicked()
         {
             // The "8H" and "AA" profile codes are passed to the import model as a flag.
-            var activityImportModel = new ActivityImportSLModel(_model.Xm8State, _model.EstData.Info.ProfileCode == "8H" || _model.EstData.Info.ProfileCode == "AA");
+            var activityImportModel = new ActivityImportSLModel(_model.Xm8State, _model.EstData.Info.ProfileCode == "8H" || _model.EstData.Info.ProfileCode == "AA", SmartListModel.SLFlags.SL_NONE, true);
             _activityImportPresenter = new ActivityImportSLPresenter(activityImportModel);
             _activityImportPresenter.SLPresenter.ShowSearchPanel = true;
             _activityImportPresenter.WindowClosedEvent += OnImportClosed;
@@ -626,8 +626,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                         Process = record.Process,
                         Description = record.Description,
                         LongDescription = record.Text,
-                        Due = EstData.Xm8State.InstanceSettings.ActivityDueToday ? new XWDateTime(DateTime.Now, SaveFormat.DATE_ONLY) : null,
-                        LastUpdated = new XWDateTime(true, SaveFormat.DT),
+                        Due = EstData.Xm8State.InstanceSettings.ActivityDueToday ? new XWDateTime(DateTime.Now, SaveFormat.Date) : null,
+                        LastUpdated = new XWDateTime(true, SaveFormat.DateTime),
                         Expenses = new ExpensesDoc()
                     };
 
@@ -637,7 +637,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 }
 
                 if (datesModified)
-                    _model.EstData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.DT);
+                    _model.EstData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.DateTime);
 
                 ProcessSmartListPresenter.StopSupressingNotifications();
 
@@ -726,11 +726,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 var activityDoc = new ActivityDoc();
 
                 SaveDataToActivityDoc(activityDoc);
-                activityDoc.LastUpdated = new XWDateTime(true, SaveFormat.DT);
+                activityDoc.LastUpdated = new XWDateTime(true, SaveFormat.DateTime);
 
                 ProcessSmartListPresenter.Add(activityDoc);
 
-                _model.EstData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.DT);
+                _model.EstData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.DateTime);
 
                 SetUpAutoComplete();
             }
@@ -740,10 +740,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 ActivityDoc newDoc = new ActivityDoc(doc);
 
                 SaveDataToActivityDoc(newDoc);
-                _model.EstData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.DT);
+                _model.EstData.ClaimInfo.DateClaimModified = new XWDateTime(true, SaveFormat.DateTime);
 
                 if (XactDoc.IsDifferent(doc, newDoc))
-                    newDoc.LastUpdated = new XWDateTime(true, SaveFormat.DT);
+                    newDoc.LastUpdated = new XWDateTime(true, SaveFormat.DateTime);
 
                 ProcessSmartListPresenter.ReplaceExpenseDoc(ProcessRowBeingEdited, newDoc);
             }
@@ -797,8 +797,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             activityDoc.Process = Process;
             activityDoc.Activity = Activity;
-            activityDoc.Due = _model.DateDue ?? new XWDateTime(DateTime.MinValue, SaveFormat.DATE_ONLY);
-            activityDoc.Completed = _model.DateCompleted ?? new XWDateTime(DateTime.MinValue, SaveFormat.DATE_ONLY);
+            activityDoc.Due = _model.DateDue ?? new XWDateTime(DateTime.MinValue, SaveFormat.Date);
+            activityDoc.Completed = _model.DateCompleted ?? new XWDateTime(DateTime.MinValue, SaveFormat.Date);
             activityDoc.Description = Description;
             activityDoc.LongDescription = LongDescription;
             activityDoc.Expenses = ExpenseSmartListPresenter.ExpensesDoc;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Core.Data;
+using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.Sys;
@@ -86,7 +87,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter {
         }
 
         private void SetUpSmartListButtons() {
-            _model.RemoveButtons(SmartListPresenter.CancelButton, SmartListPresenter.OkButton, SmartListPresenter.OpenButton, SmartListPresenter.OptionsButton, SmartListPresenter.ViewButton);
+            _model.RemoveButtons(new List<ButtonController> { SmartListPresenter.CancelButton, SmartListPresenter.OkButton, SmartListPresenter.OpenButton, SmartListPresenter.OptionsButton, SmartListPresenter.ViewButton });
             // Cancel is placed relative to Delete; Import is then placed relative to Cancel, so
             // Cancel must be inserted first.
             _model.InsertButton(_model.CancelButton, _model.DeleteButton, false);
@@ -159,8 +160,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter {
 
             // Edit needs exactly one selected row and inquiry access; Delete accepts any number of
             // rows but needs delete access.
-            SmartListPresenter.EditButton.IsEnabled = rows.Count == 1 && _model.Xm8State.IsAvailable(Xm8Available.INQUIRY);
-            SmartListPresenter.DeleteButton.IsEnabled = rows.Count > 0 && _model.Xm8State.IsAvailable(Xm8Available.ACTIVITY_DELETE);
+            SmartListPresenter.EditButton.IsEnabled = rows.Count == 1 && _model.Xm8State.IsAvailable(AvailableEnum.ModifyActivityReportEntries);
+            SmartListPresenter.DeleteButton.IsEnabled = rows.Count > 0 && _model.Xm8State.IsAvailable(AvailableEnum.DeleteActivityReportEntries);
 
             SysAction.RunAction(SelectedRowsChanged, rows);
         }
@@ -226,7 +227,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter {
             _model.ListData.Clear();
             // A null document leaves an empty list.
             if (ActivitiesDoc == null) { return; }
-            foreach (var activityDoc in ActivitiesDoc) {
+            foreach (ActivityDoc activityDoc in ActivitiesDoc) {
                 Add(activityDoc, false);
             }
         }

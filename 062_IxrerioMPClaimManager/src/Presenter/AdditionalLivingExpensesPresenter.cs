@@ -2,7 +2,6 @@ using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.MP.ClaimManager.View;
 
 namespace Ixrerio.MP.ClaimManager.Presenter
 {
@@ -41,7 +40,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override AdminFlag Type
         {
-            get { return AdminFlag.ADDITIONAL_LIVING_EXPENSES; }
+            get { return AdminFlag.ALE; }
         }
 
 
@@ -168,13 +167,13 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return _model.ResidenceType == ResidenceTypeEnum.ONE_FAMILY;
+                return _model.ResidenceType == ResidenceTypeEnum.Family;
             }
             set
             {
                 if(value)
                 {
-                    _model.ResidenceType = ResidenceTypeEnum.ONE_FAMILY;
+                    _model.ResidenceType = ResidenceTypeEnum.Family;
                     // Other is raised as well, so its radio and its description box react when the
                     // type moves away from OTHER.
                     OnChange("OneFamilyChecked");
@@ -184,12 +183,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         }
         public bool DuplexChecked
         {
-            get { return _model.ResidenceType == ResidenceTypeEnum.DUPLEX;}
+            get { return _model.ResidenceType == ResidenceTypeEnum.Duplex;}
             set
             {
                 if (value)
                 {
-                    _model.ResidenceType = ResidenceTypeEnum.DUPLEX;
+                    _model.ResidenceType = ResidenceTypeEnum.Duplex;
                     OnChange("DuplexChecked");
                     OnChange("OtherRadioBtnChecked");
                 }
@@ -197,12 +196,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         }
         public bool ApartmentChecked
         {
-            get{ return _model.ResidenceType == ResidenceTypeEnum.APARTMENT;}
+            get{ return _model.ResidenceType == ResidenceTypeEnum.Apartment;}
             set
             {
                 if (value)
                 {
-                    _model.ResidenceType = ResidenceTypeEnum.APARTMENT;
+                    _model.ResidenceType = ResidenceTypeEnum.Apartment;
                     OnChange("ApartmentChecked");
                     OnChange("OtherRadioBtnChecked");
                 }

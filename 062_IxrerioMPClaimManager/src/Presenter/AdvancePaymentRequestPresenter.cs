@@ -6,7 +6,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.MP.ClaimManager.View;
 
 namespace Ixrerio.MP.ClaimManager.Presenter
 {
@@ -107,7 +106,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         #region Properties
         public override FloodFlag Type
         {
-            get { return FloodFlag.ADVANCE_PAYMENT_REQUEST; }
+            get { return FloodFlag.AdvancePaymentRequest; }
         }
 
         private string ReferenceName

@@ -1,16 +1,14 @@
 using System.Collections.ObjectModel;
-using Core.MP.Presenter.Base;
 using Core.Data.Res;
-using Core.MP.Data;
 using Core.Sys;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.Busi;
 using Ixrerio.MP.ClaimManager.Model;
 using Ixrerio.MP.Global;
 using Ixrerio.Rpt.XVAB;
-using Core.MP.Data.Busi;
 using Core.Busi.XactNet;
 using Ixrerio.Data.Contact;
 using Core.Data;

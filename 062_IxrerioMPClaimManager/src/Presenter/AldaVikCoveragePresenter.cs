@@ -19,7 +19,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return _model.EstData.Project.Adm.CoverageLossInfo;
+                return _model.EstData.EstimateDoc.Adm.CoverageLossInfo;
             }
         }
 

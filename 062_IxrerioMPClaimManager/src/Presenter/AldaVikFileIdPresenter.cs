@@ -27,7 +27,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return GetDateString(EstData.Project.Adm.DateOfLoss);
+                return GetDateString(EstData.EstimateDoc.Adm.DateOfLoss);
             }
         }
 
@@ -36,7 +36,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return GetDateString(EstData.Project.Adm.DateContacted);
+                return GetDateString(EstData.EstimateDoc.Adm.DateContacted);
             }
         }
 
@@ -45,7 +45,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return GetDateString(EstData.Project.ClaimInfo.AdminInfo.ReferralDate);
+                return GetDateString(EstData.EstimateDoc.ClaimInfo.AdminInfo.ReferralDate);
             }
         }
 
@@ -54,7 +54,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return GetDateString(EstData.Project.Adm.DateInspected);
+                return GetDateString(EstData.EstimateDoc.Adm.DateInspected);
             }
         }
 
@@ -63,7 +63,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return EstData.Project.Adm.CoverageLossInfo.Claim;
+                return EstData.EstimateDoc.Adm.CoverageLossInfo.Claim;
             }
         }
 
@@ -74,7 +74,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             {
                 // The branch and file numbers are joined with a hyphen even if either is empty.
                 // Branch 12 and file 345 give "12-345".
-                return EstData.Project.Adm.BranchNumber + "-" + EstData.Project.Adm.FileNumber;
+                return EstData.EstimateDoc.Adm.BranchNumber + "-" + EstData.EstimateDoc.Adm.FileNumber;
             }
         }
 
@@ -83,7 +83,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return EstData.Project.Contacts.ClaimRep.Name;
+                return EstData.EstimateDoc.Contacts.ClaimRep.Name;
             }
         }
 
@@ -92,7 +92,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return EstData.Project.Adm.CoverageLossInfo.Catastrophe;
+                return EstData.EstimateDoc.Adm.CoverageLossInfo.Catastrophe;
             }
         }
 

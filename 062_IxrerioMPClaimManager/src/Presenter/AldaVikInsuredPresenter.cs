@@ -30,7 +30,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return EstData.Project.Client.Name;
+                return EstData.EstimateDoc.Client.Name;
             }
         }
         [NotNull]
@@ -41,7 +41,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 AddressDoc home;
                 // The home address is found by a key taken from a localized resource. If it is not
                 // found, the street is blank.
-                if (EstData.Project.Client.Addresses.Get(RS.XC_CM_HOME, out home))
+                if (EstData.EstimateDoc.Client.Addresses.Get(RS.XC_CM_HOME, out home))
                 {
                     return home.Street;
                 }
@@ -54,7 +54,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get
             {
                 AddressDoc home;
-                if (EstData.Project.Client.Addresses.Get(RS.XC_CM_HOME, out home))
+                if (EstData.EstimateDoc.Client.Addresses.Get(RS.XC_CM_HOME, out home))
                 {
                     return home.CityStatePostal;
                 }
@@ -69,7 +69,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 AddressDoc property;
                 // The loss location is the client's address stored under the property key from
                 // resources.
-                if (EstData.Project.Client.Addresses.Get(RS.XC_CM_PROPERTY, out property))
+                if (EstData.EstimateDoc.Client.Addresses.Get(RS.XC_CM_PROPERTY, out property))
                 {
                     return property.Street;
                 }
@@ -82,7 +82,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get
             {
                 AddressDoc property;
-                if (EstData.Project.Client.Addresses.Get(RS.XC_CM_PROPERTY, out property))
+                if (EstData.EstimateDoc.Client.Addresses.Get(RS.XC_CM_PROPERTY, out property))
                 {
                     return property.CityStatePostal;
                 }
@@ -94,7 +94,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return EstData.Project.Client.Mortgages.GetSingleMortgagee();
+                return EstData.EstimateDoc.Client.Mortgages.GetSingleMortgagee();
             }
         }
         [NotNull]
@@ -102,7 +102,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                CovLossInfoDoc causeOfLoss = EstData.Project.Adm.CoverageLossInfo;
+                CovLossInfoDoc causeOfLoss = EstData.EstimateDoc.Adm.CoverageLossInfo;
                 // With zero or one form, the form list is shown directly. With more than one, a
                 // bracketed "multiple" marker replaces the list.
                 if(causeOfLoss.Forms.Count <= 1)
@@ -121,7 +121,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 CoverageDoc building = null;
                 // Only the first coverage is read here. Its coinsurance percent is scaled to a
                 // fraction for percent formatting.
-                if(EstData.Project.Adm.CoverageLossInfo.Coverages.GetFirst(false, out building))
+                if(EstData.EstimateDoc.Adm.CoverageLossInfo.Coverages.GetFirst(false, out building))
                 {
                     if (building != null)
                     {

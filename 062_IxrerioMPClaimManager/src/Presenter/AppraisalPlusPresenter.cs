@@ -220,7 +220,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
 		public override GaltavexReportFlag Type
 		{
-			get { return GaltavexReportFlag.RCRP; }
+			get { return GaltavexReportFlag.Appraisal; }
 		}
 		
 		[NotNull]
@@ -478,13 +478,13 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 				var answer = cov.GetApplyTo();
 				// For Both, the larger of the RCV and ACV claims picks the base. Example: percent
 				// 80 with RCV 10000 gives 80*0.01*10000 = 8000.
-				if (answer == CovApplyTo.Rcv || (answer == CovApplyTo.Both && SysMath.CompareDoubles(cov.LossRecapData.RCVClaim, cov.LossRecapData.ACVClaim) > 0))
+				if (answer == CovApplyTo.RCV || (answer == CovApplyTo.BOTH && SysMath.CompareDoubles(cov.LossRecapData.RCVClaim, cov.LossRecapData.ACVClaim) > 0))
 				{
 					// The base is the RCV total across all coverages, while the percent comes from
 					// the first coverage only.
 					return ValueRequirement*0.01*GetRcv();
 				}
-				else if (answer == CovApplyTo.Acv || (answer == CovApplyTo.Both && SysMath.CompareDoubles(cov.LossRecapData.RCVClaim, cov.LossRecapData.ACVClaim) < 0))
+				else if (answer == CovApplyTo.ACV || (answer == CovApplyTo.BOTH && SysMath.CompareDoubles(cov.LossRecapData.RCVClaim, cov.LossRecapData.ACVClaim) < 0))
 				{
 					return ValueRequirement*0.01*GetAcv();
 				}

@@ -9,6 +9,7 @@ using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.MP.ClaimManager.Model;
 using Ixrerio.Rpt.DataParse;
@@ -127,7 +128,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override GaltavexReportFlag Type
         {
-            get { return GaltavexReportFlag.APPRAISAL_RECAP; }
+            get { return GaltavexReportFlag.AppraisalRecap; }
         }
 
         #region Create Sub-Presenters

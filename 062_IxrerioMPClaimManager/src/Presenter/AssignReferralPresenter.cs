@@ -36,8 +36,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             // An empty country defaults to CA under the US/CA jurisdiction flag and to US
             // otherwise. An address that already has a country is left alone.
             bool usCaJurisdiction = EstData.Xm8State.IsAvailable(AvailableEnum.Us_Ca_Jurisdiction);
-            if (addressDoc.Country == CountryType.None)
-                addressDoc.Country = usCaJurisdiction ? CountryType.CA : CountryType.US;
+            if (addressDoc.Country == CountryType.UNKNOWN)
+                addressDoc.Country = usCaJurisdiction ? CountryType.CANADA : CountryType.USA;
 
             Dictionary<CountryType, string> timeZones;
             Dictionary<CountryType, System.Collections.ObjectModel.ObservableCollection<StateInfo>> states;
@@ -383,7 +383,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             {
                 // A value that fails unformatted validation is dropped without a message, so
                 // neither the cache nor the document changes.
-                if (!PhoneFormatting.ValidatePhone(PhoneFormats.Unformatted, value))
+                if (!PhoneFormatting.ValidatePhone(PhoneFormats.FreeForm, value))
                     return;
 
                 _clientPhone = value;
@@ -409,7 +409,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             {
                 // The extension is saved only when the current phone is valid, which keeps an
                 // extension from being stored without a usable number.
-                if (!PhoneFormatting.ValidatePhone(PhoneFormats.Unformatted, ClientPhone))
+                if (!PhoneFormatting.ValidatePhone(PhoneFormats.FreeForm, ClientPhone))
                     return;
                 SaveClientPhone(value, true);
                 OnChange(() => ClientPhoneExt);
@@ -493,7 +493,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 if (string.IsNullOrEmpty(_accessPhone))
                 {
                     _accessPhone = PhoneFormatting.GetPhoneUnformattedPadIfNeeded(
-                        _model.EstData.ClaimInfo.AdminInfo.AccessPhone, PhoneFormats.Unformatted);
+                        _model.EstData.ClaimInfo.AdminInfo.AccessPhone, PhoneFormats.FreeForm);
                 }
                 return _accessPhone;
             }
@@ -506,7 +506,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                     // formatted form. The change check compares against the cached text and not
                     // the stored value.
                     _model.EstData.ClaimInfo.AdminInfo.AccessPhone =
-                        PhoneFormatting.GetPhoneFormatted(_accessPhone, PhoneFormats.Unformatted);
+                        PhoneFormatting.GetPhoneFormatted(_accessPhone, PhoneFormats.FreeForm);
                     EstData.Changed = true;
                     OnChange(() => AccessPhone);
                 }
@@ -720,7 +720,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 if (string.IsNullOrEmpty(_referredByPhone))
                 {
                     _referredByPhone = PhoneFormatting.GetPhoneUnformattedPadIfNeeded(
-                        _model.EstData.ClaimInfo.LossInfo.ReferredByPhone, PhoneFormats.Unformatted);
+                        _model.EstData.ClaimInfo.LossInfo.ReferredByPhone, PhoneFormats.FreeForm);
                 }
                 return _referredByPhone;
             }
@@ -730,7 +730,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 {
                     _referredByPhone = value;
                     _model.EstData.ClaimInfo.LossInfo.ReferredByPhone =
-                        PhoneFormatting.GetPhoneFormatted(_referredByPhone, PhoneFormats.Unformatted);
+                        PhoneFormatting.GetPhoneFormatted(_referredByPhone, PhoneFormats.FreeForm);
                     EstData.Changed = true;
                     OnChange(() => ReferredByPhone);
                 }

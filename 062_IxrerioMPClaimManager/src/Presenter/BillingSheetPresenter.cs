@@ -50,7 +50,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override AdminFlag Type
         {
-            get { return AdminFlag.BillingSheet; }
+            get { return AdminFlag.Billing; }
         }
 
         public bool IsGaltavex

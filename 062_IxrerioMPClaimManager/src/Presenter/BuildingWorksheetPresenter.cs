@@ -43,7 +43,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             _selectedWksItems = new ObservableCollection<WorkSheetItem>();
             // Each stored item becomes a display row whose amounts are currency strings formatted
             // with "C", so the grid and WorksheetDoc.Items start out in the same order.
-            foreach (var it in _model.WorksheetDoc.Items)
+            foreach (BuildingWksItemDoc it in _model.WorksheetDoc.Items)
             {
                 _worksheetItems.Add(
                     new WorkSheetItem
@@ -409,7 +409,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public override FloodFlag Type
         {
-            get { return FloodFlag.BUILDING_WKS; }
+            get { return FloodFlag.BuildingWks; }
         }
 
         /// <summary>
@@ -433,7 +433,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 // reading the value.
                 if(_model.FirstTime && _model.WorksheetDoc.ReportDate.IsEmpty)
                 {
-                    var enteredDate = new XWDateTime(DateTime.Today, SaveFormat.DATE);
+                    var enteredDate = new XWDateTime(DateTime.Today, SaveFormat.Date);
                     ReportDate = enteredDate;
                     return enteredDate;
                 }

@@ -429,7 +429,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public override FloodFlag Type
         {
-            get { return FloodFlag.CAUSE_OF_LOSS; }
+            get { return FloodFlag.CauseOfLoss; }
         }
     }
 }

@@ -773,14 +773,14 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 case "FINAL_REPORT":
                     return FloodReportXmlToUpload.Final;
                 case "PRELIMINARY_REPORT":
-                    return FloodReportXmlToUpload.Preliminary;
+                    return FloodReportXmlToUpload.Prelim;
                 case "FEMA_PROOF_OF_LOSS":
                 case "REPLACEMENT_COST":
                 case "FEMA_ICC_PROOF_OF_LOSS":
                 case "GENERAL_PROOF_OF_LOSS":
                     return FloodReportXmlToUpload.ProofOfLoss;
                 case "ADVANCE_PAYMENT_REQUEST":
-                    return FloodReportXmlToUpload.AdvancePayment;
+                    return FloodReportXmlToUpload.Advance;
             }
             return FloodReportXmlToUpload.None;
         }

@@ -4,7 +4,6 @@ using System.Collections.ObjectModel;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.MP.ClaimManager.Services;
 using Core.Sys;
 using Core.MP.Model;
 using Core.Interface.ITables;
@@ -59,43 +58,43 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get 
             {
-                return _model.GetFlag(AdminFlag.AdditionalLivingExpense);
+                return _model.GetFlag(AdminFlag.ALE);
             }
             set 
             {
-                SetFlag(AdminFlag.AdditionalLivingExpense, value, PROPERTY_NAME_ADDITIONAL_LIVING_EXPENSES);
+                SetFlag(AdminFlag.ALE, value, PROPERTY_NAME_ADDITIONAL_LIVING_EXPENSES);
             }
         }
         public bool AgreedAppraisalReport 
         {
             get 
             {
-                return _model.GetFlag(AdminFlag.AgreedAppraisalReport);
+                return _model.GetFlag(AdminFlag.AgreedAppraisal);
             }
             set 
             {
-                SetFlag(AdminFlag.AgreedAppraisalReport, value, PROPERTY_NAME_AGREED_APPRAISAL_REPORT);
+                SetFlag(AdminFlag.AgreedAppraisal, value, PROPERTY_NAME_AGREED_APPRAISAL_REPORT);
             }
         }
         public bool BillingSheet {
             get 
             {
-                return _model.GetFlag(AdminFlag.BillingSheet);
+                return _model.GetFlag(AdminFlag.Billing);
             }
             set 
             {
-                SetFlag(AdminFlag.BillingSheet, value, PROPERTY_NAME_BILLING_SHEET);
+                SetFlag(AdminFlag.Billing, value, PROPERTY_NAME_BILLING_SHEET);
             }
         }
         public bool GeneralLossReport 
         {
             get 
             {
-                return _model.GetFlag(AdminFlag.GeneralLossReport);
+                return _model.GetFlag(AdminFlag.GeneralLoss);
             }
             set 
             {
-                SetFlag(AdminFlag.GeneralLossReport, value, PROPERTY_NAME_GENERAL_LOSS_REPORT);
+                SetFlag(AdminFlag.GeneralLoss, value, PROPERTY_NAME_GENERAL_LOSS_REPORT);
             }
         }
         public bool InsuredCorrespondence 
@@ -113,22 +112,22 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get 
             {
-                return _model.GetFlag(AdminFlag.NarrativeReport);
+                return _model.GetFlag(AdminFlag.Narrative);
             }
             set 
             {
-                SetFlag(AdminFlag.NarrativeReport, value, PROPERTY_NAME_NARRATIVE_REPORT);
+                SetFlag(AdminFlag.Narrative, value, PROPERTY_NAME_NARRATIVE_REPORT);
             }
         }
         public bool ProofOfLossReport 
         {
             get 
             {
-                return _model.GetFlag(AdminFlag.ProofOfLossReport);
+                return _model.GetFlag(AdminFlag.ProofOfLoss);
             }
             set 
             {
-                SetFlag(AdminFlag.ProofOfLossReport, value, PROPERTY_NAME_PROOF_OF_LOSS_REPORT);
+                SetFlag(AdminFlag.ProofOfLoss, value, PROPERTY_NAME_PROOF_OF_LOSS_REPORT);
             }
         }
         public bool PropertyReport 
@@ -146,11 +145,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get 
             {
-                return _model.GetFlag(AdminFlag.ReplacementCostReport);
+                return _model.GetFlag(AdminFlag.ReplacementCost);
             }
             set 
             {
-                SetFlag(AdminFlag.ReplacementCostReport, value, PROPERTY_NAME_REPLACEMENT_COST_REPORT);
+                SetFlag(AdminFlag.ReplacementCost, value, PROPERTY_NAME_REPLACEMENT_COST_REPORT);
             }
         }
 

@@ -17,7 +17,6 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.MP.ClaimManager.Services;
 using Ixrerio.MP.Contact.ViewModel;
 
 namespace Ixrerio.MP.ClaimManager.Presenter
@@ -46,9 +45,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             // An undefined country is filled in on the stored address itself, not on a copy, so
             // the default persists with the claim. It is Canada when the international address
             // feature is available, else USA.
-            if (addressDoc.Country == CountryType.Undefined)
+            if (addressDoc.Country == CountryType.UNKNOWN)
             {
-                addressDoc.Country = internationalFeatureIsAvailable ? CountryType.Canada : CountryType.USA;
+                addressDoc.Country = internationalFeatureIsAvailable ? CountryType.CANADA : CountryType.USA;
             }
             Dictionary<CountryType, string> countryKeyValuePairs;
             Dictionary<CountryType, ObservableCollection<StateInfo>> statesLists;
@@ -90,7 +89,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         private void ImportTemplateClickedMethod()
         {
-            RtfTemplateSlModel slModel = new RtfTemplateSlModel(InstanceDataType.Letter, _model.EstData.Xm8State);
+            RtfTemplateSlModel slModel = new RtfTemplateSlModel(InstanceDataType.ContactLetterRTFTemplate, _model.EstData.Xm8State);
             // Only the latest dialog's presenter is kept, and only that one is unsubscribed in
             // Deinitialized.
             _rtfTemplateSlPresenter = new RtfTemplateSlPresenter(slModel);
@@ -128,7 +127,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 IXm8State xstate = model.XState;
                 // The template loads asynchronously, so the text is replaced in the callback,
                 // possibly after the user has kept editing.
-                xstate.CoreTables.InstanceData.GetAsync(InstanceDataType.Letter, rtfTemplateSlRow.Code, (b, s, arg3) =>
+                xstate.CoreTables.InstanceData.GetAsync(InstanceDataType.ContactLetterRTFTemplate, rtfTemplateSlRow.Code, (b, s, arg3) =>
                 {
                     TextDoc textDoc = new TextDoc();
                     textDoc.Load(arg3, true);

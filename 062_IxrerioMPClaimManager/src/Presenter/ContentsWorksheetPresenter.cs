@@ -46,7 +46,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             
             // Index is 1-based and follows list order. A worksheet with three saved items shows
             // rows 1, 2 and 3.
-            foreach (var item in _model.ContentsWorksheetDoc.Items)
+            foreach (ContentsWksItemDoc item in _model.ContentsWorksheetDoc.Items)
             {
                 WorkSheetItems.Add(new ContentsItem { Doc = item, Index = WorkSheetItems.Count + 1 });
             }
@@ -101,7 +101,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// <summary>
         /// Gets the type.
         /// </summary>
-        public override Data.ProjDoc.FloodFlag Type { get { return Data.ProjDoc.FloodFlag.Contents; } }
+        public override Data.ProjDoc.FloodFlag Type { get { return Data.ProjDoc.FloodFlag.ContentsWks; } }
 
         /// <summary>
         /// Gets the Add button command
@@ -433,7 +433,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             // single unchecked entry that is not saved.
             if (IsProjFemaFlood())
             {
-                DocumentMergeListsDoc mergeLists = EstData.Project.Setting.MergeLists;
+                DocumentMergeListsDoc mergeLists = EstData.EstimateDoc.Setting.MergeLists;
                 DocumentMergeListDoc mergeListDoc;
                 if (mergeLists.GetByName(_model.Template, out mergeListDoc))
                 {
@@ -497,7 +497,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             // image count.
             foreach (var mdi in Documents.Where(mdi => mdi.DocumentType == MergeDocumentItem.DocType.PHOTOGRAPHS))
             {
-                mdi.Description = AddMergeDocumentsModel.GetPhotoDescription(false, EstData.Project.Images);
+                mdi.Description = AddMergeDocumentsModel.GetPhotoDescription(false, EstData.EstimateDoc.Images);
             }
         }
 

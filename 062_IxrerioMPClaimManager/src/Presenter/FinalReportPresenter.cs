@@ -141,7 +141,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override FloodFlag Type
         {
-            get { return FloodFlag.FINAL_REPORT; }
+            get { return FloodFlag.FinalRpt; }
         }
 
         /// <summary>
@@ -1468,9 +1468,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             var tableAlterationTypes = new AlterationDoc().AlterationTypeList;
             AlterationTypes = new ObservableCollection<DictionaryEntry>
             {
-                new DictionaryEntry(AlterationTypeEnum.CONSTRUCTION,  tableAlterationTypes.GetDisplayText(AlterationTypeEnum.CONSTRUCTION) ),
-                new DictionaryEntry(AlterationTypeEnum.REPAIR,        tableAlterationTypes.GetDisplayText(AlterationTypeEnum.REPAIR) ),
-                new DictionaryEntry(AlterationTypeEnum.IMPROVEMENT,   tableAlterationTypes.GetDisplayText(AlterationTypeEnum.IMPROVEMENT) )
+                new DictionaryEntry(AlterationTypeEnum.Reconstruction,  tableAlterationTypes.GetDisplayText(AlterationTypeEnum.Reconstruction) ),
+                new DictionaryEntry(AlterationTypeEnum.Repair,        tableAlterationTypes.GetDisplayText(AlterationTypeEnum.Repair) ),
+                new DictionaryEntry(AlterationTypeEnum.Improvement,   tableAlterationTypes.GetDisplayText(AlterationTypeEnum.Improvement) )
             };
 
             var tableInsured = new LossDoc().InsuredList;
@@ -1495,7 +1495,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             var tableDurations = new FinalRptDoc().DurationList;
             DurationOptions = new ObservableCollection<DictionaryEntry>
             {
-                new DictionaryEntry(DurationEnum.LT_48_HOURS, tableDurations.GetDisplayText(DurationEnum.LT_48_HOURS)),
+                new DictionaryEntry(DurationEnum.ZeroToTwoDays, tableDurations.GetDisplayText(DurationEnum.ZeroToTwoDays)),
                 new DictionaryEntry(DurationEnum.DAY_3_5, tableDurations.GetDisplayText(DurationEnum.DAY_3_5)),
                 new DictionaryEntry(DurationEnum.WEEK_2_3, tableDurations.GetDisplayText(DurationEnum.WEEK_2_3)),
                 new DictionaryEntry(DurationEnum.WEEK_4_6, tableDurations.GetDisplayText(DurationEnum.WEEK_4_6)),
@@ -1505,8 +1505,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             var tableYesNoNa = new FinalRptDoc().YesNoNaList;
             QualifiesForRCOptions = new ObservableCollection<DictionaryEntry>
             {
-                new DictionaryEntry(YesNoNaEnum.YES, tableYesNoNa.GetDisplayText(YesNoNaEnum.YES)),
-                new DictionaryEntry(YesNoNaEnum.NO, tableYesNoNa.GetDisplayText(YesNoNaEnum.NO)),
+                new DictionaryEntry(YesNoNaEnum.Yes, tableYesNoNa.GetDisplayText(YesNoNaEnum.Yes)),
+                new DictionaryEntry(YesNoNaEnum.No, tableYesNoNa.GetDisplayText(YesNoNaEnum.No)),
                 new DictionaryEntry(YesNoNaEnum.NA, tableYesNoNa.GetDisplayText(YesNoNaEnum.NA))
             };
         }
@@ -1888,15 +1888,15 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
                 switch (status.Field)
                 {
-                    case RequiredField.DURATION_BLDG_NOT_HABITABLE:
+                    case RequiredField.FLD_DURATION_BLDG_NOT_HABITABLE:
                         DurationBuildingNotHabitableReqErrorText = desc;
                         DurationBuildingNotHabitableReqVisible = inputStatus != RequiredInputStatus.UNSAT;
                         break;
-                    case RequiredField.INSURED_QUALIFIES_FOR_RCV:
+                    case RequiredField.FLD_INSURED_QUALIFIES_FOR_RCV:
                         InsuredQualifiesForReqErrorText = desc;
                         InsuredQualifiesForReqVisible = inputStatus != RequiredInputStatus.UNSAT;
                         break;
-                    case RequiredField.DATE_OF_REPORT:
+                    case RequiredField.FINAL_RPT_DATE_OF_REPORT:
                         DateOfFinalReportErrorText = desc;
                         DateOfFinalReportErrorVisible = inputStatus != RequiredInputStatus.UNSAT;
                         break;

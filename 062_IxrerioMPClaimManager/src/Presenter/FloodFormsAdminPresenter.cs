@@ -162,7 +162,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsAdvancePaymentRequest) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.AdvancePaymentRequest) != 0;
             }
 
             set
@@ -170,7 +170,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 // The model is updated first, so FloodFormCheckboxChanged listeners and the
                 // property change both see the new flag state. These setters do not revalidate
                 // required input.
-                _model.SaveFloodFormFlags(FloodFlag.IsAdvancePaymentRequest, value);
+                _model.SaveFloodFormFlags(FloodFlag.AdvancePaymentRequest, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsAdvancePaymentRequest);
             }
@@ -185,12 +185,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsBuildingWorksheet) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.BuildingWks) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsBuildingWorksheet, value);
+                _model.SaveFloodFormFlags(FloodFlag.BuildingWks, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsBuildingWks);
             }
@@ -200,12 +200,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsCauseOfLoss) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.CauseOfLoss) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsCauseOfLoss, value);
+                _model.SaveFloodFormFlags(FloodFlag.CauseOfLoss, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsCauseOfLoss);
             }
@@ -215,12 +215,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsContentsWorksheet) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.ContentsWks) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsContentsWorksheet, value);
+                _model.SaveFloodFormFlags(FloodFlag.ContentsWks, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsContentsWks);
             }
@@ -230,12 +230,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsFinalReport) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.FinalRpt) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsFinalReport, value);
+                _model.SaveFloodFormFlags(FloodFlag.FinalRpt, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsFinalRpt);
             }
@@ -245,12 +245,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsIccAdjusterStateFacts) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.ICCAdjusterReport) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsIccAdjusterStateFacts, value);
+                _model.SaveFloodFormFlags(FloodFlag.ICCAdjusterReport, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsICCAdjusterReport);
             }
@@ -260,12 +260,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsMobileHome) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.MobileHomeWorksheet) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsMobileHome, value);
+                _model.SaveFloodFormFlags(FloodFlag.MobileHomeWorksheet, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsMobileHomeWorksheet);
             }
@@ -275,12 +275,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsNoticeOfLoss) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.NoticeOfLoss) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsNoticeOfLoss, value);
+                _model.SaveFloodFormFlags(FloodFlag.NoticeOfLoss, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsNoticeOfLoss);
             }
@@ -290,12 +290,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsPreliminaryDamage) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.PreliminaryDamageReport) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsPreliminaryDamage, value);
+                _model.SaveFloodFormFlags(FloodFlag.PreliminaryDamageReport, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsPreliminaryDamageReport);
             }
@@ -305,12 +305,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsPreliminaryReport) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.PreliminaryRpt) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsPreliminaryReport, value);
+                _model.SaveFloodFormFlags(FloodFlag.PreliminaryRpt, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsPreliminaryRpt);
             }
@@ -320,12 +320,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return (_model.FloodFormFlags & FloodFlag.IsProofOfLoss) != FloodFlag.Nothing;
+                return (_model.FloodFormFlags & FloodFlag.ProofOfLoss) != 0;
             }
 
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.IsProofOfLoss, value);
+                _model.SaveFloodFormFlags(FloodFlag.ProofOfLoss, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsProofOfLossRpt);
             }
@@ -2988,95 +2988,95 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 var desc = RequiredFieldStatus.GetDesc(status, EstData.Xm8State);
                 switch (status.Field)
                 {
-                    case RequiredField.INSPECT_FLD_RISK_FIRM_DATE:
+                    case RequiredField.FLD_RISK_FIRM_DATE:
                         RiskFirmDateReqErrorText = desc;
                         RiskFirmDateReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_OCCUPANCY:
+                    case RequiredField.FLD_RISK_OCCUPANCY:
                         RiskOccupancyReqErrorText = desc;
                         RiskOccupancyReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_NUMBER_OF_FLOORS:
+                    case RequiredField.FLD_RISK_NUMBER_OF_FLOORS:
                         RiskNumberOfFloorsReqErrorText = desc;
                         RiskNumberOfFloorsReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_RESIDENCY:
+                    case RequiredField.FLD_RISK_RESIDENCY:
                         RiskResidencyReqErrorText = desc;
                         RiskResidencyReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_FLOOD_ZONE:
+                    case RequiredField.FLD_RISK_FLOOD_ZONE:
                         RiskFloodZoneReqErrorText = desc;
                         RiskFloodZoneReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_PRE_FIRM_POST_FIRM:
+                    case RequiredField.FLD_RISK_PRE_FIRM_POST_FIRM:
                         RiskPreFirmPostFirmReqErrorText = desc;
                         RiskPreFirmPostFirmReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_TYPE_OF_BASEMENT:
+                    case RequiredField.FLD_RISK_TYPE_OF_BASEMENT:
                         RiskTypeOfBasementReqErrorText = desc;
                         RiskTypeOfBasementReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_FOUNDATION_AREA_ENCLOSURE:
+                    case RequiredField.FLD_RISK_FOUNDATION_AREA_ENCLOSURE:
                         RiskFoundationAreaEnclosureReqErrorText = desc;
                         RiskFoundationAreaEnclosureReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_IS_RISK_UNDER_CONSTRUCTION:
+                    case RequiredField.FLD_RISK_IS_RISK_UNDER_CONSTRUCTION:
                         RiskIsRiskUnderConstructionReqErrorText = desc;
                         RiskIsRiskUnderConstructionReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_PRIOR_CONDITION_OF_BUILDING:
+                    case RequiredField.FLD_RISK_PRIOR_CONDITION_OF_BUILDING:
                         RiskPriorConditionOfBuildingReqErrorText = desc;
                         RiskPriorConditionOfBuildingReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_PRIOR_CONDITION_OF_CONTENTS:
+                    case RequiredField.FLD_RISK_PRIOR_CONDITION_OF_CONTENTS:
                         RiskPriorConditionOfContentsReqErrorText = desc;
                         RiskPriorConditionOfContentsReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_ADM_DATE_CONSTRUCTED:
+                    case RequiredField.FLD_ADM_DATE_CONSTRUCTED:
                         DateConstructedReqErrorText = desc;
                         DateConstructedReqVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_ADM_INSURED_SINCE:
+                    case RequiredField.FLD_ADM_INSURED_SINCE:
                         InsuredAtPremisesReqErrorText = desc;
                         InsuredAtPremisesReqVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_TYPE_OF_BUILDING:
+                    case RequiredField.FLD_RISK_TYPE_OF_BUILDING:
                         RiskTypeOfBuildingReqErrorText = desc;
                         RiskTypeOfBuildingReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_MAKE:
+                    case RequiredField.FLD_RISK_MAKE:
                         RiskMakeReqErrorText = desc;
                         RiskMakeReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_MODEL:
+                    case RequiredField.FLD_RISK_MODEL:
                         RiskModelReqErrorText = desc;
                         RiskModelReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_SERIAL_NUMBER:
+                    case RequiredField.FLD_RISK_SERIAL_NUMBER:
                         RiskSerialNumberReqErrorText = desc;
                         RiskSerialNumberReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_TITLE_VERIFICATION:
+                    case RequiredField.FLD_RISK_TITLE_VERIFICATION:
                         RiskTitleVerificationReqErrorText = desc;
                         RiskTitleVerificationReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_CONTENTS_ARE:
+                    case RequiredField.FLD_RISK_CONTENTS_ARE:
                         RiskContentsAreReqErrorText = desc;
                         RiskContentsAreReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_CONTENTS_LOCATED_IN:
+                    case RequiredField.FLD_RISK_CONTENTS_LOCATED_IN:
                         RiskContentsLocatedInReqErrorText = desc;
                         RiskContentsLocatedInReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_NEAREST_BODY_OF_WATER:
+                    case RequiredField.FLD_RISK_NEAREST_BODY_OF_WATER:
                         RiskNearestBodyOfWaterReqErrorText = desc;
                         RiskNearestBodyOfWaterReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_DISTANCE_FROM_RISK:
+                    case RequiredField.FLD_RISK_DISTANCE_FROM_RISK:
                         RiskDistanceFromRiskReqErrorText = desc;
                         RiskDistanceFromRiskReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_EXTERIOR_WALL_STRUCTURE:
+                    case RequiredField.FLD_RISK_EXTERIOR_WALL_STRUCTURE:
                         // When structure is flagged, Other is ticked and its description is blank,
                         // only the Other message is shown and the general structure error stays
                         // cleared. This points the user at the empty description instead of the
@@ -3092,7 +3092,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                             RiskExteriorWallStructureReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         }
                         break;
-                    case RequiredField.INSPECT_FLD_RISK_EXTERIOR_WALL_SURFACE_TREATMENT:
+                    case RequiredField.FLD_RISK_EXTERIOR_WALL_SURFACE_TREATMENT:
                         // Same split as the structure case: a missing Other description takes
                         // precedence over the general surface-treatment error.
                         if (statusEnum != RequiredInputStatus.OK && ExtWallOther && string.IsNullOrEmpty(ExtWallOtherDesc))
@@ -3109,7 +3109,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                     // One rule covers piles, piers and walls. The group message follows the rule
                     // status. Each Other message is shown whenever its Other box is ticked with an
                     // empty description, even if the group status is OK.
-                    case RequiredField.INSPECT_FLD_RISK_PILES_PIERS_WALLS:
+                    case RequiredField.FLD_RISK_PILES_PIERS_WALLS:
                         FoundationInformationReqErrorText = desc;
                         FoundationInformationReqErrorVisible = statusEnum != RequiredInputStatus.OK;
                         PilesOtherReqErrorText = RS.EWD2__CANT_BE_EMPTY(RS.OTHER);

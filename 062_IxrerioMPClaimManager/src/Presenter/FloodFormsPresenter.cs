@@ -36,10 +36,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public bool IsBuildingWks
         {
-            get => (_model.FloodFormFlags & FloodFlag.BuildingWorksheet) == FloodFlag.BuildingWorksheet;
+            get => (_model.FloodFormFlags & FloodFlag.BuildingWks) == FloodFlag.BuildingWks;
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.BuildingWorksheet, value);
+                _model.SaveFloodFormFlags(FloodFlag.BuildingWks, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsBuildingWks);
             }
@@ -58,10 +58,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public bool IsContentsWks
         {
-            get => (_model.FloodFormFlags & FloodFlag.ContentsWorksheet) == FloodFlag.ContentsWorksheet;
+            get => (_model.FloodFormFlags & FloodFlag.ContentsWks) == FloodFlag.ContentsWks;
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.ContentsWorksheet, value);
+                _model.SaveFloodFormFlags(FloodFlag.ContentsWks, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsContentsWks);
             }
@@ -69,10 +69,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public bool IsFinalRpt
         {
-            get => (_model.FloodFormFlags & FloodFlag.FinalReport) == FloodFlag.FinalReport;
+            get => (_model.FloodFormFlags & FloodFlag.FinalRpt) == FloodFlag.FinalRpt;
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.FinalReport, value);
+                _model.SaveFloodFormFlags(FloodFlag.FinalRpt, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsFinalRpt);
             }
@@ -124,10 +124,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public bool IsPreliminaryRpt
         {
-            get => (_model.FloodFormFlags & FloodFlag.PreliminaryReport) == FloodFlag.PreliminaryReport;
+            get => (_model.FloodFormFlags & FloodFlag.PreliminaryRpt) == FloodFlag.PreliminaryRpt;
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.PreliminaryReport, value);
+                _model.SaveFloodFormFlags(FloodFlag.PreliminaryRpt, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsPreliminaryRpt);
             }
@@ -135,10 +135,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public bool IsProofOfLossRpt
         {
-            get => (_model.FloodFormFlags & FloodFlag.ProofOfLossReport) == FloodFlag.ProofOfLossReport;
+            get => (_model.FloodFormFlags & FloodFlag.ProofOfLoss) == FloodFlag.ProofOfLoss;
             set
             {
-                _model.SaveFloodFormFlags(FloodFlag.ProofOfLossReport, value);
+                _model.SaveFloodFormFlags(FloodFlag.ProofOfLoss, value);
                 OnFloodFormCheckboxChanged();
                 OnChange(() => IsProofOfLossRpt);
             }
@@ -147,7 +147,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         public string AdminText => RS.FLOOD_FORMS;
         public string AdvancePaymentRequestText => RS.ADVANCE_PAYMENT_REQUEST_REPORT;
         public override ClaimManagerType Type => StaticType;
-        public static ClaimManagerType StaticType => ClaimManagerType.FloodForms;
+        public static ClaimManagerType StaticType => ClaimManagerType.FloodFormsAdministration;
 
         private static string StaticHeader => RS.FLOOD_FORMS;
 
@@ -156,7 +156,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// The proof of loss option is shown only for FEMA flood estimates; otherwise it is
         /// collapsed and takes no layout space.
         /// </summary>
-        public System.Windows.Visibility POLVisibility => _model.EstData.EstimateDoc.Info.IsFemaFlood()
+        public System.Windows.Visibility POLVisibility => _model.EstData.EstimateDoc.Info.IsFemaFlood
                                                           ? System.Windows.Visibility.Visible
                                                           : System.Windows.Visibility.Collapsed;
 

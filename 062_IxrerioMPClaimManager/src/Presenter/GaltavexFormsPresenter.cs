@@ -43,8 +43,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public bool NarrativeReport
         {
-            get { return _model.GetFlag(GaltavexFormFlag.NarrativeReport); }
-            set { SetFlag(GaltavexFormFlag.NarrativeReport, value, PROPERTY_NAME_NARRATIVE_REPORT); }
+            get { return _model.GetFlag(GaltavexFormFlag.Narrative); }
+            set { SetFlag(GaltavexFormFlag.Narrative, value, PROPERTY_NAME_NARRATIVE_REPORT); }
         }
 
         /// <summary>
@@ -52,8 +52,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public bool ProofOfLoss
         {
-            get { return _model.GetFlag(GaltavexFormFlag.ProofOfLossReport); }
-            set { SetFlag(GaltavexFormFlag.ProofOfLossReport, value, PROPERTY_NAME_PROOF_OF_LOSS_REPORT); }
+            get { return _model.GetFlag(GaltavexFormFlag.ACVProof); }
+            set { SetFlag(GaltavexFormFlag.ACVProof, value, PROPERTY_NAME_PROOF_OF_LOSS_REPORT); }
         }
 
         /// <summary>

@@ -53,8 +53,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public Boolean AddionalLivingExpenses
         {
-            get { return _model.GetFlag(GaltavexReportFlag.AdditionalLivingExpenses); }
-            set { SetFlag(GaltavexReportFlag.AdditionalLivingExpenses, value, PROPERTY_NAME_ADDITIONAL_LIVING_EXPENSES); }
+            get { return _model.GetFlag(GaltavexReportFlag.ALE); }
+            set { SetFlag(GaltavexReportFlag.ALE, value, PROPERTY_NAME_ADDITIONAL_LIVING_EXPENSES); }
         }
 
         /// <summary>
@@ -62,8 +62,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public Boolean AppraisalPlusReport
         {
-            get { return _model.GetFlag(GaltavexReportFlag.AppraisalPlusReport); }
-            set { SetFlag(GaltavexReportFlag.AppraisalPlusReport, value, PROPERTY_NAME_APPRAISAL_PLUS_REPORT); }
+            get { return _model.GetFlag(GaltavexReportFlag.Appraisal); }
+            set { SetFlag(GaltavexReportFlag.Appraisal, value, PROPERTY_NAME_APPRAISAL_PLUS_REPORT); }
         }
 
         /// <summary>
@@ -71,8 +71,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public Boolean AppraisalRecap
         {
-            get { return _model.GetFlag(GaltavexReportFlag.AppraisalRecapReport); }
-            set { SetFlag(GaltavexReportFlag.AppraisalRecapReport, value, PROPERTY_NAME_APPRAISAL_RECAP_REPORT); }
+            get { return _model.GetFlag(GaltavexReportFlag.AppraisalRecap); }
+            set { SetFlag(GaltavexReportFlag.AppraisalRecap, value, PROPERTY_NAME_APPRAISAL_RECAP_REPORT); }
         }
 
         /// <summary>
@@ -98,8 +98,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public Boolean PropertyAdjustersTransmittal
         {
-            get { return _model.GetFlag(GaltavexReportFlag.PropertyAdjustersTransmittal); }
-            set { SetFlag(GaltavexReportFlag.PropertyAdjustersTransmittal, value, PROPERTY_NAME_PROPERTY_ADJUSTERS_TRANSMITTAL); }
+            get { return _model.GetFlag(GaltavexReportFlag.Transmittal); }
+            set { SetFlag(GaltavexReportFlag.Transmittal, value, PROPERTY_NAME_PROPERTY_ADJUSTERS_TRANSMITTAL); }
         }
 
         /// <summary>
@@ -107,8 +107,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// </summary>
         public Boolean ReinspectionPlus
         {
-            get { return _model.GetFlag(GaltavexReportFlag.ReinspectionPlusReport); }
-            set { SetFlag(GaltavexReportFlag.ReinspectionPlusReport, value, PROPERTY_NAME_REINSPECTION_PLUS_REPORT); }
+            get { return _model.GetFlag(GaltavexReportFlag.Reinspection); }
+            set { SetFlag(GaltavexReportFlag.Reinspection, value, PROPERTY_NAME_REINSPECTION_PLUS_REPORT); }
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.ClaimManager.Presenter
 {
@@ -141,7 +142,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override AdminFlag Type
         {
-            get { return AdminFlag.GENERAL_LOSS_REPORT; }
+            get { return AdminFlag.GeneralLoss; }
         }
 
         private void SetUpperButtonEnabling(bool enableButtons)
@@ -294,7 +295,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         }
         private void ImportBtnCommandMethod()
         {
-            var rtfTemplateModel = new RtfTemplateSlModel(InstanceDataType.GENERAL_LOSS_REPORT, _model.Xm8State);
+            var rtfTemplateModel = new RtfTemplateSlModel(InstanceDataType.GeneralLossRemarks, _model.Xm8State);
             var rtfTemplatePresenter = new RtfTemplateSlPresenter(rtfTemplateModel);
             rtfTemplatePresenter.WindowClosedEvent += returnedModel =>
             {
@@ -307,7 +308,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
                     // The callback runs later, so _isEditing is read at arrival time, not when
                     // Import was clicked.
-                    _model.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.GENERAL_LOSS_REPORT, templateName, (retrieved, desc, bytes) =>
+                    _model.Xm8State.CoreTables.InstanceData.GetAsync(InstanceDataType.GeneralLossRemarks, templateName, (retrieved, desc, bytes) =>
                     {
                         if (!retrieved) return;
 
@@ -361,7 +362,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                         remark.Description = RtfHeadingDesc;
                     }
                 }
-                foreach (var glNoteDoc in _model.GeneralLossRptDoc.Notes)
+                foreach (GLNoteDoc glNoteDoc in _model.GeneralLossRptDoc.Notes)
                 {
                     if (glNoteDoc.Text == description && glNoteDoc.Heading == heading)
                     {
@@ -421,7 +422,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             ProjAmounts projAmounts;
             // Advance payments change the projected amounts, so the loss recap and statement of
             // loss are rebuilt before every binding is refreshed with an empty property name.
-            ProjAccumUtils.CalculateProjAmounts(_model.EstData, ProjAmountsIgnore.NONE, out projAmounts);
+            ProjAccumUtils.CalculateProjAmounts(_model.EstData, ProjAmountsIgnore.IgnoreNone, out projAmounts);
             StatementOfLossCalc.UpdateLossRecapAndSOL(_model.EstData, projAmounts);
             OnChange(string.Empty);
             if (UpdateResetPaymentsBackstageItem != null)

@@ -121,7 +121,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return FloodFlag.Icc;
+                return FloodFlag.ICCAdjusterReport;
             }
         }
 

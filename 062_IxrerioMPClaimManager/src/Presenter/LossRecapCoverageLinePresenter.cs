@@ -20,6 +20,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
+using Ixrerio.Interface.ITables;
 using Ixrerio.Rpt.XVAB;
 
 namespace Ixrerio.MP.ClaimManager.Presenter
@@ -383,10 +384,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             {
                 switch (CoverageDoc.GetApplyTo())
                 {
-                    case CovApplyTo.ActualCashValue:
+                    case CovApplyTo.ACV:
                         return Math.Round(ActualCashValueInsuranceCarriedRequiredPercent, 0).ToString("F0");
 
-                    case CovApplyTo.ReplacementCost:
+                    case CovApplyTo.RCV:
                         return Math.Round(ReplacementCostValueInsuranceCarriedRequiredPercent, 0).ToString("F0");
 
                     default:
@@ -500,7 +501,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                if (_model.EstData.Info.ProjType == ProjectType.StructureFlood)
+                if (_model.EstData.Info.ProjType == ProjectType.FemaFlood)
                 {
                     var structural = _model.EstData.Adm.CoverageLossInfo.Coverages.GetFirstStructural();
                     var otherStructural = _model.EstData.Adm.CoverageLossInfo.Coverages.GetFirstOtherStructures();
@@ -659,7 +660,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                                                         lrdoc.ValACV, policyLimitAmount) * 100;
             // InsCarried follows the replacement cost percent only when the coverage applies to
             // replacement cost. In every other case it uses the ACV percent.
-            lrdoc.InsCarried = CoverageDoc.GetApplyTo() == CovApplyTo.ReplacementCost
+            lrdoc.InsCarried = CoverageDoc.GetApplyTo() == CovApplyTo.RCV
                                     ? ReplacementCostValueInsuranceCarriedRequiredPercent
                                     : ActualCashValueInsuranceCarriedRequiredPercent;
             lrdoc.Total = lrdoc.InsCarried;

@@ -295,14 +295,14 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 
         	    // Any status other than READY shows both the RCV and ACV error markers for the
         	    // matching coverage line.
-        	    var visible = (val != RequiredInputStatus.READY);
+        	    var visible = (val != RequiredInputStatus.OK);
 
                 switch (rfs.Field)
                 {
                     case RequiredField.INSPECT_NUMB_UNITS_1_NUMB_UNITS_2:
                         {
-                            List<Int32> groupA = EstData.GetCoverageTypeIds(CovBaseType.BUILDING);
-                            List<Int32> groupB = EstData.GetCoverageTypeIds(CovBaseType.DETACHED);
+                            List<Int32> groupA = EstData.GetCoverageTypeIds(CovBaseType.Structural);
+                            List<Int32> groupB = EstData.GetCoverageTypeIds(CovBaseType.OtherStructures);
                             // Only the first coverage type id of each base type is used; -1 stands
                             // for no coverage of that type.
                             var groupAID = groupA.Count > 0 ? groupA[0] : -1;
@@ -317,9 +317,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                             }
                             break;
                         }
-                    case RequiredField.INSPECT_NUMB_UNITS_CONTENTS:
+                    case RequiredField.RCV_ACV_PERSONAL_PROPERTY:
                         {
-                            List<Int32> idsPers = EstData.GetCoverageTypeIds(CovBaseType.PERSONAL_PROPERTY);
+                            List<Int32> idsPers = EstData.GetCoverageTypeIds(CovBaseType.Contents);
                             Int32 idPersonalProperty = idsPers.Count > 0 ? idsPers[0] : -1;
 
                             foreach (LossRecapCoverageLinePresenter lc in CoverageLines)
@@ -328,9 +328,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                             }
                             break;
                         }
-                    case RequiredField.INSPECT_NUMB_UNITS_1:
+                    case RequiredField.RCV_ACV_BUILDING:
                         {
-                            List<Int32> idsBuilding = EstData.GetCoverageTypeIds(CovBaseType.BUILDING);
+                            List<Int32> idsBuilding = EstData.GetCoverageTypeIds(CovBaseType.Structural);
                             Int32 idBuilding = idsBuilding.Count > 0 ? idsBuilding[0] : -1;
 
                             foreach (LossRecapCoverageLinePresenter lc in CoverageLines)
@@ -339,9 +339,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                             }
                             break;
                         }
-                    case RequiredField.INSPECT_NUMB_UNITS_2:
+                    case RequiredField.RCV_ACV_DETACHED:
                         {
-                            List<Int32> idsDetached = EstData.GetCoverageTypeIds(CovBaseType.DETACHED);
+                            List<Int32> idsDetached = EstData.GetCoverageTypeIds(CovBaseType.OtherStructures);
                             Int32 idDetached = idsDetached.Count > 0 ? idsDetached[0] : -1;
 
                             foreach (LossRecapCoverageLinePresenter lc in CoverageLines)
@@ -390,7 +390,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                     CoverageDoc child = new CoverageDoc();
                     // Additional coverages are added right after their parent, so the list keeps
                     // each parent followed by its children.
-                    if (coverages.GetFirstAdditionalCoverage(parentId, ref child))
+                    if (coverages.GetFirstAdditionalCoverage(parentId, out child))
                     {
                         do
                         {

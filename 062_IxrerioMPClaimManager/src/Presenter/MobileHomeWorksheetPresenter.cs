@@ -79,7 +79,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override FloodFlag Type
         {
-            get { return FloodFlag.MOBILE_HOME; }
+            get { return FloodFlag.MobileHomeWorksheet; }
             
         }
 

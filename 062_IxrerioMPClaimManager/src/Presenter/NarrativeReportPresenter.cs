@@ -12,7 +12,6 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 	using Data.ClaimDoc;
 	using Data.ProjDoc;
 	using Data.Res;
-	using Global.Address;
 	using Interface.ITables;
 	using Model;
 
@@ -139,7 +138,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 					// Each stored section is matched by name to a selection item. The first match
 					// supplies the text, and a selection with no stored section gets a new empty
 					// section added to the document.
-					foreach (var section in _model.NarrativeReportDoc.Sections)
+					foreach (NarrSectionDoc section in _model.NarrativeReportDoc.Sections)
 					{
 						if (section.Name == item.Name)
 						{
@@ -194,7 +193,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 		/// </summary>
 		public override AdminFlag Type
 		{
-			get { return AdminFlag.NARRATIVE_REPORT; }
+			get { return AdminFlag.Narrative; }
 		}
 
 		#region LossGrid
@@ -327,7 +326,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 		private void ImportListClickedMethod()
 		{
 			// NarrativeReport uses progress notes for options.
-			var templateSlModel = new RtfTemplateSlModel(InstanceDataType.PROGRESS_NOTES, _model.Xm8State);
+			var templateSlModel = new RtfTemplateSlModel(InstanceDataType.NarrativeSectionText, _model.Xm8State);
 			_templateSlPresenter = new RtfTemplateSlPresenter(templateSlModel);
 			_templateSlPresenter.WindowClosedEvent += ImportListSLDialogClosed;
 			ShowTemplateSl(_templateSlPresenter);
@@ -342,7 +341,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 				// current section's text through the NarrativeText setter.
 				var row = rows[0] as RtfTemplateSlRow;
 				if (row != null)
-					returnedmodel.XState.CoreTables.InstanceData.GetAsync(InstanceDataType.PROGRESS_NOTES, row.Code,
+					returnedmodel.XState.CoreTables.InstanceData.GetAsync(InstanceDataType.NarrativeSectionText, row.Code,
 						delegate(bool b, string s, byte[] arg3)
 						{
 							var doc = new TextDoc();
@@ -493,7 +492,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 				//Default to today.
 				if (!_model.FirstTime)
 					return _model.NarrativeReportDoc.ReportDate;
-				return new XWDateTime(DateTime.Today, SaveFormat.JUST_DATE);
+				return new XWDateTime(DateTime.Today, SaveFormat.Date);
 			}
 			set
 			{

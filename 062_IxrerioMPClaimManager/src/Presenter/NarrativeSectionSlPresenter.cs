@@ -7,7 +7,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.MP.Global.View;
 using Core.Interface.ITables;
 
 namespace Ixrerio.MP.ClaimManager.Presenter

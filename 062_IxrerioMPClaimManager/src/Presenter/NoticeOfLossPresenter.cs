@@ -13,8 +13,6 @@ using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.Rpt.DataParse.ClaimItems;
-using Ixrerio.Rpt.DataParse.ProjectItems;
 
 namespace Ixrerio.MP.ClaimManager.Presenter
 {
@@ -89,7 +87,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override FloodFlag Type
         {
-            get { return FloodFlag.NFIP; }
+            get { return FloodFlag.NoticeOfLoss; }
         }
 
         public override void SaveMergeDocsList()
@@ -228,7 +226,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         public String ContentsCoverageAmountText
         {
             // Sums every contents coverage limit rather than using a single policy.
-            get { return _model.EstData.GetSummedPolicyLimit(CovBaseType.CONTENTS).ToString("C"); }
+            get { return _model.EstData.GetSummedPolicyLimit(CovBaseType.Contents).ToString("C"); }
         }
 
         public Boolean ContentsInBuildingAbove

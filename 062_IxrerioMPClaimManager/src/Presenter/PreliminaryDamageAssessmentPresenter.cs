@@ -15,10 +15,9 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Contact;
 
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 
-using Ixrerio.MP.ClaimManager.Data;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.MP.ClaimManager.View;
 
 namespace Ixrerio.MP.ClaimManager.Presenter
 {
@@ -265,7 +264,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override FloodFlag Type
         {
-            get { return FloodFlag.PreliminaryDamageAssessment; }
+            get { return FloodFlag.PreliminaryDamageReport; }
         }
 
         #endregion

@@ -16,10 +16,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.Res;
     using Ixrerio.MP.ClaimManager.Model;
-    using Ixrerio.MP.ClaimManager.View;
 
     public class PreliminaryReportPresenter
-        : ClaimManagerPresenter<PreliminaryReportModel, ProjDoc.FloodFlag>, IInspectionPresenter
+        : ClaimManagerPresenter<PreliminaryReportModel, FloodFlag>, IInspectionPresenter
     {
         public PreliminaryReportPresenter(
             [NotNull] PreliminaryReportModel model)
@@ -215,7 +214,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override Ixrerio.Data.ProjDoc.FloodFlag Type
         {
-            get { return Ixrerio.Data.ProjDoc.FloodFlag.ClaimsPrelimFlood; }
+            get { return Ixrerio.Data.ProjDoc.FloodFlag.PreliminaryRpt; }
         }
 
         public string PrelimHeader
@@ -275,7 +274,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 // getter.
                 if (_model.FirstTime && _model.PrelimReportDoc.ReportDate.IsEmpty)
                 {
-                    var xwToday = new XWDateTime(DateTime.Today, SaveFormat.DateOnly);
+                    var xwToday = new XWDateTime(DateTime.Today, SaveFormat.Date);
                     ReportDate = xwToday;
                     return xwToday;
                 } 
@@ -308,7 +307,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         {
             get
             {
-                return FloodFormUtils.GetIndexFromEnum(_model.PrelimReportDoc.Program, ProgramEnum.NFIP);
+                return FloodFormUtils.GetIndexFromEnum(_model.PrelimReportDoc.Program, ProgramEnum.Regular);
             }
 
             set
@@ -318,7 +317,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                     return;
                 }
 
-                _model.PrelimReportDoc.Program = FloodFormUtils.GetEnumFromIndex(value, ProgramEnum.NFIP);
+                _model.PrelimReportDoc.Program = FloodFormUtils.GetEnumFromIndex(value, ProgramEnum.Regular);
 
                 EstData.Changed = true;
                 CheckReqInput();
@@ -413,7 +412,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         public bool FormDropDownIsVisible
         {
             // Limited-flood projects have no policy-form choice.
-            get { return ((ProjectDoc)EstData).Info.ProjType != ProjectType.LimitedFlood; }
+            get { return ((ProjectDoc)EstData).Info.ProjType != ProjectType.FemaFlood; }
         }
         
         public bool IsAdvancePaymentRequested
@@ -1086,11 +1085,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
                 switch (rfs.Field)
                 {
-                    case RequiredField.PrelimBuildingNotHabitableDuration:
+                    case RequiredField.FLD_DURATION_BLDG_NOT_HABITABLE:
                         DurationBuildingNotHabitableReqErrorText = desc;
                         DurationBuildingNotHabitableReqVisible = inputStatus != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.InsuranceInsuredQualifies:
+                    case RequiredField.FLD_INSURED_QUALIFIES_FOR_RCV:
                         InsuredQualifiesForReqErrorText = desc;
                         InsuredQualifiesForReqVisible = inputStatus != RequiredInputStatus.OK;
                         break;
@@ -1107,7 +1106,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                             desc + ", " + CertificationStateReqErrorText : desc);
                         CertificationStateReqVisible = inputStatus != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.OriginGeneralFloodingCondition:
+                    case RequiredField.FLD_ORIGIN_GENERAL_AND_TEMP_CONDITION_OF_FLOODING:
                         OriginGeneralAndTempConditionOfFloodingReqErrorText = desc;
                         OriginGeneralAndTempConditionOfFloodingReqErrorVisible = inputStatus != RequiredInputStatus.OK;
 
@@ -1128,15 +1127,15 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                             FloodCharacteristicsReqErrorVisible = true;
                         }
                         break;
-                    case RequiredField.PrelimReportDateOfCompletion:
+                    case RequiredField.PRELIM_RPT_DATE_OF_REPORT:
                         PrelimReportDateErrorText = desc;
                         PrelimReportDateErrorVisible = inputStatus != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.ClaimsAdjusterDateAssigned:
+                    case RequiredField.ADM_DATE_ASSIGNED:
                         DateLossAssignedReqErrorText = desc;
                         DateLossAssignedReqErrorVisible = inputStatus != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.ClaimsAdjusterAdvanceToReserveDate:
+                    case RequiredField.ADVANCE_TO_RESERVE:
                         // This shares the state certification label and adds its text after any
                         // text already there, so both messages show when both rules are violated.
                         // The visibility flag follows whichever of the two cases came last.

@@ -110,7 +110,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public override AdminFlag Type
         {
-            get { return AdminFlag.CLAIM_REPORTS; }
+            get { return AdminFlag.ProofOfLoss; }
         }
 
         [NotNull]
@@ -550,7 +550,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get
             {
                 return RCAutoUpdateCM
-                    ? RCCoverageLossInfoDoc.Total_LossRecapRCL()
+                    ? RCCoverageLossInfoDoc.Total_LossRecapRCL(null)
                     : RCRCVProofOfLossDoc.RepairCost;
             }
         }
@@ -560,7 +560,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get
             {
                 return RCAutoUpdateCM
-                    ? RCCoverageLossInfoDoc.Total_LossRecapBetterment()
+                    ? RCCoverageLossInfoDoc.Total_LossRecapBetterment(null)
                     : RCRCVProofOfLossDoc.Depreciation;
             }
         }
@@ -570,7 +570,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get
             {
                 return RCAutoUpdateCM
-                    ? RCCoverageLossInfoDoc.Total_LossRecapACVLoss()
+                    ? RCCoverageLossInfoDoc.Total_LossRecapACVLoss(null)
                     : RCRCVProofOfLossDoc.ACVLoss;
             }
         }
@@ -580,7 +580,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get
             {
                 return RCAutoUpdateCM
-                    ? RCCoverageLossInfoDoc.Total_LossRecapDeductible()
+                    ? RCCoverageLossInfoDoc.Total_LossRecapDeductible(null)
                     : RCRCVProofOfLossDoc.Deductibles;
             }
         }
@@ -597,7 +597,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         public double RCSupplementalClaimAmount
         {
-            get { return RCCoverageLossInfoDoc.Total_LossRecapPotSuppClaim(); }
+            get { return RCCoverageLossInfoDoc.Total_LossRecapPotSuppClaim(null); }
         }
 
         public int RCSupplementalClaim
@@ -633,9 +633,9 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             get
             {
                 var rcvProofOfLoss = RCCombinedRCVProofOfLossDoc;
-                if (rcvProofOfLoss.FiledUnits == FiledUnitsEnum.NONE)
+                if (rcvProofOfLoss.FiledUnits == FiledUnitsEnum.Unknown)
                 {
-                    RCSupplementalClaimFiledUnits = FiledUnitsEnum.DAYS;
+                    RCSupplementalClaimFiledUnits = FiledUnitsEnum.Days;
                 }
                 return rcvProofOfLoss.FiledUnits;
             }
@@ -975,19 +975,19 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 AcvDocs = new ObservableCollection<MergeDocumentItem>
                 {
                     new MergeDocumentItem(Report.GetReportDescription(culture, AcvTempDesc),
-                        AcvTemplate, true)
+                        AcvTemplate, true, MergeDocumentItem.DocType.CLAIM_REPORTS)
                 };
 
                 RcDocs = new ObservableCollection<MergeDocumentItem>
                 {
                     new MergeDocumentItem(Report.GetReportDescription(culture, RcTempDesc),
-                        RcTemplate, true)
+                        RcTemplate, true, MergeDocumentItem.DocType.CLAIM_REPORTS)
                 };
 
                 IccDocs = new ObservableCollection<MergeDocumentItem>
                 {
                     new MergeDocumentItem(Report.GetReportDescription(culture, IccTempDesc),
-                        IccTemplate, true)
+                        IccTemplate, true, MergeDocumentItem.DocType.CLAIM_REPORTS)
                 };
                 return;
             }
@@ -1005,7 +1005,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 : new ObservableCollection<MergeDocumentItem>
                 {
                     new MergeDocumentItem(Report.GetReportDescription(culture, AcvTempDesc),
-                        AcvTemplate, true)
+                        AcvTemplate, true, MergeDocumentItem.DocType.CLAIM_REPORTS)
                 };
 
             // The RC tab keeps an empty list on FEMA projects, and SaveMergeDocsList never stores
@@ -1016,7 +1016,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 : new ObservableCollection<MergeDocumentItem>
                 {
                     new MergeDocumentItem(Report.GetReportDescription(culture, IccTempDesc),
-                        IccTemplate, true)
+                        IccTemplate, true, MergeDocumentItem.DocType.CLAIM_REPORTS)
                 };
             UpdateAttTemDocsIfNecessary(AcvDocs);
             UpdateAttTemDocsIfNecessary(IccDocs);
@@ -1528,12 +1528,12 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 // rules are requested but have no field here.
                 switch (requiredFieldStatus.Field)
                 {
-                    case RequiredField.ADM_INSURED_SINCE:
-                    case RequiredField.ADM_DATE_CONSTRUCTED:
+                    case RequiredField.FLD_ADM_INSURED_SINCE:
+                    case RequiredField.FLD_ADM_DATE_CONSTRUCTED:
                         break;
-                    case RequiredField.ADM_PARTIAL_AMOUNT_CLAIMED:
+                    case RequiredField.FLD_PARTIAL_AMOUNT_CLAIMED:
                         PartialAmountClaimedReqErrorText = errorText;
-                        PartialAmountClaimedReqErrorVisible = inputStatus != RequiredInputStatus.SATISFIED;
+                        PartialAmountClaimedReqErrorVisible = inputStatus != RequiredInputStatus.OK;
                         break;
                 }
                 // Runs once per violation, so n violations give n inspection notifications.

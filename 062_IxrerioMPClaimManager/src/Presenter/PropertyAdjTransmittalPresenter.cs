@@ -26,7 +26,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         #region ClaimManagerPresenter Members
 
-        public override GaltavexReportFlag Type { get { return GaltavexReportFlag.PropertyAdjusterTransmittal; } }
+        public override GaltavexReportFlag Type { get { return GaltavexReportFlag.Transmittal; } }
 
         #endregion
         #region PropertyAdjTransmittalView Bindables

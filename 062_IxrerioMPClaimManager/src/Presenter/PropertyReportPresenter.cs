@@ -23,7 +23,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         #region ClaimManagerPresenter Members
 
-        public override AdminFlag Type { get { return AdminFlag.PropertyDamageReport; } }
+        public override AdminFlag Type { get { return AdminFlag.PropertyReport; } }
 
         #endregion
         #region Ixrerio_Report_Property Bindables

@@ -68,7 +68,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
         /// <summary>
         /// Gets the type of report this presenter handles
         /// </summary>
-        public override GaltavexReportFlag Type { get { return GaltavexReportFlag.ReinspectionPlus; } }
+        public override GaltavexReportFlag Type { get { return GaltavexReportFlag.Reinspection; } }
 
         #endregion
 

@@ -166,7 +166,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 // Create one merge-document model in the list - for the FEMA Flood template as identified in our model.
                 Docs = new ObservableCollection<MergeDocumentItem>
                            {
-                               new MergeDocumentItem(default(BitmapSource), Header, _model.Template, false, MergeDocumentItem.DocType.CLAIM_REPORTS)
+                               new MergeDocumentItem(Header, _model.Template, false, MergeDocumentItem.DocType.CLAIM_REPORTS)
                            };
             }
         }
@@ -189,7 +189,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
         override public AdminFlag Type
         {
-            get { return AdminFlag.COV_CLAIMS_COMPUTATION; }
+            get { return AdminFlag.ReplacementCost; }
         }
 
         #endregion
@@ -448,8 +448,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             }
             set
             {
-                // An index that cannot be mapped falls back to FiledUnitsEnum.Which.
-                _model.EstData.ClaimInfo.ReplacementCostRpt.FiledUnits = FloodFormUtils.GetEnumFromIndex<FiledUnitsEnum>(value, FiledUnitsEnum.Which);
+                // An index that cannot be mapped falls back to FiledUnitsEnum.Unknown.
+                _model.EstData.ClaimInfo.ReplacementCostRpt.FiledUnits = FloodFormUtils.GetEnumFromIndex<FiledUnitsEnum>(value, FiledUnitsEnum.Unknown);
                 if (!_initializing)
                 {
                     EstData.Changed = true;
@@ -684,7 +684,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 // Round-trips the current index through the enum and back so the selection is
                 // remapped for the new NFIP header state. The index list apparently depends on
                 // whether the header is included.
-                FiledUnitsSelectedIndex = FloodFormUtils.GetFiledUnitsSelectedIndex(FloodFormUtils.GetEnumFromIndex<FiledUnitsEnum>(FiledUnitsSelectedIndex, FiledUnitsEnum.Which), IsIncludeNFIPHeaderSelected);
+                FiledUnitsSelectedIndex = FloodFormUtils.GetFiledUnitsSelectedIndex(FloodFormUtils.GetEnumFromIndex<FiledUnitsEnum>(FiledUnitsSelectedIndex, FiledUnitsEnum.Unknown), IsIncludeNFIPHeaderSelected);
             }
         }
 
@@ -816,10 +816,10 @@ namespace Ixrerio.MP.ClaimManager.Presenter
                 string description = RequiredFieldStatus.GetDesc(rfs, EstData.Xm8State);
 
                 var field = rfs.Field;
-                if (field == RequiredField.TypeOfPropertyInvolved)
+                if (field == RequiredField.FLD_TYPE_OF_PROPERTY_INVOLVED)
                 {
                     TypeOfPropertyInvolvedReqErrorText = description;
-                    TypeOfPropertyInvolvedReqErrorVisible = status != RequiredInputStatus.Ok;
+                    TypeOfPropertyInvolvedReqErrorVisible = status != RequiredInputStatus.OK;
                 }
 
                 ProjMasterInspectDataNew.NotifyInspectionOfViolationChange();

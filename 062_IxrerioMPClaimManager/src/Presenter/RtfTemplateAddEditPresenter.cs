@@ -130,7 +130,7 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 
 				switch(_model.InstDataType)
 				{
-					case InstanceDataType.NarrativeSection:
+					case InstanceDataType.NarrativeSectionText:
 						return RS.NARRATIVE_SECTION_TEXT(addOrEdit);
 					default:
 						return RS.CONTACT_LETTER_TEMPLATE(addOrEdit);

@@ -31,13 +31,13 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 			// Types not listed here leave the title null.
 			switch(_model.InstDataType)
 			{
-				case InstanceDataType.NarrativeSection:
+				case InstanceDataType.NarrativeSectionText:
 					RtfTemplateSlTitle = RS.NARRATIVE_SECTION_NOTES;
 					break;
-				case InstanceDataType.ContactLetterText:
+				case InstanceDataType.ContactLetterRTFTemplate:
 					RtfTemplateSlTitle = RS.CONTACT_LETTER_TEMPLATES;
 					break;
-				case InstanceDataType.GeneralLossRemark:
+				case InstanceDataType.GeneralLossRemarks:
 					RtfTemplateSlTitle = "General Loss Remarks";
 					break;
 			}

@@ -319,6 +319,13 @@ namespace Core.MP.Model
             // like the ones above, nothing reads them and the ulong has too few free bits, so they set no bit of their own.
             HasPasteNew = SL_NONE,
             RUN_LOOKUP_STRING = SL_NONE,
+            // Named by 102 (Ixrerio.UI.PLCompareMerge's merge lists), which no version of the enum held; like the ones
+            // above, nothing reads them and the ulong has too few free bits, so they set no bit of their own.
+            DisableAssignment = SL_NONE,
+            Use2DecForDim = SL_NONE,
+            MenuBarOnly = SL_NONE,
+            UseSelectionText = SL_NONE,
+            NoExit = SL_NONE,
         }
 
 

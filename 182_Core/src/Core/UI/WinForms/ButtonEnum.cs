@@ -31,6 +31,13 @@ namespace Core.UI.WinForms
         /// <summary>
         /// number of enum definitions just always put this last
         /// </summary>
-        count
+        count,
+        // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+        View,
+        Assignment,
+        DuplicateButton,
+        OpenButton,
+        NewButton,
+        SaveButton
     }
 }

@@ -22,6 +22,8 @@ namespace Core.UI.WinForms
         /// <summary>
         /// Provide check boxes in column headers in order to show or hide the columns.
         /// </summary>
-        UseColumnChecks
+        UseColumnChecks,
+        // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+        Allow
     }
 }

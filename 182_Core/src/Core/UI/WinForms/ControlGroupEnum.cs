@@ -17,6 +17,9 @@ namespace Core.UI.WinForms
         /// Choices in the Button List on the right, 
         /// (Buttons, Options, or Help).
         /// </summary>
-        Buttons
+        Buttons,
+        // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+        SingleRow,
+        LogOptionsButton
     }
 }

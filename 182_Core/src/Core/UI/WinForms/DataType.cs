@@ -36,6 +36,8 @@ namespace Core.UI.WinForms
         /// <summary>
         /// Some other object (generic) type
         /// </summary>
-        Object
+        Object,
+        // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+        Double
     }
 }

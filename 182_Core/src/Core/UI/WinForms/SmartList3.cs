@@ -1750,14 +1750,14 @@ namespace Core.UI.WinForms
 			}
 		}
 
-		public void AddToButtons(ButtonEnum[] flgs) {
+		public void AddToButtons(params ButtonEnum[] flgs) {
 			BitArray buttons = Buttons;
 			foreach(ButtonEnum button in flgs)
 				buttons.Set((int) button, true);
 			Buttons = buttons;
 		}
 
-		public void RemoveFromButtons(ButtonEnum[] flgs) {
+		public void RemoveFromButtons(params ButtonEnum[] flgs) {
 			BitArray buttons = Buttons;
 			foreach(ButtonEnum button in flgs)
 				buttons.Set((int) button, false);
@@ -1876,14 +1876,14 @@ namespace Core.UI.WinForms
 			}
 		}
 
-		public void AddToOptions(OptionEnum[] flgs) {
+		public void AddToOptions(params OptionEnum[] flgs) {
 			BitArray options = Options;
 			foreach(OptionEnum option in flgs)
 				options.Set((int) option, true);
 			Options = options;
 		}
 
-		public void RemoveFromOptions(OptionEnum[] flgs) {
+		public void RemoveFromOptions(params OptionEnum[] flgs) {
 			BitArray options = Options;
 			foreach(OptionEnum option in flgs)
 				options.Set((int) option, false);

@@ -370,6 +370,33 @@ namespace Core.UI.WinForms
         /// <summary>
         /// This is the highest value; a new ID added after it should take 238 or above.
         /// </summary>
-        Xm8LaborMinimum = 237
+        Xm8LaborMinimum = 237,
+
+        // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+        Assemblies = 238,
+
+        SmartSource = 239,
+
+        SmartSelPLMatCmp = 240,
+
+        SmartSelPLMatSptCmp = 241,
+
+        SmartSelPLLaborCmp = 242,
+
+        SmartSelPLLaborSptCmp = 243,
+
+        SmartSelPLEquCmp = 244,
+
+        SmartSelPLEquSptCmp = 245,
+
+        SmartSelPLLabMin = 246,
+
+        SmartSelPLLaborBurdenCmp = 247,
+
+        SmartSelPLFringeBenefitsCmp = 248,
+
+        SmartSelPLGeneralLiabCmp = 249,
+
+        SmartSelPLWorkersComp = 250
     }
 }
