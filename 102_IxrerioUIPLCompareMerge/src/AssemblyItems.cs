@@ -12,10 +12,7 @@ using Core.UI.Extended;
 using Core.UI.WinForms;
 using Core.UI.Reporting;
 using Core.Data;
-using Core.MP.Properties;
 using Core.MP.Model;
-using Core.Interface.Data;
-using Core.Sys.Services;
 using Core.Interface.ITables;
 
 using Ixrerio.Interface.ITables;
@@ -625,7 +622,7 @@ namespace Ixrerio.UI.PLCompareMerge
 
         public static string BuildCode( TransferItemAssemblyDoc asmDoc )
         {
-            char divType;
+            string divType;
             string key;
 
             TransferComponentDoc compDoc = asmDoc.Component;

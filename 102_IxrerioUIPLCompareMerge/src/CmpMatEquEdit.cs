@@ -225,7 +225,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			// _calcBoxSourcePrice
 			// 
 			this._calcBoxSourcePrice.Enabled = false;
-			this._calcBoxSourcePrice.Format = Core.UI.Extended.CalcBoxFormat.MasterFormat;
+			this._calcBoxSourcePrice.Format = Core.MP.Model.CalcBoxFormat.MasterFormat;
 			this._calcBoxSourcePrice.Location = new System.Drawing.Point(48, 24);
 			this._calcBoxSourcePrice.MaxLength = 32767;
 			this._calcBoxSourcePrice.MaxValue = new System.Decimal(new int[] {
@@ -311,7 +311,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			// _calcBoxTargetPrice
 			// 
 			this._calcBoxTargetPrice.CalcColor = System.Drawing.SystemColors.Control;
-			this._calcBoxTargetPrice.Format = Core.UI.Extended.CalcBoxFormat.MasterFormat;
+			this._calcBoxTargetPrice.Format = Core.MP.Model.CalcBoxFormat.MasterFormat;
 			this._calcBoxTargetPrice.Location = new System.Drawing.Point(48, 24);
 			this._calcBoxTargetPrice.MaxLength = 32767;
 			this._calcBoxTargetPrice.MaxValue = new System.Decimal(new int[] {
@@ -404,7 +404,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			_calcBoxSourcePrice.DecimalVal = (decimal)unitPrice;
 			string unitCode = unit;
 			
-			_labelUnitSource.Text = ((Translator)Xm8State.Translator).UnitCodeToDisplay(unitCode);
+			_labelUnitSource.Text = ((Ixrerio.Interface.ITables.Translator)Xm8State.Translator).UnitCodeToDisplay(unitCode);
 
 			if ( taxable )
 			{
@@ -437,7 +437,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			string unitCode = unit;
 			
 
-			_labelUnitTarget.Text = ((Translator)Xm8State.Translator).UnitCodeToDisplay(unitCode);
+			_labelUnitTarget.Text = ((Ixrerio.Interface.ITables.Translator)Xm8State.Translator).UnitCodeToDisplay(unitCode);
 
 			if ( taxable )
 			{

@@ -1012,7 +1012,7 @@ namespace Ixrerio.UI.PLCompareMerge
                 Close();
             }
             
-            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PLCompareMergeWizardUsedFruitfully);
+            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PLCompareMerge);
         }
 
 		/// <summary>

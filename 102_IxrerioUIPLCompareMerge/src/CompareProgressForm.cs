@@ -6,14 +6,9 @@ using System.Windows.Forms;
 using Core.UI;
 using Ixrerio.UI.PrintLib;
 using Ixrerio.Busi.PL;
-using Ixrerio.Busi.Transfer.Virginia;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.Transfer.Winfab;
-using Ixrerio.Busi.Transfer.Winfab.ExportFormat;
 using Ixrerio.Busi.Monetary;
 using Core.UI.Reporting;
-using Ixrerio.Sys;
-using Ixrerio.Service.PrintShop;
 using Ixrerio.UI.Global;
 using Core.UI.Extended;
 using System.Collections.Generic;
@@ -21,9 +16,7 @@ using Core.Sys;
 using Core.Interface.ITables;
 
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Busi.Estimate;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.StdEst;
 
 namespace Ixrerio.UI.PLCompareMerge
 {

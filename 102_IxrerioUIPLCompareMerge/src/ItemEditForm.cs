@@ -1190,7 +1190,7 @@ namespace Ixrerio.UI.PLCompareMerge
             0,
             0,
             0});
-            this._textBoxUUPValSrc.Format = Core.UI.OldNBFormat.Decimal;
+            this._textBoxUUPValSrc.Format = Core.UI.OldNBFormat.Number;
             this._textBoxUUPValSrc.Location = new System.Drawing.Point(100, 70);
             this._textBoxUUPValSrc.MaxValue = new decimal(new int[] {
             -1,
@@ -1251,7 +1251,7 @@ namespace Ixrerio.UI.PLCompareMerge
             0,
             0,
             0});
-            this._textBoxUUPValTrg.Format = Core.UI.OldNBFormat.Decimal;
+            this._textBoxUUPValTrg.Format = Core.UI.OldNBFormat.Number;
             this._textBoxUUPValTrg.Location = new System.Drawing.Point(100, 70);
             this._textBoxUUPValTrg.MaxValue = new decimal(new int[] {
             -1,
@@ -1682,7 +1682,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			TransferItemDoc transItem = TransferItemDoc.Create();
 
 			transItem.GetFromPriceList(_info.Source, _sourceItem, _actCode,
-				ItemFlags.Default, _info.LaborEfficiencies);
+				ItemFlags.MatchOK, _info.LaborEfficiencies);
 
 			TransferItemActivitiesDoc transActs = transItem.ItemActivities;
 			TransferItemActivityDoc transAct;
@@ -1720,7 +1720,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			TransferItemDoc transItem = TransferItemDoc.Create();
 
 			transItem.GetFromPriceList(_info.Target, _targetItem, _actCode,
-				ItemFlags.Default, _info.LaborEfficiencies);
+				ItemFlags.MatchOK, _info.LaborEfficiencies);
 
 			TransferItemActivitiesDoc transActs = transItem.ItemActivities;
 			TransferItemActivityDoc transAct;

@@ -133,8 +133,8 @@ namespace Ixrerio.UI.PLCompareMerge
 
 			#region SmartList
 			_list.Initialize(xm8State);
-			_list.RemoveFromButtons(ButtonEnum.DuplicateButton, ButtonEnum.OpenButton, ButtonEnum.NewButton, ButtonEnum.DeleteButton, ButtonEnum.SaveButton);
-			_list.AddToButtons(ButtonEnum.SelectAllButton);
+			_list.RemoveFromButtons(ButtonEnum.DuplicateButton, ButtonEnum.OpenButton, ButtonEnum.NewButton, ButtonEnum.Delete, ButtonEnum.SaveButton);
+			_list.AddToButtons(ButtonEnum.SelectAll);
 			_list.Flags = SmartListModel.SLFlags.UseSelectionText | SmartListModel.SLFlags.NoExit;
 
 			_list.RemoveFromOptions(OptionEnum.Columns, OptionEnum.ExportRowsAsText, OptionEnum.PrintSmart, OptionEnum.PrintSmartTable, OptionEnum.Duplicate);
@@ -994,7 +994,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			// A missing side leaves its cells as DBNull, so the cell is blank.
 			row[_code.FieldName] = Xm8State.Translator.BurdenTaxDescToDisplay(result.Type);
 			BurdenTaxDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.PLDoc.BurdenTaxes.Get(result.Type, out doc))
 				{
@@ -1002,7 +1002,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcRate.FieldName] = (doc.Rate * .01).ToString("p3");
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.PLDoc.BurdenTaxes.Get(result.Type, out doc))
 				{
@@ -1016,7 +1016,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareWorkersCompResult) resultBase;
 			LaborComponentDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetLaborComponent(result.Code, out doc))
 				{
@@ -1035,7 +1035,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					}
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetLaborComponent(result.Code, out doc))
 				{
@@ -1058,7 +1058,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareFringeBenefitsResult) resultBase;
 			LaborComponentDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetLaborComponent(result.Code, out doc))
 				{
@@ -1068,7 +1068,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcAmount.FieldName] = doc.FringeBenefitsAmount.ToString(DOLLAR_FORMAT_STRING);
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetLaborComponent(result.Code, out doc))
 				{
@@ -1085,7 +1085,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareGeneralLiabilityResult) resultBase;
 			LaborComponentDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetLaborComponent(result.Code, out doc))
 				{
@@ -1093,7 +1093,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcRate.FieldName] = (doc.GeneralLiabilityPercent/100).ToString("p3");
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetLaborComponent(result.Code, out doc))
 				{
@@ -1108,7 +1108,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareLaborComponentResult) resultBase;
 			LaborComponentDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetLaborComponent(result.Code, out doc))
 				{
@@ -1127,7 +1127,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcDesc.FieldName] = Xm8State.Translator.CmpDescToDisplay(doc.Div, doc.Code, doc.Desc);
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetLaborComponent(result.Code, out doc))
 				{
@@ -1148,7 +1148,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareMaterialComponentResult) resultBase;
 			MaterialComponentDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetMaterialComponent(result.Code, out doc))
 				{
@@ -1158,7 +1158,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcDesc.FieldName] = Xm8State.Translator.CmpDescToDisplay(doc.Div, doc.Code, doc.Desc);
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetMaterialComponent(result.Code, out doc))
 				{
@@ -1175,7 +1175,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareEquipmentComponentResult) resultBase;
 			EquipmentComponentDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetEquipmentComponent(result.Code, out doc))
 				{
@@ -1185,7 +1185,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcDesc.FieldName] = Xm8State.Translator.CmpDescToDisplay(doc.Div, doc.Code, doc.Desc);
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetEquipmentComponent(result.Code, out doc))
 				{
@@ -1203,28 +1203,28 @@ namespace Ixrerio.UI.PLCompareMerge
 			var result = (PLCompareLaborSupportingEventResult) resultBase;
 
 			LaborSupportingEventDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetLaborSupportingEvent(result.Code, out doc))
 				{
 					// For labor supporting events, the three columns hold the BreakOut, Factor and
 					// NewConstruction rates. The description column is reused for NewConstruction,
 					// and SetDataColumns retitles those columns to match.
-					row[_srcRateValue.FieldName] = doc.GetRate(LaborEfficienciesType.BreakOut);
-					row[_srcRate.FieldName] = doc.GetRate(LaborEfficienciesType.BreakOut).ToString(THREE_PLACES_FORMAT_STRING);
-					row[_srcAmountValue.FieldName] = doc.GetRate(LaborEfficienciesType.Factor);
-					row[_srcAmount.FieldName] = doc.GetRate(LaborEfficienciesType.Factor).ToString(THREE_PLACES_FORMAT_STRING);
+					row[_srcRateValue.FieldName] = doc.GetRate(LaborEfficienciesType.RSRWithBreakout);
+					row[_srcRate.FieldName] = doc.GetRate(LaborEfficienciesType.RSRWithBreakout).ToString(THREE_PLACES_FORMAT_STRING);
+					row[_srcAmountValue.FieldName] = doc.GetRate(LaborEfficienciesType.RSRWithFactor);
+					row[_srcAmount.FieldName] = doc.GetRate(LaborEfficienciesType.RSRWithFactor).ToString(THREE_PLACES_FORMAT_STRING);
 					row[_srcDesc.FieldName] = doc.GetRate(LaborEfficienciesType.NewConstruction).ToString(THREE_PLACES_FORMAT_STRING);
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetLaborSupportingEvent(result.Code, out doc))
 				{
-					row[_trgRateValue.FieldName] = doc.GetRate(LaborEfficienciesType.BreakOut);
-					row[_trgRate.FieldName] = doc.GetRate(LaborEfficienciesType.BreakOut).ToString(THREE_PLACES_FORMAT_STRING);
-					row[_trgAmountValue.FieldName] = doc.GetRate(LaborEfficienciesType.Factor);
-					row[_trgAmount.FieldName] = doc.GetRate(LaborEfficienciesType.Factor).ToString(THREE_PLACES_FORMAT_STRING);
+					row[_trgRateValue.FieldName] = doc.GetRate(LaborEfficienciesType.RSRWithBreakout);
+					row[_trgRate.FieldName] = doc.GetRate(LaborEfficienciesType.RSRWithBreakout).ToString(THREE_PLACES_FORMAT_STRING);
+					row[_trgAmountValue.FieldName] = doc.GetRate(LaborEfficienciesType.RSRWithFactor);
+					row[_trgAmount.FieldName] = doc.GetRate(LaborEfficienciesType.RSRWithFactor).ToString(THREE_PLACES_FORMAT_STRING);
 					row[_trgDesc.FieldName] = doc.GetRate(LaborEfficienciesType.NewConstruction).ToString(THREE_PLACES_FORMAT_STRING);
 				}
 			}
@@ -1235,7 +1235,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareMaterialSupportingEventResult) resultBase;
 			MaterialSupportingEventDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetMaterialSupportingEvent(result.Code, out doc))
 				{
@@ -1245,7 +1245,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcRate.FieldName] = (doc.Rate*.01).ToString("p3");
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetMaterialSupportingEvent(result.Code, out doc))
 				{
@@ -1260,7 +1260,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareEquipmentSupportingEventResult) resultBase;
 			EquipmentSupportingEventDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetEquipmentSupportingEvent(result.Code, out doc))
 				{
@@ -1268,7 +1268,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcRate.FieldName] = doc.Rate.ToString(THREE_PLACES_FORMAT_STRING);
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetEquipmentSupportingEvent(result.Code, out doc))
 				{
@@ -1309,7 +1309,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			}
 			row[_code.FieldName] = Xm8State.Translator.ItemCodeToDisplay(Item.BuildCode(cat, sel));
 
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetItem(cat, sel, out doc))
 				{
@@ -1325,7 +1325,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcDesc.FieldName] = Xm8State.Translator.ItemDescToDisplay(cat, sel, doc.Description);
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetItem(cat, sel, out doc))
 				{
@@ -1350,7 +1350,7 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			var result = (PLCompareLaborMinimumResult) resultBase;
 			PlMinimumDoc doc;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Source.GetLaborMinGroupByKey(result.Key, out doc))
 				{
@@ -1359,7 +1359,7 @@ namespace Ixrerio.UI.PLCompareMerge
 					row[_srcDesc.FieldName] = doc.Description;
 				}
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				if (_mergeInfo.Target.GetLaborMinGroupByKey(result.Key, out doc))
 				{
@@ -1706,11 +1706,11 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			LaborComponentDoc sourceDoc = null;
 			LaborComponentDoc targetDoc = null;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Source.GetLaborComponent(result.Code, out sourceDoc);
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Target.GetLaborComponent(result.Code, out targetDoc);
 			}
@@ -1731,11 +1731,11 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			MaterialComponentDoc sourceDoc = null;
 			MaterialComponentDoc targetDoc = null;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Source.GetMaterialComponent(result.Code, out sourceDoc);
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Target.GetMaterialComponent(result.Code, out targetDoc);
 			}
@@ -1754,11 +1754,11 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			EquipmentComponentDoc sourceDoc = null;
 			EquipmentComponentDoc targetDoc = null;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Source.GetEquipmentComponent(result.Code, out sourceDoc);
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Target.GetEquipmentComponent(result.Code, out targetDoc);
 			}
@@ -1801,11 +1801,11 @@ namespace Ixrerio.UI.PLCompareMerge
 				sel = result.Sel;
 				act = result.Act;
 			}
-			if (res.ExistsIn == PLCompareExistsIn.IsInSource || res.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (res.ExistsIn == PLCompareExistsIn.Source || res.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Source.GetItem(cat, sel, out sourceDoc);
 			}
-			if (res.ExistsIn == PLCompareExistsIn.IsInTarget || res.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (res.ExistsIn == PLCompareExistsIn.Target || res.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Target.GetItem(cat, sel, out targetDoc);
 			}
@@ -1823,11 +1823,11 @@ namespace Ixrerio.UI.PLCompareMerge
 		{
 			PlMinimumDoc sourceDoc = null;
 			PlMinimumDoc targetDoc = null;
-			if (result.ExistsIn == PLCompareExistsIn.IsInSource || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Source || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Source.GetLaborMinGroupByKey(result.Key, out sourceDoc);
 			}
-			if (result.ExistsIn == PLCompareExistsIn.IsInTarget || result.ExistsIn == PLCompareExistsIn.IsInBoth)
+			if (result.ExistsIn == PLCompareExistsIn.Target || result.ExistsIn == PLCompareExistsIn.Both)
 			{
 				_mergeInfo.Target.GetLaborMinGroupByKey(result.Key, out targetDoc);
 			}
@@ -1953,7 +1953,7 @@ namespace Ixrerio.UI.PLCompareMerge
 			if (okToPrint)
 			{
 				var ab = new PLCompareAB(_mergeInfo, Xm8State.Translator);
-				PrintLibUI.GenerateReport(Xm8State, presetName, ab, print ? PrintFormat.Print : PrintFormat.PrintPreview, this, "", true, false, null);
+				PrintLibUI.GenerateReport(Xm8State, presetName, ab, print ? PrintFormat.Print : PrintFormat.Preview, this, "", true, false, null);
 			}
 		}
 	}

@@ -1,7 +1,6 @@
 using System;
 using Core.Data.Res;
 using Core.Interface;
-using Core.Interface.Data;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.UI;
@@ -110,7 +109,7 @@ namespace Ixrerio.UI.PLCompareMerge
                 info.Created = new XWDateTime(true);
                 info.Modified = new XWDateTime(true);
                 info.User = Xm8State.UserCode;
-                info.CreationType = PLInfoDoc.PLCreationType.MergeCopy;
+                info.CreationType = PLInfoDoc.PLCreationType.CompareMerge;
                 // A null first argument is used for a new list, and true is used when overwriting
                 // the target.
                 var topLevelDestExists = PLTbl.AddOrUpdateDoc(null, DestPLName, Target.PLDoc);
@@ -118,7 +117,7 @@ namespace Ixrerio.UI.PLCompareMerge
                 // save stops before CreatedNewPL or NewPLDoc are set.
                 if (!topLevelDestExists)
                 {
-                    MessageBoxOld.WarningNoParent(RS.PL_COMP_MERGE_PL_EXISTS(DestPLName));
+                    MessageBoxOld.WarningNoParent(Ixrerio.Data.Res.RS.PL_COMP_MERGE_PL_EXISTS(DestPLName));
                     return false;
                 }
                 CreatedNewPL = true;

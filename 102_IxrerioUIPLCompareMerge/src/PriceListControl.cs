@@ -432,7 +432,7 @@ namespace Ixrerio.UI.PLCompareMerge
             _sourceRec = null;
             // The source name must be non-empty to be looked up, while the target only has to be
             // non-null. When the lookup fails, the record stays null and its label is blanked.
-            if (!String.IsNullOrEmpty(sourcePlName) && _mergeInfo.PLTbl.Get(sourcePlName, ref _sourceRec))
+            if (!String.IsNullOrEmpty(sourcePlName) && _mergeInfo.PLTbl.Get(sourcePlName, out _sourceRec))
             {
                 _sourcePLName.Text = _sourceRec.Description;
             }
@@ -444,7 +444,7 @@ namespace Ixrerio.UI.PLCompareMerge
 
             String targetPlName = (String)_targetPL.SelectedItem;
             _targetRec = null;
-            if (targetPlName != null && _mergeInfo.PLTbl.Get(targetPlName, ref _targetRec))
+            if (targetPlName != null && _mergeInfo.PLTbl.Get(targetPlName, out _targetRec))
             {
                 targetDesc = _targetRec.Description;
                 _targetPLName.Text = targetDesc;
@@ -569,13 +569,13 @@ namespace Ixrerio.UI.PLCompareMerge
             // LaborEfficiencies unchanged if none is checked.
             switch (_mergeInfo.LaborEfficiencies)
             {
-                case LaborEfficienciesType.Factor:
+                case LaborEfficienciesType.RSRWithFactor:
                     _labEffChoice1.Checked = true;
                     break;
-                case LaborEfficienciesType.Breakout:
+                case LaborEfficienciesType.RSRWithBreakout:
                     _labEffChoice2.Checked = true;
                     break;
-                case LaborEfficienciesType.New:
+                case LaborEfficienciesType.NewConstruction:
                     _labEffChoice3.Checked = true;
                     break;
             }
@@ -707,11 +707,11 @@ namespace Ixrerio.UI.PLCompareMerge
             _mergeInfo.DestPLName = _newMergePL.Text;
             _mergeInfo.DestPLProfileCode = GetProfileCode();
             if (_labEffChoice1.Checked)
-                _mergeInfo.LaborEfficiencies = LaborEfficienciesType.Factor;
+                _mergeInfo.LaborEfficiencies = LaborEfficienciesType.RSRWithFactor;
             else if (_labEffChoice2.Checked)
-                _mergeInfo.LaborEfficiencies = LaborEfficienciesType.Breakout;
+                _mergeInfo.LaborEfficiencies = LaborEfficienciesType.RSRWithBreakout;
             else if (_labEffChoice3.Checked)
-                _mergeInfo.LaborEfficiencies = LaborEfficienciesType.New;
+                _mergeInfo.LaborEfficiencies = LaborEfficienciesType.NewConstruction;
             if (_mergeNewChoice.Checked && !Ixrerio.Data.ValidData.IsValidPLName(_mergeInfo.DestPLName))
             {
                 MessageBoxOld.Warning(this, Ixrerio_Resx.RS.INVALID_PL_NAME);

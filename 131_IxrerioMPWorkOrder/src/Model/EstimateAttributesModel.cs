@@ -21,8 +21,8 @@ namespace Ixrerio.MP.WorkOrder.Model
             // apply immediately.
             _selectedDivisions = EstAttributes.SelectedDivisions;
 
-            HomeownerCheckboxVisible = State.IsAvailable(Core.Interface.ITables.AvailableEnum.WO_HO_DONE_BY);
-            RepairedByHeader = State.IsAvailable(Core.Interface.ITables.AvailableEnum.WO_CREATE_FORMAT_INDUSTRY) ? RS.WO_UI_WORK_DONE_BY : RS.REPAIRED_BY;
+            HomeownerCheckboxVisible = State.IsAvailable(Core.Interface.ITables.AvailableEnum.HomeownerItem);
+            RepairedByHeader = State.IsAvailable(Core.Interface.ITables.AvailableEnum.WorkDoneByLabel) ? RS.WO_UI_WORK_DONE_BY : RS.REPAIRED_BY;
 
             // Enabled state and blank mode are read once here; later changes do not reach the
             // grid.

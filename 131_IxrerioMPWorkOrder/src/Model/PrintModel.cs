@@ -38,10 +38,10 @@ public class PrintModel : WorkOrderDataModel
     SetupPriceInfo();
     LoadPriceInfo();
 
-    // Any stored paper type outside the ALL..NONE range is reset to ALL so the print page always
-    // starts from a known letterhead choice.
-    if (this.PaperType < LetterHeadEnum.ALL || this.PaperType > LetterHeadEnum.NONE)
-      this.PaperType = LetterHeadEnum.ALL;
+    // Any stored paper type outside the Plain..LetterHead range is reset to LetterHead (on all
+    // pages) so the print page always starts from a known letterhead choice.
+    if (this.PaperType < LetterHeadEnum.Plain || this.PaperType > LetterHeadEnum.LetterHead)
+      this.PaperType = LetterHeadEnum.LetterHead;
   }
 
 #endregion Constructors
@@ -79,7 +79,7 @@ public class PrintModel : WorkOrderDataModel
 
     objReportTemplate.GetSelecitonItemsAsync (
       State.CompanyType, State.Xm8Tables.Profile,
-      new[] {TemplateTypeEnum.ProjWorkOrder, TemplateTypeEnum.ProjPunchList},
+      new[] {TemplateTypeEnum.Workorder, TemplateTypeEnum.ProjPunchList},
       onComplete);
   }
 
@@ -135,9 +135,9 @@ public class PrintModel : WorkOrderDataModel
   {
     EstData estData = Data.WorkOrderEDPL.ED;
     WorkOrderAccum acc = new WorkOrderAccum (Data, false, estData);
-    // With M_AND_P the overhead row is relabelled as margin or markup items, following the
+    // With MarginAndMarkup the overhead row is relabelled as margin or markup items, following the
     // IsMargin setting.
-    if (State.IsAvailable (AvailableEnum.M_AND_P))
+    if (State.IsAvailable (AvailableEnum.MarginAndMarkup))
       Overhead.VariableName = Data.WorkOrderInfo.SetupInfo.IsMargin ? RS.WO_UI_MARGIN_ITEMS : RS.WO_UI_MARKUP_ITEMS;
 
     double subTotalOp = acc.ItemTotalAddon;
@@ -178,7 +178,7 @@ public class PrintModel : WorkOrderDataModel
 
   private void SetupPriceInfo ()
   {
-    bool alt = State.IsAvailable (AvailableEnum.M_AND_P);
+    bool alt = State.IsAvailable (AvailableEnum.MarginAndMarkup);
 
     SubtotalNonOP = new PriceInfo {
       VariableName = alt ? RS.WO_UI_PRINT_NON_MM_ITEMS : RS.WO_UI_NON_O_AND_P

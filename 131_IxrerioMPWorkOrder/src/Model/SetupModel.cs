@@ -14,10 +14,12 @@ using Ixrerio.MP.WorkOrder.Presenter;
 
 namespace Ixrerio.MP.WorkOrder.Model
 {
+#if false // A repeat of ../CategoryItem.cs with fewer members; the models and presenters share that fuller class.
   public class CategoryItem {
   public string Code { get; set; }
   public string Description { get; set; }
 }
+#endif
 
 
 public class SetupModel : WorkOrderDataModel
@@ -36,7 +38,7 @@ public class SetupModel : WorkOrderDataModel
     PhoneItems = new ObservableCollection<PhoneItem>();
     LoadSelectedCompany (ContDoc);
 
-    if (State.IsAvailable (AvailableEnum.M_AND_P)) {
+    if (State.IsAvailable (AvailableEnum.MarginAndMarkup)) {
       MarginAndMarkupVisible = true;
       OverheadProfitVisible = false;
     } else {

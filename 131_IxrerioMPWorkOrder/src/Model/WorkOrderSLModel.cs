@@ -37,8 +37,10 @@ namespace Ixrerio.MP.WorkOrder.Model
         private bool _isBusy;
 
         public WorkOrderSLModel(SLFlags? flags, EDPL connectedEDPL)
-            : base(flags)
+            : base(SmartListIDEnum.StateNotSavedID)
         {
+            if (flags.HasValue)
+                Flags = flags.Value;
             // ConnectedEDPL must be set before InitList and PopulateData, because both read it.
             // PopulateData also has to run before EnableDisableRowContextMenu, which looks at
             // ListData.Count.
@@ -141,7 +143,7 @@ namespace Ixrerio.MP.WorkOrder.Model
         public void PopulateData()
         {
             List<SmartListRow> rows = new List<SmartListRow>();
-            foreach (var projWorkOrder in ConnectedEDPL.ED.ProjWorkOrders)
+            foreach (ProjWorkOrderDoc projWorkOrder in ConnectedEDPL.ED.ProjWorkOrders)
             {
                 WorkOrderSLRow slRow = new WorkOrderSLRow(projWorkOrder.Name, projWorkOrder.Company,
                     projWorkOrder.Contact);
@@ -221,7 +223,7 @@ namespace Ixrerio.MP.WorkOrder.Model
                 if (ConnectedEDPL.ED.Xm8Tables.Core.ReportTemplate.Get(templateName, out templateRec))
                 {
                     string culture = ConnectedEDPL.Translator.Culture;
-                    var template = new ParseTemplate(new BidComparisonAB(ConnectedEDPL.ED, wos), new ReportDocExt(templateRec.DocRec.Doc), culture);
+                    var template = new ParseTemplate(new BidComparisonAB(ConnectedEDPL.ED, wos), new ReportDocExt(templateRec.DocRec.Doc), culture, null);
                     template.Orientation = PaperOrientation.Landscape;
                     template.Run();
                     // PrintTemplate is invoked directly, so it must be attached before the menu

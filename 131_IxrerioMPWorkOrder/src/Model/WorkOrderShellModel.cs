@@ -24,11 +24,11 @@ public class WorkOrderShellModel : SetupShellModel
   {
     Data = woData;
     // The pages are added in the order they appear in the shell.
-    Pages.Add (new SetupShellPage (RsSetupPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE));
-    Pages.Add (new SetupShellPage (RsEstAttrPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE));
-    Pages.Add (new SetupShellPage (RsNotesPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE));
-    Pages.Add (new SetupShellPage (RsItemListPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE));
-    Pages.Add (new SetupShellPage (RsPrintPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE));
+    Pages.Add (new SetupShellPage (RsSetupPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE, null));
+    Pages.Add (new SetupShellPage (RsEstAttrPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE, null));
+    Pages.Add (new SetupShellPage (RsNotesPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE, null));
+    Pages.Add (new SetupShellPage (RsItemListPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE, null));
+    Pages.Add (new SetupShellPage (RsPrintPage, DEFAULT_IMAGE_SOURCE, SELECTED_IMAGE_SOURCE, null));
     OkCancelHelpButtonAlignment = HorizontalAlignment.Right;
     // Right-to-left flow with right alignment puts the buttons in the shell's right-hand corner.
     OkCancelHelpFlowDirection = FlowDirection.RightToLeft;

@@ -83,18 +83,18 @@ namespace Ixrerio.MP.WorkOrder.Presenter
                 _model.WorkOrderData.ApplySelectedFilters();
                 string selectedTemplateName = _selectedTemplate.Name;
                 string culture = _model.WorkOrderData.ConnectedEDPL.Translator.Culture;
-                ReportDocExt reportDoc = new ReportDocExt(_model.EstData.Xm8Tables.Core.ReportTemplate.GetReportDoc(selectedTemplateName));
-                ParseTemplate template = new ParseTemplate(new Rpt.ProjAB.WorkOrderAB(_model.WorkOrderData), reportDoc , culture);
+                Core.Rpt.Data.ReportDocExt reportDoc = new Core.Rpt.Data.ReportDocExt(_model.EstData.Xm8Tables.Core.ReportTemplate.GetReportDoc(selectedTemplateName));
+                ParseTemplate template = new ParseTemplate(new Rpt.ProjAB.WorkOrderAB(_model.WorkOrderData), reportDoc , culture, null);
                 template.Run();
                 SysAction.RunAction(ShowPrintPreview, template, _model.EstData.Xm8State);
                 // Usage is counted only when a preview actually ran.
-                Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.WorkOrderMain);
+                Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.WorkOrder);
             }
         }
 
         private void LoadReportTemplates()
         {
-            _model.EstData.Xm8State.CoreTables.ReportTemplate.GetSelecitonItemsAsync(_model.EstData.Xm8State.CompanyType, _model.EstData.Info.ProfileCode, Core.Data.TemplateTypeEnum.WorkOrder,
+            _model.EstData.Xm8State.CoreTables.ReportTemplate.GetSelecitonItemsAsync(_model.EstData.Xm8State.CompanyType, _model.EstData.Info.ProfileCode, new[] { Core.Data.TemplateTypeEnum.Workorder },
                 (List<ReportTemplateSelectionItem> items) =>
                 {
                     items.ForEach((ReportTemplateSelectionItem item) =>

@@ -93,7 +93,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
             {
                 var userCode = State.UserCode;
                 DefaultCats = new WorkOrderCatsDoc();
-                State.Xm8Tables.UserProfileData.GetAsync(userCode, UserProfileDataType.DefaultCategories, (success, docBytes) =>
+                State.Xm8Tables.UserProfileData.GetAsync(userCode, UserProfileDataType.WorkOrderDefaultCategoryPercentage, (success, docBytes) =>
                 {
                     if (success)
                         DefaultCats.Load(docBytes, true);
@@ -135,7 +135,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
                 // CurrentCats untouched.
                 var catsView = new WorkOrderCatsDoc(CurrentCats);
 
-                foreach (var catView in catsView)
+                foreach (WorkOrderCatDoc catView in catsView)
                 {
                     WorkOrderCatDoc catDefault;
                     if (DefaultCats.Get(catView.Code, out catDefault))
@@ -170,7 +170,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
 
             byte[] bytes;
             DefaultCats.Save(out bytes, true);
-            State.Xm8Tables.UserProfileData.AddOrUpdateAsync(null, State.UserCode, UserProfileDataType.DefaultCategories, bytes, success =>
+            State.Xm8Tables.UserProfileData.AddOrUpdateAsync(null, State.UserCode, UserProfileDataType.WorkOrderDefaultCategoryPercentage, bytes, success =>
             {
                 if(!success)
                      SendWarning(RS.WO_UI_DEF_CAT_PERC_FORM_DEF_CAT_NOT_SAVED);

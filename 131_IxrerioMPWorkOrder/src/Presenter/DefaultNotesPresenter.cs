@@ -102,7 +102,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
         private void AddOrUpdateNote(bool isUpdating, string codeText, string descriptionText, DefaultNoteDoc noteDoc)
         {
             byte[] docBytes;
-            if (!noteDoc.Save(out docBytes))
+            if (!XactDoc.Save(noteDoc, out docBytes))
             {
                 SendWarning(RS.WO_UI_DEF_NOTS_FORM_ERR_ADD_NOTE(codeText ?? "<null>"));
                 return;

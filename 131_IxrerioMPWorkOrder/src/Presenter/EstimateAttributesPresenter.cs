@@ -3,7 +3,6 @@ using System.Windows;
 using Core.MP.Model;
 using Core.Sys;
 using Ixrerio.MP.WorkOrder.Model;
-using Ixrerio.MP.WorkOrder.View;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
 using Ixrerio.Data.ProjDoc;
@@ -320,7 +319,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
             // The dialog starts from the categories currently in scope: every category when all
             // groupings are chosen, otherwise only those of the stored room marks.
             var currentCats = woCategories.AllGrouping ? _model.Data.WorkOrderInfo.EstAttributes.Categories : _model.Data.GetFilteredCategories( new GroupMarks( woCategories.MarkedGrouping ) );
-			_model.Data.ConnectedEDPL.GetValidCategoriesListAsync( Core.Data.LabelFilters.Categories
+			_model.Data.ConnectedEDPL.GetValidCategoriesListAsync( Core.Data.LabelFilters.Cat
                                                     , ( cats ) =>
                                                                 {
                                                                     var model = new DefaultCatPercentModel( currentCats, cats, !_model.IsEnabled, _model.State );

@@ -797,7 +797,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
                 // entirely.
                 if (sumItemDoc.Act == "&")
                 {
-                    eda.SUM_WODeleteActivity(sumItemDoc, act, true, ref laborMinutes);
+                    eda.SUM_WODeleteActivity(sumItemDoc, act, true, out laborMinutes);
                 }
                 else
                 {
@@ -905,8 +905,8 @@ namespace Ixrerio.MP.WorkOrder.Presenter
                     }
 
                     // unitprice and extended cost NOT rounded to the correct number of decimal places
-                    woData.GetSummaryItemInfo(item, act, ref newLaborHours, ref newQuantity,
-                        ref newUnitPrice, ref newUnit, ref newExtPrice);
+                    woData.GetSummaryItemInfo(item, act, out newLaborHours, out newQuantity,
+                        out newUnitPrice, out newUnit, out newExtPrice);
 
                     row.LaborHours = newLaborHours;
                     row.Quantity = newQuantity;
@@ -988,7 +988,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
             value = value.Trim();
             // remove currencies and commas BEFORE converting, else the value is not parsed
             value = SysConvert.RemoveCurrenciesAndCommas(value);
-            if (value.Length > 0 && SysConvert.UIStringToDouble(value, ref number))
+            if (value.Length > 0 && SysConvert.UIStringToDouble(value, out number))
                 return true;
 
             number = 0;

@@ -7,18 +7,14 @@ using System.Windows.Controls;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP;
-using Core.MP.Data;
-using Core.MP.Global;
 using Core.MP.ViewModel;
 using Core.Rpt.Data;
 using Core.Sys;
 using Core.Sys.ButtonControllers;
-using Core.Sys.Logging;
 using Core.Sys.ScaledXML;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.WorkOrder;
-using Ixrerio.Busi.EDPL.BaseClasses;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
@@ -187,7 +183,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
             result.Add(new ContextMenuController(builtin, builtin, this.OnPdfClicked));
 
             // Email is offered only when the state allows it. PDF export is always present.
-            if (_model.State.IsAvailable(AvailableEnum.CanEmailFromIXRERIO))
+            if (_model.State.IsAvailable(AvailableEnum.PrintUIAttachToEmail))
             {
                 builtin = Ixrerio.Data.Res.RS.EMAIL_PDF;
                 result.Add(new ContextMenuController(builtin, builtin, this.OnEmailClicked));
@@ -233,12 +229,12 @@ namespace Ixrerio.MP.WorkOrder.Presenter
 
         private void OnPrintClicked()
         {
-            this.Print(PrintFormat.PrintPreview, "", null);
+            this.Print(PrintFormat.Print, "", null);
         }
 
         private void OnViewClicked()
         {
-            this.Print(PrintFormat.View, "", null);
+            this.Print(PrintFormat.Preview, "", null);
         }
 
         /// <summary>
@@ -363,7 +359,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
                 this.PrintSelectionItems.Clear();
                 while (sect != null)
                 {
-                    if (sect.Tag == ReportDoc.ELE_SECTION && sect.GetStringAttribute(ReportDoc.ATTR_DESC, ref desc))
+                    if (sect.Tag == ReportDoc.ELE_SECTION && sect.GetStringAttribute(ReportDoc.ATTR_DESC, out desc))
                     {
                         var description = new MultiLangString(desc);
 
@@ -377,11 +373,11 @@ namespace Ixrerio.MP.WorkOrder.Presenter
                         {
                             var found = restrictedSelections.Any(estSetting => string.Compare(estSetting, engDesc, StringComparison.CurrentCultureIgnoreCase) == 0);
                             // Tag holds the raw multi-language description.
-                            this.PrintSelectionItems.Add(new CheckBoxController(buttonDesc, this.UpdatePrintButtons) { Tag = desc, IsChecked = !found });
+                            this.PrintSelectionItems.Add(new CheckBoxController(buttonDesc, this.UpdatePrintButtons, null) { Tag = desc, IsChecked = !found });
                         }
                         else
                         {
-                            this.PrintSelectionItems.Add(new CheckBoxController(buttonDesc, this.UpdatePrintButtons) { Tag = desc, IsChecked = true });
+                            this.PrintSelectionItems.Add(new CheckBoxController(buttonDesc, this.UpdatePrintButtons, null) { Tag = desc, IsChecked = true });
                         }
                     }
                     sect = sect.NextSib;

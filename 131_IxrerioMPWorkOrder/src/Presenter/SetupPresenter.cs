@@ -62,7 +62,7 @@ namespace Ixrerio.MP.WorkOrder.Presenter
 
             // Fills the two country maps by ref; they must be filled before AddressItem is built,
             // since the address takes both maps.
-            Core.Data.Countries.GetCountryInfo(((ICoreState)model.Data.WorkOrderEDPL.ED.Xm8State).IsAvailable(AvailableEnum.Countries), ref _countryToStateMap, ref _countryToDisplayNameMap);
+            Core.Data.Countries.GetCountryInfo(((ICoreState)model.Data.WorkOrderEDPL.ED.Xm8State).IsAvailable(AvailableEnum.MultipleCountriesSupport), out _countryToStateMap, out _countryToDisplayNameMap);
 
             Address = new AddressItem(jobAddressInfo, _translator.AddressTypeDescToDisplay(jobAddressInfo.Type), _countryToDisplayNameMap,
                 _countryToStateMap, false);
@@ -80,9 +80,10 @@ namespace Ixrerio.MP.WorkOrder.Presenter
 
         private void OnContractorClick()
         {
-            var contractorModel = new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.Contractor);
+            var contractorModel = new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.XM8ContractorSmartListID);
+            // The list shows its New button unless SL_NO_ADD is set.
             contractorModel.Initialize(_model.State.Xm8Tables.Company, _model.State, _model.State.Translator,
-                new[] { ContractorCodeText }, SmartListModel.SLFlags.HasNewButton);
+                new[] { ContractorCodeText }, SmartListModel.SLFlags.SL_NONE);
 
             var presenter = new ContactSmartListPresenter(contractorModel);
             presenter.WindowClosedEvent += returnedModel =>

@@ -10,6 +10,8 @@ namespace Core.MP.Model
         Rate,
         Number,
         // Named by 067, which no version of the enum held; added at the end, no number moved.
-        F0104
+        F0104,
+        // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
+        MasterFormat
     }
 }
