@@ -41,21 +41,7 @@ namespace Ixrerio.Busi.EstimateData
         public static void GetRegionSettingsDocAsync([NotNull] IXm8State xm8State, [NotNull] string regionName, bool isSystem,
             [CanBeNull] RegionSettingsContainerDoc container, [NotNull] System.Action<RegionSettingsDoc> onComplete)
         {
-            RegionSettingsDoc doc;
-            if (container == null)
-                container = GetRegionSettingsContainerDoc(xm8State, isSystem);
-            if (container.GetFirst(out doc))
-            {
-                do
-                {
-                    if (doc.Name == regionName)
-                    {
-                        onComplete(doc);
-                        return;
-                    }
-                } while (container.GetNext(ref doc));
-            }
-            onComplete(null);
+            onComplete(Find(container ?? GetRegionSettingsContainerDoc(xm8State, isSystem), doc => doc.Name == regionName));
         }
 
         // Named by Ixrerio.MP.Proj's preference dialog and region settings pages, like GetRegionSettingsDocAsync;
@@ -91,19 +77,8 @@ namespace Ixrerio.Busi.EstimateData
                 return;
             }
             RegionSettingsContainerDoc container = GetRegionSettingsContainerDoc(xm8State, isSystem);
-            RegionSettingsDoc stored;
-            RegionSettingsDoc match = null;
-            if (container.GetFirst(out stored))
-            {
-                do
-                {
-                    if (doc.Created != default(System.DateTime) ? stored.Created == doc.Created : stored.Name == doc.Name)
-                    {
-                        match = stored;
-                        break;
-                    }
-                } while (container.GetNext(ref stored));
-            }
+            RegionSettingsDoc match = Find(container,
+                stored => doc.Created != default(System.DateTime) ? stored.Created == doc.Created : stored.Name == doc.Name);
             if (match != null)
             {
                 container.Add(match, doc);
@@ -122,21 +97,8 @@ namespace Ixrerio.Busi.EstimateData
         public static void GetDefaultRegionSettingsDocAsync([NotNull] IXm8State xm8State, bool isSystem,
             [CanBeNull] RegionSettingsContainerDoc container, [NotNull] System.Action<RegionSettingsDoc> onComplete)
         {
-            RegionSettingsDoc doc;
-            if (container == null)
-                container = GetRegionSettingsContainerDoc(xm8State, isSystem);
-            if (container.GetFirst(out doc))
-            {
-                do
-                {
-                    if (doc.IsDefaultRegion)
-                    {
-                        onComplete(doc);
-                        return;
-                    }
-                } while (container.GetNext(ref doc));
-            }
-            onComplete(CreateNewDefaultRegionSettings(xm8State, isSystem));
+            onComplete(Find(container ?? GetRegionSettingsContainerDoc(xm8State, isSystem), doc => doc.IsDefaultRegion)
+                ?? CreateNewDefaultRegionSettings(xm8State, isSystem));
         }
 
         /// <summary>
@@ -147,22 +109,10 @@ namespace Ixrerio.Busi.EstimateData
             [NotNull] string zipCode, [CanBeNull] string originalRegionName, bool isSystem, [CanBeNull] RegionSettingsContainerDoc container,
             [NotNull] System.Action<bool, RegionSettingsDoc> onComplete)
         {
-            RegionSettingsDoc doc;
-            if (container == null)
-                container = GetRegionSettingsContainerDoc(xm8State, isSystem);
-            if (container.GetFirst(out doc))
-            {
-                do
-                {
-                    if (IsOtherRegionOfCountry(doc, countryCode, originalRegionName)
-                        && Prefix(zipCode, doc.ZipStart).CompareTo(doc.ZipStart) >= 0 && Prefix(zipCode, doc.ZipEnd).CompareTo(doc.ZipEnd) <= 0)
-                    {
-                        onComplete(true, doc);
-                        return;
-                    }
-                } while (container.GetNext(ref doc));
-            }
-            onComplete(false, null);
+            RegionSettingsDoc found = Find(container ?? GetRegionSettingsContainerDoc(xm8State, isSystem),
+                doc => IsOtherRegionOfCountry(doc, countryCode, originalRegionName)
+                    && Prefix(zipCode, doc.ZipStart).CompareTo(doc.ZipStart) >= 0 && Prefix(zipCode, doc.ZipEnd).CompareTo(doc.ZipEnd) <= 0);
+            onComplete(found != null, found);
         }
 
         /// <summary>
@@ -173,22 +123,26 @@ namespace Ixrerio.Busi.EstimateData
             [NotNull] string startZip, [NotNull] string endZip, [CanBeNull] string originalRegionName, bool isSystem,
             [CanBeNull] RegionSettingsContainerDoc container, [NotNull] System.Action<bool, RegionSettingsDoc> onComplete)
         {
+            RegionSettingsDoc found = Find(container ?? GetRegionSettingsContainerDoc(xm8State, isSystem),
+                doc => IsOtherRegionOfCountry(doc, countryCode, originalRegionName)
+                    && Prefix(doc.ZipStart, startZip).CompareTo(startZip) >= 0 && Prefix(doc.ZipEnd, endZip).CompareTo(endZip) <= 0);
+            onComplete(found != null, found);
+        }
+
+        /// <summary>The first region of the container that matches, or null.</summary>
+        [CanBeNull]
+        private static RegionSettingsDoc Find([NotNull] RegionSettingsContainerDoc container, [NotNull] System.Func<RegionSettingsDoc, bool> match)
+        {
             RegionSettingsDoc doc;
-            if (container == null)
-                container = GetRegionSettingsContainerDoc(xm8State, isSystem);
             if (container.GetFirst(out doc))
             {
                 do
                 {
-                    if (IsOtherRegionOfCountry(doc, countryCode, originalRegionName)
-                        && Prefix(doc.ZipStart, startZip).CompareTo(startZip) >= 0 && Prefix(doc.ZipEnd, endZip).CompareTo(endZip) <= 0)
-                    {
-                        onComplete(true, doc);
-                        return;
-                    }
+                    if (match(doc))
+                        return doc;
                 } while (container.GetNext(ref doc));
             }
-            onComplete(false, null);
+            return null;
         }
 
         private static bool IsOtherRegionOfCountry([NotNull] RegionSettingsDoc doc, [NotNull] string countryCode, [CanBeNull] string originalRegionName)
