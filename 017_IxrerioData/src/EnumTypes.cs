@@ -360,6 +360,10 @@ namespace Ixrerio.Data
 		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
 		Normal = 15,
 		Takeoff = 16,
+		// Named by 132 (Ixrerio.UI.ThirdParty), which no version of the enum held; added at the end, no number moved.
+		ProjDoc = 17,
+		// Named by 142 (Ixrerio.MP.EWD: the pricing inventory's price list lookups), which no version of the enum held; added at the end, no number moved.
+		Pricelist = 18,
 	}
 
 	#endregion (LaborEfficienciesType)

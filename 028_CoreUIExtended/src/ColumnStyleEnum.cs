@@ -35,6 +35,9 @@ namespace Core.UI.Extended
         Money,
         Key,
         AlwaysIncrementForBlanks,
-        RightLine
+        RightLine,
+        // Named by 029 (Ixrerio.UI.Reporting's estimate list), which no version of the enum held; added at the end, no number moved.
+        NoPrefCtl,
+        XML
     }
 }

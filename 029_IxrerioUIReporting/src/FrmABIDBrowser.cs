@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using Ixrerio.UI.WinForms;
 using Core.Data;
+using ABID = Jalterel.Core.Project.AnswerBase.ABID;
 
 namespace Ixrerio.UI.Reporting
 {

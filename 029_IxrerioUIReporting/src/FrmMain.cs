@@ -116,7 +116,7 @@ namespace Ixrerio.UI.Reporting
 
 		List<ToolStripMenuItem> _languageMenuItems = new List<ToolStripMenuItem>();
 
-		private TemplateTypeEnum _lastRptTmpListType = TemplateTypeEnum.WorkOrder;
+		private TemplateTypeEnum _lastRptTmpListType = TemplateTypeEnum.Workorder;
 
 		private StatusBar reportStatusBar;
 		private MenuStrip menuStrip1;
@@ -315,7 +315,7 @@ namespace Ixrerio.UI.Reporting
 			// English is always available and has no menu item.
 			//---------------------------------------
 			// French (Canada)
-			if (Xm8State.IsAvailable(AvailableEnum.LanguagePreferenceInstalledFrCa) ||
+			if (Xm8State.IsAvailable(AvailableEnum.LangAvailableFrCA) ||
 				CanModifyPermanentTemplates)
 			{
 				var frCA = new ToolStripMenuItem();
@@ -329,7 +329,7 @@ namespace Ixrerio.UI.Reporting
 			}
 			//---------------------------------------
 			// Spanish (Mexico)
-			if (Xm8State.IsAvailable(AvailableEnum.LanguagePreferenceInstalledMxEs) ||
+			if (Xm8State.IsAvailable(AvailableEnum.LangAvailableEsMX) ||
 				CanModifyPermanentTemplates)
 			{
 				var esMX = new ToolStripMenuItem();
@@ -343,7 +343,7 @@ namespace Ixrerio.UI.Reporting
 			}
 			//---------------------------------------
 			// Dutch
-			if (Xm8State.IsAvailable(AvailableEnum.LanguagePreferenceInstalledNlNl) ||
+			if (Xm8State.IsAvailable(AvailableEnum.LangAvailableNlNL) ||
 				CanModifyPermanentTemplates)
 			{
 				var nlNL = new ToolStripMenuItem();
@@ -865,7 +865,7 @@ namespace Ixrerio.UI.Reporting
 			// inch items from the designer. None are checked after this.
 			gridSizeButton.DropDownItems.Clear();
 			List<ToolStripMenuItem> menus = new List<ToolStripMenuItem>();
-			if (CoreState.IsAvailable(AvailableEnum.LanguagePreferenceMeasurementMetric))
+			if (CoreState.IsAvailable(AvailableEnum.MetricMeasurements))
 			{
 				menus.Add(new ToolStripMenuItem("0.25 cm"));
 				menus.Add(new ToolStripMenuItem("0.50 cm"));
@@ -1013,7 +1013,7 @@ namespace Ixrerio.UI.Reporting
 				MessageBoxOld.Info(this, RS.REP_UI_SELECT_A_PROFILE);
 				return;
 			}
-			if (_palette.SelectedType == DefinitionTypeEnum.NotApplicable)
+			if (_palette.SelectedType == DefinitionTypeEnum.None)
 			{
 				MessageBoxOld.Info(this, RS.REP_UI_SELECT_REP_TYPE);
 				return;
@@ -1056,14 +1056,14 @@ namespace Ixrerio.UI.Reporting
 			}
 
 			bool pl = FrmReportEditor.ReportType == TemplateTypeEnum.PriceList;
-			if (_palette.SelectedType == DefinitionTypeEnum.PL)
+			if (_palette.SelectedType == DefinitionTypeEnum.PriceList)
 			{
 				var arg = new Ixrerio.MP.Proj.ViewModel.SelectPLViewModel(
 					Xm8State,
-					Ixrerio.MP.Proj.ViewModel.SelectPLFlags.Open,
+					Ixrerio.MP.Proj.ViewModel.SelectPLFlags.NONE,
 					null,
 					// In the selection form, allow the profile to be overwritten
-					CoreState.GetPriceListProfiles(),
+					CoreState.GetPriceListProfiles(false),
 					PLSelectionRestriction.None, //Custom, Standard or Public
 					null,	// Release code (AllPublic, 2012, null if None)
 					false); //  _embedded
@@ -1159,9 +1159,9 @@ namespace Ixrerio.UI.Reporting
 				case TemplateTypeEnum.TextEST:
 					tempDocExt.DefinitionDocType = DefinitionTypeEnum.Template;
 					break;
-				case TemplateTypeEnum.Images:
+				case TemplateTypeEnum.Image:
 				case TemplateTypeEnum.Sketch:
-					tempDocExt.DefinitionDocType = DefinitionTypeEnum.Images;
+					tempDocExt.DefinitionDocType = DefinitionTypeEnum.Image;
 					break;
 				case TemplateTypeEnum.Pricelist:
 				case TemplateTypeEnum.Pricing:
@@ -1236,6 +1236,7 @@ namespace Ixrerio.UI.Reporting
 				g = new ParseTemplate(new Ixrerio.Rpt.PLAB.PLAB(masterPL, Xm8State), tempDocExt, CoreState.CultureCode, currentUICulture);
 			}
 
+#if false // The work-order tracker answer bases (Ixrerio.Rpt.ProjAB's ProjLMTrackerAB, ProjTimeTrackerAB) are in no part of the tree.
 			else if (type == TemplateTypeEnum.ProjPayTrackerLM || type == TemplateTypeEnum.ProjTimeTrackerLM || type == TemplateTypeEnum.PymtTracker)
 			{
 				//This the Project Payment Tracker. We will build the accumulator here and pass that in to the ParseTemplate object.
@@ -1286,6 +1287,7 @@ namespace Ixrerio.UI.Reporting
 				g = new ParseTemplate(new Ixrerio.Rpt.ProjAB.ProjTimeTrackerAB(wod), tempDocExt, CoreState.CultureCode, currentUICulture);
 			}
 
+#endif
 			else if (type == TemplateTypeEnum.BidComparison)
 			{
 				var temp_Project_CA = new Ixrerio.Busi.EDPL.EDPL(doc, null);
@@ -1359,7 +1361,7 @@ namespace Ixrerio.UI.Reporting
 			}
 
 			DataCleaner d;
-			if (tempDocExt.DefinitionDocType == DefinitionTypeEnum.Images)
+			if (tempDocExt.DefinitionDocType == DefinitionTypeEnum.Image)
 			{
 				d = new DataCleaner(g.ResultImageDocExt, CoreState.CultureCode);
 			}
@@ -1387,13 +1389,13 @@ namespace Ixrerio.UI.Reporting
 				SketchImageHandler sih1 = null;
 				// sih1 is filled through ref and sih2 is returned. They are passed swapped to the
 				// preview options below, matching the order RenderReports takes them in.
-				SketchImageHandler sih2 = g.GetSketchImageHandler(ref sih1);
+				SketchImageHandler sih2 = g.GetSketchImageHandler(out sih1);
 				string savedDocEquivalent = string.Empty;
 				// Collect data that can be printed to file
 				var printStatus = Core.Rpt.Print.Print.RenderReports(
 					doc.Xm8State,
 					reportToPrint,
-					PrintFormat.Print,
+					PrintFormat.PDF,
 					Xm8State.Translator.Culture,
 					suppressPrintDialog,
 					null,
@@ -1404,10 +1406,10 @@ namespace Ixrerio.UI.Reporting
 					null,
 					null,
 					null,
-					ref savedDocEquivalent);
+					out savedDocEquivalent);
 
 				// The preview opens only if rendering succeeded and produced a file.
-				if (savedDocEquivalent.Length > 0 && printStatus == PrintStatus.Success)
+				if (savedDocEquivalent.Length > 0 && printStatus == PrintStatus.Ok)
 				{
 					var options = new PrintLibOptions(currentUICulture);
 					options.WindowOwner = this;
@@ -1415,7 +1417,7 @@ namespace Ixrerio.UI.Reporting
 					options.SaveAsOption = !suppressPrintDialog;
 					options.PreviewHandler = new PrintViewerHandler(Ixrerio.UI.PrintLib.PrintLibUI.PrintPreview);
 					options.PrinterHandler = new PrintToPrinterHandler(Ixrerio.UI.PrintLib.PrintLibUI.PrintToPrinter);
-					options.ReportDesc = Ixrerio.Rpt.DataParse.PrintLibReturnVals.GetReportDescription(reportToPrint.ReportDesc);
+					options.ReportDesc = Report.GetDisplayString(reportToPrint.ReportDesc, currentUICulture);
 					options.PrintFile = savedDocEquivalent;
 					options.SketchImageHandler1 = sih2;
 					options.SketchImageHandler2 = sih1;
@@ -1506,7 +1508,7 @@ namespace Ixrerio.UI.Reporting
 			_property.ReadOnly = false;
 			// A top section is added only when a definition type is selected. It goes into
 			// whichever window is currently open.
-			if (addTopSection && _palette.DefinitionDocExt.DefinitionDocType != DefinitionTypeEnum.NotApplicable)
+			if (addTopSection && _palette.DefinitionDocExt.DefinitionDocType != DefinitionTypeEnum.None)
 			{
 				_editor.AddTopSection(_openWindow, _palette.DefinitionDocExt.DefinitionDocType);
 			}
@@ -1529,7 +1531,7 @@ namespace Ixrerio.UI.Reporting
 			// XWGrid, so no grid-only steps run.
 			SelectedObjects(this, new ReportObjectSelectedEventArgs(new List<TokenBase>(0)));
 			ReportSaved = true;
-			if (_palette.DefinitionDocExt.DefinitionDocType == DefinitionTypeEnum.NotApplicable)
+			if (_palette.DefinitionDocExt.DefinitionDocType == DefinitionTypeEnum.None)
 			{
 				MessageBoxOld.Info(this, RS.REP_UI_DEF_NOT_NONE);
 				return;
@@ -1604,7 +1606,7 @@ namespace Ixrerio.UI.Reporting
 			{
 				return false;
 			}
-			if (_palette.DefinitionDocExt.DefinitionDocType == DefinitionTypeEnum.NotApplicable)
+			if (_palette.DefinitionDocExt.DefinitionDocType == DefinitionTypeEnum.None)
 			{
 				MessageBoxOld.Info(this, RS.REP_UI_SELECT_TYPE_FIRST);
 				return false;
@@ -2067,7 +2069,7 @@ namespace Ixrerio.UI.Reporting
 			// layout order.
 			Section.SortObjectsByY(report.Children, true);
 			ReportDocExt docExt = new ReportDocExt();
-			docExt.CreateTemplateDoc(FrmReportEditor.ReportName, FrmReportEditor.ReportDesc.ToString(), FrmReportEditor.IncludeSkt, FrmReportEditor.IncludeImgs, FrmReportEditor.IncludeLandscape, report.RightMargin, report.LeftMargin, report.TopMargin, report.BottomMargin, report.Orientation, LetterHeadEnum.None, report.Version, report.LastModified);
+			docExt.CreateTemplateDoc(FrmReportEditor.ReportName, FrmReportEditor.ReportDesc.ToString(), FrmReportEditor.IncludeSkt, FrmReportEditor.IncludeImgs, FrmReportEditor.IncludeLandscape, report.RightMargin, report.LeftMargin, report.TopMargin, report.BottomMargin, report.Orientation, LetterHeadEnum.Plain, report.Version, report.LastModified);
 			// A copy is serialised, so the document does not share objects with the sections the
 			// editor still holds.
 			docExt.LoadTemplateDoc((Section)report.CopyReport());
@@ -2095,7 +2097,7 @@ namespace Ixrerio.UI.Reporting
 			// so a template saved for the first time also gets an edit lock.
 			ReportTemplateTable.Unlock(_currentReportName);
 			string[] lockInfo;
-			ReportTemplateTable.Lock(FrmReportEditor.ReportName, LockTypeEnum.Edit, null, out lockInfo);
+			ReportTemplateTable.Lock(FrmReportEditor.ReportName, LockTypeEnum.Modify, null, out lockInfo);
 		}
 
 		private void SetSectionsFromEditor()
@@ -2188,7 +2190,7 @@ namespace Ixrerio.UI.Reporting
 			SetReportOptions(report);
 			Section.SortObjectsByY(report.Children, true);
 			ReportDocExt docExt = new ReportDocExt();
-			docExt.CreateTemplateDoc(FrmReportEditor.ReportName, FrmReportEditor.ReportDesc.ToString(), FrmReportEditor.IncludeSkt, FrmReportEditor.IncludeImgs, FrmReportEditor.IncludeLandscape, report.RightMargin, report.LeftMargin, report.TopMargin, report.BottomMargin, report.Orientation, LetterHeadEnum.None, report.Version, report.LastModified);
+			docExt.CreateTemplateDoc(FrmReportEditor.ReportName, FrmReportEditor.ReportDesc.ToString(), FrmReportEditor.IncludeSkt, FrmReportEditor.IncludeImgs, FrmReportEditor.IncludeLandscape, report.RightMargin, report.LeftMargin, report.TopMargin, report.BottomMargin, report.Orientation, LetterHeadEnum.Plain, report.Version, report.LastModified);
 			docExt.Doc.IncludePriceListFilter = FrmReportEditor.IncludePriceListFiltering;
 			docExt.Doc.IncludeSplitRR = FrmReportEditor.IncludeSplitRR;
 			docExt.Doc.UIAdditionOptNoShow = FrmReportEditor.UIAdditionOptNoShow;
@@ -2313,7 +2315,7 @@ namespace Ixrerio.UI.Reporting
 			report.BottomMargin = FrmReportEditor.BottomMargin;
 			report.Orientation = FrmReportEditor.Orientation;
 			ReportDocExt docExt = new ReportDocExt();
-			docExt.CreateTemplateDoc(FrmReportEditor.ReportName, FrmReportEditor.ReportDesc.ToString(), FrmReportEditor.IncludeSkt, FrmReportEditor.IncludeImgs, FrmReportEditor.IncludeLandscape, report.RightMargin, report.LeftMargin, report.TopMargin, report.BottomMargin, report.Orientation, LetterHeadEnum.None, report.Version, report.LastModified);
+			docExt.CreateTemplateDoc(FrmReportEditor.ReportName, FrmReportEditor.ReportDesc.ToString(), FrmReportEditor.IncludeSkt, FrmReportEditor.IncludeImgs, FrmReportEditor.IncludeLandscape, report.RightMargin, report.LeftMargin, report.TopMargin, report.BottomMargin, report.Orientation, LetterHeadEnum.Plain, report.Version, report.LastModified);
 			docExt.Doc.IncludePriceListFilter = FrmReportEditor.IncludePriceListFiltering;
 			docExt.Doc.IncludeSplitRR = FrmReportEditor.IncludeSplitRR;
 			docExt.Doc.UIAdditionOptNoShow = FrmReportEditor.UIAdditionOptNoShow;
@@ -2336,7 +2338,7 @@ namespace Ixrerio.UI.Reporting
 			Text = RS.REPORTING_UI_TITLE_BAR_TXT(" - " + rec.Name);
 			ReportTemplateTable.Unlock(_currentReportName);
 			string[] lockInfo;
-			ReportTemplateTable.Lock(FrmReportEditor.ReportName, LockTypeEnum.Edit, null, out lockInfo);
+			ReportTemplateTable.Lock(FrmReportEditor.ReportName, LockTypeEnum.Modify, null, out lockInfo);
 			_currentReportName = FrmReportEditor.ReportName;
 			Text = RS.REPORTING_UI_TITLE_BAR_TXT(" - " + FrmReportEditor.ReportName);
 			// A copy just saved is always editable, even if it came from a read-only permanent
@@ -2365,7 +2367,7 @@ namespace Ixrerio.UI.Reporting
 				MessageBoxOld.InfoNoParent(RS.REP_UI_SELECT_A_PROFILE);
 				return;
 			}
-			if (_palette.SelectedType == DefinitionTypeEnum.NotApplicable)
+			if (_palette.SelectedType == DefinitionTypeEnum.None)
 			{
 				MessageBoxOld.Info(this, RS.REP_UI_SELECT_REP_TYPE);
 				return;
@@ -2435,12 +2437,13 @@ namespace Ixrerio.UI.Reporting
 			// Keep the editor's orientation, printing may change it
 			PaperOrientation savedOrientation = OrientationData.orientationType;
 			ReportTemplateTable.Profile = _palette.Profile;
-			using (PrintForm printForm = new PrintForm())
-			{
-				printForm.Initialize(estData, reportName, templateType, ReportTemplateTable, true, true);
-				printForm.Owner = this;
-				printForm.ShowDialog(this);
-			}
+			// The Windows Forms PrintForm stays out of 093; its WPF print window, opened from the report designer on this
+			// report, does the job.
+			var printPresenter = new Ixrerio.MP.Print.Presenter.PrintFormPresenter(new Ixrerio.MP.Print.Model.PrintFormModel(estData, true), 0, reportName);
+			var printForm = new Ixrerio.UI.Print.PrintFormView();
+			printForm.SetOwner(this);
+			printForm.Initialize(printPresenter);
+			printForm.ShowDialog();
 			OrientationData.orientationType = savedOrientation;
 			_editor.Refresh();
 			SetCurrentCulture(true);
@@ -3667,7 +3670,7 @@ namespace Ixrerio.UI.Reporting
 		/// <returns>Inches or CM, depending on State</returns>
 		public static float GetMeasurementToDisplay(ICoreState coreState, float measurementInches)
 		{
-			if (coreState.IsAvailable(AvailableEnum.LanguagePreferenceMeasurementMetric))
+			if (coreState.IsAvailable(AvailableEnum.MetricMeasurements))
 			{
 			    return Converter.InchesToCM(measurementInches);
 			}
@@ -3901,7 +3904,7 @@ namespace Ixrerio.UI.Reporting
 				// Grid value is user read (in metric or inches)
 				//
 				float size;
-				if (CoreState.IsAvailable(AvailableEnum.LanguagePreferenceMeasurementMetric))
+				if (CoreState.IsAvailable(AvailableEnum.MetricMeasurements))
 				{
 					// Menu text is parsed back into a number. A failed parse leaves size at 0,
 					// which becomes the grid spacing. Example: "0.50 cm" gives 0.5 cm, which
@@ -3987,7 +3990,7 @@ namespace Ixrerio.UI.Reporting
 				return;
 			}
 
-			if (_palette.DefinitionDocExt.DefinitionDocType == DefinitionTypeEnum.NotApplicable)
+			if (_palette.DefinitionDocExt.DefinitionDocType == DefinitionTypeEnum.None)
 			{
 				MessageBoxOld.Info(this, RS.REP_UI_SELECT_DEF_MATCHED_ON);
 				return;

@@ -706,7 +706,7 @@ namespace Ixrerio.UI.Reporting
 
 		private bool LoadDefinition(DefinitionTypeEnum defType)
 		{		
-			if(defType != DefinitionTypeEnum.NONE)
+			if(defType != DefinitionTypeEnum.None)
 			{
 				string schemaVer = "";
 				ReportDocExt tmpDefinitionDocExt = _definitionDocExt;
@@ -767,7 +767,7 @@ namespace Ixrerio.UI.Reporting
 				{
 					// A NONE document has no head element, so the duplicate-name scan would have
 					// nothing to start from.
-					if(_definitionDocExt.DefinitionDocType != DefinitionTypeEnum.NONE)//If it is NONE then the head element does not exist yet.
+					if(_definitionDocExt.DefinitionDocType != DefinitionTypeEnum.None)//If it is NONE then the head element does not exist yet.
 					{
 						//Before working on this definition, first check whether it has mal-formed names of data tokens. For example,
 						//cases where they are empty or where they are duplicated.
@@ -1283,7 +1283,7 @@ namespace Ixrerio.UI.Reporting
 			Section curSection = (Section)_reportTreeView.SelectedNode.Tag;
 			string nodePath = curSection.NodePath;
 			Element newNode = default(Element);
-			_definitionDocExt.AddTokenNodeToDoc(ref _currentToken, ref newNode, type, nodePath, curSection.Name,
+			_definitionDocExt.AddTokenNodeToDoc(ref _currentToken, out newNode, type, nodePath, curSection.Name,
 				insertBefore);
 
 			_oldTokNode = newNode;
@@ -1688,52 +1688,52 @@ namespace Ixrerio.UI.Reporting
 		
 		private void _listMenuAddText(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TTEXT, false);
+			AddTokenNode(TokenType.Text, false);
 		}
 		
 		private void _listMenuAddNumeric(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TNUMERIC, false);
+			AddTokenNode(TokenType.Numeric, false);
 		}
 		
 		private void _listMenuAddDate(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TDATE, false);
+			AddTokenNode(TokenType.Date, false);
 		}
 		
 		private void _listMenuAddTime(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TTIME, false);
+			AddTokenNode(TokenType.Time, false);
 		}
 		
 		private void _listMenuAddDateTime(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TDATETIME, false);
+			AddTokenNode(TokenType.DateTime, false);
 		}
 		
 		private void _listMenuAddCheck(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TCHECK, false);
+			AddTokenNode(TokenType.Check, false);
 		}
 		
 		private void _listMenuAddLine(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TLINE, false);
+			AddTokenNode(TokenType.Line, false);
 		}
 		
 		private void _listMenuAddLabel(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TLABEL, false);
+			AddTokenNode(TokenType.Label, false);
 		}		
 		
 		private void _listMenuAddGraphic(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TGRAPHIC, false);
+			AddTokenNode(TokenType.Graphic, false);
 		}
 		
 		private void _listMenuAddSketch(object sender, EventArgs e)
 		{
-			AddTokenNode(TokenType.TSKETCH, false);
+			AddTokenNode(TokenType.Sketch, false);
 		}
 		
 		private void splitter1_SplitterMoved(object sender, SplitterEventArgs e)
@@ -1911,7 +1911,7 @@ namespace Ixrerio.UI.Reporting
 
 		private void _searchButtonClick(object sender, System.EventArgs e)
 		{
-			if(_definitionDocExt == null || _definitionDocExt.DefinitionDocType == DefinitionTypeEnum.NONE)
+			if(_definitionDocExt == null || _definitionDocExt.DefinitionDocType == DefinitionTypeEnum.None)
 			{
 				MessageBoxOld.Info(this, RS.REP_UI_TOK_LST_SELECT_DEF_FIRST);
 				return;
@@ -2076,52 +2076,52 @@ namespace Ixrerio.UI.Reporting
 
 		private void _listMenuAddTextI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TTEXT, true);
+			AddTokenNode(TokenType.Text, true);
 		}
 
 		private void _listMenuAddNumericI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TNUMERIC, true);
+			AddTokenNode(TokenType.Numeric, true);
 		}
 
 		private void _listMenuAddDateI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TDATE, true);
+			AddTokenNode(TokenType.Date, true);
 		}
 
 		private void _listMenuAddTimeI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TTIME, true);
+			AddTokenNode(TokenType.Time, true);
 		}
 
 		private void _listMenuAddDateTimeI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TDATETIME, true);
+			AddTokenNode(TokenType.DateTime, true);
 		}
 
 		private void _listMenuAddCheckI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TCHECK, true);
+			AddTokenNode(TokenType.Check, true);
 		}
 
 		private void _listMenuAddLineI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TLINE, true);
+			AddTokenNode(TokenType.Line, true);
 		}
 
 		private void _listMenuAddLabelI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TLABEL, true);
+			AddTokenNode(TokenType.Label, true);
 		}
 
 		private void _listMenuAddGraphicI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TGRAPHIC, true);
+			AddTokenNode(TokenType.Graphic, true);
 		}
 
 		private void _listMenuAddSketchI(object sender, System.EventArgs e)
 		{
-			AddTokenNode(TokenType.TSKETCH, true);
+			AddTokenNode(TokenType.Sketch, true);
 		}
 
 		private void _lstViewSearchTokenMenuItem_Click(object sender, System.EventArgs e)

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Core.MP;
-using Core.MP.Data;
 using Core.Rpt.Data;
 using Core.Sys.ScaledXML;
 using Core.UI;

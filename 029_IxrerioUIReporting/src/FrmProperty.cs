@@ -32,6 +32,8 @@ using Core.Sys.Drawing;
 using Core.Data;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
+using RC = Core.Rpt.Res.RC;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.WorkOrderDoc;
 using Ixrerio.Data.PLDoc;
@@ -166,7 +168,7 @@ namespace Ixrerio.UI.Reporting
                     reportObj.TopMargin,
                     reportObj.BottomMargin,
                     reportObj.Orientation,
-                    LetterHeadEnum.LETTERHEAD_DEFAULT,
+                    LetterHeadEnum.Plain,
                     reportObj.Version,
                     reportObj.LastModified);
 
@@ -492,8 +494,8 @@ namespace Ixrerio.UI.Reporting
 
                         if (_definitionDocExt != null)
                         {
-                            if (_definitionDocExt.DefinitionDocType == DefinitionTypeEnum.DFNTYPE_ESTIMATE ||
-                                _definitionDocExt.DefinitionDocType == DefinitionTypeEnum.DFNTYPE_VALUATION)
+                            if (_definitionDocExt.DefinitionDocType == DefinitionTypeEnum.Estimate ||
+                                _definitionDocExt.DefinitionDocType == DefinitionTypeEnum.Valuation)
                             {
                                 pi = new PropertyInfo(Xm8State, OprType.OprBool, PropertyToolTip.IsEstimateOnly,
                                     sec.IsEstSectionOnly.ToString(), RS.REP_UI_PROP_MISC, CellEditorType.ComboBox);
@@ -1679,7 +1681,7 @@ namespace Ixrerio.UI.Reporting
                     // document, depending on where the object lives.
                     if (_tokList == null)
                     {
-                        if (e.Button == ((ButtonEdit)sender).Properties.Buttons[0])
+                        if (e.Button == 0 /* the stand-in ButtonEdit passes the pressed button's index */)
                         {
                             // Template browsing is refused for objects on the definition.
                             if (isOnDfn)
@@ -1723,7 +1725,7 @@ namespace Ixrerio.UI.Reporting
                     }
                     else
                     {
-                        if (e.Button == ((ButtonEdit)sender).Properties.Buttons[0])
+                        if (e.Button == 0 /* the stand-in ButtonEdit passes the pressed button's index */)
                         {
                             if (isOnDfn)
                             {
@@ -2420,7 +2422,7 @@ namespace Ixrerio.UI.Reporting
         
                 var className = _selectedObject.GetType().Name;
 
-                if (info.PropertyToolTipID != PropertyToolTip.Invalid)
+                if (info.PropertyToolTipID != PropertyToolTip.Empty)
                 {
                     var printOnlyIf = string.Empty;
 
@@ -2599,7 +2601,7 @@ namespace Ixrerio.UI.Reporting
                                 }
                                 else
                                 {
-                                    selObj.SetChanged((uint) Token.XPosPropIndex.SPD_LEFT, true);
+                                    selObj.SetChanged((uint) Token.CHANGED_LEFT, true);
                                 }
                                 break;
 
@@ -2679,7 +2681,7 @@ namespace Ixrerio.UI.Reporting
                                 }
                                 else
                                 {
-                                    selObj.SetChanged((uint) Token.XPosPropIndex.SPD_WIDTH, true);
+                                    selObj.SetChanged((uint) Token.CHANGED_WIDTH, true);
                                 }
                                 break;
 

@@ -12,7 +12,6 @@ using Core.Data;
 using Core.Rpt.Data;
 using Rs = Ixrerio.Data.Res.RS;
 using Core.UI;
-using Core.UI.ResourceTools;
 
 
 namespace Ixrerio.UI.Reporting
@@ -210,7 +209,7 @@ namespace Ixrerio.UI.Reporting
         static private PaperOrientation _orientation = PaperOrientation.Portrait;
         static private string _reportName = "";
         static private MultiLangString _reportDesc = null;
-        static private TemplateTypeEnum _reportType = TemplateTypeEnum.None;
+        static private TemplateTypeEnum _reportType = TemplateTypeEnum.Unknown;
         static private MultiLangString _detailInfo = null;
         static private bool _permanent = false;
 
@@ -402,7 +401,7 @@ namespace Ixrerio.UI.Reporting
         { 
             FrmReportEditor._reportName = "";
             FrmReportEditor.ReportDesc.SetString(this.Xm8State.CultureCode, "");
-            FrmReportEditor._reportType = TemplateTypeEnum.None;
+            FrmReportEditor._reportType = TemplateTypeEnum.Unknown;
             FrmReportEditor._zoomRatio = 1;
             FrmReportEditor._orientation = PaperOrientation.Portrait;
             float defMargin = 0.25f;
@@ -644,7 +643,7 @@ namespace Ixrerio.UI.Reporting
                 case DefinitionTypeEnum.BidComparison:
                     type1Value = "BIDCOMPARISON";
                     break;
-                case DefinitionTypeEnum.EstimateClaims:
+                case DefinitionTypeEnum.MergedEstimateClaimManager:
                     type1Value = "MERGED ESTIMATE/CLAIMMANAGER";
                     break;
             }

@@ -24,7 +24,7 @@ namespace Ixrerio.UI.Reporting
 	{
 		bool					_newName = false;
 		IReportTemplate			_templateTbl = null;
-		TemplateTypeEnum		_reportType = TemplateTypeEnum.None;
+		TemplateTypeEnum		_reportType = TemplateTypeEnum.Unknown;
 		private TextBox _txtReportName;
 		private Label _lblReportName;
 		private Label _lblReportDesc;
@@ -819,15 +819,15 @@ namespace Ixrerio.UI.Reporting
 						type == TemplateTypeEnum.DetailZenlelix;
 
 				case TemplateTypeEnum.Valuation:
-					return type == TemplateTypeEnum.WorkOrder || type == TemplateTypeEnum.AssignedEmployees ||
+					return type == TemplateTypeEnum.Workorder || type == TemplateTypeEnum.AssignedEmployees ||
 						type == TemplateTypeEnum.Cost || type == TemplateTypeEnum.CostTypes;
-				case TemplateTypeEnum.WorkOrder:
+				case TemplateTypeEnum.Workorder:
 					if (type == TemplateTypeEnum.Valuation || type == TemplateTypeEnum.AssignedEmployees ||
 						type == TemplateTypeEnum.Cost || type == TemplateTypeEnum.CostTypes)
 						return true;
 					return false;
 				case TemplateTypeEnum.AssignedEmployees:
-					return type == TemplateTypeEnum.Valuation || type == TemplateTypeEnum.WorkOrder ||
+					return type == TemplateTypeEnum.Valuation || type == TemplateTypeEnum.Workorder ||
 						type == TemplateTypeEnum.Cost || type == TemplateTypeEnum.CostTypes;
 
 				case TemplateTypeEnum.DetailZenlelix:
@@ -865,8 +865,8 @@ namespace Ixrerio.UI.Reporting
 						return true;
 					return false;
 				case TemplateTypeEnum.PriceList:
-					return type == TemplateTypeEnum.PriceListSub;
-				case TemplateTypeEnum.PriceListSub:
+					return type == TemplateTypeEnum.PricelistSubDoc;
+				case TemplateTypeEnum.PricelistSubDoc:
 					return type == TemplateTypeEnum.PriceList;
 				case TemplateTypeEnum.Cost:
 					return type == TemplateTypeEnum.CostTypes;
@@ -919,7 +919,7 @@ namespace Ixrerio.UI.Reporting
 		/// </summary>
 		private void PopulateForm()
 		{
-			if(FrmReportEditor.ReportType == TemplateTypeEnum.None)
+			if(FrmReportEditor.ReportType == TemplateTypeEnum.Unknown)
 			{
 				if(_cmbRptType.Items.Count != 0)
 				{
@@ -1046,7 +1046,7 @@ namespace Ixrerio.UI.Reporting
 				case TemplateTypeEnum.Sketch:
 				case TemplateTypeEnum.Project:
 				case TemplateTypeEnum.Valuation:
-				case TemplateTypeEnum.WorkOrder:
+				case TemplateTypeEnum.Workorder:
 				case TemplateTypeEnum.DetailZenlelix:
 				case TemplateTypeEnum.DetailResource:
 				case TemplateTypeEnum.DetailResourceZenlelix:
@@ -1075,7 +1075,7 @@ namespace Ixrerio.UI.Reporting
 				case TemplateTypeEnum.SketchDetail:
 				case TemplateTypeEnum.AssignedEmployees:
 				case TemplateTypeEnum.ExceptionAnswer:
-				case TemplateTypeEnum.PriceListSub:
+				case TemplateTypeEnum.PricelistSubDoc:
 				case TemplateTypeEnum.CostTypes:
 				case TemplateTypeEnum.CostCategorySource:
 				case TemplateTypeEnum.CoverageFlat:
@@ -1128,7 +1128,7 @@ namespace Ixrerio.UI.Reporting
 			}
 			// Valuation and WorkOrder reach here with isValuationType false, so this block alone
 			// hides and clears every option except Include Sketch for them.
-			if(_reportType == TemplateTypeEnum.Valuation || _reportType == TemplateTypeEnum.WorkOrder)
+			if(_reportType == TemplateTypeEnum.Valuation || _reportType == TemplateTypeEnum.Workorder)
 			{
 				_cbIncludeImages.Visible = _cbIncludeImages.Checked = false;
 				_cbIncludeOrientation.Visible = _cbIncludeOrientation.Checked = false;
@@ -1169,11 +1169,11 @@ namespace Ixrerio.UI.Reporting
 				// The name is checked against the template document table when one is available.
 				// Otherwise the selection-item check is used. Either check supplies the warning
 				// message shown to the user.
-				valid = Xm8State.CoreTables.ReportTemplateDoc.ValidateName(_txtReportName.Text, _newName, out msg);
+				valid = Xm8State.CoreTables.ReportTemplateDoc.ValidateName(_txtReportName.Text, _newName, ref msg);
 			}
 			else
 			{
-				valid = ReportTemplateSelectionItem.ValidateName(_txtReportName.Text, out msg);
+				valid = ReportTemplateSelectionItem.ValidateName(_txtReportName.Text, ref msg);
 			}
 			if(!valid)
 			{
@@ -1276,7 +1276,7 @@ namespace Ixrerio.UI.Reporting
 
 			if(c != null)
 			{
-				_reportType = CoreForm.GetComboEnumValue<TemplateTypeEnum>(c, TemplateTypeEnum.None);
+				_reportType = CoreForm.GetComboEnumValue<TemplateTypeEnum>(c, TemplateTypeEnum.Unknown);
 				ConfigureOptions();
 			}
 		}

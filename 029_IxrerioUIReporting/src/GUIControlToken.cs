@@ -30,7 +30,7 @@ namespace Ixrerio.UI.Reporting
 				t.FontColor = Color.White;
 				t.Alignment = TextAlign.Center;
 
-				if (((ControlToken)MyToken).TypeOfControl == ControlType.StartControl)
+				if (((ControlToken)MyToken).TypeOfControl == ControlType.Begin)
 					Text = "BEGIN";
 				else
 					Text = "END";

@@ -15,7 +15,7 @@ namespace Ixrerio.UI.Reporting
         private Bitmap _image;
         private Color _bracketColor = Color.Black;
         private SizeF _prevSize = new Size(0, 0);
-        private EnumSizeMode _prevSizeMode = EnumSizeMode.RunningSize;
+        private EnumSizeMode _prevSizeMode = EnumSizeMode.StretchImage;
         private byte[] _prevImageBytes = null;
 
         public GUIGraphic(IXm8State xm8State, float x, float y, float width, float height)
@@ -120,7 +120,7 @@ namespace Ixrerio.UI.Reporting
                     base.Draw(g);
                     BackGroundColor = temp;
 
-                    if (SizeMode != EnumSizeMode.ElseSize && _image != null)
+                    if (SizeMode != EnumSizeMode.AutoSize && _image != null)
                     {
                         try
                         {
@@ -175,7 +175,7 @@ namespace Ixrerio.UI.Reporting
                         default:
                             // An unknown size mode draws nothing beyond the brackets and border.
                             return;
-                        case EnumSizeMode.RunningSize:
+                        case EnumSizeMode.StretchImage:
                             {
                                 //adjust running size
                                 //adjust box
@@ -238,7 +238,7 @@ namespace Ixrerio.UI.Reporting
                                 g.DrawImage(_image, destRect, srcRect, GraphicsUnit.Pixel);
                                 break;
                             }
-                        case EnumSizeMode.Center:
+                        case EnumSizeMode.CenterImage:
                             {
                                 //image will be centered
                                 if (_image.Width < Width && _image.Height < Height)
@@ -256,7 +256,7 @@ namespace Ixrerio.UI.Reporting
                                 g.DrawImage(_image, destRect, srcRect, GraphicsUnit.Pixel);
                                 break;
                             }
-                        case EnumSizeMode.ElseSize:
+                        case EnumSizeMode.AutoSize:
                             {
                                 //like a textbox
 

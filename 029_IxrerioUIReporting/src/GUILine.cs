@@ -5,6 +5,7 @@ using Core.Rpt.Data;
 using Ixrerio.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Core.Data.Res;
 
 namespace Ixrerio.UI.Reporting

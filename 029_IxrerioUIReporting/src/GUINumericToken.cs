@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Core.Rpt.Data;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Core.Data.Res;
 using Ixrerio.Interface.ITables;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Collections.Generic;
-using Ixrerio.UI.Rpt;
 using Core.Interface.ITables;
 using Ixrerio.Interface.ITables;
 using Core.Rpt.Data;

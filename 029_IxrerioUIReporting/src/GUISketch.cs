@@ -1,5 +1,4 @@
 using System.Drawing;
-using Ixrerio.UI.Rpt;
 using Ixrerio.UI.Global;
 using Ixrerio.Interface.ITables;
 

@@ -29,7 +29,7 @@ namespace Ixrerio.UI.Reporting {
 
 		private List<Token> _wrapInfo = new List<Token>(1);
 		private RectangleF _wrapRect = new RectangleF(0.0f, 0.0f, 0.0f, 0.0f);
-		private WrapStyle _prevWrapStyle = WrapStyle.Word;
+		private WrapStyle _prevWrapStyle = WrapStyle.Wrap;
 		private TextAlign _prevAlignment = TextAlign.Left;
 		private string _wrapString = "";
 
@@ -134,7 +134,7 @@ namespace Ixrerio.UI.Reporting {
 
 				using (SolidBrush textBrush = new SolidBrush(FontColor))
 				{
-					if (wrapStyle == WrapStyle.Word || wrapStyle == WrapStyle.OneLine)
+					if (wrapStyle == WrapStyle.Wrap || wrapStyle == WrapStyle.Chop)
 					{
 						RectangleF rect = new RectangleF(X, Y, Width, Height);
 						// Rewrapping is costly, so the cached lines are reused until the wrap
@@ -169,8 +169,8 @@ namespace Ixrerio.UI.Reporting {
 							}
 
 							lineTop += lineSize.Height;
-							// OneLine draws only the first wrapped line, even if more fit.
-							if (wrapStyle == WrapStyle.OneLine)
+							// Chop draws only the first wrapped line, even if more fit.
+							if (wrapStyle == WrapStyle.Chop)
 								break;
 						}
 					}
@@ -332,7 +332,7 @@ namespace Ixrerio.UI.Reporting {
 
 			try
 			{
-				float textWidth = GUIObject.PixelSize(Core.Rpt.Data.PrintHelper.GetStringWidthByFormat(g, text, t.Font, PrintFormat.Screen));
+				float textWidth = GUIObject.PixelSize(Core.Rpt.Data.PrintHelper.GetStringWidthByFormat(g, text, t.Font, PrintFormat.Preview));
 				// The line height is measured on the unzoomed font and then scaled by the zoom,
 				// matching the zoomed font that Draw uses.
 				float lineHeight = g.MeasureString("|", t.Font, int.MaxValue, _stringFormat).Height * FrmReportEditor.ZoomRatio;
@@ -371,7 +371,7 @@ namespace Ixrerio.UI.Reporting {
 							break;
 						}
 
-						textWidth = GUIObject.PixelSize(Core.Rpt.Data.PrintHelper.GetStringWidthByFormat(g, current.ToString(), t.Font, PrintFormat.Screen));
+						textWidth = GUIObject.PixelSize(Core.Rpt.Data.PrintHelper.GetStringWidthByFormat(g, current.ToString(), t.Font, PrintFormat.Preview));
 						charCount++;
 					} while (textWidth < maxWidth && current.Length > 0 && remaining.Length > 0);
 
@@ -445,20 +445,20 @@ namespace Ixrerio.UI.Reporting {
 		}
 		
 		/// <summary>
-		/// Normalises a wrapped line to NoWrap with no border at the given position. It returns
-		/// true when a OneLine original has no more room, and the caller must then stop adding
+		/// Normalises a wrapped line to NoWrapping with no border at the given position. It returns
+		/// true when a Chop original has no more room, and the caller must then stop adding
 		/// lines. The line that crosses the bottom edge is still kept if it starts inside the
 		/// token. Incrementing y here has no effect for the caller.
 		/// </summary>
 		internal static bool AddTokenToList(List<Token> list, TextToken temp, TextToken original, float x, float y, float tokenHeight)
 		{
-			temp.WrappingStyle = WrapStyle.NoWrap;
+			temp.WrappingStyle = WrapStyle.NoWrapping;
 			temp.Left = x;
 			temp.Top = y;
 			temp.DrawBorder = false;
 				
 			// we went off the page and we only need one!
-			if (original.WrappingStyle == WrapStyle.OneLine
+			if (original.WrappingStyle == WrapStyle.Chop
 				 && y + tokenHeight > original.Top + original.Height)
 			{
 				if (y < original.Top + original.Height)

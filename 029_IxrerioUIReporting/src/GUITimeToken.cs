@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Ixrerio.UI.Rpt;
 using Core.Rpt.Data;
 using Ixrerio.Interface.ITables;
 

@@ -299,10 +299,10 @@ namespace Ixrerio.UI.Reporting
 
                 using (Pen markPen = new Pen(CheckColor, 2))
                 {
-                    // The X mark type is drawn as a tick: from the left midpoint down to the
-                    // bottom centre, then up to the top right corner. DiagF draws both diagonals
-                    // as a cross. Any other mark type draws only the box.
-                    if (MarkType == CheckType.X)
+                    // The Checkmark mark type is drawn as a tick: from the left midpoint down to the
+                    // bottom centre, then up to the top right corner. X draws both diagonals
+                    // as a cross, as the printed report does. Any other mark type draws only the box.
+                    if (MarkType == CheckType.Checkmark)
                     {
                         PointF start = new PointF(X, halfy);
                         PointF middle = new PointF(halfx, Y + Height);
@@ -310,7 +310,7 @@ namespace Ixrerio.UI.Reporting
                         g.DrawLine(markPen, start, middle);
                         g.DrawLine(markPen, middle, end);
                     }
-                    else if (MarkType == CheckType.DiagF)
+                    else if (MarkType == CheckType.X)
                     {
                         PointF start = new PointF(X, Y);
                         PointF end = new PointF(X + Width, Y + Height);
@@ -361,7 +361,7 @@ namespace Ixrerio.UI.Reporting
             pl.Add(pi);
             // User-created checks get the full set of mark types, while other checks get the
             // restricted list.
-            pi = new PropertyInfo(_xm8State, cToken.UserCreated ? OprType.OprCheckTypeFull : OprType.OprCheckType, PropertyToolTip.MarkType, cToken.MarkType.ToString(), RS.REP_UI_PROP_MISC, CellEditorType.ComboBox);
+            pi = new PropertyInfo(_xm8State, cToken.UserCreated ? OprType.OprNoneMarkType : OprType.OprMarkType, PropertyToolTip.MarkType, cToken.MarkType.ToString(), RS.REP_UI_PROP_MISC, CellEditorType.ComboBox);
             pl.Add(pi);
             pi = new PropertyInfo(_xm8State, OprType.OprBool, PropertyToolTip.ReverseValue, cToken.ReverseValue.ToString(), RS.REP_UI_PROP_MISC, CellEditorType.ComboBox);
             pl.Add(pi);

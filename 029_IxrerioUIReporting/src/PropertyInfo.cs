@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.Data;
 using Ixrerio.UI.Global;
 using Ixrerio.Interface.ITables;
@@ -13,6 +14,7 @@ using Core.Data.Res;
 using Core.Rpt.Data;
 using Core.Interface.ITables;
 using Ixrerio.UI.WinForms;
+using ABID = Jalterel.Core.Project.AnswerBase.ABID;
 
 namespace Ixrerio.UI.Reporting {
     /// <summary>
@@ -785,7 +787,7 @@ namespace Ixrerio.UI.Reporting {
                     // The label depends on whether coverage-limit usage is available in the
                     // current state, so it is fixed when the object is created and not updated
                     // later.
-                    _desc = _xm8State.IsAvailable(AvailableEnum.CoverageLimitUsage) ? RS.REP_UI_PROP_LIMIT : RS.REP_UI_PROP_COVERAGE ; 
+                    _desc = _xm8State.IsAvailable(AvailableEnum.CoverageReplacedWithLimits) ? RS.REP_UI_PROP_LIMIT : RS.REP_UI_PROP_COVERAGE ; 
                     break;
 
                 case (ABID.kAB_COND_ADJ_TAX_PERC):
@@ -890,7 +892,7 @@ namespace Ixrerio.UI.Reporting {
 
                 case (ABID.kAB_COND_COV_LIMITS):
                     _oprID = OprType.OprCoverage;
-                    _desc = _xm8State.IsAvailable(AvailableEnum.CoverageLimitUsage) ? RS.REP_UI_PROP_LIMIT : RS.REP_UI_PROP_COVERAGE;
+                    _desc = _xm8State.IsAvailable(AvailableEnum.CoverageReplacedWithLimits) ? RS.REP_UI_PROP_LIMIT : RS.REP_UI_PROP_COVERAGE;
                     break;
 
                 case (ABID.kAB_COND_ACT_ICST): _oprID = OprType.OprItemCnt; _desc = RS.REP_UI_PROP_ITEM_COUNT_TYPE; break;

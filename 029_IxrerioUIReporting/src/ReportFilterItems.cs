@@ -156,7 +156,7 @@ namespace Ixrerio.UI.Reporting
         List<string> result = new List<string>();
         foreach (CompanyTypeEnum comp in Enum.GetValues(typeof(CompanyTypeEnum)))
         {
-          if (comp != CompanyTypeEnum.NONE)
+          if (comp != CompanyTypeEnum.Unknown)
             result.Add(((int)comp).ToString());
         }
         return result;

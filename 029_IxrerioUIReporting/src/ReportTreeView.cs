@@ -9,7 +9,6 @@ using Core.Rpt.Print;
 using Core.Data.Res;
 using Core.UI;
 using Core.UI.WinForms;
-using Core.UI.ResourceTools;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.Res;
 using Ixrerio.UI.WinForms;

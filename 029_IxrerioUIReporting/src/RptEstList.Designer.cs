@@ -51,7 +51,7 @@ namespace Ixrerio.UI.Reporting
             this.sl.DeleteKeyEnabled = false;
             this.sl.DownButtonEnabled = false;
             this.sl.EditButtonEnabled = false;
-            this.sl.Flags = Core.MP.Model.SmartListModel.SLFlags.None;
+            this.sl.Flags = Core.MP.Model.SmartListModel.SLFlags.SL_NONE;
             this.sl.ID = Core.UI.WinForms.SmartListIDEnum.RptList;
             this.sl.Keys = new int[] {
         0};
@@ -88,7 +88,7 @@ namespace Ixrerio.UI.Reporting
             this.smartListColumn1.FieldName = "col1";
             this.smartListColumn1.FormatString = "";
             this.smartListColumn1.NoneStandard = false;
-            this.smartListColumn1.Type = Core.UI.WinForms.DataType.@string;
+            this.smartListColumn1.Type = Core.UI.WinForms.DataType.String;
             this.smartListColumn1.Unique = true;
             this.smartListColumn1.Width = 150;
             // 
@@ -101,7 +101,7 @@ namespace Ixrerio.UI.Reporting
             this.smartListColumn2.FieldName = "col2";
             this.smartListColumn2.FormatString = "";
             this.smartListColumn2.NoneStandard = false;
-            this.smartListColumn2.Type = Core.UI.WinForms.DataType.@string;
+            this.smartListColumn2.Type = Core.UI.WinForms.DataType.String;
             this.smartListColumn2.Unique = false;
             this.smartListColumn2.Width = 210;
             // 
@@ -116,7 +116,7 @@ namespace Ixrerio.UI.Reporting
             this.smartListColumn3.FieldName = "col3";
             this.smartListColumn3.FormatString = "";
             this.smartListColumn3.NoneStandard = false;
-            this.smartListColumn3.Type = Core.UI.WinForms.DataType.@string;
+            this.smartListColumn3.Type = Core.UI.WinForms.DataType.String;
             this.smartListColumn3.Unique = false;
             this.smartListColumn3.Width = 150;
             // 
@@ -131,7 +131,7 @@ namespace Ixrerio.UI.Reporting
             this.smartListColumn4.FieldName = "col4";
             this.smartListColumn4.FormatString = "";
             this.smartListColumn4.NoneStandard = false;
-            this.smartListColumn4.Type = Core.UI.WinForms.DataType.@string;
+            this.smartListColumn4.Type = Core.UI.WinForms.DataType.String;
             this.smartListColumn4.Unique = false;
             this.smartListColumn4.Width = 150;
             // 
@@ -144,7 +144,7 @@ namespace Ixrerio.UI.Reporting
             this.EstName.FieldName = "";
             this.EstName.FormatString = "";
             this.EstName.NoneStandard = false;
-            this.EstName.Type = Core.UI.WinForms.DataType.@string;
+            this.EstName.Type = Core.UI.WinForms.DataType.String;
             this.EstName.Unique = true;
             this.EstName.Width = 100;
             // 
@@ -157,7 +157,7 @@ namespace Ixrerio.UI.Reporting
             this.Insured.FieldName = "";
             this.Insured.FormatString = "";
             this.Insured.NoneStandard = false;
-            this.Insured.Type = Core.UI.WinForms.DataType.@string;
+            this.Insured.Type = Core.UI.WinForms.DataType.String;
             this.Insured.Unique = false;
             this.Insured.Width = 100;
             // 
@@ -170,7 +170,7 @@ namespace Ixrerio.UI.Reporting
             this.Type.FieldName = "";
             this.Type.FormatString = "";
             this.Type.NoneStandard = false;
-            this.Type.Type = Core.UI.WinForms.DataType.@string;
+            this.Type.Type = Core.UI.WinForms.DataType.String;
             this.Type.Unique = false;
             this.Type.Width = 100;
             // 

@@ -65,16 +65,16 @@ namespace Ixrerio.UI.Reporting
 
 				sl.InitForm(true); // create (from scratch) a DataTable
 
-				ButtonEnum[] removeButtons = { ButtonEnum.EditButton, ButtonEnum.DeleteButton, ButtonEnum.AddButton };
+				ButtonEnum[] removeButtons = { ButtonEnum.Edit, ButtonEnum.Delete, ButtonEnum.Add };
 				sl.RemoveFromButtons(removeButtons);
 
 				OptionEnum[] removeOptions = { OptionEnum.AddCol, OptionEnum.CustomSearch, OptionEnum.RemCol, OptionEnum.CommonView };
 				sl.RemoveFromOptions(removeOptions);
 				
-				// The two-estimate mode sets this flag. The one-estimate mode leaves the designer
+				// The two-estimate mode lets OK take several selected rows. The one-estimate mode leaves the designer
 				// default of None.
 				if (requireTwoSelections)
-					sl.Flags = Core.MP.Model.SmartListModel.SLFlags.RequireRowSelection;
+					sl.Flags = Core.MP.Model.SmartListModel.SLFlags.SL_OK_MULTIPLE;
 
 				this.FillSmartListRows();
 				sl.FillTable();               
@@ -113,7 +113,7 @@ namespace Ixrerio.UI.Reporting
 			// assignments and floods, never valuations.
 			switch (_reportType)
 			{
-				case DefinitionTypeEnum.estimate_valuation: filterDoc.Valuations = true;
+				case DefinitionTypeEnum.Valuation: filterDoc.Valuations = true;
 					filterDoc.Estimates = false;
 					filterDoc.Assignments = false;
 					filterDoc.FemaFloods = false;
@@ -250,7 +250,7 @@ namespace Ixrerio.UI.Reporting
 		/// </summary>
 		bool ProceedIfEstimateIsLocked(string profile, string estName)
 		{
-			if (_estTbl.IsLocked(profile, estName, LockTypeEnum.Project))
+			if (_estTbl.IsLocked(profile, estName, LockTypeEnum.Modify))
 			{					
 				DialogResult res = MessageBoxOld.YesNoQuestion(this, RS.REP_UI_EST_LST_PROJ_IN_USE(estName));					
 

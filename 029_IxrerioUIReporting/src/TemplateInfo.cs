@@ -144,7 +144,7 @@ namespace Ixrerio.UI.Reporting
                     items.Add(TemplateTypeEnum.ADVANCED_REPORT);
 
                     break;
-                case DefinitionTypeEnum.VALUATION:
+                case DefinitionTypeEnum.Valuation:
                     if (isOpen)
                     {
                         items.Add(TemplateTypeEnum.SCHED_OF_VALUE_HEAD);
@@ -172,7 +172,7 @@ namespace Ixrerio.UI.Reporting
                     if (allowEstimateInValuation)
                         items.Add(TemplateTypeEnum.PROJECT_REPORT);
                     break;
-                case DefinitionTypeEnum.ESTIMATE:
+                case DefinitionTypeEnum.Estimate:
                     if (isOpen)
                     {
                         items.Add(TemplateTypeEnum.STD_ESTIMATE_REPORT);

@@ -67,7 +67,7 @@ namespace Ixrerio.UI.Reporting
                 if (var == _tokList[i].Name)
                 {
                     //Walk tree flag is on return result calcualtion
-                    if ((Flags & EvaluatorFlags.WalkEvalTree) > 0)
+                    if ((Flags & EvaluatorFlags.TestSyntaxOnly) > 0)
                     {
                         //Walk tree
                         GetSyntaxResult(_tokList[i].Type, out retValue);
@@ -108,7 +108,7 @@ namespace Ixrerio.UI.Reporting
                 retValue = (object)0.0;
             }
             //Boolean type return false
-            else if (type == TokenType.Boolean)
+            else if (type == TokenType.Check)
             {
                 retValue = (object)false;
             }

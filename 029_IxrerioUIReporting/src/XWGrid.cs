@@ -766,9 +766,9 @@ namespace Ixrerio.UI.Reporting
                                 if ((Control.ModifierKeys & System.Windows.Forms.Keys.Control) != Keys.Control)
                                 {
                                     ControlToken ctok = _ctrlObject as ControlToken;
-                                    if (ctok != null && ctok.TypeOfControl == ControlType.BEGIN)
+                                    if (ctok != null && ctok.TypeOfControl == ControlType.Begin)
                                     {
-                                        ControlToken ncTok = new ControlToken(true) { TypeOfControl = ControlType.END };
+                                        ControlToken ncTok = new ControlToken(true) { TypeOfControl = ControlType.End };
                                         _ctrlObject = ncTok;
                                     }
                                     else
@@ -1400,7 +1400,7 @@ namespace Ixrerio.UI.Reporting
                 }
 
                 CanAcceptEnum accept = CanAccept(_draggingSection.MySection);
-                if (accept == CanAcceptEnum.CanAccept)
+                if (accept == CanAcceptEnum.Accept)
                 {
                     SetCopyEffect(e);
                 }
@@ -1414,7 +1414,7 @@ namespace Ixrerio.UI.Reporting
                 // Over empty space, the drop is allowed when the editor accepts a null destination
                 // or when the dragged section is a main section.
                 CanAcceptEnum accept = CanAccept(null);
-                if (accept == CanAcceptEnum.CanAccept)
+                if (accept == CanAcceptEnum.Accept)
                 {
                     SetCopyEffect(e);
                 }
@@ -2018,7 +2018,7 @@ namespace Ixrerio.UI.Reporting
                 !_resizing &&
                 !this._formattingForText)
             {
-                if (_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.SystemUses_Metric))
+                if (_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.MetricUnits))
                 {
                     MessageBoxOld.Warning(this, RS.REP_UI_GC_TOK_SIZE_TOO_SMALL_UK(
                         FrmMain.GetMeasurementToDisplay(_xm8State, GUIObject.UnitSize(e.EventToken.Height)),
@@ -3846,7 +3846,7 @@ namespace Ixrerio.UI.Reporting
 
                         switch (t.Type)
                         {
-                            case TokenType.CheckToken:
+                            case TokenType.Check:
                                 {
                                     GUICheck gCHeck = new GUICheck(_xm8State);
                                     gCHeck.MyToken = t;
@@ -3855,7 +3855,7 @@ namespace Ixrerio.UI.Reporting
                                     g = gCHeck;
                                 }
                                 break;
-                            case TokenType.GraphicToken:
+                            case TokenType.Graphic:
                                 {
                                     GUIGraphic gg = new GUIGraphic(_xm8State);
                                     gg.MyToken = t;
@@ -3864,7 +3864,7 @@ namespace Ixrerio.UI.Reporting
                                     g = gg;
                                 }
                                 break;
-                            case TokenType.SketchToken:
+                            case TokenType.Sketch:
                                 {
                                     GUISketch gs = new GUISketch(_xm8State);
                                     gs.MyToken = t;
@@ -3873,7 +3873,7 @@ namespace Ixrerio.UI.Reporting
                                     g = gs;
                                 }
                                 break;
-                            case TokenType.LineToken:
+                            case TokenType.Line:
                                 {
                                     GUILine gl = new GUILine(_xm8State);
                                     gl.MyToken = t;
@@ -3882,7 +3882,7 @@ namespace Ixrerio.UI.Reporting
                                     g = gl;
                                 }
                                 break;
-                            case TokenType.LabelToken:
+                            case TokenType.Label:
                                 {
                                     GUILabelToken gl = new GUILabelToken(_xm8State);
                                     gl.MyToken = t;
@@ -3891,7 +3891,7 @@ namespace Ixrerio.UI.Reporting
                                     g = gl;
                                 }
                                 break;
-                            case TokenType.NumericToken:
+                            case TokenType.Numeric:
                                 {
                                     GUINumericToken gnt = new GUINumericToken(_xm8State);
                                     gnt.MyToken = t;
@@ -3900,7 +3900,7 @@ namespace Ixrerio.UI.Reporting
                                     g = gnt;
                                 }
                                 break;
-                            case TokenType.DateToken:
+                            case TokenType.Date:
                                 {
                                     GUIDateToken dt = new GUIDateToken(_xm8State);
                                     dt.MyToken = t;
@@ -3909,7 +3909,7 @@ namespace Ixrerio.UI.Reporting
                                     g = dt;
                                 }
                                 break;
-                            case TokenType.TimeToken:
+                            case TokenType.Time:
                                 {
                                     GUITimeToken tt = new GUITimeToken(_xm8State);
                                     tt.MyToken = t;
@@ -3918,7 +3918,7 @@ namespace Ixrerio.UI.Reporting
                                     g = tt;
                                 }
                                 break;
-                            case TokenType.DateTimeToken:
+                            case TokenType.DateTime:
                                 {
                                     GUIDateTimeToken dtt = new GUIDateTimeToken(_xm8State);
                                     dtt.MyToken = t;
@@ -3927,7 +3927,7 @@ namespace Ixrerio.UI.Reporting
                                     g = dtt;
                                 }
                                 break;
-                            case TokenType.ControlToken:
+                            case TokenType.Control:
                                 {
                                     GUIControlToken tt = new GUIControlToken(_xm8State);
                                     tt.MyToken = t;
@@ -3936,7 +3936,7 @@ namespace Ixrerio.UI.Reporting
                                     g = tt;
                                 }
                                 break;
-                            case TokenType.TextToken:
+                            case TokenType.Text:
                                 {
                                     GUITextToken dtt = new GUITextToken(_xm8State);
                                     dtt.MyToken = t;
@@ -4167,7 +4167,7 @@ namespace Ixrerio.UI.Reporting
                 ControlToken ltok = tok as ControlToken;
                 if (ltok != null)
                 {
-                    if (ltok.TypeOfControl == ControlType.BEGIN)
+                    if (ltok.TypeOfControl == ControlType.Begin)
                     {
                         tok.Description = RS.REP_UI_GC_ST_BEGIN;
                     }
@@ -4333,7 +4333,7 @@ namespace Ixrerio.UI.Reporting
             {
                 float top = FrmMain.GetMeasurementToDisplay(_xm8State, t.MyToken.Top);
                 float left = FrmMain.GetMeasurementToDisplay(_xm8State, t.MyToken.Left);
-                if (_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.SystemUses_Metric))
+                if (_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.MetricUnits))
                 {
                     _statusPanel.Text = top + " cm," + left + " cm";
                 }
@@ -5195,7 +5195,7 @@ namespace Ixrerio.UI.Reporting
             {
                 // During placement from the palette, headers and footers are refused.
                 // Drag-and-drop is checked against the editor's CanAccept rules instead.
-                if ((_ctrlObject != null || CanAccept(parent.MySection) == CanAcceptEnum.CanAccept))
+                if ((_ctrlObject != null || CanAccept(parent.MySection) == CanAcceptEnum.Accept))
                 {
                     if (_ctrlObject != null)
                     {
@@ -5521,10 +5521,10 @@ namespace Ixrerio.UI.Reporting
                                 badIterative = true;
                             }
                             else
-                                if (!((((ControlToken)ctrl1.MyToken).TypeOfControl == ControlType.BEGIN &&
-                                    ((ControlToken)ctrl2.MyToken).TypeOfControl == ControlType.END) ||
-                                    (((ControlToken)ctrl1.MyToken).TypeOfControl == ControlType.END &&
-                                    ((ControlToken)ctrl2.MyToken).TypeOfControl == ControlType.BEGIN)))
+                                if (!((((ControlToken)ctrl1.MyToken).TypeOfControl == ControlType.Begin &&
+                                    ((ControlToken)ctrl2.MyToken).TypeOfControl == ControlType.End) ||
+                                    (((ControlToken)ctrl1.MyToken).TypeOfControl == ControlType.End &&
+                                    ((ControlToken)ctrl2.MyToken).TypeOfControl == ControlType.Begin)))
                                 {
                                     badIterative = true;
                                 }

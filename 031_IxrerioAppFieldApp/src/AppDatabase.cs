@@ -3,7 +3,6 @@ using System.Windows.Media;
 using Core.Busi;
 using Core.Busi.XactNet;
 using Core.Data;
-using Core.Data.BuildNo;
 using Core.Db.Tables;
 using Core.Interface.ITables;
 using Core.Sys;
@@ -289,7 +288,7 @@ namespace Ixrerio.App.FieldApp
         }
       }
 
-      Core.Data.Log.WriteLog(LogLevel.Verbose, string.Format("Remote data version mismatch. {0}.", compareReason));
+      Core.Data.Log.WriteLog(LogLevel.Debug, string.Format("Remote data version mismatch. {0}.", compareReason));
       reason = Core.Data.Res.RS.REMOTE_SERVER_INCOMPATIBLE_VERSION;
       return false;
     }
@@ -316,7 +315,7 @@ namespace Ixrerio.App.FieldApp
         return false;
       }
       UserRecord userRecord = default(UserRecord);
-      if (!(RemoteXm8State.CoreTables.User.Get(remoteLogin.User, ref userRecord)))
+      if (!(RemoteXm8State.CoreTables.User.Get(remoteLogin.User, out userRecord)))
       {
         reason = RS.USER_NOT_FOUND_ON_REMOTE_SERVER(remoteLogin.User ?? String.Empty);
         return false;
@@ -327,7 +326,7 @@ namespace Ixrerio.App.FieldApp
       if (!_authenticationAttempted)
       {
         _authenticationAttempted = true;
-        if (!(Xm8State.CoreTables.User.Get(remoteLogin.User, ref localUserRecord)))
+        if (!(Xm8State.CoreTables.User.Get(remoteLogin.User, out localUserRecord)))
         {
           reason = RS.USER_NOT_FOUND_IN_LOCAL_DATABASE(remoteLogin.User ?? String.Empty);
           return false;
@@ -374,7 +373,7 @@ namespace Ixrerio.App.FieldApp
 
       if (!authenticated)
       {
-        reason = Core.Data.Res.RS.LOGIN_FAILURE;
+        reason = Shared.Res.RS.LOGIN_FAILURE;
         return false;
       }
       return RemoteXm8State.SetUserAndProfile(remoteLogin.User, remoteLogin.ProfileCode, out reason);
@@ -414,6 +413,12 @@ namespace Ixrerio.App.FieldApp
     {
       TableManager.ConnectFailureEnum dummy;
       return Connect(remote, dataPath, parent, allowWizard, usePooling, dynamicProgressDelegates, out dummy, out reason);
+    }
+
+    // The interface's form has no parent window (a wizard it allows opens unowned).
+    bool IAppDatabase.Connect(bool remote, string dataPath, bool allowWizard, bool usePooling, DynamicProgressDelegates dynamicProgressDelegates, out string reason)
+    {
+      return Connect(remote, dataPath, null, allowWizard, usePooling, dynamicProgressDelegates, out reason);
     }
 
     public bool Connect(bool remote, string dataPath, IWin32Window parent, bool allowWizard, bool usePooling, DynamicProgressDelegates dynamicProgressDelegates, out TableManager.ConnectFailureEnum connectFailureReason, out string reason)
@@ -493,7 +498,7 @@ namespace Ixrerio.App.FieldApp
       if (!Paths.GetCommonPath(dataPath, out commonPath, out reason))
         return false;
       SharedTableManagers sharedTM = new SharedTableManagers(new SharedTables());
-      if (!sharedTM.Connect(commonPath, remote, ref connectFailureReason, ref dummy, usePooling, true))
+      if (!sharedTM.Connect(commonPath, remote, out connectFailureReason, ref dummy, usePooling, true))
       {
         if (!allowWizard)
         {
@@ -507,7 +512,7 @@ namespace Ixrerio.App.FieldApp
       }
 
       xmTMs = new Xm8TableManagers(new Xm8Tables(new CoreTables(sharedTM.Shared)));
-      if (!xmTMs.Connect(dataPath, remote, ref connectFailureReason, ref dummy, usePooling, true))
+      if (!xmTMs.Connect(dataPath, remote, out connectFailureReason, ref dummy, usePooling, true))
       {
         if (!allowWizard)
         {
@@ -533,7 +538,7 @@ namespace Ixrerio.App.FieldApp
       string dummy = "";
       TableManager.ConnectFailureEnum dummyReason = default(TableManager.ConnectFailureEnum);
       SharedTableManagers sharedTM = new SharedTableManagers(new SharedTables());
-      if (!sharedTM.Connect(databaseSettings.Common, ref dummyReason, ref dummy, usePooling, true))
+      if (!sharedTM.Connect(databaseSettings.Common, out dummyReason, ref dummy, null, usePooling, true))
       {
         reason = RS.UNABLE_TO_CONNECT_TO_DATABASE_WITH_REASON("",
           TableManager.FormatConnectionError(dummyReason, dummy) ?? String.Empty);
@@ -541,7 +546,7 @@ namespace Ixrerio.App.FieldApp
       }
 
       xmTMs = new Xm8TableManagers(new Xm8Tables(new CoreTables(sharedTM.Shared)));
-      if (!xmTMs.Connect(databaseSettings.Normal, ref dummyReason, ref dummy, usePooling, true))
+      if (!xmTMs.Connect(databaseSettings.Normal, out dummyReason, ref dummy, null, usePooling, true))
       {
         reason = RS.UNABLE_TO_CONNECT_TO_DATABASE_WITH_REASON("",
           TableManager.FormatConnectionError(dummyReason, dummy) ?? String.Empty);
@@ -555,7 +560,7 @@ namespace Ixrerio.App.FieldApp
     {
       using (DatabaseWizard databaseWizard = new DatabaseWizard())
       {
-        databaseWizard.Initialize(tmc, null, DatabaseWizard.StepsEnum.All, dataPath, remote, null, null, false, DatabaseWizard.SetupTypeEnum.CreateNew, ExistingDatabaseEnum.CompatibleVersion, dynamicProgressDelegates);
+        databaseWizard.Initialize(tmc, null, DatabaseWizard.StepsEnum.Both, dataPath, remote, null, null, false, DatabaseWizard.SetupTypeEnum.Typical, ExistingDatabaseEnum.Allowed, dynamicProgressDelegates);
         if (databaseWizard.ShowIfNeeded(parent) != DialogResult.OK)
         {
           reason = RS.XC_FIELDAPP_DB_CONNECT;
@@ -645,11 +650,11 @@ namespace Ixrerio.App.FieldApp
         {
           _importExport.SetupBeforeAddSmartObjToTable();
         }
-        ProtocolManager.PreviousVersionXactNetAddress = GetPreviousVersionXactNetAddress;
+        Core.Busi.VelmeRo.ProtocolManager.PreviousVersionVelmeRoAddress = GetPreviousVersionXactNetAddress;
         var coreTables = Xm8Tables.CoreTables;
         try
         {
-          ResourceBuildInfo.VersionDataDoc = CoreState.GetVersionDataDoc(coreTables.Shared.SharedInstanceData);
+          BuildNo.ResourceBuildInfo.VersionDataDoc = CoreState.GetVersionDataDoc(coreTables.Shared.SharedInstanceData);
         }
         catch (XDbException ex)
         {

@@ -90,7 +90,7 @@ namespace Ixrerio.App.FieldApp
 						}
 						if (!alreadyExists)
 						{
-							byte[]	buffer		= prevTable.Decompress(dr.ColumnAsBlob("doc"), doIndex, ref modified);
+							byte[]	buffer		= prevTable.Decompress(dr.ColumnAsBlob("doc"), doIndex, out modified);
 							var		reportDoc	= new ReportDoc();
 							reportDoc.LoadFromBuffer(buffer);
 
@@ -251,7 +251,7 @@ namespace Ixrerio.App.FieldApp
 			}
 			var	newTable = (ISecurityMaster)GetTargetTable(MigrateTableEnum.SecurityMaster, migrateParams.NewTables, false);
 
-			DataSet existing = newTable.GetAllKeys();
+			DataSet existing = ((Core.Db.Database.Table)newTable).GetAllKeys();
 			DataRowCollection rows;
 			if (prevTable.GetDataRows(out rows))
 			{
@@ -379,7 +379,7 @@ namespace Ixrerio.App.FieldApp
 
 						if (!alreadyExists)
 						{
-							alreadyExists = newTable.Exists(name, ref isPermanent);
+							alreadyExists = newTable.Exists(name, out isPermanent);
 							if (isPermanent)
 							{
 								alreadyExists = true;
@@ -388,14 +388,14 @@ namespace Ixrerio.App.FieldApp
 							if (!alreadyExists)
 							{
 								// Retrieve doc from previous table
-								if (!prevTable.Get(name, ref isPermanent, ref doc) || doc == null)
+								if (!prevTable.Get(name, out isPermanent, out doc) || doc == null)
 								{
 									error = "sketch template doc could not be retrieved";
 								}
-								else if (doc.Save(ref buff, true))
+								else if (doc.Save(out buff, true))
 								{
 									success = newTable.Add(name, isPermanent, buff);									
-									if (!success && newTable.Exists(name, ref isPermanent))
+									if (!success && newTable.Exists(name, out isPermanent))
 									{
 										// Could be updated user template
 										success = isPermanent || newTable.Update(name, isPermanent, buff);
@@ -568,7 +568,7 @@ namespace Ixrerio.App.FieldApp
 						if (_params.SkipExisting)
 						{
 							//target record found
-							alreadyExists = newTable.Get(ref sysSettingsRec);
+							alreadyExists = newTable.Get(out sysSettingsRec);
 						}
 						//otherwise store the data from the previous table
 						if(!alreadyExists)
@@ -650,7 +650,7 @@ namespace Ixrerio.App.FieldApp
 					try
 					{
 						UserDataType enumType = UserDataTypes.StringToEnum(dataType);
-						if (enumType != UserDataType.None)
+						if (enumType != UserDataType.Unknown)
 						{
 							string stringType = UserDataTypes.EnumToString(enumType);
 						
@@ -745,7 +745,7 @@ namespace Ixrerio.App.FieldApp
 					try
 					{
 						UserProfileDataType enumType = UserProfileDataTypes.StringToEnum(typeString);
-						if (enumType != UserProfileDataType.None)
+						if (enumType != UserProfileDataType.Unknown)
 						{
 							string stringType = UserProfileDataTypes.EnumToString(enumType);
 						
@@ -785,7 +785,7 @@ namespace Ixrerio.App.FieldApp
 
 								if (xactDoc != null)
 								{
-									if (enumType == UserProfileDataType.Settings)
+									if (enumType == UserProfileDataType.UserSettings)
 									{
 										xactDoc = CopyProjectDefaults(xactDoc, projectDefaults);
 									}

@@ -35,7 +35,7 @@ namespace Ixrerio.App.FieldApp
 		private static bool LoadOne( string section, out Settings settings, [NotNull] IniFile file, out string reason )
 		{
 			string s = null;
-			if ( !file.GetValue( section, "Remote", ref s, ref reason ) )
+			if ( !file.GetValue( section, "Remote", ref s, out reason ) )
 			{
 				settings = null;
 				return false;
@@ -44,40 +44,40 @@ namespace Ixrerio.App.FieldApp
 			// value, counts as not remote.
 			settings = new Settings( s.StartsWith( "Y", StringComparison.CurrentCultureIgnoreCase ) );
 
-			if ( !file.GetValue( section, "Driver", ref s, ref reason ) ) return false;
+			if ( !file.GetValue( section, "Driver", ref s, out reason ) ) return false;
 			settings.Driver = Settings.TextToDriver( s );
 
 			// An MSAccess source has no server, so the Server key is not read and the server is
 			// stored as an empty string.
-			if ( settings.Driver == Server.DriverEnum.MSAccess )
+			if ( settings.Driver == DriverEnum.Access )
 			{
 				s = string.Empty;
 			}
 			else
 			{
-				if ( !file.GetValue( section, "Server", ref s, ref reason ) ) return false;
+				if ( !file.GetValue( section, "Server", ref s, out reason ) ) return false;
 			}
 			settings.Server = s;
 
-			if ( !file.GetValue( section, "User", ref s, ref reason ) ) return false;
+			if ( !file.GetValue( section, "User", ref s, out reason ) ) return false;
 			settings.User = s;
 
-			if ( !file.GetValue( section, "Password", ref s, ref reason ) ) return false;
+			if ( !file.GetValue( section, "Password", ref s, out reason ) ) return false;
 			// The stored password is decoded from Base64. Text that is not valid Base64 throws
 			// FormatException here instead of returning false.
 			settings.Password = Convert.FromBase64String( s ?? string.Empty );
 
-			if ( !file.GetValue( section, "Database", ref s, ref reason ) ) return false;
+			if ( !file.GetValue( section, "Database", ref s, out reason ) ) return false;
 			settings.Database = s;
 
-			if ( !file.GetValue( section, "Owner", ref s, ref reason ) ) return false;
+			if ( !file.GetValue( section, "Owner", ref s, out reason ) ) return false;
 			settings.Owner = s;
 
 			// Port and UncBase are optional. A missing key leaves the property unchanged and does
 			// not fail the section.
-			if ( file.GetValue( section, "Port", ref s, ref reason ) ) settings.Port = s;
+			if ( file.GetValue( section, "Port", ref s, out reason ) ) settings.Port = s;
 
-			if ( file.GetValue( section, "UncBase", ref s, ref reason ) ) settings.UncBase = s;
+			if ( file.GetValue( section, "UncBase", ref s, out reason ) ) settings.UncBase = s;
 
 			// Cleared because a failed optional read above may have set a reason even though the
 			// section loaded.

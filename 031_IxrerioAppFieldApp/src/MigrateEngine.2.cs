@@ -4,15 +4,8 @@ using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Windows.Forms;
-using Core.Application;
-using Core.Application.Database;
 using Core.Data;
 using Core.Data.Enums;
-using Core.Data.Security;
-using Core.Data.Security.Helpers;
-using Core.Data.Test;
-using Core.Data.XactnetNotification;
-using Core.Interface.ID;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 using Core.Sys;
@@ -486,7 +479,9 @@ namespace Ixrerio.App.FieldApp
 
                 // Set the callback to ensure it is intercepted after parsing XactXML but before
                 // the conversion of the doc takes place.
+#if false // PreEstimateConvert (the hook that converts the previous version's comp reports from _estRow) stands in no version of this part; the estimate loads without it.
                 estData.PreConvertCheck = PreEstimateConvert;
+#endif
 
                 // For migration purposes, we need to allow pre-24 versions!
                 estData.AllowPre24Versions = true;
@@ -534,7 +529,7 @@ namespace Ixrerio.App.FieldApp
                 // The profile-list lookup is done on the object returned by ConstructCopy, with
                 // its Type set to profile companies.
                 IProfileLists plTable = (IProfileLists)_newXm8Tables.Core.ProfileLists.ConstructCopy();
-                plTable.Type = ProfileListType.ProfileCompanies;
+                plTable.Type = ProfileListType.ProfileCompany;
                 string desc = plTable.GetDescription(doc.XNetInfo.ProfileCompanyCode);
                 if (!string.IsNullOrEmpty(desc))
                 {
@@ -600,7 +595,7 @@ namespace Ixrerio.App.FieldApp
                 // conversion is logged but does not change the returned result.
                 if (_migratedTables.Contains(MigrateTableEnum.ProfileData))
                 {
-                    if (!Xm8State.Xm8Tables.ProfileData.UpdateLayout(21, false, true, out errMsg))
+                    if (!Xm8State.Xm8Tables.ProfileData.UpdateLayout(21, false, null, out errMsg))
                     {
                         Log(string.Format("Migration profile_data update failed. Reason: '{0}'", errMsg));
                     }
@@ -609,11 +604,11 @@ namespace Ixrerio.App.FieldApp
                 // Update the Role table and add the bits to the Global_Data table.
                 if (_migratedTables.Contains(MigrateTableEnum.Roles))
                 {
-                    if (!Xm8State.CoreTables.Role.UpdateLayout(23, false, true, out errMsg))
+                    if (!Xm8State.CoreTables.Role.UpdateLayout(23, false, null, out errMsg))
                     {
                         Log(string.Format("Migration role update failed. Reason: '{0}'", errMsg));
                     }
-                    if (!Xm8State.CoreTables.GlobalData.UpdateLayout(24, false, true, out errMsg))
+                    if (!Xm8State.CoreTables.GlobalData.UpdateLayout(24, false, null, out errMsg))
                     {
                         Log(string.Format("Migration global_data update failed. Reason: '{0}'", errMsg));
                     }

@@ -19,16 +19,13 @@ using Ixrerio.Db.Tables;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.DataTransfer;
-using Ixrerio.Busi.Pac;
 using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
-using Ixrerio.Data.ToolsData;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.App.Database;
 
 
 namespace Ixrerio.App.FieldApp
@@ -196,7 +193,7 @@ namespace Ixrerio.App.FieldApp
                     }
                 }
 
-                migrateParams.StepBeginGroups( RS.MIGRATING_GROUPS,
+                migrateParams.StepBeginGroups( Ixrerio.Data.Res.RS.MIGRATING_GROUPS,
                                                nonEmpties.Count );
 
                 for ( int groupIndex = 0;
@@ -324,7 +321,7 @@ namespace Ixrerio.App.FieldApp
         {
             numFailed = 0;
 
-            migrateParams.StepBeginTables( RS.MIGRATING_TABLES, tables.Count );
+            migrateParams.StepBeginTables( Ixrerio.Data.Res.RS.MIGRATING_TABLES, tables.Count );
 
             for ( int tableIndex = 0;
                   tableIndex < tables.Count;
@@ -1132,7 +1129,7 @@ namespace Ixrerio.App.FieldApp
                                         // before Update, so the stored image is kept.
                                         if ( companyHeaderNew.Get( profileCode,
                                                                   hdrDoc.Code,
-                                                                  ref doc ) &&
+                                                                  out doc ) &&
                                              doc.UpdateImageOnly )
                                         {
                                             hdrDoc.Image = doc.Image;

@@ -4,11 +4,11 @@ using System.Data;
 using System.Windows;
 
 using Core.Data.Estimation;
-using Core.Data.LabelColor;
-using Core.Data.Resources;
+using static Core.Data.LabelColor;
 using Core.Db.Database;
 using Core.Db.Tables;
 using Core.Interface.IDatabase;
+using static Core.Interface.IDatabase.IDbUtils;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.UI;
@@ -1023,7 +1023,7 @@ namespace Ixrerio.App.FieldApp {
                                 byte[] uncompressedMOS = oldTable.Decompress(
                                     ColumnAsBlob(dataRow, "text"),
                                     3,
-                                    ref dateCreated);
+                                    out dateCreated);
 
                                 ModelOpeningStatementRecord record =
                                     new ModelOpeningStatementRecord(

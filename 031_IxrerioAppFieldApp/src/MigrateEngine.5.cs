@@ -114,7 +114,7 @@ namespace Ixrerio.App.FieldApp
 
               if (success)
                 {
-                success = dstTable.AddOrUpdate(null, InstanceDataType.NetAddressGroups, doc.Name, doc.Description, doc);
+                success = dstTable.AddOrUpdate(null, InstanceDataType.NetAddressGroup, doc.Name, doc.Description, doc);
                 }
               }
             }
@@ -699,7 +699,7 @@ namespace Ixrerio.App.FieldApp
 
               // Rows whose type is not recognised leave success and skipped both false. They
               // therefore reach FinishOne as unsuccessful with an empty reason.
-              if (pdt.Type != ProfileDataTypeEnum.Nothing)
+              if (pdt.Type != ProfileDataTypeEnum.Unknown)
               {
                   //Check if this is for selective profile data exclusion.
                   if (pdt.Type == ProfileDataTypeEnum.ProdRates)
@@ -761,7 +761,7 @@ namespace Ixrerio.App.FieldApp
                                           SystemSettingsDoc newDoc = new SystemSettingsDoc();
 
                                           //NewTables.ProfileData is the "new" ProfileData table, which had the new defaults loaded into it.
-                                          if (migrateParams.NewTables.ProfileData.Get(ProfileDataTypes.SystemSettings, ref settingsDoc))
+                                          if (migrateParams.NewTables.ProfileData.Get(ProfileDataTypes.SystemSettings, out settingsDoc))
                                           {
                                               newDoc.CloneReferenceFrom(settingsDoc);
                                           }
@@ -772,7 +772,7 @@ namespace Ixrerio.App.FieldApp
 
                                       }
                                       break;
-                                  case ProfileDataTypeEnum.ProjDefaults:
+                                  case ProfileDataTypeEnum.ProjectDefaults:
                                       {
                                           ProjDefaultsDoc projDefaultDoc = migrateParams.NewXm8State.ProfileProjDefaults;
 
@@ -865,7 +865,7 @@ namespace Ixrerio.App.FieldApp
           try
             {
             ProfileListType plType = ProfileListTypes.StringToEnum(type);
-            if (plType != ProfileListType.None)
+            if (plType != ProfileListType.Unknown)
               {
                   string profileCode = profile;
                   switch (profileCode)

@@ -22,7 +22,7 @@ namespace Ixrerio.App.FieldApp
         #region Fields
 
         [NotNull]
-        private       MigrateEngineParams _params = new MigrateEngineParams((MigrateParams)null);
+        private       MigrateEngineParams _params = new MigrateEngineParams((DynamicProgressDelegates)null);
 
         [NotNull]
         private readonly SliceInfo _estimateSliceInfo = new SliceInfo();
@@ -214,7 +214,7 @@ namespace Ixrerio.App.FieldApp
 
             // Open the file.
             // ReSharper disable once UseObjectOrCollectionInitializer
-            Process process = new Process();
+            System.Diagnostics.Process process = new System.Diagnostics.Process();
             // Starting a process on the log's path opens it with the program Windows associates
             // with .log files.
             process.StartInfo.FileName = LogFilename;
@@ -589,7 +589,7 @@ namespace Ixrerio.App.FieldApp
 
                 // Assign steps.
 
-                StepsForm.Initialize(title, steps, false, StepsForm.CornerEnum.RightBottom);
+                StepsForm.Initialize(title, steps, false, StepsForm.CornerEnum.BottomRight);
                 StepsForm.ShowIfNeeded();
                 }
             }
@@ -743,10 +743,10 @@ namespace Ixrerio.App.FieldApp
                 DataRowCollection rows = null;
                 // Both tables load into the same rows reference, archived first; whether the
                 // second call appends or replaces depends on GetKeysAllProfiles.
-                if (archivedPricelistsTbl != null && !archivedPricelistsTbl.GetKeysAllProfiles(null, ref rows))
+                if (archivedPricelistsTbl != null && !archivedPricelistsTbl.GetKeysAllProfiles(null, out rows))
                     return null;
 
-                if (pricelistsTbl != null && !pricelistsTbl.GetKeysAllProfiles(null, ref rows))
+                if (pricelistsTbl != null && !pricelistsTbl.GetKeysAllProfiles(null, out rows))
                     return null;
 
                 // When neither table yields rows, the cache stays null and the next call queries

@@ -214,7 +214,7 @@ namespace Ixrerio.App.FieldApp
                                 }
                                 else
                                 {
-                                    MessageBoxOld.Warning(owner, Core.Data.Res.RS.LOGIN_FAILURE + "\n\n" + reason);
+                                    MessageBoxOld.Warning(owner, Shared.Res.RS.LOGIN_FAILURE + "\n\n" + reason);
                                 }
                             }
                         }
@@ -261,7 +261,7 @@ namespace Ixrerio.App.FieldApp
                                     }
                                     else
                                     {
-                                        MessageBoxOld.Warning(owner, Core.Data.Res.RS.LOGIN_FAILURE + "\n\n" + reason);
+                                        MessageBoxOld.Warning(owner, Shared.Res.RS.LOGIN_FAILURE + "\n\n" + reason);
                                     }
                                 }
                             }
@@ -484,7 +484,7 @@ namespace Ixrerio.App.FieldApp
                     if (lt == null)
                         throw new Exception("What does this mean?");
 
-                    tbl.Count = lt.Count();
+                    tbl.Count = lt.Count(-1);
 
                     if (tbl.Value == MigrateTableEnum.Estimates)
                     {
@@ -519,7 +519,7 @@ namespace Ixrerio.App.FieldApp
                 return keys;
             }
 
-            var ds = tbl.GetAllKeys();
+            var ds = ((Core.Db.Database.Table)tbl).GetAllKeys();
             if (ds == null) return keys;
 
             // Only the first table of the returned DataSet is read; any other tables are ignored.

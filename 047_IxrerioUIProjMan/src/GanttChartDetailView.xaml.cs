@@ -145,7 +145,7 @@ namespace Ixrerio.UI.ProjMan
             // Elements with a location not listed here are dropped without being shown.
             switch (element.Location)
             {
-                case GanttChartElementLocation.Header:
+                case GanttChartElementLocation.Top:
                     GanttChartHeader.Children.Add(frameworkElement);
                     break;
 
@@ -153,15 +153,15 @@ namespace Ixrerio.UI.ProjMan
                     GanttChartCenter.Children.Add(frameworkElement);
                     break;
 
-                case GanttChartElementLocation.LeftArea:
+                case GanttChartElementLocation.Left:
                     GanttChartLeft.Children.Add(frameworkElement);
                     break;
 
-                case GanttChartElementLocation.LeftAndButtonBar:
+                case GanttChartElementLocation.LeftAndButton:
                     GanttChartLeftAndButtonBar.Children.Add(frameworkElement);
                     break;
 
-                case GanttChartElementLocation.ButtonBar:
+                case GanttChartElementLocation.Button:
                     GanttChartLeftButtonBar.Children.Add(frameworkElement);
                     break;
 
@@ -201,22 +201,22 @@ namespace Ixrerio.UI.ProjMan
 
         private void GanttChartLeftButtonBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _helper.CheckMouseClick(e.GetPosition(GanttChartLeftButtonBar), GanttChartElementLocation.ButtonBar);
+            _helper.CheckMouseClick(e.GetPosition(GanttChartLeftButtonBar), GanttChartElementLocation.Button);
         }
 
         private void GanttChartLeftAndButtonBar_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _helper.CheckMouseClick(e.GetPosition(GanttChartLeftAndButtonBar), GanttChartElementLocation.LeftAndButtonBar);
+            _helper.CheckMouseClick(e.GetPosition(GanttChartLeftAndButtonBar), GanttChartElementLocation.LeftAndButton);
         }
 
         private void GanttChartLeft_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _helper.CheckMouseClick(e.GetPosition(GanttChartLeft), GanttChartElementLocation.LeftArea);
+            _helper.CheckMouseClick(e.GetPosition(GanttChartLeft), GanttChartElementLocation.Left);
         }
 
         private void GanttChartHeader_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _helper.CheckMouseClick(e.GetPosition(GanttChartHeader), GanttChartElementLocation.Header);
+            _helper.CheckMouseClick(e.GetPosition(GanttChartHeader), GanttChartElementLocation.Top);
         }
 
         private void GanttChartCenter_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -9,7 +9,6 @@ using Core.Sys;
 using Telerik.Windows.Controls.Docking;
 using Core.UI;
 using Core.UI.Reporting;
-using Telerik.Windows.Controls.TreeView;
 using Ixrerio.MP.ProjMan.Model;
 using Ixrerio.MP.ProjMan.Presenter;
 using Ixrerio.Busi.ProjMan;
@@ -42,8 +41,8 @@ namespace Ixrerio.UI.ProjMan
             _presenter.ShowPdfPrintPreview += PresenterShowPdfPrintPreview;
             _presenter.ShowScheduleTaskEditor += PresenterShowScheduleTaskEditor;
 
-            ddEndDate.SelectableDateEnd = DateTime.MaxValue;
-            ddStartDate.SelectableDateEnd = DateTime.MaxValue;
+            ddEndDate.DisplayDateEnd = DateTime.MaxValue;
+            ddStartDate.DisplayDateEnd = DateTime.MaxValue;
             rbDays.IsChecked = true;
         }
 
@@ -85,15 +84,15 @@ namespace Ixrerio.UI.ProjMan
         {
             switch (element.Location)
             {
-                case GanttChartElementLocation.Header:
+                case GanttChartElementLocation.Top:
                     GanttChartHeader.Children.Add(frameworkElement);
                     break;
 
-                case GanttChartElementLocation.Body:
+                case GanttChartElementLocation.Center:
                     GanttChartCenter.Children.Add(frameworkElement);
                     break;
 
-                case GanttChartElementLocation.Resources:
+                case GanttChartElementLocation.Left:
                     GanttChartLeft.Children.Add(frameworkElement);
                     break;
             }
@@ -101,17 +100,17 @@ namespace Ixrerio.UI.ProjMan
 
         private void rbDays_Checked(object sender, RoutedEventArgs e)
         {
-            _presenter.TopHeaderDisplayChanged(TopHeaderDisplay.Day);
+            _presenter.TopHeaderDisplayChanged(TopHeaderDisplay.Days);
         }
 
         private void rbWeeks_Checked(object sender, RoutedEventArgs e)
         {
-            _presenter.TopHeaderDisplayChanged(TopHeaderDisplay.Week);
+            _presenter.TopHeaderDisplayChanged(TopHeaderDisplay.Weeks);
         }
 
         private void rbMonths_Checked(object sender, RoutedEventArgs e)
         {
-            _presenter.TopHeaderDisplayChanged(TopHeaderDisplay.Month);
+            _presenter.TopHeaderDisplayChanged(TopHeaderDisplay.Months);
         }
 
         private void ScrollViewer_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -124,17 +123,17 @@ namespace Ixrerio.UI.ProjMan
 
         private void GanttChartLeft_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _helper.CheckMouseClick(e.GetPosition(GanttChartLeft), GanttChartElementLocation.Resources);
+            _helper.CheckMouseClick(e.GetPosition(GanttChartLeft), GanttChartElementLocation.Left);
         }
 
         private void GanttChartHeader_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _helper.CheckMouseClick(e.GetPosition(GanttChartHeader), GanttChartElementLocation.Header);
+            _helper.CheckMouseClick(e.GetPosition(GanttChartHeader), GanttChartElementLocation.Top);
         }
 
         private void GanttChartCenter_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            _helper.CheckMouseClick(e.GetPosition(GanttChartCenter), GanttChartElementLocation.Body);
+            _helper.CheckMouseClick(e.GetPosition(GanttChartCenter), GanttChartElementLocation.Center);
         }
 
         private static void PresenterShowPdfPrintPreview([NotNull] string pdfPath)

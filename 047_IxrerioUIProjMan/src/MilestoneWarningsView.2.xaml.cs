@@ -226,7 +226,7 @@ namespace Ixrerio.UI.ProjMan {
             #line hidden
             
             #line 23 "..\..\..\..\..\Projects\UI\ProjMan\MilestoneWarningsView.xaml"
-            this._grdMilestoneWarnings.DataLoaded += new System.EventHandler<System.EventArgs>(this.GridDataLoaded);
+            this._grdMilestoneWarnings.DataLoaded += new System.EventHandler(this.GridDataLoaded);
             
             #line default
             #line hidden

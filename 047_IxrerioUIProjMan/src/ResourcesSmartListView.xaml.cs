@@ -41,6 +41,19 @@ namespace Ixrerio.UI.ProjMan {
             
             this.InitializeComponent();
         }
+
+        /// <summary>
+        /// Binds the view to the presenter, takes its add/edit and refresh requests, shows the resource smart list
+        /// the presenter creates, and then lets the presenter load the resources into it.
+        /// </summary>
+        public void Initialize([global::Core.Sys.NotNull] Ixrerio.MP.ProjMan.Presenter.ResourcesSmartListManagerPresenter presenter) {
+            DataContext = _resourseSlPresenter = presenter;
+            _resourseSlPresenter.AddEditResource = OnAddEditResource;
+            _resourseSlPresenter.RefreshTemplateList = RefreshTemplateList;
+            _presenter = _resourseSlPresenter.CreateResourcesSmartListPresenter();
+            ResourceSmartList.Initialize(_presenter);
+            _resourseSlPresenter.Initialized();
+        }
         /// <summary>
         /// Same modal add/edit dialog as in ResourceListView, owned by this control.
         /// </summary>

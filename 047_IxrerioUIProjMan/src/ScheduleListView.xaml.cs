@@ -11,6 +11,7 @@ using Core.Sys;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
+using Telerik.Windows.Data;
 using Telerik.Windows.DragDrop;
 using Ixrerio.MP.Global.Presenter.Low;
 using Ixrerio.MP.ProjMan.Model;
@@ -60,6 +61,29 @@ namespace Ixrerio.UI.ProjMan
         public ScheduleListView()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Binds the view to the presenter and hands the presenter's dialog requests to this view's handlers.
+        /// </summary>
+        public void Initialize([NotNull] ScheduleListPresenter presenter)
+        {
+            _presenter = presenter;
+            DataContext = presenter;
+
+            _presenter.OKCancelQuestion += this.OKCancelQuestionDialog;
+            _presenter.ShowInfo += this.Info;
+            _presenter.ShowScheduleTaskSL = ShowScheduleTaskSLDialog;
+            _presenter.ShowTemplatesSL = ShowTemplates;
+            _presenter.ShowScheduleTaskEditor = OnShowScheduleTaskEditor;
+            _presenter.ShowTaskConflictEditor = OnShowTaskConflictEditor;
+            _presenter.ShowEstimateProfileSL = OnShowEstimateProfileSL;
+            _presenter.ShowEstimateImportOption = ShowEstimateImportOption;
+            _presenter.ShowSchedulePhaseSL = ShowSchedulePhaseSL;
+            _presenter.ShowAddScheduleTemplate = ShowAddScheduleTemplate;
+
+            grdViewTasks.AddHandler(GridViewCellBase.CellDoubleClickEvent, new EventHandler<RadRoutedEventArgs>(OnCellDoubleClickLaunchTaskEditor), true);
+            InitializeDragAndDrop();
         }
 
         /// <summary>
@@ -113,7 +137,7 @@ namespace Ixrerio.UI.ProjMan
             if (item != null)
             {
                 //Get a row specifically from the list.
-                var row = grdViewTasks.SelectedItems.FirstOrDefault(r => r is ScheduleListRow) as ScheduleListRow;
+                var row = grdViewTasks.SelectedItems.Cast<object>().FirstOrDefault(r => r is ScheduleListRow) as ScheduleListRow;
                 // This caption is used when the selection holds no ScheduleListRow.
                 var itemName = "Dragging Rows";
 

@@ -69,9 +69,9 @@ public class ScrollSynchronizer : DependencyObject {
                 verticalScrollOffsets.Add(newSsv.Group, scrollViewer.VerticalOffset);
             scrollViewers.Add(scrollViewer, newSsv.Group);
 
-            // Viewers that are not Bidirectional follow the group but never drive it, as no
+            // Viewers that are not Master follow the group but never drive it, as no
             // handler is attached.
-            if (newSsv.ScrollBehavior == ScrollBehavior.Bidirectional)
+            if (newSsv.ScrollBehavior == ScrollBehavior.Master)
                 scrollViewer.ScrollChanged += ScrollViewer_ScrollChanged;
         }
     }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Controls;
 using Core.Interface.ITables;
 using Core.MP.Presenter;
@@ -42,7 +43,7 @@ namespace Ixrerio.UI.ProjMan
         {
             // Copies the selected items, so the presenter's list stays valid when the grid's
             // selection or item list changes later.
-            _presenter.SelectedRows = new List<object>(_grdViewConflicts.SelectedItems);
+            _presenter.SelectedRows = new List<object>(_grdViewConflicts.SelectedItems.Cast<object>());
         }
     }
 }

@@ -1,7 +1,7 @@
 namespace Ixrerio.App.ImportExportAPI
 {
 	using Core.Data;
-	using Core.Data.UsageCounts;
+	using static Core.Data.UsageCounts;
 	using Core.Interface.ITables;
 	using Core.Sys;
 	using System;
@@ -32,7 +32,7 @@ namespace Ixrerio.App.ImportExportAPI
 		/// <summary>
 		/// Maximum length of address street
 		/// </summary>
-		public static readonly int MaxLengthAddressStreet = Limits.MaxLenContactAddressStreet;
+		public static readonly int MaxLengthAddressStreet = Core.Data.Limits.MaxLenContactAddressStreet;
 
 		/// <summary>
 		/// Maximum length of address city
@@ -247,7 +247,7 @@ namespace Ixrerio.App.ImportExportAPI
 		{
 			switch (country)
 			{
-				case CountryType.US:
+				case CountryType.USA:
 					// US zips must be five digits, with an optional dash and four more digits;
 					// "12345-678" fails.
 					if (!Regex.IsMatch(zip, @"^\d{5}(-\d{4})?$"))
@@ -256,7 +256,7 @@ namespace Ixrerio.App.ImportExportAPI
 						return false;
 					}
 					break;
-				case CountryType.Canada:
+				case CountryType.CANADA:
 					// This pattern is case-sensitive; SetAddress upper-cases the zip before
 					// calling here, so "k1a 0b1" passes. Any number of spaces, including none, may
 					// sit between the two halves.
@@ -345,7 +345,7 @@ namespace Ixrerio.App.ImportExportAPI
 
 			// get ImportExportAPIUsers instance data
 			XactDoc encryptedDoc;
-			if ((xm8State.CoreTables.InstanceData.Get(InstanceDataType.ExportAPI, out encryptedDoc) != true) || (encryptedDoc == null))
+			if ((xm8State.CoreTables.InstanceData.Get(InstanceDataType.ImportExportAPIUsers, out encryptedDoc) != true) || (encryptedDoc == null))
 			{
 				reason = "Could not verify ID";
 				return ImportExportAPIResult.ErrorVerifyingAPICredentials;
@@ -367,7 +367,7 @@ namespace Ixrerio.App.ImportExportAPI
 			var security = new Security(xm8State);
 			var loginController = new LoginController(security, null, null, null);
 			var failedType = default(LoginController.FailedFieldEnum);
-			if (loginController.ValidateAll(user, false, userPassword, false, false, true, ref failedType, ref reason) == false)
+			if (loginController.ValidateAll(user, false, userPassword, false, false, true, out failedType, out reason) == false)
 			{
 				return ImportExportAPIResult.InvalidJalterelCredentials;
 			}
@@ -482,7 +482,7 @@ namespace Ixrerio.App.ImportExportAPI
 			}
 			// ChangeProfile switches the session's shared state, so later calls on this session
 			// run under this profile.
-			if (xm8State.ChangeProfile(profile, ref reason) != true)
+			if (xm8State.ChangeProfile(profile, out reason) != true)
 			{
 				return ImportExportAPIResult.DatabaseError;
 			}
@@ -551,7 +551,7 @@ namespace Ixrerio.App.ImportExportAPI
 			{
 				return ImportExportAPIResult.InvalidProfile;
 			}
-			if (xm8State.ChangeProfile(profile, ref reason) != true)
+			if (xm8State.ChangeProfile(profile, out reason) != true)
 			{
 				return ImportExportAPIResult.DatabaseError;
 			}
@@ -559,9 +559,9 @@ namespace Ixrerio.App.ImportExportAPI
 			try
 			{
 				// validate the estimate name
-				var projectNameStatus = ProjectNameStatusEnum.ValidProjectName;
+				var projectNameStatus = ProjectNameStatusEnum.Ok;
 				// The callback is expected to run before the method returns, since the status is
-				// read right after. If it never fires, the initial ValidProjectName value is kept
+				// read right after. If it never fires, the initial Ok value is kept
 				// and the name passes.
 				ProjectNameValidation.ValidateProjectNameAsync(
 					false,
@@ -573,7 +573,7 @@ namespace Ixrerio.App.ImportExportAPI
 						projectNameStatus = status;
 					}
 				);
-				if (projectNameStatus != ProjectNameStatusEnum.ValidProjectName)
+				if (projectNameStatus != ProjectNameStatusEnum.Ok)
 				{
 					// This path returns with reason left null, because CheckProfile set it to null
 					// on success.
@@ -612,8 +612,8 @@ namespace Ixrerio.App.ImportExportAPI
 			{
 				// Usage is counted only after the estimate is stored. A failure in SaveUsageCounts
 				// is ignored, because reason is cleared just below and Success is still returned.
-				xm8State.UsageCounts.IncrementUsage(Xm8Features.ApiSessionPerId, args.ApiID);
-				xm8State.SaveUsageCounts(ref reason);
+				xm8State.UsageCounts.IncrementUsage(Xm8Features.APICreateEstimate, args.ApiID);
+				xm8State.SaveUsageCounts(out reason);
 			}
 
 			reason = null;
@@ -685,7 +685,7 @@ namespace Ixrerio.App.ImportExportAPI
 
 			// get all address types
 			var lists = xm8State.CoreTables.Lists;
-			var selectionItems = lists.GetSelectionItems(ListsType.ContactAddressType);
+			var selectionItems = lists.GetSelectionItems(ListsType.AddressType);
 			if (selectionItems == null)
 			{
 				reason = "Could not load address types from database";
@@ -727,7 +727,7 @@ namespace Ixrerio.App.ImportExportAPI
 
 			// get all phone types
 			var lists = xm8State.CoreTables.Lists;
-			var selectionItems = lists.GetSelectionItems(ListsType.ContactMethodPhoneType);
+			var selectionItems = lists.GetSelectionItems(ListsType.PhoneType);
 			if (selectionItems == null)
 			{
 				reason = "Could not load phone types from database";
@@ -895,15 +895,15 @@ namespace Ixrerio.App.ImportExportAPI
 
 			// validate the type
 			var lists = xm8State.CoreTables.Lists;
-			if (lists.ItemExists(ListsType.ContactAddressType, type) != true)
+			if (lists.ItemExists(ListsType.AddressType, type) != true)
 			{
 				reason = string.Format("Address type '{0}' is not valid", type);
 				return ImportExportAPIResult.InvalidAddressType;
 			}
 
 			// make sure we know what country the state is in
-			var country = State.GuessCountryFromStateAbbrev(CountryProductType.Core, CountryType.US, state);
-			if (country == CountryType.None)
+			var country = State.GuessCountryFromStateAbbrev(CountryProductType.USACAN, CountryType.USA, state);
+			if (country == CountryType.UNKNOWN)
 			{
 				reason = string.Format("Address state '{0}' is not valid", state);
 				return ImportExportAPIResult.InvalidAddressState;
@@ -944,7 +944,7 @@ namespace Ixrerio.App.ImportExportAPI
 			}
 
 			// set address
-			addressDoc.Format = AddressFormats.StreetSpaceSplit;
+			addressDoc.Format = AddressFormats.NorthAmerica;
 			addressDoc.Street = street;
 			addressDoc.City = city;
 			addressDoc.State = state;
@@ -1006,14 +1006,14 @@ namespace Ixrerio.App.ImportExportAPI
 
 			// validate the type
 			var lists = xm8State.CoreTables.Lists;
-			if (lists.ItemExists(ListsType.ContactMethodPhoneType, type) != true)
+			if (lists.ItemExists(ListsType.PhoneType, type) != true)
 			{
 				reason = string.Format("Phone type '{0}' is not valid", type);
 				return ImportExportAPIResult.InvalidPhoneType;
 			}
 
 			// validate the numer
-			if (PhoneFormatting.ValidatePhone(PhoneFormats.NumberOnly, number) != true)
+			if (PhoneFormatting.ValidatePhone(PhoneFormats.NorthAmerica, number) != true)
 			{
 				reason = string.Format("Phone number '{0}' is not valid", number);
 				return ImportExportAPIResult.InvalidPhoneNumber;
@@ -1047,7 +1047,7 @@ namespace Ixrerio.App.ImportExportAPI
 			}
 
 			// set contact phone
-			contactPhone.Format = PhoneFormats.NumberOnly;
+			contactPhone.Format = PhoneFormats.NorthAmerica;
 			contactPhone.PhoneUnformatted = number;
 			contactPhone.Extension = extension;
 			contactPhone.Primary = isPrimary;
@@ -1222,7 +1222,7 @@ namespace Ixrerio.App.ImportExportAPI
 			{
 				return ImportExportAPIResult.InvalidProfile;
 			}
-			if (xm8State.ChangeProfile(profile, ref reason) != true)
+			if (xm8State.ChangeProfile(profile, out reason) != true)
 			{
 				return ImportExportAPIResult.DatabaseError;
 			}
@@ -1244,7 +1244,7 @@ namespace Ixrerio.App.ImportExportAPI
 			{
 				// load estimate data
 				var estimateTable = xm8State.Xm8Tables.Estimate;
-				if (estimateTable.SelectDoc(profile, estimateName, estData, true, ref reason) != true)
+				if (estimateTable.SelectDoc(profile, estimateName, estData, true, out reason) != true)
 				{
 					return ImportExportAPIResult.ErrorLoadingEstimate;
 				}
@@ -1280,9 +1280,9 @@ namespace Ixrerio.App.ImportExportAPI
 			// increment usage
 			if (args.IsTest == false)
 			{
-				xm8State.UsageCounts.IncrementUsage(Xm8Features.ApiRoughDraftPerId, args.ApiID);
+				xm8State.UsageCounts.IncrementUsage(Xm8Features.APIExportReport, args.ApiID);
 				// As in CreateEstimate, a failed usage save does not change the Success result.
-				xm8State.SaveUsageCounts(ref reason);
+				xm8State.SaveUsageCounts(out reason);
 			}
 
 			reason = null;

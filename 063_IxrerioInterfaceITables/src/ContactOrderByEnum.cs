@@ -58,5 +58,11 @@ namespace Ixrerio.Interface.ITables
     Administrative = 24,
     // Named by 041, which no version of the enum held; added at the end, no number moved.
     EMPLOYEE = 25,
+    // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+    Agency = 26,
+    Claimant = 27,
+    Contractor = 28,
+    Primary = 29,
+    TradeContractor = 30,
   }
 }

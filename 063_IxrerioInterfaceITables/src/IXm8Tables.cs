@@ -157,7 +157,9 @@ namespace Ixrerio.Interface.ITables {
 	public enum PLSelectionRestriction {
 		None,
 		ReadOnly,
-		Fendanex
+		Fendanex,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		All,
 	}
 
 	public enum MessageOrderByEnum {
@@ -204,6 +206,17 @@ namespace Ixrerio.Interface.ITables {
 		,Coverage,
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		ESTIMATING_UIMANAGEMENT,
+		// Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+		DatabaseDirectories,
+		FileImportUI,
+		ListAmountsVisibility,
+		PdeUI,
+		ProjUI,
+		ProjectExpressUserProfileData,
+		Shortcuts,
+		SketchUI,
+		SlUI,
+		UserProfileData,
     }
 
     /// <summary>
@@ -249,6 +262,10 @@ namespace Ixrerio.Interface.ITables {
 		,RoofingFactors
 		,MobileSyncTables
 		,CoverageOptions
+		// Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+		, ILF
+		, ProdRates
+		, StateSettings
     }
 
     public delegate bool RemoteServerIsPreviousVersionHandler();

@@ -551,7 +551,7 @@ namespace Ixrerio.UI.WizardPrefs
             // lookup uses the option currently chosen on the construction tab, not the hot spot's
             // own variant.
             string actCode = _edpl.GetDefaultActivity(categoryCode, selectionCode);
-            td.GetFromPriceList(_priceList, categoryCode, selectionCode, actCode, (ItemFlags)TransferItemFlags.DefinitionFlag, LaborEfficienciesType.None);
+            td.GetFromPriceList(_priceList, categoryCode, selectionCode, actCode, ItemFlags.Definitions, LaborEfficienciesType.DontApply);
             _itemInfoTbk.Text = td.GetItemDefinition(_edpl.Translator);
             _itemInfoTbk.Text = _itemInfoTbk.Text.Replace("\n", "\r\n");
             MemoryStream ms;
@@ -563,7 +563,7 @@ namespace Ixrerio.UI.WizardPrefs
                 ms = new MemoryStream(cg.Image);
             }
             else
-                GraphicsInfo.GetGraphicOrDefault(_presenter.State.Xm8Tables, GraphicsInfo.TypeEnum.Definition, td.DefinitionGraphic, out ms);
+                GraphicsInfo.GetGraphicOrDefault(_presenter.State.Xm8Tables, GraphicsInfo.TypeEnum.DEFINITION, td.DefinitionGraphic, out ms);
 
             // When no graphic is found, the stream stays null and the previous item picture
             // remains on screen.

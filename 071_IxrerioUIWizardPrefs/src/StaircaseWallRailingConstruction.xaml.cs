@@ -16,6 +16,10 @@ using Telerik.Windows.Controls;
 using Core.UI;
 using Core.UI.Extended;
 using Core.Data;
+using BalusterDoc = Core.Data.BalusterDoc;
+using BalustersDoc = Core.Data.BalustersDoc;
+using FittingDoc = Core.Data.FittingDoc;
+using FittingsDoc = Core.Data.FittingsDoc;
 using Core.MP;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Res;
@@ -404,7 +408,7 @@ namespace Ixrerio.UI.WizardPrefs
             balustersComboBox.Items.Add(RS.IXRERIO_COUNT);
             balustersComboBox.Items.Add(RS.PER_TREAD);
             
-            BalusterOptions block1 = anyPerTread ? BalusterOptions.per_tread : BalusterOptions.percent;
+            BalusterOptions block1 = anyPerTread ? BalusterOptions.PER_TREAD : BalusterOptions.PERCENT;
             balustersComboBox.SelectedItem = newBaluster ? ConvertBalusterOptionToRSString(block1) : ConvertBalusterOptionToRSString(balOptions);
 
             // Add other events
@@ -668,7 +672,7 @@ namespace Ixrerio.UI.WizardPrefs
                         }
                         else
                         {
-                            baluster.NumBalustersOptions = BalusterOptions.percent;
+                            baluster.NumBalustersOptions = BalusterOptions.PERCENT;
                         }
 
                     }
@@ -835,7 +839,7 @@ namespace Ixrerio.UI.WizardPrefs
                     case ReferenceWindow.StaircaseProperty.BALUSTERS:
                         if (_presenter.Balusters.Count == 0)
                         {
-                            AddBalusterRows(true, "", 0, 0, BalusterOptions.percent);
+                            AddBalusterRows(true, "", 0, 0, BalusterOptions.PERCENT);
                         }
                         SetFocusToFirstFittingOrBaluster(false);
 
@@ -1015,13 +1019,13 @@ namespace Ixrerio.UI.WizardPrefs
         {
             switch (option)
             {
-                case BalusterOptions.count:
+                case BalusterOptions.COUNT:
                     return RS.IXRERIO_COUNT;
 
-                case BalusterOptions.per_tread:
+                case BalusterOptions.PER_TREAD:
                     return RS.PER_TREAD;
 
-                case BalusterOptions.percent:
+                case BalusterOptions.PERCENT:
                     return RS.PERCENT;
             }
             return String.Empty;
@@ -1036,20 +1040,20 @@ namespace Ixrerio.UI.WizardPrefs
         {
             if (str.Equals(RS.IXRERIO_COUNT))
             {
-                return BalusterOptions.count;
+                return BalusterOptions.COUNT;
             }
 
             if (str.Equals(RS.PER_TREAD))
             {
-                return BalusterOptions.per_tread;
+                return BalusterOptions.PER_TREAD;
             }
 
             if (str.Equals(RS.PERCENT))
             {
-                return BalusterOptions.percent;
+                return BalusterOptions.PERCENT;
             }
 
-            return BalusterOptions.percent;
+            return BalusterOptions.PERCENT;
         }
 
         #endregion // Methods: Static
@@ -1063,7 +1067,7 @@ namespace Ixrerio.UI.WizardPrefs
         /// <param name="e">routed Event Arg</param>
         private void AddBalusters_Clicked(object sender, RoutedEventArgs e)
         {
-            AddBalusterRows(true, "", 0, 0, BalusterOptions.percent);
+            AddBalusterRows(true, "", 0, 0, BalusterOptions.PERCENT);
             ValidateBalusterOptions();
         }
 

@@ -1,6 +1,6 @@
 using System.Windows;
 using Core.Data;
-using Core.Sys.Windows.MVVM;
+using Core.Sys.MVVM;
 using Telerik.Windows.Controls;
 using Core.UI;
 using Ixrerio.MP.QualityReviewWizard.ViewModel;
@@ -18,7 +18,7 @@ namespace Ixrerio.UI.QualityReviewWizard
             InitializeComponent();
             // With the close button disabled, the dialog is meant to close through the Filter or
             // Cancel handlers.
-            DisableCloseButton = true;
+            CanClose = false;
         }
 
         void FilterClick(object sender, RoutedEventArgs e)
@@ -48,13 +48,13 @@ namespace Ixrerio.UI.QualityReviewWizard
 
         private void SaveWindowSize()
         {
-            this.SaveWindowSizeToDoc(DialogIDEnum.QR_Filter,
+            this.SaveWindowSizeToDoc(DialogIDEnum.QrFilterID,
                 _viewModel.GetDialogsDoc());
         }
 
         private void RestoreWindowSize()
         {
-            bool restoreresult = this.RestoreWindowInfoFromDoc(DialogIDEnum.QR_Filter, _viewModel.GetDialogsDoc());
+            bool restoreresult = this.RestoreWindowInfoFromDoc(DialogIDEnum.QrFilterID, _viewModel.GetDialogsDoc());
 
             // With no saved layout, sizing is manual and the window centres on its owner.
             if (restoreresult == false)

@@ -1,7 +1,6 @@
 using System.Windows;
 using Telerik.Windows.Controls;
 using Ixrerio.MP.QualityReviewWizard.ViewModel;
-using Ixrerio.MP.QualityReviewWizard.Wizard.UIStep;
 
 namespace Ixrerio.UI.QualityReviewWizard
 {

@@ -742,7 +742,13 @@ namespace Core.Busi
         {
             None,
             Local,
-            Online
+            Online,
+            // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+            XC,
+            XactNet,
+            Bucket,
+            Download,
+            ICAROSE_XCENTRIC,
         }
 
         #region NoResultsMILSearch

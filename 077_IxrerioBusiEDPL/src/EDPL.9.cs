@@ -16,7 +16,13 @@ namespace Ixrerio.Busi.EDPL
 			IDP_PL_ASK_FORM_OKALL,
 			IDP_PL_ASK_FORM_CANCELALL,
 			IDP_PL_OK,
-			IDP_PL_CANCEL
+			IDP_PL_CANCEL,
+			// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+			Cancel,
+			Cancelled,
+			Delete,
+			Ignore,
+			Try,
 		};	
 
 		public delegate void OpenPLAskUserView(EDPL edpl, DuplicateCheckObject duplicateObj, DuplicateCheck duplicateCheck);

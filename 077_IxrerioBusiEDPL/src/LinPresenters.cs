@@ -9,6 +9,17 @@ namespace Ixrerio.Busi.EDPL {
       Age                       = 3,
       NotesEditor               = 4,
       NotesEditorUnattached     = 5,
-      PopupCalculatorPresenter  = 6
+      PopupCalculatorPresenter  = 6,
+      // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+      ChangeOrder,
+      DistributedNote,
+      PassNotesData,
+      // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+      UnitPriceEdit = UnitPrice,
+      DepreciationEdit = Depreciation,
+      AgeEdit = Age,
+      Note = NotesEditor,
+      UnattachedNotesEditor = NotesEditorUnattached,
+      PopupCalculator = PopupCalculatorPresenter,
   }
 }

@@ -87,7 +87,9 @@ namespace Ixrerio.Busi.DataTransfer
     {
         XactNet,
         Server,
-        Cancel
+        Cancel,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        DownLoaded,
     }
 
     public enum ConflictSameActionForEnum
@@ -199,6 +201,8 @@ namespace Ixrerio.Busi.DataTransfer
         SelectRows,
         SelectProject,
         TemplateAdmin,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        Current,
     }
 
     public enum EWDestination

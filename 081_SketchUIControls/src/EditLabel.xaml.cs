@@ -43,11 +43,11 @@ namespace Sketch.UI.Controls
         private long _objID;
         private bool _isRoom;
 
-        private Dictionary<string, GroupingType> _namesDictionary;
+        private Dictionary<string, SktGroupingType> _namesDictionary;
         private ObservableCollection<string> _displayNames;
         private bool _groupingSLSemaphore;
         
-        public Dictionary<string, GroupingType> NamesDictionary
+        public Dictionary<string, SktGroupingType> NamesDictionary
         {
             get { return _namesDictionary; }
             set { _namesDictionary = value; }
@@ -145,7 +145,7 @@ namespace Sketch.UI.Controls
         /// Runs when the async room-name load finishes; until then NamesDictionary stays null and
         /// is passed on as null.
         /// </summary>
-        private void InitializeSmartEditorCallback([NotNull] Dictionary<string, GroupingType> namesDictionary)
+        private void InitializeSmartEditorCallback([NotNull] Dictionary<string, SktGroupingType> namesDictionary)
         {
             NamesDictionary = namesDictionary;
             DisplayNames = NamesDictionary.KeysToObservableCollection(); 
@@ -236,9 +236,9 @@ namespace Sketch.UI.Controls
         private void ApplyValueFromSmartList([NotNull] GroupingElement grpElem)
         {
             // Assembly and part definitions are saved as catalog items.
-            if (grpElem.GroupType == GroupingType.AssemblyDefinition || grpElem.GroupType == GroupingType.PartDefinition)
+            if (grpElem.GroupType == (int)SktGroupingType.AssemblyDefinition || grpElem.GroupType == (int)SktGroupingType.PartDefinition)
             {
-                grpElem.GroupType = GroupingType.CatalogItem;
+                grpElem.GroupType = (int)SktGroupingType.CatalogItem;
             }
 
             _wc.SaveEditLabelChanges(grpElem, _oldName, grpElem.Description, _objID, NamesDictionary);

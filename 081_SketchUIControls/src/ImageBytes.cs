@@ -15,6 +15,7 @@ using DWG2IMAGEXLib;
 using Sketch.Sys;
 using Color = Sketch.Sys.Color;
 using PixelFormat = System.Drawing.Imaging.PixelFormat;
+using Bitmap = System.Drawing.Bitmap;
 
 namespace Sketch.UI.Controls
 {
@@ -424,7 +425,7 @@ namespace Sketch.UI.Controls
                 int color = image[i];
                 int column = i % width;
                 int row = i / width;
-                Color.GetArgbFromColor(color, ref alpha, ref red, ref green, ref blue);
+                Color.GetArgbFromColor(color, out alpha, out red, out green, out blue);
                 // Only red, green and blue are kept. Alpha is read but dropped.
                 planes.SetFloatColor(column, row, new FloatColor(red / 255f, green / 255f, blue / 255f, true));
             }
@@ -534,7 +535,7 @@ namespace Sketch.UI.Controls
                 for (int col = 0; col < width; col++)
                 {
                     int colors = image[row][col];
-                    Color.GetArgbFromColor(colors, ref alpha, ref red, ref green, ref blue);
+                    Color.GetArgbFromColor(colors, out alpha, out red, out green, out blue);
                     pixels[arrayIdx++] = blue;
                     pixels[arrayIdx++] = green;
                     pixels[arrayIdx++] = red;

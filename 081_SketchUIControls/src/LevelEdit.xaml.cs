@@ -7,12 +7,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Text.RegularExpressions;
 using System.Text;
-using Sketch.Busi.Render2D.WPF;
 using Core.UI;
 using Sketch.Interface;
 using Core.Data;
 using System.Windows.Media.Effects;
-using Core.Data.Draw;
 using Sketch.Data.Res;
 using Telerik.Windows.Controls;
 
@@ -98,12 +96,12 @@ namespace Sketch.UI.Controls
 			itemAbove.Name = "_addAbove";
 			itemAbove.Click += AddLevel_Click;
 			itemAbove.Header = RC.GetStrNoAmpersand("MENU_ADD_LEV_ABOVE");
-            itemAbove.Tag = MESSAGE_ID.MSTID_ADD_LEVEL_ABOVE;
+            itemAbove.Tag = MESSAGE_ID.SKE_ADD_LEV_ABOVE;
 			RadMenuItem itemBelow = new RadMenuItem();
 			itemBelow.Name = "_addBelow";
 			itemBelow.Click += AddLevel_Click;
 			itemBelow.Header = RC.GetStrNoAmpersand("MENU_ADD_LEV_BELOW");
-            itemBelow.Tag = MESSAGE_ID.MSTID_ADD_LEVEL_BELOW;
+            itemBelow.Tag = MESSAGE_ID.SKE_ADD_LEV_BELOW;
 			addMenu.Items.Add(itemAbove);
 			addMenu.Items.Add(itemBelow);
 

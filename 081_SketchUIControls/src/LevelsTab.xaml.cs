@@ -5,7 +5,6 @@ using System.Windows.Media;
 using System.Windows.Input;
 using Core.UI;
 using Telerik.Windows.Controls;
-using Core.UI.Win;
 using Sketch.Data.Res;
 using Sketch.Interface;
 using Sketch.Busi.Data;

@@ -36,8 +36,8 @@ namespace Sketch.UI.Controls
 			_btnUp.MouseDown += new MouseEventHandler(_button_MouseDown);
 
 			// Feet and inches are shown to the nearest sixteenth of an inch.
-			_convert.Rounding = UnitConvert.InchRoundingEnum.SixteenthInch;
-			_convert.ConvertUnits = SketchDimensionUnit.SKT_DIM_FOOT | SketchDimensionUnit.SKT_DIM_METER;
+			_convert.Rounding = UnitConvert.InchRoundingEnum.Sixteenth;
+			_convert.ConvertUnits = SketchDimensionUnit.Foot | SketchDimensionUnit.Meter;
 
 			// One step of the arrows is one inch in internal units; DefaultUnits compares against
 			// this value to detect an unchanged step.
@@ -90,17 +90,17 @@ namespace Sketch.UI.Controls
 			set { _distoConnection = value; }
 		}
 
-		[Category("Spinner"), DefaultValue(SketchDimensionUnit.SKT_DIM_FOOT), Description("Sets the default units to use when none are specified. Defaults to SKT_DIM_FOOT.  Valid values are SKT_DIM_INCH, SKT_DIM_METER, and SKT_DIM_FOOT.")]
+		[Category("Spinner"), DefaultValue(SketchDimensionUnit.Foot), Description("Sets the default units to use when none are specified. Defaults to SKT_DIM_FOOT.  Valid values are SKT_DIM_INCH, SKT_DIM_METER, and SKT_DIM_FOOT.")]
 		public SketchDimensionUnit DefaultUnits
 		{
 			get { return _defaultUnits; }
 			set
 			{ 
-				if (value == SketchDimensionUnit.SKT_DIM_INCH || value == SketchDimensionUnit.SKT_DIM_METER)
+				if (value == SketchDimensionUnit.Inch || value == SketchDimensionUnit.Meter)
 				{
-					if (value == SketchDimensionUnit.SKT_DIM_METER)
+					if (value == SketchDimensionUnit.Meter)
 					{
-						_convert.MetricRounding = UnitConvert.MetricRoundingEnum.DecimeterMeter;
+						_convert.MetricRounding = UnitConvert.MetricRoundingEnum.Tenths;
 						// Only an untouched one-inch step is replaced by 50 for metres; a custom
 						// increment set before DefaultUnits is kept.
 						if (Increment == (int)Core.Sys.Units.FromInches(1))
@@ -111,7 +111,7 @@ namespace Sketch.UI.Controls
 					_defaultUnits = value;
 				}
 				else
-					_defaultUnits = SketchDimensionUnit.SKT_DIM_FOOT;
+					_defaultUnits = SketchDimensionUnit.Foot;
 			}
 		}
 
@@ -175,7 +175,7 @@ namespace Sketch.UI.Controls
 		{
 			string buffer = ConvertValueToText(this.Value);
 			if (_speechInterface != null && _speechEnabled)
-				_speechInterface.Speak(buffer, SpeechInterface.SpeechVoiceSpeakFlags.SpeechVoiceSpeakFlagsDefault | SpeechInterface.SpeechVoiceSpeakFlags.SpeechVoiceSpeakFlagsIsXML);
+				_speechInterface.Speak(buffer, SpeechInterface.SpeechVoiceSpeakFlags.SVSFDefault | SpeechInterface.SpeechVoiceSpeakFlags.SVSFIsXML);
 		}
 
 		private void _field_GotFocus(object sender, EventArgs e)
@@ -233,10 +233,10 @@ namespace Sketch.UI.Controls
 
 				switch (_defaultUnits)
 				{
-					case SketchDimensionUnit.SKT_DIM_INCH: format = UnitConvert.ConvertFormat.Int34Inches; break;
-					case SketchDimensionUnit.SKT_DIM_METER: format = UnitConvert.ConvertFormat.Int12Foot; break;
-					case SketchDimensionUnit.SKT_DIM_CENTIMETER: format = UnitConvert.ConvertFormat.Int12Inches; break;
-					default: format = UnitConvert.ConvertFormat.Int14Foot; break;
+					case SketchDimensionUnit.Inch: format = UnitConvert.ConvertFormat.Inches; break;
+					case SketchDimensionUnit.Meter: format = UnitConvert.ConvertFormat.Meters; break;
+					case SketchDimensionUnit.Centimeters: format = UnitConvert.ConvertFormat.Centimeters; break;
+					default: format = UnitConvert.ConvertFormat.FtInch; break;
 				}
 				return _convert.MakeString(value, format);
 			}
@@ -252,7 +252,7 @@ namespace Sketch.UI.Controls
 				CheckDefaultUnits(ref text, _defaultUnits);
 				// Metric text is parsed to a double and truncated to int before the range check;
 				// min/max flags are only tracked for the imperial path.
-				if (SketchDimensionUnit.SKT_DIM_METER == _defaultUnits)
+				if (SketchDimensionUnit.Meter == _defaultUnits)
 				{
 					if (_convert.MakeMetricUnit(text, ref dbl))
 					{
@@ -298,7 +298,7 @@ namespace Sketch.UI.Controls
 		{
 			double value = 0;
 			CheckDefaultUnits(ref text, _defaultUnits);
-			if (SketchDimensionUnit.SKT_DIM_METER == _defaultUnits)
+			if (SketchDimensionUnit.Meter == _defaultUnits)
 				_convert.MakeMetricUnit(text, ref value);
 			else
 				_convert.MakeUnit(text, ref value);
@@ -327,13 +327,13 @@ namespace Sketch.UI.Controls
 			if (buffer.Length > 0 && buffer.IndexOf(',') == -1 && buffer.IndexOf('\'') == -1 && buffer.IndexOf('\"') == -1 && buffer.IndexOf('m') == -1)
 				switch (defaultUnits)
 				{
-					case SketchDimensionUnit.SKT_DIM_FOOT:
+					case SketchDimensionUnit.Foot:
 						buffer += '\'';
 						break;
-					case SketchDimensionUnit.SKT_DIM_INCH:
+					case SketchDimensionUnit.Inch:
 						buffer += '\"';
 						break;
-					case SketchDimensionUnit.SKT_DIM_METER:
+					case SketchDimensionUnit.Meter:
 						buffer += " m";
 						break;
 				}
@@ -360,7 +360,7 @@ namespace Sketch.UI.Controls
 		#region Data
 
 		UnitConvert	_convert = new UnitConvert();
-		private SketchDimensionUnit _defaultUnits = SketchDimensionUnit.SKT_DIM_FOOT;
+		private SketchDimensionUnit _defaultUnits = SketchDimensionUnit.Foot;
 		private DistoConnection _distoConnection;
 		private bool _addedConnectEvent;
 		private SpeechInterface _speechInterface;

@@ -1,9 +1,6 @@
 using Core.UI;
 using Core.UI.Extended;
-using Sketch.Interface.Enum;
-using Sketch.Interface.RadControlInterface;
 using Sketch.Sys;
-using Sketch.UI.Logic.Controls;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -20,7 +17,7 @@ namespace Sketch.UI.Controls
 
         private UnitConvert _convert = new UnitConvert();  // converts units to inches
 
-        private SketchDimensionUnit _defaultUnits = SketchDimensionUnit.feetInches;
+        private SketchDimensionUnit _defaultUnits = SketchDimensionUnit.kFeetAndInches;
 
         protected SpeechInterface _speechInterface = null;
         protected bool _speechEnabled = false;
@@ -47,8 +44,8 @@ namespace Sketch.UI.Controls
             LostFocus += this._field_LostFocus;
 
             // Readings are rounded to 1/64 inch.
-            _convert.Rounding = UnitConvert.InchRoundingEnum.inch64;
-            _convert.ConvertUnits = SketchDimensionUnit.all;
+            _convert.Rounding = UnitConvert.InchRoundingEnum.Sixteenth;
+            _convert.ConvertUnits = SketchDimensionUnit.Coordinate;
 
             LanguageReplacer.Replace(this);
         }
@@ -66,7 +63,7 @@ namespace Sketch.UI.Controls
             LostFocus -= this._field_LostFocus;
         }
 
-        [System.ComponentModel.DefaultValue(SketchDimensionUnit.feetInches)]
+        [System.ComponentModel.DefaultValue(SketchDimensionUnit.kFeetAndInches)]
         public SketchDimensionUnit DefaultUnits
         {
             get
@@ -77,12 +74,12 @@ namespace Sketch.UI.Controls
             {
                 // Only inches and metric are kept. Any other value, feet included, falls back to
                 // feet and inches.
-                if ((value == SketchDimensionUnit.inches) || (value == SketchDimensionUnit.metric))
+                if ((value == SketchDimensionUnit.Inch) || (value == SketchDimensionUnit.Meter))
                 {
                     _defaultUnits = value;
                 }
                 else
-                    _defaultUnits = SketchDimensionUnit.feetInches; // inital loaded control value always feet and inches
+                    _defaultUnits = SketchDimensionUnit.kFeetAndInches; // inital loaded control value always feet and inches
             }
         }
 
@@ -204,18 +201,18 @@ namespace Sketch.UI.Controls
             UnitConvert.ConvertFormat unitConvertFormat;
             switch (_defaultUnits)
             {
-                case SketchDimensionUnit.inches:
-                    unitConvertFormat = UnitConvert.ConvertFormat.inches;
+                case SketchDimensionUnit.Inch:
+                    unitConvertFormat = UnitConvert.ConvertFormat.Inches;
                     break;
-                case SketchDimensionUnit.metric:
-                    unitConvertFormat = UnitConvert.ConvertFormat.metric;
+                case SketchDimensionUnit.Meter:
+                    unitConvertFormat = UnitConvert.ConvertFormat.Meters;
                     break;
-                case SketchDimensionUnit.feet:
-                    unitConvertFormat = UnitConvert.ConvertFormat.feet;
+                case SketchDimensionUnit.Foot:
+                    unitConvertFormat = UnitConvert.ConvertFormat.DecFt;
                     break;
                 default:
                     // Feet and inches is also used for any unit that has no case above.
-                    unitConvertFormat = UnitConvert.ConvertFormat.feetInches;
+                    unitConvertFormat = UnitConvert.ConvertFormat.FtInch;
                     break;
             }
 
@@ -235,7 +232,7 @@ namespace Sketch.UI.Controls
 
                 CheckDefaultUnits(ref text, _defaultUnits);
 
-                if (SketchDimensionUnit.metric == _defaultUnits)
+                if (SketchDimensionUnit.Meter == _defaultUnits)
                 {
                     if (_convert.MakeMetricUnit(text, ref dblMeasurement))
                     {
@@ -270,7 +267,7 @@ namespace Sketch.UI.Controls
 
             CheckDefaultUnits(ref text, _defaultUnits);
 
-            if (SketchDimensionUnit.metric == _defaultUnits)
+            if (SketchDimensionUnit.Meter == _defaultUnits)
             {
                 // A failed parse leaves dbValue at 0, so text that cannot be read converts to 0.
                 _convert.MakeMetricUnit(text, ref dbValue);
@@ -291,14 +288,14 @@ namespace Sketch.UI.Controls
             {
                 switch (defaultUnits)
                 {
-                    case SketchDimensionUnit.metric:
+                    case SketchDimensionUnit.Meter:
                         buffer += " m"; // metric
 
                         break;
-                    case SketchDimensionUnit.feetInches:
+                    case SketchDimensionUnit.kFeetAndInches:
                         buffer += '\'';
                         break;
-                    case SketchDimensionUnit.inches:
+                    case SketchDimensionUnit.Inch:
                         buffer += '\"';
                         break;
                     // Feet gets no suffix here, so a plain number is passed on unchanged.

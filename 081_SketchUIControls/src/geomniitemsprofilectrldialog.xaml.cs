@@ -35,14 +35,14 @@ namespace Sketch.UI.Controls
         {
             // The message carries the flag as it stood before this click. It is flipped only
             // afterwards.
-            _presenter.SendSketchMessage(MESSAGE_ID.ITEM_PROFILE_CONTROL_TOGGLE_PROFILE_DEFAULTS,new List<object>{_profDefsToggle});
+            _presenter.SendSketchMessage(MESSAGE_ID.SKE_VALBENIX_ITEMS_PROFILE_DEFAULTS_TAB_TOGGLE,new List<object>{_profDefsToggle});
 
             _profDefsToggle = !_profDefsToggle;
 
         }
         private void HiddenQuestionToggle_OnClick(object sender, RoutedEventArgs e)
         {
-            _presenter.SendSketchMessage(MESSAGE_ID.ITEM_PROFILE_CONTROL_TOGGLE_QUESTIONS, null);
+            _presenter.SendSketchMessage(MESSAGE_ID.SKE_VALBENIX_ITEMS_SHOW_DISABLED_QUESTIONS, null);
         }
         private void WriteProfileDefs_OnClick(object sender, RoutedEventArgs e)
         {
@@ -57,7 +57,7 @@ namespace Sketch.UI.Controls
                     (string.IsNullOrWhiteSpace(dialog.SelectedPath) == false) )
                 {
 
-                    this._presenter.SendSketchMessage(MESSAGE_ID.ITEM_PROFILE_WRITE_DEFAULTS,new List<object>{dialog.SelectedPath});
+                    this._presenter.SendSketchMessage(MESSAGE_ID.SKE_VALBENIX_ITEMS_PROFILE_DEFAULTS_WRITE,new List<object>{dialog.SelectedPath});
 
                     // Closes only after a folder was chosen and the write request was sent.
                     this.Close();

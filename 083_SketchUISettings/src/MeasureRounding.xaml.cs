@@ -22,7 +22,7 @@ namespace Sketch.UI.Settings
             _useMetric = useMetric;
             // Both lists receive the same option objects, so general and roof rounding offer
             // identical choices for the chosen unit system.
-            List<RoundingOpt> roundOptions = UserPreferences.GetMeasurementRoundingOptions(_useMetric);
+            List<RoundingOpt> roundOptions = UserPreferences.GetMeasurementRoundingOptions(_useMetric, false);
             foreach (RoundingOpt opt in roundOptions)
             {
                 _measurementRounding.Items.Add(opt);

@@ -32,13 +32,13 @@ namespace Sketch.UI.Settings
 
 			// Only meters and millimeters count as metric. Every other unit gets imperial
 			// conversion and formatting.
-			bool f = presenter.SpinnerUnit == SketchDimensionUnit.Meters
+			bool f = presenter.SpinnerUnit == SketchDimensionUnit.Meter
 						|| presenter.SpinnerUnit == SketchDimensionUnit.Millimeters;
             
             // These are assigned on the converter type, not on this view, so every binding that
             // uses it takes the unit system of the page initialized last.
             SketchUnitToAreaConverter.Converter = new UnitConvert(f);
-            SketchUnitToAreaConverter.Format = f ? UnitConvert.ConvertFormat.Met : UnitConvert.ConvertFormat.Imp;
+            SketchUnitToAreaConverter.Format = f ? UnitConvert.ConvertFormat.Meters : UnitConvert.ConvertFormat.FtInch;
         }
 
         #endregion
@@ -46,12 +46,12 @@ namespace Sketch.UI.Settings
         /// <summary>
         /// Initialize must run first; until then _presenter is null and both calls throw.
         /// </summary>
-        public override void SaveSkData([NotNull] Sketch.Interface.Preferences prefs)
+        public override void SaveSkData([NotNull] Sketch.CoreInterface.Preferences prefs)
         {
             _presenter.SaveSkData(prefs);
         }
 
-        public override void LoadSkData([NotNull] Sketch.Interface.Preferences prefs)
+        public override void LoadSkData([NotNull] Sketch.CoreInterface.Preferences prefs)
         {
             _presenter.LoadSkData(prefs);
         }

@@ -48,7 +48,7 @@ namespace Sketch.UI.Settings
 
 				_outletKitchenChk.Visibility = Visibility.Hidden;
 
-				_kitchenAdditOutletLbl.Text = RC.GetStr(RC.IDS.ADD_OUTLETS);
+				_kitchenAdditOutletLbl.Text = RC.GetStr("ADD_OUTLETS");
 
 				_kitchenGfiLbl.Visibility = Visibility.Hidden;
 				_kitchenGfiSpn.Visibility = Visibility.Hidden;
@@ -59,11 +59,11 @@ namespace Sketch.UI.Settings
 				_kitchenFanCbx.Margin = new Thickness(55, 78, 0, 0);
 				_kitchenGbx.Width = 235;
 				_kitchenGbx.Height = 105;
-				_kitchenFanCbx.Text = RC.GetStr(RC.IDS.ADD_EXTRACT_FAN);
+				_kitchenFanCbx.Text = RC.GetStr("ADD_EXTRACT_FAN");
 
 				_bathroomGfiSpn.Visibility = Visibility.Hidden;
 				_bathroomGfiLbl.Visibility = Visibility.Hidden;
-				_bathroomFanCbx.Text = RC.GetStr(RC.IDS.ADD_EXTRACT_FAN);
+				_bathroomFanCbx.Text = RC.GetStr("ADD_EXTRACT_FAN");
 				_bathroomFanChk.Margin = new Thickness(8, 5, 0, 0);
 				_bathroomFanCbx.Margin = new Thickness(55, 5, 0, 0);
 

@@ -48,7 +48,7 @@ namespace Sketch.UI.Settings
 		{
 			var sketchOpts = _fencePresenter.Opts;
 
-			if (CompareData(sketchOpts) == DataCompare.Identical)
+			if (CompareData(sketchOpts) == 0)
 				return false;
 			
 			sketchOpts.GetAll(opts);

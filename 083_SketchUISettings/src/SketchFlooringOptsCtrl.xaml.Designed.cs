@@ -125,11 +125,11 @@ namespace Sketch.UI.Settings {
         
         public void Initialize(Sketch.MP.Settings.Presenter.SketchFlooringOptsCtrlPresenter presenter) {
             if (presenter.IsMetric) {
-                _horizSpacingSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeter;
+                _horizSpacingSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
                 _horizSpacingSpn.Increment = 50.0;
-                _vertSpacingSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeter;
+                _vertSpacingSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
                 _vertSpacingSpn.Increment = 50.0;
-                _slabthicknessSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeter;
+                _slabthicknessSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
                 _slabthicknessSpn.Increment = 50.0;
             }
             _floorPresenter = presenter;
@@ -141,11 +141,11 @@ namespace Sketch.UI.Settings {
             }
         }
 
-        public Sketch.Interface.IFloorConstrOpts GetOpts() {
+        public Sketch.CoreInterface.IFloorConstrOpts GetOpts() {
             return _floorPresenter.GetOpts();
         }
 
-        public void SetFields(Sketch.Interface.IFloorConstrOpts opts) {
+        public void SetFields(Sketch.CoreInterface.IFloorConstrOpts opts) {
             _floorPresenter.SetFields(opts);
         }
 

@@ -49,11 +49,11 @@ namespace Sketch.UI.Settings {
             presenter.Initialized();
         }
 
-        public override void SaveSkData([Core.Sys.NotNull] Sketch.Interface.Preferences prefs) {
+        public override void SaveSkData([Core.Sys.NotNull] Sketch.CoreInterface.Preferences prefs) {
             _presenter.SaveSkData(prefs);
         }
 
-        public override void LoadSkData([Core.Sys.NotNull] Sketch.Interface.Preferences prefs) {
+        public override void LoadSkData([Core.Sys.NotNull] Sketch.CoreInterface.Preferences prefs) {
             _presenter.LoadSkData(prefs);
         }
 

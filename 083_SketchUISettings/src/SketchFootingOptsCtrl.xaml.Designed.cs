@@ -79,21 +79,21 @@ namespace Sketch.UI.Settings {
 
         private void InitializeMetric() {
             if (_footingPresenter.SpinnerSmallUnit == Core.Sys.SketchDimensionUnit.Centimeter ||
-                _footingPresenter.SpinnerSmallUnit == Core.Sys.SketchDimensionUnit.Millimeter) {
-                _heightSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeter;
+                _footingPresenter.SpinnerSmallUnit == Core.Sys.SketchDimensionUnit.Millimeters) {
+                _heightSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
                 _heightSpn.Increment = 50.0;
-                _widthSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeter;
+                _widthSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
                 _widthSpn.Increment = 50.0;
-                _jBarSpacingSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeter;
+                _jBarSpacingSpn.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
                 _jBarSpacingSpn.Increment = 50.0;
             }
         }
 
-        public Sketch.Interface.IFootingConstrOpts GetOpts() {
+        public Sketch.CoreInterface.IFootingConstrOpts GetOpts() {
             return _footingPresenter.GetOpts();
         }
 
-        public void SetFields(Sketch.Interface.IFootingConstrOpts opts) {
+        public void SetFields(Sketch.CoreInterface.IFootingConstrOpts opts) {
             _footingPresenter.SetFields(opts);
         }
 

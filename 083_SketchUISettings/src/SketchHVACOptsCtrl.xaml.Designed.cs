@@ -68,11 +68,11 @@ namespace Sketch.UI.Settings {
             DataContext = _hvaPpresenter;
         }
 
-        public Sketch.Interface.IHVACOpts GetOpts() {
+        public Sketch.CoreInterface.IHVACOpts GetOpts() {
             return _hvaPpresenter.GetOpts();
         }
 
-        public void SetFields(Sketch.Interface.IHVACOpts opts) {
+        public void SetFields(Sketch.CoreInterface.IHVACOpts opts) {
             _hvaPpresenter.SetFields(opts);
         }
         

@@ -37,11 +37,11 @@ namespace Sketch.UI.Settings
         /// Save and load delegate to the presenter and depend on Initialize having been called
         /// first.
         /// </summary>
-        public override void SaveSkData([NotNull]Sketch.Interface.Preferences prefs)
+        public override void SaveSkData([NotNull]Sketch.CoreInterface.Preferences prefs)
         {
             _presenter.SaveSkData(prefs);
         }
-        public override void LoadSkData([NotNull]Sketch.Interface.Preferences prefs)
+        public override void LoadSkData([NotNull]Sketch.CoreInterface.Preferences prefs)
         {
             _presenter.LoadSkData(prefs);
         }

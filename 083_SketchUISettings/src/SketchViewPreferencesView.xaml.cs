@@ -38,11 +38,11 @@ namespace Sketch.UI.Settings
         /// Both save and load require Initialize to have run, since they go through the stored
         /// presenter.
         /// </summary>
-        public override void SaveSkData([NotNull]Sketch.Interface.Preferences prefs)
+        public override void SaveSkData([NotNull]Sketch.CoreInterface.Preferences prefs)
         {
             _presenter.SaveSkData(prefs);
         }
-        public override void LoadSkData([NotNull]Sketch.Interface.Preferences prefs)
+        public override void LoadSkData([NotNull]Sketch.CoreInterface.Preferences prefs)
         {
             _presenter.LoadSkData(prefs);
         }

@@ -73,9 +73,9 @@ namespace Sketch.UI.Settings
             }
             else
             {
-                this._rebarHSpacingSpn.Unit = SketchDimensionUnit.MilliMeters;
+                this._rebarHSpacingSpn.Unit = SketchDimensionUnit.Millimeters;
                 this._rebarHSpacingSpn.Increment = 50.0;
-                this._rebarVSpacingSpn.Unit = SketchDimensionUnit.MilliMeters;
+                this._rebarVSpacingSpn.Unit = SketchDimensionUnit.Millimeters;
                 this._rebarVSpacingSpn.Increment = 50.0;
             }
         }

@@ -58,7 +58,7 @@ namespace Sketch.UI.Settings
 
 				// Options are copied only when CompareData reports a change, so an untouched page
 				// adds nothing to the dictionary and returns false.
-				if( CompareData(so) != NewOptionsID.None)
+				if( CompareData(so) != 0)
 				{
 					so.GetAll( opts );
 					return true;

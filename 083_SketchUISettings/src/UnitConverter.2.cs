@@ -29,7 +29,7 @@ namespace Sketch.UI.Settings
         public object ConvertBack( object value, Type targetType, object param, CultureInfo culture )
         {
             var dDist = 0.0;
-            if ( Format == UnitConvert.ConvertFormat.Mtr )
+            if ( Format == UnitConvert.ConvertFormat.Meters )
                 Converter.MakeMetricUnit( value.ToString(), ref dDist );
             else
                 Converter.MakeUnit( value.ToString(), ref dDist );
@@ -51,7 +51,7 @@ namespace Sketch.UI.Settings
 			double num = (double)value;
 			// The divisor depends only on whether Format is Mtr. Every other format uses the
 			// second divisor.
-			if (Format == UnitConvert.ConvertFormat.Mtr)
+			if (Format == UnitConvert.ConvertFormat.Meters)
 				num /= 25000000.0;
 			else
 				num /= 2322576.0;
@@ -63,7 +63,7 @@ namespace Sketch.UI.Settings
 			// Parsed text is scaled by a different factor for each branch. Parse failures leave
 			// num at 0.0, so the result is then 0.
 			double num = 0.0;
-			if (Format == UnitConvert.ConvertFormat.Mtr)
+			if (Format == UnitConvert.ConvertFormat.Meters)
 			{
 				Converter.MakeMetricUnit(value.ToString(), ref num);
 				num *= 5000.0;

@@ -16,15 +16,15 @@ namespace Sketch.UI.Settings
         public object Convert( object value, Type targetType, object parameter, System.Globalization.CultureInfo culture )
         {
             UnitConvert.ConvertFormat format = (UnitConvert.ConvertFormat)Enum.Parse( typeof( UnitConvert.ConvertFormat ), (string)parameter, true );
-            // Auto becomes metres only for European cultures. Otherwise Auto is passed on
+            // Default becomes metres only for European cultures. Otherwise Default is passed on
             // unchanged to MakeString.
-            if ( format == UnitConvert.ConvertFormat.Auto )
+            if ( format == UnitConvert.ConvertFormat.Default )
             {
                 if ( Language.IsEuropean( Cultures.Current ) )
-                    format = UnitConvert.ConvertFormat.Mtr;
+                    format = UnitConvert.ConvertFormat.Meters;
             }
-            // The converter is built in metric mode only for the two metre formats.
-            UnitConvert conv = new UnitConvert( format == UnitConvert.ConvertFormat.Mtr || format == UnitConvert.ConvertFormat.MtrDecimalCm );
+            // The converter is built in metric mode only for the two metric formats.
+            UnitConvert conv = new UnitConvert( format == UnitConvert.ConvertFormat.Meters || format == UnitConvert.ConvertFormat.Centimeters );
             return conv.MakeString( (double)value, format );
         }
 

@@ -46,7 +46,7 @@ namespace ComSurrogates
             Core.Data.BuildType.UtilityApplicationOverrideProduct(Core.Sys.IniFile.GetBaseInstall(Core.Sys.IniFile.GetBaseRegFilename()));
 
             string message = null;
-            if (!Core.Data.ApplicationData.SetApplicationInfo(Core.Data.ApplicationEnum.ImportService, System.Windows.Forms.SystemInformation.ComputerName, ref message))
+            if (!Core.Data.ApplicationData.SetApplicationInfo(Core.Data.ApplicationEnum.ImportService, System.Windows.Forms.SystemInformation.ComputerName, out message))
             {
                 errorMsg = message;
                 return false;
@@ -68,7 +68,7 @@ namespace ComSurrogates
 
             if (!ad.Connect(false, path, null, false, true,
                 Ixrerio.App.FieldApp.AppDatabase.GenericDynamicProgressDelegates,
-                ref message))
+                out message))
             {
                 errorMsg = message;
                 return false;
@@ -104,7 +104,7 @@ namespace ComSurrogates
                 return false;
             }
 
-            if (!_xm8State.SetUserAndProfile(userName, profileCode, ref message))
+            if (!_xm8State.SetUserAndProfile(userName, profileCode, out message))
             {
                 errorMsg = message;
                 return false;
@@ -124,14 +124,14 @@ namespace ComSurrogates
             // the "DBU"/"USE" read lock is held.
             if (((Core.Interface.ITables.ILocks)_xm8State.CoreTables.Shared.SharedLocks).IsLocked(
                 "STE", "LOG",
-                Core.Interface.ITables.LockTypeEnum.Update))
+                Core.Interface.ITables.LockTypeEnum.Modify))
             {
                 errorMsg = "Unable to login.  Program update in progress.";
                 return false;
             }
 
             if (_xm8State.CoreTables.Locks.IsLocked("DBU",
-                "USE", Core.Interface.ITables.LockTypeEnum.Read))
+                "USE", Core.Interface.ITables.LockTypeEnum.Shared))
             {
                 errorMsg = "Unable to login. Database Maintenance in progress.";
                 return false;
@@ -141,7 +141,7 @@ namespace ComSurrogates
             // failure here reports the same message as the maintenance check.
             if (!((Core.Interface.ITables.ILocks)_xm8State.CoreTables.Shared.SharedLocks).Lock("STE",
                 "USE",
-                Core.Interface.ITables.LockTypeEnum.Update, null, ref lockInfo))
+                Core.Interface.ITables.LockTypeEnum.Modify, null, out lockInfo))
             {
                 errorMsg = "Unable to login. Database Maintenance in progress.";
                 return false;
@@ -154,13 +154,13 @@ namespace ComSurrogates
             // The password is checked only after the profile and locks, so a wrong password is
             // reported after lock errors.
             if (!lc.ValidateAll(userName, false, password, false, false, true,
-                ref failedField, ref message))
+                out failedField, out message))
             {
                 errorMsg = message;
                 return false;
             }
 
-            if (!_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Data_Import))
+            if (!_xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ImportExportAPI))
             {
                 errorMsg = "Insufficient privileges.";
                 return false;
@@ -189,7 +189,7 @@ namespace ComSurrogates
             // input.
             byte[] inputBytes = System.Text.Encoding.ASCII.GetBytes(input);
 
-            if (xmlValidator.Validate(inputBytes, ref validationMessage) == Core.Sys.XMLValidator.ValidationResultsEnum.Validated)
+            if (xmlValidator.Validate(inputBytes, out validationMessage) == Core.Sys.XMLValidator.ValidationResultsEnum.Valid)
             {
                 try
                 {
@@ -210,13 +210,13 @@ namespace ComSurrogates
 
                     // The temporary name is written into projectCode, which the caller gets back
                     // even when a later step fails.
-                    if (_xm8State.Xm8Tables.Estimate.GenerateNextTemporaryName(profileCode, ref projectCode))
+                    if (_xm8State.Xm8Tables.Estimate.GenerateNextTemporaryName(profileCode, out projectCode))
                     {
                         string profileCompanyCode = _xm8State.ProfileLastUsed.ProfileCompany;
                         // With no last-used company and the company option shown, the company
                         // whose description sorts first is picked. For example, entries "Beta"/B1
                         // and "Alpha"/A1 give A1.
-                        if (profileCompanyCode.Length == 0 && _xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Profile_ProfileCompany_Show))
+                        if (profileCompanyCode.Length == 0 && _xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.ProfileCompanies))
                         {
                             Core.Interface.ITables.IProfileLists profileLists = _xm8State.CoreTables.ProfileLists;
                             List<Core.Interface.ITables.ProfileListsSelectionItem> items = profileLists.GetSelectionItems(Core.Interface.ITables.ProfileListType.ProfileCompany);
@@ -270,7 +270,7 @@ namespace ComSurrogates
                         bool ignoreExists = false;
                         // The row is added, or kept if it already exists, before the saved
                         // document is written to it; both must succeed.
-                        if (esti.AddIfNotExist(profileCode, est2.Info.ProjCode, ref ignoreExists))
+                        if (esti.AddIfNotExist(profileCode, est2.Info.ProjCode, out ignoreExists))
                         {
                             if (esti.UpdateDoc(est2.Xm8State, profileCode, est2.Info.ProjCode, est2))
                             {

@@ -43,7 +43,11 @@ namespace Core.Rpt.Data {
       /// <summary>
       /// The specified string resource contains a key that could not be found.
       /// </summary>
-      ResStringNotFound
+      ResStringNotFound,
+      // Named by 029 (Ixrerio.UI.Reporting: the checks its designer asks for on save; Section.CheckBadItems tests none of
+      // them), which no version of the enum held; added at the end, no number moved.
+      NameDescLength, DbColSpace, TextParse, HeaderPosition, FooterPosition, ReportLnBreak, NbrFormat, EvalString, Broken,
+      SelectReportLanguage
    }
 
 }

@@ -13,5 +13,20 @@ namespace Core.UI
 		{
 			CoreState = coreState;
 		}
+
+		// Written from Ixrerio.UI.Reporting's FrmSettings, which sets the combo's DisplayMember to "Value" and its Text to
+		// the list's display text: each entry is the enum value with that text.
+		public static void AddEnumValueToCombo<T>(System.Windows.Forms.ComboBox combo, Core.Sys.EnumDbUIList<T> list, T value)
+			where T : System.IComparable
+		{
+			combo.Items.Add(new System.Collections.Generic.KeyValuePair<T, string>(value, list.GetDisplayText(value)));
+		}
+
+		public static T GetComboEnumValue<T>(System.Windows.Forms.ComboBox combo, T defaultValue)
+		{
+			return combo.SelectedItem is System.Collections.Generic.KeyValuePair<T, string>
+				? ((System.Collections.Generic.KeyValuePair<T, string>)combo.SelectedItem).Key
+				: defaultValue;
+		}
 	}
 }

@@ -7,6 +7,7 @@ using System.IO;
 using System.Windows.Forms;
 using ContentControl = System.Windows.Controls.ContentControl;
 using ItemsControl = System.Windows.Controls.ItemsControl;
+using Label = System.Windows.Forms.Label;
 using Core.Sys;
 using System.Windows;
 using System.Reflection;

@@ -117,5 +117,9 @@ namespace Core.Data
         XcDownload = 465,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         Explorer = 466,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        Adjuster = 467,
+        // Named by 084 (ComSurrogates: the project-import surrogate), which no version of the enum held; added at the end, no number moved.
+        ImportService = 468,
     }
 }

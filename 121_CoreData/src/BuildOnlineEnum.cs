@@ -21,7 +21,9 @@ namespace Core.Data
         Contents,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
         Connect = 9,
-        Fendanex = 10
+        Fendanex = 10,
+        // Named by 142 (Ixrerio.MP.EWD: the distribute-claim and claim dashboard switches), which no version of the enum held; added at the end, no number moved.
+        XM8CarrierEdition = 11,
     }
 
     /// <summary>
@@ -123,5 +125,9 @@ namespace Core.Data
         Contractor = 71,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         STARSweb = 72,
+        // Named by 031 (Ixrerio.App.FieldApp: AppDatabase), which no version of the enum held; added at the end, no number moved.
+        XactMobile = 73,
+        // Named by 029 (Ixrerio.UI.Reporting: the designer's centimetre display), which no version of the enum held; added at the end, no number moved.
+        XactTool = 74,
     }
 }

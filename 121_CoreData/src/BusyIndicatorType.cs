@@ -23,5 +23,7 @@ namespace Core.Data
         SMARTLIST = 10,
         // Named by 005 (Ixrerio.MP.ProjMan), which no version of the enum held; added at the end, no number moved.
         Searching = 11,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        DotBarOnly = 12,
     }
 }

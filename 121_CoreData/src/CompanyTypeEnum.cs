@@ -107,5 +107,10 @@ namespace Core.Data
         External = 446,
         Hired3 = 447,
         Xm = 448,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        CIECA = 449,
+        ProOffice = 450,
+        // Named by 142 (Ixrerio.MP.EWD: the LANNERA submission's company check), which no version of the enum held; added at the end, no number moved.
+        SFRegional = 451,
 	}
 }

@@ -28,6 +28,8 @@ namespace Core.Data
         DLPro = 2,
         ENGLISH = 3,
         Jalterel = 4,
-        LordeVex = 5
+        LordeVex = 5,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        Default = 6
     }
 }

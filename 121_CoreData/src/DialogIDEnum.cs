@@ -129,5 +129,7 @@ namespace Core.Data
         // Named by 182 (Core.UI.WinForms' StateSmartListUI and SmartListDialog: a dialog with no ID keeps no settings), which no version of the enum held; added at the end, no number moved.
         VarCountySL = 116,
         Unknown = -1,
+        // Named by 132 (Ixrerio.UI.ThirdParty), which no version of the enum held; added at the end, no number moved.
+        JobViewSLDI = 117,
     }
 }

@@ -600,5 +600,7 @@ namespace Core.Data.Enums
 		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
 		LinearGap_P30520,
 		RelatedPhotoMatching,
+		// Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+		EnableMarketValueLiability,
 	}
 }

@@ -56,5 +56,8 @@ namespace Core.Data
         SetTo_IgnoreUnresolved      = 1 << 27,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         MasterInspectEngine = 1 << 28,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        Required = 1 << 29,
+        eFormsReport = 1 << 30,
     }
 }

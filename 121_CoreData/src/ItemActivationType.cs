@@ -7,6 +7,8 @@ namespace Core.Data
     {
         Add,
         Replace,
-        AddNoCheck
+        AddNoCheck,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        CurrentAction,
     }
 }

@@ -48,6 +48,25 @@ namespace Core.Data
         CommercialPast            = 1 << 29,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
         CompanyCore               = 1 << 30,
-        System                    = 1 << 31
+        System                    = 1 << 31,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved. All 32 bits are taken: LBRMATEQU is the three it names, the others set no bit of their own.
+        LBRMATEQU = Labor | Materials | Equipment,
+        All_MasterCategory_UnusableCategory_BackChargeEntry = None,
+        BothPLs = None,
+        CmpOnly = None,
+        Discount = None,
+        EfActFilter = None,
+        EfCatFilter = None,
+        EfSelFilter = None,
+        ItemLabel = None,
+        NonParentingItemLabel = None,
+        OP1 = None,
+        P = None,
+        SV1 = None,
+        StdProtItemCat = None,
+        U = None,
+        UDF1 = None,
+        LA1 = None,
+        EXTRA = None,
     }
 }

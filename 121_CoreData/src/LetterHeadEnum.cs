@@ -8,7 +8,9 @@ namespace Core.Data
         Plain = 0,
         PageOneLetterHead,
         LetterHead,
-        Count
+        Count,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        None,
     };
 
     public enum LicenseTypeEnum

@@ -51,5 +51,7 @@ namespace Core.Data
         SaneString = Default,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         InstanceData7Char,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        PolicyNumber,
     }
 }

@@ -278,5 +278,9 @@ namespace Core.Data
 		ClaimType = 256,
 		MsgFor = 257,
 		OrderState = 258,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		AcceptedPriceList = 259,
+		ChildPath = 260,
+		FromWorkstation = 261,
     };
 }

@@ -83,6 +83,23 @@ namespace Core.Data
             // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
             MILPTS,
             NoDrillDown,
+            // Named by 142 (Ixrerio.MP.EWD: the contents and price list searches), which no version of the enum held; added at the end, no number moved.
+            AlternateItems,
+            Bundled,
+            CUSTOM_ITEM_DRILLDOWN,
+            CanDrillDown,
+            CanNOTDrillDown,
+            IsCategory,
+            IsDiscontinued,
+            MIL,
+            MatchingItems,
+            NotRetired,
+            OptionCodes,
+            PartialSet,
+            Unknown,
+            Url,
+            VENDOR_DRILLDOWN,
+            WebItemResults,
         }
 
         /// <summary>
@@ -135,6 +152,27 @@ namespace Core.Data
             Desc,
             UPC,
             ManualLabor,
+            // Named by 142 (Ixrerio.MP.EWD: the contents and price list searches), which no version of the enum held; added at the end, no number moved.
+            CPS,
+            Catalog,
+            Custom,
+            DataAlerts,
+            FP,
+            IC,
+            Magic,
+            MasterFile,
+            MasterFileWithOverride,
+            MilArt,
+            MilFlorist,
+            MilJewelry,
+            PriceMedia,
+            RP,
+            RecentlyUsed,
+            TP,
+            XO,
+            XPredict_Website,
+            // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+            PriceList = priceListItem,
         }
 
         /// <summary>

@@ -24,5 +24,8 @@ namespace Core.Data
         // Named by 130, which no version of the enum held; added at the end, no number moved.
         AlphaNumeric = 13,
         Range = 14,
+        // Named by 142 (Ixrerio.MP.EWD: the view filter dialog's tag rules), which no version of the enum held; added at the end, no number moved.
+        Year = 15,
+        Phone = 16,
     }
 }

@@ -110,5 +110,27 @@ namespace Core.Data
         Letter,
         // Named by 131 (Ixrerio.MP.WorkOrder: the work-order print templates), which no version of the enum held; added at the end, no number moved.
         ProjPunchList,
+        // Named by 029 (Ixrerio.UI.Reporting: the report designer's template types), which no version of the enum held; added at the end, no number moved.
+        HTML_Preview_EST, HTML_Preview_External, BuildCostAvg, BidComparison, CheckbookProject, LaborAvgRpt,
+        LumpSumAvgRpt, MarketCostAvg, ProjectComparison, ProjPayTrackerLM, ProjTimeTrackerLM, PymtTracker,
+        TimeTracker, TradeCostAvg, PriceList, NextGenLayout, NextGenBuildUp, NextGenWorksheet, ProjectReport, TextEST,
+        Pricing, DataLabel, ProjectData, SCM_Collection, Control, Exterior, ProjectXML, QuickPriceCollection,
+        QuickPriceSummary, QuickPriceUpload, ModularPartsEstimate, ModularPartsWorkOrder, PS_WRKSHEET_EST,
+        TemplateHeader, TemplateFooter, Watermark, TemplateBody, Project, ContractEstimate, Narrative,
+        FormattedNarrative, Progress, ProjectResource, DetailResource, ResourceSummary, SketchDetail, DetailZenlelix,
+        AssignedEmployees, Cost, CostTypes, ZENLELIX, ZENLELIXNarrative, CostCategory, CostCategorySource, Coverage,
+        CoverageFlat, Activity, ActivityNarrative, ItemVariable, ItemVariableNarrative, WorkOrderListing,
+        WorkOrderListingNarrative, ProgressCloseout, ProgressCloseoutImages, CostType, CostTypeNarrtaive,
+        LaborDistribution, SketchDetailZenlelix, DetailResourceZenlelix, ProgressResource, ProductionRate,
+        ExceptionAnswer, MailMerge, PROJECT_SHEET, PROJECT_SHEET_ADDITION, PAGE_HEADER, PAGE_FOOTER,
+        PROJECT_IMAGE_HEADER, PROJECT_IMAGE_FOOTER, TRADE_HEADER, TRADE_FOOTER, TRADE_HEADER_ADDITION,
+        LINE_ITEM_HEADER, LINE_ITEM_HEADER_ADDITION, AREA_HEADER, AREA_HEADER_ADDITION, MINMAX_HEADER, MINMAX_FOOTER,
+        MINMAX_HEADER_ADDITION, GENERAL_REQ_REPORT, CONTRACT_DRAWS_EXPORT, SCHED_OF_VALUE_HEAD, SCHED_OF_VALUE_FOOT,
+        SCHED_OF_VALUE_GROUP_HEAD, SCHED_OF_VALUE_GROUP_FOOT, CHANGE_ORDER_HEAD, CHANGE_ORDER_FOOT, SIGNATURE_BLOCK,
+        STD_PROJECT_REPORT, PROJECT_REPORT, PROJECT_TEMPLATE, STD_GENERAL_REQ_REPORT, ADVANCED_REPORT,
+        SCHED_OF_VALUE_REPORT, SCHED_OF_VALUE_GROUP_REPORT, CHANGE_ORDER_REPORT, INVOICE_REPORT,
+        CONTRACTOR_PAYMENT_REPORT, RELEASE_WAIVER_REPORT, STD_ESTIMATE_REPORT, ESTIMATE_REPORT, MATERIAL_REPORT,
+        STD_MATERIAL_REPORT, LABOR_REPORT, STD_LABOR_REPORT, PRODUCTION_REPORT, PRODUCTION_HEADER,
+        STD_PRODUCTION_REPORT, COST_REPORT, STD_COST_REPORT, IMPORT, EXPORT,
     }
 }

@@ -181,6 +181,14 @@ namespace Core.Data
             return LaunchApplication("backup.exe", arguments, true);
         }
 
+        /// <summary>Launches the data migration tool (written from its callers: CustomUI's installer and 041's migration
+        /// notice start it with MigrationParameters' arguments).</summary>
+        /// <returns>The launched process; NULL if it failed to start.</returns>
+        public static Process LaunchTrickler(string arguments)
+        {
+            return LaunchApplication("DataMigrationTool.exe", arguments, true);
+        }
+
         /// <summary>
         /// Launches SmallUpdate and records it as a running process that blocks Jalterel.
         /// </summary>

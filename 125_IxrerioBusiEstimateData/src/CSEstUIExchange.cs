@@ -191,7 +191,27 @@ namespace Ixrerio.Busi.EstimateData
         HidePredictiveText = 274877906944,
         RefreshAll = 549755813888,
         GroupingStructureModified = 1099511627776,
-        TagsModified = 2199023255552
+        TagsModified = 2199023255552,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end as the next free bits, no number moved.
+        CHAR_GROUP_CHANGED = 4398046511104,
+        ED_VecChangesToXactNetD = 8796093022208,
+        EST_GROUP_SELECTION_CHANGED = 17592186044416,
+        EWDSearchPadPathReset = 35184372088832,
+        EstDataModified = 70368744177664,
+        GRPLISTSETUP = 140737488355328,
+        GRPSETUP_CURR_PROJ_SHEET = 281474976710656,
+        LIN_CAT_SEL_CHANGED = 562949953421312,
+        LIN_CURRENT_GROUP_CAT_SELECTION_CHANGED = 1125899906842624,
+        LIN_CURRENT_GROUP_CHANGED = 2251799813685248,
+        LineItemsFlush = 4503599627370496,
+        MAIN_INSURER = 9007199254740992,
+        NOTE_CHANGED = 18014398509481984,
+        PreferenceChange = 36028797018963968,
+        PriceListOrNoteChangedOrChangedToLocked = 72057594037927936,
+        ProjectExplorerChange = 144115188075855872,
+        QuickEntryNeedsCreation = 288230376151711744,
+        UpdateGroupingTooltips = 576460752303423488,
+        UpdateUnit = 1152921504606846976,
     }
 
   public delegate void EstUICommunicateEventHandler(object sender, EstUICommunicateEventArgs e);

@@ -15,6 +15,13 @@ namespace Ixrerio.Busi.EstimateData
     {
         private Ixrerio.Data.Forms.FormsData _formsData;
         private Ixrerio.Data.FormSettingsDoc _formSettings;
+        private JsonFormTemplateCache _jsonFormTemplateCache;
+
+        /// <summary>
+        /// The JSON form templates that Ixrerio.MP.EWD's custom forms tabs fetch, cached for the estimate's profile
+        /// (no part held this member; written from those callers).
+        /// </summary>
+        public JsonFormTemplateCache JsonFormTemplateCache => _jsonFormTemplateCache ?? (_jsonFormTemplateCache = new JsonFormTemplateCache(Info.ProfileCode));
 
         /// <summary>
         /// No document of the estimate or of the state holds the profile's form settings, so this is an empty

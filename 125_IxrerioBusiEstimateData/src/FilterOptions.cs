@@ -95,7 +95,28 @@ namespace Ixrerio.Busi.EstimateData
             LastModifiedByUser,
             // Named by PropertyRelationalItem, which compares an item's unit price and reported cost.
             UnitPrice,
-            ReportedCost
+            ReportedCost,
+            // Named by 142 (Ixrerio.MP.EWD: the view filter dialog's rule cards), which no version of the enum held; added at the end, no number moved.
+            XactnetContext,
+            ExcludeXactnetContext,
+            IncludeUsers,
+            ExcludeUsers,
+            ExcludePriceListItem,
+            IncludePriceListItem,
+            LinObjExists,
+            CanNoLongerBePriceListed,
+            Reserve,
+            Overhead,
+            ExtPrice,
+            Labor,
+            TotalActivityHours,
+            // Named by 142 (Ixrerio.MP.EWD: the contents view's quick filters), which no version of the enum held; added at the end, no number moved.
+            UnPriced,
+            HaveBeenPricedForAnyOption,
+            ZeroAge,
+            ZeroUnitCost,
+            ZeroDepreciation,
+            UncategorizedItems,
         };
 
         public enum CustomStatusEnum

@@ -24,6 +24,11 @@ namespace Ixrerio.Busi.EstimateData
         // Named by 010 (XV), which no version of the enum held; added at the end, no number moved.
         Missing,
         // Named by 062 (Ixrerio.MP.ClaimManager: the flood final report's required-input markers), which no version of the enum held; added at the end, no number moved.
-        UNSAT
+        UNSAT,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        MISSINGREQUIREDOPT,
+        NOTNEEDED,
+        None,
+        Removed,
     }
 }

@@ -106,8 +106,8 @@ namespace Ixrerio.UI.ThirdParty
         {
             Core.UI.WinForms.SmartListColumn[] columns1 = new Core.UI.WinForms.SmartListColumn[]
             {
-                new Core.UI.WinForms.SmartListColumn(COL_ID, Ixrerio.Data.Res.RS.JOB_VIEW_SL_ID, 50 , Core.UI.WinForms.DataType.STRING, true),
-                new Core.UI.WinForms.SmartListColumn(COL_NAME, Ixrerio.Data.Res.RS.JOB_VIEW_SL_NAME, 250 , Core.UI.WinForms.DataType.STRING, false )
+                new Core.UI.WinForms.SmartListColumn(COL_ID, Ixrerio.Data.Res.RS.JOB_VIEW_SL_ID, 50 , Core.UI.WinForms.DataType.String, true),
+                new Core.UI.WinForms.SmartListColumn(COL_NAME, Ixrerio.Data.Res.RS.JOB_VIEW_SL_NAME, 250 , Core.UI.WinForms.DataType.String, false )
             };
 
             Core.UI.Extended.SLColumnView columnView = new Core.UI.Extended.SLColumnView(true);
@@ -124,20 +124,20 @@ namespace Ixrerio.UI.ThirdParty
 
             _smartList = new Core.UI.WinForms.SmartList3();
             _smartList.UseNewMenuStrips = true;
-            _smartList.Initialize(this.CoreState, Core.UI.WinForms.SmartListIDEnum.JobViewListCustomerSL, _dataCache);
-            _smartList.RemoveFromButtons(new Core.UI.WinForms.ButtonEnum[] { Core.UI.WinForms.ButtonEnum.NEW });
+            _smartList.Initialize(this.CoreState, Core.UI.WinForms.SmartListIDEnum.Xm8JobViewCustomersID, _dataCache);
+            _smartList.RemoveFromButtons(new Core.UI.WinForms.ButtonEnum[] { Core.UI.WinForms.ButtonEnum.NewButton });
 
             Core.UI.WinForms.OptionEnum[] remove = new Core.UI.WinForms.OptionEnum[]
             {
                 Core.UI.WinForms.OptionEnum.RECALC,
-                Core.UI.WinForms.OptionEnum.REFRESH,
-                Core.UI.WinForms.OptionEnum.RESET_COL,
+                Core.UI.WinForms.OptionEnum.Refresh,
+                Core.UI.WinForms.OptionEnum.ResetToSLDefaults,
                 Core.UI.WinForms.OptionEnum.SAVE_COL,
 
             };
 
             _smartList.RemoveFromOptions(remove);
-            _smartList.Flags |= Core.MP.Model.SmartListModel.SLFlags.READ_ONLY;
+            _smartList.Flags |= Core.MP.Model.SmartListModel.SLFlags.SL_READ_ONLY;
             _smartList.ColumnView = columnView;
 
             _smartList.ControlGroups = new Core.UI.WinForms.ControlGroupEnum[] { Core.UI.WinForms.ControlGroupEnum.READ_ONLY };

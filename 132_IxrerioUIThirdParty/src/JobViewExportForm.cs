@@ -89,7 +89,7 @@ namespace Ixrerio.UI.ThirdParty
             }
 
             // The returned list is narrowed to companies before it is counted and listed.
-            docs.TypeFilter = JobViewItemTypeEnum.Company;
+            docs.TypeFilter = JobViewItemTypeEnum.COMPANY;
             _companyCmb.Items.Clear();
 
             // If no companies are available, nothing can be exported, so the form is disabled.
@@ -136,7 +136,7 @@ namespace Ixrerio.UI.ThirdParty
                 return;
             }
             
-            docs.TypeFilter = JobViewItemTypeEnum.Job;
+            docs.TypeFilter = JobViewItemTypeEnum.JOB;
             
             if (_jvCom.IsError)
             {
@@ -208,7 +208,7 @@ namespace Ixrerio.UI.ThirdParty
                 return;
             }
             
-            docs.TypeFilter = JobViewItemTypeEnum.Customer;
+            docs.TypeFilter = JobViewItemTypeEnum.CUSTOMER;
 
             if (_jvCom.IsError)
             {
@@ -434,7 +434,7 @@ namespace Ixrerio.UI.ThirdParty
             }
 
             //Check the length
-            if (SysConvert.StringToInt(_loadedCompany.JobIDLength, ref maxLength))
+            if (SysConvert.StringToInt(_loadedCompany.JobIDLength, out maxLength))
             {
                 //Check to make sure our id is the correcgt length
                 if (maxLength > 0 && jobID.Length != maxLength)
@@ -463,17 +463,17 @@ namespace Ixrerio.UI.ThirdParty
 
             switch (retVal)
             {
-                // Failure_none is the success result. It is the only case that returns true.
-                case JobViewRetValEnum.Failure_none:
+                // SUCCESS is the only case that returns true.
+                case JobViewRetValEnum.SUCCESS:
                     MessageBoxOld.Info(this, RS.JOB_VIEW_MSG_SUCCESS);
                     return true;
-                case JobViewRetValEnum.Failure_CoNotFound:
+                case JobViewRetValEnum.COMPANY_NOT_LOCATED:
                      MessageBoxOld.SeriousError(this, RS.JOB_VIEW_ERROR_MSG_COMPANY_NOT_FOUND);
                     return false;
-                case JobViewRetValEnum.FailureLockedFiles:
+                case JobViewRetValEnum.FILES_LOCKED:
                     MessageBoxOld.SeriousError(this, RS.JOB_VIEW_ERROR_MSG_LOCKED_FILES);
                     return false;
-                case JobViewRetValEnum.FailureMissingCostCodes:
+                case JobViewRetValEnum.MISSING_JALTEREL_CODE:
                     MessageBoxOld.SeriousError(this, RS.JOB_VIEW_ERROR_MSG_MISSING_COST_CODE);
                     return false;
                 default:
@@ -504,7 +504,7 @@ namespace Ixrerio.UI.ThirdParty
             if (DoExport())
             {
                 //Count usage for JobView Export
-                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.JobViewExport, Xm8State.ProfileCode);
+                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.JobView, Xm8State.ProfileCode);
 
                 Close();
             }
@@ -535,7 +535,7 @@ namespace Ixrerio.UI.ThirdParty
                 // The company's job ID length only replaces the designer default of 10 when it
                 // parses to a positive number. For example, "6" limits typing to 6 characters,
                 // while "0" or text that is not a number leaves the limit at 10.
-                if (SysConvert.StringToInt(doc.JobIDLength, ref length))
+                if (SysConvert.StringToInt(doc.JobIDLength, out length))
                 {
                     if (length > 0)
                         _jobIDEdt.MaxLength = length;

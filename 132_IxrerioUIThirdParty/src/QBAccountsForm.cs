@@ -110,13 +110,13 @@ namespace Ixrerio.UI.ThirdParty
 
 			// Price list switching only makes sense when mapping by category, so its button and
 			// labels are shown only at that level.
-			bool hasPriceListButtons = ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.Category );
+			bool hasPriceListButtons = ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.CATEGORY );
 			this._loadCatsBtn.Visible = hasPriceListButtons;
 			this._priceListLbl.Visible = hasPriceListButtons;
 			this._priceListNameLbl.Visible = hasPriceListButtons;
 
 			// Setup grid display...
-			if ( this._transferBy == QBCompanyDoc.TransferByEnum.Item )
+			if ( this._transferBy == QBCompanyDoc.TransferByEnum.ITEM )
 				base.Text = RS.XM_UI_QBA_ITMS_SETUP;
 			else
 				base.Text = RS.XM_UI_QBA_ACCOUNTS_SETUP;
@@ -177,7 +177,7 @@ namespace Ixrerio.UI.ThirdParty
 			}
 
 			// _qbAcctCol...
-			if ( this._transferBy == QBCompanyDoc.TransferByEnum.Item )
+			if ( this._transferBy == QBCompanyDoc.TransferByEnum.ITEM )
 				this._qbAcctCol.Caption = RS.XM_UI_QBA_ITM;
 			else
 				this._qbAcctCol.Caption = RS.XM_UI_QBA_ACCT;
@@ -205,8 +205,8 @@ namespace Ixrerio.UI.ThirdParty
 			this._lookUpEditGeneral.Properties.LookUpData.DataSource = defaultView;
 
 			string acctNameColName = this._lookupAcctNameCol.ColumnName;
-			string noAcctSelText = this.GetNoSelectionText( QBLineTypeEnum.Mat ).Replace( "'", "''" );
-			string noItemSelText = this.GetNoSelectionText( QBLineTypeEnum.BaseSalary ).Replace( "'", "''" );					
+			string noAcctSelText = this.GetNoSelectionText( QBLineTypeEnum.MATERIAL ).Replace( "'", "''" );
+			string noItemSelText = this.GetNoSelectionText( QBLineTypeEnum.LABOR_BASE_WAGES ).Replace( "'", "''" );					
 			
 			// Each lookup view hides the placeholder rows that belong to other line types, leaving
 			// only its own "no selection" entry. The general view keeps the Category text,
@@ -216,14 +216,14 @@ namespace Ixrerio.UI.ThirdParty
 			DataView componentsView = new DataView( this._lookupTable );
 			componentsView.Sort = "AcctType, AcctName";
 			this._lookUpEditComponents.Properties.LookUpData.DataSource = componentsView;
-			noAcctSelText = this.GetNoSelectionText( QBLineTypeEnum.Category ).Replace( "'", "''" );
-			noItemSelText = this.GetNoSelectionText( QBLineTypeEnum.BaseSalary ).Replace( "'", "''" );					
+			noAcctSelText = this.GetNoSelectionText( QBLineTypeEnum.FULL_CATEGORY ).Replace( "'", "''" );
+			noItemSelText = this.GetNoSelectionText( QBLineTypeEnum.LABOR_BASE_WAGES ).Replace( "'", "''" );					
 			componentsView.RowFilter = string.Format( "{0} <> '{1}' AND {0} <> '{2}'", acctNameColName, noAcctSelText, noItemSelText );
 			DataView laborView = new DataView( this._lookupTable );
 			laborView.Sort = "AcctType, AcctName";
 			this._lookUpEditLabor.Properties.LookUpData.DataSource = laborView;
-			noAcctSelText = this.GetNoSelectionText( QBLineTypeEnum.Category ).Replace( "'", "''" );
-			noItemSelText = this.GetNoSelectionText( QBLineTypeEnum.Mat ).Replace( "'", "''" );					
+			noAcctSelText = this.GetNoSelectionText( QBLineTypeEnum.FULL_CATEGORY ).Replace( "'", "''" );
+			noItemSelText = this.GetNoSelectionText( QBLineTypeEnum.MATERIAL ).Replace( "'", "''" );					
 			laborView.RowFilter = string.Format( "{0} <> '{1}' AND {0} <> '{2}'", acctNameColName, noAcctSelText, noItemSelText );
 
 			this._gridControl.RefreshDataSource();
@@ -571,7 +571,7 @@ namespace Ixrerio.UI.ThirdParty
 					// Find any existing data for this entry so we can delete it...
 					bool existingFound = false;
 
-					if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.Phase )
+					if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE )
 					{
 						// In phase mode SumByID holds an int phase ID. In category mode it holds
 						// the trimmed category string, so the casts depend on _detailLevel
@@ -606,7 +606,7 @@ namespace Ixrerio.UI.ThirdParty
 							// description is cleared and the entry is kept. The entry is removed
 							// only when both descriptions are empty.
 							bool removeItem = true;
-							if ( this._transferBy == QBCompanyDoc.TransferByEnum.Item )
+							if ( this._transferBy == QBCompanyDoc.TransferByEnum.ITEM )
 							{
 								if ( baseMap.QBAccountDesc != null &&
 									 baseMap.QBAccountDesc.Trim().Length > 0 )
@@ -627,7 +627,7 @@ namespace Ixrerio.UI.ThirdParty
 
 							if ( removeItem )
 							{
-								if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.Phase )
+								if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE )
 									accountsDoc.Remove( phaseMap );
 								else
 									accountsDoc.Remove( catMap );
@@ -640,7 +640,7 @@ namespace Ixrerio.UI.ThirdParty
 						}
 						else	// update
 						{
-							if ( this._transferBy == QBCompanyDoc.TransferByEnum.Item )
+							if ( this._transferBy == QBCompanyDoc.TransferByEnum.ITEM )
 								baseMap.QBItemDesc = mapping.QBMapToName;
 							else
 								baseMap.QBAccountDesc = mapping.QBMapToName;
@@ -654,10 +654,10 @@ namespace Ixrerio.UI.ThirdParty
 						// Do we need to create and save new entry?
 						if ( savedDataEntered )
 						{
-							if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.Phase )
+							if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE )
 							{
 								phaseMap = new QBPhaseDoc();
-								if ( this._transferBy == QBCompanyDoc.TransferByEnum.Item )
+								if ( this._transferBy == QBCompanyDoc.TransferByEnum.ITEM )
 									phaseMap.QBItemDesc = mapping.QBMapToName;
 								else
 									phaseMap.QBAccountDesc = mapping.QBMapToName;
@@ -671,7 +671,7 @@ namespace Ixrerio.UI.ThirdParty
 							{
 								catMap = new QBAccountDoc();
 
-								if ( this._transferBy == QBCompanyDoc.TransferByEnum.Item )
+								if ( this._transferBy == QBCompanyDoc.TransferByEnum.ITEM )
 									catMap.QBItemDesc = mapping.QBMapToName;
 								else
 									catMap.QBAccountDesc = mapping.QBMapToName;
@@ -782,7 +782,7 @@ namespace Ixrerio.UI.ThirdParty
 						r.Offset(2, 2);
 
 						string itemText;
-						if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.Phase )
+						if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE )
 							itemText = mapData.SumByDesc;
 						else
 							itemText = "Category: " + mapData.SumByDesc;
@@ -806,9 +806,9 @@ namespace Ixrerio.UI.ThirdParty
 				bool isComponentLabor;
 
 				// Determine if this isn't a Category row or a "Full Project" row...
-				if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.Phase )
+				if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE )
 					isComponentLabor = ( (int)mapData.SumByID >= 0 );
-				else if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.FullProject )
+				else if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PROJECT )
 					isComponentLabor = false;
 				else
 				{
@@ -850,15 +850,15 @@ namespace Ixrerio.UI.ThirdParty
 
 				switch( (QBLineTypeEnum)mapData.LineType )
 				{
-					case QBLineTypeEnum.Mat:
-					case QBLineTypeEnum.Equip:
-					case QBLineTypeEnum.Mc:
-					case QBLineTypeEnum.Labor:
+					case QBLineTypeEnum.MATERIAL:
+					case QBLineTypeEnum.EQUIPMENT:
+					case QBLineTypeEnum.MARKET_CONDITIONS:
+					case QBLineTypeEnum.LABOR:
 						e.RepositoryItem = this._lookUpEditComponents;
 						break;
-					case QBLineTypeEnum.Burden:
-					case QBLineTypeEnum.BaseSalary:
-					case QBLineTypeEnum.Overhead:
+					case QBLineTypeEnum.LABOR_BURDEN:
+					case QBLineTypeEnum.LABOR_BASE_WAGES:
+					case QBLineTypeEnum.LABOR_OVERHEAD:
 						e.RepositoryItem = this._lookUpEditLabor;
 						break;
 					default:
@@ -911,7 +911,7 @@ namespace Ixrerio.UI.ThirdParty
 		{
 			this._gridAcctList = new List<QBMappingData>();
 	
-			if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.FullProject )
+			if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PROJECT )
 			{
 				CatData allCats = new CatData( this.QB_FULL_PROJ_CATEGORY, RS.XM_UI_QBA_ALL_CAT );
 				this.AddCategoryRecords( allCats );
@@ -919,7 +919,7 @@ namespace Ixrerio.UI.ThirdParty
 				// Add Direct Costs...
 				this.AddCategoryRecord( RS.XM_UI_QBA_DIR_COSTS
 					, allCats
-					, QBLineTypeEnum.DirectCost );
+					, QBLineTypeEnum.DIRECT_COSTS );
 				
 				// Add BSC...
 				this.AddCategoryRecord( RS.XM_UI_QBA_BSC
@@ -930,10 +930,10 @@ namespace Ixrerio.UI.ThirdParty
 				{
 					// Add MIL Item Mark-up...
 					this.AddCategoryRecord(RS.XM_UI_QBA_MIL_ITEMS(Xm8State.GenericMILText), allCats
-						, QBLineTypeEnum.MILItem);
+						, QBLineTypeEnum.XACT_CONTENTS_ITEMS);
 				}
 			}
-			else if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.Category )
+			else if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.CATEGORY )
 			{
 				// When no price list is stored, the user is asked for one. The choice is saved
 				// only if that list actually contains categories.
@@ -954,7 +954,7 @@ namespace Ixrerio.UI.ThirdParty
 						this._initialAcctsDoc.SelectedPriceList = plName;
 				}
 			}
-			else if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.Phase )
+			else if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PHASE )
 			{
 				List<PhaseData> xmPhaseList = this._qbXmComm.GetXM8Phases( Xm8State.CoreTables );
 				if ( xmPhaseList != null )
@@ -974,7 +974,7 @@ namespace Ixrerio.UI.ThirdParty
 					// Add Direct Costs...
 					this.AddPhaseRecord( RS.XM_UI_QBA_DIR_COSTS
 											, allPhases
-											, QBLineTypeEnum.DirectCost );
+											, QBLineTypeEnum.DIRECT_COSTS );
 	
 					// Add BSC...
 					this.AddPhaseRecord( RS.XM_UI_QBA_BSC
@@ -986,7 +986,7 @@ namespace Ixrerio.UI.ThirdParty
 						// Add MIL Item Mark-up...
 						this.AddPhaseRecord( RS.XM_UI_QBA_MIL_ITEMS( Xm8State.GenericMILText )
 											, allPhases
-											, QBLineTypeEnum.MILItem );
+											, QBLineTypeEnum.XACT_CONTENTS_ITEMS );
 					}
 				}
 			}
@@ -1017,7 +1017,7 @@ namespace Ixrerio.UI.ThirdParty
 				// Add Direct Costs...
 				this.AddCategoryRecord( RS.XM_UI_QBA_DIR_COSTS
 										, allCats
-										, QBLineTypeEnum.DirectCost );
+										, QBLineTypeEnum.DIRECT_COSTS );
 
 				// Add BSC...
 				this.AddCategoryRecord( RS.XM_UI_QBA_BSC
@@ -1029,7 +1029,7 @@ namespace Ixrerio.UI.ThirdParty
 					// Add MIL Item Mark-up...
 					this.AddCategoryRecord( RS.XM_UI_QBA_MIL_ITEMS( Xm8State.GenericMILText )
 											, allCats
-											, QBLineTypeEnum.MILItem );
+											, QBLineTypeEnum.XACT_CONTENTS_ITEMS );
 				}
 				return true;
 			}
@@ -1077,7 +1077,7 @@ namespace Ixrerio.UI.ThirdParty
 
 			SelectPLViewModel plSelect = new SelectPLViewModel( Xm8State, SelectPLFlags.SameCompanyPLsOnly
 															, new List<string>( new string[] { "" } )
-															, this.PriceListProfileFilter )
+															, this.PriceListProfileFilter, PLSelectionRestriction.None )
 			{
 				Title = RS.EWD2_CAT_ADDON_PLSL_TITLE
 			};
@@ -1120,7 +1120,7 @@ namespace Ixrerio.UI.ThirdParty
 			{
 				// An existing entry supplies the description for the current transfer mode and its
 				// taxable flag. Otherwise the line starts with no mapping and is not taxable.
-				qbMapToName = this._transferBy == QBCompanyDoc.TransferByEnum.Item ? phaseMap.QBItemDesc : phaseMap.QBAccountDesc;
+				qbMapToName = this._transferBy == QBCompanyDoc.TransferByEnum.ITEM ? phaseMap.QBItemDesc : phaseMap.QBAccountDesc;
 				isTaxable = phaseMap.IsTaxable;
 			}
 						
@@ -1147,7 +1147,7 @@ namespace Ixrerio.UI.ThirdParty
 													, catData.CAT.Trim()
 													, out catMap ) )
 			{
-				qbMapToName = this._transferBy == QBCompanyDoc.TransferByEnum.Item ? catMap.QBItemDesc : catMap.QBAccountDesc;
+				qbMapToName = this._transferBy == QBCompanyDoc.TransferByEnum.ITEM ? catMap.QBItemDesc : catMap.QBAccountDesc;
 				isTaxable = catMap.IsTaxable;
 			}
 
@@ -1188,42 +1188,42 @@ namespace Ixrerio.UI.ThirdParty
 		private void AddPhaseRecords( Ixrerio.Busi.ThirdParty.PhaseData phaseData )
 		{
 			// Add combined 'Phase'...
-			this.AddPhaseRecord( phaseData.DESC, phaseData, QBLineTypeEnum.Category );
+			this.AddPhaseRecord( phaseData.DESC, phaseData, QBLineTypeEnum.FULL_CATEGORY );
 			
 			// Add Combined Material...
 			this.AddPhaseRecord( RS.XM_UI_QBA_MATERIAL
 									, phaseData
-									, QBLineTypeEnum.Mat );
+									, QBLineTypeEnum.MATERIAL );
 			// Add Combined Equipment...
 			
 			this.AddPhaseRecord( RS.XM_UI_QBA_EQUIP
 									, phaseData
-									, QBLineTypeEnum.Equip );
+									, QBLineTypeEnum.EQUIPMENT );
 
 			// Add Combined Market Conditions...
 			this.AddPhaseRecord( RS.XM_UI_QBA_MARKET_CONDITIONS
 									, phaseData
-									, QBLineTypeEnum.Mc );
+									, QBLineTypeEnum.MARKET_CONDITIONS );
 
 			// Add Combined Labor...
 			this.AddPhaseRecord( RS.XM_UI_QBA_LABOR
 									, phaseData
-									, QBLineTypeEnum.Labor );
+									, QBLineTypeEnum.LABOR );
 	
 			// Add Combined Burden...
 			this.AddPhaseRecord( RS.XM_UI_QBA_BURDEN
 									, phaseData
-									, QBLineTypeEnum.Burden );
+									, QBLineTypeEnum.LABOR_BURDEN );
 			
 			// Add Combined Base Wages...
 			this.AddPhaseRecord( RS.XM_UI_QBA_BASE_WAGES
 									, phaseData
-									, QBLineTypeEnum.BaseSalary );
+									, QBLineTypeEnum.LABOR_BASE_WAGES );
 	
 			// Add Combined Overhead...
 			this.AddPhaseRecord( RS.XM_UI_QBA_OVERHEAD
 									, phaseData
-									, QBLineTypeEnum.Overhead );
+									, QBLineTypeEnum.LABOR_OVERHEAD );
 		}
 
 		/// <summary>
@@ -1235,42 +1235,42 @@ namespace Ixrerio.UI.ThirdParty
 			// Add combined 'Category'...
 			this.AddCategoryRecord( catData.CAT + " - " + catData.DESC
 									, catData
-									, QBLineTypeEnum.Category );
+									, QBLineTypeEnum.FULL_CATEGORY );
 			
 			// Add Combined Material...
 			this.AddCategoryRecord( RS.XM_UI_QBA_MATERIAL
 										, catData
-										, QBLineTypeEnum.Mat );
+										, QBLineTypeEnum.MATERIAL );
 			// Add Combined Equipment...
 			
 			this.AddCategoryRecord( RS.XM_UI_QBA_EQUIP
 										, catData
-										, QBLineTypeEnum.Equip );
+										, QBLineTypeEnum.EQUIPMENT );
 
 			// Add Combined Market Conditions...
 			this.AddCategoryRecord( RS.XM_UI_QBA_MARKET_CONDITIONS
 										, catData
-										, QBLineTypeEnum.Mc );
+										, QBLineTypeEnum.MARKET_CONDITIONS );
 
 			// Add Combined Labor...
 			this.AddCategoryRecord( RS.XM_UI_QBA_LABOR
 										, catData
-										, QBLineTypeEnum.Labor );
+										, QBLineTypeEnum.LABOR );
 	
 			// Add Combined Burden...
 			this.AddCategoryRecord( RS.XM_UI_QBA_BURDEN
 										, catData
-										, QBLineTypeEnum.Burden );
+										, QBLineTypeEnum.LABOR_BURDEN );
 			
 			// Add Combined Base Wages...
 			this.AddCategoryRecord( RS.XM_UI_QBA_BASE_WAGES
 										, catData
-										, QBLineTypeEnum.BaseSalary );
+										, QBLineTypeEnum.LABOR_BASE_WAGES );
 	
 			// Add Combined Overhead...
 			this.AddCategoryRecord( RS.XM_UI_QBA_OVERHEAD
 										, catData
-										, QBLineTypeEnum.Overhead );
+										, QBLineTypeEnum.LABOR_OVERHEAD );
 		}
 
 		/// <summary>
@@ -1282,21 +1282,21 @@ namespace Ixrerio.UI.ThirdParty
 			switch( lineType )
 			{
 				// Summaries and Phases
-				case QBLineTypeEnum.Category:
-				case QBLineTypeEnum.DirectCost:
+				case QBLineTypeEnum.FULL_CATEGORY:
+				case QBLineTypeEnum.DIRECT_COSTS:
 				case QBLineTypeEnum.BSC:
-				case QBLineTypeEnum.MILItem:
+				case QBLineTypeEnum.XACT_CONTENTS_ITEMS:
 					return 0;
 				// Component Summaries
-				case QBLineTypeEnum.Mat:
-				case QBLineTypeEnum.Equip:
-				case QBLineTypeEnum.Mc:
-				case QBLineTypeEnum.Labor:
+				case QBLineTypeEnum.MATERIAL:
+				case QBLineTypeEnum.EQUIPMENT:
+				case QBLineTypeEnum.MARKET_CONDITIONS:
+				case QBLineTypeEnum.LABOR:
 					return 1;
 				// Labor to Cat mappings...
-				case QBLineTypeEnum.Burden:
-				case QBLineTypeEnum.BaseSalary:
-				case QBLineTypeEnum.Overhead:
+				case QBLineTypeEnum.LABOR_BURDEN:
+				case QBLineTypeEnum.LABOR_BASE_WAGES:
+				case QBLineTypeEnum.LABOR_OVERHEAD:
 					return 2;
 				default:
 					return 0;
@@ -1309,19 +1309,19 @@ namespace Ixrerio.UI.ThirdParty
 		/// </summary>
 		private string GetNoSelectionText( QBLineTypeEnum lineType )
 		{
-			string itemText = this._transferBy == QBCompanyDoc.TransferByEnum.Item ? this.NO_ITEM_SELECTED : this.NO_ACCOUNT_SELECTED;
+			string itemText = this._transferBy == QBCompanyDoc.TransferByEnum.ITEM ? this.NO_ITEM_SELECTED : this.NO_ACCOUNT_SELECTED;
 			switch( lineType )
 			{
 				// Combined Components
-				case QBLineTypeEnum.Mat:
-				case QBLineTypeEnum.Equip:
-				case QBLineTypeEnum.Mc:
-				case QBLineTypeEnum.Labor:
+				case QBLineTypeEnum.MATERIAL:
+				case QBLineTypeEnum.EQUIPMENT:
+				case QBLineTypeEnum.MARKET_CONDITIONS:
+				case QBLineTypeEnum.LABOR:
 					return RS.XM_UI_QBA_X_COMBINED_Y( itemText, this.GetDetailLevelText(this._detailLevel, false) );
 				// Labor to Cat mappings
-				case QBLineTypeEnum.Burden:
-				case QBLineTypeEnum.BaseSalary:
-				case QBLineTypeEnum.Overhead:
+				case QBLineTypeEnum.LABOR_BURDEN:
+				case QBLineTypeEnum.LABOR_BASE_WAGES:
+				case QBLineTypeEnum.LABOR_OVERHEAD:
 					return itemText + RS.XM_UI_QBA_COMBINED_INTO_LABOR;
 				default:
 					return itemText;
@@ -1338,7 +1338,7 @@ namespace Ixrerio.UI.ThirdParty
 		{
 			switch( detailLevel )
 			{
-				case QBCompanyDoc.DetailLevelEnum.Phase:
+				case QBCompanyDoc.DetailLevelEnum.PHASE:
 					if ( Xm8State.IsAvailable(AvailableEnum.PMDivisionToPhase))
 					{
 						if ( plural )
@@ -1371,19 +1371,19 @@ namespace Ixrerio.UI.ThirdParty
 		private void SetNoSelLookupRows()
 		{
 			DataRow newRow = this._lookupTable.NewRow();
-			newRow[this._lookupAcctNameCol] = this.GetNoSelectionText(QBLineTypeEnum.Category);
+			newRow[this._lookupAcctNameCol] = this.GetNoSelectionText(QBLineTypeEnum.FULL_CATEGORY);
 			newRow[this._lookupAcctNumCol] = "";
 			newRow[this._lookupAcctTypeCol] = "";
 			this._lookupTable.Rows.Add( newRow );
 
 			newRow = this._lookupTable.NewRow();
-			newRow[this._lookupAcctNameCol] = this.GetNoSelectionText(QBLineTypeEnum.Mat);
+			newRow[this._lookupAcctNameCol] = this.GetNoSelectionText(QBLineTypeEnum.MATERIAL);
 			newRow[this._lookupAcctNumCol] = "";
 			newRow[this._lookupAcctTypeCol] = "";
 			this._lookupTable.Rows.Add( newRow );
 
 			newRow = this._lookupTable.NewRow();
-			newRow[this._lookupAcctNameCol] = this.GetNoSelectionText(QBLineTypeEnum.BaseSalary);
+			newRow[this._lookupAcctNameCol] = this.GetNoSelectionText(QBLineTypeEnum.LABOR_BASE_WAGES);
 			newRow[this._lookupAcctNumCol] = "";
 			newRow[this._lookupAcctTypeCol] = "";
 			this._lookupTable.Rows.Add( newRow );
@@ -1440,7 +1440,7 @@ namespace Ixrerio.UI.ThirdParty
 				else
 				{
 					string detailTypeDesc;
-					if ( this._transferBy == QBCompanyDoc.TransferByEnum.Item )
+					if ( this._transferBy == QBCompanyDoc.TransferByEnum.ITEM )
 						detailTypeDesc = RS.XM_UI_QBA_ITEMS;
 					else
 						detailTypeDesc = RS.XM_UI_QBA_ACCOUNTS;
@@ -1473,7 +1473,7 @@ namespace Ixrerio.UI.ThirdParty
 		{
 			// ListFields is indexed by position, 0 = name, 1 = number and 2 = type. Items have no
 			// account number, so that column is hidden for them.
-			if ( this._transferBy == QBCompanyDoc.TransferByEnum.Item )
+			if ( this._transferBy == QBCompanyDoc.TransferByEnum.ITEM )
 			{
 				editor.Properties.LookUpData.ListFields[0].Caption = RS.XM_UI_QBA_ITM_NAME;
 				editor.Properties.LookUpData.ListFields[1].Visible = false;
@@ -1499,7 +1499,7 @@ namespace Ixrerio.UI.ThirdParty
 			bool isComponentLabor = true;
 		   
 			// At full project level there are no similar lines to fill, so no default is offered.
-			if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.FullProject )
+			if ( this._detailLevel == QBCompanyDoc.DetailLevelEnum.PROJECT )
 				isComponentLabor = false;
 			
 			if ( isComponentLabor )

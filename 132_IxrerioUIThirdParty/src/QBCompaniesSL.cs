@@ -32,7 +32,7 @@ namespace Ixrerio.UI.ThirdParty
         #region Constructors
 
         public QBCompaniesSL()
-            : base(DialogIDEnum.QuickBooksCompanySmartList)
+            : base(DialogIDEnum.QBCompaniesSL)
         {
             this.InitializeComponent();
 
@@ -133,8 +133,8 @@ namespace Ixrerio.UI.ThirdParty
 
         private void CreateSL(SmartListModel.SLFlags flags)
         {
-            SmartListColumn[] columns ={
-                  new SmartListColumn("CompanyName", RS.XM_UI_QB_COMP_SL_COMP_NAME, 160, Core.UI.WinForms.DataType.ADATYPE_STRING, true),
+            Core.UI.WinForms.SmartListColumn[] columns ={
+                  new Core.UI.WinForms.SmartListColumn("CompanyName", RS.XM_UI_QB_COMP_SL_COMP_NAME, 160, Core.UI.WinForms.DataType.String, true),
                   };
 
             // Column 0 (CompanyName) is the key, so selecting a row takes a single name value.
@@ -143,13 +143,13 @@ namespace Ixrerio.UI.ThirdParty
             // Here we create the SmartList
             _smartList = new SmartList3();
             _smartList.UseNewMenuStrips = true;
-            _smartList.Initialize(this.CoreState, SmartListIDEnum.IXRERIO_QB_COMPANIES);
+            _smartList.Initialize(this.CoreState, SmartListIDEnum.XM8QBCompaniesID);
 
             _smartList.Columns = columns;
 
             _smartList.RemoveFromButtons(ButtonEnum.GotoButton);
 
-            _smartList.RemoveFromOptions(OptionEnum.PrintOption, OptionEnum.FilterOption, OptionEnum.ColumnFilterOption);
+            _smartList.RemoveFromOptions(OptionEnum.PrintSmartList, OptionEnum.FilterOption, OptionEnum.ColumnFilterOption);
 
             // The caller's flags are added to the existing ones, and the list is always marked as
             // a subsystem.
@@ -215,7 +215,7 @@ namespace Ixrerio.UI.ThirdParty
 
                 _smartList.AddRow(row);
 
-                found = companiesDoc.GetNext(out companyDoc);
+                found = companiesDoc.GetNext(ref companyDoc);
             }
 
             // With no name given (null or empty), nothing is selected after refilling.

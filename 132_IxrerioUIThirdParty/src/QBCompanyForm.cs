@@ -101,17 +101,17 @@ namespace Ixrerio.UI.ThirdParty
             QBCompanyDoc.DetailLevelEnum level = _companyDoc.DetailLevel;
             switch (level)
             {
-                case QBCompanyDoc.DetailLevelEnum.Project:
+                case QBCompanyDoc.DetailLevelEnum.PROJECT:
                     _projectDetailRB.Checked = true;
                     _categoryDetailRB.Checked = false;
                     _divisionDetailRB.Checked = false;
                     break;
-                case QBCompanyDoc.DetailLevelEnum.Category:
+                case QBCompanyDoc.DetailLevelEnum.CATEGORY:
                     _projectDetailRB.Checked = false;
                     _categoryDetailRB.Checked = true;
                     _divisionDetailRB.Checked = false;
                     break;
-                case QBCompanyDoc.DetailLevelEnum.Division:
+                case QBCompanyDoc.DetailLevelEnum.PHASE:
                     _projectDetailRB.Checked = false;
                     _categoryDetailRB.Checked = false;
                     _divisionDetailRB.Checked = true;
@@ -120,11 +120,11 @@ namespace Ixrerio.UI.ThirdParty
             QBCompanyDoc.TransferByEnum transferBy = _companyDoc.TransferBy;
             switch (transferBy)
             {
-                case QBCompanyDoc.TransferByEnum.Account:
+                case QBCompanyDoc.TransferByEnum.ACCOUNT:
                     _accountRB.Checked = true;
                     _itemRB.Checked = false;
                     break;
-                case QBCompanyDoc.TransferByEnum.Item:
+                case QBCompanyDoc.TransferByEnum.ITEM:
                     _accountRB.Checked = false;
                     _itemRB.Checked = true;
                     break;
@@ -207,15 +207,15 @@ namespace Ixrerio.UI.ThirdParty
             // here because _itemRB_CheckedChanged already keeps it current.
             if (_projectDetailRB.Checked)
             {
-                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Project;
+                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.PROJECT;
             }
             else if (_categoryDetailRB.Checked)
             {
-                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Category;
+                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.CATEGORY;
             }
             else if (_divisionDetailRB.Checked)
             {
-                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Division;
+                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.PHASE;
             }
 			// Sales Tax
 			_companyDoc.UseSalesTax = _salesTaxYesRB.Checked;
@@ -235,7 +235,7 @@ namespace Ixrerio.UI.ThirdParty
                 return false;
 
 			string errMsg = null;
-            if (_qbXmComm.GetQBTaxes(_taxTable, ref errMsg))
+            if (_qbXmComm.GetQBTaxes(_taxTable, out errMsg))
 			{
 				// PopulateColumns rebuilds the columns from the table and loses the captions, so
 				// they are saved here and restored after. Indices 0 to 2 assume the table's three
@@ -377,9 +377,9 @@ namespace Ixrerio.UI.ThirdParty
                 _itemRB.Enabled = true;
                 _accountRB.Enabled = true;
 
-                // With a Ver3 connection sales tax is forced off in the document, and its controls
+                // With a VERSION_2_0 connection sales tax is forced off in the document, and its controls
                 // stay disabled whatever was stored.
-                if (_qbXmComm.Version == QBCom.VersionEnum.Ver3)
+                if (_qbXmComm.Version == QBCom.VersionEnum.VERSION_2_0)
                 {
                     _companyDoc.UseSalesTax = false;
                     _salesTaxYesRB.Enabled = false;
@@ -437,23 +437,23 @@ namespace Ixrerio.UI.ThirdParty
 			{
                 if (_projectDetailRB.Checked)
                 {
-                    _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Project;
+                    _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.PROJECT;
                 }
                 else if (_categoryDetailRB.Checked)
                 {
-                    _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Category;
+                    _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.CATEGORY;
                 }
                 else
                 {
-                    _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Division;
+                    _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.PHASE;
                 }
                 if (_accountRB.Checked)
                 {
-                    _companyDoc.TransferBy = QBCompanyDoc.TransferByEnum.Account;
+                    _companyDoc.TransferBy = QBCompanyDoc.TransferByEnum.ACCOUNT;
                 }
                 else
                 {
-                    _companyDoc.TransferBy = QBCompanyDoc.TransferByEnum.Item;
+                    _companyDoc.TransferBy = QBCompanyDoc.TransferByEnum.ITEM;
                 }
                 if (!CheckConnection())
                     return;
@@ -542,12 +542,12 @@ namespace Ixrerio.UI.ThirdParty
         {
             if (_accountRB.Checked)
             {
-                _companyDoc.TransferBy = QBCompanyDoc.TransferByEnum.Account;
+                _companyDoc.TransferBy = QBCompanyDoc.TransferByEnum.ACCOUNT;
                 _accountSetupBtn.Text = RS.XM_UI_QBCF_ACCT_SETUP;
             }
             else
             {
-                _companyDoc.TransferBy = QBCompanyDoc.TransferByEnum.Item;
+                _companyDoc.TransferBy = QBCompanyDoc.TransferByEnum.ITEM;
                 _accountSetupBtn.Text = RS.XM_UI_QBCF_ITEM_SETUP;
             }
         }
@@ -585,15 +585,15 @@ namespace Ixrerio.UI.ThirdParty
         {
             if (_projectDetailRB.Checked)
             {
-                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Project;
+                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.PROJECT;
             }
             else if (_categoryDetailRB.Checked)
             {
-                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Category;
+                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.CATEGORY;
             }
             else
             {
-                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.Division;
+                _companyDoc.DetailLevel = QBCompanyDoc.DetailLevelEnum.PHASE;
             }
         }
 

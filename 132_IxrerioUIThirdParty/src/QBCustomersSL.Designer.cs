@@ -63,7 +63,7 @@ namespace Ixrerio.UI.ThirdParty
             SmartListColumn[] sl =
                     {
                         new SmartListColumn("CustomerName", "Customer Name", 160, DataType.String, true),
-                        new SmartListColumn("CustomerObj", "", 160, DataType.Variant, true, ColumnStyleEnum.HideColumn)
+                        new SmartListColumn("CustomerObj", "", 160, DataType.Object, true, ColumnStyleEnum.Hidden)
                     };
 
             _smartList = new SmartList3 {UseNewMenuStrips = true};
@@ -71,7 +71,7 @@ namespace Ixrerio.UI.ThirdParty
             _smartList.Columns = sl;
             ButtonEnum[] buttonList =
                 {   
-                    ButtonEnum.Delete, ButtonEnum.Edit, ButtonEnum.New, ButtonEnum.Select
+                    ButtonEnum.Delete, ButtonEnum.Edit, ButtonEnum.NewButton, ButtonEnum.Select
                 };
             _smartList.RemoveFromButtons(buttonList);
             OptionEnum[] optionList = { OptionEnum.AutoSelectOne,

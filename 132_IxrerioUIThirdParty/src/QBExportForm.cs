@@ -903,7 +903,7 @@ namespace Ixrerio.UI.ThirdParty
             }
             _qbXmTrans.ExportProgressEvent -= new ExportProgressEventHandler(qbCom_ExportProgressEvent);
             // Usage is counted whether or not the export succeeded.
-            Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.ExportToQuickBooks, Xm8State.ProfileCode);
+            Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.QuickBooks, Xm8State.ProfileCode);
             // Closing the progress form ends ShowDialog in _okBtn_Click, which then reads
             // TaskFailed.
             _progForm.Invoke(new MethodInvoker(_progForm.Close));
@@ -961,7 +961,7 @@ namespace Ixrerio.UI.ThirdParty
             {
                 string name = doc.Name;
                 _companiesCbx.Items.Add(name);
-                go = _companiesDoc.GetNext(out doc);
+                go = _companiesDoc.GetNext(ref doc);
             }
         }
 
@@ -970,7 +970,7 @@ namespace Ixrerio.UI.ThirdParty
             string[] lockedBy;
             // The setup data is locked only while it is read. Unlock runs on every path below,
             // including a failed read or an empty list.
-            if (!_estData.Xm8Tables.ProfileData.Lock(ProfileDataTypes.QuickBooksSetup, LockTypeEnum.ReadWrite, null, out lockedBy))
+            if (!_estData.Xm8Tables.ProfileData.Lock(ProfileDataTypes.QuickBooksSetup, LockTypeEnum.Modify, null, out lockedBy))
             {
                 MessageBoxOld.SeriousError(this, RS.XM_UI_QBEXP_QB_SETUP_DATA_IN_USE);
                 return false;

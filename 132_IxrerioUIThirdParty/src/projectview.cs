@@ -87,7 +87,7 @@ namespace Ixrerio.UI.ThirdParty
 			string comments;
 			// Edits happen on a clone. The caller's estimate changes only when GetPhases output is
 			// assigned back.
-			estData.Clone(ref _estDataCopy, out comments);
+			estData.Clone(out _estDataCopy, out comments);
 			// Load into tree-view
 			_treeView.BeginUpdate();
 			LoadData(rootNodeName);

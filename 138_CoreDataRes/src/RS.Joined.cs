@@ -31,5 +31,8 @@ namespace Core.Data.Res
     [Core.Sys.NotNull] public static string EMAIL_SUBSCRIPTION { get { return RC.GetStr("EMAIL_SUBSCRIPTION"); } }
     [Core.Sys.NotNull] public static string NEW_RELEASE_COMMA_TIPS_AND_TRICKS_NOTIFICATIONS { get { return RC.GetStr("NEW_RELEASE_COMMA_TIPS_AND_TRICKS_NOTIFICATIONS"); } }
     [Core.Sys.NotNull] public static string DOWNTIME_AND_SYSTEM_ALERTS { get { return RC.GetStr("DOWNTIME_AND_SYSTEM_ALERTS"); } }
+    // Named by Ixrerio.MP.EWD (142: the custom forms tabs' load and display failures); no copy declares them.
+    [Core.Sys.NotNull] public static string COULD_NOT_LOAD_INFORMATION_FROM_DB([Core.Sys.NotNull] object arg0) { return RC.GetStr("COULD_NOT_LOAD_INFORMATION_FROM_DB", arg0); }
+    [Core.Sys.NotNull] public static string COULD_NOT_DISPLAY_FORM([Core.Sys.NotNull] object arg0) { return RC.GetStr("COULD_NOT_DISPLAY_FORM", arg0); }
   }
 }

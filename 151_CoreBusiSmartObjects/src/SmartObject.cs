@@ -15,7 +15,12 @@ namespace Core.Busi.SmartObjects
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         ServerOnly, WorkTransfer,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
-        Unknown }
+        Unknown,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        PriceListRequest, PriceListRequestProOffice,
+        // Named by 142 (Ixrerio.MP.EWD: the LANNERA submission), which no version of the enum held; added at the end, no number moved.
+        Processing,
+    }
     public class SmartObject
     {
         public SmartObject() { _smObjRec.Type = SmartObjectTypeEnum.Unknown; }

@@ -22,6 +22,16 @@ namespace Ixrerio.Busi
         // Named by 281 (Shared), which no version of the enum held; added at the end, no number moved.
         Owner,
         Other,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        Agency,
+        Carpenter,
+        CarpenterCompany,
+        ClaimAsserted,
+        Dummy,
+        HomeownerCompany,
+        InsuranceRep,
+        OtherCompany,
+        SalesRep,
     }
 
     public enum DateType

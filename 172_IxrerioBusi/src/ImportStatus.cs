@@ -13,6 +13,10 @@ namespace Ixrerio.Busi
         MissingProvider,
         InvalidAge,
         NoItems,
-        Canceled
+        Canceled,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        Failed,
+        // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        UserCancel = Canceled,
     }
 }

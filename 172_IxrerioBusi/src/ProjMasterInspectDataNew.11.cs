@@ -154,7 +154,14 @@ namespace Ixrerio.Busi
         {
             Valid = 0,
             Invalid,
-            WarningOrByPassed
+            WarningOrByPassed,
+            // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+            Focus,
+            Green,
+            NoViolations,
+            OkWithWarnings,
+            Orange,
+            Red,
         }
 
         private readonly object _inspectLock = new object();

@@ -130,6 +130,12 @@ namespace Ixrerio.Busi {
 		INSPECT_NUMB_UNITS_1_NUMB_UNITS_2,
 		OriginGeneralNfaCountyCert,
 		OriginGeneralNfaStateCert,
-
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		ADMMortgageeName,
+		ADM_CONTACTS,
+		LOSS_PAYEE,
+		PRE_DAMAGE_DETAILS,
+		RokReference,
+		SelectTypeOfSettlement,
 	}
 }

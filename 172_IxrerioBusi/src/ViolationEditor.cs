@@ -63,5 +63,24 @@ namespace Ixrerio.Busi {
         // Named by ProjMasterInspectDataNew (the date-assigned rule of Commercial projects), which no version of
         // the enum held; added at the end, no number moved.
         AdminDatesCommercial,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        AlwaysAdd,
+        AlwaysEdit,
+        Appraisal,
+        AssignCoverage,
+        BestPracticesEditor,
+        BestPracticesServiceCharge,
+        ContentsLimitEditor,
+        CoverageChecks,
+        DeductibleEditor,
+        GcopEditor,
+        IncompleteItem,
+        ManualWasteEditor,
+        PLSelectionEditor,
+        SFCallEditor,
+        TypeOfLoss,
+        ValidPolicyType,
+        ValidTaxJurisdiction,
+        XactnetPriceListSelectionEditor,
     }
 }

@@ -239,5 +239,41 @@ namespace Ixrerio.Data.Res
 		public static string UNABLE_TO_OPEN_CORRUPT_PDF { get { return RC.GetStr("UNABLE_TO_OPEN_CORRUPT_PDF"); } }
 		[NotNull]
 		public static string UNABLE_TO_OPEN_PDF { get { return RC.GetStr("UNABLE_TO_OPEN_PDF"); } }
+
+		// Named by Ixrerio.MP.EWD (142: the custom forms tabs, the coverage lists and previous-loss views, the sketch
+		// Valbenix items dialogs), which no version of RS held; looked up like the others (those taking arguments
+		// in the form of the other members that take them).
+		[NotNull]
+		public static string ADD_VALBENIX_ITEMS { get { return RC.GetStr("ADD_VALBENIX_ITEMS"); } }
+		[NotNull]
+		public static string ARE_YOU_SURE_YOU_WISH_TO_REMOVE_THIS_FORM { get { return RC.GetStr("ARE_YOU_SURE_YOU_WISH_TO_REMOVE_THIS_FORM"); } }
+		[NotNull]
+		public static string CONTENTS_HEADER { get { return RC.GetStr("CONTENTS_HEADER"); } }
+		[NotNull]
+		public static string COVERAGE_ITV { get { return RC.GetStr("COVERAGE_ITV"); } }
+		[NotNull]
+		public static string COVERAGE_LIMITS { get { return RC.GetStr("COVERAGE_LIMITS"); } }
+		[NotNull]
+		public static string COVERAGE_SITE_UNIQUE { get { return RC.GetStr("COVERAGE_SITE_UNIQUE"); } }
+		[NotNull]
+		public static string COVERAGE_SPECIFIC { get { return RC.GetStr("COVERAGE_SPECIFIC"); } }
+		[NotNull]
+		public static string COVS_IN_USE { get { return RC.GetStr("COVS_IN_USE"); } }
+		[NotNull]
+		public static string COV_DEL_PT_WARNING { get { return RC.GetStr("COV_DEL_PT_WARNING"); } }
+		[NotNull]
+		public static string MULTIPLE_ALL_CAPS { get { return RC.GetStr("MULTIPLE_ALL_CAPS"); } }
+		[NotNull]
+		public static string MULTIPLE_BETWEEN_LESSTHAN_GREATERTHAN { get { return RC.GetStr("MULTIPLE_BETWEEN_LESSTHAN_GREATERTHAN"); } }
+		[NotNull]
+		public static string VALBENIX_ITEMS { get { return RC.GetStr("VALBENIX_ITEMS"); } }
+		[NotNull]
+		public static string VALBENIX_ITEMS_ITEM_NOT_FOUND_IN_PL_DIALOG_MSG { get { return RC.GetStr("VALBENIX_ITEMS_ITEM_NOT_FOUND_IN_PL_DIALOG_MSG"); } }
+		[NotNull]
+		public static string ADD_VALBENIX_ITEMS_ATTENTION([NotNull] object arg0) { return RC.GetStr("ADD_VALBENIX_ITEMS_ATTENTION", arg0); }
+		[NotNull]
+		public static string VALBENIX_ITEMS_MASS_CHANGE([NotNull] object arg0) { return RC.GetStr("VALBENIX_ITEMS_MASS_CHANGE", arg0); }
+		[NotNull]
+		public static string COV_SHARED_DEPENDENCY_WARNING([NotNull] object arg0, [NotNull] object arg1) { return RC.GetStr("COV_SHARED_DEPENDENCY_WARNING", arg0, arg1); }
 	}
 }

@@ -60,5 +60,27 @@ namespace Core.Sys
             }
             return true;
         }
+
+        /// <summary>
+        /// Ends every running process of that name (written from CustomUI's installer, which closes DatabaseMaintenance
+        /// and the data migration tool); one that has already exited is passed over.
+        /// </summary>
+        public static void KillProcess(string processName)
+        {
+            foreach (var process in Process.GetProcessesByName(processName))
+            {
+                try
+                {
+                    process.Kill();
+                }
+                catch (InvalidOperationException)
+                {
+                }
+                finally
+                {
+                    process.Dispose();
+                }
+            }
+        }
     }
 }

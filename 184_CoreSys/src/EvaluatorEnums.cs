@@ -123,7 +123,9 @@ namespace Core.Sys
         /// </summary>
         TestSyntaxOnly      = 0x0010,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
-        IgnoreCase          = 0x0020
+        IgnoreCase          = 0x0020,
+        // Named by 029 (Ixrerio.UI.Reporting: its print-only-if expression check), which no version of the enum held; added at the end, no number moved.
+        BIND_BOOLEAN        = 0x0040
         }
     #endregion Evaluator Enumerations
 }

@@ -53,6 +53,9 @@ namespace Core.Sys
 		public const String PreviousVersionHiveRemodelers = @"WelteVan27";
 		public const String PreviousVersionHiveUK = @"JalterelUK27";
 		public const String PreviousVersionHive200 = @"CalleFen.200.27";
+		// Named by 031 (the migration engine reads Location under it to tell a workstation install); no version held it. The
+		// sub-key name is a guess.
+		public const String CLIENTPATH = "Client";
 
 
 		#endregion

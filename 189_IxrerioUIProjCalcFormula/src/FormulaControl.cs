@@ -17,7 +17,6 @@ namespace Ixrerio.UI.ProjCalcFormula
 
 	using Telerik.Windows;
 	using Telerik.Windows.Controls;
-	using Telerik.Windows.Controls.Input;
 
 	/// <summary>
 	/// Custom event argument class.
@@ -115,7 +114,7 @@ namespace Ixrerio.UI.ProjCalcFormula
 			    {
 			        child.GotFocus += (o, e) =>
 			            {
-			                GetBindingPathName(RadRangeBase.ValueProperty, o as FrameworkElement);
+			                GetBindingPathName(RadNumericUpDown.ValueProperty, o as FrameworkElement);
 			            };
 			    }
 			    else if (child is XactUnitUpDown)

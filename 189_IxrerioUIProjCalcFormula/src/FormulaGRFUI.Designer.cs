@@ -7,6 +7,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.Data.ProjCalcFormula;
 using Core.Sys;
 using Core.UI;
+using LineData = Core.UI.LineData;
 
 namespace Ixrerio.UI.ProjCalcFormula
 {

@@ -10,7 +10,7 @@ using Core.UI;
 
 namespace Ixrerio.UI.ProjCalcFormula
 {
-	public class FormulaHRF2UI : Ixrerio.UI.ProjCalcFormulaBase.BaseFormulaUI
+	public class FormulaHRF2UI : BaseFormulaUI
 	{
 		private System.Windows.Forms.Label label1;
 		private System.Windows.Forms.Label label2;

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Core;
 using Core.Sys;
 using Core.UI;
+using LineData = Core.UI.LineData;
 using Core.MP;
 using Ixrerio.MP.ProjCalcFormula;
 using Ixrerio.Data.Res;

@@ -8,6 +8,7 @@ using other  = System.Windows.Forms;
 
 using Core.Sys;
 using Core.UI;
+using LineData = Core.UI.LineData;
 
 using Ixrerio.MP.ProjCalcFormula;
 using Ixrerio.Data.ProjCalcFormula;

@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using Core.Sys;
 using Core.UI;
+using LineData = Core.UI.LineData;
+using StringData = Core.UI.StringData;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.ProjCalcFormula;//adding FormulaData class
 using Ixrerio.UI.ProjCalcFormulaBase;//must add for CalcPopUp
@@ -11,7 +13,7 @@ using Ixrerio.MP.ProjCalcFormula;
 
 namespace Ixrerio.UI.ProjCalcFormula
 {
-	public class FormulaMONOUI : Ixrerio.UI.ProjCalcFormulaBase.BaseFormulaUI 
+	public class FormulaMONOUI : BaseFormulaUI 
 	{
 		
 		private bool              _perExists=false;

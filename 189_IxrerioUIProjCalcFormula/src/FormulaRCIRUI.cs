@@ -7,10 +7,12 @@ using Core.UI;
 using Ixrerio.Data.Res;
 
 using Ctls = Ixrerio.UI.ProjCalcFormulaBase;
-using Data = Ixrerio.Data.ProjCalcFormula;
 
 namespace Ixrerio.UI.ProjCalcFormula
 {
+    // Declared inside the namespace so that Data names this alias and not the Ixrerio.Data namespace.
+    using Data = Ixrerio.Data.ProjCalcFormula;
+
     /// <summary>
     /// Dialog for a circular roof. Name, diameter, bundles per square and waste percentage are
     /// loaded from the formula data, validated and written back on save.

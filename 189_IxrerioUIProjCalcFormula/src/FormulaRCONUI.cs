@@ -7,10 +7,12 @@ using Core.UI;
 using Ixrerio.Data.Res;
 
 using Ctls = Ixrerio.UI.ProjCalcFormulaBase;
-using Data = Ixrerio.Data.ProjCalcFormula;
 
 namespace Ixrerio.UI.ProjCalcFormula
 {
+    // Declared inside the namespace so that Data names this alias and not the Ixrerio.Data namespace.
+    using Data = Ixrerio.Data.ProjCalcFormula;
+
     /// <summary>
     /// Dialog for a conical roof. It adds a slant length to the circular-roof inputs and warns when
     /// the length is too short for the diameter.

@@ -57,7 +57,7 @@ namespace Ixrerio.UI.ProjCalcFormula {
 					// "GableSlope" and "Gambrel" keys have no "Template" suffix, so resource names
 					// must match these strings exactly.
 					case Data.ProjCalcFormula.FormulaType.Gable:      //Gable
-					case Data.ProjCalcFormula.FormulaType.GableTieIn:
+					case Data.ProjCalcFormula.FormulaType.GableWithWaste:
 						sResourceKey = "Gable";
 						break;
 					case Data.ProjCalcFormula.FormulaType.GableSlope: //Gable Slope
@@ -79,10 +79,10 @@ namespace Ixrerio.UI.ProjCalcFormula {
 						sResourceKey = "HipRoofTemplate";
 						break;
 					// Both hip roof slope variants use the same template.
-					case Data.ProjCalcFormula.FormulaType.HipRoof_Slope1:
+					case Data.ProjCalcFormula.FormulaType.HipRoofSlope:
 						sResourceKey = "HipRoofSlopeTemplate";
 						break;
-					case Data.ProjCalcFormula.FormulaType.HipRoof_Slope2:
+					case Data.ProjCalcFormula.FormulaType.HipRoofSlopeWithWaste:
 						sResourceKey = "HipRoofSlopeTemplate";
 						break;
 					case Data.ProjCalcFormula.FormulaType.JoistBoardFeet:
@@ -100,10 +100,10 @@ namespace Ixrerio.UI.ProjCalcFormula {
 					case Data.ProjCalcFormula.FormulaType.MonolithicSlab:
 						sResourceKey = "MonolithicSlabTemplate";
 						break;
-					case Data.ProjCalcFormula.FormulaType.RndFramingRoof_Rnd:
+					case Data.ProjCalcFormula.FormulaType.RoofCircular:
 						sResourceKey = "CircularRoofTemplate";
 						break;
-					case Data.ProjCalcFormula.FormulaType.RndFramingRoof_Co:
+					case Data.ProjCalcFormula.FormulaType.RoofConical:
 						sResourceKey = "ConicalRoofTemplate";
 						break;
 					case Data.ProjCalcFormula.FormulaType.SlabConcrete:

@@ -8,7 +8,7 @@ using System.Text.RegularExpressions;
 using Core.UI;
 using Ixrerio.MP.ProjCalcFormula.Presenter;
 using Ixrerio.MP.ProjCalcFormula;
-using Ixrerio.Interface.Tables;
+using StringData = Ixrerio.MP.ProjCalcFormula.StringData;
 
 namespace Ixrerio.UI.ProjCalcFormula
 {
@@ -33,7 +33,7 @@ namespace Ixrerio.UI.ProjCalcFormula
             // Unhooks the same two handlers OnInitialize attached, so the presenter keeps no
             // reference to a closed view.
             _presenter.SetFocusOnName -= this.SetFocusOnName;
-            _presenter.ShowInfoWindow -= this.ShowInfoWindow;
+            _presenter.ShowInfoWindow -= ShowInfoWindow;
             base.OnClosedCleanUp();
         }
 
@@ -143,7 +143,7 @@ namespace Ixrerio.UI.ProjCalcFormula
 
         private void AddLineDataToImage(Ixrerio.MP.ProjCalcFormula.LineData lineData)
         {
-            var line = new Line()
+            var line = new System.Windows.Shapes.Line()
             {
                 X1 = lineData.X1,
                 X2 = lineData.X2,

@@ -22,7 +22,11 @@ namespace Ixrerio.Data.ProjDoc
     StatementOfLoss   = 0x0000000000000200,
     AgreedAppraisal   = 0x0000000000000400,
     PropertyReport    = 0x0000000000000800,
-    InsuredCorrespondence = 0x0000000000001000
+    InsuredCorrespondence = 0x0000000000001000,
+    // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+    EventDiagram = 0x0000000000002000,
+    LocationDiagram = 0x0000000000004000,
+    ReceiptsList = 0x0000000000008000,
   }
 
 	public enum ApplicationType

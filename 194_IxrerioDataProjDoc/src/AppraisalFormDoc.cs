@@ -39,7 +39,13 @@ namespace Ixrerio.Data.ProjDoc
 			/// COUNT is not an answer and is never mapped to display text, so it falls into the
 			/// empty default.
 			/// </summary>
-			COUNT = 6
+			COUNT = 6,
+			// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+			Contra,
+			Covered,
+			LackCoverage,
+			NotCovered,
+			NotInvestigated,
 		}
 
 		public enum ClaimValidityReferOptionsEnum
@@ -71,7 +77,9 @@ namespace Ixrerio.Data.ProjDoc
 			DIY = 3,
 			OWN_CONTRACTOR = 4,
 			ROK = 5,
-			COUNT = 6
+			COUNT = 6,
+			// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+			DueDiligence,
 		}
 
 		public enum YesNoEnum
@@ -87,7 +95,10 @@ namespace Ixrerio.Data.ProjDoc
 			EMPTY = 0,
 			INSPECTION_ONLY = 1,
 			INSPECTION_AND_REPAIR = 2,
-			COUNT = 3
+			COUNT = 3,
+			// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+			Replacement,
+			Restoration,
 		}
 
 		public AppraisalFormDoc()

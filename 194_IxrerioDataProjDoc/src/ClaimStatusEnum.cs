@@ -15,6 +15,13 @@ namespace Ixrerio.Data.ProjDoc
 		CashSettled = 2,
 		Withdrawn = 3,
 		ClaimUnderPolicyExcess = 4,
-		SupplierAppointed = 5
+		SupplierAppointed = 5,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		InAppeal = 6,
+		InAppraisal = 7,
+		InDispute = 8,
+		InLitigation = 9,
+		InSuit = 10,
+		Policy = 11,
     }
 }

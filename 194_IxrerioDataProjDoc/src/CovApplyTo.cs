@@ -21,6 +21,8 @@ namespace Ixrerio.Data.ProjDoc
 		UpTo = 11,
 		// Named by 062 (Ixrerio.MP.ClaimManager: the appraisal recap's potential supplement), which no version of the enum held; added at the end, no number moved.
 		DEPRECIATION = 12,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Contents = 13,
 	}
 
 }

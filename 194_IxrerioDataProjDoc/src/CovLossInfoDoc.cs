@@ -65,6 +65,8 @@ namespace Ixrerio.Data.ProjDoc
             Two,
             Three,
             Unknown,
+            // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+            Cat_4,
         }
 
         /// <summary>
@@ -113,6 +115,13 @@ namespace Ixrerio.Data.ProjDoc
             // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
             Condominium = 5,
             General = 6,
+            // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+            Automobile,
+            Flood,
+            Homeowners,
+            PersonalProperty,
+            SFIP_A,
+            SFIP_B,
         }
 
         public CovLossInfoDoc() : base( TAG_NAME ) { }

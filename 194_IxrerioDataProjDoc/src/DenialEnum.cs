@@ -13,6 +13,11 @@ namespace Ixrerio.Data.ProjDoc
 		CoveredLoss = 1,
 		PartialDenial = 2,
 		Denial = 3,
-		LetterNeeded = 4
+		LetterNeeded = 4,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		NonDenialLetter = 5,
+		NotDenied = 6,
+		PartialCoverage = 7,
+		PartialDenialLetter = 8,
 	}
 }

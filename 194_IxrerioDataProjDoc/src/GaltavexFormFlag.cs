@@ -12,7 +12,9 @@ namespace Ixrerio.Data.ProjDoc
 		ACVProof = 0x0004,
 		RCProof = 0x0008,
 		StatementOfLoss = 0x0020,
-		ReferralLetter = 0x0040
+		ReferralLetter = 0x0040,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		ProofOfLoss = 0x0080,
 	}
 
 	/// <summary>
@@ -28,6 +30,9 @@ namespace Ixrerio.Data.ProjDoc
 		Progress= 0x0010,
 		Transmittal = 0x0020,
         AppraisalRecap = 0x0040,
-        Reinspection = 0x0080
+        Reinspection = 0x0080,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        AppraisalPlusReport = 0x0100,
+        ReinspectionPlus = 0x0200,
 	}
 }

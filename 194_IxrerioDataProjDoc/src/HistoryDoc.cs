@@ -207,6 +207,10 @@ namespace Ixrerio.Data.ProjDoc
             ADD = 2,
             HistoryComment = 3,
             MODIFIED = 4,
+            // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+            ItemPricingAddedOrUpdated,
+            ManualCoverageDepreciationSet,
+            UnitDepreciationPercentageSet,
         }
 
         /// <summary>

@@ -57,5 +57,19 @@ namespace Ixrerio.Data.ProjDoc
         AddonNote = 36,
         PadItem = 37,
         REASON_CODE = 38,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        AttachedNote = 39,
+        Comment = 40,
+        Heading = 41,
+        InventoryItemSource = 42,
+        ItemDefinitionNote = 43,
+        ListItem = 44,
+        MILReplacementNote = 45,
+        None = 46,
+        Notation = 47,
+        NoteForUpgradeItem = 48,
+        PriceLock = 49,
+        VerifyPrice = 50,
+        XPredictSource = 51,
     }
 }

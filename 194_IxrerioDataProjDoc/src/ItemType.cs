@@ -26,5 +26,7 @@ namespace Ixrerio.Data.ProjDoc
 		RefCosting3 = 12,
 		Predefined = 13,
 		Estimate = 14,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Line = 15,
 	}
 }

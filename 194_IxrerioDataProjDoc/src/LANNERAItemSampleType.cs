@@ -19,5 +19,10 @@ namespace Ixrerio.Data.ProjDoc
 		Paint = 10,
 		Stain = 11,
 		WallCovering = 12,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Asbestos = 13,
+		LaborRate = 14,
+		SampleDemolition = 15,
+		SampleMitigation = 16,
     }
 }

@@ -15,7 +15,9 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 172 (Ixrerio.Busi), which no version of the enum held; added at the end, no number moved.
 		DoNotWaiveAnyOP = 4,
 		DoNotWaiveOPOnly = 5,
-		DoNotIncludeAnyOP = 6
-
+		DoNotIncludeAnyOP = 6,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		DidNotEnter = 7,
+		Entered = 8,
 	}
 }

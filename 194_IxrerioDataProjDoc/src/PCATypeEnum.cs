@@ -16,5 +16,7 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		Doc = 4,
 		PcaCalendar = 5,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		ModeledEBRCB = 6,
 	}
 }

@@ -18,5 +18,8 @@ namespace Ixrerio.Data.ProjDoc
 		Direct = 6,
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		Insurance = 7,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Classic = 8,
+		Estimate = 9,
     }
 }

@@ -53,5 +53,15 @@ namespace Ixrerio.Data.ProjDoc
 		AGGREGATE = 33,
 		Claim = 34,
 		Closed = 35,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		AutoEstimate = 36,
+		COST_SHEET = 37,
+		ClaimEstimate = 38,
+		DirectRepair = 39,
+		Mitigation = 40,
+		PCS_REBUILD = 41,
+		Repair = 42,
+		RepriceProj = 43,
+		Utilities = 44,
 	}
 }

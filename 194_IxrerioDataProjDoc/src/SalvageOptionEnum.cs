@@ -10,5 +10,7 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
 		AUTO = 2,
 		SalvageSharesCost = 3,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		RefundUpg = 4,
 	}
 }

@@ -33,5 +33,7 @@ namespace Ixrerio.Data.ProjDoc
 		NoDormer = 20,
 		// Named by 233 (Ixrerio.Rpt.DataReports), which no version of the enum held; added at the end, no number moved.
 		CustomW = 21,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Fictitious = 22,
     }
 }

@@ -19,6 +19,7 @@ using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
 
 using CoreRS = Core.Data.Res.RS;
+using IniFile = Core.Sys.IniFile;
 
 namespace Ixrerio.App.Backup
 {
@@ -299,14 +300,14 @@ namespace Ixrerio.App.Backup
                     case "Driver": settings.Driver = Settings.TextToDriver(sectionValue.Text); break;
                     case "Server": settings.Server = sectionValue.Text; break;
                     case "User": settings.User = sectionValue.Text; break;
-                    case "Password": settings.UnencryptedPassword = sectionValue.Text; break;
+                    case "Password": settings.Password = Server.Encrypt(sectionValue.Text); break;
                     case "Database": settings.Database = sectionValue.Text; break;
                 }
             }
 
             // An unknown driver, or an empty server or database, rejects the section; the same
             // message is used for both database sections.
-            if (settings.Driver == Server.DriverEnum.UNKNOWN || settings.Server.Length == 0 || settings.Database.Length == 0)
+            if (settings.Driver == DriverEnum.Unknown || settings.Server.Length == 0 || settings.Database.Length == 0)
             {
                 reason = "Invalid values in shared database section of ini file";
                 return false;
@@ -340,7 +341,7 @@ namespace Ixrerio.App.Backup
             if (_initializedFromINI)
                 return true;
 
-            if (!Registry.InitGlobalRegistryKey(Params.ApplicationPath, ref reason))
+            if (!Registry.InitGlobalRegistryKey(Params.ApplicationPath, out reason))
                 return false;
 
             BaseRegKey = Registry.GlobalBaseRegistryKey;
@@ -405,7 +406,7 @@ namespace Ixrerio.App.Backup
             if (_initializedFromINI)
                 return true;
 
-            if (!Registry.InitGlobalRegistryKey(Params.ApplicationPath, ref reason))
+            if (!Registry.InitGlobalRegistryKey(Params.ApplicationPath, out reason))
                 return false;
 
             BaseRegKey = Registry.GlobalBaseRegistryKey;
@@ -670,7 +671,7 @@ namespace Ixrerio.App.Backup
             string[] parameters;
             // The exclusive write lock on "STE"/"USE" fails while other users are working; Unlock
             // must release the same pair.
-            if (!Xm8Tables.Core.Shared.SharedLocks.Lock("STE", "USE", LockTypeEnum.EXCLUSIVE_WRITE, null, out parameters))
+            if (!Xm8Tables.Core.Shared.SharedLocks.Lock("STE", "USE", LockTypeEnum.Exclusive, null, out parameters))
             {
                 reason = RS.APPLICATION_IS_IN_USEDOTPLEASE_HAVE_ALL_USERS_EXIT_AND_TRY_AGAINDOT(ApplicationData.GetApplicationForDisplay());
                 return false;
@@ -799,7 +800,7 @@ namespace Ixrerio.App.Backup
 
         private static bool PathContainsExportedTables(string path, Server server)
         {
-            string extension = server.Driver == Server.DriverEnum.DB2 ? "ixf" : "xml";
+            string extension = server.Driver == DriverEnum.DB2 ? "ixf" : "xml";
             // DB2 exports are .ixf files and other drivers' exports are .xml. Any such file in the
             // folder marks it as an export.
             return Directory.GetFiles(path, "*." + extension).Length > 0;
@@ -1489,7 +1490,7 @@ namespace Ixrerio.App.Backup
 
             if (settings.Database.Length > 0)
             {
-                Server server = new Server(settings.Driver, settings.Server, settings.Remote, null, settings.User, settings.Password, false);
+                Server server = new Server(settings.Driver, settings.Server, null, settings.User, settings.Password, false);
                 Database database = new Database(server, settings.Database, settings.Owner, settings.UncBase, null);
 
                 string backupPath = Path.Combine(path, (shared ? "shared " : string.Empty) + "database");
@@ -1521,7 +1522,7 @@ namespace Ixrerio.App.Backup
                         string text = RS.BACKUP_DATABASE + " " + settings.Database;
                         InitProgress(text, 1);
 
-                        if (!database.Backup(backupPath, ref reason))
+                        if (!database.Backup(backupPath, out reason))
                             return false;
 
                         IncrementProgress(text + RS.COLON_COMPLETE);
@@ -1771,7 +1772,7 @@ namespace Ixrerio.App.Backup
             {
                 // Check if the database exists
 
-                Server server = new Server(settings.Driver, settings.Server, settings.Remote, null, settings.User, settings.Password, false);
+                Server server = new Server(settings.Driver, settings.Server, null, settings.User, settings.Password, false);
                 Database database = new Database(server, settings.Database, settings.Owner, settings.UncBase, null);
 
                 // If the database is there and database folder contains xml/ixf export files
@@ -1817,7 +1818,7 @@ namespace Ixrerio.App.Backup
             {
                 // Check if the database exists
 
-                Server server = new Server(settings.Driver, settings.Server, settings.Remote, null, settings.User, settings.Password, false);
+                Server server = new Server(settings.Driver, settings.Server, null, settings.User, settings.Password, false);
                 Database database = new Database(server, settings.Database, settings.Owner, settings.UncBase, null);
 
                 string restorePath = Path.Combine(path, (shared ? "shared " : string.Empty) + "database");
@@ -1844,7 +1845,7 @@ namespace Ixrerio.App.Backup
                         string text = RS.RESTORE_DATABASE + " " + settings.Database;
                         InitProgress(text, 1);
 
-                        if (!database.Restore(restorePath, null, ref reason))
+                        if (!database.Restore(restorePath, null, out reason))
                             return false;
 
                         IncrementProgress(text + RS.COLON_COMPLETE);
@@ -2063,10 +2064,10 @@ namespace Ixrerio.App.Backup
 
             foreach (ITable table in tables)
             {
-                IncrementProgress(text + ": " + table.GetName(NameStyleEnum.NAME));
+                IncrementProgress(text + ": " + table.GetName(NameStyleEnum.Database));
 
                 List<string> tableFiles = new List<string>();
-                if (!table.Export(exportPath, false, ExportStyleEnum.NORMAL, true, false, ref tableFiles, ref reason))
+                if (!table.Export(exportPath, false, ExportStyleEnum.XmlBlobsInFiles, true, false, ref tableFiles, out reason))
                 {
                     // Files from a table whose export failed are deleted; tables exported earlier
                     // in the run stay on disk.
@@ -2180,9 +2181,9 @@ namespace Ixrerio.App.Backup
 
             foreach (ITable table in tables)
             {
-                IncrementProgress(text + ": " + table.GetName(NameStyleEnum.NAME));
+                IncrementProgress(text + ": " + table.GetName(NameStyleEnum.Database));
 
-                if (!table.Import(new RealDirectory(path), true, true, false, null, ref conversions, null, ref reason))
+                if (!table.Import(new RealDirectory(path), new ImportOptions(true, false, true), null, out conversions, null, out reason))
                     return false;
             }
 

@@ -296,7 +296,7 @@ namespace Ixrerio.App.Backup
 
                 // Read before any UI setup so that a failure in the next steps can still be
                 // reported without a message box when running silently.
-                bool isSilent = XwCommandLine.Contains(ParameterID.SILENT);
+                bool isSilent = XwCommandLine.Contains(ParameterID.Silent);
 
                 Application.EnableVisualStyles();
                 Application.SetCompatibleTextRenderingDefault(false);
@@ -304,7 +304,7 @@ namespace Ixrerio.App.Backup
                 string sErr;
                 // If application info cannot be registered, the process ends with exit code -1 and
                 // no dialog is shown; the finally block still calls ApplicationData.Exit.
-                if (ApplicationData.SetApplicationInfo(ApplicationEnum.BACKUP,
+                if (ApplicationData.SetApplicationInfo(ApplicationEnum.Backup,
                                                        SystemInformation.ComputerName, out sErr) == false)
                 {
                     if (isSilent == false)

@@ -29,7 +29,9 @@ namespace Core.UI.Reporting {
         // Named by 182 (Core.UI.WinForms' SmartList3, the default of its PrintColScaling), which no version of the enum held; added at the end, no number moved.
         EqualMinHeader,
         // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
-        FitColumnsToPage
+        FitColumnsToPage,
+        // Named by 029 (Ixrerio.UI.Reporting's estimate list), which no version of the enum held; added at the end, no number moved.
+        moderate
     }
 
     public class SLPrinter {

@@ -259,7 +259,7 @@ namespace Ixrerio.UI.WorkOrder
                 PrintLibOptions options = new PrintLibOptions( new ParseTemplate[] { template }, _ed.Xm8State, null )
                 {
                     Culture = culture,
-                    Format = viewOnly ? PrintFormat.Viewer : PrintFormat.Printer,
+                    Format = viewOnly ? PrintFormat.Preview : PrintFormat.Print,
                     WindowOwner = this,
                     PreviewHandler = PrintLibUI.PrintPreview,
                     PrinterHandler = PrintLibUI.PrintToPrinter,
@@ -269,26 +269,27 @@ namespace Ixrerio.UI.WorkOrder
                 Ixrerio.Rpt.DataParse.PrintLib.RunPrintEngine( options, string.Empty );
 
                 // Counted once per view or print that reaches the print engine.
-                Core.Data.UsageCounts.Current.IncrementUsage( UsageCounts.Xm8Features.EstimateAttributes );
+                Core.Data.UsageCounts.Current.IncrementUsage( UsageCounts.Xm8Features.WorkOrder );
             }
         }
 
 
         private void LoadReports()
         {
-            // Only field app templates for this company type and profile are offered.
-            List<ReportTemplateSelectionItem> sel = Xm8State.CoreTables.ReportTemplate.GetSelectionItems( _ed.Xm8State.CompanyType, _ed.Info.ProfileCode, TemplateTypeEnum.FieldApp );
+            // Only work-order templates for this company type and profile are offered (the
+            // template type BlankWorkOrderPresenter lists for the same dialog).
+            List<Core.Interface.ITables.ReportTemplateSelectionItem> sel = Xm8State.CoreTables.ReportTemplate.GetSelectionItems( _ed.Xm8State.CompanyType, _ed.Info.ProfileCode, new[] { TemplateTypeEnum.Workorder } );
 
             ReportTemplateDataTable dt = new ReportTemplateDataTable();
-            dt.Load( (IEnumerable<ReportTemplateSelectionItem>)sel );
+            dt.Load( sel );
 
             // Sorted by description so the list shows in alphabetical order.
-            DataView dv = new DataView( dt, null, dt.DescriptionColumn.ColumnName, DataViewRowState.CurrentRows );
+            DataView dv = new DataView( dt, null, ReportTemplateDataTable.DESC, DataViewRowState.CurrentRows );
             ReportTemplateDataTable.FormatDataViewForCulture( ref dv );
 
             _reportCbx.DataSource = dv;
-            _reportCbx.DisplayMember = dt.DescriptionColumn.ColumnName;
-            _reportCbx.ValueMember = dt.NameColumn.ColumnName;
+            _reportCbx.DisplayMember = ReportTemplateDataTable.DESC;
+            _reportCbx.ValueMember = ReportTemplateDataTable.NAME;
             
         }
         #endregion

@@ -6,13 +6,11 @@ using Telerik.Windows.Controls;
 
 using Core.Rpt.Data;
 using Core.UI;
-using Core.UI.Buttons;
 using Core.UI.Reporting;
 using Core.UI.WPF;
 
 using Ixrerio.MP.WorkOrder.Model;
 using Ixrerio.MP.WorkOrder.Presenter;
-using Ixrerio.MP.WorkOrder.View;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.UI.PrintLib;
@@ -62,7 +60,7 @@ namespace Ixrerio.UI.WorkOrder
             PrintLibOptions options = new PrintLibOptions( new ParseTemplate[] { parseTemplate }, state, null )
             {
                 Culture = state.CultureCode,
-                Format = PrintFormat.Viewer,
+                Format = PrintFormat.Preview,
                 PreviewHandler = PrintLibUI.PrintPreview,
                 PrinterHandler = PrintLibUI.PrintToPrinter,
                 ErrorHandler = PrintLibUI.ErrorMessage,

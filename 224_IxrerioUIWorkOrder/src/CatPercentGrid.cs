@@ -337,7 +337,7 @@ namespace Ixrerio.UI.WorkOrder
                         // Defaults are matched by the stored category code, so the display code is
                         // translated back first. A category with no default gets 100.
                         if (defaultCats.Get(
-                            Xm8State.Translator.CatCodeFromDisplay(row.Code), ref cat))
+                            Xm8State.Translator.CatCodeFromDisplay(row.Code), out cat))
                         {
                             row.Percent = cat.Percent;
                         }
@@ -404,7 +404,7 @@ namespace Ixrerio.UI.WorkOrder
             {
                 if (catsDocToSaveTo.Get(
                     Xm8State.Translator.CatCodeFromDisplay(row.Code),
-                    ref cat))
+                    out cat))
                 {
                     // A row at exactly 100 is treated as defaulted and its category is taken out
                     // of the doc, so its blank flag is never written. Rows whose code is not found

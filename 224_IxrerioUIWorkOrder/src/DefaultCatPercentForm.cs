@@ -232,7 +232,7 @@ namespace Ixrerio.UI.WorkOrder
 		    // _usePercentageEdt
 		    // 
 		    this._usePercentageEdt.Anchor = ((System.Windows.Forms.AnchorStyles) ((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-		    this._usePercentageEdt.Format = Core.UI.Extended.CalcBoxFormat.FixedDecimalPlaces;
+		    this._usePercentageEdt.Format = Core.MP.Model.CalcBoxFormat.Number;
 		    this._usePercentageEdt.Location = new System.Drawing.Point(128, 36);
 		    this._usePercentageEdt.MaxValue = new decimal(new int[] {
 															    999,
@@ -358,7 +358,7 @@ namespace Ixrerio.UI.WorkOrder
                 _defaultCats = new WorkOrderCatsDoc();
                 Core.Sys.XactDoc origDoc;
                 if (userProfile.Get(userCode,
-                    Ixrerio.Interface.ITables.UserProfileDataType.DefaultWorkOrderCatPercentages,
+                    Ixrerio.Interface.ITables.UserProfileDataType.WorkOrderDefaultCategoryPercentage,
                     out origDoc))
                 {
                     _defaultCats.CloneReferenceFrom(origDoc);
@@ -374,7 +374,7 @@ namespace Ixrerio.UI.WorkOrder
                     string catCode = projCat.Code;
                     string catDesc = projCat.Desc;
                     WorkOrderCatDoc defCat = new WorkOrderCatDoc();
-                    if (_defaultCats.Get(catCode, ref defCat))
+                    if (_defaultCats.Get(catCode, out defCat))
                     {
                         // Update description
                         defCat.Desc = catDesc;
@@ -399,7 +399,7 @@ namespace Ixrerio.UI.WorkOrder
                 foreach (WorkOrderCatDoc woCat in catsToShow)
                 {
                     WorkOrderCatDoc defCat = new WorkOrderCatDoc();
-                    if (_defaultCats.Get(woCat.Code, ref defCat))
+                    if (_defaultCats.Get(woCat.Code, out defCat))
                     {
                         woCat.Percent = defCat.Percent;
                         defCat.Desc = woCat.Desc;
@@ -428,7 +428,7 @@ namespace Ixrerio.UI.WorkOrder
             if (!this.Xm8State.Xm8Tables.UserProfileData.AddOrUpdate(
                 null,
                 this.Xm8State.UserCode,
-                Ixrerio.Interface.ITables.UserProfileDataType.DefaultWorkOrderCatPercentages,
+                Ixrerio.Interface.ITables.UserProfileDataType.WorkOrderDefaultCategoryPercentage,
                 _defaultCats))
                 MessageBoxOld.SeriousError(this, RS.WO_UI_DEF_CAT_PERC_FORM_DEF_CAT_NOT_SAVED);
         }

@@ -83,7 +83,7 @@ namespace Ixrerio.UI.WorkOrder
             base.Initialize(xm8State);
 
             // If we don't have unique contractor and homeowner grouping then force contractor as selected.
-            if (!Xm8State.IsAvailable(AvailableEnum.ContractorHomeownerNotesWithUnit))
+            if (!Xm8State.IsAvailable(AvailableEnum.HomeownerItem))
             {
                 _rbContractorChk.Checked = true;
                 _rbContractorChk.Enabled = true;
@@ -94,7 +94,7 @@ namespace Ixrerio.UI.WorkOrder
 
             // We hide the fact that contractor has homeowner work in v2012 if homeowner contractor grouping
             // is disabled. 
-            if (Xm8State.IsAvailable(AvailableEnum.HideHOUnitsWithoutUnitGrouping))
+            if (Xm8State.IsAvailable(AvailableEnum.WorkDoneByLabel))
             {
                 _repairedByGbx.Text = RS.WO_UI_WORK_DONE_BY;
             }
@@ -682,8 +682,8 @@ namespace Ixrerio.UI.WorkOrder
                 // The dialog is shown inside the callback. If the callback ran after the using
                 // block ended, the form would already be disposed, so this depends on the callback
                 // running before the call returns.
-                _data.ConnectedEDPL.GetValidCategoriesListAsync(LabelFilters.AllLabels,
-                delegate (CategoryList cats)
+                _data.ConnectedEDPL.GetValidCategoriesListAsync(LabelFilters.Cat,
+                delegate (Ixrerio.Data.ProjPLShared.CategoryList cats)
                 {
                     // Show the dialog:
                     projDefaultsForm.Initialize(currentCats, cats, _readOnly, Xm8State);

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 
 using Core.UI;
-using Core.UI.Global;
 using Core.Sys;
 using Core.Data;
 

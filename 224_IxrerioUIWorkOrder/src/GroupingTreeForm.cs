@@ -451,8 +451,8 @@ namespace Ixrerio.UI.WorkOrder
     }
 
     /// <summary>
-    /// Builds nodes recursively. Takeoff groups use LEVEL when Count &gt; 0, otherwise SKETCH.
-    /// Import groups use LEVEL. Other groups use DIM when they have any Dim, otherwise LEVEL. A
+    /// Builds nodes recursively. Sketch groups use LEVEL when Count &gt; 0, otherwise SKETCH.
+    /// Imported (data-transfer) groups use LEVEL. Other groups use DIM when they have any Dim, otherwise LEVEL. A
     /// null translated description gives an empty label.
     /// </summary>
     private TreeNode LoadGroup(Ixrerio.Data.ProjDoc.GroupingDoc grpDoc)
@@ -468,12 +468,12 @@ namespace Ixrerio.UI.WorkOrder
       ImageEnum imageIndex;
       switch (grpDoc.Source)
       {
-        case GroupingSource.Takeoff:
+        case GroupingSource.Sketch:
 
           imageIndex = (grpDoc.Count > 0) ? ImageEnum.LEVEL : ImageEnum.SKETCH;
           break;
 
-        case GroupingSource.Import:
+        case GroupingSource.FromDataTransfer:
 
           imageIndex = ImageEnum.LEVEL;
           break;

@@ -76,7 +76,7 @@ namespace Ixrerio.UI.WorkOrder
 
         private void Info(string message)
         {
-            MessageBox.Show(message ?? string.Empty, Core.Data.Res.RS.FENDANEX, MessageBoxButton.OK);
+            System.Windows.MessageBox.Show(message ?? string.Empty, Core.Data.Res.RS.FENDANEX, MessageBoxButton.OK);
         }
 
         private void ShowSelectPL(SelectPLViewModel selectPLViewModel)

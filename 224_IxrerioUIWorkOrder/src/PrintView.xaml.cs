@@ -39,10 +39,10 @@ namespace Ixrerio.UI.WorkOrder
             // One converter instance serves all three radio buttons; each binds PaperType two-way
             // and is checked only when PaperType equals its own enum value.
             _plainRadioButton.SetBinding(ToggleButton.IsCheckedProperty,
-                converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.NoneLetterHead));
+                converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.Plain));
 
             _letterheadRadioButton.SetBinding(ToggleButton.IsCheckedProperty,
-                converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.AllPageLetterHead));
+                converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.LetterHead));
 
             _pageOneLetterheadRadioButton.SetBinding(ToggleButton.IsCheckedProperty,
                 converter.CreateTwoWayBinding("PaperType", LetterHeadEnum.PageOneLetterHead));

@@ -21,7 +21,7 @@ namespace Ixrerio.UI.WorkOrder
         {
             InitializeComponent();
 
-            Title = RS.WORK_ORDER_NAME;
+            Title = Ixrerio.Data.Res.RS.WORK_ORDER_NAME;
             // Work order names are capped at 20 characters in the text box itself.
             _workOrderTextBox.MaxLength = 20;
         }
@@ -33,7 +33,7 @@ namespace Ixrerio.UI.WorkOrder
             _presenter = presenter;
 
             DataContext = _presenter;
-            ((IModelView) _presenter).Initialized();
+            _presenter.Initialized();
         }
         #endregion
     }

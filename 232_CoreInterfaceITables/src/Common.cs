@@ -522,7 +522,10 @@ namespace Core.Interface.ITables
         Accepted = 442,
         Project = 443,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
-        Undetermined_LimitToEstimate = 444
+        Undetermined_LimitToEstimate = 444,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        SmartUIComponent = 445,
+        SmartUISettingBook = 446
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -713,6 +716,26 @@ namespace Core.Interface.ITables
         Xm8Settings = 37,
         XmUIDocument = 38,
         XmUIVersionHistory = 39,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        AdjusterSpecifiedEstimateName = 40,
+        AdjusterSpecifiedLossDesc = 41,
+        ClaimList = 42,
+        ClaimNumbers = 43,
+        CloudBackupPath = 44,
+        CompanyLogo = 45,
+        CostHistoryResponseFromGLCatalog = 46,
+        CustomLayoutParams = 47,
+        FilterCPUISR = 48,
+        InspectionFilter = 49,
+        LastCon = 50,
+        LastDB = 51,
+        PasswordCache = 52,
+        PendClaimsDlgInfo = 53,
+        Personal = 54,
+        RecentSearchViews = 55,
+        ReposPath = 56,
+        ScanUpdateMediaTypePrompt = 57,
+        VoiceNoteParams = 58,
     }
     #endregion //IUserData related...
     #region IListsData related...
@@ -734,7 +757,16 @@ namespace Core.Interface.ITables
         InitializedProfiles = 10,
         ResourceClass = 11,
         // Named by 078 (Ixrerio.Busi.DataTransfer), which no version of the enum held; added at the end, no number moved.
-        UnitDescriptions = 12
+        UnitDescriptions = 12,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        AvailableProfiles = 13,
+        CloseableProfiles = 14,
+        DeclineReason = 15,
+        ILF = 16,
+        InitialReserves = 17,
+        InstalledProfiles = 18,
+        ProfilesSelection = 19,
+        QRProperties = 20
     }
     /// <summary>
     /// ListsAddResults - List status when you attempt to add a value.
@@ -861,6 +893,29 @@ namespace Core.Interface.ITables
         WiringTemplate = 73,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         FeatureSwitches = 74,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        BF3Add = 75,
+        CatStrings = 76,
+        CategoryMapping = 77,
+        CompanyLogo = 78,
+        ContactAppState = 79,
+        DataCenterInfo = 80,
+        DataViews = 81,
+        DocumentMapping = 82,
+        FileImport = 83,
+        FormLayoutString = 84,
+        FormatMap = 85,
+        IndexedDoc = 86,
+        IntegratedSearchData = 87,
+        IntegratedSearchIndexName = 88,
+        ItemGroup = 89,
+        LiveInstances = 90,
+        OnlinePrefs = 91,
+        OnlineUserSession = 92,
+        PreEstimateMapping = 93,
+        PreservedFramesetMap = 94,
+        ReconstructionAreaOrder = 95,
+        RoofMeasurementXN = 96,
     }
     #endregion //IInstanceData
 
@@ -904,7 +959,22 @@ namespace Core.Interface.ITables
         TYPE_SUPPLEMENT_REASONS = SupplementReason,
         TYPE_CORRECTION_REASONS = CorrectionReason,
         SupplementReasonList = SupplementReason,
-        CorrectionReasonList = CorrectionReason
+        CorrectionReasonList = CorrectionReason,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        AdjusterErrorReasons = 23,
+        CLCategory = 24,
+        CommercialTaxMap = 25,
+        DiscountReason = 26,
+        GLCategory = 27,
+        HelpTypes = 28,
+        NotesTextPasteInDisallowed = 29,
+        PriceListPasteInDisallowed = 30,
+        ResidentialTaxMap = 31,
+        TaxZIP = 32,
+        TypeOfContent = 33,
+        UnderwritingQuestion = 34,
+        UserRoles = 35,
+        Wtrcat1 = 36
     }
     #endregion //ISpecialtyLists specific...
 
@@ -953,7 +1023,9 @@ namespace Core.Interface.ITables
         Permanent = 27,
         Temporary = 28,
         // Named by 093, which no version of the enum held; added at the end, no number moved.
-        AUTOFILL = 29
+        AUTOFILL = 29,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        NoChoiceSupervisorLocked = 30,
     }
     #endregion //Locking
 
@@ -1047,7 +1119,10 @@ namespace Core.Interface.ITables
         /// </summary>
         Unknown = 0,
         Permanent = 1,
-        Custom = 2
+        Custom = 2,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        CLAIM = 3,
+        TEST = 4
     }
     #endregion //IReportData
     #endregion //Enumerations

@@ -27,7 +27,9 @@ namespace Core.Db.Database
             DatabaseDoesntExist,
             LayoutNotUpdated,
             LayoutScripted,
-            LayoutUpdatePending
+            LayoutUpdatePending,
+            // Named by 031 (Ixrerio.App.FieldApp: AppDatabase), which no version of the enum held; added at the end, no number moved.
+            GenericFailure
         }
 
         /* Table Manager Delegates

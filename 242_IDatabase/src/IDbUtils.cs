@@ -242,6 +242,18 @@ public static string
          );
     }
 
+// ColumnAsXDateTime and ColumnAsBoolean: joined from 222's copy of this class (Ixrerio.App.FieldApp's migration
+// engine reads the previous version's rows with them).
+ public static XWDateTime ColumnAsXDateTime([NotNull] DataRow row, [NotNull] string columnName)
+    {
+   return ObjectToXDateTime(row[columnName]);
+    }
+
+ public static bool ColumnAsBoolean([NotNull] DataRow row, [NotNull] string columnName)
+    {
+   return ObjectToBoolean(row[columnName]);
+    }
+
 /// <summary>
 /// Convert an object into a string. Null objects (DBNull.Value) return an empty string,
 /// or null if null is allowed.

@@ -107,5 +107,11 @@ namespace Core.Interface.ITables
         CatalogLinkingCountry = 87,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         EMAIL_ACCOUNT = 88,
+        // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
+        Fields = 89,
+        ProviderTools = 90,
+        Roof = 91,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        FloodCoverages = 92,
     }
 }

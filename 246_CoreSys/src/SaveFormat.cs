@@ -28,5 +28,7 @@ namespace Core.Sys {
         TwoDigitsMilliseconds = 14,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         XML = 15,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        NORMALSQLFORMAT = 16,
     }
 }

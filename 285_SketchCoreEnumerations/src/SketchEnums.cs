@@ -74,7 +74,11 @@ namespace Sketch.CoreEnumerations
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
     Level,
     // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
-    Area
+    Area,
+    // Named by 081, which no version of the enum held; added at the end, no number moved.
+    AssemblyDefinition,
+    PartDefinition,
+    CatalogItem
   }
 
   public enum SktBalusterOptions

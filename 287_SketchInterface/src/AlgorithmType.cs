@@ -51,6 +51,9 @@ namespace Sketch.Interface
         CALC_ONLY_LINE,
         CALC_ONLY_AREA,
         CALC_ONLY_SHAPE,
-        FROM_PLOPPING_SHAPE
+        FROM_PLOPPING_SHAPE,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        FromPriceList,
+        NoSketch,
     }
 }

@@ -9,7 +9,7 @@ namespace Sketch.Interface
 	/// </summary>
 	public interface IStaircaseRefWin : IDisposable
 	{
-		void SetupGridForSketch(IStaircaseConstrOpts opts, bool isStairCase, bool isStairRail, bool openRiser);
+		void SetupGridForSketch(IStaircaseConstrOpts opts, bool isStairCase, bool isStairRail);
 		void ShowThisDialog();
 
 		IStaircaseConstrOpts GetProperties { get; }

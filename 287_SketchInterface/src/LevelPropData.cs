@@ -113,5 +113,10 @@ namespace Sketch.Interface
         }
 
         public bool Default { get; set; }
+
+        // Named by Sketch.UI.Controls' UnderlayCombo (081) and Sketch.UI's BottomToolBar (042), which no version of
+        // this class held: whether the exterior level's check box is checked, and whether it shows.
+        public bool ExtLvlChecked { get; set; }
+        public bool ExtLvlChkVisible { get; set; }
     }
 }

@@ -37,5 +37,12 @@ namespace Sketch.Interface
         {
             return RC.GetStr(resourceName);
         }
+
+        // Named by Sketch.UI.Controls (081) and Sketch.UI (042), which no version of this class held here; forwards
+        // like its neighbours.
+        public static System.Windows.Media.Imaging.BitmapImage GetImageResource(string resourceName)
+        {
+            return RC.GetImageResource(resourceName);
+        }
     }
 }

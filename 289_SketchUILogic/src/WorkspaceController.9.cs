@@ -711,6 +711,21 @@ namespace Sketch.UI.Logic
 		}
 
 		/// <summary>
+		/// The host's grouping names (database names) with their grouping types, the names a room label may take
+		/// (written for this build: the tree lacks them; Sketch.UI.Controls' EditLabel and 042's label and
+		/// dimensioning dialogs ask for them, and pass the dictionary back to SaveEditLabelChanges).
+		/// </summary>
+		public void GetRoomNamesAsync(Action<Dictionary<string, SktGroupingType>> groupNameCallback)
+		{
+			IHost.GetGroupNamesAsync(groupNameCallback);
+		}
+
+		public Dictionary<string, SktGroupingType> GetRoomNames()
+		{
+			return IHost.GetGroupNames();
+		}
+
+		/// <summary>
 		/// Applies an edited label to the given object and, for groups, updates the grouping code and type.
 		/// </summary>
 		public void SaveEditLabelChanges(GroupingElement grpElem, string oldName, string newName, long objID, Dictionary<string, SktGroupingType> displayNames)

@@ -24,10 +24,22 @@ namespace Gibraltar.Agent
 
     public static class Log
     {
+        private static bool _initialized;
+
+        /// <summary>Raised once, when the agent starts, with the configuration the handlers may change.</summary>
+        public static event EventHandler<LogInitializingEventArgs> Initializing;
+
         // A session opens and closes the agent's session file; there is no session store here, so they only
-        // mark the trace.
+        // mark the trace. The first session start initializes the agent, giving Initializing's handlers its
+        // configuration (nothing here reads it: no server is sent to).
         public static void StartSession()
         {
+            if (!_initialized)
+            {
+                _initialized = true;
+                var handler = Initializing;
+                if (handler != null) handler(null, new LogInitializingEventArgs(new Configuration.AgentConfiguration()));
+            }
             Trace.WriteLine("Loupe session started");
         }
 

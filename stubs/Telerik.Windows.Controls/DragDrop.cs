@@ -47,6 +47,27 @@ namespace Telerik.Windows.DragDrop
 
     public delegate void DragEventHandler(object sender, DragEventArgs e);
 
+    /// <summary>Args of GiveFeedback: the handler may set the cursor.</summary>
+    public class GiveFeedbackEventArgs : RadRoutedEventArgs
+    {
+        internal GiveFeedbackEventArgs(System.Windows.GiveFeedbackEventArgs e) : base(e.RoutedEvent, e.Source)
+        {
+            Inner = e;
+        }
+
+        internal System.Windows.GiveFeedbackEventArgs Inner { get; private set; }
+        public DragDropEffects Effects { get { return Inner.Effects; } }
+
+        /// <summary>Shows the cursor in place of the default drag cursors.</summary>
+        public void SetCursor(Cursor cursor)
+        {
+            Inner.UseDefaultCursors = false;
+            Mouse.SetCursor(cursor);
+        }
+    }
+
+    public delegate void GiveFeedbackEventHandler(object sender, GiveFeedbackEventArgs e);
+
     /// <summary>Telerik's drag-and-drop entry points, over WPF's DragDrop.</summary>
     public static class DragDropManager
     {
@@ -77,6 +98,37 @@ namespace Telerik.Windows.DragDrop
         public static void RemovePreviewDragOverHandler(DependencyObject element, DragEventHandler handler) { Remove(element, System.Windows.DragDrop.PreviewDragOverEvent, handler); }
         public static void AddDragLeaveHandler(DependencyObject element, DragEventHandler handler, bool handledEventsToo = false) { Add(element, System.Windows.DragDrop.DragLeaveEvent, handler, handledEventsToo); }
         public static void RemoveDragLeaveHandler(DependencyObject element, DragEventHandler handler) { Remove(element, System.Windows.DragDrop.DragLeaveEvent, handler); }
+        public static void AddDragEnterHandler(DependencyObject element, DragEventHandler handler, bool handledEventsToo = false) { Add(element, System.Windows.DragDrop.DragEnterEvent, handler, handledEventsToo); }
+        public static void RemoveDragEnterHandler(DependencyObject element, DragEventHandler handler) { Remove(element, System.Windows.DragDrop.DragEnterEvent, handler); }
+
+        /// <summary>Hands WPF's GiveFeedback on the element to the handler with Telerik's argument type.</summary>
+        public static void AddGiveFeedbackHandler(DependencyObject element, GiveFeedbackEventHandler handler)
+        {
+            System.Windows.GiveFeedbackEventHandler wrapper;
+            if (!WrappedFeedback.TryGetValue(handler, out wrapper))
+            {
+                wrapper = (s, e) =>
+                {
+                    var args = new GiveFeedbackEventArgs(e);
+                    handler(s, args);
+                    if (args.Handled) e.Handled = true;
+                };
+                WrappedFeedback[handler] = wrapper;
+            }
+            ((UIElement)element).AddHandler(System.Windows.DragDrop.GiveFeedbackEvent, wrapper);
+        }
+
+        /// <summary>Takes off a handler AddGiveFeedbackHandler put on (081's level list).</summary>
+        public static void RemoveGiveFeedbackHandler(DependencyObject element, GiveFeedbackEventHandler handler)
+        {
+            System.Windows.GiveFeedbackEventHandler wrapper;
+            if (WrappedFeedback.TryGetValue(handler, out wrapper))
+                ((UIElement)element).RemoveHandler(System.Windows.DragDrop.GiveFeedbackEvent, wrapper);
+        }
+
+        private static readonly Dictionary<GiveFeedbackEventHandler, System.Windows.GiveFeedbackEventHandler> WrappedFeedback =
+            new Dictionary<GiveFeedbackEventHandler, System.Windows.GiveFeedbackEventHandler>();
+
         public static void AddDropHandler(DependencyObject element, DragEventHandler handler, bool handledEventsToo = false) { Add(element, System.Windows.DragDrop.DropEvent, handler, handledEventsToo); }
         public static void RemoveDropHandler(DependencyObject element, DragEventHandler handler) { Remove(element, System.Windows.DragDrop.DropEvent, handler); }
 
@@ -143,7 +195,52 @@ namespace Telerik.Windows.DragDrop
     }
 }
 
-namespace Telerik.Windows.DragDrop.Behaviors { }
+namespace Telerik.Windows.DragDrop
+{
+    /// <summary>The data a drag carries, by format (Sketch.UI.Controls' (081) level list sets two entries).</summary>
+    public interface IDragPayload : IDataObject { }
+
+    /// <summary>A payload over WPF's DataObject (which is sealed).</summary>
+    internal class DragPayload : IDragPayload
+    {
+        private readonly DataObject _data = new DataObject();
+        public object GetData(string format) { return _data.GetData(format); }
+        public object GetData(Type format) { return _data.GetData(format); }
+        public object GetData(string format, bool autoConvert) { return _data.GetData(format, autoConvert); }
+        public bool GetDataPresent(string format) { return _data.GetDataPresent(format); }
+        public bool GetDataPresent(Type format) { return _data.GetDataPresent(format); }
+        public bool GetDataPresent(string format, bool autoConvert) { return _data.GetDataPresent(format, autoConvert); }
+        public string[] GetFormats() { return _data.GetFormats(); }
+        public string[] GetFormats(bool autoConvert) { return _data.GetFormats(autoConvert); }
+        public void SetData(object data) { _data.SetData(data); }
+        public void SetData(string format, object data) { _data.SetData(format, data); }
+        public void SetData(Type format, object data) { _data.SetData(format, data); }
+        public void SetData(string format, object data, bool autoConvert) { _data.SetData(format, data, autoConvert); }
+    }
+
+    /// <summary>Makes payloads and reads them back (the data converter is not used).</summary>
+    public static class DragDropPayloadManager
+    {
+        public static IDragPayload GeneratePayload(object dataConverter) { return new DragPayload(); }
+
+        /// <summary>The entry of the given format, or null when the drag data holds none.</summary>
+        public static object GetDataFromObject(object draggedData, string format)
+        {
+            var data = draggedData as IDataObject;
+            return data != null && data.GetDataPresent(format) ? data.GetData(format) : null;
+        }
+    }
+
+    /// <summary>The element shown under the pointer while dragging: a plain ContentControl.</summary>
+    public class DragVisual : ContentControl { }
+}
+
+namespace Telerik.Windows.DragDrop.Behaviors
+{
+    /// <summary>Makes the element shown while a list's items are dragged (the namespace's entry point; Telerik's
+    /// drag-drop behaviours take one).</summary>
+    public interface IDragVisualProvider { }
+}
 
 namespace Telerik.Windows.Controls
 {

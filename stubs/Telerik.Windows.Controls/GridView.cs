@@ -1,7 +1,7 @@
 // Stand-ins for Telerik's grid (RadGridView and its columns, rows, cells and events) that Core.UI (109),
 // Core.UI.WPF (014) and Core.UI.Extended (028; row/cell load events, filter descriptors) name: RadGridView is a plain WPF MultiSelector (DataGrid's own base; DataGrid's Columns,
 // Items and SelectionChanged have other types than Telerik's, which the code names), with only the members
-// that code and XAML use.
+// that code and XAML use; GroupViewModel for Sketch.UI.Settings (083).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,8 +20,8 @@ namespace Telerik.Windows.Data
     /// <summary>The grid's items: the items of its ItemsSource, with change notification.</summary>
     public class DataItemCollection : ObservableCollection<object>
     {
-        /// <summary>The groups of the items (the stand-in does not group).</summary>
-        public ReadOnlyObservableCollection<object> Groups { get; } = new ReadOnlyObservableCollection<object>(new ObservableCollection<object>());
+        /// <summary>The groups of the items: null, as for an ungrouped view (the stand-in does not group).</summary>
+        public ReadOnlyObservableCollection<object> Groups { get { return null; } }
     }
 
     /// <summary>A sort descriptor.</summary>
@@ -117,6 +117,10 @@ namespace Telerik.Windows.Controls
             DependencyProperty.Register("DisplayIndex", typeof(int), typeof(GridViewColumn), new PropertyMetadata(-1));
         public static readonly DependencyProperty CellTemplateProperty =
             DependencyProperty.Register("CellTemplate", typeof(DataTemplate), typeof(GridViewColumn));
+        public static readonly DependencyProperty CellEditTemplateProperty =
+            DependencyProperty.Register("CellEditTemplate", typeof(DataTemplate), typeof(GridViewColumn));
+        public static readonly DependencyProperty GroupHeaderTemplateProperty =
+            DependencyProperty.Register("GroupHeaderTemplate", typeof(DataTemplate), typeof(GridViewColumn));
 
         private GridViewDataControl _dataControl;
 
@@ -130,6 +134,10 @@ namespace Telerik.Windows.Controls
         public int DisplayIndex { get { return (int)GetValue(DisplayIndexProperty); } set { SetValue(DisplayIndexProperty, value); } }
         public DataTemplate CellTemplate { get { return (DataTemplate)GetValue(CellTemplateProperty); } set { SetValue(CellTemplateProperty, value); } }
         public DataTemplateSelector CellTemplateSelector { get; set; }
+        /// <summary>The template of the cell while it is edited (224's item list names it in XAML; the stand-in grid does not edit in place).</summary>
+        public DataTemplate CellEditTemplate { get { return (DataTemplate)GetValue(CellEditTemplateProperty); } set { SetValue(CellEditTemplateProperty, value); } }
+        /// <summary>The template of the header of a group by this column (224's item list names it in XAML; the stand-in grid does not group).</summary>
+        public DataTemplate GroupHeaderTemplate { get { return (DataTemplate)GetValue(GroupHeaderTemplateProperty); } set { SetValue(GroupHeaderTemplateProperty, value); } }
         public double ActualWidth { get; internal set; }
         public double MinWidth { get; set; }
         public double MaxWidth { get; set; } = double.PositiveInfinity;
@@ -199,6 +207,23 @@ namespace Telerik.Windows.Controls
                 value = property.GetValue(value, null);
             }
             return value;
+        }
+
+        /// <summary>Writes the cell's value into its row item's member that DataMemberBinding names (for 072).</summary>
+        public void UpdateSourceWithEditorValue(GridViewCell cell)
+        {
+            var b = DataMemberBinding as System.Windows.Data.Binding;
+            if (b == null || b.Path == null || string.IsNullOrEmpty(b.Path.Path)) return;
+            object target = cell.ParentRow != null ? cell.ParentRow.Item : cell.DataContext;
+            var names = b.Path.Path.Split('.');
+            for (int i = 0; i < names.Length - 1 && target != null; i++)
+            {
+                var step = target.GetType().GetProperty(names[i]);
+                target = step == null ? null : step.GetValue(target, null);
+            }
+            if (target == null) return;
+            var property = target.GetType().GetProperty(names[names.Length - 1]);
+            if (property != null && property.CanWrite) property.SetValue(target, cell.Value, null);
         }
     }
 
@@ -355,11 +380,16 @@ namespace Telerik.Windows.Controls
         public FrameworkElement EditingElement { get; set; }
         public object NewData { get; set; }
         public object OldData { get; set; }
+        /// <summary>Whether the edit was committed or cancelled (224's item list reads it).</summary>
+        public Telerik.Windows.Controls.GridView.GridViewEditAction EditAction { get; set; }
     }
 }
 
 namespace Telerik.Windows.Controls.GridView
 {
+    /// <summary>How a cell edit ended (224's item list names it).</summary>
+    public enum GridViewEditAction { Commit, Cancel }
+
     /// <summary>Args of RowActivated (Telerik declares it in Telerik.Windows.Controls.GridView).</summary>
     public class RowEventArgs : RadRoutedEventArgs
     {
@@ -538,7 +568,9 @@ namespace Telerik.Windows.Controls.GridView
         public bool IsCurrent { get; set; }
         public bool IsInEditMode { get; set; }
         /// <summary>The value the cell shows.</summary>
-        public object Value { get { return Content; } }
+        public object Value { get { return Content; } set { Content = value; } }
+        /// <summary>The cell's column as a bound column (null for another kind).</summary>
+        public GridViewBoundColumnBase DataColumn { get { return Column as GridViewBoundColumnBase; } }
     }
 
     /// <summary>The header row of the grid.</summary>
@@ -552,4 +584,11 @@ namespace Telerik.Windows.Controls.GridView
 
     /// <summary>The grid's scroll viewer: a plain ScrollViewer.</summary>
     public class GridViewScrollViewer : ScrollViewer { }
+
+    /// <summary>The view model of a group header (Sketch.UI.Settings' converters read it): the value the items
+    /// are grouped by.</summary>
+    public class GroupViewModel
+    {
+        public object Header { get; set; }
+    }
 }

@@ -13,11 +13,14 @@ namespace Telerik.Windows.Controls.Primitives
 
 namespace Telerik.Windows.Controls
 {
-    /// <summary>A number box: Value kept at or above Minimum (whole numbers when IsInteger); ValueChanged on a change.</summary>
+    /// <summary>A number box: Value kept between Minimum and Maximum (whole numbers when IsInteger); ValueChanged on a change.
+    /// NumberDecimalDigits (071's staircase pages) is the count of decimals Telerik shows; the stand-in only holds it.</summary>
     public class RadNumericUpDown : Control
     {
         public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register(
             "Minimum", typeof(double), typeof(RadNumericUpDown), new PropertyMetadata(double.MinValue));
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register(
+            "Maximum", typeof(double), typeof(RadNumericUpDown), new PropertyMetadata(double.MaxValue));
         public static readonly DependencyProperty IsIntegerProperty = DependencyProperty.Register(
             "IsInteger", typeof(bool), typeof(RadNumericUpDown), new PropertyMetadata(false));
         public static readonly DependencyProperty ValueProperty = DependencyProperty.Register(
@@ -25,7 +28,9 @@ namespace Telerik.Windows.Controls
             new PropertyMetadata(null, (d, e) => ((RadNumericUpDown)d).OnValueChanged((double?)e.OldValue, (double?)e.NewValue), Coerce));
 
         public double Minimum { get { return (double)GetValue(MinimumProperty); } set { SetValue(MinimumProperty, value); } }
+        public double Maximum { get { return (double)GetValue(MaximumProperty); } set { SetValue(MaximumProperty, value); } }
         public bool IsInteger { get { return (bool)GetValue(IsIntegerProperty); } set { SetValue(IsIntegerProperty, value); } }
+        public int NumberDecimalDigits { get; set; }
         public double? Value { get { return (double?)GetValue(ValueProperty); } set { SetValue(ValueProperty, value); } }
 
         public event EventHandler<RadRangeBaseValueChangedEventArgs> ValueChanged;
@@ -36,7 +41,7 @@ namespace Telerik.Windows.Controls
             var v = (double?)value;
             if (v == null) return null;
             var n = box.IsInteger ? Math.Round(v.Value) : v.Value;
-            return Math.Max(n, box.Minimum);
+            return Math.Min(Math.Max(n, box.Minimum), box.Maximum);
         }
 
         private void OnValueChanged(double? oldValue, double? newValue)

@@ -42,11 +42,12 @@ namespace Telerik.Windows.Documents.Model
     /// <summary>An element of a document.</summary>
     public abstract class DocumentElement { }
 
-    /// <summary>A paragraph: its inlines and its left indent.</summary>
-    public class Paragraph : DocumentElement
+    /// <summary>A paragraph: its inlines, its left indent and its alignment.</summary>
+    public class Paragraph : Block
     {
         public List<Inline> Inlines { get; } = new List<Inline>();
         public double LeftIndent { get; set; }
+        public Telerik.Windows.Documents.Layout.RadTextAlignment TextAlignment { get; set; }
     }
 
     /// <summary>An element inside a paragraph.</summary>
@@ -55,7 +56,11 @@ namespace Telerik.Windows.Documents.Model
     /// <summary>A run of text with its font settings.</summary>
     public class Span : Inline
     {
+        public Span() { }
+        public Span(string text) { Text = text ?? string.Empty; }
+
         public string Text { get; set; } = string.Empty;
+        public double FontSize { get; set; } = 12;
         public FontWeight FontWeight { get; set; } = FontWeights.Normal;
         public FontStyle FontStyle { get; set; } = FontStyles.Normal;
         public IUnderlineUIDecorationProvider UnderlineDecoration { get; set; } = UnderlineTypes.None;

@@ -14,3 +14,12 @@ namespace System.Windows
         Collapsed,
     }
 }
+
+namespace System.Windows.Media
+{
+    // The type of Ixrerio.App.FieldApp's AppDatabase.Parent (the window the product database's dialogs belong to):
+    // with it the class loads under Mono.
+    public abstract class Visual
+    {
+    }
+}

@@ -7,7 +7,7 @@ namespace Sketch.MP.Presenter
 	/// Read-only view of the model's three strings plus a pass-through for workspace messages;
 	/// holds no state of its own.
 	/// </summary>
-	public class ValbenixItemsProfileCtrlPresenter : Core.Sys.Windows.PresenterDialog<Model.ValbenixItemsProfileCtrlModel>
+	public class ValbenixItemsProfileCtrlPresenter : Core.Sys.PresenterDialog<Model.ValbenixItemsProfileCtrlModel>
 	{
 		public ValbenixItemsProfileCtrlPresenter(Model.ValbenixItemsProfileCtrlModel model) : base(model) { }
 

@@ -7,7 +7,7 @@ namespace Sketch.MP.Presenter
 	/// <summary>
 	/// Sends the entered code to the workspace as its sole message argument.
 	/// </summary>
-	public class ValbenixItemsProfileVerificationPresenter : Core.Sys.Windows.PresenterDialog<Model.ValbenixItemsProfileVerificationModel>
+	public class ValbenixItemsProfileVerificationPresenter : Core.Sys.PresenterDialog<Model.ValbenixItemsProfileVerificationModel>
 	{
 		public ValbenixItemsProfileVerificationPresenter(Model.ValbenixItemsProfileVerificationModel model) : base(model) { }
 

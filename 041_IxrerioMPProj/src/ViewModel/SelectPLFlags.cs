@@ -29,6 +29,8 @@ namespace Ixrerio.MP.Proj.ViewModel
 		// Named by 131 (Ixrerio.MP.WorkOrder: choosing the work order's price list), which no version of the enum held; added at the end, no number moved.
 		LockProfile = 8,
 		// Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
-		ProfileVisible = 16
+		ProfileVisible = 16,
+		// Named by 132 (Ixrerio.UI.ThirdParty: the QuickBooks accounts setup's price list), which no version of the enum held; added at the end, no number moved.
+		SameCompanyPLsOnly = 32
 	}
 }

@@ -14,5 +14,8 @@ namespace Ixrerio.MP.ClaimManager.Presenter
 		GaltavexForms,
 		AssignmentReferral,
 		PropertyInsight,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		ActivityDiary,
+		MergeDocuments,
 	}
 }

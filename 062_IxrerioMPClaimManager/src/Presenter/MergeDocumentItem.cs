@@ -51,7 +51,11 @@ namespace Ixrerio.MP.ClaimManager.Presenter
             ATTACHED_DOCUMENTS,
             TEMPLATE_DOCUMENTS,
             PHOTOGRAPHS,
-            SKETCH
+            SKETCH,
+            // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+            Coverage,
+            Parameter,
+            Report,
         }
 
         #endregion

@@ -453,7 +453,22 @@ namespace Core.Data.Estimation
 		//
 		// Summary:
 		//     Insurance replaced
-		InsReplaced
+		InsReplaced,
+		// Named by 142 (Ixrerio.MP.EWD: the line item grid and its editors), which no version of the enum held; added at the end, no number moved.
+		None,
+		Apply,
+		Age,
+		Life,
+		EstimatorEntry,
+		EndUse,
+		NonDepreciable,
+		ShakeshakeReplace,
+		StudValue,
+		DOORS_WINDOWS_CASEWORK,
+		ELECTRICAL_PLUMBING_AA,
+		FINISH_HARDWARE,
+		OTHER,
+		WALLS_FLOORS_CEILINGS,
 	}
 
 	/// <summary>
@@ -535,6 +550,15 @@ namespace Core.Data.Estimation
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		Replaced = 35,
 		Alternate = 36,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Available = 37,
+		Existing = 38,
+		ImmediateDelivery = 39,
+		Non_Replaceable = 40,
+		Non_Replacing = 41,
+		NotAssigned = 42,
+		Replacing = 43,
+		ReplacingMultiple = 44,
 	}
 
 	/// <summary>
@@ -565,7 +589,11 @@ namespace Core.Data.Estimation
 		/// <summary>
 		/// The resulting item is a top level grouping node
 		/// </summary>
-		TopLevelHeader
+		TopLevelHeader,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Declaration,
+		Sketch,
+		Unknown,
 	};
 
 	/// <summary>
@@ -588,7 +616,10 @@ namespace Core.Data.Estimation
 		/// <summary>
 		/// The item should be moved to the bottom
 		/// </summary>
-		Bottom
+		Bottom,
+		// Named by 142 (Ixrerio.MP.EWD: the line item grid and its editors), which no version of the enum held; added at the end, no number moved.
+		ShiftTopCycle,
+		ShiftBottomCycle,
 	};
 
 	/// <summary>
@@ -659,7 +690,9 @@ namespace Core.Data.Search
 		/// <summary>
 		/// Search using listable components belonging only to the contents category.
 		/// </summary>
-		ContentsOnly
+		ContentsOnly,
+		// Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+		Contents = ContentsOnly,
 	}
 
 	/// <summary>
@@ -680,7 +713,9 @@ namespace Core.Data.Search
 		/// <summary>
 		/// Perform search on all MIL items ignoring status value
 		/// </summary>
-		Both
+		Both,
+		// Named by 142, which no version of the enum held; added at the end, no number moved.
+		GreaterThanOrEqualToSuspended
 	}
 	#endregion
 

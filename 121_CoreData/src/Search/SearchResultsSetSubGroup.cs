@@ -79,7 +79,10 @@ namespace Core.Data.Search
 			ConnectFailure,
 			NameResolutionFailure,
 			ServiceUnavailable,
-			InternalServerError
+			InternalServerError,
+			// Named by 142 (Ixrerio.MP.EWD: the contents and price list searches), which no version of the enum held; added at the end, no number moved.
+			NoSearch,
+			UserCanceled,
 		}
 
 		public ErrorCode Error { get; set; }

@@ -11,7 +11,14 @@ namespace Ixrerio.Busi.Collaboration {
         NotImportedDeleted,
         NotImportedNoPTInfo,
         NotImportedExceededQuantity,
-        NotImportedCantUseReceipts
+        NotImportedCantUseReceipts,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        ActivityDoesNotExist,
+        CarrierDoesNotExist,
+        ProjectDoesNotExist,
+        ReceiptAlreadyExists,
+        // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
+        ImportedSuccessfully = Imported,
     }
 
     /// <summary>
@@ -23,6 +30,10 @@ namespace Ixrerio.Busi.Collaboration {
         None = 0,
         Inventory = 1,
         AdditionalInfo = 2,
-        Receipts = 4
+        Receipts = 4,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end as the next free bits, no number moved.
+        ProjectNotFound = 8,
+        DocInfo = 16,
+        EstInfo = 32,
     }
 }

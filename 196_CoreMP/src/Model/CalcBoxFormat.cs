@@ -12,6 +12,9 @@ namespace Core.MP.Model
         // Named by 067, which no version of the enum held; added at the end, no number moved.
         F0104,
         // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
-        MasterFormat
+        MasterFormat,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        Default,
+        PERCENT,
     }
 }

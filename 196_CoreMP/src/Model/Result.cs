@@ -27,5 +27,7 @@ namespace Core.MP.Model
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         Reset = 15,
         OKCANCEL = 16,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        Saved = 17,
     }
 }

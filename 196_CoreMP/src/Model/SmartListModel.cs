@@ -326,6 +326,37 @@ namespace Core.MP.Model
             MenuBarOnly = SL_NONE,
             UseSelectionText = SL_NONE,
             NoExit = SL_NONE,
+            // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; like the ones above, nothing reads them and the ulong has too few free bits, so they set no bit of their own.
+            AddPromptfolderAllCat = SL_NONE,
+            AllowBlank = SL_NONE,
+            BlueBackground = SL_NONE,
+            Default = SL_NONE,
+            DisableAutoFilter = SL_NONE,
+            DistinctList = SL_NONE,
+            EnableMultiSelectMode = SL_NONE,
+            FirstTimeOnly = SL_NONE,
+            IgnoreModifyAllowed = SL_NONE,
+            ItemPick = SL_NONE,
+            MayReturnToTransferForm = SL_NONE,
+            NoPersist = SL_NONE,
+            No_Preview = SL_NONE,
+            PopupDoubleClick = SL_NONE,
+            PromptForFolders = SL_NONE,
+            RestoreFromRecord = SL_NONE,
+            SelectMany = SL_NONE,
+            ShowFilterEditor = SL_NONE,
+            ShowRowPane = SL_NONE,
+            Undefined = SL_NONE,
+            UseAllCAT = SL_NONE,
+            UseSmartSearch = SL_NONE,
+            // Named by 132 (Ixrerio.UI.ThirdParty's QuickBooks lists), which no version of the enum held; like the ones above,
+            // nothing reads them and the ulong has too few free bits, so they set no bit of their own.
+            COREUI_IS_SUBSYSTEM = SL_NONE,
+            NoTotalLine = SL_NONE,
+            // Named by 029 (Ixrerio.UI.Reporting's template list), which no version of the enum held; like the ones above,
+            // nothing reads them and the ulong has too few free bits, so they set no bit of their own.
+            SingleSelect = SL_NONE,
+            HideToolbar = SL_NONE
         }
 
 
@@ -451,6 +482,20 @@ namespace Core.MP.Model
             ADJUSTERDAILYPROJECTSUMMARY = 259,
             // Named by 062 (Ixrerio.MP.ClaimManager: the reinspection-plus administrative edit list), which no version of the enum held; added at the end, no number moved.
             AdministrativeEditControl = 260,
+            // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+            Administrative = 261,
+            ClaimRepContact = 262,
+            EstimatorContact = 263,
+            InsuranceRepContact = 264,
+            InsuranceRepUser = 265,
+            MACRO = 266,
+            ModifyLargedQty = 267,
+            ModifyMinisDupes = 268,
+            ModifySublimits = 269,
+            None = 270,
+            PartIInspectionSelectItemsForMaximumAmounts = 271,
+            SalesRepContact = 272,
+            TradeContactorContact = 273,
         }
 
         private static void OnErase()

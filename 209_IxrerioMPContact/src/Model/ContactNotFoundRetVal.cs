@@ -9,6 +9,9 @@ namespace Ixrerio.MP.Contact.Model
         CNF_ADD = 0,
         CNF_SELECT = 1,
         CNF_EDIT = 2,
-        CNF_CANCEL  = 3
+        CNF_CANCEL  = 3,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        Back = 4,
+        Search = 5,
     }
 }

@@ -44,7 +44,7 @@ namespace DevExpress.XtraGrid.Columns {
 namespace DevExpress.XtraGrid.Views.Base {
 	public enum ScrollVisibility { Never, Always, Auto }
 
-	public enum ShowButtonModeEnum { ShowAlways }
+	public enum ShowButtonModeEnum { ShowAlways, ShowForFocusedRow }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid {
@@ -91,6 +91,11 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		NoHotTrack = 0x400000000,
 		NoTooltip = 0x800000000,
 		UseGridSorter = 0x1000000000,
+		// Named by 132 (Ixrerio.UI.ThirdParty's JobView customer list).
+		ColumnFilter = 0x2000000000,
+		RowSelect = 0x4000000000,
+		ColumnSorting = 0x8000000000,
+		ColumnMoving = 0x10000000000,
 	}
 
 	[Flags]

@@ -50,6 +50,10 @@ namespace DevExpress.XtraGrid.Views.Base {
 		}
 		public object Value { get; set; }
 		public bool IgnoreValue { get; set; }
+		// Whether the grid should show the error to the user, and whether it should throw it (Ixrerio.UI.Reporting's
+		// property window sets both); this stand-in grid does neither, it only takes IgnoreValue and Value.
+		public bool DisplayError { get; set; }
+		public bool ThrowException { get; set; }
 	}
 
 	public class CustomRowCellEventArgs : EventArgs {

@@ -38,6 +38,10 @@ namespace DevExpress.XtraGrid.Views.Base {
 
 		GridControl gridControl;
 		ViewDataManager dataManager;
+		// The editor open in a cell (Ixrerio.UI.Reporting's property window asks the grid's main view); only a
+		// ColumnView opens one.
+		[Browsable(false)]
+		public virtual BaseEdit ActiveEditor { get { return null; } }
 		string name = string.Empty;
 		int detailHeight = 350;
 		int isPainting;
@@ -760,7 +764,7 @@ namespace DevExpress.XtraGrid.Views.Base {
 
 		#region editor
 		[Browsable(false)]
-		public BaseEdit ActiveEditor { get { return activeEditor; } }
+		public override BaseEdit ActiveEditor { get { return activeEditor; } }
 		[Browsable(false)]
 		public virtual object EditingValue {
 			get { return activeEditor == null ? null : activeEditor.EditValue; }

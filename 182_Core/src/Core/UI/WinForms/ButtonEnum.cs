@@ -38,6 +38,9 @@ namespace Core.UI.WinForms
         DuplicateButton,
         OpenButton,
         NewButton,
-        SaveButton
+        SaveButton,
+        // Named by 132 (Ixrerio.UI.ThirdParty), which no version of the enum held; added at the end, no number moved.
+        GotoButton,
+        Select
     }
 }

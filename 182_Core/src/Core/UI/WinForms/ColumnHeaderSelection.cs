@@ -24,6 +24,8 @@ namespace Core.UI.WinForms
         /// </summary>
         UseColumnChecks,
         // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
-        Allow
+        Allow,
+        // Named by 029 (Ixrerio.UI.Reporting's estimate list), which no version of the enum held; added at the end, no number moved.
+        NoSelection
     }
 }

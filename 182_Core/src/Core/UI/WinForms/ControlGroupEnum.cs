@@ -20,6 +20,11 @@ namespace Core.UI.WinForms
         Buttons,
         // Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
         SingleRow,
-        LogOptionsButton
+        LogOptionsButton,
+        // Named by 029 (Ixrerio.UI.Reporting's estimate list), which no version of the enum held; added at the end, no number moved.
+        none,
+        esti,
+        // Named by 132 (Ixrerio.UI.ThirdParty), which no version of the enum held; added at the end, no number moved.
+        READ_ONLY
     }
 }

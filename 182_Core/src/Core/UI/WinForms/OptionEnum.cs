@@ -45,6 +45,22 @@ namespace Core.UI.WinForms
         Columns,
         ExportRowsAsText,
         PrintSmart,
-        PrintSmartTable
+        PrintSmartTable,
+        // Named by 029 (Ixrerio.UI.Reporting's estimate list), which no version of the enum held; added at the end, no number moved.
+        AddCol,
+        CustomSearch,
+        RemCol,
+        CommonView,
+        // Named by 132 (Ixrerio.UI.ThirdParty), which no version of the enum held; added at the end, no number moved.
+        FilterOption,
+        ColumnFilterOption,
+        AutoSelectOne,
+        AutoUpdate,
+        AutoWidth,
+        ShowColumnFooter,
+        FilterRow,
+        GroupBy,
+        RECALC,
+        SAVE_COL
     }
 }

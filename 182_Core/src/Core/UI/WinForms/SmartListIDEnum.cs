@@ -397,6 +397,11 @@ namespace Core.UI.WinForms
 
         SmartSelPLGeneralLiabCmp = 249,
 
-        SmartSelPLWorkersComp = 250
+        SmartSelPLWorkersComp = 250,
+
+        // Named by 029 (Ixrerio.UI.Reporting's estimate list), which no version of the enum held; added at the end, no number moved.
+        RptList = 251,
+        // Named by 132 (Ixrerio.UI.ThirdParty), which no version of the enum held; added at the end, no number moved.
+        QBCustomers = 252
     }
 }
