@@ -223,6 +223,23 @@ namespace Core.UI.WPF
             }
         }
 
+        /// <summary>
+        /// Content shown in the list's header beside its search bar (written from its caller: Ixrerio.UI.DataTransfer's
+        /// project selection places an instance drop-down there); the control's template presents it.
+        /// </summary>
+        public static readonly DependencyProperty HeaderContentProperty =
+        DependencyProperty.Register(
+        "HeaderContent",
+        typeof(object),
+        typeof(PagedSmartList),
+        new PropertyMetadata(null));
+
+        public object HeaderContent
+        {
+            get { return GetValue(HeaderContentProperty); }
+            set { SetValue(HeaderContentProperty, value); }
+        }
+
         public static readonly DependencyProperty SelectNoneTextProperty =
         DependencyProperty.Register(
         "SelectNoneText",

@@ -236,6 +236,13 @@ namespace Ixrerio.Data
 		Replacement_Value = 28,
 		// Named by 062 (Ixrerio.MP.ClaimManager: the loss recap's summary coverage line), which no version of the enum held; added at the end, no number moved.
 		Summary = 29,
+		// Named by 142 (Ixrerio.MP.EWD: the grouping coverage picker, the macro coverages and the item image lookup), which no version of the enum held; added at the end, no number moved.
+		Default = 30,
+		BASE = 31,
+		MIL = 32,
+		Unspec = 33,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Combined = 34,
 	};
 	#endregion (CovBaseType)
 
@@ -364,6 +371,18 @@ namespace Ixrerio.Data
 		ProjDoc = 17,
 		// Named by 142 (Ixrerio.MP.EWD: the pricing inventory's price list lookups), which no version of the enum held; added at the end, no number moved.
 		Pricelist = 18,
+		// Named by 142 (Ixrerio.MP.EWD: the base service charge list and the price list lookups), which no version of the enum held; added at the end, no number moved.
+		StaticIdeal = 19,
+		Fixed = 20,
+		Automatic = 21,
+		Calculated = 22,
+		Default = 23,
+		NonConstruction = 24,
+		None = 25,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		BaseLabor = 26,
+		Calulated = 27,
+		NonCalulated = 28,
 	}
 
 	#endregion (LaborEfficienciesType)
@@ -397,6 +416,13 @@ namespace Ixrerio.Data
 		FixedLabRateWithLabMinimums = 13,
 		ActualLabCostWithAllLabHours = 14,
 		MaterialBased = 15,
+		// Named by 142 (Ixrerio.MP.EWD: the unit price editor), which no version of the enum held; added at the end, no number moved.
+		Average = 16,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Display = 17,
+		Prefer = 18,
+		ScopeBaseItemized = 19,
+		Write = 20,
 	}
 
 	#endregion (LCMChoice)

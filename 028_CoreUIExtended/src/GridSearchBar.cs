@@ -149,7 +149,6 @@ namespace Core.UI.Extended
         }
     }
 
-#if false // Its XAML (GridSearchBar.xaml: the search text box and its erase button) is not in the tree.
     public partial class GridSearchBar : ControlBase
     {
         private GridRowContainsFilterDescriptor _customFilterDescriptor;
@@ -209,5 +208,4 @@ namespace Core.UI.Extended
             set { SetValue(RadGridViewProperty, value); }
         }
     }
-#endif
 }

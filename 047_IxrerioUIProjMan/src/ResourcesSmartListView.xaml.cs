@@ -43,8 +43,8 @@ namespace Ixrerio.UI.ProjMan {
         }
 
         /// <summary>
-        /// Binds the view to the presenter, takes its add/edit and refresh requests, shows the resource smart list
-        /// the presenter creates, and then lets the presenter load the resources into it.
+        /// Binds the view to the presenter, takes its add/edit and refresh requests and shows the resource smart list
+        /// the presenter creates (the project-management control center has already had the presenter load them).
         /// </summary>
         public void Initialize([global::Core.Sys.NotNull] Ixrerio.MP.ProjMan.Presenter.ResourcesSmartListManagerPresenter presenter) {
             DataContext = _resourseSlPresenter = presenter;
@@ -52,7 +52,6 @@ namespace Ixrerio.UI.ProjMan {
             _resourseSlPresenter.RefreshTemplateList = RefreshTemplateList;
             _presenter = _resourseSlPresenter.CreateResourcesSmartListPresenter();
             ResourceSmartList.Initialize(_presenter);
-            _resourseSlPresenter.Initialized();
         }
         /// <summary>
         /// Same modal add/edit dialog as in ResourceListView, owned by this control.

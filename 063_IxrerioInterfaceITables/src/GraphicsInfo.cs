@@ -26,6 +26,9 @@ namespace Ixrerio.Interface.ITables
 			Item = 5,
 			TASK_IN_IRG = 6,
 			XCONT = 7,
+			// Named by 142 (Ixrerio.MP.EWD: the item image lookup), which no version of the enum held; added at the end, no number moved.
+			SketchTool = 8,
+			SearchResultItem = 9,
 		};
 
 

@@ -17,7 +17,9 @@ namespace Ixrerio.Busi.EDPL {
       FROM_REF_SEARCH     = 0x00000040,
       EMBEDED_W_BORDER    = 0x00000080,
       SUM                 = 0x00000100,
-      SKETCH_NO_SAVE      = 0x00000200
+      SKETCH_NO_SAVE      = 0x00000200,
+      // Named by 142 (Ixrerio.MP.EWD: the line item pad opened with more than one group marked), which no version of the enum held; added at the end, no number moved.
+      GroupMarks = 0x00000400,
 
   }
 

@@ -244,5 +244,20 @@ namespace Ixrerio.Busi.DataTransfer
         Options,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         Docking,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        ChangeStatus,
+        CommentsForInsured,
+        CompanyHeader,
+        Complete,
+        EstimateChangeLog,
+        InsuredInformation,
+        LaborCostsMaterials,
+        MergeComponents,
+        NgageSchedule,
+        ProjectParameterInformation,
+        PropertyInsight,
+        ReportManagement,
+        SketchGrid,
+        XactContentsActivityReport,
     }
 }

@@ -23,6 +23,9 @@ namespace Ixrerio.Busi.Transfer
 		ComponentNotFound = -1006,
 		SptNotFound = -1007,
 		GrpNotFound = -1008,
+		// Named by 142 (Ixrerio.MP.EWD: the price list item editor's results), which no version of the enum held; added at the end, no number moved.
+		NoDifference = -1009,
+		IdleTimeout = -1010,
 		}
 
 	public enum DuplicateResolutionAnswer

@@ -10,5 +10,7 @@ namespace Core.Data
         Sound = 2,
         LineBreak = 3,
         Video = 4,
+        // Named by 142 (Ixrerio.MP.EWD: the macro item rows), which no version of the enum held; added at the end, no number moved.
+        Unknown,
     }
 }

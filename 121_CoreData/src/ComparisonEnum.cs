@@ -19,5 +19,7 @@ namespace Core.Data
         EqualTo = Equals,
         // Named by 130, which no version of the enum held; added at the end, no number moved.
         DoesNotContain = 9,
+        // Named by 142 (Ixrerio.MP.EWD: the view filter's relational items), which no version of the enum held; added at the end, no number moved.
+        GreaterThanEqual,
     }
 }

@@ -735,7 +735,7 @@ namespace Core.Data
             /// dirtied, or the object has been saved and needs to be
             /// reset back to its original state
             /// </summary>
-            public bool AnyChanged()
+            public virtual bool AnyChanged()
             {
                 Type boolType = typeof( bool );
                 Type type = GetType();
@@ -760,7 +760,7 @@ namespace Core.Data
             /// <summary>
             /// Sets every change flag back to false, as after a save.
             /// </summary>
-            public void ResetFlags()
+            public virtual void ResetFlags()
             {
                 Type boolType = typeof( bool );
                 foreach( PropertyInfo property in GetType().GetProperties() )

@@ -49,7 +49,9 @@ namespace Core.Data
         /// <summary>
         /// Defines the highest priority status
         /// </summary>
-        Custom4 = 256
+        Custom4 = 256,
 
+        // Named by 142 (Ixrerio.MP.EWD: the inventory grid's status column, where it means no status flag set), which no version of the enum held; added at the end, no number moved.
+        Valid = 0,
      };
 }

@@ -230,6 +230,11 @@ namespace Core.Data
             // Named by 041, which no version of the enum held; added at the end, no number moved.
             ClockUpdate = 243,
             Tokens = 244,
+            // Named by 142 (Ixrerio.MP.EWD: the coverage, salvage and upgrade editors), which no version of the enum held; added at the end, no number moved.
+            OpAdmCovEdit = 245,
+            FalseApplyCoverageLimits = 246,
+            SalvageByAmount = 247,
+            Upgrade_Coverage_Dialog = 248,
         }
 
         /// <summary>

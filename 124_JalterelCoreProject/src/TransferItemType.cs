@@ -20,5 +20,8 @@ namespace Jalterel.Core.Project
         // Named by 025 (Ixrerio.Rpt.ProjAB), which no version of the enum held; added at the end, no number moved.
         Building = 11,
         Furniture = 12,
+        // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+        Declaration = 13,
+        Unknown = 14,
     }
 }

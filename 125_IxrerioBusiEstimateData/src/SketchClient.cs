@@ -28,6 +28,20 @@ namespace Ixrerio.Busi.EstimateData
         // no version of SketchClient held it, and nothing in the tree reads it.
         public bool RefreshSketch { get; set; } = true;
 
+        // Named by Ixrerio.MP.EWD's SketchImageInspectionPresenter; no version of SketchClient held them.
+        /// <summary>
+        /// Raised by the sketch component's roof image downloads; this host runs none, so it is never raised.
+        /// </summary>
+        public event Action<string, ImageDownloadState> NotifyImageInspectionDownloadStatusUpdate;
+
+        /// <summary>
+        /// The estimate's image with this texture id (the sketch names its roof images by texture id); null when none.
+        /// </summary>
+        public ProjImageDoc GetProjImgByTextureID(string textureId)
+        {
+            return System.Linq.Enumerable.FirstOrDefault(System.Linq.Enumerable.OfType<ProjImageDoc>(_estData.EstimateDoc.Images.Items), x => x.TextureID == textureId);
+        }
+
         /// <summary>
         /// A grouping code made from a display name: at most 12 characters, beginning with a letter.
         /// </summary>
@@ -63,6 +77,18 @@ namespace Ixrerio.Busi.EstimateData
             grpElt.Description = grp.Desc;
             grpElt.GroupType = (int)grp.Type;
             return Status.OK;
+        }
+
+        /// <summary>
+        /// The reverse of ExtractMarks: marks the groupings of the given elements (named by Ixrerio.MP.EWD's SketchPresenter,
+        /// which narrows the line item dialog to the rooms picked in the sketch; no version of SketchClient held it).
+        /// </summary>
+        public void GetMarkedRooms(GroupingElementCollection grps, ref GroupMarks marks)
+        {
+            foreach (GroupingElement element in grps)
+            {
+                marks.Mark(element.ID);
+            }
         }
 
         public void ExtractMarks(GroupingElementCollection list)

@@ -305,6 +305,8 @@ namespace Core.Busi.VelmeRo
         Both = 3,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         MauiAsRequired = 4,
+        // Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
+        ClearUploadOutboxDownloadSmartObjs = 5,
     }
 
     /// <summary>
@@ -364,6 +366,8 @@ namespace Core.Busi.VelmeRo
         OriginalOutboxProcessing = 8,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         AddUsers = 9,
+        // Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
+        Skip = 10,
     }
 
     /// <summary>
@@ -399,7 +403,10 @@ namespace Core.Busi.VelmeRo
         /// <summary>
         /// Default processing - process requests, auto-requests and feedback.
         /// </summary>
-        Default = Outbox | Auto | Feedback
+        Default = Outbox | Auto | Feedback,
+        // Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
+        IncludeSmartObjs = 32,
+        CloseWhenCompleted = 64,
     }
 
     #endregion

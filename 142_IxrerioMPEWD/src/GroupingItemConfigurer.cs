@@ -3,6 +3,7 @@ using Core.Data.Estimation;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.EWD.Presenter;
+using Ixrerio.MP.EWD.Model;
 
 namespace Ixrerio.MP.EWD
 {

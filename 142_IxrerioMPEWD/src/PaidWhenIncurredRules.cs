@@ -1,14 +1,11 @@
 using System;
 
 using Core.MP;
-using Core.MP.Common;
-using Core.MP.Global.Model;
 using Core.Sys;
 using Jalterel.Core.Pricelist;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.MP.Global.GridModel;
 
 namespace Ixrerio.MP.EWD
 {

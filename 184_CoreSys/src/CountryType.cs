@@ -45,5 +45,7 @@ namespace Core.Sys
         CAD_Metric = 42,
         US_Imperial = 43,
         US_Metric = 44,
+        // Named by 142 (Ixrerio.MP.EWD: the contents search skips NexTag there), which no version of the enum held; added at the end, no number moved.
+        ChineseTaiwan = 45,
     }
 }

@@ -42,7 +42,7 @@ namespace CustomUI
             //don't let an install open if ixrerio is already open.
             if (!XiWrapperUtils.BlockJalterelUntilDone(out message) && !quietMode)
             {
-                MessageBoxNew.Show(MessageType.Information, message);
+                MessageBoxNew.Show(MessageType.Info, message);
             }
 
             // Captured before any view exists, because the view and the view model post to it and
@@ -148,7 +148,7 @@ namespace CustomUI
             {
                 // Any exception ends setup with -1.
                 Log.RecordException(ex, "Exception", true);
-                MessageBoxNew.Show(MessageType.Information, ex.Message + "\n\r\n\r" + ex.StackTrace);
+                MessageBoxNew.Show(MessageType.Info, ex.Message + "\n\r\n\r" + ex.StackTrace);
                 Engine.Quit(-1);
             }
             finally

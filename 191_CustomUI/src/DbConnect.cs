@@ -41,7 +41,7 @@ namespace CustomUI
         /// </summary>
         private static bool GetClientXm8State29(out IXm8State xm8State, out string reason)
         {
-            Core.Data.ApplicationData.SetApplicationInfo(ApplicationEnum.FieldApp, System.Environment.MachineName);
+            Core.Data.ApplicationData.SetApplicationInfo(ApplicationEnum.Jalterel, System.Environment.MachineName, out reason);
             // The 64-bit view is used so that a 32-bit process still reads the 64-bit hive. If the
             // key or the "Location" value is absent, xm8Path is null and is passed to Connect as
             // is.
@@ -52,7 +52,7 @@ namespace CustomUI
             List<string> nameList = new List<string>();
             TableManager.ConnectFailureEnum connectFailure;
 
-            if (database.Connect(false, xm8Path, null, false, true, null, out connectFailure, out reason, nameList))
+            if (database.Connect(false, xm8Path, null, false, true, null, out connectFailure, out reason))
             {
                 xm8State = database.Xm8State;
                 reason = null;

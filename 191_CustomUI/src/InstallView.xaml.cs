@@ -63,12 +63,12 @@ namespace CustomUI
                     // closed callback.
                     if (!Environment.Is64BitOperatingSystem)
                    {
-                       MessageBox.Show(detail, message, MessageBoxButton.OK, MessageBoxImage.Error);
+                       System.Windows.MessageBox.Show(detail, message, MessageBoxButton.OK, MessageBoxImage.Error);
                         if (shutDown)
                         {
                             _viewModel.Cancel(true);
                         }
-                        return Result.OK;
+                        return Result.Ok;
                     }
                     var messageBoxInfo = new MessageBoxInfo()
                     {
@@ -84,19 +84,22 @@ namespace CustomUI
                     };
                     MessageBoxNew.Show(MessageType.Error, detail, messageBoxInfo);
 
-                    return Result.OK;
+                    return Result.Ok;
                 case ErrorMessageBoxButtons.YesNo:
+                    // Despite its name, this holds whichever answer the user picked (the modal box hands it to
+                    // its closed handler before Show returns).
+                    var no = Result.No;
                     var yesNoMessageBoxInfo = new MessageBoxInfo()
                     {
                         Owner = this,
-                        Title = message
+                        Title = message,
+                        ClosedEvent = (r, m) => no = r
                     };
 
-                    // Despite its name, this holds whichever answer the user picked.
-                    var no = MessageBoxNew.Show(MessageType.Question, detail, yesNoMessageBoxInfo);
+                    MessageBoxNew.Show(MessageType.YesNo, detail, yesNoMessageBoxInfo);
                     return no;
             }
-            return Result.OK;
+            return Result.Ok;
         }
 
         private void ShowLinkMessage(string message, string title, string linkMessage, string linkUrl)

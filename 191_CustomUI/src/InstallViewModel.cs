@@ -33,7 +33,6 @@ using Shared.Networking.Bridge;
 using Shared.Networking.Config;
 using Shared.PriceListDownload;
 using Shared.Util;
-using Jalterel.Core.Interfaces;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Proj.Data;
@@ -43,6 +42,7 @@ using Timer = System.Timers.Timer;
 using Result = Core.Sys.Windows.Result;
 using BootstrapperResult = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.Result;
 using ErrorEventArgs = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.ErrorEventArgs;
+using RequestState = Microsoft.Tools.WindowsInstallerXml.Bootstrapper.RequestState;
 
 [assembly : CLSCompliant(false)]
 namespace CustomUI
@@ -220,7 +220,7 @@ namespace CustomUI
 
 				string firstTimePath = Path.Combine(InstallerSupportPath, "firsttime.ini");
 
-				string region = ApplicationRegion.ApplicationRegionToKey(ApplicationRegion.GetUncachedApplicationRegionFromFirstTimeIniPath(firstTimePath));
+				string region = ApplicationRegion.ApplicationRegionToKey(ApplicationRegion.GetUncachedApplicationRegionFromFirstTimeIniPath(BuildType.Product, firstTimePath));
 				string environment = ApplicationEnvironment.ApplicationEnvironmentToString(ApplicationEnvironment.GetUncachedApplicationEnvironmentFromFirstTimeIniPath(firstTimePath));
 
 				_model.BootstrapperApplication.Engine.StringVariables["Region"] = region;
@@ -272,7 +272,7 @@ namespace CustomUI
 			EServiceCenterVisible = helpSetting?.EServiceCenter ?? false;
 			if (EServiceCenterVisible)
             {
-				_eserviceUrl = EnvironmentConfigReader.GetUrlDoc(UrlEnum.Eservice)?.URL;
+				_eserviceUrl = EnvironmentConfigReader.GetUrlDoc(UrlEnum.EService)?.URL;
 			}
 
 			if (!HelpPhoneNumberVisible && !EServiceCenterVisible)
@@ -347,7 +347,7 @@ namespace CustomUI
 		/// </summary>
 		private void SetStartTourLink()
 		{
-			_startTourUrl = EnvironmentConfigReader.GetUrlDoc(UrlEnum.InstallWizardTour)?.URL ?? "https://media.support.example/tour/0_placeholder";
+			_startTourUrl = EnvironmentConfigReader.GetUrlDoc(UrlEnum.StartTour)?.URL ?? "https://media.support.example/tour/0_placeholder";
 		}
 
 
@@ -439,7 +439,7 @@ namespace CustomUI
 		private bool _eServiceVisible;
 		private Dictionary<string, string> _languages;
 		private Dispatcher _dispatcher;
-		private XiWrapperShared.InstallViewVisibilityState _currentState = XiWrapperShared.InstallViewVisibilityState.ShowFailedInstall;
+		private XiWrapperShared.InstallViewVisibilityState _currentState = XiWrapperShared.InstallViewVisibilityState.FailedInstallGrid;
 		private bool _closeAfterRollback;
 
 		private bool _forceReboot;
@@ -993,84 +993,84 @@ namespace CustomUI
 		/// </summary>
 		public bool CompletedInstallGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowCompletedInstall; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.CompletedInstallGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowCompletedInstall);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.CompletedInstallGrid);
 				}
 			}
 		}
 
 		public bool CompletedUninstallGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowCompletedUninstall; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.CompletedUninstallGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowCompletedUninstall);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.CompletedUninstallGrid);
 				}
 			}
 		}
 
 		public bool FailedInstallGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowFailedInstall; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.FailedInstallGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowFailedInstall);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.FailedInstallGrid);
 				}
 			}
 		}
 
 		public bool HelpGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowHelpVisible; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.HelpGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowHelpVisible);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.HelpGrid);
 				}
 			}
 		}
 
 		public bool InstallingGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowInstalling; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.InstallingGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowInstalling);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.InstallingGrid);
 				}
 			}
 		}
 
 		public bool UninstallingGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowUninstalling; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.UninstallingGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowUninstalling);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.UninstallingGrid);
 				}
 			}
 		}
 
 		public bool MigrationProgressVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowMigrationProgress; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.MigrationProgress; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowMigrationProgress);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.MigrationProgress);
 				}
 			}
 		}
@@ -1082,36 +1082,36 @@ namespace CustomUI
 
 		public bool ClickToInstallGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowInstallButton; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ClickToInstallGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowInstallButton);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ClickToInstallGrid);
 				}
 			}
 		}
 
 		public bool ClickToUninstallGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowUninstallButton; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ClickToUninstallGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowUninstallButton);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ClickToUninstallGrid);
 				}
 			}
 		}
 
 		public bool NoConnectionGridVisibility
 		{
-			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.ShowNoConnection; }
+			get { return _currentState == XiWrapperShared.InstallViewVisibilityState.NoConnectionGrid; }
 			set
 			{
 				if (value)
 				{
-					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.ShowNoConnection);
+					SetCurrentViewState(XiWrapperShared.InstallViewVisibilityState.NoConnectionGrid);
 				}
 			}
 		}
@@ -1124,7 +1124,7 @@ namespace CustomUI
 		{
 			get
 			{
-				return _currentState != XiWrapperShared.InstallViewVisibilityState.ShowUninstalling
+				return _currentState != XiWrapperShared.InstallViewVisibilityState.UninstallingGrid
 					&& State != InstallState.RollingBack
 					&& State != InstallState.Configuring;
 			}
@@ -1201,16 +1201,16 @@ namespace CustomUI
 						switch (r)
 						{
 							case MessageBoxResult.Yes:
-							result = Result.YES;
+							result = Result.Yes;
 							break;
 						case MessageBoxResult.No:
-							result = Result.NO;
+							result = Result.No;
 							break;
 						case MessageBoxResult.None:
 						case MessageBoxResult.OK:
 						case MessageBoxResult.Cancel:
 						default:
-								result = Result.OK;
+								result = Result.Ok;
 							break;
 					}
 					}
@@ -1567,7 +1567,7 @@ namespace CustomUI
 					result =>
 					{
                         if (onComplete != null)
-                            onComplete(result == Result.YES);
+                            onComplete(result == Result.Yes);
 
                         CustomBootstrapperApplication.Dispatcher.InvokeShutdown();
                     });
@@ -1727,12 +1727,12 @@ namespace CustomUI
 
 				for (var i = 0; i < DbConnect.Xm8State29.DeviceSettings.UsersDeviceSettingsDoc.Count; i++)
 				{
-					foreach (var instanceId in DbConnect.Xm8State29.DeviceSettings.UsersDeviceSettingsDoc[i]
+					foreach (int instanceId in DbConnect.Xm8State29.DeviceSettings.UsersDeviceSettingsDoc[i]
 							.InstancesSynced)
 					{
 						xm8State.SetInstance(instanceId);
 						InstanceSettings.Instance.InstanceId = instanceId;
-						if (DbConnect.Xm8State29.Xm8Tables.Estimate.AnyExist())
+						if (DbConnect.Xm8State29.Xm8Tables.Estimate.AnyExist(null))
 						{
 							return true;
 						}
@@ -1809,7 +1809,7 @@ namespace CustomUI
 						, null, ErrorMessageBoxButtons.YesNo, false,
 						result =>
 						{
-							if (result == Result.YES)
+							if (result == Result.Yes)
 							{
 								_model.PlanAction(LaunchAction.Uninstall);
 							}
@@ -1828,7 +1828,7 @@ namespace CustomUI
 		/// </summary>
 		public void Cancel(bool close)
 		{
-			if (State == InstallState.RollingBack || _currentState == XiWrapperShared.InstallViewVisibilityState.ShowUninstalling)
+			if (State == InstallState.RollingBack || _currentState == XiWrapperShared.InstallViewVisibilityState.UninstallingGrid)
 			{
 			}
 			else if (State == InstallState.Applying)
@@ -1838,7 +1838,7 @@ namespace CustomUI
 					, null, ErrorMessageBoxButtons.YesNo, false,
 					result =>
 					{
-						if (result == Result.YES)
+						if (result == Result.Yes)
 						{
 							_model.LogMessage("Rolling back...");
 
@@ -1930,7 +1930,7 @@ namespace CustomUI
 
 				filePath = Path.Combine(filePath, "CORE", "x.exe");
 				_model.LogMessage(string.Format("Launching Jalterel (Path: {0}) with arguments: {1}", filePath, arguments));
-				XiWrapperShared.XiWrapperUtils.UnBlockJalterelForThisProcess(ref reason);
+				XiWrapperShared.XiWrapperUtils.UnBlockJalterelForThisProcess(out reason);
 
 				return Process.Start(new ProcessStartInfo(filePath, arguments){UseShellExecute = true});
 			}
@@ -1992,7 +1992,7 @@ namespace CustomUI
 			foreach (string languageCode in EnvironmentConfigReader.GetCurrentEnvironmentLanguages())
 			{
 				CultureInfo cultureInfo = CultureInfo.CreateSpecificCulture(languageCode);
-				Languages.Add(cultureInfo.Name, cultureInfo.NativeName.UpperFirst());
+				Languages.Add(cultureInfo.Name, SysString.UpperFirst(cultureInfo.NativeName));
 			}
 			SelectedLanguage = Languages.ContainsKey(currentUiLanguage.Name) ? Languages.FirstOrDefault(item => item.Key == currentUiLanguage.Name) : Languages.FirstOrDefault(item => item.Key == defaultLanguageForEnvironment.Name);
 
@@ -2028,7 +2028,7 @@ namespace CustomUI
 	        }
 	        catch (Exception exception)
 	        {
-		        Log.RecordException(exception, "Exception", true);
+		        Gibraltar.Agent.Log.RecordException(exception, "Exception", true);
 		        OnShowErrorMessage("Error in reading registry.", exception.Message, ErrorMessageBoxButtons.OK, false);
 		        return false;
 	        }
@@ -2088,7 +2088,7 @@ namespace CustomUI
 			});
 
 			// Make sure InternetConnection is installed.
-			IoCContainer.Instance.RegisterAsMultiInstance<INetworkState, INetworkState>(() => { return InternetConnection.Current; });
+			IoCContainer.Instance.RegisterAsMultiInstance<INetworkState, INetworkState>(() => { return InternetConnection.Current as INetworkState; });
 			FactoryManager.PreferenceFactory = new PreferenceFactory();
 			FactoryManager.NetworkConnectionStateFactory = new NetworkConnectionStateFactory();
 			AnalyticsWrapper.SharedInstance = new DesktopAnalyticsWrapper();
@@ -2100,9 +2100,14 @@ namespace CustomUI
         /// Stored proxy credentials are applied before connection checks start, and new credentials
         /// are saved and the connection checked again.
         /// </summary>
+        private InternetConnectionModel _internetConnection;
+
         private void SetupInternetConnection(IXm8State xm8State)
         {
-            InternetConnection.Current = new InternetConnectionModel(DeviceSettings.Instance);
+            // Core.Busi's Current is read-only and typed as its interface: the model is kept here and installed
+            // through the one setter it has.
+            _internetConnection = new InternetConnectionModel(DeviceSettings.Instance);
+            InternetConnection.SetInternetConnectionForTesting(_internetConnection);
 			WebProxyExt.OnProxyCredentialsChanged = credentials =>
 			   {
 
@@ -2110,7 +2115,7 @@ namespace CustomUI
 				   xm8State.CoreTables.GlobalData.AddOrUpdate(null, GlobalDataType.ProxyCredentials, GetProxyCredentialsDoc(credentials));
 
 				   // Re-check the internet connection now that we have some credentials
-				   InternetConnection.Current.CheckInternetConnection();
+				   _internetConnection.CheckInternetConnection();
 			   };
 
 	        XactDoc proxyCredentials;
@@ -2122,26 +2127,27 @@ namespace CustomUI
 				WebProxyExt.ProxyCredentials = new NetworkCredential(proxyCredentialsDoc.UserName, proxyCredentialsDoc.Password, proxyCredentialsDoc.Domain);
 			}
 
-			InternetConnection.Current.ProxyAuthenticationRequired += ProxyRequired;
-			InternetConnection.Current.GetIsForcedOffline = () => { return DeviceSettings.Instance.IsForcedOffline; };
-			InternetConnection.Current.ConnectionEstablished += GotConnection;
-			InternetConnection.Current.ConnectionLost += LostConnection;
+			_internetConnection.ProxyAuthenticationRequired += ProxyRequired;
+			_internetConnection.GetIsForcedOffline = () => { return DeviceSettings.Instance.IsForcedOffline; };
+			_internetConnection.ConnectionEstablished += GotConnection;
+			_internetConnection.ConnectionLost += LostConnection;
 		}
 
 		/// <summary>
 		/// Detaches every handler before disposing, so a late connection event can't change the
-		/// view after the process ends. Safe to call more than once because Current is nulled.
+		/// view after the process ends. Safe to call more than once because the kept model is nulled.
 		/// </summary>
 		void StopCheckingInternet()
 		{
-			if (InternetConnection.Current != null)
+			if (_internetConnection != null)
 			{
-				InternetConnection.Current.ProxyAuthenticationRequired -= ProxyRequired;
-				InternetConnection.Current.GetIsForcedOffline = null;
-				InternetConnection.Current.ConnectionEstablished -= GotConnection;
-				InternetConnection.Current.ConnectionLost -= LostConnection;
-				InternetConnection.Current.Dispose();
-				InternetConnection.Current = null;
+				_internetConnection.ProxyAuthenticationRequired -= ProxyRequired;
+				_internetConnection.GetIsForcedOffline = null;
+				_internetConnection.ConnectionEstablished -= GotConnection;
+				_internetConnection.ConnectionLost -= LostConnection;
+				// Disposes the model and puts Core.Busi's own connection back in its place.
+				InternetConnection.ResetToDefaultConnection();
+				_internetConnection = null;
 			}
 		}
 
@@ -2556,7 +2562,7 @@ namespace CustomUI
 
 		private static void LaunchTrickler()
 		{
-			XWApplications.LaunchTrickler(new MigrationParameters { Uninstall = true }.ToArgumentString());
+			XWApplications.LaunchTrickler(MigrationParameters.ToArgumentString(new MigrationParameters { Uninstall = true }));
 			_lastProgressUpdate = DateTime.Now;
 		}
 

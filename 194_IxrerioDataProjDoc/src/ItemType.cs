@@ -28,5 +28,7 @@ namespace Ixrerio.Data.ProjDoc
 		Estimate = 14,
 		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
 		Line = 15,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		Sketch = 16,
 	}
 }

@@ -129,5 +129,7 @@ namespace Ixrerio.Data.ProjDoc
 		Transmitted,
 		Unavailable,
 		Unknown,
+		// Named by 103 (Ixrerio.MP.ControlCenter: filter chips that stand for no one status), which no version of the enum held; added at the end, no number moved.
+		All,
     }
 }

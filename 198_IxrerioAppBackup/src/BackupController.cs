@@ -1106,11 +1106,12 @@ namespace Ixrerio.App.Backup
         /// <summary>
         /// Turns an absolute path into one relative to a root of stripLength characters. For
         /// example, "C:\src\a\b.txt" with stripLength 6 ("C:\src") gives "a\b.txt". The path must
-        /// be at least stripLength long.
+        /// be at least stripLength long. The separator the system uses is trimmed too (under Mono a
+        /// kept "/" made the name rooted, and Path.Combine put the copy at the file system's root).
         /// </summary>
         private static string GetStrippedName(string fullname, int stripLength)
         {
-            return fullname.Substring(stripLength).TrimStart(new char[] { '\\' });
+            return fullname.Substring(stripLength).TrimStart(new char[] { '\\', Path.DirectorySeparatorChar });
         }
 
         private bool RemoveDirectories(DirectoryInfo[] removeDirs, int stripLength, out string reason)

@@ -4,8 +4,6 @@ namespace Ixrerio.UI.DataGrid
     using System.Windows.Automation.Peers;
     using System.Windows.Controls;
 
-    using Telerik.Windows.Automation.Peers;
-
     public class XactDataGridTextColumn : DataGridTextColumn, VelroFenDataGridColumn
     {
         /// <summary>

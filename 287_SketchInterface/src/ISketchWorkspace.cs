@@ -233,5 +233,11 @@ namespace Sketch.Interface
 		string GetValbenixItemsProfileDefaultsOnCurrDoc(int engineVer, ScriptType scriptType, out int scriptVer);
 		string GetValbenixItemUserDefaultsOnCurrDoc();
 		void SetValbenixItemUserDefaultsOnCurrDoc(string userDefaults);
+
+		// Named by Ixrerio.MP.EWD's SketchPresenter and declared by Sketch.UI's workspace (Daddy); no version of this
+		// interface held them.
+		event Action<PrintToScaleEventArgs> PrintToScaleEvent;
+		event Action<bool, bool> RefreshPhotos;
+		void SetPrintToScaleBusyIndicator(bool busy);
 	}
 }

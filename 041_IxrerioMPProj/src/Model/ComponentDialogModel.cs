@@ -17,7 +17,9 @@ namespace Ixrerio.MP.Proj.Model
 	/// </summary>
 	public class ComponentDialogModel : IModel
 	{
-		public enum DialogType {CmpDlg, MinCmpDlg, LaborCmpDlg, HomeownerLaborCmpDlg};
+		public enum DialogType {CmpDlg, MinCmpDlg, LaborCmpDlg, HomeownerLaborCmpDlg,
+			// Named by 142 (Ixrerio.MP.EWD: the base service charge list's read-only component dialog), which no version of the enum held; added at the end, no number moved.
+			Summary};
 
 		private bool _hasRestorePoint = false;
 		private readonly List<SummaryInfo> _summaryList = new List<SummaryInfo>();

@@ -344,6 +344,8 @@ namespace Ixrerio.MP.Proj.Model
             SRT_IN_LIST = 0,
             SRT_IN_FORM = 1,
             count = 2,
+            // Named by 142 (Ixrerio.MP.EWD: the grouping pad's grouping list), which no version of the enum held; added at the end, no number moved.
+            DoGroupingFlags = 3,
         }
     }
 }

@@ -31,6 +31,9 @@ namespace Ixrerio.MP.Proj.ViewModel
 		// Named by 102 (Ixrerio.UI.PLCompareMerge), which no version of the enum held; added at the end, no number moved.
 		ProfileVisible = 16,
 		// Named by 132 (Ixrerio.UI.ThirdParty: the QuickBooks accounts setup's price list), which no version of the enum held; added at the end, no number moved.
-		SameCompanyPLsOnly = 32
+		SameCompanyPLsOnly = 32,
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
+		ClearDefault = 64,
+		DoNotSortListByCompatibility = 128,
 	}
 }

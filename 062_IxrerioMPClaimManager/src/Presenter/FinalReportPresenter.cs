@@ -19,7 +19,7 @@ using Core.Data;
 
 namespace Ixrerio.MP.ClaimManager.Presenter
 {
-    public class FinalReportPresenter : ClaimManagerPresenter<FinalReportModel, FloodFlag>
+    public class FinalReportPresenter : ClaimManagerPresenter<FinalReportModel, FloodFlag>, Core.Sys.IInspectionPresenter
     {
         /// <summary>
         /// Rule names passed to the required-input check. UpdateFields maps the results back by

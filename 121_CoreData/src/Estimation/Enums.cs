@@ -328,6 +328,12 @@ namespace Core.Data.Estimation
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		[System.ComponentModel.Browsable(false)]
 		All,
+		// Named by 142 (Ixrerio.MP.EWD: the grouping tree and the grouping type picker), which no version of the enum held; added at the end, no number moved.
+		General,
+		Highest,
+		Project,
+		PLACARD,
+		SPhase,
 	}
 
 	/// <summary>
@@ -358,6 +364,9 @@ namespace Core.Data.Estimation
 		EnteredInIXRERIO = 6,
 		// Named by 130, which no version of the enum held; added at the end, no number moved.
 		FromDataTransfer = 7,
+		// Named by 142 (Ixrerio.MP.EWD: the grouping editors), which no version of the enum held; added at the end, no number moved.
+		LevelsOfDetail = 8,
+		SMARTOBJECT = 9,
 	}
 
 	/// <summary>
@@ -427,6 +436,8 @@ namespace Core.Data.Estimation
 		DeprMoral = 12,
 		DeprEcon = 13,
 		PaidIfIncurred = 14,
+		// Named by 142 (Ixrerio.MP.EWD: the unit price editor clears the depreciation), which no version of the enum held; added at the end, no number moved.
+		None = 15,
 	}
 
 	/// <summary>
@@ -589,11 +600,7 @@ namespace Core.Data.Estimation
 		/// <summary>
 		/// The resulting item is a top level grouping node
 		/// </summary>
-		TopLevelHeader,
-		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
-		Declaration,
-		Sketch,
-		Unknown,
+		TopLevelHeader
 	};
 
 	/// <summary>

@@ -17,7 +17,7 @@ namespace Ixrerio.MP.EWD.CompleteProject
         {
             // Completion wins over the other flag: with status Complete and completeAndSendToCloud
             // set, only the complete task runs, and the status argument is not passed on.
-            if ((_newProjectStatus == ProjectStatus.Complete) && _completeAndSendToCloud) 
+            if ((_newProjectStatus == ProjectStatus.Completed) && _completeAndSendToCloud) 
             {
                 EnqueueCompleteTask(projectGuid, instance, userCode); 
                 return;

@@ -4,15 +4,12 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Data.Common.Extension;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.ProjDoc;
 using System;
 using System.Linq;
 using Core.MP.XactNet;
-using Ixrerio.Data.UI.Res;
-using Ixrerio.Data.Appraisal.Res;
 using System.Windows;
 
 namespace Ixrerio.MP.EWD.Model {

@@ -329,11 +329,11 @@ namespace Ixrerio.MP.EWD.Model
 
                     switch (reqStatus.Field)
                     {
-                        case RequiredField.AppraisalReference:
+                        case RequiredField.APP_REFERENCE:
                             ROKErrorText = errorMessage;
                             ROKErrorVisible = reqStatus.InputStatus != RequiredInputStatus.OK;
                             break;
-                        case RequiredField.ClaimValidity:
+                        case RequiredField.APP_CLAIM_VALIDITY:
                             ClaimErrorText = errorMessage;
                             ClaimErrorVisible = reqStatus.InputStatus != RequiredInputStatus.OK;
                             break;
@@ -341,11 +341,11 @@ namespace Ixrerio.MP.EWD.Model
                             SettlementErrorText = errorMessage;
                             SettlementErrorVisible = reqStatus.InputStatus != RequiredInputStatus.OK;
                             break;
-                        case RequiredField.IsAppraisalForAsbestos:
+                        case RequiredField.APP_TEST_FOR_ASBESTOS_REQUIRED:
                             AsbestosErrorText = errorMessage;
                             AsbestosErrorVisible = reqStatus.InputStatus != RequiredInputStatus.OK;
                             break;
-                        case RequiredField.AppraisalInspectionType:
+                        case RequiredField.APP_INSPECTION_TYPE:
                             InspectionTypeErrorText = errorMessage;
                             InspectionTypeErrorVisible = reqStatus.InputStatus != RequiredInputStatus.OK;
                             break;
@@ -429,7 +429,7 @@ namespace Ixrerio.MP.EWD.Model
             MethodOfSettlementItems.Clear();
 
             AsbestosRequiredItems.Clear();
-            for (int i = (int)AppraisalFormDoc.YesNoEnum.Yes; i <= (int)AppraisalFormDoc.YesNoEnum.No; i++)
+            for (int i = (int)AppraisalFormDoc.YesNoEnum.YES; i <= (int)AppraisalFormDoc.YesNoEnum.NO; i++)
             {
                 AsbestosRequiredItems.Add(AppraisalFormDoc.YesNoEnumToDisplay((AppraisalFormDoc.YesNoEnum)i));
             }

@@ -22,9 +22,7 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.Global.Settings;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.MP.Proj.Views;
 
 
 namespace Ixrerio.MP.EWD.Model
@@ -305,15 +303,15 @@ namespace Ixrerio.MP.EWD.Model
         {
             if (division == "L")
             {
-                return ComponentDialogModel.DialogType.Labor;
+                return ComponentDialogModel.DialogType.LaborCmpDlg;
             }
             else if (division == "H")
             {
-                return ComponentDialogModel.DialogType.LaborHomeOwner;
+                return ComponentDialogModel.DialogType.HomeownerLaborCmpDlg;
             }
             else
             {
-                return ComponentDialogModel.DialogType.Normal;
+                return ComponentDialogModel.DialogType.CmpDlg;
             }
         }
 
@@ -379,7 +377,7 @@ namespace Ixrerio.MP.EWD.Model
             int cmpID = selectedRow == null ? -1 : selectedRow.ID;
             CurrentRowChangedHandler handler = CurrentRowChanged;
             if (handler != null)
-                handler(this, new CurrentRowChangedEventArgs(cmpID, ItemType.Component));
+                handler(this, new CurrentRowChangedEventArgs(cmpID, selectedRow == null ? 0 : 1));
         }
 
         private void ErrorHandler(string error)

@@ -62,7 +62,7 @@ namespace Ixrerio.MP.EWD.Model
             RemoveButtons(controllers);
             RemoveOptions(new List<ContextMenuController> { CopyMni, CutMni, DuplicateMni, PasteMni, SelectAllMni, CountMni });
 
-            Flags = SLFlags.ReadOnly2 | SLFlags.PopupDoubleClick;
+            Flags = SLFlags.SL_READ_ONLY | SLFlags.PopupDoubleClick;
         }
     }
 }

@@ -780,7 +780,7 @@ namespace Ixrerio.MP.EWD.Model
 						// e.g. from 500 to 1000 typed earlier, the blur writes "500" to "1000".
 						if (WriteToAuditTrail)
 						{
-							ED.ProjectAuditTrailFromTo(AuditType.Deductible, _lastAuditDeductible.ToString(), deductible.ToString(), Coverage.Name);
+							ED.ProjectAuditTrailFromTo(AuditType.Deductible, _lastAuditDeductible.ToString(), deductible.ToString(), extra1: Coverage.Name);
 							_lastAuditDeductible = deductible;
 						}
 						Coverage.Deductible = deductible;
@@ -788,7 +788,7 @@ namespace Ixrerio.MP.EWD.Model
 					}
 					else if (WriteToAuditTrail)
 					{
-						ED.ProjectAuditTrailFromTo(AuditType.Deductible, _lastAuditDeductible.ToString(), deductible.ToString(), Coverage.Name);
+						ED.ProjectAuditTrailFromTo(AuditType.Deductible, _lastAuditDeductible.ToString(), deductible.ToString(), extra1: Coverage.Name);
 						_lastAuditDeductible = deductible;
 					}
 				}
@@ -799,7 +799,7 @@ namespace Ixrerio.MP.EWD.Model
 
 		private bool SaveApplyTo(int selectedIndex)
 		{
-			if (ED.Xm8State.IsAvailable(AvailableEnum.CovApplyTo))
+			if (ED.Xm8State.IsAvailable(AvailableEnum.CoverageApplyTo))
 			{
 				switch (selectedIndex)
 				{
@@ -810,7 +810,7 @@ namespace Ixrerio.MP.EWD.Model
 						Coverage.ApplyTo = CovApplyTo.Contents;
 						break;
 					case 2:
-						Coverage.ApplyTo = CovApplyTo.Both;
+						Coverage.ApplyTo = CovApplyTo.BOTH;
 						break;
 				}
 				_applyToSelectedIndex = selectedIndex;
@@ -846,7 +846,7 @@ namespace Ixrerio.MP.EWD.Model
 				{
 					if (WriteToAuditTrail)
 					{
-						ED.ProjectAuditTrailFromTo(AuditType.Factor, _lastAuditFactor.ToString(), factor.ToString(), Coverage.Name);
+						ED.ProjectAuditTrailFromTo(AuditType.Factor, _lastAuditFactor.ToString(), factor.ToString(), extra1: Coverage.Name);
 						_lastAuditFactor = factor;
 					}
 					Coverage.Factor = factor;
@@ -857,7 +857,7 @@ namespace Ixrerio.MP.EWD.Model
 				{
 					if (WriteToAuditTrail)
 					{
-						ED.ProjectAuditTrailFromTo(AuditType.Factor, _lastAuditFactor.ToString(), factor.ToString(), Coverage.Name);
+						ED.ProjectAuditTrailFromTo(AuditType.Factor, _lastAuditFactor.ToString(), factor.ToString(), extra1: Coverage.Name);
 						_lastAuditFactor = factor;
 					}
 				}
@@ -871,7 +871,7 @@ namespace Ixrerio.MP.EWD.Model
 			if (SysMath.CompareDoubles(Coverage.ReserveAmount, reserveAmount) != 0)
 			{
 				Coverage.ReserveAmount = reserveAmount;
-				Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.OpAdmCovReserveEdit);
+				Core.Data.UsageCounts.Current.IncrementUsage(Core.Data.UsageCounts.Xm8Features.EstCoverageReserve);
 				return true;
 			}
 			else
@@ -1025,9 +1025,9 @@ namespace Ixrerio.MP.EWD.Model
 
 		private void CoverageSLActionClick()
 		{
-			IProfileLists coverageProfiles = ED.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(ProfileListType.Coverages);
-			CoverageSLModel modelCoverageSL = new CoverageSLModel(ED, ED.Xm8State, ProfileListType.Coverages, coverageProfiles,
-			                                                       Coverage.Name);
+			IProfileLists coverageProfiles = ED.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(ProfileListType.Coverage);
+			CoverageSLModel modelCoverageSL = new CoverageSLModel(ED, ED.Xm8State, ProfileListType.Coverage, coverageProfiles,
+			                                                       Coverage.Name, Core.MP.Model.SmartListModel.SLFlags.SL_NONE);
 
 			modelCoverageSL.CoverageToSetSite = Coverage.Site;
 			CoverageSLPresenter presCoverageSL = new CoverageSLPresenter(modelCoverageSL);

@@ -118,7 +118,7 @@ namespace Ixrerio.MP.EWD.Model
             switch (_trItem.DeprecType) {
                 // Deprec holds a percentage here. It goes through the same cap and threshold
                 // checks as the age-based percentage.
-                case Core.Data.Estimation.DeprecType.ItemAmount: {
+                case Core.Data.Estimation.DeprecType.Percent: {
                         GetItemsAndBase(epc, epd);
                         percent = _trItem.Deprec;
                         SetMaxDeprec(epc, epd, percent);
@@ -126,7 +126,7 @@ namespace Ixrerio.MP.EWD.Model
                     }
                 // Deprec holds a fixed amount here, so it is shown as currency. No base,
                 // percentage or cap is computed.
-                case Core.Data.Estimation.DeprecType.PercentAmount: {
+                case Core.Data.Estimation.DeprecType.Amount: {
                         DepreciationTotal = RS.EWD2_DEPRECIATION + ":";
                         IntermediateTotalValue = _trItem.Deprec.ToString("c2");
                         PercentageVisible = false;

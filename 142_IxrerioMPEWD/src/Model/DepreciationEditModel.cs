@@ -337,7 +337,7 @@ namespace Ixrerio.MP.EWD.Model
             if (IsSummary)
             {
                 if (_estData.Get(_transferItemDoc.RefSumItemID, out sumDoc)
-                    && _estData.IsSummaryItemUpgradedOrUpgrade(_estData.EstItemsGroupMarks, sumDoc.ID)
+                    && _estData.IsSummaryItemUpgradedOrUpgrade(_estData.EstItemsGroupMarks, sumDoc.ID, false)
                     && _transferItemDoc.Availability == ItemAvailabilityType.Optional
                     )
                 {

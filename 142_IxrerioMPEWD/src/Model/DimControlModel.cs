@@ -5,7 +5,6 @@ using Core.Data;
 using Core.Data.Estimation;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
-using Core.MP.Misc;
 using Core.MP.Model;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;
@@ -475,7 +474,7 @@ namespace Ixrerio.MP.EWD.Model
                 if (_currentGroup.Count == 0    //no child grps
                     && _currentGroup.ID != ED.RootGrpID)    //not main
                 {
-                    if (grp.Source == GroupingSource.NonSketch && grp.Type == GroupingType.SPhase)
+                    if (grp.Source == GroupingSource.List && grp.Type == GroupingType.SPhase)
                     {
                         result = DimTypeShowing.Header;
                     }
@@ -838,7 +837,7 @@ namespace Ixrerio.MP.EWD.Model
         /// <param name="messageBoxModel"> Confirmation dialog</param>
         private void HandleYesNoQuestionDeleteSubrooms(Result result, MessageBoxModel messageBoxModel)
         {
-            if (Result.YesSelected != result)
+            if (Result.Yes != result)
                 return;
 
             //need to know which to delete

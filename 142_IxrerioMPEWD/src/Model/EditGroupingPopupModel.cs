@@ -29,7 +29,7 @@ namespace Ixrerio.MP.EWD.Model
         /// load and must stay index-aligned.
         /// </summary>
         private readonly List<int> _docs = new List<int>();
-        private readonly List<long> _ids = new List<long>();
+        private readonly List<Sketch.CoreEnumerations.SktID> _ids = new List<Sketch.CoreEnumerations.SktID>();
         private readonly List<string> _names = new List<string>();
         /// <summary>
         /// Serializes the image loads so two loads never run at once.
@@ -492,7 +492,7 @@ namespace Ixrerio.MP.EWD.Model
         /// </summary>
         private void SetSketchDimLabel()
         {
-            if (_grpDoc.Source == GroupingSource.SKETCH)
+            if (_grpDoc.Source == GroupingSource.Sketch)
             {
                 this.SketchDimHeader = RS.SKETCH;
 
@@ -520,7 +520,7 @@ namespace Ixrerio.MP.EWD.Model
         /// </summary>
         private void GoToSketchDim()
         {
-            if (this._grpDoc != null && this._grpDoc.Source == GroupingSource.SKETCH)
+            if (this._grpDoc != null && this._grpDoc.Source == GroupingSource.Sketch)
             {
                 this.GoToSketch();
             }

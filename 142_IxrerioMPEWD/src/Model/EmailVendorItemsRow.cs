@@ -30,7 +30,7 @@ namespace Ixrerio.MP.EWD.Model
             _group = groupName;
             // The price is computed once at construction with the estimate's unit-price decimal
             // places, so later edits to the item are not reflected in RCV.
-            _price = _item.GetUnitPrice(_item.Act, estData.GetUnitPriceDecPlaces());
+            _price = _item.GetUnitPrice(_item.Act, estData.QuickLookup.UnitPriceDecPlaces);
         }
 
         public bool IsChecked
@@ -51,7 +51,7 @@ namespace Ixrerio.MP.EWD.Model
         public string Group => _group;
         public string Description => _item.Desc;
         public double RCV => _price;
-        public string Vendor => _item.GetVendorForEmail();
+        public string Vendor => _item.Vendor;
         public TransferItemDoc TransferItem => _item;
 
         public event PropertyChangedEventHandler PropertyChanged;

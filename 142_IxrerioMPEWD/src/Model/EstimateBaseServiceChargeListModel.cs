@@ -141,7 +141,7 @@ namespace Ixrerio.MP.EWD.Model
                     plComponent = new TransferLaborComponentDoc();
                     if (this.EdPL.PriceListAvailable &&
                         plComponent.FillFromPL(this.EdPL.PL, component.Div, component.Code,
-                            LaborEfficienciesType.Fixed) == ErrorStatus.None)
+                            LaborEfficienciesType.Fixed) == ErrorStatus.Success)
                     {
                         if (plComponent.BSCQty != component.BscQty)
                         {

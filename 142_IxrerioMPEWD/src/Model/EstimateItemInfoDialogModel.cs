@@ -18,7 +18,7 @@ namespace Ixrerio.MP.EWD.Model
         internal IXm8State Xm8State => EDPL.ED.Xm8State;
 
         [NotNull]
-        internal EDPL.EDPL EDPL { get; private set; }
+        internal EDPL EDPL { get; private set; }
 
         [NotNull]
         internal TransferItemDoc TransferItem { get; private set; }
@@ -65,7 +65,7 @@ namespace Ixrerio.MP.EWD.Model
         /// <summary>
         /// The EstimateItemInfoDialogModel is the model for the UI and is where any business logic should go.
         /// </summary>
-        public EstimateItemInfoDialogModel([NotNull] TransferItemDoc transferItemDoc, [NotNull] EDPL.EDPL edpl)
+        public EstimateItemInfoDialogModel([NotNull] TransferItemDoc transferItemDoc, [NotNull] EDPL edpl)
         {
             // EDPL must be set first, because Xm8State, used for PriceAttributes below, reads
             // through it.

@@ -2,7 +2,6 @@ using System.Diagnostics.CodeAnalysis;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Res;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
@@ -51,7 +50,7 @@ namespace Ixrerio.MP.EWD.Model
             this.IsReadOnly = estDataPriceList.ED.IsReadOnlyStatus();
             this.UseExpressView = useExpressView;
 
-            var flags = isReadOnly ? LinFlags.View : LinFlags.New;
+            var flags = isReadOnly ? LinFlags.READONLY : LinFlags.NONE;
             // Group marks are turned on only when there is more than one mark.
             var hasGroupMarks = estDataPriceList.ED.EstItemsGroupMarks.Count > 1;
             if (hasGroupMarks)
@@ -70,7 +69,7 @@ namespace Ixrerio.MP.EWD.Model
         {
             this.LineItemData = new LineItemData(this.EstDataPriceList);
             this.LineItemData.Flags = flags;
-            this.LineItemData.ItemEditMode = EditMode.Add;
+            this.LineItemData.ItemEditMode = EditMode.Insert;
             this.LineItemData.StartingTransferItem = transferItemDoc;
             this.LineItemData.TransferItem = this.LineItemData.StartingTransferItem.Clone();
             this.LineItemData.GroupMarks = new GroupMarks(this.EstDataPriceList.ED.EstItemsGroupMarks);

@@ -150,8 +150,8 @@ namespace Ixrerio.MP.EWD.Model
             [NotNull] SuppEventDivDoc sptDiv, string laborCode,
             [NotNull]IList<EstimateSupportingEventListItem> items)
         {
-            var item = sptDiv.GetFirst();
-            if (item != null)
+            SuppEventDoc item;
+            if (sptDiv.GetFirst(out item))
             {
                 // The division is read from the first event and used for every event in this list.
                 var division = item.Div;

@@ -25,16 +25,9 @@
  using Ixrerio.Interface.ITables;
  using Ixrerio.MP.EWD.Model.Messages;
  using Ixrerio.MP.EWD.Presenter;
- using Ixrerio.MP.EWD.View;
  using Ixrerio.MP.Proj.Model.Dim;
  using Ixrerio.MP.Proj.Presenter.Dim;
- using Ixrerio.MP.Proj.View.Dim;
- using Ixrerio.MP.EWD.Controls;
  using Ixrerio.MP.EWD.Model.XactContents.Messages;
- using AuditHelper = Ixrerio.Busi.PaymentTracker.AuditHelper;
- using ControlLib.ControlValidation;
- using Core.MP.Controls;
- using Core.Sys.SmartObjects;
  using Sketch.Interface;
  using Ixrerio.MP.EWD.Model.LinHelpers;
  using Ixrerio.MP.EWD.ViewModel;
@@ -1302,7 +1295,7 @@ namespace Ixrerio.MP.EWD.Model
                 CoverageID = item.CoverageID,
                 SubcoverageID = item.SubcoverageID,
                 // its always created manually
-                Source = GroupingSource.Manual
+                Source = GroupingSource.User
             };
 
             return grouping;
@@ -2047,7 +2040,7 @@ namespace Ixrerio.MP.EWD.Model
             {
                 if (this.ED.UIExchange != null)
                 {
-                    this.ED.UIExchange.Refresh(CommunicateMessage.UpdateUnit, newItemIDs.ToList());
+                    this.ED.UIExchange.Refresh(CommunicateMessage.UpdateUnit, newItemIDs.Select(id => (object)id).ToArray());
                 }
 
                 this.Messenger.Send(new XCRefreshMessage(true, newItemIDs.ToArray()));
@@ -2651,7 +2644,7 @@ namespace Ixrerio.MP.EWD.Model
                             {
                                 break;
                             }
-                        } while (items.GetNext(item, ref item));
+                        } while (items.GetNext(item, out item));
                     }
                 }
             }
@@ -2886,7 +2879,7 @@ namespace Ixrerio.MP.EWD.Model
                     {
                         return this.ED.GetDisplayLinItemCheckForError(item);
                     }
-                    grpDoc.Items.GetNext(item, ref item);
+                    grpDoc.Items.GetNext(item, out item);
                 }
             }
             return null;
@@ -2913,14 +2906,14 @@ namespace Ixrerio.MP.EWD.Model
                 while (item != null)
                 {
                     TransferItemDoc tdoc = this.ED.GetDisplayLinItemCheckForError(item);
-                    if (tdoc.Type == ItemType.Item
+                    if (tdoc.Type == Jalterel.Core.Project.TransferItemType.Item
                         && tdoc.Sel.Equals(selection)
                         && tdoc.Cat.Equals(category)
                         && options.ItemFitsFilter(tdoc))
                     {
                         return true;
                     }
-                    grpDoc.Items.GetNext(item, ref item);
+                    grpDoc.Items.GetNext(item, out item);
                 }
             }
             return false;

@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 using System.Windows.Threading;
 using Core.Data.Estimation;
 using Core.Sys;
-using GroupingControlModel;
+using static Ixrerio.MP.EWD.Model.GroupingControlModel;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
@@ -251,7 +251,7 @@ namespace Ixrerio.MP.EWD.Model
 					TransferItemDoc transferItemDoc = ED.GetDisplayLinItemCheckForError(itemDoc);
                     // Only entries of type Item count; other line types are not counted in either
                     // total.
-                    if (transferItemDoc.Type == ItemType.Item)
+                    if (transferItemDoc.Type == Jalterel.Core.Project.TransferItemType.Item)
 					{
 						_realItems++;
 						if (filterOptions.ItemFitsFilter(transferItemDoc))
@@ -262,7 +262,7 @@ namespace Ixrerio.MP.EWD.Model
 
 					// GetNext writes the following item into itemDoc; the loop ends when it comes
 					// back null.
-					groupingDoc.Items.GetNext(itemDoc, ref itemDoc);
+					groupingDoc.Items.GetNext(itemDoc, out itemDoc);
 				}
 
 				_displayCount = count;
@@ -347,7 +347,7 @@ namespace Ixrerio.MP.EWD.Model
 			// to the dispatcher.
 			if (Dispatcher.CheckAccess())
 			{
-				RunAction(action);
+				SysAction.RunAction(action);
 			}
 			else
 			{

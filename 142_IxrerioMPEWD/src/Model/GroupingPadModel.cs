@@ -13,10 +13,8 @@ using Ixrerio.MP.Global.Model;
 using Core.Sys;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.UTables;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Ixrerio.Data._UDTes;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Busi.ProjReprice;
 
@@ -805,8 +803,8 @@ namespace Ixrerio.MP.EWD.Model
       SmartListModel.SLFlags flags = 0;
       if (_readOnly)
         {
-        flags |= SmartListModel.SLFlags.NoNew;
-        flags |= SmartListModel.SLFlags.Read_Only;
+        flags |= SmartListModel.SLFlags.SL_NO_ADD;
+        flags |= SmartListModel.SLFlags.SL_READ_ONLY;
         flags |= SmartListModel.SLFlags.No_Preview;
         }
       // Adding allows several groupings to be picked at once.
@@ -1178,7 +1176,7 @@ namespace Ixrerio.MP.EWD.Model
           do
             {
             var item = TransferItemDoc.Create();
-            if (item.GetFromLinObj(_estData, itemDoc) == ErrorStatus.None)
+            if (item.GetFromLinObj(_estData, itemDoc) == ErrorStatus.Success)
               {
               if (lookupCoverage && _estData.PriceListAvailable && cds != null)
                 {

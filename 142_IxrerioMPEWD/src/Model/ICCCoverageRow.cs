@@ -8,6 +8,9 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ClaimDoc;
 using Ixrerio.Data.ProjDoc;
 
+// No caller; written against another version of FloodCoverageRow (ICoverageDoc, isStructural, a protected
+// _isReadOnly, lambda OnChange), which this tree does not hold.
+#if false
 namespace Ixrerio.MP.EWD.Model
 {
     /// <summary>
@@ -104,3 +107,4 @@ namespace Ixrerio.MP.EWD.Model
 
     }
 }
+#endif

@@ -143,7 +143,7 @@ namespace Ixrerio.MP.EWD.Model
                 // Thumbnail task
                 GetAttachmentBytes.Invoke(
                     this.ImageDocId,
-                    AttachmentType.AtThumbnail,
+                    AttachmentType.THUMBNAIL,
                     (thumbnailBytes) =>
                     {
                         // A stored thumbnail that is missing or too short falls back to generating
@@ -153,7 +153,7 @@ namespace Ixrerio.MP.EWD.Model
                             // Image Task
                             GetAttachmentBytes.Invoke(
                                 this.ImageDocId,
-                                AttachmentType.AtImage,
+                                AttachmentType.IMAGE,
                                 (imageBytes) =>
                                 {
                                     if (imageBytes != null && imageBytes.Length > 0)
@@ -169,7 +169,7 @@ namespace Ixrerio.MP.EWD.Model
 
                                             // Saves the generated thumbnail back, so later loads
                                             // find it directly.
-                                            SetAttachmentBytes?.Invoke(ImageDocId, thumbBytes, AttachmentType.AtThumbnail);
+                                            SetAttachmentBytes?.Invoke(ImageDocId, thumbBytes, AttachmentType.THUMBNAIL);
 
                                             IsInitialized = true;
                                         }));

@@ -59,7 +59,7 @@ namespace Ixrerio.MP.EWD.Model
             var newCalc = Quantity.ToString();
 
             // If evaluation fails, nothing changes, including unit cost.
-            if (_ed.EvaluateCalculationAndFormula(null, Item, newCalc, Item.RefGrpID, Item.RefItemID, out outValue, out outMeasFormula, false, true, out message))
+            if (_ed.EvaluateCalculationAndFormula(null, Item, newCalc, Item.RefGrpID, Item.RefItemID, out outValue, out outMeasFormula, false, true, out message, false))
             {
                 Item.Qty = outValue;
                 Item.Calc = newCalc;

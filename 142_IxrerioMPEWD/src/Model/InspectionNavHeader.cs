@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Core.MP.Printing;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Data.PLDoc;
-using Ixrerio.Data.MP;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.ProjPLShared.Model;
 using Ixrerio.Busi.EDPL;
@@ -48,7 +46,7 @@ namespace Ixrerio.MP.EWD.Model {
       continue;
      }
 
-     if (nodeStatus == ProjMasterInspectDataNew.InspStatus.Warning && status == ProjMasterInspectDataNew.InspStatus.NoViolations) {
+     if (nodeStatus == ProjMasterInspectDataNew.InspStatus.WarningOrByPassed && status == ProjMasterInspectDataNew.InspStatus.NoViolations) {
       status = nodeStatus;
       continue;
      }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 using Core.Data;
-using Core.MP.Clipboard;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;

@@ -8,11 +8,11 @@ namespace Ixrerio.MP.EWD.Model {
   const string INVALID = "/Core.UI;component/items/InValid.png";
   const string WARNING = "/Core.UI;component/items/warning.png";
   ProjMasterInspectDataNew.InspStatus _status;
-  public InspectionNodeController(string name, string header) : base(name, header) { }
+  public InspectionNodeController(string name, string header) : base(name, header, null) { }
 
-  public InspectionNodeController(string name, string header, Action onCommand) : base(name, header, onCommand) { }
+  public InspectionNodeController(string name, string header, Action onCommand) : base(name, header, onCommand, null) { }
 
-  public InspectionNodeController(string name, string header, Action<object> onCommand, object commandParam) : base(name, header, onCommand, commandParam) { }
+  public InspectionNodeController(string name, string header, Action<object> onCommand, object commandParam) : base(name, header, onCommand, commandParam, null) { }
 
   public virtual ProjMasterInspectDataNew.InspStatus Status {
    get { return _status; }
@@ -38,7 +38,7 @@ namespace Ixrerio.MP.EWD.Model {
        return INVALID;
       }
 
-     case ProjMasterInspectDataNew.InspStatus.Warning: {
+     case ProjMasterInspectDataNew.InspStatus.WarningOrByPassed: {
        return WARNING;
       }
      // Any unlisted status shows the valid icon.

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using Core.Busi.Res;
 using Core.MP.Model;
 using Core.MP.ViewModel;
 using Core.Rpt.Data;
@@ -12,18 +11,12 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
 using Ixrerio.Data;
-using Ixrerio.Data.CodeTable;
-using Ixrerio.Data.Distributables;
-using Ixrerio.Data.MP;
-using Ixrerio.Data.Monetary;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.ViewModel;
 using Ixrerio.MP.ProjPLShared.Model;
-using Ixrerio.MP.QualityReview.Model.Coverages;
 using Core.MP.XactNet;
 using Core.Data;
-using Core.MP.Printing;
 using Core.Interface.ITables;
 
 namespace Ixrerio.MP.EWD.Model {

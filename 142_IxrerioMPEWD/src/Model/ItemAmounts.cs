@@ -327,7 +327,7 @@ namespace Ixrerio.MP.EWD.Model
         private void Init()
         {
             // Ignore "Excluded" item functionality for now
-            IsExcludedItem = _trItem.Availability == Data.Estimation.ItemAvailabilityType.Excluded;
+            IsExcludedItem = _trItem.Availability == Core.Data.Estimation.ItemAvailabilityType.Excluded;
 
             string priceNote;
             _trItem.GetUnitPrice(_trItem.Act, out priceNote, _estData.QuickLookup.UnitPriceDecPlaces);
@@ -415,7 +415,7 @@ namespace Ixrerio.MP.EWD.Model
 
             // Method R shows overhead and profit as two lines; M and U use only the first line, so
             // line two is forced hidden whatever its total.
-            if (epc.Addons.Method == AddonsMethod.R)
+            if (epc.Addons.Method == AddonsMethod.OP)
             {
                 this.AddonsOneText = RS.AUDIT_OVERHEAD;
                 this.AddonsOneBase = exAddonsBase1.ToString("n2");
@@ -425,7 +425,7 @@ namespace Ixrerio.MP.EWD.Model
                 this.AddonsTwoBase = exAddonsBase2.ToString("n2");
                 this.AddonsTwoPercent = epc.Addons.ProfitPercent.ToString("n2") + PERCENT_SIGN;
             }
-            else if (epc.Addons.Method == AddonsMethod.M)
+            else if (epc.Addons.Method == AddonsMethod.Margin)
             {
                 this.AddonsOneText = RS.AUDIT_MARGIN;
                 this.AddonsOneBase = exAddonsBase1.ToString("n2");
@@ -434,7 +434,7 @@ namespace Ixrerio.MP.EWD.Model
                 this.AddonsTwoText = "";
                 this.AddonsTwoVisible = false;
             }
-            else if (epc.Addons.Method == AddonsMethod.U)
+            else if (epc.Addons.Method == AddonsMethod.Markup)
             {
                 this.AddonsOneText = RS.AUDIT_MARKUP;
                 this.AddonsOneBase = exAddonsBase1.ToString("n2");
@@ -460,13 +460,13 @@ namespace Ixrerio.MP.EWD.Model
                 int numTaxes = extendedPriceData.NumTaxes;
                 for (int i = 0; i < numTaxes; i++)
                 {
-                    var tax = extendedPriceData.GetTax(ExtendedPriceData.TaxType.Total, i);
+                    var tax = extendedPriceData.GetTax(ExtendedPriceData.TaxType.TaxTotal, i);
                     salesTax = _estData.Prm.SalesTaxes[i];
 
                     // check if salesTax is null to exclude invalid dropped entries
                     if (salesTax != null && !SysMath.IsZero(tax))
                     {
-                        taxBase = extendedPriceData.GetTaxBase(ExtendedPriceData.TaxType.Total, i);
+                        taxBase = extendedPriceData.GetTaxBase(ExtendedPriceData.TaxType.TaxTotal, i);
                         taxRate = salesTax.Rate;
 
                         TaxItemModels.Add(new TaxItemControlModel(salesTax.Type, taxBase.ToString("n2"), taxRate.ToString("n3") + PERCENT_SIGN, tax.ToString("c2")));

@@ -14,7 +14,7 @@ namespace Ixrerio.MP.EWD.Model
         #region Properties
         public IList<string> ItemOptions {get; private set;}
 
-        public List<OptionData> ItemOptionsData {get; private set;}
+        public List<IOptionData> ItemOptionsData {get; private set;}
 
         public string Act {get; set; }
 
@@ -32,7 +32,7 @@ namespace Ixrerio.MP.EWD.Model
         /// ItemOptions must hold at least one entry; Initialize reads the first one immediately and
         /// merges the rest into MainDictionary.
         /// </summary>
-        public ItemPropertiesModel(IList<string> itemOptions, List<OptionData> itemOptionsData, string act, string sku, bool isReadOnly, bool useMetric, Translator translator)
+        public ItemPropertiesModel(IList<string> itemOptions, List<IOptionData> itemOptionsData, string act, string sku, bool isReadOnly, bool useMetric, Translator translator)
         {
             ItemOptions = itemOptions;
             ItemOptionsData = itemOptionsData;

@@ -185,7 +185,7 @@ namespace Ixrerio.MP.EWD.Model
                 // The sample type starts at the enum default and is passed by ref, so it keeps
                 // that value unless the lookup overwrites it.
                 LANNERAItemSampleType lanneraSampleType = default(LANNERAItemSampleType);
-                EstData.GetLanneraItemSampleType(ref lanneraSampleType, sumItemDoc.SketchClass, sumItemDoc.SketchGroup);
+                EstData.GetLanneraItemSampleType(out lanneraSampleType, sumItemDoc.SketchClass, sumItemDoc.SketchGroup);
 
                 var lanneraModel = new LanneraSampleItemModel(EstData, sumItemDoc, lanneraSampleType);
                 LanneraSampleItems.Add(lanneraModel);

@@ -1,11 +1,6 @@
 using Core.Data.Estimation;
-using Core.Data.XCPrice.Large;
 using Core.Interface.ITables;
-using Core.MP.Event;
 using Core.MP.Model;
-using Core.MP.ReviewForm;
-using Core.MP.XactNet.Queue;
-using Core.MP.XactNet.Queue.Data;
 using Core.Sys;
 using System;
 using System.Collections.Generic;
@@ -16,9 +11,6 @@ using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Ixrerio.Logic.Busi.Manager;
-using Ixrerio.Logic.Busi.Transfer;
-using EstimationItemType = Core.Data.Estimation.ItemType;
 using ProjItemType = Ixrerio.Data.ProjDoc.ItemType;
 
 namespace Ixrerio.MP.EWD.Model
@@ -712,7 +704,7 @@ namespace Ixrerio.MP.EWD.Model
                     // Walks back through earlier siblings to the first one that isn't attached, so
                     // the note takes the availability of its anchoring item. If there is none, the
                     // default stays.
-                    while (item.GetPrevSibling(ref item))
+                    while (item.GetPrevSibling(out item))
                     {
                         if (!item.Attached)
                         {
@@ -754,9 +746,9 @@ namespace Ixrerio.MP.EWD.Model
 
         #region Fields
 
-        private const EstimationItemType NoteItemType = (EstimationItemType)1;
-        private const EstimationItemType ImageItemType = (EstimationItemType)2;
-        private const EstimationItemType SoundItemType = (EstimationItemType)3;
+        private const Jalterel.Core.Project.TransferItemType NoteItemType = Jalterel.Core.Project.TransferItemType.Note;
+        private const Jalterel.Core.Project.TransferItemType ImageItemType = Jalterel.Core.Project.TransferItemType.Image;
+        private const Jalterel.Core.Project.TransferItemType SoundItemType = Jalterel.Core.Project.TransferItemType.Sound;
         private const ProjItemType LineItemType = (ProjItemType)1;
         private const AvailableEnum InternalNoteAvailable = (AvailableEnum)198;
         private const AvailableEnum CoverageAvailable = (AvailableEnum)95;

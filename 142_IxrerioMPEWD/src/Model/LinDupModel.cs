@@ -7,16 +7,8 @@ using Ixrerio.Data.Res;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Logic.Busi.Transfer;
-using Ixrerio.Logic.Busi.Manager.Selection;
 using System.Windows;
 using Core.Interface.ITables;
-using Core.MP.XactNet.Queue;
-using Core.MP.XactNet.Queue.Data;
-using Ixrerio.Source.Module;
-using Ixrerio.Logic.Busi.Manager;
-using Core.MP.ReviewForm;
-using Core.Data.XCPrice.Large;
 
 namespace Ixrerio.MP.EWD.Model
 {

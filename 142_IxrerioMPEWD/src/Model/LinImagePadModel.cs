@@ -11,7 +11,6 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ClaimDoc;
-using Ixrerio.Data.Estimation;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
@@ -209,7 +208,7 @@ namespace Ixrerio.MP.EWD.Model
         {
             var imageDoc = new ItemImageDoc();
 
-            if (_trItem.Type == ItemType.Digital_Image)
+            if (_trItem.Type == Jalterel.Core.Project.TransferItemType.Image)
                 imageDoc = _trItem.ItemImage;
 
             imageDoc.Type = ImageNameText;
@@ -323,7 +322,7 @@ namespace Ixrerio.MP.EWD.Model
                 SaveData();
                 if (null != AcceptItem)
                     AcceptItem(false, _trItem);
-                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.EWD_Line_Item_Image, _profileCode);
+                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.LinAttachmentImg, _profileCode);
             }
             else
             {
@@ -365,7 +364,7 @@ namespace Ixrerio.MP.EWD.Model
 				_trItem.ItemImage.Image = bitmaps[0];
                 RotateBtnVisible = false;
                 FullImageBtnVisible = false;
-                if (_trItem.Type == ItemType.Digital_Image)
+                if (_trItem.Type == Jalterel.Core.Project.TransferItemType.Image)
                 {
                     var imageDoc = _trItem.ItemImage;
 
@@ -537,7 +536,7 @@ namespace Ixrerio.MP.EWD.Model
                 return;
             var imageDoc = new ItemImageDoc();
 
-            if (_trItem.Type == ItemType.Digital_Image)
+            if (_trItem.Type == Jalterel.Core.Project.TransferItemType.Image)
                 imageDoc = _trItem.ItemImage;
 
             var image = new FullImageModel

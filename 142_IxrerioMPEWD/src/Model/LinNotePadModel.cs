@@ -1,9 +1,7 @@
 using System;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.ProductConfiguration;
 using Core.Interface.ITables;
-using Core.Interface.IUI;
 using Core.MP.Model;
 using Core.MP.Model.UI.Extended;
 using Core.MP.Presenter.UI.Extended;
@@ -12,9 +10,9 @@ using Core.Sys;
 using Core.Sys.ButtonControllers;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Data.Estimation;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 namespace Ixrerio.MP.EWD.Model
 {
@@ -200,7 +198,7 @@ namespace Ixrerio.MP.EWD.Model
             _trItem.ItemNote.Text = content;
             if (null != AcceptItem)
                 AcceptItem(_acceptAnyway, _trItem);
-            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.EWD_Line_Item_Note, _xm8State.ProfileCode);
+            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.LinAttachmentNote, _xm8State.ProfileCode);
         }
 
         public void CancelClicked()

@@ -144,7 +144,7 @@ namespace Ixrerio.MP.EWD.Model
             ItemSoundDoc itemSoundDoc = new ItemSoundDoc();
 
             // Copy the existing sound doc
-            if (_trItem.Type == Core.Data.Estimation.ItemType.SOUND)
+            if (_trItem.Type == Jalterel.Core.Project.TransferItemType.Sound)
                 itemSoundDoc.Assign(_trItem.ItemSound);
                
             // Just file date back in
@@ -240,7 +240,7 @@ namespace Ixrerio.MP.EWD.Model
 
                 // Usage is counted only after a successful accept, not on a failed validation or
                 // missing sound.
-                Core.Data.UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.SoundCaption, _xm8State.ProfileCode);
+                Core.Data.UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.LinAttachmentSound, _xm8State.ProfileCode);
             }
             else
             {
@@ -261,7 +261,7 @@ namespace Ixrerio.MP.EWD.Model
             ItemSoundDoc itemSoundDoc = new ItemSoundDoc();
 
             // Copy the existing sound doc
-            if (_trItem.Type == Core.Data.Estimation.ItemType.SOUND)
+            if (_trItem.Type == Jalterel.Core.Project.TransferItemType.Sound)
                 itemSoundDoc.Assign(_trItem.ItemSound);
 
             itemSoundDoc.Sound = sound;
@@ -297,7 +297,7 @@ namespace Ixrerio.MP.EWD.Model
                 FileStream fs = new FileStream(filename, FileMode.CreateNew);
                 fs.Write(itemSoundDoc.Sound, 0, itemSoundDoc.Sound.Length);
                 fs.Close();
-                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.SoundCaptionPlay);
+                UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.LinAttachmentSoundPlay);
             }
             else
                 SafeWarningMessageCall(RS.EWD2_NO_SOUND);

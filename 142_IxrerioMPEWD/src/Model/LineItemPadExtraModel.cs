@@ -224,7 +224,7 @@ namespace Ixrerio.MP.EWD.Model
             if (items.Count > 0)
             {
                 // The callback runs regardless of the success value.
-                _xm8State.CoreTables.InstanceData.UpdateAllAsync(InstanceDataType.Tags, items, success => SysAction.RunAction(onTagCacheSaved));
+                _xm8State.CoreTables.InstanceData.UpdateAllAsync(InstanceDataType.TagData, items, success => SysAction.RunAction(onTagCacheSaved));
             }
             else
             {
@@ -255,7 +255,7 @@ namespace Ixrerio.MP.EWD.Model
             // names can appear here while _tagDocs keeps only the first.
             var temp = new ObservableCollection<Tag>(_trItem.Tags);
 
-            this._xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Tags, true, (items) =>
+            this._xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, (items) =>
             {
                 // On a null result the flags stay set, so UpdateInProgress stays true and queued
                 // callbacks never run.

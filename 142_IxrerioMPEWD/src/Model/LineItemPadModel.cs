@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using Core.Interface.ITables;
+using Ixrerio.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
@@ -54,7 +55,7 @@ namespace Ixrerio.MP.EWD.Model
         internal void ResetGenItem()
         {
             LineItemData.ResetTransferItemDoc();
-            if (Mode == EditMode.Edit)
+            if (Mode == EditMode.Modify)
             {
                 TransferItem.ImageURL = OldTransferItem.ImageURL;
                 TransferItem.RefItemID = OldTransferItem.RefItemID;
@@ -384,7 +385,7 @@ namespace Ixrerio.MP.EWD.Model
         {
             // Summary items count as upgraded only if the summary is upgraded and the item is
             // Existing; a summary not found returns false.
-            if ((LinFlags & LinFlags.Summary) != 0)
+            if ((LinFlags & LinFlags.SUM) != 0)
             {
                 SumItemDoc itemDoc;
                 if (this.EstData.Get(TransferItem.RefSumItemID, out itemDoc))

@@ -1021,17 +1021,17 @@ namespace Ixrerio.MP.EWD.Model
                 {
                     switch (_estData.Adm.CoverageLossInfo.RoofDamageType)
                     {
-                        case CovLossInfoDoc.RoofReplacementType.DamageType_0:
+                        case CovLossInfoDoc.RoofReplacementType.None:
                             RoofDamageIndex = 0;
                             break;
-                        case CovLossInfoDoc.RoofReplacementType.DamageType_1: // Partial
+                        case CovLossInfoDoc.RoofReplacementType.PartialReplacement: // Partial
                             RoofDamageIndex = 1;
                             break;
-                        case CovLossInfoDoc.RoofReplacementType.DamageType_2: // Total
+                        case CovLossInfoDoc.RoofReplacementType.TotalReplacement: // Total
                             RoofDamageIndex = 2;
                             break;
                         default:
-                            _estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.DamageType_0;
+                            _estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.None;
                             RoofDamageIndex = 0;
                             break;
                     }
@@ -1062,19 +1062,19 @@ namespace Ixrerio.MP.EWD.Model
 					{
 					    switch (_estData.Adm.CoverageLossInfo.WaterLossClassType)
 					    {							
-					        case CovLossInfoDoc.WaterLossClass.Class_1:
+					        case CovLossInfoDoc.WaterLossClass.One:
 					            WaterClassIndex = 0;
 					            break;
-					        case CovLossInfoDoc.WaterLossClass.Class_2:
+					        case CovLossInfoDoc.WaterLossClass.Two:
 					            WaterClassIndex = 1;
 					            break;
-					        case CovLossInfoDoc.WaterLossClass.Class_3:
+					        case CovLossInfoDoc.WaterLossClass.Three:
 					            WaterClassIndex = 2;
 					            break;
-					        case CovLossInfoDoc.WaterLossClass.Class_4:
+					        case CovLossInfoDoc.WaterLossClass.Four:
 					            WaterClassIndex = 3;
 					            break;
-					        case CovLossInfoDoc.WaterLossClass.Class_UnKnown:
+					        case CovLossInfoDoc.WaterLossClass.Unknown:
 					            WaterClassIndex = 4;
 					            break;
 					        default:
@@ -1085,7 +1085,7 @@ namespace Ixrerio.MP.EWD.Model
 				}
 				else
 				{
-					_estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Null;
+					_estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.None;
 					if (count > 0)
 					{
                         WaterClassIndex = -1;
@@ -1116,13 +1116,13 @@ namespace Ixrerio.MP.EWD.Model
 			        {
                         switch (_estData.Adm.CoverageLossInfo.WaterLossCatType)
                         {
-                            case CovLossInfoDoc.WaterLossCategory.Cat_1: // Clean
+                            case CovLossInfoDoc.WaterLossCategory.One: // Clean
                                 WaterCategoryIndex = 0;
                                 break;
-                            case CovLossInfoDoc.WaterLossCategory.Cat_2: // Gray
+                            case CovLossInfoDoc.WaterLossCategory.Two: // Gray
                                 WaterCategoryIndex = 1;
                                 break;
-                            case CovLossInfoDoc.WaterLossCategory.Cat_3: // Black
+                            case CovLossInfoDoc.WaterLossCategory.Three: // Black
                                 WaterCategoryIndex = 2;
                                 break;
 							case CovLossInfoDoc.WaterLossCategory.Cat_4: // Unknown
@@ -1136,7 +1136,7 @@ namespace Ixrerio.MP.EWD.Model
                 }
                 else
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.Null;
+                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.None;
                     if (count > 0)
                     {
                         WaterCategoryIndex = -1;
@@ -1241,11 +1241,11 @@ namespace Ixrerio.MP.EWD.Model
 
 				switch (requiredFieldStatus.Field)
 				{                    
-					case RequiredField.TOL:
+					case RequiredField.LOSS_INFO_TOL:
 						TOLReqErrorText = desc;
 						TOLReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.COL:
+					case RequiredField.LOSS_INFO_COL:
 						COLReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						// The cause-of-loss text depends on the kind of violation. A missing
 						// required option shows the validator's description, and any other status
@@ -1253,39 +1253,39 @@ namespace Ixrerio.MP.EWD.Model
 						if (COLReqVisible) COLReqErrorText = status == RequiredInputStatus.MISSINGREQUIREDOPT ? desc : RS.EWD2__CANT_BE_EMPTY(RS.OTHER);
 
 						break;                    
-					case RequiredField.CLAIM_NUM:
+					case RequiredField.LOSS_INFO_CLAIM_NUM:
 						ClaimNoReqErrorText = desc;
 						ClaimNoReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.POLICY_NUM:
+					case RequiredField.LOSS_INFO_POLICY_NUM:
 						PolicyNoReqErrorText = desc;
 						PolicyNoReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.CAT_CODE:
+					case RequiredField.LOSS_INFO_CATASTROPHE:
 						CatCodeReqErrorText = desc;
 						CatCodeReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.POLICY_DATES:
+					case RequiredField.LOSS_INFO_POLICY_DATES:
 						PolicyDatesReqErrorText = desc;
 						PolicyDatesReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.WATER_CAT:
+					case RequiredField.ADM_WATER_LOSS_CAT:
 						WaterCategoryReqErrorText = desc;
 						WaterCategoryReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.WATER_CLASS:
+					case RequiredField.LOSS_INFO_WATER_CLASS:
 						WaterClassReqErrorText = desc;
 						WaterClassReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.AFFECTED_ROOMS:
+					case RequiredField.ADM_ROOMS_AFFECTED:
 						NoAffectedReqErrorText = desc;
 						NoAffectedReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.ROOF_REPLACEMENT:
+					case RequiredField.ADM_ROOF_REPLACEMENT:
 						RoofDamageReqErrorText = desc;
 						RoofDamageReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;                    
-					case RequiredField.ADJ_FILE_NO:
+					case RequiredField.LOSS_INFO_ADJ_FILE_NO:
 						AdjFileNoReqErrorText = desc;
 						AdjFileNoReqVisible = !(status == RequiredInputStatus.NOTNEEDED);
 						break;    
@@ -1520,7 +1520,7 @@ namespace Ixrerio.MP.EWD.Model
 		    string priceSchedule;
 			if (_estData.Adm.CoverageLossInfo.Coverages.SaveFirstCoverageDeductible(DeductibleValue, out oldValue, out priceSchedule))
 			{
-                _estData.ProjectAuditTrailFromTo(AuditType.CoverageLossInfo_Coverages_Deductible_FromTo, oldValue.ToString(), DeductibleValue.ToString(), priceSchedule);
+                _estData.ProjectAuditTrailFromTo(AuditType.CoverageLossInfo_Coverages_Deductible_FromTo, oldValue.ToString(), DeductibleValue.ToString(), extra1: priceSchedule);
 
 				_estData.Changed = true;
 			}
@@ -1667,33 +1667,33 @@ namespace Ixrerio.MP.EWD.Model
             {
                 if (newvalue.Length == 0 || newvalue == RS.GLOBAL_NONE)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Null;
+                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.None;
                 }
 
                 else if (newvalue == RS.CLASS_ONE)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Class_1;
+                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.One;
                 }
                 else if (newvalue == RS.CLASS_TWO)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Class_2;
+                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Two;
                 }
                 else if (newvalue == RS.CLASS_THREE)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Class_3;
+                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Three;
                 }
                 else if (newvalue == RS.CLASS_FOUR)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Class_4;
+                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Four;
                 }
                 else if (newvalue == RS.GLOBAL_UNKNOWN)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Class_UnKnown;
+                    _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Unknown;
                 }
             }
             else
             {
-                _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.Null;
+                _estData.Adm.CoverageLossInfo.WaterLossClassType = CovLossInfoDoc.WaterLossClass.None;
             }
 		}
 		/// <summary>
@@ -1709,19 +1709,19 @@ namespace Ixrerio.MP.EWD.Model
             {
                 if (newvalue.Length == 0 || newvalue == RS.GLOBAL_NONE)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.Null;
+                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.None;
                 }
                 else if( newvalue == RS.CATEGORY_ONE)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.Cat_1;
+                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.One;
                 }
                 else if (newvalue == RS.CATEGORY_TWO) 
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.Cat_2;
+                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.Two;
                 }
                 else if (newvalue == RS.CATEGORY_THREE)
                 {
-                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.Cat_3;
+                    _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.Three;
                 }
                 else if (newvalue == RS.GLOBAL_UNKNOWN)
                 {
@@ -1730,7 +1730,7 @@ namespace Ixrerio.MP.EWD.Model
             }
             else
             {
-                _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.Null;
+                _estData.Adm.CoverageLossInfo.WaterLossCatType = CovLossInfoDoc.WaterLossCategory.None;
             }
 			CheckReqInput();
 		}
@@ -1747,20 +1747,20 @@ namespace Ixrerio.MP.EWD.Model
 			{
 				if ( newvalue == RS.ROOF_PARTIAL_REPLACEMENT )
 				{
-					_estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.DamageType_1;
+					_estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.PartialReplacement;
 				}
 				else if ( newvalue == RS.ROOF_TOTAL_REPLACEMENT )
 				{
-					_estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.DamageType_2;
+					_estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.TotalReplacement;
 				}
 				else
 				{
-					_estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.DamageType_0;
+					_estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.None;
 				}
 			}
 			else
 			{
-                _estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.Null;
+                _estData.Adm.CoverageLossInfo.RoofDamageType = CovLossInfoDoc.RoofReplacementType.Unknown;
             }
 			CheckReqInput();
 		}

@@ -62,7 +62,7 @@ namespace Ixrerio.MP.EWD.Model
         public void AddWastePressed()
         {
             // The setting is cast to int, so a fractional value is truncated: 7.9 becomes 7.
-            int defautWaste = (int)_estData.Xm8State.InspectionSettings.GetDoubleValue("Inspect_Master_Waste");
+            int defautWaste = (int)_estData.Xm8State.InspectionSettings.GetDoubleValue("Inspect_Master_Waste", Core.Data.InspSettingsEnum.Maximum);
             foreach (var wasteItem in _wasteXpertItems)
             {
                 // Only items that fail the rule get the default waste. Valid items keep whatever

@@ -752,7 +752,7 @@ namespace Ixrerio.MP.EWD.Model
 					aorcCode,
 					ItemFlags.FlagsForCreatingItem) == ErrorStatus.Success)
 				{
-					tItemDoc.Type = ItemType.Line;
+					tItemDoc.Type = Jalterel.Core.Project.TransferItemType.Item;
 					tItemDoc.RefGrpID = Violation.GrpId;
 					// The quantity formula of the new item is the violation's Difference, so the
 					// added line makes up exactly the shortfall the rule reported.

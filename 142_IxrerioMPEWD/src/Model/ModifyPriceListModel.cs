@@ -2,6 +2,7 @@ using System;
 
 using Core.Data;
 using Core.Sys;
+using Core.Interface.ITables;
 
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
@@ -91,7 +92,7 @@ namespace Ixrerio.MP.EWD.Model
 		/// </summary>
 		void GetPLForEditingAsync( Action<bool, string, bool> onComplete )
 		{
-			_xm8State.Xm8Tables.PriceList.LockAsync( _plCode, LockTypeEnum.Manual, null, delegate( bool successful, string[] lockedBy )
+			_xm8State.Xm8Tables.PriceList.LockAsync( _plCode, LockTypeEnum.Modify, null, delegate( bool successful, string[] lockedBy )
 			{
 				_locked = successful;
 				if( successful )
@@ -345,12 +346,12 @@ namespace Ixrerio.MP.EWD.Model
 
 			TransferItemDoc plItem = TransferItemDoc.Create();
 			ErrorStatus status = plItem.GetFromPLAsUsedInEstimate( _xm8State, estData, PL, 0, item.Cat, item.Sel, item.Act, ItemFlags.All );
-			if( status == ErrorStatus.Failed || status == ErrorStatus.IdleTimeout )
+			if( status == ErrorStatus.Failure || status == ErrorStatus.IdleTimeout )
 			{
 				OnComplete.RunAction( status, RS.EWD2_CANT_GET_FROM_PL );
 				return;
 			}
-			else if( status == ErrorStatus.PriceListItemNotFound )
+			else if( status == ErrorStatus.ItemNotFound )
 			{
 				DoItemNotFound( item, OnComplete );
 			}
@@ -374,7 +375,7 @@ namespace Ixrerio.MP.EWD.Model
 			{
 				if( !accepted )
 				{
-					OnComplete( ErrorStatus.Failed, failreason );
+					OnComplete( ErrorStatus.Failure, failreason );
 				}
 				else if( answerYes )
 				{
@@ -386,7 +387,7 @@ namespace Ixrerio.MP.EWD.Model
 							{
 								if( !matched )
 								{
-									OnComplete( ErrorStatus.Failed, _reason );
+									OnComplete( ErrorStatus.Failure, _reason );
 									return;
 								}
 
@@ -398,7 +399,7 @@ namespace Ixrerio.MP.EWD.Model
 								if( !InsertPLItem( estItem.Cat, estItem.Sel, estItem,
 										AddItemDuplicate ) )
 								{
-									OnComplete( ErrorStatus.Failed, failreason );
+									OnComplete( ErrorStatus.Failure, failreason );
 									return;
 								}
 
@@ -431,7 +432,7 @@ namespace Ixrerio.MP.EWD.Model
 
 		static DuplicateResolutionAnswer AddItemDuplicate( DuplicateException e )
 		{
-			return DuplicateResolutionAnswer.Ignore;
+			return DuplicateResolutionAnswer.UseOriginal;
 		}
 
 		/// <summary>
@@ -452,7 +453,7 @@ namespace Ixrerio.MP.EWD.Model
 					{
 						if( !tableLocked )
 						{
-							OnComplete( ErrorStatus.Failed, failReason );
+							OnComplete( ErrorStatus.Failure, failReason );
 							return;
 						}
 
@@ -482,7 +483,7 @@ namespace Ixrerio.MP.EWD.Model
 					{
 						if( !accepted )
 						{
-							OnComplete( ErrorStatus.Failed, failReason );
+							OnComplete( ErrorStatus.Failure, failReason );
 							return;
 						}
 
@@ -515,13 +516,13 @@ namespace Ixrerio.MP.EWD.Model
 				{
 					if( !accepted )
 					{
-						OnComplete( ErrorStatus.Failed, failReason );
+						OnComplete( ErrorStatus.Failure, failReason );
 						return;
 					}
 
 					if( _changed )
 					{
-						plItem.RepriceFromComponents( RepriceFlags.Activities );
+						plItem.RepriceFromComponents( _edpl.ED.QuickLookup.UnitPriceDecPlaces );
 						plItem.RecomputeLabBur( PL );
 						ItemDoc item;
 						if( PL.GetItem( plItem.Cat, plItem.Sel, out item ) )

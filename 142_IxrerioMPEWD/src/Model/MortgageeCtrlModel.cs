@@ -3,7 +3,6 @@ using System.Linq;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Core.Sys;
-using Ixrerio.MP.EWD.Model.Busi;
 using Core.Interface.ITables;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
@@ -37,7 +36,7 @@ namespace Ixrerio.MP.EWD.Model
             EstData = estData;
             IsReadOnly = isReadOnly;
             _loanNumAvailable = state.IsAvailable(AvailableEnum.MortLoanNum);
-            _mortgageeAvailable = state.IsAvailable(AvailableEnum.MortMortgagee);
+            _mortgageeAvailable = state.IsAvailable(AvailableEnum.Mortgagee);
             // Rows and document entries are added and removed together, so the collection always
             // mirrors the document.
             _mortgagesDoc = EstData.Contacts.Client.Mortgages;

@@ -453,8 +453,8 @@ namespace Ixrerio.MP.EWD.Model
                     // address.
                     _postalCode = address.Postal.Trim();
 
-                    _countryItems.Add(Country.GetName(CountryType.AUS));
-                    _countryItems.Add(Country.GetName(CountryType.NZ));
+                    _countryItems.Add(Country.GetName(CountryType.AUSTRALIA));
+                    _countryItems.Add(Country.GetName(CountryType.NEW_ZEALAND));
                     _countryItems.Add(Country.GetName(CountryType.USA));
 
                     DeliveryContactAddressCountry = Country.GetName(address.Country);
@@ -487,7 +487,7 @@ namespace Ixrerio.MP.EWD.Model
             {
                 // Fetch the order fulfilment data from XactNet. If the fetch succeeds then populate the order fulfilment doc.
                 // If the fetch fails, raise the internet connection failure event.
-                MILUtils.GetXactContentsQueryHostAsync(
+                Core.Data.MILUtils.GetXactContentsQueryHostAsync(
            
                 queryURL =>
                 {
@@ -543,7 +543,7 @@ namespace Ixrerio.MP.EWD.Model
         private void LoadRetailerData()
         {
             _retailerData.Clear();
-            foreach (var retailer in _orderFulfilmentDoc.Retailers)
+            foreach (RetailerDoc retailer in _orderFulfilmentDoc.Retailers)
                 _retailerData.Add(retailer.Name);
         }
 
@@ -578,7 +578,7 @@ namespace Ixrerio.MP.EWD.Model
             {
                 // Only estimate items whose "Vendor Name" tag matches the chosen retailer name
                 // exactly are listed; the tag is reused across the loop and filled by reference.
-                if (transferItem.Tags.GetTagByName("Vendor Name", ref vendorTag) && vendorTag.TagStringValue == retailer)
+                if (transferItem.Tags.GetTagByName("Vendor Name", out vendorTag) && vendorTag.TagStringValue == retailer)
                 {
                     item = new OrderFulfilmentItem();
                     item.Selected = false;
@@ -812,7 +812,7 @@ namespace Ixrerio.MP.EWD.Model
             OrderContactPhoneErrorVisible = String.IsNullOrEmpty(OrderContactPhone);
             // Only the order contact's email is checked for format because it is one of the two
             // recipients; the delivery email is only printed in the body.
-            OrderContactEmailErrorVisible = String.IsNullOrEmpty(OrderContactEmail) || !EmailFormatting.ValidateEmail(OrderContactEmail);
+            OrderContactEmailErrorVisible = String.IsNullOrEmpty(OrderContactEmail) || !Core.Data.EmailFormatting.ValidateEmail(OrderContactEmail);
             DeliveryContactNameErrorVisible = String.IsNullOrEmpty(DeliveryContactName);
             DeliveryContactAddressStreetErrorVisible = String.IsNullOrEmpty(DeliveryContactAddressStreet);
             DeliveryContactAddressCityErrorVisible = String.IsNullOrEmpty(DeliveryContactAddressCity);

@@ -38,7 +38,7 @@ namespace Ixrerio.MP.EWD.Model
         public PrepareEstimateRepriceModel(RepriceParams repriceParams)
         {
             _repriceParams = repriceParams;
-            CategoryList categoryList = new CategoryList(repriceParams.EdPL.GetCategoriesCacheEstOnly(LabelFilters.AllLabels));
+            CategoryList categoryList = new CategoryList(repriceParams.EdPL.GetCategoriesCacheEstOnly(LabelFilters.All));
             _categories = new List<string>();
             foreach (CategoryInfo info in categoryList)
             {
@@ -226,7 +226,8 @@ namespace Ixrerio.MP.EWD.Model
             var state = estData.Xm8State;
             return new TaxJurisdictionSLModel(edpl, state,
                 currentPLCode,
-                                      estData.Prm.Jurisdiction
+                                      estData.Prm.Jurisdiction,
+                                      estData.Prm.SalesTaxes, null, Core.MP.Model.SmartListModel.SLFlags.SL_NONE
                                               )
             {
                 DisableCancel = cancelDisabled
@@ -239,8 +240,8 @@ namespace Ixrerio.MP.EWD.Model
             var estData = edpl.ED;
             var priceListSelection = estData.Prm.PLFilterSelection;
             //plCode corresponds to the display code in this case.
-            _repriceParams.EdPL.BaseXactOpenPriceListAsync(plCode: plCode, isNonPrimaryPL: true, filterSelection: priceListSelection, 
-                                                       onComplete: delegate (PriceList pricelist, string reason)
+            _repriceParams.EdPL.BaseXactOpenPriceListAsync(plCode: plCode, forceFullLoad: true, filters: priceListSelection, 
+                                                       onOpenPriceListComplete: delegate (PriceList pricelist, string reason)
                                                        {
                                                            // Stores the price list's internal name, which can
                                                            // differ from the display code passed in.
@@ -275,7 +276,7 @@ namespace Ixrerio.MP.EWD.Model
                 _allowMultipleCatSelection = true,
                 _noMIL = true
             };
-            var catSLModel = new CategorySLModel(EstData.Xm8State, catSLParams);
+            var catSLModel = new CategorySLModel(EstData.Xm8State, catSLParams, false, CategorySLModel.PL_CAT_SL_INDEX);
             var catSLPresenter = new CategorySLPresenter(catSLModel);
             catSLPresenter.WindowClosedEvent += CategorySLClosed;
           

@@ -29,9 +29,9 @@ namespace Ixrerio.MP.EWD.Model
             {
                 // Sets or clears only the ReadOnly bit, leaving the other flags unchanged.
                 if (value)
-                    this.LineItemData.Flags |= LinFlags.ReadOnly;
+                    this.LineItemData.Flags |= LinFlags.READONLY;
                 else
-                    this.LineItemData.Flags &= ~LinFlags.ReadOnly;
+                    this.LineItemData.Flags &= ~LinFlags.READONLY;
             }
         }
 

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Ixrerio.Data.ProjPLShared;
 
 namespace Ixrerio.MP.EWD.Model

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Core.Data;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.FilterOptions;
+using static Ixrerio.Busi.EstimateData.FilterOptions;
 
 namespace Ixrerio.MP.EWD.Model
 {

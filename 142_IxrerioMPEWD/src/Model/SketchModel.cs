@@ -17,7 +17,7 @@ namespace Ixrerio.MP.EWD.Model
         public Busi.EDPL.EDPL EDPL { get; private set; }
 
         [NotNull]
-        public Sketch.Interface.IDocument Doc { get; private set; }
+        public Sketch.CoreInterface.IDocument Doc { get; private set; }
 
         private QuickEntryModel _quickEntryModel;
 
@@ -58,7 +58,7 @@ namespace Ixrerio.MP.EWD.Model
             private set { _categoryCollection = value; }
         }
 
-        public SketchModel([NotNull] Sketch.Interface.IDocument doc, [NotNull] Busi.EDPL.EDPL edpl, bool isExpressView)
+        public SketchModel([NotNull] Sketch.CoreInterface.IDocument doc, [NotNull] Busi.EDPL.EDPL edpl, bool isExpressView)
         {
             EDPL = edpl;
             Doc = doc;
@@ -89,11 +89,11 @@ namespace Ixrerio.MP.EWD.Model
                 {
                     // A read-only estimate makes quick entry read-only too; this is fixed when the
                     // model is first built.
-                    LinFlags flags = EDPL.ED.IsReadOnlyStatus() ? LinFlags.FLAGS_READONLY : LinFlags.FLAGS_NONE;
+                    LinFlags flags = EDPL.ED.IsReadOnlyStatus() ? LinFlags.READONLY : LinFlags.NONE;
 					LineItemData data = new LineItemData(EDPL)
 					{
 						Flags = flags, 
-						ItemEditMode = EditMode.ADD, 
+						ItemEditMode = EditMode.Insert, 
 						StartingTransferItem = Busi.Transfer.TransferItemDoc.Create()
 					};
                     // The working item is a clone, so edits never change the starting item kept

@@ -1,5 +1,5 @@
 using Core.Sys;
-using GroupingControlModel;
+using static Ixrerio.MP.EWD.Model.GroupingControlModel;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;

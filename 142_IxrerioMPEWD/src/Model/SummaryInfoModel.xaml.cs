@@ -5,7 +5,7 @@ using System.Linq;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP;
-using Core.Sys.NumberFormats;
+using static Core.Sys.NumberFormats;
 using Sketch.Interface;
 using Ixrerio.Busi.EDPL;
 using Sketch.MP.Settings;
@@ -506,7 +506,7 @@ namespace Ixrerio.MP.EWD.Model
                 case DeprecType.Age:
                     deprStr = age.ToString("n2") + " " + RS.EWD_YEAR;
                     break;
-                case DeprecType.Currency:
+                case DeprecType.Amount:
                     deprStr = deprec.ToString("c2");
                     break;
                 case DeprecType.Percent:

@@ -1,14 +1,8 @@
 using Core.Data;
-using Core.Data.Search.ActionHandler;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Settings.Xm8Sketch.Tick;
-using Ixrerio.Busi.Xm8Sketch;
-using Ixrerio.Busi.Xm8Sketch.Master;
-using Ixrerio.Data.Structs;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Busi.PL.Ansi;
 
 namespace Ixrerio.MP.EWD.Model
 {

@@ -8,7 +8,6 @@ using Core.MP.Model;
 using Core.Rpt.Print;
 using Core.Sys;
 using Core.Data.Estimation;
-using Core.Helper;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
 
@@ -23,6 +22,7 @@ using Ixrerio.Data.InspRes;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj;
 using Ixrerio.MP.Proj.Model;
@@ -238,7 +238,7 @@ namespace Ixrerio.MP.EWD.Model {
         return;
       }
 
-      this._priceNoteList.GetItemsAsync(ProfileListType.RawPlNotes, onComplete);
+      this._priceNoteList.GetItemsAsync(ProfileListType.PriceNotes, onComplete);
     }
 
     internal WorkPerformType WorkPerformedBy {
@@ -276,7 +276,7 @@ namespace Ixrerio.MP.EWD.Model {
             // price list item if it can be read.
             if (TrItemSource.Homeowner && EstimateDataPL.PriceListAvailable) {
               TransferItemDoc itemFromPL = TransferItemDoc.Create();
-              if (ErrorStatus.NoError == itemFromPL.GetFromPriceList(EstimateDataPL.PL, TrItemSource.Cat, TrItemSource.Sel, TrItemSource.Act, default(ItemFlags), LaborEfficienciesType.NonConstruction)) {
+              if (ErrorStatus.Success == itemFromPL.GetFromPriceList(EstimateDataPL.PL, TrItemSource.Cat, TrItemSource.Sel, TrItemSource.Act, default(ItemFlags), LaborEfficienciesType.NonConstruction)) {
                 TrItemSource.RawOPable = itemFromPL.RawOPable;
               }
             }
@@ -404,7 +404,7 @@ namespace Ixrerio.MP.EWD.Model {
     internal PriceNoteListModel GetPriceNoteListModel() {
       SLFlags flags = 0;
 
-      if (ViewOnly) flags |= SLFlags.ViewOnly | SLFlags.IgnoreModifyAllowed;
+      if (ViewOnly) flags |= SLFlags.SL_READ_ONLY | SLFlags.IgnoreModifyAllowed;
       if (_priceNoteList == null) GetPriceNoteData();
 
       var model = new PriceNoteListModel(_priceNoteList) {
@@ -431,7 +431,7 @@ namespace Ixrerio.MP.EWD.Model {
     }
 
     internal virtual bool ApportionSoftCosts() {
-      return TrItemSource.ApportionSoftCosts(EstData, true);
+      return TrItemSource.ApportionSoftCosts(EstData, true, false);
     }
 
     internal bool CheckActivityTrade(string tradeDispCode, out string warning) {
@@ -492,14 +492,14 @@ namespace Ixrerio.MP.EWD.Model {
 
           // Soft costs are apportioned again before each AddToTotal so the delta lands on current
           // figures. The same order is used in ClearChanges.
-          TrItemSource.ApportionSoftCosts(EstData, true);
+          TrItemSource.ApportionSoftCosts(EstData, true, false);
           TrItemSource.AddToTotal(price - oldPrice, _trItemAct1, decPlaces);
       }
       if (_trItemAct2 != null) {
           double price = SecondaryActPriceValue;
           double oldPrice = _trItemAct2.GetAbsUnitPrice(isHomeowner, decPlaces);
 
-          TrItemSource.ApportionSoftCosts(EstData, true);
+          TrItemSource.ApportionSoftCosts(EstData, true, false);
           TrItemSource.AddToTotal(price - oldPrice, _trItemAct2, decPlaces);
       }
     }
@@ -693,7 +693,7 @@ namespace Ixrerio.MP.EWD.Model {
       SLFlags flags = SLFlags.IgnoreModifyAllowed;
       
       if (ViewOnly) {
-        flags |= SLFlags.ViewOnly;
+        flags |= SLFlags.SL_READ_ONLY;
       }
 
       return new ComponentSelectModel(EstimateDataPL.PL, components, flags, Xm8State,
@@ -798,7 +798,7 @@ namespace Ixrerio.MP.EWD.Model {
 
     private bool SetTrade(TransferItemActivityDoc itemAct, string componentCode) {
       PriceList _pl = EstimateDataPL.PL;
-      ComponentDoc label;
+      Ixrerio.Data.PLDoc.ComponentDoc label;
       if (_pl != null && _pl.GetComponent("L", componentCode, out label)) {
         var labelTransferDoc = TransferComponentDoc.CreateFromPL(label, _pl);
         if (labelTransferDoc != null) {
@@ -838,7 +838,7 @@ namespace Ixrerio.MP.EWD.Model {
       PriceList pl = EstimateDataPL.PL;
 
       if (pl != null) {
-        string definition = TrItemSource.GetFullDefinition(activity, Translator);
+        string definition = TrItemSource.GetFullDefinition(activity, Translator, true);
         // The item is reloaded from the price list only when it has no definition, no graphic and
         // was not built from a component.
         if (exists && !TrItemSource.FromComponent && TrItemSource.DefinitionGraphic.Length == 0 && definition.Length == 0) {
@@ -963,7 +963,7 @@ namespace Ixrerio.MP.EWD.Model {
     }
 
     private void GetPriceNoteData() {
-      _priceNoteList = EstData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(ProfileListType.RawPlNotes);
+      _priceNoteList = EstData.Xm8Tables.Core.ProfileLists.ConstructFilteredCopy(ProfileListType.PriceNotes);
     }
 
     #endregion // Setters
@@ -988,14 +988,14 @@ namespace Ixrerio.MP.EWD.Model {
         // point, so the current price is read under the original flag.
         double originalAct1Price = _originalItem.GetUnitPrice(_trItemAct1.Act, decimalPlaces);
         double currentAct1Price = _trItemAct1.GetAbsUnitPrice(_originalItem.Homeowner, decimalPlaces);
-        TrItemSource.ApportionSoftCosts(EstData, true);
+        TrItemSource.ApportionSoftCosts(EstData, true, false);
         TrItemSource.AddToTotal(originalAct1Price - currentAct1Price, _trItemAct1, decimalPlaces);
       }
       if (_trItemAct2 != null) {
         SetTrade(_trItemAct2, _originalSecondaryActTrade);
         double originalAct2Price = _originalItem.GetUnitPrice(_trItemAct2.Act, decimalPlaces);
         double currentAct2Price = _trItemAct2.GetAbsUnitPrice(_originalItem.Homeowner, decimalPlaces);
-        TrItemSource.ApportionSoftCosts(EstData, true);
+        TrItemSource.ApportionSoftCosts(EstData, true, false);
         TrItemSource.AddToTotal(originalAct2Price - currentAct2Price, _trItemAct2, decimalPlaces);
       }
     }

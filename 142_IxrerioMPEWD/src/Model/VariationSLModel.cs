@@ -131,7 +131,7 @@ namespace Ixrerio.MP.EWD.Model
       ButtonList.InsertButton(_infoButton, OptionsButton, true);
 
       // Remove the standard buttons that we don't need for this smart list
-      RemoveButtons(OpenButton, AddButton, ViewButton, DeleteButton, EditButton);
+      RemoveButtons(new ButtonController[] { OpenButton, AddButton, ViewButton, DeleteButton, EditButton });
     }
 
 
@@ -188,10 +188,10 @@ namespace Ixrerio.MP.EWD.Model
         if (_params.FromComponent)
         {
           // EWD point to PL item it came from
-          ComponentDoc cmpDoc;
+          Ixrerio.Data.PLDoc.ComponentDoc cmpDoc;
           if (plDoc.GetComponent(this._params.Div, this._params.CmpCode, out cmpDoc)
             && (primeTrItem.GetFromComponent(ed.Xm8State, ed, plDoc, _params.GrpID, cmpDoc
-                                    , ItemFlags.ItemInfo | ItemFlags.VariationMatch, ed.IsTAM) == ErrorStatus.Success))
+                                    , ItemFlags.ItemInfo | ItemFlags.VariationCheck, ed.IsTAM) == ErrorStatus.Success))
           {
             primeFound = true;
             // The prime price-list item always takes sumID 0, so it lands in the price-list group.
@@ -200,7 +200,7 @@ namespace Ixrerio.MP.EWD.Model
         }
         else if (primeTrItem.GetFromPLAsUsedInEstimate(ed.Xm8State
                   , ed, plDoc, _params.GrpID, _params.Cat, _params.Sel, _params.Act
-                  , ItemFlags.ItemInfo | ItemFlags.PLItemStats | ItemFlags.VariationMatch) == ErrorStatus.Success)
+                  , ItemFlags.ItemInfo | ItemFlags.PLItemStats | ItemFlags.VariationCheck) == ErrorStatus.Success)
         {
           primeFound = true;
           AddVariation(primeTrItem, 0);
@@ -322,7 +322,7 @@ namespace Ixrerio.MP.EWD.Model
         {
           sumTrItem = TransferItemDoc.Create();
           sumTrItem.GetFromSum(_params.EdPL.ED, sumItem, act
-                          , ItemFlags.ItemInfo | ItemFlags.VariationMatch);
+                          , ItemFlags.ItemInfo | ItemFlags.VariationCheck);
 
           // Only sum items with the same component origin as the prime item are listed.
           if (sumTrItem.FromComponent == plTrItem.FromComponent)
@@ -332,7 +332,7 @@ namespace Ixrerio.MP.EWD.Model
             sumTrItem.SketchAlgorithmType = 0;
             // With no prime item every sum item passes; otherwise the match result must be
             // nonzero.
-            if (!plItemFound || sumTrItem.Match(plTrItem, ItemFlags.ItemInfo | ItemFlags.VariationMatch) != 0)
+            if (!plItemFound || sumTrItem.Match(plTrItem, ItemFlags.ItemInfo | ItemFlags.VariationCheck) != 0)
             {
               // Only sum items whose search result has this item ID are kept.
               if (milItemID == sumItem.SearchResultItem.ItemID)
@@ -341,7 +341,7 @@ namespace Ixrerio.MP.EWD.Model
               }
             }
           }
-        } while (ed.GetNextSum(searchCat, searchSel, searchAct, null, 0, sumItem, ref sumItem));
+        } while (ed.GetNextSum(searchCat, searchSel, searchAct, null, 0, sumItem, out sumItem));
       }
     }
 
@@ -368,7 +368,7 @@ namespace Ixrerio.MP.EWD.Model
         if (sumItemID > 0)
         {
           // we have a sum item
-          trItem.GetFromSum(ed, sumItemID, _params.Act, ItemFlags.ItemInfo | ItemFlags.EstLevelStats | ItemFlags.VariationMatch);
+          trItem.GetFromSum(ed, sumItemID, _params.Act, ItemFlags.ItemInfo | ItemFlags.EstLevelStats | ItemFlags.VariationCheck);
 
           // get item PL stats
           if (_params.EdPL.PL != null && !trItem.FromComponent)
@@ -382,7 +382,7 @@ namespace Ixrerio.MP.EWD.Model
 
         // we have a price list item
         trItem.GetFromPLAsUsedInEstimate(ed.Xm8State, ed, _params.EdPL.PL, _params.GrpID, _params.Cat, _params.Sel, _params.Act
-                  , ItemFlags.ItemInfo | ItemFlags.PLItemStats | ItemFlags.VariationMatch);
+                  , ItemFlags.ItemInfo | ItemFlags.PLItemStats | ItemFlags.VariationCheck);
         _params.FromPL = true;
       }
     }

@@ -14,7 +14,7 @@ using Core.Interface.IDatabase;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.Transfer;
 using Core.Sys;
-using Translator = Ixrerio.Interface.ITables.Translator;
+using TagFilter = Ixrerio.Busi.EstimateData.TagFilter;
 
 
 namespace Ixrerio.MP.EWD.Model
@@ -88,10 +88,10 @@ namespace Ixrerio.MP.EWD.Model
         {
             Statuses = new ObservableCollection<ISelectable>();
 
-            Statuses.Add(new SelectItem<FilterOptions.CustomStatusEnum>(RS.EWD2_CUSTOM_1, FilterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.Custom1), FilterOptions.CustomStatusEnum.Custom1));
-            Statuses.Add(new SelectItem<FilterOptions.CustomStatusEnum>(RS.EWD2_CUSTOM_2, FilterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.Custom2), FilterOptions.CustomStatusEnum.Custom2));
-            Statuses.Add(new SelectItem<FilterOptions.CustomStatusEnum>(RS.EWD2_CUSTOM_3, FilterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.Custom3), FilterOptions.CustomStatusEnum.Custom3));
-            Statuses.Add(new SelectItem<FilterOptions.CustomStatusEnum>(RS.EWD2_CUSTOM_4, FilterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.Custom4), FilterOptions.CustomStatusEnum.Custom4));
+            Statuses.Add(new SelectItem<FilterOptions.CustomStatusEnum>(RS.EWD2_CUSTOM_1, FilterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CUSTOM_1), FilterOptions.CustomStatusEnum.CUSTOM_1));
+            Statuses.Add(new SelectItem<FilterOptions.CustomStatusEnum>(RS.EWD2_CUSTOM_2, FilterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CUSTOM_2), FilterOptions.CustomStatusEnum.CUSTOM_2));
+            Statuses.Add(new SelectItem<FilterOptions.CustomStatusEnum>(RS.EWD2_CUSTOM_3, FilterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CUSTOM_3), FilterOptions.CustomStatusEnum.CUSTOM_3));
+            Statuses.Add(new SelectItem<FilterOptions.CustomStatusEnum>(RS.EWD2_CUSTOM_4, FilterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CUSTOM_4), FilterOptions.CustomStatusEnum.CUSTOM_4));
         }
 
         private void SetupActivitiesList()
@@ -162,7 +162,7 @@ namespace Ixrerio.MP.EWD.Model
             {
                 // The same SessionDoc instance is refilled by reference for each item, and only
                 // UserID is read from it, before the next item refills it.
-                _ed.Get(item.LastModifiedSessionID, ref sDoc);
+                _ed.Get(item.LastModifiedSessionID, out sDoc);
 
                 // Trailing '+', '-', '>' and '<' are trimmed, so selectors that differ only by
                 // those suffixes share one entry. For example, "ABC+" and "ABC" both become "ABC".
@@ -290,22 +290,22 @@ namespace Ixrerio.MP.EWD.Model
             AddFilterToFilterOptions(FilterOptions.Filter.Activity);
             AddFilterToFilterOptions(FilterOptions.Filter.AddedBy);
             AddFilterToFilterOptions(FilterOptions.Filter.Age);
-            AddFilterToFilterOptions(FilterOptions.Filter.Categories);
-            AddFilterToFilterOptions(FilterOptions.Filter.Coverages);
-            AddFilterToFilterOptions(FilterOptions.Filter.Custom);
-            AddFilterToFilterOptions(FilterOptions.Filter.Depreciation);
+            AddFilterToFilterOptions(FilterOptions.Filter.Category);
+            AddFilterToFilterOptions(FilterOptions.Filter.Coverage);
+            AddFilterToFilterOptions(FilterOptions.Filter.Status);
+            AddFilterToFilterOptions(FilterOptions.Filter.DepreciationAmount);
             AddFilterToFilterOptions(FilterOptions.Filter.DepreciationChanged);
             AddFilterToFilterOptions(FilterOptions.Filter.DepreciationChangedBy);
             AddFilterToFilterOptions(FilterOptions.Filter.DepreciationPercentage);
-            AddFilterToFilterOptions(FilterOptions.Filter.LastModifiedByUsers);
+            AddFilterToFilterOptions(FilterOptions.Filter.LastModifiedByUser);
             AddFilterToFilterOptions(FilterOptions.Filter.PricedBy);
             AddFilterToFilterOptions(FilterOptions.Filter.PricedItems);
             AddFilterToFilterOptions(FilterOptions.Filter.Quantity);
             AddFilterToFilterOptions(FilterOptions.Filter.Replacement);
-            AddFilterToFilterOptions(FilterOptions.Filter.Selectors);
+            AddFilterToFilterOptions(FilterOptions.Filter.Selector);
             AddFilterToFilterOptions(FilterOptions.Filter.SkippedItems);
             AddFilterToFilterOptions(FilterOptions.Filter.Taxable);
-            AddFilterToFilterOptions(FilterOptions.Filter.TotalRcv);
+            AddFilterToFilterOptions(FilterOptions.Filter.TotalRCVAmount);
         }
 
         #endregion
@@ -456,12 +456,12 @@ namespace Ixrerio.MP.EWD.Model
             UpdateFilterOption<string>(FilterOptions.Filter.PricedBy, PricedByUsers, FilterOptions.PricedBy);
             UpdateFilterOption<string>(FilterOptions.Filter.DepreciationChangedBy, DepreciationChangedByUsers, FilterOptions.DepreciationChangedBy);
             UpdateFilterOption<string>(FilterOptions.Filter.AddedBy, AddedByUsers, FilterOptions.AddedBy);
-            UpdateFilterOption<string>(FilterOptions.Filter.LastModifiedByUsers, LastModifiedByUsers, FilterOptions.LastModifiedByUsers);
-            UpdateFilterOption<string>(FilterOptions.Filter.Categories, UsedCategories, FilterOptions.Categories);
-            UpdateFilterOption<string>(FilterOptions.Filter.Selectors, UsedSelectors, FilterOptions.Selectors);
-            UpdateFilterOption<string>(FilterOptions.Filter.Coverages, UsedCoverages, FilterOptions.Coverages);
+            UpdateFilterOption<string>(FilterOptions.Filter.LastModifiedByUser, LastModifiedByUsers, FilterOptions.LastModifiedByUsers);
+            UpdateFilterOption<string>(FilterOptions.Filter.Category, UsedCategories, FilterOptions.Categories);
+            UpdateFilterOption<string>(FilterOptions.Filter.Selector, UsedSelectors, FilterOptions.Selectors);
+            UpdateFilterOption<string>(FilterOptions.Filter.Coverage, UsedCoverages, FilterOptions.Coverages);
             UpdateFilterOption<string>(FilterOptions.Filter.Activity, Activities, FilterOptions.Activities);
-            UpdateFilterOption<FilterOptions.CustomStatusEnum>(FilterOptions.Filter.Custom, Statuses, FilterOptions.Statuses);
+            UpdateFilterOption<FilterOptions.CustomStatusEnum>(FilterOptions.Filter.Status, Statuses, FilterOptions.Statuses);
 
             UpdateTagPickLists();
         }
@@ -486,10 +486,10 @@ namespace Ixrerio.MP.EWD.Model
                 case FilterOptions.Filter.Quantity:
                     FilterOptions.Quantity.Add(newItem);
                     break;
-                case FilterOptions.Filter.TotalRcv:
+                case FilterOptions.Filter.TotalRCVAmount:
                     FilterOptions.TotalRCV.Add(newItem);
                     break;
-                case FilterOptions.Filter.Depreciation:
+                case FilterOptions.Filter.DepreciationAmount:
                     FilterOptions.Depreciation.Add(newItem);
                     break;
                 case FilterOptions.Filter.DepreciationPercentage:
@@ -537,10 +537,10 @@ namespace Ixrerio.MP.EWD.Model
                 case FilterOptions.Filter.Quantity:
                     FilterOptions.Quantity.Remove(item);
                     break;
-                case FilterOptions.Filter.TotalRcv:
+                case FilterOptions.Filter.TotalRCVAmount:
                     FilterOptions.TotalRCV.Remove(item);
                     break;
-                case FilterOptions.Filter.Depreciation:
+                case FilterOptions.Filter.DepreciationAmount:
                     FilterOptions.Depreciation.Remove(item);
                     break;
                 case FilterOptions.Filter.DepreciationPercentage:
@@ -576,22 +576,22 @@ namespace Ixrerio.MP.EWD.Model
                 case FilterOptions.Filter.Replacement: filterDescription = REPLACEMENT; break;
                 case FilterOptions.Filter.Taxable: filterDescription = TAXABLE; break;
                 case FilterOptions.Filter.PricedItems: filterDescription = PRICED_ITEMS; break;
-                case FilterOptions.Filter.Selectors: filterDescription = SELECTOR; break;
-                case FilterOptions.Filter.Categories: filterDescription = CATEGORY; break;
-                case FilterOptions.Filter.Coverages: filterDescription = COVERAGE; break;
+                case FilterOptions.Filter.Selector: filterDescription = SELECTOR; break;
+                case FilterOptions.Filter.Category: filterDescription = CATEGORY; break;
+                case FilterOptions.Filter.Coverage: filterDescription = COVERAGE; break;
                 case FilterOptions.Filter.AddedBy: filterDescription = ADDED_BY; break;
-                case FilterOptions.Filter.LastModifiedByUsers: filterDescription = LAST_MODIFIED_BY; break;
+                case FilterOptions.Filter.LastModifiedByUser: filterDescription = LAST_MODIFIED_BY; break;
                 case FilterOptions.Filter.DepreciationChangedBy: filterDescription = DEPRECIATION_CHANGED_BY; break;
                 case FilterOptions.Filter.PricedBy: filterDescription = PRICED_BY; break;
                 case FilterOptions.Filter.Age: filterDescription = AGE; break;
                 case FilterOptions.Filter.Activity: filterDescription = ACTIVITY; break;
                 case FilterOptions.Filter.Quantity: filterDescription = QUANTITY; break;
-                case FilterOptions.Filter.TotalRcv: filterDescription = TOTAL_RCV_AMOUNT; break;
-                case FilterOptions.Filter.Depreciation: filterDescription = DEPRECIATION_AMOUNT; break;
+                case FilterOptions.Filter.TotalRCVAmount: filterDescription = TOTAL_RCV_AMOUNT; break;
+                case FilterOptions.Filter.DepreciationAmount: filterDescription = DEPRECIATION_AMOUNT; break;
                 case FilterOptions.Filter.DepreciationPercentage: filterDescription = DEPRECIATION_PERCENTAGE; break;
                 case FilterOptions.Filter.SkippedItems: filterDescription = SKIPPED_ITEMS; break;
                 case FilterOptions.Filter.DepreciationChanged: filterDescription = DEPRECIATION_CHANGED; break;
-                case FilterOptions.Filter.Custom: filterDescription = STATUS; break;
+                case FilterOptions.Filter.Status: filterDescription = STATUS; break;
             }
 
             // A filter with no description is never listed. That includes PickListValues, which is
@@ -610,7 +610,7 @@ namespace Ixrerio.MP.EWD.Model
             // example, a tag named "Room" is shown as "<TAG>: <translated Room>".
             string filterDescription = string.Format("{0}: {1}", TAG, _ed.Translator.TagTypeDescToDisplay(tag.Name));
 
-            SelectableFilter sf = new SelectableFilter(FilterOptions.Filter.PickListValues, filterDescription);
+            SelectableFilter sf = new SelectableFilter(FilterOptions.Filter.Tag, filterDescription);
             sf.TagName = tag.Name;
             sf.TagType = tag.Type;
 
@@ -648,17 +648,17 @@ namespace Ixrerio.MP.EWD.Model
             {
                 case FilterOptions.Filter.Quantity:
                 case FilterOptions.Filter.Age:
-                case FilterOptions.Filter.TotalRcv:
-                case FilterOptions.Filter.Depreciation:
+                case FilterOptions.Filter.TotalRCVAmount:
+                case FilterOptions.Filter.DepreciationAmount:
                 case FilterOptions.Filter.DepreciationPercentage:
                     return;                    
-                case FilterOptions.Filter.PickListValues:
+                case FilterOptions.Filter.Tag:
                     switch (filterOption.TagType)
                     {
                         case TagTypeEnum.Text:
-                        case TagTypeEnum.Numeric:
+                        case TagTypeEnum.Number:
                         case TagTypeEnum.Date:
-                        case TagTypeEnum.Unknown:
+                        case TagTypeEnum.Unspecified:
                         case TagTypeEnum.Currency:
                             return;
                     }

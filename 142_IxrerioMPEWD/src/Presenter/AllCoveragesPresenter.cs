@@ -285,7 +285,7 @@ namespace Ixrerio.MP.EWD.Presenter
         private void BuildFavoriteCoveragesList(Action onComplete)
         {
             FavoriteCoverages = new SimpleItemsDoc();
-            ED.Xm8Tables.UserProfileData.GetAsync(Xm8State.UserCode, UserProfileDataType.ID_UP_DATA_COVERAGES, 
+            ED.Xm8Tables.UserProfileData.GetAsync(Xm8State.UserCode, UserProfileDataType.Coverage, 
                 (val, favoriteCoverages) =>
                 {
                     FavoriteCoverages.Load(favoriteCoverages, true);
@@ -603,7 +603,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     if (typeDictionary.TryGetValue(pair.Key, out type))
                         SetCoverageItemValues(pair.Key, type, row);
                     else
-                        SetCoverageItemValues(pair.Key, CovBaseType.NO_COVERAGE, row);
+                        SetCoverageItemValues(pair.Key, CovBaseType.None, row);
                     coverageRow.AddCoverageItemToList(row);
                 }
             }
@@ -647,7 +647,7 @@ namespace Ixrerio.MP.EWD.Presenter
             // leaves the previous index in place.
             switch (coverageRow.Coverage.GetApplyTo())
             {
-                case CovApplyTo.RC:
+                case CovApplyTo.RCV:
                     coverageRow.ApplyToSelectedIndex = 0;
                     break;
 
@@ -759,7 +759,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             // Handlers registered on PresenterClosed take the closing-event subscriptions off
             // child dialogs, so this must run before the list is cleared below.
-            SysAction.RunAction(PresenterClosed);
+            PresenterClosed?.Invoke();
 
             DetachCoverageIndexChanged();
 
@@ -900,7 +900,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             var rowCoverage = coverageRow.Coverage;
             var rowCoverageID = rowCoverage.ID;
-            var hasItems = ED.CoverageInUseByItems(rowCoverageID, false, true, true);
+            var hasItems = ED.CoverageInUseByItems(rowCoverageID, false, true, true, false);
 
             // -1 passes through to CollapseCoverage when nothing uses the coverage.
             var intoCovID = -1;
@@ -925,7 +925,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     return;
                 }
 
-                intoCovID = ED.Adm.CoverageLossInfo.Coverages.GetFirstID();
+                intoCovID = ED.Adm.CoverageLossInfo.Coverages.GetFirstID(null, false);
             }
             
             RemoveCoverage(coverageRow, intoCovID, hasItems, deletePaymentTrackerPayments);
@@ -1037,7 +1037,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             //can set it at DB for Standard and per estimate
             if (coverageRow.Coverage.SetRoofingFactorDefault
-                && Xm8State.IsAvailable(AvailableEnum.COVERAGE_FACTORS)
+                && Xm8State.IsAvailable(AvailableEnum.CoverageFactor)
                 && Xm8State.IsAvailable(AvailableEnum.KEYWORD_UPS)
                 )
             {
@@ -1288,7 +1288,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
         public bool IsCoverageFactorAvailable()
         {
-            return Xm8State.IsAvailable(AvailableEnum.COVERAGE_FACTORS);
+            return Xm8State.IsAvailable(AvailableEnum.CoverageFactor);
         }
 
         public void SetItvColumnHeaderText()

@@ -152,7 +152,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     if (!_updating && EditMode && !string.IsNullOrEmpty(value))
                     {
                         AppraisalDoc.ClaimValidity = AppraisalFormDoc.ClaimValidityDisplayToEnum(value);
-                        OnValueChanged(RequiredField.ClaimValidity);
+                        OnValueChanged(RequiredField.APP_CLAIM_VALIDITY);
                         // A new validity changes which additional options and settlement methods
                         // apply, so both are rebuilt after the document holds the new value.
                         ResetClaimValidityAdditionalOptions();
@@ -175,15 +175,15 @@ namespace Ixrerio.MP.EWD.Presenter
                         // Only the option set that matches the current validity is stored, and the
                         // other set is reset to Unknown. For any other validity, nothing is
                         // written.
-                        if (AppraisalDoc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.Refer)
+                        if (AppraisalDoc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.REFER)
                         {
                             AppraisalDoc.ClaimValidityReferOptions = AppraisalFormDoc.ClaimValidityReferOptionsDisplayToEnum(value);
-                            AppraisalDoc.ClaimValidityValidOptions = AppraisalFormDoc.ClaimValidityValidOptionsEnum.Unknown;
+                            AppraisalDoc.ClaimValidityValidOptions = AppraisalFormDoc.ClaimValidityValidOptionsEnum.EMPTY;
                         }
-                        else if (AppraisalDoc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.Valid)
+                        else if (AppraisalDoc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.VALID)
                         {
                             AppraisalDoc.ClaimValidityValidOptions = AppraisalFormDoc.ClaimValidityValidOptionsDisplayToEnum(value);
-                            AppraisalDoc.ClaimValidityReferOptions = AppraisalFormDoc.ClaimValidityReferOptionsEnum.Unknown;
+                            AppraisalDoc.ClaimValidityReferOptions = AppraisalFormDoc.ClaimValidityReferOptionsEnum.EMPTY;
                         }
                     }
                 }
@@ -205,10 +205,10 @@ namespace Ixrerio.MP.EWD.Presenter
                         switch (AppraisalDoc.ClaimValidity)
                         {
                             case AppraisalFormDoc.ClaimValidityEnum.NotInvestigated: //It is possible that the control could not be enabled an event was fired. 
-                            case AppraisalFormDoc.ClaimValidityEnum.Valid:
+                            case AppraisalFormDoc.ClaimValidityEnum.VALID:
                                 AppraisalDoc.MethodOfSettlement = AppraisalFormDoc.MethodOfSettlementDisplayToEnum(value);
                                 break;
-                            case AppraisalFormDoc.ClaimValidityEnum.Refer:
+                            case AppraisalFormDoc.ClaimValidityEnum.REFER:
                             case AppraisalFormDoc.ClaimValidityEnum.Contra:
                             case AppraisalFormDoc.ClaimValidityEnum.NotCovered:
                                 AppraisalDoc.MethodOfSettlement = AppraisalFormDoc.MethodOfSettlementEnum.DueDiligence;
@@ -218,7 +218,7 @@ namespace Ixrerio.MP.EWD.Presenter
                                 break;
                         }
 
-                        OnValueChanged(RequiredField.MethodOfSettlement);
+                        OnValueChanged(RequiredField.APP_METHOD_OF_SETTLEMENT);
                     }
                 }
             }
@@ -235,7 +235,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     if (!_updating && EditMode && !string.IsNullOrEmpty(value))
                     {
                         AppraisalDoc.TestForAsbestosRequired = AppraisalFormDoc.YesNoDisplayToEnum(value);
-                        OnValueChanged(RequiredField.AsbestosRequired);
+                        OnValueChanged(RequiredField.APP_TEST_FOR_ASBESTOS_REQUIRED);
                     }
                 }
             }
@@ -252,7 +252,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     if (!_updating && EditMode && !string.IsNullOrEmpty(value))
                     {
                         AppraisalDoc.InspectionType = AppraisalFormDoc.InspectionTypeDisplayToEnum(value);
-                        OnValueChanged(RequiredField.InspectionType);
+                        OnValueChanged(RequiredField.APP_INSPECTION_TYPE);
                     }
                 }
             }
@@ -344,7 +344,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             bool updatingOld = _updating;
             _updating = true;
-            if (AppraisalDoc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.Refer)
+            if (AppraisalDoc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.REFER)
             {
                 ClaimValidityOptionVisible = true;
                 ClaimValidityOptionItems.Clear();
@@ -357,7 +357,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 // document keeps its stored option.
                 SelectedClaimValidityOption = AppraisalFormDoc.ClaimValidityReferOptionsEnumToDisplay(AppraisalDoc.ClaimValidityReferOptions);
             }
-            else if (AppraisalDoc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.Valid)
+            else if (AppraisalDoc.ClaimValidity == AppraisalFormDoc.ClaimValidityEnum.VALID)
             {
                 ClaimValidityOptionVisible = true;
                 ClaimValidityOptionItems.Clear();
@@ -373,8 +373,8 @@ namespace Ixrerio.MP.EWD.Presenter
                 // Any other validity has no additional options, so both stored option sets are
                 // reset to Unknown.
                 ClaimValidityOptionVisible = false;
-                AppraisalDoc.ClaimValidityReferOptions = AppraisalFormDoc.ClaimValidityReferOptionsEnum.Unknown;
-                AppraisalDoc.ClaimValidityValidOptions = AppraisalFormDoc.ClaimValidityValidOptionsEnum.Unknown;
+                AppraisalDoc.ClaimValidityReferOptions = AppraisalFormDoc.ClaimValidityReferOptionsEnum.EMPTY;
+                AppraisalDoc.ClaimValidityValidOptions = AppraisalFormDoc.ClaimValidityValidOptionsEnum.EMPTY;
             }
 
             _updating = updatingOld;
@@ -388,7 +388,7 @@ namespace Ixrerio.MP.EWD.Presenter
             switch (AppraisalDoc.ClaimValidity)
             {
                 case AppraisalFormDoc.ClaimValidityEnum.NotInvestigated:
-                case AppraisalFormDoc.ClaimValidityEnum.Valid:
+                case AppraisalFormDoc.ClaimValidityEnum.VALID:
                     MethodOfSettlementEnabled = true;
                     MethodOfSettlementItems.Clear();
                     // Offers settlement methods 2 to 5, which leaves out DueDiligence, reserved
@@ -402,14 +402,14 @@ namespace Ixrerio.MP.EWD.Presenter
                     // changed value.
                     if (AppraisalDoc.MethodOfSettlement == AppraisalFormDoc.MethodOfSettlementEnum.DueDiligence)
                     {
-                        AppraisalDoc.MethodOfSettlement = AppraisalFormDoc.MethodOfSettlementEnum.Unknown;
+                        AppraisalDoc.MethodOfSettlement = AppraisalFormDoc.MethodOfSettlementEnum.EMPTY;
                         _updating = false;
-                        OnValueChanged(RequiredField.MethodOfSettlement);
+                        OnValueChanged(RequiredField.APP_METHOD_OF_SETTLEMENT);
                         _updating = true;
                     }
                     SelectedMethodOfSettlement = AppraisalFormDoc.MethodOfSettlementEnumToDisplay(AppraisalDoc.MethodOfSettlement);
                     break;
-                case AppraisalFormDoc.ClaimValidityEnum.Refer:
+                case AppraisalFormDoc.ClaimValidityEnum.REFER:
                 case AppraisalFormDoc.ClaimValidityEnum.Contra:
                 case AppraisalFormDoc.ClaimValidityEnum.NotCovered:
                     MethodOfSettlementEnabled = false;
@@ -419,7 +419,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     // is set. Validation is then run with the guard lowered.
                     AppraisalDoc.MethodOfSettlement = AppraisalFormDoc.MethodOfSettlementEnum.DueDiligence;
                     _updating = false;
-                    OnValueChanged(RequiredField.MethodOfSettlement);
+                    OnValueChanged(RequiredField.APP_METHOD_OF_SETTLEMENT);
                     _updating = true;
                     break;
                 default:

@@ -25,7 +25,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             OkCommand = new RelayCommand(() =>
                                                        {
-                                                           _model.DialogResult = Result.Ok;
+                                                           _model.DialogResult = Result.OK;
                                                            CloseWindow();
                                                        });
             // Cancel leaves DialogResult untouched, so any value other than Ok is a non-accepted

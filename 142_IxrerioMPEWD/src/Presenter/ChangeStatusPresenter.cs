@@ -13,7 +13,7 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Busi.PL;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
@@ -37,13 +37,17 @@ using Core.MP.Model;
 using Core.MP.Presenter.UI;
 using Core.MP.XactNet.Model;
 using Core.MP.XactNet.Presenter;
+using Core.MP.VelmeRo.Presenter;
 using Core.Rpt.Data;
 using Core.Rpt.Print;
 using Core.Sys;
 using Core.MP.XactNet;
+using Core.Busi.VelmeRo;
+using Core.MP.VelmeRo.Model;
 using Ixrerio.MP.Proj;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.Data.ClaimDoc;
+using SmartObjectTypeEnum = Core.Interface.ITables.SmartObjectTypeEnum;
 
 namespace Ixrerio.MP.EWD.Presenter
 {
@@ -214,7 +218,7 @@ namespace Ixrerio.MP.EWD.Presenter
             EDPL edpl = _model.EstDataPL;
             if(success)
             {
-                edpl.SetChanged(false);
+                edpl.ED.Changed = false;
                 ShowInfoWithNoParent(RS.IN_PROGRESS_ESTIMATE_TO_XACTNET_SUCCESS);
             }
             else if(!string.IsNullOrEmpty(error))
@@ -311,12 +315,12 @@ namespace Ixrerio.MP.EWD.Presenter
 
         public void QualityReviewCompleted()
         {
-            ChangeStatusAsync(ProjectStatus.Complete);
+            ChangeStatusAsync(ProjectStatus.Completed);
         }
 
         public void MobileQualityReviewCompleted()
         {
-            ChangeStatusAsync(ProjectStatus.Complete, true);
+            ChangeStatusAsync(ProjectStatus.Completed, true);
         }
         #endregion
 
@@ -333,7 +337,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
         private void OnUnderwritingChecklistClick()
         {
-            if (_model.Xm8State.IsAvailable(AvailableEnum.UnderwritingCheckList))
+            if (_model.Xm8State.IsAvailable(AvailableEnum.UnderwritingChecklist))
             {
                 SysAction.RunAction(ShowUnderwritingChecklist);
             }
@@ -463,7 +467,7 @@ namespace Ixrerio.MP.EWD.Presenter
             bool presentStatus = true;
             switch(linkParams.Status)
             {
-                case ProjectStatus.Complete:
+                case ProjectStatus.Completed:
                 case ProjectStatus.Paid:
                 case ProjectStatus.CorrectionReOpened:
                 case ProjectStatus.SupplementReOpened:
@@ -492,7 +496,7 @@ namespace Ixrerio.MP.EWD.Presenter
             }
             else
             {
-                RefreshLinksImplCont(ProjMasterInspectDataNew.InspStatus.Ok, linkParams);
+                RefreshLinksImplCont(ProjMasterInspectDataNew.InspStatus.Valid, linkParams);
             }
         }
 
@@ -510,11 +514,11 @@ namespace Ixrerio.MP.EWD.Presenter
             if(!ShowRequiredInfoLinkForWarningsAndBypasses)
             {
                 // Warnings are acceptable, only required information blocks sending.
-                okToSend = (inspStatus == ProjMasterInspectDataNew.InspStatus.Ok) || (inspStatus == ProjMasterInspectDataNew.InspStatus.OkWithWarnings);
+                okToSend = (inspStatus == ProjMasterInspectDataNew.InspStatus.Valid) || (inspStatus == ProjMasterInspectDataNew.InspStatus.OkWithWarnings);
             }
             else
             {
-                okToSend = inspStatus == ProjMasterInspectDataNew.InspStatus.Ok;
+                okToSend = inspStatus == ProjMasterInspectDataNew.InspStatus.Valid;
             }
 
             linkParams.IsValid = okToSend && !HasAnyItemsNotReturned;
@@ -647,7 +651,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     }
                     else
                     {
-                        newStatus = linkParams.Complete ? ProjectStatus.InProgress : ProjectStatus.Complete;
+                        newStatus = linkParams.Complete ? ProjectStatus.InProgress : ProjectStatus.Completed;
                     }
                     statusText = RS.CHANGE_EST_STATUS(LinkConditionToStatusText(newStatus, linkParams));
 
@@ -791,7 +795,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     case ClaimStatusEnum.InAppeal:
                     case ClaimStatusEnum.InAppraisal:
                         AddBusyReason("ChangeClaimStatus");
-                        ProjectStatus ps = ProjectStatus.Complete;
+                        ProjectStatus ps = ProjectStatus.Completed;
                         ChangeStatus(ps, () => RemoveBusyReason("ChangeClaimStatus"));
                         break;
                 }
@@ -1038,7 +1042,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
         public bool UnderwritingChecklistIsVisible
         {
-            get { return _model.Xm8State.IsAvailable(AvailableEnum.UnderwritingCheckList); }
+            get { return _model.Xm8State.IsAvailable(AvailableEnum.UnderwritingChecklist); }
         }
 
         public bool ShareWithAllUsersIsVisible
@@ -1422,7 +1426,7 @@ namespace Ixrerio.MP.EWD.Presenter
                         // A non-assignment asked to go to ReviewCheckedOut returns here without
                         // calling onComplete.
                         return;
-                    case ProjectStatus.Complete:
+                    case ProjectStatus.Completed:
                         {
                             SetLastModifier();
                             // The shared machine is reset on every completion: step, send flag,
@@ -1483,8 +1487,8 @@ namespace Ixrerio.MP.EWD.Presenter
         private void GetInspectionStatusAsync(Action<ProjMasterInspectDataNew.InspStatus> oncomplete)
         {
             EstData ED = _model.EstDataPL.ED;
-            Sketch.Interface.IDocument a = ED.SketchDocument;
-            long docObjId = a.ID;
+            global::Sketch.CoreInterface.IDocument a = ED.SketchDocument;
+            long docObjId = (long)a.ID;
 
             _inspector.InspectAsync(_model.EstDataPL, InspSettingsEnum.Required, true,
                 violations =>
@@ -1574,7 +1578,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             if (_model.EstDataPL.ED.Info.IsAsgn)
             {
-                if (oldStatus == ProjectStatus.Complete || oldStatus == ProjectStatus.SupplementReOpened
+                if (oldStatus == ProjectStatus.Completed || oldStatus == ProjectStatus.SupplementReOpened
                     || oldStatus == ProjectStatus.CorrectionReOpened || oldStatus == ProjectStatus.Paid
                     || oldStatus == ProjectStatus.ReviewCheckedOut)
                 {
@@ -1620,7 +1624,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 }
                 else
                 {
-                    AuditType type = (newStatus == ProjectStatus.Pended) ? AuditType.StatusPended : AuditType.StatusInProgress;
+                    AuditType type = (newStatus == ProjectStatus.Pended) ? AuditType.Pended : AuditType.StatusInProgress;
 
                     SetEstimateNotCompleted(oldStatus, type, OnComplete);
                 }
@@ -1628,7 +1632,7 @@ namespace Ixrerio.MP.EWD.Presenter
             else
             {
                 // Local estimate complete or unpend, with checkouts not enabled.  Just as audit trail an unpend.
-                AuditType type = (newStatus == ProjectStatus.Pended) ? AuditType.StatusPended : AuditType.StatusInProgress;
+                AuditType type = (newStatus == ProjectStatus.Pended) ? AuditType.Pended : AuditType.StatusInProgress;
 
                 SetEstimateNotCompleted(oldStatus, type, OnComplete);
             }
@@ -1726,7 +1730,7 @@ namespace Ixrerio.MP.EWD.Presenter
             ProjInfoDoc info = ED.Info;
 
             bool forceClose = false;
-            if (completed && info.IsAsgn && xm8State.IsAvailable(AvailableEnum.SendOnComplete) &&
+            if (completed && info.IsAsgn && xm8State.IsAvailable(AvailableEnum.SendOnCompleteOption) &&
                 xm8State.IsAvailable(AvailableEnum.XactContentsOnline) &&
                 xm8State.InstanceSettings.SendOnComplete && info.SystemID.Length > 0)
             {
@@ -2062,7 +2066,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     // If we stopped PPEF because PB replaced the selected item with a new item then
                     // EstCompleteService did the PPEF and updated the ProjectStatus flag...we have to
                     // revert these so we can redo them.
-                    if (projInfo.Status != ProjectStatus.Complete)
+                    if (projInfo.Status != ProjectStatus.Completed)
                     {
                         if (projInfo.IsFieldAsgn)
                         {
@@ -2089,7 +2093,7 @@ namespace Ixrerio.MP.EWD.Presenter
             bool result = false;
             if (ED.Xm8State.IsAvailable(AvailableEnum.PaymentTracker_SupportedBySource))
             {
-                bool isViewer = GetAccess() == AccessType.Viewer;
+                bool isViewer = GetAccess() == AccessType.READ_ONLY;
 
                 // Since AvailableEnum_EstimatingPLFees isn't turned on unless an estimator is logged in, there's
                 // no way the payment tracker can have been generated, so it is also generated for the
@@ -2146,7 +2150,7 @@ namespace Ixrerio.MP.EWD.Presenter
         /// </summary>
         private void MakeAcvPayment(Action onComplete)
         {
-            ptModel.Initialize(_model.EstDataPL.ED, (GetAccess() == AccessType.Viewer), PaymentTrackerType.Estimate, false);
+            ptModel.Initialize(_model.EstDataPL.ED, (GetAccess() == AccessType.READ_ONLY), PaymentTrackerType.Estimate, false);
 
             RecalcPaymentAmounts doRecalc = RecalcAmounts;
             GetReceiptNotes notes = GetRecNotes;
@@ -2211,7 +2215,7 @@ namespace Ixrerio.MP.EWD.Presenter
             out double rcd, out double over, out double total)
         {
             List<int> coverageIds = PTUICovGroup.GetSelectedCovIDs(new List<PTUICovGroup>(covs));
-            ptModel.PTInfo.GetCombinedACVRCDeferredPaymentsAmounts(coverageIds, out acv, out rcd, out over, out total);
+            ptModel.PTInfo.GetCombinedACVRCDeferredPaymentsAmounts(new CoverageIDList(coverageIds), out acv, out rcd, out over, out total);
         }
 
         [NotNullAttribute]
@@ -2219,7 +2223,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             List<PTUICovGroup> cgs = new List<PTUICovGroup>(covs);
             List<int> coverageIds = PTUICovGroup.GetSelectedCovIDs(cgs);
-            List<int> receipts = ptModel.PTInfo.GetUpaidReceiptsForCoverages(coverageIds);
+            List<int> receipts = ptModel.PTInfo.GetUpaidReceiptsForCoverages(new CoverageIDList(coverageIds));
             return ptModel.PTInfo.GetGroupReceiptNotes(receipts);
         }
 
@@ -2262,7 +2266,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
             ParseTemplate newTemplate;
             bool result = PrintLib.RunDataEngine(_model.EstDataPL.ED, null, null, null, true, true, reportname, null, 
-                                                 false, out newTemplate);
+                                                 false, out newTemplate, System.Globalization.CultureInfo.CurrentUICulture.Name, null);
 
             if (result && newTemplate != null)
             {
@@ -2271,7 +2275,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
                 PrintLibOptions ipo = new PrintLibOptions(new[] { newTemplate }, _model.EstDataPL.ED.Xm8State, null)
                 {
-                    Format = PrintFormat.Pdf,
+                    Format = PrintFormat.PDF,
                     LetterHead = LetterHeadEnum.None,
                     SketchImageHandler1 = sh1,
                     SketchImageHandler2 = sh2
@@ -2313,10 +2317,10 @@ namespace Ixrerio.MP.EWD.Presenter
             {
                 if(_model.EstDataPL.ED.Xm8State.IsAvailable(AvailableEnum.PaymentTracker_SupportedBySource))
                 {
-                    _model.EstDataPL.ED.ProjectAuditTrail(AuditType.StatusCompleted,
+                    _model.EstDataPL.ED.ProjectAuditTrail(AuditType.Completed,
                         String.Empty, String.Empty, String.Empty, String.Empty);
 
-                    _model.EstDataPL.ED.Info.Status = ProjectStatus.Complete;
+                    _model.EstDataPL.ED.Info.Status = ProjectStatus.Completed;
                 }
             
                 OnComplete(true);
@@ -3262,7 +3266,7 @@ namespace Ixrerio.MP.EWD.Presenter
             // downloaded to invoice or paid.
             if (!ED.NewProject
                 && ModifiedPriceList(ED, plRec)
-                && ED.Info.Status != ProjectStatus.Complete
+                && ED.Info.Status != ProjectStatus.Completed
                 && ED.Info.Status != ProjectStatus.SupplementReOpened
                 && ED.Info.Status != ProjectStatus.DownloadedToInvoice
                 && ED.Info.Status != ProjectStatus.Paid)
@@ -3639,7 +3643,7 @@ namespace Ixrerio.MP.EWD.Presenter
         /// </summary>
         private static bool IsComplete(ProjectStatus estStatus)
         {
-            return (estStatus == ProjectStatus.Complete ||
+            return (estStatus == ProjectStatus.Completed ||
                     estStatus == ProjectStatus.Pended ||
                     estStatus == ProjectStatus.Paid ||
                     estStatus == ProjectStatus.SupplementReOpened ||

@@ -7,7 +7,6 @@ using Ixrerio.Busi.PL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.InspRes;
 using Ixrerio.MP.EWD.Model;
-using Ixrerio.MP.DataTransfer.IModels.ReportResults;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 

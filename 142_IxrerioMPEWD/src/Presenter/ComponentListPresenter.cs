@@ -37,6 +37,11 @@ namespace Ixrerio.MP.EWD.Presenter
 
         #region Setup
 
+        public ComponentListPresenter(ComponentListModel model)
+            : base(model)
+            {
+            }
+
         public override void Initialized()
             {
             // Layout is restored before base initialization, and only for a state document that is
@@ -152,7 +157,7 @@ namespace Ixrerio.MP.EWD.Presenter
             {
             Action<string, MessageBoxModel.MessageBoxDialogClosed> dlg = ShowYesNo;
             if (dlg != null)
-                dlg(question, (result, mbModel) => answerAction(Result.YES == result));
+                dlg(question, (result, mbModel) => answerAction(Result.Yes == result));
             else
                 answerAction(null);
             }

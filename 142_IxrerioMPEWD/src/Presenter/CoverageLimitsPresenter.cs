@@ -193,7 +193,7 @@ namespace Ixrerio.MP.EWD.Presenter
 					CovLimitInfo = coverageLimitInfo;
 				HasChanges = true;
 				FillSmartList();
-				Edpl.SetChanged(true);
+				Edpl.ED.Changed = true;
 			}
 			_editFormPres = null;
 		}

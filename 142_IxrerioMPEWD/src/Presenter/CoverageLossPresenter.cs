@@ -8,7 +8,6 @@ using Ixrerio.MP.ClaimManager.Presenter;
 using Ixrerio.MP.Contact.Presenter;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.Proj.Presenter.Dim;
-using Core.MP.Controls;
 using Core.MP.Presenter;
 using Core.Sys;
 
@@ -101,7 +100,7 @@ namespace Ixrerio.MP.EWD.Presenter {
             set {
                 _model.CoveredLossChecked = value;
                 if(value == true) {
-                    this.Denial = DenialEnum.FullCoverage;
+                    this.Denial = DenialEnum.CoveredLoss;
                     this.DenialText = String.Empty;
                     this.DenialTextEnabled = false;
                 }
@@ -230,7 +229,7 @@ namespace Ixrerio.MP.EWD.Presenter {
                     case DenialEnum.NotDenied:
                         DenialTextEnabled = false;
                         break;
-                    case DenialEnum.FullCoverage:
+                    case DenialEnum.CoveredLoss:
                         CoveredLossChecked = true;
                         break;
                     case DenialEnum.PartialCoverage:
@@ -507,7 +506,7 @@ namespace Ixrerio.MP.EWD.Presenter {
                     case DenialEnum.NotDenied:
                         DenialTextEnabled = false;
                         break;
-                    case DenialEnum.FullCoverage:
+                    case DenialEnum.CoveredLoss:
                         CoveredLossChecked = true;
                         break;
                     case DenialEnum.PartialCoverage:

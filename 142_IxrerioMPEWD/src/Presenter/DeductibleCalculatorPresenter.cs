@@ -1,7 +1,6 @@
 using System.Collections.ObjectModel;
 using Core.Sys.NoRes;
 using Core.Sys.Windows;
-using Telerik.Windows.Controls.TreeView;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
 using Ixrerio.Busi.Features;
@@ -19,7 +18,7 @@ namespace Ixrerio.MP.EWD.Presenter
       FillDeductibleComboBox();
       // Only without both the lawsuit-release feature and available credit does the effective
       // deductible simply follow the policy deductible.
-      _noDeductibleCreditFeaturesInUse = !_model.ED.Xm8State.IsAvailable(AvailableEnum.JalterelLawsuitRelease) && !_model.ShouldShowAvailableDeductibleCredit();
+      _noDeductibleCreditFeaturesInUse = !_model.ED.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.JalterelLawsuitRelease) && !_model.ShouldShowAvailableDeductibleCredit();
     }
 
     public override void Initialized()
@@ -92,6 +91,7 @@ namespace Ixrerio.MP.EWD.Presenter
       }
     }
 
+#if false // No caller; 124's DeductibleLabel takes a Jalterel IGeneralDataProvider, which EstData does not give (063's Xm8GeneralDataProvider stays out).
     public string DeductibleCreditDisplayString
     {
       get
@@ -107,6 +107,7 @@ namespace Ixrerio.MP.EWD.Presenter
         return DeductibleLabel.GetDeductibleCreditAvailableLabel(_model.ED.GetGeneralDataProvider());
       }
     }
+#endif
 
     [NotNull]
     public DeductibleFeatures DeductibleFeatures { get; }

@@ -2,7 +2,6 @@ using System;
 
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model;
-using Core.MP.Window;
 using Core.Sys;
 using Core.MP.Presenter;
 using Core.Rpt.Data;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Ixrerio.MP.EWD.Model;
-using Core.Busi.EDS;
 using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.Data.Estimation;
@@ -73,11 +72,11 @@ namespace Ixrerio.MP.EWD.Presenter
 
 
 
-			if(this._model.SelectedType == DeprecType.AMOUNT) {
+			if(this._model.SelectedType == DeprecType.Amount) {
 				this.Amount = _mostRecentAmount = deprec;
 			}
 
-			if(this._model.SelectedType == DeprecType.PERCENT) {
+			if(this._model.SelectedType == DeprecType.Percent) {
 				this.Percentage = _mostRecentPercent = deprec;
 			}
 		}
@@ -90,7 +89,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			this._amountCalcModel.ValueChanged += calcBoxModel_ValueChanged;
 			this.AmountCalcBoxPresenter = new Core.MP.Presenter.CalcBoxPresenter(this._amountCalcModel) {
 				DoubleVal = this._model.Depreciation,
-				Format = CalcBoxFormat.CURRENCY
+				Format = CalcBoxFormat.Currency
 			};
 
 			this._percentCalcModel = new CalcBoxModel();
@@ -129,9 +128,9 @@ namespace Ixrerio.MP.EWD.Presenter
 		void InitializeTypeCollection()
 		{
 			this.TypeCollection = new Dictionary<string, DeprecType>();
-			TypeCollection.Add(RS.DEPRECIATE_BY_AMOUNT, DeprecType.AMOUNT);
-			TypeCollection.Add(RS.DEPRECIATE_BY_PERCENT, DeprecType.PERCENT);
-			TypeCollection.Add(RS.DEPRECIATE_BY_AGE, DeprecType.AGE);
+			TypeCollection.Add(RS.DEPRECIATE_BY_AMOUNT, DeprecType.Amount);
+			TypeCollection.Add(RS.DEPRECIATE_BY_PERCENT, DeprecType.Percent);
+			TypeCollection.Add(RS.DEPRECIATE_BY_AGE, DeprecType.Age);
 		}
 		#endregion
 
@@ -190,9 +189,9 @@ namespace Ixrerio.MP.EWD.Presenter
 					this._model.Depreciation = 0;
 					if(!_model.IsLineItem) {
 						//reset the depreciation
-						if (this.SelectedType == DeprecType.PERCENT) {
+						if (this.SelectedType == DeprecType.Percent) {
 							this._model.Depreciation = this.Percentage;
-						} else if(this.SelectedType == DeprecType.AMOUNT) {
+						} else if(this.SelectedType == DeprecType.Amount) {
 							this._model.Depreciation = this.Amount;
 						}
 					}
@@ -288,7 +287,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			{
 				// Under AGE the model depreciation holds the amount computed from age, so Amount
 				// reports it.
-				if (this.SelectedType == DeprecType.AMOUNT || this.SelectedType == DeprecType.AGE)
+				if (this.SelectedType == DeprecType.Amount || this.SelectedType == DeprecType.Age)
 				{
 					return this._model.Depreciation;
 				}
@@ -302,7 +301,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				// The remembered amount is always updated, but it reaches the model only when
 				// AMOUNT is selected.
 				this._mostRecentAmount = value;
-				if (SelectedType == DeprecType.AMOUNT)
+				if (SelectedType == DeprecType.Amount)
 					this._model.Depreciation = this._mostRecentAmount;
 				SaveChanges(false);
 
@@ -316,7 +315,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		{
 			get 
 			{
-				if (this.SelectedType == DeprecType.PERCENT)
+				if (this.SelectedType == DeprecType.Percent)
 				{
 					return this._model.Depreciation;
 				}
@@ -330,7 +329,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				// The remembered percent is always updated, but it reaches the model only when
 				// PERCENT is selected.
 				this._mostRecentPercent = value;
-				if (SelectedType == DeprecType.PERCENT)
+				if (SelectedType == DeprecType.Percent)
 					this._model.Depreciation = _mostRecentPercent;
 				SaveChanges(false);
 
@@ -379,7 +378,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		public bool IsCalcEnabled
 		{
-			get { return IsDepreciationEnabled && SelectedType != DeprecType.AGE && !_model.IsReadOnly && _model.HasSelector; }
+			get { return IsDepreciationEnabled && SelectedType != DeprecType.Age && !_model.IsReadOnly && _model.HasSelector; }
 		}
 
 		public bool IsAgeEnabled
@@ -411,9 +410,9 @@ namespace Ixrerio.MP.EWD.Presenter
 				// is 0.
 				if(this.AmountCalcBoxPresenter != null && this.PercentCalcBoxPresenter != null) {
 					switch(this.SelectedType) {
-						case DeprecType.AMOUNT:
+						case DeprecType.Amount:
 							return this.AmountCalcBoxPresenter.DoubleVal;
-						case DeprecType.PERCENT:
+						case DeprecType.Percent:
 							return this.PercentCalcBoxPresenter.DoubleVal;
 					}
 				}
@@ -427,13 +426,13 @@ namespace Ixrerio.MP.EWD.Presenter
 					this.PercentCalcBoxPresenter.DoubleVal = 0;
 					this.AmountCalcBoxPresenter.DoubleVal = 0;
 					switch(this.SelectedType) {
-						case DeprecType.AMOUNT:
+						case DeprecType.Amount:
 							this.AmountCalcBoxPresenter.DoubleVal = value;
 							break;
-						case DeprecType.PERCENT:
+						case DeprecType.Percent:
 							this.PercentCalcBoxPresenter.DoubleVal = value;
 							break;
-						case DeprecType.AGE:
+						case DeprecType.Age:
 							break;
 					}
 				}
@@ -442,12 +441,12 @@ namespace Ixrerio.MP.EWD.Presenter
  
 		public bool IsAmountVisible
 		{
-			get { return IsDepreciationVisible && SelectedType == DeprecType.AMOUNT; }
+			get { return IsDepreciationVisible && SelectedType == DeprecType.Amount; }
 		}
 
 		public bool IsPercentVisible
 		{
-			get { return IsDepreciationVisible && SelectedType == DeprecType.PERCENT; }
+			get { return IsDepreciationVisible && SelectedType == DeprecType.Percent; }
 		}
 
 		public string AgeLabelWidth
@@ -596,11 +595,11 @@ namespace Ixrerio.MP.EWD.Presenter
 			{
 				switch (SelectedType)
 				{
-					case DeprecType.AMOUNT:
+					case DeprecType.Amount:
 						deprec = Math.Min(deprec, this._model.GetMaxAmount());
 						Amount = deprec;
 						break;
-					case DeprecType.PERCENT:
+					case DeprecType.Percent:
 						deprec = Math.Min(deprec, this._model.GetMaxPercent());
 						Percentage = deprec;
 						break;
@@ -618,18 +617,18 @@ namespace Ixrerio.MP.EWD.Presenter
 			string replacementDepreciationString = string.Empty;
 			switch (SelectedType)
 			{
-				case DeprecType.PERCENT:
-					if (!EstData.CalculateDeprecPercent(depreciation, this._model.EstData.Xm8State, ref replacementDepreciation, ref replacementDepreciationString, ((Ixrerio.Data.ProjDoc.ProjectDoc)this._model.EstData).Prm.MaxDepPercent))
+				case DeprecType.Percent:
+					if (!EstData.CalculateDeprecPercent(depreciation, this._model.EstData.Xm8State, out replacementDepreciation, out replacementDepreciationString, ((Ixrerio.Data.ProjDoc.ProjectDoc)this._model.EstData).Prm.MaxDepPercent))
 					{
 						this._model.LinStates.DeprecErrorString = replacementDepreciationString;
 						this._model.LinStates.DeprecIsValid = false;
 						return 0.0;
 					}
 					break;
-				case DeprecType.AMOUNT:
+				case DeprecType.Amount:
 					//parse the passed in text
 					double deprecAmount = Convert.ToDouble(NumberFormats.UnformatCurrency(depreciation));
-					if (!this._model.EstData.CalculateDeprecDollar(this._model.TransferItem, deprecAmount, ref replacementDepreciation, ref replacementDepreciationString))
+					if (!this._model.EstData.CalculateDeprecDollar(this._model.TransferItem, deprecAmount, out replacementDepreciation, out replacementDepreciationString))
 					{
 						this._model.LinStates.DeprecErrorString = replacementDepreciationString;
 						this._model.LinStates.DeprecIsValid = false;
@@ -684,7 +683,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				this.Age = SysMath.AtLeastZero(setAge);
 
 				//When the age field is modified we must update age / agedeprecation in history
-				if (this._model.TransferItem.DeprecType == DeprecType.AGE)
+				if (this._model.TransferItem.DeprecType == DeprecType.Age)
 				{
 					this._model.LinStates.DeprecIsValid = true;
 					this._model.LinStates.DeprecIsWarning = false;
@@ -698,7 +697,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		/// </summary>
 		void SetAmountForAge()
 		{
-			if (this.SelectedType == DeprecType.AGE)
+			if (this.SelectedType == DeprecType.Age)
 			{
 				double deprecamount;
 				// A zero age gives zero depreciation without running the price calculator.

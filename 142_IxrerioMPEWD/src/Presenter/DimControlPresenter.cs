@@ -6,7 +6,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.MP.EWD.Model;
 using Core.MP.Model;
 using Core.MP.Presenter;
-using Core.MP.Wpf;
 using Core.Data.Res;
 using Core.Sys;
 

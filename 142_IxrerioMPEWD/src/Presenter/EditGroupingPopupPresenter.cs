@@ -201,7 +201,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
                 // With several groupings the name is hidden, because only the coverage is applied
                 // to all of them.
-                GroupPadPresenter = new GroupingPadPresenter(model.GroupPadModel, coverages, null)
+                GroupPadPresenter = new GroupingPadPresenter(model.GroupPadModel, coverages, null, false)
                                         {
                                             IsNameFieldVisible = false
                                         };
@@ -247,7 +247,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     groupingDoc = tempDoc;
                 }
 
-                GroupPadPresenter = new GroupingPadPresenter(model.GroupPadModel, coverages, groupingDoc);
+                GroupPadPresenter = new GroupingPadPresenter(model.GroupPadModel, coverages, groupingDoc, false);
 
                 // Pressing Enter in the pad accepts the dialog just like OK.
                 GroupPadPresenter.CustomEnterAction = OKButtonHandler;

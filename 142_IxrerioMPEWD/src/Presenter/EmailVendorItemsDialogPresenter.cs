@@ -35,10 +35,10 @@ namespace Ixrerio.MP.EWD.Presenter
         /// Raised as (image bytes, width, height) and returns the scaled bytes; when no handler is
         /// attached the email is sent without a header image.
         /// </summary>
-        [CanBeNull]
+        [Core.Sys.NoRes.CanBeNull]
         public event Func<byte[], int, int, byte[]> ScaleImageBytes = null;
 
-        [CanBeNull]
+        [Core.Sys.NoRes.CanBeNull]
         public event SendMessageWithCallbackDelegate SendMessageWithCallback = null;
 
         private const string PROPERTY_FROM_ADDRESS = "FromEmailAddress";

@@ -9,8 +9,8 @@ using Core.Data;
 using Core.Data.Search;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.Model.MessageBoxModel;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Sys;
 using Ixrerio.Busi.Dim;
 using Ixrerio.Busi.EDPL;
@@ -24,10 +24,8 @@ using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Model.LinHelpers;
 using Ixrerio.MP.EWD.Model.Macro;
 using Ixrerio.MP.EWD.Model.Search;
-using Ixrerio.MP.EWD.Model.SmartList;
 using Ixrerio.MP.EWD.Presenter.Macro;
 using Ixrerio.MP.EWD.ViewModel.Search;
-using Core.Data.Lookups;
 using Ixrerio.MP.EWD.ViewModel.XactContents;
 
 namespace Ixrerio.MP.EWD.Presenter
@@ -311,7 +309,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 {
                     // The macro list models are created only on first access. Read-only state is
                     // captured then and updated later through SetReadOnly.
-                    _model.LinPadMacroSLModel = new MacroSLModel(_model.State, _model.EstDataPriceList, "" , SLFlags.None, IsReadOnly, false);
+                    _model.LinPadMacroSLModel = new MacroSLModel(_model.State, _model.EstDataPriceList, "" , SLFlags.SL_NONE, IsReadOnly, false);
 
                     _linPadMacroSLPresenter = new MacroSLPresenter(_model.LinPadMacroSLModel);
                     _linPadMacroSLPresenter.RunMacros += RunMacros;
@@ -331,7 +329,7 @@ namespace Ixrerio.MP.EWD.Presenter
             {
                 if (_componentsMacroSLPresenter == null)
                 {
-                    _model.ComponentsMacroSLModel = new MacroSLModel(_model.State, _model.EstDataPriceList, "", SLFlags.None, IsReadOnly, false);
+                    _model.ComponentsMacroSLModel = new MacroSLModel(_model.State, _model.EstDataPriceList, "", SLFlags.SL_NONE, IsReadOnly, false);
 
                     _componentsMacroSLPresenter = new MacroSLPresenter(_model.ComponentsMacroSLModel);
                     _componentsMacroSLPresenter.RunMacros += RunMacros;
@@ -560,11 +558,11 @@ namespace Ixrerio.MP.EWD.Presenter
 
             if (isReadOnly)
             {
-                LineItemData.Flags |= LinFlags.READ_ONLY;
+                LineItemData.Flags |= LinFlags.READONLY;
             }
             else
             {
-                LineItemData.Flags &= ~LinFlags.READ_ONLY;
+                LineItemData.Flags &= ~LinFlags.READONLY;
             }
 
             if (_estimateItemsGroupingControlPresenter != null)
@@ -661,7 +659,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             Action runner = () =>
             {
-                if (e.HasAnyFlagsSet(CommunicateMessage.GRPSETUP | CommunicateMessage.GRPLISTSETUP | CommunicateMessage.LIN_GROUP_CHANGED | CommunicateMessage.CHAR_GROUP_CHANGED))
+                if (e.HasAnyFlagsSet(CommunicateMessage.RefreshGrouping | CommunicateMessage.GRPLISTSETUP | CommunicateMessage.RefreshGrouping | CommunicateMessage.CHAR_GROUP_CHANGED))
                 {
                     EstimateItemsGroupingControlPresenter.Model.GroupingStructureModified = true;
                     ComponentsGroupingControlPresenter.Model.GroupingStructureModified = true;
@@ -688,11 +686,11 @@ namespace Ixrerio.MP.EWD.Presenter
                 }
 
 
-                if (e.HasAnyFlagsSet(CommunicateMessage.MACRO_REQUERY))
+                if (e.HasAnyFlagsSet(CommunicateMessage.RefreshMacros))
                 {
                     RefreshMacroLists();
                 }
-                if (e.HasAnyFlagsSet(CommunicateMessage.LINETEM_TAGS_CHANGED))
+                if (e.HasAnyFlagsSet(CommunicateMessage.TagsModified))
                 {
                     // e.Data is expected to be an object[] whose first entry is the tag list. A
                     // null or empty array, or a first entry of another type, gives null tags.
@@ -794,7 +792,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
         public bool ShowBaseServiceCharge
         {
-            get { return EstData.GetEffectiveLaborCostModel() == LCMChoice.BaseServiceCharge; }
+            get { return EstData.GetEffectiveLaborCostModel() == LCMChoice.BSC; }
         }
 
         public SmartListDoc LaborSummaryGridSettings
@@ -975,7 +973,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     stats.IsReplacement = true;
                     //add stat info for the replaced item
                     TransferItemDoc previousItem = TransferItemDoc.Create();
-                    if (previousItem.GetFromLinObj(EstData, LineItemData.PreviousItemID) != Busi.Transfer.ErrorStatus.ERR_NONE
+                    if (previousItem.GetFromLinObj(EstData, LineItemData.PreviousItemID) != Busi.Transfer.ErrorStatus.Success
                         || previousItem.SketchAlgorithmType != 0) //only include for ordinary item
                     {
                         return;
@@ -999,7 +997,7 @@ namespace Ixrerio.MP.EWD.Presenter
             LinPadContainerItemPresenter.QuickEntryPresenter.RefreshQuickEntry();
         }
 
-        BatchObservableCollection<IQuickEntryRow> IEstimateWriterTab.TransferItemCollection
+        public BatchObservableCollection<IQuickEntryRow> TransferItemCollection
         {
             get
             {
@@ -1025,7 +1023,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 menuItems.Add(new EstimateItemsMenuBarItem<EstimateItemsView>(EstimateItemsView.Components, RS.EWD2_GRID_LIST_COMP));
                 menuItems.Add(new EstimateItemsMenuBarItem<EstimateItemsView>(EstimateItemsView.SupportingEvents, RS.EWD2_GRID_LIST_SUPP_EVENTS));
 
-                if(_model.State.IsAvailable(AvailableEnum.LABOR_SUMMARY))
+                if(_model.State.IsAvailable(AvailableEnum.LaborSummary))
                 {
                     menuItems.Add(new EstimateItemsMenuBarItem<EstimateItemsView>(EstimateItemsView.LaborSummary, RS.EWD2_GRID_LIST_LAB_SUM));
                 }
@@ -1039,7 +1037,7 @@ namespace Ixrerio.MP.EWD.Presenter
             // or no view at all if the labor cost model is scope base itemized.
             switch (((ProjectDoc)EstData).Prm.LaborCostModel)
             {
-                case LCMChoice.BaseServiceCharge:
+                case LCMChoice.BSC:
                     menuItems.Add(new EstimateItemsMenuBarItem<EstimateItemsView>(EstimateItemsView.BaseServiceCharge, RS.EWD2_GRID_LIST_BSC));
                     break;
                 case LCMChoice.LaborMinimums:
@@ -1151,7 +1149,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     // a duplicate, restores the exchange without sending LIN_INSERTED.
                     if (newItems.Count > 0)
                     {
-                        exch.Refresh(CommunicateMessage.LIN_INSERTED, new object[] { newItems.ToList() });
+                        exch.Refresh(CommunicateMessage.RefreshLineItems, new object[] { newItems.ToList() });
                     }
                     EstData.UIExchange = exch;
                 }
@@ -1220,7 +1218,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 // Each code is split into category and selector. Codes not found in the price list
                 // are silently dropped.
                 Item.ExtractCodePieces(code, out category, out selector);
-		        var transferItemDoc = priceList.GetTransferItemDocFromPL(category, selector);
+		        var transferItemDoc = GetTransferItemDocFromPL(priceList, category, selector);
         		
                 if (transferItemDoc != null)
 		        {
@@ -1237,7 +1235,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             string category, selector;
             Item.ExtractCodePieces(code, out category, out selector);
-            var transferItemDoc = EstDataPriceList.GetTransferItemDocFromPL(category, selector);
+            var transferItemDoc = GetTransferItemDocFromPL(EstDataPriceList, category, selector);
             ReplaceSelectedItem(transferItemDoc, true);
         }
 
@@ -1314,9 +1312,19 @@ namespace Ixrerio.MP.EWD.Presenter
         }
 
 
+        /// <summary>
+        /// The price list's default variation of the category and selector as a new transfer item, or null
+        /// when the price list holds none.
+        /// </summary>
+        private static TransferItemDoc GetTransferItemDocFromPL(EDPL priceList, string category, string selector)
+        {
+            TransferItemDoc transferItemDoc = TransferItemDoc.Create();
+            return priceList.GetDefaultVariation(transferItemDoc, 0, category, selector, 0) ? transferItemDoc : null;
+        }
+
         void AddItemFromSearch(string category, string selector)
         {
-            TransferItemDoc transferItemDoc = EstDataPriceList.GetTransferItemDocFromPL(category, selector);
+            TransferItemDoc transferItemDoc = GetTransferItemDocFromPL(EstDataPriceList, category, selector);
 
             // A category/selector not found in the price list adds nothing.
             if (transferItemDoc == null)
@@ -1337,7 +1345,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 customItem.Cat, customItem.Sel, defaultAct, priceList.ED.FindCustomItemID(customItem));
 
             // If the custom item cannot be built, nothing is inserted.
-            if (res != ErrorStatus.ERR_NONE)
+            if (res != ErrorStatus.Success)
             {
                 return;
             }

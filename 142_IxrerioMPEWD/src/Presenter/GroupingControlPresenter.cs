@@ -19,7 +19,6 @@ using Ixrerio.MP.GlobalChanges.Model;
 using Ixrerio.MP.GlobalChanges.Presenter;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Presenter.Dim;
-using Ixrerio.MP.ProjPLShared.ViewModel;
 using Ixrerio.Data.ProjPLShared;
 
 namespace Ixrerio.MP.EWD.Presenter
@@ -567,6 +566,93 @@ namespace Ixrerio.MP.EWD.Presenter
         #region ContextMenuOperations
 
         #region Context Menu
+        /// <summary>
+        /// Builds the grid's context menu from the menu codes above; every item sends its code to HandleEvent through
+        /// OnClick. (The method was in no file; written from the controller fields, the codes HandleEvent takes and the
+        /// members that SetMenuState, SelectionMode, IsDimentionAvailable and UpdateContextMenuReadonlyProjectStatus set.
+        /// The sort-by-tag item stays unbuilt here: it carries a tag name, and the code that reads it allows it to be null.)
+        /// </summary>
+        private void InitializeContextMenu()
+        {
+            Func<string, string, ContextMenuController> item = (code, header) => new ContextMenuController(code, header, OnClick, code);
+            Func<string, string, ContextMenuController> subMenu = (code, header) => new ContextMenuController(code, header, (string)null);
+
+            _cmcCut = item(CUT, Core.Data.Res.RS.CUT_MENU);
+            _cmcCopy = item(COPY, Core.Data.Res.RS.COPY_MENU);
+            _cmcPaste = item(PASTE, Core.Data.Res.RS.PASTE_MENU);
+
+            _cmcSelect = subMenu(SELECT, RS.SELECT);
+            _cmcSelectAll = item(SELECT_ALL, RS.SELECT_ALL);
+            _cmcSelectGroupingItem = item(SELECT_GROUPING_ITEM, RS.SELECT);
+            _cmcSelect.AddMenuItem(_cmcSelectAll);
+            _cmcSelect.AddMenuItem(_cmcSelectGroupingItem);
+
+            _cmcDeselect = subMenu(DESELECT, RS.DESELECT);
+            _cmcDeselectAll = item(DESELECT_ALL, RS.DESELECT_ALL);
+            _cmcDeselectGroupingItem = item(DESELECT_GROUPING_ITEM, RS.DESELECT);
+            _cmcDeselect.AddMenuItem(_cmcDeselectAll);
+            _cmcDeselect.AddMenuItem(_cmcDeselectGroupingItem);
+
+            _cmcCollapseSeparatorBegin = new ContextMenuController("_cmcCollapseSeparatorBegin", string.Empty, true, true, true);
+            _cmcExpand = subMenu(EXPAND, RS.EWD2_EXPAND_ALL);
+            _cmcExpandAll = item(EXPAND_ALL, RS.EWD2_EXPAND_ALL);
+            _cmcExpandGroupingItem = item(EXPAND_GROUPING_ITEM, RS.EWD2_EXPAND_ALL);
+            _cmcExpand.AddMenuItem(_cmcExpandAll);
+            _cmcExpand.AddMenuItem(_cmcExpandGroupingItem);
+            _cmcCollapse = subMenu(COLLAPSE, RS.EWD2_COLLAPSE);
+            _cmcCollapseAll = item(COLLAPSE_ALL, RS.PT_COLLAPSE_ALL);
+            _cmcCollapseGroupingItem = item(COLLAPSE_GROUPING_ITEM, RS.EWD2_COLLAPSE);
+            _cmcCollapse.AddMenuItem(_cmcCollapseAll);
+            _cmcCollapse.AddMenuItem(_cmcCollapseGroupingItem);
+
+            _cmcFilterOptions = item(FILTER_OPTIONS, RS.FILTER_OPTIONS1);
+            _cmcTreeView = item(TREE_VIEW, RS.TREE_VIEW);
+            _cmcTreeView.IsCheckable = true;
+            _cmcListView = item(LIST_VIEW, RS.LIST_VIEW);
+            _cmcListView.IsCheckable = true;
+
+            _cmcGroupingSelection = subMenu(GROUPING_SELECTION, RS.GROUPING_SELECTION);
+            _cmcGroupingSelectionSingle = item(GROUPING_SELECTION_SINGLE, RS.SINGLE);
+            _cmcGroupingSelectionSingle.IsCheckable = true;
+            _cmcGroupingSelectionMultiple = item(GROUPING_SELECTION_MULTIPLE, RS.MULTIPLE_ALL_CAPS);
+            _cmcGroupingSelectionMultiple.IsCheckable = true;
+            _cmcGroupingSelection.AddMenuItem(_cmcGroupingSelectionSingle);
+            _cmcGroupingSelection.AddMenuItem(_cmcGroupingSelectionMultiple);
+
+            _cmcNew = item(NEW, RS.NEW);
+            _cmcEdit = item(EDIT, RS.EDIT);
+            _cmcDelete = item(DELETE, RS.DELETE);
+            _cmcDimension = item(DIMENSION, RS.EWD2_DIMENSION);
+            _cmcGroup = item(GROUP, RS.GROUP);
+            _cmcGlobalChanges = item(GLOBAL_CHANGES, RS.GLOBAL_CHANGES);
+
+            _cmcGlobalItemSortBy = subMenu(GLOBAL_ITEM_SORT_BY, RS.SORT_BY);
+            _cmcGlobalItemSortByCategory = item(GLOBAL_ITEM_SORT_BY_CATEGORY, RS.CATEGORY);
+            _cmcGlobalItemSortByDivision = item(GLOBAL_ITEM_SORT_BY_DIVISION, RS.DIVISION);
+            _cmcGlobalItemSortByTrade = item(GLOBAL_ITEM_SORT_BY_TRADE, RS.TRADE);
+            _cmcGlobalItemSortByLineNumber = item(GLOBAL_ITEM_SORT_BY_LINE_NUMBER, RS.LINE_NUMBER);
+            _cmcGlobalItemSortByTotal = item(GLOBAL_ITEM_SORT_BY_TOTAL, RS.TOTAL);
+            _cmcGlobalItemSortBy.AddMenuItem(_cmcGlobalItemSortByCategory);
+            _cmcGlobalItemSortBy.AddMenuItem(_cmcGlobalItemSortByDivision);
+            _cmcGlobalItemSortBy.AddMenuItem(_cmcGlobalItemSortByTrade);
+            _cmcGlobalItemSortBy.AddMenuItem(_cmcGlobalItemSortByLineNumber);
+            _cmcGlobalItemSortBy.AddMenuItem(_cmcGlobalItemSortByTotal);
+
+            _cmcSaveMacro = item(SAVE_MACRO, RS.SAVE_MACRO);
+            _cmcRetrieveMacro = item(RETRIEVE_MACRO, RS.RETRIEVE);
+
+            GridContextMenu = new ObservableCollection<ContextMenuController>
+            {
+                _cmcCut, _cmcCopy, _cmcPaste,
+                _cmcSelect, _cmcDeselect,
+                _cmcCollapseSeparatorBegin, _cmcExpand, _cmcCollapse,
+                _cmcFilterOptions, _cmcTreeView, _cmcListView, _cmcGroupingSelection,
+                _cmcNew, _cmcEdit, _cmcDelete, _cmcDimension, _cmcGroup,
+                _cmcGlobalChanges, _cmcGlobalItemSortBy,
+                _cmcSaveMacro, _cmcRetrieveMacro
+            };
+        }
+
         private void UpdateContextMenuReadonlyProjectStatus()
         {
             // Despite its name, this local holds the opposite of IsReadOnly, so every item below

@@ -5,8 +5,6 @@ using System.Linq.Expressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
-using Core.Busi.DataTransfer;
-using Core.Busi.PL;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.ViewModel;
@@ -36,10 +34,8 @@ using Ixrerio.MP.EWD.Model.XactContents.Messages;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Model.BestPractices;
 using Ixrerio.MP.Proj.Model.VendorInvoice;
-using Ixrerio.MP.Proj.Model.EstimateBaseServiceCharge;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Presenter.BestPractices;
-using Ixrerio.MP.Proj.Presenter.EstimateBaseServiceCharge;
 using Ixrerio.MP.Proj.Presenter.VendorInvoice;
 using Ixrerio.MP.Contact.Presenter;
 using Ixrerio.MP.Contact.Model;
@@ -562,7 +558,7 @@ namespace Ixrerio.MP.EWD.Presenter
             var clientFlags = ContactFlags.ModeLimitedAddress;
             if (ed.Info.IsAsgn)
             {
-              clientFlags |= ContactFlags.IsAsgn;
+              clientFlags |= ContactFlags.ASSIGNMENT;
             }
             model.Initialize(ContactTypeEnum.Client, ed.Contacts.Client, "Property", "Home", EdPl.ED.Xm8State, clientFlags, true);
             var presenter = new ContactNamePresenter(model);
@@ -1383,9 +1379,9 @@ namespace Ixrerio.MP.EWD.Presenter
           return InspectionPageEnum.V_SF_SYSID;
         case ViolationEditor.CoverageChecks:
           return InspectionPageEnum.V_Coverage;
-        case ViolationEditor.CoverageLimits:
+        case ViolationEditor.CoverageLimit:
           return InspectionPageEnum.V_CoverageLimits;
-        case ViolationEditor.FemaCovFlood:
+        case ViolationEditor.FemaFloodCoverage:
           return InspectionPageEnum.V_FemaFloodCoverage;
         case ViolationEditor.AdminInsuredInfo:
           return InspectionPageEnum.V_AdminInsuredInfo;
@@ -1401,13 +1397,13 @@ namespace Ixrerio.MP.EWD.Presenter
           return InspectionPageEnum.V_AdminConstruction;
         case ViolationEditor.LossInfo:
           return InspectionPageEnum.V_LossInfo;
-        case ViolationEditor.CoverageLossEditor:
+        case ViolationEditor.CoverageLoss:
           return InspectionPageEnum.V_CoverageLoss;
-        case ViolationEditor.PricingEditor:
+        case ViolationEditor.ParamPricing:
           return InspectionPageEnum.V_ParamPricing;
-        case ViolationEditor.RptCover:
+        case ViolationEditor.ParamCover:
           return InspectionPageEnum.V_ParamCover;
-        case ViolationEditor.AddOns:
+        case ViolationEditor.ParamAddOns:
           return InspectionPageEnum.V_ParamAddOns;
         case ViolationEditor.Checklist:
           return InspectionPageEnum.V_Checklist;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Input;
 using Core.MP.Presenter;
 using Core.Sys;
@@ -50,7 +51,7 @@ namespace Ixrerio.MP.EWD.Presenter
       {
         IsReadOnly = _model.IsReadOnly
       };
-      OptionEditorPresenter.AssignData(_model.ItemOptionsData, _model.Act);
+      OptionEditorPresenter.AssignData(_model.ItemOptionsData.OfType<Core.Data.OptionData>(), _model.Act);
       OptionEditorPresenter.SetFromDictionary(_model.MainDictionary);
     }
 

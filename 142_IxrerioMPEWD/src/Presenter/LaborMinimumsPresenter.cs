@@ -81,7 +81,7 @@ namespace Ixrerio.MP.EWD.Presenter
             LaborMinimums.Clear();
             if (_model.EstData.EmbeddedPL.Minimums.Count > 0)
             {
-                foreach (var r in _model.EstData.EmbeddedPL.Minimums)
+                foreach (MinimumDoc r in _model.EstData.EmbeddedPL.Minimums)
                 {
                     var newRow = CreateLaborMinimumsRow(r);
                     newRow.InitializeRow();

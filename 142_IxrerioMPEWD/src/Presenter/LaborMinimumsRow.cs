@@ -309,7 +309,7 @@ namespace Ixrerio.MP.EWD.Presenter
                     _estData.ResolveUnknownCoverageIDs(
                         MinimumDoc.CoverageID,
                         string.Empty,
-                        CovBaseType.COVTYP_OTHER,
+                        CovBaseType.Other,
                         MinimumDoc.SublimitID,
                         string.Empty,
                         false,
@@ -511,7 +511,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
                 _estData.ResolveUnknownCoverageIDs(0,
                                                   String.Empty,
-                                                  CovBaseType.COVTYP_OTHER,
+                                                  CovBaseType.Other,
                                                   0,
                                                   String.Empty,
                                                   false,
@@ -554,7 +554,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 // formatted as "($12.50)" under a US culture.
                 Depreciation = String.Format("({0})", depreciation.ToString("c2"));
                 RCV = _projectExtendedPriceData.GetRcvTotal();
-                ACV = Calculate.Acv(RCV, depreciation).ToString("c2");
+                ACV = Calculate.Acv(RCV, depreciation, 2).ToString("c2");
                 SalesTax = _projectExtendedPriceData.GetTaxTotal();
 
                 var opData = _projectExtendedPriceData.GetItem();

@@ -177,7 +177,7 @@ namespace Ixrerio.MP.EWD.Presenter
         /// </summary>
         private void CurrentItemClearedFromLineItemPad()
         {
-            if (_model.LineItemPadModel.LineItemData.ItemEditMode != EditMode.Add)
+            if (_model.LineItemPadModel.LineItemData.ItemEditMode != EditMode.Insert)
             {
                 _isQuickEntryChangedFromLineItemPad = true;
 

@@ -1,17 +1,15 @@
 using System.Collections.Generic;
 using System.ComponentModel;
 using Core.MP.Presenter;
-using Core.MP.Presenter.UI.Standard;
-using Core.Busi.Desk;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.MP.Proj;
 using System.Windows.Threading;
 using Sketch.Interface;
+using global::Sketch.CoreInterface;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.Data.Res;
-using Ixrerio.Busi.Shared;
 
 namespace Ixrerio.MP.EWD.Presenter
 {

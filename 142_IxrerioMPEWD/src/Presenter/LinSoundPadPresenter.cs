@@ -43,7 +43,7 @@ namespace Ixrerio.MP.EWD.Presenter
         /// </summary>
         public AttachmentTypeEnum AttachmentType
         {
-            get { return AttachmentTypeEnum.ImageFile; }
+            get { return AttachmentTypeEnum.Image; }
         }
 
         public bool PlayButtonEnabled

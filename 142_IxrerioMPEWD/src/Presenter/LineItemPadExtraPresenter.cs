@@ -1,14 +1,11 @@
 using Core.Sys;
 using System;
 using Core.Data;
-using Ixrerio.Busi.EDPL.Interface;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.MP.Global.Calcs;
-using Ixrerio.MP.EWD.Presenter.Validation;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.Proj.Presenter.Preferences;
 

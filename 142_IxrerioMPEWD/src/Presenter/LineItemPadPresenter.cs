@@ -8,7 +8,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Data.Estimation;
 using Core.Interface.IDatabase;
 using Core.Interface.ITables;
@@ -39,7 +39,6 @@ using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Presenter.CategorySL;
 using Ixrerio.MP.ProjCalcFormula.Model;
 using Ixrerio.MP.ProjCalcFormula.Presenter;
-using Translator = Ixrerio.Interface.ITables.Translator;
 
 namespace Ixrerio.MP.EWD.Presenter
 {
@@ -722,7 +721,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 			// Non-line items (such as summaries) opened for modify keep their category and
 			// selector locked.
-			bool modifyingNonLine = transferItemDoc.Type != Core.Data.Estimation.ItemType.Line && _model.Mode == EditMode.Modify;
+			bool modifyingNonLine = transferItemDoc.Type != Jalterel.Core.Project.TransferItemType.Item && _model.Mode == EditMode.Modify;
 			IsCategoryEnabled = !modifyingNonLine;
 			OnChange("IsMiscEnabled");
 
@@ -1050,7 +1049,7 @@ namespace Ixrerio.MP.EWD.Presenter
 					// Values of the replaced item are kept when modifying or when the user edited
 					// past the selector; in modify mode the reference IDs are kept too so the save
 					// updates the same rows.
-					if (_model.Mode != EditMode.Create || _editIsPastSel)
+					if (_model.Mode != EditMode.Insert || _editIsPastSel)
 					{
 						_model.TransferItem.CombineItemsFromSel(_model.OldTransferItem);
 						if (_model.Mode == EditMode.Modify)
@@ -1349,8 +1348,8 @@ namespace Ixrerio.MP.EWD.Presenter
 				return;
 			}
 
-			if (_model.Mode == EditMode.Create ||
-				(_model.Mode != EditMode.Create &&
+			if (_model.Mode == EditMode.Insert ||
+				(_model.Mode != EditMode.Insert &&
 				(noCovOverride || _model.TransferItem.Calc != _model.StartingTransferItem.Calc)))
 			{
 				// A zero quantity needs confirmation unless the calc is FLR_RPL or FLR_RMV;
@@ -1375,7 +1374,7 @@ namespace Ixrerio.MP.EWD.Presenter
 							message = RS.EWD2_CALC_QUANT_0_SAVE;
 						}
 
-                        estimateDialogs.AskYesNoQuestion(message, DefaultButton.Second, delegate(bool isYes)
+                        estimateDialogs.AskYesNoQuestion(message, DefaultButton.Button2, delegate(bool isYes)
                         {   
                             if (!isYes)
                             {
@@ -1608,7 +1607,7 @@ namespace Ixrerio.MP.EWD.Presenter
 						_isReadOnly = _model.IsReadOnly || _model.SketchAlgorithmCreated,
 						_hasNoneItem = false,
 						_allowMultipleCatSelection = false,
-						_allowMultipleItemSelection = _model.Mode == EditMode.Create,
+						_allowMultipleItemSelection = _model.Mode == EditMode.Insert,
 						_fromReadOnlyEst = _model.IsReadOnly || _model.SketchAlgorithmCreated,
 						_selIsMIL = _model.TransferItem.CatDoc.FromMIL,
 						_grpID = _model.GetGroupIDForCoverageDefault(),
@@ -1741,10 +1740,10 @@ namespace Ixrerio.MP.EWD.Presenter
 				groupMarks.Mark(tdoc.RefGrpID);
 			}
 
-			if (mode == EditMode.Create)
+			if (mode == EditMode.Insert)
 				lineItemData.InsertItem(groupMarks ?? lineItemData.GroupMarks, tdoc.RefItemID, tdoc);
 			else
-			    lineItemData.ModifyItem(tdoc.RefItemID, groupMarks ?? lineItemData.GroupMarks);
+			    lineItemData.ModifyItem(tdoc.RefItemID, groupMarks ?? lineItemData.GroupMarks, true);
 			var model = new LineItemPadModel(lineItemData, CategoryCollection) {TransferItem = tdoc};
 
 			model.SetSelectedCategory();
@@ -1994,7 +1993,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		private bool FillFromDefaultVariation(string realCatCode, string realSelCode, bool changeFocus)
 		{
 			string realAct = null;
-			if (_model.Mode != EditMode.Create || _editIsPastSel)
+			if (_model.Mode != EditMode.Insert || _editIsPastSel)
 			{
 				realAct = _model.OldTransferItem.Act;
 			}
@@ -2004,7 +2003,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			if (EstDataPriceList.GetDefaultVariation(transferItemDoc, grpID, realCatCode, realSelCode, realAct, 0))
 			{
 				// due to the misc logic, we need to combine previous defaults for certain misc selectors
-				if (_model.Mode != EditMode.Create || _editIsPastSel)
+				if (_model.Mode != EditMode.Insert || _editIsPastSel)
 				{
 					_model.OldTransferItem.Unit = transferItemDoc.Unit;
 					transferItemDoc.CombineItemsFromSel(_model.OldTransferItem);
@@ -2053,7 +2052,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 			if (EstDataPriceList.GetDefaultCmpVariation(transferItemDoc, _model.GetGroupIDForCoverageDefault(), div, cmpCode))
 			{
-				if (_model.Mode != EditMode.Create || _editIsPastSel)
+				if (_model.Mode != EditMode.Insert || _editIsPastSel)
 				{
 					transferItemDoc.CombineItemsFromSel(_model.OldTransferItem);
 					if (_model.Mode == EditMode.Modify)
@@ -2382,7 +2381,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				                                                                  		// Ensure gridview is refreshed so last upgrade add does not cause problems...
 				                                                                  		if (EstData.UIExchange != null)
 				                                                                  		{
-				                                                                  			EstData.UIExchange.Refresh(CommunicateMessage.LineItem, newItemIDs.ToList());
+				                                                                  			EstData.UIExchange.Refresh(CommunicateMessage.RefreshLineItems, newItemIDs.Select(id => (object)id).ToArray());
 				                                                                  		}
 				                                                                        if (_model.SketchNoSave)
                                                                                             OnCancelCommand();
@@ -2462,7 +2461,7 @@ namespace Ixrerio.MP.EWD.Presenter
 							string dispCode = null;
 							string dispSel = null;
 							string itemDesc = null;
-							compItemData.GetDispCodes(Translator, ref dispCode, ref dispSel, ref itemDesc);
+							compItemData.GetDispCodes(Translator, out dispCode, out dispSel, out itemDesc);
 							string div = DivType.GetDivTypeCode(filter);
 							if (FillFromDefaultCmpVariation(div, compItemData.Code, changeFocus))
 							{
@@ -2874,7 +2873,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			string realAct = RealSelectedActivity;
 			decimal milItemID = _model.TransferItem.SearchResultItem.ItemID != 0 ? _model.TransferItem.SearchResultItem.ItemID : new decimal(-1);
 			bool isComponent = _model.TransferItem.FromComponent;
-			if(!isComponent && EstDataPriceList.CountVariations(_model.TransferItem.Cat, _model.TransferItem.Sel, realAct, milItemID, VariationOptions.CountMoreThanOne) > 1)
+			if(!isComponent && EstDataPriceList.CountVariations(_model.TransferItem.Cat, _model.TransferItem.Sel, realAct, milItemID, 2) > 1)
 			{
 				IsVariationsVisible = true;
 				return;
@@ -3336,7 +3335,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			var sku = trItem.SKU;
 
 			// Creating an "&" item whose options exclude the remove activity edits options as "+".
-			if ((activity == "&") && (trItem.ItemDef.HasItemEditableOptions) && (trItem.ItemDef.ExcludeRemoveActOptions) && (_model.Mode == EditMode.Create))
+			if ((activity == "&") && (trItem.ItemDef.HasItemEditableOptions) && (trItem.ItemDef.ExcludeRemoveActOptions) && (_model.Mode == EditMode.Insert))
 			{
 				activity = "+";
 			}
@@ -4145,7 +4144,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				int grpID;
 				if (!estData.SUM_IsLegalSetoOfAssociatedUpgradeItems(trItem.RefSumItemID, replaces, out grpID))
 				{
-					string grpPath = estData.BuildGroupPath(grpID);
+					string grpPath = estData.BuildGroupPath(grpID, true, false);
 
 					ProjInfoDoc projInfoDoc = ((ProjectDoc)_model.EstData).Info;
 					string profileCode = projInfoDoc.ProfileCode;
@@ -4294,7 +4293,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			var linGetPresenter = new LinGetPresenter();
 			NotesEditorPresenter notesPresenter;
 
-			if (!success && _model.LineItemData.ItemEditMode == EditMode.Create)
+			if (!success && _model.LineItemData.ItemEditMode == EditMode.Insert)
 			{
 				var itemDoc = TransferItemDoc.Create();
 				itemDoc.RefItemID = _model.PreviousItemID;
@@ -4303,10 +4302,10 @@ namespace Ixrerio.MP.EWD.Presenter
 					                                                    itemDoc, _dispatcher, -1);
 				
 			}
-			else if (_model.TransferItem.Type == Core.Data.Estimation.ItemType.Line)
+			else if (_model.TransferItem.Type == Jalterel.Core.Project.TransferItemType.Item)
 			{
 				TransferItemDoc itemDoc = _model.TransferItem.Clone();
-				var lineItemDataLocal = new LineItemData(EstDataPriceList) {Flags = LinFlags.None};
+				var lineItemDataLocal = new LineItemData(EstDataPriceList) {Flags = LinFlags.NONE};
 
 				GroupMarks groupMarks = new GroupMarks();
 				groupMarks.Mark(itemDoc.RefGrpID);
@@ -4326,7 +4325,7 @@ namespace Ixrerio.MP.EWD.Presenter
 					ItemDoc doc = itemDocument;
 					do
 					{
-						if (!doc.GetPrevSibling(ref doc))
+						if (!doc.GetPrevSibling(out doc))
 							break;
 					} while (doc.Type != Ixrerio.Data.ProjDoc.ItemType.Line);
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Input;
 using System.Collections.ObjectModel;
 
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Data;
 using Core.Interface.ITables;
 using Ixrerio.Data;
@@ -1139,7 +1139,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		/// </summary>
 		private void FormNumbersSLOptionClicked()
 		{
-			List<PolicyForm> policyForms = _model.Forms;
+			FormsDoc policyForms = _model.Forms;
 
 			//init the smartlist model
 			FormSLModel slModel = new FormSLModel(policyForms, _model.Xm8State.Xm8Tables.PolicyForm, SLFlags.Default | SLFlags.UseAllCAT| SLFlags.AddPromptfolderAllCat | SLFlags.PromptForFolders);

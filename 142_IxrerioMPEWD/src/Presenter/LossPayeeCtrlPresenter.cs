@@ -219,7 +219,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 if (field == RequiredField.LOSS_PAYEE && !NoneChecked && string.IsNullOrEmpty(EstData.Contacts.Client.LossPayees.GetLossPayeeList()))
                 {
                     ErrorText = desc;
-                    ErrorVisible = ( inputStatus != RequiredInputStatus.Satisfied);
+                    ErrorVisible = ( inputStatus != RequiredInputStatus.OK);
                 }
                 // Any violation with a status, whatever its field, counts toward notifying the
                 // inspection of a change.

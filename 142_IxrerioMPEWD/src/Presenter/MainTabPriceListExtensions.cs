@@ -4,7 +4,6 @@ using Core.Sys;
 using Core.Data;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.ProjDoc.DocData.Sections;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Busi.EDPL;
 using Core.Interface.ITables;
@@ -165,7 +164,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 
 
-        public static void ResetCategoryCollection(EDPL edpl, BatchObservableCollection<CategoryInfo> categoryCollection)
+        public static void ResetCategoryCollection(this EDPL edpl, BatchObservableCollection<CategoryInfo> categoryCollection)
         {
             CategoryList validList;
 

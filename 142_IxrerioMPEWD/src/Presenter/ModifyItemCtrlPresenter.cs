@@ -10,7 +10,6 @@ using Core.Data;
 using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.MP.Presenter.UI.Extended;
-using Core.MP.ViewInterface;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;
@@ -480,7 +479,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 var trItem = GetItemToModify(itemId);
                 // GetItemToModify can return null, and this call would then throw a
                 // NullReferenceException.
-                if (trItem.SketchAlgorithmType != SketchAlgorithmType.None)
+                if (trItem.SketchAlgorithmType != (int)global::Sketch.Interface.AlgorithmType.None)
                 {
                     anySketchPresence = true;
                 }
@@ -508,7 +507,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
             // An item with no coverage base cannot go to the incomplete-item dialog, so it opens
             // in the line item pad instead.
-            if (valueEditor == ViolationEditor.IncompleteItem && editLineItems[0].TrItem.CoverageBaseType == CovBaseType.NoBase)
+            if (valueEditor == ViolationEditor.IncompleteItem && editLineItems[0].TrItem.CoverageBaseType == CovBaseType.None)
             {
                 valueEditor = ViolationEditor.None;
             }
@@ -555,13 +554,12 @@ namespace Ixrerio.MP.EWD.Presenter
                         // that group.
                         groupMarks.Mark(eli.TrItem.RefGrpID);
 
-                        var lineItemData = new LineItemData(EDPL) { Flags = LinFlags.None };
+                        var lineItemData = new LineItemData(EDPL) { Flags = LinFlags.NONE };
                         lineItemData.ModifyItem(eli.ItemID, groupMarks, true);
 
                         var validCategories = new ObservableCollection<CategoryInfo>();
-                        // The flag union is cast through int because Usage and LabelFilters are
-                        // separate enum types with the same bit layout.
-                        EDPL.GetValidCategoriesList((LabelFilters)(int)(Usage.IsEstimate | Usage.IsDefault)).ForEach(validCategories.Add);
+                        // The estimate's own (default) line item label filter, as GetLineItemPadPresenter takes it.
+                        EDPL.GetValidCategoriesList(EDPL.ED.UI.LINLabelFilter).ForEach(validCategories.Add);
 
                         var model = new LineItemPadModel(lineItemData, validCategories, false);
                         model.SetSelectedCategory();

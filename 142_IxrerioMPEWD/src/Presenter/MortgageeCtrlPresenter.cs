@@ -146,7 +146,7 @@ namespace Ixrerio.MP.EWD.Presenter {
                 if (dri == null)
                     continue;
                 var drStatus = dri.InputStatus;
-                string drDesc = dri.GetDesc(this.EstData.Xm8State);
+                string drDesc = RequiredFieldStatus.GetDesc(dri, this.EstData.Xm8State);
                 var requiredField = dri.Field;
                 // The error is shown only for the mortgagee-name field when None is unchecked and
                 // the client has no mortgagee list; a Removed status hides it but keeps its text.

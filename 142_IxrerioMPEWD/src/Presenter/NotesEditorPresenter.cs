@@ -17,7 +17,6 @@ using Ixrerio.MP.EWD.Model;
 using Core.Rpt.Data;
 using Ixrerio.Rpt.DataReports;
 using Ixrerio.Busi;
-using Core.MP.Screen.ViewModel;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 
@@ -297,7 +296,7 @@ namespace Ixrerio.MP.EWD.Presenter {
         private bool IsNewEmpyNote() {
             if (_selectedNote != null) {
                 switch (_selectedNote.NoteType) {
-                    case AttachmentTypeEnum.TextBox:
+                    case AttachmentTypeEnum.Note:
                         return _selectedNote.IsNewNote && string.IsNullOrEmpty((_selectedNote.PlainText ?? string.Empty).Trim());
                     case AttachmentTypeEnum.Image:
                         return _selectedNote.IsNewNote && _selectedNote.ImageData == null;

@@ -208,7 +208,7 @@ namespace Ixrerio.MP.EWD.Presenter {
                                                           null,
                                                           ApplicationData.GetApplicationForDisplay(),
                                                           null,
-                                                          DefaultButton.YES);
+                                                          DefaultButton.Button1);
             MessageBoxPresenter mbPresenter = new MessageBoxPresenter(mbModel);
             mbPresenter.WindowClosedEvent += closedAction;
             if(ShowMessageBox != null)
@@ -273,7 +273,7 @@ namespace Ixrerio.MP.EWD.Presenter {
         public override bool OnClosing() {
 
             if (!_skipCloseMsg && _closeTimeStamp.AddMilliseconds(250) < DateTime.Now) {
-                ShowMessage(RS.ORDER_FULFILMENT_CLOSE_WARNING, MessageType.Attention, CloseClickedClosedHandler);
+                ShowMessage(RS.ORDER_FULFILMENT_CLOSE_WARNING, MessageType.Warning, CloseClickedClosedHandler);
             }
             return (_okToClose && _skipCloseMsg);
         }

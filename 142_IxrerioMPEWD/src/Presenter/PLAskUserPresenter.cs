@@ -42,26 +42,26 @@ namespace Ixrerio.MP.EWD.Presenter
 
         private void NoToAllClicked()
         {
-            _model.SetReturnValue(EDPL.ReturnValue.NO_TO_ALL);
+            _model.SetReturnValue(EDPL.ReturnValue.IDP_PL_ASK_FORM_CANCELALL);
             CloseWindow();
         }
 
         private void NoClicked()
         {
-            _model.SetReturnValue(EDPL.ReturnValue.NO);
+            _model.SetReturnValue(EDPL.ReturnValue.IDP_PL_CANCEL);
             CloseWindow();
 
         }
 
         private void YesToAllClicked()
         {
-            _model.SetReturnValue(EDPL.ReturnValue.YES_TO_ALL);
+            _model.SetReturnValue(EDPL.ReturnValue.IDP_PL_ASK_FORM_OKALL);
             CloseWindow();
         }
 
         private void YesClicked()
         {
-            _model.SetReturnValue(EDPL.ReturnValue.YES);
+            _model.SetReturnValue(EDPL.ReturnValue.IDP_PL_OK);
             CloseWindow();
         }
 

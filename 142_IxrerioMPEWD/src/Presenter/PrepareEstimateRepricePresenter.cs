@@ -70,7 +70,7 @@ namespace Ixrerio.MP.EWD.Presenter
             // The current price list is passed as ignored, so it cannot be picked as the new one;
             // with no current name nothing is excluded.
             List<string> ignored = currentPriceListName != null ? new List<string> { currentPriceListName } : null;
-            SelectPLViewModel selectPLViewModel = new SelectPLViewModel(_model.EstData.Xm8State, SelectPLFlags.None, ignored, null, Ixrerio.Interface.ITables.PLSelectionRestriction.None, null, false);
+            SelectPLViewModel selectPLViewModel = new SelectPLViewModel(_model.EstData.Xm8State, SelectPLFlags.NONE, ignored, null, Ixrerio.Interface.ITables.PLSelectionRestriction.None, null, false);
             selectPLViewModel.DialogClosing += SelectPriceListComplete;
             SysAction.RunAction(OpenSelectPL, selectPLViewModel);
         }
@@ -138,7 +138,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
             // On cancel the displayed jurisdiction is left as it is, which can be the empty string
             // set after a price list change.
-            if (model.DialogResult != Result.CANCEL)
+            if (model.DialogResult != Result.Cancel)
             {
                 var JList = model.Jurisdictions;
 

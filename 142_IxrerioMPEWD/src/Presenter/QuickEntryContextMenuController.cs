@@ -17,7 +17,7 @@ namespace Ixrerio.MP.EWD.Presenter
     {
         public QuickEntryContextMenuController(
             string name, string header)
-            : base(name, header)
+            : base(name, header, (string)null)
         {
         }
 

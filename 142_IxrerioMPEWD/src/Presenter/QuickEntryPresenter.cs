@@ -7,12 +7,10 @@ using System.Windows.Input;
 using Core.Busi.XactNet;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.ProjectMonitorCore;
 using Core.Data.Res;
 using Core.Data.Search;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.ViewPresenterModel.Estimate;
 using Core.Sys;
 using Core.Sys.MVVM;
 using Sketch.Interface;
@@ -38,9 +36,9 @@ using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Translator = Ixrerio.Interface.ITables.Translator;
 using ItemType = Ixrerio.Data.ProjDoc.ItemType;
 using System.Windows.Threading;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.EWD.Presenter {
 	public class QuickEntryPresenter : Core.Sys.Presenter<QuickEntryModel> {
@@ -1469,7 +1467,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 			SetTransferItems();
 
 			if (this.EstData.UIExchange != null) {
-				this.EstData.UIExchange.Refresh(CommunicateMessage.LinInvalidated);
+				this.EstData.UIExchange.Refresh(CommunicateMessage.RefreshLineItems);
 			}
 		}
 
@@ -1587,7 +1585,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 
 			if (string.IsNullOrEmpty(container.PLCode)) {
 				//Check minimums validity (not being checked in the wizard in this case).
-				if (!XactClipboard.IsLaborMinimumValidForPaste(container.LaborCostModel, EstData.Prm.LaborCostModel, out msgFP)) {
+				if (!XactClipboard.IsLaborMinimumValidForPaste(container.LaborCostModel, EstData.Prm.LaborCostModel, out msgFP, null, null)) {
 					base.SendWarning(RS.LCM_DIFFERENT_CANNOT_COPY_ITEMS);
 					return;
 				}
@@ -1640,7 +1638,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 				}
 				TransferMinimumsDoc minimumListDoc = container.Minimums;
 				TransferMinimumDoc minimumDoc = null;
-				for (; minimumListDoc.GetFirst(ref minimumDoc); minimumDoc = null) {
+				for (; minimumListDoc.GetFirst(out minimumDoc); minimumDoc = null) {
 				}
 
 				minimumListDoc.RemoveEmpties();
@@ -1899,10 +1897,10 @@ namespace Ixrerio.MP.EWD.Presenter {
 				return false;
 			}
 
-			foreach (var itemId in itemIds) {
+			foreach (int itemId in itemIds) {
 				var trItem = TransferItemDoc.Create();
-				if (trItem.GetFromLinObj(this._model.EstDataPriceList.ED, itemId) == ErrorStatus.OK &&
-				    trItem.Type != Core.Data.Estimation.ItemType.Unknown) {
+				if (trItem.GetFromLinObj(this._model.EstDataPriceList.ED, itemId) == ErrorStatus.Success &&
+				    trItem.Type != Jalterel.Core.Project.TransferItemType.Unknown) {
 					return false;
 				}
 			}
@@ -1936,7 +1934,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 			if (!this._model.EstDataPriceList.ED.Get(itemId, out itemDoc)) {
 				return false;
 			}
-			return (itemDoc.Type == ItemType.Normal);
+			return (itemDoc.Type == ItemType.Line);
 		}
 
 		public bool MenuItemInformationEnabled {
@@ -1997,7 +1995,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 			if (!displayItem.FromComponent) {
 				// when setting up editor behavior, we need to do a possible get from PL, but we do it with initial catcode and initial activity, not the current,
 				// which may have been global changed from under. (this means we effectively revert back to initial values for the line item.)
-				if (displayItem.GetFromPriceList(this._model.EstDataPriceList.PL, displayItem.Cat, displayItem.Sel, displayItem.Act, ItemFlags.ForItemInfo, LaborEfficienciesType.BaseLabor) != ErrorStatus.OK) {
+				if (displayItem.GetFromPriceList(this._model.EstDataPriceList.PL, displayItem.Cat, displayItem.Sel, displayItem.Act, ItemFlags.ForItemInfo, LaborEfficienciesType.BaseLabor) != ErrorStatus.Success) {
 					return;
 				}
 			}
@@ -2047,7 +2045,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 			// This should not be a problem in this caller; we don't care about the state of the line item editing uilogic at this point.
 			_model.LineItemData.PrepareForNoteInsertAndSave(theNote);
 
-			EstData.UIExchange.Refresh(CommunicateMessage.LinChanged);
+			EstData.UIExchange.Refresh(CommunicateMessage.RefreshLineItems);
 		}
 
 		public bool MenuLineItemAttachmentsEnabled {
@@ -2212,8 +2210,8 @@ namespace Ixrerio.MP.EWD.Presenter {
 
 			if (sortOperationDone) {
 				estData.Changed = true;
-				estData.UIExchange.Refresh(CommunicateMessage.LinChanged |
-										   CommunicateMessage.EstStructureChanged);
+				estData.UIExchange.Refresh(CommunicateMessage.RefreshLineItems |
+										   CommunicateMessage.GroupingStructureModified);
 			}
 		}
 
@@ -2223,7 +2221,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 		private void SortByTag(object tagName) {
 			var tagNameString = tagName.ToString();
 			EstData.SortItemsByTag(this.EstData.EstItemsGroupMarks[0], tagNameString);
-			EstData.UIExchange.Refresh(CommunicateMessage.EstStructureChanged);
+			EstData.UIExchange.Refresh(CommunicateMessage.GroupingStructureModified);
 		}
 
 		public bool MenuOtherOptionsEnabled {
@@ -2284,7 +2282,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 					};
 
 					LinUtil.InsertTransferableItemsAsync(groupMarks, linUtilInsertData, (count, newItems) => {
-						this._model.EstDataPriceList.ED.UIExchange.Refresh(CommunicateMessage.LinChanged, newItems.ToList());
+						this._model.EstDataPriceList.ED.UIExchange.Refresh(CommunicateMessage.RefreshLineItems, newItems.Select(id => (object)id).ToArray());
 					});
 				}
 			};
@@ -2414,7 +2412,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 				var insertionParentID = data.GroupMarks[0];
 				var replacesIDs = data.GetReplacesIDs(estData);
 				var upgradableIds = estData.LIN_GetUpgradableItems(insertionParentID, trItem.KnownCoverageID, trItem.RefItemID, trItem.RefSumItemID);
-				var model = new ChooseItemFromRoomSLModel(estData, replacesIDs, true, data.IsReadOnly, true, upgradableIds);
+				var model = new ChooseItemFromRoomSLModel(estData, replacesIDs, true, data.IsReadOnly, true, upgradableIds, false);
 				var presenter = new ChooseItemFromRoomSLPresenter(model);
 				presenter.WindowClosedEvent += returnedModel => {
 					if (returnedModel.DialogResult == Result.OK) {
@@ -2449,7 +2447,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 				var replacesIDs = data.GetReplacesIDs(estData);
 
 				var upgradableIds = estData.SUM_GetUpgradableItems(grpMarks, trItem.KnownCoverageID, trItem.RefSumItemID);
-				var model = new ChooseItemFromRoomSLModel(estData, replacesIDs, true, data.IsReadOnly, true, upgradableIds);
+				var model = new ChooseItemFromRoomSLModel(estData, replacesIDs, true, data.IsReadOnly, true, upgradableIds, false);
 				var presenter = new ChooseItemFromRoomSLPresenter(model);
 				presenter.WindowClosedEvent += returnedModel => {
 					if (returnedModel.DialogResult == Result.OK) {
@@ -2658,10 +2656,10 @@ namespace Ixrerio.MP.EWD.Presenter {
 			for (var i = 0; i < rowIdsMove.Count; ++i) {
 				if (this.EstData.Get(rowIdsMove[i], out estDataItemDoc) && estDataItemDoc.Attached) {
 					ItemDoc upgradedItemDoc = null;
-					estDataItemDoc.GetItemAttachedTo(ref upgradedItemDoc);
+					estDataItemDoc.GetItemAttachedTo(out upgradedItemDoc);
 					if (upgradedItemDoc == null) {
 						estDataItemDoc.Attached = false;
-						estDataItemDoc.Availability = ItemAvailabilityType.Normal;
+						estDataItemDoc.Availability = ItemAvailabilityType.Standard;
 					} else {
 						estDataItemDoc.Availability = upgradedItemDoc.Availability;
 					}
@@ -2882,7 +2880,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 							var status = displayTransferItem.GetFromLinObj(this.EstData, lin);
 							// A link that cannot be read replaces the summary's description with
 							// an error message and leaves showInFilter as it was.
-							if (status == ErrorStatus.OK) {
+							if (status == ErrorStatus.Success) {
 								showInFilter = this.EstDataPriceList.IsItemInViewFilter(displayTransferItem);
 								if (showInFilter) {
 									break;
@@ -2900,7 +2898,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 							this._model.TransferItemCollection.Add(transferSummaryItem);
 						}
 					}
-				} while (sumItems.GetNext(out sumItemDoc));
+				} while (sumItems.GetNext(ref sumItemDoc));
 			}
 		}
 
@@ -2937,7 +2935,8 @@ namespace Ixrerio.MP.EWD.Presenter {
 			this.InsertionIndex = 0;
 			var marks = this.EstData.EstItemsGroupMarks;
 			if (marks.Count > 0) {
-				var groupDoc = this.EstData.GetByID(marks[0]);
+				GroupingDoc groupDoc;
+				if (!this.EstData.Get(marks[0], out groupDoc)) groupDoc = null;
 
 				if (groupDoc != null) {
 					Dictionary<int, List<NoteDoc>> attachments = null;
@@ -2953,7 +2952,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 								continue;
 							// Notes, graphics and sketches get note rows, which have no RowSaved
 							// hook. All other items get modify rows with their attached notes.
-							if (itemDoc.Type == ItemType.Note || itemDoc.Type == ItemType.Graphic ||itemDoc.Type == ItemType.Sketch) {
+							if (itemDoc.Type == ItemType.Note || itemDoc.Type == ItemType.Image ||itemDoc.Type == ItemType.Sketch) {
 								var transferItem = new QuickEntryNoteRow(this._model.LineItemData, trItem, this.Dispatcher);
 								this._model.TransferItemCollection.Add(transferItem);
 							} else {
@@ -2963,7 +2962,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 									itemDoc = qeru.AttachNotes(itemDoc);
 								}
 							}
-						} while (itemCollection.GetNext(out itemDoc));
+						} while (itemCollection.GetNext(ref itemDoc));
 					}
 				}
 			}
@@ -3034,7 +3033,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 		/// </summary>
 		public Dictionary<string, string> GetTagNames(Action<Dictionary<string, string>> callbackForAsyncCustomColumns) {
 			var knownTags = this.GetKnownTagDisplayNames();
-			this.EstData.Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.Tags, selectionItems => {
+			this.EstData.Xm8State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TagData, selectionItems => {
 				var dict = new Dictionary<string, string>();
 				var t = this.EstData.Xm8State.Translator;
 

@@ -195,7 +195,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			{
 				if (this._lossRecapPresenter == null)
 				{
-					var model = new LossRecapModel(this._model.EstData, readOnly: false);
+					var model = new LossRecapModel(this._model.EstData, showErrors: true);
 					this._lossRecapPresenter = new LossRecapPresenter(model);
 
 					this._lossRecapPresenter.OnValuesChanged += new Action(LossRecapValuesChanged);
@@ -260,6 +260,33 @@ namespace Ixrerio.MP.EWD.Presenter
 			this.CurrentPresenter.ExportEmailReport();
 		}
 
+		void OnUploadButtonCommandExecuted()
+		{
+			this.CurrentPresenter.UploadReport();
+		}
+
+		/// <summary>
+		/// Opens the add-documents dialog over the current report's merge list; the documents the user adds are
+		/// appended to that list. (This presenter's two command handlers were in no file; written from the commands,
+		/// the ShowAddMergeDocuments event and the AddMergeDocuments presenter they drive.)
+		/// </summary>
+		void OnAddDocumentsCommandExecuted()
+		{
+			var documents = this.CurrentPresenter.Documents;
+			var model = new Ixrerio.MP.ClaimManager.Model.AddMergeDocumentsModel(this._model.EstData, documents, this.CurrentPresenter is PreliminaryReportPresenter);
+			var presenter = new Ixrerio.MP.ClaimManager.Presenter.AddMergeDocumentsPresenter(model)
+			{
+				AddDocuments = items =>
+				{
+					foreach (var item in items)
+						documents.Add(item);
+				}
+			};
+			var show = this.ShowAddMergeDocuments;
+			if (show != null)
+				show(presenter, null);
+		}
+
 		/// <summary>
 		/// Only merge-selected Report documents count. For example, FINAL_REPORT together with
 		/// FEMA_PROOF_OF_LOSS gives Final | ProofOfLoss. Other names add nothing, so the result can
@@ -272,19 +299,19 @@ namespace Ixrerio.MP.EWD.Presenter
 			{
 				if (mergeDocument.DocName == "PRELIMINARY_REPORT")
 				{
-					reports |= InspSettingsEnum.Preliminary;
+					reports |= InspSettingsEnum.RunOnFemaPreliminary;
 				}
 				else if (mergeDocument.DocName == "FINAL_REPORT")
 				{
-					reports |= InspSettingsEnum.Final;
+					reports |= InspSettingsEnum.RunOnFemaFinal;
 				}
 				else if (mergeDocument.DocName == "FEMA_PROOF_OF_LOSS")
 				{
-					reports |= InspSettingsEnum.ProofOfLoss;
+					reports |= InspSettingsEnum.RunOnFemaProofOfLoss;
 				}
 				else if (mergeDocument.DocName == "ADVANCE_PAYMENT_REQUEST")
 				{
-					reports |= InspSettingsEnum.AdvancePaymentRequest;
+					reports |= InspSettingsEnum.RunOnFemaAdvancePayment;
 				}
 			}
 			return reports;
@@ -365,19 +392,19 @@ namespace Ixrerio.MP.EWD.Presenter
 
 			if (this.CurrentPresenter is FinalReportPresenter)
 			{
-				reportType = InspSettingsEnum.Final;
+				reportType = InspSettingsEnum.RunOnFemaFinal;
 			}
 			else if (this.CurrentPresenter is PreliminaryReportPresenter)
 			{
-				reportType = InspSettingsEnum.Preliminary;
+				reportType = InspSettingsEnum.RunOnFemaPreliminary;
 			}
 			else if (this.CurrentPresenter is ProofOfLossPresenter)
 			{
-				reportType = InspSettingsEnum.ProofOfLoss;
+				reportType = InspSettingsEnum.RunOnFemaProofOfLoss;
 			}
 			else if (this.CurrentPresenter is AdvancePaymentRequestPresenter)
 			{
-				reportType = InspSettingsEnum.AdvancePaymentRequest;
+				reportType = InspSettingsEnum.RunOnFemaAdvancePayment;
 			}
 			if (reportType == InspSettingsEnum.eFormsReport)
 				return;
@@ -450,7 +477,7 @@ namespace Ixrerio.MP.EWD.Presenter
 						string imagePath;
 						if (this._model.EstData.AttachedDocs.Add(doc.Attachment, doc.Filename, out imageID, out imagePath))
 						{
-							mergeDocList.Add(new MergeDocumentItem(imagePath, imageID.ToString(CultureInfo.InvariantCulture), MergeDocumentItem.DocType.Photo));
+							mergeDocList.Add(new MergeDocumentItem(imagePath, imageID.ToString(CultureInfo.InvariantCulture), MergeDocumentItem.DocType.PHOTOGRAPHS));
 						}
 					}
 					while (docs.GetNext(doc, out doc));
@@ -611,7 +638,7 @@ namespace Ixrerio.MP.EWD.Presenter
 						switch (claimManagerType)
 						{
 							case ClaimManagerType.ClaimReports:
-							case ClaimManagerType.FloodForms:
+							case ClaimManagerType.FloodFormsAdministration:
 							case ClaimManagerType.GaltavexReports:
 							case ClaimManagerType.GaltavexForms:
 								ReportItems.Add(childItem);
@@ -623,7 +650,7 @@ namespace Ixrerio.MP.EWD.Presenter
 								{
 									var subChild = items[i];
 									if (!(claimManagerType == ClaimManagerType.ClaimReports && subChild is ITypeProvider<AdminFlag>) &&
-									    !(claimManagerType == ClaimManagerType.FloodForms && subChild is ITypeProvider<FloodFlag>) &&
+									    !(claimManagerType == ClaimManagerType.FloodFormsAdministration && subChild is ITypeProvider<FloodFlag>) &&
 									    !(claimManagerType == ClaimManagerType.GaltavexReports && subChild is ITypeProvider<GaltavexReportFlag>) &&
 									    !(claimManagerType == ClaimManagerType.GaltavexForms && subChild is ITypeProvider<GaltavexFormFlag>))
 									{
@@ -762,9 +789,9 @@ namespace Ixrerio.MP.EWD.Presenter
 
 			// Galtavex Reports menu bar items
 			var galtavexReportsFlags = (GaltavexReportFlag) state.XCUserData.GaltavexReportFlags;
-			if ((galtavexReportsFlags & GaltavexReportFlag.AdditionalLivingExpenses) != 0)
+			if ((galtavexReportsFlags & GaltavexReportFlag.ALE) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, GaltavexReportFlag.AdditionalLivingExpenses, Res.ADDITIONAL_LIVING_EXPENSES, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, GaltavexReportFlag.ALE, Res.ADDITIONAL_LIVING_EXPENSES, true, true);
 			}
 
 			if ((galtavexReportsFlags & GaltavexReportFlag.AppraisalPlusReport) != 0)
@@ -772,9 +799,9 @@ namespace Ixrerio.MP.EWD.Presenter
 				this.CreateClaimInfoMenuBarItem(childItems, GaltavexReportFlag.AppraisalPlusReport, Res.APPRAISAL_PLUS_REPORT, true, true);
 			}
 
-			if ((galtavexReportsFlags & GaltavexReportFlag.AppraisalRecapReport) != 0)
+			if ((galtavexReportsFlags & GaltavexReportFlag.AppraisalRecap) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, GaltavexReportFlag.AppraisalRecapReport, Res.APPRAISAL_RECAP_REPORT, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, GaltavexReportFlag.AppraisalRecap, Res.APPRAISAL_RECAP_REPORT, true, true);
 			}
 
 			if ((galtavexReportsFlags & GaltavexReportFlag.BillingSheet) != 0)
@@ -787,9 +814,9 @@ namespace Ixrerio.MP.EWD.Presenter
 				this.CreateClaimInfoMenuBarItem(childItems, GaltavexReportFlag.ContactLetter, Res.CONTACT_LETTER, true, true);
 			}			
 
-			if ((galtavexReportsFlags & GaltavexReportFlag.PropertyAdjustersTransmittal) != 0)
+			if ((galtavexReportsFlags & GaltavexReportFlag.Transmittal) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, GaltavexReportFlag.PropertyAdjustersTransmittal, Res.PROPERTY_ADJUSTERS_TRANSMITTAL, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, GaltavexReportFlag.Transmittal, Res.PROPERTY_ADJUSTERS_TRANSMITTAL, true, true);
 			}
 
 			if ((galtavexReportsFlags & GaltavexReportFlag.ReinspectionPlus) != 0)
@@ -800,9 +827,9 @@ namespace Ixrerio.MP.EWD.Presenter
 			// Galtavex Forms
 			this.CreateClaimInfoMenuBarItem(childItems, ClaimManagerType.GaltavexForms, Res.CLAIM_REPORTS, true);
 			var galtavexFormsFlags = (GaltavexFormFlag)state.XCUserData.GaltavexFormFlags;
-			if ((galtavexFormsFlags & GaltavexFormFlag.NarrativeReport) != 0)
+			if ((galtavexFormsFlags & GaltavexFormFlag.Narrative) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, GaltavexFormFlag.NarrativeReport, Res.NARRATIVE_REPORT, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, GaltavexFormFlag.Narrative, Res.NARRATIVE_REPORT, true, true);
 			}
 			if ((galtavexFormsFlags & GaltavexFormFlag.ProofOfLoss) != 0)
 			{
@@ -833,33 +860,33 @@ namespace Ixrerio.MP.EWD.Presenter
 				this.CreateClaimInfoMenuBarItem(childItems, ClaimManagerType.ClaimReports, Res.CLAIM_REPORTS, true);
 				var adminFormFlags = (AdminFlag)state.XCUserData.AdminFormFlags;
 				{
-					if ((adminFormFlags & AdminFlag.AdditionalLivingExpenses) != 0)
+					if ((adminFormFlags & AdminFlag.ALE) != 0)
 					{
-						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.AdditionalLivingExpenses, Res.ADDITIONAL_LIVING_EXPENSES, true, true);
+						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.ALE, Res.ADDITIONAL_LIVING_EXPENSES, true, true);
 					}
 					if ((adminFormFlags & AdminFlag.AgreedAppraisal) != 0)
 					{
 						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.AgreedAppraisal, Res.AGREED_APPRAISAL, true, true);
 					}
-					if ((adminFormFlags & AdminFlag.BillingSheet) != 0)
+					if ((adminFormFlags & AdminFlag.Billing) != 0)
 					{
-						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.BillingSheet, Res.BILLING_SHEET, true, true);
+						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.Billing, Res.BILLING_SHEET, true, true);
 					}
-					if ((adminFormFlags & AdminFlag.GeneralLossReport) != 0)
+					if ((adminFormFlags & AdminFlag.GeneralLoss) != 0)
 					{
-						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.GeneralLossReport, Res.GENERAL_LOSS_REPORT, true, true);
+						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.GeneralLoss, Res.GENERAL_LOSS_REPORT, true, true);
 					}
 					if ((adminFormFlags & AdminFlag.InsuredCorrespondence) != 0)
 					{
 						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.InsuredCorrespondence, Res.INSURED_CORRESPONDENCE, true, true);
 					}
-					if ((adminFormFlags & AdminFlag.NarrativeReport) != 0)
+					if ((adminFormFlags & AdminFlag.Narrative) != 0)
 					{
-						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.NarrativeReport, Res.NARRATIVE_REPORT, true, true);
+						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.Narrative, Res.NARRATIVE_REPORT, true, true);
 					}
 					// Proof of loss under admin forms is hidden for flood projects. Flood projects
 					// get it under Flood Forms, but only for FEMA flood.
-					if ((adminFormFlags & AdminFlag.ProofOfLoss) != 0 && _model.EstData.Info.ProjType != ProjectType.Flood)
+					if ((adminFormFlags & AdminFlag.ProofOfLoss) != 0 && _model.EstData.Info.ProjType != ProjectType.FemaFlood)
 					{
 						this.CreateClaimInfoMenuBarItem(childItems, AdminFlag.ProofOfLoss, Res.PROOF_OF_LOSS_REPORT, true, true);
 					}
@@ -879,31 +906,31 @@ namespace Ixrerio.MP.EWD.Presenter
 			var childItems = item.Items;
 			if (childItems == null) return;
 
-			this.CreateClaimInfoMenuBarItem(childItems, ClaimManagerType.FloodForms, Res.FLOOD_FORMS_ADMINISTRATION, true);
+			this.CreateClaimInfoMenuBarItem(childItems, ClaimManagerType.FloodFormsAdministration, Res.FLOOD_FORMS_ADMINISTRATION, true);
 			var flags = (FloodFlag)_model.State.XCUserData.FloodFormFlags;
-			if ((flags & FloodFlag.AdvancePayment) != 0)
+			if ((flags & FloodFlag.AdvancePaymentRequest) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.AdvancePayment, Res.ADVANCE_PAYMENT_REQUEST_REPORT, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.AdvancePaymentRequest, Res.ADVANCE_PAYMENT_REQUEST_REPORT, true, true);
 			}
-			if ((flags & FloodFlag.BuildingWorksheet) != 0)
+			if ((flags & FloodFlag.BuildingWks) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.BuildingWorksheet, Res.BUILDING_WORKSHEET, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.BuildingWks, Res.BUILDING_WORKSHEET, true, true);
 			}
 			if ((flags & FloodFlag.CauseOfLoss) != 0)
 			{
 				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.CauseOfLoss, Res.CAUSE_OF_LOSS, true, true);
 			}
-			if ((flags & FloodFlag.ContentsWorksheet) != 0)
+			if ((flags & FloodFlag.ContentsWks) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.ContentsWorksheet, Res.CONTENTS_WORKSHEET, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.ContentsWks, Res.CONTENTS_WORKSHEET, true, true);
 			}
-			if ((flags & FloodFlag.FinalReport) != 0)
+			if ((flags & FloodFlag.FinalRpt) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.FinalReport, Res.FINAL_REPORT, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.FinalRpt, Res.FINAL_REPORT, true, true);
 			}
-			if ((flags & FloodFlag.IccAdjusterWorksheet) != 0)
+			if ((flags & FloodFlag.ICCAdjusterReport) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.IccAdjusterWorksheet, Res.ICC_ADJUSTER_REPORT, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.ICCAdjusterReport, Res.ICC_ADJUSTER_REPORT, true, true);
 			}
 			if ((flags & FloodFlag.MobileHomeWorksheet) != 0)
 			{
@@ -913,13 +940,13 @@ namespace Ixrerio.MP.EWD.Presenter
 			{
 				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.NoticeOfLoss, Res.NOTICE_OF_LOSS, true, true);
 			}
-			if ((flags & FloodFlag.PreliminaryDamageAssessment) != 0)
+			if ((flags & FloodFlag.PreliminaryDamageReport) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.PreliminaryDamageAssessment, Res.PRELIMINARY_DAMAGE_ASSESSMENT, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.PreliminaryDamageReport, Res.PRELIMINARY_DAMAGE_ASSESSMENT, true, true);
 			}
-			if ((flags & FloodFlag.PreliminaryReport) != 0)
+			if ((flags & FloodFlag.PreliminaryRpt) != 0)
 			{
-				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.PreliminaryReport, Res.PRELIMINARY_REPORT, true, true);
+				this.CreateClaimInfoMenuBarItem(childItems, FloodFlag.PreliminaryRpt, Res.PRELIMINARY_REPORT, true, true);
 			}
 			if ((flags & FloodFlag.ProofOfLoss) != 0 && _model.EstData.Info.IsFemaFlood)
 			{
@@ -1030,7 +1057,7 @@ namespace Ixrerio.MP.EWD.Presenter
 					case ClaimManagerType.GaltavexReports:
 						newPresenter = GetGaltavexReportsPresenter();
 						break;
-					case ClaimManagerType.FloodForms:
+					case ClaimManagerType.FloodFormsAdministration:
 						newPresenter = GetFloodFormsPresenter();
 						break;
 					case ClaimManagerType.LossRecap:
@@ -1066,19 +1093,19 @@ namespace Ixrerio.MP.EWD.Presenter
 					case AdminFlag.AgreedAppraisal:
 						newPresenter = GetAgreedAppraisalPresenter();
 						break;
-					case AdminFlag.AdditionalLivingExpenses:
+					case AdminFlag.ALE:
 						newPresenter = GetAdditionalLivingExpensesPresenter();
 						break;
-					case AdminFlag.BillingSheet:
+					case AdminFlag.Billing:
 						newPresenter = GetBillingSheetPresenter();
 						break;
-					case AdminFlag.GeneralLossReport:
+					case AdminFlag.GeneralLoss:
 						newPresenter = GetGeneralLossReportPresenter();
 						break;
 					case AdminFlag.InsuredCorrespondence:
 						newPresenter = GetInsuredCorrespondencePresenter();
 						break;
-					case AdminFlag.NarrativeReport:
+					case AdminFlag.Narrative:
 						newPresenter = GetNarrativeReportPresenter();
 						break;
 					case AdminFlag.ProofOfLoss:
@@ -1095,7 +1122,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				pageType = galtavexForms;
 				switch (galtavexForms)
 				{
-					case GaltavexFormFlag.NarrativeReport:
+					case GaltavexFormFlag.Narrative:
 						newPresenter = GetNarrativeReportPresenter();
 						break;
 					case GaltavexFormFlag.ProofOfLoss:
@@ -1109,13 +1136,13 @@ namespace Ixrerio.MP.EWD.Presenter
 				pageType = galtavexReport;
 				switch (galtavexReport)
 				{
-					case GaltavexReportFlag.AdditionalLivingExpenses:
+					case GaltavexReportFlag.ALE:
 						newPresenter = GetAdditionalLivingExpensesPresenter();
 						break;
 					case GaltavexReportFlag.AppraisalPlusReport:
 						newPresenter = GetAppraisalPlusPresenter();
 						break;
-					case GaltavexReportFlag.AppraisalRecapReport:
+					case GaltavexReportFlag.AppraisalRecap:
 						newPresenter = GetAppraisalRecapPresenter();
 						break;
 					case GaltavexReportFlag.BillingSheet:
@@ -1124,7 +1151,7 @@ namespace Ixrerio.MP.EWD.Presenter
 					case GaltavexReportFlag.ContactLetter:
 						newPresenter = GetContactLetterPresenter();
 						break;
-					case GaltavexReportFlag.PropertyAdjustersTransmittal:
+					case GaltavexReportFlag.Transmittal:
 						newPresenter = GetPropertyAdjTransmittalPresenter();
 						break;
 					case GaltavexReportFlag.ReinspectionPlus:
@@ -1138,19 +1165,19 @@ namespace Ixrerio.MP.EWD.Presenter
 				pageType = floodFlag;
 				switch (floodFlag)
 				{
-					case FloodFlag.BuildingWorksheet:
+					case FloodFlag.BuildingWks:
 						newPresenter = GetBuildingWorksheetPresenter();
 						break;
 					case FloodFlag.CauseOfLoss:
 						newPresenter = GetCauseOfLossPresenter();
 						break;
-					case FloodFlag.ContentsWorksheet:
+					case FloodFlag.ContentsWks:
 						newPresenter = GetContentsWorksheetPresenter();
 						break;
-					case FloodFlag.FinalReport:
+					case FloodFlag.FinalRpt:
 						newPresenter = GetFinalReportPresenter();
 						break;
-					case FloodFlag.IccAdjusterWorksheet:
+					case FloodFlag.ICCAdjusterReport:
 						newPresenter = GetIccAdjusterReportPresenter();
 						break;
 					case FloodFlag.MobileHomeWorksheet:
@@ -1159,16 +1186,16 @@ namespace Ixrerio.MP.EWD.Presenter
 					case FloodFlag.NoticeOfLoss:
 						newPresenter = GetNoticeOfLossPresenter();
 						break;
-					case FloodFlag.PreliminaryDamageAssessment:
+					case FloodFlag.PreliminaryDamageReport:
 						newPresenter = GetPreliminaryDamageAssessmentPresenter();
 						break;
-					case FloodFlag.PreliminaryReport:
+					case FloodFlag.PreliminaryRpt:
 						newPresenter = GetPreliminaryReportPresenter();
 						break;
 					case FloodFlag.ProofOfLoss:
 						newPresenter = GetProofOfLossPresenter();
 						break;
-					case FloodFlag.AdvancePayment:
+					case FloodFlag.AdvancePaymentRequest:
 						newPresenter = GetAdvancePaymentRequestPresenter();
 						break;
 				}
@@ -1258,7 +1285,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		FloodFormsAdminPresenter GetFloodFormsPresenter()
 		{
-			return GetOrCreatePresenter(ClaimManagerType.FloodForms, () =>
+			return GetOrCreatePresenter(ClaimManagerType.FloodFormsAdministration, () =>
 			{
 				var model = new FloodFormsAdminModel(this._model.EstData, false);
 				FloodFormsAdminPresenter = new FloodFormsAdminPresenter(model);
@@ -1276,7 +1303,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		AdditionalLivingExpensesPresenter GetAdditionalLivingExpensesPresenter()
 		{
-			return GetOrCreatePresenter(AdminFlag.AdditionalLivingExpenses, () =>
+			return GetOrCreatePresenter(AdminFlag.ALE, () =>
 			{
 				var model = new AdditionalLivingExpensesModel(this._model.EstData);
 				var presenter = new AdditionalLivingExpensesPresenter(model);
@@ -1309,7 +1336,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		GeneralLossReportPresenter GetGeneralLossReportPresenter()
 		{
-			return GetOrCreatePresenter(AdminFlag.GeneralLossReport, () =>
+			return GetOrCreatePresenter(AdminFlag.GeneralLoss, () =>
 			{
 				var model = new GeneralLossReportModel(this._model.EstData);
 				return new GeneralLossReportPresenter(model)
@@ -1332,7 +1359,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		NarrativeReportPresenter GetNarrativeReportPresenter()
 		{
-			return GetOrCreatePresenter(AdminFlag.NarrativeReport, () =>
+			return GetOrCreatePresenter(AdminFlag.Narrative, () =>
 			{
 				var model = new NarrativeReportModel(this._model.EstData);
 				var presenter = new NarrativeReportPresenter(model);
@@ -1345,7 +1372,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		{
 			return GetOrCreatePresenter(AdminFlag.ProofOfLoss, () =>
 			{
-				var model = new ProofOfLossModel(this._model.EstData, readOnly: false);
+				var model = new ProofOfLossModel(this._model.EstData, showErrors: true);
 				var presenter = new ProofOfLossPresenter(model);
 				presenter.ChangeMergeHidden += OnChangeMergeHidden;
 
@@ -1355,7 +1382,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		AdvancePaymentRequestPresenter GetAdvancePaymentRequestPresenter()
 		{
-			return this.GetOrCreatePresenter(FloodFlag.AdvancePayment, () =>
+			return this.GetOrCreatePresenter(FloodFlag.AdvancePaymentRequest, () =>
 			{
 				var model = new AdvancePaymentRequestModel(this._model.EstData);
 				var presenter = new AdvancePaymentRequestPresenter(model);
@@ -1378,7 +1405,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		[NotNull]
 		BillingSheetPresenter GetBillingSheetPresenter()
 		{
-			return GetOrCreatePresenter(AdminFlag.BillingSheet, () =>
+			return GetOrCreatePresenter(AdminFlag.Billing, () =>
 			{
 				var model = new BillingSheetModel(this._model.EstData);
 				var presenter = new BillingSheetPresenter(model);
@@ -1390,7 +1417,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		[NotNull]
 		BuildingWorksheetPresenter GetBuildingWorksheetPresenter()
 		{
-			return GetOrCreatePresenter(FloodFlag.BuildingWorksheet, () =>
+			return GetOrCreatePresenter(FloodFlag.BuildingWks, () =>
 			{
 				var model = new BuildingWorksheetModel(this._model.EstData);
 				var presenter = new BuildingWorksheetPresenter(model);
@@ -1413,7 +1440,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		[NotNull]
 		FinalReportPresenter GetFinalReportPresenter()
 		{
-			return GetOrCreatePresenter(FloodFlag.FinalReport, () =>
+			return GetOrCreatePresenter(FloodFlag.FinalRpt, () =>
 			{
 				var model = new FinalReportModel(this._model.EstData, false);
 				var presenter = new FinalReportPresenter(model);
@@ -1424,7 +1451,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		IccAdjusterReportPresenter GetIccAdjusterReportPresenter()
 		{
-			return GetOrCreatePresenter(FloodFlag.IccAdjusterWorksheet, () =>
+			return GetOrCreatePresenter(FloodFlag.ICCAdjusterReport, () =>
 			{
 				var model = new IccAdjusterReportModel(this._model.EstData);
 				var presenter = new IccAdjusterReportPresenter(model);
@@ -1459,7 +1486,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		PreliminaryDamageAssessmentPresenter GetPreliminaryDamageAssessmentPresenter()
 		{
-			return GetOrCreatePresenter(FloodFlag.PreliminaryDamageAssessment, () =>
+			return GetOrCreatePresenter(FloodFlag.PreliminaryDamageReport, () =>
 			{
 				var model = new PreliminaryDamageAssessmentModel(this._model.EstData);
 				var presenter = new PreliminaryDamageAssessmentPresenter(model);
@@ -1470,9 +1497,9 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		PreliminaryReportPresenter GetPreliminaryReportPresenter()
 		{
-			return GetOrCreatePresenter(FloodFlag.PreliminaryReport, () =>
+			return GetOrCreatePresenter(FloodFlag.PreliminaryRpt, () =>
 			{
-				var model = new PreliminaryReportModel(this._model.EstData, readOnly: false);
+				var model = new PreliminaryReportModel(this._model.EstData, showErrors: true);
 				var presenter = new PreliminaryReportPresenter(model);
 
 				return presenter;
@@ -1481,7 +1508,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
 		ContentsWorksheetPresenter GetContentsWorksheetPresenter()
 		{
-			return GetOrCreatePresenter(FloodFlag.ContentsWorksheet, () =>
+			return GetOrCreatePresenter(FloodFlag.ContentsWks, () =>
 			{
 				var model = new ContentsWorksheetModel(this._model.EstData);
 				var presenter = new ContentsWorksheetPresenter(model);
@@ -1505,7 +1532,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		[NotNull]
 		AppraisalRecapPresenter GetAppraisalRecapPresenter()
 		{
-			return GetOrCreatePresenter(GaltavexReportFlag.AppraisalRecapReport, () =>
+			return GetOrCreatePresenter(GaltavexReportFlag.AppraisalRecap, () =>
 			{
 				var model = new AppraisalRecapModel(this._model.EstData);
 				var presenter = new AppraisalRecapPresenter(model);
@@ -1529,7 +1556,7 @@ namespace Ixrerio.MP.EWD.Presenter
 		[NotNull]
 		PropertyAdjTransmittalPresenter GetPropertyAdjTransmittalPresenter()
 		{
-			return GetOrCreatePresenter(GaltavexReportFlag.PropertyAdjustersTransmittal, () =>
+			return GetOrCreatePresenter(GaltavexReportFlag.Transmittal, () =>
 			{
 				var model = new PropertyAdjTransmittalModel(this._model.EstData);
 				var presenter = new PropertyAdjTransmittalPresenter(model);
@@ -1681,19 +1708,19 @@ namespace Ixrerio.MP.EWD.Presenter
 			// GetOrCreatePresenter keeps that true. This pushes Loss Recap changes into
 			// already-open reports so a print made before they are shown again uses current
 			// values.
-			if (this._cachedPresenters.TryGetValue(FloodFlag.FinalReport, out cachedPresenter))
+			if (this._cachedPresenters.TryGetValue(FloodFlag.FinalRpt, out cachedPresenter))
 				((FinalReportPresenter)cachedPresenter).Refresh();
 			if (this._cachedPresenters.TryGetValue(AdminFlag.ProofOfLoss, out cachedPresenter))
 				((ProofOfLossPresenter)cachedPresenter).Refresh();
-			if (this._cachedPresenters.TryGetValue(FloodFlag.PreliminaryDamageAssessment, out cachedPresenter))
+			if (this._cachedPresenters.TryGetValue(FloodFlag.PreliminaryDamageReport, out cachedPresenter))
 				((PreliminaryDamageAssessmentPresenter)cachedPresenter).Refresh();
-			if (this._cachedPresenters.TryGetValue(AdminFlag.AdditionalLivingExpenses, out cachedPresenter))
+			if (this._cachedPresenters.TryGetValue(AdminFlag.ALE, out cachedPresenter))
 				((AdditionalLivingExpensesPresenter)cachedPresenter).Refresh();
-			if (this._cachedPresenters.TryGetValue(AdminFlag.GeneralLossReport, out cachedPresenter))
+			if (this._cachedPresenters.TryGetValue(AdminFlag.GeneralLoss, out cachedPresenter))
 				((GeneralLossReportPresenter)cachedPresenter).Refresh();
 			if (this._cachedPresenters.TryGetValue(GaltavexReportFlag.AppraisalPlusReport, out cachedPresenter))
 				((AppraisalPlusPresenter)cachedPresenter).Refresh();
-			if (this._cachedPresenters.TryGetValue(GaltavexReportFlag.AppraisalRecapReport, out cachedPresenter))
+			if (this._cachedPresenters.TryGetValue(GaltavexReportFlag.AppraisalRecap, out cachedPresenter))
 				((AppraisalRecapPresenter)cachedPresenter).Refresh();
 		}
 		#endregion Refreshing

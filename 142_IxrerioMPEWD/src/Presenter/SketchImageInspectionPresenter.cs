@@ -6,33 +6,24 @@ namespace Ixrerio.MP.EWD.Presenter
     using System.Linq;
     using System.Windows;
     using Busi.EstimateData;
-    using Core.Data.Res.CoreRes11;
     using Core.MP.ExtensionMethods;
     using Core.Sys;
     using Core.Sys.NoRes;
     using Core.Sys.ScaledXML;
-    using Core.Sys.Windows.DataHandler.Attachments;
     using Core.Sys.XactDocs;
-    using Global.ShareMsgPres;
     using Proj.Presenter;
     using Proj.Presenter.UI;
-    using Proj.Presenter.UI.DocumentExplorer;
     using Sketch.Interface;
     using Jalterel.Core.Calculations;
     using Ixrerio.Busi;
-    using Ixrerio.Busi.EstimateData.Annot.TypingValues;
-    using Ixrerio.Busi.EstimateData.ProjItems;
-    using Ixrerio.Busi.Media;
     using Ixrerio.Data;
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.SystemDoc;
     using Ixrerio.Interface.ITables;
-    using Ixrerio.MP.Contact.Busi;
     using Ixrerio.MP.Global;
     using Ixrerio.MP.Global.Presenter;
-    using Ixrerio.MP.Global.View;
     using Model;
-    using Resource;
+    using RtfParser = Core.Sys.RtfParser;
 
     /// <summary>
     /// Presenter for the roof-face photo review. It mirrors sketch face and image data into
@@ -244,18 +235,19 @@ namespace Ixrerio.MP.EWD.Presenter
             {
                 return;
             }
+#if false // another version's ProjImageDoc (GetNextExtID, attachment paths taking CreateAttachmentOptions); this tree's has neither
             projImageDoc.GetNextExtID = GetNextExtID;
             
             string filePath = null;
             switch (type)
             {
-                case AttachmentType.Annotation:
+                case AttachmentType.ANNOTATION:
                     filePath = projImageDoc.GetAnnotationImageFile(CreateAttachmentOptions.None);
                     break;
-                case AttachmentType.Image:
+                case AttachmentType.IMAGE:
                     filePath = projImageDoc.GetImageFile(CreateAttachmentOptions.None);
                     break;
-                case AttachmentType.ThumbNail:
+                case AttachmentType.THUMBNAIL:
                     filePath = projImageDoc.GetThumbnailImageFile(CreateAttachmentOptions.None);
                     break;
             }
@@ -267,6 +259,9 @@ namespace Ixrerio.MP.EWD.Presenter
             }
             
             EstData.GetAttachment(filePath, onComplete);
+#else
+            onComplete(null);
+#endif
         }
 
         /// <summary>
@@ -279,6 +274,7 @@ namespace Ixrerio.MP.EWD.Presenter
             {
                 return;
             }
+#if false // another version's ProjImageDoc (GetNextExtID, attachment paths taking CreateAttachmentOptions); this tree's has neither
             projImageDoc.GetNextExtID = GetNextExtID;
 
             lock (_attachSync)
@@ -288,15 +284,15 @@ namespace Ixrerio.MP.EWD.Presenter
                 
                 switch (type)
                 {
-                    case AttachmentType.Annotation:
+                    case AttachmentType.ANNOTATION:
                         filePath = projImageDoc.GetAnnotationImageFile(new CreateAttachmentOptions(projectId) { Extension = "JPG" });
                         break;
     
-                    case AttachmentType.Image:
+                    case AttachmentType.IMAGE:
                         filePath = projImageDoc.GetImageFile(new CreateAttachmentOptions(projectId) { Extension = "JPG" });
                         break;
     
-                    case AttachmentType.ThumbNail:
+                    case AttachmentType.THUMBNAIL:
                         filePath = projImageDoc.GetThumbnailImageFile(new CreateAttachmentOptions(projectId) { Extension = "JPG" });
                         break;
                     
@@ -311,6 +307,7 @@ namespace Ixrerio.MP.EWD.Presenter
     
                 EstData.SetAttachment(filePath, sourceBytes);
             }
+#endif
         }
 
         /// <summary>
@@ -400,7 +397,7 @@ namespace Ixrerio.MP.EWD.Presenter
             ImageInspectionFaceData currData = null;
             foreach (ImageInspectionFaceData faceData in faceDataList)
             {
-                if (faceData.Id == currId)
+                if ((long)faceData.Id == currId)
                 {
                     currData = faceData;
                 }
@@ -408,7 +405,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 string name = $"{faceData.GroupName} - {faceData.DisplayableFaceName}";
                 List<string> textureIds = faceData.TextureIds;
 
-                ImageInspectionRoofFace face = new ImageInspectionRoofFace(faceData.Id, faceData.FaceId, name,
+                ImageInspectionRoofFace face = new ImageInspectionRoofFace((int)faceData.Id, (int)faceData.FaceId, name,
                     faceData.ThresholdToolTip, faceData.ValbenixItemsAction, faceData.ValbenixItemsActionToolTip, faceData.Notes);
 
                 foreach (string t in textureIds)
@@ -446,7 +443,7 @@ namespace Ixrerio.MP.EWD.Presenter
             // Sometimes, the data doesn't have anything, and will error because the data is null.
             if (currData != null)
             {
-                SetCurrentFaceAndImagesOnUpdate(currData.FaceId, currTextureId);
+                SetCurrentFaceAndImagesOnUpdate((int)currData.FaceId, currTextureId);
             }
         } 
         
@@ -518,10 +515,10 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             foreach (ImageInspectionRoofFace face in FaceList)
             {
-                if (face.FaceId == faceData.FaceId)
+                if (face.FaceId == (int)faceData.FaceId)
                 {
                     face.AutoNotes = faceData.Notes;
-                    if (CurrentFace != null && CurrentFace.FaceId == faceData.FaceId)
+                    if (CurrentFace != null && CurrentFace.FaceId == (int)faceData.FaceId)
                     {
                         UpdateAutoNoteBasedOnCurrentFace();
                     }

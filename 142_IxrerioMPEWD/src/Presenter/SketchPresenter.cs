@@ -8,9 +8,10 @@ using Core.Busi.SmartObjects;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Sys;
 using Sketch.Interface;
+using global::Sketch.CoreInterface;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
@@ -673,13 +674,15 @@ namespace Ixrerio.MP.EWD.Presenter
         /// </summary>
         private void AddMilItemsFromSearch([NotNull] List<SearchResultItem> obj, [CanBeNull] SearchResultItem itemBeingReplaced)
         {
+#if false // the sketch host's line item from a MIL search result stood in the C++ sketch client, which this tree lacks
             ISketchTransferItemDoc tranItem;
             if (_model.EDPL.ED.SketchHost.GetLineItemFromMIL(0, obj.First(), null, out tranItem, null) != Status.OK)
                 return;
 
             tranItem.SketchGroup = 9601;
 
-            Workspace.LoadStylus(doubleClick: false, tItem: tranItem);
+            Workspace.LoadStylus(doubleClick: false, item: tranItem);
+#endif
         }
 
         private void ItemSelected([NotNull] string cat, [NotNull] string sel)
@@ -726,7 +729,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 defAct,
                 ItemFlags.AllInputFields | ItemFlags.Aux);
 
-            Workspace.LoadStylus(doubleClick: doubleClick, tItem: tranItem);
+            Workspace.LoadStylus(doubleClick: doubleClick, item: tranItem);
         }
 
         private void LanneraItemSelected(CustomItemDoc customItem)
@@ -761,10 +764,10 @@ namespace Ixrerio.MP.EWD.Presenter
                 customItem.Sel,
                 defAct,
                 pl.ED.FindCustomItemID(customItem));
-            if (status != ErrorStatus.OK)
+            if (status != ErrorStatus.Success)
                 return;
 
-            Workspace.LoadStylus(doubleClick: doubleClick, tItem: tranItem);
+            Workspace.LoadStylus(doubleClick: doubleClick, item: tranItem);
         }
 
         /// <summary>
@@ -862,7 +865,7 @@ namespace Ixrerio.MP.EWD.Presenter
         {
             if (Workspace != null)
             {
-                Workspace.ClosePopupWindow(bDestroy: true);
+                Workspace.ClosePopupWindow(true);
             }
         }
         #endregion
@@ -930,7 +933,7 @@ namespace Ixrerio.MP.EWD.Presenter
         [CanBeNull]
         public LinPadDlgPresenter GetLinPadDlgPresenter(bool modify, [CanBeNull] GroupingElementCollection grps, [CanBeNull] ISketchTransferItemDoc transferItem, [CanBeNull] List<ISketchTransferItemDoc> relatedItems, bool saveToEstimate)
         {
-            this.ResetCategoryCollection(new List<ICategoryCollection>());//Clear the list
+            _model.EDPL.ResetCategoryCollection(_model.CategoryCollection);//Clear the list
             var model = new LinPadDlgModel(modify, _model.EDPL, _model.CategoryCollection,saveToEstimate);
             if (grps != null && grps.Count > 0)
             {
@@ -990,7 +993,7 @@ namespace Ixrerio.MP.EWD.Presenter
 
             var gcwModel = new GlobalChanges.Model.GlobalChangesModel(
                 _model.EDPL, new GlobalEstChangesReturn(), lineIds, markedGroups,
-                changeCheck: false, isMarkedGroup: true);
+                false, true);
 
             gcwModel.InitAsync(() =>
             {

@@ -73,7 +73,7 @@ namespace Ixrerio.MP.EWD.Presenter
             string toSend = MassChangeOptions[MassChangeOptionIndex].Name;
             // The payload order is type, question name, choice name, which is the layout the
             // sketch expects for an answer change.
-            var data = new List<dynamic> { ScripterQuestionType.MULTIPLE_CHOICE, QuestionName, toSend };
+            var data = new List<dynamic> { ScripterQuestionType.Dropdown, QuestionName, toSend };
             this._model.SendSketchMessage(MESSAGE_ID.SK_MSG_ID_SCRIPTER_ANSWER_CHANGED, data);
             CloseWindow();
         }

@@ -36,7 +36,7 @@ namespace Ixrerio.MP.EWD.Presenter
             const double icon = 35;
             double spacerWidth = icon + SPACER_MIN_WIDTH;
             // Example: indent 2, label 100 and dropdown 80 give 3*15 + 100 + 80 + 40 = 265.
-            if (_highestIndentLevel >= 0 && !LabelWidth.DoubleEQ(0) && !DropdownWidth.DoubleEQ(0))
+            if (_highestIndentLevel >= 0 && !Core.Sys.SysMath.DoubleEQ(LabelWidth, 0) && !Core.Sys.SysMath.DoubleEQ(DropdownWidth, 0))
             {
                 width = (_highestIndentLevel + 1) * SPACER_WIDTH + LabelWidth + DropdownWidth + spacerWidth;
             }
@@ -77,7 +77,7 @@ namespace Ixrerio.MP.EWD.Presenter
             {
                 foreach (var displayFilter in displayFilters)
                 {
-                    var filter = new ValbenixItemActionItemFilter(displayFilter.Display, displayFilter.Name, displayFilter.Order, displayFilter.Bold, displayFilter.ToolTip, displayFilter.IsCollapsed, displayFilter.CanCollapse);
+                    var filter = new ValbenixItemActionItemFilter(displayFilter.Display, displayFilter.Name, displayFilter.DisplayOrder, displayFilter.Bold, displayFilter.ToolTip, displayFilter.IsCollapsed, displayFilter.CanCollapse);
                     foreach (var question in GetQuestion(displayFilter.Questions))
                     {
                         filter.AddQuestion(question);
@@ -94,11 +94,11 @@ namespace Ixrerio.MP.EWD.Presenter
                 foreach (var displayQuestion in displayQuestions)
                 {
                     var isMultipleAnswers = displayQuestion.IsAnswerMult;
-                    var question = new ValbenixItemActionItemQuestion(displayQuestion.Display, displayQuestion.Name, displayQuestion.Order, displayQuestion.Answer,
+                    var question = new ValbenixItemActionItemQuestion(displayQuestion.Display, displayQuestion.Name, displayQuestion.DisplayOrder, displayQuestion.Answer,
                                                                     displayQuestion.Bold, displayQuestion.Attention, displayQuestion.IndentLevel, displayQuestion.IsDisabled,
                                                                     displayQuestion.QuestionType, displayQuestion.Min, displayQuestion.Max, displayQuestion.NumDec,
-                                                                    isMultipleAnswers, displayQuestion.NumberOfAssociatedObjects, displayQuestion.Variants, displayQuestion.ToolTip);
-                    if (displayQuestion.QuestionType == ScripterQuestionType.MULTIPLE_CHOICE)
+                                                                    isMultipleAnswers, displayQuestion.NumberOfAssociatedObjects, displayQuestion.Variants?.Select(v => Tuple.Create(v.Item1, v.Item2.Select(id => (int)id).ToList())).ToList(), displayQuestion.ToolTip);
+                    if (displayQuestion.QuestionType == ScripterQuestionType.Dropdown)
                     {
                         foreach (var choice in GetChoice(displayQuestion.Choices, isMultipleAnswers))
                         {
@@ -132,7 +132,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 }
                 foreach (var displayChoice in displayChoices)
                 {
-                    yield return new ValbenixItemActionItemQuestionChoice(displayChoice.Display, displayChoice.Name, displayChoice.Order, displayChoice.Bold, displayChoice.ToolTip);
+                    yield return new ValbenixItemActionItemQuestionChoice(displayChoice.Display, displayChoice.Name, displayChoice.DisplayOrder, displayChoice.Bold, displayChoice.ToolTip);
                 }
             }
         }
@@ -166,7 +166,7 @@ namespace Ixrerio.MP.EWD.Presenter
             if (selectedChoiceItem != null)
             {
                 string toSend = selectedChoiceItem.Name;
-                return new List<dynamic> {ScripterQuestionType.MULTIPLE_CHOICE, questionName, toSend, selectedChoiceItem.ToolTip};
+                return new List<dynamic> {ScripterQuestionType.Dropdown, questionName, toSend, selectedChoiceItem.ToolTip};
             }
             return new List<dynamic>();
         }
@@ -178,7 +178,7 @@ namespace Ixrerio.MP.EWD.Presenter
             // Text that does not parse sends 0, because TryParse leaves the out value at zero.
             double.TryParse(text, out theNum);
 
-            return new List<dynamic> {ScripterQuestionType.NUMERIC, questionName, theNum};
+            return new List<dynamic> {ScripterQuestionType.Numeric, questionName, theNum};
         }
 
     }

@@ -17,7 +17,7 @@ namespace Ixrerio.MP.EWD.Presenter
     /// Presenter for the item-questions panel: it shows scripter filters and questions, forwards
     /// answers to the sketch, and tracks conflict, undo/redo and add-items state.
     /// </summary>
-    public class SketchValbenixItemsActionPresenter : Presenter<SketchValbenixItemsActionModel>, ISketchValbenixItemsActionPresenter
+    public class SketchValbenixItemsActionPresenter : Core.Sys.Windows.Presenter<SketchValbenixItemsActionModel>, ISketchValbenixItemsActionPresenter
     {
         private SketchValbenixItemsActionBase _actionBase;
 
@@ -276,7 +276,7 @@ namespace Ixrerio.MP.EWD.Presenter
             if (selectedChoiceItem != null)
             {
                 string toSend = selectedChoiceItem.Name;
-                var data = new List<dynamic> {ScripterQuestionType.MULTIPLE_CHOICE, questionName, toSend, selectedChoiceItem.ToolTip};
+                var data = new List<dynamic> {ScripterQuestionType.Dropdown, questionName, toSend, selectedChoiceItem.ToolTip};
                 this.SendSketchMessage(MESSAGE_ID.SK_MSG_ID_SCRIPTER_ANSWER_CHANGED, data);
             }
         }
@@ -287,7 +287,7 @@ namespace Ixrerio.MP.EWD.Presenter
             // Text that does not parse sends 0 to the sketch.
             double.TryParse(text, out theNum);
 
-            var data = new List<dynamic> { ScripterQuestionType.NUMERIC, questionName, theNum };
+            var data = new List<dynamic> { ScripterQuestionType.Numeric, questionName, theNum };
             this.SendSketchMessage(MESSAGE_ID.SK_MSG_ID_SCRIPTER_ANSWER_CHANGED, data);
         }
 

@@ -1,11 +1,7 @@
-using Core.MP.Common.Presenter.LineItemPad;
 using Core.Sys;
 using Core.Sys.Windows;
-using Core.Sys.Windows.DialogServices;
 using Core.Sys.XactDocs;
-using Shared.Xm8Networking;
 using Sketch.Interface;
-using Sketch.Interface.Common;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -13,10 +9,8 @@ using System.Linq;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
-using Jalterel.Core.Pricelist.UI.LineItemPad;
 using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Busi;
-using Ixrerio.Busi.Annotations;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ClaimDoc;
@@ -26,39 +20,34 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.Global.ShareMsgPres;
-using Ixrerio.MP.Proj.Presenter.LineItemPad.ProjLineItemPad;
 using Ixrerio.MP.Proj.Presenter.UI;
+using LabelFilters = Core.Data.LabelFilters;
 
 namespace Ixrerio.MP.EWD.Presenter
 {
     using System.Windows.Input;
     using System.Windows.Threading;
     using Core.Data.Res;
-    using Core.Data.Res.CoreRes11;
     using Core.MP.ExtensionMethods;
     using Core.Sys.NoRes;
     using Core.Sys.ScaledXML;
     using Ixrerio.Busi.EstimateData;
-    using Ixrerio.Busi.EstimateData.Annot.TypingValues;
     using Ixrerio.MP.ClaimManager;
-    using Ixrerio.MP.Contact.Presenter.UI;
     using Ixrerio.MP.CovLoss.Presenter;
     using Ixrerio.MP.DataTransfer.Presenter;
     using Ixrerio.MP.EWD.Model;
-    using Ixrerio.MP.EWD.Resource;
     using Ixrerio.MP.Global.Presenter;
-    using Ixrerio.MP.Global.View;
     using Ixrerio.MP.Proj.Presenter;
-    using Ixrerio.MP.ProjCalcFormula.Busi;
     using Ixrerio.MP.ProjCalcFormula.Presenter;
+    using CategoryInfo = Ixrerio.Data.ProjPLShared.CategoryInfo;
+    using CovBaseType = Ixrerio.Data.CovBaseType;
 
     /// <summary>
     /// Presenter for the sketch line-item panel. It keeps the full generated list and the selection
     /// list in the model, and rebuilds the displayed collection from one of them depending on the
     /// display mode.
     /// </summary>
-    public class SketchValbenixItemsPresenter : Presenter<SketchValbenixItemsModel>
+    public class SketchValbenixItemsPresenter : Core.Sys.Windows.Presenter<SketchValbenixItemsModel>
     {
         private IHost                               iHost;
         private bool                                _displayModeAllItemsSelected;
@@ -395,7 +384,7 @@ namespace Ixrerio.MP.EWD.Presenter
             uint            primKeyTaxCodeID;
             Dictionary<string, List<uint>> componentsData = new Dictionary<string, List<uint>>();
             // The quantity is also passed as text, formatted with the current culture.
-            if (! (iHost.CreateTransferItemFromValbenixItem(item, quantity.ToString(), quantity, componentsData, out primKeyTaxCodeID) is TransferItemDoc titem)) return null;
+            if (! (iHost.CreateTransferItemFromValbenixItem(item, quantity.ToString(), quantity, componentsData, out primKeyTaxCodeID, global::Sketch.Interface.AlgorithmType.None) is TransferItemDoc titem)) return null;
 
             titem.CoverageBaseType = (CovBaseType)item.CovID;
             

@@ -13,7 +13,7 @@ namespace Ixrerio.MP.EWD.Presenter
     /// SketchValbenixItemsActionBase and sends each answer back to the sketch as a dialog-response
     /// message.
     /// </summary>
-    public class SketchValbenixItemsUserSettingsPresenter : PresenterDialog<SketchValbenixItemsUserSettingsModel>, ISketchValbenixItemsActionPresenter
+    public class SketchValbenixItemsUserSettingsPresenter : Core.Sys.Windows.PresenterDialog<SketchValbenixItemsUserSettingsModel>, ISketchValbenixItemsActionPresenter
     {
         private SketchValbenixItemsActionBase _actionBase;
 
@@ -23,7 +23,7 @@ namespace Ixrerio.MP.EWD.Presenter
         
         public bool HasFilters => Filters.Count > 0;
 
-        public SketchValbenixItemsUserSettingsPresenter([NotNull] SketchValbenixItemsUserSettingsModel model)
+        public SketchValbenixItemsUserSettingsPresenter([Core.Sys.NoRes.NotNull] SketchValbenixItemsUserSettingsModel model)
             : base(model)
         {
             _actionBase = new SketchValbenixItemsActionBase();
@@ -76,7 +76,7 @@ namespace Ixrerio.MP.EWD.Presenter
                 string option = choice.Name;
                 // The payload order is type, question, option name, tooltip. The receiver reads it
                 // by position.
-                List<object> askSketchResponseData = new List<object>{ ScripterQuestionType.choice, questionName, option, choice.ToolTip };
+                List<object> askSketchResponseData = new List<object>{ ScripterQuestionType.Dropdown, questionName, option, choice.ToolTip };
                 SendSketchMessage(MESSAGE_ID.MSG_VALBENIX_ITEMS_DIALOG_RESPONSE, askSketchResponseData);
             }
         }
@@ -90,7 +90,7 @@ namespace Ixrerio.MP.EWD.Presenter
             double value;
             double.TryParse(text, out value);
 
-            List<object> askSketchResponseData = new List<object>{ ScripterQuestionType.value, questionName, value };
+            List<object> askSketchResponseData = new List<object>{ ScripterQuestionType.Numeric, questionName, value };
             SendSketchMessage(MESSAGE_ID.MSG_VALBENIX_ITEMS_DIALOG_RESPONSE, askSketchResponseData);
         }
 

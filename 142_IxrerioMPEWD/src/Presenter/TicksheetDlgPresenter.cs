@@ -2,8 +2,6 @@ using Core.Data;
 using Core.MP.Model;
 using Core.Sys;
 
-using Sketch.Interface.Interfaces;
-using Sketch.Model;
 
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.Transfer;

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using Core.Data;
 using Core.Sys;
 
-using Sketch.Interface.Interfaces;
 
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
@@ -78,7 +77,7 @@ namespace Ixrerio.MP.EWD.Presenter {
         public void UpdateItems() {
             // Only Material and Equipment map to a component type; any other label writes nothing.
             string divType = "";
-            if (_currentLabel == LabelFilters.Material) {
+            if (_currentLabel == LabelFilters.Materials) {
                 divType = "M";
             }
             else if (_currentLabel == LabelFilters.Equipment) {
@@ -138,7 +137,7 @@ namespace Ixrerio.MP.EWD.Presenter {
                     } while (eqCmps.GetNext(ref eqCmp));
                 }
             }
-            else if (plDoc != null && _currentLabel == LabelFilters.Material) {
+            else if (plDoc != null && _currentLabel == LabelFilters.Materials) {
                 //Mat items
                 var matCmps = plDoc.Components.MaterialComponents;
                 MaterialComponentDoc matCmp;

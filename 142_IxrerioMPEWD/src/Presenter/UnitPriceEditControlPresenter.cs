@@ -541,7 +541,7 @@ namespace Ixrerio.MP.EWD.Presenter
 			{
 				return (ED.Prm.LaborCostModel == LCMChoice.Display
 					&& !(ItemDoc.IsUpgradeItem(_model.TrItemSource.Availability) &&
-					_model.TrItemSource.Replaces.Count > 0 && _model.Mode == EditMode.Add));
+					_model.TrItemSource.Replaces.Count > 0 && _model.Mode == EditMode.Insert));
 			}
 		}
 
@@ -1029,7 +1029,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				EnableHomeownerRadioButton = true;
 				EnableSubContractorRadioButton = true;
 
-				bool creditItemsAvailable = _model.Xm8State.IsAvailable(AvailableEnum.CREDIT_ITEMS);
+				bool creditItemsAvailable = _model.Xm8State.IsAvailable(AvailableEnum.CreditItem);
 				EnableLineItemRadioButton = creditItemsAvailable;
 				EnableCreditItemRadioButton = creditItemsAvailable
 					&& !ItemDoc.IsUpgradeItem(_model.TrItemSource.Availability)
@@ -1188,7 +1188,7 @@ namespace Ixrerio.MP.EWD.Presenter
 				SubContractorRadioVisible = subcontractor;
 			}
 
-			if (!_model.TrItemSource.CreditItem && !_model.IsAvailable(AvailableEnum.CREDIT_ITEMS))
+			if (!_model.TrItemSource.CreditItem && !_model.IsAvailable(AvailableEnum.CreditItem))
 			{
 				CreditRadioVisible = false;
 			}

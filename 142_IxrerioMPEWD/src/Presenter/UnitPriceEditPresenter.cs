@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using Core.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Interface.ITables.Res;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.Global;
 

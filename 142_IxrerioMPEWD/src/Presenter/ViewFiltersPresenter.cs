@@ -7,6 +7,7 @@ using System.Collections.ObjectModel;
 using Core.MP;
 using Ixrerio.Interface.ITables;
 using Core.Data;
+using TagFilter = Ixrerio.Busi.EstimateData.TagFilter;
 
 namespace Ixrerio.MP.EWD.Presenter
 {

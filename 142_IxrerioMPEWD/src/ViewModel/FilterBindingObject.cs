@@ -406,7 +406,7 @@ namespace Ixrerio.MP.EWD.ViewModel
             List<string> displayText = new List<string>();
             string finalText = string.Empty;
             // Status filters read the shared StatusOptions instead of this card's own options.
-            if (Type == Filter.CustomStatus)
+            if (Type == Filter.Status)
             {
                 foreach (MultiSelectObject selectableStatus in ViewFiltersViewModel.StatusOptions.Values)
                 {
@@ -433,7 +433,7 @@ namespace Ixrerio.MP.EWD.ViewModel
 
             // Status cards never list the chosen statuses; they show either nothing or the
             // select-status placeholder.
-            if (Type == Filter.CustomStatus)
+            if (Type == Filter.Status)
                 finalText = string.Empty;
 
             // With nothing selected a placeholder replaces the text; types not listed get an empty
@@ -442,19 +442,19 @@ namespace Ixrerio.MP.EWD.ViewModel
             {
                 switch (this.Type)
                 {
-                    case Filter.CustomStatus:
+                    case Filter.Status:
                         finalText = this.SELECT_STATUS;
                         break;
-                    case Filter.IncludeCoverages:
+                    case Filter.Coverage:
                         finalText = this.SELECT_COVERAGES;
                         break;
-                    case Filter.IncludeCategories:
+                    case Filter.Category:
                         finalText = this.SELECT_CATEGORIES;
                         break;
-                    case Filter.IncludeSelectors:
+                    case Filter.Selector:
                         finalText = this.SELECT_SELECTORS;
                         break;
-                    case Filter.IncludeActivities:
+                    case Filter.Activity:
                         finalText = this.SELECT_ACTIVITIES;
                         break;
                     // All user and context filters share the select-users placeholder.
@@ -496,7 +496,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                         // after the entries are added.
                         OnChange(() => TrueFalseCollection);
                         break;
-                    case Filter.Tax:
+                    case Filter.Taxable:
                         TrueFalseCollection = new Dictionary<bool, string>();
                         TrueFalseCollection.Add(true, RS.TAXABLE);
                         TrueFalseCollection.Add(false, RS.EXEMPT);
@@ -526,7 +526,7 @@ namespace Ixrerio.MP.EWD.ViewModel
             {
                 case Filter.Reserve:
                 case Filter.Overhead:
-                    AmountsFormat = NumberBoxFormat.Percents;
+                    AmountsFormat = NumberBoxFormat.Percent;
                     break;
                 case Filter.ExtPrice:
                     AmountsFormat = NumberBoxFormat.Currency;
@@ -535,10 +535,10 @@ namespace Ixrerio.MP.EWD.ViewModel
                     AmountsFormat = NumberBoxFormat.Currency;
                     break;
                 case Filter.Quantity:
-                    AmountsFormat = NumberBoxFormat.Decimal;
+                    AmountsFormat = NumberBoxFormat.Number;
                     break;
                 case Filter.TotalActivityHours:
-                    AmountsFormat = NumberBoxFormat.Percents;
+                    AmountsFormat = NumberBoxFormat.Percent;
                     break;
 
             }

@@ -9,7 +9,7 @@ namespace Ixrerio.MP.EWD.ViewModel
   /// <summary>
   /// Find bar that cycles through Rows, wrapping at either end, using the supplied match test.
   /// </summary>
-  public class FindRowsViewModel : MvvmLight.ViewModelBase
+  public class FindRowsViewModel : GalaSoft.MvvmLight.ViewModelBase
   {
     [CanBeNull] public IList Rows { get; set; }
 

@@ -98,7 +98,7 @@ namespace Ixrerio.MP.EWD.ViewModel
         {
           // Replaces xlParent with the previous sibling; when there is none, nothing is pasted but
           // the dialog still closes.
-          xlParent.GetPrevSibling(ref xlParent);
+          xlParent.GetPrevSibling(out xlParent);
           if (xlParent != null)
           {
             _callback(parent, xlParent.ID, _container);

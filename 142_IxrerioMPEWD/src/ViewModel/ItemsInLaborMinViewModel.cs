@@ -79,8 +79,8 @@ namespace Ixrerio.MP.EWD.ViewModel
                 SmartListModel.SmartListID = SmartListModel.SmartListIDEnum.PartIInspectionSelectItemsForMaximumAmounts;
 
                 // For ReadOnly
-                SmartListModel.ButtonList.RemoveButtons(SmartListModel.OkButton, SmartListModel.OpenButton,
-                    SmartListModel.ViewButton, SmartListModel.CancelButton, SmartListModel.AddButton, SmartListModel.DeleteButton);
+                SmartListModel.ButtonList.RemoveButtons(new[] { SmartListModel.OkButton, SmartListModel.OpenButton,
+                    SmartListModel.ViewButton, SmartListModel.CancelButton, SmartListModel.AddButton, SmartListModel.DeleteButton });
 
                 // Together with the removed buttons, this leaves the list without editing or
                 // clipboard actions.
@@ -129,7 +129,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                             act,
                             tr.ItemDescToDisplay(itemDoc.Cat, itemDoc.Sel, itemDoc.Desc),
                             itemDoc.Qty.Round(2),
-                            itemDoc.SketchAlgorithmType != MeasurementService.MeasurementServiceType.NotAvailable
+                            itemDoc.SketchAlgorithmType != 0
                             );
                         SmartListModel.AddRow(row);
                     }
@@ -195,7 +195,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                         gms.Mark(transferItemDoc.RefGrpID);
 
                         LineItemData lid = new LineItemData(EdPl);
-                        lid.Flags = LinFlags.None;
+                        lid.Flags = LinFlags.NONE;
                         lid.ModifyItem(kvp.Key, gms, true);
 
                         ObservableCollection<CategoryInfo> categories = new ObservableCollection<CategoryInfo>();

@@ -514,11 +514,11 @@ namespace Ixrerio.MP.EWD.ViewModel
         tempEstData.Save(temp.ToString(), true);
         tempEstData.DoubleZip = false;
 
-        updateObject.Files.Add(new AttachedFile(temp.ToString(), "ZIP", "001", addZip: true));
+        updateObject.Files.Add(new AttachedFile(temp.ToString(), "ZIP", "001", false, true));
 
         if (reportPdfPath.Length > 0) // If report path exists, then attach it
         {
-            updateObject.Files.Add(new AttachedFile(reportPdfPath, "", "PDF", addZip: true));
+            updateObject.Files.Add(new AttachedFile(reportPdfPath, "", "PDF", false, true));
         }
         // Create smart object
         updateObject.Create(DirectoryType.Processing, tempEstData.Xm8Tables.Core);

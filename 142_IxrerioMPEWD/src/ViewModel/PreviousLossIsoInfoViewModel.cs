@@ -32,7 +32,7 @@ namespace Ixrerio.MP.EWD.ViewModel {
         public override void InitializeDataFromPreviousLoss() {
             // Country names and states must be loaded before any AddressItem is built, since both
             // populate steps pass them in.
-            Core.Data.Countries.GetCountryInfo(false, ref _countryStates, ref _countryNames);
+            Core.Data.Countries.GetCountryInfo(false, out _countryStates, out _countryNames);
 
             PopulateInsured();
             PopulateInsurer();

@@ -45,7 +45,7 @@ namespace Ixrerio.MP.EWD.ViewModel {
         public override void InitializeDataFromPreviousLoss() {
             // Country data has to be loaded before PopulateLossInformation builds the loss
             // address.
-            Core.Data.Countries.GetCountryInfo(false, ref _countryStates, ref _countryNames);
+            Core.Data.Countries.GetCountryInfo(false, out _countryStates, out _countryNames);
 
             PopulateLossInformation();
 

@@ -10,6 +10,7 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.SystemDoc;
+using IDocument = Sketch.CoreInterface.IDocument;
 
 namespace Ixrerio.MP.EWD.ViewModel {
     /// <summary>
@@ -128,7 +129,7 @@ namespace Ixrerio.MP.EWD.ViewModel {
             const float sketchWindowSize = PreviousLossXm8SketchViewModel.SKETCH_WINDOW_SIZE;
             var rect = new SketchRect(0, 0, sketchWindowSize, sketchWindowSize);
             CurrentSketchLevel = _previousSketchDoc.GetLevelPrintImageUIElement(
-                currentSketchDocIndex, rect, currentLevelId, 0, false);
+                currentSketchDocIndex, rect, (SktID)currentLevelId, 0, false);
         }
 
         private void OnAddToSketchCommand() {
@@ -161,7 +162,7 @@ namespace Ixrerio.MP.EWD.ViewModel {
             // prepare the parallel lists of data to be set
             List<string> levelName = new List<string>();
             List<Int32> sketchDocIndex = new List<Int32>();
-            List<long> sketchLevelId = new List<long>();
+            List<SktID> sketchLevelId = new List<SktID>();
             _previousSketchDoc.GetLevelNamesAndIds(levelName, sketchDocIndex, sketchLevelId);
 
             // The source lists run parallel: entry i of each list describes the same level.
@@ -194,7 +195,7 @@ namespace Ixrerio.MP.EWD.ViewModel {
                             currentSketchName, // SKETCH_NAME
                             currentDocIndex.ToString(), // DOC_INDEX
                             levelName[i], //LEVEL_NAME
-                            sketchLevelId[i].ToString() // LEVEL_ID
+                            ((long)sketchLevelId[i]).ToString() // LEVEL_ID
                         });
                 }
             }
@@ -252,7 +253,13 @@ namespace Ixrerio.MP.EWD.ViewModel {
             } else {
                 // set up the grouping before adding to the sketch document
                 estData.SketchDocument.InsertSketchDocsIntoGrouping();
-                estData.SketchDocument.MergeIntoXactdoc(estData.GetDOM());
+                // The sketch merges into the estimate XML as bytes; the merged XML is read back into the DOM (as
+                // EDPL.SaveRestorePoint does).
+                byte[] domBytes;
+                estData.GetDOM().Write(out domBytes, false, true);
+                byte[] merged = estData.SketchDocument.MergeIntoGaltetra(domBytes, false);
+                if (merged != null)
+                    estData.GetDOM().ReadFromBuffer(merged);
             }
 
             for (Element sketchEle = PreviousLoss.SketchElement.FirstChild; sketchEle != null; sketchEle = sketchEle.NextSib) {
@@ -275,7 +282,9 @@ namespace Ixrerio.MP.EWD.ViewModel {
 
             // just call set up on the sketch document now, rather than on openSketchEditor()
             // this allows the sketch to appear as part of the estimate
-            estData.SketchDocument.OpenDocument(estData.GetDOM());
+            byte[] estimateBytes;
+            estData.GetDOM().Write(out estimateBytes, false, true);
+            estData.SketchDocument.OpenDocument(estimateBytes);
 
             // make sure that the sketch grouping reflects the incoming sketch documents brought over from the previous loss
             estData.SketchDocument.SyncGroupingWithSketchObjects(sketchNames);

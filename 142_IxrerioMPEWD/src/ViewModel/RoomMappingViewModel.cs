@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using Core.Busi.GlobalXCEstimate;
 using Core.Data;
-using Core.Data.Collab;
 using Core.Data.Res;
 using Core.MP.XactNet;
 using Core.Sys;
@@ -17,8 +15,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model;
 using System.Text;
 using Ixrerio.Data.ProjPLShared;
-using Ixrerio.MP.EWD.Model.Picklist;
-using PLShared = Ixrerio.MP.EWD.Model.Picklist.PLShared;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.EWD.ViewModel
 {
@@ -214,7 +211,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                     string oldParent = string.Empty;
                     MSMMapDoc mapDoc = new MSMMapDoc();
 
-                    if (mappingDoc.GetFirst(ref mapDoc))
+                    if (mappingDoc.GetFirst(out mapDoc))
                     {
                         do
                         {
@@ -240,11 +237,11 @@ namespace Ixrerio.MP.EWD.ViewModel
                             }
 
                             stringBuilder.AppendLine("\t " + mapDoc.IMPORT_NAME + "\t\t" + "----" + "\t  " + mapDoc.Existing_NAME);
-                        } while (mappingDoc.GetNext(mapDoc, ref mapDoc));
+                        } while (mappingDoc.GetNext(mapDoc, out mapDoc));
                     }
 
                     stringBuilder.AppendLine();
-                } while (mappings.GetNext(mappingDoc, ref mappingDoc));
+                } while (mappings.GetNext(mappingDoc, out mappingDoc));
             }
 
             SysAction.RunAction(ShowPreviousMappings, stringBuilder.ToString());

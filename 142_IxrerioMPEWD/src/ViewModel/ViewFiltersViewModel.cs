@@ -18,6 +18,8 @@ namespace Ixrerio.MP.EWD.ViewModel
     using Ixrerio.MP.Global;
     using Res = Ixrerio.Data.Res.RS;
     using CoreRes = Core.Data.Res.RS;
+    using TagFilter = Ixrerio.Busi.EstimateData.TagFilter;
+    using FilterRuleTypes = Ixrerio.MP.EWD.ViewModel.Search.FilterRuleTypes;
 
     /// <summary>
     /// Dialog model for building line-item filter rules on a working copy of the estimate's filter
@@ -132,7 +134,7 @@ namespace Ixrerio.MP.EWD.ViewModel
             StringComparisonTypes = new Dictionary<string, ComparisonEnum>();
             StringComparisonTypes.Add(CoreRes.FILTER_COMPARISON_EQUALS, ComparisonEnum.Equals);
             StringComparisonTypes.Add(CoreRes.FILTER_COMPARISON_CONTAINS, ComparisonEnum.Contains);
-            StringComparisonTypes.Add(CoreRes.FILTER_COMPARISON_BEGINS_WITH, ComparisonEnum.StartsWith);
+            StringComparisonTypes.Add(CoreRes.FILTER_COMPARISON_BEGINS_WITH, ComparisonEnum.BeginsWith);
             StringComparisonTypes.Add(CoreRes.FILTER_COMPARISON_ENDS_WITH, ComparisonEnum.EndsWith);
 
             AvailableComparisonTypes = new Dictionary<FilterBindingObject.FilterBaseType, IEnumerable<ComparisonEnum>>();
@@ -150,20 +152,20 @@ namespace Ixrerio.MP.EWD.ViewModel
             AddFilterRuleOption(AGE, FilterOptions.Filter.Age, FilterBindingObject.FilterBaseType.Amount);
             AddFilterRuleOption(CATEGORY, FilterOptions.Filter.Category, FilterBindingObject.FilterBaseType.MultiSelect);
             AddFilterRuleOption(COVERAGE, FilterOptions.Filter.Coverage, FilterBindingObject.FilterBaseType.MultiSelect);
-            AddFilterRuleOption(CUSTOM_STATUS, FilterOptions.Filter.CustomStatus, FilterBindingObject.FilterBaseType.Status);
-            AddFilterRuleOption(DEPRECIATION_AMOUNT, FilterOptions.Filter.Depreciation, FilterBindingObject.FilterBaseType.Amount);
+            AddFilterRuleOption(CUSTOM_STATUS, FilterOptions.Filter.Status, FilterBindingObject.FilterBaseType.Status);
+            AddFilterRuleOption(DEPRECIATION_AMOUNT, FilterOptions.Filter.DepreciationAmount, FilterBindingObject.FilterBaseType.Amount);
             AddFilterRuleOption(DEPRECIATION_CHANGED, FilterOptions.Filter.DepreciationChanged, FilterBindingObject.FilterBaseType.TrueFalse);
             AddFilterRuleOption(DEPRECIATION_CHANGED_BY, FilterOptions.Filter.DepreciationChangedBy, FilterBindingObject.FilterBaseType.MultiSelect);
             AddFilterRuleOption(DEPRECIATION_PERCENTAGE, FilterOptions.Filter.DepreciationPercentage, FilterBindingObject.FilterBaseType.Amount);
             AddFilterRuleOption(LAST_MODIFIED_BY, FilterOptions.Filter.LastModifiedByUser, FilterBindingObject.FilterBaseType.MultiSelect);
             AddFilterRuleOption(PRICED_BY, FilterOptions.Filter.PricedBy, FilterBindingObject.FilterBaseType.MultiSelect);
-            AddFilterRuleOption(PRICED_ITEMS, FilterOptions.Filter.Priced, FilterBindingObject.FilterBaseType.TrueFalse);
+            AddFilterRuleOption(PRICED_ITEMS, FilterOptions.Filter.PricedItems, FilterBindingObject.FilterBaseType.TrueFalse);
             AddFilterRuleOption(QUANTITY, FilterOptions.Filter.Quantity, FilterBindingObject.FilterBaseType.Amount);
             AddFilterRuleOption(REPLACEMENT, FilterOptions.Filter.Replacement, FilterBindingObject.FilterBaseType.TrueFalse);
             AddFilterRuleOption(SELECTOR, FilterOptions.Filter.Selector, FilterBindingObject.FilterBaseType.MultiSelect);
-            AddFilterRuleOption(SKIPPED_ITEMS, FilterOptions.Filter.Skipped, FilterBindingObject.FilterBaseType.TrueFalse);
+            AddFilterRuleOption(SKIPPED_ITEMS, FilterOptions.Filter.SkippedItems, FilterBindingObject.FilterBaseType.TrueFalse);
             AddFilterRuleOption(TAXABLE, FilterOptions.Filter.Taxable, FilterBindingObject.FilterBaseType.TrueFalse);
-            AddFilterRuleOption(TOTAL_RCV_AMOUNT, FilterOptions.Filter.TotalRCV, FilterBindingObject.FilterBaseType.Amount);
+            AddFilterRuleOption(TOTAL_RCV_AMOUNT, FilterOptions.Filter.TotalRCVAmount, FilterBindingObject.FilterBaseType.Amount);
         }
 
         private void AddFilterRuleOption(string key, FilterOptions.Filter filterOptionsType, FilterBindingObject.FilterBaseType baseType)
@@ -199,7 +201,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                         relationalItems = _filterOptions.Age;
                         break;
 
-                    case FilterOptions.Filter.Depreciation:
+                    case FilterOptions.Filter.DepreciationAmount:
                         relationalItems = _filterOptions.Depreciation;
                         break;
 
@@ -211,7 +213,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                         relationalItems = _filterOptions.Quantity;
                         break;
 
-                    case FilterOptions.Filter.TotalRCV:
+                    case FilterOptions.Filter.TotalRCVAmount:
                         relationalItems = _filterOptions.TotalRCV;
                         break;
 
@@ -246,12 +248,12 @@ namespace Ixrerio.MP.EWD.ViewModel
                                     switch (ruleType.FilterBaseType)
                                     {
                                         case FilterBindingObject.FilterBaseType.TrueFalse:
-                                            filter.TrueFalseFilterSelectedValue = tag.FirstValue;
+                                            filter.TrueFalseFilterSelectedValue = (bool)tag.FirstValue;
                                             break;
 
                                         case FilterBindingObject.FilterBaseType.StringValue:
                                         case FilterBindingObject.FilterBaseType.Contact:
-                                            filter.StringValue = tag.FirstValue;
+                                            filter.StringValue = (string)tag.FirstValue;
                                             filter.ComparisonType = tag.Comparison;
                                             break;
                                     }
@@ -467,10 +469,10 @@ namespace Ixrerio.MP.EWD.ViewModel
 
                 // Only Depreciate and Price history entries feed the two user lists. Other
                 // modification types are ignored.
-                foreach (var value in item.History)
+                foreach (ModificationDoc value in item.History)
                 {
                     var user = value.User;
-                    if (value.ModificationType == ModificationDoc.ModificationTypeEnum.Depreciate)
+                    if (value.ModificationType == ModificationDoc.ModificationTypeEnum.depreciation)
                     {
                         if (depreciationChangedValues.Add(user))
                         {
@@ -487,7 +489,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                             depreciationChangedCollection.Add(depreciationChangedObject);
                         }
                     }
-                    else if (value.ModificationType == ModificationDoc.ModificationTypeEnum.Price)
+                    else if (value.ModificationType == ModificationDoc.ModificationTypeEnum.price)
                     {
                         if (pricedValues.Add(user))
                         {
@@ -615,8 +617,8 @@ namespace Ixrerio.MP.EWD.ViewModel
         {
             switch (tagTypeEnum)
             {
-                case TagTypeEnum.Integer:
-                case TagTypeEnum.Monetary:
+                case TagTypeEnum.Number:
+                case TagTypeEnum.Currency:
                     return FilterBindingObject.FilterBaseType.Amount;
 
                 case TagTypeEnum.Text:
@@ -625,7 +627,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                 case TagTypeEnum.Contact:
                     return FilterBindingObject.FilterBaseType.Contact;
 
-                case TagTypeEnum.MonthDay:
+                case TagTypeEnum.Date:
                 case TagTypeEnum.Year:
                     return FilterBindingObject.FilterBaseType.DateTime;
 
@@ -693,7 +695,7 @@ namespace Ixrerio.MP.EWD.ViewModel
             {
                 if (string.Compare(tag.TagName, tagName) == 0)
                 {
-                    List<string> values = tag.FirstValue;
+                    List<string> values = (List<string>)tag.FirstValue;
                     return values.Contains(tagStringValue);
                 }
             }
@@ -721,7 +723,7 @@ namespace Ixrerio.MP.EWD.ViewModel
         /// </summary>
         private void Status_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
-            ResetDisplayTextForMultiSelect(FilterOptions.Filter.CustomStatus);
+            ResetDisplayTextForMultiSelect(FilterOptions.Filter.Status);
         }
 
         /// <summary>
@@ -871,24 +873,24 @@ namespace Ixrerio.MP.EWD.ViewModel
             this.Status = new Dictionary<FilterOptions.CustomStatusEnum, MultiSelectObject>();
 
             string text = Res.EWD2_CUSTOM_1;
-            MultiSelectObject option = new MultiSelectObject(text, text, string.Empty, _filterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CustomStatus1), false);
+            MultiSelectObject option = new MultiSelectObject(text, text, string.Empty, _filterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CUSTOM_1), false);
             option.PropertyChanged += Status_PropertyChanged;
-            Status.Add(FilterOptions.CustomStatusEnum.CustomStatus1, option);
+            Status.Add(FilterOptions.CustomStatusEnum.CUSTOM_1, option);
 
             text = Res.EWD2_CUSTOM_2;
-            option = new MultiSelectObject(text, text, string.Empty, _filterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CustomStatus2), false);
+            option = new MultiSelectObject(text, text, string.Empty, _filterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CUSTOM_2), false);
             option.PropertyChanged += Status_PropertyChanged;
-            Status.Add(FilterOptions.CustomStatusEnum.CustomStatus2, option);
+            Status.Add(FilterOptions.CustomStatusEnum.CUSTOM_2, option);
 
             text = Res.EWD2_CUSTOM_3;
-            option = new MultiSelectObject(text, text, string.Empty, _filterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CustomStatus3), false);
+            option = new MultiSelectObject(text, text, string.Empty, _filterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CUSTOM_3), false);
             option.PropertyChanged += Status_PropertyChanged;
-            Status.Add(FilterOptions.CustomStatusEnum.CustomStatus3, option);
+            Status.Add(FilterOptions.CustomStatusEnum.CUSTOM_3, option);
 
             text = Res.EWD2_CUSTOM_4;
-            option = new MultiSelectObject(text, text, string.Empty, _filterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CustomStatus4), false);
+            option = new MultiSelectObject(text, text, string.Empty, _filterOptions.Statuses.Contains(FilterOptions.CustomStatusEnum.CUSTOM_4), false);
             option.PropertyChanged += Status_PropertyChanged;
-            Status.Add(FilterOptions.CustomStatusEnum.CustomStatus4, option);
+            Status.Add(FilterOptions.CustomStatusEnum.CUSTOM_4, option);
 
         }
 
@@ -1153,7 +1155,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                 var xm8State = _edpl.ED.Xm8State;
                 AdministrativeSmartlistModel administrativeSmartlistModel =
                 new AdministrativeSmartlistModel(
-                    Core.MP.Model.SmartListModel.SmartListIDEnum.Administrative);
+                    Core.MP.Model.SmartListModel.SmartListIDEnum.Administrative_List);
                 administrativeSmartlistModel.Initialize(
                     ContactTypeEnum.Administrative, xm8State, xm8State.Translator, new string[] { string.Empty }, Core.MP.Model.SmartListModel.SLFlags.MayReturnToTransferForm);
 
@@ -1215,7 +1217,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                         {
                             // Amount tags are saved with the Integer tag type, whether the tag was
                             // Integer or Monetary.
-                            _filterOptions.TagFilters.Add(new TagFilter(tagNames[filter.FilterKey], TagTypeEnum.Integer)
+                            _filterOptions.TagFilters.Add(new TagFilter(tagNames[filter.FilterKey], TagTypeEnum.Number)
                             {
                                 Comparison = filter.ComparisonType,
                                 FirstValue = filter.Amount1,
@@ -1288,7 +1290,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                         }
                         // Date tags are saved with the MonthDay tag type, even when they came from
                         // Year tags.
-                        _filterOptions.TagFilters.Add(new TagFilter(tagNames[filter.FilterKey], TagTypeEnum.MonthDay)
+                        _filterOptions.TagFilters.Add(new TagFilter(tagNames[filter.FilterKey], TagTypeEnum.Date)
                         {
                             Comparison = filter.ComparisonType,
                             FirstValue = filter.DateAmount1,
@@ -1352,10 +1354,10 @@ namespace Ixrerio.MP.EWD.ViewModel
                     _filterOptions.Selectors.Clear();
                     break;
 
-                case FilterOptions.Filter.Skipped:
+                case FilterOptions.Filter.SkippedItems:
                 case FilterOptions.Filter.DepreciationChanged:
                 case FilterOptions.Filter.Tag:
-                case FilterOptions.Filter.CustomStatus:
+                case FilterOptions.Filter.Status:
                 default:
                     break;
             }
@@ -1366,9 +1368,9 @@ namespace Ixrerio.MP.EWD.ViewModel
                 {
                     switch (type)
                     {
-                        case Busi.EstimateData.FilterOptions.Filter.CustomStatus:
+                        case Busi.EstimateData.FilterOptions.Filter.Status:
                         case Busi.EstimateData.FilterOptions.Filter.DepreciationChanged:
-                        case Busi.EstimateData.FilterOptions.Filter.Skipped:
+                        case Busi.EstimateData.FilterOptions.Filter.SkippedItems:
                         case Busi.EstimateData.FilterOptions.Filter.Tag:
                             break;
                         case FilterOptions.Filter.Activity:
@@ -1478,7 +1480,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                     _filterOptions.Age.Add(item);
                     break;
 
-                case FilterOptions.Filter.Depreciation:
+                case FilterOptions.Filter.DepreciationAmount:
                     _filterOptions.Depreciation.Add(item);
                     break;
 
@@ -1490,7 +1492,7 @@ namespace Ixrerio.MP.EWD.ViewModel
                     _filterOptions.Quantity.Add(item);
                     break;
 
-                case FilterOptions.Filter.TotalRCV:
+                case FilterOptions.Filter.TotalRCVAmount:
                     _filterOptions.TotalRCV.Add(item);
                     break;
             }

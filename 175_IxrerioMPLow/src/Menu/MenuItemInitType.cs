@@ -34,6 +34,15 @@ namespace Ixrerio.MP.Low.Menu
     NewInitWithKeys = View,
     NavHeaderNoInit = NavDataContext,
     NavHeaderNewInit = NavInitialize,
-    NavHeaderNewInitWithKeys = NavView
+    NavHeaderNewInitWithKeys = NavView,
+    // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end after None (6), no number moved.
+    ChHor = 7,
+    ChHorMar = 8,
+    InitAllways = 9,
+    InitIfConstraintAreMet = 10,
+    InitOnce = 11,
+    Load = 12,
+    OnActivated = 13,
+    OnSelect = 14
   }
 }

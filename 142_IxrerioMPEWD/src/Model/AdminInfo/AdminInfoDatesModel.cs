@@ -179,6 +179,49 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
         }
 
         /// <summary>
+        /// Fills DateTimeCollection with one row for each of the nine admin dates the Rules list
+        /// validates, read from the estimate's admin doc.
+        /// </summary>
+        private void SetDateItems()
+        {
+            var adm = EstimateData.Adm;
+            bool autoFill = State.IsAvailable(AvailableEnum.AutoFillTimeForAdminDate);
+            DateTimeCollection = new ObservableCollection<DateTimeItem>
+            {
+                NewDateItem(DateType.DateAssigned, RequiredField.ADM_DATE_ASSIGNED, RS.IDS_ADM_DATE_EST_ASSIGNED, adm.DateAssigned, autoFill, false),
+                NewDateItem(DateType.DateContacted, RequiredField.ADM_DATE_CONTACTED, RS.IDS_ADM_DATE_CONTACTED, adm.DateContacted, autoFill, false),
+                NewDateItem(DateType.DateContentsCompleted, RequiredField.ADM_DATE_CONTENTS_COMPLETED, RS.IDS_ADM_DATE_CONTENTS_COMPLETED, adm.DateContentsCompleted, autoFill, false),
+                NewDateItem(DateType.DateEntered, RequiredField.ADM_DATE_ENTERED, RS.IDS_ADM_DATE_ENTERED, adm.DateEntered, autoFill, false),
+                NewDateItem(DateType.DateInspected, RequiredField.ADM_DATE_INSPECTED, RS.IDS_ADM_DATE_INSPECTED, adm.DateInspected, autoFill, true),
+                NewDateItem(DateType.DateOfLoss, RequiredField.ADM_DATE_OF_LOSS, RS.IDS_ADM_DATE_OF_LOSS, adm.DateOfLoss, autoFill, false),
+                NewDateItem(DateType.DateProjectedComplete, RequiredField.ADM_DATE_PROJECTED_COMPLETE, RS.IDS_ADM_DATE_PROJECTED_COMPLETE, adm.DateProjectedComplete, autoFill, false),
+                NewDateItem(DateType.DateProjectedStart, RequiredField.ADM_DATE_PROJECTED_START, RS.IDS_ADM_DATE_PROJECTED_START, adm.DateProjectedStart, autoFill, false),
+                NewDateItem(DateType.DateReceived, RequiredField.ADM_DATE_RECEIVED, RS.IDS_ADM_DATE_RECEIVED, adm.DateReceived, autoFill, false),
+            };
+        }
+
+        private DateTimeItem NewDateItem(DateType dateType, RequiredField field, string label, XWDateTime value, bool autoFill, bool isInspection)
+        {
+            var item = new DateTimeItem(autoFill, State)
+            {
+                Initializing = true,
+                AssociatedDateType = dateType,
+                ReqField = field,
+                DateLabel = label,
+                IsInspection = isInspection,
+                SelectedDate = value,
+                TimeSelection = value,
+                SaveDate = SaveDate,
+                CheckRequiredInputAsync = CheckRequiredInputAsync,
+                ShowErrors = ShowValidationErrors,
+                DateEnabled = !ReadOnly && !(isInspection && NoInspectionChecked)
+            };
+            EnableDisableTimeCtrl(item);
+            item.Initializing = false;
+            return item;
+        }
+
+        /// <summary>
         /// Enables the time control when a date is selected; otherwise clears the time and disables it.
         /// </summary>
         /// <param name="item">The associated DateItem object.</param>
@@ -241,7 +284,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
 					    // Only the first violation for this item's field is applied; the break
 					    // below skips the rest.
 					    if (reqStatus == null || reqStatus.Field != date.ReqField || EstimateData.Xm8State == null) continue;
-					    if (reqStatus.InputStatus != RequiredInputStatus.None)
+					    if (reqStatus.InputStatus != RequiredInputStatus.OK)
 					    {
                             // The item's own label goes into the message, and the generic date
                             // text is used when no label is set.
@@ -318,7 +361,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                         EstimateData.Changed = true;
                     }
                     break;
-                case DateType.Inspected:
+                case DateType.DateInspected:
                     if (admDocDate.DateInspected != dt)
                     {
                         if (dt != null)
@@ -326,7 +369,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                         EstimateData.Changed = true;
                     }
                     break;
-                case DateType.JobCompleted:
+                case DateType.DateJobCompleted:
                     if (admDocDate.DateJobCompleted != dt)
                     {
                         if (dt != null)
@@ -334,7 +377,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                         EstimateData.Changed = true;
                     }
                     break;
-                case DateType.ContentsCompleted:
+                case DateType.DateContentsCompleted:
                     if (admDocDate.DateContentsCompleted != dt)
                     {
                         if (dt != null)
@@ -342,7 +385,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                         EstimateData.Changed = true;
                     }
                     break;
-                case DateType.ProjectedComplete:
+                case DateType.DateProjectedComplete:
                     if (admDocDate.DateProjectedComplete != dt)
                     {
                         if (dt != null)
@@ -350,7 +393,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                         EstimateData.Changed = true;
                     }
                     break;
-                case DateType.ProjectedStart :
+                case DateType.DateProjectedStart :
                     if (admDocDate.DateProjectedStart != dt)
                     {
                         if (dt != null)
@@ -422,34 +465,34 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                 var txt = RequiredFieldStatus.GetDesc(status, EstimateData.Xm8State);
                 switch (status.Field)
                 {
-                    case RequiredField.OnsiteInspectionAdm:
+                    case RequiredField.ADM_ONSITE:
                         OnsiteInspectionRequiredText = txt;
-                        OnsiteInspectionRequiredVisible = status.InputStatus != RequiredInputStatus.None;
+                        OnsiteInspectionRequiredVisible = status.InputStatus != RequiredInputStatus.OK;
                         break;
-                    case RequiredField.OnsiteInspectionAdmPrinted:
+                    case RequiredField.ADM_PRINTED_ONSITE:
                         PrintedOnsiteRequiredText = txt;
                         // The printed, payment and estimated warnings show only when onsite
                         // inspection is answered Yes, because these questions depend on it.
-                        PrintedOnsiteRequiredVisible = status.InputStatus != RequiredInputStatus.None && OnsiteInspectionYesChecked;
+                        PrintedOnsiteRequiredVisible = status.InputStatus != RequiredInputStatus.OK && OnsiteInspectionYesChecked;
                         break;
-                    case RequiredField.OnsiteInspectionAdmPayment:
+                    case RequiredField.ADM_ONSITE_PAYMENT:
                         OnsitePaymentRequiredText = txt;
-                        OnsitePaymentRequiredVisible = status.InputStatus != RequiredInputStatus.None && OnsiteInspectionYesChecked;
+                        OnsitePaymentRequiredVisible = status.InputStatus != RequiredInputStatus.OK && OnsiteInspectionYesChecked;
                         break;
-                    case RequiredField.EstimatedOnsiteInspectionAdm:
+                    case RequiredField.ADM_ESTIMATED_ONSITE:
                         EstimatedOnsiteRequiredText = txt;
-                        EstimatedOnsiteRequiredVisible = status.InputStatus != RequiredInputStatus.None && OnsiteInspectionYesChecked;
+                        EstimatedOnsiteRequiredVisible = status.InputStatus != RequiredInputStatus.OK && OnsiteInspectionYesChecked;
                         break;
                     // Date fields are handled per item by CheckTheDate below, not in this switch.
-                    case RequiredField.AssigndDateAdm:
-                    case RequiredField.ContactDateAdm:
-                    case RequiredField.ContentsCompletedDateAdm:
-                    case RequiredField.EnteredDateAdm:
-                    case RequiredField.InspectedDateAdm:
-                    case RequiredField.LossDateAdm:
-                    case RequiredField.ProjCompletedAdm:
-                    case RequiredField.ProjStartDateAdm:
-                    case RequiredField.ReceivedDateAdm:
+                    case RequiredField.ADM_DATE_ASSIGNED:
+                    case RequiredField.ADM_DATE_CONTACTED:
+                    case RequiredField.ADM_DATE_CONTENTS_COMPLETED:
+                    case RequiredField.ADM_DATE_ENTERED:
+                    case RequiredField.ADM_DATE_INSPECTED:
+                    case RequiredField.ADM_DATE_OF_LOSS:
+                    case RequiredField.ADM_DATE_PROJECTED_COMPLETE:
+                    case RequiredField.ADM_DATE_PROJECTED_START:
+                    case RequiredField.ADM_DATE_RECEIVED:
                         
                         break;
                 }

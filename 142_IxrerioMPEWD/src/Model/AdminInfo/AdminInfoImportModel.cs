@@ -1,17 +1,13 @@
 using Core.Busi;
-using Core.MP.CoordinateTableImport;
 using Core.Sys;
 
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Data.ClaimDBScript;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.ProjDoc.Upgrade;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.DataTransfer.Export;
 
 namespace Ixrerio.MP.EWD.Model.AdminInfo
 {

@@ -8,7 +8,6 @@ using Ixrerio.Interface.ITables;
 using System;
 using System.Windows.Threading;
 using System.Windows;
-using Ixrerio.MP.AdminInfo.Interface;
 using Core.Sys;
 using Core.Interface.ITables;
 using Ixrerio.Busi.EstimateData;
@@ -230,7 +229,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                                 claimRepItem.WarningMessage = string.IsNullOrEmpty(claimRepItem.WarningMessage) ? message : message + ", " + claimRepItem.WarningMessage;
                                 // OR-ed so that one invalid status keeps the error shown even if a
                                 // later violation for the same item is valid.
-                                claimRepItem.ShowErrors = claimRepItem.ShowErrors || (status.InputStatus != RequiredInputStatus.VALID);
+                                claimRepItem.ShowErrors = claimRepItem.ShowErrors || (status.InputStatus != RequiredInputStatus.OK);
                             }
                             break;
                         case RequiredField.ADJUSTER_ADDRESS:
@@ -242,7 +241,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                                 // Adjuster address, FCN, phone and company have no field of their
                                 // own, so their messages are shown on the claim rep item.
                                 claimRepItem.WarningMessage = string.IsNullOrEmpty(claimRepItem.WarningMessage) ? message : claimRepItem.WarningMessage + ", " + message;
-                                claimRepItem.ShowErrors = claimRepItem.ShowErrors || (status.InputStatus != RequiredInputStatus.VALID);
+                                claimRepItem.ShowErrors = claimRepItem.ShowErrors || (status.InputStatus != RequiredInputStatus.OK);
                             }
                             break;
                         case RequiredField.ADM_ESTIMATOR:
@@ -252,7 +251,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                                 // Only one violation per field is expected here, so the message
                                 // and flag are overwritten rather than accumulated.
                                 estimatorItem.WarningMessage = message;
-                                estimatorItem.ShowErrors = status.InputStatus != RequiredInputStatus.VALID;
+                                estimatorItem.ShowErrors = status.InputStatus != RequiredInputStatus.OK;
                             }
                             break;
                         case RequiredField.ADM_AGENCY:
@@ -260,7 +259,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                             if (agencyItem != null)
                             {
                                 agencyItem.WarningMessage = message;
-                                agencyItem.ShowErrors = status.InputStatus != RequiredInputStatus.VALID;
+                                agencyItem.ShowErrors = status.InputStatus != RequiredInputStatus.OK;
                             }
                             break;
                         case RequiredField.ADM_CONTRACTOR:
@@ -268,7 +267,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                             if (contractorItem != null)
                             {
                                 contractorItem.WarningMessage = message;
-                                contractorItem.ShowErrors = status.InputStatus != RequiredInputStatus.VALID;
+                                contractorItem.ShowErrors = status.InputStatus != RequiredInputStatus.OK;
                             }
                             break;
                         case RequiredField.ADM_REFERENCE:
@@ -276,7 +275,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                             if (refernceItem != null)
                             {
                                 refernceItem.WarningMessage = message;
-                                refernceItem.ShowErrors = status.InputStatus != RequiredInputStatus.VALID;
+                                refernceItem.ShowErrors = status.InputStatus != RequiredInputStatus.OK;
                             }
                             break;
                         default:
@@ -325,7 +324,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                         switch (contact.Type)
                         {
                             case AdminContactType.ClaimRep:
-                                PopulateContactsOfType(new ContactTypeEnum[] { ContactTypeEnum.ClaimsPerson }, RequiredField.ADM_CLAIM_REP, contacts.ClaimRep, personnelItem);
+                                PopulateContactsOfType(new ContactTypeEnum[] { ContactTypeEnum.ClaimRep }, RequiredField.ADM_CLAIM_REP, contacts.ClaimRep, personnelItem);
                                 break;
                             case AdminContactType.Reference:
                                 PopulateCompaniesOfType("Reference", RequiredField.ADM_REFERENCE, contacts.Reference, personnelItem);
@@ -337,7 +336,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                                 PopulateCompaniesOfType("Contractor", RequiredField.ADM_CONTRACTOR, contacts.Contractor, personnelItem);
                                 break;
                             case AdminContactType.Estimator:
-                                PopulateContactsOfType(new ContactTypeEnum[] { ContactTypeEnum.ClaimsPerson, ContactTypeEnum.Estimator }, RequiredField.ADM_ESTIMATOR, contacts.Estimator, personnelItem);
+                                PopulateContactsOfType(new ContactTypeEnum[] { ContactTypeEnum.ClaimRep, ContactTypeEnum.Estimator }, RequiredField.ADM_ESTIMATOR, contacts.Estimator, personnelItem);
                                 break;
                             case AdminContactType.Claimant:
                                 // The claimant shows its name rather than a quick code, and no
@@ -446,7 +445,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                 bool canSetEstimator = _canSetEstimator || String.IsNullOrEmpty(estStr);
                 // The claim rep code is first looked up as a claims person.
                 // SetDefaultEstimatorCont then tries the estimator table before deciding.
-                EstimateData.Xm8Tables.Contact.ExistsAsync(ContactTypeEnum.ClaimsPerson, crStr, existed =>
+                EstimateData.Xm8Tables.Contact.ExistsAsync(ContactTypeEnum.ClaimRep, crStr, existed =>
                     {
                         SetDefaultEstimatorCont(canSetEstimator, crStr, existed, estItem);
                     });
@@ -589,7 +588,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                 // A code that is missing as a claims person is looked up again as an estimator.
                 // The result of that second lookup goes to the caller unchanged, even if it is
                 // null.
-                if (bytes == null && type == ContactTypeEnum.ClaimsPerson)
+                if (bytes == null && type == ContactTypeEnum.ClaimRep)
                 {
                     EstimateData.Xm8Tables.Contact.SelectDocAsync(ContactTypeEnum.Estimator, code, onComplete);
                     return;
@@ -652,7 +651,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
             {
                 //Type Contact
                 case AdminContactType.ClaimRep:
-                    ValidateContact(strText, EstimateData.Contacts.ClaimRep, ContactTypeEnum.ClaimsPerson, isValidAction);
+                    ValidateContact(strText, EstimateData.Contacts.ClaimRep, ContactTypeEnum.ClaimRep, isValidAction);
                     break;
                 case AdminContactType.Reference:
                     ValidateCompany(strText, EstimateData.Contacts.Reference, "Reference", isValidAction);
@@ -725,7 +724,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
             switch (personnelItem.Type)
             {
                 case AdminContactType.ClaimRep:
-                    SaveContactOfType(ContactTypeEnum.ClaimsPerson, EstimateData.Contacts.ClaimRep, personnelItem, skipQuickCodeCheck, correctlySaved);
+                    SaveContactOfType(ContactTypeEnum.ClaimRep, EstimateData.Contacts.ClaimRep, personnelItem, skipQuickCodeCheck, correctlySaved);
                     break;
                 case AdminContactType.Reference:
                     SaveCompanyOfType("Reference", EstimateData.Contacts.Reference, personnelItem, skipQuickCodeCheck, correctlySaved);

@@ -234,7 +234,7 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
         private void SetWarning(RequiredFieldStatus rfs)
         {
             if (rfs == null) return;
-            if (rfs.InputStatus != RequiredInputStatus.None)
+            if (rfs.InputStatus != RequiredInputStatus.OK)
             {
                 WarningMessage = Busi.RequiredFieldStatus.GetDesc(new Busi.RequiredFieldStatus(ReqField, rfs.InputStatus, DateLabel??RS.IXRERIO_DATE), _state);
                 ShowErrors = true;

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Core.Interface.ITables;
-using Core.MP.UI;
 using Core.Sys;
 using Telerik.Windows.Controls;
 using Ixrerio.Busi;
@@ -16,11 +15,8 @@ using Ixrerio.Data;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Interface.WF;
 using Ixrerio.MP.Contact.Model;
-using Ixrerio.MP.ProjPLShared.Views;
 using Control = System.Windows.Controls.Control;
-using MessageBoxOptions = Ixrerio.Data.MessageBoxOptions;
 
 namespace Ixrerio.MP.EWD.Model.AdminInfo
 {
@@ -237,8 +233,8 @@ namespace Ixrerio.MP.EWD.Model.AdminInfo
                 switch (Type)
                 {
                     case AdminContactType.Carpenter:
-                        return ContactTypeEnum.Reference;
-                    case AdminContactType.Homeowner:
+                        return ContactTypeEnum.REFERENCE;
+                    case AdminContactType.Owner:
                         return ContactTypeEnum.Agency;
                     case AdminContactType.Other:
                         return ContactTypeEnum.Contractor;

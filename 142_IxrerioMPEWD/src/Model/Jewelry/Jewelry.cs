@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using Core.Busi;
-using Core.Busi.IDatabase;
 using Core.Data;
 using Core.Data.Res;
 using Core.Data.Search;
@@ -12,6 +11,7 @@ using Core.Interface.IDatabase;
 using Core.Sys;
 using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.Data.Res;
+using RC = Ixrerio.Data.Res.RC;
 
 
 namespace Ixrerio.MP.EWD.Model.Jewelry

@@ -2,8 +2,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Interface.ITables;
 using Core.Sys;
 
-using Core.Data.Utility;
-using Core.SmartObjects;
 
 namespace Ixrerio.MP.EWD.Model.LinHelpers
 {

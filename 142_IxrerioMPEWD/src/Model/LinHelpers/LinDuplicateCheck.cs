@@ -4,6 +4,7 @@ using System;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.Res;
+using RS = Ixrerio.Data.Res.RS;
 using Ixrerio.MP.EWD.Presenter;
 
 namespace Ixrerio.MP.EWD.Model.LinHelpers

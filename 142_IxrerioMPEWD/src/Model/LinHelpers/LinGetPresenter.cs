@@ -11,7 +11,7 @@ using Core.MP.Model;
 using Core.MP.Presenter;
 using Core.Sys;
 using Core.Interface.ITables;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 
 namespace Ixrerio.MP.EWD.Model.LinHelpers
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading;
 using System.Windows;
-using Core.Busi.GlobalXCMILSearch;
+using static Core.Busi.GlobalXCMILSearch;
 using Core.Data;
 using Core.Data.Estimation;
 using Core.Sys;
@@ -14,6 +14,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.EDPL;
+using Ixrerio.MP.EWD.Model.XactContents.Messages;
 
 namespace Ixrerio.MP.EWD.Model.LinHelpers
 {
@@ -143,7 +144,7 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
 					newItem.Container.LaborCostModel = data.Container.LaborCostModel;
 
 					var itemFlags = AskUserType.None;
-					if (data.PLinDupChk != null && (newItem.Type == ItemType.LinItem))
+					if (data.PLinDupChk != null && (newItem.Type == Jalterel.Core.Project.TransferItemType.Item))
 					{
 						// Items from the MIL search are matched by vendor and item ID; others by
 						// category, selector and activity, and items from a component are never
@@ -159,14 +160,14 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
 						var qtyExceeded = false;
 						var qty = 0.0;
 						var ans = "";
-						if (!estData.EvaluateCalculationAndFormula(new XwWindow(data.ParentWin), newItem, group, 0, ref qty, ref qtyExceeded, false, true, ref ans, false))
+						if (!estData.EvaluateCalculationAndFormula(new XwWindow(data.ParentWin), newItem, group, 0, out qty, out qtyExceeded, false, true, out ans, false))
 						{
 							// For "EA" items a failed calculation falls back to the copied
 							// quantity as the calculation text, and the quantity-limit prompt is
 							// suppressed.
 							if (newItem.Unit == "EA")
 							{
-								newItem.Calc = newItem.Qty.DoubleToString();
+								newItem.Calc = SysConvert.DoubleToString(newItem.Qty);
 								qtyExceeded = false;
 							}
 							else
@@ -318,7 +319,7 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
 					newItem.Assign(transferItem);
 					if (ShowLinPadDialog != null)
 					{
-						ShowLinPadDialog(newItem, EditMode.Update, t =>
+						ShowLinPadDialog(newItem, EditMode.Modify, t =>
 						{
 						});
 					}
@@ -449,7 +450,7 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
 				}
 			}
 
-			var defn = trItem.GetFullDefinition(strAct, ewd.Translator).Replace("\n", "\r\n");
+			var defn = trItem.GetFullDefinition(strAct, ewd.Translator, true).Replace("\n", "\r\n");
 			// The private overload takes linID before grpID, so the arguments are swapped on
 			// purpose here.
 			return AddF8NoteToItem(ewd, linID, grpID, defn, out curNoteID);
@@ -470,7 +471,7 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
 						SearchResultItem = updatedItem;
 					}
 				}
-				defn = SearchResultItem.Model.ModelDisplayText()
+				defn = Core.Data.MILUtils.ModelDisplayText(SearchResultItem.Model)
 					   + " - " + SearchResultItem.Description
 					   + " - " + SearchResultItem.Manufacturer
 					   + " - " + SearchResultItem.Vendor
@@ -502,11 +503,11 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
 					ewd.ED.GetLastItemInGrp(grpID, out linID);
 				}
 				var transferItemDoc = TransferItemDoc.Create();
-				transferItemDoc.Type = ItemType.Note;
+				transferItemDoc.Type = Jalterel.Core.Project.TransferItemType.Note;
 				transferItemDoc.ItemNote.Text = defnText;
 				transferItemDoc.Attached = isAttachedItem;
 				transferItemDoc.ItemAutoCreated = ItemAutoCreatedType.None;
-				return ewd.LIN_InsertItemIgnoreSplit(transferItemDoc, linID, ref curNoteID, grpID, 0, LinInsertSource.QuickEntry);
+				return ewd.LIN_InsertItemIgnoreSplit(transferItemDoc, linID, out curNoteID, grpID, 0, LinInsertSource.QuickEntry);
 			}
 			return false;
 		}

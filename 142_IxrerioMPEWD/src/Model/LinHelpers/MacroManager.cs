@@ -5,7 +5,7 @@ using Core.Data;
 using Core.Data.Estimation;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.Model.SmartListModel;
+using static Core.MP.Model.SmartListModel;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
@@ -82,10 +82,10 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
       public bool MacroInsertObject([NotNull] MacroDoc macDoc, [NotNull] TransferItemDoc trItem)
       {
          // if it is a line item or a note copy the values into the macro line item
-         if ((trItem.Type == ItemType.LineItem) || (trItem.Type == ItemType.Note))
+         if ((trItem.Type == Jalterel.Core.Project.TransferItemType.Item) || (trItem.Type == Jalterel.Core.Project.TransferItemType.Note))
          {
             MacroLineItemDoc macItemDoc = new MacroLineItemDoc();
-            macItemDoc.IsNote = (trItem.Type == ItemType.Note);
+            macItemDoc.IsNote = (trItem.Type == Jalterel.Core.Project.TransferItemType.Note);
             // An item counts as a component whenever it has a division code, so Div decides which
             // insertion path is taken later.
             macItemDoc.IsComponent = !string.IsNullOrEmpty(trItem.Div);
@@ -216,7 +216,7 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
                      {
                         if (item != null)
                         {
-                           if (defaultTrItem.GetFromMIL(_edpl.ED.Xm8State, (ProjectDoc)_edpl.ED, _grpID, item, null, GlobalXCMILSearch.MILSearch) == ErrorStatus.OK)
+                           if (defaultTrItem.GetFromMIL(_edpl.ED.Xm8State, (ProjectDoc)_edpl.ED, _grpID, item, null, GlobalXCMILSearch.MILSearch) == ErrorStatus.Success)
                            {
                               defaultTrItem.Act = macItemDoc.Act;
                               // Depreciation properties are applied only when the fetched item's
@@ -263,7 +263,7 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
                // note type
                else
                {
-                  defaultTrItem.Type = ItemType.Note;
+                  defaultTrItem.Type = Jalterel.Core.Project.TransferItemType.Note;
                   ItemNoteDoc itemNoteDoc = new ItemNoteDoc();
                   itemNoteDoc.Text = macItemDoc.NoteText;
                   itemNoteDoc.InternalNote = macItemDoc.InternalNote;
@@ -335,7 +335,7 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
             vsp.EdPL = _edpl;
             vsp.PlName = ((ProjectDoc)_edpl.ED).PLCode;
             vsp.MilItemID = macItemDoc.MILItemID;
-            VariationSLModel varSlModel = new VariationSLModel(vsp, SLFlags.None);
+            VariationSLModel varSlModel = new VariationSLModel(vsp, SLFlags.SL_NONE);
             if (varSlModel.Proceed)
             {
                VariationSLPresenter varSLPres = new VariationSLPresenter(varSlModel);

@@ -12,7 +12,6 @@ using Core.Sys;
 using Core.Sys.ButtonControllers;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Proj.Data;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
@@ -753,7 +752,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
 
         private void InitCalcBox()
         {
-            CalcBoxModel = new CalcBoxModel() { Format = CalcBoxFormat.NoConstraints };
+            CalcBoxModel = new CalcBoxModel() { Format = CalcBoxFormat.Default };
             CalcBoxModel.Text = String.Empty;
             CalcBoxModel.ValueChanged += CalcBoxValueChanged;
         }
@@ -778,7 +777,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
         /// </summary>
         private void InitCoverage(Action onComplete)
         {
-            _xm8State.CoreTables.ProfileLists.GetSelectionItemsAsync(Core.Interface.ITables.ProfileListType.Coverages,
+            _xm8State.CoreTables.ProfileLists.GetSelectionItemsAsync(Core.Interface.ITables.ProfileListType.Coverage,
                                                                     (covList) => 
                                                                     {
                                                                         FillCoverages(covList);
@@ -790,7 +789,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
         private void FillCoverages(IEnumerable<Core.Interface.ITables.ProfileListsSelectionItem> covList)
         {
             // The unspecified entry goes in first; OnEdit and Reset rely on it being Coverages[0].
-            Coverages = new List<CoverageItem> { new CoverageItem(string.Empty, RS.UNSPECIFIED, CovBaseType.Unspec) };
+            Coverages = new List<CoverageItem> { new CoverageItem(string.Empty, RS.UNSPECIFIED, Ixrerio.Data.CovBaseType.Unspec) };
 
             foreach (var item in covList)
             {
@@ -802,7 +801,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
                 // whatever number StringToInt yields, so an unlisted number still casts without
                 // error.
                 SysConvert.StringToInt(item.Desc, out type);
-                addCov.BaseType = (CovBaseType)type;
+                addCov.BaseType = (Ixrerio.Data.CovBaseType)type;
                 addCov.TransName = Translator.CoverageDescToDisplay(name);
 
                 Coverages.Add(addCov);
@@ -838,7 +837,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
             ShowSearchPanel = false;
 
             InitColumns();
-            Flags = _readOnly ? SLFlags.ReadOnly : SLFlags.Undefined;
+            Flags = _readOnly ? SLFlags.SL_READ_ONLY : SLFlags.Undefined;
 
             Flags |= SLFlags.DisableAutoFilter;
 
@@ -1349,7 +1348,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
 
         void CatSLWindowClosed(Ixrerio.MP.Proj.Model.CategorySL.CategorySLModel catModel) 
         {
-            if(catModel.DialogResult != Core.MP.Model.Result.Ok)
+            if(catModel.DialogResult != Core.MP.Model.Result.OK)
                 return;
 
             CategorySLParams parameters = catModel.SLParams;
@@ -1412,7 +1411,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
                     {
                         if (datum.Cat == resultCatCode && datum.Code == _compCode)
                         {
-                            datum.GetDispCodes(Translator, ref compCatDisplay, ref selDisplay, ref compDescDisplay);
+                            datum.GetDispCodes(Translator, out compCatDisplay, out selDisplay, out compDescDisplay);
                             break;
                         }
                     }
@@ -1761,7 +1760,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
                         Calc = item.Calc,
                         NoteText = String.Empty,
                         Cov = string.Empty,
-                        CovType = CovBaseType.Unspec,
+                        CovType = Ixrerio.Data.CovBaseType.Unspec,
                         TagsEdited = item.TagsEdited,
                         Tags = item.Tags
                     };

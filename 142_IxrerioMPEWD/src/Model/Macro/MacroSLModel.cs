@@ -102,7 +102,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
             Edpl = edpl;
             if (readOnly)
             {
-                Flags |= SLFlags.NotEditable;
+                Flags |= SLFlags.SL_NO_EDIT;
             }
 
             _isWindow = isWindow;
@@ -131,7 +131,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
             //If user does not have System Setup, set Read-Only.
             if (!_xm8State.IsAvailable(AvailableEnum.SYSTEM_SETUP) || ReadOnly)
             {
-                flags |= SLFlags.NotEditable;
+                flags |= SLFlags.SL_NO_EDIT;
             }
 
             //Always allow searching
@@ -391,12 +391,12 @@ namespace Ixrerio.MP.EWD.Model.Macro
             {
                 var sendItems = new Dictionary<XfrDataType, IEnumerable<ISmartListRow>>();
                 sendItems.Add(XfrDataType.Macro, elements);
-                vm = new DataTransferConfigViewModel(State, sendItems, TransferSelectionEnum.CURRENT_SELECT, null,
+                vm = new DataTransferConfigViewModel(State, sendItems, TransferSelectionEnum.SelectRows, null,
                     null, null, null, false);
             }
             else
             {
-                vm = new DataTransferConfigViewModel(State, null, TransferSelectionEnum.CURRENT_SELECT, null, null, null, null, false);
+                vm = new DataTransferConfigViewModel(State, null, TransferSelectionEnum.SelectRows, null, null, null, null, false);
             }
 
             ControlCenterSingleton.Instance.XnetCommunication.DataTransfer(vm);

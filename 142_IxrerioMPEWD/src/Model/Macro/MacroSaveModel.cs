@@ -9,7 +9,6 @@ using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.EWD.Model.Busi;
 using Ixrerio.MP.EWD.Model.LinHelpers;
 
 namespace Ixrerio.MP.EWD.Model.Macro
@@ -82,13 +81,13 @@ namespace Ixrerio.MP.EWD.Model.Macro
         {
             switch (_filterType)
             {
-                case LabelFilters.MATL:
+                case LabelFilters.Materials:
                     macroDoc.CatMaterials = true;
                     break;
-                case LabelFilters.EQIP:
+                case LabelFilters.Equipment:
                     macroDoc.CatEquipment = true;
                     break;
-                case LabelFilters.LABR:
+                case LabelFilters.Labor:
                     macroDoc.CatLabor = true;
                     break;
                 case LabelFilters.EXTRA:
@@ -142,7 +141,7 @@ namespace Ixrerio.MP.EWD.Model.Macro
                     (bytes) =>
                     {
                         var macDoc = new MacroDoc();
-                        if (bytes == null || !macDoc.Load(bytes))
+                        if (bytes == null || !macDoc.Load(bytes, true))
                         {
                             ShowWarning(RS.SYSTEM_MACRO_CANNOT_BE_REPLACED(macCode),
                                 (result, model) => { if (OnComplete != null) OnComplete(false); });

@@ -94,7 +94,7 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo {
 
                 // Only this change sends a refresh message, after the audit entry is written. The
                 // other setters don't notify anyone.
-                EstimateData.GetMessenger().Send(new XCRefreshMessage(false));
+                EstimateMessenger.GetMessenger(EstimateData).Send(new XCRefreshMessage(false));
             }
         }
 
@@ -216,7 +216,7 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo {
             }
             set {
                 Prm.CumulativeOP=value;
-                EstimateData.ProjectAuditTrail(AuditType.CUMULATIVE_OH_PROFIT, GetBoolAudit(value));
+                EstimateData.ProjectAuditTrail(AuditType.CumOP, GetBoolAudit(value));
             }
         }
 
@@ -233,7 +233,7 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo {
                 var oldValue=Prm.Profit.ToString();
 
                 Prm.Profit=value;
-                EstimateData.ProjectAuditTrail(AuditType.PROFIT, oldValue, value);
+                EstimateData.ProjectAuditTrail(AuditType.Profit, oldValue, value);
             }
         }
 
@@ -248,7 +248,7 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo {
                 var oldValue=Prm.Overhead.ToString();
 
                 Prm.Overhead=value;
-                EstimateData.ProjectAuditTrail(AuditType.OVERHEAD, oldValue, value);
+                EstimateData.ProjectAuditTrail(AuditType.Overhead, oldValue, value);
             }
         }
         #endregion
@@ -273,7 +273,7 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo {
         /// already on the estimate. Null selection items are skipped.
         /// </summary>
         public void GetLineItemTags(Action<ObservableCollection<Tag>, ObservableCollection<Tag>> onGetTags) {
-            State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.ENTITY_TAG_LI, true, (tagCollection) => {
+            State.CoreTables.InstanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, (tagCollection) => {
                 var choosableTags=new ObservableCollection<Tag>();
                 foreach (var instanceDataSelectionItem in tagCollection) {
                     if (instanceDataSelectionItem!=null) {

@@ -68,13 +68,13 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo {
 
                 do {
                     var trade=compDoc.Code;
-                    var text=_estData.Xm8State.Translator.CmpCodeToDisplay(CmpType.LABOR, trade);
+                    var text=_estData.Xm8State.Translator.CmpCodeToDisplay("L", trade);
 
                     // WorkersCompAmount holds either a flat amount or a percent, depending on
                     // WorkersCompType. It is split so the other column gets 0. For example,
                     // ByPercentage with 5 gives a percent of 5 and an amount of 0.
-                    var workersCompAmount=compDoc.WorkersCompType==WorkersCompType.ByAmount ? compDoc.WorkersCompAmount : 0;
-                    var workersCompPercent=compDoc.WorkersCompType==WorkersCompType.ByPercentage ? compDoc.WorkersCompAmount : 0;
+                    var workersCompAmount=compDoc.WorkersCompType==WorkersCompType.Amount ? compDoc.WorkersCompAmount : 0;
+                    var workersCompPercent=compDoc.WorkersCompType==WorkersCompType.Percent ? compDoc.WorkersCompAmount : 0;
                     TradeSpecificBurdens.Add(new Burden(compDoc.ID,text,string.Empty,compDoc.FringeBenefitsPercent,compDoc.FringeBenefitsAmount,
                         workersCompPercent,workersCompAmount,compDoc.GeneralLiabilityPercent,compDoc.BurdenTaxes.AccumulatedRate*100));
                 } while (container.GetNext(ref compDoc));

@@ -551,7 +551,7 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo
             {
                 // False means Owner, so only these two RepairedBy values can be stored through
                 // this property.
-                _prm.DefaultRepairedBy = value ? RepairedBy.Contractor : RepairedBy.Owner;
+                _prm.DefaultRepairedBy = value ? RepairedBy.Contractor : RepairedBy.Homeowner;
             }
         }
 

@@ -170,7 +170,7 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo
                     Changed = true;
                     SalvageOptionChanged = true;
                     EstData.ProjectAuditTrailFromTo(AuditType.SalRetMode,
-                                                    SalvageOptionEnum.PerLineItem.ToString(),
+                                                    SalvageOptionEnum.LineItemsSum.ToString(),
                                                     SalvageOptionEnum.LumpSum.ToString());
                 }
                 _prm.SalvageOption = SalvageOptionEnum.LumpSum;
@@ -203,17 +203,17 @@ namespace Ixrerio.MP.EWD.Model.ParameterInfo
             }
             else
             {
-                if (_prm.SalvageOption != SalvageOptionEnum.PerLineItem)
+                if (_prm.SalvageOption != SalvageOptionEnum.LineItemsSum)
                 {
                     Changed = true;
                     SalvageOptionChanged = true;
-                    _prm.SalvageOption = SalvageOptionEnum.PerLineItem;
+                    _prm.SalvageOption = SalvageOptionEnum.LineItemsSum;
                     // Leaving lump-sum mode zeroes the retention, so it is not kept for a later
                     // switch back.
                     _prm.SalvageRetention = 0.0;
                     EstData.ProjectAuditTrailFromTo(AuditType.SalRetMode,
                         SalvageOptionEnum.LumpSum.ToString(),
-                        SalvageOptionEnum.PerLineItem.ToString());
+                        SalvageOptionEnum.LineItemsSum.ToString());
                 }
             }
         }

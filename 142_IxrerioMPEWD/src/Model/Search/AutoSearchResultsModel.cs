@@ -241,16 +241,16 @@ namespace Ixrerio.MP.EWD.Model.Search
                 if (isTAM)
                 {
                     if (uiDoc.SearchesIncludeTAMMat)
-                        if (labelFilter == LabelFilters.LBRMATEQU || labelFilter == LabelFilters.MAT)
-                            searchTypes.Add(SearchType.TAMMat);
+                        if (labelFilter == LabelFilters.LBRMATEQU || labelFilter == LabelFilters.Materials)
+                            searchTypes.Add(SearchType.TamMatCmp);
 
                     if (uiDoc.SearchesIncludeTAMLab)
-                        if (labelFilter == LabelFilters.LBRMATEQU || labelFilter == LabelFilters.LAB)
-                            searchTypes.Add(SearchType.TAMLab);
+                        if (labelFilter == LabelFilters.LBRMATEQU || labelFilter == LabelFilters.Labor)
+                            searchTypes.Add(SearchType.TamLabCmp);
 
                     if (uiDoc.SearchesIncludeTAMEqu)
-                        if (labelFilter == LabelFilters.LBRMATEQU || labelFilter == LabelFilters.EQU)
-                            searchTypes.Add(SearchType.TAMEqu);
+                        if (labelFilter == LabelFilters.LBRMATEQU || labelFilter == LabelFilters.Equipment)
+                            searchTypes.Add(SearchType.TamEquCmp);
                 }
             }
 

@@ -283,7 +283,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 
 				// Reads the wrapped item directly rather than PriceDate, so it does not depend on
 				// PriceDateFormatted.
-				if (_item.DrillDownType == SearchResultItem.DrillDownEnum.CUSTOM_ITEM_DRILLDOWN || _item.PriceDate < new XWDateTime(time, SaveFormat.Sql))
+				if (_item.DrillDownType == SearchResultItem.DrillDownEnum.CUSTOM_ITEM_DRILLDOWN || _item.PriceDate < new XWDateTime(time, SaveFormat.NORMALSQLFORMAT))
 				{
 					return "";
 				}

@@ -3,7 +3,6 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Item = Core.Data.Item;
 using ItemDoc = Ixrerio.Data.PLDoc.ItemDoc;
-using Translator = Ixrerio.Interface.ITables.Translator;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 
@@ -92,7 +91,7 @@ namespace Ixrerio.MP.EWD.Model.Search
         {
             // Produces "price/unit", e.g. 12.5 with two decimal places and unit EA gives the
             // currency text for 12.50 followed by "/EA".
-            UnitPriceFormatted = string.Format("{0}/{1}", UnitPrice.FormatCurrency(UnitPriceDecimalPlaces), UnitType);
+            UnitPriceFormatted = string.Format("{0}/{1}", SysString.FormatCurrency(UnitPrice, UnitPriceDecimalPlaces), UnitType);
         }
 
         /// <summary>

@@ -61,7 +61,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 
 		private string GetFormattedPrice (double price, int decimalPlaces, string unitType)
 		{
-			return string.Format("{0} {1}", price.FormatCurrency(decimalPlaces), unitType);
+			return string.Format("{0} {1}", SysString.FormatCurrency(price, decimalPlaces), unitType);
 		}
 
 		/// <summary>
@@ -156,7 +156,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 
             // Category and selector items are looked up by those fields; every other palette type
             // is resolved through its component code.
-            if (palItem.ItemType == PaletteItemDoc.ItemTypeEnum.CAT_SEL_ITEM || palItem.ItemType == PaletteItemDoc.ItemTypeEnum.NOMINAL_ITEM)
+            if (palItem.ItemType == PaletteItemDoc.ItemTypeEnum.PLItem || palItem.ItemType == PaletteItemDoc.ItemTypeEnum.Lump)
             {
                 return CreateRowFromCatSel(palItem.Category, palItem.Selector, edpl);
             }

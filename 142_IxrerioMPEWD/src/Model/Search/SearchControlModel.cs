@@ -1,7 +1,6 @@
 using System;
 using System.Linq.Expressions;
 using System.Collections.ObjectModel;
-using Core.Interface.Enumerations;
 using Core.Interface.ITables;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;

@@ -8,10 +8,8 @@ using Core.Busi.XactNet;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.Xml;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using NotNullAttribute = Core.Sys.NotNullAttribute;
 
 namespace Ixrerio.MP.EWD.Model.Search
 {

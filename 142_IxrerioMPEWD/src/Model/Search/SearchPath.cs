@@ -52,5 +52,10 @@ namespace Ixrerio.MP.EWD.Model.Search
         /// Add new paths at the end so existing values stay unchanged.
         /// </summary>
         PLNoAutoTAMResults,                 // 39   No Auto TAM Results - if MaterialsList account doesn't allow auto search - just show the ZENLELIX & TAM search results tabs
+        // Named by 142 (the breadcrumb trails and the auto search results links), which no version of the enum held; added at the end, no number moved.
+        FEC,                                // 40
+        PLRefineResults,                    // 41
+        AdditionPL,                         // 42
+        ReplacementPL,                      // 43
     }
 }

@@ -67,56 +67,56 @@ namespace Ixrerio.MP.EWD.Model.Search
 			// child list.
 			children.Add(CreateItemAndSyncUIDoc(RS.PLD_ITMS,
 				helper.DefaultToTrue || uidoc.SearchesIncludeTAMItems,
-				SearchType.SEARCHOPT_TAMITEMS,
+				SearchType.TamItem,
 				updateUIDoc));
 
 			if (helper.ED.IsTAM)
 			{
 				// NONE offers all three component kinds; MAT, LAB and EQU narrow it to the
 				// matching one, and any other item type adds no component entry.
-				if (helper.ItemType == PaletteItemDoc.ItemTypeEnum.NONE)
+				if (helper.ItemType == PaletteItemDoc.ItemTypeEnum.PLItem)
 				{
 					children.Add(CreateItemAndSyncUIDoc(RS.PLD_MAT_CMPS,
 						helper.DefaultToTrue || uidoc.SearchesIncludeTAMMat,
-						SearchType.SEARCHOPT_TAMMAT,
+						SearchType.TamMatCmp,
 						updateUIDoc));
 
 					children.Add(CreateItemAndSyncUIDoc(RS.PLD_LAB_CMPS,
 						helper.DefaultToTrue || uidoc.SearchesIncludeTAMLab,
-						SearchType.SEARCHOPT_TAMLAB,
+						SearchType.TamLabCmp,
 						updateUIDoc));
 
 					children.Add(CreateItemAndSyncUIDoc(RS.PLD_EQU_CMPS,
 						helper.DefaultToTrue || uidoc.SearchesIncludeTAMEqu,
-						SearchType.SEARCHOPT_TAMEQUIP,
+						SearchType.TamEquCmp,
 						updateUIDoc));
 				}
-				else if (helper.ItemType == PaletteItemDoc.ItemTypeEnum.MAT)
+				else if (helper.ItemType == PaletteItemDoc.ItemTypeEnum.MaterialComp)
 				{
 					children.Add(CreateItemAndSyncUIDoc(RS.PLD_MAT_CMPS,
 						helper.DefaultToTrue || uidoc.SearchesIncludeTAMMat,
-						SearchType.SEARCHOPT_TAMMAT,
+						SearchType.TamMatCmp,
 						updateUIDoc));
 				}
-				else if (helper.ItemType == PaletteItemDoc.ItemTypeEnum.LAB)
+				else if (helper.ItemType == PaletteItemDoc.ItemTypeEnum.LaborComp)
 				{
 					children.Add(CreateItemAndSyncUIDoc(RS.PLD_LAB_CMPS,
 						helper.DefaultToTrue || uidoc.SearchesIncludeTAMLab,
-						SearchType.SEARCHOPT_TAMLAB,
+						SearchType.TamLabCmp,
 						updateUIDoc));
 				}
-				else if (helper.ItemType == PaletteItemDoc.ItemTypeEnum.EQU)
+				else if (helper.ItemType == PaletteItemDoc.ItemTypeEnum.EquipmentComp)
 				{
 					children.Add(CreateItemAndSyncUIDoc(RS.PLD_EQU_CMPS,
 						helper.DefaultToTrue || uidoc.SearchesIncludeTAMEqu,
-						SearchType.SEARCHOPT_TAMEQUIP,
+						SearchType.TamEquCmp,
 						updateUIDoc));
 				}
 			}
 
 			// Price List
 			SearchDropDownItem priceListParent = CreateParentDropDownItem(RS.EWD2_PRICELIST_SEARCHES,
-				SearchType.SEARCHOPT_PRICELIST,
+				SearchType.PriceListItems,
 				children,
 				updateUIDoc);
 
@@ -138,12 +138,12 @@ namespace Ixrerio.MP.EWD.Model.Search
 
 			children.Add(CreateItemAndSyncUIDoc(RS.GENERAL_QUOTE_ITEMS,
 				helper.DefaultToTrue || uidoc.SearchesIncludePriceList,
-				SearchType.SEARCHOPT_GQITEMS,
+				SearchType.PriceListItems,
 				updateUIDoc));
 
 			children.Add(CreateItemAndSyncUIDoc(RS.VENDOR_ITEMS,
 				helper.DefaultToTrue || uidoc.SearchesIncludeXactContentsItems,
-				SearchType.SEARCHOPT_XC,
+				SearchType.XactContents,
 				updateUIDoc));
 
 			// Two children are always added above, so this test always passes; it matches the
@@ -174,12 +174,12 @@ namespace Ixrerio.MP.EWD.Model.Search
 			Action<SearchDropDownItem> updateUIDoc = searchCriteria.UpdateUIDoc;
 
 			// NOTE: Search-facility NexTag not available to US and Canada clients (they get Amazon and eBay, instead)
-			if (searchCountry != CountryType.US && searchCountry != CountryType.CANADA &&
+			if (searchCountry != CountryType.USA && searchCountry != CountryType.CANADA &&
 				helper.ED.Xm8State.IsAvailable(AvailableEnum.INTERNET_NEXTAG))
 			{
 				children.Add(CreateItemAndSyncUIDoc(RS.NEXTAG,
 					helper.DefaultToTrue || uidoc.SearchesIncludeNexTag,
-					SearchType.SEARCHOPT_NEXTAG,
+					SearchType.NexTag,
 					updateUIDoc));
 			}
 
@@ -187,7 +187,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 			{
 				children.Add(CreateItemAndSyncUIDoc(RS.AMAZON,
 					helper.DefaultToTrue || uidoc.SearchesIncludeAmazon,
-					SearchType.SEARCHOPT_AMAZON,
+					SearchType.Amazon,
 					updateUIDoc));
 			}
 
@@ -195,7 +195,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 			{
 				children.Add(CreateItemAndSyncUIDoc(RS.EBAY,
 					helper.DefaultToTrue || uidoc.SearchesIncludeEbay,
-					SearchType.SEARCHOPT_EBAY,
+					SearchType.Ebay,
 					updateUIDoc));
 			}
 
@@ -225,11 +225,11 @@ namespace Ixrerio.MP.EWD.Model.Search
 		{
 			// Unlike the other entries, this reads the saved search type list directly, not a UI
 			// doc flag.
-			bool isChecked = (helper.DefaultToTrue || helper.SelectedSearchTypes.Contains((int)SearchType.SEARCHOPT_EXTERNAL_DATA));
+			bool isChecked = (helper.DefaultToTrue || helper.SelectedSearchTypes.Contains((int)SearchType.ExternalItemSource));
 
 			SearchDropDownItem item = CreateItemAndSyncUIDoc(RS.EXTERNAL_ITEM_SOURCE_SOURCE_VAL, 
 				isChecked, 
-				SearchType.SEARCHOPT_EXTERNAL_DATA, 
+				SearchType.ExternalItemSource, 
 				searchCriteria.UpdateUIDoc);
 			
 			InsertDropDownItemInOrder(searchCriteria, item);
@@ -261,7 +261,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 			// appends, so position depends on group, not creation order.
 			switch (newItem.SearchType)
 			{
-				case SearchType.SEARCHOPT_PRICELIST:
+				case SearchType.PriceListItems:
 					index = 0;
 					break;
 
@@ -273,7 +273,7 @@ namespace Ixrerio.MP.EWD.Model.Search
 					index = 2;
 					break;
 
-				case SearchType.SEARCHOPT_EXTERNAL_DATA:
+				case SearchType.ExternalItemSource:
 					index = 3;
 					break;
 			}
@@ -283,25 +283,25 @@ namespace Ixrerio.MP.EWD.Model.Search
 			if (index >= searchTypeCollection.Count)
 			{
 				// The external item source should not be a part of the drop down, it is its own separate check box.
-				if (newItem.SearchType != SearchType.SEARCHOPT_EXTERNAL_DATA)
+				if (newItem.SearchType != SearchType.ExternalItemSource)
 				{
 					searchTypeCollection.Add(newItem);
 				}
 
-				// The SearchType.SEARCHOPT_PRICELIST has a Grandparent element that we don't want to include.
-				if (newItem.SearchType != SearchType.SEARCHOPT_PRICELIST)
+				// The SearchType.PriceListItems has a Grandparent element that we don't want to include.
+				if (newItem.SearchType != SearchType.PriceListItems)
 				{
 					categoryTypeDropDownItems.Add(newItem);
 				}
 			}
 			else
 			{
-				if (newItem.SearchType != SearchType.SEARCHOPT_EXTERNAL_DATA)
+				if (newItem.SearchType != SearchType.ExternalItemSource)
 				{
 					searchTypeCollection.Insert(index, newItem);
 				}
 
-				if (newItem.SearchType != SearchType.SEARCHOPT_PRICELIST)
+				if (newItem.SearchType != SearchType.PriceListItems)
 				{
 					// Uses index - 1 because the price list group is absent here; the price list
 					// never reaches this line, so the index is at least 1.

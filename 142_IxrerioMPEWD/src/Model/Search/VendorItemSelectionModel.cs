@@ -1,7 +1,6 @@
 using Core.Data;
 using Core.Sys;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.Busi.PL.Ansi;
 
 namespace Ixrerio.MP.EWD.Model.Search
 {

@@ -13,7 +13,7 @@ using Core.Interface.ITables;
 using Core.MP;
 using Core.MP.XactNet;
 using Core.Sys;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows.Controls;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Dim;
@@ -27,7 +27,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;
 using Ixrerio.MP.EWD.Model.XactContents.Search;
-using ItemType = Core.Data.Estimation.ItemType;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 namespace Ixrerio.MP.EWD.Model.XactContents
 {
@@ -125,7 +125,7 @@ namespace Ixrerio.MP.EWD.Model.XactContents
         {
             get
             {
-                return TransferItem.Type == ItemType.Image || TransferItem.Type == ItemType.AttachedNote ||
+                return TransferItem.Type == ItemType.Image || TransferItem.Type == ItemType.Note ||
                        TransferItem.Type == ItemType.Sound;
             }
         }
@@ -180,12 +180,12 @@ namespace Ixrerio.MP.EWD.Model.XactContents
 
         public bool IsPricingTaskItem
         {
-            get { return TransferItem.Distributed && (EstData.Info.ProjType == ProjectType.Pricing); }
+            get { return TransferItem.Distributed && (EstData.Info.ProjType == ProjectType.PricingTask); }
         }
 
         public bool IsDistributed
         {
-            get { return TransferItem.Distributed && !(EstData.Info.ProjType == ProjectType.Pricing); }
+            get { return TransferItem.Distributed && !(EstData.Info.ProjType == ProjectType.PricingTask); }
         }
 
         [NotNull]
@@ -250,7 +250,7 @@ namespace Ixrerio.MP.EWD.Model.XactContents
                 {
                     switch (TransferItem.Type)
                     {
-                        case ItemType.AttachedNote:
+                        case ItemType.Note:
                             return TransferItem.ItemNote.Text;
 
                         case ItemType.Image:
@@ -605,7 +605,7 @@ namespace Ixrerio.MP.EWD.Model.XactContents
                 int n = 0;
                 if (TransferItem.AdditionalInformationRequested())
                 {
-                    c |= StatusColorEnum.InfoRequested;
+                    c |= StatusColorEnum.AdditionalInformationRequested;
                     tip = buildToolTipText(tip, RS.EWD2_ADDL_INFO_REQ, n++);
                 }
                 if (TransferItem.Distributed)
@@ -1065,7 +1065,7 @@ namespace Ixrerio.MP.EWD.Model.XactContents
                         return Sienna;
                     }
                 }
-                if (trItem.SketchAlgorithmType != SketchAlgorithmType.Other)
+                if (trItem.SketchAlgorithmType != 0)
                     return Colors.Purple;
 
                 if (trItem.CreditItem)

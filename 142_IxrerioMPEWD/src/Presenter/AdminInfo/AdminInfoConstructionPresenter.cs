@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 
-using Core.Res;
 using Core.Sys;
 
 using Ixrerio.MP.EWD.Model.AdminInfo;

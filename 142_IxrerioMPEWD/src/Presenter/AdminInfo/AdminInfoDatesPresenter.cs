@@ -18,7 +18,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
     {
         #region members
 
-        private MvvmLight.Messaging.Messenger _messenger;
+        private GalaSoft.MvvmLight.Messaging.Messenger _messenger;
 
         public Action<string> ShowWarning;
 
@@ -180,7 +180,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
 
             // None clears the stored flag instead of saving false, so "unanswered" stays distinct
             // from No.
-            if (state == AdminInfoDatesModel.RBChoicesState.None)
+            if (state == AdminInfoDatesModel.RBChoicesState.Unanswered)
             {
                 _model.EstimateData.Adm.SetOnsiteEmpty();
             }
@@ -232,7 +232,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
 
             _model.EstimatedOnsite = state;
 
-            if (state == AdminInfoDatesModel.RBChoicesState.None)
+            if (state == AdminInfoDatesModel.RBChoicesState.Unanswered)
             {
                 _model.EstimateData.Adm.SetEstimatedOnsiteEmpty();
             }
@@ -277,7 +277,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
 
             _model.PrintedOnsite = state;
 
-            if (state == AdminInfoDatesModel.RBChoicesState.None)
+            if (state == AdminInfoDatesModel.RBChoicesState.Unanswered)
             {
                 _model.EstimateData.Adm.SetPrintOnsiteEmpty();
             }
@@ -322,7 +322,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
 
             _model.OnsitePayment = state;
 
-            if (state == AdminInfoDatesModel.RBChoicesState.None)
+            if (state == AdminInfoDatesModel.RBChoicesState.Unanswered)
             {
                 _model.EstimateData.Adm.SetOnsitePaymentEmpty();
             }
@@ -482,14 +482,14 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
             string archGmt;
             bool IsChargeTaxes;
             TimeSpan newTimeSpan = new TimeSpan();
-            if (_model.EstimateData.GetZipGmtOffset(_model.State, out archGmt, out IsChargeTaxes))
+            if (_model.EstimateData.GetZipGmtOffset(out archGmt, out IsChargeTaxes))
             {
                 _model.EstimateData.Info.GMTOffset = archGmt;
                 // The offset text is converted into the TimeSpan stored as ZipUTCDiff.
-                EstData.GetTimeSpan(archGmt, ref newTimeSpan);
+                EstData.GetTimeSpan(archGmt, out newTimeSpan);
                 _model.EstimateData.Adm.ZipUTCDiff = newTimeSpan;
                 XWDateTime dateEntered = _model.EstimateData.Adm.DateEntered;
-                var item = _model.DateTimeCollection.FirstOrDefault(x => x.AssociatedDateType == DateType.Entered);
+                var item = _model.DateTimeCollection.FirstOrDefault(x => x.AssociatedDateType == DateType.DateEntered);
                 // The Entered row may be absent from the collection.
                 if (item != null)
                 {

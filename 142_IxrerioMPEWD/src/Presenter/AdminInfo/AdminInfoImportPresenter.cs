@@ -72,7 +72,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
                 // client.
                 presenter.WindowClosedEvent += (returnedModel) =>
                 {
-                    if (returnedModel.DialogResult == Result.Ok)
+                    if (returnedModel.DialogResult == Result.OK)
                     {
                         _model.EstimateData.Client.Assign(returnedModel.Contact);
                     }

@@ -153,7 +153,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
             _personnelItem = personnelItem;
             if (personnelItem.Type == AdminContactType.ClaimAsserted)
             {
-                var flags = Ixrerio.Data.Contact.ContactFlags.None;
+                var flags = Ixrerio.Data.Contact.ContactFlags.NO_FLAGS;
                 flags = flags | Ixrerio.Data.Contact.ContactFlags.EntryAtContact;
                 // The dialog works on a new ClaimantDoc built from the stored claimant; only
                 // OkClick writes it back, so Cancel leaves the estimate as it was.
@@ -298,7 +298,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
                         return Core.MP.Model.SmartListModel.SmartListIDEnum.InsuranceRepContact;
                     }
                     return Core.MP.Model.SmartListModel.SmartListIDEnum.InsuranceRepUser;
-                case AdminContactType.TradeContractor:
+                case AdminContactType.Contractor:
                     return Core.MP.Model.SmartListModel.SmartListIDEnum.TradeContactorContact;
                 case AdminContactType.Estimator:
                     return Core.MP.Model.SmartListModel.SmartListIDEnum.EstimatorContact;
@@ -372,7 +372,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
 
                 // On a successful add, the new quick code goes into the autocomplete list before
                 // the smart list opens; on failure nothing further happens.
-                case ContactNotFoundRetVal.Cancel:
+                case ContactNotFoundRetVal.CNF_CANCEL:
                     var showTheSmartList = new Action(() => AddEditOrSelect(ContactNotFoundRetVal.Search, personnelItem));
                     if (mightBeContact)
                     {
@@ -455,7 +455,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
             // The edit dialog works on a copy, so the row's document is not changed by the dialog
             // itself.
             var docCopy = new CompanyDoc(companyDoc);
-            var model = new AddEditCompanyModel(RS.CONTACT_EDIT_(GetCompanyTypeString(item.TypeAsCompanyTypeString)), _model.State, docCopy, ContactFlags.None, true);
+            var model = new AddEditCompanyModel(RS.CONTACT_EDIT_(GetCompanyTypeString(item.TypeAsCompanyTypeString)), _model.State, docCopy, ContactFlags.NO_FLAGS, true);
             var presenter = new AddEditPresenter(model);
             
             SysAction.RunAction(ShowCompanyEdit, presenter);
@@ -542,7 +542,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
             {
                 return;
             }
-            var model = new ContactInfoModel(type, contactDoc, ContactFlags.None, _model.State);
+            var model = new ContactInfoModel(type, contactDoc, ContactFlags.NO_FLAGS, _model.State);
             var presenter = new ContactInfoPresenter(model);
 
             // On close, the edited contact is always written back as an update keyed by its
@@ -636,7 +636,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
                 case AdminContactType.ClaimRep:
                     return Ixrerio.Data.Res.RS.CONTACT_REP;
 
-                case AdminContactType.TradeContractor:
+                case AdminContactType.Contractor:
                     return Ixrerio.Data.Res.RS.CONTACT_CONTRACTOR;
 
                 case AdminContactType.Estimator:

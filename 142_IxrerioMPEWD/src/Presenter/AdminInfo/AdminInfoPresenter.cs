@@ -61,7 +61,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
                 model.State.IsAvailable(Core.Interface.ITables.AvailableEnum.FlashNode) ||
                                   model.State.IsAvailable(Core.Interface.ITables.AvailableEnum.MergeWithDocx);
 
-            Documents = new ObservableCollection<MergeDocumentItem> {new MergeDocumentItem(Header, _model.Template, MergeDocumentItem.DocType.Template)};
+            Documents = new ObservableCollection<MergeDocumentItem> {new MergeDocumentItem(Header, _model.Template, MergeDocumentItem.DocType.TEMPLATE_DOCUMENTS)};
         }
 
         #endregion Ctor
@@ -145,7 +145,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
             }
 
             // Templates are always read-only, whatever the estimate status.
-            SetReadOnly(_model.EstData.IsReadOnlyStatus() || _model.EstData.Info.ProjType == ProjectType.ProjTemplate);
+            SetReadOnly(_model.EstData.IsReadOnlyStatus() || _model.EstData.Info.ProjType == ProjectType.Template);
         }
         private void SetUpContactNamePresenter()
         {
@@ -154,7 +154,7 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
 
             // Assigned claims also treat the address as the prime address.
             if (_model.EstData.Info.IsAsgn)
-                flags |= Ixrerio.Data.Contact.ContactFlags.PrimeAddress;
+                flags |= Ixrerio.Data.Contact.ContactFlags.DEF_PRIMARY;
 
             var contactModel = new ContactNameModel(false);
             contactModel.Initialize(ContactTypeEnum.Primary, client,"Property","Home", _model.State, flags, true);

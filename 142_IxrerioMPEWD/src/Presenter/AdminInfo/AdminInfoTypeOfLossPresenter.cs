@@ -1,7 +1,6 @@
 using System;
 
 using Core.Sys;
-using Core.Res;
 using Core.Interface.ITables;
 
 using Ixrerio.Busi.EDPL;

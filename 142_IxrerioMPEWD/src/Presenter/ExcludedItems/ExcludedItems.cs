@@ -19,9 +19,9 @@ namespace Ixrerio.MP.EWD.Presenter.ExcludedItems
             }
 
             var retVal = new ItemsDoc();
-            foreach (var item in items.Items)
+            foreach (ItemDoc item in items.Items)
             {
-                if (item.Availability != ItemAvailabilityType.Excluded)
+                if (item.Availability != Core.Data.Estimation.ItemAvailabilityType.Excluded)
                 {
                     retVal.Add(item);
                 }
@@ -40,7 +40,7 @@ namespace Ixrerio.MP.EWD.Presenter.ExcludedItems
                 return false;
             }
 
-            return trItem.Availability == ItemAvailabilityType.Excluded;
+            return trItem.Availability == Core.Data.Estimation.ItemAvailabilityType.Excluded;
         }
     }
 }

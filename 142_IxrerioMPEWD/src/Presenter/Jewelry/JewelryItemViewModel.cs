@@ -523,7 +523,7 @@ namespace Ixrerio.MP.EWD.Presenter.Jewelry
 
                     self.Stones.Add(stone);
                 }
-                while (savedStones.GetNext(doc, ref doc) && doc != null);
+                while (savedStones.GetNext(doc, out doc) && doc != null);
             }
             else
             {

@@ -44,7 +44,7 @@ namespace Ixrerio.MP.EWD.Presenter.Jewelry
                     {
                         return true;
                     }
-                } while (doc.Companies.GetNext(company, ref company));
+                } while (doc.Companies.GetNext(company, out company));
             }
 
             return false;

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using Core.Data;
 using Core.Data.Res;
 using Core.Sys;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.EWD.Presenter.Jewelry
 {
@@ -68,7 +69,7 @@ namespace Ixrerio.MP.EWD.Presenter.Jewelry
                 {
                     AddJewelryResultItemFromJewelryItemDoc(itm, groupings, maxStringLengthAsHeuristicForUI);
                 }
-                while (returnDoc.Items.GetNext(itm, ref itm));
+                while (returnDoc.Items.GetNext(itm, out itm));
             }
         }
 

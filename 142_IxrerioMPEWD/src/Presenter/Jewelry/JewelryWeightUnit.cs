@@ -8,6 +8,8 @@ namespace Ixrerio.MP.EWD.Presenter.Jewelry {
 		[Description("GRAM_ABBREVIATION")]
 		Gram,
 		[Description("DIAMOND_WEIGHT_ABBREVIATION")]
-		DWT
+		DWT,
+		// Named by JewelryWeight (the default unit), which no version of the enum held; added at the end, no number moved. The tree holds no RS key for its abbreviation.
+		Ounces,
 	}
 }

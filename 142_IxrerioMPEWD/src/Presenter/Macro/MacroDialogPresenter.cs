@@ -10,8 +10,6 @@ using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Model.Macro;
 using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.Proj.Presenter;
-using Ixrerio.MP.Proj.View;
-using Ixrerio.MP.QualityReview;
 
 namespace Ixrerio.MP.EWD.Presenter.Macro
 {

@@ -6,14 +6,12 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
 using Core.MP.Model;
-using Core.MP.View.Dialogs;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.MP;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Model.Macro;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.MP.EWD.View;
 using Ixrerio.MP.EWD.Model.LinHelpers;
 using Core.Busi;
 using Core.Data;
@@ -275,7 +273,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
 
                 if (_edPl.ED.Get(itemID, out itemDoc))
                 {
-                    if (itemDoc.SketchAlgorithmType != SketchAlgorithmType.None)
+                    if (itemDoc.SketchAlgorithmType != (int)global::Sketch.Interface.AlgorithmType.None)
                     {
                         if (!sketchAlgoItems)
                         {
@@ -293,7 +291,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
                             imageItems = true;
                         }
                     }
-                    else if (itemDoc.Type == ItemType.SoundClip)
+                    else if (itemDoc.Type == ItemType.Sound)
                     {
                         if (!soundClipItems)
                         {
@@ -323,7 +321,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
                         else
                         {
                             bool isDuplicate = false;
-                            if (transferItem.Type != Core.Data.Estimation.ItemType.Declaration)
+                            if (transferItem.Type != Jalterel.Core.Project.TransferItemType.Declaration)
                             {
                                 if (transferItem.IsFromMIL)
                                 {
@@ -345,7 +343,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
             _stateMachine.Container = container;
             // Starts at YesToAll so that a duplicate triggers a prompt; only an explicit Yes skips
             // further prompts.
-            _stateMachine.UserAllResponse = EDPL.ReturnValue.YesToAll;
+            _stateMachine.UserAllResponse = EDPL.ReturnValue.IDP_PL_ASK_FORM_OKALL;
             _stateMachine.DisplayErrorMessage = sketchItems || imageItems || soundClipItems || roomNotesItems || sketchAlgoItems || nonReplaceMilItems;
 
             RunStateMachine(Result.OK, null);
@@ -355,7 +353,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
         {
             // Processes one queue entry per call. Each dialog close calls back in, so the queue
             // advances only as the user answers. A No answer stops processing.
-            if (_stateMachine.Queue.Count > 0 && _stateMachine.UserAllResponse != EDPL.ReturnValue.No)
+            if (_stateMachine.Queue.Count > 0 && _stateMachine.UserAllResponse != EDPL.ReturnValue.IDP_PL_CANCEL)
             {
                 StateMachineObject smo = _stateMachine.Queue[0];
                 _stateMachine.Queue.RemoveAt(0);
@@ -375,7 +373,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
 
                 // Duplicates prompt the user unless Yes was chosen earlier; the close handler adds
                 // the item, so it is not added here.
-                if (_stateMachine.UserAllResponse != EDPL.ReturnValue.Yes && smo.TransferItem != null &&  smo.IsDuplicate)
+                if (_stateMachine.UserAllResponse != EDPL.ReturnValue.IDP_PL_OK && smo.TransferItem != null &&  smo.IsDuplicate)
                 {
 
                     HandleDuplicateItem(smo.TransferItem, MacroPLAskUserWindowClosedEvent);
@@ -394,7 +392,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
 
             // After No, ZapEmpty is called on the partly filled container before completion is
             // reported.
-            if (_stateMachine.UserAllResponse == EDPL.ReturnValue.No)
+            if (_stateMachine.UserAllResponse == EDPL.ReturnValue.IDP_PL_CANCEL)
             {
                 _stateMachine.Container.ZapEmpty();
             }
@@ -434,11 +432,11 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
         {
             // Any other button drops this duplicate. Cancel leaves the response at YesToAll, so
             // later duplicates still prompt.
-            if (model.LastButtonClicked == EDPL.ReturnValue.Yes || model.LastButtonClicked == EDPL.ReturnValue.YesToAll)
+            if (model.LastButtonClicked == EDPL.ReturnValue.IDP_PL_OK || model.LastButtonClicked == EDPL.ReturnValue.IDP_PL_ASK_FORM_OKALL)
             {
                 _stateMachine.Container.AddItem((TransferItemDoc)model.Item);
             }
-            _stateMachine.UserAllResponse = EDPL.ReturnValue.YesToAll;
+            _stateMachine.UserAllResponse = EDPL.ReturnValue.IDP_PL_ASK_FORM_OKALL;
 
             if (model.LastButtonClicked != EDPL.ReturnValue.Cancel)
             {
@@ -460,7 +458,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
 
         private void InitializeMacroPresenter()
         {
-            var dlgModel = new MacroSLModel(_edPl.ED.Xm8State, _edPl, string.Empty);
+            var dlgModel = new MacroSLModel(_edPl.ED.Xm8State, _edPl, string.Empty, Core.MP.Model.SmartListModel.SLFlags.SL_NONE, _edPl.ED.IsReadOnlyStatus(), true);
             _macroDialogPresenter = new MacroSLDialogPresenter(dlgModel);
             _macroDialogPresenter.ShowLinDupView += ShowLinDupView;
             _macroDialogPresenter.ShowVariationSL += ShowVariationSL;

@@ -4,8 +4,8 @@ using System;
 
 namespace Ixrerio.MP.EWD.Presenter.Macro {
   public class MacroOptionCheckBoxController : CheckBoxController {
-    public MacroOptionCheckBoxController(string label, Action onCheckBoxChecked) : base(label, onCheckBoxChecked) { }
-    public MacroOptionCheckBoxController(string label, bool isChecked) : base(label, isChecked) { }
+    public MacroOptionCheckBoxController(string label, Action onCheckBoxChecked) : base(label, onCheckBoxChecked, null) { }
+    public MacroOptionCheckBoxController(string label, bool isChecked) : base(label, isChecked, null) { }
     /// <summary>
     /// The model argument is never read; the box always starts unchecked.
     /// </summary>

@@ -187,7 +187,7 @@ namespace Ixrerio.MP.EWD.Presenter.Macro
 
             if (numNewItems > 0)
             {
-                EstData.UIExchange.Refresh(CommunicateMessage.ItemCollectionResorted, newItems.ToList());
+                EstData.UIExchange.Refresh(CommunicateMessage.LinListReordered, newItems.Select(id => (object)id).ToArray());
             }
 
             // An empty container means the macro itself produced no items. Otherwise items were

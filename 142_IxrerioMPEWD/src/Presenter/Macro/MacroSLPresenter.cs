@@ -69,9 +69,9 @@ namespace Ixrerio.MP.EWD.Presenter.Macro {
     public void SetReadOnly(bool isReadOnly) {
       if (isReadOnly) {
         // Only the ReadOnly bit is toggled; other flags are kept.
-        _model.Flags = _model.Flags | SmartListModel.SLFlags.ReadOnly;
+        _model.Flags = _model.Flags | SmartListModel.SLFlags.SL_READ_ONLY;
       } else {
-        _model.Flags = _model.Flags & ~SmartListModel.SLFlags.ReadOnly;
+        _model.Flags = _model.Flags & ~SmartListModel.SLFlags.SL_READ_ONLY;
       }
       // IsEnabled has no setter, so bindings learn of the change only through this notification.
       OnChange(nameof(IsEnabled));

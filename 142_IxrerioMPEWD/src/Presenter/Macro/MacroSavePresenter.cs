@@ -4,7 +4,7 @@ using Core.Sys.ButtonControllers;
 using Core.Data.Res;
 using Core.MP.ViewModel;
 using System.Windows.Controls;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 
 namespace Ixrerio.MP.EWD.Presenter.Macro {
   public class MacroSavePresenter : PresenterDialog<Ixrerio.MP.EWD.Model.Macro.MacroSaveModel> {

@@ -171,7 +171,7 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
 			if (ShowSelectPL != null)
 			{
 				var edpl = _model.Edpl;
-				var vModel = new SelectPLViewModel(edpl.ED.Xm8State, edpl.ED, SelectPLFlags.None, null, edpl.PriceListProfileFilter);
+				var vModel = new SelectPLViewModel(edpl.ED.Xm8State, edpl.ED, SelectPLFlags.NONE, null, edpl.PriceListProfileFilter, PLSelectionRestriction.None);
 				vModel.DialogClosing += SelectPLClosed;
 				SelectPLOnComplete += onComplete;
 				ShowSelectPL(vModel);

@@ -134,16 +134,16 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
                     string errorMessage = RequiredFieldStatus.GetDesc(fieldStatus, _model.EstDataPriceList.ED.Xm8State);
                     switch (fieldStatus.Field)
                     {
-                        case RequiredField.CheckPointPl:
+                        case RequiredField.PRM_CHK_PRICE_LIST:
                             CheckpointPLErrorText = errorMessage;
                             // The message text is always stored; the field is only flagged when
                             // input is needed.
-                            CheckpointPLErrorVisible = fieldStatus.InputStatus != RequiredInputStatus.NotNeeded;
+                            CheckpointPLErrorVisible = fieldStatus.InputStatus != RequiredInputStatus.NOTNEEDED;
                             break;
 
-                        case RequiredField.PriceList:
+                        case RequiredField.PRM_PRICE_LIST:
                             PLErrorText = errorMessage;
-                            PLErrorVisible = fieldStatus.InputStatus != RequiredInputStatus.NotNeeded;
+                            PLErrorVisible = fieldStatus.InputStatus != RequiredInputStatus.NOTNEEDED;
                             break;
                     }
                 }

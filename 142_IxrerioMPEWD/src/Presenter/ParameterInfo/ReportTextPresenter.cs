@@ -53,7 +53,7 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
 			this._companyHeaderLockObj = new object( );
 			
 			IsReportsBusy = true;
-			this._modifyOpeningStatements = state.IsAvailable(AvailableEnum.MODIFY_OPENING_MODEL_STATEMENTS);
+			this._modifyOpeningStatements = state.IsAvailable(AvailableEnum.ModifyModelOpeningStatement);
 			state.GetProfilesWithAvailableAsync( AvailableEnum.WRITE_COMPANY_HEADER, ( List<string> profiles ) =>
 			{
 				CompanyHeaderCommand.IsEnabled = true;
@@ -107,7 +107,7 @@ namespace Ixrerio.MP.EWD.Presenter.ParameterInfo
 			Ixrerio.Interface.ITables.IXm8State state = _model.State;
 			state.Xm8Tables.PCA.GetSelectionItemsAsync( "Policy Type", ( items ) => 
 			{
-				SmartListModel.SLFlags flags = this.IsReadOnly ? SmartListModel.SLFlags.ReadOnly : 0;
+				SmartListModel.SLFlags flags = this.IsReadOnly ? SmartListModel.SLFlags.SL_READ_ONLY : 0;
 				EBRCBDocSLModel modelEbrcb = new EBRCBDocSLModel( 
 					CurrentPolicyType, flags, 
 					"Policy Type", Ixrerio.Data.ProjDoc.PCATypeEnum.ModeledEBRCB, items, 

@@ -22,7 +22,6 @@ using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Model.Search;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;
-using Ixrerio.MP.EWD.View.Search;
 using Ixrerio.MP.EWD.ViewModel.Search;
 
 namespace Ixrerio.MP.EWD.Presenter.Search
@@ -693,7 +692,7 @@ namespace Ixrerio.MP.EWD.Presenter.Search
                     ItemFlags.IF_NoThrow | ItemFlags.IF_PlReferenceSrchDlg | ItemFlags.IF_PlEntry,
                     _model.EDPL.ED.Prm.LaborEfficienciesTypeValue);
 
-                if (status == ErrorStatus.NoError)
+                if (status == ErrorStatus.Success)
                 {
                     // find Act that matches given Act - (&) is used for cat/sel/no act
                     if (doc.ItemActivities.Get(doc.Act == "&" ? "+" : doc.Act, out var acts))

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Linq;
 
 using Core.Data;
-using Core.Interface.Res;
 using Core.Sys;
 using Core.Sys.Windows;
 
@@ -14,6 +13,9 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.CustomForms.Json;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
+using BuildOnlineEnum = Core.Data.BuildOnlineEnum;
 
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
@@ -29,8 +31,8 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 		{
 		    var customForms = estData.Xm8State.Xm8Tables.CustomForms;
 	        var applicationRegion = ApplicationRegion.GetApplicationRegion();
-            var platform = BuildType.Online == BuildOnlineEnum.Online ? Platform.Online : Platform.Offline;
-		    customForms.GetSelectionItemsAsync(estData.Xm8State.ProfileCode, estData.Xm8State.CompanyType, applicationRegion, estData.Xm8State.InstanceType, platform,
+            var platform = BuildType.Online == BuildOnlineEnum.Online ? Platform.Online : Platform.Desktop;
+		    customForms.GetSelectionItemsAsync(estData.Xm8State.ProfileCode, (Jalterel.Core.Project.CompanyTypeEnum)estData.Xm8State.CompanyType, (Jalterel.Core.Project.ApplicationRegionEnum)applicationRegion, (Core.Sys.InstanceType)estData.Xm8State.InstanceType, platform,
 		        returnedItems =>
 		        {
 		            // Either callback may arrive first, so each one appends to the shared list

@@ -2,6 +2,8 @@ using Core.Sys;
 using Core.Sys.Windows;
 using Core.Sys.Windows.MVVM;
 using System;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 {

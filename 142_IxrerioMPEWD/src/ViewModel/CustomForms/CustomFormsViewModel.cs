@@ -19,6 +19,9 @@ using Ixrerio.Data.CustomForms.Json.Enums;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
+using TranslateEnum = Ixrerio.Data.CustomForms.TranslateEnum;
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 {
@@ -55,7 +58,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
             _formsData = new FormsData(
                 _estData.EstimateDoc.CustomFormsInfo.XmlText,
                 _estData.EstimateDoc.GetDOM(),
-                _estData.GetGeneralDataProvider(),
+                _estData.Xm8State,
                 TranslationHelper);
             _jsonFormsData = new JsonFormsData(_estData.EstimateDoc.CustomFormsInfo.JsonText);
 
@@ -115,7 +118,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 
         private string TranslationHelper(TranslateEnum type, string text)
         {
-            if (type == TranslateEnum.CoverageDesc)
+            if (type == TranslateEnum.Coverage)
                 return _estData.Translator.CoverageDescToDisplay(text);
 
             return text;
@@ -257,7 +260,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
                               }
             };
 
-            ShowMessageBox(MessageType.Information, Ixrerio.Data.Res.RS.ARE_YOU_SURE_YOU_WISH_TO_REMOVE_THIS_FORM, msgBoxInfo);
+            ShowMessageBox(MessageType.Info, Ixrerio.Data.Res.RS.ARE_YOU_SURE_YOU_WISH_TO_REMOVE_THIS_FORM, msgBoxInfo, default(MessageBoxAutoId));
         }
 
         /// <summary>
@@ -380,7 +383,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 
             if (selectedItem == null)
             {
-                ShowMessageBox(MessageType.Error, RS.ECS_ERR_UNABLE_TO_RETRIEVE_FILE);
+                ShowMessageBox(MessageType.Error, RS.ECS_ERR_UNABLE_TO_RETRIEVE_FILE, null, default(MessageBoxAutoId));
                 IsBusyAddingForm = false;
                 return;
             }
@@ -419,7 +422,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
         {
             if (!retrievedSuccessfully)
             {
-                ShowMessageBox(MessageType.Error, RS.ECS_ERR_UNABLE_TO_RETRIEVE_FILE);
+                ShowMessageBox(MessageType.Error, RS.ECS_ERR_UNABLE_TO_RETRIEVE_FILE, null, default(MessageBoxAutoId));
                 IsBusyAddingForm = false;
                 return;
             }
@@ -434,7 +437,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 
             if (template == null)
             {
-                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_LOAD_INFORMATION_FROM_DB(selectedItem.Name));
+                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_LOAD_INFORMATION_FROM_DB(selectedItem.Name), null, default(MessageBoxAutoId));
                 IsBusyAddingForm = false;
                 return;
             }
@@ -452,7 +455,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
                 var model = new JsonFormModel(
                     template,
                     data,
-                    record.Settings,
+                    record.Settings as CustomFormSettings,
                     _estData,
                     _cultureCode);
 
@@ -477,7 +480,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
             } 
             catch(Exception exc)
             {
-                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_DISPLAY_FORM(formTitle));
+                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_DISPLAY_FORM(formTitle), null, default(MessageBoxAutoId));
                 Log.LogException(exc);
                 IsBusyAddingForm = false;
                 return;
@@ -526,7 +529,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
         {
             if (!result || rec?.DocBytes == null)
             {
-                ShowMessageBox(MessageType.Error, RS.ECS_ERR_UNABLE_TO_RETRIEVE_FILE);
+                ShowMessageBox(MessageType.Error, RS.ECS_ERR_UNABLE_TO_RETRIEVE_FILE, null, default(MessageBoxAutoId));
                 IsBusyAddingForm = false;
                 return;
             }
@@ -534,7 +537,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
             string xmlStr;
             if (!rec.GetXml(out xmlStr))
             {
-                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_LOAD_XML_FROM_FILE(string.Empty));
+                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_LOAD_XML_FROM_FILE(string.Empty), null, default(MessageBoxAutoId));
                 IsBusyAddingForm = false;
                 return;
             }
@@ -542,13 +545,13 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
             var formObj = _formsData.AddForm(
                 xmlStr,
                 _estData.EstimateDoc.GetDOM(),
-                _estData.GetGeneralDataProvider(),
+                _estData.Xm8State,
                 TranslationHelper,
                 selectedItem.TemplateId);
 
             if (formObj == null)
             {
-                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_LOAD_INFORMATION_FROM_DB(selectedItem.Name));
+                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_LOAD_INFORMATION_FROM_DB(selectedItem.Name), null, default(MessageBoxAutoId));
                 IsBusyAddingForm = false;
                 return;
             }
@@ -572,7 +575,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
             }
             catch
             {
-                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_DISPLAY_FORM(formTitle));
+                ShowMessageBox(MessageType.Error, Core.Data.Res.RS.COULD_NOT_DISPLAY_FORM(formTitle), null, default(MessageBoxAutoId));
                 IsBusyAddingForm = false;
                 return;
             }

@@ -7,6 +7,7 @@ using Ixrerio.Busi.CustomForms.Models;
 using Ixrerio.Busi.EstimateData;
 using System.Windows.Media;
 using Jalterel.Core.Project.CustomForms.Json;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 {

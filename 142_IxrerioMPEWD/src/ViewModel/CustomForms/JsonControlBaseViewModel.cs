@@ -8,6 +8,8 @@ using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.Busi.CustomForms.Models;
 using Ixrerio.Busi.EstimateData;
 using Jalterel.Core.Project.CustomForms.Json.Enums;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 {

@@ -6,6 +6,7 @@ using Ixrerio.Data.CustomForms.Json;
 using Ixrerio.Busi.CustomForms.Models;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.CustomForms.Json.Enums;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 {
@@ -48,7 +49,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
             // picker.
             get
             {
-                var answerXwDateTime = _dateModel.Answer.NullableDateTimeToXwDate();
+                var answerXwDateTime = JsonAnswerUtils.NullableDateTimeToXwDate(_dateModel.Answer);
                 return new DateTimeItem(((ICoreState)_estData.Xm8State).IsAvailable(AvailableEnum.CustomFormDateTimeControl), _estData.Xm8State)
                 {
                     SelectedDate = answerXwDateTime,

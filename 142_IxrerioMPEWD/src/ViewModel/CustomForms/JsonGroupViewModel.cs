@@ -73,10 +73,10 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 				JsonControlBaseViewModel controlViewModel;
 				switch (control.Type)
 				{
-					case ComponentType.Attachments:
+					case ComponentType.AttachImage:
 						controlViewModel = new JsonControlAttachmentsViewModel((JsonControlAttachmentsModel)control, this, _estData);
 						break;
-					case ComponentType.MultiSelection:
+					case ComponentType.Checkbox:
 						controlViewModel = new JsonControlMultiSelectionViewModel((JsonControlMultiSelectionModel)control, this, _estData);
 						break;
 					case ComponentType.Date:
@@ -88,7 +88,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 					case ComponentType.Number:
 						controlViewModel = GetNumberControlViewModel(control);
 						break;
-					case ComponentType.Selection:
+					case ComponentType.Radio:
 						controlViewModel = new JsonControlSelectionViewModel((JsonControlSelectionModel)control, this, _estData);
 						break;
 					case ComponentType.Signature:
@@ -184,7 +184,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 				// Shading alternates across visible rows; a visible InfoRow restarts the pattern
 				// so the next row is unshaded. The navigation row is always counted as a normal
 				// row. Example: text, text, InfoRow, text gives false, true, skipped, false.
-				if (control is InternalGroupNavViewModel || control.Type != ComponentType.InfoRow)
+				if (control is InternalGroupNavViewModel || control.Type != ComponentType.TextBlock)
 				{
 					control.IsAlternateVisibleRow = startWithAlt;
 					startWithAlt = !startWithAlt;

@@ -8,6 +8,8 @@ using Core.Sys.Windows.MVVM;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.CustomForms;
 using Ixrerio.Busi.EstimateData;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 {

@@ -21,6 +21,14 @@ using Jalterel.Core.ResourceStrings.Data;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.CustomForms;
 using RS = Jalterel.Core.ResourceStrings.Data.RS;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
+using SketchDimensionUnit = Core.Sys.SketchDimensionUnit;
+using RtfParser = Core.Sys.RtfParser;
+using QuestionType = Jalterel.Core.Project.CustomForms.QuestionType;
+using Editable = Jalterel.Core.Project.Editable;
+using RC = Core.Data.Res.RC;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 {
@@ -57,9 +65,9 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 
       //create the list of option choices if this question type uses them
       if ((Question.Type == QuestionType.Bool) ||
-        (Question.Type == QuestionType.Options) ||
-        (Question.Type == QuestionType.MultiChoice) ||
-        (Question.Type == QuestionType.BoolNoSelection))
+        (Question.Type == QuestionType.Select) ||
+        (Question.Type == QuestionType.MultipleSelect) ||
+        (Question.Type == QuestionType.RadioButtonSingleSelect))
       {
         Options = new List<OptionViewModel>();
         foreach (IFormAnswer answer in Question.Answers.Values)
@@ -82,7 +90,7 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
       _answer = Question.Answers.Values.First();
       // A question is read-only when it or its first answer loads the estimate path, or that
       // answer is marked read-only; the other answers are not consulted.
-      if (Question.LoadEstPathIntoForm || _answer.LoadEstPathIntoForm || _answer.Editable == Editable.ReadOnly)
+      if (Question.LoadEstPathIntoForm || _answer.LoadEstPathIntoForm || _answer.Editable == Editable.NOT_DIRECTLY_EDITABLE)
       {
         _isReadOnlyStatus = true;
       }

@@ -9,6 +9,8 @@ using Core.Sys.Windows.MVVM;
 using Jalterel.Core.Project.CustomForms;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.CustomForms;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
+using RelayCommandBase = Core.Sys.Windows.RelayCommandBase;
 
 namespace Ixrerio.MP.EWD.ViewModel.CustomForms
 {
@@ -92,6 +94,26 @@ namespace Ixrerio.MP.EWD.ViewModel.CustomForms
           return Visibility.Collapsed;
         }
         return Visibility.Visible;
+      }
+    }
+
+    /// <summary>
+    /// One view model per question group of the section, wired like a duplicated group: its remove and save
+    /// handlers and each question's expression listener.
+    /// </summary>
+    private void InitQuestionGroups()
+    {
+      QuestionGroups = new ObservableCollection<QuestionGroupViewModel>();
+      foreach (IFormQuestionGroup questionGroup in Section.QuestionGroups.Values)
+      {
+        var questionGroupViewModel = new QuestionGroupViewModel(questionGroup, _estData);
+        questionGroupViewModel.RemoveQuestionGroup = RemoveQuestionsGroup;
+        questionGroupViewModel.SaveXml = OnSaveXml;
+        QuestionGroups.Add(questionGroupViewModel);
+        foreach (QuestionViewModel question in questionGroupViewModel.Questions)
+        {
+          question.ExpressionResultChanged = UpdateExpressionResults;
+        }
       }
     }
 

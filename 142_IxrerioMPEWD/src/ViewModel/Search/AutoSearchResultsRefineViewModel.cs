@@ -193,12 +193,8 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
             {
                 // This copies the current options so the original search is left unchanged, then
                 // narrows the copy to the chosen range.
-                var searchOptions = new SearchOptions(_model.SearchOptions)
-                {
-                    BeginPriceRange = priceLink.Prices[0],
-                    EndPriceRange = priceLink.Prices[1],
-                    FilterType = SearchOptions.SearchFilterType.Price
-                };
+                var searchOptions = new SearchOptions(_model.SearchOptions);
+                searchOptions.FilterOnlyByPrice(priceLink.Prices[0], priceLink.Prices[1]);
                 OnRunRefineSearch(searchOptions);
             }
         }
@@ -207,11 +203,8 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
             [NotNull]RefineByLink refineLink)
         {
             // The brand filter uses the link's display text as the brand value.
-            var searchOptions = new SearchOptions(_model.SearchOptions)
-            {
-                Brand = refineLink.CommandText,
-                FilterType = SearchOptions.SearchFilterType.Brand
-            };
+            var searchOptions = new SearchOptions(_model.SearchOptions);
+            searchOptions.FilterOnlyByBrand(refineLink.CommandText);
             OnRunRefineSearch(searchOptions);
         }
 	}

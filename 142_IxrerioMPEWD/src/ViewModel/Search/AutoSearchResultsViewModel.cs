@@ -362,7 +362,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
               case SearchType.PageFullOfRefinementChoices:
                 refineResultsByResults.Add(subGroup);
                 break;
-              case SearchType.CombinedXactContents:
+              case SearchType.XactContentsCombined:
                 combinedResults.Add(subGroup);
                 break;
               case SearchType.PLExact:
@@ -501,7 +501,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 
         // Combined contents results take priority. Web item results come next, and only page 0 is
         // loaded for them. A group with neither falls back to MIL results.
-        if (subGroup.SearchType == SearchType.CombinedXactContents)
+        if (subGroup.SearchType == SearchType.XactContentsCombined)
         {
           link.SearchPath = SearchPath.AutoSearchWebResultsSet;
           csVM.SetModeXactContentsCombinedResults(true);

@@ -7,6 +7,9 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 
+// No caller; reads a contents search results grid state (EstimateUIDoc.ContentsSearchResultsGridStateDoc) that this
+// tree's EstimateUIDoc does not hold.
+#if false
 namespace Ixrerio.MP.EWD.ViewModel.Search
 {
 	public class ContentsSearchResultsGridColumnInfo : GalaSoft.MvvmLight.ViewModelBase
@@ -16,7 +19,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 		/// <summary>
 		/// Every property change also saves the layout, so each column toggle is persisted at once.
 		/// </summary>
-		protected override void RaisePropertyChanged<T>(System.Linq.Expressions.Expression<Func<T>> propertyExpression)
+		public override void RaisePropertyChanged<T>(System.Linq.Expressions.Expression<Func<T>> propertyExpression)
 		{
 			base.RaisePropertyChanged(propertyExpression);
 
@@ -205,3 +208,4 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
         }
 	}
 }
+#endif

@@ -137,13 +137,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
                 lineItemData.InsertItem(ed.EstItemsGroupMarks, index, transferItemDoc);
                 // Passing ItemsUpdated as the accept callback lets the quick entry view refresh
                 // once the line is accepted.
-                lineItemData.AcceptItem(
-                    showWarnings: false,
-                    executeOnAccepted: quickEntryPresenter.ItemsUpdated,
-                    funcSelectQtyPopup: false,
-                    calcFreight: false,
-                    cleanDeletedParts: false,
-                    disableUIRefresh: false);
+                lineItemData.AcceptItem(false, quickEntryPresenter.ItemsUpdated);
             }
         }
 
@@ -152,7 +146,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
             var ed = EDPL.ED;
             // Filling always uses the first group mark, so EstItemsGroupMarks must hold at least
             // one entry.
-            ed.FillMiscTransferItem(transferItemDoc, ed.EstItemsGroupMarks[0]);
+            ed.FillMiscTransferItem(transferItemDoc, ed.EstItemsGroupMarks[0], false);
         }
 
         /// <summary>

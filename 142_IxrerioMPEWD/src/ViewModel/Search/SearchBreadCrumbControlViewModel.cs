@@ -8,7 +8,7 @@ using Core.Data.Search;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.MVVM;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model.Messages;
 using Ixrerio.MP.EWD.Model.Search;
@@ -232,18 +232,18 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
       TRAIL_PATHS[(int)SearchPath.FEC] = new Link[] { HOME, null };
       TRAIL_PATHS[(int)SearchPath.Division] = new[] { HOME, DIVISION };
       TRAIL_PATHS[(int)SearchPath.Category] = new[] { HOME, CATEGORY };
-      TRAIL_PATHS[(int)SearchPath.MISC] = new[] { HOME, MIL, MISC_ITEM };
+      TRAIL_PATHS[(int)SearchPath.MiscMILItem] = new[] { HOME, MIL, MISC_ITEM };
       TRAIL_PATHS[(int)SearchPath.PLRefineResults] = new[] { HOME, CATEGORY, PL_PLACEHOLDER, MODEL };
       TRAIL_PATHS[(int)SearchPath.AutoSearchResults] = new[] { HOME, AUTO_SEARCH_RESULTS };
-      TRAIL_PATHS[(int)SearchPath.AutoSearchWebResults] = new[] { HOME, AUTO_SEARCH_RESULTS, WEB_SEARCH_RESULTS_PLACEHOLDER };
-      TRAIL_PATHS[(int)SearchPath.AutoSearchPLResults] = new[] { HOME, AUTO_SEARCH_RESULTS, PL_CONTENTS_RESULTS };
+      TRAIL_PATHS[(int)SearchPath.AutoSearchWebResultsSet] = new[] { HOME, AUTO_SEARCH_RESULTS, WEB_SEARCH_RESULTS_PLACEHOLDER };
+      TRAIL_PATHS[(int)SearchPath.PLContentsResults] = new[] { HOME, AUTO_SEARCH_RESULTS, PL_CONTENTS_RESULTS };
       TRAIL_PATHS[(int)SearchPath.PLTAMResults] = new[] { HOME, AUTO_SEARCH_RESULTS, PL_TAM_RESULTS };
-      TRAIL_PATHS[(int)SearchPath.PLTAMResultsRefine] = new[] { HOME, PL, PL_TAM_RESULTS };
+      TRAIL_PATHS[(int)SearchPath.PLNoAutoTAMResults] = new[] { HOME, PL, PL_TAM_RESULTS };
       TRAIL_PATHS[(int)SearchPath.AutoSearchRefineResults] = new[] { HOME, AUTO_SEARCH_RESULTS, REFINE_PLACEHOLDER };
-      TRAIL_PATHS[(int)SearchPath.AutoSearchWebResultsRefine] = new[] { HOME, AUTO_SEARCH_RESULTS, REFINE_PLACEHOLDER, WEB_SEARCH_RESULTS_PLACEHOLDER };
-      TRAIL_PATHS[(int)SearchPath.AutoSearchPLResultsRefine] = new[] { HOME, AUTO_SEARCH_RESULTS, REFINE_PLACEHOLDER, PL_CONTENTS_RESULTS };
-      TRAIL_PATHS[(int)SearchPath.AutoSearchTam] = new[] { HOME, AUTO_SEARCH_RESULTS, REFINE_PLACEHOLDER, PL_TAM_RESULTS };
-      TRAIL_PATHS[(int)SearchPath.AutoSearchReplacements] = new[] { HOME, REPLACEMENTS };
+      TRAIL_PATHS[(int)SearchPath.AutoSearchWebResultsRefineSet] = new[] { HOME, AUTO_SEARCH_RESULTS, REFINE_PLACEHOLDER, WEB_SEARCH_RESULTS_PLACEHOLDER };
+      TRAIL_PATHS[(int)SearchPath.PLContentsRefineResults] = new[] { HOME, AUTO_SEARCH_RESULTS, REFINE_PLACEHOLDER, PL_CONTENTS_RESULTS };
+      TRAIL_PATHS[(int)SearchPath.PLTAMRefineResults] = new[] { HOME, AUTO_SEARCH_RESULTS, REFINE_PLACEHOLDER, PL_TAM_RESULTS };
+      TRAIL_PATHS[(int)SearchPath.StraightToReplacement] = new[] { HOME, REPLACEMENTS };
       TRAIL_PATHS[(int)SearchPath.AutoLoadingSearchResults] = new[] { HOME, AUTO_LOADING };
       TRAIL_PATHS[(int)SearchPath.LANNERA] = new[] { HOME, LANNERA };
     }
@@ -324,13 +324,13 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
             case SearchType.COMBINED:
               text = RS.COMBINED_RESULTS;
               break;
-            case SearchType.AMAZON:
+            case SearchType.Amazon:
               text = RS.AMAZON;
               break;
-            case SearchType.NEXTAG:
+            case SearchType.NexTag:
               text = RS.NEXTAG;
               break;
-            case SearchType.EBAY:
+            case SearchType.Ebay:
               text = RS.EBAY;
               break;
             default:

@@ -11,7 +11,7 @@ using Ixrerio.Busi.Search.Interfaces;
 using Ixrerio.Busi.Search.PL;
 using Ixrerio.MP.EWD.Model.Messages;
 using Ixrerio.MP.EWD.Model.Search;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 
 // ReSharper disable InconsistentNaming
 
@@ -77,7 +77,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 			set { _model.SelectedSuggestResult = value; }
 		}
 
-		private MvvmLight.Messaging.Messenger _messenger;
+		private GalaSoft.MvvmLight.Messaging.Messenger _messenger;
 		private SearchControlModel _model;
 
 		[NotNull]

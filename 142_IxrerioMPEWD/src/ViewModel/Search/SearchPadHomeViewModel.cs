@@ -1,6 +1,5 @@
 using System.Windows.Input;
 using Core.Busi;
-using Core.Busi.MILSearchManager;
 using Core.Sys;
 using Core.Sys.MVVM;
 using Ixrerio.Busi.EstimateData;
@@ -8,7 +7,8 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model.Messages;
 using Ixrerio.MP.EWD.Model.Search;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
+using MILSearchMode = Core.Busi.MILSearchManager.MILSearchMode;
 
 // ReSharper disable InconsistentNaming
 
@@ -53,7 +53,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 		public ICommand LANNERALinkCommand { get; private set; }
 
 		private EstData _estData;
-		private MvvmLight.Messaging.Messenger _messenger;
+		private GalaSoft.MvvmLight.Messaging.Messenger _messenger;
 		private SearchPadHomeModel _model;
 
 		public SearchPadHomeViewModel(SearchPadHomeModel model)

@@ -10,7 +10,7 @@ using Core.Data;
 using Core.Data.Search;
 using Core.Interface.ITables;
 using Core.Sys.MVVM;
-using Core.Sys.MVVM.Imports.GalaSoft;
+using GalaSoft.MvvmLight.Messaging;
 using Core.Sys;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
@@ -488,7 +488,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
 		[NotNull]
 		static SearchPath RefineSearchPathIfNeeded(SearchPath path, [CanBeNull] SearchOptions options)
 		{
-			if (options == null || options.FilterType == SearchOptions.SearchFilterType.None)
+			if (options == null || options.FilterType == SearchOptions.SearchFilterType.NONE)
 			{
 				return path;
 			}

@@ -27,14 +27,10 @@ using Ixrerio.Busi.PL;
 using Ixrerio.Data.Contact;
 using Core.Data.Res;
 using Core.Data.SollaTro;
-using Core.Data.SmartObjects;
 using Core.Interface.ITables;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.Global.Region;
 using Ixrerio.MP.ProjPLShared.Presenter;
-using Core.Data.PD;
 using Ixrerio.Data.SmartListRows;
-using Core.MP.Model.SmartListModel;
 using Ixrerio.Busi.Search;
 using Ixrerio.Busi.Search.PL;
 using Ixrerio.Busi;
@@ -52,7 +48,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
         private PriceListFilterSLPresenter _currentPriceListFilterSLPresenter;
         private PaletteItemDoc.ItemTypeEnum _itemType;
 
-        private MvvmLight.Messaging.Messenger _messenger;
+        private GalaSoft.MvvmLight.Messaging.Messenger _messenger;
 
         private Action<Link> ShowPLResults;
 
@@ -231,7 +227,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
             ShowPLResults = onShowPLResults;
             // This must be set before LoadFilterItems, because its callback splits SelectedFilter
             // to decide which items start ticked.
-            SelectedFilter = ((ProjectDoc)_model.EstData).Prm.PLFilterSelection;
+            SelectedFilter = ((Ixrerio.Data.ProjDoc.ProjectDoc)_model.EstData).Prm.PLFilterSelection;
             ComboBoxDropDownOpened = new RelayCommand(OnComboBoxDropDownOpened);
             LoadFilterItems();
             FilterDisplayText = SelectedFilter.IndexOf(',') >= 0 ? Ixrerio.Data.MiscStrings.MULTString : SelectedFilter;

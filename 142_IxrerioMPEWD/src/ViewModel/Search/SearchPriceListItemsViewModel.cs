@@ -14,7 +14,6 @@ using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Model.Search;
 using Ixrerio.MP.EWD.Presenter;
-using Ixrerio.MP.EWD.View;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 
@@ -122,7 +121,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
         /// </summary>
         public void LoadPhaseItems(int phaseID, int zenlelixCodeID)
         {
-            var palettes = _model.EDPL.PL.GetPaletteData(false, _model.EDPL.ED.Xm8State.PhaseHash, PaletteItemDoc.ItemTypeEnum.CostOrIC, _model.EDPL.ED.IsTAM);
+            var palettes = _model.EDPL.PL.GetPaletteData(false, _model.EDPL.ED.Xm8State.PhaseHash, PaletteItemDoc.ItemTypeEnum.PLItem, _model.EDPL.ED.IsTAM);
 
             ZENLELIXCodeDoc zenlelixCodeDoc;
             // The found flag is not checked here, so an unknown zenlelixCodeID leaves zenlelixCodeDoc as

@@ -8,7 +8,7 @@ using System.Windows.Threading;
 using Core.Data;
 using Core.Sys;
 using Core.Sys.MVVM;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model;

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Input;
 using Core.Sys;
 using Core.Sys.MVVM;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Model.Search;
 using Ixrerio.MP.EWD.Model.Messages;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Core.Busi.GlobalXCMILSearch;
 using Core.Data;
 using Core.Sys;
 using Ixrerio.Data.ProjDoc;
@@ -93,13 +92,13 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
             if (this.ItemID != -1)
             {
                 // Both searches are async and fill the results view through SetResultsRows.
-                MILSearch.GetItemsByIDAsync(ItemID, Departments, ((ProjectDoc)_model.EDPL.ED).Info.ProfileCode, ContentsViewModel.SetResultsRows, true);
+                Core.Busi.GlobalXCMILSearch.MILSearch.GetItemsByIDAsync(ItemID, Departments, ((ProjectDoc)_model.EDPL.ED).Info.ProfileCode, ContentsViewModel.SetResultsRows, true);
             }
             else
             {
                 if (this.ComponentCode != null)
                 {
-                    MILSearch.GetItemsByComponentCodeAsync(ComponentCode, Departments, ((ProjectDoc)_model.EDPL.ED).Info.ProfileCode, ContentsViewModel.SetResultsRows);
+                    Core.Busi.GlobalXCMILSearch.MILSearch.GetItemsByComponentCodeAsync(ComponentCode, Departments, ((ProjectDoc)_model.EDPL.ED).Info.ProfileCode, ContentsViewModel.SetResultsRows);
                 }
             }
         }

@@ -11,7 +11,6 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.MP.Global.Windows.Utility;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents
 {
@@ -37,7 +36,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         private void Init(EDPL edpl, TransferItemDoc doc, int rowNum)
         {
             this.TransferItem = doc;
-            this.NotesCollection = new BatchObservableCollection<ContentsMacroNote>();
+            this.NotesCollection = new Core.Sys.BatchObservableCollection<ContentsMacroNote>();
             this.Translator = edpl.ED.Xm8State.Translator;
             this.Edpl = edpl;
             this.RowNumber = rowNum;
@@ -46,12 +45,12 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         private TransferItemDoc GetNewTransferItem(EstData estData)
         {
             var doc = TransferItemDoc.Create();
-            ((ITransferItemDoc)doc).GetFromMiscMIL((ITransferContainerDoc)doc.Container, estData.GetGeneralDataProvider(), estData.EstimateDoc, estData.EstItemsGroupMarks[0], estData.IsCatMIL);
-            ((ITransferItemDoc)doc).SetActList((ITransferContainerDoc)doc.Container);
+            doc.GetFromMiscMIL(estData.Xm8State, estData.EstimateDoc, estData.EstItemsGroupMarks[0]);
+            doc.SetActList(doc.Container);
             estData.FillMiscTransferItem(doc, estData.EstItemsGroupMarks[0], false);
             doc.Desc = string.Empty;
             doc.LastPriceModifiedUser = doc.Owner;
-            doc.DateTimeStamp = DateTime.UtcNow;
+            doc.DateTimeStamp = new Core.Sys.XWDateTime(DateTime.UtcNow);
             doc.RecievedStamp = doc.DateTimeStamp;
             doc.Cat = string.Empty;
             doc.Sel = string.Empty;
@@ -79,7 +78,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         }
 
         public TransferItemDoc TransferItem { get; private set; }
-        public BatchObservableCollection<ContentsMacroNote> NotesCollection { get; private set; } 
+        public Core.Sys.BatchObservableCollection<ContentsMacroNote> NotesCollection { get; private set; } 
 
         public string NotesCount
         {
@@ -111,7 +110,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 if (!string.IsNullOrEmpty(value)&& value != TransferItem.Cat)
                 {
                     TransferItem.Cat = value;
-                    TransferItem.Sel = Edpl.Translator.GetMiscSelector(Edpl.NonEnglishBasedPL());
+                    TransferItem.Sel = Core.Data.Item.MiscSelector;
                     OnChange(() => Category);
                     OnChange(() => DisplayCategory);
                     OnChange(() => DisplaySelector);
@@ -122,8 +121,8 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         public string DisplayCategory
 
         {
-            get { return Translator.CatCodeToDisplay(TransferItem.Cat, Edpl.NonEnglishBasedPL()); }
-            set { Category = Translator.CatCodeFromDisplay(value, Edpl.NonEnglishBasedPL()); }
+            get { return Translator.CatCodeToDisplay(TransferItem.Cat); }
+            set { Category = Translator.CatCodeFromDisplay(value); }
         }
 
         private SelectorInfo _selector;
@@ -152,13 +151,13 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
                     // Description and tax and life data are taken from the price list only for a
                     // real selector, not the miscellaneous one; an existing description is kept.
-                    if (TransferItem.Sel != Edpl.Translator.GetMiscSelector(Edpl.NonEnglishBasedPL()))
+                    if (TransferItem.Sel != Core.Data.Item.MiscSelector)
                     {
                         if (string.IsNullOrEmpty(Description))
                         {
                             Description = _selector.Description;
                         }
-                        IItemDoc itemDoc;
+                        Ixrerio.Data.PLDoc.ItemDoc itemDoc;
                         if (Edpl.PL.GetItem(TransferItem.Cat, TransferItem.Sel, out itemDoc))
                         {
                             TransferItem.Taxable = itemDoc.Taxable;
@@ -175,16 +174,16 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
         public string DisplaySelector
         {
-            get { return Translator.SelCodeToDisplay(TransferItem.Cat, TransferItem.Sel, Edpl.NonEnglishBasedPL()); }
+            get { return Translator.SelCodeToDisplay(TransferItem.Cat, TransferItem.Sel); }
             set
             {
                 // Input is upper-cased, and only the miscellaneous selector or one in the complete
                 // item list for this category is accepted; anything else is dropped silently with
                 // no change notice.
-                var newSelector = Translator.SelCodeFromDisplay(TransferItem.Cat, value, Edpl.NonEnglishBasedPL()).ToUpper();
+                var newSelector = Translator.SelCodeFromDisplay(TransferItem.Cat, value).ToUpper();
                 if (TransferItem.Sel != newSelector)
                 {
-                    if (newSelector == Edpl.Translator.GetMiscSelector(Edpl.NonEnglishBasedPL()) || Edpl.PL.GetCompleteItemList().Contains(TransferItem.Cat + newSelector))
+                    if (newSelector == Core.Data.Item.MiscSelector || Edpl.PL.GetCompleteItemList().Contains(TransferItem.Cat + newSelector))
                     {
                         TransferItem.Sel = newSelector;
                     }
@@ -204,7 +203,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 var oldUnitPrice = TransferItem.GetUnitPrice(TransferItem.Act, 2);
                 if (SysMath.CompareDoubles(oldUnitPrice, value) != 0)
                 {
-                    Edpl.ED.ChangeUnitCost(TransferItem.ToContainer(), value);
+                    Edpl.ED.ChangeUnitCost(TransferItem, value);
                     OnChange(() => UnitCost);
                 }
             }
@@ -219,7 +218,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 // category, so the row stays valid.
                 if (string.IsNullOrEmpty(Category))
                 {
-                    Category = Edpl.Translator.GetUserDefinedCategory(Edpl.ED.EstimateDoc.EmbeddedPL.NonEnglishBased);
+                    Category = Ixrerio.Data.MiscStrings.MILCategoryCode;
                 }
                 OnChange(() => Description);
             }

@@ -8,9 +8,7 @@ using System.Windows.Input;
 using System.Windows.Media.Animation;
 
 using Core.Data.Estimation;
-using Core.Interface.ITables.Gbl;
 using Core.Rpt.Data;
-using Core.Rpt.Data.Res;
 using Core.Sys;
 using Core.Sys.MVVM;
 using System.Windows.Documents;
@@ -22,12 +20,10 @@ using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 
-using Ixrerio.Busi.EDPL.PL.XM;
 
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.EWD.ViewModel.Contact;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;
 
 using GalaSoft.MvvmLight.Messaging;
@@ -340,7 +336,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
                         // Only contents line items are distributed. Other item types still go
                         // through the walk, but they produce no row and no chart data.
-                        if (transferItem.Type == ItemType.ItemLine && transferItem.IsContentsItem(EstimateData.Xm8State))
+                        if (transferItem.Type == Jalterel.Core.Project.TransferItemType.Item && transferItem.IsContentsItem(EstimateData.Xm8State))
                         {
                             DistributeClaimItem distItem = GetDistributeClaimItem(transferItem, groupDescription, item.ID);
                             _allItems.Add(distItem);
@@ -475,13 +471,13 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             IsBusy = true;
             PricingTaskManager.CreatePricingTask(_edpl, request);
 
-            EstimateData.GetMessenger().Send(new XCRefreshMessage(true));
+            EstimateMessenger.GetMessenger(EstimateData).Send(new XCRefreshMessage(true));
 
             // Divide evenly closes the screen after creating the task. Send stays open and reloads
             // items and charts to show the new owners.
             if (close)
             {
-                FinishWithViewModel();
+                FinishWithViewModel(null);
             }
             else
             {
@@ -637,7 +633,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
             if (PricingTaskManager.ReclaimItems(_edpl, ids))
             {
-                EstimateData.GetMessenger().Send(new XCRefreshMessage(true));
+                EstimateMessenger.GetMessenger(EstimateData).Send(new XCRefreshMessage(true));
                 GetDistributeClaimItems();
                 // Runs after the reload, so the grid shows the chosen chart user's items instead
                 // of the filtered list. It uses the previously picked entry object, which is no

@@ -1,9 +1,9 @@
 using System;
 using Core.Data;
-using Core.Data.Enum.Win;
 using Core.Sys;
 using Core.Sys.Windows;
 using Ixrerio.Busi.EstimateData;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents
 {
@@ -39,7 +39,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 if (_customStatuses == null)
                 {
                     _customStatuses = new BatchObservableCollection<CustomStatusBindingObject>();
-                    foreach (var doc in _customStatusDocs)
+                    foreach (CustomStatusDoc doc in _customStatusDocs)
                     {
                         _customStatuses.Add(new CustomStatusBindingObject(doc));
                     }
@@ -68,12 +68,11 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             }
             
 
-            // The grid refresh is sent once the save completes, whether or not it succeeded, while
-            // the window closes right away without waiting.
-            _estData.Xm8State.SaveInstanceSettingsAsync((result,reason) =>
-            {
-                EstimateMessenger.GetMessenger(_estData).Send(new RefreshGridMessage());
-            });
+            // The grid refresh is sent once the save completes, whether or not it succeeded. The state
+            // saves its instance settings synchronously, so the window closes after the save.
+            string reason;
+            _estData.Xm8State.SaveInstanceSettings(out reason);
+            EstimateMessenger.GetMessenger(_estData).Send(new RefreshGridMessage());
             SysAction.RunAction(Close);
         }
     }

@@ -16,7 +16,8 @@ using System.Linq;
 using Ixrerio.MP.Global;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
-using Ixrerio.MP.Proj.View;
+using SearchData = Ixrerio.Busi.Search.SearchData;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents
 {
@@ -208,6 +209,25 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
                 onComplete.RunAction(result.Status, result.GroupingModified, result.ParentGrpID, result.Searches);
             }, UITaskScheduler);
+        }
+
+        /// <summary>
+        /// The import task's result handed to the UI thread (no part held this class; written from its one caller).
+        /// </summary>
+        private class po<TStatus, TModified, TGroup, TSearches>
+        {
+            public po(TStatus status, TModified groupingModified, TGroup parentGrpID, TSearches searches)
+            {
+                Status = status;
+                GroupingModified = groupingModified;
+                ParentGrpID = parentGrpID;
+                Searches = searches;
+            }
+
+            public TStatus Status { get; }
+            public TModified GroupingModified { get; }
+            public TGroup ParentGrpID { get; }
+            public TSearches Searches { get; }
         }
     }
 

@@ -7,8 +7,6 @@ using Core.Data;
 using System.ComponentModel;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Core.Busi.GlobalXCMILSearch;
-using Core.Busi.XactNet.Details.Items;
 using Telerik.Windows.Data;
 using Telerik.Windows.Controls;
 using System.Linq;
@@ -17,15 +15,12 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.ProjReprice;
-using Ixrerio.Busi.ProjReprice.Details.Items;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model.XactContents;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;
 using Ixrerio.MP.EWD.Model.XactContents.Search;
-using Ixrerio.MP.EWD.ViewModel.Util;
-using Ixrerio.MP.EWD.ViewModel.XactContents.Actions;
 using Ixrerio.MP.EWD.ViewModel.XactContents.Search;
 
 using Core.Busi;
@@ -150,7 +145,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
 		private void GroupChanged(object sender, EstUICommunicateEventArgs e)
 		{
-			if (e != null && e.HasFlagsSet(CommunicateMessage.GroupChanged))
+			if (e != null && e.HasFlagsSet(CommunicateMessage.RefreshGrouping))
 			{
 				RefreshAddRadioButton();
 			}
@@ -247,7 +242,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 					if (item.DrillDownType == SearchResultItem.DrillDownEnum.OptionCodes || (hasRequired && !item.IsInStock))
 					{
 						string searchMessage;
-						var searchMode = MILSearch.GetExpectedSearchMethod(out searchMessage);
+						var searchMode = GlobalXCMILSearch.MILSearch.GetExpectedSearchMethod(out searchMessage);
 
 						if (searchMode == MILSearchManager.MILSearchMode.XactNet)
 						{
@@ -827,7 +822,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
 					// Each modify row is looked up in the price list; any status other than None
 					// marks the selection as having an item missing from it.
-					if (transferItem.GetFromPriceList(_pl, transferItem.Cat, transferItem.Sel, transferItem.Act, ItemFlags.IsInPriceList, LaborEfficienciesType.None) != ErrorStatus.None)
+					if (transferItem.GetFromPriceList(_pl, transferItem.Cat, transferItem.Sel, transferItem.Act, ItemFlags.IsInPriceList, LaborEfficienciesType.DontApply) != ErrorStatus.Success)
 					{
 						_state |= SelectedState.AtLeastOneItemNotInPl;
 					}

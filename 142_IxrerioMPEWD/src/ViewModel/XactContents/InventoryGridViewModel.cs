@@ -15,8 +15,8 @@ using Core.Data.Search;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.Sys;
-using MvvmLight;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
@@ -338,7 +338,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             IEnumerable<TransferItemDoc> items = EstData.GetAllItems();
             foreach (TransferItemDoc item in items)
             {
-                if (item.Type == ItemType.Item)
+                if (item.Type == Jalterel.Core.Project.TransferItemType.Item)
                 {
                     checkedItems.Add(item.RefItemID);
                 }
@@ -782,7 +782,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
             if (string.IsNullOrEmpty(container.PLCode))
             {
-                if (!XactClipboard.IsLaborMinimumValidForPaste(container.LaborCostModel, estData.Prm.LaborCostModel, out message))
+                if (!XactClipboard.IsLaborMinimumValidForPaste(container.LaborCostModel, estData.Prm.LaborCostModel, out message, null, null))
                 {
                     SendWarning(RS.LCM_DIFFERENT_CANNOT_COPY_ITEMS);
                     return;
@@ -1114,7 +1114,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                         return false;
                     }
                     var item = row.TransferItem;
-                    return item.GetFromPriceList(EdPl.PL, item.Cat, item.Sel, item.Act, ItemFlags.GetIDPNotes, LaborEfficienciesType.Standard) == ErrorStatus.None;
+                    return item.GetFromPriceList(EdPl.PL, item.Cat, item.Sel, item.Act, ItemFlags.GetIDPNotes, LaborEfficienciesType.Standard) == ErrorStatus.Success;
                 });
         }
 
@@ -1132,7 +1132,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 TransferItemDoc trItem = selectedRow.TransferItem;
                 string actCode = trItem.Act;
                 if (!trItem.FromComponent &&
-                    trItem.GetFromPriceList(EdPl.PL, trItem.Cat, trItem.Sel, actCode, ItemFlags.GetIDPNotes, LaborEfficienciesType.Standard) != ErrorStatus.None)
+                    trItem.GetFromPriceList(EdPl.PL, trItem.Cat, trItem.Sel, actCode, ItemFlags.GetIDPNotes, LaborEfficienciesType.Standard) != ErrorStatus.Success)
                 {
                     return;
                 }
@@ -1208,7 +1208,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             {
                 if (row.OriginalDescription != null && estData.Get(row.Id, out item))
                 {
-                    estData.LIN_DeleteAttachedNote(item, ItemAutoCreatedType.OriginalDescription);
+                    estData.LIN_DeleteAttachedNote(item, ItemAutoCreatedType.OrigDescItemNote);
                     refreshIds.Add(row.Id);
                 }
             }
@@ -1358,7 +1358,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 int groupID = model.GroupTreeModel.SelectedGroup.ID;
                 var container = new TransferContainerDoc();
 
-                if (container.FillFromGrp(EstData, groupID) == ErrorStatus.None)
+                if (container.FillFromGrp(EstData, groupID) == ErrorStatus.Success)
                 {
                     var insertData = GetLinUtilInsertData(container, 0, false, true);
                     AddTransferItems(insertData, true);
@@ -1437,7 +1437,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         {
             InventoryGridRow row = SelectedRows.FirstOrDefault();
             IInstanceData instanceData = EstData.Xm8State.CoreTables.InstanceData;
-            instanceData.GetSelectionItemsAsync(InstanceDataType.Tags, true, items => FinishGetTagItems(oncomplete, items, row));
+            instanceData.GetSelectionItemsAsync(InstanceDataType.TagData, true, items => FinishGetTagItems(oncomplete, items, row));
         }
 
         private void FinishGetTagItems([CanBeNull]Action<TagPaneDialogPresenter> oncomplete, [CanBeNull]ObservableCollection<InstanceDataSelectionItem> items, [NotNull]InventoryGridRow row)
@@ -2173,7 +2173,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                         if (item.Attached)
                         {
                             ItemDoc parent = null;
-                            if (item.GetItemAttachedTo(ref parent))
+                            if (item.GetItemAttachedTo(out parent))
                             {
                                 var row = Rows.FirstOrDefault(r => r.Id == parent.ID);
                                 if (row == null || processedItems.Contains(row.Id))
@@ -2200,7 +2200,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         {
             int itemId = item.ID;
             TransferItemDoc trItem = TransferItemDoc.Create();
-            if (trItem.GetFromLinObj(estData, item) != ErrorStatus.None)
+            if (trItem.GetFromLinObj(estData, item) != ErrorStatus.Success)
             {
                 return;
             }
@@ -2352,9 +2352,9 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 int noteNumberForDisplay = 1;
                 for (; numAttachments > 0; numAttachments--)
                 {
-                    if (note.GetNextSibling(ref note))
+                    if (note.GetNextSibling(out note))
                     {
-                        if (note.ItemAutoCreated != ItemAutoCreatedType.OriginalDescription || row.OriginalDescription != null)
+                        if (note.ItemAutoCreated != ItemAutoCreatedType.OrigDescItemNote || row.OriginalDescription != null)
                         {
                             //Regular notes
                             row.NotesCollection.Add(new QuickEntryNote(EstData)
@@ -2563,7 +2563,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 {
                     // walk back to the line item the note belongs to
                     ItemDoc previousItem = item;
-                    while (previousItem.GetPrevSibling(ref previousItem) && previousItem.Type != ProjItemType.LineItem)
+                    while (previousItem.GetPrevSibling(out previousItem) && previousItem.Type != ProjItemType.SummaryRef)
                     {
                     }
 
@@ -2576,7 +2576,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 }
             }
 
-            return getPresenter.GetPresenter(LinPresenters.Note, _lineItemData, trItem, _currentDispatcher, notes: row.NotesCollection) as NotesEditorPresenter;
+            return getPresenter.GetPresenter(LinPresenters.Note, _lineItemData, trItem, _currentDispatcher, noteCollection: row.NotesCollection) as NotesEditorPresenter;
         }
 
         #endregion
@@ -2791,7 +2791,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 ItemDoc item;
                 if (EstData.Get(ids[i], out item) && item.Attached)
                 {
-                    item.GetItemAttachedTo(ref parent);
+                    item.GetItemAttachedTo(out parent);
                     if (parent == null)
                     {
                         // something is wrong put it back beneath the parent note
@@ -3189,10 +3189,10 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 {
                     uiExchange.EDCommSaveRestorePoint(SaveRestorePoint);
                 }
-                estData.LIN_DeleteAttachedNote(item, ItemAutoCreatedType.PriceVerificationNote);
+                estData.LIN_DeleteAttachedNote(item, ItemAutoCreatedType.PriceVerifiedNote);
                 estData.LIN_DeleteAttachedNote(item, ItemAutoCreatedType.ItemDefinitionNote);
                 estData.LIN_DeleteAttachedNote(item, ItemAutoCreatedType.MILReplacementNote);
-                estData.LIN_DeleteAttachedNote(item, ItemAutoCreatedType.MILRetiredNote);
+                estData.LIN_DeleteAttachedNote(item, ItemAutoCreatedType.MILRetiredItemNote);
                 EdPl.CopyItemAttributes(oldItem, newItem, true);
                 newItem.Custom1 = oldItem.Custom1;
                 newItem.Custom2 = oldItem.Custom2;
@@ -3205,7 +3205,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 Refresh(new[] { item.ID });
                 if (uiExchange != null)
                 {
-                    uiExchange.Refresh(CommunicateMessage.ItemsChanged);
+                    uiExchange.Refresh(CommunicateMessage.RefreshLineItems);
                 }
             }
         }

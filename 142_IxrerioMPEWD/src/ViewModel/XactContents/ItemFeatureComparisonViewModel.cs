@@ -10,10 +10,8 @@ using Core.Data.Estimation;
 using Core.Sys;
 using Core.Sys.MVVM;
 using Core.MP.Model;
-using Core.MP.Model.CoreDatabase;
-using Core.MP.Model.MessageBoxModel;
 using Ixrerio.Busi.EstimateData;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
@@ -80,7 +78,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
         public string CultureCode => _estData.Xm8State.CultureCode;
 
-        MvvmLight.Messaging.Messenger Messenger => _estData.GetMessenger();
+        GalaSoft.MvvmLight.Messaging.Messenger Messenger => EstimateMessenger.GetMessenger(_estData);
 
         /// <summary>
         /// SingleOrDefault throws if more than one item is flagged as baseline. SetBaseline keeps
@@ -448,7 +446,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 var idxs = new List<int>();
                 idxs.Add( SelectedItem.Id );
                 // Refreshes only the row that received the attachment.
-                _estData.GetMessenger().Send( new XCRefreshMessage( true, idxs ) );
+                EstimateMessenger.GetMessenger(_estData).Send( new XCRefreshMessage( true, idxs ) );
             }
         }
 
@@ -469,7 +467,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         {
             // now attach the selected image to that newly created line item
             var transferItemDoc = TransferItemDoc.Create();
-            transferItemDoc.Type = ItemType.Note;
+            transferItemDoc.Type = Jalterel.Core.Project.TransferItemType.Note;
             var imgFile = transferItemDoc.ItemImage.GetImageFile( true );
 
             // The image bytes are stored under the file name the note's image reference provides.

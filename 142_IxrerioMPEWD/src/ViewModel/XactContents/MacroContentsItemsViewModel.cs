@@ -4,8 +4,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows;
 using Core.MP.Model;
-using Core.MP.Global.Model;
-using Core.MP.Windows.Utility;
 using Core.Sys.Windows;
 using Core.Sys.Windows.MVVM;
 using Core.Sys.XactDocs;
@@ -16,7 +14,7 @@ using Ixrerio.Busi.Search.Interfaces;
 using Ixrerio.Busi.Search.PL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.MP.Global.Windows;
+using CategoryInfo = Ixrerio.Data.ProjPLShared.CategoryInfo;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents
 {
@@ -29,13 +27,14 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         {
             _nextAvailableRowNumber = 1;
             this._edpl = edpl;
-            LineItems = new BatchObservableCollection<ContentsMacroRow>();
+            LineItems = new Core.Sys.BatchObservableCollection<ContentsMacroRow>();
             // Notifications are held while rows load so the grid builds once.
             LineItems.SuppressNotifications();
             if ((edpl != null) && (macroDoc != null))
             {
-                CategoryCollection = new BatchObservableCollection<CategoryInfo>(edpl.GetValidContentsCategoriesList());
-                PlSuggest = new PlAutoSuggest(edpl, Core.Data.Search.PLSearchType.Contents);
+                CategoryCollection = new Core.Sys.BatchObservableCollection<CategoryInfo>(edpl.GetValidContentsCategoriesList());
+                PlSuggest = new PlAutoSuggest(edpl, true);
+#if false // a macro's stored contents items (MacroDoc.CatContents, MacroObjectsDoc.ContentsItems) are in no part of this tree
                 if (macroDoc.CatContents)
                 {
                     TransferContainerDoc contents = new TransferContainerDoc();
@@ -48,7 +47,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                             {
                                 // Note records belong to the item before them; a note before any
                                 // item has no row and is dropped.
-                                if (doc.Type == Jalterel.Core.Project.TransferItemType.ItemOrMisc)
+                                if (doc.Type == Jalterel.Core.Project.TransferItemType.Item)
                                 {
                                     this.CreateModifyRow(doc);
                                 }
@@ -65,6 +64,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                     }
                 }
                 else
+#endif
                 {
                     this.CreateAddRow();
                 }
@@ -73,9 +73,9 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             this.IsReadOnly = isReadOnly;
         }
 
-        public BatchObservableCollection<ContentsMacroRow> LineItems { get; private set; }
+        public Core.Sys.BatchObservableCollection<ContentsMacroRow> LineItems { get; private set; }
 
-        public BatchObservableCollection<CategoryInfo> CategoryCollection { get; internal set; }
+        public Core.Sys.BatchObservableCollection<CategoryInfo> CategoryCollection { get; internal set; }
 
         public IPlAutoSuggest PlSuggest { get; private set; }
 
@@ -138,7 +138,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                     sortedList = LineItems.OrderByDescending (
                         row => property.GetValue (row, null)).ToList();
                     break;
-                case SmartListColumn.SortingState.Reset:
+                case SmartListColumn.SortingState.None:
                     // Reset restores load order, since row numbers are handed out in creation
                     // order.
                     sortedList = LineItems.OrderBy (

@@ -31,7 +31,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 		{
 			_row = row;
 
-			NoteCollection = new BatchObservableCollection<ContentsMacroNote>(row.NotesCollection);
+			NoteCollection = new Core.Sys.BatchObservableCollection<ContentsMacroNote>(row.NotesCollection);
 
 			RtfEditorPresenter = new RtfEditorPresenter(new RtfEditorModel(state));
 
@@ -51,7 +51,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
 		public RtfEditorPresenter RtfEditorPresenter	{get; private set;}
 
-		public BatchObservableCollection<ContentsMacroNote> NoteCollection {get; private set;}
+		public Core.Sys.BatchObservableCollection<ContentsMacroNote> NoteCollection {get; private set;}
 
 		public ContentsMacroNote SelectedNote
 		{

@@ -5,32 +5,27 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows.Input;
 using System.Windows.Threading;
-using Core.Busi.NoteViewModel;
 using Core.Busi.XactNet;
 using Core.Data;
 using Core.Data.SollaTro;
 using Core.Sys;
-using MvvmLight;
-using MvvmLight.Command;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.Queries;
-using Ixrerio.Busi.PaymentTracker.Constants;
-using Ixrerio.Busi.PaymentTracker.Extensions;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model;
-using Ixrerio.MP.EWD.Model.Constants;
-using Ixrerio.MP.EWD.Model.Enum;
 using Ixrerio.MP.EWD.Model.Messages;
 using Ixrerio.MP.EWD.Model.XactContents;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;
 using Ixrerio.MP.EWD.Model.XactContents.Search;
 using Ixrerio.MP.EWD.Presenter;
-using Ixrerio.MP.EWD.Presenter.Constants;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
+using RelayCommand = GalaSoft.MvvmLight.Command.RelayCommand;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents {
 		public class PricingInventoryViewModel : ViewModelBase, INotifyPropertyChangedHandler, VelroFenContentsSelectedItemProvider {
@@ -390,7 +385,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents {
 			EstData est = row.EstData;
 			ItemDoc itemDoc;
 			if (row.OriginalDescription != null && est.Get(row.Id, out itemDoc)) {
-				est.LIN_DeleteAttachedNote(itemDoc, ItemAutoCreatedType.OriginalDescription);
+				est.LIN_DeleteAttachedNote(itemDoc, ItemAutoCreatedType.OrigDescItemNote);
 				row.OriginalDescription = null;
 				Refresh();
 			}

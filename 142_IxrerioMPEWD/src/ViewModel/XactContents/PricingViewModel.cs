@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Core.Data;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.PL.Queries;
 using Ixrerio.Data;
 using Ixrerio.MP.EWD.ViewModel.XactContents.Search;
 using GalaSoft.MvvmLight.Messaging;

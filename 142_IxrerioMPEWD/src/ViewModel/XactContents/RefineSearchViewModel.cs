@@ -23,6 +23,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.EWD.Model.XactContents;
 using Ixrerio.MP.EWD.Model.XactContents.Search;
+using ViewModelBase = GalaSoft.MvvmLight.ViewModelBase;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents {
 	public class RefineSearchViewModel : ViewModelBase {

@@ -22,12 +22,11 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 ProfileCode = profileCode
             };
 
-            // A timeout of zero is passed straight to the search call.
             GlobalXCMILSearch.MILSearch.DoMILFeatureSearchAsync(search,
             (result) =>
             {
                 SysAction.RunAction(onComplete, result.FeatureResults);
-            }, timeout: 0);
+            });
 
         }
 
@@ -44,7 +43,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             }
             var searcher = GlobalXCMILSearch.MILSearch;
             // The hierarchy lookup always uses the US country type, whatever the item came from.
-            RefineSearchViewModel.GetItemHierarchyByCatSelAsync(searcher, searchResultItem.Category, searchResultItem.Selector, CountryType.US,
+            RefineSearchViewModel.GetItemHierarchyByCatSelAsync(searcher, searchResultItem.Category, searchResultItem.Selector, CountryType.USA,
                 (rec) =>
                 {
                     if (rec != null)

@@ -16,7 +16,6 @@ using Core.Data.Search;
 using Core.Interface.ITables;
 using Core.Sys;
 using GalaSoft.MvvmLight.Messaging;
-using Telerik.Windows.Controls.TransitionEffects;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.PL;
@@ -747,7 +746,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 string item, setId;
                 Item.ExtractCodePieces(componentCode, out item, out setId);
 
-                ItemDoc itemDoc;
+                Ixrerio.Data.PLDoc.ItemDoc itemDoc;
                 ItemActivityDoc itemActDoc;
                 // When the price-list item has an activity "+" with at least one material
                 // assembly, the first assembly's component replaces the code used for the vendor
@@ -875,7 +874,17 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             // detached before the results go to the feedback manager.
             r.SearchCompleted += RefineSearchViewModelSubGroupOnSearchCompleted;
             r.MILResultsCompleted( vendorResultsRows );
-            r.SearchOptions = RefineSearchViewModel.SearchOptions;
+            // The refine view holds feature search options; the sub group keeps the plain search
+            // options built from them (category, selector, text, profile and price range).
+            var featureOptions = RefineSearchViewModel.SearchOptions;
+            if (featureOptions != null)
+            {
+                r.SearchOptions = new SearchOptions(featureOptions.SearchCategory, featureOptions.SearchSelector, featureOptions.SearchString)
+                                  {
+                                      ProfileCode = featureOptions.ProfileCode
+                                  };
+                r.SearchOptions.AddPriceRangeFilter(featureOptions.BeginPriceRange, featureOptions.EndPriceRange);
+            }
 
             SetVendorResults( VendorItemsResultsViewModel, r, false );
 
@@ -1224,7 +1233,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                     SearchProcessor.GetDrillDownItemsAsync( searchResultItem, ( items, returnItem ) =>
                     {
                         CombinedResultsViewModel.SetResultsRows( items );
-                    } , projProfileCode:EdPl.ED.Info.ProfileCode);
+                    } , error: null, profileCode: EdPl.ED.Info.ProfileCode);
                 }
                 else
                     SearchResultItemDoubleClicked( row.SearchResultItem );
@@ -1243,7 +1252,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                     SearchProcessor.GetDrillDownItemsAsync( searchResultItem, ( items, returnItem ) =>
                     {
                         VendorItemsResultsViewModel.SetResultsRows( items );
-                    }, projProfileCode: EdPl.ED.Info.ProfileCode );
+                    }, error: null, profileCode: EdPl.ED.Info.ProfileCode );
 
                     return;
                 }
@@ -1262,7 +1271,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                     SearchProcessor.GetDrillDownItemsAsync( searchResultItem, ( items, returnItem ) =>
                     {
                         GeneralQuoteMatchingVendorItemsResultsViewModel.SetResultsRows( items );
-                    }, projProfileCode: EdPl.ED.Info.ProfileCode );
+                    }, error: null, profileCode: EdPl.ED.Info.ProfileCode );
                 }
                 else
                     SearchResultItemDoubleClicked( row.SearchResultItem );
@@ -1323,7 +1332,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                                         {
                                             visible = item.Selected == true;
                                             ChangePaneVisibility.RunAction( item.SearchType, visible );
-                                            if ( item.SearchType == SearchType.VendorItems )
+                                            if ( item.SearchType == SearchType.VendorItems_Depricated )
                                                 item.PropertyChanged += DropDownItem_PropertyChanged;
                                             else if ( item.SearchType == SearchType.MIL )
                                                 item.PropertyChanged += DropDownItem_PropertyChanged;
@@ -1337,7 +1346,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                                     button.PropertyChanged += DropDownItem_PropertyChanged;
                                     break;
                                 }
-                            case SearchType.PriceList:
+                            case SearchType.PriceListItems:
                                 {
                                     ChangePaneVisibility.RunAction( button.SearchType, visible );
                                     button.PropertyChanged += DropDownItem_PropertyChanged;

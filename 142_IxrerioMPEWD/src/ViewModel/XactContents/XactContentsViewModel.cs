@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 using Core.Data;
 using Core.MP.Model;
 using Core.Sys;
@@ -40,6 +40,7 @@ using Ixrerio.MP.Global;
 using Ixrerio.Busi;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.EWD.Model.Messages;
+using SearchData = Ixrerio.Busi.Search.SearchData;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents
 {
@@ -414,7 +415,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         /// </summary>
         private void RegisterForMessages()
         {
-            var messenger = EstData.GetMessenger();
+            var messenger = EstimateMessenger.GetMessenger(EstData);
             messenger.Register<RefreshPredictiveSearchMessage>(this, EnableDisableSuggest);
             messenger.Register<GoToGroupMessage>(this, HandleGoToItemMessage);
             messenger.Register<XCRefreshMessage>(this, HandleRefreshMessage);
@@ -425,7 +426,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
         /// </summary>
         private void UnRegisterForMessages()
         {
-            MvvmLight.Messaging.Messenger messenger = EstData.GetMessenger();
+            GalaSoft.MvvmLight.Messaging.Messenger messenger = EstimateMessenger.GetMessenger(EstData);
             messenger.Unregister<RefreshPredictiveSearchMessage>(this, EnableDisableSuggest);
             messenger.Unregister<GoToGroupMessage>(this, HandleGoToItemMessage);
             messenger.Unregister<XCRefreshMessage>(this, HandleRefreshMessage);
@@ -719,7 +720,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             // exists.
             var uiExchange = EstData.UIExchange;
             if (uiExchange != null)
-                uiExchange.Refresh(CommunicateMessage.GroupMarksChanged);
+                uiExchange.Refresh(CommunicateMessage.ChangeMarkedGroupings);
         }
 
         #endregion
@@ -762,7 +763,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                     // StartingTransferItem keeps the initial values.
                     _lineItemData = new LineItemData(EstDataPriceList)
                         {
-                            Flags = LinFlags.None,
+                            Flags = LinFlags.NONE,
                             ItemEditMode = EditMode.Overview,
                             IsSummaryDisabled = true,
                             StartingTransferItem = TransferItemDoc.Create(),
@@ -1383,7 +1384,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
 
         #region New View Filter
 
-        public MvvmLight.Messaging.Messenger Messenger {get { return EstData.GetMessenger(); }}
+        public GalaSoft.MvvmLight.Messaging.Messenger Messenger {get { return EstimateMessenger.GetMessenger(EstData); }}
 
         public bool IsViewFilterEnabled
         {
@@ -1510,7 +1511,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
             // the filter.
             previousFilter = EstDataPriceList.ItemViewFilterOptions.Clone() as FilterOptions;
             var viewModel = new ViewFiltersViewModel(EstDataPriceList);
-            var eventHandler = new EventHandlerReference<ViewModelBaseEventArgs>();
+            var eventHandler = new Ixrerio.MP.EWD.Model.EventHandlerReference<ViewModelBaseEventArgs>();
             // The handler removes itself through the holder, so the view model does not keep this
             // instance alive after it closes.
             var temp = new EventHandler<ViewModelBaseEventArgs>((sender, args) =>

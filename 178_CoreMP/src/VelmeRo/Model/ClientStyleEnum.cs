@@ -9,5 +9,7 @@ namespace Core.MP.VelmeRo.Model
 	/// <summary>
 	/// Dialog client styles; StatusOnly shows progress without the item list.
 	/// </summary>
-	public enum ClientStyleEnum{Normal, NormalAutoClose, StatusOnly}
+	public enum ClientStyleEnum{Normal, NormalAutoClose, StatusOnly,
+		// Named by 142 (Ixrerio.MP.EWD: the XactContents price-list request), which no version of the enum held; added at the end, no number moved.
+		WindowsSmallMinimizedSuppressUI}
 }

@@ -1,6 +1,7 @@
 // Written for the build: the tree lacks the class. The view model of Core.UI's RadialProgressControl (its DataContext;
 // the control hooks ValuesChanged to repaint at once), from its callers: 041's SyncProgressPresenter sets the percentage
-// (Value, 0 to 100), the message shown under the ring (CurrentInfo) and whether the ring fills backwards (Inverse).
+// (Value, 0 to 100), the message shown under the ring (CurrentInfo) and whether the ring fills backwards (Inverse);
+// CustomUI's installer counts migrated projects instead, setting the full count (Max, 100 unless set).
 using System;
 using System.ComponentModel;
 
@@ -9,6 +10,7 @@ namespace Core.MP.Presenter.UI
     public class RadialProgressPresenter : INotifyPropertyChanged
     {
         private int _value;
+        private int _max = 100;
         private bool _inverse;
         private string _currentInfo = string.Empty;
 
@@ -23,6 +25,13 @@ namespace Core.MP.Presenter.UI
         {
             get { return _value; }
             set { _value = value; OnChange(nameof(Value)); }
+        }
+
+        /// <summary>The Value at which the ring is full.</summary>
+        public int Max
+        {
+            get { return _max; }
+            set { _max = value; OnChange(nameof(Max)); }
         }
 
         public bool Inverse

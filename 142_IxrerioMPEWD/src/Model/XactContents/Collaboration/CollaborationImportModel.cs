@@ -56,7 +56,7 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Collaboration
             ImportData = CollabUtils.GetImportData(ImportInfo, ed);
             // Null documents and a null DocData both become an empty sequence, so Items is never
             // null. A null Items value inside a document is not filtered out.
-            Items = ImportData.DocData != null ? ImportData.DocData.SelectMany(x => x != null ? x.Items : new CollabItem[] { }) : new CollabItem[] { };
+            Items = ImportData.DocData != null ? ImportData.DocData.SelectMany(x => x != null ? x.Items : new List<CollabItem>()) : new CollabItem[] { };
         }
 
         #endregion

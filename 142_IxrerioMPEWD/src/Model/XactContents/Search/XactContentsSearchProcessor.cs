@@ -23,9 +23,9 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
         /// </summary>
         public static int SearchHistoryLimit = 50;
 
-        private const SearchType _generalQuoteType = SearchType.PriceList;
+        private const SearchType _generalQuoteType = SearchType.PriceListItems;
         private const SearchType _externalType = SearchType.ExternalItemSource;
-        private const SearchType _combinedType = SearchType.Combined;
+        private const SearchType _combinedType = SearchType.XactContentsCombined;
         private const SearchType _vendorType = SearchType.XactContents;
 
         [NotNull]
@@ -95,14 +95,14 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
             if (isShownByUI && GetPriceRange != null)
             {
                 var priceRangeViewModel = GetPriceRange();
-                searchOptions.BeginPriceRange = priceRangeViewModel.LowPrice.GetValueOrDefault();
-                searchOptions.EndPriceRange = priceRangeViewModel.HighPrice.GetValueOrDefault();
+                searchOptions.AddPriceRangeFilter(priceRangeViewModel.LowPrice.GetValueOrDefault(),
+                                                  priceRangeViewModel.HighPrice.GetValueOrDefault());
 
                 // Both bounds zero means no price filter; either bound set switches to price
                 // filtering.
                 if (searchOptions.BeginPriceRange != 0 || searchOptions.EndPriceRange != 0)
                 {
-                    searchOptions.FilterType = SearchOptions.SearchFilterType.Price;
+                    searchOptions.FilterOnlyByPrice(searchOptions.BeginPriceRange, searchOptions.EndPriceRange);
                 }
             }
 
@@ -157,7 +157,7 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
                 switch (searchType)
                 {
                     // Combined results feed the pane flagged as NexTag in the responder call.
-                    case SearchType.Combined:
+                    case SearchType.XactContentsCombined:
                         searchingForNexTag = true;
                         break;
 
@@ -166,7 +166,7 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
                         break;
 
                     // Price list results feed the pane flagged as Excel.
-                    case SearchType.PriceList:
+                    case SearchType.PriceListItems:
                         searchingForExcel = true;
                         break;
 
@@ -316,8 +316,8 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
             {
                 case SearchType.ExternalItemSource:
                 case SearchType.XactContents:
-                case SearchType.PriceList:
-                case SearchType.Combined:
+                case SearchType.PriceListItems:
+                case SearchType.XactContentsCombined:
                     group.SearchCompleted += SubGroupSearchCompleted;
                     break;
             }
@@ -339,13 +339,13 @@ namespace Ixrerio.MP.EWD.Model.XactContents.Search
                         case SearchType.ExternalItemSource:
                             views.ExternalItemSourceComplete(group);
                             break;
-                        case SearchType.PriceList:
+                        case SearchType.PriceListItems:
                             views.GeneralQuoteItemsComplete(group);
                             break;
                         case SearchType.XactContents:
                             views.VendorItemsComplete(group);
                             break;
-                        case SearchType.Combined:
+                        case SearchType.XactContentsCombined:
                             views.CombinedSearchComplete(group);
                             break;
                     }

@@ -351,6 +351,16 @@ namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
         
         public bool IsSuggestionDropDownOpen { get; set; }
 
+        /// <summary>
+        /// The item's text styles, read from its transfer item as the inventory grid's rows read them;
+        /// "highlighted" is the item's skipped-pricing flag.
+        /// </summary>
+        public bool IsBold => CatSelItem.TrItem.Bold;
+
+        public bool IsUnderline => CatSelItem.TrItem.Underline;
+
+        public bool IsHighlighted => CatSelItem.TrItem.Skipped;
+
         [NotNullAttribute]
         public Brush CatAndSelAndCatSelDescriptionBrush
         {
@@ -519,7 +529,7 @@ namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
             }
             else
             {
-                Log.WriteLog(LogLevel.HELPFUL, "Cat/Sel Review tried to udpate the transfer item (via a ManagementInformationReviewItem) with a null category");
+                Log.WriteLog(LogLevel.Info, "Cat/Sel Review tried to udpate the transfer item (via a ManagementInformationReviewItem) with a null category");
             }
         }
 

@@ -360,14 +360,14 @@ namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
 			Array filteringConditionValues = Enum.GetValues(typeof(FilteringCondition));
 			foreach (FilteringCondition value in filteringConditionValues)
 			{
-				FilterConditions.Add(value.ToTranslatedString());
+				FilterConditions.Add(EnumExtensions.ToTranslatedString(value));
 			}
 
 			FilterOperators = new BatchObservableCollection<string>();
 			Array filterConditionBooleanOperatorValues = Enum.GetValues(typeof(FilterConditionBooleanOperator));
 			foreach (FilterConditionBooleanOperator value in filterConditionBooleanOperatorValues)
 			{
-				FilterOperators.Add(value.ToTranslatedString());
+				FilterOperators.Add(EnumExtensions.ToTranslatedString(value));
 			}
 		}
 
@@ -708,7 +708,7 @@ namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
 			{
 				// Each row keeps its own current unit price. Only the category, selector and
 				// description are shared across the selection.
-				row.Selector = new SelectorInfo(cat, sel, description, row.CatSelItem.TrItem.GetUnitPrice("+"));
+				row.Selector = new SelectorInfo(cat, sel, description, row.CatSelItem.TrItem.GetUnitPrice("+", 2));
 			}
 
 			Messenger.Send(new XCRefreshMessage(true));
@@ -760,7 +760,7 @@ namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
 
 		private void GetLineItems()
 		{
-			_model.EdPl.ED.EnsureDeprListAsync();
+			_model.EdPl.ED.EnsureDeprListAsync(null);
 
 			Dictionary<int, ManagementInformationReviewItem> misList;
 

@@ -15,6 +15,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Data.ProjPLShared;
+using CategoryDoc = Ixrerio.Data.ProjDoc.CategoryDoc;
 
 namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
 {
@@ -302,7 +303,7 @@ namespace Ixrerio.MP.EWD.Presenter.XactContents.CatSelReview
         private void CatSLWindowClosed([NotNull] Ixrerio.MP.Proj.Model.CategorySL.CategorySLModel catModel)
         {
             // Closing by any means other than OK leaves the current category unchanged.
-            if (catModel.DialogResult == Core.MP.Model.Result.Ok)
+            if (catModel.DialogResult == Core.MP.Model.Result.OK)
             {
                 var catParms = catModel.SLParams;
 

@@ -10,21 +10,16 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
-using MvvmLight.Command;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 using Core.Busi.XactNet;
-using Core.MP.MPUtils;
 using Core.MP.Presenter.UI.Extended;
-using Core.MP.Resources;
 using Core.Sys;
 using Core.Data;
 using Core.Data.SollaTro;
-using Core.MP.Adapters.Controllers;
-using Core.MP.UIControllers;
 using Ixrerio.Busi.Collaboration;
 using Core.Data.Res;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.EWD.Model.Services;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Rpt.DataReports;
@@ -37,6 +32,9 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Busi.Dim;
 using Ixrerio.Busi.PaymentTracker;
+using RelayCommand = GalaSoft.MvvmLight.Command.RelayCommand;
+using RS = Ixrerio.Data.Res.RS;
+using ProjectDoc = Ixrerio.Data.ProjDoc.ProjectDoc;
 
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
@@ -82,7 +80,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
             ResendLinkClickCommand = new RelayCommand(ExecuteResendLinkClickCommand);
             DeleteSelectedItemsCommand = new RelayCommand(ExecuteDeleteSelectedItemsCommand);
             KeyF9Command = new RelayCommand(ExecuteKeyF9Command);
-            NoteClickCommand = new RelayCommand<CollaborationItemViewModel>(ExecuteNoteClickCommand);
+            NoteClickCommand = new GalaSoft.MvvmLight.Command.RelayCommand<CollaborationItemViewModel>(ExecuteNoteClickCommand);
             NoteOkCommand = new RelayCommand(ExecuteNoteOkCommand);
             NoteCancelCommand = new RelayCommand(ExecuteNoteCancelCommand);
             // Re-evaluated only when WPF requery fires; no code here raises CanExecuteChanged for
@@ -94,9 +92,9 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
             CancelCommand = new RelayCommand(ExecuteCancelCommand);
             SendCommand = new RelayCommand(ExecuteSendCommand);
             PreviewCommand = new RelayCommand(ExecutePreviewCommand);
-            KeyDownCommand = new RelayCommand<KeyEventArgs>(ExecuteKeyDownCommand);
-            TrashIconClickCommand = new RelayCommand<MouseButtonEventArgs>(ExecuteTrashIconClickCommand);
-            ProvideCommandForKeyCommand = new RelayCommand<ProvideCommandForKeyCommandArg>(ExecuteProvideCommandForKeyCommand);
+            KeyDownCommand = new GalaSoft.MvvmLight.Command.RelayCommand<KeyEventArgs>(ExecuteKeyDownCommand);
+            TrashIconClickCommand = new GalaSoft.MvvmLight.Command.RelayCommand<MouseButtonEventArgs>(ExecuteTrashIconClickCommand);
+            ProvideCommandForKeyCommand = new GalaSoft.MvvmLight.Command.RelayCommand<ProvideCommandForKeyCommandArg>(ExecuteProvideCommandForKeyCommand);
             RtfEditorViewModel = new RtfEditorPresenter(_model.RtfEditorModel);
             NoteEditorViewModel = new RtfEditorPresenter(_model.NoteEditorModel);
             // The subscription lives as long as the model's list; OnClosing removes it only when
@@ -151,7 +149,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
         public RelayCommand KeyF9Command { get; private set; }
 
         [NotNull]
-        public RelayCommand<CollaborationItemViewModel> NoteClickCommand { get; private set; }
+        public GalaSoft.MvvmLight.Command.RelayCommand<CollaborationItemViewModel> NoteClickCommand { get; private set; }
 
         [NotNull]
         public RelayCommand NoteOkCommand { get; private set; }
@@ -175,13 +173,13 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
         public RelayCommand PreviewCommand { get; private set; }
 
         [NotNull]
-        public RelayCommand<KeyEventArgs> KeyDownCommand { get; private set; }
+        public GalaSoft.MvvmLight.Command.RelayCommand<KeyEventArgs> KeyDownCommand { get; private set; }
 
         [NotNull]
-        public RelayCommand<MouseButtonEventArgs> TrashIconClickCommand { get; private set; }
+        public GalaSoft.MvvmLight.Command.RelayCommand<MouseButtonEventArgs> TrashIconClickCommand { get; private set; }
 
         [NotNull]
-        public RelayCommand<ProvideCommandForKeyCommandArg> ProvideCommandForKeyCommand { get; private set; }
+        public GalaSoft.MvvmLight.Command.RelayCommand<ProvideCommandForKeyCommandArg> ProvideCommandForKeyCommand { get; private set; }
 
         [NotNull]
         public RelayCommand PreviewEmailSectionCollapsedCommand { get; private set; }

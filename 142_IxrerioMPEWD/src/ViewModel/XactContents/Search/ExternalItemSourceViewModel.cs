@@ -3,10 +3,11 @@ using System.Collections.Generic;
 using System.Windows.Threading;
 using Core.Data.Search;
 using Core.Sys;
-using MvvmLight;
-using MvvmLight.Command;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
 using Ixrerio.MP.EWD.Model.Search;
 using Ixrerio.MP.EWD.Model.XactContents.Search;
+using RelayCommand = GalaSoft.MvvmLight.Command.RelayCommand;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents.Search
 {

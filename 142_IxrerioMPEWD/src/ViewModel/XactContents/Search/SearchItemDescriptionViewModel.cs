@@ -6,11 +6,9 @@ using System.Threading;
 using System.Windows.Input;
 using Core.Data.Search;
 using Core.Sys;
-using MvvmLight.Command;
-using Telerik.Windows.Controls.DataVirtualization;
+using GalaSoft.MvvmLight.Command;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Result;
 using Ixrerio.Busi.Search;
 using Ixrerio.Busi.Search.Interfaces;
 using Ixrerio.Busi.Transfer;
@@ -19,7 +17,8 @@ using Ixrerio.MP.EWD.ViewModel.Search;
 using Ixrerio.MP.EWD.Model.Messages;
 using Ixrerio.MP.EWD.Model.XactContents;
 using Ixrerio.MP.EWD.Model.XactContents.Search;
-using MvvmLight;
+using GalaSoft.MvvmLight;
+using RelayCommand = GalaSoft.MvvmLight.Command.RelayCommand;
 
 namespace Ixrerio.MP.EWD.ViewModel.XactContents.Search
 {
@@ -514,16 +513,9 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Search
                                                   featureSearchOptions.SearchString)
                                     {
                                         ProfileCode = featureSearchOptions.ProfileCode,
-                                        BeginPriceRange = featureSearchOptions.BeginPriceRange,
-                                        EndPriceRange = featureSearchOptions.EndPriceRange,
                                     };
-
-            // Zero at both ends means no price range was chosen. If either bound is non-zero, the
-            // filter type is switched to All. For example, 0 to 500 or 200 to 0 both switch it.
-            if (searchOptions.BeginPriceRange != 0 || searchOptions.EndPriceRange != 0)
-            {
-                searchOptions.FilterType = SearchOptions.SearchFilterType.All;
-            }
+            // The filter type follows from the range: zero at both ends means no price filter.
+            searchOptions.AddPriceRangeFilter(featureSearchOptions.BeginPriceRange, featureSearchOptions.EndPriceRange);
 
             // A single options set is run. Its own search string is passed as the text to display,
             // with selection change false.

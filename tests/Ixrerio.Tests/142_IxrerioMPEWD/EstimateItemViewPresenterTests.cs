@@ -1,0 +1,119 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Core.Db.Database;
+using Core.Db.Tables;
+using Core.Data;
+using Core.Sys;
+using Ixrerio.Busi.EDPL;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Busi.Transfer;
+using Ixrerio.Data;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Db.Tables;
+using Ixrerio.Interface.ITables;
+using Ixrerio.MP.EWD.Model;
+using Ixrerio.MP.EWD.Presenter;
+using Xunit;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The estimate writer's item view (EstimateItemViewPresenter over its model and the project's EDPL) on a
+    /// project opened from a SQLite product database: a line item added through the presenter lands in the
+    /// marked room, the estimate's totals change, and the exchange to the screens is given back.
+    /// </summary>
+    public class EstimateItemViewPresenterTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "EstimateItemViewPresenterTests-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_dataPath))
+                Directory.Delete(_dataPath, true);
+        }
+
+        private Xm8State NewState()
+        {
+            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
+            string databaseFolder = Path.Combine(_dataPath, "db");
+            Directory.CreateDirectory(databaseFolder);
+            Directory.CreateDirectory(Path.Combine(_dataPath, "core"));
+            var saved = new Core.Sys.Settings(_dataPath, false)
+            {
+                Driver = DriverEnum.SQLite, Server = databaseFolder, Database = "estimates",
+                Owner = "", User = "", Password = Server.Encrypt(""),
+            };
+            string reason;
+            Assert.True(saved.SaveToXml(out reason), reason);
+            var shared = new SharedTableManagers(new SharedTables());
+            var managers = new Xm8TableManagers(new Xm8Tables(new CoreTables(shared.Shared)));
+            TableManager.ConnectFailureEnum failure;
+            string info = null;
+            managers.Connect(_dataPath, false, out failure, ref info, false, false);
+            Assert.True(managers.Core.Database.Create());
+            var failed = new List<TableResult>();
+            foreach (TableManagerCollection collection in new TableManagerCollection[] { shared, managers })
+            {
+                info = null;
+                Assert.True(collection.Connect(_dataPath, false, out failure, ref info, false, false), info);
+                Assert.True(collection.CreateAllTables(failed, new List<Table>(), null, true, true),
+                    string.Join("; ", failed.ConvertAll(f => f.ToString())));
+            }
+            Xm8Tables tables = managers.Ixrerio;
+            tables.Instance = 3;
+            tables.SetProfile("00");
+            return new Xm8State(tables);
+        }
+
+        private static double GrandTotal(EstData est)
+        {
+            var amounts = new ProjAmounts(est, ProjAmountsIgnore.IgnoreNone);
+            amounts.Accumulate();
+            return amounts.ReportTots.GrandTotal;
+        }
+
+        [Fact]
+        public void AnItemAddedThroughTheItemViewChangesTheTotals()
+        {
+            EstData project = EstData.CreateNewEst("00", "SMITH-FLOOD", null, NewState());
+            int coverage = project.Adm.CoverageLossInfo.Coverages.AddCoverage(null, new CoverageDoc { Type = CovBaseType.Structural });
+            var room = new GroupingDoc { Code = "KITCHEN", Desc = "Kitchen", ID = project.NextAvailGrpID };
+            Assert.True(project.AddNewGroup(project.RootGroup, null, room));
+            project.EstItemsGroupMarks.UnmarkAll();
+            project.EstItemsGroupMarks.Mark(room.ID);
+            Assert.Equal(0.00, GrandTotal(project), 2);
+
+            // The host's exchange (the desktop's EstUIExchange is in the UI part 149, not built here; Shared.Project's
+            // mobile one takes its place).
+            var edpl = new EDPL(project, null);
+            var exchange = new Shared.Project.MobileCSEstUIExchange(edpl, null);
+            project.UIExchange = exchange;
+            var presenter = new EstimateItemViewPresenter(new EstimateItemViewModel(edpl, false, false));
+
+            // 100 SF of drywall, material 1.00 and labor 2.00 a unit.
+            var line = TransferItemDoc.Create();
+            line.Cat = "DRY";
+            line.Sel = "1/2";
+            line.Act = "+";
+            line.Unit = "SF";
+            line.Desc = "Drywall";
+            line.Calc = "100";
+            line.Qty = 100;
+            line.KnownCoverageID = coverage;
+            TransferItemActivityDoc act = line.FindActivityCreateIfNeeded("+");
+            act.MatNCS = 1.00;
+            act.LabBase = 2.00;
+            var container = new TransferContainerDoc();
+            container.AddItem(line);
+            presenter.AddItemsHandlingDuplicates(container);
+
+            int added;
+            Assert.True(project.GetLastItemInGrp(room.ID, out added));
+            Assert.NotEqual(0, added);
+            Assert.Equal(300.00, GrandTotal(project), 2);
+            Assert.Same(exchange, project.UIExchange);    // detached while inserting, given back when done
+        }
+    }
+}
