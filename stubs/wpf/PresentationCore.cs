@@ -1,6 +1,6 @@
 // Stand-in for WPF's PresentationCore, which Mono lacks: only the types that the fields of the presenters under
-// test name, with WPF's values, so that those classes load under Mono. Nothing here draws; it is loaded by the
-// tests alone (the build compiles against the real reference assemblies).
+// test and of AppDatabase name, with WPF's values, so that those classes load under Mono (copied beside the tests,
+// backup.exe and ComSurrogates). Nothing here draws; the build compiles against the real reference assemblies.
 using System.Reflection;
 
 [assembly: AssemblyVersion("4.0.0.0")]
