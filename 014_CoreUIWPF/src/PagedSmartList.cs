@@ -1179,6 +1179,24 @@ namespace Core.UI.WPF
 
         public RadGridView GridView { get { return _gridView; } }
 
+        /// <summary>
+        /// Written from its caller (089's selection grids, whose first column is the select-all check-box column): a
+        /// click on the first column's header does not sort.
+        /// </summary>
+        public bool SkipFirstColumnWhenOrdering { get; set; }
+
+        /// <summary>Selects every row of the grid (089's select-all check box).</summary>
+        public void SelectAll()
+        {
+            _gridView.SelectAll();
+        }
+
+        /// <summary>Clears the grid's selection (089's select-all check box).</summary>
+        public void UnSelectAll()
+        {
+            _gridView.UnselectAll();
+        }
+
         //Private methods
 
         public override void OnApplyTemplate()
@@ -1608,6 +1626,10 @@ namespace Core.UI.WPF
         {
             e.Cancel = true;
             GridViewColumn targetColumn = e.Column;
+            if (SkipFirstColumnWhenOrdering && e.DataControl.Columns.IndexOf(targetColumn) == 0)
+            {
+                return;
+            }
             foreach (var gridViewColumn in e.DataControl.Columns)
             {
                 gridViewColumn.SortingState = SortingState.None;

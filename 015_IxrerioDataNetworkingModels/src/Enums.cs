@@ -45,7 +45,14 @@ namespace Ixrerio.Data.NetworkingModels
         User = 2005,
         PricingTask = 2006,
         XCOItem = 2007,
-        WeatherAlert = 2008
+        WeatherAlert = 2008,
+        // Named by 103 (Ixrerio.MP.ControlCenter: the dashboard's notification icons and actions), which no version of the enum held; added at the end, no number moved.
+        ALERT,
+        XACT_NOTE,
+        XACT_NOTE_CLOSED,
+        CUSTOM_MESSAGE,
+        EstimateServicesBungieUpdated,
+        EstimateServicesSploUpdated
     }
 
     /// <summary>
@@ -60,7 +67,14 @@ namespace Ixrerio.Data.NetworkingModels
         // Named by 281 (Shared's notifications), which no version of the enum held; added at the end, no number moved.
         NewAndUnregistered,
         Unread,
-        Cleared
+        Cleared,
+        // Named by 103 (Ixrerio.MP.ControlCenter: the dashboard's notification list and history), which no version of the enum held; added at the end, no number moved.
+        Pending,
+        Actioned,
+        Complete,
+        NotActionable,
+        Processed,
+        Unprocessed
     }
 
     public enum TypeOfLossFilterStatus

@@ -29,7 +29,9 @@ namespace Ixrerio.Data
 			/// <summary>
 			/// The User has Read and Write access
 			/// </summary>
-			READ_WRITE
+			READ_WRITE,
+			// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+			NONE
 		}
 		#endregion
 

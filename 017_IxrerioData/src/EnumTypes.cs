@@ -628,7 +628,10 @@ namespace Ixrerio.Data
 		Assignment = 2,
 		CreateNewClaim = 3,
 		Profile = 4,
-		VerifyProfile = 5
+		VerifyProfile = 5,
+		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+		ClaimID = 6,
+		EstimateSeries = 7
 	};
 
 	#endregion (RequestItemType)

@@ -75,6 +75,13 @@ namespace Ixrerio.Data {
 		private static readonly XMLTag ATTR_AUTO_DOWNLOAD_AERIAL_IMAGES = XMLTagStrings.GetTag("autoDownloadAerialImages");
 		private static readonly XMLTag ATTR_GEOCODE_DOWNLOAD_AERIAL_IMAGES = XMLTagStrings.GetTag("geocodeDownloadAerialImages");
 		private static readonly XMLTag ATTR_SHOW_AERIAL_SKETCH_HELP = XMLTagStrings.GetTag("showAerialSketchHelp");
+		// Named by 103 (Ixrerio.MP.ControlCenter: the pricing preferences and the default price-list download), which no
+		// version of the document held; attributes as their neighbours.
+		private static readonly XMLTag ATTR_PL_CULTURE = XMLTagStrings.GetTag("plCulture");
+		private static readonly XMLTag ATTR_PT_GROUP_BY_STRUCTURAL = XMLTagStrings.GetTag("ptGroupByStructuralCat");
+		private static readonly XMLTag ATTR_PT_GROUP_BY_OTHER_STRUCTURES = XMLTagStrings.GetTag("ptGroupByOtherStructuresCat");
+		private static readonly XMLTag ATTR_PT_GROUP_BY_CONTENTS = XMLTagStrings.GetTag("ptGroupByContentsCat");
+		private static readonly XMLTag ATTR_XC_ORIG_DESC_NEW_LINE = XMLTagStrings.GetTag("xcOrigItemDescOnNewLine");
 
 		#endregion constants and attribute strings
 
@@ -144,6 +151,14 @@ namespace Ixrerio.Data {
 		public string PriceList {
 			get { return ReadString(ATTR_PL_CODE); }
 			set { Write(ATTR_PL_CODE, value); }
+		}
+
+		/// <summary>
+		/// The culture of the default price list (PriceList), as the price-list service names it.
+		/// </summary>
+		public string PriceListCulture {
+			get { return ReadString(ATTR_PL_CULTURE); }
+			set { Write(ATTR_PL_CULTURE, value); }
 		}
 
 		public string PriceListJurisdiction {
@@ -548,6 +563,37 @@ namespace Ixrerio.Data {
 			// explicitly turned off.
 			get { return AttributeExists(ATTR_SHOW_AERIAL_SKETCH_HELP) ? ReadBool(ATTR_SHOW_AERIAL_SKETCH_HELP) : true; }
 			set { WriteEmptyIsSig(ATTR_SHOW_AERIAL_SKETCH_HELP, value); }
+		}
+
+		/// <summary>
+		/// Whether ShowAerialSketchHelp was written (a missing attribute reads as true).
+		/// </summary>
+		public bool IsShowAerialSketchHelpSetValue {
+			get { return AttributeExists(ATTR_SHOW_AERIAL_SKETCH_HELP); }
+		}
+
+		// The payment tracker's grouping of items by coverage category (structural, other structures, contents).
+		public bool PaymentTrackerGroupByStructuralCategory {
+			get { return ReadBool(ATTR_PT_GROUP_BY_STRUCTURAL); }
+			set { Write(ATTR_PT_GROUP_BY_STRUCTURAL, value); }
+		}
+
+		public bool PaymentTrackerGroupByOtherStructuresCategory {
+			get { return ReadBool(ATTR_PT_GROUP_BY_OTHER_STRUCTURES); }
+			set { Write(ATTR_PT_GROUP_BY_OTHER_STRUCTURES, value); }
+		}
+
+		public bool PaymentTrackerGroupByContentsCategory {
+			get { return ReadBool(ATTR_PT_GROUP_BY_CONTENTS); }
+			set { Write(ATTR_PT_GROUP_BY_CONTENTS, value); }
+		}
+
+		/// <summary>
+		/// Whether XactContents items show their original description on a line of its own.
+		/// </summary>
+		public bool XCOriginalItemDescriptionOnNewLine {
+			get { return ReadBool(ATTR_XC_ORIG_DESC_NEW_LINE); }
+			set { Write(ATTR_XC_ORIG_DESC_NEW_LINE, value); }
 		}
 	
 

@@ -60,6 +60,7 @@ namespace Ixrerio.Data
         // the user's choice to leave labor minimums out of a filtered estimate (the estimate filter's own tag); read by
         // the quality review filter (190) for an estimate that has no choice of its own yet
         private static readonly XMLTag ATTR_EXCLUDE_LABOR_MINIMUMS_IN_FILTER = XMLTagStrings.GetTag("excludeLaborMinimums");
+        private static readonly XMLTag ATTR_MUTE_NOTIFICATIONS = XMLTagStrings.GetTag("muteNotifications");
 
         // merge macro report in the main report instead of appending it in separate sheets.
         private static readonly XMLTag ATTR_MERGE_MACRO_REPORTS = XMLTagStrings.GetTag("mergeMacroReports");
@@ -363,6 +364,21 @@ namespace Ixrerio.Data
             set
             {
                 Write(ATTR_EXCLUDE_LABOR_MINIMUMS_IN_FILTER, value);
+            }
+        }
+
+        /// <summary>
+        /// Whether the dashboard's notifications are muted (the notifications panel's mute switch, kept per user).
+        /// </summary>
+        public bool MuteNotifications
+        {
+            get
+            {
+                return ReadBool(ATTR_MUTE_NOTIFICATIONS);
+            }
+            set
+            {
+                Write(ATTR_MUTE_NOTIFICATIONS, value);
             }
         }
     	#endregion

@@ -160,6 +160,8 @@ namespace Ixrerio.Interface.ITables {
 		Fendanex,
 		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
 		All,
+		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+		NonProfilePricingIncluded,
 	}
 
 	public enum MessageOrderByEnum {
@@ -217,6 +219,8 @@ namespace Ixrerio.Interface.ITables {
 		SketchUI,
 		SlUI,
 		UserProfileData,
+         // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+         ClaimUIState,
     }
 
     /// <summary>

@@ -20,6 +20,12 @@ namespace Core.Busi
 		/// </summary>
 		bool HasPreferredConnection { get; set; }
 		void StartChecking();
+		/// <summary>
+		/// Raised after StatusChanged when the connection comes back or goes (the dashboard's sync button follows
+		/// them); InternetConnection raises both.
+		/// </summary>
+		event Action ConnectionEstablished;
+		event Action ConnectionLost;
 	}
 
 	// Also the INetworkState the sync queue takes (Ixrerio.MP.Proj hands it InternetConnection.Current, as the

@@ -14,12 +14,5 @@ namespace Ixrerio.Busi.EDPL {
       ChangeOrder,
       DistributedNote,
       PassNotesData,
-      // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
-      UnitPriceEdit = UnitPrice,
-      DepreciationEdit = Depreciation,
-      AgeEdit = Age,
-      Note = NotesEditor,
-      UnattachedNotesEditor = NotesEditorUnattached,
-      PopupCalculator = PopupCalculatorPresenter,
   }
 }

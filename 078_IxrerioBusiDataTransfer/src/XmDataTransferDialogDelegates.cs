@@ -203,6 +203,8 @@ namespace Ixrerio.Busi.DataTransfer
         TemplateAdmin,
         // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
         Current,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        RequestPriceListUpdate,
     }
 
     public enum EWDestination
@@ -259,5 +261,7 @@ namespace Ixrerio.Busi.DataTransfer
         ReportManagement,
         SketchGrid,
         XactContentsActivityReport,
+        // Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        Xactnet,
     }
 }

@@ -9,7 +9,6 @@ using Ixrerio.MP.DataTransfer.Presenter;
 using Core.Sys;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Global.ViewModel;
-using Ixrerio.Global.MP.UI.ViewModels;
 
 #endregion
 

@@ -6,7 +6,6 @@ using Ixrerio.MP.DataTransfer.Presenter;
 using Ixrerio.MP.DataTransfer;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Global.ViewModel;
-using Ixrerio.Global.MP.UI.ViewModels;
 
 #endregion
 

@@ -33,7 +33,7 @@ namespace Ixrerio.UI.DataTransfer
 
             switch (controller.XfrDestinationType)
             {                
-                case XfrDestinationType.FolderDirect:
+                case XfrDestinationType.Path:
                     switch (controller.XfrAction)
                     {
                         case XfrAction.Send:
@@ -49,7 +49,7 @@ namespace Ixrerio.UI.DataTransfer
                     }
                     break;
 
-                case XfrDestinationType.XactNetDirect:
+                case XfrDestinationType.XactNet:
                     switch (controller.XfrAction)
                     {
                         case XfrAction.Send:
@@ -61,7 +61,7 @@ namespace Ixrerio.UI.DataTransfer
                     break;
 
                 // Pagemore destinations use the templates keyed as online.
-                case XfrDestinationType.Pagemore:
+                case XfrDestinationType.Online:
                     switch (controller.XfrAction)
                     {
                         case XfrAction.Send:

@@ -1,7 +1,9 @@
 using Core.Busi.XactNet;
+using Core.Busi.VelmeRo;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.XactNet.Model;
+using Core.MP.VelmeRo.Model;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
@@ -11,7 +13,7 @@ namespace Ixrerio.UI.DataTransfer
 
   public class ConnectParams
   {
-    public Core.Busi.XactNet.ConnectionParams ConnectionParams;
+    public Core.Busi.VelmeRo.ConnectionParams ConnectionParams;
     public ClientStyleEnum ClientStyle;
     public bool Asynchronous;
     public bool Silent;
@@ -29,16 +31,16 @@ namespace Ixrerio.UI.DataTransfer
     /// </summary>
     public static ConnectParams GetDefaults(IXm8State xm8State, bool asynchronous)
     {
-      Core.Busi.XactNet.ConnectionParams connectionParams = new Core.Busi.XactNet.ConnectionParams(
+      Core.Busi.VelmeRo.ConnectionParams connectionParams = new Core.Busi.VelmeRo.ConnectionParams(
         XactNetConnect.GetProtocolParams(xm8State),
-        OutboxFlagEnum.AllOutbox, 
-        RequestForUsersEnum.NewOrMissing, 
+        OutboxFlagEnum.All, 
+        RequestForUsersEnum.AddUsers, 
         SmartObjectTypeEnum.Unknown,
         "");
 
       // Silent application mode forces Modal even when asynchronous; only a non-silent
       // asynchronous call yields Conventional.
-      ClientStyleEnum clientStyle = (!asynchronous || ApplicationData.Silent) ? ClientStyleEnum.Modal : ClientStyleEnum.Conventional;
+      ClientStyleEnum clientStyle = (!asynchronous || ApplicationData.Silent) ? ClientStyleEnum.Normal : ClientStyleEnum.NormalAutoClose;
 
       return new ConnectParams(
         connectionParams,

@@ -64,7 +64,7 @@ namespace Ixrerio.UI.DataTransfer
             {
                 // Cancel always closes; OK closes only when the folder path is valid, otherwise
                 // the dialog stays open.
-                FinishWithViewModel();              
+                FinishWithViewModel(new ViewModelBaseEventArgs());              
                 Close();
             }
         }

@@ -1,13 +1,12 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Core.Busi.PartnerX;
-using Core.Data.ApplicationData;
+using static Core.Data.ApplicationData;
 using Core.MP.Model;
 using Core.Sys;
 using Core.UI;
 using Core.UI.XactNet;
-using Core.UI.XactNet.Xaml;
+using Core.UI.VelmeRo;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Contact.ViewModel;
@@ -93,7 +92,7 @@ namespace Ixrerio.UI.DataTransfer
         {
             var sw = new SharedWindow
             {
-                Title = RS.CONTACT_SL_SEL_XNET_ADDR,
+                Title = RC.GetStr("CONTACT_SL_SEL_XNET_ADDR"),
                 Height = 510,
                 Width = 650
             };
@@ -190,15 +189,15 @@ namespace Ixrerio.UI.DataTransfer
         /// onComplete gets true to delete and false to keep. A stored YES or NO answer skips the
         /// prompt; otherwise the user is asked for the current item.
         /// </summary>
-        private void OnConfirmDelete(XfrData xfrData, Action<bool> onComplete)
+        private void OnConfirmDelete(Ixrerio.Busi.DataTransfer.XfrData xfrData, Action<bool> onComplete)
         {
             switch (xfrData.DeleteConfirmed)
             {
-                case BoolEnum.YES:
+                case BoolEnum.Yes:
                     onComplete(true);
                     return;
 
-                case BoolEnum.NO:
+                case BoolEnum.No:
                     onComplete(false);
                     return;
 
@@ -216,17 +215,17 @@ namespace Ixrerio.UI.DataTransfer
                         // without a completion call.
                         switch (result)
                         {
-                            case Result.YES:
+                            case Result.Yes:
                                 // With the box ticked, the answer is stored in DeleteConfirmed and
                                 // used for every remaining item.
                                 if (showAgainChecked)
-                                    xfrData.DeleteConfirmed = BoolEnum.YES;
+                                    xfrData.DeleteConfirmed = BoolEnum.Yes;
                                 onComplete(true);
                                 break;
 
-                            case Result.NO:
+                            case Result.No:
                                 if (showAgainChecked)
-                                    xfrData.DeleteConfirmed = BoolEnum.NO;
+                                    xfrData.DeleteConfirmed = BoolEnum.No;
                                 onComplete(false);
                                 break;
                         }

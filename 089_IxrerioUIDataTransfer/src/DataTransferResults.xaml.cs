@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using Core.Data.ApplicationData;
+using static Core.Data.ApplicationData;
 using Core.MP.Model;
 using Core.Sys;
 using Core.Sys.MVVM;

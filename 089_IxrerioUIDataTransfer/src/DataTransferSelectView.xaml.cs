@@ -149,21 +149,21 @@ namespace Ixrerio.UI.DataTransfer
             var dataType = dataController.DataType;
             switch (dataType)
             {
-                case XfrDataType.Projects:
+                case XfrDataType.Project:
                     // The ?? only sets DataContext when the view is first created. Later
                     // controllers of the same type are shown through the first controller's view.
                     _contentControl.Content = _projects ?? (_projects = new ProjectsSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.Pricelists:
+                case XfrDataType.PL:
                     _contentControl.Content = _pricelists ?? (_pricelists = new PricelistSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.Contacts:
+                case XfrDataType.Contact:
                     _contentControl.Content = _contacts ?? (_contacts = new ContactSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.ClaimRepEst:
+                case XfrDataType.ClaimRep:
                     _contentControl.Content = _claimRepEst ?? (_claimRepEst = new ContactSelectionView { DataContext = dataController });
                     break;
 
@@ -171,15 +171,15 @@ namespace Ixrerio.UI.DataTransfer
                     _contentControl.Content = _companyHeader ?? (_companyHeader = new CompanyHeaderSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.AgencySelection:
+                case XfrDataType.Agency:
                     _contentControl.Content = _agencySelectionSl ?? (_agencySelectionSl = new CompanySelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.ContractorSelection:
+                case XfrDataType.Contractor:
                     _contentControl.Content = _contractorSelectionSl ?? (_contractorSelectionSl = new CompanySelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.CompanySelection:
+                case XfrDataType.Company:
                     _contentControl.Content = _companySelectionSl ?? (_companySelectionSl = new CompanySelectionView { DataContext = dataController });
                     break;
 
@@ -187,23 +187,23 @@ namespace Ixrerio.UI.DataTransfer
                     _contentControl.Content = _referenceSelectionSl ?? (_referenceSelectionSl = new CompanySelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.ModelStatements:
+                case XfrDataType.ModelOpenStatement:
                     _contentControl.Content = _modelStatement ?? (_modelStatement = new ModelStatementSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.Macros:
+                case XfrDataType.Macro:
                     _contentControl.Content = _macro ?? (_macro = new MacroSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.SketchTemplates:
+                case XfrDataType.SketchTemplate:
                     _contentControl.Content = _sketchTemplate ?? (_sketchTemplate = new SketchTemplateSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.ReportTemplates:
+                case XfrDataType.ReportTemplate:
                     _contentControl.Content = _reportTemplate ?? (_reportTemplate = new ReportTemplateSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.PriceListFilter:
+                case XfrDataType.PLFilter:
                     _contentControl.Content = _priceListFilter ?? (_priceListFilter = new PriceListFilterSelectionView { DataContext = dataController });
                     break;
 
@@ -211,19 +211,19 @@ namespace Ixrerio.UI.DataTransfer
                     _contentControl.Content = _processActivity ?? (_processActivity = new ProcessActivitySelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.NoteTemplates:
+                case XfrDataType.NoteTemplate:
                     _contentControl.Content = _noteTemplate ?? (_noteTemplate = new NoteTemplateSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.ProjectManagementResource:
+                case XfrDataType.ProjMgmtResource:
                     _contentControl.Content = _projManResource ?? (_projManResource = new ProjManResourceSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.ProjMngSchedule:
+                case XfrDataType.ProjMgmtSchedule:
                     _contentControl.Content = _projManSchedule ?? (_projManSchedule = new ProjManScheduleSelectionView { DataContext = dataController });
                     break;
 
-                case XfrDataType.ProjectManagementTemplate:
+                case XfrDataType.ProjMgmtTemplate:
                     _contentControl.Content = _projManTemplate ?? (_projManTemplate = new ProjManTemplateSelectionView { DataContext = dataController });
                     break;
 
@@ -246,7 +246,7 @@ namespace Ixrerio.UI.DataTransfer
             if (!_viewModel.CloseHandled)
             {
                 _viewModel.CloseHandled = true;
-                _viewModel.ForceFinish();
+                _viewModel.ForceFinish(null);
             }
         }
 

@@ -118,9 +118,9 @@ namespace Ixrerio.UI.DataTransfer
                                 bool success = false;
                                 string filename = null, skipReason = null;
                                 // ExistsInFolder gives back the file name, or the reason for
-                                // skipping, through its ref parameters. The file name is only used
+                                // skipping, through its out parameters. The file name is only used
                                 // when it returns true.
-                                if (xfrData.ExistsInFolder(ref success, ref filename, ref skipReason))
+                                if (xfrData.ExistsInFolder(out success, out filename, out skipReason))
                                 {
                                     if (ConfirmDelete(xfrData))
                                     {
@@ -275,7 +275,7 @@ namespace Ixrerio.UI.DataTransfer
                                 if (ConfirmDelete(xfrData))
                                 {
                                     string prompt = null;
-                                    if (!xfrData.DeleteFromTable(true, ref prompt))
+                                    if (!xfrData.DeleteFromTable(true, out prompt))
                                     {
                                         xfrItem.Failed(prompt);
                                     }

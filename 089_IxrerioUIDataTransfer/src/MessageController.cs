@@ -37,7 +37,7 @@ namespace Ixrerio.UI.DataTransfer
 				// box owned by the sidebar. Any other error is shown in the snackbar.
 				if (message.Content.Equals(RS.INSUFFICIENT_PRIVILEGES, StringComparison.CurrentCultureIgnoreCase))
 				{
-					MessageBoxNew.Show(MessageType.Warning, RS.IXRERIO_INSUF_PRIV, info: new MessageBoxInfo { Owner = sideBar }, autoId:MessageBoxAutoId.AutoInsufficientPrivilegesIxrerio);
+					MessageBoxNew.Show(MessageType.Warning, RS.IXRERIO_INSUF_PRIV, info: new MessageBoxInfo { Owner = sideBar }, autoId:MessageBoxAutoId.ControlCenter_SideBarControlView_PrivelagesErrorOnMessageHub);
 				}
 				else
 				{

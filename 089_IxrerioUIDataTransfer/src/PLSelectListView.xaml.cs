@@ -40,10 +40,12 @@ namespace Ixrerio.UI.DataTransfer
         /// </summary>
         private void ShowPLInfo()
         {
+#if false // PLInfoView is not built: its XAML is in no part of the tree.
             var view = new PLInfoView();
             var presenter = (PLSelectListPresenter)DataContext;
             view.Initialize(presenter.PLInfoPresenter);
             view.ShowDialog();
+#endif
         }
 
         /// <summary>

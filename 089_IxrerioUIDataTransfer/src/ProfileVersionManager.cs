@@ -184,7 +184,7 @@ namespace Ixrerio.UI.DataTransfer
                 // desired version is used instead.
                 if (allowedVersions == null || allowedVersions.Count == 0)
                 {
-                    if (!GetStoredVersionOfLargestActualVersion(ref version))
+                    if (!GetStoredVersionOfLargestActualVersion(out version))
                     {
                         version = null;
                     }
@@ -243,7 +243,7 @@ namespace Ixrerio.UI.DataTransfer
                 }
             }
             // Force a read next time to get the CRC
-            sharedInstanceData.AddOrUpdate(null, SharedInstanceDataType.ProfileVersions, string.Empty, GetCurrentInstalledProfilesCRC(), null);
+            sharedInstanceData.AddOrUpdate(null, SharedInstanceDataType.LastInstalledProfilesCRC, string.Empty, GetCurrentInstalledProfilesCRC(), null);
         }
 
         private bool TransferOutOne(string fromStoredVersion, ICollection<int> fromIDs, out string reason)
@@ -888,7 +888,7 @@ namespace Ixrerio.UI.DataTransfer
             if (VersionData.CompareVersions(actualVersion, "27.004") < 0)
             {
                 string[] appList;
-                changed = _xm8State.CoreTables.Shared.SharedLocks.Lock("XNT", "XNET_CONNECT", LockTypeEnum.UserLock, null, out appList);
+                changed = _xm8State.CoreTables.Shared.SharedLocks.Lock("XNT", "XNET_CONNECT", LockTypeEnum.Exclusive, null, out appList);
                 return changed;
             }
             return true;
@@ -1029,8 +1029,8 @@ namespace Ixrerio.UI.DataTransfer
             // executable is launched.
             if (storedVersion == VersionData.CurrentVersionStoredValue)
             {
-                var xfrEngine = new XfrBackupEngine(transferPath, profilesByCodeList.ToArray(), _xm8State);
-                var xfrOk = exportingDataOut ? xfrEngine.DoBackupSend() : xfrEngine.DoBackupRestore();
+                var xfrEngine = new XfrBackupEngine(transferPath, profilesByCodeList.ToArray(), _xm8State, _xfrDelegates, null, false);
+                var xfrOk = exportingDataOut ? xfrEngine.DoBackupSend(null) : xfrEngine.DoBackupRestore(null, null);
                 if (!xfrOk)
                 {
                     return false;
@@ -1147,6 +1147,7 @@ namespace Ixrerio.UI.DataTransfer
         {
             var result = DialogResult.None;
 
+#if false // ManageProfiles (028) is not built: it needs the Xceed grid, which no stand-in holds.
             using (var manageProfiles = new ManageProfiles())
             {
                 bool AnyChangesNeeded;
@@ -1168,6 +1169,9 @@ namespace Ixrerio.UI.DataTransfer
                 }
 
             }
+#else
+            result = DialogResult.Cancel;
+#endif
             if (result == DialogResult.OK)
             {
                 if (newVersion != null)
@@ -1211,7 +1215,7 @@ namespace Ixrerio.UI.DataTransfer
                                 }
                             }
                         }
-                    } while (LastLive.LiveProfiles.GetNext(out pd));
+                    } while (LastLive.LiveProfiles.GetNext(ref pd));
                 }
 
                 SaveChanges(false, profileVersionChange);

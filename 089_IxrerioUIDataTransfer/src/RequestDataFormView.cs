@@ -4,7 +4,9 @@ using Core.Sys;
 using Core.MP.Model;
 using Core.UI;
 using Ixrerio.MP.XactNet.Presenter;
+using Ixrerio.MP.VelmeRo.Presenter;
 using Ixrerio.MP.XactNet.Model;
+using Ixrerio.MP.VelmeRo.Model;
 
 namespace Ixrerio.UI.DataTransfer
 {

@@ -1,10 +1,13 @@
 using Ixrerio.MP.XactNet.ViewModels;
+using Ixrerio.MP.VelmeRo.ViewModels;
 using System.Windows.Controls;
 using Ixrerio.MP.XactNet.Presenter;
+using Ixrerio.MP.VelmeRo.Presenter;
 using Core.Sys;
 using System.Windows;
 using Core.MP.ViewModel;
 using Core.UI.XactNet;
+using Core.UI.VelmeRo;
 using System.Collections.Generic;
 using Core.Data.XactNet;
 using System;
@@ -12,12 +15,12 @@ using Ixrerio.Interface.ITables;
 using System.Linq;
 using Core.UI;
 using Core.Busi.XactNet;
-using Core.Busi.XactNet.Configuration;
+using Core.Busi.VelmeRo;
 using Ixrerio.Busi.DataTransfer;
 
 namespace Ixrerio.UI.DataTransfer
 {
-    public class RequestFormWindow : WindowBase<RequestFormPresenter, Ixrerio.MP.XactNet.Model.RequestFormModel> { }
+    public class RequestFormWindow : WindowBase<RequestFormPresenter, Ixrerio.MP.VelmeRo.Model.RequestFormModel> { }
 
     public partial class RequestFormView : RequestFormWindow
     {

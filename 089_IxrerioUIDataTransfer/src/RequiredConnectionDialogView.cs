@@ -2,11 +2,14 @@ using System.Windows;
 using System.Windows.Input;
 using Core.Sys;
 using Core.Busi.XactNet;
+using Core.Busi.VelmeRo;
 using Core.Interface.ITables;
 using Core.Data.XactNet;
 using Core.UI;
 using Core.MP.XactNet.Model;
+using Core.MP.VelmeRo.Model;
 using Core.UI.XactNet;
+using Core.UI.VelmeRo;
 using Ixrerio.MP.DataTransfer.Model;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.MP.Proj.Presenter.DataTransfer;
@@ -90,11 +93,11 @@ namespace Ixrerio.UI.DataTransfer
             {
                 // Verifies license and registration, skips inventory, and uses request-style
                 // transfer.
-                var protocolParams = new ProtocolParams(LicenseStyleEnum.Verify, RegisterStyleEnum.Verify, InventoryStyleEnum.Skip, UploadDownloadStyleEnum.Request);
-                var xnetPageParams = new ConnectionParams(protocolParams, OutboxFlagEnum.No, RequestForUsersEnum.Yes, SmartObjectTypeEnum.Unknown, string.Empty);
+                var protocolParams = new ProtocolParams(LicenseStyleEnum.CanSucceed, RegisterStyleEnum.AutoShowMessageIfNecessary, InventoryStyleEnum.Skip, UploadDownloadStyleEnum.Both);
+                var xnetPageParams = new ConnectionParams(protocolParams, 0, RequestForUsersEnum.All, SmartObjectTypeEnum.Unknown, string.Empty);
 
 
-                dlg.Initialize(ClientStyleEnum.Request, xnetPageParams, xm8State, connectionResults);
+                dlg.Initialize(ClientStyleEnum.Normal, xnetPageParams, xm8State, connectionResults);
                 // The using block disposes the dialog whether ShowDialog returns or throws.
                 return dlg.ShowDialog(null, false);
             }

@@ -231,7 +231,7 @@ namespace Ixrerio.UI.DataTransfer
                 // Any result other than Cancel counts as OK, and any result other than No counts
                 // as YES.
                 if (result == DialogResult.Cancel)
-                    return ResultEnum.CANCEL;
+                    return ResultEnum.Cancel;
                 else
                     return ResultEnum.OK;
             }
@@ -240,9 +240,9 @@ namespace Ixrerio.UI.DataTransfer
             {
                 DialogResult result = MessageBoxOld.YesNoQuestion(IWin32Owner, message, defaultButton);
                 if (result == DialogResult.No)
-                    return ResultEnum.NO;
+                    return ResultEnum.No;
                 else
-                    return ResultEnum.YES;
+                    return ResultEnum.Yes;
             }
 
             throw new Exception("Not expected to get here.  If so, function needs to be expanded to handle more");
@@ -261,7 +261,7 @@ namespace Ixrerio.UI.DataTransfer
 
         private bool SmartObjectManager_ArchiveProgressInit(object sender, ArchiveProgressArgs e)
         {
-            ProgressBegin(e.Action, e.Total, AllowCancelEnum.AllowEnabled);
+            ProgressBegin(e.Action, e.Total, AllowCancelEnum.Yes);
             return true;
         }
 
@@ -275,7 +275,7 @@ namespace Ixrerio.UI.DataTransfer
         private static XfrConfirmFlag SmartObjectManager_ConfirmMergeOperation(object sender, ConfirmMergeEventArgs e)
         {
             // Every merge is confirmed without asking the user.
-            return XfrConfirmFlag.XfrAlways;
+            return XfrConfirmFlag.Overwrite;
         }
 
         private void SmartObjectManager_ReportError(object sender, ErrorEventArgs e)
@@ -302,15 +302,15 @@ namespace Ixrerio.UI.DataTransfer
             switch (result)
             {
                 case DialogResult.Yes:
-                    return BoolEnum.True;
+                    return BoolEnum.Yes;
 
                 case DialogResult.No:
-                    return BoolEnum.False;
+                    return BoolEnum.No;
 
                 // A result other than Yes or No is reported as Unspecified rather than being
                 // forced to true or false.
                 default:
-                    return BoolEnum.Unspecified;
+                    return BoolEnum.Unknown;
             }
         }
 
@@ -355,12 +355,12 @@ namespace Ixrerio.UI.DataTransfer
             bool success = _profileVersionManager.Load(_xm8State, out errMsg);
             if (!success)
             {
-                return BoolEnum.False;
+                return BoolEnum.No;
             }
 
             string xactVersion = VersionData.XactNetVersionToJalterelVersion(spVersion, '.');
             DialogResult result = _profileVersionManager.AskWhichVersionsToUse(false, xactVersion, true, false);
-            BoolEnum ret = (result == DialogResult.Cancel ? BoolEnum.False : BoolEnum.True);
+            BoolEnum ret = (result == DialogResult.Cancel ? BoolEnum.No : BoolEnum.Yes);
             return ret;
         }
 
@@ -373,10 +373,12 @@ namespace Ixrerio.UI.DataTransfer
         {
             InfoFormModel model = new InfoFormModel(title, text);
             InfoFormPresenter presenter = new InfoFormPresenter(model);
+#if false // InfoFormView is not built: its XAML is in no part of the tree.
             InfoFormView view = new InfoFormView();
             view.Initialize(presenter);
             view.SetOwner(IWin32Owner);
             view.ShowDialog();
+#endif
         }
 
         private bool SmartObjectManager_UpdateWaitFormListIsEmpty()
@@ -444,19 +446,19 @@ namespace Ixrerio.UI.DataTransfer
                         break;
                     }
 
-                    ok = xm8State.Xm8Tables.SetPCAModifyCredentials(myForm.UserName, myForm.Password, ref reason);
+                    ok = xm8State.Xm8Tables.SetPCAModifyCredentials(myForm.UserName, myForm.Password, out reason);
                     if (!ok)
                     {
-                        MessageBoxOld.Warning(IWin32Owner, RS.LOGIN_FAILURE + "\n\n" + reason);
+                        MessageBoxOld.Warning(IWin32Owner, RS.LOGIN_FAILURE_STR + "\n\n" + reason);
                     }
                 }
             }
             return ok;
         }
 
-        private XfrConfirmFlag SmartObjectManager_XfrConfirm(XfrData xfrData, out ConflictSameActionForEnum sameActionFor)
+        private XfrConfirmFlag SmartObjectManager_XfrConfirm(Ixrerio.Busi.DataTransfer.XfrData xfrData, out ConflictSameActionForEnum sameActionFor)
         {
-            sameActionFor = ConflictSameActionForEnum.None;
+            sameActionFor = ConflictSameActionForEnum.ThisItemOnly;
             // With no owner window, the conflict is skipped for now instead of showing a dialog.
             if (IWin32Owner != null)
             {
@@ -470,10 +472,10 @@ namespace Ixrerio.UI.DataTransfer
                 }
             }
 
-            return XfrConfirmFlag.SkipForNow;
+            return XfrConfirmFlag.Skip;
         }
 
-        private RenameActionEnum SmartObjectManager_XfrRename(XfrData xfrData)
+        private RenameActionEnum SmartObjectManager_XfrRename(Ixrerio.Busi.DataTransfer.XfrData xfrData)
         {
             if (IWin32Owner != null)
                 return XfrEngineMethods.OnRename(xfrData, (presenter) =>
@@ -484,13 +486,13 @@ namespace Ixrerio.UI.DataTransfer
                         xfrRenameView.ShowDialog();
                     });
 
-            // With no owner window, the item is overwritten without asking.
-            return RenameActionEnum.ForceOverwrite;
+            // With no owner window, the rename goes ahead without asking (as 204's DesktopSmartObjectManager).
+            return RenameActionEnum.Rename;
         }
 
         private bool XfrEngine_XfrProfileEvent(string currentProfileName, IEnumerable<string> allowedProfiles, string messageText, IXm8State targetXm8State, ref string selectedProfileCode, out SetProfileSameActionForEnum setProfileAction)
         {
-            setProfileAction = SetProfileSameActionForEnum.None;
+            setProfileAction = SetProfileSameActionForEnum.ThisItemOnly;
             XfrProfilePresenter presenter =
                 new XfrProfilePresenter(new XfrProfileModel(targetXm8State, allowedProfiles))
                 {Instructions = messageText, CurProfileName = currentProfileName};
@@ -511,16 +513,16 @@ namespace Ixrerio.UI.DataTransfer
                     // chosen. When "item only" is checked it stays None.
                     if (!presenter.ItemOnlyChecked)
                         setProfileAction = presenter.AllItemsOfSameProfileChecked
-                                               ? SetProfileSameActionForEnum.SameActionForAll
-                                               : SetProfileSameActionForEnum.SameActionForSame;
+                                               ? SetProfileSameActionForEnum.ThisProfileOnly
+                                               : SetProfileSameActionForEnum.AllProfiles;
                     return true;
                 }
             }
 
             if (!presenter.ItemOnlyChecked)
                 setProfileAction = presenter.AllItemsOfSameProfileChecked
-                                       ? SetProfileSameActionForEnum.SameActionForAll
-                                       : SetProfileSameActionForEnum.SameActionForSame;
+                                       ? SetProfileSameActionForEnum.ThisProfileOnly
+                                       : SetProfileSameActionForEnum.AllProfiles;
             return false;
         }
 

@@ -66,11 +66,11 @@ namespace Ixrerio.UI.DataTransfer
 		ApplicationData.BoolEnum OnAskYesNoQuestion( string question, bool defaultyes )
 		{
 			return ( Core.UI.MessageBoxNew.YesNoQuestion(
-				Owner: Owner,
-				Question: question,
-				DefaultBtn: defaultyes ? DefaultButton.YesDefault : DefaultButton.NoDefault
+				Owner,
+				question,
+				 defaultyes ? DefaultButton.Button1 : DefaultButton.Button2
 				) == Result.Yes ) ?
-					ApplicationData.BoolEnum.True : ApplicationData.BoolEnum.False;
+					ApplicationData.BoolEnum.Yes : ApplicationData.BoolEnum.No;
 		}
 
 		/// <summary>
@@ -150,8 +150,8 @@ namespace Ixrerio.UI.DataTransfer
 			{
 				// we dont want to use the windows authentication for PCA authentication but the system getting the correct
 				// Windows user name?
-				string name = System.Security.Principal.WindowsIdentity.GetCurrent()
-					.With(_ => _.Name) ?? String.Empty;
+				var identity = System.Security.Principal.WindowsIdentity.GetCurrent();
+				string name = ( identity == null ? null : identity.Name ) ?? String.Empty;
 				int i = name.IndexOf( '\\' );
 
 				if ( i >= 0 )
@@ -165,12 +165,12 @@ namespace Ixrerio.UI.DataTransfer
 
 				while ( !success )
 				{
-					if ( lf.ShowDialog( iWin32Owner: _iWin32Owner ) == DialogResult.OK )
+					if ( lf.ShowDialog( _iWin32Owner ) == DialogResult.OK )
 					{
-						success = xm8State.Xm8Tables.SetPCAModifyCredentials( userName: lf.UserName, password: lf.Password, err: out reason );
+						success = xm8State.Xm8Tables.SetPCAModifyCredentials( lf.UserName, lf.Password, out reason );
 
 						if ( !success )
-							Core.UI.MessageBoxNew.Warning( Owner: Owner, Message: RS.LOGIN_FAILURE + @"
+							Core.UI.MessageBoxNew.Warning( Owner, RS.LOGIN_FAILURE_STR + @"
 " + reason );
 					}
 					else
@@ -186,11 +186,12 @@ namespace Ixrerio.UI.DataTransfer
 
 		private void OnShowInfo( string message )
 		{
-			Core.UI.MessageBoxNew.Info( Owner: Owner, Message: message );
+			Core.UI.MessageBoxNew.Info( Owner, message );
 		}
 
 		private void OnShowInfoForm( [NotNull] string title, [NotNull] string text )
 		{
+#if false // InfoFormView is not built: its XAML is in no part of the tree.
 			InfoFormView view = new InfoFormView();
 
 			var infoFormModel = new InfoFormModel( title, text );
@@ -200,6 +201,7 @@ namespace Ixrerio.UI.DataTransfer
 			if ( Owner != null )
 				view.SetOwner( Owner );
 			view.ShowDialog();
+#endif
 		}
 
 		/// <summary>
@@ -211,11 +213,11 @@ namespace Ixrerio.UI.DataTransfer
 			_profileVersionManager = new ProfileVersionManager( xm8State: xm8State, owner: _iWin32Owner, xfrDelegates: xfrDelegates );
 			string reason;
 
-			if ( !_profileVersionManager.Load( xm8State: xm8State, reason: out reason ) )
-				return ApplicationData.BoolEnum.False;
+			if ( !_profileVersionManager.Load( xm8State, out reason ) )
+				return ApplicationData.BoolEnum.No;
 
-			DialogResult result = _profileVersionManager.AskWhichVersionsToUse( false, VersionData.XactNetVersionToJalterelVersion( spVersion ) );
-			ApplicationData.BoolEnum onLeave = ( result == DialogResult.Cancel ) ? ApplicationData.BoolEnum.False : ApplicationData.BoolEnum.True;
+			DialogResult result = _profileVersionManager.AskWhichVersionsToUse( false, VersionData.XactNetVersionToJalterelVersion( spVersion, '.' ), true, false );
+			ApplicationData.BoolEnum onLeave = ( result == DialogResult.Cancel ) ? ApplicationData.BoolEnum.No : ApplicationData.BoolEnum.Yes;
 
 			return onLeave;
 		}
@@ -228,7 +230,7 @@ namespace Ixrerio.UI.DataTransfer
 		{
 			if ( buttons == ButtonEnum.OK )
 			{
-				Core.UI.MessageBoxNew.Warning( Owner: Owner, Message: message );
+				Core.UI.MessageBoxNew.Warning( Owner, message );
 				return ResultEnum.OK;
 			}
 
@@ -239,28 +241,28 @@ namespace Ixrerio.UI.DataTransfer
 			switch ( defaultButtonNum )
 			{
 				case 1:
-					defaultBtn = DefaultButton.YesDefault;
+					defaultBtn = DefaultButton.Button1;
 					break;
 
 				case 2:
-					defaultBtn = DefaultButton.NoDefault;
+					defaultBtn = DefaultButton.Button2;
 					break;
 
 				case 3:
-					defaultBtn = DefaultButton.CancelDefault;
+					defaultBtn = DefaultButton.Button3;
 					break;
 
 				default:
-					defaultBtn = DefaultButton.YesDefault;
+					defaultBtn = DefaultButton.Button1;
 					break;
 			}
 
 			if ( buttons == ButtonEnum.OKCancel )
 			{
 				Core.MP.Model.Result result = Core.UI.MessageBoxNew.OKCancelQuestion(
-					Owner: Owner,
-					Question: message,
-					DefaultBtn: defaultBtn
+					Owner,
+					message,
+					defaultBtn
 					);
 
 				// Anything except Cancel, including closing the box, counts as OK.
@@ -270,9 +272,9 @@ namespace Ixrerio.UI.DataTransfer
 			if ( buttons == ButtonEnum.YesNo )
 			{
 				Core.MP.Model.Result result = Core.UI.MessageBoxNew.YesNoQuestion(
-					Owner: Owner,
-					Question: message,
-					DefaultBtn: defaultBtn
+					Owner,
+					message,
+					defaultBtn
 					);
 
 				// Anything except No counts as Yes.
@@ -300,13 +302,13 @@ namespace Ixrerio.UI.DataTransfer
 
 		private void OnShowWarning( string message )
 		{
-			Core.UI.MessageBoxNew.Warning( Owner: Owner, Message: message );
+			Core.UI.MessageBoxNew.Warning( Owner, message );
 		}
 
 		/// <summary>
 		/// Without an owner the confirm dialog is still requested, but with no view callback.
 		/// </summary>
-		private XfrConfirmFlag OnShowXfrConfirm( [NotNull] XfrData xfrData, out ConflictSameActionForEnum sameActionFor )
+		private XfrConfirmFlag OnShowXfrConfirm( [NotNull] Ixrerio.Busi.DataTransfer.XfrData xfrData, out ConflictSameActionForEnum sameActionFor )
 		{
 			return Owner != null
 				? XfrEngineMethods.ShowConfirmDialog(
@@ -336,9 +338,9 @@ namespace Ixrerio.UI.DataTransfer
 		}
 
 		/// <summary>
-		/// Without an owner no rename dialog is shown and the answer is Cancel.
+		/// Without an owner no rename dialog is shown and the answer is Abort.
 		/// </summary>
-		private RenameActionEnum OnShowXfrRename( [NotNull] XfrData xfrData )
+		private RenameActionEnum OnShowXfrRename( [NotNull] Ixrerio.Busi.DataTransfer.XfrData xfrData )
 		{
 			return Owner != null
 				? XfrEngineMethods.OnRename( xfrData,
@@ -349,7 +351,7 @@ namespace Ixrerio.UI.DataTransfer
 						                             view.SetOwner( Owner );
 						                             view.ShowDialog();
 					                             } )
-				: RenameActionEnum.Cancel;
+				: RenameActionEnum.Abort;
 		}
 
 		/// <summary>
@@ -424,7 +426,7 @@ namespace Ixrerio.UI.DataTransfer
 									thread.CurrentUICulture = ci;
 								}
 								SmartObjectManager manager = new SmartObjectManager( xm8State: parms.Xm8State,
-								                                                     pdlg: parms.ProgressForm,
+								                                                     prog: parms.ProgressForm,
 								                                                     owner: parms.Owner,
 								                                                     xfrDelegates: parms.XfrDelegates );
 								bool success = manager.AcceptSmartObjects( parms.SmartObjects );

@@ -42,6 +42,17 @@ namespace Ixrerio.UI.DataTransfer
         }
         #region IViewControl
         private TemplateSLPresenter _presenter;
+
+        /// <summary>
+        /// Binds the view to the presenter and gives the smart list the presenter's list (written from its caller,
+        /// 047's templates page, as ResourcesSmartListView does).
+        /// </summary>
+        public void Initialize([NotNull] TemplateSLPresenter presenter)
+        {
+            _presenter = presenter;
+            DataContext = presenter;
+            _smartlist.Initialize(presenter.SLPresenter);
+        }
         #endregion
     }
 }

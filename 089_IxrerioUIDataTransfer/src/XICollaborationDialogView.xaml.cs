@@ -13,10 +13,13 @@ using sS = Core.Busi.SmartObjects;  // SmartObjects
 using cS = Core.Busi.XactNet;       // Connectivity
 using uI = Core.UI.Extended;
 using Core.Busi.XactNet;
+using Core.Busi.VelmeRo;
 using Ixrerio.MP.Proj.Presenter.DataTransfer;
 using T = Ixrerio.Interface.ITables;
 using Core.MP.XactNet.Presenter;
+using Core.MP.VelmeRo.Presenter;
 using Core.UI.XactNet;
+using Core.UI.VelmeRo;
 using Core.UI.WPF;
 
 

@@ -9,10 +9,14 @@ using Ixrerio.Busi.DataTransfer;
 using Core.Data;
 using Ixrerio.Data.Res;
 using Core.UI.XactNet;
+using Core.UI.VelmeRo;
 using Core.MP.Model;
 using Core.MP.XactNet.Presenter;
+using Core.MP.VelmeRo.Presenter;
 using Core.MP.XactNet.Model;
+using Core.MP.VelmeRo.Model;
 using Core.Busi.XactNet;
+using Core.Busi.VelmeRo;
 using Core.Interface.ITables;
 using Ixrerio.Busi.PL;
 using Core.Busi;
@@ -21,9 +25,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.ComponentModel;
 using Core.Busi.SmartObjects;
-using Core.Data.UnZip;
 using System.Collections;
-using Core.Sys.Int64;
 using Core.Win32;
 
 
@@ -75,7 +77,7 @@ namespace Ixrerio.UI.DataTransfer
                     {
 				        // The registration flag is reused here to hold the result of the install
 				        // run.
-				        isRegistered = Core.UI.XactNet.GetInst.Run( parent, xm8State,  xfrDelegates == null ? null : xfrDelegates.ConnectionResults, Core.Data.XactNet.InstallFlags.AllOptions,
+				        isRegistered = Core.UI.VelmeRo.GetInst.Run( parent, xm8State,  xfrDelegates == null ? null : xfrDelegates.ConnectionResults, Core.Data.XactNet.InstallFlags.AllOptions,
 						    false, RS.CHANGING_INSTALLED_PROFILES, RS.CHANGE_INSTALLED_PROFILES, true, profilesToInstall, null);
 
 				        if( CheckForShutdown( parent, xfrDelegates ) )
@@ -115,7 +117,7 @@ namespace Ixrerio.UI.DataTransfer
                     return false;
 
                 SysDictionary<string>  currentProfiles    = new SysDictionary<string>();
-                ReadOnlyList<string>   installedProfiles  = lists.GetItems( ListsType.Profiles );
+                string[]               installedProfiles  = lists.GetItems( ListsType.InstalledProfiles );
                 foreach( string profile in installedProfiles )
                         currentProfiles.AddIfNotExists( profile );
 
@@ -179,7 +181,7 @@ namespace Ixrerio.UI.DataTransfer
                     {
                         // Additions go to a filtered copy of the Profiles list, not to
                         // coreTables.Lists directly.
-                        ILists lists  = coreTables.Lists.ConstructFilteredCopy( ListsType.Profiles );
+                        ILists lists  = coreTables.Lists.ConstructFilteredCopy( ListsType.InstalledProfiles );
 
                         string profileCode;
                         for( int i = 0; i < profilesToProcess; i++ )
@@ -363,7 +365,7 @@ namespace Ixrerio.UI.DataTransfer
                 int numDocs;
                 // A second connection runs only when older pending data updates were queued on the
                 // server, which the first connection could not have fetched.
-                if( ! XactNetUtils.RequestOldPendingDataUpdates( xm8State, out numDocs, out reason ) )
+                if( ! VelmeRoUtils.RequestOldPendingDataUpdates( xm8State, out numDocs, out reason ) )
                     return false;
 
                 if( numDocs > 0 )
@@ -415,7 +417,7 @@ namespace Ixrerio.UI.DataTransfer
 
                 // Stored program updates are written back to the inbox so they can be accepted as
                 // smart objects without connecting.
-                List<ProgramUpdateSelectionItem> progUpdtsList = xm8State.CoreTables.ProgramUpdate.GetSelectionItems( ProgramUpdateTypeEnum.HasXtractive );
+                List<ProgramUpdateSelectionItem> progUpdtsList = xm8State.CoreTables.ProgramUpdate.GetSelectionItems( ProgramUpdateTypeEnum.Unknown );
                 // A null list means nothing is stored, which counts as success.
                 if( progUpdtsList == null )
                     return true;
@@ -461,8 +463,8 @@ namespace Ixrerio.UI.DataTransfer
             if( !xm8State.XCUserData.DontAsk )
             {
                 //  hide for NET companies
-                if( xm8State.CompanyType != CompanyTypeEnum.NET
-                    && xm8State.IsAvailable( AvailableEnum.Interface_XactNet_Options_Send_Receive_CoprightData ) )
+                if( xm8State.CompanyType != CompanyTypeEnum.XactNet
+                    && xm8State.IsAvailable( AvailableEnum.RegisterWithXactNet ) )
                 {
                     Ixrerio.UI.Global.AskRegisterView askWindow = new Ixrerio.UI.Global.AskRegisterView();
                     Ixrerio.MP.Global.Model.AskRegisterModel askRegisterModel = new Ixrerio.MP.Global.Model.AskRegisterModel( xm8State );
@@ -485,7 +487,7 @@ namespace Ixrerio.UI.DataTransfer
 		/// </summary>
 		private static bool KeepCurrentAddress( [NotNull] IXm8State xm8State, IWin32Window owner )
 		{
-			if( xm8State.CompanyType == CompanyTypeEnum.NET )
+			if( xm8State.CompanyType == CompanyTypeEnum.XactNet )
 				return false;
 
 			if (MessageBoxNew.YesNoQuestion((UIElement)null, RS.IDS_MSG_SURE_REREGISTER ) == Result.Yes)
@@ -502,13 +504,13 @@ namespace Ixrerio.UI.DataTransfer
 				    return false;
 
 				// A registration-only protocol, with inventory skipped and no upload or download.
-				ProtocolParams protocolParms = new ProtocolParams( LicenseStyleEnum.LicenseAgreement, RegisterStyleEnum.NewRegistration, InventoryStyleEnum.Skip, UploadDownloadStyleEnum.None);
+				ProtocolParams protocolParms = new ProtocolParams( LicenseStyleEnum.Install, RegisterStyleEnum.Manual, InventoryStyleEnum.Skip, UploadDownloadStyleEnum.Skip);
 				StandardClientView stdClient = new StandardClientView();
-				ConnectionParams connectionParms = new ConnectionParams( protocolParms, OutboxFlagEnum.PassInCompCustVendSmartObjects, RequestForUsersEnum.Request, SmartObjectTypeEnum.Unknown, "" );
-				StandardClientPresenter sclPres = xactNet.GetClient( ClientStyleEnum.ConnectStyle, connectionParms, connectionResults );
+				ConnectionParams connectionParms = new ConnectionParams( protocolParms, OutboxFlagEnum.IncludeSmartObjs, RequestForUsersEnum.All, SmartObjectTypeEnum.Unknown, "" );
+				StandardClientPresenter sclPres = xactNet.GetClient( ClientStyleEnum.Normal, connectionParms, connectionResults );
 				stdClient.Initialize( sclPres );
 				
-                if( xm8State.CompanyType == CompanyTypeEnum.NET )
+                if( xm8State.CompanyType == CompanyTypeEnum.XactNet )
 	                sclPres.SideWin = true;
 
 				stdClient.SetOwner( owner);
@@ -545,14 +547,14 @@ namespace Ixrerio.UI.DataTransfer
 		{
 			string		tempStr;
             
-			if( xm8State.CompanyType == CompanyTypeEnum.NET )
+			if( xm8State.CompanyType == CompanyTypeEnum.XactNet )
 			{
 			    bool    reregister;
 			    
 			    reregister = false;
 			    if( ApplicationData.IsWorkStation )
 			    {
-			        if( Paths.SoftwareCorePath.IsNotEmpty() )
+			        if( !String.IsNullOrEmpty( Paths.SoftwareCorePath ) )
 			        {
                         string  oldAddress;
 			            string  fullPath;
@@ -590,7 +592,7 @@ namespace Ixrerio.UI.DataTransfer
 
 				// A user code without XactNet privilege blocks registration. An empty user code
 				// skips this check.
-				if (!String.IsNullOrEmpty(xm8State.UserCode) && !xm8State.IsAvailable(AvailableEnum.Option_XactNet_Priv))
+				if (!String.IsNullOrEmpty(xm8State.UserCode) && !xm8State.IsAvailable(AvailableEnum.XactNetUser))
 				{
 					MessageBoxOld.Info( parent, RS.IDS_ERR_NO_XACTNET_PRIVILEGES);
 					return false;
@@ -661,8 +663,8 @@ namespace Ixrerio.UI.DataTransfer
 
 
 				XfrXactNet xactNet = new XfrXactNet( xm8State);
-				ConnectionParams connectionParms = new ConnectionParams( protocolParms, OutboxFlagEnum.PassInCompCustVendSmartObjects, RequestForUsersEnum.Request, SmartObjectTypeEnum.Unknown, "" );
-				StandardClientPresenter sclPres = xactNet.GetClient( ClientStyleEnum.ConnectStyle, connectionParms, xfrDelegates == null ? null :  xfrDelegates.ConnectionResults);
+				ConnectionParams connectionParms = new ConnectionParams( protocolParms, OutboxFlagEnum.IncludeSmartObjs, RequestForUsersEnum.All, SmartObjectTypeEnum.Unknown, "" );
+				StandardClientPresenter sclPres = xactNet.GetClient( ClientStyleEnum.Normal, connectionParms, xfrDelegates == null ? null :  xfrDelegates.ConnectionResults);
 				StandardClientView sclView = new StandardClientView();
 				sclView.Initialize( sclPres );
 				if( SmartObjectManagerBusi.ForceProfilesToUpdate )
@@ -710,8 +712,8 @@ namespace Ixrerio.UI.DataTransfer
 
         public static ProtocolParams GetProtocolParams( IXm8State xm8State )
         {
-            ProtocolParams protocolParams = new ProtocolParams( LicenseStyleEnum.LicenseAgreement, 
-                                                        RegisterStyleEnum.None, 
+            ProtocolParams protocolParams = new ProtocolParams( LicenseStyleEnum.Install, 
+                                                        RegisterStyleEnum.Skip, 
                                                         InventoryStyleEnum.MIL, 
                                                         UploadDownloadStyleEnum.Upload);
 
@@ -757,7 +759,7 @@ namespace Ixrerio.UI.DataTransfer
         {
             DialupConfigController dconfigController = new DialupConfigController(xm8State, false, false);
             dconfigController.ShowDialog(owner);
-            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.XactNetConfigClicked);
+            UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.XAConfiguration);
         }
 
         /// <summary>
@@ -969,7 +971,7 @@ namespace Ixrerio.UI.DataTransfer
 
                         int     numDocs;
                         string  reason;
-                        if( ! XactNetUtils.RequestServicePacks(xm8State, targetSPVersion, out numDocs, out reason ) )
+                        if( ! VelmeRoUtils.RequestServicePacks(xm8State, targetSPVersion, out numDocs, out reason ) )
                         {
                             MessageBoxOld.InfoNoParent( reason );
                             return false;
@@ -998,6 +1000,7 @@ namespace Ixrerio.UI.DataTransfer
         private static void LaunchSPWizard( IWin32Window owner, [NotNull] IXm8State xm8State, out bool needToConnect )
         {
             needToConnect            = false;
+#if false // SPWizardView is not built: its XAML is in no part of the tree.
             Ixrerio.MP.DataTransfer.Model.SPWizardModel wizm      = new Ixrerio.MP.DataTransfer.Model.SPWizardModel( xm8State );
 			Ixrerio.MP.Proj.Presenter.DataTransfer.SPWizardPresenter wizp = new Ixrerio.MP.Proj.Presenter.DataTransfer.SPWizardPresenter( wizm );
 			SPWizardView wizv = new SPWizardView();
@@ -1031,10 +1034,12 @@ namespace Ixrerio.UI.DataTransfer
 			    if( _size != null )
 				    patcherUIData.SetSizeAndPosition( _size.Left, _size.Top, _size.Width, _size.Height );
 			}
+#endif
         }
 
 		private static void	wizardv_Closing( object sender, CancelEventArgs e )
 		{
+#if false // SPWizardView is not built: its XAML is in no part of the tree.
 			SPWizardView  wv  = sender as SPWizardView;
 			// The handler unsubscribes itself so the static event hook does not keep the view
 			// alive or fire twice.
@@ -1042,6 +1047,7 @@ namespace Ixrerio.UI.DataTransfer
 			// A NaN Left means the window never got a position, so the previous _size is kept.
 			if( wv != null  &&  ( ! double.IsNaN(wv.Left) ) )
 				_size  = wv.GetWindowInfo().Rectangle;
+#endif
 		}
 		/// <summary>
 		/// Static, so the size is shared by every wizard opened in this process.

@@ -1,4 +1,5 @@
 using Core.Busi.XactNet;
+using Core.Busi.VelmeRo;
 using Core.Data;
 using Core.Sys;
 using Core.Busi.SmartObjects;
@@ -17,7 +18,7 @@ namespace Ixrerio.UI.DataTransfer
 	/// Adapter that runs the price-list operations synchronously on the calling thread, then
 	/// reports once through onComplete; the update callbacks are never invoked.
 	/// </summary>
-	public class XactnetClient : IXactnetClient
+	public class XactnetClient : IVelmeroClient
 	{
 		private const string ATTRIB_ALL_PROFILES = "00-All";
 
@@ -85,7 +86,7 @@ namespace Ixrerio.UI.DataTransfer
 			{
 				priceListRequest.ItemDate = plData.Date;
 			}
-			if (!priceListRequest.Create(DirectoryType.Requests, ((ICoreState)xm8State).CoreTables))
+			if (!priceListRequest.Create(DirectoryType.Outbox, ((ICoreState)xm8State).CoreTables))
 			{
 				reason = Core.Data.Res.RS.COULD_NOT_ADD_TO_TABLE;
 				return false;
@@ -236,7 +237,7 @@ namespace Ixrerio.UI.DataTransfer
 				Profile = profile + "-" + ((ICoreState)xm8State).CoreTables.ProfileMethods.GetProfileName(profile)
 			};
 			//Create request
-			if (!customPriceListRequest.Create(DirectoryType.Requests, ((ICoreState)xm8State).CoreTables))
+			if (!customPriceListRequest.Create(DirectoryType.Outbox, ((ICoreState)xm8State).CoreTables))
 			{
 				reason = Core.Data.Res.RS.COULD_NOT_ADD_TO_TABLE;
 				return false;

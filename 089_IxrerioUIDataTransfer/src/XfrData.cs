@@ -8,6 +8,7 @@ using System;
 using Core.Data.Res;
 using Ixrerio.Data.ProjDoc;
 using Core.UI.XactNet;
+using Core.UI.VelmeRo;
 using System.Windows.Forms;
 
 namespace Ixrerio.UI.DataTransfer

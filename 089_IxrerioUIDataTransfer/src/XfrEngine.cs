@@ -7,6 +7,7 @@ using Core.Sys;
 using Core.UI;
 using Core.Busi.SmartObjects;
 using Core.Busi.XactNet;
+using Core.Busi.VelmeRo;
 using Core.Interface.ITables;
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
@@ -17,8 +18,11 @@ using Ixrerio.MP.DataTransfer.Model;
 using Ixrerio.MP.DataTransfer.Presenter;
 using Ixrerio.UI.PrintLib;
 using Core.MP.XactNet.Model;
+using Core.MP.VelmeRo.Model;
 using Core.MP.XactNet.Presenter;
+using Core.MP.VelmeRo.Presenter;
 using Core.UI.XactNet;
+using Core.UI.VelmeRo;
 using XfrEngineMethods = Ixrerio.MP.DataTransfer.ViewModel.XfrEngineMethods;
 using Core.Data;
 using Core.Data.Res;
@@ -208,7 +212,7 @@ namespace Ixrerio.UI.DataTransfer
 						return false;
 					}
 
-				    if (!manager.ProcessSmartObject(so, null, null, null, prog, out newClaimNumber))
+				    if (!manager.ProcessSmartObject(so, null, null, null, prog, ref newClaimNumber))
 				    {
 				        result = false;
 				        // The first failure stops the loop; remaining price list items are neither
@@ -217,7 +221,7 @@ namespace Ixrerio.UI.DataTransfer
 				    }
 				    if (!so.Skipped)
 				    {
-				        notSkippedPLStamps.Add(so.GetPropertyValue(PropertyID.PriceListID));
+				        notSkippedPLStamps.Add(so.GetPropertyValue(PropertyID.PriceList));
 				    }
 					// The record is deleted only after successful processing, whether or not the
 					// item was skipped.
@@ -284,8 +288,8 @@ namespace Ixrerio.UI.DataTransfer
 				int i = 0;
 				foreach (var smartObject in otherObjects)
 				{
-					var policyNum = smartObject.Properties.GetValue(PropertyID.PolicyNumber);
-					var loss = smartObject.Properties.GetValue(PropertyID.Loss);
+					var policyNum = smartObject.Properties.GetValue(PropertyID.PolicyNum);
+					var loss = smartObject.Properties.GetValue(PropertyID.ClaimNum);
 					// An item is accepted if either its policy number or its loss value appears in
 					// claimNumbers. Empty values never match, so an item with both empty is left
 					// alone.
@@ -325,7 +329,7 @@ namespace Ixrerio.UI.DataTransfer
 		{
 			string newClaimNumber = string.Empty;
 			var manager = new SmartObjectManager(xm8State, prog, null, xfrDelegates);
-			return manager.ProcessSmartObject(smartObj, null, null, null, prog, out newClaimNumber);
+			return manager.ProcessSmartObject(smartObj, null, null, null, prog, ref newClaimNumber);
 		}
 
 		/// <summary>
@@ -344,16 +348,16 @@ namespace Ixrerio.UI.DataTransfer
 			bool savedValue = xm8State.InstanceSettings.CloseXactNetCommunicate;
 			try
 			{
-				var protocolParams = new ProtocolParams(LicenseStyleEnum.Any, RegisterStyleEnum.None,
-					InventoryStyleEnum.MIL, UploadDownloadStyleEnum.DownloadOnly);
+				var protocolParams = new ProtocolParams(LicenseStyleEnum.Skip, RegisterStyleEnum.Skip,
+					InventoryStyleEnum.MIL, UploadDownloadStyleEnum.Download);
 				XactNetConnect.SetInventoryFlag(ref protocolParams, xm8State);
 				xm8State.InstanceSettings.CloseXactNetCommunicate = true;
 
 				var xfrAdapter = new XfrXactNet(xm8State);
 
-				var connectionParams = new ConnectionParams(protocolParams, OutboxFlagEnum.Send | OutboxFlagEnum.Sent | OutboxFlagEnum.Received,  
-					RequestForUsersEnum.Both, SmartObjectTypeEnum.None, "");
-				var presenter = xfrAdapter.GetClient(ClientStyleEnum.Standard, connectionParams, 
+				var connectionParams = new ConnectionParams(protocolParams, OutboxFlagEnum.Default,  
+					RequestForUsersEnum.CurrentAndEmpty, (SmartObjectTypeEnum)(-1), "");
+				var presenter = xfrAdapter.GetClient(ClientStyleEnum.Normal, connectionParams, 
 					xfrDelegates == null ? null : xfrDelegates.ConnectionResults);
 				presenter.CanChangeCloseOnComplete = false;
 
@@ -364,7 +368,7 @@ namespace Ixrerio.UI.DataTransfer
 
 				// When delegates are given, an uninitiated shutdown is treated as a missing
 				// license and raised as an exception after the dialog closes.
-				if (xfrDelegates != null && xfrDelegates.ConnectionResults.ShutdownInfo.ShutdownReason == ClientShutdownReasonEnum.Uninitiated)
+				if (xfrDelegates != null && xfrDelegates.ConnectionResults.ShutdownInfo.ShutdownReason == ShutdownReason.NoLicenses)
 				{
 					throw new Exception(NO_LICENSE_MESSAGE);
 				}
@@ -418,9 +422,9 @@ namespace Ixrerio.UI.DataTransfer
 		    return false;
 		}
 
-		private XfrConfirmFlag XfrEngine_XfrConfirm([NotNull] XfrData xfrData, out ConflictSameActionForEnum sameActionFor)
+		private XfrConfirmFlag XfrEngine_XfrConfirm([NotNull] Ixrerio.Busi.DataTransfer.XfrData xfrData, out ConflictSameActionForEnum sameActionFor)
 		{
-			sameActionFor = ConflictSameActionForEnum.None;
+			sameActionFor = ConflictSameActionForEnum.ThisItemOnly;
 
 			if (_owner != null)
 			{
@@ -435,11 +439,11 @@ namespace Ixrerio.UI.DataTransfer
 			    }
 			}
 
-		    // With no owner window, a conflict is cancelled and sameActionFor stays None.
-		    return XfrConfirmFlag.ConflictCancel;
+		    // With no owner window, a conflict is cancelled and sameActionFor stays ThisItemOnly.
+		    return XfrConfirmFlag.Cancel;
 		}
 
-        internal static XfrConfirmFlag ShowConfirmDialog([CanBeNull]IWin32Window owner, [NotNull] XfrData xfrData, out ConflictSameActionForEnum sameActionFor)
+        internal static XfrConfirmFlag ShowConfirmDialog([CanBeNull]IWin32Window owner, [NotNull] Ixrerio.Busi.DataTransfer.XfrData xfrData, out ConflictSameActionForEnum sameActionFor)
         {
             return XfrEngineMethods.ShowConfirmDialog(xfrData, presenter =>
             {
@@ -468,10 +472,10 @@ namespace Ixrerio.UI.DataTransfer
 			    }
 			}
 
-		    return XfrConfirmFlag.SysCancel;
+		    return XfrConfirmFlag.Cancel;
 		}
 
-		private RenameActionEnum XfrEngine_XfrRename([NotNull] XfrData xfrData)
+		private RenameActionEnum XfrEngine_XfrRename([NotNull] Ixrerio.Busi.DataTransfer.XfrData xfrData)
 		{
 			if (_owner != null)
 			{
@@ -485,8 +489,8 @@ namespace Ixrerio.UI.DataTransfer
 			        StopUI(startTime);
 			    }
 			}
-			// With no owner window, a rename conflict defaults to Convert rather than cancel.
-			return RenameActionEnum.Convert;
+			// With no owner window, a rename conflict is skipped rather than cancelled (as 204's XfrEngineViewModel).
+			return RenameActionEnum.Skip;
 		}
 
 		private void ShowRename([NotNull] XfrRenameDialogPresenter presenter)
@@ -501,7 +505,7 @@ namespace Ixrerio.UI.DataTransfer
 		{
             // Unlike the other prompts, this one shows the dialog even when _owner is null.
             DateTime startTime = StartUI();
-		    setProfileAction = SetProfileSameActionForEnum.None;
+		    setProfileAction = SetProfileSameActionForEnum.ThisItemOnly;
 		    try
 		    {
 		        var presenter = new XfrProfilePresenter(new XfrProfileModel(targetXm8State, allowedProfiles))
@@ -527,8 +531,8 @@ namespace Ixrerio.UI.DataTransfer
 		                if (!presenter.ItemOnlyChecked)
 		                {
 		                    setProfileAction = presenter.AllItemsOfSameProfileChecked
-		                        ? SetProfileSameActionForEnum.ForAll
-		                        : SetProfileSameActionForEnum.ForProject;
+		                        ? SetProfileSameActionForEnum.ThisProfileOnly
+		                        : SetProfileSameActionForEnum.AllProfiles;
 		                }
 		                return true;
 		            }
@@ -539,8 +543,8 @@ namespace Ixrerio.UI.DataTransfer
 		        if (!presenter.ItemOnlyChecked)
 		        {
 		            setProfileAction = presenter.AllItemsOfSameProfileChecked
-		                ? SetProfileSameActionForEnum.ForAll
-		                : SetProfileSameActionForEnum.ForProject;
+		                ? SetProfileSameActionForEnum.ThisProfileOnly
+		                : SetProfileSameActionForEnum.AllProfiles;
 		        }
 		        return false;
 		    }
@@ -550,7 +554,7 @@ namespace Ixrerio.UI.DataTransfer
 		    }
 		}
 
-		private bool XfrEngine_GenericLoginForm(XfrData xfrData, IXm8State xm8State, string user, out string reason)
+		private bool XfrEngine_GenericLoginForm(Ixrerio.Busi.DataTransfer.XfrData xfrData, IXm8State xm8State, string user, out string reason)
 		{
 			reason = "";
 
@@ -578,7 +582,7 @@ namespace Ixrerio.UI.DataTransfer
 
 		                    if (!authenticated)
 		                    {
-		                        MessageBoxOld.Warning(_owner, RS.LOGIN_FAILURE + "\n\n" + reason);
+		                        MessageBoxOld.Warning(_owner, RS.LOGIN_FAILURE_STR + "\n\n" + reason);
 		                    }
 		                }
 		                else
@@ -599,10 +603,10 @@ namespace Ixrerio.UI.DataTransfer
 
 		private bool XfrEngine_GeneratePriceListAuditRpt(PriceList pl, string fileName, IXm8State xm8State)
 		{
-			return PrintServices.DisplayPLAuditReport(pl, Core.Rpt.Data.PrintFormat.XML, fileName, xm8State, _owner);
+			return PrintServices.DisplayPLAuditReport(pl, Core.Rpt.Data.PrintFormat.PDF, fileName, xm8State, _owner);
 		}
 
-		public override XfrData NewXfrData(XfrDataType dataType, IXm8State localXm8State, IXm8State sourceXm8State,
+		public override Ixrerio.Busi.DataTransfer.XfrData NewXfrData(XfrDataType dataType, IXm8State localXm8State, IXm8State sourceXm8State,
 			IXm8State targetXm8State, DynamicProgressDelegates dynamicProgressDelegates)
 		{
 			return new XfrData(dataType, localXm8State, sourceXm8State, targetXm8State, _conflictActions, dynamicProgressDelegates);

@@ -111,7 +111,7 @@ namespace Ixrerio.UI.DataTransfer
 	    private bool OnDisplayPLAuditReport(BP.PriceList pl, string fileName, IT.IXm8State xm8State)
 	    {
 	        // Passes the Win32 owner, which may be null if no window was found for Owner.
-	        return UI.PrintLib.PrintServices.DisplayPLAuditReport(pl, RD.PrintFormat.Standard, fileName, xm8State, _iWin32Owner);
+	        return UI.PrintLib.PrintServices.DisplayPLAuditReport(pl, RD.PrintFormat.PDF, fileName, xm8State, _iWin32Owner);
 	    }
 
 	    /// <summary>
@@ -179,7 +179,7 @@ namespace Ixrerio.UI.DataTransfer
 	                    {
 	                        // The failure reason is shown, but the loop then reopens the form
 	                        // rather than returning it.
-	                        MessageBoxNew.Warning(Owner, string.Concat(R.LOGIN_FAILURE, "\n\n", reason));
+	                        MessageBoxNew.Warning(Owner, string.Concat(R.LOGIN_FAILURE_STR, "\n\n", reason));
 	                    }
 	                }
 	                else

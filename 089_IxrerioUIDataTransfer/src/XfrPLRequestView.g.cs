@@ -7,14 +7,18 @@ namespace Ixrerio.UI.DataTransfer {
     using Core.MP;
     using Core.MP.Presenter;
     using Core.MP.XactNet;
+    using Core.MP.VelmeRo;
     using Core.MP.XactNet.Model;
+    using Core.MP.VelmeRo.Model;
     using Core.MP.XactNet.Presenter;
+    using Core.MP.VelmeRo.Presenter;
     using Core.Rpt.Data;
     using Core.Sys;
     using Core.UI;
     using Core.UI.Extended;
     using Core.UI.WPF;
     using Core.UI.XactNet;
+    using Core.UI.VelmeRo;
     using Core.Win32;
     using System;
     using System.CodeDom.Compiler;
@@ -112,9 +116,11 @@ namespace Ixrerio.UI.DataTransfer {
 
         private static void MakePLCatalogView([NotNull] PLCatalogSLPresenter presenter)
         {
+#if false // PLCatalogSLView is in no part of the tree.
             var view = new PLCatalogSLView();
             view.Initialize(presenter);
             view.ShowDialog();
+#endif
         }
 
         private static void MakeXaConnectView([NotNull] XAConnectPresenter connectPresenter)

@@ -3,10 +3,10 @@
 namespace Ixrerio.UI.DataTransfer {
     using Core.Rpt.Data;
     using Core.Sys;
-    using Core.Sys.XactNet;
     using Core.UI;
     using Core.UI.WPF;
     using Core.UI.XactNet;
+    using Core.UI.VelmeRo;
     using System;
     using System.CodeDom.Compiler;
     using System.ComponentModel;

@@ -2,14 +2,13 @@
 
 namespace Ixrerio.UI.DataTransfer {
     using Core.Data;
-    using Core.Data.SmartSchema;
     using Core.MP;
     using Core.Rpt.Data;
     using Core.Sys;
-    using Core.Sys.XactNet;
     using Core.UI;
     using Core.UI.WPF;
     using Core.UI.XactNet;
+    using Core.UI.VelmeRo;
     using System;
     using System.CodeDom.Compiler;
     using System.ComponentModel;
@@ -18,7 +17,6 @@ namespace Ixrerio.UI.DataTransfer {
     using System.Windows.Controls;
     using System.Windows.Media.Animation;
     using Telerik.Windows.Controls;
-    using Ixrerio.Data.Clm;
     using Ixrerio.Interface.ITables;
     using Ixrerio.MP.DataTransfer.Model;
     using Ixrerio.MP.DataTransfer.Presenter;

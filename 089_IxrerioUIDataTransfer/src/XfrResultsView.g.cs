@@ -2,7 +2,6 @@
 
 namespace Ixrerio.UI.DataTransfer {
     using Core.Data;
-    using Core.Data.SmartSchema;
     using Core.Interface.ITables;
     using Core.MP;
     using Core.Rpt.Data;

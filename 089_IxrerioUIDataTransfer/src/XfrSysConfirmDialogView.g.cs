@@ -3,7 +3,6 @@
 namespace Ixrerio.UI.DataTransfer {
     using Core.Data;
     using Core.Sys;
-    using Core.Sys.XactNet;
     using Core.UI;
     using System;
     using System.CodeDom.Compiler;

@@ -13,13 +13,17 @@ namespace Ixrerio.UI.DataTransfer
 	using Ixrerio.Busi.Transfer;
 
 	using Core.Busi.XactNet;
+	using Core.Busi.VelmeRo;
 	using Core.Busi.SmartObjects;
 	using Core.Data;
 	using Core.MP.XactNet.Model;
+	using Core.MP.VelmeRo.Model;
 	using Core.MP.XactNet.Presenter;
+	using Core.MP.VelmeRo.Presenter;
 	using Core.Data.Res;
 	using Core.UI;
 	using Core.UI.XactNet;
+	using Core.UI.VelmeRo;
 	using Core.Sys;
 	using System.Windows;
 	using System.Threading;
@@ -35,7 +39,7 @@ namespace Ixrerio.UI.DataTransfer
 
         public StandardClientPresenter GetClient(ConnectionParams connectionParams, ConnectionResults connectionResults)
         {
-            return GetClient(ClientStyleEnum.Standard, connectionParams, connectionResults);
+            return GetClient(ClientStyleEnum.Normal, connectionParams, connectionResults);
         }
 
         public StandardClientPresenter GetClient(ClientStyleEnum style, ConnectionParams connectionParams, ConnectionResults connectionResults)
@@ -151,13 +155,13 @@ namespace Ixrerio.UI.DataTransfer
                 // step; everyone else skips it and only uploads.
                 bool processOutbox = xm8State.CompanyType == CompanyTypeEnum.IndependentAdjuster && !ApplicationData.IsWorkStation;
 
-                var protocolParams = new ProtocolParams(LicenseStyleEnum.None, RegisterStyleEnum.None, processOutbox ? InventoryStyleEnum.Inventory : InventoryStyleEnum.Skip, UploadDownloadStyleEnum.UploadOnly);
+                var protocolParams = new ProtocolParams(LicenseStyleEnum.Skip, RegisterStyleEnum.Skip, processOutbox ? InventoryStyleEnum.Inventory : InventoryStyleEnum.Skip, UploadDownloadStyleEnum.Upload);
 
-                var connectionParams = new ConnectionParams(protocolParams, OutboxFlagEnum.UploadOutbox, RequestForUsersEnum.SkipRequest, Core.Interface.ITables.SmartObjectTypeEnum.AnyOrNone, "");
+                var connectionParams = new ConnectionParams(protocolParams, OutboxFlagEnum.Outbox, RequestForUsersEnum.Skip, (Core.Interface.ITables.SmartObjectTypeEnum)(-1), "");
 
                 // A silent transfer with the UI suppressed still needs the dialog shown to run; a
                 // result other than true ends processing here.
-                var clientModel = new StandardClientModel(ClientStyleEnum.SilentTransfer, connectionParams, xm8State, connectionResults)
+                var clientModel = new StandardClientModel(ClientStyleEnum.WindowsSmallMinimizedSuppressUI, connectionParams, xm8State, connectionResults)
                 {
                     SurpressUI = true
                 };
@@ -264,7 +268,7 @@ namespace Ixrerio.UI.DataTransfer
             if (buffer == null)
                 return;
 
-            using (var estData = new EstData(_xm8State))
+            var estData = new EstData(_xm8State);
             {
                 estData.Xm8State.Xm8Tables.SetProfile(eventArgs.Profile);
                 estData.AllowPre24Versions = true; //PostalMatch object may be old
@@ -395,7 +399,7 @@ namespace Ixrerio.UI.DataTransfer
                     // answers No to restarting.
                     if (MessageBoxOld.
                             YesNoQuestionNoParent(Ixrerio.Data.Res.RS.MAINWIN_SMALL_UPDATE_AVAILABLE(ApplicationData.GetProductBuildName(
-                                BuildType.Product)), defaultButton) == System.Windows.Forms.DialogResult.Yes)
+                                BuildType.Product, Core.Data.InstanceType.Unknown)), defaultButton) == System.Windows.Forms.DialogResult.Yes)
                     {
                         soResults.ConnectionResults.ShutdownInfo.ShuttingDown = true;
                     }
@@ -427,7 +431,7 @@ namespace Ixrerio.UI.DataTransfer
                         if (item.Id > largestSmallUpdate &&
                             coreTables.ProgramUpdate.Get(Core.Interface.ITables.ProgramUpdateTypeEnum.SmallUpdate,
                             item.Id,
-                            ref doc) &&
+                            out doc) &&
                             doc.AllowedOnCurrentVersion &&
                             item.Id > largestSmallUpdateId)
                         {
@@ -443,7 +447,7 @@ namespace Ixrerio.UI.DataTransfer
                         SysFile.CreateDirectoryIfNotExist(dir, false);
                         if (!largestDoc.WriteAllFiles(dir, true))
                         {
-                            Log.WriteLog(LogLevel.ERROR, string.Format("Error: could not write SmallUpdate files to '{0}'", dir));
+                            Log.WriteLog(LogLevel.Error, string.Format("Error: could not write SmallUpdate files to '{0}'", dir));
                         }
                     }
                 }

@@ -72,11 +72,10 @@ namespace Ixrerio.Data.Contact
 		// Named by 209, which no version of the enum held; added at the end, no number moved.
 		// The sign bit: FlagFunctions.IsFlagOn tests "> 0" and would read it as off; only set (in 209), never read.
 		ai						= unchecked((int)0x80000000),
-		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved. All 32 bits are taken: these carry no bit of their own (142 only passes them on, or tells the two filters apart).
+		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved. All 32 bits are taken: these carry no bit of their own (142 only passes them on).
 		Mailing = NO_FLAGS,
 		ModeLimitedAddress = NO_FLAGS,
 		EntryAtContact = NO_FLAGS,
 		FilterOnMyCO = NO_FLAGS,
-		FilterOnMyURI = SL_INSURER,
 	}
 } //namespace Ixrerio.Data.Contact

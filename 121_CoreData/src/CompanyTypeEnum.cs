@@ -112,5 +112,7 @@ namespace Core.Data
         ProOffice = 450,
         // Named by 142 (Ixrerio.MP.EWD: the LANNERA submission's company check), which no version of the enum held; added at the end, no number moved.
         SFRegional = 451,
+        // Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        IndependentAdjuster = 452,
 	}
 }

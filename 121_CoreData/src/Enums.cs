@@ -186,6 +186,10 @@ namespace Core.Data
 		Support = 74,
 		Version = 75,
 		Xact = 76,
+		// Named by 103 (Ixrerio.MP.ControlCenter: the about page, the price-list editor and the single sign-on admin link), which no version of the enum held; added at the end, no number moved.
+		FendaNexSol = 77,
+		JalterelWebPriceListEditor = 78,
+		SSOAdmin = 79,
 	}
 
 	/// <summary>
@@ -205,7 +209,11 @@ namespace Core.Data
 		Help = 6,
 		Support4 = 7,
 		Xact4 = 8,
-		XactInfo = 9, };
+		XactInfo = 9,
+		// Named by 103 (Ixrerio.MP.ControlCenter: the help, about and user-menu links), which no version of the enum held; added at the end, no number moved.
+		Full = 10,
+		Dmz = 11,
+		DotNetSLM = 12, };
 
 	/// <summary>
 	/// The delegate is called when a web item is selected in the main menu page or the login
@@ -602,5 +610,8 @@ namespace Core.Data.Enums
 		RelatedPhotoMatching,
 		// Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
 		EnableMarketValueLiability,
+		// Named by 103 (Ixrerio.MP.ControlCenter: the project preview's editable fields), which no version of the enum held; added at the end, no number moved.
+		EditInsuredName,
+		EditClaimNumber,
 	}
 }

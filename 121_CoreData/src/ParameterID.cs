@@ -58,5 +58,7 @@ namespace Core.Data
         PlData = 41,
         // Named by 041, which no version of the enum held; added at the end, no number moved.
         NoAutoUpdate = 42,
+        // Named by 103 (Ixrerio.MP.ControlCenter: the command-line document kinds the main window opens), which no version of the enum held; added at the end, no number moved.
+        AttachToFileRepo = 43,
     };
 }

@@ -282,5 +282,7 @@ namespace Core.Data
 		AcceptedPriceList = 259,
 		ChildPath = 260,
 		FromWorkstation = 261,
+		// Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		MitchellStatus = 262,
     };
 }

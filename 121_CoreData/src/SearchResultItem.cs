@@ -171,8 +171,6 @@ namespace Core.Data
             TP,
             XO,
             XPredict_Website,
-            // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
-            PriceList = priceListItem,
         }
 
         /// <summary>

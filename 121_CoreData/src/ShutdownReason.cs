@@ -21,6 +21,9 @@ namespace Core.Data
         Automatic = -1006,
         RunningDataUpdate = -1007,
         // Named by 155 (Core.App.Database), which no version of the enum held; added at the end, no number moved.
-        Failed_NoDatabase = -1008
+        Failed_NoDatabase = -1008,
+        // Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        UserCanceled = -1009,
+        ReinstallRestart = -1010
     }
 }

@@ -212,6 +212,9 @@ namespace Ixrerio.Busi.EstimateData
         QuickEntryNeedsCreation = 288230376151711744,
         UpdateGroupingTooltips = 576460752303423488,
         UpdateUnit = 1152921504606846976,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        AddNewItem = 2305843009213693952,
+        OPENCHECKEDROOMS = 4611686018427387904,
     }
 
   public delegate void EstUICommunicateEventHandler(object sender, EstUICommunicateEventArgs e);

@@ -18,7 +18,5 @@ namespace Ixrerio.Busi.EstimateData
 		Searching,
 		TransferItem,
 		XactCopy,
-		// Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
-		QUICKENTRY = QuickEntry,
 }
 }

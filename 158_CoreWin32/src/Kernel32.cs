@@ -58,5 +58,10 @@ namespace Core.Win32
 
 		[DllImport("kernel32.dll")]
 		public static extern System.IntPtr GlobalFree(System.IntPtr hMem);
+
+		// Written for the build from its caller (089's XactNetConnect: the EXPORT location in a profile's config.ini).
+		[DllImport("kernel32.dll", CharSet = CharSet.Unicode, EntryPoint = "WritePrivateProfileStringW", SetLastError = true)]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool WritePrivateProfileString(string lpAppName, string lpKeyName, string lpString, string lpFileName);
 	}
 }

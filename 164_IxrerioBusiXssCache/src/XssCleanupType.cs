@@ -13,5 +13,7 @@ namespace Ixrerio.Busi.XssCache
         RemoveLocalNoFlush = 2,
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         SendAndReceive = 3,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        All = 4,
     }
 }

@@ -16,7 +16,7 @@ namespace Ixrerio.Busi
         Canceled,
         // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
         Failed,
-        // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
-        UserCancel = Canceled,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        ownerAddressMissing = Failed + 1,
     }
 }

@@ -211,5 +211,7 @@ namespace Ixrerio.Data.ProjDoc
 		StatusInProgress = 1077,
 		// Named by 132 (Ixrerio.UI.ThirdParty), which no version of the enum held; added at the end, no number moved.
 		JobView = 1078,
+		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+		UPDATE_PROJECT = 1079,
 	}
 }

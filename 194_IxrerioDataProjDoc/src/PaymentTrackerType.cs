@@ -21,5 +21,7 @@ namespace Ixrerio.Data.ProjDoc
 		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
 		Classic = 8,
 		Estimate = 9,
+		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+		FIRST_PAYMENT = 10,
     }
 }

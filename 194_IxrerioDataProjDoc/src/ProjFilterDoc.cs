@@ -259,6 +259,11 @@ namespace Ixrerio.Data.ProjDoc
 		/// <summary/>
 		/// <review status='reviewed'/>
 		public string FilterData { get { return ReadString(ATTR_DATA); } set { Write(ATTR_DATA, value); } }
+
+		/// <summary>
+		/// The name a saved filter is listed under (the dashboard's filter chips show it).
+		/// </summary>
+		public string Name { get { return ReadString(ATTR_NAME); } set { Write(ATTR_NAME, value); } }
 		/// <summary/>
 		public string AssociatedEstimate { get { return ReadString(ATTR_ASSOCIATED_ESTIMATE); } set { Write(ATTR_ASSOCIATED_ESTIMATE, value); } }
 		/// <summary/>
@@ -734,6 +739,7 @@ namespace Ixrerio.Data.ProjDoc
 		private static readonly XMLTag ATTR_WORKORDERS			= XMLTagStrings.GetTag("work_orders");
 		private static readonly XMLTag ATTR_TYPE				= XMLTagStrings.GetTag("type");
 		private static readonly XMLTag ATTR_DATA				= XMLTagStrings.GetTag("data");
+		private static readonly XMLTag ATTR_NAME				= XMLTagStrings.GetTag("name");
 		private static readonly XMLTag ATTR_USERS				= XMLTagStrings.GetTag("users");
 		private static readonly XMLTag ATTR_PROFILES			= XMLTagStrings.GetTag("profiles");
 		private static readonly XMLTag ATTR_STATUS_NEW			= XMLTagStrings.GetTag("sts_new");

@@ -131,5 +131,19 @@ namespace Ixrerio.Data.ProjDoc
 		Unknown,
 		// Named by 103 (Ixrerio.MP.ControlCenter: filter chips that stand for no one status), which no version of the enum held; added at the end, no number moved.
 		All,
+		// Named by 103 (Ixrerio.MP.ControlCenter: the project list's status texts and actions), which this version of the enum
+		// did not hold (SupplementalInfoNeeded stands in Jalterel.Core.Project's); added at the end, no number moved.
+		SupplementalInfoNeeded,
+		ReadyToBill,
+		psMemo,
+		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+		INITIALIZED,
+		TRANSFER_PENDING,
+		CUST_APPROVED,
+		NEEDS_UPDATE,
+		READ_ONLY,
+		InspectionComplete,
+		InQualityReview,
+		QualityReviewComplete,
     }
 }

@@ -63,5 +63,11 @@ namespace Ixrerio.Data.ProjDoc
 		Repair = 42,
 		RepriceProj = 43,
 		Utilities = 44,
+		// Named by 103 (Ixrerio.MP.ControlCenter: the project list), which no version of the enum held; added at the end, no number moved.
+		Fendanex = 45,
+		ContentsRestoration = 46,
+		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+		E = 47,
+		PriceSummarization = 48,
 	}
 }

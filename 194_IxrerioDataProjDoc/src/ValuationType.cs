@@ -29,5 +29,7 @@ namespace Ixrerio.Data.ProjDoc
 		NORMAL_VALUE = 17,
 		// Named by 130, which no version of the enum held; added at the end, no number moved.
 		ENGINEERING = 18,
+		// Named by 103 (Ixrerio.MP.ControlCenter: the project preview's policy type), which no version of the enum held; added at the end, no number moved.
+		CommercialWIC = 19,
 	}
 }

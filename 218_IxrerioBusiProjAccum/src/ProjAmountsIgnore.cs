@@ -74,5 +74,8 @@ namespace Ixrerio.Busi.ProjAccum
         ProjectCostsAndDiscounts = IgnoreNone,
         DOCUMENTATION = IgnoreNone,
         GreaterThanOrEqualYear2013 = IgnoreNone,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        // Like those above it sets no bit of its own: the int has too few free bits.
+        Jalterel7Style = IgnoreNone,
     }
 }

@@ -525,7 +525,11 @@ namespace Core.Interface.ITables
         Undetermined_LimitToEstimate = 444,
         // Named by 031 (Ixrerio.App.FieldApp: the migration engine), which no version of the enum held; added at the end, no number moved.
         SmartUIComponent = 445,
-        SmartUISettingBook = 446
+        SmartUISettingBook = 446,
+        // Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
+        SmallWork = 447,
+        JobReceipt = 448,
+        SpecialDocument = 449
     }
     #endregion //ISmartObject related...
     #region ISmartUpdate related...
@@ -736,6 +740,10 @@ namespace Core.Interface.ITables
         ReposPath = 56,
         ScanUpdateMediaTypePrompt = 57,
         VoiceNoteParams = 58,
+        // Named by 103 (Ixrerio.MP.ControlCenter: the sketch view/edit preferences), which no version of the enum held; added at the end, no number moved.
+        SmartSketchOptions = 59,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        UserPreference = 60,
     }
     #endregion //IUserData related...
     #region IListsData related...
@@ -916,6 +924,8 @@ namespace Core.Interface.ITables
         PreservedFramesetMap = 94,
         ReconstructionAreaOrder = 95,
         RoofMeasurementXN = 96,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        XM8HelpFilePath = 97,
     }
     #endregion //IInstanceData
 
@@ -1026,6 +1036,8 @@ namespace Core.Interface.ITables
         AUTOFILL = 29,
         // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
         NoChoiceSupervisorLocked = 30,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        New = 31,
     }
     #endregion //Locking
 

@@ -5,8 +5,9 @@ namespace Sketch.Interface
 {
 	public interface IUIModule {
 		/// <summary>
-		/// The callback lets the workspace turn off autosave on the host.
+		/// Callers pass the document alone (058's PropertyInsightView, 042's FlooringCutsImpl) or with
+		/// the view's params (149's SketchView); the one implementation (042's WrapUIModule) takes these two.
 		/// </summary>
-		ISketchWorkspace CreateWorkspace(IDocument doc, WorkspaceCreateParams param, Action disableAutoSave);
+		ISketchWorkspace CreateWorkspace(IDocument doc, WorkspaceCreateParams param = default);
 	}
 }

@@ -296,7 +296,18 @@ namespace Telerik.Windows.Controls
 
     /// <summary>What starts editing a cell.</summary>
     [Flags]
-    public enum GridViewEditTriggers { None = 0, CurrentCellClick = 1, F2 = 2, TextInput = 4 }
+    public enum GridViewEditTriggers { None = 0, CurrentCellClick = 1, F2 = 2, TextInput = 4,
+        // Named by Ixrerio.UI.DataTransfer (089): a click on any cell.
+        CellClick = 8 }
+
+    /// <summary>A row of a Telerik items control, with its IsSelected property (089's selection grids bind it).</summary>
+    public class RadRowItem : Control
+    {
+        public static readonly DependencyProperty IsSelectedProperty =
+            DependencyProperty.Register("IsSelected", typeof(bool), typeof(RadRowItem), new PropertyMetadata(false));
+
+        public bool IsSelected { get { return (bool)GetValue(IsSelectedProperty); } set { SetValue(IsSelectedProperty, value); } }
+    }
 
     /// <summary>A cell of the grid by its item and column.</summary>
     public class GridViewCellInfo
@@ -493,6 +504,11 @@ namespace Telerik.Windows.Controls.GridView
         public double RowHeight { get; set; } = double.NaN;
         public bool AutoExpandGroups { get; set; }
         public Visibility RowIndicatorVisibility { get; set; }
+        // Named by Ixrerio.UI.DataTransfer (089): its selection grids switch these off.
+        public bool IsFilteringAllowed { get; set; } = true;
+        public bool CanUserFreezeColumns { get; set; } = true;
+        public bool CanUserResizeColumns { get; set; } = true;
+        public bool ShowSearchPanel { get; set; }
 
         /// <summary>Scrolls the item's row into view.</summary>
         public void ScrollIntoView(object item)
@@ -540,10 +556,9 @@ namespace Telerik.Windows.Controls.GridView
     }
 
     /// <summary>A row or header row of the grid: a plain Control.</summary>
-    public class GridViewRowItem : Control
+    public class GridViewRowItem : RadRowItem
     {
         public object Item { get { return DataContext; } }
-        public bool IsSelected { get; set; }
     }
 
     /// <summary>A data row of the grid.</summary>

@@ -8,7 +8,6 @@ using Core.Sys.Windows;
 using Core.UI.WPF;
 using Ixrerio.MP.DataTransfer.ViewModel.Pricelist;
 using Ixrerio.Data.Res;
-using Ixrerio.MP.DataTransfer.Pricelist;
 using static Ixrerio.MP.DataTransfer.ViewModel.Pricelist.RequestPriceListViewModel;
 
 namespace Ixrerio.UI.DataTransfer.PriceList {

@@ -3,10 +3,8 @@
 namespace Ixrerio.UI.DataTransfer.XfrSelectionViews {
     using Core.Busi;
     using Core.Data;
-    using Core.Data.SmartSchema;
     using Core.MP;
     using Core.Sys;
-    using Core.Sys.XactNet;
     using Core.UI;
     using Core.UI.WPF;
     using System;

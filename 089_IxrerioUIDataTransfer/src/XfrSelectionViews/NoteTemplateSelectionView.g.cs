@@ -2,12 +2,10 @@
 
 namespace Ixrerio.UI.DataTransfer.XfrSelectionViews {
     using Core.Data;
-    using Core.Data.SmartSchema;
     using Core.Interface.ITables;
     using Core.MP;
     using Core.Rpt.Data;
     using Core.Sys;
-    using Core.Sys.XactNet;
     using Core.UI;
     using Core.UI.Extended;
     using Core.UI.WPF;

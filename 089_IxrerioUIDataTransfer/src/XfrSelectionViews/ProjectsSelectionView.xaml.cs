@@ -3,10 +3,8 @@ using Ixrerio.MP.DataTransfer.ViewModel.DataTransferGridControllers;
 using System;
 using System.Windows;
 using System.Windows.Controls.Primitives;
-using Core.UI.IconButtons;
 using Core.Busi;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.ContextMenu;
 using Ixrerio.Data.Res;
 
 namespace Ixrerio.UI.DataTransfer.XfrSelectionViews

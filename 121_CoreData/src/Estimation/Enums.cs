@@ -698,8 +698,6 @@ namespace Core.Data.Search
 		/// Search using listable components belonging only to the contents category.
 		/// </summary>
 		ContentsOnly,
-		// Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
-		Contents = ContentsOnly,
 	}
 
 	/// <summary>

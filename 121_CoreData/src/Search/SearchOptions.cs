@@ -345,8 +345,6 @@ namespace Core.Data.Search
             // Named by 142 (Ixrerio.MP.EWD: the contents and price list searches), which no version of the enum held; added at the end, no number moved.
             All,
             AndWithSeeAlso,
-            // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
-            PRICE_RANGE = PRICE,
         }
 
         public SearchFilterType FilterType

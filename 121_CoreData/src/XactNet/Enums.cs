@@ -394,7 +394,12 @@ namespace Core.Data.XactNet
 		/// <summary>
 		/// This identifies if AltaBex needs to be installed to process the installation.
 		/// </summary>
-		AltaBex = 0x0080
+		AltaBex = 0x0080,
+		// Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
+		InstBilling = 0x0100,
+		InstDraftRecvr = 0x0200,
+		InstRpmAdmin = 0x0400,
+		AllOptions = 0x0800
 	};
 
 	/// <summary>

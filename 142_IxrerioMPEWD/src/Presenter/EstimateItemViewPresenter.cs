@@ -1126,7 +1126,7 @@ namespace Ixrerio.MP.EWD.Presenter
             {
                 Container = items,
                 Edpl = EstDataPriceList,
-                InsertSource = LinInsertSource.QUICKENTRY,
+                InsertSource = LinInsertSource.QuickEntry,
                 ParentWin = IntPtr.Zero,
                 PLinDupChk = pLinDupChk,
                 PreceedingItemID = previousId,

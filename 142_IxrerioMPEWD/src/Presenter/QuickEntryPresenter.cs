@@ -1958,7 +1958,7 @@ namespace Ixrerio.MP.EWD.Presenter {
 
 			if (transferItem.IsFromMIL || 
 				transferItem.Source == SearchResultItem.SourceEnum.PriceMedia || 
-				transferItem.Source == SearchResultItem.SourceEnum.PriceList || 
+				transferItem.Source == SearchResultItem.SourceEnum.priceListItem || 
 				transferItem.Source == SearchResultItem.SourceEnum.Custom ||
 				transferItem.Source == SearchResultItem.SourceEnum.Catalog) {
 				var viewModel = new ItemFeatureComparisonViewModel(this.EstData);

@@ -17,8 +17,6 @@ namespace Ixrerio.Busi.Collaboration {
         CarrierDoesNotExist,
         ProjectDoesNotExist,
         ReceiptAlreadyExists,
-        // Named by 142 (Ixrerio.MP.EWD) for members this enum holds under another name; added at the end as the same numbers, no number moved.
-        ImportedSuccessfully = Imported,
     }
 
     /// <summary>

@@ -18,6 +18,11 @@ namespace Ixrerio.MP.Low.Model
     /// <summary>
     /// A composite of the first two bits. Testing HasFlag with it needs both bits set.
     /// </summary>
-    SingleAndMultiAction = SingleAction | MultiAction
+    SingleAndMultiAction = SingleAction | MultiAction,
+    // Named by 103 (Ixrerio.MP.ControlCenter: the project list's action bar), which no version of the enum held; added
+    // at the end as the next free bits, no number moved.
+    Menu = 0x40,
+    Unique = 0x80,
+    PinnedAction = 0x100
   }
 }

@@ -49,6 +49,18 @@ namespace Ixrerio.Db.Windows.Tables
             }
         }
 
+        protected bool Remove(string key)
+        {
+            lock (_dbLock)
+            using (var connection = Open())
+            using (var command = connection.CreateCommand())
+            {
+                command.CommandText = $"DELETE FROM {_table} WHERE {_keyColumn} = @key";
+                command.Parameters.AddWithValue("@key", key);
+                return command.ExecuteNonQuery() == 1;
+            }
+        }
+
         public bool AddOrUpdate(string key, string value)
         {
             lock (_dbLock)

@@ -27,19 +27,19 @@ namespace Ixrerio.MP.EWD.Model.LinHelpers
 			{
 				case LinPresenters.SalvageRetention:
 					return GetSalvageRetentionPresenter(lineItemData.EstDataPriceList, transferItemDoc);
-				case LinPresenters.UnitPriceEdit:
+				case LinPresenters.UnitPrice:
 					return GetUnitPriceEditPresenter(lineItemData, transferItemDoc);
-				case LinPresenters.DepreciationEdit:
+				case LinPresenters.Depreciation:
 					return GetDepreciationEditPresenter(transferItemDoc, lineItemData);
-				case LinPresenters.AgeEdit:
+				case LinPresenters.Age:
 					return GetAgeEditPresenter(lineItemData.EstDataPriceList, transferItemDoc);
 				case LinPresenters.NotesEditor:
 					return GetNotesEditorPresenter(lineItemData, transferItemDoc, noteCollection, dispatcher);
-				case LinPresenters.UnattachedNotesEditor:
+				case LinPresenters.NotesEditorUnattached:
 					// Unattached notes pass isAttached false together with the given ID; the
 					// attached editor uses the defaults true and -1.
 					return GetNotesEditorPresenter(lineItemData, transferItemDoc, noteCollection, dispatcher, false, unattachedID);
-				case LinPresenters.PopupCalculator:
+				case LinPresenters.PopupCalculatorPresenter:
 					return GetPopupCalculatorPresenter(lineItemData.EstDataPriceList.ED, transferItemDoc);
 			}
 			return null;

@@ -291,9 +291,9 @@ namespace Ixrerio.MP.EWD.Presenter.AdminInfo
                     // When Sys_BlockInsURI is available, insurance reps are listed from contacts
                     // filtered on URI; otherwise they come from the user list.
                     var contactFlags = _model.State.IsAvailable(AvailableEnum.Sys_BlockInsURI)
-                                            ? Ixrerio.Data.Contact.ContactFlags.FilterOnMyURI
+                                            ? Ixrerio.Data.Contact.ContactFlags.SL_INSURER
                                             : Ixrerio.Data.Contact.ContactFlags.FilterOnMyCO;
-                    if (contactFlags == Ixrerio.Data.Contact.ContactFlags.FilterOnMyURI)
+                    if (contactFlags == Ixrerio.Data.Contact.ContactFlags.SL_INSURER)
                     {
                         return Core.MP.Model.SmartListModel.SmartListIDEnum.InsuranceRepContact;
                     }

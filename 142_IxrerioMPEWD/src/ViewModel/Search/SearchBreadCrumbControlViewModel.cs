@@ -356,7 +356,7 @@ namespace Ixrerio.MP.EWD.ViewModel.Search
       {
         switch (currentSearchOptions.FilterType)
         {
-          case SearchOptions.SearchFilterType.PRICE_RANGE:
+          case SearchOptions.SearchFilterType.PRICE:
             // If the mobile is on the refine for search results, include the refine information in the breadcrumbs
             // ReSharper disable CompareOfFloatsByEqualityOperator
             if (currentSearchOptions.EndPriceRange != 0)

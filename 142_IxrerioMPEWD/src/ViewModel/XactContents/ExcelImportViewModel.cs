@@ -99,7 +99,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                     else
                     {
                         // On cancel the callback still runs, with the root group and no searches.
-                        onComplete.RunAction(ImportStatus.UserCancel, ED.RootGrpID, null);
+                        onComplete.RunAction(ImportStatus.Canceled, ED.RootGrpID, null);
                     }
                 });
         }

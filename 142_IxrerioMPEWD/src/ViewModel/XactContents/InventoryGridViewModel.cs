@@ -2576,7 +2576,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents
                 }
             }
 
-            return getPresenter.GetPresenter(LinPresenters.Note, _lineItemData, trItem, _currentDispatcher, noteCollection: row.NotesCollection) as NotesEditorPresenter;
+            return getPresenter.GetPresenter(LinPresenters.NotesEditor, _lineItemData, trItem, _currentDispatcher, noteCollection: row.NotesCollection) as NotesEditorPresenter;
         }
 
         #endregion

@@ -10,7 +10,9 @@ namespace Ixrerio.MP.Low.Menu.MenuItemParams
     /// </summary>
     public class ToolsParameters
     {
-        public PresenterBase EstWriterPresenter { get; set; }
+        // Core.Sys.IPresenter: the estimate writer presenter (Ixrerio.MP.EW) derives from Core.Sys.Presenter, not from
+        // Core.Sys.Windows.PresenterBase; both implement IPresenter, and the menu items cast it back.
+        public Core.Sys.IPresenter EstWriterPresenter { get; set; }
         public Action<MenuItemBase> LaunchWorkOrder { get; set; }
         public Action<MenuItemBase> LaunchGrandTotalAdjustment { get; set; }
         public Action<MenuItemBase> LaunchReferralAssignment { get; set; }

@@ -13,7 +13,6 @@ using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using Microsoft.Win32;
 using Shared.Messages;
-using Shared.Metric;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Global.ViewModel;

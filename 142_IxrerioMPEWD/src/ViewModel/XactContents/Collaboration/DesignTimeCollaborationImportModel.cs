@@ -39,7 +39,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                         Note = "A note",
                         PTItemAct = new PTItemActDoc(),
                         ReceiptGuid = Guid.NewGuid().ToString(),
-                        Status = CollabImportStatus.ImportedSuccessfully
+                        Status = CollabImportStatus.Imported
                     });
                     items.Add(new ReceiptItem()
                     {
@@ -93,7 +93,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                 }
                 else
                 {
-                    // All five rows share the ImportedSuccessfully status, and rows 1, 3, 4 and 5
+                    // All five rows share the Imported status, and rows 1, 3, 4 and 5
                     // carry identical old and new values. Only row 2 differs, with a lower new
                     // cost of 234.43 against 234.34 and an equal quantity of 2.
                     List<CollabItem> items = new List<CollabItem>();
@@ -101,7 +101,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                     {
                         ID = 1,
                         LineNumber = 001,
-                        Status = CollabImportStatus.ImportedSuccessfully,
+                        Status = CollabImportStatus.Imported,
                         NewAgeMonths = 24,
                         NewAgeYears = 2,
                         NewCost = 456,
@@ -119,7 +119,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                     {
                         ID = 2,
                         LineNumber = 002,
-                        Status = CollabImportStatus.ImportedSuccessfully,
+                        Status = CollabImportStatus.Imported,
                         NewAgeMonths = 36,
                         NewAgeYears = 3,
                         NewCost = 234.43,
@@ -137,7 +137,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                     {
                         ID = 3,
                         LineNumber = 003,
-                        Status = CollabImportStatus.ImportedSuccessfully,
+                        Status = CollabImportStatus.Imported,
                         NewAgeMonths = 24,
                         NewAgeYears = 2,
                         NewCost = 456,
@@ -155,7 +155,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                     {
                         ID = 4,
                         LineNumber = 004,
-                        Status = CollabImportStatus.ImportedSuccessfully,
+                        Status = CollabImportStatus.Imported,
                         NewAgeMonths = 24,
                         NewAgeYears = 2,
                         NewCost = 456,
@@ -173,7 +173,7 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
                     {
                         ID = 5,
                         LineNumber = 005,
-                        Status = CollabImportStatus.ImportedSuccessfully,
+                        Status = CollabImportStatus.Imported,
                         NewAgeMonths = 24,
                         NewAgeYears = 2,
                         NewCost = 456,
