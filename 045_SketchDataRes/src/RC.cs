@@ -576,7 +576,15 @@ namespace Sketch.Data.Res
             NO_MEASUREMENT = 154,
             NO_OVERLAPPING = 155,
             NO_ROOM_INSIDE_ROOM = 156,
-            CROSSHAIR_BLACK_WHITE = 157
+            CROSSHAIR_BLACK_WHITE = 157,
+            // Named by 042 (Sketch.UI), which no version of the enum held; added at the end, no number moved.
+            // (sketchpad's cursor table: a second move key, and cursors with no .cur file here).
+            MOVING2 = 158,
+            ORIENTFIXED = 159,
+            POINT = 160,
+            ROOFLAYER = 161,
+            RESIZE_NS = 162,
+            RESIZE_WE = 163
         };
 
         /// <summary>

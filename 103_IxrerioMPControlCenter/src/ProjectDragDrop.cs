@@ -21,9 +21,10 @@ using Core.Sys.NoRes;
 using Ixrerio.Db.Windows.Records;
 using System.Collections.ObjectModel;
 using System.Windows.Input;
-using Ixrerio.Data.XactNet;
 using Jalterel.Core.Project;
 using Ixrerio.Data.Res;
+using FileFlattener = Core.Sys.Windows.FileFlattener;
+using XfrStatus = Ixrerio.Busi.DataTransfer.XfrStatus;
 
 namespace Ixrerio.MP.ControlCenter
 {
@@ -146,7 +147,7 @@ namespace Ixrerio.MP.ControlCenter
                         string projCode = row.ProjectCode;
                         // A single locked project cancels the whole drag and discards the files
                         // already exported for the earlier rows.
-                        if (_xm8State.Xm8Tables.Estimate.IsLocked(profileCode, projCode) == true)
+                        if (_xm8State.Xm8Tables.Estimate.IsLocked(profileCode, projCode, Core.Interface.ITables.LockTypeEnum.Modify) == true)
                         {
                             if (showSnackbar != null)
                             {
@@ -205,9 +206,9 @@ namespace Ixrerio.MP.ControlCenter
             }
 
             ConflictActions conflictActions = new ConflictActions();
-            XfrData data = new XfrData(XfrDataType.Estimate, _xm8State, _xm8State, null, conflictActions) { Action = XfrAction.Send, Path = path, Items = new XfrItems() };
+            XfrData data = new XfrData(XfrDataType.Project, _xm8State, _xm8State, null, conflictActions, null) { Action = XfrAction.Send, Path = path, Items = new XfrItems() };
 
-            XfrItem item = new XfrItem(XfrDataType.Estimate, profileCode, projCode, null, null, null, null, null);
+            XfrItem item = new XfrItem(XfrDataType.Project, profileCode, projCode, null);
 
             EstData estData = new EstData(data.SourceXm8State);
 
@@ -233,7 +234,7 @@ namespace Ixrerio.MP.ControlCenter
                     item.Desc = sourceEstRec.Description;
                     item.Doc = estData.EstimateDoc;
                     data.Items.Add(item);
-                    var xfrEngine = new XfrEngine(data.SourceXm8State, data.TargetXm8State, conflictActions, false);
+                    var xfrEngine = new XfrEngine(data.SourceXm8State, data.TargetXm8State, conflictActions);
 
                     var status = xfrEngine.DoTransfer(data);
 
@@ -271,7 +272,7 @@ namespace Ixrerio.MP.ControlCenter
             {
                 IEnumerable<string> files = GetDragFiles(dropFiles);
 
-                this.DropDraggedFiles(files, new List<XfrDataType> { XfrDataType.Estimate }, false, true);
+                this.DropDraggedFiles(files, new List<XfrDataType> { XfrDataType.Project }, false, true);
             }
 
             this.Refresh();
@@ -287,7 +288,7 @@ namespace Ixrerio.MP.ControlCenter
             List<XfrData> transferredData = null;
 
             var checkLicense = !_xm8State.IsAvailable(AvailableEnum.ReadOnly) &&
-                               _xm8State.IsAvailable(AvailableEnum.DataTransferAvailable);
+                               _xm8State.IsAvailable(AvailableEnum.DataTransfer);
 
             if (!checkLicense)
             {
@@ -307,16 +308,18 @@ namespace Ixrerio.MP.ControlCenter
                         XfrDataType type = XfrData.GetXfrFileNameType(file);
 
                         //file being dropped is not recognized and we don't care about it
-                        if (type == XfrDataType.Unknown)
+                        if (type == XfrDataType.None)
                         {
                             continue;
                         }
 
+#if false // No version of XfrDataType names size files, so none is ever recognised to be skipped here.
                         // Size files are ignored when estimates are being imported.
                         if (typesToTransfer.Contains(XfrDataType.Estimate) && type == XfrDataType.Size)
                         {
                             continue;
                         }
+#endif
 
                         //don't care about file being dropped
                         if (!typesToTransfer.Contains(type))
@@ -368,7 +371,7 @@ namespace Ixrerio.MP.ControlCenter
                         DataTransferOneType(type, files, sourcePath, tracker, ref step);
                         importSucceded = true;
 
-                        if (type == XfrDataType.Estimate)
+                        if (type == XfrDataType.Project)
                         {
                             reloadProjectsDirectly = true;
                         }
@@ -391,7 +394,7 @@ namespace Ixrerio.MP.ControlCenter
                     {
                         foreach (XfrItem item in transferred.Items)
                         {
-                            if (item.DataType == XfrDataType.Estimate)
+                            if (item.DataType == XfrDataType.Project)
                             {
                                 // Renamed or reassigned imports are recorded under their new
                                 // codes, falling back to the original ones.

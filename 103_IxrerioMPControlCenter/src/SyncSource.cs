@@ -8,6 +8,9 @@ namespace Ixrerio.MP.ControlCenter
         /// These follow on implicitly as 2 and 3.
         /// </summary>
         ProfileSync,
-        TableSync
+        TableSync,
+        // Named by ProjectsPresenter (syncs started in the background), which no version of the enum held; added at
+        // the end, no number moved.
+        Background
     }
 }

@@ -1,13 +1,17 @@
 using System;
 using System.Windows.Forms;
 using Core.Busi.XactNet;
+using Core.Busi.VelmeRo;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.XactNet.Model;
+using Core.MP.VelmeRo.Model;
 using Core.MP.XactNet.Presenter;
+using Core.MP.VelmeRo.Presenter;
 using Core.Sys;
 using Core.UI;
 using Core.UI.XactNet;
+using Core.UI.VelmeRo;
 using Ixrerio.App.FieldApp;
 using Ixrerio.Interface.ITables;
 using Ixrerio.UI.DataTransfer;
@@ -115,7 +119,8 @@ namespace Ixrerio.App.XNetCommunicate
 				}
 
 				// Style
-				_style = ClientStyleEnum.Import;
+				// The other XactNet version's Import style; Normal is this version's plain transfer style.
+				_style = ClientStyleEnum.Normal;
 				int styleNumeric;
 				// A missing or non-numeric style keeps Import. Any integer is cast without a range
 				// check, so it may not match a defined ClientStyleEnum value.

@@ -121,5 +121,7 @@ namespace Core.Data
         Adjuster = 467,
         // Named by 084 (ComSurrogates: the project-import surrogate), which no version of the enum held; added at the end, no number moved.
         ImportService = 468,
+        // Named by 119 (xnetcommunicate.exe), which no version of the enum held; added at the end, no number moved.
+        XNetCommunicate = 469,
     }
 }

@@ -129,5 +129,7 @@ namespace Core.Data
         XactMobile = 73,
         // Named by 029 (Ixrerio.UI.Reporting: the designer's centimetre display), which no version of the enum held; added at the end, no number moved.
         XactTool = 74,
+        // Named by 143 (Scheduler: its time pickers show a 24-hour clock for it), which no version of the enum held; added at the end, no number moved.
+        Data = 75,
     }
 }

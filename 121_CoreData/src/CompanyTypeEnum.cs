@@ -114,5 +114,8 @@ namespace Core.Data
         SFRegional = 451,
         // Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
         IndependentAdjuster = 452,
+        // Named by 143 (Scheduler: the scheduled connection's feedback and collection settings), which no version of the enum held; added at the end, no number moved.
+        CompanyExpress = 453,
+        MasterData = 454,
 	}
 }

@@ -59,5 +59,9 @@ namespace Core.Data
         // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
         Required = 1 << 29,
         eFormsReport = 1 << 30,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved. The enum
+        // has only the sign bit left, so, as LabelFilters and SLFlags do, it is a named-only flag equal to None: the
+        // pre-save date check that launches with it selects no rule (GetShouldRun reads no bit of it).
+        RunOnSave = None,
     }
 }

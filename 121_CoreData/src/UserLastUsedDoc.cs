@@ -57,6 +57,11 @@ namespace Core.Data
         private static readonly XMLTag ATTR_LOSS_RECAP_HEIGHT = Core.Sys.XMLTagStrings.GetTag("LossRecapHeight");
         private static readonly XMLTag ATTR_EXPORT_WITH_ANNOTATIONS = XMLTagStrings.GetTag("ExportWithAnnotations");
         private static readonly XMLTag ATTR_SHOW_FOLDER_TREE = XMLTagStrings.GetTag("ShowFolderTree");
+        // Named by 103 (Ixrerio.MP.ControlCenter: the project list's name column and the librarian search), which no
+        // version of the document held; attributes as their neighbours.
+        private static readonly XMLTag ATTR_PROJECT_LIST_NAME_COLUMN = XMLTagStrings.GetTag("ProjectListNameColumn");
+        private static readonly XMLTag ATTR_LIBRARIED_XA_SEARCH_IS_COLLABORATION = XMLTagStrings.GetTag("LibrariedXaSearchIsCollaboration");
+        private static readonly XMLTag ATTR_LIBRARIED_XA_SEARCH_PROFILE = XMLTagStrings.GetTag("LibrariedXaSearchProfile");
         private static readonly XMLTag ATTR_DEFAULT_TAKEN_BY = XMLTagStrings.GetTag("DefaultTakenBy");
 
         /// <summary>Last used project profile, only from the project area</summary>
@@ -82,6 +87,27 @@ namespace Core.Data
         {
             get { return ReadInt(ATTR_DASHBOARD_WINDOW_POSITION_TOP_PANEL_HEIGHT); }
             set { Write(ATTR_DASHBOARD_WINDOW_POSITION_TOP_PANEL_HEIGHT, value); }
+        }
+
+        /// <summary>Which name column the dashboard's project list shows (0, the default, is the one combined column)</summary>
+        public int ProjectListNameColumn
+        {
+            get { return ReadInt(ATTR_PROJECT_LIST_NAME_COLUMN); }
+            set { Write(ATTR_PROJECT_LIST_NAME_COLUMN, value); }
+        }
+
+        /// <summary>Whether the last librarian assignment search was for a collaboration</summary>
+        public bool LibrariedXaSearchIsCollaboration
+        {
+            get { return ReadBool(ATTR_LIBRARIED_XA_SEARCH_IS_COLLABORATION); }
+            set { Write(ATTR_LIBRARIED_XA_SEARCH_IS_COLLABORATION, value); }
+        }
+
+        /// <summary>The profile the last librarian assignment search used</summary>
+        public string LibrariedXaSearchProfile
+        {
+            get { return ReadString(ATTR_LIBRARIED_XA_SEARCH_PROFILE); }
+            set { Write(ATTR_LIBRARIED_XA_SEARCH_PROFILE, value); }
         }
 
         /// <summary>The default Jalterel interviewer</summary>

@@ -2,8 +2,10 @@
 // insert and unit-cost change), which report each line item added, with how it was added, and each automatched
 // item priced, each item once; listeners that keep productivity statistics subscribe to its events.
 // Not static: 041's estimate status bar holds one per estimate (ProductivityStatistics-typed property and parameter);
-// of the per-estimate members its callers name, Dispatcher is written (041 sets it); CreateNew, SaveStats and UnhookEvents
-// are not written yet.
+// of the per-estimate members its callers name, Dispatcher is written (041 sets it), and CreateNew, SaveStats and
+// UnhookEvents from 197's estimate writer (one per open estimate, saved on its timer, unhooked on exit). No part holds
+// a productivity store (no table, no service): the plainest thing its callers need is an instance per estimate that
+// hooks nothing, a SaveStats that reports false (nothing was saved) and an UnhookEvents with nothing to unhook.
 using System;
 
 namespace Ixrerio.Busi.EstimateData
@@ -24,6 +26,29 @@ namespace Ixrerio.Busi.EstimateData
         /// Raised for each automatched line item priced in an estimate.
         /// </summary>
         public static event Action<EstData> ItemPricedInEstimate;
+
+        /// <summary>
+        /// The per-estimate instance its writer keeps. With no store to save to, it hooks nothing (see the header).
+        /// </summary>
+        public static ProductivityStatistics CreateNew(EstData estData)
+        {
+            return new ProductivityStatistics();
+        }
+
+        /// <summary>
+        /// No productivity store is in this tree, so nothing is saved and onComplete gets false.
+        /// </summary>
+        public void SaveStats(int totalLineItems, Action<bool> onComplete)
+        {
+            onComplete?.Invoke(false);
+        }
+
+        /// <summary>
+        /// CreateNew hooks nothing, so there is nothing to unhook.
+        /// </summary>
+        public void UnhookEvents()
+        {
+        }
 
         public static void ItemAdded(EstData estData, ProductivityAddItemMethod addMethod)
         {

@@ -617,8 +617,9 @@ namespace Core.Busi.VelmeRo
         internal void GetSendObjects()
         {
             SmartObjectRecord[] recs;
+            // ConnectionParams' "no type" is (SmartObjectTypeEnum)(-1); the table's "every type" is All.
             if (!_coreState.CoreTables.SmartObject.GetSendRecords(String.Empty, 
-                                                                  ConnectionParams.SmartObjectType, 
+                                                                  (int)ConnectionParams.SmartObjectType == -1 ? SmartObjectTypeEnum.All : ConnectionParams.SmartObjectType, 
                                                                   out recs)) return;
 
             bool foundRegisterInfo = false;

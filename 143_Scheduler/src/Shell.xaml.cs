@@ -49,7 +49,7 @@ namespace Scheduler
 
             // we cannot do any updates until this call has been made
             ApplicationData.SetApplicationInfo(
-                               ApplicationEnum.Scheduler,
+                               ApplicationEnum.Timer,
                                SystemInformation.ComputerName,
                                out errMsg);
 
@@ -205,7 +205,7 @@ namespace Scheduler
 
         private static void WriteLog(string reason)
         {
-            Log.WriteLog(LogLevel.Medium, reason);
+            Log.WriteLog(LogLevel.Warning, reason);
         }
 
         private void CloseSchedule()
@@ -344,7 +344,7 @@ namespace Scheduler
             var xNetTab = FindTabByHeader(RS.XA_CONNECTION);
             // Without ClientConnect the connection tab and its tray item are removed and _cView is
             // cleared, so later checks on _cView skip it.
-            if (!xm8State.IsAvailable(AvailableEnum.ClientConnect))
+            if (!xm8State.IsAvailable(AvailableEnum.XactNet))
             {
                 if (xNetTab != null)
                     _tabs.Items.Remove(xNetTab);
@@ -365,7 +365,7 @@ namespace Scheduler
 
             #region Backup tab
             var bkTab = FindTabByHeader(RS.DATA_XFER_BACKUP);
-            if (!xm8State.IsAvailable(AvailableEnum.DataTransferUpdate))
+            if (!xm8State.IsAvailable(AvailableEnum.DataTransferBackupRestore))
             {
                 if (bkTab != null)
                     _tabs.Items.Remove(bkTab);
@@ -447,7 +447,7 @@ namespace Scheduler
             var res = MessageBoxOld.YesNoQuestion(
                 new WindowWrapper(_windowHandle), RS.SCHEDULE_DATA_INVALID);
 
-            return res == DialogResult.Yes;
+            return res == System.Windows.Forms.DialogResult.Yes;
         }
 
         private void _timer_Tick(object sender, EventArgs e)
@@ -505,7 +505,7 @@ namespace Scheduler
 
         private static void OnFendanexDotCom(object sender, EventArgs e)
         {
-            System.Diagnostics.Process.Start(Urls.GetURL(UrlEnum.Main));
+            System.Diagnostics.Process.Start(Urls.GetURL(UrlEnum.Fendanex));
         }
 
         private static void OnEServiceCenter(object sender, EventArgs e)

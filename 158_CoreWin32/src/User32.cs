@@ -22,6 +22,11 @@ namespace Core.Win32
 		[DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "SendMessageW")]
 		public static extern IntPtr SendMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
 
+		// Written for the build from its caller (143's SchedulePresenter: /kill posts the quit message to running timers).
+		[DllImport("user32.dll", CharSet = CharSet.Unicode, EntryPoint = "PostMessageW")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		public static extern bool PostMessage(IntPtr hWnd, int Msg, IntPtr wParam, IntPtr lParam);
+
 		// Written for the build from its caller (089's SmartObjectManager: a parent window for its message boxes).
 		[DllImport("user32.dll")]
 		public static extern IntPtr GetDesktopWindow();

@@ -128,5 +128,19 @@ namespace Ixrerio.Data.Res
 		public static string XACTNET_ADDRESS_NOW_REGISTERED([NotNull] object arg0) { return RC.GetStr("XACTNET_ADDRESS_NOW_REGISTERED", arg0); }
 		[NotNull]
 		public static string _0_OF_1_PROJECTS([NotNull] object arg0, [NotNull] object arg1) { return RC.GetStr("_0_OF_1_PROJECTS", arg0, arg1); }
+		[NotNull]
+		public static string CANT_FIND_PROJECT_MATCHING_SEARCH { get { return RC.GetStr("CANT_FIND_PROJECT_MATCHING_SEARCH"); } }
+		[NotNull]
+		public static string PREEXISTING_ESTIMATES_DESC([NotNull] object arg0) { return RC.GetStr("PREEXISTING_ESTIMATES_DESC", arg0); }
+		[NotNull]
+		public static string USE_DEFAULT { get { return RC.GetStr("USE_DEFAULT"); } }
+		[NotNull]
+		public static string FILTER_DELETED { get { return RC.GetStr("FILTER_DELETED"); } }
+		[NotNull]
+		public static string FILTER_SAVED { get { return RC.GetStr("FILTER_SAVED"); } }
+		[NotNull]
+		public static string PROJECT_EXPORTED([NotNull] object arg0) { return RC.GetStr("PROJECT_EXPORTED", arg0); }
+		[NotNull]
+		public static string PROJECTS_EXPORTED([NotNull] object arg0) { return RC.GetStr("PROJECTS_EXPORTED", arg0); }
 	}
 }

@@ -84,5 +84,8 @@ namespace Core.Sys
 		Centimeter = Centimeters,
 		// Named by 041, which no version of the enum held; added at the end, no number moved.
 		kFeetAndInches = 17,
+		// Named by 042 (Sketch.UI) (its roof dialogs' quarter-inch and degree spinners), which no version of the enum held; added at the end, no number moved.
+		QUARTERINCH = 18,
+		DEGREES = 19,
 	}
 }

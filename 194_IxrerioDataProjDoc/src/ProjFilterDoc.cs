@@ -264,6 +264,11 @@ namespace Ixrerio.Data.ProjDoc
 		/// The name a saved filter is listed under (the dashboard's filter chips show it).
 		/// </summary>
 		public string Name { get { return ReadString(ATTR_NAME); } set { Write(ATTR_NAME, value); } }
+
+		/// <summary>
+		/// The short description shown on a saved filter's card.
+		/// </summary>
+		public string ShortDescription { get { return ReadString(ATTR_SHORT_DESC); } set { Write(ATTR_SHORT_DESC, value); } }
 		/// <summary/>
 		public string AssociatedEstimate { get { return ReadString(ATTR_ASSOCIATED_ESTIMATE); } set { Write(ATTR_ASSOCIATED_ESTIMATE, value); } }
 		/// <summary/>
@@ -740,6 +745,7 @@ namespace Ixrerio.Data.ProjDoc
 		private static readonly XMLTag ATTR_TYPE				= XMLTagStrings.GetTag("type");
 		private static readonly XMLTag ATTR_DATA				= XMLTagStrings.GetTag("data");
 		private static readonly XMLTag ATTR_NAME				= XMLTagStrings.GetTag("name");
+		private static readonly XMLTag ATTR_SHORT_DESC			= XMLTagStrings.GetTag("shortDesc");
 		private static readonly XMLTag ATTR_USERS				= XMLTagStrings.GetTag("users");
 		private static readonly XMLTag ATTR_PROFILES			= XMLTagStrings.GetTag("profiles");
 		private static readonly XMLTag ATTR_STATUS_NEW			= XMLTagStrings.GetTag("sts_new");

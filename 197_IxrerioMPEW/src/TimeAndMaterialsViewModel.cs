@@ -51,7 +51,7 @@ namespace Ixrerio.MP.EW
 				case LabelFilters.Labor:
 					SelectedFilterAsString = RS.FILTER_LABOR;
 					break;
-				case LabelFilters.Material:
+				case LabelFilters.Materials:
 					SelectedFilterAsString = RS.FILTER_MATERIALS;
 					break;
 				case LabelFilters.Equipment:
@@ -121,7 +121,7 @@ namespace Ixrerio.MP.EW
 
 			if (filterAsString.Equals(RS.FILTER_MATERIALS))
 			{
-				_estimateItemViewPresenter.ChangeFilterTypeCommand.Execute(LabelFilters.Material);
+				_estimateItemViewPresenter.ChangeFilterTypeCommand.Execute(LabelFilters.Materials);
 				return true;
 			}
 

@@ -1404,5 +1404,8 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		megaampcodemask = 1343,
 		// Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
 		ProcessAdminSmartObjects = 1344,
+		// Named by 143 (Scheduler: the scheduled connection's feedback and collection settings), which no version of the enum held; added at the end, no number moved.
+		PndExz = 1345,
+		Collections = 1346,
 	}
 }

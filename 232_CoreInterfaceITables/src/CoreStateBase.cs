@@ -629,6 +629,12 @@ namespace Core.Interface.ITables
 			return _userState.SaveUsageCounts(out reason);
 		}
 
+		// Saves the user's last-used document (the dashboard's preferences save the project list's name column).
+		public bool SaveUserLastUsedDoc(out string reason)
+		{
+			return _userState.SaveUserLastUsedDoc(out reason);
+		}
+
 		public bool SaveInstanceSettings(out string reason)
 		{
 			return SaveInstanceSettingsDoc(out reason);

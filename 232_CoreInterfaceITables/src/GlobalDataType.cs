@@ -49,7 +49,5 @@ namespace Core.Interface.ITables
 		SignatureDocument
 		, NFIPSchedules
 		, WhatsNewFeatures
-		// Named by 103 (Ixrerio.MP.ControlCenter: the vendor defaults preferences), which no version of the enum held; added at the end, no number moved.
-		, VendorSetup
 	}
 }

@@ -228,6 +228,12 @@ namespace Core.Interface.ITables
       return CoreStateBase.SaveUsageCounts(out reason);
     }
 
+    /// <summary> Save the user's last-used document </summary>
+    public bool SaveUserLastUsedDoc(out string reason)
+    {
+      return CoreStateBase.SaveUserLastUsedDoc(out reason);
+    }
+
     /// <summary> Save InstanceSettingsDoc </summary>
     /// <param name="reason"> if can't save then reason is passed back </param>
     /// <returns> true if saved </returns>

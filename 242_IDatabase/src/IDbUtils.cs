@@ -337,6 +337,10 @@ public static string
        string s = obj as string;
        if (s != null && s.Trim().Length == 0)
           return DateTime.MinValue;
+       // The tables hand their records' XWDateTime values to date-time columns (the smart-object table's datetime).
+       XWDateTime x = obj as XWDateTime;
+       if (x != null)
+          return x.DateTime;
        return Convert.ToDateTime(obj);
         }
 

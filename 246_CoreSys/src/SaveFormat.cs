@@ -30,5 +30,7 @@ namespace Core.Sys {
         XML = 15,
         // Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
         NORMALSQLFORMAT = 16,
+        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
+        Compressed = 17,
     }
 }

@@ -515,7 +515,7 @@ public partial class StdRoof2 : Roof2
     return RoofType != RoofType.Flat && SktMath.IsFlagOn(_flags, 16u);
   }
 
-  private void SetRidgeHeight(int index, double height)
+  public void SetRidgeHeight(int index, double height)
   {
     if (index < 0 || index >= _ridgeCount)
       return;
@@ -523,7 +523,7 @@ public partial class StdRoof2 : Roof2
     SetDirty();
   }
 
-  private void AddRidge(double position)
+  public void AddRidge(double position)
   {
     InsertRidge(_ridgeCount, position);
   }
@@ -549,7 +549,7 @@ public partial class StdRoof2 : Roof2
     ++_ridgeCount;
   }
 
-  private void RemoveRidge(int index)
+  public void RemoveRidge(int index)
   {
     if (index < 0 || index >= _ridgeCount)
       return;

@@ -7,7 +7,5 @@ namespace Sketch.Interface
     {
         Expanded = 0,
         Condensed = 1,
-        // Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
-        Draw = 2,
     }
 }

@@ -73,6 +73,12 @@ namespace Sketch.Interface
         CLIENT_FEATURE_KEYIN_MEASUREMENT_CAPABLE,
         EG,
         AutoFixRoomShapes,
+        // Named by 042 (Sketch.UI), which no version of the enum held; added at the end, no number moved.
+        INCH,
+        SPEED_UP_DLG,
+        CCInsuranceB,
+        CompPriceInSketch,
+        PlotWindowUseExpandedScales,
     }
 
     /// <summary>

@@ -187,6 +187,8 @@ namespace Sketch.UI.Logic
 
         public bool ViewIs3D2D
         {
+            // Read by Sketch.UI's (042) pad to pick its engine, as the setter stores it.
+            get { return _pView.IsView3D2D; }
             set { _pView.IsView3D2D = value; }
         }
 
@@ -259,6 +261,19 @@ namespace Sketch.UI.Logic
             }
         }
 
+        /// <summary>Written from Sketch.UI's (042) bottom tool bar, which shows the levels tab in elevation form; as ViewIsPlan.</summary>
+        public bool ViewIsElevation
+        {
+            get
+            {
+                if (_pView == null)
+                {
+                    return false;
+                }
+                return _pView.Type == View.ViewType.Elevation;
+            }
+        }
+
         public bool ViewIsSuperDetail
         {
             get
@@ -277,6 +292,12 @@ namespace Sketch.UI.Logic
         public Sketch.CoreInterface.DocumentPreferences DocPrefs
         {
             get { return SktDoc.DocPrefs; }
+        }
+
+        /// <summary>Written from Sketch.UI's (042) bottom tool bar (its proposed/existing menu item); as CurrentStructureIsExisting.</summary>
+        public bool IsCurrentStructureProposed()
+        {
+            return GetCurrentStructure().StructureType == StructureType.Proposed;
         }
 
         public bool CurrentStructureIsExisting

@@ -518,6 +518,18 @@ namespace Sketch.UI.Logic
         }
 
         /// <summary>
+        /// Decides whether a message is offered at all (Sketch.UI's (042) tool bars hide what is not).
+        /// No version of this class held it; written from its callers and the helpers of this file,
+        /// as IsMessageValid: in SkyNet mode the SkyNet table, otherwise the offered-at-all rules.
+        /// </summary>
+        public bool IsMessageAvailable(MESSAGE_ID id, List<string> data = null)
+        {
+            if (SkMode == SketchMode.SKETCH_MODE_SKYNET)
+                return IsAStandardSkyNetValidAndAvailableMessage(id, false);
+            return IsValbenixItemsMessageAvailableValid(id, data);
+        }
+
+        /// <summary>
         /// returns true if any of the selections holds a vertical shape.
         /// </summary>
         private bool HasVerticalShape(IEnumerable<Selection> selections)

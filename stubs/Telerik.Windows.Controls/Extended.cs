@@ -229,6 +229,17 @@ namespace Telerik.Windows.Controls
     /// <summary>A TreeView that reports selection as a Selector does and finds items by their header path.</summary>
     public class RadTreeView : TreeView
     {
+        /// <summary>Settable, as Telerik's: setting an item (or its container) selects it (042's preference and flooring trees).</summary>
+        public new object SelectedItem
+        {
+            get { return base.SelectedItem; }
+            set
+            {
+                var container = value as TreeViewItem ?? ItemContainerGenerator.ContainerFromItem(value) as TreeViewItem;
+                if (container != null) container.IsSelected = true;
+            }
+        }
+
         public static readonly RoutedEvent SelectionChangedEvent =
             EventManager.RegisterRoutedEvent("SelectionChanged", RoutingStrategy.Bubble, typeof(SelectionChangedEventHandler), typeof(RadTreeView));
 

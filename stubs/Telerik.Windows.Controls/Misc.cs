@@ -65,6 +65,9 @@ namespace Telerik.Windows.Controls
     public class RadPane : HeaderedContentControl
     {
         public bool IsHidden { get; set; }
+        /// <summary>Whether the pane may sit in the document host (Sketch.UI's (042) sketch panes are document panes).</summary>
+        public virtual bool CanDockInDocumentHost { get { return false; } }
+        public bool CanUserClose { get; set; } = true;
         public RadPaneGroup PaneGroup { get { return Parent as RadPaneGroup; } }
 
         public void RemoveFromParent()
@@ -75,9 +78,13 @@ namespace Telerik.Windows.Controls
     }
 
     /// <summary>A group of panes: a plain TabControl.</summary>
-    public class RadPaneGroup : TabControl
+    public class RadPaneGroup : RadTabControlBase
     {
         public bool IsInToolWindow { get { return Window.GetWindow(this) is ToolWindow; } }
+        /// <summary>Adds the pane to the group (the dock position is not used by this stand-in).</summary>
+        public void AddItem(RadPane pane, Docking.DockPosition position) { Items.Add(pane); }
+        public void ShowAllPanes() { foreach (var pane in Items.OfType<RadPane>()) { pane.IsHidden = false; pane.Visibility = Visibility.Visible; } }
+        public void HideAllPanes() { foreach (var pane in Items.OfType<RadPane>()) { pane.IsHidden = true; pane.Visibility = Visibility.Collapsed; } }
         public RadSplitContainer ParentContainer { get { return Parent as RadSplitContainer; } }
     }
 
@@ -85,6 +92,19 @@ namespace Telerik.Windows.Controls
     public class RadSplitContainer : ItemsControl
     {
         public RadSplitContainer ParentContainer { get { return Parent as RadSplitContainer; } }
+        private Orientation _orientation = Orientation.Horizontal;
+        /// <summary>Lays the groups out side by side (Horizontal) or one above the other (Vertical) in a StackPanel.</summary>
+        public Orientation Orientation
+        {
+            get { return _orientation; }
+            set
+            {
+                _orientation = value;
+                var panel = new FrameworkElementFactory(typeof(StackPanel));
+                panel.SetValue(StackPanel.OrientationProperty, value);
+                ItemsPanel = new ItemsPanelTemplate(panel);
+            }
+        }
     }
 
     /// <summary>The docking control: a plain ContentControl holding split containers.</summary>
@@ -135,6 +155,9 @@ namespace Telerik.Windows.Controls.Docking
 {
     /// <summary>A floating window of the docking control.</summary>
     public class ToolWindow : WindowBase { }
+
+    /// <summary>Where a pane is docked.</summary>
+    public enum DockPosition { Center, Left, Top, Right, Bottom }
 }
 
 namespace Telerik.Windows.Controls.Animation

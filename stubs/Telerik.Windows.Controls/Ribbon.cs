@@ -9,20 +9,78 @@ using System.Windows.Media;
 namespace Telerik.Windows.Controls
 {
     /// <summary>A ribbon button: a RadButton.</summary>
-    public class RadRibbonButton : RadButton { }
+    public class RadRibbonButton : RadButton
+    {
+        public ImageSource SmallImage { get; set; }
+        public string Text { get { return Content as string; } set { Content = value; } }
+        public RibbonView.ButtonSize Size { get; set; }
+    }
 
     /// <summary>A ribbon toggle button: a RadToggleButton.</summary>
     public class RadRibbonToggleButton : RadToggleButton { }
 
     /// <summary>A ribbon drop-down button: a RadDropDownButton.</summary>
-    public class RadRibbonDropDownButton : RadDropDownButton { }
+    public class RadRibbonDropDownButton : RadDropDownButton
+    {
+        public ImageSource SmallImage { get; set; }
+        public string Text { get { return Content as string; } set { Content = value; } }
+        public RibbonView.ButtonSize Size { get; set; }
+    }
 
     /// <summary>A ribbon split button: a RadSplitButton.</summary>
-    public class RadRibbonSplitButton : RadSplitButton { }
+    public class RadRibbonSplitButton : RadSplitButton
+    {
+        public ImageSource SmallImage { get; set; }
+        public string Text { get { return Content as string; } set { Content = value; } }
+        public RibbonView.ButtonSize Size { get; set; }
+    }
+
+    /// <summary>A colour drop-down: a WPF ListBox of colours; choosing one sets SelectedColor and raises SelectedColorChanged.</summary>
+    public class RadColorSelector : ListBox
+    {
+        public Color SelectedColor { get; set; }
+        public event EventHandler SelectedColorChanged;
+        public string NoColorText { get; set; }
+        public string MainPaletteHeaderText { get; set; }
+        public string RecentColorsHeaderText { get; set; }
+        public string StandardPaletteHeaderText { get; set; }
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (SelectedItem is Color)
+            {
+                SelectedColor = (Color)SelectedItem;
+                SelectedColorChanged?.Invoke(this, EventArgs.Empty);
+            }
+        }
+    }
 
     /// <summary>A document pane of the docking control: a RadPane.</summary>
-    public class RadDocumentPane : RadPane { }
+    public class RadDocumentPane : RadPane
+    {
+        public override bool CanDockInDocumentHost { get { return true; } }
+        /// <summary>Whether the pane shows its header: the header is dropped while Collapsed.</summary>
+        public Visibility PaneHeaderVisibility { get; set; } = Visibility.Visible;
+    }
+
+    /// <summary>The tab control base: a TabControl that raises SelectionChangedEvent (a plain routed event) on selection changes.</summary>
+    public class RadTabControlBase : TabControl
+    {
+        public static new readonly RoutedEvent SelectionChangedEvent =
+            EventManager.RegisterRoutedEvent("RadSelectionChanged", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(RadTabControlBase));
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            RaiseEvent(new RoutedEventArgs(SelectionChangedEvent, this));
+        }
+    }
 
     /// <summary>A list box: the plain WPF ListBox.</summary>
     public class RadListBox : ListBox { }
+}
+
+namespace Telerik.Windows.Controls.RibbonView
+{
+    /// <summary>The sizes a ribbon button can take (042's tool bar sets Medium).</summary>
+    public enum ButtonSize { Small, Medium, Large }
 }

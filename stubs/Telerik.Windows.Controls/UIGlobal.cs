@@ -18,6 +18,11 @@ namespace Telerik.Windows.Controls
     {
         public object Content { get; set; }
         public ContentControl Owner { get; set; }
+        public object Header { get; set; }
+        public object OkButtonContent { get; set; }
+        public object CancelButtonContent { get; set; }
+        /// <summary>Called when a Confirm window closes; its DialogResult is true for OK.</summary>
+        public System.EventHandler<WindowClosedEventArgs> Closed { get; set; }
     }
 
     /// <summary>One property the grid edits: the name it shows and the binding to the edited object's member.</summary>

@@ -1,6 +1,7 @@
 // Stand-in for WPF's PresentationCore, which Mono lacks: only the types that the fields of the presenters under
-// test and of AppDatabase name, with WPF's values, so that those classes load under Mono (copied beside the tests,
-// backup.exe and ComSurrogates). Nothing here draws; the build compiles against the real reference assemblies.
+// test and of AppDatabase name (and the brushes the scheduler's presenter sets), with WPF's values, so that those
+// classes load under Mono (copied beside the tests, backup.exe and ComSurrogates). Nothing here draws; the build
+// compiles against the real reference assemblies.
 using System.Reflection;
 
 [assembly: AssemblyVersion("4.0.0.0")]
@@ -21,5 +22,25 @@ namespace System.Windows.Media
     // with it the class loads under Mono.
     public abstract class Visual
     {
+    }
+
+    // The colours that Scheduler's SchedulePresenter keeps for its fields (red for a missing value, light steel blue
+    // for a set one): with them the presenter loads and sets them under Mono. WPF's ARGB values.
+    public abstract class Brush
+    {
+    }
+
+    public sealed class SolidColorBrush : Brush
+    {
+        public SolidColorBrush(uint argb) { Argb = argb; }
+
+        public uint Argb { get; private set; }
+    }
+
+    public sealed class Brushes
+    {
+        public static SolidColorBrush Red { get { return new SolidColorBrush(0xFFFF0000); } }
+
+        public static SolidColorBrush LightSteelBlue { get { return new SolidColorBrush(0xFFB0C4DE); } }
     }
 }

@@ -20,7 +20,7 @@ namespace Ixrerio.MP.ControlCenter.Menu
         private LocalProjectsPresenter _presenter;
 
         public LocalProjectsMenu([NotNull]MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
-            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.InitOnOpen, ImageKey, true)
+            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.OnActivated, ImageKey, true)
         {
         }
 

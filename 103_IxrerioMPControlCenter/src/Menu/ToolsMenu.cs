@@ -18,8 +18,8 @@ namespace Ixrerio.MP.ControlCenter.Menu
         private ToolsPresenter _presenter;
 
         public ToolsMenu(MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
-            : base(parent: parent, posId: id, automationId: AutomationId, resourceKey: ResourceKey,
-                   xm8State: xm8State, miType: MenuItemInitType.InitOnSelect, image: ImageKey, showTitle: true)
+            : base(parent: parent, id: id, automationId: AutomationId, resourceKey: ResourceKey,
+                   xm8State: xm8State, initType: MenuItemInitType.OnSelect, imageSource: ImageKey)
         {
         }
 

@@ -9,6 +9,8 @@ using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Jalterel.Core.Pricelist;
 using Ixrerio.Busi.Windows;
+using BuildProductEnum = Core.Data.BuildProductEnum;
+using Urls = Core.Busi.Urls;
 namespace Ixrerio.MP.ControlCenter.Model
 {
     /// <summary>
@@ -38,10 +40,10 @@ namespace Ixrerio.MP.ControlCenter.Model
 
             // The licenses and patents section is shown only in the Desktop application; elsewhere
             // it keeps its default of false.
-            if (ApplicationData.Application == ApplicationEnum.Desktop)
+            if (ApplicationData.Application == ApplicationEnum.Jalterel)
                 this.ShowLicensesAndPatents = true;
 
-            this.ShowProductKey = coreState.IsAvailable(Jalterel.Core.Project.AvailableEnum.ShowProductKeyInAbout);
+            this.ShowProductKey = coreState.IsAvailable(AvailableEnum.ShowProductKeyInAbout);
 
             this.XactNetAddress = xactNetAddress;
             this.CopyrightText = RS.COPYRIGHT_FOR_ABOUT(BuildNo.ResourceBuildInfo.CopyrightYears);
@@ -50,12 +52,12 @@ namespace Ixrerio.MP.ControlCenter.Model
             // dialog first displays.
             Urls.GetUrlAsync(UrlEnum.FendaNexSol, UrlPrefixEnum.None, coreState, url => this.FendanexURL = url);
 
-            this.Version = ProfileVersionData.GetNewFullVersionText(coreState);
+            this.Version = ProfileVersionData.GetNewFullVersionText(coreState, true);
             this.FrameworkVersion = NetFrameworkVersion.FrameworkVersion();
 
             // The UK build uses a five-line address; the other builds use three lines and leave
             // lines four and five empty.
-            if (BuildType.Product == BuildProductEnum.XMUK)
+            if (BuildType.Product == BuildProductEnum.IXRERIO_UK)
             {
                 this.FendanexAddr1 = "2nd Floor, Example House";
                 this.FendanexAddr2 = "10 Sample Street";

@@ -105,7 +105,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 _checkboxText = value;
                 // The checkbox label can change after the row is shown, so the grid is notified
                 // when it does.
-                OnChange();
+                OnChange(nameof(CheckboxText));
             }
         }
         private string _checkboxText = "";

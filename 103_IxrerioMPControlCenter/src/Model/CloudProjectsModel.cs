@@ -27,7 +27,7 @@ namespace Ixrerio.MP.ControlCenter.Model
 
         public int TotalRows { get; set; }
 
-        private ProjectFilterModel _projectFilterModel;
+        private Shared.Models.ProjectFilterModel _projectFilterModel;
         private readonly SynchronizationContext _uiContext;
         /// <summary>
         /// Static, so one download runs at a time across all instances; overlapping requests are
@@ -35,7 +35,7 @@ namespace Ixrerio.MP.ControlCenter.Model
         /// </summary>
         private static SemaphoreSlim _downloadSemaphore = new SemaphoreSlim(1, 1);
 
-        private ProjectFilterModel ProjectFilterModel => _projectFilterModel ?? (_projectFilterModel = new ProjectFilterModel(Shared.Data.ProjectFilterType.Cloud));
+        private Shared.Models.ProjectFilterModel ProjectFilterModel => _projectFilterModel ?? (_projectFilterModel = new Shared.Models.ProjectFilterModel(Shared.Data.ProjectFilterType.Server));
 
         public override Ixrerio.Data.ProjDoc.ProjFilterDoc CurrentFilter
         {
@@ -146,10 +146,10 @@ namespace Ixrerio.MP.ControlCenter.Model
                 queryParams.MaxRows = clear ? rows : PageSize;
                 queryParams.SearchString = CurrentFilter != null ? CurrentFilter.FilterData : "";
                 ProjectsOnCloud.ProjFilter = CurrentFilter;
-                ProjectSortCriteria sort = new ProjectSortCriteria
+                CloudProjectSortCriteria sort = new CloudProjectSortCriteria
                 {
                     ProjectFieldToSortOn = OrderBy,
-                    Direction = SortAscending ? SortDirection.Asc : SortDirection.Desc
+                    Direction = SortAscending ? SortDirection.Ascending : SortDirection.Descending
                 };
                 ProjectsOnCloud.SortCriteria = sort;
 

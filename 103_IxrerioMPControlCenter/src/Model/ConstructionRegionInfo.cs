@@ -20,7 +20,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                  if (Equals(_desc, value))
                     return;
                 _desc = value;
-                OnChange();
+                OnChange(nameof(Desc));
             }
         }
 
@@ -32,7 +32,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 if (Equals(_name, value))
                     return;
                 _name = value;
-                OnChange();
+                OnChange(nameof(Name));
             }
         }
 
@@ -44,7 +44,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 if (Equals(_transName, value))
                     return;
                 _transName = value;
-                OnChange();
+                OnChange(nameof(TransName));
             }
         }
 

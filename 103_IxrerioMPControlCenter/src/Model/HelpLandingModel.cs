@@ -1,7 +1,6 @@
 using Core.Busi;
 using Core.Data;
 using Shared.Networking.Api;
-using Shared.Networking.Api.SupportPhoneSettings;
 using Shared.Networking.Errors;
 using System;
 using System.Collections.Generic;
@@ -11,16 +10,13 @@ using System.Linq;
 using System.Threading.Tasks;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Presenter;
-using Ixrerio.MP.ControlCenter.View;
 using Ixrerio.MP.Low;
-using Ixrerio.MP.Low.Paths;
-using Ixrerio.MP.Low.XN;
-using XN5.Exceptions;
 using Core.Sys;
 using Core.Sys.Zip;
 using Core.Sys.NoRes;
 using Core.Sys.XactDocs;
 using Core.Interface.ITables;
+using Urls = Core.Busi.Urls;
 
 namespace Ixrerio.MP.ControlCenter.Model
 {
@@ -65,7 +61,7 @@ namespace Ixrerio.MP.ControlCenter.Model
         /// </summary>
         private void SetDefaultUrls()
         {
-            Urls.GetUrlAsync(UrlEnum.EServiceCenterHomePage, UrlPrefixEnum.Full, HelpXm8State,
+            Urls.GetUrlAsync(UrlEnum.EService, UrlPrefixEnum.Full, HelpXm8State,
                 url =>
                 {
                     DefaultEServiceCenterUrl = url;
@@ -270,7 +266,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 IniFileRecord.GetSerialNumber(HelpXm8State.CoreTables, out string serialNumber, out _, out _);
 
                 content.Add(@"Keycode: " + IniFileRecord.GetCDKey(HelpXm8State.CoreTables));
-                content.Add(@"Version: " + ProfileVersionData.GetNewFullVersionText(HelpXm8State));
+                content.Add(@"Version: " + ProfileVersionData.GetNewFullVersionText(HelpXm8State, true));
                 content.Add(@"Serial Number: " + serialNumber);
                 content.Add(@"XactNet Address: " + GetXactNetAddress(HelpXm8State));
                 content.Add(@"Suite Data Path: " + Paths.DataPath);

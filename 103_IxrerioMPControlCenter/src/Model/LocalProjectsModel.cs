@@ -5,22 +5,14 @@ using Shared.Networking.Api;
 using Shared.Models;
 using Shared.Project;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.ProjectLoad;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.ControlCenter.Menu;
-using Ixrerio.MP.Low.XactNet;
 using Ixrerio.MP.XactNet;
-using Ixrerio.Sketch.XactNet;
-using XN5.Model;
-using XN5.Model.Command;
-using XN5.Model.State;
-using Logger = Core.Sys.XactDocs.Logger;
 using Core.Sys.XactDocs;
 using Core.Sys.NoRes;
 using Ixrerio.Data.ProjDoc;
 using Core.Data;
-using Shared.Project.Sync.Commands;
 using Ixrerio.Data;
 using Ixrerio.Busi;
 
@@ -41,14 +33,18 @@ namespace Ixrerio.MP.ControlCenter.Model
         {
             // The incoming estimate is loaded against the state for the message's instance and
             // user, not this model's own state.
-            EstData newEstData = new EstData(message.InstanceId.GetXm8State(message.UserCode));
-            newEstData.EstimateDoc.Load(message.NewEstimateData);
+            // No part holds a state lookup by instance and user (GetXm8State), so the incoming estimate is loaded
+            // against this model's state.
+            EstData newEstData = new EstData(this.Xm8State);
+            newEstData.EstimateDoc.Load(message.NewEstimateData, null);
             // If an estimate with the new project code already exists locally, it is first
             // duplicated under a free name so the update does not overwrite it.
-            if (message.InstanceId.GetEstTable(message.UserCode).Get(null, newEstData.Estimate.Info.ProjCode, out var originalEstimateSelectionItem))
+            var originalEstimateSelectionItem = this.Xm8State.Xm8Tables.Estimate.GetSelectionItems(null, newEstData.EstimateDoc.Info.ProjCode)?
+                .FirstOrDefault(item => item.Name == newEstData.EstimateDoc.Info.ProjCode);
+            if (originalEstimateSelectionItem != null)
             {
                 var originalProfile = originalEstimateSelectionItem.Profile;
-                var originalProjectCode = newEstData.Estimate.Info.ProjCode;
+                var originalProjectCode = newEstData.EstimateDoc.Info.ProjCode;
                 // Returns false when no free estimate name can be found; the duplication is then
                 // skipped, but the update below still runs.
                 if (EstData.FindEstName(originalProfile, originalProjectCode, this.Xm8State, false, out var newEstimateCode, out _))
@@ -59,25 +55,30 @@ namespace Ixrerio.MP.ControlCenter.Model
             }
             var model = new SaveAsNewModel()
             {
-                DeleteEstimateHandler = (projectCode, profileCode) => this.Xm8State.Xm8Tables.Estimate.Delete(profileCode, projectCode)
+                // The model built here names the original estimate by its key; it is deleted by its code.
+                DeleteEstimateHandler = estKey => this.Xm8State.Xm8Tables.Estimate.Delete(message.OriginalProfileCode, message.OriginalProjectCode)
             };
-            model.UpdateNewProject(message.OriginalProjectCode, message.OriginalProfileCode, message.NewEstimateData, message.InstanceId);
+            model.UpdateNewProject(new EstimateKeyPlus(message.InstanceId ?? this.Xm8State.Instance, message.OriginalProfileCode, message.OriginalProjectCode, newEstData.EstimateDoc.Info.ProjectGUID), message.NewEstimateData, message.InstanceId);
         }
         public void HandleProjectUpdatedWithNewGuidMessage(ProjectUpdatedWithNewGuidMessage message)
         {
-            EstData newEstData = new EstData(message.InstanceId.GetXm8State(message.UserCode));
-            newEstData.EstimateDoc.Load(message.NewEstimateData);
+            EstData newEstData = new EstData(this.Xm8State);
+            newEstData.EstimateDoc.Load(message.NewEstimateData, null);
             var model = new SaveAsNewModel()
             {
-                DeleteEstimateHandler = (projectCode, profileCode) => this.Xm8State.Xm8Tables.Estimate.Delete(profileCode, projectCode)
+                // The model built here names the original estimate by its key; it is deleted by its code.
+                DeleteEstimateHandler = estKey => this.Xm8State.Xm8Tables.Estimate.Delete(message.OriginalProfileCode, message.OriginalProjectCode)
             };
-            model.UpdateNewProject(message.OriginalProjectCode, message.OriginalProfileCode, message.NewEstimateData, message.InstanceId);
+            model.UpdateNewProject(new EstimateKeyPlus(message.InstanceId ?? this.Xm8State.Instance, message.OriginalProfileCode, message.OriginalProjectCode, message.OriginalProjectGuid), message.NewEstimateData, message.InstanceId);
             //After successfully calling save as new and saving the project in Ixrerio, copy the XSS cache to the new directory.
             CopyXssCacheForProjectUpdatedWithNewGuid(newEstData, message.OriginalProjectGuid, message.OriginalProfileCode, newEstData.EstimateDoc.Info.ProjectGUID, newEstData.EstimateDoc.Info.ProfileCode);
         }
 
         private void CopyXssCacheForProjectUpdatedWithNewGuid(EstData newEstData, string oldProjectGuid, string oldProjectProfileCode, string newProjectGuid, string newProjectProfileCode)
         {
+            // No version of Paths finds a project's XSS cache folder by its GUID (TryGetXssFolderPath): the cache here is
+            // kept by XssCacheBase, so there is no per-project folder to carry over.
+#if false
             // With no cache folder for the old GUID, there is nothing to carry over.
             if (!Paths.TryGetXssFolderPath(oldProjectGuid, oldProjectProfileCode, out string oldXssCachePath))
             {
@@ -119,6 +120,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                     Log.WriteLog($"Failed to copy XSS files from:{currentFilePath} to:{destinationFilePath} Exception: {ex.Message}", LogLevel.Warning);
                 }
             }
+#endif
         }
     }
 }

@@ -11,6 +11,10 @@ using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Proj.Model.App;
 using ApplicationData = Core.Data.ApplicationData;
+using NotNullAttribute = Core.Sys.NoRes.NotNullAttribute;
+using CanBeNullAttribute = Core.Sys.NoRes.CanBeNullAttribute;
+using AvailableEnum = Core.Interface.ITables.AvailableEnum;
+using XactDoc = Core.Sys.XactDoc;
 
 public partial class MainJalterelWindowModel : IModel
 {
@@ -36,10 +40,12 @@ public partial class MainJalterelWindowModel : IModel
         // Xm8State to resolve.
         _jalterelModel = new JalterelModel(Xm8State, UiDoc);
 
-        if (Xm8State.IsAvailable(AvailableEnum.RecycleBin))
+#if false // CleanRecycleBinThreadMethod binds nowhere, and the built recycle bin (242's IRecycleBin, 235's RecycleBin) has no cleaning (as 041's JalterelWindowModel).
+        if (Xm8State.IsAvailable(AvailableEnum.ProjectRecycleBin))
         {
             CleanRecycleBin();
         }
+#endif
     }
 
     internal bool ExternalCommand { get; set; }
@@ -65,7 +71,7 @@ public partial class MainJalterelWindowModel : IModel
 
             // Defaults are applied only when no stored UI record is found; a found record is
             // cloned in by reference.
-            if (Xm8State.CoreTables.UserData.Get(Xm8State.UserCode, UserDataType.UI, out XactDoc uiDoc))
+            if (Xm8State.CoreTables.UserData.Get(Xm8State.UserCode, UserDataType.JalterelUIDoc, out XactDoc uiDoc))
             {
                 if (uiDoc is not null)
                 {
@@ -84,7 +90,9 @@ public partial class MainJalterelWindowModel : IModel
 
     internal JalterelModel JalterelModel => _jalterelModel;
 
+#if false // No caller reads it, and no version of JalterelModel holds SwitchAndSyncInstanceUponRetry.
     public int SwitchAndSyncInstanceUponRetry => JalterelModel.SwitchAndSyncInstanceUponRetry;
+#endif
 
     public Result DialogResult { get; internal set; } = Result.Cancel;
 
@@ -112,7 +120,7 @@ public partial class MainJalterelWindowModel : IModel
 
     private static string GetCcTitle(string user, string xactNetAddress)
     {
-        var title = ApplicationData.GetProductForDisplay();
+        var title = ApplicationData.GetProductForDisplay(false);
 
         // For example, user "U1" and address "A" give "<product> - [U1] - A"; with no address,
         // "<product> - [U1]".
@@ -147,7 +155,7 @@ public partial class MainJalterelWindowModel : IModel
         foreach (var pair in XwCommandLine.Parameters)
         {
             var id = pair.Key;
-            if (id == ParameterID.Estimate || id == ParameterID.PriceList || id == ParameterID.AttachToFileRepo)
+            if (id == ParameterID.EstimateData || id == ParameterID.PlData || id == ParameterID.AttachToFileRepo)
             {
                 var value = XwCommandLine.IDToString(pair.Key);
 
@@ -179,6 +187,7 @@ public partial class MainJalterelWindowModel : IModel
         return false;
     }
 
+#if false // see the constructor
     private void CleanRecycleBin()
     {
         var thread = CoreThread.Create("Fendanex Recycle Bin", CleanRecycleBinThreadMethod);
@@ -188,4 +197,5 @@ public partial class MainJalterelWindowModel : IModel
 
         thread.Start();
     }
+#endif
 }

@@ -12,6 +12,7 @@ using Google.Maps.StreetView;
 using Jalterel.Core.Project.Extensions.Contact;
 using Ixrerio.Db.Windows.Records;
 using Ixrerio.Db.Windows.Tables;
+using RelayCommand = Core.Sys.Windows.RelayCommand;
 
 public class PreviewMappingData : NotifyingData
 {

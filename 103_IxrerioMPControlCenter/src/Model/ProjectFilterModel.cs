@@ -8,7 +8,6 @@ using Core.Busi;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.PCL;
 using Core.Sys.Windows;
 
 using Shared.Logging;
@@ -269,7 +268,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 // named after the doc.
                 _currentRecord = new UserDataRecord(
                     new UserData2SelectionItem(
-                        new UserDataKey(0, Xm8State.UserXid, string.Empty, UserDataType.PROJECT_FILTER,
+                        new UserDataKey(0, Xm8State.UserXid, string.Empty, UserDataType.ProjectFilter,
                                         filter.Name),
                         string.Empty),
                     filter);
@@ -440,11 +439,11 @@ namespace Ixrerio.MP.ControlCenter.Model
             ProjectTypeSelectedItems = new ObservableCollection<FilterChipItem>();
 
             // Estimates are always offered. The other types depend on licensed features.
-            CreateProjectTypeChip(ProjectType.Estimate, filter.Estimates, true);
+            CreateProjectTypeChip(ProjectType.Standard, filter.Estimates, true);
             CreateChip(Assignment, RS.ASSIGNMENTS, "_asgn", filter.Assignments,
                        ProjectTypeSearchItems, ProjectTypeSelectedItems);
-            CreateProjectTypeChip(ProjectType.Valuation, filter.Valuations, IsAvail(AvailableEnum.VALUATIONS));
-            CreateProjectTypeChip(ProjectType.Valuation360, filter.Valuations360, IsAvail(AvailableEnum.WS_360_VALUATION));
+            CreateProjectTypeChip(ProjectType.Valuation, filter.Valuations, IsAvail(AvailableEnum.ValuationModules));
+            CreateProjectTypeChip(ProjectType.Valuation360, filter.Valuations360, IsAvail(AvailableEnum.Valuation360));
             CreateProjectTypeChip(ProjectType.FemaFlood, filter.FemaFloods, IsAvail(AvailableEnum.FEMA_PROJECTS));
 
             // Only the available types get chips. A full selection is collapsed to empty, the same
@@ -669,7 +668,7 @@ namespace Ixrerio.MP.ControlCenter.Model
             //
             // Setup the project type selections.
             //
-            doc.Estimates = TypeSelected(ProjectType.Estimate);
+            doc.Estimates = TypeSelected(ProjectType.Standard);
             // Assignments are matched by the string chip value, because they have no ProjectType
             // of their own.
             doc.Assignments = ProjectTypeSelectedItems.Any(item => Assignment.Equals(item.Value));

@@ -16,6 +16,9 @@ using Jalterel.Core.Calculations;
 
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
+using Formats = Core.Sys.Windows.Formats;
+using SysMath = Jalterel.Core.Calculations.SysMath;
+using LCMChoice = Ixrerio.Data.LCMChoice;
 
 namespace Ixrerio.MP.ControlCenter.Model
 {
@@ -411,20 +414,20 @@ namespace Ixrerio.MP.ControlCenter.Model
 			{
 				case ProjectType.Unknown:
 					return RS.PROJECT_TYPE_UNKNOWN;
-				case ProjectType.Estimate:
+				case ProjectType.Standard:
 					return Jalterel.Core.ResourceStrings.Data.RS.ESTIMATE;
-				case ProjectType.Dwelling:
+				case ProjectType.Valuation:
 					// Dwelling projects show the specific valuation kind when one is given. A
 					// ValuationType outside the mapped kinds gives an empty string, not the
 					// generic valuation label.
 					return valType == null ? RS.PROJECT_TYPE_VALUATION : ConvertValTypeToString(valType.Value);
-				case ProjectType.Workorder:
+				case ProjectType.WorkOrder:
 					return RS.PROJECT_TYPE_WORK_ORDER;
 				case ProjectType.XactInfo:
 					return RS.PROJECT_TYPE_XACT_INFO;
-				case ProjectType.Pricelist:
+				case ProjectType.PricingTask:
 					return RS.PROJECT_TYPE_PRICING_TASK;
-				case ProjectType.ValEst:
+				case ProjectType.Valuation360:
 					return RS.PROJECT_TYPE_VALUATION_360;
 				case ProjectType.FemaFlood:
 					return RS.FEMA_FLOOD;
@@ -441,9 +444,9 @@ namespace Ixrerio.MP.ControlCenter.Model
 					return RS.XV_AGRICULTURAL;
 				case ValuationType.Commercial:
 					return RS.XV_COMMERCIAL;
-				case ValuationType.Condo_AsBuilt:
+				case ValuationType.CondoAsBuilt:
 					return RS.XV_CONDOASBUILT;
-				case ValuationType.Condo_BareWall:
+				case ValuationType.CondoBareWallsIn:
 					return RS.XV_CONDOBAREWALL;
 				case ValuationType.ManufacturedHome:
 					return RS.XV_MANUFACTUREDHOME;
@@ -620,7 +623,7 @@ namespace Ixrerio.MP.ControlCenter.Model
 			_lcmType = item.LCMType;
 			_projectType = item.ProjectType;
 			_valuationType = item.ValuationType;
-			Notes = item.Notes;
+			// The selection item here carries no notes, so Notes keeps what it held.
 
 			ProjectListItem projectList = new ProjectListItem(item) { UserXNAddress = GetXactNetAddressForDisplay(estData.EstimateDoc) };
 
@@ -629,15 +632,10 @@ namespace Ixrerio.MP.ControlCenter.Model
 		}
 
 		/// <summary>
-		/// Returns user id and address joined with '@' when a user id exists, otherwise just the
-		/// address, otherwise an empty string.
+		/// Returns the recipient's XactNet address, or an empty string. (The XactNet info here keeps no recipient
+		/// user id to join to it with '@'.)
 		/// </summary>
 		private string GetXactNetAddressForDisplay(EstimateDoc estDoc)
-			=>
-				estDoc.HasXNUserId()
-					? $"{estDoc.XNetInfo.RecipientXm8UserId}@{estDoc.XNetInfo.RecipientAddress}"
-					: estDoc.HasXNAddress()
-						? estDoc.XNetInfo.RecipientAddress
-						: "";
+			=> estDoc.XNetInfo?.RecipientAddress ?? "";
 	}
 }

@@ -3,8 +3,6 @@ using Core.Data.Enums;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Windows;
-using Core.Sys.Windows.Collections;
-using Core.Sys.Windows.Interfaces;
 using Shared.Data;
 using Shared.Models;
 using System;
@@ -17,7 +15,6 @@ using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.Contact;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.Util;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
@@ -286,7 +283,7 @@ namespace Ixrerio.MP.ControlCenter.Model
       {
         switch (_valuationType)
         {
-          case ValuationType.Indeterminate:
+          case ValuationType.Unknown:
             return RS.PROJECT_TYPE_UNKNOWN;
 
           case ValuationType.Commercial:
@@ -369,8 +366,8 @@ namespace Ixrerio.MP.ControlCenter.Model
       // Editing is offered only for a single selection whose estimate is not in a read-only status
       // and has no primary lock. This uses _oldProjectName, so it must follow SetValues.
       CanEdit = rows.Count == 1 && 
-                    !EstDataBase.IsReadOnlyStatus(item.Status, item.ProgressLock, item.SentToAltaBex) && 
-                    !_state.Xm8Tables.Estimate.IsLocked(_row.ProfileCode, _oldProjectName, LockTypeEnum.Primary);
+                    !Ixrerio.Busi.EstimateData.EstData.IsReadOnlyStatus(item.Status, item.ProgressLock, item.SentToAltaBex) && 
+                    !_state.Xm8Tables.Estimate.IsLocked(_row.ProfileCode, _oldProjectName, LockTypeEnum.Modify);
       if (rows.Count > 1)
       {
         foreach (var row in rows.GetRange(1, rows.Count - 1))
@@ -434,14 +431,14 @@ namespace Ixrerio.MP.ControlCenter.Model
     }
 
     /// <summary>
-    /// Indeterminate plays the role of "multiple" for the valuation type, so PolicyType then shows
-    /// RS.PROJECT_TYPE_UNKNOWN. A Commercial row followed by a Residential row gives Indeterminate.
+    /// Unknown plays the role of "multiple" for the valuation type, so PolicyType then shows
+    /// RS.PROJECT_TYPE_UNKNOWN. A Commercial row followed by a Residential row gives Unknown.
     /// </summary>
     static void UpdateField(Func<ValuationType> getProperty, Action<ValuationType> updateProperty, ValuationType value)
     {
-      if (getProperty?.Invoke() != ValuationType.Indeterminate && getProperty?.Invoke() != value)
+      if (getProperty?.Invoke() != ValuationType.Unknown && getProperty?.Invoke() != value)
       {
-        updateProperty?.Invoke(ValuationType.Indeterminate);
+        updateProperty?.Invoke(ValuationType.Unknown);
       }
     }
 
@@ -475,7 +472,7 @@ namespace Ixrerio.MP.ControlCenter.Model
       bool valid = false;
       await Task.Run(() =>
       {
-        ValidateProjectName(projName, state, ValuationType.Indeterminate, (success, error) =>
+        ValidateProjectName(projName, state, ValuationType.Unknown, (success, error) =>
         {
           valid = success;
         });
@@ -529,9 +526,9 @@ namespace Ixrerio.MP.ControlCenter.Model
 
       // The first argument is true only when the valuation type is Indeterminate, which is what
       // IsProjectNameValid always passes.
-      ProjectNameValidation.ValidateProjectNameAsync(valType == ValuationType.Indeterminate, projName, state.ProfileCode, state, (status, projCode, reason) =>
+      ProjectNameValidation.ValidateProjectNameAsync(valType == ValuationType.Unknown, projName, state.ProfileCode, state, (status, projCode, reason) =>
       {
-        onComplete?.Invoke(status == ProjectNameStatusEnum.Valid, reason);
+        onComplete?.Invoke(status == ProjectNameStatusEnum.Ok, reason);
       });
     }
 
@@ -581,7 +578,7 @@ namespace Ixrerio.MP.ControlCenter.Model
       _claimNumber = null;
       _typeOfLoss = null;
       _typeOfLossDesc = null;
-      _valuationType = ValuationType.Indeterminate;
+      _valuationType = ValuationType.Unknown;
       _mappingData = null;
       OnChange(null);
     }

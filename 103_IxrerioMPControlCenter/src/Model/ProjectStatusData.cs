@@ -7,6 +7,7 @@ namespace Ixrerio.MP.ControlCenter.Model
     using Jalterel.Core.Project;
     using Ixrerio.Data.Res;
     using ResourceStrings = Jalterel.Core.ResourceStrings.Data.RS;
+    using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
 
     /// <summary>
     /// POCO for project status data.
@@ -126,7 +127,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                     // A progress lock hides the project status behind the locked text, and
                     // ConvertAffixToString then adds no tag for it.
                     statusString = affix == StatusAffix.ProgressLock
-                        ? Ixrerio.Data.Res.RS.LOCKED
+                        ? Shared.Res.RS.LOCKED
                         : ConvertStatusToString(status, isCloudProject);
 
                     affixString = ConvertAffixToString(affix, status);
@@ -153,7 +154,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 ProjectStatus.Completed,
                 ProjectStatus.Downloaded,
                 ProjectStatus.InProgress,
-                ProjectStatus.ReAssignedInProgress,
+                ProjectStatus.ReassignedInProgress,
                 ProjectStatus.Pending,
                 ProjectStatus.Uploaded
             };
@@ -166,7 +167,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 ProjectStatus.Completed,
                 ProjectStatus.Downloaded,
                 ProjectStatus.InProgress,
-                ProjectStatus.ReAssignedInProgress,
+                ProjectStatus.ReassignedInProgress,
                 ProjectStatus.Uploaded
             };
 
@@ -177,7 +178,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 ProjectStatus.CheckedOut,
                 ProjectStatus.Completed,
                 ProjectStatus.InProgress,
-                ProjectStatus.ReAssignedInProgress,
+                ProjectStatus.ReassignedInProgress,
                 ProjectStatus.Uploaded,
             };
 
@@ -190,7 +191,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                 ProjectStatus.Completed,
                 ProjectStatus.Downloaded,
                 ProjectStatus.InProgress,
-                ProjectStatus.ReAssignedInProgress,
+                ProjectStatus.ReassignedInProgress,
                 ProjectStatus.Uploaded
             };
 
@@ -235,7 +236,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                     result = RS.PROJECT_STATUS_IN_PROGRESS;
                     break;
 
-                case ProjectStatus.Lockbroken:
+                case ProjectStatus.LockBroken:
                     // A cloud project with a broken lock is shown as in progress instead of
                     // lockbroken.
                     result = isCloudProject
@@ -243,7 +244,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                         : ResourceStrings.PR_ST_LOCKBROKEN;
                     break;
 
-                case ProjectStatus.LockbrokenNoLockfile:
+                case ProjectStatus.LockBrokenAndNotFound:
                     result = ResourceStrings.PR_ST_LOCKBROKEN_NOT_FOUND;
                     break;
 
@@ -263,7 +264,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                     result = RS.PROJECT_STATUS_REASSIGNED;
                     break;
 
-                case ProjectStatus.ReAssignedInProgress:
+                case ProjectStatus.ReassignedInProgress:
                     result = RS.PROJECT_STATUS_REASSIGNED_IN_PROGRESS;
                     break;
 
@@ -279,7 +280,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                     result = RS.PROJECT_STATUS_UPLOADED;
                     break;
 
-                case ProjectStatus.XScopeInsp:
+                case ProjectStatus.XScopeInProgress:
                     result = RS.PROJECT_STATUS_XSCOPE_IN_PROGRESS;
                     break;
 
@@ -308,7 +309,7 @@ namespace Ixrerio.MP.ControlCenter.Model
                     affixString = "QR";
                     break;
 
-            case ProjectStatus.XScopeInsp:
+            case ProjectStatus.XScopeInProgress:
                     affixString = RS.ALTABEX_ABBREV;
                     break;
                 default:

@@ -4,7 +4,6 @@ using Core.Sys.Windows;
 using Shared.Interfaces;
 using Shared.Models;
 using Ixrerio.Busi.DataTransfer;
-using Ixrerio.Data.DataTransfer;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.Proj;
 using Ixrerio.MP.Proj.Model;

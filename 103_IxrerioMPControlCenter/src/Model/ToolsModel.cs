@@ -17,6 +17,9 @@ namespace Ixrerio.MP.ControlCenter.Model
     using Jalterel.Core.Project.Busi;
     using Ixrerio.MP.Global.Model;
     using Ixrerio.MP.Low.Menu;
+    using CountryType = Jalterel.Core.Project.CountryType;
+    using StateInfo = Jalterel.Core.Project.Busi.StateInfo;
+    using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
 
     public class ToolsModel : MenuModelBase
@@ -97,7 +100,7 @@ namespace Ixrerio.MP.ControlCenter.Model
             {
                 // CA_Unknown marks "not chosen yet". The first read falls back to the first
                 // country and, through the setter, loads that country's states.
-                if (_selectedCountryRestriction.Key == CountryType.CA_Unknown)
+                if (_selectedCountryRestriction.Key == CountryType.Unknown)
                 {
                     SelectedCountryRestriction = Countries.FirstOrDefault();
                 }
@@ -176,7 +179,7 @@ namespace Ixrerio.MP.ControlCenter.Model
             var address = row.Item.PrimaryAddress;
 
             var location = "";
-            if (address.Country != CountryType.CA_Unknown && !string.IsNullOrEmpty(address.State))
+            if (address.Country != default && !string.IsNullOrEmpty(address.State))
             {
                 location = Delimeter + address.Country.ToString() + address.State;
             }
@@ -255,7 +258,7 @@ namespace Ixrerio.MP.ControlCenter.Model
             // list unchanged.
             if (string.IsNullOrEmpty(EstimateSearchKey) || TryGetProfileCodeAndName(EstimateSearchKey, out profileCode, out var estName, out location))
             {
-                OfficeTemplate.GetTemplateListAsync(location, profileCode, templates =>
+                OfficeTemplate.GetTemplateListAsync(location, templates =>
                 {
                     TemplateList.SuppressNotifications();
                     TemplateList.Clear();

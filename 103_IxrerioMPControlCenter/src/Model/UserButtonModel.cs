@@ -10,6 +10,8 @@ namespace Ixrerio.MP.ControlCenter.Model
     using Jalterel.Core.Project;
     using Jalterel.Core.Project.Calculations;
     using Ixrerio.Interface.ITables;
+    using PhoneFormats = Jalterel.Core.Project.PhoneFormats;
+    using PhoneFormatting = Jalterel.Core.Project.Calculations.PhoneFormatting;
 
 
     public class UserButtonModel : IModel
@@ -42,9 +44,9 @@ namespace Ixrerio.MP.ControlCenter.Model
                 _lastName = "";
             }
 
-            // The phone format follows the version: global versions use the AU/New Zealand layout
-            // and all others use NA.
-            PhoneFormatProperty = _xm8State.IsGlobalVersion ? PhoneFormats.AU_New_Zealand : PhoneFormats.NA;
+            // The phone format follows the version: global versions take the number as entered (free form)
+            // and all others use the North American layout.
+            PhoneFormatProperty = _xm8State.IsGlobalVersion ? PhoneFormats.FreeForm : PhoneFormats.NorthAmerica;
 
             var phoneNumber = UserRec.Phone;
 

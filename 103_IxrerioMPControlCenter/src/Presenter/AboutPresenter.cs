@@ -7,6 +7,7 @@ using Core.Sys;
 using Core.Sys.Windows;
 using Ixrerio.Busi.Windows;
 using Ixrerio.MP.ControlCenter.Model;
+using Urls = Core.Busi.Urls;
 
 namespace Ixrerio.MP.ControlCenter.Presenter
 {
@@ -14,7 +15,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
     /// Backs the about dialog; the product key and serial number are loaded asynchronously and
     /// raise change notifications when they arrive.
     /// </summary>
-    public class AboutPresenter : PresenterDialog<AboutModel>
+    public class AboutPresenter : Core.Sys.Windows.PresenterDialog<AboutModel>
     {
         public event Action<string, string> ShowOtherLicenses;
 
@@ -126,7 +127,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         private void FendanexWebsiteHandler()
         {
             // The URL is looked up asynchronously and opened only when the callback runs.
-            Urls.GetUrlAsync(UrlEnum.FendanexWebsite, UrlPrefixEnum.Dmz, this._model.State, url =>
+            Urls.GetUrlAsync(UrlEnum.Fendanex, UrlPrefixEnum.Dmz, this._model.State, url =>
             {
                 Urls.OpenUrl(url);
             });

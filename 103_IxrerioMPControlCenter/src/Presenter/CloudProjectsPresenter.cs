@@ -91,7 +91,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             IsAllProjects = isAllProjects;
 
             model.UpdateUi += UpdateUi;
-            RowDoubleClick = new RelayCommand<ProjectGridRow>(OnRowDoubleClick);
+            RowDoubleClick = new Core.Sys.Windows.RelayCommand<ProjectGridRow>(OnRowDoubleClick);
 
             DashboardPresenter = new DashboardPresenter(
                 DashboardType.Cloud,
@@ -173,9 +173,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                  
             // When offline, one message covers all queued items, and every syncing row is cleared.
             // Per-item removal is skipped.
-            if (exception != null && exception.Error == Shared.Networking.Errors.NetworkTaskException.ErrorType.NoInternetConnection)
+            if (exception != null && exception.Error == Shared.Networking.Errors.NetworkTaskException.ErrorType.NoInternet)
             {
-                ShowInternetConnectionMessage(RS.NO_INTERNET_DOWNLOAD_WHEN_CONNECTED, MessageBoxAutoId.OfflinePopupGoOnline);
+                ShowInternetConnectionMessage(RS.NO_INTERNET_DOWNLOAD_WHEN_CONNECTED, MessageBoxAutoId.ControlCenter_LocalProjectsView_NoInternet);
                 // Refresh UI and clear any currently syncing projects
                 RemoveAllCurrentlySyncingProjects(SyncSource.CloudList);
                 return;
@@ -192,7 +192,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             // This runs even for exceptions that are not network errors, so the row always leaves
             // the syncing state. No alert is shown for those exceptions.
-            RemoveQueueItemFromSync(message.Content.Data.Type, id);
+            RemoveQueueItemFromSync(message.Content.Type, id);
         }
 
         private void ShowAlertForQueueItemError(string message, string projectGuid)
@@ -203,7 +203,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 ShowMessageBox(MessageType.Error,
                     $"{message}\n\n{Shared.Res.RS.PROJECT_NAME_PARAM(CurrentlySyncingProjects[projectGuid].Name)}",
                     null, // messageBoxInfo
-                    MessageBoxAutoId.CouldNotBeCheckedOut);
+                    MessageBoxAutoId.ControlCenter_CloudProjectsView_ProjectNotCheckedOut);
             }
         }
         private ProjectGridRow GetProjectGridRow(string projectGuid)
@@ -223,9 +223,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         private void HandleQueueItemProcessedStarted(Shared.SyncQueue.Interfaces.Messages.
             QueueItemProcessingStarted<Shared.SyncQueue.Interfaces.Global.IGlobalQueueTask> message)
         {
-            if (message.Content.Data.Type ==
-                Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType.CheckoutTask
-                || message.Content.Data.Type ==
+            if (message.Content.Type ==
+                Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType.CheckoutProject
+                || message.Content.Type ==
                 Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType.CreateAssignmentTask)
             {
                 AddCurrentlySyncingProject(GetProjectGridRow(message.Content.Identifier),
@@ -238,13 +238,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         private void HandleQueueItemProcessedFinished(Shared.SyncQueue.Interfaces.Messages.
             SucceededProcessingQueueItemMessage<Shared.SyncQueue.Interfaces.Global.IGlobalQueueTask> message)
         {
-            RemoveQueueItemFromSync(message.Content.Data.Type, message.Content.Identifier);
+            RemoveQueueItemFromSync(message.Content.Type, message.Content.Identifier);
         }
 
         private void RemoveQueueItemFromSync(Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType type,
             string id)
         {
-            if (type == Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType.CheckoutTask ||
+            if (type == Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType.CheckoutProject ||
                 type == Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType.CreateAssignmentTask)
             {
                 RemoveCurrentlySyncingProject(id, null, null, SyncSource.CloudList);
@@ -282,11 +282,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                         // ProjectDelete for the user's own estimates and assignments,
                         // ProjectRemove for others. Rows in Complete status are always rejected,
                         // even with permission.
-                        if ((IsUsersEstimate(p) && Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ProjectDelete)) ||
-                            (!IsUsersEstimate(p) && Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ProjectRemove)) ||
-                            ((IsAssignment(p)) && Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.ProjectDelete)))
+                        if ((IsUsersEstimate(p) && Xm8State.IsAvailable(AvailableEnum.DeleteEstimatesUser)) ||
+                            (!IsUsersEstimate(p) && Xm8State.IsAvailable(AvailableEnum.ProjectRemove)) ||
+                            ((IsAssignment(p)) && Xm8State.IsAvailable(AvailableEnum.DeleteEstimatesUser)))
                         {
-                            if (p.Status != Jalterel.Core.Project.ProjectStatus.Complete)
+                            if (p.Status != ProjectStatus.Completed)
                             {
                                 p.IsDeleting = p.IsIndeterminate = true;
                                 projectsToDelete.Add(p);
@@ -304,7 +304,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                             ? RS.PROJECT_CLOUD_DELETE_FAILED(projectsDeletionFails[0].Name)
                             : RS.PROJECTS_CLOUD_DELETE_FAILED(projectsDeletionFailsLen);
                         ShowMessageBox(MessageType.Error, errorMsg, null,
-                            MessageBoxAutoId.DeleteProjectFail); // messageBoxInfo
+                            MessageBoxAutoId.Jalterel); // messageBoxInfo
                     }
 
                     // This is awaited even when the list is empty. The snackbar only counts
@@ -357,7 +357,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // If a checkout for this project is already queued, the result is reported as handled
             // and not failed. Another lock prompt or a second enqueue is skipped.
             if (GlobalSyncQueue.HasQueueTaskType(
-                Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType.CheckoutTask,
+                Shared.SyncQueue.Interfaces.Global.GlobalQueueTaskType.CheckoutProject,
                 selectedProject.Guid))
             {
                 lockResult.Handled = true;
@@ -369,17 +369,17 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // We only need to handle projects that are checked out and locked on the cloud.
             if (selectedProject.CloudEstimate.IsLocked)
             {
-                if (projectStatusModel.CanBreakProjectStatus(selectedProject.CloudEstimate, ref reason))
+                if (projectStatusModel.CanBreakProjectStatus(selectedProject.CloudEstimate, out reason))
                 {
 
-                    Core.Sys.Windows.Result breakLockResult = Result.MAX;
+                    Core.Sys.Windows.Result breakLockResult = Result.Cancel;
 
                     var msg = Shared.Models.ProjectStatusModel.GetBreakProjectStatusQuestionMessage(
                         selectedProject.CloudEstimate);
 
                     // The callback is assigned on the UI thread. breakLockResult is then read
-                    // after the dispatcher operation finishes. It keeps Result.MAX, which counts
-                    // as not confirmed, unless the box reports SUCCESS when it closes.
+                    // after the dispatcher operation finishes. It keeps Result.Cancel, which counts
+                    // as not confirmed, unless the box reports Yes when it closes.
                     await Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
                         // This nasty lambda structure is to allow us to show a message box and collect a response with minimal
@@ -394,15 +394,15 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                             ClosedEvent = callback
                         };
 
-                        ShowMessageBox(MessageType.Question, msg, messageBoxInfo,
-                            MessageBoxAutoId.ProjectBreakLockPopup);
+                        ShowMessageBox(MessageType.YesNo, msg, messageBoxInfo,
+                            MessageBoxAutoId.ControlCenter_CloudProjectsView_BreakCheckoutStatusQuestion);
                     }));
                     
 
                     //If the user clicks yes (meaning they actually have a project
                     //checked out) then wait for it to break the lock and call
                     //the check out with confirmation.
-                    if (breakLockResult == Result.SUCCESS)
+                    if (breakLockResult == Result.Yes)
                     {
                         lockResult = await BreakCheckedOutStatusLock(selectedProject);
                         lockResult.Handled = true;
@@ -443,7 +443,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 projectResponse.ErrorMessage = networkServiceException.Message;
                 lockResult.Reason = networkServiceException.Message;
 
-                if (networkException.Error == NetworkTaskException.ErrorType.NoInternetConnection)
+                if (networkException.Error == NetworkTaskException.ErrorType.NoInternet)
                 {
                     lockResult.FailedFromOffline = true;
                 }
@@ -453,14 +453,14 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // offline, the checkout is still queued below, so it runs once the connection returns.
             if (!String.IsNullOrEmpty(projectResponse?.ErrorMessage)
                 && networkException != null
-                && networkException.Error != NetworkTaskException.ErrorType.NoInternetConnection)
+                && networkException.Error != NetworkTaskException.ErrorType.NoInternet)
             {
                 await System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     ShowMessageBox(MessageType.Error,
                         projectResponse.ErrorMessage, // message
                         null, // messageBoxInfo
-                        MessageBoxAutoId.ProjectBreakLockFail);
+                        MessageBoxAutoId.ControlCenter_CloudProjectsView_ErrorBreakingLock);
                 }));
 
                 RemoveCurrentlySyncingProject(item.CloudEstimate.ProjectGUID, null, null, SyncSource.CloudList);
@@ -469,7 +469,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             // Queue item only if no network error, or error is due to offline
             if (networkException == null ||
-                networkException.Error == NetworkTaskException.ErrorType.NoInternetConnection)
+                networkException.Error == NetworkTaskException.ErrorType.NoInternet)
             {
                 AddCheckoutProjectToQueue(item);
             }
@@ -492,7 +492,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 }
 
                 var isSupplementCorrectionNeededResult =
-                    await Shared.Models.SupplementCorrectionModel.IsSupplementCorrectionNeededAsync(selectedProject.Guid);
+                    await Shared.Models.SupplementCorrectionModel.IsSupplementCorrectionNeededAsync(new EstimatePrimaryKey(selectedProject.Guid, Xm8State.Instance));
 
                 if (String.IsNullOrEmpty(isSupplementCorrectionNeededResult.ErrorMessage))
                 {
@@ -504,7 +504,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     if (!commonState.ChangeProfile(selectedProject.ProfileCode, out string msg))
                     {
                         ShowMessageBox(MessageType.Error, msg, null,
-                            MessageBoxAutoId.CouldNotBeCheckedOut);
+                            MessageBoxAutoId.ControlCenter_CloudProjectsView_ProjectNotCheckedOut);
                         return true;
                     }
 
@@ -552,7 +552,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
                     ShowMessageBox(MessageType.Error, isSupplementCorrectionNeededResult.ErrorMessage,
                         null, // MessageBoxInfo
-                        MessageBoxAutoId.General);
+                        MessageBoxAutoId.Jalterel);
                 }
 
                 return true;
@@ -570,8 +570,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         private void HandleCheckoutComplete(CheckoutCompleteMessage message)
         {
             string projectGuid = message.Content;
-            RemoveCurrentlySyncingProject(projectGuid, ProjectStatus.Complete, 
-                ((UserBasicItem)_model.Xm8State.UserRecord).XidLogin, SyncSource.CloudList);
+            RemoveCurrentlySyncingProject(projectGuid, ProjectStatus.Completed, 
+                _model.Xm8State.UserRecord.XidLogin, SyncSource.CloudList);
         }
 
         private void AddCheckoutErrorProjectResponse(ProjectResponse response)
@@ -656,7 +656,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     ShowMessageBox(MessageType.Error,
                         message, // message
                         null, // messageBoxInfo
-                        MessageBoxAutoId.ProjectCheckoutFail);
+                        MessageBoxAutoId.ControlCenter_CloudProjectsView_CheckoutProjectError);
                 }));
             }
             // This resets the delay so the next burst waits the full second again. The debounce
@@ -721,7 +721,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 await System.Windows.Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                 {
                     ShowMessageBox(MessageType.Error, result.Reason, null, // MessageBoxInfo
-                        MessageBoxAutoId.ProjectBreakLockFail);
+                        MessageBoxAutoId.ControlCenter_CloudProjectsView_ErrorBreakingLock);
                 }));
                 
                 return;
@@ -748,7 +748,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         private bool CheckProjectNotFound(ProjectGridRow projectRow, ProjectResponse response)
         {
             return projectRow == null && response?.ProjectCode != null && 
-                   response?.ErrorCode == ErrorEnum.ProjectNotFound;
+                   response?.ErrorCode == Ixrerio.Data.NetworkingModels.ErrorCode.ProjectNotFound;
         }
 
         private void HandleProjectNotFound(string errorMessage)
@@ -760,7 +760,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     : errorMessage;
 
                 ShowMessageBox(MessageType.Error, message, null, // MessageBoxInfo
-                    MessageBoxAutoId.ProjectCheckoutFail);
+                    MessageBoxAutoId.ControlCenter_CloudProjectsView_CheckoutProjectError);
             }));
         }
 
@@ -773,7 +773,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     ProfileCode = checkoutModel.ProfileCode,
                     CheckedOutBy = checkoutModel.ProjectResponse.CheckedOutBy,
                     ProjectCode = checkoutModel.ProjectResponse.ProjectCode,
-                    Status = checkoutModel.ProjectResponse.ProjectStatus,
+                    Status = (ProjectStatus)checkoutModel.ProjectResponse.ProjectStatus,
                     LastTimeSynced = checkoutModel.ProjectResponse.DateTimeLastSynced
                 }),
                 Xm8State.CoreTables,

@@ -26,6 +26,8 @@ using Ixrerio.MP.Proj.Presenter.Login;
 using Ixrerio.MP.Proj.Queue;
 
 using DashboardType = Ixrerio.MP.ControlCenter.Data.DashboardType;
+using UserRecord = Core.Interface.ITables.UserRecord;
+using InstanceSettings = Ixrerio.MP.Global.Model.InstanceSettings;
 
 namespace Ixrerio.MP.ControlCenter.Presenter
 {
@@ -244,7 +246,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             startSync?.Invoke();
 
-            var login = new LoginPresenter(new DesktopLoginModel(settings), new DesktopUpdateModel(settings), LoginMode.AlreadyLoggedIn);
+            var login = new LoginPresenter(new DesktopLoginModel(settings), new DesktopUpdateModel(settings), LoginMode.Regular);
             // SkipSyncIfAble is static and shared. The value is restored in finally so a failed
             // sync does not leave it switched off.
             var skipSyncOriginalValue = LoginPresenter.SkipSyncIfAble;
@@ -482,10 +484,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     if (response.Success == true)
                     {
                         Func<Ixrerio.Data.PLDoc.PLDoc, bool> updateIoTable = plDoc =>
-                        {
-                            var plData = plDoc.ToData(stateCopy.Instance);
-                            return stateCopy.Xm8Tables.PriceList.AddOrUpdate(null, plData, plData);
-                        };
+                            stateCopy.Xm8Tables.PriceList.AddOrUpdateDoc(null, null, plDoc);
 
                         
                         // Loads the downloaded bytes into a document, then writes it to the
@@ -511,9 +510,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             if (string.IsNullOrEmpty(defaultPL))
                 return false;
 
-            // The check uses the shared state's instance and tables, not the per-profile copy.
-            var plFilter = new PriceListFilter(Xm8State.Instance, defaultPL, defaultPLCulture);
-            return Xm8State.Xm8Tables.PriceList.Count(plFilter) < 1;
+            // The check uses the shared state's instance and tables, not the per-profile copy; the price list
+            // table keys its rows by name (no culture column), so any profile's list of that name counts.
+            return !Xm8State.Xm8Tables.PriceList.Exists(null, defaultPL);
             
         }
 	}

@@ -11,5 +11,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         SearchChip = 2,
         InlineChip = 10,
         ActionChip = 20,
+        // Named by ProjectsPresenter (the search list's section headers), which no version of the enum held; added at
+        // the end, no number moved.
+        Header = 21,
     }
 }

@@ -41,7 +41,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         /// <summary>
         /// Available options for project selection.
         /// </summary>
-        public List<string> ProjectOptions { get; } = new List<string> { RS.ALL_PROJECTS, RS.MY_PROJECTS };
+        public List<string> ProjectOptions { get; } = new List<string> { RS.ALL_PROJECTS, Shared.Res.RS.MY_PROJECTS };
 
         /// <summary>
         /// Local action to trigger when the chip is selected.
@@ -134,7 +134,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         /// <summary>
         /// The text to use for the 'Projects' down arrow button.
         /// </summary>
-        public string ProjectsText => MyProjects ? RS.MY_PROJECTS : RS.ALL_PROJECTS;
+        public string ProjectsText => MyProjects ? Shared.Res.RS.MY_PROJECTS : RS.ALL_PROJECTS;
 
         #endregion Public Properties
 
@@ -172,8 +172,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             SelectAction = selectFilterChipAction;
             EditAction = editFilterChipAction;
-            SelectFilterClick = new RelayCommand<FilterChipItem>(SelectFilterChip);
-            EditFilterClick = new RelayCommand<FilterChipItem>(EditFilterClickHandler);
+            SelectFilterClick = new Core.Sys.Windows.RelayCommand<FilterChipItem>(SelectFilterChip);
+            EditFilterClick = new Core.Sys.Windows.RelayCommand<FilterChipItem>(EditFilterClickHandler);
 
             // Prebuilt chips must exist before MyProjects can be changed below, because the setter
             // toggles _unassignChip, which is only created here.
@@ -348,7 +348,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 // prebuilt names.
                 name = GetNewFilterName();
             }
-            var filter = ProjFilterDoc.CreateEmptyFilter(true);
+            var filter = ProjFilterDocExtentions.CreateEmptyFilter(true);
             filter.Name = name;
             filter.ShortDescription = (desc ?? "");
             return filter;
@@ -361,14 +361,14 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         /// <param name="isVisible">Whether the chip is visible</param>
         private FilterChipItem CreateChip([NotNull] ProjFilterDoc doc, bool isVisible)
         {
-            return CreateChip(doc, FilterChipType.Status, ProjectStatus.None, isVisible);
+            return CreateChip(doc, FilterChipType.Status, ProjectStatus.NoneApplicable, isVisible);
         }
 
         /// <summary>
         /// Creates a FilterChipItem for the given doc
         /// </summary>
         private FilterChipItem CreateChip([NotNull] ProjFilterDoc doc, FilterChipType chipType = FilterChipType.Status,
-            ProjectStatus status = ProjectStatus.None, bool isVisible = true)
+            ProjectStatus status = ProjectStatus.NoneApplicable, bool isVisible = true)
         {
             // Null docs give a null chip. Callers that add chips to the collections do not check
             // for this.
@@ -388,7 +388,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             if (string.IsNullOrEmpty(text))
                 return null;
 
-            return new FilterChipItem(item, text, item.Code, isVisible: true);
+            return new FilterChipItem(item, text, item.Code, FilterChipType.FilterChip, isVisible: true);
         }
 
         /// <summary>
@@ -407,10 +407,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             // When the callback runs, if the load fails or returns null, the collection stays
             // empty and is never retried because it is no longer null.
-            var filter = new UserDataFilter(_state.Instance, _state.UserXid, true, _state.UserCode, UserDataType.FilterProject);
-            _state.CoreTables.UserData.GetSelectionItemsAsync(filter, items =>
+            // The user data table here lists a user's records by user code and type; each is taken as a key with its
+            // description.
+            _state.CoreTables.UserData.GetSelectionItemsAsync(_state.UserCode, new List<UserDataType> { UserDataType.ProjectFilter }, records =>
             {
-                if (items == null) return;
+                if (records == null) return;
+                var items = records.Where(record => record != null)
+                    .Select(record => new UserData2SelectionItem(new UserDataKey(record.Instance, _state.UserXid, record.User, record.Type, record.Code), record.Desc));
 
                 lock (_customFilterLock)
                 {
@@ -534,7 +537,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     // chip.
                     var chipItem = CustomFilterChips.FirstOrDefault(
                         c => c.Data is UserDataKey &&
-                        ((UserDataKey)c.Data).Compare(model.OriginalData) == 0);
+                        ((UserDataKey)c.Data).Compare(model.OriginalData, Core.Interface.IDatabase.FieldsToCompareEnum.Key) == 0);
 
                     if (chipItem != null)
                     {
@@ -653,8 +656,10 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             {
                 // Query the UserData to get the complete filter because only client codes are sent from server.
                 // These need to be translated to xids etc.
-                _state.CoreTables.UserData.GetAsync(itemValue, (result, data2) =>
+                _state.CoreTables.UserData.GetAsync(_state.UserCode, itemValue.Type, itemValue.Code, record =>
                 {
+                    var result = record != null && record.Result;
+                    var data2 = result ? new UserDataData(itemValue, record.Doc) : null;
                     // On a failed fetch, both values passed to onComplete are null, so callers
                     // receive nulls rather than no call at all.
                     if (!result)

@@ -134,9 +134,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         /// </summary>
         private Boolean StartHelpFile()
         {
-            if (System.IO.File.Exists(Core.Data.Paths.DataXM8HelpFile))
+            if (System.IO.File.Exists(HelpFilePath))
             {
-                System.Diagnostics.Process.Start(Core.Data.Paths.DataXM8HelpFile);
+                System.Diagnostics.Process.Start(HelpFilePath);
                 return true;
             }
             else
@@ -148,14 +148,22 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         /// <summary>
         /// The download runs inside try so the loading dialog is closed even if it throws.
         /// </summary>
+        /// <summary>
+        /// The full help document in the help folder, where the login model downloads it (no version of Paths names
+        /// the file itself).
+        /// </summary>
+        private static string HelpFilePath =>
+            System.IO.Path.Combine(Core.Data.Paths.DataXM8HelpPath, Shared.Models.HelpFileModel.GetHelpFileNameByType(Ixrerio.Data.NetworkingModels.HelpFileDocs.FullHelpDoc));
+
         private async void OnHelpDocumentationCommandAsync()
         {
             try
             {
                 ShowLoadingDialog?.Invoke();
-                // Passes the last-modified value stored for the current culture, together with
-                // this presenter.
-                await DesktopLoginModel.DownloadHelpFile(new Ixrerio.Db.Windows.Tables.HelpFileTable().GetLastModifiedFromServerValue(Cultures.Current), this);
+                // Passes the help file's last write time (no table keeps a per-culture stamp here; as 041's sync
+                // page does, 0 asks for the file whatever its date), together with this presenter.
+                var helpFile = new System.IO.FileInfo(HelpFilePath);
+                await DesktopLoginModel.DownloadHelpFile(helpFile.Exists ? helpFile.LastWriteTime.Ticks : 0, this);
             }
             finally
             {
@@ -164,7 +172,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 // download; the error box appears only when no file exists.
                 if (!StartHelpFile())
                 {
-                    ShowMessageBox(MessageType.Error, Ixrerio.Data.Res.RS.DOWNLOAD_HELP_FILE_FAILED, null, MessageBoxAutoId.DOWNLOAD_HELP_FILE_FAILED);
+                    ShowMessageBox(MessageType.Error, Ixrerio.Data.Res.RS.DOWNLOAD_HELP_FILE_FAILED, null, MessageBoxAutoId.ControlCenter_HelpLandingPageView_HelpDownloadFailed);
                 }
             }
 

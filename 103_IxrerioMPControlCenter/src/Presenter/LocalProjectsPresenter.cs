@@ -57,6 +57,15 @@ namespace Ixrerio.MP.ControlCenter.Presenter
     using Core.Analytics.Windows.AnalyticsString;
     using Analytics = Core.Analytics.Windows.AnalyticsString.ControlCenter.LocalProjectDescriptions;
     using RS = Ixrerio.Data.Res.RS;
+    using NotNullAttribute = Core.Sys.NoRes.NotNullAttribute;
+    using ControlCenterSingleton = Ixrerio.Busi.DataTransfer.ControlCenterSingleton;
+    using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
+    using ProjectType = Ixrerio.Data.ProjDoc.ProjectType;
+    using RelayCommand = Core.Sys.Windows.RelayCommand;
+    using SysMath = Jalterel.Core.Calculations.SysMath;
+    using ValuationType = Ixrerio.Data.ProjDoc.ValuationType;
+    using AnalyticsString = Core.Analytics.Windows.AnalyticsString;
+    using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
     public class LocalProjectsPresenter : ProjectsPresenter
     {
@@ -247,8 +256,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         private void InitializeCommands()
         {
             CreateProject = new RelayCommand(() => OnCreateProject());
-            RowDoubleClick = new RelayCommand<ProjectGridRow>(OpenProjectGridRowAsync);
-            EnterCommand = new RelayCommand<ProjectGridRow>(OpenProjectGridRowAsync);
+            RowDoubleClick = new Core.Sys.Windows.RelayCommand<ProjectGridRow>(OpenProjectGridRowAsync);
+            EnterCommand = new Core.Sys.Windows.RelayCommand<ProjectGridRow>(OpenProjectGridRowAsync);
         }
 
         private void InitializeShortCuts()
@@ -261,7 +270,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         {
             base.InitializeSearchActionItems();
 
-            SearchActionItems.Add(new FilterChipItem(RS.MENU_ITEM_NEW_PROJ, "new_project_dropdown", FilterChipType.ActionChip, ProjectStatus.None, true)
+            SearchActionItems.Add(new FilterChipItem(RS.MENU_ITEM_NEW_PROJ, "new_project_dropdown", FilterChipType.ActionChip, ProjectStatus.NoneApplicable, true)
             {
                 IconText = "Madd_circle_outline",
                 SelectionAction = (string value) =>
@@ -274,7 +283,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 AutomationID = "create_new_project_dropdown_item"
             });
 
-            SearchActionItems.Add(new FilterChipItem(RS.SEARCH_CLOUD, "search_cloud", FilterChipType.ActionChip, ProjectStatus.None, true)
+            SearchActionItems.Add(new FilterChipItem(RS.SEARCH_CLOUD, "search_cloud", FilterChipType.ActionChip, ProjectStatus.NoneApplicable, true)
             {
                 IconText = "Mcloud",
                 SelectionAction = (string searchText) =>
@@ -338,15 +347,15 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     // The list is only created on the first pass; later passes add to the list
                     // they were handed.
                     currentList = new List<FilterChipItem>();
-                    filterType = ProjFilterTypeEnum.SearchFilterType;
+                    filterType = ProjFilterTypeEnum.InsuredName;
                     break;
 
                 case 2:
-                    filterType = ProjFilterTypeEnum.ProjectNameFilterType;
+                    filterType = ProjFilterTypeEnum.ProjectName;
                     break;
 
                 case 3:
-                    filterType = ProjFilterTypeEnum.ClaimNoFilterType;
+                    filterType = ProjFilterTypeEnum.ClaimNumber;
                     break;
 
                 // After the third pass, whatever was collected is returned, even if it holds fewer
@@ -401,7 +410,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             return;
         }
 
-        private static IEnumerable<FilterChipItem> ConvertToChips(List<ProjectGridRow> rowList, FilterChipType type, ProjFilterTypeEnum filterType = ProjFilterTypeEnum.CustomerFilterType)
+        private static IEnumerable<FilterChipItem> ConvertToChips(List<ProjectGridRow> rowList, FilterChipType type, ProjFilterTypeEnum filterType = ProjFilterTypeEnum.InsuredName)
         {
             return rowList.Select(row =>
                 ConvertToChip(row, type, filterType)
@@ -412,24 +421,21 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         {
             switch (filterType)
             {
-                case ProjFilterTypeEnum.CustomerFilterType:
+                case ProjFilterTypeEnum.InsuredName:
                     return row.InsuredName;
 
-                case ProjFilterTypeEnum.ProjectNameFilterType:
+                case ProjFilterTypeEnum.ProjectName:
                     return row.ProjectCode;
 
-                case ProjFilterTypeEnum.ClaimNoFilterType:
+                case ProjFilterTypeEnum.ClaimNumber:
                     return row.ClaimNumber;
-
-                case ProjFilterTypeEnum.SearchFilterType:
-                    return row.InsuredName;
 
                 default:
                     return String.Empty;
             }
         }
 
-        private static FilterChipItem ConvertToChip(ProjectGridRow row, FilterChipType type, ProjFilterTypeEnum filterType = ProjFilterTypeEnum.CustomerFilterType)
+        private static FilterChipItem ConvertToChip(ProjectGridRow row, FilterChipType type, ProjFilterTypeEnum filterType = ProjFilterTypeEnum.InsuredName)
         {
             string searchString = GetTextToShowInChip(row, filterType);
             if (searchString.IsNullOrEmpty())
@@ -444,7 +450,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             doc.FilterType = filterType;
             doc.UseSearch = true;
             doc.FilterOff = false;
-            return new FilterChipItem(doc, searchString, row.InsuredName, type, ProjectStatus.None, true);
+            return new FilterChipItem(doc, searchString, row.InsuredName, type, ProjectStatus.NoneApplicable, true);
         }
 
         private void GetProjects(int maxRows, bool clear = false, IEstimate estTable = null)
@@ -459,12 +465,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 FirstRow = clear ? 1 : Projects.Count + 1,
                 MaxRows = clear ? TotalMaxProjects : TotalMaxProjects - Projects.Count,
                 SearchString = estTable.FilterDoc == null ? "" : estTable.FilterDoc.FilterData,
-                FilterType = estTable.FilterDoc?.FilterType ?? ProjFilterTypeEnum.CustomerFilterType,
+                FilterType = estTable.FilterDoc?.FilterType ?? ProjFilterTypeEnum.InsuredName,
                 OrderBy = _orderBy,
                 Descending = !_sortAscending
             };
 
-            Log.WriteLog(LogLevel.WriteLog, $"Attempting to get local projects. The SearchString property on the EstimatePagedQueryParams is '{queryParams.SearchString}'");
+            Log.WriteLog(LogLevel.Info, $"Attempting to get local projects. The SearchString property on the EstimatePagedQueryParams is '{queryParams.SearchString}'");
             GetProjects(maxRows, clear, estTable, queryParams, OnGetProjectsCompleted);
 
             // These counts are read right after the request is issued, while the rows arrive later
@@ -482,12 +488,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 PageSize = maxRows;
                 FilterLoaded = true;
                 UpdateCombinedFilter();
-                Log.WriteLog(LogLevel.WriteLog, $"The filter was not loaded, so we updated the combined filter and we are returning without getting any projects.");
+                Log.WriteLog(LogLevel.Info, $"The filter was not loaded, so we updated the combined filter and we are returning without getting any projects.");
                 return;
             }
             else if (maxRows <= 0)
             {
-                Log.WriteLog(LogLevel.WriteLog, $"maxRows was <= 0, so we're returning without getting any projects.");
+                Log.WriteLog(LogLevel.Info, $"maxRows was <= 0, so we're returning without getting any projects.");
                 return;
             }
 
@@ -502,7 +508,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         private List<ProjectGridRow> GetRowsFromItems(IEnumerable<EstimateSelectionItem> items)
         {
-            Log.WriteLog(LogLevel.WriteLog, $"Now converting our EstimateSelectionItems from the database into ProjectGridRows. There are {items?.Count()} EstimateSelectionItems in the collection.");
+            Log.WriteLog(LogLevel.Info, $"Now converting our EstimateSelectionItems from the database into ProjectGridRows. There are {items?.Count()} EstimateSelectionItems in the collection.");
             if (items == null)
             {
                 return new List<ProjectGridRow>();
@@ -518,7 +524,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             {
                 // A queued upload marks the row as pending, except while the project is being
                 // checked out from the cloud.
-                if (EstimateQueue.HasQueueTaskType(row.Guid, EstimateQueueTaskType.UploadEstimate) &&
+                if (EstimateQueue.HasQueueTaskType(row.Guid, EstimateQueueTaskType.CompleteProjectQueueTask) &&
                     !CkpModel.IsProjectBeingCheckedOut(row.Guid))
                 {
                     row.IsPendingUpload = true;
@@ -559,7 +565,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         {
             if (!(_model.Xm8State as IXm8State).IsAvailable(AvailableEnum.ProjectAdd))
             {
-                ShowMessageBox(MessageType.Warning, RS.IXRERIO_INSUF_PRIV, null, MessageBoxAutoId.EstimateCannotBeCreated);
+                ShowMessageBox(MessageType.Warning, RS.IXRERIO_INSUF_PRIV, null, MessageBoxAutoId.ControlCenter_LocalProjectsView_InsufficientPrivilegesCreateEstimate);
                 
                 return;
             }
@@ -583,12 +589,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // excluding it.
             RemoveProjectFromCheckedFromCloud(row.Guid);
 
-            Core.Sys.Windows.Performance.StopWatch.Start(Core.Sys.Windows.Performance.Data.TestType.OpenProjectFromDashboard);
+            Core.Sys.Windows.Performance.StopWatch.Start(Core.Sys.Windows.Performance.Data.TestType.OpenProject);
 
             // A project whose field assignment is still being processed cannot be opened yet.
             if (ECSFieldAssignmentService.IsFieldAssignmentBeingProcessed(row.Guid))
             {
-                MessageBoxNew.Show(MessageType.Information, RS.ECS_DOWNLOAD_CANT_OPEN_PROJ(row.ProjectCode));
+                MessageBoxNew.Show(MessageType.Info, RS.ECS_DOWNLOAD_CANT_OPEN_PROJ(row.ProjectCode));
                 return;
             }
 
@@ -596,13 +602,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // the UI thread.
             if (await SyncProfileIfNecessaryAsync(row.ProfileCode))
             {
-                await ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(row.ProfileCode, row.ProjectCode, row.ProjectType, row.Owner, false);
+                ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(row.ProfileCode, row.ProjectCode, row.ProjectType, row.ValuationType, null, row.Owner, false, false, EWDestination.None, null);
             }
             else
             {
                 _uiContext.Send(x =>
                 {
-                    ShowMessageBox(MessageType.Warning, RS.CANT_OPEN_PROJECT_PROFILE_UNSYNCED(row.ProfileDisplay), null, MessageBoxAutoId.EstimateProfileNotSynced);
+                    ShowMessageBox(MessageType.Warning, RS.CANT_OPEN_PROJECT_PROFILE_UNSYNCED(row.ProfileDisplay), null, MessageBoxAutoId.ControlCenter_LocalProjectsView_CannotOpenProjectUnsyncProfile);
                 }, null);
             }
         }
@@ -626,7 +632,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             syncButtonPresenter.StartSyncing(SyncSource.ProfileSync, false);
 
-            var result = await new Ixrerio.MP.Proj.Model.ProfileSyncHelper(Xm8State).SyncProfileAsync(profile);
+            var result = await new Ixrerio.MP.Proj.Model.ProfileSyncHelper(Xm8State, null).SyncProfileAsync(profile, null, null, null);
 
             syncButtonPresenter.StopSyncing(SyncSource.ProfileSync);
 
@@ -653,7 +659,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
                 // A project whose ownership changed goes through the save-as-new dialog instead of
                 // being uploaded.
-                if (selectedProject.Status == ProjectStatus.OwnershipChanged)
+                if (ProjectStatusModel.HasOwnershipChanged(selectedProject.Status))
                 {
                     HandleOwnershipChangedProject(selectedProject.Guid, selectedProject.ProjectCode, selectedProject.ProfileCode, Xm8State.Instance);
                 }
@@ -661,10 +667,10 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 {
                     // A project marked deleted is removed from this computer and from the list
                     // rather than sent.
-                    ControlCenterSingleton.Instance.EstimateManager.DeleteProject(selectedProject.ProfileCode, selectedProject.ProjectCode, true, true);
+                    ControlCenterSingleton.Instance.EstimateManager.DeleteProjectAsync(selectedProject.ProfileCode, selectedProject.ProjectCode, true, null);
                     RemoveByGuid(selectedProject.Guid);
                 }
-                else if (EstimateQueue.HasQueueTaskType(selectedProject.Guid, EstimateQueueTaskType.CheckIn))
+                else if (EstimateQueue.HasQueueTaskType(selectedProject.Guid, EstimateQueueTaskType.CheckInQueueTask))
                 {
                     // A queued check-in already sends the project, so only a warning is logged and
                     // no second task is added.
@@ -738,7 +744,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         void HandleOwnershipChangedProject(string projectGuid, string projCode, string profileCode, int instanceId)
         {
-            var message = ProjectStatusModel.GetLocalProjectLockBrokenMessage(ProjectStatus.OwnershipChanged);
+            var message = ProjectStatusModel.GetOwnershipChangedMessage(ProjectStatus.BrokenCheckedOut);
             HandleOwnershipChangedProject(projectGuid, projCode, profileCode, instanceId, message);
         }
 
@@ -765,7 +771,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                         if (estData != null)
                         {
                             var newSave = new SaveAsNewModel();
-                            await newSave.SaveAsNewProject(estData.EstimateDoc.Info.ProfileCode, estData.EstimateDoc.Info.ProjCode, instanceId);
+                            await newSave.SaveAsNewProject(new EstimateKeyPlus(instanceId, estData.EstimateDoc.Info.ProfileCode, estData.EstimateDoc.Info.ProjCode, projectGuid), instanceId);
                         }
                     }
 
@@ -781,15 +787,15 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 }
             };
 
-            ShowMessageBox(MessageType.Error, message, dialogInfo, MessageBoxAutoId.EstimateOwnershipChanged);
+            ShowMessageBox(MessageType.Error, message, dialogInfo, MessageBoxAutoId.ControlCenter_LocalProjectsView_OwnershipChangedSaveAsNewQuestion);
         }
 
         private bool ShouldIgnoreOwnershipChange(string projectGuid, string projCode)
         {
             // An estimate missing locally or with an invalid name causes the ownership change to
             // be skipped.
-            var estimateDoesNotExistLocally = !Xm8State.Xm8Tables.Estimate.ExistsByProjectID(projectGuid);
-            var estimateNameHasInvalidCharacters = !ProjectNameValidation.AllCharactersValid(projCode);
+            var estimateDoesNotExistLocally = !Xm8State.Xm8Tables.Estimate.Exists(new EstimatePrimaryKey(projectGuid, Xm8State.Instance));
+            var estimateNameHasInvalidCharacters = !Ixrerio.Data.ValidData.IsValidForDataTransfer(projCode);
 
             return estimateDoesNotExistLocally || estimateNameHasInvalidCharacters;
         }
@@ -826,7 +832,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         bool IsProjectOpen(string profileCode, string projCode)
         {
-            return Xm8State.Xm8Tables.Estimate.IsLocked(profileCode, projCode);
+            return Xm8State.Xm8Tables.Estimate.IsLocked(profileCode, projCode, Core.Interface.ITables.LockTypeEnum.Modify);
         }
 
         void DeleteProjectAfterOwnershipChanged(string projectGuid, int instance)
@@ -876,8 +882,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             {
                 switch (netEx.Error)
                 {
-                    case NetworkTaskException.ErrorType.NotConnected:
-                        ShowInternetConnectionMessage(Shared.Res.RS.SERVER_COMMUNICATION_ERROR_NO_INTERNET, MessageBoxAutoId.LocalListSyncRequiresInternetConnection);
+                    case NetworkTaskException.ErrorType.NoInternet:
+                        ShowInternetConnectionMessage(Shared.Res.RS.SERVER_COMMUNICATION_ERROR_NO_INTERNET, MessageBoxAutoId.ControlCenter_LocalProjectsView_NoInternet);
                         EstimateQueue.Instance.StopQueue();
                         return true;
                     case NetworkTaskException.ErrorType.NotAuthorized:
@@ -947,7 +953,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                                 }
                             }
                             else if (processEx is NetworkTaskException netHashEx &&
-                                netHashEx.Error == NetworkTaskException.ErrorType.NotConnected)
+                                netHashEx.Error == NetworkTaskException.ErrorType.NoInternet)
                                     return;
 
                             // A closed project is published as an assignment-closed message, so
@@ -955,14 +961,14 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                             if (processEx is ProjectStatusClosedException)
                             {
                                 Xm8Operations.GetProfileAndProjectCodes(message.Content.ProjectGUID, out string profileCode, out string projectCode);
-                                IoCContainer.Instance.Resolve<ITinyMessengerHub>().Publish(new AssignmentClosedMessage(this, profileCode, projectCode));
+                                IoCContainer.Instance.Resolve<ITinyMessengerHub>().Publish(new AssignmentClosedMessage(this, false, new EstimateKeyPlus(message.Content.InstanceId, profileCode, projectCode, message.Content.ProjectGUID)));
                                 return;
                             }
 
                             // Any remaining error is logged and shown to the user with the
                             // exception text.
-                            Log.WriteLog(LogLevel.WriteLog, $"Going to show a messagebox for an estimate queue error. The project GUID is {message.Content.ProjectGUID} and the exception message is '{processEx.Message}'");
-                            ShowMessageBox(MessageType.Warning, processEx.Message, null, MessageBoxAutoId.EstimateQueueGenericError);
+                            Log.WriteLog(LogLevel.Info, $"Going to show a messagebox for an estimate queue error. The project GUID is {message.Content.ProjectGUID} and the exception message is '{processEx.Message}'");
+                            ShowMessageBox(MessageType.Warning, processEx.Message, null, MessageBoxAutoId.ControlCenter_LocalProjectsView_QueueError);
                         }
 
                         break;
@@ -972,6 +978,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         void MakeBlobAndEstimateMatch(IEstimateQueueTask queueItem)
         {
+            // Core.Db.Database here keeps estimate blobs another way: no per-instance estimates blob folder
+            // (GetProfileSpecificEstimatesPath) whose zip and blob record could be matched up again.
+#if false
             Xm8Operations.GetProfileAndProjectCodes(queueItem.ProjectGUID, out string profileCode, out string projectCode);
             // make sure the project is in the proj file and blob file
             string blobFileName = $"{blobPrefix}.{queueItem.InstanceId}.{profileCode}.{projectCode}.{blobSuffix}";
@@ -988,7 +997,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // none exists for the GUID, and a blob record only when none exists for the file name.
             if (System.IO.File.Exists(rec.FullName))
             {
-                if (!Xm8State.Xm8Tables.Estimate.ExistsByProjectID(queueItem.ProjectGUID))
+                if (!Xm8State.Xm8Tables.Estimate.Exists(new EstimatePrimaryKey(queueItem.ProjectGUID, Xm8State.Instance)))
                 {
                     EstData.LoadFromFile(rec.FullName, Xm8State, out var estData, out string reason);
 
@@ -1000,6 +1009,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 if (!Xm8State.CoreTables.BlobFiles.Exists(false, blobFileName))
                     Xm8State.CoreTables.BlobFiles.Add(rec);
             }
+#endif
         }
 
         #endregion // HandleErrorProcessingQueueItemMessage, MakeBlobAndEstimateMatch
@@ -1023,10 +1033,10 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             }
 
             // These task types change the stored estimate, so the row is reloaded from the table.
-            if (message.Content.Type == EstimateQueueTaskType.CheckIn ||
-                message.Content.Type == EstimateQueueTaskType.Save ||
-                message.Content.Type == EstimateQueueTaskType.Refresh ||
-                message.Content.Type == EstimateQueueTaskType.AssignmentSave)
+            if (message.Content.Type == EstimateQueueTaskType.CheckInQueueTask ||
+                message.Content.Type == EstimateQueueTaskType.SaveProjectQueueTask ||
+                message.Content.Type == EstimateQueueTaskType.SyncProjectQueueTask ||
+                message.Content.Type == EstimateQueueTaskType.CompleteProjectCreateFieldAssignmentTask)
             {
                 EstimateUpdated(message.ProjectGuid);
             }
@@ -1178,7 +1188,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             {
                 AddCurrentlySyncingProject(project, SyncSource.LocalList, true);
 
-                if (project.Status == ProjectStatus.OwnershipChanged)
+                if (ProjectStatusModel.HasOwnershipChanged(project.Status))
                 {
                     HandleOwnershipChangedProject(project.Guid, project.ProjectCode, project.ProfileCode, Xm8State.Instance);
                 }
@@ -1199,7 +1209,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             foreach (var item in SelectedProjects)
             {
                 // A locked project is one that is currently open.
-                if (Xm8State.Xm8Tables.Estimate.IsLocked(item.ProfileCode, item.ProjectCode))
+                if (Xm8State.Xm8Tables.Estimate.IsLocked(item.ProfileCode, item.ProjectCode, Core.Interface.ITables.LockTypeEnum.Modify))
                 {
                     lockedList.Add(item);
                 }
@@ -1222,7 +1232,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             {
                 if (ECSFieldAssignmentService.IsFieldAssignmentBeingProcessed(item.Guid))
                 {
-                    MessageBoxNew.Show(MessageType.Information, RS.ECS_DOWNLOAD_CANT_DELETE_PROJ(item.ProjectCode));
+                    MessageBoxNew.Show(MessageType.Info, RS.ECS_DOWNLOAD_CANT_DELETE_PROJ(item.ProjectCode));
                     SelectedProjects.Remove(item);
                 }
             }
@@ -1252,7 +1262,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                                     {
                                         _uiContext.Send(x =>
                                         {
-                                            ShowSnackbar(RS.PROJECT_LOCKED(lockedProjects[0].Name));
+                                            ShowSnackbar(Shared.Res.RS.PROJECT_LOCKED(lockedProjects[0].Name));
                                         }, null);
                                     }
                                     else if (count > 1)
@@ -1268,9 +1278,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                                         // Deletion needs ProjectDelete for the user's own
                                         // estimates and for assignments, and ProjectDeleteOthers
                                         // for everyone else's.
-                                        if ((IsUsersEstimate(p) && Xm8State.IsAvailable(AvailableEnum.ProjectDelete)) ||
-                                            (!IsUsersEstimate(p) && Xm8State.IsAvailable(AvailableEnum.ProjectDeleteOthers)) ||
-                                            (IsAssignment(p) && Xm8State.IsAvailable(AvailableEnum.ProjectDelete)))
+                                        if ((IsUsersEstimate(p) && Xm8State.IsAvailable(AvailableEnum.DeleteEstimatesUser)) ||
+                                            (!IsUsersEstimate(p) && Xm8State.IsAvailable(AvailableEnum.DeleteEstimatesAll)) ||
+                                            (IsAssignment(p) && Xm8State.IsAvailable(AvailableEnum.DeleteEstimatesUser)))
                                         {
                                             p.IsDeleting = p.IsIndeterminate = true;
                                             projectsToDelete.Add(p);
@@ -1281,7 +1291,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                                     // warning covers all of them.
                                     if (projectsToDelete.Count != projectsToAttemptToDelete.Count)
                                     {
-                                        ShowMessageBox(MessageType.Warning, RS.IXRERIO_INSUF_PRIV, null, MessageBoxAutoId.EstimateCannotBeAccessed);
+                                        ShowMessageBox(MessageType.Warning, RS.IXRERIO_INSUF_PRIV, null, MessageBoxAutoId.ControlCenter_LocalProjectsView_InsufficientPrivilegesViewEstimate);
                                     }
 
                                     // Cloud deletion runs first. Only the projects returned as
@@ -1293,7 +1303,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                                         // still have an upload queued are shown as pending.
                                         foreach (var est in projectsToAttemptToDelete)
                                         {
-                                            if (EstimateQueue.HasQueueTaskType(est.Guid, EstimateQueueTaskType.UploadEstimate))
+                                            if (EstimateQueue.HasQueueTaskType(est.Guid, EstimateQueueTaskType.CompleteProjectQueueTask))
                                             {
                                                 est.IsPendingUpload = true;
                                             }
@@ -1314,8 +1324,18 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     }
                 };
 
-                ShowMessageBox(MessageType.Error, RS.DELETING_PROJECTS_LOCALLY_WARNING, info, MessageBoxAutoId.EstimateListConfirmDeleteProject);
+                ShowMessageBox(MessageType.Error, RS.DELETING_PROJECTS_LOCALLY_WARNING, info, MessageBoxAutoId.ControlCenter_LocalProjectsView_WarningDeleteProjects);
             }
+        }
+
+        /// <summary>
+        /// Deletes the project through the estimate manager (refreshing the list) and tells whether it went.
+        /// </summary>
+        private static Task<bool> DeleteProjectLocallyAsync(string profileCode, string projectCode)
+        {
+            var deleted = new TaskCompletionSource<bool>();
+            ControlCenterSingleton.Instance.EstimateManager.DeleteProjectAsync(profileCode, projectCode, true, deleted.SetResult);
+            return deleted.Task;
         }
 
         private async Task DeleteProjectsLocallyAsync([NotNull] List<ProjectGridRow> projectsToDelete)
@@ -1328,23 +1348,16 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             {
                 var isAssignment = IsAssignment(project);
 
-                // Assignments are deleted without a backup, so only other projects get a backup
-                // path that Undo can restore from.
-                var result = ControlCenterSingleton.Instance.EstimateManager.DeleteProject(project.ProfileCode, project.ProjectCode, isAssignment, true);
-                if (result != null && result.DeletionResult == DeleteProjectResultEnum.Success)
+                // The estimate manager here deletes without keeping a backup, so no project gets a
+                // backup path that Undo could restore from.
+                if (await DeleteProjectLocallyAsync(project.ProfileCode, project.ProjectCode))
                 {
-                    if (!isAssignment)
-                    {
-                        backedUpProjects.Add(project, result.BackupPath);
-                    }
-
                     projectsDeleted.Add(project);
                     DeleteProjectFromCollection(project);
                 }
                 else
                 {
-                    // A failed deletion, including a failed backup, is offered a forced delete
-                    // below.
+                    // A failed deletion is offered a forced delete below.
                     failedProjectDeletions.Add(project);
                 }
             }
@@ -1368,7 +1381,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                         }
                     };
 
-                    ShowMessageBox(MessageType.Error, message, info, MessageBoxAutoId.EstimateListFailedBackupPromptToDelete);
+                    ShowMessageBox(MessageType.Error, message, info, MessageBoxAutoId.ControlCenter_LocalProjectsView_ForceDeleteQuestionNoUndo);
                 }));
 
                 if (forceDeleteProjects)
@@ -1378,8 +1391,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                         // The forced delete passes true for the same argument that marks
                         // assignments, and no backup path is recorded, so these projects cannot be
                         // restored through Undo.
-                        var result = ControlCenterSingleton.Instance.EstimateManager.DeleteProject(failedProject.ProfileCode, failedProject.ProjectCode, true, true);
-                        if (result != null && result.DeletionResult == DeleteProjectResultEnum.Success)
+                        if (await DeleteProjectLocallyAsync(failedProject.ProfileCode, failedProject.ProjectCode))
                         {
                             projectsDeleted.Add(failedProject);
                             DeleteProjectFromCollection(failedProject);
@@ -1408,7 +1420,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 return;
             }
 
-            var cmd = new RelayCommand<Dictionary<ProjectGridRow, string>>(UndoDeleteProjects);
+            var cmd = new Core.Sys.Windows.RelayCommand<Dictionary<ProjectGridRow, string>>(UndoDeleteProjects);
             string message = successCount == 1
                 ? RS.PROJECT_DELETED(projectsDeleted[0].Name)
                 : RS.PROJECTS_DELETED(successCount);
@@ -1434,6 +1446,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         {
             Task.Run(() => // send the restore to the background thread
             {
+                // No version of RecycleBinSLModel restores a deleted project from its backup zip (RestoreProject, the
+                // lock-collision results), and the estimate manager here keeps no backup to restore.
+#if false
                 foreach (KeyValuePair<ProjectGridRow, string> pair in projectsToRestore)
                 {
                     DateTime startTime = DateTime.Now;
@@ -1459,6 +1474,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                         EstimateQueue.EnqueueSaveProjectTask(pair.Key.Guid);
                     }
                 }
+#endif
 
                 // Refreshes once after all restores are done.
                 Refresh();
@@ -1493,7 +1509,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 {
                     // A project that is no longer in the table has its row removed through the
                     // dispatcher.
-                    if (EstTable.Get(projItem.ProfileCode, projItem.ProjectCode, out EstimateSelectionItem item))
+                    var item = EstTable.GetSelectionItems(projItem.ProfileCode, projItem.ProjectCode)?.FirstOrDefault(selection => selection.Name == projItem.ProjectCode);
+                    if (item != null)
                     {
                         projItem.Update(item);
                     }

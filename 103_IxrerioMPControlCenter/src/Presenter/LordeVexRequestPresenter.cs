@@ -1,4 +1,3 @@
-using Ixrerio.MP.ControlCenter.Converter;
 using Ixrerio.MP.ControlCenter.Model;
 using Core.Sys.Windows;
 using System.Collections.Generic;
@@ -14,8 +13,6 @@ using Shared.Networking.Errors;
 using Shared.Networking.Api;
 using System;
 using Jalterel.Core.Project;
-using Ixrerio.MP.ControlCenter.Background;
-using Ixrerio.MP.ControlCenter.XM.Model;
 using System.Linq;
 using System.Collections.ObjectModel;
 using Ixrerio.Data;
@@ -385,7 +382,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             }
             catch (Exception error)
             {
-                Log.WriteLog(LogLevel.DEBUG,
+                Log.WriteLog(LogLevel.Debug,
                     $"Get Assignment failed: {error.Message} {error.StackTrace}");
             }
             finally
@@ -425,7 +422,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 }
                 catch (Exception error)
                 {
-                    Log.WriteLog(LogLevel.DEBUG,
+                    Log.WriteLog(LogLevel.Debug,
                         $"Get Assignment failed: {error.Message} {error.StackTrace}");
                 }
                 finally
@@ -445,7 +442,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // returns false at once after logging the service's error code and message.
             if (string.IsNullOrWhiteSpace(getAssignmentResponse.UpdatedMfn))
             {
-                Log.WriteLog(LogLevel.DEBUG, $"AddProjectToCheckoutQueueAsync() parameters (getAssignmentResponse): " 
+                Log.WriteLog(LogLevel.Debug, $"AddProjectToCheckoutQueueAsync() parameters (getAssignmentResponse): " 
                     + $"Intended SelectedChoice-MFN:{SelectedChoice.Mfn} " 
                     + $"errorCode-{getAssignmentResponse.ErrorCode} message-{getAssignmentResponse.ErrorMessage}");
                 return false;
@@ -487,7 +484,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // more than about a minute of waiting.
             if (!wasAdded || count > 20)
             {
-                Log.WriteLog(LogLevel.DEBUG, $"GetAssignmentProjectGuidAsync() parameters (getAssignmentResponse): {getAssignmentResponse} "
+                Log.WriteLog(LogLevel.Debug, $"GetAssignmentProjectGuidAsync() parameters (getAssignmentResponse): {getAssignmentResponse} "
                     + $"wasAdded: {wasAdded} attempts-{count} SelectedChoice-MFN:{SelectedChoice.Mfn} IsCollaboration:{_model.IsCollaboration}" +
                     $" message-{errorCaught?.Message} stacktrace-{errorCaught?.StackTrace}");
             }

@@ -7,8 +7,6 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Windows;
 using Core.UI;
-using Core.UI.Windows;
-using Core.UI.Windows.Controls;
 using Shared;
 using Shared.IoC;
 using Shared.Networking;
@@ -20,7 +18,6 @@ using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Menu;
 using Ixrerio.MP.ControlCenter.Model;
-using Ixrerio.MP.ControlCenter.View;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
@@ -29,6 +26,7 @@ using Ixrerio.Busi.Windows;
 using Ixrerio.MP.Low;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
+using ControlCenterSingleton = Ixrerio.Busi.DataTransfer.ControlCenterSingleton;
 
 namespace Ixrerio.MP.ControlCenter.Presenter
 {
@@ -36,7 +34,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
   /// Presenter for the main window. It saves the UI layout on close, refuses to close while
   /// syncing, and runs commands queued in the registry.
   /// </summary>
-  public class MainJalterelWindowPresenter : PresenterDialog<MainJalterelWindowModel>
+  public class MainJalterelWindowPresenter : Core.Sys.Windows.PresenterDialog<MainJalterelWindowModel>
   {
     public VoidDelegate CheckConfig;
     private bool _forceShutDown;
@@ -72,7 +70,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
       
       PatcherMessage.Instance.PrepareToShutdownForPatchEvent += PrepareToShutdownForPatch;
       PatcherMessage.Instance.ShutdownForPatchEvent += ShutDownForPatch;
-      PatcherMessage.Instance.ShowMessageBox += (message) => { ShowMessageBox(MessageType.Message, message); };
+      PatcherMessage.Instance.ShowMessageBox += (message) => { ShowMessageBox(MessageType.Info, message); };
       PatcherMessage.Instance.MainWindowDispatcher = System.Windows.Application.Current.Dispatcher;
 
       DashboardPresenter.GetDefaultProfile = GetDefaultProfile;
@@ -128,7 +126,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
       // instead.
       if (SyncInProgress())
       {
-        ShowMessageBox(MessageType.Message, Ixrerio.Data.Res.RS.PLEASE_ALLOW_JALTEREL_TO_FINISH);
+        ShowMessageBox(MessageType.Info, Ixrerio.Data.Res.RS.PLEASE_ALLOW_JALTEREL_TO_FINISH);
         return false;
       }
       // The short-circuit means base.OnClosing runs only after the children have closed and the UI
@@ -182,7 +180,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
     public IXm8State Xm8State => _model.Xm8State;
     public string Title => _model.Title;
 
-    public Jalterel.Core.Project.WindowInfo WindowInfo
+    public Core.Sys.WindowInfo WindowInfo
     {
       get { return _model.UiDoc.WinInfo; }
       set { _model.UiDoc.WinInfo = value; }
@@ -199,7 +197,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         UiDoc.Initialized = true;
         SysAction.RunAction(SaveWindowInfo);
       }
-      Xm8State.CoreTables.UserData.AddOrUpdate(null, Xm8State.UserCode, Core.Interface.ITables.UserDataType.UIDoc, UiDoc);
+      Xm8State.CoreTables.UserData.AddOrUpdate(null, Xm8State.UserCode, Core.Interface.ITables.UserDataType.JalterelUIDoc, UiDoc);
     }
     
     /// <summary>
@@ -209,7 +207,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
     private bool CloseChildren(bool forceClose, bool forceSave)
     {
       if (ControlCenterSingleton.Instance.EstimateManager != null &&
-        !ControlCenterSingleton.Instance.EstimateManager.Close(forceClose, forceSave))
+        !ControlCenterSingleton.Instance.EstimateManager.Close(forceClose))
       {
         return false;
       }
@@ -255,17 +253,18 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
     public bool ShouldNewFeaturesShow(string version, bool autoLoadWindow)
     {
-      // find most current value
-      string mostCurrentVersion = NewFeaturesModel.GetLatestWhatsNewVersion(Xm8State, version);
+      // The what's-new document is kept under the version it is for (as 041's JalterelWindowPresenter looks it up),
+      // so the version given is the most current one.
+      string mostCurrentVersion = version;
 
       // Don't show the window if it exists and it's auto-loaded (don't show the autoload if it was shown before)
-      if (autoLoadWindow && Xm8State.CoreTables.UserData.Exists(Xm8State.UserCode, Core.Interface.ITables.UserDataType.ShownWhatsNew, mostCurrentVersion))
+      if (autoLoadWindow && Xm8State.CoreTables.UserData.Exists(Xm8State.UserCode, Core.Interface.ITables.UserDataType.WhatsNewFeatures, mostCurrentVersion))
       {
         return false;
       }
 
       // Don't show the window if there is no "What's new" content for this version
-      if (!Xm8State.CoreTables.GlobalData.Exists(Core.Interface.ITables.GlobalDataType.NewFeaturesHtml, mostCurrentVersion))
+      if (!Xm8State.CoreTables.GlobalData.Exists(Core.Interface.ITables.GlobalDataType.WhatsNewFeatures, mostCurrentVersion))
       {
         return false;
       }
@@ -283,7 +282,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
       // out.
       DeviceSettings.Instance.UserLoggedOut = signout;
 
-      _model.DialogResult = Result.Restart;
+      _model.DialogResult = Result.Retry;
       _saveCurrentUiOnClosing = saveCurrentUi;
       // CloseJalterel clears _forceShutDown, so PerformClose will ask the children again. They
       // have already agreed above.
@@ -433,9 +432,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
               {
                 if (value != null)
                 {
-                  // If the value does not parse, pleType keeps 0, assuming StringToInt leaves the
-                  // ref value untouched on failure.
-                  SysConvert.StringToInt(value, ref pleType);
+                  // If the value does not parse, StringToInt gives 0.
+                  SysConvert.StringToInt(value, out pleType);
                 }
               }
             }
@@ -449,13 +447,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             profileCode = Xm8State.ProfileCode;
           }
 
-          ControlCenterSingleton.Instance.EstimateManager.OpenNewProjectAsync(pleType, profileCode, file, string.Empty, (ValuationType)Xm8State.UserSettings.AutoCreateValuationType);
+          ControlCenterSingleton.Instance.EstimateManager.OpenNewProject((int)pleType, profileCode, file, string.Empty, (ValuationType)Xm8State.UserSettings.AutoCreateValuationType);
         }
         else if (action == "openproj")
         {
           string projName = string.Empty;
-          // The command supplies no type, so the project is always opened with ProjectType.None.
-          ProjectType pleType = ProjectType.None;
+          // The command supplies no type, so the project is always opened with ProjectType.Unknown.
+          ProjectType pleType = ProjectType.Unknown;
           string profileCode = "XX";
 
           while (index1 < command.Length)
@@ -488,7 +486,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             profileCode = Xm8State.ProfileCode;
           }
 
-          ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(profileCode, projName, pleType, Xm8State.UserCode, false, EWDestination.None);
+          ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(profileCode, projName, pleType, ValuationType.Unknown, null, Xm8State.UserCode, false, false, EWDestination.None, null);
         }
         else if (action == "refresh")
         {

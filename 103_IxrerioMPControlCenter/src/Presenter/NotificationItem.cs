@@ -8,7 +8,6 @@ using Core.MP;
 using Core.Sys.Windows;
 using Core.UI;
 using Shared.IoC;
-using Shared.Storage;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.ControlCenter.Data;
@@ -179,11 +178,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter
       get
       {
         if (IsToday)
-          return RS.TODAY;
+          return Shared.Res.RS.TODAY;
         // One day before today's date gives yesterday; anything older is grouped by month name and
         // day, for example "March 5".
         if (DateTime.Today.Date.Subtract(TimeSpan.FromDays(1)) == DateTime.Date)
-          return RS.YESTERDAY;
+          return Shared.Res.RS.YESTERDAY;
         return $"{DateTime:MMMM} {DateTime.Date.Day}";
       }
     }
@@ -238,7 +237,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
     /// Initializes a new instance of a NotificationItem, requiring all fields to be specified. 
     /// </summary>
     /// <param name="local">False if this item is a Spike Manager notification, True if it is an Xm notification.</param>
-    public NotificationItem(bool local, string id, IMessage imessage, DateTime dateTime, Action<NotificationItem> dismissAction, Action<NotificationItem> mainAction, NotificationAction[] notificationActions, NotificationStatus state, bool isHistoryItem)
+    public NotificationItem(bool local, string id, IMessage imessage, DateTime dateTime, Action<NotificationItem> dismissAction, Action<NotificationItem> mainAction, NotificationAction[] notificationActions, NotificationStatus state = NotificationStatus.Pending, bool isHistoryItem = false)
     {
       Local = local;
       ID = id;

@@ -4,7 +4,6 @@ using System.Linq;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.UI;
-using Ixrerio.Data.Classes;
 using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Notifications;
 
@@ -61,7 +60,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         private static NotificationStatus GetNotificationStatus(NotificationRecord item)
         {
-            switch (item.Status)
+            switch ((NotificationStatus)item.Status)
             {
                 case NotificationStatus.New:
                     return NotificationStatus.New;

@@ -6,7 +6,6 @@ using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.Windows;
 using Shared.IoC;
-using Shared.IoC.Interfaces;
 using Shared.Notifications;
 using TinyMessenger;
 using Ixrerio.Data.NetworkingModels;

@@ -30,11 +30,12 @@ using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.ControlCenter.Menu;
 using Ixrerio.MP.Proj;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.Data.Interface.Models;
 using Shared.Models;
 using Shared.Networking.Message;
 using Shared.Notifications;
 using Shared.Project;
+using ApplicationRegionEnum = Core.Data.ApplicationRegionEnum;
+using InstanceSettings = Ixrerio.MP.Global.Model.InstanceSettings;
 
 namespace Ixrerio.MP.ControlCenter.Presenter
 {
@@ -211,9 +212,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             var applicationRegion = ApplicationRegion.GetApplicationRegion();
             switch (applicationRegion)
             {
-                case ApplicationRegionEnum.All:
+                case ApplicationRegionEnum.Unknown:
                 case ApplicationRegionEnum.NorthAmerica:
-                case ApplicationRegionEnum.Australasia:
+                case ApplicationRegionEnum.Australia:
                 {
                     return "http://help.example/app/answers/detail/a_id/3683";
                 }
@@ -363,11 +364,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             if(a.Type != b.Type)
             {
-                if(!a.IsHistoryItem && a.Type == NotificationType.NotificationSmartObject)
+                if(!a.IsHistoryItem && a.Type == NotificationType.SmartObject)
                 {
                     return -1;
                 }
-                if(!b.IsHistoryItem && b.Type == NotificationType.NotificationSmartObject)
+                if(!b.IsHistoryItem && b.Type == NotificationType.SmartObject)
                 {
                     return 1;
                 }
@@ -810,11 +811,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     count--;
                 }
                 syncButtonPresenter.StartSyncing(SyncSource.ProfileSync);
-                var result = await new ProfileSyncHelper(GlobalXm8StateWrapper.Xm8State).SyncProfileAsync(profile);
+                var result = await new ProfileSyncHelper(GlobalXm8StateWrapper.Xm8State, null).SyncProfileAsync(profile, null, null, null);
                 syncButtonPresenter.StopSyncing(SyncSource.ProfileSync);
                 // The profile is marked synced only on success, so a failed sync is retried when
                 // another such notice arrives.
-                if (result == Shared.SyncData.ProfileSyncTask.ProfileSyncResult.Sucessful)
+                if (result == Shared.SyncData.ProfileSyncTask.ProfileSyncResult.Success)
                 {
                     InstanceSettings.Instance.AddProfilesSynced(new List<string> { profile });
                 }
@@ -861,7 +862,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 try
                 {
                     // Query the remote server for messages and add them to the database table
-                    await this._model.DownloadRemoteNotifications();
+                    await this._model.DownloadRemoteNotificationsAsync();
                 }
                 catch (NetworkTaskException) { }
                 this._accessTable.Release();

@@ -14,7 +14,7 @@ using Ixrerio.MP.ControlCenter.Model;
 
 namespace Ixrerio.MP.ControlCenter.Presenter
 {
-  public class ProjectFilterPresenter : PresenterDialog<ProjectFilterModel>
+  public class ProjectFilterPresenter : Core.Sys.Windows.PresenterDialog<ProjectFilterModel>
   {
     string _errorText;
     public bool HasError => !ErrorText.IsNullOrEmpty();
@@ -175,7 +175,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
     #endregion Properties
     public event Action<ProjectFilterModel> OnCloseProjFilter;
     IXm8State Xm8State => _model.Xm8State;
-    IUserData2 UserData => Xm8State.CoreTables.UserData;
+    IUserData UserData => Xm8State.CoreTables.UserData;
 
     public ProjectFilterPresenter(ProjectFilterModel model, List<string> filterNames) : base(model)
     {
@@ -243,7 +243,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
       {
         if (_filterNames.Contains(trimName)) //filter name should be unique
         {
-          ErrorText = Core.Data.Res.RS.IXRERIO_ALREADY_EXISTS(RS.PROJECT_FILTER, trimName);
+          ErrorText = Ixrerio.Data.Res.RS.IXRERIO_ALREADY_EXISTS(RS.PROJECT_FILTER, trimName);
           return;
         }
       }
@@ -280,14 +280,14 @@ namespace Ixrerio.MP.ControlCenter.Presenter
       // original is gone.
       var copyOfData = new UserDataData(_model.OriginalData);
 
-      UserDataFilter filter = _model.OriginalData.ToFilter() as UserDataFilter;
-      UserData.DeleteAsync(filter, (bool deleted) =>
+      // The user data table here is keyed by user code, type and code (it takes no key or filter objects).
+      UserData.DeleteAsync(Xm8State.UserCode, _model.OriginalData.Type, _model.OriginalData.Code, (bool deleted) =>
       {
         if (deleted)
         {
           _model.Delete = true;
           DesktopAnalytics.LogFeatureUsed(GetNavPage(), ProjectFilterDescription.CustomFilterDeleted);
-          ShowSnackbarWithAction(RS.FILTER_DELETED, RS.UNDO, new RelayCommand<UserDataData>(UndoDelete), copyOfData);
+          ShowSnackbarWithAction(RS.FILTER_DELETED, RS.UNDO, new Core.Sys.Windows.RelayCommand<UserDataData>(UndoDelete), copyOfData);
         }
         // The dialog closes whether or not the delete succeeded, and the result is reported as the
         // dialog result.
@@ -301,9 +301,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
     /// </summary>
     void UndoDelete(UserDataData data)
     {
-      UserData.AddAsync(data, result =>
+      UserData.AddOrUpdateAsync(null, Xm8State.UserCode, data.Type, data.Code, data.Desc, data.DocBytes, result =>
       {
-        _model.Initialize(data);
+        _model.Initialize(data, null);
         _model.Delete = false;
         CallCloseEvents(result);
       });
@@ -329,7 +329,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         return;
       }
 
-      UserData.AddOrUpdateAsync(_model.OriginalData != null,_model.OriginalData, data, result =>
+      // A renamed filter is stored under its new code and the record under the old code is removed.
+      if (_model.OriginalData != null && _model.OriginalData.Code != data.Code)
+        UserData.DeleteAsync(Xm8State.UserCode, _model.OriginalData.Type, _model.OriginalData.Code, deleted => { });
+
+      UserData.AddOrUpdateAsync(null, Xm8State.UserCode, data.Type, data.Code, data.Desc, data.DocBytes, result =>
       {
         if (result && !silent)
         {

@@ -25,34 +25,30 @@ using Jalterel.Core.Project;
 using Jalterel.Core.ResourceStrings.Data;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.PL.Presenters.ProjMerge.PreciDex;
 using Ixrerio.Busi.ProjMerge;
 using Ixrerio.Busi.Windows;
 using Ixrerio.Data;
-using Ixrerio.Data.EDPL;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Db.Windows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Data;
-using Ixrerio.MP.ControlCenter.Helpers;
 using Ixrerio.MP.ControlCenter.Menu;
 using Ixrerio.MP.ControlCenter.Model;
 using Ixrerio.MP.ControlCenter.Presenter.ActionBar;
-using Ixrerio.MP.ControlCenter.Queue;
 using Ixrerio.MP.CovLoss.Presenter;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter.MergeWizard;
-using Ixrerio.MP.Global.Presenter.ProjMerge;
 using Ixrerio.MP.Low.Model;
 using Ixrerio.MP.Low.Presenter;
-using Ixrerio.MP.Proj.Presenter.Carrier;
 using Ixrerio.MP.Proj.Presenter.PaymentTracker;
 using Ixrerio.MP.Proj.Queue;
 using Ixrerio.MP.XactNet.Model;
 using Ixrerio.MP.XactNet.Presenter;
-using Ixrerio.Networking.Versions;
+using RS = Ixrerio.Data.Res.RS;
+using SmartObjectInfoModel = Ixrerio.MP.VelmeRo.Model.SmartObjectInfoModel;
+using OperationMode = Ixrerio.MP.VelmeRo.Model.OperationMode;
 
 namespace Ixrerio.MP.ControlCenter.Presenter
 {
@@ -371,7 +367,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 _isShowingInternetConnectionMessage = true;
                 await Application.Current.Dispatcher.BeginInvoke(new Action(() =>
                     {
-                        ShowMessageBox(MessageType.Alert, message, null, autoId);
+                        ShowMessageBox(MessageType.Warning, message, null, autoId);
 
                     }), null);
                 _isShowingInternetConnectionMessage = false;
@@ -495,7 +491,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
                 return await Task.FromResult(true);
             }
-            if (deletionResult.ErrorType == NetworkTaskException.ErrorType.EstimateLockedOrInUse)
+            if (deletionResult.ErrorType == NetworkTaskException.ErrorType.Conflict)
                 return await Task.FromResult(false);
 
             failedProjectDeletions.Add(project);
@@ -515,7 +511,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         {
             // The dialog is created empty in reject-assignment mode. The flag picks the single or
             // multiple wording.
-            var model = new SmartObjectInfoModel(_model.Xm8State, new byte[0], false, OperationMode.RejectCloudAssignment, hasSingleAssignment);
+            var model = new SmartObjectInfoModel(_model.Xm8State, new byte[0], false, OperationMode.Reject, hasSingleAssignment);
             var result = new RejectAssignmentResult();
 
             var presenter = new SmartObjectInfoPresenter(model);
@@ -538,7 +534,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             void rejectConfirmation(SmartObjectInfoModel infoModel)
             {
                 result.Successful = infoModel.DialogResult;
-                result.Reason = infoModel.NoteText;
+                result.Reason = infoModel.Info == null ? string.Empty : System.Text.Encoding.UTF8.GetString(infoModel.Info);
             }
         }
 
@@ -594,31 +590,31 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
         protected void UpdateCombinedFilter()
         {
-            Log.WriteLog(LogLevel.Release, $"Now executing {nameof(ProjectsPresenter)}.{nameof(UpdateCombinedFilter)}");
+            Log.WriteLog(LogLevel.Essential, $"Now executing {nameof(ProjectsPresenter)}.{nameof(UpdateCombinedFilter)}");
             // Chips whose value is not a ProjFilterDoc become null entries here. The type check
             // below skips them.
             var filters = SelectedFilters.Select(item => item.Value as ProjFilterDoc).ToList();
             // The merged filter takes the type of the first selected filter that has one. Later
-            // types are ignored, and if none has a type the filter stays Empty.
-            ProjFilterTypeEnum filterType = ProjFilterTypeEnum.Empty; // Find the first filter type, if there is one
+            // types are ignored, and if none has a type the filter stays None.
+            ProjFilterTypeEnum filterType = ProjFilterTypeEnum.None; // Find the first filter type, if there is one
 
             foreach (var item in filters)
             {
-                if (item != null && item.FilterType != ProjFilterTypeEnum.Empty)
+                if (item != null && item.FilterType != ProjFilterTypeEnum.None)
                 {
                     filterType = item.FilterType;
                     break;
                 }
             }
 
-            var baseFilter = ProjFilterDoc.CreateEmptyFilter(true);
+            var baseFilter = ProjFilterDocExtentions.CreateEmptyFilter(true);
             baseFilter.UseFilter = true;
             baseFilter.FilterOff = false;
             baseFilter.FilterType = filterType;
 
             // Users who cannot view other users' projects are always limited to their own,
             // whatever the My Projects setting says.
-            if (FiltersDropDownPresenter.MyProjects || !Xm8State.IsAvailable(AvailableEnum.ViewOtherUsersProjects))
+            if (FiltersDropDownPresenter.MyProjects || !Xm8State.IsAvailable(AvailableEnum.ViewAllProjects))
                 baseFilter.IsCurrentUser = true;
             else
                 baseFilter.AllUsers = true;
@@ -629,12 +625,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
             if (!string.IsNullOrEmpty(SearchText))
             {
-                var searchFilter = ProjFilterDoc.CreateEmptyFilter(true);
+                var searchFilter = ProjFilterDocExtentions.CreateEmptyFilter(true);
                 searchFilter.FilterData = SearchText;
                 filters.Add(searchFilter);
             }
 
-            var projFilterDoc = ProjFilterDoc.MergeFilters(filters);
+            var projFilterDoc = ProjFilterDocExtentions.MergeFilters(filters);
             SetCurrentFilter(projFilterDoc);
             // With no search text, every result is cleared. With search text, only the suggestions
             // from the previous run are removed, so the filter-chip matches that PerformSearch put
@@ -815,19 +811,19 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                         valuationDesc = RS.GLOBAL_ITV_AGRICULTURAL;
                     }
                     break;
-                case ValuationType.CondoBWI:
+                case ValuationType.CondoBareWallsIn:
                     if (!profileMethods.HasCondoBWIValuations)
                     {
                         valuationDesc = RS.GLOBAL_ITV_CONDO_BWI;
                     }
                     break;
-                case ValuationType.CondoAB:
+                case ValuationType.CondoAsBuilt:
                     if (!profileMethods.HasCondoABValuations)
                     {
                         valuationDesc = RS.GLOBAL_ITV_CONDO_AB;
                     }
                     break;
-                case ValuationType.ManHome:
+                case ValuationType.ManufacturedHome:
                     if (!profileMethods.HasManHomeValuations)
                     {
                         valuationDesc = RS.GLOBAL_ITV_MAN_HOME;
@@ -836,7 +832,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             }
             if (valuationDesc != null)
             {
-                ShowMessageBox(MessageType.Alert, RS.GLOBAL_NEED_VALUATIONS_MODULE(projCode, valuationDesc, Core.Data.Res.RS.SALES_EMAIL, ApplicationData.SalesPhoneNumber), null, MessageBoxAutoId.NeedValuationsModule);
+                ShowMessageBox(MessageType.Warning, RS.GLOBAL_NEED_VALUATIONS_MODULE(projCode, valuationDesc, Core.Data.Res.RS.SALES_EMAIL, ApplicationData.SalesPhoneNumber), null, MessageBoxAutoId.ControlCenter_LocalProjectsView_NeedValuationsEnabled);
                 return false;
             }
 
@@ -856,7 +852,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     ClaimNum = row.ClaimNumber,
                     ProfileCode = row.ProfileCode,
                     ProfileDisplay = row.ProfileDisplay,
-                    GrandTotal = row.Total,
+                    GrandTotal = (double)row.Total,
                     LastModified = row.LastModified,
                     Status = (int)row.StatusData.Status,
                     ProjectType = (int)row.ProjectType,
@@ -883,7 +879,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                     ClaimNum = row.ClaimNumber,
                     ProfileCode = row.ProfileCode,
                     ProfileDisplay = row.ProfileDisplay,
-                    GrandTotal = row.Total,
+                    GrandTotal = (double)row.Total,
                     LastModified = row.LastModified,
                     Status = (int)row.Status,
                     ProjectType = (int)row.ProjectType,

@@ -7,7 +7,6 @@ using Shared;
 using Shared.IoC;
 using Shared.Logging;
 using Shared.Messages;
-using Shared.Sync;
 using TinyMessenger;
 using Ixrerio.MP.Proj.Queue;
 

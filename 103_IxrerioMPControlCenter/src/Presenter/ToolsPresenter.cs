@@ -16,7 +16,7 @@ using Core.Analytics.Windows.AnalyticsString;
 using Core.Data;
 using Core.Busi;
 using Core.MP.ExtensionMethods;
-using Shared.SyncData.ProfileSyncTask;
+using static Shared.SyncData.ProfileSyncTask;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
@@ -30,6 +30,8 @@ using Ixrerio.MP.Low.Menu;
 using Ixrerio.MP.Proj.Presenter.UI;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Model.UI;
+using Urls = Core.Busi.Urls;
+using AnalyticsString = Core.Analytics.Windows.AnalyticsString;
 
 namespace Ixrerio.MP.ControlCenter.Presenter
 {
@@ -51,21 +53,23 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			// The tools page hides the dashboard's profile selector.
 			DashboardPresenter.ShowProfileCb = false;
 
-			CopyTokensCommand = new RelayCommand<SortedTokenItem>(OnCopyTokensCommand);
-			ExportReports = new RelayCommand<Stream>(OnExportReports);
-			ExportTemplates = new RelayCommand<Stream>(OnExportTemplates);
-			DeleteTemplateCommand = new RelayCommand<TemplateItem>(OnDeleteTemplateCommand);
-			DeleteTemplatesCommand = new RelayCommand<List<TemplateItem>>(OnDeleteTemplatesCommand);
+			CopyTokensCommand = new Core.Sys.Windows.RelayCommand<SortedTokenItem>(OnCopyTokensCommand);
+			ExportReports = new Core.Sys.Windows.RelayCommand<Stream>(OnExportReports);
+			ExportTemplates = new Core.Sys.Windows.RelayCommand<Stream>(OnExportTemplates);
+			DeleteTemplateCommand = new Core.Sys.Windows.RelayCommand<TemplateItem>(OnDeleteTemplateCommand);
+			DeleteTemplatesCommand = new Core.Sys.Windows.RelayCommand<List<TemplateItem>>(OnDeleteTemplatesCommand);
 			ShowEstimatesCommand = new RelayCommand(OnShowEstimatesCommand);
 			SyncAdditionalProfilesCommand = new RelayCommand(OnSyncAdditionalProfiles);
 
 			ProjectViewModel = new ProjectSmartListDialogModel(Xm8State);
-			ProjectViewModel.DataHandler.MaxRowsPerPageOverride = 200;
 			ProjectViewModel.RefreshLocalList(RefreshPagedDataEventArgs.RefreshReason.All);
 			// Subscribe before requesting the first page so that its completion is handled by
 			// LoadSuggestedSearch.
 			ProjectViewModel.DataHandler.GetPagedDataCompleted += LoadSuggestedSearch;
-			ProjectViewModel.DataHandler.GetPagedData(ProjectViewModel.DataHandler.GetPagedQueryParams());
+			// The suggestions are drawn from the first 200 projects (the data handler here has no page-size override).
+			var firstPage = ProjectViewModel.DataHandler.GetPagedQueryParams();
+			firstPage.MaxRows = 200;
+			ProjectViewModel.DataHandler.GetPagedData(firstPage);
 
 			_smartListPresenter = new ProjectSmartListDialogPresenter(ProjectViewModel);
 		}
@@ -124,8 +128,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
 		public Action DataTransferConfigViewSetup { get; set; }
 
-		readonly ActionController _actionControllerReceive = new ActionController(string.Empty, XfrAction.Receiving);
-		readonly ActionController _actionControllerSend = new ActionController(string.Empty, XfrAction.Sending);
+		readonly ActionController _actionControllerReceive = new ActionController(string.Empty, XfrAction.Receive);
+		readonly ActionController _actionControllerSend = new ActionController(string.Empty, XfrAction.Send);
 
 		public bool Export { get; set; } = true;
 		public bool Import { get; set; }
@@ -158,7 +162,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			DataTransferConfigViewSetup();
 
 			DataTransferConfig.OnActionChecked(Import ? _actionControllerReceive : _actionControllerSend);
+#if false // No version of DataTransferConfigViewModel is pointed at a folder from here (RetrieveFromFolder); its folder controller uses the data-transfer path it keeps.
 			DataTransferConfig.RetrieveFromFolder(DataTransferFileLocation);
+#endif
 		}
 
 		#endregion
@@ -210,16 +216,16 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			}
 			var profilesToDownload = checkedProfiles.Select(profileListItem => profileListItem.Code).ToList();
 
-			var syncHelper = new ProfileSyncHelper(Xm8State); //no progress passed in
+			var syncHelper = new ProfileSyncHelper(Xm8State, null); //no progress passed in
 			DashboardPresenter.SyncButtonPresenter.StartSyncing(SyncSource.ProfileSync);
 			// If the sync throws InvalidOperationException, the result stays at this failure value
 			// and is handled like skipped profiles.
-			var result = ProfileSyncResult.FailureProfilesSkipped;
+			var result = ProfileSyncResult.SyncSkipped;
 			try
 			{
 				// ConfigureAwait(true) resumes on the UI thread, which the following collection
 				// and snackbar updates need.
-				result = await syncHelper.SyncProfilesAsync(profilesToDownload).ConfigureAwait(true);
+				result = await syncHelper.SyncProfilesAsync(profilesToDownload, null, null, null).ConfigureAwait(true);
 			}
 			catch (InvalidOperationException)
 			{
@@ -240,7 +246,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			// was cut short, from a full success.
 			if (syncHelper.SuccessfulProfiles.Count > 0)
 			{
-				if (result == ProfileSyncResult.FailureProfilesSkipped || result == ProfileSyncResult.FailureConnectionException || result == ProfileSyncResult.Cancelled)
+				if (result == ProfileSyncResult.SyncSkipped || result == ProfileSyncResult.NoInternet || result == ProfileSyncResult.UnableToComplete)
 				{
 					// Partial success: persist the profiles that succeeded, take them off the
 					// list, and unlock the ones left so they can be retried.
@@ -294,7 +300,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			{
 				// Nothing succeeded. Connection failures and cancellation point the user at the
 				// network; all checked items are unlocked for retry.
-				if (result == ProfileSyncResult.FailureConnectionException || result == ProfileSyncResult.Cancelled)
+				if (result == ProfileSyncResult.NoInternet || result == ProfileSyncResult.UnableToComplete)
 				{
 					ShowSnackbar(RS.VERIFY_CONNECTION);
 				}
@@ -376,7 +382,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 							// Stop early if the list was reset by a newer search while this pass
 							// was still running.
 							if (_filteredTokensList == null) return;
-							if (item.DisplayText.IsSimilarTo(searchSnapshot, 3, 2))
+							// No part holds the fuzzy IsSimilarTo match; the token's text containing the search is taken instead.
+							if (item.DisplayText?.IndexOf(searchSnapshot, StringComparison.OrdinalIgnoreCase) >= 0)
 								list.Add(item);
 						}
 					}
@@ -479,11 +486,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 
 		public ObservableCollection<ProfileCollectionItem> Profiles => ToolsModel.Profiles;
 
-		public ObservableCollection<KeyValuePair<CountryType, string>> Countries => ToolsModel.Countries;
+		public ObservableCollection<KeyValuePair<Jalterel.Core.Project.CountryType, string>> Countries => ToolsModel.Countries;
 
-		public ObservableCollection<StateInfo> States => ToolsModel.States;
+		public ObservableCollection<Jalterel.Core.Project.Busi.StateInfo> States => ToolsModel.States;
 
-		public KeyValuePair<CountryType, string> SelectedCountryRestriction
+		public KeyValuePair<Jalterel.Core.Project.CountryType, string> SelectedCountryRestriction
 		{
 			get => ToolsModel.SelectedCountryRestriction;
 			set
@@ -495,7 +502,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			}
 		}
 
-		public StateInfo SelectedStateRestriction
+		public Jalterel.Core.Project.Busi.StateInfo SelectedStateRestriction
 		{
 			get => ToolsModel.SelectedStateRestriction;
 			set
@@ -573,7 +580,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 				// Only Word, Excel and PDF extensions are passed on, compared case-insensitively;
 				// other files are ignored.
 				ToolsModel.OfficeTemplate.SaveTemplatesAsync(
-					false, profile, state, false,
+					false, profile, state,
 					files.Where(i =>
 						i.Extension.ToLowerInvariant() == ".docx" ||
 						i.Extension.ToLowerInvariant() == ".docm" ||
@@ -588,7 +595,6 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 						i.Extension.ToLowerInvariant() == ".dot" ||
 						i.Extension.ToLowerInvariant() == ".xls" ||
 						i.Extension.ToLowerInvariant() == ".xlt"),
-					OnDuplicateFound,
 					(saved, item) =>
 					{
 						filesHandled++;
@@ -611,11 +617,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 				{
 					ClosedEvent = (result, model) => { onQuestionAnswered(result == Result.Yes); }
 				};
-				ShowMessageBox(MessageType.YesNo, Core.Data.Res.RS.REPLACE_EXISTING_TEMPLATE_DOC_QUESTION(item.Code), boxinfo);
+				ShowMessageBox(MessageType.YesNo, Ixrerio.Data.Res.RS.REPLACE_EXISTING_TEMPLATE_DOC_QUESTION(item.Code), boxinfo);
 			}
 			else
 			{
-				ShowMessageBox(MessageType.OKOnly, Core.Data.Res.RS.IXRERIO_ALREADY_EXISTS(Core.Data.Res.RS.SMOBJ_TYPE_TEMPLATE_DOC, item.Code));
+				ShowMessageBox(MessageType.Info, Ixrerio.Data.Res.RS.IXRERIO_ALREADY_EXISTS(Ixrerio.Data.Res.RS.SMOBJ_TYPE_TEMPLATE_DOC, item.Code));
 				// Answer at once with "no" so the save can move past this file.
 				onQuestionAnswered(false);
 			}
@@ -688,7 +694,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 				}
 			};
 			ShowMessageBox(MessageType.YesNo, message, boxinfo,
-				MessageBoxAutoId.DeleteTemplateDocuments);
+				MessageBoxAutoId.ControlCenter_ToolsView_DeleteTemplatesConfirmation);
 		}
 
 		private void OnShowEstimatesCommand()
@@ -699,7 +705,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
 			{
 				ShowEstimatesSmartListView(_smartListPresenter);
 				var selectedRows = _smartListPresenter.GetSelectedProjects();
-				if (_smartListPresenter.DialogResult == Result.OK && selectedRows.Count > 0)
+				if (_smartListPresenter.DialogResult == Core.MP.Model.Result.OK && selectedRows.Count > 0)
 				{
 					var estimate = selectedRows[0] as ProjectSLRow;
 					var uniqueKey = ToolsModel.GetUniqueKey(estimate);

@@ -23,6 +23,7 @@ using Shared.Interfaces;
 using TinyMessenger;
 using Shared.Messages;
 using Ixrerio.MP.Proj.Presenter.Login;
+using Urls = Core.Busi.Urls;
 
 namespace Ixrerio.MP.ControlCenter.Presenter
 {
@@ -196,7 +197,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             // Sign-out is refused while a sync runs, so unsynced work is not lost.
             if (SyncButtonPresenter.Instance.IsSyncing())
             {
-                ShowMessageBox(MessageType.Ok, RS.PLEASE_ALLOW_JALTEREL_TO_FINISH);
+                ShowMessageBox(MessageType.Info, RS.PLEASE_ALLOW_JALTEREL_TO_FINISH);
                 return;
             }
 
@@ -238,7 +239,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             if (ControlCenterSingleton.Instance.EstimateManager.IsTaskActive(out _)
                 || !ControlCenterSingleton.Instance.EstimateManager.IsSafeToClose())
             {
-                ShowMessageBox(MessageType.Ok, RS.XM_UI_CC_MUST_CLOSE_UNSAVED, null, MessageBoxAutoId.MustCloseUnsaved);
+                ShowMessageBox(MessageType.Info, RS.XM_UI_CC_MUST_CLOSE_UNSAVED, null, MessageBoxAutoId.ControlCenter_UserButton_ControlCenterMustBeClosed);
                 // Puts the previous language back in the model and raises a change with an empty
                 // name so bindings re-read and the picker snaps back.
                 _model.SelectedLanguage = _oldLang;

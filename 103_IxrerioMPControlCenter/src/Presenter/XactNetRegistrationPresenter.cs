@@ -15,9 +15,10 @@ namespace Ixrerio.MP.ControlCenter.Presenter
     using TinyMessenger;
     using Shared.Models;
     using Shared.Messages;
-    using Ixrerio.Data.NetworkingModels.RequestModels;
     using Shared.IoC;
     using ValidationResult = System.Windows.Controls.ValidationResult;
+    using IXm8State = Ixrerio.Interface.ITables.IXm8State;
+    using AvailableEnum = Core.Interface.ITables.AvailableEnum;
 
     /// <summary>
     /// Encapsulates the business logic behind the XactNetRegistrationView
@@ -475,7 +476,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         {
             // The request object belongs to the model and is filled in place, so
             // RegisterNewOnXactNet sends these values.
-            XactNetRegistrationRequest model = _xactNetRegistrationModel.RegistrationInfo;
+            Shared.Data.RegistrationInfoDocWrapper model = _xactNetRegistrationModel.RegistrationInfo;
 
             // This throws NullReferenceException when the selected country has no states, because
             // SelectedStateRestriction is null.
@@ -529,7 +530,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
                 // can correct the input and retry.
                 _uiContext.Send(showMessage =>
                 {
-                    ShowMessageBox(MessageType.Error, ex.Message, null, MessageBoxAutoId.STANDARD_ERROR_MESSAGE_BOX);
+                    ShowMessageBox(MessageType.Error, ex.Message, null, MessageBoxAutoId.Jalterel);
                 }, null);
             }
         }
@@ -538,20 +539,20 @@ namespace Ixrerio.MP.ControlCenter.Presenter
         /// Get a model from the address.
         /// </summary>
         /// <returns>The address model.</returns>
-        private AddressModel GetAddressDoc() => new AddressModel(new Data.Contact.AddressDoc() { Street = CompanyAddress, City = City, State = SelectedStateRestriction.Abbreviation, Country = SelectedCountryRestriction.Key, Postal = Zip });
+        private AddressModel GetAddressDoc() => new AddressModel(new Ixrerio.Data.Contact.AddressDoc() { Street = CompanyAddress, City = City, State = SelectedStateRestriction.Abbreviation, Country = (Core.Sys.CountryType)SelectedCountryRestriction.Key, Postal = Zip });
 
 
         /// <summary>
         /// Get a model from the fax.
         /// </summary>
         /// <returns>The fax model.</returns>
-        private PhoneModel GetFaxModel() => new PhoneModel(new Data.Contact.PhoneDoc() { Phone = Fax });
+        private PhoneModel GetFaxModel() => new PhoneModel(Core.Sys.FunctionalExtensions.Tee(new Ixrerio.Data.Contact.PhoneDoc(), doc => ((Jalterel.Core.Project.Contact.IPhoneDoc)doc).Phone = Fax));
 
         /// <summary>
         /// Get a model from the phone number.
         /// </summary>
         /// <returns>The phone model.</returns>
-        private PhoneModel GetPhoneModel() => new PhoneModel(new Data.Contact.PhoneDoc() { Phone = PhoneNumber });
+        private PhoneModel GetPhoneModel() => new PhoneModel(Core.Sys.FunctionalExtensions.Tee(new Ixrerio.Data.Contact.PhoneDoc(), doc => ((Jalterel.Core.Project.Contact.IPhoneDoc)doc).Phone = PhoneNumber));
 
         /// <summary>
         /// Gets the license agreement.
@@ -670,7 +671,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             {
                 if ((value != null && value.ToString().Length == 0) || value == null)
                 {
-                    return new ValidationResult(false, Ixrerio.Data.Res.RS.REQUIRED_FIELD);
+                    return new ValidationResult(false, Ixrerio.Data.InspRes.RS.REQUIRED_FIELD);
                 }
 
                 // Rejects @, |, ', ; and whitespace, rejects an all-digit value and two reserved
@@ -708,7 +709,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter
             try
             {
                 // Whitespace-only input counts as non-empty.
-                return value != null && value.ToString().Length > 0 ? ValidationResult.ValidResult : new ValidationResult(false, Ixrerio.Data.Res.RS.REQUIRED_FIELD);
+                return value != null && value.ToString().Length > 0 ? ValidationResult.ValidResult : new ValidationResult(false, Ixrerio.Data.InspRes.RS.REQUIRED_FIELD);
             }
             catch (Exception exc)
             {

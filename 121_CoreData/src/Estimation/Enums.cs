@@ -438,6 +438,9 @@ namespace Core.Data.Estimation
 		PaidIfIncurred = 14,
 		// Named by 142 (Ixrerio.MP.EWD: the unit price editor clears the depreciation), which no version of the enum held; added at the end, no number moved.
 		None = 15,
+		// Named by 103 (Ixrerio.MP.ControlCenter: the pricing preferences' depreciate-by choices), which no version of the enum held; added at the end, no number moved.
+		ACVValue = 16,
+		YearBuilt = 17,
 	}
 
 	/// <summary>

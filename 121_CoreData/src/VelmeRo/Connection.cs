@@ -701,7 +701,9 @@ namespace Core.Data.VelmeRo
 				case Opcode.UpdatesAvailable:   return "UPDATES_AVAIL";
 				case Opcode.Version:            return "VERSION";
 				case Opcode.VersionInfo:        return "VERSIONINFO";
-				default:                        return string.Empty;
+				// The opcodes added at the enum's end for 133 have no text of their own; each goes on the
+				// wire under its name, so every text stays distinct and the lists build.
+				default:                        return opcode == Opcode.None ? string.Empty : opcode.ToString();
 			}
 		}
 

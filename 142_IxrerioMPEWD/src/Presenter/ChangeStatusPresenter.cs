@@ -316,11 +316,50 @@ namespace Ixrerio.MP.EWD.Presenter
         public void QualityReviewCompleted()
         {
             ChangeStatusAsync(ProjectStatus.Completed);
+            SysAction.RunAction(QualityReviewIsFinished);
         }
 
         public void MobileQualityReviewCompleted()
         {
             ChangeStatusAsync(ProjectStatus.Completed, true);
+            SysAction.RunAction(QualityReviewIsFinished);
+        }
+
+        /// <summary>
+        /// Named by 197's Required pane (it refreshes its statuses): raised when a quality review has finished, once the
+        /// change to Completed has been started.
+        /// </summary>
+        public event Action QualityReviewIsFinished;
+
+        private System.Threading.Tasks.Task<ReasonList> _claimStatusChoicesTask;
+
+        /// <summary>
+        /// Named by 197's Required pane, which offers the carrier's job-not-sold reasons as claim statuses: loaded once
+        /// from the global reason codes as Shared's CompletionInfo loads them (carrier = the estimate's profile company
+        /// code, 0 if it is not a number); an empty list when none load.
+        /// </summary>
+        public System.Threading.Tasks.Task<ReasonList> ClaimStatusChoicesTask
+        {
+            get
+            {
+                if (_claimStatusChoicesTask == null)
+                {
+                    EstData ed = _model.EstDataPL.ED;
+                    int carrierID;
+                    if (!int.TryParse(ed.XNetInfo.ProfileCompanyCode, out carrierID))
+                        carrierID = 0;
+                    var choices = new System.Threading.Tasks.TaskCompletionSource<ReasonList>();
+                    _claimStatusChoicesTask = choices.Task;
+                    ed.Xm8State.CoreTables.GlobalData.GetAsync(GlobalDataType.XAReasonCodes, bytes =>
+                    {
+                        var reasonCodesDoc = new ReasonCodesDoc();
+                        choices.TrySetResult(bytes != null && reasonCodesDoc.Load(bytes, true)
+                            ? reasonCodesDoc.GetJobNotSoldReasons(carrierID, Cultures.Current) ?? new ReasonList()
+                            : new ReasonList());
+                    });
+                }
+                return _claimStatusChoicesTask;
+            }
         }
         #endregion
 

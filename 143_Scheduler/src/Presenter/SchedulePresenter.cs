@@ -19,6 +19,10 @@ using Core.MP.XactNet.Model;
 using Core.MP.XactNet.Presenter;
 using Core.UI.XactNet;
 using Core.Busi;
+using Core.Busi.VelmeRo;
+using Core.MP.VelmeRo.Model;
+using Core.UI.VelmeRo;
+using Process = System.Diagnostics.Process;
 
 namespace Scheduler.Presenter
 {
@@ -294,7 +298,7 @@ namespace Scheduler.Presenter
 
 			try
 			{
-				if (!ApplicationData.SetApplicationInfo(ApplicationEnum.XCScheduler, SystemInformation.ComputerName, out reason))
+				if (!ApplicationData.SetApplicationInfo(ApplicationEnum.Timer, SystemInformation.ComputerName, out reason))
 				{
 					if (this.DisplayMessage != null)
 					{
@@ -349,7 +353,7 @@ namespace Scheduler.Presenter
 
 
 				xm8Db = new AppDatabase();
-				if (!xm8Db.Connect(false, null, AppDatabase.GenericDynamicProgressDelegates, ref reason))
+				if (!xm8Db.Connect(false, null, AppDatabase.GenericDynamicProgressDelegates, out reason))
 				{
 					// With /hidden, a failed database connection exits without a message.
 					if (startingTimerInTray)
@@ -380,7 +384,7 @@ namespace Scheduler.Presenter
 					//Lock the database for use
 					string[] reasons;
 					// The "USE" lock is held from start-up on; UnlockTable releases it.
-					if (!xm8Db.Xm8Tables.CoreTables.Shared.SharedLocks.Lock("STE", "USE", LockTypeEnum.Persistent, null, out reasons))
+					if (!xm8Db.Xm8Tables.CoreTables.Shared.SharedLocks.Lock("STE", "USE", LockTypeEnum.Permanent, null, out reasons))
 					{
 						if (this.DisplayMessage != null)
 						{
@@ -391,7 +395,7 @@ namespace Scheduler.Presenter
 
 					// The early return runs only when a DisplayMessage handler is attached;
 					// without one, start-up continues after a failed Initialize.
-					if (!xm8Db.Initialize(false, Paths.DataPath, false, AppDatabase.GenericDynamicProgressDelegates, ref reason) && this.DisplayMessage != null)
+					if (!xm8Db.Initialize(false, Paths.DataPath, false, AppDatabase.GenericDynamicProgressDelegates, out reason) && this.DisplayMessage != null)
 					{
 						this.DisplayMessage(MessageType.SeriousErrorNoParent, reason);
 						return false;
@@ -492,16 +496,16 @@ namespace Scheduler.Presenter
 			bool start = false;
 			try
 			{
-				string value = Core.Sys.Registry.GetValue(RegistryRootEnum.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", "XW Scheduler");
+				string value = Core.Sys.Registry.GetValue(RegistryRootEnum.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", "XW Scheduler");
 				// Startup counts as enabled only when the Run value is present and not blank.
 				start = (value != null && value.Trim().Length > 0);
 
 				// Writing the value and deleting it again when startup is off checks that the Run
 				// key is writable. If either call throws, hasAccess stays false.
-				Core.Sys.Registry.SetValue(RegistryRootEnum.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", "XW Scheduler", GetStartupRegistryValue());
+				Core.Sys.Registry.SetValue(RegistryRootEnum.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", "XW Scheduler", GetStartupRegistryValue());
 				if (!start) //clean it up!
 				{
-					Core.Sys.Registry.DeleteValue(RegistryRootEnum.HKEY_LOCAL_MACHINE, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", "XW Scheduler");
+					Core.Sys.Registry.DeleteValue(RegistryRootEnum.LocalMachine, @"SOFTWARE\Microsoft\Windows\CurrentVersion\Run", "XW Scheduler");
 				}
 				hasAccess = true;
 			}
@@ -542,7 +546,7 @@ namespace Scheduler.Presenter
 				// finally block. StartTimerEvent then calls the connect and backup clients with
 				// alreadyLocked set to true, so they do not lock or unlock a second time.
 				lockedTable = Xm8State.CoreTables.Shared.SharedLocks.Lock("STE", "USE",
-																		 LockTypeEnum.Persistent, null, out reasons);
+																		 LockTypeEnum.Permanent, null, out reasons);
 
 				// A failed lock means database maintenance holds it; the tick is skipped quietly
 				// and the next tick tries again.
@@ -665,7 +669,7 @@ namespace Scheduler.Presenter
 				return false;
 			}
 
-			if (!Xm8State.IsAvailable(AvailableEnum.AccessXactNet))
+			if (!Xm8State.IsAvailable(AvailableEnum.XactNet))
 			{
 				error = Ixrerio.Data.Res.RS.IXRERIO_INSUF_PRIV;
 				return false;
@@ -676,7 +680,7 @@ namespace Scheduler.Presenter
 			if (!alreadyLocked)
 			{
 				if (!Xm8State.CoreTables.Shared.SharedLocks.Lock("STE", "USE",
-																LockTypeEnum.Persistent, null, out reasons))
+																LockTypeEnum.Permanent, null, out reasons))
 				{
 					error = "Unable to connect to LordeVex. Database Maintenance in progress.";
 					return (false);
@@ -701,21 +705,21 @@ namespace Scheduler.Presenter
 				}
 
 				UploadDownloadStyleEnum uploadDownload = doReceive ? UploadDownloadStyleEnum.Both : UploadDownloadStyleEnum.Upload;
-				ProtocolParams protocol = new ProtocolParams(LicenseStyleEnum.Update, RegisterStyleEnum.None, InventoryStyleEnum.Skip, uploadDownload);
+				ProtocolParams protocol = new ProtocolParams(LicenseStyleEnum.Install, RegisterStyleEnum.Skip, InventoryStyleEnum.Skip, uploadDownload);
 
 				XfrXactNet data = new XfrXactNet(Xm8State);
 				ConnectionResults connectionResults = new ConnectionResults();
 				connectionResults.ConnectionDelegates.NeedToShutdownFunction = NeedToShutdown;
 
-				ConnectionParams connectionParams = new ConnectionParams(protocol, OutboxFlagEnum.FeedbackPendingAndRegular,
-					RequestForUsersEnum.AddUpdateRemove, SmartObjectTypeEnum.AllTypes, "");
-				var client = data.GetClient(ClientStyleEnum.Standard, connectionParams, connectionResults);
+				ConnectionParams connectionParams = new ConnectionParams(protocol, OutboxFlagEnum.Default,
+					RequestForUsersEnum.All, SmartObjectTypeEnum.Unknown, "");
+				var client = data.GetClient(ClientStyleEnum.Normal, connectionParams, connectionResults);
 				var standardView = new StandardClientView();
 				standardView.Initialize(client);
 
 				client.SurpressUI = true;
 				string reason = null;
-				if (client.AddConnectionLock(false, ref reason))
+				if (client.AddConnectionLock(false, out reason))
 				{
 					//we don't need to worry about the proper userCode here, since the Use Table lock should be enough
 					var smartObjectTable = Xm8State.CoreTables.SmartObject;
@@ -729,7 +733,7 @@ namespace Scheduler.Presenter
 						//Clear the connect Later time
 						string userCode;
 						XactDoc doc;
-						if (Xm8State.CoreTables.InstanceData.Get(InstanceDataType.Machine, System.Environment.MachineName, out userCode, out doc))
+						if (Xm8State.CoreTables.InstanceData.Get(InstanceDataType.TimerSettings, System.Environment.MachineName, out userCode, out doc))
 						{
 							TimerSettingsDoc localSettingData = new TimerSettingsDoc();
 							localSettingData.CloneReferenceFrom(doc);
@@ -737,7 +741,7 @@ namespace Scheduler.Presenter
 							if (localSettingData.Get("xNet", out tevTmrSetDoc))
 							{
 								tevTmrSetDoc.Later = new XWDateTime();
-								Xm8State.CoreTables.InstanceData.AddOrUpdate(true, InstanceDataType.Machine, System.Environment.MachineName, "", localSettingData);
+								Xm8State.CoreTables.InstanceData.AddOrUpdate(true, InstanceDataType.TimerSettings, System.Environment.MachineName, "", localSettingData);
 							}
 						}
 
@@ -807,7 +811,7 @@ namespace Scheduler.Presenter
 				return false;
 			}
 
-			if (!Xm8State.IsAvailable(AvailableEnum.SyncWebSite))
+			if (!Xm8State.IsAvailable(AvailableEnum.DataTransferBackupRestore))
 			{
 				error = Ixrerio.Data.Res.RS.IXRERIO_INSUF_PRIV;
 				return false;
@@ -818,7 +822,7 @@ namespace Scheduler.Presenter
 			if (!alreadyLocked)
 			{
 				if (!Xm8State.CoreTables.Shared.SharedLocks.Lock("STE", "USE",
-																LockTypeEnum.Persistent, null, out reasons))
+																LockTypeEnum.Permanent, null, out reasons))
 				{
 					error = "Unable to launch backup. Database Maintenance in progress.";
 					return (false);
@@ -856,14 +860,14 @@ namespace Scheduler.Presenter
 			{
 				if (startupChecked)
 				{
-					Core.Sys.Registry.SetValue(RegistryRootEnum.HKEY_LOCAL_MACHINE,
+					Core.Sys.Registry.SetValue(RegistryRootEnum.LocalMachine,
 							@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run",
 							"XW Scheduler", GetStartupRegistryValue());
 				}
-				else if (Core.Sys.Registry.GetValue(RegistryRootEnum.HKEY_LOCAL_MACHINE,
+				else if (Core.Sys.Registry.GetValue(RegistryRootEnum.LocalMachine,
 							@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run",
 							"XW Scheduler") != null)
-					Core.Sys.Registry.DeleteValue(RegistryRootEnum.HKEY_LOCAL_MACHINE,
+					Core.Sys.Registry.DeleteValue(RegistryRootEnum.LocalMachine,
 						@"SOFTWARE\Microsoft\Windows\CurrentVersion\Run",
 						"XW Scheduler");
 			}
@@ -880,7 +884,7 @@ namespace Scheduler.Presenter
 
 		public void SaveDoc()
 		{
-			Xm8State.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.Machine, System.Environment.MachineName, "", _doc);
+			Xm8State.CoreTables.InstanceData.AddOrUpdate(null, InstanceDataType.TimerSettings, System.Environment.MachineName, "", _doc);
 			string reason;
 			this.Xm8State.SaveInstanceSettings(out reason);
 		}
@@ -1112,7 +1116,7 @@ namespace Scheduler.Presenter
 						// updated.
 						if ((item.Send == false && send == true) || (item.Send == true && send == false))
 						{
-							if (smartObjectTable.Get(item.Stamp, ref rec))
+							if (smartObjectTable.Get(item.Stamp, out rec))
 							{
 								rec.Send = send;
 								smartObjectTable.Update(rec.Stamp, rec);
@@ -1143,7 +1147,7 @@ namespace Scheduler.Presenter
 							// Items that were not in the captured list keep their current flag.
 							if (item.Stamp == origItem.Stamp)
 							{
-								if (!smartObjectTable.Get(item.Stamp, ref rec))
+								if (!smartObjectTable.Get(item.Stamp, out rec))
 								{
 									break;
 								}
@@ -1180,7 +1184,7 @@ namespace Scheduler.Presenter
 							var type = item.Type;
 							var shouldSend = (feedback && (type == SmartObjectTypeEnum.Feedback)) ||
 											 (send && (type != SmartObjectTypeEnum.Feedback));
-							if (smartObjectTable.Get(item.Stamp, ref rec))
+							if (smartObjectTable.Get(item.Stamp, out rec))
 							{
 								rec.Send = shouldSend;
 								smartObjectTable.Update(rec.Stamp, rec);
@@ -1196,7 +1200,7 @@ namespace Scheduler.Presenter
 
 		private bool IsLoginAllowed(IXm8State xm8State)
 		{
-			bool loginAllowed = !(xm8State.CoreTables.Shared.SharedLocks.IsLocked("STE", "LOG", LockTypeEnum.Persistent));
+			bool loginAllowed = !(xm8State.CoreTables.Shared.SharedLocks.IsLocked("STE", "LOG", LockTypeEnum.Permanent));
 			// A log line is written only when the lock state changes, not on every tick.
 			if (loginAllowed != _lastLoginAllowed)
 			{
@@ -1229,7 +1233,7 @@ namespace Scheduler.Presenter
 		{
 			XactDoc doc;
 			string userCode;
-			if (coreTables.InstanceData.Get(InstanceDataType.Machine, System.Environment.MachineName, out userCode, out doc))
+			if (coreTables.InstanceData.Get(InstanceDataType.TimerSettings, System.Environment.MachineName, out userCode, out doc))
 			{
 
 				// _doc is static and shared by all presenters. The working documents are copies,

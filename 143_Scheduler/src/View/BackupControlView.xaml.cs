@@ -68,13 +68,13 @@ namespace Scheduler.View {
 				// Only hour and minute come from the stored start time. The date part is a fixed
 				// day, so comparisons see time of day only.
 				DateTime defaultDateTimeKind = new DateTime(1900, 1, 1, 0, 0, 0);
-				XWDateTime defaultTimeDateTime = new XWDateTime(defaultDateTimeKind, SaveFormat.Standard);
+				XWDateTime defaultTimeDateTime = new XWDateTime(defaultDateTimeKind, SaveFormat.DateTime);
 				Presenter.BackupTime = new XWDateTime(defaultTimeDateTime.Year,
 					defaultTimeDateTime.Month,
 					defaultTimeDateTime.Day,
 					startDoc.Hour,
 					startDoc.Minute,
-					0, SaveFormat.Standard);
+					0, SaveFormat.DateTime);
 			}
 
 			_cbSun.IsChecked = settingsDoc.Days.Exists("Sun");
@@ -115,7 +115,7 @@ namespace Scheduler.View {
 					Presenter.DataXferbackupPath = browser.Directory;
 					// Only a changed path is written to the instance data table.
 					Presenter.Xm8State.CoreTables.InstanceData.AddOrUpdate(null,
-						InstanceDataType.DataXferbackupPath,
+						InstanceDataType.InstanceSettings,
 						Presenter.Xm8State.InstanceSettings);
 				}
 			}

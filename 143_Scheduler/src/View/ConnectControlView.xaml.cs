@@ -57,13 +57,13 @@ namespace Scheduler.View {
 			settingsDoc.StartTimes.GetFirst(out startDoc);
 			if (startDoc != null) {
 				DateTime defaultDateTimeKind = new DateTime(1900, 1, 1, 0, 0, 0);
-				XWDateTime defaultTimeDateTime = new XWDateTime(defaultDateTimeKind, SaveFormat.Standard);
+				XWDateTime defaultTimeDateTime = new XWDateTime(defaultDateTimeKind, SaveFormat.DateTime);
 				Presenter.ConnectTime = new XWDateTime(defaultTimeDateTime.Year,
 					defaultTimeDateTime.Month,
 					defaultTimeDateTime.Day,
 					startDoc.Hour,
 					startDoc.Minute,
-					0, SaveFormat.Standard);
+					0, SaveFormat.DateTime);
 			}
 
 			_cbSun.IsChecked = settingsDoc.Days.Exists("Sun");
@@ -201,7 +201,7 @@ namespace Scheduler.View {
 			for (int i = 0; i != 7; ++i)
 				if ((bool)cbSelectedDays[(startOfWeek + i + 7) % 7].IsChecked) {
 					var dateToCheck = timeToCheck.AddDays(i + (scheduledToday ? 1 : 0));
-					Presenter.XNetSettingDoc.Later = new XWDateTime(dateToCheck, SaveFormat.Standard);
+					Presenter.XNetSettingDoc.Later = new XWDateTime(dateToCheck, SaveFormat.DateTime);
 					return;
 				}
 		}

@@ -54,7 +54,7 @@ namespace Ixrerio.MP.EW.Menu
 		/// </summary>
 		private PhotosMenuItem GetPhotosMenuItem(ref int id)
 		{
-			if (!Xm8State.IsAvailable(Jalterel.Core.Project.AvailableEnum.Photos)) return null;
+			if (!Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.Photos)) return null;
 			return MakePhotosMenuItem(id++);
 		}
 

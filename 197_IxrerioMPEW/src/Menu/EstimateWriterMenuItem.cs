@@ -16,7 +16,7 @@ namespace Ixrerio.MP.EW.Menu
 			string automationId,
 			string resourceKey,
 			IXm8State xm8State,
-			MenuItemInitType initType = MenuItemInitType.ChHor,
+			MenuItemInitType initType = MenuItemInitType.None,
 			string imageSource = null,
 			bool useRes = true)
 			: base(parent, id, automationId, resourceKey, xm8State, initType, imageSource, useRes)

@@ -99,7 +99,7 @@ namespace Ixrerio.MP.EW.Model {
         public bool IsComplete() {
             // Cast assumes EstData derives from ProjectDoc; otherwise this throws
             // InvalidCastException.
-            return ((ProjectDoc)this.EstData).Info.Status == ProjectStatus.Complete;
+            return ((ProjectDoc)this.EstData).Info.Status == ProjectStatus.Completed;
         }
 
         /// <summary>

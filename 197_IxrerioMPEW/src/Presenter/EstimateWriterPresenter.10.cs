@@ -8,9 +8,9 @@ using Core.Busi.XactNet;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
-using MvvmLight;
-using MvvmLight.Command;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight;
+using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Collaboration;
 using Ixrerio.Busi.DataTransfer;
@@ -37,6 +37,7 @@ namespace Ixrerio.MP.EW.Presenter
     public partial class EstimateWriterPresenter : Presenter<EstimateWriterModel>, IDisposable
     {
         #region Import
+#if false // only OnImportXML (itself out, no caller) runs this; EDPL.ValidateMappingXmlAsync is in no version of EDPL.
         void OnImportXMLFileOpenDialogComplete([NotNull] FileDialogArgs returnedArgs)
         {
             // When the dialog returns no file, the first entry is not read. A null file means the
@@ -84,7 +85,7 @@ namespace Ixrerio.MP.EW.Presenter
                         var matchViewModel = new RoomMappingViewModel(matchModel, svmImport);
                         // The status is handled only after the room-mapping screen has run, so it
                         // reflects what the user did in that screen.
-                        SysAction.RunAction<RoomMappingViewModel, Action>(OnLaunchRoomMapping, matchViewModel, () =>
+                        SysAction.RunAction<RoomMappingViewModel, Action>(_openRoomMapping, matchViewModel, () =>
                         {
                             RespondToImportStatus(matchViewModel.ImportStatus);
                         });
@@ -96,24 +97,25 @@ namespace Ixrerio.MP.EW.Presenter
                 _model.EstDataPriceList.ValidateMappingXmlAsync(fileBytes, _path, action);
             }
         }
+#endif
 
         void RespondToImportStatus(ImportStatus status)
         {
             switch (status)
             {
-                case ImportStatus.cannotAccessTemplate:
-                    SysAction.RunAction(_showMessage, RS.EWD2_CANT_ACCESS_MIL_TEMPLATE(_path), "");
+                case ImportStatus.UnableToAccessFile:
+                    SysAction.RunAction(_showTextWithCaption, RS.EWD2_CANT_ACCESS_MIL_TEMPLATE(_path), "");
                     break;
-                case ImportStatus.wrongFormat:
+                case ImportStatus.InvalidFormat:
                 case ImportStatus.ownerAddressMissing:
-                    SysAction.RunAction(_showMessage, RS.EWD2_WRONG_FORMAT_SVM_IMPORT(ApplicationData.GetApplicationForDisplay()), "");
+                    SysAction.RunAction(_showTextWithCaption, RS.EWD2_WRONG_FORMAT_SVM_IMPORT(ApplicationData.GetApplicationForDisplay()), "");
                     break;
-                case ImportStatus.milNoQuantity:
-                    SysAction.RunAction(_showMessage, RS.EWD2_MIL_NO_QUANTITY, "");
+                case ImportStatus.EmptyQty:
+                    SysAction.RunAction(_showTextWithCaption, RS.EWD2_MIL_NO_QUANTITY, "");
                     break;
                 // Only a successful import saves. Every other status shows a message and leaves
                 // the estimate unsaved, and a status not listed here does nothing.
-                case ImportStatus.success:
+                case ImportStatus.Ok:
                     const bool checkExistEstItem = true;
                     DoSave(false, false, checkExistEstItem);
                     break;
@@ -213,7 +215,7 @@ namespace Ixrerio.MP.EW.Presenter
             var exportXmlModel = new ExportXmlModel(EstData, EstData.Xm8State);
             var exportXmlPresenter = new ExportXmlPresenter(exportXmlModel);
 
-            SysAction.RunAction<ExportXmlPresenter>(OnLaunchExportXmlWindow, exportXmlPresenter);
+            SysAction.RunAction<ExportXmlPresenter>(ShowExportXml, exportXmlPresenter);
         }
 
         #endregion Export Ixrerio2.0
@@ -235,7 +237,7 @@ namespace Ixrerio.MP.EW.Presenter
                 return;
             }
 
-            var requestModel = new RequestFormModel(EstData,
+            var requestModel = new Ixrerio.MP.VelmeRo.Model.RequestFormModel(EstData,
                                                     RequestItemType.Estimate ,
                                                     xnetCommunication);
             var requestPresenter = new RequestFormPresenter(requestModel)
@@ -243,7 +245,7 @@ namespace Ixrerio.MP.EW.Presenter
                 IsInsideEstimate = true
             };
             // load Model, ViewModel
-            SysAction.RunAction<RequestFormPresenter>(OnLaunchRequestForm,
+            SysAction.RunAction<RequestFormPresenter>(OpenRequestForm,
                                                       requestPresenter);
         }
 
@@ -261,13 +263,13 @@ namespace Ixrerio.MP.EW.Presenter
                     case Key.E:
                         {
                             // Estimate Change Log.
-                            _destinationGoTo(EWDestination.EstimateChangeLog);
+                            NavigateToDestination(EWDestination.EstimateChangeLog);
                             e.Handled = true;
                             return;
                         }
                     case Key.G:
                         {
-                            _objectsView();
+                            SendFocusToGotoItem();
                             e.Handled = true;
                             return;
                         }
@@ -279,19 +281,19 @@ namespace Ixrerio.MP.EW.Presenter
                         }
                     case Key.K:
                         {
-                            _destinationGoTo(EWDestination.AssignReferral);
+                            NavigateToDestination(EWDestination.AssignmentReferral);
                             e.Handled = true;
                             return;
                         }
                     case Key.L:
                         {
-                            _destinationGoTo(EWDestination.PropertyInsight);
+                            NavigateToDestination(EWDestination.PropertyInsight);
                             e.Handled = true;
                             return;
                         }
                     case Key.N:
                         {
-                            _destinationGoTo(EWDestination.CompanyHeader);
+                            NavigateToDestination(EWDestination.CompanyHeader);
                             e.Handled = true;
                             return;
                         }
@@ -308,20 +310,20 @@ namespace Ixrerio.MP.EW.Presenter
                             // other handlers.
                             if (EDPL.ED.IsEstimateComplete())
                             {
-                                _destinationGoTo(EWDestination.CommentsForInsured);
+                                NavigateToDestination(EWDestination.CommentsForInsured);
                             }
                             e.Handled = true;
                             return;
                         }
                     case Key.Q:
                         {
-                            _destinationGoTo(EWDestination.ParameterInformation);
+                            NavigateToDestination(EWDestination.Params);
                             e.Handled = true;
                             return;
                         }
                     case Key.R:
                         {
-                            _destinationGoTo(EWDestination.ReportManagement);
+                            NavigateToDestination(EWDestination.ReportManagement);
                             e.Handled = true;
                             return;
                         }
@@ -351,7 +353,7 @@ namespace Ixrerio.MP.EW.Presenter
                             //Cos 13232
                             if (_isAvailable(AvailableEnum.ChangeStatus))
                             {
-                                _destinationGoTo(EWDestination.ChangeStatus);
+                                NavigateToDestination(EWDestination.ChangeStatus);
                                 e.Handled = true;
                             }
                             return;
@@ -423,14 +425,14 @@ namespace Ixrerio.MP.EW.Presenter
         /// Gets or sets the <see cref="RelayCommand"/> to use.
         /// </summary>
         [NotNull]
-        public RelayCommand LoadedCommand { get; private set; }
+        public GalaSoft.MvvmLight.Command.RelayCommand LoadedCommand { get; private set; }
 
         /// <summary>
         /// Gets or sets the <see cref="RelayCommand"/> to use for the Collab Dialog.
         /// Implements ICommand to allow databinding to be used for it.
         /// </summary>
         [NotNull]
-        public RelayCommand ShowCollaborationDialogCommand { get; private set; }
+        public GalaSoft.MvvmLight.Command.RelayCommand ShowCollaborationDialogCommand { get; private set; }
 
         /// <summary>
         /// The status of CompanyHeader and/or ClaimRep.
@@ -509,6 +511,17 @@ namespace Ixrerio.MP.EW.Presenter
             }
         }
 
+        /// <summary>
+        /// Opens the import options dialog through OpenImportOptions (written from GoAheadWithImport, its one caller;
+        /// the -1 goes to the presenter's help id as 142's Excel import passes it). onComplete gets the presenter when
+        /// the dialog closes with OK, and null when it is cancelled.
+        /// </summary>
+        private void ShowImportDialog(int helpId, [NotNull] Action<ImportOptionsPresenter> onComplete)
+        {
+            var presenter = new ImportOptionsPresenter(new Ixrerio.MP.Proj.Model.ImportOptionsModel(false, EstData.Xm8State), helpId);
+            SysAction.RunAction(OpenImportOptions, presenter, ip => onComplete(ip.DialogResult == true ? ip : null));
+        }
+
         private void GoAheadWithImport(bool containsInventory, bool containsAdditionalInfo, bool containsReceipts)
         {
             if (containsInventory)
@@ -565,7 +578,7 @@ namespace Ixrerio.MP.EW.Presenter
         /// <param name="reImport"> whether the inventory is imported again </param>
         void ImportCollaborationInventory([NotNull] ImportOptionsPresenter presenter, bool reImport)
         {
-            ImportOptions importOptions = presenter.ImportOptions;
+            XactContentsImportOptions importOptions = presenter.ImportOptions;
             // The import options come from the dialog, and the import data is fetched for the
             // inventory only.
             ImportData importData = CollabUtils.GetImportData(CollabImportInfo.Inventory, EstData, reImport);
@@ -586,8 +599,10 @@ namespace Ixrerio.MP.EW.Presenter
                                             if (success)
                                             {
                                                 InProgressEstimate();
-                                                DoSaveIteration(false);
-                                                ChangeStatusPresenter.UpdateStatus(true);
+                                                DoSaveIteration();
+                                                // UpdateStatus(true) (another version's) -> 142's refresh of the status
+                                                // links and texts, with the launch mode it uses for them.
+                                                ChangeStatusPresenter.RefreshLinks(InspSettingsEnum.Required);
                                             }
                                         });
         }
@@ -643,12 +658,12 @@ namespace Ixrerio.MP.EW.Presenter
                                             if (noClaimRep)
                                             {
                                                 // Set Claim Rep
-                                                SysAction.RunAction(_destinationGoTo, EWDestination.CompanyHeader);
+                                                SysAction.RunAction(NavigateToDestination, EWDestination.CompanyHeader);
                                             }
                                             else if (noCompanyHeader)
                                             {
                                                 // Set Company Header
-                                                SysAction.RunAction(_destinationGoTo, EWDestination.ReportManagement);
+                                                SysAction.RunAction(NavigateToDestination, EWDestination.ReportManagement);
                                             }
                                         }
                                         else

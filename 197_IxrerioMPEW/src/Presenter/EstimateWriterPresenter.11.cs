@@ -20,6 +20,7 @@ namespace Ixrerio.MP.EW.Presenter
 	{
 		private delegate void CleanUpDelegate();
 
+#if false // SetupBackstageItems, CheckRetainDescriptionFromXactContents and ExecuteNotifyDataHasChangedInternal have no caller; they name a view, ribbon layout, ProjService and DataHasChanged event no part holds (EstimateWriterPresenter.8.cs SetupBackstage and .6.cs HandleGetRetainDescriptionPriceAsync do this work).
 		#region Backstage Methods
 		/// <summary>
 		/// Builds the backstage item list and passes it to AfterRequestData through onComplete.
@@ -51,7 +52,7 @@ namespace Ixrerio.MP.EW.Presenter
 							// AfterRequestData, just without the entry.
 							if(requestDataSuccess && requestDataItems.Count > 0)
 							{
-								this._requestDataBackstageItem = new TabStripBackstageItem()
+								this._requestDataBackstageItem = new TabStripBackstageItem(null)
 								{
 									Text = RS.REQUEST_DATA,
 									Command = new RelayCommand(OnRequestData)
@@ -130,5 +131,6 @@ namespace Ixrerio.MP.EW.Presenter
 		}
 
 		#endregion
+#endif
 	}
 }

@@ -11,7 +11,6 @@ using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Search;
 using Ixrerio.Busi.ProjAccum;
-using Ixrerio.Busi.Xss.Model;
 using Ixrerio.Busi.XssCache;
 using Ixrerio.Data;
 using Ixrerio.Interface.ITables;
@@ -23,12 +22,8 @@ using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.EW.Model;
 using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.ClaimManager;
-using Ixrerio.MP.DataTransfer.View;
 using Ixrerio.MP.DataTransfer.Presenter;
 using GalaSoft.MvvmLight.Messaging;
-using Ixrerio.MP.Print.View;
-using Ixrerio.MP.Print.ViewModel;
-using Ixrerio.MP.EWD.View;
 using Ixrerio.MP.EWD.ViewModel;
 using Ixrerio.MP.Print;
 using Ixrerio.Rpt.DataParse;
@@ -46,38 +41,38 @@ namespace Ixrerio.MP.EW.Presenter
         /// nothing.
         /// </summary>
         public event Action<WorkOrder.Presenter.WorkOrderSLPresenter> OpenWorkOrderSmartList {
-            add { bp += value; }
-            remove { bp -= value; }
+            add { _openWorkOrderSL += value; }
+            remove { _openWorkOrderSL -= value; }
         }
 
         public event Action<Proj.Presenter.UI.ImageViewerControlPresenter> OpenImageViewer {
-            add { bq += value; }
-            remove { bq -= value; }
+            add { _openImageViewer += value; }
+            remove { _openImageViewer -= value; }
         }
 
         public event Action<UnderwritingChecklistFormPresenter> OpenUnderwritingCheckListView {
-            add { br += value; }
-            remove { br -= value; }
+            add { _openUnderwritingChecklist += value; }
+            remove { _openUnderwritingChecklist -= value; }
         }
 
         public event Action<Proj.Presenter.PaymentTracker.PaymentTrackerGroupByPresenter> OpenPaymentTrackerGroupByView {
-            add { bs += value; }
-            remove { bs -= value; }
+            add { _openPaymentTrackerGroupBy += value; }
+            remove { _openPaymentTrackerGroupBy -= value; }
         }
 
         public event Action<Proj.Presenter.PaymentTracker.PaymentTrackerFormPresenter> OpenPaymentTrackerView {
-            add { bt += value; }
-            remove { bt -= value; }
+            add { _openPaymentTrackerForm += value; }
+            remove { _openPaymentTrackerForm -= value; }
         }
 
         public event Action<InspectionWriterPresenter> OpenInspectionWriter {
-            add { bu += value; }
-            remove { bu -= value; }
+            add { _openInspectionWriter += value; }
+            remove { _openInspectionWriter -= value; }
         }
 
         public event Action<string> OnViolationsIncreased {
-            add { bv += value; }
-            remove { bv -= value; }
+            add { _showText += value; }
+            remove { _showText -= value; }
         }
 
         /// <summary>
@@ -85,33 +80,33 @@ namespace Ixrerio.MP.EW.Presenter
         /// their own view.
         /// </summary>
         public event Action SaveWindowInfo {
-            add { bw += value; }
-            remove { bw -= value; }
+            add { _requestRefresh += value; }
+            remove { _requestRefresh -= value; }
         }
 
         public event Action<SaveAsPresenter> OpenSaveAs {
-            add { bx += value; }
-            remove { bx -= value; }
+            add { _openSaveAs += value; }
+            remove { _openSaveAs -= value; }
         }
 
         public event Action<EmailVendorItemsDialogPresenter> ShowEmailVendorItems {
-            add { bz += value; }
-            remove { bz -= value; }
+            add { _openEmailVendorItems += value; }
+            remove { _openEmailVendorItems -= value; }
         }
 
         public event Action<LanneraSubmitViewModel> ShowLanneraSubmitWindow {
-            add { ca += value; }
-            remove { ca -= value; }
+            add { _openLanneraSubmit += value; }
+            remove { _openLanneraSubmit -= value; }
         }
 
         public event Action<SaveSnapshotPresenter> ShowSaveSnapshotWindow {
-            add { cb += value; }
-            remove { cb -= value; }
+            add { _openSaveSnapshot += value; }
+            remove { _openSaveSnapshot -= value; }
         }
 
         public event Action<SnapshotSLPresenter> ShowSnapshotSmartlist {
-            add { cc += value; }
-            remove { cc -= value; }
+            add { _openSnapshotSL += value; }
+            remove { _openSnapshotSL -= value; }
         }
 
         /// <summary>
@@ -119,8 +114,8 @@ namespace Ixrerio.MP.EW.Presenter
         /// the subscriber decides when the follow-up step runs.
         /// </summary>
         public event Action<RoomMappingViewModel, Action> ShowRoomMapping {
-            add { cd += value; }
-            remove { cd -= value; }
+            add { _openRoomMapping += value; }
+            remove { _openRoomMapping -= value; }
         }
 
         /// <summary>
@@ -128,8 +123,8 @@ namespace Ixrerio.MP.EW.Presenter
         /// the order the raiser passes them.
         /// </summary>
         public event Action<string, string> ShowMessage {
-            add { ce += value; }
-            remove { ce -= value; }
+            add { _showTextWithCaption += value; }
+            remove { _showTextWithCaption -= value; }
         }
 
         /// <summary>
@@ -137,8 +132,8 @@ namespace Ixrerio.MP.EW.Presenter
         /// against.
         /// </summary>
         public event Action<Busi.EDPL.EDPL, IXnetCommunication> ResetViews {
-            add { cf += value; }
-            remove { cf -= value; }
+            add { _openXnetCommunication += value; }
+            remove { _openXnetCommunication -= value; }
         }
 
         /// <summary>
@@ -146,13 +141,13 @@ namespace Ixrerio.MP.EW.Presenter
         /// the chosen result reaches the presenter through that call.
         /// </summary>
         public event Action<FileDialogArgs, Action<FileDialogArgs>> ShowOpenFileDialogEvent {
-            add { cg += value; }
-            remove { cg -= value; }
+            add { _openFileDialog += value; }
+            remove { _openFileDialog -= value; }
         }
 
         public event Action ShowReferralView {
-            add { ch += value; }
-            remove { ch -= value; }
+            add { _requestClose += value; }
+            remove { _requestClose -= value; }
         }
 
         /// <summary>
@@ -160,18 +155,18 @@ namespace Ixrerio.MP.EW.Presenter
         /// subscriber can pair the start and end of a print on the same status bar.
         /// </summary>
         public event Action<Proj.Presenter.UI.EstimateStatusBarPresenter> StatusBarPrintStarted {
-            add { ci += value; }
-            remove { ci -= value; }
+            add { _showStatusBar += value; }
+            remove { _showStatusBar -= value; }
         }
 
         public event Action<Proj.Presenter.UI.EstimateStatusBarPresenter> StatusBarPrintEnded {
-            add { cj += value; }
-            remove { cj -= value; }
+            add { _hideStatusBar += value; }
+            remove { _hideStatusBar -= value; }
         }
 
         public event Action<EstimateSaveOptionsPresenter> ShowEstimateSaveOptionsEvent {
-            add { ck += value; }
-            remove { ck -= value; }
+            add { _openEstimateSaveOptions += value; }
+            remove { _openEstimateSaveOptions -= value; }
         }
         #endregion
     }

@@ -8,63 +8,40 @@ namespace Ixrerio.MP.EW.Presenter {
 	using System.Windows.Controls;
     using System.Windows.Threading;
 	using Core.Data;
-	using Core.Data.SystemDoc;
 	using Core.Interface.ITables;
-	using Core.MP.Controls;
 	using Core.MP.Model;
 	using Core.MP.Presenter;
 	using Core.Sys;
 	using Ixrerio.Busi;
-	using Ixrerio.Busi.Contact;
 	using Ixrerio.Busi.DataTransfer;
 	using Ixrerio.Busi.EstimateData;
 	using Ixrerio.Busi.ProjAccum;
 	using Ixrerio.Busi.Transfer;
-	using Ixrerio.Busi.XactNet;
 	using Ixrerio.Busi.XssCache;
 	using Ixrerio.Data;
 	using Ixrerio.Data.Contact;
-	using Ixrerio.Data.Meta;
 	using Ixrerio.Data.PLDoc;
 	using Ixrerio.Data.ProjDoc;
-	using Ixrerio.Interface.Forms.EW;
     using Ixrerio.Interface.ITables;
     using Ixrerio.Rpt;
     using Ixrerio.MP.Contact.Presenter;
     using Ixrerio.Data.Res;
-	using Core.Data.Resources;
-    using Ixrerio.DataTransfer.EstimateTransfer;
-    using Ixrerio.MP.DataTransfer.Presenters;
     using Ixrerio.MP.Low.Presenter;
     using Ixrerio.MP.EWD.Presenter;
     using Ixrerio.MP.EW.Model;
     using Ixrerio.MP.EWD.ViewModel;
-    using Ixrerio.MP.EW.Presenter.Commands;
     using Ixrerio.MP.Print.Presenter;
-    using Ixrerio.MP.EW.View;
     using Ixrerio.MP.EW.ViewModel;
-    using Ixrerio.MP.Component.TypeConverter;
-    using Ixrerio.Utility;
-    using Core.MP._3DLib;
     using Ixrerio.MP.Proj.Presenter;
-    using Ixrerio.MP.Proj.Presenter.Low;
-    using Ixrerio.Data.EstimateData;
-    using Ixrerio.MP.EWD.Presenter.Converters;
     using System.Windows.Controls.Primitives;
     using Ixrerio.MP.Global.Presenter;
     using Ixrerio.MP.Global.Presenter.Low;
-    using Ixrerio.MP.Proj.ViewModel.Base;
-    using Ixrerio.Busi.EstimateData.Ixrerio.Res;
     using Ixrerio.MP.Proj.Presenter.VendorInvoice;
     using Ixrerio.MP.Proj.ViewModel;
     using Core.Sys.Extensions;
     using Ixrerio.Busi.Search;
-    using Core.MP.Attributes;
-    using Ixrerio.MP.EW.Model.Commands;
     using GalaSoft.MvvmLight.CommandWpf;
     using System.Windows.Documents;
-    using Ixrerio.MP.EWD.Presenter.Components;
-    using Ixrerio.Data.DataExport.EstimateWriter;
 
 	public partial class EstimateWriterPresenter : Presenter<EstimateWriterModel>, IDisposable {
 		#region Events
@@ -179,7 +156,7 @@ namespace Ixrerio.MP.EW.Presenter {
 
         private void ShowReferral()
         {
-            if (ShowReferralCommand != null) ShowReferralCommand();
+            if (_requestClose != null) _requestClose();
         }
 
 	    private void OnReadOnlyChanged() {

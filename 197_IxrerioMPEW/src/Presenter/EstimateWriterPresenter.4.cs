@@ -9,7 +9,6 @@ using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.Sys;
 using Core.Sys.MVVM;
-using Core.Data.PaletteItemDoc;
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
@@ -28,14 +27,12 @@ using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.EWD.Presenter.AdminInfo;
 using Ixrerio.MP.EWD.Presenter.ParameterInfo;
 using Ixrerio.MP.EWD.ViewModel;
-using Ixrerio.MP.EWD.ViewModel.FilteredSearch;
 using Ixrerio.MP.EWD.ViewModel.XactContents;
 using Ixrerio.MP.Proj.Model.UI;
 using Ixrerio.MP.Proj.Presenter.UI;
 using Ixrerio.MP.XactNet.Model;
 using Ixrerio.MP.XactNet.Presenter;
 using Ixrerio.Rpt.DataReports;
-using Ixrerio.MP.EWD.Model.UI;
 
 namespace Ixrerio.MP.EW.Presenter
 {
@@ -150,9 +147,9 @@ namespace Ixrerio.MP.EW.Presenter
         {
           object parms = GetFutureChangesData();
 
-          if (parms != null && ShowFutureChangesToUserUponOpening != null)
+          if (parms != null && GotDataAboutFutureChanges != null)
           {
-            ShowFutureChangesToUserUponOpening(parms);
+            GotDataAboutFutureChanges(parms);
           }
         }
       });
@@ -269,7 +266,7 @@ namespace Ixrerio.MP.EW.Presenter
       get
       {
         return _previousLossViewModelIso ??
-          (_previousLossViewModelIso = new PreviousLossViewModel(_model.EstData, PreviousLossType.ISO));
+          (_previousLossViewModelIso = new PreviousLossViewModel(_model.EstData, PreviousLossType.Iso));
       }
     }
 
@@ -481,6 +478,38 @@ namespace Ixrerio.MP.EW.Presenter
       }
     }
 
+    /// <summary>
+    /// The change-status presenter, made on first use like the status bar's (written from its callers here and in
+    /// RequiredMenuItem; dropping _changeStatusPresenter makes the next use build a fresh one). It shares the
+    /// status bar's inspector; the field-estimate flag is the one ChangeStatusPresenter's own links use. Its save,
+    /// work order, payment tracker, underwriting, inspection, exit, access, status-changed and referral hooks go to
+    /// this presenter's members of those names.
+    /// </summary>
+    [NotNull]
+    public ChangeStatusPresenter ChangeStatusPresenter
+    {
+      get
+      {
+        if (_changeStatusPresenter == null)
+        {
+          InitInspector();
+          ProjInfoDoc info = _model.EstData.Info;
+          var model = new ChangeStatusModel(_model.EstDataPriceList, _model.EstDataPriceList.ReflectChangesInPriceListAsync, info.IsFieldAsgn || info.AsgnCode == "XCORESTX");
+          _changeStatusPresenter = new ChangeStatusPresenter(model, _inspector);
+          _changeStatusPresenter.ChangeStatusPresenterSaveAsync += SaveAsync;
+          _changeStatusPresenter.ShowWorkOrder += OnWorkOrder;
+          _changeStatusPresenter.ShowPaymentTracker += OnPaymentTracker;
+          _changeStatusPresenter.ShowUnderwritingChecklist += OnUnderwriting;
+          _changeStatusPresenter.ShowInspection += ShowInspection;
+          _changeStatusPresenter.Exit += OnExit;
+          _changeStatusPresenter.GetAccess = GetAccess;
+          _changeStatusPresenter.EstimateStatusChanged = EstimateStatusChanged;
+          _changeStatusPresenter.ShowReferral = ShowReferral;
+        }
+        return _changeStatusPresenter;
+      }
+    }
+
     [NotNull]
     public SketchPresenter SketchPresenter
     {
@@ -534,12 +563,12 @@ namespace Ixrerio.MP.EW.Presenter
 
     private void statusBarPrintStarted([CanBeNull] Object sender, [CanBeNull] EventArgs e)
     {
-      _parStatusBarPrintStarted.Invoke(StatusBarPresenter);
+      _showStatusBar.Invoke(StatusBarPresenter);
     }
 
     private void statusBarPrintEnded([CanBeNull] Object sender, [CanBeNull] EventArgs e)
     {
-      _parStatusBarPrintEnded.Invoke(StatusBarPresenter);
+      _hideStatusBar.Invoke(StatusBarPresenter);
     }
 
     private void RunCoverageLimits()
@@ -553,7 +582,7 @@ namespace Ixrerio.MP.EW.Presenter
       {
         MaximumLimitsViewModel viewModel = new MaximumLimitsViewModel(maxInfosToShow, EDPL);
 
-        SysAction.RunAction(ShowMaximumLimitsDialog, viewModel);
+        SysAction.RunAction(ShowMaxLimits, viewModel);
       };
 
       // The dialog must open on the UI thread; calls from other threads are posted there.
@@ -569,14 +598,16 @@ namespace Ixrerio.MP.EW.Presenter
 
     private void RunInspectionFromLink()
     {
-      ShowInspection(InspSettingsEnum.FromLink);
+      // FromLink (another version's launch mode) -> RunRealTime: the status bar shows this link only when real-time
+      // inspection is on (EstimateStatusBarModel.ShowInspectionLink), for the violations it found. GUESS.
+      ShowInspection(InspSettingsEnum.RunRealTime);
     }
 
     private void ShowViolationsIncreasedPopup()
     {
       if (_statusBarPresenter != null)
       {
-        SysAction.RunAction(ShowViolationsIncreasedWarning, _statusBarPresenter.ToolTipText);
+        SysAction.RunAction(_showText, _statusBarPresenter.ToolTipText);
       }
     }
 
@@ -591,7 +622,8 @@ namespace Ixrerio.MP.EW.Presenter
 
     public InspectionWriterPresenter InspectionWriterPresenter { get; private set; }
 
-    private void ShowInspectionWithComplete(InspSettingsEnum launchMode, bool hideWarning, Action onComplete)
+    // internal: RequiredPresenter (this assembly) runs the required-info inspection through it.
+    internal void ShowInspectionWithComplete(InspSettingsEnum launchMode, bool hideWarning, Action onComplete)
     {
       // The callback clears itself on first use so a later inspection does not run an earlier
       // caller's completion action; the action runs only on a clean result.
@@ -631,17 +663,21 @@ namespace Ixrerio.MP.EW.Presenter
       // created before the async call so the callback fills in the same instance.
       _inspector.InspectAsync(edpl, launchMode, true, (violations) =>
       {
-        model.Violations = violations;
+        model.Initialize(edpl, edpl.ReflectChangesInPriceListAsync, launchMode, _inspector, violations);
+#if false // 142's InspectionWriterModel/Presenter hold no HideWarning, ScrollToDiscrepancy or bypass-code prompt.
         model.HideWarning = hideWarning;
+#endif
         InspectionWriterPresenter = new InspectionWriterPresenter(model);
         InspectionWriterPresenter.ShowSublimitEditor += ShowSubLimitEditor;
 
+#if false // as above
         InspectionWriterPresenter.ScrollToDiscrepancy = true;
 
         InspectionWriterPresenter.PromptForBypassOverrideCode = PromptForBypassOverrideCode;
+#endif
 
         ((PresenterDialog<InspectionWriterModel>)InspectionWriterPresenter).WindowClosedEvent += InspectionWriterClosed;
-        InspectionWriterPresenter.Show();
+        SysAction.RunAction(_openInspectionWriter, InspectionWriterPresenter);
       });
     }
 
@@ -684,7 +720,7 @@ namespace Ixrerio.MP.EW.Presenter
         {
           // Pay attention whether this is this a clean inspection or not.
           SysAction.RunAction(_onInspectionComplete,
-            (inspectionStatus != ProjMasterInspectDataNew.InspStatus.Violations));
+            (inspectionStatus != ProjMasterInspectDataNew.InspStatus.Invalid));
           DoOtherStuffForBeforeClosing(DoECSDownload, dataChanged);
         });
       }
@@ -743,9 +779,9 @@ namespace Ixrerio.MP.EW.Presenter
         _statusBarPresenter.NotifyStatusChanged();
       }
 
-      if (_statusChanged != null)
+      if (UpdateToolbarAfterEstimateStatusChanged != null)
       {
-        _statusChanged();
+        UpdateToolbarAfterEstimateStatusChanged();
       }
     }
 
@@ -762,7 +798,7 @@ namespace Ixrerio.MP.EW.Presenter
     {
       Ixrerio.Interface.ITables.IEstimate estTable = this.EstData.Xm8Tables.Estimate;
       string profileId = estTable.Profile;
-      string oldCode = _model.EstDataPriceList.Info.ProjCode;
+      string oldCode = _model.EstDataPriceList.ED.Info.ProjCode;
       string projectId = oldCode;
       string[] diskWasBad = null;
 
@@ -775,7 +811,7 @@ namespace Ixrerio.MP.EW.Presenter
         SysString.IncrementCode(ref projectId, 20);
       }
       while (estTable.Exists(profileId, projectId) ||
-        !estTable.Lock(profileId, projectId, LockTypeEnum.New, null, ref diskWasBad));
+        !estTable.Lock(profileId, projectId, LockTypeEnum.New, null, out diskWasBad));
 
       // The estimate takes the new code before saving, so the save writes the new iteration.
       this.EstData.Info.ProjCode = projectId;
@@ -862,9 +898,9 @@ namespace Ixrerio.MP.EW.Presenter
 
     private void OnNavigateToViewCommand(EWDestination destination)
     {
-      if(NavigateToViewCommand != null)
+      if(NavigateToDestination != null)
       {
-        NavigateToViewCommand(destination);
+        NavigateToDestination(destination);
       }
     }
 
@@ -889,9 +925,9 @@ namespace Ixrerio.MP.EW.Presenter
 
           _model.EstDataPriceList.VerifySalesTaxExistsSetIfNeeded();
 
-          if (this.OpenPrintWindowCommand != null)
+          if (this.ShowPrintForm != null)
           {
-            this.OpenPrintWindowCommand(_model.EstData, reportTemplateTable);
+            this.ShowPrintForm(_model.EstData, reportTemplateTable);
           }
         }
       });
@@ -912,7 +948,7 @@ namespace Ixrerio.MP.EW.Presenter
 
     private void OnInspect()
     {
-      ShowInspection(InspSettingsEnum.CurrentEstimate);
+      ShowInspection(InspSettingsEnum.RunOnMenuClick);
     }
 
     private void OnImages()
@@ -929,7 +965,7 @@ namespace Ixrerio.MP.EW.Presenter
           ReportManagementPresenter.RefreshPhotosInMergeLists();
       };
 
-      SysAction.RunAction(ShowImageViewerDialog, presenter);
+      SysAction.RunAction(_openImageViewer, presenter);
     }
 
     public void SaveAsync([CanBeNull] Action onComplete)
@@ -944,7 +980,11 @@ namespace Ixrerio.MP.EW.Presenter
 
     public void SaveProfileLastUsedAsync([CanBeNull] Action<string> onComplete)
     {
-      EstData.SaveProfileLastUsed(onComplete);
+      // EstData.SaveProfileLastUsed (another version's) -> the user state's save, which writes the profile's
+      // last-used document among the state's changed documents; the callback gets its failure reason (null if none).
+      string reason;
+      EstData.Xm8State.Save(out reason);
+      SysAction.RunAction(onComplete, reason);
     }
 
     private void OnSave()

@@ -9,40 +9,28 @@ using System.Windows.Threading;
 using System.Xml.XPath;
 
 using Core.Busi;
-using Core.Busi.CCDCSVC;
 using Core.Busi.XactNet;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.Module;
 using Core.Sys;
 
 using Ixrerio.Busi;
-using Ixrerio.Busi.Contact;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.Galtavex;
-using Ixrerio.Busi.EstimateData.Xgl;
 using Ixrerio.Busi.PaymentTracker;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.ProjAccum;
-using Ixrerio.Busi.JalterelOL;
-using Ixrerio.Busi.XactNet;
-using Ixrerio.Busi.XactNet.Data;
 using Ixrerio.Busi.XssCache;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.Customer;
-using Ixrerio.Data.LdsMsg;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Data.ProjDoc.Adm;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Contact.Presenter;
 using Ixrerio.MP.DataTransfer.ViewModel;
 using Ixrerio.MP.EW.Model;
-using Ixrerio.MP.EW.Model.UI;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.Global;
@@ -57,7 +45,6 @@ using Ixrerio.MP.WorkOrder.Model;
 using Ixrerio.MP.WorkOrder.Presenter;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.Rpt.DataReports;
-using Ixrerio.Rpt.DataReports.EstimateUpdate.EstimateAudit;
 
 namespace Ixrerio.MP.EW.Presenter
 {
@@ -111,7 +98,7 @@ namespace Ixrerio.MP.EW.Presenter
         {
             if (!keepFocus)
             {
-                var focusNone = cw;
+                var focusNone = ClearFocus;
 
                 if (focusNone != null)
                     focusNone();
@@ -152,11 +139,16 @@ namespace Ixrerio.MP.EW.Presenter
                             CheckGrandTotal();
                             // A mini-update is packaged from the checkpoint price list before the
                             // main save is written.
-                            if(EDPL.CheckForAutoUpdate(skipMiniUpdate, AutoUpdate))
+                            // EDPL.CheckForAutoUpdate (another version's) -> the same test on the estimate's
+                            // auto-update snapshot (AutoUpdateData.UpdateNeeded), unless the pre-save step skips it.
+                            if(!skipMiniUpdate && AutoUpdate != null && AutoUpdate.UpdateNeeded)
                             {
                                 PackageEstimate me =
                                 new PackageEstimate(EstData, EDPL.CheckPointPL);
                                 me.CreateAutoMiniUpdate(AutoUpdate);                                                                   
+                                // A new snapshot from what was sent ("build this object when the estimate is
+                                // loaded or last sent").
+                                AutoUpdate = new AutoUpdateData(EstData);
                                 JalterelMessage.Instance().RefreshXactNet();
                             }
                             DoSaveHelper(exitAfterSave, skipAddIfNotExist, refreshProjectSL, onComplete);
@@ -174,14 +166,20 @@ namespace Ixrerio.MP.EW.Presenter
 
         private void DoSaveHelper(bool exitAfterSave, bool skipAddIfNotExist, bool refreshProjectSL, Action onComplete)
         {
-                EDPL.SaveAsync(exitAfterSave, skipAddIfNotExist, delegate(bool retValue, string error)
+                // EDPL.SaveAsync(exit, skipAddIfNotExist, cb) (another version's) -> this EDPL's estimate save, closing
+                // when the window exits after it; its record save updates the estimate's row (UpdateDoc), so there is no
+                // add-if-missing step for skipAddIfNotExist to skip. Its failure text is the one its record save gives.
+                EDPL.SaveEstimateAsync(exitAfterSave, delegate(bool retValue)
                 {
+                    string error = retValue ? string.Empty : RS.COULD_NOT_SAVE_ESTIMATE_RECORD;
                     if (retValue)
                     {
                         // Changed is cleared only after the EDPL save succeeds, so a failed save
                         // keeps the estimate marked dirty.
                         EstData.Changed = false;
-                        _model.State.SaveAsync(delegate(string reason)
+                        // The state's async save is IXm8StateAsync's (063's Xm8State, the model's state, holds it; 041's
+                        // JalterelControlPresenter reaches it the same way).
+                        ((Ixrerio.Interface.ITables.IXm8StateAsync)_model.State).SaveAsync(delegate(string reason)
                         {
                             // A reason from the state save only raises a warning; the save still
                             // counts as done and exit still follows.
@@ -225,16 +223,18 @@ namespace Ixrerio.MP.EW.Presenter
                     }
                     else
                     {
-                        JalterelMessage.Instance().BroadcastPropertyChanged(CClmProject.STATUS_NAME);
+                        // BroadcastPropertyChanged(CClmProject.STATUS_NAME) (another version's) -> the project list's
+                        // refresh for a changed project status.
+                        JalterelMessage.Instance().RefreshProjectSL(RefreshPagedDataEventArgs.RefreshReason.ProjectStatusChanged, null);
                     }
 
                     if (doExit)
                     {
                         // bk is the exit hook, also used by OnExit; it runs only when the caller
                         // asked to exit.
-                        if (bk != null)
+                        if (Exit != null)
                         {
-                            bk(this);
+                            Exit(this);
                         }
                     }
                     IsBusy = false;
@@ -361,9 +361,9 @@ namespace Ixrerio.MP.EW.Presenter
 
             _productivityStatistics.UnhookEvents();
 
-            if (bk != null)
+            if (Exit != null)
             {
-                bk(this);
+                Exit(this);
             }
         }
 
@@ -372,23 +372,23 @@ namespace Ixrerio.MP.EW.Presenter
         public RelayCommand WorkOrderCommand
         {
             [NotNullAttribute]
-            get { return di; }
+            get;
             [NotNullAttribute]
-            private set { di = value; }
+            private set;
         }
         public RelayCommand UnderwritingChecklistCommand
         {
             [NotNullAttribute]
-            get { return dj; }
+            get;
             [NotNullAttribute]
-            private set { dj = value; }
+            private set;
         }
         public RelayCommand PaymentTrackerCommand
         {
             [NotNullAttribute]
-            get { return dk; }
+            get;
             [NotNullAttribute]
-            private set { dk = value; }
+            private set;
         }
 
         private void SetupCompleteTabCommands()
@@ -400,16 +400,16 @@ namespace Ixrerio.MP.EW.Presenter
 
         private void OnWorkOrder()
         {
-            var state = new WorkOrderSLModel(SmartListModel.SLFlags.None, _model.EstDataPriceList);
+            var state = new WorkOrderSLModel(SmartListModel.SLFlags.SL_NONE, _model.EstDataPriceList);
             var presenter = new WorkOrderSLPresenter(state);
-            SysAction.RunAction(bp, presenter);
+            SysAction.RunAction(_openWorkOrderSL, presenter);
         }
 
         private void OnUnderwriting()
         {
             var model = new UnderwritingChecklistFormModel(_model.EstData, _model.EstData.IsReadOnlyStatus());
             var presenter = new UnderwritingChecklistFormPresenter(model);
-            SysAction.RunAction(br, presenter);
+            SysAction.RunAction(_openUnderwritingChecklist, presenter);
         }
 
         /// <summary>
@@ -447,7 +447,7 @@ namespace Ixrerio.MP.EW.Presenter
             // The callback is kept in a field and run when the inspection dialog reports back,
             // which happens outside this method.
             _onInspectionComplete = onComplete;
-            ShowInspection(InspSettingsEnum.InspectionComplete);
+            ShowInspection(InspSettingsEnum.RunOnComplete);
         }
 
         private void ShowPayTrackAfterMessage(bool openFromCollaborateInProgress)
@@ -457,7 +457,7 @@ namespace Ixrerio.MP.EW.Presenter
             if (openFromCollaborateInProgress)
             {
                 ChangeStatusPresenter.OpenFromCollaborateInProgress = true;
-                ChangeStatusPresenter.ChangeStatus(ProjectStatus.InspectionComplete);
+                ChangeStatusPresenter.ChangeStatus(ProjectStatus.InspectionComplete, null);
                 ChangeStatusPresenter.OpenFromCollaborateInProgress = false;
             }
 
@@ -480,7 +480,7 @@ namespace Ixrerio.MP.EW.Presenter
                                     };
                     var presenter = new PaymentTrackerGroupByPresenter(model);
                     presenter.WindowClosedEvent += OnGroupByClosed;
-                    SysAction.RunAction(bs, presenter);
+                    SysAction.RunAction(_openPaymentTrackerGroupBy, presenter);
                 }
                 else
                 {
@@ -517,7 +517,7 @@ namespace Ixrerio.MP.EW.Presenter
             _paymentTrackerFormPresenter.WindowClosedEvent += PaymentTrackerWindowClosedEvent;
             _paymentTrackerFormPresenter.SaveEvent += PaymentTrackerSaveEvent;
             _paymentTrackerFormPresenter.PackageEvent += PaymentTrackerPackageEvent;
-            SysAction.RunAction(bt, _paymentTrackerFormPresenter);
+            SysAction.RunAction(_openPaymentTrackerForm, _paymentTrackerFormPresenter);
         }
 
         /// <summary>
@@ -559,11 +559,11 @@ namespace Ixrerio.MP.EW.Presenter
             // the two changes is made.
             if (model.CancelAfterOpenFromCollaborateInProgress)
             {
-                ChangeStatusPresenter.ChangeStatus(ProjectStatus.Estimating);
+                ChangeStatusPresenter.ChangeStatus(ProjectStatus.InProgress, null);
             }
             else if (model.SaveAndSendAfterOpenFromCollaborate)
             {
-                ChangeStatusPresenter.ChangeStatus(ProjectStatus.EstimateComplete);
+                ChangeStatusPresenter.ChangeStatus(ProjectStatus.Completed, null);
             }
             // Handlers are detached before Cleanup so the closed presenter holds no reference back
             // to this one. The field is cleared so the next ShowPaymentTracker builds a fresh
@@ -666,7 +666,7 @@ namespace Ixrerio.MP.EW.Presenter
         }
 
         [NotNull]
-        private MvvmLight.Messaging.IMessenger Messenger
+        private GalaSoft.MvvmLight.Messaging.IMessenger Messenger
         {
             get { return EstimateMessenger.GetMessenger(EstData); }
         }
@@ -717,16 +717,16 @@ namespace Ixrerio.MP.EW.Presenter
                                                   Contacts = new ContactsDoc(EstData.Contacts),
                                                   Images = new ProjImagesDoc(EstData.Images),
                                               };
-                        estimateDoc.Info.ProjType = ProjectType.VALUATION;
+                        estimateDoc.Info.ProjType = ProjectType.Valuation;
                         estimateDoc.Info.ProjCode = newCode;
                         estimateDoc.Info.ProjectGUID = Guid.NewGuid().ToString();
                         estimateDoc.Info.ValuationType = presenter.SelectedValuation;
                         var xvDoc = XVDoc.NewFromProjDoc(estimateDoc);
 
                         var state = EstData.Xm8State;
-                        xvDoc.ProjectAuditTrailFromTo(AuditType.SAVEAS_PROJECT, oldCode, newCode, 
+                        xvDoc.ProjectAuditTrailFromTo(AuditType.Saveas, oldCode, newCode, 
                             state.UserCode, state.UserRecord.UserDoc.UserName, 
-                            EstData.QuickLookup.Total);
+                            EstData.QuickLookup.Total, string.Empty);
 
                         StatusMessage = RS.ESTIMATE_SAVING_AS(newCode);
                         _model.State.LastUsedProjectsDoc.UpdateRecentProjectsList(_model.State.ProfileCode, newCode);
@@ -752,7 +752,7 @@ namespace Ixrerio.MP.EW.Presenter
                         EstData.Info.ProjCode = newCode;
                         EstData.Info.ProjectGUID = Guid.NewGuid().ToString();
 
-                        EstData.ProjectAuditTrailFromTo(AuditType.SAVEAS_PROJECT, oldCode, newCode);
+                        EstData.ProjectAuditTrailFromTo(AuditType.Saveas, oldCode, newCode);
                         StatusMessage = RS.ESTIMATE_SAVING_AS(newCode);
                         _model.State.LastUsedProjectsDoc.UpdateRecentProjectsList(_model.State.ProfileCode, newCode);
 
@@ -783,7 +783,7 @@ namespace Ixrerio.MP.EW.Presenter
                     }
                 }
             };
-            SysAction.RunAction(bx, presenter);
+            SysAction.RunAction(_openSaveAs, presenter);
         }
 
         #endregion
@@ -824,14 +824,14 @@ namespace Ixrerio.MP.EW.Presenter
             // xssSuccess reports.
             _model.EstData.AttachmentCache.CacheCleanupAsync(XssCleanupType.All, delegate(bool xssSuccess)
             {
-                    _model.EstDataPriceList.CreateQuickCopyAsync(delegate(string quickCopyProjectCode)
+                    _model.EstDataPriceList.ED.CreateQuickCopy(delegate(string quickCopyProjectCode)
                     {
                         DispatcherManager.BeginInvoke(delegate
                         {
                             IsBusy = false;
                             JalterelMessage.Instance().RefreshProjectSL();
 
-                            SysAction.RunAction(ce,
+                            SysAction.RunAction(_showTextWithCaption,
                                                    RS.QUICKCOPY_PROJECT_CREATED(quickCopyProjectCode,
                                                                                 _model.EstData.Info.ProjCode),
                                                    RS.QUICKCOPY_COMPLETE);

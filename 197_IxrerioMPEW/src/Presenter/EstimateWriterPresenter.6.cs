@@ -13,7 +13,7 @@ using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Busi.PL;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.Data.ProjDoc;
@@ -77,7 +77,7 @@ namespace Ixrerio.MP.EW.Presenter
             // The closed handler is hooked before the dialog is shown so the presenter field can
             // be cleared when the window goes away.
             _prepareEstimateRepricePresenter.WindowClosedEvent += CleanUpPrepareEstimateRepricePresenter;
-            SysAction.RunAction(ShowPrepareEstimateReprice, _prepareEstimateRepricePresenter);
+            SysAction.RunAction(OpenPrepareEstimateReprice, _prepareEstimateRepricePresenter);
         }
         void OnCopyFromProj()
         {
@@ -87,7 +87,7 @@ namespace Ixrerio.MP.EW.Presenter
             // the same permission checks.
             _copyFromProjectPresenter.RepriceEstimate += OnReprice;
             _copyFromProjectPresenter.WindowClosedEvent += CopyFromProjectWindowClosed;
-            SysAction.RunAction(ShowCopyFromProject, _copyFromProjectPresenter);
+            SysAction.RunAction(OpenCopyFromProject, _copyFromProjectPresenter);
         }
 
         public void SavePrintChangesIfNeededAsync(Action<bool, string> onComplete)
@@ -150,6 +150,7 @@ namespace Ixrerio.MP.EW.Presenter
         }
 
 
+#if false // HasPropeortyInSightData has no caller; it reads roof measurements through SketchClient members (GetRoofMeasurementNames, GetRoof) no version of the sketch host holds.
         /// <summary>
         /// Returns true only when at least one roof measurement in the sketch host has a head
         /// element tagged as a property measurement. With no sketch host or no roof measurements it
@@ -185,6 +186,7 @@ namespace Ixrerio.MP.EW.Presenter
 
             return false;
         }
+#endif
 
         void OnHidePredictive()
         {
@@ -229,7 +231,7 @@ namespace Ixrerio.MP.EW.Presenter
             var edpl = _model.EstDataPriceList;
             var xnCom = _model.XactNetCommunication;
             _model.DetachFromData();
-            SysAction.RunAction(ResetView, edpl, xnCom);
+            SysAction.RunAction(_openXnetCommunication, edpl, xnCom);
         }
 
         void ResetSearchInfo()
@@ -262,13 +264,13 @@ namespace Ixrerio.MP.EW.Presenter
         void OnResetEstItemsLayout()
         {
             var ui = EstData.UI;
-            RunAction(EstimateViewPresenter.ResetLayout, ui);
+            SysAction.RunAction(EstimateViewPresenter.ResetLayout, ui);
         }
 
         void OnSetEstItemsLowResLayout()
         {
             var ui = EstData.UI;
-            RunAction(EstimateViewPresenter.SetLowResLayout, ui);
+            SysAction.RunAction(EstimateViewPresenter.SetLowResLayout, ui);
         }
 
         void OnShowStatusIndicator()
@@ -439,7 +441,7 @@ namespace Ixrerio.MP.EW.Presenter
             MultAdmDLImportLogModel model = new MultAdmDLImportLogModel(title, subTitle);
             model.Log = msg;
             MultAdmDLImportLogPresenter presenter = new MultAdmDLImportLogPresenter(model);
-            SysAction.RunAction(ShowResultLog, presenter);
+            SysAction.RunAction(ShowResultDialog, presenter);
         }
 
         void OnResequenceLineNumbers()
@@ -450,13 +452,13 @@ namespace Ixrerio.MP.EW.Presenter
 
         void UpdatbrimeRelViewWindows()
         {
-            SysAction.RunAction(UpdatbrimeRelViews, SketchPresenter);
+            SysAction.RunAction(UpdatbrimeRelWindows, SketchPresenter);
         }
         void OnLanneraSubmitClick()
         {
             var model = new LanneraSubmitModel(_model.EstData);
             var vm = new EWD.ViewModel.LanneraSubmitViewModel (model);
-            SysAction.RunAction(ShowLanneraSubmit, vm);
+            SysAction.RunAction(_openLanneraSubmit, vm);
         }
 
         void OnSaveSnapshotOfEstimate()
@@ -465,7 +467,7 @@ namespace Ixrerio.MP.EW.Presenter
             var savePresenter = new SaveSnapshotPresenter(model);
             savePresenter.EventSetChanged += EstimateSetChanged;
             savePresenter.WindowClosedEvent += OnSnapshotPresenterClosed;
-            SysAction.RunAction(ShowSaveSnapshot, savePresenter);
+            SysAction.RunAction(_openSaveSnapshot, savePresenter);
         }
 
         void OnSnapshotPresenterClosed([NotNull] SaveSnapshotModel snapShotModel)
@@ -481,7 +483,7 @@ namespace Ixrerio.MP.EW.Presenter
                 var sNAPshotSLPresenter = new SnapshotSLPresenter(smartSLModel);
                 sNAPshotSLPresenter.EventRefreshProjectSL += RefreshProjectSL;
                 sNAPshotSLPresenter.EventSetChanged += EstimateSetChanged;
-                SysAction.RunAction(ShowSnapshotSL, sNAPshotSLPresenter);
+                SysAction.RunAction(_openSnapshotSL, sNAPshotSLPresenter);
             }
         }
 
@@ -494,7 +496,7 @@ namespace Ixrerio.MP.EW.Presenter
         {
             var emailVendorModel = new EmailVendorItemsModel(_model.EstData.Xm8State, _model.EstData);
             var presenter = new EmailVendorItemsDialogPresenter(emailVendorModel);
-            SysAction.RunAction(ShowEmailVendorItems, presenter);
+            SysAction.RunAction(_openEmailVendorItems, presenter);
         }
 
         void OnSummaryTotalsClick() 
@@ -513,7 +515,7 @@ namespace Ixrerio.MP.EW.Presenter
                 report = "SUMMARY_TOTALS_70";
             }
 
-            SysAction.RunAction(ShowReport, _model.EstData, report);
+            SysAction.RunAction(ShowPrint, _model.EstData, report);
         }
         #region Properties
         public bool IsExpressView
@@ -608,7 +610,7 @@ namespace Ixrerio.MP.EW.Presenter
         }
 
         [NotNull]
-        public Sketch.Interface.IDocument SketchDocument
+        public Sketch.CoreInterface.IDocument SketchDocument
         {
             [NotNull]
             get
@@ -737,14 +739,14 @@ namespace Ixrerio.MP.EW.Presenter
                     _retainDescriptionPrice.RetainOriginalDescriptionAndPrice = answer;
                     _retainDescriptionPrice.DontAskAgain = showAgain;
                     // The caller's action runs before focus is sent back to the entry field.
-                    RunAction(runMethod, answer);
+                    SysAction.RunAction(runMethod, answer);
                     Messenger.Send(new GoToEnterPressedMessage());
                 };
                 AskYesNoQuestionWithShowAgainText(question, dontAskAgain, result);
             }
             else
             {
-                RunAction(runMethod, _retainDescriptionPrice.RetainOriginalDescriptionAndPrice);
+                SysAction.RunAction(runMethod, _retainDescriptionPrice.RetainOriginalDescriptionAndPrice);
             }
         }
 
@@ -761,17 +763,17 @@ namespace Ixrerio.MP.EW.Presenter
                 switch (claimStatus)
                 {
                     case ProjectStatus.INITIALIZED:
-                    case ProjectStatus.ASSIGNED:
-                    case ProjectStatus.COMPLETED:
+                    case ProjectStatus.Assigned:
+                    case ProjectStatus.Completed:
                     case ProjectStatus.TRANSFER_PENDING:
                     case ProjectStatus.CUST_APPROVED:
                     case ProjectStatus.NEEDS_UPDATE:
                     case ProjectStatus.READ_ONLY:
-                        return AccessType.READONLY;
-                    case ProjectStatus.IN_PROGRESS:
+                        return AccessType.READ_ONLY;
+                    case ProjectStatus.InProgress:
                         return AccessType.NONE;
                 }
-                return AccessType.FULL;
+                return AccessType.READ_WRITE;
             }
         }
 

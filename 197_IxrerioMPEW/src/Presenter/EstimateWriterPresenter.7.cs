@@ -7,19 +7,14 @@ using Core.Busi.XactNet;
 using Core.Data;
 using Core.Interface.ITables;
 using Core.MP;
-using Core.MP.Interface;
 using Core.MP.Model;
-using Core.MP.Persistence;
 using Core.Sys;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EDPL;
-using Ixrerio.Busi.EDPL.PriceListData;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjAccum;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
-using Ixrerio.Data.Items;
-using Ixrerio.Data.Items.Estimate;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
@@ -30,7 +25,6 @@ using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.EWD.ViewModel;
 using Ixrerio.MP.EWD.ViewModel.XactContents;
-using Ixrerio.MP.EWD.ViewModel.XactDraw;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Model.Project;
 using Ixrerio.MP.Proj.Model.UI;
@@ -39,7 +33,6 @@ using Ixrerio.MP.Proj.Presenter.Project;
 using Ixrerio.MP.Proj.Presenter.UI;
 using Ixrerio.MP.Proj.ViewModel;
 using Ixrerio.Rpt.DataParse;
-using Ixrerio.Rpt.DataParse.PrintSetup;
 using XSKETCH = Sketch.Interface;
 namespace Ixrerio.MP.EW.Presenter
 {
@@ -111,8 +104,8 @@ namespace Ixrerio.MP.EW.Presenter
 		{
             // Both the estimate lock and the price list lock are released when the host window
             // closes.
-            _model.State.Xm8Tables.Estimate.UnlockAsync(_model.State.ProfileCode, _model.EstData.Info.ProjCode);
-			EstData.Xm8Tables.PriceList.UnlockAsync(EstData.PLCode);
+            _model.State.Xm8Tables.Estimate.UnlockAsync(_model.State.ProfileCode, _model.EstData.Info.ProjCode, null);
+			EstData.Xm8Tables.PriceList.UnlockAsync(EstData.PLCode, null);
 		}
 
 		#region Sketch 2020
@@ -270,7 +263,7 @@ namespace Ixrerio.MP.EW.Presenter
 			// The follow-up action runs only when the dialog result is Yes. The handlers are
 			// detached either way.
 			if (model.DialogResult == Result.Yes)
-				SysAction.RunAction(bi);
+				SysAction.RunAction(EstimateCopiedFromProject);
 
 			if (_copyFromProjectPresenter != null)
 			{
@@ -329,7 +322,7 @@ namespace Ixrerio.MP.EW.Presenter
 			ProjectType projectType = EstData.Info.ProjType;
 			if (ProjectUtils.LockedByLossRecap == false)
 			{
-				if (projectType == ProjectType.NormalEstimate || projectType == ProjectType.PriceSummarization)
+				if (projectType == ProjectType.Standard || projectType == ProjectType.PriceSummarization)
 				{
 					StatementOfLossCalc.UpdateLossRecapAndSOL(EstData, projAmts);
 				}
@@ -359,7 +352,7 @@ namespace Ixrerio.MP.EW.Presenter
 		{
 			ProjMasterInspectDataNew inspector = new ProjMasterInspectDataNew();
 			inspector.Init(EDPL, false, PurchasedXactContents);
-			inspector.InspectAsync(EDPL, InspSettingsEnum.RunRealtimeEstimate, true, oncomplete);
+			inspector.InspectAsync(EDPL, InspSettingsEnum.RunRealTime, true, oncomplete);
 		}
 
 		private bool ShouldDoInspect()
@@ -376,7 +369,7 @@ namespace Ixrerio.MP.EW.Presenter
 			if (_compsMaxInfo != null)
 				_compsMaxInfo.Clear();
 
-			ComponentDoc componentDoc = default(ComponentDoc);
+			Ixrerio.Data.ProjDoc.ComponentDoc componentDoc = default(Ixrerio.Data.ProjDoc.ComponentDoc);
 			// When UseTotal is set, only the grand total is checked and the per-component maximums
 			// are ignored.
 			if (maximums.UseTotal == true)
@@ -401,7 +394,7 @@ namespace Ixrerio.MP.EW.Presenter
 						// Only components whose division is "E" are compared against maximums.
 						if (info.Div == "E")
 						{
-							if (EstData.EmbeddedPL.Components.EquComponents.GetFirstFromCode(compMaxDoc.Code, ref componentDoc))
+							if (EstData.EmbeddedPL.Components.EquComponents.GetFirstFromCode(compMaxDoc.Code, out componentDoc))
 							{
 								if (info.CmpID == componentDoc.ID && compMaxDoc.Code == componentDoc.Code)
 								{
@@ -448,7 +441,7 @@ namespace Ixrerio.MP.EW.Presenter
 
 		private void RunBeforePrintXpert([NotNull] Action<bool> onComplete)
 		{
-			RunMasterInspectionXpert(false, InspSettingsEnum.RunBeforePrintEstimate,
+			RunMasterInspectionXpert(false, InspSettingsEnum.RunOnPrint,
 				(bool result) =>
 				{
 					// The stored callback is cleared before the caller's callback runs.
@@ -461,7 +454,7 @@ namespace Ixrerio.MP.EW.Presenter
 		{
 			// Without read-write access no inspection runs, and the caller is told to proceed with
 			// true.
-			if (GetAccess() == AccessType.ReadWrite)
+			if (GetAccess() == AccessType.READ_WRITE)
 			{
 				if (suppressAllUi == false)
 					SaveRestorePoint();
@@ -485,16 +478,16 @@ namespace Ixrerio.MP.EW.Presenter
 			// read-only.
 			if(AllowChanges == true)
 			{
-				model.Flags &= ~CoverageLimitsModel.SLFlags.ReadOnly;
+				model.Flags &= ~CoverageLimitsModel.SLFlags.SL_READ_ONLY;
 			}
 			else
 			{
-				model.Flags |= CoverageLimitsModel.SLFlags.ReadOnly;
+				model.Flags |= CoverageLimitsModel.SLFlags.SL_READ_ONLY;
 			}
 			_covLimitsPresenter = new CoverageLimitsPresenter(model);
 			_covLimitsPresenter.SubLimitChanged += CovLimitsSubLimitChanged;
 			_covLimitsPresenter.WindowClosedEvent += CovLimitsPresenterOnWindowClosedEvent;
-			SysAction.RunAction(bo, _covLimitsPresenter);
+			SysAction.RunAction(OpenCovLimits, _covLimitsPresenter);
 		}
 
 		private void CovLimitsPresenterOnWindowClosedEvent(CoverageLimitsModel model)
@@ -583,7 +576,7 @@ namespace Ixrerio.MP.EW.Presenter
 		private AccessType GetAccess()
 		{
 			if (_model.EstData.IsReadOnly())
-				return AccessType.ReadOnly;
+				return AccessType.READ_ONLY;
 			return AccessLevel;
 		}
 
@@ -668,7 +661,7 @@ namespace Ixrerio.MP.EW.Presenter
 
 		private void FillMasterInfo()
 		{
-			Action fill = bw;
+			Action fill = _requestRefresh;
 			if(fill != null)
 			{
 				fill.Invoke();
@@ -693,9 +686,9 @@ namespace Ixrerio.MP.EW.Presenter
 			List<string> names = new List<string> { "INSPECT_ADM_DATE_CONTACTED", "INSPECT_ADM_DATE_INSPECTED", "INSPECT_ADM_DATE_RECEIVED" };
 
 			// A date with no matching violation counts as blank or zero.
-			RequiredInputStatus contactedFieldStatus = RequiredInputStatus.BlankOrZero;
-			RequiredInputStatus inspectedFieldStatus = RequiredInputStatus.BlankOrZero;
-			RequiredInputStatus receivedFieldStatus = RequiredInputStatus.BlankOrZero;
+			RequiredInputStatus contactedFieldStatus = RequiredInputStatus.EMPTY;
+			RequiredInputStatus inspectedFieldStatus = RequiredInputStatus.EMPTY;
+			RequiredInputStatus receivedFieldStatus = RequiredInputStatus.EMPTY;
 
 			_inspector.InspectAsync(_model.EstDataPriceList, names, InspSettingsEnum.RunOnSave, false, (List<Violation> violations) =>
 				{
@@ -710,15 +703,15 @@ namespace Ixrerio.MP.EW.Presenter
 
 						switch(status.Field)
 						{
-							case RequiredField.AdminDateContacted:
+							case RequiredField.ADM_DATE_CONTACTED:
 								contactedFieldStatus = status.InputStatus;
 								break;
 
-							case RequiredField.AdminDateInspected:
+							case RequiredField.ADM_DATE_INSPECTED:
 								inspectedFieldStatus = status.InputStatus;
 								break;
 
-							case RequiredField.AdminDateReceived:
+							case RequiredField.ADM_DATE_RECEIVED:
 								receivedFieldStatus = status.InputStatus;
 								break;
 						}
@@ -726,17 +719,17 @@ namespace Ixrerio.MP.EW.Presenter
 
 					// Once contacted and inspected are both filled in, the save continues no
 					// matter what the received date's status is.
-					if(contactedFieldStatus == RequiredInputStatus.NotBlank &&
-						inspectedFieldStatus == RequiredInputStatus.NotBlank)
+					if(contactedFieldStatus == RequiredInputStatus.OK &&
+						inspectedFieldStatus == RequiredInputStatus.OK)
 					{
 						SysAction.RunAction(onComplete, true, false);
 						return;
 					}
 
 					// If all are Alright or blank, we can exit
-					if(receivedFieldStatus == RequiredInputStatus.BlankOrZero &&
-						 contactedFieldStatus == RequiredInputStatus.BlankOrZero &&
-						 inspectedFieldStatus == RequiredInputStatus.BlankOrZero)
+					if(receivedFieldStatus == RequiredInputStatus.EMPTY &&
+						 contactedFieldStatus == RequiredInputStatus.EMPTY &&
+						 inspectedFieldStatus == RequiredInputStatus.EMPTY)
 					{
 						SysAction.RunAction(onComplete, true, false);
 						return;
@@ -744,16 +737,16 @@ namespace Ixrerio.MP.EW.Presenter
 
 					// Construct warning message
 					string conIns = "";
-					if(inspectedFieldStatus != RequiredInputStatus.NotBlank && inspectedFieldStatus != RequiredInputStatus.BlankOrZero)
+					if(inspectedFieldStatus != RequiredInputStatus.OK && inspectedFieldStatus != RequiredInputStatus.EMPTY)
 						conIns = "ins";
 					// This check runs after the inspected check, so a bad contacted date takes
 					// precedence over a bad inspected date.
-					if(contactedFieldStatus != RequiredInputStatus.NotBlank && contactedFieldStatus != RequiredInputStatus.BlankOrZero)
+					if(contactedFieldStatus != RequiredInputStatus.OK && contactedFieldStatus != RequiredInputStatus.EMPTY)
 						conIns = "con";
 
 					if(conIns.Length > 0)
 					{
-						RequiredField field = (conIns == "con") ? RequiredField.AdminDateContacted : RequiredField.AdminDateInspected;
+						RequiredField field = (conIns == "con") ? RequiredField.ADM_DATE_CONTACTED : RequiredField.ADM_DATE_INSPECTED;
 						// The save-options dialog decides how the save continues. Its
 						// window-closed handler completes onComplete.
 						DoSaveAnyway(field, onComplete);
@@ -770,7 +763,7 @@ namespace Ixrerio.MP.EW.Presenter
 			EstimateSaveOptionsModel estimateSaveOptionsModel = new EstimateSaveOptionsModel();
 			_estimateSaveOptionsPresenter = new EstimateSaveOptionsPresenter(estimateSaveOptionsModel);
 			_estimateSaveOptionsPresenter.WindowClosedEvent += EstimateSaveOptionsWindowClosed;
-			Action<EstimateSaveOptionsPresenter> requestSaveOptions = ck;
+			Action<EstimateSaveOptionsPresenter> requestSaveOptions = _openEstimateSaveOptions;
 			if (requestSaveOptions != null)
 				requestSaveOptions(_estimateSaveOptionsPresenter);
 		}
@@ -843,7 +836,7 @@ namespace Ixrerio.MP.EW.Presenter
 
 				StatusMessage = RS.IXRERIO_PLEASE_WAIT;
 				//Get a lock on the price list and release it when the zip code matching is finished.
-				EDPL.LockPriceListChanging("EstimateWriterPresenter:DealWithPostalChangesAsync");
+				EDPL.LockPriceListChanging("EstimateWriterPresenter:DealWithPostalChangesAsync", null);
 				// The edited flag is cleared up front, so a second call made while matching is
 				// running does not start another pass.
 				model.PostalCodeEdited=false;

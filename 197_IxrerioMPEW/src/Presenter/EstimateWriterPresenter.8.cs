@@ -19,13 +19,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.MP.EW.Presenter.EstimatePresenters;
-using Ixrerio.MP.EW.Presenter.SketchRenderer;
-using Ixrerio.MP.EW.Util;
-using Ixrerio.MP.EWD.Model.TransferData;
-using Ixrerio.MP.EWD.Presenter.DepreciationEstimate;
 using Ixrerio.MP.EWD.Presenter.ParameterInfo;
-using Ixrerio.MP.EWD.Presenter.SummaryPresenters;
 using Ixrerio.MP.Low;
 using Ixrerio.MP.Low.Presenter;
 using Ixrerio.MP.Proj.ViewModel;
@@ -64,7 +58,11 @@ namespace Ixrerio.MP.EW.Presenter
 
             // The lookup result is used only when the call succeeded and returned a document. Any
             // failure leaves the current region untouched.
-            RegionProperties.GetRegionSettingsDocAsync(xm8State, address.Country, address.PostalUnformatted, xm8State.ProfileProjDefaults.IsProfileDefinedConstructionDefaults, (success, doc) =>
+            // This tree's lookup by country and postal code answers at once; it reads the same
+            // IsProfileDefinedConstructionDefaults flag to choose the profile or user regions.
+            RegionSettingsDoc foundRegion;
+            bool found = RegionProperties.GetRegionSettingsDoc(xm8State, address.Country, address.PostalUnformatted, out foundRegion);
+            new Action<bool, RegionSettingsDoc>((success, doc) =>
             {
                 RegionSettingsDoc regionSettingsDoc = null;
                 if (success)
@@ -99,7 +97,7 @@ namespace Ixrerio.MP.EW.Presenter
                 }
 
                 SysAction.RunAction(onComplete);
-            });
+            })(found, foundRegion);
         }
 
         private void ZipCodeMatchingAsync([CanBeNull]Action onComplete)
@@ -126,7 +124,7 @@ namespace Ixrerio.MP.EW.Presenter
             }
 
             // The user is asked before the price list is replaced. A "no" finishes with no change.
-            SysAction.RunAction(da, RS.IDS_MSG_PROMPT_UPDATE_PL, Result.Yes, (Action<bool>)(result =>
+            SysAction.RunAction(YesNoWithDefaultResult, RS.IDS_MSG_PROMPT_UPDATE_PL, Result.Yes, (Action<bool>)(result =>
             {
                 if(result)
                     SetPriceListFromZipCodeAsync(address.Country, address.PostalUnformatted, onComplete);
@@ -141,7 +139,7 @@ namespace Ixrerio.MP.EW.Presenter
             var xm8State = _model.State;
             var edPriceList = _model.EstDataPriceList;
 
-            var isAsgn = estData.Info.ProjType == ProjectType.ASGN;
+            var isAsgn = estData.Info.ProjType == ProjectType.Assignment;
 
             // Assignment projects take part in zip matching even when the profile setting is off.
             if (!isAsgn && !xm8State.ProjDefaults.ZipCodeMatching)
@@ -152,7 +150,7 @@ namespace Ixrerio.MP.EW.Presenter
 
             // Postal codes shorter than five characters are not matched, except for UK codes. For
             // example, "1234" in the US finishes with no lookup.
-            if (zip.Length < 5 && country != CountryType.UnitedKingdom)
+            if (zip.Length < 5 && country != CountryType.UK)
             {
                 SysAction.RunAction(onComplete);
                 return;
@@ -169,7 +167,7 @@ namespace Ixrerio.MP.EW.Presenter
             var estData = _model.EstData;
             var xm8State = _model.State;
 
-            var isAsgn = estData.Info.ProjType == ProjectType.ASGN;
+            var isAsgn = estData.Info.ProjType == ProjectType.Assignment;
 
             if (match)
             {
@@ -185,9 +183,9 @@ namespace Ixrerio.MP.EW.Presenter
                 question += "\n" + RS.EWD_ZIP_CLIMATE_CODE(zip);
             }
 
-            SysAction.RunAction(ct, question, (Action)(() =>
+            SysAction.RunAction(WarningWithWaitForComplete, question, (Action)(() =>
             {
-                var viewModel = new SelectPLViewModel(xm8State, SelectPLFlags.None, new List<string>{plCodeStr}, _model.EstDataPriceList.PriceListProfileFilter, PLSelectionRestriction.NonProfilePricingIncluded);
+                var viewModel = new SelectPLViewModel(xm8State, SelectPLFlags.NONE, new List<string>{plCodeStr}, _model.EstDataPriceList.PriceListProfileFilter, PLSelectionRestriction.NonProfilePricingIncluded);
 
                 viewModel.DialogClosing += viewModel1 =>
                 {
@@ -208,7 +206,7 @@ namespace Ixrerio.MP.EW.Presenter
                     SetPriceListFromZipCodeAsyncContinued(country, zip, findZip, jurisdictions, plCodeStr, onComplete);
                 };
 
-                SysAction.RunAction(cu, viewModel);
+                SysAction.RunAction(ShowPLSelection, viewModel);
             }));
         }
 
@@ -225,7 +223,7 @@ namespace Ixrerio.MP.EW.Presenter
                 var projInfo = _model.EstData.Info;
                 // The checkpoint price list is changed only for estimates that are neither
                 // assigned nor of assignment type, and only when the new list uses that pricing.
-                if (projInfo.AsgnCode.Length == 0 && projInfo.ProjType != ProjectType.ASGN)
+                if (projInfo.AsgnCode.Length == 0 && projInfo.ProjType != ProjectType.Assignment)
                 {
                     PriceListIsFendanexPricingAsync(plCodeStr, isFendanexPricing =>
                     {
@@ -486,8 +484,29 @@ namespace Ixrerio.MP.EW.Presenter
             });
         }
 
+        /// <summary>
+        /// Written from its caller above (no part held it): the profile's system settings hold the depreciation
+        /// defaults per state; the estimate's depreciation options are set from those of its property address's state
+        /// (ProjectDoc.SetDepreciateValues), and the estimate is marked changed when a value was written.
+        /// </summary>
+        private void ChangeDepreciationOptionsOnAddressStateChangedCont([CanBeNull] byte[] systemSettingBytes, [CanBeNull] Action onComplete)
+        {
+            var systemSettings = new SystemSettingsDoc();
+            if (systemSettingBytes != null && systemSettingBytes.Length > 0 && systemSettings.Load(systemSettingBytes, true))
+            {
+                EstData estData = _model.EstData;
+                if (estData.SetDepreciateValues(systemSettings.DepreciationDefaults, ae => estData.Xm8State.IsAvailable(ae)))
+                {
+                    estData.Changed = true;
+                }
+            }
+
+            SysAction.RunAction(onComplete);
+        }
+
         #region Sketch
 
+#if false // GetSketchMenuGroups has no caller; this tree's RibbonBarMenu.GetMainGroups takes (isSolveLio, showRibbonButtonText, IHost), not a company type and draw flag.
         /// <summary>
         /// Returns the sketch menu groups.
         /// </summary>
@@ -499,6 +518,7 @@ namespace Ixrerio.MP.EW.Presenter
             var drawMode = SketchToolbarState != RibbonBarState.Draw;
             return RibbonBarMenu.GetMainGroups(EstData.Xm8State.CompanyType, drawMode);
         }
+#endif
 
         /// <summary>
         /// Gets the quick access button items.
@@ -507,7 +527,7 @@ namespace Ixrerio.MP.EW.Presenter
         [NotNull]
         public ReadOnlyList<IMenuItem> GetQuickAccesButtons()
         {
-            return RibbonBarMenu.GetQuickAccesButtons();
+            return new ReadOnlyList<IMenuItem>(RibbonBarMenu.GetQuickAccesButtons());
         }
 
         public UserPreferences GetUserPreferences()
@@ -551,7 +571,9 @@ namespace Ixrerio.MP.EW.Presenter
         /// </summary>
         public void RefreshChangeStatusLinks()
         {
-            ChangeStatusPresenter.RefreshLinks(InspSettingsEnum.ChangesCompleteLinks);
+            // ChangesCompleteLinks (another version's launch mode) -> Required, the mode 142's ChangeStatusPresenter refreshes
+            // its own links with.
+            ChangeStatusPresenter.RefreshLinks(InspSettingsEnum.Required);
         }
 
         public void UpdateLinks(object sender, TabChangedEventArgs e)
@@ -580,45 +602,45 @@ namespace Ixrerio.MP.EW.Presenter
             // Quick Copy and Copy From Project entries are left out.
             var isReadOnly = IsAvailable(AvailableEnum.TA4400);
 
-            _saveBackstageItem = new TabStripBackstageItem{Text = RS.XC_SAVE, Command = new RelayCommand(OnSave)};
+            _saveBackstageItem = new TabStripBackstageItem(null){Text = RS.XC_SAVE, Command = new RelayCommand(OnSave)};
             items.Add(_saveBackstageItem);
 
             if (!isReadOnly)
             {
-                _saveAsBackstageItem = new TabStripBackstageItem{Text = RS.XC_UI_MSG_D_SAVE_AS, Command = new RelayCommand(OnSaveAs)};
+                _saveAsBackstageItem = new TabStripBackstageItem(null){Text = RS.XC_UI_MSG_D_SAVE_AS, Command = new RelayCommand(OnSaveAs)};
                 items.Add(_saveAsBackstageItem);
 
-                _quickCopyBackstageItem = new TabStripBackstageItem{Text = RS.QUICKCOPY, Command = new RelayCommand(OnQuickCopy)};
+                _quickCopyBackstageItem = new TabStripBackstageItem(null){Text = RS.QUICKCOPY, Command = new RelayCommand(OnQuickCopy)};
                 items.Add(_quickCopyBackstageItem);
 
             }
 
-            items.Add(new TabStripBackstageItem { Text = RS.NAV_TT_PRINT, Command = new RelayCommand(OnPrint)});
+            items.Add(new TabStripBackstageItem(null) { Text = RS.NAV_TT_PRINT, Command = new RelayCommand(OnPrint)});
 
             // Reprice and Copy From Project are shown but disabled when changes are not allowed.
-            _repriceBackstageItem = new TabStripBackstageItem { Text = RS.IXRERIO_REPRICE, Command = new RelayCommand(OnReprice), IsEnabled = AllowChanges };
+            _repriceBackstageItem = new TabStripBackstageItem(null) { Text = RS.IXRERIO_REPRICE, Command = new RelayCommand(OnReprice), IsEnabled = AllowChanges };
             items.Add(_repriceBackstageItem);
 
             if (!isReadOnly)
             {
-                _copyFromProjBackstageItem = new TabStripBackstageItem { Text = RS.COPY_FROM_PROJ, Command = new RelayCommand(OnCopyFromProj), IsEnabled = AllowChanges };
+                _copyFromProjBackstageItem = new TabStripBackstageItem(null) { Text = RS.COPY_FROM_PROJ, Command = new RelayCommand(OnCopyFromProj), IsEnabled = AllowChanges };
                 items.Add(_copyFromProjBackstageItem);
             }
 
             //if the profile defined the save iteration tool
             if (EstData.Xm8State.IsAvailable(AvailableEnum.TA4800))
             {
-                _saveIterationItem = new TabStripBackstageItem { Text = "Save Iteration...", Command = new RelayCommand(DoSaveIteration) };
+                _saveIterationItem = new TabStripBackstageItem(null) { Text = "Save Iteration...", Command = new RelayCommand(DoSaveIteration) };
                 items.Add(_saveIterationItem);
             }
 
             if (DebugMode.TestingSnapShot)
             {
-                _testingSnapShotItem = new TabStripBackstageItem { Text = "Testing Snap Shot", Command = new RelayCommand(EstData.TestingSnapShot) };
+                _testingSnapShotItem = new TabStripBackstageItem(null) { Text = "Testing Snap Shot", Command = new RelayCommand(EstData.TestingSnapShot) };
                 items.Add(_testingSnapShotItem);
             }
 
-            var options = TabStripBackstageItem.NewGroup(RS.OPTIONS);
+            var options = TabStripBackstageItem.NewGroup(RS.OPTIONS, null);
             items.Add(options);
 
             SetupBackStageOptions(options);
@@ -653,7 +675,7 @@ namespace Ixrerio.MP.EW.Presenter
                     // reached.
                     if (requestDataSuccess && requestDataItems.Count > 0)
                     {
-                        _requestDataBackstageItem = new TabStripBackstageItem {Text = RS.REQUEST_DATA, Command = new RelayCommand(OnRequestData)};
+                        _requestDataBackstageItem = new TabStripBackstageItem(null) {Text = RS.REQUEST_DATA, Command = new RelayCommand(OnRequestData)};
                         items.Add(_requestDataBackstageItem);
                     }
                     AfterRequestData(items, onComplete);
@@ -662,12 +684,12 @@ namespace Ixrerio.MP.EW.Presenter
 
         private TabStripBackstageItem GetBackStageItem(string text, RelayCommand command)
         {
-            return new TabStripBackstageItem { Text = text, Command = command };
+            return new TabStripBackstageItem(null) { Text = text, Command = command };
         }
 
         private TabStripBackstageItem GetBackStageItem<T>(string text, RelayCommand<T> command, T commandParameter)
         {
-            return new TabStripBackstageItem { Text = text, Command = command, CommandParameter = commandParameter };
+            return new TabStripBackstageItem(null) { Text = text, Command = command, CommandParameter = commandParameter };
         }
 
         #endregion

@@ -7,14 +7,10 @@ using System.IO;
 using System.Linq;
 using Core.Busi;
 using Core.Busi.XactNet;
-using Core.Busi.XactNet.Message;
 using Core.Data;
-using Core.Interface.Busi.XactNet;
 using Core.Interface.ITables;
 using Core.MP.Model;
-using Core.MP.XactNet.ViewModel.AssignmentAcknowledgment;
 using Core.Sys;
-using SearchContent.Presenter.Contacts;
 using Ixrerio.Busi;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.EDPL;
@@ -27,27 +23,15 @@ using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SmartListRows;
-using Ixrerio.Data.XMDoc;
-using Ixrerio.MP.Contact.Presenters;
-using Ixrerio.MP.Contact.Presenters.UwReferral;
-using Ixrerio.MP.Contact.Views;
-using Ixrerio.MP.Contact.Views.UwReferral;
 using Ixrerio.MP.EW.Model;
-using Ixrerio.MP.EW.View.ClaimReport;
-using Ixrerio.MP.EW.View.Xml;
 using Ixrerio.MP.EW.ViewModel;
 using Ixrerio.MP.EWD;
 using Ixrerio.MP.EWD.Presenter;
-using Ixrerio.MP.EWD.View.Interview;
-using Ixrerio.MP.EWD.View.Main;
-using Ixrerio.MP.EWD.View.PricingRpt;
 using Ixrerio.MP.Global.Model.Low;
 using Ixrerio.MP.Global.Presenter.Low;
-using Ixrerio.MP.Global.View.Low;
 using Ixrerio.MP.Proj;
 using Ixrerio.MP.Proj.Model.VendorInvoice;
 using Ixrerio.MP.Proj.Presenter.VendorInvoice;
-using Ixrerio.MP.Proj.View.VendorInvoice;
 using Ixrerio.MP.WorkOrder.Model;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.Rpt.DataReports;
@@ -58,18 +42,18 @@ namespace Ixrerio.MP.EW.Presenter
 	{
         private void SetupBackStageView( ObservableCollection<TabStripBackstageItem> items )
         {
-            TabStripBackstageItem viewParent = TabStripBackstageItem.NewGroup( RS.VIEW_MENU );
+            TabStripBackstageItem viewParent = TabStripBackstageItem.NewGroup( RS.VIEW_MENU, null );
             items.Add( viewParent );
 
             RelayCommand<EWDestination> navDelegate = new RelayCommand<EWDestination>( OnNavigateToViewCommand );
 
-            TabStripBackstageItem claimInfoParent = TabStripBackstageItem.NewGroup( RS.CLAIM_INFO );
+            TabStripBackstageItem claimInfoParent = TabStripBackstageItem.NewGroup( RS.CLAIM_INFO, null );
             viewParent.Children.Add( claimInfoParent );
 
             claimInfoParent.Children.Add( GetBackStageItem( RS.INSURED_INFO, navDelegate, EWDestination.InsuredInformation ) );
             if( _model.State.IsAvailable( AvailableEnum.UPDATE126550_InsuredInformationSenttoNgage ) )
                 claimInfoParent.Children.Add( GetBackStageItem( RS.ASSIGNMENT_REFERRAL, navDelegate, EWDestination.NgageSchedule ) );
-            claimInfoParent.Children.Add( GetBackStageItem( RS.COVERAGE_LOSS, navDelegate, EWDestination.CoverageLoss ) );
+            claimInfoParent.Children.Add( GetBackStageItem( Shared.Res.RS.COVERAGE_LOSS, navDelegate, EWDestination.CoverageLoss ) );
             claimInfoParent.Children.Add( GetBackStageItem( RS.PROJ_UI_NAVIGATOR_PARAM, navDelegate, EWDestination.ProjectParameterInformation ) );
             // The loss recap and the standard activity report are offered only offline; online
             // builds get the contents activity report instead, so at most one activity report
@@ -80,7 +64,7 @@ namespace Ixrerio.MP.EW.Presenter
                     claimInfoParent.Children.Add( GetBackStageItem( RS.LOSS_RECAP, navDelegate, EWDestination.LossRecap ) );
 
                 if( _model.State.IsAvailable( AvailableEnum.CR11_ActivityReport ) )
-                    claimInfoParent.Children.Add( GetBackStageItem( RS.ACTIVITY_REPORT, navDelegate, EWDestination.ActivityReport ) );
+                    claimInfoParent.Children.Add( GetBackStageItem( RS.ACTIVITY_REPORT, navDelegate, EWDestination.Activity ) );
             }
 
             if( this.IsXactContentsOnline )
@@ -90,55 +74,55 @@ namespace Ixrerio.MP.EW.Presenter
 
             if( !this.IsXactContentsOnline )
             {
-                TabStripBackstageItem sketchParent = TabStripBackstageItem.NewGroup( RS.SKETCH );
+                TabStripBackstageItem sketchParent = TabStripBackstageItem.NewGroup( RS.SKETCH, null );
                 viewParent.Children.Add( sketchParent );
 
                 sketchParent.Children.Add( GetBackStageItem( RS.SKETCH, navDelegate, EWDestination.SketchGrid ) );
 
-                TabStripBackstageItem estimateItemsParent = TabStripBackstageItem.NewGroup( RS.PROJ_UI_NAVIGATOR_EST_ITEMS );
+                TabStripBackstageItem estimateItemsParent = TabStripBackstageItem.NewGroup( RS.PROJ_UI_NAVIGATOR_EST_ITEMS, null );
                 viewParent.Children.Add( estimateItemsParent );
 
-                estimateItemsParent.Children.Add( GetBackStageItem( RS.PROJ_UI_NAVIGATOR_EST_ITEMS, navDelegate, EWDestination.EstimateItems ) );
+                estimateItemsParent.Children.Add( GetBackStageItem( RS.PROJ_UI_NAVIGATOR_EST_ITEMS, navDelegate, EWDestination.EstItems ) );
                 estimateItemsParent.Children.Add( GetBackStageItem( RS.PROJ_UI_NAVIGATOR_SUM, navDelegate, EWDestination.Summary ) );
                 estimateItemsParent.Children.Add( GetBackStageItem( RS.PL_COMP_MERGE_COMPONENTS, navDelegate, EWDestination.MergeComponents ) );
 
-                // Only two labor cost models get an extra worksheet: Materials_Plus_Labor adds the
-                // labor cost list and Labor_Minimum adds the minimums worksheet;
-                // Materials_Plus_Factors and unknown values add nothing.
+                // Only two labor cost models get an extra worksheet: BSC (materials plus labor) adds the
+                // labor cost list and LaborMinimums adds the minimums worksheet;
+                // None (LCM = 2, materials plus factors) and unknown values add nothing.
                 switch( _model.EstData.Prm.LaborCostModel )
                 {
-                    case LCMChoice.Materials_Plus_Labor: // LCM = 1
+                    case LCMChoice.BSC: // LCM = 1
                         estimateItemsParent.Children.Add( GetBackStageItem( RS.EWD2_GRID_LIST_BSC, navDelegate, EWDestination.LaborCostsMaterials ) );
                         break;
-                    case LCMChoice.Labor_Minimum: // LCM = 0
-                        estimateItemsParent.Children.Add( GetBackStageItem( RS.EWD2_GRID_LABOR_MINIMUMS, navDelegate, EWDestination.LaborMinimumWorkSheet ) );
+                    case LCMChoice.LaborMinimums: // LCM = 0
+                        estimateItemsParent.Children.Add( GetBackStageItem( RS.EWD2_GRID_LABOR_MINIMUMS, navDelegate, EWDestination.LaborMinimums ) );
                         break;
-                    case LCMChoice.Materials_Plus_Factors: // LCM = 2
+                    case LCMChoice.None: // LCM = 2 (materials plus factors)
                         break;
                     default:
                         break;
                 }
-                estimateItemsParent.Children.Add( GetBackStageItem( RS.EWD2_GRID_LIST_SUPP_EVENTS, navDelegate, EWDestination.SupplementEvents ) );
+                estimateItemsParent.Children.Add( GetBackStageItem( RS.EWD2_GRID_LIST_SUPP_EVENTS, navDelegate, EWDestination.SupportingEvents ) );
 
                 if( _model.State.IsAvailable( AvailableEnum.UPDATE117419_LaborSummaryTapTextUpdate ) )
                     estimateItemsParent.Children.Add( GetBackStageItem( RS.EWD2_GRID_LIST_LAB_SUM, navDelegate, EWDestination.LaborSummary ) );
 
                 if( _model.State.IsAvailable( AvailableEnum.CR130_MarkupWorksheet ) )
-                    estimateItemsParent.Children.Add( GetBackStageItem( RS.EWD2_GRID_LIST_MARKUP, navDelegate, EWDestination.Markup ) );
+                    estimateItemsParent.Children.Add( GetBackStageItem( RS.EWD2_GRID_LIST_MARKUP, navDelegate, EWDestination.MarginAndMarkup ) );
             }
 
             if( this.PurchasedXactContents )
             {
-                TabStripBackstageItem xactcontentsParent = TabStripBackstageItem.NewGroup( RS.XACTCONTENTS );
+                TabStripBackstageItem xactcontentsParent = TabStripBackstageItem.NewGroup( RS.XACTCONTENTS, null );
                 viewParent.Children.Add( xactcontentsParent );
 
-                xactcontentsParent.Children.Add( GetBackStageItem( RS.INVENTORY, navDelegate, EWDestination.XactContentsInventory ) );
+                xactcontentsParent.Children.Add( GetBackStageItem( RS.INVENTORY, navDelegate, EWDestination.Inventory ) );
                 xactcontentsParent.Children.Add( GetBackStageItem( RS.PRICING, navDelegate, EWDestination.Pricing ) );
-                xactcontentsParent.Children.Add( GetBackStageItem( RS.INTERVIEW, navDelegate, EWDestination.XactContentsInterview ) );
-                xactcontentsParent.Children.Add( GetBackStageItem( RS.CAT_SEL_REVIEW, navDelegate, EWDestination.CategorySelectionReview ) );
+                xactcontentsParent.Children.Add( GetBackStageItem( RS.INTERVIEW, navDelegate, EWDestination.Interview ) );
+                xactcontentsParent.Children.Add( GetBackStageItem( RS.CAT_SEL_REVIEW, navDelegate, EWDestination.CatSelReview ) );
             }
             //Close out group
-            TabStripBackstageItem closeOutParent = TabStripBackstageItem.NewGroup( RS.COMPLETE_NO_ELIPSIS );
+            TabStripBackstageItem closeOutParent = TabStripBackstageItem.NewGroup( RS.COMPLETE_NO_ELIPSIS, null );
             viewParent.Children.Add( closeOutParent );
             closeOutParent.Children.Add( GetBackStageItem( RS.COMPLETE_NO_ELIPSIS, navDelegate, EWDestination.Complete ) );
             // The payment tracker link is kept in a field so its enabled state can be changed
@@ -149,7 +133,7 @@ namespace Ixrerio.MP.EW.Presenter
             closeOutParent.Children.Add( _pmntTrackerLink );
             if( _isAvailable( AvailableEnum.BR121274_UnderwritingChecklist ) )
             {
-                closeOutParent.Children.Add( GetBackStageItem( RS.EWD2_STATWIN_UND_CHK, navDelegate, EWDestination.ProjectChecklist ) );
+                closeOutParent.Children.Add( GetBackStageItem( RS.EWD2_STATWIN_UND_CHK, navDelegate, EWDestination.UWChecklist ) );
             }
             if( !this.IsXactContentsOnline )
             {
@@ -205,7 +189,7 @@ namespace Ixrerio.MP.EW.Presenter
 
                 //Set backstage
                 SetupBackStageTools( items );
-                items.Add( new TabStripBackstageItem
+                items.Add( new TabStripBackstageItem(null)
                 {
                     Text = String.Format( RC.GetStr( "APPLICATION_HELP", ApplicationData.GetProductBuildName( this._model.EstData.Xm8State.InstanceProduct, this._model.EstData.Xm8State.InstanceType ) )),
 					Command = new RelayCommand(OnApplicationHelp)
@@ -213,14 +197,14 @@ namespace Ixrerio.MP.EW.Presenter
 
                 if( _isAvailable( AvailableEnum.CR133_SolvelioHelpMenu ) )
                 {
-                    TabStripBackstageItem GotoSFHelpButton = new TabStripBackstageItem()
+                    TabStripBackstageItem GotoSFHelpButton = new TabStripBackstageItem(null)
                     {
                         Text = RS.SOLVELIO_HELPS,
                         Command = new RelayCommand( GetHelpPathCommand() )
                     };
                     items.Add( GotoSFHelpButton );
                 }
-                items.Add( new TabStripBackstageItem
+                items.Add( new TabStripBackstageItem(null)
                 {
                     Text = RS.EXIT,
                     Command = new RelayCommand( OnExit )
@@ -236,7 +220,7 @@ namespace Ixrerio.MP.EW.Presenter
 
         private void SetupThirdPartyBackstage( [NotNull] TabStripBackstageItem parent )
         {
-            _thirdPartyIntegrationBackstageItem = TabStripBackstageItem.NewGroup( RS.THIRD_PARTY_INTEGRATION );
+            _thirdPartyIntegrationBackstageItem = TabStripBackstageItem.NewGroup( RS.THIRD_PARTY_INTEGRATION, null );
 
             // One availability flag gates both the QuickBooks and Microsoft Project entries, and
             // each also requires the application to be detected locally.
@@ -244,7 +228,7 @@ namespace Ixrerio.MP.EW.Presenter
 
             if( _isAvailable( AvailableEnum.CR21_PSAExportMenu ) )
             {
-                _thirdPartyIntegrationBackstageItem.Children.Add( new TabStripBackstageItem
+                _thirdPartyIntegrationBackstageItem.Children.Add( new TabStripBackstageItem(null)
                 {
                     Text = RS.THIRD_PARTY_SEND_TO_PSA,
                     Command = new RelayCommand( SendToPSA ),
@@ -253,7 +237,7 @@ namespace Ixrerio.MP.EW.Presenter
             }
             if( _isAvailable( AvailableEnum.UPDATE_UWReferral_to_JobView ) )
             {
-                _thirdPartyIntegrationBackstageItem.Children.Add( new TabStripBackstageItem
+                _thirdPartyIntegrationBackstageItem.Children.Add( new TabStripBackstageItem(null)
                 {
                     Text = RS.THIRD_PARTY_JOBVIEW_COMMUNICATE,
                     Command = new RelayCommand( JobViewCommunicate ),
@@ -265,7 +249,7 @@ namespace Ixrerio.MP.EW.Presenter
             {
                 if( DoesAppExist.QuickBooks() )
                 {
-                    _thirdPartyIntegrationBackstageItem.Children.Add( new TabStripBackstageItem
+                    _thirdPartyIntegrationBackstageItem.Children.Add( new TabStripBackstageItem(null)
                     {
                         Text = RS.THIRD_PARTY_QUICKBOOKS_COMMUNICATE,
                         Command = new RelayCommand( QuickBooksCommunicate ),
@@ -275,7 +259,7 @@ namespace Ixrerio.MP.EW.Presenter
 
                 if( DoesAppExist.MSProject() )
                 {
-                    _thirdPartyIntegrationBackstageItem.Children.Add( new TabStripBackstageItem
+                    _thirdPartyIntegrationBackstageItem.Children.Add( new TabStripBackstageItem(null)
                     {
                         Text = RS.THIRD_PARTY_MS_PROJECT_COMMUNICATE,
                         Command = new RelayCommand( MicrosoftProjectCommunicate ),
@@ -322,7 +306,7 @@ namespace Ixrerio.MP.EW.Presenter
                 allowedLanguages = Language.GetFilteredSpecificCulturesAllowedInProduct( false, GetAllowedCultureCodes() );
             }
 
-            TabStripBackstageItem bsi = TabStripBackstageItem.NewGroup( RS.LANGUAGE_MENU );
+            TabStripBackstageItem bsi = TabStripBackstageItem.NewGroup( RS.LANGUAGE_MENU, null );
             
             parent.Children.Add( bsi );
 
@@ -362,7 +346,7 @@ namespace Ixrerio.MP.EW.Presenter
             displayNames.Sort();
 
             List<TabStripBackstageItem> tsbiChildren = bsi.Children;
-            tsbiChildren.AddRange( displayNames.Select( cultureDisplayName => new TabStripBackstageItem()
+            tsbiChildren.AddRange( displayNames.Select( cultureDisplayName => new TabStripBackstageItem(null)
             {
                 Text = cultureDisplayName,
                 Command = new RelayCommand<CultureItem>( OnChangeLanguage ),
@@ -403,7 +387,7 @@ namespace Ixrerio.MP.EW.Presenter
                 // The follow-up action runs when the switcher reports an actual change, or when
                 // the caller forces it, so a forced call still refreshes even if the culture was
                 // already active.
-                if( changed || forceChange ) SysAction.RunAction( cz, ci );
+                if( changed || forceChange ) SysAction.RunAction( ChangeLanguage, ci );
             } );
         }
 
@@ -411,49 +395,49 @@ namespace Ixrerio.MP.EW.Presenter
 
         private void SetupBackStageOptions( [NotNull] TabStripBackstageItem parent )
         {
-            TabStripBackstageItem _tsbiParent = TabStripBackstageItem.NewGroup( RS.EWD2_VIEW );
+            TabStripBackstageItem _tsbiParent = TabStripBackstageItem.NewGroup( RS.EWD2_VIEW, null );
             parent.Children.Add( _tsbiParent );
 
-            _statusBarBackstageItem = new TabStripBackstageItem
+            _statusBarBackstageItem = new TabStripBackstageItem(null)
                                   {
                                       Text = RS.MENU_ITEM_STATUS_BAR,
                                       IsChecked = IsStatusBarVisible,
                                       Command = new RelayCommand( OnViewStatusBar ),
-                                      Type = TabStripBackstageItemType.Check
+                                      Type = TabStripBackstageItemType.CheckBox
                                   };
             _tsbiParent.Children.Add( _statusBarBackstageItem );
 
             if( !this.IsXactContentsOnline )
             {
-                _tsbiParent.Children.Add( new TabStripBackstageItem()
+                _tsbiParent.Children.Add( new TabStripBackstageItem(null)
                     {
                         Text = RS.EW2_SHOW_EXCLUDED_ITEMS,
                         IsChecked = ShowExcludedItems,
                         Command = new RelayCommand( OnShowExcludedItems ),
-                        Type = TabStripBackstageItemType.Check
+                        Type = TabStripBackstageItemType.CheckBox
                     } );
             }
 
             // This setting applies to both Online and Offline
-            _tsbiParent.Children.Add( new TabStripBackstageItem()
+            _tsbiParent.Children.Add( new TabStripBackstageItem(null)
             {
                 Text = RS.EW2_SHOW_STATUS_INDICATOR,
                 IsChecked = ShowStatusIndicator,
                 Command = new RelayCommand( OnShowStatusIndicator ),
-                Type = TabStripBackstageItemType.Check
+                Type = TabStripBackstageItemType.CheckBox
             } );
 
             // This setting applies to both Online and Offline
-            _tsbiParent.Children.Add( new TabStripBackstageItem()
+            _tsbiParent.Children.Add( new TabStripBackstageItem(null)
             {
                 Text = RS.EW2_HIDE_PREDICTIVE_TEXT,
                 IsChecked = IsPredictiveSuggestTextDisabled,
                 Command = new RelayCommand( OnHidePredictive ),
-                Type = TabStripBackstageItemType.Check
+                Type = TabStripBackstageItemType.CheckBox
             } );
 
             _tsbiParent.Children.Add(
-                new TabStripBackstageItem
+                new TabStripBackstageItem(null)
                 {
                     Text = RS.RESET_VIEW_TO_DEFAULTS,
                     Command = new RelayCommand( OnResetView ),
@@ -464,7 +448,7 @@ namespace Ixrerio.MP.EW.Presenter
             if( !this.IsXactContentsOnline )
             {
                 _tsbiParent.Children.Add(
-                new TabStripBackstageItem
+                new TabStripBackstageItem(null)
                 {
                     Text = RS.RESET_SUMMARY_VIEW_STANDARD,
                     Command = new RelayCommand( OnResetEstItemsLayout ),
@@ -473,7 +457,7 @@ namespace Ixrerio.MP.EW.Presenter
                 );
 
                 _tsbiParent.Children.Add(
-                new TabStripBackstageItem
+                new TabStripBackstageItem(null)
                 {
                     Text = RS.RESET_SUMMARY_VIEW_LOW_RES,
                     Command = new RelayCommand( OnSetEstItemsLowResLayout ),
@@ -509,7 +493,7 @@ namespace Ixrerio.MP.EW.Presenter
                     }
                 };
 
-            cn( scenarioSLPresenter );
+            ShowScenarioSL( scenarioSLPresenter );
         }
         #endregion
 
@@ -532,7 +516,7 @@ namespace Ixrerio.MP.EW.Presenter
                   new DamageEvalAndDeprModel( _model.EstData.RoofsDoc, _model.EstData.Adm.CoverageLossInfo.Claim );
 
             DamageEvalAndDeprPresenter damageEvalAndDeprPresenter = new DamageEvalAndDeprPresenter( damageEvalAndDeprModel );
-            SysAction.RunAction( cl, damageEvalAndDeprPresenter );
+            SysAction.RunAction( ShowDamageEvalAndDepr, damageEvalAndDeprPresenter );
         }
 
         /// <summary>
@@ -546,7 +530,7 @@ namespace Ixrerio.MP.EW.Presenter
             {
                 VendorInvoiceSLDialogModel vendorInvoiceSLDialogModel = new VendorInvoiceSLDialogModel( _model.EstData, _model.EstData.IsReadOnly() );
                 VendorInvoiceSLDialogPresenter vendorInvoiceSLDialogPresenter = new VendorInvoiceSLDialogPresenter( vendorInvoiceSLDialogModel );
-                SysAction.RunAction( cm, vendorInvoiceSLDialogPresenter );
+                SysAction.RunAction( ShowVendorInvoice, vendorInvoiceSLDialogPresenter );
             }
             else
             {
@@ -595,18 +579,18 @@ namespace Ixrerio.MP.EW.Presenter
             }
             else
             {
-                SysAction.RunAction<String, String>( ce, RS.EXCEL_EXPORT_NO_DATA, "" );
+                SysAction.RunAction<String, String>( _showTextWithCaption, RS.EXCEL_EXPORT_NO_DATA, "" );
             }
         }
 
         private void OnXactContentsOnlineLaborMinimums()
         {
-            SysAction.RunAction( cv );
+            SysAction.RunAction( ShowXactContentsOnlineLaborMinimums );
         }
 
         protected void ShowOpenFileDialog( [NotNull]FileDialogArgs args, [NotNull]Action<FileDialogArgs> onComplete )
         {
-            SysAction.RunAction( cg, args, onComplete );
+            SysAction.RunAction( _openFileDialog, args, onComplete );
         }
 
         public void SendToPSA()
@@ -634,7 +618,7 @@ namespace Ixrerio.MP.EW.Presenter
         {
             if( _isAvailable( AvailableEnum.UPDATE_UWReferral_to_JobView ) )
             {
-                SysAction.RunAction( bh, _model.EstData );
+                SysAction.RunAction( DoJobViewCommunicate, _model.EstData );
             }
         }
 
@@ -644,7 +628,7 @@ namespace Ixrerio.MP.EW.Presenter
             // calling this method directly does nothing when the entry would not have been shown.
             if( _isAvailable( AvailableEnum.UPDATE128105_UnusedClean ) && DoesAppExist.QuickBooks() )
             {
-                SysAction.RunAction( bg, _model.EstData, _model.EstData.Xm8State.ThirdParty.QBDontShowMappingWarning );
+                SysAction.RunAction( DoQuickBooksCommunicate, _model.EstData, _model.EstData.Xm8State.ThirdParty.QBDontShowMappingWarning );
             }
         }
 
@@ -652,14 +636,14 @@ namespace Ixrerio.MP.EW.Presenter
         {
             if( _isAvailable( AvailableEnum.UPDATE128105_UnusedClean ) && DoesAppExist.MSProject() )
             {
-                SysAction.RunAction( bf, _model.EstData );
+                SysAction.RunAction( DoMicrosoftProjectCommunicate, _model.EstData );
             }
         }
 
         private void OnExportPackOut()
         {
             InventoryExportViewModel vm = new InventoryExportViewModel(EDPL);
-            SysAction.RunAction( db, vm );
+            SysAction.RunAction( OpenInventoryExportView, vm );
         }
 
         /// <summary>
@@ -685,7 +669,7 @@ namespace Ixrerio.MP.EW.Presenter
 
                     // The save happens before the menu item is disabled, so the reset entry is
                     // turned off only after the cleared data has been saved.
-                    DoSave();
+                    DoSave(false, false, true);
 
                     // Disable the reset comand.
                     Boolean menuItemEnabled = false;
@@ -696,6 +680,7 @@ namespace Ixrerio.MP.EW.Presenter
             } );
         }
 
+#if false // OnImportXML has no caller (no menu item runs it); its dialog's completion validates through EDPL.ValidateMappingXmlAsync, which no version of EDPL holds.
         private void OnImportXML()
         {
             // XML import needs the price list; without it the user is warned and no file dialog
@@ -716,5 +701,6 @@ namespace Ixrerio.MP.EW.Presenter
 
             ShowOpenFileDialog( args, OnImportXMLFileOpenDialogComplete );
         }
+#endif
     }
 }

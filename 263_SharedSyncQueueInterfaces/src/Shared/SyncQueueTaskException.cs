@@ -18,7 +18,11 @@ namespace Shared.SyncQueue.Interfaces.Shared
       CouldNotLoadProject = 0,
       AttachmentURINotFound,
       TooManyFailures,
-      Dequeue
+      Dequeue,
+      // Named by 103 (Ixrerio.MP.ControlCenter: the queue errors the project list passes over), which no version of the
+      // enum held; added at the end, no number moved.
+      HashesInConsistent,
+      HashesRequired
     };
 
     public SyncQueueTaskException(ErrorType error, string message, Exception innerException = null)

@@ -47,9 +47,9 @@ namespace Ixrerio.MP.Proj.Model.App
 
         /// <summary>
         /// Records the culture the user picked (before any window model exists, as on the login
-        /// page); the same static backing field as SelectingCulture.
+        /// page, or the dashboard's user menu before a restart); the same static backing field as SelectingCulture.
         /// </summary>
-        internal static void SetSelectingCulture([CanBeNull] string culture) {
+        public static void SetSelectingCulture([CanBeNull] string culture) {
             _selectingCulture = culture;
         }
 

@@ -84,6 +84,17 @@ namespace Ixrerio.MP.Proj.Model.UI
 			}
 		}
 
+		/// <summary>
+		/// Written for 197's Required menu item (its warning count): the violations ViolationsExist counts, by number.
+		/// </summary>
+		public int ViolationCount
+		{
+			get
+			{
+				return _violations == null ? 0 : _violations.Count(v => !v.TreatAsWarning && (string.IsNullOrEmpty(v.IgnoredExplanationForViolation) || v.HideBypassField));
+			}
+		}
+
 		// ReSharper disable once InconsistentNaming
 		private List<Violation> _violations = null;
 

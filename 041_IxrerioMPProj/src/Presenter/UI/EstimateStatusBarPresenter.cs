@@ -47,6 +47,9 @@ namespace Ixrerio.MP.Proj.Presenter.UI {
 		public event Action<EstData, string> ShowPrintEvent;
 		public event Action<List<CompMaxInfo>> ShowMaximumsDialog;
 		public event Action ShowInspectionFromLinkEvent;
+		// Named by 197's Required menu item (its warning badge): raised with the new violation count when the
+		// inspection status changes.
+		public event Action<int> InspectionStatusChanged;
 		public event Action OpenViolationsIncreasedToolTip;
 		public event Action ShowMaxToolTip;
 		public event Action<string> PrintUITimeout;
@@ -133,7 +136,11 @@ namespace Ixrerio.MP.Proj.Presenter.UI {
 		private void OnInspectionStatusChanged() {
 			OnChange(InspectionLinkColorConst);
 			OnChange(ToolTipTextConst);
+			SysAction.RunAction(InspectionStatusChanged, ViolationCount);
 		}
+
+		/// <summary>The real-time inspection's violations (those that colour the link), by number.</summary>
+		public int ViolationCount { get { return _model.ViolationCount; } }
 
 		private void OnViolationsIncreased() {
 			SysAction.RunAction(OpenViolationsIncreasedToolTip);

@@ -1360,7 +1360,8 @@ namespace Ixrerio.MP.Proj.Presenter.UI
         /// photos are removed first and each remaining photo is saved at its 1-based list position,
         /// e.g. the third photo is saved as 3, so reordering in the list changes stored order.
         /// </summary>
-        private void SaveChanges()
+        // public: 197's Photos menu item saves the pane's edits when it is left.
+        public void SaveChanges()
         {
             SaveFolders();
 

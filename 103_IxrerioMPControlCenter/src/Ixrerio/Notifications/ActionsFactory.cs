@@ -14,7 +14,6 @@ using Shared.Interfaces;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.Busi.Search;
 using Ixrerio.Busi.Windows;
-using Ixrerio.Busi.Windows.EstimateSelection;
 using Ixrerio.Data.NetworkingModels;
 using Ixrerio.Data.Res;
 using Ixrerio.Db.Windows.Records;
@@ -26,6 +25,10 @@ using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Queue;
 using static Shared.Project.Checkout.CheckoutProjectModel;
 using ContinueAction = System.Action<Ixrerio.MP.ControlCenter.Presenter.NotificationItem>;
+using IMessage = Ixrerio.Data.NetworkingModels.IMessage;
+using IShutDownAndLaunchPatcher = Core.Sys.Windows.IShutDownAndLaunchPatcher;
+using ControlCenterSingleton = Ixrerio.Busi.DataTransfer.ControlCenterSingleton;
+using RS = Ixrerio.Data.Res.RS;
 
 namespace Ixrerio.Notifications
 {
@@ -253,9 +256,9 @@ namespace Ixrerio.Notifications
                 {
                     // If the estimate is not found, nothing happens and the notice stays open
                     // without onActioned.
-                    if(GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.GetByProjectID(projectGuid, out EstimateRecord estimate))
+                    if(GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.Get(new EstimatePrimaryKey(projectGuid, GlobalXm8StateWrapper.Xm8State.Instance), out EstimateRecord estimate))
                     {
-                        ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(estimate.Profile, estimate.Name, estimate.ProjectType, estimate.User, false, EWDestination.NonTransaction, false);
+                        ControlCenterSingleton.Instance.EstimateManager.OpenProjectAsync(estimate.Profile, estimate.Name, estimate.ProjectType, ValuationType.Unknown, null, estimate.User, false, false, EWDestination.None, null);
                         onActioned?.Invoke(notificationItem);
                     }
                 }),
@@ -265,7 +268,7 @@ namespace Ixrerio.Notifications
 
         static bool ProjectIsDownloaded(string projectGuid)
         {
-            return GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.ExistsByProjectID(projectGuid);
+            return GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.Exists(new EstimatePrimaryKey(projectGuid, GlobalXm8StateWrapper.Xm8State.Instance));
         }
 
         void DownloadProject(NotificationItem notificationItem, string projectGuid, string profileCode, ContinueAction onActioned)

@@ -24,7 +24,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.CloudProjects
         private const string MyProjectsAutomationId = "myProjects";
 
         public CloudProjectsMenu([NotNull]MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
-            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.InitOnOpen, ImageKey, true)
+            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.OnActivated, ImageKey, true)
         {
         }
 

@@ -17,7 +17,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.CloudProjects
         private readonly bool _isAllProjects;
 
         public CloudProjectsSubMenuItem(MenuItemBase parent, int id, IXm8State xm8State, string automationId, string resourceKey, bool isAllProjects)
-            : base(parent, id, automationId, resourceKey, xm8State, MenuItemInitType.InitOnOpen, showTitle: true)
+            : base(parent, id, automationId, resourceKey, xm8State, MenuItemInitType.OnActivated)
         {
             _isAllProjects = isAllProjects;
         }

@@ -18,7 +18,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.Help
         private HelpLandingPresenter _presenter;
 
         public HelpMenu(MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
-            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.InitOnOpen, ImageKey, true)
+            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.OnActivated, ImageKey, true)
         {
         }
 

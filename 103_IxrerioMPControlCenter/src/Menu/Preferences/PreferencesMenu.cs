@@ -20,7 +20,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.Preferences
 
         public PreferencesMenu(MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
             : base(parent, id, automationId: AutomationId, resourceKey: ResourceKey,
-                      xm8State: xm8State, miType: MenuItemInitType.InitOnOpen, image: ImageKey, showTitle: true)
+                      xm8State: xm8State, initType: MenuItemInitType.OnActivated, imageSource: ImageKey)
         {
             // Leaving Preferences must also fire Leave on every nested selected page, so that
             // pending edits in the deepest page are handled.

@@ -17,7 +17,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.Preferences
         private PricingPreferencesPresenter _presenter;
 
         public PricingMenu([NotNull]MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
-            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.InitOnSelect, showTitle: true)
+            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.OnSelect)
         {
         }
 

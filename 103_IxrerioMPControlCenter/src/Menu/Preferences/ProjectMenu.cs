@@ -17,7 +17,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.Preferences
         private ProjectPreferencesPresenter _presenter;
 
         public ProjectMenu([NotNull]MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
-            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.InitOnSelect, showTitle: true)
+            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.OnSelect)
         {
         }
 

@@ -8,7 +8,7 @@ using Ixrerio.MP.Low.Menu.MenuItemBases;
 namespace Ixrerio.MP.ControlCenter.Menu.Preferences
 {
     /// <summary>
-    /// Third-party preferences page. Its model is built with isInJalterel set to false for this
+    /// Third-party preferences page. Its model lists only the applications found here (showAll false) for this
     /// dashboard context.
     /// </summary>
     public class ThirdPartyMenu : MenuItem
@@ -18,13 +18,13 @@ namespace Ixrerio.MP.ControlCenter.Menu.Preferences
         private ThirdPartyPreferencesPresenter _presenter;
 
         public ThirdPartyMenu([NotNull]MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
-            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.InitOnSelect, showTitle: true)
+            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.OnSelect)
         {
         }
 
         public override object GetDataContext()
         {
-            return _presenter ?? (_presenter = new ThirdPartyPreferencesPresenter(new ThirdPartyPreferencesModel(this, isInJalterel: false)));
+            return _presenter ?? (_presenter = new ThirdPartyPreferencesPresenter(new ThirdPartyPreferencesModel(this)));
         }
 
         public override void InitializeMenu()

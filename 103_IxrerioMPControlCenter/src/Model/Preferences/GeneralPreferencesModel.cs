@@ -14,12 +14,12 @@ using Ixrerio.MP.Low.Menu.MenuItemBases;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
 using System.Collections.ObjectModel;
-using Core.Sys.PCL;
 using System.Windows.Threading;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Menu.Preferences.Sketch;
 using System.Diagnostics;
 using System.Linq;
+using CompanyTypeEnum = Core.Data.CompanyTypeEnum;
 
 namespace Ixrerio.MP.ControlCenter.Model.Preferences
 {
@@ -143,15 +143,15 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
                 System.String desc = null;
                 XactDoc doc = null;
                 
-                if (InstanceData.Get(InstanceDataType.ECSIndicatorURL, "", ref desc, ref doc) && desc != null)
+                if (InstanceData.Get(InstanceDataType.EcsDownload, "", out desc, out doc) && desc != null)
                     _currEcsUrl = _origEcsUrl = desc;
 
-                if (InstanceData.Get(InstanceDataType.ECSIndicatorList, "", ref desc, ref doc) && doc != null)
+                if (InstanceData.Get(InstanceDataType.EcsDownloadList, "", out desc, out doc) && doc != null)
                 {
                     var validList = new List<string>();
                     var d = new SimpleItemsDoc();
                     d.CloneReferenceFrom(doc);
-                    foreach (var item in d)
+                    foreach (SimpleItemDoc item in d)
                     {
                         // IsValidUrl also accepts empty names, so blank items can enter the list.
                         if (IsValidUrl(item.ItemName))
@@ -244,7 +244,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
 
             // The flag and baseline are reset only when the store accepts the update, so a failed
             // write is retried on the next save.
-            if (ecsSettings.EcsUrlChanged && InstanceData.AddOrUpdate(null, InstanceDataType.ECSIndicatorURL, "", EcsUrl, null))
+            if (ecsSettings.EcsUrlChanged && InstanceData.AddOrUpdate(null, InstanceDataType.EcsDownload, "", EcsUrl, null))
             {
                 ecsSettings.EcsUrlChanged = false;
                 _origEcsUrl = _currEcsUrl;
@@ -262,7 +262,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
             // entries.
             doc.Load(GetBytesFromEcsUrls(), true);
 
-            if (!InstanceData.AddOrUpdate(null, InstanceDataType.ECSIndicatorList, "", null, doc)) return;
+            if (!InstanceData.AddOrUpdate(null, InstanceDataType.EcsDownloadList, "", null, doc)) return;
             
             ecsSettings.EcsUrlListChanged = false;
             _origEcsUrls = new List<string>(EcsUrls);

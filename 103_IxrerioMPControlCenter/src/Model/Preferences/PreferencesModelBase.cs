@@ -1,7 +1,7 @@
 using Ixrerio.MP.Low.Menu;
 using Ixrerio.MP.Low.Menu.MenuItemBases;
 using Core.Data.Res;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Ixrerio.MP.ControlCenter.Menu.Preferences.Sketch;
 
 namespace Ixrerio.MP.ControlCenter.Model.Preferences

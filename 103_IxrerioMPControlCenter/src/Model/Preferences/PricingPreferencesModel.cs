@@ -18,6 +18,11 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using LCMChoice = Ixrerio.Data.LCMChoice;
+using LaborEfficienciesParamType = Ixrerio.Data.LaborEfficienciesParamType;
+using SysMath = Jalterel.Core.Calculations.SysMath;
+using AnalyticsString = Core.Analytics.Windows.AnalyticsString;
+using DeprecType = Core.Data.Estimation.DeprecType;
 
 namespace Ixrerio.MP.ControlCenter.Model.Preferences
 {
@@ -127,11 +132,11 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
         {
             get
             {
-                return Xm8State.Translator.SalesTaxDescToDisplay(_currDoc.PriceListJurisdiction, false);
+                return Xm8State.Translator.SalesTaxDescToDisplay(_currDoc.PriceListJurisdiction);
             }
             set
             {
-                var selected = Xm8State.Translator.SalesTaxDescFromDisplay(value, false);
+                var selected = Xm8State.Translator.SalesTaxDescFromDisplay(value);
                 _currDoc.PriceListJurisdiction = selected;
                 ChangeFlags.TaxJurisdictionChanged = _origDoc.PriceListJurisdiction != selected;
             }
@@ -144,14 +149,14 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
         /// must be one of the three listed types. Otherwise IndexOf yields -1, and indexing the
         /// choices with -1 throws.
         /// </summary>
-        private Jalterel.Core.Pricelist.DeprecType DeprecTypeComboValue
+        private Core.Data.Estimation.DeprecType DeprecTypeComboValue
         {
             get { return _currDoc.DepreciateBy; }
             set
             {
                 if (DepreciateByChoices != null)
                 {
-                    var selected = DepreciateByChoices.FirstOrDefault((choice) => ((Jalterel.Core.Pricelist.DeprecType)choice.Key == value));
+                    var selected = DepreciateByChoices.FirstOrDefault((choice) => ((Core.Data.Estimation.DeprecType)choice.Key == value));
                     SelectedDepreciateBy = DepreciateByChoices.IndexOf(selected);
                 }
             }
@@ -170,14 +175,14 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
                     return 0;
 
                 //Get the selected item
-                DictionaryEntry selected = DepreciateByChoices.FirstOrDefault((choice) => ((Jalterel.Core.Pricelist.DeprecType)choice.Key == DeprecTypeComboValue));
+                DictionaryEntry selected = DepreciateByChoices.FirstOrDefault((choice) => ((Core.Data.Estimation.DeprecType)choice.Key == DeprecTypeComboValue));
 
                 //Return the index of the selected value in the choice list
                 return DepreciateByChoices.IndexOf(selected);
             }
             set
             {
-                _currDoc.DepreciateBy = (Jalterel.Core.Pricelist.DeprecType)DepreciateByChoices[value].Key;
+                _currDoc.DepreciateBy = (Core.Data.Estimation.DeprecType)DepreciateByChoices[value].Key;
                 ChangeFlags.DepreciateByChanged = (_origDoc.DepreciateBy != _currDoc.DepreciateBy);
             }
         }
@@ -369,14 +374,14 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
         {
             get
             {
-                return LaborEfficienciesParam.ConvertStdToParam(_currDoc.LaborEfficienciesType) == LaborEfficienciesParamType.UseNCProduction;
+                return Ixrerio.Busi.PL.LaborEfficienciesParam.ConvertStdToParam(_currDoc.LaborEfficienciesType) == LaborEfficienciesParamType.New;
             }
             set
             {
-                _currDoc.LaborEfficienciesType = LaborEfficienciesParam.ConvertParamToStd(
+                _currDoc.LaborEfficienciesType = Ixrerio.Busi.PL.LaborEfficienciesParam.ConvertParamToStd(
                     value
-                    ? LaborEfficienciesParamType.UseNCProduction
-                    : LaborEfficienciesParamType.UseStandardProduction);
+                    ? LaborEfficienciesParamType.New
+                    : LaborEfficienciesParamType.RSR);
                 // The flag compares the stored types, not the booleans, so a round trip back to
                 // the original type clears it.
                 ChangeFlags.SelectedLaborEfficiencyChanged = !(_origDoc.LaborEfficienciesType == _currDoc.LaborEfficienciesType);
@@ -529,7 +534,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
         private void PopulateDepreciateByChoices()
         {
             ProjDefaultsDoc projDefaults = new ProjDefaultsDoc();
-            EnumDbUIList<DeprecType> list = projDefaults.DeprecTypeList;
+            Core.Sys.EnumDbUIList<DeprecType> list = projDefaults.DeprecTypeList;
             DepreciateByChoices =
                 new ObservableCollection<DictionaryEntry>
                 {

@@ -8,7 +8,7 @@ using Core.Data.Res;
 using Core.MP.ExtensionMethods;
 using Core.Sys;
 using Core.Sys.NoRes;
-using Core.Sys.RegionLanguage;
+using static Core.Sys.RegionLanguage;
 using Core.Sys.Windows;
 using Core.Sys.XactDocs;
 using Jalterel.Core.Collections;
@@ -25,8 +25,7 @@ using Ixrerio.MP.ControlCenter.Data.Preferences.ProjectPreferences;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Low.Menu;
-using Ixrerio.MP.Menus.Project.Overlay;
-using Ixrerio.MP.PL;
+using TagCollection = Core.Data.TagCollection;
 
 namespace Ixrerio.MP.ControlCenter.Model.Preferences
 {
@@ -306,7 +305,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
 
             // Each country's state list is wrapped in an ObservableCollection so address controls
             // can bind to it.
-            Jalterel.Core.Project.Busi.Countries.GetCountryInfo(IsGlobal, out var statesMap, out _countryToNameMap);
+            Core.Data.Countries.GetCountryInfo(IsGlobal, out var statesMap, out _countryToNameMap);
             _countryToStatesMap = new Dictionary<CountryType, ObservableCollection<StateInfo>>();
 
             foreach (CountryType countryType in statesMap.Keys)
@@ -349,7 +348,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
                 {
                     // Tags live in the tag presenter while editing and are copied into the
                     // document only when they changed.
-                    _defaultsDoc.Tags = new TagCollection(TagPresenter.GetTagCollection());
+                    _defaultsDoc.Tags = TagPresenter.GetTagCollection().Aggregate(new TagCollection(), (tags, tag) => { tags.Add(tag); return tags; });
                 }
                 Xm8State.ProjDefaults = _defaultsDoc;
                 ChangeFlags.ProjDefaults.ResetFlags();
@@ -382,10 +381,10 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences
             {
                 Address.AddressChanged -= OnAddressChanged;
             }
-            Address = new AddressItem((Ixrerio.Data.Contact.AddressDoc)AddressDoc, Xm8State.Translator.AddressTypeDescToDisplay(AddressDoc.Type), _countryToNameMap, _countryToStatesMap, false, false);
+            Address = new AddressItem((Ixrerio.Data.Contact.AddressDoc)AddressDoc, Xm8State.Translator.AddressTypeDescToDisplay(AddressDoc.Type), _countryToNameMap, _countryToStatesMap, false);
             // An address with no country defaults to the country of the current culture's region
             // format.
-            if (AddressDoc.Country == CountryType.NotSet)
+            if (AddressDoc.Country == Jalterel.Core.Project.CountryType.Unknown)
             {
                 Address.Country = RegionLanguage.GetFormat(Cultures.Current, IsGlobal).Map(languageFormat => RegionLanguage.GetCountryType(languageFormat, IsGlobal));
             }

@@ -167,7 +167,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences {
         private void PopulateProviderCodes() {
             // The callback may run off the UI thread; the collections are bound to the view, so
             // they are changed only through the dispatcher.
-            Xm8State.GetRoofProviderCodesAsync(false, false, (listOfCodes, defaultProvider) => {
+            Xm8State.GetRoofProviderCodesAsync(false, (listOfCodes, defaultProvider) => {
                 System.Windows.Application.Current.Dispatcher.BeginInvoke(new System.Action(() => {
                     RoofProviderCodes.Clear();
                     // The default entry is added only when at least one provider exists, so an

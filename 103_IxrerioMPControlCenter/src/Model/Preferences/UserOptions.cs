@@ -13,30 +13,21 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences {
 
         internal static UserOptionsDoc GetFromXm8State(IXm8State xm8State) {
 
-            UserDataKey key = UserOptionsDataKey.MakeUserDataKey(xm8State.UserXid);
-            UserDataData userData;
-            xm8State.CoreTables.UserData.Get(key, out userData);
-
+            // The user data table here is keyed by user code and type (it has no key objects).
             // A missing record yields a fresh document with default values rather than null.
-            if (userData == null)
+            if (!xm8State.CoreTables.UserData.Get(xm8State.UserCode, UserDataType.UserOptions, out Core.Sys.XactDoc stored) || stored == null
+                || !Core.Sys.XactDoc.Save(stored, out byte[] bytes) || bytes == null)
                 return new UserOptionsDoc();
 
             UserOptionsDoc userOptions = new UserOptionsDoc();
-            userOptions.Load(userData.DocBytes, true);
+            userOptions.Load(bytes, null);
 
             return userOptions;
         }
 
         internal static void SaveUserOptions(IXm8State xm8State, UserOptionsDoc userOptions) {
-            UserDataKey key = UserOptionsDataKey.MakeUserDataKey(xm8State.UserXid);
-
-            byte[] data;
-            userOptions.Save(out data, true);
-
-            UserDataData userData = new UserDataData(new UserData2SelectionItem(key, ""), data);
-
-            // AddOrUpdate overwrites any stored options for the same key.
-            xm8State.CoreTables.UserData.AddOrUpdate(null, key, userData);
+            // AddOrUpdate overwrites any stored options of the user (the table is keyed by user code and type).
+            xm8State.CoreTables.UserData.AddOrUpdate(null, xm8State.UserCode, UserDataType.UserOptions, userOptions);
         }
     }
 }

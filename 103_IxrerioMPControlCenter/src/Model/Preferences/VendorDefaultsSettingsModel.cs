@@ -25,7 +25,14 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences {
 
         #region Data Backed Properties
 
-        public VendorsDefaultsDoc VendorDefaultsDoc { get { return Xm8State.VendorsDefaults; } }
+        public VendorsDefaultsDoc VendorDefaultsDoc
+        {
+#if false // the vendors' defaults doc (IXm8State.VendorsDefaults) is held by no state in this tree (as 041's VendorExportPresenter)
+            get { return Xm8State.VendorsDefaults; }
+#else
+            get { return null; }
+#endif
+        }
 
         #endregion
 
@@ -66,7 +73,9 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences {
             //only set VendorsHaveUnsavedChanges to false if the vendorsdefaultsdoc saves successfully.
             //otherwise, the user will have to exit the Preferences screen without saving to lose
             //all the changes made on the preferences screen
+#if false // the vendors' defaults doc (IXm8State.VendorsDefaults, SaveVendorsDefaultsDoc) is held by no state in this tree
             ChangeFlags.VendorsHaveUnsavedChanges = !Xm8State.SaveVendorsDefaultsDoc(out message);
+#endif
         }
 
         public override void Refresh() {
@@ -76,10 +85,11 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences {
         }
 
         private void ClearAndLoadVendors() {
+#if false // every vendor is built over its defaults doc (IXm8State.VendorsDefaults), which no state in this tree holds; the list stays empty
             byte[] globalVendorsDoc;
-            Xm8State.CoreTables.GlobalData.Get(GlobalDataType.VendorSetup, out globalVendorsDoc);
+            Xm8State.CoreTables.GlobalData.Get(GlobalDataType.VendorUIVendors, out globalVendorsDoc);
 
-            GlobalProfileDataType dataType = new GlobalProfileDataType(GlobalProfileDataTypeEnum.VendorSetup);
+            GlobalProfileDataType dataType = new GlobalProfileDataType(GlobalProfileDataTypeEnum.VendorInclusion);
 
             byte[] profileVendorInclusionDataBytes;
             Xm8State.Xm8Tables.GlobalProfileData.Get(dataType, out profileVendorInclusionDataBytes);
@@ -98,6 +108,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences {
                 : fromGlobalData; 
 
             ClearAndLoadVendors(filteredDocsToProcess);
+#endif
         }
 
         private void ClearAndLoadVendors(IEnumerable<VendorDoc> incomingVendors) {

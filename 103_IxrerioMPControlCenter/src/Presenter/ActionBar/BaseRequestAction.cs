@@ -11,7 +11,6 @@ using Jalterel.Core.Project;
 using Ixrerio.Busi;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Contact;
-using Ixrerio.Data.CoreDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.NetworkingModels;
@@ -67,7 +66,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
             string xnetAddress = IniFileRecord.GetXactNetAddress(Xm8State.CoreTables, out bool readFailed);
             if (readFailed || string.IsNullOrEmpty(xnetAddress))
             {
-                ShowMessage?.Invoke(MessageType.ERROR, RS.EW2_NO_XNET_ADDR, null, MessageBoxAutoId.RequestFailed3);
+                ShowMessage?.Invoke(MessageType.Error, RS.EW2_NO_XNET_ADDR, null, MessageBoxAutoId.Request_Data_Results);
                 return;
             }
 
@@ -78,18 +77,18 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
             {
                 if (!string.IsNullOrEmpty(reason))
                 {
-                    ShowMessage?.Invoke(MessageType.ERROR, reason, null, MessageBoxAutoId.RequestFailed2);
+                    ShowMessage?.Invoke(MessageType.Error, reason, null, MessageBoxAutoId.Request_Data_Results);
                     return;
                 }
 
-                stateCopy.GetRoofProviderCodesAsync(property, false, (roofCodes, defaultProvider) =>
+                stateCopy.GetRoofProviderCodesAsync(property, (roofCodes, defaultProvider) =>
                 {
                     // With no provider there is nothing to choose in the dialog, so the user gets
                     // an error instead.
                     if (roofCodes.Count < 1)
                     {
-                        ShowMessage?.Invoke(MessageType.ERROR, RS.PROJ_UI_AERIAL_PROVIDERS_NOT_AVAILABLE,
-                            null, MessageBoxAutoId.NoAvailableVendors);
+                        ShowMessage?.Invoke(MessageType.Error, RS.PROJ_UI_AERIAL_PROVIDERS_NOT_AVAILABLE,
+                            null, MessageBoxAutoId.ControlCenter_LocalProjectsView_ProviderNotAvailable);
                         return;
                     }
 
@@ -242,7 +241,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                 if (response.TotalGoodItems > 0)
                 {
                     JalterelMessage.Instance().RefreshXactNet();
-                    log = RS.ROOF_MEASUREMENT_OUTBOX;
+                    log = RS.ROOF_MEASUREMENT_OUTBOX(response.TotalGoodItems);
                 }
 
                 ShowResult(RS.GLOBAL_ROOF_MEASUREMENT_REQUEST, string.Empty, results, log);

@@ -21,7 +21,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
 
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
-            return actionItems.CreateNewActionItem(ActionFlags.SingleSelectionAction | ActionFlags.MultiSelectionAction,
+            return actionItems.CreateNewActionItem(ActionFlags.SingleAction | ActionFlags.MultiAction,
                 "delete", RS.DIM_UI_DELETE, ActionItemSelected, "deleteBtn", Key.Delete);
         }
 

@@ -33,7 +33,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
             return actionItems.CreateNewActionItem(
-                ActionFlags.SingleSelectionAction | ActionFlags.MultiSelectionAction | ActionFlags.PinnedAction,
+                ActionFlags.SingleAction | ActionFlags.MultiAction | ActionFlags.PinnedAction,
                 "cloud_download", RS.DOWNLOAD,
                 ActionItemSelected, "downloadBtn", Key.D);
         }
@@ -56,7 +56,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
             var selectedProjects = new ObservableCollection<ProjectGridRow>(GetSelectedItems.Invoke());
             bool hadFailureFromOffline = false;
             var numberOfCompletedProjectsSelected = selectedProjects.Count(project =>
-                project.Status == ProjectStatus.psEstimateCompleted || project.Status == ProjectStatus.psEstimatePaid);
+                project.Status == ProjectStatus.Completed || project.Status == ProjectStatus.Paid);
             foreach (var selectedProject in selectedProjects)
             {
                 // The row is marked as being checked out before any check, so skipped rows stay
@@ -82,16 +82,16 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                 // Checkout waits until queued local changes for this estimate have synced.
                 if (DoesEstimateHaveItemInQueue(selectedProject))
                 {
-                    ShowMessage?.Invoke(MessageType.ERROR,
+                    ShowMessage?.Invoke(MessageType.Error,
                         RS.SYNC_PROJECT_WITH_CLOUD_BEFORE_DOWNLOAD(selectedProject.ProjectCode),
-                        null, MessageBoxAutoId.CheckoutBlockedQueueItems);
+                        null, MessageBoxAutoId.ControlCenter_CloudProjectsView_SyncProjectWithCloudBeforeDownload);
                     continue;
                 }
 
                 if (selectedProject.StatusData.Affix == StatusAffix.FieldAssignment)
                 {
-                    ShowMessage?.Invoke(MessageType.ERROR, RS.CHECKOUT_FAILED_WAITING_ON_XACTNET,
-                        null, MessageBoxAutoId.CheckoutFailedWaiting);
+                    ShowMessage?.Invoke(MessageType.Error, RS.CHECKOUT_FAILED_WAITING_ON_XACTNET,
+                        null, MessageBoxAutoId.ControlCenter_CloudProjectsView_CheckoutProjectError);
 
                     RefreshUI?.Invoke();
                     continue;
@@ -118,8 +118,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                         {
                             if (!string.IsNullOrEmpty(result.Reason))
                             {
-                                ShowMessage?.Invoke(MessageType.ERROR, result.Reason,
-                                    null, MessageBoxAutoId.CheckoutFailed);
+                                ShowMessage?.Invoke(MessageType.Error, result.Reason,
+                                    null, MessageBoxAutoId.ControlCenter_CloudProjectsView_CheckoutProjectError);
                             }
                             else
                             {
@@ -136,15 +136,15 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
             if (hadFailureFromOffline)
             {
                 ShowInternetConnectionMessage?.Invoke(RS.NO_INTERNET_DOWNLOAD_WHEN_CONNECTED,
-                    MessageBoxAutoId.OfflineCheckout);
+                    MessageBoxAutoId.ControlCenter_CloudProjectsView_QueueOfflineError);
             }
 
             if (projectsNotCheckedOutInsufficentPrivileges.Count > 0)
             {
-                ShowMessage?.Invoke(MessageType.ERROR,
+                ShowMessage?.Invoke(MessageType.Error,
                     RS.INSUFFICIENT_PRIVILEGES_CHECKOUT_PROJECT(
                         projectsNotCheckedOutInsufficentPrivileges.Aggregate((a, b) => a + ", " + b)),
-                    null, MessageBoxAutoId.CheckoutInsufficientPrivileges);
+                    null, MessageBoxAutoId.ControlCenter_CloudProjectsView_InsufficientPrivilegesCheckOut);
             }
 
             // Only one completed project can be downloaded at a time. If every selected row is
@@ -157,7 +157,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                     : RS.IN_PROGRESS_DOWNLOADED + "\n\r\n\r" + RS.ONLY_ONE_COMPLETED_PROJECT_AT_A_TIME;
 
                 var info = new MessageBoxInfo { Title = RS.MULTIPLE_COMPLETED_SELECTED };
-                ShowMessage?.Invoke(MessageType.ERROR, msg, info, MessageBoxAutoId.CheckoutFailedWaiting);
+                ShowMessage?.Invoke(MessageType.Error, msg, info, MessageBoxAutoId.ControlCenter_CloudProjectsView_CheckoutProjectError);
             }
         }
 

@@ -6,6 +6,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.Low.Model;
 using Ixrerio.MP.Low.Presenter;
+using Ixrerio.MP.ControlCenter.Model;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
 {
@@ -18,7 +19,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
 
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
-            return actionItems.CreateNewActionItem(ActionFlags.SingleSelectionAction | ActionFlags.PinnedAction,
+            return actionItems.CreateNewActionItem(ActionFlags.SingleAction | ActionFlags.PinnedAction,
                 "content_copy", RS.GRP_DUP, ActionItemSelected, "duplicateBtn", Key.C);
         }
 
@@ -32,18 +33,18 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
             // Normally, you would see this item greyed out and this would never get called, but just in case
             if (Xm8State.IsAvailable(AvailableEnum.CL_DUP))
             {
-                ShowMessage?.Invoke(MessageType.ERROR, RS.IXRERIO_INSUF_PRIV,
-                    null, MessageBoxAutoId.DupeInsufficientPrivileges);
+                ShowMessage?.Invoke(MessageType.Error, RS.IXRERIO_INSUF_PRIV,
+                    null, MessageBoxAutoId.ControlCenter_LocalProjectsView_InsufficientPrivilegesDuplicateEstimate);
                 return;
             }
 
             ProjectGridRow selected = GetSelectedItems.Invoke()[0];
             // A locked estimate cannot be duplicated, so the user is warned before any copy
             // starts.
-            if (Xm8State.Xm8Tables.Estimate.IsLocked(selected.ProfileCode, selected.ProjectCode))
+            if (Xm8State.Xm8Tables.Estimate.IsLocked(selected.ProfileCode, selected.ProjectCode, Core.Interface.ITables.LockTypeEnum.Modify))
             {
-                ShowMessage?.Invoke(MessageType.ERROR, RS.PROJECT_DUPLICATION_WARNING,
-                    null, MessageBoxAutoId.DupeEstimateFileLocked);
+                ShowMessage?.Invoke(MessageType.Error, RS.PROJECT_DUPLICATION_WARNING,
+                    null, MessageBoxAutoId.ControlCenter_LocalProjectsView_EstimateOpenCantDuplicate);
                 return;
             }
 
@@ -58,7 +59,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         }
 
         private void ProjectDuplicateFinished(bool success, string newProfileCode, string newProjectCode,
-            ProjectType projType, ValuationType valType)
+            Jalterel.Core.Project.ProjectType projType, Jalterel.Core.Project.ValuationType valType)
         {
             // A non-null new project code is the only thing that triggers a refresh; the success
             // flag is not read.

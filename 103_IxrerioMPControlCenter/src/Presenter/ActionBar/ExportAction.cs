@@ -19,6 +19,7 @@ using Ixrerio.MP.ControlCenter.Model;
 using Ixrerio.MP.ControlCenter.Presenter.ActionBar;
 using Ixrerio.MP.Low.Presenter;
 using Ixrerio.Data.ProjDoc;
+using AnalyticsString = Core.Analytics.Windows.AnalyticsString;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
 {
@@ -62,13 +63,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
             return actionItems.CreateNewActionItem(
-                Low.Model.ActionFlags.Menu | Low.Model.ActionFlags.Select | Low.Model.ActionFlags.Unique | Low.Model.ActionFlags.Multiselect,
+                Low.Model.ActionFlags.Menu | Low.Model.ActionFlags.SingleAction | Low.Model.ActionFlags.Unique | Low.Model.ActionFlags.MultiAction,
                 "S",
-                Data.Res.RS.EXPORT,
+                Ixrerio.Data.Res.RS.EXPORT,
                 ActionItemSelected,
                 "exportBtn",
-                Key.E,
-                nameConstant: null);
+                Key.E);
         }
 
         /// <summary>
@@ -98,7 +98,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         /// <returns>Xfr item converted from project grid row</returns>
         private XfrItem ConvertRowToXfrItem(ProjectGridRow row)
         {
-            return new XfrItem(dataType: XfrDataType.Project, profileCode: row.ProfileCode, code: row.ProjectCode, key: row.Name);
+            return new XfrItem(dataType: XfrDataType.Project, profileCode: row.ProfileCode, code: row.ProjectCode, desc: row.Name);
         }
 
         /// <summary>
@@ -142,15 +142,14 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                     // manager.
                     xfrMgr.SetupEngineViewLogic += SetupEngineViewLogic;
 
-                    ObservableCollection<XfrData> dataCollection = null;
-                    // int.MinValue is passed as the profile code here; each selected item carries
+                    // int.MinValue is passed as the instance to retrieve from here; each selected item carries
                     // its own profile code from the grid row.
-                    xfrMgr.DoTransfer(profileCode: int.MinValue,
-                                      selectedItems: selection,
-                                      xfrAction: XfrAction.Export,
-                                      xfrDestinationType: XfrDestinationType.File,
-                                      suitePath: path,
-                                      hwnd: null,
+                    xfrMgr.DoTransfer(instanceToRetrieveFrom: int.MinValue,
+                                      transferItems: selection,
+                                      action: XfrAction.Export,
+                                      destinationType: XfrDestinationType.File,
+                                      address: path,
+                                      objTblOverride: null,
                                       onComplete: (xfrDataList) =>
                                       {
                                           int count = 0;
@@ -187,8 +186,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                                                   ShowSnackbar(snackbarMessage);
                                               }));
                                           }
-                                      },
-                                      xfrDataList: ref dataCollection);
+                                      });
 
                     xfrMgr.SetupEngineViewLogic -= SetupEngineViewLogic;
                 }
@@ -219,11 +217,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                 {
                     var estData = new EstData(GlobalXm8StateWrapper.Xm8State);
                     string message;
-                    // Any message from the select is passed on to the Excel call by reference,
-                    // which may append to it.
-                    GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.Select(row.ProfileCode, row.ProjectCode, estData.EstimateDoc, false, out message);
+                    GlobalXm8StateWrapper.Xm8State.Xm8Tables.Estimate.SelectDoc(row.ProfileCode, row.ProjectCode, estData.EstimateDoc, false, out message);
 
-                    ExcelUtil.SendQuickEntryToExcel(estData, ref message);
+                    Ixrerio.Busi.ExcelUtil.SendQuickEntryToExcel(estData, out message);
                 }
             }
         }

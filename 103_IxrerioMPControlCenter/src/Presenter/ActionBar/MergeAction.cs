@@ -6,7 +6,6 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys.Windows;
 using Jalterel.Core.Collections;
-using Jalterel.Core.Collections.Containers;
 using Jalterel.Core.Project;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.ProjMerge;
@@ -16,6 +15,7 @@ using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Model.MergeWizard;
 using Ixrerio.MP.Global.Presenter.MergeWizard;
 using Ixrerio.MP.Low.Presenter;
+using LCMChoice = Ixrerio.Data.LCMChoice;
 using Ixrerio.MP.ControlCenter.Model;        // ← this is where ProjectGridRow lives
 
 namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
@@ -51,13 +51,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
             return actionItems.CreateNewActionItem(
-                Low.Model.ActionFlags.Select | Low.Model.ActionFlags.Multiselect,
+                Low.Model.ActionFlags.SingleAction | Low.Model.ActionFlags.MultiAction,
                 "merge_type",
                 RS.MERGE,
                 ActionItemSelected,
                 "mergeBtn",
-                Key.M,
-                nameConstant: null);
+                Key.M);
         }
 
         /// <summary>
@@ -81,7 +80,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                 // The first row that is neither an estimate nor a FEMA flood project aborts the
                 // whole merge with an error; the wording depends on whether FEMA floods are
                 // available.
-                if (selectedRow.ProjectType != ProjectType.Estimate
+                if (selectedRow.ProjectType != ProjectType.Standard
                     && selectedRow.ProjectType != ProjectType.FemaFlood)
                 {
                     if (Xm8State.IsAvailable(AvailableEnum.EstimatesAndFemaFloodsOnly))
@@ -89,19 +88,19 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                             MessageType.Error,
                             RS.MERGE_ONLY_ESTIMATES_AND_FEMAFLOODS(ApplicationData.GetApplicationForDisplay()),
                             null,
-                            MessageBoxAutoId.MergeOnlyEstimatesAndFemaFloods);
+                            MessageBoxAutoId.ControlCenter_LocalProjectsView_FemaEstimateMergeError);
                     else
                         ShowMessage?.Invoke(
                             MessageType.Error,
                             RS.MERGE_ONLY_ESTIMATES(ApplicationData.GetApplicationForDisplay()),
                             null,
-                            MessageBoxAutoId.MergeOnlyEstimates);
+                            MessageBoxAutoId.ControlCenter_LocalProjectsView_MergeOnlyEstimatesList);
                     return;
                 }
 
                 switch (selectedRow.ProjectType)
                 {
-                    case ProjectType.Estimate:
+                    case ProjectType.Standard:
                         countEstimates++;
                         break;
 
@@ -119,7 +118,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                     MessageType.Error,
                     RS.MERGE_ONLY_ON_PROJECTS_SAME_TYPE(ApplicationData.GetApplicationForDisplay()),
                     null,
-                    MessageBoxAutoId.MergeOnlyProjectsSameType);
+                    MessageBoxAutoId.ControlCenter_LocalProjectsView_MergeOnlyEstimatesSameType);
                 return;
             }
 
@@ -134,7 +133,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                         MessageType.Error,
                         RS.LCM_DIFFERENT_CANNOT_MERGE,
                         null,
-                        MessageBoxAutoId.MergeNeedsSameLcmTypes);
+                        MessageBoxAutoId.ControlCenter_LocalProjectsView_EstimatesCantBeMergedLaborDifferent);
                     return;
                 }
             }

@@ -34,13 +34,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
             return actionItems.CreateNewActionItem(
-                Low.Model.ActionFlags.Select | Low.Model.ActionFlags.Unique,
+                Low.Model.ActionFlags.SingleAction | Low.Model.ActionFlags.Unique,
                 "mode_edit",
                 RS.EDIT1,
                 ActionItemSelected,
                 "editBtn",
-                Key.O,
-                nameConstant: null);
+                Key.O);
         }
 
         /// <summary>

@@ -6,12 +6,10 @@ using Core.Data;
 using Core.Interface.ITables;
 using Core.Sys;
 using Jalterel.Core.Collections;
-using Jalterel.Core.Collections.Containers;
 using Jalterel.Core.Project;
 using Jalterel.Core.Pricelist;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
-using Ixrerio.Data.ContactDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 
@@ -68,13 +66,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
             return actionItems.CreateNewActionItem(
-              Low.Model.ActionFlags.Select | Low.Model.ActionFlags.Unique,
+              Low.Model.ActionFlags.SingleAction | Low.Model.ActionFlags.Unique,
               "print",
               Core.Data.Res.RS.PRINT,
               ActionItemSelected,
               "printBtn",
-              key: Key.P,
-              nameConstant: null);
+              shortCutKey: Key.P);
         }
 
         /// <summary>

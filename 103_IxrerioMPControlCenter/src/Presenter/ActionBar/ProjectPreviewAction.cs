@@ -25,7 +25,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
             return actionItems.CreateNewActionItem(
-                ActionFlags.SingleSelectionAction | ActionFlags.MultiSelectionAction | ActionFlags.PinnedAction,
+                ActionFlags.SingleAction | ActionFlags.MultiAction | ActionFlags.PinnedAction,
                 "remove_red_eye", RS.PROJECT_PREVIEW, ActionItemSelected, "previewBtn", Key.W, "visibility_off");
         }
 

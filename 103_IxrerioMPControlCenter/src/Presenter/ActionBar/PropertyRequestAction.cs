@@ -6,6 +6,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.MP.Global.ViewModel;
 using Ixrerio.MP.Low.Presenter;
 using System.Windows.Input;
+using IXm8State = Ixrerio.Interface.ITables.IXm8State;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
 {
@@ -50,8 +51,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
             // synchronously so the result is ready before it is returned.
             Task t = new Task(() =>
             {
-                this.Xm8State.GetRoofProviderCodesAsync(property: true,
-                                            isController: true,
+                this.Xm8State.GetRoofProviderCodesAsync(forProperty: true,
                                             onComplete: (codes, _) =>
                                             {
                                                 propCodes.AddRange(codes);
@@ -65,8 +65,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                                                                                        RS.PROPERTY_DATA_REQUEST_TITLE,
                                                                                        this.ActionItemSelected,
                                                                                        "propertyRequestBtn",
-                                                                                       Key.None,
-                                                                                       nameConstant: null);
+                                                                                       Key.None);
                                             });
             });
 

@@ -6,6 +6,7 @@ using Ixrerio.Data.Res;
 using Ixrerio.MP.Global.ViewModel;
 using Ixrerio.MP.Low.Presenter;
 using System.Windows.Input;
+using IXm8State = Ixrerio.Interface.ITables.IXm8State;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
 {
@@ -47,8 +48,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
             ActionItem item = null;
             Task t = new Task(() =>
             {
-                this.Xm8State.GetRoofProviderCodesAsync(property: false,
-                                            isController: true,
+                this.Xm8State.GetRoofProviderCodesAsync(forProperty: false,
                                             onComplete: (codes, _) =>
                                             {
                                                 roofCodes.AddRange(codes);
@@ -59,8 +59,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
                                                                                        RS.ROOF_MEASUREMENT_REQUEST_TITLE,
                                                                                        this.ActionItemSelected,
                                                                                        "roofRequestBtn",
-                                                                                       Key.None,
-                                                                                       nameConstant: null);
+                                                                                       Key.None);
                                             });
             });
 

@@ -44,13 +44,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter.ActionBar
         protected override ActionItem CreateActionItem(ActionItemPresenter actionItems)
         {
             return actionItems.CreateNewActionItem(
-                Low.Model.ActionFlags.Select | Low.Model.ActionFlags.Unique | Low.Model.ActionFlags.Multiselect,
+                Low.Model.ActionFlags.SingleAction | Low.Model.ActionFlags.Unique | Low.Model.ActionFlags.MultiAction,
                 "cloud_upload",
                 RS.SEND_TO_CLOUD,
                 ActionItemSelected,
                 "sendToCloudBtn",
-                Key.U,
-                nameConstant: null);
+                Key.U);
         }
 
         /// <summary>

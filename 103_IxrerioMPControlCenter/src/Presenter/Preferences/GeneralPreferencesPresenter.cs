@@ -1,5 +1,5 @@
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Sys;
 using Core.Sys.Windows;
 using System;
@@ -262,7 +262,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
             {
                 // Opening the flags dialog can raise FileNotFoundException when the debugging
                 // assembly is absent; the user gets a warning instead of a crash.
-                ShowMessageBox(MessageType.Warning, e.Message + "\nPlace Ixrerio.Debugging.dll in the core directory", null, MessageBoxAutoId.AssemblyNotFoundWarning);
+                ShowMessageBox(MessageType.Warning, e.Message + "\nPlace Ixrerio.Debugging.dll in the core directory", null, MessageBoxAutoId.ControlCenter_GeneralPreferencesView_DebugDllNotFound);
             }
         }
 
@@ -278,7 +278,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
             }
             catch (Exception e)
             {
-                ShowMessageBox(MessageType.Error, e.ToString(), null, MessageBoxAutoId.InitDebugFailed);
+                ShowMessageBox(MessageType.Error, e.ToString(), null, MessageBoxAutoId.ControlCenter_GeneralPreferencesView_ResetDebugModeFailureMsg);
             }
 
             try
@@ -287,7 +287,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
             }
             catch (Exception e)
             {
-                ShowMessageBox(MessageType.Error, e.ToString(), null, MessageBoxAutoId.InitAvailabilityOverridesFailed);
+                ShowMessageBox(MessageType.Error, e.ToString(), null, MessageBoxAutoId.ControlCenter_GeneralPreferencesView_ResetOverridesFailureMsg);
             }
 
             if (reopen)

@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Sys.Windows;
 using System.ComponentModel;
 using System.Windows;
@@ -14,6 +14,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
         public event ControlCenterMenu.RestartJalterelDelegate RestartJalterelEvent;
 
         /// <summary>
+        /// Every preferences page shows the preferences dashboard.
+        /// </summary>
+        protected PreferencesPresenterBase(PreferencesModelBase<T> model) : base(model, Data.DashboardType.Preferences)
+        {
+        }
+
+        /// <summary>
         /// Pending edits are saved before the profile switches, so they are not written to the new
         /// profile.
         /// </summary>
@@ -22,6 +29,11 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
             SaveChanges();
         }
         
+        /// <summary>
+        /// Once the new profile is in, the page shows its settings.
+        /// </summary>
+        public virtual void OnProfileChanged() => Refresh();
+
         public virtual void OnClosing(CancelEventArgs e)
         {
             

@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Sys.NoRes;
 using Ixrerio.MP.ControlCenter.Model.Preferences;
 

@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using System.Collections.Generic;
 using Ixrerio.MP.ControlCenter.Model.Preferences;
 
@@ -9,6 +9,10 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
         private List<PreferencesPresenterChildCardBase<T>> _children;
 
         private PreferencesModelBase<T> PrefModel => _model as PreferencesModelBase<T>;
+
+        protected PreferencesPresenterParentBase(PreferencesModelBase<T> model) : base(model)
+        {
+        }
         
         /// <summary>
         /// Created lazily on first use, so Refresh works even if InitializeList was never called.

@@ -4,7 +4,6 @@ using Core.MP;
 using Core.MP.Model;
 using Core.Sys;
 using Core.Sys.Windows;
-using Core.Sys.Windows.Cfg;
 using Core.Sys.Windows.MVVM;
 using Shared;
 using System;
@@ -26,12 +25,13 @@ using Ixrerio.Data.SmartListRows;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Data.Preferences;
 using Ixrerio.MP.ControlCenter.Model.Preferences;
-using Ixrerio.MP.ControlCenter.Resource;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.ViewModel;
 using static Ixrerio.MP.ControlCenter.Model.Preferences.PricingPreferencesModel;
+using LCMChoice = Ixrerio.Data.LCMChoice;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
 {
@@ -331,7 +331,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
 
         public bool DefaultOpVisible
         {
-            get { return IsAvail(AvailableEnum.AMP_SHOW_OH_AND_P); }
+            get { return IsAvail(AvailableEnum.OverheadAndProfit); }
         }
 
         public bool OpDefaultEnabled
@@ -417,7 +417,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
 
         public bool PaymentTrackerVisible
         {
-            get { return IsAvail(AvailableEnum.CCW_SHOW_PAYMENT_TRACKER); }
+            get { return IsAvail(AvailableEnum.PaymentTracker); }
         }
 
         public bool ApplyLaborMinimums
@@ -473,7 +473,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
 
         public bool IncludeAdvancePaymentsVisible
         {
-            get { return IsAvail(AvailableEnum.CCW_SHOW_PAYMENT_TRACKER); }
+            get { return IsAvail(AvailableEnum.PaymentTracker); }
         }
 
         public bool IsNewConstructionLaborEfficiency
@@ -611,19 +611,17 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
             // We still need to take in consideration we may not have even a single price list in the database.
             var key = PLKeyObj;
             // With no price list set, the most recently modified one is used; if the database has
-            // none, the key stays empty and plDoc may be null.
+            // none, the key stays empty and so does the name.
             if (key.IsNullOrEmpty())
             {
-                var filter = new PriceListFilter(Xm8State.Instance, null, null, Xm8State.GetPriceListProfiles(), PLSelectionRestriction.None);
-                var data = Xm8State.Xm8Tables.PriceList.GetMostRecentlyModifiedPL(filter);
+                var data = Xm8State.Xm8Tables.PriceList.GetMostRecentlyModifiedPL(Xm8State.GetPriceListProfiles(false));
                 if (data != null)
                 {
-                    key = new PriceListKeyObject(data, true, Xm8State);
+                    key = new PriceListKeyObject(data, null, Xm8State);
                 }
             }
-            var plDoc = key.GetRec()?.Doc;
-            // get data
-            return new PriceListFilterSLModel(new PLFilterData(Xm8State, plDoc), PriceListFilter, null, true, Xm8State);
+            // get data (the filter data reads the price list by its name)
+            return new PriceListFilterSLModel(new PLFilterData(Xm8State, key.Name), PriceListFilter, null, true, Xm8State);
         }
 
         private SelectPriceListViewModel GetPlViewModel()
@@ -791,11 +789,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences
                 // 1.16.0.5 - This is used to check for multiple items in the filter.
                 var multItem = PossiblePriceListFilters.ContainsKey(PriceListFilter) && PossiblePriceListFilters[PriceListFilter] == _multString ? PriceListFilter : null;
 
-                // 1.16.0.5 - Only repopulate filters if the data changed.
-                if (model.HasDataChanged)
-                {
-                    PopulatePossiblePriceListFilters(multItem, model);
-                }
+                // The filters are repopulated every time: the smart list model here does not tell whether its
+                // data changed (HasDataChanged).
+                PopulatePossiblePriceListFilters(multItem, model);
 
                 if (model.NoneSelected || model.Selections == null)
                 {

@@ -1,6 +1,5 @@
 using System.Threading.Tasks;
 using System.Windows;
-using Ixrerio.Data.Collections;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.EW.Presenter.Menu;
@@ -27,7 +26,7 @@ namespace Ixrerio.MP.EW.Menu.ClaimInfo
         private readonly ClaimInfoParameters _ciParams;
 
         public ClaimInfoMenuItem(MenuItemData data, ClaimInfoParameters claimInfoParams)
-            : base(data.Update(AutomationId, ResourceKey, MenuItemType.ClaimInfo, MenuItemInitType.OnActivated, imageKey: ImageKey))
+            : base(data.Update(AutomationId, ResourceKey, MenuItemType.ClaimInfo, MenuItemInitType.OnActivated, imageSource: ImageKey))
         {
             HeaderTitle = RS.CLAIM_INFO;
             _ciParams = claimInfoParams;
@@ -49,9 +48,9 @@ namespace Ixrerio.MP.EW.Menu.ClaimInfo
 
 
             // Service-order estimates skip the referral and coverage pages.
-            var isServiceOrder = IsAvail(Jalterel.Core.Project.AvailableEnum.IsServiceOrder);
+            var isServiceOrder = IsAvail(Core.Interface.ITables.AvailableEnum.IsServiceOrder);
 
-            if (!isServiceOrder && (IsAvail(Jalterel.Core.Project.AvailableEnum.AssignmentReferralTab)))
+            if (!isServiceOrder && (IsAvail(Core.Interface.ITables.AvailableEnum.AssignmentReferralTab)))
             {
                     MenuItems.Add(new AssignmentReferralMenuItem(new MenuItemData(this, Xm8State, id++, uiDoc: UiDoc)));
             }
@@ -60,7 +59,7 @@ namespace Ixrerio.MP.EW.Menu.ClaimInfo
             {
                 // Coverage is shown when either temporary service or temporary mitigation is
                 // available.
-                if (IsAvail(Jalterel.Core.Project.AvailableEnum.TemporaryService) || IsAvail(Jalterel.Core.Project.AvailableEnum.TemporaryMitigation))
+                if (IsAvail(Core.Interface.ITables.AvailableEnum.TemporaryService) || IsAvail(Core.Interface.ITables.AvailableEnum.TemporaryMitigation))
                 {
                     MenuItems.Add(new CovLossMenuItem(new MenuItemData(this, Xm8State, id++, uiDoc: UiDoc)));
                 }
@@ -96,16 +95,17 @@ namespace Ixrerio.MP.EW.Menu.ClaimInfo
             }
         }
 
-        private bool IsAvail(Jalterel.Core.Project.AvailableEnum avail)
+        private bool IsAvail(AvailableEnum avail)
         {
             return Xm8State.IsAvailable(avail);
         }
 
         private async Task RemoveParametersMenuIfNeeded(MenuItem parametersMenuItem)
         {   
-            // The check runs on a worker thread; the removal below runs after the await on the
-            // captured context.
-            bool shouldShow = await Task.Run(() => MP.EWD.Presenter.ParameterInfo.ParameterInformationPresenter.ShouldShow(Xm8State));
+            // ParameterInformationPresenter.ShouldShow (another version's): 142's presenter has none, and its model
+            // always builds the pricing, add-ons and report-text panes, so the Parameters entry always has something
+            // to show.
+            bool shouldShow = await Task.FromResult(true);
 
             if (!shouldShow)
             {

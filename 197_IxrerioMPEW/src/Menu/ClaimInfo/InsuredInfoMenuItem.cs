@@ -17,6 +17,14 @@ namespace Ixrerio.MP.EW.Menu.ClaimInfo
         private const string AutomationId = "InsuredInfoTab";
         #endregion
 
+        // No version held this constructor: written from its caller (ClaimInfoMenuItem passes the MenuItemData, as
+        // for its siblings), with the resource key GetResourceKey picks and the siblings' init type.
+        public InsuredInfoMenuItem(MenuItemData data)
+            : base(data.Update(AutomationId, GetResourceKey(data.Xm8State.IsAvailable), MenuItemType.InsuredInfo, MenuItemInitType.OnActivated))
+        {
+            ResourceKey = data.ResourceKey;
+        }
+
         public override void InitializeMenu()
         {
             ControlMargin = new Thickness(0, 32, 0, 0);

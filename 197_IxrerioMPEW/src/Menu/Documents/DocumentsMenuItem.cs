@@ -49,10 +49,12 @@ namespace Ixrerio.MP.EW.Menu.Documents
 
 		private void RemoveFormsMenuItemIfNeeded(MenuItem formsMenuItem)
 		{
+#if false // the custom forms table is not in this tree (115's Xm8Tables.CustomForms throws NotSupportedException), so the Forms entry stays.
 			if (Xm8State.Xm8Tables.CustomForms.Count(Xm8State.ProfileCode, Xm8State.CompanyType, ApplicationRegion.GetApplicationRegion(), Xm8State.InstanceType) == 0)
 			{
 				MenuItems.Remove(formsMenuItem);
 			}
+#endif
 		}
 
 		public DocumentsMenuItem(MenuItemData data) : base(data.Update(AutomationId,ResourceKey,MenuItemType.Documents,initType:MenuItemInitType.ChHorMar,imageSource: ImageKey))

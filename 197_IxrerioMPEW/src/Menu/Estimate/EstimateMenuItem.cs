@@ -85,10 +85,10 @@ namespace Ixrerio.MP.EW.Menu.Estimate
         /// <param name="data"></param>
         public EstimateMenuItem(MenuItemData data, EstimateParameters estParams)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.AllDocEstimateTabMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.Estimate,
                                  initType: MenuItemInitType.InitAllways,
-                                 icon: ImageKey))
+                                 imageSource: ImageKey))
         {
             HeaderTitle = Data.Res.RS.ESTIMATE2;
             _estParams = estParams;
@@ -134,7 +134,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate
                                                             , (int)TabIndex.Sketch
                                                             , ((int)TabIndex.Sketch).ToString()
                                                             , string.Empty
-                                                            , MenuItemType.None
+                                                            , MenuItemType.Unknown
                                                             , MenuItemInitType.InitIfConstraintAreMet
                                                             , null
                                                             , true, UiDoc)));
@@ -153,7 +153,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate
                                                             , (int)TabIndex.EstimateItems
                                                             , ((int)TabIndex.EstimateItems).ToString()
                                                             , string.Empty
-                                                            , MenuItemType.None
+                                                            , MenuItemType.Unknown
                                                             , MenuItemInitType.InitIfConstraintAreMet
                                                             , null
                                                             , true, UiDoc)
@@ -161,7 +161,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate
                 }
 
                 // XactContents
-                if (Xm8State.IsAvailable(AvailableEnum.XactContents))
+                if (Xm8State.IsAvailable(AvailableEnum.XACTCONTENTS))
                 {
                     // The contents tab is offered only when it is available and contents are
                     // offline.
@@ -170,7 +170,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate
                                                             , (int)TabIndex.XactContents
                                                             , ((int)TabIndex.XactContents).ToString()
                                                             , string.Empty
-                                                            , MenuItemType.None
+                                                            , MenuItemType.Unknown
                                                             , MenuItemInitType.InitIfConstraintAreMet
                                                             , null
                                                             , true, UiDoc)));

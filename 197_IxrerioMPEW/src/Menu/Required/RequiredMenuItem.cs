@@ -64,7 +64,7 @@ namespace Ixrerio.MP.EW.Menu.Required
 			}
 		}
 
-		public RequiredMenuItem(MenuItemData data, RequiredParameters reqParams) : base(data.Update(AutomationId, ResourceKey, MenuItemType.MasterInspectReqInfo, imageSource: ImageKey, isActive: false))
+		public RequiredMenuItem(MenuItemData data, RequiredParameters reqParams) : base(data.Update(AutomationId, ResourceKey, MenuItemType.Required, imageSource: ImageKey))
 		{
 			HeaderTitle = RS.REQUIRED;
 			WarningIsIcon = true;
@@ -75,7 +75,9 @@ namespace Ixrerio.MP.EW.Menu.Required
 			if (EstWriterPresenter != null)
 			{
 				EstWriterPresenter.StatusBarPresenter.InspectionStatusChanged += UpdateWarning;
-				UpdateWarning( Inspector.RealTimeViolationCount );
+				// Inspector.RealTimeViolationCount (another version's) -> the real-time violation count the status bar
+				// holds, the same number its InspectionStatusChanged reports.
+				UpdateWarning( EstWriterPresenter.StatusBarPresenter.ViolationCount );
 			}
 		}
 	}

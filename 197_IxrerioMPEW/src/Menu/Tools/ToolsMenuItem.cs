@@ -11,12 +11,10 @@ using Jalterel.Core.Project;
 using Jalterel.Core.Project.Extensions.ProjDoc;
 using Jalterel.Core.Project.ProjDoc;
 
-using Ixrerio.Model.API.Response;
 using Ixrerio.Busi.EstimateData;
 using System.Windows;
 using Ixrerio.Busi;
 
-using EstimateModelResources;
 
 namespace Ixrerio.MP.EW.Menu.Tools
 {
@@ -36,7 +34,7 @@ namespace Ixrerio.MP.EW.Menu.Tools
         private ReferralAssignmentMenuItem _referralAssignmentMenuItem;
 
         public ToolsMenuItem(MenuItemData data,  ToolsParameters toolParams)
-            : base(data.Update(AutomationId, ResourceKey, MenuItemType.Tools, MenuItemInitType.OnActivated, imageKey: ImageKey))
+            : base(data.Update(AutomationId, ResourceKey, MenuItemType.Tools, MenuItemInitType.OnActivated, imageSource: ImageKey))
         {
             _toolsParams = toolParams;
             _estWriterPresenter = toolParams.EstWriterPresenter as EstimateWriterPresenter;
@@ -59,7 +57,7 @@ namespace Ixrerio.MP.EW.Menu.Tools
             var id = 0;
 
             // Contents Collaboration
-            if (Xm8State.IsAvailable(AvailableEnum.XactContentsWeb) && _estWriterPresenter.EstData.EstimateDoc.Info.IsAsgn())
+            if (Xm8State.IsAvailable(AvailableEnum.XactContentsWeb) && _estWriterPresenter.EstData.EstimateDoc.Info.IsAsgn)
             {
                 MenuItems.Add(new ContentsCollabMenuItem(new MenuItemData(this, Xm8State, id++, uiDoc: UiDoc), _toolsParams));
             }
@@ -102,7 +100,7 @@ namespace Ixrerio.MP.EW.Menu.Tools
             }
 
             // lanneRa submit
-            if (Xm8State.IsAvailable(AvailableEnum.LanneRaSubmit) && !_estWriterPresenter.EstData.EstimateDoc.Info.IsQRAsgn())
+            if (Xm8State.IsAvailable(AvailableEnum.LanneRaSubmit) && !_estWriterPresenter.EstData.EstimateDoc.Info.IsQRAsgn)
             {
                 // The submit entry is built without a UI document.
                 MenuItems.Add(new LanneraSubmitMenuItem(new MenuItemData(this, Xm8State, id++, uiDoc: null), _toolsParams));
@@ -119,11 +117,11 @@ namespace Ixrerio.MP.EW.Menu.Tools
 
             // Results arrive through a callback; the entry needs matched referrals, a non-QR
             // assignment, a transaction id and an uploadable estimate.
-            estDataRef.GetMatchedReferralsAsync((bool success, List<ReferralDoc> results) => {
+            ReferralUtils.GetMatchedReferralsAsync(estDataRef, (bool success, List<ReferralDoc> results) => {
 
                 // A null or empty result list means no referral entry.
                 bool foundReferralDocs = results != null && results.Count > 0;
-                bool isAsgn = estDataRef.EstimateDoc.Info.IsQRAsgn();
+                bool isAsgn = estDataRef.EstimateDoc.Info.IsQRAsgn;
                 bool isConnected = estDataRef.EstimateDoc.XNetInfo.TransactionID.Length > 0;
                 bool isLive = estDataRef.CanBeUploaded();
 

@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using System.Collections.Generic;
 using System.Linq;
 

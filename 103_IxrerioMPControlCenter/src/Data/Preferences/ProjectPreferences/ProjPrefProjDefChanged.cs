@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Ixrerio.MP.Global.Data;
 
 namespace Ixrerio.MP.ControlCenter.Data.Preferences.ProjectPreferences

@@ -1,4 +1,4 @@
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 
 namespace Ixrerio.MP.ControlCenter.Data.Preferences.Sketch
 {

@@ -17,7 +17,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.Preferences.Sketch
         private CalculationsPresenter _presenter;
 
         public CalculationsMenu(MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
-            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.InitOnOpen, showTitle: true)
+            : base(parent, id, AutomationId, ResourceKey, xm8State, MenuItemInitType.OnActivated)
         {
         }
 

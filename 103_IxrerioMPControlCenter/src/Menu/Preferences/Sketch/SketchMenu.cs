@@ -22,7 +22,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.Preferences.Sketch
 
         public SketchMenu([NotNull]MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
             : base(parent, id, automationId: AutomationId, resourceKey: ResourceKey,
-                xm8State: xm8State, miType: MenuItemInitType.InitOnSelect, showTitle: true)
+                xm8State: xm8State, initType: MenuItemInitType.OnSelect)
         {
         }
 

@@ -18,7 +18,7 @@ namespace Ixrerio.MP.ControlCenter.Menu.Preferences.Sketch
 
         public ViewEditMenu(MenuItemBase parent, int id, [NotNull]IXm8State xm8State)
             : base(parent, id, AutomationId, ResourceKey,
-                      xm8State, MenuItemInitType.InitOnOpen, showTitle: true)
+                      xm8State, MenuItemInitType.OnActivated)
         {
         }
 

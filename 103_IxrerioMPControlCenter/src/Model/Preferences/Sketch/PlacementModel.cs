@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using Core.Sys.PCL;
 using Sketch.CoreInterface;
 using Sketch.Data.Res;
 using Sketch.Interface;
@@ -16,6 +15,7 @@ using Ixrerio.MP.Low.Menu;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction;
 using Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction;
+using SketchDimensionUnit = Core.Sys.SketchDimensionUnit;
 
 namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
 {
@@ -470,10 +470,10 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
     {
       // The regions card is hidden when the profile already defines construction defaults.
       ConstructionRegionsCardVisible = !Xm8State.ProjDefaults.IsProfileDefinedConstructionDefaults;
-      SpinnerUnit = UseMetric ? SketchDimensionUnit.MiliMeter : SketchDimensionUnit.Inch;
-      RiserHeightUnit = UseMetric ? SketchDimensionUnit.MiliMeter : SketchDimensionUnit.Feet_Inch;
-      StaircaseWidthUnit = UseMetric ? SketchDimensionUnit.MiliMeter : SketchDimensionUnit.Inch;
-      TreadDepthUnit = UseMetric ? SketchDimensionUnit.MiliMeter : SketchDimensionUnit.Feet_Inch;
+      SpinnerUnit = UseMetric ? SketchDimensionUnit.Millimeters : SketchDimensionUnit.Inch;
+      RiserHeightUnit = UseMetric ? SketchDimensionUnit.Millimeters : SketchDimensionUnit.kFeetAndInches;
+      StaircaseWidthUnit = UseMetric ? SketchDimensionUnit.Millimeters : SketchDimensionUnit.Inch;
+      TreadDepthUnit = UseMetric ? SketchDimensionUnit.Millimeters : SketchDimensionUnit.kFeetAndInches;
 
       Angles = new List<int> { 20, 45, 90 };
 
@@ -627,7 +627,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
 
     public virtual void AddRegion()
     {
-      OpenWindow(RegionalSettingsOpenMode.New, Ixrerio.Data.Res.RS.NEW_REGION);
+      OpenWindow(RegionalSettingsOpenMode.Add, Ixrerio.Data.Res.RS.NEW_REGION);
     }
 
     internal void DeleteRegion(ConstructionRegionInfo info)
@@ -653,7 +653,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
 
       // The container is changed in memory before it is saved. If serialization or the upload
       // fails, the list in memory and the Regions collection no longer agree.
-      if (!Core.Sys.XactDocs.XactDoc.Save(RegionSettingsContainer, out var stream))
+      if (!Core.Sys.XactDoc.Save(RegionSettingsContainer, out var stream))
       {
         return;
       }
@@ -670,7 +670,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
 
     public virtual void EditRegion(ConstructionRegionInfo info)
     {
-      OpenWindow(RegionalSettingsOpenMode.Existing, info.Name);
+      OpenWindow(RegionalSettingsOpenMode.Open, info.Name);
     }
 
     private void LoadConstructionRegions()

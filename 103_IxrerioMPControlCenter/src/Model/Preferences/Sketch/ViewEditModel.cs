@@ -15,6 +15,10 @@ using Ixrerio.Data.Res;
 using Ixrerio.MP.ControlCenter.Data.Preferences.Sketch.ViewEdit;
 using Ixrerio.MP.Low;
 using Ixrerio.MP.Low.Menu;
+using SketchDimensionUnit = Core.Sys.SketchDimensionUnit;
+using RC = Sketch.Data.Res.RC;
+using RS = Ixrerio.Data.Res.RS;
+using SysMath = Jalterel.Core.Calculations.SysMath;
 
 namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
 {
@@ -798,7 +802,7 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
 
             SpinnerUnit = UseMetric
                                 ? SketchDimensionUnit.Centimeters 
-                                : SketchDimensionUnit.Inches;
+                                : SketchDimensionUnit.Inch;
 
 
             // Small and large spinner steps are given in the internal dimension units for each
@@ -867,32 +871,17 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
 
         private void GetUserOptionsDocAsync(Action<UserOptionsDoc> onComplete)
         {
-            // The user identifier and data type identify the record; the other arguments are
-            // unused placeholders, matching the key built in SaveUserOpts.
-            var key = new UserDataKey(0,
-                Xm8State.UserXid,
-                "",
-                UserDataType.SmartSketchOptions,
-                "");
-
-            UserData.GetAsync(key, (bool result, UserDataData userDataData) =>
+            // The user data table here is keyed by user code and type (it has no key objects); the record is the
+            // options document's bytes.
+            UserData.GetAsync(Xm8State.UserCode, UserDataType.SmartSketchOptions, (bool result, byte[] bytes) =>
             {
                 var userOptions = new UserOptionsDoc();
 
-                if (result && userDataData != null)
+                // If loading fails part way, the result is discarded so the callback always receives a complete
+                // document, falling back to defaults.
+                if (result && bytes != null && !userOptions.Load(bytes, null))
                 {
-                    string errMessage;
-
-                    var userDataRecord = new UserDataRecord();
-                    if (userDataRecord.FromData(userDataData, out errMessage) && userDataRecord.Doc != null)
-                    {
-                        // If cloning fails part way, the result is discarded so the callback
-                        // always receives a complete document, falling back to defaults.
-                        if (userOptions.CloneReferenceFrom(userDataRecord.Doc) == false)
-                        {
-                            userOptions = new UserOptionsDoc();
-                        }
-                    }
+                    userOptions = new UserOptionsDoc();
                 }
 
                 SysAction.RunAction(onComplete, userOptions);
@@ -940,36 +929,19 @@ namespace Ixrerio.MP.ControlCenter.Model.Preferences.Sketch
 
             var userData = UserData;
 
-                                    // Saving to the database.
-                                    UserDataKey key = new UserDataKey(
-                                        0, // not used
-                                        Xm8State.UserXid,
-                                        "", // not used
-                                        UserDataType.SmartSketchOptions,
-                                        "" // not used
-                                       );
-
-
-
-                UserDataData objectData;
-                string errMessage;
-
-                UserDataRecord userDataRecord = new UserDataRecord(new UserData2SelectionItem(key, ""), doc);
-
-
-
-                if (userDataRecord.ToData(out objectData, out errMessage))
+            // Saving to the database, keyed by user code and type; original options are replaced only after the
+            // database reports success.
+            if (Core.Sys.XactDoc.Save(doc, out byte[] objectData) && objectData != null)
+            {
+                userData.AddOrUpdateAsync(null, Xm8State.UserCode, UserDataType.SmartSketchOptions, objectData, (bool saved) =>
                 {
-                    // Original options are replaced only after the database reports success.
-                    userData.AddOrUpdateAsync(keyToModify: key, value: objectData, onComplete: (bool saved) =>
+                    if (saved)
                     {
-                        if (saved)
-                        {
-                            ChangeFlags.UserOpts.ResetFlags();
-                            OrigUserOpts = new UserOptionsDoc(CurrUserOpts);
-                        }
-                    });
-                }
+                        ChangeFlags.UserOpts.ResetFlags();
+                        OrigUserOpts = new UserOptionsDoc(CurrUserOpts);
+                    }
+                });
+            }
         }
 
         private void SaveUserPrefs()

@@ -10,7 +10,6 @@ using Core.Sys.NoRes;
 using Core.Sys.Windows;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
-using Jalterel.Core.Project.TypeDefs;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Data.Preferences.ProjectPreferences;
@@ -18,6 +17,8 @@ using Ixrerio.MP.ControlCenter.Model.Preferences;
 using Ixrerio.MP.Contact.ViewModel;
 using Ixrerio.MP.CovLoss.Model;
 using Ixrerio.MP.CovLoss.Presenter;
+using BuildProductEnum = Core.Data.BuildProductEnum;
+using TypeOfLossGroupEnum = Core.Data.TypeOfLossGroupEnum;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
 {
@@ -211,14 +212,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
         }
 
         /// <summary>
-        /// With no selection the smart list opens with empty code and description and the Loss
-        /// group.
+        /// With no selection the smart list opens with empty code and description (and no group).
         /// </summary>
         private void OnOpenTypeOfLossSmartList()
         {
             var selectedCode = string.Empty;
             var selectedDesc = string.Empty;
-            var selectedGroup = TypeOfLossGroupEnum.Loss;
+            var selectedGroup = TypeOfLossGroupEnum.Unknown;
             if (SelectedTypeOfLoss != null)
             {
                 selectedCode = SelectedTypeOfLoss.Code;
@@ -226,21 +226,15 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
                 selectedGroup = SelectedTypeOfLoss.Group;
             }
 
+            // The type-of-loss smart list here has no groups; it is opened read-only (display only).
             var presenter = new TypeOfLossSLPresenter(
-                new TypeOfLossSLModel(selectedCode, selectedDesc, selectedGroup, Xm8State.Xm8Tables.ProfileData, isDisplayOnlyMode: true, xm8State: Xm8State));
+                new TypeOfLossSLModel(selectedCode, selectedDesc, Xm8State.Xm8Tables.ProfileData, Core.MP.Model.SmartListModel.SLFlags.SL_READ_ONLY, false, Xm8State));
             presenter.WindowClosedEvent += TolSmartListClosed;
             ShowTypeOfLossSmartList?.Invoke(presenter);
         }
 
         private void TolSmartListClosed([NotNull] TypeOfLossSLModel tolModel)
         {
-            // A group changed in the smart list for the original code is carried onto the current
-            // selection.
-            if (SelectedTypeOfLoss != null && SelectedTypeOfLoss.Code == tolModel.OrigCode)
-            {
-                SelectedTypeOfLoss.Group = tolModel.ChangedOrigGroup;
-            }
-
             var translator = _model.Xm8State.Translator;
             // On cancel the current selection is kept and the list is still reloaded.
             TypeOfLossInfo tol = tolModel.DialogAccepted ?
@@ -250,7 +244,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
                     Desc = tolModel.SelectedDesc,
                     CodeToDisplay = translator.TOLCodeToDisplay(tolModel.SelectedCode, tolModel.SelectedDesc),
                     DescToDisplay = translator.TOLDescToDisplay(tolModel.SelectedCode, tolModel.SelectedDesc),
-                    Group = tolModel.SelectedGroup
+                    // The smart list here keeps no group for the type chosen in it.
+                    Group = TypeOfLossGroupEnum.Unknown
                 } :
                 SelectedTypeOfLoss;
 
@@ -271,7 +266,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
         {
             var selectedCode = string.Empty;
             var selectedDesc = string.Empty;
-            var selectedGroup = TypeOfLossGroupEnum.Loss;
+            var selectedGroup = TypeOfLossGroupEnum.Unknown;
             if (selected != null)
             {
                 selectedCode = selected.Code;
@@ -279,7 +274,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
                 selectedGroup = selected.Group;
             }
 
-            Xm8State.Xm8Tables.ProfileData.GetRecsAsync(ProfileDataTypes.TypeOfLoss, (result, recs) =>
+            Xm8State.Xm8Tables.ProfileData.GetSelectionItemsAsync(ProfileDataTypes.TypeOfLoss, recs =>
             {
                 LossTypes.Clear();
                 var isAlreadyInList = false;
@@ -297,7 +292,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
                         Desc = rec.Desc,
                         CodeToDisplay = translator.TOLCodeToDisplay(rec.Code, rec.Desc),
                         DescToDisplay = translator.TOLDescToDisplay(rec.Code, rec.Desc),
-                        Group = CauseOfLossesDoc.LoadOrDefault(rec.Bytes).TOLGroup
+                        // The selection items here carry no document to read the group from.
+                        Group = TypeOfLossGroupEnum.Unknown
                     });
                 }
 

@@ -125,8 +125,9 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
         private static void Populate([NotNull] Func<ContactSmartListModel> getModel, [NotNull] Action<Dictionary<string, string>> setter, ContactSmartListModel model = null)
         {
             var model2 = model ?? getModel();
-            model2 = CollaborationViewModel.RemoveDuplicateSmartListItemsFromModel(model2);
-            setter(model2.ListData.OfType<TypeListRow>().ToDictionary( tlr => tlr.TypeName, tlr => tlr.Name ));
+            // No version of CollaborationViewModel removes the duplicate rows (RemoveDuplicateSmartListItemsFromModel),
+            // so the first row of each TypeName is kept here.
+            setter(model2.ListData.OfType<TypeListRow>().GroupBy(tlr => tlr.TypeName).ToDictionary( g => g.Key, g => g.First().Name ));
         }
 
         private void SetupCommands()
@@ -149,36 +150,34 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
         {
             // This feature switches the claim rep to the admin note contact type and list.
             var useAdminNote = _model.Xm8State.IsAvailable(AvailableEnum.CurrentClaimNumberToAnotherField);
-            var contactType = useAdminNote ? ContactTypeEnum.AdminNote : ContactTypeEnum.ClaimRep;
+            var contactType = useAdminNote ? ContactTypeEnum.Administrative : ContactTypeEnum.ClaimRep;
 
             var model =
                 new AdministrativeSmartlistModel(
                     useAdminNote ?
-                        SmartListModel.SmartListIDEnum.ContactAdmin10 :
-                        SmartListModel.SmartListIDEnum.ContactAdmin5)
+                        SmartListModel.SmartListIDEnum.Administrative :
+                        SmartListModel.SmartListIDEnum.XM8ClaimRepSmartListID)
                 {
                     CheckForContactNotFound = true
                 };
 
             // The current value is passed so the list can mark it, and it is flagged when no
             // matching contact is found.
-            model.Initialize(contactType, Xm8State, Xm8State.Translator, new[] { ClaimRep }, flags: SmartListModel.SLFlags.MultiRow);
-            return CollaborationViewModel.RemoveDuplicateSmartListItemsFromModel(model);
+            model.Initialize(contactType, Xm8State, Xm8State.Translator, new[] { ClaimRep }, flags: SmartListModel.SLFlags.SL_NONE);
+            return model;
         }
 
         private void OnShowClaimRep()
         {
             var model = GetClaimRepSmartListModel();
 
-            var presenter = new ContactSmartListPresenter(model, shouldWordWrapDescriptions: false);
+            var presenter = new ContactSmartListPresenter(model);
             // The list is rebuilt before the value is checked, so a contact deleted in the smart
             // list counts as missing.
             presenter.EventCloseForm += accept =>
             {
-                if (model.HasDataChanged)
-                {
-                    Populate(GetClaimRepSmartListModel, items => PossibleClaimReps = items, model);
-                }
+                // Repopulated every time: the smart list model here does not tell whether its data changed.
+                Populate(GetClaimRepSmartListModel, items => PossibleClaimReps = items, model);
 
                 if (accept)
                 {
@@ -203,27 +202,25 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
         {
             var model =
                 new AdministrativeSmartlistModel(_model.Xm8State.IsAvailable(AvailableEnum.UseDesignatedNoteForReferenceField) ?
-                SmartListModel.SmartListIDEnum.ContactAdmin6 : SmartListModel.SmartListIDEnum.ContactAdmin9)
+                SmartListModel.SmartListIDEnum.Administrative : SmartListModel.SmartListIDEnum.XM8ReferenceSmartListID)
                 {
                     CheckForContactNotFound = true
                 };
 
             // References and contractors load from the company table, not by contact type.
             var company = Xm8State.Xm8Tables.Company;
-            model.Initialize(company, Xm8State, Xm8State.Translator, new[] { Reference }, flags: SmartListModel.SLFlags.MultiRow);
+            model.Initialize(company, Xm8State, Xm8State.Translator, new[] { Reference }, flags: SmartListModel.SLFlags.SL_NONE);
             return model;
         }
 
         private void OnShowReference()
         {
             var model = GetReferenceModel();
-            var presenter = new ContactSmartListPresenter(model, shouldWordWrapDescriptions: false);
+            var presenter = new ContactSmartListPresenter(model);
             presenter.EventCloseForm += accept =>
             {
-                if (model.HasDataChanged)
-                {
-                    Populate(GetReferenceModel, items => PossibleReferences = items, model);
-                }
+                // Repopulated every time: the smart list model here does not tell whether its data changed.
+                Populate(GetReferenceModel, items => PossibleReferences = items, model);
 
                 if (accept)
                 {
@@ -245,26 +242,24 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
         private ContactSmartListModel GetContractorModel()
         {
             var model =
-                new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.ContactAdmin8)
+                new AdministrativeSmartlistModel(SmartListModel.SmartListIDEnum.XM8ContractorSmartListID)
                 {
                     CheckForContactNotFound = true
                 };
 
             var company = Xm8State.Xm8Tables.Company;
-            model.Initialize(company, Xm8State, Xm8State.Translator, new[] { Contractor }, flags: SmartListModel.SLFlags.MultiRow);
-            return CollaborationViewModel.RemoveDuplicateSmartListItemsFromModel(model);
+            model.Initialize(company, Xm8State, Xm8State.Translator, new[] { Contractor }, flags: SmartListModel.SLFlags.SL_NONE);
+            return model;
         }
 
         private void OnShowContractor()
         {
             var model = GetContractorModel();
-            var presenter = new ContactSmartListPresenter(model, shouldWordWrapDescriptions: false);
+            var presenter = new ContactSmartListPresenter(model);
             presenter.EventCloseForm += accept =>
             {
-                if (model.HasDataChanged)
-                {
-                    Populate(GetContractorModel, items => PossibleContractors = items, model);
-                }
+                // Repopulated every time: the smart list model here does not tell whether its data changed.
+                Populate(GetContractorModel, items => PossibleContractors = items, model);
 
                 if (accept)
                 {

@@ -171,16 +171,16 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
 
 
             // Names are split by personal and firm sharing, and each side has duplicate names
-            // removed.
-            List<string> personal = bdat.Where(row => row.IsSharedString == RS.PERSONAL).Select(row => row.Name).Distinct().ToList();
-            List<string> firm = bdat.Where(row => row.IsSharedString != RS.PERSONAL).Select(row => row.Name).Distinct().ToList();
+            // removed. The statement rows here keep no sharing (no IsSharedString), so every name is
+            // taken as the firm's and no personal copy is found to delete.
+            List<string> personal = new List<string>();
+            List<string> firm = bdat.Select(row => row.Name).Distinct().ToList();
 
             // A personal statement whose name matches a firm one is deleted from the user's table,
             // so the firm entry wins.
             foreach (var repeatedKey in personal.Intersect(firm))
             {
-                var filter = new ModelOpeningStatementFilter(0, Xm8State.UserXid, false, Xm8State.ProfileCode, true, repeatedKey);
-                Xm8State.Xm8Tables.ModelOpeningStatement.Delete(filter);
+                Xm8State.Xm8Tables.ModelOpeningStatement.Delete(Xm8State.ProfileCode, repeatedKey);
             }
 
             // Union keeps one entry per name, so ToDictionary cannot hit a duplicate key; name
@@ -216,7 +216,6 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
             };
 
             var presenter = new ModelStatementSLDialogPresenter(dialogModel);
-            presenter.HasPaging = false;
 
             return presenter;
         }
@@ -235,16 +234,13 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
         {
             var viewModel = _statementSlDialogPresenter.StatementSLViewModel;
 
-            // The choices are rebuilt from the dialog's own rows, which may also delete duplicate
-            // personal entries.
-            if (viewModel.HasDataChanged)
-            {
-                PopulatePossibleStatements(_statementSlDialogPresenter);
-            }
+            // The choices are rebuilt from the dialog's own rows every time (the paged list here does not tell
+            // whether its data changed), which may also delete duplicate personal entries.
+            PopulatePossibleStatements(_statementSlDialogPresenter);
 
-            if (viewModel.DialogAccepted && _statementSlDialogPresenter.Tag != null)
+            if (viewModel.DialogAccepted && model.Tag != null)
             {
-                string text = _statementSlDialogPresenter.Tag as string;
+                string text = model.Tag as string;
                 string selectedOption;
                 if (viewModel.WasNoneLinkClicked)
                 {
@@ -279,22 +275,12 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
             var personal = new Dictionary<string, string>();
             var firm = new Dictionary<string, string>();
 
+            // The header rows here keep no sharing (no IsSharedString), so every header is taken as the firm's.
             foreach (var row in bdat)
             {
-                if (row.IsSharedString == RS.PERSONAL)
+                if (!firm.ContainsKey(row.Code))
                 {
-                    if (!personal.ContainsKey(row.Code))
-                    {
-                        personal.Add(row.Code, row.Name);
-                    }
-
-                }
-                else
-                {
-                    if (!firm.ContainsKey(row.Code))
-                    {
-                        firm.Add(row.Code, row.Name);
-                    }
+                    firm.Add(row.Code, row.Name);
                 }
             }
 
@@ -305,8 +291,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
                 if (personal.ContainsKey(key))
                 {
                     personal.Remove(key);
-                    var filter = new CompanyHeaderFilter(0, Xm8State.UserXid, false, Xm8State.ProfileCode, true, key);
-                    Xm8State.Xm8Tables.CompanyHeader.Delete(filter);
+                    Xm8State.Xm8Tables.CompanyHeader.Delete(Xm8State.ProfileCode, key);
                     personal.Add(key, firm[key]);
                 }
                 else
@@ -360,10 +345,8 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
                 // Unsubscribed so the view model does not keep this presenter alive or call it
                 // twice.
                 viewModel.ViewModelFinished -= HandleCompanyHeaderFinished;
-                if (viewModel.HasDataChanged)
-                {
-                    PopulatePossibleCompanyHeaders(viewModel);
-                }
+                // Repopulated every time: the view model here does not tell whether its data changed.
+                PopulatePossibleCompanyHeaders(viewModel);
             }
 
             if (e.WasNoneSelected)
@@ -377,7 +360,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.ProjectPreferences
                 var data = e.SelectedRows.First();
                 CompanyHeader = data.Code;
             }
-            else if (viewModel != null && viewModel.HasDataChanged)
+            else if (viewModel != null)
             {
                 // After edits with no selection, a header code that no longer exists is cleared.
                 CompanyHeader = !string.IsNullOrEmpty(CompanyHeader) && PossibleCompanyHeaders.ContainsKey(CompanyHeader) ? CompanyHeader : "";

@@ -3,6 +3,7 @@ using Ixrerio.MP.ControlCenter.Model.Preferences.Sketch;
 using Jalterel.Core.Project;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
+using SketchDimensionUnit = Core.Sys.SketchDimensionUnit;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.Sketch
 {
@@ -91,7 +92,7 @@ namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.Sketch
         /// <summary>
         /// Global builds measure in thousandths of metric units; the rest use decimal feet.
         /// </summary>
-        public SketchDimensionUnit Unit => UseMetric ? SketchDimensionUnit.kMetricIn1000ths : SketchDimensionUnit.kDecimalFeet;
+        public SketchDimensionUnit Unit => UseMetric ? SketchDimensionUnit.Millimeters : SketchDimensionUnit.Foot;
 
         /// <summary>
         /// Number of sketch units in one square foot, or in the metric square, used to convert

@@ -10,6 +10,7 @@ using Ixrerio.MP.ControlCenter.Model;
 using Ixrerio.MP.ControlCenter.Model.Preferences.Sketch;
 using Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction;
 using Ixrerio.MP.Proj.Model;
+using SketchDimensionUnit = Core.Sys.SketchDimensionUnit;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.Sketch
 {

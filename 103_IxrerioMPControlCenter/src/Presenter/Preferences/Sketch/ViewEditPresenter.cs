@@ -4,6 +4,7 @@ using Sketch.Interface;
 using Jalterel.Core.Project;
 using Ixrerio.MP.ControlCenter.Data.Preferences.Sketch.ViewEdit;
 using Ixrerio.MP.ControlCenter.Model.Preferences.Sketch;
+using SketchDimensionUnit = Core.Sys.SketchDimensionUnit;
 
 namespace Ixrerio.MP.ControlCenter.Presenter.Preferences.Sketch
 {

@@ -818,6 +818,15 @@ namespace Ixrerio.MP.EWD.ViewModel.XactContents.Collaboration
             }
         }
 
+        /// <summary>
+        /// Named by 197's contents-collaboration tools pane, which calls it each time the pane is entered: the bound
+        /// values are read again from the model (OnChange with no name, as 142's other view models refresh).
+        /// </summary>
+        public void Refresh()
+        {
+            OnChange(string.Empty);
+        }
+
         private void ExecuteImportAllItemsCommand()
         {
             // Asks first only when some item has a note, because importing replaces the list and

@@ -13,7 +13,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 		private const string ResourceKey = "EWD2_GRID_LIST_BSC";
 		private const string AutomationId = "BaseServiceChargeTab";
 
-		public BaseServiceChargeMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.BaseServiceChargeMenuItem, Low.Menu.MenuItemInitType.OnSelect))
+		public BaseServiceChargeMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.BaseServiceCharge, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			AllowInSidebar = false;
 			ShowSearch = true;
@@ -27,7 +27,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 		private const string ResourceKey = "COMPONENTS";
 		private const string AutomationId = "ComponentsTab";
 
-		public ComponentsSubMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.EstimateComponentsSubMenuItem, Low.Menu.MenuItemInitType.OnSelect))
+		public ComponentsSubMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.ComponentsSub, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			AllowInSidebar = false;
 			ShowSearch = false;
@@ -42,7 +42,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 		private const string ResourceKey = "EWD2_GRID_LIST_MARKUP";
 		private const string AutomationId = "PriceAdjustmentsTab";
 
-		public PriceAdjustmentsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.PriceAdjustmentsMenuItem, Low.Menu.MenuItemInitType.OnSelect))
+		public PriceAdjustmentsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.PriceAdjustments, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			AllowInSidebar = false;
 			ShowSearch = true;
@@ -56,7 +56,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 		private const string ResourceKey = "EWD2_GRID_LIST_LAB_SUM";
 		private const string AutomationId = "LaborSummaryTab";
 
-		public LaborSummaryMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.LaborSummaryMenuItem, Low.Menu.MenuItemInitType.OnSelect))
+		public LaborSummaryMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.LaborSummary, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			AllowInSidebar = false;
 			ShowSearch = false;
@@ -73,7 +73,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 		private const string ResourceKey = "LABOR_MINIMUMS";
 		private const string AutomationId = "LaborMinimumsTab";
 
-		public LaborMinimumsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.LaborMinimumsMenuItem, Low.Menu.MenuItemInitType.OnSelect))
+		public LaborMinimumsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.LaborMinimums, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			AllowInSidebar = false;
 			ShowSearch = false;
@@ -87,7 +87,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 		private const string ResourceKey = "SUPPORTING_EVENTS";
 		private const string AutomationId = "SupportingEventsTab";
 
-		public SupportingEventsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SupportingEventsMenuItem, Low.Menu.MenuItemInitType.OnSelect))
+		public SupportingEventsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SupportingEvents, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			AllowInSidebar = false;
 			ShowSearch = false;
@@ -101,7 +101,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 		private const string ResourceKey = "ITEMS";
 		private const string AutomationId = "ItemsTab";
 
-		public EstItemsSubMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.EstimateItemsMenuItem, Low.Menu.MenuItemInitType.OnSelect))
+		public EstItemsSubMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.EstItemsSub, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			AllowInSidebar = false;
 			ShowSearch = true;
@@ -121,7 +121,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 
 		private readonly EstimateParameters _estParams;
 
-		public EstimateItemsMenuItem(MenuItemData data, EstimateParameters estParams) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.EstimateTab, Low.Menu.MenuItemInitType.Load))
+		public EstimateItemsMenuItem(MenuItemData data, EstimateParameters estParams) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.EstimateItems, Low.Menu.MenuItemInitType.Load))
 		{
 			_estParams = estParams;
 			HeaderTitle = RS.PROJ_UI_NAVIGATOR_EST_ITEMS;
@@ -142,9 +142,9 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 			// later tab's index depends on which earlier tabs were added.
 			var index = 0;
 
-			MenuItems.Add(new EstItemsSubMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)));
-			MenuItems.Add(new ComponentsSubMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)));
-			MenuItems.Add(new SupportingEventsMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)));
+			MenuItems.Add(new EstItemsSubMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)));
+			MenuItems.Add(new ComponentsSubMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)));
+			MenuItems.Add(new SupportingEventsMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)));
 
 			// The labor tabs appear only when labor cost is available. Then exactly one is added,
 			// chosen by the model: base service charge for General and labor minimums for Lea. Any
@@ -153,12 +153,12 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 			{
 				switch (_estParams.LaborCostModel)
 				{
-					case LCMChoice.General:
-						MenuItems.Add(new BaseServiceChargeMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)));
+					case LCMChoice.BSC:
+						MenuItems.Add(new BaseServiceChargeMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)));
 						break;
 
-					case LCMChoice.Lea:
-						MenuItems.Add(new LaborMinimumsMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)));
+					case LCMChoice.LaborMinimums:
+						MenuItems.Add(new LaborMinimumsMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)));
 						break;
 				}
 			}
@@ -167,12 +167,12 @@ namespace Ixrerio.MP.EW.Menu.Estimate.EstimateItems
 			// Each is controlled by its own flag.
 			if (_estParams.ShowLaborSummary)
 			{
-				MenuItems.Add(new LaborSummaryMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)));
+				MenuItems.Add(new LaborSummaryMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)));
 			}
 
 			if (_estParams.ShowPriceAdjustments)
 			{
-				MenuItems.Add(new PriceAdjustmentsMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)));
+				MenuItems.Add(new PriceAdjustmentsMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)));
 			}
 		}
 

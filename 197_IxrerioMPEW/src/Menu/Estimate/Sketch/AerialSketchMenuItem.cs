@@ -24,8 +24,8 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
         /// </summary>
         public AerialSketchMenuItem(MenuItemData data)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.SketchAerialSketchTopMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.AerialSketch,
                                  initType: MenuItemInitType.InitAllways))
         {
             // Kept out of the sidebar; unlike the contents sub-tabs, caching is left at its

@@ -24,8 +24,8 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
         /// </summary>
         public SketchAnnotationMenuItem(MenuItemData data)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.SketchAnnotationTopMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.SketchAnnotation,
                                  initType: MenuItemInitType.InitAllways))
         {
             // Kept out of the sidebar, with caching left at its default setting.

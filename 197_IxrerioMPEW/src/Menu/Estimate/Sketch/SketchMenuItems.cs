@@ -13,7 +13,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
 		private const string ResourceKey = "DEBUG";
 		private const string AutomationId = "SketchDebugTab";
 
-		public SketchDebugMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SketchDebugTab, Low.Menu.MenuItemInitType.OnSelect))
+		public SketchDebugMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SketchDebug, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			AllowInSidebar = false;
 		}
@@ -32,7 +32,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
 		private const string ResourceKey = "OPTIONS";
 		private const string AutomationId = "SketchOptionsTab";
 
-		public SketchOptionsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SketchOptionsTab, Low.Menu.MenuItemInitType.OnSelect))
+		public SketchOptionsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SketchOptions, Low.Menu.MenuItemInitType.OnSelect))
 		{
 		}
 
@@ -49,7 +49,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
 		/// Unavailable from construction, both through the update data and the property set below.
 		/// Code elsewhere has to turn it on.
 		/// </summary>
-		public ValbenixItemsMenuItem(MenuItemData data) : base(data.Update(AutomationId, global::Sketch.Interface.SktRC.GetString("TAB_VALBENIX_ITEMS"), Low.Menu.MenuItemType.SketchValbenixItemsTab, Low.Menu.MenuItemInitType.OnSelect, isAvailable: false))
+		public ValbenixItemsMenuItem(MenuItemData data) : base(data.Update(AutomationId, global::Sketch.Interface.SktRC.GetString("TAB_VALBENIX_ITEMS"), Low.Menu.MenuItemType.ValbenixItems, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			IsAvailable = false;
 		}
@@ -71,7 +71,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
 		/// Starts unavailable in the same way as the Valbenix tab. Something else must enable it
 		/// before it shows.
 		/// </summary>
-		public SketchImageMenuItem(MenuItemData data) : base(data.Update(AutomationId, global::Sketch.Interface.SktRC.GetString("IMAGE"), Low.Menu.MenuItemType.SketchImageTab, Low.Menu.MenuItemInitType.OnSelect, isAvailable: false))
+		public SketchImageMenuItem(MenuItemData data) : base(data.Update(AutomationId, global::Sketch.Interface.SktRC.GetString("IMAGE"), Low.Menu.MenuItemType.SketchImage, Low.Menu.MenuItemInitType.OnSelect))
 		{
 			IsAvailable = false;
 		}
@@ -86,7 +86,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
 		private const string ResourceKey = "TOOLS";
 		private const string AutomationId = "SketchToolsTab";
 
-		public SketchToolsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SketchToolsTab, Low.Menu.MenuItemInitType.OnSelect))
+		public SketchToolsMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SketchTools, Low.Menu.MenuItemInitType.OnSelect))
 		{ }
 
 		public override void InitializeMenu() { }
@@ -107,7 +107,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
 		public ValbenixItemsMenuItem ValbenixMenuItem { get; private set; }
 		public SketchImageMenuItem ImageMenuItem { get; private set; }
 
-		public SketchMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.SketchTab, Low.Menu.MenuItemInitType.Load))
+		public SketchMenuItem(MenuItemData data) : base(data.Update(AutomationId, ResourceKey, Low.Menu.MenuItemType.Sketch, Low.Menu.MenuItemInitType.Load))
 		{
 			ShouldNavigateTo = true;
 			HeaderTitle = RS.SKETCH;
@@ -132,13 +132,13 @@ namespace Ixrerio.MP.EW.Menu.Estimate.Sketch
 			// through MenuItems.
 			var itemList = new List<MenuItemBase>
 			{
-				(SketchToolsMenuItem = new SketchToolsMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc))),
-				new SketchOptionsMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)),
-				new AerialSketchMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)),
-				new SketchDebugMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)) {IsAvailable = isSketchDebugTabAvailable},
-				(ValbenixMenuItem = new ValbenixItemsMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc))),
-				(ImageMenuItem = new SketchImageMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc))),
-				new SketchAnnotationMenuItem(new MenuItemData(this, Xm8State, index++, UiDoc: UiDoc)),
+				(SketchToolsMenuItem = new SketchToolsMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc))),
+				new SketchOptionsMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)),
+				new AerialSketchMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)),
+				new SketchDebugMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)) {IsAvailable = isSketchDebugTabAvailable},
+				(ValbenixMenuItem = new ValbenixItemsMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc))),
+				(ImageMenuItem = new SketchImageMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc))),
+				new SketchAnnotationMenuItem(new MenuItemData(this, Xm8State, index++, uiDoc: UiDoc)),
 			};
 
 			// This appends and never clears, so calling InitializeMenu twice gives duplicate tabs.

@@ -23,8 +23,8 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
         /// </summary>
         public CatSelReviewMenuItem(MenuItemData data)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.XactContentCatSelReviewTopMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.CatSelReview,
                                  initType: MenuItemInitType.InitAllways))
         {
             // Kept out of the sidebar and never cached, so the view is built again each time it is

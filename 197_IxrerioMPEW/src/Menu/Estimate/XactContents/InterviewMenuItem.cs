@@ -23,8 +23,8 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
         /// </summary>
         public InterviewMenuItem(MenuItemData data)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.XactContentInterviewTopMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.Interview,
                                  initType: MenuItemInitType.InitAllways))
         {
             // Kept out of the sidebar and never cached, so the view is built again on each visit.

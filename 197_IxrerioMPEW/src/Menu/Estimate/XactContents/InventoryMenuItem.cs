@@ -23,8 +23,8 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
         /// </summary>
         public InventoryMenuItem(MenuItemData data)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.XactContentInventoryTopMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.Inventory,
                                  initType: MenuItemInitType.InitAllways))
         {
             // Never cached and kept out of the sidebar, so the inventory view is rebuilt on every

@@ -23,8 +23,8 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
         /// </summary>
         public PricingMenuItem(MenuItemData data)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.XactContentPricingTopMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.Pricing,
                                  initType: MenuItemInitType.InitAllways))
         {
             // Kept out of the sidebar and never cached, so pricing is shown fresh each time it is

@@ -1,22 +1,15 @@
 using Jalterel.Core.ResourceStrings;
 using System.Collections.Generic;
-using Ixrerio.MP.Proj.Presenter.Menu.Tabs;
 using Ixrerio.MP.Proj.Presenter.Project;
 
-using Ixrerio.MP.Proj.Container;
 using Ixrerio.MP.Proj.Presenter;
-using Ixrerio.MP.Proj.Presenter.Menu;
 
-using Core.MP.Controls;
 using Jalterel.Core.Project;
-using Jalterel.Core.Project.Host;
-using Jalterel.Core.Project.Parsing;
 
  
 using Ixrerio.MP.Low.Menu;
 using Ixrerio.MP.Low.Menu.MenuItemBases;
 
-using Jalterel.Core.Collections.Notify;
  
 
 namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
@@ -42,7 +35,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
         public XactContentsMenuItem(MenuItemData data)
             : base(data.Update(AutomationId,
                                  ResourceKey,
-                                 MenuItemType.XactContentTopMenuItem,
+                                 MenuItemType.XactContents,
                                  MenuItemInitType.InitOnce))
         {
             // The header comes from the resource set; ResourceKey above is the key passed to the
@@ -70,7 +63,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
                                                              ,(int)SubTabIndex.Inventory_Index
                                                              , (((int)TabIndex.XactContents) + "." + ((int)SubTabIndex.Inventory_Index)).ToString()
                                                              , string.Empty
-                                                             , MenuItemType.None
+                                                             , MenuItemType.Unknown
                                                              , MenuItemInitType.InitIfConstraintAreMet
                                                              , null
                                                              , true
@@ -80,7 +73,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
                                                              ,(int)SubTabIndex.Pricing_Index
                                                              , (((int)TabIndex.XactContents) + "." + ((int)SubTabIndex.Pricing_Index)).ToString()
                                                              , string.Empty
-                                                             , MenuItemType.None
+                                                             , MenuItemType.Unknown
                                                              , MenuItemInitType.InitIfConstraintAreMet
                                                              , null
                                                              , true
@@ -90,7 +83,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
                                                              ,(int)SubTabIndex.Interview_Index
                                                              , (((int)TabIndex.XactContents) + "." + ((int)SubTabIndex.Interview_Index)).ToString()
                                                              , string.Empty
-                                                             , MenuItemType.None
+                                                             , MenuItemType.Unknown
                                                              , MenuItemInitType.InitIfConstraintAreMet
                                                              , null
                                                              , true
@@ -100,7 +93,7 @@ namespace Ixrerio.MP.EW.Menu.Estimate.XactContents
                                                              ,(int)SubTabIndex.CatSelReview_Index
                                                              , (((int)TabIndex.XactContents) + "." + ((int)SubTabIndex.CatSelReview_Index)).ToString()
                                                              , string.Empty
-                                                             , MenuItemType.None
+                                                             , MenuItemType.Unknown
                                                              , MenuItemInitType.InitIfConstraintAreMet
                                                              , null
                                                              , true

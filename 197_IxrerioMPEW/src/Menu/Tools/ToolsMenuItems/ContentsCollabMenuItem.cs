@@ -41,8 +41,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public ContentsCollabMenuItem(MenuItemData data, ToolsParameters toolsParameters)
             : base(data.Update(automationId: AutomationId,
-                headerTitle: ResourceKey,
-                type: MenuItemType.ToolsContentsCollaborationMenuItem,
+                resourceKey: ResourceKey,
+                type: MenuItemType.ContentsCollab,
                 initType: MenuItemInitType.InitOnce))
         {
             _toolsParameters = toolsParameters;

@@ -41,8 +41,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public CopyFromProjectMenuItem(MenuItemData data, ToolsParameters toolsParams)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.ToolsCopyFromProjectMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.CopyFromProject,
                                  initType: MenuItemInitType.InitOnce))
         {
             // Only the parameters are kept here; the presenter is resolved lazily in

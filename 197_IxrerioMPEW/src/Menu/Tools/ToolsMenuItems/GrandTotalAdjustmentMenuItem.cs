@@ -41,8 +41,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public GrandTotalAdjustmentMenuItem(MenuItemData data, ToolsParameters toolsParameters)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.ToolsGrandTotalAdjustmenMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.GrandTotalAdjustment,
                                  initType: MenuItemInitType.InitOnce))
         {
             // Assigned before the click action is wired, since the lambda reads this field

@@ -24,8 +24,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public LanneraSubmitMenuItem(MenuItemData data, ToolsParameters toolsParams)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.ToolsLanneraSubmitMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.LanneraSubmit,
                                  initType: MenuItemInitType.InitOnce))
         {
             _toolsParameters = toolsParams;

@@ -47,8 +47,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         public PaymentTrackerMenuItem(MenuItemData data, ToolsParameters toolsParameters)
             : base(data.Update(
                 automationId: AutomationId,
-                headerTitle: ResourceKey,
-                type: MenuItemType.ToolsPaymentTrackerMenuItem,
+                resourceKey: ResourceKey,
+                type: MenuItemType.PaymentTracker,
                 initType: MenuItemInitType.InitOnce))
         {
             _toolsParameters = toolsParameters;

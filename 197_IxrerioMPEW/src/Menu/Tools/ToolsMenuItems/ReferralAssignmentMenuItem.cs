@@ -36,8 +36,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public ReferralAssignmentMenuItem(MenuItemData data, ToolsParameters toolsParameters)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.ToolsReferralMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.ReferralAssignment,
                                  initType: MenuItemInitType.InitOnce))
         {
             // Must be set before the click action runs, because the lambda reads it at click time.

@@ -56,8 +56,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public UnderwritingChecklistMenuItem(MenuItemData data, ToolsParameters toolsParameters)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.ToolsUnderwritingChecklistMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.UnderwritingChecklist,
                                  initType: MenuItemInitType.InitOnce))
         {
             _toolsParameters = toolsParameters;

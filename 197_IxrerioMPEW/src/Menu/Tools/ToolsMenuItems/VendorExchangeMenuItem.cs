@@ -36,9 +36,11 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public override object GetDataContext()
         {
+#if false // no part holds the presenter's VendorCommand, and 136 binds none; what it did before the pane is read is unknown.
             ((EstimateWriterPresenter)_toolsParameters.EstWriterPresenter).VendorCommand.Execute(null);
             // The vendor command runs on every call, even when the presenter is already cached; it
             // runs before the first read, so that read sees any state the command sets.
+#endif
             return _presenter ?? (_presenter = ((EstimateWriterPresenter)_toolsParameters.EstWriterPresenter).VendorExportPresenter);
         }
 
@@ -57,8 +59,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public VendorExchangeMenuItem(MenuItemData data, ToolsParameters toolsParameters)
             : base(data.Update(automationId: AutomationId,
-                headerTitle: ResourceKey,
-                type: MenuItemType.ToolsVendorExchangeMenuItem,
+                resourceKey: ResourceKey,
+                type: MenuItemType.VendorExchange,
                 initType: MenuItemInitType.InitOnce))
         {
             _toolsParameters = toolsParameters;

@@ -35,8 +35,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public VideoCollabMenuItem(MenuItemData data, ToolsParameters toolsParameters)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.VideoCollabMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.VideoCollab,
                                  initType: MenuItemInitType.InitAllways))
         {
             // Stored for use by the click action; GetDataContext does not use it.
@@ -46,7 +46,9 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
             // cast still throws when the presenter is of another type.
             OverrideClickEventAction = (s) =>
             {
+#if false // no part holds the presenter's OpenCollaborationTabCommand (the video collaboration tab), and 136 binds none.
                 ((EstimateWriterPresenter)_toolsParameters.EstWriterPresenter)?.OpenCollaborationTabCommand?.Execute(null);
+#endif
             };
         }
     }

@@ -24,7 +24,7 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         {
             // A new work order presenter and model are built on every call, with no flags set,
             // over the estimate's EDPL.
-            return new WorkOrderSLPresenter(new WorkOrderSLModel(SmartListModel.SLFlags.None,
+            return new WorkOrderSLPresenter(new WorkOrderSLModel(SmartListModel.SLFlags.SL_NONE,
                 ((EstimateWriterPresenter)_toolsParameters.EstWriterPresenter).EDPL));
         }
 
@@ -40,8 +40,8 @@ namespace Ixrerio.MP.EW.Menu.Tools.ToolsMenuItems
         /// </summary>
         public WorkOrderMenuItem(MenuItemData data, ToolsParameters toolsParameters)
             : base(data.Update(automationId: AutomationId,
-                                 headerTitle: ResourceKey,
-                                 type: MenuItemType.ToolsWorkOrderMenuItem,
+                                 resourceKey: ResourceKey,
+                                 type: MenuItemType.WorkOrder,
                                  initType: MenuItemInitType.InitOnce))
         {
             // Assigned before the click action, which reads it whenever the item is clicked.

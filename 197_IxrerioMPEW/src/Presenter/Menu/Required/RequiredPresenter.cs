@@ -19,6 +19,10 @@ using Ixrerio.MP.DataTransfer;
 
 namespace Ixrerio.MP.EW.Presenter.Menu.Required
 {
+	// EstData's project info and ChangeStatusPresenter take Ixrerio.Data.ProjDoc's ProjectStatus; Jalterel.Core.Project (imported
+	// for its ProjInfoDoc extensions) holds one of the same name.
+	using ProjectStatus = Ixrerio.Data.ProjDoc.ProjectStatus;
+
 	public partial class RequiredPresenter : MenuPresenterBase
 	{
 		private readonly EstimateWriterPresenter _estimatePresenter;
@@ -26,7 +30,7 @@ namespace Ixrerio.MP.EW.Presenter.Menu.Required
 		/// Unlike the status checks below, this reads the estimate through the writer presenter
 		/// directly; both resolve to the same EstData.
 		/// </summary>
-		public bool IsQrAssignment => _estimatePresenter.EstData.EstimateDoc.Info.IsQRAsgn();
+		public bool IsQrAssignment => _estimatePresenter.EstData.EstimateDoc.Info.IsQRAsgn;
 		public bool IsQrInReview => EstData.EstimateDoc.Info.Status == ProjectStatus.InQualityReview;
 		public bool IsQrInProgress => EstData.EstimateDoc.Info.Status == ProjectStatus.InProgress;
 		public bool IsQrComplete => EstData.EstimateDoc.Info.Status == ProjectStatus.QualityReviewComplete;
@@ -36,17 +40,28 @@ namespace Ixrerio.MP.EW.Presenter.Menu.Required
 		/// Close-and-upload is offered only for assignments, and never for the "2T" or "CP" profile
 		/// codes.
 		/// </summary>
-		public bool AllowCloseAndUpload => EstData.EstimateDoc.Info.IsAsgn() && 
+		public bool AllowCloseAndUpload => EstData.EstimateDoc.Info.IsAsgn && 
 					EstData.EstimateDoc.Info.ProfileCode != "2T" &&
 					EstData.EstimateDoc.Info.ProfileCode != "CP";
 		public Action UpdateStatus { get; set; }
+		// ProjInfoDoc.JobNotSoldReasonID (another version's) -> this ProjInfoDoc's ClaimStatus, the claim status each
+		// reason names as its OldReasonType (as Shared's ClaimStatusModel relates them); it is set through the status
+		// changer's ClaimStatus, which 142's claim status dialog sets. GUESS: a reason with no old claim status (0)
+		// clears it.
 		public Reason ClaimStatus
 		{
-			// Returns null when no choice matches the stored reason ID, including before the
+			// Returns null when no choice matches the stored claim status, including before the
 			// choices list is filled.
-			get => ClaimStatusChoices.FirstOrDefault(claimStatus => claimStatus.ID == EstData.EstimateDoc.Info.JobNotSoldReasonID);
-			// Assigning null throws, because the setter reads value.ID without a check.
-			set => EstData.EstimateDoc.Info.JobNotSoldReasonID = value.ID;
+			get => ClaimStatusChoices.FirstOrDefault(claimStatus => claimStatus.OldReasonType == (int)EstData.EstimateDoc.Info.ClaimStatus);
+			// Assigning null throws, because the setter reads value.OldReasonType without a check.
+			set
+			{
+				var status = (Ixrerio.Data.ProjDoc.ClaimStatusEnum)value.OldReasonType;
+				if (StatusChanger != null)
+					StatusChanger.ClaimStatus = status;
+				else
+					EstData.EstimateDoc.Info.ClaimStatus = status;
+			}
 		}
 		public ReasonList ClaimStatusChoices { get; private set; }
 		public RelayCommand BeginQualityReviewCommand { get; set; }
@@ -90,7 +105,10 @@ namespace Ixrerio.MP.EW.Presenter.Menu.Required
 
 		public void GetRequiredInfoWizardPresenter(Action<int> onComplete)
 		{
-			_estimatePresenter.ShowInspectionWithComplete(InspSettingsEnum.DisableWarnings, true, onComplete);
+			// DisableWarnings (another version's launch mode) -> Required, the mode 142 runs its Submit Required Info
+			// inspection with; the warnings are hidden by hideWarning. The completion runs only on a clean result, so the
+			// number of invalid items it reports is 0.
+			_estimatePresenter.ShowInspectionWithComplete(InspSettingsEnum.Required, true, () => onComplete?.Invoke(0));
 		}
 
 		public override void Cleanup()

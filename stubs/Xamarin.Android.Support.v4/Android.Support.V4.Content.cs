@@ -1,0 +1,283 @@
+// A plain stand-in of the Android Support Library v4 (Android.Support.V4.Content, .View, .Widget, .Graphics.Drawable) for
+// running the app's own code under Mono: compat calls forward to the platform stand-in; LocalBroadcastManager delivers
+// a sent Intent to the receivers registered for its action; a Loader runs its work when started and delivers the result.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Support.V4.Content
+{
+    public class ContextCompat : Java.Lang.Object
+    {
+        public static Color GetColor(Context context, int id) => context.Resources.GetColor(id);
+        public static Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
+        public static Android.Content.Res.ColorStateList GetColorStateList(Context context, int id) => Android.Content.Res.ColorStateList.ValueOf(GetColor(context, id));
+        public static int CheckSelfPermission(Context context, string permission) => (int)context.CheckSelfPermission(permission);
+        public static Java.IO.File[] GetExternalFilesDirs(Context context, string type) => new[] { context.GetExternalFilesDir(type) };
+        public static void StartForegroundService(Context context, Intent intent) => context.StartService(intent);
+        public static bool StartActivities(Context context, Intent[] intents) { foreach (var i in intents) context.StartActivity(i); return true; }
+    }
+
+    /// <summary>Shares files as content uris; here the uri names the file's own path.</summary>
+    public class FileProvider : ContentProvider
+    {
+        public static Android.Net.Uri GetUriForFile(Context context, string authority, Java.IO.File file)
+            => Android.Net.Uri.Parse("content://" + authority + file.AbsolutePath);
+    }
+
+    /// <summary>Delivers broadcasts to the receivers registered for their action, at once, on the sender's thread.</summary>
+    public class LocalBroadcastManager : Java.Lang.Object
+    {
+        static readonly LocalBroadcastManager instance = new LocalBroadcastManager();
+        readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
+        public static LocalBroadcastManager GetInstance(Context context) => instance;
+        public void RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { lock (receivers) receivers.Add(new KeyValuePair<BroadcastReceiver, IntentFilter>(receiver, filter)); }
+        public void UnregisterReceiver(BroadcastReceiver receiver) { lock (receivers) receivers.RemoveAll(r => r.Key == receiver); }
+        public bool SendBroadcast(Intent intent)
+        {
+            List<BroadcastReceiver> to;
+            lock (receivers) to = receivers.Where(r => r.Value.HasAction(intent.Action)).Select(r => r.Key).ToList();
+            foreach (var r in to) r.OnReceive(Android.App.Application.Context, intent);
+            return to.Count > 0;
+        }
+        public void SendBroadcastSync(Intent intent) => SendBroadcast(intent);
+    }
+
+    public class Loader : Java.Lang.Object
+    {
+        public Loader(Context context) { Context = context; }
+        public Context Context { get; }
+        public int Id { get; internal set; }
+        public bool IsStarted { get; private set; }
+        public bool IsReset { get; private set; }
+        public bool IsAbandoned { get; private set; }
+        internal Action<Java.Lang.Object> Deliver;
+        public void StartLoading() { IsStarted = true; IsReset = false; OnStartLoading(); }
+        public void StopLoading() { IsStarted = false; OnStopLoading(); }
+        public void Reset() { OnReset(); IsReset = true; IsStarted = false; }
+        public void ForceLoad() => OnForceLoad();
+        public bool CancelLoad() => false;
+        public void Abandon() => IsAbandoned = true;
+        public void OnContentChanged() { if (IsStarted) ForceLoad(); }
+        public bool TakeContentChanged() => false;
+        public virtual void DeliverResult(Java.Lang.Object data) { if (IsStarted) Deliver?.Invoke(data); }
+        protected virtual void OnStartLoading() { }
+        protected virtual void OnStopLoading() { }
+        protected virtual void OnReset() { }
+        protected virtual void OnForceLoad() { }
+    }
+
+    /// <summary>Runs LoadInBackground on a worker and delivers the result on the host's UI queue.</summary>
+    public abstract class AsyncTaskLoader : Loader
+    {
+        protected AsyncTaskLoader(Context context) : base(context) { }
+        public abstract Java.Lang.Object LoadInBackground();
+        protected override void OnForceLoad()
+        {
+            Task.Run(() => LoadInBackground()).ContinueWith(t => ActivityHost.Post(() => { if (t.Exception == null) DeliverResult(t.Result); }));
+        }
+        public virtual void OnCanceled(Java.Lang.Object data) { }
+    }
+}
+
+namespace Android.Support.V4.Content.Res
+{
+    public static class ResourcesCompat
+    {
+        public static Drawable GetDrawable(Android.Content.Res.Resources res, int id, Android.Content.Res.Resources.Theme theme) => res.GetDrawable(id);
+        public static Color GetColor(Android.Content.Res.Resources res, int id, Android.Content.Res.Resources.Theme theme) => res.GetColor(id);
+        public static Typeface GetFont(Context context, int id) => Typeface.Default;
+    }
+}
+
+namespace Android.Support.V4.Graphics.Drawable
+{
+    public static class DrawableCompat
+    {
+        public static Android.Graphics.Drawables.Drawable Wrap(Android.Graphics.Drawables.Drawable drawable) => drawable;
+        public static void SetTint(Android.Graphics.Drawables.Drawable drawable, int tint) => drawable?.SetTint(tint);
+        public static void SetTintList(Android.Graphics.Drawables.Drawable drawable, Android.Content.Res.ColorStateList tint) => drawable?.SetTintList(tint);
+        public static void SetTintMode(Android.Graphics.Drawables.Drawable drawable, PorterDuff.Mode mode) { }
+    }
+}
+
+namespace Android.Support.V4.View
+{
+    public static class ViewCompat
+    {
+        public static void SetNestedScrollingEnabled(Android.Views.View view, bool enabled) => view.NestedScrollingEnabled = enabled;
+        public static void SetElevation(Android.Views.View view, float elevation) => view.Elevation = elevation;
+        public static float GetElevation(Android.Views.View view) => view.Elevation;
+        public static void SetBackgroundTintList(Android.Views.View view, Android.Content.Res.ColorStateList tintList) => view.BackgroundTintList = tintList;
+        public static bool IsAttachedToWindow(Android.Views.View view) => view.IsAttachedToWindow;
+        public static bool IsLaidOut(Android.Views.View view) => true;
+        public static int GenerateViewId() => Android.Views.View.GenerateViewId();
+        public static void SetAccessibilityDelegate(Android.Views.View v, AccessibilityDelegateCompat @delegate) { }
+        public static Android.Views.ViewPropertyAnimator Animate(Android.Views.View view) => view.Animate();
+        public static void PostOnAnimation(Android.Views.View view, Action action) => view.Post(action);
+        public static int GetLayoutDirection(Android.Views.View view) => (int)view.LayoutDirection;
+    }
+
+    public class AccessibilityDelegateCompat : Java.Lang.Object { }
+
+    public static class GravityCompat
+    {
+        public const int Start = 8388611;
+        public const int End = 8388613;
+    }
+
+    public static class MenuItemCompat
+    {
+        public static Android.Views.View GetActionView(IMenuItem item) => item.ActionView;
+        public static IMenuItem SetActionView(IMenuItem item, Android.Views.View view) => item.SetActionView(view);
+        public static bool ExpandActionView(IMenuItem item) => item.ExpandActionView();
+        public static bool CollapseActionView(IMenuItem item) => item.CollapseActionView();
+    }
+
+    public class GestureDetectorCompat : Java.Lang.Object
+    {
+        public GestureDetectorCompat(Context context, GestureDetector.IOnGestureListener listener) { }
+        public bool OnTouchEvent(MotionEvent e) => false;
+        public void SetOnDoubleTapListener(GestureDetector.IOnDoubleTapListener listener) { }
+        public bool IsLongpressEnabled { get; set; }
+    }
+
+    public abstract class PagerAdapter : Java.Lang.Object
+    {
+        public abstract int Count { get; }
+        public virtual bool IsViewFromObject(Android.Views.View view, Java.Lang.Object @object) => view == @object;
+        public virtual Java.Lang.Object InstantiateItem(ViewGroup container, int position) => null;
+        public virtual void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object) { }
+        public virtual Java.Lang.ICharSequence GetPageTitleFormatted(int position) => null;
+        public virtual int GetItemPosition(Java.Lang.Object @object) => PositionUnchanged;
+        public virtual void NotifyDataSetChanged() { }
+        public virtual float GetPageWidth(int position) => 1;
+        public const int PositionUnchanged = -1, PositionNone = -2;
+    }
+
+    public class ViewPager : ViewGroup
+    {
+        public ViewPager(Context context) : base(context) { }
+        public ViewPager(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected ViewPager(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public const int ScrollStateIdle = 0, ScrollStateDragging = 1, ScrollStateSettling = 2;
+        readonly List<IOnPageChangeListener> listeners = new List<IOnPageChangeListener>();
+        PagerAdapter adapter;
+        int current;
+        public PagerAdapter Adapter { get => adapter; set { adapter = value; current = 0; } }
+        public int CurrentItem
+        {
+            get => current;
+            set { if (value == current) return; current = value; foreach (var l in listeners.ToArray()) l.OnPageSelected(value); PageSelected?.Invoke(this, new PageSelectedEventArgs(value)); }
+        }
+        public void SetCurrentItem(int item, bool smoothScroll) => CurrentItem = item;
+        public int OffscreenPageLimit { get; set; } = 1;
+        public int PageMargin { get; set; }
+        public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
+        public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => listeners.Remove(listener);
+        public void ClearOnPageChangeListeners() => listeners.Clear();
+        public event EventHandler<PageSelectedEventArgs> PageSelected;
+        public event EventHandler<PageScrolledEventArgs> PageScrolled;
+        public event EventHandler<PageScrollStateChangedEventArgs> PageScrollStateChanged;
+        public interface IOnPageChangeListener : IJavaObject
+        {
+            void OnPageScrollStateChanged(int state);
+            void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels);
+            void OnPageSelected(int position);
+        }
+        public class SimpleOnPageChangeListener : Java.Lang.Object, IOnPageChangeListener
+        {
+            public virtual void OnPageScrollStateChanged(int state) { }
+            public virtual void OnPageScrolled(int position, float positionOffset, int positionOffsetPixels) { }
+            public virtual void OnPageSelected(int position) { }
+        }
+        public class PageSelectedEventArgs : EventArgs { public PageSelectedEventArgs(int position) { Position = position; } public int Position { get; } }
+        public class PageScrolledEventArgs : EventArgs { }
+        public class PageScrollStateChangedEventArgs : EventArgs { }
+    }
+}
+
+namespace Android.Support.V4.Widget
+{
+    public class DrawerLayout : ViewGroup
+    {
+        public DrawerLayout(Context context) : base(context) { }
+        public DrawerLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected DrawerLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public const int LockModeUnlocked = 0, LockModeLockedClosed = 1, LockModeLockedOpen = 2;
+        readonly HashSet<int> open = new HashSet<int>();
+        readonly List<IDrawerListener> listeners = new List<IDrawerListener>();
+        public void OpenDrawer(int gravity) { if (open.Add(gravity)) foreach (var l in listeners.ToArray()) l.OnDrawerOpened(this); }
+        public void OpenDrawer(Android.Views.View drawerView) => OpenDrawer(GravityCompatStart);
+        public void CloseDrawer(int gravity) { if (open.Remove(gravity)) foreach (var l in listeners.ToArray()) l.OnDrawerClosed(this); }
+        public void CloseDrawer(Android.Views.View drawerView) => CloseDrawer(GravityCompatStart);
+        public void CloseDrawers() { foreach (var g in open.ToList()) CloseDrawer(g); }
+        public bool IsDrawerOpen(int drawerGravity) => open.Contains(drawerGravity);
+        public bool IsDrawerOpen(Android.Views.View drawer) => open.Count > 0;
+        public bool IsDrawerVisible(int drawerGravity) => open.Contains(drawerGravity);
+        public void SetDrawerLockMode(int lockMode) { }
+        public void SetDrawerLockMode(int lockMode, int edgeGravity) { }
+        public void AddDrawerListener(IDrawerListener listener) => listeners.Add(listener);
+        public void RemoveDrawerListener(IDrawerListener listener) => listeners.Remove(listener);
+        public void SetDrawerShadow(int resId, int gravity) { }
+        public void SetScrimColor(Color color) { }
+        const int GravityCompatStart = 8388611;
+        public interface IDrawerListener : IJavaObject
+        {
+            void OnDrawerClosed(Android.Views.View drawerView);
+            void OnDrawerOpened(Android.Views.View drawerView);
+            void OnDrawerSlide(Android.Views.View drawerView, float slideOffset);
+            void OnDrawerStateChanged(int newState);
+        }
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(ViewGroup.LayoutParams p) : base(p) { }
+            public int Gravity { get; set; }
+        }
+    }
+
+    public class SwipeRefreshLayout : ViewGroup
+    {
+        public SwipeRefreshLayout(Context context) : base(context) { }
+        public SwipeRefreshLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected SwipeRefreshLayout(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        IOnRefreshListener listener;
+        public bool Refreshing { get; set; }
+        public event EventHandler Refresh;
+        public void SetOnRefreshListener(IOnRefreshListener listener) => this.listener = listener;
+        public void SetColorSchemeResources(params int[] colorResIds) { }
+        public void SetColorSchemeColors(params int[] colors) { }
+        public void SetProgressBackgroundColorSchemeResource(int colorRes) { }
+        /// <summary>Runs the refresh listeners, as a swipe would.</summary>
+        public void PerformRefresh() { Refreshing = true; listener?.OnRefresh(); Refresh?.Invoke(this, EventArgs.Empty); }
+        public interface IOnRefreshListener : IJavaObject { void OnRefresh(); }
+    }
+
+    public class NestedScrollView : Android.Widget.FrameLayout
+    {
+        public NestedScrollView(Context context) : base(context) { }
+        public NestedScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected NestedScrollView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public void SmoothScrollTo(int x, int y) => ScrollTo(x, y);
+        public bool FullScroll(FocusSearchDirection direction) => true;
+        public bool FillViewport { get; set; }
+    }
+
+    public static class TextViewCompat
+    {
+        public static void SetTextAppearance(Android.Widget.TextView textView, int resId) { }
+        public static void SetAutoSizeTextTypeWithDefaults(Android.Widget.TextView textView, int autoSizeTextType) { }
+    }
+
+    public class CursorAdapter { }
+}

@@ -1,0 +1,439 @@
+// A plain stand-in of the Android Support Library v7 AppCompat (Android.Support.V7.App, .Widget, .View.Menu) for running
+// the app's own code under Mono: AppCompatActivity's action bar is the Toolbar the activity sets (its title and state are
+// kept), its options menu is built when the activity is resumed and after InvalidateOptionsMenu; dialogs keep their
+// buttons, and the code (or the host) clicks them.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+using Android.Widget;
+
+namespace Android.Support.V7.App
+{
+    using View = Android.Views.View;
+
+    public class AppCompatActivity : Android.Support.V4.App.FragmentActivity
+    {
+        ActionBar supportActionBar;
+        public AppCompatActivity() { }
+        protected AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public ActionBar SupportActionBar => supportActionBar;
+        public IMenu OptionsMenu { get; private set; }
+        public AppCompatDelegate Delegate { get; } = new AppCompatDelegate();
+        public void SetSupportActionBar(Android.Support.V7.Widget.Toolbar toolbar) => supportActionBar = toolbar == null ? null : new ActionBar(toolbar);
+        public virtual bool OnSupportNavigateUp() { OnBackPressed(); return true; }
+        public override void InvalidateOptionsMenu() { if (IsResumed) BuildOptionsMenu(); }
+        public void SupportRequestWindowFeature(int featureId) { }
+        protected override void OnPostResume() { base.OnPostResume(); BuildOptionsMenu(); }
+        void BuildOptionsMenu()
+        {
+            var menu = new Menu(this);
+            OnCreateOptionsMenu(menu);
+            foreach (var f in SupportFragmentManager.Fragments.Where(f => f.HasOptionsMenu && f.IsVisible)) f.OnCreateOptionsMenu(menu, MenuInflater);
+            OnPrepareOptionsMenu(menu);
+            foreach (var f in SupportFragmentManager.Fragments.Where(f => f.HasOptionsMenu && f.IsVisible)) f.OnPrepareOptionsMenu(menu);
+            OptionsMenu = menu;
+        }
+        /// <summary>Selects an item of the options menu, as a tap on it would: the activity first, then its fragments.</summary>
+        public bool SelectOptionsItem(IMenuItem item)
+            => OnOptionsItemSelected(item) || SupportFragmentManager.Fragments.Any(f => f.HasOptionsMenu && f.OnOptionsItemSelected(item));
+        public ActionMode StartSupportActionMode(ActionMode.ICallback callback) => null;
+    }
+
+    public class AppCompatDelegate : Java.Lang.Object
+    {
+        public const int ModeNightNo = 1, ModeNightYes = 2, ModeNightFollowSystem = -1;
+        public static int DefaultNightMode { get; set; } = ModeNightNo;
+        public static bool CompatVectorFromResourcesEnabled { get; set; }
+        public static void SetCompatVectorFromResourcesEnabled(bool enabled) => CompatVectorFromResourcesEnabled = enabled;
+    }
+
+    /// <summary>The action bar over the activity's Toolbar.</summary>
+    public class ActionBar : Java.Lang.Object
+    {
+        readonly Android.Support.V7.Widget.Toolbar toolbar;
+        internal ActionBar(Android.Support.V7.Widget.Toolbar toolbar) { this.toolbar = toolbar; }
+        public string Title { get => toolbar.Title; set => toolbar.Title = value; }
+        public Java.Lang.ICharSequence TitleFormatted { get => toolbar.TitleFormatted; set => toolbar.TitleFormatted = value; }
+        public string Subtitle { get => toolbar.Subtitle; set => toolbar.Subtitle = value; }
+        public void SetTitle(int resId) => Title = toolbar.Context.GetString(resId);
+        public bool IsShowing { get; private set; } = true;
+        public void Show() { IsShowing = true; toolbar.Visibility = ViewStates.Visible; }
+        public void Hide() { IsShowing = false; toolbar.Visibility = ViewStates.Gone; }
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => HomeAsUp = showHomeAsUp;
+        public bool HomeAsUp { get; private set; }
+        public void SetHomeButtonEnabled(bool enabled) { }
+        public void SetDisplayShowHomeEnabled(bool showHome) { }
+        public void SetDisplayShowTitleEnabled(bool showTitle) { }
+        public void SetDisplayShowCustomEnabled(bool showCustom) { }
+        public void SetHomeAsUpIndicator(int resId) { }
+        public void SetHomeAsUpIndicator(Drawable indicator) { }
+        public void SetBackgroundDrawable(Drawable d) { }
+        public void SetIcon(int resId) { }
+        public void SetLogo(int resId) { }
+        public float Elevation { get; set; }
+        public View CustomView { get; set; }
+        public Context ThemedContext => toolbar.Context;
+        public int Height => 0;
+    }
+
+    public class ActionBarDrawerToggle : Java.Lang.Object, Android.Support.V4.Widget.DrawerLayout.IDrawerListener
+    {
+        public ActionBarDrawerToggle(Android.App.Activity activity, Android.Support.V4.Widget.DrawerLayout drawerLayout, int openDrawerContentDescRes, int closeDrawerContentDescRes) { }
+        public ActionBarDrawerToggle(Android.App.Activity activity, Android.Support.V4.Widget.DrawerLayout drawerLayout, Android.Support.V7.Widget.Toolbar toolbar, int openDrawerContentDescRes, int closeDrawerContentDescRes) { }
+        public bool DrawerIndicatorEnabled { get; set; } = true;
+        public void SyncState() { }
+        public bool OnOptionsItemSelected(IMenuItem item) => false;
+        public void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
+        public virtual void OnDrawerClosed(View drawerView) { }
+        public virtual void OnDrawerOpened(View drawerView) { }
+        public virtual void OnDrawerSlide(View drawerView, float slideOffset) { }
+        public virtual void OnDrawerStateChanged(int newState) { }
+        public void SetHomeAsUpIndicator(int resId) { }
+    }
+
+    /// <summary>An alert dialog that keeps its title, message and buttons; Show marks it showing; a button click runs its handler and dismisses it.</summary>
+    public class AlertDialog : AppCompatDialog
+    {
+        readonly Dictionary<int, KeyValuePair<string, EventHandler<DialogClickEventArgs>>> buttons = new Dictionary<int, KeyValuePair<string, EventHandler<DialogClickEventArgs>>>();
+        protected AlertDialog(Context context) : base(context) { }
+        protected AlertDialog(Context context, int themeResId) : base(context) { }
+        public string Title { get; private set; }
+        public string Message { get; private set; }
+        public View View { get; private set; }
+        public string[] Items { get; private set; }
+        public new void SetTitle(string title) => Title = title;
+        public void SetMessage(string message) => Message = message;
+        public void SetView(View view) => View = view;
+        public void SetButton(int whichButton, string text, EventHandler<DialogClickEventArgs> handler) => buttons[whichButton] = new KeyValuePair<string, EventHandler<DialogClickEventArgs>>(text, handler);
+        public Button GetButton(int whichButton)
+        {
+            if (!buttons.TryGetValue(whichButton, out var b)) return null;
+            var button = new Button(Context) { Text = b.Key };
+            button.Click += (s, e) => Click(whichButton);
+            return button;
+        }
+        /// <summary>Clicks a button (DialogButtonType value): runs its handler and dismisses the dialog.</summary>
+        public void Click(int whichButton)
+        {
+            if (buttons.TryGetValue(whichButton, out var b)) b.Value?.Invoke(this, new DialogClickEventArgs(whichButton));
+            Dismiss();
+        }
+        public ListView ListView { get; } = new ListView(Android.App.Application.Context);
+
+        public class Builder : Java.Lang.Object
+        {
+            readonly List<Action<AlertDialog>> steps = new List<Action<AlertDialog>>();
+            bool cancelable = true;
+            public Builder(Context context) { Context = context; }
+            public Builder(Context context, int themeResId) { Context = context; }
+            public Context Context { get; }
+            Builder Step(Action<AlertDialog> a) { steps.Add(a); return this; }
+            public Builder SetTitle(string title) => Step(d => d.Title = title);
+            public Builder SetTitle(int titleId) => SetTitle(Context.GetString(titleId));
+            public Builder SetTitle(Java.Lang.ICharSequence title) => SetTitle(title?.ToString());
+            public Builder SetMessage(string message) => Step(d => d.Message = message);
+            public Builder SetMessage(int messageId) => SetMessage(Context.GetString(messageId));
+            public Builder SetMessage(Java.Lang.ICharSequence message) => SetMessage(message?.ToString());
+            public Builder SetView(View view) => Step(d => d.View = view);
+            public Builder SetView(int layoutResId) => Step(d => d.View = new LayoutInflater(Context).Inflate(layoutResId, null));
+            public Builder SetCustomTitle(View customTitleView) => this;
+            public Builder SetIcon(int iconId) => this;
+            public Builder SetIcon(Drawable icon) => this;
+            public Builder SetCancelable(bool cancelable) { this.cancelable = cancelable; return this; }
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton(DialogButtonPositive, text, handler));
+            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetPositiveButton(Context.GetString(textId), handler);
+            public Builder SetPositiveButton(string text, IDialogInterfaceOnClickListener listener) => SetPositiveButton(text, Wrap(listener));
+            public Builder SetPositiveButton(int textId, IDialogInterfaceOnClickListener listener) => SetPositiveButton(textId, Wrap(listener));
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton(DialogButtonNegative, text, handler));
+            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNegativeButton(Context.GetString(textId), handler);
+            public Builder SetNegativeButton(string text, IDialogInterfaceOnClickListener listener) => SetNegativeButton(text, Wrap(listener));
+            public Builder SetNegativeButton(int textId, IDialogInterfaceOnClickListener listener) => SetNegativeButton(textId, Wrap(listener));
+            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Step(d => d.SetButton(DialogButtonNeutral, text, handler));
+            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => SetNeutralButton(Context.GetString(textId), handler);
+            public Builder SetItems(string[] items, EventHandler<DialogClickEventArgs> handler) => Step(d => d.Items = items);
+            public Builder SetItems(int itemsId, EventHandler<DialogClickEventArgs> handler) => SetItems(Context.Resources.GetStringArray(itemsId), handler);
+            public Builder SetSingleChoiceItems(string[] items, int checkedItem, EventHandler<DialogClickEventArgs> handler) => Step(d => d.Items = items);
+            public Builder SetSingleChoiceItems(IListAdapter adapter, int checkedItem, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetMultiChoiceItems(string[] items, bool[] checkedItems, EventHandler<DialogMultiChoiceClickEventArgs> handler) => Step(d => d.Items = items);
+            public Builder SetAdapter(IListAdapter adapter, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetOnDismissListener(IDialogInterfaceOnDismissListener listener) => Step(d => d.SetOnDismissListener(listener));
+            public Builder SetOnCancelListener(IDialogInterfaceOnCancelListener listener) => Step(d => d.SetOnCancelListener(listener));
+            public Builder SetOnKeyListener(IDialogInterfaceOnKeyListener listener) => this;
+            static EventHandler<DialogClickEventArgs> Wrap(IDialogInterfaceOnClickListener l) => l == null ? null : (EventHandler<DialogClickEventArgs>)((s, e) => l.OnClick((IDialogInterface)s, e.Which));
+            public AlertDialog Create()
+            {
+                var d = new AlertDialog(Context);
+                foreach (var s in steps) s(d);
+                d.SetCancelable(cancelable);
+                return d;
+            }
+            public AlertDialog Show() { var d = Create(); d.Show(); return d; }
+        }
+
+        public const int DialogButtonPositive = -1, DialogButtonNegative = -2, DialogButtonNeutral = -3;
+    }
+
+    public class DialogMultiChoiceClickEventArgs : EventArgs
+    {
+        public DialogMultiChoiceClickEventArgs(int which, bool isChecked) { Which = which; IsChecked = isChecked; }
+        public int Which { get; }
+        public bool IsChecked { get; }
+    }
+
+    public class AppCompatDialog : Dialog
+    {
+        public AppCompatDialog(Context context) : base(context) { }
+        public AppCompatDialog(Context context, int theme) : base(context) { }
+        public bool SupportRequestWindowFeature(int featureId) => true;
+        public ActionBar SupportActionBar => null;
+    }
+
+    public class AppCompatDialogFragment : Android.Support.V4.App.DialogFragment
+    {
+        public override Dialog OnCreateDialog(Bundle savedInstanceState) => new AppCompatDialog(Activity, Theme);
+    }
+}
+
+namespace Android.Support.V7.Widget
+{
+    using View = Android.Views.View;
+
+    /// <summary>A toolbar: its title, navigation icon and menu are kept; items are clicked by the code.</summary>
+    public class Toolbar : ViewGroup
+    {
+        IOnMenuItemClickListener menuItemClickListener;
+        public Toolbar(Context context) : base(context) { Menu = new Menu(context); }
+        public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs) { Menu = new Menu(context); }
+        public Toolbar(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs) { }
+        protected Toolbar(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Menu = new Menu(Context); }
+        public string Title { get; set; }
+        public Java.Lang.ICharSequence TitleFormatted { get => Title == null ? null : new Java.Lang.String(Title); set => Title = value?.ToString(); }
+        public string Subtitle { get; set; }
+        public Java.Lang.ICharSequence SubtitleFormatted { get => Subtitle == null ? null : new Java.Lang.String(Subtitle); set => Subtitle = value?.ToString(); }
+        public void SetTitle(int resId) => Title = Context.GetString(resId);
+        public void SetSubtitle(int resId) => Subtitle = Context.GetString(resId);
+        public Drawable NavigationIcon { get; set; }
+        public void SetNavigationIcon(int resId) => NavigationIcon = new ColorDrawable();
+        public string NavigationContentDescription { get; set; }
+        public Drawable OverflowIcon { get; set; }
+        public Drawable Logo { get; set; }
+        public IMenu Menu { get; }
+        public int ContentInsetStart { get; set; }
+        public void SetContentInsetsAbsolute(int contentInsetLeft, int contentInsetRight) { }
+        public void SetContentInsetsRelative(int contentInsetStart, int contentInsetEnd) { }
+        public void SetTitleTextAppearance(Context context, int resId) { }
+        public void SetSubtitleTextAppearance(Context context, int resId) { }
+        public void SetTitleTextColor(Color color) { }
+        public void SetSubtitleTextColor(Color color) { }
+        public void InflateMenu(int resId) => new MenuInflater(Context).Inflate(resId, Menu);
+        public event EventHandler<NavigationClickEventArgs> NavigationClick;
+        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
+        public void SetNavigationOnClickListener(View.IOnClickListener listener) { if (listener != null) NavigationClick += (s, e) => listener.OnClick(this); }
+        public void SetOnMenuItemClickListener(IOnMenuItemClickListener listener) => menuItemClickListener = listener;
+        /// <summary>Clicks the navigation button, as a tap would.</summary>
+        public void PerformNavigationClick() => NavigationClick?.Invoke(this, new NavigationClickEventArgs(this));
+        public bool PerformMenuItemClick(IMenuItem item)
+        {
+            MenuItemClick?.Invoke(this, new MenuItemClickEventArgs(true, item));
+            return (menuItemClickListener?.OnMenuItemClick(item) ?? false) || MenuItemClick != null;
+        }
+        public void DismissPopupMenus() { }
+        public bool ShowOverflowMenu() => false;
+        public bool HideOverflowMenu() => false;
+        public interface IOnMenuItemClickListener : IJavaObject { bool OnMenuItemClick(IMenuItem item); }
+        public class NavigationClickEventArgs : EventArgs { public NavigationClickEventArgs(View view) { View = view; } public View View { get; } }
+        public class MenuItemClickEventArgs : EventArgs { public MenuItemClickEventArgs(bool handled, IMenuItem item) { Handled = handled; Item = item; } public bool Handled { get; set; } public IMenuItem Item { get; } }
+        public new class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(ViewGroup.LayoutParams p) : base(p) { }
+            public LayoutParams(int gravity) : base(WrapContent, MatchParent) { Gravity = gravity; }
+            public int Gravity { get; set; }
+        }
+    }
+
+    public class SwitchCompat : CompoundButton
+    {
+        public SwitchCompat(Context context) : base(context) { }
+        public SwitchCompat(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public SwitchCompat(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        protected SwitchCompat(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public string TextOn { get; set; }
+        public string TextOff { get; set; }
+        public bool ShowText { get; set; }
+        public Android.Content.Res.ColorStateList ThumbTintList { get; set; }
+        public Android.Content.Res.ColorStateList TrackTintList { get; set; }
+    }
+
+    /// <summary>The support search view: its query and listeners; SetQuery with submit runs the submit listener.</summary>
+    public class SearchView : LinearLayout
+    {
+        IOnQueryTextListener queryListener;
+        public SearchView(Context context) : base(context) { }
+        public SearchView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected SearchView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public string Query { get; private set; } = "";
+        public Java.Lang.ICharSequence QueryFormatted => new Java.Lang.String(Query);
+        public string QueryHint { get; set; }
+        public Java.Lang.ICharSequence QueryHintFormatted { get => QueryHint == null ? null : new Java.Lang.String(QueryHint); set => QueryHint = value?.ToString(); }
+        public bool Iconified { get; set; } = true;
+        public bool IconifiedByDefault { get; set; } = true;
+        public bool SubmitButtonEnabled { get; set; }
+        public int MaxWidth { get; set; }
+        public Android.Views.InputMethods.ImeAction ImeOptions { get; set; }
+        public Android.Text.InputTypes InputType { get; set; }
+        public void SetIconifiedByDefault(bool iconified) => IconifiedByDefault = iconified;
+        public void SetQuery(string query, bool submit)
+        {
+            Query = query ?? "";
+            queryListener?.OnQueryTextChange(Query);
+            QueryTextChange?.Invoke(this, new QueryTextChangeEventArgs(false, Query));
+            if (submit) { queryListener?.OnQueryTextSubmit(Query); QueryTextSubmit?.Invoke(this, new QueryTextSubmitEventArgs(false, Query)); }
+        }
+        public void SetQuery(Java.Lang.ICharSequence query, bool submit) => SetQuery(query?.ToString(), submit);
+        public void SetOnQueryTextListener(IOnQueryTextListener listener) => queryListener = listener;
+        public void SetOnCloseListener(IOnCloseListener listener) { }
+        public void SetOnQueryTextFocusChangeListener(View.IOnFocusChangeListener listener) { }
+        public void SetOnSearchClickListener(View.IOnClickListener listener) { }
+        public event EventHandler<QueryTextChangeEventArgs> QueryTextChange;
+        public event EventHandler<QueryTextSubmitEventArgs> QueryTextSubmit;
+        public event EventHandler<CloseEventArgs> Close;
+        public interface IOnQueryTextListener : IJavaObject { bool OnQueryTextChange(string newText); bool OnQueryTextSubmit(string query); }
+        public interface IOnCloseListener : IJavaObject { bool OnClose(); }
+        public class QueryTextChangeEventArgs : EventArgs { public QueryTextChangeEventArgs(bool handled, string newText) { Handled = handled; NewText = newText; } public bool Handled { get; set; } public string NewText { get; } }
+        public class QueryTextSubmitEventArgs : EventArgs { public QueryTextSubmitEventArgs(bool handled, string query) { Handled = handled; Query = query; } public bool Handled { get; set; } public string Query { get; } }
+        public class CloseEventArgs : EventArgs { public bool Handled { get; set; } }
+    }
+
+    /// <summary>A support popup menu: its Menu is filled and items are clicked by the code; nothing is shown.</summary>
+    public class PopupMenu : Java.Lang.Object
+    {
+        readonly Context context;
+        IOnMenuItemClickListener listener;
+        public PopupMenu(Context context, View anchor) { this.context = context; Menu = new Menu(context); }
+        public PopupMenu(Context context, View anchor, int gravity) : this(context, anchor) { }
+        public IMenu Menu { get; }
+        public MenuInflater MenuInflater => new MenuInflater(context);
+        public void Inflate(int menuRes) => MenuInflater.Inflate(menuRes, Menu);
+        public int Gravity { get; set; }
+        public void Show() { }
+        public void Dismiss() => DismissEvent?.Invoke(this, new DismissEventArgs(this));
+        public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
+        public event EventHandler<DismissEventArgs> DismissEvent;
+        public void SetOnMenuItemClickListener(IOnMenuItemClickListener listener) => this.listener = listener;
+        public bool PerformItemClick(IMenuItem item)
+        {
+            MenuItemClick?.Invoke(this, new MenuItemClickEventArgs(true, item));
+            return (listener?.OnMenuItemClick(item) ?? false) || MenuItemClick != null;
+        }
+        public interface IOnMenuItemClickListener : IJavaObject { bool OnMenuItemClick(IMenuItem item); }
+        public class MenuItemClickEventArgs : EventArgs { public MenuItemClickEventArgs(bool handled, IMenuItem item) { Handled = handled; Item = item; } public bool Handled { get; set; } public IMenuItem Item { get; } }
+        public class DismissEventArgs : EventArgs { public DismissEventArgs(PopupMenu menu) { Menu = menu; } public PopupMenu Menu { get; } }
+    }
+
+    public class AppCompatTextView : TextView
+    {
+        public AppCompatTextView(Context context) : base(context) { }
+        public AppCompatTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatTextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        protected AppCompatTextView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public class AppCompatEditText : EditText
+    {
+        public AppCompatEditText(Context context) : base(context) { }
+        public AppCompatEditText(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatEditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        protected AppCompatEditText(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public class AppCompatButton : Button
+    {
+        public AppCompatButton(Context context) : base(context) { }
+        public AppCompatButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        protected AppCompatButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public class AppCompatImageView : ImageView
+    {
+        public AppCompatImageView(Context context) : base(context) { }
+        public AppCompatImageView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        protected AppCompatImageView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public class AppCompatImageButton : ImageButton
+    {
+        public AppCompatImageButton(Context context) : base(context) { }
+        public AppCompatImageButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public AppCompatImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+        protected AppCompatImageButton(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+    }
+
+    public class AppCompatCheckBox : CheckBox
+    {
+        public AppCompatCheckBox(Context context) : base(context) { }
+        public AppCompatCheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class AppCompatSpinner : Spinner
+    {
+        public AppCompatSpinner(Context context) : base(context) { }
+        public AppCompatSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class AppCompatAutoCompleteTextView : AutoCompleteTextView
+    {
+        public AppCompatAutoCompleteTextView(Context context) : base(context) { }
+        public AppCompatAutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class AppCompatDrawableManager : Java.Lang.Object
+    {
+        public static AppCompatDrawableManager Get() => new AppCompatDrawableManager();
+        public Drawable GetDrawable(Context context, int resId) => context.Resources.GetDrawable(resId);
+    }
+
+    public class CardView : FrameLayout
+    {
+        public CardView(Context context) : base(context) { }
+        public CardView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public float CardElevation { get; set; }
+        public float Radius { get; set; }
+        public void SetCardBackgroundColor(Color color) { }
+    }
+
+    public class ListPopupWindow : Android.Widget.ListPopupWindow
+    {
+        public ListPopupWindow(Context context) : base(context) { }
+    }
+}
+
+namespace Android.Support.V7.View.Menu
+{
+    public class MenuBuilder : Android.Views.Menu
+    {
+        public MenuBuilder(Context context) : base(context) { }
+        public bool OptionalIconsVisible { get; set; }
+        public void SetOptionalIconsVisible(bool visible) => OptionalIconsVisible = visible;
+    }
+
+    public class MenuPopupHelper : Java.Lang.Object
+    {
+        public MenuPopupHelper(Context context, MenuBuilder menu, Android.Views.View anchorView) { }
+        public MenuPopupHelper(Context context, MenuBuilder menu) { }
+        public void SetForceShowIcon(bool forceShowIcon) { }
+        public void Show() { }
+        public void Dismiss() { }
+        public int Gravity { get; set; }
+    }
+}
