@@ -105,7 +105,7 @@ namespace Ixrerio.UI.Dim {
     private void SelectedViewControl(SubroomTypeEnum subroomType, IBaseDim baseDim) {
       _currentShapeControl = baseDim;
       switch ( subroomType ) {
-        case SubroomTypeEnum.BayWin:
+        case SubroomTypeEnum.BayWindow:
           BayWinControlView bwView = new BayWinControlView();
 
           if ( baseDim != null ) {
@@ -147,31 +147,31 @@ namespace Ixrerio.UI.Dim {
           _lowerPanel.Children.Clear();
           _lowerPanel.Children.Add(elevDim);
           break;
-        case SubroomTypeEnum.GaRoBo:
+        case SubroomTypeEnum.GableRoofBox:
           GaRoBoDimControlView garoDim = new GaRoBoDimControlView();
           if ( baseDim != null ) { garoDim.Initialize(baseDim as GaRoBoDimControlPresenter); }
           _lowerPanel.Children.Clear();
           _lowerPanel.Children.Add(garoDim);
           break;
-        case SubroomTypeEnum.HiRoBo:
+        case SubroomTypeEnum.HipRoofBox:
           HiRoBoDimControlView hirobo = new HiRoBoDimControlView();
           if ( baseDim != null ) { hirobo.Initialize(baseDim as HiRoBoDimControlPresenter); }
           _lowerPanel.Children.Clear();
           _lowerPanel.Children.Add(hirobo);
           break;
-        case SubroomTypeEnum.IsectCu:
+        case SubroomTypeEnum.IntersectingCubes:
           IsectCuDimControlView isectCuView = new IsectCuDimControlView();
           if ( baseDim != null ) { isectCuView.Initialize(baseDim as IsectCuDimControlPresenter); }
           _lowerPanel.Children.Clear();
           _lowerPanel.Children.Add(isectCuView);
           break;
-        case SubroomTypeEnum.Peak:
+        case SubroomTypeEnum.Peaked:
           PeakDimControlView peak = new PeakDimControlView();
           if ( baseDim != null ) { peak.Initialize(baseDim as PeakDimControlPresenter); }
           _lowerPanel.Children.Clear();
           _lowerPanel.Children.Add(peak);
           break;
-        case SubroomTypeEnum.SlCeil:
+        case SubroomTypeEnum.SlopedCeiling:
           SlCeilDimControlView slcilDim = new SlCeilDimControlView();
           if ( baseDim != null ) { slcilDim.Initialize(baseDim as SlCeilDimControlPresenter); }
           _lowerPanel.Children.Clear();
@@ -183,7 +183,7 @@ namespace Ixrerio.UI.Dim {
           _lowerPanel.Children.Clear();
           _lowerPanel.Children.Add(stairDim);
           break;
-        case SubroomTypeEnum.Trap:
+        case SubroomTypeEnum.Trapezoid:
           TrapDimControlView trapDim = new TrapDimControlView();
           if ( baseDim != null ) { trapDim.Initialize(baseDim as TrapDimControlPresenter); }
           _lowerPanel.Children.Clear();
@@ -195,7 +195,7 @@ namespace Ixrerio.UI.Dim {
           _lowerPanel.Children.Clear();
           _lowerPanel.Children.Add(trayDim);
           break;
-        case SubroomTypeEnum.Tri:
+        case SubroomTypeEnum.Triangle:
           TriDimControlView triDim = new TriDimControlView();
 
           if ( baseDim != null ) { triDim.Initialize(baseDim as TriDimControlPresenter); }

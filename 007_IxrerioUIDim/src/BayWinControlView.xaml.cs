@@ -1,8 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Core.MP.Model;
-using Core.MP.Model.Base;
-using Core.MP.Model.DataElement;
 using Core.UI.Extended;
 using Ixrerio.MP.Proj.Model.Dim;
 using Ixrerio.MP.Proj.Presenter.Dim;
@@ -65,10 +63,10 @@ namespace Ixrerio.UI.Dim {
 
     private void ShowMessageHandler(bool YesNoOption, string message, Core.MP.Model.MessageBoxModel.MessageBoxDialogClosed closedEvent) {
       if ( YesNoOption ) {
-        MessageBoxNew.YesNoQuestion(this, message, closedEvent);
+        Core.UI.MessageBoxNew.YesNoQuestion(this, message, closedEvent);
       }
       else {
-        MessageBoxNew.Warning(this, message, closedEvent);
+        Core.UI.MessageBoxNew.Warning(this, message, closedEvent);
       }
     }
 

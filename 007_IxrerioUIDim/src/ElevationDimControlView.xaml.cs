@@ -7,8 +7,6 @@ using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
 using Core.UI.Properties;
-using Core.UI.StyleEngine;
-using Ixrerio.MP.Proj.Messages;
 using Ixrerio.MP.Proj.Model.Dim;
 using Ixrerio.MP.Proj.Presenter.Dim;
 

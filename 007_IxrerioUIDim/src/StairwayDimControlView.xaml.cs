@@ -91,13 +91,13 @@ namespace Ixrerio.UI.Dim
                     // ceiling picture.
                     switch ((CeilingTypeEnum)_presenter.CeilingTypeIndex)
                     {
-                        case CeilingTypeEnum.Flat:
+                        case CeilingTypeEnum.FLAT:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_flatceiling_a.jpg");
                             break;
-                        case CeilingTypeEnum.Sloped:
+                        case CeilingTypeEnum.SLOPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_slopedceiling_a.jpg");
                             break;
-                        case CeilingTypeEnum.Step:
+                        case CeilingTypeEnum.STEPPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_stepceiling_a.jpg");
                             break;
                         default:
@@ -108,13 +108,13 @@ namespace Ixrerio.UI.Dim
                 case "_widthSpinner":
                     switch ((CeilingTypeEnum)_presenter.CeilingTypeIndex)
                     {
-                        case CeilingTypeEnum.Flat:
+                        case CeilingTypeEnum.FLAT:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_flatceiling_b.jpg");
                             break;
-                        case CeilingTypeEnum.Sloped:
+                        case CeilingTypeEnum.SLOPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_slopedceiling_b.jpg");
                             break;
-                        case CeilingTypeEnum.Step:
+                        case CeilingTypeEnum.STEPPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_stepceiling_b.jpg");
                             break;
                         default:
@@ -125,13 +125,13 @@ namespace Ixrerio.UI.Dim
                 case "_htTopSpinner":
                     switch ((CeilingTypeEnum)_presenter.CeilingTypeIndex)
                     {
-                        case CeilingTypeEnum.Flat:
+                        case CeilingTypeEnum.FLAT:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_flatceiling_c.jpg");
                             break;
-                        case CeilingTypeEnum.Sloped:
+                        case CeilingTypeEnum.SLOPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_slopedceiling_c.jpg");
                             break;
-                        case CeilingTypeEnum.Step:
+                        case CeilingTypeEnum.STEPPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_stepceiling_c.jpg");
                             break;
                         default:
@@ -142,13 +142,13 @@ namespace Ixrerio.UI.Dim
                 case "_htBaseSpinner":
                     switch ((CeilingTypeEnum)_presenter.CeilingTypeIndex)
                     {
-                        case CeilingTypeEnum.Flat:
+                        case CeilingTypeEnum.FLAT:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_flatceiling_d.jpg");
                             break;
-                        case CeilingTypeEnum.Sloped:
+                        case CeilingTypeEnum.SLOPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_slopedceiling_d.jpg");
                             break;
-                        case CeilingTypeEnum.Step:
+                        case CeilingTypeEnum.STEPPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_stepceiling_d.jpg");
                             break;
                         default:
@@ -167,13 +167,13 @@ namespace Ixrerio.UI.Dim
                     //landing/riser count text box in stair section
                     switch ((CeilingTypeEnum)_presenter.CeilingTypeIndex)
                     {
-                        case CeilingTypeEnum.Flat:
+                        case CeilingTypeEnum.FLAT:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_flatceiling_riser.jpg");
                             break;
-                        case CeilingTypeEnum.Sloped:
+                        case CeilingTypeEnum.SLOPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_slopedceiling_riser.jpg");
                             break;
-                        case CeilingTypeEnum.Step:
+                        case CeilingTypeEnum.STEPPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_stepceiling_riser.jpg");
                             break;
                         default:
@@ -186,13 +186,13 @@ namespace Ixrerio.UI.Dim
                 case "_trdOvhngSpinner":
                     switch ((CeilingTypeEnum)_presenter.CeilingTypeIndex)
                     {
-                        case CeilingTypeEnum.Flat:
+                        case CeilingTypeEnum.FLAT:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_flatceiling_g.jpg");
                             break;
-                        case CeilingTypeEnum.Sloped:
+                        case CeilingTypeEnum.SLOPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_slopedceiling_g.jpg");
                             break;
-                        case CeilingTypeEnum.Step:
+                        case CeilingTypeEnum.STEPPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_stepceiling_h.jpg");
                             break;
                         default:
@@ -203,13 +203,13 @@ namespace Ixrerio.UI.Dim
                 case "_riserHtSpinner":
                     switch ((CeilingTypeEnum)_presenter.CeilingTypeIndex)
                     {
-                        case CeilingTypeEnum.Flat:
+                        case CeilingTypeEnum.FLAT:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_flatceiling_e.jpg");
                             break;
-                        case CeilingTypeEnum.Sloped:
+                        case CeilingTypeEnum.SLOPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_slopedceiling_e.jpg");
                             break;
-                        case CeilingTypeEnum.Step:
+                        case CeilingTypeEnum.STEPPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_stepceiling_f.jpg");
                             break;
                         default:
@@ -220,13 +220,13 @@ namespace Ixrerio.UI.Dim
                 case "_totRiseSpinner":
                     switch ((CeilingTypeEnum)_presenter.CeilingTypeIndex)
                     {
-                        case CeilingTypeEnum.Flat:
+                        case CeilingTypeEnum.FLAT:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_flatceiling_f.jpg");
                             break;
-                        case CeilingTypeEnum.Sloped:
+                        case CeilingTypeEnum.SLOPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_slopedceiling_f.jpg");
                             break;
-                        case CeilingTypeEnum.Step:
+                        case CeilingTypeEnum.STEPPED:
                             _presenter.SetNewImage("/Core.UI;component/dim/stairs_stepceiling_g.jpg");
                             break;
                         default:

@@ -52,7 +52,10 @@ namespace Ixrerio.Data.NetworkingModels
         XACT_NOTE_CLOSED,
         CUSTOM_MESSAGE,
         EstimateServicesBungieUpdated,
-        EstimateServicesSploUpdated
+        EstimateServicesSploUpdated,
+        // Named by 037 (Ixrerio.UI.Converters: the notification foreground), which no version of the enum held; added at the end, no number moved.
+        PastDueAssignment,
+        TaskProgress
     }
 
     /// <summary>
@@ -74,7 +77,10 @@ namespace Ixrerio.Data.NetworkingModels
         Complete,
         NotActionable,
         Processed,
-        Unprocessed
+        Unprocessed,
+        // Named by 037 (Ixrerio.UI.Converters: the notification status foreground), which no version of the enum held; added at the end, no number moved.
+        Overdue,
+        Archived
     }
 
     public enum TypeOfLossFilterStatus

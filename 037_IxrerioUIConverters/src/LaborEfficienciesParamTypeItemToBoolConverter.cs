@@ -12,34 +12,34 @@ namespace Ixrerio.UI.Converters
     {
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Any value that is not a LaborEfficienciesParamTypeItem counts as standard, so the
+            // Any value that is not a LaborEfficienciesParamTypeItem counts as RSR, so the
             // box shows unchecked.
-            return this.GetParamType(value) == LaborEfficienciesParamType.FrenchLaborEfficiency;
+            return this.GetParamType(value) == LaborEfficienciesParamType.New;
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Checked maps to the French option and unchecked to the standard one, each wrapped as
+            // Checked maps to new construction and unchecked to RSR, each wrapped as
             // an item.
             if (value != null && value is bool isChecked)
             {
                 if (isChecked)
                 {
-                    return LaborEfficienciesParamTypeItem.FromLaborEfficienciesParamType(LaborEfficienciesParamType.FrenchLaborEfficiency);
+                    return LaborEfficienciesParamTypeItem.FromLaborEfficienciesParamType(LaborEfficienciesParamType.New);
                 }
                 else
                 {
-                    return LaborEfficienciesParamTypeItem.FromLaborEfficienciesParamType(LaborEfficienciesParamType.StandardLaborEfficiency);
+                    return LaborEfficienciesParamTypeItem.FromLaborEfficienciesParamType(LaborEfficienciesParamType.RSR);
                 }
             }
             // A non-bool value returns the bare enum rather than an item, unlike the two branches
             // above.
-            return LaborEfficienciesParamType.StandardLaborEfficiency;
+            return LaborEfficienciesParamType.RSR;
         }
 
         public LaborEfficienciesParamType GetParamType(object item)
         {
-            return item is LaborEfficienciesParamTypeItem option ? option.Type : LaborEfficienciesParamType.StandardLaborEfficiency;
+            return item is LaborEfficienciesParamTypeItem option ? option.Type : LaborEfficienciesParamType.RSR;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace Ixrerio.UI.Converters
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
             // The cast throws for null or any value that is not a DeprecUse.
-            return ((DeprecUse)value).GetName();
+            return DeprecUseMethods.GetName((DeprecUse)value);
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

@@ -161,7 +161,7 @@ namespace Ixrerio.UI.PaymentTracker
 		    model = new CalcBoxModel
 		    {
 			    ReadOnly = true,
-			    Format = CalcBoxFormat.Dollar,
+			    Format = CalcBoxFormat.Currency,
 			    MinValue = min,
 			    NumDecimalPlaces = 2,
 			    NumDigits = 10,
@@ -175,7 +175,7 @@ namespace Ixrerio.UI.PaymentTracker
 		    return new CalcBoxPresenter(model)
 		    {
 			    TextAlign = CoreHorizontalAlignment.Right,
-			    Format = CalcBoxFormat.Dollar,
+			    Format = CalcBoxFormat.Currency,
 			    DoubleVal = val,
 			    ReadOnly = false
 		    };
@@ -210,7 +210,7 @@ namespace Ixrerio.UI.PaymentTracker
 				{
 					// The additional amount is clamped at zero when the new amount is below
 					// current. Example: current 5000 and new 4500 gives 0, not -500.
-					myModel.DoubleVal = (otherModel.DoubleVal - Current).AtLeastZero();
+					myModel.DoubleVal = SysMath.AtLeastZero(otherModel.DoubleVal - Current);
 				}
 
 				_calcBoxModelValueChanging = false;

@@ -2,10 +2,10 @@ using System;
 using System.Globalization;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Core.Data.CoreEnums;
 using Core.Sys;
 using Core.UI;
 using Telerik.Windows.Controls;
+using Telerik.Windows.Controls.MaskedInput;
 using Ixrerio.MP.Proj.Model.PaymentTracker;
 using Ixrerio.MP.Proj.Presenter.PaymentTracker;
 
@@ -21,7 +21,7 @@ namespace Ixrerio.UI.PaymentTracker
             InitializeComponent();
             // The width is fixed here so the six grid columns fit without horizontal scrolling.
             base.Width = 700;
-            _date.Culture = CultureInfo.CurrentCulture;
+            _date.Language = System.Windows.Markup.XmlLanguage.GetLanguage(CultureInfo.CurrentCulture.IetfLanguageTag);
         }
 
         /// <summary>

@@ -123,7 +123,7 @@ namespace Ixrerio.UI.PaymentTracker
             List<ALERow> rows = new List<ALERow>();
 		    // Fair coverage gets a single row for the Other expense type. Every other coverage
 		    // type gets one row per expense type, in enum order.
-		    if (covType == LossOfUseCoverageType.Fair)
+		    if (covType == LossOfUseCoverageType.FairRental)
 		    {
 				rows.Add(new ALERow(luInfo, covType, LossOfUseExpenseType.Other));
 		    }

@@ -5,11 +5,8 @@ using Core.Sys;
 using Core.UI.WPF;
 using Core.Rpt.Print;
 using Core.MP.Model;
-using Core.MP.Model.Action;
 using Core.UI.Reporting;
-using Core.UI.Reporting.MP.Model;
 using Core.Data.Res;
-using Core.Util;
 using Ixrerio.UI.PrintLib;
 using Ixrerio.Data.ProjDoc;
 
@@ -50,7 +47,7 @@ namespace Ixrerio.UI.PaymentTracker
                 : RS.ARE_YOU_SURE_YOU_WANT_TO_DELETE_THE_SELECTED_ITEM;
             MessageBoxNew.YesNoQuestion(this, msg, delegate(Result result, MessageBoxModel model)
             {
-                if (result == Result.YES)
+                if (result == Result.Yes)
                 {
                     SysAction.RunAction(callback);
                 }

@@ -27,9 +27,8 @@ namespace Ixrerio.UI.PaymentTracker
 
             if (count > 0)
             {
-                // Each group row is read as a PTRowUI to reach its Deleted flag. Example: rows 5
-                // (deleted) and 3 give 3.
-                IEnumerable<PTGroupRow> sourcesWithoutDeleted = source.Where(i => !((PTRowUI)i).PaymentTrackerRowData.Deleted);
+                // Rows flagged Deleted are left out. Example: rows 5 (deleted) and 3 give 3.
+                IEnumerable<PTGroupRow> sourcesWithoutDeleted = source.Where(i => !i.Deleted);
                 double total = Total(sourcesWithoutDeleted);
                 return total;
             }

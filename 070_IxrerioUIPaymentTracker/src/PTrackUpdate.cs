@@ -277,10 +277,10 @@ namespace Ixrerio.UI.PaymentTracker
             ptInfo.EstData.CurrentPaymentTrackerPayment = i;
 
             // An empty report name means this payment type has no report and it is skipped.
-            var rptName = PTReport.GetPaymentRpt(payment, ptInfo, ref paperOrientation);
+            var rptName = PTReport.GetPaymentRpt(payment, ptInfo, out paperOrientation);
             if (rptName.Length > 0)
             {
-              var ok = Ixrerio.Rpt.DataParse.PrintLib.RunDataEngine(ptInfo.EstData, null, null, null, true, false, rptName, paperOrientation, false, ref pt, null, null);
+              var ok = Ixrerio.Rpt.DataParse.PrintLib.RunDataEngine(ptInfo.EstData, null, null, null, true, false, rptName, paperOrientation, false, out pt, null, null);
               if (ok)
               {
                 var rptResult = PrintLibUI.GetMainResultDoc(pt, ptInfo.EstData.Xm8State.CultureCode);
@@ -295,7 +295,7 @@ namespace Ixrerio.UI.PaymentTracker
 
       if (reports.Count > 0)
       {
-        var status = Print.RenderReports(ptInfo.EstData.Xm8State, reports, PrintFormat.Pdf, ptInfo.EstData.Translator.Culture, false, false, null, null, null, null, null, null, null, null, ref retValue);
+        var status = Print.RenderReports(ptInfo.EstData.Xm8State, reports, PrintFormat.PDF, ptInfo.EstData.Translator.Culture, false, false, null, null, null, null, null, null, null, null, out retValue);
         if (status != PrintStatus.Ok)
           return false;
       }

@@ -833,10 +833,12 @@ namespace Ixrerio.UI.PaymentTracker
 
         void _presenter_ShowGroupingTool(GroupingToolViewModel viewModel)
         {
+#if false // GroupingToolDialog stays out: its XAML is not in the tree.
             if (viewModel != null)
             {
                 GroupingToolDialog.ShowDialog(viewModel, this);
             }
+#endif
         }
 
         /// <summary>
@@ -984,9 +986,9 @@ namespace Ixrerio.UI.PaymentTracker
             _presenter.RcbEstimatedRemainingColumnIsVisible = gvc["EstRem"].IsVisible;
             _presenter.RcbPendingColumnIsVisible = gvc["PendPay"].IsVisible;
 
-            // Only All or Pending is saved. When the Remaining RC Benefits filter is active, it is
-            // saved as Pending.
-            _presenter.FilterType = (_presenter.ButtonFilterAllIsChecked) ? FilterTypeEnum.All : FilterTypeEnum.Pending;
+            // Only All or RCBenefitsRemaining is saved. When the Remaining RC Benefits filter is
+            // active, it is saved as RCBenefitsRemaining.
+            _presenter.FilterType = (_presenter.ButtonFilterAllIsChecked) ? FilterTypeEnum.All : FilterTypeEnum.RCBenefitsRemaining;
 
             _presenter.WindowInfoLeft = Left;
             _presenter.WindowInfoTop = Top;
@@ -1331,7 +1333,7 @@ namespace Ixrerio.UI.PaymentTracker
         {
             try
             {
-                PrintLibUI.GenerateReport(_presenter.PTInfo.EstData, "PMT_TRACKER_PMT_SUMMARY", PaperOrientation.Portrait, false, false, PrintFormat.BOTH, this, null, true);
+                PrintLibUI.GenerateReport(_presenter.PTInfo.EstData, "PMT_TRACKER_PMT_SUMMARY", PaperOrientation.Portrait, false, false, PrintFormat.BOTH, this, null, true, System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(), null);
             }
             catch
             { }
@@ -1341,7 +1343,7 @@ namespace Ixrerio.UI.PaymentTracker
         {
             try
             {
-                PrintLibUI.GenerateReport(_presenter.PTInfo.EstData, "PT_SUPP_PAYMENT_DETAILS", PaperOrientation.Portrait, false, false, PrintFormat.BOTH, this, null, true);
+                PrintLibUI.GenerateReport(_presenter.PTInfo.EstData, "PT_SUPP_PAYMENT_DETAILS", PaperOrientation.Portrait, false, false, PrintFormat.BOTH, this, null, true, System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(), null);
             }
             catch
             { }
@@ -1352,7 +1354,7 @@ namespace Ixrerio.UI.PaymentTracker
             try
             {
                 _presenter.PTInfo.EstData.CurrentPaymentTrackerCov = _presenter.PaymentTrackerModel.CurrentCoverageID;
-                PrintLibUI.GenerateReport(_presenter.PTInfo.EstData, "PMT_TRACKER_WORKSHEET_CUR_COV", PaperOrientation.Portrait, false, false, PrintFormat.BOTH, this, null, true);
+                PrintLibUI.GenerateReport(_presenter.PTInfo.EstData, "PMT_TRACKER_WORKSHEET_CUR_COV", PaperOrientation.Portrait, false, false, PrintFormat.BOTH, this, null, true, System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(), null);
             }
             catch
             { }

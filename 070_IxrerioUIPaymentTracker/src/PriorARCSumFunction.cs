@@ -8,9 +8,9 @@ namespace Ixrerio.UI.PaymentTracker
         /// <summary>
         /// Adds up PriorARC over the rows the base function passes in.
         /// </summary>
-        public override double Total(System.Collections.Generic.IEnumerable<PTRowUI> values)
+        public override double Total(System.Collections.Generic.IEnumerable<Ixrerio.Busi.PaymentTracker.PTRow> values)
         {
-            return values.Sum(v => v.PaymentTrackerRowData.PriorARC);
+            return values.Sum(v => v.PriorARC);
         }
     }
 }

@@ -1,5 +1,4 @@
 using System.Windows;
-using Core.MP.Model.MessageBoxModel;
 using Core.Sys;
 using Core.UI;
 using Telerik.Windows.Controls;

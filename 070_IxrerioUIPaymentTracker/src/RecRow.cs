@@ -8,7 +8,7 @@ namespace Ixrerio.UI.PaymentTracker
   /// </summary>
   public class RecRow
   {
-    [ExcelField(ExcelFormatType.Integer)]
+    [ExcelField(ExcelFormatType.Number)]
     public int Num
     {
       get
@@ -35,9 +35,9 @@ namespace Ixrerio.UI.PaymentTracker
     }
 
     /// <summary>
-    /// Quantity is a double with three decimal places even though the format type says Integer.
+    /// Quantity is a double shown as a number with three decimal places.
     /// </summary>
-    [ExcelField(ExcelFormatType.Integer, DecimalPlaces = 3)]
+    [ExcelField(ExcelFormatType.Number, DecimalPlaces = 3)]
     public double Quantity
     {
       get
@@ -115,7 +115,7 @@ namespace Ixrerio.UI.PaymentTracker
       }
       set
       {
-        _date = new XWDateTime(value, SaveFormat.Display);
+        _date = new XWDateTime(value, SaveFormat.Date);
       }
     }
 

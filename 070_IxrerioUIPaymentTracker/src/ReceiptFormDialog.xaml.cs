@@ -1,25 +1,13 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Core.MP.Model.PaymentTracker;
-using Core.MP.Model.ReceiptForm;
 using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
-using Core.UI.PT;
-using Ixrerio.MP.Data.Model.DataJoins.PaymentTracker;
 using Ixrerio.MP.Proj.ViewModel.PaymentTracker;
 using Core.UI.Converters;
-using Core.UI.Events;
-using Core.UI.Paging;
-using Core.UI.FormCrossRef;
-using Core.UI.Res;
-using Core.UI.UC;
 using Core.UI.WPF;
 using System.Windows;
-using Ixrerio.MP.Data.Model.DataJoins.PaymentTracker;
 using Core.UI.Extended;
-using Core.UI.Extended.PT;
-using Core.UI.Controls;
 using Core.Data.Res;
 using Telerik.Windows.Controls.GridView;
 

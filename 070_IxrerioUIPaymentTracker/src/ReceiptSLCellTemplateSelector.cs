@@ -1,13 +1,7 @@
 using System.Windows.Controls;
-using Core.Enums;
-using Core.MP.Data;
-using Core.MP.Proj.Commands.COAndPayTrax;
 using Core.Sys;
 using Core.UI;
-using Core.UI.Events;
 using System.Windows;
-using Ixrerio.MP.Data.Model.DataJoins.PaymentTracker;
-using Core.UI.Res;
 using Ixrerio.MP.Proj.ViewModel.PaymentTracker;
 
 namespace Ixrerio.UI.PaymentTracker
@@ -32,9 +26,9 @@ namespace Ixrerio.UI.PaymentTracker
 
             // Items that are not RecRow, including null, fall through to the normal template, so
             // the selector never returns null.
-            if (item is RecRow)
+            if (item is Ixrerio.MP.Proj.ViewModel.PaymentTracker.RecRow)
             {
-                var w = item as RecRow;
+                var w = item as Ixrerio.MP.Proj.ViewModel.PaymentTracker.RecRow;
 
                 if (w.ExcessPayment)
                 {

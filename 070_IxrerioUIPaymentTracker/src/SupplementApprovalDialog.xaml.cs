@@ -52,7 +52,7 @@ namespace Ixrerio.UI.PaymentTracker
 
       parameters.Header = _viewModel == null
         ? "ERROR"
-        : _viewModel.Type == EstChangeType.Corrected
+        : _viewModel.Type == EstChangeType.Correction
           ? RS.PMT_TRACKER_CORRECTED_EST
           : RS.PMT_TRACKER_SUPP_EST;
 
@@ -60,7 +60,7 @@ namespace Ixrerio.UI.PaymentTracker
       {
         Text = _viewModel == null
           ? "ERROR"
-          : _viewModel.Type == EstChangeType.Corrected
+          : _viewModel.Type == EstChangeType.Correction
             ? RS.PMT_TRACKER_CORRECTED_EST_WARN
             : RS.PMT_TRACKER_SUPP_EST_WARN,
         TextWrapping = TextWrapping.Wrap

@@ -39,5 +39,10 @@ namespace Core.Rpt.Data {
       XPS,
       // Named by 041, which no version of the enum held; added at the end, no number moved.
       Mail,
+      // Named by 100 (Ixrerio.UI.Proj: no format chosen; also 149's Undefined, 227's None) and its Letter, which no version of the enum held; added at the end, no number moved.
+      None,
+      Letter,
+      // Named by 070 (Ixrerio.UI.PaymentTracker: the payment summary's print), which no version of the enum held; added at the end, no number moved.
+      BOTH,
    }
 }

@@ -6,7 +6,6 @@ using Core.UI;
 using Core.UI.Extended;
 using Telerik.Windows.Controls;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Data.Common.CommonEnums;
 using Ixrerio.MP.Proj.Model.UI;
 using Ixrerio.MP.Proj.Presenter.UI;
 using Ixrerio.UI.PrintLib;

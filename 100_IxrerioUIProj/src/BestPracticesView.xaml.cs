@@ -5,7 +5,6 @@ using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.Proj.Model.BestPractices;
 using Ixrerio.MP.Proj.Presenter.BestPractices;
-using Ixrerio.MP.Proj.Presenter.Common;
 
 namespace Ixrerio.UI.Proj
 {

@@ -5,10 +5,8 @@ using System.Windows;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 
-using Core.MP.Message;
 using Core.MP.Model;
 using Core.UI;
-using Ixrerio.MP.Proj.Message;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
 

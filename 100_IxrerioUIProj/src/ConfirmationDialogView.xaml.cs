@@ -31,13 +31,13 @@ namespace Ixrerio.UI.Proj
         {
             // Response is set before Close so a caller reading it after the dialog closes sees the
             // choice; closing any other way leaves it unchanged.
-            _presenter.Response = Response.Yes;
+            _presenter.Response = Response.YES;
             Close();
         }
 
         private void NoClicked(object sender, RoutedEventArgs e)
         {
-            _presenter.Response = Response.No;
+            _presenter.Response = Response.NO;
             Close();
         } 
         #endregion

@@ -6,7 +6,6 @@ using Core.MP.Presenter.UI.Extended;
 using Core.UI;
 using Core.Sys;
 using Core.UI.Extended;
-using Core.UI.Printing;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Proj.Model.Dim;

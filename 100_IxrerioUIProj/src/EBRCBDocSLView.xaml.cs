@@ -6,8 +6,6 @@ using Core.MP.Presenter.UI.Extended;
 using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
-using Ixrerio.MP.System.Presenter;
-using Core.UI.Credit;
 
 namespace Ixrerio.UI.Proj
 {

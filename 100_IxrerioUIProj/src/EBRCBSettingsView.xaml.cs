@@ -6,13 +6,9 @@ using Core.MP.Presenter;
 using Core.MP.Presenter.UI.Extended;
 using Core.Sys;
 using Core.UI;
-using Core.UI.Time;
 using Ixrerio.Data.SystemDoc;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Presenter.Project;
-using Ixrerio.UI.Proj.Report;
-using Ixrerio.UI.ContactInformation;
-using Ixrerio.MP.Contact.Model.ContactInfo;
 using Ixrerio.MP.Contact.Presenter;
 using Core.UI.Extended;
 

@@ -49,7 +49,7 @@ namespace Ixrerio.UI.Proj
 
             // Subscribing before ShowDialog is required because the modal call blocks until the
             // window closes. A later subscription would miss the close notification.
-            pre.WindowClosedEvent += _presenter.ItemTypeViewClosed;
+            pre.WindowClosedEvent += _presenter.AddEditClosed;
 
             view.ShowDialog();
         }

@@ -6,11 +6,9 @@ using Core.MP.Presenter.UI.Extended;
 using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
-using Core.UI.Updater;
 using Telerik.Windows.Controls;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.MP.Proj.Presenter;
-using Ixrerio.UI.Proj.Report;
 
 
 

@@ -177,7 +177,7 @@ namespace Ixrerio.UI.Proj
         {
             // Uses the current thread's UI culture name so the report matches the interface
             // language.
-            PrintLibUI.GenerateReport(estData, reportName, null, true, false, Core.Rpt.Data.PrintFormat.Undefined, this.Win32Window, null, false, System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(), null);
+            PrintLibUI.GenerateReport(estData, reportName, null, true, false, Core.Rpt.Data.PrintFormat.None, this.Win32Window, null, false, System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(), null);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows;
-using DataSets.Global;
 using Ixrerio.MP.Proj.Presenter;
 using Core.UI;
 using Core.MP.Model;

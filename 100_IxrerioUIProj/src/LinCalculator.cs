@@ -3,7 +3,6 @@ using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.UI.Extended;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Data.Common.CommonEnums;
 using Ixrerio.MP.Global;
 using Ixrerio.Data.ProjPLShared;
 

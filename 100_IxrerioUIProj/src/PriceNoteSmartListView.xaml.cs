@@ -78,7 +78,7 @@ namespace Ixrerio.UI.Proj
 			// also hides the selected row at the top.
 			SLFlags flags = 0;
 			if (viewOnly)
-				flags |= SLFlags.NoEdit | SLFlags.NoRemove | SLFlags.HideSelectedTop;
+				flags |= SLFlags.SL_NO_EDIT | SLFlags.SL_NO_DELETE | SLFlags.HideSelectedTop;
 
 			var pres = new PriceNoteListPresenter(new PriceNoteListModel(priceNoteList) { Flags = flags });
 			// closedAction is attached before ShowDialog, so the caller learns of the close while

@@ -4,7 +4,6 @@ using Ixrerio.MP.Low.Presenter;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Model;
 using Ixrerio.UI.Low;
-using Ixrerio.UI.EDSL;
 using Core.Sys;
 using Core.Data;
 using Ixrerio.MP.Global.Presenter;
@@ -13,8 +12,6 @@ using Ixrerio.UI.Contact;
 using Ixrerio.MP.Contact.Presenter;
 using Ixrerio.MP.Contact;
 using Ixrerio.MP.Proj.ViewModel;
-using Ixrerio.UI.Res;
-using RC = Ixrerio.Data.Res.Resource;
 using RS = Ixrerio.Data.Res.RS;
 
 
@@ -25,7 +22,7 @@ namespace Ixrerio.UI.Proj
 	/// <summary>
 	/// Interaction logic for SignatureCaptureView.xaml
 	/// </summary>
-	public partial class SignatureCaptureView : IViewControl<SignatureCapturePresenter, SignatureCaptureModel>, IInspectionView, Core.UI.IRefresh
+	public partial class SignatureCaptureView : IViewControl<SignatureCapturePresenter, SignatureCaptureModel>, IInspectionView, Core.Sys.IRefresh
     {
         private SignatureCapturePresenter _presenter = null;
 		#region Constructor

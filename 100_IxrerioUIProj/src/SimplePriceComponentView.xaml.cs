@@ -7,8 +7,6 @@ using Core.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj.Presenter;
 using Ixrerio.MP.Proj.Model;
-using Ixrerio.UI.Proj.EquipmentStudy;
-using Ixrerio.UI.Res;
 using Ixrerio.UI.Converters;
 
 namespace Ixrerio.UI.Proj

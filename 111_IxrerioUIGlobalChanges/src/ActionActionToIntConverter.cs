@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Data;
-using Core.Data.ActFactoring;
+using static Core.Data.ActFactoring;
 
 namespace Ixrerio.UI.GlobalChanges
 {

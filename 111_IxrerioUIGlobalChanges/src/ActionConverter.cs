@@ -5,7 +5,7 @@ namespace Ixrerio.UI.GlobalChanges
 	using System.Globalization;
 
 	using Ixrerio.MP.GlobalChanges.Model;
-	using Core.Data.ActFactoring;
+	using static Core.Data.ActFactoring;
 
 
 	/// <summary>

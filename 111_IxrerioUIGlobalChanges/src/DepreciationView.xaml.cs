@@ -3,15 +3,13 @@ namespace Ixrerio.UI.GlobalChanges
 	using System.Windows;
 	using System.Windows.Controls;
 
-	using Core.Data.Factor;
 	using Core.UI;
 	using Ixrerio.MP.GlobalChanges.Model;
 	using Ixrerio.MP.GlobalChanges.Presenter;
-	using Ixrerio.MP.Proj.Presenter.Proposal;
 
 	
 
-	public partial class DepreciationView : ControlBase, IViewControl<DepreciationPresenter, DepreciationModel>
+	public partial class DepreciationView : ControlBase, Core.Sys.IViewControl<DepreciationPresenter, DepreciationModel>
 	{
 		public DepreciationView()
 			: base() {

@@ -8,7 +8,7 @@ namespace Ixrerio.UI.GlobalChanges
 	using Ixrerio.MP.GlobalChanges.Presenter;
 	
 
-	public partial class FactoringView : ControlBase, IViewControl<FactoringPresenter, FactoringModel>
+	public partial class FactoringView : ControlBase, Core.Sys.IViewControl<FactoringPresenter, FactoringModel>
 	{
 
 		public FactoringView()

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using Core.Sys;
 using Ixrerio.MP.GlobalChanges.Presenter;
 using Ixrerio.MP.GlobalChanges.Model;
-using Core.Data.ActFactoring;
+using static Core.Data.ActFactoring;
 using Core.UI;
 
 

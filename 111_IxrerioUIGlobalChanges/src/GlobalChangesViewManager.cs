@@ -9,8 +9,6 @@ namespace Ixrerio.UI.GlobalChanges
 	using Ixrerio.Data.Res;
 	using Ixrerio.MP.GlobalChanges.Model;
 	using Ixrerio.MP.GlobalChanges.Presenter;
-	using Ixrerio.MP.Proj.Presenter.Proposal;
-	using Ixrerio.MP.GlobalChanges.Presenter.Proposal;
 
 
 

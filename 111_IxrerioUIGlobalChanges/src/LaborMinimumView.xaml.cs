@@ -8,7 +8,6 @@ namespace Ixrerio.UI.GlobalChanges
 	
 	using Ixrerio.MP.GlobalChanges.Model;
 	using Ixrerio.MP.GlobalChanges.Presenter;
-	using Ixrerio.MP.Proj.Presenter.Proposal;
 	using Ixrerio.Data.Res;
 	using Ixrerio.UI.Proj;
 

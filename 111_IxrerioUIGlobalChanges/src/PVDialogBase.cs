@@ -6,7 +6,6 @@ namespace Ixrerio.UI.GlobalChanges
 	using Core.Sys;
 	using Core.UI;
 	using Core.UI.Extended;
-	using Ixrerio.MP.Proj.Presenter.Proposal;
 
 	using Ixrerio.MP.GlobalChanges.Model;
 	using Ixrerio.MP.GlobalChanges.Presenter;

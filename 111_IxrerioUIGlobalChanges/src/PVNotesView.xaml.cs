@@ -10,7 +10,7 @@ namespace Ixrerio.UI.GlobalChanges
 	using Ixrerio.MP.GlobalChanges.Presenter;
 	using Ixrerio.UI.Proj;
 	using Ixrerio.Data.Res;
-	using Ixrerio.MP.GlobalChanges.Presenter.Proposal;
+	using Ixrerio.MP.GlobalChanges.Model;
 
 
 	public partial class PVNotesView : PVDialogBase

@@ -23,5 +23,7 @@ namespace Ixrerio.Data.ProjDoc
 		Estimate = 9,
 		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
 		FIRST_PAYMENT = 10,
+		// Named by 070 (Ixrerio.UI.PaymentTracker: a tracker generated for an advance payment), which no version of the enum held; added at the end, no number moved.
+		AdvancePayment = 11,
     }
 }

@@ -99,8 +99,8 @@ namespace Ixrerio.Data.ProjDoc
 		{
 			string users = string.Empty;
 			// Names are stored as one '|'-joined string, so a name containing '|' comes back split
-			// into parts. A null array throws here, unlike SetProfiles.
-			if ( userSet.Length > 0 )
+			// into parts. A null array stores an empty string, as in SetProfiles.
+			if ( userSet != null && userSet.Length > 0 )
 				users = String.Join("|", userSet);
 			this.Users = users;
 			

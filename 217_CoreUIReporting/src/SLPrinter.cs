@@ -18,7 +18,9 @@ namespace Core.UI.Reporting {
         Display,
         DisplayContractOnly,
         Grid,
-        GridContractOnly
+        GridContractOnly,
+        // Named by 070 (Ixrerio.UI.PaymentTracker: the receipt list's print), which no version of the enum held; added at the end, no number moved.
+        OneFix
     }
 
     public enum GridColScaleTypes {

@@ -1407,5 +1407,7 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		// Named by 143 (Scheduler: the scheduled connection's feedback and collection settings), which no version of the enum held; added at the end, no number moved.
 		PndExz = 1345,
 		Collections = 1346,
+		// Named by 070 (Ixrerio.UI.PaymentTracker: removing an extra payment from the ARC), which no version of the enum held; added at the end, no number moved.
+		ARCRemoveExtraPayment = 1347,
 	}
 }

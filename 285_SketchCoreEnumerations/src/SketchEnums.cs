@@ -78,7 +78,9 @@ namespace Sketch.CoreEnumerations
     // Named by 081, which no version of the enum held; added at the end, no number moved.
     AssemblyDefinition,
     PartDefinition,
-    CatalogItem
+    CatalogItem,
+    // Named by 042 (Sketch.UI), which no version of the enum held; added at the end, no number moved.
+    Elevation
   }
 
   public enum SktBalusterOptions

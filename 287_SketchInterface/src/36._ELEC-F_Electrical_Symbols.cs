@@ -12,5 +12,7 @@ namespace Sketch.Interface
         CWF2SKXML,
         SKETCH_XML,
         XML_PD,
+        // Named by 042 (Sketch.UI), which no version of the enum held; added at the end, no number moved.
+        JPEG,
     }
 }

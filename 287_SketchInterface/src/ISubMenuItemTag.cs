@@ -26,5 +26,7 @@ namespace Sketch.Interface
         /// </summary>
         SubgroupLabel = 5,// Text only, no command associated, and not selectable. Used to form a group and to show user what STM parameters is related to buttons in this subgroup. 
         Seperator = 6,// A vertical line to mark visual seperation of buttons into subgoups.
+        // Named by 042 (Sketch.UI), which no version of the enum held; added at the end, no number moved.
+        Window,
     }
 }

@@ -448,7 +448,10 @@ namespace Sketch.Interface
         [UiNameAttribute("SKT_WT_CASEMENT")]
         SKT_WT_CASEMENT,
         [Browsable(false)]
-        Count
+        Count,
+        // Named by 042 (Sketch.UI), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)]
+        Std_Windows,
     };
 
     /// <summary>

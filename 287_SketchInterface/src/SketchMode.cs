@@ -20,5 +20,11 @@ namespace Sketch.Interface
         // Named by 289 (Sketch.UI.Logic), which no version of the enum held; added at the end, no number moved.
         VIEW_3D,
         SKETCH_MODE_SKYNET,
+        // Named by 042 (Sketch.UI), which no version of the enum held; added at the end, no number moved.
+        AerialSketch,
+        AerialSketchOnly,
+        StripFoamAging,
+        Roof,
+        Locked,
     }
 }

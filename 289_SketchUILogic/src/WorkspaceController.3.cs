@@ -1079,6 +1079,29 @@ namespace Sketch.UI.Logic
 			return bGenerated;
 		}
 
+		/// <summary>
+		/// Written from Sketch.UI's (042) exterior-walls dialog (its "from surfaces" form), beside GenerateExteriorWalls:
+		/// the levels of levelData are generated over the outlines of the selected exterior surfaces
+		/// (GetPolysFromSelection; the names of surfaces without an outline go to badNames). GUESS: the levels are
+		/// stacked upward from the current level's floor, each a ceiling and a joist height above the one before.
+		/// </summary>
+		public bool GenerateRoomFromExSurfs(List<LevelData> levelData, Namespace nsCodes, List<string> badNames)
+		{
+			var polys = GetPolysFromSelection(badNames);
+			if (polys.Count == 0)
+				return false;
+
+			// One undo point for the whole batch, as GenerateExteriorWalls records it.
+			AddUndo();
+			var baseElevation = GetCurrentLevel().FloorElev;
+			foreach (var data in levelData)
+			{
+				GenerateLevelWithRooms(data, polys, baseElevation, nsCodes, out _);
+				baseElevation += data.CeilingHeight + data.JoistHeight;
+			}
+			return true;
+		}
+
 		public bool GenerateLevelWithRooms(LevelData levelData, Polygons unionPolys, double baseElevation, Namespace nsCodes, out Level pNewLevel)
 		{
 			// With no polygons, no level is created and pNewLevel is null.

@@ -867,6 +867,45 @@ namespace Sketch.UI.Logic
 			return result;
 		}
 
+		/// <summary>
+		/// Written from Sketch.UI's (042) dimensioning dialog, beside AutoAddRoomCapture: adds a room of the given shape
+		/// (an AutoAddShape value) and sizes to the current level, placed automatically when positionRoom is set, then
+		/// zooms to the extents as AutoAddRoomCapture does.
+		/// </summary>
+		public Result AutoAddRoom(int shape, double height, double length, double width, double tallWallHeight,
+			double peakHeight, double distanceToPeak, double openingHeight, double distanceToOpening, double distanceToRecess,
+			double lengthA, double lengthB, double lengthC, double lengthD,
+			CeilingTypeID ceilingType, SktGroupingType groupingType, string dispName, bool positionRoom)
+		{
+			var autoAdd = new AutoAddPrimitive(GetDoc(), GetCurrentLevel());
+			autoAdd.Shape = (AutoAddShape)shape;
+			autoAdd.Values[AutoAddValue.Height] = height;
+			autoAdd.Values[AutoAddValue.Length] = length;
+			autoAdd.Values[AutoAddValue.Width] = width;
+			autoAdd.Values[AutoAddValue.TallWallHeight] = tallWallHeight;
+			autoAdd.Values[AutoAddValue.PeakHeight] = peakHeight;
+			autoAdd.Values[AutoAddValue.DistanceToPeak] = distanceToPeak;
+			autoAdd.Values[AutoAddValue.OpeningHeight] = openingHeight;
+			autoAdd.Values[AutoAddValue.DistanceToOpening] = distanceToOpening;
+			autoAdd.Values[AutoAddValue.DistanceToRecess] = distanceToRecess;
+			autoAdd.Values[AutoAddValue.LengthA] = lengthA;
+			autoAdd.Values[AutoAddValue.LengthB] = lengthB;
+			autoAdd.Values[AutoAddValue.LengthC] = lengthC;
+			autoAdd.Values[AutoAddValue.LengthD] = lengthD;
+			autoAdd.CeilingType = ceilingType;
+			autoAdd.GroupingType = groupingType;
+			autoAdd.DispName = dispName;
+			autoAdd.AutoPosition = positionRoom;
+
+			var result = autoAdd.AddPrim();
+			if (result.Code != ResultCodes.RC_OK) { return result; }
+
+			ZoomExtents();
+			RefreshSelectPrim();
+			SendUINotification(UINotification.INVALIDATE);
+			return result;
+		}
+
 		#region TreeView Actions
 
 		/// <summary>

@@ -300,6 +300,100 @@ namespace Sketch.UI.Logic
             return GetCurrentStructure().StructureType == StructureType.Proposed;
         }
 
+        /// <summary>Written from Sketch.UI's (042) sketch pad: the current structure's name, which it prints in the
+        /// existing/proposed watermark beside CurrentStructureIsExisting.</summary>
+        public string CurrentStructureName
+        {
+            get { return GetCurrentStructure().Name; }
+        }
+
+        /// <summary>Written from Sketch.UI's (042) sketch pad: readies an engine it draws the document with, as the
+        /// controller readies its own Engine (the view's render configuration).</summary>
+        public void ConfigureEngine(RenderEngine engine)
+        {
+            GetView().ConfigureRenderEngine(engine);
+        }
+
+        /// <summary>Written from Sketch.UI's (042) sketch pad, which outlines the highlighted object in the plan view:
+        /// the plan (XY) outline of the object's bounding cube; null when the document has no such object or it has
+        /// no extent.</summary>
+        public Polygon GetBoundingPolyForObj(long id, RenderEngine engine)
+        {
+            var obj = SktDoc.GetByID<Base>((SktID)id);
+            if (obj == null)
+                return null;
+            var bc = obj.GetBoundingCube(new DisplayParams(0, GetView(), engine));
+            return bc.IsEmpty() ? null : bc.GetPolygonXY();
+        }
+
+        /// <summary>Written from Sketch.UI's (042) tip box: the current edit op's tips and the index of the one shown.</summary>
+        public List<string> GetTipInfo(out int currentIndex)
+        {
+            return _currEditOp.GetTipInfo(out currentIndex);
+        }
+
+        /// <summary>Written from Sketch.UI's (042) tip box (its next-tip button): moves the current edit op to its next tip.</summary>
+        public void AdvanceCurrentOpToolTipIndex()
+        {
+            _currEditOp.AdvanceToolTipIndex();
+        }
+
+        /// <summary>Total height offset AdjustRoofHeight has applied since the roof-height dialog opened (0 when none).</summary>
+        private double _roofHeightOffset;
+        private bool _roofHeightAdjusting;
+
+        /// <summary>
+        /// Written from Sketch.UI's (042) roof-height dialog (RoofHtDlg), which calls it while its spinners change: raises
+        /// (or lowers) the roof at the end of path by offset (StdRoof2.AdjustHeight: eaves, ridges and hip bases together)
+        /// and hands back its new eave heights (sides A and B), its highest ridge and its lowest point. The first call
+        /// records an undo point; CommitAdjustRoofHeight keeps or reverts the change. False when path names no roof.
+        /// </summary>
+        public bool AdjustRoofHeight(double offset, IDs path, ref double leftHeight, ref double rightHeight, ref double maxRidgeHeight, ref double minHeight)
+        {
+            var roof = path != null && path.Count > 0 ? SktDoc.GetByID<StdRoof2>((SktID)path[path.Count - 1]) : null;
+            if (roof == null)
+                return false;
+            if (!_roofHeightAdjusting)
+            {
+                AddUndo();
+                _roofHeightAdjusting = true;
+                _roofHeightOffset = 0;
+            }
+            if (roof.AdjustHeight(offset).IsError())
+                return false;
+            _roofHeightOffset += offset;
+
+            leftHeight = roof.GetEaveHeight(Roof2.Side.A);
+            rightHeight = roof.GetEaveHeight(Roof2.Side.B);
+            maxRidgeHeight = Math.Max(leftHeight, rightHeight);
+            for (int i = 0; i < roof.RidgeCount; i++)
+                maxRidgeHeight = Math.Max(maxRidgeHeight, roof.GetRidgeHeight(i));
+            minHeight = roof.GetMinHeight();
+            SendUINotification(UINotification.INVALIDATE);
+            return true;
+        }
+
+        /// <summary>
+        /// Written from Sketch.UI's (042) roof-height dialog, called when it closes: with commit the height changes
+        /// AdjustRoofHeight made stay (with the undo point it recorded); without, they are taken back and the undo point
+        /// dropped.
+        /// </summary>
+        public void CommitAdjustRoofHeight(bool commit, IDs path)
+        {
+            if (!_roofHeightAdjusting)
+                return;
+            _roofHeightAdjusting = false;
+            if (!commit)
+            {
+                var roof = path != null && path.Count > 0 ? SktDoc.GetByID<StdRoof2>((SktID)path[path.Count - 1]) : null;
+                if (roof != null && _roofHeightOffset != 0)
+                    roof.AdjustHeight(-_roofHeightOffset);
+                PopUndo();
+            }
+            _roofHeightOffset = 0;
+            SendUINotification(UINotification.INVALIDATE);
+        }
+
         public bool CurrentStructureIsExisting
         {
             get {

@@ -96,6 +96,13 @@ namespace Microsoft.Office.Interop.Excel
         Range Cells { get; }
 
         WorksheetRange Range { get; }
+
+        // On _Worksheet, as in Office's interop (070's export protects sheets held as _Worksheet).
+        void Protect(object Password, object DrawingObjects, object Contents, object Scenarios,
+            object UserInterfaceOnly, object AllowFormattingCells, object AllowFormattingColumns,
+            object AllowFormattingRows, object AllowInsertingColumns, object AllowInsertingRows,
+            object AllowInsertingHyperlinks, object AllowDeletingColumns, object AllowDeletingRows,
+            object AllowSorting, object AllowFiltering, object AllowUsingPivotTables);
     }
 
     public interface Validation
@@ -112,12 +119,6 @@ namespace Microsoft.Office.Interop.Excel
         /// The range from one cell to another, as "A1", "C2".
         /// </summary>
         Range this[object Cell1, object Cell2] { get; }
-
-        void Protect(object Password, object DrawingObjects, object Contents, object Scenarios,
-            object UserInterfaceOnly, object AllowFormattingCells, object AllowFormattingColumns,
-            object AllowFormattingRows, object AllowInsertingColumns, object AllowInsertingRows,
-            object AllowInsertingHyperlinks, object AllowDeletingColumns, object AllowDeletingRows,
-            object AllowSorting, object AllowFiltering, object AllowUsingPivotTables);
     }
 
     /// <summary>
@@ -135,10 +136,8 @@ namespace Microsoft.Office.Interop.Excel
         /// The active sheet, a Worksheet or a chart sheet.
         /// </summary>
         object ActiveSheet { get; }
-    }
 
-    public interface Workbook : _Workbook
-    {
+        // On _Workbook, as in Office's interop (070's export holds its book as _Workbook).
         Sheets Worksheets { get; }
         bool CheckCompatibility { get; set; }
         string Title { get; set; }
@@ -150,6 +149,10 @@ namespace Microsoft.Office.Interop.Excel
         /// The arguments are optional, as in Office's interop (Core.Rpt.Print passes only SaveChanges).
         /// </summary>
         void Close(object SaveChanges, object Filename = null, object RouteWorkbook = null);
+    }
+
+    public interface Workbook : _Workbook
+    {
         void Activate();
         void ExportAsFixedFormat(XlFixedFormatType Type, object Filename, object Quality, object IncludeDocProperties,
             object IgnorePrintAreas, object From, object To, object OpenAfterPublish, object FixedFormatExtClassPtr);

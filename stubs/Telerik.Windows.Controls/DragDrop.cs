@@ -87,6 +87,12 @@ namespace Telerik.Windows.DragDrop
         public static void SetAllowDrag(DependencyObject element, bool value) { element.SetValue(AllowDragProperty, value); }
         public static bool GetAllowDrag(DependencyObject element) { return (bool)element.GetValue(AllowDragProperty); }
 
+        // Whether a drag may start while the mouse is captured (100's folder tree): WPF's DragDrop starts either way, so the value is only kept.
+        public static readonly DependencyProperty AllowCapturedDragProperty = DependencyProperty.RegisterAttached(
+            "AllowCapturedDrag", typeof(bool), typeof(DragDropManager), new PropertyMetadata(false));
+        public static void SetAllowCapturedDrag(DependencyObject element, bool value) { element.SetValue(AllowCapturedDragProperty, value); }
+        public static bool GetAllowCapturedDrag(DependencyObject element) { return (bool)element.GetValue(AllowCapturedDragProperty); }
+
         public static void AddDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler) { ((UIElement)element).AddHandler(DragInitializeEvent, handler); }
         public static void RemoveDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler) { ((UIElement)element).RemoveHandler(DragInitializeEvent, handler); }
         public static void AddDragDropCompletedHandler(DependencyObject element, EventHandler<DragDropCompletedEventArgs> handler) { ((UIElement)element).AddHandler(DragDropCompletedEvent, handler); }

@@ -251,6 +251,9 @@ namespace Telerik.Windows.Controls
 
         public string PathSeparator { get; set; } = "\\";
 
+        /// <summary>Whether items drag within the tree (100's folder tree turns it off and drags through DragDropManager).</summary>
+        public bool IsDragDropEnabled { get; set; }
+
         // For Ixrerio.UI.Global's (002) grouping tree and check-box trees: the option elements (check boxes) setting, the
         // selected items, PreviewSelectionChanged (handled cancels the selection), Selected/Unselected and ExpandAll.
         public bool IsOptionElementsEnabled { get; set; }

@@ -22,6 +22,11 @@ namespace Telerik.Windows.Data
     {
         /// <summary>The groups of the items: null, as for an ungrouped view (the stand-in does not group).</summary>
         public ReadOnlyObservableCollection<object> Groups { get { return null; } }
+
+        /// <summary>Begins and commits an edit of an item (070's worksheet marks a row changed): the items are plain objects,
+        /// which hold their values themselves, so both do nothing more.</summary>
+        public void EditItem(object item) { }
+        public void CommitEdit() { }
     }
 
     /// <summary>A sort descriptor.</summary>
@@ -52,10 +57,70 @@ namespace Telerik.Windows.Data
 
     /// <summary>The grid's group descriptors.</summary>
     public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor> { }
+
+    /// <summary>An aggregate of a column's rows shown in its footer or group header (070's worksheet totals); the grid
+    /// stand-in draws no footers, so nothing evaluates it.</summary>
+    public abstract class AggregateFunction
+    {
+        public string Caption { get; set; }
+        public string ResultFormatString { get; set; }
+        public string SourceField { get; set; }
+    }
+
+    /// <summary>An aggregate computed by a function of the rows.</summary>
+    public class AggregateFunction<TElement, TResult> : AggregateFunction
+    {
+        public Func<IEnumerable<TElement>, TResult> AggregationExpression { get; set; }
+    }
+
+    /// <summary>An aggregate that calls an extension method (named by AggregateMethodName on ExtensionMethodsType) with a
+    /// selector of SourceField.</summary>
+    public abstract class EnumerableSelectorAggregateFunction : AggregateFunction
+    {
+        protected abstract string AggregateMethodName { get; }
+        protected virtual Type ExtensionMethodsType { get { return typeof(System.Linq.Enumerable); } }
+    }
+
+    /// <summary>A column's aggregate functions.</summary>
+    public class AggregateFunctionCollection : ObservableCollection<AggregateFunction> { }
+
+    /// <summary>Groups by a member of the row item, showing DisplayContent as the group's title (070's payment worksheet).</summary>
+    public class GroupDescriptor : IGroupDescriptor
+    {
+        public string Member { get; set; }
+        public object DisplayContent { get; set; }
+    }
 }
 
 namespace Telerik.Windows.Controls
 {
+    /// <summary>What a grouping change does.</summary>
+    public enum GroupingEventAction { Place, Move, Remove, Sort }
+
+    /// <summary>Args of the grid's Grouping: the change and its descriptor; Cancel keeps the grouping.</summary>
+    public class GridViewGroupingEventArgs : CancelEventArgs
+    {
+        public GroupingEventAction Action { get; set; }
+        public IGroupDescriptor GroupDescriptor { get; set; }
+    }
+
+    /// <summary>Args of the grid's CellValidating: the cell, its editor and the new value; IsValid says whether it stands.</summary>
+    public class GridViewCellValidatingEventArgs : EventArgs
+    {
+        public Telerik.Windows.Controls.GridView.GridViewCell Cell { get; set; }
+        public FrameworkElement EditingElement { get; set; }
+        public object NewValue { get; set; }
+        public object OldValue { get; set; }
+        public bool IsValid { get; set; } = true;
+        public string ErrorMessage { get; set; }
+    }
+
+    /// <summary>Args of the grid's ColumnWidthChanging.</summary>
+    public class ColumnWidthChangingEventArgs : CancelEventArgs
+    {
+        public GridViewColumn Column { get; set; }
+    }
+
     /// <summary>The sort state of a column.</summary>
     public enum SortingState { None = 0, Ascending = 1, Descending = 2 }
 
@@ -134,6 +199,8 @@ namespace Telerik.Windows.Controls
         public int DisplayIndex { get { return (int)GetValue(DisplayIndexProperty); } set { SetValue(DisplayIndexProperty, value); } }
         public DataTemplate CellTemplate { get { return (DataTemplate)GetValue(CellTemplateProperty); } set { SetValue(CellTemplateProperty, value); } }
         public DataTemplateSelector CellTemplateSelector { get; set; }
+        /// <summary>The column's footer and group-header aggregates (070's worksheet totals).</summary>
+        public Telerik.Windows.Data.AggregateFunctionCollection AggregateFunctions { get; } = new Telerik.Windows.Data.AggregateFunctionCollection();
         /// <summary>The template of the cell while it is edited (224's item list names it in XAML; the stand-in grid does not edit in place).</summary>
         public DataTemplate CellEditTemplate { get { return (DataTemplate)GetValue(CellEditTemplateProperty); } set { SetValue(CellEditTemplateProperty, value); } }
         /// <summary>The template of the header of a group by this column (224's item list names it in XAML; the stand-in grid does not group).</summary>
@@ -382,6 +449,16 @@ namespace Telerik.Windows.Controls
         public GridViewColumn Column { get; set; }
         public GridViewRowItem Row { get; set; }
         public FrameworkElement EditingElement { get; set; }
+        /// <summary>The input that began the edit (typed text, a click or F2).</summary>
+        public RoutedEventArgs EditingEventArgs { get; set; }
+    }
+
+    /// <summary>The grid's commands that a keyboard command provider hands back (070's worksheet puts a commit before
+    /// Tab's begin-edit).</summary>
+    public static class RadGridViewCommands
+    {
+        public static readonly RoutedUICommand BeginEdit = new RoutedUICommand("BeginEdit", "BeginEdit", typeof(RadGridViewCommands));
+        public static readonly RoutedUICommand CommitEdit = new RoutedUICommand("CommitEdit", "CommitEdit", typeof(RadGridViewCommands));
     }
 
     /// <summary>Args of CellEditEnded.</summary>
@@ -448,6 +525,13 @@ namespace Telerik.Windows.Controls.GridView
         public event EventHandler<CellEventArgs> CellLoaded;
         /// <summary>Raised when the rows have been taken from a new ItemsSource.</summary>
         public event EventHandler DataLoaded;
+        // For 070's payment worksheet; the stand-in does not group, validate cells or resize columns by drag, so they are
+        // not raised.
+        public event EventHandler<GridViewGroupingEventArgs> Grouping;
+        public event EventHandler<GroupRowEventArgs> GroupRowIsExpandedChanged;
+        public event EventHandler<GridViewCellValidatingEventArgs> CellValidating;
+        public event EventHandler<ColumnWidthChangingEventArgs> ColumnWidthChanging;
+        public GroupRenderMode GroupRenderMode { get; set; }
 
         public static readonly DependencyProperty SelectionModeProperty =
             DependencyProperty.Register("SelectionMode", typeof(SelectionMode), typeof(GridViewDataControl), new PropertyMetadata(SelectionMode.Single,
@@ -476,6 +560,48 @@ namespace Telerik.Windows.Controls.GridView
         public object SelectionAnchor { get; private set; }
 
         /// <summary>Scrolls the item at the index into view.</summary>
+        /// <summary>Brings the row into view (the stand-in scrolls by rows only, so the column is not used).</summary>
+        public void ScrollIndexIntoView(int index, GridViewColumn column) { ScrollIndexIntoView(index); }
+
+        /// <summary>Telerik's selected items: kept in step with the selector's own SelectedItems.</summary>
+        public new ObservableCollection<object> SelectedItems
+        {
+            get
+            {
+                if (_selectedItems == null)
+                {
+                    _selectedItems = new ObservableCollection<object>(base.SelectedItems.Cast<object>());
+                    base.SelectionChanged += (s, e) =>
+                    {
+                        if (_syncingSelection) return;
+                        _syncingSelection = true;
+                        foreach (var item in e.RemovedItems) _selectedItems.Remove(item);
+                        foreach (var item in e.AddedItems) if (!_selectedItems.Contains(item)) _selectedItems.Add(item);
+                        _syncingSelection = false;
+                    };
+                    _selectedItems.CollectionChanged += (s, e) =>
+                    {
+                        if (_syncingSelection) return;
+                        _syncingSelection = true;
+                        if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Reset) base.SelectedItems.Clear();
+                        if (e.OldItems != null) foreach (var item in e.OldItems) base.SelectedItems.Remove(item);
+                        if (e.NewItems != null) foreach (var item in e.NewItems) base.SelectedItems.Add(item);
+                        _syncingSelection = false;
+                    };
+                }
+                return _selectedItems;
+            }
+        }
+        private ObservableCollection<object> _selectedItems;
+        private bool _syncingSelection;
+
+        /// <summary>Footer totals and group states (070's worksheet): the stand-in draws no footers and does not group, so
+        /// these only keep the setting.</summary>
+        public bool ShowGroupFooters { get; set; }
+        public void CalculateAggregates() { }
+        public void ExpandAllGroups() { }
+        public void CollapseAllGroups() { }
+
         public void ScrollIndexIntoView(int index)
         {
             if (index < 0 || index >= base.Items.Count) return;
@@ -559,6 +685,8 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewRowItem : RadRowItem
     {
         public object Item { get { return DataContext; } }
+        /// <summary>The row's cells (those in its visual tree).</summary>
+        public IList<GridViewCellBase> Cells { get { return this.ChildrenOfType<GridViewCellBase>().ToList(); } }
     }
 
     /// <summary>A data row of the grid.</summary>
@@ -574,12 +702,12 @@ namespace Telerik.Windows.Controls.GridView
             EventManager.RegisterRoutedEvent("CellDoubleClick", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(GridViewCellBase));
 
         public GridViewColumn Column { get; set; }
+        public GridViewRowItem ParentRow { get; set; }
     }
 
     /// <summary>A data cell of the grid.</summary>
     public class GridViewCell : GridViewCellBase
     {
-        public GridViewRowItem ParentRow { get; set; }
         public bool IsCurrent { get; set; }
         public bool IsInEditMode { get; set; }
         /// <summary>The value the cell shows.</summary>
@@ -590,6 +718,27 @@ namespace Telerik.Windows.Controls.GridView
 
     /// <summary>The header row of the grid.</summary>
     public class GridViewHeaderRow : GridViewRowItem { }
+
+    /// <summary>A cell of a group's footer (070's worksheet menu looks for one under the click).</summary>
+    public class GridViewGroupFooterCell : GridViewCellBase { }
+
+    /// <summary>The header row of a group (070's payment worksheet styles it and looks its parts up by Tag): its group,
+    /// whether it is expanded and whether it shows the column aggregates.</summary>
+    public class GroupHeaderRow : GridViewRowItem
+    {
+        public IGroup Group { get; set; }
+        public bool IsExpanded { get; set; }
+        public bool ShowGroupHeaderColumnAggregates { get; set; }
+    }
+
+    /// <summary>How the grid lays out its groups.</summary>
+    public enum GroupRenderMode { Nested, Flat }
+
+    /// <summary>Args of the grid's GroupRowIsExpandedChanged: the group row.</summary>
+    public class GroupRowEventArgs : EventArgs
+    {
+        public Control Row { get; set; }
+    }
 
     /// <summary>A header cell of the grid.</summary>
     public class GridViewHeaderCell : GridViewCellBase

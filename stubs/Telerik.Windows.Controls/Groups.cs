@@ -39,7 +39,9 @@ namespace Telerik.Windows.Data
         public IGroup ParentGroup { get; private set; }
         public bool HasSubgroups { get { return _subgroups.Count > 0; } }
         public ReadOnlyCollection<IGroup> Subgroups { get { return _subgroups.AsReadOnly(); } }
-        public IList Items { get; } = new List<object>();
+        /// <summary>The group's items, read-only as Telerik's (070's worksheet hands them to its presenter).</summary>
+        public ReadOnlyObservableCollection<object> Items { get; } = new ReadOnlyObservableCollection<object>(new ObservableCollection<object>());
+        IList IGroup.Items { get { return Items; } }
         public List<AggregateResult> AggregateResults { get; } = new List<AggregateResult>();
     }
 }

@@ -35,6 +35,13 @@ namespace Telerik.Windows.Controls
         /// <summary>When Telerik's drop-down list of the tabs shows (081's level tabs set it); a plain TabControl has
         /// no such list, so the setting is only kept.</summary>
         public TabControlDropDownDisplayMode DropDownDisplayMode { get; set; }
+
+        /// <summary>Content shown beside the tabs (070's payment tracker puts its toolbar there); the plain TabControl
+        /// keeps it without showing it.</summary>
+        public static readonly DependencyProperty AdditionalContentProperty =
+            DependencyProperty.Register("AdditionalContent", typeof(object), typeof(RadTabControl));
+        public object AdditionalContent { get { return GetValue(AdditionalContentProperty); } set { SetValue(AdditionalContentProperty, value); } }
+        public DataTemplate AdditionalContentTemplate { get; set; }
     }
 
     /// <summary>When a RadTabControl shows its drop-down list of tabs.</summary>

@@ -60,10 +60,28 @@ namespace TinyMessenger
         }
     }
 
+    /// <summary>One subscriber's delivery of messages (handed to a proxy).</summary>
+    public interface ITinyMessageSubscription
+    {
+        TinyMessageSubscriptionToken SubscriptionToken { get; }
+
+        /// <summary>Calls the subscriber's action with the message.</summary>
+        void Deliver(ITinyMessage message);
+    }
+
+    /// <summary>Decides how a delivery is made (for example on a UI thread): it calls subscription.Deliver(message).</summary>
+    public interface ITinyMessageProxy
+    {
+        void Deliver(ITinyMessage message, ITinyMessageSubscription subscription);
+    }
+
     /// <summary>Delivers messages to the subscribers of their type.</summary>
     public interface ITinyMessengerHub
     {
         TinyMessageSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction) where TMessage : class, ITinyMessage;
+
+        /// <summary>Subscribes; each delivery goes through the proxy.</summary>
+        TinyMessageSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, ITinyMessageProxy proxy) where TMessage : class, ITinyMessage;
 
         void Unsubscribe(TinyMessageSubscriptionToken subscriptionToken);
 
@@ -95,6 +113,42 @@ namespace TinyMessenger
                         deliveryAction(message);
                 }));
             return token;
+        }
+
+        public TinyMessageSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction, ITinyMessageProxy proxy) where TMessage : class, ITinyMessage
+        {
+            if (deliveryAction == null)
+                throw new ArgumentNullException(nameof(deliveryAction));
+            if (proxy == null)
+                throw new ArgumentNullException(nameof(proxy));
+            var token = new TinyMessageSubscriptionToken(this);
+            var subscription = new Subscription<TMessage>(token, deliveryAction);
+            lock (_lock)
+                _subscriptions.Add(new KeyValuePair<TinyMessageSubscriptionToken, Action<ITinyMessage>>(token, m =>
+                {
+                    if (m is TMessage)
+                        proxy.Deliver(m, subscription);
+                }));
+            return token;
+        }
+
+        private sealed class Subscription<TMessage> : ITinyMessageSubscription where TMessage : class, ITinyMessage
+        {
+            private readonly Action<TMessage> _deliveryAction;
+
+            public Subscription(TinyMessageSubscriptionToken token, Action<TMessage> deliveryAction)
+            {
+                SubscriptionToken = token;
+                _deliveryAction = deliveryAction;
+            }
+
+            public TinyMessageSubscriptionToken SubscriptionToken { get; }
+
+            public void Deliver(ITinyMessage message)
+            {
+                if (message is TMessage typed)
+                    _deliveryAction(typed);
+            }
         }
 
         public void Unsubscribe(TinyMessageSubscriptionToken subscriptionToken)

@@ -24,9 +24,16 @@ namespace Android.Arch.Lifecycle
             public static readonly State Destroyed = new State(0), Initialized = new State(1), Created = new State(2), Started = new State(3), Resumed = new State(4);
             public bool IsAtLeast(State state) => order >= state.order;
         }
+        /// <summary>The lifecycle events, as the attributes that mark an observer's handler of each.</summary>
         public sealed class Event : Java.Lang.Object
         {
-            public static readonly Event OnCreate = new Event(), OnStart = new Event(), OnResume = new Event(), OnPause = new Event(), OnStop = new Event(), OnDestroy = new Event(), OnAny = new Event();
+            [AttributeUsage(AttributeTargets.Method)] public sealed class OnCreateAttribute : Attribute { }
+            [AttributeUsage(AttributeTargets.Method)] public sealed class OnStartAttribute : Attribute { }
+            [AttributeUsage(AttributeTargets.Method)] public sealed class OnResumeAttribute : Attribute { }
+            [AttributeUsage(AttributeTargets.Method)] public sealed class OnPauseAttribute : Attribute { }
+            [AttributeUsage(AttributeTargets.Method)] public sealed class OnStopAttribute : Attribute { }
+            [AttributeUsage(AttributeTargets.Method)] public sealed class OnDestroyAttribute : Attribute { }
+            [AttributeUsage(AttributeTargets.Method)] public sealed class OnAnyAttribute : Attribute { }
         }
     }
 

@@ -115,14 +115,15 @@ namespace Android.Support.V4.App
             OnViewStateRestored(null);
         }
 
-        internal void Start() { OnStart(); if (Activity?.IsResumed != false) { IsResumed = true; OnResume(); } childManager?.StartAll(); }
+        bool started;
+        internal void Start() { if (!started) { started = true; OnStart(); } if (!IsResumed && Activity?.IsResumed != false) { IsResumed = true; OnResume(); } childManager?.StartAll(); }
 
         internal virtual void Remove()
         {
             IsRemoving = true;
             childManager?.RemoveAll();
             if (IsResumed) { IsResumed = false; OnPause(); }
-            OnStop();
+            if (started) { started = false; OnStop(); }
             if (View != null) { OnDestroyView(); (View.Parent as ViewGroup)?.RemoveView(View); View = null; }
             OnDestroy();
             OnDetach();
@@ -286,6 +287,7 @@ namespace Android.Support.V4.App
         public virtual void Dismiss() { if (IsAdded) { Dialog?.Dismiss(); FragmentManager.BeginTransaction().Remove(this).Commit(); } }
         public virtual void DismissAllowingStateLoss() => Dismiss();
         public void SetStyle(int style, int theme) => Theme = theme;
+        public virtual void SetupDialog(Dialog dialog, int style) { }
         public const int StyleNormal = 0, StyleNoTitle = 1, StyleNoFrame = 2, StyleNoInput = 3;
         public virtual void OnCancel(IDialogInterface dialog) { }
         public virtual void OnDismiss(IDialogInterface dialog) { }
@@ -324,6 +326,7 @@ namespace Android.Support.V4.App
             if (!SupportFragmentManager.PopBackStackImmediate()) base.OnBackPressed();
         }
         protected override void OnStart() { base.OnStart(); supportFragmentManager?.StartAll(); }
+        protected override void OnPostResume() { base.OnPostResume(); supportFragmentManager?.StartAll(); }
         protected override void OnDestroy() { supportFragmentManager?.RemoveAll(); base.OnDestroy(); }
         public void StartActivityFromFragment(Fragment fragment, Intent intent, int requestCode) => StartActivityForResult(intent, requestCode);
     }

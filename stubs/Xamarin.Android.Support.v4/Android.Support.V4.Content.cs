@@ -281,3 +281,38 @@ namespace Android.Support.V4.Widget
 
     public class CursorAdapter { }
 }
+
+namespace Android.Support.V4.Provider
+{
+    /// <summary>A document: here a file of the host.</summary>
+    public class DocumentFile : Java.Lang.Object
+    {
+        readonly Java.IO.File file;
+        DocumentFile(Java.IO.File file) { this.file = file; }
+        public static DocumentFile FromFile(Java.IO.File file) => new DocumentFile(file);
+        public static DocumentFile FromSingleUri(Context context, Android.Net.Uri singleUri) => new DocumentFile(new Java.IO.File(singleUri.Path));
+        public string Name => file.Name;
+        public long Length() => file.Length();
+        public bool Exists() => file.Exists();
+        public bool IsDirectory => file.IsDirectory;
+        public Android.Net.Uri Uri => Android.Net.Uri.FromFile(file);
+        public bool Delete() => file.Delete();
+    }
+}
+
+namespace Android.Support.Media
+{
+    /// <summary>The support library's EXIF reader (Xamarin.Android.Support.Exif), kept here with the v4 stand-in: no tags are read.</summary>
+    public class ExifInterface : Java.Lang.Object
+    {
+        public const string TagOrientation = "Orientation", TagImageWidth = "ImageWidth", TagImageLength = "ImageLength", TagDatetime = "DateTime";
+        public const int OrientationUndefined = 0, OrientationNormal = 1, OrientationRotate90 = 6, OrientationRotate180 = 3, OrientationRotate270 = 8;
+        readonly Dictionary<string, string> tags = new Dictionary<string, string>();
+        public ExifInterface(string filename) { }
+        public ExifInterface(System.IO.Stream inputStream) { }
+        public string GetAttribute(string tag) => tags.TryGetValue(tag, out var v) ? v : null;
+        public int GetAttributeInt(string tag, int defaultValue) => int.TryParse(GetAttribute(tag), out var i) ? i : defaultValue;
+        public void SetAttribute(string tag, string value) => tags[tag] = value;
+        public void SaveAttributes() { }
+    }
+}

@@ -335,6 +335,8 @@ namespace Android.Support.V7.Widget
             return (listener?.OnMenuItemClick(item) ?? false) || MenuItemClick != null;
         }
         public interface IOnMenuItemClickListener : IJavaObject { bool OnMenuItemClick(IMenuItem item); }
+        public interface IOnDismissListener : IJavaObject { void OnDismiss(PopupMenu menu); }
+        public void SetOnDismissListener(IOnDismissListener listener) { if (listener != null) DismissEvent += (s, e) => listener.OnDismiss(this); }
         public class MenuItemClickEventArgs : EventArgs { public MenuItemClickEventArgs(bool handled, IMenuItem item) { Handled = handled; Item = item; } public bool Handled { get; set; } public IMenuItem Item { get; } }
         public class DismissEventArgs : EventArgs { public DismissEventArgs(PopupMenu menu) { Menu = menu; } public PopupMenu Menu { get; } }
     }

@@ -14,6 +14,21 @@ namespace System.Windows
         Hidden,
         Collapsed,
     }
+
+    // The type of 103's ProjectDragDrop._dataBeingDropped (the data dropped on the local projects grid): with it the
+    // control center's local projects presenter loads under Mono.
+    public sealed class DataObject
+    {
+    }
+}
+
+namespace System.Windows.Input
+{
+    // The type of Ixrerio.MP.Low's KeyPressedData.Args (the key press a shortcut came from), which the control center's
+    // action bars make for their shortcuts: with it the struct loads under Mono.
+    public class KeyEventArgs : EventArgs
+    {
+    }
 }
 
 namespace System.Windows.Media

@@ -20,7 +20,7 @@ namespace Ixrerio.UI.Proj.VendorExport
       // takes its own template.
       if (item is TextFieldDesc)
       {
-        if (((TextFieldDesc)item).Type == TextType.Note)
+        if (((TextFieldDesc)item).Type == TextType.NOTE)
           return NoteDataTemplate;
 
         return TextDataTemplate;

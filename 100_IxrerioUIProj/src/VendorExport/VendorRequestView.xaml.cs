@@ -11,7 +11,7 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.PL;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
-using Ixrerio.Busi.VendorExchange.VendorImport;
+using static Ixrerio.Busi.VendorExchange.VendorImport;
 using Core.Data;
 using Ixrerio.Busi;
 using System.Windows.Forms;

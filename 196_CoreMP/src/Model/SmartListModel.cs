@@ -292,6 +292,8 @@ namespace Core.MP.Model
             HasFilterRows = 0x400000000000000,
             ShowCheckBoxes = 0x800000000000000,
             HIDE_INACTIVES = 0x1000000000000000,
+            // Named by 100 (Ixrerio.UI.Proj's view-only price-note list), which no version of the enum held; added at the end, no number moved.
+            HideSelectedTop = 0x2000000000000000,
             // Also named by 130's models; the ulong has too few free bits for every name 130 gives, and nothing reads
             // these three, so they set no bit of their own.
             BUTTON_BIT_ONE = SL_NONE,

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -12,23 +11,27 @@ using Core.Sys;
 using Ixrerio.Db.Tables;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ControlCenter.Model;
+using Ixrerio.MP.ControlCenter.Presenter;
+using Shared.Data;
 using Xunit;
 
 namespace Ixrerio.Tests
 {
     /// <summary>
-    /// The control center's local projects dashboard (103) over a SQLite product database. LocalProjectsPresenter
-    /// (a WPF presenter that also starts the dashboard header, the filters and the sync queues) loads its grid the way
-    /// this test does: it asks the estimate table for a page of filtered selection items (GetFilterSelectionItemsAsync
-    /// with the EstimatePagedQueryParams it builds) and makes each item a ProjectGridRow over the core tables, which
-    /// reads the row's profile, claim number and insured from the item and its status text through ProjectStatusData.
+    /// The control center's local projects dashboard (103) over a SQLite product database, through its presenter as the
+    /// program joins it: LocalProjectsMenu makes LocalProjectsPresenter (with its dashboard header, filters and message
+    /// hub subscriptions) over the logged-in state, and LocalProjectsView's grid asks it for the first page of rows.
     /// </summary>
     public class LocalDashboardTests : IDisposable
     {
         private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "LocalDashboardTests-" + Guid.NewGuid().ToString("N"));
 
+        private LocalProjectsPresenter _presenter;
+
         public void Dispose()
         {
+            _presenter?.Dispose();
+            GlobalXm8StateWrapper.Xm8State = null;
             if (Directory.Exists(_dataPath))
                 Directory.Delete(_dataPath, true);
         }
@@ -76,7 +79,7 @@ namespace Ixrerio.Tests
         {
             bool existed;
             Assert.True(state.Xm8Tables.Estimate.AddIfNotExist("XM", name, state.UserCode, out existed));
-            var record = new EstimateRecord { Profile = "XM", Name = name, User = state.UserCode, Description = insured, Extra = claim };
+            var record = new EstimateRecord { Profile = "XM", Name = name, User = state.UserCode, Description = insured, Extra = claim, ProjectID = Guid.NewGuid().ToString() };
             Assert.True(state.Xm8Tables.Estimate.UpdateRec("XM", name, record));
         }
 
@@ -84,31 +87,28 @@ namespace Ixrerio.Tests
         public void TheLocalDashboardListsTheProjectsOfTheDatabase()
         {
             Xm8State state = NewState();
-            AddProject(state, "ALPHA-1", "Smith", "C-2");
             AddProject(state, "BETA-2", "Jones", "C-1");
+            AddProject(state, "ALPHA-1", "Smith", "C-2");
+            // As the program's login leaves it (Shared's DatabaseInitializer): the dashboard takes its state from here.
+            GlobalXm8StateWrapper.Xm8State = state;
+            Shared.Managers.FactoryManager.PreferenceFactory = new Ixrerio.MP.Global.Model.PreferenceFactory();
+            Shared.Util.TinyMessengerUtil.RegisterTinyMessengerIfNeeded();
+            // The presenter is made on the program's UI thread and sends its grid changes through that thread's context
+            // (Mono has no DispatcherSynchronizationContext: a plain one runs them here).
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
 
-            // The page the presenter asks for: from the first row, sorted by the claim number (the table's Extra column), ascending.
-            var queryParams = new EstimatePagedQueryParams
-            {
-                FirstRow = 1, MaxRows = 50, SearchString = "", FilterType = Ixrerio.Data.ProjDoc.ProjFilterTypeEnum.InsuredName,
-                OrderBy = EstimateOrderByEnum.Extra, Descending = false
-            };
-            List<EstimateSelectionItem> items = null;
-            var loaded = new ManualResetEventSlim();
-            state.Xm8Tables.Estimate.GetFilterSelectionItemsAsync(queryParams, (list, returned) =>
-            {
-                items = list?.ToList();
-                loaded.Set();
-            });
-            Assert.True(loaded.Wait(TimeSpan.FromSeconds(30)));
-            Assert.NotNull(items);
-
-            List<ProjectGridRow> rows = items.Select(item => new ProjectGridRow(item, state.CoreTables, new ConcurrentDictionary<string, ProjectGridRow>())).ToList();
+            // As LocalProjectsMenu makes it, and as LocalProjectsView's grid then drives it: a page of 48 rows, sorted by the project column.
+            var presenter = _presenter = new LocalProjectsPresenter(new LocalProjectsModel(state, null)) { PageSize = 48 };
+            // Its last step posts the grid's layout update to WPF's application dispatcher (UpdateUi: Application.Current,
+            // which Mono lacks and the WPF stand-in leaves out); the rows are in the grid by then.
+            Exception layout = Record.Exception(() => presenter.UpdateRows(0, EstimateOrderByEnum.ProjectName, true));
+            Assert.True(layout == null || (layout is TypeLoadException && layout.Message.Contains("System.Windows.Application") && layout.StackTrace.Contains("OnGetProjectsCompleted")), layout?.ToString());
 
             // The grid shows each project under its insured's name, with its code, claim number and profile code.
-            Assert.Equal(new[] { "Jones", "Smith" }, rows.Select(r => r.Name));
-            Assert.Equal(new[] { "BETA-2", "ALPHA-1" }, rows.Select(r => r.ProjectCode));
-            Assert.Equal(new[] { "C-1", "C-2" }, rows.Select(r => r.ClaimNumber));
+            List<ProjectGridRow> rows = presenter.Projects.ToList();
+            Assert.Equal(new[] { "ALPHA-1", "BETA-2" }, rows.Select(r => r.ProjectCode));
+            Assert.Equal(new[] { "Smith", "Jones" }, rows.Select(r => r.Name));
+            Assert.Equal(new[] { "C-2", "C-1" }, rows.Select(r => r.ClaimNumber));
             Assert.All(rows, r => Assert.Equal("XM", r.ProfileCode));
             // A project just added is new, and a local row says so.
             Assert.All(rows, r => Assert.Equal(ProjectStatusData.ConvertStatusToDisplayString(false, Ixrerio.Data.ProjDoc.ProjectStatus.New, StatusAffix.None), r.StatusData.DisplayStatus));

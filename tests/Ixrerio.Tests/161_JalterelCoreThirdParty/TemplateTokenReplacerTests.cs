@@ -232,7 +232,7 @@ namespace Ixrerio.Tests
             var one = Sheet("Total: [IXRERIO_TOTAL]", out var oneRange, out var oneColumn);
             var many = Sheet(grid, out var manyRange, out var manyColumn);
             var plain = Sheet("no tokens", out var plainRange, out var plainColumn);
-            var sheets = new ExcelObject(workbookType.GetProperty("Worksheets").PropertyType);
+            var sheets = new ExcelObject(excel.GetType("Microsoft.Office.Interop.Excel.Sheets"));
             sheets.Props["Count"] = 4;
             sheets.Props["Items"] = new[] { one.Proxy, "a chart sheet", many.Proxy, plain.Proxy };
             var workbook = new ExcelObject(workbookType);

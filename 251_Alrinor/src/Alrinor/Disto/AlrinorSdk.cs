@@ -199,7 +199,7 @@ namespace Alrinor.Disto
             JNIEnv.CallStaticVoidMethod  (class_ref, SetMethodCalledLogMethodCalledLog_Z_Handler_, new JValue (p0));
         }
 
-        public static string Version {
+        public static unsafe string Version {
             // Metadata.xml XPath method reference: path="/api/package[@name='ch.alrinor.sdk']/class[@name='AlrinorSdk']/method[@name='getVersion' and count(parameter)=0]"
             [Register ("getVersion", "()Ljava/lang/String;", "GetGetVersionHandler")]
             get {

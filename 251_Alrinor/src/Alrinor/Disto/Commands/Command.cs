@@ -85,7 +85,7 @@ namespace Alrinor.Disto.Commands {
 		[Register ("preparePayload", "(Ljava/lang/String;)V", "GetPreparePayload_Ljava_lang_String_Handler")]
 		public abstract void PreparePayload (string p0);
 
-		public virtual Types.Commands CommandValue {
+		public virtual unsafe Types.Commands CommandValue {
 			// Metadata.xml XPath method reference: path="/api/package[@name='ch.alrinor.sdk.commands']/class[@name='Command']/method[@name='getCommandValue' and count(parameter)=0]"
 			[Register ("getCommandValue", "()Lch/alrinor/sdk/Types$Commands;", "GetGetCommandValueHandler")]
 			get {
@@ -112,7 +112,7 @@ namespace Alrinor.Disto.Commands {
 		}
 #pragma warning restore 0169
 
-		public virtual bool IsUpdateCommand {
+		public virtual unsafe bool IsUpdateCommand {
 			// Metadata.xml XPath method reference: path="/api/package[@name='ch.alrinor.sdk.commands']/class[@name='Command']/method[@name='isUpdateCommand' and count(parameter)=0]"
 			[Register ("isUpdateCommand", "()Z", "GetIsUpdateCommandHandler")]
 			get {
@@ -138,7 +138,7 @@ namespace Alrinor.Disto.Commands {
 		}
 #pragma warning restore 0169
 
-		public virtual string Payload {
+		public virtual unsafe string Payload {
 			// Metadata.xml XPath method reference: path="/api/package[@name='ch.alrinor.sdk.commands']/class[@name='Command']/method[@name='getPayload' and count(parameter)=0]"
 			[Register ("getPayload", "()Ljava/lang/String;", "GetGetPayloadHandler")]
 			get {
@@ -163,7 +163,7 @@ namespace Alrinor.Disto.Commands {
 		}
 #pragma warning restore 0169
 
-		public virtual ReceivedData ReceivedData {
+		public virtual unsafe ReceivedData ReceivedData {
 			// Metadata.xml XPath method reference: path="/api/package[@name='ch.alrinor.sdk.commands']/class[@name='Command']/method[@name='getReceivedData' and count(parameter)=0]"
 			[Register ("getReceivedData", "()Lch/alrinor/sdk/commands/ReceivedData;", "GetGetReceivedDataHandler")]
 			get {
@@ -188,7 +188,7 @@ namespace Alrinor.Disto.Commands {
 		}
 #pragma warning restore 0169
 
-		public virtual global::CH.Alrinor.Sdk.Commands.Response.Response ResponseForCommand {
+		public virtual unsafe global::CH.Alrinor.Sdk.Commands.Response.Response ResponseForCommand {
 			// Metadata.xml XPath method reference: path="/api/package[@name='ch.alrinor.sdk.commands']/class[@name='Command']/method[@name='getResponseForCommand' and count(parameter)=0]"
 			[Register ("getResponseForCommand", "()Lch/alrinor/sdk/commands/response/Response;", "GetGetResponseForCommandHandler")]
 			get {
@@ -215,7 +215,7 @@ namespace Alrinor.Disto.Commands {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='ch.alrinor.sdk.commands']/class[@name='Command']/method[@name='getBytePayload' and count(parameter)=0]"
 		[Register ("getBytePayload", "()[B", "GetGetBytePayloadHandler")]
-		public virtual byte[] GetBytePayload ()
+		public virtual unsafe byte[] GetBytePayload ()
 		{
 			const string __id = "getBytePayload.()[B";
 			var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null);
@@ -243,7 +243,7 @@ namespace Alrinor.Disto.Commands {
 
 		// Metadata.xml XPath method reference: path="/api/package[@name='ch.alrinor.sdk.commands']/class[@name='Command']/method[@name='hasCommandResponse' and count(parameter)=0]"
 		[Register ("hasCommandResponse", "()Ljava/lang/Boolean;", "GetHasCommandResponseHandler")]
-		public virtual global::Java.Lang.Boolean HasCommandResponse ()
+		public virtual unsafe global::Java.Lang.Boolean HasCommandResponse ()
 		{
 			const string __id = "hasCommandResponse.()Ljava/lang/Boolean;";
 			var __rm = _members.InstanceMethods.InvokeVirtualObjectMethod (__id, this, null);

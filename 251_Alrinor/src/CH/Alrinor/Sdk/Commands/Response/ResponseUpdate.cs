@@ -1,7 +1,7 @@
 using System;
 using Android.Runtime;
 using Java.Interop;
-using Alrinor.Disto.Types;
+using static Alrinor.Disto.Types;
 
 namespace CH.Alrinor.Sdk.Commands.Response {
 	/// <summary>

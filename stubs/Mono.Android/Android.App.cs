@@ -1,0 +1,610 @@
+// A plain stand-in of the Android API (Mono.Android's Android.App namespace) for running the app's own code under Mono.
+// Activities run their lifecycle calls plainly: ActivityHost (the host hook) creates the activity an Intent names,
+// gives it the Intent, and calls OnCreate, OnStart, OnResume; StartActivity records the Intent and hands it to the host;
+// Finish pauses, stops and destroys the activity and returns its result to the activity that started it for one.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+
+namespace Android.App
+{
+    public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
+
+    /// <summary>
+    /// The host's part: where the app's files live, the activities started (in order) and the running ones, the UI queue.
+    /// StartActivity records the Intent in Started and calls Launcher (by default: queue it in Pending for the host to Run).
+    /// </summary>
+    public static class ActivityHost
+    {
+        public static string PackageName = "com.fendanex.jalterel";
+        public static string DataDirectory = System.Environment.GetEnvironmentVariable("ANDROID_DATA_DIR")
+            ?? Path.Combine(Path.GetTempPath(), "android-host");
+        /// <summary>Every Intent that StartActivity was called with, in order.</summary>
+        public static readonly List<Intent> Started = new List<Intent>();
+        /// <summary>Intents started and not yet launched by the host.</summary>
+        public static readonly Queue<Intent> Pending = new Queue<Intent>();
+        /// <summary>The activities created and not yet destroyed, the newest last.</summary>
+        public static readonly List<Activity> Running = new List<Activity>();
+        public static readonly List<Intent> Services = new List<Intent>();
+        public static readonly List<Intent> Broadcasts = new List<Intent>();
+        /// <summary>Called for each started Intent (after it is recorded); by default it queues the Intent in Pending.</summary>
+        public static Action<Context, Intent> Launcher = (from, intent) => Pending.Enqueue(intent);
+        /// <summary>Answers GetSystemService; the host may set services here by name.</summary>
+        public static readonly Dictionary<string, Java.Lang.Object> SystemServices = new Dictionary<string, Java.Lang.Object>();
+        /// <summary>Resolves an Intent's class name (where it named the class by name) to its type.</summary>
+        public static Func<string, Type> TypeResolver = name => AppDomain.CurrentDomain.GetAssemblies()
+            .Select(a => a.GetType(name, false)).FirstOrDefault(t => t != null);
+
+        static readonly Queue<Action> ui = new Queue<Action>();
+        static readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
+        static readonly Dictionary<Activity, KeyValuePair<Activity, int>> resultTargets = new Dictionary<Activity, KeyValuePair<Activity, int>>();
+
+        public static Java.IO.File Dir(string name)
+        {
+            var f = new Java.IO.File(Path.Combine(DataDirectory, name));
+            f.Mkdirs();
+            return f;
+        }
+
+        public static void StartActivity(Context from, Intent intent, int requestCode, Bundle options)
+        {
+            var copy = new Intent(intent);
+            if (requestCode >= 0 && from is Activity caller)
+                copy.PutExtra(RequestCodeExtra, requestCode).PutExtra(CallerExtra, Running.IndexOf(caller));
+            Started.Add(copy);
+            Launcher?.Invoke(from, copy);
+        }
+
+        const string RequestCodeExtra = "android.host.REQUEST_CODE";
+        const string CallerExtra = "android.host.CALLER";
+
+        /// <summary>Creates the activity the Intent names, gives it the Intent, and runs OnCreate, OnStart, OnPostCreate, OnResume.</summary>
+        public static Activity Launch(Intent intent)
+        {
+            var type = intent.Component?.Type ?? TypeResolver(intent.Component?.ClassName ?? "");
+            if (type == null)
+                throw new InvalidOperationException("No activity class for " + intent);
+            var activity = (Activity)Activator.CreateInstance(type);
+            activity.Intent = intent;
+            if (intent.HasExtra(RequestCodeExtra))
+            {
+                int caller = intent.GetIntExtra(CallerExtra, -1);
+                if (caller >= 0 && caller < Running.Count)
+                    resultTargets[activity] = new KeyValuePair<Activity, int>(Running[caller], intent.GetIntExtra(RequestCodeExtra, -1));
+            }
+            var top = Running.LastOrDefault(a => !a.IsFinishing);
+            Running.Add(activity);
+            top?.Pause();
+            activity.Create(null);
+            if (!activity.IsFinishing)
+                activity.Resume();
+            RunQueued();
+            return activity;
+        }
+
+        public static Activity Launch(Type activityType) => Launch(new Intent(Application.Context, activityType));
+
+        /// <summary>Launches the next pending Intent, if any; null when none is pending.</summary>
+        public static Activity RunNext()
+        {
+            RunQueued();
+            return Pending.Count == 0 ? null : Launch(Pending.Dequeue());
+        }
+
+        internal static void Finished(Activity activity)
+        {
+            Running.Remove(activity);
+            if (resultTargets.TryGetValue(activity, out var target))
+            {
+                resultTargets.Remove(activity);
+                target.Key.DeliverResult(target.Value, activity.ResultCode, activity.ResultData);
+            }
+            var top = Running.LastOrDefault(a => !a.IsFinishing);
+            if (top != null && !top.IsResumed)
+                top.Resume();
+        }
+
+        public static void StartService(Context from, Intent service) => Services.Add(new Intent(service));
+
+        public static void RegisterReceiver(Context context, BroadcastReceiver receiver, IntentFilter filter)
+        {
+            lock (receivers) receivers.Add(new KeyValuePair<BroadcastReceiver, IntentFilter>(receiver, filter));
+        }
+
+        public static void UnregisterReceiver(BroadcastReceiver receiver)
+        {
+            lock (receivers) receivers.RemoveAll(r => r.Key == receiver);
+        }
+
+        public static void SendBroadcast(Context from, Intent intent)
+        {
+            Broadcasts.Add(intent);
+            List<KeyValuePair<BroadcastReceiver, IntentFilter>> to;
+            lock (receivers) to = receivers.Where(r => r.Value == null || r.Value.HasAction(intent.Action)).ToList();
+            foreach (var r in to)
+                r.Key.OnReceive(from, intent);
+        }
+
+        public static Java.Lang.Object GetSystemService(Context context, string name)
+        {
+            if (SystemServices.TryGetValue(name, out var service))
+                return service;
+            switch (name)
+            {
+                case Context.LayoutInflaterService: return new LayoutInflater(context);
+                case Context.InputMethodService: return new Android.Views.InputMethods.InputMethodManager();
+                case Context.WindowService: return new WindowManager();
+                default: return null;
+            }
+        }
+
+        /// <summary>Queues an action for the UI thread (the host's loop runs it: RunQueued).</summary>
+        public static void Post(Action action)
+        {
+            lock (ui) ui.Enqueue(action);
+        }
+
+        public static void PostDelayed(Action action, long delayMillis)
+        {
+            var timer = new System.Threading.Timer(_ => Post(action), null, delayMillis, System.Threading.Timeout.Infinite);
+            GC.KeepAlive(timer);
+        }
+
+        public static void RemoveCallbacks(Action action)
+        {
+            lock (ui)
+            {
+                var keep = ui.Where(a => a != action).ToList();
+                ui.Clear();
+                foreach (var a in keep) ui.Enqueue(a);
+            }
+        }
+
+        /// <summary>Runs the queued UI actions (and those they queue) until none is left.</summary>
+        public static void RunQueued()
+        {
+            while (true)
+            {
+                Action next;
+                lock (ui)
+                {
+                    if (ui.Count == 0) return;
+                    next = ui.Dequeue();
+                }
+                next();
+            }
+        }
+    }
+
+    [Register("android/app/Application", DoNotGenerateAcw = true)]
+    public class Application : ContextWrapper
+    {
+        static Context context;
+        public Application() { context = this; }
+        protected Application(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { context = this; }
+        /// <summary>The application's context (set when the Application is created).</summary>
+        public static Context Context => context ?? (context = new Application());
+        public static Handler SynchronizationContext => new Handler();
+        public override Context ApplicationContext => this;
+        public virtual void OnCreate() { }
+        public virtual void OnTerminate() { }
+        public virtual void OnLowMemory() { }
+        public virtual void OnTrimMemory(TrimMemory level) { }
+        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
+        public void RegisterActivityLifecycleCallbacks(IActivityLifecycleCallbacks callback) { }
+    }
+
+    public enum TrimMemory { Complete = 80, Moderate = 60, Background = 40, UiHidden = 20, RunningCritical = 15, RunningLow = 10, RunningModerate = 5 }
+
+    public interface IActivityLifecycleCallbacks : IJavaObject { }
+
+    /// <summary>An activity whose lifecycle calls do the plain thing, driven by ActivityHost.</summary>
+    [Register("android/app/Activity", DoNotGenerateAcw = true)]
+    public class Activity : ContextThemeWrapper
+    {
+        View content;
+        FragmentManager fragmentManager;
+
+        public Activity() : base(Application.Context, 0) { }
+        protected Activity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+
+        public Intent Intent { get; set; } = new Intent();
+        public bool IsFinishing { get; private set; }
+        public bool IsDestroyed { get; private set; }
+        public bool IsResumed { get; private set; }
+        public bool IsTaskRoot => ActivityHost.Running.FirstOrDefault(a => !a.IsFinishing) == this;
+        public Application Application => Application.Context as Application;
+        public Activity Parent => null;
+        public Result ResultCode { get; private set; } = Result.Canceled;
+        public Intent ResultData { get; private set; }
+        public virtual Window Window { get; } = new Window();
+        public virtual IWindowManager WindowManager => new WindowManager();
+        public virtual LayoutInflater LayoutInflater => new LayoutInflater(this);
+        public virtual MenuInflater MenuInflater => new MenuInflater(this);
+        public virtual FragmentManager FragmentManager => fragmentManager ?? (fragmentManager = new FragmentManager(this));
+        public virtual ActionBar ActionBar => null;
+        public Android.Content.PM.ScreenOrientation RequestedOrientation { get; set; }
+        public string Title { get; set; }
+        public virtual Java.Lang.ICharSequence TitleFormatted { get; set; }
+        public View CurrentFocus => null;
+        public ComponentName CallingActivity => null;
+        public ComponentName ComponentName => Intent?.Component;
+        public string LocalClassName => GetType().Name;
+        public int TaskId => 1;
+        public bool HasWindowFocus => IsResumed;
+        public bool IsChangingConfigurations => false;
+
+        internal void Create(Bundle state) { OnCreate(state); if (IsFinishing) return; OnStart(); OnPostCreate(state); }
+        internal void Resume() { IsResumed = true; OnResume(); OnPostResume(); }
+        internal void Pause() { if (!IsResumed) return; IsResumed = false; OnPause(); OnStop(); }
+        internal void DeliverResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
+
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnPostCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
+        protected virtual void OnRestart() { }
+        protected virtual void OnResume() { }
+        protected virtual void OnPostResume() { }
+        protected virtual void OnPause() { }
+        protected virtual void OnStop() { }
+        protected virtual void OnDestroy() { }
+        protected virtual void OnNewIntent(Intent intent) { }
+        protected virtual void OnSaveInstanceState(Bundle outState) { }
+        public virtual void OnSaveInstanceState(Bundle outState, PersistableBundle outPersistentState) => OnSaveInstanceState(outState);
+        protected virtual void OnRestoreInstanceState(Bundle savedInstanceState) { }
+        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data) { }
+        public virtual void OnBackPressed() => Finish();
+        public virtual void OnConfigurationChanged(Android.Content.Res.Configuration newConfig) { }
+        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Android.Content.PM.Permission[] grantResults) { }
+        public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
+        public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
+        public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
+        public virtual bool OnCreatePanelMenu(int featureId, IMenu menu) => OnCreateOptionsMenu(menu);
+        public virtual bool OnPreparePanel(int featureId, View view, IMenu menu) => OnPrepareOptionsPanel(view, menu);
+        protected virtual bool OnPrepareOptionsPanel(View view, IMenu menu) => OnPrepareOptionsMenu(menu);
+        public virtual bool OnKeyDown(Keycode keyCode, KeyEvent e) => false;
+        public virtual bool OnKeyUp(Keycode keyCode, KeyEvent e) => false;
+        public virtual bool DispatchTouchEvent(MotionEvent ev) => false;
+        public virtual bool DispatchKeyEvent(KeyEvent e) => false;
+        public virtual void OnAttachedToWindow() { }
+        public virtual void OnWindowFocusChanged(bool hasFocus) { }
+        public virtual void OnUserInteraction() { }
+        public virtual void OnLowMemory() { }
+        public virtual void OnTrimMemory(TrimMemory level) { }
+
+        public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, null));
+        public virtual void SetContentView(View view) { content = view; view.AttachTo(this); }
+        public virtual void SetContentView(View view, ViewGroup.LayoutParams @params) { view.LayoutParameters = @params; SetContentView(view); }
+        public virtual void AddContentView(View view, ViewGroup.LayoutParams @params) => (content as ViewGroup)?.AddView(view, @params);
+        public View ContentView => content;
+        public virtual View FindViewById(int id) => content?.FindViewById(id);
+        public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
+        public void SetTitle(int titleId) => Title = GetString(titleId);
+
+        public override void StartActivity(Intent intent) => ActivityHost.StartActivity(this, intent, -1, null);
+        public override void StartActivity(Intent intent, Bundle options) => ActivityHost.StartActivity(this, intent, -1, options);
+        public virtual void StartActivityForResult(Intent intent, int requestCode) => ActivityHost.StartActivity(this, intent, requestCode, null);
+        public virtual void StartActivityForResult(Intent intent, int requestCode, Bundle options) => ActivityHost.StartActivity(this, intent, requestCode, options);
+        public void StartActivityForResult(Type activityType, int requestCode) => StartActivityForResult(new Intent(this, activityType), requestCode);
+
+        public void SetResult(Result resultCode) { ResultCode = resultCode; ResultData = null; }
+        public void SetResult(Result resultCode, Intent data) { ResultCode = resultCode; ResultData = data; }
+
+        public virtual void Finish()
+        {
+            if (IsFinishing) return;
+            IsFinishing = true;
+            Pause();
+            OnDestroy();
+            IsDestroyed = true;
+            ActivityHost.Finished(this);
+        }
+
+        public void FinishAffinity() { foreach (var a in ActivityHost.Running.ToList()) a.Finish(); }
+        public void FinishAndRemoveTask() => Finish();
+        public virtual void Recreate() { }
+        public void RunOnUiThread(Action action) => action();
+        public void RunOnUiThread(Java.Lang.IRunnable action) => action.Run();
+        public virtual void InvalidateOptionsMenu() { }
+        public void OverridePendingTransition(int enterAnim, int exitAnim) { }
+        public void RequestPermissions(string[] permissions, int requestCode)
+            => OnRequestPermissionsResult(requestCode, permissions, permissions.Select(_ => Android.Content.PM.Permission.Granted).ToArray());
+        public bool ShouldShowRequestPermissionRationale(string permission) => false;
+        public void RegisterForContextMenu(View view) { }
+        public bool MoveTaskToBack(bool nonRoot) => true;
+        public void SetFinishOnTouchOutside(bool finish) { }
+        public virtual void OnAttachFragment(Fragment fragment) { }
+    }
+
+    public class ActionBar : Java.Lang.Object
+    {
+        public string Title { get; set; }
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
+        public void Hide() { }
+        public void Show() { }
+    }
+
+    /// <summary>The platform fragment (android.app.Fragment); the app's fragments are the support library's.</summary>
+    public class Fragment : Java.Lang.Object
+    {
+        public Fragment() { }
+        public Activity Activity { get; internal set; }
+        public Bundle Arguments { get; set; }
+        public string Tag { get; internal set; }
+        public virtual void OnCreate(Bundle savedInstanceState) { }
+    }
+
+    public class FragmentManager : Java.Lang.Object
+    {
+        readonly Activity owner;
+        internal FragmentManager(Activity owner) { this.owner = owner; }
+        public FragmentTransaction BeginTransaction() => new FragmentTransaction();
+        public Fragment FindFragmentByTag(string tag) => null;
+    }
+
+    public class FragmentTransaction : Java.Lang.Object
+    {
+        public int Commit() => 0;
+    }
+
+    /// <summary>A dialog: Show and Dismiss mark it showing and run its listeners; there is no window.</summary>
+    public class Dialog : Java.Lang.Object, IDialogInterface
+    {
+        View content;
+        public Dialog(Context context) { Context = context; }
+        public Dialog(Context context, int themeResId) { Context = context; }
+        public Context Context { get; }
+        public bool IsShowing { get; private set; }
+        public virtual Window Window { get; } = new Window();
+        public LayoutInflater LayoutInflater => new LayoutInflater(Context);
+        public Activity OwnerActivity { get; set; }
+        public event EventHandler DismissEvent;
+        public event EventHandler CancelEvent;
+        public event EventHandler ShowEvent;
+        protected virtual void OnCreate(Bundle savedInstanceState) { }
+        protected virtual void OnStart() { }
+        protected virtual void OnStop() { }
+        public virtual void Show() { if (IsShowing) return; IsShowing = true; OnCreate(null); OnStart(); ShowEvent?.Invoke(this, EventArgs.Empty); }
+        public virtual void Dismiss() { if (!IsShowing) return; IsShowing = false; OnStop(); DismissEvent?.Invoke(this, EventArgs.Empty); }
+        public virtual void Cancel() { CancelEvent?.Invoke(this, EventArgs.Empty); Dismiss(); }
+        public void Hide() { }
+        public void SetContentView(int layoutResID) => content = LayoutInflater.Inflate(layoutResID, null);
+        public void SetContentView(View view) => content = view;
+        public View FindViewById(int id) => content?.FindViewById(id);
+        public T FindViewById<T>(int id) where T : View => FindViewById(id) as T;
+        public void SetTitle(int titleId) { }
+        public void SetTitle(string title) { }
+        public virtual void SetCancelable(bool flag) { }
+        public void SetCanceledOnTouchOutside(bool cancel) { }
+        public void SetOnDismissListener(IDialogInterfaceOnDismissListener listener) { if (listener != null) DismissEvent += (s, e) => listener.OnDismiss(this); }
+        public void SetOnCancelListener(IDialogInterfaceOnCancelListener listener) { if (listener != null) CancelEvent += (s, e) => listener.OnCancel(this); }
+        public void SetOnShowListener(IDialogInterfaceOnShowListener listener) { if (listener != null) ShowEvent += (s, e) => listener.OnShow(this); }
+        public bool RequestWindowFeature(int featureId) => true;
+        public virtual void OnBackPressed() => Cancel();
+    }
+
+    public class AlertDialog : Dialog
+    {
+        protected AlertDialog(Context context) : base(context) { }
+        public class Builder : Java.Lang.Object
+        {
+            public Builder(Context context) { Context = context; }
+            public Builder(Context context, int themeResId) { Context = context; }
+            public Context Context { get; }
+            public Builder SetTitle(string title) => this;
+            public Builder SetTitle(int titleId) => this;
+            public Builder SetMessage(string message) => this;
+            public Builder SetMessage(int messageId) => this;
+            public Builder SetCancelable(bool cancelable) => this;
+            public Builder SetView(View view) => this;
+            public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => this;
+            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => this;
+            public AlertDialog Create() => new AlertDialog(Context);
+            public AlertDialog Show() { var d = Create(); d.Show(); return d; }
+        }
+    }
+
+    public class ProgressDialog : AlertDialog
+    {
+        public ProgressDialog(Context context) : base(context) { }
+        public void SetMessage(string message) { }
+        public bool Indeterminate { get; set; }
+    }
+
+    public class DatePickerDialog : AlertDialog, IDialogInterfaceOnClickListener
+    {
+        public virtual void OnClick(IDialogInterface dialog, int which) { }
+        public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth) : base(context) { }
+        public DatePickerDialog(Context context, IOnDateSetListener listener, int year, int month, int dayOfMonth) : base(context) { }
+        public Android.Widget.DatePicker DatePicker { get; } = new Android.Widget.DatePicker(Application.Context);
+        public interface IOnDateSetListener : IJavaObject { void OnDateSet(Android.Widget.DatePicker view, int year, int month, int dayOfMonth); }
+        public class DateSetEventArgs : EventArgs
+        {
+            public DateSetEventArgs(int year, int monthOfYear, int dayOfMonth) { Date = new DateTime(year, monthOfYear + 1, dayOfMonth); }
+            public DateTime Date { get; }
+        }
+    }
+
+    public class TimePickerDialog : AlertDialog
+    {
+        public TimePickerDialog(Context context, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView) : base(context) { }
+        public TimePickerDialog(Context context, IOnTimeSetListener listener, int hourOfDay, int minute, bool is24HourView) : base(context) { }
+        public interface IOnTimeSetListener : IJavaObject { void OnTimeSet(Android.Widget.TimePicker view, int hourOfDay, int minute); }
+        public class TimeSetEventArgs : EventArgs
+        {
+            public TimeSetEventArgs(int hourOfDay, int minute) { HourOfDay = hourOfDay; Minute = minute; }
+            public int HourOfDay { get; }
+            public int Minute { get; }
+        }
+    }
+
+    /// <summary>A service: StartService records the Intent with the host (ActivityHost.Services); the host may run it.</summary>
+    public abstract class Service : ContextWrapper
+    {
+        protected Service() { }
+        protected Service(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public Application Application => Application.Context as Application;
+        public virtual void OnCreate() { }
+        public virtual StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId) => StartCommandResult.Sticky;
+        public abstract IBinder OnBind(Intent intent);
+        public virtual bool OnUnbind(Intent intent) => false;
+        public virtual void OnDestroy() { }
+        public void StopSelf() { }
+        public void StopSelf(int startId) { }
+        public void StartForeground(int id, Notification notification) { }
+        public void StopForeground(bool removeNotification) { }
+    }
+
+    public abstract class IntentService : Service
+    {
+        protected IntentService() { }
+        protected IntentService(string name) { }
+        protected abstract void OnHandleIntent(Intent intent);
+        public override IBinder OnBind(Intent intent) => null;
+    }
+
+    public enum StartCommandResult { StickyCompatibility = 0, Sticky = 1, NotSticky = 2, RedeliverIntent = 3 }
+    [Flags] public enum StartCommandFlags { Redelivery = 1, Retry = 2 }
+
+    public class Notification : Java.Lang.Object { }
+
+    /// <summary>Notifications are recorded, not shown.</summary>
+    public class NotificationManager : Java.Lang.Object
+    {
+        public static readonly List<Notification> Posted = new List<Notification>();
+        public const int ImportanceDefault = 3;
+        public const int ImportanceHigh = 4;
+        public const int ImportanceLow = 2;
+        public void Notify(int id, Notification notification) => Posted.Add(notification);
+        public void Cancel(int id) { }
+        public void CancelAll() { }
+        public void CreateNotificationChannel(NotificationChannel channel) { }
+    }
+
+    public class NotificationChannel : Java.Lang.Object
+    {
+        public NotificationChannel(string id, string name, NotificationImportance importance) { Id = id; }
+        public NotificationChannel(string id, Java.Lang.ICharSequence name, NotificationImportance importance) { Id = id; }
+        public string Id { get; }
+        public string Description { get; set; }
+    }
+
+    public enum NotificationImportance { None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
+
+    public sealed class PendingIntent : Java.Lang.Object
+    {
+        PendingIntent(Intent intent) { Intent = intent; }
+        public Intent Intent { get; }
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
+        public static PendingIntent GetBroadcast(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
+        public static PendingIntent GetService(Context context, int requestCode, Intent intent, PendingIntentFlags flags) => new PendingIntent(intent);
+    }
+
+    [Flags]
+    public enum PendingIntentFlags { OneShot = 0x40000000, NoCreate = 0x20000000, CancelCurrent = 0x10000000, UpdateCurrent = 0x8000000, Immutable = 0x4000000 }
+
+    public enum LaunchMode { Multiple = 0, SingleTop = 1, SingleTask = 2, SingleInstance = 3 }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public sealed class ActivityAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public bool MainLauncher { get; set; }
+        public string Icon { get; set; }
+        public string Name { get; set; }
+        public string Theme { get; set; }
+        public LaunchMode LaunchMode { get; set; }
+        public Android.Content.PM.ScreenOrientation ScreenOrientation { get; set; }
+        public Android.Views.SoftInput WindowSoftInputMode { get; set; }
+        public Android.Content.PM.ConfigChanges ConfigurationChanges { get; set; }
+        public bool Exported { get; set; }
+        public bool NoHistory { get; set; }
+        public string ParentActivity { get; set; }
+        public Type ParentActivityType { get; set; }
+        public string Permission { get; set; }
+        public string TaskAffinity { get; set; }
+        public bool ExcludeFromRecents { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public sealed class ServiceAttribute : Attribute
+    {
+        public string Name { get; set; }
+        public string Label { get; set; }
+        public bool Exported { get; set; }
+        public bool Enabled { get; set; }
+        public string Permission { get; set; }
+        public string Process { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = false)]
+    public sealed class ApplicationAttribute : Attribute
+    {
+        public string Label { get; set; }
+        public string Icon { get; set; }
+        public string Theme { get; set; }
+        public string Name { get; set; }
+        public bool AllowBackup { get; set; }
+        public bool LargeHeap { get; set; }
+        public bool Debuggable { get; set; }
+        public bool HardwareAccelerated { get; set; }
+        public bool SupportsRtl { get; set; }
+        public string NetworkSecurityConfig { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class IntentFilterAttribute : Attribute
+    {
+        public IntentFilterAttribute(string[] actions) { Actions = actions; }
+        public string[] Actions { get; }
+        public string[] Categories { get; set; }
+        public string DataScheme { get; set; }
+        public string DataHost { get; set; }
+        public string DataMimeType { get; set; }
+        public string DataPathPattern { get; set; }
+        public string DataPathPrefix { get; set; }
+        public string[] DataSchemes { get; set; }
+        public string[] DataMimeTypes { get; set; }
+        public string[] DataPathPatterns { get; set; }
+        public string Label { get; set; }
+        public string Icon { get; set; }
+        public int Priority { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class MetaDataAttribute : Attribute
+    {
+        public MetaDataAttribute(string name) { Name = name; }
+        public string Name { get; }
+        public string Value { get; set; }
+        public string Resource { get; set; }
+    }
+
+    [AttributeUsage(AttributeTargets.Assembly, AllowMultiple = true)]
+    public sealed class UsesPermissionAttribute : Attribute
+    {
+        public UsesPermissionAttribute(string name) { Name = name; }
+        public string Name { get; }
+    }
+
+    public class Instrumentation : Java.Lang.Object { }
+
+    public class ActivityManager : Java.Lang.Object
+    {
+        public class MemoryInfo : Java.Lang.Object
+        {
+            public long AvailMem;
+            public long TotalMem;
+            public bool LowMemory;
+        }
+        public void GetMemoryInfo(MemoryInfo outInfo) { }
+    }
+}

@@ -1,0 +1,291 @@
+// A plain stand-in of the Android Support preference library (Android.Support.V7.Preferences) for running the app's own
+// code under Mono: a preference screen is read from the app's preference XML (keys, titles, defaults); values are kept in
+// the default SharedPreferences; a change asks the change listener first, as Android does.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml.Linq;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Support.V7.Preferences
+{
+    using View = Android.Views.View;
+
+    public class Preference : Java.Lang.Object
+    {
+        public Preference(Context context) { Context = context; }
+        public Preference(Context context, IAttributeSet attrs) : this(context)
+        {
+            Key = attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "key");
+            Title = XmlAttributeSet.Text(attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "title"));
+            Summary = XmlAttributeSet.Text(attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "summary"));
+            DefaultValue = attrs?.GetAttributeValue(XmlAttributeSet.AndroidNs, "defaultValue");
+            Visible = attrs?.GetAttributeValue(null, "isPreferenceVisible") != "false";
+        }
+        public Preference(Context context, IAttributeSet attrs, int defStyleAttr) : this(context, attrs) { }
+        protected Preference(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { Context = Android.App.Application.Context; }
+        public Context Context { get; }
+        public string Key { get; set; }
+        public string Title { get; set; }
+        public Java.Lang.ICharSequence TitleFormatted { get => Title == null ? null : new Java.Lang.String(Title); set => Title = value?.ToString(); }
+        public virtual string Summary { get; set; }
+        public Java.Lang.ICharSequence SummaryFormatted { get => Summary == null ? null : new Java.Lang.String(Summary); set => Summary = value?.ToString(); }
+        public bool Enabled { get; set; } = true;
+        public bool Selectable { get; set; } = true;
+        public bool Visible { get; set; } = true;
+        public bool Persistent { get; set; } = true;
+        public bool IconSpaceReserved { get; set; }
+        public int Order { get; set; }
+        public string Fragment { get; set; }
+        public Intent Intent { get; set; }
+        public Android.Graphics.Drawables.Drawable Icon { get; set; }
+        public int LayoutResource { get; set; }
+        public int WidgetLayoutResource { get; set; }
+        internal string DefaultValue;
+        public PreferenceManager PreferenceManager { get; internal set; }
+        public ISharedPreferences SharedPreferences => PreferenceManager?.SharedPreferences ?? PreferenceManager.GetDefaultSharedPreferences(Context);
+        public IOnPreferenceChangeListener OnPreferenceChangeListener { get; set; }
+        public IOnPreferenceClickListener OnPreferenceClickListener { get; set; }
+        public event EventHandler<PreferenceChangeEventArgs> PreferenceChange;
+        public event EventHandler<PreferenceClickEventArgs> PreferenceClick;
+        public void SetIcon(int iconResId) { }
+        public void SetTitle(int titleResId) => Title = Context.GetString(titleResId);
+        public void SetSummary(int summaryResId) => Summary = Context.GetString(summaryResId);
+        public void SetDefaultValue(Java.Lang.Object defaultValue) => DefaultValue = defaultValue?.ToString();
+        public void SetOnPreferenceChangeListener(IOnPreferenceChangeListener l) => OnPreferenceChangeListener = l;
+        public void SetOnPreferenceClickListener(IOnPreferenceClickListener l) => OnPreferenceClickListener = l;
+        /// <summary>Asks the change listener (and handlers) whether a new value may be set.</summary>
+        public bool CallChangeListener(Java.Lang.Object newValue)
+        {
+            if (OnPreferenceChangeListener != null && !OnPreferenceChangeListener.OnPreferenceChange(this, newValue)) return false;
+            var args = new PreferenceChangeEventArgs(true, this, newValue);
+            PreferenceChange?.Invoke(this, args);
+            return args.HandledValue;
+        }
+        /// <summary>Clicks the preference, as a tap would.</summary>
+        public virtual void PerformClick()
+        {
+            if (!Enabled) return;
+            OnClick();
+            if (OnPreferenceClickListener?.OnPreferenceClick(this) == true) return;
+            PreferenceClick?.Invoke(this, new PreferenceClickEventArgs(true, this));
+        }
+        protected virtual void OnClick() { }
+        public virtual void OnBindViewHolder(PreferenceViewHolder holder) { }
+        public virtual void OnAttached() { }
+        public virtual void OnDependencyChanged(Preference dependency, bool disableDependent) { }
+        public void NotifyChanged() { }
+        protected bool PersistString(string value) { if (Key == null) return false; SharedPreferences.Edit().PutString(Key, value).Apply(); return true; }
+        protected bool PersistBoolean(bool value) { if (Key == null) return false; SharedPreferences.Edit().PutBoolean(Key, value).Apply(); return true; }
+        protected bool PersistInt(int value) { if (Key == null) return false; SharedPreferences.Edit().PutInt(Key, value).Apply(); return true; }
+        protected string GetPersistedString(string defaultReturnValue) => Key == null ? defaultReturnValue : SharedPreferences.GetString(Key, defaultReturnValue);
+        protected bool GetPersistedBoolean(bool defaultReturnValue) => Key == null ? defaultReturnValue : SharedPreferences.GetBoolean(Key, defaultReturnValue);
+        protected int GetPersistedInt(int defaultReturnValue) => Key == null ? defaultReturnValue : SharedPreferences.GetInt(Key, defaultReturnValue);
+        public interface IOnPreferenceChangeListener : IJavaObject { bool OnPreferenceChange(Preference preference, Java.Lang.Object newValue); }
+        public interface IOnPreferenceClickListener : IJavaObject { bool OnPreferenceClick(Preference preference); }
+        public class PreferenceChangeEventArgs : EventArgs { public PreferenceChangeEventArgs(bool handled, Preference preference, Java.Lang.Object newValue) { HandledValue = handled; Preference = preference; NewValue = newValue; } public bool Handled { get => HandledValue; set => HandledValue = value; } internal bool HandledValue; public Preference Preference { get; } public Java.Lang.Object NewValue { get; } }
+        public class PreferenceClickEventArgs : EventArgs { public PreferenceClickEventArgs(bool handled, Preference preference) { Handled = handled; Preference = preference; } public bool Handled { get; set; } public Preference Preference { get; } }
+    }
+
+    public class PreferenceGroup : Preference
+    {
+        readonly List<Preference> children = new List<Preference>();
+        public PreferenceGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public int PreferenceCount => children.Count;
+        public Preference GetPreference(int index) => children[index];
+        public bool AddPreference(Preference preference) { children.Add(preference); preference.PreferenceManager = PreferenceManager; preference.OnAttached(); return true; }
+        public bool RemovePreference(Preference preference) => children.Remove(preference);
+        public void RemoveAll() => children.Clear();
+        public bool OrderingAsAdded { get; set; } = true;
+        public Preference FindPreference(string key)
+        {
+            foreach (var p in children)
+            {
+                if (p.Key == key) return p;
+                if (p is PreferenceGroup g) { var f = g.FindPreference(key); if (f != null) return f; }
+            }
+            return null;
+        }
+        public Preference FindPreference(Java.Lang.ICharSequence key) => FindPreference(key?.ToString());
+    }
+
+    public sealed class PreferenceScreen : PreferenceGroup
+    {
+        internal PreferenceScreen(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class PreferenceCategory : PreferenceGroup
+    {
+        public PreferenceCategory(Context context) : base(context, null) { }
+        public PreferenceCategory(Context context, IAttributeSet attrs) : base(context, attrs) { }
+    }
+
+    public class PreferenceManager : Java.Lang.Object
+    {
+        readonly Context context;
+        internal PreferenceManager(Context context) { this.context = context; }
+        public static ISharedPreferences GetDefaultSharedPreferences(Context context) => context.GetSharedPreferences(Android.App.ActivityHost.PackageName + "_preferences", FileCreationMode.Private);
+        public static void SetDefaultValues(Context context, int resId, bool readAgain) { }
+        public ISharedPreferences SharedPreferences => GetDefaultSharedPreferences(context);
+        public string SharedPreferencesName { get; set; }
+        public PreferenceScreen PreferenceScreen { get; internal set; }
+        public PreferenceScreen CreatePreferenceScreen(Context context) => new PreferenceScreen(context, null) { PreferenceManager = this };
+        public Preference FindPreference(string key) => PreferenceScreen?.FindPreference(key);
+
+        /// <summary>Builds the preference tree of a preference XML file of the app's Resources folder.</summary>
+        internal PreferenceScreen Inflate(int resId)
+        {
+            var file = Android.Content.Res.Resources.FileOf(resId) ?? throw new InflateException("Binary XML file: no preferences for resource ID #0x" + resId.ToString("x"));
+            var root = XDocument.Load(file).Root;
+            var screen = new PreferenceScreen(context, new XmlAttributeSet(root)) { PreferenceManager = this };
+            Fill(screen, root);
+            return screen;
+        }
+        void Fill(PreferenceGroup group, XElement e)
+        {
+            foreach (var c in e.Elements())
+            {
+                var type = LayoutInflater.ResolveAny(c.Name.LocalName);
+                if (type == null) continue;
+                var p = (Preference)Activator.CreateInstance(type, context, (IAttributeSet)new XmlAttributeSet(c));
+                group.AddPreference(p);
+                if (p is PreferenceGroup g) Fill(g, c);
+            }
+        }
+    }
+
+    public abstract class PreferenceFragmentCompat : Android.Support.V4.App.Fragment
+    {
+        public PreferenceManager PreferenceManager { get; private set; }
+        public PreferenceScreen PreferenceScreen { get => PreferenceManager?.PreferenceScreen; set { if (PreferenceManager != null) PreferenceManager.PreferenceScreen = value; } }
+        public Android.Support.V7.Widget.RecyclerView ListView { get; private set; }
+        public abstract void OnCreatePreferences(Bundle savedInstanceState, string rootKey);
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+            PreferenceManager = new PreferenceManager(Activity);
+            OnCreatePreferences(savedInstanceState, Arguments?.GetString("android.support.v7.preference.PreferenceFragmentCompat.PREFERENCE_ROOT"));
+        }
+        public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+            => ListView = new Android.Support.V7.Widget.RecyclerView(Activity);
+        public void AddPreferencesFromResource(int preferencesResId) => PreferenceScreen = PreferenceManager.Inflate(preferencesResId);
+        public void SetPreferencesFromResource(int preferencesResId, string key)
+        {
+            var screen = PreferenceManager.Inflate(preferencesResId);
+            PreferenceScreen = key == null ? screen : (screen.FindPreference(key) as PreferenceScreen ?? screen);
+        }
+        public Preference FindPreference(string key) => PreferenceScreen?.FindPreference(key);
+        public Preference FindPreference(Java.Lang.ICharSequence key) => FindPreference(key?.ToString());
+        public virtual void OnDisplayPreferenceDialog(Preference preference) { }
+        public virtual bool OnPreferenceTreeClick(Preference preference) => false;
+        public void SetDivider(Android.Graphics.Drawables.Drawable divider) { }
+        public void SetDividerHeight(int height) { }
+        public virtual Android.Support.V7.Widget.RecyclerView.Adapter OnCreateAdapter(PreferenceScreen preferenceScreen) => null;
+        public interface IOnPreferenceStartFragmentCallback : IJavaObject { bool OnPreferenceStartFragment(PreferenceFragmentCompat caller, Preference pref); }
+    }
+
+    public class PreferenceViewHolder : Android.Support.V7.Widget.RecyclerView.ViewHolder
+    {
+        public PreferenceViewHolder(View itemView) : base(itemView) { }
+        public View FindViewById(int id) => ItemView.FindViewById(id);
+        public bool DividerAllowedAbove { get; set; }
+        public bool DividerAllowedBelow { get; set; }
+    }
+
+    public abstract class TwoStatePreference : Preference
+    {
+        protected TwoStatePreference(Context context) : base(context) { }
+        protected TwoStatePreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        bool? isChecked;
+        public virtual bool Checked { get => isChecked ?? GetPersistedBoolean(DefaultValue == "true"); set { isChecked = value; PersistBoolean(value); } }
+        public string SummaryOn { get; set; }
+        public string SummaryOff { get; set; }
+        public bool DisableDependentsState { get; set; }
+        protected override void OnClick() { var v = !Checked; if (CallChangeListener(new Java.Lang.Boolean(v))) Checked = v; }
+    }
+
+    public class CheckBoxPreference : TwoStatePreference
+    {
+        public CheckBoxPreference(Context context) : base(context) { }
+        public CheckBoxPreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public CheckBoxPreference(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs) { }
+    }
+
+    public class SwitchPreferenceCompat : TwoStatePreference
+    {
+        public SwitchPreferenceCompat(Context context) : base(context) { }
+        public SwitchPreferenceCompat(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public string SwitchTextOn { get; set; }
+        public string SwitchTextOff { get; set; }
+    }
+
+    public abstract class DialogPreference : Preference
+    {
+        protected DialogPreference(Context context) : base(context) { }
+        protected DialogPreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public string DialogTitle { get; set; }
+        public string DialogMessage { get; set; }
+        public string PositiveButtonText { get; set; }
+        public string NegativeButtonText { get; set; }
+        public int DialogLayoutResource { get; set; }
+    }
+
+    public class EditTextPreference : DialogPreference
+    {
+        public EditTextPreference(Context context) : base(context) { }
+        public EditTextPreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        string text;
+        public string Text { get => text ?? GetPersistedString(DefaultValue); set { text = value; PersistString(value); } }
+    }
+
+    public class ListPreference : DialogPreference
+    {
+        public ListPreference(Context context) : base(context) { }
+        public ListPreference(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+            int entries = attrs?.GetAttributeResourceValue(XmlAttributeSet.AndroidNs, "entries", 0) ?? 0;
+            int values = attrs?.GetAttributeResourceValue(XmlAttributeSet.AndroidNs, "entryValues", 0) ?? 0;
+            if (entries != 0) SetEntries(context.Resources.GetStringArray(entries));
+            if (values != 0) SetEntryValues(context.Resources.GetStringArray(values));
+        }
+        string value;
+        public string[] GetEntries() => entries;
+        public string[] GetEntryValues() => entryValues;
+        string[] entries = new string[0], entryValues = new string[0];
+        public void SetEntries(string[] entries) => this.entries = entries ?? new string[0];
+        public void SetEntries(int entriesResId) => SetEntries(Context.Resources.GetStringArray(entriesResId));
+        public void SetEntryValues(string[] entryValues) => this.entryValues = entryValues ?? new string[0];
+        public void SetEntryValues(int entryValuesResId) => SetEntryValues(Context.Resources.GetStringArray(entryValuesResId));
+        public string Value { get => value ?? GetPersistedString(DefaultValue); set { this.value = value; PersistString(value); } }
+        public int FindIndexOfValue(string value) => Array.IndexOf(entryValues, value);
+        public string Entry { get { int i = FindIndexOfValue(Value); return i >= 0 && i < entries.Length ? entries[i] : null; } }
+        public void SetValueIndex(int index) => Value = entryValues[index];
+    }
+
+    public class MultiSelectListPreference : DialogPreference
+    {
+        public MultiSelectListPreference(Context context) : base(context) { }
+        public MultiSelectListPreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        ICollection<string> values;
+        public ICollection<string> Values { get => values ?? SharedPreferences.GetStringSet(Key ?? "", new List<string>()); set { values = value; if (Key != null) SharedPreferences.Edit().PutStringSet(Key, value).Apply(); } }
+        string[] entries = new string[0], entryValues = new string[0];
+        public string[] GetEntries() => entries;
+        public string[] GetEntryValues() => entryValues;
+        public void SetEntries(string[] entries) => this.entries = entries;
+        public void SetEntryValues(string[] entryValues) => this.entryValues = entryValues;
+        public int FindIndexOfValue(string value) => Array.IndexOf(entryValues, value);
+    }
+
+    public class SeekBarPreference : Preference
+    {
+        public SeekBarPreference(Context context) : base(context) { }
+        public SeekBarPreference(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public int Value { get; set; }
+        public int Max { get; set; } = 100;
+        public int Min { get; set; }
+    }
+}

@@ -1,0 +1,444 @@
+// A plain stand-in of the Android Support Library's RecyclerView (Android.Support.V7.Widget, .Widget.Helper, .Util) for
+// running the app's own code under Mono: with no screen, the RecyclerView binds every item of its adapter (one view holder
+// an item, made by OnCreateViewHolder and filled by OnBindViewHolder) when the adapter is set or notifies a change, so the
+// item views exist as children; DiffUtil computes the differences by comparing old and new items (no moves).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.Content;
+using Android.Graphics;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Support.V7.Widget
+{
+    using View = Android.Views.View;
+
+    public class RecyclerView : ViewGroup
+    {
+        Adapter adapter;
+        readonly List<ViewHolder> holders = new List<ViewHolder>();
+        readonly List<ItemDecoration> decorations = new List<ItemDecoration>();
+        readonly List<OnScrollListener> scrollListeners = new List<OnScrollListener>();
+        public RecyclerView(Context context) : base(context) { }
+        public RecyclerView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        public RecyclerView(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { }
+        protected RecyclerView(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+        public const int NoPosition = -1;
+        public const long NoId = -1;
+        public const int ScrollStateIdle = 0, ScrollStateDragging = 1, ScrollStateSettling = 2;
+        public const int Horizontal = 0, Vertical = 1;
+
+        public Adapter GetAdapter() => adapter;
+        public void SetAdapter(Adapter value) { adapter?.Detach(this); adapter = value; adapter?.Attach(this); Rebind(); }
+        public LayoutManager GetLayoutManager() => layoutManager;
+        LayoutManager layoutManager;
+        public void SetLayoutManager(LayoutManager layout) { layoutManager = layout; if (layout != null) layout.RecyclerView = this; }
+        public ItemAnimator GetItemAnimator() => itemAnimator;
+        ItemAnimator itemAnimator = new DefaultItemAnimatorBase();
+        public void SetItemAnimator(ItemAnimator animator) => itemAnimator = animator;
+        public bool HasFixedSize { get; private set; }
+        public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
+        public int ScrollState => ScrollStateIdle;
+        public bool IsComputingLayout => false;
+        public bool IsAnimating => false;
+        public void AddItemDecoration(ItemDecoration decor) => decorations.Add(decor);
+        public void AddItemDecoration(ItemDecoration decor, int index) => decorations.Insert(index, decor);
+        public void RemoveItemDecoration(ItemDecoration decor) => decorations.Remove(decor);
+        public int ItemDecorationCount => decorations.Count;
+        public ItemDecoration GetItemDecorationAt(int index) => decorations[index];
+        public void AddOnScrollListener(OnScrollListener listener) => scrollListeners.Add(listener);
+        public void RemoveOnScrollListener(OnScrollListener listener) => scrollListeners.Remove(listener);
+        public void ClearOnScrollListeners() => scrollListeners.Clear();
+        public void AddOnChildAttachStateChangeListener(IOnChildAttachStateChangeListener listener) { }
+        public void AddOnItemTouchListener(IOnItemTouchListener listener) { }
+        public void RemoveOnItemTouchListener(IOnItemTouchListener listener) { }
+        public event EventHandler<ScrollEventArgs> ScrollChange2;
+        public void ScrollToPosition(int position) { }
+        public void SmoothScrollToPosition(int position) { }
+        public void SmoothScrollBy(int dx, int dy) { }
+        public void StopScroll() { }
+        public ViewHolder FindViewHolderForAdapterPosition(int position) => holders.FirstOrDefault(h => h.AdapterPosition == position);
+        public ViewHolder FindViewHolderForLayoutPosition(int position) => FindViewHolderForAdapterPosition(position);
+        public ViewHolder FindViewHolderForItemId(long id) => holders.FirstOrDefault(h => h.ItemId == id);
+        public ViewHolder FindContainingViewHolder(View view) { while (view != null) { var h = GetChildViewHolder(view); if (h != null) return h; view = view.Parent as View; } return null; }
+        public View FindChildViewUnder(float x, float y) => null;
+        public ViewHolder GetChildViewHolder(View child) => holders.FirstOrDefault(h => h.ItemView == child);
+        public int GetChildAdapterPosition(View child) => GetChildViewHolder(child)?.AdapterPosition ?? NoPosition;
+        public int GetChildLayoutPosition(View child) => GetChildAdapterPosition(child);
+        public long GetChildItemId(View child) => GetChildViewHolder(child)?.ItemId ?? NoId;
+        public void InvalidateItemDecorations() { }
+        public RecycledViewPool GetRecycledViewPool() => new RecycledViewPool();
+        public void SetRecycledViewPool(RecycledViewPool pool) { }
+        public void SetItemViewCacheSize(int size) { }
+
+        /// <summary>Makes and binds one view holder an item of the adapter (recycling none).</summary>
+        internal void Rebind()
+        {
+            foreach (var h in holders) adapter?.OnViewRecycled(h);
+            holders.Clear();
+            RemoveAllViews();
+            if (adapter == null) return;
+            for (int i = 0; i < adapter.ItemCount; i++)
+            {
+                var holder = adapter.CreateViewHolder(this, adapter.GetItemViewType(i));
+                holder.Bind(this, i, adapter.HasStableIds ? adapter.GetItemId(i) : NoId);
+                adapter.OnBindViewHolder(holder, i, new List<Java.Lang.Object>());
+                holders.Add(holder);
+                if (holder.ItemView.Parent == null) AddView(holder.ItemView);
+                adapter.OnViewAttachedToWindow(holder);
+            }
+        }
+
+        public abstract class Adapter : Java.Lang.Object
+        {
+            readonly List<AdapterDataObserver> observers = new List<AdapterDataObserver>();
+            readonly List<RecyclerView> views = new List<RecyclerView>();
+            protected Adapter() { }
+            protected Adapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+            public abstract int ItemCount { get; }
+            public abstract ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType);
+            public abstract void OnBindViewHolder(ViewHolder holder, int position);
+            public virtual void OnBindViewHolder(ViewHolder holder, int position, IList<Java.Lang.Object> payloads) => OnBindViewHolder(holder, position);
+            public virtual int GetItemViewType(int position) => 0;
+            public virtual long GetItemId(int position) => NoId;
+            public bool HasStableIds { get; private set; }
+            public void SetHasStableIds(bool hasStableIds) => HasStableIds = hasStableIds;
+            public bool HasObservers => observers.Count > 0;
+            public ViewHolder CreateViewHolder(ViewGroup parent, int viewType) { var h = OnCreateViewHolder(parent, viewType); h.ItemViewType = viewType; return h; }
+            public void BindViewHolder(ViewHolder holder, int position) => OnBindViewHolder(holder, position);
+            public virtual void OnViewRecycled(ViewHolder holder) { }
+            public virtual void OnViewAttachedToWindow(Java.Lang.Object holder) { }
+            public virtual void OnViewDetachedFromWindow(Java.Lang.Object holder) { }
+            public virtual bool OnFailedToRecycleView(Java.Lang.Object holder) => false;
+            public virtual void OnAttachedToRecyclerView(RecyclerView recyclerView) { }
+            public virtual void OnDetachedFromRecyclerView(RecyclerView recyclerView) { }
+            internal void Attach(RecyclerView rv) { views.Add(rv); OnAttachedToRecyclerView(rv); }
+            internal void Detach(RecyclerView rv) { views.Remove(rv); OnDetachedFromRecyclerView(rv); }
+            public void RegisterAdapterDataObserver(AdapterDataObserver observer) => observers.Add(observer);
+            public void UnregisterAdapterDataObserver(AdapterDataObserver observer) => observers.Remove(observer);
+            void Changed(Action<AdapterDataObserver> notify) { foreach (var v in views.ToArray()) v.Rebind(); foreach (var o in observers.ToArray()) notify(o); }
+            public void NotifyDataSetChanged() => Changed(o => o.OnChanged());
+            public void NotifyItemChanged(int position) => Changed(o => o.OnItemRangeChanged(position, 1));
+            public void NotifyItemChanged(int position, Java.Lang.Object payload) => Changed(o => o.OnItemRangeChanged(position, 1));
+            public void NotifyItemRangeChanged(int positionStart, int itemCount) => Changed(o => o.OnItemRangeChanged(positionStart, itemCount));
+            public void NotifyItemRangeChanged(int positionStart, int itemCount, Java.Lang.Object payload) => Changed(o => o.OnItemRangeChanged(positionStart, itemCount));
+            public void NotifyItemInserted(int position) => Changed(o => o.OnItemRangeInserted(position, 1));
+            public void NotifyItemRangeInserted(int positionStart, int itemCount) => Changed(o => o.OnItemRangeInserted(positionStart, itemCount));
+            public void NotifyItemRemoved(int position) => Changed(o => o.OnItemRangeRemoved(position, 1));
+            public void NotifyItemRangeRemoved(int positionStart, int itemCount) => Changed(o => o.OnItemRangeRemoved(positionStart, itemCount));
+            public void NotifyItemMoved(int fromPosition, int toPosition) => Changed(o => o.OnItemRangeMoved(fromPosition, toPosition, 1));
+        }
+
+        public abstract class AdapterDataObserver : Java.Lang.Object
+        {
+            public virtual void OnChanged() { }
+            public virtual void OnItemRangeChanged(int positionStart, int itemCount) { }
+            public virtual void OnItemRangeInserted(int positionStart, int itemCount) { }
+            public virtual void OnItemRangeRemoved(int positionStart, int itemCount) { }
+            public virtual void OnItemRangeMoved(int fromPosition, int toPosition, int itemCount) { }
+        }
+
+        public abstract class ViewHolder : Java.Lang.Object
+        {
+            RecyclerView owner;
+            int position = NoPosition;
+            protected ViewHolder(View itemView) { ItemView = itemView ?? throw new ArgumentException("itemView may not be null"); }
+            protected ViewHolder(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
+            public View ItemView { get; set; }
+            public int AdapterPosition => position;
+            public int LayoutPosition => position;
+            public int OldPosition => NoPosition;
+            public int Position => position;
+            public long ItemId { get; private set; } = NoId;
+            public int ItemViewType { get; internal set; }
+            public bool IsRecyclable { get; set; } = true;
+            public void SetIsRecyclable(bool recyclable) => IsRecyclable = recyclable;
+            internal void Bind(RecyclerView rv, int pos, long id) { owner = rv; position = pos; ItemId = id; }
+        }
+
+        public abstract class LayoutManager : Java.Lang.Object
+        {
+            internal RecyclerView RecyclerView;
+            public virtual int ChildCount => RecyclerView?.ChildCount ?? 0;
+            public virtual int ItemCount => RecyclerView?.GetAdapter()?.ItemCount ?? 0;
+            public View GetChildAt(int index) => RecyclerView?.GetChildAt(index);
+            public virtual View FindViewByPosition(int position) => RecyclerView?.FindViewHolderForAdapterPosition(position)?.ItemView;
+            public virtual void ScrollToPosition(int position) { }
+            public virtual void SmoothScrollToPosition(RecyclerView recyclerView, State state, int position) { }
+            public virtual bool CanScrollVertically() => false;
+            public virtual bool CanScrollHorizontally() => false;
+            public int GetPosition(View view) => RecyclerView?.GetChildAdapterPosition(view) ?? NoPosition;
+            public int Height => RecyclerView?.Height ?? 0;
+            public int Width => RecyclerView?.Width ?? 0;
+            public bool AutoMeasureEnabled { get; set; } = true;
+            public bool ItemPrefetchEnabled { get; set; } = true;
+            public virtual void OnLayoutChildren(Recycler recycler, State state) { }
+            public virtual LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);
+            public virtual bool SupportsPredictiveItemAnimations() => false;
+        }
+
+        public new class LayoutParams : ViewGroup.MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
+            public int ViewAdapterPosition => NoPosition;
+            public int ViewLayoutPosition => NoPosition;
+        }
+
+        public class Recycler : Java.Lang.Object { public View GetViewForPosition(int position) => null; }
+
+        public class State : Java.Lang.Object
+        {
+            public int ItemCount { get; internal set; }
+            public bool IsPreLayout => false;
+            public bool DidStructureChange() => false;
+        }
+
+        public abstract class ItemDecoration : Java.Lang.Object
+        {
+            public virtual void OnDraw(Canvas c, RecyclerView parent, State state) { }
+            public virtual void OnDrawOver(Canvas c, RecyclerView parent, State state) { }
+            public virtual void GetItemOffsets(Rect outRect, View view, RecyclerView parent, State state) { }
+        }
+
+        public abstract class ItemAnimator : Java.Lang.Object
+        {
+            public long AddDuration { get; set; } = 120;
+            public long RemoveDuration { get; set; } = 120;
+            public long MoveDuration { get; set; } = 250;
+            public long ChangeDuration { get; set; } = 250;
+            public virtual bool CanReuseUpdatedViewHolder(ViewHolder viewHolder) => true;
+            public virtual bool CanReuseUpdatedViewHolder(ViewHolder viewHolder, IList<Java.Lang.Object> payloads) => true;
+            public bool IsRunning => false;
+            public virtual ItemHolderInfo RecordPreLayoutInformation(State state, ViewHolder viewHolder, int changeFlags, IList<Java.Lang.Object> payloads) => new ItemHolderInfo().SetFrom(viewHolder);
+            public virtual ItemHolderInfo RecordPostLayoutInformation(State state, ViewHolder viewHolder) => new ItemHolderInfo().SetFrom(viewHolder);
+            public virtual bool AnimateChange(ViewHolder oldHolder, ViewHolder newHolder, ItemHolderInfo preLayoutInfo, ItemHolderInfo postLayoutInfo) => false;
+            public void DispatchAnimationFinished(ViewHolder viewHolder) { }
+            public class ItemHolderInfo : Java.Lang.Object
+            {
+                public int Left, Top, Right, Bottom;
+                public ItemHolderInfo SetFrom(ViewHolder holder) => this;
+            }
+        }
+
+        internal class DefaultItemAnimatorBase : ItemAnimator { }
+
+        public abstract class OnScrollListener : Java.Lang.Object
+        {
+            public virtual void OnScrolled(RecyclerView recyclerView, int dx, int dy) { }
+            public virtual void OnScrollStateChanged(RecyclerView recyclerView, int newState) { }
+        }
+
+        public class RecycledViewPool : Java.Lang.Object { public void SetMaxRecycledViews(int viewType, int max) { } public void Clear() { } }
+
+        public interface IOnChildAttachStateChangeListener : IJavaObject { void OnChildViewAttachedToWindow(View view); void OnChildViewDetachedFromWindow(View view); }
+        public interface IOnItemTouchListener : IJavaObject { bool OnInterceptTouchEvent(RecyclerView rv, MotionEvent e); void OnTouchEvent(RecyclerView rv, MotionEvent e); void OnRequestDisallowInterceptTouchEvent(bool disallowIntercept); }
+        public class ScrollEventArgs : EventArgs { }
+    }
+
+    public abstract class SimpleItemAnimator : RecyclerView.ItemAnimator
+    {
+        public bool SupportsChangeAnimations { get; set; } = true;
+    }
+
+    public class DefaultItemAnimator : SimpleItemAnimator
+    {
+        public virtual bool AnimateAdd(RecyclerView.ViewHolder holder) => false;
+        public virtual bool AnimateRemove(RecyclerView.ViewHolder holder) => false;
+        public virtual bool AnimateMove(RecyclerView.ViewHolder holder, int fromX, int fromY, int toX, int toY) => false;
+        public virtual bool AnimateChange(RecyclerView.ViewHolder oldHolder, RecyclerView.ViewHolder newHolder, int fromLeft, int fromTop, int toLeft, int toTop) => false;
+        public virtual void RunPendingAnimations() { }
+        public virtual void EndAnimation(RecyclerView.ViewHolder item) { }
+        public virtual void EndAnimations() { }
+    }
+
+    public class LinearLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = 0, Vertical = 1, InvalidOffset = int.MinValue;
+        public LinearLayoutManager(Context context) : this(context, Vertical, false) { }
+        public LinearLayoutManager(Context context, int orientation, bool reverseLayout) { Orientation = orientation; ReverseLayout = reverseLayout; }
+        public LinearLayoutManager(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) { }
+        public int Orientation { get; set; }
+        public bool ReverseLayout { get; set; }
+        public bool StackFromEnd { get; set; }
+        public bool SmoothScrollbarEnabled { get; set; }
+        public int InitialPrefetchItemCount { get; set; }
+        public override bool CanScrollVertically() => Orientation == Vertical;
+        public override bool CanScrollHorizontally() => Orientation == Horizontal;
+        public int FindFirstVisibleItemPosition() => ItemCount == 0 ? RecyclerView.NoPosition : 0;
+        public int FindFirstCompletelyVisibleItemPosition() => FindFirstVisibleItemPosition();
+        public int FindLastVisibleItemPosition() => ItemCount - 1;
+        public int FindLastCompletelyVisibleItemPosition() => ItemCount - 1;
+        public void ScrollToPositionWithOffset(int position, int offset) { }
+    }
+
+    public class GridLayoutManager : LinearLayoutManager
+    {
+        public GridLayoutManager(Context context, int spanCount) : base(context) { SpanCount = spanCount; }
+        public GridLayoutManager(Context context, int spanCount, int orientation, bool reverseLayout) : base(context, orientation, reverseLayout) { SpanCount = spanCount; }
+        public int SpanCount { get; set; }
+        public SpanSizeLookup GetSpanSizeLookup() => spanSizeLookup;
+        SpanSizeLookup spanSizeLookup;
+        public void SetSpanSizeLookup(SpanSizeLookup lookup) => spanSizeLookup = lookup;
+        public abstract class SpanSizeLookup : Java.Lang.Object
+        {
+            public abstract int GetSpanSize(int position);
+            public virtual int GetSpanIndex(int position, int spanCount) => 0;
+        }
+    }
+
+    public class StaggeredGridLayoutManager : RecyclerView.LayoutManager
+    {
+        public const int Horizontal = 0, Vertical = 1, GapHandlingNone = 0, GapHandlingMoveItemsBetweenSpans = 2;
+        public StaggeredGridLayoutManager(int spanCount, int orientation) { SpanCount = spanCount; Orientation = orientation; }
+        public int SpanCount { get; set; }
+        public int Orientation { get; set; }
+        public int GapStrategy { get; set; }
+    }
+
+    public class DividerItemDecoration : RecyclerView.ItemDecoration
+    {
+        public const int Horizontal = 0, Vertical = 1;
+        public DividerItemDecoration(Context context, int orientation) { }
+        public void SetDrawable(Android.Graphics.Drawables.Drawable drawable) { }
+        public void SetOrientation(int orientation) { }
+    }
+
+    public class LinearSnapHelper : Java.Lang.Object { public void AttachToRecyclerView(RecyclerView recyclerView) { } }
+}
+
+namespace Android.Support.V7.Widget.Helper
+{
+    using Android.Support.V7.Widget;
+
+    /// <summary>Swipe and drag support: the callback's flags are asked; moves and swipes happen when the code calls them.</summary>
+    public class ItemTouchHelper : RecyclerView.ItemDecoration
+    {
+        readonly Callback callback;
+        public ItemTouchHelper(Callback callback) { this.callback = callback; }
+        public const int Up = 1, Down = 2, Left = 4, Right = 8, Start = 16, End = 32;
+        public const int ActionStateIdle = 0, ActionStateSwipe = 1, ActionStateDrag = 2;
+        public const int AnimationTypeSwipeSuccess = 2, AnimationTypeSwipeCancel = 4, AnimationTypeDrag = 8;
+        public void AttachToRecyclerView(RecyclerView recyclerView) { }
+        public void StartDrag(RecyclerView.ViewHolder viewHolder) { }
+        public void StartSwipe(RecyclerView.ViewHolder viewHolder) { }
+
+        public abstract class Callback : Java.Lang.Object
+        {
+            public const int DefaultDragAnimationDuration = 200, DefaultSwipeAnimationDuration = 250;
+            public abstract int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder);
+            public abstract bool OnMove(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, RecyclerView.ViewHolder target);
+            public abstract void OnSwiped(RecyclerView.ViewHolder viewHolder, int direction);
+            public virtual bool IsLongPressDragEnabled => true;
+            public virtual bool IsItemViewSwipeEnabled => true;
+            public virtual void OnChildDraw(Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
+            public virtual void OnChildDrawOver(Canvas c, RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, float dX, float dY, int actionState, bool isCurrentlyActive) { }
+            public virtual void OnSelectedChanged(RecyclerView.ViewHolder viewHolder, int actionState) { }
+            public virtual void ClearView(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) { }
+            public virtual float GetSwipeThreshold(RecyclerView.ViewHolder viewHolder) => 0.5f;
+            public virtual float GetSwipeEscapeVelocity(float defaultValue) => defaultValue;
+            public virtual float GetMoveThreshold(RecyclerView.ViewHolder viewHolder) => 0.5f;
+            public virtual bool CanDropOver(RecyclerView recyclerView, RecyclerView.ViewHolder current, RecyclerView.ViewHolder target) => true;
+            public virtual void OnMoved(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder, int fromPos, RecyclerView.ViewHolder target, int toPos, int x, int y) { }
+            public virtual int ConvertToAbsoluteDirection(int flags, int layoutDirection) => flags;
+            public virtual long GetAnimationDuration(RecyclerView recyclerView, int animationType, float animateDx, float animateDy) => DefaultSwipeAnimationDuration;
+            public static int MakeMovementFlags(int dragFlags, int swipeFlags) => MakeFlag(ActionStateIdle, swipeFlags | dragFlags) | MakeFlag(ActionStateSwipe, swipeFlags) | MakeFlag(ActionStateDrag, dragFlags);
+            public static int MakeFlag(int actionState, int directions) => directions << (actionState * 8);
+            public static ItemTouchUIUtil DefaultUIUtil => new ItemTouchUIUtil();
+        }
+
+        public abstract class SimpleCallback : Callback
+        {
+            protected SimpleCallback(int dragDirs, int swipeDirs) { DefaultDragDirs = dragDirs; DefaultSwipeDirs = swipeDirs; }
+            public int DefaultDragDirs { get; set; }
+            public int DefaultSwipeDirs { get; set; }
+            public virtual int GetDragDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => DefaultDragDirs;
+            public virtual int GetSwipeDirs(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => DefaultSwipeDirs;
+            public override int GetMovementFlags(RecyclerView recyclerView, RecyclerView.ViewHolder viewHolder) => MakeMovementFlags(GetDragDirs(recyclerView, viewHolder), GetSwipeDirs(recyclerView, viewHolder));
+        }
+
+        public class ItemTouchUIUtil : Java.Lang.Object
+        {
+            public void OnDraw(Canvas c, RecyclerView recyclerView, Android.Views.View view, float dX, float dY, int actionState, bool isCurrentlyActive) { view.TranslationX = dX; view.TranslationY = dY; }
+            public void OnDrawOver(Canvas c, RecyclerView recyclerView, Android.Views.View view, float dX, float dY, int actionState, bool isCurrentlyActive) { }
+            public void ClearView(Android.Views.View view) { view.TranslationX = 0; view.TranslationY = 0; }
+            public void OnSelected(Android.Views.View view) { }
+        }
+    }
+}
+
+namespace Android.Support.V7.Util
+{
+    public interface IListUpdateCallback : IJavaObject
+    {
+        void OnChanged(int position, int count, Java.Lang.Object payload);
+        void OnInserted(int position, int count);
+        void OnMoved(int fromPosition, int toPosition);
+        void OnRemoved(int position, int count);
+    }
+
+    /// <summary>Differences between an old and a new list: a longest common subsequence of same items; no moves detected.</summary>
+    public class DiffUtil : Java.Lang.Object
+    {
+        public static DiffResult CalculateDiff(Callback cb) => CalculateDiff(cb, true);
+        public static DiffResult CalculateDiff(Callback cb, bool detectMoves)
+        {
+            int n = cb.OldListSize, m = cb.NewListSize;
+            var lcs = new int[n + 1, m + 1];
+            for (int i = n - 1; i >= 0; i--)
+                for (int j = m - 1; j >= 0; j--)
+                    lcs[i, j] = cb.AreItemsTheSame(i, j) ? lcs[i + 1, j + 1] + 1 : Math.Max(lcs[i + 1, j], lcs[i, j + 1]);
+            var ops = new List<Action<IListUpdateCallback, int[]>>();
+            var steps = new List<Tuple<char, int, int>>();
+            int a = 0, b = 0;
+            while (a < n || b < m)
+            {
+                if (a < n && b < m && cb.AreItemsTheSame(a, b) && lcs[a, b] == lcs[a + 1, b + 1] + 1) { steps.Add(Tuple.Create('=', a, b)); a++; b++; }
+                else if (b < m && (a == n || lcs[a, b + 1] >= lcs[a + 1, b])) { steps.Add(Tuple.Create('+', a, b)); b++; }
+                else { steps.Add(Tuple.Create('-', a, b)); a++; }
+            }
+            return new DiffResult(cb, steps);
+        }
+
+        public abstract class Callback : Java.Lang.Object
+        {
+            public abstract int OldListSize { get; }
+            public abstract int NewListSize { get; }
+            public abstract bool AreItemsTheSame(int oldItemPosition, int newItemPosition);
+            public abstract bool AreContentsTheSame(int oldItemPosition, int newItemPosition);
+            public virtual Java.Lang.Object GetChangePayload(int oldItemPosition, int newItemPosition) => null;
+        }
+
+        public class DiffResult : Java.Lang.Object
+        {
+            readonly Callback cb;
+            readonly List<Tuple<char, int, int>> steps;
+            internal DiffResult(Callback cb, List<Tuple<char, int, int>> steps) { this.cb = cb; this.steps = steps; }
+            public void DispatchUpdatesTo(Android.Support.V7.Widget.RecyclerView.Adapter adapter) => DispatchUpdatesTo(new AdapterCallback(adapter));
+            public void DispatchUpdatesTo(IListUpdateCallback updateCallback)
+            {
+                int pos = 0;
+                foreach (var s in steps)
+                {
+                    if (s.Item1 == '=') { if (!cb.AreContentsTheSame(s.Item2, s.Item3)) updateCallback.OnChanged(pos, 1, cb.GetChangePayload(s.Item2, s.Item3)); pos++; }
+                    else if (s.Item1 == '+') { updateCallback.OnInserted(pos, 1); pos++; }
+                    else updateCallback.OnRemoved(pos, 1);
+                }
+            }
+            public int ConvertOldPositionToNew(int oldListPosition) { var s = steps.FirstOrDefault(t => t.Item1 == '=' && t.Item2 == oldListPosition); return s == null ? -1 : s.Item3; }
+            public int ConvertNewPositionToOld(int newListPosition) { var s = steps.FirstOrDefault(t => t.Item1 == '=' && t.Item3 == newListPosition); return s == null ? -1 : s.Item2; }
+        }
+
+        sealed class AdapterCallback : Java.Lang.Object, IListUpdateCallback
+        {
+            readonly Android.Support.V7.Widget.RecyclerView.Adapter adapter;
+            public AdapterCallback(Android.Support.V7.Widget.RecyclerView.Adapter adapter) { this.adapter = adapter; }
+            public void OnChanged(int position, int count, Java.Lang.Object payload) => adapter.NotifyItemRangeChanged(position, count, payload);
+            public void OnInserted(int position, int count) => adapter.NotifyItemRangeInserted(position, count);
+            public void OnMoved(int fromPosition, int toPosition) => adapter.NotifyItemMoved(fromPosition, toPosition);
+            public void OnRemoved(int position, int count) => adapter.NotifyItemRangeRemoved(position, count);
+        }
+    }
+}
