@@ -1,7 +1,5 @@
-using Ixrerio.MP.Asb;
 using Ixrerio.Data.ProjDoc;
 using Res = Ixrerio.Data.Res;
-using Ixrerio.MP.Contents;
 
 using Microsoft.Win32;
 using System.Windows;

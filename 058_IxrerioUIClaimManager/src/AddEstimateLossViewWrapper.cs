@@ -1,4 +1,3 @@
-using Ixrerio.MP.Asb;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.Proj;
 

@@ -1,5 +1,4 @@
 using Res=Ixrerio.Data.Res;
-using Ixrerio.MP.CatAnalysis;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ClaimDoc;
 

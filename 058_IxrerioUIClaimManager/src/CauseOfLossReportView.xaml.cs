@@ -1,7 +1,6 @@
 using Core.UI;
 using Core.UI.Converters;
 using Telerik.Windows.Controls;
-using XmlDataModel;
 using Ixrerio.MP.ClaimManager.Model;
 using Ixrerio.MP.ClaimManager.Presenter;
 

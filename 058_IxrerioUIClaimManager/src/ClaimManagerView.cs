@@ -36,6 +36,12 @@ namespace Ixrerio.UI.ClaimManager {
             base.CleanUpControl();
         }
 
+        public void Initialize(TPresenter presenter) {
+            Presenter = presenter;
+            DataContext = presenter;
+            InitializeImpl();
+        }
+
         public void Deinitialize() {
             if (Presenter != null) {
                 DeinitializeImpl();
@@ -64,7 +70,7 @@ namespace Ixrerio.UI.ClaimManager {
                 // A single entry is a stock report only when it splits into exactly three ':'
                 // parts led by "SR"; any other single entry falls through and nothing is printed.
                 if (GetPackagedStockReportName(templates[0], out name)) {
-                    if (selection == PrintActionSelection.UploadClaimDocument) {
+                    if (selection == PrintActionSelection.Upload) {
                         var estData = Presenter.EstData;
                         UploadClaimReport(estData, name, xmlToUpload);
                     }
@@ -118,8 +124,10 @@ namespace Ixrerio.UI.ClaimManager {
 
         private void UploadClaimReport(EstData estData, string template, FloodReportXmlToUpload xmlToUpload) {
             var attachmentsDoc = new AttachmentsDoc();
+#if false // 093's PrintClaim (the claims document upload to XactNet) stays out of 093: written against other smart-object and XactNet names.
             PrintClaim.UploadTemplate(
                 estData, template, Win32Window, xmlToUpload, attachmentsDoc);
+#endif
             // The presenter is refreshed with whatever UploadTemplate recorded in attachmentsDoc.
             Presenter.UpdateUploadedAttachments(attachmentsDoc);
         }
@@ -148,7 +156,7 @@ namespace Ixrerio.UI.ClaimManager {
                 SignatureHandler signatureHandler = null;
                 // Signature capture is offered only for on-screen preview; _rptName is remembered
                 // so CaptureSignature can look up the template record later.
-                if (format == PrintFormat.Screen) {
+                if (format == PrintFormat.Preview) {
                     if (Presenter.SignatureCaptureAvailable()) {
                         signatureHandler = CaptureSignature;
                         _rptName = template;
@@ -194,10 +202,10 @@ namespace Ixrerio.UI.ClaimManager {
                             case PrintActionSelection.Preview:
                                 PrintLib.CreateSingleReportFile(_printLibOptions);
                                 break;
-                            case PrintActionSelection.ExportToPdf:
+                            case PrintActionSelection.Export:
                                 ExportTempate(template, _printLibOptions);
                                 break;
-                            case PrintActionSelection.EmailAsPdf:
+                            case PrintActionSelection.Email:
                                 EmailTemplate(template, _printLibOptions);
                                 break;
 
@@ -246,10 +254,10 @@ namespace Ixrerio.UI.ClaimManager {
             PrintFormat format;
             switch (selection) {
                 case PrintActionSelection.Preview:
-                    format = PrintFormat.Screen;
+                    format = PrintFormat.Preview;
                     break;
-                case PrintActionSelection.ExportToPdf:
-                case PrintActionSelection.EmailAsPdf:
+                case PrintActionSelection.Export:
+                case PrintActionSelection.Email:
                     format = PrintFormat.PDF;
                     break;
                 default:
@@ -304,16 +312,18 @@ namespace Ixrerio.UI.ClaimManager {
                     // The first expanded file is treated as the merged result for upload, export
                     // and e-mail; preview and print use the whole list.
                     var mergeFName = fileNames[0];
-                    if (selection == PrintActionSelection.UploadClaimDocument) {
+                    if (selection == PrintActionSelection.Upload) {
                         // Upload claim documents to claims document management
                         var estData = Presenter.EstData;
                         bool hasReg, hasEvvezo;
                         GetActRepBools(Templates, out hasReg, out hasEvvezo);
+#if false // 093's PrintClaim (the claims document upload to XactNet) stays out of 093: written against other smart-object and XactNet names.
                         PrintClaim.UploadMergedDocuments(
                             estData, mergeFName, headers[0], Win32Window,
                             new AttachmentsDoc(), hasReg, hasEvvezo, xmlToUpload);
+#endif
                     }
-                    else if (selection == PrintActionSelection.ExportToPdf) {
+                    else if (selection == PrintActionSelection.Export) {
                         string fileName;
                         if (!PrintLibUI.GetFileNameForExport(PrintFormat.PDF, Presenter.EstData.Info.ProjCode,
                                 macro.Name, Win32Window, out fileName)) {
@@ -330,7 +340,7 @@ namespace Ixrerio.UI.ClaimManager {
                             System.IO.File.Delete(srcFile);
                         }
                     }
-                    else if (selection == PrintActionSelection.EmailAsPdf) {
+                    else if (selection == PrintActionSelection.Email) {
                         AttachFileToEmail(mergeFName);
                     }
                     else {
@@ -348,7 +358,7 @@ namespace Ixrerio.UI.ClaimManager {
                 }
             }
             else if (!success) {
-                Core.Data.Log.WriteLog(LogLevel.ERR, "Failed to expand macro {0}", macro.Name);
+                Core.Data.Log.WriteLog(LogLevel.Error, "Failed to expand macro {0}", macro.Name);
             }
             // Runs on every non-null result, including failure and cancel, so the macro's expanded
             // state is released.

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 using Core.UI;
-using XmlDataModel;
 using Ixrerio.MP.ClaimManager.Model;
 using Ixrerio.MP.ClaimManager.Presenter;
 

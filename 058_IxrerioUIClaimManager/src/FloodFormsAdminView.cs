@@ -14,7 +14,7 @@ namespace Ixrerio.UI.ClaimManager
     /// FloodFormsAdminView
     /// </summary>
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("PresentationBuildTasks", "4.0.0.0")]
-    public class FloodFormsAdminView : Ixrerio.UI.ClaimManager.FloodFormsAdminViewWrapper, Core.Sys.IInspectionView, Core.UI.IRefresh, System.Windows.Markup.IComponentConnector {
+    public class FloodFormsAdminView : Ixrerio.ClaimManager.Building.FloodFormsAdminViewWrapper, Core.Sys.IInspectionView, Core.Sys.IRefresh, System.Windows.Markup.IComponentConnector {
         
         #pragma warning disable 1591
         

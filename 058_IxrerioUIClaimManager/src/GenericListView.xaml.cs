@@ -1,6 +1,6 @@
 using System.Windows;
 using Ixrerio.MP.ClaimManager.Model;
-using Ixrerio.MP.ClaimManager.Presenter.AssignReferralPresenter;
+using static Ixrerio.MP.ClaimManager.Presenter.AssignReferralPresenter;
 using Core.UI;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;

@@ -12,8 +12,6 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.MP.ClaimManager.Model;
 using Ixrerio.MP.ClaimManager.Presenter;
 using Ixrerio.MP.Global.Presenter;
-using Ixrerio.MP.Global.View;
-using Ixrerio.MP.Proj.View;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.UI.Global;
 using Ixrerio.UI.PrintLib;
@@ -172,7 +170,7 @@ namespace Ixrerio.UI.ClaimManager
     {
       // Writes the named report for the estimate straight to the given PDF file. The result tells
       // the caller whether generation succeeded.
-      return PrintLibUI.GenerateReport(estData, report, default(PaperOrientation?), false, false, PrintFormat.Pdf, null, filename, false);
+      return PrintLibUI.GenerateReport(estData, report, default(PaperOrientation?), false, false, PrintFormat.PDF, null, filename, false, System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(), null);
     }
 
     public string Valuation => RS.GLOBAL_VALUATION;

@@ -1,6 +1,5 @@
 using Core.Sys;
 using Core.UI;
-using Core.UI.Controls;
 
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
@@ -9,7 +8,6 @@ using System.Windows;
 using Ixrerio.MP.ClaimManager.Presenter;
 using Ixrerio.MP.ClaimManager.Model;
 
-using cAPP = Core.UI.Application;
 
 namespace Ixrerio.UI.ClaimManager {
     public partial class NarrativeReportAddEditEstLossView : NarrativeReportAddEditEstLossViewWrapper {

@@ -1,7 +1,6 @@
 using Core.UI;
 using Ixrerio.MP.ClaimManager.Model;
 using Ixrerio.MP.ClaimManager.Presenter;
-using Ixrerio.MP.ClaimManager.View;
 using Ixrerio.UI.Global;
 using Ixrerio.UI.Proj;
 using System.Windows;

@@ -1,4 +1,3 @@
-using Core.UI.Controls;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.ClaimManager.Model;
 using Ixrerio.MP.ClaimManager.Presenter;

@@ -5,6 +5,7 @@ using Ixrerio.MP.ClaimManager.Presenter;
 
 namespace Ixrerio.UI.ClaimManager
 {
+#if false // A repeat of PreliminaryReportViewWrapper.cs over a ClaimDocumentFileFlag no version holds (the presenter takes FloodFlag).
     /// <summary>
     /// Non-generic base so XAML can name it as root; binds this view to its presenter, model and
     /// document flag.
@@ -16,6 +17,8 @@ namespace Ixrerio.UI.ClaimManager
             Ixrerio.Data.ProjDoc.ClaimDocumentFileFlag>
     {
     }
+
+#endif
 
     public partial class PreliminaryReportView : IInspectionView, IRefresh
     {

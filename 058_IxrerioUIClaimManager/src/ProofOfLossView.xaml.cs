@@ -4,7 +4,6 @@ using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.ClaimManager.Presenter;
 using Ixrerio.MP.ClaimManager.Model;
-using Core.Rpt.Report;
 using Core.Rpt.Data;
 using Ixrerio.Rpt.DataParse;
 using Ixrerio.Data.ProjDoc;

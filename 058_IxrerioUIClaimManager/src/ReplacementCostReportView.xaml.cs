@@ -16,7 +16,7 @@ namespace Ixrerio.UI.ClaimManager
     /// <summary>
     /// Interaction logic for ReplacementCostReportView.xaml
     /// </summary>
-    public partial class ReplacementCostReportView : ReplacementCostReportViewWrapper, Core.UI.IRefresh
+    public partial class ReplacementCostReportView : ReplacementCostReportViewWrapper, Core.Sys.IRefresh
     {
 
         public ReplacementCostReportView()

@@ -4,9 +4,6 @@ using System.Windows.Controls.Primitives;
 using Core.UI;
 using Ixrerio.MP.Proj.Model.Preferences;
 using Ixrerio.MP.Proj.Model.Preferences.Valuation;
-using Ixrerio.UI.Proj.Converter;
-using Ixrerio.UI.WizardPrefs.Binding;
-using Ixrerio.UI.ThirdParty.Converter;
 
 namespace Ixrerio.UI.Setup
 {

@@ -5,7 +5,6 @@ using Core.UI;
 using Core.UI.Converters;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj.Presenter.Preferences;
-using Helper = Ixrerio.MP.Proj.Helper.EditableControlDirectorHelper;
 
 namespace Ixrerio.UI.Setup
 {

@@ -120,7 +120,7 @@ namespace Ixrerio.UI.Setup
     private void DeleteClick(object sender, RoutedEventArgs e)
     { 
       if(!string.IsNullOrEmpty(SelectedState))
-        MessageBoxNew.YesNoQuestion(this, RS.DEPRECIATION_STATE_DELETE(SelectedState), DefaultButton.Yes, DeleteClickQuestionResult);
+        MessageBoxNew.YesNoQuestion(this, RS.DEPRECIATION_STATE_DELETE(SelectedState), DefaultButton.Button1, DeleteClickQuestionResult);
     }
 
     private void DeleteClickQuestionResult(Result result, MessageBoxModel messageBoxModel)

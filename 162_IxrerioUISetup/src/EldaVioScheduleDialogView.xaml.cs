@@ -4,7 +4,7 @@ using Telerik.Windows.Controls.GridView;
 using Core.UI;
 using System.Windows;
 using Core.Sys;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Ixrerio.Data;
 using Ixrerio.MP.Proj.Model.Preferences.Valuation;
 

@@ -6,10 +6,8 @@ namespace Ixrerio.UI.Setup {
     using System.Windows.Shell;
 
     using Core.Sys;
-    using Core.Sys.Win;
     using Core.UI;
     using Core.UI.Extended;
-    using Core.UI.Helpers;
 
     using Ixrerio.MP.Proj.Presenter.Preferences;
     using Ixrerio.MP.Proj.Model.Preferences;
@@ -18,8 +16,6 @@ namespace Ixrerio.UI.Setup {
     using Core.Data;
     using Ixrerio.UI.CovLoss;
     using Ixrerio.UI.Proj;
-    using Ixrerio.UI.Sketch;
-    using Ixrerio.UI.Settings;
 
 /// <summary>
 /// Interaction logic for LossDefaultsView.xaml
@@ -40,7 +36,7 @@ public partial class LossDefaultsView : ControlBase, IViewControl<LossDefaultsPr
 	public void Initialize(LossDefaultsPresenter presenter) {
         DataContext = _presenter = presenter;
 
-        _dtDateOfLoss.Culture = Cultures.CurrentInfo;
+        _dtDateOfLoss.Language = System.Windows.Markup.XmlLanguage.GetLanguage(Cultures.CurrentInfo.IetfLanguageTag);
         _tolControl.Initialize(presenter.TypeOfLossPresenter);
         _colControl.Initialize(presenter.CauseOfLossPresenter);
         

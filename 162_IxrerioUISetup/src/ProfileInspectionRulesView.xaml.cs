@@ -11,7 +11,6 @@ namespace Ixrerio.UI.Setup {
     using Core.UI.Extended;
     using System.Linq;
     using Ixrerio.MP.Proj.Presenter.Preferences.System;
-    using Ixrerio.Data.Profiles;
     using Ixrerio.MP.Proj.Model.Preferences.System;
 
     /// <summary>

@@ -2,14 +2,12 @@ using System;
 using Core.MP.Model;
 using Core.Sys;
 using Core.UI;
-using Core.UI.Input;
 using Telerik.Windows.Controls;
 using Ixrerio.Data;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj;
 using Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction;
 using Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction;
-using Ixrerio.MP.Proj.Resources;
 
 namespace Ixrerio.UI.Setup {
    /// <summary>
@@ -59,8 +57,8 @@ namespace Ixrerio.UI.Setup {
          // The country is read from the combo box's display text against the country name, so any
          // other country counts as neither. isUSA only selects ZIP or postal wording in the
          // messages.
-         var isUSA = _countryCbx.Text == Core.Data.Country.GetName(CountryType.US);
-         var isCanada = _countryCbx.Text == Core.Data.Country.GetName(CountryType.Canada);
+         var isUSA = _countryCbx.Text == Core.Data.Country.GetName(CountryType.USA);
+         var isCanada = _countryCbx.Text == Core.Data.Country.GetName(CountryType.CANADA);
          // Trimmed so leading or trailing spaces are ignored; blanks inside the code are still
          // reported as a failure.
          var start = _startMev.Text.Trim();
@@ -75,37 +73,37 @@ namespace Ixrerio.UI.Setup {
                // to the field to correct, so the user fixes one problem at a time.
                if (!valid) {
                   switch (failMode) {
-                     case RegionPropertiesPresenter.FAILINGMODE.RegionNameBlank:
+                     case RegionPropertiesPresenter.FAILINGMODE.EMPTY_NAME:
                         MessageBoxNew.Warning(this, RS.WO_UI_NAME_CANNOT_BE_BLANK);
                         _nameTbx.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.RegionNameInUse:
+                     case RegionPropertiesPresenter.FAILINGMODE.DUPLICATE_NAME:
                         // The name label's text is passed in so the message uses the same wording
                         // as the field.
                         MessageBoxNew.Warning(this, RS.IXRERIO_ALREADY_EXISTS(_nameLbl.Text, _presenter.RegionName));
                         _nameTbx.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.StartMEVToShort:
+                     case RegionPropertiesPresenter.FAILINGMODE.INCOMPLETE_START_ZIP:
                         MessageBoxNew.Info(this, isUSA ? RS.PL_UI_START_ZIP_INCOMPLETE : RS.PL_UI_START_POSTAL_INCOMPLETE);
                         _startMev.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.EndMEVTooShort:
+                     case RegionPropertiesPresenter.FAILINGMODE.INCOMPLETE_END_ZIP:
                         MessageBoxNew.Info(this, isUSA ? RS.PL_UI_END_ZIP_INCOMPLETE : RS.PL_UI_END_POSTAL_INCOMPLETE);
                         _endMev.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.StartMEVContainsBlanks:
+                     case RegionPropertiesPresenter.FAILINGMODE.START_ZIP_BLANK_SPACE:
                         MessageBoxNew.Info(this, RS.PL_UI_POSTAL_CANNOT_CONTAIN_BLANKS);
                         _startMev.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.EndMEVContainsBlanks:
+                     case RegionPropertiesPresenter.FAILINGMODE.END_ZIP_BLANK_SPACE:
                         MessageBoxNew.Info(this, RS.PL_UI_POSTAL_CANNOT_CONTAIN_BLANKS);
                         _endMev.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.SMEVPrecedesEMev:
+                     case RegionPropertiesPresenter.FAILINGMODE.END_ZIP_PRECEEDS_START_ZIP:
                         MessageBoxNew.Info(this, isUSA ? RS.PL_UI_END_ZIP_CANNOT_PRECEED_START : RS.PL_UI_END_POSTAL_CANNOT_PRECEED_START);
                         _endMev.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.SmevInExistingRange:
+                     case RegionPropertiesPresenter.FAILINGMODE.START_ZIP_ANOTHER_RANGE:
                         // regionSettingsDoc is the existing region whose range conflicts; it is
                         // read only in the range cases, which use its ZipStart and ZipEnd in the
                         // text.
@@ -113,12 +111,12 @@ namespace Ixrerio.UI.Setup {
                                                          RS.PL_UI_START_POSTAL_IN_EXISTING_RANGE(_presenter.StartZipCode, regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd));
                         _startMev.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.EmevInExistingRange:
+                     case RegionPropertiesPresenter.FAILINGMODE.END_ZIP_ANOTHER_RANGE:
                         MessageBoxNew.Info(this, isUSA ? RS.PL_UI_END_ZIP_IN_EXISTING_RANGE(regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd) :
                                                          RS.PL_UI_END_POSTAL_IN_EXISTING_RANGE(regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd));
                         _endMev.Focus();
                         break;
-                     case RegionPropertiesPresenter.FAILINGMODE.SMevGreaterThanEMev:
+                     case RegionPropertiesPresenter.FAILINGMODE.ANOTHER_RANGE_IN_THIS_RANGE:
                         MessageBoxNew.Info(this, isUSA ? RS.REGION_ZIP_CODE_RANGE_OVERLAP(regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd) :
                                                          RS.REGION_POSTAL_CODE_RANGE_OVERLAP(regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd));
                         _startMev.Focus();
@@ -151,8 +149,8 @@ namespace Ixrerio.UI.Setup {
       /// both switches in step when a failure mode is added.
       /// </summary>
       bool ValidateRegionProperties() {
-         var isUSA = _countryCbx.Text == Core.Data.Country.GetName(CountryType.US);
-         var isCanada = _countryCbx.Text == Core.Data.Country.GetName(CountryType.Canada);
+         var isUSA = _countryCbx.Text == Core.Data.Country.GetName(CountryType.USA);
+         var isCanada = _countryCbx.Text == Core.Data.Country.GetName(CountryType.CANADA);
          var start = _startMev.Text.Trim();
          var end = _endMev.Text.Trim();
          RegionPropertiesPresenter.FAILINGMODE failMode;
@@ -161,45 +159,45 @@ namespace Ixrerio.UI.Setup {
          var valid = _presenter.ValidateRegionProperties(isUSA, isCanada, start, end, out failMode, out regionSettingsDoc);
          if (!valid) {
             switch (failMode) {
-               case RegionPropertiesPresenter.FAILINGMODE.RegionNameBlank:
+               case RegionPropertiesPresenter.FAILINGMODE.EMPTY_NAME:
                   MessageBoxNew.Warning(this, RS.WO_UI_NAME_CANNOT_BE_BLANK);
                   _nameTbx.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.RegionNameInUse:
+               case RegionPropertiesPresenter.FAILINGMODE.DUPLICATE_NAME:
                   MessageBoxNew.Warning(this, RS.IXRERIO_ALREADY_EXISTS(_nameLbl.Text, _presenter.RegionName));
                   _nameTbx.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.StartMEVToShort:
+               case RegionPropertiesPresenter.FAILINGMODE.INCOMPLETE_START_ZIP:
                   MessageBoxNew.Info(this, isUSA ? RS.PL_UI_START_ZIP_INCOMPLETE : RS.PL_UI_START_POSTAL_INCOMPLETE);
                   _startMev.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.EndMEVTooShort:
+               case RegionPropertiesPresenter.FAILINGMODE.INCOMPLETE_END_ZIP:
                   MessageBoxNew.Info(this, isUSA ? RS.PL_UI_END_ZIP_INCOMPLETE : RS.PL_UI_END_POSTAL_INCOMPLETE);
                   _endMev.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.StartMEVContainsBlanks:
+               case RegionPropertiesPresenter.FAILINGMODE.START_ZIP_BLANK_SPACE:
                   MessageBoxNew.Info(this, RS.PL_UI_POSTAL_CANNOT_CONTAIN_BLANKS);
                   _startMev.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.EndMEVContainsBlanks:
+               case RegionPropertiesPresenter.FAILINGMODE.END_ZIP_BLANK_SPACE:
                   MessageBoxNew.Info(this, RS.PL_UI_POSTAL_CANNOT_CONTAIN_BLANKS);
                   _endMev.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.SMEVPrecedesEMev:
+               case RegionPropertiesPresenter.FAILINGMODE.END_ZIP_PRECEEDS_START_ZIP:
                   MessageBoxNew.Info(this, isUSA ? RS.PL_UI_END_ZIP_CANNOT_PRECEED_START : RS.PL_UI_END_POSTAL_CANNOT_PRECEED_START);
                   _endMev.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.SmevInExistingRange:
+               case RegionPropertiesPresenter.FAILINGMODE.START_ZIP_ANOTHER_RANGE:
                   MessageBoxNew.Info(this, isUSA ? RS.PL_UI_START_ZIP_IN_EXISTING_RANGE(_presenter.StartZipCode, regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd) :
                                                     RS.PL_UI_START_POSTAL_IN_EXISTING_RANGE(_presenter.StartZipCode, regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd));
                   _startMev.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.EmevInExistingRange:
+               case RegionPropertiesPresenter.FAILINGMODE.END_ZIP_ANOTHER_RANGE:
                   MessageBoxNew.Info(this, isUSA ? RS.PL_UI_END_ZIP_IN_EXISTING_RANGE(regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd) :
                                                    RS.PL_UI_END_POSTAL_IN_EXISTING_RANGE(regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd));
                   _endMev.Focus();
                   break;
-               case RegionPropertiesPresenter.FAILINGMODE.SMevGreaterThanEMev:
+               case RegionPropertiesPresenter.FAILINGMODE.ANOTHER_RANGE_IN_THIS_RANGE:
                   MessageBoxNew.Info(this, isUSA ? RS.REGION_ZIP_CODE_RANGE_OVERLAP(regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd) :
                                                    RS.REGION_POSTAL_CODE_RANGE_OVERLAP(regionSettingsDoc.ZipStart, regionSettingsDoc.ZipEnd));
                   _startMev.Focus();

@@ -11,7 +11,6 @@ using Ixrerio.Data;
 using Ixrerio.MP.Proj.Presenter.Preferences.Sketch.Construction;
 using Ixrerio.MP.Proj.Model.Preferences.Sketch.Construction;
 using Ixrerio.UI.Contact;
-using Ixrerio.UI.Proj.Wizard;
 using Ixrerio.UI.WizardPrefs;
 using Ixrerio.Data.Res;
 

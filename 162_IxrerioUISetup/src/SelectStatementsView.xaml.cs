@@ -3,7 +3,6 @@ using Core.UI;
 using Ixrerio.MP.Proj.Presenter.Preferences;
 using Telerik.Windows.Controls;
 using Ixrerio.Data;
-using Ixrerio.Data.Proj;
 using Ixrerio.Data.PLDoc;
 using Core.Sys;
 using Ixrerio.UI.DataTransfer;

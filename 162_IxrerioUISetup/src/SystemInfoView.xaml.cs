@@ -6,7 +6,6 @@ using Core.UI;
 using Core.UI.WPF;
 using Core.Sys;
 using Ixrerio.Data;
-using Ixrerio.Data.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj;
 using Telerik.Windows;
@@ -50,7 +49,7 @@ namespace Ixrerio.UI.Setup
             // Checking one button raises its Checked handler, which writes back to the presenter;
             // the No button is derived so exactly one is checked.
             _proxyNoRB.IsChecked = !_proxyYesRB.IsChecked;
-            _proxyGB.Header = RS.MUST_USER_TYPE_LOGIN_CREDENTIALS;
+            _proxyGB.Header = Ixrerio.Data.Res.RS.MUST_USER_TYPE_LOGIN_CREDENTIALS;
         }
 
         /// <summary>

@@ -10,7 +10,6 @@ using Core.UI.WPF;
 using Core.Sys;
 
 using Ixrerio.Data;
-using Ixrerio.Data.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj;
 

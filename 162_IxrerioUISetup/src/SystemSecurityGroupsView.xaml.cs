@@ -10,7 +10,6 @@ using Core.UI;
 using Core.UI.WPF;
 
 using Ixrerio.Data;
-using Ixrerio.Data.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;

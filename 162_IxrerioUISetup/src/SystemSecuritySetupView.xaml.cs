@@ -10,7 +10,6 @@ using Core.UI;
 using Core.UI.WPF;
 using Core.Sys;
 using Ixrerio.Data;
-using Ixrerio.Data.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj.Model.Preferences.System;
 using Ixrerio.MP.Proj.Presenter.Preferences.System;
@@ -40,8 +39,8 @@ namespace Ixrerio.UI.Setup
         {
             // Labels are set before binding so the pick list shows its captions when the data
             // first arrives.
-            _secPickList.SelectedItemsLabel = RS.PICKLIST_LABEL_SELECTED;
-            _secPickList.AvailableItemsLabel = RS.PICKLIST_LABEL_AVAILABLE;
+            _secPickList.SelectedItemsLabel = Ixrerio.Data.Res.RS.PICKLIST_LABEL_SELECTED;
+            _secPickList.AvailableItemsLabel = Ixrerio.Data.Res.RS.PICKLIST_LABEL_AVAILABLE;
 
             _presenter = presenter;
             // The handler is removed in CleanUpControl. Without that, the presenter would keep

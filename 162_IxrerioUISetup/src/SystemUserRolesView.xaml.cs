@@ -5,7 +5,6 @@ using Core.UI;
 using Ixrerio.MP.Proj.Presenter;
 using Telerik.Windows.Controls;
 using Ixrerio.Data;
-using Ixrerio.Data.Proj;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.UI.Global;
 using Ixrerio.MP.Proj.Presenter.Preferences.System;

@@ -8,7 +8,6 @@ using Core.UI;
 using Core.UI.WPF;
 using Core.Sys;
 using Ixrerio.Data;
-using Ixrerio.Data.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Global.Model;
 using Ixrerio.MP.Global.Presenter;

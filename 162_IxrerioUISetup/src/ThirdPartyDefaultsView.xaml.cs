@@ -11,7 +11,6 @@ using Core.Sys;
 using Core.Interface.ITables;
 
 using Ixrerio.Data;
-using Ixrerio.Data.Sys;
 using Ixrerio.Data.Res;
 using Ixrerio.MP.Proj;
 using Ixrerio.UI.ThirdParty;
@@ -65,7 +64,7 @@ namespace Ixrerio.UI.Setup
         {
             // Starts with no flags. The read-only flag is added only when it is requested.
             Core.MP.Model.SmartListModel.SLFlags flags = 0;
-            if (ro) flags |= Core.MP.Model.SmartListModel.SLFlags.SLReadOnly;
+            if (ro) flags |= Core.MP.Model.SmartListModel.SLFlags.SL_READ_ONLY;
 
             // This is a Windows Forms dialog, and the using block disposes it after it is shown
             // modally.

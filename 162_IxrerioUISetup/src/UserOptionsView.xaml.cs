@@ -1,4 +1,3 @@
-using Core.Sys.Win32;
 using Telerik.Windows.Controls;
 using System.Windows.Controls;
 using Core.Sys.Windows;

@@ -137,5 +137,19 @@ namespace Ixrerio.Busi {
 		PRE_DAMAGE_DETAILS,
 		RokReference,
 		SelectTypeOfSettlement,
+		// Named by 275 (EldeRex: the field states of the required-fields screens and their general rules), which no version of the enum held; added at the end, no number moved.
+		Required,
+		RequiredText,
+		ConditionalInformational,
+		ScopeType,
+		LossReportingRoofReplacement,
+		InceptionDate,
+		EffectiveDate,
+		ExpirationDate,
+		PolicyIndex,
+		LossDateIndex,
+		RequiredTaxJurisdiction,
+		// Named by 275 (the Android app's violation fields: no required field), which no version of the enum held; added at the end, no number moved.
+		NONE,
 	}
 }

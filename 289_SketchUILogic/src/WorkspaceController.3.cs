@@ -1102,6 +1102,21 @@ namespace Sketch.UI.Logic
 			return true;
 		}
 
+		/// <summary>
+		/// Written from Sketch.UI's (042) exterior-wall width dialog (ChangeExtWallsWidthDlg, asked for by
+		/// SKE_CHANGE_EXTERIOR_WALL_WIDTH): gives the walls the new thickness (WallBase.SetThickness, recalculating
+		/// automatic studs) under one undo point.
+		/// </summary>
+		public void UpdateExteriorWallThickness(Walls walls, double thickness)
+		{
+			AddUndo();
+			foreach (var wall in walls)
+			{
+				wall.SetThickness(thickness, true);
+			}
+			SendUINotification(UINotification.INVALIDATE);
+		}
+
 		public bool GenerateLevelWithRooms(LevelData levelData, Polygons unionPolys, double baseElevation, Namespace nsCodes, out Level pNewLevel)
 		{
 			// With no polygons, no level is created and pNewLevel is null.

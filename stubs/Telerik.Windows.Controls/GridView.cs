@@ -461,6 +461,26 @@ namespace Telerik.Windows.Controls
         public static readonly RoutedUICommand CommitEdit = new RoutedUICommand("CommitEdit", "CommitEdit", typeof(RadGridViewCommands));
     }
 
+    /// <summary>Args of BeginningEdit: the handler may cancel the edit (for 162).</summary>
+    public class GridViewBeginningEditRoutedEventArgs : RadRoutedEventArgs
+    {
+        public bool? Cancel { get; set; }
+        public GridViewCell Cell { get; set; }
+        public GridViewRowItem Row { get; set; }
+    }
+
+    /// <summary>Args of RowEditEnded (for 162).</summary>
+    public class GridViewRowEditEndedEventArgs : EventArgs
+    {
+        public Telerik.Windows.Controls.GridView.GridViewEditAction EditAction { get; set; }
+        public Telerik.Windows.Controls.GridView.GridViewEditOperationType EditOperationType { get; set; }
+        public object NewData { get; set; }
+        public GridViewRowItem Row { get; set; }
+        /// <summary>The edited item, and its property values from before the edit by member name.</summary>
+        public object EditedItem { get; set; }
+        public IDictionary<string, object> OldValues { get; set; }
+    }
+
     /// <summary>Args of CellEditEnded.</summary>
     public class GridViewCellEditEndedEventArgs : EventArgs
     {
@@ -528,6 +548,10 @@ namespace Telerik.Windows.Controls.GridView
         // For 070's payment worksheet; the stand-in does not group, validate cells or resize columns by drag, so they are
         // not raised.
         public event EventHandler<GridViewGroupingEventArgs> Grouping;
+        // For 162's valuation pricing schedule; the stand-in has no new-row or row-edit mode, so they are not raised.
+        public event EventHandler<GridViewAddingNewEventArgs> AddingNewDataItem;
+        public event EventHandler<GridViewBeginningEditRoutedEventArgs> BeginningEdit;
+        public event EventHandler<GridViewRowEditEndedEventArgs> RowEditEnded;
         public event EventHandler<GroupRowEventArgs> GroupRowIsExpandedChanged;
         public event EventHandler<GridViewCellValidatingEventArgs> CellValidating;
         public event EventHandler<ColumnWidthChangingEventArgs> ColumnWidthChanging;
@@ -693,6 +717,20 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewRow : GridViewRowItem
     {
         public bool IsCurrent { get; set; }
+    }
+
+    /// <summary>The row the grid shows for adding an item (162's pricing schedule tests a cell's ParentRow for it).</summary>
+    public class GridViewNewRow : GridViewRowItem
+    {
+    }
+
+    /// <summary>Whether a row edit ended an edit of an existing item or the insert of a new one (for 162).</summary>
+    public enum GridViewEditOperationType { None, Insert, Edit }
+
+    /// <summary>Args of AddingNewDataItem: the handler may give the item to add (for 162).</summary>
+    public class GridViewAddingNewEventArgs : CancelEventArgs
+    {
+        public object NewObject { get; set; }
     }
 
     /// <summary>A cell of the grid: a plain ContentControl.</summary>

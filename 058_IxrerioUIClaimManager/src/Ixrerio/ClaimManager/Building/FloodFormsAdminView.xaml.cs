@@ -1,9 +1,8 @@
 using Telerik.Windows.Controls;
 using Ixrerio.ClaimManager;
-using Ixrerio.MP.ClaimManager.Building.Model;
-using Ixrerio.MP.ClaimManager.Building.Presenter;
 using Ixrerio.MP.ClaimManager.Presenter;
-using Ixrerio.Proj;
+using Ixrerio.MP.ClaimManager.Model;
+using Ixrerio.UI.ClaimManager;
 
 namespace Ixrerio.ClaimManager.Building
 {

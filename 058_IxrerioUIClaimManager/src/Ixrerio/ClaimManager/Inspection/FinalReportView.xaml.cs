@@ -4,7 +4,6 @@ using Core.Sys;
 using Core.UI;
 using Telerik.Windows.Controls;
 using Ixrerio.ClaimManager;
-using Ixrerio.MP.ClaimManager.Inspection.Presenter;
 using Ixrerio.MP.ClaimManager.Presenter;
 using Ixrerio.MP.Global;
 

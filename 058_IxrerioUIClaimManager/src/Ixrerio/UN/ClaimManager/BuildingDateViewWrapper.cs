@@ -1,5 +1,3 @@
-using Core.MP.Data;
-using Core.MP.Service;
 using System.Windows;
 using System.Windows.Controls;
 using Core.UI;
