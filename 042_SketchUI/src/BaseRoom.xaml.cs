@@ -362,14 +362,14 @@ namespace Sketch.UI {
         /// Fixed 182-wide label column. The name keeps its lower-case "l" and callers use it as
         /// written.
         /// </summary>
-        private void Initializelabel( System.Windows.Controls.Label lbl ) {
+        protected void Initializelabel( System.Windows.Controls.Label lbl ) {
             lbl.Width = 182;
             lbl.Height = 30;
             lbl.HorizontalAlignment = HorizontalAlignment.Left;
             lbl.VerticalAlignment = VerticalAlignment.Top;
         }
 
-        private void InitializeSprinner( Sketch.UI.Controls.SketchUnitUpDown spinner ) {
+        protected void InitializeSprinner( Sketch.UI.Controls.SketchUnitUpDown spinner ) {
             spinner.Width = 100;
             spinner.Height = 20;
             spinner.HorizontalAlignment = HorizontalAlignment.Left;
@@ -385,7 +385,7 @@ namespace Sketch.UI {
 
             // Chooses the metric or imperial default sizes from the host's MetricUnits feature.
             // Everything after this takes its values from that choice.
-            var dimDef = DimDefs.GetDimDef(host.HasFeature(ClientFeature.MetricUnits));
+            var dimDef = DimDefs.GetDimDef(host.HasFeature(ClientFeature.Metric));
 
             // Initialize the room parameters for the controls.
             this.RoomLength = dimDef.DefaultRoomLength;
@@ -647,12 +647,12 @@ namespace Sketch.UI {
 
         protected void SpeakValue(double value) {
             if (_speechInterface != null && _speechEnabled) {
-                // The value is spoken in inches whatever the display units are. NoBlanks removes
+                // The value is spoken in inches whatever the display units are. The blanks are removed
                 // the spaces from the text before it is spoken.
                 UnitConvert convert = new UnitConvert();
                 convert.ConvertUnits = SketchDimensionUnit.Inch;
 
-                string strVal = convert.MakeString(value, UnitConvert.ConvertFormat.NoBlanks);
+                string strVal = convert.MakeString(value, UnitConvert.ConvertFormat.Inches).Replace(" ", string.Empty);
                 // The async flag returns without waiting for speech to finish. IsNotXML speaks the
                 // text literally instead of parsing it as markup.
                 _speechInterface.Speak(strVal, SpeechInterface.SpeechVoiceSpeakFlags.SVSFIsNotXML | SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync);

@@ -475,24 +475,24 @@ namespace Sketch.UI
             var idsForMenuItems = new List<MESSAGE_ID>
             {
                 MESSAGE_ID.MsgShowControlPoints, // 'Measurement Tools'
-                MESSAGE_ID.MsgToggleLabels,
-                MESSAGE_ID.MsgShowAnnotations, // 'Annotations'
+                MESSAGE_ID.SksMsgToggleShowLabels,
+                MESSAGE_ID.SKE_SHOW_ANNOTATIONS, // 'Annotations'
                 MESSAGE_ID.MsgShowRoofAnnotations, //'Roof Annotations'
-                MESSAGE_ID.MsgShowUnderlay, // 'Imported underlay'
-                MESSAGE_ID.MsgToggleGrid,
-                MESSAGE_ID.MsgShowOutline, // 'Underlay Outline'
+                MESSAGE_ID.SKE_SHOW_UNDERLAY, // 'Imported underlay'
+                MESSAGE_ID.SKE_SHOW_GRID,
+                MESSAGE_ID.SKE_OUTLINE_ONLY, // 'Underlay Outline'
                 MESSAGE_ID.MsgShowFooting, // 'Footing'
-                MESSAGE_ID.MsgShowFraming,
-                MESSAGE_ID.MsgShowFlooring, // 'Flooring'
+                MESSAGE_ID.SKE_SHOW_FRAMING,
+                MESSAGE_ID.SKE_SHOW_FLOORING, // 'Flooring'
                 MESSAGE_ID.MsgShowUnderlayRooms, //'Room Under'
                 MESSAGE_ID.MsgShowBearingWall, // 'Bearing wall'
-                MESSAGE_ID.MsgShowRoofLocks,
+                MESSAGE_ID.SKE_SHOW_ROOF_MSUR_LOCKS,
                 MESSAGE_ID.MsgShowTipBox,
                 MESSAGE_ID.MsgShowRoofCeilingSurface, // 'Ceiling surface'
                 MESSAGE_ID.MsgShowLegend, // 'Legend'
                 MESSAGE_ID.MsgTwoDocViewHorzSplit, // 'Horizontal split screen'
                 MESSAGE_ID.MsgTwoDocViewVertSplit, // 'Vertical split screen
-                MESSAGE_ID.MsgShowEngineeredFootings
+                MESSAGE_ID.SKE_SHOW_FOOTINGS
             };
 
 
@@ -716,7 +716,7 @@ namespace Sketch.UI
             List<LevelPropData> levels = GetLevelPropsFromInfos(_wc);
             bool none = _wc.IsModeOn(MESSAGE_ID.MsgShowNoUnderlay);
             // -1 is passed as the underlay ID when "no underlay" mode is on.
-            _underlayCombo.Initialize(levels, none ? -1 : _wc.GetView().GetUnderlayID());
+            _underlayCombo.Initialize(levels, none ? -1 : (long)_wc.GetView().GetUnderlayID());
             // The combo is enabled only when there are at least two levels, and it stays collapsed
             // in 3D.
             _underlayCombo.IsEnabled = (levels.Count > 1);
@@ -787,14 +787,14 @@ namespace Sketch.UI
             // These tags are the messages sent by BottomRightViewBtn_Clicked and tested by
             // UpdateBottomRightButtons.
             _floorCutBtn.Tag = MESSAGE_ID.MsgShowCarpetWindow;
-            _outlineBtn.Tag = MESSAGE_ID.MsgShowOutline;
+            _outlineBtn.Tag = MESSAGE_ID.SKE_OUTLINE_ONLY;
             _SelectViewBtn.Tag = MESSAGE_ID.MsgShowDirectionsInView;
-            _walkThroughBtn.Tag = MESSAGE_ID.MsgWalkThru;
-            _studyBtn.Tag = MESSAGE_ID.MsgStudy;
+            _walkThroughBtn.Tag = MESSAGE_ID.SKE_WALK;
+            _studyBtn.Tag = MESSAGE_ID.SKE_STUDY;
             _viewOtherSideBtn.Tag = MESSAGE_ID.MsgStudyAerialView;
-            _panBtn.Tag = MESSAGE_ID.MsgPan;
-            _ZoomOutBtn.Tag = MESSAGE_ID.MsgZoomOut;
-            _zoomInBtn.Tag = MESSAGE_ID.MsgZoomIn;
+            _panBtn.Tag = MESSAGE_ID.SKE_HAND;
+            _ZoomOutBtn.Tag = MESSAGE_ID.SKE_ZOOM_OUT;
+            _zoomInBtn.Tag = MESSAGE_ID.SKE_ZOOM_IN;
             _zoomExtentBtn.Tag = MESSAGE_ID.MsgZoomAll;
             _zoomSelectionBtn.Tag = MESSAGE_ID.MsgZoomSelection;
             _planBtn.Tag = MESSAGE_ID.MsgView2D;
@@ -838,7 +838,7 @@ namespace Sketch.UI
             else
             {
                 // In plan view, the level tab follows the controller's current level.
-                _levelsTabControl.SetSelectedTab(_wc.GetCurrentLevel().ID);
+                _levelsTabControl.SetSelectedTab((long)_wc.GetCurrentLevel().ID);
                 _structureCombo.IsEnabled = true;
                 List<LevelPropData> levels = GetLevelPropsFromInfos(_wc);
                 _underlayCombo.Visibility = levels.Count > 1 ? Visibility.Visible : Visibility.Collapsed;

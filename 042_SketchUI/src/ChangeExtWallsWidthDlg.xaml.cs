@@ -46,11 +46,11 @@ namespace Sketch.UI
             bool metric = controller.IHost.HasFeature(ClientFeature.Metric);
             if (metric)
             {
-                _thicknessSue.Unit = Core.Sys.SketchDimensionUnit.Metres;
+                _thicknessSue.Unit = Core.Sys.SketchDimensionUnit.Meter;
             }
             else
             {
-                _thicknessSue.Unit = Core.Sys.SketchDimensionUnit.Inches;
+                _thicknessSue.Unit = Core.Sys.SketchDimensionUnit.Inch;
             }
             DimDefs dimDefs = DimDefs.GetDimDef(metric);
             _thicknessSue.Maximum = dimDefs.MaxWallThickness;

@@ -123,7 +123,7 @@ namespace Sketch.UI
             _formExitCalled = FormClose(false);
             // Cancel restores the roof type that was in place before the dialog, unless that type
             // was already a custom roof.
-            if (_pTemp.PrevRoofType != RoofType.CustomRoof)
+            if (_pTemp.PrevRoofType != RoofType.Custom)
             {
                 _pTemp.SetRoofType(_pTemp.PrevRoofType, false, false);
             }
@@ -169,8 +169,8 @@ namespace Sketch.UI
                 return;
             }
             double width = _pTemp.CalcWidth();
-            _pTemp.SetEaveHeight(StdRoof2.Side.WALL0, (int)this._spLeftEave.Value);
-            _pTemp.SetEaveHeight(StdRoof2.Side.WALL1, (int)this._spRightEave.Value);
+            _pTemp.SetEaveHeight(StdRoof2.Side.A, (int)this._spLeftEave.Value);
+            _pTemp.SetEaveHeight(StdRoof2.Side.B, (int)this._spRightEave.Value);
             _pTemp.SetOverhangForAllWalls(this._spEaveOverhang.Value, false);
             _pTemp.SetOverhangForAllWalls(this._spRakeOverhang.Value, true);
             // Ridges are trimmed or padded at the end of the list before any are positioned. Each
@@ -204,18 +204,18 @@ namespace Sketch.UI
             // dutch-gable height unchanged, matching the controls that HipSlope1/HipSlope2 disable
             // at zero.
             hipSlope = (int)this._spHipSlope1.Value;
-            _pTemp.SetHipSlope(StdRoof2.Side.WALL0, hipSlope);
+            _pTemp.SetHipSlope(0, hipSlope);
             if (hipSlope != 0)
             {
-                _pTemp.SetHipBaseHeight(StdRoof2.Side.WALL0, (int)this._spHipBase1.Value);
-                _pTemp.SetDutchHipGableHeight(StdRoof2.Side.WALL0, (int)this._spDutchHeight1.Value);
+                _pTemp.SetHipBaseHeight(0, (int)this._spHipBase1.Value);
+                _pTemp.SetDutchHipGableHeight(0, (int)this._spDutchHeight1.Value);
             }
             hipSlope = (int)this._spHipSlope2.Value;
-            _pTemp.SetHipSlope(StdRoof2.Side.WALL1, hipSlope);
+            _pTemp.SetHipSlope(1, hipSlope);
             if (hipSlope != 0)
             {
-                _pTemp.SetHipBaseHeight(StdRoof2.Side.WALL1, (int)this._spHipBase2.Value);
-                _pTemp.SetDutchHipGableHeight(StdRoof2.Side.WALL1, (int)this._spDutchHeight2.Value);
+                _pTemp.SetHipBaseHeight(1, (int)this._spHipBase2.Value);
+                _pTemp.SetDutchHipGableHeight(1, (int)this._spDutchHeight2.Value);
             }
         }
 
@@ -290,8 +290,8 @@ namespace Sketch.UI
             this._spEaveOverhang.Maximum = dim.MaxEaveOverhang;
             this._spRakeOverhang.Maximum = dim.MaxRakeOverhang;
 
-            _spLeftEave.Value = _pTemp.GetEaveHeight(StdRoof2.Side.WALL0);
-            _spRightEave.Value = _pTemp.GetEaveHeight(StdRoof2.Side.WALL1);
+            _spLeftEave.Value = _pTemp.GetEaveHeight(StdRoof2.Side.A);
+            _spRightEave.Value = _pTemp.GetEaveHeight(StdRoof2.Side.B);
             bool gable;
             _spEaveOverhang.Value = this._pTemp.GetOverhangFromWalls(false, out gable);     // Internal units
             _spRakeOverhang.Value = this._pTemp.GetOverhangFromWalls(true, out gable);
@@ -327,28 +327,28 @@ namespace Sketch.UI
             }
             RidgeCountChanged();
 
-            this._spHipSlope1.Value = this._pTemp.GetHipSlope(StdRoof2.Side.WALL0);
+            this._spHipSlope1.Value = this._pTemp.GetHipSlope(0);
             // The base and dutch-gable controls are enabled, and their values are loaded, only for
             // a hip end. Otherwise they keep whatever values they already had.
-            if (this._pTemp.IsHipEnd(StdRoof2.Side.WALL0))
+            if (this._pTemp.IsHipEnd(0))
             {
                 _spHipBase1.IsEnabled = true;
                 _spDutchHeight1.IsEnabled = true;
-                this._spHipBase1.Value = this._pTemp.GetHipBaseHeight(StdRoof2.Side.WALL0);
-                this._spDutchHeight1.Value = this._pTemp.GetDutchHipGableHeight(StdRoof2.Side.WALL0);
+                this._spHipBase1.Value = this._pTemp.GetHipBaseHeight(0);
+                this._spDutchHeight1.Value = this._pTemp.GetDutchHipGableHeight(0);
             }
             else
             {
                 _spHipBase1.IsEnabled = false;
                 _spDutchHeight1.IsEnabled = false;
             }
-            this._spHipSlope2.Value = this._pTemp.GetHipSlope(StdRoof2.Side.WALL1);
-            if (this._pTemp.IsHipEnd(StdRoof2.Side.WALL1))
+            this._spHipSlope2.Value = this._pTemp.GetHipSlope(1);
+            if (this._pTemp.IsHipEnd(1))
             {
                 _spHipBase2.IsEnabled = true;
                 _spDutchHeight2.IsEnabled = true;
-                this._spHipBase2.Value = this._pTemp.GetHipBaseHeight(StdRoof2.Side.WALL1);
-                this._spDutchHeight2.Value = this._pTemp.GetDutchHipGableHeight(StdRoof2.Side.WALL1);
+                this._spHipBase2.Value = this._pTemp.GetHipBaseHeight(1);
+                this._spDutchHeight2.Value = this._pTemp.GetDutchHipGableHeight(1);
             }
             else
             {

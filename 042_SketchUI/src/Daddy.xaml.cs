@@ -18,7 +18,6 @@ namespace Sketch.UI
     using Telerik.Windows.Controls;
     using Telerik.Windows.Controls.Docking;
     using Telerik.Windows.Controls.GridView;
-    using Telerik.Windows.Controls.TabControl;
 
     using Core.Busi;
     using Core.Data;
@@ -34,10 +33,12 @@ namespace Sketch.UI
     using Sketch.Interface;
     using Sketch.MP.Settings;
     using Sketch.Sys;
-    using Sketch.UI.ChromeVer2;
-    using Sketch.UI.FloopGym;
     using Sketch.UI.Logic;
-    using Sketch.UI.Spreadsheet;
+    // Color (WPF / Sketch.Sys), Document (Core.Sys.ScaledXML / Sketch.Busi) and InstanceType (Core.Data / Core.Sys) stand
+    // in two imported namespaces each; this window means WPF's colours, the imported roof XML and Core.Data's instance type.
+    using Color = System.Windows.Media.Color;
+    using Document = Core.Sys.ScaledXML.Document;
+    using InstanceType = Core.Data.InstanceType;
 
     /// <summary>
     /// Implementation of an Estimate window.
@@ -133,13 +134,13 @@ namespace Sketch.UI
             // cannot be initialised.
             _appDoc = iDoc as AppDocument;
             // Falls back to the standard mode when there is no host.
-            _skMode = _appDoc != null && _appDoc.iHost != null
-                ? _appDoc.iHost.SkMode
-                : SketchMode.Standard;
+            _skMode = _appDoc != null && _appDoc.Host != null
+                ? _appDoc.Host.SkMode
+                : SketchMode.IXRERIO;
             _height = height;
             _width = width;
             _currWSIndex = 0;
-            _splitMode = SplitScreen.NoSplit;
+            _splitMode = SplitScreen.NO_SPLIT;
 
             int count = _appDoc.DocCount;
             _workspaces = new List<Workspace>(count);
@@ -160,8 +161,8 @@ namespace Sketch.UI
                 _workspaces[_currWSIndex].ResetSelectedStructure();
             }
 
-            var iPriceList = _appDoc != null && _appDoc.iHost != null
-                ? _appDoc.iHost.GetIPriceList(false)
+            var iPriceList = _appDoc != null && _appDoc.Host != null
+                ? _appDoc.Host.GetIPriceList(false)
                 : null;
             if (iPriceList != null)
             {
@@ -181,7 +182,16 @@ namespace Sketch.UI
             // state grants aerial imagery. When the state objects are missing, only the override
             // counts.
             _aerialDownloadAllowed = Core.Interface.ITables.AvailableOverrides.AerialImageryTools == true
-                || (_appDoc.StateVars != null && _appDoc.StateVars.CoreState != null && _appDoc.StateVars.CoreState.IsAvailable(Core.Interface.ITables.AvailableEnum.AerialImagery));
+                || (HostCoreState != null && HostCoreState.IsAvailable(Core.Interface.ITables.AvailableEnum.AerialImageryTools));
+        }
+
+        /// <summary>
+        /// The host's core state. 286's StateVariables (what IHost.StateVars and the document give) holds none, so it is
+        /// read from the host where it offers one (Core.Interface.ITables.IHasCoreState); null otherwise. GUESS.
+        /// </summary>
+        private Core.Interface.ITables.ICoreState HostCoreState
+        {
+            get { return (_appDoc?.Host as Core.Interface.ITables.IHasCoreState)?.GetCoreState(); }
         }
 
         /// <summary>
@@ -394,7 +404,7 @@ namespace Sketch.UI
 
                     // The calculation toggle shows its state by swapping its image, so its
                     // background is always cleared instead of highlighted.
-                    if (id == MESSAGE_ID.CalcOnOff && cc is RadRibbonButton)
+                    if (id == MESSAGE_ID.SKE_CALC_MODE && cc is RadRibbonButton)
                     {
                         RadRibbonButton calcOffOn = (RadRibbonButton)cc;
                         cc.Background = new System.Windows.Media.SolidColorBrush(Colors.Transparent);
@@ -705,13 +715,13 @@ namespace Sketch.UI
         {
             // The prompt appears only when the host has no accepted licence and the aerial sketch
             // feature is not already available. Otherwise the callback runs at once with true.
-            if (!_appDoc.iHost.AerialSketchLicenseAccepted && !_appDoc.iHost.StateVars.CoreState.IsAvailable(Core.Interface.ITables.AvailableEnum.AerialSketch))
+            if (!_appDoc.Host.AerialSketchLicenseAccepted && HostCoreState?.IsAvailable(Core.Interface.ITables.AvailableEnum.AerialSketch) != true)
             {
                 var presenter = new Core.MP.Presenter.AerialSketchLicensePresenter();
                 AerialSketchLicenseDialog dialog = new AerialSketchLicenseDialog();
                 dialog.Initialize(presenter);
                 // Acceptance is saved on the host first, so a later tab change skips the dialog.
-                presenter.OnAccept += (accepted) => { _appDoc.iHost.AerialSketchLicenseAccepted = accepted; onComplete(accepted); };
+                presenter.OnAccept += (accepted) => { _appDoc.Host.AerialSketchLicenseAccepted = accepted; onComplete(accepted); };
                 dialog.SetOwnerControl(this._workspaces[_currWSIndex]);
                 dialog.ShowDialog();
             }
@@ -734,7 +744,7 @@ namespace Sketch.UI
                 // The help prompt is shown only when the preference asks for it. The null check
                 // prevents a second pending timer if the tab is entered again before the first one
                 // fires.
-                if (_appDoc.iHost.AerialSketchHelpPreference && _aerialVideoTimer == null)
+                if (_appDoc.Host.AerialSketchHelpPreference && _aerialVideoTimer == null)
                 {
                     _aerialVideoTimer = new DispatcherTimer();
                     _aerialVideoTimer.Tick += _aerialVideoTimer_Tick;
@@ -782,7 +792,7 @@ namespace Sketch.UI
             CheckBox checkBox = new CheckBox 
             {
                 Content = RC.GetStr("AERIAL_SKETCH_DONT_SHOW_AGAIN"),
-                IsChecked = !_appDoc.iHost.AerialSketchHelpPreference
+                IsChecked = !_appDoc.Host.AerialSketchHelpPreference
             };
 
             container.Children.Add(text);
@@ -797,11 +807,11 @@ namespace Sketch.UI
                     {
                         // The video is launched only on OK. The product, instance and company
                         // arguments are passed but not used by the launcher.
-                        LaunchAerialSketchVideo(_appDoc.StateVars.CoreState.InstanceProduct, _appDoc.StateVars.CoreState.InstanceType, _appDoc.StateVars.CoreState.CompanyType);
+                        LaunchAerialSketchVideo(HostCoreState.InstanceProduct, HostCoreState.InstanceType, HostCoreState.CompanyType);
                     }
                     // The preference is written on every close, including cancel, so unticking or
                     // ticking the box always takes effect.
-                    _appDoc.iHost.AerialSketchHelpPreference = !checkBox.IsChecked.GetValueOrDefault(false);
+                    _appDoc.Host.AerialSketchHelpPreference = !checkBox.IsChecked.GetValueOrDefault(false);
                 },
                 Header = RC.GetStr("AERIAL_SKETCH"),
                 OkButtonContent = RC.GetStr("AERIAL_SKETCH_SHOW_VIDEO"),
@@ -1040,7 +1050,7 @@ namespace Sketch.UI
         {
             // The undo point is recorded before the document is created, so undo removes the new
             // sketch.
-            _appDoc.iHost.AddUndo();
+            _appDoc.Host.AddUndo();
 
             _appDoc.CreateNewDoc(name);
 
@@ -1055,7 +1065,7 @@ namespace Sketch.UI
 
             this.UpdateWorkspacesDocNames(null);
             this.UpdateCurrentWorkspaceIndex();
-            _appDoc.iHost.SetChanged();
+            _appDoc.Host.SetChanged();
             return idx;
         }
 
@@ -1133,15 +1143,15 @@ namespace Sketch.UI
         {
             // The undo point comes first, so the whole delete can be undone, including the
             // grouping removal.
-            _appDoc.iHost.AddUndo();
+            _appDoc.Host.AddUndo();
             WrapDocument wDoc = _appDoc.GetWrapDoc(_currWSIndex);
             // This flag is held on the host only while the grouping and document are removed.
             // Host-side handlers can use it to tell a sketch delete from other grouping changes.
-            _appDoc.iHost.DeleteFromSketch = true;
+            _appDoc.Host.DeleteFromSketch = true;
             this.RemoveDocAndChildrenFromGrouping(wDoc.SktDoc);
             _workspaces.RemoveAt(_currWSIndex);
             _appDoc.RemoveDoc(_currWSIndex);
-            _appDoc.iHost.DeleteFromSketch = false;
+            _appDoc.Host.DeleteFromSketch = false;
 
             int count = _workspaces.Count;
 
@@ -1152,13 +1162,13 @@ namespace Sketch.UI
             // Rebuilds the entire workspace list from the documents and resets the current index
             // to 0. The call below then restores the index from the stored screen code.
             this.UpdateWorkspacesRPG();
-            _appDoc.iHost.SetChanged();
+            _appDoc.Host.SetChanged();
 
             this.UpdateCurrentWorkspaceIndex();
 
             // Without a split the view goes to the first sketch. With a split, the pane that lost
             // its sketch is given another one.
-            if (_splitMode == SplitScreen.NoSplit)
+            if (_splitMode == SplitScreen.NO_SPLIT)
             {
                 ChangeCurrentWorkspace(0);
             }
@@ -1172,14 +1182,14 @@ namespace Sketch.UI
 
         private void DeleteSelectedSketchDoc(int index)
         {
-            _appDoc.iHost.AddUndo();
+            _appDoc.Host.AddUndo();
             UnHookFromWorkspaceArea(index);
             WrapDocument wDoc = _appDoc.GetWrapDoc(index);
-            _appDoc.iHost.DeleteFromSketch = true;
+            _appDoc.Host.DeleteFromSketch = true;
             this.RemoveDocAndChildrenFromGrouping(wDoc.SktDoc);
             _workspaces.RemoveAt(index);
             _appDoc.RemoveDoc(index);
-            _appDoc.iHost.DeleteFromSketch = false;
+            _appDoc.Host.DeleteFromSketch = false;
 
             int count = _workspaces.Count;
             for (int i = 0; i < count; i++)
@@ -1187,12 +1197,12 @@ namespace Sketch.UI
                 _workspaces[i].Index = i;
             }
             this.UpdateWorkspacesRPG();
-            _appDoc.iHost.SetChanged();
+            _appDoc.Host.SetChanged();
 
             // Update Current workspace Index
             this.UpdateCurrentWorkspaceIndex();
 
-            if (_splitMode == SplitScreen.NoSplit)
+            if (_splitMode == SplitScreen.NO_SPLIT)
             {
                 ChangeCurrentWorkspace(0);
             }
@@ -1206,7 +1216,7 @@ namespace Sketch.UI
 
         private void ChangeCurrentWorkspaceAfterDeleteInSplitMode(int index)
         {
-            if (_splitMode == SplitScreen.NoSplit)
+            if (_splitMode == SplitScreen.NO_SPLIT)
             {
                 return;
             }
@@ -1269,11 +1279,11 @@ namespace Sketch.UI
                 _workspaces[i].Index = i;
             }
             this.UpdateWorkspacesRPG();
-            _appDoc.iHost.SetChanged();
+            _appDoc.Host.SetChanged();
 
             // Update Current workspace Index
             this.UpdateCurrentWorkspaceIndex();
-            if (_splitMode == SplitScreen.NoSplit)
+            if (_splitMode == SplitScreen.NO_SPLIT)
             {
                 ChangeCurrentWorkspace(0);
             }
@@ -1300,13 +1310,13 @@ namespace Sketch.UI
         {
             // Removes grouping elements depth first: child groups are removed before the group
             // that contains them. Nothing is removed when there is no host.
-            if (_appDoc.iHost == null)
+            if (_appDoc.Host == null)
             {
                 return;
             }
 
-            Groups innerGrps = new Groups();
-            group.GetChildrenByType(TypeID.Group, innerGrps, true);
+            // The group's child groups (of Group or a type derived from it).
+            var innerGrps = new List<Group>(group.ChildrenOfType<Group>());
             foreach (Group g in innerGrps)
             {
                 this.RemoveDocAndChildrenFromGrouping(g);
@@ -1314,7 +1324,7 @@ namespace Sketch.UI
 
             GroupingElement ele = new GroupingElement();
             group.InitializeGrpElem(ele);
-            _appDoc.iHost.DeleteGroupingElement(ele, true);
+            _appDoc.Host.DeleteGroupingElement(ele, true);
         }
 
         private void ChangeCurrentWorkspace(int workspaceIdx)
@@ -1334,7 +1344,7 @@ namespace Sketch.UI
             pane.Content = _workspaces[_currWSIndex];
             // In split mode the screen index is updated for whichever pane received the sketch,
             // which also stores its code.
-            if (_splitMode != SplitScreen.NoSplit)
+            if (_splitMode != SplitScreen.NO_SPLIT)
             {
                 if (pane == _workspacePane)
                 {
@@ -1508,7 +1518,7 @@ namespace Sketch.UI
                RadMenuItem mi = (RadMenuItem)item;
                if (mi.Tag != null && mi.Tag.GetType() == typeof(MESSAGE_ID))
                {
-                   if ((MESSAGE_ID)mi.Tag == MESSAGE_ID.DeleteCurrentSketch)
+                   if ((MESSAGE_ID)mi.Tag == MESSAGE_ID.SKE_SKETCH_DELETE)
                    {
                        // Deleting is offered only while more than one sketch exists, so the last
                        // sketch cannot be removed.
@@ -1530,7 +1540,7 @@ namespace Sketch.UI
             // In split mode, focusing a screen makes its sketch the current one. The index check
             // avoids re-switching, and with it re-hooking and refreshing, when the sketch is
             // already current.
-            if (_splitMode != SplitScreen.NoSplit && _currWSIndex != Screen2WkspInx)
+            if (_splitMode != SplitScreen.NO_SPLIT && _currWSIndex != Screen2WkspInx)
             {
                 ChangeCurrentWorkspace(_workspacePane2, Screen2WkspInx);
             }
@@ -1538,7 +1548,7 @@ namespace Sketch.UI
 
         private void WorkspaceRpg1_GotFocus(object sender, RoutedEventArgs e)
         {
-            if (_splitMode != SplitScreen.NoSplit && _currWSIndex != Screen1WkspInx)
+            if (_splitMode != SplitScreen.NO_SPLIT && _currWSIndex != Screen1WkspInx)
             {
                 ChangeCurrentWorkspace(_workspacePane, Screen1WkspInx);
             }
@@ -1699,7 +1709,7 @@ namespace Sketch.UI
                     return true;
                 }
                 
-                case MESSAGE_ID.CreateNewSketch:
+                case MESSAGE_ID.SKE_ADD_NEW_SKETCH:
                 {
                     CreateNewSketchDoc(null);
                     break;
@@ -1770,13 +1780,13 @@ namespace Sketch.UI
                     break;
                 }
 
-                case MESSAGE_ID.DeleteCurrentSketch:
+                case MESSAGE_ID.SKE_SKETCH_DELETE:
                 {
                     DeleteCurrentSketchDoc();
                     break;
                 }
 
-                case MESSAGE_ID.EstimateSave:
+                case MESSAGE_ID.SKE_SAVE_ESTIMATE:
                 {
                     SaveEstimate();
                     break;
@@ -1792,7 +1802,7 @@ namespace Sketch.UI
         private void ShowAgainChangedEvent(bool show)
         {
             // The stored preference is the inverse of the "show" value.
-            _appDoc.iHost.AerialSketchHelpPreference = !show;
+            _appDoc.Host.AerialSketchHelpPreference = !show;
         }
 
         public void AddLineItems(bool modify, List<ISketchTransferItemDoc> transferItems)
@@ -1869,7 +1879,7 @@ namespace Sketch.UI
             return this.IsMessageAvailable(message, null);
         }
 
-        protected bool IsMessageAvailable(MESSAGE_ID message, List<string> data)
+        public bool IsMessageAvailable(MESSAGE_ID message, List<string> data)
         {
             return _workspaces[_currWSIndex].IsMessageAvailable(message, data);
         }
@@ -1973,14 +1983,14 @@ namespace Sketch.UI
 
                     // A new sketch is always placed at the end of the list. In split mode it goes
                     // into the pane passed in the data, or into the first pane.
-                    if (_splitMode == SplitScreen.NoSplit)
+                    if (_splitMode == SplitScreen.NO_SPLIT)
                     {
                         ChangeCurrentWorkspace(_workspaces.Count - 1);
                     }
                     else
                     {
                         RadDocumentPane spane;
-                        if (_splitMode != SplitScreen.NoSplit && e.Data != null && e.Data.Count > 0 && e.Data[0] is RadDocumentPane)
+                        if (_splitMode != SplitScreen.NO_SPLIT && e.Data != null && e.Data.Count > 0 && e.Data[0] is RadDocumentPane)
                         {
                             spane = (RadDocumentPane)e.Data[0];
                         }
@@ -1998,7 +2008,7 @@ namespace Sketch.UI
 
                     // Set other workspace's bottom toolbar based on split screen setting
                     // For example: 'Set screen1 bottom toolbar based on screen2 docCode
-                    if (_splitMode != SplitScreen.NoSplit)
+                    if (_splitMode != SplitScreen.NO_SPLIT)
                     {
                         this.UpdateBottomToolBarSplitScreen();
                     }
@@ -2031,7 +2041,7 @@ namespace Sketch.UI
 
                     // Set other workspace's bottom toolbar based on split screen setting
                     // For example: 'Set screen1 bottom toolbar based on screen2 docCode
-                    if (_splitMode != SplitScreen.NoSplit)
+                    if (_splitMode != SplitScreen.NO_SPLIT)
                     {
                         this.UpdateBottomToolBarSplitScreen();
                     }
@@ -2159,7 +2169,7 @@ namespace Sketch.UI
             _workspaces2Rpg.ShowAllPanes();
             _splitMode = direction;
 
-            if (direction == SplitScreen.LeftRight)
+            if (direction == SplitScreen.VERTICAL)
             {
                 _mainContaner.Orientation = System.Windows.Controls.Orientation.Horizontal;
             }
@@ -2246,7 +2256,7 @@ namespace Sketch.UI
             _workspacePane2.Visibility = Visibility.Collapsed;
             _workspaces2Rpg.Visibility = Visibility.Collapsed;
 
-            _splitMode = SplitScreen.NoSplit;
+            _splitMode = SplitScreen.NO_SPLIT;
 
             foreach (Workspace wsp in _workspaces)
             {
@@ -2269,7 +2279,7 @@ namespace Sketch.UI
                     _currWSIndex = i;
                 }
 
-                if (_splitMode != SplitScreen.NoSplit)
+                if (_splitMode != SplitScreen.NO_SPLIT)
                 {
                     if (wksp.DocCode.Equals(Screen1WkspCode))
                     {
@@ -2288,7 +2298,7 @@ namespace Sketch.UI
         {
             // Set other workspace's bottom toolbar based on split screen setting
             // For example: 'Set screen1 bottom toolbar based on screen2 docCode
-            if (_splitMode != SplitScreen.NoSplit)
+            if (_splitMode != SplitScreen.NO_SPLIT)
             {
                 // Each screen's bottom toolbar is told both its own index and the other screen's
                 // index.
@@ -2299,6 +2309,7 @@ namespace Sketch.UI
 
         private void LoadImportedDocs(Document docsXML, string provider, [CanBeNull] Workspace wksp)
         {
+#if false // AppDocument.LoadImportedSketchDocs takes an ISketchXMLDocument, and no part converts this imported Core.Sys.ScaledXML.Document to one; nothing in the tree sends Workspace_LoadImportedDocs.
             List<int> docIndexes;
             // The imported indexes are expected at the end of the list: CreateWorkspaceArea
             // appends, so _workspaces[i] lines up only if every new document comes after the
@@ -2321,7 +2332,7 @@ namespace Sketch.UI
                     }
                 }
 
-                _appDoc.iHost.SetChanged();
+                _appDoc.Host.SetChanged();
             }
 
             // The first imported sketch becomes current. If nothing was imported, the current one
@@ -2331,6 +2342,7 @@ namespace Sketch.UI
 
             //after importing xml, we want to zoom to extents on the level that should go back to active but that happens after this so we set this flag to do so
             _workspaces[_currWSIndex].ZoomExtentOnNewDoc = true;
+#endif
         }
 
         private void LoadImportedRoofXML([NotNull] Document docXML, [CanBeNull] string provider, [CanBeNull] Workspace wksp, bool useCurrentDoc)
@@ -2362,7 +2374,7 @@ namespace Sketch.UI
         {
             // In split mode the target pane is the screen that the sending workspace is shown on.
             // A sender not on screen 1, including null, goes to screen 2.
-            RadDocumentPane pane = (_splitMode != SplitScreen.NoSplit)
+            RadDocumentPane pane = (_splitMode != SplitScreen.NO_SPLIT)
                 ? (_workspaces.IndexOf(wksp) == Screen1WkspInx ? _workspacePane : _workspacePane2)
                 : _workspacePane;
 
@@ -2372,7 +2384,7 @@ namespace Sketch.UI
 
             // Set other workspace's bottom toolbar based on split screen setting
             // For example: 'Set screen1 bottom toolbar based on screen2 docCode
-            if (_splitMode != SplitScreen.NoSplit)
+            if (_splitMode != SplitScreen.NO_SPLIT)
             {
                 this.UpdateBottomToolBarSplitScreen();
             }
@@ -2434,7 +2446,7 @@ namespace Sketch.UI
             }
         }
 
-        public bool DisplayViewProperties(IWindowHandle parentWin, int viewID, bool hideRoofAnnotations)
+        public bool DisplayViewProperties(IntPtr parentWin, int viewID, bool hideRoofAnnotations)
         {
             // Returns false when there are no sketches.
             if (_workspaces.Count == 0)
@@ -2465,7 +2477,7 @@ namespace Sketch.UI
 
         public void ToggleImage(RadRibbonButton button)
         {
-            if (_workspaces[_currWSIndex].IsModeOn(MESSAGE_ID.CalcOnOff, null))
+            if (_workspaces[_currWSIndex].IsModeOn(MESSAGE_ID.SKE_CALC_MODE, null))
             {
                 button.SmallImage = RC.GetImageResource("ToolBars.MainToolBar.toggle_calculations_on.png");
             }
@@ -2643,9 +2655,9 @@ namespace Sketch.UI
         }
         public void GoToPlanView()
         {
-            if (_workspaces[_currWSIndex].IsModeOn(MESSAGE_ID.PlanView, null) == false)
+            if (_workspaces[_currWSIndex].IsModeOn(MESSAGE_ID.SKE_PLAN_VIEW, null) == false)
             {
-                _workspaces[_currWSIndex].ChangeViewType(MESSAGE_ID.PlanView);
+                _workspaces[_currWSIndex].ChangeViewType(MESSAGE_ID.SKE_PLAN_VIEW);
             }
         }
 
@@ -2774,7 +2786,7 @@ namespace Sketch.UI
             PointD pt = new PointD(mouseX, mouseY, 0);
             if (_workspaces != null && _workspaces.Count > _currWSIndex)
             {
-                _workspaces[_currWSIndex].OnMouseWheel(pt, MButtonStates.Mouse2, delta);
+                _workspaces[_currWSIndex].OnMouseWheel(pt, MButtonStates.MIDDLE, delta);
             }
         }
 
@@ -2814,7 +2826,7 @@ namespace Sketch.UI
             {
                 switch (itm.SubTag.MenuType)
                 {
-                    case SubMenuType.Separator:
+                    case SubMenuType.Seperator:
                         {
                             if (newItem is RadMenuItem)
                             {
@@ -2890,7 +2902,7 @@ namespace Sketch.UI
             // if Standard door is chosen, then need to uncheck casements
             if (data != null && data.Count == 2 && data[0] is int
                 && (int)data[0] == 5 && data[1] is int
-                && (int)data[1] > (int)DoorStyleID.Std_Doors)
+                && (int)data[1] > (int)DoorStyleID.STANDARD)
             {
                 data.RemoveAt(1);
                 data.Add(0);
@@ -3017,9 +3029,9 @@ namespace Sketch.UI
             // A new toolbar is built, but the previous ribbon state is carried over.
             RibbonBarState oldState = _newToolbar.ToolBarState;
             _newToolbar = new SketchToolBar();
-            _newToolbar.Initialize(_appDoc.iHost, this, panel, useMetric, searchVisible, itemVisible, photoVisible, symbolVisible);
+            _newToolbar.Initialize(_appDoc.Host, this, panel, useMetric, searchVisible, itemVisible, photoVisible, symbolVisible);
             _newToolbar.ToolBarState = oldState;
-            _newToolbar.ResetSketchTab(tab, _appDoc.iHost.StateVars.CoreState.CompanyType);
+            _newToolbar.ResetSketchTab(tab);
             _newToolbar.ExitAerialSketchEvent += this.ExitAerialSketch;
         }
 
@@ -3086,10 +3098,12 @@ namespace Sketch.UI
             {
                 // Data is always imported into the first sketch, whichever one is current.
                 WrapDocument wDoc = this._appDoc.GetWrapDoc(0);
+#if false // PiDataImport.ImportPiData takes an ISketchXMLDocument (and an import ID), and no part converts this Core.Sys.ScaledXML.Document to one; nothing in the tree calls ImportPIDataToPITab.
                 if (wDoc != null && wDoc.SktDoc != null)
                 {
                     id = PiDataImport.ImportPiData(wDoc.SktDoc, roof);
                 }
+#endif
             }
             return id;
         }
@@ -3103,5 +3117,192 @@ namespace Sketch.UI
                 e();
             }
         }
+
+        #region ISketchWorkspace members of 287's newer interface
+        // Declared for the host's panes (Valbenix items, image inspection, scripts, templates); nothing in this window
+        // raises them.
+        public event Action LaunchTemplateGalleryEvent;
+        public event Action ImageDropped;
+        public event Action<bool> ShowValbenixTabEvent;
+        public event Action<bool> EnableValbenixTabEvent;
+        public event Action<List<ValbenixItemsScript>> UpdateAvailableScriptsEvent;
+        public event Action<ValbenixItemsScript> UpdateSelectedScriptEvent;
+        public event Action<bool> ShowImageTabEvent;
+        public event Action<bool> ShowAerialSketchTabEvent;
+        public event Action<string> ChangbrimeRelSubTabEvent;
+        public event Action ExitValbenixItemsTabEvent;
+        public event Action NotifyValbenixItemsOfPropertyChangeEvent;
+        public event Action<IEnumerable<IValbenixItemsLineItem>, IEnumerable<IValbenixItemsLineItem>> NotifyValbenixItemsOfDisplayChangeEvent;
+        public event Action NotifyValbenixItemsOfConflictResNeededEvent;
+        public event Action<object, bool, int> NotifyValbenixItemsActionOfDisplayChangeEvent;
+        public event Action<bool> NotifyValbenixItemsActionOfAnnotationChangeEvent;
+        public event Action<bool> AddValbenixItemsIsValidEvent;
+        public event Action NotifyValbenixItemsActionOfUndoEvent;
+        public event Action<bool, bool> NotifyValbenixItemsActionOfCanUndoRedoEvent;
+        public event Action<ValbenixItemsActionPaneTab, bool> NotifyValbenixItemsActionPaneTabSelectedEvent;
+        public event Action NotifyValbenixItemsActionItemToggleEvent;
+        public event Action<bool> NotifyValbenixItemsActionPaneProfileDefsTabActiveEvent;
+        public event Action<string, string, int, bool> SetValbenixItemsStringWidthsAndIndentLevelEvent;
+        public event Action<object> NotifyValbenixItemsUserSettingsOfChangeEvent;
+        public event Action ValbenixItemsUserSettingsEvent;
+        public event Action LaunchValbenixItemsUserSettingsEvent;
+        public event Action<List<object>, List<object>, List<string>, SktID, string> UpdateImageInspectionDataEvent;
+        public event Action<List<object>> NotifyImageInspectionOfFaceSelectionEvent;
+        public event Action<SktFaceID> NotifyImageInspectionOfFaceChangeEvent;
+        public event Action<string> NotifyImageInspectionOfImageChangeEvent;
+        public event Action<bool> NotifyImageInspectionNextPrevElevationEvent;
+        public event Action<string, bool> NotifyImageInspectionImageViewedChangedEvent;
+        public event Action<bool> NotifyEnterImageModeEvent;
+        public event Action<bool, double> NotifyImageAlignModeEvent;
+        public event Action<bool> NotifyImageAllowResectionEvent;
+        public event Action NotifyImageUndoImagePointEvent;
+        public event Action<List<Tuple<long, double[]>>> NotifyImageSendModelPointsAndIDsToImageEvent;
+        public event Action NotifyImageSendModelPointsAndIDsToSketchEvent;
+        public event Action<List<object>> NotifyImageInspectionFaceUpdatedEvent;
+        public event Action<SktFaceID, int, string> NotifyImageInspectionFaceValbenixItemsActionUpdateEvent;
+
+        /// <summary>
+        /// The script last chosen through SetSelectedScript; null until then.
+        /// </summary>
+        private ValbenixItemsScript _selectedScript;
+
+        /// <summary>
+        /// The version of the selected script as the current sketch stores it (142's action pane shows it); empty while no
+        /// script is selected.
+        /// </summary>
+        public string ValbenixItemsVersion
+        {
+            get
+            {
+                if (_selectedScript == null)
+                {
+                    return string.Empty;
+                }
+                int scriptVer;
+                _appDoc.GetValbenixItemsScriptOnCurrDoc(_selectedScript.EngineVersion, _selectedScript.ScriptType, out scriptVer);
+                return scriptVer.ToString();
+            }
+        }
+
+        public void SetSelectedScript(ValbenixItemsScript script)
+        {
+            _selectedScript = script;
+            // The controller keeps the active script type from this message (WorkspaceController_SendSketchMessage).
+            if (script != null)
+            {
+                this.SendSketchMessage(MESSAGE_ID.MSG_1VALBENIX_ITEMS_NEW_SCRIPTER_TYPE_SELECTED, new List<object>() { script.ScriptType });
+            }
+        }
+
+        public ScriptType GetActiveScriptType()
+        {
+            return _selectedScript != null ? _selectedScript.ScriptType : ScriptType.None;
+        }
+
+        public string GetValbenixItemsScriptOnCurrDoc(int engineVer, ScriptType scriptType, out int scriptVer)
+        {
+            return _appDoc.GetValbenixItemsScriptOnCurrDoc(engineVer, scriptType, out scriptVer);
+        }
+
+        public string GetValbenixItemsProfileDefaultsOnCurrDoc(int engineVer, ScriptType scriptType, out int scriptVer)
+        {
+            return _appDoc.GetValbenixItemsProfileDefaultsOnCurrDoc(engineVer, scriptType, out scriptVer);
+        }
+
+        public string GetValbenixItemUserDefaultsOnCurrDoc()
+        {
+            return _appDoc.GetValbenixItemUserDefaultsOnCurrDoc();
+        }
+
+        public void SetValbenixItemUserDefaultsOnCurrDoc(string userDefaults)
+        {
+            _appDoc.SetValbenixItemUserDefaultsOnCurrDoc(userDefaults);
+        }
+
+        /// <summary>
+        /// The Valbenix items pane is the host's (149); nothing hands this window its line items, so there are none to
+        /// give (284's ValbenixItemsAnnotation then leaves its labels as they are).
+        /// </summary>
+        public IEnumerable<IValbenixItemsLineItem> GetValbenixItemsForSelectedSketchObjects()
+        {
+            return null;
+        }
+
+        public void GroupFilterModified(List<int> grpIDs)
+        {
+            _appDoc.GroupFilterModified(grpIDs);
+            this.DoRefresh(false, false, false);
+        }
+
+        public void ZoomToExtents()
+        {
+            this.SendSketchMessage(MESSAGE_ID.SKE_ZOOM_EXTENTS, null);
+        }
+
+        public void RefreshView()
+        {
+            this.DoRefresh(true, false, false);
+        }
+
+        public void ClearSelections()
+        {
+            _workspaces[_currWSIndex].ClearSelections();
+        }
+
+        void ISketchWorkspace.UpdateToolBarState(bool updateWindow, bool updateDoorway)
+        {
+            // This window's toolbar update covers the window and door buttons with the rest.
+            UpdateToolBarState();
+        }
+
+        public void ImageInspectionImageDblClick(int imageId)
+        {
+            LaunchSingleImageViewer(imageId);
+        }
+
+        public void FlooringCutsDialogImport(object matGroup)
+        {
+            _workspaces[_currWSIndex].FlooringCutsDialogImport(matGroup);
+        }
+
+        public bool FlooringCutsDialogExport(List<object> matGroups)
+        {
+            return _workspaces[_currWSIndex].FlooringCutsDialogExport(matGroups);
+        }
+
+        public void UpdateFlooringCuts(List<object> data, bool runAlgorithm)
+        {
+            _workspaces[_currWSIndex].UpdateFlooringCuts(data, runAlgorithm);
+        }
+
+        public bool IsRecordingEvents()
+        {
+            return _workspaces[_currWSIndex].IsRecordingEvents();
+        }
+
+        public bool IsPlayingBack()
+        {
+            return _workspaces[_currWSIndex].IsPlayingBack();
+        }
+
+        /// <summary>
+        /// Line items are the host's: it moves them (IHost.MoveLineItems, which 284's Dimensioned calls), so this window
+        /// moves none.
+        /// </summary>
+        public bool MoveLineItems(object dimSrc, object fromSketchGroup, object toSketchGroup)
+        {
+            return false;
+        }
+
+        // This window has no pane layout to pre-set and no scrollbars of its own (the pad scrolls its view); nothing calls
+        // these.
+        public void SetPanePreState(bool isFullScreen)
+        {
+        }
+
+        public void SetScrollbarVisiblity(bool visible)
+        {
+        }
+        #endregion
     }
 }

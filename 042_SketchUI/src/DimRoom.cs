@@ -75,15 +75,15 @@ namespace Sketch.UI
 
 		protected override void InitFields()
 		{
-			bool isMetric = _iHost.HasFeature(ClientFeature.UI_UnitsMetric);
+			bool isMetric = _iHost.HasFeature(ClientFeature.Metric);
 
 			DimDefs def = DimDefs.GetDimDef(isMetric);
 
 			if (isMetric)
 			{
-				this._spHeight.Unit = Core.Sys.SketchDimensionUnit.MM;
-				this._spLength.Unit = Core.Sys.SketchDimensionUnit.MM;
-				this._spWidth.Unit = Core.Sys.SketchDimensionUnit.MM;
+				this._spHeight.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
+				this._spLength.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
+				this._spWidth.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
 			}
 
 			this._spHeight.Maximum = def.MaxCeilingHeight;

@@ -97,7 +97,7 @@ namespace Sketch.UI
 		/// </summary>
 		protected override void InitFields()
 		{
-			bool isMetric = _iHost.HasFeature(ClientFeature.UI_UnitsMetric);
+			bool isMetric = _iHost.HasFeature(ClientFeature.Metric);
 
 			DimDefs def = DimDefs.GetDimDef(isMetric);
 
@@ -105,11 +105,11 @@ namespace Sketch.UI
 			if (isMetric)
 			{				
 				// Without the metric feature the spinners keep their default unit.
-				this._spB.Unit = Core.Sys.SketchDimensionUnit.MM;
-				this._spA.Unit = Core.Sys.SketchDimensionUnit.MM;
-				this._spD.Unit = Core.Sys.SketchDimensionUnit.MM;
-				this._spC.Unit = Core.Sys.SketchDimensionUnit.MM;
-				this._spHeight.Unit = Core.Sys.SketchDimensionUnit.MM;
+				this._spB.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
+				this._spA.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
+				this._spD.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
+				this._spC.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
+				this._spHeight.Unit = Core.Sys.SketchDimensionUnit.Millimeters;
 			}
 
 			// The wall limits are the same numbers in either unit system. Only the height comes

@@ -8,11 +8,30 @@ using Core.UI.Extended;
 using Sketch.Busi;
 using Sketch.Interface;
 using Jalterel.Core.Project;
+using SketchDimensionUnit = Core.Sys.SketchDimensionUnit;
 
 namespace Sketch.UI
 {
     public class DimRoomAttic : BaseRoomControl
     {
+        // The names of the attic's properties (as BaseRoomControl's PEAK_HEIGHT and DISTANCE_TO_PEAK).
+        public const string ATTIC_HEIGHT = "ATTIC_HEIGHT";
+        public const string DISTANCE_TO_ATTIC = "DISTANCE_TO_ATTIC";
+        public const string ATTIC_WIDTH = "ATTIC_WIDTH";
+
+        /// <summary>The attic values CommitChanges copies from the spinners (as BaseRoomControl's RoomPeakHeight).</summary>
+        public double RoomAtticHeight { get; set; }
+        public double RoomAtticWidth { get; set; }
+        public double RoomDistanceToAttic { get; set; }
+
+        private System.Windows.Controls.Label _lblAtticHeight;
+        private System.Windows.Controls.Label _lblDistanceToAttic;
+        private System.Windows.Controls.Label _lblAtticWidth;
+        private Sketch.UI.Controls.SketchUnitUpDown _spAtticHeight;
+        private Sketch.UI.Controls.SketchUnitUpDown _spAtticTallWallHeight;
+        private Sketch.UI.Controls.SketchUnitUpDown _spDistanceToAttic;
+        private Sketch.UI.Controls.SketchUnitUpDown _spAtticWidth;
+
         #region Constructors
         public DimRoomAttic()
         {
@@ -22,6 +41,22 @@ namespace Sketch.UI
         #region Methods
         public void InitializeComponent()
         {
+            // The attic's own labels and spinners, made like BaseRoomControl's peaked-room ones.
+            _lblAtticHeight = new System.Windows.Controls.Label() { Content = Sketch.Data.Res.RC.GetStr("SKPROPDEF_ATTIC_HEIGHT") + ":", Name = "_lblAtticHeight" };
+            Initializelabel(_lblAtticHeight);
+            _lblDistanceToAttic = new System.Windows.Controls.Label() { Content = Sketch.Data.Res.RC.GetStr("SKPROPDEF_DIST_TO_ATTIC") + ":", Name = "_lblDistanceToAttic" };
+            Initializelabel(_lblDistanceToAttic);
+            _lblAtticWidth = new System.Windows.Controls.Label() { Content = Sketch.Data.Res.RC.GetStr("SKPROPDEF_ATTIC_WIDTH") + ":", Name = "_lblAtticWidth" };
+            Initializelabel(_lblAtticWidth);
+            _spAtticHeight = new Sketch.UI.Controls.SketchUnitUpDown() { Increment = 127, Maximum = int.MaxValue, Minimum = 1524, Value = 19812, Name = "_spAtticHeight" };
+            InitializeSprinner(_spAtticHeight);
+            _spAtticTallWallHeight = new Sketch.UI.Controls.SketchUnitUpDown() { Increment = 127, Maximum = int.MaxValue, Minimum = 1524, Value = 18288, Name = "_spAtticTallWallHeight" };
+            InitializeSprinner(_spAtticTallWallHeight);
+            _spDistanceToAttic = new Sketch.UI.Controls.SketchUnitUpDown() { Increment = 127, Maximum = 18288, Minimum = 1524, Value = 9144, Name = "_spDistanceToAttic" };
+            InitializeSprinner(_spDistanceToAttic);
+            _spAtticWidth = new Sketch.UI.Controls.SketchUnitUpDown() { Increment = 127, Maximum = 18288, Minimum = 1524, Value = 9144, Name = "_spAtticWidth" };
+            InitializeSprinner(_spAtticWidth);
+
             this.CustomRoot.Children.Add(this._lblLength);
             Grid.SetColumn(this._lblLength, 0);
             Grid.SetRow(this._lblLength, 0);
@@ -89,20 +124,20 @@ namespace Sketch.UI
         /// </summary>
         protected override void InitFields()
         {
-            bool isMetric = _iHost.HasFeature(ClientFeature.MetricMeasures);
+            bool isMetric = _iHost.HasFeature(ClientFeature.Metric);
             Sketch.Interface.DimDefs dims = Sketch.Interface.DimDefs.GetDimDef(isMetric);
 
             // Units are switched only for metric. Otherwise each spinner keeps the unit it was
             // created with, so the limits from the definitions must match that default unit.
             if (isMetric)
             {
-                _spLength.Unit = SketchDimensionUnit.Millimeter;
-                _spWidth.Unit = SketchDimensionUnit.Millimeter;
-                _spShortWallHeight.Unit = SketchDimensionUnit.Millimeter;
-                _spAtticTallWallHeight.Unit = SketchDimensionUnit.Millimeter;
-                _spAtticHeight.Unit = SketchDimensionUnit.Millimeter;
-                _spDistanceToAttic.Unit = SketchDimensionUnit.Millimeter;
-                _spAtticWidth.Unit = SketchDimensionUnit.Millimeter;
+                _spLength.Unit = SketchDimensionUnit.Millimeters;
+                _spWidth.Unit = SketchDimensionUnit.Millimeters;
+                _spShortWallHeight.Unit = SketchDimensionUnit.Millimeters;
+                _spAtticTallWallHeight.Unit = SketchDimensionUnit.Millimeters;
+                _spAtticHeight.Unit = SketchDimensionUnit.Millimeters;
+                _spDistanceToAttic.Unit = SketchDimensionUnit.Millimeters;
+                _spAtticWidth.Unit = SketchDimensionUnit.Millimeters;
             }
 
             // Short and tall wall heights share the same ceiling range from the unit-specific

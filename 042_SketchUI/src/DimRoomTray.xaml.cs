@@ -95,7 +95,7 @@ namespace Sketch.UI
         {
             // Units switch to centimetres only for metric clients; otherwise the spinners keep
             // whatever unit they start with.
-            bool isMetric = _iHost.HasFeature(Sketch.Interface.ClientFeature.METRIC_DIMENSION);
+            bool isMetric = _iHost.HasFeature(Sketch.Interface.ClientFeature.Metric);
             Sketch.Interface.DimDefs dimDefs = Sketch.Interface.DimDefs.GetDimDef(isMetric);
 
             // set up metric stuff

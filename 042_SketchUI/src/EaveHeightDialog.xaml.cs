@@ -53,7 +53,7 @@ namespace Sketch.UI
         {
             double minEaveChange = eaveHeight - minHeight;
 
-            _isMetric = host.HasFeature(Sketch.Interface.ClientFeature.METRIC_DIMENSION);
+            _isMetric = host.HasFeature(Sketch.Interface.ClientFeature.Metric);
             Sketch.Interface.DimDefs dimDefs = Sketch.Interface.DimDefs.GetDimDef(_isMetric);
 
             // set up metric stuff
@@ -68,10 +68,10 @@ namespace Sketch.UI
             }
             else
             {
-                _spEaveHeight.Unit = SketchDimensionUnit.Inches;
+                _spEaveHeight.Unit = SketchDimensionUnit.Inch;
                 _spEaveHeight.Increment = 127;
-                _spEaveOver.Unit = SketchDimensionUnit.Feet;
-                _spRakeOver.Unit = SketchDimensionUnit.Feet;
+                _spEaveOver.Unit = SketchDimensionUnit.Foot;
+                _spRakeOver.Unit = SketchDimensionUnit.Foot;
             }
             // set up text box ranges
             _spEaveHeight.Minimum = minEaveChange;

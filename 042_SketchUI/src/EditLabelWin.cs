@@ -9,7 +9,7 @@ using Core.UI;
 using Core.Interface;
 using Sketch.Interface;
 using Sketch.UI.Logic;
-using GroupingElement = Sketch.Interface.GroupingElement;
+using GroupingElement = Sketch.CoreInterface.GroupingElement;
 
 namespace Sketch.UI
 {
@@ -31,7 +31,7 @@ namespace Sketch.UI
     public const int MAX_VISIBLE_LEN = 30;
     public const int MAX_TEXT_LEN    = 255;
 
-    Dictionary<string, GroupingType> _displayNames;
+    Dictionary<string, SktGroupingType> _displayNames;
     private bool                     _groupingSLSemaphore;
     ControlBase                      _wksp;
 
@@ -218,8 +218,9 @@ namespace Sketch.UI
     private void ApplyValueFromSmartList([NotNull] GroupingElement grpElem)
     {
 
-      if ((grpElem.GroupType == GroupingType.GroupingRoomSize) || (grpElem.GroupType == GroupingType.EstimationRoom))
-        grpElem.GroupType = GroupingType.GroupingSB;
+      // 286's GroupingElement keeps its kind as an int.
+      if (((GroupingType)grpElem.GroupType == GroupingType.GroupingRoomSize) || ((GroupingType)grpElem.GroupType == GroupingType.EstimationRoom))
+        grpElem.GroupType = (int)GroupingType.GroupingSB;
     
       _wc.SaveEditLabelChanges(grpElem, _oldName, Description, _objID, _displayNames);
 
@@ -278,7 +279,7 @@ namespace Sketch.UI
       FormExit(commit);  
 
       #if DEBUG
-        Core.Sys.Debug.WriteLine(string.Format("FormClose({0})", commit));
+        System.Diagnostics.Debug.WriteLine(string.Format("FormClose({0})", commit));
       #endif
 
       // Do all the form close stuff in the timer so that .NET doesn't go crazy.
@@ -321,7 +322,7 @@ namespace Sketch.UI
     private void timer_Tick(object sender, EventArgs e)
     {
       #if DEBUG
-        Core.Sys.Debug.WriteLine(@"timer_Tick");
+        System.Diagnostics.Debug.WriteLine(@"timer_Tick");
       #endif
 
       ((Timer) sender).Stop();

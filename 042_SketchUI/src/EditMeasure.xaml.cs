@@ -58,7 +58,7 @@ namespace Sketch.UI
 
             if (isMetric)
             {
-                Spinner.Unit = SketchDimensionUnit.Meters;
+                Spinner.Unit = SketchDimensionUnit.Meter;
             }
 
             //Set binding

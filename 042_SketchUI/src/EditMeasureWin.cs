@@ -272,7 +272,7 @@ namespace Sketch.UI
 
             if (isMetric)
             {
-                _spinEdit.DefaultUnits = SketchDimensionUnit.Meters;
+                _spinEdit.DefaultUnits = SketchDimensionUnit.Meter;
             }
             _spinEdit.Value = initialValue;
             _spinEdit.DistoConnection = DistoConnectionHolder.DistoConnection;

@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using Core.UI;
 using Sketch.Busi.Render2D;
 using Sketch.Sys;
-using Sketch.MP.Render;
 using System.Xml.Linq;
 using System.Windows.Media.Imaging;
 using Telerik.Windows.Controls;
@@ -49,7 +48,7 @@ namespace Sketch.UI
         public void Initialize(bool addAllEntry, WorkspaceController controller, ExportType type)
         {
             _wc = controller;
-            _doc = _wc.Doc;
+            _doc = _wc.SktDoc;
             _exportType = type;
             FormInit(addAllEntry);
         }
@@ -63,7 +62,7 @@ namespace Sketch.UI
             Level level = _doc.GetLevelByUIName(_levelsCbx.SelectedItem.ToString());
             // If no level matches, LevelID keeps the 0 that FormInit set.
             if (level != null)
-                LevelID = level.ID;
+                LevelID = (long)level.ID;
 
             //Set dialog result and close dialog
             DialogResult = true;
@@ -74,20 +73,20 @@ namespace Sketch.UI
             switch (_exportType)
             {
                 case ExportType.DXF:
-                    filter = Sketch.Data.Res.RC.GetStr(SktWinStr.SAVE_DXF_FILTER);
+                    filter = Sketch.Data.Res.RC.GetStr("SAVE_DXF_FILTER");
                     extension = "dxf";
                     break;
                 case ExportType.XAML:
-                    filter = Sketch.Data.Res.RC.GetStr(SktWinStr.SAVE_XAML_FILTER);
+                    filter = Sketch.Data.Res.RC.GetStr("SAVE_XAML_FILTER");
                     extension = "xaml";
                     break;
                 case ExportType.JPEG:
-                    filter = Sketch.Data.Res.RC.GetStr(SktWinStr.SAVE_BMP_FILTER);
+                    filter = Sketch.Data.Res.RC.GetStr("SAVE_BMP_FILTER");
                     extension = "jpg";
                     break;
                 // Any other export type falls back to the JPEG filter and extension.
                 default:
-                    filter = Sketch.Data.Res.RC.GetStr(SktWinStr.SAVE_BMP_FILTER);
+                    filter = Sketch.Data.Res.RC.GetStr("SAVE_BMP_FILTER");
                     extension = "jpg";
                     break;
             }
@@ -117,7 +116,7 @@ namespace Sketch.UI
                 case ExportType.DXF:
                     {
                         Renddxf renddxf = new Renddxf();
-                        _wc.WrapDoc.SaveDXF(exportRect, renddxf, filename, LevelID);       
+                        _wc.WrapDoc.SaveDXF(exportRect, renddxf, filename, (SktID)LevelID);       
 
                         // The stream from OpenFile receives the rendered text encoded as UTF-8.
                         // CleanUp runs only after the text has been written.
@@ -133,7 +132,7 @@ namespace Sketch.UI
                         break;
                     }
                 case ExportType.XAML:
-                    _wc.WrapDoc.SaveXaml(exportRect, filename, LevelID);
+                    _wc.WrapDoc.SaveXaml(exportRect, filename, (SktID)LevelID);
                     Busi.SktFeatureCount.IncrementUsageCount(MESSAGE_ID.SKT_XAML_SAVE);
                     break;
 
@@ -151,7 +150,7 @@ namespace Sketch.UI
                         UInt32 size = 0;
                         XDocument xmlStorage = new XDocument();
 
-                        wrapPrint.PrintLevelToDisplay(_wc.WrapDoc.SktDoc, rend2D, new Sketch.Sys.Rect(exportRect), LevelID, 0, 1, 0, false, ref size, 1, false, null, ref xmlStorage, false);
+                        wrapPrint.PrintLevelToDisplay(_wc.WrapDoc.SktDoc, rend2D, new Sketch.Sys.Rect(exportRect), (SktID)LevelID, 0, 1, 0, false, out size, 1, false, null, ref xmlStorage, false);
 
                         var exportSize = new System.Windows.Size(exportRect.Width, exportRect.Height);
                         // The canvas is not in any window, so Measure and Arrange are needed to
@@ -196,24 +195,12 @@ namespace Sketch.UI
             // The all-levels entry, when added, comes first and so becomes the default selection.
             if(addAllEntry)
                 _levelsCbx.Items.Add(Data.Res.RC.GetStr("ALL_LEVELS"));
-            Structures structures = new Structures();
-            _doc.GetStructures(structures);
-            for (int i = 0; i < structures.Count; i++)
+            // The document's levels (Document.GetAllLevels, over all its structures). Names are shown in display form,
+            // and _okBtn_Click maps the display name back to a level.
+            foreach (Level level in _doc.GetAllLevels())
             {
-                Structure structure = structures[i];
-                // Only multi-level structures contribute levels. Names are shown in display form,
-                // and _okBtn_Click maps the display name back to a level.
-                if (structure.StructureType == StructureTypeEnum.MultiLevel)
-                {
-                    Levels levels = new Levels();
-                    structure.GetLevels(levels);
-                    for (int j = 0; j < levels.Count; j++)
-                    {
-                        Level level = levels[j];
-                        string levelName = _doc.GetHost().TranslateGroupNameToDisplay(level.Name);
-                        _levelsCbx.Items.Add(levelName);
-                    }
-                }
+                string levelName = _doc.Host.TranslateGroupNameToDisplay(level.Name);
+                _levelsCbx.Items.Add(levelName);
             }
 
             // With no entries, nothing is selected.

@@ -76,7 +76,7 @@ namespace Sketch.UI
             _converter      =   new UnitConvert(isMetric);
             // Metric hosts get the US format value and others get Std; the mapping is kept as
             // written because labels and the shared converter depend on it.
-            _format         =   isMetric ? UnitConvert.ConvertFormat.US : UnitConvert.ConvertFormat.Std;
+            _format         =   isMetric ? UnitConvert.ConvertFormat.Meters : UnitConvert.ConvertFormat.FtInch;
 
             // The static SketchUnitConverter is shared, so opening this dialog changes unit
             // formatting for every other user of it.
@@ -94,7 +94,7 @@ namespace Sketch.UI
             _nsNames.Uniquify(ref name);
             _nsNames.Add(name);
 
-            var data = new LevelData {LevelName = name, CeilingHeight = _defaultCeilingHeight, JoistHeight = _defaultJoistHeight};
+            var data = new LevelData(name, _defaultCeilingHeight, _defaultJoistHeight);
             AddOrChangeLevelItem(data, -1);
             SetHeightLabel();
             UpdateButtonState();
@@ -242,7 +242,7 @@ namespace Sketch.UI
 
         private void _btnNew_Click(object sender, System.Windows.RoutedEventArgs e)
         {
-            var data = new LevelData { LevelName = string.Empty, CeilingHeight = _defaultCeilingHeight, JoistHeight = _defaultJoistHeight };
+            var data = new LevelData(string.Empty, _defaultCeilingHeight, _defaultJoistHeight);
             _tempData = data;
             ShowLevelData(_btnNew_ClickDlgResult, data, -1);
         }
@@ -276,9 +276,9 @@ namespace Sketch.UI
             // The generate call runs once OK is pressed; the errors it collects are not shown
             // here.
             if (_polyFromRoof)
-                _wc.GenerateExteriorWalls(Levels.ToList(), _nsCodes, ref errors);
+                _wc.GenerateExteriorWalls(Levels.ToList(), _nsCodes, errors);
             else
-                _wc.GenerateRoomFromExSurfs(Levels.ToList(), _nsCodes, ref errors);
+                _wc.GenerateRoomFromExSurfs(Levels.ToList(), _nsCodes, errors);
 
             Close();
         }

@@ -179,7 +179,7 @@ namespace Sketch.UI {
                     }
                 }
             }
-            Initialize(pDoc.GetHost());
+            Initialize(pDoc.Host);
             // Must be set before ShowDialog, because selecting a tree node renders from _pDoc.
             _pDoc = pDoc;
             CoverFloorDisplayPrinter cfdp = new CoverFloorDisplayPrinter();
@@ -207,7 +207,7 @@ namespace Sketch.UI {
             // Increases only for groups that are shown, so it matches the tree and grid positions.
             int groupIndex = 0;
 
-            bool isMetric = pDoc.GetHost().HasFeature(ClientFeature.Metric);
+            bool isMetric = pDoc.Host.HasFeature(ClientFeature.Metric);
             for (var i = 0; i < matGroups.Count; i++) {
                 FloorMaterial rgvMaterial = new FloorMaterial();
                 int matIDInGroup = 0;

@@ -65,7 +65,7 @@ namespace Sketch.UI
 
       _floorCuts = new List<FlooringCut>();
 
-      if (_iHost.HasFeature(ClientFeature.DefaultSIUnits))
+      if (_iHost.HasFeature(ClientFeature.Metric))
       {
         // Renamed before removal, so after the rebuild this column sits at index 1.
         _dlg._matInfoRgv.Columns[2].Header = RC.GetStr("SQUARE_METERS");
@@ -522,7 +522,7 @@ namespace Sketch.UI
       # region Create an internal document for the manual editing, copy state variables and configurations
 
       StateVariables vars = new StateVariables { ProfileCode = string.Empty, UserPrefs = new Dictionary<string, object>(), SketchData = null };
-      IHost host = new SketchClientNoOp(vars) {SkMode = SketchMode.SKETCH_3RD};
+      IHost host = new SketchClientNoOp(vars) {SkMode = SketchMode.SketchOnly};
       IDocument newDoc = docMod.CreateAppDocument(vars, host);
       newDoc.OpenDocument(null);
 
@@ -622,7 +622,7 @@ namespace Sketch.UI
           }
         }
       }
-      Initialize(pDoc.GetHost());
+      Initialize(pDoc.Host);
       _pDoc = pDoc;
       
       UpdateMaterialTree(false);
@@ -651,7 +651,7 @@ namespace Sketch.UI
       CoverFloor flooringEstimator = (CoverFloor) pDoc.GetFlooringEstimator();
       MaterialGroups groups = flooringEstimator.MaterialGroups();
       int matCutCount = 0;
-      Boolean isMetric = pDoc.GetHost().HasFeature(ClientFeature.DefaultSIUnits);
+      Boolean isMetric = pDoc.Host.HasFeature(ClientFeature.Metric);
       for (int x = 0; x < groups.Count; ++x)
       {
         FloorMaterial material = new FloorMaterial();

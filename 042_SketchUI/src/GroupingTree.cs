@@ -4,19 +4,11 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Core.Data;
 using Core.Data.Estimation;
-using Core.Data.SettingName;
 using Core.Interface;
-using Core.Interface.Extended;
-using DataList = System.Collections.Generic.List<Core.Data.Estimation.GroupingElement>;
-using Core.Interface.Extended.Smartlist;
-using Core.Interface.Extended.Tables;
 using Core.Sys;
 using Core.UI;
-using Core.UI.Delegates;
 using Core.MP;
-using Sketch.Extensions;
 using Sketch.Interface;
-using Sketch.Interface.Settings;
 
 namespace Sketch.UI
 {

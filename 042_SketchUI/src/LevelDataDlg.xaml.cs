@@ -59,10 +59,7 @@ namespace Sketch.UI
         {
             get
             {
-                LevelData data = new LevelData();
-                data.LevelName = _tbName.Text;
-                data.CeilingHeight = _spCeilingHeight.Value;
-                data.JoistHeight = _spJoistHeight.Value;
+                LevelData data = new LevelData(_tbName.Text, _spCeilingHeight.Value, _spJoistHeight.Value);
                 return data;
             }
         }

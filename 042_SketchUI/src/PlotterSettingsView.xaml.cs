@@ -181,7 +181,7 @@ namespace Sketch.UI
 
                 bool isLandscape = _landscapeRcbi.IsSelected;
 
-                evt.Invoke(this, new PrintToScaleEventArgs(levIDs.ToArray(), scaleFactor, papSizeItem.PaperSize, isLandscape));
+                evt.Invoke(this, new PrintToScaleEventArgs(levIDs.Select(id => (SktID)id).ToArray(), scaleFactor, papSizeItem.PaperSize, isLandscape));
             }
         }
 

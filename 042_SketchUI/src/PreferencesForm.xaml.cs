@@ -11,9 +11,8 @@ using Telerik.Windows;
 using Telerik.Windows.Controls;
 
 using Core.Data;
-using Core.Data.PreferenceChanges;
+using static Core.Data.PreferenceChanges;
 using Core.Data.Res;
-using Core.Data.Internal.MarsHelpers;
 
 using Sketch.Busi;
 using Sketch.Data.Res;
@@ -23,6 +22,7 @@ using Sketch.MP.Settings.Model;
 using Sketch.MP.Settings.Presenter;
 using Sketch.MP.Presenter;
 using Sketch.UI.Settings;
+using RC = Sketch.Data.Res.RC;
 
 #endregion // Namespace Imports
 
@@ -195,11 +195,11 @@ namespace Sketch.UI {
         ///<summary>Sets up the dialog</summary>
         private void LoadData() {
             if (_doUser) { //User Level
-                Title = RC.GetStr( StringId.SKETCH_PREFERENCES_USER);
+                Title = RC.GetStr( "SKETCH_PREFERENCES_USER" );
                 _pages = GetUserTree();
             }
             else { //Doc Level
-                Title = RC.GetStr( StringId.SKETCH_PREFERENCES_ESTIMATE);
+                Title = RC.GetStr( "SKETCH_PREFERENCES_ESTIMATE" );
                 _pages = GetDocTree();
             }
 
@@ -252,7 +252,7 @@ namespace Sketch.UI {
                         // The General/Document page is shown first. This check runs only when the
                         // General root is newly created, so General/Document must be the first
                         // General page in the array.
-                        if (child.Tag.Equals( Page.CombinePaths( RC.GetStr( StringId.GENERAL), RC.GetStr( StringId.GENERAL_DOCUMENT)))) {
+                        if (child.Tag.Equals( Page.CombinePaths( RC.GetStr( "GENERAL" ), RC.GetStr( "GENERAL_DOCUMENT" )))) {
                             _pagesTreeView.SelectedItem = (child);
                             _currentPage = page.Control;
                             _currentPage.Height = page.Control.Height;
@@ -266,7 +266,7 @@ namespace Sketch.UI {
 
                 // Every page is loaded, not only the visible one, so SaveData can write all of
                 // them back.
-                SketchPreferences p = _doUser ? _userPrefs : _docPrefs;
+                Sketch.CoreInterface.Preferences p = _doUser ? _userPrefs : _docPrefs;
                 ((SketchOptionsCtrl)page.Control).LoadSkData( p);
             }
             // Expands every category so all pages are visible at once.
@@ -277,7 +277,7 @@ namespace Sketch.UI {
             // Saves every page, including ones the user never opened; they were loaded in
             // LoadData, so they write back their loaded values.
             foreach (Page page in _pages) {
-                SketchPreferences p = _doUser ? _userPrefs : _docPrefs;
+                Sketch.CoreInterface.Preferences p = _doUser ? _userPrefs : _docPrefs;
                 ((SketchOptionsCtrl)page.Control).SaveSkData( p);
             }
         }
@@ -333,15 +333,15 @@ namespace Sketch.UI {
             _floorView = new SketchFlooringPropertiesView();
             _floorView.Initialize( fp);
 
-            string General = RC.GetStr( StringId.GENERAL);
-            string Placement = RC.GetStr( StringId.PLACEMENT);
+            string General = RC.GetStr( "GENERAL" );
+            string Placement = RC.GetStr( "PLACEMENT" );
             return new Page[] {
-                new Page( General, RC.GetStr( StringId.GENERAL_SYSTEM), _systemPrefsView),
-                new Page( General, RC.GetStr( StringId.GENERAL_DOCUMENT), _docView),
-                new Page( General, RC.GetStr( StringId.GENERAL_VIEW), _viewPrefsView),
-                new Page( Placement, RC.GetStr( StringId.PLACEMENT_WINDOW_DOOR_DEFAULTS), _doorWindowView),
-                new Page( Placement, RC.GetStr( StringId.PLACEMENT_STAIR_DEFAULTS), _staircaseView),
-                new Page( RC.GetStr( StringId.FLOORING_PROPERTIES), _floorView),
+                new Page( General, RC.GetStr( "GENERAL_SYSTEM" ), _systemPrefsView),
+                new Page( General, RC.GetStr( "GENERAL_DOCUMENT" ), _docView),
+                new Page( General, RC.GetStr( "GENERAL_VIEW" ), _viewPrefsView),
+                new Page( Placement, RC.GetStr( "PLACEMENT_WINDOW_DOOR_DEFAULTS" ), _doorWindowView),
+                new Page( Placement, RC.GetStr( "PLACEMENT_STAIR_DEFAULTS" ), _staircaseView),
+                new Page( RC.GetStr( "FLOORING_PROPERTIES" ), _floorView),
             };
         }
 
@@ -374,12 +374,12 @@ namespace Sketch.UI {
             _floorView = new SketchFlooringPropertiesView();
             _floorView.Initialize( fp);
 
-            string Placement = RC.GetStr( StringId.PLACEMENT);
+            string Placement = RC.GetStr( "PLACEMENT" );
             return new Page[] {
-                new Page( RC.GetStr( StringId.GENERAL), RC.GetStr( StringId.GENERAL_DOCUMENT), _docView),
-                new Page( Placement, RC.GetStr( StringId.PLACEMENT_WINDOW_DOOR_DEFAULTS), _doorWindowView),
-                new Page( Placement, RC.GetStr( StringId.PLACEMENT_STAIR_DEFAULTS), _staircaseView),
-                new Page( RC.GetStr( StringId.FLOORING_PROPERTIES), _floorView),
+                new Page( RC.GetStr( "GENERAL" ), RC.GetStr( "GENERAL_DOCUMENT" ), _docView),
+                new Page( Placement, RC.GetStr( "PLACEMENT_WINDOW_DOOR_DEFAULTS" ), _doorWindowView),
+                new Page( Placement, RC.GetStr( "PLACEMENT_STAIR_DEFAULTS" ), _staircaseView),
+                new Page( RC.GetStr( "FLOORING_PROPERTIES" ), _floorView),
             };
         }
         #endregion // Private Methods

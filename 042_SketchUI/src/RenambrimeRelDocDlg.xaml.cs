@@ -7,6 +7,7 @@ using Core.Sys;
 using Core.UI;
 using Sketch.Data.Res;
 using Sketch.Interface;
+using MessageBox = System.Windows.MessageBox;
 #endregion
 
 namespace Sketch.UI 
@@ -77,10 +78,10 @@ namespace Sketch.UI
 
 					// When no physical room exists, the rename goes through the host; otherwise
 					// only the changed flag is set so the room is written out with the new name.
-					if(_iHost.DoesGroupingRoomExist(_ele) == Status.NOTFOUND)
+					if(_iHost.DoesGroupingRoomExist(_ele) == Status.NameDoesntExist)
 					{
 						//if there's no physical room for the sketch document, we still need to update this name in the leveltool platform db
-						if (_iHost.RenameGroupingElement(ref _ele) == Status.SUCCESS)
+						if (_iHost.RenameGroupingElement(ref _ele) == Status.OK)
 						{
 							// turn on the changed flag so user can save
 							_iHost.SetChanged();
@@ -112,7 +113,7 @@ namespace Sketch.UI
 					// the changed flag is set.
 					if(newName != oldName)
 					{
-						MessageBox.Show(RC.GetStr(StringId.SKETCH_NAME_CODE_MUST_BE_UNIQUE));
+						MessageBox.Show(RC.GetStr("SKETCH_NAME_CODE_MUST_BE_UNIQUE"));
 					}
 					else
 					{
@@ -124,7 +125,7 @@ namespace Sketch.UI
 			else
 			{
 				// Name and code must not be null
-				MessageBox.Show(RC.GetStr(StringId.NAME_AND_CODE_REQUIRED));
+				MessageBox.Show(RC.GetStr("NAME_AND_CODE_REQUIRED"));
 			}
 
 			// Closes on every path, including the error paths, so a failed rename never leaves the

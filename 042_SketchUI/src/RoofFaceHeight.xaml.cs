@@ -89,22 +89,24 @@ namespace Sketch.UI
             bool shouldOpenInFullScreen = _belowLevelChk.IsChecked.HasValue ? _belowLevelChk.IsChecked.Value : false;
 			// Cancel still calls CommitAdjustRoofHeight, with commit false, so the controller
 			// receives both outcomes.
+#if false // 289's WorkspaceController has no face-height commit (only the left-out WorkspaceRecorder forwards to one); nothing in the tree opens this dialog.
 			_wc.CommitAdjustRoofHeight(commit, _objs, _spHeight.Value, !shouldOpenInFullScreen);
+#endif
 		}
 
 		private void FormInit()
 		{
-            bool isImperial = _wc.IHost.HasFeature(ClientFeature.USE_IMPERIAL_MEASUREMENTS);
+            bool isImperial = !_wc.IHost.HasFeature(ClientFeature.Metric);
 
             if (isImperial)
             {
-                _spHeight.Unit = SketchDimensionUnit.Feet;
+                _spHeight.Unit = SketchDimensionUnit.Foot;
                 // Spinner step sizes differ by unit: 50 for feet and 127 for meters.
                 _spHeight.Increment = 50;
             }
             else
             {
-                _spHeight.Unit = SketchDimensionUnit.Meters;
+                _spHeight.Unit = SketchDimensionUnit.Meter;
                 _spHeight.Increment = 127;
             }
 

@@ -18,17 +18,9 @@ using Core.UI.Extended;
 
 using Sketch.Sys;
 using Sketch.Busi;
-using Sketch.Busi.Utility;
-using Sketch.Busi.MP.Model.Wizard;
-using Sketch.Busi.MP.Model.Admin;
-using Sketch.Busi.MP.Model.UI;
 using Sketch.Interface;
 using Sketch.MP;
 using Sketch.MP.Model;
-using Sketch.MP.Model.UI;
-using Sketch.MP.Presenter.Admin;
-using Sketch.MP.ModelPresenterHelper;
-using Sketch.MP.ModelPresenterHelper.Admin;
 using Sketch.UI.Logic;
 using Sketch.UI.Controls;
 using Telerik.Windows.Controls;
@@ -98,20 +90,20 @@ namespace Sketch.UI {
 
         #region Interaction logic
         private void FormInit() {
-            bool isEnglish = _wc.IHost.HasFeature(ClientFeature.ENGLISH_UNIT);
+            bool isEnglish = !_wc.IHost.HasFeature(ClientFeature.Metric);
             if (isEnglish) {
-                _eaveHtASpn.Unit = SketchDimensionUnit.US_ARCH;
+                _eaveHtASpn.Unit = SketchDimensionUnit.ArchitecturalTrueFeetFractionalInches;
                 _eaveHtASpn.Increment = 50d;
-                _eaveHtBSpn.Unit = SketchDimensionUnit.US_ARCH;
+                _eaveHtBSpn.Unit = SketchDimensionUnit.ArchitecturalTrueFeetFractionalInches;
                 _eaveHtBSpn.Increment = 50d;
-                _ridgeHtSpn.Unit = SketchDimensionUnit.US_ARCH;
+                _ridgeHtSpn.Unit = SketchDimensionUnit.ArchitecturalTrueFeetFractionalInches;
                 _ridgeHtSpn.Increment = 50d;
             } else {
-                _eaveHtASpn.Unit = SketchDimensionUnit.METRIC;
+                _eaveHtASpn.Unit = SketchDimensionUnit.Meter;
                 _eaveHtASpn.Increment = 127d;
-                _eaveHtBSpn.Unit = SketchDimensionUnit.METRIC;
+                _eaveHtBSpn.Unit = SketchDimensionUnit.Meter;
                 _eaveHtBSpn.Increment = 127d;
-                _ridgeHtSpn.Unit = SketchDimensionUnit.METRIC;
+                _ridgeHtSpn.Unit = SketchDimensionUnit.Meter;
                 _ridgeHtSpn.Increment = 127d;
             }
 

@@ -223,7 +223,7 @@ namespace Sketch.UI {
         SpeechInterface.PhraseProperty p = result.properties[i];
         string propName = p.propName;
         if (_mute && (propName != "SPEECH_ENABLE")) continue;
-        if ((confidence != SpeechInterface.SpeechEngineConfidence.SECLowConfidence) && ("COMMANDS" == ruleName)) {
+        if ((confidence != SpeechInterface.SpeechEngineConfidence.EcLow) && ("COMMANDS" == ruleName)) {
           this.SetFieldFocus(propName);
         }
       }

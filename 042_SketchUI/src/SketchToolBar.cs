@@ -10,11 +10,12 @@ namespace Sketch.UI {
     using Core.Sys;
     using Core.Sys.Drawing;
     using Core.UI;
-    using Core.UI.Wpf;
     using Core.Win32;
     using Sketch.Data.Res;
     using Sketch.Interface;
     using Sketch.Sys;
+    using Color = System.Windows.Media.Color;
+    using Rect = System.Windows.Rect;
     using Sketch.UI.Settings;
     using Telerik.Windows.Controls;
     using Telerik.Windows.Controls.Primitives;
@@ -51,7 +52,7 @@ namespace Sketch.UI {
         private int _lineWidth = 1;
 
         private IHost _iHost;
-        private ISketchWorkspace _daddy;
+        private Daddy _daddy;
         private StackPanel _buttons;
         private MeasureRounding _measureRoundingCtrl;
         private FontSizeControl _fontSizeCtrl;
@@ -134,8 +135,9 @@ namespace Sketch.UI {
         /// Rebuilds the buttons of the given ribbon tab.
         /// </summary>
         /// <param name="tab">Text of the tab to build.</param>
-        /// <param name="companyType">Company type deciding which groups are shown.</param>
-        public void ResetSketchTab(string tab, CompanyTypeEnum companyType) {
+        /// <remarks>Which groups are shown follows the host (RibbonBarMenu.GetMainGroups takes its SolveLio flag), as the
+        /// company type decided it in another version.</remarks>
+        public void ResetSketchTab(string tab) {
             // Both lists are cleared before rebuilding, so old buttons are not resized or handed
             // to the workspace again.
             _buttons.Children.Clear();
@@ -143,7 +145,7 @@ namespace Sketch.UI {
             bool isNormal = ToolBarState != RibbonBarState.Condensed;
             // The groups depend on the company type and on whether the bar is condensed, so this
             // must be called again after either one changes.
-            List<IMenuGroup> groups = RibbonBarMenu.GetMainGroups(companyType, isNormal);
+            List<IMenuGroup> groups = RibbonBarMenu.GetMainGroups(_iHost != null && _iHost.IsSolveLio, isNormal, _iHost);
             foreach(IMenuGroup group in groups) {
                 if(group.GroupText == tab) {
                     _buttonPanel = new StackPanel();
@@ -155,7 +157,7 @@ namespace Sketch.UI {
                     _pairOfButtons = new Dictionary<ContentControl, ContentControl>();
                     foreach(IMenuSubGroup subGroup in group.SubGroups) {
                         Border subGroupBorder;
-                        if(subGroup.SubGroupID == ToolBarGroupID.TextTools) {
+                        if(subGroup.SubGroupID == ToolBarGroupID.OptionsSubGrpText) {
                             subGroupBorder = CreatbrimeRelTextToolSubGroup(subGroup.Items);
                         } else {
                             subGroupBorder = CreatbrimeRelToolSubGroup(subGroup.Items);
@@ -553,8 +555,8 @@ namespace Sketch.UI {
             if(_measureRoundingCtrl != null) {
                 // Each setting is read as a list whose first element is the value. The rounding
                 // values must be double and the font sizes int, or the casts throw.
-                _measureRoundingCtrl.MsrRounding = (double)((List<object>)_daddy.GetMessageData(MESSAGE_ID.MSR_ROUNDING))[0];
-                _measureRoundingCtrl.RoofMsrRounding = (double)((List<object>)_daddy.GetMessageData(MESSAGE_ID.ROOF_MSR_ROUNDING))[0];
+                _measureRoundingCtrl.MsrRounding = (double)((List<object>)_daddy.GetMessageData(MESSAGE_ID.SKE_MEASUREMENT_ROUNDING))[0];
+                _measureRoundingCtrl.RoofMsrRounding = (double)((List<object>)_daddy.GetMessageData(MESSAGE_ID.SKE_ROOF_MEASUREMENT_ROUNDING))[0];
             }
 
             if(_fontSizeCtrl != null) {
@@ -673,7 +675,7 @@ namespace Sketch.UI {
                 brd.HorizontalAlignment = HorizontalAlignment.Left;
                 mainPanel.Children.Add(brd);
                 switch(itm.BtnType) {
-                case ButtonType.CommandDropDown: {
+                case ButtonType.BTN_SPLIT: {
                         RadRibbonSplitButton btn = new RadRibbonSplitButton();
                         AddSplitDropDownMenu(btn, itm);
                         btn.Tag = itm.Msg;
@@ -692,7 +694,7 @@ namespace Sketch.UI {
                         _allButtons.Add(btn);
                     }
                     break;
-                case ButtonType.Command: {
+                case ButtonType.BTN_NORMAL: {
                         RadRibbonButton btn = new RadRibbonButton();
                         btn.Tag = itm.Msg;
                         btn.SmallImage = SktRC.GetImageResource(itm.IconSource);
@@ -706,12 +708,12 @@ namespace Sketch.UI {
                         brd.Child = btn;
 
                         _allButtons.Add(btn);
-                        if(itm.Msg == MESSAGE_ID.SKT_WALL) {
+                        if(itm.Msg == MESSAGE_ID.SKE_WALL) {
                             _wallBtn = btn;
                         }
                     }
                     break;
-                case ButtonType.DropDown: {
+                case ButtonType.BTN_DROPDOWN: {
                         RadRibbonDropDownButton btn = new RadRibbonDropDownButton();
                         AddDropDownMenu(btn, itm);
                         btn.Tag = itm.Msg;
@@ -731,7 +733,7 @@ namespace Sketch.UI {
                     }
                     break;
  
-                case ButtonType.Palette: {
+                case ButtonType.BTN_COLOR_PICKER: {
                         RadRibbonDropDownButton btn = new RadRibbonDropDownButton();
                         btn.DropDownContent = new RadColorSelector();
                         ((RadColorSelector)btn.DropDownContent).SelectedColorChanged += SelectedColorChanged;
@@ -752,7 +754,7 @@ namespace Sketch.UI {
                         brd.Child = btn;
                     }
                     break;
-                case ButtonType.LineWidth: {
+                case ButtonType.BTN_LINE_WIDTH: {
                         RadRibbonDropDownButton btn = new RadRibbonDropDownButton();
                         RadContextMenu contextMenu = new RadContextMenu();
                         // This builds the line widths 1 to 5, and their order matches the widths.
@@ -783,7 +785,7 @@ namespace Sketch.UI {
                 // The second item of a column is paired both ways with the first one, which dummy
                 // holds at this point. This lets later width adjustments treat the two as one
                 // unit. Pairs are made only in the Normal state.
-                if(ToolBarState == RibbonBarState.Normal && (cnt % 2 == 0)) {
+                if(ToolBarState == RibbonBarState.Expanded && (cnt % 2 == 0)) {
                     var button = (ContentControl)brd.Child;
                     if(!_pairOfButtons.ContainsKey(button)) {
                         _pairOfButtons.Add(button, dummy);
@@ -875,7 +877,7 @@ namespace Sketch.UI {
                     AddMeasurementDropDown(panel, itm);
                 } else if(itm.Msg == MESSAGE_ID.SKETCH_FONT_SIZE) {
                     AddFontSizeDropDown(panel, itm);
-                } else if(itm.Msg == MESSAGE_ID.SUBGROUP_LABELING) {
+                } else if(itm.Msg == MESSAGE_ID.SKE_SUBROOM_LABELING) {
                     AddSubGroupLabelingDropDown(panel, itm);
                 }
 
@@ -883,7 +885,7 @@ namespace Sketch.UI {
                     mainPanel.Children.Add(panel);
                   
                     // A spacer is added between columns but not after the last one.
-                    if(cnt != newItems.Count && ToolBarState == RibbonBarState.Normal) {
+                    if(cnt != newItems.Count && ToolBarState == RibbonBarState.Expanded) {
                         StackPanel panel1 = new StackPanel();
                         panel1.Height = SketchTabHeight;
                         panel1.Width = BUFFER_BETWEEN_COLUMNS;
@@ -982,7 +984,7 @@ namespace Sketch.UI {
             RadRibbonDropDownButton btn = new RadRibbonDropDownButton();
             btn.SmallImage = SktRC.GetImageResource(itm.IconSource);
 
-            Core.Sys.ReadOnlyList<IMenuItem> items = RibbonBarMenu.SubGroupLabelItems;
+            IReadOnlyList<IMenuItem> items = RibbonBarMenu.SubGroupLabelItems;
 
             // The label items keep the order of RibbonBarMenu.SubGroupLabelItems.
             // InitializeGroupTextValues reads the workspace data in that same order.
@@ -1028,10 +1030,10 @@ namespace Sketch.UI {
 
             // Setup button-specific handling
             switch(item.Msg) {
-            case MESSAGE_ID.SKT_ROOM:
+            case MESSAGE_ID.SKE_ROOM:
                 button.DropDownOpening += RoomDropDownOpening;
                 break;
-            case MESSAGE_ID.SKT_ROOF:
+            case MESSAGE_ID.SKE_ROOF:
                 button.LostFocus += RoofButtonLostFocus;
                 break;
             case MESSAGE_ID.SKETCH_TEMPLATE:
@@ -1043,15 +1045,15 @@ namespace Sketch.UI {
                 _macroMenuItems = new List<RadMenuItem>();
                 _macroSplitButton = button;
                 break;
-            case MESSAGE_ID.SKETCH_WINDOW:
+            case MESSAGE_ID.SKE_WINDOW:
                 _windowsMenuItems = new List<RadMenuItem>();
                 button.DropDownOpening += WindowsDropDownOpening;
                 break;
-            case MESSAGE_ID.SKETCH_DOOR:
+            case MESSAGE_ID.SKE_DOORWAY:
                 _doorsMenuItems = new List<RadMenuItem>();
                 button.DropDownOpening += DoorDropDownOpening;
                 break;
-            case MESSAGE_ID.ROTATE_CLICK:
+            case MESSAGE_ID.SKE_ROTATE:
                 var nextUserPrefs = SysCore.GetUserPrefs(_iHost.StateVars);
                 int cnt = item.SubItems.Count;
                 // The stored rotate mode selects the default sub item only when it is a valid
@@ -1067,7 +1069,7 @@ namespace Sketch.UI {
 
             //Done setting up specifics
 
-            if(item.Msg == MESSAGE_ID.SKETCH_WINDOW || item.Msg == MESSAGE_ID.SKETCH_DOOR) {
+            if(item.Msg == MESSAGE_ID.SKE_WINDOW || item.Msg == MESSAGE_ID.SKE_DOORWAY) {
                 AddDoorWindowSplitDropDownMenu(item, contextMenu);
             }
             else {
@@ -1080,7 +1082,7 @@ namespace Sketch.UI {
                     if(subItem.IsDefault) {
                         newItem.IsChecked = true;
                     }
-                    if(subItem.SubTag != null && subItem.SubTag.MenuType == SubMenuType.Separator) {
+                    if(subItem.SubTag != null && subItem.SubTag.MenuType == SubMenuType.Seperator) {
                         newItem.IsSeparator = true;
                     }
 
@@ -1218,7 +1220,7 @@ namespace Sketch.UI {
         private void AddDoorWindowSplitDropDownMenu(IMenuItem item, RadContextMenu menu) {
             var nextUserPrefs = SysCore.GetUserPrefs(_iHost.StateVars);
 
-            ISketchWorkspace workSpace = _daddy;
+            Daddy workSpace = _daddy;
 
             foreach(IMenuItem subItem in item.SubItems) {
                 var newSubItem = new RadMenuItem {
@@ -1231,9 +1233,9 @@ namespace Sketch.UI {
                 newSubItem.Click += MenuItemClicked;
                 menu.Items.Add(newSubItem);
 
-                if(item.Msg == MESSAGE_ID.SKETCH_WINDOW) {
+                if(item.Msg == MESSAGE_ID.SKE_WINDOW) {
                     _windowsMenuItems.Add(newSubItem);
-                } else if(item.Msg == MESSAGE_ID.SKETCH_DOOR) {
+                } else if(item.Msg == MESSAGE_ID.SKE_DOORWAY) {
                     _doorsMenuItems.Add(newSubItem);
                 }
             }
@@ -1284,7 +1286,7 @@ namespace Sketch.UI {
 
             // These commands can switch between aerial detail and legacy mode, so subgroup
             // visibility is checked again afterwards.
-            if(msg == MESSAGE_ID.PLAN_VIEW || msg == MESSAGE_ID.ELEVATION_VIEW || msg == MESSAGE_ID.SKT_COMMIT) {
+            if(msg == MESSAGE_ID.SKE_PLAN_VIEW || msg == MESSAGE_ID.SKE_ELEVATION_VIEW || msg == MESSAGE_ID.SKT_COMMIT) {
                 UpdateAerialSketchToolBar();
             }
 
@@ -1308,8 +1310,8 @@ namespace Sketch.UI {
             }
 
             switch(m) {
-            case MESSAGE_ID.SKT_LINE:
-            case MESSAGE_ID.SKT_ARC:
+            case MESSAGE_ID.SKE_LINE:
+            case MESSAGE_ID.SKE_ARC:
             case MESSAGE_ID.SKT_RECTANGLE:
             case MESSAGE_ID.SKT_CIRCLE:
                 // Drawing tools receive the last colour and width chosen in the pickers as an ARGB
@@ -1317,35 +1319,35 @@ namespace Sketch.UI {
                 data.Add(_lineColor.ToArgb());
                 data.Add(_lineWidth);
                 break;
-            case MESSAGE_ID.SKT_FILL:
+            case MESSAGE_ID.SKE_FILL:
                 data.Add(_fillColor.ToArgb());
                 break;
-            case MESSAGE_ID.SKT_ROOF:
+            case MESSAGE_ID.SKE_ROOF:
                 if(dropDownContent != null) {
                     // The roof sends one value: the enum-mapped roof position, possibly offset by
                     // the checked custom sub item.
                     data = GetMessageData(dropDownContent.Items, 1, m);
                 }
                 break;
-            case MESSAGE_ID.SKT_ROOM:
+            case MESSAGE_ID.SKE_ROOM:
                 if(dropDownContent != null) {
                     data = GetMessageData(dropDownContent.Items, 1, m);
                 }
                 break;
-            case MESSAGE_ID.SKETCH_WINDOW:
+            case MESSAGE_ID.SKE_WINDOW:
                 if(dropDownContent != null) {
                     // A window sends up to three checked positions and a door up to two, which
                     // matches what MenuItemClicked sends for the same menus.
                     data = GetMessageData(dropDownContent.Items, 3, m);
                 }
                 break;
-            case MESSAGE_ID.SKETCH_DOOR:
+            case MESSAGE_ID.SKE_DOORWAY:
                 if(dropDownContent != null) {
                     data = GetMessageData(dropDownContent.Items, 2, m);
                 }
                 break;
             case MESSAGE_ID.ROOF_PITCH:
-            case MESSAGE_ID.ROTATE_CLICK:
+            case MESSAGE_ID.SKE_ROTATE:
             case MESSAGE_ID.SKETCH_OPENING:
             case MESSAGE_ID.SKETCH_TEMPLATE:
             case MESSAGE_ID.SKETCH_MACRO:
@@ -1398,12 +1400,12 @@ namespace Sketch.UI {
                     // and a checked C (index 3) yields 0. Checked items before any separator keep
                     // their raw index.
                     int dataVal = i - Index_Adjustment;
-                    if(message == MESSAGE_ID.SKT_ROOF) {
+                    if(message == MESSAGE_ID.SKE_ROOF) {
                         dataVal = (int)RoofMenuPosToEnumID(dataVal);
                         // For the custom roof, the position of the first checked sub item is added
                         // to the enum value, so sub item 2 gives CUSTOM_ROOF + 2. If no sub item
                         // is checked, the plain CUSTOM_ROOF value is sent.
-                        if(dataVal == (int)RoofType.CUSTOM_ROOF && itm.Items != null) { //custom roof, where the checked sub item gives the offset
+                        if(dataVal == (int)RoofType.Custom && itm.Items != null) { //custom roof, where the checked sub item gives the offset
                             int customCnt = itm.Items.Count;
                             for(int j = 0; j < customCnt; j++) {
                                 var customItem = itm.Items[j] as RadMenuItem;
@@ -1470,7 +1472,7 @@ namespace Sketch.UI {
             }
             button.DropDownContent = contextMenu;
 
-            if(item.Msg == MESSAGE_ID.SKT_IMPORT || item.Msg == MESSAGE_ID.EST_IMPORT_EXPORT) {
+            if(item.Msg == MESSAGE_ID.SKE_IMPORT || item.Msg == MESSAGE_ID.EST_IMPORT_EXPORT) {
                 button.DropDownOpening += ImportExportDropDownOpening;
             }
         }
@@ -1492,7 +1494,7 @@ namespace Sketch.UI {
                 }
                 // The chosen colour is remembered so later line tools and fills reuse it in
                 // GetSpecialMenuData.
-                if((MESSAGE_ID)btn.Tag == MESSAGE_ID.SKT_COLOR) {
+                if((MESSAGE_ID)btn.Tag == MESSAGE_ID.SKE_PEN_COLOR) {
                     _lineColor = color;
                 } else if((MESSAGE_ID)btn.Tag == MESSAGE_ID.SKT_BACK_COLOR) {
                     _fillColor = color;
@@ -1518,7 +1520,7 @@ namespace Sketch.UI {
             if(_daddy != null) {
                 var data = new List<object>();
                 data.Add(_lineWidth);
-                _daddy.SendSketchMessage(MESSAGE_ID.SKT_LINE_WIDTH, data);
+                _daddy.SendSketchMessage(MESSAGE_ID.SKE_LINE_WIDTH, data);
             }
         }
 
@@ -1534,7 +1536,7 @@ namespace Sketch.UI {
                 ((RoundingOpt)e.AddedItems[0]).Value
             };
 
-            _daddy.SendSketchMessage(MESSAGE_ID.MSR_ROUNDING, data);
+            _daddy.SendSketchMessage(MESSAGE_ID.SKE_MEASUREMENT_ROUNDING, data);
         }
 
         /// <summary>
@@ -1547,7 +1549,7 @@ namespace Sketch.UI {
                 ((RoundingOpt)e.AddedItems[0]).Value
             };
 
-            _daddy.SendSketchMessage(MESSAGE_ID.ROOF_MSR_ROUNDING, data);
+            _daddy.SendSketchMessage(MESSAGE_ID.SKE_ROOF_MEASUREMENT_ROUNDING, data);
         }
 
         /// <summary>
@@ -1610,11 +1612,11 @@ namespace Sketch.UI {
                     //Make the current one checked
                     menuItem.IsChecked = true;
                     List<object> data = new List<object>();
-                    if(menuTag == MESSAGE_ID.SKETCH_WINDOW) {
+                    if(menuTag == MESSAGE_ID.SKE_WINDOW) {
                         data = GetMessageData(parent.Items, 3, menuTag);
                         WindowItemSelected(data);
                     }
-                    else if(menuTag == MESSAGE_ID.SKETCH_DOOR) {
+                    else if(menuTag == MESSAGE_ID.SKE_DOORWAY) {
                         data = GetMessageData(parent.Items, 2, menuTag);
                         DoorItemSelected(data);
                     }
@@ -1667,8 +1669,8 @@ namespace Sketch.UI {
                     foreach(var item in menu.Items) {
                         RadMenuItem itm = item as RadMenuItem;
                         // The dimension room item is found by its header text, so it depends on
-                        // the header matching RS.DIMENSION_ROOM.
-                        if(itm != null && (string)itm.Header == RS.DIMENSION_ROOM) {
+                        // the header matching the DIMENSION_ROOM string.
+                        if(itm != null && (string)itm.Header == SktRC.GetString("DIMENSION_ROOM")) {
                             //Disable the dimension room item if the sketch mode is locked
                             itm.IsEnabled = _iHost.SkMode != SketchMode.Locked;
                         }
@@ -1813,7 +1815,7 @@ namespace Sketch.UI {
         private void RoofButtonLostFocus(object sender, RoutedEventArgs e) {
             // The roof menu must already be in the map, because the indexer throws on a missing
             // key. The menu is closed only when the mouse is over it as focus leaves.
-            RadContextMenu context = (RadContextMenu)_sketchSplitMenus[MESSAGE_ID.SKT_ROOF];
+            RadContextMenu context = (RadContextMenu)_sketchSplitMenus[MESSAGE_ID.SKE_ROOF];
             if(context == null || context.IsMouseDirectlyOver == false || _allButtons == null) {
                 return;
             }
@@ -1849,15 +1851,15 @@ namespace Sketch.UI {
         /// <returns>Determination of whether an item is a message with a context menu.</returns>
         /// <param name="msg">Message type to evaluate.</param>
         private static bool IsSplitDropDownMessage( MESSAGE_ID msg ) {
-            if(msg == MESSAGE_ID.SKT_ROOM ||
-                msg == MESSAGE_ID.SKT_WALL ||
+            if(msg == MESSAGE_ID.SKE_ROOM ||
+                msg == MESSAGE_ID.SKE_WALL ||
                 msg == MESSAGE_ID.SKETCH_TEMPLATE ||
-                msg == MESSAGE_ID.SKT_ROOF ||
-                msg == MESSAGE_ID.ROTATE_CLICK ||
+                msg == MESSAGE_ID.SKE_ROOF ||
+                msg == MESSAGE_ID.SKE_ROTATE ||
                 msg == MESSAGE_ID.SKETCH_MACRO ||
                 msg == MESSAGE_ID.ROOF_PITCH ||
-                msg == MESSAGE_ID.SKETCH_DOOR ||
-                msg == MESSAGE_ID.SKETCH_WINDOW ||
+                msg == MESSAGE_ID.SKE_DOORWAY ||
+                msg == MESSAGE_ID.SKE_WINDOW ||
                 msg == MESSAGE_ID.SKETCH_OPENING ||
                 msg == MESSAGE_ID.SKETCH_COLORS) {
                 return true;
@@ -2081,7 +2083,7 @@ namespace Sketch.UI {
             // UnhookEventHandlers.
             if(!Disposed) {
                 if(disposing && _macroSplitButton != null) {
-                    _macroSplitButton.Dispose();
+                    (_macroSplitButton as System.IDisposable)?.Dispose();
                 }
                 Disposed = true;
             }
@@ -2149,7 +2151,7 @@ namespace Sketch.UI {
                     }
 
                     if(rdb.Tag is MESSAGE_ID && 
-                        ((MESSAGE_ID)rdb.Tag == MESSAGE_ID.SKT_IMPORT || (MESSAGE_ID)rdb.Tag == MESSAGE_ID.EST_IMPORT_EXPORT)) {
+                        ((MESSAGE_ID)rdb.Tag == MESSAGE_ID.SKE_IMPORT || (MESSAGE_ID)rdb.Tag == MESSAGE_ID.EST_IMPORT_EXPORT)) {
                         rdb.DropDownOpening -= ImportExportDropDownOpening;
                     }
                     continue;
@@ -2183,10 +2185,10 @@ namespace Sketch.UI {
 
                     if(rbs.Tag is MESSAGE_ID) {
                         switch((MESSAGE_ID)rbs.Tag) {
-                        case MESSAGE_ID.SKT_ROOM:
+                        case MESSAGE_ID.SKE_ROOM:
                             rbs.DropDownOpening -= RoomDropDownOpening;
                             break;
-                        case MESSAGE_ID.SKT_ROOF:
+                        case MESSAGE_ID.SKE_ROOF:
                             rbs.LostFocus -= RoofButtonLostFocus;
                             break;
                         case MESSAGE_ID.SKETCH_TEMPLATE:
@@ -2195,10 +2197,10 @@ namespace Sketch.UI {
                         case MESSAGE_ID.SKETCH_MACRO:
                             rbs.DropDownOpening -= MacroDropDownOpening;
                             break;
-                        case MESSAGE_ID.SKETCH_WINDOW:
+                        case MESSAGE_ID.SKE_WINDOW:
                             rbs.DropDownOpening -= WindowsDropDownOpening;
                             break;
-                        case MESSAGE_ID.SKETCH_DOOR:
+                        case MESSAGE_ID.SKE_DOORWAY:
                             rbs.DropDownOpening -= DoorDropDownOpening;
                             break;
                         }

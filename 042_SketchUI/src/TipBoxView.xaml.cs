@@ -100,8 +100,8 @@ namespace Sketch.UI
         {
             if (_wc != null)
             {
-                _wc.SetExtDisplayFlag(SysCore.DisplayFlagsExt.PopupOpTooltips, false);
-                _wc.SendUINotification(UINotification.PopupOpToolTipsChanged);
+                _wc.SetExtDisplayFlag(SysCore.DisplayFlagsExt.ShowTipBox, false);
+                _wc.SendUINotification(UINotification.UPDATE_TIP_BOX);
             }
         }
 

@@ -281,7 +281,7 @@ namespace Sketch.UI
             }
             catch(Exception ex)
             {
-                Core.UI.MessageBoxNew.Show(Core.Sys.Windows.MessageType.Standard, "Error writing log file: " + ex);
+                Core.UI.MessageBoxNew.Show(Core.Sys.Windows.MessageType.Info, "Error writing log file: " + ex);
                 //File writes not guaranteed to work over the network
             }
 

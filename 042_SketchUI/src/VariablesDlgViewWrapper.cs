@@ -1,7 +1,6 @@
 using System.Windows.Threading;
 using Core.Sys;
 using Core.UI;
-using Sketch.Busi.Render2D.DirectX;
 using Sketch.MP.Model;
 using Sketch.MP.Presenter;
 using Sketch.Sys;

@@ -11,11 +11,9 @@ namespace Sketch.UI
     using Sketch.Busi;
     using Core.UI;
     using Core.Sys;
-    using Sketch.Busi.PubSub;
     using Sketch.Interface;
     using Sketch.Data.Res;
-    using Core.MP.Model.MessageBoxModel;
-    using Core.Sys.Data;
+    using static Core.MP.Model.MessageBoxModel;
 
     using Label = System.Windows.Controls.Label;
     using TextBox = System.Windows.Controls.TextBox;
@@ -139,7 +137,7 @@ namespace Sketch.UI
 
                 // Looks up the view by its trimmed name. A match on this same view (equal ID) is
                 // allowed, so a view can keep its own name.
-                View v = _pView.GetDocument().GetView(_nameTbx.Text.Trim());
+                View v = _pView.Document.GetView(_nameTbx.Text.Trim());
                 if (v != null && v.ID != _pView.ID)
                 {
                     MessageBoxNew.Warning(_viewPropDlg, RS.NAME_ALREADY_USED);
@@ -148,7 +146,7 @@ namespace Sketch.UI
                 }
             }
 
-            bool roomView = (_pView.Type == View.ViewType.kPlanView || _pView.Type == View.ViewType.kElevationView);
+            bool roomView = (_pView.Type == View.ViewType.Plan || _pView.Type == View.ViewType.Elevation);
             if (roomView)
             {
                 // The bounds match the spinner limits of 6 to 48 set in FormInit. Only the label
@@ -175,7 +173,7 @@ namespace Sketch.UI
             }
 
             bool userView = _pView.IsUserView;
-            bool roomView = (_pView.Type == View.ViewType.kPlanView || _pView.Type == View.ViewType.kElevationView);
+            bool roomView = (_pView.Type == View.ViewType.Plan || _pView.Type == View.ViewType.Elevation);
 
             if (userView)
             {
@@ -188,7 +186,7 @@ namespace Sketch.UI
                 _pView.SetDisplayFlag((uint)ObjectDisplayFlags.kMoldmiteInfo, false);
                 _pView.SetDisplayFlag((uint)ObjectDisplayFlags.kMoldmiteInfo, true);
 
-                if (_pView.Type == View.ViewType.kPerspectiveView)
+                if (_pView.Type == View.ViewType.Camera)
                 {
                     _pView.InitCamera(false);
                 }
@@ -223,8 +221,8 @@ namespace Sketch.UI
             }
 
             // Until display flags pushed to document dialog, store grid here
-            if (_pView.GetDocument() != null && _pView.GetDocument().DocPrefs != null)
-                _pView.GetDocument().DocPrefs.Grid = _gridChk.IsChecked.HasValue ? _gridChk.IsChecked.Value : false;
+            if (_pView.Document != null && _pView.Document.DocPrefs != null)
+                _pView.Document.DocPrefs.Grid = _gridChk.IsChecked.HasValue ? _gridChk.IsChecked.Value : false;
 
             // Font sizes and sub-room labelling apply only to plan and elevation views. Other view
             // types keep their stored values.
@@ -234,8 +232,8 @@ namespace Sketch.UI
                 // added in enum order, as InitSubLabelOpt does.
                 SubroomLabelOption labeling = (SubroomLabelOption)_labelingCbx.SelectedIndex;
                 // "both" sets both flags. "plan" sets labels only, and "shape" sets shape only.
-                _pView.SetDisplayFlag((uint)ObjectDisplayFlags.kSubroomLabels, (labeling == SubroomLabelOption.plan || labeling == SubroomLabelOption.both));
-                _pView.SetDisplayFlag((uint)ObjectDisplayFlags.kSubroomShape, (labeling == SubroomLabelOption.shape || labeling == SubroomLabelOption.both));
+                _pView.SetDisplayFlag((uint)ObjectDisplayFlags.kSubroomLabels, (labeling == SubroomLabelOption.Name || labeling == SubroomLabelOption.Both));
+                _pView.SetDisplayFlag((uint)ObjectDisplayFlags.kSubroomShape, (labeling == SubroomLabelOption.Number || labeling == SubroomLabelOption.Both));
 
                 _pView.BaseFontPoints = Convert.ToInt32(_labelFontSizeSpn.Value);
                 _pView.MsrFontPoints = Convert.ToInt32(_measrFontSizeSpn.Value);
@@ -261,8 +259,8 @@ namespace Sketch.UI
             bool userView = _pView.IsUserView;
             // Here roomView means plan view only; elevation views are tracked separately in
             // isElevationView.
-            bool roomView = _pView.Type == View.ViewType.kPlanView;
-            bool isElevationView = _pView.Type == View.ViewType.kElevationView;
+            bool roomView = _pView.Type == View.ViewType.Plan;
+            bool isElevationView = _pView.Type == View.ViewType.Elevation;
 
             string nameStr;
 
@@ -293,15 +291,15 @@ namespace Sketch.UI
             string viewTypeString = "";
             switch (_pView.Type)
             {
-                case View.ViewType.kPlanView:
+                case View.ViewType.Plan:
                     viewTypeString = RS.IDS_TIP_PLAN_VIEW;
                     break;
 
-                case View.ViewType.kElevationView:
+                case View.ViewType.Elevation:
                     viewTypeString = RS.IDS_TIP_ELEVATION_VIEW;
                     break;
 
-                case View.ViewType.kPerspectiveView:
+                case View.ViewType.Camera:
                     viewTypeString = RS.IDS_TIP_CAMERA_VIEW;
                     break;
 
@@ -355,8 +353,8 @@ namespace Sketch.UI
 
             // The grid setting lives in the document preferences, not in the view, so it is shared
             // by every view of the document.
-            if (_pView.GetDocument() != null && _pView.GetDocument().DocPrefs != null)
-                _gridChk.IsChecked = _pView.GetDocument().DocPrefs.Grid;
+            if (_pView.Document != null && _pView.Document.DocPrefs != null)
+                _gridChk.IsChecked = _pView.Document.DocPrefs.Grid;
 
             if (roomView || isElevationView)
             {
@@ -389,7 +387,7 @@ namespace Sketch.UI
             }
 
             // Measurement rounding
-            List<RoundingOpt> roundingOpts = UserPreferences.GetMeasurementRoundingOptions(_useMetric);
+            List<RoundingOpt> roundingOpts = UserPreferences.GetMeasurementRoundingOptions(_useMetric, false);
             foreach (RoundingOpt roundingOpt in roundingOpts)
             {
                 _measrRoundingCbx.Items.Add(roundingOpt);
@@ -670,28 +668,28 @@ namespace Sketch.UI
         }
 
         /// <summary>
-        /// Fills the labelling combo in enum order up to kCount, so an item's index equals its enum
+        /// Fills the labelling combo in enum order up to Count, so an item's index equals its enum
         /// value. Then it selects the option that matches the view's flags.
         /// </summary>
         private void InitSubLabelOpt()
         {
-            for (int i = 0; i < (int)SubroomLabelOption.kCount; i++)
+            for (int i = 0; i < (int)SubroomLabelOption.Count; i++)
             {
                 SubroomLabelOption lbl = (SubroomLabelOption)i;
-                _labelingCbx.Items.Add(UiNameAttribute.GetUiName(lbl));
+                _labelingCbx.Items.Add(UserPreferences.GetOptionText(lbl));
             }
 
             // The checks run in order, and a later one overrides an earlier one. Both flags on
             // gives both; labels off gives shape; shape off gives plan. When both flags are off,
             // the last check wins, so the result is plan.
-            SubroomLabelOption opt = SubroomLabelOption.both;
+            SubroomLabelOption opt = SubroomLabelOption.Both;
             if (!_pView.IsDisplayFlagOn((uint)ObjectDisplayFlags.kSubroomLabels))
             {
-                opt = SubroomLabelOption.shape;
+                opt = SubroomLabelOption.Number;
             }
             if (!_pView.IsDisplayFlagOn((uint)ObjectDisplayFlags.kSubroomShape))
             {
-                opt = SubroomLabelOption.plan;
+                opt = SubroomLabelOption.Name;
             }
             _labelingCbx.SelectedIndex = (int)opt;
         }

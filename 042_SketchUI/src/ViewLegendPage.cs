@@ -129,15 +129,13 @@ namespace Sketch.UI
 
             Busi.View pView = (Busi.View)_pView;
             List<Busi.View> viewList = new List<Busi.View>();
-            // Takes the first view matching flag 0x0002 and copies its current IDs into the edited
-            // view.
-            pView.GetDocument().GetViews(viewList, 0x0002);
+            // Takes the first view matching flag 0x0002 and copies its current level (View.LevelID) into
+            // the edited view.
+            pView.Document.GetViews(viewList, 0x0002);
             Busi.View pOpenView = viewList.Count > 0 ? viewList[0] : null;
             if (pOpenView != null)
             {
-                IDs id = new IDs();
-                pOpenView.GetCurrent(id);
-                pView.SetCurrent(id);
+                pView.LevelID = pOpenView.LevelID;
             }
 
       

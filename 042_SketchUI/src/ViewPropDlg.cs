@@ -54,7 +54,7 @@ namespace Sketch.UI
             _tabControl.Width = 430;
             // Despite the field name, this holds the METRIC_FEET host feature and is passed to the
             // General page.
-            _useMetric = doc.GetHost().HasFeature(ClientFeature.METRIC_FEET);
+            _useMetric = doc.Host.HasFeature(ClientFeature.Metric);
 
 
             // will init obj pointers
@@ -64,8 +64,8 @@ namespace Sketch.UI
             Base pObj = GetObj();
 
             // If the path does not lead to a view, no pages are made and both tabs stay empty;
-            // this also needs GetObjByPath to have found an object.
-            if (!pObj.IsA(TypeID.VIEW))
+            // this also needs GetByID to have found an object.
+            if (!pObj.IsA(TypeID.SView))
             {
                 return;
             }
@@ -82,7 +82,7 @@ namespace Sketch.UI
             _pageLegend = null;
             // Compass rotation is not offered for 3D perspective views, so their legend tab is
             // removed.
-            if (((View)pObj).Type != View.ViewType.PERSPECTIVE_3D)
+            if (((View)pObj).Type != View.ViewType.Camera)
             {
                 _pageLegend = new ViewLegendPage();
                 _pageLegend.Initialize(this);
@@ -121,7 +121,8 @@ namespace Sketch.UI
         private void UpdateObjRefs()
         {
             // the view object pointer
-            _pObject = GetDocument().GetObjByPath(_pObjPath);
+            // The path ends with the view's own ID (Document.GetByID finds an object by its ID).
+            _pObject = _pObjPath.Count > 0 ? GetDocument().GetByID<Base>((SktID)_pObjPath[_pObjPath.Count - 1]) : null;
         }
 
         /// <summary>

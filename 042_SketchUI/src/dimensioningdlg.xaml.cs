@@ -45,17 +45,25 @@ namespace Sketch.UI {
         private bool _speech = true;
 
         /// <summary>
-        /// The order of this array must match the _baseRoom slots in InitRoomTypes and the
-        /// AutoAddShape values. The selected index is used as an index into _baseRoom and is also
-        /// cast to AutoAddShape.
+        /// The order of this array must match the _baseRoom slots in InitRoomTypes and _shapeOf.
+        /// The selected index is used as an index into _baseRoom and _shapeOf.
         /// </summary>
         private readonly string[] _shapes = {
-            RC.GetStr( STR.CEILING_TYPE_0 ),
-            RC.GetStr( STR.CEILING_TYPE_2 ),
-            RC.GetStr( STR.CEILING_TYPE_4 ),
-            RC.GetStr( STR.CEILING_TYPE_5 ),
-            RC.GetStr( STR.ANGLED_ROOM ),
-            RC.GetStr( STR.L_SHAPED_ROOM )
+            RC.GetStr( "CEILING_TYPE_0" ),
+            RC.GetStr( "CEILING_TYPE_2" ),
+            RC.GetStr( "CEILING_TYPE_4" ),
+            RC.GetStr( "CEILING_TYPE_5" ),
+            RC.GetStr( "ANGLED_ROOM" ),
+            RC.GetStr( "L_SHAPED_ROOM" )
+        };
+
+        /// <summary>
+        /// The AutoAddShape of each _shapes entry (Sketch.Busi's AutoAddShape has an attic shape between tray and
+        /// angled, so the combo index is not the enum value).
+        /// </summary>
+        private static readonly AutoAddShape[] _shapeOf = {
+            AutoAddShape.Flat, AutoAddShape.Sloped, AutoAddShape.Peaked,
+            AutoAddShape.Tray, AutoAddShape.Angled, AutoAddShape.LShaped
         };
 
         private WorkspaceController _wc;
@@ -79,7 +87,7 @@ namespace Sketch.UI {
         public DimensioningDlg() {
             InitializeComponent();
 
-            Title = RC.GetStr( STR.DIMENSION_ROOM );
+            Title = RC.GetStr( "DIMENSION_ROOM" );
 
             _distoConnection = DistoConnectionHolder.DistoConnection;
 
@@ -279,13 +287,13 @@ namespace Sketch.UI {
             // Sloped and peaked shapes pass the short-wall height as the room height. Every other
             // shape passes the plain room height.
             var height = RoomHeight;
-            if ( _cbShape.SelectedIndex == (int) AutoAddShape.AngledCeilingAndFloor
-                 || _cbShape.SelectedIndex == (int) AutoAddShape.PeakedCeilingAndFloor ) {
+            if ( _shapeOf[_cbShape.SelectedIndex] == AutoAddShape.Sloped
+                 || _shapeOf[_cbShape.SelectedIndex] == AutoAddShape.Peaked ) {
                 height = RoomShortWallHeight;
             }
 
-            // Passing the shape index as an int relies on the _shapes order matching AutoAddShape.
-            return _wc.AutoAddRoom( _cbShape.SelectedIndex, height,
+            // The selected shape is passed as its AutoAddShape value (_shapeOf).
+            return _wc.AutoAddRoom( (int) _shapeOf[_cbShape.SelectedIndex], height,
                                    RoomLength, RoomWidth, RoomTallWallHeight, RoomPeakHeight, RoomDistanceToPeak,
                                    RoomOpeningHeight, RoomDistanceToOpening, RoomDistanceToRecess, LengthA, LengthB, LengthC, LengthD,
                                    GetCeilingType(),
@@ -326,34 +334,34 @@ namespace Sketch.UI {
         }
 
         /// <summary>
-        /// Returns Invalid only for an index outside the six known shapes. The angled and L-shaped
+        /// Returns None only for an index outside the six known shapes. The angled and L-shaped
         /// rooms use a flat ceiling.
         /// </summary>
         private CeilingTypeID GetCeilingType() {
-            var defaultCeilingType = CeilingTypeID.Invalid;
-            var shape              = (AutoAddShape) _cbShape.SelectedIndex;
+            var defaultCeilingType = CeilingTypeID.None;
+            var shape              = _cbShape.SelectedIndex >= 0 && _cbShape.SelectedIndex < _shapeOf.Length ? _shapeOf[_cbShape.SelectedIndex] : AutoAddShape.Unknown;
             switch ( shape ) {
-                case AutoAddShape.CeilingAndFloor:
-                    defaultCeilingType = CeilingTypeID.Flat_MC;
+                case AutoAddShape.Flat:
+                    defaultCeilingType = CeilingTypeID.FLAT_CEILING;
                     break;
-                case AutoAddShape.AngledCeilingAndFloor:
-                    defaultCeilingType = CeilingTypeID.Sloped_MC;
+                case AutoAddShape.Sloped:
+                    defaultCeilingType = CeilingTypeID.SLOPED_CEILING;
                     break;
-                case AutoAddShape.PeakedCeilingAndFloor:
-                    defaultCeilingType = CeilingTypeID.Peaked_MC;
+                case AutoAddShape.Peaked:
+                    defaultCeilingType = CeilingTypeID.PEAKED_CEILING;
                     break;
-                case AutoAddShape.TrayCeilingAndFloor:
-                    defaultCeilingType = CeilingTypeID.Sloped_Recessed_MC;
+                case AutoAddShape.Tray:
+                    defaultCeilingType = CeilingTypeID.TRAY_CEILING;
                     break;
-                case AutoAddShape.AngledCeilingOnFloor:
-                case AutoAddShape.LShapedRoom:
-                    defaultCeilingType = CeilingTypeID.Flat_MC;
+                case AutoAddShape.Angled:
+                case AutoAddShape.LShaped:
+                    defaultCeilingType = CeilingTypeID.FLAT_CEILING;
                     break;
             }
             return defaultCeilingType;
         }
 
-        private GroupingType GetGroupingType() {
+        private SktGroupingType GetGroupingType() {
             var names = _iHost.GetGroupDisplayNames();
             var selectedString = _cbRoomType.MaskedText;
             object groupValue = null;
@@ -374,7 +382,7 @@ namespace Sketch.UI {
 
             // The dictionary value is converted through Int32 before the cast, so any boxed
             // integral type is accepted.
-            return groupValue == null ? GroupingType.Room : (GroupingType) Convert.ToInt32( groupValue );
+            return groupValue == null ? SktGroupingType.Room : (SktGroupingType) Convert.ToInt32( groupValue );
         }
 
         private void InitializeFromPrefs(DocumentPreferences prefs) {
@@ -392,19 +400,19 @@ namespace Sketch.UI {
         /// Runs when GetRoomNamesAsync completes. Elevation and Area groups are left out of the
         /// dropdown.
         /// </summary>
-        private void PopulateRoomTypesCallback( [NotNull] Dictionary<string, GroupingType> displayNames ) {
+        private void PopulateRoomTypesCallback( [NotNull] Dictionary<string, SktGroupingType> displayNames ) {
             string selectedItem = "";
-            var taggedStr = RC.GetStr( STR.SKROOM_ROOM );
+            var taggedStr = RC.GetStr( "SKROOM_ROOM" );
             bool foundDefaultRoomName = false;
 
             var roomTypes = new List<string>();
 
             var de = (IDictionaryEnumerator) displayNames.GetEnumerator();
             while ( de.MoveNext() ) {
-                var type = (GroupingType) de.Value;
+                var type = (SktGroupingType) de.Value;
                 switch ( type ) {
-                    case GroupingType.Elevation:
-                    case GroupingType.Area:
+                    case SktGroupingType.Elevation:
+                    case SktGroupingType.Area:
                         // these types are not to be shown in the dropdown
                         break;
                     default:
@@ -415,7 +423,7 @@ namespace Sketch.UI {
                         // matches the default room name ignoring case. After that match the
                         // selection stays fixed. If none matches, the last Room entry seen is
                         // selected.
-                        if ( !foundDefaultRoomName && type == GroupingType.Room ) {
+                        if ( !foundDefaultRoomName && type == SktGroupingType.Room ) {
                             if ( string.Compare( databaseName, taggedStr, StringComparison.InvariantCultureIgnoreCase ) == 0 ) {
                                 foundDefaultRoomName = true;
                             }
@@ -485,7 +493,7 @@ namespace Sketch.UI {
             // to the name box; otherwise an alert is shown.
             if ( string.IsNullOrEmpty( _cbRoomType.MaskedText ) ) {
                 if ( _speechEnabled && _speechInterface != null ) {
-                    _speechInterface.Speak( RC.GetStr( STR.ROOM_NAME_REQUIRED ),
+                    _speechInterface.Speak( RC.GetStr( "ROOM_NAME_REQUIRED" ),
                                             SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak
                     );
                     // A timeout of -1 waits until speaking has finished.
@@ -494,7 +502,7 @@ namespace Sketch.UI {
 
                     return false;
                 }
-                RadWindow.Alert( RC.GetStr( STR.ROOM_NAME_REQUIRED ) );
+                RadWindow.Alert( RC.GetStr( "ROOM_NAME_REQUIRED" ) );
                 return false;
             }
 
@@ -544,6 +552,7 @@ namespace Sketch.UI {
         }
 
         private void HandleKeyEvent( int key ) {
+#if false // The laser meter's arrow-key codes (DistoConnection.KEY_UP/DOWN/LEFT/RIGHT_ARROW) are in no part: 288's DistoConnection passes the device's raw key number.
             var element = FocusManager.GetFocusedElement( this );
 
             if ( !( element is UIElement ) ) {
@@ -577,6 +586,7 @@ namespace Sketch.UI {
                     ( (UIElement) element ).MoveFocus( request );
                 }
             }
+#endif
         }
 
         private void timer_Tick( object sender, EventArgs e ) {
@@ -607,9 +617,29 @@ namespace Sketch.UI {
             }
         }
 
+        // The name and shape boxes' focus handlers named in the XAML, written like the buttons' GotFocus: entering a
+        // box speaks its current value; leaving it needs nothing (GUESS).
+        private void _cbRoomType_GotFocus( object sender, RoutedEventArgs e ) {
+            if ( !_initializing && _speechEnabled && _speechInterface != null ) {
+                _speechInterface.Speak( _cbRoomType.MaskedText, SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak );
+            }
+        }
+
+        private void _cbRoomType_LostFocus( object sender, RoutedEventArgs e ) {
+        }
+
+        private void _cbShape_GotFocus( object sender, RoutedEventArgs e ) {
+            if ( !_initializing && _speechEnabled && _speechInterface != null && _cbShape.SelectedItem != null ) {
+                _speechInterface.Speak( _cbShape.SelectedItem.ToString(), SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak );
+            }
+        }
+
+        private void _cbShape_LostFocus( object sender, RoutedEventArgs e ) {
+        }
+
         private void _btnAddRoom_GotFocus( object sender, RoutedEventArgs e ) {
             if ( _speechEnabled && _speechInterface != null ) {
-                var buttonText = RC.GetStr( STR.SPEECH_ADD_ROOM );
+                var buttonText = RC.GetStr( "SPEECH_ADD_ROOM" );
 
                 _speechInterface.Speak( buttonText, SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak );
             }
@@ -638,9 +668,9 @@ namespace Sketch.UI {
 
             var ret = AddRoom();
 
-            // Only AssumeSuccess counts as added. The count decides whether Cancel asks for
+            // Only RC_OK counts as added. The count decides whether Cancel asks for
             // confirmation, and Done becomes available after the first room.
-            if ( ret.Code == ResultCodes.AssumeSuccess ) {
+            if ( ret.Code == ResultCodes.RC_OK ) {
                 // okay
                 if ( _speechEnabled && _speechInterface != null ) {
                     _speechInterface.Speak( "Room Added", SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak );
@@ -663,7 +693,7 @@ namespace Sketch.UI {
 
         private void _btnDone_GotFocus( object sender, RoutedEventArgs e ) {
             if ( _speechEnabled && _speechInterface != null ) {
-                var buttonText = RC.GetStr( STR.SPEECH_OK );
+                var buttonText = RC.GetStr( "SPEECH_OK" );
 
                 _speechInterface.Speak( buttonText, SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak );
             }
@@ -688,7 +718,7 @@ namespace Sketch.UI {
 
         private void _btnCancel_GotFocus( object sender, RoutedEventArgs e ) {
             if ( _speechEnabled && !_cancelClicked && _speechInterface != null ) {
-                var buttonText = RC.GetStr( STR.CANCEL_INITIAL_CAPS );
+                var buttonText = RC.GetStr( "CANCEL_INITIAL_CAPS" );
 
                 _speechInterface.Speak( buttonText, SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak );
             }
@@ -729,6 +759,19 @@ namespace Sketch.UI {
         /// <summary>
         ///     Standard speech method, gets invoked when speech is recognized
         /// </summary>
+        /// <summary>
+        /// Creates the speech engine, as BaseRoomControl's InitializeSpeechInterface does, and hooks its recognition
+        /// event (unhooked when the dialog closes). False under Terminal Services, where no engine is started.
+        /// </summary>
+        private bool InitializeSpeechInterface() {
+            if ( ApplicationData.IsTerminalServices ) {
+                return false;
+            }
+            _speechInterface = new SpeechInterface();
+            _speechInterface.RecognitionEvent += RecognitionEvent;
+            return true;
+        }
+
         private void RecognitionEvent( SpeechInterface.Result result ) {
             if ( _waitOnError ) {
                 return;
@@ -758,7 +801,7 @@ namespace Sketch.UI {
                 }
 
                 // Low-confidence recognitions are ignored.
-                if ( confidence == SpeechInterface.SpeechEngineConfidence.SECLowConfidence ) {
+                if ( confidence == SpeechInterface.SpeechEngineConfidence.EcLow ) {
                     continue;
                 }
 
@@ -920,10 +963,14 @@ namespace Sketch.UI {
             } else if ( propName == "NEXT_COMMAND" ) {
                 // Next and Previous reuse the laser meter's arrow-key handling, so they are
                 // ignored while _waitOnError is set.
+#if false // the laser meter's arrow-key codes are in no part (288's DistoConnection passes the raw key number).
                 ReceivedKeyEvent( null, new DistoConnection.KeyEventArgs( DistoConnection.KEY_RIGHT_ARROW ) );
+#endif
                 retVal = true;
             } else if ( propName == "PREVIOUS_COMMAND" ) {
+#if false // the laser meter's arrow-key codes are in no part (288's DistoConnection passes the raw key number).
                 ReceivedKeyEvent( null, new DistoConnection.KeyEventArgs( DistoConnection.KEY_LEFT_ARROW ) );
+#endif
                 retVal = true;
             }
 
@@ -948,7 +995,7 @@ namespace Sketch.UI {
                 // cancelling goes straight to FormExit and undoes the single snapshot taken in
                 // Initialize.
                 if ( _numRoomsAdded > 0 ) {
-                    var message = RC.GetStr( STR.CONFIRM_DELETE_DIMENSIONED_ROOMS );
+                    var message = RC.GetStr( "CONFIRM_DELETE_DIMENSIONED_ROOMS" );
                     if ( _speechEnabled && _speechInterface != null ) {
                         _speechInterface.Speak( message, SpeechInterface.SpeechVoiceSpeakFlags.SVSFlagsAsync | SpeechInterface.SpeechVoiceSpeakFlags.SVSFPurgeBeforeSpeak );
                     }

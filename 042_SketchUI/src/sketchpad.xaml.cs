@@ -37,7 +37,7 @@ namespace Sketch.UI
 
 		private bool isRenderDel = true;
 
-		private SketchCursors _currentCursor = SketchCursors.Crs_Hand;
+		private SketchCursors _currentCursor = SketchCursors.HAND;
 
 		public SketchPad()
 		{
@@ -52,9 +52,10 @@ namespace Sketch.UI
 
 			this.CurrentUIInfo = new UIInfo();
 		}
-		public void Initialize([Core.Sys.NotNull] WorkspaceController wc)
+		public void Initialize([Core.Sys.NotNull] IWorkspaceController wc)
 		{
-			this._wc = wc;
+			// 289's ISketchPad hands the controller as IWorkspaceController; WorkspaceController is its one implementation.
+			this._wc = (WorkspaceController)wc;
 			_tipBox.Initialize(this._wc);
 			_tipBox.Visibility = Visibility.Collapsed;
 
@@ -74,6 +75,20 @@ namespace Sketch.UI
 				// collapse into a single paint.
 				System.Windows.Media.CompositionTarget.Rendering += new EventHandler(this.OnRendering);
 				this.isRenderDel = false;
+			}
+		}
+
+		/// <summary>
+		/// Written for 289's ISketchPad (nothing in the tree calls it): drops a paint that ReRender still has scheduled,
+		/// the pad's one subscription outside itself, so a closed pad is neither painted nor kept alive by
+		/// CompositionTarget.
+		/// </summary>
+		public void CleanUpControl()
+		{
+			if (!this.isRenderDel)
+			{
+				CompositionTarget.Rendering -= new EventHandler(this.OnRendering);
+				this.isRenderDel = true;
 			}
 		}
 
@@ -192,7 +207,7 @@ namespace Sketch.UI
 			}
 			this._wc.ConfigureEngine(engine);
 			engine.Start();
-			DrawProps dPropsMargin = DrawProps.GetDrawProp(DrawingProps.SHEET);
+			DrawProps dPropsMargin = DrawProps.GetDrawProp(DrawingProps.BACKGROUND);
 			engine.Clear(dPropsMargin.FillColor);
 
 			DocumentPreferences dp = this._wc.DocPrefs;
@@ -245,10 +260,10 @@ namespace Sketch.UI
 			// edges rather than on them.
 			poly.InflateUniformXY(254);
 			engine.SetLineWidth(2);
-			engine.SetLineStyle(RenderLineStyle.SOLID);
+			engine.SetLineStyle(RenderLineStyle.RLS_SOLID);
 			engine.SetPenColor(SysCore.STDCOLOR_RED);
             PointD shift = new PointD();
-			engine.Polygon(poly, ref shift, RenderFillType.WINDING);
+			engine.Polygon(poly, shift, RenderFillType.RFT_OUTLINE);
 		}
 		#endregion 2D
 
@@ -261,7 +276,7 @@ namespace Sketch.UI
 			{
 				this._wc.ConfigureEngine(engine);
 				engine.Start();
-				DrawProps dPropsMargin = DrawProps.GetDrawProp(DrawingProps.SHEET3D);
+				DrawProps dPropsMargin = DrawProps.GetDrawProp(DrawingProps.BACKGROUND_3D);
 				engine.Clear(dPropsMargin.FillColor);
 				this._wc.DrawDoc(engine);
 
@@ -306,8 +321,8 @@ namespace Sketch.UI
 				PointD showLoc = new PointD();
 				// Maps the origin point through the engine's UnProject and draws the roof icon at
 				// the resulting location.
-				engine.UnProject(ref oneToShowOrgLoc, ref showLoc);
-				engine.Bitmap("ToolBars.ViewTopRightToolBar.rooficon.png",ref showLoc, 0, 0);
+				showLoc = engine.UnProject(oneToShowOrgLoc);
+				engine.Bitmap("ToolBars.ViewTopRightToolBar.rooficon.png", showLoc, 0, 0);
 			}
 		}
 
@@ -322,7 +337,7 @@ namespace Sketch.UI
 				return;
 			}
 			engine.Start();
-			DrawProps dPropsMargin = DrawProps.GetDrawProp(DrawingProps.SHEET);
+			DrawProps dPropsMargin = DrawProps.GetDrawProp(DrawingProps.BACKGROUND);
 			// Clearing and finishing go through _wc.Engine, while Start uses the engine passed in.
 			// Paint2D passes _wc.Engine, so both refer to the same engine there.
 			this._wc.Engine.Clear(dPropsMargin.FillColor);
@@ -438,8 +453,8 @@ namespace Sketch.UI
 
 		public void UpdateTipBox()
 		{
-			if (this._wc.IsModeOn((MESSAGE_ID)Sketch.Sys.StringBank.ID.TOOLBAR_TIP) &&
-				this._wc.IsModeOn((MESSAGE_ID)Sketch.Sys.StringBank.ID.HELP_TEXT))
+			// The tip box shows while the view's ShowTipBox flag is on (what SKE_DISPLAY_TIP toggles).
+			if (this._wc.GetView().IsExtDisplayFlagOn((uint)Sketch.Sys.SysCore.DisplayFlagsExt.ShowTipBox))
 			{
 				this._tipBox.Visibility = Visibility.Visible;
 				this._tipBox.Update();
@@ -474,56 +489,56 @@ namespace Sketch.UI
 		/// </summary>
 		void LoadCursors()
 		{
-			this._cursors.Add(SketchCursors.Crs_Zoom_Out, new HotCursor(12, 12, RC.GetImageResource("cursors.zoomout.png")));
-			this._cursors.Add(SketchCursors.Crs_Vertex_Add, new HotCursor(13, 13, RC.GetImageResource("cursors.addvert.png")));
-			this._cursors.Add(SketchCursors.Crs_Resize_ne, new HotCursor(15, 17, RC.GetImageResource("cursors.cnmove.png")));
-			this._cursors.Add(SketchCursors.Crs_Crosshair, new HotCursor(15, 16, RC.GetImageResource("cursors.crosshair.png")));
-			this._cursors.Add(SketchCursors.Crs_No, new HotCursor(15, 16, RC.GetImageResource("cursors.no.png")));
-			this._cursors.Add(SketchCursors.Crs_Delete, new HotCursor(15, 16, RC.GetImageResource("cursors.delete.png")));
-			this._cursors.Add(SketchCursors.Crs_Demolition, new HotCursor(15, 16, RC.GetImageResource("cursors.demolition.png")));
-			this._cursors.Add(SketchCursors.Crs_DoorWindow, new HotCursor(15, 16, RC.GetImageResource("cursors.doorway.png")));
-			this._cursors.Add(SketchCursors.Crs_Dormer, new HotCursor(15, 16, RC.GetImageResource("cursors.dormer.png")));
-			this._cursors.Add(SketchCursors.Crs_Move, new HotCursor(15, 16, RC.GetImageResource("cursors.move.png")));
-			this._cursors.Add(SketchCursors.Crs_Elevation, new HotCursor(15, 16, RC.GetImageResource("cursors.elevation.png")));
-			this._cursors.Add(SketchCursors.Crs_Hand, new HotCursor(15, 16, RC.GetImageResource("cursors.hand.png")));
-			this._cursors.Add(SketchCursors.Crs_Link, new HotCursor(10, 9, RC.GetImageResource("cursors.link.png")));
-			this._cursors.Add(SketchCursors.Crs_Missing, new HotCursor(15, 16, RC.GetImageResource("cursors.missing.png")));
-			this._cursors.Add(SketchCursors.Crs_Move2, new HotCursor(15, 16, RC.GetImageResource("cursors.move.png")));
-			this._cursors.Add(SketchCursors.Crs_ScrlHor, new HotCursor(15, 16, RC.GetImageResource("cursors.mvhz.png")));
-			this._cursors.Add(SketchCursors.Crs_ScrlVrt, new HotCursor(15, 16, RC.GetImageResource("cursors.mvvt.png")));
-			this._cursors.Add(SketchCursors.Crs_NoStairs, new HotCursor(10, 10, RC.GetImageResource("cursors.nostairs.png")));
-			this._cursors.Add(SketchCursors.Crs_OrnArea, new HotCursor(10, 6, RC.GetImageResource("cursors.orientarea.png")));
-			this._cursors.Add(SketchCursors.Crs_OrnFixed, new HotCursor(10, 6, RC.GetImageResource("cursors.unknown.png")));
-			this._cursors.Add(SketchCursors.Crs_OrnNone, new HotCursor(10, 6, RC.GetImageResource("cursors.orientnone.png")));
-			this._cursors.Add(SketchCursors.Crs_OrnRidge, new HotCursor(10, 6, RC.GetImageResource("cursors.orientridge.png")));
-			this._cursors.Add(SketchCursors.Crs_OrnRoll, new HotCursor(10, 6, RC.GetImageResource("cursors.orientroll.png")));
-			this._cursors.Add(SketchCursors.Crs_OrnSlope, new HotCursor(10, 6, RC.GetImageResource("cursors.orientslope.png")));
-			this._cursors.Add(SketchCursors.Crs_OrnStairs, new HotCursor(10, 6, RC.GetImageResource("cursors.orientstairs.png")));
-			this._cursors.Add(SketchCursors.Crs_Paste, new HotCursor(3, 8, RC.GetImageResource("cursors.paste.png")));
-			this._cursors.Add(SketchCursors.Crs_Point, new HotCursor(1, 1, RC.GetImageResource("cursors.unknown.png")));
-			this._cursors.Add(SketchCursors.Crs_Rectangle_sub, new HotCursor(15, 16, RC.GetImageResource("cursors.rectrm.png")));
-			this._cursors.Add(SketchCursors.Crs_Rectangle_intersect, new HotCursor(15, 16, RC.GetImageResource("cursors.rectsect.png")));
-			this._cursors.Add(SketchCursors.Crs_Ref_obj, new HotCursor(15, 16, RC.GetImageResource("cursors.refobj.png")));
-			this._cursors.Add(SketchCursors.Crs_Roof, new HotCursor(15, 16, RC.GetImageResource("cursors.roof.png")));
-			this._cursors.Add(SketchCursors.Crs_Rooflayer, new HotCursor(4, 2, RC.GetImageResource("cursors.unknown.png")));
-			this._cursors.Add(SketchCursors.Crs_Roofop, new HotCursor(1, 1, RC.GetImageResource("cursors.roofop.png")));
-			this._cursors.Add(SketchCursors.Crs_Rotate2, new HotCursor(12, 11, RC.GetImageResource("cursors.rotate2.png")));
-			this._cursors.Add(SketchCursors.Crs_Rotate, new HotCursor(12, 11, RC.GetImageResource("cursors.rotate.png")));
-			this._cursors.Add(SketchCursors.Crs_Rotate_tab, new HotCursor(13, 13, RC.GetImageResource("cursors.rtab.png")));
-			this._cursors.Add(SketchCursors.Crs_Scope, new HotCursor(11, 14, RC.GetImageResource("cursors.scope.png")));
-			this._cursors.Add(SketchCursors.Crs_Scope2, new HotCursor(11, 14, RC.GetImageResource("cursors.scope.png")));
-			this._cursors.Add(SketchCursors.Crs_Stairs, new HotCursor(6, 5, RC.GetImageResource("cursors.stairs.png")));
-			this._cursors.Add(SketchCursors.Crs_Sync_under, new HotCursor(1, 1, RC.GetImageResource("cursors.syncunder.png")));
-			this._cursors.Add(SketchCursors.Crs_Text, new HotCursor(10, 10, RC.GetImageResource("cursors.text.png")));
-			this._cursors.Add(SketchCursors.Crs_Under, new HotCursor(1, 1, RC.GetImageResource("cursors.under.png")));
-			this._cursors.Add(SketchCursors.Crs_Unknown, new HotCursor(1, 1, RC.GetImageResource("cursors.unknown.png")));
-			this._cursors.Add(SketchCursors.Crs_Window_cross, new HotCursor(15, 16, RC.GetImageResource("cursors.window.png")));
-			this._cursors.Add(SketchCursors.Crs_Window_selection, new HotCursor(15, 16, RC.GetImageResource("cursors.wssel.png")));
-			this._cursors.Add(SketchCursors.Crs_Zoom, new HotCursor(11, 12, RC.GetImageResource("cursors.zoom.png")));
-			this._cursors.Add(SketchCursors.Crs_ZoomAll, new HotCursor(12, 12, RC.GetImageResource("cursors.zoomext.png")));
-			this._cursors.Add(SketchCursors.Crs_ZoomIn, new HotCursor(11, 11, RC.GetImageResource("cursors.zoomin.png")));
-			this._cursors.Add(SketchCursors.Crs_PaintBucket, new HotCursor(14, 12, RC.GetImageResource("cursors.paint_bucket.png")));
-			this._cursors.Add(SketchCursors.Crs_Balconyrailing, new HotCursor(14, 14, RC.GetImageResource("cursors.rotate3D.png")));
+			this._cursors.Add(SketchCursors.ZOOMOUT, new HotCursor(12, 12, RC.GetImageResource("cursors.zoomout.png")));
+			this._cursors.Add(SketchCursors.ADDVERT, new HotCursor(13, 13, RC.GetImageResource("cursors.addvert.png")));
+			this._cursors.Add(SketchCursors.CNMOVE, new HotCursor(15, 17, RC.GetImageResource("cursors.cnmove.png")));
+			this._cursors.Add(SketchCursors.CROSSHAIR, new HotCursor(15, 16, RC.GetImageResource("cursors.crosshair.png")));
+			this._cursors.Add(SketchCursors.NO, new HotCursor(15, 16, RC.GetImageResource("cursors.no.png")));
+			this._cursors.Add(SketchCursors.DEL, new HotCursor(15, 16, RC.GetImageResource("cursors.delete.png")));
+			this._cursors.Add(SketchCursors.DEMOLITION, new HotCursor(15, 16, RC.GetImageResource("cursors.demolition.png")));
+			this._cursors.Add(SketchCursors.DOORWAY, new HotCursor(15, 16, RC.GetImageResource("cursors.doorway.png")));
+			this._cursors.Add(SketchCursors.DORMER, new HotCursor(15, 16, RC.GetImageResource("cursors.dormer.png")));
+			this._cursors.Add(SketchCursors.MOVING, new HotCursor(15, 16, RC.GetImageResource("cursors.move.png")));
+			this._cursors.Add(SketchCursors.ELEV, new HotCursor(15, 16, RC.GetImageResource("cursors.elevation.png")));
+			this._cursors.Add(SketchCursors.HAND, new HotCursor(15, 16, RC.GetImageResource("cursors.hand.png")));
+			this._cursors.Add(SketchCursors.LINK, new HotCursor(10, 9, RC.GetImageResource("cursors.link.png")));
+			this._cursors.Add(SketchCursors.MISSING, new HotCursor(15, 16, RC.GetImageResource("cursors.missing.png")));
+			this._cursors.Add(SketchCursors.MOVING2, new HotCursor(15, 16, RC.GetImageResource("cursors.move.png")));
+			this._cursors.Add(SketchCursors.MVHZ, new HotCursor(15, 16, RC.GetImageResource("cursors.mvhz.png")));
+			this._cursors.Add(SketchCursors.MVVT, new HotCursor(15, 16, RC.GetImageResource("cursors.mvvt.png")));
+			this._cursors.Add(SketchCursors.NOSTAIRS, new HotCursor(10, 10, RC.GetImageResource("cursors.nostairs.png")));
+			this._cursors.Add(SketchCursors.ORIENTAREA, new HotCursor(10, 6, RC.GetImageResource("cursors.orientarea.png")));
+			this._cursors.Add(SketchCursors.ORIENTFIXED, new HotCursor(10, 6, RC.GetImageResource("cursors.unknown.png")));
+			this._cursors.Add(SketchCursors.ORIENTNONE, new HotCursor(10, 6, RC.GetImageResource("cursors.orientnone.png")));
+			this._cursors.Add(SketchCursors.ORIENTRIDGE, new HotCursor(10, 6, RC.GetImageResource("cursors.orientridge.png")));
+			this._cursors.Add(SketchCursors.ORIENTROLL, new HotCursor(10, 6, RC.GetImageResource("cursors.orientroll.png")));
+			this._cursors.Add(SketchCursors.ORIENTSLOPE, new HotCursor(10, 6, RC.GetImageResource("cursors.orientslope.png")));
+			this._cursors.Add(SketchCursors.ORIENTSTAIRS, new HotCursor(10, 6, RC.GetImageResource("cursors.orientstairs.png")));
+			this._cursors.Add(SketchCursors.PASTE, new HotCursor(3, 8, RC.GetImageResource("cursors.paste.png")));
+			this._cursors.Add(SketchCursors.POINT, new HotCursor(1, 1, RC.GetImageResource("cursors.unknown.png")));
+			this._cursors.Add(SketchCursors.RECTRM, new HotCursor(15, 16, RC.GetImageResource("cursors.rectrm.png")));
+			this._cursors.Add(SketchCursors.RECTSECT, new HotCursor(15, 16, RC.GetImageResource("cursors.rectsect.png")));
+			this._cursors.Add(SketchCursors.REFOBJ, new HotCursor(15, 16, RC.GetImageResource("cursors.refobj.png")));
+			this._cursors.Add(SketchCursors.ROOF, new HotCursor(15, 16, RC.GetImageResource("cursors.roof.png")));
+			this._cursors.Add(SketchCursors.ROOFLAYER, new HotCursor(4, 2, RC.GetImageResource("cursors.unknown.png")));
+			this._cursors.Add(SketchCursors.ROOFOP, new HotCursor(1, 1, RC.GetImageResource("cursors.roofop.png")));
+			this._cursors.Add(SketchCursors.ROTATE2, new HotCursor(12, 11, RC.GetImageResource("cursors.rotate2.png")));
+			this._cursors.Add(SketchCursors.ROTATE, new HotCursor(12, 11, RC.GetImageResource("cursors.rotate.png")));
+			this._cursors.Add(SketchCursors.RTAB, new HotCursor(13, 13, RC.GetImageResource("cursors.rtab.png")));
+			this._cursors.Add(SketchCursors.SCOPE, new HotCursor(11, 14, RC.GetImageResource("cursors.scope.png")));
+			this._cursors.Add(SketchCursors.SCOPE2, new HotCursor(11, 14, RC.GetImageResource("cursors.scope.png")));
+			this._cursors.Add(SketchCursors.STAIRS, new HotCursor(6, 5, RC.GetImageResource("cursors.stairs.png")));
+			this._cursors.Add(SketchCursors.SYNCUNDER, new HotCursor(1, 1, RC.GetImageResource("cursors.syncunder.png")));
+			this._cursors.Add(SketchCursors.ADDTEXT, new HotCursor(10, 10, RC.GetImageResource("cursors.text.png")));
+			this._cursors.Add(SketchCursors.UNDER, new HotCursor(1, 1, RC.GetImageResource("cursors.under.png")));
+			this._cursors.Add(SketchCursors.UNKNOWN, new HotCursor(1, 1, RC.GetImageResource("cursors.unknown.png")));
+			this._cursors.Add(SketchCursors.WINDOW_COLON, new HotCursor(15, 16, RC.GetImageResource("cursors.window.png")));
+			this._cursors.Add(SketchCursors.WSSEL, new HotCursor(15, 16, RC.GetImageResource("cursors.wssel.png")));
+			this._cursors.Add(SketchCursors.ZOOM, new HotCursor(11, 12, RC.GetImageResource("cursors.zoom.png")));
+			this._cursors.Add(SketchCursors.ZOOMEXT, new HotCursor(12, 12, RC.GetImageResource("cursors.zoomext.png")));
+			this._cursors.Add(SketchCursors.ZOOMIN, new HotCursor(11, 11, RC.GetImageResource("cursors.zoomin.png")));
+			this._cursors.Add(SketchCursors.PAINTBUCKET, new HotCursor(14, 12, RC.GetImageResource("cursors.paint_bucket.png")));
+			this._cursors.Add(SketchCursors.ROTATE3D, new HotCursor(14, 14, RC.GetImageResource("cursors.rotate3D.png")));
 		}
 		public bool SetCursor(int cursor, bool dragging)
 		{
@@ -538,8 +553,8 @@ namespace Sketch.UI
 			{
 				// The resize cursors have no image. They are recorded so that ShowCursor can fall
 				// back to the system arrow for them.
-				case SketchCursors.Crs_Resize_ns:
-				case SketchCursors.Crs_Resize_we:
+				case SketchCursors.RESIZE_NS:
+				case SketchCursors.RESIZE_WE:
 					this._currentCursor = (SketchCursors)cursor;
 					break;
 				default:
@@ -601,7 +616,7 @@ namespace Sketch.UI
 		{
 			// Resize cursors use the system arrow and hide the custom image. All other cursors
 			// hide the system cursor and show the image instead.
-			if (this._currentCursor == SketchCursors.Crs_Resize_we || this._currentCursor == SketchCursors.Crs_Resize_ns)
+			if (this._currentCursor == SketchCursors.RESIZE_WE || this._currentCursor == SketchCursors.RESIZE_NS)
 			{
 				this._cursorCanvas.Visibility = Visibility.Collapsed;
 				this.LayoutRoot.Cursor = Cursors.Arrow;

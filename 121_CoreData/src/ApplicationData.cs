@@ -43,6 +43,9 @@ namespace Core.Data
 
         public static bool ServicePackingBackup;
 
+        /// <summary>Window fading is off for the whole application (set once setting a form's opacity has failed); read by 042's image and property pop-ups.</summary>
+        public static bool NoFade;
+
         public const string FendanexUSAddress1 = "100 Example Parkway";
         public const string FendanexUSAddress2 = "Sampletown, ST 00000";
         public const string FendanexUSAddress3 = "USA";

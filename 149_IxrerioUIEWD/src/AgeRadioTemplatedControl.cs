@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using Core.MP.Messages;
 using Core.UI.Converters;
 using Core.UI.WPF;
 

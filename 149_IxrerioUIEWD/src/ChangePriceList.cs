@@ -254,7 +254,7 @@ namespace Ixrerio.UI.EWD
         /// Offers to write a changed project component back to the price list. Div "M" is material,
         /// "E" is equipment, and any other value is treated as labor.
         /// </summary>
-        public void ReflectChangesInPriceList(string code, ComponentDoc projCmp)
+        public void ReflectChangesInPriceList(string code, Ixrerio.Data.ProjDoc.ComponentDoc projCmp)
         {
             _caption = RS.EWD2_CHANGE_PL_COMPONENT;
 

@@ -10,7 +10,6 @@ using Ixrerio.MP.DataTransfer.ViewModel.Pricelist;
 using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.Proj.ViewModel.PaymentTracker;
 using Ixrerio.MP.QualityReviewWizard.ViewModel;
-using Ixrerio.UI.DataTransfer.PriceList;
 using Ixrerio.UI.PaymentTracker;
 using Ixrerio.UI.PrintLib;
 using Ixrerio.UI.QualityReviewWizard;
@@ -182,6 +181,7 @@ namespace Ixrerio.UI.EWD
 
         private void ShowQualityReview(QualityReviewShellViewModel viewModel)
         {
+#if false // 072's QualityReviewShell stays out of 072 until 028's RtfEditorControl builds.
             var dialog = new QualityReviewShell();
             dialog.Initialize(viewModel);
 
@@ -191,10 +191,12 @@ namespace Ixrerio.UI.EWD
 
             dialog.SetOwner(_owner);
             dialog.ShowDialog();
+#endif
         }
 
         private void QualityReviewClosedHandler(object sender, System.EventArgs eventArgs)
         {
+#if false // 072's QualityReviewShell stays out of 072 until 028's RtfEditorControl builds.
             var qrShell = sender as QualityReviewShell;
 
             if (qrShell != null)
@@ -211,15 +213,18 @@ namespace Ixrerio.UI.EWD
                         _presenter.QualityReviewCompleted();
                 }
             }
+#endif
         }
 
 
         private void ShowRequestPriceListDialog(RequestPriceListViewModel requestPriceListViewModel)
         {
+#if false // 089's RequestPriceListView stays out of 089 (see 089's project file).
                 var requestPriceListView = new RequestPriceListView(requestPriceListViewModel);
                 // The price list request dialog is shown read-only.
                 requestPriceListView.DisableAllFields();
                 requestPriceListView.ShowDialog();
+#endif
         }
         #endregion Private Methods
     }

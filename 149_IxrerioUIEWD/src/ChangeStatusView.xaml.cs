@@ -17,12 +17,9 @@ namespace Ixrerio.UI.EWD
   using Core.Sys;
   using Core.UI;
   using Core.UI.Extended;
-  using Core.UI.Markup;
-  using Core.UI.PrintPlus;
   using Core.UI.XactNet;
   using Ixrerio.Busi.DataTransfer;
   using Ixrerio.Busi.Transfer;
-  using Ixrerio.MP.CovLoss.Model.EWDModel;
   using Ixrerio.MP.CovLoss.Presenter;
   using Ixrerio.MP.EWD.Presenter;
   using Ixrerio.MP.Proj.Presenter;
@@ -152,9 +149,9 @@ namespace Ixrerio.UI.EWD
 			progForm.Show();
 		}
 
-	    private static void SendPLQuickRequest(StandardClientPresenter presenter)
+	    private static void SendPLQuickRequest(Core.MP.VelmeRo.Presenter.StandardClientPresenter presenter)
 	    {
-	      var cp = new StandardClientView();
+	      var cp = new Core.UI.VelmeRo.StandardClientView();
 	      cp.Initialize(presenter);
 	      cp.ShowDialog(true);
 	    }

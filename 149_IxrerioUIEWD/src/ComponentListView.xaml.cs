@@ -9,7 +9,6 @@ using Core.UI.Extended;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Core.MP.Messages;
 
 using Ixrerio.MP.Global.Presenter;
 using Ixrerio.MP.Proj.Presenter;

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows;
 using System.Windows.Threading;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Core.UI;
 using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.EWD.Presenter.Macro;

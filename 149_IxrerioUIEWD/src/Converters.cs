@@ -7,7 +7,6 @@ using System.Windows.Data;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Core.Sys.PubSub.NotifyData;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.Busi;
 using Ixrerio.Interface.ITables;

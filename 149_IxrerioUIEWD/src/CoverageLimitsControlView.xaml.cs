@@ -12,7 +12,6 @@ namespace Ixrerio.UI.EWD
   using Core.Data;
   using Core.Sys;
   using Core.UI.Extended;
-  using Core.UI.Res;
   using Core.UI.XactNet;
   using Core.MP.XactNet.Presenter;
   using Ixrerio.MP.EWD.Model;

@@ -10,6 +10,7 @@ namespace Ixrerio.UI.EWD
 
   using Core.UI;
   using Core.UI.Extended;
+#if false // Nothing makes it a docking control's factory; it builds on Telerik docking internals the stand-in lacks (DefaultGeneratedItemsFactory, ToolWindow.OnDragEnd, DockingLogicalTreeHelper, pane pinning and auto-hide sizes).
 
   /// <summary>
   /// Custom docking factory to enable isolation of tool windows floated/pinned.
@@ -161,6 +162,8 @@ namespace Ixrerio.UI.EWD
       base.OnDragEnd(globalMousePosition, isCancel, isResize);
     }
   }
+
+#endif
 
   /// <summary>
   /// Custom radpane that overides the mouse enter to only change the visual state

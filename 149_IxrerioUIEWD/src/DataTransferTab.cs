@@ -1,18 +1,13 @@
 using System.Windows.Forms;
 using Core.Sys;
 using Ixrerio.Busi.EstimateData;
-using Ixrerio.Busi.EstimateData.XactNet;
 
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.Transfer.File;
-using Ixrerio.Busi.Transfer.File.Validation;
-using Ixrerio.Busi.Transfer.XactNet;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.UI.Low;
 using Ixrerio.UI.Proj;
-using Ixrerio.UI.Proj.Validation;
 using Ixrerio.UI.WizardPrefs;
 
 namespace Ixrerio.UI.EWD

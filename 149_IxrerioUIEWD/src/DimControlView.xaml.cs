@@ -10,7 +10,7 @@ using Ixrerio.MP.Proj.Presenter.Dim;
 using Ixrerio.UI.Dim;
 using Telerik.Windows.Controls;
 using Ixrerio.UI.Global;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Core.UI.Extended;
 
 namespace Ixrerio.UI.EWD

@@ -55,7 +55,7 @@ namespace Ixrerio.UI.EWD
 		/// <summary>
 		/// Represents the current grouping element into the sketch.
 		/// </summary>
-		Sketch.Interface.GroupingElement _groupElement;
+		Sketch.CoreInterface.GroupingElement _groupElement;
 		
 		/// <summary>
 		/// Represents the macHelper
@@ -336,9 +336,9 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void EDCommGroupingCodesSLAsync (
 			[NotNull] object parent,
-			[NotNull] GroupingElement element,
+			[NotNull] Sketch.CoreInterface.GroupingElement element,
 			bool showRoomType,
-			[NotNull] Action<GroupingElement> onComplete)
+			[NotNull] Action<Sketch.CoreInterface.GroupingElement> onComplete)
 		{
 			// Remember grouping element for setting result below.
 			_groupElement = element;

@@ -6,7 +6,6 @@ using Core.Data;
 using Core.MP.Model;
 using Core.Sys;
 using Core.UI;
-using Core.Util.MessageBox;
 using System.Windows.Controls;
 
 using Ixrerio.Busi.EDPL;
@@ -22,9 +21,7 @@ using Ixrerio.MP.EWD.Presenter;
 using Ixrerio.MP.EWD.Presenter.Macro;
 using Ixrerio.MP.EWD.ViewModel;
 using Ixrerio.MP.EWD.ViewModel.XactContents;
-using Ixrerio.UI.EWD.Adapters;
 using Ixrerio.UI.EWD.Search;
-using Ixrerio.MP.EWD.Commands;
 using Ixrerio.Busi.DataTransfer;
 
 namespace Ixrerio.UI.EWD

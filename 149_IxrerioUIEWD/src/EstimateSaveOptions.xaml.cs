@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.MP.EWD.Presenter;
-using Ixrerio.MP.EWD.Commands;
 
 namespace Ixrerio.UI.EWD
 {

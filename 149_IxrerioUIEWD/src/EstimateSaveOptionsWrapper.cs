@@ -1,6 +1,5 @@
 using Core.UI;
 using Ixrerio.MP.EWD.Model;
-using Ixrerio.MP.EWD.Commands;
 
 namespace Ixrerio.UI.EWD
 {

@@ -1,22 +1,18 @@
 using System;
 using System.Drawing.Printing;
 using Core.Data;
-using Core.Data.Region;
 using Core.Sys;
 using Core.UI;
 using Sketch.Interface;
 
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.Contact;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
-using Core.UI.Resources;
 using Ixrerio.UI.Contact;
 using Ixrerio.UI.Low;
-using LowUtil=Ixrerio.UI.Low.Util;
-using DefaultType = Ixrerio.Data.ProjDoc.DefaultType;
 
 namespace Ixrerio.UI.EWD
 {
@@ -58,7 +54,7 @@ namespace Ixrerio.UI.EWD
 
     public interface ISearchResultInsert
     {
-        void InsertItems(ItemDoc[] items);
+        void InsertItems(Ixrerio.Data.ProjDoc.ItemDoc[] items);
     }
 
     public delegate bool StatusChangedDelegate(ProjectStatus oldStatus, ProjectStatus newStatus);

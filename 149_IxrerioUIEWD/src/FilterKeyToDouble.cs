@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Data;
-using Ixrerio.Busi.EstimateData.FilterOptions;
+using static Ixrerio.Busi.EstimateData.FilterOptions;
 using Ixrerio.MP.EWD.ViewModel;
 
 namespace Ixrerio.UI.EWD

@@ -4,7 +4,7 @@ using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.EWD.Model;
 using Core.MP.Model;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using System.Windows.Threading;
 using Ixrerio.Busi.EDPL;
 

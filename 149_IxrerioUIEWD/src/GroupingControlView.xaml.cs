@@ -24,8 +24,6 @@ using System.Windows.Interactivity;
 using Ixrerio.Data.Res;
 using Ixrerio.UI.GlobalChanges;
 using System.Windows.Controls;
-using Core.UI.Environment;
-using Ixrerio.MP.EWD.Service;
 using Core.UI;
 using Ixrerio.Interface;
 
@@ -611,6 +609,7 @@ namespace Ixrerio.UI.EWD
             return false;
         }
 
+#if false // Written against Telerik's older RadDragAndDropManager (DragDropEventArgs.Options), which the stand-in lacks; nothing calls this overload.
         private bool GetDragDropInfo([NotNull] global::Telerik.Windows.Controls.DragDrop.DragDropEventArgs e, out Collection<GroupingFilterInfo> droppedItems, out GroupingFilterInfo targetItem, out TreeListViewDropPosition dropPosition)
         {
             droppedItems = null;
@@ -635,6 +634,7 @@ namespace Ixrerio.UI.EWD
 
             return false;
         }
+#endif
 
 		/// <summary>
 		/// A depth-first search for the collection that directly contains the item. Returns null
@@ -1079,8 +1079,10 @@ namespace Ixrerio.UI.EWD
 
 		private void PresentGlobalChanges(Ixrerio.MP.GlobalChanges.Presenter.GlobalChangesPresenter presenter)
 		{
+#if false // 111's GlobalChangesView and GlobalChangesViewManager stay out of 111: its tags page (002's TagPaneView) has no XAML in any part.
 			var manager = new GlobalChangesViewManager(presenter, _presenter.GlobalChangesFinished, null);
 			manager.Launch(this);
+#endif
 		}
 
 

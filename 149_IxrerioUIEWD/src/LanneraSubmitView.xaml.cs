@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Windows.Controls;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data.Res;
-using Ixrerio.Busi.EWD;
 using Core.Sys;
 using Core.Sys.MVVM;
 using Core.UI;

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Ixrerio.MP.EWD.Presenter;
 using Core.UI;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 
 namespace Ixrerio.UI.EWD
 {

@@ -6,7 +6,6 @@ using Ixrerio.MP.EWD.Presenter;
 using Core.UI;
 using Ixrerio.MP.EWD.Model;
 using Core.Sys;
-using Telerik.Windows.Controls.Input;
 
 namespace Ixrerio.UI.EWD
 {

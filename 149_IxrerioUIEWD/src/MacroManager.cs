@@ -5,8 +5,6 @@ using Core.MP.Model;
 using Core.Rpt;
 using Core.Sys;
 using Core.UI;
-using Core.XactNet;
-using Ixrerio.Busi.Common;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
@@ -14,6 +12,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.EWD.Presenter;
+using ItemType = Ixrerio.Data.ProjDoc.ItemType;
 
 namespace Ixrerio.UI.EWD
 {
@@ -97,7 +96,7 @@ namespace Ixrerio.UI.EWD
 
                 macLI.Bold = trItem.Bold;
                 macLI.Underline = trItem.Underline;
-                macLI.Excluded = trItem.Availability == ItemAvailabilityType.EXCLUDED;
+                macLI.Excluded = trItem.Availability == ItemAvailabilityType.Excluded;
 
                 if (trItem.IsFromMIL)
                 {
@@ -123,7 +122,7 @@ namespace Ixrerio.UI.EWD
             MacroDoc macDoc;
             if (!tbl.Get(macCode, out macDoc))
             {
-                MessageBox.Warning(null, Res.RS.EWD2_MACRO_NOT_FOUND(macCode));
+                MessageBox.Warning(null, Ixrerio.Data.Res.RS.EWD2_MACRO_NOT_FOUND(macCode));
                 return;
             }
             AppendMacroToTransferItem(macDoc, container, parent);
@@ -150,7 +149,7 @@ namespace Ixrerio.UI.EWD
                 trItem.Bold = macObject.Bold;
                 trItem.Underline = macObject.Underline;
 
-                trItem.Availability = macObject.Excluded ? ItemAvailabilityType.EXCLUDED : ItemAvailabilityType.ADD;
+                trItem.Availability = macObject.Excluded ? ItemAvailabilityType.Excluded : ItemAvailabilityType.Standard;
                 if (!macObject.IsNote)
                 {
                     if (macObject.IsMILItem)
@@ -162,7 +161,7 @@ namespace Ixrerio.UI.EWD
                         ri.ItemID = macObject.MILItemID;
                         // If the MIL lookup fails, the line falls back to variation selection by
                         // category and selection.
-                        if (trItem.GetFromMIL(_edpl.ED.Xm8State, _edpl.ED, _grpID, ri) == ErrorStatus.OK)
+                        if (trItem.GetFromMIL(_edpl.ED.Xm8State, _edpl.ED, _grpID, ri) == ErrorStatus.Success)
                         {
                             trItem.Act = macObject.Act;
 
@@ -260,7 +259,7 @@ namespace Ixrerio.UI.EWD
             else if (logicalMatchCount == 0)
             {
                 MessageBox.YesNoQuestion(parent,
-                    Res.RS.EWD2_MISSING_LIN_ITEM_REPLACE(macItemDoc.Cat, macItemDoc.Sel),
+                    Ixrerio.Data.Res.RS.EWD2_MISSING_LIN_ITEM_REPLACE(macItemDoc.Cat, macItemDoc.Sel),
                     new MessageBoxClosed((result, msgDialog) => { }));
             }
             return (logicalMatchCount != 0);
@@ -269,7 +268,7 @@ namespace Ixrerio.UI.EWD
         {
             trItem.Bold = macItemDoc.Bold;
             trItem.Underline = macItemDoc.Underline;
-            trItem.Availability = macItemDoc.Excluded ? ItemAvailabilityType.EXCLUDED : ItemAvailabilityType.ADD;
+            trItem.Availability = macItemDoc.Excluded ? ItemAvailabilityType.Excluded : ItemAvailabilityType.Standard;
             trItem.Calc = macItemDoc.Calc;
             trItem.PaidIfIncurred = macItemDoc.PWI;
             // Negative deprecation and recoverable values mean "not set" and leave the item's

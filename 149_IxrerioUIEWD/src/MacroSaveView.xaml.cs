@@ -4,7 +4,6 @@ using Core.UI;
 using System.Windows;
 using System.Windows.Controls;
 using System.Diagnostics.CodeAnalysis;
-using Ixrerio.MP.EWD.Global;
 using Ixrerio.MP.EWD.Presenter.Macro;
 
 namespace Ixrerio.UI.EWD

@@ -6,7 +6,6 @@ using Core.Sys;
 using Core.UI;
 using Ixrerio.Busi.DataTransfer;
 using Ixrerio.MP.Contact;
-using Ixrerio.MP.Est;
 using Ixrerio.MP.EWD.Presenter.ParameterInfo;
 using Ixrerio.UI.Contact;
 using System.Windows.Interactivity;
@@ -72,7 +71,7 @@ namespace Ixrerio.UI.EWD
 
         public override bool NavigateToDestination(EWDestination destination)
         {
-            if (destination == EWDestination.ADVANCE_PAYMENTS)
+            if (destination == EWDestination.AdvancePayment)
             {
                 // Only advance payments gets special handling here. AddOnsPresenter must be
                 // non-null for this destination. The base navigation runs in every case.

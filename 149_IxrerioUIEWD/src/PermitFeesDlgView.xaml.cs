@@ -50,7 +50,7 @@ namespace Ixrerio.UI.EWD
 			_grid.SizeChanged += ( s, e ) =>
 			{
 				//Calculate the new window dimensions
-				var buffer = SystemParameters.ResizeFrameVerticalBorderWidth;
+				var buffer = System.Windows.SystemParameters.ResizeFrameVerticalBorderWidth;
 				// The window is held to exactly the grid width plus its margins plus one resize
 				// border on each side, so it can be resized only vertically.
 				MinWidth = _grid.ActualWidth + _grid.Margin.Left + _grid.Margin.Right + ( buffer * 2 );

@@ -971,8 +971,10 @@ namespace Ixrerio.UI.EWD
 
         private void LaunchGlobalChanges(GlobalChangesPresenter presenter)
         {
+#if false // 111's GlobalChangesView/GlobalChangesViewManager stay out (their tags page lacks XAML).
             var viewManager = new GlobalChangesViewManager(presenter);
             viewManager.Launch(this);
+#endif
         }
 
         /// <summary>
@@ -1849,12 +1851,14 @@ namespace Ixrerio.UI.EWD
 
             if (_notesEditPresenter == null) { return; }
 
+#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
             _notesEditPresenter.WindowClosedEvent += NotesEditFinished;
 
             var notesView = new NotesEditorView();
             notesView.Initialize(_notesEditPresenter);
             notesView.SetOwnerControl(this);
             notesView.ShowDialog();
+#endif
         }
 
         private void NotesEditFinished(NotesEditorModel model)

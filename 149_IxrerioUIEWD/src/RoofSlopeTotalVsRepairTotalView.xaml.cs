@@ -5,7 +5,6 @@ using Jalterel.Core.Pricelist;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.SolveLioRoofRepair;
 using Ixrerio.Data.ProjDoc;
-using Ixrerio.Global;
 using Ixrerio.MP.Global;
 
 

@@ -15,7 +15,7 @@ using Image = System.Windows.Controls.Image;
 
 namespace Ixrerio.UI.EWD
 {
-    public partial class ImageInspectionView : ControlBase, IViewControl<SketchImageInspectionPresenter, SketchImageInspectionModel>
+    public partial class ImageInspectionView : ControlBase, Core.Sys.IViewControl<SketchImageInspectionPresenter, SketchImageInspectionModel>
     {
         private SketchImageInspectionPresenter _presenter;
         private readonly TimeSpan DoubleClickThreshold = TimeSpan.FromMilliseconds(450);

@@ -13,7 +13,6 @@ using System.Windows.Data;
 using Core.Sys.Drawing;
 using System.Windows.Media.Imaging;
 using Telerik.Windows.Controls.RibbonView;
-using Telerik.Windows.Controls.Input;
 
 namespace Ixrerio.UI.EWD
 {

@@ -166,13 +166,13 @@ public class SketchValbenixItemsDataColumn : GridViewBoundColumnBase
                 textBlock.Foreground = new SolidColorBrush(Colors.Red);
             }
             
-            System.Windows.Controls.Label codeSel = new Label();
+            System.Windows.Controls.Label codeSel = new System.Windows.Controls.Label();
             codeSel.FontWeight = FontWeights.Bold;
             // The category and selection codes are joined with no separator.
             codeSel.Content = lineItem.Cat + lineItem.Sel;
             codeSel.SetValue(Grid.ColumnProperty, 0);
 
-            System.Windows.Controls.Label descriptionCtrl = new Label();
+            System.Windows.Controls.Label descriptionCtrl = new System.Windows.Controls.Label();
             descriptionCtrl.Content = lineItem.Description;
             descriptionCtrl.SetValue(Grid.ColumnProperty, 1);
 
@@ -187,7 +187,7 @@ public class SketchValbenixItemsDataColumn : GridViewBoundColumnBase
              {
                 officialToolTipContent.ColumnDefinitions.Add(new ColumnDefinition());
 
-                System.Windows.Controls.Label wasteCtrl = new Label();
+                System.Windows.Controls.Label wasteCtrl = new System.Windows.Controls.Label();
 
                 // The auto value is shown as it is; numeric values get a percent sign, such as "5"
                 // shown as "5%".

@@ -14,7 +14,7 @@ namespace Ixrerio.UI.EWD
 {
     public partial class SketchValbenixItemsUserSettingsViewControl:
         SketchValbenixItemsActionViewBase,
-        IViewControl<SketchValbenixItemsUserSettingsPresenter,
+        Core.Sys.IViewControl<SketchValbenixItemsUserSettingsPresenter,
             SketchValbenixItemsUserSettingsModel>
     {
         public SketchValbenixItemsUserSettingsViewControl()
@@ -22,7 +22,7 @@ namespace Ixrerio.UI.EWD
             InitializeComponent();
 
             // Height is fixed at 60% of the primary screen, e.g. 648 on a 1080-pixel-high screen.
-            Height = SystemParameters.PrimaryScreenHeight*0.6;
+            Height = System.Windows.SystemParameters.PrimaryScreenHeight*0.6;
         }
 
         public void Initialize(SketchValbenixItemsUserSettingsPresenter presenter)

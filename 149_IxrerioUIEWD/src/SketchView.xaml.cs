@@ -6,12 +6,13 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Core.Data;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
 using Core.UI.Reporting;
 using Sketch.Interface;
+using Sketch.CoreInterface;
 using Telerik.Windows.Controls.Docking;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Transfer;
@@ -348,8 +349,10 @@ namespace Ixrerio.UI.EWD
         {
             // The item list refresh is passed in so the list updates after global changes are
             // applied.
+#if false // 111's GlobalChangesView/GlobalChangesViewManager stay out (their tags page lacks XAML).
             GlobalChangesViewManager viewManager = new GlobalChangesViewManager(globalEstChangePresenter, _presenter.RefreshItemList, null);
             viewManager.Launch(this);
+#endif
         }
         #endregion
 

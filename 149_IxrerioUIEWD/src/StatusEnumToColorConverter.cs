@@ -6,7 +6,7 @@ using Core.UI.Converters;
 using Core.Data;
 using Core.Sys;
 
-using Ixrerio.Busi.EstimateData.FilterOptions;
+using static Ixrerio.Busi.EstimateData.FilterOptions;
 
 namespace Ixrerio.UI.EWD
 {

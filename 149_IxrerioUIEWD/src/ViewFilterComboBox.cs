@@ -2,7 +2,6 @@ using System.Windows.Input;
 using Ixrerio.MP.EWD.ViewModel;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
-using Telerik.Windows.Controls.Input;
 
 namespace Ixrerio.UI.EWD
 {

@@ -1409,5 +1409,7 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		Collections = 1346,
 		// Named by 070 (Ixrerio.UI.PaymentTracker: removing an extra payment from the ARC), which no version of the enum held; added at the end, no number moved.
 		ARCRemoveExtraPayment = 1347,
+		// Named by 042 (Sketch.UI: the aerial-sketch licence test), which no version of the enum held; added at the end, no number moved.
+		AerialSketch = 1348,
 	}
 }

@@ -272,6 +272,16 @@ namespace Core.Interface.ITables
 			return _ddht.Descs.DisplayToReal(dispDesc);
 		}
 
+		// The mobile item-entry models (Shared.Project) pass whether the price list is non-English based; codes and
+		// descriptions of such a price list are shown as stored, untranslated (as the newer Translator does).
+		public string CatCodeToDisplay(string realCat, bool nonEnglishBase) => nonEnglishBase ? realCat : CatCodeToDisplay(realCat);
+		public string CatCodeFromDisplay(string dispCat, bool nonEnglishBase) => nonEnglishBase ? dispCat : CatCodeFromDisplay(dispCat);
+		public string SelCodeToDisplay(string realCat, string realSel, bool nonEnglishBase) => nonEnglishBase ? realSel : SelCodeToDisplay(realCat, realSel);
+		public string SelCodeFromDisplay(string realCat, string dispSel, bool nonEnglishBase) => nonEnglishBase ? dispSel : SelCodeFromDisplay(realCat, dispSel);
+		public string ItemCodeToDisplay(string realItemCode, bool nonEnglishBase) => nonEnglishBase ? realItemCode : ItemCodeToDisplay(realItemCode);
+		public string ItemDescToDisplay(string realCat, string realSel, string realDesc, bool nonEnglishBase) => nonEnglishBase ? realDesc : ItemDescToDisplay(realCat, realSel, realDesc);
+		public string ItemDescFromDisplay(string realCat, string realSel, string dispDesc, bool nonEnglishBase) => nonEnglishBase ? dispDesc : ItemDescFromDisplay(realCat, realSel, dispDesc);
+
 		public string ItemDefnNotesToDisplay(string realCat, string realSel, string realDefnNotes)
 		{
 			if ((_noTranslate) || (realDefnNotes == null))

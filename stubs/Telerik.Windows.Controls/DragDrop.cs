@@ -267,4 +267,7 @@ namespace Telerik.Windows.Controls
         public object DragTooltipContent { get { return GetValue(DragTooltipContentProperty); } set { SetValue(DragTooltipContentProperty, value); } }
         public DataTemplate DropImpossibleIconTemplate { get { return (DataTemplate)GetValue(DropImpossibleIconTemplateProperty); } set { SetValue(DropImpossibleIconTemplateProperty, value); } }
     }
+
+    /// <summary>The drag cue of the tree-list view (149's item trees): the tree's cue.</summary>
+    public class TreeListViewDragCue : TreeViewDragCue { }
 }

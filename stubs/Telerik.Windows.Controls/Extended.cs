@@ -251,6 +251,18 @@ namespace Telerik.Windows.Controls
 
         public string PathSeparator { get; set; } = "\\";
 
+        /// <summary>Raised with the item as Source when a load-on-demand item is first expanded (149's symbol tree).</summary>
+        public event EventHandler<RadRoutedEventArgs> LoadOnDemand;
+        internal void RaiseLoadOnDemand(RadTreeViewItem item)
+        {
+            var handler = LoadOnDemand;
+            if (handler != null) handler(this, new RadRoutedEventArgs(null, item));
+        }
+
+        /// <summary>Telerik raises them before an item collapses or expands (149's search trees); the stand-in does not raise them.</summary>
+        public event EventHandler<RadRoutedEventArgs> PreviewCollapsed;
+        public event EventHandler<RadRoutedEventArgs> PreviewExpanded;
+
         /// <summary>Whether items drag within the tree (100's folder tree turns it off and drags through DragDropManager).</summary>
         public bool IsDragDropEnabled { get; set; }
 

@@ -191,10 +191,10 @@ namespace Telerik.Windows.Controls
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public object Header { get { return GetValue(HeaderProperty); } set { SetValue(HeaderProperty, value); } }
+        public virtual object Header { get { return GetValue(HeaderProperty); } set { SetValue(HeaderProperty, value); } }
         public GridViewLength Width { get { return (GridViewLength)GetValue(WidthProperty); } set { SetValue(WidthProperty, value); } }
         public bool IsVisible { get { return (bool)GetValue(IsVisibleProperty); } set { SetValue(IsVisibleProperty, value); } }
-        public bool IsReadOnly { get { return (bool)GetValue(IsReadOnlyProperty); } set { SetValue(IsReadOnlyProperty, value); } }
+        public virtual bool IsReadOnly { get { return (bool)GetValue(IsReadOnlyProperty); } set { SetValue(IsReadOnlyProperty, value); } }
         public SortingState SortingState { get { return (SortingState)GetValue(SortingStateProperty); } set { SetValue(SortingStateProperty, value); } }
         public int DisplayIndex { get { return (int)GetValue(DisplayIndexProperty); } set { SetValue(DisplayIndexProperty, value); } }
         public DataTemplate CellTemplate { get { return (DataTemplate)GetValue(CellTemplateProperty); } set { SetValue(CellTemplateProperty, value); } }
@@ -225,6 +225,21 @@ namespace Telerik.Windows.Controls
         public virtual FrameworkElement CreateCellElement(GridViewCell cell, object dataItem)
         {
             return new ContentPresenter { Content = dataItem, ContentTemplate = CellTemplate };
+        }
+
+        /// <summary>The editor of a cell (149's columns override it): the stand-in edits in a plain TextBox.</summary>
+        public virtual FrameworkElement CreateCellEditElement(GridViewCell cell, object dataItem)
+        {
+            return new TextBox { DataContext = dataItem };
+        }
+
+        /// <summary>The value an editor holds when the edit ends: a TextBox's text, else the editor's content.</summary>
+        public virtual object GetNewValueFromEditor(object editor)
+        {
+            var box = editor as TextBox;
+            if (box != null) return box.Text;
+            var content = editor as ContentControl;
+            return content != null ? content.Content : null;
         }
 
         public void Refresh() { }
@@ -459,6 +474,7 @@ namespace Telerik.Windows.Controls
     {
         public static readonly RoutedUICommand BeginEdit = new RoutedUICommand("BeginEdit", "BeginEdit", typeof(RadGridViewCommands));
         public static readonly RoutedUICommand CommitEdit = new RoutedUICommand("CommitEdit", "CommitEdit", typeof(RadGridViewCommands));
+        public static readonly RoutedUICommand ActivateRow = new RoutedUICommand("ActivateRow", "ActivateRow", typeof(RadGridViewCommands));
     }
 
     /// <summary>Args of BeginningEdit: the handler may cancel the edit (for 162).</summary>
@@ -491,6 +507,14 @@ namespace Telerik.Windows.Controls
         /// <summary>Whether the edit was committed or cancelled (224's item list reads it).</summary>
         public Telerik.Windows.Controls.GridView.GridViewEditAction EditAction { get; set; }
     }
+
+    /// <summary>Args of CurrentCellChanged: the cell left and the cell made current (Telerik declares it in
+    /// Telerik.Windows.Controls; 149's grids name it there).</summary>
+    public class GridViewCurrentCellChangedEventArgs : RadRoutedEventArgs
+    {
+        public GridViewCellBase OldCell { get; set; }
+        public GridViewCellBase NewCell { get; set; }
+    }
 }
 
 namespace Telerik.Windows.Controls.GridView
@@ -504,6 +528,9 @@ namespace Telerik.Windows.Controls.GridView
         public RowEventArgs(RoutedEvent routedEvent, object source, GridViewRowItem row) : base(routedEvent, source) { Row = row; }
         public GridViewRowItem Row { get; private set; }
     }
+
+    /// <summary>When a grid shows its rows' details (Telerik declares it in Telerik.Windows.Controls.GridView).</summary>
+    public enum GridViewRowDetailsVisibilityMode { Collapsed, Visible, VisibleWhenSelected }
 
     /// <summary>The base of the grid: a plain MultiSelector with Telerik's columns, selection events and sorting.</summary>
     public class GridViewDataControl : MultiSelector
@@ -534,6 +561,8 @@ namespace Telerik.Windows.Controls.GridView
         public event EventHandler<SelectionChangingEventArgs> SelectionChanging;
         public event EventHandler<GridViewSortingEventArgs> Sorting;
         public event EventHandler<GridViewPreparingCellForEditEventArgs> PreparedCellForEdit;
+        /// <summary>Telerik raises it before a cell's editor is made (149's quick entry); the stand-in does not edit in cells, so it is not raised.</summary>
+        public event EventHandler<GridViewPreparingCellForEditEventArgs> PreparingCellForEdit;
         public event EventHandler<GridViewCellEditEndedEventArgs> CellEditEnded;
         public event EventHandler<GridViewDeletingEventArgs> Deleting;
         public event EventHandler<GridViewColumnEventArgs> ColumnReordered;
@@ -543,6 +572,7 @@ namespace Telerik.Windows.Controls.GridView
         public event EventHandler<RowLoadedEventArgs> RowLoaded;
         public event EventHandler<RowUnloadedEventArgs> RowUnloaded;
         public event EventHandler<CellEventArgs> CellLoaded;
+        public event EventHandler<CellEventArgs> CellUnloaded;
         /// <summary>Raised when the rows have been taken from a new ItemsSource.</summary>
         public event EventHandler DataLoaded;
         // For 070's payment worksheet; the stand-in does not group, validate cells or resize columns by drag, so they are
@@ -650,7 +680,30 @@ namespace Telerik.Windows.Controls.GridView
         public Telerik.Windows.Data.FilterDescriptorCollection FilterDescriptors { get; } = new Telerik.Windows.Data.FilterDescriptorCollection();
         public GridLinesVisibility GridLinesVisibility { get; set; }
         public object CurrentItem { get; set; }
-        public GridViewCell CurrentCell { get; set; }
+        private GridViewCell _currentCell;
+        /// <summary>Setting another cell raises CurrentCellChanged.</summary>
+        public GridViewCell CurrentCell
+        {
+            get { return _currentCell; }
+            set
+            {
+                var old = _currentCell;
+                _currentCell = value;
+                if (old != value) CurrentCellChanged?.Invoke(this, new GridViewCurrentCellChangedEventArgs { OldCell = old, NewCell = value });
+            }
+        }
+        // For 149's grids.
+        public event EventHandler<GridViewCurrentCellChangedEventArgs> CurrentCellChanged;
+        /// <summary>Whether rows show their details (149's reprice list); the stand-in shows no row details.</summary>
+        public GridViewRowDetailsVisibilityMode RowDetailsVisibilityMode { get; set; }
+        /// <summary>Ends a cell edit without keeping it: the stand-in does not edit in cells, so there is none to cancel.</summary>
+        public bool CancelEdit() { return false; }
+        /// <summary>Telerik raises it after the grid deletes rows; the stand-in deletes none, so it is not raised.</summary>
+        public event EventHandler<GridViewDeletedEventArgs> Deleted;
+        /// <summary>Before the grid copies to or pastes from the clipboard (149's grouping tree hands both to its presenter);
+        /// the stand-in has no clipboard commands, so they are not raised.</summary>
+        public event EventHandler<GridViewClipboardEventArgs> Copying;
+        public event EventHandler<GridViewClipboardEventArgs> Pasting;
         public double RowHeight { get; set; } = double.NaN;
         public bool AutoExpandGroups { get; set; }
         public Visibility RowIndicatorVisibility { get; set; }
@@ -726,6 +779,9 @@ namespace Telerik.Windows.Controls.GridView
 
     /// <summary>Whether a row edit ended an edit of an existing item or the insert of a new one (for 162).</summary>
     public enum GridViewEditOperationType { None, Insert, Edit }
+
+    /// <summary>Args of the grid's Copying and Pasting: Cancel stops the grid's own copy or paste.</summary>
+    public class GridViewClipboardEventArgs : CancelEventArgs { }
 
     /// <summary>Args of AddingNewDataItem: the handler may give the item to add (for 162).</summary>
     public class GridViewAddingNewEventArgs : CancelEventArgs

@@ -1,14 +1,16 @@
 // Stand-ins for more of Telerik's WPF controls that Core.UI (109) names: the busy indicator, the progress bar,
 // the image editor's bitmap and JPEG provider (read and written through WPF's JPEG codec),
 // the localization manager, the docking control with its panes and tool windows, the animation manager, and (for
-// Ixrerio.UI.Low, 157) the ribbon backstage with its items, a separator and MathUtilities' range check.
+// Ixrerio.UI.Low, 157) the ribbon backstage with its items, a separator and MathUtilities' range check; (for 149) a pie chart.
 // Each is the nearest plain WPF control, with only the members that code sets or overrides.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Markup;
 using Telerik.Windows.Controls.Animation;
 using Telerik.Windows.Controls.Docking;
 
@@ -68,7 +70,12 @@ namespace Telerik.Windows.Controls
         /// <summary>Whether the pane may sit in the document host (Sketch.UI's (042) sketch panes are document panes).</summary>
         public virtual bool CanDockInDocumentHost { get { return false; } }
         public bool CanUserClose { get; set; } = true;
+        /// <summary>Whether the user may pin or float the pane (149's estimate and sketch panes); the stand-in neither pins nor floats.</summary>
+        public bool CanUserPin { get; set; } = true;
+        public bool CanFloat { get; set; } = true;
         public RadPaneGroup PaneGroup { get { return Parent as RadPaneGroup; } }
+        /// <summary>Whether the pane sits in a floating tool window (149's sketch docking).</summary>
+        public bool IsFloating { get { return Window.GetWindow(this) is ToolWindow; } }
 
         public void RemoveFromParent()
         {
@@ -81,6 +88,8 @@ namespace Telerik.Windows.Controls
     public class RadPaneGroup : RadTabControlBase
     {
         public bool IsInToolWindow { get { return Window.GetWindow(this) is ToolWindow; } }
+        /// <summary>The stand-in has no document host: no group sits in one.</summary>
+        public bool IsInDocumentHost { get { return false; } }
         /// <summary>Adds the pane to the group (the dock position is not used by this stand-in).</summary>
         public void AddItem(RadPane pane, Docking.DockPosition position) { Items.Add(pane); }
         public void ShowAllPanes() { foreach (var pane in Items.OfType<RadPane>()) { pane.IsHidden = false; pane.Visibility = Visibility.Visible; } }
@@ -92,6 +101,8 @@ namespace Telerik.Windows.Controls
     public class RadSplitContainer : ItemsControl
     {
         public RadSplitContainer ParentContainer { get { return Parent as RadSplitContainer; } }
+        /// <summary>The side of the docking control it is laid against (149's estimate items view).</summary>
+        public DockState InitialPosition { get; set; }
         private Orientation _orientation = Orientation.Horizontal;
         /// <summary>Lays the groups out side by side (Horizontal) or one above the other (Vertical) in a StackPanel.</summary>
         public Orientation Orientation
@@ -107,9 +118,50 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    /// <summary>The docking control: a plain ContentControl holding split containers.</summary>
+    /// <summary>The docking control: a ContentControl whose content is a DockPanel holding its split containers, each
+    /// against the side its InitialPosition names, and the document host filling the rest (149's views hold several).</summary>
+    [ContentProperty("Items")]
     public class RadDocking : ContentControl
     {
+        private readonly DockPanel _panel = new DockPanel();
+        private readonly ObservableCollection<object> _items = new ObservableCollection<object>();
+        private object _documentHost;
+
+        public RadDocking() { _items.CollectionChanged += (s, e) => ArrangeItems(); }
+
+        /// <summary>The split containers (or other elements) under the docking control.</summary>
+        public ObservableCollection<object> Items { get { return _items; } }
+
+        /// <summary>The element that fills what the split containers leave.</summary>
+        public object DocumentHost
+        {
+            get { return _documentHost; }
+            set { _documentHost = value; ArrangeItems(); }
+        }
+
+        /// <summary>The name a pane is saved under in a layout; the stand-in keeps no layout, so it is only held.</summary>
+        public static readonly DependencyProperty SerializationTagProperty =
+            DependencyProperty.RegisterAttached("SerializationTag", typeof(string), typeof(RadDocking));
+        public static string GetSerializationTag(DependencyObject element) { return (string)element.GetValue(SerializationTagProperty); }
+        public static void SetSerializationTag(DependencyObject element, string value) { element.SetValue(SerializationTagProperty, value); }
+
+        private void ArrangeItems()
+        {
+            _panel.Children.Clear();
+            foreach (var item in _items.OfType<UIElement>())
+            {
+                var container = item as RadSplitContainer;
+                var position = container != null ? container.InitialPosition : DockState.DockedLeft;
+                DockPanel.SetDock(item, position == DockState.DockedTop ? Dock.Top : position == DockState.DockedBottom ? Dock.Bottom
+                    : position == DockState.DockedRight ? Dock.Right : Dock.Left);
+                _panel.Children.Add(item);
+            }
+            var host = _documentHost as UIElement;
+            if (host != null) _panel.Children.Add(host);
+            _panel.LastChildFill = true;
+            Content = _panel;
+        }
+
         /// <summary>The panes under the docking control.</summary>
         public IEnumerable<RadPane> Panes { get { return FindPanes(this).ToList(); } }
 
@@ -124,6 +176,13 @@ namespace Telerik.Windows.Controls
             writer.Flush();
         }
 
+        // For 149's estimate views. The stand-in neither drags panes, shows a compass nor switches active panes, so these
+        // are not raised.
+        public event EventHandler<RadRoutedEventArgs> PaneStateChange;
+        public event EventHandler LayoutChangeEnded;
+        public event EventHandler<PreviewShowCompassEventArgs> PreviewShowCompass;
+        public event EventHandler<ActivePangeChangedEventArgs> ActivePaneChanged;
+
         protected virtual void OnDockingElementDragged(Point position, object draggedElement) { }
 
         protected virtual ToolWindow OpenInToolWindow(RadPane pane) { return OpenWindow(pane); }
@@ -136,6 +195,7 @@ namespace Telerik.Windows.Controls
             var parent = element.Parent;
             if (parent is ItemsControl) ((ItemsControl)parent).Items.Remove(element);
             else if (parent is ContentControl) ((ContentControl)parent).Content = null;
+            else if (parent is Panel) ((Panel)parent).Children.Remove(element);
             window.Content = element;
             return window;
         }
@@ -158,6 +218,33 @@ namespace Telerik.Windows.Controls.Docking
 
     /// <summary>Where a pane is docked.</summary>
     public enum DockPosition { Center, Left, Top, Right, Bottom }
+
+    /// <summary>Where a split container starts out (docked against a side, or floating).</summary>
+    public enum DockState { DockedLeft, DockedBottom, DockedRight, DockedTop, FloatingDockable, FloatingOnly }
+
+    /// <summary>The docking compass's indicators (149's sketch docking hides them over the sketch).</summary>
+    public class Compass : Control
+    {
+        public bool IsLeftIndicatorVisible { get; set; } = true;
+        public bool IsTopIndicatorVisible { get; set; } = true;
+        public bool IsRightIndicatorVisible { get; set; } = true;
+        public bool IsBottomIndicatorVisible { get; set; } = true;
+        public bool IsCenterIndicatorVisible { get; set; } = true;
+    }
+
+    /// <summary>Args of PreviewShowCompass: the group a pane is dragged over and the compass shown on it.</summary>
+    public class PreviewShowCompassEventArgs : RadRoutedEventArgs
+    {
+        public RadPaneGroup TargetGroup { get; set; }
+        public Compass Compass { get; set; }
+    }
+
+    /// <summary>Args of ActivePaneChanged (Telerik's own spelling): the pane left and the pane made active.</summary>
+    public class ActivePangeChangedEventArgs : RadRoutedEventArgs
+    {
+        public RadPane OldPane { get; set; }
+        public RadPane NewPane { get; set; }
+    }
 }
 
 namespace Telerik.Windows.Controls.Animation
@@ -271,4 +358,6 @@ namespace Telerik.Windows.Controls
                 IsSelected = false;
         }
     }
+    /// <summary>A pie chart (149's claim dashboard): a plain Control; its series are not drawn.</summary>
+    public class RadPieChart : Control { }
 }

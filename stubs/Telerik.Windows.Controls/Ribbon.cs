@@ -12,6 +12,8 @@ namespace Telerik.Windows.Controls
     public class RadRibbonButton : RadButton
     {
         public ImageSource SmallImage { get; set; }
+        /// <summary>The large image (149's sketch symbol buttons); kept, not drawn.</summary>
+        public ImageSource LargeImage { get; set; }
         public string Text { get { return Content as string; } set { Content = value; } }
         public RibbonView.ButtonSize Size { get; set; }
     }

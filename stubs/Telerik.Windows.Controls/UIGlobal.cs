@@ -11,7 +11,18 @@ namespace Telerik.Windows.Controls
 {
     public class RadRadioButton : RadioButton { }
 
-    public class RadComboBoxItem : ComboBoxItem { }
+    public class RadComboBoxItem : ComboBoxItem
+    {
+        // For 149's combo-box items (UsableRadComboBoxItem, DescriptionColumnSearchResultItem): told when WPF's
+        // IsHighlighted changes.
+        protected override void OnPropertyChanged(System.Windows.DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property == IsHighlightedProperty) OnIsHighlightedChanged((bool)e.OldValue, (bool)e.NewValue);
+        }
+
+        protected virtual void OnIsHighlightedChanged(bool oldValue, bool newValue) { }
+    }
 
     /// <summary>What a RadWindow dialog shows, and the window it is shown over.</summary>
     public class DialogParameters

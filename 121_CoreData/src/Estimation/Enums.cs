@@ -334,6 +334,13 @@ namespace Core.Data.Estimation
 		Project,
 		PLACARD,
 		SPhase,
+		// Named by 042 (Sketch.UI: the grouping smart list's element kinds in the label editor), which no version of the enum held; added at the end, no number moved.
+		[System.ComponentModel.Browsable(false)]
+		GroupingRoomSize,
+		[System.ComponentModel.Browsable(false)]
+		EstimationRoom,
+		[System.ComponentModel.Browsable(false)]
+		GroupingSB,
 	}
 
 	/// <summary>

@@ -10,7 +10,7 @@ using Ixrerio.MP.EWD.Model;
 
 namespace Ixrerio.MP.EWD.Presenter
 {
-  public class DeductibleCalculatorPresenter : PresenterDialog<IDeductibleCalculatorModel>
+  public class DeductibleCalculatorPresenter : Core.Sys.PresenterDialog<IDeductibleCalculatorModel>
   {
     public DeductibleCalculatorPresenter([NotNull] IDeductibleCalculatorModel model, [NotNull] DeductibleFeatures deductibleFeatures) : base(model)
     {

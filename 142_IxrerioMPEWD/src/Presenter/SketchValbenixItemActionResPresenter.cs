@@ -9,7 +9,7 @@ namespace Ixrerio.MP.EWD.Presenter
     /// <summary>
     /// Dialog that applies one chosen multiple-choice answer to every selected object at once.
     /// </summary>
-    public class SketchValbenixItemActionResPresenter : PresenterDialog<SketchValbenixItemActionResModel>
+    public class SketchValbenixItemActionResPresenter : Core.Sys.PresenterDialog<SketchValbenixItemActionResModel>
     {
         public int NumOfSelectedObjs
         {

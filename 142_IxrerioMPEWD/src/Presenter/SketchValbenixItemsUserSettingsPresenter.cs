@@ -13,7 +13,7 @@ namespace Ixrerio.MP.EWD.Presenter
     /// SketchValbenixItemsActionBase and sends each answer back to the sketch as a dialog-response
     /// message.
     /// </summary>
-    public class SketchValbenixItemsUserSettingsPresenter : Core.Sys.Windows.PresenterDialog<SketchValbenixItemsUserSettingsModel>, ISketchValbenixItemsActionPresenter
+    public class SketchValbenixItemsUserSettingsPresenter : Core.Sys.PresenterDialog<SketchValbenixItemsUserSettingsModel>, ISketchValbenixItemsActionPresenter
     {
         private SketchValbenixItemsActionBase _actionBase;
 

@@ -15,6 +15,7 @@ using Xm8Operations;
 using RS = Shared.Res.RS;
 using Core.Interface.ITables;
 using Shared.Project.ItemEntry;
+using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
 
 namespace Shared.Project.ItemEntry
 {
@@ -123,7 +124,7 @@ namespace Shared.Project.ItemEntry
 
         public abstract string Cat { get; }
 
-        public virtual bool ShowDepreciation => _xm8EstOps.IsAvailable(AvailableEnum.AVAIL_DEPRECIATION) && !CreditItem;
+        public virtual bool ShowDepreciation => _xm8EstOps.IsAvailable(AvailableEnum.Depreciation) && !CreditItem;
 
         public AddItemModel AddItemModel { get; set; }
 
@@ -287,9 +288,9 @@ namespace Shared.Project.ItemEntry
                     // Reordering or adding entries changes what a stored index means.
                     _availableDepreciationTypes = new Dictionary<DeprecType, string>
                     {
-                        {DeprecType.NONE, Ixrerio.Data.Res.RS.DEPRECIATE_BY_PERCENT},
-                        {DeprecType.BY_AGE, Ixrerio.Data.Res.RS.DEPRECIATE_BY_AGE},
-                        {DeprecType.PREDEF_AMT, Ixrerio.Data.Res.RS.DEPRECIATE_BY_AMOUNT_STR},
+                        {DeprecType.Percent, Ixrerio.Data.Res.RS.DEPRECIATE_BY_PERCENT},
+                        {DeprecType.Age, Ixrerio.Data.Res.RS.DEPRECIATE_BY_AGE},
+                        {DeprecType.Amount, Ixrerio.Data.Res.RS.DEPRECIATE_BY_AMOUNT},
                     };
                 }
                 return _availableDepreciationTypes;
@@ -381,19 +382,19 @@ namespace Shared.Project.ItemEntry
                     // model.
                     _depreciationConditionDict = new Dictionary<DeprecCondition, string>()
                     {
-                        {DeprecCondition.ROOFING, DeprecConditionMethods.GetName(DeprecCondition.ROOFING)},
-                        {DeprecCondition.DECKING, DeprecConditionMethods.GetName(DeprecCondition.DECKING)},
+                        {DeprecCondition.Average, DeprecConditionMethods.GetName(DeprecCondition.Average)},
+                        {DeprecCondition.AboveAverage, DeprecConditionMethods.GetName(DeprecCondition.AboveAverage)},
                         {
-                            DeprecCondition.WALLCOATING,
-                            DeprecConditionMethods.GetName(DeprecCondition.WALLCOATING)
+                            DeprecCondition.BelowAverage,
+                            DeprecConditionMethods.GetName(DeprecCondition.BelowAverage)
                         },
                         {
-                            DeprecCondition.ELASTOMERIC_ROOFCOATING, DeprecConditionMethods.GetName(
-                                DeprecCondition.ELASTOMERIC_ROOFCOATING)
+                            DeprecCondition.New, DeprecConditionMethods.GetName(
+                                DeprecCondition.New)
                         },
                         {
-                            DeprecCondition.EDGE_METAL,
-                            DeprecConditionMethods.GetName(DeprecCondition.EDGE_METAL)
+                            DeprecCondition.InsReplaced,
+                            DeprecConditionMethods.GetName(DeprecCondition.InsReplaced)
                         },
                     };
                 }

@@ -20,6 +20,9 @@ using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
+using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
+using ItemDoc = Ixrerio.Data.ProjDoc.ItemDoc;
+using SysMath = Core.Sys.SysMath;
 
 namespace Shared.Project.ItemEntry
 {
@@ -66,7 +69,7 @@ namespace Shared.Project.ItemEntry
 
         public override bool IsFlooringItem => _xm8ItemEntryOps.IsFlooringItem(_transferItem);
 
-        private bool FactorOnlyReplaceItemsIsAvailable => _xm8ItemEntryOps.IsDefect28Su14ResetRepriceFlagSet && _xm8EstOps.IsAvailable(AvailableEnum.Defect28Su14FactorOnlyReplaceItems);
+        private bool FactorOnlyReplaceItemsIsAvailable => _xm8ItemEntryOps.IsDefect28Su14ResetRepriceFlagSet && _xm8EstOps.IsAvailable(AvailableEnum.FactorOnlyReplaceItems);
 
         public int? FactorValue
         {
@@ -410,8 +413,8 @@ namespace Shared.Project.ItemEntry
 
         public override DeprecType DepreciationType
         {
-            get => _transferItem.DeprecType;
-            set => _transferItem.DeprecType = value;
+            get => ((ITransferItemDoc)_transferItem).DeprecType;
+            set => ((ITransferItemDoc)_transferItem).DeprecType = value;
         }
 
         public override double DepreciationAmount
@@ -428,14 +431,14 @@ namespace Shared.Project.ItemEntry
                 _transferItem.Age = value;
                 // The date stamp is derived from the age and the current clock, so setting Age
                 // also moves DateTimeStamp to about "now minus age".
-                _transferItem.DateTimeStamp = new XWDateTime(GetDateBasedOnAge(value), SaveFormat.Standard).Date;
+                _transferItem.DateTimeStamp = new XWDateTime(GetDateBasedOnAge(value).Date, SaveFormat.Date);
             }
         }
 
         public override DeprecCondition DepreciationCondition
         {
-            get => _transferItem.DeprecCondition;
-            set => _transferItem.DeprecCondition = value;
+            get => ((ITransferItemDoc)_transferItem).DeprecCondition;
+            set => ((ITransferItemDoc)_transferItem).DeprecCondition = value;
         }
 
         public override bool Recoverable
@@ -451,7 +454,7 @@ namespace Shared.Project.ItemEntry
                 return false;
             }
 
-            _unitItems = xm8Ops.Xm8State.CoreTables.Lists.GetSelectionItems(ListsType.UserDefinedListItems);
+            _unitItems = xm8Ops.Xm8State.CoreTables.Lists.GetSelectionItems(ListsType.Units);
 
             return true;
         }

@@ -18,6 +18,7 @@ namespace Shared.Project.ItemEntry
     using Jalterel.Core.Project;
     using Ixrerio.Busi.Transfer;
     using Ixrerio.Data.ProjDoc;
+    using ItemAutoCreatedType = Ixrerio.Data.ProjDoc.ItemAutoCreatedType;
     using global::Xm8Operations;
     using Caching;
 
@@ -110,8 +111,8 @@ namespace Shared.Project.ItemEntry
             noteDoc.Type = TransferItemType.Note;
             noteDoc.ItemNote.Text = textNote;
             noteDoc.Attached = true;
-            noteDoc.DateTimeStamp = DateTime.Now;
-            noteDoc.ItemAutoCreated = ItemAutoCreatedType.False;
+            noteDoc.DateTimeStamp = new XWDateTime(true);
+            noteDoc.ItemAutoCreated = ItemAutoCreatedType.User;
             return noteDoc;
         }
 
@@ -127,8 +128,8 @@ namespace Shared.Project.ItemEntry
             var voiceNote = TransferItemDoc.Create();
             voiceNote.Type = TransferItemType.Sound;
             voiceNote.Attached = true;
-            voiceNote.ItemAutoCreated = ItemAutoCreatedType.False;
-            voiceNote.DateTimeStamp = date;
+            voiceNote.ItemAutoCreated = ItemAutoCreatedType.User;
+            voiceNote.DateTimeStamp = new XWDateTime(date, SaveFormat.DateTime);
             var soundDoc = CreateSoundDoc(date, description, filePath);
             voiceNote.ItemSound = soundDoc;
 
@@ -146,7 +147,7 @@ namespace Shared.Project.ItemEntry
         {
             var soundDoc = new ItemSoundDoc
             {
-                DateTaken = new XWDateTime(date, SaveFormat.Local),
+                DateTaken = new XWDateTime(date, SaveFormat.DateTime),
                 Desc = description
             };
 
@@ -364,12 +365,12 @@ namespace Shared.Project.ItemEntry
         /// </summary>
         private DateTime UpdateTimeForItem(TransferItemDoc transferItem)
         {
-            if (transferItem.DateTimeStamp > DateTime.Now)
+            if (transferItem.DateTimeStamp.DateTime > DateTime.Now)
             {
-                transferItem.DateTimeStamp = transferItem.DateTimeStamp.ToLocalTime();
+                transferItem.DateTimeStamp = new XWDateTime(transferItem.DateTimeStamp.DateTime.ToLocalTime(), SaveFormat.DateTime);
             }
 
-            return transferItem.DateTimeStamp;
+            return transferItem.DateTimeStamp.DateTime;
         }
 
         private void ClearVoiceNoteFromFilesystem(TransferItemDoc note)
@@ -446,7 +447,7 @@ namespace Shared.Project.ItemEntry
             builder.ProjectGUID = projectGuid;
             // Queued as a voice attachment for the given project; the false flag is passed as it
             // stands.
-            builder.AddAttachmentTask(xssFileName, AttachmentTypeEnum.Voice, false);
+            builder.AddAttachmentTask(xssFileName, AttachmentTypeEnum.Sound, false);
             queue.Enqueue(builder.Build());
         }
     }

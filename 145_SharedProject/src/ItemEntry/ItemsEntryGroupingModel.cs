@@ -228,7 +228,7 @@ namespace Shared.Project.ItemEntry
         {
             if (!_xm8ItemEntryOps.GetGroupingDoc(1, out ProjDoc.GroupingDoc rootGrp))
             {
-                IoC.IoCContainer.Instance.Resolve<Logging.IMobileLogger>().Log(Logging.MessageLevel.Fatal, Logging.MessageSensitivity.NotSensitive, "Tried to get group 1 when building tree. But failed");
+                IoC.IoCContainer.Instance.Resolve<Logging.IMobileLogger>().Log(Logging.MessageLevel.Critical, Logging.MessageSensitivity.Anonymous, "Tried to get group 1 when building tree. But failed");
                 return null;
             }
 

@@ -42,6 +42,7 @@ namespace Ixrerio.UI.EWD.Coverages
         }
     }
 
+#if false // No version of 142's CoverageRow holds a PolicyDeductible, and nothing uses this converter.
     /// <summary>
     /// Same rules, but formats the policy deductible instead of the coverage deductible.
     /// </summary>
@@ -52,4 +53,5 @@ namespace Ixrerio.UI.EWD.Coverages
             return coverageRow.PolicyDeductible;
         }
     }
+#endif
 }

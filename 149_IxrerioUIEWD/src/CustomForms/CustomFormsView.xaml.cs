@@ -1,4 +1,5 @@
 using System.Windows;
+using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.EWD.ViewModel.CustomForms;
 

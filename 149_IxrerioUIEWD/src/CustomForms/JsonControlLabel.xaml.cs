@@ -1,4 +1,3 @@
-using Core.Sys.ScaledXML.Brokers;
 using System.Windows.Controls;
 
 namespace Ixrerio.UI.EWD.CustomForms

@@ -64,13 +64,13 @@ namespace Ixrerio.UI.EWD.CustomForms
           return DropdownTemplate;
         case ComponentType.Date:
           return DateTemplate;
-        case ComponentType.NumberDouble:
+        case ComponentType.Number:
           return GetNumberTemplate(item);
         case ComponentType.Signature:
           return SignatureTemplate;
         case ComponentType.AttachImage:
           return AttachImageTemplate;
-        case ComponentType.EvaluatedExpression:
+        case ComponentType.Expression:
           return EvaluatedExpressionTemplate;
         case ComponentType.Header:
           return HeaderTemplate;
@@ -81,7 +81,7 @@ namespace Ixrerio.UI.EWD.CustomForms
     }
 
     /// <summary>
-    /// NumberDouble covers int, measurement and plain double, told apart by view model type;
+    /// Number covers int, measurement and plain double, told apart by view model type;
     /// anything else gets the double template.
     /// </summary>
     private DataTemplate GetNumberTemplate(object item)

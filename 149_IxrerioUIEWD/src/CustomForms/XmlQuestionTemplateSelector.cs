@@ -59,7 +59,7 @@ namespace Ixrerio.UI.EWD.CustomForms
             {
                 case QuestionType.String:
                     return StringTemplate;
-                case QuestionType.StringMultiLine:
+                case QuestionType.MultiLineString:
                     return MultiLineStringTemplate;
                 case QuestionType.Bool:
                     return BoolTemplate;
@@ -71,11 +71,11 @@ namespace Ixrerio.UI.EWD.CustomForms
                     return CurrencyTemplate;
                 case QuestionType.Percent:
                     return PercentTemplate;
-                case QuestionType.SingleSelect:
+                case QuestionType.Select:
                     return SingleSelectTemplate;
-                case QuestionType.MultiSelect:
+                case QuestionType.MultipleSelect:
                     return MultiSelectTemplate;
-                case QuestionType.CheckBox:
+                case QuestionType.Checkbox:
                     return CheckboxTemplate;
                 case QuestionType.Date:
                     return DateTemplate;

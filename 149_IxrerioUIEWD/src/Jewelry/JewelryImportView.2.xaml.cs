@@ -2,7 +2,6 @@ using Core.Sys;
 using Core.UI;
 using System;
 using System.Windows;
-using Ixrerio.MP.EWD.Presenter.Common;
 using Ixrerio.MP.EWD.Presenter.Jewelry;
 
 namespace Ixrerio.UI.EWD.Jewelry
@@ -11,7 +10,7 @@ namespace Ixrerio.UI.EWD.Jewelry
     /// Closed generic base so the XAML root can name a non-generic type; it holds no members of its
     /// own.
     /// </summary>
-    public class JewelryImportViewWrapper : WindowBase<JewelryImportViewModel, PresenterStub>
+    public class JewelryImportViewWrapper : WindowBase<JewelryImportViewModel, JewelryImportModelStub>
     {
 
     }

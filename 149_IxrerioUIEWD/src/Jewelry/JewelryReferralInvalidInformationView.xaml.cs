@@ -3,7 +3,6 @@ using System.Windows;
 using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.EWD.Presenter.Jewelry;
-using Ixrerio.UI.Global.Converters;
 
 namespace Ixrerio.UI.EWD.Jewelry
 {

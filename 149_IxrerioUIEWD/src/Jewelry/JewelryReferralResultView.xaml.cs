@@ -5,7 +5,6 @@ using Core.UI;
 using Telerik.Windows.Controls;
 using Ixrerio.MP.EWD.Model.Jewelry;
 using Ixrerio.MP.EWD.Presenter.Jewelry;
-using Ixrerio.UI.Global.Converters;
 
 namespace Ixrerio.UI.EWD.Jewelry
 {

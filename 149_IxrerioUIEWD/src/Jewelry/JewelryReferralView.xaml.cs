@@ -2,7 +2,6 @@ using Core.Sys;
 using Core.UI;
 using Ixrerio.MP.EWD.Model.Jewelry;
 using Ixrerio.MP.EWD.Presenter.Jewelry;
-using Ixrerio.UI.Global.Converters;
 
 namespace Ixrerio.UI.EWD.Jewelry
 {

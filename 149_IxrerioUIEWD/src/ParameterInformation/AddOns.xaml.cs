@@ -5,7 +5,6 @@ using Ixrerio.MP.Proj.Presenter.PaymentTracker;
 using Ixrerio.UI.PaymentTracker;
 using Ixrerio.MP.Proj.Model.PaymentTracker;
 using Ixrerio.UI.Global;
-using Ixrerio.MP.Proj.Presenter.Reprice;
 using Ixrerio.UI.Proj;
 using Core.UI;
 using System.Windows;
@@ -13,7 +12,6 @@ using Ixrerio.Data;
 using System.Linq.Expressions;
 using Core.Data;
 using Ixrerio.MP.EWD.Presenter;
-using Ixrerio.UI.Reprice;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi;
 using Ixrerio.MP.Proj.Presenter;
@@ -24,8 +22,6 @@ using Ixrerio.MP.CovLoss.Presenter;
 using Ixrerio.MP.CovLoss.Model;
 using Ixrerio.UI.CovLoss;
 using Ixrerio.MP.Proj.ViewModel;
-using Ixrerio.MP.EWD.ViewModel.ParameterInfo;
-using Ixrerio.Busi.EstimateData.Constants;
 using Ixrerio.UI.ProjPLShared;
 
 namespace Ixrerio.UI.EWD.ParameterInformation
@@ -49,9 +45,11 @@ namespace Ixrerio.UI.EWD.ParameterInformation
         public void Initialize(AddOnsPresenter presenter)
         {
             presenter.ShowAdvancePaymentSL                  += OpenDialog<AdvancePaymentSLModel, AdvancePaymentSLView, AdvancePaymentSLPresenter>;
-            presenter.ShowLaborBurdens                      += OpenDialog<MP.EWD.Model.ParameterInfo.LaborBurdensModel, LaborBurdensView, Presenter.ParameterInfo.LaborBurdensPresenter>;
-            presenter.ShowCashSettleModel                   += OpenDialog<MP.EWD.Model.MideViaPercentsDlgModel, MideViaPercentsDlgView, Presenter.MideViaPercentsDlgPresenter>;
+            presenter.ShowLaborBurdens                      += OpenDialog<MP.EWD.Model.ParameterInfo.LaborBurdensModel, LaborBurdensView, MP.EWD.Presenter.ParameterInfo.LaborBurdensPresenter>;
+            presenter.ShowCashSettleModel                   += OpenDialog<MP.EWD.Model.MideViaPercentsDlgModel, MideViaPercentsDlgView, MP.EWD.Presenter.MideViaPercentsDlgPresenter>;
+#if false // TagPaneDialog stays out (Ixrerio.UI.Global's TagPaneView, which it shows, has no XAML in the tree).
             presenter.OpenTagsDialog                        += OpenDialog<MP.Proj.Model.Preferences.TagPaneModel, TagPaneDialog, MP.EWD.Presenter.TagPaneDialogPresenter>;
+#endif
             presenter.OpenSalvageRetentionDialog            += OpenDialog<MP.EWD.Model.ParameterInfo.SalvageRetentionDefaultsModel, Ixrerio.UI.EWD.ParameterInformation.SalvageRetentionDefaults, MP.EWD.Presenter.ParameterInfo.SalvageRetentionDefaultsPresenter>;
             presenter.OpenLimitsForm                        += OpenDialog<LimitsFormModel, Ixrerio.UI.CovLoss.LimitsForm, Ixrerio.MP.CovLoss.Presenter.LimitsFormPresenter>;
             presenter.OpenPermitFeesDlgView                 += OpenDialog<Ixrerio.MP.Proj.Model.PermitFeesDlgModel, PermitFeesDlgView, MP.Proj.Presenter.PermitFeesDlgPresenter>;
@@ -87,9 +85,11 @@ namespace Ixrerio.UI.EWD.ParameterInformation
         public override void CleanUpControl()
         {
             _presenter.ShowAdvancePaymentSL                 -= OpenDialog<AdvancePaymentSLModel, AdvancePaymentSLView, AdvancePaymentSLPresenter>;
-            _presenter.ShowLaborBurdens                     -= OpenDialog<MP.EWD.Model.ParameterInfo.LaborBurdensModel, LaborBurdensView, Presenter.ParameterInfo.LaborBurdensPresenter>;
-            _presenter.ShowCashSettleModel                  -= OpenDialog<MP.EWD.Model.MideViaPercentsDlgModel, MideViaPercentsDlgView, Presenter.MideViaPercentsDlgPresenter>;
+            _presenter.ShowLaborBurdens                     -= OpenDialog<MP.EWD.Model.ParameterInfo.LaborBurdensModel, LaborBurdensView, MP.EWD.Presenter.ParameterInfo.LaborBurdensPresenter>;
+            _presenter.ShowCashSettleModel                  -= OpenDialog<MP.EWD.Model.MideViaPercentsDlgModel, MideViaPercentsDlgView, MP.EWD.Presenter.MideViaPercentsDlgPresenter>;
+#if false // TagPaneDialog stays out (Ixrerio.UI.Global's TagPaneView, which it shows, has no XAML in the tree).
             _presenter.OpenTagsDialog                       -= OpenDialog<MP.Proj.Model.Preferences.TagPaneModel, TagPaneDialog, MP.EWD.Presenter.TagPaneDialogPresenter>;
+#endif
             _presenter.OpenSalvageRetentionDialog           -= OpenDialog<MP.EWD.Model.ParameterInfo.SalvageRetentionDefaultsModel, Ixrerio.UI.EWD.ParameterInformation.SalvageRetentionDefaults, MP.EWD.Presenter.ParameterInfo.SalvageRetentionDefaultsPresenter>;
             _presenter.OpenLimitsForm                       -= OpenDialog<LimitsFormModel, Ixrerio.UI.CovLoss.LimitsForm, Ixrerio.MP.CovLoss.Presenter.LimitsFormPresenter>;
             _presenter.OpenPermitFeesDlgView                -= OpenDialog<Ixrerio.MP.Proj.Model.PermitFeesDlgModel, PermitFeesDlgView, MP.Proj.Presenter.PermitFeesDlgPresenter>;

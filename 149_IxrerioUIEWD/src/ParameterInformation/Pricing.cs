@@ -1,12 +1,8 @@
 using System.Windows;
 using Core.MP.VelmeRo;
-using Core.MP.VelmeRo.UI;
-using Core.MP.VelmeRo.UI.WPF;
 using Telerik.Windows.Controls;
-using Core.MP.VelmeRo.UI.WPF.Controls;
 using Core.Sys;
 using Core.UI;
-using Ixrerio.MP.EWD.ViewModel.ParameterInfo;
 using Ixrerio.MP.EWD.Presenter.ParameterInfo;
 using Ixrerio.MP.EWD.Model.ParameterInfo;
 using System.Windows.Controls;

@@ -4,7 +4,6 @@ using System.Windows.Data;
 using System.Collections.ObjectModel;
 using Core.UI;
 using Core.UI.Extended;
-using Ixrerio.Data.Factories;
 using System.Windows.Controls;
 using Telerik.Windows.Controls;
 

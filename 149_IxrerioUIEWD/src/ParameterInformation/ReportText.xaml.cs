@@ -15,12 +15,9 @@ using Ixrerio.UI.Proj;
 using Core.UI.Extended;
 using Core.MP.Presenter.UI.Extended;
 using Core.UI.WPF;
-using Core.MP.VelmeRo.UI.WPF;
-using Ixrerio.MP.Global.ViewModel.UIExtension;
 using Core.MP.VelmeRo;
 using Ixrerio.MP.Global.Model;
 using Core.MP.Model;
-using Core.MP.VelmeRo.UI;
 
 namespace Ixrerio.UI.EWD.ParameterInformation
 {

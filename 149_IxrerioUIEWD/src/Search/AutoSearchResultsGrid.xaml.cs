@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media.Animation;
 using Core.Sys;
-using Core.Sys.WPF;
 using Core.UI;
 using Core.UI.WPF;
 

@@ -3,7 +3,6 @@ using Ixrerio.MP.EWD.ViewModel.Search;
 using Core.Sys;
 using System.Windows;
 using Core.UI;
-using Core.Sys.WPF;
 using System.Windows.Automation.Peers;
 using System.Windows.Automation.Provider;
 

@@ -397,10 +397,10 @@ namespace Ixrerio.UI.EWD.Search
                     menuItems.Add(new RadMenuItem { IsSeparator = true });
 
                     // add the add option to the menu
-                    var addMenuItem = GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.ADD_TO_ESTIMATE, _viewModel.AddItemCommand, isEnabled: IsAddEnabled(selectedMILRows));
+                    var addMenuItem = GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.ADD_TO_ESTIMATE, _viewModel.AddItemCommand, enabled: IsAddEnabled(selectedMILRows));
 
                     // add the replace option to the menu
-                    var replaceMenuItem = GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.REPLACE_SELECTED_ITEM_IN_ESTIMATE, _viewModel.ReplaceItemCommand, isEnabled: IsReplaceEnabled(singleItemSelected, selectedMILRows));
+                    var replaceMenuItem = GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.REPLACE_SELECTED_ITEM_IN_ESTIMATE, _viewModel.ReplaceItemCommand, enabled: IsReplaceEnabled(singleItemSelected, selectedMILRows));
 
                     // perform the requested order of the menu options
                     if (_viewModel.AddIsDefault)
@@ -417,26 +417,26 @@ namespace Ixrerio.UI.EWD.Search
                     }
 
                     // add the verify price option to the menu
-                    menuItems.Add(GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.VERIFY_PRICE, _viewModel.VerifyPriceCommand, isEnabled: IsVerifyPriceEnabled(singleItemSelected, selectedMILRows)));
+                    menuItems.Add(GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.VERIFY_PRICE, _viewModel.VerifyPriceCommand, enabled: IsVerifyPriceEnabled(singleItemSelected, selectedMILRows)));
 
                     // add the show all matching vendor items option to the menu
                     if (singleItemSelected && isMILItem)
                     {
                         // Only added when the single selected row is a MIL item, not merely
                         // disabled.
-                        menuItems.Add(GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.SHOW_ALL_MATCHING_VENDOR_ITEMS, _viewModel.ShowMatchingCommand, isEnabled: IsShowAllMatchingEnabled(selectedMILRows)));
+                        menuItems.Add(GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.SHOW_ALL_MATCHING_VENDOR_ITEMS, _viewModel.ShowMatchingCommand, enabled: IsShowAllMatchingEnabled(selectedMILRows)));
                     }
 
                     // add the compare features  option to the menu
                     if (isMILItem)
                     {
-                        menuItems.Add(GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.VIEW_FEATURES_FOR_SELECTED_ITEM, _viewModel.CompareFeaturesCommand, isEnabled: IsCompareFeaturesEnabled(selectedMILRows)));
+                        menuItems.Add(GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.VIEW_FEATURES_FOR_SELECTED_ITEM, _viewModel.CompareFeaturesCommand, enabled: IsCompareFeaturesEnabled(selectedMILRows)));
                     }
 
                     // add the item information option to the menu
                     if (isPriceListItem)
                     {
-                        menuItems.Add(GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.ITEM_INFORMATION, _viewModel.ItemInfoCommand, isEnabled: singleItemSelected));
+                        menuItems.Add(GridViewMenuBehavior.CreateMenuItem(Ixrerio.Data.Res.RS.ITEM_INFORMATION, _viewModel.ItemInfoCommand, enabled: singleItemSelected));
                     }
                 }
 

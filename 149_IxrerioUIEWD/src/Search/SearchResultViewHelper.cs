@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.DragDrop;
 
 using Core.Data;

@@ -15,7 +15,6 @@ using Core.UI.Extended;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
-using Telerik.Windows.Controls.TreeView;
 using Telerik.Windows.DragDrop;
 using Ixrerio.MP.EWD.ViewModel.Search;
 using Ixrerio.UI.DataGrid;

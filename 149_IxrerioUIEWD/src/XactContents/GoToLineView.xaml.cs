@@ -7,7 +7,7 @@ using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.EstimateData;
 using Core.UI;
 using Ixrerio.Data.Res;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 using Ixrerio.MP.EWD.ViewModel;
 using Ixrerio.MP.EWD.ViewModel.XactContents;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;

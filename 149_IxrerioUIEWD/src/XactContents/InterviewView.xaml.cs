@@ -44,7 +44,7 @@ namespace Ixrerio.UI.EWD.XactContents
         /// The messenger.
         /// </summary>
         [NotNull]
-        private MvvmLight.Messaging.Messenger _messenger;
+        private GalaSoft.MvvmLight.Messaging.Messenger _messenger;
 
         /// <summary>
         /// Is the current view visible.

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Threading;
 using Core.UI;
-using Core.UI.Extended.Actions;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.EWD.Model.Messages;
 using Ixrerio.MP.EWD.Model.XactContents.Messages;
@@ -26,7 +25,7 @@ namespace Ixrerio.UI.EWD.XactContents
     {
         [CanBeNull]
         private PricingViewModel _viewModel;
-        [NotNull] private MvvmLight.Messaging.Messenger _messenger;
+        [NotNull] private GalaSoft.MvvmLight.Messaging.Messenger _messenger;
 
         private bool _isCurrentlyVisible;
         private bool _resetView = true;

@@ -1,9 +1,7 @@
 namespace Ixrerio.UI.EWD.XactContents
 {
     using System;
-    using Ixrerio.Busi.ImportExport;
     using Ixrerio.Busi.Search;
-    using Ixrerio.Busi.CovLossTool;
     using Ixrerio.MP.EWD.Model.Jewelry;
     using System.Windows;
     using System.Windows.Controls;
@@ -11,7 +9,7 @@ namespace Ixrerio.UI.EWD.XactContents
     using Core.Sys;
     using Core.Sys.MVVM;
     using Core.UI;
-    using MvvmLight.Messaging;
+    using GalaSoft.MvvmLight.Messaging;
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.MP.EWD.Model.XactContents.Messages;
@@ -27,9 +25,6 @@ namespace Ixrerio.UI.EWD.XactContents
     using Ixrerio.MP.GlobalChanges.Presenter;
     using Ixrerio.UI.GlobalChanges;
     using Ixrerio.MP.EWD.ViewModel.Search;
-    using Ixrerio.Busi.ErrorProvider;
-    using Core.UI.Controls;
-    using Ixrerio.Busi.Validation.Messages;
     using Ixrerio.UI.VendorInvoice;
     using Ixrerio.MP.ProjCalcFormula.Presenter;
 

@@ -6,6 +6,11 @@ namespace Shared.Project.ItemEntry {
 	using static Core.Data.CalculatorData;
 	using Core.Sys;
 	using EvalHandler = Core.Sys.EvalHandler;
+	using Evaluator = Core.Sys.Evaluator;
+	using EvalTypeHolder = Core.Sys.EvalTypeHolder;
+	using EvaluatorErrorException = Core.Sys.EvaluatorErrorException;
+	using EvaluatorFlags = Core.Sys.EvaluatorFlags;
+	using Dim = Core.Data.Dim;
 	using Jalterel.Core.Project;
 	using Jalterel.Core.Project.Busi;
 	using Jalterel.Core.Project.Calculations;

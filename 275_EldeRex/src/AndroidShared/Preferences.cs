@@ -17,21 +17,17 @@ using Sketch.Utils;
 using Android.Views;
 using System.Text;
 using Core.Sys;
-using Jalterel.SketchCam.Shared.Converters;
 using Shared.Models;
 using Shared.Util;
 using Java.Util;
 using Core.Data;
 using Newtonsoft.Json;
 using Shared.Networking.Bridge;
-using Shared.Util.RTree;
 using Shared.Networking.Config;
 using Android.Locations;
-using Android.Preferences;
 using EldeRex.AndroidShared.Utilities.ProjectClosed;
 using Shared.IoC;
 using Ixrerio.Busi.EstimateData;
-using Sketch.Utils.Meas;
 using Shared.Cryptography;
 using System.IO.Abstractions;
 using Shared.Logging;
@@ -75,6 +71,10 @@ namespace EldeRex.AndroidShared
         private const string Xm8Prefs = "xm8prefs";
         private const string BaseUrlKey = "baseurl";
         private const string SSOAuthorityUrlKey = "SSOAuthorityUrl";
+        private const string IsCustomBaseUrlKey = "IsCustomBaseUrl";
+        private const string RegionOverrideKey = "RegionOverride";
+        private const string EnvironmentOverrideKey = "EnvironmentOverride";
+        private const string EnvironmentConfigXmlOverrideKey = "EnvironmentConfigXmlOverride";
         private const string HasCarrierProfileKey = "hasCarrierProfile";
         private const string InstallIdKey = "installId";
         private const string LoginRequiredKey = "loginRequired";
@@ -647,6 +647,33 @@ namespace EldeRex.AndroidShared
 			}
 		}
 
+		public bool IsCustomBaseUrl
+		{
+			get => Prefs.GetBoolean(IsCustomBaseUrlKey, false);
+			set => Prefs.Edit().PutBoolean(IsCustomBaseUrlKey, value).Commit();
+		}
+
+		/// <summary>
+		/// -1 (Unknown of ApplicationRegionEnum and ApplicationEnvironmentEnum) when no override is stored.
+		/// </summary>
+		public int RegionOverride
+		{
+			get => Prefs.GetInt(RegionOverrideKey, -1);
+			set => Prefs.Edit().PutInt(RegionOverrideKey, value).Commit();
+		}
+
+		public int EnvironmentOverride
+		{
+			get => Prefs.GetInt(EnvironmentOverrideKey, -1);
+			set => Prefs.Edit().PutInt(EnvironmentOverrideKey, value).Commit();
+		}
+
+		public string EnvironmentConfigXmlOverride
+		{
+			get => Prefs.GetString(EnvironmentConfigXmlOverrideKey, null);
+			set => Prefs.Edit().PutString(EnvironmentConfigXmlOverrideKey, value).Commit();
+		}
+
 		public double SketchCamHeight
 		{
 			get
@@ -1102,6 +1129,11 @@ namespace EldeRex.AndroidShared
 
 		public string DatabaseDir => Path.Combine(DataDir, "databases");
 
+		/// <summary>
+		/// Files that may be lost (note audio fetched for playing and the like): the app's cache folder.
+		/// </summary>
+		public string VolatileStorageDir => new ContextWrapper(Application.Context).CacheDir.Path;
+
 		public string SuperItemsDir => Path.Combine(DatabaseDir, "superitems");
 
 		public string RefSearchDir
@@ -1220,6 +1252,19 @@ namespace EldeRex.AndroidShared
 				int index3 = fullVersion.IndexOf('.', index2 + 1);
 				return fullVersion.Substring(0, index3);
 				// make sure we omit the BUILD number. we need to be able to match app version to output files for reporting
+			}
+		}
+
+		/// <summary>
+		/// The build number AppVersion leaves out: what follows the third dot of the version name.
+		/// </summary>
+		public string AppBuild
+		{
+			get
+			{
+				string fullVersion = Application.Context.PackageManager.GetPackageInfo(Application.Context.PackageName, 0).VersionName;
+				int index3 = fullVersion.IndexOf('.', fullVersion.IndexOf('.', fullVersion.IndexOf('.') + 1) + 1);
+				return index3 < 0 ? string.Empty : fullVersion.Substring(index3 + 1);
 			}
 		}
 
@@ -1795,13 +1840,13 @@ namespace EldeRex.AndroidShared
 			}
 		}
 
-		public Jalterel.Core.Project.ProjectType LastCreatedProjectType
+		public Ixrerio.Data.ProjDoc.ProjectType LastCreatedProjectType
 		{
 			get
 			{
 				// -1 means "no project created yet". Callers must expect a value that may not be a
 				// defined ProjectType member.
-				return (Jalterel.Core.Project.ProjectType)Prefs.GetInt(Preferences.LastCreatedProjectTypeKey, -1);
+				return (Ixrerio.Data.ProjDoc.ProjectType)Prefs.GetInt(Preferences.LastCreatedProjectTypeKey, -1);
 			}
 			set
 			{

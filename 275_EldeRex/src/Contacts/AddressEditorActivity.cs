@@ -9,7 +9,6 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
 using System;
-using Xamarin.Android.Support.V7.AppCompat;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Permissions;
 

@@ -5,7 +5,6 @@ using Shared.Logging;
 using Shared.Models;
 using Shared.Project.Documents;
 using Shared.Res;
-using Ixdalor.Os.Sys.Debugging;
 using EldeRex.AndroidShared;
 
 namespace EldeRex.Documents

@@ -3,7 +3,6 @@ using Android.Views;
 using Android.Widget;
 using Shared.Project.Documents;
 using Shared.Res;
-using Ixdalor.Os.Sys.Debugging;
 using EldeRex.AndroidShared.Adapters;
 using EldeRex.AndroidShared.Dialogs;
 

@@ -11,7 +11,6 @@ using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.ViewManagers;
 using EldeRex.AndroidShared.Utilities;
-using EldeRex.ViewModels.Factories;
 
 namespace EldeRex.Forms
 {

@@ -19,9 +19,6 @@ using EldeRex.AndroidShared.Activities;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Utilities;
-using EldeRex.ScreenComponents.Util;
-using EldeRex.Util;
-using XmlConstants = Shared.Constants.XmlConstants;
 using Toolbar = Android.Support.V7.Widget.Toolbar;
 
 namespace EldeRex.GrandTotal
@@ -84,7 +81,7 @@ namespace EldeRex.GrandTotal
                 // hand it to FinishCreate once InitializationActivity returns.
                 Intent.PutExtra(SavedStateKey, savedInstanceState);
                 var intent = new Intent(this, typeof (InitializationActivity));
-                EstimateKeyUtil.CopyEstimateKey(Intent, intent, XmlConstants.ESTIMATE_KEY_EXTRA);
+                EstimateKeyUtil.CopyEstimateKey(Intent, intent, EstimateKeyUtil.EstimateKeyUtilKey);
                 StartActivityForResult(intent, InitializationRequestCode);
             }
         }

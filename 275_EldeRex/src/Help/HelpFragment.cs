@@ -16,12 +16,10 @@ using EldeRex.AndroidShared.Interfaces;
 using Ixrerio.Data.NetworkingModels;
 using EldeRex.Feedback;
 using EldeRex.AndroidShared.Permissions;
-using EldeRex.AndroidShared.Models;
 using System;
 using EldeRex.AndroidShared.Extensions;
 using Shared.Logging;
 using Shared.Managers;
-using Shared.Localization;
 using EldeRex.Help.ViewModels;
 using EldeRex.Tips;
 

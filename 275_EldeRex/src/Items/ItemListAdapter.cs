@@ -6,14 +6,10 @@ using Android.Views;
 using Android.Widget;
 using Core.Sys;
 using Newtonsoft.Json;
-using Shared.Handlers.Items;
-using Shared.Handlers.Items.Search;
 using Shared.IoC;
 using Shared.ItemSearch.SuperItems;
 using Shared.Project;
 using Shared.Project.ItemEntry;
-using Shared.IXRERIO;
-using Shared.IXRERIO.Project.DatePrice;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,7 +20,6 @@ using EldeRex.Items.Inventory;
 using EldeRex.Items.Search;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Data.ProjDoc.Projects.Manager;
 
 namespace EldeRex.Items
 {

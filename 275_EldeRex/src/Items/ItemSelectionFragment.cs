@@ -16,7 +16,6 @@ using Android.Support.V4.Content;
 using Java.IO;
 
 using Shared;
-using Shared.Errors;
 using Shared.ItemSearch.SuperItems;
 using Shared.Logging;
 using Shared.Project.ItemEntry;
@@ -31,13 +30,11 @@ using Ixrerio.Busi.Transfer;
 
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
-using EldeRex.AndroidShared.Errors;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Project;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.Estimate;
 using EldeRex.Estimate.Interfaces;
-using EldeRex.Estimate.Util;
 using EldeRex.Items.ItemDetails;
 using EldeRex.Items.ItemDetails.ViewModels;
 using EldeRex.Sketch;
@@ -52,7 +49,6 @@ using OperationCanceledException = System.OperationCanceledException;
 
 using EldeRex.AndroidShared.Interfaces;
 using Jalterel.Core.Pricelist;
-using EldeRex.Items.ItemSearch;
 
 namespace EldeRex.Items
 {

@@ -23,17 +23,14 @@ using Shared.IoC;
 using Shared.Caching;
 using Shared.Networking.Errors;
 using Sketch.CoreInterface;
-using EldeRex.MacroSearch.MacroEntry;
 using Sketch.CoreEnumerations;
 using EldeRex.Estimate.Interfaces;
 using Shared.Data;
-using Shared.BusiCore;
 using Shared.Res;
 using System.IO;
 using Shared.Project;
 using EldeRex.AndroidShared;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Data.BusiCore;
 using Ixrerio.Data.Res;
 using Core.Data;
 

@@ -10,7 +10,6 @@ using System.IO;
 using Shared.Models;
 using System;
 using Shared.Managers;
-using Shared.Consts;
 using Shared.Networking.Errors;
 using Shared.Res;
 

@@ -13,7 +13,6 @@ using Shared.Data;
 using Shared.Res;
 using Shared.Util;
 using Ixrerio.Data;
-using Ixrerio.Data.Context;
 using Android.Runtime;
 
 namespace EldeRex.Login

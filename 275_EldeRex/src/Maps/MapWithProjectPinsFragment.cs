@@ -138,7 +138,7 @@ namespace EldeRex.Maps
 		public override void OnResume()
 		{
 			base.OnResume();
-			if (GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(Activity) == ConnectionResult.Success)
+			if (GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(Activity) == Android.Gms.Common.ConnectionResult.Success)
 			{
 				// InitLoader reuses an existing loader and delivers its cached data again, so this
 				// is repeated on every resume. It is skipped when Play Services is unavailable.
@@ -365,7 +365,7 @@ namespace EldeRex.Maps
 		/// <summary>
 		/// _resolvingError stops resolution dialogs from stacking while one is already shown.
 		/// </summary>
-		public void OnConnectionFailed(ConnectionResult result)
+		public void OnConnectionFailed(Android.Gms.Common.ConnectionResult result)
 		{
 			if (_resolvingError || IsDetached)
 				return;
@@ -433,7 +433,7 @@ namespace EldeRex.Maps
 		/// </summary>
 		void OnProjectPinColorChanged(ProjectPinData projectPinData)
 		{
-			if (_googleMap == null || GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(Activity) != ConnectionResult.Success)
+			if (_googleMap == null || GoogleApiAvailability.Instance.IsGooglePlayServicesAvailable(Activity) != Android.Gms.Common.ConnectionResult.Success)
 			{
 				return;
 			}

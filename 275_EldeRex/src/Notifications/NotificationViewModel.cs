@@ -35,6 +35,7 @@ using EldeRex.ProjectLists;
 using EldeRex.AndroidShared.Services;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.AndroidShared.LiveData;
+using IMessage = Ixrerio.Data.NetworkingModels.IMessage;
 
 namespace EldeRex.Notifications
 {

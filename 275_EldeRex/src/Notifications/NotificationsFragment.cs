@@ -29,6 +29,7 @@ using EldeRex.Login;
 using EldeRex.ProjectLists;
 using Res = Shared.Res;
 using Toolbar = Android.Support.V7.Widget.Toolbar;
+using IMessage = Ixrerio.Data.NetworkingModels.IMessage;
 
 namespace EldeRex.Notifications
 {

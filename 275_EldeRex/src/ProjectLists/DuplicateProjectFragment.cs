@@ -16,7 +16,6 @@ using EldeRex.AndroidShared.Dialogs;
 
 using EldeRex.ProjectLists.ViewModels;
 using EldeRex.AndroidShared.Extensions;
-using EldeRex.AndroidShared.Controls.Builders;
 
 namespace EldeRex.ProjectLists
 {

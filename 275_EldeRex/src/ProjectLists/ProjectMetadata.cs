@@ -4,7 +4,6 @@ using Ixrerio.Interface.ITables;
 using Jalterel.Core.Project.Contact;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Extensions.Contact;
-using Jalterel.Core.Project.Extensions.Location;
 
 namespace EldeRex.ProjectLists
 {

@@ -4,7 +4,6 @@ using Sketch.CoreEnumerations;
 using Shared.Project;
 using Sketch.Interface;
 using Jalterel.SketchCam.Shared;
-using Shared.Service;
 using Sketch.Data.Res;
 using Android.Content;
 using Jalterel.Core.Project;
@@ -12,8 +11,8 @@ using Ixrerio.Data;
 using Sketch.Utils;
 using Ixrerio.Busi.EstimateData;
 using Sketch.Busi.Data;
-using Shared.Util.SketchClassLibrary.Refactoring;
 using Shared.Logging;
+using Groups = Sketch.Busi.Groups;
 
 namespace EldeRex.Sketch
 {

@@ -5,12 +5,13 @@ using Android.Views;
 using Android.Content.Res;
 using Android.Widget;
 using Shared.Util;
-using static EldeRex.Sketch.DistoUtils;
+using EldeRex.Sketch.DistoUtils;
 using Sketch.Busi;
 using Java.Lang;
 using EldeRex.AndroidShared.Dialogs;
-using EldeRex.Sketch.Sketching.Controls;
 using EldeRex.AndroidShared.Utilities;
+using EldeRex.Sketch.Sketching.Controls;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch
 {

@@ -7,6 +7,8 @@ using Android.Util;
 using Sketch.Data.Res;
 using Sketch.Sys;
 using Jalterel.Core.Calculations;
+using Bitmap = Android.Graphics.Bitmap;
+using Rect = Android.Graphics.Rect;
 
 namespace EldeRex.Sketch
 {

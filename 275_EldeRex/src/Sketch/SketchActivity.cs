@@ -14,7 +14,6 @@ using EldeRex.AndroidShared.Project;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.Estimate.Factories;
 using EldeRex.Estimate.Interfaces;
-using EldeRex.Estimate.OfflineIndicator;
 using EldeRex.Items;
 using EldeRex.Sketch.Fragments;
 using EldeRex.Sketch.Interfaces;
@@ -33,7 +32,7 @@ using EldeRex.Items.ItemDetails.ViewModels;
 using Shared;
 using Shared.IoC;
 using EldeRex.Sketch.SelectionMenus.Preferences;
-using EldeRex.Items.Inventory.InventoryNoteFragment;
+using static EldeRex.Items.Inventory.InventoryNoteFragment;
 
 namespace EldeRex.Sketch
 {

@@ -14,15 +14,14 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.Sys;
 using Sketch.UI.Logic;
-using Sketch.UI.Logic.MessageModels;
 using Shared.Res;
 using Shared.Util;
 using Jalterel.Core.ResourceStrings.Data;
 using Jalterel.SketchCam.Shared;
 using EldeRex.AndroidShared;
+using EldeRex.Sketch.Sketching.Controls;
 using EldeRex.AndroidShared.Controls;
-using EldeRex.AndroidShared.Controls.Flyout.FlyoutMenu;
-using EldeRex.AndroidShared.Controls.Pickers;
+using EldeRex.AndroidShared.Controls.Flyout;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Permissions;
 using EldeRex.AndroidShared.Utilities;
@@ -33,6 +32,7 @@ using EldeRex.Sketch.SketchTools;
 using Ixrerio.Data.ProjDoc;
 using Activity = Android.App.Activity;
 using Color = Android.Graphics.Color;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch
 {

@@ -11,6 +11,7 @@ using Jalterel.Core.Project;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
 using SketchRS = Sketch.Data.Res.RS;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch
 {

@@ -34,6 +34,8 @@ using EldeRex.Sketch.SelectionMenus.Preferences;
 using EldeRex.Sketch.SketchWorkspace;
 using Ixrerio.Busi.EstimateData;
 using static Android.Widget.PopupMenu;
+using View = Android.Views.View;
+using IMenuItem = Android.Views.IMenuItem;
 
 namespace EldeRex.Sketch
 {

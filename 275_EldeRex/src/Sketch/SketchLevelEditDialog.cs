@@ -7,7 +7,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using Sketch.Interface;
 using Sketch.Utils;
-using Shared.Desktop;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Dialogs;

@@ -25,6 +25,7 @@ using Shared.Logging;
 using Shared.Extensions;
 using Shared.Project.SketchProperties;
 using Shared.Res;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch
 {

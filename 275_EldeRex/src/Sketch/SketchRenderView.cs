@@ -8,6 +8,7 @@ using Android.Support.V7.App;
 using Android.Views;
 using AndroidGraphics = Android.Graphics;
 using EldeRex.AndroidShared.Dialogs;
+using EldeRex.Sketch.Sketching.Controls;
 using EldeRex.AndroidShared.Utilities;
 using SketchBusiness = Sketch.Busi;
 using SketchCore = Sketch.Sys;
@@ -33,6 +34,8 @@ using Sketch.Interface;
 using Sketch.UI.Logic;
 using EldeRex.Sketch.Interfaces;
 using Sketch.CoreInterface;
+using View = Android.Views.View;
+using Bitmap = Android.Graphics.Bitmap;
 
 namespace EldeRex.Sketch
 {

@@ -13,6 +13,7 @@ using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.InputFilters;
 using EldeRex.AndroidShared.Utilities;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch
 {

@@ -6,7 +6,7 @@ using Android.Animation;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using Shared.SyncData.ProfileSyncTask;
+using static Shared.SyncData.ProfileSyncTask;
 using Ixrerio.Data;
 using System.Runtime.CompilerServices;
 using Android.Graphics;

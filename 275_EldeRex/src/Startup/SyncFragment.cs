@@ -12,7 +12,7 @@ using EldeRex.Login;
 using Shared.Models;
 using Android.Animation;
 using System;
-using Shared.SyncData.ProfileSyncTask;
+using static Shared.SyncData.ProfileSyncTask;
 using Android.Views.Animations;
 using EldeRex.AndroidShared.Utilities;
 

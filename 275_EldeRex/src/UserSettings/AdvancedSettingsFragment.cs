@@ -6,15 +6,13 @@ using Android.Runtime;
 using Android.Support.V7.App;
 using Android.Support.V7.Preferences;
 using Android.Views;
-using Core.Interface.DataState;
 using Java.Lang;
 using Shared.Data;
 using Shared.Logging;
 using Shared.Networking.Config;
 using Shared.Util;
 using Shared.Res;
-using Shared.SyncData.ProfileSyncTask;
-using Shared.SyncData.Shared;
+using static Shared.SyncData.ProfileSyncTask;
 using Shared.SyncQueue.Interfaces.Estimate;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
@@ -22,12 +20,8 @@ using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Sync;
 using EldeRex.AndroidShared.Utilities;
-using EldeRex.AndroidShared.ViewModel;
 using EldeRex.Login;
 using EldeRex.ProjectLists;
-using Ixrerio.Busi.Interface.Management;
-using Ixrerio.Busi.ManagementModules;
-using Ixrerio.Data.NetworkingModels.Requests;
 
 namespace EldeRex.UserSettings
 {

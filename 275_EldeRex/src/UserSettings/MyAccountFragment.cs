@@ -12,11 +12,6 @@ using EldeRex.AndroidShared.Utilities;
 using EldeRex.Login;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.ProjectLists;
-using Ixrerio.Busi.Interface.Management;
-using Ixrerio.Busi.Interface.Management.DAO;
-using Ixrerio.Busi.ManagementModules.DAO;
-using Ixrerio.Busi.Utilities;
-using Ixrerio.Data.NetworkingModels.Requests;
 
 namespace EldeRex.UserSettings
 {

@@ -20,7 +20,7 @@ namespace Ixrerio.UI.EWD.CustomForms.Converters
             if (value is DateType)
             {
                 // Only DateMonth gets month-level picking; every other DateType picks a day.
-                return (DateType)value == DateType.DateMonth ? DateSelectionMode.Month : DateSelectionMode.Day;
+                return (DateType)value == DateType.MonthOnly ? DateSelectionMode.Month : DateSelectionMode.Day;
             }
 
             // A value that is not a DateType is passed through unchanged.

@@ -20,17 +20,19 @@ namespace Ixrerio.UI.EWD.CustomForms.Converters
             {
                 switch ((NumberType)value)
                 {
-                    case NumberType.Decimal:
+                    case NumberType.Currency:
                         // Decimal numbers are shown as currency.
                         return Core.Sys.NumberBoxFormat.Currency;
                     case NumberType.Double:
-                    case NumberType.Integer:
-                    case NumberType.Percentage:
+                    case NumberType.Int:
+                    case NumberType.Percent:
                         return Core.Sys.NumberBoxFormat.Number;
+#if false // No version of NumberType holds Single, nor NumberBoxFormat a Double format.
                     case NumberType.Single:
                         // Single is the one kind shown with the Double format, while Double itself
                         // uses the plain Number format.
                         return Core.Sys.NumberBoxFormat.Double;
+#endif
                 }
             }
 

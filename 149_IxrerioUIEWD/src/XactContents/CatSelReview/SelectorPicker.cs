@@ -6,7 +6,6 @@ using System.Windows.Input;
 using System.Collections.Generic;
 using System.Windows;
 using Core.Sys;
-using Core.UI.WPF.Extension;
 using Telerik.Windows.Controls;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Busi.Search;

@@ -14,7 +14,7 @@ using Core.Sys;
 using Core.Sys.MVVM;
 using Core.UI;
 using Core.UI.Extended;
-using MvvmLight.Messaging;
+using GalaSoft.MvvmLight.Messaging;
 using Telerik.Windows;
 using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;

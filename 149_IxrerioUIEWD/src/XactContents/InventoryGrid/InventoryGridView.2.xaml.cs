@@ -1,4 +1,3 @@
-using Ixrerio.Data.Autosuggest;
 
 namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 {

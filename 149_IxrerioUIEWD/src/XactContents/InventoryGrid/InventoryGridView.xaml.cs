@@ -1,7 +1,6 @@
 namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 {
     using Core.Data;
-    using Core.MP.CoreLib;
     using Core.MP.Model;
     using Core.Sys;
     using Core.UI;
@@ -14,14 +13,12 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
     using Ixrerio.Busi.EDPL;
     using Ixrerio.Busi.EstimateData;
     using Ixrerio.Busi.Search;
-    using Ixrerio.Busi.Search.Data;
     using Ixrerio.Busi.Search.Interfaces;
     using Ixrerio.Data;
     using Ixrerio.Data.PLDoc;
     using Ixrerio.Data.ProjDoc;
     using Ixrerio.Data.Res;
     using Ixrerio.MP.EWD.Model;
-    using Ixrerio.MP.EWD.Model.LineItemPad;
     using Ixrerio.MP.EWD.Presenter;
     using Ixrerio.MP.EWD.ViewModel.XactContents;
     using Ixrerio.MP.EWD.Model.XactContents;
@@ -31,7 +28,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
     using Ixrerio.MP.Global.Presenter;
     using Ixrerio.MP.Proj.Model;
     using Ixrerio.MP.Proj.Presenter;
-    using Ixrerio.UI.EWD.LineItemPad;
+    using static Ixrerio.UI.EWD.LineItemPad;
     using Ixrerio.UI.Proj;
     using global::System;
     using global::System.Collections.Generic;

@@ -2,9 +2,9 @@ using System;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Data;
-using Ixrerio.MP.EWD.ViewModel.XactContents.CompareItem;
-using Ixrerio.MP.EWD.ViewModel.XactContents.FeatureGridEntry;
-using Ixrerio.MP.EWD.ViewModel.XactContents.MILHierarchyRecAdapter;
+using static Ixrerio.MP.EWD.ViewModel.XactContents.CompareItem;
+using static Ixrerio.MP.EWD.ViewModel.XactContents.FeatureGridEntry;
+using static Ixrerio.MP.EWD.ViewModel.XactContents.MILHierarchyRecAdapter;
 
 namespace Ixrerio.UI.EWD.XactContents.ItemComparison {
     /// <summary>

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.Windows.Data;
 using Core.Sys;
 using Core.UI;
-using Ixrerio.MP.EWD.ViewModel.XactContents.FeatureGridEntry;
+using static Ixrerio.MP.EWD.ViewModel.XactContents.FeatureGridEntry;
 
 namespace Ixrerio.UI.EWD.XactContents.ItemComparison {
     //For use with itemComparison in StandardContents, this converter is used to take a row's GridRowType and convert

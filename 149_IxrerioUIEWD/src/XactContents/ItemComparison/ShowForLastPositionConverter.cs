@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Data;
-using Ixrerio.MP.EWD.ViewModel.XactContents.CompareItem;
+using static Ixrerio.MP.EWD.ViewModel.XactContents.CompareItem;
 
 namespace Ixrerio.UI.EWD.XactContents.ItemComparison
 {

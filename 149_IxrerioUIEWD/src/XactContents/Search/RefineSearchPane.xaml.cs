@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Core.UI;
-using Core.UI.ControlFactory.Extensions;
 using Telerik.Windows.Controls;
 using Ixrerio.MP.EWD.ViewModel.XactContents;
 using Ixrerio.UI.EWD.XactContents.ItemComparison;

@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using Telerik.Windows.Controls;
 using Telerik.Windows.Controls.GridView;
 using System.Windows.Controls;
 using Ixrerio.MP.EWD.Model.XactContents;

@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Core.Sys;
 using Ixrerio.Busi.Search.Interfaces;
-using Ixrerio.Busi.Search.Providers;
 using Ixrerio.UI.EWD.XactContents.InventoryGrid;
 
 namespace Ixrerio.UI.EWD.XactContents.Search

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Core.Data.Res;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Core.Sys;
 using Core.UI;
 using Core.UI.Converters;

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
 using Core.Data.Res;
-using Core.MP.Model.MessageBoxModel;
+using static Core.MP.Model.MessageBoxModel;
 using Core.Sys;
 using Core.UI;
 using Core.UI.Converters;
@@ -211,11 +211,11 @@ namespace Ixrerio.UI.EWD.XactContents.Search
         {
             // The command is attached through an event trigger so checking a radio button invokes
             // the bound command without a code-behind handler.
-            var cmd = new MvvmLight.Command.EventToCommand();
+            var cmd = new GalaSoft.MvvmLight.Command.EventToCommand();
             var binding = new Binding(path);
             binding.Source = vm;
-            if (MvvmLight.Command.EventToCommand.CommandProperty != null)
-                BindingOperations.SetBinding(cmd, MvvmLight.Command.EventToCommand.CommandProperty, binding);
+            if (GalaSoft.MvvmLight.Command.EventToCommand.CommandProperty != null)
+                BindingOperations.SetBinding(cmd, GalaSoft.MvvmLight.Command.EventToCommand.CommandProperty, binding);
 
             var trigger = new System.Windows.Interactivity.EventTrigger("Checked");
             if (trigger.Actions != null)

@@ -10,7 +10,6 @@ using Android.Text;
 using Android.Views;
 
 using EldeRex.AndroidShared.Interfaces;
-using IChipViewListener = EldeRex.AndroidShared.Interfaces.IChipViewListener;
 using ChipInputViewAdapter = EldeRex.ProjectLists.ChipInputViewAdapter;
 using Android.Runtime;
 using Android.Views.InputMethods;

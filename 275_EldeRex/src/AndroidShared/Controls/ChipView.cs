@@ -6,7 +6,6 @@ using Android.Views;
 using Android.Widget;
 using Java.Lang;
 
-using IChipViewListener = EldeRex.AndroidShared.Interfaces.IChipViewListener;
 using Color = Android.Graphics.Color;
 
 namespace EldeRex.AndroidShared.Controls

@@ -8,7 +8,6 @@ using Android.Widget;
 
 using Java.Lang;
 
-using IEllipsizeTextviewListener = EldeRex.AndroidShared.Interfaces.IEllipsizeTextviewListener;
 
 namespace EldeRex.AndroidShared.Controls
 {

@@ -8,6 +8,7 @@ using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Utilities;
 using Sketch.Busi;
 using System.Collections.Generic;
+using View = Android.Views.View;
 
 namespace EldeRex.AndroidShared.Controls
 {

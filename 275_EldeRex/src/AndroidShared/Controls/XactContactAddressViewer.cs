@@ -5,7 +5,6 @@ using EldeRex.AndroidShared.Utilities;
 using Shared;
 using Shared.Models;
 using Shared.Project;
-using Shared.Properties;
 using Shared.Project.Personnel;
 using Shared.Res;
 using Shared.Util;

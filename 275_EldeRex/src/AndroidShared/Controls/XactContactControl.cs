@@ -16,8 +16,6 @@ using Newtonsoft.Json;
 
 using Core.Sys;
 using Shared;
-using Shared.Net.Web;
-using Shared.Project.Exceptions;
 using Shared.Project.Personnel;
 using Shared.Models;
 using EldeRex.Contacts;

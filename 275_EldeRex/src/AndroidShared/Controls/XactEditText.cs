@@ -10,15 +10,14 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using EldeRex;
-using EldeRex.AndroidShared.Events;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Utilities;
-using EldeRex.Base;
 using Java.Lang;
 using System.Collections.Generic;
 using System.Timers;
 using Shared;
 using Sketch.Busi;
+using View = Android.Views.View;
 
 namespace EldeRex.AndroidShared.Controls
 {

@@ -14,10 +14,10 @@ using Android.Widget;
 using Java.Lang;
 using Shared.Res;
 using Sketch.Busi;
-using Sketch.CoreFacets.Units;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Utilities;
 using static Android.Views.View;
+using View = Android.Views.View;
 
 namespace EldeRex.AndroidShared.Controls
 {

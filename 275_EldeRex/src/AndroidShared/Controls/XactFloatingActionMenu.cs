@@ -1,5 +1,4 @@
 using Android.Animation;
-using Android.Annotation;
 using Android.Content;
 using Android.Content.Res;
 using Android.Graphics;

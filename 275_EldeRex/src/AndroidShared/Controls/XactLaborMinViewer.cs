@@ -6,15 +6,16 @@ using Android.Widget;
 using Shared.Project;
 using Shared.Res;
 using System.Collections.Generic;
-using EldeRex.Utilities;
 
 namespace EldeRex.AndroidShared.Controls
 {
+#if false // a repeat: ILaborMinViewerListener with the same members builds from Adapters/XactControlInterfaces.cs
 	public interface ILaborMinViewerListener
 	{
 		void OnLaborMinClick (XactLaborMinViewer view, int id, LaborMinimumItem selectedLaborMin);
         void OnDeleteEntry(XactLaborMinViewer view, int id, LaborMinimumItem selectedLaborMin);
 	}
+#endif
 
 	/// <summary>
 	/// Vertical list of labor minimum rows keyed by an id that stays fixed while the row exists;

@@ -6,14 +6,11 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using Jalterel.Core.Project;
-using EldeRex.AndroidShared.Fragments;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Utilities;
-using EldeRex.AndroidShared.Utlilities;
-using EldeRex.Core.RoutedService;
 using EldeRex.Sketch;
 using static Android.Text.InputTypes;
-using static Jalterel.Core.Project.Calculations;
+using Jalterel.Core.Project.Calculations;
 
 namespace EldeRex.AndroidShared.Controls
 {

@@ -12,7 +12,7 @@ using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Utilities;
 using Sketch.Busi;
-using EldeRex.AndroidShared.Android;
+using View = Android.Views.View;
 
 namespace EldeRex.AndroidShared.Controls
 {

@@ -8,6 +8,7 @@ using Android.Widget;
 using Shared;
 using EldeRex.AndroidShared.Interfaces;
 using Sketch.Busi;
+using View = Android.Views.View;
 
 namespace EldeRex.AndroidShared.Controls
 {

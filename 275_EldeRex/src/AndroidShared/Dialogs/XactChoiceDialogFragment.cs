@@ -6,7 +6,9 @@ using Android.Support.V7.App;
 
 namespace EldeRex.AndroidShared.Dialogs
 {
+#if false // the other version: every handler takes (XactChoiceDialogFragment, int, string), as XactChoiceDialogFragment.2.cs declares it
 	public delegate void XactChoiceSelectedDelegate(DialogFragment sender, int index, string choiceText);
+#endif
 
     /// <summary>
     /// Single-choice list dialog; the selection or the cancel is reported through

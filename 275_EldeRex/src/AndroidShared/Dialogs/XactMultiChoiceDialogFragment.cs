@@ -9,10 +9,12 @@ using AlertDialog = Android.Support.V7.App.AlertDialog;
 
 namespace EldeRex.AndroidShared.Dialogs
 {
+#if false // the other version: the handler takes (XactMultiChoiceDialogFragment, int, bool), as XactMultiChoiceDialogFragment.2.cs declares it
     /// <summary>
     /// Reports one item's index and new checked state.
     /// </summary>
     public delegate void XactMultiChoiceSelectedDelegate(object sender, int index, bool wasChecked);
+#endif
 
     /// <summary>
     /// Checkbox list dialog. The original selection is stored so it can be replayed to undo the

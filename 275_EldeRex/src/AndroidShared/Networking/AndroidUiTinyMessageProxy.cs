@@ -2,7 +2,6 @@ using System;
 using Android.App;
 using TinyMessenger;
 using EldeRex.AndroidShared.Dialogs;
-using Shared.UI;
 
 namespace EldeRex.AndroidShared.Networking
 {

@@ -20,17 +20,12 @@ using Ixrerio.Interface.ITables;
 using Shared.Res;
 using Shared.Logging;
 using Shared.Networking;
-using Shared.Interface.Interface;
-using Shared.Utilities;
-using Shared.Custom;
 using Shared.Managers;
-using Shared.PCL.Fakes;
 
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Permissions;
 using EldeRex.AndroidShared.Networking;
 using EldeRex.AndroidShared.Utilities;
-using EldeRex.AndroidShared.Camera;
 using EldeRex.AndroidShared.ViewManagers;
 using EldeRex.AndroidShared.ViewManagers.Factories;
 

@@ -35,7 +35,7 @@ using Shared.Notifications;
 using Shared.PriceListDownload;
 using Shared.Project;
 using Shared.SyncData;
-using Shared.SyncData.ProfileSyncTask;
+using static Shared.SyncData.ProfileSyncTask;
 using Shared.SyncQueue;
 using Shared.SyncQueue.Estimate.QueueTasks;
 using Shared.SyncQueue.Interfaces.CRUD;
@@ -44,27 +44,21 @@ using Shared.SyncQueue.Interfaces.Global;
 using Shared.SyncQueue.Interfaces.Shared.QueueProcessor;
 using Shared.SyncQueue.Migration.V1;
 using Shared.SyncQueue.Migration.V2;
-using Shared.SyncQueue.Queues;
 using Shared.SyncQueue.QueueProcessor;
 using Shared.Util;
-using Shared.Util.Interfaces;
 using Shared.Managers;
 using Shared.Xm8Operations;
 using System.IO.Abstractions;
 using EldeRex.AndroidShared.Networking;
 using EldeRex.AndroidShared.Services.Firebase;
-using EldeRex.AndroidShared.UI;
 using EldeRex.AndroidShared.Utilities;
 using Xm8Operations;
 using Ixrerio.Interface.ITables;
-using Core.Interface.ITables.AvailableSubTables;
 using Jalterel.Core.Project;
 using Jalterel.Core.Pricelist.Calculations;
 using Shared.ItemSearch;
 using Shared.SyncQueue.Interfaces.Persistence.Migration;
-using Shared.SyncQueue.Queues.Global;
 using Ixrerio.Data.Forms;
-using Shared.NotesPhotos;
 
 namespace EldeRex.AndroidShared.Services
 {
@@ -111,7 +105,7 @@ namespace EldeRex.AndroidShared.Services
 
             // The estimate is opened only when global start-up succeeded and the intent carries a
             // non-empty key.
-            EstimateKeyPlus projKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKey);
+            EstimateKeyPlus projKey = EstimateKeyUtil.GetEstimateKey(intent, EstimateKeyUtil.EstimateKeyUtilKey);
             if (success && !projKey.IsNullOrEmpty())
             {
                 await LoadEstimateAsync(projKey);

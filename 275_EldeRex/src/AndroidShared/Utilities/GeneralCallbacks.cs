@@ -5,16 +5,13 @@ using Android.Locations;
 using Android.Speech;
 using Shared.CloudPrint;
 using Shared.Models;
-using Shared.ObjectLayer;
 using Shared.RefSearch;
-using Shared.SyncQueue.Model;
 using Sketch.Busi;
 using Sketch.UI.Logic;
 using Ixrerio.Busi;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Interface.ITables;
 using EldeRex.ProjectLists;
-using EldeRex.ProjectLists.ProjectListItems;
 using Core.Sys;
 using Shared.ItemSearch;
 

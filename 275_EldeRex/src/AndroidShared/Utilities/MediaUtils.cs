@@ -16,15 +16,11 @@ using Shared.Caching;
 using Shared.Logging;
 using Shared.Project;
 using Shared.Res;
-using Shared.ServicesInterface.Utilities;
-using Shared.Video;
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using Shared.Utilities;
-using static Android.Graphics.ImageDecoder;
 using ExifInterface = Android.Support.Media.ExifInterface;
 using Path = System.IO.Path;
 

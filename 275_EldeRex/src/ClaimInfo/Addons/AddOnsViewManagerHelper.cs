@@ -1,8 +1,6 @@
 using System.Linq;
 using Android.App;
 using Shared.Project;
-using EldeRex.Views;
-using EldeRex.Views.Claim;
 using Xacticom = Jalterel.Core.Pricelist;
 using Xacticore = Jalterel.Core;
 using Ixdalor.Helpers.States;

@@ -11,7 +11,6 @@ using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;
-using EldeRex.AndroidShared.Switch;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.AndroidShared.ViewHolders;
 using EldeRex.AndroidShared.ViewManagers;
@@ -20,8 +19,6 @@ using Shared.Logging;
 using Shared;
 using TinyIoC;
 using Shared.Project;
-using Shared.Networking.Interfaces;
-using Shared.Utility;
 using EldeRex.AndroidShared.Project;
 
 namespace EldeRex.ClaimInfo.Coverages

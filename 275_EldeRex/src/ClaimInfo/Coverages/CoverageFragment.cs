@@ -10,7 +10,6 @@ using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Adapters;
 using EldeRex.AndroidShared.Extensions;
 using ViewExtensions = EldeRex.AndroidShared.Extensions.ViewExtensions;
-using EldeRex.AndroidShared.Switch;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.AndroidShared.ViewHolders;
 using EldeRex.AndroidShared.ViewHolders.Factories;
@@ -22,8 +21,6 @@ using Shared.Logging;
 using Shared.Extensions;
 using TinyIoC;
 using Shared.Project;
-using Shared.Networking.Interfaces;
-using Shared.Utility;
 using EldeRex.AndroidShared.Project;
 using Ixdalor.Helpers.States;
 

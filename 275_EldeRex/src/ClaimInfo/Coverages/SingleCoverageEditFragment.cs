@@ -3,7 +3,6 @@ using Shared.Res;
 using Shared.Logging;
 using Shared.Project;
 using Jalterel.Core.Pricelist.Busi;
-using Ixrerio.Data.Core;
 using EldeRex.AndroidShared.Extensions;
 using System;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Project;
-using EldeRex.AndroidShared.Project.Interfaces;
 using Ixrerio.Data.ProjDoc;
 using Shared.Project;
 using Shared.Res;

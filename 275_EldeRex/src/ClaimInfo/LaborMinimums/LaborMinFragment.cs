@@ -188,6 +188,14 @@ namespace EldeRex.ClaimInfo.LaborMinimums
 			}
 		}
 
+		/// <summary>
+		/// Runs on every resume: both lists are filled from the model.
+		/// </summary>
+		protected override void LoadData()
+		{
+			RefreshViews();
+		}
+
 		public override void SaveData()
 		{
 			_cachedEditMode = _listSwitcher.EditMode;

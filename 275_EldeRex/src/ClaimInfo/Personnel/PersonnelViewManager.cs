@@ -4,7 +4,6 @@ using System.Linq;
 using Android.Content;
 using Android.OS;
 using Android.Telephony;
-using Sketch.UI.Logic.Logging;
 using Ixdalor.Helpers.States;
 using Ixdalor.Helpers.States.Factories;
 using EldeRex.AndroidShared.Permissions;

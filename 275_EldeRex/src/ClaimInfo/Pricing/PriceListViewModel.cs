@@ -1,10 +1,8 @@
 using Android.Arch.Lifecycle;
-using Shared.Consts;
 using Shared.Data;
 using Shared.Logging;
 using Shared.Models;
 using Shared.Networking.Errors;
-using Shared.Networking.Models;
 using Shared.PriceListDownload;
 using Ixrerio.Interface.ITables;
 using EldeRex.AndroidShared;
@@ -19,7 +17,6 @@ using css = Shared.ItemSearch.Lucene;
 using Project = Shared.Project;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
-using Jalterel.Core.Project.ResStrings;
 using Ixrerio;
 using Shared.Abstracts;
 using System.Collections.Generic;

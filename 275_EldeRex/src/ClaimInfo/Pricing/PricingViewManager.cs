@@ -11,14 +11,13 @@ using Jalterel.Core.ResourceStrings.Data;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Interfaces;
-using EldeRex.AndroidShared.ModelManager;
+using static EldeRex.AndroidShared.ModelManager;
 using EldeRex.AndroidShared.Project;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.AndroidShared.ViewManagers;
 
 using Ixrerio.Interface.ITables;
 
-using static Jalterel.Core.Project.RepairedByExtensions;
 
 using System;
 using System.Collections.Generic;

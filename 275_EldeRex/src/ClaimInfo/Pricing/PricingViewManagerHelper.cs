@@ -6,14 +6,13 @@ using Shared.Xm8Operations;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Project;
 
-using EldeRex.AndroidShared.ModelManager;
+using static EldeRex.AndroidShared.ModelManager;
 
 using Ixrerio.Busi;
 using Ixrerio.Interface.ITables;
 
 using Ixdalor.Helpers.States;
 
-using static Jalterel.Core.Project.RepairedByExtensions;
 
 namespace EldeRex.ClaimInfo.Pricing
 {

@@ -7,7 +7,7 @@ using Android.Views;
 using Shared.Res;
 
 using EldeRex.AndroidShared.Dialogs;
-using EldeRex.AndroidShared.ModelManager;
+using static EldeRex.AndroidShared.ModelManager;
 
 namespace EldeRex.ClaimInfo.Pricing
 {

@@ -6,7 +6,7 @@ using Android.Runtime;
 
 using Shared.Project;
 
-using EldeRex.AndroidShared.ModelManager;
+using static EldeRex.AndroidShared.ModelManager;
 using EldeRex.AndroidShared.Services;
 
 using Ixrerio.Interface.ITables;

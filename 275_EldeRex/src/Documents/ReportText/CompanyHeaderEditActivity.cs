@@ -66,7 +66,7 @@ namespace EldeRex.Documents.ReportText
             {
                 Intent.PutExtra(SavedStateKey, savedInstanceState);
                 var initializationIntent = new Intent(this, typeof(InitializationActivity));
-                EstimateKeyUtil.CopyEstimateKey(Intent, initializationIntent, EstimateKeyUtil.EstimateKey);
+                EstimateKeyUtil.CopyEstimateKey(Intent, initializationIntent, EstimateKeyUtil.EstimateKeyUtilKey);
                 StartActivityForResult(initializationIntent, InitializationRequestCode);
             }
         }

@@ -3,7 +3,6 @@ using Android.OS;
 using Shared.Project;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.Estimate.Interfaces;
-using EldeRex.ViewHelpers;
 using Ixrerio.Busi.Transfer;
 
 namespace EldeRex.Estimate.Managers

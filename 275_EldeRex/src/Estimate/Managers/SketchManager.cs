@@ -11,11 +11,9 @@ using EldeRex.AndroidShared.Interfaces;
 using EldeRex.Estimate.Interfaces;
 using EldeRex.Sketch;
 using EldeRex.Sketch.SketchWorkspace;
-using EldeRex.ViewHelpers;
 using Ixrerio.Busi.Transfer;
 using Fragment = Android.Support.V4.App.Fragment;
 using RS = Shared.Res.RS;
-using RSS = EldeRex.Res.RS;
 
 namespace EldeRex.Estimate.Managers
 {

@@ -13,7 +13,6 @@ using Android.Widget;
 using Com.Bumptech.Glide;
 using Com.Bumptech.Glide.Load.Engine;
 using Com.Bumptech.Glide.Request;
-using CoreEnumerations.Field;
 using Java.Interop;
 using EldeRex.AndroidShared.Activities;
 using EldeRex.AndroidShared.Extensions;

@@ -20,11 +20,8 @@ using EldeRex.Estimate.Interfaces;
 
 using EldeRex.AndroidShared.Utilities;
 using Android.Support.Constraints;
-using EldeRex.Shared;
-using EldeRex.AndroidShared.Helpers;
 
 using Android.Support.V4.Widget;
-using Sketch.UI.Logic.Presenter.Home;
 using Constraint = Android.Support.Constraints.ConstraintLayout;
 using Toolbar = Android.Support.V7.Widget.Toolbar;
 

@@ -7,19 +7,17 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Core.Data;
 using Shared;
-using Shared.Project.Estimate;
 using Shared.Res;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Project;
 using EldeRex.Estimate.Interfaces;
 using EldeRex.Items.Search;
-using EldeRex.Logic;
 using EldeRex.Startup;
 using Ixrerio.Busi.Transfer;
-using Id = Resource.Id;
-using Layout = Resource.Layout;
-using String = Resource.String;
+using Id = EldeRex.Resource.Id;
+using Layout = EldeRex.Resource.Layout;
+using String = EldeRex.Resource.String;
 
 namespace EldeRex.Items.Contents
 {

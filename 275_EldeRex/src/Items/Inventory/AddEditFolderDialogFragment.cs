@@ -13,15 +13,11 @@ using Android.Widget;
 using Shared.Data;
 using Shared.Logging;
 using Shared.Project.ItemEntry;
-using Shared.Project.Services.Localization;
 using Shared.Res;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Utilities;
-using EldeRex.AndroidUtilities;
 using EldeRex.Sketch;
-using Ixrerio.PL.Sketch;
-using Ixrerio.ItemSearch;
 using RS = Shared.Res.RS;
 
 namespace EldeRex.Items.Inventory
@@ -101,7 +97,7 @@ namespace EldeRex.Items.Inventory
     public class AddFolderDialogFragment : AbstractAddEditFolderDialogFragment, ICanAddAnotherGroup
     {
         public const string FragmentTag = nameof(AddFolderDialogFragment);
-        public const string ParentGroupIdKey = nameof(ParentGroupId);
+        public const string ParentGroupIdKey = nameof(AddEditFolderViewModel.ParentGroupId);
 
         AddFolderDialogFragment(string title, AddEditFolderViewModel viewModel) : base(title, viewModel) { }
 

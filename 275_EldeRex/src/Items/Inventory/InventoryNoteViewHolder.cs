@@ -5,14 +5,12 @@ using Android.Views;
 using Android.Widget;
 
 using Jalterel.Core.Project.Busi.Transfer;
-using Jalterel.Core.Project.Util;
 
 using Ixrerio.Busi.Transfer;
 
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Utilities;
 
-using static Shared.Res.ImageHelperIxrerio;
 
 namespace EldeRex.Items.Inventory
 {

@@ -12,7 +12,6 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 using Java.Interop;
-using LSCO.Android.SwipeToActions;
 using Shared;
 using Shared.Data;
 using Shared.Logging;
@@ -30,16 +29,15 @@ using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;
-using EldeRex.AndroidShared.Listeners;
 using EldeRex.AndroidShared.Permissions;
 using EldeRex.AndroidShared.Services;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.Onboarding;
 using EldeRex.Sketch;
 using Android.Speech;
-using Android.Support.V4.Speech;
 using Ixrerio.Busi.Transfer;
 using TransferItemDoc = Ixrerio.Busi.Transfer.TransferItemDoc;
+using SearchView = Android.Support.V7.Widget.SearchView;
 
 namespace EldeRex.Items.Inventory
 {

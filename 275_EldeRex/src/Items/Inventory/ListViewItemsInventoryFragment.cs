@@ -11,21 +11,17 @@ using Android.Support.V4.App;
 using Android.Support.V4.Content;
 using Android.Views;
 using Android.Widget;
-using Android.Widget.Extensions;
 using Java.Lang;
 using Newtonsoft.Json;
 using Shared;
 using Shared.Logging;
 using Shared.Res;
 using Shared.Project.ItemEntry;
-using Shared.Project.ItemSearch;
 using Shared.Project.SketchDimensioning;
-using Sketch.Busi.Wrappers;
 using Sketch.Interface;
 using Sketch.UI.Logic;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi.Transfer;
-using Ixrerio.Interface.NetworkModels;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Extensions;
@@ -37,10 +33,11 @@ using EldeRex.Sketch.DimensionDialogs;
 using EldeRex.Sketch.Interfaces;
 using EldeRex.Sketch.SelectionMenus;
 using Ixdalor.Helpers.SketchHelpers;
-using Area = Sketch.Busi.Area;
 using Group = Sketch.Busi.Group;
 using ISketchLevelHelper = Ixdalor.Helpers.SketchHelpers.ISketchLevelHelper;
 using ItemsGroup = Shared.Data.ItemsGroup;
+using IMenuItem = Android.Views.IMenuItem;
+using TransferItemDoc = Ixrerio.Busi.Transfer.TransferItemDoc;
 
 namespace EldeRex.Items.Inventory
 {

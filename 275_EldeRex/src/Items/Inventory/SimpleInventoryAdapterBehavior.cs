@@ -14,8 +14,6 @@ using Jalterel.Core.Project.Extensions.ProjDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using EldeRex.AndroidShared;
-using EldeRex.Interfaces;
-using EldeRex.Items.Interfaces;
 using static Shared.Util.CurrencyUtil;
 
 namespace EldeRex.Items.Inventory

@@ -1,5 +1,4 @@
 using System;
-using Sketch.Utils.OSAbstraction;
 using EldeRex.AndroidShared;
 using EldeRex.Estimate;
 using Android.Support.V7.Widget;

@@ -9,7 +9,6 @@ using Shared.Logging;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Extensions;
-using EldeRex.Items.ItemDetails.Components;
 using EldeRex.Items.ItemDetails.ViewModels;
 using EldeRex.Items.ItemDetails.ViewModels.Data;
 using System.Linq;

@@ -5,7 +5,7 @@ using Android.OS;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.Sketch;
@@ -19,6 +19,7 @@ using Ixrerio.Data;
 using Shared.Data;
 using Core.Data;
 using Jalterel.Core.Project;
+using View = Android.Views.View;
 
 namespace EldeRex.Items.ItemDetails
 {

@@ -21,18 +21,15 @@ using Sketch.CoreInterface;
 using Shared.Project.ItemEntry;
 
 using EldeRex.AndroidShared;
-using EldeRex.AndroidShared.Base;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Project;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.Estimate.Interfaces;
-using EldeRex.Estimate.Models;
 using EldeRex.Items.ItemDetails.ViewModels;
 using EldeRex.Items.ItemDetails.ViewModels.Data;
 using EldeRex.Sketch;
-using EldeRex.Util;
 
 namespace EldeRex.Items.ItemDetails
 {

@@ -14,7 +14,6 @@ using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.AndroidShared.ViewHolders.Factories;
 using EldeRex.AndroidShared.ViewManagers;
-using EldeRex.Items.ItemDetails.Fragments;
 using EldeRex.Items.ItemDetails.ViewModels;
 
 namespace EldeRex.Items.ItemDetails

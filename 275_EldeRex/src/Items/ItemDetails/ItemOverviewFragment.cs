@@ -19,15 +19,12 @@ using EldeRex.AndroidShared.Utilities;
 using Android.Text;
 using EldeRex.Estimate.Factories;
 using EldeRex.Estimate.Interfaces;
-using EldeRex.Items.ItemDetails.Fragments;
 using EldeRex.Items.ItemDetails.ViewModels;
 using EldeRex.Items.ItemDetails.ViewModels.Data;
 using Android.Net;
-using Arch.Lifecycle;
 using X = EldeRex.Items.ItemDetails.ViewModels;
 using App = Android.Support.V4.App;
 using Shared.Project.ItemEntry;
-using EldeRex.Projects.ParentProject.Fragments;
 
 namespace EldeRex.Items.ItemDetails
 {
@@ -73,6 +70,7 @@ namespace EldeRex.Items.ItemDetails
 
     #region abstract overrides
     public override string Tag => ItemOverviewFragment.FragmentTag;
+    public override int ContentDescriptionResId => Resource.String.ItemOverviewFragDesc;
     #endregion
 
     #region virtual

@@ -13,7 +13,6 @@ using Shared.Project.Macros;
 using Shared.SyncQueue.Interfaces.CRUD;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Interfaces;
-using EldeRex.AndroidShared.ItemEntry;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.Estimate.Interfaces;
 using Android.Support.V7.Widget;

@@ -27,6 +27,7 @@ using Shared.Logging;
 
 using RS = Shared.Res.RS;
 using M = EldeRex.AndroidShared.ModelManager;
+using SearchView = Android.Support.V7.Widget.SearchView;
 
 namespace EldeRex.Items.Macros
 {

@@ -37,7 +37,6 @@ using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Utilities;
 
 using Preferences = EldeRex.AndroidShared.Preferences;
-using Ixrerio.Interface.ITables.Tables.ProjDoc.Manager;
 
 
 namespace EldeRex.Items.Macros

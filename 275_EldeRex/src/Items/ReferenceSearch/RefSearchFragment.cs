@@ -13,11 +13,9 @@ using EldeRex.Estimate.Interfaces;
 
 namespace EldeRex.Items.ReferenceSearch
 {
-    using Project;
     using Shared.Project.ItemEntry;
     using Shared.Logging;
     using Shared.Res;
-    using RefSearch;
 
     /// <summary>
     /// Grid of reference-search parent topics; tapping one opens results for that topic.

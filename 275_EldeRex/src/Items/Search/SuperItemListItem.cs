@@ -1,7 +1,6 @@
 using Shared.Project.ItemEntry;
 using Shared.ItemSearch.SuperItems;
 using Ixrerio.Busi.Transfer;
-using Jalterel.Core.Project.Core;
 
 namespace EldeRex.Items.Search
 {

@@ -1,6 +1,5 @@
 using Core.Sys;
 using Shared.Project;
-using Shared.IXDALORHelpers;
 using System;
 using Ixrerio.Busi;
 

@@ -9,6 +9,7 @@ using Sketch.CoreInterface;
 using Sketch.Data.Res;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Calculations;
+using UnitConvert = Jalterel.Core.Project.Calculations.UnitConvert;
 
 namespace Ixdalor.Helpers
 {

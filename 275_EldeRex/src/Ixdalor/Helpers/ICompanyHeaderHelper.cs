@@ -1,6 +1,5 @@
 using Shared.Data;
 using Shared.Project;
-using Shared.Utils.Headers;
 using Ixrerio.Interface.ITables;
 
 namespace Ixdalor.Helpers

@@ -10,10 +10,8 @@ using Shared.Project;
 using Shared.Project.Personnel;
 using Shared.Res;
 using Shared.Util;
-using Shared.Util.Extensions;
 using Shared.Xm8Operations;
 using Jalterel.Core.Project;
-using Jalterel.Core.Project.Personnel;
 using Ixrerio.Busi;
 using Xm8Operations;
 

@@ -9,7 +9,6 @@ using EldeRex.AndroidShared.Activities;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;
-using EldeRex.AndroidShared.SlidingBottomSheet;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.Photos.ViewModels;
 using Ixdalor.Helpers.Media;

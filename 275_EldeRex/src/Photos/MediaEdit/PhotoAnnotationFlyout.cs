@@ -6,6 +6,7 @@ using Android.Support.V4.Content;
 using Android.Support.V7.Widget;
 using Android.Util;
 using Shared.Logging;
+using AnalyticsStrings = Shared.Logging.AnalyticsStrings;
 using Shared.Res;
 using EldeRex.AndroidShared.Controls.Flyout;
 using EldeRex.Photos.Annotations;

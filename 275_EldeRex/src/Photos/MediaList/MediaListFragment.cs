@@ -19,7 +19,6 @@ using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Permissions;
 using EldeRex.AndroidShared.Services;
-using EldeRex.AndroidShared.SlidingBottomSheet;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.Photos.ViewModels;
 using EldeRex.Photos.ViewModels.DisplayData;

@@ -8,7 +8,6 @@ using Android.Provider;
 using Core.Interface.ITables;
 using Shared.Cryptography;
 using Shared.Data;
-using Shared.Errors;
 using Shared.Caching;
 using Shared.Logging;
 using Shared.Networking.Errors;

@@ -17,7 +17,6 @@ using Android.Support.V7.App;
 using Android.Support.V7.Widget;
 
 using Jalterel.Core.Project;
-using Jalterel.Sketch.Shared;
 using Shared.Models;
 using Shared.Util;
 using Ixrerio.Data;

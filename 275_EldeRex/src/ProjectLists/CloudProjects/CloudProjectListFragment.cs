@@ -42,7 +42,6 @@ using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Networking;
 using EldeRex.AndroidShared.Extensions;
-using EldeRex.AndroidShared.Loaders;
 using EldeRex.ProjectLists.SupplementCorrection;
 using EldeRex.ProjectLists.ViewModels;
 using Fragment = Android.Support.V4.App.Fragment;

@@ -12,7 +12,6 @@ using Shared.Data;
 using Shared.Logging;
 using Shared.Models;
 using Shared.Res;
-using Jalterel.SketchCam.Android.UIElement;
 using EldeRex.AndroidShared.Utilities;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;

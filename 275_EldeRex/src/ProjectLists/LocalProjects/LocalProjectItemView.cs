@@ -23,7 +23,6 @@ using Shared.Xm8Operations;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Permissions;
-using EldeRex.AndroidShared.UIControls;
 using EldeRex.AndroidShared.Utilities;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.ProjDoc;
@@ -33,7 +32,6 @@ using Java.Lang;
 using Exception = System.Exception;
 using Android.Support.V4.App;
 using Ixrerio.Data;
-using EldeRex.AndroidShared.Android;
 
 namespace EldeRex.ProjectLists.LocalProjects
 {

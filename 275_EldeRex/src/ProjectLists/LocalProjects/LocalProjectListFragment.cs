@@ -8,11 +8,8 @@ using Android.Support.Design.Widget;
 using Android.Support.V7.Widget;
 using Android.Support.V7.Widget.Helper;
 using Android.Arch.Lifecycle;
-using Com.Google.Android.Gms.Maps;
-using Core.Interface.Forms;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.Exceptions;
 using Core.Sys.XactDocs;
 using Java.IO;
 using Java.Util.Zip;
@@ -45,20 +42,13 @@ using Ixrerio.Busi.EstimateData;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Interface.Networking;
-using Ixrerio.IO.Buffers;
-using Ixrerio.IO.Files;
-using Ixrerio.IO.Zip;
-using Ixrerio.Storage;
 using Xm8Operations.Networking;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Dialogs;
 using EldeRex.AndroidShared.Extensions;
-using EldeRex.AndroidShared.Flow;
 using EldeRex.AndroidShared.Interfaces;
 using EldeRex.AndroidShared.Networking;
 using EldeRex.AndroidShared.Project;
-using EldeRex.AndroidShared.Materials;
 using EldeRex.AndroidShared.Sync;
 using EldeRex.AndroidShared.Utilities;
 
@@ -67,13 +57,9 @@ using EldeRex.Login;
 using EldeRex.Feedback;
 using EldeRex.ProjectLists.ViewModels;
 using EldeRex.Maps;
-using EldeRex.AndroidShared.Cognito;
-using Core.Data.Constants;
-using EldeRex.ViewModels.OpenProjectHelpers;
 using static EldeRex.AndroidShared.Dialogs.XactMessageDialogFragment;
-using static Shared.Logging.XamarinFormsLogger;
 using static Xm8Operations.Networking.ApiConstants;
-using static EldeRex.AndroidShared.Utilities.ProjectClosed;
+using EldeRex.AndroidShared.Utilities.ProjectClosed;
 
 namespace EldeRex.ProjectLists.LocalProjects
 {

@@ -8,7 +8,6 @@ using Shared.IoC;
 using Shared.Messages;
 using Shared.Models;
 using Shared.Networking.Errors;
-using Shared.Project.Data;
 using Shared.Project.Sync;
 using Shared.Res;
 using Shared.SyncQueue.Interfaces.Estimate;

@@ -13,6 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using EldeRex.AndroidShared.Controls;
 using static EldeRex.AndroidShared.ModelManager;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch.DimensionDialogs
 {

@@ -11,6 +11,7 @@ using EldeRex.AndroidShared;
 using Sketch.UI.Logic;
 using Ixdalor.Helpers.SketchHelpers;
 using PropID = Sketch.Busi.PropID;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch.DimensionDialogs
 {

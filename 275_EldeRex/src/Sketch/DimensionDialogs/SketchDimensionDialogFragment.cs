@@ -7,7 +7,6 @@ using Android.Support.V4.App;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using Shared.ExtensionMethods;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Dialogs;
@@ -16,17 +15,16 @@ using Sketch.Busi;
 using Sketch.Sys;
 using Sketch.UI.Logic;
 using Sketch.CoreEnumerations;
-using Jalterel.Core.Estimate.Enumerations;
 using Jalterel.Core.Project;
 using Shared.Extensions;
 using Sketch.Interface;
-using Properties;
 using Sketch.Data.Res;
 using Shared.Project.SketchDimensioning;
 using Shared.Res;
 using Shared.Util;
 using Shared.Project.SketchProperties;
 using Ixrerio.Data.ProjDoc;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch.DimensionDialogs
 {

@@ -16,7 +16,6 @@ using Sketch.Sys;
 using Sketch.UI.Logic;
 using Jalterel.Core.ResourceStrings.Data;
 using EldeRex.AndroidShared;
-using EldeRex.AndroidShared.Styles;
 using EldeRex.AndroidShared.Utilities;
 using Ixdalor.Helpers;
 using AppCompatToolbar = Android.Support.V7.Widget.Toolbar;
@@ -24,6 +23,7 @@ using Res = Shared.Res.RS;
 using RSSketch = Sketch.Data.Res.RS;
 using EldeRex.AndroidShared.Controls;
 using Android.App;
+using IMenuItem = Android.Views.IMenuItem;
 
 namespace EldeRex.Sketch.GenerateWalls
 {

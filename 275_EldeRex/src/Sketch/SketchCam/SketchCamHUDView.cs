@@ -5,7 +5,6 @@ using Android.Opengl;
 using Android.Runtime;
 using Android.Support.V4.App;
 using Android.Support.V7.App;
-using Android.Support.V7.Preference;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
@@ -17,7 +16,6 @@ namespace EldeRex.Sketch.SketchCam
 	using Jalterel.SketchCam.Shared;
 	using EldeRex.AndroidShared.Dialogs;
 	using EldeRex.AndroidShared.Utilities;
-    using EldeRex.Sketch.Dialogs;
 
 	
     /// <summary>

@@ -725,10 +725,12 @@ namespace EldeRex.Sketch.SketchCam
 				RenderOpengl.DashedLine(p1, p2, 0.2f);
 			}
 		}
+#if false // No caller; Jalterel.SketchCam.Shared holds no Cube.
 		public void AddPoint(SCI.Cube cube)
 		{
 			RenderQueue.Add(cube);
 		}
+#endif
 
 		/// <summary>
 		/// Index must be 0 or 1, the two WallLine slots. The point comes from the current rotation

@@ -6,10 +6,8 @@ using Android.Runtime;
 using Android.Widget;
 using Android.Views;
 using EldeRex.AndroidShared;
-using EldeRex.Estimate.RouteHandler;
 using EldeRex.AndroidShared.Utilities;
 using Android.Support.V7.App;
-using EldeRex.Sketch.SketchCam.SketchCamDataManager;
 using Jalterel.Core.Project;
 
 namespace EldeRex.Sketch.SketchCam

@@ -6,7 +6,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Shared.Logging.AnalyticsLogging;
-using EldeRex.Sketch.SketchTools.FlooringCutsTree;
 
 namespace EldeRex.Sketch.SketchTools
 {

@@ -25,6 +25,7 @@ using Sketch.Data.Res;
 using Shared.Project.ItemEntry;
 using TID = Sketch.Busi.TypeID;
 using MID = Sketch.Interface.MESSAGE_ID;
+using View = Android.Views.View;
 
 namespace EldeRex.Sketch.SketchTools
 {

@@ -6,7 +6,7 @@ using Android.Views;
 using Shared;
 using AnalyticsLogging = Shared.Logging.AnalyticsLogging;
 using AnalyticsStrings = Shared.Logging.AnalyticsStrings;
-using EldeRex.AndroidShared.ModelManager;
+using static EldeRex.AndroidShared.ModelManager;
 using EldeRex.Sketch.SelectionMenus.Preferences;
 
 namespace EldeRex.Sketch.SketchTools

@@ -4,8 +4,7 @@ using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Views.Animations;
 using EldeRex.AndroidShared.Controls.Flyout;
-using EldeRex.AndroidShared.Helpers;
-using EldeRex.AndroidShared.ModelManager;
+using static EldeRex.AndroidShared.ModelManager;
 
 namespace EldeRex.Sketch.SketchTools
 {

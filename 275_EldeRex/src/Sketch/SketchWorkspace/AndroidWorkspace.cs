@@ -86,6 +86,12 @@ namespace EldeRex.Sketch.SketchWorkspace
         public event Action<MESSAGE_ID> ShowSketchWindowEvent { add { } remove { } }
         public event Action GlobalEstChangeEvent { add { } remove { } }
         public event Action GetStairRefWinEvent { add { } remove { } }
+        public event Action<PrintToScaleEventArgs> PrintToScaleEvent { add { } remove { } }
+        public event Action<bool, bool> RefreshPhotos { add { } remove { } }
+        /// <summary>
+        /// The app has no print-to-scale, so there is no busy indicator to show.
+        /// </summary>
+        public void SetPrintToScaleBusyIndicator(bool busy) { }
         public event Action<List<object>, List<object>, SktID, string> UpdateImageInspectionDataEvent;
         public event Action<List<object>> NotifyImageInspectionOfFaceSelectionEvent;
         public event Action<int> NotifyImageInspectionOfFaceChangeEvent;

@@ -81,6 +81,11 @@ namespace EldeRex.Startup.PropertyInsight
             await ImportEstimateDataAsync (true);
         }
 
+        // As in ProjectSelectionFragment, nothing to do once the project has been edited.
+        protected override void OnProjectEdited()
+        {
+        }
+
         protected override void PayPerEstimateFinishedHandler()
         {
             var syncedProfileCodes = Preferences.Instance.SyncedProfileCodes;

@@ -10,6 +10,7 @@ using Android.Views;
 using Core.Sys;
 using Shared.Logging;
 using Shared.Util;
+using ApplicationRegionEnum = Core.Data.ApplicationRegionEnum;
 
 namespace EldeRex.Startup.Region
 {

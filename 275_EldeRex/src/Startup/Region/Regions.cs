@@ -4,6 +4,7 @@ using Core.Data;
 using Shared.Res;
 using Shared.Util;
 using Jalterel.Core.Project;
+using ApplicationRegionEnum = Core.Data.ApplicationRegionEnum;
 
 namespace EldeRex.Startup.Region
 {

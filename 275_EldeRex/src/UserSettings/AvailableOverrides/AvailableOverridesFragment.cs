@@ -12,6 +12,7 @@ namespace EldeRex.UserSettings.AvailableOverrides
     using System.Linq;
     using Jalterel.Core.Project;
     using SearchView = Android.Support.V7.Widget.SearchView;
+    using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
 
     /// <summary>
     /// Settings page listing every AvailableEnum with a tri-state value; null means no override,

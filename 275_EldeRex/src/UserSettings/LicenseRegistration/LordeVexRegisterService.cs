@@ -4,7 +4,6 @@ using Android.Content;
 using Android.Runtime;
 using Shared.Networking.Errors;
 using Shared.Res;
-using Jalterel.Ixrerio.XactNet;
 using EldeRex.AndroidShared;
 using EldeRex.AndroidShared.Networking;
 using EldeRex.AndroidShared.Services;

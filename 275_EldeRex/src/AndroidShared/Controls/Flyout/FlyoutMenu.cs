@@ -7,7 +7,6 @@ using Android.Widget;
 using System;
 using System.Collections.Generic;
 using EldeRex.AndroidShared.Interfaces;
-using EldeRex.AndroidShared.Utilities.Animations;
 
 namespace EldeRex.AndroidShared.Controls.Flyout
 {

@@ -3,7 +3,6 @@ using System.Linq;
 using Android.Views;
 using Android.Widget;
 using Shared.Res;
-using EldeRex.Core.Utilities;
 using Android.Support.Constraints;
 using EldeRex.AndroidShared.Utilities;
 

@@ -9,7 +9,6 @@ using Android.Widget;
 using Shared.Project.ItemEntry;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Extensions;
-using EldeRex.Extensions;
 using EldeRex.Items.ItemDetails.ViewModels;
 using EldeRex.Sketch;
 

@@ -11,7 +11,6 @@ using Ixrerio.Busi.Transfer;
 using EldeRex.AndroidShared.Controls;
 using EldeRex.AndroidShared.Extensions;
 using EldeRex.AndroidShared.Interfaces;
-using EldeRex.Extensions;
 using EldeRex.Items.ItemDetails.ViewModels;
 
 namespace EldeRex.Items.ItemDetails.EditItemNotes

@@ -1,6 +1,4 @@
 using Shared.Project.ItemEntry;
-using Ixrerio.Busi.Estimate;
-using Ixrerio.Busi.EstimateData.ItemExpert;
 using EldeRex.AndroidShared.LiveData;
 using EldeRex.Items.ItemDetails.ViewModels.Data;
 

@@ -1,4 +1,3 @@
-using Jalterel.Core.Media;
 
 namespace Ixdalor.Helpers.Media
 {

@@ -4,7 +4,6 @@ using Sketch.CoreEnumerations;
 using Sketch.Interface;
 using Sketch.UI.Logic;
 using Shared.Data;
-using Shared.Sketch.Wrappers;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;

@@ -12,7 +12,7 @@ namespace Ixdalor.Helpers.States
         /// </summary>
         /// <param name="id">Id of the field.</param>
         /// <param name="requiredField">Required field flag of the field.</param>
-        public TriStateFieldState(string id, RequiredField requiredField = RequiredField.NotRequired)
+        public TriStateFieldState(string id, RequiredField requiredField = RequiredField.NOT_REQUIRED)
             : base(id, StateType.TriState, requiredField)
         {
         }

@@ -3,7 +3,6 @@ using System.Linq;
 using Shared.Res;
 using Sketch.Interface;
 using Jalterel.Core.ResourceStrings.Data;
-using Jalterel.Core.WSUtilities.Workspaces;
 using EldeRex.Sketch.SelectionMenus.RecyclerViewItems.Data;
 using Ixdalor.Helpers.SketchHelpers;
 using Vertex = OpenTK.Vector3;

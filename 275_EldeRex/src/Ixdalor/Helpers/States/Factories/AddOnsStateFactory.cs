@@ -43,10 +43,10 @@ namespace Ixdalor.Helpers.States.Factories
                     return new PercentFieldState(id);
 
                 case RS.INSPECT_PRM_OVERHEAD:
-                    return new PercentFieldState(id, RequiredField.Overhead);
+                    return new PercentFieldState(id, RequiredField.PRM_OVERHEAD);
 
                 case RS.INSPECT_PRM_PROFIT:
-                    return new PercentFieldState(id, RequiredField.Profit);
+                    return new PercentFieldState(id, RequiredField.PRM_PROFIT);
 
                 case IgnoreDepreciationLessThanField:
                     return new CurrencyFieldState(id);

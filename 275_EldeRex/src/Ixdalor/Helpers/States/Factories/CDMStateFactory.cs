@@ -24,10 +24,10 @@ namespace Ixdalor.Helpers.States.Factories
                 case RS.INSPECT_ADM_30_WORKING_DAYS:
                     // Each spinner gets its own requirement rule so the two can be validated
                     // independently.
-                    return new SpinnerFieldState(id, RequiredField.ThirtyWorkingDays);
+                    return new SpinnerFieldState(id, RequiredField.ADM_30_WORKING_DAYS);
 
                 case RS.INSPECT_ADM_500_PERSON_DAYS:
-                    return new SpinnerFieldState(id, RequiredField.FiveHundredPersonDays);
+                    return new SpinnerFieldState(id, RequiredField.ADM_500_PERSON_DAYS);
 
             }
             throw new NotImplementedException($"The field {id} has not been implemented yet.");

@@ -32,16 +32,16 @@ namespace Ixdalor.Helpers.States.Factories
                     return new EditTextFieldState(id, RequiredField.RequiredText);
 
                 case RS.INSPECT_ADM_EMAIL:
-                    return new EmailFieldState(id, RequiredField.Email);
+                    return new EmailFieldState(id, RequiredField.ADM_EMAIL);
 
                 case RS.INSPECT_ADM_PHONE:
-                    return new PhoneFieldState(id, RequiredField.Phone);
+                    return new PhoneFieldState(id, RequiredField.ADM_PHONE);
 
                 case RS.INSPECT_ADM_ADDRESS:
-                    return new AddressFieldState(id, RequiredField.Address);
+                    return new AddressFieldState(id, RequiredField.ADM_ADDRESS);
 
                 case RS.INSPECT_ADM_MORTGAGEE:
-                    return new TextFieldState(id, RequiredField.Mortgasgee_LossPayee);
+                    return new TextFieldState(id, RequiredField.ADM_MORTGAGEE);
             }
 
             throw new NotImplementedException($"The field {id} has not been implemented yet.");

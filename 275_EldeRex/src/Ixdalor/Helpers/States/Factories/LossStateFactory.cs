@@ -23,13 +23,13 @@ namespace Ixdalor.Helpers.States.Factories
                 case RS.INSPECT_LOSS_INFO_CLAIM_NUM:
                     // The claim number is the only masked field. All other identifiers in this
                     // section are free text.
-                    return new MaskedStringFieldState(id, RequiredField.ClaimNumber);
+                    return new MaskedStringFieldState(id, RequiredField.LOSS_INFO_CLAIM_NUM);
 
                 case RS.INSPECT_LOSS_INFO_POLICY_NUM:
-                    return new EditTextFieldState(id, RequiredField.PolicyNumber);
+                    return new EditTextFieldState(id, RequiredField.LOSS_INFO_POLICY_NUM);
 
                 case RS.INSPECT_LOSS_INFO_ADJ_FILE_NO:
-                    return new EditTextFieldState(id, RequiredField.AdjusterFileNumber);
+                    return new EditTextFieldState(id, RequiredField.LOSS_INFO_ADJ_FILE_NO);
 
                 case PolicyTypeField:
                     // The policy type spinner has no requirement rule, unlike the other loss
@@ -37,28 +37,28 @@ namespace Ixdalor.Helpers.States.Factories
                     return new SpinnerFieldState(id);
 
                 case RS.INSPECT_LOSS_INFO_CATASTROPHE:
-                    return new EditTextFieldState(id, RequiredField.Catastrophe);
+                    return new EditTextFieldState(id, RequiredField.LOSS_INFO_CATASTROPHE);
 
                 case RS.INSPECT_ADM_ROOMS_AFFECTED:
-                    return new EditTextFieldState(id, RequiredField.RoomsAffected);
+                    return new EditTextFieldState(id, RequiredField.ADM_ROOMS_AFFECTED);
 
                 case RS.INSPECT_LOSS_INFO_TOL:
-                    return new SpinnerFieldState(id, RequiredField.TypeOfLoss);
+                    return new SpinnerFieldState(id, RequiredField.LOSS_INFO_TOL);
 
                 case RS.INSPECT_LOSS_INFO_COL:
-                    return new CauseOfLossFieldState(id, RequiredField.CauseOfLoss);
+                    return new CauseOfLossFieldState(id, RequiredField.LOSS_INFO_COL);
 
                 case RS.INSPECT_ADM_WATER_LOSS_CAT:
-                    return new SpinnerFieldState(id, RequiredField.WaterLossCategory);
+                    return new SpinnerFieldState(id, RequiredField.ADM_WATER_LOSS_CAT);
 
                 case RS.INSPECT_LOSS_INFO_WATER_CLASS:
-                    return new SpinnerFieldState(id, RequiredField.WaterClass);
+                    return new SpinnerFieldState(id, RequiredField.LOSS_INFO_WATER_CLASS);
 
                 case RS.INSPECT_ADM_DENIAL_OPTION:
-                    return new SpinnerFieldState(id, RequiredField.DenialOption);
+                    return new SpinnerFieldState(id, RequiredField.ADM_DENIAL_OPTION);
 
                 case RS.INSPECT_ADM_DENIAL_NOTES:
-                    return new EditTextFieldState(id, RequiredField.DenialNotes);
+                    return new EditTextFieldState(id, RequiredField.ADM_DENIAL_NOTES);
 
                 case RS.INSPECT_SCOPE_TYPE:
                     return new SpinnerFieldState(id, RequiredField.ScopeType);

@@ -23,19 +23,19 @@ namespace Ixdalor.Helpers.States.Factories
                 case RS.INSPECT_ADM_ESTIMATOR:
                     // The named contacts each carry their own rule. The claimant and keyholder are
                     // created without one.
-                    return new ContactFieldState(id, RequiredField.Estimator);
+                    return new ContactFieldState(id, RequiredField.ADM_ESTIMATOR);
 
                 case RS.INSPECT_ADM_CLAIM_REP:
-                    return new ContactFieldState(id, RequiredField.ClaimRep);
+                    return new ContactFieldState(id, RequiredField.ADM_CLAIM_REP);
 
                 case RS.INSPECT_ADM_REFERENCE:
-                    return new ContactFieldState(id, RequiredField.Reference);
+                    return new ContactFieldState(id, RequiredField.ADM_REFERENCE);
 
                 case RS.INSPECT_ADM_CONTRACTOR:
-                    return new ContactFieldState(id, RequiredField.Contractor);
+                    return new ContactFieldState(id, RequiredField.ADM_CONTRACTOR);
 
                 case RS.INSPECT_ADM_AGENCY:
-                    return new ContactFieldState(id, RequiredField.Agency);
+                    return new ContactFieldState(id, RequiredField.ADM_AGENCY);
 
                 case ClaimantField:
                     return new ContactFieldState(id);
@@ -46,10 +46,10 @@ namespace Ixdalor.Helpers.States.Factories
                 case RS.INSPECT_ADM_MORTGAGEE:
                     // The same type and rule as in InsuredStateFactory, so the field behaves alike
                     // whichever factory builds it.
-                    return new TextFieldState(id, RequiredField.Mortgasgee_LossPayee);
+                    return new TextFieldState(id, RequiredField.ADM_MORTGAGEE);
 
                 case RS.INSPECT_ADM_LOSS_PAYEE:
-                    return new TextFieldState(id, RequiredField.LossPayee);
+                    return new TextFieldState(id, RequiredField.ADM_LOSS_PAYEE);
             }
 
             throw new NotImplementedException($"The field {id} has not been implemented yet.");

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
-using Sketch.States;
 using Ixdalor.Helpers;
-using Ixdalor.Helpers.States.Fields;
 
 namespace Ixdalor.Helpers.States.Factories
 {
