@@ -38,33 +38,9 @@ namespace Ixrerio.Tests
 
         private Xm8State NewState()
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
-            string databaseFolder = Path.Combine(_dataPath, "db");
-            Directory.CreateDirectory(databaseFolder);
-            Directory.CreateDirectory(Path.Combine(_dataPath, "core"));
-            var saved = new Settings(_dataPath, false)
-            {
-                // A name of its own: the shared tables' caches are kept per database name and instance.
-                Driver = DriverEnum.SQLite, Server = databaseFolder, Database = "dashboard",
-                Owner = "", User = "", Password = Server.Encrypt(""),
-            };
-            string reason;
-            Assert.True(saved.SaveToXml(out reason), reason);
-            var shared = new SharedTableManagers(new SharedTables());
-            var managers = new Xm8TableManagers(new Xm8Tables(new CoreTables(shared.Shared)));
+            Xm8TableManagers managers = ProductDatabase.Create(_dataPath, "dashboard");
             TableManager.ConnectFailureEnum failure;
             string info = null;
-            managers.Connect(_dataPath, false, out failure, ref info, false, false);
-            Assert.True(managers.Core.Database.Create());
-            var failed = new List<TableResult>();
-            foreach (TableManagerCollection collection in new TableManagerCollection[] { shared, managers })
-            {
-                info = null;
-                Assert.True(collection.Connect(_dataPath, false, out failure, ref info, false, false), info);
-                Assert.True(collection.CreateAllTables(failed, new List<Table>(), null, true, true),
-                    string.Join("; ", failed.ConvertAll(f => f.ToString())));
-            }
-            info = null;
             Assert.True(managers.Connect(_dataPath, false, out failure, ref info, false, false), info);
             Xm8Tables tables = managers.Ixrerio;
             tables.Instance = 3;

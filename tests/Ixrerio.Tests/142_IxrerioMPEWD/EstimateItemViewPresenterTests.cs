@@ -36,31 +36,7 @@ namespace Ixrerio.Tests
 
         private Xm8State NewState()
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
-            string databaseFolder = Path.Combine(_dataPath, "db");
-            Directory.CreateDirectory(databaseFolder);
-            Directory.CreateDirectory(Path.Combine(_dataPath, "core"));
-            var saved = new Core.Sys.Settings(_dataPath, false)
-            {
-                Driver = DriverEnum.SQLite, Server = databaseFolder, Database = "estimates",
-                Owner = "", User = "", Password = Server.Encrypt(""),
-            };
-            string reason;
-            Assert.True(saved.SaveToXml(out reason), reason);
-            var shared = new SharedTableManagers(new SharedTables());
-            var managers = new Xm8TableManagers(new Xm8Tables(new CoreTables(shared.Shared)));
-            TableManager.ConnectFailureEnum failure;
-            string info = null;
-            managers.Connect(_dataPath, false, out failure, ref info, false, false);
-            Assert.True(managers.Core.Database.Create());
-            var failed = new List<TableResult>();
-            foreach (TableManagerCollection collection in new TableManagerCollection[] { shared, managers })
-            {
-                info = null;
-                Assert.True(collection.Connect(_dataPath, false, out failure, ref info, false, false), info);
-                Assert.True(collection.CreateAllTables(failed, new List<Table>(), null, true, true),
-                    string.Join("; ", failed.ConvertAll(f => f.ToString())));
-            }
+            Xm8TableManagers managers = ProductDatabase.Create(_dataPath, "estimates");
             Xm8Tables tables = managers.Ixrerio;
             tables.Instance = 3;
             tables.SetProfile("00");
