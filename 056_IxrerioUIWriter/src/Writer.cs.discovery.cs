@@ -26,12 +26,11 @@ using Ixrerio.Interface.ITables;
 using Ixrerio.MP.XactNet.Presenter;
 using Ixrerio.MP.XactNet.Model;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.UI.DataTransfer;
 using Ixrerio.UI.EWD;
-using Ixrerio.UI.Debugging;
 
 namespace Ixrerio.UI.Writer
 {
@@ -102,7 +101,7 @@ namespace Ixrerio.UI.Writer
 			// The callback may run after this method has returned, in which case the caller sees
 			// the empty list created above and never the fetched one; the result only counts if
 			// the request completes before the return.
-			XnetXm8Utils.GetRequestDataAsync(profileCode, ((ICoreState)xm8State).CompanyType, RequestItemType.EW, ((ICoreState)xm8State).CoreTables.GlobalData, (success, list) => { if (success) reqData = list; });
+			XnetXm8Utils.GetRequestDataAsync(profileCode, ((ICoreState)xm8State).CompanyType, RequestItemType.Estimate, ((ICoreState)xm8State).CoreTables.GlobalData, (success, list) => { if (success) reqData = list; });
 			return reqData;
 		}
 
@@ -118,9 +117,9 @@ namespace Ixrerio.UI.Writer
 			_systemSettingsDoc = _edpl.ED.Xm8State.SystemSettings;
 			// Read-only takes precedence; otherwise a completed estimate gets Admin access and
 			// everything else Batch. SetInitialStatus may change this later.
-			_accessLevel = edpl.ED.IsReadOnly() ? AccessType.ReadOnly 
-				: _edpl.ED.IsComplete() || _edpl.ED.Info.Status == ProjectStatus.AccessComplete ? AccessType.Admin 
-				: AccessType.Batch;
+			_accessLevel = edpl.ED.IsReadOnly() ? AccessType.READ_ONLY 
+				: _edpl.ED.IsComplete() || _edpl.ED.Info.Status == ProjectStatus.AccessComplete ? AccessType.COMPLETED 
+				: AccessType.READ_WRITE;
 			string claim = _edpl.ED.Adm.CoverageLossInfo.Claim;
 			// The Request Data item is enabled only if this list is non-empty when it returns,
 			// alongside an assignment, a claim number that is not blank once dashes are stripped,
@@ -1089,7 +1088,9 @@ namespace Ixrerio.UI.Writer
 				_disposedProjCode = _edpl.ED.Info.ProjCode;
 				_disposedProfileCode = _edpl.ED.Info.ProfileCode;
 
+#if false // No version of Ixrerio.Busi.EDPL holds ClearPLLocks (077 keeps only the price-list-change lock, which its owner releases).
 				_edpl.ClearPLLocks();
+#endif
 
 				_writerClosed = true;
 
@@ -1133,7 +1134,7 @@ namespace Ixrerio.UI.Writer
 		public AccessType GetAccess() 
 		{
 			if(_edpl.ED.IsReadOnly())
-				return AccessType.ReadOnly;
+				return AccessType.READ_ONLY;
 			return _accessLevel;
 		}
 
@@ -1150,7 +1151,7 @@ namespace Ixrerio.UI.Writer
 		/// </summary>
 		public virtual void SetChanges(EstChangeFlags changes, bool force) 
 		{
-			if(changes == EstChangeFlags.Completed)
+			if(changes == EstChangeFlags.Status)
 			{
 				ResetAccess();
 				foreach(WriterChild child in _childPnl.Controls) 
@@ -1363,7 +1364,7 @@ namespace Ixrerio.UI.Writer
 		protected void UpdateModified() 
 		{
 			// update the modified date/time
-			_edpl.ED.Info.DateTimeLastModified = new XWDateTime(true, SaveFormat.GMTDateTime);
+			_edpl.ED.Info.DateTimeLastModified = new XWDateTime(true, SaveFormat.Utc);
 			string GMTOffset;
 			bool TZApply;
 			_edpl.ED.GetZipGmtOffset(out GMTOffset, out TZApply);
@@ -1488,11 +1489,11 @@ namespace Ixrerio.UI.Writer
 			// The read-only check applies only when completing. Reopening always sets Batch, even
 			// for a read-only estimate.
 			if(complete)
-			if(GetAccess() == AccessType.ReadOnly)
+			if(GetAccess() == AccessType.READ_ONLY)
 				return;
 
-			_accessLevel = complete ? AccessType.Admin : AccessType.Batch;
-			SetChanges(EstChangeFlags.Completed, true);
+			_accessLevel = complete ? AccessType.COMPLETED : AccessType.READ_WRITE;
+			SetChanges(EstChangeFlags.Status, true);
 		}
 		#endregion
 
@@ -1693,7 +1694,7 @@ namespace Ixrerio.UI.Writer
 			SetStatusBar();
 
 			// set the date & time
-			string strDateTime = new XWDateTime(DateTime.Now, SaveFormat.DatabaseDateTime).ToLongDateWithoutDOWString();
+			string strDateTime = new XWDateTime(DateTime.Now, SaveFormat.DateTime).ToLongDateWithoutDOWString();
 			_lblDate.Text = strDateTime;
 
 			if(_openedXC) {
@@ -1715,7 +1716,7 @@ namespace Ixrerio.UI.Writer
 
 		private static bool IsStatusCompleted(ProjectStatus estStatus)
 		{
-			return estStatus == ProjectStatus.Complete || estStatus == ProjectStatus.AccessComplete
+			return estStatus == ProjectStatus.Completed || estStatus == ProjectStatus.AccessComplete
 				|| estStatus == ProjectStatus.ReadyComplete || estStatus == ProjectStatus.PendingComplete
 				|| estStatus == ProjectStatus.IcePendingComplete
 				|| estStatus == ProjectStatus.TrialComplete || estStatus == ProjectStatus.IceTrialComplete;
@@ -1727,11 +1728,11 @@ namespace Ixrerio.UI.Writer
 
 			// Statuses not listed here leave the access level unchanged.
 			if(IsStatusCompleted(estStatus))
-				_accessLevel = AccessType.Admin;
+				_accessLevel = AccessType.COMPLETED;
 			else if(estStatus == ProjectStatus.Archived) 
-				_accessLevel = AccessType.ReadOnly;
-			else if(estStatus == ProjectStatus.OpenEstimate) 
-				_accessLevel = AccessType.Batch;
+				_accessLevel = AccessType.READ_ONLY;
+			else if(estStatus == ProjectStatus.Open) 
+				_accessLevel = AccessType.READ_WRITE;
 		}
 
 		/// <summary>
@@ -1742,24 +1743,24 @@ namespace Ixrerio.UI.Writer
 			ProjectStatus estStatus = _edpl.ED.Info.Status;
 
 			// Statuses that mark an estimate as pending or saved from screen, and assignment
-			// review or monitor statuses, are moved to OpenEstimate when the estimate is opened. A
+			// review or monitor statuses, are moved to Open when the estimate is opened. A
 			// monitored assignment has its external files touched first.
 			if(IsStatusCompleted(estStatus)) 
 				SetEstimateCompletedStatus(true);
 			else if(estStatus == ProjectStatus.Archived) 
-				_accessLevel = AccessType.ReadOnly;
+				_accessLevel = AccessType.READ_ONLY;
 			else if(estStatus == ProjectStatus.RoofEstimatePending) 
-				_edpl.ED.Info.Status = ProjectStatus.OpenEstimate;
+				_edpl.ED.Info.Status = ProjectStatus.Open;
 			else if(estStatus == ProjectStatus.SavedScreen) 
-				_edpl.ED.Info.Status = ProjectStatus.OpenEstimate;
+				_edpl.ED.Info.Status = ProjectStatus.Open;
 			else if(_edpl.ED.Info.IsAsgn) 
 			{
 				if(_edpl.ED.Info.RoofVendor) 
-					_accessLevel = AccessType.ReadOnly;
+					_accessLevel = AccessType.READ_ONLY;
 				if(_edpl.ED.Info.Status == ProjectStatus.IceMonitor) 
 					_edpl.ED.TouchAllExternalFiles();
 				if(_edpl.ED.Info.Status == ProjectStatus.IceReview || _edpl.ED.Info.Status == ProjectStatus.IceMonitor) 
-					_edpl.ED.Info.Status = ProjectStatus.OpenEstimate;
+					_edpl.ED.Info.Status = ProjectStatus.Open;
 			}
 		}
 
@@ -1871,7 +1872,7 @@ namespace Ixrerio.UI.Writer
 			{
 				IEstimate xEstimateTable = _edpl.ED.Xm8Tables.Estimate;
 				EstData vars = new EstData(_edpl.ED.Xm8State);
-				if(xEstimateTable.SelectDoc(_edpl.ED.Info.ProfileCode, _edpl.ED.Info.ProjCode, vars, true, ref strReason)) 
+				if(xEstimateTable.SelectDoc(_edpl.ED.Info.ProfileCode, _edpl.ED.Info.ProjCode, vars, true, out strReason)) 
 				{
 					if(bSaveSettings) 
 					{
@@ -2077,7 +2078,7 @@ namespace Ixrerio.UI.Writer
 			if (!DesignMode)
 			{
 				// set the date & time
-				XWDateTime xDateTime = new XWDateTime(DateTime.Now, SaveFormat.DatabaseDateTime);
+				XWDateTime xDateTime = new XWDateTime(DateTime.Now, SaveFormat.DateTime);
 				string strDateTime = xDateTime.ToLongDateWithoutDOWString();
 				_lblDate.Text = strDateTime;
 				if (_dateIntSet)
@@ -2102,32 +2103,34 @@ namespace Ixrerio.UI.Writer
 		#region MenuItem Event Handlers
 		private void _mi247_Click(object sender, EventArgs e) 
 		{
-			string url = Urls.GetURL(UrlEnum.ProductSupport, UrlPrefixEnum.Support, _edpl.ED.Xm8State.InstanceProduct);
+			string url = Urls.GetURL(UrlEnum.Support, UrlPrefixEnum.Support4, _edpl.ED.Xm8State.InstanceProduct);
 			string reason;
 			App.LaunchAppForFile(url, out reason);
 		}
 
 		private void _miFendanex_Click(object sender, EventArgs e) 
 		{
-			string url = Urls.GetURL(UrlEnum.HomePage, UrlPrefixEnum.Support, _edpl.ED.Xm8State.InstanceProduct);
+			string url = Urls.GetURL(UrlEnum.HomePage, UrlPrefixEnum.Support4, _edpl.ED.Xm8State.InstanceProduct);
 			string reason;
 			App.LaunchAppForFile(url, out reason);
 		}
 
 		private void _miXactNet_Click(object sender, EventArgs e) 
 		{
-			string url = Urls.GetURL(UrlEnum.FendaNex2Info, UrlPrefixEnum.Support, _edpl.ED.Xm8State.InstanceProduct);
+			string url = Urls.GetURL(UrlEnum.Fendanex, UrlPrefixEnum.Support4, _edpl.ED.Xm8State.InstanceProduct);
 			string reason;
 			App.LaunchAppForFile(url, out reason);
 		}
 
 		private void _miAbout_Click(object sender, EventArgs e) 
 		{
+#if false // Core.UI.Extended's AboutDialog stays out there (028 leaves it out).
 			AboutPresenter presenter = new AboutPresenter(new AboutModel(_edpl.ED.Xm8State, GetXactNetAddress()));
 			AboutDialog dialog = new AboutDialog();
 			dialog.Initialize(presenter);
 			dialog.SetOwner(this);
 			dialog.ShowDialog();
+#endif
 		}
 
 		[NotNull]
@@ -2182,7 +2185,7 @@ namespace Ixrerio.UI.Writer
 			{
 				RequestFormView form = new RequestFormView();
 				XnetConnectResults results = _emDel != null ? _emDel.XnetConnectResults : new XnetConnectResults();
-				RequestFormPresenter presenter = new RequestFormPresenter(new RequestFormModel(_edpl.ED, RequestItemType.EW, new Ixrerio.MP.XactNet.ViewModels.XnetCommunicationViewModel(xm8State, results)))
+				RequestFormPresenter presenter = new RequestFormPresenter(new Ixrerio.MP.VelmeRo.Model.RequestFormModel(_edpl.ED, RequestItemType.Estimate, new Ixrerio.MP.XactNet.ViewModels.XnetCommunicationViewModel(xm8State, results)))
 					{
 						IsInsideEstimate = true
 					};
@@ -2229,6 +2232,7 @@ namespace Ixrerio.UI.Writer
 
 		private void ShowSetAvailFlags()
 		{
+#if false // Xm8DebuggingForm is Ixrerio.UI.Debugging.dll's, which no part holds.
 			using(Xm8DebuggingForm dlg = new Xm8DebuggingForm())
 			{
 				dlg.Initialize(_edpl.ED.Xm8State);
@@ -2236,6 +2240,7 @@ namespace Ixrerio.UI.Writer
 				if(dlg.ShowDialog() == DialogResult.OK) 
 					ChangeLanguage(System.Threading.Thread.CurrentThread.CurrentCulture.ToString());
 			}
+#endif
 		}
 
 		protected virtual void _miCalculator_Click(object sender, EventArgs e) { }
@@ -2260,13 +2265,13 @@ namespace Ixrerio.UI.Writer
 			// Save needs write access and Reprice needs Batch access. Change Status also stays
 			// enabled for a trial completion that has a transaction ID.
 			AccessType accessLevel = GetAccess();
-			_miSave.Enabled = accessLevel != AccessType.ReadOnly;
-			_miReprice.Enabled = accessLevel == AccessType.Batch;
+			_miSave.Enabled = accessLevel != AccessType.READ_ONLY;
+			_miReprice.Enabled = accessLevel == AccessType.READ_WRITE;
 			ProjectStatus status = _edpl.ED.Info.Status;
 			if(status == ProjectStatus.TrialComplete && _edpl.ED.XNetInfo.TransactionID.Length > 0)
 				_miChangeStatus.Enabled = true;
 			else
-				_miChangeStatus.Enabled = accessLevel != AccessType.ReadOnly;
+				_miChangeStatus.Enabled = accessLevel != AccessType.READ_ONLY;
 			_onMenuPopup = false;
 		}
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Core.UI;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Data;
-using Ixrerio.Data.Access;
+using static Ixrerio.Data.Access;
 using Ixrerio.UI.EWD;
 using Ixrerio.Busi.EstimateData;
 

@@ -162,6 +162,8 @@ namespace Ixrerio.Interface.ITables {
 		All,
 		// Named by 197 (Ixrerio.MP.EW), which no version of the enum held; added at the end, no number moved.
 		NonProfilePricingIncluded,
+		// Named by 149 (Ixrerio.UI.EWD: the reprice dialog's price list picker), which no version of the enum held; added at the end, no number moved.
+		FullCreateDate,
 	}
 
 	public enum MessageOrderByEnum {

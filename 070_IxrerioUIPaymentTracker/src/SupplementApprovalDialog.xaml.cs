@@ -109,5 +109,16 @@ namespace Ixrerio.UI.PaymentTracker
       dialog.SetOwnerControl(owner);
       dialog.ShowDialog();
     }
+
+    /// <summary>
+    /// The same for a window owner (149's change-status action provider opens it from its window).
+    /// </summary>
+    public static void ShowDialog([NotNull]UIWindowBase owner, [NotNull]SuppCorrViewModel viewModel)
+    {
+      SuppCorrDialog dialog = new SuppCorrDialog();
+      dialog.Initialize(viewModel);
+      dialog.SetOwner(owner);
+      dialog.ShowDialog();
+    }
   }
 }

@@ -263,5 +263,13 @@ namespace Ixrerio.Busi.DataTransfer
         XactContentsActivityReport,
         // Named by 089 (Ixrerio.UI.DataTransfer), which no version of the enum held; added at the end, no number moved.
         Xactnet,
+        // Named by 149 (Ixrerio.UI.EWD: the estimate items page's search and macro panes), which no version of the enum held; added at the end, no number moved.
+        Items_SearchPad,
+        Items_MacroSLPane,
+        // Named by 136 (Ixrerio.UI.EW: the complete page's transfer, e-mail, fax and print actions), which no version of the enum held; added at the end, no number moved.
+        CompleteTransfer,
+        CompleteEmail,
+        CompleteFax,
+        CompletePrint,
     }
 }

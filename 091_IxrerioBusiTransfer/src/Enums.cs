@@ -26,6 +26,8 @@ namespace Ixrerio.Busi.Transfer
 		// Named by 142 (Ixrerio.MP.EWD: the price list item editor's results), which no version of the enum held; added at the end, no number moved.
 		NoDifference = -1009,
 		IdleTimeout = -1010,
+		// Named by 149 (Ixrerio.UI.EWD: the price-list change check), which no version of the enum held; added at the end, no number moved.
+		ReadError = -1011,
 		}
 
 	public enum DuplicateResolutionAnswer

@@ -146,7 +146,35 @@ namespace Ixrerio.Busi.PLData
 		MatDist = 0x24,
 		LabDist = 0x25,
 		EquDist = 0x26,
-		Note = 0x27
+		Note = 0x27,
+		// Named by 195 (Ixrerio.UI.PLControls: PLCommon's field-to-control table, where each has no edit control), which
+		// no version of the enum held; added at the end, no number moved.
+		RelCode = 0x28,
+		PctTotal = 0x29,
+		PctLabor = 0x2a,
+		PctMaterial = 0x2b,
+		PctEquip = 0x2c,
+		SumTotal = 0x2d,
+		SumLabor = 0x2e,
+		SumMaterial = 0x2f,
+		SumEquip = 0x30,
+		All = 0x31,
+		Heading = 0x32,
+		Item = 0x33,
+		Act = 0x34,
+		ActLink = 0x35,
+		AddAct = 0x36,
+		RelDesc = 0x37,
+		RelHID = 0x38,
+		RelMinimumHID = 0x39,
+		RelHas = 0x3a,
+		Std = 0x3b,
+		Overtime = 0x3c,
+		Premium = 0x3d,
+		Priority = 0x3e,
+		Unit = 0x3f,
+		Data = 0x40,
+		Multiply = 0x41
 	}
 
 	/// <summary>

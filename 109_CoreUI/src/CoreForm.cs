@@ -28,5 +28,20 @@ namespace Core.UI
 				? ((System.Collections.Generic.KeyValuePair<T, string>)combo.SelectedItem).Key
 				: defaultValue;
 		}
+
+		// Written from Ixrerio.UI.PLControls' assembly-type combo (195; XV.UI's address and phone combos, 074, call them
+		// too), which sets DisplayMember to "Value": as above, each entry is the database value with the list's text.
+		public static void AddDbUIValueToCombo(System.Windows.Forms.ComboBox combo, Core.Sys.DbUIList list, string dbValue)
+		{
+			combo.Items.Add(new System.Collections.Generic.KeyValuePair<string, string>(dbValue, list.GetDisplayText(dbValue)));
+		}
+
+		// The selected entry's database value; "" when nothing is selected (the callers test its Length).
+		public static string GetComboDbValue(System.Windows.Forms.ComboBox combo)
+		{
+			return combo.SelectedItem is System.Collections.Generic.KeyValuePair<string, string>
+				? ((System.Collections.Generic.KeyValuePair<string, string>)combo.SelectedItem).Key
+				: "";
+		}
 	}
 }

@@ -26,6 +26,12 @@ namespace Core.UI {
 		SelectionChanged,
 		TextMaxReached,
 		ShiftTabKey,
+		// Named by 149 (Ixrerio.UI.EWD: the quick entry grid's check box, category picker and add row), which no version of the enum held; added at the end, no number moved.
+		MouseClick,
+		Picker,
+		Maximize,
+		Editor,
+		Initialize,
 	}
 
 	/// <summary>

@@ -15,7 +15,9 @@ using Ixrerio.Interface.ITables;
 namespace Ixrerio.Busi.ProjReprice
 {
 	public enum CheckSituation {PriceDiffers,DescriptionDiffers,NotInPriceList};
-	public enum RepriceReason { ItemNotFound, DescDiffers, PriceDiffers, NoDifference};
+	public enum RepriceReason { ItemNotFound, DescDiffers, PriceDiffers, NoDifference,
+		// Named by 149 (Ixrerio.UI.EWD: the reprice progress dialog), which no version of the enum held; added at the end, no number moved.
+		RepriceAll};
 	public enum RepriceAction { Skip, Pause, AutoReprice};
 
 	public delegate void CheckRepricePLJurisdictionEvent(ref RepriceParams rprParams);

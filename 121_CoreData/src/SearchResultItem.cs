@@ -171,6 +171,8 @@ namespace Core.Data
             TP,
             XO,
             XPredict_Website,
+            // Named by 260 (Shared.Project: the added-item comparer's demand items), which no version of the enum held; added at the end, no number moved.
+            DEMAND,
         }
 
         /// <summary>

@@ -117,6 +117,9 @@ namespace Ixrerio.Busi.EstimateData
             ZeroUnitCost,
             ZeroDepreciation,
             UncategorizedItems,
+            // Named by 149 (Ixrerio.UI.EWD: the filter tab order's left-over filters and its ConvertBack), which no version of the enum held; added at the end, no number moved.
+            Lefover,
+            Allestimates,
         };
 
         public enum CustomStatusEnum

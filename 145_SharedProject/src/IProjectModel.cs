@@ -25,6 +25,10 @@ namespace Shared.Project
         string ProjectGUID { get; }
         string ProfileCode { get; }
         string ProjectCode { get; }
+        // The estimate's key and whether this is an Xact Contents instance, as 260's version of this interface gives
+        // them (the Android app, 275, asks them).
+        Ixrerio.Interface.ITables.EstimateKeyPlus EstKey { get; }
+        bool IsXactContentsInstance { get; }
 
         /// <summary>
         /// These flags choose which sections the project shows.

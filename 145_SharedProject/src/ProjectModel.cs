@@ -94,7 +94,7 @@ namespace Shared.Project
         private SketchModelFactory _sketchModelFactory;
         private ContactsJSONDataSource _contactsDataSource;
         private ScopeTypeModel _scopeType;
-        private SketchSelectionNotifier _sketchSelectionNotifier;
+        private ItemsEntryNotifier _itemsEntryNotifier;
 
         private const string ReportsPath = "Reports";
         private const string DocumentAttachmentsPath = "PDFAttachments";
@@ -547,11 +547,16 @@ namespace Shared.Project
             if (EDPL != null && WorkspaceController != null)
             {
                 _itemEntryOperations = new Xm8ItemEntryOperations(EDPL, WorkspaceController, WorkspaceModel);
-                _sketchSelectionNotifier = new SketchSelectionNotifier(_itemEntryOperations);
+                // The item models (260's) work on the sketch through its operations, made as
+                // LoadSketchFactory makes them.
+                var sketchOps = new SketchOperations(EstimateData.Xm8State, (AppDocument)EstimateData.SketchDocument, WorkspaceController);
+                SketchOperations = sketchOps;
+                _itemsEntryNotifier = new ItemsEntryNotifier(_itemEntryOperations, sketchOps);
                 // The voice note path and cache are read now, so ProjectGUID must already be set
                 // when this runs.
-                _itemModelFactory = new ItemModelFactory(EstimateData, _sketchSelectionNotifier,
-                    _itemEntryOperations, _xm8Operations, FullVoiceNoteAttachmentPath, VoiceNoteAttachmentsCache);
+                _itemModelFactory = new ItemModelFactory(EstimateData, _itemsEntryNotifier,
+                    _itemEntryOperations, _xm8Operations, sketchOps, FullVoiceNoteAttachmentPath, VoiceNoteAttachmentsCache);
+                ItemsGroupFlattenerFactory = new ItemsGroupFlattenerFactory(IsSketchLoaded);
             }
         }
 
@@ -864,6 +869,19 @@ namespace Shared.Project
         /// </summary>
         public ItemModelFactory ItemModelFactory => _itemModelFactory;
         public SketchModelFactory SketchModelFactory => _sketchModelFactory;
+
+        // What 260's version of this model adds and the Android app (275) asks: the estimate's key, the sketch
+        // operations and flatteners the item models were made with, and where the list view starts.
+        public EstimateKeyPlus EstKey => EstimateData.ToKeyPlus();
+        public ISketchOperations SketchOperations { get; private set; }
+        public ItemsGroupFlattenerFactory ItemsGroupFlattenerFactory { get; private set; }
+        public bool IsSketchLoaded => EstimateData.SketchLoaded;
+        public bool IsXactContentsInstance => FactoryManager.PreferenceFactory.Create().IsXactContentsInstance;
+
+        /// <summary>
+        /// The group the list view starts at: group 1 with no sketch loaded, else the current sketch doc's group.
+        /// </summary>
+        public int ListViewStartingGroupId => IsSketchLoaded ? WorkspaceController.WrapDoc.SktDoc.GrpID : 1;
 
         /// <summary>
         /// Created on first use and kept; it keeps the EDPL it was built with even if EDPL is

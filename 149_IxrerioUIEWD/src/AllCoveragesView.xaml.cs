@@ -58,7 +58,7 @@ namespace Ixrerio.UI.EWD
       var data = (GridViewDataColumn)_coverageGrid.Columns["CoverageDescription"];
       // The description converter reads this pair by position: index 0 is the coverage options,
       // index 1 is the translator. This must run after Initialized, since it reads presenter.ED.
-      data.DataMemberBinding.ConverterParameter = new object[] { presenter.ED.CoverageOptions, presenter.Xm8State.Translator };
+      ((System.Windows.Data.Binding)data.DataMemberBinding).ConverterParameter = new object[] { presenter.ED.CoverageOptions, presenter.Xm8State.Translator };
 
       foreach (GridViewColumn column in _coverageGrid.Columns)
       {
@@ -143,10 +143,12 @@ namespace Ixrerio.UI.EWD
 
     private void ShowRtfEditor([NotNull] RtfEditorDialogPresenter rtfPresenter)
     {
+#if false // 028 leaves RtfEditorDialogView out until its RtfEditorControl builds.
       var dialog = new RtfEditorDialogView();
       dialog.Initialize(rtfPresenter);
       dialog.SetOwnerControl(this);
       dialog.ShowDialog();
+#endif
     }
 
     private void EditNotes([NotNull] AdmNotePresenter notesPresenter)

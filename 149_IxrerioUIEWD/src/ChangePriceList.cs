@@ -15,6 +15,9 @@ using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Ixrerio.Data.Res;
+// The price list's own documents (both Ixrerio.Data.PLDoc and Ixrerio.Data.ProjDoc hold the names).
+using CategoryDoc = Ixrerio.Data.PLDoc.CategoryDoc;
+using ItemDoc = Ixrerio.Data.PLDoc.ItemDoc;
 
 namespace Ixrerio.UI.EWD
 {
@@ -117,7 +120,7 @@ namespace Ixrerio.UI.EWD
                     // Any non-empty reason set here or by SelectDoc means the list cannot be
                     // edited. The lock is then released at once so it is never held for a list
                     // that will not be saved.
-                    if ( _plTable.SelectDoc(_plCode, ref pldoc, ref reason))
+                    if ( _plTable.SelectDoc(_plCode, out pldoc, out reason))
                     {
                         if (pldoc.PLInfo.FendanexPricing || pldoc.PLInfo.ProtectModify)
                         {
@@ -279,23 +282,23 @@ namespace Ixrerio.UI.EWD
             EquipmentComponentDoc plEquCmp = null;
             if (projCmp.Div == "M")
             {
-                if (_pl.GetMaterialComponent(projCmp.Code, ref plMatCmp))
+                if (_pl.GetMaterialComponent(projCmp.Code, out plMatCmp))
                 {
-                    TransferMaterialComponentDoc.IsDifferent(projCmp, plMatCmp, ref priceDifference, ref allDifferences);
+                    TransferMaterialComponentDoc.IsDifferent(projCmp, plMatCmp, out priceDifference, out allDifferences);
                 }
             }
             else if (projCmp.Div == "E")
             {
-                if (_pl.GetEquipmentComponent(projCmp.Code, ref plEquCmp))
+                if (_pl.GetEquipmentComponent(projCmp.Code, out plEquCmp))
                 {
-                    TransferEquipmentComponentDoc.IsDifferent(projCmp, plEquCmp, ref priceDifference, ref allDifferences);
+                    TransferEquipmentComponentDoc.IsDifferent(projCmp, plEquCmp, out priceDifference, out allDifferences);
                 }
             }
             else
             {
-                if (_pl.GetLaborComponent(projCmp.Code, ref plLabCmp))
+                if (_pl.GetLaborComponent(projCmp.Code, out plLabCmp))
                 {
-                    TransferLaborComponentDoc.IsDifferent(projCmp, plLabCmp, ref priceDifference, ref allDifferences);
+                    TransferLaborComponentDoc.IsDifferent(projCmp, plLabCmp, out priceDifference, out allDifferences);
                 }
             }
 
@@ -378,23 +381,23 @@ namespace Ixrerio.UI.EWD
             EquipmentSupportingEventDoc plEquSpt = null;
             if (projSpt.Div == "M")
             {
-                if (_pl.GetMaterialSupportingEvent(projSpt.Code, ref plMatSpt))
+                if (_pl.GetMaterialSupportingEvent(projSpt.Code, out plMatSpt))
                 {
-                    TransferSupportingEventDoc.IsDifferent(projSpt, plMatSpt, ref priceDifference, ref allDifferences);
+                    TransferSupportingEventDoc.IsDifferent(projSpt, plMatSpt, out priceDifference, out allDifferences);
                 }
             }
             else if (projSpt.Div == "E")
             {
-                if (_pl.GetEquipmentSupportingEvent(projSpt.Code, ref plEquSpt))
+                if (_pl.GetEquipmentSupportingEvent(projSpt.Code, out plEquSpt))
                 {
-                    TransferSupportingEventDoc.IsDifferent(projSpt, plEquSpt, ref priceDifference, ref allDifferences);
+                    TransferSupportingEventDoc.IsDifferent(projSpt, plEquSpt, out priceDifference, out allDifferences);
                 }
             }
             else
             {
-                if (_pl.GetLaborSupportingEvent(projSpt.Code, ref plLabSpt))
+                if (_pl.GetLaborSupportingEvent(projSpt.Code, out plLabSpt))
                 {
-                    TransferSupportingEventDoc.IsDifferent(projSpt, plLabSpt, ref priceDifference, ref allDifferences);
+                    TransferSupportingEventDoc.IsDifferent(projSpt, plLabSpt, out priceDifference, out allDifferences);
                 }
             }
 
@@ -674,13 +677,9 @@ namespace Ixrerio.UI.EWD
             }
 
             TransferItemDoc xfItem = TransferItemDoc.Create();
-            ErrorStatus status = xfItem.GetFromPLAsUsedInEstimate(_xm8State, estData, _pl, 0, item.Cat, item.Sel, item.Act, ItemFlags.NotesHlthMaxMinOPTaxSubsurf 
-                                                                                                                          | ItemFlags.Component 
-                                                                                                                          | ItemFlags.OrderNbr 
-                                                                                                                          | ItemFlags.FilterInfo 
-                                                                                                                          | ItemFlags.Guid);
+            ErrorStatus status = xfItem.GetFromPLAsUsedInEstimate(_xm8State, estData, _pl, 0, item.Cat, item.Sel, item.Act, ItemFlags.LinFill);
 
-            if (status == ErrorStatus.ReadError || status == ErrorStatus.OtherError)
+            if (status == ErrorStatus.ReadError || status == ErrorStatus.Failure)
             {
                 reason = RS.EWD2_CANT_GET_FROM_PL;
                 return status;
@@ -688,12 +687,12 @@ namespace Ixrerio.UI.EWD
 
             ResetAllAnswers();
 
-            if (status == ErrorStatus.NotFound)
+            if (status == ErrorStatus.ItemNotFound)
             {
                 return DoItemNotFound(item, xfItem, plCode, ref reason);
             }
 
-            return DoItemFound(item, xfItem, plCode, ref reason);
+            return DoItemFound(item, xfItem, estData, plCode, ref reason);
         }
 
         /// <summary>
@@ -709,7 +708,7 @@ namespace Ixrerio.UI.EWD
 			string question = RS.EWD2_DO_YOU_WANT_TO_ADD + " '" + itemCode + "' " + RS.EWD2_TO_THE_PL;
 			if (!AskQuestion(question, ref reason, out yes))
 			{
-                return ErrorStatus.OtherError;
+                return ErrorStatus.Failure;
             }
 			if (yes)
 			{
@@ -722,7 +721,7 @@ namespace Ixrerio.UI.EWD
 					if (!estItem.Container.Components.MatchInPL(_pl.PLDoc.Components, componentMissingFunction, componentDifferentFunction, _pl))
 					{
 						reason = _reason;
-						return ErrorStatus.OtherError;
+						return ErrorStatus.Failure;
 					}
 				}
 				if (estItem.Cat.Length > 0)
@@ -731,7 +730,7 @@ namespace Ixrerio.UI.EWD
 				}
                 if (!InsertPLItem(estItem.Cat, estItem.Sel, estItem, ChangePriceList.AddItemDuplicate))
 				{
-					return ErrorStatus.OtherError;
+					return ErrorStatus.Failure;
 				}
 			}
             return ErrorStatus.Success;
@@ -755,7 +754,7 @@ namespace Ixrerio.UI.EWD
 
         private static DuplicateResolutionAnswer AddItemDuplicate(DuplicateException e)
         {
-            return DuplicateResolutionAnswer.AddItem;
+            return DuplicateResolutionAnswer.Clone;
         }
 
         /// <summary>
@@ -763,7 +762,7 @@ namespace Ixrerio.UI.EWD
         /// separately. Only if something was accepted is the item repriced and written back over
         /// the existing entry.
         /// </summary>
-        private ErrorStatus DoItemFound(TransferItemDoc estItem, TransferItemDoc plItem, string plCode, ref string reason)
+        private ErrorStatus DoItemFound(TransferItemDoc estItem, TransferItemDoc plItem, EstData estData, string plCode, ref string reason)
         {
             bool yes = false;
 			string itemCode = _xm8State.Translator.ItemCodeToDisplay(Item.BuildCode(estItem.Cat, estItem.Sel));
@@ -776,7 +775,7 @@ namespace Ixrerio.UI.EWD
     
 				if (!AskQuestion(question, ref reason, out yes))
 				{
-					return ErrorStatus.OtherError;
+					return ErrorStatus.Failure;
 				}
 				if (yes)
 				{
@@ -791,7 +790,7 @@ namespace Ixrerio.UI.EWD
 
 				if (!AskQuestion(question, ref reason, out yes))
 				{
-					return ErrorStatus.OtherError;
+					return ErrorStatus.Failure;
 				}
 				if (yes)
 				{
@@ -802,13 +801,13 @@ namespace Ixrerio.UI.EWD
 			}
 			if (!DoActivities(estItem, plItem, plCode, ref reason))
 			{
-				return ErrorStatus.OtherError;
+				return ErrorStatus.Failure;
 			}
 			if (_changed)
 			{
 				// The item is repriced from its components and labor burden is recomputed before
 				// it is put, so the stored price matches the accepted changes.
-				plItem.RepriceFromComponents(TransferComponentDoc.RepriceActionEnum.OverridePreviousPrice);
+				plItem.RepriceFromComponents(estData.QuickLookup.UnitPriceDecPlaces);
 				plItem.RecomputeLabBur(_pl);
 				ItemDoc itemDoc;
 				if (_pl.GetItem(plItem.Cat, plItem.Sel, out itemDoc))
@@ -824,7 +823,7 @@ namespace Ixrerio.UI.EWD
 
 		private static DuplicateResolutionAnswer DuplicateItem(DuplicateException e)
         {
-            return DuplicateResolutionAnswer.UpdateItem;
+            return DuplicateResolutionAnswer.Replace;
         }
 
         private bool DoActivity(string act, TransferItemDoc estItem, TransferItemDoc plItem, string plCode, ref string reason)
@@ -866,10 +865,9 @@ namespace Ixrerio.UI.EWD
                 }
                 else if (estItemAct != null && plItemAct != null)
                 {
-							ItemFlags flags = ItemFlags.NotesHealthMinMax
-											| ItemFlags.OptSubMatSubLabSubEqu;
+							ItemFlags flags = ItemFlags.LinCompare;
 					ItemFlags failures = estItemAct.Match(plItemAct, flags, estItem.Homeowner);
-					if (failures != ItemFlags.None)
+					if (failures != ItemFlags.MatchOK)
 					{
 						bool yes = false;
 						string question = RS.EWD2_ACTIVITY + " '" + act + "' " + RS.EWD2_DIFFERENT_IN_PL_FOR_ITEM + " '" + itemCode + "'.  " + RS.EWD2_REPLACE_ACT_IN_PL;

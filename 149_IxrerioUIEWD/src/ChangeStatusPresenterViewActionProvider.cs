@@ -67,7 +67,9 @@ namespace Ixrerio.UI.EWD
 
             _presenter.CompleteWarning = Warning;
 
+#if false // 142's ChangeStatusPresenter (another version) raises no ShowMessage and holds no ShowRequestPriceListDialog.
             _presenter.ShowMessage += ShowMessage;
+#endif
 
             _presenter.ShowRecordPayments += OnShowRecordPayment;
 
@@ -75,7 +77,9 @@ namespace Ixrerio.UI.EWD
 
             _presenter.PrintPreview += PrintLibUI.PrintPreview;
 
+#if false // 142's ChangeStatusPresenter (another version) raises no ShowMessage and holds no ShowRequestPriceListDialog.
             _presenter.ShowRequestPriceListDialog = ShowRequestPriceListDialog;
+#endif
 
         }
 
@@ -89,7 +93,9 @@ namespace Ixrerio.UI.EWD
             {
                 _presenter.ShowSuppCorrDialog -= PresenterShowSuppCorrDialog;
 
+#if false // 142's ChangeStatusPresenter (another version) raises no ShowMessage and holds no ShowRequestPriceListDialog.
                 _presenter.ShowMessage -= ShowMessage;
+#endif
 
             _presenter.CompleteYesNoQuestion = null;
 
@@ -104,7 +110,9 @@ namespace Ixrerio.UI.EWD
 
                 _presenter.PrintPreview -= PrintLibUI.PrintPreview;
 
+#if false // 142's ChangeStatusPresenter (another version) raises no ShowMessage and holds no ShowRequestPriceListDialog.
                 _presenter.ShowRequestPriceListDialog = null;
+#endif
 
             }
         }
@@ -155,11 +163,11 @@ namespace Ixrerio.UI.EWD
                     {
                         // Any result other than Yes, including closing the box, is reported as
                         // false.
-                        onComplete.Invoke(r == Result.MsgBoxResultYes);
+                        onComplete.Invoke(r == Result.Yes);
                     }
                 };
 
-            MessageBoxNew.Show(MessageType.MsgBoxYesNo, message, i);
+            MessageBoxNew.Show(MessageType.YesNo, message, i);
 
 
         }
@@ -168,7 +176,7 @@ namespace Ixrerio.UI.EWD
         {
 
 
-            MessageBoxNew.Show(MessageType.MsgBoxWarning, message, new MessageBoxInfo()
+            MessageBoxNew.Show(MessageType.Warning, message, new MessageBoxInfo()
                 {
                     ClosedEvent = (r, m) =>
                         {

@@ -171,11 +171,13 @@ namespace Ixrerio.UI.EWD
 		private void ShowQualityReview(MP.QualityReviewWizard.ViewModel.QualityReviewShellViewModel viewModel)
 
 		{
+#if false // 072's QualityReviewShell stays out of 072 until 028's RtfEditorControl builds.
             var qualityReviewShell = new QualityReviewWizard.QualityReviewShell();
             qualityReviewShell.Initialize(viewModel);
             qualityReviewShell.Closed += QualityReviewClosedHandler;
             qualityReviewShell.SetOwner(this);
             qualityReviewShell.ShowDialog();
+#endif
 		}
 
         /// <summary>
@@ -183,6 +185,7 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private void QualityReviewClosedHandler(object sender, EventArgs eventArgs)
         {
+#if false // 072's QualityReviewShell stays out of 072 until 028's RtfEditorControl builds.
             var qualityReview = sender as QualityReviewWizard.QualityReviewShell;
             if (qualityReview != null)
             {
@@ -192,6 +195,7 @@ namespace Ixrerio.UI.EWD
                     _presenter.QualityReviewCompleted();
                 }
             }
+#endif
         }
 
 		/// <summary>
@@ -213,16 +217,16 @@ namespace Ixrerio.UI.EWD
 		{
 			switch (destination)
 			{
-				case EWDestination.WorkOrders:
+				case EWDestination.QualityReview:
 					_presenter.QualityReviewCommand.Execute(null);
 					break;
-				case EWDestination.UnderwritingChecklist:
+				case EWDestination.UWChecklist:
 					_presenter.UnderwritingChecklistCommand.Execute(null);
 					break;
 				case EWDestination.PaymentTracker:
 					_presenter.PaymentTrackerCommand.Execute(null);
 					break;
-				case EWDestination.CreateWorkOrder:
+				case EWDestination.WorkOrder:
 					_presenter.WorkOrderCommand.Execute(null);
 					break;
 			}

@@ -53,7 +53,7 @@ namespace Ixrerio.UI.EWD
 			presenter.SendDataToExcel += SendToExcel;
 			// The question is shown modally over this view; the presenter gets the answer through
 			// the callback.
-			presenter.ShowYesNo += delegate(string questionmessage, MessageBoxDialogClosed callback)
+			presenter.ShowYesNo += delegate(string questionmessage, Core.MP.Model.MessageBoxModel.MessageBoxDialogClosed callback)
 			                       	{
 			                       		MessageBoxNew.YesNoQuestion(this, questionmessage, callback);
 			                       	};
@@ -97,21 +97,21 @@ namespace Ixrerio.UI.EWD
 			switch (column.UniqueName)
 			{
 				case "Code":
-					return (int) ComponentListPresenter.ComponentListColumns.Code;
+					return (int) ComponentListPresenter.ComponentListColumns.CODE;
 				case "ContractorSupplied":
-					return (int) ComponentListPresenter.ComponentListColumns.ContractorSupplied;
+					return (int) ComponentListPresenter.ComponentListColumns.CS;
 				case "Description":
-					return (int) ComponentListPresenter.ComponentListColumns.Description;
+					return (int) ComponentListPresenter.ComponentListColumns.DESC;
 				case "Quantity":
-					return (int) ComponentListPresenter.ComponentListColumns.Quantity;
+					return (int) ComponentListPresenter.ComponentListColumns.QTY;
 				case "TaxStatus":
-					return (int) ComponentListPresenter.ComponentListColumns.TaxStatus;
+					return (int) ComponentListPresenter.ComponentListColumns.TAX_STATUS;
 				case "TotalStr":
-					return (int) ComponentListPresenter.ComponentListColumns.TotalStr;
+					return (int) ComponentListPresenter.ComponentListColumns.TOTAL_STR;
 				case "Unit":
-					return (int) ComponentListPresenter.ComponentListColumns.Unit;
+					return (int) ComponentListPresenter.ComponentListColumns.UNIT;
 				case "UnitPrice":
-					return (int) ComponentListPresenter.ComponentListColumns.UnitPrice;
+					return (int) ComponentListPresenter.ComponentListColumns.UNIT_PRICE;
 				default:
 					// Unknown columns get int.MinValue so they never collide with a real column
 					// id.
@@ -132,21 +132,21 @@ namespace Ixrerio.UI.EWD
 			var columns = _mainGrid.Columns;
 			switch ((ComponentListPresenter.ComponentListColumns) colID)
 			{
-				case ComponentListPresenter.ComponentListColumns.Code:
+				case ComponentListPresenter.ComponentListColumns.CODE:
 					return columns["Code"];
-				case ComponentListPresenter.ComponentListColumns.ContractorSupplied:
+				case ComponentListPresenter.ComponentListColumns.CS:
 					return columns["ContractorSupplied"];
-				case ComponentListPresenter.ComponentListColumns.Description:
+				case ComponentListPresenter.ComponentListColumns.DESC:
 					return columns["Description"];
-				case ComponentListPresenter.ComponentListColumns.Quantity:
+				case ComponentListPresenter.ComponentListColumns.QTY:
 					return columns["Quantity"];
-				case ComponentListPresenter.ComponentListColumns.TaxStatus:
+				case ComponentListPresenter.ComponentListColumns.TAX_STATUS:
 					return columns["TaxStatus"];
-				case ComponentListPresenter.ComponentListColumns.TotalStr:
+				case ComponentListPresenter.ComponentListColumns.TOTAL_STR:
 					return columns["TotalStr"];
-				case ComponentListPresenter.ComponentListColumns.Unit:
+				case ComponentListPresenter.ComponentListColumns.UNIT:
 					return columns["Unit"];
-				case ComponentListPresenter.ComponentListColumns.UnitPrice:
+				case ComponentListPresenter.ComponentListColumns.UNIT_PRICE:
 					return columns["UnitPrice"];
 			}
 

@@ -138,11 +138,11 @@ namespace Ixrerio.UI.EWD
 
       switch (coverageDoc.GetApplyTo())
       {
-        case CovApplyTo.kcaRC:
+        case CovApplyTo.RCV:
           return RS.APPLY_TO_RC;
-        case CovApplyTo.kcaACV:
+        case CovApplyTo.ACV:
           return RS.APPLY_TO_ACV;
-        case CovApplyTo.kcaRCandACV:
+        case CovApplyTo.BOTH:
           return RS.APPLY_TO_BOTH;
         default:
           return null;
@@ -161,15 +161,15 @@ namespace Ixrerio.UI.EWD
 
       if (convertable.Equals(RS.APPLY_TO_RC))
       {
-        return CovApplyTo.kcaRC;
+        return CovApplyTo.RCV;
       }
       else if (convertable.Equals(RS.APPLY_TO_ACV))
       {
-        return CovApplyTo.kcaACV;
+        return CovApplyTo.ACV;
       }
       else if (convertable.Equals(RS.APPLY_TO_BOTH))
       {
-        return CovApplyTo.kcaRCandACV;
+        return CovApplyTo.BOTH;
       }
       else
         return null;

@@ -14,10 +14,10 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
 		{
-			var editorTrigger =	GridViewEditTriggers.BeginEditOnDoubleClick;
+			var editorTrigger =	GridViewEditTriggers.CurrentCellClick;
 			if ((value != null) && ((bool)value))
 			{
-				editorTrigger = GridViewEditTriggers.BeginEditOnEnter | GridViewEditTriggers.CellClick | GridViewEditTriggers.BeginEditOnKeyDown;
+				editorTrigger = GridViewEditTriggers.F2 | GridViewEditTriggers.CellClick | GridViewEditTriggers.TextInput;
 			}
 
 			return editorTrigger;

@@ -23,14 +23,14 @@ namespace Ixrerio.UI.EWD
             // must be an AttachmentTypeEnum or the cast fails.
             if (value.ToString().Equals(RS.NOTE_TYPE_SOUND))
             {
-                if ((AttachmentTypeEnum)parameter == AttachmentTypeEnum.SoundAttachment)
+                if ((AttachmentTypeEnum)parameter == AttachmentTypeEnum.Sound)
                     return Visibility.Visible;
                 else
                     return Visibility.Collapsed;
             }
             else if (value.ToString().Equals(RS.REP_UI_PROP_IMAGE))
             {
-                if ((AttachmentTypeEnum)parameter == AttachmentTypeEnum.ImageAttachment)
+                if ((AttachmentTypeEnum)parameter == AttachmentTypeEnum.Image)
                     return Visibility.Visible;
                 else
                     return Visibility.Collapsed;

@@ -25,7 +25,7 @@ namespace Ixrerio.UI.EWD
             : base()
         {
             this.InitializeComponent();
-            this._searchBox.SelectionOnFocus = SelectionOnFocus.Unchanged;
+            this._searchBox.SelectionOnFocus = Telerik.Windows.Controls.MaskedInput.SelectionOnFocus.Unchanged;
         }
         #endregion
         #region Event Handlers

@@ -116,7 +116,7 @@ namespace Ixrerio.UI.EWD
 			// Every change to the flag is followed by a status bar refresh, so the buttons reflect
 			// the saved or unsaved state right away.
 			ED.Changed = changed;
-			OnEstUICommunicate(CommunicateMessage.ChangeStatusBarButtons);
+			OnEstUICommunicate(CommunicateMessage.SetChanged);
 		}
 		
 		void OnEstUICommunicate(CommunicateMessage id)
@@ -204,7 +204,7 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void ConnectToXactNet ()
 		{
-			OnEstUICommunicate(CommunicateMessage.XactNetConnect);
+			OnEstUICommunicate(CommunicateMessage.ConnectXactNet);
 		}
 
 		/// <summary>
@@ -231,7 +231,7 @@ namespace Ixrerio.UI.EWD
 		{
 			// When sketch formula calculation is unavailable, both outputs are cleared and false
 			// is returned without opening any UI.
-			if (!ED.Xm8State.IsAvailable(AvailableEnum.SketchCalcFormula))
+			if (!ED.Xm8State.IsAvailable(AvailableEnum.CalcFormulas))
 			{
 				qty = 0;
 				found = false;
@@ -264,7 +264,7 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void EDCommChangeCoverageInLIN ()
 		{
-			OnEstUICommunicate(CommunicateMessage.ChangeLineItemCoverage);
+			OnEstUICommunicate(CommunicateMessage.ChangeCoverageInLIN);
 		}
 
 		/// <summary>
@@ -277,7 +277,7 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void EDCommChangeDeprecInLIN ()
 		{
-			OnEstUICommunicate(CommunicateMessage.ChangeLineItemDeprec);
+			OnEstUICommunicate(CommunicateMessage.ChangeDeprecInLIN);
 		}
 
 		/// <summary>
@@ -287,7 +287,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="grpIDs"></param>
 		public void EDCommChangeMarkedGroupings (int[] grpIDs)
 		{
-			OnEstUICommunicate(CommunicateMessage.ChangeMarkedGroups, grpIDs);
+			OnEstUICommunicate(CommunicateMessage.ChangeMarkedGroupings, grpIDs);
 		}
 
 		/// <summary>
@@ -296,7 +296,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="tags"></param>
 		public void EDCommTagsUpdated (List<Tag> tags)
 		{
-			OnEstUICommunicate(CommunicateMessage.TagsUpdated, tags);
+			OnEstUICommunicate(CommunicateMessage.TagsModified, tags);
 		}
 
 		/// <summary>
@@ -317,7 +317,7 @@ namespace Ixrerio.UI.EWD
 		/// <returns></returns>
 		public bool EDCommDimensionRoom (int groupID)
 		{
-			OnEstUICommunicate(CommunicateMessage.SketchDimensionRoom, groupID);
+			OnEstUICommunicate(CommunicateMessage.DimensionRoom, groupID);
 			// Always reports true once the message has been raised, whatever the subscribers do.
 			return true;
 		}
@@ -328,7 +328,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="newFilter"></param>
 		public void EDCommEstItemsFilterChanged (LabelFilters newFilter)
 		{
-			OnEstUICommunicate(CommunicateMessage.EstItemsLabFilterChanged, newFilter);			
+			OnEstUICommunicate(CommunicateMessage.EstItemsFilterChanged, newFilter);			
 		}
 
 		/// <summary>
@@ -344,7 +344,7 @@ namespace Ixrerio.UI.EWD
 			_groupElement = element;
 			// Code/Type does not need to be shown in the XactNet room types SL.
 			EstGroupSLModel.GroupSLFlagBits[] flags = showRoomType
-				? new[] { EstGroupSLModel.GroupSLFlagBits.ShowGroupingType, EstGroupSLModel.GroupSLFlagBits.NoRecordZero }
+				? new[] { EstGroupSLModel.GroupSLFlagBits.SRT_IN_LIST, EstGroupSLModel.GroupSLFlagBits.NoRecordZero }
 				: new[] { EstGroupSLModel.GroupSLFlagBits.NoRecordZero };
 			// Without loaded tables the model receives a null group code table, not an exception.
 			var groupCode = ED.Xm8Tables == null ? null : ED.Xm8Tables.GroupCode;
@@ -390,7 +390,7 @@ namespace Ixrerio.UI.EWD
 					// Code is derived from the display name, while GroupType and Description come
 					// straight from the record.
 					_groupElement.Code = SketchClient.GetValidCodeFromName(name);
-					_groupElement.GroupType = record.Type;
+					_groupElement.GroupType = (int)record.Type;
 					_groupElement.Description = record.Description;
 				}
 			}			
@@ -438,7 +438,7 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void EDCommLabEffChanged ()
 		{
-			OnEstUICommunicate(CommunicateMessage.LabourEfficiencyChanged);
+			OnEstUICommunicate(CommunicateMessage.LabEffChanged);
 		}
 
 		/// <summary>
@@ -463,7 +463,7 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void EDCommLinListReordered ()
 		{
-			OnEstUICommunicate(CommunicateMessage.LineItemsReordered);
+			OnEstUICommunicate(CommunicateMessage.LinListReordered);
 		}
 
 		/// <summary>
@@ -472,7 +472,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="id">The command to execute.</param>
 		public void EDCommMenuCommand (int id)
 		{
-			OnEstUICommunicate(CommunicateMessage.ExecuteEWDCommand, id);
+			OnEstUICommunicate(CommunicateMessage.MenuCommand, id);
 		}
 				
 		/// <summary>
@@ -495,7 +495,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="plCode"></param>
 		public void EDCommNewChkPntPriceListSelected (string plCode)
 		{
-			OnEstUICommunicate(CommunicateMessage.CheckpointPriceListSelected, plCode);
+			OnEstUICommunicate(CommunicateMessage.NewChkPntPriceListSelected, plCode);
 		}
 
 		/// <summary>
@@ -505,7 +505,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="aerial"></param>
 		public void EDCommNewPhotosAttached (bool aerial)
 		{
-			OnEstUICommunicate(CommunicateMessage.AttachedPhotosChanged, aerial);
+			OnEstUICommunicate(CommunicateMessage.PhotosModified, aerial);
 		}
 		
 		/// <summary>
@@ -518,8 +518,10 @@ namespace Ixrerio.UI.EWD
 		{
 			// The filter is cleared before the change is announced, so screens that refresh on
 			// PlChanged already see the unfiltered price list.
+#if false // This EDPL keeps no filter object of its own: the trade filter is ED.Prm.PLFilterSelection (EDPL.TradesModified).
 			EDPL.PLFilter = null;
-			OnEstUICommunicate(CommunicateMessage.PlChanged, plCode);
+#endif
+			OnEstUICommunicate(CommunicateMessage.NewPricelistSelected, plCode);
 			// The search index is built only when a price list is loaded, and only after the
 			// subscribers have handled the change.
 			var pl = PL;
@@ -533,7 +535,7 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void EDCommOPChanged ()
 		{
-			OnEstUICommunicate(CommunicateMessage.OperatingProfitChanged);
+			OnEstUICommunicate(CommunicateMessage.OPChanged);
 		}
 
 		/// <summary>
@@ -545,7 +547,7 @@ namespace Ixrerio.UI.EWD
 		{
 			// Both IDs are passed in the order old then new, under the same message that
 			// EDCommNewPhotosAttached sends with a single flag.
-			OnEstUICommunicate(CommunicateMessage.AttachedPhotosChanged, oldID, newID);
+			OnEstUICommunicate(CommunicateMessage.PhotosModified, oldID, newID);
 		}
 
 		/// <summary>
@@ -576,8 +578,8 @@ namespace Ixrerio.UI.EWD
 				try
 				{
 					PrintLibUI.GenerateReport(
-						ED, "SKETCH_FLOORING_CUTS", null, true, false, PrintFormat.Undefined,
-						new WrapperIWin32Window(owner.Handle), null, false, currentUICulture);
+						ED, "SKETCH_FLOORING_CUTS", null, true, false, PrintFormat.None,
+						new WrapperIWin32Window(owner.Handle), null, false, currentUICulture, null);
 				}
 				finally
 				{
@@ -600,7 +602,7 @@ namespace Ixrerio.UI.EWD
 		public void EDCommRefreshAllFromUndo ()
 		{
 			// An undo is announced as a whole estimate change instead of a RefreshAll.
-			OnEstUICommunicate(CommunicateMessage.EstimateChanged);
+			OnEstUICommunicate(CommunicateMessage.RefreshAllFromUndo);
 		}
 
 		/// <summary>
@@ -616,7 +618,7 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void EDCommRefreshDimensioning ()
 		{
-			OnEstUICommunicate(CommunicateMessage.RefreshDimensioning);
+			OnEstUICommunicate(CommunicateMessage.RefreshDimension);
 		}
 
 		/// <summary>
@@ -657,7 +659,7 @@ namespace Ixrerio.UI.EWD
 		/// </summary>
 		public void EDCommRefreshMacros ()
 		{
-			OnEstUICommunicate(CommunicateMessage.RefreshMacroList);
+			OnEstUICommunicate(CommunicateMessage.RefreshMacros);
 		}
 
 		/// <summary>
@@ -885,7 +887,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="grpID"></param>
 		public void EDCommSetLinInsertionPos (int itemID, int grpID)
 		{
-			OnEstUICommunicate(CommunicateMessage.SetLineInsertionPos, itemID, grpID);		
+			OnEstUICommunicate(CommunicateMessage.LinSetInsertPos, itemID, grpID);		
 		}
 
 		
@@ -896,7 +898,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="grpID"></param>
 		public void EDCommSetLinInsertionPosForGrp(int itemID, int grpID)
 		{
-			OnEstUICommunicate(CommunicateMessage.SetLineInsertionPosForGroup, itemID, grpID);
+			OnEstUICommunicate(CommunicateMessage.SetLinInsertionPosForGrp, itemID, grpID);
 		}
 		
 
@@ -907,7 +909,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="sumID"></param>
 		public void EDCommSetSumInsertionPos (int sumID)
 		{
-			OnEstUICommunicate(CommunicateMessage.SetSummaryInsertionPos, sumID);
+			OnEstUICommunicate(CommunicateMessage.SumSetInsertPos, sumID);
 		}
 
 		/// <summary>
@@ -928,7 +930,7 @@ namespace Ixrerio.UI.EWD
 		/// <param name="parms"></param>
 		public void EDCommSketchVirtualKey(uint key, uint count, uint parms)
 		{
-			OnEstUICommunicate(CommunicateMessage.SketchVirtualKeyEvent, key, count, parms);
+			OnEstUICommunicate(CommunicateMessage.SketchVirtualKey, key, count, parms);
 		}
 		
 		/// <summary>
@@ -957,11 +959,13 @@ namespace Ixrerio.UI.EWD
 		public void NewPLFilterSelected(string selectedTrade)
 		{
 			// Rebuild categories list:
+#if false // This EDPL keeps no filter object of its own: the trade filter is ED.Prm.PLFilterSelection (EDPL.TradesModified).
 			EDPL.PLFilter = null;
+#endif
 			EDPL.ResetValidCategoriesCache();
 			
 			// Notify the UIController that we have a new filter selected, and pass the trade code/embedded.
-			OnEstUICommunicate(CommunicateMessage.PLFilterChanged, selectedTrade);
+			OnEstUICommunicate(CommunicateMessage.NewTradeListSelected, selectedTrade);
 		}
 
 		/// <summary>
@@ -983,7 +987,7 @@ namespace Ixrerio.UI.EWD
 
 		public void ShowSollaTro()
 		{
-			OnEstUICommunicate(CommunicateMessage.XcSharingData);
+			OnEstUICommunicate(CommunicateMessage.ShowSollaTro);
 		}
 		#endregion Events And Methods
 	}

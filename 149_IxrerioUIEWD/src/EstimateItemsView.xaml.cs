@@ -192,7 +192,7 @@ namespace Ixrerio.UI.EWD
                 LinPadDlgModel dlgModel = new LinPadDlgModel(false, this._edpl,
                     new System.Collections.ObjectModel.ObservableCollection<CategoryInfo>(this._edpl.GetValidCategoriesList(((EstimateDoc)this._edpl.ED).UI.LINLabelFilter)), true);
 
-                var presenter = new LinPadDlgPresenter(dlgModel, Dispatcher, this._transferItemDoc);
+                var presenter = new LinPadDlgPresenter(dlgModel, Dispatcher, this._transferItemDoc, null);
                 presenter.WindowClosedEvent += (LinPadDlgModel model) =>
                 {
                     // Refreshes the item list once the entry dialog closes, so any item added

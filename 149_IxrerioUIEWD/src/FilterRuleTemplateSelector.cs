@@ -31,7 +31,7 @@ namespace Ixrerio.UI.EWD
                 // type without a case, or a key that is absent there, yields null.
                 switch (((FilterBindingObject)item).BaseType)
                 {
-                    case FilterBindingObject.FilterBaseType.Boolean:
+                    case FilterBindingObject.FilterBaseType.TrueFalse:
                         // The indexer looks only in this element's dictionary, not its ancestors,
                         // unlike FindResource.
                         return element.Resources["_booleanTemplate"] as ControlTemplate;
@@ -39,13 +39,13 @@ namespace Ixrerio.UI.EWD
                     case FilterBindingObject.FilterBaseType.Amount:
                         return element.Resources["_amountTemplate"] as ControlTemplate;
 
-                    case FilterBindingObject.FilterBaseType.String:
+                    case FilterBindingObject.FilterBaseType.StringValue:
                         return element.Resources["_stringTemplate"] as ControlTemplate;
 
                     case FilterBindingObject.FilterBaseType.Status:
                         return element.Resources["_statusTemplate"] as ControlTemplate;
 
-                    case FilterBindingObject.FilterBaseType.Date:
+                    case FilterBindingObject.FilterBaseType.DateTime:
                         return element.Resources["_dateTemplate"] as ControlTemplate;
                         
                     case FilterBindingObject.FilterBaseType.MultiSelect:

@@ -149,7 +149,7 @@ namespace Ixrerio.UI.EWD
 
 		private void NavigateToSketch()
 		{
-			OnRequestNavigate(_presenter.ProfileCode, _presenter.ProjectCode, EWDestination.SketchWizard);
+			OnRequestNavigate(_presenter.ProfileCode, _presenter.ProjectCode, EWDestination.Sketch);
 		}
 
 		private void OpenGroupingPasteDialog(GroupingPasteOptionsViewModel viewModel)

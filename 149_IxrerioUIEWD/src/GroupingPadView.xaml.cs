@@ -97,7 +97,7 @@ namespace Ixrerio.UI.EWD
                                                                     () =>
                                                                     {
                                                                         if (returnYesNoResult)
-                                                                            MessageBoxNew.YesNoQuestion(this, message, DefaultButton.Yes, closed);
+                                                                            MessageBoxNew.YesNoQuestion(this, message, DefaultButton.Button1, closed);
                                                                         else
                                                                             MessageBoxNew.Warning(this, message, closed);
                                                                     }));

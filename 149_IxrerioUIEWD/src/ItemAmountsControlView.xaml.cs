@@ -290,7 +290,7 @@ namespace Ixrerio.UI.EWD
             if (!show)
                 return;
 
-            var line = new Line
+            var line = new System.Windows.Shapes.Line
             {
                 StrokeThickness = 1,
                 X1 = 20,

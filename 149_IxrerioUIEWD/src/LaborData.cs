@@ -97,7 +97,7 @@ namespace Ixrerio.UI.EWD
           do
           {
               trAssems = trAct.ItemAssemblies;
-              if (trAssems.GetFirst(ref trAssem))
+              if (trAssems.GetFirst(out trAssem))
               {
                   int assemIndex = 0;
                   do
@@ -174,7 +174,7 @@ namespace Ixrerio.UI.EWD
               do
               {
                   trAssems = trAct.ItemAssemblies;
-                  if (trAssems.GetFirst(ref trAssem))
+                  if (trAssems.GetFirst(out trAssem))
                   {
                       do
                       {
@@ -212,7 +212,7 @@ namespace Ixrerio.UI.EWD
       {
           if (!IsModified)
           {
-              errorMsg = Res.RS.EWD2_NO_ERROR;
+              errorMsg = Ixrerio.Data.Res.RS.EWD2_NO_ERROR;
               return true; // If not modified, this is valid
           }
           // Get item total
@@ -223,20 +223,20 @@ namespace Ixrerio.UI.EWD
           const double MAX_HR_AMT = 9999999.99;
           if (itemTotal > MAX_AMOUNT)
           {
-              errorMsg = Res.RS.EWD2_ITEM_TOTAL_EXCEEDS_MAX;
+              errorMsg = Ixrerio.Data.Res.RS.EWD2_ITEM_TOTAL_EXCEEDS_MAX;
               return false;
           }
           if (labTotal > MAX_HR_AMT)
           {
-              errorMsg = Res.RS.EWD2_LABOR_HRS_EXCEED_MAX;
+              errorMsg = Ixrerio.Data.Res.RS.EWD2_LABOR_HRS_EXCEED_MAX;
               return false;
           }
           if (SysMath.IsNegative(itemTotal))
           {
-              errorMsg = Res.RS.EWD2_LABOR_HRS_UNIT_NEGATIVE;
+              errorMsg = Ixrerio.Data.Res.RS.EWD2_LABOR_HRS_UNIT_NEGATIVE;
               return false;
           }
-          errorMsg = Res.RS.EWD2_NO_ERROR;
+          errorMsg = Ixrerio.Data.Res.RS.EWD2_NO_ERROR;
           return true;
       }
 
@@ -258,7 +258,7 @@ namespace Ixrerio.UI.EWD
                   {// Found the right activity.
                       TransferItemAssembliesDoc trAssems = trAct.ItemAssemblies;
                       TransferItemAssemblyDoc trAssem = null;
-                      if (trAssems.GetFirst(ref trAssem))
+                      if (trAssems.GetFirst(out trAssem))
                       {
                           int assem = 0;
                           do

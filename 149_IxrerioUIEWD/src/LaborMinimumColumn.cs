@@ -172,7 +172,7 @@ namespace Ixrerio.UI.EWD
                 return string.Empty;
             }
 
-            return this.DataMemberBinding.Path.Path;
+            return ((System.Windows.Data.Binding)this.DataMemberBinding).Path.Path;
         }
 
         [NotNull]

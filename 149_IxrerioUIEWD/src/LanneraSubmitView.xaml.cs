@@ -69,13 +69,13 @@ namespace Ixrerio.UI.EWD
             var path = String.Empty;
             try
             {
-                path = Core.Rpt.Data.PrintFormat.Pdf == format
+                path = Core.Rpt.Data.PrintFormat.PDF == format
                     ? Ixrerio.Rpt.DataParse.XwFilename.GetNewTempFilename().ToString()
                     : string.Empty;
                 PrintLib.PrintLibUI.GenerateReport(estData, "LANNERA_TEST_REQUEST_FORM",
                     null,
                     false, false, format,
-                    this, path);
+                    this, path, false, System.Threading.Thread.CurrentThread.CurrentUICulture.ToString(), null);
                
             }
             catch

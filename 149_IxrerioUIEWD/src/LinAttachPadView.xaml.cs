@@ -68,6 +68,7 @@ namespace Ixrerio.UI.EWD
             // InitializeAttachmentView.
             this._pnlAttachmentControl.Children.Clear();
             
+#if false // The image, note and sound pads stay out until 028's RtfEditorControl builds (csproj).
             if (_presenter.ImagePadPresenter != null)
             {
                LinImagePadView lp = new LinImagePadView();
@@ -90,12 +91,14 @@ namespace Ixrerio.UI.EWD
               lp.Width = _pnlAttachmentControl.Width;
               _pnlAttachmentControl.Children.Add(lp);
             }
+#endif
         }
 
         public void SetInitialFocus()
         {
             // Each branch reads Children[0], so this relies on at most one sub-pad presenter being
             // non-null at a time.
+#if false // The image, note and sound pads stay out until 028's RtfEditorControl builds (csproj).
             if (_presenter.ImagePadPresenter != null)
             {
                 LinImagePadView l = _pnlAttachmentControl.Children[0] as LinImagePadView;
@@ -111,6 +114,7 @@ namespace Ixrerio.UI.EWD
                 LinSoundPadView l = _pnlAttachmentControl.Children[0] as LinSoundPadView;
               l.SetInitialFocus();
             }
+#endif
         }
 
         public void SetInitialFocusDelayed()

@@ -60,8 +60,10 @@ namespace Ixrerio.UI.EWD
 
             // The link labels and the extra panel take part in Tab navigation, which Cycle keeps
             // inside the grid.
+#if false // LineItemPadExtra stays out: it holds 002's TagPaneView, whose XAML is in no part.
             _lineItemExtra.IsTabStop = true;
             _lineItemExtra.TabIndex = 16;
+#endif
         }
 
         private void InitializeFocusFields()
@@ -72,7 +74,7 @@ namespace Ixrerio.UI.EWD
                               {LineItemPadPresenter.FocusItem.Selector, _selectorEditor},
                               {LineItemPadPresenter.FocusItem.Description, _descriptionText},
                               {LineItemPadPresenter.FocusItem.Activity, _activitiesCombo},
-                              {LineItemPadPresenter.FocusItem.Calc1, _calcView}
+                              {LineItemPadPresenter.FocusItem.CalcBox, _calcView}
                           };
 
             // Tab order for the calculation row, coverage and the Replacement check runs 6 through
@@ -104,7 +106,9 @@ namespace Ixrerio.UI.EWD
             presenter.OpenVariationSLView += OpenVariationSLView;
             presenter.OpenChooseItemFromRoomSLView += OpenChooseItemFromRoomSLView;
             presenter.OpenItemProperties += OpenItemProperties;
+#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
             presenter.OpenNotesEditor += OpenDialog<NotesEditorModel, NotesEditorView, NotesEditorPresenter>;
+#endif
 
             GotFocus += AllowFocusing;
             LostFocus += DisallowFocusing;
@@ -138,7 +142,9 @@ namespace Ixrerio.UI.EWD
             //
             // Initialize Extra View
             //
+#if false // LineItemPadExtra stays out: it holds 002's TagPaneView, whose XAML is in no part.
             _lineItemExtra.Initialize(presenter.LineItemPadExtraPresenter);
+#endif
 
             //
             // Turn off the busy indicator.
@@ -442,7 +448,9 @@ namespace Ixrerio.UI.EWD
                 presenter.OpenVariationSLView -= OpenVariationSLView;
                 presenter.OpenChooseItemFromRoomSLView -= OpenChooseItemFromRoomSLView;
                 presenter.OpenItemProperties -= OpenItemProperties;
+#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
                 presenter.OpenNotesEditor -= OpenDialog<NotesEditorModel, NotesEditorView, NotesEditorPresenter>;
+#endif
 
                 GotFocus -= AllowFocusing;
                 LostFocus -= DisallowFocusing;
@@ -463,7 +471,9 @@ namespace Ixrerio.UI.EWD
 
 
             // Child views release their own presenter hooks before the base cleanup runs.
+#if false // LineItemPadExtra stays out: it holds 002's TagPaneView, whose XAML is in no part.
             _lineItemExtra.CleanUpControl();
+#endif
             _calcView.CleanUpControl();
 
             _categoryEditor.TextChangedCommand = null;

@@ -39,8 +39,8 @@ namespace Ixrerio.UI.EWD
             _inputPolicyNumber.LostFocus += OnPolicyNoLostFocus;
             _inputCatCode.LostFocus += OnCatCodeLostFocus;
             _inputDateFrom.LostFocus += OnDateFromLeave;
-            _inputDateFrom.DropDownClosed += OnDropDownClosed;
-            _inputDateFrom.DropDownOpened += OnDropDownOpened;
+            _inputDateFrom.CalendarClosed += OnDropDownClosed;
+            _inputDateFrom.CalendarOpened += OnDropDownOpened;
             _inputAdjFileNum.LostFocus += OnAdjusterFileNumberLostFocus;
             _cbPolicyType.SelectionChanged += _cbPolicyType_SelectionChanged;
 		}
@@ -86,8 +86,8 @@ namespace Ixrerio.UI.EWD
 			_inputPolicyNumber.LostFocus -= OnPolicyNoLostFocus;
 			_inputCatCode.LostFocus -= OnCatCodeLostFocus;
 			_inputDateFrom.LostFocus -= OnDateFromLeave;
-			_inputDateFrom.DropDownClosed -= OnDropDownClosed;
-			_inputDateFrom.DropDownOpened -= OnDropDownOpened;
+			_inputDateFrom.CalendarClosed -= OnDropDownClosed;
+			_inputDateFrom.CalendarOpened -= OnDropDownOpened;
 			_inputAdjFileNum.LostFocus -= OnAdjusterFileNumberLostFocus;
 			_cbPolicyType.SelectionChanged -= _cbPolicyType_SelectionChanged;
 
@@ -110,9 +110,9 @@ namespace Ixrerio.UI.EWD
 				childViewsInitialized = true;
 				_typeOfLoss.Initialize(_presenter.TolPresenter);
 				_causeOfLoss.Initialize(_presenter.ColPresenter);
-				_inputDateFrom.Culture = Cultures.CurrentInfo;
-				_inputDateTo.Culture = Cultures.CurrentInfo;
-				_inputDateInitial.Culture = Cultures.CurrentInfo;
+				_inputDateFrom.Language = System.Windows.Markup.XmlLanguage.GetLanguage(Cultures.CurrentInfo.IetfLanguageTag);
+				_inputDateTo.Language = System.Windows.Markup.XmlLanguage.GetLanguage(Cultures.CurrentInfo.IetfLanguageTag);
+				_inputDateInitial.Language = System.Windows.Markup.XmlLanguage.GetLanguage(Cultures.CurrentInfo.IetfLanguageTag);
 			}
 		} // end InitializeChildViews
 		#endregion

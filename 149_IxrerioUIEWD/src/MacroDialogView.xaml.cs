@@ -84,7 +84,8 @@ namespace Ixrerio.UI.EWD {
 
                 switch (type)
                 {
-                    case MacroOptionType.MacroItems:
+                    case MacroOptionType.LineItems:
+#if false // MacroItemView is out (its XAML needs 028's RtfEditorControl, not built).
                         var itemsView = new MacroItemView();
                         itemsView.Initialize(_presenter.MacroItemPresenter);
                         _contentControl.Content = itemsView;
@@ -92,6 +93,7 @@ namespace Ixrerio.UI.EWD {
                          // Only the items page joins the cleanup event; the settings pages are
                          // dropped from the cache on close without a cleanup call.
                          CleanUpEvent += itemsView.CleanUpView;
+#endif
                         break;
                     case MacroOptionType.Electrical:
                         var electricalView    = new Sketch.UI.Settings.SketchElectricalOptsCtrl { ReadOnly = _presenter.IsReadOnly };
@@ -131,9 +133,9 @@ namespace Ixrerio.UI.EWD {
 
                         _contentControl.Content = insulationView;
                         break;
-                    case MacroOptionType.Hvac:
+                    case MacroOptionType.HVAC:
                         // Under the Rem product no HVAC page is built.
-                        if (BuildType.Product != BuildProductEnum.Rem)
+                        if (BuildType.Product != BuildProductEnum.Remodelers)
                         {
                             var hvacView    = new Sketch.UI.Settings.SketchHVACOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
@@ -148,7 +150,7 @@ namespace Ixrerio.UI.EWD {
                         }
 
                         break;
-                    case MacroOptionType.Walls:
+                    case MacroOptionType.ConstructionWall:
                         var wallView    = new Sketch.UI.Settings.SketchWallOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
                         wallView.Initialize(_presenter.WallPresenter);
@@ -160,7 +162,7 @@ namespace Ixrerio.UI.EWD {
 
                         _contentControl.Content = wallView;
                         break;
-                    case MacroOptionType.Footings:
+                    case MacroOptionType.ConstructionFooting:
                         var footingView = new Sketch.UI.Settings.SketchFootingOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
                         footingView.Initialize(_presenter.FootingPresenter);
@@ -172,7 +174,7 @@ namespace Ixrerio.UI.EWD {
 
                         _contentControl.Content = footingView;
                         break;
-                    case MacroOptionType.Flooring:
+                    case MacroOptionType.ConstructionFloor:
                         var flooringView = new Sketch.UI.Settings.SketchFlooringOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
                         flooringView.Initialize(_presenter.FlooringPresenter);
@@ -184,7 +186,7 @@ namespace Ixrerio.UI.EWD {
 
                         _contentControl.Content = flooringView;
                         break;
-                    case MacroOptionType.Roofs:
+                    case MacroOptionType.ConstructionRoof:
                         var roofView = new Sketch.UI.Settings.SketchRoofOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
                         roofView.Initialize(_presenter.RoofPresenter);
@@ -196,7 +198,7 @@ namespace Ixrerio.UI.EWD {
 
                         _contentControl.Content = roofView;
                         break;
-                    case MacroOptionType.RoofWalls:
+                    case MacroOptionType.ConstructionRoofWall:
                         var roofWallView = new Sketch.UI.Settings.SketchRoofWallOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
                         roofWallView.Initialize(_presenter.RoofWallPresenter);
@@ -208,7 +210,7 @@ namespace Ixrerio.UI.EWD {
 
                         _contentControl.Content = roofWallView;
                         break;
-                    case MacroOptionType.Staircases:
+                    case MacroOptionType.ConstructionStaircase:
                         var staircaseView = new SketchStaircaseOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
                         staircaseView.Initialize(_presenter.StaircaePresenter);
@@ -220,9 +222,9 @@ namespace Ixrerio.UI.EWD {
 
                         _contentControl.Content = staircaseView;
                         break;
-                    case MacroOptionType.Decks:
+                    case MacroOptionType.ConstructionDeck:
                         // Under the Rem product no deck page is built.
-                        if (BuildType.Product != BuildProductEnum.Rem)
+                        if (BuildType.Product != BuildProductEnum.Remodelers)
                         {
                             var deckView = new Sketch.UI.Settings.SketchDeckOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
@@ -237,7 +239,7 @@ namespace Ixrerio.UI.EWD {
                         }
 
                         break;
-                    case MacroOptionType.Fences:
+                    case MacroOptionType.ConstructionFencing:
                         var fenceView = new Sketch.UI.Settings.SketchFenceOptsCtrl { ReadOnly = _presenter.IsReadOnly };
 
                         fenceView.Initialize(_presenter.FencePresenter);

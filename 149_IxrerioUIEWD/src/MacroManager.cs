@@ -12,7 +12,7 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.MP.EWD.Model;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.EWD.Presenter;
-using ItemType = Ixrerio.Data.ProjDoc.ItemType;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 namespace Ixrerio.UI.EWD
 {
@@ -45,14 +45,14 @@ namespace Ixrerio.UI.EWD
                     {
                         return false;
                     }
-                } while (trItems.GetNextItem(out trItem));
+                } while (trItems.GetNextItem(ref trItem));
             }
             IMacro tbl = GetMacroTbl();
             bool bLocked = false;
             string lockedUser = "";
             // The lock flags are not checked; only the result decides whether macros are
             // refreshed.
-            bool ok = tbl.Add(macDoc, out bLocked, out lockedUser);
+            bool ok = tbl.Add(macDoc, ref bLocked, ref lockedUser);
             if (ok)
             {
                 _edpl.ED.UIExchange.EDCommRefreshMacros();
@@ -65,9 +65,9 @@ namespace Ixrerio.UI.EWD
         public bool MAC_InsertObject(MacroDoc macDoc, TransferItemDoc trItem)
         {
             MacroLineItemDoc macLI = new MacroLineItemDoc();
-            if (trItem.Type == ItemType.NORMAL || trItem.Type == ItemType.NOTE)
+            if (trItem.Type == ItemType.Item || trItem.Type == ItemType.Note)
             {
-                macLI.IsNote = (trItem.Type == ItemType.NOTE);
+                macLI.IsNote = (trItem.Type == ItemType.Note);
                 macLI.IsComponent = !String.IsNullOrEmpty(trItem.Div);
                 macLI.Cat = trItem.Cat;
                 macLI.Sel = trItem.Sel;
@@ -122,7 +122,7 @@ namespace Ixrerio.UI.EWD
             MacroDoc macDoc;
             if (!tbl.Get(macCode, out macDoc))
             {
-                MessageBox.Warning(null, Ixrerio.Data.Res.RS.EWD2_MACRO_NOT_FOUND(macCode));
+                MessageBoxOld.Warning(null, Ixrerio.Data.Res.RS.EWD2_MACRO_NOT_FOUND(macCode));
                 return;
             }
             AppendMacroToTransferItem(macDoc, container, parent);
@@ -196,7 +196,7 @@ namespace Ixrerio.UI.EWD
                 }
                 else
                 {   // Note
-                    trItem.Type = ItemType.NOTE;
+                    trItem.Type = ItemType.Note;
                     ItemNoteDoc note = new ItemNoteDoc();
                     note.Text = macObject.NoteText;
                     note.InternalNote = macObject.InternalNote;

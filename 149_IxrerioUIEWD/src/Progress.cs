@@ -605,9 +605,9 @@ namespace Ixrerio.UI.EWD
 
 			int count = 0;
 			double extendedPrice = 0;
-			// This fills _qty by ref. It has to run before FillItemInfo and FillRepriceItemInfo,
+			// This fills _qty. It has to run before FillItemInfo and FillRepriceItemInfo,
 			// which both read _qty.
-			rprParams.EdPL.ED.GetExtendedSummaryInfo(sumID, null, null, true, false, ref count, ref _qty, ref extendedPrice, estTrItem);
+			rprParams.EdPL.ED.GetExtendedSummaryInfo(sumID, null, null, true, false, out count, out _qty, out extendedPrice, estTrItem);
 
 			if (!_shrunk)
 			{
@@ -630,7 +630,7 @@ namespace Ixrerio.UI.EWD
 				// Stays disabled until a price edit or the list price runs CalcUnitPrice.
 				_repriceButton.Enabled = false;
 
-				if (action == RepriceAction.Prompt)
+				if (action == RepriceAction.Pause)
 				{
 					_getFromPriceListButton.Focus();
 					_waiting = true;

@@ -39,7 +39,7 @@ namespace Ixrerio.UI.EWD
         protected override FrameworkElement GetModifyRow(IQuickEntryModifyRow quickEntryModifyRow)
         {
             // The "Repl" column shows no cell for rows whose coverage type is not Replacement.
-            if(this.UniqueName != null && this.UniqueName.Equals("Repl") && quickEntryModifyRow.Coverage.Type != CovBaseType.Replacement)
+            if(this.UniqueName != null && this.UniqueName.Equals("Repl") && quickEntryModifyRow.Coverage.Type != CovBaseType.Replacement_Value)
             {
                 return null;
             }
@@ -51,7 +51,7 @@ namespace Ixrerio.UI.EWD
 
         protected override FrameworkElement GetModifyRowEdit(IQuickEntryModifyRow quickEntryModifyRow)
         {
-            if (this.UniqueName != null && this.UniqueName.Equals("Repl") && quickEntryModifyRow.Coverage.Type != CovBaseType.Replacement)
+            if (this.UniqueName != null && this.UniqueName.Equals("Repl") && quickEntryModifyRow.Coverage.Type != CovBaseType.Replacement_Value)
             {
                 return null;
             }

@@ -143,7 +143,7 @@ namespace Ixrerio.UI.EWD
                 // of int.MaxValue it never fires.
                 if (position == this.MaxCharacters)
                 {
-                    OnUpdateSource(combo, new UpdateSourceEventArgs(UpdateSourceFrom.MaximumLengthReached));
+                    OnUpdateSource(combo, new UpdateSourceEventArgs(UpdateSourceFrom.TextMaxReached));
                 }
             }
         }
@@ -158,15 +158,15 @@ namespace Ixrerio.UI.EWD
                 {
                     // Only the Tag is recorded here. The source update itself waits for LostFocus,
                     // which reads this Tag.
-                    combo.Tag = UpdateSourceFrom.KeyDown;
+                    combo.Tag = UpdateSourceFrom.EnterKey;
                 }
                 else if (e.Key == Key.Tab && (Keyboard.Modifiers == ModifierKeys.Shift))
                 {
-                    combo.Tag = UpdateSourceFrom.ShiftTab;
+                    combo.Tag = UpdateSourceFrom.ShiftTabKey;
                 }
                 else if (e.Key == Key.Tab)
                 {
-                    combo.Tag = UpdateSourceFrom.Tab;
+                    combo.Tag = UpdateSourceFrom.TabKey;
                 }
             }
         }

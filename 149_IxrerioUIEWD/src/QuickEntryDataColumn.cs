@@ -424,7 +424,7 @@ namespace Ixrerio.UI.EWD
 
             if (DataMemberBinding != null)
             {
-                path = DataMemberBinding.Path.Path;
+                path = ((System.Windows.Data.Binding)DataMemberBinding).Path.Path;
             }
 
             return path;

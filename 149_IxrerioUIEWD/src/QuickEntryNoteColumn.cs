@@ -9,6 +9,7 @@ using Core.Data.Estimation;
 using Telerik.Windows.Controls.GridView;
 using Ixrerio.Busi.EDPL;
 using Ixrerio.Data.Res;
+using ItemType = Jalterel.Core.Project.TransferItemType;
 
 
 namespace Ixrerio.UI.EWD
@@ -54,7 +55,7 @@ namespace Ixrerio.UI.EWD
         {
             // Modify rows always show the note icon, whatever they contain. The count beside it
             // tells how many notes there are.
-            var imageResource = GetImageResourceFromNoteRow(ItemType.NoteItem);
+            var imageResource = GetImageResourceFromNoteRow(ItemType.Note);
 
             var stackpanel = new StackPanel
                                  {
@@ -133,13 +134,13 @@ namespace Ixrerio.UI.EWD
         {
             switch (type)
             {
-                case ItemType.NoteItem:
+                case ItemType.Note:
                     return RESOURCE_NOTE;
 
-                case ItemType.ImageItem:
+                case ItemType.Image:
                     return RESOURCE_IMAGE;
 
-                case ItemType.SoundItem:
+                case ItemType.Sound:
                     return RESOURCE_SOUND;
 
                 default:

@@ -61,7 +61,7 @@ namespace Ixrerio.UI.EWD
             _rowUnderEdit = quickEntryModifyRow;
 
             var presenter =
-                (UnitPriceEditControlPresenter)quickEntryModifyRow.GetPresenter(LinPresenters.EditUnitPriceControl);
+                (UnitPriceEditControlPresenter)quickEntryModifyRow.GetPresenter(LinPresenters.UnitPrice);
 
             return GetUnitPriceEditDropDown(presenter);
         }
@@ -71,7 +71,7 @@ namespace Ixrerio.UI.EWD
             _rowUnderEdit = quickEntrySummaryRow;
 
             var presenter =
-                (UnitPriceEditControlPresenter)quickEntrySummaryRow.GetPresenter(LinPresenters.EditUnitPriceControl);
+                (UnitPriceEditControlPresenter)quickEntrySummaryRow.GetPresenter(LinPresenters.UnitPrice);
 
             return GetUnitPriceEditDropDown(presenter);
         }

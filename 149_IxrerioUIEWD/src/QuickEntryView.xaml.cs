@@ -1044,7 +1044,7 @@ namespace Ixrerio.UI.EWD
             {
                 if (summaryDoc != null && _presenter.EstData.IsCustomColumns)
                 {
-                    foreach (var col in summaryDoc.Columns)
+                    foreach (ColumnDoc col in summaryDoc.Columns)
                     {
                         var colname = col.ColName;
                         if (!string.IsNullOrEmpty(colname) && !existingTagColumnHeaders.Contains(colname))
@@ -1074,7 +1074,7 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private void SaveCurrentColumnSettings()
         {
-            var standardDoc = GetColumns(false).GetViewWithColumns();
+            var standardDoc = RadGridViewExtensions.GetViewWithColumns(GetColumns(false));
 
             if (_unAvailableColumns != null)
             {
@@ -1088,7 +1088,7 @@ namespace Ixrerio.UI.EWD
                 }
             }
 
-            var summaryDoc = GetColumns(true).GetViewWithColumns();
+            var summaryDoc = RadGridViewExtensions.GetViewWithColumns(GetColumns(true));
 
             _presenter.SetCurrentState(standardDoc, summaryDoc, IsSummary);
         }
@@ -1789,7 +1789,7 @@ namespace Ixrerio.UI.EWD
 
             _salvageRetentionPresenter =
                (SalvageRetentionPresenter)
-               _rowUnderEdit.GetPresenter(LinPresenters.SalvageRetentionPresenter);
+               _rowUnderEdit.GetPresenter(LinPresenters.SalvageRetention);
 
             _salvageRetentionPresenter.WindowClosedEvent += SalvageRetentionFinished;
 
@@ -1834,19 +1834,19 @@ namespace Ixrerio.UI.EWD
             _rowUnderEdit = item;
             if (item != null)
             {
-                _notesEditPresenter = (NotesEditorPresenter)item.GetPresenter(LinPresenters.NotesEditorPresenter);
+                _notesEditPresenter = (NotesEditorPresenter)item.GetPresenter(LinPresenters.NotesEditor);
             }
 
             var row = _quickEntryGrid.SelectedItem as QuickEntryNoteRow;
             if (row != null)
             {
-                _notesEditPresenter = row.GetNotesEditorPresenter();
+                _notesEditPresenter = (NotesEditorPresenter)row.GetNotesEditorPresenter();
             }
 
             var addrow = _quickEntryGrid.SelectedItem as QuickEntryAddRow;
             if (addrow != null)
             {
-                _notesEditPresenter = addrow.GetNotesEditorPresenter();
+                _notesEditPresenter = (NotesEditorPresenter)addrow.GetNotesEditorPresenter();
             }
 
             if (_notesEditPresenter == null) { return; }

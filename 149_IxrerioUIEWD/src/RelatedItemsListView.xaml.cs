@@ -50,7 +50,7 @@ namespace Ixrerio.UI.EWD
             this.DataContext = presenter;
             InitializeContextMenusAndDefaults();
 
-            if (!_presenter.EstData.Xm8State.IsAvailable(AvailableEnum.COVERAGE))
+            if (!_presenter.EstData.Xm8State.IsAvailable(AvailableEnum.Coverages))
             {
                 // The lookup is by UniqueName "Coverage" from the XAML. If that column is not a
                 // QuickEntryDataColumn the cast gives null and the column is left visible.

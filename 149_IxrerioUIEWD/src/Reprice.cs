@@ -98,7 +98,7 @@ namespace Ixrerio.UI.EWD
         {
             abort = false;
             _prog.FillInfo(_edpl, sumItem.ID, _rprParams, estTrItem, plTrItem, reason, action);
-            if ( action == RepriceAction.PromptForPrice )
+            if ( action == RepriceAction.Pause )
             {
                 // Blocks until the user picks a button. If neither Abort nor Reprice was clicked,
                 // the item is skipped without aborting.
@@ -117,7 +117,7 @@ namespace Ixrerio.UI.EWD
                 }
                 return false;
             }
-            if ( action == RepriceAction.Proceed ) 
+            if ( action == RepriceAction.AutoReprice ) 
             {
                 return true;
             }

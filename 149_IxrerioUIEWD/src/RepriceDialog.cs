@@ -168,7 +168,7 @@ namespace Ixrerio.UI.EWD
             // _rate
             // 
             this._rate.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this._rate.Format = Core.UI.Extended.CalcBoxFormat.CalcBoxPercent;
+            this._rate.Format = Core.MP.Model.CalcBoxFormat.PERCENT;
             this._rate.Location = new System.Drawing.Point(353, 56);
             this._rate.MaxValue = new decimal(new int[] {
             100,
@@ -584,7 +584,7 @@ namespace Ixrerio.UI.EWD
                 this._rprParams.RepriceMIL = false;
                 this._rprParams.RepricePL = true;
 
-                if (!this._rprParams.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.XactContentsId))
+                if (!this._rprParams.Xm8State.IsAvailable(Core.Interface.ITables.AvailableEnum.HasPurchasedXactContents))
                 {
                     this._repriceMILCB.Hide();
                     this._repricePLCB.Enabled = false;
@@ -648,11 +648,11 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private void PLSmartList()
         {
-            // AllowNone lets the user confirm the list without a row, which SelectPLClosed turns
+            // SHOW_NONE_LINK lets the user confirm the list without a row, which SelectPLClosed turns
             // into an empty name. The current text is passed as the initial selection.
             var viewModel = new SelectPLViewModel(
                 this._rprParams.Xm8State,
-                SelectPLFlags.AllowNone,
+                SelectPLFlags.SHOW_NONE_LINK,
                 new List<string> { this._pl.Text },
                 this.PriceListProfileFilter,
                 Ixrerio.Interface.ITables.PLSelectionRestriction.FullCreateDate,
@@ -677,7 +677,7 @@ namespace Ixrerio.UI.EWD
             // still be the "Use current" text.
             var model = new TaxJurisdictionSLModel
                  (oEDPL, this._rprParams.Xm8State, this._pl.Text, null, null, null,
-                  Core.MP.Model.SmartListModel.SLFlags.UseFirstMatch);
+                  Core.MP.Model.SmartListModel.SLFlags.SL_NONE); // UseFirstMatch: no SLFlags bit of that name (the ulong is full) and nothing reads it
             var presenter = new TaxJurisdictionSLPresenter(model);
             presenter.WindowClosedEvent += this.JurisdictionClosed;
             var view = new TaxJurisdictionSLView();
@@ -737,7 +737,7 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         private void JurisdictionClosed(TaxJurisdictionSLModel model)
         {
-            if (model.DialogResult == Core.MP.Model.Result.Ok)
+            if (model.DialogResult == Core.MP.Model.Result.OK)
             {
                 if (this._okButtonClick)
                 {

@@ -66,7 +66,7 @@ namespace Ixrerio.UI.EWD
 		private void ShowPrint( IXm8State State, RepriceProjDoc repriceProjDoc )
 		{
 			var report = new ProjRepriceAB( repriceProjDoc, State.Translator );
-			PrintLibUI.GenerateReport( State, "ESTIMATE_REPRICE", report, PrintFormat.Preview, this, "" );
+			PrintLibUI.GenerateReport( State, "ESTIMATE_REPRICE", report, PrintFormat.Preview, this, "", false, false, null );
 		}
 
 		private void OnBscLinkClicked( object sender, RoutedEventArgs e )

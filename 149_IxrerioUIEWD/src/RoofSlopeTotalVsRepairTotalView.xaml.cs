@@ -22,7 +22,9 @@ namespace Ixrerio.UI.EWD
             {
                 // Any missing EDPL or price list yields null, which leaves the grid empty; the
                 // estimate's labor efficiency type selects which repair parameters are listed.
-                return _edpl?.PL?.GetRoofRepairParamsSafe(((ProjectDoc)_edpl.ED.EstimateDoc).Prm.LaborEfficienciesTypeValue, _edpl.Translator);
+                // 172 takes Jalterel's labor efficiency (same numbers) and translator, which it does not read; no
+                // translator of this tree implements Jalterel's ITranslator.
+                return _edpl?.PL?.GetRoofRepairParams((Jalterel.Core.Pricelist.LaborEfficienciesType)((ProjectDoc)_edpl.ED.EstimateDoc).Prm.LaborEfficienciesTypeValue, _edpl.Translator as Jalterel.Core.Pricelist.ITranslator);
             }
         }
         public RoofSlopeTotalVsRepairTotalView(EDPL edpl)

@@ -65,7 +65,7 @@ namespace Ixrerio.UI.EWD
             {
                 // The active face is sent to the sketch first, then the image list and auto note
                 // are rebuilt for it.
-                _presenter.SendSketchMessage(MESSAGE_ID.OD_SET_ACTIVE_FACE, new List<object> {_presenter.CurrentFace.Id});
+                _presenter.SendSketchMessage(MESSAGE_ID.SKE_IMAGE_INSPECTION_PANE_FACE_SELECTION, new List<object> {_presenter.CurrentFace.Id});
                 _presenter.UpdateImageListBasedOnCurrentFace();
                 _presenter.UpdateAutoNoteBasedOnCurrentFace();
                 _faceGrid.ScrollIntoView(_presenter.CurrentFace);
@@ -76,7 +76,7 @@ namespace Ixrerio.UI.EWD
         {
             if (_presenter.CurrentImage != null)
             {
-                _presenter.SendSketchMessage(MESSAGE_ID.OD_FOCUS_IMAGE_WITH_ID, new List<object>{ _presenter.CurrentImage.TextureId});
+                _presenter.SendSketchMessage(MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_ODI_SELECT, new List<object>{ _presenter.CurrentImage.TextureId});
                 _imageGrid.ScrollIntoView(_presenter.CurrentImage);
             }
         }
@@ -92,7 +92,7 @@ namespace Ixrerio.UI.EWD
                 // parts of a row are ignored.
                 if (e.OriginalSource is Image && _presenter.CurrentImage != null)
                 {
-                    _presenter.SendSketchMessage(MESSAGE_ID.OD_OPEN_HIRES, null);
+                    _presenter.SendSketchMessage(MESSAGE_ID.MSG_GE_IMAGE_INSPECTION_SHOW_ODI, null);
                 }
             }
             else
@@ -139,7 +139,7 @@ namespace Ixrerio.UI.EWD
                 return;
             }
 
-            _presenter.SendSketchMessage(MESSAGE_ID.OD_TOGGLE_IMAGE_VIEWED_STATUS, new List<object> {item.TextureId});
+            _presenter.SendSketchMessage(MESSAGE_ID.SKE_IMAGE_INSPECTION_PANE_VIEWED_TOGGLED, new List<object> {item.TextureId});
         }
 
         private void ExcludeImageBtn_OnClick(object sender, RoutedEventArgs e)

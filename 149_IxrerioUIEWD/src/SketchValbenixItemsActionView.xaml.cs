@@ -91,7 +91,7 @@ namespace Ixrerio.UI.EWD
             // added to the estimate.
             if (pres.AttentionNeededForQuestions)
             {
-                pres.SendSketchMessage(MESSAGE_ID.INFO_OPEN_VALBENIX_BUILDER_ACTION, null);
+                pres.SendSketchMessage(MESSAGE_ID.SKE_VALBENIX_ITEMS_DISPLAY_ACTION_ITEMS, null);
                 return;
             }
             if(pres.ValbenixItemsPresenter != null)
@@ -123,11 +123,11 @@ namespace Ixrerio.UI.EWD
 
         private void ShowAnnosCheckBox_Clicked(object sender, RoutedEventArgs e)
         {
-            Presenter?.SendSketchMessage(MESSAGE_ID.INFO_TOGGLE_ANNOTATIONS, null);
+            Presenter?.SendSketchMessage(MESSAGE_ID.SKE_VALBENIX_SHOW_ANNOTATIONS, null);
         }
         private void UserSetBtn_OnClick(object sender, RoutedEventArgs e)
         {
-            Presenter?.SendSketchMessage(MESSAGE_ID.INFO_SHOW_USERSET_DIALOG, null);
+            Presenter?.SendSketchMessage(MESSAGE_ID.SKE_VALBENIX_ITEMS_DISPLAY_USER_DEFAULTS, null);
         }
 
         #region Conflict
@@ -140,7 +140,7 @@ namespace Ixrerio.UI.EWD
             }
             catch (Exception ex)
             {
-                MessageBoxNew.Show(MessageType.ERROR, ex.Message, new MessageBoxInfo { Owner = this }, MessageBoxAutoId.Yes);
+                MessageBoxNew.Show(MessageType.Error, ex.Message, new MessageBoxInfo { Owner = this }, MessageBoxAutoId.Yes);
             }
         }
         protected void ConflictNo_OnClick(object sender, RoutedEventArgs e)
@@ -151,7 +151,7 @@ namespace Ixrerio.UI.EWD
             }
             catch (Exception ex)
             {
-                MessageBoxNew.Show(MessageType.ERROR, ex.Message, new MessageBoxInfo { Owner = this }, MessageBoxAutoId.Yes);
+                MessageBoxNew.Show(MessageType.Error, ex.Message, new MessageBoxInfo { Owner = this }, MessageBoxAutoId.Yes);
             }
         }
 
@@ -168,7 +168,7 @@ namespace Ixrerio.UI.EWD
             }
             catch (Exception ex)
             {
-                MessageBoxNew.Show(MessageType.ERROR, ex.Message, new MessageBoxInfo { Owner = this }, MessageBoxAutoId.Yes);
+                MessageBoxNew.Show(MessageType.Error, ex.Message, new MessageBoxInfo { Owner = this }, MessageBoxAutoId.Yes);
             }
         }
         #endregion

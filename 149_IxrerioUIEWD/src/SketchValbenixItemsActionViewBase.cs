@@ -104,7 +104,7 @@ namespace Ixrerio.UI.EWD
 
             switch (question.QuestionType)
             {
-                case ScripterQuestionType.MultChoice:
+                case ScripterQuestionType.Dropdown:
                     // Questions that span several selected objects get a mass-change button and a
                     // reduce-selection dropdown instead of a plain combo box.
                     if (question.IsAnswerMult)
@@ -116,14 +116,14 @@ namespace Ixrerio.UI.EWD
                         qInputCtrl = CreateQuestionComboBox(question.Name, question.Choices, question.SelectedIndex, question.IsDisabled);
                     }
                     break;
-                case ScripterQuestionType.NumberInput:
+                case ScripterQuestionType.Numeric:
                     qInputCtrl = CreateQuestionNumericTextBox(question.Name, question.Answer, question.Min, question.Max, question.NumDec, question.IsDisabled);
                     break;
-                case ScripterQuestionType.DateAge:
+                case ScripterQuestionType.Age:
                     qInputCtrl = CreateQuestionAgeButton(question.Name, question.Answer, question.IsDisabled, Presenter.DropdownWidth);
                     break;
                 case ScripterQuestionType.MultAge:
-                case ScripterQuestionType.StringInput:
+                case ScripterQuestionType.Text:
                 // Unsupported types get no input; the row shows only its label and the filler
                 // column.
                 default:
@@ -418,7 +418,7 @@ namespace Ixrerio.UI.EWD
 
             numberInputCtrl.Children.Add(textCtrl);
 
-            Label tooltipCtrl = new Label();
+            System.Windows.Controls.Label tooltipCtrl = new System.Windows.Controls.Label();
             tooltipCtrl.Content = RS.VALBENIX_ITEMS_RANGE(min, max);
             tooltipCtrl.SetValue(Grid.ColumnProperty, 1);
             tooltipCtrl.Margin = new Thickness(10, 0, 0, 0);
@@ -541,12 +541,16 @@ namespace Ixrerio.UI.EWD
             // box.
             agePresenter.AgeChanged += (newAge) => editTextBox.Text = (newAge > 0 ? newAge : 0).ToString(System.Globalization.CultureInfo.CurrentCulture);
 
+#if false // AgeEditView stays out: its XAML is in no part.
             AgeEditView ageEditView = new AgeEditView();
             ageEditView.Initialize(agePresenter);
+#endif
 
             ageDropdown.QuestionName = questionName;
             ageDropdown.Content = editTextBox;
+#if false // AgeEditView stays out: its XAML is in no part.
             ageDropdown.DropDownContent = ageEditView;
+#endif
 
             // Closing the picker sends whatever the text box holds, whether it was typed or
             // picked.
@@ -608,17 +612,17 @@ namespace Ixrerio.UI.EWD
 
         protected void ContextMenuUndo_OnClick(object sender, RoutedEventArgs e)
         {
-            Presenter.SendSketchMessage(MESSAGE_ID.UndoAction, null);
+            Presenter.SendSketchMessage(MESSAGE_ID.SKE_UNDO, null);
         }
 
         protected void ContextMenuRedo_OnClick(object sender, RoutedEventArgs e)
         {
-            Presenter.SendSketchMessage(MESSAGE_ID.RedoAction, null);
+            Presenter.SendSketchMessage(MESSAGE_ID.SKE_REDO, null);
         }
 
         protected void ResetAnswers_OnClick(object sender, RoutedEventArgs e)
         {
-            Presenter.SendSketchMessage(MESSAGE_ID.VALBENIX_ITEMS_RESET_ANSWERS, null);
+            Presenter.SendSketchMessage(MESSAGE_ID.SKE_VALBENIX_ITEMS_RESET_ALL_ANSWERS, null);
         }
 
         /// <summary>

@@ -218,7 +218,7 @@ public class SketchValbenixItemsDataColumn : GridViewBoundColumnBase
 
         if (this.DataMemberBinding != null)
         {
-            bindingPath = this.DataMemberBinding.Path.Path;
+            bindingPath = ((System.Windows.Data.Binding)this.DataMemberBinding).Path.Path;
 
             if (string.IsNullOrEmpty(bindingStringFormat))
             {

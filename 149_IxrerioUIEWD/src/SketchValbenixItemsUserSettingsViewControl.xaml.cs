@@ -47,12 +47,12 @@ namespace Ixrerio.UI.EWD
         {
             var wnd = GetWindow(sender);
 
-            var messageId = MESSAGE_ID.OD_VALBENIX_SETTINGS_USER_OK;
+            var messageId = MESSAGE_ID.SKE_VALBENIX_ITEMS_UPDATE_USER_DEFS_FOR_FUTURE;
             // IsChecked is a nullable bool; an unchecked or indeterminate box sends the user-level
             // message.
             if (_applyToCurrEst.IsChecked != null && _applyToCurrEst.IsChecked.Value)
             {
-                messageId = MESSAGE_ID.OD_VALBENIX_SETTINGS_USER_OK_FOR_ESTIMATE;
+                messageId = MESSAGE_ID.SKE_VALBENIX_ITEMS_UPDATE_USER_DEFS_FOR_CURR_FUTURE;
             }
 
             // The message is sent before the window closes; with no presenter the window still

@@ -293,19 +293,22 @@ namespace Ixrerio.UI.EWD
         private void SketchView_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             // The workspace gets this view's actual size on every resize.
-            _sketchWorkspace.SetSketchViewBounds(this, ActualWidth, ActualHeight);
+            // SetSketchViewBounds is the WPF workspace's (042's Daddy), not the platform-neutral ISketchWorkspace's.
+            (_sketchWorkspace as Sketch.UI.Daddy)?.SetSketchViewBounds(this, ActualWidth, ActualHeight);
         }
         #endregion
 
         #region SingleImageViewer
         private void SingleImageViewer(int imageID)
         {
+#if false // ImageViewerControlView is out of 100 until 028's RtfEditorControl builds.
             ImageViewerControlPresenter pres = _presenter.GetImageViewerPresenterForSingleView(imageID);
             ImageViewerControlView view = new ImageViewerControlView();
             view.FormatForSingleView();
             view.SetOwnerControl(this);
             view.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             view.ShowDialog(pres);
+#endif
         }
         #endregion
 

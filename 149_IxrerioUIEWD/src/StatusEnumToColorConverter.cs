@@ -10,6 +10,7 @@ using static Ixrerio.Busi.EstimateData.FilterOptions;
 
 namespace Ixrerio.UI.EWD
 {
+#if false // No caller (no XAML or code names it); its NoStatus/StdStatus1-3 and StatusNone/Status1-3 match no version of FilterOptions.CustomStatusEnum (CUSTOM_1-4) or StatusColorEnum (None, Custom1-4).
     /// <summary>
     /// This converter converts status colors from the Core's StatusColorEnum into a
     /// <see cref="System.Windows.Media.SolidColorBrush"/>.
@@ -78,4 +79,5 @@ namespace Ixrerio.UI.EWD
             return new SolidColorBrush(System.Windows.Media.Colors.Transparent);
         }
     }
+#endif
 }

@@ -27,7 +27,7 @@ namespace Ixrerio.UI.EWD
         /// </summary>
         public ViewFiltersView()
         {
-            Resources.AddResourceDictionary(new ViewFiltersResourceDictionary());
+            this.AddResourceDictionary(new ViewFiltersResourceDictionary());
             InitializeComponent();
             Unloaded += OnUnloaded;
         }

@@ -32,19 +32,19 @@ namespace Ixrerio.UI.EWD
     {
       XVData xvl;
       switch ( edpl.ED.Info.ValuationType ) {
-        case ValuationType.AgingReport:
+        case ValuationType.Agricultural:
           xvl = new XVDataAgr( edpl.ED, true );
           break;
-        case ValuationType.ContentsOnly:
+        case ValuationType.Commercial:
           xvl = new XVDataCmc( edpl.ED, true );
           break;
-        case ValuationType.LossOfUse:
+        case ValuationType.CondoAsBuilt:
           xvl = new XVDataAB( edpl.ED, true );
           break;
         case ValuationType.Residential:
           xvl = new XVDataRes( edpl.ED, true, true );
           break;
-        case ValuationType.MoldHygiene:
+        case ValuationType.ManufacturedHome:
           xvl = new XVDataMH( edpl.ED, true );
           break;
         default:
@@ -110,7 +110,7 @@ namespace Ixrerio.UI.EWD
       report.Profile = edpl.ED.Info.ProfileCode;
       string repName = Data.Res.RS.VALUATION_REPRICE;
       UI.PrintLib.PrintLibUI.GenerateReport( edpl.ED.Xm8State, repName, rep, 
-        Core.Rpt.Data.PrintFormat.Screen, parent, "", false, false, null);
+        Core.Rpt.Data.PrintFormat.Preview, parent, "", false, false, null);
     }
 
     #endregion
@@ -124,17 +124,17 @@ namespace Ixrerio.UI.EWD
 
       // Valuation projects skip the rights, price list and item checks below and get a repricing
       // report instead.
-      if ( ed.Info.ProjType == ProjectType.XactValuation )
+      if ( ed.Info.ProjType == ProjectType.Valuation )
         return XVRepriceProcess( parent, edpl, GetXVData( edpl ) );
 
-      // The owner of the estimate needs EDREPRICE; anyone else needs EDREPRICE_OTHER.
+      // The owner of the estimate needs RepriceEstimatesUser; anyone else needs RepriceEstimatesAll.
       if ( ed.Xm8State.UserCode == ed.Info.User ) {
-        if ( !ed.Xm8State.IsAvailable( Core.Interface.ITables.AvailableEnum.EDREPRICE ) ) {
+        if ( !ed.Xm8State.IsAvailable( Core.Interface.ITables.AvailableEnum.RepriceEstimatesUser ) ) {
           MessageBoxOld.Warning( parent, Data.Res.RS.IXRERIO_INSUF_PRIV );
           return 0;
         }
       }
-      else if ( !ed.Xm8State.IsAvailable( Core.Interface.ITables.AvailableEnum.EDREPRICE_OTHER ) ) {
+      else if ( !ed.Xm8State.IsAvailable( Core.Interface.ITables.AvailableEnum.RepriceEstimatesAll ) ) {
         MessageBoxOld.Warning( parent, Data.Res.RS.IXRERIO_INSUF_PRIV );
         return 0;
       }
@@ -192,7 +192,7 @@ namespace Ixrerio.UI.EWD
     {
       EstData ed = edpl.ED;
 
-      if ( ed.Info.ProjType == ProjectType.XactValuation ) {
+      if ( ed.Info.ProjType == ProjectType.Valuation ) {
         XVRepriceProcess( parent, edpl, GetXVData( edpl ) );
         return;
       }
@@ -315,7 +315,7 @@ namespace Ixrerio.UI.EWD
 
       edpl.RestrictToPriceList();
 
-      edpl.ED.ProjectAuditTrailFromTo( AuditType.Chg, "", "", "", "", "" );
+      edpl.ED.ProjectAuditTrailFromTo( AuditType.Pl, "", "", "", "", "" );
 
       if ( wrDel != null )
         wrDel.SetChanges( EstChangeFlags.PriceList );
@@ -342,7 +342,7 @@ namespace Ixrerio.UI.EWD
     {
       currencyChanged = false;
       if (wrDel != null) wrDel.SetChanges( EstChangeFlags.PriceList );
-      edpl.SetChanged( true );
+      edpl.ED.Changed = true;
 
       Core.Data.CurrencyDoc newCurrencyDoc = null;
       bool reprice = false;
@@ -398,7 +398,7 @@ namespace Ixrerio.UI.EWD
           * LOCK - Lock Normal
           */
         if ( ed.ChkPntPLCode.Length == 0 || ed.ChkPntPLCode.Length != 0 && ed.ChkPntPLCode != plCode && ed.Xm8Tables.PriceList.Exists( null, ed.ChkPntPLCode ) )
-          if ( !ed.Xm8Tables.PriceList.Lock( plCode, Core.Interface.ITables.LockTypeEnum.Edit, null, out alreadyOpen ) )
+          if ( !ed.Xm8Tables.PriceList.Lock( plCode, Core.Interface.ITables.LockTypeEnum.Normal, null, out alreadyOpen ) )
           {
             MessageBoxOld.WarningNoParent( Ixrerio.Data.Res.RS.IDS_ERR_PL_ALREADY_OPENED( plCode, string.Join( ", ", alreadyOpen ) ) );
             return false;
@@ -410,7 +410,7 @@ namespace Ixrerio.UI.EWD
         {
           ed.Xm8Tables.PriceList.Unlock( plCode );
           if ( ed.PLCode.Length > 0 ) // oldPL could've been empty, since we want the blank to change
-            ed.Xm8Tables.PriceList.Lock( ed.PLCode, Core.Interface.ITables.LockTypeEnum.Edit, null, out alreadyOpen );
+            ed.Xm8Tables.PriceList.Lock( ed.PLCode, Core.Interface.ITables.LockTypeEnum.Normal, null, out alreadyOpen );
           else
           {
             NoPriceList( edpl, wrDel );
@@ -477,8 +477,8 @@ namespace Ixrerio.UI.EWD
           if ( changeDefJur ) // set data in memory only
           {
             ed.Xm8State.ProjDefaults.PriceListJurisdiction = pJur;
-            string ignore = Data.Res.RS.IDS_CANT_SAVE_DEFAULTS;
-            ed.Xm8State.SaveProjectDefaultsDoc( ref ignore );
+            string ignore;
+            ed.Xm8State.SaveProjectDefaultsDoc( out ignore );
           }
         }
         else
@@ -492,8 +492,8 @@ namespace Ixrerio.UI.EWD
             if ( changeDefJur ) // set data in memory only
             {
               ed.Xm8State.ProjDefaults.PriceListJurisdiction = jur;
-              string ignore = Data.Res.RS.IDS_CANT_SAVE_DEFAULTS;
-              ed.Xm8State.SaveProjectDefaultsDoc( ref ignore );
+              string ignore;
+              ed.Xm8State.SaveProjectDefaultsDoc( out ignore );
             }
           }
           else // select jurisdiction was aborted, so they want tp leave price list as is.
@@ -504,7 +504,7 @@ namespace Ixrerio.UI.EWD
       if ( edpl.PL != null && !badJurisdiction )
         edpl.SetTaxesFromPL( edpl.PL, true );
 
-      ed.ProjectAuditTrailFromTo( AuditType.Chg, oldPLCode, plCode, "", "", "" );
+      ed.ProjectAuditTrailFromTo( AuditType.Pl, oldPLCode, plCode, "", "", "" );
 
 
       // When the checkpoint becomes the current list, the modified stamp and the list display are
@@ -569,7 +569,7 @@ namespace Ixrerio.UI.EWD
 
       string[] ignorePls;
       // The lock result and the list of holders are ignored here.
-      edpl.ED.Xm8Tables.PriceList.Lock(edpl.ED.ChkPntPLCode, Core.Interface.ITables.LockTypeEnum.Edit, null, out ignorePls);
+      edpl.ED.Xm8Tables.PriceList.Lock(edpl.ED.ChkPntPLCode, Core.Interface.ITables.LockTypeEnum.Normal, null, out ignorePls);
       return true;
     }
 
@@ -667,7 +667,7 @@ namespace Ixrerio.UI.EWD
 
       bool retval = false;
       var plists = new TaxJurisdictionSLModel(edpl, edpl.ED.Xm8State, edpl.PL.PLDoc.PLInfo.Name, oldJuris,
-        edpl.ED.Prm.SalesTaxes, zipJurisdictions, Core.MP.Model.SmartListModel.SLFlags.NoNone) { DisableCancel = true };
+        edpl.ED.Prm.SalesTaxes, zipJurisdictions, Core.MP.Model.SmartListModel.SLFlags.SL_NONE) { DisableCancel = true }; // NoNone: the none row is opt-in (SL_USE_NONE_ITEM)
       var plistPresenter = new TaxJurisdictionSLPresenter(plists);
       var plistDialog = new UI.Proj.TaxJurisdictionSLView();
       plistDialog.SetOwner(parent);

@@ -221,6 +221,16 @@ namespace Ixrerio.Busi
         public const string INSPECT_RCV_ACV_PERSONAL_PROPERTY = "INSPECT_RCV_ACV_PERSONAL_PROPERTY";
         public const string INSPECT_ADVANCE_TO_RESERVE = "INSPECT_ADVANCE_TO_RESERVE";
         public const string INSPECT_RESERVE_TO_ADVANCE = "INSPECT_RESERVE_TO_ADVANCE";
+        // Field ids the Android app (275) names for the rules RequiredField holds at its end (PolicyIndex, LossDateIndex, ...),
+        // which no version held; each is its own name, as the ids above.
+        public const string INSPECT_ADM_LOSS_DATE_INDEX = "INSPECT_ADM_LOSS_DATE_INDEX";
+        public const string INSPECT_ADM_POLICY_INDEX = "INSPECT_ADM_POLICY_INDEX";
+        public const string INSPECT_CONTENTS_VALID_TAX_JURISDICTION = "INSPECT_CONTENTS_VALID_TAX_JURISDICTION";
+        public const string INSPECT_EFFECTIVE_DATE = "INSPECT_EFFECTIVE_DATE";
+        public const string INSPECT_EXPIRATION_DATE = "INSPECT_EXPIRATION_DATE";
+        public const string INSPECT_INCEPTION_DATE = "INSPECT_INCEPTION_DATE";
+        public const string INSPECT_LOSS_REPORTING_ROOF_REPLACEMENT = "INSPECT_LOSS_REPORTING_ROOF_REPLACEMENT";
+        public const string INSPECT_SCOPE_TYPE = "INSPECT_SCOPE_TYPE";
 
         /// <summary>
         /// Set while a post-violation step is in progress, for code in other parts of this class.

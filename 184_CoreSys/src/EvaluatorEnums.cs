@@ -125,7 +125,9 @@ namespace Core.Sys
         // Named by 125 (Ixrerio.Busi.EstimateData), which no version of the enum held; added at the end, no number moved.
         IgnoreCase          = 0x0020,
         // Named by 029 (Ixrerio.UI.Reporting: its print-only-if expression check), which no version of the enum held; added at the end, no number moved.
-        BIND_BOOLEAN        = 0x0040
+        BIND_BOOLEAN        = 0x0040,
+        // Named by 195 (Ixrerio.UI.PLControls: the sales tax base's check), which no version of the enum held; added at the end, no number moved.
+        SendToken           = 0x0080
         }
     #endregion Evaluator Enumerations
 }

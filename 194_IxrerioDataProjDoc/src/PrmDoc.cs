@@ -100,6 +100,7 @@ namespace Ixrerio.Data.ProjDoc
 			internal static readonly XMLTag ATTR_HIDE_CLEANING_ITEMS            = XMLTagStrings.GetTag("hideCleaningItems");
 			internal static readonly XMLTag ATTR_GROSS_LIVING_AREA              = XMLTagStrings.GetTag("grossLivingArea");
 			internal static readonly XMLTag ATTR_BSC_PAGE_VISITED               = XMLTagStrings.GetTag("bscPageVisited");
+			internal static readonly XMLTag ATTR_LABOR_MINIMUMS_PAGE_VISITED    = XMLTagStrings.GetTag("laborMinimumsPageVisited");
 			
 			/// <summary>
 			/// These PCA type strings are public and are separate from the value constants below,
@@ -1102,6 +1103,18 @@ namespace Ixrerio.Data.ProjDoc
 						  Use = SchemaUsage.optional, RequiresReview = true)]
 			get { return ReadBool(ATTR_BSC_PAGE_VISITED); }
 			set { Write(ATTR_BSC_PAGE_VISITED, value); }
+		}
+
+		/// <summary>
+		/// Whether the labor minimums page has been opened for this estimate (Shared.Project's labor minimum model);
+		/// kept like BscPageVisited.
+		/// </summary>
+		public bool LaborMinimumsPageVisited
+		{
+			[SchemaMethod(SchemaType = SchemaType.Attribute, TypeOfData = TypeOfData.type_xbool,
+						  Use = SchemaUsage.optional, RequiresReview = true)]
+			get { return ReadBool(ATTR_LABOR_MINIMUMS_PAGE_VISITED); }
+			set { Write(ATTR_LABOR_MINIMUMS_PAGE_VISITED, value); }
 		}
 
         [NotNull]

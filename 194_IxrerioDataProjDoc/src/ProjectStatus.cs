@@ -145,5 +145,16 @@ namespace Ixrerio.Data.ProjDoc
 		InspectionComplete,
 		InQualityReview,
 		QualityReviewComplete,
+		// Named by 056 (Ixrerio.UI.Writer: the completed, pending and review statuses it sets its access by), which no version of the enum held; added at the end, no number moved.
+		AccessComplete,
+		ReadyComplete,
+		PendingComplete,
+		IcePendingComplete,
+		TrialComplete,
+		IceTrialComplete,
+		RoofEstimatePending,
+		SavedScreen,
+		IceMonitor,
+		IceReview,
     }
 }

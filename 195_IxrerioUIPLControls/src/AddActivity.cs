@@ -243,9 +243,9 @@ namespace Ixrerio.UI.PLControls
             if (_isHeading)
             {
                 Hdr_Context hdrCtxt;
-                string hdrChain = _plPath.HdrChain;
+                string[] hdrChain = _plPath.HdrChain;
                 // The heading is opened into the current context before its header is read back.
-                _plDataMod.OpenHdr(ref _ctxt._current, null, hdrChain, _plPath.Key);
+                _plDataMod.OpenHdr(out _ctxt._current, null, hdrChain, _plPath.Key);
                 hdrCtxt = _plDataMod.GetHdr(_ctxt._current);
                 if (hdrCtxt != null)
                 {
@@ -253,14 +253,14 @@ namespace Ixrerio.UI.PLControls
                 }
                 // The activity is opened into the temporary context; it is read back from that
                 // same context on the next line, so the two calls must stay in order.
-                _plDataMod.AddHdrAct(ref _ctxt._temp, PLPath.GetHdrChain(_plPath.TreePath), _act);
+                _plDataMod.AddHdrAct(out _ctxt._temp, PLPath.GetHdrChain(_plPath.TreePath), _act);
                 target = _plDataMod.GetHdrAct(_ctxt._temp).GetDataPath();
             }
             else
             {
                 string cat, sel;
                 _plPath.GetCatSel(out cat, out sel);
-                _plDataMod.AddItmAct(ref _ctxt._temp, cat, sel, _act);
+                _plDataMod.AddItmAct(out _ctxt._temp, cat, sel, _act);
                 target = _plDataMod.GetItmAct(_ctxt._temp).GetDataPath();
             }
 

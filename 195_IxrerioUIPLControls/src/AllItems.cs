@@ -492,9 +492,9 @@ namespace Ixrerio.UI.PLControls
         TransferItemDoc itemX = TransferItemDoc.Create();
         // Each item is copied at its default activity, with labour, markup, taxes and sell price
         // set by these flags. LaborEfficiency comes from the base screen.
-        itemX.GetFromPriceList(plMod, itemDoc, itemDoc.DefaultActivity, ItemFlags.Source | ItemFlags.CatSel |
-          ItemFlags.PLOH | ItemFlags.Labor | ItemFlags.Markup | ItemFlags.Subs | ItemFlags.Misc | ItemFlags.Taxes |
-          ItemFlags.SellPrice | ItemFlags.Act, LaborEfficiency);
+        itemX.GetFromPriceList(plMod, itemDoc, itemDoc.DefaultActivity, ItemFlags.Item | ItemFlags.CatData |
+          ItemFlags.LaborBurden | ItemFlags.DivPrices | ItemFlags.LaborBurden | ItemFlags.Components | ItemFlags.Attributes | ItemFlags.MatchOK |
+          ItemFlags.UnitPrice | ItemFlags.Activities, LaborEfficiency);
         xContainer.AddItem(itemX);
       }
       // A cut copies every item into the container first and only then deletes the originals, so
@@ -526,14 +526,14 @@ namespace Ixrerio.UI.PLControls
       {
         var row = (CatItem)_itemView.GetRow(sel[i]); // cat, sel, desc, unit, priceDecimal, priceDisplay
         var cluge = Xm8State.Translator.CatCodeFromDisplay(row.Category);
-        _lastRes = _plDataMod.DuplicateItm(cluge, Xm8State.Translator.SelCodeFromDisplay(cluge, row.Selector), ref newSelCode);
+        _lastRes = _plDataMod.DuplicateItm(cluge, Xm8State.Translator.SelCodeFromDisplay(cluge, row.Selector), out newSelCode);
         // A null result means the duplicate succeeded. A failure warns the user and moves on to
         // the next item, so one bad item does not stop the batch.
         if (_lastRes == null) // success
         {
           // new item code
           newSelCode = Xm8State.Translator.SelCodeToDisplay(Xm8State.Translator.CatCodeFromDisplay(row.Category), newSelCode);
-          dupItmCode = Item.BuildCode(row.Category, newSelCode);
+          dupItmCode = Core.Data.Item.BuildCode(row.Category, newSelCode);
           dupedItems.Add(dupItmCode);
           // The new row is added straight to the bound list rather than rebuilding the whole list.
           // The copy keeps the source row's description, unit, activity and price.
@@ -591,7 +591,7 @@ namespace Ixrerio.UI.PLControls
         {
           // Should return a row
           string cat, sel;
-          Item.ExtractCodePieces(itemList[i], out cat, out sel);
+          Core.Data.Item.ExtractCodePieces(itemList[i], out cat, out sel);
           ItemDoc itemDoc;
           if (_plDataMod.PL.GetItem(cat, sel, out itemDoc))
           {
@@ -657,7 +657,7 @@ namespace Ixrerio.UI.PLControls
         string cat = Xm8State.Translator.CatCodeFromDisplay(row.Category);
         // The focused item is opened into the primary context, which EditItem relies on through
         // PrimCtxt.
-        _lastRes = _plDataMod.OpenItm(ref _ctxt._primary, cat, Xm8State.Translator.SelCodeFromDisplay(cat, row.Selector));
+        _lastRes = _plDataMod.OpenItm(out _ctxt._primary, cat, Xm8State.Translator.SelCodeFromDisplay(cat, row.Selector));
       }
       catch (NullReferenceException)
       {
@@ -738,11 +738,11 @@ namespace Ixrerio.UI.PLControls
         {
           var row = (CatItem)_itemView.GetRow(sel[i]);
           var cluge = Xm8State.Translator.CatCodeFromDisplay(row.Category);
-          _lastRes = _plDataMod.OpenItm(ref _ctxt._temp, cluge, Xm8State.Translator.SelCodeFromDisplay(cluge, row.Selector));
+          _lastRes = _plDataMod.OpenItm(out _ctxt._temp, cluge, Xm8State.Translator.SelCodeFromDisplay(cluge, row.Selector));
           Itm_Context itmCtxt = _plDataMod.GetItm(_ctxt._temp);
           if (fewDel)
           {
-            var itmCode = Xm8State.Translator.ItemCodeToDisplay(Item.BuildCode(itmCtxt.Cat, itmCtxt.Sel));
+            var itmCode = Xm8State.Translator.ItemCodeToDisplay(Core.Data.Item.BuildCode(itmCtxt.Cat, itmCtxt.Sel));
             _plDelegates.StatusMsg(RS.PL_CONTROLS_DEL_ITEM(itmCode));
             _plDelegates.DelItmNode(PLCommon.TranslateHdrChainToDisplay(itmCtxt.GetHdrChain(), Xm8State), itmCode);
           }

@@ -1,4 +1,3 @@
-using Core.UI.Extended.Controls;
 
 namespace Ixrerio.UI.PLControls
 {

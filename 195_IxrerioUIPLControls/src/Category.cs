@@ -135,7 +135,7 @@ namespace Ixrerio.UI.PLControls
 			_editsEnabled = true;
 
 			// for toggling O&P on category screens
-			if (xm8State.IsAvailable(AvailableEnum.WD2_ToggleOP))
+			if (xm8State.IsAvailable(AvailableEnum.PL_EWD2_STYLE))
 			{
 				_op.Text = RS.EWD2_M_M;
 			}
@@ -483,7 +483,7 @@ namespace Ixrerio.UI.PLControls
             this._market.ContextMenu = _emptyMenu;
             this._market.Enabled = false;
             this._market.EvaluationHandler = null;
-            this._market.Format = Core.UI.Extended.CalcBoxFormat.Numeric;
+            this._market.Format = Core.MP.Model.CalcBoxFormat.Number;
             this._market.Formulas = null;
             this._market.Functions = null;
             this._market.ListData = null;
@@ -513,7 +513,7 @@ namespace Ixrerio.UI.PLControls
             this._equipment.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this._equipment.ContextMenuStrip = _textBoxMenu;
             this._equipment.EvaluationHandler = null;
-            this._equipment.Format = Core.UI.Extended.CalcBoxFormat.Numeric;
+            this._equipment.Format = Core.MP.Model.CalcBoxFormat.Number;
             this._equipment.Formulas = null;
             this._equipment.Functions = null;
             this._equipment.ListData = null;
@@ -544,7 +544,7 @@ namespace Ixrerio.UI.PLControls
             this._material.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this._material.ContextMenuStrip = _textBoxMenu;
             this._material.EvaluationHandler = null;
-            this._material.Format = Core.UI.Extended.CalcBoxFormat.Numeric;
+            this._material.Format = Core.MP.Model.CalcBoxFormat.Number;
             this._material.Formulas = null;
             this._material.Functions = null;
             this._material.ListData = null;
@@ -575,7 +575,7 @@ namespace Ixrerio.UI.PLControls
             this._labor.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this._labor.ContextMenuStrip = _textBoxMenu;
             this._labor.EvaluationHandler = null;
-            this._labor.Format = Core.UI.Extended.CalcBoxFormat.Numeric;
+            this._labor.Format = Core.MP.Model.CalcBoxFormat.Number;
             this._labor.Formulas = null;
             this._labor.Functions = null;
             this._labor.ListData = null;
@@ -1186,7 +1186,7 @@ namespace Ixrerio.UI.PLControls
 
 				_ctxt.ClosePrimary();
 
-				_lastRes = _plDataMod.OpenCat(ref _ctxt._primary, null, null);
+				_lastRes = _plDataMod.OpenCat(out _ctxt._primary, null, null);
 
 				// Reads categories until the data layer returns a result or the primary context is
 				// no longer valid.
@@ -1272,15 +1272,15 @@ namespace Ixrerio.UI.PLControls
 
 			DateTime stamp = DateTime.Now;
 			TimeSpan ts = new TimeSpan(0, 0, 0, 0, 500);
-			Itm_Filter itemFilter = new Itm_Filter();
-			_lastRes = _plDataMod.OpenCatItm(ref _ctxt._temp, null, null, ref itemFilter, Xm8State.Translator.CatCodeFromDisplay(_catRow.CatCode));
+			Itm_Filter itemFilter;
+			_lastRes = _plDataMod.OpenCatItm(out _ctxt._temp, null, null, out itemFilter, Xm8State.Translator.CatCodeFromDisplay(_catRow.CatCode));
 			// Pumping messages here can run other handlers; any of them may set _allStop before
 			// the first item is read.
 			Application.DoEvents();
 
 			// The loop also continues while the last result is EOF, and it ends as soon as
 			// _allStop is set, for example by a category focus change or a button click.
-			while ((TmpCtxt() || ((_lastRes != null) && (_lastRes._errorNumber == ContextResult.ErrorNumber.EOF))) && !_allStop)
+			while ((TmpCtxt() || ((_lastRes != null) && (_lastRes._errorNumber == ContextResult.ErrorNumber.NotFound))) && !_allStop)
 			{
 				if (TmpCtxt())
 				{
@@ -1475,7 +1475,7 @@ namespace Ixrerio.UI.PLControls
 			
 			_catView.ClearSelection();
 			_ctxt.ClosePrimary();
-			_lastRes = _plDataMod.AddCat(ref _ctxt._primary, theCatCode);
+			_lastRes = _plDataMod.AddCat(out _ctxt._primary, theCatCode);
 			// Retries at most 10 times. Each Duplicate result supplies an alternative code to try
 			// next, so the new category can end up with a code other than NEW_CAT_STR.
 			for (int i = 0; (_lastRes != null && i < 10); ++i)
@@ -1486,7 +1486,7 @@ namespace Ixrerio.UI.PLControls
 			    {
 				    case ContextResult.ErrorNumber.Duplicate :
                         theCatCode = ((DuplicateException)(_lastRes._exception)).AlternativeCode;
-					    _lastRes = _plDataMod.AddCat(ref _ctxt._primary, theCatCode);
+					    _lastRes = _plDataMod.AddCat(out _ctxt._primary, theCatCode);
 					    break;
                     default :
 					    break;
@@ -1563,7 +1563,7 @@ namespace Ixrerio.UI.PLControls
 
 					_plDelegates.StatusMsg(RS.PL_CONTROLS_DELETING_CAT_(catCode));
 
-					_lastRes = _plDataMod.OpenCat(ref _ctxt._temp, null, catCode);
+					_lastRes = _plDataMod.OpenCat(out _ctxt._temp, null, catCode);
 					_plDataMod.DeleteCurrent(ref _ctxt._temp);
 					delRows.Add(selRows[i]);
 					
@@ -1635,7 +1635,7 @@ namespace Ixrerio.UI.PLControls
 				{
 					var tempItem = (CatItem)_itemView.GetRow(selRows[i]);
 					string catCode = Xm8State.Translator.CatCodeFromDisplay(tempItem.Category);//get code from display properties
-					_lastRes = _plDataMod.OpenItm(ref _ctxt._temp, catCode,
+					_lastRes = _plDataMod.OpenItm(out _ctxt._temp, catCode,
 						Xm8State.Translator.SelCodeFromDisplay(catCode, tempItem.Selector));
 					Itm_Context item = _plDataMod.GetItm(_ctxt._temp);
 
@@ -1809,7 +1809,7 @@ namespace Ixrerio.UI.PLControls
 			if (_catView.RowCount > 0 && e.FocusedRowHandle >= 0)
 			{
 				// A null cell value is treated as an empty code.
-				_lastRes = _plDataMod.OpenCat(ref _ctxt._primary, null, Xm8State.Translator.CatCodeFromDisplay(_catView.GetRowCellValue(e.FocusedRowHandle, _catCode) as string ?? string.Empty));
+				_lastRes = _plDataMod.OpenCat(out _ctxt._primary, null, Xm8State.Translator.CatCodeFromDisplay(_catView.GetRowCellValue(e.FocusedRowHandle, _catCode) as string ?? string.Empty));
                 _catRow = (Cat)_catView.GetRow(e.FocusedRowHandle);
     			_lastCode = _catRow.CatCode;
 
@@ -2031,7 +2031,7 @@ namespace Ixrerio.UI.PLControls
 			if (itmRow == null || itmRow.Category == null || itmRow.Selector == null)
 				return;
 			string cat = Xm8State.Translator.CatCodeFromDisplay(itmRow.Category);
-			_lastRes = _plDataMod.OpenItm(ref _ctxt._secondary, cat, Xm8State.Translator.SelCodeFromDisplay(cat, itmRow.Selector));
+			_lastRes = _plDataMod.OpenItm(out _ctxt._secondary, cat, Xm8State.Translator.SelCodeFromDisplay(cat, itmRow.Selector));
 		}
 
         private void _itemView_SelectionChanged(object sender, DevExpress.XtraGrid.SelectionChangedEventArgs e)

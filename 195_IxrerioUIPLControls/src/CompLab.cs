@@ -148,12 +148,12 @@ namespace Ixrerio.UI.PLControls
          _cmdQueue.Enqueue(QCmds.RefreshAll);
 
          //check if service charges are disabled
-         if (!Xm8State.IsAvailable(AvailableEnum.ServiceCharges))
+         if (!Xm8State.IsAvailable(AvailableEnum.BSC))
          {
             _serviceChgGrp.Hide();
          }
          // The group's visibility follows the cost method whatever Hide did just before.
-         _serviceChgGrp.Visible = (_plDataMod.PL.PLDoc.PLInfo.LcmUsed != PLInfoDoc.LCMType.WINNERS) ? true : false;
+         _serviceChgGrp.Visible = (_plDataMod.PL.PLDoc.PLInfo.LcmUsed != PLInfoDoc.LCMType.MinimumsOnly) ? true : false;
       }
 
 
@@ -867,7 +867,7 @@ namespace Ixrerio.UI.PLControls
          // 
          this._bscHours.ContextMenuStrip = this._textBoxMenu;
          this._bscHours.EvaluationHandler = null;
-         this._bscHours.Format = Core.UI.Extended.CalcBoxFormat.FormatInteger;
+         this._bscHours.Format = Core.MP.Model.CalcBoxFormat.Number;
          this._bscHours.Formulas = null;
          this._bscHours.Functions = null;
          this._bscHours.ListData = null;
@@ -1118,7 +1118,7 @@ namespace Ixrerio.UI.PLControls
             Comp cmp = _cmpView.GetRow(rows[i]) as Comp;
             if (cmp != null)
             {
-               _lastRes = _plDataMod.DuplicateCmpLab(Xm8State.Translator.CmpCodeFromDisplay(_div, cmp.CmpCode), ref newCode);
+               _lastRes = _plDataMod.DuplicateCmpLab(Xm8State.Translator.CmpCodeFromDisplay(_div, cmp.CmpCode), out newCode);
                if (_lastRes == null)
                {
                   newCode = Xm8State.Translator.CmpCodeToDisplay(_div, newCode);
@@ -1248,7 +1248,7 @@ namespace Ixrerio.UI.PLControls
                {
                   case KeepUnitPrices.NotSet:
                      ClearDragIndices();
-                     _modCmp.SetCmpSpt(((Cmp_Context)_modCmpCtxt).Cmp, DivTypeEnum.LABOR, ModCmpSptType.ModCmp, Xm8State, _retailLabor.DoubleVal);
+                     _modCmp.SetCmpSpt(((Cmp_Context)_modCmpCtxt).Cmp, DivTypeEnum.Labor, ModCmpSptType.ModCmp, Xm8State, _retailLabor.DoubleVal);
 
                      DialogResult res = _modCmp.ShowDialog(ParentForm as IWin32Window);
 
@@ -1334,7 +1334,7 @@ namespace Ixrerio.UI.PLControls
             // every component.
             CloseCmpCtxt(false); // prep for open temp
 
-            _lastRes = _plDataMod.OpenCmpLab(ref _ctxt._temp, null, null);
+            _lastRes = _plDataMod.OpenCmpLab(out _ctxt._temp, null, null);
             // The walk stops on the first error result or when the temp context is no longer open.
             while (_lastRes == null && TmpCtxt())
             {
@@ -1416,7 +1416,7 @@ namespace Ixrerio.UI.PLControls
          ItmAct_Filter f = default(ItmAct_Filter);
          #endregion
 
-         _lastRes = _plDataMod.OpenCmpItmAct(ref _ctxt._temp, null, null, ref f, _div, Xm8State.Translator.CmpCodeFromDisplay(_div, cmp.CmpCode));
+         _lastRes = _plDataMod.OpenCmpItmAct(out _ctxt._temp, null, null, out f, _div, Xm8State.Translator.CmpCodeFromDisplay(_div, cmp.CmpCode));
 
          FillCmpSptItemTable(_itemView, _itemTable, _editItem, _itemList, _div, f);
       }
@@ -1587,7 +1587,7 @@ namespace Ixrerio.UI.PLControls
          _cmpView.ClearSelection();
 
          CloseCmpCtxt(false);
-         _lastRes = _plDataMod.AddCmpLab(ref _ctxt._primary, cmpCode);
+         _lastRes = _plDataMod.AddCmpLab(out _ctxt._primary, cmpCode);
 
          // AddCmpLab is retried at most 10 times. On a Duplicate result it retries with the
          // alternative code that the DuplicateException offers. Any other error makes no change
@@ -1597,7 +1597,7 @@ namespace Ixrerio.UI.PLControls
             if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
             {
                cmpCode = (_lastRes._exception as DuplicateException).AlternativeCode;
-               _lastRes = _plDataMod.AddCmpLab(ref _ctxt._primary, cmpCode);
+               _lastRes = _plDataMod.AddCmpLab(out _ctxt._primary, cmpCode);
             }
          }
 
@@ -1839,7 +1839,7 @@ namespace Ixrerio.UI.PLControls
          Comp cmp = (_cmpView.GetRow(_cmpView.FocusedRowHandle) as Comp);
          if (cmp != null)
          {
-            _lastRes = _plDataMod.OpenCmpLab(ref _ctxt._primary, null, Xm8State.Translator.CmpCodeFromDisplay(_div, cmp.CmpCode));
+            _lastRes = _plDataMod.OpenCmpLab(out _ctxt._primary, null, Xm8State.Translator.CmpCodeFromDisplay(_div, cmp.CmpCode));
          }
 
          // Filling the edit pad and the item list is deferred to the idle queue, so fast row
@@ -2121,14 +2121,14 @@ namespace Ixrerio.UI.PLControls
 
          string cat;
          string sel;
-         Item.ExtractCodePieces(itemCode, out cat, out sel);
+         Core.Data.Item.ExtractCodePieces(itemCode, out cat, out sel);
 
          // The previous item context is closed before the one for the focused row is opened, so
          // Edit always targets the focused item.
          _ctxt.CloseSecondary();
 
          string catCode = Xm8State.Translator.CatCodeFromDisplay(cat);
-         _lastRes = _plDataMod.OpenItm(ref _ctxt._secondary, catCode, Xm8State.Translator.SelCodeFromDisplay(catCode, sel));
+         _lastRes = _plDataMod.OpenItm(out _ctxt._secondary, catCode, Xm8State.Translator.SelCodeFromDisplay(catCode, sel));
       }
 
 

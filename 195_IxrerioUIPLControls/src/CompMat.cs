@@ -13,7 +13,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using Core.Data;
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Interface.ITables;
 using Core.MP.Model;
 using Core.Rpt.Data;
@@ -1234,7 +1234,7 @@ namespace Ixrerio.UI.PLControls
 
                 if (_isMatType)
                 {
-                    _lastRes = _plDataMod.OpenCmpMat(ref _ctxt._temp, null, null);
+                    _lastRes = _plDataMod.OpenCmpMat(out _ctxt._temp, null, null);
 
                     while ((_lastRes == null) && TmpCtxt())
                     {
@@ -1247,7 +1247,7 @@ namespace Ixrerio.UI.PLControls
                 }
                 else
                 {
-                    _lastRes = _plDataMod.OpenCmpEqu(ref _ctxt._temp, null, null);
+                    _lastRes = _plDataMod.OpenCmpEqu(out _ctxt._temp, null, null);
 
                     while ((_lastRes == null) && TmpCtxt())
                     {
@@ -1309,9 +1309,9 @@ namespace Ixrerio.UI.PLControls
             if ((cmp == null) || string.IsNullOrEmpty(cmp.CmpCode))
                 return;
 
-            ItmAct_Filter filter = new ItmAct_Filter();
+            ItmAct_Filter filter;
 
-            _lastRes = _plDataMod.OpenCmpItmAct(ref _ctxt._temp, null, null, ref filter, _divCode, 
+            _lastRes = _plDataMod.OpenCmpItmAct(out _ctxt._temp, null, null, out filter, _divCode, 
                                                                 Xm8State.Translator.CmpCodeFromDisplay(_divCode, cmp.CmpCode));
             FillCmpSptItemTable(_itemView, _itemTable, _editItem, _itemList, _divCode, filter);
         }
@@ -1484,7 +1484,7 @@ namespace Ixrerio.UI.PLControls
 
             if (_isMatType)
             {
-                _lastRes = _plDataMod.AddCmpMat(ref _ctxt._primary, newCode);
+                _lastRes = _plDataMod.AddCmpMat(out _ctxt._primary, newCode);
 
                 // Adding with a placeholder code may collide with an existing component; the
                 // suggested alternative code is tried up to ten times before giving up.
@@ -1493,7 +1493,7 @@ namespace Ixrerio.UI.PLControls
                     if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
                     {
                         newCode = (_lastRes._exception as DuplicateException).AlternativeCode;
-                        _lastRes = _plDataMod.AddCmpMat(ref _ctxt._primary, newCode);
+                        _lastRes = _plDataMod.AddCmpMat(out _ctxt._primary, newCode);
                     }
                     else
                         break;
@@ -1512,14 +1512,14 @@ namespace Ixrerio.UI.PLControls
             }
             else
             {
-                _lastRes = _plDataMod.AddCmpEqu(ref _ctxt._primary, newCode);
+                _lastRes = _plDataMod.AddCmpEqu(out _ctxt._primary, newCode);
 
                 for (int i = 0; (_lastRes != null) && (i < 10); ++i)
                 {
                     if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
                     {
                         newCode = (_lastRes._exception as DuplicateException).AlternativeCode;
-                        _lastRes = _plDataMod.AddCmpEqu(ref _ctxt._primary, newCode);
+                        _lastRes = _plDataMod.AddCmpEqu(out _ctxt._primary, newCode);
                     }
                     else
                         break;
@@ -1733,8 +1733,8 @@ namespace Ixrerio.UI.PLControls
             if (cmp != null)
             {
                 _lastRes = _isMatType
-                    ? _plDataMod.OpenCmpMat(ref _ctxt._primary, null, Xm8State.Translator.CmpCodeFromDisplay(_divCode, cmp.CmpCode))
-                    : _plDataMod.OpenCmpEqu(ref _ctxt._primary, null, Xm8State.Translator.CmpCodeFromDisplay(_divCode, cmp.CmpCode));
+                    ? _plDataMod.OpenCmpMat(out _ctxt._primary, null, Xm8State.Translator.CmpCodeFromDisplay(_divCode, cmp.CmpCode))
+                    : _plDataMod.OpenCmpEqu(out _ctxt._primary, null, Xm8State.Translator.CmpCodeFromDisplay(_divCode, cmp.CmpCode));
             }
 
             // The edit pad and item list are refreshed through the queue rather than directly, so
@@ -1881,11 +1881,11 @@ namespace Ixrerio.UI.PLControls
                 return;
 
             string catCode, selCode;
-            Item.ExtractCodePieces(dispCode, out catCode, out selCode);
+            Core.Data.Item.ExtractCodePieces(dispCode, out catCode, out selCode);
             _ctxt.CloseSecondary();
             string code = Xm8State.Translator.CatCodeFromDisplay(catCode);
 
-            _lastRes = _plDataMod.OpenItm(ref _ctxt._secondary, code, Xm8State.Translator.SelCodeFromDisplay(code, selCode));
+            _lastRes = _plDataMod.OpenItm(out _ctxt._secondary, code, Xm8State.Translator.SelCodeFromDisplay(code, selCode));
         }
 
         private void _codeEdit_KeyDown(object sender, KeyEventArgs e)
@@ -2089,10 +2089,10 @@ namespace Ixrerio.UI.PLControls
         /// </summary>
         private void _unitLbl_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            SmartListModel.SLFlags xmFlags = SmartListModel.SLFlags.None;
+            SmartListModel.SLFlags xmFlags = SmartListModel.SLFlags.SL_NONE;
 
             if (_readOnly)
-                xmFlags |= SmartListModel.SLFlags.ReadOnly;
+                xmFlags |= SmartListModel.SLFlags.SL_READ_ONLY;
 
             string dispCode = _unit.Properties.LookUpData.KeyValue as string;
             string code = dispCode;

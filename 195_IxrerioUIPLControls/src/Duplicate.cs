@@ -49,17 +49,17 @@ namespace Ixrerio.UI.PLControls {
 			// default case.
 			type = de.Type.ToString();
 			switch (de.Type) {
-			case DuplicateException.DuplicateType.Item:
+			case DuplicateException.DuplicateType.Header:
 				type = RS.PL_CONTROLS_ITEM_HEADING;
 				code = xm8State.Translator.CatCodeToDisplay( de.NewCode );
 				alt  = xm8State.Translator.CatCodeToDisplay( de.AlternativeCode );
 				break;
-			case DuplicateException.DuplicateType.CatItem:
+			case DuplicateException.DuplicateType.Item:
 				type = RS.PL_CONTROLS_ITEM;
 				code = xm8State.Translator.ItemCodeToDisplay( de.NewCode );
 				alt  = xm8State.Translator.ItemCodeToDisplay( de.AlternativeCode );
 				break;
-			case DuplicateException.DuplicateType.CategoryRecord:
+			case DuplicateException.DuplicateType.Category:
 				type = RS.PL_CONTROLS_CATEGORY;
 				code = xm8State.Translator.CatCodeToDisplay( de.NewCode );
 				alt  = xm8State.Translator.CatCodeToDisplay( de.AlternativeCode );
@@ -79,7 +79,7 @@ namespace Ixrerio.UI.PLControls {
 				code = xm8State.Translator.CmpCodeToDisplay( de.Div, de.NewCode );
 				alt  = xm8State.Translator.CmpCodeToDisplay( de.Div, de.AlternativeCode );
 				break;
-			case DuplicateException.DuplicateType.SupportEvent:
+			case DuplicateException.DuplicateType.SupportingEvent:
 				if ( de.Div == "M" ) {
 					type = RS.PL_CONTROLS_MAT_SUP_EVENT;
 				}
@@ -106,20 +106,20 @@ namespace Ixrerio.UI.PLControls {
 				alt  = xm8State.Translator.SalesTaxDescToDisplay( de.AlternativeCode );
 				break;
 
-			case DuplicateException.DuplicateType.SalesTaxJurisdiction:
+			case DuplicateException.DuplicateType.Jurisdiction:
 				type = RS.PL_CONTROLS_JURISDICTION;
 				// These types show their codes as stored, without a translator.
 				code = de.NewCode;
 				alt  = de.AlternativeCode;
 				break;
 
-			case DuplicateException.DuplicateType.SalesTaxList:
+			case DuplicateException.DuplicateType.SalesTaxItemList:
 				type = RS.PL_CONTROLS_SALES_TAX_LIST;
 				code = de.NewCode;
 				alt  = de.AlternativeCode;
 				break;
 
-			case DuplicateException.DuplicateType.JobLaborMinGroup:
+			case DuplicateException.DuplicateType.LaborMinGroup:
 				type = RS.PL_CONTROLS_LABOR_MIN_GROUP;
 				code = de.NewCode;
 				alt  = de.AlternativeCode;

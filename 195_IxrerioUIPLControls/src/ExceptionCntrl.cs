@@ -143,7 +143,7 @@ namespace Ixrerio.UI.PLControls
         {
             _cbDefault.SuspendLayout();
             _cbDefault.Clear();
-            if (taxDefault == Ixrerio.Data.ProjPLShared.ExceptionsDoc.TaxableDefault.NonTaxable)
+            if (taxDefault == Ixrerio.Data.ProjPLShared.ExceptionsDoc.TaxableDefault.NotTaxable)
             {
                 _cbDefault.AddDataRow(new string[] { Ixrerio.Data.Res.RS.NOT_TAXABLE });
                 _cbDefault.AddDataRow(new string[] { Ixrerio.Data.Res.RS.TAXABLE_ONLY_IF });
@@ -243,7 +243,7 @@ namespace Ixrerio.UI.PLControls
         {
             switch (taxableType)
             {
-                case Ixrerio.Data.ProjPLShared.ExceptionDoc.TaxableType.Exempt:
+                case Ixrerio.Data.ProjPLShared.ExceptionDoc.TaxableType.Taxable:
                     _cbDefault.SelectedIndex = 0;
                     break;
 
@@ -261,11 +261,11 @@ namespace Ixrerio.UI.PLControls
         {
             switch (portionTaxableType)
             {
-                case Ixrerio.Data.ProjPLShared.ExceptionDoc.PortionTaxableType.IfSales:
+                case Ixrerio.Data.ProjPLShared.ExceptionDoc.PortionTaxableType.FullAmount:
                     _cbFullOrExcessTaxable.SelectedIndex = 0;
                     break;
 
-                case Ixrerio.Data.ProjPLShared.ExceptionDoc.PortionTaxableType.PortionIfSalesExceedsAmt:
+                case Ixrerio.Data.ProjPLShared.ExceptionDoc.PortionTaxableType.OnlyAmountInExcess:
                     _cbFullOrExcessTaxable.SelectedIndex = 1;
                     break;
             }
@@ -277,7 +277,7 @@ namespace Ixrerio.UI.PLControls
         /// </summary>
         private void SaveCBDefault()
         {
-            if (_tdsDoc.TaxDefault == Ixrerio.Data.ProjPLShared.ExceptionsDoc.TaxableDefault.NonTaxable)
+            if (_tdsDoc.TaxDefault == Ixrerio.Data.ProjPLShared.ExceptionsDoc.TaxableDefault.NotTaxable)
             {
                 if (_cbDefault.SelectedIndex == 0)
                 {
@@ -292,7 +292,7 @@ namespace Ixrerio.UI.PLControls
             {
                 if (_cbDefault.SelectedIndex == 0)
                 {
-                    _tdDoc.Taxable = Ixrerio.Data.ProjPLShared.ExceptionDoc.TaxableType.Exempt;
+                    _tdDoc.Taxable = Ixrerio.Data.ProjPLShared.ExceptionDoc.TaxableType.Taxable;
                 }
                 else
                 {

@@ -184,7 +184,7 @@ namespace Ixrerio.UI.PLControls
             var types = RS.ST_ITMS_TO_TAX.Split(',');
             foreach (var type in types)
             {
-                _cbType.AddDataRow(type);
+                _cbType.AddDataRow(new string[] { type });
             }
             _cbType.ResumeLayout();
             ClearCategoryComboBoxFillList();
@@ -222,7 +222,7 @@ namespace Ixrerio.UI.PLControls
             _cbCategory.Clear();
 
             var list = new Dictionary<string, string>();
-            foreach (var exItemDoc in _exItemsDoc)
+            foreach (ExceptionItemDoc exItemDoc in _exItemsDoc)
             {
                 // Only the key matters; the dictionary serves as a set of categories taken by
                 // other rows.
@@ -235,7 +235,7 @@ namespace Ixrerio.UI.PLControls
             {
                 code = info.Code;
                 if (!list.ContainsKey(code))
-                    _cbCategory.AddDataRow(info.DisplayCode, info.DisplayDesc);
+                    _cbCategory.AddDataRow(new string[] { info.DisplayCode, info.DisplayDesc });
             }
             _cbCategory.SelectedItem = selected;
         }
@@ -254,13 +254,13 @@ namespace Ixrerio.UI.PLControls
         {
             switch (selectorsToTaxType)
             {
-                case ExceptionItemDoc.SelectorsToTaxType.TaxNone:
+                case ExceptionItemDoc.SelectorsToTaxType.All:
                     _cbType.SelectedIndex = 0;
                     break;
-                case ExceptionItemDoc.SelectorsToTaxType.TaxList:
+                case ExceptionItemDoc.SelectorsToTaxType.InList:
                     _cbType.SelectedIndex = 1;
                     break;
-                case ExceptionItemDoc.SelectorsToTaxType.TaxExceptList:
+                case ExceptionItemDoc.SelectorsToTaxType.NotInList:
                     _cbType.SelectedIndex = 2;
                     break;
                 // An unknown value leaves the type combo unchanged.

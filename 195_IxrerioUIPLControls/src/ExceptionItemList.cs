@@ -523,7 +523,7 @@ namespace Ixrerio.UI.PLControls
         _plDelegates.StatusMsg(RS.PL_CONTROLS_BUILDING_TAX_LIST);
         PLCommon.ClearGridNData(_taxListView);
         _ctxt.ClosePrimary();
-        _lastRes = _plDataMod.OpenExceptionItem(ref _ctxt._primary, null, null);
+        _lastRes = _plDataMod.OpenExceptionItem(out _ctxt._primary, null, null);
         while (this.PrimCtxt())
         {
           _taxListsList.Add(_plDataMod.GetExceptionItem(_ctxt._primary).Contents);
@@ -549,17 +549,17 @@ namespace Ixrerio.UI.PLControls
       string newTaxList = PLCommon.NEW_EXCEPTION_ITEM_LIST_STR;
       _taxListView.ClearSelection();
       _ctxt.ClosePrimary();
-      _lastRes = _plDataMod.AddExceptionItem(ref _ctxt._primary, newTaxList);
+      _lastRes = _plDataMod.AddExceptionItem(out _ctxt._primary, newTaxList);
       // Retries at most 10 times, each with the alternative name the duplicate error suggests. Any
       // other error leaves _lastRes unchanged, so the remaining passes do nothing and the warning
       // below is shown.
       for (int i = 0; _lastRes != null && i < 10; i++)
       {
         ContextResult.ErrorNumber errorID = _lastRes._errorNumber;
-        if (errorID == ContextResult.ErrorNumber.eDuplicateName)
+        if (errorID == ContextResult.ErrorNumber.Duplicate)
         {
           newTaxList = ((DuplicateException)_lastRes._exception).AlternativeCode;
-          _lastRes = _plDataMod.AddExceptionItem(ref _ctxt._primary, newTaxList);
+          _lastRes = _plDataMod.AddExceptionItem(out _ctxt._primary, newTaxList);
         }
       }
       if (_lastRes == null && this.PrimCtxt())
@@ -612,7 +612,7 @@ namespace Ixrerio.UI.PLControls
       for (int i = 0; i < cnt; i++)
       {
         ExceptionItemsDoc exceptItem = (ExceptionItemsDoc)_taxListView.GetRow(rows[i]);
-        _lastRes = _plDataMod.OpenExceptionItem(ref _ctxt._temp, null, exceptItem.Name);
+        _lastRes = _plDataMod.OpenExceptionItem(out _ctxt._temp, null, exceptItem.Name);
 
         // Lists still in use are skipped and named in one warning at the end; the other lists are
         // still deleted.
@@ -671,7 +671,7 @@ namespace Ixrerio.UI.PLControls
           // new one.
           _exceptionCntrl.Save();
           _lastTax = taxList.Name;
-          _lastRes = _plDataMod.OpenExceptionItem(ref _ctxt._primary, null, taxList.Name);
+          _lastRes = _plDataMod.OpenExceptionItem(out _ctxt._primary, null, taxList.Name);
           _exceptionCntrl.Initialize(this.Xm8State, _plDataMod.PL.GetCategoriesCache(this.Xm8State), taxList, this._readOnly);
           _exceptionCntrl.Enabled = true;
         }
@@ -720,7 +720,7 @@ namespace Ixrerio.UI.PLControls
       {
         // if errors due to Name - revert back to old
         ContextResult.ErrorNumber errorID = _lastRes._errorNumber;
-        if (errorID == ContextResult.ErrorNumber.eDuplicateName)
+        if (errorID == ContextResult.ErrorNumber.Duplicate)
         {
           string alternative = ((DuplicateException)_lastRes._exception).AlternativeCode;
           string oldCode = ((DuplicateException)_lastRes._exception).OldCode;
@@ -750,7 +750,7 @@ namespace Ixrerio.UI.PLControls
             _lastRes = _plDataMod.GetExceptionItem(_ctxt._primary).SetName(nameText);
             // The shortened name can itself collide, so the second alternative is taken once; a
             // third collision is left to _lastRes.
-            if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.eDuplicateName)
+            if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
             {
               nameText = ((DuplicateException)_lastRes._exception).AlternativeCode;
               _lastRes = _plDataMod.GetExceptionItem(_ctxt._primary).SetName(nameText);

@@ -335,7 +335,7 @@ namespace Ixrerio.UI.PLControls
                 do
                 {
                     // Get the next first
-                    next = _exceptionItemsDoc.GetNext(rd, ref rdNext);
+                    next = _exceptionItemsDoc.GetNext(rd, out rdNext);
 
                     // Now remove
                     if (rd.Category.Length == 0)

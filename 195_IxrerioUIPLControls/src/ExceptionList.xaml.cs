@@ -2,9 +2,7 @@ using System.Windows;
 
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.PLData;
-using Ixrerio.UI.Globals.PL;
 using Ixrerio.UI.Low;
-using Ixrerio.UI.PLShared;
 
 namespace Ixrerio.UI.PLControls
 {

@@ -461,7 +461,7 @@ namespace Ixrerio.UI.PLControls
                     {
                         do
                         {
-                            nextFound = _exceptionsDoc.GetNext(exceptionDoc, ref nextExceptionDoc);
+                            nextFound = _exceptionsDoc.GetNext(exceptionDoc, out nextExceptionDoc);
                             if (exceptionDoc.ExceptionName.Length == 0)
                             {
                                 _exceptionsDoc.Remove(exceptionDoc);

@@ -112,7 +112,7 @@ namespace Ixrerio.UI.PLControls
 		//======================================================================
 		private void SetColumnHeadings()
 		{
-			_taxName.Caption = RS.PLC_CH_EXCEPTION_NAME; 
+			_taxName.Caption = Ixrerio.Data.Res.RS.PLC_CH_EXCEPTION_NAME; 
 		}
 
 		/// <summary> Set local ReadOnly flag and control Enabled status </summary>
@@ -177,7 +177,7 @@ namespace Ixrerio.UI.PLControls
 		{
 			if (view == this._taxListView) 
 			{
-				_plDelegates.StatusMsg(RS.PL_CONTROLS_COPYING_TAX_LISTS);
+				_plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_COPYING_TAX_LISTS);
 				return this.CopyTaxLists(false);
 			}
 			return base.GridCopy(view);
@@ -188,7 +188,7 @@ namespace Ixrerio.UI.PLControls
 		{
 			if (view == this._taxListView) 
 			{
-				_plDelegates.StatusMsg(RS.PL_CONTROLS_CUTTING_TAX_LISTS);
+				_plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_CUTTING_TAX_LISTS);
 				return this.CopyTaxLists(true);
 			}
 			return base.GridCut(view);
@@ -199,7 +199,7 @@ namespace Ixrerio.UI.PLControls
 		{
 			if (view == this._taxListView)
 			{
-				_plDelegates.StatusMsg(RS.PL_CONTROLS_DELETING_TAX_LISTS);
+				_plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_DELETING_TAX_LISTS);
 				this.DelTaxList();
 				return true;
 			}
@@ -214,7 +214,7 @@ namespace Ixrerio.UI.PLControls
 		{
 			if (view == this._taxListView)
 			{
-				_plDelegates.StatusMsg(RS.PL_CONTROLS_DUPING_TAX_LISTS);
+				_plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_DUPING_TAX_LISTS);
 				return this.DuplicateTaxLists();
 			}
 			else
@@ -412,7 +412,7 @@ namespace Ixrerio.UI.PLControls
 			this._taxListView.VertScrollTipFieldName = null;
 			this._taxListView.VertScrollVisibility = DevExpress.XtraGrid.Views.Base.ScrollVisibility.Auto;
 			this._taxListView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)((((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.RowBorderDouble | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowDisabledBackColor) 
-            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowEmptyFooter) 
+            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowFooter) 
             | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowGroupPanel)));
 			this._taxListView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this._taxListView_FocusedRowChanged);
 			this._taxListView.CellValueChanged += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(this._taxListView_CellValueChanged);
@@ -566,7 +566,7 @@ namespace Ixrerio.UI.PLControls
 				ExceptionsDoc eDoc = _taxListView.GetRow(row_sel[i]) as ExceptionsDoc;
 				// A failed duplicate warns and goes on with the rest. taxList keeps the last
 				// successful copy, which gets the focus below.
-				_lastRes = _plDataMod.DuplicateExceptions(eDoc.Name, ref taxList);
+				_lastRes = _plDataMod.DuplicateExceptions(eDoc.Name, out taxList);
 				if (_lastRes == null)
 				{
 					dupedTaxLists.Add(taxList.Name);
@@ -575,7 +575,7 @@ namespace Ixrerio.UI.PLControls
 				}
 				else
 				{
-					MessageBoxOld.Warning(this.ParentForm, RS.PL_CONTROLS_CANT_DUP_TAX_LIST(eDoc.Name));
+					MessageBoxOld.Warning(this.ParentForm, Ixrerio.Data.Res.RS.PL_CONTROLS_CANT_DUP_TAX_LIST(eDoc.Name));
 				}
 			}
 			_plDataMod.UndoGroupEnd();
@@ -609,19 +609,19 @@ namespace Ixrerio.UI.PLControls
 		{
 			using (new WaitIndicator())
 			{
-				this._plDelegates.StatusMsg(RS.PL_CONTROLS_BUILDING_TAX_LIST);
+				this._plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_BUILDING_TAX_LIST);
 			
 				// The grid and its backing list are emptied before reading, otherwise every
 				// rebuild would append the lists again.
 				PLCommon.ClearGridNData(this._taxListView);
 				this._ctxt.ClosePrimary();
 
-				this._lastRes = this._plDataMod.OpenExceptions(ref this._ctxt._primary);
+				this._lastRes = this._plDataMod.OpenExceptions(out this._ctxt._primary, null, null);
 				while (this.PrimCtxt())
 				{
 					ExceptionsDoc taxList = this._plDataMod.GetExceptions(this._ctxt._primary).Contents;
 					this._taxListsList.Add(taxList);
-					this._lastRes = this._plDataMod.OpenNext(ref this._ctxt._primary);
+					this._lastRes = this._plDataMod.OpenNext(ref this._ctxt._primary, null);
 				}
 				// With no lists the DataSource is not reassigned, and Delete stays disabled even
 				// when editing is allowed.
@@ -650,7 +650,7 @@ namespace Ixrerio.UI.PLControls
 			this._taxListView.ClearSelection();
 
 			this._ctxt.ClosePrimary();
-			this._lastRes = this._plDataMod.AddExceptions(ref this._ctxt._primary, newTaxList);
+			this._lastRes = this._plDataMod.AddExceptions(out this._ctxt._primary, newTaxList);
 			// Only Duplicate errors are retried, each with the alternative name the data layer
 			// offers, and at most 10 times. Any other error leaves _lastRes set, and the warning
 			// below is shown.
@@ -660,7 +660,7 @@ namespace Ixrerio.UI.PLControls
 				if (ecode == ContextResult.ErrorNumber.Duplicate)
 				{
 					newTaxList = ((DuplicateException) this._lastRes._exception).AlternativeCode;
-					this._lastRes = this._plDataMod.AddExceptions(ref this._ctxt._primary, newTaxList);
+					this._lastRes = this._plDataMod.AddExceptions(out this._ctxt._primary, newTaxList);
 				}
 			}
 			if (this._lastRes == null && this.PrimCtxt())
@@ -670,7 +670,7 @@ namespace Ixrerio.UI.PLControls
 			}
 			else
 			{
-				MessageBoxOld.Warning(this.ParentForm, RS.PL_CONTROLS_CANT_ADD_TAX_LIST);
+				MessageBoxOld.Warning(this.ParentForm, Ixrerio.Data.Res.RS.PL_CONTROLS_CANT_ADD_TAX_LIST);
 			}
 			if (this._taxListsList.Count > 0)
 			{
@@ -723,7 +723,7 @@ namespace Ixrerio.UI.PLControls
 				ExceptionsDoc eDoc = (ExceptionsDoc) this._taxListView.GetRow(row_sel[i]);
 			    // Each list is opened in the temp context and closed at the end of its iteration,
 			    // so _primary is not disturbed.
-			    this._lastRes = this._plDataMod.OpenExceptions(ref this._ctxt._temp, name: eDoc.Name);
+			    this._lastRes = this._plDataMod.OpenExceptions(out this._ctxt._temp, null, name: eDoc.Name);
 
 			    // Lists still in use are never deleted. Their names are collected and reported
 			    // together after the loop.
@@ -751,7 +751,7 @@ namespace Ixrerio.UI.PLControls
 			if (nodelete.Count > 0)
 			{
 			    string msg = String.Join("\n", nodelete.ToArray());
-                MessageBoxOld.Warning(this.ParentForm, RS.PL_CONTROLS_CUR_IN_USE(msg));
+                MessageBoxOld.Warning(this.ParentForm, Ixrerio.Data.Res.RS.PL_CONTROLS_CUR_IN_USE(msg));
 		    }
 
 			// When no list is open after the deletes, re-raise focus so the detail control reloads
@@ -793,7 +793,7 @@ namespace Ixrerio.UI.PLControls
 					this._exceptionsCntrl.Save();
 					this._lastTax    = taxableDefault.Name;
 
-					this._lastRes = this._plDataMod.OpenExceptions(ref this._ctxt._primary, null, taxableDefault.Name);
+					this._lastRes = this._plDataMod.OpenExceptions(out this._ctxt._primary, null, taxableDefault.Name);
 					this._exceptionsCntrl.Initialize(Xm8State, this._plDataMod.PL.PLDoc.Jurisdictions.ExceptionItemsList, taxableDefault, _readOnly, false);
 					
 					this._exceptionsCntrl.Enabled = true;

@@ -618,9 +618,9 @@ namespace Ixrerio.UI.PLControls
 				new SearchNodeInfo( RS.PL_CONTROLS_LABOR,				2, new SearchType(false,		PLInstanceType.SptLab		) ),
 				new SearchNodeInfo( RS.PL_CONTROLS_EQUIPMENT,			2, new SearchType(false,		PLInstanceType.SptEqu		) ),
 				new SearchNodeInfo( RS.PL_CONTROLS_TAXES,				1, new SearchType(true,			PLInstanceType.PL			) ),
-				new SearchNodeInfo( RS.PL_CONTROLS_GLOBAL_BURDENS,		2, new SearchType(false,		PLInstanceType.GlobalBurden	) ),
-				new SearchNodeInfo( RS.PL_CONTROLS_TRADE_BURDENS,		2, new SearchType(false,		PLInstanceType.TradeBurden	) ),
-				new SearchNodeInfo( RS.PL_CONTROLS_JURISDICTIONS,		2, new SearchType(false,		PLInstanceType.Jurisdiction	) ),
+				new SearchNodeInfo( RS.PL_CONTROLS_GLOBAL_BURDENS,		2, new SearchType(false,		PLInstanceType.BurdenTax	) ),
+				new SearchNodeInfo( RS.PL_CONTROLS_TRADE_BURDENS,		2, new SearchType(false,		PLInstanceType.LaborComponentBurdens	) ),
+				new SearchNodeInfo( RS.PL_CONTROLS_JURISDICTIONS,		2, new SearchType(false,		PLInstanceType.Juris	) ),
 				new SearchNodeInfo( RS.PL_CONTROLS_SALES_TAXES,			2, new SearchType(false,		PLInstanceType.SalesTax		) ),
 				new SearchNodeInfo( RS.PL_CONTROLS_TAX_LISTS,			2, new SearchType(false,		PLInstanceType.SalesTaxItemList		) ),
 				new SearchNodeInfo( RS.PL_CONTROLS_CATEGORIES,			1, new SearchType(false,		PLInstanceType.Category ) ),
@@ -724,10 +724,10 @@ namespace Ixrerio.UI.PLControls
 				search.WordCriteria = sc.WordC;
 				search.SearchStringCriteria = sc.StringC;
 
-				// An empty search string switches to SearchStringCriteria.All, whatever
+				// An empty search string switches to SearchStringCriteria.MatchAll, whatever
 				// any/all/phrase option is chosen.
 				if ( sc.SearchString.Length == 0 )
-					search.SearchStringCriteria = SearchStringCriteria.All;
+					search.SearchStringCriteria = SearchStringCriteria.MatchAll;
 
 				search.StringsToSearch = sc.SearchStrings;
 				search.AllowSearchPL = sc.PL;
@@ -914,11 +914,11 @@ namespace Ixrerio.UI.PLControls
 			if ( node != null )
 				node.Checked = sc.PL;
 
-			node = GetNode( PLInstanceType.GlobalBurden );
+			node = GetNode( PLInstanceType.BurdenTax );
 			if ( node != null )
 				node.Checked = sc.GlobalBurdens;
 
-			node = GetNode( PLInstanceType.TradeBurden );
+			node = GetNode( PLInstanceType.LaborComponentBurdens );
 			if ( node != null )
 				node.Checked = sc.TradeBurdens;
 
@@ -930,7 +930,7 @@ namespace Ixrerio.UI.PLControls
 			if ( node != null )
 				node.Checked = sc.SalesTaxItemList;
 
-			node = GetNode( PLInstanceType.Jurisdiction );
+			node = GetNode( PLInstanceType.Juris );
 			if ( node != null )
 				node.Checked = sc.Juris;
 
@@ -988,7 +988,7 @@ namespace Ixrerio.UI.PLControls
 
 			if ( sc.ExactPhrase )
 				_phrase.Checked = true;
-			else if ( sc.StringC == SearchStringCriteria.AllKeys )
+			else if ( sc.StringC == SearchStringCriteria.And )
 				_and.Checked = true;
 			else
 				_or.Checked = true;
@@ -1005,8 +1005,8 @@ namespace Ixrerio.UI.PLControls
 		{
 			SearchCriteria sc = new SearchCriteria();
 
-			sc.WordC = _matchWholeWord.Checked ? WordCriteria.Whole : WordCriteria.Part;
-			sc.StringC = _and.Checked ? SearchStringCriteria.AllKeys : SearchStringCriteria.AnyKey;
+			sc.WordC = _matchWholeWord.Checked ? WordCriteria.Whole : WordCriteria.Partial;
+			sc.StringC = _and.Checked ? SearchStringCriteria.And : SearchStringCriteria.Or;
 			sc.ExactPhrase = _phrase.Checked;
 			sc.SearchString = _searchFor.Text;
 			sc.Advanced = _searchPnl.Visible;
@@ -1028,11 +1028,11 @@ namespace Ixrerio.UI.PLControls
 						switch ( search._instanceType )
 						{
 							case PLInstanceType.PL:									sc.PL					= node.Checked; break;
-							case PLInstanceType.GlobalBurden:						sc.GlobalBurdens		= node.Checked; break;
-							case PLInstanceType.TradeBurden:						sc.TradeBurdens			= node.Checked; break;
+							case PLInstanceType.BurdenTax:						sc.GlobalBurdens		= node.Checked; break;
+							case PLInstanceType.LaborComponentBurdens:						sc.TradeBurdens			= node.Checked; break;
 							case PLInstanceType.SalesTax:							sc.SalesTax				= node.Checked; break;
 							case PLInstanceType.SalesTaxItemList:					sc.SalesTaxItemList		= node.Checked; break;
-							case PLInstanceType.Jurisdiction:						sc.Juris				= node.Checked; break;
+							case PLInstanceType.Juris:						sc.Juris				= node.Checked; break;
 							case PLInstanceType.Category:							sc.Category				= node.Checked; break;
 							case PLInstanceType.CmpMat:								sc.CmpMat				= node.Checked; break;
 							case PLInstanceType.CmpLab:								sc.CmpLab				= node.Checked; break;
@@ -1129,12 +1129,12 @@ namespace Ixrerio.UI.PLControls
 				case ScreenType.BTax:
 					BurdenScrState burdenScrState = new BurdenScrState();
 
-					if ( row.PLType == PLInstanceType.GlobalBurden )
+					if ( row.PLType == PLInstanceType.BurdenTax )
 					{
 						burdenScrState.FocusGlobal = row.Code;
 						burdenScrState.SelGlobals = new string[] { row.Code };
 					}
-					else if ( row.PLType == PLInstanceType.TradeBurden )
+					else if ( row.PLType == PLInstanceType.LaborComponentBurdens )
 					{
 						burdenScrState.FocusTrade = row.Code;
 						burdenScrState.SelTrades = new string[] { row.Code };
@@ -1152,7 +1152,7 @@ namespace Ixrerio.UI.PLControls
 						salesTaxScrState.FocusTax = row.Code;
 						salesTaxScrState.SelTaxes = new string[] { row.Code };
 					}
-					else if ( row.PLType == PLInstanceType.Jurisdiction )
+					else if ( row.PLType == PLInstanceType.Juris )
 					{
 						salesTaxScrState.FocusJuris = row.Code;
 						salesTaxScrState.SelJuris = new string[] { row.Code };
@@ -1206,7 +1206,7 @@ namespace Ixrerio.UI.PLControls
 				}
 				case ScreenType.CmpLab:
 					// This one is a bit trickier because it could be a spec. burden.
-					if ( row.PLType == PLInstanceType.TradeBurden )
+					if ( row.PLType == PLInstanceType.LaborComponentBurdens )
 					{
 						// Spec. labor burden
 						string navPath = PLPath.GetTreePath( _plDataMod, ScreenType.BTax );
@@ -1284,7 +1284,7 @@ namespace Ixrerio.UI.PLControls
 		private void _searchFor_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonClickEventArgs e)
 		{
             // Index 0 is the Delete button added to _searchFor in InitializeComponent.
-            if ( e.Button.Index == 0 )
+            if ( e.Button == 0 )
 				_searchFor.Text = "";
 		}
 

@@ -23,7 +23,7 @@ namespace Ixrerio.UI.PLControls
   using System.Drawing;
   public class GraphicBox : Xm8UserControl
   {
-    private readonly DefinitionGraphic _noGraphicDefinitionGraphic = new DefinitionGraphic(MiscStrings.PLDefaultItemGraphic, GraphicSource.xGrafix);
+    private readonly DefinitionGraphic _noGraphicDefinitionGraphic = new DefinitionGraphic(MiscStrings.PLDefaultItemGraphic, GraphicSource.Ixrerio, false);
 
     private bool _custom;
 
@@ -103,7 +103,7 @@ namespace Ixrerio.UI.PLControls
         DefaultGraphic = value.IsDefault ? value.GraphicName : value.DefaultGraphic;
         // Anything not from the built-in catalogue counts as custom. This field is set directly so
         // that ChangeMode runs exactly once, just below.
-        _custom = (_definitionGraphic.GraphicSource != GraphicSource.xGrafix);
+        _custom = (_definitionGraphic.GraphicSource != GraphicSource.Ixrerio);
         ChangeMode();
         SelectGraphic();
       }
@@ -190,7 +190,7 @@ namespace Ixrerio.UI.PLControls
         List<PartNumber> itemsNumber = _plData.PL.GetCompleteItemList();
         foreach (Ixrerio.UI.Global.IconImage image in changedImages)
         {
-          if (image.ChangeType == Ixrerio.UI.Global.ChangeType.Deleted)
+          if (image.ChangeType == Ixrerio.UI.Global.ChangeType.Delete)
           {
             _plData.PL.PLDoc.PLInfo.CustomGraphics.DeleteGraphic(image.Name);
             // Iterate over a copy because matching and unassigned part numbers are removed from
@@ -298,7 +298,7 @@ namespace Ixrerio.UI.PLControls
       }
       else
       {
-        Title = RS.GRAPHIC(ApplicationData.GetProductBuildName(_plData.Xm8State.InstanceProduct, InstanceType.Symbiont));
+        Title = RS.GRAPHIC(ApplicationData.GetProductBuildName(_plData.Xm8State.InstanceProduct, Core.Data.InstanceType.Unknown));
         _customGraphicComboBox.Visible = false;
         _graphicCode.Visible = true;
       }
@@ -514,13 +514,13 @@ namespace Ixrerio.UI.PLControls
       if (string.IsNullOrEmpty(graphicName)) return;
       if (index == 0)
       {
-        GraphicSource gs = IsCustomGraphic(_defaultGraphic) ? GraphicSource.Ixrerio : GraphicSource.xGrafix;
+        GraphicSource gs = IsCustomGraphic(_defaultGraphic) ? GraphicSource.Custom : GraphicSource.Ixrerio;
         // Row 0 stands for "use the default": its source follows where the default name currently
         // lives, and the third argument marks the graphic as default.
         _definitionGraphic = new DefinitionGraphic(_defaultGraphic, gs, true);
       }
       else
-        _definitionGraphic = new DefinitionGraphic(graphicName, GraphicSource.Ixrerio);
+        _definitionGraphic = new DefinitionGraphic(graphicName, GraphicSource.Ixrerio, false);
 
       SignalDefinitionGraphicChangedEvent(new DefinitionGraphicChangedEventArgs(_definitionGraphic));
 
@@ -585,10 +585,10 @@ namespace Ixrerio.UI.PLControls
 
       if (isDefault)
         _definitionGraphic = new DefinitionGraphic(_defaultGraphic,
-                                                 IsCustomGraphic(_defaultGraphic) ? GraphicSource.Ixrerio : GraphicSource.xGrafix,
+                                                 IsCustomGraphic(_defaultGraphic) ? GraphicSource.Custom : GraphicSource.Ixrerio,
                                                  true);
       else
-        _definitionGraphic = results ? new DefinitionGraphic(graphic) : _noGraphicDefinitionGraphic;
+        _definitionGraphic = results ? new DefinitionGraphic(graphic, IsCustomGraphic(graphic) ? GraphicSource.Custom : GraphicSource.Ixrerio, false) : _noGraphicDefinitionGraphic;
 
       SignalDefinitionGraphicChangedEvent(new DefinitionGraphicChangedEventArgs(_definitionGraphic));
 

@@ -300,7 +300,7 @@ namespace Ixrerio.UI.PLControls
 				{
 					// Nothing happens when there is no state or no stored graphic under this name,
 					// and the current image stays as it was.
-					if (Xm8State.Xm8Tables.Graphics.SelectGraphic(GraphicsInfo.TypeEnum.Image, value, out ms))
+					if (Xm8State.Xm8Tables.Graphics.SelectGraphic(GraphicsInfo.TypeEnum.PriceListItem, value, out ms))
 					{
 						try
 						{

@@ -431,7 +431,7 @@ namespace Ixrerio.UI.PLControls
 		private void _edit_ButtonClick(object sender, ButtonClickEventArgs e)
 		{
 			// clear text when clicked
-			if (e.Button.Index == 0)
+			if (e.Button == 0)
 			{
 				_edit.Text = "";
 			}

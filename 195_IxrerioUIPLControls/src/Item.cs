@@ -175,11 +175,11 @@ namespace Ixrerio.UI.PLControls
 			CalculatorData.Formulas curForms =
 				Ixrerio.Data.ProjPLShared.Calculator.Formulas;
 			var fRecs = xm8State.IsAvailable(
-				Ixrerio.Data.Availability.Available.EnteredFormulas) ?
+				AvailableEnum.CalcFormulas) ?
 				Xm8State.Translator.CalcFormulaListToDisplay(curForms) : null;
 
 			var varBtns = Ixrerio.Data.ProjPLShared.Calculator.GetVarButtons(_isMetric,
-				xm8State.IsAvailable(Availability.Available.NoUnitRemodeler));
+				xm8State.IsAvailable(AvailableEnum.GrossLivingArea));
 			ItmAdded = itmAddDel;
 
 			_addMode = add;
@@ -194,7 +194,7 @@ namespace Ixrerio.UI.PLControls
 
 			// Without the link feature, both the links and tags pages are removed. With it, their
 			// WPF hosts are created.
-			if (!xm8State.IsAvailable(Availability.Available.XactLinks))
+			if (!xm8State.IsAvailable(AvailableEnum.XactLinks))
 			{
 				if(_tabTags != null)
 					_itemTabs.TabPages.Remove(_tabTags);
@@ -210,7 +210,7 @@ namespace Ixrerio.UI.PLControls
 			_actList = new List<ActivityRow>();
 			_actFList = new List<ActivityRow>();
 			// In this style the O&P label is replaced and the usage choice is hidden.
-			if (xm8State.IsAvailable(Availability.Available.PL_EWD2_STYLE))
+			if (xm8State.IsAvailable(AvailableEnum.PL_EWD2_STYLE))
 			{
 				_onpLbl.Text = RS.EWD2_M_M;
 				_usage.Visible = false;
@@ -220,18 +220,18 @@ namespace Ixrerio.UI.PLControls
 			SetReadOnly();
 			Init(false);
 
-			if (!xm8State.IsAvailable(Availability.Available.Sketch))
+			if (!xm8State.IsAvailable(AvailableEnum.Sketch))
 				_itemTabs.Controls.Remove(_tabSketch);
 
 			// Remove dependency settings from table and remodeler when new flag is not present.
 			if (BuildType.IsRemodeler(BuildType.Product) ||
 				(!string.IsNullOrEmpty(xm8State.ProfileCode) &&
-				!xm8State.IsAvailable(Availability.Available.PL_ITEM_DEPENDENCIES)))
+				!xm8State.IsAvailable(AvailableEnum.PL_ITEM_DEPENDENCIES)))
 				_depGrp.Hide();
 
 			// The labor minimum group appears only when the price list uses labor minimums.
 			_labMinGrpLbl.Visible = _laborMinGroup.Visible =
-				!(_plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.None);
+				!(_plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.BSCOnly);
 		}
 
 		private void SetColumnHeadings()
@@ -423,7 +423,7 @@ namespace Ixrerio.UI.PLControls
 				_heading.Enabled = true;
 				// The parent heading is opened to show which category and labor minimum group the
 				// new record will inherit.
-				_lastRes = _plDataMod.OpenHdr(ref _ctxt._temp, null, _plPath.HdrChain, _plPath.Key);
+				_lastRes = _plDataMod.OpenHdr(out _ctxt._temp, null, _plPath.HdrChain, _plPath.Key);
 				if (_lastRes == null && TmpCtxt())
 				{
 					Hdr_Context hdrCtx = _plDataMod.GetHdr(_ctxt._temp);
@@ -442,7 +442,7 @@ namespace Ixrerio.UI.PLControls
 			{
 				_category.Enabled = !_readOnly;
 				_laborMinGroup.Enabled = !_readOnly;
-				_lastRes = _plDataMod.OpenHdr(ref _ctxt._temp, null, _plPath.HdrChain, _plPath.Key);
+				_lastRes = _plDataMod.OpenHdr(out _ctxt._temp, null, _plPath.HdrChain, _plPath.Key);
 				if (_lastRes == null && TmpCtxt())
 				{
 					Hdr_Context hdrCtx = _plDataMod.GetHdr(_ctxt._temp);
@@ -811,7 +811,7 @@ namespace Ixrerio.UI.PLControls
 			
 			if (tags != null && props != null)
 			{
-				var itemDef = new ItemDef2(tags, props, ItemOptionList2.PL_ITEMS_TABLE);
+				var itemDef = new Sketch.Interface.ItemDef2(tags, props, ItemOptionList2.PL_ITEMS_TABLE);
 				// The option editor is filled only when the item has editable options. Otherwise
 				// it stays cleared.
 				if (itemDef.HasItemEditableOptions)
@@ -855,7 +855,7 @@ namespace Ixrerio.UI.PLControls
 			var cat = GetCat(out isDef);
 			if(_isHeading)
 			{
-				_lastRes = _plDataMod.AddHdr(ref _ctxt._current, curChain, Xm8State.Translator.CatCodeFromDisplay(_heading.Text));
+				_lastRes = _plDataMod.AddHdr(out _ctxt._current, curChain, Xm8State.Translator.CatCodeFromDisplay(_heading.Text));
 				// A duplicate name is retried once with the alternative code the data layer
 				// suggests. The text box is updated under _updating so its TextChanged handler
 				// does not re-enter creation.
@@ -865,7 +865,7 @@ namespace Ixrerio.UI.PLControls
 					var code = ((DuplicateException) _lastRes._exception).AlternativeCode;
 					_heading.Text = Xm8State.Translator.CatCodeToDisplay(code);
 					_updating = false;
-					_lastRes = _plDataMod.AddHdr(ref _ctxt._current, curChain, Xm8State.Translator.CatCodeFromDisplay(_heading.Text));
+					_lastRes = _plDataMod.AddHdr(out _ctxt._current, curChain, Xm8State.Translator.CatCodeFromDisplay(_heading.Text));
 				}
 				if(CurrCtxt())
 				{
@@ -882,7 +882,7 @@ namespace Ixrerio.UI.PLControls
 			}
 			else
 			{
-				_lastRes = _plDataMod.AddItm(ref _ctxt._current, curChain, cat, Xm8State.Translator.SelCodeFromDisplay(cat, _selector.Text));
+				_lastRes = _plDataMod.AddItm(out _ctxt._current, curChain, cat, Xm8State.Translator.SelCodeFromDisplay(cat, _selector.Text));
 				if(_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 				{
 					string alt, old, altSel;
@@ -903,7 +903,7 @@ namespace Ixrerio.UI.PLControls
 					_selector.SelectionStart = lim;
 					_selector.SelectionLength = _selector.Text.Length - lim;
 					_updating = false;
-					_lastRes = _plDataMod.AddItm(ref _ctxt._current, curChain, cat, Xm8State.Translator.SelCodeFromDisplay(cat, _selector.Text));
+					_lastRes = _plDataMod.AddItm(out _ctxt._current, curChain, cat, Xm8State.Translator.SelCodeFromDisplay(cat, _selector.Text));
 				}
 				if(CurrCtxt())
 				{
@@ -948,13 +948,13 @@ namespace Ixrerio.UI.PLControls
 			_ctxt.CloseCurrent();
 			if(_isHeading)
 			{
-				_lastRes = _plDataMod.OpenHdr(ref _ctxt._current, null, _plPath.HdrChain, _plPath.Key);
+				_lastRes = _plDataMod.OpenHdr(out _ctxt._current, null, _plPath.HdrChain, _plPath.Key);
 				return;
 			}
 			// Items are opened by category and selector. Headings are opened by header chain and
 			// key.
 			_plPath.GetCatSel(out var cat, out var sel);
-			_lastRes = _plDataMod.OpenItm(ref _ctxt._current, cat, sel);
+			_lastRes = _plDataMod.OpenItm(out _ctxt._current, cat, sel);
 		}
 
 		private void SetCombos()
@@ -1008,7 +1008,7 @@ namespace Ixrerio.UI.PLControls
 			_cats.Add("", smCat);
 			_dsCats.Add(smCat);
 
-			_lastRes = _plDataMod.OpenCat(ref _ctxt._temp, null, null);
+			_lastRes = _plDataMod.OpenCat(out _ctxt._temp, null, null);
 			while(_lastRes == null && TmpCtxt())
 			{
 				Cat_Context catCtx = _plDataMod.GetCat(_ctxt._temp);
@@ -1073,7 +1073,7 @@ namespace Ixrerio.UI.PLControls
 			smLabMin.ID = "";
 			_labs.Add(NO_LAB_MIN_SELECTED, smLabMin);
 
-			_lastRes = _plDataMod.OpenLbrMin(ref _ctxt._temp, null, null);
+			_lastRes = _plDataMod.OpenLbrMin(out _ctxt._temp, null, null);
 			while(_lastRes == null && TmpCtxt())
 			{
 				LabMin_Context labMinCtx = _plDataMod.GetLbrMin(_ctxt._temp);
@@ -1245,7 +1245,7 @@ namespace Ixrerio.UI.PLControls
 			if(id == NO_LAB_MIN_SELECTED || string.IsNullOrEmpty(id))
 				return NO_LAB_MIN_SELECTED;
 
-			_lastRes = _plDataMod.OpenLbrMin(ref _ctxt._temp, null, null);
+			_lastRes = _plDataMod.OpenLbrMin(out _ctxt._temp, null, null);
 			while(_lastRes == null && TmpCtxt())
 			{
 				LabMin_Context labMinCtx = _plDataMod.GetLbrMin(_ctxt._temp);
@@ -1258,7 +1258,7 @@ namespace Ixrerio.UI.PLControls
 
 		private void FillActTable()
 		{
-			ActivityList actList;
+			Ixrerio.Busi.PL.ActivityList actList;
 			if(_isHeading)
 				actList = _plDataMod.GetHdr(_ctxt._current).FullActivityList;
 			else
@@ -1391,7 +1391,7 @@ namespace Ixrerio.UI.PLControls
 				var h_chain = new string[_plPath.HdrChain.Length + 1];
 				Array.Copy(_plPath.HdrChain, h_chain, _plPath.HdrChain.Length);
 				h_chain[h_chain.Length - 1] = _plPath.Key;
-				_lastRes = _plDataMod.AddHdrAct(ref _ctxt._temp, h_chain, act);
+				_lastRes = _plDataMod.AddHdrAct(out _ctxt._temp, h_chain, act);
 				if(_lastRes == null && TmpCtxt())
 				{
 					HdrAct_Context ctx = _plDataMod.GetHdrAct(_ctxt._temp);
@@ -1405,7 +1405,7 @@ namespace Ixrerio.UI.PLControls
 			}
 			else
 			{
-				_lastRes = _plDataMod.AddItmAct(ref _ctxt._temp, cat, Xm8State.Translator.SelCodeFromDisplay(cat, _selector.Text), act);
+				_lastRes = _plDataMod.AddItmAct(out _ctxt._temp, cat, Xm8State.Translator.SelCodeFromDisplay(cat, _selector.Text), act);
 				if(_lastRes == null && TmpCtxt())
 				{
 					ItmAct_Context ctx = _plDataMod.GetItmAct(_ctxt._temp);
@@ -1438,7 +1438,7 @@ namespace Ixrerio.UI.PLControls
 				var h_chain = new string[_plPath.HdrChain.Length + 1];
 				Array.Copy(_plPath.HdrChain, h_chain, _plPath.HdrChain.Length);
 				h_chain[h_chain.Length - 1] = _plPath.Key;
-				_lastRes = _plDataMod.OpenHdrAct(ref _ctxt._temp, null, h_chain, act);
+				_lastRes = _plDataMod.OpenHdrAct(out _ctxt._temp, null, h_chain, act);
 				if(_lastRes == null && TmpCtxt())
 				{
 					HdrAct_Context ctx = _plDataMod.GetHdrAct(_ctxt._temp);
@@ -1454,7 +1454,7 @@ namespace Ixrerio.UI.PLControls
 			else
 			{
 				var cat = GetCat();
-				_lastRes = _plDataMod.OpenItmAct(ref _ctxt._temp, null, cat, Xm8State.Translator.SelCodeFromDisplay(cat, _selector.Text), act);
+				_lastRes = _plDataMod.OpenItmAct(out _ctxt._temp, null, cat, Xm8State.Translator.SelCodeFromDisplay(cat, _selector.Text), act);
 				if(_lastRes == null && TmpCtxt())
 				{
 					ItmAct_Context ctx = _plDataMod.GetItmAct(_ctxt._temp);
@@ -1638,7 +1638,7 @@ namespace Ixrerio.UI.PLControls
 				// If the resulting default is still flagged Custom, the built-in default item
 				// graphic is shown instead.
 				if (definitionGraphic.IsDefault && definitionGraphic.GraphicSource == GraphicSource.Custom)
-					definitionGraphic = new DefinitionGraphic(Ixrerio.Data.MiscStrings.PLDefaultItemGraphic, Ixrerio.Data.MiscStrings.PLDefaultItemGraphic, GraphicSource.Fendanex, false);
+					definitionGraphic = new DefinitionGraphic(Ixrerio.Data.MiscStrings.PLDefaultItemGraphic, Ixrerio.Data.MiscStrings.PLDefaultItemGraphic, GraphicSource.Ixrerio, false);
 
 				_graphicBox.DefinitionGraphic = definitionGraphic;
 			}
@@ -1787,14 +1787,14 @@ namespace Ixrerio.UI.PLControls
 				{
 					if(_isHeading)
 					{
-						_plDataMod.OpenHdrAct(ref _ctxt._temp, null, PLPath.GetHdrChain(_plPath.TreePath), act);
+						_plDataMod.OpenHdrAct(out _ctxt._temp, null, PLPath.GetHdrChain(_plPath.TreePath), act);
 						_plDataMod.DeleteCurrent(ref _ctxt._temp);
 					}
 					else
 					{
 						string cat, sel;
 						_plPath.GetCatSel(out cat,  out sel);
-						_plDataMod.OpenItmAct(ref _ctxt._temp, null, cat, sel, act);
+						_plDataMod.OpenItmAct(out _ctxt._temp, null, cat, sel, act);
 						_plDataMod.DeleteCurrent(ref _ctxt._temp);
 					}
 				}
@@ -2548,7 +2548,7 @@ namespace Ixrerio.UI.PLControls
 		{
 			var flags = default(SmartListModel.SLFlags);
 			if(_readOnly)
-				flags |= SmartListModel.SLFlags.ReadOnly;
+				flags |= SmartListModel.SLFlags.SL_READ_ONLY;
 			var txtval_orig = _unit.Properties.LookUpData.KeyValue as string;
 			var txtval = txtval_orig;
 			txtval = Xm8State.Translator.UnitCodeFromDisplay(txtval);
@@ -2629,7 +2629,7 @@ namespace Ixrerio.UI.PLControls
 			Itm_Context itemContext = _plDataMod.GetItm(_ctxt._current);
 
 			view.ReadOnly = _readOnly;
-			view.Itemdef2 = new ItemDef2(itemContext.PLItemTags, itemContext.SketchProperties, ItemOptionList2.PL_ITEMS_TABLE);
+			view.Itemdef2 = new Sketch.Interface.ItemDef2(itemContext.PLItemTags, itemContext.SketchProperties, ItemOptionList2.PL_ITEMS_TABLE);
 
 			view.ShowDialog();
 
@@ -3171,7 +3171,7 @@ namespace Ixrerio.UI.PLControls
 			_calc.Anchor = ((AnchorStyles) (((AnchorStyles.Top | AnchorStyles.Left) 
 				| AnchorStyles.Right)));
 			_calc.ContextMenuStrip = _textBoxMenu;
-			_calc.Format = CalcBoxFormat.NumDec;
+			_calc.Format = CalcBoxFormat.Number;
 			_calc.Location = new Point(6, 69)
 			;
 			_calc.MaxValue = new Decimal(new[] {1316134911, 2328, 0, 131072});
@@ -3717,7 +3717,7 @@ namespace Ixrerio.UI.PLControls
 			// _depMax
 			// 
 			_depMax.ContextMenuStrip = _textBoxMenu;
-			_depMax.Format = CalcBoxFormat.NumDecLabel;
+			_depMax.Format = CalcBoxFormat.Number;
 			_depMax.Location = new Point(184, 40)
 			;
 			_depMax.MaxValue = new Decimal(new[] {100, 0, 0, 0});
@@ -3737,7 +3737,7 @@ namespace Ixrerio.UI.PLControls
 			// _lifeExpectancy
 			// 
 			_lifeExpectancy.ContextMenuStrip = _textBoxMenu;
-			_lifeExpectancy.Format = CalcBoxFormat.NumDecRatio;
+			_lifeExpectancy.Format = CalcBoxFormat.Number;
 			_lifeExpectancy.Location = new Point(92, 40)
 			;
 			_lifeExpectancy.MaxValue = new Decimal(new[] {100000000, 0, 0, 0});

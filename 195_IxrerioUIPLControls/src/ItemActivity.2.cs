@@ -12,13 +12,10 @@ using Core.UI;
 using Ixrerio.Busi.Monetary;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.PLData;
-using Ixrerio.Busi.PLData.Classes;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
 using Ixrerio.Interface.ITables;
-using Ixrerio.Sys;
-using Ixrerio.Sys.Forms;
 using Ixrerio.UI.Global;
 using Ixrerio.UI.ProjPLShared;
 using DevExpress.XtraGrid.Columns;
@@ -26,8 +23,6 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Base;
-using Ixrerio.Sys.Reporting;
-using Core.Sys.Reporting;
 
 #endregion
 
@@ -41,11 +36,11 @@ namespace Ixrerio.UI.PLControls
         {
             // The description matches the labor efficiency mode: only the rest, only the normal
             // part, or the total for any other mode.
-            if (LaborEfficiency == LaborEfficienciesType.LaborOnly)
+            if (LaborEfficiency == LaborEfficienciesType.RSRWithBreakout)
             {
                 return sptCtxt.RestDesc;
             }
-            else if (LaborEfficiency == LaborEfficienciesType.NormalOnly)
+            else if (LaborEfficiency == LaborEfficienciesType.RSRWithFactor)
             {
                 return sptCtxt.Desc;
             }
@@ -84,7 +79,7 @@ namespace Ixrerio.UI.PLControls
                 _referenceLbl.Visible = true;
 
                 // PL Sustainability
-                if (Xm8State.IsAvailable(AvailableEnum.PL_Sustainability))
+                if (Xm8State.IsAvailable(AvailableEnum.GreenPriceList))
                 {
                     _green.Visible = true;
                     _greenLbl.Visible = true;
@@ -186,15 +181,15 @@ namespace Ixrerio.UI.PLControls
             // to avoid continuing a stale cursor.
             _ctxt.CloseTemp();
 
-            if (cmpDbVal == PLConst.EQUIPMENT_STR)
+            if (cmpDbVal == PLConst.EQU_ASM_DB_VAL)
             {
                 _cmpEquList.Clear();
-                _lastRes = _plDataMod.OpenCmpEqu(ref _ctxt._temp, null, null);
+                _lastRes = _plDataMod.OpenCmpEqu(out _ctxt._temp, null, null);
                 while (_lastRes == null && TmpCtxt())
                 {
                     CmpEqu_Context cmpCtxt = _plDataMod.GetCmpEqu(_ctxt._temp);
-                    _cmpEquList.Add(new Comp(Xm8State.Translator.CmpCodeToDisplay(PLConst.EQU_DB_STR, cmpCtxt.Cmp),
-                        Xm8State.Translator.CmpDescToDisplay(PLConst.EQU_DB_STR, cmpCtxt.Cmp, cmpCtxt.Desc),
+                    _cmpEquList.Add(new Comp(Xm8State.Translator.CmpCodeToDisplay(Core.Data.DivType.EquipmentCode, cmpCtxt.Cmp),
+                        Xm8State.Translator.CmpDescToDisplay(Core.Data.DivType.EquipmentCode, cmpCtxt.Cmp, cmpCtxt.Desc),
                         cmpCtxt.UnitPrice));
                     _lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
                 }
@@ -204,12 +199,12 @@ namespace Ixrerio.UI.PLControls
                 // Each support list starts with a none entry at rate 0, so an assembly can be
                 // saved without a support event.
                 _sptEquList.Add(new SupEv(PLConst.NONE_STR, "", 0));
-                _lastRes = _plDataMod.OpenSptEqu(ref _ctxt._temp, null, null);
+                _lastRes = _plDataMod.OpenSptEqu(out _ctxt._temp, null, null);
                 while (_lastRes == null && TmpCtxt())
                 {
                     SptEqu_Context sptCtxt = _plDataMod.GetSptEqu(_ctxt._temp);
-                    _sptEquList.Add(new SupEv(Xm8State.Translator.SptCodeToDisplay(PLConst.EQU_DB_STR, sptCtxt.Spt),
-                        Xm8State.Translator.SptDescToDisplay(PLConst.EQU_DB_STR, sptCtxt.Spt, sptCtxt.Desc),
+                    _sptEquList.Add(new SupEv(Xm8State.Translator.SptCodeToDisplay(Core.Data.DivType.EquipmentCode, sptCtxt.Spt),
+                        Xm8State.Translator.SptDescToDisplay(Core.Data.DivType.EquipmentCode, sptCtxt.Spt, sptCtxt.Desc),
                         sptCtxt.Rate));
                     _lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
                 }
@@ -219,16 +214,16 @@ namespace Ixrerio.UI.PLControls
                 // clears the flag, so later component changes are not picked up here.
                 _equBuilt = true;
             }
-            else if (cmpDbVal == PLConst.MATERIAL_STR)
+            else if (cmpDbVal == PLConst.MAT_ASM_DB_VAL)
             {
                 _cmpMatList.Clear();
                 //calls in this file are valid only for ItemAct records, not for HdrAct records
-                _lastRes = _plDataMod.OpenItemActCmpMat(ref _ctxt._temp, null, null);
+                _lastRes = _plDataMod.OpenCmpMat(out _ctxt._temp, null, null);
                 while (_lastRes == null && TmpCtxt())
                 {
                     CmpMat_Context cmpCtxt = _plDataMod.GetCmpMat(_ctxt._temp);
-                    _cmpMatList.Add(new Comp(Xm8State.Translator.CmpCodeToDisplay(PLConst.MAT_DB_STR, cmpCtxt.Cmp),
-                        Xm8State.Translator.CmpDescToDisplay(PLConst.MAT_DB_STR, cmpCtxt.Cmp, cmpCtxt.Desc),
+                    _cmpMatList.Add(new Comp(Xm8State.Translator.CmpCodeToDisplay(Core.Data.DivType.MaterialCode, cmpCtxt.Cmp),
+                        Xm8State.Translator.CmpDescToDisplay(Core.Data.DivType.MaterialCode, cmpCtxt.Cmp, cmpCtxt.Desc),
                         cmpCtxt.UnitPrice));
                     _lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
                 }
@@ -237,12 +232,12 @@ namespace Ixrerio.UI.PLControls
                 _sptMatList.Clear();
                 _sptMatList.Add(new SupEv(PLConst.NONE_STR, "", 0));
                 //calls in this file are valid only for ItemAct records, not for HdrAct records
-                _lastRes = _plDataMod.OpenItemActSptMat(ref _ctxt._temp, null, null);
+                _lastRes = _plDataMod.OpenSptMat(out _ctxt._temp, null, null);
                 while (_lastRes == null && TmpCtxt())
                 {
                     SptMat_Context sptCtxt = _plDataMod.GetSptMat(_ctxt._temp);
-                    _sptMatList.Add(new SupEv(Xm8State.Translator.SptCodeToDisplay(PLConst.MAT_DB_STR, sptCtxt.Spt),
-                        Xm8State.Translator.SptDescToDisplay(PLConst.MAT_DB_STR, sptCtxt.Spt, sptCtxt.Desc),
+                    _sptMatList.Add(new SupEv(Xm8State.Translator.SptCodeToDisplay(Core.Data.DivType.MaterialCode, sptCtxt.Spt),
+                        Xm8State.Translator.SptDescToDisplay(Core.Data.DivType.MaterialCode, sptCtxt.Spt, sptCtxt.Desc),
                         sptCtxt.Rate));
                     _lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
                 }
@@ -250,10 +245,10 @@ namespace Ixrerio.UI.PLControls
 
                 _matBuilt = true;
             }
-            else if (cmpDbVal == PLConst.LABOR_STR)
+            else if (cmpDbVal == PLConst.LAB_ASM_DB_VAL)
             {
                 _cmpLabList.Clear();
-                _lastRes = _plDataMod.OpenCmpLab(ref _ctxt._temp, null, null);
+                _lastRes = _plDataMod.OpenCmpLab(out _ctxt._temp, null, null);
                 while (_lastRes == null && TmpCtxt())
                 {
                     CmpLab_Context cmpCtxt = _plDataMod.GetCmpLab(_ctxt._temp);
@@ -261,8 +256,8 @@ namespace Ixrerio.UI.PLControls
                     // worked out from base, markup and burden.
                     double price =
                         Ixrerio.Busi.Monetary.Calculate.Lab(cmpCtxt.Base, cmpCtxt.Markup, cmpCtxt.Burden);
-                    _cmpLabList.Add(new Comp(Xm8State.Translator.CmpCodeToDisplay(PLConst.LAB_DB_STR, cmpCtxt.Cmp),
-                        Xm8State.Translator.CmpDescToDisplay(PLConst.LAB_DB_STR, cmpCtxt.Cmp, cmpCtxt.Desc),
+                    _cmpLabList.Add(new Comp(Xm8State.Translator.CmpCodeToDisplay(Core.Data.DivType.LaborCode, cmpCtxt.Cmp),
+                        Xm8State.Translator.CmpDescToDisplay(Core.Data.DivType.LaborCode, cmpCtxt.Cmp, cmpCtxt.Desc),
                         price));
                     _lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
                 }
@@ -271,12 +266,12 @@ namespace Ixrerio.UI.PLControls
                 _sptLabList.Clear();
                 _sptLabList.Add(new SupEv(PLConst.NONE_STR, "", 0));
                 //calls in this file are valid only for ItemAct records, not for HdrAct records
-                _lastRes = _plDataMod.OpenItemActSptLab(ref _ctxt._temp, null, null);
+                _lastRes = _plDataMod.OpenSptLab(out _ctxt._temp, null, null);
                 while (_lastRes == null && TmpCtxt())
                 {
                     SptLab_Context sptCtxt = _plDataMod.GetSptLab(_ctxt._temp);
-                    _sptLabList.Add(new SupEv(Xm8State.Translator.SptCodeToDisplay(PLConst.LAB_DB_STR, sptCtxt.Spt),
-                        Xm8State.Translator.SptDescToDisplay(PLConst.LAB_DB_STR, sptCtxt.Spt, sptCtxt.Desc),
+                    _sptLabList.Add(new SupEv(Xm8State.Translator.SptCodeToDisplay(Core.Data.DivType.LaborCode, sptCtxt.Spt),
+                        Xm8State.Translator.SptDescToDisplay(Core.Data.DivType.LaborCode, sptCtxt.Spt, sptCtxt.Desc),
                         sptCtxt.Rate));
                     _lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
                 }
@@ -345,7 +340,7 @@ namespace Ixrerio.UI.PLControls
             _ctxt.CloseTemp();
 
             _juris.Items.Clear();
-            _lastRes = _plDataMod.OpenJuris(ref _ctxt._temp, null, null);
+            _lastRes = _plDataMod.OpenJuris(out _ctxt._temp, null, null);
             // If opening the first jurisdiction fails or finds nothing, the jurisdiction choice
             // and tax table are disabled and emptied rather than left showing stale data.
             if (!(_lastRes == null && TmpCtxt()))
@@ -640,44 +635,44 @@ namespace Ixrerio.UI.PLControls
 
                 if (_isHeading)
                 {
-                    if (asm.AsmType == PLConst.EQUIPMENT_STR)
+                    if (asm.AsmType == PLConst.EQU_ASM_DB_VAL)
                     {
                         _lastRes =
-                            _plDataMod.OpenHdrActEquAsm(ref _ctxt._temp, null, _plPath.HdrChain, _act,
-                            Xm8State.Translator.CmpCodeFromDisplay(PLConst.EQU_DB_STR, asm.CmpCode));
+                            _plDataMod.OpenHdrActEquAsm(out _ctxt._temp, null, _plPath.HdrChain, _act,
+                            Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.EquipmentCode, asm.CmpCode));
                     }
-                    else if (asm.AsmType == PLConst.LABOR_STR)
+                    else if (asm.AsmType == PLConst.LAB_ASM_DB_VAL)
                     {
                         _lastRes =
-                            _plDataMod.OpenHdrActLabAsm(ref _ctxt._temp, null, _plPath.HdrChain, _act,
-                            Xm8State.Translator.CmpCodeFromDisplay(PLConst.LAB_DB_STR, asm.CmpCode));
+                            _plDataMod.OpenHdrActLabAsm(out _ctxt._temp, null, _plPath.HdrChain, _act,
+                            Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.LaborCode, asm.CmpCode));
                     }
-                    else if (asm.AsmType == PLConst.MATERIAL_STR)
+                    else if (asm.AsmType == PLConst.MAT_ASM_DB_VAL)
                     {
                         _lastRes =
-                            _plDataMod.OpenHdrActMatAsm(ref _ctxt._temp, null, _plPath.HdrChain, _act,
-                            Xm8State.Translator.CmpCodeFromDisplay(PLConst.MAT_DB_STR, asm.CmpCode));
+                            _plDataMod.OpenHdrActMatAsm(out _ctxt._temp, null, _plPath.HdrChain, _act,
+                            Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.MaterialCode, asm.CmpCode));
                     }
                 }
                 else
                 {
-                    if (asm.AsmType == PLConst.EQUIPMENT_STR)
+                    if (asm.AsmType == PLConst.EQU_ASM_DB_VAL)
                     {
                         _lastRes =
-                            _plDataMod.OpenItmActEquAsm(ref _ctxt._temp, null, _cat, _sel, _act,
-                            Xm8State.Translator.CmpCodeFromDisplay(PLConst.EQU_DB_STR, asm.CmpCode));
+                            _plDataMod.OpenItmActEquAsm(out _ctxt._temp, null, _cat, _sel, _act,
+                            Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.EquipmentCode, asm.CmpCode));
                     }
-                    else if (asm.AsmType == PLConst.LABOR_STR)
+                    else if (asm.AsmType == PLConst.LAB_ASM_DB_VAL)
                     {
                         _lastRes =
-                            _plDataMod.OpenItmActLabAsm(ref _ctxt._temp, null, _cat, _sel, _act,
-                            Xm8State.Translator.CmpCodeFromDisplay(PLConst.LAB_DB_STR, asm.CmpCode));
+                            _plDataMod.OpenItmActLabAsm(out _ctxt._temp, null, _cat, _sel, _act,
+                            Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.LaborCode, asm.CmpCode));
                     }
-                    else if (asm.AsmType == PLConst.MATERIAL_STR)
+                    else if (asm.AsmType == PLConst.MAT_ASM_DB_VAL)
                     {
                         _lastRes =
-                            _plDataMod.OpenItmActMatAsm(ref _ctxt._temp, null, _cat, _sel, _act,
-                            Xm8State.Translator.CmpCodeFromDisplay(PLConst.MAT_DB_STR, asm.CmpCode));
+                            _plDataMod.OpenItmActMatAsm(out _ctxt._temp, null, _cat, _sel, _act,
+                            Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.MaterialCode, asm.CmpCode));
                     }
                 }
 
@@ -692,7 +687,7 @@ namespace Ixrerio.UI.PLControls
             _plDataMod.UndoGroupEnd();
 
             selRows = selRowsList.ToArray();
-            PLCommon.PostDelSel(_asmView, selRows);
+            PLCommon.PostDelSel(_asmView, asmSel[0], selRowsList);
 
             // With no assemblies left, the assembly and activity fields are cleared, since they no
             // longer describe any record.
@@ -755,50 +750,50 @@ namespace Ixrerio.UI.PLControls
             // and selector.
             if (_isHeading)
             {
-                if (asm.AsmType == PLConst.EQUIPMENT_STR)
+                if (asm.AsmType == PLConst.EQU_ASM_DB_VAL)
                 {
                     _lastRes =
-                        _plDataMod.OpenHdrActEquAsm(ref _ctxt._primary, null, _plPath.HdrChain, _act,
-                        Xm8State.Translator.CmpCodeFromDisplay(PLConst.EQU_DB_STR, asm.CmpCode));
-                    _asmType.Text = asmTypes.GetDisplayText(PLConst.EQUIPMENT_STR);
+                        _plDataMod.OpenHdrActEquAsm(out _ctxt._primary, null, _plPath.HdrChain, _act,
+                        Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.EquipmentCode, asm.CmpCode));
+                    _asmType.Text = asmTypes.GetDisplayText(PLConst.EQU_ASM_DB_VAL);
                 }
-                else if (asm.AsmType == PLConst.LABOR_STR)
+                else if (asm.AsmType == PLConst.LAB_ASM_DB_VAL)
                 {
                     _lastRes =
-                        _plDataMod.OpenHdrActLabAsm(ref _ctxt._primary, null, _plPath.HdrChain, _act,
-                        Xm8State.Translator.CmpCodeFromDisplay(PLConst.LAB_DB_STR, asm.CmpCode));
-                    _asmType.Text = asmTypes.GetDisplayText(PLConst.LABOR_STR);
+                        _plDataMod.OpenHdrActLabAsm(out _ctxt._primary, null, _plPath.HdrChain, _act,
+                        Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.LaborCode, asm.CmpCode));
+                    _asmType.Text = asmTypes.GetDisplayText(PLConst.LAB_ASM_DB_VAL);
                 }
-                else if (asm.AsmType == PLConst.MATERIAL_STR)
+                else if (asm.AsmType == PLConst.MAT_ASM_DB_VAL)
                 {
                     _lastRes =
-                        _plDataMod.OpenHdrActMatAsm(ref _ctxt._primary, null, _plPath.HdrChain, _act,
-                        Xm8State.Translator.CmpCodeFromDisplay(PLConst.MAT_DB_STR, asm.CmpCode));
-                    _asmType.Text = asmTypes.GetDisplayText(PLConst.MATERIAL_STR);
+                        _plDataMod.OpenHdrActMatAsm(out _ctxt._primary, null, _plPath.HdrChain, _act,
+                        Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.MaterialCode, asm.CmpCode));
+                    _asmType.Text = asmTypes.GetDisplayText(PLConst.MAT_ASM_DB_VAL);
                 }
             }
             else
             {
-                if (asm.AsmType == PLConst.EQUIPMENT_STR)
+                if (asm.AsmType == PLConst.EQU_ASM_DB_VAL)
                 {
                     _lastRes =
-                        _plDataMod.OpenItmActEquAsm(ref _ctxt._primary, null, _cat, _sel, _act,
-                        Xm8State.Translator.CmpCodeFromDisplay(PLConst.EQU_DB_STR, asm.CmpCode));
-                    _asmType.Text = asmTypes.GetDisplayText(PLConst.EQUIPMENT_STR);
+                        _plDataMod.OpenItmActEquAsm(out _ctxt._primary, null, _cat, _sel, _act,
+                        Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.EquipmentCode, asm.CmpCode));
+                    _asmType.Text = asmTypes.GetDisplayText(PLConst.EQU_ASM_DB_VAL);
                 }
-                else if (asm.AsmType == PLConst.LABOR_STR)
+                else if (asm.AsmType == PLConst.LAB_ASM_DB_VAL)
                 {
                     _lastRes =
-                        _plDataMod.OpenItmActLabAsm(ref _ctxt._primary, null, _cat, _sel, _act,
-                        Xm8State.Translator.CmpCodeFromDisplay(PLConst.LAB_DB_STR, asm.CmpCode));
-                    _asmType.Text = asmTypes.GetDisplayText(PLConst.LABOR_STR);
+                        _plDataMod.OpenItmActLabAsm(out _ctxt._primary, null, _cat, _sel, _act,
+                        Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.LaborCode, asm.CmpCode));
+                    _asmType.Text = asmTypes.GetDisplayText(PLConst.LAB_ASM_DB_VAL);
                 }
-                else if (asm.AsmType == PLConst.MATERIAL_STR)
+                else if (asm.AsmType == PLConst.MAT_ASM_DB_VAL)
                 {
                     _lastRes =
-                        _plDataMod.OpenItmActMatAsm(ref _ctxt._primary, null, _cat, _sel, _act,
-                        Xm8State.Translator.CmpCodeFromDisplay(PLConst.MAT_DB_STR, asm.CmpCode));
-                    _asmType.Text = asmTypes.GetDisplayText(PLConst.MATERIAL_STR);
+                        _plDataMod.OpenItmActMatAsm(out _ctxt._primary, null, _cat, _sel, _act,
+                        Xm8State.Translator.CmpCodeFromDisplay(Core.Data.DivType.MaterialCode, asm.CmpCode));
+                    _asmType.Text = asmTypes.GetDisplayText(PLConst.MAT_ASM_DB_VAL);
                 }
             }
 

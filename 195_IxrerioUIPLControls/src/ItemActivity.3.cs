@@ -9,7 +9,6 @@ using Core.Sys.Drawing;
 using Core.UI.Extended;
 using Core.UI.Reporting;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -23,9 +22,7 @@ using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Interface.ITables;
 using Ixrerio.MP.PL;
 using Ixrerio.UI.Global;
-using Ixrerio.UI.ProjPL;
 using Ixrerio.UI.ProjPLShared;
-using DevExpress.XtraGrid.Views.Layout;
 using Core.Interface.ITables;
 using Ixrerio.Data.PLDoc;
 
@@ -515,7 +512,7 @@ namespace Ixrerio.UI.PLControls
               // The primary context is closed before the add because the add reopens it through
               // the ref argument.
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActEquAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActEquAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -523,12 +520,12 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActEquAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActEquAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActEquAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
           // Only the component record's display fields are read here, so the temporary context is
           // closed right after reading it.
-          _lastRes = _plDataMod.OpenCmpEqu( ref _ctxt._temp , null , ac.component );
+          _lastRes = _plDataMod.OpenCmpEqu( out _ctxt._temp , null , ac.component );
           CmpEqu_Context context = _plDataMod.GetCmpEqu( _ctxt._temp );
           _ctxt.CloseTemp();
           asm.CmpDesc = Xm8State.Translator.CmpDescToDisplay( "E" , context.Cmp , context.Desc );
@@ -542,7 +539,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetHdrActLabAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActLabAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActLabAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -550,10 +547,10 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActLabAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActLabAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActLabAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
-          _lastRes = _plDataMod.OpenCmpLab( ref _ctxt._temp , null , ac.component );
+          _lastRes = _plDataMod.OpenCmpLab( out _ctxt._temp , null , ac.component );
           CmpLab_Context context = _plDataMod.GetCmpLab( _ctxt._temp );
           _ctxt.CloseTemp();
           asm.CmpDesc = Xm8State.Translator.CmpDescToDisplay( "L" , context.Cmp , context.Desc );
@@ -569,7 +566,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetHdrActMatAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActMatAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActMatAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -577,10 +574,10 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActMatAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActMatAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActMatAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
-          _lastRes = _plDataMod.OpenCmpMat( ref _ctxt._temp , null , ac.component );
+          _lastRes = _plDataMod.OpenCmpMat( out _ctxt._temp , null , ac.component );
           CmpMat_Context context = _plDataMod.GetCmpMat( _ctxt._temp );
           _ctxt.CloseTemp();
           asm.CmpDesc = Xm8State.Translator.CmpDescToDisplay( "M" , context.Cmp , context.Desc );
@@ -624,7 +621,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetHdrActEquAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActEquAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActEquAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -632,7 +629,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActEquAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActEquAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActEquAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
         }
@@ -640,7 +637,7 @@ namespace Ixrerio.UI.PLControls
         {
           // A supplement record is looked up only to show its description and rate, and the
           // assembly itself is still stored from the row's contents.
-          _lastRes = _plDataMod.OpenSptEqu( ref _ctxt._temp , null , Xm8State.Translator.SptCodeFromDisplay( "E" , Spt ) );
+          _lastRes = _plDataMod.OpenSptEqu( out _ctxt._temp , null , Xm8State.Translator.SptCodeFromDisplay( "E" , Spt ) );
           context = _plDataMod.GetSptEqu( _ctxt._temp );
           _ctxt.CloseTemp();
           if ( _isHeading )
@@ -648,7 +645,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetHdrActEquAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActEquAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActEquAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -656,7 +653,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActEquAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActEquAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActEquAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
         }
@@ -673,7 +670,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetHdrActLabAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActLabAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActLabAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -681,13 +678,13 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActLabAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActLabAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActLabAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
         }
         else
         {
-          _lastRes = _plDataMod.OpenSptLab( ref _ctxt._temp , null , Xm8State.Translator.SptCodeFromDisplay( "L" , Spt ) );
+          _lastRes = _plDataMod.OpenSptLab( out _ctxt._temp , null , Xm8State.Translator.SptCodeFromDisplay( "L" , Spt ) );
           context = _plDataMod.GetSptLab( _ctxt._temp );
           _ctxt.CloseTemp();
           if ( _isHeading )
@@ -695,7 +692,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetHdrActLabAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActLabAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActLabAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -703,7 +700,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActLabAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActLabAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActLabAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
         }
@@ -722,7 +719,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetHdrActMatAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActMatAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActMatAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -730,13 +727,13 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActMatAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActMatAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActMatAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
         }
         else
         {
-          _lastRes = _plDataMod.OpenSptMat( ref _ctxt._temp , null , Xm8State.Translator.SptCodeFromDisplay( "M" , Spt ) );
+          _lastRes = _plDataMod.OpenSptMat( out _ctxt._temp , null , Xm8State.Translator.SptCodeFromDisplay( "M" , Spt ) );
           context = _plDataMod.GetSptMat( _ctxt._temp );
           _ctxt.CloseTemp();
           if ( _isHeading )
@@ -744,7 +741,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetHdrActMatAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddHdrActMatAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+              _lastRes = _plDataMod.AddHdrActMatAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
             }
           }
           else
@@ -752,7 +749,7 @@ namespace Ixrerio.UI.PLControls
             if ( _plDataMod.GetItmActMatAsm( _ctxt._primary ).DeleteCurrent() )
             {
               _ctxt.ClosePrimary();
-              _lastRes = _plDataMod.AddItmActMatAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+              _lastRes = _plDataMod.AddItmActMatAsm( out _ctxt._primary , _cat , _sel , _act , ac );
             }
           }
         }
@@ -795,7 +792,7 @@ namespace Ixrerio.UI.PLControls
           if ( _plDataMod.GetHdrActEquAsm( _ctxt._primary ).DeleteCurrent() )
           {
             _ctxt.ClosePrimary();
-            _lastRes = _plDataMod.AddHdrActEquAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+            _lastRes = _plDataMod.AddHdrActEquAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
           }
         }
         else
@@ -803,7 +800,7 @@ namespace Ixrerio.UI.PLControls
           if ( _plDataMod.GetItmActEquAsm( _ctxt._primary ).DeleteCurrent() )
           {
             _ctxt.ClosePrimary();
-            _lastRes = _plDataMod.AddItmActEquAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+            _lastRes = _plDataMod.AddItmActEquAsm( out _ctxt._primary , _cat , _sel , _act , ac );
           }
         }
       }
@@ -814,7 +811,7 @@ namespace Ixrerio.UI.PLControls
           if ( _plDataMod.GetHdrActLabAsm( _ctxt._primary ).DeleteCurrent() )
           {
             _ctxt.ClosePrimary();
-            _lastRes = _plDataMod.AddHdrActLabAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+            _lastRes = _plDataMod.AddHdrActLabAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
           }
         }
         else
@@ -822,7 +819,7 @@ namespace Ixrerio.UI.PLControls
           if ( _plDataMod.GetItmActLabAsm( _ctxt._primary ).DeleteCurrent() )
           {
             _ctxt.ClosePrimary();
-            _lastRes = _plDataMod.AddItmActLabAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+            _lastRes = _plDataMod.AddItmActLabAsm( out _ctxt._primary , _cat , _sel , _act , ac );
           }
         }
       }
@@ -833,7 +830,7 @@ namespace Ixrerio.UI.PLControls
           if ( _plDataMod.GetHdrActMatAsm( _ctxt._primary ).DeleteCurrent() )
           {
             _ctxt.ClosePrimary();
-            _lastRes = _plDataMod.AddHdrActMatAsm( ref _ctxt._primary , _plPath.HdrChain , _act , ac );
+            _lastRes = _plDataMod.AddHdrActMatAsm( out _ctxt._primary , _plPath.HdrChain , _act , ac );
           }
         }
         else
@@ -841,7 +838,7 @@ namespace Ixrerio.UI.PLControls
           if ( _plDataMod.GetItmActMatAsm( _ctxt._primary ).DeleteCurrent() )
           {
             _ctxt.ClosePrimary();
-            _lastRes = _plDataMod.AddItmActMatAsm( ref _ctxt._primary , _cat , _sel , _act , ac );
+            _lastRes = _plDataMod.AddItmActMatAsm( out _ctxt._primary , _cat , _sel , _act , ac );
           }
         }
       }

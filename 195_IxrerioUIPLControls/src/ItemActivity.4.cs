@@ -12,11 +12,9 @@ using DevExpress.XtraEditors.Repository;
 using Ixrerio.Rpt.PLAB;
 using Ixrerio.UI.PrintLib;
 using Ixrerio.Busi.Monetary;
-using Core.Rpt.UI;
 using Core.Rpt.Data;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
-using Ixrerio.Data.Controls;
 using Ixrerio.Data.PLDoc;
 using PLConst = Ixrerio.Data.ProjPLShared.PLConst;
 using Ixrerio.Busi;
@@ -51,7 +49,7 @@ namespace Ixrerio.UI.PLControls
 		}
 		private void _cmp_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonClickEventArgs e)
 		{
-			if(e.Button.Index == 1)					// forward navigation
+			if(e.Button == 1)					// forward navigation
 				GoToCmp();
 		}
 		private void _compCodeLbl_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
@@ -81,7 +79,7 @@ namespace Ixrerio.UI.PLControls
 		}
 		private void _spt_ButtonClick(object sender, DevExpress.XtraEditors.Controls.ButtonClickEventArgs e)
 		{
-			if (e.Button.Index == 1)					// forward navigation
+			if (e.Button == 1)					// forward navigation
 				GoToSpt();
 		}
 		private void _supEventLbl_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
@@ -152,19 +150,19 @@ namespace Ixrerio.UI.PLControls
 			{
 				if (_isHeading)
 				{
-					_lastRes = _plDataMod.AddHdrActEquAsm(ref _ctxt._primary, _plPath.HdrChain, _act, asmCmpCode);
+					_lastRes = _plDataMod.AddHdrActEquAsm(out _ctxt._primary, _plPath.HdrChain, _act, asmCmpCode);
 					if (AddErr())
 						return false;
 					HdrActEquAsm_Context ach = _plDataMod.GetHdrActEquAsm(_ctxt._primary);
 
-					_lastRes = _plDataMod.OpenCmpEqu(ref _ctxt._temp, null, asmCmpCode);
+					_lastRes = _plDataMod.OpenCmpEqu(out _ctxt._temp, null, asmCmpCode);
 					CmpEqu_Context ce = _plDataMod.GetCmpEqu(_ctxt._temp);
 					_ctxt.CloseTemp();
 
 					SptEqu_Context spec = null;
 					if (spt != PLConst.NONE_STR)
 					{
-						_lastRes = _plDataMod.OpenSptEqu(ref _ctxt._temp, null, asmSptCode);
+						_lastRes = _plDataMod.OpenSptEqu(out _ctxt._temp, null, asmSptCode);
 						spec = _plDataMod.GetSptEqu(_ctxt._temp);
 						_ctxt.CloseTemp();
 					}
@@ -185,18 +183,18 @@ namespace Ixrerio.UI.PLControls
 				}
 				else	// pl item
 				{
-					_lastRes = _plDataMod.AddItmActEquAsm(ref _ctxt._primary, _cat, _sel, _act, asmCmpCode);
+					_lastRes = _plDataMod.AddItmActEquAsm(out _ctxt._primary, _cat, _sel, _act, asmCmpCode);
 					if (AddErr())
 						return false;
 					ItmActEquAsm_Context ach = _plDataMod.GetItmActEquAsm(_ctxt._primary);
-					_lastRes = _plDataMod.OpenCmpEqu(ref _ctxt._temp, null, asmCmpCode);
+					_lastRes = _plDataMod.OpenCmpEqu(out _ctxt._temp, null, asmCmpCode);
 					CmpEqu_Context ce = _plDataMod.GetCmpEqu(_ctxt._temp);
 					_ctxt.CloseTemp();
 
 					SptEqu_Context spec = null;
 					if (spt != PLConst.NONE_STR)
 					{
-						_lastRes = _plDataMod.OpenSptEqu(ref _ctxt._temp, null, asmSptCode);
+						_lastRes = _plDataMod.OpenSptEqu(out _ctxt._temp, null, asmSptCode);
 						spec = _plDataMod.GetSptEqu(_ctxt._temp);
 						_ctxt.CloseTemp();
 					}
@@ -218,18 +216,18 @@ namespace Ixrerio.UI.PLControls
 			{
 				if (_isHeading)
 				{
-					_lastRes = _plDataMod.AddHdrActLabAsm(ref _ctxt._primary, _plPath.HdrChain, _act, asmCmpCode);
+					_lastRes = _plDataMod.AddHdrActLabAsm(out _ctxt._primary, _plPath.HdrChain, _act, asmCmpCode);
 					if (AddErr())
 						return false;
 					HdrActLabAsm_Context ach = _plDataMod.GetHdrActLabAsm(_ctxt._primary);
-					_lastRes = _plDataMod.OpenCmpLab(ref _ctxt._temp, null, asmCmpCode);
+					_lastRes = _plDataMod.OpenCmpLab(out _ctxt._temp, null, asmCmpCode);
 					CmpLab_Context cl = _plDataMod.GetCmpLab(_ctxt._temp);
 					_ctxt.CloseTemp();
 
 					SptLab_Context spopt = null;
 					if (spt != PLConst.NONE_STR)
 					{
-						_lastRes = _plDataMod.OpenSptLab(ref _ctxt._temp, null, asmSptCode);
+						_lastRes = _plDataMod.OpenSptLab(out _ctxt._temp, null, asmSptCode);
 						spopt = _plDataMod.GetSptLab(_ctxt._temp);
 						_ctxt.CloseTemp();
 					}
@@ -251,18 +249,18 @@ namespace Ixrerio.UI.PLControls
 				}
 				else	// pl item
 				{
-					_lastRes = _plDataMod.AddItmActLabAsm(ref _ctxt._primary, _cat, _sel, _act, asmCmpCode);
+					_lastRes = _plDataMod.AddItmActLabAsm(out _ctxt._primary, _cat, _sel, _act, asmCmpCode);
 					if (AddErr())
 						return false;
 					ItmActLabAsm_Context ach = _plDataMod.GetItmActLabAsm(_ctxt._primary);
-					_lastRes = _plDataMod.OpenCmpLab(ref _ctxt._temp, null, asmCmpCode);
+					_lastRes = _plDataMod.OpenCmpLab(out _ctxt._temp, null, asmCmpCode);
 					CmpLab_Context cl = _plDataMod.GetCmpLab(_ctxt._temp);
 					_ctxt.CloseTemp();
 
 					SptLab_Context spopt = null;
 					if (spt != PLConst.NONE_STR)
 					{
-						_lastRes = _plDataMod.OpenSptLab(ref _ctxt._temp, null, asmSptCode);
+						_lastRes = _plDataMod.OpenSptLab(out _ctxt._temp, null, asmSptCode);
 						spopt = _plDataMod.GetSptLab(_ctxt._temp);
 						_ctxt.CloseTemp();
 					}
@@ -285,18 +283,18 @@ namespace Ixrerio.UI.PLControls
 			{
 				if (_isHeading)
 				{
-					_lastRes = _plDataMod.AddHdrActMatAsm(ref _ctxt._primary, _plPath.HdrChain, _act, asmCmpCode);
+					_lastRes = _plDataMod.AddHdrActMatAsm(out _ctxt._primary, _plPath.HdrChain, _act, asmCmpCode);
 					if (AddErr())
 						return false;
 					HdrActMatAsm_Context ach = _plDataMod.GetHdrActMatAsm(_ctxt._primary);
-					_lastRes = _plDataMod.OpenCmpMat(ref _ctxt._temp, null, asmCmpCode);
+					_lastRes = _plDataMod.OpenCmpMat(out _ctxt._temp, null, asmCmpCode);
 					CmpMat_Context cm = _plDataMod.GetCmpMat(_ctxt._temp);
 					_ctxt.CloseTemp();
 
 					SptMat_Context sm = null;
 					if (spt != PLConst.NONE_STR)
 					{
-						_lastRes = _plDataMod.OpenSptMat(ref _ctxt._temp, null, asmSptCode);
+						_lastRes = _plDataMod.OpenSptMat(out _ctxt._temp, null, asmSptCode);
 						sm = _plDataMod.GetSptMat(_ctxt._temp);
 						_ctxt.CloseTemp();
 					}
@@ -316,18 +314,18 @@ namespace Ixrerio.UI.PLControls
 				}
 				else
 				{
-					_lastRes = _plDataMod.AddItmActMatAsm(ref _ctxt._primary, _cat, _sel, _act, asmCmpCode);
+					_lastRes = _plDataMod.AddItmActMatAsm(out _ctxt._primary, _cat, _sel, _act, asmCmpCode);
 					if (AddErr())
 						return false;
 					ItmActMatAsm_Context ams = _plDataMod.GetItmActMatAsm(_ctxt._primary);
-					_lastRes = _plDataMod.OpenCmpMat(ref _ctxt._temp, null, asmCmpCode);
+					_lastRes = _plDataMod.OpenCmpMat(out _ctxt._temp, null, asmCmpCode);
 					CmpMat_Context cm = _plDataMod.GetCmpMat(_ctxt._temp);
 					_ctxt.CloseTemp();
 
 					SptMat_Context sm = null;
 					if (spt != PLConst.NONE_STR)
 					{
-						_lastRes = _plDataMod.OpenSptMat(ref _ctxt._temp, null, asmSptCode);
+						_lastRes = _plDataMod.OpenSptMat(out _ctxt._temp, null, asmSptCode);
 						sm = _plDataMod.GetSptMat(_ctxt._temp);
 						_ctxt.CloseTemp();
 					}
@@ -469,7 +467,7 @@ namespace Ixrerio.UI.PLControls
 				return;
 			}
 			//Grab the STaxes and setup or list
-			_lastRes = _plDataMod.OpenSTax(ref _ctxt._temp, null, juris, null);
+			_lastRes = _plDataMod.OpenSTax(out _ctxt._temp, null, juris, null);
 			int cnt = 0;
 			// The loop ends when OpenNext returns a result or the temp context closes, so an empty
 			// tax table just leaves the list empty.
@@ -504,7 +502,7 @@ namespace Ixrerio.UI.PLControls
 			_ctxt.CloseTemp();
 			// Job types depend on the jurisdiction, so they are rebuilt before taxes are worked
 			// out again.
-			_lastRes = _plDataMod.OpenJuris(ref _ctxt._temp, null, _juris.Text);
+			_lastRes = _plDataMod.OpenJuris(out _ctxt._temp, null, _juris.Text);
 			if (_lastRes == null && TmpCtxt())
 			{
 				Juris_Context juris = _plDataMod.GetJuris(_ctxt._temp);
@@ -525,7 +523,7 @@ namespace Ixrerio.UI.PLControls
 		{
 			TransferItemDoc document = TransferItemDoc.Create();
 			// get the information using our standard calls - this call needs to request department numbers
-			if (document.GetFromPriceList(_plDataMod.PL, _cat, _sel, _act, ItemFlags.Itm_Basic_Values | ItemFlags.Act_Basic | ItemFlags.Act_Assembly_Info, LaborEfficiency) == ErrorStatus.OK)
+			if (document.GetFromPriceList(_plDataMod.PL, _cat, _sel, _act, ItemFlags.Item | ItemFlags.Activities | ItemFlags.Assemblies, LaborEfficiency) == ErrorStatus.Success)
 			{
 				// use the document to prepare the report answer object
 				TransferAnswerBase answer = new TransferAnswerBase(_plDataMod.PL, LaborEfficiency, document, _act, Xm8State);

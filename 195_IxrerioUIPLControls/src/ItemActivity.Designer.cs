@@ -1,7 +1,6 @@
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraExport;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -406,7 +405,7 @@ namespace Ixrerio.UI.PLControls
             this._asmView.BehaviorOptions = ((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags)(((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.DontAllowCancelUpdateOnNewRowNavigation 
             | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.AllowCutRows) 
             | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.AllowPasteRows)));
-            this._asmView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.Solid;
+            this._asmView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.ThinFlat;
             this._asmView.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] {
             this.AsmType,
             this.CompCode,
@@ -427,7 +426,7 @@ namespace Ixrerio.UI.PLControls
             this._asmView.UseDisabledBackColor = true;
             this._asmView.VertScrollTipFieldName = null;
             this._asmView.VertScrollVisibility = DevExpress.XtraGrid.Views.Base.ScrollVisibility.Auto;
-            this._asmView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)(((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowGroupPanel | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowIndicatorIcon) 
+            this._asmView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)(((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowGroupPanel | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowIndicator) 
             | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowHorzLines)));
             this._asmView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this._asmView_FocusedRowChanged);
             this._asmView.KeyDown += new System.Windows.Forms.KeyEventHandler(this._asmTable_ProcessGridKey);
@@ -948,7 +947,7 @@ namespace Ixrerio.UI.PLControls
             // 
             this._yield.CalcColor = System.Drawing.SystemColors.Control;
             this._yield.ContextMenuStrip = this._textBoxMenu;
-            this._yield.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+            this._yield.Format = Core.MP.Model.CalcBoxFormat.Rate;
             this._yield.Location = new System.Drawing.Point(121, 116);
             this._yield.MaxValue = new decimal(new int[] {
             2147483647,
@@ -1168,7 +1167,7 @@ namespace Ixrerio.UI.PLControls
             // _directYield
             // 
             this._directYield.ContextMenuStrip = this._textBoxMenu;
-            this._directYield.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+            this._directYield.Format = Core.MP.Model.CalcBoxFormat.Rate;
             this._directYield.Location = new System.Drawing.Point(116, 87);
             this._directYield.MaxValue = new decimal(new int[] {
             2147483647,
@@ -1459,7 +1458,7 @@ namespace Ixrerio.UI.PLControls
             // 
             this._taxView.BehaviorOptions = ((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags)((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.DontAllowCancelUpdateOnNewRowNavigation 
             | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.AllowPasteRows)));
-            this._taxView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.Solid;
+            this._taxView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.ThinFlat;
             this._taxView.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] {
             this._taxName,
             this._taxBase,
@@ -1477,7 +1476,7 @@ namespace Ixrerio.UI.PLControls
             this._taxView.ShowButtonMode = DevExpress.XtraGrid.Views.Base.ShowButtonModeEnum.ShowOnlyInEditor;
             this._taxView.UseDisabledBackColor = true;
             this._taxView.VertScrollVisibility = DevExpress.XtraGrid.Views.Base.ScrollVisibility.Auto;
-            this._taxView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowGroupPanel | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowIndicatorIcon)));
+            this._taxView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowGroupPanel | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowIndicator)));
             // 
             // _taxName
             // 

@@ -207,11 +207,11 @@ namespace Ixrerio.UI.PLControls {
 		}
 
 		private void AlignControls() {
-			MiscUI.AlignControls(_contractor,		new Control[] { _contractorLbl });
-			MiscUI.AlignControls(_nonContractor,	new Control[] { _nonContractorLbl });
-			MiscUI.AlignControls(_wage,				new Control[] { _wageLbl });
-			MiscUI.AlignControls(_burden,			new Control[] { _burdenLbl });
-			MiscUI.AlignControls(_overhead,			new Control[] { _overheadLbl });
+			MiscUI.AlignControls(_contractor,		new Control[] { _contractorLbl }, AlignType.VMiddle);
+			MiscUI.AlignControls(_nonContractor,	new Control[] { _nonContractorLbl }, AlignType.VMiddle);
+			MiscUI.AlignControls(_wage,				new Control[] { _wageLbl }, AlignType.VMiddle);
+			MiscUI.AlignControls(_burden,			new Control[] { _burdenLbl }, AlignType.VMiddle);
+			MiscUI.AlignControls(_overhead,			new Control[] { _overheadLbl }, AlignType.VMiddle);
 		}
 
 		/// <summary>
@@ -326,7 +326,7 @@ namespace Ixrerio.UI.PLControls {
 				// A null result means the owning item opened. The temp context is closed on both
 				// branches, on success right after the item context and activity instance have
 				// been read.
-				if((_lastRes = _plDataMod.OpenItm(ref _ctxt._temp, itmActCtxt.Cat, itmActCtxt.Sel)) == null) {
+				if((_lastRes = _plDataMod.OpenItm(out _ctxt._temp, itmActCtxt.Cat, itmActCtxt.Sel)) == null) {
 					Itm_Context itmCtxt = _plDataMod.GetItm(_ctxt._temp); // get item ctxt to get name and desc
 					act = itmActCtxt.MyActivityInstance;
 					// Closed before the null check on act so an early return cannot leave the temp
@@ -334,10 +334,10 @@ namespace Ixrerio.UI.PLControls {
 					_ctxt.CloseTemp();
 					if(act == null)
 						return;
-					string actCode = Xm8State.Translator.ActCodeToDisplay(itmActCtxt.Act), itemCode = Xm8State.Translator.ItemCodeToDisplay(Item.BuildCode(itmCtxt.Cat, itmCtxt.Sel));
+					string actCode = Xm8State.Translator.ActCodeToDisplay(itmActCtxt.Act), itemCode = Xm8State.Translator.ItemCodeToDisplay(Core.Data.Item.BuildCode(itmCtxt.Cat, itmCtxt.Sel));
 					_asmTable.Text = RS.PL_CONTROLS_ASM_TABLE(itemCode, actCode);
 					_activity.Text = Xm8State.Translator.ActCodeToDisplay(act.Act) + "  (" + Xm8State.Translator.ActDescToDisplay(act.Act, act.Info.Desc) + ")";
-					_title.Text = Xm8State.Translator.ItemCodeToDisplay(Item.BuildCode(itmCtxt.Cat, itmCtxt.Sel)) + "   " + Xm8State.Translator.ItemDescToDisplay(itmCtxt.Cat, itmCtxt.Sel, itmCtxt.Desc);
+					_title.Text = Xm8State.Translator.ItemCodeToDisplay(Core.Data.Item.BuildCode(itmCtxt.Cat, itmCtxt.Sel)) + "   " + Xm8State.Translator.ItemDescToDisplay(itmCtxt.Cat, itmCtxt.Sel, itmCtxt.Desc);
 					_replacePriceLbl.Text = RS.PL_CONTROLS__PRICE(PLCommon.GetShortActName(itmActCtxt.Act));
 					int index;
 					_plDataMod.LookupPhaseIndex(false, itmActCtxt.PhaseDefault, out index);
@@ -393,13 +393,13 @@ namespace Ixrerio.UI.PLControls {
 			// Closed first because the open call below writes into the same current slot.
 			_ctxt.CloseCurrent();
 			if(_isHeading) {
-				_lastRes = _plDataMod.OpenHdrAct(ref _ctxt._current, null, _plPath.HdrChain, _act);
+				_lastRes = _plDataMod.OpenHdrAct(out _ctxt._current, null, _plPath.HdrChain, _act);
 			}
 			else {
 				// Item activities are keyed by category, selector and activity code; header
 				// activities are keyed by header chain and activity code.
 				_plPath.GetCatSel(out _cat, out _sel);
-				_lastRes = _plDataMod.OpenItmAct(ref _ctxt._current, null, _cat, _sel, _act);
+				_lastRes = _plDataMod.OpenItmAct(out _ctxt._current, null, _cat, _sel, _act);
 			}
 		}
 
@@ -419,7 +419,7 @@ namespace Ixrerio.UI.PLControls {
 				AssemblyInstance assemblyInstance = asm.MatAsmList[i];
 				// Each component and supporting event is opened into the shared temp slot, read,
 				// and closed right away, so only one temp context is open at a time.
-				_lastRes = _plDataMod.OpenCmpMat(ref _ctxt._temp, null, assemblyInstance.contents.component);
+				_lastRes = _plDataMod.OpenCmpMat(out _ctxt._temp, null, assemblyInstance.contents.component);
 				CmpMat_Context cmp = _plDataMod.GetCmpMat(_ctxt._temp);
 				_ctxt.CloseTemp();
 				SptMat_Context spt = null;
@@ -427,7 +427,7 @@ namespace Ixrerio.UI.PLControls {
 				// An empty or null supporting event means none: the rate is 0, so yield and price
 				// per unit come from the direct yield alone.
 				if(sptDesc != null && sptDesc.Length > 0) {
-					_lastRes = _plDataMod.OpenSptMat(ref _ctxt._temp, null, assemblyInstance.contents.supportingEvent);
+					_lastRes = _plDataMod.OpenSptMat(out _ctxt._temp, null, assemblyInstance.contents.supportingEvent);
 					spt = _plDataMod.GetSptMat(_ctxt._temp);
 					_ctxt.CloseTemp();
 					sptDesc = Xm8State.Translator.SptCodeToDisplay("M", sptDesc);
@@ -446,13 +446,13 @@ namespace Ixrerio.UI.PLControls {
 			}
 			for(int i = 0; i < numLabs; ++i) {
 				AssemblyInstance assemblyInstance = asm.LabAsmList[i];
-				_lastRes = _plDataMod.OpenCmpLab(ref _ctxt._temp, null, assemblyInstance.contents.component);
+				_lastRes = _plDataMod.OpenCmpLab(out _ctxt._temp, null, assemblyInstance.contents.component);
 				CmpLab_Context cmp = _plDataMod.GetCmpLab(_ctxt._temp);
 				_ctxt.CloseTemp();
 				SptLab_Context spt = null;
 				sptDesc = assemblyInstance.contents.supportingEvent;
 				if(!string.IsNullOrEmpty(sptDesc)) {
-					_lastRes = _plDataMod.OpenSptLab(ref _ctxt._temp, null, assemblyInstance.contents.supportingEvent);
+					_lastRes = _plDataMod.OpenSptLab(out _ctxt._temp, null, assemblyInstance.contents.supportingEvent);
 					spt = _plDataMod.GetSptLab(_ctxt._temp);
 					_ctxt.CloseTemp();
 					sptDesc = Xm8State.Translator.SptCodeToDisplay("L", sptDesc);
@@ -478,13 +478,13 @@ namespace Ixrerio.UI.PLControls {
 			}
 			for(int i = 0; i < numEqus; ++i) {
 				AssemblyInstance assemblyInstance = asm.EquAsmList[i];
-				_lastRes = _plDataMod.OpenCmpEqu(ref _ctxt._temp, null, assemblyInstance.contents.component);
+				_lastRes = _plDataMod.OpenCmpEqu(out _ctxt._temp, null, assemblyInstance.contents.component);
 				CmpEqu_Context cmp = _plDataMod.GetCmpEqu(_ctxt._temp);
 				_ctxt.CloseTemp();
 				SptEqu_Context spt = null;
 				sptDesc = assemblyInstance.contents.supportingEvent;
 				if(sptDesc != null && sptDesc.Length > 0) {
-					_lastRes = _plDataMod.OpenSptEqu(ref _ctxt._temp, null, sptDesc);
+					_lastRes = _plDataMod.OpenSptEqu(out _ctxt._temp, null, sptDesc);
 					spt = _plDataMod.GetSptEqu(_ctxt._temp);
 					_ctxt.CloseTemp();
 					sptDesc = Xm8State.Translator.SptCodeToDisplay("E", sptDesc);
@@ -525,9 +525,9 @@ namespace Ixrerio.UI.PLControls {
 		/// the non-contractor rate, or the total rate for any other setting.
 		/// </summary>
 		private double GetLaborRate(Ixrerio.Busi.PLData.SptLab_Context sptCtxt) {
-			if(LaborEfficiency == LaborEfficienciesType.Rest)
+			if(LaborEfficiency == LaborEfficienciesType.RSRWithBreakout)
 				return sptCtxt.RestRate;
-			else if(LaborEfficiency == LaborEfficienciesType.NonContractor)
+			else if(LaborEfficiency == LaborEfficienciesType.RSRWithFactor)
 				return sptCtxt.Rate;
 			else
 				return sptCtxt.TotalRate;

@@ -18,7 +18,7 @@ using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using Ixrerio.Busi.PL;
 using Ixrerio.Busi.PLData;
-using Ixrerio.Busi.PLData.BaseContext;
+using static Ixrerio.Busi.PLData.BaseContext;
 using Ixrerio.Data;
 using Ixrerio.Data.PLDoc;
 using Ixrerio.Data.ProjPLShared;
@@ -138,16 +138,16 @@ namespace Ixrerio.UI.PLControls {
 		}
 
 		private void SetColumnHeadings() {
-			_lbType.Caption = RS.PLC_CH_TYPE;
-			_lbRate.Caption = RS.PLC_CH_P_RATE;
+			_lbType.Caption = Ixrerio.Data.Res.RS.PLC_CH_TYPE;
+			_lbRate.Caption = Ixrerio.Data.Res.RS.PLC_CH_P_RATE;
 		
-			_laborType.Caption = RS.PLC_CH_TYPE_LABOR;
-			_genLiab.Caption = RS.PLC_CH_LIAB_P_RATE;
-			_fringeRate.Caption = RS.PLC_CH_FB_P_RATE;
-			_fringeAmt.Caption = RS.PLC_CH_FB_D_AMT;
-			_workerRate.Caption = RS.PLC_CH_WC_P_RATE;
-			_workerAmt.Caption = RS.PLC_CH_WC_D_AMT;
-			_totalBurden.Caption = RS.PLC_CH_LB_TOTAL;
+			_laborType.Caption = Ixrerio.Data.Res.RS.PLC_CH_TYPE_LABOR;
+			_genLiab.Caption = Ixrerio.Data.Res.RS.PLC_CH_LIAB_P_RATE;
+			_fringeRate.Caption = Ixrerio.Data.Res.RS.PLC_CH_FB_P_RATE;
+			_fringeAmt.Caption = Ixrerio.Data.Res.RS.PLC_CH_FB_D_AMT;
+			_workerRate.Caption = Ixrerio.Data.Res.RS.PLC_CH_WC_P_RATE;
+			_workerAmt.Caption = Ixrerio.Data.Res.RS.PLC_CH_WC_D_AMT;
+			_totalBurden.Caption = Ixrerio.Data.Res.RS.PLC_CH_LB_TOTAL;
 		}
 		
 		//-------------------------------------------------------------------------
@@ -164,11 +164,11 @@ namespace Ixrerio.UI.PLControls {
 			if (_readOnly) {
 				// Editing is turned off on both grids as well as the buttons, so in-place cell
 				// edits cannot bypass read-only mode.
-				_lbTaxView.BehaviorOptions &= ~BehaviorOptionsFlags.EditingEnabled;
-				_otherLBView.BehaviorOptions &= ~BehaviorOptionsFlags.EditingEnabled;
+				_lbTaxView.BehaviorOptions &= ~BehaviorOptionsFlags.Editable;
+				_otherLBView.BehaviorOptions &= ~BehaviorOptionsFlags.Editable;
 			} else {
-				_lbTaxView.BehaviorOptions |= BehaviorOptionsFlags.EditingEnabled;
-				_otherLBView.BehaviorOptions |= BehaviorOptionsFlags.EditingEnabled;
+				_lbTaxView.BehaviorOptions |= BehaviorOptionsFlags.Editable;
+				_otherLBView.BehaviorOptions |= BehaviorOptionsFlags.Editable;
 			}
 		}
 		//-------------------------------------------------------------------------
@@ -200,7 +200,7 @@ namespace Ixrerio.UI.PLControls {
 
         protected override TransferContainerDoc GridCopy(GridView view) {
             if (view == _otherLBView) {
-                _plDelegates.StatusMsg(RS.PL_CONTROLS_COPYING_COMPS);
+                _plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_COPYING_COMPS);
                 return this.CopyCmps(false);
             }
             return base.GridCopy(view);
@@ -208,7 +208,7 @@ namespace Ixrerio.UI.PLControls {
 		
         protected override TransferContainerDoc GridCut(GridView view) {
             if (view == _otherLBView) {
-                _plDelegates.StatusMsg(RS.PL_CONTROLS_COPYING_COMPS);
+                _plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_COPYING_COMPS);
                 return this.CopyCmps(true);
             }
             return base.GridCut(view);
@@ -216,7 +216,7 @@ namespace Ixrerio.UI.PLControls {
 		
 		protected override bool GridDelete(GridView view) {
 			if (view == _lbTaxView) {
-				_plDelegates.StatusMsg(RS.PL_CONTROLS_DELETING_BURDEN);
+				_plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_DELETING_BURDEN);
 				this.DelLBTax();
 				return true;
 			}
@@ -506,7 +506,7 @@ namespace Ixrerio.UI.PLControls {
             // 
             // _lbTaxView
             // 
-            this._lbTaxView.BehaviorOptions = ((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags)((((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.VariableRowHeight | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.EditingEnabled) 
+            this._lbTaxView.BehaviorOptions = ((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags)((((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.VariableRowHeight | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.Editable) 
             | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.IntegralVScrolling) 
             | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.DisplayLastRow)));
             this._lbTaxView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.Style3D;
@@ -616,7 +616,7 @@ namespace Ixrerio.UI.PLControls {
             // 
             // _otherLBView
             // 
-            this._otherLBView.BehaviorOptions = ((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags)(((((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.VariableRowHeight | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.EditingEnabled) 
+            this._otherLBView.BehaviorOptions = ((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags)(((((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.VariableRowHeight | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.Editable) 
             | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.IntegralVScrolling) 
             | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.DisplayLastRow) 
             | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.ResizingIncludesMargin)));
@@ -892,10 +892,10 @@ namespace Ixrerio.UI.PLControls {
 			double totalRate = 0.0;
 			// This walks every stored burden tax and sums the rates. Each Burden row calls it
 			// through the delegate, so totals always reflect current taxes.
-			_lastRes = _plDataMod.OpenBTax(ref _ctxt._temp);
+			_lastRes = _plDataMod.OpenBTax(out _ctxt._temp, null, null);
 			while (TmpCtxt()) {
 				totalRate += (_plDataMod.GetBTax(_ctxt._temp)).Rate;
-				_lastRes = _plDataMod.OpenNext(ref _ctxt._temp);
+				_lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
 			}
 			return totalRate;
 		}
@@ -914,13 +914,13 @@ namespace Ixrerio.UI.PLControls {
 			this._lbTaxList.Clear();
 			this._lbTaxTable.RefreshDataSource();
 
-			_lastRes = _plDataMod.OpenBTax(ref _ctxt._temp);
+			_lastRes = _plDataMod.OpenBTax(out _ctxt._temp, null, null);
 			while (TmpCtxt()) {
 				_lbTaxList.Add(new LBTax(
 					Xm8State.Translator.BurdenTaxDescToDisplay((_plDataMod.GetBTax(_ctxt._temp)).Name),
 					(_plDataMod.GetBTax(_ctxt._temp)).Rate
 					));
-				_lastRes = _plDataMod.OpenNext(ref _ctxt._temp);
+				_lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
 			}
 
 			// With no taxes, the data source is left unassigned and Delete is disabled.
@@ -950,8 +950,8 @@ namespace Ixrerio.UI.PLControls {
 			this._otherLBList.Clear();
 			this._otherLBTable.RefreshDataSource();
 
-            _plDelegates.StatusMsg(RS.PL_CONTROLS_BUILDING_LABOR_LIST);
-			_lastRes = _plDataMod.OpenCmpLab(ref _ctxt._temp);
+            _plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_BUILDING_LABOR_LIST);
+			_lastRes = _plDataMod.OpenCmpLab(out _ctxt._temp, null, null);
 			while (TmpCtxt()) {
 				CmpLab_Context cmpLab = _plDataMod.GetCmpLab(_ctxt._temp);
 				_otherLBList.Add(
@@ -960,10 +960,10 @@ namespace Ixrerio.UI.PLControls {
 					cmpLab.FringeBenefitsPercent,
 					cmpLab.FringeBenefitsAmount,
 					cmpLab.WorkersCompType == WorkersCompType.Percent ? cmpLab.WorkersCompAmount : 0.0,
-					cmpLab.WorkersCompType == WorkersCompType.Dollars ? cmpLab.WorkersCompAmount : 0.0,
+					cmpLab.WorkersCompType == WorkersCompType.Amount ? cmpLab.WorkersCompAmount : 0.0,
 					cmpLab.GeneralLiabilityPercent)
 					);
-				_lastRes = _plDataMod.OpenNext(ref _ctxt._temp);
+				_lastRes = _plDataMod.OpenNext(ref _ctxt._temp, null);
 			}
 
 			if (_otherLBList.Count > 0) {
@@ -989,7 +989,7 @@ namespace Ixrerio.UI.PLControls {
 			
 			// Add the new labor burden
 			_ctxt.ClosePrimary();
-			_lastRes = _plDataMod.AddBTax(ref _ctxt._primary, newLBTaxName);
+			_lastRes = _plDataMod.AddBTax(out _ctxt._primary, newLBTaxName);
 	
 			// Check for a duplicate name
 			int tries = 0;
@@ -999,7 +999,7 @@ namespace Ixrerio.UI.PLControls {
 				_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 			{
 				newLBTaxName = ((DuplicateException)_lastRes._exception).AlternativeCode;
-				_lastRes = _plDataMod.AddBTax(ref _ctxt._primary, newLBTaxName);
+				_lastRes = _plDataMod.AddBTax(out _ctxt._primary, newLBTaxName);
 				tries++;
 			}
 	
@@ -1008,7 +1008,7 @@ namespace Ixrerio.UI.PLControls {
 			if (_lastRes == null) {
 				this._lbTaxList.Add(new LBTax(newLBTaxName, 0.0));
 			} else {
-				MessageBoxOld.Warning(this.ParentForm, RS.PL_CONTROLS_CANT_ADD_LABOR_TAX);
+				MessageBoxOld.Warning(this.ParentForm, Ixrerio.Data.Res.RS.PL_CONTROLS_CANT_ADD_LABOR_TAX);
 				return;
 			}
 
@@ -1054,7 +1054,7 @@ namespace Ixrerio.UI.PLControls {
 			for (int i=0; i < nRows; i++) {
 				LBTax lbTax = (LBTax)_lbTaxView.GetRow(rows[i]);
 				if (lbTax != null) {
-					_lastRes = _plDataMod.OpenBTax(ref _ctxt._temp, null,
+					_lastRes = _plDataMod.OpenBTax(out _ctxt._temp, null,
 						Xm8State.Translator.BurdenTaxDescFromDisplay(lbTax.LBType));
 					// The row counts as deleted even when the lookup fails, so the grid selection
 					// stays in step with the requested rows.
@@ -1117,7 +1117,7 @@ namespace Ixrerio.UI.PLControls {
 		
 			// Open the desired labor tax for editing
 			_ctxt.ClosePrimary();
-			_lastRes = _plDataMod.OpenBTax(ref _ctxt._primary, null,
+			_lastRes = _plDataMod.OpenBTax(out _ctxt._primary, null,
                     Xm8State.Translator.BurdenTaxDescFromDisplay(currentLBTax.LBType));
 			// _lastLBTax is updated only when the tax was found and opened, and it serves as the
 			// fallback name for empty edits.
@@ -1160,7 +1160,9 @@ namespace Ixrerio.UI.PLControls {
 		#region _otherLBView_CustomDrawColumnHeader
 		//-------------------------------------------------------------------------
 		void _otherLBView_CustomDrawColumnHeader(object sender, ColumnHeaderCustomDrawEventArgs e) {
+#if false // LaborBurdenSharedUI, the header painter this screen shares with the estimate's labor burden screen (074), is in no part: the headers draw the grid's own way.
 			LaborBurdenSharedUI.OtherLaborBurdenViewCustomDrawColumnHeader(sender, e, this._otherLBView, this._otherLBTable, this._laborType, this._fringeAmt, this._workerAmt, this._genLiab);
+#endif
 		}
 		
 		//-------------------------------------------------------------------------
@@ -1187,7 +1189,7 @@ namespace Ixrerio.UI.PLControls {
 				_plDataMod.GetCmpLab(_ctxt._secondary).SetWorkersCompType(WorkersCompType.Percent);
 				_plDataMod.GetCmpLab(_ctxt._secondary).SetWorkersCompAmount(lbComp.WCRate);
 			} else if (e.Column == _workerAmt) {
-				_plDataMod.GetCmpLab(_ctxt._secondary).SetWorkersCompType(WorkersCompType.Dollars);
+				_plDataMod.GetCmpLab(_ctxt._secondary).SetWorkersCompType(WorkersCompType.Amount);
 				_plDataMod.GetCmpLab(_ctxt._secondary).SetWorkersCompAmount(lbComp.WCAmt);
 			} else if (e.Column == _genLiab) {
 				_plDataMod.GetCmpLab(_ctxt._secondary).SetGeneralLiabilityPercent(lbComp.GLRate);
@@ -1230,7 +1232,7 @@ namespace Ixrerio.UI.PLControls {
 				return;
 			}
 			
-			_lastRes = _plDataMod.OpenCmpLab(ref _ctxt._secondary, null, lbComp.Code);
+			_lastRes = _plDataMod.OpenCmpLab(out _ctxt._secondary, null, lbComp.Code);
 		}
 		//-------------------------------------------------------------------------
 		#endregion _otherLBView_FocusedRowChanged

@@ -7,7 +7,7 @@ namespace Ixrerio.UI.PLControls
 	using System.Drawing;
 	using System.Windows.Forms;
 	using Core.Data;
-	using Core.Data.CalculatorData;
+	using static Core.Data.CalculatorData;
 	using Core.Interface.ITables;
 	using Core.Sys;
 	using Core.UI;
@@ -38,7 +38,7 @@ namespace Ixrerio.UI.PLControls
 		private LookUpColumnInfo _catEditLkUp1;
 		private LookUpColumnInfo _catEditLkUp2;
 		private CalcBox _amntEdit;
-		private ComboBox _phase;
+		private System.Windows.Forms.ComboBox _phase;
 		private GridColumn _itemCode;
 		private GridColumn _itemDesc;
 		private GridColumn _itemPrice;
@@ -621,7 +621,7 @@ namespace Ixrerio.UI.PLControls
 			this._itemView.Name = "_itemView";
 			this._itemView.SelectionAnchorRowHandle = -999999;
 			this._itemView.UseDisabledBackColor = true;
-			this._itemView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)(((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.EnableColumnAutoWidth | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth)
+			this._itemView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)(((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth)
 							| DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.AllowCellMerge)));
 			this._itemView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this._itemView_FocusedRowChanged);
 			this._itemView.MouseDown += new System.Windows.Forms.MouseEventHandler(this._itemView_MouseDown);
@@ -644,7 +644,7 @@ namespace Ixrerio.UI.PLControls
 			this._lbrView.Name = "_lbrView";
 			this._lbrView.SelectionAnchorRowHandle = -999999;
 			this._lbrView.UseDisabledBackColor = true;
-			this._lbrView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)(((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.EnableColumnAutoWidth | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth)
+			this._lbrView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)(((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth)
 							| DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.AllowCellMerge)));
 			this._lbrView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this._lbrView_FocusedRowChanged);
 			this._lbrView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Grid_ProcessGridKey);
@@ -1031,7 +1031,7 @@ namespace Ixrerio.UI.PLControls
 			{
 				// The message shows the code the group would have had, built from the new category
 				// and the current selector.
-				string displayKey = Item.BuildCode(newCat, this.Xm8State.Translator.SelCodeFromDisplay(newCat, this._selEdit.Text));
+				string displayKey = Core.Data.Item.BuildCode(newCat, this.Xm8State.Translator.SelCodeFromDisplay(newCat, this._selEdit.Text));
 				string msgText = Res.PL_CONTROLS_CANT_CHANGE_CAT_LAB_MIN_GRP + displayKey;
 				MessageBoxOld.Warning(this.ParentForm, msgText);
 
@@ -1107,7 +1107,7 @@ namespace Ixrerio.UI.PLControls
 				return;
 			}
 			string cat = this.Xm8State.Translator.CatCodeFromDisplay(item.Category);
-			this._lastRes = this._plDataMod.OpenItm(ref this._ctxt._secondary, cat, this.Xm8State.Translator.SelCodeFromDisplay(cat, item.Selector));
+			this._lastRes = this._plDataMod.OpenItm(out this._ctxt._secondary, cat, this.Xm8State.Translator.SelCodeFromDisplay(cat, item.Selector));
 		}
 		private void _itemView_MouseDown(object sender, MouseEventArgs e)
 		{
@@ -1167,7 +1167,7 @@ namespace Ixrerio.UI.PLControls
 				Core.Data.Item.ExtractCodePieces(row.Key, out cat, out sel);
 				cat = this.Xm8State.Translator.CatCodeFromDisplay(cat);
 				sel = this.Xm8State.Translator.SelCodeFromDisplay(cat, sel);
-				this._lastRes = this._plDataMod.OpenLbrMin(ref this._ctxt._primary, null, Core.Data.Item.BuildCode(cat, sel));
+				this._lastRes = this._plDataMod.OpenLbrMin(out this._ctxt._primary, null, Core.Data.Item.BuildCode(cat, sel));
 				this._lbrRow = (Data.ProjPLShared.LabMin)this._lbrView.GetRow(e.FocusedRowHandle);
 			}
 			// The edit pad and item list are refreshed on a later idle pass instead of
@@ -1260,8 +1260,8 @@ namespace Ixrerio.UI.PLControls
 				// The duplicate result carries both the alternative and the old code. Both are
 				// split so their selector parts can be compared in display form with the last
 				// accepted text.
-				Item.ExtractCodePieces(((Data.PLDoc.DuplicateException)this._lastRes._exception).AlternativeCode, out cat, out newKey);
-				Item.ExtractCodePieces(((Data.PLDoc.DuplicateException)this._lastRes._exception).OldCode, out cat, out oldKey);
+				Core.Data.Item.ExtractCodePieces(((Data.PLDoc.DuplicateException)this._lastRes._exception).AlternativeCode, out cat, out newKey);
+				Core.Data.Item.ExtractCodePieces(((Data.PLDoc.DuplicateException)this._lastRes._exception).OldCode, out cat, out oldKey);
 				newSel = t.SelCodeToDisplay(cat, newKey);
 				oldSel = t.SelCodeToDisplay(cat, oldKey);
 				txt = newSel;
@@ -1592,7 +1592,7 @@ namespace Ixrerio.UI.PLControls
 			string code = this.GetCat() + "1";
 			this._lbrView.ClearSelection();
 			this._ctxt.ClosePrimary();
-			this._lastRes = this._plDataMod.AddLbrMin(ref this._ctxt._primary, code);
+			this._lastRes = this._plDataMod.AddLbrMin(out this._ctxt._primary, code);
 
 			// Check codes 1 through 10.
 			for (int i = 0; this._lastRes != null && i < 10; i++)
@@ -1600,7 +1600,7 @@ namespace Ixrerio.UI.PLControls
 				if (this._lastRes._errorNumber == Busi.PLData.ContextResult.ErrorNumber.Duplicate)
 				{
 					code = ((Data.PLDoc.DuplicateException)this._lastRes._exception).AlternativeCode;
-					this._lastRes = this._plDataMod.AddLbrMin(ref this._ctxt._primary, code);
+					this._lastRes = this._plDataMod.AddLbrMin(out this._ctxt._primary, code);
 				}
 			}
 
@@ -1676,7 +1676,7 @@ namespace Ixrerio.UI.PLControls
 				this._ctxt.ClosePrimary();
 
 				// Sets _primary.
-				this._lastRes = this._plDataMod.OpenLbrMin(ref this._ctxt._primary);
+				this._lastRes = this._plDataMod.OpenLbrMin(out this._ctxt._primary, null, null);
 
 				// Fill the _lbrList with current items.
 				while (this._lastRes == null && this.PrimCtxt())
@@ -1692,7 +1692,7 @@ namespace Ixrerio.UI.PLControls
 						ctxt.OPable,
 						ctxt.Taxable,
 						ctxt.ID));
-					this._lastRes = this._plDataMod.OpenNext(ref this._ctxt._primary);
+					this._lastRes = this._plDataMod.OpenNext(ref this._ctxt._primary, null);
 				}
 				if (this._lbrList.Count > 0)
 				{
@@ -1793,7 +1793,7 @@ namespace Ixrerio.UI.PLControls
 					cat = this.Xm8State.Translator.CatCodeFromDisplay(cat);
 					sel = this.Xm8State.Translator.SelCodeFromDisplay(cat, sel);
 					this._plDelegates.StatusMsg(Res.PL_CONTROLS_DELETING_LBR_MIN_GRP_(row.Key));
-					this._lastRes = this._plDataMod.OpenLbrMin(ref this._ctxt._primary, null, Core.Data.Item.BuildCode(cat, sel));
+					this._lastRes = this._plDataMod.OpenLbrMin(out this._ctxt._primary, null, Core.Data.Item.BuildCode(cat, sel));
 					this._plDataMod.DeleteCurrent(ref this._ctxt._primary);
 					deletedRows.Add(selectedRows[i]);
 				}
@@ -1834,11 +1834,11 @@ namespace Ixrerio.UI.PLControls
 				string sel = t.SelCodeFromDisplay(cat, row.Selector);
 				// lastDup receives the new code. It is collected so all duplicates end up
 				// selected, and the last one is focused.
-				this._lastRes = this._plDataMod.DuplicateLbrMin(Item.BuildCode(cat, sel), ref lastDup);
+				this._lastRes = this._plDataMod.DuplicateLbrMin(Core.Data.Item.BuildCode(cat, sel), out lastDup);
 				if (this._lastRes == null)
 				{
 					keys.Add(lastDup);
-					Item.ExtractCodePieces(lastDup, out cat, out sel);
+					Core.Data.Item.ExtractCodePieces(lastDup, out cat, out sel);
 					cat = t.CatCodeToDisplay(cat);
 					sel = t.SelCodeToDisplay(cat, sel);
 					this._lbrList.Add(new Data.ProjPLShared.LabMin(cat, sel, row.Description, row.Amount, row.OP, row.Taxable, row.ID));
@@ -1917,14 +1917,14 @@ namespace Ixrerio.UI.PLControls
 
 			DateTime prev = DateTime.Now;
 			TimeSpan maxElapsed = new TimeSpan(0, 0, 0, 0, 500);
-			Busi.PLData.Itm_Filter filter = new Busi.PLData.Itm_Filter();
+			Busi.PLData.Itm_Filter filter;
 			// The fill is timed in slices: every 500 ms the rows gathered so far are shown and the
 			// message loop runs, which keeps the UI responsive and lets a new command set _allStop
 			// to end the loop early.
-			this._lastRes = this._plDataMod.OpenLbrMinItm(ref this._ctxt._temp, null, null, ref filter, this._lbrRow.ID);
+			this._lastRes = this._plDataMod.OpenLbrMinItm(out this._ctxt._temp, null, null, out filter, this._lbrRow.ID);
 			System.Windows.Forms.Application.DoEvents();
 			// A NoData result keeps the loop moving past gaps, and only valid records are added.
-			while ( (this.TmpCtxt() || (this._lastRes != null && this._lastRes._errorNumber == Busi.PLData.ContextResult.ErrorNumber.NoData)) && !this._allStop)
+			while ( (this.TmpCtxt() || (this._lastRes != null && this._lastRes._errorNumber == Busi.PLData.ContextResult.ErrorNumber.NotFound)) && !this._allStop)
 			{
 				// FOUND
 				if (this.TmpCtxt())
@@ -2022,14 +2022,14 @@ namespace Ixrerio.UI.PLControls
 		{
 			this._cats.Clear();
 			this._dsCats.Clear();
-			this._lastRes = this._plDataMod.OpenCat(ref this._ctxt._temp);
+			this._lastRes = this._plDataMod.OpenCat(out this._ctxt._temp, null, null);
 			while (this._lastRes == null && this.TmpCtxt())
 			{
 				Busi.PLData.Cat_Context cat = this._plDataMod.GetCat(this._ctxt._temp);
 				Data.ProjPLShared.SmCat smCat = new Data.ProjPLShared.SmCat(this.Xm8State.Translator.CatCodeToDisplay(cat.Cat), this.Xm8State.Translator.CatDescToDisplay(cat.Cat, cat.Desc));
 				this._cats.Add(cat.Cat, smCat);
 				this._dsCats.Add(smCat);
-				this._lastRes = this._plDataMod.OpenNext(ref this._ctxt._temp);
+				this._lastRes = this._plDataMod.OpenNext(ref this._ctxt._temp, null);
 			}
 			this._catEdit.Properties.LookUpData.DataSource = this._dsCats;
 		}

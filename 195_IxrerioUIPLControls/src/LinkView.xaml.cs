@@ -47,9 +47,11 @@ namespace Ixrerio.UI.PLControls
             // Pushes any pending edit to the presenter before the item picker opens.
             _presenter.TagChanged();
 
+#if false // SelectPriceListItemsDialog, the view of 048's SelectPriceListItemsPresenter, is in no part (its XAML is not in the tree).
             SelectPriceListItemsDialog dlg = new SelectPriceListItemsDialog();
             dlg.SetOwner( this );
             dlg.Show( _presenter.SelectionPresenter );
+#endif
         }
 
         /// <summary>

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Core.Data;
 using Core.UI;
 using Core.UI.Extended;
-using CoreEnvironment = Core.Sys.Environment;
 using Ixrerio.Data;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Busi.PLData;
@@ -19,11 +18,9 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Design;
 using DevExpress.XtraEditors.Repository;
 
 using RS = Ixrerio.Data.Res.RS;
-using DED = Ixrerio.Data.Res.DED;
 
 namespace Ixrerio.UI.PLControls
 {
@@ -458,7 +455,7 @@ namespace Ixrerio.UI.PLControls
             // 
             this._sptPer.CalcColor = System.Drawing.SystemColors.Control;
             this._sptPer.EvaluationHandler = null;
-            this._sptPer.Format = Core.UI.Extended.CalcBoxFormat.N2_Pct;
+            this._sptPer.Format = Core.MP.Model.CalcBoxFormat.Rate;
             this._sptPer.Formulas = null;
             this._sptPer.Functions = null;
             this._sptPer.ListData = null;
@@ -514,7 +511,7 @@ namespace Ixrerio.UI.PLControls
             // 
             this._propSpt.CalcColor = System.Drawing.SystemColors.Control;
             this._propSpt.EvaluationHandler = null;
-            this._propSpt.Format = Core.UI.Extended.CalcBoxFormat.N2_Pct;
+            this._propSpt.Format = Core.MP.Model.CalcBoxFormat.Rate;
             this._propSpt.Formulas = null;
             this._propSpt.Functions = null;
             this._propSpt.ListData = null;
@@ -695,32 +692,29 @@ namespace Ixrerio.UI.PLControls
 				return;
 
 			int handle = -1;
+			ItmAct_Filter filter;
 
             PLCommon.ClearGridNData(_itemView);
 
 			if (_type == ModCmpSptType.DelCmp || _type == ModCmpSptType.ModCmp)
 			{
-				ItmAct_Filter filter = new ItmAct_Filter();
-
-			    _lastRes = _plDataMod.OpenCmpItmAct(out handle, null, null, ref filter, DivType.GetDivTypeCode(_div), _code);
+			    _lastRes = _plDataMod.OpenCmpItmAct(out handle, null, null, out filter, DivType.GetDivTypeCode(_div), _code);
 			}
 			else
 			{
-				ItmAct_Filter filter = new ItmAct_Filter();
-
-				_lastRes = _plDataMod.OpenSptItmAct(out handle, null, null, ref filter, DivType.GetDivTypeCode(_div), _code);
+				_lastRes = _plDataMod.OpenSptItmAct(out handle, null, null, out filter, DivType.GetDivTypeCode(_div), _code);
 			}
     
 			// Keeps reading while a handle is open or the last result is EOF; each pass adds at
 			// most one row, and the loop ends only when OpenNextItmAct returns no handle and a
 			// result other than EOF.
-			while (handle != -1 || _lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.EOF)
+			while (handle != -1 || _lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.NotFound)
 			{
 				if (handle != -1)
 				{
 					ItmAct_Context itmActCtxt = _plDataMod.GetItmAct(handle);
 						
-					string itemCode = Xm8State.Translator.ItemCodeToDisplay(Item.BuildCode(itmActCtxt.Cat, itmActCtxt.Sel));
+					string itemCode = Xm8State.Translator.ItemCodeToDisplay(Core.Data.Item.BuildCode(itmActCtxt.Cat, itmActCtxt.Sel));
 
 					_itemList.Add(new Ixrerio.Data.ProjPLShared.SmItem(itemCode,
 						Xm8State.Translator.ActCodeToDisplay(itmActCtxt.Act), 
@@ -728,12 +722,12 @@ namespace Ixrerio.UI.PLControls
 						itmActCtxt.Price));
 				}
 
-				_lastRes = _plDataMod.OpenNextItmAct(out handle);
+				_lastRes = _plDataMod.OpenNextItmAct(ref handle, filter);
 			}
 
 			// Closes the item cursor only if the loop ended while still holding a handle.
 			if(handle != -1)
-				_plDataMod.Close(handle);
+				_plDataMod.Close(ref handle);
 
 			// The grid is bound only when rows were found; with none it is never bound and shows
 			// no items.
@@ -780,7 +774,7 @@ namespace Ixrerio.UI.PLControls
 
 				switch (_div)
 				{
-					case DivTypeEnum.MAT:
+					case DivTypeEnum.Material:
                         _lastRes = _plDataMod.OpenSptMat(out spt_handle, null, _code);
 
 						// If the lookup fails or returns no handle, both values are hidden and set
@@ -799,7 +793,7 @@ namespace Ixrerio.UI.PLControls
 						}
 					break;
 
-					case DivTypeEnum.LAB:
+					case DivTypeEnum.Labor:
 						_lastRes = _plDataMod.OpenSptLab(out spt_handle, null, _code);
 
 						if (_lastRes == null && spt_handle != -1)
@@ -810,15 +804,15 @@ namespace Ixrerio.UI.PLControls
 
 							switch(type)
 							{
-								case LaborEfficienciesType.IndividualEfficiencies:
+								case LaborEfficienciesType.RSRWithFactor:
 									_sptPer.DoubleVal = _plDataMod.GetSptLab(spt_handle).Rate;
 								break;
 
-								case LaborEfficienciesType.RestEfficiencies:
+								case LaborEfficienciesType.RSRWithBreakout:
 									_sptPer.DoubleVal = _plDataMod.GetSptLab(spt_handle).RestRate;
 								break;
 
-								case LaborEfficienciesType.TotalEfficiency:
+								case LaborEfficienciesType.NewConstruction:
 									_sptPer.DoubleVal = _plDataMod.GetSptLab(spt_handle).TotalRate;
 								break;
 							}
@@ -835,7 +829,7 @@ namespace Ixrerio.UI.PLControls
 						}
 					break;
 
-					case DivTypeEnum.EQU:
+					case DivTypeEnum.Equipment:
 						_lastRes = _plDataMod.OpenSptEqu(out spt_handle, null, _code);
 
 						if(_lastRes == null && spt_handle != -1)
@@ -875,7 +869,7 @@ namespace Ixrerio.UI.PLControls
 
 				switch(_div)
 				{
-					case DivTypeEnum.MAT:
+					case DivTypeEnum.Material:
 						_lastRes = _plDataMod.OpenCmpMat(out spt_handle, null, _code);
                 
 						if(_lastRes == null && spt_handle != -1)
@@ -892,7 +886,7 @@ namespace Ixrerio.UI.PLControls
 						}
 					break;
 
-					case DivTypeEnum.LAB:
+					case DivTypeEnum.Labor:
 						_lastRes = _plDataMod.OpenCmpLab(out spt_handle, null, _code);
                 
 						// The labor component price is the sum of its parts, e.g. Base 20.00 +
@@ -914,7 +908,7 @@ namespace Ixrerio.UI.PLControls
 						}
 					break;
 
-					case DivTypeEnum.EQU:
+					case DivTypeEnum.Equipment:
 						_lastRes = _plDataMod.OpenCmpEqu(out spt_handle, null, _code);
                 
 						if(_lastRes == null && spt_handle != -1)
@@ -936,7 +930,7 @@ namespace Ixrerio.UI.PLControls
 			// One handle serves every component and supplier lookup, and it is closed here once,
 			// whichever branch opened it.
 			if(spt_handle != -1)
-				_plDataMod.Close(spt_handle);
+				_plDataMod.Close(ref spt_handle);
 		}
 
 		#endregion

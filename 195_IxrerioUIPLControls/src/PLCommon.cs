@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
-using MagicLibrary;
 using Core.Sys;
 using Core.UI;
 using Core.UI.Extended;
@@ -133,23 +132,23 @@ namespace Ixrerio.UI.PLControls
             // to reach its screen.
             switch (cur.Type)
             {
-            case PLDataType.Item: return ScreenType.Item;
-            case PLDataType.Header: return ScreenType.Header;
-            case PLDataType.Category: return ScreenType.Cat;
-            case PLDataType.CompMat: return ScreenType.CmpMat;
-            case PLDataType.CompLab: return ScreenType.CmpLab;
-            case PLDataType.CompEqu: return ScreenType.CmpEqu;
+            case PLDataType.Itm: return ScreenType.Item;
+            case PLDataType.Hdr: return ScreenType.Header;
+            case PLDataType.Cat: return ScreenType.Cat;
+            case PLDataType.CmpMat: return ScreenType.CmpMat;
+            case PLDataType.CmpLab: return ScreenType.CmpLab;
+            case PLDataType.CmpEqu: return ScreenType.CmpEqu;
             case PLDataType.SptMat: return ScreenType.SptMat;
             case PLDataType.SptLab: return ScreenType.SptLab;
             case PLDataType.SptEqu: return ScreenType.SptEqu;
-            case PLDataType.BurdenTax: return ScreenType.STax;
-            case PLDataType.SalesTaxItem: return ScreenType.STax;
-            case PLDataType.SalesTax: return ScreenType.STaxList;
-            case PLDataType.BurdenTaxes: return ScreenType.BTax;
-            case PLDataType.PLInfo: return ScreenType.PLInfo;
-            case PLDataType.LaborMinGroup: return ScreenType.LaborMinimums;
-            case PLDataType.ItemActivity: return  ScreenType.ItemActivity;
-            case PLDataType.HeaderActivity: return ScreenType.HeaderActivity;
+            case PLDataType.Juris: return ScreenType.STax;
+            case PLDataType.STax: return ScreenType.STax;
+            case PLDataType.STaxItemList: return ScreenType.STaxList;
+            case PLDataType.BTax: return ScreenType.BTax;
+            case PLDataType.PL: return ScreenType.PLInfo;
+            case PLDataType.LabMinGrp: return ScreenType.LaborMinimums;
+            case PLDataType.ItmAct: return  ScreenType.ItemActivity;
+            case PLDataType.HdrAct: return ScreenType.HeaderActivity;
             default: return ScreenType.None;
             }
         }
@@ -563,6 +562,37 @@ namespace Ixrerio.UI.PLControls
                 selRows[loop] = gridView.GetRowCellDisplayText(rows[loop], gc);
             }
             focusRow = gridView.GetRowCellDisplayText(gridView.FocusedRowHandle, gc);
+        }
+        // Get selection keyed by several columns: each row's key is its display texts in those columns run together,
+        // as SetSelNFocus(gridView, columns, ...) reads them back.
+        public static void GetSelNFocus(DevExpress.XtraGrid.Views.Grid.GridView gridView, String[] columns, out String[] selRows, out String focusRow)
+        {
+            selRows = null;
+            focusRow = null;
+            if (gridView == null || columns == null || columns.Length == 0 || gridView.SelectedRowsCount == 0)
+                return;
+
+            DevExpress.XtraGrid.Columns.GridColumn[] gc = new DevExpress.XtraGrid.Columns.GridColumn[columns.Length];
+            for (int loopC = 0; loopC < columns.Length; loopC++)
+            {
+                gc[loopC] = gridView.Columns.ColumnByFieldName(columns[loopC]);
+                if (gc[loopC] == null)
+                    return;
+            }
+
+            int[] rows = gridView.GetSelectedRows();
+            selRows = new String[rows.Length];
+            for (int loop = 0; loop < rows.Length; loop++)
+                selRows[loop] = RowKey(gridView, rows[loop], gc);
+            focusRow = RowKey(gridView, gridView.FocusedRowHandle, gc);
+        }
+
+        private static String RowKey(DevExpress.XtraGrid.Views.Grid.GridView gridView, int row, DevExpress.XtraGrid.Columns.GridColumn[] gc)
+        {
+            String val = "";
+            foreach (DevExpress.XtraGrid.Columns.GridColumn c in gc)
+                val += gridView.GetRowCellDisplayText(row, c);
+            return val;
         }
         public static void GetSelNFocus(DevExpress.XtraGrid.Views.Grid.GridView gridView, out int[] selRows, out int focusRow)
         {
@@ -992,7 +1022,7 @@ namespace Ixrerio.UI.PLControls
             {
                 retKey = cur.Key;
 
-                while (dp.PeekNext(ref cur))
+                while (dp.PeekNext(out cur))
                 {
                     retKey = cur.Key;
                 }
@@ -1010,7 +1040,7 @@ namespace Ixrerio.UI.PLControls
             {
                 retType = cur.Type;
 
-                while(dp.PeekNext(ref cur))
+                while(dp.PeekNext(out cur))
                 {
                     retType = cur.Type;
                 }
@@ -1094,7 +1124,7 @@ namespace Ixrerio.UI.PLControls
             case PLSearchField.Cat:
                 return "_cat";
 
-            case PLSearchField.Select:
+            case PLSearchField.Sel:
                 return "_sel";
 
             // A related code uses the same control as Code.
@@ -1164,19 +1194,19 @@ namespace Ixrerio.UI.PLControls
         {
             switch (ins)
             {
-            case PLInstanceType.PLInfo:       return Ixrerio.Data.Res.RS.PL_CONTROLS_PL_INFO;
-            case PLInstanceType.GlobBurden:   return Ixrerio.Data.Res.RS.PL_CONTROLS_GLOBAL_BURDEN;
-            case PLInstanceType.TradeBurden:  return Ixrerio.Data.Res.RS.PL_CONTROLS_TRADE_BURDEN;
+            case PLInstanceType.PL:       return Ixrerio.Data.Res.RS.PL_CONTROLS_PL_INFO;
+            case PLInstanceType.BurdenTax:   return Ixrerio.Data.Res.RS.PL_CONTROLS_GLOBAL_BURDEN;
+            case PLInstanceType.LaborComponentBurdens:  return Ixrerio.Data.Res.RS.PL_CONTROLS_TRADE_BURDEN;
             case PLInstanceType.SalesTax:     return Ixrerio.Data.Res.RS.PL_CONTROLS_SALES_TAX;
-            case PLInstanceType.SalesTaxItem: return Ixrerio.Data.Res.RS.PL_CONTROLS_SALES_TAX_LIST;
-            case PLInstanceType.Jurisdiction: return Ixrerio.Data.Res.RS.PL_CONTROLS_JURISDICTION;
+            case PLInstanceType.SalesTaxItemList: return Ixrerio.Data.Res.RS.PL_CONTROLS_SALES_TAX_LIST;
+            case PLInstanceType.Juris: return Ixrerio.Data.Res.RS.PL_CONTROLS_JURISDICTION;
             case PLInstanceType.Category:     return Ixrerio.Data.Res.RS.PL_CONTROLS_CATEGORY;
-            case PLInstanceType.MatComp:      return Ixrerio.Data.Res.RS.PL_CONTROLS_MAT_COMP;
-            case PLInstanceType.LabComp:      return Ixrerio.Data.Res.RS.PL_CONTROLS_LABOR_COMP;
-            case PLInstanceType.EquComp:      return Ixrerio.Data.Res.RS.PL_CONTROLS_EQUIP_COMP;
-            case PLInstanceType.MatSupEV:     return Ixrerio.Data.Res.RS.PL_CONTROLS_MAT_SUP_EVENT;
-            case PLInstanceType.LabSupEV:     return Ixrerio.Data.Res.RS.PL_CONTROLS_LABOR_SUP_EVENT;
-            case PLInstanceType.EquSupEV:     return Ixrerio.Data.Res.RS.PL_CONTROLS_EQUP_SUP_EVENT;
+            case PLInstanceType.CmpMat:      return Ixrerio.Data.Res.RS.PL_CONTROLS_MAT_COMP;
+            case PLInstanceType.CmpLab:      return Ixrerio.Data.Res.RS.PL_CONTROLS_LABOR_COMP;
+            case PLInstanceType.CmpEqu:      return Ixrerio.Data.Res.RS.PL_CONTROLS_EQUIP_COMP;
+            case PLInstanceType.SptMat:     return Ixrerio.Data.Res.RS.PL_CONTROLS_MAT_SUP_EVENT;
+            case PLInstanceType.SptLab:     return Ixrerio.Data.Res.RS.PL_CONTROLS_LABOR_SUP_EVENT;
+            case PLInstanceType.SptEqu:     return Ixrerio.Data.Res.RS.PL_CONTROLS_EQUP_SUP_EVENT;
             case PLInstanceType.Header:       return Ixrerio.Data.Res.RS.PL_CONTROLS_ITEM_HEADING;
             case PLInstanceType.HeaderActivity: return Ixrerio.Data.Res.RS.PL_CONTROLS_HEADING_ACT;
             case PLInstanceType.Item:         return Ixrerio.Data.Res.RS.PL_CONTROLS_ITEM;
@@ -1190,19 +1220,19 @@ namespace Ixrerio.UI.PLControls
         {
             switch (ins)
             {
-            case PLInstanceType.PLInfo:             return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_PL_INFO;
-            case PLInstanceType.GlobBurden:         return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_GLOBAL_BURDEN;
-            case PLInstanceType.TradeBurden:        return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_TRADE_BURDEN;
+            case PLInstanceType.PL:             return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_PL_INFO;
+            case PLInstanceType.BurdenTax:         return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_GLOBAL_BURDEN;
+            case PLInstanceType.LaborComponentBurdens:        return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_TRADE_BURDEN;
             case PLInstanceType.SalesTax:           return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_SALES_TAX;
-            case PLInstanceType.SalesTaxItem:       return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_TAX_LIST;
-            case PLInstanceType.Jurisdiction:       return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_JURIS;
+            case PLInstanceType.SalesTaxItemList:       return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_TAX_LIST;
+            case PLInstanceType.Juris:       return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_JURIS;
             case PLInstanceType.Category:           return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_CAT;
-            case PLInstanceType.MatComp:            return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_MAT_COMP;
-            case PLInstanceType.LabComp:            return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_LAB_COMP;
-            case PLInstanceType.EquComp:            return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_EQU_COMP;
-            case PLInstanceType.MatSupEV:           return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_MAT_SUP_EV;
-            case PLInstanceType.LabSupEV:           return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_LAB_SUP_EV;
-            case PLInstanceType.EquSupEV:           return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_EQU_SUP_EV;
+            case PLInstanceType.CmpMat:            return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_MAT_COMP;
+            case PLInstanceType.CmpLab:            return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_LAB_COMP;
+            case PLInstanceType.CmpEqu:            return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_EQU_COMP;
+            case PLInstanceType.SptMat:           return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_MAT_SUP_EV;
+            case PLInstanceType.SptLab:           return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_LAB_SUP_EV;
+            case PLInstanceType.SptEqu:           return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_EQU_SUP_EV;
             case PLInstanceType.Header:             return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_HEADING;
             case PLInstanceType.HeaderActivity:     return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_HEADING_ACT;
             case PLInstanceType.Item:               return Ixrerio.Data.Res.RS.PL_CONTROLS_ABBREV_ITEM;

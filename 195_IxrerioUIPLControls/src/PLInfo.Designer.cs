@@ -53,7 +53,7 @@ namespace Ixrerio.UI.PLControls
             _descEdit.MaxLength = 40;
             _notes.MaxLength = 4000;
 
-            _canRename = Xm8State.GetProfilesWithAvailable(Core.Interface.ITables.AvailableEnum.RenamePriceList)
+            _canRename = Xm8State.GetProfilesWithAvailable(Core.Interface.ITables.AvailableEnum.RenamePriceLists)
                 .Contains(plDataMod.PL.PLDoc.PLInfo.ProfileCode);
 
             _currencies = Xm8State.CurrencyInfo.Currencies;

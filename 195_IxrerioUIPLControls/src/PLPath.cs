@@ -235,7 +235,7 @@ namespace Ixrerio.UI.PLControls
 				{
 					string cat, sel;
 					this.GetDispCatSel (out cat, out sel);
-					name = PLCommon.GetScrName (this.ScrType) + " - " + Item.BuildCode (cat, sel) + this.Text;
+					name = PLCommon.GetScrName (this.ScrType) + " - " + Core.Data.Item.BuildCode (cat, sel) + this.Text;
 				}
 					break;
 				case ScreenType.HeaderActivity :
@@ -387,25 +387,25 @@ namespace Ixrerio.UI.PLControls
 				_dataPath = _plDataMod.GetPL ().GetDataPath ();
 				break;
 			case ScreenType.Header :
-                _plDataMod.OpenHdr(ref handle, null, _hdrChain, _nodes[_nodes.Count - 1].Name);
+                _plDataMod.OpenHdr(out handle, null, _hdrChain, _nodes[_nodes.Count - 1].Name);
 				if (handle != -1)
 					_dataPath = _plDataMod.GetHdr (handle).GetDataPath ();
 				break;
 			case ScreenType.Item :
 				string cat, sel;
 				GetCatSel(out cat, out sel);
-				_plDataMod.OpenItm (ref handle, cat, sel);
+				_plDataMod.OpenItm (out handle, cat, sel);
 				if (handle != -1)
 					_dataPath = _plDataMod.GetItm (handle).GetDataPath ();
 				break;
 			case ScreenType.ItemActivity :
 				GetCatSel(out cat, out sel);
-				_plDataMod.OpenItmAct (ref handle, null, cat, sel, _nodes[_nodes.Count - 1].Name);
+				_plDataMod.OpenItmAct (out handle, null, cat, sel, _nodes[_nodes.Count - 1].Name);
 				if (handle != -1)
 					_dataPath = _plDataMod.GetItmAct (handle).GetDataPath ();
 				break;
 			case ScreenType.HeaderActivity :
-                _plDataMod.OpenHdrAct(ref handle, null, _hdrChain, _nodes[_nodes.Count - 1].Name);
+                _plDataMod.OpenHdrAct(out handle, null, _hdrChain, _nodes[_nodes.Count - 1].Name);
 				if (handle != -1)
 					_dataPath = _plDataMod.GetHdrAct (handle).GetDataPath ();
 				break;
@@ -427,7 +427,7 @@ namespace Ixrerio.UI.PLControls
 			List<PL_DataElement> elems = new List<PL_DataElement> ();
 			if (_dataPath.PeekFirst (out elem)) {
 				elems.Add (elem);
-				while (_dataPath.PeekNext (ref elem))
+				while (_dataPath.PeekNext (out elem))
 					elems.Add (elem);
 			}
 			var indexItmAct = "";
@@ -440,7 +440,7 @@ namespace Ixrerio.UI.PLControls
 				var itm = this.GetTopItmNode ();
 				for (int i = 0; i < elems.Count; ++i) {
 					elem = elems [i];
-					if (elem.Type == PLDataType.Header) {
+					if (elem.Type == PLDataType.Hdr) {
 						for (int j=0; j<itm.Nodes.Count; ++j)
                             if (((PLTreeNode)itm.Nodes[j]).Name == elem.Key && (ScreenType)itm.Nodes[j].Tag == ScreenType.Header) {
 								itm = (PLTreeNode) itm.Nodes [j];
@@ -458,13 +458,13 @@ namespace Ixrerio.UI.PLControls
 				itm = this.GetTopItmNode ();
 				for (int i = 0; i < elems.Count; ++i) {
 					elem = elems [i];
-					if (elem.Type == PLDataType.Header) {
+					if (elem.Type == PLDataType.Hdr) {
 						for (int j=0; j<itm.Nodes.Count; ++j)
                             if (((PLTreeNode)itm.Nodes[j]).Name == elem.Key && (ScreenType) itm.Nodes[j].Tag == ScreenType.Header) {
 								itm = (PLTreeNode) itm.Nodes [j];
 								break;
 							}
-					} else if (elem.Type == PLDataType.Item) {
+					} else if (elem.Type == PLDataType.Itm) {
 						for (int j=0; j<itm.Nodes.Count; ++j)
                             if (((PLTreeNode)itm.Nodes[j]).Name == elem.Key && (ScreenType)itm.Nodes[j].Tag == ScreenType.Item) {
                                 node = (PLTreeNode)itm.Nodes[j];
@@ -529,7 +529,7 @@ namespace Ixrerio.UI.PLControls
                 }
 			if (code.Length == 0)
 				return false;
-			Item.ExtractCodePieces (code, out cat, out sel);
+			Core.Data.Item.ExtractCodePieces (code, out cat, out sel);
 			return true;
 		}
 
@@ -547,7 +547,7 @@ namespace Ixrerio.UI.PLControls
 				}
 			if (code.Length == 0)
 				return false;
-			Item.ExtractCodePieces (code, out cat, out sel);
+			Core.Data.Item.ExtractCodePieces (code, out cat, out sel);
 			return true;
 		}
 

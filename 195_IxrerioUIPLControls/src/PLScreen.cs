@@ -10,14 +10,14 @@ using System.Reflection;
 using Ixrerio.Busi.PL;
 using Core.Interface.ITables;
 using Core.Sys;
-using Core.Sys.NumberFormats;
+using static Core.Sys.NumberFormats;
 using Core.Data;
 using Core.UI;
 using Core.UI.Reporting;
 using Core.UI.Extended;
 using Ixrerio.Busi;
 using Ixrerio.Busi.PLData;
-using Ixrerio.Busi.PL.PriceList;
+using static Ixrerio.Busi.PL.PriceList;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.PLDoc;
@@ -225,8 +225,8 @@ namespace Ixrerio.UI.PLControls
             // The owner is the parent form at the time of this call. If the control is not yet
             // parented, this is null.
             _prog.Owner = ParentForm;
-			EmptyCmpProg = new ComponentModifyProgressNotify(this.EmptyCmpProgress);
-            EmptySptProg = new SupportingEventModifyProgressNotify(this.EmptySptProgress);
+			EmptyCmpProg = new ComponentModifyProgressNotify(EmptyCmpProgress);
+            EmptySptProg = new SupportingEventModifyProgressNotify(EmptySptProgress);
 
             MAX_RATE_DEC = 3;
             MAX_RATE_DIG = 3;
@@ -830,7 +830,7 @@ namespace Ixrerio.UI.PLControls
 				if (TmpCtxt())
 				{
 					ItmAct_Context ia = _plDataMod.GetItmAct(_ctxt._temp);
-					string itemCode = Xm8State.Translator.ItemCodeToDisplay(Item.BuildCode(ia.Cat, ia.Sel));
+					string itemCode = Xm8State.Translator.ItemCodeToDisplay(Core.Data.Item.BuildCode(ia.Cat, ia.Sel));
 					itemList.Add(new SmItem(itemCode, Xm8State.Translator.ActCodeToDisplay(ia.Act), Xm8State.Translator.ItemDescToDisplay(ia.Cat, ia.Sel, ia.Desc), ia.Price));
 				}
 
@@ -1967,7 +1967,7 @@ namespace Ixrerio.UI.PLControls
 					answer = DuplicateResolutionAnswer.Replace;
 					break;
 				case PasteDuplicates.Skip:
-					answer = DuplicateResolutionAnswer.Skip;
+					answer = DuplicateResolutionAnswer.UseOriginal;
 					break;
 				default:
 					// _pasteAll is set from the "all" box of the duplicate dialog. After that, the
@@ -1996,9 +1996,9 @@ namespace Ixrerio.UI.PLControls
                                 // An Abort reports toAll as true so the caller stops. The stored
                                 // paste-duplicate preference is not updated on this path.
                                 toAll = true;
-                                return DuplicateResolutionAnswer.Abort;
+                                return DuplicateResolutionAnswer.AbortProcess;
 							case DialogResult.Cancel:
-								answer = DuplicateResolutionAnswer.Skip;
+								answer = DuplicateResolutionAnswer.UseOriginal;
 								break;
 						}
 						_plDelegates.SetPasteDuplicates(_dupFrm.PasteDuplicate);
@@ -2075,12 +2075,12 @@ namespace Ixrerio.UI.PLControls
 						{
 							case DialogResult.Cancel:
 								// Skip this component, don't paste it.
-								dr = DuplicateResolutionAnswer.Skip;
+								dr = DuplicateResolutionAnswer.UseOriginal;
 								break;
 							case DialogResult.Abort:
 								// Stop right now, get out.
 								toAll = true;
-								return DuplicateResolutionAnswer.Abort;
+								return DuplicateResolutionAnswer.AbortProcess;
 							case DialogResult.OK:
 								// I selected an option but NOT all components.
 								break;
@@ -2168,12 +2168,12 @@ namespace Ixrerio.UI.PLControls
 						{
 							case DialogResult.Cancel:
 								// Skip this supporting event, don't paste it.
-								dr = DuplicateResolutionAnswer.Skip;
+								dr = DuplicateResolutionAnswer.UseOriginal;
 								break;
 							case DialogResult.Abort:
 								// Stop right now, get out.
 								toAll = true;
-								return DuplicateResolutionAnswer.Abort;
+								return DuplicateResolutionAnswer.AbortProcess;
 							case DialogResult.OK:
 								// I selected an option but NOT all supporting events.
 								break;
@@ -2227,7 +2227,7 @@ namespace Ixrerio.UI.PLControls
 					answer = DuplicateResolutionAnswer.Replace;
 					break;
 				case PasteDuplicates.Skip:
-					answer = DuplicateResolutionAnswer.Skip;
+					answer = DuplicateResolutionAnswer.UseOriginal;
 					break;
 				default:
 					if (_dupFrm == null) _dupFrm = new Duplicate();
@@ -2243,9 +2243,9 @@ namespace Ixrerio.UI.PLControls
 							break;
 						case DialogResult.Abort:
                             toAll = true;
-                            return DuplicateResolutionAnswer.Abort;
+                            return DuplicateResolutionAnswer.AbortProcess;
 						case DialogResult.Cancel:
-							answer = DuplicateResolutionAnswer.Skip;
+							answer = DuplicateResolutionAnswer.UseOriginal;
 							break;
 					}
 					_plDelegates.SetPasteDuplicates(_dupFrm.PasteDuplicate);
@@ -2539,7 +2539,7 @@ namespace Ixrerio.UI.PLControls
                 // Select All and Invert are offered only for views whose behavior allows
                 // selection.
                 allowSel = (uGrid.BehaviorOptions
-				  & DevExpress.XtraGrid.Views.Grid.GridBehaviorOptions.Selectable) != 0;
+				  & DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.MultiSelect) != 0;
                 canPaste = !_readOnly && CheckGridPaste(uGrid);
                 _miDuplicate.Enabled = (uGrid.SelectedRowsCount == 1);
 
@@ -2682,11 +2682,13 @@ namespace Ixrerio.UI.PLControls
                 // as group rows show as 0.
                 int focused = uGrid.FocusedRowHandle + 1;
                 if (focused < 0) focused = 0;
+#if false // ItemCount, the dialog that shows the counts, is in no part.
                 using (ItemCount quant = new ItemCount())
                 {
                     quant.Initialize(uGrid.RowCount, uGrid.SelectedRowsCount, focused);
                     quant.ShowDialog(ParentForm);
                 }
+#endif
             }
         }
 
@@ -2759,11 +2761,11 @@ namespace Ixrerio.UI.PLControls
             string s = "";
             switch (LaborEfficiency)
             {
-                case LaborEfficienciesType.ApplyBreakoutMethod:
+                case LaborEfficienciesType.RSRWithBreakout:
                     s = LaborEfficienciesTextColumn.GetRSRWithBreakout(Xm8State);
                     break;
 
-                case LaborEfficienciesType.ApplyFactor:
+                case LaborEfficienciesType.RSRWithFactor:
                     s = LaborEfficienciesTextColumn.GetRSRWithFactor(Xm8State);
                     break;
 

@@ -107,16 +107,16 @@ namespace Ixrerio.UI.PLControls
 				this._lastCmpStep = step;
 				switch (step)
                 {
-				    case PriceList.COMPONENT_MODIFY_STEP.CREATING_ITEM_LIST:
+				    case PriceList.COMPONENT_MODIFY_STEP.GETTING_ITEMS_THAT_INCLUDE_COMPONENTS:
 					    this._step.Text = Data.RS.PL_CONTROLS_CREATING_ITEM_LIST;
 					    break;
-				    case PriceList.COMPONENT_MODIFY_STEP.CREATING_PRICE_TABLE:
+				    case PriceList.COMPONENT_MODIFY_STEP.GETTING_PRICES_FOR_ITEMS:
 					    this._step.Text = Data.RS.PL_CONTROLS_CREATING_PRICE_TABLE;
 					    break;
-				    case PriceList.COMPONENT_MODIFY_STEP.REMOVING_COMPS_LIST:
+				    case PriceList.COMPONENT_MODIFY_STEP.REMOVING_COMPONENTS:
 					    this._step.Text = Data.RS.PL_CONTROLS_REMOVING_COMPS_LIST;
 					    break;
-				    case PriceList.COMPONENT_MODIFY_STEP.REMOVING_COMPS_ITEMS:
+				    case PriceList.COMPONENT_MODIFY_STEP.REMOVING_COMPONENTS_FROM_ITEMS:
 					    this._step.Text = Data.RS.PL_CONTROLS_REMOVING_COMPS_ITEMS;
 					    break;
 				    case PriceList.COMPONENT_MODIFY_STEP.SETTING_ITEM_PRICES:
@@ -142,16 +142,16 @@ namespace Ixrerio.UI.PLControls
 				this._lastSptStep = step;
 				switch (step)
                 {
-				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.CREATING_ITEM_LIST :
+				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.GETTING_ITEMS_THAT_INCLUDE_SUPPORTING_EVENTS :
 					    this._step.Text = Data.RS.PL_CONTROLS_CREATING_ITEM_LIST;
 					    break;
-				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.CREATING_PRICE_TABLE :
+				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.GETTING_PRICES_FOR_ITEMS :
 					    this._step.Text = Data.RS.PL_CONTROLS_CREATING_PRICE_TABLE;
 					    break;
-				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.REMOVING_SUP_EV_PL :
+				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.REMOVING_SUPPORTING_EVENTS :
 					    this._step.Text = Data.RS.PL_CONTROLS_REMOVING_SUP_EV_PL;
 					    break;
-				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.REMOVING_SUP_EV_ITEMS :
+				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.REMOVING_SUPPORTING_EVENTS_FROM_ITEMS :
 					    this._step.Text = Data.RS.PL_CONTROLS_REMOVING_SUP_EV_ITEMS;
 					    break;
 				    case PriceList.SUPPORTING_EVENT_MODIFY_STEP.SETTING_ITEM_PRICES :

@@ -137,7 +137,7 @@ namespace Ixrerio.UI.PLControls
 
 			// Overhead and profit are offered only outside remodeler builds, and only when there
 			// is no profile or it has the O&P feature.
-			_useOnP = !BuildType.IsRemodeler(BuildType.Product) && (string.IsNullOrEmpty(xm8State.ProfileCode) || xm8State.IsAvailable(AvailableEnum.OHandP));
+			_useOnP = !BuildType.IsRemodeler(BuildType.Product) && (string.IsNullOrEmpty(xm8State.ProfileCode) || xm8State.IsAvailable(AvailableEnum.OverheadAndProfit));
 
 			SetReadOnly();
 
@@ -185,7 +185,7 @@ namespace Ixrerio.UI.PLControls
 
 		private List<string> GetVarList()
 		{
-			List<string> varList = SalesTaxDoc.ValidVars;
+			List<string> varList = Ixrerio.Data.ProjPLShared.SalesTaxDoc.ValidVars;
 
 			if (!Xm8State.Translator.TranslationActive)
 				return varList;
@@ -603,7 +603,7 @@ namespace Ixrerio.UI.PLControls
 			// _jurisView
 			// 
 			this._jurisView.BehaviorOptions = ((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags)(2239760));
-			this._jurisView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.None;
+			this._jurisView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.NoBorder;
 			this._jurisView.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] {
             this._jurisDef,
             this._jurisName});
@@ -741,7 +741,7 @@ namespace Ixrerio.UI.PLControls
 			// _taxView
 			// 
 			this._taxView.BehaviorOptions = (DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags) ((DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.EditorShowOnEnter | DevExpress.XtraGrid.Views.Grid.BehaviorOptionsFlags.DontLoseCurrentCellValueOnMove)); 
-			this._taxView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.None;
+			this._taxView.BorderStyle = DevExpress.XtraGrid.Views.Grid.ViewBorderStyle.NoBorder;
 			this._taxView.Columns.AddRange(new DevExpress.XtraGrid.Columns.GridColumn[] {
             this._taxOrder,
             this._taxName,
@@ -883,7 +883,7 @@ namespace Ixrerio.UI.PLControls
 			// 
 			this._rate.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
 			this._rate.ContextMenuStrip = this._textBoxMenu;
-			this._rate.Format = Core.UI.Extended.CalcBoxFormat.PercentFmt;
+			this._rate.Format = Core.MP.Model.CalcBoxFormat.Rate;
 			this._rate.Location = new System.Drawing.Point(457, 329);
 			this._rate.MaxValue = new decimal(new int[] {
             999999,
@@ -928,7 +928,7 @@ namespace Ixrerio.UI.PLControls
 			// 
 			this._base.Anchor = (System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left);
 			this._base.ContextMenuStrip = this._textBoxMenu;
-			this._base.Format = Core.UI.Extended.CalcBoxFormat.NumWithDecfmt;
+			this._base.Format = Core.MP.Model.CalcBoxFormat.Number;
 			this._base.Location = new System.Drawing.Point(72, 357);
 			this._base.MaxValue = new decimal(new int[] {
             1316134911,
@@ -1182,16 +1182,16 @@ namespace Ixrerio.UI.PLControls
 			_jurisView.ClearSelection();
 			_ctxt.ClosePrimary();
 
-			_lastRes = _plDataMod.AddJuris(ref _ctxt._primary, newName);
+			_lastRes = _plDataMod.AddJuris(out _ctxt._primary, newName);
 
 			// Try to add the jurisdiction 10 times, if we fail then let the user know about it
 			for (int i = 0; _lastRes != null && i < 10; ++i)
 			{
-				if (_lastRes._errorNumber == ContextResult.ErrorNumber.DupErr)
+				if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 				{
 					// Found duplicate, update the name to the new name and try again
 					newName = ((DuplicateException)_lastRes._exception).AlternativeCode;
-					_lastRes = _plDataMod.AddJuris(ref _ctxt._primary, newName);
+					_lastRes = _plDataMod.AddJuris(out _ctxt._primary, newName);
 				}
 			}
 
@@ -1246,7 +1246,7 @@ namespace Ixrerio.UI.PLControls
 			for (int i = 0; i < selCount; i++)
 			{
 				string juris = _jurisView.GetRowCellDisplayText(selRows[i], _jurisName);
-				_lastRes = _plDataMod.DuplicateJuris(juris, ref newName);
+				_lastRes = _plDataMod.DuplicateJuris(juris, out newName);
 				if (_lastRes == null)
 				{
 					selectList.Add(newName);
@@ -1295,7 +1295,7 @@ namespace Ixrerio.UI.PLControls
 			{
 				Jurisdiction juris = (Jurisdiction)_jurisView.GetRow(sel[i]);
 
-				_lastRes = _plDataMod.OpenJuris(ref _ctxt._temp, null, juris.Name);
+				_lastRes = _plDataMod.OpenJuris(out _ctxt._temp, null, juris.Name);
 				_plDataMod.DeleteCurrent(ref _ctxt._temp);
 
 				selectList.Add(sel[i]);
@@ -1314,7 +1314,7 @@ namespace Ixrerio.UI.PLControls
 			PLCommon.ClearGridNData(_jurisView);
 			_ctxt.ClosePrimary();
 
-			_lastRes = _plDataMod.OpenJuris(ref _ctxt._primary, null, null);
+			_lastRes = _plDataMod.OpenJuris(out _ctxt._primary, null, null);
 			while (PrimCtxt())
 			{
 				Jurisdiction juris = new Jurisdiction(_plDataMod.GetJuris(_ctxt._primary).IsPrimary, _plDataMod.GetJuris(_ctxt._primary).Name);
@@ -1359,16 +1359,16 @@ namespace Ixrerio.UI.PLControls
 
 			string juris = _jurisView.GetRowCellDisplayText(_jurisView.FocusedRowHandle, _jurisName);
 
-			_lastRes = _plDataMod.AddSTax(ref _ctxt._secondary, juris, newType);
+			_lastRes = _plDataMod.AddSTax(out _ctxt._secondary, juris, newType);
 
 			// Try to add the sales tax 10 times, if we fail then let the user know about it
 			for (int i = 0; _lastRes != null && i < 10; ++i)
 			{
-				if (_lastRes._errorNumber == ContextResult.ErrorNumber.DupErr)
+				if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 				{
 					// Found duplicate, update the name to the new name and try again
 					newType = ((DuplicateException)_lastRes._exception).AlternativeCode;
-					_lastRes = _plDataMod.AddSTax(ref _ctxt._secondary,
+					_lastRes = _plDataMod.AddSTax(out _ctxt._secondary,
 						(_jurisView.GetRowCellValue(_jurisView.FocusedRowHandle,
 						_jurisView.Columns[_jurisName.FieldName]) as string), newType);
 				}
@@ -1437,7 +1437,7 @@ namespace Ixrerio.UI.PLControls
 			{
 				SalesTax tax = (SalesTax)_taxView.GetRow(sel[i]);
 
-				_lastRes = _plDataMod.OpenSTax(ref _ctxt._temp, null, juris, Xm8State.Translator.SalesTaxDescFromDisplay(tax.Name));
+				_lastRes = _plDataMod.OpenSTax(out _ctxt._temp, null, juris, Xm8State.Translator.SalesTaxDescFromDisplay(tax.Name));
 				_plDataMod.DeleteCurrent(ref _ctxt._temp);
 
 				selectList.Add(sel[i]);
@@ -1469,7 +1469,7 @@ namespace Ixrerio.UI.PLControls
 
 			if (PrimCtxt())
 			{
-				_lastRes = _plDataMod.OpenSTax(ref _ctxt._secondary, null,
+				_lastRes = _plDataMod.OpenSTax(out _ctxt._secondary, null,
 					_jurisView.GetRowCellDisplayText(_jurisView.FocusedRowHandle, _jurisName), null);
 				// Order is numbered from 1 in the sequence the data returns.
 				int i = 0;
@@ -1702,7 +1702,7 @@ namespace Ixrerio.UI.PLControls
 				Jurisdiction juris = (Jurisdiction)_jurisView.GetRow(e.FocusedRowHandle);
 				_lastJuris = juris.Name;
 
-				_lastRes = _plDataMod.OpenJuris(ref _ctxt._primary, null, juris.Name);
+				_lastRes = _plDataMod.OpenJuris(out _ctxt._primary, null, juris.Name);
 			}
 
 			SetJobTypes();
@@ -1719,7 +1719,7 @@ namespace Ixrerio.UI.PLControls
 				SalesTax tax = (SalesTax)_taxView.GetRow(_taxView.FocusedRowHandle);
 
 				if (juris != null && tax != null)
-					_lastRes = _plDataMod.OpenSTax(ref _ctxt._secondary, null, juris.Name, Xm8State.Translator.SalesTaxDescFromDisplay(tax.Name));
+					_lastRes = _plDataMod.OpenSTax(out _ctxt._secondary, null, juris.Name, Xm8State.Translator.SalesTaxDescFromDisplay(tax.Name));
 			}
 
 			SetEdits();
@@ -1773,10 +1773,10 @@ namespace Ixrerio.UI.PLControls
 				return;
 
 			bool updated = _updateEdit;
-			SalesTaxDoc.ItemsToTaxType newType = (SalesTaxDoc.ItemsToTaxType)_itemsToTax.SelectedIndex;
+			Ixrerio.Data.ProjPLShared.SalesTaxDoc.ItemsToTaxType newType = (Ixrerio.Data.ProjPLShared.SalesTaxDoc.ItemsToTaxType)_itemsToTax.SelectedIndex;
 
 			// If we changed from something = (Almost) all to none
-			if (newType == SalesTaxDoc.ItemsToTaxType.None && !_useTaxableDefaults)
+			if (newType == Ixrerio.Data.ProjPLShared.SalesTaxDoc.ItemsToTaxType.All && !_useTaxableDefaults)
 			{
 				_taxList.Enabled = false;
 				_updateEdit = true;
@@ -1793,7 +1793,7 @@ namespace Ixrerio.UI.PLControls
 					{
 						PrepareUndo();
 						_ctxt.CloseTemp();
-						_lastRes = _plDataMod.AddSTaxItemList(ref _ctxt._temp, PLCommon.NEW_TAX_LIST_STR);
+						_lastRes = _plDataMod.AddSTaxItemList(out _ctxt._temp, PLCommon.NEW_TAX_LIST_STR);
 						_ctxt.CloseTemp();
 
 						_lastRes = _plDataMod.GetSTax(_ctxt._secondary).SetItemsToTax(newType);
@@ -1836,7 +1836,7 @@ namespace Ixrerio.UI.PLControls
 				// Inform the sales tax that we're changing itemsToTax
 				PrepareUndo();
 				_lastRes = _plDataMod.GetSTax(_ctxt._secondary).SetItemsToTax(newType);
-				if (newType == SalesTaxDoc.ItemsToTaxType.None && !_useTaxableDefaults)
+				if (newType == Ixrerio.Data.ProjPLShared.SalesTaxDoc.ItemsToTaxType.All && !_useTaxableDefaults)
 					_plDataMod.GetSTax(_ctxt._secondary).SetItemList("");
 
 				_plDataMod.UndoGroupEnd();
@@ -1902,7 +1902,7 @@ namespace Ixrerio.UI.PLControls
 			// written instead and shown in the box.
 			if (_lastRes != null)
 			{
-				if (_lastRes._errorNumber == ContextResult.ErrorNumber.DupErr)
+				if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 				{
 					alt = Xm8State.Translator.SalesTaxDescToDisplay(((DuplicateException)_lastRes._exception).AlternativeCode);
 					old = Xm8State.Translator.SalesTaxDescToDisplay(((DuplicateException)_lastRes._exception).OldCode);
@@ -1924,7 +1924,7 @@ namespace Ixrerio.UI.PLControls
 						// The trimmed name can collide again, so a second alternative is taken.
 						// This code is already in stored form, so it is written untranslated and
 						// then translated for display.
-						if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.DupErr) // Take a second round
+						if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate) // Take a second round
 						{
 							newName = ((DuplicateException)_lastRes._exception).AlternativeCode;
 							_lastRes = _plDataMod.GetSTax(_ctxt._secondary).SetType(newName);
@@ -2061,7 +2061,7 @@ namespace Ixrerio.UI.PLControls
 				return;
 
 			PrepareUndo();
-			_plDataMod.GetSTax(_ctxt._secondary).SetTaxOP((SalesTaxDoc.TaxOPType)_taxType.SelectedIndex);
+			_plDataMod.GetSTax(_ctxt._secondary).SetTaxOP((Ixrerio.Data.ProjPLShared.SalesTaxDoc.TaxOPType)_taxType.SelectedIndex);
 			_plDataMod.UndoGroupEnd();
 
 			// Update the row
@@ -2077,7 +2077,7 @@ namespace Ixrerio.UI.PLControls
 				return;
 
 			PrepareUndo();
-			_plDataMod.GetSTax(_ctxt._secondary).SetTaxJobType((SalesTaxDoc.TaxJobType)_jobType.SelectedIndex);
+			_plDataMod.GetSTax(_ctxt._secondary).SetTaxJobType((Ixrerio.Data.ProjPLShared.SalesTaxDoc.TaxJobType)_jobType.SelectedIndex);
 			_plDataMod.UndoGroupEnd();
 
 			// Update the row
@@ -2140,7 +2140,7 @@ namespace Ixrerio.UI.PLControls
 				// Close temporary context since we use it elsewhere
 				_ctxt.CloseTemp();
 				// Set all primary flags to false, then set the flag we want by reopening by name
-				_lastRes = _plDataMod.OpenJuris(ref _ctxt._temp, null, null);
+				_lastRes = _plDataMod.OpenJuris(out _ctxt._temp, null, null);
 				while (TmpCtxt())
 				{
 					_plDataMod.GetJuris(_ctxt._temp).SetIsPrimary(false);
@@ -2154,7 +2154,7 @@ namespace Ixrerio.UI.PLControls
 			}
 
 			// Fetch the row and update it
-			_lastRes = _plDataMod.OpenJuris(ref _ctxt._primary, null, juris.Name);
+			_lastRes = _plDataMod.OpenJuris(out _ctxt._primary, null, juris.Name);
 			// When the row cannot be reopened, the undo group opened above is still closed before
 			// returning.
 			if (_lastRes != null || !PrimCtxt())
@@ -2199,7 +2199,7 @@ namespace Ixrerio.UI.PLControls
 			_lastRes = _plDataMod.GetJuris(_ctxt._primary).SetName(newName);
 			if (_lastRes != null)
 			{
-				if (_lastRes._errorNumber == ContextResult.ErrorNumber.DupErr)
+				if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 				{
 					alt = ((DuplicateException)_lastRes._exception).AlternativeCode;
 					old = ((DuplicateException)_lastRes._exception).OldCode;
@@ -2215,7 +2215,7 @@ namespace Ixrerio.UI.PLControls
 						}
 					}
 					_lastRes = _plDataMod.GetJuris(_ctxt._primary).SetName(newName);
-					if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.DupErr)
+					if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 					{
 						newName = ((DuplicateException)_lastRes._exception).AlternativeCode;
 						_lastRes = _plDataMod.GetJuris(_ctxt._primary).SetName(newName);

@@ -32,6 +32,13 @@ namespace Ixrerio.UI.PLControls
 		HeaderActivity = 21,
 		AddActivity = 23,
 		LaborMinimums = 24,
-		EmptyParent = 25
+		EmptyParent = 25,
+		// Named by 195 (Find's stateless screens, PLPath's tree-node screens), which no version of the enum held; added
+		// at the end, no number moved.
+		Interim,
+		Rates,
+		// Named by 202 (PLWriter2's back-navigation test), which no version of the enum held; added at the end, no number
+		// moved.
+		Prn
 	}
 }

@@ -364,18 +364,18 @@ namespace Ixrerio.UI.PLControls {
     /// </summary>
     public class FoundRow {
 
-        [ExcelField(ExcelFormatType.Text)]
+        [ExcelField(ExcelFormatType.String)]
         public string Type {
             // Shown as the abbreviation of the entry type rather than its full name.
             get { return PLCommon.GetInstanceAbbr(_searchInstance.Type); }
         }
 
-        [ExcelField(ExcelFormatType.Text)]
+        [ExcelField(ExcelFormatType.String)]
         public string Code {
             get { return _searchInstance.DisplayIdentifier; }
         }
 
-        [ExcelField(ExcelFormatType.Text)]
+        [ExcelField(ExcelFormatType.String)]
         public string Desc {
             // The first field is used as the description; an empty list or a null first field
             // gives "".

@@ -153,7 +153,7 @@ namespace Ixrerio.UI.PLControls
 	/// </summary>
 	private void CheckLCM()
 	{
-		if(_plDataMod.PL.PLDoc.PLInfo.LcmUsed == Ixrerio.Data.PLDoc.PLInfoDoc.LCMType.NoBreakOut)
+		if(_plDataMod.PL.PLDoc.PLInfo.LcmUsed == Ixrerio.Data.PLDoc.PLInfoDoc.LCMType.MinimumsOnly)
 		{
 			// Change lcm column headings and tabs
 			_withSC.Caption    = Ixrerio.Busi.PL.LaborEfficienciesParamTextColumn.GetRSR(Xm8State) + " (%)";
@@ -785,7 +785,7 @@ namespace Ixrerio.UI.PLControls
 			this._withSCPEdit.EvaluationHandler = null;
 			this._withSCPEdit.NumDecPlaces = 3;
 			this._withSCPEdit.NumDigits = 3;
-			this._withSCPEdit.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+			this._withSCPEdit.Format = Core.MP.Model.CalcBoxFormat.Rate;
 			this._withSCPEdit.Formulas = null;
 			this._withSCPEdit.Functions = null;
 			this._withSCPEdit.Location = new System.Drawing.Point(462, 1);
@@ -877,7 +877,7 @@ namespace Ixrerio.UI.PLControls
 			this._noSCPEdit.EvaluationHandler = null;
 			this._noSCPEdit.NumDecPlaces = 3;
 			this._noSCPEdit.NumDigits = 3;
-			this._noSCPEdit.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+			this._noSCPEdit.Format = Core.MP.Model.CalcBoxFormat.Rate;
 			this._noSCPEdit.Formulas = null;
 			this._noSCPEdit.Functions = null;
 			this._noSCPEdit.Location = new System.Drawing.Point(462, 1);
@@ -968,7 +968,7 @@ namespace Ixrerio.UI.PLControls
 			this._newCPEdit.EvaluationHandler = null;
 			this._newCPEdit.NumDecPlaces = 3;
 			this._newCPEdit.NumDigits = 3;
-			this._newCPEdit.Format = Core.UI.Extended.CalcBoxFormat.Percent;
+			this._newCPEdit.Format = Core.MP.Model.CalcBoxFormat.Rate;
 			this._newCPEdit.Formulas = null;
 			this._newCPEdit.Functions = null;
 			this._newCPEdit.Location = new System.Drawing.Point(462, 1);
@@ -1190,7 +1190,7 @@ namespace Ixrerio.UI.PLControls
 
 			if(spt != null)
 			{
-				_lastRes = _plDataMod.DuplicateLabSpt(Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode), ref newCode);
+				_lastRes = _plDataMod.DuplicateLabSpt(Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode), out newCode);
 
 				if(_lastRes == null)
 				{
@@ -1313,19 +1313,19 @@ namespace Ixrerio.UI.PLControls
 							// active labor-efficiency mode. It stays 0 for any other mode.
 							switch(LaborEfficiency)
 							{
-								case Ixrerio.Data.LaborEfficienciesType.SC:
+								case Ixrerio.Data.LaborEfficienciesType.RSRWithFactor:
 								{
 									percent = _withSCPEdit.DoubleVal;
 									break;
 								}
 
-								case Ixrerio.Data.LaborEfficienciesType.NoSC:
+								case Ixrerio.Data.LaborEfficienciesType.RSRWithBreakout:
 								{
 									percent = _noSCPEdit.DoubleVal;
 									break;
 								}
 
-								case Ixrerio.Data.LaborEfficienciesType.NewC:
+								case Ixrerio.Data.LaborEfficienciesType.NewConstruction:
 								{
 									percent = _newCPEdit.DoubleVal;
 									break;
@@ -1419,7 +1419,7 @@ _lastRes		= _ctxt.ClosePrimary();
 			_plDelegates.StatusMsg(Ixrerio.Data.Res.RS.PL_CONTROLS_BUILDING_SUP_EV);
 			PLCommon.ClearGridNData(_sptView);
 			CloseSptCtxt(false);
-			_lastRes = _plDataMod.OpenSptLab(ref _ctxt._temp, null, null);
+			_lastRes = _plDataMod.OpenSptLab(out _ctxt._temp, null, null);
 
 			while(_lastRes == null && TmpCtxt())
 			{
@@ -1490,7 +1490,7 @@ _lastRes		= _ctxt.ClosePrimary();
 		}
 
 		Ixrerio.Busi.PLData.ItmAct_Filter filter	= default(Ixrerio.Busi.PLData.ItmAct_Filter);
-		_lastRes					= _plDataMod.OpenSptItmAct(ref _ctxt._temp, null, null, ref filter, _div, Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode));
+		_lastRes					= _plDataMod.OpenSptItmAct(out _ctxt._temp, null, null, out filter, _div, Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode));
 		FillCmpSptItemTable(_itemView, _itemTable, _editItem, _itemList, _div, filter);
 	}
 
@@ -1621,14 +1621,14 @@ _lastRes		= _ctxt.ClosePrimary();
 		string spt = PLCommon.NEW_SPT_STR;
 		_sptView.ClearSelection();
 		CloseSptCtxt(false);
-		_lastRes = _plDataMod.AddSptLab(ref _ctxt._primary, spt);
+		_lastRes = _plDataMod.AddSptLab(out _ctxt._primary, spt);
 
 		for(int i = 0; _lastRes != null && i < 10; ++i)
 		{
-			if(_lastRes._errorNumber == Ixrerio.Busi.PLData.ContextResult.ErrorNumber.DuplicateException)
+			if(_lastRes._errorNumber == Ixrerio.Busi.PLData.ContextResult.ErrorNumber.Duplicate)
 			{
 				spt		= ((Ixrerio.Data.PLDoc.DuplicateException)_lastRes._exception).AlternativeCode;
-				_lastRes = _plDataMod.AddSptLab(ref _ctxt._primary, spt);
+				_lastRes = _plDataMod.AddSptLab(out _ctxt._primary, spt);
 			}
 		}
 
@@ -1811,7 +1811,7 @@ _lastRes		= _ctxt.ClosePrimary();
 		_editRow					= e.PrevFocusedRowHandle;
 		CloseSptCtxt(false);
 		_editRow					= e.FocusedRowHandle;
-		_lastRes					= _plDataMod.OpenSptLab(ref _ctxt._primary, null, Xm8State.Translator.SptCodeFromDisplay(_div, (string)_sptView.GetRowCellValue(_editRow, _sptCode)));
+		_lastRes					= _plDataMod.OpenSptLab(out _ctxt._primary, null, Xm8State.Translator.SptCodeFromDisplay(_div, (string)_sptView.GetRowCellValue(_editRow, _sptCode)));
 		// The edit pad is refreshed through the queue rather than at once, so repeated focus
 		// changes collapse into one refresh.
 		_cmdQueue.Enqueue(QCmds.RefreshEditPad);
@@ -1910,7 +1910,7 @@ _lastRes		= _ctxt.ClosePrimary();
 		PrepareUndo();
 		_lastRes = _plDataMod.GetSptLab(_ctxt._primary).SetSpt(Xm8State.Translator.SptCodeFromDisplay(_div, newCode));
 
-		if(_lastRes != null && _lastRes._errorNumber == Ixrerio.Busi.PLData.ContextResult.ErrorNumber.DuplicateException)
+		if(_lastRes != null && _lastRes._errorNumber == Ixrerio.Busi.PLData.ContextResult.ErrorNumber.Duplicate)
 		{
 			string alt = Xm8State.Translator.SptCodeToDisplay(_div, ((Ixrerio.Data.PLDoc.DuplicateException)_lastRes._exception).AlternativeCode);
 			string old = Xm8State.Translator.SptCodeToDisplay(_div, ((Ixrerio.Data.PLDoc.DuplicateException)_lastRes._exception).OldCode);
@@ -1932,7 +1932,7 @@ _lastRes		= _ctxt.ClosePrimary();
 
 			_lastRes = _plDataMod.GetSptLab(_ctxt._primary).SetSpt(Xm8State.Translator.SptCodeFromDisplay(_div, newCode));
 
-			if(_lastRes != null && _lastRes._errorNumber == Ixrerio.Busi.PLData.ContextResult.ErrorNumber.DuplicateException)
+			if(_lastRes != null && _lastRes._errorNumber == Ixrerio.Busi.PLData.ContextResult.ErrorNumber.Duplicate)
 			{
 				newCode = ((Ixrerio.Data.PLDoc.DuplicateException)_lastRes._exception).AlternativeCode;
 				// If the second attempt also collides, its alternative code is taken as is. That
@@ -2035,7 +2035,7 @@ _lastRes		= _ctxt.ClosePrimary();
 		Core.Data.Item.ExtractCodePieces(itmCode, out cat, out sel);
 		_ctxt.CloseSecondary();
 		string catCode				= Xm8State.Translator.CatCodeFromDisplay(cat);
-		_lastRes					= _plDataMod.OpenItm(ref _ctxt._secondary, catCode, Xm8State.Translator.SelCodeFromDisplay(catCode, sel));
+		_lastRes					= _plDataMod.OpenItm(out _ctxt._secondary, catCode, Xm8State.Translator.SelCodeFromDisplay(catCode, sel));
 	}
 
 	private void _codeEdit_KeyDown(object sender, KeyEventArgs e)

@@ -152,9 +152,9 @@ namespace Ixrerio.UI.PLControls
 			this._sptView.Name = "_sptView";
 			this._sptView.SelectionAnchorRowHandle = -999999;
 			this._sptView.UseDisabledBackColor = true;
-			this._sptView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)((((((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.NewItemRow) 
-            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowHorizontalLines) 
-            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowVerticalLines) 
+			this._sptView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)((((((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowNewItemRow) 
+            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowHorzLines) 
+            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowVertLines) 
             | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowIndicator) 
             | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnPanelRowHeightSizeable)));
 			this._sptView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this._sptView_FocusedRowChanged);
@@ -284,9 +284,9 @@ namespace Ixrerio.UI.PLControls
 			this._itemView.Name = "_itemView";
 			this._itemView.SelectionAnchorRowHandle = -999999;
 			this._itemView.UseDisabledBackColor = true;
-			this._itemView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)((((((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.NewItemRow) 
-            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowHorizontalLines) 
-            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowVerticalLines) 
+			this._itemView.ViewOptions = ((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)((((((DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnAutoWidth | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowNewItemRow) 
+            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowHorzLines) 
+            | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowVertLines) 
             | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowIndicator) 
             | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ColumnPanelRowHeightSizeable)));
 			this._itemView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this._itemView_FocusedRowChanged);

@@ -725,7 +725,7 @@ namespace Ixrerio.UI.PLControls
 
 				if (_isMatType)
 				{
-					_lastRes = _plDataMod.OpenSptMat(ref _ctxt._temp, null, null);
+					_lastRes = _plDataMod.OpenSptMat(out _ctxt._temp, null, null);
 					while (_lastRes == null && TmpCtxt())
 					{
 						SptMat_Context spt = _plDataMod.GetSptMat(_ctxt._temp);
@@ -736,7 +736,7 @@ namespace Ixrerio.UI.PLControls
 				}
 				else
 				{
-					_lastRes = _plDataMod.OpenSptEqu(ref _ctxt._temp, null, null);
+					_lastRes = _plDataMod.OpenSptEqu(out _ctxt._temp, null, null);
 					while (_lastRes == null && TmpCtxt())
 					{
 						SptEqu_Context spt = _plDataMod.GetSptEqu(_ctxt._temp);
@@ -804,7 +804,7 @@ namespace Ixrerio.UI.PLControls
 			}
 			
 			ItmAct_Filter filter;
-			_lastRes = _plDataMod.OpenSptItmAct(ref _ctxt._temp, null, null, out filter, _div, Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode));
+			_lastRes = _plDataMod.OpenSptItmAct(out _ctxt._temp, null, null, out filter, _div, Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode));
 
 			FillCmpSptItemTable(_itemView, _itemTable, _editItem, _itemList, _div, filter);
 		}
@@ -878,13 +878,13 @@ namespace Ixrerio.UI.PLControls
 
 			if (_isMatType)
 			{
-				_lastRes = _plDataMod.AddSptMat(ref _ctxt._primary, sptCode);
+				_lastRes = _plDataMod.AddSptMat(out _ctxt._primary, sptCode);
 				for (int n = 0; _lastRes != null && n < 10; n++)
 				{	
-					if (_lastRes._errorNumber == ContextResult.ErrorNumber.DuplicateCode)
+					if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 					{
 						sptCode = ((DuplicateException)_lastRes._exception).AlternativeCode;
-						_lastRes = _plDataMod.AddSptMat(ref _ctxt._primary, sptCode);
+						_lastRes = _plDataMod.AddSptMat(out _ctxt._primary, sptCode);
 					}
 				}
 
@@ -902,13 +902,13 @@ namespace Ixrerio.UI.PLControls
 			}
 			else
 			{
-				_lastRes = _plDataMod.AddSptEqu(ref _ctxt._primary, sptCode);
+				_lastRes = _plDataMod.AddSptEqu(out _ctxt._primary, sptCode);
 				for (int n = 0; _lastRes != null && n < 10; n++)
 				{	
-					if (_lastRes._errorNumber == ContextResult.ErrorNumber.DuplicateCode)
+					if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 					{
 						sptCode = ((DuplicateException)_lastRes._exception).AlternativeCode;
-						_lastRes = _plDataMod.AddSptEqu(ref _ctxt._primary, sptCode);
+						_lastRes = _plDataMod.AddSptEqu(out _ctxt._primary, sptCode);
 					}
 				}
 
@@ -1009,7 +1009,7 @@ namespace Ixrerio.UI.PLControls
 
 			// Opens the newly focused event as the primary context, which later cell edits write
 			// through.
-			_lastRes =(_isMatType) ? _plDataMod.OpenSptMat(ref _ctxt._primary, null, Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode)) : _plDataMod.OpenSptEqu(ref _ctxt._primary, null, Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode));
+			_lastRes =(_isMatType) ? _plDataMod.OpenSptMat(out _ctxt._primary, null, Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode)) : _plDataMod.OpenSptEqu(out _ctxt._primary, null, Xm8State.Translator.SptCodeFromDisplay(_div, spt.SptCode));
 
 			if (_lastRes == null)
 			{
@@ -1139,7 +1139,7 @@ namespace Ixrerio.UI.PLControls
 			_lastRes = _isMatType ? _plDataMod.GetSptMat(_ctxt._primary).SetSpt(Xm8State.Translator.SptCodeFromDisplay(_div, newSpt)) : _plDataMod.GetSptEqu(_ctxt._primary).SetSpt(Xm8State.Translator.SptCodeFromDisplay(_div, newSpt));
 			if (_lastRes != null)
 			{
-				if (_lastRes._errorNumber == ContextResult.ErrorNumber.DuplicateCode)
+				if (_lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 				{
 					//eat/backspace pressed
 					string alt = Xm8State.Translator.SptCodeToDisplay(_div, ((DuplicateException)_lastRes._exception).AlternativeCode);
@@ -1159,7 +1159,7 @@ namespace Ixrerio.UI.PLControls
 					if (newSpt.Length > 0)
 					{
 						_lastRes = _isMatType ? _plDataMod.GetSptMat(_ctxt._primary).SetSpt(Xm8State.Translator.SptCodeFromDisplay(_div, newSpt)) : _plDataMod.GetSptEqu(_ctxt._primary).SetSpt(Xm8State.Translator.SptCodeFromDisplay(_div, newSpt));
-						if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.DuplicateCode)
+						if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate)
 						{
 							// This second fallback code arrives in stored form, so it is written
 							// unchanged and then converted for display.
@@ -1216,10 +1216,10 @@ namespace Ixrerio.UI.PLControls
 			string selStr;
 			// An item code is split into its category and selection parts, each turned to stored
 			// form, and the item is opened as the secondary context for Edit.
-			Item.ExtractCodePieces(itmCode, out catStr, out selStr);
+			Core.Data.Item.ExtractCodePieces(itmCode, out catStr, out selStr);
 			_ctxt.CloseSecondary();
 			var catCode = Xm8State.Translator.CatCodeFromDisplay(catStr);
-			_lastRes = _plDataMod.OpenItm(ref _ctxt._secondary, catCode, Xm8State.Translator.SelCodeFromDisplay(catCode, selStr));
+			_lastRes = _plDataMod.OpenItm(out _ctxt._secondary, catCode, Xm8State.Translator.SelCodeFromDisplay(catCode, selStr));
 		}
 #endregion
 

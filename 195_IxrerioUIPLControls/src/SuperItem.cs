@@ -328,9 +328,9 @@ namespace Ixrerio.UI.PLControls
                 if (_isHeading)
                 {
                     if (scrType == ScreenType.HeaderActivity)
-                        _lastRes = _plDataMod.OpenHdr(ref _ctxt._current, null, _plPath.ShortHdrChain, _plPath.Hdr);
+                        _lastRes = _plDataMod.OpenHdr(out _ctxt._current, null, _plPath.ShortHdrChain, _plPath.Hdr);
                     else
-                        _lastRes = _plDataMod.OpenHdr(ref _ctxt._current, null, _plPath.HdrChain, _plPath.Key);
+                        _lastRes = _plDataMod.OpenHdr(out _ctxt._current, null, _plPath.HdrChain, _plPath.Key);
                     
                     if (CurrCtxt())
 						_dmo = _plDataMod.GetHdr(_ctxt._current).Cat == "DMO";
@@ -338,7 +338,7 @@ namespace Ixrerio.UI.PLControls
 				else
 				{
 					_plPath.GetCatSel(out _cat, out _sel);
-					_lastRes = _plDataMod.OpenItm(ref _ctxt._current, _cat, _sel);
+					_lastRes = _plDataMod.OpenItm(out _ctxt._current, _cat, _sel);
 					if (CurrCtxt())
 						_dmo = _plDataMod.GetItm(_ctxt._current).Cat == "DMO";
 				}
@@ -497,10 +497,10 @@ namespace Ixrerio.UI.PLControls
 				ScreenType currType = ScreenType.None;
 				if (_isHeading)
 				{
-					_lastRes = _plDataMod.OpenHdrAct(ref _ctxt._temp, null, _longHdr, act);
+					_lastRes = _plDataMod.OpenHdrAct(out _ctxt._temp, null, _longHdr, act);
 					// NotComplete means the activity does not exist yet, so the add-activity
 					// screen is shown in its place.
-					if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.NotComplete)
+					if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.NotFound)
 					{
 						uiScr = UIScr.Add;
 					}
@@ -513,8 +513,8 @@ namespace Ixrerio.UI.PLControls
 				}
 				else
 				{
-					_lastRes = _plDataMod.OpenItmAct(ref _ctxt._temp, null, _cat, _sel, act);
-					if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.NotComplete)
+					_lastRes = _plDataMod.OpenItmAct(out _ctxt._temp, null, _cat, _sel, act);
+					if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.NotFound)
 					{
 						uiScr = UIScr.Add;
 					}
@@ -656,7 +656,7 @@ namespace Ixrerio.UI.PLControls
 
 			if (_isHeading)
 			{
-				_lastRes = _plDataMod.OpenHdr(ref _ctxt._current, null, longHdr, name);
+				_lastRes = _plDataMod.OpenHdr(out _ctxt._current, null, longHdr, name);
 				if (CurrCtxt())
 				{
 					dataPath = _plDataMod.GetHdr(_ctxt._current).GetDataPath();
@@ -667,7 +667,7 @@ namespace Ixrerio.UI.PLControls
 				// The entered name is split into category and selector before the item can be
 				// opened.
 				Core.Data.Item.ExtractCodePieces(name, out _cat, out _sel);
-				_lastRes = _plDataMod.OpenItm(ref _ctxt._current, _cat, _sel);
+				_lastRes = _plDataMod.OpenItm(out _ctxt._current, _cat, _sel);
 				if (CurrCtxt())
 				{
 					dataPath = _plDataMod.GetItm(_ctxt._current).GetDataPath();

@@ -322,7 +322,7 @@ namespace Ixrerio.UI.PLControls
 			this._taxListView.SelectionAnchorRowHandle = -999999;
 			this._taxListView.UseDisabledBackColor = true;
 			this._taxListView.VertScrollTipFieldName = null;
-			this._taxListView.ViewOptions = (DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)(DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.EnableAlphaCycling | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowIndicator | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowColumnHeaders);
+			this._taxListView.ViewOptions = (DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags)(DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.EnableAlphaCycling | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowIndicator | DevExpress.XtraGrid.Views.Grid.ViewOptionsFlags.ShowColumns);
 			this._taxListView.FocusedRowChanged += new DevExpress.XtraGrid.Views.Base.FocusedRowChangedEventHandler(this._taxListView_FocusedRowChanged);
 			this._taxListView.CellValueChanged += new DevExpress.XtraGrid.Views.Base.CellValueChangedEventHandler(this._taxListView_CellValueChanged);
 			// 
@@ -504,7 +504,7 @@ namespace Ixrerio.UI.PLControls
 
 				// newListName is passed by ref and receives the generated name of the copy. After
 				// the loop it holds the last copy's name, which becomes the focused row.
-				_lastRes = _plDataMod.DuplicateSTaxItemList(item.Name, ref newListName);
+				_lastRes = _plDataMod.DuplicateSTaxItemList(item.Name, out newListName);
 				if (_lastRes == null)					// OK.
 				{
 					selectedLists.Add(newListName);
@@ -562,7 +562,7 @@ namespace Ixrerio.UI.PLControls
 
 				// Close previous if any.
 				_ctxt.ClosePrimary();
-				_lastRes = _plDataMod.OpenSTaxItemList(ref _ctxt._primary, null, null);
+				_lastRes = _plDataMod.OpenSTaxItemList(out _ctxt._primary, null, null);
 				while (PrimCtxt())
 				{
 					_taxListsList.Add(new TaxList(_plDataMod.GetSTaxItemList(_ctxt._primary).Name, _plDataMod.GetSTaxItemList(_ctxt._primary).Contents));
@@ -599,7 +599,7 @@ namespace Ixrerio.UI.PLControls
 			// Close previous if any.
 			_ctxt.ClosePrimary();
 
-			_lastRes = _plDataMod.AddSTaxItemList(ref _ctxt._primary, newListName);
+			_lastRes = _plDataMod.AddSTaxItemList(out _ctxt._primary, newListName);
 			// Retries at most 10 times, each with the alternative name suggested by the duplicate
 			// error. Any other error leaves _lastRes unchanged, so the loop runs to its limit and
 			// the warning below is shown.
@@ -607,9 +607,9 @@ namespace Ixrerio.UI.PLControls
 			{
 				switch (_lastRes._errorNumber)
 				{
-					case ContextResult.ErrorNumber.DuplicateException/*NOT_UNIQUE_RC*/:
+					case ContextResult.ErrorNumber.Duplicate/*NOT_UNIQUE_RC*/:
 						newListName = ((DuplicateException)_lastRes._exception).AlternativeCode;
-						_lastRes = _plDataMod.AddSTaxItemList(ref _ctxt._primary, newListName);
+						_lastRes = _plDataMod.AddSTaxItemList(out _ctxt._primary, newListName);
 						break;
 				}
 			}
@@ -676,7 +676,7 @@ namespace Ixrerio.UI.PLControls
 			{
 				// Only delete TaxItemLists not already in use.
 				TaxList item = (TaxList)_taxListView.GetRow(selRows[i]);
-				_lastRes = _plDataMod.OpenSTaxItemList(ref _ctxt._temp, null, item.Name);
+				_lastRes = _plDataMod.OpenSTaxItemList(out _ctxt._temp, null, item.Name);
 				// Lists still in use are skipped and named together in a single warning after the
 				// loop.
 				if (_plDataMod.GetSTaxItemList(_ctxt._temp).IsInUse)
@@ -731,7 +731,7 @@ namespace Ixrerio.UI.PLControls
 				{
 					// Open up context for the new entry.
 					_lastTax = item.Name;
-					_lastRes = _plDataMod.OpenSTaxItemList(ref _ctxt._primary, null, item.Name);
+					_lastRes = _plDataMod.OpenSTaxItemList(out _ctxt._primary, null, item.Name);
 				}
 			}
 		}
@@ -774,7 +774,7 @@ namespace Ixrerio.UI.PLControls
 			{
 				switch (_lastRes._errorNumber)
 				{
-					case ContextResult.ErrorNumber.DuplicateException/*NOT_UNIQUE_RC*/:
+					case ContextResult.ErrorNumber.Duplicate/*NOT_UNIQUE_RC*/:
 						string altTaxN = ((DuplicateException)_lastRes._exception).AlternativeCode;
 						// A rejected rename yields a suggested alternative name (AlternativeCode)
 						// and the name it was based on (OldCode); either matching the last
@@ -794,7 +794,7 @@ namespace Ixrerio.UI.PLControls
 						if (taxN.Length > 0)
 						{
 							_lastRes = _plDataMod.GetSTaxItemList(_ctxt._primary).SetName(taxN);
-							if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.DuplicateException /*NOT_UNIQUE_RC*/)
+							if (_lastRes != null && _lastRes._errorNumber == ContextResult.ErrorNumber.Duplicate /*NOT_UNIQUE_RC*/)
 							{
 								taxN = ((DuplicateException)_lastRes._exception).AlternativeCode;
 

@@ -1,8 +1,4 @@
 using DevExpress.XtraEditors;
-using DevExpress.XtraLayout;
-using DevExpress.XtraTreeList;
-using DevExpress.XtraTreeList.Columns;
-using DevExpress.XtraTreeList.Nodes;
 using DevExpress.Utils;
 using DevExpress.Data;
 

@@ -60,7 +60,7 @@ namespace Ixrerio.UI.PLControls
 
 			// When EditOP is available, the O&P label takes another caption and the usage combo
 			// and its label are hidden.
-			if (xm8State.IsAvailable (AvailableEnum.EditOP))
+			if (xm8State.IsAvailable (AvailableEnum.PL_EWD2_STYLE))
 			{
 				_onpLbl.Text = RS.EWD2_M_M;
 				_usage.Visible = false;
@@ -98,7 +98,7 @@ namespace Ixrerio.UI.PLControls
 
 			// Coverage lookup takes selIdx by ref, so it starts from the value left by the tax
 			// lookup.
-			_plDataMod.LookupCoverageIndex (pl.CoverageIsDefault, pl.Coverage, ref selIdx);
+			_plDataMod.LookupCoverageIndex (pl.CoverageIsDefault, pl.Coverage, out selIdx);
 			_usage.SelectedIndex = selIdx;
 
 			_updating = false;
@@ -436,8 +436,8 @@ namespace Ixrerio.UI.PLControls
 			{
 				// iDef and iNonDef go in by ref here, holding the tax indexes from the block
 				// above.
-				_plDataMod.LookupCoverageIndex (true, pl.CoverageDefault, ref iDef);
-				_plDataMod.LookupCoverageIndex (false, pl.CoverageDefault, ref iNonDef);
+				_plDataMod.LookupCoverageIndex (true, pl.CoverageDefault, out iDef);
+				_plDataMod.LookupCoverageIndex (false, pl.CoverageDefault, out iNonDef);
 				choices[iDef] = PLConst.Def + choices[iNonDef];
 				_usage.Items.AddRange(choices);
 				choices = null;
@@ -511,7 +511,7 @@ namespace Ixrerio.UI.PLControls
 
 			bool isDef = false;
 			CovBaseType covTypes = default(CovBaseType);
-			_plDataMod.LookupCoverageValue (_usage.SelectedIndex, ref isDef, ref covTypes);
+			_plDataMod.LookupCoverageValue (_usage.SelectedIndex, out isDef, out covTypes);
 
 			if (isDef == true)
 				_plDataMod.GetPL().SetCoverageIsDefault (isDef);

@@ -17,6 +17,9 @@ namespace Ixrerio.UI.PLWriter2
 		Forward,
 		Link,
 		Tree,
-		Undo
+		Undo,
+		// Named by 202's own ScreenChange (a navigation that keeps the forward list), which no version of the enum held;
+		// added at the end, no number moved.
+		Hold
 	};
 }

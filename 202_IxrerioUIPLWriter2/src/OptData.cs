@@ -82,13 +82,13 @@ namespace Ixrerio.UI.PLWriter2
 		{
 			_saveToDisk = false;
 			_backupInterval = 10;			// minutes
-			_keepPrices = KeepUnitPrices.ThenCheckFinal;
-			_duplicates = PasteDuplicates.PromptEachTime;
-			_searchCriteria = new SearchCriteria(WordCriteria.BeginsWith, SearchStringCriteria.CaseInsensitive, string.Empty);
+			_keepPrices = KeepUnitPrices.NotSet;
+			_duplicates = PasteDuplicates.Prompt;
+			_searchCriteria = new SearchCriteria(WordCriteria.Partial, SearchStringCriteria.And, string.Empty);
 			_searchCriteria.SetAll(true);
 
 			// Falls back to schedules when labor efficiency tables are not available.
-			_labEff = (coreState.IsAvailable(AvailableEnum.LaborEfficiencyTables)) ? LaborEfficienciesType.LaborEfficienciesTables : LaborEfficienciesType.LaborEfficienciesSchedule;
+			_labEff = (coreState.IsAvailable(AvailableEnum.LaborEfficiencyTables)) ? LaborEfficienciesType.RSRWithFactor : LaborEfficienciesType.NewConstruction;
 		}
 
 	    #endregion

@@ -234,7 +234,7 @@ namespace Ixrerio.UI.PLWriter2
 			// 
 			// _backupTime
 			// 
-			this._backupTime.Format = CalcBoxFormat.Integer;
+			this._backupTime.Format = Core.MP.Model.CalcBoxFormat.Number;
 			this._backupTime.Location = new Point(217, 6);
 			this._backupTime.MaxLength = 32767;
 			this._backupTime.MaxValue = 60m;
@@ -301,35 +301,35 @@ namespace Ixrerio.UI.PLWriter2
 			// SaveValues keeps the stored value.
 			switch (_optData.KeepPrices)
 			{
-				case KeepUnitPrices.ThenCheckFinal:
+				case KeepUnitPrices.NotSet:
 					_promptPrices.Checked = true;
 					break;
 
-				case KeepUnitPrices.ChangeUnitPrices:
+				case KeepUnitPrices.ChangePrices:
 					_chgUnitPrices.Checked = true;
 					break;
 
-				case KeepUnitPrices.AdjustMarketConditions:
+				case KeepUnitPrices.KeepPrices:
 					_keepPrices.Checked = true;
 					break;
 			}
 
 			switch (_optData.Duplicates)
 			{
-				case PasteDuplicates.CreateNewItem:
+				case PasteDuplicates.Clone:
 					_cloneDuplicates.Checked = true;
 					break;
 
-				case PasteDuplicates.ReplaceExistingItem:
+				case PasteDuplicates.Replace:
 					_replaceDuplicates.Checked = true;
 					break;
 
-				case PasteDuplicates.LeaveExistingItem:
+				case PasteDuplicates.Skip:
 					_skipDuplicates.Checked = true;
 					break;
 
 				// Unknown values fall back to prompting.
-				case PasteDuplicates.PromptEachTime:
+				case PasteDuplicates.Prompt:
 				default:
 					_promptDuplicates.Checked = true;
 					break;
@@ -364,32 +364,32 @@ namespace Ixrerio.UI.PLWriter2
 
 			if (_promptPrices.Checked)
 			{
-				_optData.KeepPrices = KeepUnitPrices.ThenCheckFinal;
+				_optData.KeepPrices = KeepUnitPrices.NotSet;
 			}
 			else if (_chgUnitPrices.Checked)
 			{
-				_optData.KeepPrices = KeepUnitPrices.ChangeUnitPrices;
+				_optData.KeepPrices = KeepUnitPrices.ChangePrices;
 			}
 			else if (_keepPrices.Checked)
 			{
-				_optData.KeepPrices = KeepUnitPrices.AdjustMarketConditions;
+				_optData.KeepPrices = KeepUnitPrices.KeepPrices;
 			}
 
 			if (_promptDuplicates.Checked)
 			{
-				_optData.Duplicates = PasteDuplicates.PromptEachTime;
+				_optData.Duplicates = PasteDuplicates.Prompt;
 			}
 			else if (_cloneDuplicates.Checked)
 			{
-				_optData.Duplicates = PasteDuplicates.CreateNewItem;
+				_optData.Duplicates = PasteDuplicates.Clone;
 			}
 			else if (_replaceDuplicates.Checked)
 			{
-				_optData.Duplicates = PasteDuplicates.ReplaceExistingItem;
+				_optData.Duplicates = PasteDuplicates.Replace;
 			}
 			else if (_skipDuplicates.Checked)
 			{
-				_optData.Duplicates = PasteDuplicates.LeaveExistingItem;
+				_optData.Duplicates = PasteDuplicates.Skip;
 			}
 		}
 

@@ -30,7 +30,7 @@ namespace Ixrerio.UI.PLWriter2 {
       this._mhHelp = new System.Windows.Forms.ToolStripMenuItem();
       this._mi247 = new System.Windows.Forms.ToolStripMenuItem();
       this._miFendanex = new System.Windows.Forms.ToolStripMenuItem();
-      this._miXactNet = new System.Windows.Forms.ToolStripMenuItem();
+      this._miVelmeRo = new System.Windows.Forms.ToolStripMenuItem();
       this._miAboutSep = new System.Windows.Forms.ToolStripSeparator();
       this._miAbout = new System.Windows.Forms.ToolStripMenuItem();
       this._fillTagsDebugToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -212,7 +212,7 @@ namespace Ixrerio.UI.PLWriter2 {
       // 
       // _mhHelp
       // 
-      this._mhHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this._mi247, this._miFendanex, this._miXactNet, this._miAboutSep, this._miAbout, this._fillTagsDebugToolStripMenuItem, this._miTagsEdit });
+      this._mhHelp.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] { this._mi247, this._miFendanex, this._miVelmeRo, this._miAboutSep, this._miAbout, this._fillTagsDebugToolStripMenuItem, this._miTagsEdit });
       this._mhHelp.Name = "_mhHelp";
       this._mhHelp.Size = new System.Drawing.Size(44, 20);
       this._mhHelp.Text = "&Help";
@@ -232,12 +232,12 @@ namespace Ixrerio.UI.PLWriter2 {
       this._miFendanex.Text = "Fendanex";
       this._miFendanex.Click += new System.EventHandler(this._miFendanex_Click);
       // 
-      // _miXactNet
+      // _miVelmeRo
       // 
-      this._miXactNet.Name = "_miXactNet";
-      this._miXactNet.Size = new System.Drawing.Size(203, 22);
-      this._miXactNet.Text = "LordeVex";
-      this._miXactNet.Click += new System.EventHandler(this._miXactNet_Click);
+      this._miVelmeRo.Name = "_miVelmeRo";
+      this._miVelmeRo.Size = new System.Drawing.Size(203, 22);
+      this._miVelmeRo.Text = "LordeVex";
+      this._miVelmeRo.Click += new System.EventHandler(this._miXactNet_Click);
       // 
       // _miAboutSep
       // 

@@ -13,10 +13,8 @@ namespace Ixrerio.UI.PLWriter2
   using Ixrerio.Busi.PLData;
   using Ixrerio.Busi.Transfer;
   using Ixrerio.Data;
-  using Ixrerio.Data.DB;
   using Ixrerio.Data.PLDoc;
   using Ixrerio.Data.Res;
-  using Ixrerio.UI.Global.Utils;
   using Ixrerio.UI.PLControls;
   using Ixrerio.UI.Low;
   using Ixrerio.UI.Print;
@@ -51,28 +49,28 @@ namespace Ixrerio.UI.PLWriter2
 
       public event EventHandler PLNameChanged
       {
-        add    { a += value; }
-        remove { a -= value; }
+        add    { _firstHandler += value; }
+        remove { _firstHandler -= value; }
       }
 
       protected virtual void OnPLNameChanged()
       {
         // The delegate is copied first, so a handler removed between the check and the call cannot
         // leave a null reference.
-        EventHandler eh = a;
+        EventHandler eh = _firstHandler;
         if (eh != null)
           eh(this, EventArgs.Empty);
       }
 
       public event EventHandler PLSaved
       {
-        add    { b += value; }
-        remove { b -= value; }
+        add    { _secondHandler += value; }
+        remove { _secondHandler -= value; }
       }
 
       protected virtual void OnPLSaved()
       {
-        EventHandler eh = b;
+        EventHandler eh = _secondHandler;
         if (eh != null)
           eh(this, EventArgs.Empty);
       }
@@ -133,7 +131,7 @@ namespace Ixrerio.UI.PLWriter2
         {
           _mi247.Visible      = false;
           _miFendanex.Visible = false;
-          _miXactNet.Visible  = false;
+          _miVelmeRo.Visible  = false;
         }
         else if ( ((ICoreState)Xm8State).CultureCode == "nl-NL" )
           _mi247.Visible      = false;
@@ -235,7 +233,7 @@ namespace Ixrerio.UI.PLWriter2
         bool yCollidingWithNew = ( _addingHdr || _addingItm );
         bool notOnClipboard = ! ItemOnClipboard();
 
-        ScreenType type = ScreenType.Null;
+        ScreenType type = ScreenType.None;
         TreeNode selnode = _plTree.SelectedNode;
         if ( selnode != null )
           type = (ScreenType)(selnode.Tag);
@@ -268,7 +266,7 @@ namespace Ixrerio.UI.PLWriter2
         {
           // Items accept no attached children, so only insert-beside commands apply. Duplicate is
           // offered only for items.
-          case ScreenType.Itm:
+          case ScreenType.Item:
           {
             _mitAttHdr.Enabled = false;
             _mitAttItm.Enabled = false;
@@ -282,7 +280,7 @@ namespace Ixrerio.UI.PLWriter2
             _mitCopy.Enabled = !yCollidingWithNew;
             break;
           }
-          case ScreenType.Hdr:
+          case ScreenType.Header:
           {
             _mitAttHdr.Enabled = !_readOnly && !yCollidingWithNew;
             _mitAttItm.Enabled = !_readOnly && !yCollidingWithNew;
@@ -298,7 +296,7 @@ namespace Ixrerio.UI.PLWriter2
           }
           // The item group node only accepts attached children. It cannot be deleted, moved or
           // copied.
-          case ScreenType.ItmGrp:
+          case ScreenType.TopItem:
           {
             _mitAttHdr.Enabled = !_readOnly && !yCollidingWithNew;
             _mitAttItm.Enabled = !_readOnly && !yCollidingWithNew;
@@ -450,7 +448,7 @@ namespace Ixrerio.UI.PLWriter2
           {
             PLTreeNode Node = nodes[i];
             ScreenType plType = (ScreenType)Node.Tag;
-            if ( Node.TreeView != null && plType != ScreenType.Null )
+            if ( Node.TreeView != null && plType != ScreenType.None )
             {
               // A ">" separator goes before every link except the first.
               if ( i != 0 )
@@ -626,7 +624,7 @@ namespace Ixrerio.UI.PLWriter2
               if ( path.IsItmType )
               {
                 string category = null, selection = null;
-                path.GetCatSel( ref category, ref selection );
+                path.GetCatSel( out category, out selection );
                 // Walks down the history until a destination still exists. Each screen that can no
                 // longer be reached is added to the warning text, and the next older path is
                 // tried.
@@ -635,7 +633,7 @@ namespace Ixrerio.UI.PLWriter2
                 if ( cRes == null && itmi != -1 )
                 {
                   object state = path.ScreenState;    // Keep the state from the old path.
-                  path = new PLPath( _plDataMod, _plDataMod.GetItm( itmi ).GetDataPath(), ScreenType.Itm );
+                  path = new PLPath( _plDataMod, _plDataMod.GetItm( itmi ).GetDataPath(), ScreenType.Item );
                   path.ScreenState = state;   // Restore it to the new one.
                   popOut = true;
                 }
@@ -674,7 +672,7 @@ namespace Ixrerio.UI.PLWriter2
           return;
         }
         // Null and print screens are never recorded, so back and forward can never land on them.
-        if ( _currPath.ScrType != ScreenType.Null && 
+        if ( _currPath.ScrType != ScreenType.None && 
              _currPath.ScrType != ScreenType.Prn )
           otherList.PushPath( _currPath );
 

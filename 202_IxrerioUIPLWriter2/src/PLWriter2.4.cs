@@ -55,12 +55,12 @@ namespace Ixrerio.UI.PLWriter2
       // tree node, so repeated undos on one screen do not pile up history entries.
       if (navType == NavType.Undo)
         addToBackList = !(_currPath != null && _currPath.ScrType == plPath.ScrType &&
-                          ((int) plPath.ScrType < (int) ScreenType.BurSup1 || _currPath.DestNode == plPath.DestNode));
+                          ((int) plPath.ScrType < (int) ScreenType.Header || _currPath.DestNode == plPath.DestNode));
 
       // A new navigation clears the forward list, as in a browser, but Hold and Forward keep it;
       // empty placeholder screens are never recorded in the back history.
       if (addToBackList && navType != NavType.Hold && navType != NavType.Forward && _currPath != null &&
-          _currPath.ScrType != ScreenType.Empty && _currPath.ScrType != ScreenType.EmptyParent)
+          _currPath.ScrType != ScreenType.None && _currPath.ScrType != ScreenType.EmptyParent)
       {
         _plForwardList.Clear();
         _plBackList.PushPath(_currPath);
@@ -78,10 +78,10 @@ namespace Ixrerio.UI.PLWriter2
         // The last screen is reused when its type matches the target, or when both types fall in
         // the BurSup1 to BurSup3 range while no header or item is being added; otherwise it is
         // told to Die and hidden, and a new screen is added on top.
-        if (currScreenType == plPath.ScrType || ((int) plPath.ScrType >= (int) ScreenType.BurSup1 &&
-                                                 (int) plPath.ScrType <= (int) ScreenType.BurSup3 &&
-                                                 (int) currScreenType >= (int) ScreenType.BurSup1 &&
-                                                 (int) currScreenType <= (int) ScreenType.BurSup3 && !_addingHdr &&
+        if (currScreenType == plPath.ScrType || ((int) plPath.ScrType >= (int) ScreenType.Header &&
+                                                 (int) plPath.ScrType <= (int) ScreenType.HeaderActivity &&
+                                                 (int) currScreenType >= (int) ScreenType.Header &&
+                                                 (int) currScreenType <= (int) ScreenType.HeaderActivity && !_addingHdr &&
                                                  !_addingItm))
         {
           goodScreen = true;
@@ -111,13 +111,13 @@ namespace Ixrerio.UI.PLWriter2
 
       switch (plPath.ScrType)
       {
-        case ScreenType.Empty:
+        case ScreenType.None:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
           {
             Empty emptyScr = new Empty();
-            emptyScr.Initialize(ScreenType.Empty, Xm8State);
+            emptyScr.Initialize(ScreenType.None, Xm8State);
             _plWS.Controls.Add(emptyScr);
           }
 
@@ -144,7 +144,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.Category:
+        case ScreenType.Cat:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -183,7 +183,7 @@ namespace Ixrerio.UI.PLWriter2
           find.Initialize(_plDataMod, plPath, _plDelegates, Xm8State);
           _plWS.Controls.Add(find);
           break;
-        case ScreenType.ColSup1:
+        case ScreenType.Item:
           if (goodScreen)
             ((SuperItem) _plWS.Controls[lastCtlInx]).SwitchItm(plPath, _addingItm);
           else
@@ -194,7 +194,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.BurSup1:
+        case ScreenType.Header:
           if (goodScreen)
             ((SuperItem) _plWS.Controls[lastCtlInx]).SwitchItm(plPath, _addingHdr);
           else
@@ -205,8 +205,8 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.ColSup2:
-        case ScreenType.BurSup2:
+        case ScreenType.ItemActivity:
+        case ScreenType.HeaderActivity:
           // Both sub-item screen types take their item screen from the action key on the path
           // before the screen is switched or built.
           PLCommon.ItemScr = PLCommon.GetItmScrFromAct(plPath.Key);
@@ -220,7 +220,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.LabBurTime:
+        case ScreenType.BTax:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -231,8 +231,8 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.SMatCost:
-        case ScreenType.SMatCharge:
+        case ScreenType.SptMat:
+        case ScreenType.SptEqu:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -243,7 +243,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.SLabCost:
+        case ScreenType.SptLab:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -254,8 +254,8 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.CMatCost:
-        case ScreenType.CMatCharge:
+        case ScreenType.CmpMat:
+        case ScreenType.CmpEqu:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -266,7 +266,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.CLabCost:
+        case ScreenType.CmpLab:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -277,7 +277,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.SalesTaxes:
+        case ScreenType.STax:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -288,7 +288,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.TaxLists:
+        case ScreenType.STaxList:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -299,7 +299,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.ExceptionsLists:
+        case ScreenType.ExceptionsList:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -310,7 +310,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.ExceptionItemList:
+        case ScreenType.ExceptionItemsList:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -321,7 +321,7 @@ namespace Ixrerio.UI.PLWriter2
           }
 
           break;
-        case ScreenType.LaborMinGrps:
+        case ScreenType.LaborMinimums:
           if (goodScreen)
             ((PLScreen) _plWS.Controls[lastCtlInx]).SwitchScreen(plPath);
           else
@@ -388,22 +388,22 @@ namespace Ixrerio.UI.PLWriter2
 
       switch (refresh)
       {
-        case RefNodes.PLInfo:
+        case RefNodes.All:
           _updating = true;
           FillTree();
           _updating = false;
           break;
-        case RefNodes.Items:
+        case RefNodes.AllItems:
           _updating = true;
           FillItems();
           _updating = false;
           break;
-        case RefNodes.Category:
-        case RefNodes.CurSuper:
+        case RefNodes.Current:
+        case RefNodes.CurrentSub:
           treePar = _plTree.SelectedNode;
           break;
-        case RefNodes.ColSup:
-        case RefNodes.BurSup:
+        case RefNodes.Parent:
+        case RefNodes.ParentSub:
           // Assumes a selected node that has a parent; a top-level selection would throw here.
           treePar = _plTree.SelectedNode.Parent;
           break;
@@ -411,7 +411,7 @@ namespace Ixrerio.UI.PLWriter2
 
       if (treePar != null)
       {
-        if ((ScreenType) treePar.Tag == ScreenType.BurSup1)
+        if ((ScreenType) treePar.Tag == ScreenType.Header)
         {
           _updating = true;
           // The children are cleared before the optional sort and refill so that no stale nodes
@@ -447,12 +447,12 @@ namespace Ixrerio.UI.PLWriter2
       if (_plTree != null && _plTree.SelectedNode != null)
       {
         ScreenType nodeType = (ScreenType) _plTree.SelectedNode.Tag;
-        if (_addingHdr && nodeType == ScreenType.BurSup1)
+        if (_addingHdr && nodeType == ScreenType.Header)
           _addingHdr = false;
-        if (_addingItm && nodeType == ScreenType.ColSup1)
+        if (_addingItm && nodeType == ScreenType.Item)
           _addingItm = false;
 
-        if (nodeType == ScreenType.BurSup1 || nodeType == ScreenType.ColSup1)
+        if (nodeType == ScreenType.Header || nodeType == ScreenType.Item)
         {
           _needToChangeNode = true;
           _newNodeName = name;
@@ -528,7 +528,7 @@ namespace Ixrerio.UI.PLWriter2
 
       bool delIt = false;
       for (i = 0; i < node.Nodes.Count; i++)
-        if ((ScreenType) node.Nodes[i].Tag == ScreenType.ColSup1 && ((PLTreeNode) node.Nodes[i]).Name == name)
+        if ((ScreenType) node.Nodes[i].Tag == ScreenType.Item && ((PLTreeNode) node.Nodes[i]).Name == name)
         {
           node = node.Nodes[i];
           delIt = true;
@@ -612,7 +612,7 @@ namespace Ixrerio.UI.PLWriter2
         {
           ExtendedPriceCalculator epc = new ExtendedPriceCalculator(true, true, true, true, 2, true);
           epc.SetSalesTaxes(jurDoc.SalesTaxes);
-          if (!epc.ValidateSalesTaxes(ref msgT, ref labMatOpen))
+          if (!epc.ValidateSalesTaxes(out msgT, out labMatOpen))
           {
             msg += RS.PLWRITER2_JURIS_ERROR(jurDoc.Name, msgT);
             if (juris.Length == 0)
@@ -642,12 +642,12 @@ namespace Ixrerio.UI.PLWriter2
       string juris;
       if (!ValidateTaxes(false, out juris))
       {
-        if (_currPath.ScrType != ScreenType.SalesTaxes)
+        if (_currPath.ScrType != ScreenType.STax)
         {
           // When taxes fail and another screen is showing, the jump to the sales tax screen is
           // queued with the failing jurisdiction preselected, and the save returns false.
-          var path = PLPath.GetTreePath(_plDataMod, ScreenType.SalesTaxes);
-          _navPath = new PLPath(_plDataMod, path, ScreenType.SalesTaxes);
+          var path = PLPath.GetTreePath(_plDataMod, ScreenType.STax);
+          _navPath = new PLPath(_plDataMod, path, ScreenType.STax);
           _navPath.ScreenState = SalesTaxes.CreateScreenState(juris, "");
 
           // need to queue the nav commands so that the current screen being saved gets saved
@@ -740,7 +740,7 @@ namespace Ixrerio.UI.PLWriter2
       if (changedName)
         OnPLNameChanged();
 
-      UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PriceList);
+      UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PLSave);
       OnPLSaved();
 
       // after a save, get a new copy of the item information screen, so that parameters
@@ -756,7 +756,7 @@ namespace Ixrerio.UI.PLWriter2
         }
       }
 
-      UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PriceListItem);
+      UsageCounts.Current.IncrementUsage(UsageCounts.Xm8Features.PriceListWriter);
 
       return true;
     }

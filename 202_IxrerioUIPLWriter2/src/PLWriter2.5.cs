@@ -63,7 +63,7 @@ namespace Ixrerio.UI.PLWriter2 {
 	private NodeInfo[] GetNodeInfoArr() {
 
 		bool taxableDefaultVersion = _plDataMod.PL.PLDoc.IsTaxableDefaultVersion();
-		bool contractor = _plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.Contractor;
+		bool contractor = _plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.BSCOnly;
 
 		// Array length must match the entries GetNodeInfoArr writes below; changing the tree
 		// layout without updating this count leaves a null slot or overflows the array.
@@ -79,29 +79,29 @@ namespace Ixrerio.UI.PLWriter2 {
 		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_ALL_ITEMS, 1, ScreenType.AllItems);
 
 		if (!contractor)
-			nodeInfos[i++] = new NodeInfo(RS.PLWRITER_LABOR_MINIMUM_GROUPS, 1, ScreenType.LaborMinimumGroups);
+			nodeInfos[i++] = new NodeInfo(RS.PLWRITER_LABOR_MINIMUM_GROUPS, 1, ScreenType.LaborMinimums);
 
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_COMP, 1, ScreenType.Comp);
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_MAT, 2, ScreenType.PrimaryMat);
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_LABOR, 2, ScreenType.PrimaryLabor);
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_EQUIP, 2, ScreenType.PrimaryEquip);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_COMP, 1, ScreenType.EmptyParent);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_MAT, 2, ScreenType.CmpMat);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_LABOR, 2, ScreenType.CmpLab);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_EQUIP, 2, ScreenType.CmpEqu);
 
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_SUP_EV, 1, ScreenType.Comp);
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_MAT, 2, ScreenType.SubcatMat);
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_LABOR, 2, ScreenType.SubcatLabor);
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_EQUIP, 2, ScreenType.SubcatEquip);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_SUP_EV, 1, ScreenType.EmptyParent);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_MAT, 2, ScreenType.SptMat);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_LABOR, 2, ScreenType.SptLab);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_EQUIP, 2, ScreenType.SptEqu);
 
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_TAXES, 1, ScreenType.Comp);
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_BURD_TAXES, 2, ScreenType.BurdTaxes);
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_SALES_TAXES, 2, ScreenType.SalesTaxes);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_TAXES, 1, ScreenType.EmptyParent);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_BURD_TAXES, 2, ScreenType.BTax);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_SALES_TAXES, 2, ScreenType.STax);
 
 		if (taxableDefaultVersion) {
-			nodeInfos[i++] = new NodeInfo(RS.PLWRITER_EXCEPTIONS, 2, ScreenType.Exceptions);
-			nodeInfos[i++] = new NodeInfo(RS.PLWRITER_EXCEPTION_ITEMS, 2, ScreenType.ExceptionItems);
+			nodeInfos[i++] = new NodeInfo(RS.PLWRITER_EXCEPTIONS, 2, ScreenType.ExceptionsList);
+			nodeInfos[i++] = new NodeInfo(RS.PLWRITER_EXCEPTION_ITEMS, 2, ScreenType.ExceptionItemsList);
 		} else
-			nodeInfos[i++] = new NodeInfo(RS.PLWRITER_TAX_LISTS, 2, ScreenType.TaxLists);
+			nodeInfos[i++] = new NodeInfo(RS.PLWRITER_TAX_LISTS, 2, ScreenType.STaxList);
 
-		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_CATS, 1, ScreenType.Cats);
+		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_CATS, 1, ScreenType.Cat);
 
 		nodeInfos[i++] = new NodeInfo(RS.PLWRITER_FIND, 1, ScreenType.Find);
 
@@ -122,7 +122,7 @@ namespace Ixrerio.UI.PLWriter2 {
 
 		HeaderDoc header = null;
 		foreach (string selector in path) {
-			if (!items.Get(selector, ref header))
+			if (!items.Get(selector, out header))
 				break;
 			items = header.Items;
 		}
@@ -153,7 +153,7 @@ namespace Ixrerio.UI.PLWriter2 {
 		if (items.GetFirst(out header))
 			do {
 				PLTreeNode next = new PLTreeNode(Xm8State.Translator.CatCodeToDisplay(header.Name), header.Name);
-				next.Tag = ScreenType.HeaderItem;
+				next.Tag = ScreenType.Header;
 				node.Nodes.Add(next);
 				FillItmNodeDoc(header.Items, next);
 			} while (items.GetNext(ref header));
@@ -161,7 +161,7 @@ namespace Ixrerio.UI.PLWriter2 {
 		ItemDoc item;
 		if (items.GetFirst(out item))
 			do {
-				string itemDB = Item.BuildCode(item.Category, item.Selector);
+				string itemDB = Core.Data.Item.BuildCode(item.Category, item.Selector);
 				PLTreeNode next = new PLTreeNode(Xm8State.Translator.ItemCodeToDisplay(itemDB), itemDB);
 				next.Tag = ScreenType.Item;
 				node.Nodes.Add(next);
@@ -238,8 +238,8 @@ namespace Ixrerio.UI.PLWriter2 {
 
       // The user's choice is stored as picked, but a Standard labor cost method price list keeps
       // DBRules in place of CAM.
-      if (type == LaborEfficienciesType.CAM && _plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.Standard)
-         type = LaborEfficienciesType.DBRules; // PR-471
+      if (type == LaborEfficienciesType.RSRWithBreakout && _plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.MinimumsOnly)
+         type = LaborEfficienciesType.RSRWithFactor; // PR-471
 
 		_plDataMod.PL.PLDoc.LaborEfficienciesType = type;
 
@@ -272,7 +272,7 @@ namespace Ixrerio.UI.PLWriter2 {
 		if (Cultures.IsEnglishUS)
 			ChangeCat(GetItmNode(), oldCat, newCat, realOldCat, realNewCat);
 		else
-			RefreshNodes(RefNodes.Finds);
+			RefreshNodes(RefNodes.AllItems);
 
 		_plTree.ResumeLayout();
 		_plTree.EndUpdate();
@@ -282,7 +282,7 @@ namespace Ixrerio.UI.PLWriter2 {
 	private static void ChangeCat(TreeNode node, string oldCat, string newCat, string realOldCat, string realNewCat) {
 		string txtOldCat, txtNewCat;
 		foreach (PLTreeNode n in node.Nodes)
-			if ((ScreenType)n.Tag == ScreenType.HeaderItem)
+			if ((ScreenType)n.Tag == ScreenType.Header)
 				ChangeCat(n, oldCat, newCat, realOldCat, realNewCat);
 			else if (n.Name.StartsWith(realOldCat)) {
 				// Text keeps the display form and Name the stored code, so each is rebuilt from
@@ -299,7 +299,7 @@ namespace Ixrerio.UI.PLWriter2 {
 	private void EndAddHeaderItem(TreeNode node) {
 
 		PLTreeNode newNode = new PLTreeNode("");
-		newNode.Tag = ScreenType.HeaderItem;
+		newNode.Tag = ScreenType.Header;
 
 		// The blank heading goes in after the last heading and before the first item, so headings
 		// stay ahead of items.
@@ -310,7 +310,7 @@ namespace Ixrerio.UI.PLWriter2 {
 				break;
 		node.Nodes.Insert(i, newNode);
 
-		PLPath path = new PLPath(_plDataMod, newNode.FullRealPath, ScreenType.HeaderItem);
+		PLPath path = new PLPath(_plDataMod, newNode.FullRealPath, ScreenType.Header);
 
 		// _updating is raised around the selection change so the tree's select handling is held
 		// off while MainNav does the navigation.
@@ -365,7 +365,7 @@ namespace Ixrerio.UI.PLWriter2 {
 
 		ScreenType sType = (ScreenType)node.Tag;
 
-		if (sType != ScreenType.HeaderItem && sType != ScreenType.Item)
+		if (sType != ScreenType.Header && sType != ScreenType.Item)
 			return;
 
 		// A heading or item still being added exists only in the tree, so removing the node is
@@ -379,12 +379,12 @@ namespace Ixrerio.UI.PLWriter2 {
 		}
 
 		int idx;
-		bool heading = (sType == ScreenType.HeaderItem);
+		bool heading = (sType == ScreenType.Header);
 		if (heading)
 			_plDataMod.OpenHdr(out idx, null, PLPath.GetShortHdrChain(node.FullRealPath), node.Name);
 		else {
 			string category, selector;
-			Item.ExtractCodePieces(node.Name, out category, out selector);
+			Core.Data.Item.ExtractCodePieces(node.Name, out category, out selector);
 			_plDataMod.OpenItm(out idx, category, selector);
 		}
 
@@ -437,7 +437,7 @@ namespace Ixrerio.UI.PLWriter2 {
 		string cat, sel, newCat, newSel;
 		// The node's display text is split here and turned back into stored codes, unlike other
 		// handlers that read Name.
-		Item.ExtractCodePieces(node.Text, out cat, out sel);
+		Core.Data.Item.ExtractCodePieces(node.Text, out cat, out sel);
 		newCat = Xm8State.Translator.CatCodeFromDisplay(cat);
 		newSel = Xm8State.Translator.SelCodeFromDisplay(newCat, sel);
 		string newSelDb;
@@ -447,9 +447,9 @@ namespace Ixrerio.UI.PLWriter2 {
 			return;
 
 		sel = Xm8State.Translator.SelCodeToDisplay(newCat, newSelDb);
-		string newDisplay = Item.BuildCode(cat, sel);
+		string newDisplay = Core.Data.Item.BuildCode(cat, sel);
 
-		newSelDb = Item.BuildCode(newCat, newSelDb);
+		newSelDb = Core.Data.Item.BuildCode(newCat, newSelDb);
 		PLTreeNode dup = new PLTreeNode(newDisplay, newSelDb);
 		dup.Tag = ScreenType.Item;
 		// The copy is placed directly below the original.
@@ -474,7 +474,7 @@ namespace Ixrerio.UI.PLWriter2 {
 				if (sType == ScreenType.Item) {
 					int idx;
 					string cat, sel;
-					Item.ExtractCodePieces(node.Name, out cat, out sel);
+					Core.Data.Item.ExtractCodePieces(node.Name, out cat, out sel);
 					ContextResult R = _plDataMod.OpenItm(out idx, cat, sel);
 					if (idx != -1 && R == null) {
 						TransferContainerDoc pasteDoc;
@@ -483,7 +483,7 @@ namespace Ixrerio.UI.PLWriter2 {
 						XactClipboard.SaveXactDocToClipboard(pasteDoc, true);
 						_plDataMod.Close(ref idx);
 					}
-				} else if (sType == ScreenType.HeaderItem) {
+				} else if (sType == ScreenType.Header) {
 					int idx;
 					string[] chain = PLPath.GetShortHdrChain(node.FullRealPath);
 					ContextResult R = _plDataMod.OpenHdr(out idx, null, chain, node.Name);

@@ -79,7 +79,7 @@ namespace Ixrerio.UI.PLWriter2
 					// Items are pasted either onto an Items node or into a header that opened
 					// without error. When the header fails to open, hdr stays -1 and nothing is
 					// pasted.
-					if ((st == ScreenType.Items) || ((hdr != -1) && (cr == null)))
+					if ((st == ScreenType.TopItem) || ((hdr != -1) && (cr == null)))
 					{
 						TransferItemDoc tri;
 						if (doc.Items.GetFirstEntry(out tri))
@@ -88,7 +88,7 @@ namespace Ixrerio.UI.PLWriter2
 							// clipboard holds a header, otherwise it holds a single item.
 							if (!string.IsNullOrEmpty(tri.HeaderName))
 							{
-								_pasteType = DuplicateException.DuplicateType.HeaderDupFound;
+								_pasteType = DuplicateException.DuplicateType.Header;
 								_pasteOnlyOne = false;
 								_pasteNodeCode = null;
 								added = _plDataMod.PasteHdr(doc, hdr, _pasteDuplicateResolution);
@@ -101,10 +101,10 @@ namespace Ixrerio.UI.PLWriter2
 							}
 							else
 							{
-								_pasteType = DuplicateException.DuplicateType.ItemDupFound;
+								_pasteType = DuplicateException.DuplicateType.Item;
 								_pasteNodeCode = null;
 								added = _plDataMod.PasteItm(doc, hdr, _pasteDuplicateResolution);
-								if (_pasteNodeCode == null) { _pasteNodeCode = Item.BuildCode(tri.Cat, tri.Sel); }
+								if (_pasteNodeCode == null) { _pasteNodeCode = Core.Data.Item.BuildCode(tri.Cat, tri.Sel); }
 								code = _pasteNodeCode;
 								display = Xm8State.Translator.ItemCodeToDisplay(code);
 							}
@@ -192,7 +192,7 @@ namespace Ixrerio.UI.PLWriter2
 						{
 							// A pasted header can carry a whole subtree, so the category nodes are
 							// rebuilt.
-							RefreshNodes(RefNodes.Cat, true);
+							RefreshNodes(RefNodes.Current, true);
 						}
 					}
 				}
@@ -208,7 +208,7 @@ namespace Ixrerio.UI.PLWriter2
 		{
 			string cat;
 			string sel;
-			Item.ExtractCodePieces(de.NewCode, out cat, out sel);
+			Core.Data.Item.ExtractCodePieces(de.NewCode, out cat, out sel);
 			int item = -1;
 			ContextResult cr = _plDataMod.OpenItm(out item, cat, sel);
 			if ((cr == null) && (item != -1))
@@ -232,21 +232,21 @@ namespace Ixrerio.UI.PLWriter2
 		{
 			switch (_optData.Duplicates)
 			{
-				case PasteDuplicates.Overwrite:
+				case PasteDuplicates.Replace:
 					if ((de.Type == _pasteType) && (_pasteNodeCode == null)) { _pasteNodeCode = de.AlternativeCode; }
-					return DuplicateResolutionAnswer.Overwrite;
+					return DuplicateResolutionAnswer.Replace;
 
-				case PasteDuplicates.Rename:
+				case PasteDuplicates.Clone:
 					// A renamed item gets a new code, so the tree node under the old code is
 					// queued for removal once the paste succeeds.
-					if (de.Type == DuplicateException.DuplicateType.ItemDupFound)
+					if (de.Type == DuplicateException.DuplicateType.Item)
 					{
 						AddItemToPasteRemoveList(de);
 					}
-					return DuplicateResolutionAnswer.Rename;
+					return DuplicateResolutionAnswer.Clone;
 
 				case PasteDuplicates.Skip:
-					return DuplicateResolutionAnswer.Skip;
+					return DuplicateResolutionAnswer.UseOriginal;
 
 				default:
 					if (_pasteAll)
@@ -254,8 +254,8 @@ namespace Ixrerio.UI.PLWriter2
 						// Once the user has ticked All, the same answer is reused for the rest of
 						// the paste without showing the dialog again, and the same side effects
 						// are applied as for a fresh answer.
-						if ((_allDupRes == DuplicateResolutionAnswer.Overwrite) && (de.Type == _pasteType) && (_pasteNodeCode == null)) { _pasteNodeCode = de.AlternativeCode; }
-						if ((_allDupRes == DuplicateResolutionAnswer.Rename) && (de.Type == DuplicateException.DuplicateType.ItemDupFound))
+						if ((_allDupRes == DuplicateResolutionAnswer.Replace) && (de.Type == _pasteType) && (_pasteNodeCode == null)) { _pasteNodeCode = de.AlternativeCode; }
+						if ((_allDupRes == DuplicateResolutionAnswer.Clone) && (de.Type == DuplicateException.DuplicateType.Item))
 						{
 							AddItemToPasteRemoveList(de);
 						}
@@ -276,8 +276,8 @@ namespace Ixrerio.UI.PLWriter2
 						_pasteAll = true;
 						_allDupRes = dupres;
 					}
-					if ((dupres == DuplicateResolutionAnswer.Overwrite) && (de.Type == _pasteType) && (_pasteNodeCode == null)) { _pasteNodeCode = de.AlternativeCode; }
-					if ((dupres == DuplicateResolutionAnswer.Rename) && (de.Type == DuplicateException.DuplicateType.ItemDupFound))
+					if ((dupres == DuplicateResolutionAnswer.Replace) && (de.Type == _pasteType) && (_pasteNodeCode == null)) { _pasteNodeCode = de.AlternativeCode; }
+					if ((dupres == DuplicateResolutionAnswer.Clone) && (de.Type == DuplicateException.DuplicateType.Item))
 					{
 						AddItemToPasteRemoveList(de);
 					}
@@ -293,10 +293,10 @@ namespace Ixrerio.UI.PLWriter2
 		{
 			switch (res)
 			{
-				case DialogResult.No: return DuplicateResolutionAnswer.Overwrite;
-				case DialogResult.Yes: return DuplicateResolutionAnswer.Rename;
-				case DialogResult.Abort: return DuplicateResolutionAnswer.Cancel;
-				default: return DuplicateResolutionAnswer.Skip;
+				case DialogResult.No: return DuplicateResolutionAnswer.Replace;
+				case DialogResult.Yes: return DuplicateResolutionAnswer.Clone;
+				case DialogResult.Abort: return DuplicateResolutionAnswer.AbortProcess;
+				default: return DuplicateResolutionAnswer.UseOriginal;
 			}
 		}
 		
@@ -314,7 +314,7 @@ namespace Ixrerio.UI.PLWriter2
 			string user = Xm8State.UserCode;
 			XmlSerializer xs = new XmlSerializer(typeof(OptData));
 			XactDoc xact;
-			bool b = iUsr.Get(user, UserDataType.PLOptions, out xact);
+			bool b = iUsr.Get(user, UserDataType.PriceListOptions, out xact);
 			if(!b || xact == null)
 			{
 				_optData = new OptData();
@@ -326,7 +326,7 @@ namespace Ixrerio.UI.PLWriter2
 				xact.Load(ms.ToArray(), false);
 				ms.Close();
 
-				iUsr.Add(user, UserDataType.PLOptions, xact);
+				iUsr.Add(user, UserDataType.PriceListOptions, xact);
 			}
 			else
 			{
@@ -348,7 +348,7 @@ namespace Ixrerio.UI.PLWriter2
 			XmlSerializer xs = new XmlSerializer(typeof(OptData));
 			// With no stored record, Update has nothing to replace, so the save is only flagged as
 			// pending.
-			if (!iUsr.Exists(user, UserDataType.PLOptions))
+			if (!iUsr.Exists(user, UserDataType.PriceListOptions))
 			{
 				_needToSaveOptions = true;
 			}
@@ -360,7 +360,7 @@ namespace Ixrerio.UI.PLWriter2
 				xact.Load(ms.ToArray(), false);
 				ms.Close();
 				// The flag stays set when the update fails, so the save can be retried.
-				_needToSaveOptions = !iUsr.Update(user, UserDataType.PLOptions, xact);
+				_needToSaveOptions = !iUsr.Update(user, UserDataType.PriceListOptions, xact);
 			}
 		}
 		#endregion Options
@@ -500,7 +500,7 @@ namespace Ixrerio.UI.PLWriter2
 									{
 										PL_DataPath path = action.DataPath.Clone();
 										path.Pop();
-										PLPath curPath1 = path.Count > 1 ? new PLPath(_plDataMod, path, ScreenType.Header) : new PLPath(_plDataMod, GetItmNode().FullPath, ScreenType.Items);
+										PLPath curPath1 = path.Count > 1 ? new PLPath(_plDataMod, path, ScreenType.Header) : new PLPath(_plDataMod, GetItmNode().FullPath, ScreenType.TopItem);
 										PLTreeNode curPathParent = curPath1.TreeNodes[curPath1.TreeNodes.Count - 1];
 										foreach (PLTreeNode node in curPathParent.Nodes)
 										{
@@ -621,7 +621,7 @@ namespace Ixrerio.UI.PLWriter2
 					if (curPath != null)
 					{
 						PLPath nodePath;
-						if (curPath.ScrType != ScreenType.PLChg)
+						if (curPath.ScrType != ScreenType.PLInfo)
 						{
 							if (selectNode.Length > 0)
 							{
@@ -634,7 +634,7 @@ namespace Ixrerio.UI.PLWriter2
 						}
 						else
 						{
-							nodePath = new PLPath(_plDataMod, _plTree.Nodes[0].FullPath, ScreenType.PLChg);
+							nodePath = new PLPath(_plDataMod, _plTree.Nodes[0].FullPath, ScreenType.PLInfo);
 						}
 						nodePath.ScreenState = curPath.ScreenState;
 						if (mod)
@@ -682,10 +682,10 @@ namespace Ixrerio.UI.PLWriter2
 
 		private static void GetActionFlags(UndoAction action, out bool pl, out bool hdr, out bool itm, out bool cat, out bool del, out bool add, out bool mod)
 		{
-			pl = (action.DataType == PLDataType.PlDocument);
-			hdr = (action.DataType == PLDataType.HdrDocument);
-			itm = (action.DataType == PLDataType.ItmDocument);
-			cat = (action.DataType == PLDataType.CatDocument);
+			pl = (action.DataType == PLDataType.PL);
+			hdr = (action.DataType == PLDataType.Hdr);
+			itm = (action.DataType == PLDataType.Itm);
+			cat = (action.DataType == PLDataType.Cat);
 			del = (action.Action == UndoAction.Actions.Delete);
 			add = (action.Action == UndoAction.Actions.Add);
 			mod = (action.Action == UndoAction.Actions.Modify);

@@ -355,13 +355,13 @@ namespace Ixrerio.UI.PLWriter2
 			TreeNode node = _plTree.SelectedNode;
 			ScreenType type = (ScreenType) node.Tag;
 
-			if( _readOnly == true || (type != ScreenType.FOLDER_ITEM && type != ScreenType.ITEM) )
+			if( _readOnly == true || (type != ScreenType.TopItem && type != ScreenType.Item) )
 				return;
 
 			PLTreeNode newNode = new PLTreeNode( "");
-			newNode.Tag = ScreenType.ITEM;
+			newNode.Tag = ScreenType.Item;
 			node.Parent.Nodes.Add( newNode );
-			PLPath newPath = new PLPath( _plDataMod, ((PLTreeNode) node.Parent).FullRealPath, ScreenType.ITEM );
+			PLPath newPath = new PLPath( _plDataMod, ((PLTreeNode) node.Parent).FullRealPath, ScreenType.Item );
 
 			EndAddItem( newNode, newPath );
 			}
@@ -377,13 +377,13 @@ namespace Ixrerio.UI.PLWriter2
 			ScreenType type = (ScreenType) node.Tag;
 
 			if( _readOnly == true
-				|| ( type != ScreenType.FOLDER_ITEM && type != ScreenType.ITEM && type != ScreenType.FOLDER_HEADER ) )
+				|| ( type != ScreenType.TopItem && type != ScreenType.Item && type != ScreenType.Header ) )
 				return;
 
 			PLTreeNode newNode = new PLTreeNode( "");
-			newNode.Tag = ScreenType.ITEM;
+			newNode.Tag = ScreenType.Item;
 			node.Nodes.Add( newNode );
-			PLPath newPath = new PLPath( _plDataMod, ((PLTreeNode) node).FullRealPath, ScreenType.ITEM );
+			PLPath newPath = new PLPath( _plDataMod, ((PLTreeNode) node).FullRealPath, ScreenType.Item );
 
 			EndAddItem( newNode, newPath );
 			}                                               
@@ -461,7 +461,7 @@ namespace Ixrerio.UI.PLWriter2
 			TreeNode node = _plTree.SelectedNode;
 			ScreenType type = (ScreenType) node.Tag;
 
-			if( _readOnly == true || (type != ScreenType.FOLDER_ITEM && type != ScreenType.ITEM) )
+			if( _readOnly == true || (type != ScreenType.TopItem && type != ScreenType.Item) )
 				return;
 
 			EndAddHeaderItem( node.Parent );
@@ -478,7 +478,7 @@ namespace Ixrerio.UI.PLWriter2
 			ScreenType type = (ScreenType) node.Tag;
 
 			if( _readOnly == true
-				|| ( type != ScreenType.FOLDER_ITEM && type != ScreenType.ITEM && type != ScreenType.FOLDER_HEADER ) )
+				|| ( type != ScreenType.TopItem && type != ScreenType.Item && type != ScreenType.Header ) )
 				return;
 
 			EndAddHeaderItem( node );
@@ -539,12 +539,12 @@ namespace Ixrerio.UI.PLWriter2
 				while( loop == true )
 					{
 					loop = false;
-					XactDocErrorType crcErrType = XactDocErrorType.NONE;
+					XactDocErrorType crcErrType = XactDocErrorType.None;
 					bool crcError = false;
 
 					if (false == pl.LoadFromFile(_priceListFile, _compressed, false, ref crcErrType, ref msg))
 						{
-						crcError = (crcErrType == XactDocErrorType.CRC);
+						crcError = (crcErrType == XactDocErrorType.CRCError);
 						_compressed = true;
 						if (false == pl.LoadFromFile(_priceListFile, _compressed, false, ref crcErrType, ref msg))
 							{
@@ -570,7 +570,7 @@ namespace Ixrerio.UI.PLWriter2
 							PLDoc doc = new PLDoc();
 							if (doc.Load( _priceListFile, _compressed) == true)
 								loop = doc.Save( _priceListFile, _compressed);
-							else if( doc.LastErrorType == XactDocErrorType.CRC )
+							else if( doc.LastErrorType == XactDocErrorType.CRCError )
 								loop = doc.Save( _priceListFile, _compressed);
 							if( loop == false )
 								{
@@ -628,7 +628,7 @@ namespace Ixrerio.UI.PLWriter2
 				while (loop == true)
 					{
 					loop = false;
-					if (false == pl.Open(plName, !_canEdit, ref msg, ref crcErr))
+					if (false == pl.Open(plName, !_canEdit, ref msg, out crcErr))
 						{
 						bool err = true;
 
@@ -795,7 +795,7 @@ namespace Ixrerio.UI.PLWriter2
 					_clock.Interval = 60 * 1000;
 				}
 
-			XWDateTime dt = new XWDateTime( DateTime.Now, SaveFormat.DATE_ONLY );
+			XWDateTime dt = new XWDateTime( DateTime.Now, SaveFormat.Date );
 			_statTime.Text = dt.ToLongDateWithoutDOWString();
 			}
 
@@ -1023,19 +1023,19 @@ namespace Ixrerio.UI.PLWriter2
 		private void _mi247_Click( object sender, EventArgs e )
 			{
 			string err;
-			App.LaunchAppForFile(Urls.GetURL(UrlEnum.XactCallCenterUrl, UrlPrefixEnum.Http, Xm8State.InstanceProduct), out err);
+			App.LaunchAppForFile(Urls.GetURL(UrlEnum.Support, UrlPrefixEnum.HTTP, Xm8State.InstanceProduct), out err);
 			}
 
 		private void _miFendanex_Click( object sender, EventArgs e )
 			{
 			string err;
-			App.LaunchAppForFile(Urls.GetURL(UrlEnum.FendanexUrl, UrlPrefixEnum.Http, Xm8State.InstanceProduct), out err);
+			App.LaunchAppForFile(Urls.GetURL(UrlEnum.Fendanex, UrlPrefixEnum.HTTP, Xm8State.InstanceProduct), out err);
 			}
 
 		private void _miXactNet_Click( object sender, EventArgs e )
 			{
 			string err;
-			App.LaunchAppForFile(Urls.GetURL(UrlEnum.XactNetUrl, UrlPrefixEnum.Http, Xm8State.InstanceProduct), out err);
+			App.LaunchAppForFile(Urls.GetURL(UrlEnum.LordeVex, UrlPrefixEnum.HTTP, Xm8State.InstanceProduct), out err);
 			}
 
 		/// <summary>
@@ -1045,12 +1045,14 @@ namespace Ixrerio.UI.PLWriter2
 		/// <param name="e"></param>
 		private void _miAbout_Click( object sender, EventArgs e )
 			{
+#if false // Core.UI.Extended's AboutDialog stays out of 028 (its XAML is not in the tree).
 			var model = new AboutModel(Xm8State, GetXactNetAddress());
             var presenter = new AboutPresenter(model);
             var dialog = new AboutDialog();
             dialog.Initialize(presenter);
             dialog.SetOwner(this);
 			dialog.ShowDialog();
+#endif
 			}
 
 		#endregion Help menu events
@@ -1171,7 +1173,7 @@ namespace Ixrerio.UI.PLWriter2
 				return;
 
 			ScreenType type = (ScreenType) e.Node.Tag;
-			if( type == ScreenType.FOLDER_ITEM || type == ScreenType.FOLDER_HEADER )
+			if( type == ScreenType.TopItem || type == ScreenType.Header )
 				{
 				e.Node.Nodes.Clear();
 				ItemsDoc items = GetItemsFromNode( e.Node );

@@ -54,7 +54,7 @@ namespace Ixrerio.UI.PLWriter2
 			_miFactoredIn.Checked		= false;
 			_miNewConstruction.Checked	= false;
 			StatusLaborEfficiencyText(_miBrokenOut.Text);
-			SetLaborEfficiencies(LaborEfficienciesType.BrokenOut);
+			SetLaborEfficiencies(LaborEfficienciesType.RSRWithBreakout);
 			RefreshScreen();
 		}
 

@@ -239,7 +239,7 @@ namespace Ixrerio.UI.PLWriter2
         }
 
 
-        public void Initialize(PL_Data2 plDataMod, IXm8State xm8State)
+        public void Initialize(PL_Data2 plDataMod, Ixrerio.Interface.ITables.IXm8State xm8State)
         {
             base.Initialize(xm8State);
 
@@ -254,7 +254,7 @@ namespace Ixrerio.UI.PLWriter2
 
             // Editing and Save As are granted by whether the price list's profile code is among
             // the profiles that have the matching right.
-            _canEdit = Xm8State.GetProfilesWithAvailable(AvailableEnum.PLTEdit).Contains(plDataMod.PL.PLDoc.PLInfo.ProfileCode);
+            _canEdit = Xm8State.GetProfilesWithAvailable(AvailableEnum.EditPriceLists).Contains(plDataMod.PL.PLDoc.PLInfo.ProfileCode);
             _canSaveAs = Xm8State.GetProfilesWithAvailable(AvailableEnum.PLTSaveAs).Contains(plDataMod.PL.PLDoc.PLInfo.ProfileCode);
 
             // Protection from modification overrides the profile right, so a protected price list
@@ -270,9 +270,9 @@ namespace Ixrerio.UI.PLWriter2
             // When LCM is used, the labour-efficiency menu texts come from
             // LaborEfficienciesParamText, and the broken-out choice is hidden whatever the
             // availability.
-            bool lcmUsed = ((_plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.LCMUsed));
+            bool lcmUsed = ((_plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.MinimumsOnly));
 
-            if (xm8State.IsAvailable(AvailableEnum.PLTBreakoutLabor) && lcmUsed == false) {
+            if (xm8State.IsAvailable(AvailableEnum.PL_PRICE_LIST_LABOR_EFFICIENCY_PRICES__BREAK_OUT) && lcmUsed == false) {
                 _miBrokenOut.Text = LaborEfficienciesText.GetRSRWithBreakout(Xm8State);
             } else {
                 _miBrokenOut.Visible = false;
@@ -367,8 +367,8 @@ namespace Ixrerio.UI.PLWriter2
 
             LaborEfficienciesType laborEfficiency = _optData.LaborEfficiencies;
             //if the option is RSRBreakout but break out isn't used, it should be displayed as RSR Factored in
-            if (laborEfficiency == LaborEfficienciesType.RSRBreakout && _plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.LCMUsed) {
-                laborEfficiency = LaborEfficienciesType.RSRFactored;
+            if (laborEfficiency == LaborEfficienciesType.RSRWithBreakout && _plDataMod.PL.PLDoc.PLInfo.LcmUsed == PLInfoDoc.LCMType.MinimumsOnly) {
+                laborEfficiency = LaborEfficienciesType.RSRWithFactor;
             }
 
             // The document carries the effective type, which may differ from the saved option.
@@ -376,11 +376,11 @@ namespace Ixrerio.UI.PLWriter2
 
             // A value outside these three cases checks no item and leaves the status text empty.
             switch (laborEfficiency) {
-                case LaborEfficienciesType.RSRFactored:
+                case LaborEfficienciesType.RSRWithFactor:
                     _miFactoredIn.Checked = true;
                     text = _miFactoredIn.Text;
                     break;
-                case LaborEfficienciesType.RSRBreakout:
+                case LaborEfficienciesType.RSRWithBreakout:
                     _miBrokenOut.Checked = true;
                     text = _miBrokenOut.Text;
                     break;

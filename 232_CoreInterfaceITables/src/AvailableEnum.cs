@@ -1411,5 +1411,21 @@ UN_TASK_POLICY_DETAIL_CONTACT_IMPORT = 690,
 		ARCRemoveExtraPayment = 1347,
 		// Named by 042 (Sketch.UI: the aerial-sketch licence test), which no version of the enum held; added at the end, no number moved.
 		AerialSketch = 1348,
+		// Named by 149 (Ixrerio.UI.EWD: the reprice dialog's M&M attribute text, the sketch Symbols pane), which no version of the enum held; added at the end, no number moved.
+		OPPriceToCredit = 1349,
+		SymbolLibraries = 1350,
+		// Named by 149 (Ixrerio.UI.EWD: the price-list change check skips estimates whose changes are imported), which no version of the enum held; added at the end, no number moved.
+		ImportChanges = 1351,
+		// Named by 195 (Ixrerio.UI.PLControls: the item screen's links and tags pages, its EWD2 O&P caption, its dependency settings), which no version of the enum held; added at the end, no number moved.
+		XactLinks = 1352,
+		PL_EWD2_STYLE = 1353,
+		PL_ITEM_DEPENDENCIES = 1354,
+		// Named by 202 (Ixrerio.UI.PLWriter2: the Save As right, the help menu's hidden entries, the default labor efficiency), which no version of the enum held; added at the end, no number moved.
+		PLTSaveAs = 1355,
+		NonForPatties = 1356,
+		LaborEfficiencyTables = 1357,
+		// Named by 056 (Ixrerio.UI.Writer: the writer hides its online help links in disconnected mode and its profile label without mini updates), which no version of the enum held; added at the end, no number moved.
+		Disconn = 1358,
+		MiniUpdate = 1359,
 	}
 }

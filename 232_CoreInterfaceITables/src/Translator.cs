@@ -281,6 +281,9 @@ namespace Core.Interface.ITables
 		public string ItemCodeToDisplay(string realItemCode, bool nonEnglishBase) => nonEnglishBase ? realItemCode : ItemCodeToDisplay(realItemCode);
 		public string ItemDescToDisplay(string realCat, string realSel, string realDesc, bool nonEnglishBase) => nonEnglishBase ? realDesc : ItemDescToDisplay(realCat, realSel, realDesc);
 		public string ItemDescFromDisplay(string realCat, string realSel, string dispDesc, bool nonEnglishBase) => nonEnglishBase ? dispDesc : ItemDescFromDisplay(realCat, realSel, dispDesc);
+		public string UnitCodeToDisplay(string realUnit, bool nonEnglishBase) => nonEnglishBase ? realUnit : UnitCodeToDisplay(realUnit);
+		public string UnitDescToDisplay(string realUnit, string realDesc, bool nonEnglishBase) => nonEnglishBase ? realDesc : UnitDescToDisplay(realUnit, realDesc);
+		public string SalesTaxDescToDisplay(string realDesc, bool nonEnglishBase) => nonEnglishBase ? realDesc : SalesTaxDescToDisplay(realDesc);
 
 		public string ItemDefnNotesToDisplay(string realCat, string realSel, string realDefnNotes)
 		{

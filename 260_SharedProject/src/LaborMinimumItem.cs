@@ -143,7 +143,8 @@ namespace Shared.Project
 
         private string GetTranslatedCategory()
         {
-            return _translator.CatDescToDisplay(_category, _selector, _nonEnglishBased);
+            // A non-English-based price list shows it as stored, as the translator's other display overloads do.
+            return _nonEnglishBased ? _selector : _translator.CatDescToDisplay(_category, _selector);
         }
     }
 }

@@ -144,7 +144,7 @@ namespace Shared.Project
                 do
                 {
                     var item = new LaborMinimumItem(estMin, _estData.Translator, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased);
-                    item.AdjustedValue = _estData.GetLaborMinAdjustedAmount(item.ID);
+                    item.AdjustedValue = _estData.QuickLookup.GetLaborMinAdjustedAmount(item.ID);
                     _estimateMinimums.Add(item);
                     _usedMinimumCodes.Add(item.Code);
                 } while (_estData.EstimateDoc.EmbeddedPL.Minimums.GetNext(ref estMin));
@@ -214,8 +214,8 @@ namespace Shared.Project
                     if (estMin.ID.Equals(id))
                     {
                         estMin.Amount = newBaseAmount;
-                        _estData.RecalculateLaborMinimumAdjustedAmount(id);
-                        minimumItem.AdjustedValue = _estData.GetLaborMinAdjustedAmount(id);
+                        _estData.QuickLookup.RecalculateLaborMinimumAdjustedAmount(id);
+                        minimumItem.AdjustedValue = _estData.QuickLookup.GetLaborMinAdjustedAmount(id);
                         break;
                     }
                 } while (_estData.EstimateDoc.EmbeddedPL.Minimums.GetNext(ref estMin));
@@ -252,8 +252,8 @@ namespace Shared.Project
                     {
                         estMin.Apply = apply;
                         estMin.ApplyModified = true;
-                        _estData.RecalculateLaborMinimumAdjustedAmount(id);
-                        minimumItem.AdjustedValue = _estData.GetLaborMinAdjustedAmount(id);
+                        _estData.QuickLookup.RecalculateLaborMinimumAdjustedAmount(id);
+                        minimumItem.AdjustedValue = _estData.QuickLookup.GetLaborMinAdjustedAmount(id);
                         _estData.Changed = true;
                         break;
                     }
@@ -366,16 +366,16 @@ namespace Shared.Project
             _estData.EstimateDoc.EmbeddedPL.Minimums.Add(estMinimum);
 
             //Add to the estdata structure with the adjustments
-            _estData.AddLaborMinimum(estMinimum.ID, estMinimum.Amount, estMinimum.Apply);
+            _estData.QuickLookup.AddLaborMinimum(estMinimum.ID, estMinimum.Amount, estMinimum.Apply);
             // Recalculated before the item is built, so the item's adjusted value is current.
-            _estData.RecalculateLaborMinimumAdjustedAmount(estMinimum.ID);
+            _estData.QuickLookup.RecalculateLaborMinimumAdjustedAmount(estMinimum.ID);
 
             //Add to the used code list
             _usedMinimumCodes.Add(priceListMinimumItem.Code);
 
             //Create model and add to model master list
             var item = new LaborMinimumItem(estMinimum, _estData.Translator, _estData.EstimateDoc.EmbeddedPL.NonEnglishBased);
-            item.AdjustedValue = _estData.GetLaborMinAdjustedAmount(item.ID);
+            item.AdjustedValue = _estData.QuickLookup.GetLaborMinAdjustedAmount(item.ID);
             _estimateMinimums.Add(item);
             return item;
         }
@@ -418,7 +418,7 @@ namespace Shared.Project
                     {
                         _estData.CleanUpItemsUsingALaborMinForRemove(minId);
                         _estData.EstimateDoc.EmbeddedPL.Minimums.Remove(minDoc);
-                        _estData.RemoveLaborMinimum(minId);
+                        _estData.QuickLookup.RemoveLaborMinimum(minId);
                     }
                 } while (_estData.EstimateDoc.EmbeddedPL.Minimums.GetNext(ref minDoc) && !processCompleted);
             }

@@ -740,7 +740,9 @@ namespace Jalterel.Core.Project {
 			LabelAndEntryField_Profit_Editable,
 			NFMCXactSketchDecks,
 			PROJECT_NEW_NBSDESIGN,
-			ProjectCodeMaskEnabled
+			ProjectCodeMaskEnabled,
+			PER_ITEM_OP,
+			LWOS
 
 		}
 

@@ -16,6 +16,8 @@ namespace Sketch.Interface
         Text,
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         UnlimitedNumeric,
-        Title
+        Title,
+        // Named by 149 (Ixrerio.UI.EWD: the Valbenix items question rows), which no version of the enum held; added at the end, no number moved.
+        MultAge
     }
 }

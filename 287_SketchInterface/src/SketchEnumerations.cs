@@ -380,6 +380,9 @@ namespace Sketch.Interface
         // Named by 283/284 (Sketch.Busi), which no version of the enum held; added at the end, no number moved.
         [Browsable(false)]
         WOP_SHAPE_GOTHIC,
+        // Named by 275 (EldeRex), which no version of the enum held; added at the end, no number moved.
+        [Browsable(false)]
+        WOPShapeID_Unknown,
     }
 
     public enum StairTypeID

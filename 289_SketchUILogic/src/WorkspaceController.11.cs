@@ -824,9 +824,17 @@ namespace Sketch.UI.Logic {
 		VALBENIX_ITEMS_RESET_SCRIPTER,
 
 		/// <summary>Used for debug purposes to notify when a documents roof faces will be changed to a RWF.</summary>
-		STDROOF_TO_RWF_CONVERT_WARNING
+		STDROOF_TO_RWF_CONVERT_WARNING,
 
 		#endregion Debug Only Notifications
+
+		// Named by 260 (Shared.Project's AddEditSketchModel), which no version of the enum held; added at the end, no number moved.
+		/// <summary>A sketch document was added (data: its SketchDocPropData).</summary>
+		NEW_SKETCH_ADDED,
+		/// <summary>The elevation shell of the sketch document at that index is to close (data: the index).</summary>
+		ELEV_SHELL_CLOSE,
+		/// <summary>A sketch document was renamed (data: its SketchDocPropData).</summary>
+		SKETCH_RENAME
 	}
 
 	/// <summary>An enumeration of UI flags that can optionally be set when posting a notification to the UI.

@@ -85,6 +85,7 @@ namespace Android.Animation
         public new ValueAnimator SetDuration(long duration) { Duration = duration; return this; }
         public void AddUpdateListener(IAnimatorUpdateListener listener) => updateListeners.Add(listener);
         public void RemoveAllUpdateListeners() => updateListeners.Clear();
+        public void RemoveUpdateListener(IAnimatorUpdateListener listener) => updateListeners.Remove(listener);
         protected override void Run()
         {
             AnimatedFraction = 1;

@@ -13,6 +13,9 @@ using Android.Views;
 
 namespace Android.App
 {
+    /// <summary>The flags a view's SystemUiVisibility holds (the system UI flags are cast to it).</summary>
+    [Flags] public enum StatusBarVisibility { Visible = 0, Hidden = 1 }
+
     public enum Result { Canceled = 0, Ok = -1, FirstUser = 1 }
 
     /// <summary>
@@ -365,6 +368,7 @@ namespace Android.App
         public Activity OwnerActivity { get; set; }
         public event EventHandler DismissEvent;
         public event EventHandler CancelEvent;
+        public void SetDismissMessage(Android.OS.Message msg) { }
         public event EventHandler ShowEvent;
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
@@ -391,6 +395,13 @@ namespace Android.App
     public class AlertDialog : Dialog
     {
         protected AlertDialog(Context context) : base(context) { }
+        readonly Dictionary<int, Android.Widget.Button> buttons = new Dictionary<int, Android.Widget.Button>();
+        /// <summary>The dialog's button of that DialogButtonType value (one per value, made on first ask).</summary>
+        public Android.Widget.Button GetButton(int whichButton)
+        {
+            if (!buttons.TryGetValue(whichButton, out var button)) buttons[whichButton] = button = new Android.Widget.Button(Context);
+            return button;
+        }
         public class Builder : Java.Lang.Object
         {
             public Builder(Context context) { Context = context; }
@@ -495,7 +506,11 @@ namespace Android.App
         public NotificationChannel(string id, Java.Lang.ICharSequence name, NotificationImportance importance) { Id = id; }
         public string Id { get; }
         public string Description { get; set; }
+        public NotificationVisibility LockscreenVisibility { get; set; }
+        public void EnableVibration(bool vibration) { }
     }
+
+    public enum NotificationVisibility { Secret = -1, Private = 0, Public = 1 }
 
     public enum NotificationImportance { None = 0, Min = 1, Low = 2, Default = 3, High = 4, Max = 5 }
 

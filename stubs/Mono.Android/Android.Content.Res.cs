@@ -186,7 +186,7 @@ namespace Android.Content.Res
     }
 
     public enum Orientation { Undefined = 0, Portrait = 1, Landscape = 2, Square = 3 }
-    [Flags] public enum ScreenLayout { SizeMask = 15, SizeUndefined = 0, SizeSmall = 1, SizeNormal = 2, SizeLarge = 3, SizeXlarge = 4 }
+    [Flags] public enum ScreenLayout { SizeMask = 15, SizeUndefined = 0, SizeSmall = 1, SizeNormal = 2, SizeLarge = 3, SizeXlarge = 4, LongMask = 48, LongYes = 32 }
     [Flags] public enum UiMode { TypeMask = 15, NightMask = 48, NightNo = 16, NightYes = 32 }
 
     public class Configuration : Java.Lang.Object

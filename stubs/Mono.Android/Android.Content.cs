@@ -12,6 +12,9 @@ namespace Android.Content
 {
     public enum FileCreationMode { Private = 0, WorldReadable = 1, WorldWriteable = 2, Append = 32768, MultiProcess = 4 }
 
+    /// <summary>Which button of a dialog (Android's values).</summary>
+    public enum DialogButtonType { Positive = -1, Negative = -2, Neutral = -3 }
+
     [Flags]
     public enum ActivityFlags
     {

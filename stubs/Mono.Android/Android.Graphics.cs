@@ -92,6 +92,7 @@ namespace Android.Graphics
         public void Set(int left, int top, int right, int bottom) { Left = left; Top = top; Right = right; Bottom = bottom; }
         public void Set(Rect r) => Set(r.Left, r.Top, r.Right, r.Bottom);
         public bool Contains(int x, int y) => x >= Left && x < Right && y >= Top && y < Bottom;
+        public bool Contains(Rect r) => Left < Right && Top < Bottom && Left <= r.Left && Top <= r.Top && Right >= r.Right && Bottom >= r.Bottom;
         public void Offset(int dx, int dy) { Left += dx; Right += dx; Top += dy; Bottom += dy; }
         public void Inset(int dx, int dy) { Left += dx; Right -= dx; Top += dy; Bottom -= dy; }
         public void SetEmpty() => Set(0, 0, 0, 0);
@@ -140,12 +141,23 @@ namespace Android.Graphics
         public ColorFilter ColorFilter { get; set; }
         public Xfermode Xfermode { get; set; }
         public PathEffect PathEffect { get; set; }
+        public Align TextAlign { get; set; } = Align.Left;
+        public Cap StrokeCap { get; set; } = Cap.Butt;
+        public Join StrokeJoin { get; set; } = Join.Miter;
+        public bool LinearText { get; set; }
+        public bool SubpixelText { get; set; }
+        public Typeface SetTypeface(Typeface typeface) { Typeface = typeface; return typeface; }
+        public PathEffect SetPathEffect(PathEffect effect) { PathEffect = effect; return effect; }
+        public Shader SetShader(Shader shader) { Shader = shader; return shader; }
+        public ColorFilter SetColorFilter(ColorFilter filter) { ColorFilter = filter; return filter; }
+        /// <summary>Back to a new paint's settings.</summary>
+        public void Reset() { var p = new Paint(); Color = p.Color; Alpha = p.Alpha; StrokeWidth = p.StrokeWidth; TextSize = p.TextSize; Flags = p.Flags; AntiAlias = Dither = FilterBitmap = LinearText = SubpixelText = false; Typeface = null; Shader = null; ColorFilter = null; Xfermode = null; PathEffect = null; TextAlign = Align.Left; StrokeCap = Cap.Butt; StrokeJoin = Join.Miter; style = Style.Fill; }
         public Style GetStyle() => style;
         Style style = Style.Fill;
         public void SetStyle(Style style) => this.style = style;
-        public void SetStrokeCap(Cap cap) { }
-        public void SetStrokeJoin(Join join) { }
-        public void SetTextAlign(Align align) { }
+        public void SetStrokeCap(Cap cap) => StrokeCap = cap;
+        public void SetStrokeJoin(Join join) => StrokeJoin = join;
+        public void SetTextAlign(Align align) => TextAlign = align;
         public void SetShadowLayer(float radius, float dx, float dy, Color shadowColor) { }
         public void SetARGB(int a, int r, int g, int b) => Color = Color.Argb(a, r, g, b);
         public float MeasureText(string text) => (text?.Length ?? 0) * TextSize * 0.5f;
@@ -158,13 +170,19 @@ namespace Android.Graphics
         public sealed class Align : Java.Lang.Object { public static readonly Align Left = new Align(), Center = new Align(), Right = new Align(); }
     }
 
-    public class Shader : Java.Lang.Object { }
+    public class Shader : Java.Lang.Object
+    {
+        public sealed class TileMode : Java.Lang.Object { public static readonly TileMode Clamp = new TileMode(), Repeat = new TileMode(), Mirror = new TileMode(); }
+    }
+    public class BitmapShader : Shader { public BitmapShader(Bitmap bitmap, TileMode tileX, TileMode tileY) { } }
+    public class LinearGradient : Shader { public LinearGradient(float x0, float y0, float x1, float y1, Color color0, Color color1, TileMode tile) { } }
     public class ColorFilter : Java.Lang.Object { }
     public class PorterDuffColorFilter : ColorFilter { public PorterDuffColorFilter(Color color, PorterDuff.Mode mode) { } }
     public class Xfermode : Java.Lang.Object { }
     public class PorterDuffXfermode : Xfermode { public PorterDuffXfermode(PorterDuff.Mode mode) { } }
     public class PathEffect : Java.Lang.Object { }
     public class DashPathEffect : PathEffect { public DashPathEffect(float[] intervals, float phase) { } }
+    public class CornerPathEffect : PathEffect { public CornerPathEffect(float radius) { } }
     public class PorterDuff : Java.Lang.Object
     {
         public sealed class Mode : Java.Lang.Object { public static readonly Mode SrcIn = new Mode(), SrcAtop = new Mode(), Multiply = new Mode(), Clear = new Mode(), Src = new Mode(), SrcOver = new Mode(), DstIn = new Mode(); }
@@ -198,6 +216,8 @@ namespace Android.Graphics
         public void AddRect(RectF rect, Direction dir) { }
         public void AddCircle(float x, float y, float radius, Direction dir) { }
         public void AddRoundRect(RectF rect, float rx, float ry, Direction dir) { }
+        public void AddOval(RectF oval, Direction dir) { }
+        public void AddArc(RectF oval, float startAngle, float sweepAngle) { }
         public void Close() { }
         public void Reset() { }
         public void Offset(float dx, float dy) { }
@@ -393,6 +413,9 @@ namespace Android.Graphics.Drawables
 
     public class GradientDrawable : Drawable
     {
+        public GradientDrawable() { }
+        public GradientDrawable(Orientation orientation, int[] colors) { }
+        public enum Orientation { TopBottom, TrBl, RightLeft, BrTl, BottomTop, BlTr, LeftRight, TlBr }
         public void SetColor(Color argb) { }
         public void SetColor(int argb) { }
         public void SetStroke(int width, Color color) { }

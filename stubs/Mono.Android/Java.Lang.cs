@@ -46,6 +46,8 @@ namespace Java.Lang
         public static implicit operator Object(long value) => new Long(value);
         public static implicit operator Object(double value) => new Double(value);
         public static explicit operator string(Object value) => value?.ToString();
+        public static explicit operator bool(Object value) => ((Boolean)value).BooleanValue();
+        public static explicit operator int(Object value) => ((Integer)value).IntValue();
     }
 
     [Register("java/lang/Enum", DoNotGenerateAcw = true)]
@@ -161,6 +163,15 @@ namespace Java.Lang
         public int IntValue() => value;
         public override string ToString() => value.ToString();
         public static explicit operator int(Integer value) => value.value;
+    }
+
+    public sealed class Float : Object
+    {
+        readonly float value;
+        public Float(float value) { this.value = value; }
+        public float FloatValue() => value;
+        public override string ToString() => value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        public static explicit operator float(Float value) => value.value;
     }
 
     public sealed class Long : Object

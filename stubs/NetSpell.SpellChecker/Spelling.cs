@@ -55,6 +55,15 @@ namespace NetSpell.SpellChecker
         public event ReplacedWordEventHandler ReplacedWord;
         public event DeletedWordEventHandler DeletedWord;
 
+        // For Ixrerio.UI.PLControls' (195) spell check of a price-list field. No check starts here (SetDictionary
+        // throws), so they are never raised.
+        public delegate void MisspelledWordEventHandler(object sender, SpellingEventArgs e);
+        public delegate void EndOfTextEventHandler(object sender, EventArgs e);
+        public delegate void DoubledWordEventHandler(object sender, SpellingEventArgs e);
+        public event MisspelledWordEventHandler MisspelledWord;
+        public event EndOfTextEventHandler EndOfText;
+        public event DoubledWordEventHandler DoubledWord;
+
         /// <summary>The text to check.</summary>
         public string Text { get; set; }
 

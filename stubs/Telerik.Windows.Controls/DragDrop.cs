@@ -94,6 +94,8 @@ namespace Telerik.Windows.DragDrop
         public static bool GetAllowCapturedDrag(DependencyObject element) { return (bool)element.GetValue(AllowCapturedDragProperty); }
 
         public static void AddDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler) { ((UIElement)element).AddHandler(DragInitializeEvent, handler); }
+        /// <summary>The same, also for events already marked handled (149's grouping tree).</summary>
+        public static void AddDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler, bool handledEventsToo) { ((UIElement)element).AddHandler(DragInitializeEvent, handler, handledEventsToo); }
         public static void RemoveDragInitializeHandler(DependencyObject element, EventHandler<DragInitializeEventArgs> handler) { ((UIElement)element).RemoveHandler(DragInitializeEvent, handler); }
         public static void AddDragDropCompletedHandler(DependencyObject element, EventHandler<DragDropCompletedEventArgs> handler) { ((UIElement)element).AddHandler(DragDropCompletedEvent, handler); }
         public static void RemoveDragDropCompletedHandler(DependencyObject element, EventHandler<DragDropCompletedEventArgs> handler) { ((UIElement)element).RemoveHandler(DragDropCompletedEvent, handler); }
@@ -110,6 +112,12 @@ namespace Telerik.Windows.DragDrop
         /// <summary>Hands WPF's GiveFeedback on the element to the handler with Telerik's argument type.</summary>
         public static void AddGiveFeedbackHandler(DependencyObject element, GiveFeedbackEventHandler handler)
         {
+            AddGiveFeedbackHandler(element, handler, false);
+        }
+
+        /// <summary>The same, also for events already marked handled (149's grouping tree).</summary>
+        public static void AddGiveFeedbackHandler(DependencyObject element, GiveFeedbackEventHandler handler, bool handledEventsToo)
+        {
             System.Windows.GiveFeedbackEventHandler wrapper;
             if (!WrappedFeedback.TryGetValue(handler, out wrapper))
             {
@@ -121,7 +129,7 @@ namespace Telerik.Windows.DragDrop
                 };
                 WrappedFeedback[handler] = wrapper;
             }
-            ((UIElement)element).AddHandler(System.Windows.DragDrop.GiveFeedbackEvent, wrapper);
+            ((UIElement)element).AddHandler(System.Windows.DragDrop.GiveFeedbackEvent, wrapper, handledEventsToo);
         }
 
         /// <summary>Takes off a handler AddGiveFeedbackHandler put on (081's level list).</summary>
@@ -228,6 +236,13 @@ namespace Telerik.Windows.DragDrop
     public static class DragDropPayloadManager
     {
         public static IDragPayload GeneratePayload(object dataConverter) { return new DragPayload(); }
+
+        /// <summary>Puts an entry of the given format into the payload (149's grouping tree).</summary>
+        public static void SetData(object draggedData, string format, object value)
+        {
+            var data = draggedData as IDataObject;
+            if (data != null) data.SetData(format, value);
+        }
 
         /// <summary>The entry of the given format, or null when the drag data holds none.</summary>
         public static object GetDataFromObject(object draggedData, string format)

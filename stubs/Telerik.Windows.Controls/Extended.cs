@@ -88,6 +88,13 @@ namespace Telerik.Windows.Data
             Value = filterValue;
         }
 
+        /// <summary>The same, saying whether text compares case-sensitively (149's labor minimums).</summary>
+        public FilterDescriptor(string member, FilterOperator filterOperator, object filterValue, bool isCaseSensitive)
+            : this(member, filterOperator, filterValue)
+        {
+            IsCaseSensitive = isCaseSensitive;
+        }
+
         public string Member { get; set; }
         public FilterOperator Operator { get; set; }
         public object Value { get; set; }

@@ -24,9 +24,11 @@ namespace Telerik.Windows.Data
         public ReadOnlyObservableCollection<object> Groups { get { return null; } }
 
         /// <summary>Begins and commits an edit of an item (070's worksheet marks a row changed): the items are plain objects,
-        /// which hold their values themselves, so both do nothing more.</summary>
-        public void EditItem(object item) { }
-        public void CommitEdit() { }
+        /// which hold their values themselves, so both only mark whether an edit is open.</summary>
+        public void EditItem(object item) { IsEditingItem = true; }
+        public void CommitEdit() { IsEditingItem = false; }
+        /// <summary>Whether an item's edit is open (149's tick sheet moves its editor with the arrow keys then).</summary>
+        public bool IsEditingItem { get; private set; }
     }
 
     /// <summary>A sort descriptor.</summary>
@@ -56,7 +58,11 @@ namespace Telerik.Windows.Data
     }
 
     /// <summary>The grid's group descriptors.</summary>
-    public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor> { }
+    public class GroupDescriptorCollection : ObservableCollection<IGroupDescriptor>
+    {
+        /// <summary>Adds the descriptors in order (149's quick entry moves its summary grouping in and out).</summary>
+        public void AddRange(IEnumerable<IGroupDescriptor> items) { foreach (var item in items.ToList()) Add(item); }
+    }
 
     /// <summary>An aggregate of a column's rows shown in its footer or group header (070's worksheet totals); the grid
     /// stand-in draws no footers, so nothing evaluates it.</summary>
@@ -215,6 +221,9 @@ namespace Telerik.Windows.Controls
         public TextAlignment TextAlignment { get; set; }
         public string UniqueName { get; set; }
         public string SortMemberPath { get; set; }
+        /// <summary>Whether the filter lists the column's distinct values (149's inventory columns switch it off); the
+        /// stand-in shows no filter, so it is kept, not used.</summary>
+        public bool ShowDistinctFilters { get; set; } = true;
 
         public GridViewDataControl DataControl
         {
@@ -268,6 +277,19 @@ namespace Telerik.Windows.Controls
         }
 
         public string DataFormatString { get; set; }
+
+        /// <summary>A binding that gives, per row, whether the cell is read-only (149's grouping tree); only held.</summary>
+        public System.Windows.Data.BindingBase IsReadOnlyBinding { get; set; }
+
+        /// <summary>How the header text aligns (149's grouping tree); only held.</summary>
+        public TextAlignment HeaderTextAlignment { get; set; }
+
+        /// <summary>The member DataMemberBinding names (its path; null when it names none).</summary>
+        public string GetDataMemberName()
+        {
+            var b = DataMemberBinding as System.Windows.Data.Binding;
+            return b != null && b.Path != null ? b.Path.Path : null;
+        }
 
         /// <summary>The type of the bound member (null when not known).</summary>
         public Type DataType { get; set; }
@@ -376,12 +398,6 @@ namespace Telerik.Windows.Controls
         public bool Handled { get; set; }
     }
 
-    /// <summary>What starts editing a cell.</summary>
-    [Flags]
-    public enum GridViewEditTriggers { None = 0, CurrentCellClick = 1, F2 = 2, TextInput = 4,
-        // Named by Ixrerio.UI.DataTransfer (089): a click on any cell.
-        CellClick = 8 }
-
     /// <summary>A row of a Telerik items control, with its IsSelected property (089's selection grids bind it).</summary>
     public class RadRowItem : Control
     {
@@ -389,6 +405,9 @@ namespace Telerik.Windows.Controls
             DependencyProperty.Register("IsSelected", typeof(bool), typeof(RadRowItem), new PropertyMetadata(false));
 
         public bool IsSelected { get { return (bool)GetValue(IsSelectedProperty); } set { SetValue(IsSelectedProperty, value); } }
+
+        /// <summary>The data item the row shows.</summary>
+        public object Item { get { return DataContext; } }
     }
 
     /// <summary>A cell of the grid by its item and column.</summary>
@@ -410,6 +429,9 @@ namespace Telerik.Windows.Controls
     public class ColumnWidthChangedEventArgs : GridViewColumnEventArgs
     {
         public ColumnWidthChangedEventArgs(GridViewColumn column) : base(column) { }
+        /// <summary>The width before and after the change (149's inventory grid puts back a relative width).</summary>
+        public GridViewLength OriginalWidth { get; set; }
+        public GridViewLength NewWidth { get; set; }
     }
 
     /// <summary>Args of ColumnDisplayIndexChanged.</summary>
@@ -423,6 +445,8 @@ namespace Telerik.Windows.Controls
     {
         public GridViewDeletingEventArgs(IEnumerable<object> items) { Items = items; }
         public IEnumerable<object> Items { get; private set; }
+        /// <summary>Whether a handler dealt with the key (149's grouping tree sets it with Cancel).</summary>
+        public bool Handled { get; set; }
     }
 
     /// <summary>The modifier keys held down.</summary>
@@ -430,6 +454,9 @@ namespace Telerik.Windows.Controls
     {
         public static bool IsControlDown { get { return (Keyboard.Modifiers & ModifierKeys.Control) != 0; } }
         public static bool IsShiftDown { get { return (Keyboard.Modifiers & ModifierKeys.Shift) != 0; } }
+        public static ModifierKeys Modifiers { get { return Keyboard.Modifiers; } }
+        /// <summary>Whether the shortcut key (Ctrl) is down.</summary>
+        public static bool IsShortcutKeyDown { get { return IsControlDown; } }
     }
 
     /// <summary>Args of PageIndexChanged.</summary>
@@ -466,15 +493,21 @@ namespace Telerik.Windows.Controls
         public FrameworkElement EditingElement { get; set; }
         /// <summary>The input that began the edit (typed text, a click or F2).</summary>
         public RoutedEventArgs EditingEventArgs { get; set; }
+        /// <summary>Set by a handler to keep the cell out of edit mode (149's quick entry).</summary>
+        public bool Cancel { get; set; }
     }
 
     /// <summary>The grid's commands that a keyboard command provider hands back (070's worksheet puts a commit before
-    /// Tab's begin-edit).</summary>
+    /// Tab's begin-edit). Telerik types them ICommand (149's tick sheet executes them with one argument, on the focused
+    /// grid); the grid binds BeginEdit, MoveDown, MoveUp and SelectCurrentUnit.</summary>
     public static class RadGridViewCommands
     {
-        public static readonly RoutedUICommand BeginEdit = new RoutedUICommand("BeginEdit", "BeginEdit", typeof(RadGridViewCommands));
-        public static readonly RoutedUICommand CommitEdit = new RoutedUICommand("CommitEdit", "CommitEdit", typeof(RadGridViewCommands));
-        public static readonly RoutedUICommand ActivateRow = new RoutedUICommand("ActivateRow", "ActivateRow", typeof(RadGridViewCommands));
+        public static readonly ICommand BeginEdit = new RoutedUICommand("BeginEdit", "BeginEdit", typeof(RadGridViewCommands));
+        public static readonly ICommand CommitEdit = new RoutedUICommand("CommitEdit", "CommitEdit", typeof(RadGridViewCommands));
+        public static readonly ICommand ActivateRow = new RoutedUICommand("ActivateRow", "ActivateRow", typeof(RadGridViewCommands));
+        public static readonly ICommand MoveDown = new RoutedUICommand("MoveDown", "MoveDown", typeof(RadGridViewCommands));
+        public static readonly ICommand MoveUp = new RoutedUICommand("MoveUp", "MoveUp", typeof(RadGridViewCommands));
+        public static readonly ICommand SelectCurrentUnit = new RoutedUICommand("SelectCurrentUnit", "SelectCurrentUnit", typeof(RadGridViewCommands));
     }
 
     /// <summary>Args of BeginningEdit: the handler may cancel the edit (for 162).</summary>
@@ -519,6 +552,12 @@ namespace Telerik.Windows.Controls
 
 namespace Telerik.Windows.Controls.GridView
 {
+    /// <summary>What starts editing a cell (Telerik declares it in Telerik.Windows.Controls.GridView).</summary>
+    [Flags]
+    public enum GridViewEditTriggers { None = 0, CurrentCellClick = 1, F2 = 2, TextInput = 4,
+        // Named by Ixrerio.UI.DataTransfer (089): a click on any cell.
+        CellClick = 8 }
+
     /// <summary>How a cell edit ended (224's item list names it).</summary>
     public enum GridViewEditAction { Commit, Cancel }
 
@@ -555,6 +594,29 @@ namespace Telerik.Windows.Controls.GridView
             };
             DependencyPropertyDescriptor.FromProperty(ItemsSourceProperty, typeof(GridViewDataControl))
                 .AddValueChanged(this, (s, e) => OnItemsSourceChanged(null, ItemsSource));
+            // The current item moves a row down or up; SelectCurrentUnit selects it.
+            CommandBindings.Add(new CommandBinding(RadGridViewCommands.BeginEdit, (s, e) => BeginEdit()));
+            CommandBindings.Add(new CommandBinding(RadGridViewCommands.MoveDown, (s, e) => MoveCurrent(1)));
+            CommandBindings.Add(new CommandBinding(RadGridViewCommands.MoveUp, (s, e) => MoveCurrent(-1)));
+            CommandBindings.Add(new CommandBinding(RadGridViewCommands.SelectCurrentUnit, (s, e) => { if (CurrentItem != null) SelectedItem = CurrentItem; }));
+        }
+
+        private void MoveCurrent(int step)
+        {
+            var index = base.Items.IndexOf(CurrentItem ?? SelectedItem) + step;
+            if (index >= 0 && index < base.Items.Count) CurrentItem = base.Items[index];
+        }
+
+        /// <summary>Whether column footers show (149's quick entry in summary mode); the stand-in draws no footers.</summary>
+        public bool ShowColumnFooters { get; set; }
+
+        /// <summary>Moves the column at one display position to another (149's quick entry).</summary>
+        public void ReorderColumns(int sourceIndex, int destinationIndex) { Columns.Move(sourceIndex, destinationIndex); }
+
+        /// <summary>Takes the items out of the selection.</summary>
+        public void Unselect(IEnumerable items)
+        {
+            foreach (var item in items.Cast<object>().ToList()) SelectedItems.Remove(item);
         }
 
         public new event EventHandler<SelectionChangeEventArgs> SelectionChanged;
@@ -612,6 +674,12 @@ namespace Telerik.Windows.Controls.GridView
         public void SetSelectionAnchor(object item) { SelectionAnchor = item; }
 
         public object SelectionAnchor { get; private set; }
+
+        /// <summary>The item range selection starts from (149's grouping tree).</summary>
+        public object GetSelectionAnchorItem() { return SelectionAnchor; }
+
+        /// <summary>The row shown for the item, when its container is a row (149's grouping tree).</summary>
+        public GridViewRow GetRowForItem(object item) { return ItemContainerGenerator.ContainerFromItem(item) as GridViewRow; }
 
         /// <summary>Scrolls the item at the index into view.</summary>
         /// <summary>Brings the row into view (the stand-in scrolls by rows only, so the column is not used).</summary>
@@ -713,6 +781,39 @@ namespace Telerik.Windows.Controls.GridView
         public bool CanUserResizeColumns { get; set; } = true;
         public bool ShowSearchPanel { get; set; }
 
+        // For 149's grids. The stand-in does not edit in cells: no row is in edit mode, BeginEdit begins no edit and
+        // CommitEdit has none to keep.
+        private GridViewColumn _currentColumn;
+        /// <summary>The current cell's column, else the column set last.</summary>
+        public GridViewColumn CurrentColumn
+        {
+            get { return CurrentCell != null && CurrentCell.Column != null ? CurrentCell.Column : _currentColumn; }
+            set { _currentColumn = value; }
+        }
+        public GridViewRow RowInEditMode { get { return null; } }
+        /// <summary>The row member that makes a row read-only (149's check-box columns disable their boxes by it).</summary>
+        public System.Windows.Data.Binding IsReadOnlyBinding { get; set; }
+        public bool BeginEdit() { return false; }
+        public bool CommitEdit() { return true; }
+        /// <summary>How the grid copies to and pastes from the clipboard; the stand-in has no clipboard commands, so they
+        /// are kept, not used.</summary>
+        public GridViewClipboardPasteMode ClipboardPasteMode { get; set; }
+        public GridViewClipboardCopyMode ClipboardCopyMode { get; set; }
+
+        /// <summary>Scrolls the item's row into view, then calls back with its row container (null if none is made).</summary>
+        public void ScrollIntoViewAsync(object item, Action<FrameworkElement> scrollFinishedCallback = null)
+        {
+            ScrollIntoView(item);
+            if (scrollFinishedCallback != null) scrollFinishedCallback(ItemContainerGenerator.ContainerFromItem(item) as FrameworkElement);
+        }
+
+        /// <summary>Scrolls the row at the index into view, then calls back with its row container (null if none is made).</summary>
+        public void ScrollIndexIntoViewAsync(int index, Action<FrameworkElement> scrollFinishedCallback = null)
+        {
+            ScrollIndexIntoView(index);
+            if (scrollFinishedCallback != null) scrollFinishedCallback(ItemContainerGenerator.ContainerFromIndex(index) as FrameworkElement);
+        }
+
         /// <summary>Scrolls the item's row into view.</summary>
         public void ScrollIntoView(object item)
         {
@@ -761,7 +862,8 @@ namespace Telerik.Windows.Controls.GridView
     /// <summary>A row or header row of the grid: a plain Control.</summary>
     public class GridViewRowItem : RadRowItem
     {
-        public object Item { get { return DataContext; } }
+        /// <summary>The grid whose row this is.</summary>
+        public GridViewDataControl GridViewDataControl { get { return ItemsControl.ItemsControlFromItemContainer(this) as GridViewDataControl; } }
         /// <summary>The row's cells (those in its visual tree).</summary>
         public IList<GridViewCellBase> Cells { get { return this.ChildrenOfType<GridViewCellBase>().ToList(); } }
     }
@@ -770,6 +872,10 @@ namespace Telerik.Windows.Controls.GridView
     public class GridViewRow : GridViewRowItem
     {
         public bool IsCurrent { get; set; }
+        /// <summary>Whether the row's child rows show (149's grouping tree; the stand-in nests none).</summary>
+        public bool IsExpanded { get; set; }
+        /// <summary>Ends the row's edit without keeping it: the stand-in does not edit in rows, so there is none to cancel.</summary>
+        public bool CancelEdit() { return false; }
     }
 
     /// <summary>The row the grid shows for adding an item (162's pricing schedule tests a cell's ParentRow for it).</summary>
@@ -779,6 +885,14 @@ namespace Telerik.Windows.Controls.GridView
 
     /// <summary>Whether a row edit ended an edit of an existing item or the insert of a new one (for 162).</summary>
     public enum GridViewEditOperationType { None, Insert, Edit }
+
+    /// <summary>What the grid pastes from the clipboard.</summary>
+    [Flags]
+    public enum GridViewClipboardPasteMode { None = 0, Enabled = 1 }
+
+    /// <summary>What the grid copies to the clipboard.</summary>
+    [Flags]
+    public enum GridViewClipboardCopyMode { None = 0, Cells = 1 }
 
     /// <summary>Args of the grid's Copying and Pasting: Cancel stops the grid's own copy or paste.</summary>
     public class GridViewClipboardEventArgs : CancelEventArgs { }
@@ -795,6 +909,15 @@ namespace Telerik.Windows.Controls.GridView
         public static readonly RoutedEvent CellDoubleClickEvent =
             EventManager.RegisterRoutedEvent("CellDoubleClick", RoutingStrategy.Bubble, typeof(EventHandler<RadRoutedEventArgs>), typeof(GridViewCellBase));
 
+        /// <summary>Raised on a double click on the cell (149's quick entry and related items).</summary>
+        public event EventHandler<RadRoutedEventArgs> CellDoubleClick { add { AddHandler(CellDoubleClickEvent, value); } remove { RemoveHandler(CellDoubleClickEvent, value); } }
+
+        protected override void OnMouseDoubleClick(MouseButtonEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            RaiseEvent(new RadRoutedEventArgs(CellDoubleClickEvent, this));
+        }
+
         public GridViewColumn Column { get; set; }
         public GridViewRowItem ParentRow { get; set; }
     }
@@ -808,6 +931,10 @@ namespace Telerik.Windows.Controls.GridView
         public object Value { get { return Content; } set { Content = value; } }
         /// <summary>The cell's column as a bound column (null for another kind).</summary>
         public GridViewBoundColumnBase DataColumn { get { return Column as GridViewBoundColumnBase; } }
+        /// <summary>The cell's editor while it is in edit mode (its content), else null.</summary>
+        public FrameworkElement GetEditingElement() { return IsInEditMode ? Content as FrameworkElement : null; }
+        /// <summary>Ends the cell's edit, keeping it (the stand-in's editors write through their bindings).</summary>
+        public bool CommitEdit() { IsInEditMode = false; return true; }
     }
 
     /// <summary>The header row of the grid.</summary>

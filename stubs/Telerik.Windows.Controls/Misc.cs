@@ -70,10 +70,36 @@ namespace Telerik.Windows.Controls
         /// <summary>Whether the pane may sit in the document host (Sketch.UI's (042) sketch panes are document panes).</summary>
         public virtual bool CanDockInDocumentHost { get { return false; } }
         public bool CanUserClose { get; set; } = true;
+
+        /// <summary>Moves the pane to the visual state that fits it (149's sketch panes call it on mouse enter); the
+        /// stand-in's template has no states, so nothing changes.</summary>
+        protected void ChangeVisualState(bool useTransitions) { }
         /// <summary>Whether the user may pin or float the pane (149's estimate and sketch panes); the stand-in neither pins nor floats.</summary>
         public bool CanUserPin { get; set; } = true;
         public bool CanFloat { get; set; } = true;
         public RadPaneGroup PaneGroup { get { return Parent as RadPaneGroup; } }
+        /// <summary>Whether the pane is the one its group shows (149's pricing, interview and sketch views; the sketch view's
+        /// XAML binds it): setting true shows it, and its group sets it as its selection changes.</summary>
+        public static readonly DependencyProperty IsSelectedProperty =
+            DependencyProperty.Register("IsSelected", typeof(bool), typeof(RadPane), new FrameworkPropertyMetadata(false,
+                FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, (d, e) =>
+                {
+                    var group = ((RadPane)d).PaneGroup;
+                    if (group != null && (bool)e.NewValue) group.SelectedItem = d;
+                }));
+        public bool IsSelected { get { return (bool)GetValue(IsSelectedProperty); } set { SetValue(IsSelectedProperty, value); } }
+        /// <summary>Whether the pane is pinned open (149's sketch panes bind it); the stand-in neither pins nor unpins, so
+        /// it is only held.</summary>
+        public static readonly DependencyProperty IsPinnedProperty =
+            DependencyProperty.Register("IsPinned", typeof(bool), typeof(RadPane), new FrameworkPropertyMetadata(true,
+                FrameworkPropertyMetadataOptions.BindsTwoWayByDefault));
+        public bool IsPinned { get { return (bool)GetValue(IsPinnedProperty); } set { SetValue(IsPinnedProperty, value); } }
+        /// <summary>The template of the pane's title (149's sketch Symbols pane puts a check box beside it): shown as the
+        /// pane's header template.</summary>
+        public static readonly DependencyProperty TitleTemplateProperty =
+            DependencyProperty.Register("TitleTemplate", typeof(DataTemplate), typeof(RadPane), new PropertyMetadata(null,
+                (d, e) => ((RadPane)d).HeaderTemplate = (DataTemplate)e.NewValue));
+        public DataTemplate TitleTemplate { get { return (DataTemplate)GetValue(TitleTemplateProperty); } set { SetValue(TitleTemplateProperty, value); } }
         /// <summary>Whether the pane sits in a floating tool window (149's sketch docking).</summary>
         public bool IsFloating { get { return Window.GetWindow(this) is ToolWindow; } }
 
@@ -95,6 +121,12 @@ namespace Telerik.Windows.Controls
         public void ShowAllPanes() { foreach (var pane in Items.OfType<RadPane>()) { pane.IsHidden = false; pane.Visibility = Visibility.Visible; } }
         public void HideAllPanes() { foreach (var pane in Items.OfType<RadPane>()) { pane.IsHidden = true; pane.Visibility = Visibility.Collapsed; } }
         public RadSplitContainer ParentContainer { get { return Parent as RadSplitContainer; } }
+
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            foreach (var pane in Items.OfType<RadPane>()) pane.IsSelected = ReferenceEquals(SelectedItem, pane);
+        }
     }
 
     /// <summary>A container of pane groups: a plain ItemsControl.</summary>
@@ -150,17 +182,22 @@ namespace Telerik.Windows.Controls
             _panel.Children.Clear();
             foreach (var item in _items.OfType<UIElement>())
             {
+                if (item is Docking.DocumentHost) continue;
                 var container = item as RadSplitContainer;
                 var position = container != null ? container.InitialPosition : DockState.DockedLeft;
                 DockPanel.SetDock(item, position == DockState.DockedTop ? Dock.Top : position == DockState.DockedBottom ? Dock.Bottom
                     : position == DockState.DockedRight ? Dock.Right : Dock.Left);
                 _panel.Children.Add(item);
             }
-            var host = _documentHost as UIElement;
+            // A DocumentHost among the items (149's sketch view builds its default layout so) fills as DocumentHost does.
+            var host = (_documentHost ?? _items.OfType<Docking.DocumentHost>().FirstOrDefault()) as UIElement;
             if (host != null) _panel.Children.Add(host);
             _panel.LastChildFill = true;
             Content = _panel;
         }
+
+        /// <summary>Telerik's setting for loading layouts with panes it does not know (149's sketch view); kept, not used.</summary>
+        public bool AllowUnsafeMode { get; set; }
 
         /// <summary>The panes under the docking control.</summary>
         public IEnumerable<RadPane> Panes { get { return FindPanes(this).ToList(); } }
@@ -176,12 +213,28 @@ namespace Telerik.Windows.Controls
             writer.Flush();
         }
 
-        // For 149's estimate views. The stand-in neither drags panes, shows a compass nor switches active panes, so these
-        // are not raised.
+        // For 149's estimate views. The stand-in neither drags panes nor shows a compass, so these are not raised.
         public event EventHandler<RadRoutedEventArgs> PaneStateChange;
         public event EventHandler LayoutChangeEnded;
         public event EventHandler<PreviewShowCompassEventArgs> PreviewShowCompass;
+        /// <summary>Raised when ActivePane is set to another pane.</summary>
         public event EventHandler<ActivePangeChangedEventArgs> ActivePaneChanged;
+
+        private RadPane _activePane;
+        /// <summary>The active pane (149's pricing, interview and sketch views); setting it shows the pane in its group.</summary>
+        public RadPane ActivePane
+        {
+            get { return _activePane; }
+            set
+            {
+                if (ReferenceEquals(_activePane, value)) return;
+                var old = _activePane;
+                _activePane = value;
+                if (value != null) value.IsSelected = true;
+                var handler = ActivePaneChanged;
+                if (handler != null) handler(this, new ActivePangeChangedEventArgs { OldPane = old, NewPane = value });
+            }
+        }
 
         protected virtual void OnDockingElementDragged(Point position, object draggedElement) { }
 
@@ -215,6 +268,13 @@ namespace Telerik.Windows.Controls.Docking
 {
     /// <summary>A floating window of the docking control.</summary>
     public class ToolWindow : WindowBase { }
+
+    /// <summary>The docking control's document area (149's sketch view builds one in code): it shows the split
+    /// container added to it.</summary>
+    public class DocumentHost : ContentControl
+    {
+        public void AddSplitItem(RadSplitContainer item) { Content = item; }
+    }
 
     /// <summary>Where a pane is docked.</summary>
     public enum DockPosition { Center, Left, Top, Right, Bottom }

@@ -21,6 +21,9 @@ namespace Telerik.Windows.Controls
     /// <summary>A ribbon toggle button: a RadToggleButton.</summary>
     public class RadRibbonToggleButton : RadToggleButton { }
 
+    /// <summary>A ribbon radio button (136's time-and-materials filter buttons): a RadRadioButton.</summary>
+    public class RadRibbonRadioButton : RadRadioButton { }
+
     /// <summary>A ribbon drop-down button: a RadDropDownButton.</summary>
     public class RadRibbonDropDownButton : RadDropDownButton
     {
@@ -77,8 +80,15 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    /// <summary>A list box: the plain WPF ListBox.</summary>
-    public class RadListBox : ListBox { }
+    /// <summary>A list box: the plain WPF ListBox, its rows RadListBoxItems.</summary>
+    public class RadListBox : ListBox
+    {
+        protected override DependencyObject GetContainerForItemOverride() { return new RadListBoxItem(); }
+        protected override bool IsItemItsOwnContainerOverride(object item) { return item is RadListBoxItem; }
+    }
+
+    /// <summary>A row of RadListBox (149's macro dialog finds it under a click): a plain ListBoxItem.</summary>
+    public class RadListBoxItem : ListBoxItem { }
 }
 
 namespace Telerik.Windows.Controls.RibbonView

@@ -23,6 +23,9 @@ namespace Telerik.Windows.Controls
         /// <summary>Where each level's child rows come from; the stand-in does not nest rows, so they are only held.</summary>
         public System.Collections.ObjectModel.Collection<TreeListViewTableDefinition> ChildTableDefinitions { get; } =
             new System.Collections.ObjectModel.Collection<TreeListViewTableDefinition>();
+
+        /// <summary>Expands every row (149's grouping tree); the stand-in does not nest rows, so there is nothing to expand.</summary>
+        public void ExpandAllHierarchyItems() { }
     }
 
     /// <summary>A level of the tree list: the binding that gives a row's child items.</summary>
@@ -57,7 +60,6 @@ namespace Telerik.Windows.Controls.TreeListView
     /// <summary>A row of the tree list: its expanded state and its child items (the stand-in nests none).</summary>
     public class TreeListViewRow : GridViewRow
     {
-        public bool IsExpanded { get; set; }
         public IList Items { get; } = new List<object>();
     }
 }

@@ -1,7 +1,9 @@
 // More of the Telerik document stand-in, for Core.UI (109)'s Xm8RtfFormatProvider, Xm8RtfDataProvider and
 // Xm8TxtSingleLineFormatProvider: the document's paragraphs as Paragraph elements holding one plain Span
 // each, the RTF and plain-text providers' stream forms (Import reads the text, Export writes it back as
-// plain RTF or text), RtfException, and the RTF data provider that binds a provider to a text.
+// plain RTF or text), RtfException, and the RTF data provider that binds a provider to a text. Both providers
+// are IDocumentFormatProviders (their byte forms go through the stream forms; Telerik declares the interface in
+// Telerik.Windows.Documents, whose stand-in forwards it here, for 149's quick-entry description column).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -66,8 +68,23 @@ namespace Telerik.Windows.Documents.Model
         public IUnderlineUIDecorationProvider UnderlineDecoration { get; set; } = UnderlineTypes.None;
     }
 
-    /// <summary>An image in the text (never filled by the stand-in).</summary>
-    public class ImageInline : Inline { }
+    /// <summary>An image in the text (the RTF stand-in never fills one; the PDF stand-in does not draw it).</summary>
+    public class ImageInline : Inline
+    {
+        public ImageInline() { }
+
+        /// <summary>An image read from the stream, shown at the size, of the given file kind ("jpg", "png", ...).</summary>
+        public ImageInline(Stream imageSource, Size size, string extension)
+        {
+            ImageSource = imageSource;
+            Size = size;
+            Extension = extension;
+        }
+
+        public Stream ImageSource { get; private set; }
+        public Size Size { get; set; }
+        public string Extension { get; private set; }
+    }
 
     /// <summary>A floating image (never filled by the stand-in).</summary>
     public class FloatingImageBlock : Inline { }
@@ -119,8 +136,11 @@ namespace Telerik.Windows.Documents.FormatProviders.Rtf.Exceptions
 
 namespace Telerik.Windows.Documents.FormatProviders.Rtf
 {
-    public partial class RtfFormatProvider
+    public partial class RtfFormatProvider : Telerik.Windows.Documents.FormatProviders.IDocumentFormatProvider
     {
+        public RadDocument Import(byte[] input) { return Import(new MemoryStream(input)); }
+        public byte[] Export(RadDocument document) { var output = new MemoryStream(); Export(document, output); return output.ToArray(); }
+
         /// <summary>Reads the stream as RTF text (UTF-8 or ASCII).</summary>
         public virtual RadDocument Import(Stream input)
         {
@@ -156,8 +176,11 @@ namespace Telerik.Windows.Documents.FormatProviders.Rtf
 namespace Telerik.Windows.Documents.FormatProviders.Txt
 {
     /// <summary>Reads and writes a document as plain text, one line a paragraph.</summary>
-    public class TxtFormatProvider
+    public class TxtFormatProvider : Telerik.Windows.Documents.FormatProviders.IDocumentFormatProvider
     {
+        public RadDocument Import(byte[] input) { return Import(new MemoryStream(input)); }
+        public byte[] Export(RadDocument document) { var output = new MemoryStream(); Export(document, output); return output.ToArray(); }
+
         public virtual RadDocument Import(Stream input)
         {
             var text = new StreamReader(input, Encoding.UTF8).ReadToEnd();

@@ -15,6 +15,16 @@ namespace Telerik.Windows.Documents.Layout
         Right,
         Justify
     }
+
+    /// <summary>Space around a section's content (149's comparison print sets a section's page margin).</summary>
+    public struct Padding
+    {
+        public Padding(int left, int top, int right, int bottom) : this() { Left = left; Top = top; Right = right; Bottom = bottom; }
+        public int Left { get; private set; }
+        public int Top { get; private set; }
+        public int Right { get; private set; }
+        public int Bottom { get; private set; }
+    }
 }
 
 namespace Telerik.Windows.Documents.Model
@@ -47,6 +57,12 @@ namespace Telerik.Windows.Documents.Model
     public class Section : DocumentElement
     {
         public List<Block> Blocks { get; } = new List<Block>();
+
+        /// <summary>The section's child elements (Telerik's DocumentElement.Children; for a section, its blocks).</summary>
+        public List<Block> Children { get { return Blocks; } }
+
+        /// <summary>The space around the section's content on its pages (held; the PDF stand-in keeps its own margin).</summary>
+        public Telerik.Windows.Documents.Layout.Padding PageMargin { get; set; }
 
         /// <summary>The section's own orientation; null takes the document's default.</summary>
         public PageOrientation? PageOrientation { get; set; }

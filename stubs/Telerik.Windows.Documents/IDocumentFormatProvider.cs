@@ -1,14 +1,5 @@
-// Stand-in for Telerik's IDocumentFormatProvider, for this project: a format provider reads bytes
-// into a RadDocument and writes a RadDocument back to bytes (Core.UI.Converters.FormatProviderConverter
-// chains one provider's Import into another's Export).
-using Telerik.Windows.Documents.Model;
+// Stand-in for Telerik's IDocumentFormatProvider: declared in the RTF provider's stand-in (beside the RTF and
+// plain-text providers that implement it, which that assembly cannot take from this one) and forwarded from here.
+using System.Runtime.CompilerServices;
 
-namespace Telerik.Windows.Documents.FormatProviders
-{
-    public interface IDocumentFormatProvider
-    {
-        RadDocument Import(byte[] input);
-
-        byte[] Export(RadDocument document);
-    }
-}
+[assembly: TypeForwardedTo(typeof(Telerik.Windows.Documents.FormatProviders.IDocumentFormatProvider))]

@@ -49,6 +49,7 @@ namespace Android.Support.Design.Widget
         public void SetSelectedTabIndicatorColor(Color color) { }
         public void SetSelectedTabIndicatorHeight(int height) { }
         public void SetupWithViewPager(Android.Support.V4.View.ViewPager viewPager) { }
+        public void SetupWithViewPager(Android.Support.V4.View.ViewPager viewPager, bool autoRefresh) { }
         internal void Select(Tab tab)
         {
             if (selected == tab) { foreach (var l in listeners.ToArray()) l.OnTabReselected(tab); TabReselected?.Invoke(this, new TabReselectedEventArgs(tab)); return; }

@@ -42,7 +42,7 @@ namespace Android.Support.V4.App
         public bool IsInLayout => false;
         public bool RetainInstance { get; set; }
         public bool UserVisibleHint { get; set; } = true;
-        public bool HasOptionsMenu { get; private set; }
+        public bool HasOptionsMenu { get; set; }
         public Android.Content.Res.Resources Resources => (Activity ?? (Context)Android.App.Application.Context).Resources;
         public LayoutInflater LayoutInflater => new LayoutInflater(Activity);
         public Android.Arch.Lifecycle.Lifecycle Lifecycle { get; } = new Android.Arch.Lifecycle.Lifecycle();

@@ -21,7 +21,7 @@ namespace Android.Support.V4.Content
         public static Color GetColor(Context context, int id) => context.Resources.GetColor(id);
         public static Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
         public static Android.Content.Res.ColorStateList GetColorStateList(Context context, int id) => Android.Content.Res.ColorStateList.ValueOf(GetColor(context, id));
-        public static int CheckSelfPermission(Context context, string permission) => (int)context.CheckSelfPermission(permission);
+        public static Android.Content.PM.Permission CheckSelfPermission(Context context, string permission) => context.CheckSelfPermission(permission);
         public static Java.IO.File[] GetExternalFilesDirs(Context context, string type) => new[] { context.GetExternalFilesDir(type) };
         public static void StartForegroundService(Context context, Intent intent) => context.StartService(intent);
         public static bool StartActivities(Context context, Intent[] intents) { foreach (var i in intents) context.StartActivity(i); return true; }
@@ -55,6 +55,7 @@ namespace Android.Support.V4.Content
     public class Loader : Java.Lang.Object
     {
         public Loader(Context context) { Context = context; }
+        protected Loader(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public Context Context { get; }
         public int Id { get; internal set; }
         public bool IsStarted { get; private set; }
@@ -80,6 +81,7 @@ namespace Android.Support.V4.Content
     public abstract class AsyncTaskLoader : Loader
     {
         protected AsyncTaskLoader(Context context) : base(context) { }
+        protected AsyncTaskLoader(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer) { }
         public abstract Java.Lang.Object LoadInBackground();
         protected override void OnForceLoad()
         {

@@ -38,7 +38,9 @@ namespace Android.Support.V7.Widget
         public ItemAnimator GetItemAnimator() => itemAnimator;
         ItemAnimator itemAnimator = new DefaultItemAnimatorBase();
         public void SetItemAnimator(ItemAnimator animator) => itemAnimator = animator;
-        public bool HasFixedSize { get; private set; }
+        public bool HasFixedSize { get; set; }
+        /// <summary>The stand-in does not scroll: the offset is always 0.</summary>
+        public int ComputeVerticalScrollOffset() => 0;
         public void SetHasFixedSize(bool hasFixedSize) => HasFixedSize = hasFixedSize;
         public int ScrollState => ScrollStateIdle;
         public bool IsComputingLayout => false;
@@ -173,6 +175,9 @@ namespace Android.Support.V7.Widget
             public int Height => RecyclerView?.Height ?? 0;
             public int Width => RecyclerView?.Width ?? 0;
             public bool AutoMeasureEnabled { get; set; } = true;
+            /// <summary>No item decorations are laid out by the stand-in: a child's own edges.</summary>
+            public int GetDecoratedTop(View child) => child.Top;
+            public int GetDecoratedBottom(View child) => child.Bottom;
             public bool ItemPrefetchEnabled { get; set; } = true;
             public virtual void OnLayoutChildren(Recycler recycler, State state) { }
             public virtual LayoutParams GenerateDefaultLayoutParams() => new LayoutParams(ViewGroup.LayoutParams.WrapContent, ViewGroup.LayoutParams.WrapContent);

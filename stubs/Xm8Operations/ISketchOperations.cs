@@ -37,6 +37,9 @@ namespace Xm8Operations
         /// <summary>Puts the sketch's evaluated calculation of the item's group into the item's Calc.</summary>
         void UpdateEvaluatedSketchCalc(Ixrerio.Busi.Transfer.TransferItemDoc transferItem);
 
+        /// <summary>Puts the calculation evaluated over the given sketch selections into the item's Calc (260's transfer-item helper).</summary>
+        void UpdateEvaluatedSketchCalc(Ixrerio.Busi.Transfer.TransferItemDoc groupItemDoc, Sketch.Busi.VariableRefs groupSelections);
+
         void SetCurrentLevel(int levelId);
 
         void SetCurrentLevel(string code);

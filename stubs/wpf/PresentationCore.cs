@@ -20,6 +20,24 @@ namespace System.Windows
     public sealed class DataObject
     {
     }
+
+    // The type of Core.Sys's ContextMenuController._headerFontWeight (the menus the project list makes in its
+    // constructor) and of the document model's spans, which the PDF stand-in reads: WPF's OpenType weights.
+    public struct FontWeight
+    {
+        private readonly int _weight;
+
+        internal FontWeight(int weight) { _weight = weight; }
+
+        public int ToOpenTypeWeight() { return _weight; }
+    }
+
+    public static class FontWeights
+    {
+        public static FontWeight Normal { get { return new FontWeight(400); } }
+
+        public static FontWeight Bold { get { return new FontWeight(700); } }
+    }
 }
 
 namespace System.Windows.Input
@@ -49,6 +67,9 @@ namespace System.Windows.Media
     {
         public SolidColorBrush(uint argb) { Argb = argb; }
 
+        // ContextMenuController's header border (transparent).
+        public SolidColorBrush(Color color) : this((uint)(color.A << 24 | color.R << 16 | color.G << 8 | color.B)) { }
+
         public uint Argb { get; private set; }
     }
 
@@ -57,5 +78,15 @@ namespace System.Windows.Media
         public static SolidColorBrush Red { get { return new SolidColorBrush(0xFFFF0000); } }
 
         public static SolidColorBrush LightSteelBlue { get { return new SolidColorBrush(0xFFB0C4DE); } }
+    }
+
+    public struct Color
+    {
+        public byte A, R, G, B;
+    }
+
+    public sealed class Colors
+    {
+        public static Color Transparent { get { return new Color { A = 0, R = 0xFF, G = 0xFF, B = 0xFF }; } }
     }
 }

@@ -18,6 +18,15 @@ namespace System.Windows.Controls
         Horizontal,
         Vertical,
     }
+
+    // The type of 130's ProjectSmartListViewModel._selectionMode (the project list's selection mode): with it the view
+    // model loads under Mono. WPF's values.
+    public enum SelectionMode
+    {
+        Single,
+        Multiple,
+        Extended,
+    }
 }
 
 namespace System.Windows
@@ -27,5 +36,31 @@ namespace System.Windows
     public struct Thickness
     {
         public double Left, Top, Right, Bottom;
+
+        // The margin ButtonController gives each button (160's global changes review screens make theirs).
+        public Thickness(double uniformLength) { Left = Top = Right = Bottom = uniformLength; }
+    }
+}
+
+namespace Microsoft.Win32
+{
+    // The types of 041's PaymentTrackerFormPresenter.ExcelExportSaveFileDialog and ExcelImportOpenFileDialog (the
+    // payment tracker's Excel file dialogs, which its constructor makes): with them the presenter loads under Mono.
+    // Only what the presenter sets and hooks; nothing is shown.
+    public abstract class FileDialog
+    {
+        public string FileName { get; set; }
+        public string Filter { get; set; }
+        public string Title { get; set; }
+        public event System.ComponentModel.CancelEventHandler FileOk { add { } remove { } }
+    }
+
+    public sealed class SaveFileDialog : FileDialog
+    {
+    }
+
+    public sealed class OpenFileDialog : FileDialog
+    {
+        public bool Multiselect { get; set; }
     }
 }

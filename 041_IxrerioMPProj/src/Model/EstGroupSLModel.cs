@@ -346,6 +346,8 @@ namespace Ixrerio.MP.Proj.Model
             count = 2,
             // Named by 142 (Ixrerio.MP.EWD: the grouping pad's grouping list), which no version of the enum held; added at the end, no number moved.
             DoGroupingFlags = 3,
+            // Named by 149 (Ixrerio.UI.EWD: the sketch room-type list), which no version of the enum held; added at the end, no number moved.
+            NoRecordZero = 4,
         }
     }
 }

@@ -35,5 +35,8 @@ namespace Ixrerio.MP.Proj.ViewModel
 		// Named by 142 (Ixrerio.MP.EWD), which no version of the enum held; added at the end, no number moved.
 		ClearDefault = 64,
 		DoNotSortListByCompatibility = 128,
+		// Named by 202 (Ixrerio.UI.PLWriter2: opening a price list), which no version of the enum held; added at the end, no number moved.
+		ShowTemplates = 256,
+		ShowOrdersDocuments = 512,
 	}
 }

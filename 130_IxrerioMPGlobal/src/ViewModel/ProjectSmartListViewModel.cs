@@ -167,7 +167,7 @@ namespace Ixrerio.MP.Global.ViewModel
         private List<string> _profilesAllowingClaimManager;
         private bool _showThirdSeparator;
         private bool _isBusy;
-        private ObservableCollection<IPagedSmartListRow> _selectedRows;
+        private ObservableCollection<IPagedSmartListRow> _selectedRows = new ObservableCollection<IPagedSmartListRow>();
         private int _projectCount;
         private bool _roofMeasurementEnabled;
         private bool _propertyMeasurementEnabled;

@@ -37,7 +37,9 @@ namespace Ixrerio.UI.EWD.AdminInfoViews
             {
                 // Both actions are subscribed before Initialized, so any detail or notes request
                 // raised during initialization reaches a handler.
+#if false // ContactDetailsFormView (the contact-details dialog) is in no part.
                 presenter.DetailAction += ShowDetail;
+#endif
                 presenter.NotesAction += ShowNotes;
                 presenter.Initialized();
             }
@@ -51,7 +53,9 @@ namespace Ixrerio.UI.EWD.AdminInfoViews
 
             if (pres != null)
             {
+#if false // ContactDetailsFormView (the contact-details dialog) is in no part.
                 pres.DetailAction -= ShowDetail;
+#endif
                 pres.NotesAction -= ShowNotes;
             }
 
@@ -87,6 +91,7 @@ namespace Ixrerio.UI.EWD.AdminInfoViews
             window.ShowDialog();
         }
 
+#if false // ContactDetailsFormView (the contact-details dialog) is in no part.
         // ShowDetail
         private void ShowDetail([NotNull] ContactDetailsPresenter contactDetailsPres)
         {
@@ -96,6 +101,7 @@ namespace Ixrerio.UI.EWD.AdminInfoViews
             window.ShowDialog();
         }
 
+#endif
         #endregion OnScreenButtonCommands
         #endregion Private Methods
     }

@@ -28,7 +28,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
     {
         #region Fields
 
-        private UIWindowBase _companyHeaderSLDialogWindow;
+        private Window _companyHeaderSLDialogWindow;
         #endregion
 
         #region Constructor
@@ -60,9 +60,11 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             if (presenter != null)
             {
                 presenter.OpenCompanyHeaderSmartList -= OpenCompanyHeaderSmartList;
+#if false // The dialogs stay out: 100's EBRCBDocSLView and 028's RtfEditorDialogView wait on 028's RtfEditorControl, 089's ModelStatementSLDialogView has no XAML.
                 presenter.ShowStatementSmartList -= ShowStatementSmartList;
                 presenter.ShowRtfEditor -= ShowRtfEditor;
                 presenter.ShowEBRCBSmartList -= ShowEBRCBSL;
+#endif
                 presenter.ShowYesNo -= OnShowYesNo;
 
                 // Only the most recent company header dialog is tracked, so only its Closed
@@ -91,9 +93,11 @@ namespace Ixrerio.UI.EWD.ParameterInformation
         public void Initialize(ReportTextPresenter presenter)
         {
             presenter.OpenCompanyHeaderSmartList += OpenCompanyHeaderSmartList;
+#if false // The dialogs stay out: 100's EBRCBDocSLView and 028's RtfEditorDialogView wait on 028's RtfEditorControl, 089's ModelStatementSLDialogView has no XAML.
             presenter.ShowStatementSmartList += ShowStatementSmartList;
             presenter.ShowRtfEditor += ShowRtfEditor;
             presenter.ShowEBRCBSmartList += ShowEBRCBSL;
+#endif
             presenter.ShowYesNo += OnShowYesNo;
 
             DataContext = presenter;
@@ -118,6 +122,7 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             }
         }
 
+#if false // The dialogs stay out: 100's EBRCBDocSLView and 028's RtfEditorDialogView wait on 028's RtfEditorControl, 089's ModelStatementSLDialogView has no XAML.
         private void ShowEBRCBSL(EBRCBDocSLPresenter ebrcbDocSlPresenter)
         {
             EBRCBDocSLView _ebrcdVew = new EBRCBDocSLView();
@@ -141,11 +146,12 @@ namespace Ixrerio.UI.EWD.ParameterInformation
             dialog.SetOwner(this);
             dialog.ShowDialog();
         }
+#endif
         #endregion
 
         #region Properties
 
-        public UIWindowBase CompanyHeaderSLDialogWindow
+        public Window CompanyHeaderSLDialogWindow
         {
             get { return this._companyHeaderSLDialogWindow; }
             private set

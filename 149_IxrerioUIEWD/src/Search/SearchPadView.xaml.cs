@@ -42,15 +42,19 @@ namespace Ixrerio.UI.EWD.Search
             _searchBreadCrumb.Initialize(_viewModel.SearchBreadCrumbControlViewModel);
             _searchHomeControl.Initialize(_viewModel.SearchHomeControlViewModel);
             _searchPricelist.Initialize(_viewModel.SearchPriceListControlViewModel);
+#if false // SearchSRControlView stays out: its XAML is in no part.
             _searchSR.Initialize(_viewModel.SearchSRControlViewModel);
+#endif
             _searchContents.Initialize(_viewModel.ContentsSearchResultsViewModel);
+#if false // SearchVendorItemsView stays out: its XAML is in no part.
             _searchVendorItems.Initialize(_viewModel.VendorItemsViewModel);
+#endif
             // SearchContent lives on this view, not on the view model, so the content control
             // binds to this view instead of inheriting the pad's DataContext.
             _contentControl.DataContext = this;
 
             // Opening on SearchHome gives the content area a view before the user does anything.
-            _viewModel.Show(new Link { SearchPath = SearchPath.SearchHome });
+            _viewModel.Show(new Link { SearchPath = SearchPath.Home });
         }
 
         public event Action CleanUpEvent;
@@ -137,80 +141,73 @@ namespace Ixrerio.UI.EWD.Search
             // area.
             content = new System.Windows.Controls.TextBlock() { Text = "ERROR: no content available" };
 
+            // The paths are 142's (SearchPadViewModel.Show): each case takes the paths whose view model
+            // it shows.
             switch (type)
             {
-                case SearchPath.SearchHome:
+                case SearchPath.Home:
                     // A view model of the wrong type turns into null through "as", and Initialize
                     // then receives null.
                     content = GetSearchPadHomeView(type, viewModel as SearchPadHomeViewModel);
                     break;
 
-                case SearchPath.SearchPricelistCategory:
-                case SearchPath.SearchBillingCategory:
-                case SearchPath.Ieam:
+                case SearchPath.PL:
+                case SearchPath.Division:
+                case SearchPath.ZENLELIX:
                     content = GetSearchCategoryView(type, viewModel as SearchCategoryViewViewModel);
                     break;
 
-                case SearchPath.SearchPricelistCategoryItems:
-                case SearchPath.SearchBillingCategoryItems:
-                case SearchPath.IeamItems:
+                case SearchPath.Category:
+                case SearchPath.Phase:
+                case SearchPath.PLResultGrouping:
+                case SearchPath.Related:
+                case SearchPath.Similar:
                     content = GetSearchPriceListItemsView(type, viewModel as SearchPriceListItemsViewModel);
                     break;
 
-                case SearchPath.SearchReferenceCategoryItems:
+#if false // SearchReferenceListControlView stays out: its XAML is in no part.
+                case SearchPath.Reference:
                     content = GetSearchReferenceListControlView(type, viewModel as SearchReferenceListControlViewModel);
                     break;
+#endif
 
-                case SearchPath.SearchPricelistManufacturerList:
-                case SearchPath.SearchBillingManufacturerList:
-                case SearchPath.IeamManufacturerList:
-                case SearchPath.SearchPricelistModelNumberList:
+                case SearchPath.MIL:
+                case SearchPath.Dept:
+                case SearchPath.Group:
+                case SearchPath.Type:
                     content = GetSearchListViewDrill(type, viewModel as SearchListViewDrillViewModel);
                     break;
 
-                case SearchPath.SearchPricelistIntegratedPages:
-                case SearchPath.SearchBillingIntegratedPages:
-                case SearchPath.IeamIntegratedPages:
+                case SearchPath.Brand:
+                case SearchPath.Model:
+                case SearchPath.Replacements:
                     content = GetContentsSearchResultsView(type, viewModel as ContentsSearchResultsViewModel);
                     break;
 
-                case SearchPath.SearchMiscItemsByCategory:
+                case SearchPath.MiscItem:
+                case SearchPath.MiscMILItem:
                     content = GetSearchMiscItemListView(type, viewModel as MiscSearchResultsViewModel);
                     break;
 
-                case SearchPath.SearchVendorItems:
-                case SearchPath.SearchVendorItemCategories:
-                    // Vendor items reuse the price list items view, but each path gets its own
-                    // cached instance, so vendor and price list results do not overwrite each
-                    // other.
-                    content = GetSearchPriceListItemsView(type, viewModel as SearchPriceListItemsViewModel);
-                    break;
-
-                case SearchPath.SearchPricelistItem:
-                case SearchPath.SearchBillingItem:
-                case SearchPath.IeamItem:
-                case SearchPath.SearchVendorItemsItem:
-                case SearchPath.Autosearch:
-                case SearchPath.DiscontinuedItems:
+                case SearchPath.MILWebSearchResults:
+                case SearchPath.AutoSearchWebResultsSet:
+                case SearchPath.PLContentsResults:
+                case SearchPath.PLTAMResults:
+                case SearchPath.PLNoAutoTAMResults:
+                case SearchPath.MILWebSearchReplacements:
+                case SearchPath.MILWebSearchRefineResults:
+                case SearchPath.AutoSearchWebResultsPriceRange:
+                case SearchPath.AutoSearchWebResultsRefineSet:
+                case SearchPath.PLContentsRefineResults:
+                case SearchPath.PLTAMRefineResults:
+                case SearchPath.MILWebSearchRefineReplacements:
+                case SearchPath.AutoSearchWebResultsRefinePriceRange:
                     content = GetContentsSearchResultsView(type, viewModel as ContentsSearchResultsViewModel);
                     break;
 
                 case SearchPath.AutoSearchResults:
-                case SearchPath.KeywordSearch:
+                case SearchPath.AutoSearchRefineResults:
                     content = GetAutoSearchResultsView(type, viewModel as AutoSearchResultsViewModel);
-                    break;
-
-                case SearchPath.SearchHomeItemsByUNSPSC:
-                case SearchPath.SearchHomeItemsBySpecification:
-                case SearchPath.SearchHomeItemsByPartNumber:
-                case SearchPath.SearchHomeItemsByDescription:
-                case SearchPath.SearchHomeItemsByPartNumberOrDesc:
-                    content = GetSearchPriceListItemsView(type, viewModel as SearchPriceListItemsViewModel);
-                    break;
-
-                case SearchPath.ITELUNSPSC:
-                case SearchPath.LANNERASpecifications:
-                    content = GetContentsSearchResultsView(type, viewModel as ContentsSearchResultsViewModel);
                     break;
 
                 case SearchPath.LANNERA:
@@ -233,6 +230,7 @@ namespace Ixrerio.UI.EWD.Search
             return view;
         }
 
+#if false // SearchReferenceListControlView stays out: its XAML is in no part.
         private SearchReferenceListControlView GetSearchReferenceListControlView(SearchPath type, [NotNull] SearchReferenceListControlViewModel viewModel)
         {
             SearchReferenceListControlView view;
@@ -252,6 +250,7 @@ namespace Ixrerio.UI.EWD.Search
 
             return view;
         }
+#endif
 
         public event EventHandler RefSearchWindowClosing;
 

@@ -91,6 +91,17 @@ namespace Ixrerio.UI.EWD.Search
             _viewModel.SendToExcel = SendToExcel;
         }
 
+        /// <summary>
+        /// Copies the grid's removed and added rows into the view model's SelectedRows (its
+        /// callers' SelectionChanged handlers; the context menu and drag read that list).
+        /// </summary>
+        public void UpdateSelectedRows(SelectionChangeEventArgs args)
+        {
+            if (_viewModel == null) { return; }
+            foreach (var row in args.RemovedItems.OfType<T>()) { _viewModel.SelectedRows.Remove(row); }
+            foreach (var row in args.AddedItems.OfType<T>()) { _viewModel.SelectedRows.Add(row); }
+        }
+
         private void SelectRows(IEnumerable<T> rows)
         {
             if (_grid != null) { _grid.Select(rows); }

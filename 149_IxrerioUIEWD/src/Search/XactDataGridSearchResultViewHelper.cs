@@ -145,7 +145,7 @@ namespace Ixrerio.UI.EWD.Search
           })
         };
 
-        MessageBoxNew.Show(MessageType.INFORMATION, itemsMsg, msgBopxInfo);
+        MessageBoxNew.Show(MessageType.Info, itemsMsg, msgBopxInfo);
       }
     }
     /// <summary>
@@ -187,11 +187,13 @@ namespace Ixrerio.UI.EWD.Search
     {
       // SendToExcel does not check _grid, unlike the other actions, so it relies on CleanUp not
       // having run.
+#if false // No version of Core.UI.Extended's SLGridUtils.SendToExcel takes a print-info provider (it exports a GridViewDataControl; this grid is 215's XactDataGrid).
       using (new WaitIndicator())
       {
         var infoProvider = new XactDataGridPrintInfoProvider(_grid);
         SLGridUtils.SendToExcel(infoProvider);
       }
+#endif
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ namespace Ixrerio.UI.EWD.XactContents
         {
             _edpl = edpl;
             _estData = _edpl.ED;
-            _messenger = _estData.GetMessenger();
+            _messenger = EstimateMessenger.GetMessenger(_estData);
             _messenger.Register<GoToShortcutMessage>(this, HandleGoToLineNumberShortcut);
         }
 

@@ -91,14 +91,16 @@ namespace Ixrerio.UI.EWD.XactContents
             RegisterForMessages();
             // The child views are initialized only when these controls exist. Without that, none
             // of them get a view model.
-            if (Inventory != null && _searchItem != null && _vendorResults != null && _combinedResults != null && _generalQuoteResults != null)
+            if (Inventory != null && _searchItem != null && _vendorResults != null && _combinedResults != null)
             {
                 Inventory.Initialize(_viewModel.InventoryGridViewModel);
                 _searchItem.Initialize(_viewModel.SearchItemDescriptionViewModel);
                 _vendorResults.Initialize(_viewModel.VendorItemsResultsViewModel);
                 _combinedResults.Initialize(_viewModel.CombinedResultsViewModel);
+#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
                 _generalQuoteResults.Initialize(_viewModel);
                 _externalItemSource.Initialize(_viewModel.ExternalItemSourceViewModel);
+#endif
                 _refineSearch.Initialize(_viewModel.RefineSearchViewModel);
                 _viewModel.CompareItemsAction = CompareItemsAction;
             }
@@ -124,6 +126,7 @@ namespace Ixrerio.UI.EWD.XactContents
             {
                 _combinedResults.CleanUpControl();
             }
+#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
             if (_generalQuoteResults != null)
             {
                 _generalQuoteResults.CleanUpControl();
@@ -132,6 +135,7 @@ namespace Ixrerio.UI.EWD.XactContents
             {
                 _externalItemSource.CleanUpControl();
             }
+#endif
             if (_refineSearch != null)
             {
                 _refineSearch.CleanUpControl();
@@ -211,7 +215,9 @@ namespace Ixrerio.UI.EWD.XactContents
                 Inventory.IsCurrentlyVisible = _isCurrentlyVisible;
                 // The external source counts as visible only when this view is visible and the
                 // external pane is the active one.
-                _externalItemSource.IsCurrentlyVisible = _isCurrentlyVisible && ActivePane == SearchPane.ExternalItemSource;
+#if false // ExternalItemSourcePane stays out: its XAML is in no part.
+                _externalItemSource.IsCurrentlyVisible = _isCurrentlyVisible && ActivePane == SearchPane.ExternalItemsSource;
+#endif
             }
         }
         #endregion
@@ -332,9 +338,11 @@ namespace Ixrerio.UI.EWD.XactContents
                 // Each change is passed to the view model, the description visibility and the
                 // refine search tab, so all of them follow the same pane.
                 _viewModel.ActivePane = _active;
-                _viewModel.SearchItemDescriptionViewModel.IsDescriptionVisible = _active == SearchPane.ExternalItemSource;
+                _viewModel.SearchItemDescriptionViewModel.IsDescriptionVisible = _active == SearchPane.ExternalItemsSource;
                 _viewModel.RefineSearchViewModel.SelectedTab = _active;
-                _externalItemSource.IsCurrentlyVisible = _active == SearchPane.ExternalItemSource;
+#if false // ExternalItemSourcePane stays out: its XAML is in no part.
+                _externalItemSource.IsCurrentlyVisible = _active == SearchPane.ExternalItemsSource;
+#endif
             }
         }
         private SearchPane _active;
@@ -429,19 +437,19 @@ namespace Ixrerio.UI.EWD.XactContents
             {
                 if (focusedPane.Equals(_vendorResultsPane))
                 {
-                    ActivePane = SearchPane.VendorItemsOnlyResults;
+                    ActivePane = SearchPane.VendorItems;
                 }
                 else if (focusedPane.Equals(_generalResultsPane))
                 {
-                    ActivePane = SearchPane.GeneralQuoteItemsOnlyResults;
+                    ActivePane = SearchPane.GeneralItems;
                 }
                 else if (focusedPane.Equals(_externalItemSourcePane))
                 {
-                    ActivePane = SearchPane.ExternalItemSource;
+                    ActivePane = SearchPane.ExternalItemsSource;
                 }
                 else if (focusedPane.Equals(_combinedResultsPane))
                 {
-                    ActivePane = SearchPane.CombinedResults;
+                    ActivePane = SearchPane.CombinedItems;
                 }
             }
         }
@@ -453,15 +461,17 @@ namespace Ixrerio.UI.EWD.XactContents
         {
             switch (searchType)
             {
-                case SearchType.VendorItems:
+                // 142's search filter (SearchUtilities) gives the vendor items XactContents and the
+                // general quote items PriceListItems.
+                case SearchType.XactContents:
                     _vendorResultsPane.IsHidden = !isVisible;
                     break;
-                case SearchType.GeneralQuoteItems:
+                case SearchType.PriceListItems:
                     _generalResultsPane.IsHidden = !isVisible;
                     break;
-                case SearchType.CombinedResults:
+                case SearchType.XactContentsCombined:
                 // Both search types drive the same combined results pane.
-                case SearchType.CombinedItems:
+                case SearchType.COMBINED:
                     _combinedResultsPane.IsHidden = !isVisible;
                     break;
                 case SearchType.ExternalItemSource:
@@ -553,10 +563,10 @@ namespace Ixrerio.UI.EWD.XactContents
 
             switch (type)
             {
-                case SearchPane.VendorItemsOnlyResults:
+                case SearchPane.VendorItems:
                     // Vendor results are empty, so try combined first, then general, skipping any
                     // hidden pane.
-                    if (ActivePane == SearchPane.VendorItemsOnlyResults)
+                    if (ActivePane == SearchPane.VendorItems)
                     {
                         //combined results and general.
                         if (isCombinedSearchSelected())
@@ -569,8 +579,8 @@ namespace Ixrerio.UI.EWD.XactContents
                         }
                     }
                     break;
-                case SearchPane.GeneralQuoteItemsOnlyResults:
-                    if (ActivePane == SearchPane.GeneralQuoteItemsOnlyResults)
+                case SearchPane.GeneralItems:
+                    if (ActivePane == SearchPane.GeneralItems)
                     {
                         //try vendor, then combined.
                         if (isVendorSearchSelected())
@@ -584,8 +594,8 @@ namespace Ixrerio.UI.EWD.XactContents
                     }
                     break;
                 // Combined results are empty, so try general first, then vendor.
-                case SearchPane.CombinedResults:
-                    if (ActivePane == SearchPane.CombinedResults)
+                case SearchPane.CombinedItems:
+                    if (ActivePane == SearchPane.CombinedItems)
                     {
                         //try general, then vendor.
                         if (isGeneralSearchSelected())
@@ -616,27 +626,27 @@ namespace Ixrerio.UI.EWD.XactContents
             RadPane activePane = null;
             if (_vendorResultsPane.IsSelected)
             {
-                ActivePane = SearchPane.VendorItemsOnlyResults;
+                ActivePane = SearchPane.VendorItems;
                 activePane = _vendorResultsPane;
             }
             else if (_generalResultsPane.IsSelected)
             {
-                ActivePane = SearchPane.GeneralQuoteItemsOnlyResults;
+                ActivePane = SearchPane.GeneralItems;
                 activePane = _generalResultsPane;
             }
             else if (_combinedResultsPane.IsSelected)
             {
-                ActivePane = SearchPane.CombinedResults;
+                ActivePane = SearchPane.CombinedItems;
                 activePane = _combinedResultsPane;
             }
             else if (_externalItemSourcePane.IsSelected)
             {
-                ActivePane = SearchPane.ExternalItemSource;
+                ActivePane = SearchPane.ExternalItemsSource;
                 activePane = _externalItemSourcePane;
             }
             else
             {
-                ActivePane = SearchPane.NoSearchSelected;
+                ActivePane = SearchPane.None;
             }
             return activePane;
         }
@@ -652,19 +662,21 @@ namespace Ixrerio.UI.EWD.XactContents
             // Other panes, including the external source, have no scroll handling here.
             switch (message.PaneToScroll)
             {
-                case SearchPane.GeneralQuoteItemsOnlyResults:
+                case SearchPane.GeneralItems:
+#if false // GeneralQuoteItemsView stays out: its XAML is in no part.
                     if (_generalQuoteResults != null)
                     {
                         _generalQuoteResults.ScrollToTop();
                     }
+#endif
                     break;
-                case SearchPane.CombinedResults:
+                case SearchPane.CombinedItems:
                     if (_combinedResults != null)
                     {
                         _combinedResults.ScrollToTop();
                     }
                     break;
-                case SearchPane.VendorItemsOnlyResults:
+                case SearchPane.VendorItems:
                     if (_vendorResults != null)
                     {
                         _vendorResults.ScrollToTop();
@@ -686,7 +698,7 @@ namespace Ixrerio.UI.EWD.XactContents
             RadPane pane = _interviewDocking.ActivePane;
             switch (message.Tab)
             {
-                case SearchPane.CombinedResults:
+                case SearchPane.CombinedItems:
                     //This if statement is added to protect against weird crashes when something closes.
                     if (!ActivePane.Equals(_combinedResultsPane))
                     {
@@ -696,7 +708,7 @@ namespace Ixrerio.UI.EWD.XactContents
                         }
                     }
                     break;
-                case SearchPane.VendorItemsOnlyResults:
+                case SearchPane.VendorItems:
                     //This if statement is added to protect against weird crashes when something closes.
                     if (!ActivePane.Equals(_vendorResultsPane))
                     {
@@ -706,7 +718,7 @@ namespace Ixrerio.UI.EWD.XactContents
                         }
                     }
                     break;
-                case SearchPane.GeneralQuoteItemsOnlyResults:
+                case SearchPane.GeneralItems:
                     //This if statement is added to protect against weird crashes when something closes.
                     if (!ActivePane.Equals(_generalResultsPane))
                     {
@@ -716,7 +728,7 @@ namespace Ixrerio.UI.EWD.XactContents
                         }
                     }
                     break;
-                case SearchPane.ExternalItemSource:
+                case SearchPane.ExternalItemsSource:
                     //This if statement is added to protect against weird crashes when something closes.
                     if (!ActivePane.Equals(_externalItemSourcePane))
                     {
@@ -747,7 +759,7 @@ namespace Ixrerio.UI.EWD.XactContents
                         itemFeatureComparison.AddOrReplaceItem += ItemFeatureComparisonOnAddOrReplaceItem;
                         // ReplaceOnDoubleClick sets whether the dialog replaces the item or adds a
                         // new one.
-                        viewModel.AddReplaceMode = _viewModel.ReplaceOnDoubleClick ? ItemComparisonAddReplaceLinkMode.ReplaceMode : ItemComparisonAddReplaceLinkMode.AddMode;
+                        viewModel.AddReplaceMode = _viewModel.ReplaceOnDoubleClick ? ItemComparisonAddReplaceLinkMode.Replace : ItemComparisonAddReplaceLinkMode.Add;
                         itemFeatureComparison.Initialize(viewModel);
                         itemFeatureComparison.SetOwnerControl(this);
                         itemFeatureComparison.ShowDialog();

@@ -147,11 +147,13 @@ namespace Ixrerio.UI.EWD.XactContents
                         ContentsMacroRow row = clickedCell.ParentRow.DataContext as ContentsMacroRow;
                         if (row != null)
                         {
+#if false // MacroNotesEditorView stays out: its notes are edited in 028's RtfEditorControl.
                             MacroNotesEditorView macroNotesEditorView = new MacroNotesEditorView();
                             macroNotesEditorView.Initialize(_vm.GetMacroNotesEditorViewModel(row));
                             // ShowDialog is modal, so this handler does not return until the notes
                             // dialog closes.
                             macroNotesEditorView.ShowDialog();
+#endif
                         }
                     }
                 }
@@ -229,13 +231,13 @@ namespace Ixrerio.UI.EWD.XactContents
                     // is passed to the number box.
                     double.TryParse(eventArgs.Text, out testDouble);
 
-                    numberBox.PrepForEditing(testDouble, null);
+                    numberBox.PrepForEditing(testDouble);
                 }
                 else
                 {
                     // An edit not started by typing selects the whole existing number, so the next
                     // keystroke replaces it.
-                    numberBox.SelectionOnFocus = SelectionOnFocus.SelectAll;
+                    numberBox.SelectionOnFocus = Telerik.Windows.Controls.MaskedInput.SelectionOnFocus.SelectAll;
                     numberBox.SelectAll();
                 }
             }

@@ -54,7 +54,11 @@ namespace Ixrerio.UI.EWD.XactContents
             // If any child control is missing, child initialization and the compare action are
             // skipped. The message registrations made above remain in place.
             if (_inventoryPane == null || _searchItemDescription == null || _vendorResults == null
-                || _combinedResults == null || _generalQuoteResults == null || _externalItemSource == null)
+                || _combinedResults == null
+#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
+                || _generalQuoteResults == null || _externalItemSource == null
+#endif
+                )
             {
                 return;
             }
@@ -62,8 +66,10 @@ namespace Ixrerio.UI.EWD.XactContents
             _searchItemDescription.Initialize(_viewModel.SearchItemDescriptionViewModel);
             _vendorResults.Initialize(_viewModel.VendorItemsResultsViewModel);
             _combinedResults.Initialize(_viewModel.CombinedResultsViewModel);
+#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
             _generalQuoteResults.Initialize(_viewModel);
             _externalItemSource.Initialize(_viewModel.ExternalItemSourceViewModel);
+#endif
             var refineVm = _viewModel.RefineSearchViewModel;
             _refineSearchPane.Initialize(refineVm);
             _viewModel.CompareItemsAction = CompareItemsAction;
@@ -81,10 +87,12 @@ namespace Ixrerio.UI.EWD.XactContents
                 _vendorResults.CleanUpControl();
             if (_combinedResults != null)
                 _combinedResults.CleanUpControl();
+#if false // GeneralQuoteItemsView and ExternalItemSourcePane stay out: their XAML is in no part.
             if (_generalQuoteResults != null)
                 _generalQuoteResults.CleanUpControl();
             if (_externalItemSource != null)
                 _externalItemSource.CleanUpControl();
+#endif
             if (_refineSearchPane != null)
                 _refineSearchPane.CleanUpControl();
             if (_refineSearchPane != null)
@@ -151,7 +159,9 @@ namespace Ixrerio.UI.EWD.XactContents
                 _inventoryPane.IsCurrentlyVisible = value;
                 // The external source counts as visible only while this view is shown and its pane
                 // is the active one.
-                _externalItemSource.IsCurrentlyVisible = value && ActivePane == SearchPane.ExternalItemSource;
+#if false // ExternalItemSourcePane stays out: its XAML is in no part.
+                _externalItemSource.IsCurrentlyVisible = value && ActivePane == SearchPane.ExternalItemsSource;
+#endif
                 if (_viewModel == null)
                     return;
                 // Feedback events stay attached only while the view is shown. Hiding the view also
@@ -269,9 +279,11 @@ namespace Ixrerio.UI.EWD.XactContents
                 _viewModel.ActivePane = _active;
                 // The description is shown only while the external item source pane is active. The
                 // refine pane tab follows the active pane.
-                _viewModel.SearchItemDescriptionViewModel.IsDescriptionVisible = _active == SearchPane.ExternalItemSource;
+                _viewModel.SearchItemDescriptionViewModel.IsDescriptionVisible = _active == SearchPane.ExternalItemsSource;
                 _viewModel.RefineSearchViewModel.SelectedTab = _active;
-                _externalItemSource.IsCurrentlyVisible = _active == SearchPane.ExternalItemSource;
+#if false // ExternalItemSourcePane stays out: its XAML is in no part.
+                _externalItemSource.IsCurrentlyVisible = _active == SearchPane.ExternalItemsSource;
+#endif
             }
         }
 
@@ -285,19 +297,19 @@ namespace Ixrerio.UI.EWD.XactContents
             {
                 if (newPane.Equals(_vendorResultsPane))
                 {
-                    ActivePane = SearchPane.VendorResults;
+                    ActivePane = SearchPane.VendorItems;
                 }
                 else if (newPane.Equals(_combinedResultsPane))
                 {
-                    ActivePane = SearchPane.CombinedResults;
+                    ActivePane = SearchPane.CombinedItems;
                 }
                 else if (newPane.Equals(_generalResultsPane))
                 {
-                    ActivePane = SearchPane.GeneralResults;
+                    ActivePane = SearchPane.GeneralItems;
                 }
                 else if (newPane.Equals(_externalItemSourcePane))
                 {
-                    ActivePane= SearchPane.ExternalItemSource;
+                    ActivePane= SearchPane.ExternalItemsSource;
                 }
             }
         }
@@ -313,17 +325,21 @@ namespace Ixrerio.UI.EWD.XactContents
             {
                 // Both the combined and the vendor-and-combined search types toggle only the
                 // combined pane.
-                case SearchType.Combined:
+                case SearchType.XactContentsCombined:
+#if false // No version of Core.Data's SearchType names a vendor-and-combined search.
                 case SearchType.VendorAndCombined:
+#endif
                     _combinedResultsPane.IsHidden = !isVisible;
                     break;
-                case SearchType.External:
+                case SearchType.ExternalItemSource:
                     _externalItemSourcePane.IsHidden = !isVisible;
                     break;
-                case SearchType.General:
+                // 142's search filter (SearchUtilities) gives the general quote items PriceListItems and
+                // the vendor items XactContents.
+                case SearchType.PriceListItems:
                     _generalResultsPane.IsHidden = !isVisible;
                     break;
-                case SearchType.Vendors:
+                case SearchType.XactContents:
                     _vendorResultsPane.IsHidden = !isVisible;
                     break;
             }
@@ -358,27 +374,27 @@ namespace Ixrerio.UI.EWD.XactContents
 
             if (_vendorResultsPane.IsSelected)
             {
-                ActivePane = SearchPane.VendorResults;
+                ActivePane = SearchPane.VendorItems;
                 result = _vendorResultsPane;
             }
             else if (_combinedResultsPane.IsSelected)
             {
-                ActivePane = SearchPane.CombinedResults;
+                ActivePane = SearchPane.CombinedItems;
                 result = _combinedResultsPane;
             }
             else if (_generalResultsPane.IsSelected)
             {
-                ActivePane = SearchPane.GeneralResults;
+                ActivePane = SearchPane.GeneralItems;
                 result = _generalResultsPane;
             }
             else if(_externalItemSourcePane.IsSelected)
             {
-                ActivePane = SearchPane.ExternalItemSource;
+                ActivePane = SearchPane.ExternalItemsSource;
                 result = _externalItemSourcePane;
             }
             else
             {
-                ActivePane = SearchPane.NoSearchSelected;
+                ActivePane = SearchPane.None;
             }
 
             return result;
@@ -404,7 +420,7 @@ namespace Ixrerio.UI.EWD.XactContents
 
             switch (ActivePane)
             {
-                case SearchPane.CombinedResults:
+                case SearchPane.CombinedItems:
                     if (_viewModel.IsCombinedEmpty)
                     {
                         if (!_generalResultsPane.IsHidden && !_viewModel.IsGeneralEmpty)
@@ -413,7 +429,7 @@ namespace Ixrerio.UI.EWD.XactContents
                             paneToActivate = _vendorResultsPane;
                     }
                     break;
-                case SearchPane.VendorResults:
+                case SearchPane.VendorItems:
                     if (_viewModel.IsVendorEmpty)
                     {
                         if (!_combinedResultsPane.IsHidden && !_viewModel.IsCombinedEmpty)
@@ -422,7 +438,7 @@ namespace Ixrerio.UI.EWD.XactContents
                             paneToActivate = _generalResultsPane;
                     }
                     break;
-                case SearchPane.GeneralResults:
+                case SearchPane.GeneralItems:
                     if (_viewModel.IsGeneralEmpty)
                     {
                         if (!_vendorResultsPane.IsHidden && !_viewModel.IsVendorEmpty)
@@ -453,8 +469,8 @@ namespace Ixrerio.UI.EWD.XactContents
 
             switch (type)
             {
-                case SearchPane.CombinedResults:
-                    if (ActivePane == SearchPane.CombinedResults)
+                case SearchPane.CombinedItems:
+                    if (ActivePane == SearchPane.CombinedItems)
                     {
                         if (!_generalResultsPane.IsHidden)
                             paneToActivate = _generalResultsPane;
@@ -462,8 +478,8 @@ namespace Ixrerio.UI.EWD.XactContents
                             paneToActivate = _vendorResultsPane;
                     }
                     break;
-                case SearchPane.VendorResults:
-                    if (ActivePane == SearchPane.VendorResults)
+                case SearchPane.VendorItems:
+                    if (ActivePane == SearchPane.VendorItems)
                     {
                         if (!_combinedResultsPane.IsHidden)
                             paneToActivate = _combinedResultsPane;
@@ -471,8 +487,8 @@ namespace Ixrerio.UI.EWD.XactContents
                             paneToActivate = _generalResultsPane;
                     }
                     break;
-                case SearchPane.GeneralResults:
-                    if (ActivePane == SearchPane.GeneralResults)
+                case SearchPane.GeneralItems:
+                    if (ActivePane == SearchPane.GeneralItems)
                     {
                         if (!_vendorResultsPane.IsHidden)
                             paneToActivate = _vendorResultsPane;
@@ -489,15 +505,17 @@ namespace Ixrerio.UI.EWD.XactContents
         {
             switch (message.PaneToScroll)
             {
-                case SearchPane.CombinedResults:
+                case SearchPane.CombinedItems:
                     if (_combinedResults != null)
                         _combinedResults.ScrollToTop();
                     break;
-                case SearchPane.GeneralResults:
+                case SearchPane.GeneralItems:
+#if false // GeneralQuoteItemsView stays out: its XAML is in no part.
                     if (_generalQuoteResults != null)
                         _generalQuoteResults.ScrollToTop();
+#endif
                     break;
-                case SearchPane.VendorResults:
+                case SearchPane.VendorItems:
                     if (_vendorResults != null)
                         _vendorResults.ScrollToTop();
                     break;
@@ -509,19 +527,19 @@ namespace Ixrerio.UI.EWD.XactContents
             var paneToActivate = _priceDocking.ActivePane;
             switch (message.Tab)
             {
-                case SearchPane.CombinedResults:
+                case SearchPane.CombinedItems:
                     if (!ActivePane.Equals(_combinedResultsPane) && !_combinedResultsPane.IsHidden)
                         paneToActivate = _combinedResultsPane;
                     break;
-                case SearchPane.VendorResults:
+                case SearchPane.VendorItems:
                     if (!ActivePane.Equals(_vendorResultsPane) && !_vendorResultsPane.IsHidden)
                         paneToActivate = _vendorResultsPane;
                     break;
-                case SearchPane.GeneralResults:
+                case SearchPane.GeneralItems:
                     if (!ActivePane.Equals(_generalResultsPane) && !_generalResultsPane.IsHidden)
                         paneToActivate = _generalResultsPane;
                     break;
-                case SearchPane.ExternalItemSource:
+                case SearchPane.ExternalItemsSource:
                     if (!ActivePane.Equals(_externalItemSourcePane) && !_externalItemSourcePane.IsHidden)
                         paneToActivate = _externalItemSourcePane;
                     break;

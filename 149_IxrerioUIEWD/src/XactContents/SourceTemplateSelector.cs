@@ -4,6 +4,7 @@ using Ixrerio.MP.EWD.Model.XactContents;
 
 namespace Ixrerio.UI.EWD.XactContents
 {
+#if false // 142's InventoryGridRow holds no ItemAddedBySourceDescription; no XAML or code uses this selector.
     public class SourceTemplateSelector : System.Windows.Controls.DataTemplateSelector
     {
         public System.Windows.DataTemplate NormalSource { get; set; }
@@ -33,4 +34,5 @@ namespace Ixrerio.UI.EWD.XactContents
             return !row.ItemAddedBySourceDescription.IsNullOrEmpty();
         }
     }
+#endif
 }

@@ -284,10 +284,12 @@ namespace Ixrerio.UI.EWD.XactContents
 
         private void PresentReferenceSearch([NotNull] SearchReferenceListControlViewModel searchReferenceListControlViewModel)
         {
+#if false // ReferenceSearchView stays out: its page is a SearchReferenceListControlView, whose XAML is in no part.
             var view = new ReferenceSearchView();
             view.Initialize(searchReferenceListControlViewModel);
             view.SetOwnerControl(this);
             view.ShowDialog();
+#endif
         }
 
         private void PresentJewelryReferral(JewelryReferralViewModel viewModel)
@@ -306,8 +308,10 @@ namespace Ixrerio.UI.EWD.XactContents
             [CanBeNull] Action onChangesComplete,
             [CanBeNull] Action onWindowClosed)
         {
+#if false // 111's GlobalChangesViewManager stays out there: its window's tags page needs 002's TagPaneView, whose XAML is in no part.
             var manager = new GlobalChangesViewManager(presenter, onChangesComplete, onWindowClosed);
             manager.Launch(this);
+#endif
         }
 
         /// <summary>
@@ -337,9 +341,11 @@ namespace Ixrerio.UI.EWD.XactContents
         /// </summary>
         private void PresentTagDialog(TagPaneDialogPresenter tagPaneDialogPresenter)
         {
+#if false // TagPaneDialog stays out: it holds 002's TagPaneView, whose XAML is in no part.
             var view = new TagPaneDialog();
             view.SetOwnerControl(this);
             view.ShowDialog(tagPaneDialogPresenter);
+#endif
         }
 
         #endregion Public Methods

@@ -108,7 +108,7 @@ namespace Ixrerio.UI.EWD.XactContents
         {
             _viewModel = viewModel;
             Text = RS.XACTCONTENTS;
-            InitType = TabStripInitType.Immediate;
+            InitType = TabStripInitType.DataContext;
 
             // this method gets invoked only once since the tab controls remains persisted
             // when the tab is deactivated simply insure default UI effects are reset
@@ -120,21 +120,21 @@ namespace Ixrerio.UI.EWD.XactContents
                     {
                         Text = RS.INVENTORY,
                         State = TabStripButtonState.Selected,
-                        InitType = TabStripInitType.Lazy,
+                        InitType = TabStripInitType.LazyDataContext,
                         LazyInit = LazyInitInventoryDataContext,
                         Refresh = RefreshInventoryGridView
                     },
                 new TabStripPageButton
                     {
                         Text = RS.PRICING,
-                        InitType = TabStripInitType.Lazy,
+                        InitType = TabStripInitType.LazyDataContext,
                         LazyInit = LazyInitPricingDataContext,
                         Refresh = RefreshPricingView
                     },
                 new TabStripPageButton
                     {
                         Text = RS.INTERVIEW,
-                        InitType = TabStripInitType.Lazy,
+                        InitType = TabStripInitType.LazyDataContext,
                         LazyInit = LazyInitInterviewDataContext,
                         Refresh = RefreshInterviewView
                         
@@ -142,7 +142,7 @@ namespace Ixrerio.UI.EWD.XactContents
                     new TabStripPageButton
                     {
                         Text = RS.CAT_SEL_REVIEW,
-                        InitType = TabStripInitType.Lazy,
+                        InitType = TabStripInitType.LazyDataContext,
                         LazyInit = LazyInitCatSelReviewDataContext,
                         Refresh = RefreshCatSelReviewView
 
@@ -337,7 +337,7 @@ namespace Ixrerio.UI.EWD.XactContents
             ContentsItemView tabIndex = ToContentsItemView(_currentTab);
             switch (tabIndex)
             {
-                case ContentsItemView.InventoryGrid:    
+                case ContentsItemView.Inventory:    
                     saveDataContext = true;
                     subTab = InventoryGridView;
                     break;
@@ -362,7 +362,7 @@ namespace Ixrerio.UI.EWD.XactContents
         {
             if (wrapper is InventoryGridViewSubTab)
             {
-                return ContentsItemView.InventoryGrid;
+                return ContentsItemView.Inventory;
             }
             if (wrapper is PricingViewSubTab)
             {
@@ -378,7 +378,7 @@ namespace Ixrerio.UI.EWD.XactContents
             }
             // Null or unknown wrappers map to InventoryGrid, so a first load with no current tab
             // counts as coming from inventory.
-            return ContentsItemView.InventoryGrid;
+            return ContentsItemView.Inventory;
         }
 
         public override void CleanUpControl()

@@ -13,5 +13,7 @@ namespace Core.MP.Model
         Btn2 = Button2,
         Btn3 = Button3,
         No = Button2,
+        // Named by 136 (Ixrerio.UI.EW: a question with no default button), which no version of the enum held; added at the end, no number moved.
+        None = 3,
     }
 }

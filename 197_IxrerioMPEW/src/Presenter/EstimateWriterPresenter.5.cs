@@ -512,7 +512,7 @@ namespace Ixrerio.MP.EW.Presenter
             // PaymentTrackerWindowClosedEvent.
             IsBusy = true;
             bool editable = GetAccess() == AccessType.READ_WRITE;
-            var model = new PaymentTrackerFormModel(_model.EstData, editable, type, openFromCollaborateInProgress);
+            var model = new PaymentTrackerFormModel(_model.EstData, !editable, type, openFromCollaborateInProgress);
             _paymentTrackerFormPresenter = new PaymentTrackerFormPresenter(model);
             _paymentTrackerFormPresenter.WindowClosedEvent += PaymentTrackerWindowClosedEvent;
             _paymentTrackerFormPresenter.SaveEvent += PaymentTrackerSaveEvent;

@@ -75,7 +75,7 @@ namespace Ixrerio.MP.EW.Presenter
                 PTInfo ptInfo = new PTInfo(_model.EstData);
                 PaymentTrackerType type = ptInfo.PaymentTracker.Generated ? ptInfo.PaymentTracker.Type : PaymentTrackerType.FIRST_PAYMENT;
                 bool editable = GetAccess() == AccessType.READ_WRITE;
-                _paymentTrackerFormPresenter = new PaymentTrackerFormPresenter(new PaymentTrackerFormModel(_model.EstData, editable, type, false));
+                _paymentTrackerFormPresenter = new PaymentTrackerFormPresenter(new PaymentTrackerFormModel(_model.EstData, !editable, type, false));
                 _paymentTrackerFormPresenter.WindowClosedEvent += PaymentTrackerWindowClosedEvent;
                 _paymentTrackerFormPresenter.SaveEvent += PaymentTrackerSaveEvent;
                 _paymentTrackerFormPresenter.PackageEvent += PaymentTrackerPackageEvent;

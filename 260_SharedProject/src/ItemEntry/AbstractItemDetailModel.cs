@@ -8,7 +8,6 @@ using Sketch.Utils;
 using Shared.Data;
 using Shared.Logging.AnalyticsLogging.FeatureLogging;
 using Shared.SyncQueue.Interfaces;
-using Jalterel.Core.Calculations.GrossCalcs;
 using Jalterel.Core.Pricelist;
 using Jalterel.Core.Pricelist.Busi;
 using Jalterel.Core.Pricelist.Extensions;
@@ -18,12 +17,11 @@ using Jalterel.Core.Project.Busi.Transfer;
 using Jalterel.Core.Project.ProjDoc;
 using Ixrerio.Busi.EstimateData;
 using Ixrerio.Busi.Transfer;
-using Ixrerio.Busi.Transfer.Calcs;
 using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.ProjPLShared;
 using Ixrerio.Data.Res;
-using Ixrerio.ProjDoc;
 using Xm8Operations;
+using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
 
 namespace Shared.Project.ItemEntry
 {
@@ -129,7 +127,7 @@ namespace Shared.Project.ItemEntry
         public AddItemModel AddItemModel { get; set; }
         #endregion
         #region Settings
-        public virtual bool ShowDepreciation { get { return _xm8EstOps.IsAvailable(AvailableEnum.AVAIL_DEPRECIATION) && !CreditItem; } }
+        public virtual bool ShowDepreciation { get { return _xm8EstOps.IsAvailable(AvailableEnum.Depreciation) && !CreditItem; } }
         public abstract bool ShowRemoveReplace { get; }
         public abstract bool ShowApplyFactor { get; }
         public abstract bool ShowApplyFactorPercent { get; set; }
@@ -319,9 +317,9 @@ namespace Shared.Project.ItemEntry
             {
                 return _availableDepreciationTypes ?? (_availableDepreciationTypes = new Dictionary<DeprecType, string>
                 {
-                    {DeprecType.PERCENT, RS.DEPRECIATE_BY_PERCENT},
-                    {DeprecType.AGE, RS.DEPRECIATE_BY_AGE},
-                    {DeprecType.AMOUNT, RS.DEPRECIATE_BY_AMOUNT_STR},
+                    {DeprecType.Percent, RS.DEPRECIATE_BY_PERCENT},
+                    {DeprecType.Age, RS.DEPRECIATE_BY_AGE},
+                    {DeprecType.Amount, RS.DEPRECIATE_BY_AMOUNT},
                 });
             }
         }
@@ -398,16 +396,11 @@ namespace Shared.Project.ItemEntry
             {
                 return _depreciationConditionDict ?? (_depreciationConditionDict = new Dictionary<DeprecCondition, string>
                 {
-                    //Very New
-                    { DeprecCondition.VERY_NEW, DeprecConditionMethods.GetName(DeprecCondition.VERY_NEW) },
-                    //Average
-                    { DeprecCondition.AVERAGE, DeprecConditionMethods.GetName(DeprecCondition.AVERAGE) },
-                    //Poor
-                    { DeprecCondition.POOR, DeprecConditionMethods.GetName(DeprecCondition.POOR) },
-                    //Easy
-                    { DeprecCondition.EASY, DeprecConditionMethods.GetName(DeprecCondition.EASY) },
-                    //Complex
-                    { DeprecCondition.COMPLEX, DeprecConditionMethods.GetName(DeprecCondition.COMPLEX) },
+                    { DeprecCondition.Average, DeprecConditionMethods.GetName(DeprecCondition.Average) },
+                    { DeprecCondition.AboveAverage, DeprecConditionMethods.GetName(DeprecCondition.AboveAverage) },
+                    { DeprecCondition.BelowAverage, DeprecConditionMethods.GetName(DeprecCondition.BelowAverage) },
+                    { DeprecCondition.New, DeprecConditionMethods.GetName(DeprecCondition.New) },
+                    { DeprecCondition.InsReplaced, DeprecConditionMethods.GetName(DeprecCondition.InsReplaced) },
                 });
             }
         }
@@ -512,7 +505,7 @@ namespace Shared.Project.ItemEntry
             return subLimitDoc;
         }
 
-        public string EvaluateCalc(TransferItemDoc item, bool isManuallyAdjusted)
+        public string EvaluateCalc(TransferItemDoc item, bool isManuallyAdjusted = false)
         {
             return _transferItemHelper.EvaluateCalc(item, SelectedGroups, isManuallyAdjusted);
         }

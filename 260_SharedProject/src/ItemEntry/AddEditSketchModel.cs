@@ -165,7 +165,7 @@ namespace Shared.Project.ItemEntry
 			_model.AppDoc.Host.SaveEstimate();
 
 			// This assumes the new document has at least one level. A null level would throw here.
-			_controller.SetCurrentLevel(level.ID);
+			_controller.SetCurrentLevel((long)level.ID);
 		}
 
 		string CreateGroupingCode(string name)

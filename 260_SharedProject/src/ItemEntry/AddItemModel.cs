@@ -1,32 +1,10 @@
-using Android.Views.InputMethods;
 using Shared.Caching;
 using Shared.Interfaces;
 using Shared.IoC;
 using Shared.Logging;
 using Shared.Logging.AnalyticsStrings;
 using Shared.Managers;
-using Shared.Networking.Data.Dtos;
-using Shared.Networking.Data.Dtos.SuggestiveItems;
-using Shared.Networking.Interfaces;
-using Shared.Networking.Options;
-using Shared.Networking.Responses;
-using Shared.Networking.Serialization;
-using Shared.NumberFormatting;
-using Shared.ObjectModels.Measurements;
-using Shared.Pictures;
-using Shared.Project.ItemEntry.HistoricItems;
-using Shared.Project.ItemEntry.RecentlyUsedItems;
-using Shared.Project.ItemEntry.SuggestiveItems.Models;
-using Shared.Project.Models.PaymentLineItems;
-using Shared.Project.Payment.Policy;
-using Shared.Project.ReceiptEntry;
-using Shared.Project.Services;
-using Shared.Project.SignaturePad;
-using Shared.Project.VoiceNotes;
 using Shared.Res;
-using Shared.Shortcuts;
-using Sketch.CoreEnumerations.Sketch;
-using Sketch.UI.Floors;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -44,12 +22,11 @@ using Jalterel.Core.ResourceStrings.Data;
 using System.IO;
 using Shared.ItemSearch;
 using System.Collections.Concurrent;
-using Shared.Project.ObraNo;
-using Shared.Networking.Logging;
 using Shared.ItemSearch.Lucene;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data.ProjDoc;
 using Xm8Operations;
+using RS = Shared.Res.RS;
 
 namespace Shared.Project.ItemEntry
 {
@@ -194,8 +171,8 @@ namespace Shared.Project.ItemEntry
             int[] newIds = null;
             // Notes are looked up from the source item before adding, keyed by its RefItemID, so
             // they can be copied onto the new ids afterwards.
-            var voiceNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.VOICE_NOTE, copiedTransferItem.RefItemID);
-            var textNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.NOTE, copiedTransferItem.RefItemID);
+            var voiceNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Sound, copiedTransferItem.RefItemID);
+            var textNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Note, copiedTransferItem.RefItemID);
 
             var error = AddItemWithValidation(copiedTransferItem, out newIds, save, isBulkAdd);
             var result = new ItemResult(copiedTransferItem, copiedTransferItem?.GetCode(), error, newIds);
@@ -311,7 +288,7 @@ namespace Shared.Project.ItemEntry
                 // returned for the previous group is retargeted and passed back in, not the
                 // caller's item.
                 tempTransferItem.RefGrpID = selectedGroup;
-                tempTransferItem = _transferItemHelper.GetGroupItemDoc(tempTransferItem, selectedGroup);
+                tempTransferItem = _transferItemHelper.GetGroupItemDoc(tempTransferItem, selectedGroup, true);
 
                 if (!ValidateCalculation(transferItem, tempTransferItem))
                 {
@@ -336,8 +313,8 @@ namespace Shared.Project.ItemEntry
                     // Attachments are looked up by the source item's RefItemID and copied under
                     // every id created for this group, including a depreciation item when one
                     // exists.
-                    var voiceNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.VOICE_NOTE, transferItem.RefItemID);
-                    var textNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.NOTE, transferItem.RefItemID);
+                    var voiceNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Sound, transferItem.RefItemID);
+                    var textNotes = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Note, transferItem.RefItemID);
 
                     foreach (var voiceNote in voiceNotes)
                     {
@@ -472,7 +449,7 @@ namespace Shared.Project.ItemEntry
 
                     // InsertItem may also create a depreciation item. Its id is returned only when
                     // greater than zero, and both new items get their depreciation adjusted.
-                    if (Xm8ItemEntryOps.InsertItem(transferItem, parentId, selectedGroup, manuallyAdjustedCalc, ref newItemID, ref newDepreciationItemId))
+                    if (Xm8ItemEntryOps.InsertItem(transferItem, parentId, selectedGroup, manuallyAdjustedCalc, out newItemID, out newDepreciationItemId))
                     {
                         ids.Add(newItemID);
                         SetDepreciationIfByAmount(transferItem, newItemID);
@@ -499,7 +476,7 @@ namespace Shared.Project.ItemEntry
                         IoCContainer.Instance.Resolve<IMobileLogger>().Log(MessageLevel.Error,
                             MessageSensitivity.NonSensitive,
                             "Unable to insert item:\n" +
-                            $"Item ID: {transferItem.PriceListID}\n" +
+                            $"Item ID: {transferItem.PricelistEvolutionItemId}\n" +
                             $"Item Desc: {transferItem.Desc}\n" +
                             $"Parent ID: {parentId}\n" +
                             $"Selected Group: {selectedGroup}\n" +
@@ -516,7 +493,7 @@ namespace Shared.Project.ItemEntry
                         ex,
                         new Dictionary<string, string>()
                         {
-                            { LoggingKey.ItemID, transferItem.PriceListID },
+                            { LoggingKey.ItemID, transferItem.PricelistEvolutionItemId },
                             { LoggingKey.ItemDesc, transferItem.Desc },
                             { LoggingKey.ParentID, parentId.ToString() },
                             { LoggingKey.SelectedGroup, selectedGroup.ToString() },
@@ -535,7 +512,7 @@ namespace Shared.Project.ItemEntry
             // and note-type items are excluded.
             if (AddItemsToRecentlyUsedDatabase && Xm8ItemEntryOps.EDPL != null)
             {
-                if (success && !transferItem.IsUsrItem(Xm8ItemEntryOps.EDPL.Translator, Xm8ItemEntryOps.EDPL.ED?.EstimateDoc?.EmbeddedPL?.NonEnglishBased ?? false) && !transferItem.IsTransferItemTypeNote)
+                if (success && transferItem.Cat != Core.Data.Res.RS.USR_NOT_TRANSLATED && !transferItem.IsTransferItemTypeNote)
                 {
                     _recentlyUsedItemsModel.ReadIfNeeded();
                     _recentlyUsedItemsModel.Add(transferItem.GetCode());
@@ -608,7 +585,7 @@ namespace Shared.Project.ItemEntry
             {
                 if (SelectedGroups.Count > 0)
                 {
-                    tempTransferItem = _transferItemHelper.GetGroupItemDoc(transferItem, selectedGroup);
+                    tempTransferItem = _transferItemHelper.GetGroupItemDoc(transferItem, selectedGroup, true);
                 }
 
                 var calcValidation = _transferItemHelper.EvaluateCalc(tempTransferItem, SelectedGroups);

@@ -4,6 +4,7 @@ using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
 using Ixrerio.Busi.Transfer;
+using SourceEnum = Core.Data.SearchResultItem.SourceEnum;
 
 namespace Shared.Project.ItemEntry {
 	public class AddedTransferItemDocEqualityComparer : IEqualityComparer<TransferItemDoc> {

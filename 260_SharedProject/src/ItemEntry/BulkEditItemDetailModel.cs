@@ -554,7 +554,7 @@ namespace Shared.Project.ItemEntry
             if(!IsAddMode)
                 return transferItem.RefItemID.ToString();
 
-            if (transferItem.IsContentsItem(transferItem.Container, _xm8EstOps.GetGeneralDataProvider(), Xm8ItemEntryOps.EDPL.Translator, Xm8ItemEntryOps.EDPL.ED.EstimateDoc.EmbeddedPL.NonEnglishBased))
+            if (Xm8ItemEntryOps.IsContentsItem(transferItem))
                 return transferItem.WebURL;
 
             return GetCatSel(transferItem);
@@ -607,7 +607,8 @@ namespace Shared.Project.ItemEntry
                 }
                 else
                 {
-                    transferItem.ResetSublimitCoverage();
+                    transferItem.KnownSubLimitCoverageID = 0;
+                    transferItem.SubLimitCoverageName = "";
                 }
             }
         }
@@ -658,7 +659,7 @@ namespace Shared.Project.ItemEntry
         {
             if(_tempDoc.HasFieldBeenEdited(ItemDetailField.DepreciateBy))
             {
-                transferItem.DeprecType = this.DepreciationType;
+                ((ITransferItemDoc)transferItem).DeprecType = this.DepreciationType;
             }
         }
 
@@ -682,7 +683,7 @@ namespace Shared.Project.ItemEntry
         {
             if(_tempDoc.HasFieldBeenEdited(ItemDetailField.Condition))
             {
-                transferItem.DeprecCondition = this.DepreciationCondition;
+                ((ITransferItemDoc)transferItem).DeprecCondition = this.DepreciationCondition;
             }
         }
 
@@ -699,7 +700,7 @@ namespace Shared.Project.ItemEntry
             // Each item is saved through its own ItemDetailModel, so the usual per-item save rules
             // apply. The zero-price warning is treated as not shown.
             ItemDetailModel detailModel = new ItemDetailModel(this.AddItemModel, transferItem, _xm8ItemEntryOps, _xm8EstOps, _sketchOperations, IsAddMode, _selectedGroupsNotifier, _addedItemsManager, null, null, _transferItemHelper);
-            return detailModel.Save(out parentItemsForAttachments, isDragDrop: false, zeroPriceWarningShown: false);
+            return detailModel.Save(out parentItemsForAttachments);
         }
     }
 

@@ -3,6 +3,7 @@ namespace Shared.Project.ItemEntry {
 	using System.Linq;
 	using Jalterel.Core.Pricelist;
 	using Ixrerio.Busi.Transfer;
+	using Jalterel.Core.Project.Busi.Transfer;
 
 	internal class BulkEditTemporaryItem {
 		private IEnumerable<TransferItemDoc> _transferItems;
@@ -509,10 +510,10 @@ namespace Shared.Project.ItemEntry {
 		/// If there are multiple deprecation types, we will not know which one to default to.
 		/// </summary>
 		private void CheckDepreciationTypeIsMultiValue(TransferItemDoc transferItem, ref DeprecType? currentDeprecType) {
-			if (currentDeprecType.HasValue && (currentDeprecType != transferItem.DeprecType)) {
+			if (currentDeprecType.HasValue && (currentDeprecType != ((ITransferItemDoc)transferItem).DeprecType)) {
 				_setOfMultiValueFields.Add(ItemDetailField.DepreciateBy);
 			}
-			currentDeprecType = transferItem.DeprecType;
+			currentDeprecType = ((ITransferItemDoc)transferItem).DeprecType;
 		}
 
 		/// <summary>
@@ -611,10 +612,10 @@ namespace Shared.Project.ItemEntry {
 		/// If there are multiple deprecation conditions, we will not know which one to default to.
 		/// </summary>
 		private void CheckDepreciationConditionIsMultiValue(TransferItemDoc transferItem, ref DeprecCondition? currentDeprecCondition) {
-			if (currentDeprecCondition.HasValue && (currentDeprecCondition != transferItem.DeprecCondition)) {
+			if (currentDeprecCondition.HasValue && (currentDeprecCondition != ((ITransferItemDoc)transferItem).DeprecCondition)) {
 				_setOfMultiValueFields.Add(ItemDetailField.Condition);
 			}
-			currentDeprecCondition = transferItem.DeprecCondition;
+			currentDeprecCondition = ((ITransferItemDoc)transferItem).DeprecCondition;
 		}
 
 		/// <summary>

@@ -169,8 +169,9 @@ namespace Shared.Project.ItemEntry {
 					int refItemId, 
 					bool isAdd, 
 					int groupId)
-				: base((EvaluatorFlags.Error | EvaluatorFlags.Indirect | EvaluatorFlags.Var
-					   | (xm8ItemEntryOps.IsMetric ? EvaluatorFlags.Metric : 0))) {
+				// Core.Sys's evaluator always reports errors and asks EvalVar for variables; a metric
+				// estimate reads no feet-inches, as the estimate's own handler (EvalEstDataHandler) does.
+				: base(xm8ItemEntryOps.IsMetric ? EvaluatorFlags.NoFeetInches : EvaluatorFlags.NoFlags) {
 				_xm8ItemEntryOps = xm8ItemEntryOps;
 				_isAdd = isAdd;
 				_groupId = groupId;

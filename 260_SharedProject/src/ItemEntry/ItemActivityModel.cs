@@ -9,6 +9,8 @@ using Jalterel.Core.Pricelist;
 using Ixrerio.Busi.Transfer;
 using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Calculations;
+using ProjExtendedPriceData = Ixrerio.Busi.EstimateData.ProjExtendedPriceData;
+using ProjExtendedPriceCalculator = Ixrerio.Busi.EstimateData.ProjExtendedPriceCalculator;
 
 namespace Shared.Project.ItemEntry
 {
@@ -16,7 +18,7 @@ namespace Shared.Project.ItemEntry
     {
         private readonly string _activityType;
         private readonly IXm8ItemEntryOperations _xm8ItemEntryOperations;
-        private readonly ITransferItemActivityDoc _activityDoc;
+        private readonly TransferItemActivityDoc _activityDoc;
         private readonly Dictionary<string, List<string>> _lanneraCatSels;
         private ProjExtendedPriceData _extendedPriceData;
         private bool _isPriceNote;
@@ -92,7 +94,7 @@ namespace Shared.Project.ItemEntry
         {
             get
             {
-                return this.TransferItem.IsContentsItem(this.TransferItem.Container, this._xm8ItemEntryOperations.EDPL.Translator, this._xm8ItemEntryOperations.IsPriceListNonEnglishBased);
+                return this._xm8ItemEntryOperations.IsContentsItem(this.TransferItem);
             }
         }
 
@@ -145,7 +147,7 @@ namespace Shared.Project.ItemEntry
             var ed = _xm8ItemEntryOperations.EDPL.ED;
             // Soft costs are spread again after the unit price changes so the components keep
             // matching the new price.
-            this._activityDoc.ApportionSoftCosts(TransferItem.Container, ed.EstimateDoc, TransferItem, ShouldDistributeMarketConditions, true, _xm8ItemEntryOperations.UnitPriceDecimalPlaces, _xm8ItemEntryOperations.EDPL.Translator);
+            this._activityDoc.ApportionSoftCosts(ed.EstimateDoc, TransferItem, ShouldDistributeMarketConditions, true, _xm8ItemEntryOperations.UnitPriceDecimalPlaces);
 
             // Every setter clears the cached extended price data so SalesTax is rebuilt from the
             // new prices on its next read.
@@ -235,7 +237,7 @@ namespace Shared.Project.ItemEntry
 
             // Reprice first so the labor burden is recomputed against the new component totals.
             this._activityDoc.RepriceFromComponents(this.TransferItem.Container, _xm8ItemEntryOperations.UnitPriceDecimalPlaces);
-            this._activityDoc.RecomputeLabBurForProjItemAct(this.TransferItem.Container, this._xm8ItemEntryOperations.EDPL.ED.EstimateDoc);
+            this._activityDoc.RecomputeLabBurForProjItemAct(this._xm8ItemEntryOperations.EDPL.ED.EstimateDoc);
 
             AdjustSoftAmountIfNecessary(amount, originalAmount);
 
@@ -264,8 +266,8 @@ namespace Shared.Project.ItemEntry
             {
                 // No match leaves the item untouched but still returns true.
                 matComp.BaseUnitPrice = amount;
-                this.TransferItem.RepriceFromComponents(this.TransferItem.Container, this._xm8ItemEntryOperations.EDPL.ED.GetUnitPriceDecPlaces());
-                this._xm8ItemEntryOperations.EDPL.ED.ProjectAuditTrail(AuditType.Edit, string.Empty, "", "", "");
+                this.TransferItem.RepriceFromComponents(this.TransferItem.Container, _xm8ItemEntryOperations.UnitPriceDecimalPlaces);
+                this._xm8ItemEntryOperations.EDPL.ED.ProjectAuditTrail(Ixrerio.Data.ProjDoc.AuditType.ComponentUnitPriceChange, string.Empty, "", "", "");
             }
 
             this._extendedPriceData = null;
@@ -347,7 +349,7 @@ namespace Shared.Project.ItemEntry
                 _activityDoc.MarketConditions = amount;
 
             var ed = _xm8ItemEntryOperations.EDPL.ED;
-            this._activityDoc.ApportionSoftCosts(this.TransferItem.Container, ed.EstimateDoc, this.TransferItem, ShouldDistributeMarketConditions, true, _xm8ItemEntryOperations.UnitPriceDecimalPlaces, _xm8ItemEntryOperations.EDPL.Translator);
+            this._activityDoc.ApportionSoftCosts(ed.EstimateDoc, this.TransferItem, ShouldDistributeMarketConditions, true, _xm8ItemEntryOperations.UnitPriceDecimalPlaces);
 
             this._extendedPriceData = null;
             
@@ -375,7 +377,7 @@ namespace Shared.Project.ItemEntry
                 _extendedPriceData = new ProjExtendedPriceData();
                 var extendedPriceCalculator = new ProjExtendedPriceCalculator(_xm8ItemEntryOperations.EDPL.ED);
                 string error;
-                if(!_extendedPriceData.GetFromTransferItem(extendedPriceCalculator, new TransferContainerWithItem(this.TransferItem, this.TransferItem.Container), out error))
+                if(!_extendedPriceData.GetFromTransferItem(extendedPriceCalculator, this.TransferItem, out error))
                     throw new Exception(error);
             }
 

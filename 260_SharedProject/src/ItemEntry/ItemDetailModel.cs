@@ -1,17 +1,13 @@
-using Core.Data.CalculatorData;
+using static Core.Data.CalculatorData;
 using Core.Interface.ITables;
 using Core.Sys;
 using Core.Sys.XactDocs;
 using Newtonsoft.Json;
 using Shared.Data;
-using Shared.Devices;
 using Shared.IoC;
 using Shared.ItemSearch.SuperItems;
 using Shared.Logging;
 using Shared.Project.ItemEntry.Extensions;
-using Shared.Project.ItemEntry.Interfaces;
-using Shared.Project.Photos;
-using Shared.Project.Photos.PhotoModels;
 using Shared.Res;
 using Jalterel.Core.Calculations;
 using Jalterel.Core.Pricelist;
@@ -19,7 +15,6 @@ using Jalterel.Core.Pricelist.Calculations;
 using Jalterel.Core.Project;
 using Jalterel.Core.Project.Busi;
 using Jalterel.Core.Project.Busi.Transfer;
-using Jalterel.Core.Resources;
 using Ixrerio.Busi.Transfer;
 using Ixrerio.Data;
 using Ixrerio.Data.NetworkingModels;
@@ -27,6 +22,11 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Data.Res;
 using Ixrerio.Data.SystemDoc;
 using Xm8Operations;
+using AvailableEnum = Jalterel.Core.Project.AvailableEnum;
+using RS = Shared.Res.RS;
+using SysMath = Core.Sys.SysMath;
+using ProjExtendedPriceData = Ixrerio.Busi.EstimateData.ProjExtendedPriceData;
+using ProjExtendedPriceCalculator = Ixrerio.Busi.EstimateData.ProjExtendedPriceCalculator;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -290,7 +290,7 @@ namespace Shared.Project.ItemEntry
 
         public string ItemDefinition
         {
-            get { return _xm8ItemEntryOps.GetDefinitionAsItAppearsInThePricelist(_transferItem, _translator); }
+            get { return _xm8ItemEntryOps.GetDefinitionAsItAppearsInThePricelist(_transferItem, (Ixrerio.Interface.ITables.Translator)_translator); }
         }
 
         public double Quantity
@@ -501,8 +501,8 @@ namespace Shared.Project.ItemEntry
 
         public override DeprecType DepreciationType
         {
-            get { return _transferItem.DeprecType; }
-            set { _transferItem.DeprecType = value; }
+            get { return ((ITransferItemDoc)_transferItem).DeprecType; }
+            set { ((ITransferItemDoc)_transferItem).DeprecType = value; }
         }
 
         public override double DepreciationAmount
@@ -518,14 +518,14 @@ namespace Shared.Project.ItemEntry
             {
                 _transferItem.Age = value;
                 // The date stamp is derived from the age; see GetDateBasedOnAge.
-                _transferItem.DateTimeStamp = new XWDateTime(GetDateBasedOnAge(value)).Date;
+                _transferItem.DateTimeStamp = new XWDateTime(GetDateBasedOnAge(value).Date, SaveFormat.Date);
             }
         }
 
         public override DeprecCondition DepreciationCondition
         {
-            get { return _transferItem.DeprecCondition; }
-            set { _transferItem.DeprecCondition = value; }
+            get { return ((ITransferItemDoc)_transferItem).DeprecCondition; }
+            set { ((ITransferItemDoc)_transferItem).DeprecCondition = value; }
         }
 
         public override bool Recoverable
@@ -699,7 +699,7 @@ namespace Shared.Project.ItemEntry
             ItemDetailModel keepEditsModel = null;
             if (keepEdits)
             {
-                keepEditsModel = TempItemDetailModelForItemId(TransferItem.PriceListID);
+                keepEditsModel = TempItemDetailModelForItemId(TransferItem.PricelistEvolutionItemId);
             }
             var newItem = Xm8ItemEntryOps.GetTransferItemFromItemId(itemId, out error);
             return CreateModelWithReplacementTransferItem(newItem, keepEditsModel, keepDescription);
@@ -748,8 +748,7 @@ namespace Shared.Project.ItemEntry
             if (originalCatSelDefaultValues.Unit != Unit)
             {
                 detailModel.Unit = TransferItem.Unit;
-                detailModel.TransferItem.CombineItemsFromSel(TransferItem, Xm8ItemEntryOps.EDPL.ED.EstimateDoc,
-                    originalCatSelDefaultValues.TransferItem);
+                detailModel.TransferItem.CombineItemsFromSel(TransferItem);
             }
         }
 
@@ -759,19 +758,19 @@ namespace Shared.Project.ItemEntry
         /// </summary>
         private ItemAttributesModel GetReplacementAttributeModel(TransferItemDoc newItem)
         {
-            if (newItem.PriceListID == _itemAttributesModel?.TopRankedItemId)
+            if (newItem.PricelistEvolutionItemId == _itemAttributesModel?.TopRankedItemId)
             {
                 return _itemAttributesModel;
             }
             var superItemRepository = IoCContainer.Instance.Resolve<ISuperItemRepository>();
 
-            SuperItem selectedSuperItem = superItemRepository.GetFrom(newItem.PriceListID);
+            SuperItem selectedSuperItem = superItemRepository.GetFrom(newItem.PricelistEvolutionItemId);
             if (selectedSuperItem == null)
             {
                 return null;
             }
 
-            return new ItemAttributesModel(selectedSuperItem, newItem.PriceListID);
+            return new ItemAttributesModel(selectedSuperItem, newItem.PricelistEvolutionItemId);
         }
 
         private void CopySketchOptions(TransferItemDoc source, TransferItemDoc dest)
@@ -817,7 +816,7 @@ namespace Shared.Project.ItemEntry
         public string TempItemForCalc()
         {
             var error = string.Empty;
-            var newITem = Xm8ItemEntryOps.GetTransferItemFromItemId(TransferItem.PriceListID, out error);
+            var newITem = Xm8ItemEntryOps.GetTransferItemFromItemId(TransferItem.PricelistEvolutionItemId, out error);
             return newITem.Calc;
         }
 
@@ -1066,9 +1065,9 @@ namespace Shared.Project.ItemEntry
                     logger.LogException(ExceptionLevel.Warning, new ArgumentException("translatedDesc Key already existed in dictionary."),
                         new Dictionary<string, string>()
                         {
-                            { AnalyticsStrings.LoggingKey.LaborMinTranslated, translatedDesc },
-                            { AnalyticsStrings.LoggingKey.LaborMinInteresting, code },
-                            { AnalyticsStrings.LoggingKey.LaborMinExisting, existingCode }
+                            { Shared.Logging.AnalyticsStrings.LoggingKey.LaborMinTranslated, translatedDesc },
+                            { Shared.Logging.AnalyticsStrings.LoggingKey.LaborMinInteresting, code },
+                            { Shared.Logging.AnalyticsStrings.LoggingKey.LaborMinExisting, existingCode }
                         });
                     continue; // skip dupes if encountered
                 }
@@ -1165,7 +1164,7 @@ namespace Shared.Project.ItemEntry
             // Codes other than none and the price-list default are expected as
             // "category~selector"; a code without '~' makes codeParts[1] throw.
             var codeParts = selectedCode.Split('~');
-            return _xm8ItemEntryOps.GetLaborMinimumFromSelectedCode(codeParts[0], codeParts[1], ref result);
+            return _xm8ItemEntryOps.GetLaborMinimumFromSelectedCode(codeParts[0], codeParts[1], out result);
         }
 
         private DateTime GetDateBasedOnAge(double age)
@@ -1245,7 +1244,7 @@ namespace Shared.Project.ItemEntry
             var extPriceCalc = new ProjExtendedPriceCalculator(_xm8ItemEntryOps.EDPL.ED);
 
             String error;
-            if (!extPriceData.GetFromTransferItem(extPriceCalc, new TransferContainerWithItem(TransferItem, TransferItem.Container), out error))
+            if (!extPriceData.GetFromTransferItem(extPriceCalc, TransferItem, out error))
             {
                 throw new Exception(error);
             }

@@ -33,9 +33,9 @@ namespace Shared.Project.ItemEntry
     public class ItemModelFactory
     {
         private EstData _estData;
-        private Xm8Operations.IXm8ItemEntryOperations _itemEntryOps;
-        private Xm8Operations.IXm8EstimateOperations _estimateOps;
-        private Xm8Operations.ISketchOperations _sketchOperations;
+        private global::Xm8Operations.IXm8ItemEntryOperations _itemEntryOps;
+        private global::Xm8Operations.IXm8EstimateOperations _estimateOps;
+        private global::Xm8Operations.ISketchOperations _sketchOperations;
         private string _attachmentPath;
 
         public IItemsEntryNotifier ItemsEntryNotifier { get; private set; }
@@ -56,8 +56,8 @@ namespace Shared.Project.ItemEntry
         /// created later start from the current selection.
         /// </summary>
         public ItemModelFactory(EstData estData, ItemsEntryNotifier itemsEntryNotifier,
-            Xm8Operations.IXm8ItemEntryOperations itemEntryOps, Xm8Operations.IXm8EstimateOperations estimateOps,
-            Xm8Operations.ISketchOperations sketchOperations, string attachmentPath, Caching.AttachmentCache attachments)
+            global::Xm8Operations.IXm8ItemEntryOperations itemEntryOps, global::Xm8Operations.IXm8EstimateOperations estimateOps,
+            global::Xm8Operations.ISketchOperations sketchOperations, string attachmentPath, Caching.AttachmentCache attachments)
         {
             _estData = estData;
             ItemsEntryNotifier = itemsEntryNotifier;
@@ -94,7 +94,7 @@ namespace Shared.Project.ItemEntry
         {
             _itemsEntryListModel = new ItemsEntryListModel(_estData, ItemsEntryNotifier, _itemEntryOps, _estimateOps,
                 _sketchOperations, CreateCopyPasteModelIfNeeded(), _transferItemHelper,
-                estimateHasNoSketch: !_estData.SketchLoaded);
+                canSelectRootGroup: !_estData.SketchLoaded);
             return _itemsEntryListModel;
         }
 
@@ -112,7 +112,7 @@ namespace Shared.Project.ItemEntry
             // An Xact Contents instance always limits search to contents items, whatever the
             // caller passes.
             return new PLItemSearchModel(_itemEntryOps, _transferItemHelper,
-                contentsItemsOnly || _estimateOps.Xm8State.IsXactContentsInstance);
+                contentsItemsOnly || _estimateOps.IsAvailable(Jalterel.Core.Project.AvailableEnum.IsXactContentsInstance));
         }
 
         public RelatedItemsModel CreateRelatedItemsModel()
@@ -120,6 +120,7 @@ namespace Shared.Project.ItemEntry
             return new RelatedItemsModel(_itemEntryOps, ItemsEntryNotifier);
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public MacroListModel CreateMacroListModel()
         {
             return new MacroListModel(_itemEntryOps);
@@ -135,6 +136,7 @@ namespace Shared.Project.ItemEntry
             return new ApplyMacroModel(_itemEntryOps, _sketchOperations, ItemsEntryNotifier, ItemsEntryNotifier);
         }
 
+#endif
         public ItemNoteDownloadModel CreateItemNoteDownloadModel()
         {
             return new ItemNoteDownloadModel(_attachments, _itemEntryOps);
@@ -166,7 +168,7 @@ namespace Shared.Project.ItemEntry
         {
             var itemNotesModel = CreateItemNotesModel(addItemModel, item);
             // Attributes are looked up by the item's price list id, not by its ref id.
-            var itemAttributesModel = CreateItemAttributesModel(item.PriceListID);
+            var itemAttributesModel = CreateItemAttributesModel(item.PricelistEvolutionItemId);
             return new ItemDetailModel(addItemModel, item, _itemEntryOps, _estimateOps, _sketchOperations,
                 isAddMode, ItemsEntryNotifier, ItemsEntryNotifier, itemNotesModel, itemAttributesModel,
                 _transferItemHelper);
@@ -189,6 +191,7 @@ namespace Shared.Project.ItemEntry
             return new ItemAdvancedPropertiesModel(item, _itemEntryOps, _estimateOps);
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public SuggestedItemsViewModel CreateSuggestedItemsViewModel()
         {
             var suggestedItemsModel = new SuggestedItemsModel(_itemEntryOps, ItemsEntryNotifier, ItemsEntryNotifier, _suggestedItemsCache, _transferItemHelper);
@@ -217,6 +220,7 @@ namespace Shared.Project.ItemEntry
                 _xactContentsSearchCts.Token);
         }
 
+#endif
         public XactContentsFilterModel CreateXactContentsFilterModel()
         {
             return new XactContentsFilterModel(_itemEntryOps);
@@ -227,11 +231,13 @@ namespace Shared.Project.ItemEntry
             return new ChooseMacroListModel(_itemEntryOps);
         }
 
+#if false // The model it creates stays out of the build (see Shared.Project.csproj).
         public CreateEditMacroModel CreateCreateEditMacroModel()
         {
             return new CreateEditMacroModel(_itemEntryOps, _estimateOps);
         }
 
+#endif
         /// <summary>
         /// Returns a new helper rather than the shared one, so state in it is not seen by models
         /// this factory built.

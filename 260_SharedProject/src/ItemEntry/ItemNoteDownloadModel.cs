@@ -79,7 +79,7 @@ namespace Shared.Project.ItemEntry
 
         private string GetXSSFileName(TransferItemDoc voiceNoteDoc)
         {
-            return voiceNoteDoc.ItemSound.GetSoundFile(CreateAttachmentOptions.None);
+            return voiceNoteDoc.ItemSound.GetSoundFile(false);
         }
     }
 }

@@ -103,8 +103,8 @@ namespace Shared.Project.ItemEntry
             noteDoc.Type = TransferItemType.Note;
             noteDoc.ItemNote.Text = textNote;
             noteDoc.Attached = true;
-            noteDoc.DateTimeStamp = DateTime.Now;
-            noteDoc.ItemAutoCreated = ItemAutoCreatedType.No;
+            noteDoc.DateTimeStamp = new XWDateTime(true);
+            noteDoc.ItemAutoCreated = Ixrerio.Data.ProjDoc.ItemAutoCreatedType.User;
             return noteDoc;
         }
 
@@ -113,8 +113,8 @@ namespace Shared.Project.ItemEntry
             TransferItemDoc noteDoc = TransferItemDoc.Create();
             noteDoc.Type = TransferItemType.Sound;
             noteDoc.Attached = true;
-            noteDoc.ItemAutoCreated = ItemAutoCreatedType.No;
-            noteDoc.DateTimeStamp = date;
+            noteDoc.ItemAutoCreated = Ixrerio.Data.ProjDoc.ItemAutoCreatedType.User;
+            noteDoc.DateTimeStamp = new XWDateTime(date, SaveFormat.DateTime);
             noteDoc.ItemSound = CreateSoundDoc(date, description, filePath);
 
             return noteDoc;
@@ -130,7 +130,7 @@ namespace Shared.Project.ItemEntry
 
             // The stored file name includes the project id. A null estimate key gives a null
             // project id.
-            string soundFile = soundDoc.GetSoundFile(new CreateAttachmentOptions(_estKey?.ProjectID));
+            string soundFile = soundDoc.GetSoundFile(true);
             string noteFilePath = _fileSystem.Path.Combine(_attachmentPath, soundFile);
 
             // With a null or missing source file, only the sound doc is returned: nothing is
@@ -262,7 +262,7 @@ namespace Shared.Project.ItemEntry
 
         private static bool CopyFromXSSPath(ItemSoundDoc soundDoc, string outputPath, AttachmentCache attachmentCache, IFileSystem fileSystem)
         {
-            string fileName = soundDoc.GetSoundFile(CreateAttachmentOptions.None);
+            string fileName = soundDoc.GetSoundFile(false);
             if (!attachmentCache.IsCached(fileName))
             {
                 return false;
@@ -280,7 +280,7 @@ namespace Shared.Project.ItemEntry
 
         public string GetVoiceNoteXssPath(TransferItemDoc voiceNote)
         {
-            string xssFileName = voiceNote.ItemSound.GetSoundFile(CreateAttachmentOptions.None);
+            string xssFileName = voiceNote.ItemSound.GetSoundFile(false);
             if (_attachments.IsCached(xssFileName))
             {
                 var pathToFile = _attachments.PathFor(xssFileName);
@@ -305,12 +305,12 @@ namespace Shared.Project.ItemEntry
         /// </summary>
         private DateTime UpdateTimeForItem(TransferItemDoc transferItem)
         {
-            if (transferItem.DateTimeStamp > DateTime.Now)
+            if (transferItem.DateTimeStamp.DateTime > DateTime.Now)
             {
-                transferItem.DateTimeStamp = transferItem.DateTimeStamp.ToLocalTime();
+                transferItem.DateTimeStamp = new XWDateTime(transferItem.DateTimeStamp.DateTime.ToLocalTime(), SaveFormat.DateTime);
             }
 
-            return transferItem.DateTimeStamp;
+            return transferItem.DateTimeStamp.DateTime;
         }
 
         private void ClearVoiceNoteFromFilesystem(TransferItemDoc note)
@@ -349,7 +349,7 @@ namespace Shared.Project.ItemEntry
         private string PathForVoiceNote(TransferItemDoc note)
         {
             return _fileSystem.Path.Combine(_attachmentPath,
-                note.ItemSound.GetSoundFile(CreateAttachmentOptions.None));
+                note.ItemSound.GetSoundFile(false));
         }
 
         private static void CreateParentDirectoryIfNeeded(string filePath, IFileSystem fileSystem)
@@ -366,7 +366,7 @@ namespace Shared.Project.ItemEntry
         private void QueueVoiceNoteUpload(string xssFileName) => QueueVoiceNoteUpload(xssFileName, _estKey);
 
         /// <summary>
-        /// Queues an upload of the file as a claim attachment for the given estimate. The builder
+        /// Queues an upload of the file as a sound attachment for the given estimate. The builder
         /// and the queue manager are resolved from the IoC container on each call.
         /// </summary>
         public static void QueueVoiceNoteUpload(string xssFileName, EstimateKeyPlus estKey)
@@ -374,8 +374,8 @@ namespace Shared.Project.ItemEntry
             var queueTaskBuilder = IoC.IoCContainer.Instance.Resolve<IEstimateQueueTaskBuilder>();
             var queueManager = IoC.IoCContainer.Instance.Resolve<IQueueManager<IEstimateQueueItem>>();
 
-            queueTaskBuilder.EstKey = estKey;
-            queueTaskBuilder.AddAttachmentTask(xssFileName, AttachmentTypeEnum.ClaimAttachment);
+            queueTaskBuilder.ProjectGUID = estKey?.ProjectID;
+            queueTaskBuilder.AddAttachmentTask(xssFileName, AttachmentTypeEnum.Sound);
 
             queueManager.Enqueue(queueTaskBuilder.Build());
         }

@@ -19,7 +19,7 @@ namespace Shared.Project.ItemEntry
     {
         private readonly IXm8ItemEntryOperations _xm8ItemEntryOps;
         private readonly ISketchOperations _sketchOperations;
-        private readonly ITranslator _translator;
+        private readonly Core.Interface.ITables.Translator _translator;
         private readonly System.IDisposable _selectedGroupsUnsubscriber;
         private readonly IItemsGroupFlattener _flattener;
         private string _filterText;
@@ -118,7 +118,7 @@ namespace Shared.Project.ItemEntry
         }
 
         public ItemsEntryGroupingModel(IXm8ItemEntryOperations xm8ItemEntryOps, ISketchOperations sketchOperations,
-            ITranslator translator, IItemsEntryNotifier itemsEntryNotifier,
+            Core.Interface.ITables.Translator translator, IItemsEntryNotifier itemsEntryNotifier,
             IItemsGroupFlattener flattener, ItemsGroup rootGroup = null)
         {
             _xm8ItemEntryOps = xm8ItemEntryOps;
@@ -273,13 +273,12 @@ namespace Shared.Project.ItemEntry
 
             switch (grp.Source)
             {
-                case Jalterel.Core.Project.GroupingSource.GROUPINGSOURCE_ESTIMATE:
+                case Core.Data.Estimation.GroupingSource.List:
                     // An estimate grouping is a folder when it has children or sits at level
                     // depth.
                     return grp.Count > 0 || isLevel;
-                case Jalterel.Core.Project.GroupingSource.GROUPINGSOURCE_SKETCH:
+                case Core.Data.Estimation.GroupingSource.Sketch:
                     return true;
-                case Jalterel.Core.Project.GroupingSource.GROUPINGSOURCE_INSURED:
                 default:
                     return true;
             }
@@ -293,7 +292,7 @@ namespace Shared.Project.ItemEntry
         {
             if (!_xm8ItemEntryOps.GetGroupingDoc(1, out var rootGroupDoc))
             {
-                IoCContainer.Instance.Resolve<IMobileLogger>().Log(MessageLevel.ERROR, MessageSensitivity.NONE,
+                IoCContainer.Instance.Resolve<IMobileLogger>().Log(MessageLevel.Error, MessageSensitivity.None,
                     $"Tried to get root group ({1}) when building tree. But failed");
                 return null;
             }

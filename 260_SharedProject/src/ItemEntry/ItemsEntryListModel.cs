@@ -17,6 +17,8 @@ using Ixrerio.Data.ProjDoc;
 using Ixrerio.Interface.ITables;
 using Xm8Operations;
 using Core.Sys;
+using ProjExtendedPriceData = Ixrerio.Busi.EstimateData.ProjExtendedPriceData;
+using ProjExtendedPriceCalculator = Ixrerio.Busi.EstimateData.ProjExtendedPriceCalculator;
 
 namespace Shared.Project.ItemEntry
 {
@@ -284,7 +286,7 @@ namespace Shared.Project.ItemEntry
                 _projExtendedPriceCalculator = new ProjExtendedPriceCalculator(_estData);
             }
 
-            _extendedPriceData.GetFromTransferItem(_projExtendedPriceCalculator, new TransferContainerWithItem(transferItem, transferItem.Container), out string summaryName);
+            _extendedPriceData.GetFromTransferItem(_projExtendedPriceCalculator, transferItem, out string summaryName);
             return _extendedPriceData;
         }
 
@@ -316,7 +318,7 @@ namespace Shared.Project.ItemEntry
 
         public bool HasNote(int refItemID)
         {
-            var noteItems = _transferItemHelper.FindAttachmentsOfType(TransferItemType.ITEM_NOTE, refItemID);
+            var noteItems = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Note, refItemID);
             if (noteItems == null) return false;
             // Notes with empty text do not count.
             return noteItems.Any(doc => !string.IsNullOrEmpty(doc.ItemNote.Text));
@@ -324,7 +326,7 @@ namespace Shared.Project.ItemEntry
 
         public bool HasSound(int refItemID)
         {
-            var soundItems = _transferItemHelper.FindAttachmentsOfType(TransferItemType.ITEM_NOTE_SOUND, refItemID);
+            var soundItems = _transferItemHelper.FindAttachmentsOfType(TransferItemType.Sound, refItemID);
             return soundItems != null && soundItems.Count > 0;
         }
 

@@ -61,8 +61,8 @@ namespace Shared.Project.ItemEntry
             Ixrerio.Data.ProjDoc.ItemDoc itemDoc;
             if (!itemEntryOps.GetItemDoc(linID, out itemDoc)) return attachments;
 
-            // GetNextSibling advances itemDoc by ref, so each pass moves the cursor on.
-            while (itemDoc.GetNextSibling(ref itemDoc) && itemDoc.Attached)
+            // GetNextSibling moves itemDoc on to the next sibling, so each pass moves the cursor on.
+            while (itemDoc.GetNextSibling(out itemDoc) && itemDoc.Attached)
             {
                 var transferItem = itemEntryOps.CreateTransferItemFromLinObj(itemDoc);
                 if (transferItem != null) attachments.Add(transferItem);
@@ -83,7 +83,7 @@ namespace Shared.Project.ItemEntry
         {
             if (_xm8ItemEntryOps.EDPL == null) return false;
 
-            string miscSelector = ((Core.Interface.ITables.Translator)_xm8ItemEntryOps.EDPL.Translator).GetMiscSelector(((Ixrerio.Data.ProjDoc.ProjectDoc)_xm8ItemEntryOps.EDPL.ED.EstimateDoc).EmbeddedPL.NonEnglishBased);
+            string miscSelector = ((Core.Interface.ITables.Translator)_xm8ItemEntryOps.EDPL.Translator).SelCodeToDisplay(null, "MISC", ((Ixrerio.Data.ProjDoc.ProjectDoc)_xm8ItemEntryOps.EDPL.ED.EstimateDoc).EmbeddedPL.NonEnglishBased);
             int miscSelectorLength = miscSelector.Length;
 
             // A code counts as misc when it starts with the misc selector and compares
@@ -108,11 +108,13 @@ namespace Shared.Project.ItemEntry
             TransferItemDoc result = transferItem.Clone();
             result.RefGrpID = groupId;
 
+#if false // EDPL.AddPriceListData (the item's price-list tags), which no version of EDPL holds.
             if (string.IsNullOrWhiteSpace(result.PLItemTags))
             {
                 // Updates item with PLItemTags
                 _xm8ItemEntryOps.EDPL?.AddPriceListData(result);
             }
+#endif
 
             if (shouldGetSketchCalc)
             {
@@ -142,9 +144,9 @@ namespace Shared.Project.ItemEntry
             // Create new noteItem and add it to the item
             if (voiceNoteDoc == null) return null;
             var noteItem = TransferItemDoc.Create();
-            noteItem.Type = TransferItemType.VoiceGroupNote;
+            noteItem.Type = TransferItemType.Sound;
             noteItem.Attached = true;
-            noteItem.ItemAutoCreated = ItemAutoCreatedType.UserPerformed;
+            noteItem.ItemAutoCreated = Ixrerio.Data.ProjDoc.ItemAutoCreatedType.User;
             noteItem.DateTimeStamp = voiceNoteDoc.DateTimeStamp;
 
             ItemSoundDoc oldItemSound = voiceNoteDoc.ItemSound;
@@ -166,13 +168,13 @@ namespace Shared.Project.ItemEntry
         {
             var keyPlus = _xm8ItemEntryOps.EDPL.ED.ToKeyPlus();
             var cryptoFileSystem = new CryptoFileSystem();
-            var voiceNotesPath = ProjectModel.GetFullVoiceNotesPath(keyPlus);
-            var cachedVoiceNotePath = ProjectModel.GetFullVoiceNoteCachePath(keyPlus);
+            var voiceNotesPath = ProjectModel.GetFullVoiceNotesPath(keyPlus?.ProjectID);
+            var cachedVoiceNotePath = ProjectModel.GetFullVoiceNoteCachePath(keyPlus?.ProjectID);
             AttachmentCache primaryAttachmentDrive = new AttachmentCache(cryptoFileSystem, voiceNotesPath, cachedVoiceNotePath);
 
             // The file name comes from the new sound doc, so the copy is written under its own
             // name in the voice notes folder.
-            var originalSoundFileName = newDoc.GetSoundFile(new CreateAttachmentOptions(keyPlus?.ProjectID));
+            var originalSoundFileName = newDoc.GetSoundFile(true);
 
             var newSoundFilePath = cryptoFileSystem.Path.Combine(voiceNotesPath, originalSoundFileName);
 
@@ -185,9 +187,9 @@ namespace Shared.Project.ItemEntry
             // Create new noteItem and add it to the item
             if (textNoteDoc == null) return null;
             var noteItem = TransferItemDoc.Create();
-            noteItem.Type = TransferItemType.TextGroupNote;
+            noteItem.Type = TransferItemType.Note;
             noteItem.Attached = true;
-            noteItem.ItemAutoCreated = ItemAutoCreatedType.UserPerformed;
+            noteItem.ItemAutoCreated = Ixrerio.Data.ProjDoc.ItemAutoCreatedType.User;
 
             if (textNoteDoc.ItemNote != null)
                 noteItem.ItemNote.Text = textNoteDoc.ItemNote.Text;

@@ -18,11 +18,11 @@ namespace Shared.Data
         string _filterText;
         IXm8ItemEntryOperations _itemEntryOps;
         ISketchOperations _sketchOperations; 
-        ITranslator _translator;
+        Core.Interface.ITables.Translator _translator;
 
         public ItemsGroup FilteredItemsGroup { get; private set; }
 
-        public ItemsGroupFilterVisitor(IXm8ItemEntryOperations itemEntryOps,ISketchOperations sketchOperations, string filterText,ITranslator translator)
+        public ItemsGroupFilterVisitor(IXm8ItemEntryOperations itemEntryOps,ISketchOperations sketchOperations, string filterText,Core.Interface.ITables.Translator translator)
         {
             // Matching is case-insensitive because both this text and the displayed strings are
             // lowered; a null filter text throws here.

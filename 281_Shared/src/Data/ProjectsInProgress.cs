@@ -16,6 +16,8 @@ namespace Shared.Data
             UploadEstimate,
             Any,
             DownloadEstimateVideoThumbnails,
+            // Named by 275 (EldeRex), which no version of the enum held; added at the end, no number moved.
+            ProjectDelete,
         }
 
         private class ProjectInProgress

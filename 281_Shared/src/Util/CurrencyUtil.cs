@@ -110,7 +110,7 @@ namespace Shared.Util
 			return ToString(0.0m);
 		}
 
-		public static string GetFormattedCurrency(double amount, string currencySymbol = null, int decimalPlaces = Constants.DefaultDecimalPlaces)
+		public static string GetFormattedCurrency(this double amount, string currencySymbol = null, int decimalPlaces = Constants.DefaultDecimalPlaces)
 		{
 			//The following Create is a hack fix for abbreviation but not differentiating between language and region;
 			var culture = new CultureInfo(CultureInfo.CurrentUICulture.Name);

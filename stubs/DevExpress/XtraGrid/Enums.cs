@@ -44,7 +44,9 @@ namespace DevExpress.XtraGrid.Columns {
 namespace DevExpress.XtraGrid.Views.Base {
 	public enum ScrollVisibility { Never, Always, Auto }
 
-	public enum ShowButtonModeEnum { ShowAlways, ShowForFocusedRow }
+	public enum ShowButtonModeEnum { ShowAlways, ShowForFocusedRow,
+		// Named by 195 (Ixrerio.UI.PLControls), which no version of the enum held; added at the end, no number moved.
+		ShowOnlyInEditor }
 }
 
 namespace DevExpress.XtraGrid.Views.Grid {
@@ -96,6 +98,49 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		RowSelect = 0x4000000000,
 		ColumnSorting = 0x8000000000,
 		ColumnMoving = 0x10000000000,
+		// Named by 195 (Ixrerio.UI.PLControls' grid settings); the stand-in's grid has none of these behaviours and the
+		// enum has too few bits left for them all, so each is 0 and sets nothing.
+		AllowCutRows = 0,
+		AllowExpandCollapse = 0,
+		AllowGridCopy = 0,
+		AllowKeepFocusWhenFiltered = 0,
+		AllowPasteRows = 0,
+		AllowSelectionSave = 0,
+		BestFitMaxRowCount25 = 0,
+		CanUseDragAndDrop = 0,
+		CanUseKeyDown = 0,
+		CopyToClipboardWithColumnHeaders = 0,
+		CursorDisabled = 0,
+		DisplayLastRow = 0,
+		DisplayRowIndicatorsOnlyOnView = 0,
+		DoNotMoveFocusedRowOnLostFocus = 0,
+		DontAllowCancelUpdateOnNewRowNavigation = 0,
+		DontLoseCurrentCellValueOnMove = 0,
+		EditorShowOnEnter = 0,
+		EditorShowOnMouseUp = 0,
+		EnableKeyboard = 0,
+		EnterMovesNextCell = 0,
+		Enter_MovePrevMoveNextColumn = 0,
+		HandleMouseEdit = 0,
+		ImmediateEditor = 0,
+		IntegralVScrolling = 0,
+		KeepFocusedRowOnUpdate = 0,
+		LeftTabAutoEdit = 0,
+		LeftTabControl = 0,
+		MouseRightSelectsRow = 0,
+		MoveGroupDown = 0,
+		NO_ITERATOR_COLUMN_SELECTED_MESSAGE = 0,
+		NavigateOutOfZeroRowWhenSingleMode = 0,
+		OptimizedResizing = 0,
+		OptionsBehavior = 0,
+		OptionsSorting = 0,
+		Process_TAB = 0,
+		ResizingIncludesMargin = 0,
+		RightTabAutoEdit = 0,
+		RightTabControl = 0,
+		RightTabEditVertical = 0,
+		VariableRowHeight = 0,
+		WantsFocusOnHover = 0,
 	}
 
 	[Flags]
@@ -124,6 +169,21 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		ColumnAutoWidth = 0x80000,
 		AnimationAllowResizeGrid = 0x100000,
 		AllowCellMerge = 0x200000,
+		// Named by 195 (Ixrerio.UI.PLControls' grid settings); the stand-in's grid has none of these behaviours and the
+		// enum has too few bits left for them all, so each is 0 and sets nothing.
+		AllowCopyPasteForEditingCells = 0,
+		BestFitColumns = 0,
+		ColumnPanelRowHeightSizeable = 0,
+		DisableDisabledAppearance = 0,
+		Editable = 0,
+		EnableAlphaCycling = 0,
+		EnableAppearanceEvenRow = 0,
+		EnableAppearanceOddRow = 0,
+		EnableEditingFromClick = 0,
+		EnableViewContextMenu = 0,
+		RowAutoHeight = 0,
+		RowBorderDouble = 0,
+		ShowDisabledBackColor = 0,
 	}
 
 	[Flags]
@@ -153,7 +213,9 @@ namespace DevExpress.XtraGrid.Views.Grid {
 		LiveVertScroll = 0x2
 	}
 
-	public enum ViewBorderStyle { ThinFlat, NoBorder, Style3D, HotFlat }
+	public enum ViewBorderStyle { ThinFlat, NoBorder, Style3D, HotFlat,
+		// Named by 195 (Ixrerio.UI.PLControls), which no version of the enum held; added at the end, no number moved.
+		Office2003 }
 
 	public enum DrawFocusRectStyle { None, CellFocus, RowFocus }
 

@@ -36,39 +36,9 @@ namespace Ixrerio.Tests
         /// <summary>New SQLite product database with every table of the managers created.</summary>
         private Xm8TableManagers NewDatabase()
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
-            string databaseFolder = Path.Combine(_dataPath, "db");
-            Directory.CreateDirectory(databaseFolder);
-            Directory.CreateDirectory(Path.Combine(_dataPath, "core"));
-            var saved = new Settings(_dataPath, false)
-            {
-                Driver = DriverEnum.SQLite,
-                Server = databaseFolder,
-                Database = "ixrerio",
-                Owner = "",
-                User = "",
-                Password = Server.Encrypt(""),
-            };
-            string reason;
-            Assert.True(saved.SaveToXml(out reason), reason);
-
-            // The shared tables (installed profiles among them) connect on their own first, as the program's
-            // DbConnect28 does; here they live in the same database.
-            var shared = new SharedTableManagers(new SharedTables());
-            var managers = new Xm8TableManagers(new Xm8Tables(new CoreTables(shared.Shared)));
+            var managers = ProductDatabase.Create(_dataPath, "ixrerio");
             TableManager.ConnectFailureEnum failure;
             string info = null;
-            managers.Connect(_dataPath, false, out failure, ref info, false, false);
-            Assert.True(managers.Core.Database.Create());
-            var failed = new List<TableResult>();
-            foreach (TableManagerCollection collection in new TableManagerCollection[] { shared, managers })
-            {
-                info = null;
-                Assert.True(collection.Connect(_dataPath, false, out failure, ref info, false, false), info);
-                Assert.True(collection.CreateAllTables(failed, new List<Table>(), null, true, true),
-                    string.Join("; ", failed.ConvertAll(f => f.ToString())));
-            }
-            info = null;
             Assert.True(managers.Connect(_dataPath, false, out failure, ref info, false, false), info);
             return managers;
         }

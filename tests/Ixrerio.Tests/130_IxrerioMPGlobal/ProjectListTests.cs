@@ -22,10 +22,9 @@ namespace Ixrerio.Tests
 {
     /// <summary>
     /// The project list and the new-project dialog of Ixrerio.MP.Global over a SQLite product database.
-    /// ProjectSmartListViewModel (SelectionMode) and NewProjectPresenter (Visibility) hold WPF members and do
-    /// not load under Mono. The list runs through its pager, ProjectSmartListDataHandler, as the view model
-    /// joins it: its load (GetPagedData) queries the estimate table and makes the rows, each naming its profile
-    /// from the installed profiles. Opening a project goes on in 227's EstimateManager, which is not built; the
+    /// The list is ProjectSmartListViewModel (as 041's dashboard makes it); its grid loads the rows through the
+    /// view model's pager (GetPagedData), which queries the estimate table and makes the rows, each naming its
+    /// profile from the installed profiles. Opening a project goes on in 227's EstimateManager, which is not built; the
     /// test goes as far as the project read back by the row's key. The new project goes through NewProjectModel, which
     /// fills the dialog once the profiles are read, and the name check its OK button runs before the project
     /// is added.
@@ -42,35 +41,9 @@ namespace Ixrerio.Tests
 
         private Xm8State NewState()
         {
-            if (Core.Data.Paths.GetDataPath() == null) Core.Data.Paths.DataPath = _dataPath;
-            string databaseFolder = Path.Combine(_dataPath, "db");
-            Directory.CreateDirectory(databaseFolder);
-            Directory.CreateDirectory(Path.Combine(_dataPath, "core"));
-            var saved = new Settings(_dataPath, false)
-            {
-                // A name of its own: the shared tables' caches are kept per database name and instance.
-                Driver = DriverEnum.SQLite, Server = databaseFolder, Database = "projectlist",
-                Owner = "", User = "", Password = Server.Encrypt(""),
-            };
-            string reason;
-            Assert.True(saved.SaveToXml(out reason), reason);
-            // The shared tables (installed profiles among them) connect on their own first, as the program's
-            // DbConnect28 does; here they live in the same database.
-            var shared = new SharedTableManagers(new SharedTables());
-            var managers = new Xm8TableManagers(new Xm8Tables(new CoreTables(shared.Shared)));
+            var managers = ProductDatabase.Create(_dataPath, "projectlist");
             TableManager.ConnectFailureEnum failure;
             string info = null;
-            managers.Connect(_dataPath, false, out failure, ref info, false, false);
-            Assert.True(managers.Core.Database.Create());
-            var failed = new List<TableResult>();
-            foreach (TableManagerCollection collection in new TableManagerCollection[] { shared, managers })
-            {
-                info = null;
-                Assert.True(collection.Connect(_dataPath, false, out failure, ref info, false, false), info);
-                Assert.True(collection.CreateAllTables(failed, new List<Table>(), null, true, true),
-                    string.Join("; ", failed.ConvertAll(f => f.ToString())));
-            }
-            info = null;
             Assert.True(managers.Connect(_dataPath, false, out failure, ref info, false, false), info);
             Xm8Tables tables = managers.Ixrerio;
             tables.Instance = 3;
@@ -117,19 +90,30 @@ namespace Ixrerio.Tests
             Xm8State state = NewState();
             AddProject(state, "XM", "ALPHA-1", "C-2");
             AddProject(state, "XM", "BETA-2", "C-1");
-            var handler = new ProjectSmartListDataHandler(state, null, null) { SortColumn = "ClaimNum" };
+            var list = new ProjectSmartListViewModel(state);
+            ProjectSLRow found;
+            try
+            {
+                var handler = (ProjectSmartListDataHandler)list.DataHandler;
+                handler.SortColumn = "ClaimNum";
 
-            // The projects tab lists the projects of the installed profiles, in the order of the chosen column.
-            List<ProjectSLRow> rows = Load(handler);
-            Assert.Equal(new[] { "BETA-2", "ALPHA-1" }, rows.Select(r => r.Name));
-            Assert.Equal(new[] { "C-1", "C-2" }, rows.Select(r => r.ClaimNum));
-            Assert.All(rows, r => Assert.Equal("XM", r.ProfileCode));
+                // The projects tab lists the projects of the installed profiles, in the order of the chosen column.
+                List<ProjectSLRow> rows = Load(handler);
+                Assert.Equal(new[] { "BETA-2", "ALPHA-1" }, rows.Select(r => r.Name));
+                Assert.Equal(new[] { "C-1", "C-2" }, rows.Select(r => r.ClaimNum));
+                Assert.All(rows, r => Assert.Equal("XM", r.ProfileCode));
 
-            // The recent-projects view with a search typed in lists the projects that match it.
-            handler.ViewType = ProjectSmartListViewModel.ProjectSmartListViewType.RecentProjects;
-            handler.SetFilter("ALPHA");
-            ProjectSLRow found = Assert.Single(Load(handler));
-            Assert.Equal("ALPHA-1", found.Name);
+                // The recent-projects view with a search typed in lists the projects that match it.
+                handler.ViewType = ProjectSmartListViewModel.ProjectSmartListViewType.RecentProjects;
+                list.FilterProjectsInSmartList("ALPHA");
+                found = Assert.Single(Load(handler));
+                Assert.Equal("ALPHA-1", found.Name);
+            }
+            finally
+            {
+                // As the dashboard's clean-up: the list leaves the project-list refresh messages it listens to.
+                list.CleanUp();
+            }
 
             // Opening the row reads its project by the row's key (profile and name), as the list model's open does
             // before it hands the project to the estimate manager (227, not built).

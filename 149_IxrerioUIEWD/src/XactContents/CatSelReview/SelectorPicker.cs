@@ -104,13 +104,13 @@ namespace Ixrerio.UI.EWD.XactContents.CatSelReview
         /// </summary>
         [NotNull] private readonly List<SelectorInfo> NO_RESULTS_COLLECTION = new List<SelectorInfo>
         {
-            new MessageMasqueradingAsSelectorInfo(string.Empty, string.Empty, "No Results")
+            new MessageMasqueradingAsSelectorInfo("No Results", string.Empty, 0)
         };
 
         private readonly List<SelectorInfo> NO_CATEGORY_COLLECTION = new List<SelectorInfo>
         {
-            new MessageMasqueradingAsSelectorInfo(string.Empty, string.Empty, "Enter a Category"),
-            new MessageMasqueradingAsSelectorInfo(string.Empty, string.Empty, "or a Keyword to Search")
+            new MessageMasqueradingAsSelectorInfo("Enter a Category", string.Empty, 0),
+            new MessageMasqueradingAsSelectorInfo("or a Keyword to Search", string.Empty, 0)
         };
 
         /// <summary>
@@ -287,10 +287,10 @@ namespace Ixrerio.UI.EWD.XactContents.CatSelReview
                     // request.
                     _catSelSearchSent = searchToSend;
                     PlSearchUtils.GetSelectorCollectionAsync(
-                        xmlCategory: category,
+                        category: category,
                         edpl: suggestor.EDPL,
-                        queryType: null,
-                        completed: (results, query) => UpdateFromSearchResults(results, category, text, true));
+                        searchID: null,
+                        onComplete: (results, query) => UpdateFromSearchResults(results, category, text, true));
                     return;
                 }
             }
@@ -318,9 +318,9 @@ namespace Ixrerio.UI.EWD.XactContents.CatSelReview
         private void SendSearch(string text, string category, [NotNull] IPlAutoSuggest selectorSuggestor)
         {
             selectorSuggestor.PerformAutoSuggestAsync(
-                category: category,
+                Category: category,
                 query: text,
-                completed: (results, query) => UpdateFromSearchResults(results, category, text, false));
+                OnComplete: (results, query) => UpdateFromSearchResults(results, category, text, false));
         }
 
         /// <summary>

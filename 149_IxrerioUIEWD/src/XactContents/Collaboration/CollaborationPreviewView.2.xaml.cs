@@ -22,11 +22,13 @@ namespace Ixrerio.UI.EWD.XactContents.Collaboration
 		/// </summary>
 		protected override void OnInitialize([Core.Sys.NotNull] CollaborationPreviewViewModel viewModel)
 		{
+#if false // The RadRichTextBox stand-in is a plain WPF RichTextBox: it shows no RadDocument (nothing built opens this preview; CollaborationView is out).
 			string html = viewModel.PreviewHtml;
 			HtmlFormatProvider htmlProvider = new HtmlFormatProvider();
 			var htmlDoc = htmlProvider.Import(html);
 
 			_richTextBox.Document = htmlDoc;
+#endif
 
 			// Guarantee that SizeToContent is initially Manual
 			this.SizeToContent = SizeToContent.Manual;

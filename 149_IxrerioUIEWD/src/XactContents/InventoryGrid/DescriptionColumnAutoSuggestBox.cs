@@ -351,17 +351,18 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 {
                     // When both sources answer, each is capped at 6 rows and the price-list rows
                     // come first, so the drop-down holds at most 12. A single source is shown in
-                    // full.
-                    _collection.AddRange(_plResults.Take(6), highlight: true);
-                    _collection.AddRange(_milResults.Take(6), highlight: false);
+                    // full. (No version of Core.Sys's BatchObservableCollection.AddRange takes the
+                    // highlight flag these calls passed; the rows are added unmarked.)
+                    _collection.AddRange(_plResults.Take(6));
+                    _collection.AddRange(_milResults.Take(6));
                 }
                 else if (_plResults != null)
                 {
-                    _collection.AddRange(_plResults, highlight: true);
+                    _collection.AddRange(_plResults);
                 }
                 else if (_milResults != null)
                 {
-                    _collection.AddRange(_milResults, highlight: true);
+                    _collection.AddRange(_milResults);
                 }
                 _collection.StopSuppressingNotifications();
 

@@ -68,12 +68,14 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 			if (checkbox == null)
 			{
 				checkbox = new CheckBox();
-				if (DataMemberBinding != null && DataMemberBinding.Path != null && DataMemberBinding.Path.Path != null)
+				// The stand-in's DataMemberBinding is a BindingBase (Telerik's is a Binding).
+				var dataMemberBinding = DataMemberBinding as Binding;
+				if (dataMemberBinding != null && dataMemberBinding.Path != null && dataMemberBinding.Path.Path != null)
 				{
 					// The column's own binding gets a localized-text converter while the checkbox
 					// binds the same path directly to IsChecked.
-					DataMemberBinding.Converter = BoolToLocalizedStringConverter.Instance;
-					var binding = new Binding(DataMemberBinding.Path.Path) { Mode = BindingMode.TwoWay };
+					dataMemberBinding.Converter = BoolToLocalizedStringConverter.Instance;
+					var binding = new Binding(dataMemberBinding.Path.Path) { Mode = BindingMode.TwoWay };
 					checkbox.SetBinding(ToggleButton.IsCheckedProperty, binding);
 				}
 				checkbox.HorizontalAlignment = HorizontalAlignment.Center;

@@ -188,7 +188,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 				{
 					_viewModel.ArrowKeyUsedToNavigate = true;
 					if (_viewModel.HomeColumn != null)
-						_grid.CurrentCellInfo = new GridViewCellInfo(_grid.CurrentCellInfo.Item, (GridViewColumn) _viewModel.HomeColumn);
+						_grid.CurrentCellInfo = new GridViewCellInfo(_grid.CurrentCellInfo.Item, (Telerik.Windows.Controls.GridViewColumn) _viewModel.HomeColumn);
 				}
 			}
 

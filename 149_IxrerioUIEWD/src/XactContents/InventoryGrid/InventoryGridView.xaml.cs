@@ -78,7 +78,9 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
         private InventoryGridViewModel _viewModel;
         private bool _updatingSelectionProgramatically = false;
         private bool _isCurrentlyVisible;
+#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
         private NotesEditorView _notesView;
+#endif
 
         /// <summary>
         /// Registered with GridViewDataColumn as owner so it can be set on any grid column in XAML.
@@ -110,10 +112,12 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 _coverageColumn = _grid.Columns[CoverageColumnUniqueName] as InventoryGridColumn;
             }
 
+#if false // SearchColumn stays out: it shows ImageButtons, whose XAML is in no part.
             if (_searchColumn == null)
             {
                 _searchColumn = _grid.Columns[SearchColumnUniqueName] as SearchColumn;
             }
+#endif
 
             if (_catColumn == null)
             {
@@ -507,11 +511,13 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             var unsavedColumnCount = 0;
             foreach (Telerik.Windows.Controls.GridViewColumn gridViewColumn in _grid.Columns)
             {
+#if false // SearchColumn stays out: it shows ImageButtons, whose XAML is in no part.
                 if (gridViewColumn == _searchColumn)
                 {
                     unsavedColumnCount++;
                     continue;
                 }
+#endif
 
                 // need to save the new ones in order that the user added them
                 if (gridViewColumn.DisplayIndex == -1)
@@ -746,13 +752,16 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 
         private void ShowNotesDialog([NotNull] NotesEditorPresenter presenter)
         {
+#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
             _notesView = new NotesEditorView();
             _notesView.Closed += OnNotesClosedReturnFocusToNoteColumn;
             _notesView.Initialize(presenter);
             _notesView.SetOwnerControl(this);
             _notesView.ShowDialog();
+#endif
         }
 
+#if false // NotesEditorView stays out: it holds AttachmentPadView, which needs 028's RtfEditorControl.
         /// <summary>
         /// The handler removes itself so the dialog instance stored in _notesView is not kept
         /// referenced by its own Closed event.
@@ -764,6 +773,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             // Restore focus to the notes column (since Notes is the only place the popup window can be shown).
             _grid.Focus();
         }
+#endif
 
         private void ItemCount()
         {
@@ -858,7 +868,11 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 var isTypingIllegalCharactersIntoUnitCost = editIsDetached && cell.Column.UniqueName == UnitCostColumnUniqueName;
                 // We cannot edit the depreciation if the item has a Unit Cost Applied By (Price Note)
                 var unitCostApplicationTypeIsPriceNote = row.HasPriceNote && cell.Column.UniqueName == DepreciationColumnUniqueName;
+#if false // SearchImageButton stays out: it is an ImageButton, whose XAML is in no part.
                 canEdit = !row.IsDetachedNote && !(cell.Content is SearchImageButton) && !isTypingIllegalCharactersIntoUnitCost && !unitCostApplicationTypeIsPriceNote;
+#else
+                canEdit = !row.IsDetachedNote && !isTypingIllegalCharactersIntoUnitCost && !unitCostApplicationTypeIsPriceNote;
+#endif
             }
 
             return canEdit;
@@ -873,7 +887,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 var editAction = e.EditAction;
                 if (row.IsAddRow)
                 {
-                    ItemDoc itemDoc;
+                    Ixrerio.Data.PLDoc.ItemDoc itemDoc;
                     // On the add row, committing a category and selector pair that the price list
                     // resolves adds that item at once. The usual end-of-add path is skipped.
                     if (cell.Column == _selColumn && _viewModel.EdPl.PL.GetItem(row.DisplayCategory, row.DisplaySelector, out itemDoc) && editAction == GridViewEditAction.Commit)
@@ -1068,12 +1082,14 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             {
                 if (_grid.CurrentColumn.UniqueName == NotesColumnUniqueName)
                 {
-                    _viewModel.ShowLineItemAttachmentsCommand.Execute();
+                    _viewModel.ShowLineItemAttachmentsCommand.Execute(null);
                 }
+#if false // SearchColumn stays out: it shows ImageButtons, whose XAML is in no part.
                 else if (_grid.CurrentColumn is SearchColumn && _viewModel.EnableSearch)
                 {
                     _viewModel.SearchCommand.Execute();
                 }
+#endif
             }
         }
 
@@ -1281,7 +1297,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 
             if (_viewModel.ShowAdditionalInformationStatusMenu())
             {
-                var additionalInfo = CreateStatusIndicatorMenuItem(RS.EWD2_ADDL_INFO_REQ, StatusColorEnum.AdditionalInfoRequested);
+                var additionalInfo = CreateStatusIndicatorMenuItem(RS.EWD2_ADDL_INFO_REQ, StatusColorEnum.AdditionalInformationRequested);
                 subMenus.Add(additionalInfo);
             }
 
@@ -1367,7 +1383,7 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
                 }
                 else
                 {
-                    numericEditor.SelectionOnFocus = Telerik.Windows.Controls.SelectionOnFocus.SelectAll;
+                    numericEditor.SelectionOnFocus = Telerik.Windows.Controls.MaskedInput.SelectionOnFocus.SelectAll;
                     numericEditor.SelectAll();
                 }
             }
@@ -1478,7 +1494,9 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
         {
             // A reset layout shows the search column only when search is enabled and always hides
             // the owner column.
+#if false // SearchColumn stays out: it shows ImageButtons, whose XAML is in no part.
             _grid.Columns[SearchColumnUniqueName].IsVisible = _viewModel.EnableSearch;
+#endif
             _grid.Columns[OwnerColumnUniqueName].IsVisible = false;
         }
 

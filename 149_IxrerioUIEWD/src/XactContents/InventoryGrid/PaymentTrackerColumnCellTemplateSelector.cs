@@ -7,6 +7,7 @@ using Ixrerio.MP.EWD.Model.XactContents;
 
 namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
 {
+#if false // 142's InventoryGridRow holds none of the payment-tracker members these read (ShowPaymentTrackerContent, PTAct, ARC, ...); no XAML or code uses these selectors.
     public class PaymentTrackerColumnCellTemplateSelector : DataTemplateSelector
     {
         public DataTemplate WorksheetCellNone { get; set; }
@@ -106,4 +107,5 @@ namespace Ixrerio.UI.EWD.XactContents.InventoryGrid
             return null;
         }
     }
+#endif
 }

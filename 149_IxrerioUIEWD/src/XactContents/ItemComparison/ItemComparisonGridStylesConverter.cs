@@ -24,13 +24,13 @@ namespace Ixrerio.UI.EWD.XactContents.ItemComparison {
             var style = RowStyle;
 
             switch(gridPosition) {
-            case GridRowType.First:
+            case GridRowType.FirstRow:
                 style = FirstRowStyle;
                 break;
-            case GridRowType.Middle:
+            case GridRowType.NormalRow:
                 //No change
                 break;
-            case GridRowType.Last:
+            case GridRowType.LastRow:
                 style = LastRowStyle;
                 break;
             default:

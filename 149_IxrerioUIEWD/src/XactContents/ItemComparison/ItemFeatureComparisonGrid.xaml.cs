@@ -246,7 +246,7 @@ namespace Ixrerio.UI.EWD.XactContents.ItemComparison
 			// item is compared.
 			if (OriginalItem == null && list.Count > 1)
 			{
-				var cellContent = new FeatureGridEntry() { Name = RS.USE_AS_BASELINE, RowType = FeatureGridEntry.GridRowType.Regular };
+				var cellContent = new FeatureGridEntry() { Name = RS.USE_AS_BASELINE, RowType = FeatureGridEntry.GridRowType.NormalRow };
 				_baselineCell = AddCell(HeaderGrid, row: 2, col: 0, content: cellContent, template: @"FeatureNameTemplate");
                 _baselineCell.SetBinding(VisibilityProperty, new System.Windows.Data.Binding("BaselineRowVisible") { Source = this, Converter = _booleanToVisibilityConverter });
 
@@ -254,11 +254,11 @@ namespace Ixrerio.UI.EWD.XactContents.ItemComparison
 				// also the last regular row.
 				if (features.Count == 1)
 				{
-					features[0].RowType = FeatureGridEntry.GridRowType.LastRegular;
+					features[0].RowType = FeatureGridEntry.GridRowType.LastRow;
 				}
 				else if (features.Count > 0)
 				{
-					features[0].RowType = FeatureGridEntry.GridRowType.Regular;
+					features[0].RowType = FeatureGridEntry.GridRowType.NormalRow;
 				}
 			}
 

@@ -186,7 +186,7 @@ namespace Ixrerio.UI.EWD.XactContents.ItemComparison
             _filterTextBox.SetBinding(VisibilityProperty, new Binding("IsDropDownOpen")
             {
                 Source = this,
-                Converter = new Core.UI.Converters.BoolToVisibilityConverter()
+                Converter = new System.Windows.Controls.BooleanToVisibilityConverter()
             });
 
             parent.Children.Add(_filterTextBox);

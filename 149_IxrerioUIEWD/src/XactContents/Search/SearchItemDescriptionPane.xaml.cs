@@ -76,7 +76,7 @@ namespace Ixrerio.UI.EWD.XactContents.Search
             if (xm8Docking != null)
             {
                 var binding = new Binding("IsFeedbackVisible");
-                binding.Converter = new BoolToVisibilityConverter();
+                binding.Converter = new System.Windows.Controls.BooleanToVisibilityConverter();
                 binding.Source = xm8Docking.DataContext;
                 _lnkSearchFeedback.SetBinding(VisibilityProperty, binding);
             }
@@ -145,7 +145,7 @@ namespace Ixrerio.UI.EWD.XactContents.Search
             // Blank or whitespace-only text never starts a search.
             if (!string.IsNullOrWhiteSpace(_viewModel.SearchText))
             {
-                _viewModel.RunSearch(new List<CatSelDescription>() {new CatSelDescription(_viewModel.SearchText)});
+                _viewModel.RunSearch(new List<CatSelDescription>() {new CatSelDescription(_viewModel.SearchText)}, false);
             }
         }
 

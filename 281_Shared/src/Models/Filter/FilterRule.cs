@@ -19,7 +19,12 @@ namespace Shared.Models.Filter
             Closed = 3,
             NoStatus = 4,
             Text = 5,
-            Preset = 6
+            Preset = 6,
+            // Named by 275 (EldeRex's project-list chips), which no version of the enum held; added at the end, no number moved.
+            Profile,
+            Date,
+            ProjectType,
+            Office
         }
 
         public abstract RuleType Type { get; }

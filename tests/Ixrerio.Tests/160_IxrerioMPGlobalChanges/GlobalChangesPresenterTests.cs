@@ -1,0 +1,140 @@
+using System;
+using System.IO;
+using System.Threading;
+using Core.Db.Database;
+using Core.Db.Tables;
+using Core.Data;
+using Core.Sys;
+using Ixrerio.Busi.EDPL;
+using Ixrerio.Busi.EstimateData;
+using Ixrerio.Busi.ProjAccum;
+using Ixrerio.Busi.Transfer;
+using Ixrerio.Data;
+using Ixrerio.Data.ProjDoc;
+using Ixrerio.Db.Tables;
+using Ixrerio.Interface.ITables;
+using Ixrerio.MP.GlobalChanges.Model;
+using Ixrerio.MP.GlobalChanges.Presenter;
+using Xunit;
+using SalesTaxDoc = Ixrerio.Data.ProjPLShared.SalesTaxDoc;
+
+namespace Ixrerio.Tests
+{
+    /// <summary>
+    /// The estimate's global changes (160's GlobalChangesPresenter) on a project opened from a SQLite product
+    /// database: made as the grouping tree makes it (GroupingControlPresenter.GlobalChanges) and driven as 111's
+    /// GlobalChangesViewManager and views drive it, a change applied to a room's line items changes the items.
+    /// </summary>
+    public class GlobalChangesPresenterTests : IDisposable
+    {
+        private readonly string _dataPath = Path.Combine(Path.GetTempPath(), "GlobalChangesPresenterTests-" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            SynchronizationContext.SetSynchronizationContext(null);
+            if (Directory.Exists(_dataPath))
+                Directory.Delete(_dataPath, true);
+        }
+
+        private Xm8State NewState()
+        {
+            Xm8TableManagers managers = ProductDatabase.Create(_dataPath, "globalchanges");
+            Xm8Tables tables = managers.Ixrerio;
+            tables.Instance = 3;
+            tables.SetProfile("00");
+            return new Xm8State(tables);
+        }
+
+        private static double GrandTotal(EstData est)
+        {
+            var amounts = new ProjAmounts(est, ProjAmountsIgnore.IgnoreNone);
+            amounts.Accumulate();
+            return amounts.ReportTots.GrandTotal;
+        }
+
+        [Fact]
+        public void MakingTheRoomsItemsTaxExemptTakesTheirTaxOff()
+        {
+            // A room with 100 SF of taxable drywall (material 1.00, labor 2.00 a unit) under 8% tax on material: 308.00.
+            EstData project = EstData.CreateNewEst("00", "SMITH-FLOOD", null, NewState());
+            project.Prm.SalesTaxes.Add(new SalesTaxDoc { Type = "Material", Base = "DIV_MAT", Rate = 8, Result = "", TaxOP = SalesTaxDoc.TaxOPType.Neither });
+            int coverage = project.Adm.CoverageLossInfo.Coverages.AddCoverage(null, new CoverageDoc { Type = CovBaseType.Structural });
+            var room = new GroupingDoc { Code = "KITCHEN", Desc = "Kitchen", ID = project.NextAvailGrpID };
+            Assert.True(project.AddNewGroup(project.RootGroup, null, room));
+            var line = TransferItemDoc.Create();
+            line.Cat = "DRY";
+            line.Sel = "1/2";
+            line.Act = "+";
+            line.Unit = "SF";
+            line.Desc = "Drywall";
+            line.Calc = "100";
+            line.Qty = 100;
+            line.Taxable = true;
+            line.KnownCoverageID = coverage;
+            TransferItemActivityDoc act = line.FindActivityCreateIfNeeded("+");
+            act.MatNCS = 1.00;
+            act.LabBase = 2.00;
+            int linID = project.NextAvailLinID;
+            Assert.True(project.LIN_AppendItem(room.ID, linID, line, 0, LinInsertSource.Standard, true));
+            Assert.Equal(308.00, GrandTotal(project), 2);
+
+            // The host's exchange (the desktop's EstUIExchange is in the UI part 149; Shared.Project's mobile one takes its place).
+            var edpl = new EDPL(project, null);
+            project.UIExchange = new Shared.Project.MobileCSEstUIExchange(edpl, null);
+            project.Changed = false;
+
+            // As GroupingControlPresenter.GlobalChanges makes it for the room marked in the tree.
+            var marks = new GroupMarks();
+            marks.Mark(room.ID);
+            var model = new GlobalChangesModel(edpl, new GlobalEstChangesReturn(), project.GetLINIdsForMarkedGroups(marks), marks, false, true);
+            GlobalChangesPresenter presenter = null;
+            using (var made = new ManualResetEventSlim())
+            {
+                model.InitAsync(() => { presenter = new GlobalChangesPresenter(model); made.Set(); });
+                Assert.True(made.Wait(TimeSpan.FromSeconds(30)));
+            }
+
+            // As GlobalChangesViewManager and its views join it: each queued review screen is run and shown, and
+            // closing it goes on with the queue; the dialog's window closes and reports back.
+            using (var finished = new ManualResetEventSlim())
+            {
+                Exception failed = null;   // the queue runs on the context's threads: what fails there is brought back
+                presenter.PresentQueueItem = (queued, warning, next) =>
+                {
+                    try
+                    {
+                        Assert.True(string.IsNullOrEmpty(warning), warning);
+                        var review = Assert.IsType<PVTOPRBPresenter>(queued);
+                        review.EventCloseWindow += () => next();
+                        Assert.True(review.Run());
+                        Assert.Equal(1, review.ItemCount);
+                        // The adjuster accepts the change for the item (the review's OK button).
+                        var ok = (Core.Sys.ButtonControllers.ButtonController)review.PVNavigationPresenter.ButtonList.ButtonList[1];
+                        ok.ButtonCommand.Execute(null);
+                    }
+                    catch (Exception e) { failed = e; finished.Set(); }
+                };
+                presenter.ChangesFinished = finished.Set;
+                presenter.EventCloseWindow += presenter.DialogClosed;
+                presenter.Initialized();
+                // The changes are gathered off the UI thread and handed back through its context.
+                SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+
+                // Taxes/O&P with a review of each item; the items become tax exempt.
+                Assert.Contains(presenter.ChangesTypeList, t => t.ChangesType == GlobalChangesTypeEnum.TOPRB);
+                presenter.CurrentChangeType = GlobalChangesTypeEnum.TOPRB;
+                presenter.IsPV = true;
+                presenter.ToprbPresenter.IsExempt = true;
+                presenter.OkCommand.Execute(null);
+                Assert.True(finished.Wait(TimeSpan.FromSeconds(30)));
+                Assert.Null(failed);
+            }
+
+            var changed = TransferItemDoc.Create();
+            Assert.Equal(ErrorStatus.Success, changed.GetFromLinObj(project, linID));
+            Assert.False(changed.Taxable);
+            Assert.Equal(300.00, GrandTotal(project), 2);
+            Assert.True(project.Changed);
+        }
+    }
+}
